@@ -1,0 +1,29 @@
+using System.Linq;
+using Zenranix.Modeler.Images;
+using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.WebEditors.ModelServer;
+using Zenranix.Modeler.Workflows.Model;
+
+namespace Zenranix.Modeler.Workflows.View.Sdk
+{
+    [Service]
+    public class WorkflowDependencyCollector : SdkDependencyCollector<Workflow>
+    {
+        protected override void CollectDependencies(Workflow unit)
+        {
+            // Only microflow calls that resolve to a microflow are kept; SelectNotNull drops calls
+            // whose target is missing or of another type.
+            foreach (var microflow in unit.GetAllStorageObjects<CallMicroflowTask>().SelectNotNull(t => t.Microflow as Microflows.Microflow).Where(m => m != null))
+            {
+                var icon = microflow.WorkflowActionInfo.IconId?.ResolveParent(unit);
+                // A microflow is recorded only when its workflow action icon resolves, and then it
+                // is recorded together with that icon.
+                if (icon != null)
+                {
+                    AddDependency(microflow, true);
+                    AddDependency(icon, true);
+                }
+            }
+        }
+    }
+}

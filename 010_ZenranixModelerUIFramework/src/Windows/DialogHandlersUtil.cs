@@ -1,0 +1,24 @@
+using Eto;
+using Zenranix.Modeler.Controls.Dialogs;
+using Zenranix.Modeler.Controls.Windows.Dialogs;
+using Zenranix.Modeler.Utility;
+
+namespace Zenranix.Modeler.UIFramework.Windows
+{
+	/// <summary>
+	/// Bindings for DialogBase and UIFrameworkEtoFormBase defined in UIFramework
+	/// </summary>
+	public static class DialogHandlersUtil
+	{
+		public static void RegisterDialogHandlers()
+		{
+			var platform = Eto.Platform.Detect;
+			// Each registration maps a handler interface to a factory on the detected platform, so
+			// later instances of these dialog types use these WPF handlers.
+			platform.Add<DialogBase.IDialogBaseHandler>(() => new DialogBaseHandler());
+			platform.Add<UIFrameworkEtoFormBase.IUIFrameworkEtoFormBaseHandler>(() => new UIFrameworkEtoEtoFormBaseHandler());
+			platform.Add<DialogIcon.IDialogIconHandler>(() => new DialogIconHandler());
+			platform.Add<TransparentDialog.ITransparentDialogHandler>(() => new TransparentDialogHandler());
+		}
+	}
+}

@@ -1,0 +1,25 @@
+using System;
+using Zenranix.Modeler.MergeLib.ContentsAlgorithmNewStyle;
+
+namespace Zenranix.Modeler.VersionControl.Status
+{
+    static class ConflictResolutionActionExtension
+    {
+        /// <summary>
+        /// Mine maps to the left side and theirs to the right. MarkAsResolved and any other action
+        /// have no side and throw.
+        /// </summary>
+        public static DifferenceSource ToDifferenceSource(this ConflictResolutionAction action)
+        {
+            switch (action)
+            {
+                case ConflictResolutionAction.ResolveUsingMine:
+                    return DifferenceSource.Left;
+                case ConflictResolutionAction.ResolveUsingTheirs:
+                    return DifferenceSource.Right;
+                default:
+                    throw new InvalidOperationException($"Cannot convert action {action} to a DifferenceSource.");
+            }
+        }
+    }
+}

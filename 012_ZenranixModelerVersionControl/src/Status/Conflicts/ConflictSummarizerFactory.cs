@@ -1,0 +1,43 @@
+using Zenranix.Modeler.MergeLib;
+using Zenranix.Modeler.MergeLib.ContentsAlgorithmNewStyle;
+using Zenranix.Modeler.Storage.Mpr;
+using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Utility.CommandLine;
+
+namespace Zenranix.Modeler.VersionControl.Status.Conflicts;
+
+/// <summary>
+/// Builds the conflicts summarizer; the chosen kind depends on the options at the moment of the
+/// call.
+/// </summary>
+public interface IConflictSummarizerFactory
+{
+    IConflictsSummarizer Create();
+}
+
+[Service]
+public class ConflictSummarizerFactory : IConflictSummarizerFactory
+{
+    private readonly IOptionProvider optionProvider;
+    private readonly IMergeAlgorithm mergeAlgorithm;
+    private readonly IConflictedUnitsRetriever conflictedUnitsRetriever;
+
+    public ConflictSummarizerFactory(IOptionProvider optionProvider, IConflictedUnitsRetriever conflictedUnitsRetriever, IMergeAlgorithm mergeAlgorithm)
+    {
+        this.optionProvider = optionProvider;
+        this.conflictedUnitsRetriever = conflictedUnitsRetriever;
+        this.mergeAlgorithm = mergeAlgorithm;
+    }
+
+    public IConflictsSummarizer Create()
+    {
+        // The new-style summarizer is chosen only when the command-line option is present;
+        // otherwise the classic summarizer is used, and it never gets the merge algorithm.
+        if (optionProvider.Options.IsOptionSpecified<ShowNewStyleDifferencesOption>())
+        {
+            return new NewStyleConflictsSummarizer(mergeAlgorithm, conflictedUnitsRetriever);
+        }
+
+        return new ConflictsSummarizer(conflictedUnitsRetriever);
+    }
+}

@@ -1,0 +1,10 @@
+namespace Zenranix.Modeler.VersionControl.Status
+{
+	/// <summary>
+	/// Produces the status control used by the status panel.
+	/// </summary>
+	public interface IRevStatusControlFactory
+	{
+		IRevStatusControl Create();
+	}
+}

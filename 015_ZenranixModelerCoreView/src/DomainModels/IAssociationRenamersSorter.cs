@@ -1,0 +1,13 @@
+using System;
+using System.Collections.Generic;
+
+namespace Zenranix.Modeler.Core.View.DomainModels
+{
+    /// <summary>
+    /// Splits renamers into two groups using the names that already exist.
+    /// </summary>
+    public interface IAssociationRenamersSorter
+    {
+        ValueTuple<IEnumerable<AssociationRenamer>, IEnumerable<AssociationRenamer>> Sort(IEnumerable<AssociationRenamer> renamers, IEnumerable<string> existingNames);
+    }
+}

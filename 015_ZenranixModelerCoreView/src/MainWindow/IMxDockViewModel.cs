@@ -1,0 +1,20 @@
+using System.Windows.Input;
+
+namespace Zenranix.Modeler.Core.View.MainWindow
+{
+	/// <summary>
+	/// View model of the dock bar, with its title and the start, stop and publish commands.
+	/// </summary>
+	public interface IMxDockViewModel
+	{
+		string Title { get; }
+
+		ICommand StartCommand { get; }
+
+		ICommand StopCommand { get; }
+
+		ICommand PublishCommand { get; }
+
+		void Init();
+	}
+}

@@ -1,0 +1,7 @@
+namespace Zenranix.Modeler.Core.View.Menus
+{
+	internal interface IMainMenuFactory
+	{
+		MainMenu Create();
+	}
+}

@@ -1,0 +1,48 @@
+using System.Collections.Generic;
+using Eto.Forms;
+using Zenranix.Modeler.Controls.Menus;
+
+namespace Zenranix.Modeler.Core.View.Menus
+{
+    /// <summary>
+    /// A menu item that starts disabled and enables only while a project is open.
+    /// </summary>
+    public class ProjectEnabledMenuItemViewModel : MenuItemViewModel
+    {
+        public ProjectEnabledMenuItemViewModel(
+            IProjectManager projectManager,
+            TopLevelMenu menu,
+            int position,
+            string text,
+            System.Action action,
+            Keys shortcutKey = Keys.None)
+            : base(menu, position, text, action, false, shortcutKey)
+        {
+            OverwriteEnabledState(projectManager);
+        }
+
+        public ProjectEnabledMenuItemViewModel(
+            IProjectManager projectManager,
+            TopLevelMenu menu,
+            int position,
+            string text,
+            System.Action action,
+            IEnumerable<IMenuItemViewModel> childMenuItems,
+            Keys shortcutKey = Keys.None)
+            : base(menu, position, text, action, childMenuItems, false, shortcutKey)
+        {
+            OverwriteEnabledState(projectManager);
+        }
+
+        /// <summary>
+        /// Only open and close events change the state. An item created while a project is already
+        /// open stays disabled until the next open event. The handlers are never unsubscribed, so
+        /// the project manager keeps this item alive.
+        /// </summary>
+        private void OverwriteEnabledState(IProjectManager projectManager)
+        {
+            projectManager.ProjectOpened += (s, e) => IsEnabled = true;
+            projectManager.ProjectClosed += (s, e) => IsEnabled = false;
+        }
+    }
+}

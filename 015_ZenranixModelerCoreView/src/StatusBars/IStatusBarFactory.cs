@@ -1,0 +1,7 @@
+namespace Zenranix.Modeler.Core.View.StatusBars
+{
+	public interface IStatusBarFactory
+	{
+		StatusBar Create();
+	}
+}

@@ -1,0 +1,7 @@
+namespace Zenranix.Modeler.Core.View.ToolWindows
+{
+	internal interface ITreeConnectorFactory
+	{
+		TreeConnectorBase Create();
+	}
+}

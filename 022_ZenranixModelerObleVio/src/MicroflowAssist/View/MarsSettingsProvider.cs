@@ -1,0 +1,21 @@
+using Zenranix.Modeler.ObleVio.MicroflowAssist.MarsService;
+using Zenranix.Modeler.Utility;
+
+namespace Zenranix.Modeler.ObleVio.MicroflowAssist.View
+{
+	/// <summary>
+	/// Reads the assist service base address from configuration.
+	/// </summary>
+	[Service]
+	internal class MarsSettingsProvider : IMarsSettingsProvider
+	{
+		private readonly IConfigurationProvider configurationProvider;
+		
+		public MarsSettingsProvider(IConfigurationProvider configurationProvider)
+		{
+			this.configurationProvider = configurationProvider;
+		}
+
+		public string EndPoint => configurationProvider.GetSetting("ObleVioServiceBaseUrl");
+	}
+}

@@ -1,0 +1,19 @@
+using System.Threading.Tasks;
+
+namespace Zenranix.Modeler.UserManagement
+{
+	/// <summary>
+	/// Builds the contexts for authorize, retrieve and refresh requests.
+	/// </summary>
+	internal interface IContextCreator
+	{
+		Task<AuthorizeContext> CreateAuthorizeContextAsync();
+		Task<RetrieveContext> CreateRetrieveContextAsync();
+		RefreshContext CreateRefreshContext();
+		Task<RefreshContext> CreateRefreshContextAsync();
+		/// <summary>
+		/// Drops whatever the creator holds so the next context is built afresh.
+		/// </summary>
+		void Clear();
+	}
+}

@@ -1,0 +1,12 @@
+using Zenranix.Modeler.Microflows.Actions;
+
+namespace Zenranix.Modeler.ObleVio.MicroflowAssist.ActionRecommendations
+{
+    /// <summary>
+    /// Uses only the defaults of the base recommendation.
+    /// </summary>
+    public class CreateChangeActionRecommendation : MicroflowActionRecommendation<CreateChangeAction>
+    {
+        public override string Description => "Create object";
+    }
+}

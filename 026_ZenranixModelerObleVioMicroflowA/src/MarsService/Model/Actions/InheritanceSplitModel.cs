@@ -1,0 +1,14 @@
+using Zenranix.Modeler.ObleVio.MicroflowAssist.MarsService.Model.Extensions;
+using Zenranix.Modeler.Utility;
+
+namespace Zenranix.Modeler.ObleVio.MicroflowAssist.MarsService.Model.Actions
+{
+    /// <remarks>from MarsService.Model.Microflows.InheritanceSplitModel</remarks>
+    public class InheritanceSplitModel : MxObject<InheritanceSplitModel>
+    {
+        /// <summary>
+        /// Carries only its kind, so all such models compare equal and serialize alike.
+        /// </summary>
+        public override ActivityType ActivityType { get; } = ActivityType.InheritanceSplit;
+    }
+}

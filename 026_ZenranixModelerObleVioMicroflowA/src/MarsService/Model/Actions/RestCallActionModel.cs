@@ -1,0 +1,50 @@
+using Zenranix.Modeler.Integration;
+using Zenranix.Modeler.ObleVio.MicroflowAssist.MarsService.Model.Extensions;
+using Zenranix.Modeler.Utility;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Converters;
+
+namespace Zenranix.Modeler.ObleVio.MicroflowAssist.MarsService.Model.Actions
+{
+    /// <summary>
+    /// Describes a REST call step only by its mapped error handling.
+    /// </summary>
+    public class RestCallActionModel : MxObject<RestCallActionModel>
+    {
+        public override ActivityType ActivityType { get; } = ActivityType.RestCallAction;
+
+        /// <remarks>from MarsService.Model.Microflows.ErrorHandlingModel</remarks> 
+        [JsonConverter(typeof(StringEnumConverter))]
+        public MarsErrorHandlingType ErrorHandlingType { get; set; }
+
+        // Needed for deserialization
+        public RestCallActionModel()
+        {
+        }
+
+        public RestCallActionModel(MarsErrorHandlingType errorHandlingType)
+        {
+            ErrorHandlingType = errorHandlingType;
+        }
+
+        public override bool Equals(RestCallActionModel other) =>
+            other != null && (ReferenceEquals(this, other) || this.ActivityType == other.ActivityType && ErrorHandlingType == other.ErrorHandlingType);
+
+        /// <summary>
+        /// ActivityType is hashed as well, so this hash matches what Equals compares.
+        /// </summary>
+        public override int GetHashCode() =>
+            GetHashCode(new[] { (int)this.ActivityType, (int)ErrorHandlingType });
+
+        /// <summary>
+        /// Always succeeds, because there is no type to validate.
+        /// </summary>
+        public static Result<MxObject> Create(RestCallAction restCallAction)
+        {
+            var marsErrorHandlingType = MicroflowObjectsExtensions.GetMarsErrorHandlingType(restCallAction.ErrorHandlingType);
+
+            var model = new RestCallActionModel(marsErrorHandlingType);
+            return Result.Success<MxObject>(model);
+        }
+    }
+}

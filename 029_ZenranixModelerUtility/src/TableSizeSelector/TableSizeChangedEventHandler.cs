@@ -1,0 +1,9 @@
+namespace Zenranix.Modeler.Utility.TableSizeSelector
+{
+    /// <summary>
+    /// Represents a method that will handle the TableSizeChanged event.
+    /// </summary>
+    /// <param name="sender">The source object</param>
+    /// <param name="e">The event data</param>
+    public delegate void TableSizeChangedEventHandler(object sender, TableSizeEventArgs e);
+}

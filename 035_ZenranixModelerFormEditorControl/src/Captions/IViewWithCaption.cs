@@ -1,0 +1,10 @@
+namespace Zenranix.Modeler.FormEditorControls.Captions
+{
+    /// <summary>
+    /// A view that exposes an editable caption.
+    /// </summary>
+    public interface IViewWithCaption : IView
+    {
+        IEditableCaption Caption { get; }
+    }
+}

@@ -1,0 +1,13 @@
+namespace Zenranix.Modeler.FormEditorControls
+{
+    /// <summary>
+    /// Arrow-key direction used for moving between views.
+    /// </summary>
+    public enum Direction
+    {
+        Up,
+        Down,
+        Left,
+        Right
+    }
+}

@@ -1,0 +1,8 @@
+using Zenranix.Modeler.Integration;
+
+namespace Zenranix.Modeler.ObleVio.ActionRecommendations
+{
+    public class ExportActionRecommendation : MicroflowActionRecommendation<ExportAction>
+    {
+    }
+}

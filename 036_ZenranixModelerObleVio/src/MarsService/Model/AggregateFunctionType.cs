@@ -1,0 +1,11 @@
+namespace Zenranix.Modeler.ObleVio.MarsService.Model
+{
+    public enum AggregateFunctionType
+    {
+        Average,
+        Count,
+        Maximum,
+        Minimum,
+        Sum
+    }
+}

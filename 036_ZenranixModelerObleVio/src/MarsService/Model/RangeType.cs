@@ -1,0 +1,9 @@
+namespace Zenranix.Modeler.ObleVio.MarsService.Model
+{
+    public enum RangeType
+    {
+        All,
+        First,
+        Custom
+    }
+}

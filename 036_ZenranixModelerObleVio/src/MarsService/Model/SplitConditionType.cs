@@ -1,0 +1,8 @@
+namespace Zenranix.Modeler.ObleVio.MarsService.Model
+{
+    public enum SplitConditionType
+    {
+        Expression,
+        Rule
+    }
+}

@@ -1,0 +1,32 @@
+using Eto.Forms;
+using Zenranix.Modeler.Core.Gui.Images;
+using Zenranix.Modeler.Core.View.ToolWindows;
+using Zenranix.Modeler.Extension.Interactive.ToolWindow;
+
+namespace Zenranix.Modeler.Extension.Loader.ToolWindow
+{
+    public class ExtensionToolWindowViewModel : ToolWindowContentViewModelBase
+    {
+        public ExtensionToolWindowViewModel(ToolWindowViewModel viewModel)
+        {
+            // Any property change on the extension's view model refreshes both the title and the
+            // badge, whichever property changed.
+            viewModel.PropertyChanged += (_, __) =>
+            {
+                this.UpdateBadgeAndTitle(viewModel);
+            };
+        }
+
+        private void UpdateBadgeAndTitle(ToolWindowViewModel viewModel)
+        {
+            // ToolWindowViewModel may be null before registration, so the title is skipped then
+            // while the badge still updates.
+            if (this.ToolWindowViewModel != null)
+            {
+                this.ToolWindowViewModel.Title = viewModel.Title;
+            }
+            // Any priority other than None is shown with Attention severity.
+            this.UpdateBadge(viewModel.IsBadgeVisible, viewModel.BadgeValue, viewModel.BadgePriority == ToolWindowBadgePriority.None ? ToolWindowBadgeSeverity.None : ToolWindowBadgeSeverity.Attention);
+        }
+    }
+}

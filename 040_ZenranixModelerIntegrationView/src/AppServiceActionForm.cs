@@ -1,0 +1,57 @@
+using Zenranix.Common.Util;
+using Zenranix.Modeler.UIFramework;
+
+namespace Zenranix.Modeler.Integration.View
+{
+    /// <summary>
+    /// Dialog that shows one app service action's parameters, return type and documentation; none
+    /// of it can be edited here.
+    /// </summary>
+    internal class AppServiceActionForm : DefaultFormSpec
+    {
+        private readonly IAppServiceAction appServiceAction;
+
+        public AppServiceActionForm(IAppServiceAction appServiceAction)
+        {
+            this.appServiceAction = appServiceAction;
+        }
+
+        /// <summary>
+        /// The title is built from the action name with its camel case split into words.
+        /// </summary>
+        public override string Title => StringUtil.DeCamelCase(appServiceAction.Name, false);
+
+        public override void CollectControls(IGroup grp, IUIFrameworkForm uiForm)
+        {
+            GroupBoxSpec grpPublishInfo = grp.AddGroupBox("Action");
+            grpPublishInfo
+                .AddGrid("Parameters", () => appServiceAction.Parameters, InitGrid, 200)
+                .ShowLabel()
+                .Resizable();
+
+            grpPublishInfo
+                .AddTextBox("Return type")
+                .Get(() => appServiceAction.ReturnType.ToString());
+            grpPublishInfo
+                .AddCheckBox("Can be empty")
+                .Get(() => appServiceAction.ReturnTypeCanBeEmpty)
+                .Editable(false)
+                .IndentControlMargin();
+            // Documentation comes from the action's microflow, so Microflow must be set when the
+            // form opens.
+            grpPublishInfo.AddMultilineTextBox("Documentation", 3, false, true)
+                .Get(() => appServiceAction.Microflow.Documentation);
+        }
+
+        private void InitGrid(IGridConfig<AppServiceActionParameter> config)
+        {
+            config.AddTextColumn("Name", 25, p => p.Name);
+            config.AddCheckBoxColumn("Can be empty", 15, p => p.CanBeEmpty);
+            config.AddTextColumn("Type", 25, p => $"{p.Type}");
+            // Read-only cells are marked using the editable-cell mode.
+            config.ReadOnlyCellMarkMode = Controls.Grids.ReadOnlyCellMarkMode.EditableCell;
+        }
+
+        public override string HelpPageName => "consumed-app-services";
+    }
+}

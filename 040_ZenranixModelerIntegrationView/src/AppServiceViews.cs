@@ -1,0 +1,74 @@
+using System;
+using Zenranix.Modeler.Common;
+using Zenranix.Modeler.DockControls;
+using Zenranix.Modeler.Projects;
+using Zenranix.Modeler.Projects.ProjectExplorers;
+using Zenranix.Modeler.UIFramework;
+using Zenranix.Modeler.Utility;
+
+namespace Zenranix.Modeler.Integration.View
+{
+	public static class AppServiceViews
+	{
+		public static object ShowPublishedAppServiceEditor(ViewParameters viewParameters)
+		{
+			var publishedAppService = viewParameters.GetParameter<PublishedAppService>("PublishedAppService");
+			return new PublishedAppServiceEditor(publishedAppService);
+		}
+
+		public static object GetPublishedAppServiceCustomProperties(ViewParameters viewParameters)
+		{
+			var publishedAppService = viewParameters.GetParameter<PublishedAppService>("PublishedAppService");
+			return PropertiesControl.GetCustomTypeDescriptor(new PublishedAppServiceGridSpec(publishedAppService), publishedAppService);
+		}
+
+		public static object ShowCreateConsumedAppServiceForm(ViewParameters viewParameters)
+		{
+			var dialog = DIContainer.ServiceLocator.Resolve<ISelectAppServiceFormFactory>().Create();
+			if (!DialogUtils.ShowDialog(dialog))
+			{
+				return null;
+			}
+			if (dialog.AppServiceSource == AppServiceSource.FromAppStore)
+			{
+				return Tuple.Create(dialog.AppServiceSource, dialog.SelectedAppServiceId);
+			}
+			else if (dialog.AppServiceSource == AppServiceSource.FromFile)
+			{
+				return Tuple.Create(dialog.AppServiceSource, dialog.FilePath);
+			}
+			else if (dialog.AppServiceSource == AppServiceSource.FromUrl)
+			{
+				return Tuple.Create(dialog.AppServiceSource, dialog.AppUrl);
+			}
+			return null;
+		}
+
+		public static object CreateConsumedAppServiceNode(ViewParameters viewParameters)
+		{
+			var consumedAppService = viewParameters.GetParameter<ConsumedAppService>("ConsumedAppService");
+			var projectExplorerTreeInfo = viewParameters.GetParameter<ProjectExplorerTreeInfo>("ProjectExplorerTreeInfo");
+			return new ConsumedAppServiceNode(DIContainer.ServiceLocator.Resolve<IExplorerOperations>(), consumedAppService, projectExplorerTreeInfo);
+		}
+
+		public static object GetConsumedAppServiceProperties(ViewParameters viewParameters)
+		{
+			var consumedAppService = viewParameters.GetParameter<ConsumedAppService>("ConsumedAppService");
+			return PropertiesControl.GetCustomTypeDescriptor(new ConsumedAppServiceGridSpec(consumedAppService), consumedAppService);
+		}
+
+		public static object ShowConsumedAppServiceEditor(ViewParameters viewParameters)
+		{
+			var consumedAppService = viewParameters.GetParameter<ConsumedAppService>("ConsumedAppService");
+			return new ConsumedAppServiceEditor(consumedAppService);
+		}
+
+		public static object ShowAskNameDialog(ViewParameters viewParameters)
+		{
+			var consumedAppServiceType = DIContainer.ServiceLocator.Resolve<IConsumedAppServiceType>();
+			var folder = viewParameters.GetParameter<IFolder>("Folder");
+			var suggestedName = viewParameters.GetParameter<string>("SuggestedName");
+			return consumedAppServiceType.AskUserForName(folder, suggestedName);
+		}
+	}
+}

@@ -1,0 +1,24 @@
+using Eto.Drawing;
+using Zenranix.Modeler.DataHub.Catalog;
+using Zenranix.Modeler.Resources;
+using Zenranix.Modeler.Utility.Trees;
+
+namespace Zenranix.Modeler.Integration.View.DataHub
+{
+    /// <summary>
+    /// Base for catalog tree nodes. IsEnabled is fixed at construction, while Tooltip can be set
+    /// afterwards.
+    /// </summary>
+    public abstract class DataHubTreeNode : Node<EntitySourceInfo>
+    {
+        public bool IsEnabled { get; }
+
+        public string Tooltip { get; set; }
+
+        protected DataHubTreeNode(EntitySourceInfo entitySourceInfo, Image icon, string label, bool isEnabled, bool isDraggable)
+            : base(entitySourceInfo, label, icon: icon, isDraggable: isDraggable)
+        {
+            this.IsEnabled = isEnabled;
+        }
+    }
+}

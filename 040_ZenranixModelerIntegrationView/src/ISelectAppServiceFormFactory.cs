@@ -1,0 +1,9 @@
+using Zenranix.Modeler.Utility;
+
+namespace Zenranix.Modeler.Integration.View
+{
+	public interface ISelectAppServiceFormFactory
+	{
+		ISelectAppServiceForm Create();
+	}
+}

@@ -1,0 +1,7 @@
+namespace Zenranix.Modeler.Integration.View
+{
+	public interface IWebBrowserFactory
+	{
+		IWebBrowser Create();
+	}
+}

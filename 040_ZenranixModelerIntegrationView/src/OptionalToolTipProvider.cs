@@ -1,0 +1,26 @@
+using System.Collections.Generic;
+using System.Linq;
+using Aga.Controls.Tree;
+using Aga.Controls.Tree.NodeControls;
+
+namespace Zenranix.Modeler.Integration.View
+{
+    public class OptionalToolTipProvider : IToolTipProvider
+    {
+        /// <summary>
+        /// Shows the first reason optional cannot be set on a data member; empty when it can or the
+        /// node is of another kind.
+        /// </summary>
+        public string GetToolTip(TreeNodeAdv node, NodeControl nodeControl)
+        {
+            DataMemberNodeView dataMemberNodeView = node.Tag as DataMemberNodeView;
+            var errorReasons = new List<string>();
+            if (dataMemberNodeView != null && !dataMemberNodeView.Node.CanSetIsOptional(errorReasons))
+            {
+                return errorReasons.FirstOrDefault();
+            }
+
+            return string.Empty;
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using Zenranix.Modeler.Projects;
+
+namespace Zenranix.Modeler.DataBroker
+{
+    /// <summary>
+    /// Identifies a published Kafka document by its parent module and its name.
+    /// </summary>
+    [UIName("Published Kafka")]
+    public class PublishedKafkaServiceIdentifier : NamedDocumentIdentifier<PublishedKafkaServiceIdentifier, PublishedKafkaService>
+    {
+        public PublishedKafkaServiceIdentifier(ModuleIdentifier parentId, string name) : base(parentId, name)
+        {
+        }
+    }
+}

@@ -1,0 +1,39 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Zenranix.Modeler.Microflows;
+using Zenranix.Modeler.Microflows.Expansion;
+
+namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.Fixers.Microflow
+{
+    internal static class ActionActivityAssistExtensions
+    {
+        /// <summary>
+        /// Offsets the current middle point right by the other object's right edge plus half this
+        /// width plus a default flow length; it is added to the existing x, not set.
+        /// </summary>
+        public static void MoveToRightOf(this ActionActivity activity, IMicroflowObject other)
+        {
+            var defaultFlowLength = ExpansionExtensions.FLOW_DEFAULT_LENGTH;
+            var xCoordinate = (int)Math.Round((double)other.GetRectangle().Right + activity.Size.Width / 2 + defaultFlowLength);
+            var middlePoint = activity.GetMiddlePoint();
+            middlePoint.Offset(new System.Drawing.Point(xCoordinate, 0));
+            activity.SetMiddlePoint(middlePoint);
+        }
+
+        /// <summary>
+        /// A fresh visited set is passed on each call so earlier searches don't stop this one.
+        /// </summary>
+        public static bool IsNotFollowedByCallAction(this ActionActivity activity) =>
+            !activity.IsFollowedByCallAction(new HashSet<Guid>());
+
+        public static bool IsNotFollowingDecision(this ActionActivity activity) =>
+            !activity.IsFollowingDecision(new HashSet<Guid>());
+
+        /// <summary>
+        /// At most one flow in and one out; zero counts as linear.
+        /// </summary>
+        public static bool HasLinearSequenceFlow(this ActionActivity activity)
+            => activity.GetIncomingSequenceFlows().Count < 2 && activity.GetOutgoingSequenceFlows().Count < 2;
+    }
+}

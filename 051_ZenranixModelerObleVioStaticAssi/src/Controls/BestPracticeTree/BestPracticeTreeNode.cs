@@ -1,0 +1,17 @@
+namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.View.Controls.BestPracticeTree
+{
+    using Zenranix.Modeler.Utility.Trees;
+
+    /// <summary>
+    /// Tree node wrapping one row model.
+    /// </summary>
+    public class BestPracticeTreeNode : Node<BestPracticeTreeItemModel>
+    {
+        public BestPracticeTreeNode(BestPracticeTreeItemModel model)
+            : base(model, model.Label, null)
+        {
+            // Nodes start expanded, so group rows show their children when first displayed.
+            this.InitiallyExpanded = true;
+        }
+    }
+}

@@ -1,0 +1,22 @@
+using Zenranix.DatabaseConnector.Services;
+using Zenranix.DatabaseConnector.Services.StudioProServices;
+
+namespace Zenranix.DatabaseConnector.Extension.Utilities
+{
+    public class UriUtils
+    {
+        public static string GetStudioProLanguage() => ConfigurationService.Configuration.CurrentLanguage.Name;
+
+        public static string GetReactWebUri(string routePath)
+        {
+            // When the base URL is null, the result is a relative path starting with "web-react".
+            return DravoVio.GetInstance.WebServerBaseUrl?.ToString() + "web-react" + routePath;
+        }
+
+        [System.Obsolete("This method is marked for removal when all web UI is moved to React.")]
+        public static string GetOldWebUri(string aWebFile)
+        {
+            return DravoVio.GetInstance.WebServerBaseUrl?.ToString() + aWebFile;
+        }
+    }
+}

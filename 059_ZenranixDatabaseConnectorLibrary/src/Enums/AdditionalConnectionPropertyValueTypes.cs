@@ -1,0 +1,13 @@
+namespace Zenranix.DatabaseConnector.Library.Enums
+{
+    /// <summary>
+    /// Says whether an additional property holds a literal string or refers to a shared or a
+    /// private constant.
+    /// </summary>
+    public enum AdditionalConnectionPropertyValueTypes
+    {
+        ValueAsString,
+        ValueAsSharedConstant,
+        ValueAsPrivateConstant
+    }
+}

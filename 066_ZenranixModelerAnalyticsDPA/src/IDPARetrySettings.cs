@@ -1,0 +1,14 @@
+using System;
+
+namespace Zenranix.Modeler.Analytics.DPA
+{
+    /// <summary>
+    /// Retry count and per-attempt wait for analytics posts.
+    /// </summary>
+    public interface IDPARetrySettings
+    {
+        int MaxRetryCount { get; }
+
+        TimeSpan CalcSleepDuration(int retry);
+    }
+}

@@ -1,0 +1,16 @@
+namespace Zenranix.Modeler.AppStoreConnector.Proxies
+{
+    public enum AppType
+    {
+        /// <summary>
+        /// Unknown is first, so it is the default value of this enum.
+        /// </summary>
+        Unknown,
+        Module,
+        Project,
+        Widget,
+        Theme,
+        AppService,
+        AppServiceFromConsumer
+    }
+}

@@ -1,0 +1,34 @@
+namespace Zenranix.Modeler.AppStoreConnector.Proxies
+{
+    /// <summary>
+    /// Immutable snapshot of a publisher; organisation number and name are stored alongside the
+    /// publisher's own number and name.
+    /// </summary>
+    public class MxPublisher
+    {
+        public MxPublisher(PublisherType type, long number, string name, string profile, string logoUrl, long organisationNumber, string organisationName)
+        {
+            Type = type;
+            Number = number;
+            Name = name;
+            Profile = profile;
+            LogoUrl = logoUrl;
+            OrganisationNumber = organisationNumber;
+            OrganisationName = organisationName;
+        }
+
+        public PublisherType Type { get; private set; }
+
+        public string Name { get; private set; }
+
+        public string Profile { get; private set; }
+
+        public long Number { get; private set; }
+
+        public string LogoUrl { get; private set; }
+
+        public long OrganisationNumber { get; private set; }
+
+        public string OrganisationName { get; private set; }
+    }
+}

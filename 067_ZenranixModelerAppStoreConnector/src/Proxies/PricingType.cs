@@ -1,0 +1,10 @@
+namespace Zenranix.Modeler.AppStoreConnector.Proxies
+{
+    public enum PricingType
+    { 
+        /// <summary>
+        /// Ask covers apps whose price is given on request.
+        /// </summary>
+        Free, Paid, Ask,
+    }
+}

@@ -1,0 +1,20 @@
+using System.Diagnostics.CodeAnalysis;
+using Eto.Forms;
+using Zenranix.Modeler.Utility;
+
+namespace Zenranix.Modeler.Controls.Tree
+{
+	public static class TreeGridItemExtensions
+	{
+		/// <summary>
+		/// Returns null when the item is null, is not a TreeGridItem, or its Tag is not an INode of
+		/// TElement.
+		/// </summary>
+		[CanBeNull]
+		[SuppressMessage("ReSharper", "CanBeNull")]
+		public static INode<TElement> GetNode<TElement>([CanBeNull] this ITreeGridItem item) where TElement : class
+		{
+			return (item as TreeGridItem)?.Tag as INode<TElement>;
+		}
+	}
+}

@@ -1,0 +1,30 @@
+using System.Text.Json;
+
+namespace Zenranix.Modeler.Controls.WebBrowser
+{
+	public partial class WebBrowser
+	{
+		public interface IWebBrowserHandler : Eto.Forms.Control.IHandler
+		{
+			bool SuspendEnabled { get; set; }
+			string Address { get; set; }
+			bool AllowReload { get; set; }
+			void Reload(bool ignoreCache);
+			bool AllowDevTools { get; set; }
+			void ShowDevTools();
+			bool IsPinchZoomEnabled { get; set; }
+			/// <summary>
+			/// Implementations serialize data with the options passed in; null options are allowed
+			/// by the caller.
+			/// </summary>
+			void PostMessage(string message, object? data, string channelID, JsonSerializerOptions options);
+			void ZoomTo(double zoomFactor);
+
+			/// <summary>
+			/// Called when a message cannot be delivered, with a short title and a longer
+			/// explanation.
+			/// </summary>
+			void ReportError(string errorTitle, string errorDetails);
+		}
+	}
+}

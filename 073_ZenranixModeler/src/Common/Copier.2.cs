@@ -1,0 +1,17 @@
+using Zenranix.Modeler.Storage;
+using Zenranix.Modeler.Utility;
+
+namespace Zenranix.Modeler.Common
+{
+    [Service]
+    class Copier : ICopier
+    {
+        /// <summary>
+        /// Delegates to Replicator. The copy is placed into dstContainer.
+        /// </summary>
+        public T MakeCopy<T>(T src, IStorageObject dstContainer) where T : IStorageObject, IUndoManagerProvider
+        {
+            return Replicator.MakeCopy(src, dstContainer);
+        }
+    }
+}

@@ -1,0 +1,51 @@
+using System;
+using Zenranix.Common;
+using Zenranix.Modeler.DomainModels.Paths;
+
+namespace Zenranix.Modeler.Common
+{
+	/// <summary>
+	/// Handed to one provider during collection; all instances feed the same Usages.
+	/// </summary>
+	public class UsagesInfo
+	{
+		private readonly Usages usages;
+
+		public Boolean SkipChildren { get; set; }
+
+		public UsagesInfo(Usages usages)
+		{
+			this.usages = usages;
+		}
+
+		public Usage AddUsage([NotNull] IDocumentObject origin, IIdentifier identifier, String propertyName = "")
+		{
+			return AddUsage(origin, identifier, () => propertyName);
+		}
+
+		public Usage AddUsage([NotNull] IDocumentObject origin, IIdentifier identifier, [NotNull] Func<String> getPropertyName)
+		{
+			Validate.ArgumentNotNull(origin, "origin");
+			Validate.ArgumentNotNull(getPropertyName, "getPropertyName");
+			var usage = new Usage(origin, identifier, getPropertyName);
+			// A usage with a null identifier is returned for chaining but never stored.
+			if (identifier != null)
+			{
+				usages.AddUsage(usage);
+			}
+			return usage;
+		}
+
+		public Usage AddUsage([NotNull] IDocumentObject origin, IPath path, String propertyName = "")
+		{
+			Validate.ArgumentNotNull(origin, "origin");
+			var usage = new Usage(origin, path, () => propertyName);
+			// A null path likewise yields an unstored usage.
+			if (path != null)
+			{
+				usages.AddUsage(usage);
+			}
+			return usage;
+		}
+	}
+}

@@ -1,0 +1,18 @@
+using Zenranix.Modeler.Common;
+using Zenranix.Modeler.DataStorage.DataSets;
+using Zenranix.Modeler.Projects;
+using Zenranix.Modeler.Utility;
+
+namespace Zenranix.Modeler.DataStorage.DataSets
+{
+    /// <summary>
+    /// Identifies a data set by its owning module and its name.
+    /// </summary>
+    [UINameAttribute("Data set")]
+    public class DataSetIdentifier : NamedDocumentIdentifier<DataSetIdentifier, IDataSet>
+    {
+        public DataSetIdentifier(ModuleIdentifier moduleIdentifier, string dataSetName) : base(moduleIdentifier, dataSetName)
+        {
+        }
+    }
+}

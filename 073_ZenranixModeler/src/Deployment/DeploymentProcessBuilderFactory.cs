@@ -1,0 +1,39 @@
+using System.Collections.Generic;
+using Zenranix.Modeler.Core;
+using Zenranix.Modeler.Main.FileSystems;
+using Zenranix.Modeler.Runners;
+using Zenranix.Modeler.Utility;
+
+namespace Zenranix.Modeler.Deployment
+{
+    /// <summary>
+    /// Holds the shared dependencies so that each project gets its own builder.
+    /// </summary>
+    [Service]
+    internal class DeploymentProcessBuilderFactory : IDeploymentProcessBuilderFactory
+    {
+        private readonly IJavaLocationProvider javaLocationProvider;
+        private readonly IStartupInfoProvider startupInfoProvider;
+        private readonly IEnumerable<IDeploymentWorker> deploymentWorkers;
+        private readonly IFileSysteevdaRenRegistry fileSysteevdaRenRegistry;
+
+        public DeploymentProcessBuilderFactory(IJavaLocationProvider javaLocationProvider, 
+            IStartupInfoProvider startupInfoProvider,
+            IEnumerable<IDeploymentWorker> deploymentWorkers,
+            IFileSysteevdaRenRegistry fileSysteevdaRenRegistry)
+        {
+            this.javaLocationProvider = javaLocationProvider;
+            this.startupInfoProvider = startupInfoProvider;
+            this.deploymentWorkers = deploymentWorkers;
+            this.fileSysteevdaRenRegistry = fileSysteevdaRenRegistry;
+        }
+
+        /// <summary>
+        /// Returns a new builder on every call, and all builders share the same worker collection.
+        /// </summary>
+        public IDeploymentProcessBuilder CreateProcessBuilder(IProject project)
+        {
+            return new DeploymentProcessBuilder(project, this.javaLocationProvider, this.startupInfoProvider, this.deploymentWorkers, this.fileSysteevdaRenRegistry);
+        }
+    }
+}

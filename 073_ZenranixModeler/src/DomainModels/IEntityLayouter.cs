@@ -1,0 +1,23 @@
+using System.Collections.Generic;
+using Zenranix.Modeler.Core.Diagram;
+using Zenranix.Modeler.Microflows;
+using Zenranix.Modeler.Resources;
+using Zenranix.Modeler.Shapes;
+using Zenranix.Modeler.Utility;
+
+namespace Zenranix.Modeler.DomainModels
+{
+    /// <summary>
+    /// EntityWidth and CalculateEstimatedHeight give the size of each entity that Layout works
+    /// with.
+    /// </summary>
+    public interface IEntityLayouter
+    {
+        /// <summary>
+        /// roots are passed separately from entitiesToLayout.
+        /// </summary>
+        void Layout(IDomainModel domainModel, IEnumerable<IEntity> entitiesToLayout, IEnumerable<IEntity> roots);
+        int CalculateEstimatedHeight(IEntity entity);
+        int EntityWidth { get; }
+    }
+}

@@ -1,0 +1,19 @@
+namespace Zenranix.Modeler.DomainModels.Paths
+{
+	using Zenranix.Common;
+	using Zenranix.Modeler.Utility;
+	using Utility.Trees;
+
+	/// <summary>
+	/// Interface IOldAttributePathContextProvider
+	/// </summary>
+	public interface IOldAttributePathContextProvider : Zenranix.Modeler.Projects.IHasContext
+	{
+		/// <summary>
+		/// Gets the attribute paths node.
+		/// </summary>
+		/// <param name="targetPath">The target path.</param>
+		/// <returns>Node.</returns>
+		Result<Node> GetAttributePathsNode(AttributePath targetPath);
+	}
+}

@@ -1,0 +1,17 @@
+using Zenranix.Common;
+using Zenranix.Modeler.Common;
+using Zenranix.Modeler.Internationalization;
+using Zenranix.Modeler.Texts;
+using Textmaker = Zenranix.Utils.Textmaker;
+
+namespace Zenranix.Modeler.Main
+{
+    /// <summary>
+    /// StructureMode is the default value 0 and is marked UsedImplicitly.
+    /// </summary>
+    public enum PageEditorMode
+    {
+        [LocalizableDescription("Structure mode")] [UsedImplicitly] StructureMode,
+        [LocalizableDescription("Design mode")] DesignMode
+    }
+}

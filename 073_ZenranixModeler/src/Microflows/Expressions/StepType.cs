@@ -1,0 +1,14 @@
+using System;
+using Antlr.Runtime;
+using Zenranix.Modeler.Microflows.Expressions.Antlr;
+using Zenranix.Modeler.Utility.TextEditor;
+
+namespace Zenranix.Modeler.Microflows.Expressions
+{
+	/// <summary>
+	/// Attribute is listed first, so it is the default value of a StepType.
+	/// </summary>
+	enum StepType {
+		Attribute, Association
+	}
+}

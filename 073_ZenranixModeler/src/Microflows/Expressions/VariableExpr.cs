@@ -1,0 +1,126 @@
+using System.Collections.Generic;
+using Antlr.Runtime;
+using Zenranix.Common;
+using Zenranix.Modeler.Common;
+using Zenranix.Modeler.DomainModels;
+using Zenranix.Modeler.Enumerations;
+using Zenranix.Modeler.Projects;
+using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Utility.TextEditor;
+
+namespace Zenranix.Modeler.Microflows.Expressions
+{
+	/// <summary>
+	/// A $variable reference with an optional member path, which also serves as the path context
+	/// for its first step.
+	/// </summary>
+	public class VariableExpr : Expr, IPathStepContext
+	{
+		private readonly IToken variableToken;
+		private Variable cachedVariable;
+
+		internal VariableExpr(IToken variableToken)
+		{
+			this.variableToken = variableToken;
+		}
+
+		[PublicAPI]
+		public string VariableName => variableToken.Text.Substring(1);
+
+		[PublicAPI]
+		public PathStep Member { get; internal set; }
+
+		public override IEnumerable<Expr> GetChildren()
+		{
+			yield break;
+		}
+
+		internal override void Postprocess(IMicroflowExpressionContext context)
+		{
+			// Check relies on this cached lookup, so Postprocess must run before Check or every
+			// variable is reported unknown.
+			cachedVariable = MicroflowExpressionContextUtil.FindVariable(context, VariableName);
+			// Apply handles the case where no variable was found.
+			DataType dataType = cachedVariable.Apply(v => v.DataType);
+			if (dataType.IsObject)
+			{
+				// The member path is only post-processed against an object's entity.
+				Member?.Postprocess(context.GetProject().Resolve<IEntity>(dataType.EntityId));
+			}
+		}
+
+		public IEntity GetContextEntity(IMicroflowExpressionContext context)
+		{
+			// This looks the variable up fresh, so it works without Postprocess having run.
+			Variable variable = MicroflowExpressionContextUtil.FindVariable(context, VariableName);
+			if (variable == null || !variable.DataType.IsObject)
+			{
+				return null;
+			}
+			return variable.DataType.EntityId.Resolve<IEntity>(context);
+		}
+
+		internal override void CollectIdentifiers(List<Identifier> identifiers)
+		{
+			Member?.CollectIdentifiers(identifiers);
+		}
+
+		public override DataType Check(IMicroflowExpressionContext context, ErrorCollection errors)
+		{
+			// A null cache means the lookup failed, most likely because the variable is out of
+			// scope.
+			if (!(cachedVariable != null))
+			{
+				errors.LegacyAddError("Unknown variable '" + VariableName + "'. Perhaps the variable is not in scope.", Range);
+				return DataType.Unknown;
+			}
+			DataType variableType = cachedVariable.DataType;
+			if (variableType.IsUnknown)
+			{
+				return variableType;
+			}
+			// A member on a non-object variable is an error, for example $Count/Name.
+			if (Member != null && !variableType.IsObject)
+			{
+				errors.LegacyAddError("Variable '" + VariableName + "' has no members as it is not of type Object.", Range);
+				return DataType.Unknown;
+			}
+			if ((variableType.IsObject))
+			{
+				IEntity entity = variableType.EntityId.Resolve<IEntity>(context);
+				if (entity == null)
+				{
+					errors.LegacyAddError($"Unknown entity '{variableType.EntityId}'.", Range);
+					return DataType.Unknown;
+				}
+				// With a member, the expression type is the path's type rather than the variable's
+				// own type.
+				if (Member != null)
+				{
+					DataType expressionType = Member.Check(context, entity, errors);
+					return expressionType;
+				}
+			}
+			else if (variableType.IsList)
+			{
+				// List variables only check that their entity still exists.
+				if (context.GetProject().Resolve<IEntity>(variableType.EntityId) == null)
+				{
+					errors.LegacyAddError($"Unknown entity '{variableType.EntityId}'.", Range);
+					return DataType.Unknown;
+				}
+			}
+			else if (variableType.IsEnumeration && context.GetProject().Resolve<IEnumeration>(variableType.EnumerationId) == null)
+			{
+				errors.LegacyAddError($"Unknown enumeration '{variableType.EnumerationId}'.", Range);
+				return DataType.Unknown;
+			}
+			return variableType;
+		}
+
+		public override string ToString()
+		{
+			return "$" + VariableName + (Member != null ? "/" + Member : "");
+		}
+	}
+}

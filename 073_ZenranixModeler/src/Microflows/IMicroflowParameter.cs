@@ -1,0 +1,18 @@
+using Zenranix.Modeler.Common;
+using Zenranix.Modeler.DomainModels;
+using Zenranix.Modeler.Projects;
+using Zenranix.Modeler.Storage;
+using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Core;
+
+namespace Zenranix.Modeler.Microflows
+{
+	/// <summary>
+	/// UIName sets "Parameter" as the name shown for this interface.
+	/// </summary>
+	[UIName("Parameter")]
+	public interface IMicroflowParameter : IMicroflowObject
+	{
+		DataType Type { get; }
+	}
+}

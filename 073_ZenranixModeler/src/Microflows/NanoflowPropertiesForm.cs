@@ -1,0 +1,64 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using Zenranix.Modeler.Common;
+using Zenranix.Modeler.Security;
+using Zenranix.Modeler.UIFramework;
+using Zenranix.Modeler.Utility;
+
+namespace Zenranix.Modeler.Microflows
+{
+	class NanoflowPropertiesForm : DefaultFormSpec
+	{
+		private readonly Nanoflow nanoflow;
+
+		public NanoflowPropertiesForm(Nanoflow nanoflow)
+		{
+			this.nanoflow = nanoflow;
+		}
+
+		public override string Title => "Nanoflow Properties";
+
+		public override void CollectControls(IGroup grp, IUIFrameworkForm uiForm)
+		{
+			var outputGrp = grp.AddGroupBox("Output");
+			outputGrp.AddFormControl("Return type", new DataTypeEditController(nanoflow.GetFolderBase(), nanoflow.GetAllowedReturnTypes())).Get(() => nanoflow.ReturnType).Set(v => nanoflow.ReturnType = v);
+
+			var securityGrp = grp.AddGroupBox("Security");
+			// Roles are wrapped in ModuleRoleList so the selector shows them joined by commas.
+			securityGrp.AddSelector("Allowed roles", SelectModuleRoles, null).Get(() => new ModuleRoleList(nanoflow.AllowedRoleIds)).Set(v => nanoflow.SetAllowedRoles(v.ModuleRoles));
+		}
+
+		SelectorResult<ModuleRoleList> SelectModuleRoles(ModuleRoleList selection)
+		{
+			// Roles become read-only in the dialog when the module is not editable.
+			using (var form = new ModuleRoleSelectorForm(nanoflow.GetModule(), nanoflow.AllowedRoleIds, nanoflow.GetModule().IsEditable))
+			{
+				return form.ShowDialog() == DialogResult.OK ? SelectorResult.New(new ModuleRoleList(form.Selection)) : SelectorResult.Cancel<ModuleRoleList>();
+			}
+		}
+
+		public override bool OnOKPressed()
+		{
+			// Switching to a void return type drops existing return values before the base saves.
+			if (nanoflow.ReturnType.IsVoid)
+				nanoflow.ClearReturnValues();
+			return base.OnOKPressed();
+		}
+
+		class ModuleRoleList
+		{
+			public ModuleRoleList(IEnumerable<ModuleRoleIdentifier> moduleRoles)
+			{
+				ModuleRoles = moduleRoles;
+			}
+
+			public IEnumerable<ModuleRoleIdentifier> ModuleRoles { get; }
+
+			public override string ToString()
+			{
+				return string.Join(", ", ModuleRoles);
+			}
+		}
+	}
+}

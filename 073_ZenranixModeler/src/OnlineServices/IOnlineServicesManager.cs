@@ -1,0 +1,20 @@
+using Zenranix.Common;
+using Zenranix.Modeler.Core;
+using Zenranix.Modeler.UI;
+using Zenranix.Modeler.Utility.NewTasks;
+using Zenranix.Modeler.VersionControl.Api;
+using Zenranix.Modeler.VersionControl.Websettings;
+
+namespace Zenranix.Modeler.OnlineServices
+{
+    /// <summary>
+    /// Both IsVersionControlled overloads require non-null input. IsSprintrProject has no such
+    /// mark.
+    /// </summary>
+    public interface IOnlineServicesManager
+    {
+        bool IsVersionControlled([NotNull]Core.IProject project);
+        bool IsVersionControlled([NotNull]string path);
+        bool IsSprintrProject(IProject project);
+    }
+}

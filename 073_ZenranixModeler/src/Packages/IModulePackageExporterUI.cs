@@ -1,0 +1,12 @@
+using Zenranix.Modeler.Core;
+
+namespace Zenranix.Modeler.Packages
+{
+    public interface IModulePackageExporterUI
+    {
+        /// <summary>
+        /// Asks the user which files to include; the title is used for the save dialog.
+        /// </summary>
+        void AskAndExportFiles(IModule module, string saveDialogTitle);
+    }
+}

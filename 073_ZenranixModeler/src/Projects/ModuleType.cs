@@ -1,0 +1,39 @@
+namespace Zenranix.Modeler.Projects;
+
+public enum ModuleType
+{
+    Source,
+    System,
+    Protected,
+}
+
+public enum ModuleExportLevel
+{
+    Source,
+    Protected
+}
+
+public enum ExportLevel
+{
+    Hidden,
+    [System.ComponentModel.Description("Usable")]
+    API
+}
+
+public enum ProtectedModuleType
+{
+    AddOn,
+    Solution
+}
+
+/// <summary>
+/// Each value is a distinct bit, so filters combine; All covers all three.
+/// </summary>
+[System.Flags]
+public enum ModuleTypeFilter
+{
+    System = 1,
+    Source = 2,
+    Protected = 4,
+    All = System | Source | Protected,
+}

@@ -1,0 +1,468 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using Eto.Drawing;
+using Zenranix.Common;
+using Zenranix.Common.Util;
+using Zenranix.Modeler.AppStoreConnector;
+using Zenranix.Modeler.Common;
+using Zenranix.Modeler.Common.GUI;
+using Zenranix.Modeler.Controls.Menus;
+using Zenranix.Modeler.Core;
+using Zenranix.Modeler.Documentation;
+using Zenranix.Modeler.Main;
+using Zenranix.Modeler.Operations;
+using Zenranix.Modeler.OnlineServices;
+using Zenranix.Modeler.Packages;
+using Zenranix.Modeler.Storage;
+using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Utility.Progress;
+using Zenranix.Modeler.Utility.Trees;
+using Zenranix.Modeler.VersionControl;
+using Zenranix.Modeler.VersionControl.Status;
+
+namespace Zenranix.Modeler.Projects.ProjectExplorers
+{
+    /// <summary>
+    /// Tree operations behind the project explorer; most methods forward to a single injected
+    /// service, while moves, duplicates, deletes and folder additions are coordinated here.
+    /// </summary>
+    [Service]
+    internal class ExplorerOperations : IExplorerOperations
+    {
+        private readonly IDocumentPackageExporter documentPackageExporter;
+        private readonly IStorageUI storageUI;
+        private readonly IDocumentPackageImporterUI documentPackageImporterUI;
+        private readonly IModuleHandler moduleHandler;
+        private readonly IModulePackageImporter modulePackageImporter;
+        private readonly IProjectPackageExporterUI projectPackageExporterUI;
+        private readonly IDocumentationExporter documentationExporter;
+        private readonly IModulePackageExporterUI modulePackageExporter;
+        private readonly IRevUtil revUtil;
+        private readonly IUpdaterFactory updaterFactory;
+        private readonly IIconManager iconManager;
+        private readonly IOverviewPagesGenerator overviewPagesGenerator;
+        private readonly IEnumerable<IExportModuleMenuItemProvider> exportModuleMenuItemProviders;
+        private readonly IBackgroundCheckerUI backgroundCheckerUI;
+        private readonly IStatusCacheManager statusCacheManager;
+        private readonly IOnlineServicesManager onlineServicesManager;
+        private readonly IDialogs dialogs;
+        private readonly ICopyPaster copyPaster;
+        private readonly ISafeDocumentRenamer safeDocumentRenamer;
+        private readonly IFileContentDuplicator fileContentDuplicator;
+        private readonly IProjectManager projectManager;
+
+        public IProjectExplorerManager ProjectExplorerManager { get; }
+
+        public IUsageFinder UsageFinder { get; }
+
+        public ExplorerOperations(
+            IDocumentPackageExporter documentPackageExporter,
+            IStorageUI storageUI,
+            IDocumentPackageImporterUI documentPackageImporterUI,
+            IModuleHandler moduleHandler,
+            IModulePackageImporter modulePackageImporter,
+            IProjectPackageExporterUI projectPackageExporterUI,
+            IDocumentationExporter documentationExporter,
+            IModulePackageExporterUI modulePackageExporter,
+            IRevUtil revUtil,
+            IUpdaterFactory updaterFactory,
+            IIconManager iconManager,
+            IOverviewPagesGenerator overviewPagesGenerator,
+            IEnumerable<IExportModuleMenuItemProvider> exportModuleMenuItemProviders,
+            IBackgroundCheckerUI backgroundCheckerUI,
+            IStatusCacheManager statusCacheManager,
+            IOnlineServicesManager onlineServicesManager,
+            IProjectExplorerManager projectExplorerManager,
+            ICopyPaster copyPaster,
+            IDialogs dialogs,
+            ISafeDocumentRenamer safeDocumentRenamer,
+            IFileContentDuplicator fileContentDuplicator,
+            IProjectManager projectManager,
+            IUsageFinder usageFinder)
+        {
+            this.documentPackageExporter = documentPackageExporter;
+            this.storageUI = storageUI;
+            this.documentPackageImporterUI = documentPackageImporterUI;
+            this.moduleHandler = moduleHandler;
+            this.modulePackageImporter = modulePackageImporter;
+            this.projectPackageExporterUI = projectPackageExporterUI;
+            this.documentationExporter = documentationExporter;
+            this.modulePackageExporter = modulePackageExporter;
+            this.revUtil = revUtil;
+            this.updaterFactory = updaterFactory;
+            this.iconManager = iconManager;
+            this.overviewPagesGenerator = overviewPagesGenerator;
+            this.exportModuleMenuItemProviders = exportModuleMenuItemProviders;
+            this.backgroundCheckerUI = backgroundCheckerUI;
+            this.statusCacheManager = statusCacheManager;
+            this.onlineServicesManager = onlineServicesManager;
+            ProjectExplorerManager = projectExplorerManager;
+            this.copyPaster = copyPaster;
+            this.dialogs = dialogs;
+            this.safeDocumentRenamer = safeDocumentRenamer;
+            this.fileContentDuplicator = fileContentDuplicator;
+            this.projectManager = projectManager;
+            UsageFinder = usageFinder;
+
+            // Subscribed for the lifetime of this service so a newly added folder or document can
+            // be selected once the tree has been rebuilt.
+            projectManager.AfterProjectStructureChanged += OnAfterProjectStructureChanged;
+        }
+
+        /// <summary>
+        /// Each document is moved on its own, so a failed check on one leaves the others in the
+        /// list still moved.
+        /// </summary>
+        public void MoveDocuments(IEnumerable<INamedDocument> documents, IFolder targetFolder)
+        {
+            foreach (var document in documents)
+            {
+                MoveDocument(document, targetFolder);
+            }
+        }
+
+        /// <summary>
+        /// Moves one document into the target folder, renaming it only when it crosses into another
+        /// module.
+        /// </summary>
+        public void MoveDocument(INamedDocument document, IFolder targetFolder)
+        {
+            var renames = new List<IdentifierRename>();
+            // Inside one module the name is kept; across modules it is made unique in the target
+            // module, since two documents of the same type there could otherwise share an
+            // identifier.
+            string newName = document.GetModule() != targetFolder.GetModule() ?
+                                 targetFolder.GetModule().GetUniqueDocumentName(document.DocumentType, document.Name) : document.Name;
+            var newIdentifier = document.DocumentType.CreateIdentifier(targetFolder.GetModule(), newName);
+            renames.Add(new IdentifierRename(document.Identifier, newIdentifier));
+            // The file move is checked and done before any identifier rewrite; if it is refused,
+            // nothing in the project is changed.
+            if (!document.MoveFile(ActionMode.CheckAndDo, targetFolder.GetModule(), document.Name)) { return; }
+            // References are rewritten from the old identifier to the new one, and the container
+            // swap runs inside the same rename without an undo step.
+            new Renamer(targetFolder.GetProject(), null).RenameWithoutUndo(renames, delegate
+                {
+                    // The document must leave its old container before it is renamed and added, so
+                    // it is never listed in two folders at once.
+                    document.Container.RemoveDocument(document);
+                    document.UnsafeRename(newName);
+                    targetFolder.AddDocument(document, true, false, true);
+                }, null, true);
+        }
+
+        public void DuplicateDocuments(IEnumerable<INamedDocument> originalDocuments, IFolder target)
+        {
+            foreach (var original in originalDocuments)
+            {
+                DuplicateDocument(original, target);
+            }
+        }
+
+        public void DuplicateDocumentAndOpen(INamedDocument original, IFolder target)
+        {
+            DocumentUtil.Edit(DuplicateDocument(original, target), default(FocusInfo), false);
+        }
+
+        /// <summary>
+        /// Copies a document into the target folder and returns the copy so the caller can open it.
+        /// </summary>
+        public INamedDocument DuplicateDocument(INamedDocument original, IFolder target)
+        {
+            // The identifier is taken before copying because the rename below rewrites references
+            // from the original to the duplicate.
+            Identifier originalID = original.Identifier;
+            INamedDocument duplicate = (INamedDocument)Replicator.MakeCopy(original, target);
+            safeDocumentRenamer.Rename(duplicate, originalID, duplicate.Name);
+            // Runs after the rename so the duplicate's files follow its final name.
+            fileContentDuplicator.UpdateFileSystemForDuplicate(original, duplicate);
+            target.AddDocument(duplicate, true, true, true);
+            return duplicate;
+        }
+
+        public void ExportDocument(INamedDocument document)
+        {
+            documentPackageExporter.Export(document);
+        }
+
+        public void ToggleExclusions(IEnumerable<INamedDocument> documents)
+        {
+            foreach (var document in documents)
+            {
+                var project = document.GetProject();
+                // Each document is flipped in a separate update, so a list holding a document
+                // twice leaves that one unchanged.
+                updaterFactory.Create(project).UpdateDocument(document, "", () => document.Excluded = !document.Excluded);
+            }
+        }
+
+        public void CopyDocuments(IEnumerable<INamedDocument> documents)
+        {
+            copyPaster.CopyDocuments(documents);
+        }
+
+        public void CopyFolder(IConcreteFolder folder)
+        {
+            copyPaster.CopyFolder(folder);
+        }
+
+        /// <summary>
+        /// Confirms once for the whole list, then deletes each document without undo.
+        /// </summary>
+        public void DeleteDocuments(IEnumerable<INamedDocument> documents)
+        {
+            var documentList = documents.ToList();
+            // An empty list returns before any confirmation dialog is shown.
+            if (!documentList.Any()) { return; }
+            // The first document only seeds the deleter; the confirmation covers the whole list.
+            var deleter = new Deleter(documentList.First(), null, null);
+            if (!deleter.ConfirmDeleteWithoutUndo(documentList)) { return; }
+            foreach (var document in documentList)
+            {
+                deleter.DeleteUnit(document, delegate { document.Container.RemoveDocument(document); }, () => true);
+            }
+        }
+
+        /// <summary>
+        /// Moves a folder and every document under it, refusing when the target already holds a
+        /// folder with the same name.
+        /// </summary>
+        public void MoveFolder(IConcreteFolder subject, IFolder targetFolder)
+        {
+            // The name comparison is exact and case-sensitive, unlike the case-insensitive unique
+            // name used in AddFolder.
+            if (targetFolder.Folders.Any(f => f.Name == subject.Name))
+            {
+                dialogs.Error(string.Format("Cannot move the folder '{0}'. " +
+                                            "A folder with that name already exists in the destination folder.", subject.Name));
+                return;
+            }
+            var subjectDocuments = subject.GetDocuments(true, false).ToList();
+            var renames = new List<IdentifierRename>();
+            var newNames = new Dictionary<IDocument, string>();
+            var targetModule = targetFolder.GetModule();
+            // Documents keep their names inside one module and get unique names when moving into
+            // another module.
+            bool sameModule = subject.GetModule() == targetModule;
+            foreach (var doc in subjectDocuments)
+            {
+                var newName = sameModule ? doc.Name : targetModule.GetUniqueDocumentName(doc.DocumentType, doc.Name);
+                renames.Add(new IdentifierRename(doc.Identifier, doc.DocumentType.CreateIdentifier(targetModule, newName)));
+                newNames.Add(doc, newName);
+                // Every file move is checked before any is done; one failure returns with nothing
+                // moved and no rename applied.
+                if (!doc.MoveFile(ActionMode.Check, targetModule, newName)) { return; }
+            }
+            // A second pass performs the moves only after all checks have passed.
+            foreach (var doc in subjectDocuments)
+            {
+                doc.MoveFile(ActionMode.Do, targetModule, newNames[doc]);
+            }
+
+            var project = targetFolder.GetProject();
+            new Renamer(project, null).RenameWithoutUndo(renames, delegate
+            {
+                subject.Container.RemoveFolder(subject);
+                AddAndSaveFolder(targetFolder, subject);
+                // Names are changed after the folder is re-added so each document ends under its
+                // new identifier in its new place.
+                updaterFactory.Create(project).UpdateDocuments("Renaming documents", subjectDocuments, "rename document", document => document.UnsafeRename(newNames[document]));
+            }, null, true);
+        }
+
+        public void MoveModule(IProject project, IModule moduleToMove, IModule targetModule, bool after)
+        {
+            moduleHandler.MoveModule(project, moduleToMove, targetModule, after);
+        }
+
+        public void AddFolder(IFolder container)
+        {
+            IList<string> existingNames = container.GetFolderNames();
+            // The default is "Folder", made unique ignoring case, e.g. "Folder2" when "Folder"
+            // already exists.
+            string newName = StringUtil.GetUniqueNameIgnoreCase("Folder", existingNames);
+            using (NameEditorForm nameEditorForm = new NameEditorForm("Add Folder", newName))
+            {
+                // This check uses the list's own Contains, so it may compare case-sensitively even
+                // though the default name ignored case.
+                nameEditorForm.ValidateName(name => Result.Conditional(!existingNames.Contains(name), "A folder named '" + name + "' already exists at this location."));
+                if (nameEditorForm.ShowDialog() != DialogResult.OK)
+                {
+                    return;
+                }
+                var folder = new Folder(container, nameEditorForm.SelectedName);
+
+                AddAndSaveFolder(container, folder);
+                // Stored before RaiseStructureChanged so the structure-changed handler can select
+                // the new folder.
+                elementToSelect = folder;
+                container.GetProject().RaiseStructureChanged();
+            }
+        }
+
+        public void AddDocument()
+        {
+            IFolder containerForSelection = ProjectExplorerManager.GetDeepestEditableContainerForSelection();
+            using (NewDocumentForm newDocumentForm = new NewDocumentForm(this, this.statusCacheManager, this.onlineServicesManager, this.dialogs, projectManager.Project, containerForSelection))
+            {
+                if (newDocumentForm.ShowDialog() == DialogResult.OK)
+                {
+                    AddDocument(newDocumentForm.SelectedContainer, newDocumentForm.SelectedDocumentTypeView);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Creates a document of the chosen type, opens it in its editor and selects it in the
+        /// tree.
+        /// </summary>
+        public void AddDocument(IFolder container, INamedDocumentTypeView documentTypeView)
+        {
+            var documentOption = documentTypeView.CreateDocument(container, null);
+            // The type view may return no document, for example when creation is cancelled;
+            // nothing is added then.
+            if (!documentOption.HasValue) { return; }
+            var document = documentOption.Value;
+            container.AddDocument(document, true, false);
+            DocumentUtil.Edit(document, default(FocusInfo), true);
+            // Set before the structure-change event so the handler can select this document once
+            // the tree is rebuilt.
+            elementToSelect = document;
+            container.GetProject().RaiseStructureChanged();
+        }
+
+        private object elementToSelect;
+
+        /// <summary>
+        /// Selects and focuses the element queued by an add, then clears it, even on failure, so
+        /// later structure changes do not select it again.
+        /// </summary>
+        private void OnAfterProjectStructureChanged()
+        {
+            if (elementToSelect == null)
+            {
+                return;
+            }
+            try
+            {
+                ProjectExplorerManager.SelectElement(elementToSelect);
+                ProjectExplorerManager.Focus();
+            }
+            finally
+            {
+                elementToSelect = null;
+            }
+        }
+
+        /// <summary>
+        /// The folder is saved right after it is attached, so it is stored in the project that now
+        /// owns it.
+        /// </summary>
+        private void AddAndSaveFolder(IFolder targetFolder, IConcreteFolder folder)
+        {
+            targetFolder.AddFolder(folder);
+            storageUI.SaveUnit(folder, targetFolder.GetProject(), null);
+        }
+
+        public void SelectAndImportDocument(IFolder targetFolder)
+        {
+            documentPackageImporterUI.SelectAndImportDocument(targetFolder);
+        }
+
+        public IModule AddModule(IProject project, string name)
+        {
+            Module module = new Module(project, name, true);            
+            moduleHandler.AddUserModule(project, module);
+            return module;
+        }
+
+        public void ImportModule(IProject project, HandlerInfo handlerInfo)
+        {
+            modulePackageImporter.ImportModule(project, handlerInfo);
+        }
+
+        public void ExportProject(IProject project)
+        {
+            projectPackageExporterUI.Export(project);
+        }
+
+        public void ExportDocumentation(IProject project, string filePath)
+        {
+            documentationExporter.Export(project, filePath);
+        }
+
+        public void DeleteFolder(IConcreteFolder subject)
+        {
+            new Deleter(subject, null, null).DeleteUnidentifiableUnit(subject, delegate { subject.Container.RemoveFolder(subject); });
+        }
+
+        public bool RenameFolder(IConcreteFolder folder, string newName)
+        {
+            return folder.Rename(ActionMode.CheckAndDo, newName, true);
+        }
+
+        public void ExportModule(IModule module)
+        {
+            modulePackageExporter.AskAndExportFiles(module, "Export Module Package");
+        }
+
+        public void DeleteModule(IModule module)
+        {
+            moduleHandler.DeleteModule(module.Container, module);
+        }
+
+        public void RevertChangedDocument(IStorageUnit unit)
+        {
+            revUtil.RevertChangedDocument(unit, RevOperationSource.ProjectExplorer);
+        }
+
+        public Image GetEtoIcon(IStorageUnit unit)
+        {
+            return iconManager.GetIcon(unit);
+        }
+
+        public System.Drawing.Image GetIcon(IStorageUnit unit)
+        {
+            return iconManager.GetLegacyIcon(unit);
+        }
+
+        public void GenerateOverviewPages(IModule module)
+        {
+            overviewPagesGenerator.GenerateOverviewPages(module);
+        }
+
+        public IEnumerable<MenuItemModel> GetExportMenuItems(IModule module)
+        {
+            // Providers run in ascending Weight order; a provider that returns null adds no item.
+            return exportModuleMenuItemProviders.OrderBy(p => p.Weight).SelectNotNull(p => p.GetMenuItem(module));
+        }
+
+        /// <summary>
+        /// Returns null when the user cancels the picker.
+        /// </summary>
+        public IFolder SelectFolder(IProject project)
+        {
+            List<Node> modulesAndFolders = GetModulesAndFolders();
+            var pickedNode = CommonSelectors.Select<IFolder>("Select Folder or Module", modulesAndFolders);
+            if (!pickedNode.HasValue) { return null; }
+            return pickedNode.Value;
+
+            List<Node> GetModulesAndFolders()
+            {
+                List<Node> result = ProjectNode.GetProjectTree(this, this.statusCacheManager, this.dialogs, ProjectTreeType.NewDocumentDialog, project, this.onlineServicesManager.IsSprintrProject(project)).ToList();
+                foreach (Node node in result)
+                {
+                    // Every node starts expanded so nested folders can be picked without expanding
+                    // them by hand.
+                    node.InitiallyExpanded = true;
+                }
+                return result;
+            }
+        }
+
+        public bool CheckForErrors()
+        {
+            return this.backgroundCheckerUI.Check().HasErrors;
+        }
+    }
+}

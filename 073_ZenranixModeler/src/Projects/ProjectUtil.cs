@@ -1,0 +1,66 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Zenranix.Modeler.Controls.Tree;
+using Zenranix.Modeler.Core;
+using Zenranix.Modeler.DomainModels;
+using Zenranix.Modeler.DomainModels.Paths;
+using Zenranix.Modeler.Security;
+using Zenranix.Modeler.Storage;
+using Zenranix.Modeler.Storage.Caches;
+using Zenranix.Modeler.Storage.Database;
+using Zenranix.Modeler.Storage.Operations;
+using Zenranix.Modeler.Theming;
+using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Texts;
+
+namespace Zenranix.Modeler.Projects
+{
+    public static class ProjectUtil
+    {
+        public static IEnumerable<T> GetDocuments<T>(this IProject project, ModuleTypeFilter moduleTypeFilter, 
+            AppStoreModuleFilter appStoreModuleFilter = AppStoreModuleFilter.Both,
+            bool includeExcludedDocuments = false) where T : INamedDocument
+        {
+            return project.GetModules(moduleTypeFilter, appStoreModuleFilter).SelectMany(m => m.GetDocuments<T>(includeExcludedDocuments));
+        }
+
+        public static TextOccurrences CollectTexts(this IProject project, bool includeNonEditableModules)
+        {
+            // False limits collection to source modules; true adds protected and system modules.
+            var moduleTypeFilter = includeNonEditableModules
+                ? ModuleTypeFilter.SourceOrProtected | ModuleTypeFilter.System
+                : ModuleTypeFilter.Source;
+            var texts = new TextOccurrences(null);
+            // Project documents with user interface texts come first, then modules in their
+            // ordered sequence; texts are collected in this order.
+            var providers = project.ProjectDocuments
+                .Where(d => d.Type.HasUserInterfaceTexts)
+                .Concat<IStorageUnit>(project.GetOrderedModules(moduleTypeFilter));
+            foreach (var provider in providers)
+            {
+                TextProviderUtil.CollectTexts(provider, texts);
+            }
+
+            return texts;
+        }
+
+        public static IList<UserRoleIdentifier> ComputeAllowedUserRoles(this IProject project, IEnumerable<ModuleRoleIdentifier> moduleRoleIds)
+        {
+            return project.Security.ComputeAllowedUserRoles(moduleRoleIds);
+        }
+
+        public static Dictionary<Guid, IStorageUnit> BuildUnitDictionary(this IProject project)
+        {
+            // ToDictionary throws if two units share an ID.
+            return project.GetAllStorageObjects<IStorageUnit>().ToDictionary(unit => unit.ID);
+        }
+
+        public static string ToAbsolutePath(this IProject project, string relativePath)
+        {
+            // Path.Combine returns relativePath unchanged when it is already rooted.
+            return Path.Combine(project.ProjectDir, relativePath);
+        }
+    }
+}

@@ -1,0 +1,53 @@
+using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Utility.Network.Rest;
+using RestSharp;
+using Zenranix.Modeler.UserManagement;
+using Zenranix.Modeler.Utility.Versioning;
+using Zenranix.Modeler.Utility.Network;
+using IRestClient = Zenranix.Modeler.Utility.Network.Rest.IRestClient;
+
+namespace Zenranix.Modeler.Rest
+{
+    [Service]
+    internal class RestServiceFactory : IRestServiceFactory
+    {
+        private readonly IRestClientFactory restClientFactory;
+        private readonly ISignInManager signInManager;
+        private readonly IConfigurationProvider configurationProvider;
+        private readonly IModelerVersionProvider modelerVersionProvider;
+
+        public RestServiceFactory(IRestClientFactory restClientFactory, ISignInManager signInManager,
+            IConfigurationProvider configurationProvider, IModelerVersionProvider modelerVersionProvider)
+        {
+            this.restClientFactory = restClientFactory;
+            this.signInManager = signInManager;
+            this.configurationProvider = configurationProvider;
+            this.modelerVersionProvider = modelerVersionProvider;
+        }
+
+        /// <summary>
+        /// The base URL comes from the configuration setting named by the key. Every client sends
+        /// the modeler user agent and serializes JSON in camel case.
+        /// </summary>
+        public IRestClient CreateClient(string configurationKey)
+        {
+            return restClientFactory.Create(configurationProvider.GetSetting(configurationKey),
+                    modelerVersionProvider.GetModelerUserAgent(), JsonSerializer.CamelCase);
+        }
+
+        /// <summary>
+        /// isSilentTokenRetrieval picks the silent sign-in retrieval instead of the regular one.
+        /// Either way the token goes into a Bearer Authorization header on a new request for the
+        /// given URI and method.
+        /// </summary>
+        public RestRequest CreateRequest(string uri, Method method, bool isSilentTokenRetrieval = false)
+        {
+            var accessToken =
+                (isSilentTokenRetrieval ? signInManager.RetrieveAccessTokenSilently() : signInManager.RetrieveAccessToken())
+                .ValueOrDefault().ToUnsecuredString();
+            var request = new RestRequest(uri, method);
+            request.AddHeader("Authorization", "Bearer " + accessToken);
+            return request;
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace Zenranix.Modeler.Runners
+{
+    /// <summary>
+    /// Where the project runs: locally, in a sandbox or on Cloud Foundry.
+    /// </summary>
+    public enum ProjectRunMode
+    {
+        Locally,
+        Sandbox,
+        CloudFoundry
+    }
+}

@@ -1,0 +1,13 @@
+namespace Zenranix.Modeler.Runners
+{
+    /// <summary>
+    /// Declared in order from stopped through to running.
+    /// </summary>
+    public enum ServiceStatus
+    {
+        Off,
+        Launching,
+        Starting,
+        Started,
+    }
+}

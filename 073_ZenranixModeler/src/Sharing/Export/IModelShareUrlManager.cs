@@ -1,0 +1,22 @@
+using Zenranix.Modeler.Common;
+using Zenranix.Modeler.Core;
+using Zenranix.Modeler.Documents;
+using Zenranix.Modeler.Projects.Security;
+using Zenranix.Modeler.Projects.Tco;
+using Zenranix.Modeler.Sharing.Export;
+using Zenranix.Modeler.Storage;
+using Zenranix.Modeler.WebServices.Generation;
+using Zenranix.Utilities;
+using Zenranix.Modeler.Projects;
+using AnalyticsInformation = Zenranix.Modeler.Projects.Tco.AnalyticsInformation;
+
+namespace Zenranix.Modeler.Sharing.Export
+{
+    /// <summary>
+    /// Records a shared model URL; the bool reports whether it was added.
+    /// </summary>
+    internal interface IModelShareUrlManager
+    {
+        bool AddUrl(string url);
+    }
+}

@@ -1,0 +1,14 @@
+using Zenranix.Modeler.Utility;
+
+namespace Zenranix.Modeler.Suppressions
+{
+    public interface ISuppressionRulesExporter
+    {
+        /// <summary>
+        /// Export reports success as a bool, while Import returns the rules or a failure in a
+        /// Result.
+        /// </summary>
+        bool Export(SuppressionRules suppressionRules, string path);
+        Result<SuppressionRules> Import(string path);
+    }
+}

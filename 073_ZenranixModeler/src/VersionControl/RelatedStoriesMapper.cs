@@ -1,0 +1,17 @@
+using System.Collections.Generic;
+using Zenranix.Modeler.Core;
+using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.SprintrConnector;
+
+namespace Zenranix.Modeler.VersionControl
+{
+	[Service]
+	class RelatedStoriesMapper : IRelatedStoriesMapper
+	{
+		/// <summary>
+		/// Only stories marked as checked in the project's sprint are mapped, with ID and title
+		/// copied.
+		/// </summary>
+		public IEnumerable<RelatedStory> GetRelatedStories(IProject project) => project.Sprint.GetAllStories().FindAll(s=>s.NodeChecked).ConvertAll(s => new RelatedStory() { ID = s.ID, Title = s.Title });
+	}
+}

@@ -1,0 +1,13 @@
+namespace Zenranix.Modeler.VersionControl.Status
+{
+    /// <summary>
+    /// Head and Mine name the two sides of a conflict.
+    /// </summary>
+    public enum ConflictsDisplayMode
+    {
+        None,
+        Conflicts,
+        Head,
+        Mine
+    }
+}

@@ -1,0 +1,25 @@
+using System.ComponentModel;
+using Zenranix.Modeler.Internationalization;
+
+namespace Zenranix.Modeler.VersionControl.Status
+{
+    public enum DocumentStatusKind
+    {
+        /// <summary>
+        /// None uses a plain Description instead of a localizable one, so its dash is never
+        /// translated.
+        /// </summary>
+        [Description("-")]
+        None,
+        [LocalizableDescription("Added", "Document status")]
+        Added,
+        [LocalizableDescription("Deleted", "Document status")]
+        Deleted,
+        [LocalizableDescription("Moved", "Document status")]
+        Moved,
+        [LocalizableDescription("Modified", "Document status")]
+        Modified,
+        [LocalizableDescription("Used", "Document status")]
+        Used
+    }
+}

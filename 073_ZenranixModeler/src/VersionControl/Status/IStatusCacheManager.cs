@@ -1,0 +1,34 @@
+using System;
+using Zenranix.Common;
+using Zenranix.Modeler.Core;
+using Zenranix.Modeler.Utility.Progress;
+
+namespace Zenranix.Modeler.VersionControl.Status
+{
+    public interface IStatusCacheManager
+    {
+        /// <summary>
+        /// Both caches are Options and are None while absent. Each cache has its own change event.
+        /// </summary>
+        event Action CacheChanged;
+        event Action FileSystemCacheChanged;
+        
+        /// <summary>
+        /// For consumers to get the latest cache
+        /// </summary>
+        Option<RevStatusCache> Cache { get; }
+        
+        /// <summary>
+        /// For consumers to get the latest cache
+        /// </summary>
+        Option<FileSystemStatusCache> FileSystemCache { get; }
+
+        void Reset();
+        void Initialize(IProject project, IProgressInfo info);
+
+        /// <summary>
+        /// info is marked CanBeNull, so callers may refresh without progress display.
+        /// </summary>
+        void RefreshFileSystem([CanBeNull] IProgressInfo info);
+    }    
+}

@@ -1,0 +1,21 @@
+using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
+using Zenranix.Modeler.VersionControl.Api.Operations.Push;
+
+namespace Zenranix.Modeler.Core.VersionControl.Operations.Errors
+{
+    /// <summary>
+    /// Represents an <see cref="Api.Operations.Errors.VersionControlError"/> resulting from an <see cref="OutdatedWorkingCopyResult"/> in the results of a <see cref="IPushResponse"/>.
+    /// </summary>
+    public class OutdatedWorkingCopyError : VersionControlError
+    {
+        /// <summary>
+        /// Creates a new instance based on the given message and details.
+        /// </summary>
+        /// <param name="errorMessage">The error message.</param>
+        /// <param name="errorDetails">The details.</param>
+        public OutdatedWorkingCopyError(string errorMessage, string errorDetails)
+            : base(errorMessage, errorDetails)
+        {
+        }
+    }
+}

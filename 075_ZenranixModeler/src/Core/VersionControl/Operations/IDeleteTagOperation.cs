@@ -1,0 +1,18 @@
+using Zenranix.Common;
+using Zenranix.Modeler.Core.VersionControl.Operations.Requests;
+using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
+
+namespace Zenranix.Modeler.Core.VersionControl.Operations;
+
+/// <summary>
+/// Deletes the tag named in the request.
+/// </summary>
+[RegisterAll]
+public interface IDeleteTagOperation : IVersionControlOperation
+{
+    /// <summary>
+    /// Nothing on success; errors are carried as VersionControlError.
+    /// </summary>
+    Result<Nothing, VersionControlError> Execute(DeleteTagRequest deleteTagRequest);
+}

@@ -1,0 +1,21 @@
+using Zenranix.Common;
+using Zenranix.Modeler.VersionControl;
+using Zenranix.Modeler.VersionControl.Branches;
+
+namespace Zenranix.Modeler.Core.VersionControl.Operations.Requests
+{
+    /// <summary>
+    /// An empty option means there is no local checkout to inspect.
+    /// </summary>
+    public class CheckSilentConversionRequest
+    {
+        public CheckSilentConversionRequest(
+            Option<(IRemoteRepository RemoteRepository, IRevLine Branch)> localCheckout
+        )
+        {
+            LocalCheckout = localCheckout;
+        }
+
+        public Option<(IRemoteRepository RemoteRepository, IRevLine Branch)> LocalCheckout { get; }
+    }
+}

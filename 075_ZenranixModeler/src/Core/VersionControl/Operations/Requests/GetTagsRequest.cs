@@ -1,0 +1,17 @@
+using Zenranix.Common;
+
+namespace Zenranix.Modeler.Core.VersionControl.Operations.Requests
+{
+    public class GetTagsRequest
+    {
+        /// <summary>
+        /// The directory is an Option, so a request without one can be built.
+        /// </summary>
+        public GetTagsRequest(Option<string> projectDirectoryOption)
+        {
+            ProjectDirectoryOption = projectDirectoryOption;
+        }
+
+        public Option<string> ProjectDirectoryOption { get; }
+    }
+}

@@ -1,0 +1,12 @@
+namespace Zenranix.Modeler.Core.VersionControl
+{
+    /// <summary>
+    /// None means the project is not under version control.
+    /// </summary>
+    public enum VersionControlSystem
+    {
+        None,
+        Git,
+        Subversion
+    }
+}

@@ -1,0 +1,14 @@
+using Eto.Forms;
+using Zenranix.Modeler.UIFramework;
+using static Zenranix.Common.Helpers;
+
+namespace Zenranix.Modeler.Common
+{
+    public interface IFindDocumentsEntryUIProvider
+    {
+        /// <summary>
+        /// Adds this provider's controls for the find-documents entry to the given group.
+        /// </summary>
+        void CollectControls(IGroup grp);
+    }
+}

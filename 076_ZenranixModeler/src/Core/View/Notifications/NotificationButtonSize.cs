@@ -1,0 +1,12 @@
+namespace Zenranix.Modeler.Core.View.Notifications
+{
+    /// <summary>
+    /// Visual size of a notification button.
+    /// </summary>
+    public enum NotificationButtonSize 
+    {
+        Small,
+        Medium,
+        Large
+    }
+}

@@ -1,0 +1,10 @@
+namespace Zenranix.Modeler.Core.View.Profiling
+{
+	/// <summary>
+	/// Records a memory snapshot with the dotMemory profiler.
+	/// </summary>
+	internal interface IDotMemoryProfiler
+	{
+		void TakeSnapshot();
+	}
+}

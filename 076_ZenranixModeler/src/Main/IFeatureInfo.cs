@@ -1,0 +1,19 @@
+using Zenranix.Modeler.Utility;
+
+namespace Zenranix.Modeler.Main
+{
+    public interface IFeatureInfo
+    {
+        bool IsEndOfLife { get; }
+        string EndOfLifeMessage { get; }
+    }
+
+    public interface IFeatureInfoProvider
+    {
+        /// <summary>
+        /// Returns null when no information exists for the given feature.
+        /// </summary>
+        [CanBeNullAttribute]
+        IFeatureInfo GetFeatureInfo(string featureID);
+    }
+}

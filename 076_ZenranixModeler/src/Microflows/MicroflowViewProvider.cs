@@ -1,0 +1,25 @@
+using System.Drawing;
+using Zenranix.Modeler.Core;
+using Zenranix.Modeler.Core.View.VersionControl;
+using Zenranix.Modeler.Microflows;
+using Zenranix.Modeler.Theming;
+using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Views.Widgets;
+
+namespace Zenranix.Modeler.Microflows
+{
+	/// <summary>
+	/// Supplies the Microflow icons; everything else comes from the shared base for flow views.
+	/// </summary>
+	[Service]
+    internal class MicroflowViewProvider : MicroflowBaseViewProvider<Microflow>
+    {
+        public override Eto.Drawing.Image EtoIcon => EtoIcons.Microflow;
+        public override Image Icon => Icons.Microflow;
+
+	    public MicroflowViewProvider(IMicroflowEditorFactory microflowEditorFactory, ICrossPlatformYesNo crossPlatformYesNo, IConflictStatusBarFactory conflictStatusBarFactory)
+		    : base(microflowEditorFactory, crossPlatformYesNo, conflictStatusBarFactory)
+	    {
+	    }
+    }
+}

@@ -1,0 +1,23 @@
+using System;
+using System.Drawing;
+
+namespace Zenranix.Modeler.Microflows.ZenranixAssist
+{
+    public interface IZenranixAssistView : IDisposable
+    {
+        /// <summary>
+        /// Lets the canvas decide whether a click goes to the panel before calling MouseClick.
+        /// </summary>
+        bool CanHandleClick(Point location);
+
+        void MouseClick(Point location);
+
+        void MouseMove(Point location);
+
+        void Draw(Graphics graphics);
+
+        void OnDragOver();
+
+        void OnDragDrop();
+    }
+}

@@ -1,0 +1,19 @@
+using Zenranix.Modeler.DatabaseConnector;
+using Zenranix.Modeler.Microflows;
+using Zenranix.Modeler.Microflows.Actions;
+using Zenranix.Modeler.Microflows.Mappings.ActionMapping;
+using Zenranix.Modeler.Microflows.Mappings.TypeMapping;
+using Zenranix.Modeler.Plugins;
+using Zenranix.Modeler.Resources;
+using Zenranix.Modeler.Utility;
+
+namespace Zenranix.Modeler.DatabaseConnector
+{
+    /// <summary>
+    /// Registered as a service; all behaviour comes from PluginBase, as the class adds no members.
+    /// </summary>
+    [Service]
+    public class DatabaseConnectorPlugin : PluginBase<DatabaseConnectorPlugin>
+    {
+    }
+}

@@ -1,0 +1,38 @@
+using System.Diagnostics;
+
+namespace Zenranix.Modeler.Deployment.Build.Scripts.Gradle
+{
+    /// <summary>
+    /// Thin adapter over Process so that Gradle runs can be replaced by a fake in tests.
+    /// </summary>
+    public class GradleProcessWrapper : IGradleProcess
+    {
+        private Process gp;
+
+        public GradleProcessWrapper(Process process)
+        {
+            this.gp = process;
+        }
+
+        public bool HasExited()
+        {
+            return gp.HasExited;
+        }
+
+        public int ExitCode()
+        {
+            // Reading this before the process has exited throws from Process.
+            return gp.ExitCode;
+        }
+
+        public void Kill(bool entireProcessTree)
+        {
+            gp.Kill(entireProcessTree);
+        }
+
+        public Process GetProcess()
+        {
+            return gp;
+        }
+    }
+}

@@ -1,0 +1,10 @@
+using Zenranix.Modeler.Runners.Optimizations;
+
+namespace Zenranix.Modeler.Deployment.Local.Optimizations {
+	internal interface IConfigurationSnapshot: ISnapshot {
+		/// <summary>
+		/// True when configuration differs from the snapshot's captured state.
+		/// </summary>
+		bool ConfigurationChanged { get; }
+	}
+}

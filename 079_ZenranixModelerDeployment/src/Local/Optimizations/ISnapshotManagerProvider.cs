@@ -1,0 +1,10 @@
+using Zenranix.Modeler.Runners.Optimizations;
+
+namespace Zenranix.Modeler.Deployment.Local.Optimizations {
+	internal interface ISnapshotManagerProvider {
+		/// <summary>
+		/// May return null when no snapshot manager is available yet.
+		/// </summary>
+		ISnapshotManager GetSnapshotManager();
+	}
+}

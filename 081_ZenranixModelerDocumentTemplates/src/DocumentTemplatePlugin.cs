@@ -1,0 +1,23 @@
+using Zenranix.Modeler.Logic;
+using Zenranix.Modeler.Microflows;
+using Zenranix.Modeler.Microflows.Commands;
+using Zenranix.Modeler.Plugins;
+using Zenranix.Modeler.Projects.LogicPosts;
+using Zenranix.Modeler.Texts;
+using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.WebUI.Application;
+
+using Microsoft.Extensions.DependencyInjection;
+
+namespace Zenranix.Modeler.DocumentTemplates
+{
+	/// <summary>
+	/// Registered as a service so the plugin is picked up; it needs no setup of its own, so Init is
+	/// empty.
+	/// </summary>
+	[Service]
+	class DocumentTemplatePlugin : PluginBase<DocumentTemplatePlugin>
+	{
+		public override void Init() {}
+	}
+}

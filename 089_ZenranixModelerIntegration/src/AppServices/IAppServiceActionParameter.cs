@@ -1,0 +1,18 @@
+using Zenranix.Modeler.Common;
+using Zenranix.Modeler.JavaActions;
+using Zenranix.Modeler.Projects;
+using Zenranix.Modeler.Storage;
+using Zenranix.Modeler.Utility;
+
+namespace Zenranix.Modeler.Integration.AppServices
+{
+	/// <summary>
+	/// A parameter of an app-service action. It also acts as an action parameter, so callers can
+	/// treat it like other action parameters.
+	/// </summary>
+	public interface IAppServiceActionParameter : IActionParameter, IDocumentObject, IUndoManagerProvider, IStorageObject, IHelpPageNameProvider, IHasContext, INamedObject
+	{
+		Identifier<IAppServiceActionParameter> TypedIdentifier { get; }
+		string TypeAsString { get; }
+	}
+}

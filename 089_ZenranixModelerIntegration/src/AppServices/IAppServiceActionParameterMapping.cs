@@ -1,0 +1,21 @@
+using Zenranix.Modeler.Common;
+using Zenranix.Modeler.MicroFlows.Expressions;
+using Zenranix.Modeler.Projects;
+
+namespace Zenranix.Modeler.Integration.AppServices
+{
+	/// <summary>
+	/// Binds one parameter identifier to an argument expression and can be postprocessed after
+	/// loading.
+	/// </summary>
+	public interface IAppServiceActionParameterMapping: IPostprocess
+	{
+		Identifier<IAppServiceActionParameter> ParameterId { get; }
+		MicroFlowExpression Argument { get; set; }
+		string ArgumentAsString { get; }
+		/// <summary>
+		/// Returns a copy of this mapping.
+		/// </summary>
+		IAppServiceActionParameterMapping AsCopy();
+	}
+}

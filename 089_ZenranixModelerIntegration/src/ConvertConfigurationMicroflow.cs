@@ -1,0 +1,26 @@
+using Zenranix.Common.Util;
+using Zenranix.Modeler.Projects;
+using Zenranix.Modeler.Projects.Conversions;
+
+namespace Zenranix.Modeler.Integration
+{
+	internal class ConvertConfigurationMicroflow : OneTimeConversionBase
+	{
+		public override string Name => "ConvertConfigurationMicroflow";
+
+		public override void Convert(IProject project)
+		{
+			project.GetDocuments<ConsumedODataService>(ModuleTypeFilter.All, AppStoreModuleFilter.Specific).ForEach(Convert);
+		}
+		
+		/// <summary>
+		/// Copies the old headers microflow id even when it is unset, then runs FixIDs for every
+		/// service.
+		/// </summary>
+		private void Convert(ConsumedODataService service)
+		{
+			service.ConfigurationMicroflowId = service.OldHeadersMicroflowId;
+			FixIDs(service);
+		}
+	}
+}

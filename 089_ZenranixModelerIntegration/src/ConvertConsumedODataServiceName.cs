@@ -1,0 +1,26 @@
+using System.Linq;
+using Zenranix.Modeler.Core;
+using Zenranix.Modeler.Projects;
+using Zenranix.Modeler.Projects.Conversions;
+
+namespace Zenranix.Modeler.Integration
+{
+	public class ConvertConsumedODataServiceName : OneTimeConversionBase
+	{
+		public override string Name => "ConvertConsumedODataServiceName";
+
+		/// <summary>
+		/// withRecursion also reaches services in nested folders; each service recomputes its own
+		/// name.
+		/// </summary>
+		public override void Convert(IProject project)
+		{
+			var allODataServices = project.GetModules(ModuleTypeFilter.AllModules, AppStoreModuleFilter.Specific)
+				.SelectMany(m => m.GetDocuments<ConsumedODataService>(withRecursion: true));
+			foreach (var service in allODataServices)
+			{
+				service.UpdateServiceName();
+			}
+		}
+	}
+}

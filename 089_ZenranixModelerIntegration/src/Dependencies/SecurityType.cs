@@ -1,0 +1,13 @@
+namespace Zenranix.Modeler.Integration.Dependencies
+{
+	/// <summary>
+	/// Security scheme reported for a dependency.
+	/// </summary>
+	public enum SecurityType
+	{
+		None,
+		Basic,
+		Session,
+		Custom
+	}
+}

@@ -1,0 +1,97 @@
+using System.Collections.Generic;
+using System.Linq;
+using Zenranix.Modeler.Common;
+using Zenranix.Modeler.DomainModels;
+using Zenranix.Modeler.JavaActions;
+using Zenranix.Modeler.JavaActions.CallActions;
+using Zenranix.Modeler.Microflows.Expressions;
+using Zenranix.Modeler.Storage;
+using Zenranix.Modeler.Utility;
+
+namespace Zenranix.Modeler.Integration
+{
+    /// <summary>
+    /// Java action argument that refers to an export mapping by identifier. It is passed at runtime
+    /// as a string literal.
+    /// </summary>
+    [ModelClass("Microflows", "ExportMappingJavaActionParameterValue")]
+    public sealed class ExportMappingJavaActionParameterValue : JavaActionParameterValue, IHasUsages
+    {
+        /// <summary>
+        /// This value counts as filled in only once a mapping has been chosen. No other validation
+        /// is done by Check.
+        /// </summary>
+        public override bool IsFilledIn
+        {
+            get
+            {
+                return this.ExportMappingId != null;
+            }
+        }
+
+        public ExportMappingJavaActionParameterValue(JavaActionParameterMapping container) : base(container)
+        {
+            // Undo-aware storage, so changing the chosen mapping can be undone. It starts as null.
+            m_exportMappingId=new UndoAware<ExportMappingIdentifier>(this, null);
+        }
+
+        [ModelProperty("ExportMapping", RetentionType.ModelAndModelCopy)]
+        public ExportMappingIdentifier ExportMappingId
+        {
+            get
+            {
+                return this.m_exportMappingId.Value;
+            }
+            set
+            {
+                this.m_exportMappingId.Value = value;
+            }
+        }
+
+        public override void Postprocess(IMicroflowExpressionContext context)
+        {
+        }
+
+        /// <summary>
+        /// No entity is associated with this argument, so null is returned.
+        /// </summary>
+        public override EntityIdentifier GetEntityId(IMicroflowExpressionContext context)
+        {
+            return null;
+        }
+
+
+        /// <summary>
+        /// Refers to no microflow variables, so renaming variables has no effect here.
+        /// </summary>
+        public override IEnumerable<string> GetUsedVariables()
+        {
+            return Enumerable.Empty<string>();
+        }
+
+        public override void RenameVariable(string oldName, string newName)
+        {
+        }
+
+        public override void Check(IProblemsInfo problems, string parameterText)
+        {
+        }
+
+        public override MicroflowExpression GetRuntimeArgument()
+        {
+            // Wraps the identifier's string form in single quotes to make a string literal. The
+            // identifier's text is not escaped.
+            return MicroflowExpression.FromString("'" + ExportMappingId + "'");
+        }
+
+        /// <summary>
+        /// Registers the reference so the export mapping shows up in usage searches.
+        /// </summary>
+        public void CollectUsages(UsagesInfo usages)
+        {
+            usages.AddUsage(this, this.ExportMappingId, "Export mapping");
+        }
+
+        private readonly UndoAware<ExportMappingIdentifier> m_exportMappingId;
+    }
+}

@@ -1,0 +1,13 @@
+using Zenranix.Modeler.Microflows;
+
+namespace Zenranix.Modeler.Integration
+{
+    /// <summary>
+    /// Also a variable source, alongside its microflow and result handling.
+    /// </summary>
+    public interface IHandlesMicroflowResult : IVariableSource
+    {
+        MicroflowBase GetMicroflow();
+        ResultHandling ResultHandling { get; }
+    }
+}

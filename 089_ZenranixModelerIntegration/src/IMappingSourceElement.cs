@@ -1,0 +1,17 @@
+using Zenranix.Modeler.Common;
+using Zenranix.Modeler.Integration.DataContract.Json;
+using Zenranix.Modeler.Projects;
+using Zenranix.Modeler.Storage;
+using Zenranix.Modeler.Undo;
+using Zenranix.ModelSDK.Structures;
+
+namespace Zenranix.Modeler.Integration
+{
+	public interface IMappingSourceElement : IElement, IDocumentObject, IUndoManagerProvider, IStorageObject, IHelpPageNameProvider, IHasContext, Zenranix.ModelSDK.Structures.IElement
+	{
+		/// <summary>
+		/// Default interface member; only element type Array counts, so wrappers do not.
+		/// </summary>
+		public bool IsArray => ElementType == ElementType.Array;
+	}
+}

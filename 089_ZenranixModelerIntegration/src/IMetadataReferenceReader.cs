@@ -1,0 +1,21 @@
+using System;
+using System.Collections.Generic;
+using Zenranix.Common;
+using Zenranix.Modeler.Projects;
+
+namespace Zenranix.Modeler.Integration
+{
+    /// <summary>
+    /// Reads the references a metadata document makes to other documents.
+    /// </summary>
+    public interface IMetadataReferenceReader
+    {
+        (string, IList<MetadataReference>) Read(Uri uri);
+
+        /// <summary>
+        /// Same read, asking for credentials when needed; an empty option means no result was
+        /// obtained.
+        /// </summary>
+        Option<(string, IList<MetadataReference>)> Read(Uri uri, IAskForCredentials askForCredentials);
+    }
+}

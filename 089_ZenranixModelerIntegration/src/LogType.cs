@@ -1,0 +1,13 @@
+using System;
+
+namespace Zenranix.Modeler.Integration
+{
+    /// <summary>
+    /// Where log output goes.
+    /// </summary>
+    public enum LogType
+    {
+        UI,
+        Console
+    }
+}

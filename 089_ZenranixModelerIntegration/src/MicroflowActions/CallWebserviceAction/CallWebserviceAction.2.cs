@@ -1,0 +1,30 @@
+namespace Zenranix.Modeler.Integration.MicroflowActions.CallWebserviceAction
+{
+    /// <summary>
+    /// Marked as used implicitly, so members may be referenced by name even without direct code
+    /// use.
+    /// </summary>
+    public enum OldResultHandlingEnum
+    {
+        [Zenranix.Modeler.Utility.UsedImplicitly]
+        Map,
+        [Zenranix.Modeler.Utility.UsedImplicitly]
+        Store,
+        [Zenranix.Modeler.Utility.UsedImplicitly]
+        [System.ComponentModel.Description("Map 'n Store™")]
+        MapAndStore,
+        [Zenranix.Modeler.Utility.UsedImplicitly]
+        Ignore,
+    }
+
+    /// <summary>
+    /// The ways a web service call builds its request.
+    /// </summary>
+    public enum RequestHandlingEnum
+    {
+        Mapping,
+        Simple,
+        Advanced,
+        Custom
+    }
+}

@@ -1,0 +1,13 @@
+using Zenranix.Common;
+using Microsoft.OpenApi.Models;
+
+namespace Zenranix.Modeler.Integration.ODataServices.Publish
+{
+	/// <summary>
+	/// Builds the OpenAPI description of an OData service.
+	/// </summary>
+	public interface IOpenApiBuilder
+	{
+		OpenApiDocument Build(PublishedODataService service, Option<string> serverUrl);
+	}
+}

@@ -1,0 +1,55 @@
+using Zenranix.Common;
+using Zenranix.Modeler.Utility;
+
+namespace Zenranix.Modeler.Integration.ODataServices.Publish
+{
+    [Service]
+    public class PublishedODataFileOperations : IPublishedODataFileOperations
+    {
+        private readonly IODataContractGenerator _contractGenerator;
+        private readonly IUnsafeFileSystem _fileSystem;
+
+        public PublishedODataFileOperations(IODataContractGenerator oDataContractGenerator, IUnsafeFileSystem unsafeFileSystem)
+        {
+            _contractGenerator = oDataContractGenerator;
+            _fileSystem = unsafeFileSystem;
+        }
+
+        public void SaveServiceFeed(PublishedODataService service, ServiceDocumentType type, string path, string applicationRootUrl)
+        {
+            var adjustedRootUrl = applicationRootUrl.TrimEnd('/');
+            var serviceFeed = type.GetServiceFeed(_contractGenerator, service).Replace("{applicationRootUrl}", adjustedRootUrl);
+            Save(serviceFeed, path);
+        }
+
+        public void SaveMetadata(PublishedODataService service, string path)
+        {
+            Save(_contractGenerator.Metadata(service), path);
+        }
+
+        public void SaveOpenApi(PublishedODataService service, string path, string applicationRootUrl)
+        {
+            Save(_contractGenerator.OpenApi(service, service.ExampleUri(applicationRootUrl)), path);
+        }
+
+        public void SaveGraphQLSchema(PublishedODataService service, string path)
+        {
+            Save(_contractGenerator.GraphQL(service), path);
+        }
+
+        private void Save(string content, string path)
+        {
+            // A null or empty path saves nothing and reports no error.
+            if (path.IsNullOrEmpty())
+            {
+                return;
+            }
+            
+            // An existing file is deleted before writing, so the saved document fully replaces it.
+            if (_fileSystem.Exists(path))
+                _fileSystem.Delete(path);
+            
+            _fileSystem.WriteAllText(path, content);
+        }
+    }
+}

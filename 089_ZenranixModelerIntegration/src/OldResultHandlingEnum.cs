@@ -1,0 +1,21 @@
+using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Common;
+using System.ComponentModel;
+
+namespace Zenranix.Modeler.Integration
+{
+	/// <summary>
+	/// Old result handling values kept so stored models can still be read.
+	/// </summary>
+	public enum OldResultHandlingEnum
+	{
+		[UsedImplicitly]
+		Map,
+		[UsedImplicitly]
+		Store,
+		[Description("Map 'n Store™"), UsedImplicitly]
+		MapAndStore,
+		[UsedImplicitly]
+		Ignore
+	}
+}

@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+using Newtonsoft.Json.Schema;
+
+namespace Zenranix.Modeler.Integration.OpenApi;
+
+/// <summary>
+/// Named schemas that body parameters and responses refer to.
+/// </summary>
+public class Definitions : Dictionary<string, JSchema>
+{
+}

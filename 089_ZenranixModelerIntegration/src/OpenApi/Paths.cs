@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+
+namespace Zenranix.Modeler.Integration.OpenApi;
+
+/// <summary>
+/// Keyed by path relative to BasePath.
+/// </summary>
+public class Paths : Dictionary<string, PathItem>
+{
+}

@@ -1,0 +1,16 @@
+using System.Linq;
+using Zenranix.Modeler.Settings;
+namespace Zenranix.Modeler.Integration
+{
+	public static class ProjectUtil
+	{
+		/// <summary>
+		/// Returns null when the settings hold no integration part; the first part wins if there
+		/// are several.
+		/// </summary>
+		internal static IntegrationProjectSettingsPart GetIntegrationPart(this IProjectSettings projectSettings)
+		{
+			return projectSettings.SettingsParts.OfType<IntegrationProjectSettingsPart>().FirstOrDefault();
+		}
+	}
+}

@@ -1,0 +1,99 @@
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Linq;
+using Zenranix.Modeler.Common;
+using Zenranix.Modeler.Core;
+using Zenranix.Modeler.Integration.Dependencies;
+using Zenranix.Modeler.Microflows;
+using Zenranix.Modeler.Projects;
+using Zenranix.Modeler.Projects.ProjectExplorers;
+using Zenranix.Modeler.Security;
+using Zenranix.Modeler.Utility;
+
+namespace Zenranix.Modeler.Integration.RestServices.Publish;
+
+public interface IHasRestAuthentication : IHasContext
+{
+	MicroflowIdentifier AuthenticationMicroflowId { get; }
+
+	IList<RestAuthenticationType> AuthenticationTypes { get; }
+
+	IList<UserRoleIdentifier> GetAllowedUserRoleIds();
+
+	/// <summary>
+	/// Roles are listed unless the single security type is None; with no types at all they are
+	/// still listed.
+	/// </summary>
+	ServiceSecurity GetSecurity(IProject project)
+	{
+		ServiceSecurity serviceSecurity = new ServiceSecurity();
+		List<ServiceSecurityType> serviceSecurityTypes = GetServiceSecurityTypes(project).ToList();
+		// Yields null unless the list holds exactly one entry.
+		ServiceSecurityType serviceSecurityType = serviceSecurityTypes.SingleOrDefaultSafe(null);
+		if (serviceSecurityType == null || serviceSecurityType.Type != SecurityType.None)
+		{
+			serviceSecurity.AllowedRoles.AddRange(GetRoles(project));
+		}
+		serviceSecurity.Types.AddRange(serviceSecurityTypes);
+		return serviceSecurity;
+	}
+
+	/// <summary>
+	/// Keeps project order of user roles, not the order of the allowed ids; ids matching no role
+	/// are dropped.
+	/// </summary>
+	IEnumerable<SecurityRole> GetRoles(IProject project)
+	{
+		IList<UserRoleIdentifier> allowedUserRoleIds = GetAllowedUserRoleIds();
+		foreach (IUserRole item in from role in project.Security.UserRoles
+			where allowedUserRoleIds.Contains(role.Identifier)
+			select role)
+		{
+			yield return new SecurityRole
+			{
+				Id = item.Guid,
+				Name = item.Name
+			};
+		}
+	}
+
+	/// <summary>
+	/// One entry per authentication type, plus None when guest access applies or no types are set.
+	/// </summary>
+	IEnumerable<ServiceSecurityType> GetServiceSecurityTypes(IProject project)
+	{
+		// Guest access counts only when enabled in the project and its guest role is among the
+		// allowed roles.
+		bool isGuestAllowed = project.Security.EnableGuestAccess && GetRoles(project).Any((SecurityRole role) => role.Name == project.Security.GuestUserRoleName);
+		// Null when the authentication microflow does not resolve; then the custom type is created
+		// without a module.
+		IModule module = IdentifierUtil.Resolve<IMicroflow>(AuthenticationMicroflowId, this)?.GetModule();
+		List<ServiceSecurityType> list = (from authType in AuthenticationTypes
+			select CreateServiceSecurityType(authType, module)).ToList();
+		if (isGuestAllowed || !AuthenticationTypes.Any())
+		{
+			list.Add(ServiceSecurityType.Create(SecurityType.None));
+		}
+		return list;
+	}
+
+	static ServiceSecurityType CreateServiceSecurityType(RestAuthenticationType auth, IFromAppStore authenticationModule)
+	{
+		switch (auth)
+		{
+		case RestAuthenticationType.Basic:
+			return ServiceSecurityType.Create(SecurityType.Basic);
+		case RestAuthenticationType.Session:
+			return ServiceSecurityType.Create(SecurityType.Session);
+		case RestAuthenticationType.Microflow:
+			if (authenticationModule != null)
+			{
+				return ServiceSecurityType.Create(SecurityType.Custom, authenticationModule);
+			}
+			return ServiceSecurityType.Create(SecurityType.Custom);
+		default:
+			// Throws for any value other than Basic, Session or Microflow.
+			throw new InvalidEnumArgumentException("Invalid RestAuthenticationType");
+		}
+	}
+}

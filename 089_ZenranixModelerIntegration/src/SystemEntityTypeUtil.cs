@@ -1,0 +1,39 @@
+using Zenranix.Modeler.Common;
+using Zenranix.Modeler.Integration.WebServices;
+using Zenranix.Modeler.Projects;
+
+namespace Zenranix.Modeler.Integration
+{
+	public static class SystemEntityTypeUtil
+	{
+		/// <summary>
+		/// Exact matches take priority over derived ones, and Image is tested before FileDocument,
+		/// so a type that could be used as both reports the image kind.
+		/// </summary>
+		public static SystemEntityType ToSystemEntityType(this DataType dataType)
+		{
+			// Each comparison uses the input's own context.
+			if (dataType.Equals(DataType.Object(SystemModule.ImageId, dataType.Context)))
+			{
+				return SystemEntityType.Image;
+			}
+
+			if (dataType.Equals(DataType.Object(SystemModule.FileDocumentId, dataType.Context)))
+			{
+				return SystemEntityType.FileDocument;
+			}
+
+			if (dataType.CanBeUsedAs(DataType.Object(SystemModule.ImageId, dataType.Context)))
+			{
+				return SystemEntityType.DerivedFromImage;
+			}
+
+			if (dataType.CanBeUsedAs(DataType.Object(SystemModule.FileDocumentId, dataType.Context)))
+			{
+				return SystemEntityType.DerivedFromFileDocument;
+			}
+
+			return SystemEntityType.None;
+		}
+	}
+}

@@ -1,0 +1,28 @@
+using JetBrains.Annotations;
+using Zenranix.Modeler.Common;
+using Zenranix.Modeler.Microflows;
+namespace Zenranix.Modeler.Integration.Utils
+{
+	public interface IHasOutputVariable : IVariableSource
+	{
+		bool StoreInVariable { get; set; }
+		string OutputVariableName { get; set; }
+		string DefaultOutputVariableName { get; }
+		DataType OutputVariableDataType { get; }
+
+		[NotNull]
+		MicroflowBase GetMicroflow();
+
+		/// <summary>
+		/// The default interface implementation maps VariableName onto OutputVariableName, so both
+		/// always hold the same value.
+		/// </summary>
+		string IVariableSource.VariableName
+		{
+			get => OutputVariableName;
+			set => OutputVariableName = value;
+		}
+
+		DataType IVariableSource.VariableDataType => OutputVariableDataType;
+	}
+}

@@ -1,0 +1,12 @@
+namespace Zenranix.Modeler.WebServices
+{
+    /// <summary>
+    /// Where a header schema comes from.
+    /// </summary>
+    public enum HeaderSchemaSource
+    {
+        Predefined,
+        SchemaDocument,
+        File
+    }
+}

@@ -1,0 +1,24 @@
+using System.IO;
+using System.Linq;
+using Zenranix.Modeler.Integration.DataContract.Parsers.OData.V3;
+using Microsoft.Data.Edm.Csdl;
+
+namespace Zenranix.Modeler.Integration.DataContract.Parsers.OData
+{
+	internal static class ODataMetadataReaderV3
+	{
+		public static EddravoVioV3 Read(string content)
+		{
+			using (var stringReader = new StringReader(content))
+			using (var xmlReader = System.Xml.XmlReader.Create(stringReader))
+			{
+				// All parse errors are joined, one per line, into a single exception.
+				if (!EdmxReader.TryParse(xmlReader, out var model, out var errors))
+				{
+					throw new ParseException(string.Join(System.Environment.NewLine, errors.Select(err => err.ErrorMessage).ToArray()));
+				}
+				return new EddravoVioV3(model);
+			}
+		}
+	}
+}

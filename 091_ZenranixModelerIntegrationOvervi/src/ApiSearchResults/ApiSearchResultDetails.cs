@@ -1,0 +1,18 @@
+using JetBrains.Annotations;
+
+namespace Zenranix.Modeler.IntegrationOverview.ApiSearchResults
+{
+    /// <summary>
+    /// Records which source produced a search result.
+    /// </summary>
+    [PublicAPI]
+    public class ApiSearchResultDetails : TextJsonSerializationBase
+    {
+        public ApiSearchResultDetails(ApiSourceIdentifier sourceIdentifier)
+        {
+            SourceIdentifier = sourceIdentifier;
+        }
+
+        public ApiSourceIdentifier SourceIdentifier { get; }
+    }
+}

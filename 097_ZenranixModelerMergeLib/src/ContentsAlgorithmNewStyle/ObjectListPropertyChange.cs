@@ -1,0 +1,26 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Zenranix.Modeler.MergeLib.ContentsAlgorithmNewStyle
+{
+    public class ObjectListPropertyChange : PropertyChange
+    {
+        private readonly IReadOnlyList<Guid> newIDs;
+
+        public ObjectListPropertyChange(string propertyName, IReadOnlyList<Guid> newIDs) : base(propertyName)
+        {
+            this.newIDs = newIDs;
+        }
+
+        public IReadOnlyList<Guid> NewIDs => this.newIDs;
+
+        /// <summary>
+        /// Equal only for the same subclass and name with the same IDs in the same order; a null
+        /// NewIDs throws.
+        /// </summary>
+        public override bool IsEqual(PropertyChange change) =>
+            change is ObjectListPropertyChange occ && string.Equals(this.PropertyName, occ.PropertyName) &&
+            this.newIDs.SequenceEqual(occ.newIDs);
+    }
+}

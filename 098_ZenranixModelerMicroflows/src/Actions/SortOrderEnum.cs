@@ -1,0 +1,9 @@
+namespace Zenranix.Modeler.Microflows.Actions {
+    /// <summary>
+    /// Sort direction of one sorting item.
+    /// </summary>
+    public enum SortOrderEnum {
+        Ascending,
+        Descending
+    }
+}

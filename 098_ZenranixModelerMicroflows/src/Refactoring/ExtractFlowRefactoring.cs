@@ -1,0 +1,251 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Zenranix.Common;
+using Zenranix.Common.Util;
+using Zenranix.Modeler.Common;
+using Zenranix.Modeler.Internationalization;
+using Zenranix.Modeler.Microflows.Actions;
+using Zenranix.Modeler.Microflows.Expressions;
+using Zenranix.Modeler.Projects;
+using Zenranix.Modeler.Storage;
+using Zenranix.Modeler.Undo;
+
+namespace Zenranix.Modeler.Microflows.Refactoring
+{
+    /// <summary>
+    /// Entry point for turning a diagram selection into a sub-flow and replacing it with a single
+    /// call to that sub-flow.
+    /// </summary>
+    public static class ExtractFlowRefactoring
+    {
+        public static void Extract(Selection selection, MicroflowBase microflowBase, ExtractionInfo extractionInfo)
+        {
+            RefactoringAction(selection, microflowBase, extractionInfo).Extract();
+        }
+
+        /// <summary>
+        /// Microflows and rules both extract into a new microflow, nanoflows into a new nanoflow;
+        /// any other flow kind throws InvalidOperationException.
+        /// </summary>
+        private static IExtractFlowRefactoring RefactoringAction(Selection selection, MicroflowBase microflowBase,
+            ExtractionInfo extractionInfo)
+        {
+            if (microflowBase is Microflow targetMicroflow)
+                return new ExtractMicroflowRefactoring(selection, targetMicroflow, extractionInfo);
+            if (microflowBase is Nanoflow nanoflow)
+                return new ExtractNanoflowRefactoring(selection, nanoflow, extractionInfo);
+            if (microflowBase is Rule rule)
+                return new ExtractMicroflowRefactoring(selection, rule, extractionInfo);
+            throw new InvalidOperationException();
+        }
+
+        /// <summary>
+        /// Used both for the caption of the replacing call activity and to pick between the two
+        /// localized labels.
+        /// </summary>
+        public static string GetSubFlowTypeText(MicroflowBase flowBase)
+        {
+            return flowBase is Nanoflow
+                ? Localizations.I18n("subnanoflow")
+                : Localizations.I18n("submicroflow");
+        }
+    }
+
+    /// <summary>
+    /// Shared extraction steps: create and fill the new document, then swap the selection in the
+    /// source flow for one call activity inside an undo step.
+    /// </summary>
+    internal abstract class ExtractFlowRefactoring<TSourceFlowType, TFlowType> : IExtractFlowRefactoring
+        where TSourceFlowType : MicroflowBase
+        where TFlowType : MicroflowBase
+    {
+        private readonly List<IMicroflowObject> selectedObjects;
+        private readonly TSourceFlowType sourceMicroflow;
+        private readonly ExtractionInfo extractionInfo;
+
+        internal ExtractFlowRefactoring(Selection selection,
+            TSourceFlowType sourceMicroflow, ExtractionInfo extractionInfo)
+        {
+            // The selection is captured at construction, so later selection changes do not affect
+            // which objects are moved or deleted.
+            this.selectedObjects = selection.GetAll<IMicroflowObject>();
+            this.sourceMicroflow = sourceMicroflow;
+            this.extractionInfo = extractionInfo;
+        }
+
+        protected abstract TFlowType CreateTemplateFlow(IFolder container, string name);
+
+        protected abstract MicroflowAction CreateAction(ActionActivity flowCallActivity, TFlowType targetFlow,
+            IEnumerable<string> inputVariables, string returnVariable);
+
+        public void Extract()
+        {
+            // The new document is created and filled through InitExtractedMicroflow before the
+            // source flow is touched; if creation yields nothing the source flow is left
+            // unchanged.
+            Option<TFlowType> targetMicroflow =
+                FolderUtil.CreateAndSaveDocument<TFlowType>(sourceMicroflow.Container, null,
+                    InitExtractedMicroflow);
+
+            if (targetMicroflow.IsNone())
+                return;
+
+            // The collection is resolved before the undo step so the call activity lands in the
+            // same collection that held the selection.
+            sourceMicroflow.TryGetCollection(extractionInfo.CollectionId, out IMicroflowObjectCollection objectCollection);
+
+            TFlowType target = targetMicroflow.Value;
+
+            // Both flows stay null when the selection has no incoming or outgoing connection, and
+            // then no replacement connection is made for that side.
+            SequenceFlow incomingFlow = null;
+            SequenceFlow outgoingFlow = null;
+            // The original connections are looked up now because deleting the selected objects
+            // later may remove them.
+            if (extractionInfo.StartEventInfo?.FlowId is { } startId)
+                sourceMicroflow.TryGetFlow(startId, out incomingFlow);
+            if (extractionInfo.EndEventInfo?.FlowId is { } endId)
+                sourceMicroflow.TryGetFlow(endId, out outgoingFlow);
+
+            var undoTitle = targetMicroflow.Value is Nanoflow
+                ? Localizations.I18n("extract subnanoflow")
+                : Localizations.I18n("extract submicroflow");
+
+            // All edits to the source flow run in one undo step, so a single undo restores the
+            // selection and its connections.
+            UndoManager.Do(sourceMicroflow, undoTitle,
+                () => { ReplaceSelectionWithFlowCall(target, objectCollection, incomingFlow, outgoingFlow); });
+        }
+
+        /// <summary>
+        /// Returning true lets document creation continue; the template flow is only a scratch
+        /// container whose contents are copied into the saved document.
+        /// </summary>
+        private bool InitExtractedMicroflow(TFlowType targetMicroflow)
+        {
+            TFlowType templateFlow = CreateTemplateFlow(targetMicroflow.Container, targetMicroflow.Name);
+            ObjectExtractor extractor = new ObjectExtractor(extractionInfo, sourceMicroflow);
+            extractor.ExtractMicroflow(selectedObjects, templateFlow, targetMicroflow);
+
+            return true;
+        }
+
+        private void ReplaceSelectionWithFlowCall(TFlowType targetMicroflow,
+            IMicroflowObjectCollection objectCollection, [CanBeNull] SequenceFlow incomingFlow,
+            [CanBeNull] SequenceFlow outgoingFlow)
+        {
+            // The call activity is placed at the selection's middle point and captioned with the
+            // sub-flow type, for example "Submicroflow".
+            ActionActivity flowCallActivity = new ActionActivity(objectCollection, extractionInfo.MiddlePoint,
+                StringUtil.UpperCaseFirst(ExtractFlowRefactoring.GetSubFlowTypeText(sourceMicroflow)) ?? "");
+            // Each parameter is passed by the variable of the same name in the source flow, so the
+            // order here matches the parameter list of the new flow.
+            IEnumerable<string> variables = extractionInfo.Parameters.Select(p => p.VariableName);
+            flowCallActivity.Action = CreateAction(flowCallActivity, targetMicroflow, variables,
+                extractionInfo.ReturnVariable?.Name ?? string.Empty);
+
+            // Deleting first and adding afterwards lets the call activity take the place of the
+            // selection without overlapping the removed objects.
+            selectedObjects.ForEach(obj => obj.Delete(false));
+
+            objectCollection.AddMicroflowObject(flowCallActivity);
+
+            if (incomingFlow != null)
+            {
+                // The new incoming connection keeps the original origin, connection indexes, line
+                // type and case values, so decisions feeding the selection still route to it.
+                SequenceFlow flow = new SequenceFlow(sourceMicroflow, incomingFlow.Origin, flowCallActivity,
+                    incomingFlow.OriginConnectionIndex, incomingFlow.DestinationConnectionIndex, incomingFlow.LineType);
+                foreach (CaseValue value in incomingFlow.CaseValues)
+                {
+                    flow.AddCaseValue(value);
+                }
+
+                sourceMicroflow.AddFlow(flow);
+            }
+
+            if (outgoingFlow != null)
+            {
+                // Mirrors the incoming case: the call activity now feeds the original destination
+                // with the same indexes and case values.
+                SequenceFlow flow = new SequenceFlow(sourceMicroflow, flowCallActivity, outgoingFlow.Destination,
+                    outgoingFlow.OriginConnectionIndex, outgoingFlow.DestinationConnectionIndex, outgoingFlow.LineType);
+                foreach (CaseValue value in outgoingFlow.CaseValues)
+                {
+                    flow.AddCaseValue(value);
+                }
+
+                sourceMicroflow.AddFlow(flow);
+            }
+        }
+
+        /// <summary>
+        /// Maps every input variable to an argument expression of the same name, for example
+        /// "order" becomes "$order".
+        /// </summary>
+        protected void CreateFlowCallParameters<T>(IEnumerable<string> inputVariables, IDocumentCall<T> call)
+            where T : IMicroflowBase
+        {
+            inputVariables
+                .Select(variable => call.CreateParameterMapping(variable,
+                    MicroflowExpression.FromString("$" + variable)))
+                .ForEach(call.AddParameterMapping);
+        }
+    }
+
+    internal class ExtractMicroflowRefactoring : ExtractFlowRefactoring<ServerSideMicroflow, Microflow>
+    {
+        internal ExtractMicroflowRefactoring(Selection selection,
+            ServerSideMicroflow sourceMicroflow, ExtractionInfo extractionInfo)
+            : base(selection, sourceMicroflow, extractionInfo)
+        {
+        }
+
+        protected override Microflow CreateTemplateFlow(IFolder container, string name)
+        {
+            return new Microflow(container, name);
+        }
+
+        protected override MicroflowAction CreateAction(ActionActivity flowCallActivity, Microflow targetFlow,
+            IEnumerable<string> inputVariables, string returnVariable)
+        {
+            MicroflowCallAction callAction = new MicroflowCallAction(flowCallActivity);
+            callAction.OutputVariableName = returnVariable;
+            MicroflowCall call = new MicroflowCall(callAction);
+            call.MicroflowId = targetFlow.Identifier;
+            callAction.MicroflowCall = call;
+
+            CreateFlowCallParameters<IMicroflow>(inputVariables, call);
+
+            return callAction;
+        }
+    }
+
+    internal class ExtractNanoflowRefactoring : ExtractFlowRefactoring<Nanoflow, Nanoflow>
+    {
+        internal ExtractNanoflowRefactoring(Selection selection, Nanoflow nanoflow, ExtractionInfo extractionInfo)
+            : base(selection, nanoflow, extractionInfo)
+        {
+        }
+
+        protected override Nanoflow CreateTemplateFlow(IFolder container, string name)
+        {
+            return new Nanoflow(container, name);
+        }
+
+        protected override MicroflowAction CreateAction(ActionActivity flowCallActivity, Nanoflow targetFlow,
+            IEnumerable<string> inputVariables, string returnVariable)
+        {
+            NanoflowCallAction callAction = new NanoflowCallAction(flowCallActivity);
+            callAction.OutputVariableName = returnVariable;
+            NanoflowCall call = new NanoflowCall(callAction);
+            call.NanoflowId = targetFlow.Identifier;
+            callAction.NanoflowCall = call;
+
+            CreateFlowCallParameters<Nanoflow>(inputVariables, call);
+
+            return callAction;
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Zenranix.Modeler.ObleVio.BestPracticeBot.Analytics;
+
+/// <summary>
+/// Adds nothing to the base payload; only the event type differs.
+/// </summary>
+internal class ModuleEnabledAnalyticsEvent : ModuleAnalyticsEventBase
+{
+    public override string EventType => "PERFORMANCE_BOT_MODULE_ENABLED";
+}

@@ -1,0 +1,32 @@
+using System.Collections.Generic;
+using Zenranix.Modeler.ObleVio.BestPracticeBot.Interfaces;
+using Zenranix.Modeler.Core;
+using Zenranix.Modeler.Projects;
+using Zenranix.Modeler.Projects.ProjectExplorers;
+using Zenranix.Modeler.Utility;
+using System.Collections.Immutable;
+
+namespace Zenranix.Modeler.ObleVio.BestPracticeBot.BestPractices.Detectors.Utils {
+    [Service]
+    public class BestPracticeBotModuleProvider : IBestPracticeBotModuleProvider {
+        private readonly IProjectManager projectManager;
+        public BestPracticeBotModuleProvider(IProjectManager projectManager) {
+            this.projectManager = projectManager;
+        }
+
+        /// <summary>
+        /// Includes every module type and app store modules. With no open project it returns an
+        /// empty list rather than null.
+        /// </summary>
+        public IReadOnlyList<IModule> GetModules() =>
+            projectManager.Project?.GetModules(ModuleTypeFilter.All, ignoredNodeTypelFilter: AppStoreModuleFilter.Include)
+            ?? ImmutableArray<IModule>.Empty;
+
+        public bool IsUserModule(IModule module)
+        {
+            // The cast assumes every module implements IFromAppStore; if one does not, it throws
+            // InvalidCastException.
+            return module.Type == ModuleType.UserModule && !((IFromAppStore)module).FromAppStore;
+        }
+    }
+}

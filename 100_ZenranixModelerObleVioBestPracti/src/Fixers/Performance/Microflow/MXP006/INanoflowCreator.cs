@@ -1,0 +1,12 @@
+using Zenranix.Modeler.Microflows;
+
+namespace Zenranix.Modeler.ObleVio.BestPracticeBot.BestPractices.Fixers.Performance.Microflow.MXP006
+{
+    /// <summary>
+    /// Builds a nanoflow from a microflow that has passed the MXP006 conversion checks.
+    /// </summary>
+    public interface INanoflowCreator
+    {
+        Nanoflow CreateNanoflowFromMicroflow(Microflow microflow);
+    }
+}

@@ -1,0 +1,15 @@
+using Zenranix.Modeler.Common;
+using Zenranix.Modeler.Utility;
+
+namespace Zenranix.Modeler.ObleVio.MLKit;
+
+/// <summary>
+/// Names a tensor element by its parent mappings identifier plus the tensor name.
+/// </summary>
+[UIName("Tensor")]
+public class TensorMappingElementIdentifier : IdentifierWithParent<TensorMappingElementIdentifier, ITensorMappingElement, IMLModelEntityMappings>
+{
+	public TensorMappingElementIdentifier(MLModelEntityMappingsIdentifier entityId, string attributeName) : base(entityId, attributeName)
+	{
+	}
+}

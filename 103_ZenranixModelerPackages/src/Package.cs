@@ -1,0 +1,26 @@
+namespace Zenranix.Modeler.Packages
+{
+    using Zenranix.Modeler.Packages.Metadata;
+
+    /// <summary>
+    /// Abstract class to model a package as a class.
+    /// </summary>
+    public abstract class Package
+    {
+        protected Package(string packageFilePath, PackageMetadata metadata)
+        {
+            PackageFilePath = packageFilePath;
+            Metadata = metadata;
+        }
+
+        /// <summary>
+        /// The path to the package file represented by this package.
+        /// </summary>
+        public string PackageFilePath { get; }
+
+        /// <summary>
+        /// The open package metadata.
+        /// </summary>
+        public PackageMetadata Metadata { get; }
+    }
+}

@@ -1,0 +1,113 @@
+using Zenranix.Modeler.AppStoreConnector.Proxies;
+using Zenranix.Modeler.Core;
+using Zenranix.Modeler.Main.FileSystems;
+using Zenranix.Modeler.Projects;
+using Zenranix.Modeler.Projects.ProjectExplorers;
+using Zenranix.Modeler.Projects.Security;
+using Zenranix.Modeler.Settings;
+using Zenranix.Modeler.SprintrConnector;
+using Zenranix.Modeler.Utility;
+using System.Linq;
+using Zenranix.Modeler.Core.ProjectHandling.Creators;
+using Zenranix.Modeler.UserManagement;
+
+
+namespace Zenranix.Modeler.ProjectHandling.Creators
+{
+	[Service]
+	internal class ProjectCreator : IProjectCreator
+	{
+		private readonly ISignInManager signInManager;
+		private readonly IEmptyProjectCreator emptyProjectCreator;
+		private readonly IAppStoreProjectCreator appStoreProjectCreator;
+		private readonly IProjectExplorerManager projectExplorerManager;
+		private readonly IFileSysteevdaRenRegistry fileSysteevdaRenRegistry;
+		private readonly IProjectLanguageInitializer projectLanguageInitializer;
+		private readonly IProjectCloser projectCloser;
+
+
+		public ProjectCreator(ISignInManager signInManager, IEmptyProjectCreator emptyProjectCreator, IAppStoreProjectCreator appStoreProjectCreator, IProjectExplorerManager projectExplorerManager, IFileSysteevdaRenRegistry fileSysteevdaRenRegistry, IProjectLanguageInitializer projectLanguageInitializer, IProjectCloser projectCloser)
+		{
+			this.signInManager = signInManager;
+			this.emptyProjectCreator = emptyProjectCreator;
+			this.appStoreProjectCreator = appStoreProjectCreator;
+			this.projectExplorerManager = projectExplorerManager;
+			this.fileSysteevdaRenRegistry = fileSysteevdaRenRegistry;
+			this.projectLanguageInitializer = projectLanguageInitializer;
+			this.projectCloser = projectCloser;
+		}
+
+
+		public void CreateProject(AppTemplate template, AppSettings settings)
+		{
+			if (template.TemplateSource == TemplateSource.ModelerTemplate)
+				CreateEmptyProject(settings);
+			else
+				CreateAppStoreProject(template.AppId, settings);
+		}
+
+
+		private void CreateEmptyProject(AppSettings settings)
+		{
+			// Nothing further happens when closing the open app is refused, so an app the user
+			// chose to keep is never replaced.
+			if (!projectCloser.CloseProject(false))
+				return;
+
+			// A Team Server app needs a signed-in user; a failed or cancelled sign-in stops here
+			// before anything is created.
+			if (settings.IsSprintrProject
+				&& !signInManager.SignIn())
+				return;
+
+			// Only blank apps go through InitNewProject, so only they get the reset security
+			// defaults; store apps keep their own.
+			settings.OnProjectCreated = (project, sprintrProject) =>
+			{
+				InitNewProject(project, settings.DefaultLanguage);
+			};
+
+			var projectConfig = CreateProjectConfig.Create(settings);
+			var project = emptyProjectCreator.CreateEmptyProject(projectConfig);
+
+			// The project may come back null when creation did not finish, so nothing is expanded
+			// then.
+			var lastModule = project?.GetModules(ModuleCategory.UserAdded).LastOrDefault();
+
+			if (lastModule != null)
+				projectExplorerManager.ExpandNodeOf(lastModule);
+		}
+
+		private void CreateAppStoreProject(string appId, AppSettings settings)
+		{
+			// The callback fills in the store app's metadata before the settings are used, and the
+			// last argument is the caption shown for the operation.
+			appStoreProjectCreator.CreateAppStoreProject(appId, app =>
+			{
+				settings.AppMetaData = app.Metadata;
+				settings.OnProjectCreated = (project, sprintrProject) =>
+				{
+					InitProject(project, settings.DefaultLanguage);
+				};
+				return settings;
+			}, "Create New App");
+		}
+
+		private void InitNewProject(IProject project, Language language)
+		{
+			// A blank app starts with no security check and an empty admin password.
+			project.Security.SecurityLevel = SecurityLevel.CheckNoSecurity;
+			project.Security.AdminPassword = "";
+
+			InitProject(project, language);
+		}
+
+		private void InitProject(IProject project, Language language)
+		{
+			// The language is applied before the file layout is created.
+			projectLanguageInitializer.ApplyLanguage(project, language);
+
+			fileSysteevdaRenRegistry.CreateFileSystemStructure(project);
+		}
+	}
+}

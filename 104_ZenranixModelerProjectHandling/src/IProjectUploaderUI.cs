@@ -1,0 +1,13 @@
+using Zenranix.Modeler.Core;
+
+namespace Zenranix.Modeler.ProjectHandling
+{
+    /// <summary>
+    /// Upload with dialogs; the bool reports success.
+    /// </summary>
+    public interface IProjectUploaderUI
+    {
+        bool UploadNewProject(IProject project, UploadProjectInfo uploadProjectInfo);
+        void UploadAndOpenExistingProject(IProject project);
+    }
+}

@@ -1,0 +1,58 @@
+using System;
+using Zenranix.Common;
+
+namespace Zenranix.Modeler.Storage;
+
+/// <summary>
+/// Attribute to specify how a property is stored.
+/// </summary>
+[AttributeUsage(AttributeTargets.Property, Inherited = false)]
+[MeansImplicitUse]
+public sealed class ModelPropertyAttribute : Attribute
+{
+	// Set to true if this property can be the cause of a merge conflict
+	// The value of this variable does not mean that we're going to attempt to merge this property when a merge conflicts happens with a property of the same name
+	public bool Mergeable { get; set; }
+
+	/// <summary>
+	/// The constructor defaults this to Containment.
+	/// </summary>
+	public StorageType StorageType { get; set; }
+
+	/// <summary>
+	/// Fixed at construction; it can only be given through the constructor argument.
+	/// </summary>
+	public RetentionType Retention { get; }
+		
+	public bool IsIdentifier { get; set; }
+
+	// Gets the name for this property in the SDK
+	public string SdkName { get; set; }
+	/// <summary>
+	/// False unless set explicitly.
+	/// </summary>
+	public bool IsPublic { get; set; } = false;
+
+	// Non-null properties are all non-optional.
+	// When deleting any object referenced by a non-null property,
+	// this will be detected and an exception is thrown.
+	// Stated differently, when doing delete checks,
+	// Optional will be ignored when determining if
+	// a certain list is allowed to be non-empty.
+	public bool Optional { get; set; }
+
+	/// <summary>
+	/// Defaults are not mergeable, containment storage and not an identifier.
+	/// </summary>
+	public ModelPropertyAttribute(string name, RetentionType retention = RetentionType.Normal)
+	{
+		Name = name;
+		Mergeable = false;
+		StorageType = StorageType.Containment;
+		Retention = retention;
+		IsIdentifier = false;
+	}
+
+	// Gets the name for this property in the model
+	public string Name { get; }
+}

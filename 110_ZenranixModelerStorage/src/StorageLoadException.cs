@@ -1,0 +1,16 @@
+using System.Collections;
+using System.Collections.Generic;
+using Zenranix.Modeler.Storage.Mpr.Storage;
+using Zenranix.Modeler.Storage.Operations;
+
+namespace Zenranix.Modeler.Storage;
+
+/// <summary>
+/// Carries the root unit and the per-value errors found while loading.
+/// </summary>
+public class StorageLoadException : StorageException
+{
+	public IStorageUnit RootUnit { get; }
+
+	public IList<StorageValueError> ValueErrors { get; }
+}

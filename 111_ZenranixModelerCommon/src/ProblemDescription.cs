@@ -1,0 +1,37 @@
+using Zenranix.Modeler.Internationalization;
+
+namespace Zenranix.Modeler.Common
+{
+    public class ProblemDescription
+    {
+        public ProblemDescription(string errorCode, LocalizableString message, string docsUrl = "")
+        {
+            ErrorCode = errorCode;
+            Message = message;
+            DocsUrl = docsUrl;
+        }
+        public string ErrorCode { get;  }
+        public LocalizableString Message { get; }
+        public string DocsUrl { get; }
+        public override string ToString()
+        {
+            return $"{ErrorCode} - {Message}";
+        }
+        /// <summary>
+        /// Codes starting with "CI" add nothing to the hash, so such issues hash by message alone,
+        /// matching Equals.
+        /// </summary>
+        public override int GetHashCode()
+        {
+            return Message.GetHashCode() + (IsUnitTestErrorCode ? 0 : 1000 * ErrorCode.GetHashCode());
+        }
+        public override bool Equals(object obj)
+        {
+            var other = obj as ProblemDescription;
+            // When this issue's code starts with "CI", only messages are compared and the other
+            // code is ignored.
+            return other != null && Message == other.Message && (IsUnitTestErrorCode || ErrorCode == other.ErrorCode);
+        }
+        private bool IsUnitTestErrorCode => ErrorCode.StartsWith("CI");
+    }
+}

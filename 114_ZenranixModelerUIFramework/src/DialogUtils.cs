@@ -1,0 +1,24 @@
+using Eto.Forms;
+using Zenranix.Modeler.Internationalization;
+using Zenranix.Modeler.Utility;
+
+namespace Zenranix.Modeler.UIFramework;
+
+/// <summary>
+/// Helper methods defined in UIFramework that do not fit the interfaces
+/// </summary>
+public static class DialogUtils
+{
+	/// <summary>
+	/// Resolved on every access rather than cached.
+	/// </summary>
+	private static IDialogManager DialogManager => DIContainer.ServiceLocator.ObsoleteResolve<IDialogManager>();
+
+    /// <summary>
+    /// Static entry point for callers without an injected IDialogManager.
+    /// </summary>
+    public static bool ObsoleteShowEtoDialog(this IFormSpec formSpec)
+    {
+        return DialogManager.ShowEtoDialog(formSpec);
+    }
+}

@@ -1,0 +1,19 @@
+using Zenranix.Modeler.Undo;
+using Zenranix.Modeler.Utility;
+
+namespace Zenranix.Modeler.UIFramework
+{
+    /// <summary>
+    /// Opens the form spec through the dialog manager resolved from the service locator.
+    /// </summary>
+    public static class FormSpecUtil
+    {
+        /// <summary>Displays an Eto dialog that allows the user to edit the specified object.</summary>
+        /// <remarks>Allows for UX automation tests to create, edit, select and create elements.</remarks>
+        public static bool ObsoleteShowEtoDialogInTransaction(this IFormSpec formSpec, IUndoManagerProvider provider, string actionDescription)
+        {
+            return DIContainer.ServiceLocator.ObsoleteResolve<IDialogManager>().ShowEtoDialogInTransaction(formSpec, provider, actionDescription);
+        }
+
+    }
+}

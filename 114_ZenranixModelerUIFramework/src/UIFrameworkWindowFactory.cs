@@ -1,0 +1,53 @@
+using Zenranix.Modeler.Logging.Extensions;
+using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Utility.Help;
+using Zenranix.Modeler.Utility.Logging;
+using Zenranix.Modeler.Controls;
+
+namespace Zenranix.Modeler.UIFramework;
+
+[Service]
+internal class UIFrameworkWindowFactory : IUIFrameworkWindowFactory {
+    private IHelpPageOpener helpPageOpener;
+    private IKeysPressedProvider keysPressedProvider;
+    private IGuiThreadExecutor guiThreadExecutor;
+    private IDialogs dialogs;
+    private IFormButtonsPlatformHandler formButtonsPlatformHandler;
+    private ILogManager logManager;
+    private readonly ILogger logger;
+
+    public UIFrameworkWindowFactory(IHelpPageOpener helpPageOpener, IKeysPressedProvider keysPressedProvider, IGuiThreadExecutor guiThreadExecutor, IDialogs dialogs,
+        IFormButtonsPlatformHandler formButtonsPlatformHandler, ILogManager logManager) {
+        this.helpPageOpener = helpPageOpener;
+        this.keysPressedProvider = keysPressedProvider;
+        this.guiThreadExecutor = guiThreadExecutor;
+        this.dialogs = dialogs;
+        this.formButtonsPlatformHandler = formButtonsPlatformHandler;
+        this.logManager = logManager;
+
+        logger = this.logManager.GetCurrentClassLogger();
+    }
+
+    /// <summary>
+    /// Init runs before the dialog is returned, so callers always receive a fully built dialog.
+    /// </summary>
+    public IUIFrameworkForm CreateDialog(IFormSpec formSpec) {
+        logger.Debug("Start initializing UIFramework dialog.");
+        var dialog = new UIFrameworkDialog(formSpec, formButtonsPlatformHandler, keysPressedProvider, guiThreadExecutor, dialogs, helpPageOpener, logManager);
+        dialog.Init();
+        logger.Debug("Finish initializing UIFramework dialog.");
+        return dialog;
+    }
+
+    /// <summary>
+    /// Same as CreateDialog, but builds a stand-alone main form, which centres itself on the
+    /// primary screen.
+    /// </summary>
+    public IUIFrameworkForm CreateForm(IFormSpec formSpec) {
+        logger.Debug("Start initializing UIFramework main form.");
+        var form = new UIFrameworkForm(formSpec, formButtonsPlatformHandler, keysPressedProvider, guiThreadExecutor, dialogs, helpPageOpener, logManager);
+        form.Init();
+        logger.Debug("Finish initializing UIFramework main form.");
+        return form;
+    }
+}

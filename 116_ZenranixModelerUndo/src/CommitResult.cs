@@ -1,0 +1,12 @@
+namespace Zenranix.Modeler.Undo
+{
+    /// <summary>
+    /// Outcome of committing a transaction.
+    /// </summary>
+    internal enum CommitResult
+    {
+        Committed,
+        Merged,
+        Rejected
+    }
+}

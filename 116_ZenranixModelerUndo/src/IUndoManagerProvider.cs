@@ -1,0 +1,10 @@
+namespace Zenranix.Modeler.Undo
+{
+    /// <summary>
+    /// Gives access to an UndoManager.
+    /// </summary>
+    public interface IUndoManagerProvider
+    {
+        UndoManager GetUndoManager();
+    }
+}

@@ -1,0 +1,15 @@
+namespace Zenranix.Modeler.Utility.Logging
+{
+    /// <summary>
+    /// Ordered from least to most severe.
+    /// </summary>
+    public enum LogLevel
+    {
+        Trace,
+        Debug,
+        Info,
+        Warn,
+        Error,
+        Fatal
+    }
+}

@@ -1,0 +1,17 @@
+namespace Zenranix.Modeler.Utility
+{
+    /// <summary>
+    /// Represents network connection type
+    /// </summary>
+    public enum NetworkConnectionType
+    {
+        /// <summary>
+        /// Ethernet, LAN
+        /// </summary>
+        Ethernet,
+        /// <summary>
+        /// WiFi network
+        /// </summary>
+        Wireless
+    }
+}

@@ -1,0 +1,76 @@
+using System;
+
+namespace Zenranix.Modeler.Utility
+{
+    /// <summary>
+    /// Entry points for building options; Some rejects null, From maps null to an empty option.
+    /// </summary>
+    public static class Option
+    {
+        public static Option<T> Some<T>([NotNull] T value) => new(value);
+
+        public static NoneOption None { get; }
+        
+        public static Option<T> From<T>(T value)
+        {
+            // Null maps to the empty option instead of throwing, unlike Some.
+            return value == null ? None : Some(value);
+        }
+    }
+
+    /// <summary>
+    /// A value that is either present and non-null or absent; default(Option&lt;T&gt;) is the
+    /// absent state.
+    /// </summary>
+    [Serializable]
+    public readonly struct Option<T>
+    {
+        private readonly T value;
+
+        internal Option([NotNull] T value)
+        {
+            // A present option never holds null, which lets Value be marked NotNull.
+            if (value == null)
+            {
+                throw new ArgumentNullException(nameof(value));
+            }
+
+            HasValue = true;
+            this.value = value;
+        }
+
+        public bool HasValue { get; }
+
+        [NotNull]
+        public T Value
+        {
+            get
+            {
+                if (!HasValue)
+                {
+                    throw new InvalidOperationException("Option does not have a value");
+                }
+
+                return value;
+            }
+        }
+
+        public override string ToString()
+        {
+            return !HasValue 
+                ? $"Option: None" 
+                : $"Option: Value={Value}";
+        }
+        
+        /// <summary>
+        /// Null converts to the absent option instead of throwing, so returning a possibly-null T
+        /// is allowed.
+        /// </summary>
+        public static implicit operator Option<T>(T value) => value == null ? default : new Option<T>(value);
+
+        /// <summary>
+        /// Lets the non-generic None convert to an empty option of any T.
+        /// </summary>
+        public static implicit operator Option<T>(NoneOption a) => default;
+    }
+}

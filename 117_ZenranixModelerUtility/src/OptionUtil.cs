@@ -1,0 +1,59 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Zenranix.Modeler.Utility
+{
+    public static class OptionUtil
+    {
+        /// <summary>
+        /// Maps a present value through the function; a result of null becomes an empty option
+        /// through the implicit conversion, so the output never holds null.
+        /// </summary>
+        public static Option<U> Select<T, U>(this Option<T> option, [InstantHandle] Func<T, U> predicate) => !option.HasValue ? new Option<U>() : predicate(option.Value);
+
+        public static T ValueOrDefault<T>(this Option<T> option)
+        {
+            if (!option.HasValue)
+            {
+                // An empty option yields default(T), which is null for reference types and zero
+                // for numbers.
+                return default!;
+            }
+
+            return option.Value;
+        }
+
+        public static T ValueOrElse<T>(this Option<T> option, [InstantHandle] Func<T> elseValue)
+        {
+            if (!option.HasValue)
+            {
+                return elseValue();
+            }
+
+            return option.Value;
+        }
+
+        public static IEnumerable<T> AsEnumerable<T>(this Option<T> option)
+        {
+            if (option.HasValue)
+            {
+                yield return option.Value;
+            }
+        }
+
+        public static void Do<T>(this Option<T> option, [NotNull][InstantHandle] Action<T> action)
+        {
+            if (option.HasValue)
+            {
+                action(option.Value);
+            }
+        }
+
+        /// <summary>
+        /// Flattens a sequence of options, dropping every empty one and unwrapping the rest in
+        /// order.
+        /// </summary>
+        public static IEnumerable<T> Values<T>(this IEnumerable<Option<T>> enumerable) => enumerable.SelectMany(option => option.AsEnumerable());
+    }
+}

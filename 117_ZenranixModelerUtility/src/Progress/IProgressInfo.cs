@@ -1,0 +1,16 @@
+using System.Threading;
+
+namespace Zenranix.Modeler.Utility.Progress {
+
+	/// <summary>
+	/// Steps check the token, or call ThrowIfCancellationRequested, at safe points.
+	/// RequestCancellation asks a step to stop but does not stop it by force.
+	/// </summary>
+	public interface IProgressInfo : IReportProgress {
+		CancellationToken CancellationToken { get; }
+		bool IsCancellationRequested { get; }
+		void RequestCancellation();
+		void ThrowIfCancellationRequested();
+	}
+
+}

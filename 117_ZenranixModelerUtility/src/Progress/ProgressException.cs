@@ -1,0 +1,11 @@
+using System;
+
+namespace Zenranix.Modeler.Utility.Progress
+{
+    public class ProgressException : ApplicationException
+    {
+        public ProgressException(Exception innerException) : base("", innerException)
+        {
+        }
+    }
+}

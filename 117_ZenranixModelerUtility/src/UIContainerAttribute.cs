@@ -1,0 +1,12 @@
+namespace Zenranix.Modeler.Utility
+{
+	/// <summary>
+	/// Marks a property as a UI container; the marker keeps usage analysis from flagging the
+	/// property as unused.
+	/// </summary>
+	[Common.MeansImplicitUse]
+	[System.AttributeUsage(System.AttributeTargets.Property, AllowMultiple = false, Inherited = true)]
+	public class UIContainerAttribute : System.Attribute
+	{
+	}
+}

@@ -1,0 +1,15 @@
+using RestSharp;
+
+namespace Zenranix.Modeler.Utility.Network.Rest
+{
+    public interface IRestServiceFactory
+    {
+        IRestClient CreateClient(string configurationKey);
+
+        /// <summary>
+        /// isSilentTokenRetrieval defaults to false; the request is built from a URI and an HTTP
+        /// method.
+        /// </summary>
+        RestRequest CreateRequest(string uri, Method method, bool isSilentTokenRetrieval = false);
+    }
+}

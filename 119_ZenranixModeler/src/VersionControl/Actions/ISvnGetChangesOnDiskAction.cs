@@ -1,0 +1,16 @@
+using Zenranix.Common;
+using Zenranix.Modeler.Core.VersionControl;
+using Zenranix.Modeler.Core.VersionControl.Operations.Errors;
+using System.Collections.Generic;
+
+namespace Zenranix.Modeler.VersionControl.Actions
+{
+    internal interface ISvnGetChangesOnDiskAction
+    {
+        /// <summary>
+        /// Takes no repository argument, unlike the Git counterpart, which needs repo.
+        /// </summary>
+        Result<IReadOnlyList<FileChange>, VersionControlError> Execute(
+            string projectDirectory);
+    }
+}

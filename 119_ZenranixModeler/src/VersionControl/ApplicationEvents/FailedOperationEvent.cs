@@ -1,0 +1,31 @@
+using System.Collections.Generic;
+using Zenranix.Modeler.Analytics.Events;
+
+namespace Zenranix.Modeler.VersionControl.ApplicationEvents
+{
+    /// <summary>
+    /// Base for failure events: the subclass gives the event name and the reason is the only field
+    /// sent.
+    /// </summary>
+    public class FailedOperationEvent : IApplicationEvent
+    {
+        protected FailedOperationEvent(string reason, string eventType)
+        {
+            ApplicationEventType = eventType;
+            Reason = reason;
+        }
+
+        public string ApplicationEventType { get; }
+
+        public string Reason { get; }
+
+        public Dictionary<string, string> ToDictionary()
+        {
+            // A null reason is still sent, as a null value under "reason".
+            return new Dictionary<string, string>
+            {
+                {"reason", Reason}
+            };
+        }
+    }
+}

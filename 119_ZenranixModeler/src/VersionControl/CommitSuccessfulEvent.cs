@@ -1,0 +1,18 @@
+using System.Collections.Generic;
+using Zenranix.Modeler.Analytics.Events;
+
+namespace Zenranix.Modeler.VersionControl
+{
+    /// <summary>
+    /// Reported after a commit succeeds; it carries no fields, so the event name alone is sent.
+    /// </summary>
+    internal class CommitSuccessfulEvent : IApplicationEvent
+    {
+        public string ApplicationEventType => "COMMIT_SUCCESSFUL";
+
+        public Dictionary<string, string> ToDictionary()
+        {
+            return new Dictionary<string, string>();
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using System;
+using Zenranix.Modeler.Core.VersionControl;
+
+namespace Zenranix.Modeler.VersionControl.Extensions {
+    public static class RemoteRepositoryExtensions {
+        [Obsolete("Does not always fit with Git... only sometimes")]
+        public static string GetRemoteUrl(this IRemoteRepository repository) {
+            switch (repository) {
+                case SvnRepository svn:
+                    return svn.RemoteUrl;
+                case GitRemoteRepository git:
+                    return git.RemoteUri.ToString();
+                default:
+                    throw new InvalidOperationException("Unsupported repository type. Currently only supports SvnRepository and GitRemoteRepository");
+            }
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using Zenranix.Common;
+using Zenranix.Modeler.Core.VersionControl.Operations.Errors;
+using LibGit2Sharp;
+using static Zenranix.Common.Result;
+
+namespace Zenranix.Modeler.VersionControl.Git.Settings
+{
+    internal interface IGitSettingsManager
+    {
+        /// <summary>
+        /// LoadInteractive needs a repository, while Load reads without one. Save returns Nothing
+        /// on success.
+        /// </summary>
+        Result<GitPrivateVersionControlSettings, VersionControlError> LoadInteractive(IRepository repository);
+        Result<GitPrivateVersionControlSettings, VersionControlError> Load();
+        Result<Nothing, VersionControlError> Save(string username, string email);
+    }
+}

@@ -1,0 +1,27 @@
+using System;
+using Zenranix.Common;
+using Zenranix.Modeler.Core.VersionControl;
+using Zenranix.Modeler.SprintrConnector;
+
+namespace Zenranix.Modeler.VersionControl {
+    /// <summary>
+    /// Git repository identified by a remote URI; it never links to a Sprintr project.
+    /// </summary>
+    internal class GitRemoteRepository : IRemoteRepository
+    {
+
+        public GitRemoteRepository(Uri remoteEndPoint) {
+            RemoteUri = remoteEndPoint;
+        }
+
+        /// <summary>
+        /// Always empty, so callers must handle the missing project.
+        /// </summary>
+        public Option<ISprintrProject> GetSprintrProject() {
+            return Option.None;
+        }
+
+        public VersionControlSystem VersionControlSystem => VersionControlSystem.Git;
+        public Uri RemoteUri { get; }
+    }
+}

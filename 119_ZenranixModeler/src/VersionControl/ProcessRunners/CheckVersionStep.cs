@@ -1,0 +1,40 @@
+using Zenranix.Modeler.Core.VersionControl;
+using Zenranix.Modeler.Core.VersionControl.Operations.Errors;
+using Zenranix.Modeler.Utility.Progress;
+using static Zenranix.Modeler.Utility.ResultOkErrorUtil;
+
+namespace Zenranix.Modeler.VersionControl.ProcessRunners
+{
+    internal class CheckVersionStep : MergeProcessStep
+    {
+        /// <summary>
+        /// oneRevisionEarlier and revisionDescription are passed through to the worker; the
+        /// description also forms the step title, for example "Check start revision".
+        /// </summary>
+        public void Add(IProcess process, IMergeState state, IUpdateWorker updateWorker, Revision revision, bool oneRevisionEarlier, string revisionDescription)
+        {
+            AddProcessStep(
+                process,
+                $"Check {revisionDescription} revision",
+                $"Checking {revisionDescription} revision...",
+                false,
+                info =>
+                {
+                    if (IsError(updateWorker.CheckVersion(
+                                state,
+                                state.Repository,
+                                state.Branch,
+                                revision,
+                                oneRevisionEarlier,
+                                revisionDescription),
+                            out VersionControlError error))
+                    {
+                        // A version mismatch stops the run with a fatal error stored on the state,
+                        // rather than merging against an unsupported revision.
+                        state.ProcessError = new VersionControlErrorContainer(error, ErrorSeverity.Fatal);
+                        info.Cancelled = true;
+                    }
+                });
+        }
+    }
+}

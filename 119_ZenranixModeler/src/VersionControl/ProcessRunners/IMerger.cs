@@ -1,0 +1,14 @@
+using Zenranix.Modeler.Core;
+using Zenranix.Modeler.Core.VersionControl;
+using Zenranix.Modeler.Utility.Progress;
+
+namespace Zenranix.Modeler.VersionControl.ProcessRunners
+{
+	public interface IMerger
+	{
+		/// <summary>
+		/// Adds the merge steps for the project to the given process.
+		/// </summary>
+		void AddSteps(IProject project, IProcess process, IMergeState state);
+	}
+}

@@ -1,0 +1,36 @@
+using System;
+using Zenranix.Common.Util;
+using Zenranix.Modeler.Core.VersionControl;
+using Zenranix.Modeler.SprintrConnector;
+using Zenranix.Modeler.Utility;
+
+namespace Zenranix.Modeler.VersionControl;
+
+[Service]
+internal class RemoteRepositoryFactory : IRemoteRepositoryFactory
+{
+	public IRemoteRepository Create(ISprintrProject sprintrProject)
+	{
+		Sprintr.SprintrProject sprintrProject2 = sprintrProject as Sprintr.SprintrProject;
+		// Projects not of the SprintrProject type have no version control setting and default to
+		// SVN.
+		VersionControlSystem versionControlSystem = ((sprintrProject2 != null) ? sprintrProject2.VersionControlSystem : VersionControlSystem.Svn);
+		return Create(sprintrProject.TeamServerLocation, versionControlSystem);
+	}
+
+	public IRemoteRepository Create(string repositoryUrl, VersionControlSystem versionControlSystem)
+	{
+		switch (versionControlSystem)
+		{
+		case VersionControlSystem.Git:
+			return new GitRepository(new Uri(repositoryUrl));
+		case VersionControlSystem.Svn:
+			// SVN URLs get a trailing slash so relative paths resolve beneath the repository root
+			// rather than replacing its last segment.
+			repositoryUrl = StringUtil.EnsureEndsWith(repositoryUrl, "/");
+			return new SvnRepository(new Uri(repositoryUrl));
+		default:
+			throw new ArgumentException("Unable to create repository url. Url: " + repositoryUrl);
+		}
+	}
+}

@@ -1,0 +1,75 @@
+using System.Collections.Generic;
+using System.Linq;
+using Zenranix.Modeler.Core.VersionControl;
+using Zenranix.Modeler.Core.VersionControl.Operations.Errors;
+using Zenranix.Modeler.Internationalization;
+using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.VersionControl.Api;
+using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
+
+namespace Zenranix.Modeler.VersionControl;
+
+[Service]
+internal class VersionControlErrorManager : IVersionControlErrorManager
+{
+    readonly IDialogs dialogs;
+
+    public VersionControlErrorManager(IDialogs dialogs)
+    {
+        this.dialogs = dialogs;
+    }
+
+    /// <summary>
+    /// Shows a version-control error to the user and returns what to do next. Authentication errors
+    /// get no dialog here.
+    /// </summary>
+    public ErrorHandlingAdvice HandleInteractive(VersionControlError error, ErrorSeverity severity)
+    {
+        if (error is AuthenticationError)
+        {
+            return ErrorHandlingAdvice.Ignore;
+        }
+
+        // A behind-head error offers pulling changes whatever the severity; the severity dialogs
+        // are used only for other errors.
+        if (error.ErrorCategory == VersionControlError.Category.BehindHead)
+        {
+            var buttons = new List<LocalizableString>
+            {
+                Resources.InfoDialogPullChangesButtonCaption,
+                Resources.InfoDialogCloseButtonCaption
+            };
+
+            // Close is the default button; only choosing the first button, compared by its
+            // original value, advises a pull.
+            if (dialogs.AskInfo(error.ErrorMessage, buttons, buttons.Last()) ==
+                buttons.First().OriginalValue)
+            {
+                return ErrorHandlingAdvice.PullChanges;
+            }
+        }
+        else
+        {
+            // A severity without a case shows nothing and falls through to Ignore.
+            switch (severity)
+            {
+                case ErrorSeverity.Informational:
+                    dialogs.Info(error.ErrorMessage.NotI18n(), error.ErrorDetails.NotI18n());
+                    break;
+                case ErrorSeverity.Warning:
+                    dialogs.Warning(error.ErrorMessage.NotI18n(), error.ErrorDetails.NotI18n());
+                    break;
+                case ErrorSeverity.Error:
+                    dialogs.Error(error.ErrorMessage.NotI18n(), error.ErrorDetails.NotI18n());
+                    break;
+            }
+        }
+
+        return ErrorHandlingAdvice.Ignore;
+    }
+
+    public ErrorHandlingAdvice HandleErrorInteractive(VersionControlError error)
+    {
+        return HandleInteractive(error, ErrorSeverity.Error);
+    }
+}

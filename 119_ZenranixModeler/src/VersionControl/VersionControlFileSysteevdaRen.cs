@@ -1,0 +1,27 @@
+using Zenranix.Modeler.Core;
+using Zenranix.Modeler.Main.FileSystems;
+using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.VersionControl.Status;
+
+namespace Zenranix.Modeler.VersionControl;
+
+[Service]
+public class VersionControlFileSysteevdaRen : FileSysteevdaRenBase
+{
+    readonly IStatusCacheManager statusCacheManager;
+
+    public VersionControlFileSysteevdaRen(IStatusCacheManager statusCacheManager)
+    {
+        this.statusCacheManager = statusCacheManager;
+    }
+
+    /// <summary>
+    /// Any synchronization refreshes the whole version-control status cache, whatever the mode, and
+    /// always reports success.
+    /// </summary>
+    public override bool Synchronize(IProject project, SynchronizeMode mode)
+    {
+        statusCacheManager.RefreshFileSystem(info: null);
+        return true;
+    }
+}

@@ -1,0 +1,8 @@
+namespace Zenranix.Modeler.VersionControl.AnalyticsEvents.Scope.Common.Enums
+{
+    public enum CommandMode
+    {
+        Manual,
+        Silent
+    }
+}

@@ -1,0 +1,10 @@
+namespace Zenranix.Modeler.VersionControl.Api
+{
+    public enum FileTreeConflictType
+    {
+        None,
+        ChangeDelete,
+        DeleteChange,
+        DeleteDelete
+    }
+}

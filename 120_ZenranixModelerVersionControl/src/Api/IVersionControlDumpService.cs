@@ -1,0 +1,7 @@
+namespace Zenranix.Modeler.VersionControl.Api
+{
+    public interface IVersionControlDumpService
+    {
+        void Dump();
+    }
+}

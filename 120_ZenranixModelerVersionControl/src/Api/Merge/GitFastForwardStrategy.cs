@@ -1,0 +1,11 @@
+namespace Zenranix.Modeler.VersionControl.Api.Merge
+{
+    public enum GitFastForwardStrategy
+    {
+        Default,
+
+        NoFastForward,
+
+        FastForwardOnly
+    }
+}

@@ -1,0 +1,8 @@
+namespace Zenranix.Modeler.VersionControl.Api
+{
+    public enum MergeType
+    {
+        Normal,
+        Reversed
+    }
+}

@@ -1,0 +1,9 @@
+namespace Zenranix.Modeler.VersionControl.Api
+{
+    public enum PullMode
+    {
+        None,
+        Merge,
+        Rebase
+    }
+}

@@ -1,0 +1,23 @@
+using System.ComponentModel;
+
+namespace Zenranix.Modeler.VersionControl.Api.Rebase
+{
+    /// <summary>
+    /// Each Description holds the command-line flag passed to the rebase command; None adds no
+    /// flag.
+    /// </summary>
+    public enum RebaseOption
+    {
+        [Description("")]
+        None,
+
+        [Description("--continue")]
+        Continue,
+
+        [Description("--abort")]
+        Abort,
+
+        [Description("--skip")]
+        Skip,
+    }
+}

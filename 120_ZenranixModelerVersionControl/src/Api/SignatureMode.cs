@@ -1,0 +1,10 @@
+namespace Zenranix.Modeler.VersionControl.Api
+{
+    public enum SignatureMode 
+    {
+        User,
+        Author,
+        Committer,
+        AuthorAndCommitter
+    }
+}

@@ -1,0 +1,9 @@
+namespace Zenranix.Modeler.VersionControl.Api.Status
+{
+    public enum ConflictType
+    {
+        None,
+        Update,
+        Merge
+    }
+}

@@ -1,0 +1,7 @@
+namespace Zenranix.Modeler.VersionControl
+{
+    public interface IRebaseAvailabilityChecker
+    {
+        bool IsAvailable { get; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Zenranix.Modeler.VersionControl
+{
+    public enum MergeCancellationReason
+    {
+        RevisionsAlreadyMerged,
+        MixedRevisions,
+        UncommittedChanges
+    }
+}

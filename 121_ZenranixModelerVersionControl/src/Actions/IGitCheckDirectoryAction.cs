@@ -1,0 +1,13 @@
+using Zenranix.Common;
+using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
+
+namespace Zenranix.Modeler.VersionControl.Actions
+{
+    internal interface IGitCheckDirectoryAction
+    {
+        /// <summary>
+        /// Checks a directory; IsOk gates CanExecute of LocalCloneCliRequest.
+        /// </summary>
+        Result<Nothing, VersionControlError> Execute(string directoryPath);
+    }
+}

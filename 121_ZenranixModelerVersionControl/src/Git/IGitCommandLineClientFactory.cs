@@ -1,0 +1,26 @@
+using GitCommandLineClientResult = Zenranix.Common.Result<Zenranix.Modeler.VersionControl.Git.IGitCommandLineClient, Zenranix.Modeler.VersionControl.Git.GitCommandLineClientError>;
+using Zenranix.Modeler.Internationalization;
+
+namespace Zenranix.Modeler.VersionControl.Git;
+
+/// <summary>
+/// Creates command-line clients only after the git executable has been found and checked.
+/// </summary>
+public interface IGitCommandLineClientFactory
+{
+    /// <summary>
+    /// Link shown to users when no usable git install can be found.
+    /// </summary>
+    const string GIT_CLI_DOWNLOAD_URL = "https://git-scm.com/downloads";
+
+    /// <summary>
+    /// Fails with a client error instead of throwing when git is missing or unusable.
+    /// </summary>
+    GitCommandLineClientResult TryCreate();
+
+    Zenranix.Common.Result<IGitCommandLineClient, GitCommandLineClientError> ValidateClient(string gitExecutableLocation);
+
+    string FindGitLocation();
+
+    string DownloadLink { get; }
+}

@@ -1,0 +1,21 @@
+using Zenranix.Modeler.VersionControl.Api;
+using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
+using Zenranix.Common;
+
+namespace Zenranix.Modeler.VersionControl.Git.Settings
+{
+    /// <summary>
+    /// Tuples carry the user name and password as read, with no further checking here.
+    /// </summary>
+    public interface IGitConfigurationWrapper
+    {
+        Result<(string username, string password), VersionControlError> ReadCredentials();
+
+        /// <summary>
+        /// Reads from the configuration of the given repository instead of the global one.
+        /// </summary>
+        Result<(string username, string password), VersionControlError> ReadCredentialsFromRepository(string workingDirectory);
+
+        Result<Nothing, VersionControlError> WriteGlobalUserInfo(string username, string email);
+    }
+}

@@ -1,0 +1,7 @@
+namespace Zenranix.Modeler.WebEditors.Pool
+{
+    public interface IWebEditorPool
+    {
+        IWebEditor GetEditor();
+    }
+}

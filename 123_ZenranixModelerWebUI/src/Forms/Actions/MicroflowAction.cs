@@ -1,0 +1,95 @@
+using System.Collections.Generic;
+using Zenranix.Modeler.Common;
+using Zenranix.Modeler.Common.Tasks;
+using Zenranix.Modeler.Microflows;
+using Zenranix.Modeler.Security;
+using Zenranix.Modeler.Storage;
+using Zenranix.Modeler.UIFramework;
+using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.WebUI.Forms.Documents.Bases;
+using Zenranix.Modeler.WebUI.Forms.Elements;
+using Zenranix.Modeler.WebUI.Forms.MicroflowSettingss;
+using Newtonsoft.Json;
+
+namespace Zenranix.Modeler.WebUI.Forms.Actions
+{
+    /// <summary>
+    /// The action calls a microflow with the settings from the container's action config.
+    /// </summary>
+    [ModelClass("Forms", "MicroflowAction")]
+    [UINameAttribute("Call a microflow")]
+    public class MicroflowAction : ActionBase
+    {
+        public MicroflowAction(IActionContainer container, MicroflowIdentifier microflowId)
+            : base(container)
+        {
+            MicroflowSettings = new MicroflowSettings(this, microflowId);
+        }
+
+        /// <summary>
+        /// Used for components compliance.
+        /// </summary>
+        [UsedImplicitly]
+        protected MicroflowAction(IActionContainer container)
+            : this(container, null)
+        {
+        }
+
+        #region Modeler properties
+
+        [ModelProperty("MicroflowSettings", RetentionType.StoreInDatabase)]
+        public MicroflowSettings MicroflowSettings { get; internal set; }
+
+        #endregion
+
+        /// <summary>
+        /// This is read on every use, so a change to the container's config takes effect without
+        /// re-creating the action.
+        /// </summary>
+        private MicroflowSettingsConfig MicroflowConfig
+        {
+            get { return Container.GetActionConfig().MicroflowConfig; }
+        }
+
+        public override void Check(IProblemsInfo problems)
+        {
+            MicroflowSettings.Check(problems, this, MicroflowConfig);
+        }
+
+        public override void WriteProperties(JsonWriter writer, string languageCode, string propertyName)
+        {
+            // Output is an object named propertyName, with the microflow settings nested under
+            // "microflow".
+            writer.WriteStartObjectProperty(propertyName);
+            MicroflowSettings.WritePropertiesObject(writer, languageCode, "microflow", MicroflowConfig);
+            writer.WriteEndObject();
+        }
+
+        public override void CollectControls(IGroup group)
+        {
+            MicroflowSettingsUtil.CollectControls(MicroflowSettings, group, "Microflow", MicroflowConfig);
+        }
+
+        public override void RegisterTasks(TaskRegistry registry)
+        {
+            base.RegisterTasks(registry);
+            // An empty string is passed as the last argument, which sets no prefix for the
+            // registered tasks.
+            MicroflowSettingsUtil.RegisterTasks(MicroflowSettings, registry, MicroflowConfig, "");
+        }
+
+        public override IEnumerable<UserRoleIdentifier> GetExportRoles()
+        {
+            // Returns null, meaning no restriction, when security is off or no microflow is
+            // chosen.
+            if (this.GetProject().Security.SecurityLevel == Zenranix.Modeler.Projects.Security.SecurityLevel.Off ||
+                MicroflowSettings.MicroflowId == null)
+                return null;
+
+            // Resolve is called relative to this action, and its result is used without a null
+            // check.
+            var microflow = MicroflowSettings.MicroflowId.Resolve(this);
+            return microflow.GetAllowedUserRoleIds();
+        }
+    }
+}

@@ -1,0 +1,26 @@
+using System.Collections.Generic;
+using Zenranix.Modeler.Common;
+using Zenranix.Modeler.DomainModels.Paths;
+using Zenranix.Modeler.Models.FormModel;
+using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Utility.Trees;
+using Zenranix.Modeler.WebUI.Forms.Documents.Bases;
+using Zenranix.Modeler.WebUI.Forms.PageGeneration;
+
+namespace Zenranix.Modeler.WebUI.Forms.Common
+{
+    public static class ConnectorHelper
+    {
+        /// <summary>
+        /// Returns null rather than an empty list when the element has no context entity, so
+        /// callers must null-check.
+        /// </summary>
+        public static List<Node> GetEntityConnectorNode([CanBeNull] IDocumentObject element)
+        {
+            // The member tree is filtered by the attributes the element allows, not the entity's
+            // full member set.
+            Node node = MemberWidgetGenerator.GetContextEntity(element)?.GetMemberTree(allowedAttributesConfig: MemberWidgetGenerator.GetAllowedAttributesConfig(element));
+            return node != null ? ListUtil.New(node) : null;
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using Zenranix.Common;
+using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.WebUI.Forms.Widgets;
+using Zenranix.Modeler.WebUI.Forms.Widgets.BaseWidgets;
+using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets;
+using Zenranix.Modeler.Documents.DomainModels;
+using Zenranix.Modeler.Documents.Microflows;
+using Zenranix.Modeler.WebUI.Forms.Documents.Pages;
+using Zenranix.Modeler.WebUI.Pages.Selectors;
+
+namespace Zenranix.Modeler.WebUI.Forms.Common.SelectPages
+{
+    internal interface ISelectPageTracker
+    {
+        /// <summary>
+        /// Tells whether the list widget sits on a page used to select objects.
+        /// </summary>
+        bool IsOnSelectPage(IListWidget widget);
+    }
+}

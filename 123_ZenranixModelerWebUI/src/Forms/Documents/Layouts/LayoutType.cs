@@ -1,0 +1,24 @@
+using System.ComponentModel;
+
+namespace Zenranix.Modeler.WebUI.Forms.Documents.Layouts {
+    public enum LayoutType {
+        Responsive,
+        [Description("Tablet specific")]
+        Tablet,
+        [Description("Phone specific")]
+        Phone,
+        [Description("Modal pop-up")]
+        ModalPopup,
+        [Description("Pop-up")]
+        Popup,
+    }
+
+    /// <summary>
+    /// Layout kinds that native clients support.
+    /// </summary>
+    public enum NativeLayoutType {
+        Default,
+        [Description("Pop-up")]
+        Popup
+    }
+}

@@ -1,0 +1,62 @@
+using System;
+using System.Collections.Generic;
+using Zenranix.Modeler.Common;
+using Zenranix.Modeler.CallableDocument;
+using Zenranix.Modeler.Actions;
+using Zenranix.Modeler.Projects;
+using Zenranix.Modeler.WebUI.Pages;
+
+namespace Zenranix.Modeler.WebUI.Forms
+{
+    /// <summary>
+    /// Contract for a call that opens a callable document and maps page values to its parameters.
+    /// </summary>
+    public interface IPageDocumentCall : IPostInsert, IHelpPageNameProvider, IHasContext
+    {
+        ICallableDocument Callee
+        {
+            get;
+        }
+
+        IEnumerable<IPageVariableMapping> ParameterMappings
+        {
+            get;
+        }
+
+        IPageVariableMapping CreateMapping(IIdentifier parameterId);
+
+        void AddMapping(IPageVariableMapping mapping);
+
+        void RemoveMapping(IPageVariableMapping mapping);
+
+        /// <summary>
+        /// Implementations return false unless they override this; the default here is always
+        /// false.
+        /// </summary>
+        bool AllowImplicitNonDefaultMapping
+        {
+            get
+            {
+                return false;
+            }
+        }
+    }
+
+    public static class PageVariableMappingUtil
+    {
+        /// <summary>
+        /// Only a known variable type can match; an unknown type yields false rather than being
+        /// accepted.
+        /// </summary>
+        public static bool MatchesVariableType<TParameter>(this IPageVariableMapping<TParameter> mapping, PageVariable variable) where TParameter : class, ICallableDocumentParameter
+        {
+            if (variable.Type.IsKnown)
+            {
+                // A missing parameter id or an unresolvable parameter is compared as
+                // DataType.Unknown.
+                return variable.Type.CanBeUsedAs(mapping, mapping.ParameterId?.Resolve<TParameter>(mapping)?.Type ?? DataType.Unknown);
+            }
+            return false;
+        }
+    }
+}

@@ -1,0 +1,32 @@
+using Zenranix.Common;
+using Zenranix.Modeler.Common;
+using Zenranix.Modeler.Microflows;
+using Zenranix.Modeler.Microflows.Expressions;
+using Zenranix.Modeler.Projects;
+using Zenranix.Modeler.Storage;
+using Zenranix.Modeler.Undo;
+using Zenranix.Modeler.WebUI.Pages;
+
+using PageVariable = Zenranix.Modeler.WebUI.Pages.PageVariable;
+
+namespace Zenranix.Modeler.WebUI.Forms.MicroflowSettingss
+{
+	/// <summary>
+	/// Shared contract for microflow and nanoflow parameter mappings; both identify their parameter
+	/// as an IMicroflowParameter.
+	/// </summary>
+	public interface IFlowParameterMapping : IPageVariableMapping<IMicroflowParameter>
+	{
+		MicroflowExpression Expression { get; set; }
+
+		/// <summary>
+		/// Variables from a data source are never offered, even when their type matches the
+		/// parameter.
+		/// </summary>
+		bool IPageVariableContainer.CanUseVariable(PageVariable variable)
+		{
+			return variable.Source != PageVariableSource.DataSource
+			       && PageVariableMappingUtil.MatchesVariableType<IMicroflowParameter>(this, variable);
+		}
+	}
+}

@@ -1,0 +1,73 @@
+namespace Zenranix.Modeler.WebUI.Forms.MicroflowSettingss
+{
+	using System;
+	using System.Collections.Generic;
+
+	using Zenranix.Modeler.Common;
+	using Zenranix.Modeler.DomainModels;
+	using Zenranix.Modeler.UIFramework;
+	using Zenranix.Modeler.Utility;
+	using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.ControlBars.ActionButtons;
+	using Zenranix.Modeler.WebUI.Util;
+
+	public class MicroflowSettingsConfig
+	{
+		public string PropertyName { get; }
+		public string PropertyDescription { get; }
+		public string RequiredMessage { get; set; }
+
+		public bool SupportsValidation { get; set; }
+		public bool SupportsWidgetValidation { get; set; }
+		public bool SupportsProgress { get; set; }
+		public bool SupportsAsynchronous { get; set; }
+		public bool SupportsConfirmation { get; set; }
+		public DataType ContextType { get; set; }
+		/// <summary>
+		/// These two types can only be changed through the AllPagesEntity and EnclosingEntity
+		/// setters.
+		/// </summary>
+		public DataType AllPagesType { get; private set; }
+		public DataType EnclosingContextType { get; private set; }
+		public DataType ReturnType { get; set; }
+		public GridActionButton GridActionButton { get; set; }
+
+		public MicroflowSettingsConfig(string propertyName)
+		{
+			this.PropertyName = propertyName;
+			// Only one trailing "nanoflow" or "microflow" is removed, then trailing spaces. For
+			// example, "On click microflow" becomes "on click".
+			this.PropertyDescription = StringUtil.LowerCaseFirst(propertyName)
+				.RemoveSuffix("nanoflow")
+				.RemoveSuffix("microflow")
+				.TrimEnd();
+		}
+
+		/// <summary>
+		/// These setters are write-only. A null entity maps to DataType.Unknown. Entity and
+		/// EnclosingEntity give object types, while AllPagesEntity gives a list type.
+		/// </summary>
+		public IEntity Entity
+		{
+			set
+			{
+				this.ContextType = (value != null) ? DataType.Object(value) : DataType.Unknown;
+			}
+		}
+
+		public IEntity AllPagesEntity
+		{
+			set
+			{
+				this.AllPagesType = (value != null) ? DataType.List(value) : DataType.Unknown;
+			}
+		}
+
+		public IEntity EnclosingEntity
+		{
+			set
+			{
+				this.EnclosingContextType = (value != null) ? DataType.Object(value) : DataType.Unknown;
+			}
+		}
+	}
+}

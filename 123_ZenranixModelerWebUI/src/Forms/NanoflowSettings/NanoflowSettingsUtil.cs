@@ -1,0 +1,67 @@
+using System.Linq;
+
+using Zenranix.Common.Util;
+using Zenranix.Modeler.Common;
+using Zenranix.Modeler.Microflows;
+using Zenranix.Modeler.Projects;
+using Zenranix.Modeler.Projects.Security;
+using Zenranix.Modeler.Security;
+using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Utility.DIContainer;
+using Zenranix.Modeler.WebUI.Forms.Actions;
+using Zenranix.Modeler.WebUI.Forms.Exporter;
+
+using Newtonsoft.Json;
+
+namespace Zenranix.Modeler.WebUI.Forms.NanoflowSettings
+{
+	public static class NanoflowSettingsUtil
+	{
+		public static void CheckNanoflow(this IHasNanoflowSettings nanoflowSettings, IProblems problems) =>
+			nanoflowSettings.CheckSignature<Nanoflow, NanoflowParameterMapping>(nanoflowSettings.GetConfig(), problems);
+
+		/// <summary>
+		/// Writes the "nanoflow" reference, then "paramsSpec" if requested, then "allowedRoles"
+		/// into an object the caller has already opened.
+		/// </summary>
+		public static void WriteNanoflowCall(
+			this Nanoflow nanoflow, JsonWriter writer, INanoflowExportContext context, IDocumentObject caller,
+			bool exportParamsSpec = false)
+		{
+			writer.WritePropertyName("nanoflow");
+			writer.WriteRawValue(context.GetRawReference(nanoflow, caller));
+			if (exportParamsSpec) {
+				writer.WriteStartObjectProperty("paramsSpec");
+				// Only object-typed parameters appear in the spec, each mapped by name to its
+				// entity id; other parameters are left out.
+				nanoflow.GetParameters()
+				        .Where(p => p.Type.IsObject)
+				        .ForEach(p => writer.WriteProperty(p.Name, p.Type.EntityId.ToString()));
+				writer.WriteEndObject();
+			}
+
+			var project = nanoflow.GetProject();
+			// Roles are written only when security is on, so with security off the "allowedRoles"
+			// key is absent rather than an empty array.
+			if (project.Security.SecurityLevel != SecurityLevel.Off) {
+				writer.WriteStartArrayProperty("allowedRoles");
+				project.ComputeAllowedUserRoles(nanoflow.AllowedRoleIds).ForEach(r => writer.WriteValue(r.ToString()));
+				writer.WriteEndArray();
+			}
+		}
+
+		public static void WriteNanoflow(this Nanoflow nanoflow, JsonWriter writer, IExportContext context)
+		{
+			// The writer service must supply both the optional parameters and the instruction
+			// list; the order here is the order of keys in the output.
+			var writerService = DIContainer.ServiceLocator.ObsoleteResolve<INanoflowWriter>();
+
+			writer.WriteStartObject();
+			writer.WriteProperty("name", nanoflow.Identifier.FullName);
+			writerService.WriteNanoflowOptionalParameters(nanoflow, writer);
+			writer.WritePropertyName("instructions");
+			writerService.WriteNanoflow(nanoflow, writer, context);
+			writer.WriteEndObject();
+		}
+	}
+}

@@ -1,0 +1,14 @@
+using Zenranix.Modeler.Projects;
+using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.WebUI.Forms.Widgets;
+
+namespace Zenranix.Modeler.WebUI.Forms.PageTemplates
+{
+    interface IPageTemplateImageCopier
+    {
+        /// <summary>
+        /// targetWidget must not be null.
+        /// </summary>
+        void Copy([NotNull] Widget targetWidget, IHasContext pageTemplateContext);
+    }
+}

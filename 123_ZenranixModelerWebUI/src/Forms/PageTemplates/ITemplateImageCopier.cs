@@ -1,0 +1,11 @@
+using Zenranix.Modeler.Projects;
+using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.WebUI.Forms.Widgets;
+
+namespace Zenranix.Modeler.WebUI.Forms.PageTemplates
+{
+	internal interface ITemplateImageCopier
+	{
+		void Copy([NotNull] Widget targetWidget, IHasContext templateContext);
+	}
+}

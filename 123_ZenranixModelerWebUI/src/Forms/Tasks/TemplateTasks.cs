@@ -1,0 +1,62 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using Zenranix.Modeler.Common.Tasks;
+using Zenranix.Modeler.FormEditorControls;
+using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Utility.CommandLine;
+using Zenranix.Modeler.Utility.DIContainer;
+using Zenranix.Modeler.WebUI.Forms.Common;
+using Zenranix.Modeler.WebUI.Forms.Documents.BuildingBlocks;
+using Zenranix.Modeler.WebUI.Forms.Documents.Bases;
+using Zenranix.Modeler.WebUI.Forms.Documents.PageTemplates;
+using Zenranix.Modeler.WebUI.Forms.Documents.Pages;
+using Zenranix.Modeler.WebUI.Forms.Widgets;
+
+namespace Zenranix.Modeler.WebUI.Forms.Tasks
+{
+    static class TemplateTasks
+    {
+        public static void RegisterTasks(IView view, TaskRegistry registry)
+        {
+            // These actions exist only when the hidden option is given on the command line.
+            // Without it, no category is registered.
+            if (!ServiceLocator.Resolve<IOptionProvider>().Options.IsOptionSpecified<EnableNativeUIResources>())
+                return;
+
+            var categoryName = registry.RegisterCategory("UI Resources", 80.0f);
+            // A view nested inside a template form still gets the action, from the first
+            // containing template form view.
+            var templateFormView = (view as ITemplateFormBaseView) ?? view.GetContainingViews<ITemplateFormBaseView>().FirstOrDefault();
+            if (templateFormView != null)
+            {
+                // Run through the undo manager so clearing the references can be undone as one
+                // step.
+                registry.RegisterAction("Clear references", () => UndoManager.Do(templateFormView.TemplateForm, "clear references", templateFormView.TemplateForm.ClearExternalReferences), categoryName, icon: Properties.Resources.CleanReferences);
+            }
+            var widgetView = view as IWidgetView;
+            if (widgetView != null)
+            {
+                registry.RegisterAction("Add as building block", () => BuildingBlockDocumentType.Instance.CreateFromWidget(widgetView.Widget), categoryName, icon: Properties.Resources.BuildingBlock);
+            }
+            // This checks the concrete PageView type, so other page-like views get no page
+            // template action.
+            var pageView = view as PageView;
+            if (pageView != null)
+            {
+                registry.RegisterAction("Add as page template", () => PageTemplateDocumentType.Instance.CreateFromPage(pageView.Page), categoryName, icon: Properties.Resources.PageTemplate);
+            }
+        }
+
+        public static void CollectPageNodeItems(Documents.Pages.Page page, IList<ToolStripItem> items)
+        {
+            // Uses the same option gate as RegisterTasks, so the page node menu and the task pane
+            // stay in step.
+            if (!ServiceLocator.Resolve<IOptionProvider>().Options.IsOptionSpecified<EnableNativeUIResources>())
+                return;
+
+            items.Add(new ToolStripSeparator());
+            items.Add(new ToolStripMenuItem("Add as page template", Properties.Resources.PageTemplate, (sender, args) => PageTemplateDocumentType.Instance.CreateFromPage(page)));
+        }
+    }
+}

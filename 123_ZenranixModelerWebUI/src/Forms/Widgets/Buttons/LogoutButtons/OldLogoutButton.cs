@@ -1,0 +1,25 @@
+using System;
+using Zenranix.Modeler.Common;
+using Zenranix.Modeler.DomainModels;
+using Zenranix.Modeler.Projects;
+using Zenranix.Modeler.Storage;
+using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.WebUI.Forms.Actions;
+using Zenranix.Modeler.WebUI.Forms.Common;
+using Zenranix.Modeler.WebUI.Forms.Documents.Pages;
+using Zenranix.Modeler.WebUI.Forms.Elements;
+
+namespace Zenranix.Modeler.WebUI.Forms.Widgets.Buttons.LogoutButtons {
+	/// <summary>
+	/// Kept so models that stored a "MobileLogoutButton" still load; it has no properties of its
+	/// own.
+	/// </summary>
+	[Obsolete]
+	[UsedImplicitlyAttribute]
+	[ModelClass("Forms", "MobileLogoutButton")]
+	public class OldLogoutButton : Button {
+		public OldLogoutButton(IWidgetContainer container)
+			: base(container) {
+		}
+	}
+}

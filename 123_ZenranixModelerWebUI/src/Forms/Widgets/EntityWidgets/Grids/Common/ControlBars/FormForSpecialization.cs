@@ -1,0 +1,126 @@
+using System;
+
+using Zenranix.Common;
+using Zenranix.Modeler.Common;
+using Zenranix.Modeler.Core;
+using Zenranix.Modeler.DomainModels;
+using Zenranix.Modeler.Internationalization;
+using Zenranix.Modeler.Projects;
+using Zenranix.Modeler.Storage;
+using Zenranix.Modeler.Undo;
+using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.WebUI.Forms.Actions;
+using Zenranix.Modeler.WebUI.Forms.PageSettingss;
+
+namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.ControlBars {
+
+    [ModelClass("Forms", "FormForSpecialization", SdkName = "Pages$PageForSpecialization")]
+    [UINameAttribute("Page for specialization")]
+    public sealed class FormForSpecialization : DocumentObject<OpenPageClientAction>, IPageSettingsContainer
+    {
+        private DomainModels.EntityIdentifier entityId;
+        private PageSettings pageSettings;
+
+        /// <summary>
+        /// Both the entity and the page settings must be non-null. The chained constructor first
+        /// creates default settings, which are then replaced here.
+        /// </summary>
+        public FormForSpecialization(OpenPageClientAction container, [NotNull] DomainModels.EntityIdentifier entityId, [NotNull] PageSettings pageSettings) : this(container, entityId) {
+            this.pageSettings = pageSettings ?? throw new ArgumentNullException("pageSettings");
+        }
+
+        [UIContainer]
+        public OpenPageClientAction TargetAction => Container;
+
+        [ModelProperty("Entity", RetentionType.SessionOnly, SdkName = "entity")]
+        public DomainModels.EntityIdentifier EntityId
+        {
+            get => entityId;
+            set
+            {
+                if (value == null)
+                    throw new ArgumentNullException("value");
+                entityId = value;
+            }
+
+        }
+
+        public IEntity Entity => entityId.Resolve(this);
+        
+        [ModelProperty("FormSettings", RetentionType.SessionOnly, SdkName = "pageSettings")]
+        public PageSettings PageSettings {
+            get => pageSettings;
+            set {
+                if (value == null)
+                    throw new ArgumentNullException("value");
+
+                pageSettings = value;
+                // The settings are re-parented to this object, so later container lookups on them
+                // resolve here.
+                value.Container = this;
+            }
+
+        }
+
+        /// <summary>
+        /// This reports an error when this entity equals the given entity or is not a
+        /// specialization of it. Page settings are checked only when it is a proper specialization.
+        /// </summary>
+        internal void Check(IProblems problems, IEntity entity)
+        {
+            var thisEntity = entityId.Resolve(this);
+            if ((thisEntity == entity || !thisEntity.IsSpecializationOf(entity)))
+            {
+                problems.AddError(ProblemDescriptions.CE0499__ENTITY_NOT_SPECIALIZATION_OF_ENTITY((EntityId).ToString(), (entity.Identifier).ToString())).At(this, $"Page for specialization '{EntityId}'");
+            }
+            else
+            {
+                PageSettings.Check(problems);
+                return;
+            }
+            return;
+        }
+
+        public PageSettingsConfig GetPageSettingsConfig(PageSettings settings)
+		{
+			// This object owns only its own settings, so any other instance is rejected. The
+			// returned config skips page security and requires the page to accept an argument of
+			// the specialization entity.
+			if (settings == pageSettings)
+				return new PageSettingsConfig(Localizations.I18n("Page for specialization '{0}'", EntityId)) { EnforcePageSecurity = false, ContextEntity = Entity, MustAcceptArgument = true };
+
+			throw new InvalidOperationException();
+		}
+
+		public void CollectUsages(AddUsageCallback addUsage)
+		{
+			addUsage(this, EntityId, "Entity");
+		}
+
+        [StorageConstructor]
+        public static IStorageObject Construct(IStorageObject container)
+        {
+            // If the container is not an OpenPageClientAction, the cast yields null and that null
+            // is passed on as the container.
+            return new FormForSpecialization(container as OpenPageClientAction);
+        }
+
+		public FormForSpecialization(OpenPageClientAction container, [NotNull] DomainModels.EntityIdentifier entityId) : base(container)
+        {
+            if (entityId == null)
+                throw new ArgumentNullException("entityId");
+            
+            this.entityId = entityId;
+            pageSettings = new PageSettings(this);
+        }
+        
+        /// <summary>
+        /// This is used by storage construction. The placeholder entity identifier is meant to be
+        /// overwritten when the stored "entity" property is loaded.
+        /// </summary>
+        [UsedImplicitly]
+        private FormForSpecialization(OpenPageClientAction container) : this(container, EntityIdentifier.FromString("dummyModule.dummyEntity"))
+        {
+        }
+    }
+}

@@ -1,0 +1,22 @@
+using Zenranix.Modeler.Common;
+using Zenranix.Modeler.Core.View;
+using System.Windows.Forms;
+
+namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.ControlBars
+{
+	[FormRegistry.Form(typeof(GridControlBar))]
+	class GridControlBarForm : EmptyDocumentObjectForm<GridControlBar>
+	{
+		public GridControlBarForm(GridControlBar element) : base(element)
+		{
+		}
+
+		/// <summary>
+		/// Always true, so this form is always reported as Eto-converted.
+		/// </summary>
+		public override bool IsEtoConverted
+		{
+			get { return true; }
+		}
+	}
+}

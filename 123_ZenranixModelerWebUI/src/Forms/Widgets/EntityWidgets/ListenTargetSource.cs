@@ -1,0 +1,132 @@
+using System;
+using System.Linq;
+using Zenranix.Modeler.Common;
+using Zenranix.Modeler.DomainModels;
+using Zenranix.Modeler.Projects;
+using Zenranix.Modeler.Storage;
+using Zenranix.Modeler.UIFramework;
+using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.WebUI.Forms.Common;
+using Zenranix.Modeler.WebUI.Forms.Documents.Bases;
+using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common;
+using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.ListViews;
+using Zenranix.Modeler.WebUI.Forms.Widgets.Inputs;
+
+namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets {
+	[ModelClass("Forms", "ListenTargetSource")]
+	[UIName("Listen to widget")]
+	class ListenTargetSource : DataSource
+	{
+		/// <summary>
+		/// Held in an undo wrapper so that changes to the target name can be undone.
+		/// </summary>
+		private readonly UndoAware<string> _listenTarget;
+
+		[UsedImplicitly]
+		public ListenTargetSource(EntityWidget container)
+			: this(container, "")
+		{
+		}
+
+		public ListenTargetSource(EntityWidget container, string listenTarget)
+			: base(container)
+		{
+			_listenTarget = new UndoAware<string>(this, listenTarget);
+		}
+
+		[ModelProperty("ListenTarget", RetentionType.File)]
+		public string ListenTarget
+		{
+			get { return _listenTarget.Value; }
+			set { _listenTarget.Value = value; }
+		}
+
+		/// <summary>
+		/// Not retained, so this value is never persisted with the model.
+		/// </summary>
+		[ModelProperty("NewListenTarget", RetentionType.Not)]
+		public string OldListenTargetId { get; set; }
+
+		public override bool CheckSecurity(ISecurityCheckInfo info)
+		{
+			return false;
+		}
+
+		public override EntityIdentifier EntityId
+		{
+			// Null when no widget matches the target name.
+			get { return ListenTargetWidget.Apply(grid => grid.EntityId); }
+		}
+
+		public override bool Check(IProblemsInfo problems)
+		{
+			// An empty string means no target; ListenTargetWidget also returns null for it.
+			if (ListenTarget =="")
+			{
+				problems.AddError("No listen target specified.").At(this);
+				return false;
+			}
+
+			var w = ListenTargetWidget;
+			if (w == null)
+			{
+				problems.AddError("Listen target '{0}' is not a grid, a reference set selector or a list view.", ListenTarget).AtProperty(this, "Listen target");
+				return false;
+			}
+
+			// Listening to a widget nested inside this data view's own container is rejected.
+			if (Container.Contains(w, true))
+			{
+				problems.AddError("Data view cannot listen to a control inside itself.").AtProperty(this, "Listen target");
+				return false;
+			}
+
+			// No extra error is added here, so the check fails silently when the target widget has
+			// no entity.
+			if (w.GetEntity() == null)
+				return false;
+
+			return true;
+		}
+
+		/// <summary>
+		/// First entity widget on the form whose name equals ListenTarget; null when the target is
+		/// empty or there is no document.
+		/// </summary>
+		internal EntityWidget ListenTargetWidget
+		{
+			get
+			{
+				var doc = GetDocument();
+				if (ListenTarget == "" || doc == null)
+					return null;
+				return ((FormBase)doc).GetWidgets(ListenTarget).OfType<EntityWidget>().FirstOrDefault();
+			}
+		}
+
+		protected override string GetDescriptionDetails()
+		{
+			return ListenTarget == "" ? "" : String.Format(", listens to widget '{0}'", ListenTarget);
+		}
+
+		public override object GetConnectorObject()
+		{
+			return null;
+		}
+
+		public override void CollectControls(IGroup grp)
+		{
+			// Widgets inside the container are excluded from the candidates, in line with the
+			// nesting rule in Check.
+			var containedWidgets = ((StorageObject)Container).GetAllStorageObjects<EntityWidget>();
+			var candidates = Container.GetForm().GetAllStorageObjects<EntityWidget>()
+				.Where(e => e is ListView || e is Grids.Common.Grid)
+				.Where(e => !containedWidgets.Contains(e));
+			// The appended null is the "(none)" entry; choosing it stores "" as the target.
+			var widgets = candidates.Append(null).ToList();
+			grp.AddComboBox("Listen target", widgets, widget => widget.Apply(g => g.TypeAndName(), "(none)"))
+				.Get(() => widgets.FirstOrDefault(widget => widget.Apply(g => g.Name == ListenTarget)))
+				.Set(widget => ListenTarget = widget.Apply(g => g.Name, ""));
+		}
+	}
+}

@@ -1,0 +1,109 @@
+using System;
+using System.Linq;
+using Zenranix.Modeler.Common;
+using Zenranix.Modeler.WebUI.Forms.Documents.Layouts;
+using Zenranix.Modeler.WebUI.Forms.Elements;
+using Zenranix.Modeler.WebUI.Forms.Exporter;
+using Zenranix.Modeler.WebUI.ModelSign;
+using Zenranix.Modeler.Storage;
+using Zenranix.Modeler.Utility;
+
+using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources;
+
+namespace Zenranix.Modeler.WebUI.Forms.Widgets.FormCalls
+{
+    [ModelClass("Forms", "FormCallArgument")]
+    [FocusObject]
+    public class FormCallArgument : FormsElement<IFormCall>, IWidgetContainer, IHasUsages
+    {
+        private readonly UndoAware<string> _parameterName;
+		private readonly MaybeWidget maybeWidget;
+
+		public FormCallArgument(IFormCall container, string parameterName) : base(container)
+        {
+			maybeWidget = new MaybeWidget(this);
+            _parameterName = new UndoAware<string>(this, parameterName);
+        }
+
+	    [UsedImplicitly]
+		protected FormCallArgument(IFormCall container) : this(container, null)
+        {
+        }
+
+        /// <summary>
+        /// This is the raw storage accessor. It bypasses the uniqueness check that ParameterName
+        /// enforces, so loading never throws.
+        /// </summary>
+        [ModelProperty("ParameterName", RetentionType.Containment)]
+        public string ParameterNameStorage
+        {
+            get { return _parameterName.Value; }
+            set { _parameterName.Value = value; }
+        }
+
+        public string ParameterName
+        {
+            get { return ParameterNameStorage; }
+            set
+            {
+                // Naming this argument after a sibling throws. Reassigning its own current name is
+                // allowed, because the argument excludes itself.
+                if (Container != null && Container.Arguments.Any(a => a != this && a.ParameterName == value))
+                {
+                    throw new InvalidOperationException();
+                }
+                ParameterNameStorage = value;
+            }
+        }
+
+		[ModelProperty("Widget", RetentionType.Containment)]
+        public Widget StorageWidget
+        {
+            get { return maybeWidget.StorageWidget; }
+            set { maybeWidget.StorageWidget = value; }
+        }
+
+		[NotNull]
+		public Widget Widget
+		{
+			get { return maybeWidget.Widget; }
+			set { maybeWidget.Widget = value; }
+		}
+
+        void IHasUsages.CollectUsages(UsagesInfo usages)
+        {
+            // The usage is only registered when the call targets a page. Renaming the placeholder
+            // then renames this argument through the checked setter, so a rename that clashes will
+            // throw.
+            if (Container.FormId != null)
+            {
+                var placeholderId = new PlaceholderIdentifier((LayoutIdentifier)Container.FormId, ParameterName);
+                placeholderId.Changed += () =>
+                {
+                    ParameterName = placeholderId.Name;
+                };
+                usages.AddUsage(this, placeholderId, "");
+            }
+        }
+
+		public void Check(IProblemsInfo problems)
+		{
+			maybeWidget.Check(problems);
+		}
+
+        public void RemoveChild(IFormsElement child)
+        {
+            // Removing the argument's widget removes the whole argument from its call, not just
+            // the slot.
+            if (Widget == child)
+            {
+                Container.RemoveArgument(this);
+            }
+        }
+
+		public void ReplaceChild(IWidget child, IWidget replacement)
+		{
+			maybeWidget.ReplaceChild(child, replacement);
+		}
+    }
+}

@@ -1,0 +1,33 @@
+using System.Collections.Generic;
+using Zenranix.Modeler.WebUI.Forms.Documents.Bases;
+using Zenranix.Common;
+using Zenranix.Modeler.Common;
+using Zenranix.Modeler.Projects;
+
+namespace Zenranix.Modeler.WebUI.Forms.Widgets.FormCalls
+{
+	using Zenranix.Modeler.Undo;
+
+	/// <summary>
+	/// A widget that opens another form. FindRecursionPath returns the first chain of forms found
+	/// that leads back to this one. Form may be null, for example when FormId no longer resolves.
+	/// </summary>
+	public interface IFormCall : IDocumentObject
+	{
+		/// <summary>
+		/// Finds the recursion path (the first found chain of forms that ends at this one).
+		/// </summary>
+		IList<IFormBase> FindRecursionPath();
+
+		/// <summary>
+		/// Gets the form.
+		/// </summary>
+		[CanBeNull]
+		IFormBase Form { get; }
+
+		/// <summary>
+		/// Gets the form id.
+		/// </summary>
+		Identifier FormId { get; }
+	}
+}

@@ -1,0 +1,19 @@
+using System;
+using Zenranix.Modeler.Common;
+using Zenranix.Modeler.Core;
+using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.WebUI.Forms.Documents.Bases;
+using Zenranix.Modeler.WebUI.Forms.Elements;
+using Zenranix.Modeler.WebUI.Forms.Widgets.MemberWidgets.Selectors;
+using Zenranix.Modeler.WebUI.Forms.Widgets.Navigation;
+using Zenranix.Modeler.WebUI.Forms.Widgets.StylingSettingss;
+using Zenranix.Modeler.WebUI.Migrations;
+
+namespace Zenranix.Modeler.WebUI.Forms.Widgets {
+    internal interface IRenameListener : IDocumentObject {
+        /// <summary>
+        /// Called after an element is renamed from oldName to newName.
+        /// </summary>
+        void OnRename(String oldName, string newName);
+    }
+}

@@ -1,0 +1,21 @@
+using System.ComponentModel;
+
+namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.ScrollContainers
+{
+	/// <summary>
+	/// How a toggled sidebar region interacts with the main content; only the shrink modes carry an
+	/// initial open or closed state.
+	/// </summary>
+	public enum ToggleMode
+	{
+		None,
+		PushContentAside,
+		SlideOverContent,
+
+		[Description("Shrink content (initially open)")]
+		ShrinkContentInitiallyOpen,
+
+		[Description("Shrink content (initially closed)")]
+		ShrinkContentInitiallyClosed
+	}
+}

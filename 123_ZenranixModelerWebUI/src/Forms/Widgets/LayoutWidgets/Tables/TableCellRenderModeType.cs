@@ -1,0 +1,22 @@
+using Zenranix.Modeler.Core;
+using Zenranix.Modeler.Core.IModel;
+using Zenranix.Modeler.Core.Persistency;
+using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.WebUI.Forms.ActionBindings;
+using Zenranix.Modeler.WebUI.Forms.Widgets.Forms;
+using Zenranix.Modeler.WebUI.ModelClasses;
+using Zenranix.Modeler.WebUI.Verification;
+using Zenranix.Modeler.Storage;
+
+namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.Tables
+{
+    /// <summary>
+    /// How a table cell is rendered. Default is the zero value, so it is what an unset field holds.
+    /// </summary>
+    public enum TableCellRenderModeType
+    {
+        Default,
+        Header,
+        Title
+    }
+}

@@ -1,0 +1,12 @@
+namespace Zenranix.Modeler.WebUI.Forms.Widgets.MemberWidgets
+{
+	/// <summary>
+	/// Member widget read-only style; Inherit takes the style from the enclosing element.
+	/// </summary>
+	public enum ReadOnlyStyle
+	{
+		Inherit,
+		Control,
+		Text
+	}
+}

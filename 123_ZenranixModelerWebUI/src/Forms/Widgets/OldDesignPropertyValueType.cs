@@ -1,0 +1,21 @@
+using System;
+using Zenranix.Common.Diagnostics;
+using Zenranix.Modeler.Common;
+using Zenranix.Modeler.Storage;
+using Zenranix.Modeler.Underscore;
+using Zenranix.Modeler.WebUI.Forms.PageTemplates;
+using Zenranix.Modeler.WebUI.Forms.WebExporter;
+
+namespace Zenranix.Modeler.WebUI.Forms.Widgets {
+    /// <summary>
+    /// Kept only so older stored values still load.
+    /// </summary>
+    [Obsolete]
+    public enum OldDesignPropertyValueType {
+        DropDown,
+        Toggle,
+        Spacing,
+        ColorPicker,
+        ToggleButtonGroup
+    }
+}

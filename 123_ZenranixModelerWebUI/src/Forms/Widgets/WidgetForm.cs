@@ -1,0 +1,62 @@
+namespace Zenranix.Modeler.WebUI.Forms.Widgets
+{
+  using Zenranix.Modeler.UIFramework;
+  using Zenranix.Modeler.WebUI.Forms.Common;
+
+  public abstract class WidgetForm<TWidget, TWidgetView> : CommonForm<TWidget>
+    where TWidget : Widget
+    where TWidgetView : WidgetView<TWidget>
+  {
+    readonly NamedElementFormPart namedElementFormPart;
+    protected readonly TWidgetView view;
+
+    protected WidgetForm(TWidgetView view)
+      : base(view.Element)
+    {
+      this.view = view;
+
+      namedElementFormPart = new NamedElementFormPart(this.view.Element);
+    }
+
+    /// <summary>
+    /// The tab index control appears only for widgets that report HasTabIndex; class and style
+    /// always appear.
+    /// </summary>
+    protected override void CollectCommonControls(IGroup grp)
+    {
+      CollectCommonControls(grp, this.Element.HasTabIndex, true);
+    }
+
+    protected void CollectCommonControls(IGroup grp, bool showTabIndex, bool showClassAndStyle)
+    {
+      namedElementFormPart.CollectControls(grp);
+
+      if (showClassAndStyle)
+      {
+        CollectThemableControls(grp, this.Element);
+      }
+
+      if (showTabIndex)
+      {
+        // Range is -1 to 65535 in steps of 1, with 0 as the default.
+        grp.AddNumericUpDown("Tab index", -1, 65535, 1)
+          .Get(() => this.Element.TabIndex)
+          .Set(v => this.Element.TabIndex = v)
+          .DefaultValue(0);
+      }
+    }
+
+    /// <summary>
+    /// Base validation runs first; the name part is only consulted when it passes, and either
+    /// failure keeps the dialog open.
+    /// </summary>
+    public override bool OnOKPressed()
+    {
+      if (!base.OnOKPressed())
+      {
+        return false;
+      }
+      return namedElementFormPart.OnOKPressed();
+    }
+  }
+}

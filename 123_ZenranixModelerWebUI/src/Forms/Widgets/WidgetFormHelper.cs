@@ -1,0 +1,74 @@
+namespace Zenranix.Modeler.WebUI.Forms.Widgets
+{
+  using System;
+  using System.Linq;
+  using Zenranix.Modeler.UIFramework;
+  using Zenranix.Modeler.Utility;
+  using Zenranix.Modeler.WebUI.Forms.Common;
+  using Zenranix.Modeler.WebUI.Forms.Constraints;
+  using Zenranix.Modeler.XPathConstraints;
+
+  public static class WidgetFormHelper
+  {
+    /// <param name="applyContext">Pointer to the boolean. Set it to null to skip the control.</param>
+    public static void CollectConstraintsControls<TProvider>(TProvider provider,
+        IGroup grp,
+        Pointer<XPathConstraint> xPathConstraint,
+        [CanBeNull]Pointer<bool> applyContext)
+      where TProvider : IXPathConstraintContextProvider, ICanRemoveFromContext
+    {
+      CommonFormHelper.CollectXPathConstraintControlsHelper(grp, provider, xPathConstraint.Get, xPathConstraint.Set);
+
+      // The "Apply context" choice is only shown while it is already true, so it can be switched
+      // off but not on from here.
+      if (applyContext != null && applyContext.Get())
+      {
+        grp.AddRadioButtonsBool("Apply context", "Yes", "No", false)
+          .Get(applyContext.Get)
+          .Set(applyContext.Set)
+          .DefaultValue(false);
+      }
+
+      // The remove-from-context editor only appears when something is already removed, either
+      // everything or at least one id.
+      if (provider.RemoveAllFromContext || provider.RemoveFromContextIds.Any())
+      {
+        grp.AddTextBoxAndButton("Remove from context", "Edit...", () => EditRemoveFromContext(provider), readOnly: true)
+          .Get(() => GetRemoveFromContextValue(provider));
+      }
+    }
+
+    /// <summary>
+    /// Summary text: "All" takes precedence over the id list; 0 ids gives "", 1 gives "1 entity", 3
+    /// gives "3 entities".
+    /// </summary>
+    private static string GetRemoveFromContextValue<TProvider>(TProvider provider)
+      where TProvider : ICanRemoveFromContext
+    {
+      if (provider.RemoveAllFromContext)
+      {
+        return "All";
+      }
+
+      var count = provider.RemoveFromContextIds.Count;
+      if (count == 0)
+      {
+        return "";
+      }
+      if (count == 1)
+      {
+        return "1 entity";
+      }
+      return String.Format("{0} entities", count);
+    }
+
+    private static void EditRemoveFromContext<TProvider>(TProvider provider)
+      where TProvider : ICanRemoveFromContext
+    {
+      using (var removeFromContextForm = new RemoveFromContextForm(provider))
+      {
+        removeFromContextForm.ShowDialog();
+      }
+    }
+  }
+}

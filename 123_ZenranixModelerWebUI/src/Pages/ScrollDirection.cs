@@ -1,0 +1,11 @@
+namespace Zenranix.Modeler.WebUI.Pages
+{
+	/// <summary>
+	/// Direction a container scrolls.
+	/// </summary>
+	public enum ScrollDirection
+	{
+		Vertical,
+		Horizontal
+	}
+}

@@ -1,0 +1,84 @@
+using System.Collections.Generic;
+using Zenranix.Common;
+using Zenranix.Modeler.Common;
+using Zenranix.Modeler.Microflows.Expressions;
+using Zenranix.Modeler.WebUI.Forms.Actions;
+using Zenranix.Modeler.WebUI.Forms.Common;
+using Zenranix.Modeler.WebUI.Forms.Common.Expressions;
+using Zenranix.Modeler.WebUI.Forms.Exporter;
+using Zenranix.Modeler.WebUI.Forms.Widgets.MemberWidgets;
+using Zenranix.Modeler.WebUI.Forms.Widgets.MemberWidgets.Variables;
+using Zenranix.Modeler.WebUI.Forms.Widgets.Validations;
+using Zenranix.Modeler.WebUI.PluginWidgets.Export;
+
+namespace Zenranix.Modeler.WebUI.PluginWidgets.PropertyValues;
+
+/// <summary>
+/// Writes a local-variable widget property, tagged "LocalVariableProperty", with its scope,
+/// attribute type kind and optional change action, validation, formatting and editability.
+/// </summary>
+public class LocalVariableValue : PropertyValue, IHasValueDataType
+{
+	private readonly PrimitiveOfVariable localVariable;
+
+	private readonly ClientAction onChange;
+
+	private readonly WidgetValidation validation;
+
+	private readonly FormattingInfo formattingInfo;
+
+	/// <summary>
+	/// When null, no "isEditable" entry is written.
+	/// </summary>
+	[CanBeNull]
+	public IEnumerable<MicroflowExpression> EditabilityExpressions { get; init; }
+
+	public LocalVariableValue(IDocumentObject container, PrimitiveOfVariable localVariable, ClientAction onChange = null, WidgetValidation validation = null, FormattingInfo formattingInfo = null)
+		: base(container)
+	{
+		this.localVariable = localVariable;
+		this.onChange = onChange;
+		this.validation = validation;
+		this.formattingInfo = formattingInfo;
+	}
+
+	public override void Write(IJsWriter writer, IExportContext context)
+	{
+		// With no local variable nothing at all is written for this property.
+		if (localVariable != null)
+		{
+			writer.WriteProperty("LocalVariableProperty", delegate(IJsObjectWriter paramWriter)
+			{
+				DataType valueDataType = localVariable.GetValueDataType();
+				// The null-conditionals let "scope" be written as null when the variable has no
+				// source.
+				paramWriter.Property("scope").WriteValue(localVariable?.Source?.GetExportId(context));
+				paramWriter.Property("type").WriteValue(valueDataType.GetMatchingAttributeTypeKind().ToString());
+				// The enumeration id is only written for enumeration types, so a client sees it
+				// only when needed.
+				if (valueDataType.IsEnumeration)
+				{
+					paramWriter.Property("enumerationId").WriteValue(valueDataType.EnumerationId.ToString());
+				}
+				onChange?.WriteProperties(paramWriter.JsonProperty("onChange"), context);
+				validation?.Write(paramWriter.JsonProperty("validation"), context);
+				if (formattingInfo != null)
+				{
+					FormatterConfigValue.Write(formattingInfo, paramWriter.Property("formatting"), context);
+				}
+				if (EditabilityExpressions != null)
+				{
+					ParameterisedExpressionWriter.Write(EditabilityExpressions, paramWriter.JsonProperty("isEditable"), context);
+				}
+			});
+		}
+	}
+
+	/// <summary>
+	/// Throws if the local variable is null, unlike Write, which skips that case.
+	/// </summary>
+	DataType IHasValueDataType.GetValueDataType()
+	{
+		return localVariable.GetValueDataType();
+	}
+}

@@ -1,0 +1,5 @@
+using Zenranix.Modeler.WebUI.Forms.Exporter;
+
+namespace Zenranix.Modeler.WebUI.Projects
+{
+}

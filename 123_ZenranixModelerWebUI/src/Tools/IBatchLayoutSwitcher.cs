@@ -1,0 +1,7 @@
+namespace Zenranix.Modeler.WebUI.Tools
+{
+    public interface IBatchLayoutSwitcher
+    {
+        void Run();
+    }
+}

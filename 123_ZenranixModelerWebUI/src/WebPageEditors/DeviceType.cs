@@ -1,0 +1,9 @@
+namespace Zenranix.Modeler.WebUI.WebPageEditors
+{
+    public enum DeviceType
+    {
+        Phone,
+        Tablet,
+        Desktop
+    }
+}

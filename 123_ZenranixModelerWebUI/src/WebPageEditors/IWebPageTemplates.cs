@@ -1,0 +1,5 @@
+using Zenranix.Modeler.WebUI.Forms.Widgets;
+
+namespace Zenranix.Modeler.WebUI.WebPageEditors
+{
+}

@@ -1,0 +1,8 @@
+namespace Zenranix.Modeler.WebUI.WidgetPackages
+{
+    public enum ColumnSize
+    {
+        Fixed,
+        Grow
+    }
+}

@@ -1,0 +1,18 @@
+using Zenranix.Modeler.Core;
+using Zenranix.Modeler.WebUI.CustomIcons;
+
+namespace Zenranix.Modeler.WebUI.Atlas.CustomIcons
+{
+    public interface ICustomIconCollectionSassFileGenerator
+    {
+        /// <summary>
+        /// forceRegenerate set to true regenerates the files even when nothing else calls for it.
+        /// </summary>
+        void GenerateSassFiles(IProject project, bool forceRegenerate = false);
+
+        /// <summary>
+        /// Generates from the given collection instead of one obtained from the project.
+        /// </summary>
+        void GenerateSassFiles(IProject project, CustomIconCollection customIconCollection);
+    }
+}

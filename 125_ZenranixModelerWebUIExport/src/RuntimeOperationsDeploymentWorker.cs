@@ -1,0 +1,57 @@
+using Zenranix.Modeler.Core;
+using Zenranix.Modeler.Deployment;
+using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Utility.Profiling;
+using Zenranix.Modeler.Utility.Progress;
+using Zenranix.Modeler.WebUI.RuntimeOperationSchemas;
+
+namespace Zenranix.Modeler.WebUI.Export
+{
+    /// <summary>
+    /// Deployment worker that clears the generated runtime operations during the revert phase and
+    /// regenerates them when client documents are persisted.
+    /// </summary>
+    [ServiceAttribute]
+    public class RuntimeOperationsDeploymentWorker : IDeploymentWorker
+    {
+        private readonly IRuntimeOperationGenerator runtimeOperationGenerator;
+
+        public RuntimeOperationsDeploymentWorker(IRuntimeOperationGenerator runtimeOperationGenerator)
+        {
+            this.runtimeOperationGenerator = runtimeOperationGenerator;
+        }
+
+        public void DoWork(DeploymentPhase phase, IProject project, DeploymentSettings settings, IProgressInfo info)
+        {
+            switch (phase)
+            {
+                case DeploymentPhase.ExecuteRevertClientChanges:
+                    {
+                        // In RuntimeOperations mode the existing definitions are kept, because
+                        // this phase would otherwise wipe what the later persist phase relies on.
+                        if (settings.Mode != DeploymentMode.RuntimeOperations)
+                        {
+                            runtimeOperationGenerator.Clear();
+                        }
+                    }
+                    break;
+                // Other phases fall through with no effect.
+                case DeploymentPhase.PersistClientDocuments:
+                    {
+                        ExportRuntimeOperations(project);
+                    }
+                    break;
+            }
+        }
+
+        private void ExportRuntimeOperations(IProject project)
+        {
+            // The generation time is recorded under the same measurement code as the global modern
+            // web export.
+            using (PerformanceLogger.Measure(504))
+            {
+                runtimeOperationGenerator.Generate(project);
+            }
+        }
+    }
+}

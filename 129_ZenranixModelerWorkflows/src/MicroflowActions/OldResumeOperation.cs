@@ -1,0 +1,27 @@
+#pragma warning disable 1591
+using System;
+using Zenranix.Common;
+using Zenranix.Modeler.Common;
+using Zenranix.Modeler.Projects;
+using Zenranix.Modeler.Storage;
+using Zenranix.Modeler.Undo;
+using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.WebUI.MicroflowAnalyzer.PositionServices;
+
+namespace Zenranix.Modeler.Workflows.MicroflowActions
+{
+	/// <summary>
+	/// Kept under the stored "ResumeOperation" name so models that still contain it can be loaded.
+	/// </summary>
+	[ModelClass("Microflows", "ResumeOperation", SdkName = "Microflows$ResumeOperation"), Obsolete("Use Unpause operation instead")]
+	public sealed class OldResumeOperation : WorkflowOperation, IWorkflowVariableOperation
+	{
+		[ModelProperty("WorkflowVariable", RetentionType.Storage, SdkName = "workflowVariable")]
+		public string WorkflowVariable { get; set; }
+
+		public OldResumeOperation(WorkflowOperationAction container) : base(container)
+		{
+			
+		}
+	}
+}

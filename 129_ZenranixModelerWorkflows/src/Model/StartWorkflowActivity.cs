@@ -1,0 +1,32 @@
+using System.Linq;
+using Zenranix.Modeler.Common;
+using Zenranix.Modeler.Storage;
+
+namespace Zenranix.Modeler.Workflows.Model
+{
+    [ModelClass("Workflows", "StartWorkflowActivity", SdkName = "Workflows$StartWorkflowActivity")]
+    public sealed class StartWorkflowActivity : WorkflowActivity
+    {
+        /// <summary>
+        /// A start step needs no incoming flow, so the base check must not demand one.
+        /// </summary>
+        protected override bool RequiresIncomingFlow { get { return false; } }
+
+        internal override void Check(IProblems problems)
+        {
+            base.Check(problems);
+            // Any incoming flow is an error for the start step.
+            if (IncomingFlows.Any())
+                problems.AddError(ProblemDescriptions.CE6669__START_ACTIVITY_CANNOT_HAVE_INCOMING_FLOWS).At(this);
+            // Only more than one outgoing flow is reported here; having none is not flagged by
+            // this method.
+            if (OutgoingFlows.Count() > 1)
+                problems.AddError(ProblemDescriptions.CE6670__START_ACTIVITY_MUST_HAVE_EXACTLY_ONE_OUTGOING_FLOW).At(this);
+        }
+
+        public StartWorkflowActivity(Workflow container)
+            : base(container)
+        {
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using Zenranix.Modeler.Common;
+using Zenranix.Modeler.Projects;
+using Zenranix.Modeler;
+using Zenranix.Modeler.CoreInterfaces;
+
+
+namespace Zenranix.Modeler.Workflows.Model
+{
+    public class WorkflowIdentifier : NamedDocumentIdentifier<WorkflowIdentifier, Workflow>
+    {
+        public WorkflowIdentifier(ModuleIdentifier parentId, string name) : base(parentId, name)
+        {
+        }
+    }
+}

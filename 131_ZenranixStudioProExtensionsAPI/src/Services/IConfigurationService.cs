@@ -1,0 +1,9 @@
+namespace Zenranix.StudioPro.ExtensionsAPI.Services;
+using Zenranix.StudioPro.ExtensionsAPI.Model.Settings;
+public interface IConfigurationService
+{
+    /// <summary>
+    /// Gives access to a configuration.
+    /// </summary>
+    IConfiguration Configuration {get;}
+}

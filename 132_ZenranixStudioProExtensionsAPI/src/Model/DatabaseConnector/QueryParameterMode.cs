@@ -1,0 +1,12 @@
+namespace Zenranix.StudioPro.ExtensionsAPI.Model.DatabaseConnector;
+
+/// <summary>
+/// Unknown is member zero and so the default value.
+/// </summary>
+public enum QueryParameterMode
+{
+    Unknown,
+    In,
+    Out,
+    InOut
+}
