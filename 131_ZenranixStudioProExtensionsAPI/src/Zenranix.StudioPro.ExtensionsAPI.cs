@@ -65,7 +65,8 @@ namespace Zenranix.StudioPro.ExtensionsAPI.UI
 
         internal void InitWebServerBaseUrl(Uri url)
         {
-            ArgumentNullException.ThrowIfNull(url);
+            if (url is null)
+                throw new ArgumentNullException(nameof(url));
             // Passing the same URL again is a no-op, so OnWebServerBaseUrlChanged fires only when
             // the value actually differs from the stored one, including the first time it is set.
             if (this.webServerBaseUrl?.Equals(url) == true)
@@ -203,7 +204,7 @@ namespace Zenranix.StudioPro.ExtensionsAPI.UI
             this.propertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
         }
 
-        protected void SetPropertyIfChanged<T>(ref T field, T value, bool throwIfNullOrEmptyString = true, [CallerMemberName] string? propertyName = null)
+        protected void SetPropertyIfChanged<T>(ref T field, T value, bool throwIfNullOrEmptyString = true, bool triggerNotification = true, [CallerMemberName] string? propertyName = null)
         {
             // The equality check comes before validation, so assigning the current value is always
             // accepted even if it would otherwise be rejected as null or empty.
@@ -221,7 +222,8 @@ namespace Zenranix.StudioPro.ExtensionsAPI.UI
             field = value;
             // CallerMemberName fills propertyName with the calling property's name, so the
             // notification reports for example "Caption" without the caller passing it.
-            OnPropertyChanged(propertyName!);
+            if (triggerNotification)
+                OnPropertyChanged(propertyName!);
         }
     }
 }
@@ -352,7 +354,7 @@ namespace Zenranix.StudioPro.ExtensionsAPI.UI.Services
     public sealed class DocumentSelectorDialogOptions<TDocument> : SelectorDialogOptions<TDocument, IFolderBase>
         where TDocument : class, IDocument
     {
-        public DocumentSelectorDialogOptions(IAbstractUnit context, TDocument? initialSelection)
+        public DocumentSelectorDialogOptions(IAbstractUnit context, TDocument? initialSelection = null)
             : base(context, initialSelection)
         { }
     }

@@ -5,5 +5,5 @@ public interface IConfigurationService
     /// <summary>
     /// Gives access to a configuration.
     /// </summary>
-    IConfiguration Configuration {get;}
+    Zenranix.StudioPro.ExtensionsAPI.IConfiguration Configuration {get;}
 }

@@ -1,5 +1,4 @@
 using Zenranix.StudioPro.ExtensionsAPI.Model;
-using Zenranix.StudioPro.ExtensionsAPI.Panes;
 using Zenranix.StudioPro.ExtensionsAPI.Services;
 using Zenranix.StudioPro.ExtensionsAPI.UI.WebView;
 

@@ -2,6 +2,7 @@ namespace Zenranix.StudioPro.ExtensionsAPI.Model.Projects;
 
 using System;
 using System.Collections.Generic;
+using Zenranix.StudioPro.ExtensionsAPI.Model.DomainModels;
 
 /// <summary>
 /// Root of the app model, giving access to modules and documents.
@@ -11,6 +12,11 @@ public interface IProject : IAbstractUnit, IStructure
     string Name { get; }
     string DirectoryPath { get; }
     IReadOnlyList<IModule> GetModules();
+
+    /// <summary>
+    /// The domain model that holds the entity.
+    /// </summary>
+    IDomainModel GetDomainModelOfEntity(IEntity entity);
     void AddModule(IModule module);
     IReadOnlyList<IProjectDocument> GetProjectDocuments();
     /// <summary>

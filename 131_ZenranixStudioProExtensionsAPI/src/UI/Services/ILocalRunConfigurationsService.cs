@@ -11,5 +11,5 @@ public interface ILocalRunConfigurationsService
     /// <summary>
     /// Returns null when the model has no active local run configuration.
     /// </summary>
-    IConfiguration? GetActiveConfiguration(IModel model);
+    Model.Settings.IConfiguration? GetActiveConfiguration(IModel model);
 }

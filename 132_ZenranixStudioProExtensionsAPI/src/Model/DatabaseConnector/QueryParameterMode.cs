@@ -8,5 +8,9 @@ public enum QueryParameterMode
     Unknown,
     In,
     Out,
-    InOut
+    InOut,
+    Input = In,
+    Output = Out,
+    InputOutput = InOut,
+    ReturnValue,
 }

@@ -8,5 +8,6 @@ public enum EnvironmentType
     Production,
     Sandbox,
     NonProduction,
-    Unknown
+    Unknown,
+    Other = Unknown,
 }

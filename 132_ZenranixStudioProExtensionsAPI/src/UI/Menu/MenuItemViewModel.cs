@@ -18,11 +18,11 @@ namespace Zenranix.StudioPro.ExtensionsAPI.UI.Menu;
 /// menu item is triggered.</param>
 public sealed class MenuItemViewModel(
     LocalizableString caption,
-    IReadOnlyList<LocalizableString> placeUnder,
+    IReadOnlyList<LocalizableString>? placeUnder = null,
     LocalizableString? placeAfter = null,
     MenuSeparator separator = MenuSeparator.None,
     Keys shortcutKey = Keys.None
-) : MenuViewModelBase(caption, placeUnder, placeAfter, separator)
+) : MenuViewModelBase(caption, placeUnder ?? [], placeAfter, separator)
 {
     /// <summary>
     /// A no-op default lets the item be clicked safely before an action is assigned.

@@ -12,7 +12,7 @@ namespace Zenranix.StudioPro.ExtensionsAPI.UI.Services
 		/// Sign in user if the user is not logged in. Retrieves the username and password.
 		/// </summary>
 		/// <returns>Username and password.</returns>
-		Task<(string, SecureString)?> RetrieveCredentialsOrSignInAsync();
+		Task<(string UserName, SecureString Password)?> RetrieveCredentialsOrSignInAsync();
 
 		/// <summary>
 		/// Attempt to retrieve username and password from the secure store. A sign in window is not
@@ -22,7 +22,7 @@ namespace Zenranix.StudioPro.ExtensionsAPI.UI.Services
 		/// Username and password if they are saved in the secure store. Null if user is not logged in
 		/// and credentials are not saved on disk.
 		/// </returns>
-		Task<(string, SecureString)?> TryRetrieveCredentialsAsync();
+		Task<(string UserName, SecureString Password)?> TryRetrieveCredentialsAsync();
 		/// <summary>
 		/// Gets the name of the current user.
 		/// </summary>

@@ -1,0 +1,6 @@
+namespace Zenranix.StudioPro.ExtensionsAPI.Model.Microflows;
+
+public interface IActivity : IMicroflowObject
+{
+    string Caption { get; set; }
+}

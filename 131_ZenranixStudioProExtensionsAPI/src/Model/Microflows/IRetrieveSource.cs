@@ -1,0 +1,5 @@
+namespace Zenranix.StudioPro.ExtensionsAPI.Model.Microflows;
+
+public interface IRetrieveSource : IElement
+{
+}

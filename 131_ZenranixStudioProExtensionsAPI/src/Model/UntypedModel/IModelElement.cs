@@ -1,0 +1,5 @@
+namespace Zenranix.StudioPro.ExtensionsAPI.Model.UntypedModel;
+
+public interface IModelElement : IModelStructure
+{
+}
