@@ -4,6 +4,7 @@ using System.Windows;
 using System.Windows.Input;
 
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.AppStoreConnector;
 
 namespace Zenranix.Modeler.AppStore.Windows

@@ -19,7 +19,7 @@ namespace Zenranix.Modeler.UIFramework.WebView
         private readonly IEnumerable<ICefSchemeHandler> customSchemeHandlers;
         private readonly IOptionProvider optionProvider;
 
-        public CefInitializer([Utility.NotNullAttribute] IEnumerable<ICefSchemeHandler> customSchemeHandlers, [Utility.NotNullAttribute] IOptionProvider optionProvider)
+        public CefInitializer([Zenranix.Common.NotNullAttribute] IEnumerable<ICefSchemeHandler> customSchemeHandlers, [Zenranix.Common.NotNullAttribute] IOptionProvider optionProvider)
         {
             this.customSchemeHandlers = customSchemeHandlers ?? throw new ArgumentNullException(nameof(customSchemeHandlers));
             this.optionProvider = optionProvider ?? throw new ArgumentNullException(nameof(optionProvider));

@@ -9,7 +9,7 @@ namespace Zenranix.Modeler.UIFramework.WebView
     {
         private readonly ICefSchemeHandler schemeHandler;
         
-        public CustomSchemeHandlerFactory([Utility.NotNull] ICefSchemeHandler schemeHandler)
+        public CustomSchemeHandlerFactory([Zenranix.Common.NotNull] ICefSchemeHandler schemeHandler)
         {
             this.schemeHandler = schemeHandler ?? throw new System.ArgumentNullException(nameof(schemeHandler));
         }

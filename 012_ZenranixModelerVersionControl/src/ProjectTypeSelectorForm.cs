@@ -13,6 +13,7 @@ using Zenranix.Modeler.Utility.Gui;
 using Zenranix.Modeler.Utility.Logging;
 using Zenranix.Modeler.Utility.Progress;
 using Zenranix.Modeler.VersionControl.Branches;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.VersionControl {
 

@@ -10,6 +10,7 @@ using Zenranix.Modeler.VersionControl.MergeForm;
 using Zenranix.Modeler.VersionControl.Svn;
 using Zenranix.Modeler.VersionControl.View.Properties;
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.VersionControl
 {

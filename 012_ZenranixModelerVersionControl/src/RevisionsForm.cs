@@ -1,5 +1,6 @@
 using Eto.Forms;
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.VersionControl.Branches;
 using Zenranix.Modeler.Core.VersionControl;
 using Zenranix.Modeler.Sprintr;

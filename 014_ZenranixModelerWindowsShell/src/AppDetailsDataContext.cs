@@ -1,6 +1,7 @@
 using System.ComponentModel;
 using System.Windows;
 using Zenranix.Modeler.Utility;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.WindowsShell
 {

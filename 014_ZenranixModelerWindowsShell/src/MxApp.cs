@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Zenranix.Modeler.Utility;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.WindowsShell
 {

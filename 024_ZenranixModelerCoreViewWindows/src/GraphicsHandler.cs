@@ -11,6 +11,7 @@ using WpfColors = System.Windows.Media.Colors;
 using WpfFormattedText = System.Windows.Media.FormattedText;
 using WpfSolidColorBrush = System.Windows.Media.SolidColorBrush;
 using WpfTextTrimming = System.Windows.TextTrimming;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Core.View.Windows
 {

@@ -3,6 +3,7 @@ using System.Windows;
 using System.Windows.Data;
 using Eto.Drawing;
 using Zenranix.Modeler.Utility;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Core.View.Windows
 {

@@ -48,7 +48,7 @@ namespace Zenranix.Modeler.Utility
             return result.Value;
         }
 
-        public static Result ToResult(this Zenranix.Common.Option<ProblemDescription> problem)
+        public static Result ToResult(this Zenranix.Modeler.Utility.Option<ProblemDescription> problem)
         {
             // A present problem becomes a failure that carries only its message.
             return problem.HasValue ? Result.Failure(problem.Value.Message) : Result.Success();

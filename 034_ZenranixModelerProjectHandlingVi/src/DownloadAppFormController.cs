@@ -45,19 +45,19 @@ namespace Zenranix.Modeler.ProjectHandling.View.Openers
             }
         }
 
-        public Zenranix.Common.Option<OpenAppData.Checkout> ShowDialog()
+        public Zenranix.Modeler.Utility.Option<OpenAppData.Checkout> ShowDialog()
         {
             return ShowDialog(AvailableTabs.ToArray());
         }
 
-        public Zenranix.Common.Option<OpenAppData.Checkout> ShowDialogForPrivateProject()
+        public Zenranix.Modeler.Utility.Option<OpenAppData.Checkout> ShowDialogForPrivateProject()
         {
             // Offers only the private server tab, whether or not private version control is
             // enabled.
             return ShowDialog(new[] {AppLocationFormTab.PrivateServer});
         }
         
-        private Zenranix.Common.Option<OpenAppData.Checkout> ShowDialog(AppLocationFormTab[] availableTabs)
+        private Zenranix.Modeler.Utility.Option<OpenAppData.Checkout> ShowDialog(AppLocationFormTab[] availableTabs)
         {
             var downloadAppForm = new DownloadAppForm(availableTabs, openAppFormTabsFactory);
             if (!DialogUtils.ShowEtoDialog(downloadAppForm))
@@ -67,7 +67,7 @@ namespace Zenranix.Modeler.ProjectHandling.View.Openers
             return downloadAppForm.GetOpenAppData();
         }
 
-        public Zenranix.Common.Option<OpenAppData.Checkout> ShowDialogForBranch(IRemoteRepository remoteRepository, IRevLine branchToCheckout)
+        public Zenranix.Modeler.Utility.Option<OpenAppData.Checkout> ShowDialogForBranch(IRemoteRepository remoteRepository, IRevLine branchToCheckout)
         {
             var downloadBranchForm = new DownloadBranchForm(openAppFormTabsFactory);
 

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Core.VersionControl;
 using Zenranix.Modeler.ProjectHandling.Openers;
 using Zenranix.Modeler.UIFramework;

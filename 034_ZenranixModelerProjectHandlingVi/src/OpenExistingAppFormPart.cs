@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.ProjectHandling.Openers;
 using Zenranix.Modeler.SprintrConnector;
 using Zenranix.Modeler.UIFramework;

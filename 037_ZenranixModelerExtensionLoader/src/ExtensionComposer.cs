@@ -5,7 +5,6 @@ using System.ComponentModel.Composition.Hosting;
 using System.ComponentModel.Composition.Primitives;
 using System.IO;
 using System.Linq;
-using JetBrains.Annotations;
 using Zenranix.Common;
 using Zenranix.Common.Util;
 using Zenranix.Modeler.Extension.Loader.Apis;
@@ -23,7 +22,7 @@ namespace Zenranix.Modeler.Extension.Loader
             var catalog = new AggregateCatalog();
             // Only assemblies in the application base directory whose file names end in
             // ".SyviNor.dll" are cataloged; subfolders are not searched.
-            Zenranix.Common.Util.EnumerableUtil.ForEach(Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory, "*.SyviNor.dll"),
+            Zenranix.Modeler.Utility.EnumerableUtil.ForEach(Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory, "*.SyviNor.dll"),
                 @file => catalog.Catalogs.Add(new AssemblyCatalog(@file)));
             container = new CompositionContainer(catalog);
             // The resolver is exported into the same container so extensions can import it and

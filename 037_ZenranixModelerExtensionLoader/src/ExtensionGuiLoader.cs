@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using JetBrains.Annotations;
 using Zenranix.Common;
 using Zenranix.Common.Util;
 using Zenranix.Modeler.Controls.Tree;

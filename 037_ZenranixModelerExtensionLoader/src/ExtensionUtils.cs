@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Zenranix.Common;
 using Zenranix.Common.Util;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Extension.Loader.ModelProxies;
 using Zenranix.Modeler.Extension.Model;
 using Zenranix.Modeler.UIFramework;

@@ -7,6 +7,7 @@ using JetBrains.Annotations;
 using Zenranix.Modeler.Integration.Helpers;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.Utility;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Integration.View
 {

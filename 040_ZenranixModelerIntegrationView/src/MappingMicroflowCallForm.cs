@@ -1,4 +1,3 @@
-using Zenranix.Common.Collections.Generic;
 using Zenranix.Common.Util;
 using Zenranix.Modeler.Analytics;
 using Zenranix.Modeler.Common;

@@ -1,4 +1,5 @@
 using Zenranix.Common.Util;
+using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.Integration.View
 {

@@ -6,6 +6,7 @@ using Zenranix.Modeler.Deployment.CloudFoundry;
 using Zenranix.Modeler.Plugins.Gui;
 using Zenranix.Modeler.Runners;
 using Zenranix.Modeler.Utility;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Integration.View
 {

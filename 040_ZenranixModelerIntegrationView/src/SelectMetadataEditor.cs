@@ -14,6 +14,7 @@ using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.UIFramework;
 using TreeColumn = Aga.Controls.Tree.TreeColumn;
 using TreeViewAdv = Aga.Controls.Tree.TreeViewAdv;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Integration.View
 {

@@ -1,4 +1,3 @@
-using Zenranix.Common.Util.LocalizableStrings;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Microflows.Actions;
 using Zenranix.Modeler.UIFramework;

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using Zenranix.Common;
-using Zenranix.Common.Util.StringUtil;
+using static Zenranix.Modeler.Utility.StringUtil;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Microflows.Expressions;
 using Zenranix.Modeler.UIFramework;

@@ -8,6 +8,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.WebUI.Forms.Documents.Pages;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis
 {

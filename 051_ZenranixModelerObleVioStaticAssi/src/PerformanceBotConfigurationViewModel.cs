@@ -9,6 +9,7 @@ namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.View
     using System.Collections.Generic;
     using System.Linq;
     using Zenranix.Common.Util;
+    using Zenranix.Modeler.Utility;
     using Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.View.Controls.BestPracticeTree;
 
     /// <summary>

@@ -2,6 +2,7 @@ using Eto.Drawing;
 using Eto.Forms;
 using Zenranix.Common;
 using Zenranix.Common.Util;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Controls.ToolBar;
 using Zenranix.Modeler.Core.View.DomainModels;
 using Zenranix.Modeler.Core.View.ToolWindows;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Analytics.Events;
 
 namespace Zenranix.Modeler.Analytics;

@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Analytics.Events;
 using Zenranix.Modeler.Analytics.Scoped;
 

@@ -18,11 +18,11 @@ namespace Zenranix.Modeler.AppStoreConnector
 		public const string CONNECTION_ERROR = "Unable to connect to the Zenranix Marketplace.";
 		private static readonly ILogger logger = LogManager.GetCurrentClassLogger();
 		private readonly IAppStoreClientFactory appStoreClientFactory;
-		private readonly Func<Common.Option<AppStoreUser>> getAppStoreUser;
+		private readonly Func<Zenranix.Modeler.Utility.Option<AppStoreUser>> getAppStoreUser;
 		private readonly string serviceName;
 		private readonly int pageSize;
 
-		public AppStoreDataManager(IAppStoreClientFactory appStoreClientFactory, Func<Common.Option<AppStoreUser>> getAppStoreUser, Version modelerVersion, string serviceName, int pageSize)
+		public AppStoreDataManager(IAppStoreClientFactory appStoreClientFactory, Func<Zenranix.Modeler.Utility.Option<AppStoreUser>> getAppStoreUser, Version modelerVersion, string serviceName, int pageSize)
 		{
 			this.appStoreClientFactory = appStoreClientFactory;
 			this.getAppStoreUser = getAppStoreUser;

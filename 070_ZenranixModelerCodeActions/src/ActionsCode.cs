@@ -7,6 +7,7 @@ using Zenranix.Modeler.CodeGeneration;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Utility;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.CodeActions
 {

@@ -1,6 +1,7 @@
 using Zenranix.Modeler.Microflows.Expressions;
 using Zenranix.Modeler.Storage;
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Microflows;
 using Texts = Zenranix.Modeler.CodeActions.Texts.CodeActionTexts;

@@ -1,5 +1,4 @@
 using System;
-using Zenranix.Common.FeatureManagement;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Constants;
 using Zenranix.Modeler.DataTypes;

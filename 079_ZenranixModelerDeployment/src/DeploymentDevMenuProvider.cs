@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using Zenranix.Modeler.Core.CommandLine;
 using Zenranix.Modeler.Deployment.CloudFoundry;
 using Zenranix.Modeler.Utility;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Deployment
 {

@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Globalization;
 
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.DocumentTemplates
 {

@@ -1,4 +1,5 @@
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Extensibility.Errors;
 using Zenranix.Modeler.Extensibility.ExtensionDescriptions;
 using Zenranix.Modeler.Extensibility.Loading;

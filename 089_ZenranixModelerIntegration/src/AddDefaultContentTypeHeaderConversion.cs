@@ -1,5 +1,6 @@
 using System.Linq;
 using Zenranix.Common.Util;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Projects.Conversions;

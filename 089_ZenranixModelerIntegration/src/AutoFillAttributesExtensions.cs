@@ -1,4 +1,5 @@
 using Zenranix.Common.Util;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.DomainModels;
 
 namespace Zenranix.Modeler.Integration

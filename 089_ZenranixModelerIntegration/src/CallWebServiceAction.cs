@@ -12,6 +12,7 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Microflows.Expressions;
 using System.Xml;
 using System.Collections;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Integration
 {

@@ -13,6 +13,7 @@ using Zenranix.Modeler.Utility.Logging;
 using Zenranix.Modeler.Utility.Web;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Integration
 {

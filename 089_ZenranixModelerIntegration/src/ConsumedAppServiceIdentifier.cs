@@ -1,6 +1,7 @@
 using JetBrains.Annotations;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Projects;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Integration
 {

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Zenranix.Common.Util;
+using Zenranix.Modeler.Utility;
 using System.Linq;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Enumerations;

@@ -1,4 +1,5 @@
 using Zenranix.Common.Util;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Projects.Conversions;
 using Zenranix.Modeler.Storage;
 using System;

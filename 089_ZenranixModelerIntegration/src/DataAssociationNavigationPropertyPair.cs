@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Microsoft.OData.Edm;
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.DomainModels;
 
 namespace Zenranix.Modeler.Integration

@@ -4,6 +4,7 @@ using System.Linq;
 using Zenranix.Modeler.Utility;
 using Microsoft.Data.Edm;
 using Microsoft.Data.Edm.Library;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Integration
 {

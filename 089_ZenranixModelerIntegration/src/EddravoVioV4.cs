@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Microsoft.OData.Edm;
 using Zenranix.Modeler.Utility;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Integration
 {

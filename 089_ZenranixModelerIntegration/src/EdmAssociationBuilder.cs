@@ -2,6 +2,7 @@ namespace Zenranix.Modeler.Integration
 {
     using System.Xml.Linq;
     using Zenranix.Common;
+    using Zenranix.Modeler.Utility;
 
     /// <summary>
     /// Builds an EDM Association element with two End elements, parent first and then child.

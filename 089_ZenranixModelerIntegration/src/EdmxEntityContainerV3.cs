@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Zenranix.Modeler.Utility;
 using Microsoft.Data.Edm;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Integration
 {

@@ -2,6 +2,7 @@ using Zenranix.Modeler.Utility;
 using Microsoft.OData.Edm;
 using System;
 using System.Collections.Generic;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Integration {
     public interface IEddravoVio {

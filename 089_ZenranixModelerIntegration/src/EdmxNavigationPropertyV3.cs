@@ -1,5 +1,6 @@
 using Zenranix.Modeler.Utility;
 using Microsoft.Data.Edm;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Integration
 {

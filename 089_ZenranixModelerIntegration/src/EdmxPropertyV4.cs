@@ -1,6 +1,7 @@
 using System.Diagnostics;
 using Microsoft.OData.Edm;
 using Zenranix.Modeler.Utility;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Integration
 {

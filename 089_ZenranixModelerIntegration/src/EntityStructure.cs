@@ -11,6 +11,7 @@ using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Expressions;
 using System;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Integration
 {

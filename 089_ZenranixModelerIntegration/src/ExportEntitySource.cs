@@ -9,6 +9,7 @@ using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Property;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Integration
 {

@@ -10,6 +10,7 @@ using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
 using ModelSdk;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Integration
 {

@@ -11,6 +11,7 @@ using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Collections;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Integration
 {

@@ -4,6 +4,7 @@ using Zenranix.Modeler.MicroFlows;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Collections;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Integration
 {

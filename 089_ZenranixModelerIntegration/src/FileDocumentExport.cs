@@ -5,6 +5,7 @@ using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Integration
 {

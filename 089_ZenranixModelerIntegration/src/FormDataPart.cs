@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Zenranix.Common;
 using Zenranix.Common.Util;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Microflows;

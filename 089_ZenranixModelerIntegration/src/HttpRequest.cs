@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Zenranix.Common;
 using Zenranix.Common.Util;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Integration.Http.Authentication;
 using Zenranix.Modeler.Settings;
 

@@ -1,6 +1,7 @@
 using System;
 using System.Net.Http;
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 using RestSharp;
 
 namespace Zenranix.Modeler.Integration

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Zenranix.Common;
-using Zenranix.Common.GenerationInterfaces;
-using Zenranix.Common.Modifications;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Integration;

@@ -4,6 +4,7 @@ using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
 using System;
 using Zenranix.Modeler.Utility;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Integration
 {

@@ -5,6 +5,7 @@ using Zenranix.Modeler.Deployment;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Utility;
 using Newtonsoft.Json;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Integration
 {

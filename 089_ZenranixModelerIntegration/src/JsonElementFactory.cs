@@ -7,6 +7,7 @@ using System.Numerics;
 using System.Text.RegularExpressions;
 using Zenranix.Common;
 using Zenranix.Common.Util;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Common.Util;
 using Zenranix.Modeler.Common.Util.FileSystem;
@@ -525,7 +526,7 @@ namespace Zenranix.Modeler.Integration
 					return Option.None;
 				}
 
-				string singularizedParentName = Zenranix.Common.Util.StringUtil.Singularize(container!.ExposedName);
+				string singularizedParentName = Zenranix.Modeler.Utility.StringUtil.Singularize(container!.ExposedName);
 
 				// no singularization possible, so add a suffix to differ from the parent name
 				return singularizedParentName == container.ExposedName

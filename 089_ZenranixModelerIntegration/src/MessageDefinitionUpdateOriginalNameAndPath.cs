@@ -3,6 +3,7 @@ using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Projects.Conversions;
 using Zenranix.Modeler.Storage;
 using Zenranix.Common.Util;
+using Zenranix.Modeler.Utility;
 using Zenranix.Common;
 
 namespace Zenranix.Modeler.Integration

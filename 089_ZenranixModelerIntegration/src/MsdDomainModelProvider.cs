@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using JetBrains.Annotations;
 using Zenranix.Modeler.DomainModels;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Integration
 {

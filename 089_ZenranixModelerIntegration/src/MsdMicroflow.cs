@@ -1,3 +1,5 @@
+using Zenranix.Common;
+
 namespace Zenranix.Modeler.Integration {
     using System.Collections.Generic;
     using Zenranix.Modeler.Common;

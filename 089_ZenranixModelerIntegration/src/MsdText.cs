@@ -1,3 +1,5 @@
+using Zenranix.Common;
+
 namespace Zenranix.Modeler.Integration {
     using Zenranix.Modeler.Common;
     using Zenranix.Modeler.Storage;

@@ -4,6 +4,7 @@ using System.Linq;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.Utility;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Integration
 {

@@ -9,7 +9,7 @@ namespace Zenranix.Modeler.Integration
         public static string ExportMappingCaption(this ObjectHandlingEnum objectHandlingEnum) 
 	       => objectHandlingEnum switch
 	       {
-		       ObjectHandlingEnum.Parameter => Zenranix.Common.EnumUtil.GetCaption(objectHandlingEnum),
+		       ObjectHandlingEnum.Parameter => Zenranix.Modeler.Utility.EnumUtil.GetCaption(objectHandlingEnum),
 		       ObjectHandlingEnum.Find => "By association",
 		       _ => "By microflow"
 	       };

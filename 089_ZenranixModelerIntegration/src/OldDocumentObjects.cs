@@ -5,6 +5,7 @@ using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.TemplateEngine;
 using Zenranix.Modeler.Utility;
 using UINameAttribute = Zenranix.Modeler.Utility.UINameAttribute;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Integration
 {

@@ -1,6 +1,7 @@
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Common;
 using System.ComponentModel;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Integration
 {

@@ -4,6 +4,7 @@ using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Metadata2013Xsd;
 using Zenranix.Modeler.Projects.Internal;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Integration
 {

@@ -1,5 +1,4 @@
 using Zenranix.Common;
-using Zenranix.Common.Collections;
 using Zenranix.Common.Util;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Internationalization;

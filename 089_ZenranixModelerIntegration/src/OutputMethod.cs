@@ -3,6 +3,7 @@ using JetBrains.Annotations;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Storage;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Integration
 {

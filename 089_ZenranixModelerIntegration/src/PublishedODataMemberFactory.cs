@@ -1,4 +1,3 @@
-using JetBrains.Annotations;
 using MoreLinq;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,3 @@
-using JetBrains.Annotations;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Storage;

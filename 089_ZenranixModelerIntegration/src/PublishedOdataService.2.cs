@@ -10,6 +10,7 @@ using System.IO;
 using System.Linq;
 using Zenranix.Modeler.Utility.CollectionExtensions;
 using Zenranix.Modeler.DomainModels;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Integration
 {

@@ -5,6 +5,7 @@ using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using System.Collections.Generic;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Integration
 {    

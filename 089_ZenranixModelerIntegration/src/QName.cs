@@ -1,6 +1,7 @@
 using System.Linq;
 using System.Xml;
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Common.Util.FileSystem;
 

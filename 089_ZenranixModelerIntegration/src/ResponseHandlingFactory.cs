@@ -4,7 +4,6 @@ using System.Linq;
 
 using Zenranix.Common;
 using Zenranix.Common.Util;
-using Zenranix.Common.Util.JSON;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Utility;
 

@@ -1,4 +1,5 @@
 using Zenranix.Common.Util;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Common.Tasks;
 using Zenranix.Modeler.Operations;
 using Zenranix.Modeler.Storage;

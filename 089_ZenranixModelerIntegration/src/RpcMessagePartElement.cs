@@ -1,4 +1,3 @@
-using Zenranix.Common.Exceptions;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;

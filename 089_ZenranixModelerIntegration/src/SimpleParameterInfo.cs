@@ -1,5 +1,6 @@
 using System.Diagnostics;
 using Zenranix.Modeler.Utility;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Integration
 {

@@ -202,7 +202,7 @@ namespace Zenranix.Modeler.Integration {
 			Zenranix.Modeler.Undo.UndoManager.JustDo(this, delegate() {
 						// The caption is derived from the container name. A container named
 						// "OrderService" would give the de-camel-cased form of that name.
-						this.Caption = Zenranix.Common.Util.StringUtil.DeCamelCase(container.Name);
+						this.Caption = Zenranix.Modeler.Utility.StringUtil.DeCamelCase(container.Name);
 						this.ImageId = Zenranix.Modeler.Projects.SystemModule.BoxPlusImage;
 						this.OptimizedXml = optimizedXml;
 					});
@@ -445,7 +445,7 @@ namespace Zenranix.Modeler.Integration {
 		}
 		
 		private static string WsUrl(string applicationRootUrl) {
-			return (Zenranix.Common.Util.StringUtil.EnsureEndsWith(applicationRootUrl, "/") + "ws/");
+			return (Zenranix.Modeler.Utility.StringUtil.EnsureEndsWith(applicationRootUrl, "/") + "ws/");
 		}
 		
 		/// <summary>
@@ -455,14 +455,14 @@ namespace Zenranix.Modeler.Integration {
 		public void Check(Zenranix.Modeler.Common.IProblems problems) {
 			// Reports one error per repeated operation name, so three operations named "Get"
 			// produce one error for "Get".
-			foreach (string name in Zenranix.Common.Util.EnumerableUtil.Duplicates(this.operations, delegate(PublishedOperation op) {
+			foreach (string name in Zenranix.Modeler.Utility.EnumerableUtil.Duplicates(this.operations, delegate(PublishedOperation op) {
 						return op.Name;
 					})) {
 				problems.AddError(Zenranix.Modeler.Common.ProblemDescriptions.CE0371__DUPLICATE_ENTRIES_WITH_NAME_IN_PUBLISHED_SERVICE(name)).At(this);
 			}
 			Zenranix.Modeler.Utility.Result nameCheck = WsdlUtil.CheckExposedName("the published web service", this.Container.Name, "exposed name");
 			Zenranix.Modeler.Common.ProblemsUtil.AddErrorIfFailed(problems, nameCheck).At(this);
-			Zenranix.Common.Option<Zenranix.Modeler.Common.ProblemDescription> tnsCheck = WsdlUtil.CheckTargetNamespace(this.TargetNamespace);
+			Zenranix.Modeler.Utility.Option<Zenranix.Modeler.Common.ProblemDescription> tnsCheck = WsdlUtil.CheckTargetNamespace(this.TargetNamespace);
 			Zenranix.Modeler.Common.ProblemsUtil.AddErrorIfHasValue(problems, tnsCheck).At(this);
 			// Still using the placeholder namespace is only a warning. It does not make the
 			// service invalid.

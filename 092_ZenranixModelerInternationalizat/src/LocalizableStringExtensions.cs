@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using Zenranix.Common.Util;
+using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.Internationalization;
 
@@ -137,7 +138,7 @@ public static class LocalizableStringExtensions
     public static LocalizableString Separated(this System.Collections.Generic.IEnumerable<LocalizableString> localizableStrings, string separator)
     {
         // Both halves share the same plain separator.
-        ArgumentNullException.ThrowIfNull(separator);
+        if (separator == null) throw new ArgumentNullException(nameof(separator));
         return Separated(localizableStrings, separator, separator);
     }
 

@@ -42,13 +42,13 @@ internal class LocalizationProvider : ILocalizationProvider
     public CultureInfo CurrentUICulture { get; private set; } = defaultCulture;
 
     public StringComparer DefaultCultureStringComparer { get; } =
-        StringComparer.Create(defaultCulture, CompareOptions.None);
+        StringComparer.Create(defaultCulture, false);
 
     /// <summary>
     /// Built on each access so it follows the current UI culture.
     /// </summary>
     public StringComparer CurrentUICultureStringComparer =>
-        StringComparer.Create(CurrentUICulture, CompareOptions.None);
+        StringComparer.Create(CurrentUICulture, false);
 
     public void LoadLocalization(CultureInfo culture)
     {

@@ -29,7 +29,7 @@ public static class Localizations
     {
         // Checks the current field, not the argument, so a null argument is accepted and later
         // calls fail.
-        ArgumentNullException.ThrowIfNull(localizationProvider);
+        if (localizationProvider == null) throw new ArgumentNullException(nameof(localizationProvider));
         localizationProvider = customLocalizationProvider;
     }
 

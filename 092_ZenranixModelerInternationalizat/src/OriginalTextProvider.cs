@@ -13,7 +13,7 @@ namespace Zenranix.Modeler.Internationalization;
 public class OriginalTextProvider : ILocalizationProvider
 {
     private static readonly CultureInfo enUSCulture = CultureInfo.GetCultureInfo("en-US");
-    private static readonly StringComparer enUSStringComparer = StringComparer.Create(enUSCulture, CompareOptions.None);
+    private static readonly StringComparer enUSStringComparer = StringComparer.Create(enUSCulture, false);
 
     private readonly ITranslationCatalog translationCatalog = new OriginalTextCatalog();
 

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Zenranix.Modeler.JavaActions.CallActions;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.JavaActions
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using Zenranix.Common;
-using Zenranix.Common.Compatibility;
 using Zenranix.Modeler.CodeActions;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Core;

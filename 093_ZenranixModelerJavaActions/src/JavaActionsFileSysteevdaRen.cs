@@ -54,7 +54,7 @@ namespace Zenranix.Modeler.JavaActions
             return javaFilesManager.GetRelativeFilePaths(module).Select(filePath => new PackageFileFromDisk(filePath));
         }
 
-        public override Zenranix.Common.Option<string> GetModuleDirectory(string moduleName)
+        public override Zenranix.Modeler.Utility.Option<string> GetModuleDirectory(string moduleName)
         {
             // Lower-cased so the module folder matches the first qualified-name part the providers
             // build with ToLowerInvariant.

@@ -3,6 +3,7 @@ using Zenranix.Modeler.Settings;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.CommandLine;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.JavaActions
 {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Utility;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.JavaActions
 {

@@ -8,6 +8,7 @@ using Zenranix.Modeler.Enumerations;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Description = Zenranix.Modeler.Utility.Description;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.JavaActions
 {

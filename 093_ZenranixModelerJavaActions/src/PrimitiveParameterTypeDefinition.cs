@@ -1,6 +1,7 @@
 using System;
 using Zenranix.Modeler.JavaActions.CallActions;
 using Zenranix.Modeler.Utility;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.JavaActions
 {

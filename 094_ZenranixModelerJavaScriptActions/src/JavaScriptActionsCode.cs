@@ -5,6 +5,7 @@ using Zenranix.Modeler.CodeGeneration;
 using Zenranix.Modeler.JavaScriptActions.CodeGeneration;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Utility;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.JavaScriptActions
 {

@@ -36,7 +36,7 @@ public static class LogManagerImpl {
     }
 
     public static ILogger GetLoggerImpl(string loggerName) {
-        return new NLogLogger(LogManager.GetLogger(loggerName));
+        return new NLogLogger(NLog.LogManager.GetLogger(loggerName));
     }
 
     /// <summary>
@@ -59,6 +59,6 @@ public static class LogManagerImpl {
         config.LoggingRules.Add(rule);
 
         // Assigning Configuration replaces whatever setup was active before.
-        LogManager.Configuration = config;
+        NLog.LogManager.Configuration = config;
     }
 }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using Zenranix.Common;
-using Zenranix.Common.CollectionsExtensions;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Enumerations;
 using Zenranix.Modeler.Microflows.Expansion;

@@ -2,6 +2,7 @@ namespace Zenranix.Modeler.ObleVio.MLKit;
 
 using MoreLinq;
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Analytics.Events;
 using Newtonsoft.Json;
 using System;

@@ -6,7 +6,6 @@ using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
-using static Zenranix.Common.Util.CommandUtil;
 
 namespace Zenranix.Modeler.ObleVio.MLKit;
 

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Zenranix.Modeler.Analytics.Events;
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 using Newtonsoft.Json.Linq;
 
 namespace Zenranix.Modeler.RuntimeConnector

@@ -1,6 +1,7 @@
 using System;
 using System.Text.RegularExpressions;
 using Zenranix.Common.Util;
+using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.RuntimeConnector;
 

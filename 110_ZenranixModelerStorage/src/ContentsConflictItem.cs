@@ -5,6 +5,7 @@ using System.Linq;
 using System.IO;
 using System.Text;
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 

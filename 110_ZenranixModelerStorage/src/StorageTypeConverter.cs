@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Reflection;
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.Storage;
 

@@ -1,4 +1,5 @@
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 using Eto.Drawing;
 
 namespace Zenranix.Modeler.Theming;

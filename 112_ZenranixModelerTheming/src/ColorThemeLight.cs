@@ -1,6 +1,4 @@
 using System;
-using Zenranix.Modeler.Theming.Internal;
-using Zenranix.Modeler.Theming.Internal.ColorThemeBuilders;
 
 namespace Zenranix.Modeler.Theming;
 

@@ -1,6 +1,6 @@
 using System;
 using Eto.Drawing;
-using JetBrains.Annotations;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Theming
 {

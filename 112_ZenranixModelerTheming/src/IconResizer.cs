@@ -1,6 +1,6 @@
-using JetBrains.Annotations;
 using System.Drawing;
 using Zenranix.Modeler.Utility;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Theming
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Drawing.Imaging;
-using Zenranix.Common.IO;
 
 namespace Zenranix.Modeler.Theming
 {

@@ -1,6 +1,7 @@
 using System;
 using Eto.Drawing;
 using Zenranix.Common.Util;
+using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.Theming
 {

@@ -6,7 +6,6 @@ using SD = System.Drawing;
 using Eto.Forms;
 using Eto.Drawing;
 
-using Zenranix.Common.Features.Theming;
 
 using Zenranix.Modeler.Utility.Log;
 using Zenranix.Modeler.Utility.Io;

@@ -29,7 +29,7 @@ namespace Zenranix.Modeler.UIFramework
 		/// </summary>
 		public TSpec Get(Func<T> getter)
 		{
-			Zenranix.Common.Validate.ArgumentNotNull(getter, "getter");
+			Zenranix.Modeler.Utility.Validate.ArgumentNotNull(getter, "getter");
 			Getter = getter;
 			return (TSpec) this;
 		}
@@ -39,7 +39,7 @@ namespace Zenranix.Modeler.UIFramework
 		/// </summary>
 		public TSpec Set(Action<T> setter)
 		{
-			Zenranix.Common.Validate.ArgumentNotNull(setter, "setter");
+			Zenranix.Modeler.Utility.Validate.ArgumentNotNull(setter, "setter");
 			Setter = setter;
 			return (TSpec) this;
 		}
@@ -50,7 +50,7 @@ namespace Zenranix.Modeler.UIFramework
 		/// </summary>
 		public virtual TSpec SetWithUndo(IUndoManagerProvider provider, Action<T> setter)
 		{
-			Zenranix.Common.Validate.ArgumentNotNull(setter, "setter");
+			Zenranix.Modeler.Utility.Validate.ArgumentNotNull(setter, "setter");
 			// The undo label is the name with '&' mnemonic markers removed; provider is not
 			// checked here.
 			Setter = v => UndoManager.PropDo(provider, Name.LocalizedValue.Replace("&", ""), () => setter.Invoke(v));

@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Drawing.Design;
 using System.Windows.Forms;
 using Zenranix.Common.Util;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Controls.Grids;
 using Zenranix.Modeler.Utility.Grids;
 using Zenranix.Modeler.UIFramework.PropertyGrid;

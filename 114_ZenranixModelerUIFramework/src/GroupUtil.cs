@@ -4,6 +4,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Grids;
 using System.Collections.Generic;
 using System.Drawing;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.UIFramework {
 	/// <summary>

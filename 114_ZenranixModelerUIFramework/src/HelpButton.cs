@@ -2,6 +2,7 @@ using System;
 using System.Runtime.InteropServices;
 using Eto.Forms;
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Theming;
 

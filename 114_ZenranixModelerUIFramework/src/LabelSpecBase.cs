@@ -3,6 +3,7 @@ using System.Linq;
 using Eto.Drawing;
 using Eto.Forms;
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Controls.UIAutomation;
 using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Theming;

@@ -1,5 +1,6 @@
 using Eto.Forms;
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.UIFramework.Properties;
 using System;
 

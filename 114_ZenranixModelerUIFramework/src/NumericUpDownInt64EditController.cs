@@ -2,6 +2,7 @@ namespace Zenranix.Modeler.UIFramework
 {
   using Eto.Forms;
   using Zenranix.Common;
+  using Zenranix.Modeler.Utility;
   using System;
   using System.Windows.Forms;
 

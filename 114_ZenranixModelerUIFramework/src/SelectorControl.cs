@@ -56,7 +56,7 @@ namespace Zenranix.Modeler.UIFramework
         public void SetSelectElement(Func<T, SelectorResult<T>> _selectElement)
         {
             // Required because the Select button calls this function without checking for null.
-            Zenranix.Common.Validate.ArgumentNotNull(_selectElement, "_selectElement");
+            Zenranix.Modeler.Utility.Validate.ArgumentNotNull(_selectElement, "_selectElement");
             selectElement = _selectElement;
         }
 

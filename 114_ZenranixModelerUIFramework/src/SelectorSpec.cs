@@ -24,7 +24,7 @@ namespace Zenranix.Modeler.UIFramework
 		public SelectorSpec(LocalizableString name, Func<T, SelectorResult<T>> selectElement, Action<T> showElement, Func<T, string> customFormatFunc = null, PropertyKind? propertyKind = null)
 			: base(name)
 		{
-			Common.Validate.ArgumentNotNull(selectElement, "selectElement");
+			Zenranix.Modeler.Utility.Validate.ArgumentNotNull(selectElement, "selectElement");
 			this.selectElement = selectElement;
 			this.showElement = showElement;
 			this.customFormatFunc = customFormatFunc;

@@ -3,6 +3,7 @@ using System.Linq;
 using Eto.Forms;
 using Eto.Drawing;
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.UIFramework
 {

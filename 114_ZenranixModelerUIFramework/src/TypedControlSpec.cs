@@ -28,21 +28,21 @@ namespace Zenranix.Modeler.UIFramework
 
 		public TypedControlSpec<T> Get(Func<T> getter)
 		{
-			Zenranix.Common.Validate.ArgumentNotNull(getter, "getter");
+			Zenranix.Modeler.Utility.Validate.ArgumentNotNull(getter, "getter");
 			property.Getter = getter;
 			return this;
 		}
 
 		public TypedControlSpec<T> Set(Action<T> setter)
 		{
-			Zenranix.Common.Validate.ArgumentNotNull(setter, "setter");
+			Zenranix.Modeler.Utility.Validate.ArgumentNotNull(setter, "setter");
 			property.Setter = setter;
 			return this;
 		}
 
 		public TypedControlSpec<T> SetWithUndo(IUndoManagerProvider provider, Action<T> setter)
 		{
-			Zenranix.Common.Validate.ArgumentNotNull(setter, "setter");
+			Zenranix.Modeler.Utility.Validate.ArgumentNotNull(setter, "setter");
 			// The undo entry is labelled with the property name minus '&' mnemonic markers; the
 			// name is read when the setter runs, not when it is registered.
 			property.Setter = v => UndoManager.PropDo(provider, property.Name.LocalizedValue.Replace("&", ""), () => setter.Invoke(v));
@@ -88,7 +88,7 @@ namespace Zenranix.Modeler.UIFramework
 		public TypedControlSpec<T> Width(int width)
 		{
 			// Zero means auto-size; negative widths are rejected before the spec is touched.
-			Zenranix.Common.Validate.Argument(width >= 0, "width should be zero (auto-size) or greater");
+			Zenranix.Modeler.Utility.Validate.Argument(width >= 0, "width should be zero (auto-size) or greater");
 			property.Width = width;
 			return this;
 		}

@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using Eto.Drawing;
 using Eto.Forms;
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Controls;
 using Zenranix.Modeler.Theming;
 

@@ -6,6 +6,7 @@ using System.Text.Json.Nodes;
 using Eto.Drawing;
 using Eto.Forms;
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Controls.WebBrowser;
 using Zenranix.Modeler.Logging;
 using Zenranix.Modeler.Theming;

@@ -1,5 +1,6 @@
 using System;
 using Zenranix.Modeler.Utility;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Utility
 {

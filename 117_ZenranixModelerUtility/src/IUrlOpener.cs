@@ -1,3 +1,4 @@
+using Zenranix.Common;
 namespace Zenranix.Modeler.Utility
 {
     /// <summary>

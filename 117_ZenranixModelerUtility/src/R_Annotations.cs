@@ -1,4 +1,5 @@
 using System;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Utility
 {
@@ -149,6 +150,42 @@ namespace Zenranix.Modeler.Utility
     /// </summary>
     [AttributeUsage(AttributeTargets.Parameter)]
     public sealed class AspMvcModelTypeAttribute : Attribute { }
+
+    /// <summary>
+    /// Describes how a method's output depends on its input, e.g. "halt &lt;= argument: null" for a
+    /// method that does not return when the argument is null.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Method, AllowMultiple = true)]
+    public sealed class ContractAnnotationAttribute : Attribute
+    {
+        public ContractAnnotationAttribute(string contract) : this(contract, false) { }
+
+        public ContractAnnotationAttribute(string contract, bool forceFullStates)
+        {
+            Contract = contract;
+            ForceFullStates = forceFullStates;
+        }
+
+        public string Contract { get; private set; }
+
+        public bool ForceFullStates { get; private set; }
+    }
+
+    /// <summary>
+    /// Indicates that a string is a path to a file or folder, relative to the given base path.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Parameter | AttributeTargets.Method)]
+    public class PathReferenceAttribute : Attribute
+    {
+        public PathReferenceAttribute() { }
+
+        public PathReferenceAttribute(string basePath)
+        {
+            BasePath = basePath;
+        }
+
+        public string BasePath { get; private set; }
+    }
 
     /// <summary>
     /// ASP.NET MVC attribute. Indicates that a parameter is an MVC partial view name.

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
-using JetBrains.Annotations;
 using Mono.Data.Sqlite;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Utility
 {

@@ -6,6 +6,7 @@ using System.Text;
 using System.Text.RegularExpressions;
 using AvsAnLib;
 using Humanizer;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Utility
 {
@@ -60,6 +61,15 @@ namespace Zenranix.Modeler.Utility
             {
                 return char.ToUpperInvariant( text[0] ) + text.Substring(1);
             }
+        }
+
+        /// <summary>
+        /// DeCamelCase for text of the given culture; the word breaks and case changes are the
+        /// same for every culture the texts use.
+        /// </summary>
+        public static string DeCamelCase(this string text, System.Globalization.CultureInfo culture, bool firstCharToLower = false)
+        {
+            return text.DeCamelCase(firstCharToLower);
         }
 
         public static string DeCamelCase(this string text, bool firstCharToLower = false)

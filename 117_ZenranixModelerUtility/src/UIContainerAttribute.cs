@@ -4,7 +4,7 @@ namespace Zenranix.Modeler.Utility
 	/// Marks a property as a UI container; the marker keeps usage analysis from flagging the
 	/// property as unused.
 	/// </summary>
-	[Common.MeansImplicitUse]
+	[Zenranix.Common.MeansImplicitUse]
 	[System.AttributeUsage(System.AttributeTargets.Property, AllowMultiple = false, Inherited = true)]
 	public class UIContainerAttribute : System.Attribute
 	{

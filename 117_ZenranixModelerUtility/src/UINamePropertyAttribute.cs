@@ -5,7 +5,7 @@ namespace Zenranix.Modeler.Utility
 	/// <summary>
 	/// Marks the property that supplies a UI name; inherited by overriding properties.
 	/// </summary>
-	[Common.MeansImplicitUse]
+	[Zenranix.Common.MeansImplicitUse]
 	[AttributeUsage(
 		System.AttributeTargets.Property,
 		AllowMultiple = false, Inherited = true)]

@@ -4,6 +4,7 @@ namespace Zenranix.Modeler.WebUI.Visitors
     using System.Collections.Generic;
     using System.Linq;
     using Zenranix.Common.Util;
+    using Zenranix.Modeler.Utility;
     using Zenranix.Modeler.Common;
     using Zenranix.Modeler.Storage.TypeWalks;
 

@@ -24,7 +24,7 @@ namespace Zenranix.Modeler.Workflows
 
 		internal static Zenranix.Modeler.Workflows.Model.Workflow CreateWorkflow(Zenranix.Modeler.Projects.IFolder container, string name)
 		{
-			string caption = Zenranix.Common.Util.StringUtil.DeCamelCase(name);
+			string caption = Zenranix.Modeler.Utility.StringUtil.DeCamelCase(name);
 			// The title and the workflow name text are both taken from the de-camel-cased name.
 			Zenranix.Modeler.Workflows.Model.Workflow workflow = new Zenranix.Modeler.Workflows.Model.Workflow(container, name) { Title = caption };
 			workflow.WorkflowName.Text = caption;
@@ -735,17 +735,17 @@ namespace Zenranix.Modeler.Workflows
 			});
 		}
 
-		private static Zenranix.Common.Option<string> GetUserTaskVariable(this Zenranix.Modeler.WebUI.Forms.ConditionSettings.IConditionallyVisible subject)
+		private static Zenranix.Modeler.Utility.Option<string> GetUserTaskVariable(this Zenranix.Modeler.WebUI.Forms.ConditionSettings.IConditionallyVisible subject)
 		{
 			// Picks the first page variable that can be used as a user task. If there is none, the
 			// result is empty.
 			string variable = (from pair in new Zenranix.Modeler.WebUI.Forms.ConditionSettings.ConditionalVisibilitySettings(subject).GetExpressionContext().Variables
 				where pair.Value.Value.Type.CanBeUsedAs(subject, Zenranix.Modeler.Workflows.MicroflowActions.WorkflowDataTypes.UserTask)
-				select pair).FirstOrDefault<System.Collections.Generic.KeyValuePair<string, Zenranix.Common.Option<Zenranix.Modeler.WebUI.Pages.PageVariable>>>().Key;
+				select pair).FirstOrDefault<System.Collections.Generic.KeyValuePair<string, Zenranix.Modeler.Utility.Option<Zenranix.Modeler.WebUI.Pages.PageVariable>>>().Key;
 			return Option.From<string>(variable);
 		}
 
-		internal static Zenranix.Common.Option<Zenranix.Modeler.Microflows.Expressions.MicroflowExpression> GetAdditionalVisibilityConstraint(this Zenranix.Modeler.Workflows.Pages.Actions.SetTaskOutcomeClientAction action)
+		internal static Zenranix.Modeler.Utility.Option<Zenranix.Modeler.Microflows.Expressions.MicroflowExpression> GetAdditionalVisibilityConstraint(this Zenranix.Modeler.Workflows.Pages.Actions.SetTaskOutcomeClientAction action)
 		{
 			Zenranix.Modeler.WebUI.Forms.ConditionSettings.IConditionallyVisible subject = action.Container as Zenranix.Modeler.WebUI.Forms.ConditionSettings.IConditionallyVisible;
 			if (subject == null)
@@ -758,7 +758,7 @@ namespace Zenranix.Modeler.Workflows
 				select MicroflowExpression.FromString(condition);
 		}
 
-		internal static Zenranix.Common.Option<Zenranix.Modeler.Common.ProblemDescription> CheckPageSignature(Zenranix.Modeler.WebUI.Forms.Documents.Pages.Page page, Zenranix.Modeler.Common.DataType mainType, Zenranix.Common.Option<Zenranix.Modeler.DomainModels.IEntity> dataEntity)
+		internal static Zenranix.Modeler.Utility.Option<Zenranix.Modeler.Common.ProblemDescription> CheckPageSignature(Zenranix.Modeler.WebUI.Forms.Documents.Pages.Page page, Zenranix.Modeler.Common.DataType mainType, Zenranix.Modeler.Utility.Option<Zenranix.Modeler.DomainModels.IEntity> dataEntity)
 		{
 			// The checks run in order: at least one parameter, then one that accepts the main
 			// type, then a context-entity parameter (only when the page has more than one
@@ -796,7 +796,7 @@ namespace Zenranix.Modeler.Workflows
 			return Option.None;
 		}
 
-		internal static Zenranix.Common.Option<Zenranix.Modeler.Workflows.Model.CallMicroflowTask> CreateMicroflowTask(Zenranix.Modeler.Microflows.Microflow action, Zenranix.Modeler.Common.IDocumentObject container)
+		internal static Zenranix.Modeler.Utility.Option<Zenranix.Modeler.Workflows.Model.CallMicroflowTask> CreateMicroflowTask(Zenranix.Modeler.Microflows.Microflow action, Zenranix.Modeler.Common.IDocumentObject container)
 		{
 			// Returns nothing unless the container is a flow. The new task gets a caption from the
 			// action info, or else the de-camel-cased microflow name.
@@ -806,15 +806,15 @@ namespace Zenranix.Modeler.Workflows
 			}
 			var result = new Zenranix.Modeler.Workflows.Model.CallMicroflowTask(flow)
 			{
-				Caption = action.WorkflowActionInfo?.Caption ?? Zenranix.Common.Util.StringUtil.DeCamelCase(action.Name),
+				Caption = action.WorkflowActionInfo?.Caption ?? Zenranix.Modeler.Utility.StringUtil.DeCamelCase(action.Name),
 				MicroflowId = action.Identifier
 			};
 			result.UpdateMapping();
 			result.GenerateOutcomes();
-			return (Zenranix.Common.Option<Zenranix.Modeler.Workflows.Model.CallMicroflowTask>)result;
+			return (Zenranix.Modeler.Utility.Option<Zenranix.Modeler.Workflows.Model.CallMicroflowTask>)result;
 		}
 
-		internal static Zenranix.Common.Option<Zenranix.Modeler.Workflows.Model.CallWorkflowActivity> CreateCallWorkflowActivity(Zenranix.Modeler.Workflows.Model.Workflow workflow, Zenranix.Modeler.Common.IDocumentObject container)
+		internal static Zenranix.Modeler.Utility.Option<Zenranix.Modeler.Workflows.Model.CallWorkflowActivity> CreateCallWorkflowActivity(Zenranix.Modeler.Workflows.Model.Workflow workflow, Zenranix.Modeler.Common.IDocumentObject container)
 		{
 			if (!(container is Zenranix.Modeler.Workflows.Model.Flow flow))
 			{
@@ -822,11 +822,11 @@ namespace Zenranix.Modeler.Workflows
 			}
 			var result = new Zenranix.Modeler.Workflows.Model.CallWorkflowActivity(flow)
 			{
-				Caption = Zenranix.Common.Util.StringUtil.DeCamelCase(workflow.Name),
+				Caption = Zenranix.Modeler.Utility.StringUtil.DeCamelCase(workflow.Name),
 				WorkflowId = workflow.Identifier
 			};
 			result.UpdateMapping();
-			return (Zenranix.Common.Option<Zenranix.Modeler.Workflows.Model.CallWorkflowActivity>)result;
+			return (Zenranix.Modeler.Utility.Option<Zenranix.Modeler.Workflows.Model.CallWorkflowActivity>)result;
 		}
 
 		internal static bool IsEnd(this Zenranix.Modeler.Workflows.Model.WorkflowActivity activity)

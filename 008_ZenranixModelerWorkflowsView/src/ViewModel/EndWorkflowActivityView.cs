@@ -3,6 +3,7 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Workflows.Model;
 using Zenranix.Modeler.Workflows.View;
 using Zenranix.Modeler.Workflows.View.ViewModel;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Workflows.View.ViewModel
 {

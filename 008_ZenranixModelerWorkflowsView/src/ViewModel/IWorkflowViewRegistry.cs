@@ -1,4 +1,5 @@
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Common;
 
 namespace Zenranix.Modeler.Workflows.View.ViewModel

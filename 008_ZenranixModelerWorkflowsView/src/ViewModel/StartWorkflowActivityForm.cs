@@ -2,6 +2,7 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Workflows.Model;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Workflows.View.ViewModel
 {

@@ -11,6 +11,7 @@ using Zenranix.Modeler.UIFramework.PropertyGrid;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.VersionControl;
 using Zenranix.Modeler.VersionControl.Status;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.VersionControl.Diffing
 {

@@ -10,6 +10,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Trees;
 using Zenranix.Modeler.VersionControl;
 using Zenranix.Modeler.VersionControl.Status;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.VersionControl.Diffing
 {

@@ -1,4 +1,3 @@
-using JetBrains.Annotations;
 using Zenranix.Common;
 using Zenranix.Modeler.Core.VersionControl;
 using Zenranix.Modeler.Projects.Conversions;

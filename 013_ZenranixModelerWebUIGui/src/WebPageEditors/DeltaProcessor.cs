@@ -9,6 +9,7 @@ using Zenranix.Modeler.Storage.Caches;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Forms.Widgets;
 using Newtonsoft.Json.Linq;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.WebUI.Gui.WebPageEditors
 {

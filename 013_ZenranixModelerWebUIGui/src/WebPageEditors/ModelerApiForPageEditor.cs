@@ -3,6 +3,7 @@ using System.Linq;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.WebPageEditors;
 using CefSharp;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.WebUI.Gui.WebPageEditors
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using Zenranix.Common;
-using Zenranix.Common.Json;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Controls;
 using Zenranix.Modeler.Core;

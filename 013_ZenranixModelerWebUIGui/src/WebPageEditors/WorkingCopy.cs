@@ -2,6 +2,7 @@ using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using Newtonsoft.Json;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.WebUI.Gui.WebPageEditors
 {

@@ -8,6 +8,7 @@ using Zenranix.Modeler.Microflows.Debugger;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.CommandLine;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Core.View.Debugger
 {

@@ -4,6 +4,7 @@ using JetBrains.Annotations;
 using Zenranix.Modeler.Controls.Grids;
 using Zenranix.Modeler.Microflows.Debugger;
 using Zenranix.Modeler.Utility;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Core.View.Debugger
 {

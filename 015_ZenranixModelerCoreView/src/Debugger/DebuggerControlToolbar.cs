@@ -8,6 +8,7 @@ using JetBrains.Annotations;
 using Eto.Drawing;
 using Zenranix.Modeler.Core.Gui;
 using Zenranix.Modeler.Utility;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Core.View.Debugger
 {

@@ -5,6 +5,7 @@ using Zenranix.Modeler.Core.View.ToolWindows;
 using Zenranix.Modeler.Microflows.Debugger;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.CommandLine;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Core.View.Debugger
 {

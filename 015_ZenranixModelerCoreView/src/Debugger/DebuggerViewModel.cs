@@ -1,6 +1,7 @@
 using Zenranix.Modeler.Controls.ViewModels;
 using Zenranix.Modeler.Core.Gui;
 using JetBrains.Annotations;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Core.View.Debugger
 {

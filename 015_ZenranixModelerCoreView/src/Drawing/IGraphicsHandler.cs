@@ -1,5 +1,6 @@
 using Eto.Drawing;
 using Zenranix.Modeler.Utility;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Core.View.Drawing
 {

@@ -2,6 +2,7 @@ using System.Linq;
 using Eto.Forms;
 using Zenranix.Modeler.Controls.Menus;
 using Zenranix.Common.Util;
+using Zenranix.Modeler.Utility;
 using Eto;
 
 namespace Zenranix.Modeler.Core.View.Menus

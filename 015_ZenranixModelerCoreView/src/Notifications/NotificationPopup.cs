@@ -6,6 +6,7 @@ using Zenranix.Modeler.Controls.Buttons;
 using Zenranix.Modeler.Controls.Notifications;
 using Zenranix.Modeler.Controls.Popups;
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 using Eto.Drawing;
 using Eto.Forms;
 

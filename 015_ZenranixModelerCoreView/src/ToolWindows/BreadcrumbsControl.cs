@@ -2,6 +2,7 @@ using System.Linq;
 using Eto.Drawing;
 using Eto.Forms;
 using Zenranix.Common.Util;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Common;
 
 namespace Zenranix.Modeler.Core.View.ToolWindows

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using JetBrains.Annotations;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Controls.Tree;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Core.View.ToolWindows
 {

@@ -1,5 +1,6 @@
 using System;
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Microflows.Actions;
 using Model = Zenranix.Modeler.ObleVio.MicroflowAssist.MarsService.Model.Actions;
 using static Zenranix.Modeler.ObleVio.MicroflowAssist.MarsService.MicroflowObjectsExtensions;

@@ -1,5 +1,6 @@
 using System.Security;
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.ObleVio.MicroflowAssist.MarsService
 {

@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Globalization;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Utility.Forms
 {

@@ -1,3 +1,4 @@
+using Zenranix.Common;
 namespace Zenranix.Modeler.Utility.Forms
 {
     using System;
@@ -8,7 +9,6 @@ namespace Zenranix.Modeler.Utility.Forms
     using System.Drawing.Design;
     using System.Linq;
     using System.Windows.Forms;
-    using JetBrains.Annotations;
     using Zenranix.Modeler.Utility.Forms.PropertyGrid;
     using Zenranix.Modeler.Utility.Property;
     using Zenranix.Modeler.Utility.UIFramework.PropertyGrid;

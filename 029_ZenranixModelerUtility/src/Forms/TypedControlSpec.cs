@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Drawing.Design;
 using System.Windows.Forms;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Utility.Forms
 {

@@ -32,7 +32,7 @@ namespace Zenranix.Modeler.Utility.Gui
 			// created, not during registration.
 			var arguments = constructor.GetParameters().Select(p => p.ParameterType).Select(container.Resolve);
 
-			Platform.Detect.Add(implementingType, () => constructor.Invoke(arguments.ToArray()));
+			Eto.Platform.Detect.Add(implementingType, () => constructor.Invoke(arguments.ToArray()));
 		}
 	}
 }

@@ -1,4 +1,5 @@
 using System;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Utility.OldGrid
 {

@@ -1,10 +1,10 @@
+using Zenranix.Common;
 namespace Zenranix.Modeler.Utility.Property
 {
     using System;
     using System.Collections.Generic;
     using System.ComponentModel;
     using System.Drawing.Design;
-    using JetBrains.Annotations;
 
     /// <summary>
     /// Supports adding custom properties to a <see cref = "PropertyBag" /> instance.

@@ -8,6 +8,7 @@ using Zenranix.Modeler.Utility.UIFramework.Specs.ControlSpecs;
 using Zenranix.Modeler.Utility.UIFramework.Specs.ControlSpecs.EditControllers;
 using Zenranix.Modeler.Utility.UIFramework.Forms;
 using System.Drawing.Drawing2D;
+using Zenranix.Common;
 
 
 namespace Zenranix.Modeler.Utility.SelectorForms {

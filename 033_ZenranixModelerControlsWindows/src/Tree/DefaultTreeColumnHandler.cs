@@ -322,7 +322,7 @@ namespace Zenranix.Modeler.Controls.Windows.Tree
 				new UIPropertyMetadata(null, OnPropertyChanged)
 			);
 
-			[Common.UsedImplicitly]
+			[Zenranix.Common.UsedImplicitly]
 			public ObservableCollection<Inline> HighlightingInlines
 			{
 				get => (ObservableCollection<Inline>)GetValue(HighlightingInlinesProperty);

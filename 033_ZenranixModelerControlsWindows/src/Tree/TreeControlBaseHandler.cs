@@ -5,6 +5,7 @@ using Eto.Wpf;
 using Eto.Wpf.Forms;
 using Eto.Wpf.Forms.Controls;
 using Zenranix.Common.Util;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Controls.Tree;
 using Zenranix.Modeler.Utility.Gui;
 using System.Windows;

@@ -32,8 +32,8 @@ namespace Zenranix.Modeler.Extension.Loader.Apis
         /// </summary>
         public bool TryImportModule(IModel model, string moduleMpkPath, out IModule module)
         {
-            Common.Validate.StringArgument(moduleMpkPath, nameof(moduleMpkPath));
-            Common.Validate.Argument(File.Exists(moduleMpkPath), nameof(moduleMpkPath), "File " + moduleMpkPath + " does not exist.");
+            Zenranix.Modeler.Utility.Validate.StringArgument(moduleMpkPath, nameof(moduleMpkPath));
+            Zenranix.Modeler.Utility.Validate.Argument(File.Exists(moduleMpkPath), nameof(moduleMpkPath), "File " + moduleMpkPath + " does not exist.");
 
             var modelProxy = model.CastToProxy(nameof(model));
             try

@@ -1,5 +1,6 @@
 using Eto.Forms;
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Controls.Tree;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Core.Gui;

@@ -39,8 +39,8 @@ namespace Zenranix.Modeler.Extension.Loader.Apis
         /// </summary>
         public bool IsProjectVersionCompatible(string projectVersion, out string mismatchMessage)
         {
-            Common.Validate.StringArgument(projectVersion, nameof(projectVersion));
-            Common.Validate.Argument(VersionUtil.IsDevelopmentVersion(projectVersion) || VersionUtil.GetParts(projectVersion).Count >= 3, nameof(projectVersion));
+            Zenranix.Modeler.Utility.Validate.StringArgument(projectVersion, nameof(projectVersion));
+            Zenranix.Modeler.Utility.Validate.Argument(VersionUtil.IsDevelopmentVersion(projectVersion) || VersionUtil.GetParts(projectVersion).Count >= 3, nameof(projectVersion));
 
             var validationResult = modelerVersionProvider.CheckProjectVersion(projectVersion);
             // The message is copied even on success, so callers should check the return value

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Zenranix.Common.Util;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Controls.Menus;
 using Zenranix.Modeler.Core.View.Menus;
 using Zenranix.Modeler.Extension.Interactive.Menu;

@@ -1,5 +1,6 @@
 using System.Linq;
 using Zenranix.Common.Util;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Core.View.MainWindow;
 using Zenranix.Modeler.Core.View.Menus;
 using Zenranix.Modeler.Core.View.ToolWindows;

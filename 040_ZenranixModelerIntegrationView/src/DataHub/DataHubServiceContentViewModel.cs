@@ -5,6 +5,7 @@ using Eto.Drawing;
 using Eto.Forms;
 using Zenranix.Common;
 using Zenranix.Common.Util;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Controls.ViewModels;
 using Zenranix.Modeler.Controls.Popups;
 using Zenranix.Modeler.DomainModels;

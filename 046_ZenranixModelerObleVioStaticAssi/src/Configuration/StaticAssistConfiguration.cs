@@ -1,3 +1,5 @@
+using Zenranix.Common;
+
 namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.Configuration
 {
     using System.Collections.Generic;

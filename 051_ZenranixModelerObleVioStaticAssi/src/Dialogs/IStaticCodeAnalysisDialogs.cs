@@ -2,6 +2,7 @@ namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.View.Dialogs
 {
     using System.Collections.Generic;
     using Zenranix.Common;
+    using Zenranix.Modeler.Utility;
 
     internal interface IStaticCodeAnalysisDialogs
     {

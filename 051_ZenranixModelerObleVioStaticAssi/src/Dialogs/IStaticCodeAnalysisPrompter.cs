@@ -13,7 +13,7 @@ namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.View.Dialogs
         /// <summary>
         /// Returns an empty Option when no fixer is chosen.
         /// </summary>
-        Zenranix.Common.Option<IStaticCodeAnalysisFixer> AskUserToApplyRecommendedFix(PerformanceBotRecommendation problem, bool hasErrors);
+        Zenranix.Modeler.Utility.Option<IStaticCodeAnalysisFixer> AskUserToApplyRecommendedFix(PerformanceBotRecommendation problem, bool hasErrors);
 
         /// <summary>
         /// Handles several recommendations in one prompt, using the given fix controller and

@@ -1,5 +1,6 @@
 using Zenranix.Modeler.Theming;
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.UIFramework;
 using System;
 

@@ -1,6 +1,7 @@
 using Zenranix.Modeler.Storage.Mpr;
 using System.Dynamic;
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Governance.Project.Mpr.Navigators;
 

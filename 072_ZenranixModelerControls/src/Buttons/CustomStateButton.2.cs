@@ -1,7 +1,7 @@
 using System;
 using Eto.Drawing;
 using Eto.Forms;
-using JetBrains.Annotations;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Controls.Buttons;
 

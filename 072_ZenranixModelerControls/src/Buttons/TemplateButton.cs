@@ -1,7 +1,7 @@
 using System;
 using Eto.Forms;
-using JetBrains.Annotations;
 using Zenranix.Modeler.Controls.Containers;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Controls.Buttons;
 

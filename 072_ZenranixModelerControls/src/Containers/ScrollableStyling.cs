@@ -1,5 +1,5 @@
 using Eto.Forms;
-using JetBrains.Annotations;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Controls.Containers;
 

@@ -1,4 +1,4 @@
-using JetBrains.Annotations;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Controls.DateTimePickers;
 

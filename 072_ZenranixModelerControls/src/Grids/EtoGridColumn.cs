@@ -49,7 +49,7 @@ namespace Zenranix.Modeler.Controls.Grids
         /// </summary>
         public virtual EtoGridColumn<TObj, TCol> Set(Action<TObj, TCol> setter)
         {
-            Common.Validate.ArgumentNotNull(setter, "setter");
+            Zenranix.Modeler.Utility.Validate.ArgumentNotNull(setter, "setter");
             _setter = setter;
             return this;
         }
@@ -79,7 +79,7 @@ namespace Zenranix.Modeler.Controls.Grids
         /// A null key getter turns sorting off. A non-null one turns it on and replaces the default
         /// key, which is the displayed value.
         /// </summary>
-        public EtoGridColumn<TObj, TCol> SortableBy([Common.CanBeNull] Func<TObj, object> sortKeyGetter)
+        public EtoGridColumn<TObj, TCol> SortableBy([Zenranix.Common.CanBeNull] Func<TObj, object> sortKeyGetter)
         {
             _sortKeyGetter = sortKeyGetter;
             _sortable = sortKeyGetter != null;

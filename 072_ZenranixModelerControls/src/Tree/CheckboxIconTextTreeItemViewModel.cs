@@ -2,6 +2,7 @@ namespace Zenranix.Modeler.Controls.Tree
 {
     using System.ComponentModel;
     using Zenranix.Common.Util;
+    using Zenranix.Modeler.Utility;
 
     /// <summary>
     /// Checkbox item showing a label and an icon, whose check state is written back to its

@@ -1,5 +1,6 @@
 using Eto.Drawing;
 using Zenranix.Common.Util;
+using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.Controls.Tree;
 

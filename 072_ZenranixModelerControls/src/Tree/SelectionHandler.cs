@@ -1,5 +1,6 @@
 using Zenranix.Common;
 using Zenranix.Common.Util;
+using Zenranix.Modeler.Utility;
 using MxCollections = System.Collections.Generic;
 
 namespace Zenranix.Modeler.Controls.Tree;

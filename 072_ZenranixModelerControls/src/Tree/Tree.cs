@@ -2,6 +2,7 @@ using System;
 using Eto.Forms;
 using Zenranix.Common;
 using Zenranix.Common.Util;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Controls.Search;
 using Zenranix.Modeler.Controls.ToolBar;
 

@@ -1,6 +1,7 @@
 using System.Diagnostics.CodeAnalysis;
 using Eto.Forms;
 using Zenranix.Modeler.Utility;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Controls.Tree
 {

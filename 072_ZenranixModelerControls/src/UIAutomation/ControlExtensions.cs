@@ -1,5 +1,6 @@
 using Eto.Forms;
 using Zenranix.Common.Util;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Controls.ViewModels;
 using Control = Eto.Forms.Control;
 

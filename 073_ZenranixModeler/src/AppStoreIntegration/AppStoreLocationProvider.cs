@@ -24,6 +24,6 @@ namespace Zenranix.Modeler.AppStoreIntegration
             }
         }
 
-        public string AppStoreDownloadLocationModeler => Zenranix.Common.Util.StringUtil.EnsureEndsWith(AppStoreLocation, "/") + "link/modeler";
+        public string AppStoreDownloadLocationModeler => Zenranix.Modeler.Utility.StringUtil.EnsureEndsWith(AppStoreLocation, "/") + "link/modeler";
     }
 }

@@ -8,7 +8,7 @@ using Zenranix.Modeler.Enumerations;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Projects;
-using EnumUtil = Zenranix.Common.EnumUtil;
+using EnumUtil = Zenranix.Modeler.Utility.EnumUtil;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Storage;
 

@@ -22,7 +22,7 @@ namespace Zenranix.Modeler.Common
         /// For example, an element described as "entity Customer" gives the title "Edit " followed
         /// by that text in title case.
         /// </summary>
-        public override string Title => "Edit " + Zenranix.Common.Util.StringUtil.TitleCase(Description.TypeAndName(Element));
+        public override string Title => "Edit " + Zenranix.Modeler.Utility.StringUtil.TitleCase(Description.TypeAndName(Element));
 
         public override string HelpPageName => Element.GetHelpPageName();
 

@@ -41,6 +41,6 @@ namespace Zenranix.Modeler.Common
         /// <summary>
         /// Gets the relative path to the given document
         /// </summary>
-        Zenranix.Common.Option<string> GetRelativeFilePath();
+        Zenranix.Modeler.Utility.Option<string> GetRelativeFilePath();
     }
 }

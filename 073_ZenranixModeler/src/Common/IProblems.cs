@@ -1,6 +1,7 @@
 #nullable enable
 using System.Collections.Generic;
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.Common
 {

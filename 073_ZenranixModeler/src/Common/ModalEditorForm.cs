@@ -13,7 +13,7 @@ namespace Zenranix.Modeler.Common {
 		private readonly ModalEditorControl editorControl;
 		private readonly FocusInfo focusInfo;
 		private readonly IStorageUI storageUI;
-		private readonly Zenranix.Common.Option<Control> conflictBar;
+		private readonly Zenranix.Modeler.Utility.Option<Control> conflictBar;
 		private System.ComponentModel.IContainer components = null;
 		private Panel pnlEditorControl;
 		private ToolTip tooltip;

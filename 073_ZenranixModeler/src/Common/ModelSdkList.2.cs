@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Zenranix.Common.Util;
+using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.Common
 {

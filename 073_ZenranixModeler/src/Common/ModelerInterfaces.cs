@@ -274,7 +274,7 @@ namespace Zenranix.Modeler.Common
 
 		/// <summary>
 		///     Get the relative path on disk where this object (and all its siblings) are stored.
-		///     This could be invalid if not all parent folders are set (see <see cref="Zenranix.Common.Option{T}.HasValue" />)!
+		///     This could be invalid if not all parent folders are set (see <see cref="Zenranix.Modeler.Utility.Option{T}.HasValue" />)!
 		/// </summary>
 		Option<string> GetRelativeFilePath();
 	}

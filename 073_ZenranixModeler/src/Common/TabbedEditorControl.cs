@@ -178,7 +178,7 @@ namespace Zenranix.Modeler.Common {
 			get {
 				if (this.Document is INamedDocument namedDocument)
 					return $"{namedDocument.Name} [{namedDocument.Identifier.GetAllIdentifiers().Reverse().ElementAt(1)}]";
-				return Zenranix.Common.Util.StringUtil.TitleCase(Description.Type(this.Document, false));
+				return Zenranix.Modeler.Utility.StringUtil.TitleCase(Description.Type(this.Document, false));
 			}
 		}
 

@@ -29,7 +29,7 @@ namespace Zenranix.Modeler.Common
         }
 
         public Image            Icon               { get; }
-        public Zenranix.Common.Option<Image> TileImage          { get; }
+        public Zenranix.Modeler.Utility.Option<Image> TileImage          { get; }
         public System.Drawing.Image? LegacyIcon { get; }
         public LocalizableString  Caption            { get; }
         public Func<object>?     CreateObjectFunc   { get; }

@@ -126,7 +126,7 @@ namespace Zenranix.Modeler.Common
         {
             // A result carries at most one element, so SetElement may run only while Element is
             // still null. The constructor calls it exactly once.
-            Zenranix.Common.Validate.Precondition(Element == null, "there can be only one element per result");
+            Zenranix.Modeler.Utility.Validate.Precondition(Element == null, "there can be only one element per result");
             // The stored element is the selectable form of the object passed in, which may differ
             // from the argument.
             Element = DocumentObjectUtil.GetSelectableElement(newElement);
@@ -348,7 +348,7 @@ namespace Zenranix.Modeler.Common
                 yield return new Zenranix.Modeler.Common.FindDocumentColumn
                 {
                     Name = "Documentation",
-                    GetValue = d => Zenranix.Common.Util.StringUtil.Compactify(((IDocumentedObject)d).Documentation)
+                    GetValue = d => Zenranix.Modeler.Utility.StringUtil.Compactify(((IDocumentedObject)d).Documentation)
                 };
             }
         }
@@ -436,7 +436,7 @@ namespace Zenranix.Modeler.Common
 
         public override void CollectControls(Zenranix.Modeler.UIFramework.IGroup form)
         {
-            form.AddComboBox("Document type", Entries, dt => Zenranix.Common.Util.StringUtil.UpperCaseFirst(dt.Name))
+            form.AddComboBox("Document type", Entries, dt => Zenranix.Modeler.Utility.StringUtil.UpperCaseFirst(dt.Name))
                 .Get(() => SelectedEntry)
                 .Set(v => SelectedEntry = v);
             // Entry-specific controls are added after the combo box, for whichever entry is
@@ -529,8 +529,8 @@ namespace Zenranix.Modeler.Common
                         // without a microflow gives a null last cell.
                         result.Add(domainModel, eventHandler)
                             .WithText(((Zenranix.Modeler.Utility.INamedObject)entity).Name)
-                            .WithText(Zenranix.Common.EnumUtil.GetCaption(eventHandler.Moment))
-                            .WithText(Zenranix.Common.EnumUtil.GetCaption(eventHandler.Event))
+                            .WithText(Zenranix.Modeler.Utility.EnumUtil.GetCaption(eventHandler.Moment))
+                            .WithText(Zenranix.Modeler.Utility.EnumUtil.GetCaption(eventHandler.Event))
                             .WithText(eventHandler.MicroflowId?.Name);
                     }
                 }

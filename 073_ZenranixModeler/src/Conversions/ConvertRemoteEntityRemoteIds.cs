@@ -8,7 +8,7 @@ using Zenranix.Modeler.Projects.Conversions;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 
-using static Zenranix.Common.OptionUtil;
+using static Zenranix.Modeler.Utility.OptionUtil;
 
 namespace Zenranix.Modeler.Conversions
 {

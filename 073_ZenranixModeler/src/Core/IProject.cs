@@ -22,7 +22,7 @@ namespace Zenranix.Modeler.Core
 		/// Arguments match RaiseDocumentAdded: the document, whether the user added it, and an
 		/// optional source.
 		/// </summary>
-		event Action<IDocumentBase, bool, Zenranix.Common.Option<DocumentCreatedAnalyticsEvent.Source>> DocumentAdded;
+		event Action<IDocumentBase, bool, Zenranix.Modeler.Utility.Option<DocumentCreatedAnalyticsEvent.Source>> DocumentAdded;
 		[Obsolete("Do not subscribe to this event directly. Subscribe to ProjectManager.ProjectDocumentContentsChanged instead.")]
 		event Action<IEnumerable<IDocumentBase>, bool, ChangeSource> DocumentContentsChanged;
 		string Name { get; }
@@ -62,16 +62,16 @@ namespace Zenranix.Modeler.Core
 		void UnsafeAddModule(IModule module);
 		void UnsafeDeleteModule(IModule module);
 		void RaiseStructureChanged(IProgressInfo info = null);
-		void RaiseDocumentAdded(IDocumentBase document, bool addedByUser, Zenranix.Common.Option<DocumentCreatedAnalyticsEvent.Source> source);
+		void RaiseDocumentAdded(IDocumentBase document, bool addedByUser, Zenranix.Modeler.Utility.Option<DocumentCreatedAnalyticsEvent.Source> source);
 		void RaiseModuleAdded(IModule module);
 		void RaiseDocumentContentsChanged(IEnumerable<IDocumentBase> documents, bool onlyVisualChanges = false, ChangeSource source = null);
 		/// <summary>
 		/// Marked Pure: the call is declared free of side effects, so ignoring its result makes it
 		/// pointless.
 		/// </summary>
-		[Zenranix.Common.Pure]
+		[Zenranix.Modeler.Utility.Pure]
 		T Resolve<T>(IIdentifier<T> identifier) where T : class, IIdentifiable;
-		[Zenranix.Common.Pure]
+		[Zenranix.Modeler.Utility.Pure]
 		IUsages CollectUsages();
 		bool ConversionNeeded();
 		bool ConvertProject(string projectFilePath, ConversionMode mode);
@@ -121,7 +121,7 @@ namespace Zenranix.Modeler.Core
 		event Action<ModuleAddedEventArgs> ProjectModuleAdded;
 		event Action<IdentifiableRenamedEventArgs> ProjectIdentifiableRenamed;
 		event EventHandler<ProjectFileChangedEventArgs> ProjectFileChanged;
-		void RaiseProjectCreated(IProject project, Zenranix.Common.Option<string> sprintrProjectID);
+		void RaiseProjectCreated(IProject project, Zenranix.Modeler.Utility.Option<string> sprintrProjectID);
 		void RaiseBeforeProjectOpened();
 		void RaiseProjectOpened(bool isNewProject);
 		void RaiseProjectClosing(IProject closedProject, bool applicationIsClosing);

@@ -21,7 +21,7 @@ namespace Zenranix.Modeler.Distribution
 		/// Both operations return Nothing on success and a DistributionError on failure instead of
 		/// a plain bool.
 		/// </summary>
-		Zenranix.Common.Result<Zenranix.Common.Nothing, DistributionError> ConvertSolutionToAppModules(IProject project);
-		Zenranix.Common.Result<Zenranix.Common.Nothing, DistributionError> SetModulesVersion(IProject project, string version);
+		Zenranix.Modeler.Utility.Result<Zenranix.Modeler.Utility.Nothing, DistributionError> ConvertSolutionToAppModules(IProject project);
+		Zenranix.Modeler.Utility.Result<Zenranix.Modeler.Utility.Nothing, DistributionError> SetModulesVersion(IProject project, string version);
 	}
 }

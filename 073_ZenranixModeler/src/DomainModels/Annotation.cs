@@ -6,6 +6,7 @@ using Zenranix.Modeler.Storage.Basic;
 using Zenranix.Modeler.Undo;
 using Modeler.Zenranix.Utility.JetBrains.Annotations;
 using UsedImplicitlyAttribute = Zenranix.Common.UsedImplicitlyAttribute;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.DomainModels;
 

@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.Linq;
 using Zenranix.Common;
 using Zenranix.Common.Util;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Common.Texts;
 using Zenranix.Modeler.Projects;

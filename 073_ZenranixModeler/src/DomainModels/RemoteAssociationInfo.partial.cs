@@ -1,6 +1,7 @@
 namespace Zenranix.Modeler.DomainModels
 {
 	using Zenranix.Common;
+	using Zenranix.Modeler.Utility;
 	using Schema = Zenranix.Modeler.Integration.DataContract.Schema;
 	
 	public class RemoteAssociationInfo

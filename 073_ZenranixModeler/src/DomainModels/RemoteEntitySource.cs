@@ -6,6 +6,7 @@ using Zenranix.Modeler.DomainModels.Capabilities;
 using Zenranix.Modeler.Integration.DataContract.Schema;
 using Zenranix.Modeler.Storage;
 using Zenranix.Common.Util;
+using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.DomainModels
 {

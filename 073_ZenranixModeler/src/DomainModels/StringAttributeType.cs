@@ -4,6 +4,7 @@ namespace Zenranix.Modeler.DomainModels
     using Common;
     using Internationalization;
     using Zenranix.Common;
+    using Zenranix.Modeler.Utility;
     using Storage;
     using Undo;
     using Utility;

@@ -14,6 +14,7 @@ using Zenranix.Modeler.Utility;
 using Modeler.Zenranix.Utility.JetBrains.Annotations;
 using UsedImplicitlyAttribute = Zenranix.Common.UsedImplicitlyAttribute;
 using SchemaEnumeration = Zenranix.Modeler.Integration.DataContract.Schema.IEnumeration;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Enumerations;
 

@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
 using Zenranix.Common.Util;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Images;
@@ -13,6 +14,7 @@ using Zenranix.Modeler.Texts;
 using Zenranix.Modeler.Undo;
 using Modeler.Zenranix.Utility.JetBrains.Annotations;
 using UsedImplicitlyAttribute = Zenranix.Common.UsedImplicitlyAttribute;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Enumerations;
 

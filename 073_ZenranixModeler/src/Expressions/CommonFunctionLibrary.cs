@@ -253,7 +253,7 @@ namespace Zenranix.Modeler.Expressions
 
         private static string GetTypesText(IEnumerable<DataTypeKind> types)
         {
-            return "(" + types.Select(Zenranix.Common.EnumUtil.GetCaption).CommaSeparated() + ")";
+            return "(" + types.Select(Zenranix.Modeler.Utility.EnumUtil.GetCaption).CommaSeparated() + ")";
         }
 
         public IEnumerable<Microflows.Expressions.AutoCompleteSignature> Signatures =>

@@ -4,7 +4,7 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using Zenranix.Common.Util.StringUtil;
+using static Zenranix.Modeler.Utility.StringUtil;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Common.GUI;
 using Zenranix.Modeler.Core;

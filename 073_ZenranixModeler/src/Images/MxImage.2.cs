@@ -4,7 +4,6 @@ using System.Drawing.Imaging;
 using System.IO;
 using System.Xml;
 using Zenranix.Common;
-using Zenranix.Common.CodeQuality;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.DockControls;
 using Zenranix.Modeler.Operations;

@@ -2,6 +2,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Progress;
 using Zenranix.Modeler.UserManagement;
 using System;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Main
 {

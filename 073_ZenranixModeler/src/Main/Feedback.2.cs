@@ -140,7 +140,7 @@ namespace Zenranix.Modeler.Main
                 : this.emailAddress;
             // Dots become spaces and the result is title-cased. For example, "jan.de.vries"
             // becomes "Jan de Vries", because "de" is one of the listed words passed to TitleCase.
-            userName = Zenranix.Common.Util.StringUtil.TitleCase(userName.Replace('.', ' '), "van", "de", "der", "den", "het", "'t");
+            userName = Zenranix.Modeler.Utility.StringUtil.TitleCase(userName.Replace('.', ' '), "van", "de", "der", "den", "het", "'t");
             Type = FeedbackType.Issue;
             Subject = "";
             Details = "";

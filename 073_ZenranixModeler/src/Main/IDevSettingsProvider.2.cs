@@ -1,6 +1,7 @@
 namespace Zenranix.Modeler.Main
 {
 	using Zenranix.Common;
+	using Zenranix.Modeler.Utility;
 	using Utility;
 
 	/// <summary>

@@ -4,6 +4,7 @@ using System;
 using System.IO;
 using System.Linq;
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Projects;
 

@@ -17,7 +17,7 @@ namespace Zenranix.Modeler.Main
 
             // Impersonation writes static state in ModelerVersion, so every later GetVersionText
             // caller sees it. The real version and the settings row do not change.
-            Zenranix.Common.Option<string?> impersonatedVersion = devSettingsProvider.ImpersonatedVersion;
+            Zenranix.Modeler.Utility.Option<string?> impersonatedVersion = devSettingsProvider.ImpersonatedVersion;
 
             if (impersonatedVersion.HasValue)
             {

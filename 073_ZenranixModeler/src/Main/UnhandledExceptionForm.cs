@@ -6,6 +6,7 @@ using Eto.Drawing;
 using Eto.Forms;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.UIFramework;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Main
 {

@@ -1,6 +1,7 @@
 namespace Zenranix.Modeler.Microflows
 {
 	using Zenranix.Common;
+	using Zenranix.Modeler.Utility;
 	using Zenranix.Modeler.Common;
 
 	public interface IFlow : IDocumentObject

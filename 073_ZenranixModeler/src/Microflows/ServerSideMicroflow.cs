@@ -92,7 +92,7 @@ namespace Zenranix.Modeler.Microflows
 				{
 					if (restrictedEntityIds.Contains<Identifier<IEntity>>(item2.ParentId))
 					{
-						problems.AddError(ProblemDescriptions.CE0150__FOR_SECURITY_REASONS_ATTRIBUTES(Zenranix.Common.Util.StringUtil.CommasAnd(restrictedEntityIds.Select((EntityIdentifier entityId) => entityId.ToString()), " and "))).At(item.Origin);
+						problems.AddError(ProblemDescriptions.CE0150__FOR_SECURITY_REASONS_ATTRIBUTES(Zenranix.Modeler.Utility.StringUtil.CommasAnd(restrictedEntityIds.Select((EntityIdentifier entityId) => entityId.ToString()), " and "))).At(item.Origin);
 					}
 				}
 			}
@@ -104,7 +104,7 @@ namespace Zenranix.Modeler.Microflows
 			// applies it. The other way round is allowed.
 			if (!ApplyEntityAccess && other.ApplyEntityAccess)
 			{
-				problems.AddError(ProblemDescriptions.CE0114__FLOW_THAT_DOES_NOT_APPLY_ENTITY_ACCESS_CAN_ONLY_CALL_FLOWS_RULES_THAT_ALSO_DO_NOT_APPLY_ENTITY_ACCESS(Zenranix.Modeler.Utility.Description.Type(this, true), Zenranix.Common.Util.StringUtil.Pluralize(Zenranix.Modeler.Utility.Description.Type(other, true)))).At(origin);
+				problems.AddError(ProblemDescriptions.CE0114__FLOW_THAT_DOES_NOT_APPLY_ENTITY_ACCESS_CAN_ONLY_CALL_FLOWS_RULES_THAT_ALSO_DO_NOT_APPLY_ENTITY_ACCESS(Zenranix.Modeler.Utility.Description.Type(this, true), Zenranix.Modeler.Utility.StringUtil.Pluralize(Zenranix.Modeler.Utility.Description.Type(other, true)))).At(origin);
 			}
 		}
 	}

@@ -1,5 +1,6 @@
 using System;
 using Zenranix.Common.Util;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Controls;
 using Zenranix.Modeler.Controls.Grids;
 using Zenranix.Modeler.Microflows.Expressions;

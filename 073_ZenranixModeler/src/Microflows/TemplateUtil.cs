@@ -5,6 +5,7 @@ using System.Text;
 using System.Text.RegularExpressions;
 using Zenranix.Common;
 using Zenranix.Common.Util;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Expressions;
 using Zenranix.Modeler.Microflows.Expressions;

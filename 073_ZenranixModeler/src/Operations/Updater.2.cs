@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using MoreLinq.Extensions;
 using Zenranix.Common;
-using Zenranix.Common.Threading;
 using Zenranix.Common.Util;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Core;

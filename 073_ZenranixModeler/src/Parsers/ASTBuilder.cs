@@ -6,12 +6,12 @@ using System.Text.RegularExpressions;
 using Antlr4.Runtime;
 using Antlr4.Runtime.Misc;
 using Antlr4.Runtime.Tree;
-using Zenranix.Common.Exceptions;
 using Zenranix.Common.Util;
 using Zenranix.Modeler.Extensions;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Expressions;
 using JetBrains.Annotations;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Parsers
 {

@@ -1,3 +1,5 @@
+using Zenranix.Common;
+
 namespace Zenranix.Modeler.Parsers;
 
 using Antlr4.Runtime.Misc;

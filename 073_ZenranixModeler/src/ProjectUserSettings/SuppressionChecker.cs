@@ -2,6 +2,7 @@ using System.Linq;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Common.Utility;
 using Zenranix.Modeler.Utility;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.ProjectUserSettings
 {

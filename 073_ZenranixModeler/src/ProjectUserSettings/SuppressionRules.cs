@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Zenranix.Modeler.Utility;
 using Newtonsoft.Json;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.ProjectUserSettings
 {

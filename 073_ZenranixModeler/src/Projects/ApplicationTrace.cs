@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Zenranix.Common.Util;
+using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.Projects
 {

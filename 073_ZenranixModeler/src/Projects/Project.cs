@@ -19,7 +19,6 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Progress;
 using Zenranix.Modeler.Utility.Versioning;
 using Zenranix.Common;
-using Zenranix.Common.Extensions;
 using Zenranix.Common.Util;
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility.DIContainer;

@@ -12,6 +12,7 @@ using Zenranix.Modeler.Security;
 using Zenranix.Modeler.SprintrConnector;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Texts;
+using Zenranix.Common;
 namespace Zenranix.Modeler.Projects
 {
     /// <summary>

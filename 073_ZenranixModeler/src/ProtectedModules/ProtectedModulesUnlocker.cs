@@ -1,4 +1,3 @@
-using Zenranix.Common.Util.StateManagement;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Utility;

@@ -8,7 +8,7 @@ using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Network;
 using Zenranix.Modeler.Utility.Network.Rest;
-using static Zenranix.Common.Validate;
+using static Zenranix.Modeler.Utility.Validate;
 
 namespace Zenranix.Modeler.Rest
 {

@@ -159,7 +159,7 @@ namespace Zenranix.Modeler.Settings
 			}
 
 			// check duplicate configuration constant values
-			foreach (ConstantIdentifier duplicate in Zenranix.Common.Util.EnumerableUtil.Duplicates(constantValues, v => v.ConstantId))
+			foreach (ConstantIdentifier duplicate in Zenranix.Modeler.Utility.EnumerableUtil.Duplicates(constantValues, v => v.ConstantId))
 			{
 				// Adds an error for each constant id that Duplicates returns.
 				problems.AddError(ProblemDescriptions.CE0043__DUPLICATE_VALUE_FOR_CONSTANT(duplicate.ToString())).At(this);
@@ -169,7 +169,7 @@ namespace Zenranix.Modeler.Settings
 			CheckUnspecifiedConstants(problems, secretManager);
 
 			// check duplicate custom setting values
-			foreach (string duplicate in Zenranix.Common.Util.EnumerableUtil.Duplicates(customSettings, v => v.Name))
+			foreach (string duplicate in Zenranix.Modeler.Utility.EnumerableUtil.Duplicates(customSettings, v => v.Name))
 			{
 				problems.AddError(ProblemDescriptions.CE0044__DUPLICATE_CUSTOM_SERVER_SETTING(duplicate)).At(this);
 			}

@@ -13,7 +13,7 @@ using Zenranix.Modeler.Utility.Grids;
 using Zenranix.Modeler.Utility.ToolBars;
 using Zenranix.Common.Util;
 using Zenranix.ModelSDK.Structures;
-using static Zenranix.Common.EnumUtil;
+using static Zenranix.Modeler.Utility.EnumUtil;
 using static Zenranix.Modeler.UIFramework.FormSpec;
 using static Zenranix.Modeler.Utility.Elements;
 

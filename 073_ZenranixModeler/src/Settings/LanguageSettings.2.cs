@@ -20,7 +20,7 @@ using Zenranix.Modeler.Utility.Grids;
 using Zenranix.Modeler.Utility.Progress;
 using Zenranix.Modeler.Utility.UndoStack;
 using Zenranix.ModelSDK.Structures;
-using EnumerableUtil = Zenranix.Common.Util.EnumerableUtil;
+using EnumerableUtil = Zenranix.Modeler.Utility.EnumerableUtil;
 
 namespace Zenranix.Modeler.Settings
 {

@@ -1,6 +1,6 @@
 #region AUTO GENERATED CONTENT
 
-using static Zenranix.Common.Util.StringUtil;
+using static Zenranix.Modeler.Utility.StringUtil;
 using Zenranix.Modeler.Storage;
 
 //This class was GENERATED on 22 December 2014 at 23:24:21, NEVER modify it manually.

@@ -4,6 +4,7 @@ using System.Net.Http;
 using System.Security;
 using System.Threading.Tasks;
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 using Zenranix.SSOLibrary;
 using Zenranix.StudioPro.ExtensionsAPI.UI.DependencyInjection;
 using Zenranix.StudioPro.ExtensionsAPI.UI.Service;

@@ -1,6 +1,7 @@
 using System;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.VersionControl.Branches;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.VersionControl
 {

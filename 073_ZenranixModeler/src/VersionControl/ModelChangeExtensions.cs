@@ -12,7 +12,7 @@ namespace Zenranix.Modeler.VersionControl
 		public static System.Drawing.Image GetStatusIcon(this ModelChange modelChange)
 		{
             // Throws if the stored status string is not a ProjectStatusKind name.
-            return RevUtil.GetIcon(Zenranix.Common.EnumUtil.Parse<ProjectStatusKind>(modelChange.Status));
+            return RevUtil.GetIcon(Zenranix.Modeler.Utility.EnumUtil.Parse<ProjectStatusKind>(modelChange.Status));
 		}
 
 		public static string GetUnitDescription(this ModelChange modelChange)

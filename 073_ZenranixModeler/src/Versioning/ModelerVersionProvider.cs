@@ -16,7 +16,7 @@ class ModelerVersionProvider : IModelerVersionProvider
 	{
 		this.productNameProvider = productNameProvider;
 
-		Common.Option<string> impersonatedVersion = devSettingsProvider.ImpersonatedVersion;
+		Zenranix.Modeler.Utility.Option<string> impersonatedVersion = devSettingsProvider.ImpersonatedVersion;
 		if (impersonatedVersion.HasValue)
 		{
 			ModelerVersion.SetImpersonatedVersion(impersonatedVersion.Value);

@@ -5,6 +5,7 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Expressions;
 using Zenranix.Modeler.Utility.Expressions;
 using Zenranix.Common.Util;
+using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.XPathConstraints
 {

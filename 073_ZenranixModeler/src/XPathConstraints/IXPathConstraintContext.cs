@@ -18,7 +18,7 @@ namespace Zenranix.Modeler.XPathConstraints
         /// <summary>
         /// Marked Pure, so it returns a new context and leaves this one unchanged.
         /// </summary>
-        [Zenranix.Common.Pure]
+        [Zenranix.Modeler.Utility.Pure]
         IXPathConstraintContext WithEntity(IEntity newEntity);
 
         IXPathConstraintContext WithHandlingType(XPathHandlingType xPathHandlingTyp);

@@ -1,6 +1,5 @@
 using Eto.Forms;
 using Zenranix.Modeler.UIFramework;
-using static Zenranix.Common.Helpers;
 
 namespace Zenranix.Modeler.Common
 {

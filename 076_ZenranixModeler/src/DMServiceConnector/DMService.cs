@@ -7,6 +7,7 @@ using System.Net;
 using System.Collections.Generic;
 using RestSharp.Deserializers;
 using System.Configuration;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.DMServiceConnector
 {

@@ -7,6 +7,7 @@ using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Properties;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.ArrowRenderer;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.DomainModels
 {

@@ -16,6 +16,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility.Collections;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.DomainModels
 {

@@ -7,6 +7,7 @@ using Zenranix.Modeler.Core.Gui;
 using Zenranix.Modeler.Plugins.Gui;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
+using Zenranix.Common;
 
 // ReSharper disable PossibleNullReferenceException
 namespace Zenranix.Modeler.Main

@@ -13,6 +13,7 @@ using Zenranix.Modeler.Utility.Logging;
 using System.Linq;
 using System.Text;
 using System.Drawing;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Main
 {

@@ -6,6 +6,7 @@ using Zenranix.Modeler.DMServiceConnector;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Logging;
 using Newtonsoft.Json;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Main
 {

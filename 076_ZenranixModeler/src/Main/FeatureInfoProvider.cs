@@ -5,6 +5,7 @@ using Zenranix.Modeler.Utility.Logging;
 using System;
 using System.Collections.Generic;
 using LogLevel = Zenranix.Modeler.Utility.Logging.LogLevel;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Main
 {

@@ -3,6 +3,7 @@ using Zenranix.Modeler.UserManagement;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.VersionControl;
 using System;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Main
 {

@@ -1,6 +1,7 @@
 using System;
 using Zenranix.Modeler.OnlineServices;
 using Zenranix.Modeler.Utility;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Main
 {

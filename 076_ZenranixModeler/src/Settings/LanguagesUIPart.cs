@@ -176,7 +176,7 @@ namespace Zenranix.Modeler.Settings
 
             var languageCodes = languages.ToList().Select(language => language.Code).ToList();
 
-            Zenranix.Common.Util.EnumerableUtil.ForEach(
+            Zenranix.Modeler.Utility.EnumerableUtil.ForEach(
                 this.project.GetTextContainers(),
                 textContainer =>
                 {
@@ -185,7 +185,7 @@ namespace Zenranix.Modeler.Settings
                     var texts = new TextOccurrences(null);
                     TextProviderUtil.CollectTexts(textContainer.Unit, texts);
 
-                    Zenranix.Common.Util.EnumerableUtil.ForEach(
+                    Zenranix.Modeler.Utility.EnumerableUtil.ForEach(
                         texts.Occurrences.Where(occurrence => occurrence.Text.Items.Any(i => languageCodes.Contains(i.LanguageCode))),
                         occurrence =>
                         {

@@ -13,6 +13,7 @@ using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Common;
 using System.Linq;
 using Zenranix.Modeler.Sharing.Export;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Sharing
 {

@@ -11,6 +11,7 @@ using Zenranix.Modeler.Utility.Collections;
 using Zenranix.Modeler.Utility.Gui;
 using Zenranix.Modeler.Utility.Progress;
 using Zenranix.Modeler.VersionControl.Branches;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.VersionControl
 {

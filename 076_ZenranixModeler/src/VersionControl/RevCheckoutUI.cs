@@ -6,6 +6,7 @@ using Zenranix.Modeler.Utility.Gui;
 using System.Linq;
 using Zenranix.Modeler.Utility.Progress;
 using System.IO;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.VersionControl
 {

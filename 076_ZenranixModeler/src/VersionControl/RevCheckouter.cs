@@ -4,6 +4,7 @@ using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Main;
 using Zenranix.Modeler.UserManagement;
 using Zenranix.Modeler.Utility;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.VersionControl
 {

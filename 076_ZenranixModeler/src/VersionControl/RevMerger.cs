@@ -9,6 +9,7 @@ using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Core.Gui;
 using Zenranix.Modeler.SprintrConnector;
 using Zenranix.Modeler.UserManagement;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.VersionControl
 {

@@ -8,6 +8,7 @@ using Zenranix.Modeler.SprintrConnector;
 using Zenranix.Modeler.Core.Gui;
 using Zenranix.Modeler.Sprintr;
 using Zenranix.Modeler.UserManagement;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.VersionControl
 {

@@ -3,6 +3,7 @@ using System.Linq;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Utility;
 using SharpSvn;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.VersionControl {
     /// <summary>

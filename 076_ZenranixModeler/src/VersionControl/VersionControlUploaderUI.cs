@@ -8,6 +8,7 @@ using Zenranix.Modeler.UserManagement;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.VersionControl.Branches;
 using System;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.VersionControl
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Zenranix.Common.Settings.UserSettings.Personalization;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Projects.Conversions;

@@ -7,6 +7,7 @@ using Zenranix.Modeler.Core.Gui;
 using Zenranix.Modeler.Runners;
 using Zenranix.Modeler.UserManagement;
 using Zenranix.Modeler.VersionControl;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Deployment.Cloud
 {

@@ -1,6 +1,7 @@
 using System;
 using Zenranix.Modeler.Core.CommandLine;
 using Zenranix.Modeler.Utility;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Deployment.CloudFoundry
 {

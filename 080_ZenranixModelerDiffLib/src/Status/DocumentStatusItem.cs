@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.VersionControl.Status;
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.DiffLib.Status
 {

@@ -10,6 +10,6 @@ namespace Zenranix.Modeler.Extensibility.Manifest
         /// <summary>
         /// A parser whose ExtensionType differs reports an error instead of the manifest.
         /// </summary>
-        Common.Result<IExtensionManifest, ParseError> TryParse(string extensionDirectory);
+        Zenranix.Modeler.Utility.Result<IExtensionManifest, ParseError> TryParse(string extensionDirectory);
     }
 }

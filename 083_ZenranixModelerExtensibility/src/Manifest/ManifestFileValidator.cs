@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.IO;
 using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Utility;
-using ResultOkErrorUtil = Zenranix.Common.ResultOkErrorUtil;
+using ResultOkErrorUtil = Zenranix.Modeler.Utility.ResultOkErrorUtil;
 
 namespace Zenranix.Modeler.Extensibility.Manifest
 {

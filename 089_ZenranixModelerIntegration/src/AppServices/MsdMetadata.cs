@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Zenranix.Modeler.Integration;
 using Zenranix.Modeler.Utility;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Integration.AppServices
 {

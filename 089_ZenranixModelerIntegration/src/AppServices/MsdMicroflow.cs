@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Zenranix.Modeler.Utility;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Integration.AppServices
 {

@@ -4,6 +4,7 @@ using System.IO;
 using Ionic.Zip;
 using Zenranix.Modeler.Integration;
 using Zenranix.Modeler.Utility;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Integration.AppServices
 {

@@ -1,5 +1,6 @@
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Utility;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Integration.ExportMappings
 {

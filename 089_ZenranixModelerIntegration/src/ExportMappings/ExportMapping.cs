@@ -13,6 +13,7 @@ using Zenranix.Modeler.Integration.XmlSchemas;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Integration.ExportMappings
 {

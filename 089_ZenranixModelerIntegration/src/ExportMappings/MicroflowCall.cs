@@ -5,6 +5,7 @@ using Zenranix.Modeler.MicroFlows;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Integration.ExportMappings {
     [ModelClass("ExportMappings", "MicroflowCall")]

@@ -2,6 +2,7 @@ using System.Xml;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Integration.ExternalElements;
 using Zenranix.Modeler.Utility;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Integration.ImportMappings
 {

@@ -15,6 +15,7 @@ using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Utility.Settings;
 using Zenranix.Modeler.Integration.Settings;
 using Zenranix.Modeler.Projects;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Integration.ImportMappings
 {

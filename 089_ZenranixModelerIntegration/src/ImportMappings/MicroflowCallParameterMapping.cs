@@ -6,6 +6,7 @@ using Zenranix.Modeler.Integration.ImportMappings.MappingElements;
 using Zenranix.Modeler.MicroFlows;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Integration.ImportMappings {
 	/// <summary>

@@ -1,6 +1,7 @@
 using JetBrains.Annotations;
 using Zenranix.Modeler.Utility.Forms;
 using Zenranix.Modeler.WindowsShell;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Integration.MappingWizard
 {

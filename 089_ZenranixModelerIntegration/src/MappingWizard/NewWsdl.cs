@@ -6,6 +6,7 @@ using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Forms;
 using Zenranix.Modeler.WindowsShell;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Integration.MappingWizard
 {

@@ -21,6 +21,7 @@ using Zenranix.Modeler.Properties;
 using Zenranix.Modeler.Utility.UIFramework.Forms;
 using Zenranix.Modeler.Utility.UIFramework.Specs;
 using HttpConfiguration=Zenranix.Modeler.MicroFlows.HttpConfiguration;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Integration.MicroflowActions
 {

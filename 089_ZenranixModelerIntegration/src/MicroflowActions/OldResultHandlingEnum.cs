@@ -1,5 +1,6 @@
 using System.ComponentModel;
 using Zenranix.Modeler.Utility;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Integration.MicroflowActions
 {

@@ -7,6 +7,7 @@ using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Microflows.Actions;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Utility;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Integration.Plugin
 {

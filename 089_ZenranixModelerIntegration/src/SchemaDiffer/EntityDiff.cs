@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using Zenranix.Modeler.Integration.DataContract.Schema;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Integration.SchemaDiffer
 {

@@ -1,6 +1,7 @@
 using JetBrains.Annotations;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Microflows;
+using Zenranix.Common;
 namespace Zenranix.Modeler.Integration.Utils
 {
 	public interface IHasOutputVariable : IVariableSource

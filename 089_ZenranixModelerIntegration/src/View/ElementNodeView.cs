@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 
 using Zenranix.Modeler.Utility;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Integration.View
 {

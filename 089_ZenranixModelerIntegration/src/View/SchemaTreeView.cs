@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Aga.Controls.Tree;
 using Zenranix.Modeler.Utility;
 using System;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Integration.View
 {

@@ -8,6 +8,7 @@ using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using Attribute = Zenranix.Modeler.DomainModels.Attribute;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Integration.WebServices
 {

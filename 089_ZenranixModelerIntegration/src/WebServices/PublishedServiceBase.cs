@@ -5,6 +5,7 @@ using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Forms;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Integration.WebServices
 {

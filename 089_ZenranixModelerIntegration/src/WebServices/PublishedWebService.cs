@@ -4,6 +4,7 @@ using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using System.Collections.Generic;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Integration.WebServices
 {

@@ -14,6 +14,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Forms;
 using Zenranix.Modeler.Utility.UIFramework.Forms;
 using DataType = Zenranix.Modeler.Common.DataType;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Integration.WebServices
 {

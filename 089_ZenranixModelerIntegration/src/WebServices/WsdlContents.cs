@@ -20,7 +20,7 @@ namespace Zenranix.Modeler.Integration.WebServices
         /// Used by model storage when loading; both properties start as empty strings and are
         /// filled in from the stored values.
         /// </summary>
-        [Zenranix.Modeler.Utility.UsedImplicitly]
+        [Zenranix.Common.UsedImplicitly]
         private WsdlContents(WsdlDescription container)
             : this(container, "", "")
         {

@@ -6,6 +6,7 @@ using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using System.ComponentModel;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Integration.XmlSchemas
 {

@@ -4,6 +4,7 @@ using System.Xml.Schema;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Integration.XmlSchemas {
 	[ModelClass("XmlSchemas", "XmlSchemaContents")]

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Xml;
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Integration.DataContract.Parsers.OData;
 using Zenranix.Modeler.Integration.DataContract.Schema;
 using Microsoft.OData.Edm;

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.Integration.DataContract.Schema
 {

@@ -1,6 +1,7 @@
 using JetBrains.Annotations;
 using System;
 using System.Text.Json.Serialization;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.IntegrationOverview.ApiSearchResults
 {

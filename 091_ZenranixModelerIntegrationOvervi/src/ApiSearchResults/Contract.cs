@@ -1,6 +1,7 @@
 using JetBrains.Annotations;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.IntegrationOverview.ApiSearchResults
 {

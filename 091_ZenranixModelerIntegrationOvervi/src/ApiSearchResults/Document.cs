@@ -1,4 +1,5 @@
 using JetBrains.Annotations;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.IntegrationOverview.ApiSearchResults
 {

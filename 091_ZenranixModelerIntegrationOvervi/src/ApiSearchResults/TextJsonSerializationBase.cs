@@ -2,6 +2,7 @@ using JetBrains.Annotations;
 using System.Collections.Generic;
 using System.Text.Json;
 using System.Text.Json.Serialization;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.IntegrationOverview.ApiSearchResults
 {

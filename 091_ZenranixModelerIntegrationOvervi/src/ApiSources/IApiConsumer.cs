@@ -1,6 +1,7 @@
 using JetBrains.Annotations;
 using Zenranix.Modeler.IntegrationOverview.ApiSearchResults;
 using Zenranix.Modeler.Utility;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.IntegrationOverview.ApiSources
 {

@@ -4,6 +4,7 @@ using Zenranix.Modeler.Utility;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.IntegrationOverview.ApiSources
 {

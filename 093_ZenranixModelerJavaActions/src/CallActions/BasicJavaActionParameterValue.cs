@@ -7,6 +7,7 @@ using Zenranix.Modeler.Expressions;
 using Zenranix.Modeler.Microflows.Expressions;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.JavaActions.CallActions
 {

@@ -5,6 +5,7 @@ using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Microflows.Expressions;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.JavaActions.CallActions
 {

@@ -1,5 +1,6 @@
 using System;
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.CodeActions;
 using Zenranix.Modeler.CodeActions.CallActions;
 using Zenranix.Modeler.Common;

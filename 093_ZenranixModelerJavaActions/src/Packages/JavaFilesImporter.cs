@@ -5,6 +5,7 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Packages;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.JavaActions.Packages
 {

@@ -5,6 +5,7 @@ using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Projects.Postprocessing;
 using Zenranix.Common.Util;
+using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.Microflows.Actions
 {

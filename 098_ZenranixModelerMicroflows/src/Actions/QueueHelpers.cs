@@ -1,6 +1,7 @@
 using System;
 using Zenranix.Common;
 using Zenranix.Common.Util;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.CallableDocument;
 using Zenranix.Modeler.DomainModels;

@@ -5,6 +5,7 @@ using Zenranix.Modeler.Expressions;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Projects;
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Constants;
 
 namespace Zenranix.Modeler.Microflows.Expressions

@@ -3,6 +3,7 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Expressions;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Microflows.Expressions
 {

@@ -1,5 +1,6 @@
 using Zenranix.Modeler.Common;
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.ObleVio.BestPracticeBot.Interfaces;
 using Zenranix.Modeler.ObleVio.PerformanceBot.Interfaces;
 

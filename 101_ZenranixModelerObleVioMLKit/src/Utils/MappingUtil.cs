@@ -1,4 +1,5 @@
 using Zenranix.Common.Util;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Common;
 
 namespace Zenranix.Modeler.ObleVio.MLKit.Utils;

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.ProjectHandling.Checkout;
 using Zenranix.Modeler.ProjectHandling.Openers;

@@ -3,6 +3,7 @@ using System.Diagnostics.CodeAnalysis;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Progress;
 using Zenranix.Modeler.VersionControl;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.ProjectHandling.Checkout
 {

@@ -1,4 +1,3 @@
-using Zenranix.Common.Logger;
 using Zenranix.Modeler.ProjectHandling.Openers;
 using Mono.Options;
 

@@ -6,6 +6,7 @@ using Zenranix.Modeler.Settings;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.UIFramework.Specs;
 using Zenranix.Modeler.Utility;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.ProjectHandling.Creators
 {

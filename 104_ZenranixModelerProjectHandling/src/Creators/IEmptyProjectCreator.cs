@@ -1,4 +1,3 @@
-using Zenranix.Common.PlatformAbstraction.FileSystem;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Utility.Progress;
 

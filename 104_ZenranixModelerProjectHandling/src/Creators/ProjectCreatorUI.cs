@@ -4,6 +4,7 @@ using Zenranix.Modeler.Main;
 using Zenranix.Modeler.Sprintr;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.ProjectHandling.Creators
 {

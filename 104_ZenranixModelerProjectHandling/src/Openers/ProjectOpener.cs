@@ -5,6 +5,7 @@ using Zenranix.Modeler.ProjectHandling.Creators;
 using Zenranix.Modeler.ProjectHandling.Packages;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.VersionControl;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.ProjectHandling.Openers
 {

@@ -4,6 +4,7 @@ using Eto;
 using Eto.Drawing;
 using Eto.Forms;
 using Zenranix.Common.Util;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Controls.Search;
 using Zenranix.Modeler.Core.View;
 using Zenranix.Modeler.Theming;

@@ -5,6 +5,7 @@ using System.Diagnostics;
 using System.Linq;
 using System.Reflection;
 using Zenranix.Common.Util;
+using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.Storage.Caches
 {

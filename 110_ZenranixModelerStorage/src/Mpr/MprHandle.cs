@@ -30,9 +30,9 @@ namespace Zenranix.Modeler.Storage.Mpr
                 contentsConflicts: new List<ContentsConflictItem>(), 
                 contents: contents);
         }
-        public Common.Option<byte[]> GetContents(Guid unitID)
+        public Zenranix.Modeler.Utility.Option<byte[]> GetContents(Guid unitID)
         {
-            Common.Option<byte[]> result = Common.Option.None;
+            Zenranix.Modeler.Utility.Option<byte[]> result = Zenranix.Modeler.Utility.Option.None;
             // If the ID has no row, the callback never runs and None is returned. If several rows
             // matched, the last contents would win.
             mprStorageService.UnitRepository.LoadUnits(UnitQuery.SelectedUnits(unitID), true, unitData =>

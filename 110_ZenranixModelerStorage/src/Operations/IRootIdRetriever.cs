@@ -1,4 +1,5 @@
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.Storage.Operations
 {

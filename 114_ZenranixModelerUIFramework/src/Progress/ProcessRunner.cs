@@ -1,5 +1,6 @@
 using Eto.Forms;
 using Zenranix.Common.Util;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility.Logging;

@@ -4,6 +4,7 @@ using System.Linq;
 using System;
 using Zenranix.Modeler.Internationalization;
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.UIFramework.Progress;
 

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Eto.Drawing;
 using Eto.Forms;
-using JetBrains.Annotations;
 using Zenranix.Common;
 using Zenranix.Modeler.Controls.Grids;
 using Zenranix.Modeler.Controls.Grids.Columns;

@@ -33,6 +33,11 @@ namespace Zenranix.Modeler.Utility.CommandLine
             return options.ContainsKey(typeof(TOption));
         }
 
+        public bool IsOptionSpecified(Type optionType)
+        {
+            return options.ContainsKey(optionType);
+        }
+
         public string GetOptionValue<TOption>()
             where TOption : class, IOptionDefinition
         {

@@ -32,6 +32,11 @@ namespace Zenranix.Modeler.Utility.DIContainer
             {
                 LoggerUtil.Trace(logger, $"Loading types from assembly '{assembly.FullName}'.");
                 assemblyTypes.AddRange(assembly.GetTypes());
+                // Interfaces of other assemblies that this one serves are registered as well.
+                foreach (var import in assembly.GetCustomAttributes(typeof(ImportServiceInterfacesAttribute), false).Cast<ImportServiceInterfacesAttribute>())
+                {
+                    assemblyTypes.AddRange(import.Interfaces.Where(type => !assemblyTypes.Contains(type)));
+                }
             }
 
             return assemblyTypes;

@@ -30,6 +30,10 @@ namespace Zenranix.Modeler.Utility.DIContainer
             return instance;
         }
 
+        public static T Resolve<T>() where T : class => ObsoleteResolve<T>();
+
+        public static IEnumerable<T> ResolveAll<T>() where T : class => ObsoleteResolveAll<T>();
+
         public static IEnumerable<T> ObsoleteResolveAll<T>() where T : class
         {
             Validate.Precondition(container != null, "ServiceLocator hasn't been initialized yet");

@@ -28,7 +28,7 @@ namespace Zenranix.Modeler.Utility.Expressions
 
         public int ToCursor(string text)
         {
-            ArgumentNullException.ThrowIfNull(text);
+            if (text == null) throw new ArgumentNullException(nameof(text));
 
             // Only '\n' splits lines, so a '\r' before it counts as part of the line.
             var lines = text.Split('\n');
@@ -44,7 +44,7 @@ namespace Zenranix.Modeler.Utility.Expressions
 
         public static TextRange FromCursor(string text, int cursor, int length)
         {
-            ArgumentNullException.ThrowIfNull(text);
+            if (text == null) throw new ArgumentNullException(nameof(text));
             if (cursor < 0)
             {
                 throw new ArgumentException("cursor must be greater than or equal to 0");

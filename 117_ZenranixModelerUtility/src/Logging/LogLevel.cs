@@ -9,6 +9,7 @@ namespace Zenranix.Modeler.Utility.Logging
         Debug,
         Info,
         Warn,
+        Warning = Warn,
         Error,
         Fatal
     }

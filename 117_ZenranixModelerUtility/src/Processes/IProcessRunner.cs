@@ -1,5 +1,4 @@
 using Zenranix.Common;
-using Zenranix.Common.Logging;
 using Generic.DI.Attributes;
 using System.Diagnostics;
 

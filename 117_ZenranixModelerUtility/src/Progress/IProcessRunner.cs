@@ -1,7 +1,6 @@
 using Zenranix.Common;
 using Zenranix.Modeler.Internationalization;
 using System;
-using Zenranix.Common.Logging;
 
 namespace Zenranix.Modeler.Utility.Progress {
 	/// <summary>

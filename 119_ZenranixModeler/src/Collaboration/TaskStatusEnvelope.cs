@@ -1,4 +1,5 @@
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 using Newtonsoft.Json.Linq;
 
 namespace Zenranix.Modeler.Collaboration

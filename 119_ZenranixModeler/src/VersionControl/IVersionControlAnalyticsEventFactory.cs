@@ -1,6 +1,7 @@
 using JetBrains.Annotations;
 using Zenranix.Modeler.Analytics.Events;
 using Zenranix.Modeler.VersionControl.Branches;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.VersionControl
 {

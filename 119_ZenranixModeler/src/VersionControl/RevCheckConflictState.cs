@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Core.VersionControl;
 using Zenranix.Modeler.Storage.Mpr;

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using Zenranix.Common;
 using Zenranix.Common.Util;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Core.VersionControl;
 using SharpSvn;
 using SharpSvn.Security;

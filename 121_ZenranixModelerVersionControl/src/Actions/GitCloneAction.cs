@@ -14,7 +14,6 @@ using Zenranix.Modeler.VersionControl.Git;
 using Zenranix.Modeler.VersionControl.Git.Actions;
 using Zenranix.Modeler.VersionControl.Git.AnalyticsEvents.Scope;
 using Zenranix.Common;
-using Zenranix.Common.Maybe;
 
 namespace Zenranix.Modeler.VersionControl.Actions
 {

@@ -1,5 +1,4 @@
 using Zenranix.Common;
-using Zenranix.Common.Maybe;
 using Zenranix.Modeler.Core.VersionControl.Extensions;
 using Zenranix.Modeler.Core.VersionControl.Operations.Errors;
 using Zenranix.Modeler.Utility;

@@ -1,5 +1,4 @@
 using Zenranix.Common;
-using Zenranix.Common.Maybe;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.VersionControl.Api;
 using Zenranix.Modeler.VersionControl.Git;

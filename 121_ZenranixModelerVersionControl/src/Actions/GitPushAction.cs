@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Zenranix.Common;
-using Zenranix.Common.Maybe;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
 using Zenranix.Modeler.VersionControl.Git;

@@ -8,6 +8,6 @@ namespace Zenranix.Modeler.VersionControl.Actions
         /// <summary>
         /// Reports the synchronization status of the working directory, or an error.
         /// </summary>
-        Zenranix.Common.Result<GitRepositorySynchronizationStatus, VersionControlError> Execute(string workingDirectory);
+        Zenranix.Modeler.Utility.Result<GitRepositorySynchronizationStatus, VersionControlError> Execute(string workingDirectory);
     }
 }

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using Zenranix.Common;
-using Zenranix.Common.Subprocess;
 using Zenranix.Common.Versioning;
 using Zenranix.Modeler.Analytics.Events;
 using Zenranix.Modeler.Core.State;

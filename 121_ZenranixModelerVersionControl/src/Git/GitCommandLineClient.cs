@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Core.State;
 using Zenranix.Modeler.Core.VersionControl.Operations.Requests;
 using Zenranix.Modeler.Utility.Logging;

@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using Zenranix.Common.Util;
+using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.VersionControl.Git
 {

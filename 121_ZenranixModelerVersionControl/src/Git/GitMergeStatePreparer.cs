@@ -21,10 +21,10 @@ namespace Zenranix.Modeler.VersionControl.Git
         public Result<IMergeState> PrepareRevMergeState(IProject project, IRemoteRepository repository, ILocalGitBranch branch)
         {
             // Always succeeds, with an Initial merge of the given branch.
-            return Result.Success(CreateMergeState(project, MergeType.Initial, repository, Zenranix.Common.Option.Some(branch)));
+            return Result.Success(CreateMergeState(project, MergeType.Initial, repository, Zenranix.Modeler.Utility.Option.Some(branch)));
         }
 
-        public IMergeState CreateMergeState(IProject project, MergeType mergeType, IRemoteRepository repository, Zenranix.Common.Option<ILocalGitBranch> mergeBranch)
+        public IMergeState CreateMergeState(IProject project, MergeType mergeType, IRemoteRepository repository, Zenranix.Modeler.Utility.Option<ILocalGitBranch> mergeBranch)
         {
             var mergeState = new GitMergeState(project, mergeType, repository);
             if (mergeBranch.HasValue)

@@ -2,6 +2,7 @@ using System;
 using System.Net;
 using LibGit2Sharp.Handlers;
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.VersionControl.TeamServer;
 using Zenranix.Modeler.Utility.Logging;
 using Zenranix.Modeler.Sprintr.Api;

@@ -1,12 +1,13 @@
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Core.VersionControl.Operations.Requests;
 using Zenranix.Modeler.VersionControl.Api;
 using Zenranix.Modeler.VersionControl.Api.Branches;
 using Zenranix.Modeler.VersionControl.Api.Merge;
 using Zenranix.Modeler.VersionControl.Api.Rebase;
 using Zenranix.Modeler.VersionControl.Api.Revision;
-using GitCommandLineResult = Zenranix.Common.Result<Zenranix.Common.Nothing, Zenranix.Modeler.VersionControl.Git.GitCommandLineClientError>;
-using GitCommandLineResultStr = Zenranix.Common.Result<string, Zenranix.Modeler.VersionControl.Git.GitCommandLineClientError>;
+using GitCommandLineResult = Zenranix.Modeler.Utility.Result<Zenranix.Modeler.Utility.Nothing, Zenranix.Modeler.VersionControl.Git.GitCommandLineClientError>;
+using GitCommandLineResultStr = Zenranix.Modeler.Utility.Result<string, Zenranix.Modeler.VersionControl.Git.GitCommandLineClientError>;
 
 
 namespace Zenranix.Modeler.VersionControl.Git;

@@ -1,4 +1,4 @@
-using GitCommandLineClientResult = Zenranix.Common.Result<Zenranix.Modeler.VersionControl.Git.IGitCommandLineClient, Zenranix.Modeler.VersionControl.Git.GitCommandLineClientError>;
+using GitCommandLineClientResult = Zenranix.Modeler.Utility.Result<Zenranix.Modeler.VersionControl.Git.IGitCommandLineClient, Zenranix.Modeler.VersionControl.Git.GitCommandLineClientError>;
 using Zenranix.Modeler.Internationalization;
 
 namespace Zenranix.Modeler.VersionControl.Git;
@@ -18,7 +18,7 @@ public interface IGitCommandLineClientFactory
     /// </summary>
     GitCommandLineClientResult TryCreate();
 
-    Zenranix.Common.Result<IGitCommandLineClient, GitCommandLineClientError> ValidateClient(string gitExecutableLocation);
+    Zenranix.Modeler.Utility.Result<IGitCommandLineClient, GitCommandLineClientError> ValidateClient(string gitExecutableLocation);
 
     string FindGitLocation();
 

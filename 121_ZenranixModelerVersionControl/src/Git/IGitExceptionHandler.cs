@@ -1,5 +1,6 @@
 using LibGit2Sharp;
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
 using Zenranix.Modeler.VersionControl.TeamServer;
 

@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Logging;
 using Zenranix.Modeler.VersionControl.Api;
 using Zenranix.Modeler.VersionControl.Api.Operations.Errors;

@@ -80,7 +80,7 @@ namespace Zenranix.Modeler.VersionControl.Git
         {
             // A context exists only after a versioned project opens or PrepareContext runs, and it
             // is cleared when the project closes.
-            Zenranix.Common.Validate.Precondition(context != null, "Unable to open an analytic scope for a non-versioned app");
+            Zenranix.Modeler.Utility.Validate.Precondition(context != null, "Unable to open an analytic scope for a non-versioned app");
             
             var scope = factory(context);
             

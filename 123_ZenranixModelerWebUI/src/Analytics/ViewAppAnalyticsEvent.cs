@@ -2,6 +2,7 @@ namespace Zenranix.Modeler.WebUI.Analytics
 {
 	using System.Collections.Generic;
 	using Zenranix.Common;
+	using Zenranix.Modeler.Utility;
 	using Zenranix.Modeler.Analytics.Events;
 
 	/// <summary>

@@ -44,6 +44,7 @@ using Zenranix.Modeler.WebUI.Projects;
 using Zenranix.Modeler.WebUI.Util;
 using Zenranix.Modeler.WebUI.Utility;
 using EntityPathSource = Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources.EntityPathSource;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.WebUI.Conversions
 {

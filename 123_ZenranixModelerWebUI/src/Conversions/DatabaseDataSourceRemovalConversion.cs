@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Zenranix.Common.Util;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.DomainModels.Paths;
 using Zenranix.Modeler.Projects.Conversions;

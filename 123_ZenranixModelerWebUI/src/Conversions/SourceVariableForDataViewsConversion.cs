@@ -21,7 +21,7 @@ namespace Zenranix.Modeler.WebUI.Conversions
 
         public override void Convert(IProject project)
         {
-            Zenranix.Common.Util.EnumerableUtil.ForEach(project.GetAllStorageObjects<DataViewSource>(),
+            Zenranix.Modeler.Utility.EnumerableUtil.ForEach(project.GetAllStorageObjects<DataViewSource>(),
                 d =>
                 {
                     PageVariable sourceVariable = DetermineSourceVariable(d);

@@ -4,6 +4,7 @@ using System.Text;
 using Zenranix.Modeler.Deployment;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Processes;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.WebUI.Deployment
 {

@@ -9,6 +9,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Processes;
 using Zenranix.Modeler.WebUI.PluginWidgets;
 using Newtonsoft.Json;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.WebUI.Deployment
 {

@@ -3,6 +3,7 @@ using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Forms.Documents.Pages;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.WebUI.Navigation
 {

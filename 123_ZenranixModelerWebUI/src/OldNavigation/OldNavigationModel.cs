@@ -14,6 +14,7 @@ using Zenranix.Modeler.WebUI.Menus;
 using Zenranix.Modeler.WebUI.Navigation;
 using Zenranix.Modeler.WebUI.OldNavigation;
 using Resources = Zenranix.Modeler.WebUI.Properties.Resources;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.WebUI.OldNavigation
 {

@@ -5,6 +5,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Forms.Common;
 using Zenranix.Modeler.WebUI.Forms.Elements;
 using Zenranix.Modeler.WebUI.Forms.Widgets;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.WebUI.PluginWidgets
 {

@@ -1,4 +1,5 @@
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.WebUI.Forms.Documents.BuildingBlocks;
 using Zenranix.Modeler.WebUI.Forms.Documents.Layouts;

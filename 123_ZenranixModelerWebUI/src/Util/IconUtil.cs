@@ -2,6 +2,7 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Images;
 using Zenranix.Modeler.Images.Images;
 using Zenranix.Common.Util;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Deployment.Images;
 using System;
 using System.Collections.Generic;

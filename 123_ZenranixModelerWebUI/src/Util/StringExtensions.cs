@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using Zenranix.Modeler.Utility;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.WebUI.Util
 {

@@ -21,13 +21,13 @@ namespace Zenranix.Modeler.WebUI.WebPageEditors
             this.setSelection = setSelection;
         }
 
-        [Utility.UsedImplicitly]
+        [Zenranix.Common.UsedImplicitly]
         public string GetCurrentFormId()
         {
             return form.ID.ToString();
         }
 
-        [Utility.UsedImplicitly]
+        [Zenranix.Common.UsedImplicitly]
         public void OnSelectElement(string objectIdStr)
         {
             // Guid.Parse throws on null or malformed input, and the exception reaches the page's
@@ -52,7 +52,7 @@ namespace Zenranix.Modeler.WebUI.WebPageEditors
             setSelection(FormView.CreateView(null, form, null, null, new ViewState(), false));
         }
 
-        [Utility.UsedImplicitly]
+        [Zenranix.Common.UsedImplicitly]
         public string GetModelJson()
         {
             var projectId = form.GetProject().ID;

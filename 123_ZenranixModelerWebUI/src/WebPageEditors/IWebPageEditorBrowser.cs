@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.WebUI.Forms.Documents;
 using Zenranix.Modeler.WebUI.Forms.Documents.Bases;
+using Zenranix.Common;
 
 
 // ReSharper disable once CheckNamespace

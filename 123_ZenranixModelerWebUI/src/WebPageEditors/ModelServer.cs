@@ -10,6 +10,7 @@ using Zenranix.Modeler.Storage.Caches;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Forms.Documents.Bases;
 using Newtonsoft.Json;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.WebUI.WebPageEditors {
     /// <summary>

@@ -6,6 +6,7 @@ using Zenranix.Modeler.Utility.DIContainer;
 using Zenranix.Modeler.WebUI.Deployment;
 using Zenranix.Modeler.WebUI.Forms;
 using Zenranix.Modeler.WebUI.Forms.Documents.Bases;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.WebUI.WebPageEditors {
     /// <summary>

@@ -11,6 +11,7 @@ using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Logging;
 using Zenranix.Modeler.WebUI.Util;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.WebUI.WebPageEditors {
     /// <summary>

@@ -3,6 +3,7 @@ using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.WebUI.WebPageEditors {
     /// <summary>

@@ -1,4 +1,5 @@
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 using Newtonsoft.Json.Linq;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets;

@@ -19,7 +19,7 @@ namespace Zenranix.Modeler.WebUI.WidgetPackages
     internal struct OutdatedPropertiesEntry : IOutdatedEntry
     {
         public CustomWidget widget;
-        public Zenranix.Common.Option<CustomWidgetPropertyVisibility> visibleProperties;
+        public Zenranix.Modeler.Utility.Option<CustomWidgetPropertyVisibility> visibleProperties;
     }
 
     /// <summary>

@@ -21,7 +21,7 @@ using Zenranix.Modeler.WebUI.Atlas.DesignProperties;
 using Zenranix.Modeler.WebUI.Deployment;
 using Zenranix.Modeler.WebUI.Theme;
 using Zenranix.Modeler.WebUI.Util;
-using EnumerableUtil = Zenranix.Common.Util.EnumerableUtil;
+using EnumerableUtil = Zenranix.Modeler.Utility.EnumerableUtil;
 
 namespace Zenranix.Modeler.WebUI.Atlas.Bundling
 {

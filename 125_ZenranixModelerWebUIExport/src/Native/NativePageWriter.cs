@@ -68,7 +68,7 @@ namespace Zenranix.Modeler.WebUI.Export.Native
             bodyRegions.ForEach(region => WriteRegion($"placeholder${region}", regions[region].widgets, regions[region].xml));
             // The header region is written after the body regions and as a root widget; it is left
             // out of the layout calls below, so only body regions reach mainContent and sidebar.
-            Zenranix.Common.Util.EnumerableUtil.ForEach(SortRegions(headerRegionName == null ? new string[] { } : new[] {headerRegionName}), region => WriteRegion($"placeholder${region}", regions[region].widgets, regions[region].xml, isRootWidget: true));
+            Zenranix.Modeler.Utility.EnumerableUtil.ForEach(SortRegions(headerRegionName == null ? new string[] { } : new[] {headerRegionName}), region => WriteRegion($"placeholder${region}", regions[region].widgets, regions[region].xml, isRootWidget: true));
 
             WritePageTitle();
             WritePageStyle();

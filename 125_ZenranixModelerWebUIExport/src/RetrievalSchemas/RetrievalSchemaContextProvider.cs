@@ -10,6 +10,7 @@ using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.ImageViewers;
 using Zenranix.Modeler.WebUI.RetrievalSchemas;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.WebUI.Export.RetrievalSchemas
 {

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.WebUI.Export.Util
 {

@@ -164,7 +164,7 @@ namespace Zenranix.Modeler.WebUI.Export.Web
                 if (pluggableWidgetWarnings.Any())
                 {
                     throw new DeploymentException("Deployment failed during export of pluggable widgets.", "Please make sure the following pluggable widgets are updated to the latest version available in the marketplace.\nIf you own any of these widgets, please check if they were generated using the latest version of pluggable-widgets-tools and are ES6 modules:\n" +
-                        Zenranix.Common.Util.EnumerableUtil.Separated(pluggableWidgetWarnings.Select(package => " • " + package), "\n"));
+                        Zenranix.Modeler.Utility.EnumerableUtil.Separated(pluggableWidgetWarnings.Select(package => " • " + package), "\n"));
                 }
             });
 

@@ -7,6 +7,7 @@ using Zenranix.Modeler.WebUI.JSEngine.Logging;
 using Zenranix.Modeler.WebUI.Util;
 using Zenranix.Common;
 using Zenranix.Common.Util;
+using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.WebUI.JSEngine.Execution
 {

@@ -4,6 +4,7 @@ using System.Linq;
 using Eto.Drawing;
 using Eto.Forms;
 using Zenranix.Common.Util;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Controls.Grids;
 using Zenranix.Modeler.Core.View.ToolWindows;
 using Zenranix.Modeler.Utility.Logging;

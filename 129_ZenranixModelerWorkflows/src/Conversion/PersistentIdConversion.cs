@@ -1,4 +1,5 @@
 using Zenranix.Common.Util;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Projects.Conversions;

@@ -11,6 +11,7 @@ using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Workflows.MicroflowActions;
 using Zenranix.Modeler.Workflows.Model;
 using Zenranix.Common.Util;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.DomainModels;
 
 namespace Zenranix.Modeler.Workflows.Expressions {

@@ -2,6 +2,7 @@ namespace Zenranix.Modeler.Workflows.Pages
 {
     using System.Linq;
     using Zenranix.Common;
+    using Zenranix.Modeler.Utility;
     using Zenranix.Modeler.Common;
     using Zenranix.Modeler.Storage;
     using Zenranix.Modeler.WebUI.Forms.Common;

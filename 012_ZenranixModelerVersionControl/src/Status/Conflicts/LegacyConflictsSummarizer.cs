@@ -1,4 +1,5 @@
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.VersionControl.View.Status.Grid;
 
 namespace Zenranix.Modeler.VersionControl.Status.Conflicts

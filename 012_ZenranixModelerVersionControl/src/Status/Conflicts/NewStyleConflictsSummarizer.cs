@@ -4,6 +4,7 @@ using Zenranix.Modeler.MergeLib.ContentsAlgorithmNewStyle;
 using Zenranix.Modeler.Storage.Mpr;
 using Zenranix.Modeler.VersionControl.Diffing;
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 using MoreLinq.Extensions;
 using MergeResult = Zenranix.Modeler.MergeLib.ContentsAlgorithmNewStyle.MergeResult;
 

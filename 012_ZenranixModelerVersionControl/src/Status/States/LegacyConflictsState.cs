@@ -10,7 +10,7 @@ using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.VersionControl.View.Properties;
 using Zenranix.Modeler.VersionControl.View.Status.Grid;
-using Option = Zenranix.Common.Option;
+using Option = Zenranix.Modeler.Utility.Option;
 
 namespace Zenranix.Modeler.VersionControl.Status.States
 {

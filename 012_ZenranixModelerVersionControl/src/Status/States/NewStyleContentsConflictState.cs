@@ -1,6 +1,7 @@
 using Eto.Drawing;
 using Eto.Forms;
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Controls;
 using Zenranix.Modeler.Controls.Buttons;
 using Zenranix.Modeler.Controls.Grids;

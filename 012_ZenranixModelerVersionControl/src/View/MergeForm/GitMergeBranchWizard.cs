@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.UIFramework.Wizards;
 using Zenranix.Modeler.VersionControl.Branches;

@@ -1,4 +1,5 @@
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Extension.Model.Projects;
 using Zenranix.Modeler.Storage;
 using ActionMode = Zenranix.Modeler.Common.ActionMode;

@@ -1,4 +1,5 @@
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Extension.Model;
 using Zenranix.Modeler.Extension.Model.Projects;
 using Zenranix.Modeler.Extension.Loader.ModelProxies.Transactions;

@@ -1,5 +1,6 @@
 using Eto.Drawing;
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Controls.ViewModels;
 using Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.Interfaces;
 using Zenranix.Modeler.Theming;

@@ -4,6 +4,7 @@ using System.Linq;
 using Eto.Forms;
 using Zenranix.Common;
 using Zenranix.Common.Util;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Controls.Menus;
 using Zenranix.Modeler.Controls.Tree;
 using Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.Interfaces;

@@ -6,7 +6,7 @@ using Eto.Forms;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Utility.Logging;
-using static Zenranix.Common.Validate;
+using static Zenranix.Modeler.Utility.Validate;
 using ListItem = Eto.Forms.ListItem;
 
 

@@ -4,7 +4,7 @@ using System.Runtime.InteropServices;
 using Zenranix.Modeler.Utility;
 using Eto.Drawing;
 using Eto.Forms;
-using static Zenranix.Common.Validate;
+using static Zenranix.Modeler.Utility.Validate;
 using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Utility.Logging;
 using Zenranix.Common;

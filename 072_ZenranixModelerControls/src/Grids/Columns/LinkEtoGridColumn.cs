@@ -3,7 +3,7 @@ using System.Linq.Expressions;
 using Eto.Forms;
 using Zenranix.Modeler.Internationalization;
 using static Eto.Forms.Binding;
-using static Zenranix.Common.Validate;
+using static Zenranix.Modeler.Utility.Validate;
 
 namespace Zenranix.Modeler.Controls.Grids.Columns
 {

@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Linq;
 using Eto.Drawing;
 using Zenranix.Common.Util;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Controls.ToolBar.ViewModels;
 using Zenranix.Modeler.Controls.ViewModels;
 using Zenranix.Modeler.Internationalization;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Eto.Forms;
 using Zenranix.Modeler.Utility;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Controls.Tree.Data
 {

@@ -1,5 +1,6 @@
 using Zenranix.Modeler.Analytics.Events;
 using Zenranix.Modeler.Utility;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Analytics.ApplicationEvents
 {

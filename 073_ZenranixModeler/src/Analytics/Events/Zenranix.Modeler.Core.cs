@@ -424,7 +424,6 @@ namespace Zenranix.Modeler.AppStoreIntegration
 namespace Zenranix.Modeler.AppStoreIntegration
 {
     using Zenranix.Common;
-    using Zenranix.Common.Extensions;
     using Zenranix.Modeler.AppStoreConnector;
 
     public interface IAppStoreUserProvider

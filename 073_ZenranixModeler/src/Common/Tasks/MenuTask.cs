@@ -4,6 +4,7 @@ using Eto.Forms;
 using Zenranix.Modeler.Internationalization;
 
 using JetBrains.Annotations;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Common.Tasks
 {

@@ -3,6 +3,7 @@ using Eto.Forms;
 using JetBrains.Annotations;
 
 using Zenranix.Modeler.Internationalization;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Common.Tasks
 {

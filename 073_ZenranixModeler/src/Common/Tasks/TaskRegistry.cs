@@ -17,6 +17,7 @@ using Zenranix.Modeler.Utility.DIContainer;
 using MoreLinq.Extensions;
 
 using Wintellect.PowerCollections;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Common.Tasks
 {

@@ -6,6 +6,7 @@ using JetBrains.Annotations;
 
 using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Utility;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Common.Tasks
 {

@@ -106,7 +106,7 @@ namespace Zenranix.Modeler.Core.Gui
 		/// InstantHandle: the action runs during the call and is not kept afterwards, so it may
 		/// capture locals.
 		/// </summary>
-		T Do<T>(LocalizableString message, [Zenranix.Common.InstantHandle] Func<T> action);
-		void Do(LocalizableString message, [Zenranix.Common.InstantHandle] Action action);
+		T Do<T>(LocalizableString message, [Zenranix.Modeler.Utility.InstantHandle] Func<T> action);
+		void Do(LocalizableString message, [Zenranix.Modeler.Utility.InstantHandle] Action action);
 	}
 }

@@ -1,5 +1,6 @@
 using System;
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Progress;
 
 namespace Zenranix.Modeler.Core.Gui

@@ -38,9 +38,9 @@ namespace Zenranix.Modeler.Main.FileSystems
         /// <summary>
         /// None means the plugin supplies no directory for the module.
         /// </summary>
-        public virtual Common.Option<string> GetModuleDirectory(string moduleName)
+        public virtual Zenranix.Modeler.Utility.Option<string> GetModuleDirectory(string moduleName)
         {
-            return Common.Option.None;
+            return Zenranix.Modeler.Utility.Option.None;
         }
 
         public virtual System.Collections.Generic.IEnumerable<string> GetProjectFiles(Core.IProject project)

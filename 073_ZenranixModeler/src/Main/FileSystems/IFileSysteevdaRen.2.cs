@@ -4,6 +4,7 @@ namespace Zenranix.Modeler.Main.FileSystems
 	using Core;
 	using Utility;
 	using Zenranix.Common;
+	using Zenranix.Modeler.Utility;
 
 	[RegisterAll]
 	public interface IFileSysteevdaRen

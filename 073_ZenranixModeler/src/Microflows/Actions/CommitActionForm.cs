@@ -2,6 +2,7 @@ using System.Collections.Generic;
 
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.Microflows.Actions
 {

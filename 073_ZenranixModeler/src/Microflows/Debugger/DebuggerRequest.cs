@@ -4,6 +4,7 @@ using System.Linq;
 using System.Net;
 using System.Text;
 using Zenranix.Common.Util;
+using Zenranix.Modeler.Utility;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 

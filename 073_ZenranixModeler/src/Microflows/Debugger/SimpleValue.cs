@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using Zenranix.Common.Util;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Theming;
 
 namespace Zenranix.Modeler.Microflows.Debugger

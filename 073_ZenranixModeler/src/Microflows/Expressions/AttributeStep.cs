@@ -1,6 +1,5 @@
 using Antlr.Runtime;
 using Zenranix.Common;
-using Zenranix.Common.Localization;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Utility;

@@ -8,6 +8,7 @@ using Zenranix.Modeler.Projects;
 namespace Zenranix.Modeler.Microflows.Expressions
 {
     using Zenranix.Common;
+    using Zenranix.Modeler.Utility;
 
     public interface IMicroflowExpressionContext : IExpressionContext<Expr>, IHasContext
     {

@@ -1,5 +1,4 @@
 using Zenranix.Common;
-using Zenranix.Common.Localization;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Expressions;
 using Zenranix.Modeler.Microflows.Debugger;

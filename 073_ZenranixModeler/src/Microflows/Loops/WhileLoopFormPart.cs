@@ -1,4 +1,3 @@
-using Zenranix.Common.Localization;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Controls;
 using Zenranix.Modeler.Microflows.Expressions;

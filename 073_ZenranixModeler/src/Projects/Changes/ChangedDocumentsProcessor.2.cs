@@ -34,7 +34,7 @@ namespace Zenranix.Modeler.Projects.Changes {
             }
             else {
                 // Remove deleted documents
-                Zenranix.Common.Util.EnumerableUtil.ForEach(infoPerDocument.Where(x => !allDocuments.ContainsKey(x.Key)).ToArray(),
+                Zenranix.Modeler.Utility.EnumerableUtil.ForEach(infoPerDocument.Where(x => !allDocuments.ContainsKey(x.Key)).ToArray(),
                     x => infoPerDocument.TryRemove(x.Key, out _));
                 // A document is affected if it changed, has no cached entry, or depends on a
                 // changed or deleted document; ToArray keeps processDocument from running twice

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Zenranix.Common.Diff;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Common.Merging;
 using Zenranix.Modeler.Conversion;

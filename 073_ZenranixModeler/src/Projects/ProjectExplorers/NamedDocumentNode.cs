@@ -1,3 +1,5 @@
+using Zenranix.Common;
+
 namespace Zenranix.Modeler.Projects.ProjectExplorers;
 
 using System;

@@ -1,6 +1,7 @@
 using System.IO;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Utility;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Sharing.Export
 {

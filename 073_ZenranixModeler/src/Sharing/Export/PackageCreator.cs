@@ -7,6 +7,7 @@ using Zenranix.Modeler.Operations;
 using Zenranix.Modeler.Packages;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Utility;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Sharing.Export
 {

@@ -6,6 +6,7 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Utility;
 using Newtonsoft.Json;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Sharing.Export
 {

@@ -6,6 +6,7 @@ using Zenranix.Modeler.Packages;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Logging;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Sharing.Import
 {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using JetBrains.Annotations;
 using Zenranix.Modeler.Core.Background.Activities.Config.Rules;
 using Zenranix.Modeler.Core.State;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Core.Background.Activities.Config
 {

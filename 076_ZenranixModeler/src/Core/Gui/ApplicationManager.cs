@@ -4,6 +4,7 @@ using System.Windows;
 using Zenranix.Modeler.Main;
 using Zenranix.Modeler.Utility;
 using System.Linq;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Core.Gui
 {

@@ -1,5 +1,4 @@
 using Zenranix.Modeler.Utility;
-using OperatingSystem = Zenranix.Common.OperatingSystem;
 
 namespace Zenranix.Modeler.Core.View
 {

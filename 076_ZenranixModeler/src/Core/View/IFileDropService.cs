@@ -1,6 +1,7 @@
 using System;
 using Eto.Forms;
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.Core.View
 {

@@ -1,6 +1,7 @@
 namespace Zenranix.Modeler.Core.View
 {
     using Zenranix.Common;
+    using Zenranix.Modeler.Utility;
     using Zenranix.Modeler.Common;
     using Controls.NotificationBar;
     using Internationalization;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Eto.Forms;
-using JetBrains.Annotations;
 using Zenranix.Common;
 using Zenranix.Common.Util;
 using Zenranix.Modeler.Controls;

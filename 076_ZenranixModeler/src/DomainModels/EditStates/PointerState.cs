@@ -6,6 +6,7 @@ using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using System.Drawing;
 using System.Linq;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.DomainModels.EditStates {
 	class PointerState : EditState {

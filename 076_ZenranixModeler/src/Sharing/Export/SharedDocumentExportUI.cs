@@ -8,6 +8,7 @@ using Zenranix.Modeler.UIFramework.Widgets;
 using Zenranix.Modeler.Utility.Progress;
 using Zenranix.Modeler.UserManagement;
 using Zenranix.Modeler.UIFramework.Progress;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Sharing.Export
 {

@@ -9,6 +9,7 @@ using Zenranix.Modeler.Utility.Progress;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.UserManagement;
 using Zenranix.Modeler.Utility.DIContainer;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.VersionControl.Branches
 {

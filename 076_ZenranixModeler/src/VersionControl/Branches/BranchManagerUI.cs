@@ -7,6 +7,7 @@ using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.UserManagement;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Gui;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.VersionControl.Branches
 {

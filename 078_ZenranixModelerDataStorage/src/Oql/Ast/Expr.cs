@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Antlr.Runtime;
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Utility.TextEditor;

@@ -24,7 +24,7 @@ namespace Zenranix.Modeler.DataStorage.Oql.Ast
         internal string GetText()
         {
             // Only string literals are kept as tokens, so only they have text to return.
-            Zenranix.Common.Validate.Precondition(this.value is IToken, "literal expression is not of type string");
+            Zenranix.Modeler.Utility.Validate.Precondition(this.value is IToken, "literal expression is not of type string");
             IToken iToken = (IToken)this.value;
             // Strips the first and last character, the quotes, so the token text "'abc'" gives
             // "abc".

@@ -13,7 +13,6 @@ using Zenranix.Modeler.ProtectedModules;
 using Zenranix.Modeler.Settings.JarDeployment;
 using Zenranix.Modeler.VersionControl;
 using Zenranix.Modeler.Internationalization;
-using Zenranix.Common.Collections.Generic;
 
 namespace Zenranix.Modeler.Deployment.Build.Scripts
 {

@@ -1,6 +1,7 @@
 #nullable disable
 using System.ComponentModel;
 using Zenranix.Common.Util;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;

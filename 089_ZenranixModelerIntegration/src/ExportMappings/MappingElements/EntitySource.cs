@@ -12,6 +12,7 @@ using Zenranix.Modeler.StateMachines.Transitions;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Property;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Integration.ExportMappings.MappingElements
 {

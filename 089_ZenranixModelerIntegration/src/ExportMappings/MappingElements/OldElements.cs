@@ -9,6 +9,7 @@ using Zenranix.Modeler.Integration.XmlSchemas;
 using Zenranix.Modeler.MicroFlows;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Integration.ExportMappings.MappingElements
 {

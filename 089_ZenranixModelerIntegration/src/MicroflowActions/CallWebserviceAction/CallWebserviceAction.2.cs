@@ -6,14 +6,14 @@ namespace Zenranix.Modeler.Integration.MicroflowActions.CallWebserviceAction
     /// </summary>
     public enum OldResultHandlingEnum
     {
-        [Zenranix.Modeler.Utility.UsedImplicitly]
+        [Zenranix.Common.UsedImplicitly]
         Map,
-        [Zenranix.Modeler.Utility.UsedImplicitly]
+        [Zenranix.Common.UsedImplicitly]
         Store,
-        [Zenranix.Modeler.Utility.UsedImplicitly]
+        [Zenranix.Common.UsedImplicitly]
         [System.ComponentModel.Description("Map 'n Store™")]
         MapAndStore,
-        [Zenranix.Modeler.Utility.UsedImplicitly]
+        [Zenranix.Common.UsedImplicitly]
         Ignore,
     }
 

@@ -11,6 +11,7 @@ using Zenranix.Modeler.Integration.WebServices.Call;
 using Zenranix.Modeler.MicroFlows;
 using Zenranix.Modeler.MicroFlows.Expressions;
 using Zenranix.Modeler.Integration.MicroflowActions.ResultHandlings;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Integration.MicroflowActions.CallWebserviceAction
 {

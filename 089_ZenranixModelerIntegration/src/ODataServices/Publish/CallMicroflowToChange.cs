@@ -1,5 +1,6 @@
 using Zenranix.Common;
 using Zenranix.Common.Util;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.CallableDocument;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Core;

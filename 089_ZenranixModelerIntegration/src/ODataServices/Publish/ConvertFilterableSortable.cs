@@ -1,6 +1,7 @@
 using System.Linq;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Common.Util;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Projects.Conversions;

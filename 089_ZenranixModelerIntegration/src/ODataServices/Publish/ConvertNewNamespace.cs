@@ -20,7 +20,7 @@ namespace Zenranix.Modeler.Integration.ODataServices.Publish
         /// </summary>
         public override void Convert(IProject project)
         {
-            Zenranix.Common.Util.EnumerableUtil.ForEach(project.GetModules(ModuleTypeFilter.All)
+            Zenranix.Modeler.Utility.EnumerableUtil.ForEach(project.GetModules(ModuleTypeFilter.All)
                     .SelectMany(m => m.GetDocuments<OldPublishedODataService>(true))
                     .Select(Convert),
                 FixIDs);

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 using Microsoft.OData.Edm;
 using Zenranix.Modeler.DomainModels;
 

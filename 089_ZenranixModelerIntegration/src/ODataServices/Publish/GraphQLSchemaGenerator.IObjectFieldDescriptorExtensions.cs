@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using HotChocolate.Types;
 using Zenranix.Common.Util;
+using Zenranix.Modeler.Utility;
 
 internal static class ObjectFieldDescriptorExtensions {
 	/// <summary>

@@ -1,4 +1,5 @@
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 using Microsoft.OpenApi.Models;
 
 namespace Zenranix.Modeler.Integration.ODataServices.Publish

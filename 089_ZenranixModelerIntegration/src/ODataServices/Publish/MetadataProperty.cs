@@ -1,5 +1,6 @@
 using System;
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 using Microsoft.OData.Edm;
 
 namespace Zenranix.Modeler.Integration.ODataServices.Publish

@@ -58,7 +58,7 @@ namespace Zenranix.Modeler.Integration.ODataServices.Publish
             set => _exposedName.Value = value;
         }
 
-        public Zenranix.Common.Option<ProblemDescription> ValidateExposedName()
+        public Zenranix.Modeler.Utility.Option<ProblemDescription> ValidateExposedName()
         {
             // The OData version comes from the service, two containers up.
             if (!ODataValidation.IsValidIdentifier(ExposedName, Container.Container.ODataVersion))

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Common;
 using Microsoft.OpenApi.Any;
 using Microsoft.OpenApi.Models;

@@ -7,6 +7,7 @@ using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Storage.Descriptors;
 using Zenranix.Modeler.Storage.Persistence;
 using Zenranix.Modeler.Projects;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Integration.WebServices.Publish
 {

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Utility;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Integration.WebServices.Publish
 {

@@ -9,6 +9,7 @@ using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Collections;
 using Zenranix.Modeler.Projects;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Integration.WebServices.Publish
 {

@@ -10,6 +10,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Forms;
 using Zenranix.Modeler.Utility.Progress;
 using Zenranix.Modeler.Utility.UIFramework;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Integration.WebServices.Publish
 {

@@ -20,6 +20,7 @@ using Zenranix.Modeler.Utility.UIFramework.Controls;
 using Zenranix.Modeler.Utility.UIFramework.Forms;
 using System.IO;
 using Ionic.Zip;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Integration.WebServices.Publish
 {

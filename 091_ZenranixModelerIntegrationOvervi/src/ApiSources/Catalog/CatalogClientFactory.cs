@@ -9,6 +9,7 @@ using Zenranix.Modeler.Utility.Network.Rest;
 using Zenranix.Modeler.Utility.Security;
 using Zenranix.Modeler.Utility.Versioning;
 using System.Threading.Tasks;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.IntegrationOverview.ApiSources.Catalog
 {

@@ -1,5 +1,6 @@
 using Zenranix.Modeler.XPathConstraints;
 using Zenranix.Common.Util;
+using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.ObleVio.BestPracticeBot.BestPractices.Detectors.Utils {
 	internal class XPathUtils {

@@ -1,11 +1,12 @@
 using LibGit2Sharp;
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Collaboration;
 using Zenranix.Modeler.Core.Logging;
 using Zenranix.Modeler.Core.VersionControl.Operations.Errors;
 using Zenranix.Modeler.VersionControl.Branches;
 using Zenranix.Modeler.VersionControl.Git;
-using static Zenranix.Common.Result;
+using static Zenranix.Modeler.Utility.Result;
 
 namespace Zenranix.Modeler.VersionControl.Actions
 {

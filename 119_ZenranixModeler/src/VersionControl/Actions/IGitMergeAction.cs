@@ -3,7 +3,7 @@ using Zenranix.Common;
 using Zenranix.Modeler.Core.Logging;
 using Zenranix.Modeler.Core.VersionControl.Operations.Errors;
 
-using static Zenranix.Common.Result;
+using static Zenranix.Modeler.Utility.Result;
 
 namespace Zenranix.Modeler.VersionControl.Actions
 {

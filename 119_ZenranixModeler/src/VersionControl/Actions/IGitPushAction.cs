@@ -1,9 +1,10 @@
 using LibGit2Sharp;
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Core.Logging;
 using Zenranix.Modeler.Core.VersionControl.Operations.Errors;
 using System.Collections.Generic;
-using static Zenranix.Common.Result;
+using static Zenranix.Modeler.Utility.Result;
 
 namespace Zenranix.Modeler.VersionControl.Actions
 {

@@ -6,6 +6,7 @@ using LibGit2Sharp.Handlers;
 using Zenranix.Modeler.VersionControl.Properties;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Logging;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.VersionControl.Git
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using JetBrains.Annotations;
 using LibGit2Sharp;
 using Zenranix.Common;
 using Zenranix.Modeler.Core.VersionControl;

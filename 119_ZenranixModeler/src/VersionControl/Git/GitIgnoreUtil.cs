@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using JetBrains.Annotations;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.VersionControl.Git
 {

@@ -2,7 +2,6 @@ namespace Zenranix.Modeler.VersionControl.Git
 {
     using System;
     using System.Linq;
-    using JetBrains.Annotations;
     using LibGit2Sharp;
     using Zenranix.Common;
     using Zenranix.Modeler.Utility;

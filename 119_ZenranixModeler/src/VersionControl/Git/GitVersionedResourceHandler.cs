@@ -1,7 +1,6 @@
 namespace Zenranix.Modeler.VersionControl.Git
 {
     using System.IO;
-    using JetBrains.Annotations;
     using LibGit2Sharp;
     using Zenranix.Common;
     using Zenranix.Modeler.Common;

@@ -1,7 +1,8 @@
 using LibGit2Sharp;
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Core.VersionControl.Operations.Errors;
-using static Zenranix.Common.Result;
+using static Zenranix.Modeler.Utility.Result;
 
 namespace Zenranix.Modeler.VersionControl.Git
 {

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using JetBrains.Annotations;
 using Zenranix.Modeler.VersionControl.Branches;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.VersionControl.Merge
 {

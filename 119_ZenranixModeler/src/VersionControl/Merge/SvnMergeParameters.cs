@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using JetBrains.Annotations;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.VersionControl.Branches;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.VersionControl.Merge
 {

@@ -1,6 +1,7 @@
 using Zenranix.Modeler.VersionControl.Api.Branches;
 using System;
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.VersionControl.Git.Branches
 {

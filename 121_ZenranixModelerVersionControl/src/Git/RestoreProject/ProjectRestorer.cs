@@ -43,7 +43,7 @@ namespace Zenranix.Modeler.VersionControl.Git.RestoreProject
 
         public Result<Nothing, VersionControlError> RestoreFullProject(string projectFilePath, ProjectRestoreSource restoringSource)
         {
-            Zenranix.Common.Validate.StringArgument(projectFilePath, nameof(projectFilePath));
+            Zenranix.Modeler.Utility.Validate.StringArgument(projectFilePath, nameof(projectFilePath));
             // The project file's directory is used as the git working directory.
             var workingDirectory = Path.GetDirectoryName(projectFilePath);
 

@@ -32,7 +32,7 @@ namespace Zenranix.Modeler.VersionControl.Operations.Git
 
             if (statusResult.IsError(out var error))
             {
-                return Common.NewResult.Error<VersionControlError>(error);
+                return Zenranix.Modeler.Utility.NewResult.Error<VersionControlError>(error);
             }
 
             // The status is a flags value, so both flags can be set at the same time and are
@@ -42,7 +42,7 @@ namespace Zenranix.Modeler.VersionControl.Operations.Git
 
             var deployPrerequisitesResult = new DeployPrerequisitesResult(isNormal, isRemoteAhead);
 
-            return Common.NewResult.Ok<DeployPrerequisitesResult>(deployPrerequisitesResult);
+            return Zenranix.Modeler.Utility.NewResult.Ok<DeployPrerequisitesResult>(deployPrerequisitesResult);
         }
     }
 }

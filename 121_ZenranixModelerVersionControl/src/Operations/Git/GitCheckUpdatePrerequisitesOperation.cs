@@ -1,5 +1,4 @@
 using Zenranix.Common;
-using Zenranix.Common.ResultTypes.Ok;
 using Zenranix.Modeler.Core.VersionControl.Operations;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.VersionControl.Actions;

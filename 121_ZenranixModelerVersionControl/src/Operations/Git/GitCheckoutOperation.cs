@@ -63,7 +63,7 @@ namespace Zenranix.Modeler.VersionControl.Operations.Git
 
             analyticScope.AcceptError(cloneError);
 
-            return Common.NewResult.Error<VersionControlError>(ErrorResult(cloneError));
+            return Zenranix.Modeler.Utility.NewResult.Error<VersionControlError>(ErrorResult(cloneError));
         }
 
         /// <summary>
@@ -75,7 +75,7 @@ namespace Zenranix.Modeler.VersionControl.Operations.Git
             if (gitFetchAction.Execute(request.CheckoutDirectory, false).IsError(out var fetchError))
             {
                 analyticScope.AcceptError(fetchError);
-                return Common.NewResult.Error<VersionControlError>(ErrorResult(fetchError));
+                return Zenranix.Modeler.Utility.NewResult.Error<VersionControlError>(ErrorResult(fetchError));
             }
 
             // Line-ending settings are applied before the branch checkout, so files are written
@@ -83,7 +83,7 @@ namespace Zenranix.Modeler.VersionControl.Operations.Git
             if (gitRepositoryService.ConfigureLineEndingsSettings(request.CheckoutDirectory).IsError(out VersionControlError lineEndingsError))
             {
                 analyticScope.AcceptError(lineEndingsError);
-                return Common.NewResult.Error<VersionControlError>(ErrorResult(lineEndingsError));
+                return Zenranix.Modeler.Utility.NewResult.Error<VersionControlError>(ErrorResult(lineEndingsError));
             }
 
             // Stores the project id and temporary remote configuration only for remotes mapped to
@@ -98,14 +98,14 @@ namespace Zenranix.Modeler.VersionControl.Operations.Git
             if (gitCheckoutAction.Execute(request.CheckoutDirectory, request.BranchToCheckout).IsError(out var checkoutError))
             {
                 analyticScope.AcceptError(checkoutError);
-                return Common.NewResult.Error<VersionControlError>(ErrorResult(checkoutError));
+                return Zenranix.Modeler.Utility.NewResult.Error<VersionControlError>(ErrorResult(checkoutError));
             }
 
             var branchResult = gitRepositoryService.GetCurrentBranch(request.CheckoutDirectory);
             if (branchResult.IsError(out var branchError))
             {
                 analyticScope.AcceptError(branchError);
-                return Common.NewResult.Error<VersionControlError>(ErrorResult(branchError));
+                return Zenranix.Modeler.Utility.NewResult.Error<VersionControlError>(ErrorResult(branchError));
             }
 
             // Rewrites the remote for the branch that is actually checked out, which is read back
@@ -113,11 +113,11 @@ namespace Zenranix.Modeler.VersionControl.Operations.Git
             if (gitRepositoryService.RewriteRemoteUri(request.CheckoutDirectory, branchResult.OkValue.Name, request.RemoteRepository.RemoteUri).IsError(out var rewriteRemoteError))
             {
                 analyticScope.AcceptError(rewriteRemoteError);
-                return Common.NewResult.Error<VersionControlError>(ErrorResult(rewriteRemoteError));
+                return Zenranix.Modeler.Utility.NewResult.Error<VersionControlError>(ErrorResult(rewriteRemoteError));
             }
 
             analyticScope.AcceptSuccess();
-            return Common.NewResult.Ok();
+            return Zenranix.Modeler.Utility.NewResult.Ok();
         }
 
         /// <summary>

@@ -4,7 +4,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.VersionControl.Actions;
 using Zenranix.Modeler.VersionControl.Api;
 using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
-using DeleteTagRequestResult = Zenranix.Common.Nothing;
+using DeleteTagRequestResult = Zenranix.Modeler.Utility.Nothing;
 
 namespace Zenranix.Modeler.VersionControl.Operations.Svn
 {
@@ -30,7 +30,7 @@ namespace Zenranix.Modeler.VersionControl.Operations.Svn
             // The local deletion runs first; if it fails, nothing is pushed.
             if (gitRepositoryService.DeleteTag(deleteTagRequest.ProjectDirectory, deleteTagRequest.TagName).IsError(out var error))
             {
-                return Common.NewResult.Error<VersionControlError>(error);
+                return Zenranix.Modeler.Utility.NewResult.Error<VersionControlError>(error);
             }
 
             // Pushing an empty source to refs/tags/name is the git refspec form that deletes that

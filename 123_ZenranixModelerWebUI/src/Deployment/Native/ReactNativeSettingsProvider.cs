@@ -1,6 +1,7 @@
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Main;
 using Zenranix.Modeler.Utility;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.WebUI.Deployment.Native
 {

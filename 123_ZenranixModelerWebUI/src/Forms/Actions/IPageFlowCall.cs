@@ -1,5 +1,6 @@
 using System;
 using Zenranix.Common.Util;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Common.ModelSDK;
 using Zenranix.Modeler.Common.Model;

@@ -9,6 +9,7 @@ using Zenranix.Modeler.WebUI.Forms.Documents.Pages;
 using Zenranix.Modeler.WebUI.Forms.PageSettingss;
 using Newtonsoft.Json;
 using PageSettings = Zenranix.Modeler.WebUI.Forms.PageSettingss.PageSettings;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.WebUI.Forms.Actions
 {

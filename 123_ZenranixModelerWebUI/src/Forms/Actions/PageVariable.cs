@@ -22,6 +22,7 @@ using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.ListViews;
 using Zenranix.Modeler.WebUI.Forms.Common;
 using Zenranix.Modeler.WebUI.Forms.MicroflowSettingss;
 using Zenranix.Modeler.WebUI.PluginWidgets.PropertyValues;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.WebUI.Forms.Actions
 {

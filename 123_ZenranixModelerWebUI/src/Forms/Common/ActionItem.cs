@@ -10,6 +10,7 @@ using Zenranix.Modeler.WebUI.Forms.Elements;
 using Zenranix.Modeler.WebUI.Forms.MicroflowSettingss;
 using Zenranix.Modeler.WebUI.Forms.PageSettingss;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.WebUI.Forms.Common
 {

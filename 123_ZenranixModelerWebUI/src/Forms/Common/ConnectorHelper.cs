@@ -6,6 +6,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Trees;
 using Zenranix.Modeler.WebUI.Forms.Documents.Bases;
 using Zenranix.Modeler.WebUI.Forms.PageGeneration;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.WebUI.Forms.Common
 {

@@ -1,3 +1,5 @@
+using Zenranix.Common;
+
 namespace Zenranix.Modeler.WebUI.Forms.Common
 {
     using Zenranix.Modeler.Common;

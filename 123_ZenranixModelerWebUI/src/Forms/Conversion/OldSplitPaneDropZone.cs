@@ -1,6 +1,7 @@
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.SplitPanes;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.WebUI.Forms.Conversion
 {

@@ -2,6 +2,7 @@ using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Texts;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Forms.Common;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.WebUI.Forms.Conversion
 {

@@ -1,7 +1,7 @@
 using System;
 using Zenranix.Common;
-using Zenranix.Common.Collections;
 using Zenranix.Common.Util;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Analytics;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.DomainModels;

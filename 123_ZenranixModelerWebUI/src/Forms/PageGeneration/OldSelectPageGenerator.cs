@@ -28,6 +28,7 @@ using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.ListViews;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources;
 using Zenranix.Modeler.WebUI.Forms.Widgets.FormCalls;
 using Zenranix.Modeler.WebUI.Forms.Widgets.VerticalFlows;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.WebUI.Forms.PageGeneration
 {

@@ -12,6 +12,7 @@ using Zenranix.Modeler.WebUI.Forms.Widgets;
 using Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets;
 using Zenranix.Modeler.WebUI.Projects;
 using Zenranix.Modeler.WebUI.WidgetPackages;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.WebUI.Forms.PageTemplates
 {

@@ -1,4 +1,3 @@
-using Zenranix.Common.Diagnostics;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Underscore;

@@ -1,5 +1,4 @@
 using Zenranix.Common;
-using Zenranix.Common.Diagnostics;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.ContainedModule;
 using Zenranix.Modeler.Core;

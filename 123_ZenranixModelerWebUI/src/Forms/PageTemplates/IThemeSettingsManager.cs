@@ -7,7 +7,6 @@ using Zenranix.Modeler.WebUI.Core;
 using Zenranix.Modeler.WebUI.Forms.PageSettingss;
 using Zenranix.Modeler.WebUI.Forms.WebExporter;
 using Zenranix.Modeler.WebUI.Forms.Widgets;
-using Zenranix.Common.Diagnostics;
 using Zenranix.ModelSDK.Client;
 using Zenranix.Modeler.Theming.Translation;
 using Zenranix.Modeler.WebUI.Settings;

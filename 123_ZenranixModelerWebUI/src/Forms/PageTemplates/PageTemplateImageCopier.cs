@@ -7,6 +7,7 @@ using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Forms.Widgets;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.WebUI.Forms.PageTemplates
 {

@@ -199,7 +199,7 @@ public class DesignPropertiesCheck(
     {
         // Duplicates are found by key only, so two entries with the same key but different values
         // still count.
-        var duplicateKeys = Zenranix.Common.Util.EnumerableUtil.Duplicates(
+        var duplicateKeys = Zenranix.Modeler.Utility.EnumerableUtil.Duplicates(
             appearance.DesignProperties,
             dp => dp.Key);
 

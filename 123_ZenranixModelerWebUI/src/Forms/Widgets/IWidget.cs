@@ -1,5 +1,4 @@
 using Zenranix.Common;
-using Zenranix.Common.Diagnostics;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Common.Attributes;
 using Zenranix.Modeler.ContainedModule;

@@ -1,5 +1,4 @@
 using System;
-using Zenranix.Common.Diagnostics;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Underscore;

@@ -1,3 +1,5 @@
+using Zenranix.Common;
+
 namespace Zenranix.Modeler.WebUI.Forms.Widgets
 {
   using System;

@@ -6,6 +6,7 @@ using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.WebUI.PluginWidgets.PackageReader
 {

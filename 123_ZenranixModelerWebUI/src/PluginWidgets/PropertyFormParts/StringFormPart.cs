@@ -2,6 +2,7 @@ using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.PluginWidgets.PropertyTypes;
 using Zenranix.Modeler.WebUI.PluginWidgets.PropertyValues;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.WebUI.PluginWidgets.PropertyFormParts
 {

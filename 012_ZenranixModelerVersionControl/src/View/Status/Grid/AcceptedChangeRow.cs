@@ -1,5 +1,6 @@
 using Eto.Drawing;
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.VersionControl.Status;
 using System.Collections.Generic;

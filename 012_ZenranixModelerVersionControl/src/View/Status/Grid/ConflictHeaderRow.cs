@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Eto.Drawing;
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.MergeLib.ContentsAlgorithmNewStyle;
 using Zenranix.Modeler.Theming;

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Zenranix.Modeler.Analytics.Events;
 using Zenranix.Common;
 using Zenranix.Common.Util;
+using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.ObleVio.MicroflowAssist.View.Analytics
 {

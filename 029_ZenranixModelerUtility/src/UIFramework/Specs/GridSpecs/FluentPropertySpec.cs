@@ -1,8 +1,8 @@
+using Zenranix.Common;
 namespace Zenranix.Modeler.Utility.UIFramework.Specs.GridSpecs
 {
     using System;
     using System.Windows.Forms;
-    using JetBrains.Annotations;
     using Zenranix.Modeler.Utility.Forms;
 
     /// <summary>

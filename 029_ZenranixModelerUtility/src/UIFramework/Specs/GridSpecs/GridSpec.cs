@@ -1,3 +1,4 @@
+using Zenranix.Common;
 namespace Zenranix.Modeler.Utility.UIFramework.Specs.GridSpecs
 {
     using System;
@@ -5,7 +6,6 @@ namespace Zenranix.Modeler.Utility.UIFramework.Specs.GridSpecs
     using System.Collections.Generic;
     using System.Linq;
     using System.Windows.Forms;
-    using JetBrains.Annotations;
     using Zenranix.Modeler.Utility;
     using Zenranix.Modeler.Utility.Forms;
     using Zenranix.Modeler.Utility.Forms.PropertyGrid;

@@ -14,6 +14,7 @@ using Newtonsoft.Json.Converters;
 using MicroflowAction = Zenranix.Modeler.Microflows.Actions.MicroflowAction;
 using EndEvent = Zenranix.Modeler.Microflows.EndEvent;
 using Zenranix.Modeler.Microflows;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.ObleVio.MarsService.Model.Actions
 {

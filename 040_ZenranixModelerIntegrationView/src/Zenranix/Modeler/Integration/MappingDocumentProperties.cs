@@ -1,6 +1,7 @@
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.UIFramework.PropertyGrid;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Integration
 {

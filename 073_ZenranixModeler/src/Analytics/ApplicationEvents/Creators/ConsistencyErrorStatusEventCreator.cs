@@ -4,6 +4,7 @@ using System.Linq;
 using Zenranix.Modeler.Analytics.Events;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Utility;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Analytics.ApplicationEvents.Creators
 {

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Eto.Forms;
-using Zenranix.Common.Util.StringUtil;
+using static Zenranix.Modeler.Utility.StringUtil;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Controls.Menus;
 using Zenranix.Modeler.Core;

@@ -1,4 +1,5 @@
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 using System;
 using System.Collections.Generic;
 using Zenranix.Modeler.Core.Background.Activities;

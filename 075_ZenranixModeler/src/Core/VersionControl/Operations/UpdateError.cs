@@ -1,4 +1,5 @@
 using Zenranix.Modeler.Utility;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Core.VersionControl.Operations
 {

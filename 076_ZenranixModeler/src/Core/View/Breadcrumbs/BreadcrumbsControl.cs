@@ -1,6 +1,7 @@
 using Eto.Drawing;
 using Eto.Forms;
 using Zenranix.Common.Util;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Theming;
 
 namespace Zenranix.Modeler.Core.View.Breadcrumbs

@@ -1,6 +1,7 @@
 namespace Zenranix.Modeler.Core.View.Editors
 {
     using Zenranix.Common;
+    using Zenranix.Modeler.Utility;
     using Zenranix.Modeler.Common;
     using Core.Gui;
     using Core.View.Common;

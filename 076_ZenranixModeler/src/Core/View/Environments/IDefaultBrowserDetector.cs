@@ -1,4 +1,3 @@
-using OperatingSystem = Zenranix.Common.OperatingSystem;
 
 namespace Zenranix.Modeler.Core.View.Environments
 {

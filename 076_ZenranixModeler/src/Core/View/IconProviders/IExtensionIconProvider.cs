@@ -1,5 +1,6 @@
 using Eto.Drawing;
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.Core.View.IconProviders
 {

@@ -101,10 +101,10 @@ public class JarDependencyManager : IJarDependencyManager, ITriggerChecks
     /// <summary>
     /// None before any project has opened, so requests and status writes made then are dropped.
     /// </summary>
-    private Zenranix.Common.Option<RequestQueue> queue =>
+    private Zenranix.Modeler.Utility.Option<RequestQueue> queue =>
         rootContext.TryGet ("project.jdm.request-queue", out RequestQueue? queue)
         ? queue
-        : Zenranix.Common.Option.None;
+        : Zenranix.Modeler.Utility.Option.None;
 
     public SyncStatus Status
     {

@@ -76,7 +76,7 @@ public class ResolveJarsActivity : Activity<ResolveJarsArguments>
     /// Required always syncs unless disabled; other requests sync only before the first run or when
     /// the module dependencies differ from the last attempt.
     /// </summary>
-    internal bool IsSyncNeeded(Zenranix.Common.Option<SyncRequestType> request, SyncStatus status)
+    internal bool IsSyncNeeded(Zenranix.Modeler.Utility.Option<SyncRequestType> request, SyncStatus status)
     {
         return status != SyncStatus.Disabled
             && request.HasValue

@@ -14,7 +14,7 @@ namespace Zenranix.Modeler.Core.View.NotificationBar
     [Service]
     public class ReadOnlyNotificationBarFactory : INotificationBarFactory
     {
-        public Zenranix.Common.Option<NotificationBarViewModel> CreateNotificationBarViewModel(IDocument document)
+        public Zenranix.Modeler.Utility.Option<NotificationBarViewModel> CreateNotificationBarViewModel(IDocument document)
         {
             return new NotificationBarViewModel
             {

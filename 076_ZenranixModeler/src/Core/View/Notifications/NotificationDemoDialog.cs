@@ -11,6 +11,7 @@ using static Zenranix.Modeler.Internationalization.Localizations;
 using Uri = System.Uri;
 using File = System.IO.File;
 using Bitmap = Eto.Drawing.Bitmap;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Core.View.Notifications
 {

@@ -29,7 +29,7 @@ namespace Zenranix.Modeler.Core.View.RegularExpressions
         {
             base.CollectFindDocumentColumns(collector);
             // Adds an Expression column after the base columns, compacted so it fits in one cell.
-            collector.Column("Expression", r => Zenranix.Common.Util.StringUtil.Compactify(r.RegEx));
+            collector.Column("Expression", r => Zenranix.Modeler.Utility.StringUtil.Compactify(r.RegEx));
         }
     }
 }

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Zenranix.Common;
 using Zenranix.Common.Util;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Analytics.Events;
 using Zenranix.Modeler.Common;
 

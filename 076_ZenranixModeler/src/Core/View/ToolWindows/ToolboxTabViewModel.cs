@@ -4,6 +4,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using Zenranix.Common;
 using Zenranix.Common.Util;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Analytics.Events;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Controls.Tree;

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Collections.Generic;
-using Zenranix.Common.Collections.Generic;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.ProtectedModules;
 using Zenranix.Modeler.Projects;

@@ -9,6 +9,7 @@ using Zenranix.Modeler.Microflows.Actions;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Projects;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Common 
 {

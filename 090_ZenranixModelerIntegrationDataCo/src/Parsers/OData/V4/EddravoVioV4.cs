@@ -1,5 +1,6 @@
 using Microsoft.OData.Edm;
 using Microsoft.OData.Edm.Vocabularies;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Integration.DataContract.Parsers.OData.V4;
 

@@ -1,4 +1,5 @@
 using Microsoft.OData.Edm;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.Integration.DataContract.Parsers.OData.V4;
 

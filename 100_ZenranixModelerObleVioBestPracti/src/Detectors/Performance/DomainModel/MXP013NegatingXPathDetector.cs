@@ -14,7 +14,7 @@ using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.DataGrids;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.ListViews;
 using Zenranix.Modeler.XPathConstraints;
 
-using static Zenranix.Common.Option;
+using static Zenranix.Modeler.Utility.Option;
 
 namespace Zenranix.Modeler.ObleVio.BestPracticeBot.BestPractices.Detectors.Performance.DomainModel;
 

@@ -10,6 +10,7 @@ using Zenranix.Modeler.Microflows.Loops;
 using Zenranix.Modeler.Microflows.Actions;
 using Zenranix.Common;
 using Zenranix.Common.Util;
+using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.ObleVio.BestPracticeBot.BestPractices.Fixers.Performance.Microflow
 {

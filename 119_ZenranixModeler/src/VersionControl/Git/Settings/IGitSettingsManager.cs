@@ -1,7 +1,8 @@
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Core.VersionControl.Operations.Errors;
 using LibGit2Sharp;
-using static Zenranix.Common.Result;
+using static Zenranix.Modeler.Utility.Result;
 
 namespace Zenranix.Modeler.VersionControl.Git.Settings
 {

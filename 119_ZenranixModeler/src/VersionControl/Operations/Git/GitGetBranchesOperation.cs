@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using JetBrains.Annotations;
 using LibGit2Sharp;
 using Zenranix.Common;
 using Zenranix.Common.Util;

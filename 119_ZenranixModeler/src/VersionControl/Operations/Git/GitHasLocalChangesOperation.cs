@@ -10,6 +10,7 @@ using Zenranix.Modeler.Utility.Gui;
 using Zenranix.Modeler.VersionControl.Actions;
 using Zenranix.Modeler.VersionControl.Properties;
 using Zenranix.Util;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.VersionControl.Operations.Git
 {

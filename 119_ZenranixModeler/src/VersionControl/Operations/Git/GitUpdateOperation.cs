@@ -1,5 +1,4 @@
 using System;
-using JetBrains.Annotations;
 using LibGit2Sharp;
 using Zenranix.Common;
 using Zenranix.Modeler.Core.VersionControl;

@@ -1,5 +1,4 @@
 using System;
-using JetBrains.Annotations;
 using Zenranix.Common;
 using Zenranix.Modeler.Core.VersionControl;
 using Zenranix.Modeler.Core.VersionControl.Operations;

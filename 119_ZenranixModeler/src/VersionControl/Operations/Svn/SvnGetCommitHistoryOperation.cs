@@ -8,7 +8,7 @@ using Zenranix.Modeler.Core.VersionControl.Operations.Errors;
 using Zenranix.Modeler.Core.VersionControl.Operations.Requests;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.VersionControl.Svn;
-using static Zenranix.Common.OptionUtil;
+using static Zenranix.Modeler.Utility.OptionUtil;
 
 namespace Zenranix.Modeler.VersionControl.Operations.Svn;
 

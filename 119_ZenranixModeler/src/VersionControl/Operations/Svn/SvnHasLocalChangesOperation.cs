@@ -5,6 +5,7 @@ using Zenranix.Modeler.Core.VersionControl.Operations;
 using Zenranix.Modeler.Core.VersionControl.Operations.Errors;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.VersionControl.Svn;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.VersionControl.Operations.Svn
 {

@@ -1,4 +1,5 @@
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Analytics.Scoped;
 using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
 

@@ -8,6 +8,7 @@ using Zenranix.Modeler.VersionControl.AnalyticsEvents.Scope;
 using Zenranix.Modeler.VersionControl.AnalyticsEvents.Scope.Abstract;
 using Zenranix.Modeler.VersionControl.AnalyticsEvents.Scope.Common;
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.VersionControl.AnalyticsEvents.Scope.Abstract
 {

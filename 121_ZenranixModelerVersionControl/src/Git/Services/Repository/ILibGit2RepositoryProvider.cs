@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using LibGit2Sharp;
 using LibGit2Sharp.Handlers;
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.VersionControl.Api;
 using Zenranix.Modeler.VersionControl.Api.Branches;
 using Zenranix.Modeler.VersionControl.Api.Merge;

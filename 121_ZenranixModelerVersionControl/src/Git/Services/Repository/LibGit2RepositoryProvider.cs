@@ -1,6 +1,5 @@
 using System.Text.RegularExpressions;
 using Zenranix.Common;
-using Zenranix.Common.SemanticVersion;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Core.Background;
 using Zenranix.Modeler.Core.VersionControl.Bruno.Extensions;

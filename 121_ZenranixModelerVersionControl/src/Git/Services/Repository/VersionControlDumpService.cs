@@ -112,7 +112,7 @@ namespace Zenranix.Modeler.VersionControl.Git.Services.Repository
         /// Writes the header, then either the output or the error message; exceptions are caught so
         /// one failing part does not stop the rest.
         /// </summary>
-        private void DumpPart(Func<Common.Result<string, GitCommandLineClientError>> dumpFunc, string header, StringBuilder builder)
+        private void DumpPart(Func<Zenranix.Modeler.Utility.Result<string, GitCommandLineClientError>> dumpFunc, string header, StringBuilder builder)
         {
             try
             {

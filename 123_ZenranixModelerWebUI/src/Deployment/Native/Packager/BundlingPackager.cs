@@ -5,6 +5,7 @@ using System.IO;
 using System.Threading.Tasks;
 using Zenranix.Common;
 using Zenranix.Common.Util;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Analytics.Events;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Utility.Processes;

@@ -3,6 +3,7 @@ using System;
 using System.IO;
 using Zenranix.Common;
 using Zenranix.Common.Util;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Projects;
 
 namespace Zenranix.Modeler.WebUI.Deployment.Native.Packager

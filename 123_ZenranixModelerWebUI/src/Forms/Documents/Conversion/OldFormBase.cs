@@ -18,6 +18,7 @@ using Zenranix.Modeler.WebUI.Forms.Widgets.Buttons;
 using Zenranix.Modeler.Security;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataViews;
 using System;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.WebUI.Forms.Documents.Conversion
 {

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Zenranix.Common;
-using Zenranix.Common.Diagnostics;
+using Zenranix.Modeler.Utility;
 using Zenranix.ModelSDK.Client;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Documents.DomainModels;

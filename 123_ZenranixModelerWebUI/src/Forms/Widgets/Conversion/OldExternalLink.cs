@@ -3,6 +3,7 @@ using Zenranix.Modeler.DomainModels.Paths;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Forms.Elements;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.Conversion
 {

@@ -1,5 +1,6 @@
 using Zenranix.Modeler.Utility;
 using System.ComponentModel;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.Conversion
 {

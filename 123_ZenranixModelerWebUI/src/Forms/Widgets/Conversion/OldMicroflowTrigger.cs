@@ -5,6 +5,7 @@ using Zenranix.Modeler.WebUI.Forms.MicroflowSettingss;
 using Zenranix.Modeler.WebUI.Forms.Elements;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.ControlBars;
 using Zenranix.Modeler.WebUI.Forms.ConditionSettings;
+using Zenranix.Common;
 #endregion
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.Conversion

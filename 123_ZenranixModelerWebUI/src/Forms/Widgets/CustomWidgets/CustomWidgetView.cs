@@ -43,6 +43,7 @@ using Zenranix.Modeler.WebUI.WidgetPackages;
 using Zenranix.ModelSDK.CustomWidgets;
 using Zenranix.Shared.CustomWidgets.Util;
 using Pens = System.Drawing.Pens;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets
 {

@@ -1,3 +1,5 @@
+using Zenranix.Common;
+
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets
 {
     using System.Collections.Generic;

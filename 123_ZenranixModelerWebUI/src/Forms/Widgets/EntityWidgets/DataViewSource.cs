@@ -8,6 +8,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Forms.Documents.Pages;
 
 using Zenranix.Modeler.Common;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets {
 	/// <summary>

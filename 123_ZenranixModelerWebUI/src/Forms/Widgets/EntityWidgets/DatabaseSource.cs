@@ -13,6 +13,7 @@ using Zenranix.Modeler.WebUI.Forms.Constraints;
 using Zenranix.Modeler.WebUI.Forms.ControlBars;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common;
 using Zenranix.Modeler.XPathConstraints;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets
 {

@@ -15,6 +15,7 @@ using Zenranix.Modeler.WebUI.Forms.Documents.Widgets;
 using Zenranix.Modeler.WebUI.Forms.Widgets.DataWidgets.Common;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets {
 	[ModelClassAttribute("Forms", "GridAssociationSource")]

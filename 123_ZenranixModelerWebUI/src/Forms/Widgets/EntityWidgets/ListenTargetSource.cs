@@ -11,6 +11,7 @@ using Zenranix.Modeler.WebUI.Forms.Documents.Bases;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.ListViews;
 using Zenranix.Modeler.WebUI.Forms.Widgets.Inputs;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets {
 	[ModelClass("Forms", "ListenTargetSource")]

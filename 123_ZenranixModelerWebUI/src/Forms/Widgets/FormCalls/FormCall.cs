@@ -15,6 +15,7 @@ using Zenranix.Modeler.WebUI.SelectorForms;
 using Zenranix.Modeler.DomainModels.Paths;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.WebUI.Forms.ConditionSettings;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.FormCalls
 {

@@ -6,6 +6,7 @@ using Zenranix.Modeler.WebUI.ModelClasses;
 using Zenranix.Modeler.Security;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.FormCalls {
     /// <summary>

@@ -1,4 +1,5 @@
 using Zenranix.Common.Util;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.WebUI.Pages;

@@ -1,5 +1,6 @@
 using System.Linq;
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.Interfaces;

@@ -7,6 +7,7 @@ namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.Fixers.Microf
     using Zenranix.Modeler.Common;
     using Zenranix.Modeler.DomainModels;
     using Zenranix.Common;
+    using Zenranix.Modeler.Utility;
 
     /// <summary>
     /// Fixes a missing-index finding by adding a single-attribute index to the attribute's entity.

@@ -1,4 +1,5 @@
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.VersionControl;
 
 namespace Zenranix.Modeler.Core.VersionControl.Operations.Requests

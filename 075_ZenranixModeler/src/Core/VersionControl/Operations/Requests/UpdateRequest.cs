@@ -1,5 +1,6 @@
 using System;
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.VersionControl.Api;
 
 namespace Zenranix.Modeler.Core.VersionControl.Operations.Requests

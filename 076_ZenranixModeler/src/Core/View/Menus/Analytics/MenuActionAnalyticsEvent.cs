@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Analytics.Events;
 
 namespace Zenranix.Modeler.Core.View.Menus.Analytics

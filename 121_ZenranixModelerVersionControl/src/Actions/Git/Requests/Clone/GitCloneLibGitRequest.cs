@@ -1,6 +1,7 @@
 using LibGit2Sharp;
 using LibGit2Sharp.Handlers;
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.VersionControl.Api.Branches;
 using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
 using Zenranix.Modeler.VersionControl.Api.Services;

@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.VersionControl.Api.Branches;
 using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
 using Zenranix.Modeler.VersionControl.Api.Services;

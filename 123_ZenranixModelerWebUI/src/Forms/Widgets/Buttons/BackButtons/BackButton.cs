@@ -13,6 +13,7 @@ using Zenranix.Modeler.WebUI.Core.Controls;
 using Zenranix.Modeler.WebUI.Forms.Elements;
 using Zenranix.Modeler.WebUI.Forms.Exporter;
 using Newtonsoft.Json;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.Buttons.BackButtons
 {

@@ -15,6 +15,7 @@ using Zenranix.Modeler.WebUI.Forms.Exporter;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataViews;
 using Newtonsoft.Json;
 using Zenranix.Modeler.UIFramework.Model;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.Buttons.CancelButtons
 {

@@ -5,6 +5,7 @@ using Zenranix.Modeler.WebUI.Forms.Common;
 using Zenranix.Modeler.WebUI.Forms.Elements;
 using Zenranix.Modeler.WebUI.Forms.Exporter;
 using Newtonsoft.Json;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.Buttons.LinkButtons
 {

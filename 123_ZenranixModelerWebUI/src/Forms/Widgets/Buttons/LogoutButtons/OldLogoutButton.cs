@@ -8,6 +8,7 @@ using Zenranix.Modeler.WebUI.Forms.Actions;
 using Zenranix.Modeler.WebUI.Forms.Common;
 using Zenranix.Modeler.WebUI.Forms.Documents.Pages;
 using Zenranix.Modeler.WebUI.Forms.Elements;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.Buttons.LogoutButtons {
 	/// <summary>

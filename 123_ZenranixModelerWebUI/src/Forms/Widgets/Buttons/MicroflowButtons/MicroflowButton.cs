@@ -15,6 +15,7 @@ using Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets.TextBoxes;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.ControlBars.NewButtons;
 using Newtonsoft.Json;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.Buttons.MicroflowButtons
 {

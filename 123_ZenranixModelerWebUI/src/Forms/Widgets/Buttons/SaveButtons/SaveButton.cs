@@ -16,6 +16,7 @@ using Zenranix.Modeler.WebUI.Forms.Widgets.Actions;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataViews;
 using Newtonsoft.Json;
 using Zenranix.Modeler.UIFramework.Model;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.Buttons.SaveButtons
 {

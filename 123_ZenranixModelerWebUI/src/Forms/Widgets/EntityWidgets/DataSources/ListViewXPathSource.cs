@@ -14,6 +14,7 @@ using Zenranix.Modeler.WebUI.RetrievalSchemas;
 using Zenranix.Modeler.XPathConstraints;
 using Zenranix.Modeler.XPath.Parse;
 using Newtonsoft.Json;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources
 {

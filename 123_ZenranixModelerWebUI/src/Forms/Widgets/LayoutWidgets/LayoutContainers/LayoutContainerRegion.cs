@@ -8,6 +8,7 @@ using Zenranix.Modeler.WebUI.Forms.Documents.Layouts;
 using Zenranix.Modeler.WebUI.Forms.Elements;
 using Zenranix.Modeler.WebUI.Forms.Widgets.Buttons.SidebarToggleButtons;
 using Zenranix.Modeler.WebUI.Forms.Widgets.FormCalls;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.LayoutContainers
 {

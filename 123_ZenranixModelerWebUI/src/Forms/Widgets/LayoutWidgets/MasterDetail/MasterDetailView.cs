@@ -7,6 +7,7 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.FormEditorControls;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.MasterDetail
 {

@@ -16,6 +16,7 @@ using Zenranix.Modeler.Utility;
 
 
 using Zenranix.Modeler.WebUI.Forms.Widgets;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.Reporting.ReportPanes
 {

@@ -77,7 +77,7 @@ namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.Detectors.Mic
                 .WithDocumentationUrl(this.DocumentationUrl);
             // Each distinct usage of the microflow becomes a usage location; a microflow with no
             // callers still gets a recommendation, just without locations.
-            Zenranix.Common.Util.EnumerableUtil.ForEach(context.Usages
+            Zenranix.Modeler.Utility.EnumerableUtil.ForEach(context.Usages
                 .FindUsagesOf(microflow, microflow.Identifier, true, true)
                 .Distinct(),
                 u => builder.WithUsageLocation(u.Origin));

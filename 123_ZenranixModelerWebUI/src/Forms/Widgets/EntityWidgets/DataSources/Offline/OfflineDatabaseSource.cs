@@ -12,6 +12,7 @@ using Zenranix.Modeler.WebUI.Forms.ControlBars;
 using Zenranix.Modeler.WebUI.Forms.Exporter;
 using Zenranix.Modeler.WebUI.Util;
 using Newtonsoft.Json;
+using Zenranix.Common;
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources.Offline
 {
 	[ModelClass("Forms", "OfflineDatabaseSource"), UINameAttribute("Offline database")]

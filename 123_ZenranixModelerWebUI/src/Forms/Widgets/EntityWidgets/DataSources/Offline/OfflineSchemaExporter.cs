@@ -23,6 +23,7 @@ using Zenranix.Modeler.WebUI.Framework.Startup;
 using Zenranix.Modeler.Infrastructure;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources.XPath;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources.Offline
 {

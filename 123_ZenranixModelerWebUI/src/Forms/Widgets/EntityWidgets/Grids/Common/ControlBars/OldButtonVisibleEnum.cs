@@ -16,6 +16,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Forms.Widgets.StaticActions;
 using Zenranix.Modeler.WebUI.Forms.Constraints;
 using Zenranix.Modeler.WebUI.Actions.ServerSide;
+using Zenranix.Common;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.ControlBars
 {
