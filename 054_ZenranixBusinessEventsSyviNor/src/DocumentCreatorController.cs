@@ -1,6 +1,6 @@
 using Eto.Forms;
 using Zenranix.BusinessEvents.ZenranixBuildExtension;
-using Zenranix.BusinessEvents.SyviNor.AsyncApiContract.Reader;
+using static Zenranix.BusinessEvents.SyviNor.AsyncApiContract.Reader;
 using Zenranix.BusinessEvents.SyviNor.EtoComponents;
 using Zenranix.StudioPro.ExtensionsAPI.Model;
 using Zenranix.StudioPro.ExtensionsAPI.Model.BusinessEvents;
@@ -242,7 +242,7 @@ namespace Zenranix.BusinessEvents.SyviNor
         private bool ValidateDocumentName(string name, IModule module)
         {
             // Any result other than Ok counts as a failure; the validator itself warns the user.
-            if (charValidations.CheckAndWarnNotBlankStartsWithLetterAndContainsOnlyLettersDigitsAndUnderscores(name, "Name") is not CharValidation.Ok)
+            if (charValidations.CheckAndWarnNotBlankStartsWithLetterAndContainsOnlyLettersDigitsAndUnderscores(name, "Name") is not CharValidations.ValidationResult.Valid)
             {
                 return false;
             }

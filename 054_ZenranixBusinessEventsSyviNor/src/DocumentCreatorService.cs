@@ -1,7 +1,7 @@
 using Zenranix.BusinessEvents.ZenranixBuildExtension;
 using Zenranix.BusinessEvents.ZenranixBuildExtension.ContractParsing;
 using Zenranix.BusinessEvents.SyviNor.AsyncApiContract;
-using Zenranix.BusinessEvents.SyviNor.AsyncApiContract.Reader;
+using static Zenranix.BusinessEvents.SyviNor.AsyncApiContract.Reader;
 using Zenranix.StudioPro.ExtensionsAPI.Model;
 using Zenranix.StudioPro.ExtensionsAPI.Model.BusinessEvents;
 using Zenranix.StudioPro.ExtensionsAPI.Model.Projects;
@@ -9,6 +9,7 @@ using Zenranix.StudioPro.ExtensionsAPI.Services;
 using Zenranix.StudioPro.ExtensionsAPI.UI.IntegrationOverview.SearchResults;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
+using IDocument = Zenranix.StudioPro.ExtensionsAPI.Model.Projects.IDocument;
 
 namespace Zenranix.BusinessEvents.SyviNor
 {

@@ -1,4 +1,3 @@
-using Zenranix.BusinessEvents.ZenranixBuildExtension.BusinessEvents;
 using Zenranix.BusinessEvents.ZenranixBuildExtension.ContractParsing;
 using Zenranix.StudioPro.ExtensionsAPI.Model;
 using Zenranix.StudioPro.ExtensionsAPI.Model.BusinessEvents;

@@ -1,5 +1,4 @@
 using System.Diagnostics.CodeAnalysis;
-using Zenranix.BusinessEvents.ZenranixBuildExtension.BusinessEvents;
 using Zenranix.BusinessEvents.ZenranixBuildExtension.ContractParsing;
 using Zenranix.StudioPro.ExtensionsAPI.Model;
 using Zenranix.StudioPro.ExtensionsAPI.Model.BusinessEvents;

@@ -1,7 +1,6 @@
 using Zenranix.BusinessEvents.ZenranixBuildExtension.ContractParsing;
 using Zenranix.StudioPro.ExtensionsAPI.Model;
 using Zenranix.StudioPro.ExtensionsAPI.Model.DomainModels;
-using Zenranix.StudioPro.ExtensionsAPI.Model.DomainModels.Persistable;
 
 namespace Zenranix.BusinessEvents.SyviNor;
 

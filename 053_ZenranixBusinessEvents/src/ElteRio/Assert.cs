@@ -1,6 +1,6 @@
 using System;
 
-namespace Zenranix.BusinessEvents.ElteRio
+namespace Zenranix.BusinessEvents.ZenranixBuildExtension
 {
     /// <summary>
     /// Guard helpers that throw on missing arguments, with the given name used in the message.

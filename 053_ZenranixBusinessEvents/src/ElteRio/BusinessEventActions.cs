@@ -1,11 +1,11 @@
-using Zenranix.BusinessEvents.ElteRio.OperationAbstraction;
+using Zenranix.BusinessEvents.ZenranixBuildExtension.OperationAbstraction;
 using Zenranix.StudioPro.ExtensionsAPI.ConsistencyCheck;
 using Zenranix.StudioPro.ExtensionsAPI.Model;
 using Zenranix.StudioPro.ExtensionsAPI.Model.BusinessEvents;
 using Zenranix.StudioPro.ExtensionsAPI.Model.Projects;
 using System.ComponentModel.Composition;
 
-namespace Zenranix.BusinessEvents.ElteRio
+namespace Zenranix.BusinessEvents.ZenranixBuildExtension
 {
     public class ChecksUtils
     {

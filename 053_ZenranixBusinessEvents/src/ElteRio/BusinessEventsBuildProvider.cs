@@ -1,12 +1,12 @@
 using System.ComponentModel.Composition;
 using Zenranix.BusinessEvents.SyviNor.AsyncApiContract;
-using Zenranix.BusinessEvents.ElteRio.OperationAbstraction;
-using Zenranix.BusinessEvents.ElteRio.DependenciesJson;
+using Zenranix.BusinessEvents.ZenranixBuildExtension.OperationAbstraction;
+using Zenranix.BusinessEvents.ZenranixBuildExtension.DependenciesJson;
 using Zenranix.StudioPro.ExtensionsAPI.Build;
 using Zenranix.StudioPro.ExtensionsAPI.Model;
-using Zenranix.BusinessEvents.ElteRio;
+using Zenranix.BusinessEvents.ZenranixBuildExtension;
 using Zenranix.StudioPro.ExtensionsAPI.Model.BusinessEvents;
-namespace Zenranix.BusinessEvents.ElteRio
+namespace Zenranix.BusinessEvents.ZenranixBuildExtension
 {
     [Export(typeof(BuildExtension))]
     public class BusinessEventsBuildProvider : BuildExtension

@@ -9,7 +9,7 @@ using Zenranix.StudioPro.ExtensionsAPI.Model;
 using Zenranix.StudioPro.ExtensionsAPI.Model.DomainModels;
 using Zenranix.StudioPro.ExtensionsAPI.Model.Microflows;
 
-namespace Zenranix.BusinessEvents.ElteRio
+namespace Zenranix.BusinessEvents.ZenranixBuildExtension
 {
 
     /// <summary>

@@ -4,7 +4,7 @@ using YamlDotNet.Serialization.TypeInspectors;
 using YamlDotNet.Serialization;
 using System.Collections.Generic;
 
-namespace Zenranix.BusinessEvents.ElteRio
+namespace Zenranix.BusinessEvents.ZenranixBuildExtension
 {
     /// <summary>
     /// Wraps another type inspector and only reorders the properties it returns, so YAML fields

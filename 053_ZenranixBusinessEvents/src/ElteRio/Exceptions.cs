@@ -1,5 +1,5 @@
 using System;
-namespace Zenranix.BusinessEvents.ElteRio
+namespace Zenranix.BusinessEvents.ZenranixBuildExtension
 {
     /// <summary>
     /// Represents an error that occurs while using the BusinessEventsModule.

@@ -1,5 +1,5 @@
-using Zenranix.BusinessEvents.ElteRio.OperationAbstraction;
-using Zenranix.BusinessEvents.ElteRio.ContractParsing;
+using Zenranix.BusinessEvents.ZenranixBuildExtension.OperationAbstraction;
+using Zenranix.BusinessEvents.ZenranixBuildExtension.ContractParsing;
 using Zenranix.StudioPro.ExtensionsAPI.Model;
 using Zenranix.StudioPro.ExtensionsAPI.Model.BusinessEvents;
 using Zenranix.StudioPro.ExtensionsAPI.Model.CodeActions;
@@ -16,7 +16,7 @@ using System.ComponentModel.Composition;
 using System.Linq;
 using IModel = Zenranix.StudioPro.ExtensionsAPI.Model.IModel;
 
-namespace Zenranix.BusinessEvents.ElteRio;
+namespace Zenranix.BusinessEvents.ZenranixBuildExtension;
 
 [Export(typeof(IModelGenerator))]
 [method: ImportingConstructor]
@@ -605,7 +605,7 @@ public class ModelGenerator(IMicroflowService microflowService, IMicroflowExpres
     /// </summary>
     public static string GetUniqueName(string proposedName, Func<string, bool> alreadyExists, int counter = 1)
     {
-        ArgumentNullException.ThrowIfNull(proposedName);
+        if (proposedName is null) throw new ArgumentNullException(nameof(proposedName));
         // Start with an empty suffix for the first attempt
         var suffix = counter == 1 ? proposedName : $"{proposedName}_{counter}";
         if (alreadyExists(suffix) == false)

@@ -2,7 +2,7 @@ using System;
 using Zenranix.StudioPro.ExtensionsAPI.Model;
 using Zenranix.StudioPro.ExtensionsAPI.Model.BusinessEvents;
 
-namespace Zenranix.BusinessEvents.ElteRio;
+namespace Zenranix.BusinessEvents.ZenranixBuildExtension;
 
 /// <summary>
 /// One recorded mismatch, holding a description plus two actions that copy either side onto the

@@ -1,7 +1,7 @@
 using System;
 using Zenranix.StudioPro.ExtensionsAPI.Model;
 
-namespace Zenranix.BusinessEvents.ElteRio;
+namespace Zenranix.BusinessEvents.ZenranixBuildExtension;
 
 public class OutOfSyncEntity : OutOfSyncElement
 {

@@ -2,7 +2,7 @@ using System;
 using Zenranix.StudioPro.ExtensionsAPI.Model;
 using Zenranix.StudioPro.ExtensionsAPI.Model.BusinessEvents;
 
-namespace Zenranix.BusinessEvents.ElteRio;
+namespace Zenranix.BusinessEvents.ZenranixBuildExtension;
 
 /// <summary>
 /// Mismatch between an enumeration and a message attribute; it always reports that the element side

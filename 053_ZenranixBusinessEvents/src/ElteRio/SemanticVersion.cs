@@ -1,6 +1,6 @@
 using System;
 
-namespace Zenranix.BusinessEvents.ElteRio;
+namespace Zenranix.BusinessEvents.ZenranixBuildExtension;
 
 public class SemanticVersion
 {

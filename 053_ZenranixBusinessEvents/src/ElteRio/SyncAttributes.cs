@@ -1,13 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Zenranix.BusinessEvents.ElteRio.ContractParsing;
-using Zenranix.BusinessEvents.ElteRio.ContractParsing.AttributeTypeModels;
+using Zenranix.BusinessEvents.ZenranixBuildExtension.ContractParsing;
+using Zenranix.BusinessEvents.ZenranixBuildExtension.ContractParsing.AttributeTypeModels;
 using Zenranix.StudioPro.ExtensionsAPI.Model;
 using Zenranix.StudioPro.ExtensionsAPI.Model.BusinessEvents;
 using Zenranix.StudioPro.ExtensionsAPI.Model.DomainModels;
 
-namespace Zenranix.BusinessEvents.ElteRio
+namespace Zenranix.BusinessEvents.ZenranixBuildExtension
 {
     /// <summary>
     /// Compares a domain-model entity with a business event message and yields one OutOfSyncEntity

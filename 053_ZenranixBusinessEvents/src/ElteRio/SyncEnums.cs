@@ -4,7 +4,7 @@ using Zenranix.StudioPro.ExtensionsAPI.Model.BusinessEvents;
 using Zenranix.StudioPro.ExtensionsAPI.Model.DomainModels;
 using IModel = Zenranix.StudioPro.ExtensionsAPI.Model.IModel;
 
-namespace Zenranix.BusinessEvents.ElteRio
+namespace Zenranix.BusinessEvents.ZenranixBuildExtension
 {
     /// <summary>
     /// Compares enumeration values in business event attribute definitions with the app's

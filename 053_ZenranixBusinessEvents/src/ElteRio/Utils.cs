@@ -8,7 +8,7 @@ using Zenranix.StudioPro.ExtensionsAPI.Model.BusinessEvents;
 using Zenranix.StudioPro.ExtensionsAPI.Model.DomainModels;
 using Zenranix.StudioPro.ExtensionsAPI.Model.Projects;
 
-namespace Zenranix.BusinessEvents.ElteRio
+namespace Zenranix.BusinessEvents.ZenranixBuildExtension
 {
     /// <summary>
     /// Shared helpers for module version checks, name formatting and service operation lookups.
@@ -139,7 +139,7 @@ namespace Zenranix.BusinessEvents.ElteRio
         }
         public static string PrefixOfEventNameWithPrefix(string eventNameWithPrefix)
         {
-            var splittedEventName = eventNameWithPrefix.Split(".");
+            var splittedEventName = eventNameWithPrefix.Split('.');
             // A name without a dot has no prefix and gives an empty string; only the part before
             // the first dot is returned.
             return splittedEventName.Length <= 1 ? "" : splittedEventName[0];

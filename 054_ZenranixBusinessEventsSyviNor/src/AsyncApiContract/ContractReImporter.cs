@@ -3,7 +3,6 @@ using Zenranix.BusinessEvents.ZenranixBuildExtension.ContractParsing;
 using Zenranix.StudioPro.ExtensionsAPI.Model;
 using Zenranix.StudioPro.ExtensionsAPI.Model.BusinessEvents;
 using Zenranix.StudioPro.ExtensionsAPI.Model.DomainModels;
-using Zenranix.StudioPro.ExtensionsAPI.Model.DomainModels.Persistable;
 
 namespace Zenranix.BusinessEvents.SyviNor.AsyncApiContract;
 

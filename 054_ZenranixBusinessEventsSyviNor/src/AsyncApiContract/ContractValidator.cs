@@ -10,10 +10,12 @@ using Zenranix.BusinessEvents.ZenranixBuildExtension.ContractParsing;
 using Zenranix.StudioPro.ExtensionsAPI.Model;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using Newtonsoft.Json.Schema;
+using NJsonSchema;
+using NJsonSchema.Validation;
 using Newtonsoft.Json.Serialization;
 using YamlDotNet.Core;
 using YamlDotNet.Serialization;
+using IParser = Zenranix.BusinessEvents.ZenranixBuildExtension.ContractParsing.IParser;
 
 namespace Zenranix.BusinessEvents.SyviNor.AsyncApiContract
 {
@@ -54,17 +56,22 @@ namespace Zenranix.BusinessEvents.SyviNor.AsyncApiContract
             // the raw YAML text.
             var serializedContract = AsyncApiModelToJson(contractModel);
 
-            var resolver = new JSchemaPreloadedResolver();
+            var resolverFactory = JsonReferenceResolver.CreateJsonReferenceResolverFactory(new DefaultTypeNameGenerator());
             using (Stream? unassignedJsonMetaStream = assembly.GetManifestResourceStream($"{nameof(Zenranix)}.{nameof(BusinessEvents)}.{nameof(SyviNor)}.Resources.JsonMetaSchema.json") ?? throw new InvalidOperationException($"JsonMetaSchema.json not found."))
             {
                 // The schema refers to the draft-07 meta-schema by this URI; preloading it from
                 // resources avoids fetching it over the network.
-                resolver.Add(new Uri("http://json-schema.org/draft-07/schema"), unassignedJsonMetaStream);
+                var metaSchema = JsonSchema.FromJsonAsync(unassignedJsonMetaStream).GetAwaiter().GetResult();
 
-                var schema = JSchema.Parse(resource, resolver);
+                var schema = JsonSchema.FromJsonAsync(resource, null, root =>
+                {
+                    var resolver = resolverFactory(root);
+                    resolver.AddDocumentReference("http://json-schema.org/draft-07/schema", metaSchema);
+                    return resolver;
+                }).GetAwaiter().GetResult();
                 var token = JObject.Parse(serializedContract);
 
-                var success = token.IsValid(schema, out IList<ValidationError> errors);
+                IList<ValidationError> errors = schema.Validate(token).ToList();
                 return errors;
             }
         }

@@ -1,6 +1,6 @@
 using Zenranix.BusinessEvents.ZenranixBuildExtension.ContractParsing;
 using Zenranix.StudioPro.ExtensionsAPI.Model;
-using Newtonsoft.Json.Schema;
+using NJsonSchema.Validation;
 
 namespace Zenranix.BusinessEvents.SyviNor.AsyncApiContract;
 

@@ -2,7 +2,6 @@ using System.Diagnostics.CodeAnalysis;
 using Zenranix.BusinessEvents.ZenranixBuildExtension.ContractParsing;
 using Zenranix.StudioPro.ExtensionsAPI.Model;
 using Zenranix.StudioPro.ExtensionsAPI.Model.BusinessEvents;
-using Zenranix.StudioPro.ExtensionsAPI.Model.DomainModels.Persistable;
 
 namespace Zenranix.BusinessEvents.SyviNor.AsyncApiContract;
 
@@ -14,6 +13,6 @@ public interface IReader
     /// <summary>
     /// On failure the tuple carries the deserialization error message.
     /// </summary>
-    bool TryImportContractFromFileAndValidate(string filePath, [NotNullWhen(true)] out (DefinitionModel? Contract, string DeserializationErrorMessage) importResult);
+    bool TryImportContractFromFileAndValidate(string filePath, [NotNullWhen(true)] out (DefinitionModel? definitionModel, string? contract) importResult);
     DefinitionModel ParseContractAndValidate(string contract);
 }

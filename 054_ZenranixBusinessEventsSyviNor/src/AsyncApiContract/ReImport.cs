@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.Linq;
 using Zenranix.BusinessEvents.ZenranixBuildExtension;
-using Zenranix.BusinessEvents.ZenranixBuildExtension.AttributeTypeModels;
 using Zenranix.BusinessEvents.ZenranixBuildExtension.ContractParsing;
 using Zenranix.BusinessEvents.ZenranixBuildExtension.ContractParsing.AttributeTypeModels;
 using Zenranix.BusinessEvents.SyviNor.AsyncApiContract;
@@ -432,7 +431,7 @@ namespace Zenranix.BusinessEvents.SyviNor.AsyncApiContract
 
         public void Execute(IModel model)
         {
-            EntityGenerator.AddAttributeToEntity(model, entity, newDefinition);
+            ZenranixBuildExtension.EntityGenerator.AddAttributeToEntity(model, entity, newDefinition);
         }
 
         public string FormatWarningMessageLine()

@@ -3,9 +3,10 @@ using System.ComponentModel.Composition;
 using System.Linq;
 using Zenranix.BusinessEvents.ZenranixBuildExtension;
 using Zenranix.BusinessEvents.ZenranixBuildExtension.ContractParsing;
-using Newtonsoft.Json.Schema;
+using NJsonSchema.Validation;
 using YamlDotNet.Core;
 using YamlDotNet.Serialization;
+using IParser = Zenranix.BusinessEvents.ZenranixBuildExtension.ContractParsing.IParser;
 
 namespace Zenranix.BusinessEvents.SyviNor.AsyncApiContract
 {
@@ -78,7 +79,7 @@ namespace Zenranix.BusinessEvents.SyviNor.AsyncApiContract
                     // Joins every validation message one per line under the heading, e.g. two
                     // errors give the heading, a blank line, then two lines.
                     validationMessage = validationErrors.Aggregate(validationMessage,
-                        (current, error) => current + error.Message + Environment.NewLine);
+                        (current, error) => current + error + Environment.NewLine);
 
                     throw new AsyncApiReaderException(validationMessage);
                 }

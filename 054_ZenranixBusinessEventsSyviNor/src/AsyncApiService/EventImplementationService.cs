@@ -54,9 +54,9 @@ namespace Zenranix.BusinessEvents.SyviNor.AsyncApiService
             try
             {
 
-                var entityNamePrefix = Utils.GetEntityNamePrefix(OperationAction.publish);
+                var entityNamePrefix = Utils.GetEntityNamePrefix(OperationAction.Publish);
                 var defaultEntity = modelGenerator.FindBusinessEventEntity(model,
-                    BusinessEventMethod.DefaultBusinessEventModel);
+                    BusinessEventMethod.Publish);
                 // A null entityName falls back to the publish prefix plus the event name; an empty
                 // string is passed through as it is.
                 var createdEntity = entityGenerator.AddBusinessEventEntity(model, domainModel,
@@ -69,9 +69,8 @@ namespace Zenranix.BusinessEvents.SyviNor.AsyncApiService
                 IServiceOperation operationImplementation = model.Create<IServiceOperation>();
                 operationImplementation.MessageName = message.EventNameWithoutPrefix;
                 operationImplementation.Entity = createdEntity.QualifiedName;
-                // Stored as the enum's name, so renaming the OperationAction members changes what
-                // gets written into the model.
-                operationImplementation.Operation = OperationAction.publish.ToString();
+                // Stored in lower case, the form the checks compare against (Utils.AllEventNamesOfSubscribeOperations).
+                operationImplementation.Operation = Utils.PublishOperationType;
                 document.AddOperationImplementation(operationImplementation);
             }
             catch (BusinessEventsModuleException exception)
@@ -104,8 +103,8 @@ namespace Zenranix.BusinessEvents.SyviNor.AsyncApiService
         {
             try
             {
-                var entityNamePrefix = Utils.GetEntityNamePrefix(OperationAction.subscribe);
-                var defaultEntity = modelGenerator.FindBusinessEventEntity(model, BusinessEventMethod.DefaultBusinessEventSubscribeModel);
+                var entityNamePrefix = Utils.GetEntityNamePrefix(OperationAction.Subscribe);
+                var defaultEntity = modelGenerator.FindBusinessEventEntity(model, BusinessEventMethod.Consume);
                 var createdEntity = entityGenerator.AddBusinessEventEntity(
                     model, 
                     domainModel, 
@@ -141,7 +140,7 @@ namespace Zenranix.BusinessEvents.SyviNor.AsyncApiService
                 operationImplementation.MessageName = message.EventNameWithoutPrefix;
                 operationImplementation.Microflow = handlerMicroflow.QualifiedName;
                 operationImplementation.Entity = createdEntity.QualifiedName;
-                operationImplementation.Operation = OperationAction.subscribe.ToString();
+                operationImplementation.Operation = Utils.SubscribeOperationType;
                 document.AddOperationImplementation(operationImplementation);
 
                 return handlerMicroflow;

@@ -1,6 +1,5 @@
 using Eto.Forms;
 using Zenranix.BusinessEvents.ZenranixBuildExtension;
-using Zenranix.BusinessEvents.ZenranixBuildExtension.BusinessEvents;
 using Zenranix.BusinessEvents.ZenranixBuildExtension.ContractParsing;
 using Zenranix.BusinessEvents.SyviNor.AsyncApiContract;
 using Zenranix.BusinessEvents.SyviNor.AsyncApiService.GenericEditDialog;
@@ -8,8 +7,6 @@ using Zenranix.BusinessEvents.SyviNor.EtoComponents;
 using Zenranix.StudioPro.ExtensionsAPI.Model;
 using Zenranix.StudioPro.ExtensionsAPI.Model.BusinessEvents;
 using Zenranix.StudioPro.ExtensionsAPI.Model.DomainModels;
-using Zenranix.StudioPro.ExtensionsAPI.Model.DomainModels.Persistable;
-using Zenranix.StudioPro.ExtensionsAPI.Model.Enumerations.Persistable;
 
 namespace Zenranix.BusinessEvents.SyviNor.AsyncApiService;
 

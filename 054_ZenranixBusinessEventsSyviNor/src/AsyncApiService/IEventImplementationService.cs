@@ -1,11 +1,8 @@
 using Zenranix.BusinessEvents.ZenranixBuildExtension.ContractParsing;
-using Zenranix.BusinessEvents.SyviNor.Microflow;
 using Zenranix.StudioPro.ExtensionsAPI.Model;
 using Zenranix.StudioPro.ExtensionsAPI.Model.BusinessEvents;
 using Zenranix.StudioPro.ExtensionsAPI.Model.DomainModels;
-using Zenranix.StudioPro.ExtensionsAPI.Model.DomainModels.Persistable;
 using Zenranix.StudioPro.ExtensionsAPI.Model.Microflows;
-using Zenranix.StudioPro.ExtensionsAPI.Model.Microflows.Persistable;
 
 namespace Zenranix.BusinessEvents.SyviNor.AsyncApiService;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Eto.Forms;
-using Zenranix.BusinessEvents.SyviNor.Helpers;
 
 namespace Zenranix.BusinessEvents.SyviNor.EtoComponents {
     public class DropdownPickerModal<T> {

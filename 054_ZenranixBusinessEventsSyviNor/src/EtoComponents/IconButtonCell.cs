@@ -29,12 +29,14 @@ namespace Zenranix.BusinessEvents.SyviNor.EtoComponents
         }
 
         private Control CreateIconButton() {
-            return new Button {
+            var button = new Button {
                 Text = string.Empty,
                 Style = "IconButtonCellStyle",
                 Command = new RelayCommand<TObj>(item => GetClickAction(item).Invoke())
-            }.BindDataContext(b => b.CommandParameter, o => (object)o)
-                .BindDataContext(b => b.Image, o => GetImage(o));
+            };
+            button.BindDataContext(b => b.CommandParameter, (TObj o) => (object)o);
+            button.BindDataContext(b => b.Image, (TObj o) => GetImage(o));
+            return button;
         }
 
         private Control CreatePlaceholder() {

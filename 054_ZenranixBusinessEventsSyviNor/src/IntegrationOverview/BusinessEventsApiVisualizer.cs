@@ -8,7 +8,6 @@ using Zenranix.StudioPro.ExtensionsAPI.UI.IntegrationOverview.ViewSpec;
 using System.Net.Http;
 using Zenranix.StudioPro.ExtensionsAPI.UI.IntegrationOverview.SearchResults;
 using Zenranix.StudioPro.ExtensionsAPI.UI.Services;
-using Zenranix.StudioPro.ExtensionsAPI.UI.IntegrationOverview.InputParameters;
 using Zenranix.StudioPro.ExtensionsAPI.Drawing;
 using Zenranix.BusinessEvents.SyviNor;
 using System.Text.Json;
@@ -17,10 +16,8 @@ using Zenranix.StudioPro.ExtensionsAPI.Model.BusinessEvents;
 using Zenranix.BusinessEvents.ZenranixBuildExtension.ContractParsing;
 using Zenranix.BusinessEvents.SyviNor.AsyncApiContract;
 using Zenranix.StudioPro.ExtensionsAPI.Model.DomainModels;
-using Zenranix.StudioPro.ExtensionsAPI.Services.Messages;
 using Zenranix.StudioPro.ExtensionsAPI.Model.Projects;
 using YamlDotNet.Core.Tokens;
-using Zenranix.StudioPro.ExtensionsAPI.UI.Theme;
 using Zenranix.StudioPro.ExtensionsAPI.Model;
 using Zenranix.BusinessEvents.ZenranixBuildExtension;
 using IApi = Zenranix.StudioPro.ExtensionsAPI.UI.IntegrationOverview.ViewSpec.IApi;
@@ -105,7 +102,7 @@ namespace Zenranix.BusinessEvents.SyviNor.IntegrationOverview
             return new EventsCache(CurrentApp, _modelGenerator);
         }
 
-        public override (IEnumerable<IApi> usedInApp, IDictionary<string, StudioProImage> imagePaths) UsedInApp()
+        public override (IEnumerable<IApi> Apis, IDictionary<string, StudioProImage> Images) UsedInApp()
         {
             if (CurrentApp is null)
             {

@@ -1,5 +1,6 @@
 using Zenranix.StudioPro.ExtensionsAPI.UI.IntegrationOverview.SearchResults;
 using Zenranix.StudioPro.ExtensionsAPI.UI.IntegrationOverview.ViewSpec;
+using IApi = Zenranix.StudioPro.ExtensionsAPI.UI.IntegrationOverview.SearchResults.IApi;
 using Zenranix.StudioPro.ExtensionsAPI.Model.BusinessEvents;
 using System.Text.Json.Serialization;
 using System.Text.Json;

@@ -1,10 +1,10 @@
-using Zenranix.BusinessEvents.ZenranixBuildExtension.BusinessEvents;
 using Zenranix.BusinessEvents.ZenranixBuildExtension.ContractParsing;
 using Zenranix.StudioPro.ExtensionsAPI.Model;
 using Zenranix.StudioPro.ExtensionsAPI.Model.BusinessEvents;
 using Zenranix.StudioPro.ExtensionsAPI.UI.IntegrationOverview;
 using Zenranix.StudioPro.ExtensionsAPI.UI.IntegrationOverview.SearchResults;
 using Zenranix.StudioPro.ExtensionsAPI.UI.IntegrationOverview.ViewSpec;
+using IApi = Zenranix.StudioPro.ExtensionsAPI.UI.IntegrationOverview.SearchResults.IApi;
 
 namespace Zenranix.BusinessEvents.SyviNor.IntegrationOverview;
 

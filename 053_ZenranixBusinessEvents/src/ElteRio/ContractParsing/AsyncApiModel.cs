@@ -2,7 +2,7 @@ using YamlDotNet.Core;
 using YamlDotNet.Serialization;
 using JsonPropertyName = Newtonsoft.Json.JsonPropertyAttribute;
 
-namespace Zenranix.BusinessEvents.ElteRio.ContractParsing
+namespace Zenranix.BusinessEvents.ZenranixBuildExtension.ContractParsing
 {
     /// <summary>
     /// Serializable model of an AsyncAPI document, used for both YAML and JSON.

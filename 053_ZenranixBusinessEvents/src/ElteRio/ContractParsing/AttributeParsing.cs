@@ -1,7 +1,7 @@
-using Zenranix.BusinessEvents.ElteRio.ContractParsing.AttributeTypeModels;
+using Zenranix.BusinessEvents.ZenranixBuildExtension.ContractParsing.AttributeTypeModels;
 using Zenranix.StudioPro.ExtensionsAPI.Model.DomainModels;
 
-namespace Zenranix.BusinessEvents.ElteRio.ContractParsing
+namespace Zenranix.BusinessEvents.ZenranixBuildExtension.ContractParsing
 {
     public static class AttributeParsing
     {

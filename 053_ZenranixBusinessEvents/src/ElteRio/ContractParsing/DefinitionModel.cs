@@ -1,6 +1,6 @@
 using Zenranix.StudioPro.ExtensionsAPI.Model.BusinessEvents;
 
-namespace Zenranix.BusinessEvents.ElteRio.ContractParsing
+namespace Zenranix.BusinessEvents.ZenranixBuildExtension.ContractParsing
 {
     /// <summary>
     /// Common view of a service's contract, filled either from an owned definition or from an

@@ -1,11 +1,11 @@
-using Zenranix.BusinessEvents.ElteRio.ContractParsing;
-using Zenranix.BusinessEvents.ElteRio.OperationAbstraction;
+using Zenranix.BusinessEvents.ZenranixBuildExtension.ContractParsing;
+using Zenranix.BusinessEvents.ZenranixBuildExtension.OperationAbstraction;
 using Zenranix.BusinessEvents.SyviNor.AsyncApiContract;
 using Zenranix.StudioPro.ExtensionsAPI.Model.BusinessEvents;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
-namespace Zenranix.BusinessEvents.ElteRio.DependenciesJson
+namespace Zenranix.BusinessEvents.ZenranixBuildExtension.DependenciesJson
 {
     /// <summary>
     /// Reads the app's deployment dependency manifest, appends one entry per owned or used event

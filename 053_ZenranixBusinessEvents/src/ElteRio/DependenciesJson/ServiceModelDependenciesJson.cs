@@ -1,4 +1,4 @@
-namespace Zenranix.BusinessEvents.ElteRio.DependenciesJson
+namespace Zenranix.BusinessEvents.ZenranixBuildExtension.DependenciesJson
 {
     /// <summary>
     /// Member names are lower-case because they become the manifest's JSON keys unchanged.

@@ -7,9 +7,9 @@ using Zenranix.StudioPro.ExtensionsAPI.Model.BusinessEvents;
 using Zenranix.StudioPro.ExtensionsAPI.Model.DomainModels;
 using Zenranix.StudioPro.ExtensionsAPI.Model.Microflows;
 using Zenranix.StudioPro.ExtensionsAPI.Model.Projects;
-using Zenranix.BusinessEvents.ElteRio.ContractParsing;
+using Zenranix.BusinessEvents.ZenranixBuildExtension.ContractParsing;
 
-namespace Zenranix.BusinessEvents.ElteRio.OperationAbstraction
+namespace Zenranix.BusinessEvents.ZenranixBuildExtension.OperationAbstraction
 {
     /// <summary>
     /// Copies the operation's fields at construction while keeping the source service operation for

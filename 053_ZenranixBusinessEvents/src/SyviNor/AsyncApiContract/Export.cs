@@ -1,6 +1,6 @@
 using System.Text.RegularExpressions;
-using Zenranix.BusinessEvents.ElteRio;
-using Zenranix.BusinessEvents.ElteRio.ContractParsing;
+using Zenranix.BusinessEvents.ZenranixBuildExtension;
+using Zenranix.BusinessEvents.ZenranixBuildExtension.ContractParsing;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;
 using YamlDotNet.Serialization;
@@ -46,7 +46,7 @@ namespace Zenranix.BusinessEvents.SyviNor.AsyncApiContract
         /// </summary>
         private string GetMajorVersionNumber(string version)
         {
-            var versionParts = version.Split(".");
+            var versionParts = version.Split('.');
 
             if (versionParts.Any(versionPiece => !int.TryParse(versionPiece, out _)))
             {

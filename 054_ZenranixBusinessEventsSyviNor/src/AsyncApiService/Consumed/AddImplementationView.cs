@@ -66,7 +66,7 @@ namespace Zenranix.BusinessEvents.SyviNor.AsyncApiService.Consumed
             entityNameField = new TextBox {Text = GetUniqueEntityName()};
             microflowNameField = new TextBox {Text = GetUniqueDocumentName()};
 
-            if (operationAction == OperationAction.publish)
+            if (operationAction == OperationAction.Publish)
             {
                 DialogBuilder.ShowOkCancelDialog(owner, "Add Publish Implementation",
                     new Control[]
@@ -90,7 +90,7 @@ namespace Zenranix.BusinessEvents.SyviNor.AsyncApiService.Consumed
                     });
             }
 
-            if (operationAction == OperationAction.subscribe)
+            if (operationAction == OperationAction.Subscribe)
             {
                 DialogBuilder.ShowOkCancelDialog(owner, "Add Subscribe Implementation",
                     new Control[]
@@ -144,7 +144,7 @@ namespace Zenranix.BusinessEvents.SyviNor.AsyncApiService.Consumed
 
             EventDefinitionModel ResolveSelectedEvent()
             {
-                return (EventDefinitionModel)eventSelectorDropDown.SelectedValue.Tag;
+                return (EventDefinitionModel)((ListItem)eventSelectorDropDown.SelectedValue).Tag;
             }
 
         }

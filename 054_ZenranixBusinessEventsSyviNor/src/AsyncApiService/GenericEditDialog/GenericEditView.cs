@@ -174,7 +174,7 @@ namespace Zenranix.BusinessEvents.SyviNor.AsyncApiService.GenericEditDialog
             // throws, Commit is skipped and disposing the transaction leaves nothing committed.
             using (var transaction = model.StartTransaction(transactionName))
             {
-                foreach (var (property, control) in controls)
+                foreach (var (property, control) in controls.Select(i => (i.Key, i.Value)))
                 {
                     property.SetValue(ResolveValueForControl(control));
                 }

@@ -53,8 +53,8 @@ internal class AttributeDefinitionController
         // Case-insensitive and skips the attribute itself, so renaming "Price" to "price" on the
         // same attribute is not a duplicate.
         var isDuplicateAttribute = message.GetAttributes().Any(i => i != attribute && string.Equals(i.AttributeName, potentialNewAttributeName, StringComparison.CurrentCultureIgnoreCase));
-        var messageEntity = modelGenerator.FindBusinessEventEntity(model, ZenranixBuildExtension.ModelGenerator.BusinessEventMethod.Message);
-        var eventEntity = modelGenerator.FindBusinessEventEntity(model, ZenranixBuildExtension.ModelGenerator.BusinessEventMethod.Event);
+        var messageEntity = modelGenerator.FindBusinessEventEntity(model, ZenranixBuildExtension.ModelGenerator.BusinessEventMethod.Publish);
+        var eventEntity = modelGenerator.FindBusinessEventEntity(model, ZenranixBuildExtension.ModelGenerator.BusinessEventMethod.Consume);
 
         // Unlike the duplicate check this comparison is case-sensitive, so only an exact match
         // with an entity attribute counts as reserved.

@@ -8,7 +8,6 @@ using Zenranix.StudioPro.ExtensionsAPI.Model.BusinessEvents;
 using Zenranix.StudioPro.ExtensionsAPI.Services;
 using Zenranix.StudioPro.ExtensionsAPI.UI.Services;
 using SyviNor.EtoComponents;
-using SyviNor.StudioPro.BusinessEventService;
 
 /// <summary>
 /// Edit flavour of the event definition dialog: the model transaction opens as soon as the

@@ -1,3 +1,4 @@
+using Eto.Drawing;
 using Eto.Forms;
 using Zenranix.BusinessEvents.SyviNor.EtoComponents;
 using Zenranix.StudioPro.ExtensionsAPI.Model;

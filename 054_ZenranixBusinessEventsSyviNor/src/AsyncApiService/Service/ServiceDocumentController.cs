@@ -14,7 +14,6 @@ using Zenranix.StudioPro.ExtensionsAPI.UI.Services;
 using Zenranix.BusinessEvents.ZenranixBuildExtension;
 using Zenranix.BusinessEvents.ZenranixBuildExtension.ContractParsing;
 using Zenranix.BusinessEvents.ZenranixBuildExtension.OperationAbstraction;
-using SyviNor.StudioPro.BusinessEventService;
 
 /// <summary>
 /// Shared logic for a business event service document: which publish and subscribe operations

@@ -96,7 +96,7 @@ namespace Zenranix.BusinessEvents.SyviNor.AsyncApiService.Service
             throw new InvalidOperationException("unsupported document type");
         }
 
-        public override DocumentTabViewModel EditDocument(IBusinessEventService document)
+        public override DocumentTabViewModelBase EditDocument(IBusinessEventService document)
         {
             DocumentTabViewModel tabModel = new DocumentTabViewModel();
             ServiceDocumentController controller;

@@ -6,7 +6,7 @@ using Eto.Forms;
 using Zenranix.BusinessEvents.ZenranixBuildExtension;
 using Zenranix.BusinessEvents.ZenranixBuildExtension.ContractParsing;
 using Zenranix.BusinessEvents.SyviNor.AsyncApiContract;
-using Zenranix.BusinessEvents.SyviNor.AsyncApiContract.Reader;
+using static Zenranix.BusinessEvents.SyviNor.AsyncApiContract.Reader;
 using Zenranix.BusinessEvents.SyviNor.AsyncApiService.GenericEditDialog;
 using Zenranix.BusinessEvents.SyviNor.AsyncApiService.Consumed;
 using Zenranix.BusinessEvents.SyviNor.AsyncApiService.Service.Controllers;
@@ -18,7 +18,6 @@ using Zenranix.StudioPro.ExtensionsAPI.UI.Services;
 using IZenranixIProject= Zenranix.StudioPro.ExtensionsAPI.Model.Projects.IProject;
 using IZenranixIModel= Zenranix.StudioPro.ExtensionsAPI.Model.IModel;
 using OperationAction= Zenranix.BusinessEvents.ZenranixBuildExtension.OperationAbstraction.OperationAction;
-using Zenranix.BusinessEvents.SyviNor.EtoComponents.ErrorDialog;
 
 namespace Zenranix.BusinessEvents.SyviNor.AsyncApiService.Service
 {
@@ -887,7 +886,7 @@ namespace Zenranix.BusinessEvents.SyviNor.AsyncApiService.Service
                                     analyticsService, messageBoxService, modelGenerator, themeService); } : null,
                     composerEdit ? controller.DeleteOperationImplementation : null
                 ),
-                buttonLabel: "Publish", themeService );
+                title: "Publish", themeService );
             
             SubscribeEventGrid = new CrudGrid<IServiceOperation>(
                 new CrudGridOperations<IServiceOperation>(
@@ -897,7 +896,7 @@ namespace Zenranix.BusinessEvents.SyviNor.AsyncApiService.Service
                                 analyticsService, messageBoxService, modelGenerator, themeService); } : null,
                 composerEdit ? controller.DeleteOperationImplementation : null
             ),
-                buttonLabel: "Subscribe", themeService);
+                title: "Subscribe", themeService);
 
         var body = new StackLayout
             {
