@@ -5,7 +5,7 @@ using System.Linq;
 using Zenranix.DataImporter.Extension.Configurations;
 using Zenranix.DataImporter.Implementations.DTO;
 using Zenranix.DataImporter.Implementations.Documents;
-using Zenranix.DataImporter.Implementations.Services.StudioProServices;
+using static Zenranix.DataImporter.Implementations.Services.StudioProServices;
 using Zenranix.DataImporter.Implementations.Utils;
 using Zenranix.DataImporter.ZenranixBuildExtension.Exceptions;
 using Zenranix.StudioPro.ExtensionsAPI.Model;
@@ -134,7 +134,7 @@ namespace Zenranix.DataImporter.ZenranixBuildExtension
             // FileVariableName must hold at least one "-", e.g. "MyFile-MyModule.Document" gives
             // Name "MyFile" and EntityType "MyModule.Document"; with no "-" the index 1 access
             // throws IndexOutOfRangeException.
-            string[] splittedFile = importExcelDataAction.FileVariableName.Split("-");
+            string[] splittedFile = importExcelDataAction.FileVariableName.Split('-');
             FileDocumentDto documentDto = new()
             {
                 Name = splittedFile[0],

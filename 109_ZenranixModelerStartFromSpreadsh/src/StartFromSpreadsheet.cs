@@ -55,8 +55,8 @@ namespace Zenranix.Modeler.StartFromSpreadsheet
             yield return new NewAppStartingPointViewModel(
                 name: "Start from spreadsheet",
                 description: description,
-                detailedDescription: detailedDescription,
-                key: "start-from-spreadsheet",
+                subtitle: detailedDescription,
+                identifier: "start-from-spreadsheet",
                 thumbnail: thumbnail,
                 screenshot: screenshot,
                 afterAppCreated: AfterAppCreated);
@@ -160,7 +160,7 @@ namespace Zenranix.Modeler.StartFromSpreadsheet
                         throw new InvalidDataException("Could not read file. Expected string value for 'type' field of attribute {0} of {1}.".LocalizeWith(attribute.Name,entity.Name));
                     }
 
-                    IAttributeType attrType;
+                    Model.IAttributeType attrType;
 
                     // nameof yields "Enumeration", so the type string must match that casing
                     // exactly. Other names go into SimpleType unchecked.

@@ -219,8 +219,8 @@ public class StartFromSpreadsheetRequestHandler : WebServerExtension
 
         messageBoxService.ShowInformation(
             successText,
-            button: Localizations.I18n("Learn more about this feature"),
-            link: new Uri("https://docs.zenranix.com/refguide/app-from-spreadsheet/")
+            linkText: Localizations.I18n("Learn more about this feature"),
+            linkUri: new Uri("https://docs.zenranix.com/refguide/app-from-spreadsheet/")
         );
 
         // Reset so a later import in this session does not report overview pages it did not

@@ -1,5 +1,5 @@
 using System;
-using Zenranix.DataImporter.Implementations.Services.StudioProServices;
+using static Zenranix.DataImporter.Implementations.Services.StudioProServices;
 
 namespace Zenranix.DataImporter.ZenranixBuildExtension.Exceptions
 {

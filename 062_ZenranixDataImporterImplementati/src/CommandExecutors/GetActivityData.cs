@@ -3,7 +3,7 @@ using Zenranix.DataImporter.Implementations.CustomActivity.Import;
 using Zenranix.DataImporter.Implementations.Documents;
 using Zenranix.DataImporter.Implementations.Exceptions;
 using Zenranix.DataImporter.Implementations.PostMessageProcessor;
-using Zenranix.DataImporter.Implementations.Services.StudioProServices;
+using static Zenranix.DataImporter.Implementations.Services.StudioProServices;
 using Zenranix.DataImporter.Implementations.Utils;
 using Zenranix.StudioPro.ExtensionsAPI.Model.ExcelDataImporter;
 

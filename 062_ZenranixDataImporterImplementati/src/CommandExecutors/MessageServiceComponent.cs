@@ -2,7 +2,7 @@ using Zenranix.DataImporter.Implementations.Constants;
 using Zenranix.DataImporter.Implementations.DTO;
 using Zenranix.DataImporter.Implementations.Exceptions;
 using Zenranix.DataImporter.Implementations.PostMessageProcessor;
-using Zenranix.DataImporter.Implementations.Services.UI.StudioProUiServices;
+using static Zenranix.DataImporter.Implementations.Services.UI.StudioProUiServices;
 using Zenranix.DataImporter.Implementations.Utils;
 
 namespace Zenranix.DataImporter.Implementations.CommandExecutors

@@ -10,7 +10,7 @@ namespace Zenranix.DataImporter.Implementations.CommandExecutors
     /// Opens a link from the web page in the system default browser. Only the async path is
     /// supported.
     /// </summary>
-    internal class OpenUrl : ICommandExecutor
+    internal class OpenUrl : IAsyncCommandExecutor
     {
         private readonly string jsonString;
         private OpenUrl() { }

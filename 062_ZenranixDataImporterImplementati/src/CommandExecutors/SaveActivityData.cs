@@ -3,11 +3,12 @@ using Zenranix.DataImporter.Implementations.CustomActivity.Import;
 using Zenranix.DataImporter.Implementations.DTO;
 using Zenranix.DataImporter.Implementations.Exceptions;
 using Zenranix.DataImporter.Implementations.PostMessageProcessor;
-using Zenranix.DataImporter.Implementations.Services.StudioProServices;
-using Zenranix.DataImporter.Implementations.Services.UI.StudioProUiServices;
+using static Zenranix.DataImporter.Implementations.Services.StudioProServices;
+using static Zenranix.DataImporter.Implementations.Services.UI.StudioProUiServices;
 using Zenranix.DataImporter.Implementations.Constants;
 using Zenranix.DataImporter.Implementations.Utils;
 using Zenranix.StudioPro.ExtensionsAPI.Model.ExcelDataImporter;
+using Zenranix.StudioPro.ExtensionsAPI.Model;
 using Zenranix.StudioPro.ExtensionsAPI.Model.Microflows;
 
 namespace Zenranix.DataImporter.Implementations.CommandExecutors

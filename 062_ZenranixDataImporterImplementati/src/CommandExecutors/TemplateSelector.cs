@@ -16,7 +16,7 @@ namespace Zenranix.DataImporter.Implementations.CommandExecutors
     /// <summary>
     /// Opens Studio Pro's document selector for templates; only the asynchronous path is supported.
     /// </summary>
-    internal class TemplateSelector : ICommandExecutor
+    internal class TemplateSelector : IAsyncCommandExecutor
     {
         private readonly string jsonString;
 

@@ -2,7 +2,7 @@ using System;
 using Zenranix.DataImporter.Implementations.Constants;
 using Zenranix.DataImporter.Implementations.Exceptions;
 using Zenranix.DataImporter.Implementations.PostMessageProcessor;
-using Zenranix.DataImporter.Implementations.Services.StudioProServices;
+using static Zenranix.DataImporter.Implementations.Services.StudioProServices;
 using Zenranix.DataImporter.Implementations.Services.UI;
 using Zenranix.StudioPro.ExtensionsAPI.Model.ExcelDataImporter;
 

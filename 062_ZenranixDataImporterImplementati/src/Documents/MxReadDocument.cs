@@ -1,7 +1,7 @@
 using Zenranix.DataImporter.Implementations.DTO;
 using Zenranix.DataImporter.Implementations.Enums;
 using Zenranix.DataImporter.Implementations.Model;
-using Zenranix.DataImporter.Implementations.Services.StudioProServices;
+using Zenranix.DataImporter.Implementations.Services;
 using Zenranix.DataImporter.Implementations.Utils;
 using Zenranix.StudioPro.ExtensionsAPI.Model;
 using Zenranix.StudioPro.ExtensionsAPI.Model.ExcelDataImporter;

@@ -1,5 +1,5 @@
 using Zenranix.DataImporter.Implementations.DTO;
-using Zenranix.DataImporter.Implementations.Services.StudioProServices;
+using Zenranix.DataImporter.Implementations.Services;
 using Zenranix.DataImporter.Implementations.Utils;
 using Zenranix.StudioPro.ExtensionsAPI.Model.ExcelDataImporter;
 

@@ -81,7 +81,7 @@ public class HttpUtils : IHttpUtils
                     // folder below.
                     response.EnsureSuccessStatusCode();
 
-                    await using var sourceFileStream = await response.Content.ReadAsStreamAsync();
+                    using var sourceFileStream = await response.Content.ReadAsStreamAsync();
                     await sourceFileStream.CopyToAsync(targetFileStream);
 
                     // Success is the only path that returns; every failure throws instead of

@@ -28,7 +28,7 @@ public class ModuleUtils : IModuleUtils
         var appStoreIdWriter = new StreamWriter(appStoreIdEntry.Open());
         // Declared after the archive, so the writer is disposed first and flushes the entry before
         // the archive writes itself out.
-        await using var _ = appStoreIdWriter;
+        using var _ = appStoreIdWriter;
         await appStoreIdWriter.WriteAsync(marketplaceId);
     }
 }

@@ -15,7 +15,7 @@ namespace Zenranix.DataImporter.Implementations.CustomActivity.Validations
         public override IEnumerable<ConsistencyError> Check(IImportExcelDataAction structure, IModel model)
         {
             // An action with no template or an unresolvable one yields no errors here.
-            var templateContent = structure.Template.Resolve()?.Contents;
+            var templateContent = structure.Template?.Resolve()?.Contents;
             switch (templateContent)
             {
                 case IExcelTemplateContents excelTemplateContents:

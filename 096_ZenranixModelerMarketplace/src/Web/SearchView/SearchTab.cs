@@ -3,7 +3,6 @@ using Zenranix.Modeler.Marketplace.Settings;
 using Zenranix.Modeler.Marketplace.Utils;
 using Zenranix.StudioPro.ExtensionsAPI;
 using Zenranix.StudioPro.ExtensionsAPI.Model;
-using Zenranix.StudioPro.ExtensionsAPI.Platform;
 using Zenranix.StudioPro.ExtensionsAPI.Services;
 using Zenranix.StudioPro.ExtensionsAPI.UI.DockablePane;
 using Zenranix.StudioPro.ExtensionsAPI.UI.Events;

@@ -3,6 +3,7 @@ using System.Linq;
 using Zenranix.DataImporter.Implementations.Constants;
 using Zenranix.DataImporter.Implementations.DTO;
 using Zenranix.DataImporter.Implementations.Exceptions;
+using Zenranix.DataImporter.Implementations.Model;
 using Zenranix.DataImporter.Implementations.Utils;
 using Zenranix.StudioPro.ExtensionsAPI.Model;
 using Zenranix.StudioPro.ExtensionsAPI.Model.DomainModels;
