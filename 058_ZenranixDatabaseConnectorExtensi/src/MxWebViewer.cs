@@ -138,7 +138,7 @@ public class MxWebViewer
         readDocument.ReadDatabaseDocumentNameAndQueryNameList(aDatabaseConfigurationDto);
         aDatabaseConfigurationDto.AdditionalConnectionProperties = readDocument.ReadAdditionalConnectionPropertiesFromDocument();
         // Enum.Parse throws if the document holds a database type name this enum does not define.
-        aDatabaseConfigurationDto.DatabaseType = Enum.Parse<DatabaseTypes>(DatabaseConnectionDocument.DatabaseType);
+        aDatabaseConfigurationDto.DatabaseType = (DatabaseTypes)Enum.Parse(typeof(DatabaseTypes), DatabaseConnectionDocument.DatabaseType);
         aDatabaseConfigurationDto.IsDarkTheme = IsDarkTheme;
         aDatabaseConfigurationDto.IsModuleOrJavaActionPresent = ModelUtils.IsModulePresent();
         if (DatabaseConnectionDocument.LastSelectedQuery != null)

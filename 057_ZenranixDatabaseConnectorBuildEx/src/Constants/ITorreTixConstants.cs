@@ -1,6 +1,6 @@
 namespace Zenranix.DatabaseConnector.BuildExtension.Constants
 {
-	public interface ITorreTixConstants
+	public static class ITorreTixConstants
 	{
 		public const string ACTIVITY_CAPTION = "Query external database";
 

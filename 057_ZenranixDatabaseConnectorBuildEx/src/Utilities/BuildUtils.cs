@@ -59,7 +59,7 @@ public static class BuildUtils
 
         if (query.StartsWith("call", StringComparison.OrdinalIgnoreCase))
         {
-            if (aDatabaseType.Equals(DatabaseTypes.SqlServer.ToString()))
+            if (aDatabaseType.Equals(DatabaseTypes.MSSQL.ToString()))
             {
                 // Only SQL Server call statements get wrapped in braces; other database types keep
                 // the bare call text.

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Zenranix.DatabaseConnector.Library.DTO;
 using Zenranix.DatabaseConnector.Library.Enums;
 using Zenranix.DatabaseConnector.Library.Utilities;
-using Zenranix.DatabaseConnector.Services.StudioProServices;
+using static Zenranix.DatabaseConnector.Services.StudioProServices;
 
 namespace Zenranix.DatabaseConnector.Extension.Analytics;
 

@@ -2,7 +2,7 @@ using Zenranix.DatabaseConnector.Extension.Documents;
 using Zenranix.DatabaseConnector.Extension.Utilities;
 using Zenranix.DatabaseConnector.Library.DTO;
 using Zenranix.DatabaseConnector.Library.Enums;
-using Zenranix.DatabaseConnector.Services.StudioProServices;
+using static Zenranix.DatabaseConnector.Services.StudioProServices;
 using Zenranix.StudioPro.ExtensionsAPI.Model.DatabaseConnector;
 
 namespace Zenranix.DatabaseConnector.Extension.Commands

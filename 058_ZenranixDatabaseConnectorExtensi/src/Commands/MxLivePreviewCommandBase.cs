@@ -5,7 +5,6 @@ using Zenranix.DatabaseConnector.Library.Enums;
 using Zenranix.DatabaseConnector.Library.Exceptions;
 using Zenranix.DatabaseConnector.LivePreview.Helper;
 using Zenranix.DatabaseConnector.Services.UI;
-using Zenranix.DatabaseConnector.Services.UI.DTO;
 using Zenranix.StudioPro.ExtensionsAPI.Model;
 using Zenranix.StudioPro.ExtensionsAPI.UI.Services;
 using System;

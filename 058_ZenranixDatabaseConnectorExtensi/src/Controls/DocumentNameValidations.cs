@@ -1,5 +1,5 @@
 using System.Text.RegularExpressions;
-using Zenranix.DatabaseConnector.Services.UI.StudioProUiServices;
+using static Zenranix.DatabaseConnector.Services.UI.StudioProUiServices;
 
 namespace Zenranix.DatabaseConnector.Extension.Controls
 {

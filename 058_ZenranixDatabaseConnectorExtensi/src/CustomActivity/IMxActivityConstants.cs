@@ -1,6 +1,6 @@
 namespace Zenranix.DatabaseConnector.Extension.CustomActivity;
 
-public interface IMxActivityConstants
+public static class IMxActivityConstants
 {
     public const string ACTIVITY_CAPTION = "Query external database";
     public const string ACTIVITY_TITLE = "Query External Database";

@@ -2,7 +2,7 @@ using Zenranix.DatabaseConnector.Extension.Configuration;
 using Zenranix.DatabaseConnector.Extension.Utilities;
 using Zenranix.DatabaseConnector.Library.DTO;
 using Zenranix.DatabaseConnector.Library.Enums;
-using Zenranix.DatabaseConnector.Services.StudioProServices;
+using static Zenranix.DatabaseConnector.Services.StudioProServices;
 using Zenranix.DatabaseConnector.Services.UI;
 using Zenranix.StudioPro.ExtensionsAPI.Model;
 using Zenranix.StudioPro.ExtensionsAPI.Model.Constants;

@@ -80,7 +80,7 @@ namespace Zenranix.DatabaseConnector.Extension.Utilities
             var isPasswordRequired = true;
             switch (aDatabaseConfigurationDTO.DatabaseType)
             {
-                case Enums.DatabaseTypes.PostgreSQL:
+                case Library.Enums.DatabaseTypes.PostgreSQL:
                 {
                     // The AuthenticationMethod property may be missing or null. The
                     // null-conditional makes either case fall through to plain M017.
@@ -98,7 +98,7 @@ namespace Zenranix.DatabaseConnector.Extension.Utilities
 
                     break;
                 }
-                case Enums.DatabaseTypes.Snowflake:
+                case Library.Enums.DatabaseTypes.Snowflake:
                 {
                     if (ConnectionStringParameters.IsKeyPairAuthentication(aDatabaseConfigurationDTO
                             .AdditionalConnectionProperties))

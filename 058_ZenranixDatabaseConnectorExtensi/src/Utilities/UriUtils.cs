@@ -1,5 +1,5 @@
 using Zenranix.DatabaseConnector.Services;
-using Zenranix.DatabaseConnector.Services.StudioProServices;
+using static Zenranix.DatabaseConnector.Services.StudioProServices;
 
 namespace Zenranix.DatabaseConnector.Extension.Utilities
 {

@@ -52,10 +52,10 @@ internal class MxWebServerExtension : WebServerExtension
         var root = Path.GetFullPath(string.IsNullOrEmpty(WebRootDirPath) ? "." : WebRootDirPath);
         // The trailing separator stops a sibling folder such as "web2" from passing as inside
         // "web".
-        var rootWithSeparator = Path.EndsInDirectorySeparator(root) ? root : root + Path.DirectorySeparatorChar;
+        var rootWithSeparator = root.EndsWith(Path.DirectorySeparatorChar.ToString()) || root.EndsWith(Path.AltDirectorySeparatorChar.ToString()) ? root : root + Path.DirectorySeparatorChar;
         var fullPath = Path.GetFullPath(aPath);
         // Case is ignored only on Windows, where file names are case-insensitive.
         return fullPath.StartsWith(rootWithSeparator,
-            OperatingSystem.IsWindows() ? StringComparison.OrdinalIgnoreCase : StringComparison.Ordinal);
+            Environment.OSVersion.Platform == PlatformID.Win32NT ? StringComparison.OrdinalIgnoreCase : StringComparison.Ordinal);
     }
 }

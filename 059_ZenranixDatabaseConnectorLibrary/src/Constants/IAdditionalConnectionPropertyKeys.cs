@@ -4,7 +4,7 @@ namespace Zenranix.DatabaseConnector.Library.Constants
     /// Keys for the additional connection properties dictionary; BuildSnowflakeConnectionString
     /// indexes it with WAREHOUSE and USER_ROLE directly.
     /// </summary>
-    public interface IAdditionalConnectionPropertyKeys
+    public static class IAdditionalConnectionPropertyKeys
     {
         public const string BYOD_CLASS_NAMESPACE = "ByodQueryBasedNamespace";
         public const string DATABASE_PRODUCT_NAME = "DatabaseProductName";

@@ -3,7 +3,7 @@ namespace Zenranix.DatabaseConnector.Library.Constants
     /// <summary>
     /// Placeholder names used inside translation message data.
     /// </summary>
-    public interface IMessageKeys
+    public static class IMessageKeys
     {
         public const string JDBC_STRING = "jdbcString";
         public const string USERNAME = "userName";

@@ -3,9 +3,9 @@ namespace Zenranix.DatabaseConnector.Library.Constants
     using System.IO;
 
     /// <summary>
-    /// Constants live on an interface so they can be read as IMxConstants.NAME without an instance.
+    /// Constants live on a static class so they can be read as IMxConstants.NAME without an instance.
     /// </summary>
-    public interface IMxConstants
+    public static class IMxConstants
     {
         /// <summary>
         /// BuildJDBCConnectionString compares CurrentSelection against this value and

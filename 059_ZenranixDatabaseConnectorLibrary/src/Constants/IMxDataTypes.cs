@@ -3,7 +3,7 @@ namespace Zenranix.DatabaseConnector.Library.Constants
     /// <summary>
     /// Attribute type names as text.
     /// </summary>
-    public interface IMxDataTypes
+    public static class IMxDataTypes
     {
         public const string INTEGER = "INTEGER";
         public const string LONG = "LONG";

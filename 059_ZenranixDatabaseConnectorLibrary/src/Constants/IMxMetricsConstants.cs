@@ -4,7 +4,7 @@ namespace Zenranix.DatabaseConnector.Library.Constants
     /// Event and property names for usage metrics; some event names are lower case and some are
     /// upper case.
     /// </summary>
-    public interface IMxMetricsConstants
+    public static class IMxMetricsConstants
     {
         public const string DBC_OPENED = "DBC_OPENED";
         public const string DBC_CLOSED = "DBC_CLOSED";

@@ -3,7 +3,7 @@ namespace Zenranix.DatabaseConnector.Library.Constants
     /// <summary>
     /// Version and resource names for the published REST service.
     /// </summary>
-    public interface IMxRestConstants
+    public static class IMxRestConstants
     {
         public const string VERSION = "v1";
         public const string PUBLISHED_REST_NAME = "DbService";

@@ -8,6 +8,11 @@ namespace Zenranix.DatabaseConnector.Library.Enums
     {
         ValueAsString,
         ValueAsSharedConstant,
-        ValueAsPrivateConstant
+        ValueAsPrivateConstant,
+        None,
+
+        // Names the save and update code uses.
+        Literal = ValueAsString,
+        Secret = ValueAsPrivateConstant
     }
 }

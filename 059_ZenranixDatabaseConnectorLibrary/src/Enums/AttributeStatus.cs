@@ -9,6 +9,18 @@ namespace Zenranix.DatabaseConnector.Library.Enums
         NoChange,
         Added,
         Missing,
-        UpdateType
+        UpdateType,
+        Matched,
+
+        // Names the entity mapping code uses for the same states.
+        Normal = NoChange,
+        Unchanged = NoChange,
+        Green = Added,
+        New = Added,
+        Red = Missing,
+        Removed = Missing,
+        Deleted = Missing,
+        DatatypeChanged = UpdateType,
+        Changed = UpdateType
     }
 }

@@ -8,6 +8,11 @@ namespace Zenranix.DatabaseConnector.Library.Enums
         UNKNOWN = 0,
         IN = 1,
         OUT = 2,
-        INOUT = 3
+        INOUT = 3,
+        RetVal = 4,
+
+        In = IN,
+        Out = OUT,
+        Inout = INOUT
     }
 }

@@ -7,6 +7,9 @@ namespace Zenranix.DatabaseConnector.Library.Enums
     {
         Unchanged,
         Created,
-        Modified
+        Modified,
+
+        NotFound = Unchanged,
+        Updated = Modified
     }
 }

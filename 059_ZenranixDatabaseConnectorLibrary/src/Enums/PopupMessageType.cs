@@ -9,6 +9,9 @@ namespace Zenranix.DatabaseConnector.Library.Enums
         Information,
         Warning,
         Error,
-        Question
+        Question,
+
+        INFORMATION = Information,
+        Confirmation = Question
     }
 }

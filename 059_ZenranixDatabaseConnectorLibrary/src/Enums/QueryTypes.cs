@@ -8,6 +8,15 @@ namespace Zenranix.DatabaseConnector.Library.Enums
         UNKNOWN,
         SELECT,
         NONSELECT,
-        CALLABLE
+        CALLABLE,
+        SELECTROWSCOUNT,
+
+        // Names the live preview, the build step and the document code use for the same kinds.
+        Inferred = UNKNOWN,
+        Query = SELECT,
+        Statement = NONSELECT,
+        Callable = CALLABLE,
+        StoredProcedure = CALLABLE,
+        CUSTOM_QUERY = CALLABLE
     }
 }

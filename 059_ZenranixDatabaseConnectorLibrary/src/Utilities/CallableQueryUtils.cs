@@ -34,7 +34,7 @@ namespace Zenranix.DatabaseConnector.Library.Utilities
             // Only leading and trailing semicolons are trimmed, so "exec proc;" gives "proc" while
             // any arguments stay in later parts.
             aQuery = aQuery.Trim(';');
-            var parts = aQuery.Split(" ", StringSplitOptions.RemoveEmptyEntries);
+            var parts = aQuery.Split(new[] { " " }, StringSplitOptions.RemoveEmptyEntries);
             if (parts.Length > 1)
             {
                 return parts[1];

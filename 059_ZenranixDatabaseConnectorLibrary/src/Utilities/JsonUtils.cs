@@ -29,7 +29,7 @@ namespace Zenranix.DatabaseConnector.Library.Utilities
             return aJsonMessage == null ? default(T) : JsonConvert.DeserializeObject<T>(aJsonMessage);
         }
 
-        public static string GetJson(object aObject) {
+        public static string GetJson(this object aObject) {
             // A null object gives null instead of the string "null".
             return aObject == null ? null : JsonConvert.SerializeObject(aObject);
         }

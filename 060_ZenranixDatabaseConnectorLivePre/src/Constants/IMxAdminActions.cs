@@ -4,7 +4,7 @@ namespace Zenranix.DatabaseConnector.LivePreview.Constants;
 /// Names here must match the strings hard-coded in the consumers; changing one without the other
 /// breaks the call.
 /// </summary>
-public interface IMxAdminActions
+public static class IMxAdminActions
 {
     // Common input params name for all admin actions.
     public const string PREFIX = "preview_";

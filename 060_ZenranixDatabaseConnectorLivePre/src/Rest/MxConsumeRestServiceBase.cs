@@ -24,7 +24,7 @@ public abstract class MxConsumeRestServiceBase : IDisposable
     public string Execute()
     {
         var httpRequest = GetHttpRequest();
-        var httpResponse = _httpClient.Send(httpRequest);
+        var httpResponse = _httpClient.SendAsync(httpRequest).GetAwaiter().GetResult();
         ValidateHttpResponse(httpResponse);
         var result = httpResponse.Content.ReadAsStringAsync();
         result.Wait();

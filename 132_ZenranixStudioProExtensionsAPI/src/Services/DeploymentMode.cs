@@ -12,6 +12,10 @@ namespace Zenranix.StudioPro.ExtensionsAPI.Services
 		Deploy = 1,
 		Run = 2,
 		UpdateRunningProject = 3,
-		Package = 4
+		Package = 4,
+
+		// The two modes of a run on this machine, under the names build extensions use for them.
+		Local = Run,
+		Debug = UpdateRunningProject
 	}
 }

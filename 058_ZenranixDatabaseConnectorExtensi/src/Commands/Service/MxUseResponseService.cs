@@ -4,7 +4,6 @@ using Zenranix.DatabaseConnector.Extension.EntityMapping;
 using Zenranix.DatabaseConnector.Extension.Utilities;
 using Zenranix.DatabaseConnector.Library.DTO;
 using Zenranix.DatabaseConnector.Library.Enums;
-using Zenranix.DatabaseConnector.Library.VO;
 using Zenranix.StudioPro.ExtensionsAPI.Model;
 using Zenranix.StudioPro.ExtensionsAPI.Model.DatabaseConnector;
 

@@ -4,7 +4,7 @@ namespace Zenranix.DatabaseConnector.Library.Constants.Translation
     /// Represents the error codes used throughout the application for identifying various errors.
     /// These error codes are linked to specific error messages that provide detailed information about the error.
     /// </summary>
-    public interface IErrorCode
+    public static class IErrorCode
     {
         /// <summary>
         /// Codes are not consecutive, so a new code must not reuse an existing value.

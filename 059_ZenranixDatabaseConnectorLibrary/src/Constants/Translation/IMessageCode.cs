@@ -4,7 +4,7 @@ namespace Zenranix.DatabaseConnector.Library.Constants.Translation
     /// Represents the error codes used throughout the application for identifying various error or success msg.
     /// These error codes are linked to specific error/ success messages that provide detailed information about the error or success.
     /// </summary>
-    public interface IMessageCode
+    public static class IMessageCode
     {
         /// <summary>
         /// Singular and plural row messages have separate codes, e.g. ROW_RESULT and ROW_RESULTS.
