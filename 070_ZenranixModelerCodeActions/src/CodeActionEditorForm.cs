@@ -15,6 +15,7 @@ using Zenranix.Modeler.Common;
 using f = Eto.Forms;
 using Zenranix.Modeler.Common.Selection;
 using Zenranix.Modeler.Images;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.CodeActions
 {

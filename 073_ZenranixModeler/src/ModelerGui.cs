@@ -27,6 +27,7 @@ using Zenranix.Modeler.Utility.Undo;
 using Zenranix.Modeler.VersionControl;
 using Zenranix.Modeler.VersionControl.Operations;
 using Zenranix.Modeler.VersionControl.Status;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler
 {

@@ -12,6 +12,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Expressions;
 using System;
 using Zenranix.Common;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Integration
 {

@@ -11,6 +11,7 @@ using System.Linq;
 using Zenranix.Modeler.Utility.CollectionExtensions;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Common;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Integration
 {

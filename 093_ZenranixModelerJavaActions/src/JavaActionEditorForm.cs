@@ -6,6 +6,7 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Utility.Help;
 
 namespace Zenranix.Modeler.JavaActions
 {

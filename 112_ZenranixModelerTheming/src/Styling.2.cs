@@ -1,5 +1,6 @@
 using System;
 using Eto.Drawing;
+using Eto;
 using Eto.Forms;
 
 namespace Zenranix.Modeler.Theming

@@ -1,5 +1,6 @@
 using Zenranix.Modeler.Theming;
 using Eto.Drawing;
+using Eto;
 using Eto.Forms;
 
 namespace Zenranix.Modeler.UIFramework

@@ -1,4 +1,5 @@
 using System;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Undo
 {

@@ -2,6 +2,7 @@ using System;
 using Zenranix.Common;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Internationalization;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Undo;
 

@@ -4,6 +4,8 @@ using System.Collections.Immutable;
 using System.Diagnostics;
 using System.Linq;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Undo;
+using Zenranix.Modeler.Utility.Undo;
 
 namespace Zenranix.Modeler.Undo;
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Zenranix.Modeler.Internationalization;
+using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.Undo;
 

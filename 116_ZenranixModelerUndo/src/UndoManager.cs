@@ -374,7 +374,7 @@ public class UndoManager
   {
     // The global manager is notified and BeforeChange is raised even when this manager is disabled
     // or in just-do.
-    DIContainer.ServiceLocator.ObsoleteResolve<IGlobalTransactionManager>().HandleChange(this);
+    Utility.DIContainer.ServiceLocator.ObsoleteResolve<IGlobalTransactionManager>().HandleChange(this);
     Action beforeChange = this.BeforeChange;
     if (beforeChange != null)
       beforeChange();
@@ -407,7 +407,7 @@ public class UndoManager
     bool lockExclusively = true)
   {
     ValidateMore.LocalizableStringArgumentNotNull(transactionDescription, nameof (transactionDescription));
-    DIContainer.ServiceLocator.ObsoleteResolve<IGlobalTransactionManager>().HandleChange(this);
+    Utility.DIContainer.ServiceLocator.ObsoleteResolve<IGlobalTransactionManager>().HandleChange(this);
     // The monitor is taken before changeLock, in the same order as everywhere else. For a
     // non-exclusive transaction it is released before returning.
     IDisposable monitor = this.monitor.Lock(UndoManager.LOCK_TIMEOUT);

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Threading;
+using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.Undo
 {

@@ -1,6 +1,7 @@
 using System;
 using Zenranix.Common;
 using Zenranix.Modeler.Internationalization;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Undo;
 

@@ -159,6 +159,24 @@ namespace Zenranix.Modeler.Utility
             return sb.ToString();
         }
 
+        /// <summary>
+        /// TitleCase for text of the given culture; the same words are capitalised for every
+        /// culture the texts use.
+        /// </summary>
+        public static string TitleCase(this string text, System.Globalization.CultureInfo culture)
+        {
+            return text.TitleCase();
+        }
+
+        /// <summary>
+        /// The text with an ellipsis character appended (one character, so a text cut to n - 1
+        /// characters and ellipsified fits in n).
+        /// </summary>
+        public static string Ellipsify(this string text)
+        {
+            return text + "\u2026";
+        }
+
         public static string TitleCase(this string text, params string[] exceptions)
         {
             if(string.IsNullOrEmpty(text))

@@ -1,5 +1,6 @@
 using System;
 using Zenranix.Common;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Utility
 {

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Concurrent;
+using Zenranix.Modeler.Utility.Collections;
 using Zenranix.Modeler.Utility.Logging;
 
 namespace Zenranix.Modeler.Utility
@@ -44,7 +45,7 @@ namespace Zenranix.Modeler.Utility
 			var newCount = allowedPathCounts.AddOrUpdate(path, 0, (_, currentCount) => currentCount - 1);
 			// Removes the entry only if its count is exactly 0, so a concurrent add in between
 			// keeps it.
-			allowedPathCounts.TryRemove(new System.Collections.Generic.KeyValuePair<string, int>(path, 0));
+			((System.Collections.Generic.ICollection<System.Collections.Generic.KeyValuePair<string, int>>)allowedPathCounts).Remove(new System.Collections.Generic.KeyValuePair<string, int>(path, 0));
 			logger.Debug($"Allowed path '{path}' count is now {newCount}");
 		}
 

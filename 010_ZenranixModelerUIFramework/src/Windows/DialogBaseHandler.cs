@@ -5,6 +5,7 @@ using System.Windows.Input;
 using Eto.Forms;
 using Eto.Wpf.Forms;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Controls.Dialogs;
 using System.Windows.Threading;
 using Eto.Wpf.Drawing;
 

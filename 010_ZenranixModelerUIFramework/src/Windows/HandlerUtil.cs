@@ -1,5 +1,5 @@
 using Eto;
-using Zenranix.Modeler.Controls.Dialogs.TransparentDialog;
+using static Zenranix.Modeler.Controls.Dialogs.TransparentDialog;
 
 namespace Zenranix.Modeler.UIFramework.Windows
 {

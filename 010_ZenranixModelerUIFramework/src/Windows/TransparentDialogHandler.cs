@@ -1,5 +1,5 @@
 using Eto.Wpf.Forms;
-using Zenranix.Modeler.Controls.Dialogs.TransparentDialog;
+using static Zenranix.Modeler.Controls.Dialogs.TransparentDialog;
 using System.Windows;
 using System.Windows.Forms.Integration;
 

@@ -24,6 +24,7 @@ using AbstractAssociation = Zenranix.Modeler.DomainModels.AbstractAssociation;
 using Association = Zenranix.Modeler.DomainModels.Association;
 using DomainModelDocument = Zenranix.Modeler.DomainModels.DomainModel;
 using EventHandler = Zenranix.Modeler.DomainModels.EventHandler;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Core.View.DomainModels
 {

@@ -28,6 +28,7 @@ using System.ComponentModel;
 using Zenranix.Modeler.UserManagement;
 using Zenranix.Common;
 using Application = Eto.Forms.Application;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Core.View.MainWindow
 {

@@ -6,6 +6,7 @@ using Zenranix.Modeler.Main;
 using Zenranix.Modeler.UserManagement;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.CommandLine;
+using Zenranix.Modeler.IntegrationOverview.ApiSources.Catalog;
 using Zenranix.Modeler.Utility.Rest;
 using System.Security;
 using System.Runtime.ExceptionServices;

@@ -1,6 +1,7 @@
 using Eto.Drawing;
 using Eto.Forms;
 using Zenranix.Modeler.Theming;
+using Eto;
 
 namespace Zenranix.Modeler.UserManagement.Views
 {

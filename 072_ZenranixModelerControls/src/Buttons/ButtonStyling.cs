@@ -4,6 +4,7 @@ using Eto.Forms;
 using Zenranix.Modeler.Controls.ViewModels;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.Utility;
+using Eto;
 
 namespace Zenranix.Modeler.Controls.Buttons
 {

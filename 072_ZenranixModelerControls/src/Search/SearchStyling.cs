@@ -3,6 +3,7 @@ using Eto.Drawing;
 using Eto.Forms;
 using Zenranix.Modeler.Controls.Buttons;
 using Zenranix.Modeler.Theming;
+using Eto;
 
 namespace Zenranix.Modeler.Controls.Search;
 

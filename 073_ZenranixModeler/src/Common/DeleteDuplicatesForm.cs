@@ -5,6 +5,7 @@ using Zenranix.Modeler.Operations;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Grids;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Common {
 

@@ -9,6 +9,7 @@ using Zenranix.Modeler.VersionControl.Status;
 using Zenranix.Modeler.Operations;
 using System;
 using Zenranix.Modeler.Utility.Undo;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Common
 {

@@ -3,6 +3,7 @@ using System;
 using Zenranix.Common;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Common
 {

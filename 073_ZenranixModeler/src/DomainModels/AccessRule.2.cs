@@ -16,6 +16,7 @@ using Zenranix.Modeler.Security;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.XPathConstraints;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.DomainModels
 {

@@ -12,6 +12,7 @@ using Zenranix.Modeler.Utility.Collections;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.DomainModels
 {

@@ -1,3 +1,4 @@
+using Zenranix.Modeler.Undo;
 namespace Zenranix.Modeler.DomainModels
 {
 	using Zenranix.Modeler.Common;

@@ -7,6 +7,7 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Collections;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.DomainModels
 {

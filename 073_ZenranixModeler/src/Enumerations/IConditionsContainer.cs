@@ -1,3 +1,4 @@
+using Zenranix.Modeler.Undo;
 namespace Zenranix.Modeler.Enumerations
 {
 	using System.Collections.Generic;

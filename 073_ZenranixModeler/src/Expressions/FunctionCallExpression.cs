@@ -2,6 +2,7 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using System.Collections.Generic;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Expressions {
   /// <summary>

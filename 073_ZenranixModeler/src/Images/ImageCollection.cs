@@ -11,6 +11,7 @@ using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Collections;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Images
 {

@@ -5,6 +5,7 @@ using System.Linq;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Microflows
 {

@@ -18,6 +18,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Microflows
 {

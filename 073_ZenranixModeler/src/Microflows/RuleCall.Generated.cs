@@ -7,6 +7,7 @@ using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using System.Collections.Generic;
 using System.Linq;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Microflows
 {

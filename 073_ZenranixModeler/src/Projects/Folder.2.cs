@@ -5,6 +5,7 @@ using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.DIContainer;
 using Zenranix.Modeler.Core;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Projects
 {

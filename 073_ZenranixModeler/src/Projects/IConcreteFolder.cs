@@ -2,6 +2,7 @@ using Zenranix.Common;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.SprintrConnector;
 using Zenranix.Modeler.Storage;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Projects
 {

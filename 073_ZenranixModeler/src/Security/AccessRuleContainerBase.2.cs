@@ -6,6 +6,7 @@ using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Projects.Security;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Security
 {

@@ -8,6 +8,7 @@ using System.Linq;
 using Zenranix.Modeler.Projects;
 using System.Collections.Generic;
 using Zenranix.Modeler.Utility.Collections;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Security
 {

@@ -4,6 +4,7 @@ using System.Drawing.Design;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Security
 {

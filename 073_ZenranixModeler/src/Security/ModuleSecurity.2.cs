@@ -5,6 +5,7 @@ using Zenranix.Common.Util;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Security
 {

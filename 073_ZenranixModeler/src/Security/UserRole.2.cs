@@ -12,6 +12,7 @@ using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.ModelSDK.Structures;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Security
 {

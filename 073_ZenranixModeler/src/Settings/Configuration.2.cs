@@ -6,6 +6,7 @@ using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Common;
 using Zenranix.Common.Util;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Settings
 {

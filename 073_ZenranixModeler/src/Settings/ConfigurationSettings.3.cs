@@ -15,6 +15,7 @@ using Zenranix.ModelSDK.Structures;
 using static Zenranix.Modeler.Utility.EnumUtil;
 using static Zenranix.Modeler.UIFramework.FormSpec;
 using static Zenranix.Modeler.Utility.Elements;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Settings
 {

@@ -21,6 +21,7 @@ using Zenranix.Modeler.Utility.Progress;
 using Zenranix.Modeler.Utility.UndoStack;
 using Zenranix.ModelSDK.Structures;
 using EnumerableUtil = Zenranix.Modeler.Utility.EnumerableUtil;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Settings
 {

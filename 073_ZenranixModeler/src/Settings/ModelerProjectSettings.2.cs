@@ -12,6 +12,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.UndoStack;
 using Zenranix.Modeler.Microflows.ActionActivities.CreateMergeChangeObject;
 using Zenranix.ModelSDK.Structures;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Settings
 {

@@ -11,6 +11,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.CommandLine;
 using Zenranix.Modeler.Common.Editors;
 using Zenranix.Modeler.Theming;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Settings
 {

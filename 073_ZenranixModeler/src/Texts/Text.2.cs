@@ -10,6 +10,7 @@ using Zenranix.Modeler.Settings;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Collections;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Texts
 {

@@ -16,6 +16,7 @@ using Zenranix.Modeler.Utility.Settings;
 using Zenranix.Modeler.Integration.Settings;
 using Zenranix.Modeler.Projects;
 using Zenranix.Common;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Integration.ImportMappings
 {

@@ -6,6 +6,7 @@ using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Forms;
 using Zenranix.Common;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Integration.WebServices
 {

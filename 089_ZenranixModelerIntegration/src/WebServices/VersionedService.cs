@@ -15,6 +15,7 @@ using Zenranix.Modeler.Utility.Forms;
 using Zenranix.Modeler.Utility.UIFramework.Forms;
 using DataType = Zenranix.Modeler.Common.DataType;
 using Zenranix.Common;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Integration.WebServices
 {

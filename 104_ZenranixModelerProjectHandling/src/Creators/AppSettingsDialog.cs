@@ -7,6 +7,7 @@ using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.UIFramework.Specs;
 using Zenranix.Modeler.Utility;
 using Zenranix.Common;
+using Zenranix.Modeler.Utility.Help;
 
 namespace Zenranix.Modeler.ProjectHandling.Creators
 {

@@ -5,6 +5,7 @@ using Zenranix.Modeler.Sprintr;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Common;
+using Zenranix.Modeler.Utility.Help;
 
 namespace Zenranix.Modeler.ProjectHandling.Creators
 {

@@ -1,4 +1,5 @@
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.UIFramework.PropertyGrid
 {

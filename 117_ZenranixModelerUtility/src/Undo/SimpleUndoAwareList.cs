@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Zenranix.Common;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Utility.Undo
 {

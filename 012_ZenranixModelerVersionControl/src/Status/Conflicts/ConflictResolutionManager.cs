@@ -8,6 +8,7 @@ using Zenranix.Modeler.VersionControl.Status.States;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.VersionControl.Status.Conflicts
 {

@@ -2,6 +2,7 @@ using Zenranix.Modeler.Utility.Forms;
 using Zenranix.Modeler.Utility.Property;
 using Zenranix.Modeler.Utility.UIFramework.Controls;
 using Zenranix.Modeler.Utility.UIFramework.Forms;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Utility.UIFramework.PropertyGrid
 {

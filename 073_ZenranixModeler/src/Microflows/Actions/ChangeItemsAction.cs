@@ -12,6 +12,7 @@ using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Collections;
 using Zenranix.Modeler.Utility.Cql;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Microflows.Actions
 {

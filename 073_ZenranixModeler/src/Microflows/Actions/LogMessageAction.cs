@@ -9,6 +9,7 @@ using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.ModelSDK.Structures;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Microflows.Actions
 {

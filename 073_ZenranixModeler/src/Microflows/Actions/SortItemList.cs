@@ -7,6 +7,7 @@
     using Zenranix.Modeler.Utility;
     using Zenranix.Modeler.Utility.Grids;
     using Zenranix.Modeler.Utility.Trees;
+using Zenranix.Modeler.Undo;
 namespace Zenranix.Modeler.Microflows.Actions
 {
     /// <summary>

@@ -8,6 +8,7 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.TextEditor;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Microflows.Expressions
 {

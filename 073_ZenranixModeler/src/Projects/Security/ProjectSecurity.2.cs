@@ -17,6 +17,7 @@ using Zenranix.Modeler.Shared;
 using Zenranix.Modeler.Security;
 using Zenranix.ModelSDK.Extensions;
 using Zenranix.ModelSDK.Structures;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Projects.Security
 {

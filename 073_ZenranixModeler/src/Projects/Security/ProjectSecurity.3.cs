@@ -22,6 +22,7 @@ using Zenranix.ModelSDK.Structures;
 using Zenranix.ModelSDK.Projects;
 using Zenranix.ModelSDK.Projects.Security;
 using PublicSecurity = Zenranix.ModelSDK.Security;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Projects.Security {
 	[ModelClass("Security", "ProjectSecurity", SdkName = "Security$ProjectSecurity")]

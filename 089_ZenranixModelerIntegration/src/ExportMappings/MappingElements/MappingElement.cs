@@ -10,6 +10,7 @@ using Zenranix.Modeler.Integration.ExternalElements;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Integration.ExportMappings.MappingElements
 {

@@ -11,6 +11,7 @@ using Zenranix.Modeler.Utility.Forms;
 using Zenranix.Modeler.Utility.Progress;
 using Zenranix.Modeler.Utility.UIFramework;
 using Zenranix.Common;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Integration.WebServices.Publish
 {

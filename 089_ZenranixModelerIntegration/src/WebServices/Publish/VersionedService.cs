@@ -21,6 +21,7 @@ using Zenranix.Modeler.Utility.UIFramework.Forms;
 using System.IO;
 using Ionic.Zip;
 using Zenranix.Common;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Integration.WebServices.Publish
 {

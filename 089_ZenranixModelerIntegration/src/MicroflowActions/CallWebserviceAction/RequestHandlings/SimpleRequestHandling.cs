@@ -12,6 +12,7 @@ using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Collections;
 using ExternalElementPath = Zenranix.Modeler.Integration.ExternalElements.ElementPath;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Integration.MicroflowActions.CallWebserviceAction.RequestHandlings
 {

@@ -7,6 +7,7 @@ using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Forms;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.MicroFlows
 {

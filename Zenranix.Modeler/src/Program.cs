@@ -1,0 +1,109 @@
+using System;
+using System.Linq;
+using System.Windows;
+using Eto;
+using Zenranix.Modeler.Core.View.InfoWindow;
+using Zenranix.Modeler.Theming;
+using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Utility.DIContainer;
+using Zenranix.Modeler.Utility.Gui;
+using Zenranix.Modeler.Utility.Gui.DIContainer;
+using Zenranix.Modeler.Utility.Logging;
+
+namespace Zenranix.Modeler
+{
+    /// <summary>
+    /// The IDE's start (the pattern of the Version Selector's App): WPF and WinForms, Eto on the WPF
+    /// platform, the container over the IDE's assemblies, the project's Eto handlers, colours and
+    /// styles, then the main window and the project named on the command line.
+    /// </summary>
+    public static class Program
+    {
+        private static readonly ILogger logger = LogManager.GetCurrentClassLogger();
+
+        [STAThread]
+        public static void Main(string[] args)
+        {
+            NLogLogManager.ConfigureDefaultLogging();
+
+            // A WPF Application must exist before the services that hook Application.Current.
+            var wpfApplication = new System.Windows.Application { ShutdownMode = ShutdownMode.OnExplicitShutdown };
+
+            System.Windows.Forms.Application.EnableVisualStyles();
+            System.Windows.Forms.Application.SetCompatibleTextRenderingDefault(false);
+
+            var etoApplication = InitEtoForms();
+
+            var typesProvider = new AssemblyTypesProvider(new GuiAssemblySource());
+            var container = CreateContainer(typesProvider);
+
+            RegisterPlatformHandlers(typesProvider, container);
+
+            // Unhandled exceptions on the WPF dispatcher go to the IDE's exception handling.
+            new Zenranix.Modeler.ExceptionHandling.PlatformExceptionHandler().Init();
+
+            InitStyles(typesProvider);
+
+            var splashScreen = InfoWindowProvider.Create(new SplashScreenViewModel());
+            splashScreen.Show();
+
+            // Still to join once their classes compile: IModelerGui, the main window with its menu and
+            // the WPF message loop, and 104's ICommandLineHandler opening the .mpr given on the command line.
+            logger.Info("Zenranix Modeler started.");
+
+            splashScreen.Close();
+            wpfApplication.Shutdown();
+        }
+
+        /// <summary>
+        /// Eto on the WPF platform, attached to the running WPF application instead of starting a
+        /// second message loop.
+        /// </summary>
+        private static Eto.Forms.Application InitEtoForms()
+        {
+            var application = new Eto.Forms.Application(new Eto.Wpf.Platform());
+            application.Attach(null);
+            return application;
+        }
+
+        /// <summary>
+        /// Builds the container from the given types and makes it the ServiceLocator's.
+        /// </summary>
+        public static IContainer CreateContainer(ITypesProvider typesProvider)
+        {
+            var container = new ContainerFactory(typesProvider).CreateContainer();
+            ServiceLocator.Initialize(container);
+            return container;
+        }
+
+        /// <summary>
+        /// Registers every [PlatformHandler] class with Eto, its constructor taking services from the
+        /// container, and the WPF handlers that carry no such attribute.
+        /// </summary>
+        private static void RegisterPlatformHandlers(ITypesProvider typesProvider, IContainer container)
+        {
+            Eto.Platform.Detect.Add<Zenranix.Modeler.Controls.Menus.Menu.IMenuHandler>(() => new Core.View.Windows.MenuHandler());
+            Eto.Platform.Detect.Add<Zenranix.Modeler.Controls.Menus.ToggleMenuItem.IHandler>(() => new Core.View.Windows.ToggleMenuItemHandler());
+            Eto.Platform.Detect.Add<Zenranix.Modeler.ExceptionHandling.PlatformExceptionHandler.IHandler>(() => new Core.View.Windows.ExceptionHandling.PlatformExceptionHandler());
+
+            foreach (var type in typesProvider.GetTypes())
+            {
+                foreach (PlatformHandlerAttribute attribute in type.GetCustomAttributes(typeof(PlatformHandlerAttribute), false))
+                {
+                    attribute.Initialize(type, container);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The colour theme, its colour tables, then every [StylesInitializer] class's Init in
+        /// priority order (the Styling classes of Theming, UIFramework and the WPF parts).
+        /// </summary>
+        private static void InitStyles(ITypesProvider typesProvider)
+        {
+            ThemeManager.Init(Theme.Light);
+            StylesInitializer.InitColorScheme();
+            StylesInitializer.InitializeStyleTypes(typesProvider);
+        }
+    }
+}

@@ -1,0 +1,183 @@
+// Stub of Eto.Wpf (the Eto.Forms WPF platform, not served): a stand-in handler that keeps the
+// values set on it and draws nothing; members follow the Eto.Forms handler interfaces.
+namespace Eto.Wpf.Forms
+{
+    public abstract class WpfFrameworkElement<TControl, TWidget, TCallback> : Eto.WidgetHandler<TControl, TWidget, TCallback>, Eto.Forms.Control.IHandler where TControl : System.Windows.FrameworkElement where TWidget : Eto.Forms.Control where TCallback : Eto.Forms.Control.ICallback
+    {
+        public virtual void Invalidate(global::System.Boolean @invalidateChildren) { }
+        public virtual void Invalidate(global::Eto.Drawing.Rectangle @rect, global::System.Boolean @invalidateChildren) { }
+        public virtual void SuspendLayout() { }
+        public virtual void ResumeLayout() { }
+        public virtual void Focus() { }
+        public virtual void OnPreLoad(global::System.EventArgs @e) { }
+        public virtual void OnLoad(global::System.EventArgs @e) { }
+        public virtual void OnLoadComplete(global::System.EventArgs @e) { }
+        public virtual void OnUnLoad(global::System.EventArgs @e) { }
+        public virtual void SetParent(global::Eto.Forms.Container @oldParent, global::Eto.Forms.Container @newParent) { }
+        public virtual void MapPlatformCommand(global::System.String @systemCommand, global::Eto.Forms.Command @command) { }
+        public virtual global::Eto.Drawing.PointF PointFromScreen(global::Eto.Drawing.PointF @point) { return default; }
+        public virtual global::Eto.Drawing.PointF PointToScreen(global::Eto.Drawing.PointF @point) { return default; }
+        public virtual void DoDragDrop(global::Eto.Forms.DataObject @data, global::Eto.Forms.DragEffects @allowedEffects, global::Eto.Drawing.Image @image, global::Eto.Drawing.PointF @cursorOffset) { }
+        public virtual global::Eto.Forms.Window GetNativeParentWindow() { return default; }
+        public virtual global::Eto.Drawing.SizeF GetPreferredSize(global::Eto.Drawing.SizeF @availableSize) { return default; }
+        public virtual void UpdateLayout() { }
+        public virtual global::System.Boolean CaptureMouse() { return default; }
+        public virtual void ReleaseMouseCapture() { }
+        public virtual void AddGesture(global::Eto.Forms.Gesture @item) { }
+        public virtual void ClearGestures() { }
+        public virtual void RemoveGesture(global::Eto.Forms.Gesture @item) { }
+        public virtual global::Eto.Drawing.Color BackgroundColor { get; set; }
+        public virtual global::Eto.Drawing.Size Size { get; set; }
+        public virtual global::System.Int32 Width { get; set; }
+        public virtual global::System.Int32 Height { get; set; }
+        public virtual global::System.Boolean Enabled { get; set; }
+        public virtual global::System.Boolean HasFocus { get; set; }
+        public virtual global::System.Boolean Visible { get; set; }
+        public virtual global::System.Collections.Generic.IEnumerable<global::System.String> SupportedPlatformCommands { get; set; }
+        public virtual global::Eto.Drawing.Point Location { get; set; }
+        public virtual global::System.String ToolTip { get; set; }
+        public virtual global::Eto.Forms.Cursor Cursor { get; set; }
+        public virtual global::System.Int32 TabIndex { get; set; }
+        public virtual global::System.Boolean TabStop { get; set; }
+        public virtual global::System.Collections.Generic.IEnumerable<global::Eto.Forms.Control> VisualControls { get; set; }
+        public virtual global::System.Boolean AllowDrop { get; set; }
+        public virtual global::System.Boolean IsMouseCaptured { get; set; }
+        public virtual global::Eto.Forms.ContextMenu ContextMenu { get; set; }
+    }
+}
+
+// Stub of Eto.Wpf (the Eto.Forms WPF platform, not served): a stand-in handler that keeps the
+// values set on it and draws nothing; members follow the Eto.Forms handler interfaces.
+namespace Eto.Wpf.Forms
+{
+    public abstract class WpfControl<TControl, TWidget, TCallback> : WpfFrameworkElement<TControl, TWidget, TCallback> where TControl : System.Windows.Controls.Control where TWidget : Eto.Forms.Control where TCallback : Eto.Forms.Control.ICallback
+    {
+
+    }
+}
+
+// Stub of Eto.Wpf (the Eto.Forms WPF platform, not served): a stand-in handler that keeps the
+// values set on it and draws nothing; members follow the Eto.Forms handler interfaces.
+namespace Eto.Wpf.Forms
+{
+    public abstract class WpfContainer<TControl, TWidget, TCallback> : WpfFrameworkElement<TControl, TWidget, TCallback>, Eto.Forms.Container.IHandler where TControl : System.Windows.FrameworkElement where TWidget : Eto.Forms.Container where TCallback : Eto.Forms.Control.ICallback
+    {
+        public virtual global::Eto.Drawing.Size ClientSize { get; set; }
+        public virtual global::System.Boolean RecurseToChildren { get; set; }
+    }
+}
+
+// Stub of Eto.Wpf (the Eto.Forms WPF platform, not served): a stand-in handler that keeps the
+// values set on it and draws nothing; members follow the Eto.Forms handler interfaces.
+namespace Eto.Wpf.Forms
+{
+    public abstract class WpfPanel<TControl, TWidget, TCallback> : WpfContainer<TControl, TWidget, TCallback>, Eto.Forms.Panel.IHandler where TControl : System.Windows.FrameworkElement where TWidget : Eto.Forms.Panel where TCallback : Eto.Forms.Panel.ICallback
+    {
+        public virtual global::Eto.Forms.Control Content { get; set; }
+        public virtual global::Eto.Drawing.Padding Padding { get; set; }
+        public virtual global::Eto.Drawing.Size MinimumSize { get; set; }
+    }
+}
+
+// Stub of Eto.Wpf (the Eto.Forms WPF platform, not served): a stand-in handler that keeps the
+// values set on it and draws nothing; members follow the Eto.Forms handler interfaces.
+namespace Eto.Wpf.Forms
+{
+    public abstract class WpfWindow<TControl, TWidget, TCallback> : WpfPanel<TControl, TWidget, TCallback>, Eto.Forms.Window.IHandler where TControl : System.Windows.Window where TWidget : Eto.Forms.Window where TCallback : Eto.Forms.Window.ICallback
+    {
+        public virtual void Close() { }
+        public virtual void BringToFront() { }
+        public virtual void SendToBack() { }
+        public virtual void SetOwner(global::Eto.Forms.Window @owner) { }
+        public virtual global::Eto.Forms.ToolBar ToolBar { get; set; }
+        public virtual global::Eto.Drawing.Rectangle Bounds { get; set; }
+        public virtual global::System.Double Opacity { get; set; }
+        public virtual global::System.String Title { get; set; }
+        public virtual global::Eto.Forms.Screen Screen { get; set; }
+        public virtual global::Eto.Forms.MenuBar Menu { get; set; }
+        public virtual global::Eto.Drawing.Icon Icon { get; set; }
+        public virtual global::System.Boolean Resizable { get; set; }
+        public virtual global::System.Boolean Maximizable { get; set; }
+        public virtual global::System.Boolean Minimizable { get; set; }
+        public virtual global::System.Boolean Closeable { get; set; }
+        public virtual global::System.Boolean ShowInTaskbar { get; set; }
+        public virtual global::System.Boolean Topmost { get; set; }
+        public virtual global::Eto.Forms.WindowState WindowState { get; set; }
+        public virtual global::Eto.Drawing.Rectangle RestoreBounds { get; set; }
+        public virtual global::Eto.Forms.WindowStyle WindowStyle { get; set; }
+        public virtual global::System.Single LogicalPixelSize { get; set; }
+        public virtual global::System.Boolean MovableByWindowBackground { get; set; }
+        public virtual global::System.Boolean AutoSize { get; set; }
+    }
+}
+
+// Stub of Eto.Wpf (the Eto.Forms WPF platform, not served): a stand-in handler that keeps the
+// values set on it and draws nothing; members follow the Eto.Forms handler interfaces.
+namespace Eto.Wpf.Forms
+{
+    public class FormHandler : WpfWindow<System.Windows.Window, Eto.Forms.Form, Eto.Forms.Form.ICallback>, Eto.Forms.Form.IHandler
+    {
+        public virtual void Show() { }
+        public virtual global::System.Boolean ShowActivated { get; set; }
+        public virtual global::System.Boolean CanFocus { get; set; }
+    }
+}
+
+// Stub of Eto.Wpf (the Eto.Forms WPF platform, not served): a stand-in handler that keeps the
+// values set on it and draws nothing; members follow the Eto.Forms handler interfaces.
+namespace Eto.Wpf.Forms
+{
+    public class HwndFormHandler : FormHandler
+    {
+    }
+}
+
+// Stub of Eto.Wpf (the Eto.Forms WPF platform, not served): a stand-in handler that keeps the
+// values set on it and draws nothing; members follow the Eto.Forms handler interfaces.
+namespace Eto.Wpf.Forms
+{
+    public class DialogHandler : WpfWindow<System.Windows.Window, Eto.Forms.Dialog, Eto.Forms.Dialog.ICallback>, Eto.Forms.Dialog.IHandler
+    {
+        public virtual void ShowModal() { }
+        public virtual global::System.Threading.Tasks.Task ShowModalAsync() { return default; }
+        public virtual void InsertDialogButton(global::System.Boolean @positive, global::System.Int32 @index, global::Eto.Forms.Button @item) { }
+        public virtual void RemoveDialogButton(global::System.Boolean @positive, global::System.Int32 @index, global::Eto.Forms.Button @item) { }
+        public virtual global::Eto.Forms.DialogDisplayMode DisplayMode { get; set; }
+        public virtual global::Eto.Forms.Button DefaultButton { get; set; }
+        public virtual global::Eto.Forms.Button AbortButton { get; set; }
+    }
+}
+
+// Stub of Eto.Wpf (the Eto.Forms WPF platform, not served): a stand-in handler that keeps the
+// values set on it and draws nothing; members follow the Eto.Forms handler interfaces.
+namespace Eto.Wpf.Forms
+{
+    public class ApplicationHandler : Eto.WidgetHandler<System.Windows.Application, Eto.Forms.Application, Eto.Forms.Application.ICallback>, Eto.Forms.Application.IHandler
+    {
+        public virtual void Attach(global::System.Object @context) { }
+        public virtual void Run() { }
+        public virtual void Quit() { }
+        public virtual void Open(global::System.String @url) { }
+        public virtual void Invoke(global::System.Action @action) { }
+        public virtual void AsyncInvoke(global::System.Action @action) { }
+        public virtual void OnMainFormChanged() { }
+        public virtual void Restart() { }
+        public virtual void RunIteration() { }
+        public virtual global::System.Boolean QuitIsSupported { get; set; }
+        public virtual global::Eto.Forms.Keys CommonModifier { get; set; }
+        public virtual global::Eto.Forms.Keys AlternateModifier { get; set; }
+        public virtual global::System.String BadgeLabel { get; set; }
+        public virtual global::System.Boolean IsActive { get; set; }
+        public virtual global::Eto.Forms.Theme Theme { get; set; }
+    }
+}
+
+// Stub of Eto.Wpf (the Eto.Forms WPF platform, not served): shared state of the WPF element handlers.
+namespace Eto.Wpf.Forms
+{
+    public static class WpfFrameworkElementHelper
+    {
+        /// <summary>Whether a mouse press on an element takes the mouse capture.</summary>
+        public static bool ShouldCaptureMouse { get; set; }
+    }
+}

@@ -1,0 +1,34 @@
+// Stub of Eto.Wpf (the Eto.Forms WPF platform, not served): conversions between Eto and WPF values.
+using System.Windows;
+using System.Windows.Media;
+
+namespace Eto.Wpf
+{
+    public static class WpfConversions
+    {
+        public static Color ToWpf(this Eto.Drawing.Color value)
+        {
+            return Color.FromArgb((byte)value.Ab, (byte)value.Rb, (byte)value.Gb, (byte)value.Bb);
+        }
+
+        public static Brush ToWpfBrush(this Eto.Drawing.Color value)
+        {
+            return new SolidColorBrush(value.ToWpf());
+        }
+
+        public static Eto.Drawing.Color ToEtoColor(this Color value)
+        {
+            return Eto.Drawing.Color.FromArgb(value.R, value.G, value.B, value.A);
+        }
+
+        public static Point ToWpf(this Eto.Drawing.PointF value)
+        {
+            return new Point(value.X, value.Y);
+        }
+
+        public static Eto.Drawing.PointF ToEto(this Point value)
+        {
+            return new Eto.Drawing.PointF((float)value.X, (float)value.Y);
+        }
+    }
+}
