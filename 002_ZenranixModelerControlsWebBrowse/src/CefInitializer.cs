@@ -7,6 +7,7 @@ using Zenranix.Common;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.CommandLine;
 using Zenranix.Modeler.Utility.Gui;
+using Zenranix.Modeler.Core.Gui;
 using Zenranix.Modeler.Utility.Logging;
 using Zenranix.Modeler.Utility.Option;
 

@@ -2,6 +2,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.CommandLine;
 using Zenranix.Modeler.Utility.DIContainer;
 using Zenranix.Modeler.Utility.Gui;
+using Zenranix.Modeler.Core.Gui;
 using Zenranix.Modeler.Utility.Logging;
 
 namespace Zenranix.Modeler.Controls.WebBrowser.Windows

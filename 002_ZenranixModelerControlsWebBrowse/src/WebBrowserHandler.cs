@@ -11,6 +11,7 @@ using Eto.Wpf.Forms;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.CommandLine;
 using Zenranix.Modeler.Utility.Gui;
+using Zenranix.Modeler.Core.Gui;
 using Zenranix.Modeler.Utility.Logging;
 
 namespace Zenranix.Modeler.Controls.WebBrowser.Windows

@@ -1,5 +1,6 @@
 using Zenranix.Common;
 using Zenranix.Modeler.Controls;
+using Zenranix.Modeler.Core.Gui;
 using Zenranix.Modeler.Core.State;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Logging;

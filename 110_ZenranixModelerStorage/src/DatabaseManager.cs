@@ -73,7 +73,7 @@ internal class DatabaseManager : IDatabaseManager
 		ThrowIfNotInitialized();
 		// The file must already exist; new files go through Create instead.
 		ThrowIfNotValid(filePath);
-		ArgumentNullException.ThrowIfNull(action, nameof(action));
+		if (action == null) throw new ArgumentNullException(nameof(action));
 
 		// The database handed to the action is only valid inside this call to the storage manager.
 		return mprStorageManager.Do(filePath, mprStorageService => action(GetDatabase(mprStorageService)));

@@ -38,7 +38,8 @@ namespace Zenranix.Modeler.Analytics.Performance
 		)
 		{
 			// Name must be non-empty; null or "" throws.
-			ArgumentException.ThrowIfNullOrEmpty(name);
+			if (name == null) throw new ArgumentNullException(nameof(name));
+			if (name.Length == 0) throw new ArgumentException("The value cannot be an empty string.", nameof(name));
 
 			this.name = name;
 			this.duration = duration;

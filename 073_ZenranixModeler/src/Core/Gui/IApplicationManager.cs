@@ -3,19 +3,14 @@ using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
 using Zenranix.Modeler.Analytics;
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.Common.SearchResultPresentation;
 using Zenranix.Modeler.ExceptionHandling;
 using Zenranix.Modeler.Main;
 using Zenranix.Modeler.RALMETIXGui;
-using Zenranix.Modeler.Navigation;
 using Zenranix.Modeler.Projects;
-using Zenranix.Modeler.Quirks;
-using Zenranix.Modeler.Search;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Gui;
 using Zenranix.Modeler.Utility.Logging;
-using Zenranix.Modeler.Utility.Notification;
 using Zenranix.Modeler.VersionControl;
 
 namespace Zenranix.Modeler.Core.Gui
@@ -58,5 +53,9 @@ namespace Zenranix.Modeler.Core.Gui
         /// </summary>
         void RaiseStarted();
         void RaiseMainMenuActivated();
+        /// <summary>
+        /// Notifies the workers that the application was closed (raises Closed).
+        /// </summary>
+        void RaiseClosed();
     }
 }

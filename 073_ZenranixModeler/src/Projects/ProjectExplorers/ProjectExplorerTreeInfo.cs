@@ -11,7 +11,7 @@ public class ProjectExplorerTreeInfo
 {
     public ProjectExplorerTreeInfo([NotNull] IStatusCacheManager statusCacheManager, IProject project, ProjectTreeType type, bool isSprintrProject)
     {
-        ArgumentNullException.ThrowIfNull(statusCacheManager);
+        if (statusCacheManager == null) throw new ArgumentNullException(nameof(statusCacheManager));
         Project = project;
         Type = type;
         IsSprintrProject = isSprintrProject;
