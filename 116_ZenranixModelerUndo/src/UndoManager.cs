@@ -133,6 +133,11 @@ public class UndoManager
   }
 
   /// <summary>
+  /// Static switch for the whole process; when set, changes apply without any records.
+  /// </summary>
+  public static bool TotallyDisableUndo { get; set; }
+
+  /// <summary>
   /// Runs the code and puts all modifications into a transaction. Using this method is equal to calling BeginTransaction(description)
   /// followed by a Commit before returning from the method.
   /// </summary>
@@ -183,8 +188,8 @@ public class UndoManager
   {
     Validate.ArgumentNotNull((object) action, nameof (action));
     UndoManager undoManager = provider.GetUndoManager();
-    // With no manager the action's result is ignored, and the call always reports success.
-    if (undoManager == null)
+    // With no manager (or undo switched off) the action's result is ignored, and the call always reports success.
+    if (undoManager == null || TotallyDisableUndo)
     {
       action();
       return true;
@@ -219,7 +224,7 @@ public class UndoManager
     Validate.ArgumentNotNull((object) provider, nameof (provider));
     Validate.ArgumentNotNull((object) action, nameof (action));
     UndoManager undoManager = provider.GetUndoManager();
-    if (undoManager == null)
+    if (undoManager == null || TotallyDisableUndo)
       action();
     else
       undoManager.JustDo(action);
@@ -234,7 +239,7 @@ public class UndoManager
     Validate.ArgumentNotNull((object) provider, nameof (provider));
     Validate.ArgumentNotNull((object) action, nameof (action));
     UndoManager undoManager = provider.GetUndoManager();
-    if (undoManager == null)
+    if (undoManager == null || TotallyDisableUndo)
     {
       result = action();
     }

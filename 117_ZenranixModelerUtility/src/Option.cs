@@ -17,6 +17,19 @@ namespace Zenranix.Modeler.Utility
             // Null maps to the empty option instead of throwing, unlike Some.
             return value == null ? None : Some(value);
         }
+
+        public static Option<T> New<T>([NotNull] T value) => Some(value);
+
+        public static Option<T> Empty<T>() => None;
+
+        /// <summary>
+        /// The value when the condition holds, else the empty option.
+        /// </summary>
+        public static Option<T> When<T>(bool condition, T value) => condition ? From(value) : None;
+
+        public static Option<T> Conditionally<T>(bool condition, T value) => When(condition, value);
+
+        public static Option<U> Map<T, U>(Option<T> option, Func<T, U> map) => option.Select(map);
     }
 
     /// <summary>

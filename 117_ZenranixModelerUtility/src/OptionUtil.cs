@@ -56,5 +56,22 @@ namespace Zenranix.Modeler.Utility
         /// order.
         /// </summary>
         public static IEnumerable<T> Values<T>(this IEnumerable<Option<T>> enumerable) => enumerable.SelectMany(option => option.AsEnumerable());
+
+        public static bool IsNone<T>(this Option<T> option) => !option.HasValue;
+
+        public static bool TryGetValue<T>(this Option<T> option, out T value)
+        {
+            value = option.HasValue ? option.Value : default;
+            return option.HasValue;
+        }
+
+        public static Option<T> FirstOrNone<T>(this IEnumerable<T> enumerable)
+        {
+            foreach (var item in enumerable)
+                return Option.From(item);
+            return Option.None;
+        }
+
+        public static Option<T> FirstOrNone<T>(this IEnumerable<T> enumerable, Func<T, bool> predicate) => enumerable.Where(predicate).FirstOrNone();
     }
 }

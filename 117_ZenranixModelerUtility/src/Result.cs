@@ -25,6 +25,12 @@ public partial struct Result
 
     public bool Failed => Status == ResultStatus.Failed;
 
+    internal Result(ResultStatus status, LocalizableString errorMessage, Exception exception)
+    {
+        Status = status;
+        ErrorMessage = errorMessage;
+        Exception = exception;
+    }
 
     /// <summary>
     /// Mutates this copy and returns it; the caller's original variable changes only when called

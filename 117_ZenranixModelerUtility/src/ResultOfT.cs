@@ -30,6 +30,13 @@ public partial struct Result<T> : IResult<T>
 
     public bool Failed => Status == ResultStatus.Failed;
 
+    internal Result(ResultStatus status, T value, LocalizableString errorMessage, Exception exception)
+    {
+        Status = status;
+        Value = value;
+        ErrorMessage = errorMessage;
+        Exception = exception;
+    }
     public Result<T> WithException(Exception exception)
     {
         Exception = exception;

@@ -7,6 +7,9 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.CommandLine;
 using Zenranix.Modeler.Utility.DIContainer;
 
+// Program.CreateContainer sets the static ServiceLocator: tests that start containers run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Zenranix.Modeler.Tests
 {
     public interface IServedTwice { }

@@ -4,7 +4,6 @@ using System.CodeDom.Compiler;
 using Antlr4.Runtime.Misc;
 using Antlr4.Runtime.Tree;
 using IToken = Antlr4.Runtime.IToken;
-using Zenranix.Common;
 
 namespace Zenranix.Modeler.Parsers {
 using ParserRuleContext = Antlr4.Runtime.ParserRuleContext;

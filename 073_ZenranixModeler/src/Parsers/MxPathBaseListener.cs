@@ -2,7 +2,6 @@ using System;
 using Antlr4.Runtime.Misc;
 using IErrorNode = Antlr4.Runtime.Tree.IErrorNode;
 using ITerminalNode = Antlr4.Runtime.Tree.ITerminalNode;
-using Zenranix.Common;
 
 namespace Zenranix.Modeler.Parsers {
 /// <remarks>

@@ -426,6 +426,7 @@ namespace Zenranix.Modeler.AppStoreIntegration
 {
     using Zenranix.Common;
     using Zenranix.Modeler.AppStoreConnector;
+    using Zenranix.Modeler.Utility;
 
     public interface IAppStoreUserProvider
     {
@@ -717,7 +718,7 @@ namespace Zenranix.Modeler.Common
     using Zenranix.Modeler.Utility;
     using Zenranix.ModelSDK.Structures;
     
-    public interface IDocument : IStorageUnit, IDocumentObject, IUndoManagerProvider, IElement
+    public interface IDocument : IDocumentBase, IStorageUnit, IDocumentObject, IUndoManagerProvider, IElement
     {
         UndoManager UndoManager { get; }
         void Save(IStorageUI storageUI);
@@ -731,7 +732,7 @@ namespace Zenranix.Modeler.Common
 }
 namespace Zenranix.Modeler.Common
 {
-    public interface IDocumentObject : Zenranix.Modeler.Utility.IUndoManagerProvider, Zenranix.Modeler.Storage.IStorageObject, Zenranix.Modeler.Common.IHelpPageNameProvider, Zenranix.Modeler.Projects.IHasContext, Zenranix.ModelSDK.Structures.IElement
+    public interface IDocumentObject : Zenranix.Modeler.Undo.IUndoManagerProvider, Zenranix.Modeler.Storage.IStorageObject, Zenranix.Modeler.Common.IHelpPageNameProvider, Zenranix.Modeler.Projects.IHasContext, Zenranix.ModelSDK.Structures.IElement
     {
         IDocument GetDocument();
 
@@ -904,7 +905,7 @@ namespace Zenranix.Modeler.Common
 }
 namespace Zenranix.Modeler.Common
 {
-    public interface IDocumentedObject : IDocumentObject, Zenranix.Modeler.Utility.IUndoManagerProvider, Zenranix.Modeler.Storage.IStorageObject, Zenranix.Modeler.Common.IHelpPageNameProvider, Zenranix.Modeler.Projects.IHasContext, Zenranix.ModelSDK.Structures.IElement
+    public interface IDocumentedObject : IDocumentObject, Zenranix.Modeler.Undo.IUndoManagerProvider, Zenranix.Modeler.Storage.IStorageObject, Zenranix.Modeler.Common.IHelpPageNameProvider, Zenranix.Modeler.Projects.IHasContext, Zenranix.ModelSDK.Structures.IElement
     {
         string Documentation { get; set; }
     }
@@ -967,7 +968,7 @@ namespace Zenranix.Modeler.Common
 {
     using Zenranix.Modeler.DomainModels;
     
-    public interface IEntityContainer : IDocumentObject, Zenranix.Modeler.Utility.IUndoManagerProvider, Zenranix.Modeler.Storage.IStorageObject, Zenranix.Modeler.Common.IHelpPageNameProvider, Zenranix.Modeler.Projects.IHasContext, Zenranix.ModelSDK.Structures.IElement
+    public interface IEntityContainer : IDocumentObject, Zenranix.Modeler.Undo.IUndoManagerProvider, Zenranix.Modeler.Storage.IStorageObject, Zenranix.Modeler.Common.IHelpPageNameProvider, Zenranix.Modeler.Projects.IHasContext, Zenranix.ModelSDK.Structures.IElement
     {
         EntityIdentifier EntityId { get; }
     }
@@ -979,7 +980,7 @@ namespace Zenranix.Modeler.Common
     using Zenranix.Modeler.DomainModels.Paths;
     using Zenranix.Modeler.Storage;
     
-    public interface IEntityPathContainer : IEntityContainer, IDocumentObject, Zenranix.Modeler.Utility.IUndoManagerProvider, Zenranix.Modeler.Storage.IStorageObject, Zenranix.Modeler.Common.IHelpPageNameProvider, Zenranix.Modeler.Projects.IHasContext, Zenranix.ModelSDK.Structures.IElement
+    public interface IEntityPathContainer : IEntityContainer, IDocumentObject, Zenranix.Modeler.Undo.IUndoManagerProvider, Zenranix.Modeler.Storage.IStorageObject, Zenranix.Modeler.Common.IHelpPageNameProvider, Zenranix.Modeler.Projects.IHasContext, Zenranix.ModelSDK.Structures.IElement
     {
         EntityPath EntityPath { get; }
     }
@@ -1256,7 +1257,7 @@ namespace Zenranix.Modeler.Common
     using System.Collections.Generic;
     using Zenranix.Modeler.Utility;
 
-    public interface IHasLocalUsages : Zenranix.Modeler.Common.IDocumentObject, Zenranix.Modeler.Utility.IUndoManagerProvider, Zenranix.Modeler.Storage.IStorageObject, Zenranix.Modeler.Common.IHelpPageNameProvider, Zenranix.Modeler.Projects.IHasContext, Zenranix.ModelSDK.Structures.IElement
+    public interface IHasLocalUsages : Zenranix.Modeler.Common.IDocumentObject, Zenranix.Modeler.Undo.IUndoManagerProvider, Zenranix.Modeler.Storage.IStorageObject, Zenranix.Modeler.Common.IHelpPageNameProvider, Zenranix.Modeler.Projects.IHasContext, Zenranix.ModelSDK.Structures.IElement
     {
         void CollectLocalUsages(LocalUsages localUsages);
     }
