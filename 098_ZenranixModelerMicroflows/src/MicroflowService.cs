@@ -210,6 +210,19 @@ namespace Zenranix.Modeler.Microflows
             });
         }
 
+        public void AddNewObjectToFlow(SequenceFlow targetFlow, Location relativePosition, IMicroflowObject microflowObject, ICollection<ObjectPosition> newObjectPositions, int incomingConnectionIndex, int outgoingConnectionIndex)
+        {
+            // A new object is inserted like a single existing one, placed at relativePosition and
+            // being both the start and the end of the inserted part.
+            microflowObject.RelativeMiddlePoint = relativePosition;
+            AddExistingObjectsToFlow(targetFlow, new[] { microflowObject }, newObjectPositions, incomingConnectionIndex, outgoingConnectionIndex, microflowObject.ID, microflowObject.ID);
+        }
+
+        public void AddNewObjectToLoop(LoopedActivity loop, IMicroflowObject microflowObject, ICollection<ObjectPosition> newObjectPositions, Location relativePosition)
+        {
+            AddNewLoopedActivity(loop.GetMicroflow()!, loop, microflowObject, relativePosition, newObjectPositions);
+        }
+
         public void AddNewObjectAfterExistingObject(MicroflowBase microflow, IMicroflowObject newMicroflowObject, IMicroflowObject originObject, int incomingIndex, Location relativePosition, ICollection<ObjectPosition> newObjectPositions, bool isErrorHandler)
         {
             // A new object gets its outgoing connection on the side opposite its incoming one:

@@ -9,6 +9,7 @@ using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 
 using static Zenranix.Modeler.Utility.OptionUtil;
+using Zenranix.Modeler.Core;
 
 namespace Zenranix.Modeler.Conversions
 {

@@ -5,6 +5,7 @@ using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Projects.Conversions;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Texts;
+using Zenranix.Modeler.Core;
 
 namespace Zenranix.Modeler.Conversions
 {

@@ -2,6 +2,7 @@ using System.IO;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Projects.Conversions;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Core;
 
 namespace Zenranix.Modeler.Conversions
 {

@@ -12,9 +12,7 @@ using Zenranix.Modeler.Common.Tasks;
 using Zenranix.Modeler.Controls.Menus;
 using Zenranix.Modeler.Controls.Tree;
 using Zenranix.Modeler.DockControls;
-using Zenranix.Modeler.RALMETIXGui.ErrorHandling;
 using Zenranix.Modeler.Microflows.Actions;
-using Zenranix.Modeler.Microflows.Activities;
 using Zenranix.Modeler.Microflows.Debugger;
 using Zenranix.Modeler.Microflows.Expressions;
 using Zenranix.Modeler.Microflows.Flows;
@@ -26,6 +24,7 @@ using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Trees;
 using Zenranix.ModelSDK.Structures;
+using Node = Zenranix.Modeler.Utility.Trees.Node;
 
 namespace Zenranix.Modeler.Microflows
 {
@@ -755,7 +754,7 @@ namespace Zenranix.Modeler.Microflows
 
 		#region IDescribable Members
 
-		string IDescribable.GetCustomDescription(DescriptionType descriptionType)
+		Zenranix.Modeler.Internationalization.LocalizableString IDescribable.GetCustomDescription(DescriptionType descriptionType)
 		{
             var s = new System.Text.StringBuilder();
 			if (Action == null)

@@ -7,7 +7,7 @@ using Zenranix.Modeler.Microflows.Actions;
 using Zenranix.Modeler.Operations;
 using Zenranix.Modeler.Settings;
 using Zenranix.Modeler.Storage;
-using Zenranix.Modeler.Storage.Database;
+using static Zenranix.Modeler.Storage.Database;
 using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.Microflows {

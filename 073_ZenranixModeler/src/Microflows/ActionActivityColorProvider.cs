@@ -4,7 +4,7 @@ using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Microflows.Actions;
 using Zenranix.Modeler.Settings;
 using Zenranix.Modeler.Storage;
-using Zenranix.Modeler.Storage.Database;
+using static Zenranix.Modeler.Storage.Database;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.VersionControl.Status;
 

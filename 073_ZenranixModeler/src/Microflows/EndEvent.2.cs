@@ -41,7 +41,7 @@ namespace Zenranix.Modeler.Microflows
 			RefreshLanguage();
 		}
 
-		public override string Title
+		public override Zenranix.Modeler.Internationalization.LocalizableString Title
 		{
 			get { return "End Event"; }
 		}

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Zenranix.Common;
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.Common.Comparers;
 using Zenranix.Modeler.Common.DataTypes;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.UIFramework;

@@ -12,7 +12,7 @@ using Zenranix.Modeler.Utility.ArrowRenderer;
 using Zenranix.Modeler.Controls.Menus;
 using Zenranix.Modeler.DockControls;
 using Zenranix.Modeler.Projects;
-using Zenranix.Modeler.Microflows.SplitCondition;
+using static Zenranix.Modeler.Microflows.SplitCondition;
 using Zenranix.ModelSDK.Structures;
 
 namespace Zenranix.Modeler.Microflows

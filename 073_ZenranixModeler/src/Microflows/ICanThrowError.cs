@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Security.Principal;
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.Microflows.Consistency;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Utility;
 

@@ -11,7 +11,7 @@ namespace Zenranix.Modeler.Microflows
 	/// UIName sets "Parameter" as the name shown for this interface.
 	/// </summary>
 	[UIName("Parameter")]
-	public interface IMicroflowParameter : IMicroflowObject
+	public interface IMicroflowParameter : IMicroflowObject, IIdentifiable
 	{
 		DataType Type { get; }
 	}

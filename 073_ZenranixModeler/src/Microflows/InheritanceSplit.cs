@@ -457,7 +457,7 @@ namespace Zenranix.Modeler.Microflows
             inputVariableFormPart = new Microflows.Actions.InputVariableFormPart(split.ScopeVariables, objectVariables, PointerUtil.New(() => split.SplitVariableName, v => split.SplitVariableName = v));
         }
 
-        public override string Title
+        public override Zenranix.Modeler.Internationalization.LocalizableString Title
         {
             get { return "Object Type Decision"; }
         }

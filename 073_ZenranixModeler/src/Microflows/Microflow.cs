@@ -15,7 +15,6 @@ using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Texts;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
-using Zenranix.Modeler.Utility.Integrity;
 using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Microflows
@@ -25,7 +24,7 @@ namespace Zenranix.Modeler.Microflows
     /// </summary>
     [DebuggerDisplay("Microflow {Name}")]
     [ModelClass("Microflows", "Microflow", SdkName = "Microflows$Microflow")]
-    public sealed class Microflow : ServerSideMicroflow, IMicroflow, ICustomPropertiesProvider
+    public sealed class Microflow : ServerSideMicroflow, IMicroflow, ICustomPropertiesProvider, ExposedActions.IExposableAction
     {
         /// <summary>
         /// Return types a microflow may declare; GetAllowedReturnTypes hands out this shared array

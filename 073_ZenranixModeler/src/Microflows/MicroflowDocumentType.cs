@@ -6,7 +6,6 @@ using Zenranix.Common;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Projects;
-using Zenranix.Modeler.Common.Expressions;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
@@ -21,7 +20,7 @@ namespace Zenranix.Modeler.Microflows
 		{
 			public override Type InterfaceType => typeof(IMicroflow);
 
-			public override string Name => "Microflow";
+			public override Zenranix.Modeler.Internationalization.LocalizableString Name => "Microflow";
 
 			public override Eto.Drawing.Image EtoIcon => EtoIcons.Microflow;
 

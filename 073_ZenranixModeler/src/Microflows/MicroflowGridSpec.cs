@@ -1,5 +1,4 @@
 using System.Linq;
-using Zenranix.ModelSDK.Model;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Security;
 using Zenranix.Modeler.UIFramework;

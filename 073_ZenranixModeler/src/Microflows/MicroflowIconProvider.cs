@@ -5,7 +5,7 @@ using Eto.Drawing;
 namespace Zenranix.Modeler.Microflows
 {
 		[Service]
-		internal class MicroflowIconProvider : Modeler.Common.ObjectIconProvider<Microflow>
+		internal class MicroflowIconProvider : Modeler.ObjectIconProvider<Microflow>
 		{
 			public override Image GetIcon(Microflow microflow)
 			{

@@ -8,7 +8,6 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Common.GUI;
 using Zenranix.Modeler.Microflows.Actions;
 using Zenranix.Modeler.Microflows.Loops;
-using Zenranix.Modeler.Microflows.Parameters;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Collections;

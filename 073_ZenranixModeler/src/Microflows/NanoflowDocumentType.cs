@@ -11,7 +11,7 @@ namespace Zenranix.Modeler.Microflows
 	[Service]
 	public class NanoflowDocumentType : MicroflowBaseDocumentType<Nanoflow>
 	{
-		public override string Name => "Nanoflow";
+		public override Zenranix.Modeler.Internationalization.LocalizableString Name => "Nanoflow";
 
 		public override Image Icon => Icons.Nanoflow;
 		

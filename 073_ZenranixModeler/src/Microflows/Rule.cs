@@ -9,6 +9,7 @@ using Zenranix.Modeler.Microflows.Actions;
 using Zenranix.Modeler.Microflows.Expressions;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.UIFramework;
+using Zenranix.Modeler.Projects;
 
 namespace Zenranix.Modeler.Microflows
 {

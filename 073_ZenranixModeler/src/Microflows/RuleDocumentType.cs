@@ -11,7 +11,7 @@ namespace Zenranix.Modeler.Microflows
 	[Service]
 	public class RuleDocumentType : ServerSideMicroflowDocumentType<Rule>
 	{
-		public override string Name => "Rule";
+		public override Zenranix.Modeler.Internationalization.LocalizableString Name => "Rule";
 
 		public override Image Icon => Icons.Rule;
 		

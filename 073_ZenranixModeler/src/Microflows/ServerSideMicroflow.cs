@@ -6,7 +6,6 @@ using Zenranix.Modeler.Microflows.Actions;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
-using Zenranix.Modeler.Utility.Interception;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -7,7 +7,7 @@ using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.Microflows;
 
-[ModelClass(Namespace.Microflows, name: "StringTemplate", SdkName = "Microflows$StringTemplate")]
+[ModelClass("Microflows", name: "StringTemplate", SdkName = "Microflows$StringTemplate")]
 public sealed class StringTemplate : Template
 {
     public bool IsEmpty
@@ -39,7 +39,7 @@ public sealed class StringTemplate : Template
         Text = DEFAULT_TEXT;
     }
 
-    [ModelProperty(name: "Text", retentionType: RetentionType.Persistent, SdkName = "text")]
+    [ModelProperty(name: "Text", retention: RetentionType.Persistent, SdkName = "text")]
     private string DbText { get { return _text.Value; } set { _text.Value = value; } }
 
         

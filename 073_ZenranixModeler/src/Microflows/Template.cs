@@ -7,7 +7,7 @@ using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Microflows;
 
-[ModelClass(Namespace.Microflows, name: "Template", SdkName = "Microflows$Template")]
+[ModelClass("Microflows", name: "Template", SdkName = "Microflows$Template")]
 public abstract class Template : DocumentObject<ITemplateContainer>, IUseVariable
 {
     private readonly UndoAwareList<TemplateParameter> arguments;
@@ -72,7 +72,7 @@ public abstract class Template : DocumentObject<ITemplateContainer>, IUseVariabl
         }
     }
 
-    [ModelProperty(name: "Parameters", retentionType: RetentionType.Persistent, SdkName = "arguments")]
+    [ModelProperty(name: "Parameters", retention: RetentionType.Persistent, SdkName = "arguments")]
     private IList<TemplateParameter> DbParameters { get { return arguments; } }
 
     protected Template(ITemplateContainer container): base(container)

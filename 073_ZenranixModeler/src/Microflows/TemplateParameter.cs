@@ -9,7 +9,7 @@ using Zenranix.Modeler.Utility.Collections;
 
 namespace Zenranix.Modeler.Microflows;
 
-[ModelClass(Namespace.Microflows, name: "TemplateParameter", SdkName = "Microflows$TemplateArgument")]
+[ModelClass("Microflows", name: "TemplateParameter", SdkName = "Microflows$TemplateArgument")]
 public sealed class TemplateParameter : DocumentObject<Template>, IPostprocess, IHasUsages
 {
     private readonly UndoAware<MicroflowExpression> _expression;
@@ -27,14 +27,14 @@ public sealed class TemplateParameter : DocumentObject<Template>, IPostprocess, 
         _expressionModel = new UndoAware<Expression>(this, new NoExpression(this));
     }
 
-    [ModelProperty(name: "Expression", retentionType: RetentionType.Persistent, SdkName = "expression", Optional = true)]
+    [ModelProperty(name: "Expression", retention: RetentionType.Persistent, SdkName = "expression", Optional = true)]
     public MicroflowExpression Expression
     {
         get { return _expression.Value; }
         set { _expression.Value = value; }
     }
 
-    [ModelProperty(name: "ExpressionModel", SdkName = "expressionModel", retentionType: RetentionType.Child)]
+    [ModelProperty(name: "ExpressionModel", retention: RetentionType.Child, SdkName = "expressionModel")]
     public Expression ExpressionModel
     {
         get => _expressionModel.Value;

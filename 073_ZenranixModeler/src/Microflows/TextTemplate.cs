@@ -9,7 +9,7 @@ using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.Microflows;
 
-[ModelClass(Namespace.Microflows, name: "TextTemplate", SdkName = "Microflows$TextTemplate")]
+[ModelClass("Microflows", name: "TextTemplate", SdkName = "Microflows$TextTemplate")]
 public sealed class TextTemplate : Template, IHasTexts
 {
     private readonly UndoAware<Text> _textText;
@@ -59,7 +59,7 @@ public sealed class TextTemplate : Template, IHasTexts
     }
 
         
-    [ModelProperty(name: "Text", retentionType: RetentionType.Persistent, SdkName = "text")]
+    [ModelProperty(name: "Text", retention: RetentionType.Persistent, SdkName = "text")]
     public Text TextText
     {
         get { return _textText.Value; }

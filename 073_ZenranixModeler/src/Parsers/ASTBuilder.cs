@@ -7,11 +7,11 @@ using Antlr4.Runtime;
 using Antlr4.Runtime.Misc;
 using Antlr4.Runtime.Tree;
 using Zenranix.Common.Util;
-using Zenranix.Modeler.Extensions;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Expressions;
 using JetBrains.Annotations;
 using Zenranix.Common;
+using NotNullAttribute = Zenranix.Common.NotNullAttribute;
 
 namespace Zenranix.Modeler.Parsers
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Antlr4.Runtime;
 using Zenranix.Common;
-using Zenranix.Modeler.Exceptions;
 using Zenranix.Modeler.Utility.Expressions;
 
 namespace Zenranix.Modeler.Parsers

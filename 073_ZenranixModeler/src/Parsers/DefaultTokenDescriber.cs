@@ -10,4 +10,9 @@ internal record DefaultTokenDescriber(IVocabulary vocabulary) : ITokenDescriber
     {
         return vocabulary.GetDisplayName(tokenType);
     }
+
+    public string Describe(Antlr4.Runtime.Misc.IntervalSet tokens)
+    {
+        return TokenDescriberUtil.Describe(tokens.ToIntegerList().Select(Describe).Distinct().ToList());
+    }
 }

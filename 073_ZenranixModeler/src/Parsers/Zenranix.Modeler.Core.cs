@@ -41,7 +41,7 @@ namespace Zenranix.Modeler.Parsers
 
 		public string Describe(int tokenType)
 		{
-			return ITokenDescriber.Describe(DescribeInternal(tokenType).descriptions.ToList());
+			return TokenDescriberUtil.Describe(DescribeInternal(tokenType).descriptions.ToList());
 		}
 
 		public string Describe(IntervalSet tokens)
@@ -57,7 +57,7 @@ namespace Zenranix.Modeler.Parsers
 				.Distinct()
 				.ToList();
 
-			return ITokenDescriber.Describe(descriptions);
+			return TokenDescriberUtil.Describe(descriptions);
 		}
 
 		protected enum TokenCategory

@@ -3,9 +3,7 @@ namespace Zenranix.Modeler.Queues
     using System.Windows.Forms;
     using Zenranix.Modeler.Common;
     using Zenranix.Modeler.Core;
-    using Zenranix.Modeler.ModelHandling;
     using Zenranix.Modeler.Projects;
-    using Zenranix.Modeler.Shortcuts;
     using Zenranix.Modeler.Theming;
     using Zenranix.Modeler.Utility;
 

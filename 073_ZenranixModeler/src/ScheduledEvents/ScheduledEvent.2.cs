@@ -3,11 +3,7 @@ using System.Runtime.CompilerServices;
 using Zenranix.Common;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Microflows;
-using Zenranix.Modeler.Configurations;
-using Zenranix.Modeler.Documents;
-using Zenranix.Modeler.Thumbnails;
 using Zenranix.Modeler.Projects;
-using Zenranix.Modeler.Javascript;
 using Zenranix.Modeler.Settings;
 
 namespace Zenranix.Modeler.ScheduledEvents

@@ -11,7 +11,6 @@ using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Projects.ProjectExplorers;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.UIFramework;
-using Zenranix.Modeler.UIFramework.Input;
 using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.ScheduledEvents
@@ -19,7 +18,7 @@ namespace Zenranix.Modeler.ScheduledEvents
     [Service]
     public class ScheduledEventDocumentType : NamedDocumentTypeWithInterface<ScheduledEvent, IScheduledEvent>
     {
-        public override string Name => "Scheduled event";
+        public override Zenranix.Modeler.Internationalization.LocalizableString Name => "Scheduled event";
         public override System.Drawing.Image Icon => Icons.EventScheduled;
         public override Eto.Drawing.Image EtoIcon => EtoIcons.EventScheduled;
         public override float Weight => 11;

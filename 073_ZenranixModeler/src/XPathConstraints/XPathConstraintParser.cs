@@ -14,7 +14,8 @@ using  Zenranix.Modeler.DomainModels;
 
 using IList 		= System.Collections.IList;
 using ArrayList 	= System.Collections.ArrayList;
-using Stack 		= Antlr.Runtime.Collections.StackList;
+using Stack 		= System.Collections.Stack;
+using ParserRuleReturnScope = Antlr.Runtime.ParserRuleReturnScope<Antlr.Runtime.IToken>;
 
 using IDictionary	= System.Collections.IDictionary;
 
@@ -188,7 +189,7 @@ public class XPathConstraintParser : Parser {
             			    {
             			    	PushFollow(FOLLOW_predicate_in_xPathConstraint90);
             			    	predicate1 = predicate();
-            			    	state.followingStackPointer--;
+            			    	state._fsp--;
 
             			    	result.Predicates.Add((predicate1 != null ? predicate1.result : default(XPathPredicate)));
             			    
@@ -256,7 +257,7 @@ public class XPathConstraintParser : Parser {
             	   autoCompletion.Push(new EntityMemberState(context.WithEntity(CurrentContextEntity), true)); 
             	PushFollow(FOLLOW_expr_in_predicate125);
             	expr2 = expr();
-            	state.followingStackPointer--;
+            	state._fsp--;
 
             	Match(input,BRACKET_CLOSE,FOLLOW_BRACKET_CLOSE_in_predicate129); 
             	retval.result = new XPathPredicate((expr2 != null ? expr2.result : default(Expr)));
@@ -314,7 +315,7 @@ public class XPathConstraintParser : Parser {
             {
             	PushFollow(FOLLOW_orExpr_in_expr153);
             	orExpr3 = orExpr();
-            	state.followingStackPointer--;
+            	state._fsp--;
 
             	retval.result = (orExpr3 != null ? orExpr3.result : default(Expr));
 
@@ -364,7 +365,7 @@ public class XPathConstraintParser : Parser {
             {
             	PushFollow(FOLLOW_andExpr_in_orExpr172);
             	left = andExpr();
-            	state.followingStackPointer--;
+            	state._fsp--;
 
             	retval.result = (left != null ? left.result : default(Expr));
             	// ./Zenranix.Modeler.Core/XPathConstraints/Parser/XPathConstraint.g:218:4: ( OR right= andExpr )*
@@ -387,7 +388,7 @@ public class XPathConstraintParser : Parser {
             			    	OR4=(IToken)Match(input,OR,FOLLOW_OR_in_orExpr180); 
             			    	PushFollow(FOLLOW_andExpr_in_orExpr184);
             			    	right = andExpr();
-            			    	state.followingStackPointer--;
+            			    	state._fsp--;
 
             			    	// The OR token text itself is used as the function name. Whatever
             			    	// case or spelling the lexer accepted ends up as the name in the
@@ -454,7 +455,7 @@ public class XPathConstraintParser : Parser {
             {
             	PushFollow(FOLLOW_comparisonExpr_in_andExpr210);
             	left = comparisonExpr();
-            	state.followingStackPointer--;
+            	state._fsp--;
 
             	retval.result = (left != null ? left.result : default(Expr));
             	// ./Zenranix.Modeler.Core/XPathConstraints/Parser/XPathConstraint.g:231:4: ( AND right= comparisonExpr )*
@@ -477,7 +478,7 @@ public class XPathConstraintParser : Parser {
             			    	AND5=(IToken)Match(input,AND,FOLLOW_AND_in_andExpr218); 
             			    	PushFollow(FOLLOW_comparisonExpr_in_andExpr222);
             			    	right = comparisonExpr();
-            			    	state.followingStackPointer--;
+            			    	state._fsp--;
 
             			    	// Left folding as in orExpr. For "a and b and c", the result is
             			    	// and(and(a, b), c).
@@ -540,7 +541,7 @@ public class XPathConstraintParser : Parser {
             {
             	PushFollow(FOLLOW_primaryExpr_in_comparisonExpr252);
             	left = primaryExpr();
-            	state.followingStackPointer--;
+            	state._fsp--;
 
             	retval.result = (left != null ? left.result : default(Expr));
             	// ./Zenranix.Modeler.Core/XPathConstraints/Parser/XPathConstraint.g:243:4: ( OPERATOR (right= primaryExpr ) )?
@@ -564,7 +565,7 @@ public class XPathConstraintParser : Parser {
             	        	    autoCompletion.Push(new RhsExpressionState(context.WithEntity(CurrentContextEntity), (left != null ? left.result : default(Expr))));
             	        	PushFollow(FOLLOW_primaryExpr_in_comparisonExpr275);
             	        	right = primaryExpr();
-            	        	state.followingStackPointer--;
+            	        	state._fsp--;
 
             	        	retval.result = new FunctionCallExpr((OPERATOR6 != null ? OPERATOR6.Text : null), retval.result, (right != null ? right.result : default(Expr)));
             	        	// Popped only when the cursor is past the right operand. For "Age =
@@ -693,7 +694,7 @@ public class XPathConstraintParser : Parser {
                     {
                     	PushFollow(FOLLOW_literalExpr_in_primaryExpr305);
                     	literalExpr7 = literalExpr();
-                    	state.followingStackPointer--;
+                    	state._fsp--;
 
                     	retval.result = (literalExpr7 != null ? literalExpr7.result : default(Expr));
 
@@ -704,7 +705,7 @@ public class XPathConstraintParser : Parser {
                     {
                     	PushFollow(FOLLOW_variableExpr_in_primaryExpr312);
                     	variableExpr8 = variableExpr();
-                    	state.followingStackPointer--;
+                    	state._fsp--;
 
                     	retval.result = (variableExpr8 != null ? variableExpr8.result : default(VariableExpr));
 
@@ -715,7 +716,7 @@ public class XPathConstraintParser : Parser {
                     {
                     	PushFollow(FOLLOW_functionCall_in_primaryExpr319);
                     	functionCall9 = functionCall();
-                    	state.followingStackPointer--;
+                    	state._fsp--;
 
                     	retval.result = (functionCall9 != null ? functionCall9.result : default(FunctionCallExpr));
 
@@ -726,7 +727,7 @@ public class XPathConstraintParser : Parser {
                     {
                     	PushFollow(FOLLOW_locationPath_in_primaryExpr326);
                     	locationPath10 = locationPath();
-                    	state.followingStackPointer--;
+                    	state._fsp--;
 
                     	retval.result = (locationPath10 != null ? locationPath10.result : default(LocationPath));
 
@@ -741,7 +742,7 @@ public class XPathConstraintParser : Parser {
                     	Match(input,PAREN_OPEN,FOLLOW_PAREN_OPEN_in_primaryExpr335); 
                     	PushFollow(FOLLOW_expr_in_primaryExpr337);
                     	expr11 = expr();
-                    	state.followingStackPointer--;
+                    	state._fsp--;
 
                     	Match(input,PAREN_CLOSE,FOLLOW_PAREN_CLOSE_in_primaryExpr339); 
                     	retval.result = (expr11 != null ? expr11.result : default(Expr));
@@ -948,7 +949,7 @@ public class XPathConstraintParser : Parser {
             	        	        {
             	        	        	PushFollow(FOLLOW_attributeStep_in_variableExpr431);
             	        	        	step = attributeStep();
-            	        	        	state.followingStackPointer--;
+            	        	        	state._fsp--;
 
             	        	        	// Only a single step may follow a variable: one attribute,
             	        	        	// or one association with an optional predicate. The step
@@ -966,7 +967,7 @@ public class XPathConstraintParser : Parser {
             	        	        {
             	        	        	PushFollow(FOLLOW_associationStep_in_variableExpr444);
             	        	        	memberStep = associationStep();
-            	        	        	state.followingStackPointer--;
+            	        	        	state._fsp--;
 
             	        	        	// The association is marked as a member of the variable.
             	        	        	// The cast holds because this branch only stores an
@@ -1060,7 +1061,7 @@ public class XPathConstraintParser : Parser {
             	        {
             	        	PushFollow(FOLLOW_expr_in_functionCall495);
             	        	e1 = expr();
-            	        	state.followingStackPointer--;
+            	        	state._fsp--;
 
             	        	retval.result.Arguments.Add((e1 != null ? e1.result : default(Expr)));
             	        	// ./Zenranix.Modeler.Core/XPathConstraints/Parser/XPathConstraint.g:320:4: ( COMMA e2= expr )*
@@ -1083,7 +1084,7 @@ public class XPathConstraintParser : Parser {
             	        			    	Match(input,COMMA,FOLLOW_COMMA_in_functionCall504); 
             	        			    	PushFollow(FOLLOW_expr_in_functionCall508);
             	        			    	e2 = expr();
-            	        			    	state.followingStackPointer--;
+            	        			    	state._fsp--;
 
             	        			    	retval.result.Arguments.Add((e2 != null ? e2.result : default(Expr)));
             	        			    
@@ -1149,7 +1150,7 @@ public class XPathConstraintParser : Parser {
             {
             	PushFollow(FOLLOW_path_in_locationPath542);
             	path17 = path();
-            	state.followingStackPointer--;
+            	state._fsp--;
 
             	// A location path wraps the first step, and further steps hang off it through
             	// EntityStep.Step.
@@ -1225,7 +1226,7 @@ public class XPathConstraintParser : Parser {
                     {
                     	PushFollow(FOLLOW_attributeStep_in_path564);
                     	attribute = attributeStep();
-                    	state.followingStackPointer--;
+                    	state._fsp--;
 
                     	retval.result = (attribute != null ? attribute.result : default(AttributeStep));
 
@@ -1236,7 +1237,7 @@ public class XPathConstraintParser : Parser {
                     {
                     	PushFollow(FOLLOW_associationStep_in_path571);
                     	assoc = associationStep();
-                    	state.followingStackPointer--;
+                    	state._fsp--;
 
                     	AssociationStep last = (assoc != null ? assoc.result : default(AssociationStep));
                     	// ./Zenranix.Modeler.Core/XPathConstraints/Parser/XPathConstraint.g:338:5: ( SLASH entityStep ( SLASH path )? )?
@@ -1260,7 +1261,7 @@ public class XPathConstraintParser : Parser {
                     	        	    autoCompletion.Push(new AssociationMemberState(CurrentContextEntity, last.FindAssociation(context, CurrentContextEntity), context.WithEntity(CurrentContextEntity))); 
                     	        	PushFollow(FOLLOW_entityStep_in_path592);
                     	        	entity = entityStep();
-                    	        	state.followingStackPointer--;
+                    	        	state._fsp--;
 
                     	        	// The entity step is attached to the association. The nested
                     	        	// path further down is attached to that entity step, not to
@@ -1291,7 +1292,7 @@ public class XPathConstraintParser : Parser {
                     	        	        	    autoCompletion.Push(new EntityMemberState(context.WithEntity(CurrentContextEntity), false));
                     	        	        	PushFollow(FOLLOW_path_in_path624);
                     	        	        	qualifiedPath = path();
-                    	        	        	state.followingStackPointer--;
+                    	        	        	state._fsp--;
 
                     	        	        	// When entityStep failed and returned null,
                     	        	        	// last.EntityStep is null, and this assignment would
@@ -1427,7 +1428,7 @@ public class XPathConstraintParser : Parser {
             	        {
             	        	PushFollow(FOLLOW_predicate_in_associationStep700);
             	        	predicate20 = predicate();
-            	        	state.followingStackPointer--;
+            	        	state._fsp--;
 
             	        	retval.result.Predicate = (predicate20 != null ? predicate20.result : default(XPathPredicate));
 
@@ -1507,7 +1508,7 @@ public class XPathConstraintParser : Parser {
             			    {
             			    	PushFollow(FOLLOW_predicate_in_entityStep735);
             			    	predicate22 = predicate();
-            			    	state.followingStackPointer--;
+            			    	state._fsp--;
 
             			    	retval.result.Predicates.Add((predicate22 != null ? predicate22.result : default(XPathPredicate)));
             			    

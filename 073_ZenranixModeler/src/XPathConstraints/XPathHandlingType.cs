@@ -1,8 +1,6 @@
 using Zenranix.Modeler.CallableDocument;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.DomainModels;
-using Zenranix.Modeler.MicroflowExpressions;
-using Zenranix.Modeler.Pages;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using Zenranix.Common;

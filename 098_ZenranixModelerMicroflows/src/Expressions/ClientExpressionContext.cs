@@ -1,6 +1,5 @@
 using Zenranix.Common;
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.Microflows.AntlrImplementation;
 using Zenranix.Modeler.Constants;
 using Zenranix.Modeler.Expressions;
 using Zenranix.Modeler.Projects;

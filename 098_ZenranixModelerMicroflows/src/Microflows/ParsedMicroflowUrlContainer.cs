@@ -3,7 +3,6 @@ using System.Linq;
 using Zenranix.Modeler.CallableDocument;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.DomainModels;
-using Zenranix.Modeler.Processes.Url;
 using Zenranix.Modeler.Url;
 using Zenranix.Modeler.Utility;
 

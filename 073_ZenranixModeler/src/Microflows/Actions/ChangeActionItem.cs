@@ -299,7 +299,7 @@ namespace Zenranix.Modeler.Microflows.Actions {
 			}
 		}
 
-		string IDescribable.GetCustomDescription(DescriptionType descriptionType) {
+		Zenranix.Modeler.Internationalization.LocalizableString IDescribable.GetCustomDescription(DescriptionType descriptionType) {
 			StringBuilder sb = new StringBuilder();
 			sb.Append(Description.Type(GetType()));
 

@@ -6,12 +6,10 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Controls.Grids;
 using Zenranix.Modeler.Controls.Menus;
 using Zenranix.Modeler.DomainModels;
-using Zenranix.Modeler.ModelSDK.MicroflowActions;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Collections;
-using Zenranix.Modeler.Utility.Cql;
 using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Microflows.Actions
@@ -131,7 +129,7 @@ namespace Zenranix.Modeler.Microflows.Actions
             }
         }
 
-        protected override IEnumerable<EventHandler> ComputeApplicableEventHandlers()
+        protected override IEnumerable<DomainModels.EventHandler> ComputeApplicableEventHandlers()
         {
             return MicroflowActionUtil.ComputeApplicableEventHandlers(GetEventTypes().ToList(), Entity);
         }

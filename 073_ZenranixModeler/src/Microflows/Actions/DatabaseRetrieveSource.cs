@@ -17,6 +17,7 @@ using Zenranix.Modeler.XPathConstraints;
 using Eto.Drawing;
 using Image = System.Drawing.Image;
 using LightIcons = Zenranix.Modeler.Theming.EtoIcons;
+using Node = Zenranix.Modeler.Utility.Trees.Node;
 
 namespace Zenranix.Modeler.Microflows.Actions
 {

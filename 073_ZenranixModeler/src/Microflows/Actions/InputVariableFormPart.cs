@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using System.Linq;
-using Zenranix.Modeler.XPath.References;
 
 namespace Zenranix.Modeler.Microflows.Actions
 {

@@ -1,6 +1,7 @@
 using System.Diagnostics.Contracts;
 using Zenranix.Common;
 using Zenranix.Modeler.Utility;
+using PureAttribute = System.Diagnostics.Contracts.PureAttribute;
 
 namespace Zenranix.Modeler.Microflows.Actions;
 

@@ -1,5 +1,3 @@
-using Zenranix.Modeler.XPath.References;
-using Zenranix.ModelSDK.Documents;
 using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.Microflows.Actions {

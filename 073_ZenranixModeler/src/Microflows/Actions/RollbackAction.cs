@@ -200,7 +200,7 @@ namespace Zenranix.Modeler.Microflows.Actions
             return usageVariables;
         }
 
-        protected override IEnumerable<EventHandler> ComputeApplicableEventHandlers()
+        protected override IEnumerable<DomainModels.EventHandler> ComputeApplicableEventHandlers()
         {
             // Only rollback event handlers on the entity of the rolled-back variable apply.
             return MicroflowActionUtil.ComputeApplicableEventHandlers(

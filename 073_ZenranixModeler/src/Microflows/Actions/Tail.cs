@@ -1,7 +1,6 @@
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.UIFramework;
-using Zenranix.Modeler.UIFramework.PartHolder;
 using Zenranix.Modeler.Utility;
 using System.Collections.Generic;
 

@@ -5,8 +5,6 @@ using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Microflows.Actions;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Projects.Conversions;
-using Zenranix.Modeler.Projects.Merge;
-using Zenranix.Modeler.Reflection;
 using Zenranix.Modeler.Security;
 using Zenranix.Modeler.Storage;
 

@@ -3,6 +3,7 @@ using Zenranix.Modeler.Projects.Conversions;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Projects;
+using Zenranix.Modeler.Microflows.Loops;
 
 namespace Zenranix.Modeler.Microflows.Conversions
 {

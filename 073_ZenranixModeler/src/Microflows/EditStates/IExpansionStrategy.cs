@@ -3,7 +3,6 @@ using System.Drawing;
 
 namespace Zenranix.Modeler.Microflows.EditStates
 {
-    using Zenranix.Modeler.Microflows.UICommon;
 
     // Handles the way the microflow objects expand when dropping them on a sequence flow.
     internal interface IExpansionStrategy

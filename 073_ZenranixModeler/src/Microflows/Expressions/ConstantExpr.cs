@@ -1,7 +1,6 @@
 using Antlr.Runtime;
 using Zenranix.Common;
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.Common.Localization;
 using Zenranix.Modeler.Constants;
 using Zenranix.Modeler.Utility.TextEditor;
 using System.Collections.Generic;

@@ -1,5 +1,4 @@
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.Common.Localization;
 using Zenranix.Modeler.Expressions;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Utility.TextEditor;

@@ -32,7 +32,7 @@ namespace Zenranix.Modeler.Microflows.Expressions {
 
 		public abstract DataType Check(IMicroflowExpressionContext context, ErrorCollection errors);
 
-		internal TextRange Range {
+		public TextRange Range {
 			get { return range; }
 			set { range = value; }
 		}

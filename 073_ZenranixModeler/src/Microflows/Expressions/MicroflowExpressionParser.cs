@@ -2,7 +2,8 @@ using System;
 using Antlr.Runtime;
 using IList 		= System.Collections.IList;
 using ArrayList 	= System.Collections.ArrayList;
-using Stack 		= Antlr.Runtime.Collections.StackList;
+using Stack 		= System.Collections.Stack;
+using ParserRuleReturnScope = Antlr.Runtime.ParserRuleReturnScope<Antlr.Runtime.IToken>;
 
 using IDictionary	= System.Collections.IDictionary;
 using Hashtable 	= System.Collections.Hashtable;
@@ -185,7 +186,7 @@ public class MicroflowExpressionParser : Parser
             {
             	PushFollow(FOLLOW_expr_in_microflowExpression93);
             	expr1 = expr();
-            	state.followingStackPointer--;
+            	state._fsp--;
 
 
             	// Requiring EOF makes trailing input such as "1 2" an error instead of letting the
@@ -255,7 +256,7 @@ public class MicroflowExpressionParser : Parser
                     {
                     	PushFollow(FOLLOW_ifExpr_in_expr123);
                     	ifExpr2 = ifExpr();
-                    	state.followingStackPointer--;
+                    	state._fsp--;
 
                     	retval.result = ifExpr2 != null ? ifExpr2.result : default(Expr);
 
@@ -266,7 +267,7 @@ public class MicroflowExpressionParser : Parser
                     {
                     	PushFollow(FOLLOW_orExpr_in_expr133);
                     	orExpr3 = orExpr();
-                    	state.followingStackPointer--;
+                    	state._fsp--;
 
                     	retval.result = orExpr3 != null ? orExpr3.result : default(Expr);
 
@@ -319,19 +320,19 @@ public class MicroflowExpressionParser : Parser
             	Match(input,IF,FOLLOW_IF_in_ifExpr161); 
             	PushFollow(FOLLOW_orExpr_in_ifExpr167);
             	c = orExpr();
-            	state.followingStackPointer--;
+            	state._fsp--;
 
 
             	Match(input,THEN,FOLLOW_THEN_in_ifExpr169); 
             	PushFollow(FOLLOW_expr_in_ifExpr175);
             	t = expr();
-            	state.followingStackPointer--;
+            	state._fsp--;
 
 
             	Match(input,ELSE,FOLLOW_ELSE_in_ifExpr177); 
             	PushFollow(FOLLOW_expr_in_ifExpr183);
             	e = expr();
-            	state.followingStackPointer--;
+            	state._fsp--;
 
             	// A conditional always has all three parts. Both branches are full expressions, so
             	// "if a then if b then 1 else 2 else 3" nests. The condition is only an orExpr, so
@@ -379,7 +380,7 @@ public class MicroflowExpressionParser : Parser
             {
             	PushFollow(FOLLOW_andExpr_in_orExpr218);
             	e1 = andExpr();
-            	state.followingStackPointer--;
+            	state._fsp--;
 
             	retval.result = e1 != null ? e1.result : default(Expr);
             	// Parser/MicroflowExpression.g:100:5: ( OR e2= andExpr )*
@@ -402,7 +403,7 @@ public class MicroflowExpressionParser : Parser
             			    	Match(input,OR,FOLLOW_OR_in_orExpr232); 
             			    	PushFollow(FOLLOW_andExpr_in_orExpr238);
             			    	e2 = andExpr();
-            			    	state.followingStackPointer--;
+            			    	state._fsp--;
 
             			    	// Each iteration wraps the result built so far, so "a or b or c"
             			    	// becomes or(or(a, b), c), which is left-associative.
@@ -463,7 +464,7 @@ public class MicroflowExpressionParser : Parser
             {
             	PushFollow(FOLLOW_equalityExpr_in_andExpr280);
             	e1 = equalityExpr();
-            	state.followingStackPointer--;
+            	state._fsp--;
 
             	retval.result = e1 != null ? e1.result : default(Expr);
             	// Parser/MicroflowExpression.g:110:5: ( AND e2= equalityExpr )*
@@ -486,7 +487,7 @@ public class MicroflowExpressionParser : Parser
             			    	Match(input,AND,FOLLOW_AND_in_andExpr294); 
             			    	PushFollow(FOLLOW_equalityExpr_in_andExpr300);
             			    	e2 = equalityExpr();
-            			    	state.followingStackPointer--;
+            			    	state._fsp--;
 
             			    	// Built in the same left-nested way as "or", and it binds tighter:
             			    	// "a or b and c" becomes or(a, and(b, c)).
@@ -545,7 +546,7 @@ public class MicroflowExpressionParser : Parser
             {
             	PushFollow(FOLLOW_relationalExpr_in_equalityExpr347);
             	e1 = relationalExpr();
-            	state.followingStackPointer--;
+            	state._fsp--;
 
             	retval.result = e1 != null ? e1.result : default(Expr);
             	// Parser/MicroflowExpression.g:120:5: ( (op= '=' | op= '!=' ) e2= relationalExpr )?
@@ -577,7 +578,7 @@ public class MicroflowExpressionParser : Parser
 
             	        	PushFollow(FOLLOW_relationalExpr_in_equalityExpr379);
             	        	e2 = relationalExpr();
-            	        	state.followingStackPointer--;
+            	        	state._fsp--;
 
             	        	// The operator token's text becomes the function name, so "a != b"
             	        	// turns into a call named "!=" with two arguments.
@@ -630,7 +631,7 @@ public class MicroflowExpressionParser : Parser
             {
             	PushFollow(FOLLOW_additiveExpr_in_relationalExpr414);
             	e1 = additiveExpr();
-            	state.followingStackPointer--;
+            	state._fsp--;
 
             	retval.result = e1 != null ? e1.result : default(Expr);
             	// Parser/MicroflowExpression.g:133:5: ( (op= '<' | op= '>' | op= '<=' | op= '>=' ) e2= additiveExpr )?
@@ -662,7 +663,7 @@ public class MicroflowExpressionParser : Parser
 
             	        	PushFollow(FOLLOW_additiveExpr_in_relationalExpr454);
             	        	e2 = additiveExpr();
-            	        	state.followingStackPointer--;
+            	        	state._fsp--;
 
             	        	retval.result = new FunctionCallExpr(op.Text, new Expr[] {retval.result, e2 != null ? e2.result : default(Expr)});
 
@@ -713,7 +714,7 @@ public class MicroflowExpressionParser : Parser
             {
             	PushFollow(FOLLOW_multiplicativeExpr_in_additiveExpr489);
             	e1 = multiplicativeExpr();
-            	state.followingStackPointer--;
+            	state._fsp--;
 
             	retval.result = e1 != null ? e1.result : default(Expr);
             	// Parser/MicroflowExpression.g:146:5: ( (op= '+' | op= '-' ) e2= multiplicativeExpr )*
@@ -749,7 +750,7 @@ public class MicroflowExpressionParser : Parser
 
             			    	PushFollow(FOLLOW_multiplicativeExpr_in_additiveExpr521);
             			    	e2 = multiplicativeExpr();
-            			    	state.followingStackPointer--;
+            			    	state._fsp--;
 
             			    	retval.result = new FunctionCallExpr(op.Text, new Expr[] {retval.result, e2 != null ? e2.result : default(Expr)});
 
@@ -806,7 +807,7 @@ public class MicroflowExpressionParser : Parser
             {
             	PushFollow(FOLLOW_unaryExpr_in_multiplicativeExpr556);
             	e1 = unaryExpr();
-            	state.followingStackPointer--;
+            	state._fsp--;
 
             	retval.result = e1 != null ? e1.result : default(Expr);
             	// Parser/MicroflowExpression.g:158:5: ( (op= DIV | op= MOD | op= '*' | op= '/' ) e2= unaryExpr )*
@@ -842,7 +843,7 @@ public class MicroflowExpressionParser : Parser
 
             			    	PushFollow(FOLLOW_unaryExpr_in_multiplicativeExpr596);
             			    	e2 = unaryExpr();
-            			    	state.followingStackPointer--;
+            			    	state._fsp--;
 
             			    	// This level binds tighter than additive: "1 + 2 * 3" becomes +(1,
             			    	// *(2, 3)).
@@ -922,7 +923,7 @@ public class MicroflowExpressionParser : Parser
 
             	PushFollow(FOLLOW_primaryExpr_in_unaryExpr649);
             	e = primaryExpr();
-            	state.followingStackPointer--;
+            	state._fsp--;
 
             	retval.result = e != null ? e.result : default(Expr);
             	if (isNegative) {
@@ -1040,7 +1041,7 @@ public class MicroflowExpressionParser : Parser
                     	Match(input,44,FOLLOW_44_in_primaryExpr685); 
                     	PushFollow(FOLLOW_expr_in_primaryExpr687);
                     	e = expr();
-                    	state.followingStackPointer--;
+                    	state._fsp--;
 
                     	Match(input,45,FOLLOW_45_in_primaryExpr689); 
                     	// The parentheses leave no node of their own; the inner Expr is reused.
@@ -1055,7 +1056,7 @@ public class MicroflowExpressionParser : Parser
                     {
                     	PushFollow(FOLLOW_literalExpr_in_primaryExpr700);
                     	literalExpr4 = literalExpr();
-                    	state.followingStackPointer--;
+                    	state._fsp--;
 
                     	retval.result = literalExpr4 != null ? literalExpr4.result : default(Expr);
 
@@ -1066,7 +1067,7 @@ public class MicroflowExpressionParser : Parser
                     {
                     	PushFollow(FOLLOW_enumerationValue_in_primaryExpr712);
                     	enumerationValue5 = enumerationValue();
-                    	state.followingStackPointer--;
+                    	state._fsp--;
 
                     	retval.result = enumerationValue5 != null ? enumerationValue5.result : default(Expr);
 
@@ -1077,7 +1078,7 @@ public class MicroflowExpressionParser : Parser
                     {
                     	PushFollow(FOLLOW_constantExpr_in_primaryExpr722);
                     	constantExpr6 = constantExpr();
-                    	state.followingStackPointer--;
+                    	state._fsp--;
 
                     	retval.result = constantExpr6 != null ? constantExpr6.result : default(Expr);
 
@@ -1088,7 +1089,7 @@ public class MicroflowExpressionParser : Parser
                     {
                     	PushFollow(FOLLOW_runtimeTokenExpr_in_primaryExpr733);
                     	runtimeTokenExpr7 = runtimeTokenExpr();
-                    	state.followingStackPointer--;
+                    	state._fsp--;
 
                     	retval.result = runtimeTokenExpr7 != null ? runtimeTokenExpr7.result : default(Expr);
 
@@ -1099,7 +1100,7 @@ public class MicroflowExpressionParser : Parser
                     {
                     	PushFollow(FOLLOW_functionCall_in_primaryExpr744);
                     	functionCall8 = functionCall();
-                    	state.followingStackPointer--;
+                    	state._fsp--;
 
                     	retval.result = functionCall8 != null ? functionCall8.result : default(FunctionCallExpr);
 
@@ -1110,7 +1111,7 @@ public class MicroflowExpressionParser : Parser
                     {
                     	PushFollow(FOLLOW_variableExpr_in_primaryExpr755);
                     	variableExpr9 = variableExpr();
-                    	state.followingStackPointer--;
+                    	state._fsp--;
 
                     	retval.result = variableExpr9 != null ? variableExpr9.result : default(VariableExpr);
 
@@ -1434,7 +1435,7 @@ public class MicroflowExpressionParser : Parser
             	        {
             	        	PushFollow(FOLLOW_expr_in_functionCall997);
             	        	a1 = expr();
-            	        	state.followingStackPointer--;
+            	        	state._fsp--;
 
             	        	// Arguments are kept in source order. A trailing comma, as in "f(1,)",
             	        	// fails because an expr must follow every ','.
@@ -1459,7 +1460,7 @@ public class MicroflowExpressionParser : Parser
             	        			    	Match(input,46,FOLLOW_46_in_functionCall1015); 
             	        			    	PushFollow(FOLLOW_expr_in_functionCall1021);
             	        			    	a2 = expr();
-            	        			    	state.followingStackPointer--;
+            	        			    	state._fsp--;
 
             	        			    	retval.result.Arguments.Add(a2 != null ? a2.result : default(Expr));
 
@@ -1545,7 +1546,7 @@ public class MicroflowExpressionParser : Parser
             	        	         }
             	        	PushFollow(FOLLOW_member_in_variableExpr1131);
             	        	member18 = member(retval.result);
-            	        	state.followingStackPointer--;
+            	        	state._fsp--;
 
             	        	// The member is attached after parsing, so member and entity see the
             	        	// variable only through the context parameter.
@@ -1650,7 +1651,7 @@ public class MicroflowExpressionParser : Parser
                     {
                     	PushFollow(FOLLOW_attribute_in_member1180);
                     	a = attribute();
-                    	state.followingStackPointer--;
+                    	state._fsp--;
 
                     	AttributeStep result = a != null ? a.result : default(AttributeStep);
                     	// Every kind of step gets its parent context set, so each path step can
@@ -1664,7 +1665,7 @@ public class MicroflowExpressionParser : Parser
                     {
                     	PushFollow(FOLLOW_entity_in_member1200);
                     	entity19 = entity(stepContext);
-                    	state.followingStackPointer--;
+                    	state._fsp--;
 
                     	EntityStep result = entity19 != null ? entity19.result : default(EntityStep);
                     	result.ParentContext = stepContext; retval.result = result;
@@ -1676,7 +1677,7 @@ public class MicroflowExpressionParser : Parser
                     {
                     	PushFollow(FOLLOW_association_in_member1219);
                     	association20 = association();
-                    	state.followingStackPointer--;
+                    	state._fsp--;
 
                     	AssociationStep result = association20 != null ? association20.result : default(AssociationStep);
                     	result.ParentContext = stepContext; retval.result = result;
@@ -1838,7 +1839,7 @@ public class MicroflowExpressionParser : Parser
             	        	// parent. Each level of a path like var/A/B/C therefore links to the
             	        	// step before it.
             	        	member24 = member(result);
-            	        	state.followingStackPointer--;
+            	        	state._fsp--;
 
             	        	PathStep memberResult = member24 != null ? member24.result : default(PathStep);
             	        	result.Member = memberResult;

@@ -1,6 +1,5 @@
 using System;
 using Antlr.Runtime;
-using Zenranix.Modeler.Microflows.Expressions.Antlr;
 using Zenranix.Modeler.Utility.TextEditor;
 
 namespace Zenranix.Modeler.Microflows.Expressions

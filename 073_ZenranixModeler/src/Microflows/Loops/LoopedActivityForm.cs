@@ -26,7 +26,7 @@ namespace Zenranix.Modeler.Microflows.Loops
             whileLoopFormPart = new WhileLoopFormPart(whileLoopCondition);
         }
 
-        public override string Title
+        public override Zenranix.Modeler.Internationalization.LocalizableString Title
         {
             get { return "Edit Loop"; }
         }

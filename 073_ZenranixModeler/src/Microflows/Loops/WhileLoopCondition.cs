@@ -3,8 +3,6 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Expressions;
 using Zenranix.Modeler.Microflows.Debugger;
 using Zenranix.Modeler.Microflows.Expressions;
-using Zenranix.Modeler.Microflows.Utility;
-using Zenranix.Modeler.Microflows.Utility.Help;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Theming;

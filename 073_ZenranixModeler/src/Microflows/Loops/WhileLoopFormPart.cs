@@ -1,8 +1,6 @@
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Controls;
 using Zenranix.Modeler.Microflows.Expressions;
-using Zenranix.Modeler.Microflows.Utility;
-using Zenranix.Modeler.Microflows.Utility.Help;
 using Zenranix.Modeler.UIFramework;
 using System;
 

@@ -1,4 +1,3 @@
-using Zenranix.Modeler.Oql.Parser;
 using Zenranix.Modeler.Utility.Expressions;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Common;

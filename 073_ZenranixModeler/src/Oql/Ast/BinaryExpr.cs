@@ -1,7 +1,6 @@
 using System.Diagnostics.CodeAnalysis;
 using Zenranix.Modeler.Enumerations;
 using Zenranix.Modeler.Internationalization;
-using Zenranix.Modeler.Oql.Parser;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Texts;
 using Zenranix.Modeler.Utility.Expressions;

@@ -5,7 +5,6 @@ using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Utility.Expressions;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.DomainModels;
-using Zenranix.Modeler.Facets;
 
 namespace Zenranix.Modeler.Oql.Ast;
 

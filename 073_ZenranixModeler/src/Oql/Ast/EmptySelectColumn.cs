@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Utility.Expressions;
 

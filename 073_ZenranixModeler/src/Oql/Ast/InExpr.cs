@@ -4,7 +4,6 @@ using System.Linq;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Utility.Expressions;
-using static Zenranix.Modeler.Utility.AttributeUtil;
 
 namespace Zenranix.Modeler.Oql.Ast
 {

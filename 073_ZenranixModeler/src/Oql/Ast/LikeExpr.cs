@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Utility.Expressions;
-using static Zenranix.Modeler.Utility.AttributeUtil;
 
 namespace Zenranix.Modeler.Oql.Ast
 {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Zenranix.Modeler.Oql.Parser;
 using Zenranix.Modeler.Parsers;
 using Zenranix.Modeler.Utility.Expressions;
 

@@ -1,6 +1,5 @@
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.DomainModels;
-using Zenranix.Modeler.Oql.Parser;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Expressions;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.Oql.Parser;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Expressions;
 

@@ -8,7 +8,7 @@ using Zenranix.Modeler.Core;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Oql.AutoCompletion;
-using Zenranix.Modeler.Parsers.AntlrToken;
+using static Zenranix.Modeler.Parsers.AntlrToken;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Expressions;

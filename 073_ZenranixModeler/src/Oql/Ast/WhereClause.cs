@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.Oql.Ast.Values;
 
 namespace Zenranix.Modeler.Oql.Ast
 {
