@@ -12,7 +12,7 @@ namespace Zenranix.Modeler.VersionControl
 
         public string UserMessage => string.Empty;
 
-        public IRevisionMetadata Metadata => IRevisionMetadata.Empty;
+        public IRevisionMetadata Metadata => RevisionMetadataDefaults.Empty;
 
         public Revision Revision => Revision.Root;
 

@@ -4,7 +4,7 @@ using System.Linq;
 using LibGit2Sharp;
 using Zenranix.Modeler.Storage.Mpr;
 using Zenranix.Modeler.VersionControl.Api;
-using Zenranix.Modeler.VersionControl.Api.Revision;
+using static Zenranix.Modeler.VersionControl.Api.Revision;
 using Zenranix.Modeler.VersionControl.Api.RevisionMetadata;
 using Zenranix.Modeler.VersionControl.Api.Status;
 
@@ -21,7 +21,7 @@ namespace Zenranix.Modeler.VersionControl
             Author = string.Empty;
             Time = DateTime.Now;
             UserMessage = string.Empty;
-            Metadata = IRevisionMetadata.Empty;
+            Metadata = RevisionMetadataDefaults.Empty;
             ChangesOnDisk = Array.Empty<RevFileStatusItem>();
             ParentsRevisions = new List<Api.Revision>();
         }
@@ -35,8 +35,8 @@ namespace Zenranix.Modeler.VersionControl
             Time = commit.Author.When.ToLocalTime().DateTime;
             UserMessage = commit.Message;
             ParentsRevisions = commit.Parents.Select(parent => (Api.Revision)new HashRevision(parent.Sha)).ToList();
-            // A null metadata argument becomes IRevisionMetadata.Empty, so Metadata is never null.
-            Metadata = metadata ?? IRevisionMetadata.Empty;
+            // A null metadata argument becomes RevisionMetadataDefaults.Empty, so Metadata is never null.
+            Metadata = metadata ?? RevisionMetadataDefaults.Empty;
             // Directories, symlinks, submodule entries and mpr-related files are left out. The
             // query is lazy, so treeChanges is re-filtered every time ChangesOnDisk is enumerated.
             ChangesOnDisk = treeChanges

@@ -32,6 +32,7 @@ using Zenranix.Modeler.Utility.Settings;
 using Zenranix.Modeler.VersionControl;
 using Zenranix.Modeler.VersionControl.Svn;
 using Resources = Zenranix.Modeler.VersionControl.View.Properties.Resources;
+using Zenranix.Modeler.VersionControl.View;
 
 namespace Zenranix.Modeler.VersionControl.Branches
 {

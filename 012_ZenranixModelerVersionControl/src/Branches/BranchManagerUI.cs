@@ -92,7 +92,7 @@ namespace Zenranix.Modeler.VersionControl.Branches
             this.optionProvider = optionProvider;
         }
 
-        public Option<(IRemoteRepository remoteRepository, IRevLine branch)> OpenBranchManager(Option<IProject> projectOption)
+        public Option<(IRemoteRepository Repository, IRevLine Branch)> OpenBranchManager(Option<IProject> projectOption)
         {
             // Sprintr projects need a signed-in user before any branch can be listed. If sign-in
             // fails or is declined, the dialog never opens. Without a project the path is null,

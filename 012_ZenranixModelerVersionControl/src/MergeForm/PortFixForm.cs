@@ -6,6 +6,7 @@ using Zenranix.Modeler.UIFramework.Wizards;
 using Zenranix.Modeler.VersionControl.Merge;
 using Zenranix.Modeler.VersionControl.Svn;
 using Zenranix.Modeler.VersionControl.View.Properties;
+using Zenranix.Modeler.VersionControl.Branches;
 
 namespace Zenranix.Modeler.VersionControl.MergeForm
 {

@@ -27,7 +27,7 @@ namespace Zenranix.Modeler.VersionControl.Status
             RelayCommand goToCommand,
             Action<ConflictsDisplayMode> conflictModeChangedHandler,
             Action showPurelyVisualChangesChangedHandler,
-            ValueTuple<int, int> changesCounts);
+            (int Mine, int Their) changesCounts);
 
         /// <summary>
         /// beginResolutionHandler is None when resolution cannot be started, so the toolbar can

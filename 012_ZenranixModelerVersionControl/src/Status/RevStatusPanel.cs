@@ -22,6 +22,7 @@ using Zenranix.Modeler.VersionControl;
 using Zenranix.Modeler.VersionControl.Status;
 using Zenranix.Modeler.VersionControl.Status.Conflicts;
 using Zenranix.Modeler.VersionControl.Status.States;
+using KeyEventArgs = Eto.Forms.KeyEventArgs;
 
 
 

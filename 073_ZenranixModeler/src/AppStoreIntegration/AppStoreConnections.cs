@@ -17,6 +17,7 @@ using Zenranix.Modeler.UserManagement;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Logging;
 using Zenranix.Modeler.Utility.Rest;
+using Version = System.Version;
 
 namespace Zenranix.Modeler.AppStoreIntegration
 {

@@ -7,7 +7,7 @@ namespace Zenranix.Modeler.DataTypes
 	/// <summary>
 	/// Stored form of the date and time data type.
 	/// </summary>
-	[ModelClass(Module.DataTypes, nameof(DateTimeType), SdkName = "DataTypes$DateTimeType")]
+	[ModelClass("DataTypes", nameof(DateTimeType), SdkName = "DataTypes$DateTimeType")]
 	public sealed class DateTimeType : DataTypeStorage
 	{
 		/// <summary>

@@ -7,7 +7,7 @@ namespace Zenranix.Modeler.DataTypes
 	/// <summary>
 	/// Stored form of the decimal data type.
 	/// </summary>
-	[ModelClass(Module.DataTypes, nameof(DecimalType), SdkName = "DataTypes$DecimalType")]
+	[ModelClass("DataTypes", nameof(DecimalType), SdkName = "DataTypes$DecimalType")]
 	public sealed class DecimalType : DataTypeStorage
 	{
 		/// <summary>

@@ -7,7 +7,7 @@ namespace Zenranix.Modeler.DataTypes
 	/// <summary>
 	/// Stored form of the empty data type.
 	/// </summary>
-	[ModelClass(Module.DataTypes, nameof(EmptyType), SdkName = "DataTypes$EmptyType")]
+	[ModelClass("DataTypes", nameof(EmptyType), SdkName = "DataTypes$EmptyType")]
 	public sealed class EmptyType : DataTypeStorage
 	{
 		/// <summary>

@@ -9,7 +9,7 @@ namespace Zenranix.Modeler.DataTypes
 	/// <summary>
 	/// Base for data types that refer to an entity; the reference must never be null.
 	/// </summary>
-	[ModelClass(Module.DataTypes, nameof(EntityType), SdkName = "DataTypes$EntityType")]
+	[ModelClass("DataTypes", nameof(EntityType), SdkName = "DataTypes$EntityType")]
 	public abstract class EntityType : DataTypeStorage, IHasUsages
 	{
 		private readonly UndoAware<EntityIdentifier> _entityId;

@@ -9,7 +9,7 @@ namespace Zenranix.Modeler.DataTypes
 	/// <summary>
 	/// Stored form of a data type bound to an enumeration; the reference must never be null.
 	/// </summary>
-	[ModelClass(Module.DataTypes, nameof(EnumerationType), SdkName = "DataTypes$EnumerationType")]
+	[ModelClass("DataTypes", nameof(EnumerationType), SdkName = "DataTypes$EnumerationType")]
 	public sealed class EnumerationType : DataTypeStorage, IHasUsages
 	{
 		private readonly UndoAware<EnumerationIdentifier> _enumerationId;

@@ -7,7 +7,7 @@ namespace Zenranix.Modeler.DataTypes
 	/// <summary>
 	/// Stored form of the float data type.
 	/// </summary>
-	[ModelClass(Module.DataTypes, nameof(FloatType), SdkName = "DataTypes$FloatType")]
+	[ModelClass("DataTypes", nameof(FloatType), SdkName = "DataTypes$FloatType")]
 	public sealed class FloatType : DataTypeStorage
 	{
 		/// <summary>

@@ -7,7 +7,7 @@ namespace Zenranix.Modeler.DataTypes
 	/// <summary>
 	/// Stored form of the integer data type.
 	/// </summary>
-	[ModelClass(Module.DataTypes, nameof(IntegerType), SdkName = "DataTypes$IntegerType")]
+	[ModelClass("DataTypes", nameof(IntegerType), SdkName = "DataTypes$IntegerType")]
 	public sealed class IntegerType : DataTypeStorage
 	{
 		/// <summary>

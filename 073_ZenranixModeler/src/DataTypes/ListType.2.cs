@@ -8,7 +8,7 @@ namespace Zenranix.Modeler.DataTypes
 	/// <summary>
 	/// Data type for a list of objects of the referenced entity.
 	/// </summary>
-	[ModelClass(Module.DataTypes, nameof(ListType), SdkName = "DataTypes$ListType")]
+	[ModelClass("DataTypes", nameof(ListType), SdkName = "DataTypes$ListType")]
 	public sealed class ListType : EntityType
 	{
 		/// <summary>

@@ -8,7 +8,7 @@ namespace Zenranix.Modeler.DataTypes
 	/// <summary>
 	/// Data type for a single object of the referenced entity.
 	/// </summary>
-	[ModelClass(Module.DataTypes, nameof(ObjectType), SdkName = "DataTypes$ObjectType")]
+	[ModelClass("DataTypes", nameof(ObjectType), SdkName = "DataTypes$ObjectType")]
 	public sealed class ObjectType : EntityType
 	{
 		public override DataType ToDataType()

@@ -7,7 +7,7 @@ namespace Zenranix.Modeler.DataTypes
 	/// <summary>
 	/// Stored form of the string data type.
 	/// </summary>
-	[ModelClass(Module.DataTypes, nameof(StringType), SdkName = "DataTypes$StringType")]
+	[ModelClass("DataTypes", nameof(StringType), SdkName = "DataTypes$StringType")]
 	public sealed class StringType : DataTypeStorage
 	{
 		/// <summary>

@@ -7,7 +7,7 @@ namespace Zenranix.Modeler.DataTypes
 	/// <summary>
 	/// Stored form of a data type that could not be determined.
 	/// </summary>
-	[ModelClass(Module.DataTypes, nameof(UnknownType), SdkName = "DataTypes$UnknownType")]
+	[ModelClass("DataTypes", nameof(UnknownType), SdkName = "DataTypes$UnknownType")]
 	public sealed class UnknownType : DataTypeStorage
 	{
 		/// <summary>

@@ -7,7 +7,7 @@ namespace Zenranix.Modeler.DataTypes
 	/// <summary>
 	/// Stored form of the void data type, meaning no value.
 	/// </summary>
-	[ModelClass(Module.DataTypes, nameof(VoidType), SdkName = "DataTypes$VoidType")]
+	[ModelClass("DataTypes", nameof(VoidType), SdkName = "DataTypes$VoidType")]
 	public sealed class VoidType : DataTypeStorage
 	{
 		/// <summary>

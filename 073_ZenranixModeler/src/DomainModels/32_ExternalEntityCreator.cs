@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using Zenranix.Common;
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.Common.Texts;
 using Zenranix.Modeler.Enumerations;
 using Zenranix.Modeler.Integration.DataContract.Schema;
 using Zenranix.Modeler.Projects;

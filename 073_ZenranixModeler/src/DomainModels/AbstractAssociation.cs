@@ -4,13 +4,11 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Operations;
 using Zenranix.Modeler.ProtectedModules;
 using Zenranix.Modeler.Storage;
-using Zenranix.Mxcl;
 using Zenranix.Common;
 using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
-using Zenranix.ModelSDK.Types;
 using Zenranix.Modeler.Settings;
 
 namespace Zenranix.Modeler.DomainModels
@@ -20,7 +18,7 @@ namespace Zenranix.Modeler.DomainModels
 	/// </summary>
 	[ModelClass("DomainModels", "AbstractAssociation", SdkName = "DomainModels$AssociationBase")]
 	[SelectableElement]
-	public abstract class AbstractAssociation: DocumentObject<IDomainModel>, IAssociation
+	public abstract class AbstractAssociation: DocumentObject<IDomainModel>, IAssociation, IRenameableObject
 	{
 		/// <summary>
 		/// Limits names to 255 characters; used by both the Check and the Rename paths.

@@ -18,7 +18,6 @@ using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Collections;
 using Zenranix.Modeler.XPathConstraints;
-using Zenranix.ModelSDK.Util;
 
 namespace Zenranix.Modeler.DomainModels
 {

@@ -4,11 +4,9 @@ using System;
 using System.Drawing;
 using System.Linq;
 using System.Collections.Generic;
-using Zenranix.Modeler.App;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Controls;
 using Zenranix.Modeler.Controls.Tree;
-using Zenranix.Modeler.DomainModels.Search;
 using Zenranix.Modeler.Microflows.Actions;
 using Zenranix.Modeler.Security;
 using Zenranix.Modeler.Theming;
@@ -17,14 +15,9 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Grids;
 using Zenranix.Modeler.Utility.Trees;
 using Zenranix.Modeler.XPathConstraints;
-using Zenranix.Modeler.XPathConstraints.SmartLanguage;
 using Zenranix.Common;
 using Zenranix.Common.Util;
-using Zenranix.Modeler.DomainModels.Patterns.External;
-using Zenranix.Modeler.DomainModels.Patterns.Specialization;
 using Zenranix.Modeler.Projects;
-using Zenranix.Modeler.UIFramework.WinForms;
-using Zenranix.Modeler.XPathConstraints.RichTextLanguage;
 
 #endregion
 

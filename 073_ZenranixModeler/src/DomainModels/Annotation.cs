@@ -2,9 +2,8 @@ using System;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
-using Zenranix.Modeler.Storage.Basic;
 using Zenranix.Modeler.Undo;
-using Modeler.Zenranix.Utility.JetBrains.Annotations;
+using Zenranix.Modeler.Utility;
 using UsedImplicitlyAttribute = Zenranix.Common.UsedImplicitlyAttribute;
 using Zenranix.Common;
 

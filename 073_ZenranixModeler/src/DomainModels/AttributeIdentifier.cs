@@ -11,7 +11,7 @@ namespace Zenranix.Modeler.DomainModels
     /// <summary>
     /// Identifies an attribute by its entity's identifier plus the attribute name.
     /// </summary>
-    [UINameAttributeAttribute("Attribute")]
+    [UINameAttribute("Attribute")]
     public class AttributeIdentifier : IdentifierWithParent<AttributeIdentifier, IAttr, IEntity>
     {
         #region Constructors

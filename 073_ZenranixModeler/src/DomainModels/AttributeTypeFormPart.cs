@@ -5,7 +5,6 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Enumerations;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.UIFramework;
-using Zenranix.Modeler.UIFramework.Primitives;
 using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.DomainModels

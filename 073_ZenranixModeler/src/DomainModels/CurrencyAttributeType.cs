@@ -1,6 +1,7 @@
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Internationalization;
 
 namespace Zenranix.Modeler.DomainModels
 {
@@ -17,10 +18,10 @@ namespace Zenranix.Modeler.DomainModels
             return "attributes";
         }
 
-        public override string Description
+        public override LocalizableString Description
         {
             // The Currency description carries the same advice to use Decimal for money.
-            get { return "A value of type Currency is a number with digits after the decimal point.\r\n\r\nNOTE: If you are representing money, we recommend that you use the high-precision Decimal type instead."; }
+            get { return (LocalizableString)"A value of type Currency is a number with digits after the decimal point.\r\n\r\nNOTE: If you are representing money, we recommend that you use the high-precision Decimal type instead."; }
         }
     }
 }

@@ -8,7 +8,6 @@ using Zenranix.Modeler.Analytics;
 using Zenranix.Modeler.Analytics.Events;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Core;
-using Zenranix.Modeler.Core.Versioning;
 using Zenranix.Modeler.Enumerations;
 using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Projects;

@@ -1,3 +1,4 @@
+using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Projects;
 
 namespace Zenranix.Modeler.DomainModels

@@ -1,7 +1,6 @@
 using Zenranix.Modeler.Projects.Conversions;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.DomainModels;
-using Zenranix.Modeler.Misc;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Common;
 

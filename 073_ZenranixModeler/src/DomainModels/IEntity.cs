@@ -12,17 +12,12 @@ using Zenranix.Modeler.Integration.DataContract.Schema;
 using Zenranix.Modeler.Operations;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Security;
-using Zenranix.Modeler.Security.Uuid;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Texts;
-using Zenranix.Modeler.UI;
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
 using Zenranix.ModelSDK.Structures;
 using Action = System.Action;
-using DomainModels_Shared.EntityAccess;
-using DomainModels_Shared.Capabilities;
-using DomainModels_Shared.Paths;
 
 namespace Zenranix.Modeler.DomainModels
 {

@@ -1,8 +1,5 @@
 using System.Collections.Generic;
-using Zenranix.Modeler.Core.Diagram;
 using Zenranix.Modeler.Microflows;
-using Zenranix.Modeler.Resources;
-using Zenranix.Modeler.Shapes;
 using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.DomainModels

@@ -1,5 +1,6 @@
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Undo;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Storage;
 
 namespace Zenranix.Modeler.DomainModels

@@ -10,7 +10,7 @@ namespace Zenranix.Modeler.DomainModels
 		/// An empty reference is the initial value.
 		/// </summary>
 		public const string DEFAULT_REFERENCE = "";
-		private readonly Zenranix.Modeler.Undo.UndoAware<string> _reference;
+		private readonly Zenranix.Modeler.Utility.UndoAware<string> _reference;
 
 		/// <summary>
 		/// Links from this source are navigable one way only, and only the parent side can create

@@ -5,6 +5,7 @@ using Zenranix.Modeler.Oql;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Projects.Postprocessing;
 using Zenranix.Modeler.Undo;
+using Zenranix.Modeler.Utility;
 using Zenranix.ModelSDK.Structures;
 using Zenranix.Modeler.Storage;
 

@@ -3,9 +3,8 @@ using Zenranix.Modeler.Constants;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
-using Zenranix.Modeler.Storage.Basic;
 using Zenranix.Modeler.Undo;
-using Modeler.Zenranix.Utility.JetBrains.Annotations;
+using Zenranix.Modeler.Utility;
 using UsedImplicitlyAttribute = Zenranix.Common.UsedImplicitlyAttribute;
 using Zenranix.Common;
 

@@ -1,7 +1,6 @@
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Utility;
-using Modeler.Zenranix.Utility.JetBrains.Annotations;
 using UsedImplicitlyAttribute = Zenranix.Common.UsedImplicitlyAttribute;
 
 namespace Zenranix.Modeler.Enumerations;

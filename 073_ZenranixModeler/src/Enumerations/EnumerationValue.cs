@@ -9,10 +9,8 @@ using Zenranix.Modeler.Images;
 using Zenranix.Modeler.ProtectedModules;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
-using Zenranix.Modeler.Storage.Basic;
 using Zenranix.Modeler.Texts;
 using Zenranix.Modeler.Undo;
-using Modeler.Zenranix.Utility.JetBrains.Annotations;
 using UsedImplicitlyAttribute = Zenranix.Common.UsedImplicitlyAttribute;
 using Zenranix.Common;
 

@@ -5,7 +5,6 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Images;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
-using Zenranix.Modeler.Utility.EtoExtensions;
 
 namespace Zenranix.Modeler.Enumerations
 {

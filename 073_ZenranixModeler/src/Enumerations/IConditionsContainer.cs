@@ -4,7 +4,6 @@ namespace Zenranix.Modeler.Enumerations
 	using System.Collections.Generic;
 
 	using Zenranix.Modeler.Common;
-	using Zenranix.Modeler.Gateway;
 	using Zenranix.Modeler.Utility;
 
 	/// <summary>

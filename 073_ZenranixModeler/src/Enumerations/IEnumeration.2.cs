@@ -5,7 +5,6 @@ namespace Zenranix.Modeler.Enumerations
 	using Zenranix.Modeler.Common;
 	using Zenranix.Modeler.Texts;
 	using Zenranix.Modeler.Utility;
-	using Zenranix.Modeler.Core.Localization;
 
 
 	/// <summary>

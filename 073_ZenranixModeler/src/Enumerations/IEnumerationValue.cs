@@ -1,7 +1,6 @@
 namespace Zenranix.Modeler.Enumerations
 {
 	using Zenranix.Modeler.Common;
-	using Common.Images;
 	using Zenranix.Modeler.Texts;
 	using Zenranix.Modeler.Utility;
 	using Zenranix.Common;

@@ -3,7 +3,6 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Integration.DataContract.Schema;
 using Zenranix.Modeler.Storage;
-using Zenranix.Modeler.Storage.Basic;
 using Zenranix.Modeler.Undo;
 using SchemaEnumeration = Zenranix.Modeler.Integration.DataContract.Schema.IEnumeration;
 

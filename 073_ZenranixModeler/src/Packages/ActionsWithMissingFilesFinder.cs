@@ -26,7 +26,7 @@ namespace Zenranix.Modeler.Packages
             return actionsWithMissingFiles;
         }
 
-        public (IEnumerable<string> ActionsWithMissingFiles, string Source)
+        public (IEnumerable<string> files, string sourceName)
             GetActionsAndSourcesWithMissingFiles(IModule module)
         {
             IProject project = module.GetProject();

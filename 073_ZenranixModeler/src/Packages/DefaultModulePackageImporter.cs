@@ -21,6 +21,7 @@ using Zenranix.Modeler.AppStoreConnector;
 using Zenranix.Modeler.Main.FileSystems;
 using Zenranix.Modeler.OnlineServices;
 using Zenranix.Modeler.Storage;
+using Index = Zenranix.Modeler.DomainModels.Index;
 
 namespace Zenranix.Modeler.Packages
 {

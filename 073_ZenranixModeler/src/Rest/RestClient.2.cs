@@ -31,7 +31,7 @@ namespace Zenranix.Modeler.Rest
     {
         string UserAgent { get; set; }
 
-        IRestResponse<TResponse> Execute<TResponse>(IRestRequest request) where TResponse : new();
+        IRestResponse<TResponse> Execute<TResponse>(IRestRequest request);
 
         Task<IRestResponse<TResponse>> ExecuteAsync<TResponse>(IRestRequest request) where TResponse : new();
 

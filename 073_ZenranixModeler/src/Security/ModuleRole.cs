@@ -12,7 +12,7 @@ namespace Zenranix.Modeler.Security
     [System.Diagnostics.DebuggerDisplay("Module role {Name}")]
     [SelectableElement]
     [ModelClass("Security", "ModuleRole", SdkName = "Security$ModuleRole")]
-    public sealed class ModuleRole : DocumentObject<ModuleSecurity>, INamedDocumentObject
+    public sealed class ModuleRole : DocumentObject<ModuleSecurity>, INamedDocumentObject, IIdentifiable
     {
         public const string DEFAULT_NAME = "";
         private static readonly NameConfig nameConfig = NameConfig.Strict;

@@ -3,7 +3,6 @@ using System.Linq;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
-using Zenranix.Modeler.UIFramework.Validation;
 
 namespace Zenranix.Modeler.Security
 {

@@ -9,7 +9,6 @@ using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Operations;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Projects.Security;
-using Zenranix.Modeler.Security.Properties;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.UIFramework.Progress;
 using Zenranix.Modeler.Utility.Grids;

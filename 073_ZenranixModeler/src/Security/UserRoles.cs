@@ -6,18 +6,12 @@ using Zenranix.Common;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.DomainModels;
-using Zenranix.Modeler.Documents;
 using Zenranix.Modeler.Microflows;
-using Zenranix.Modeler.Pages;
 using Zenranix.Modeler.Projects.Security;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebServices;
-using Zenranix.Utilities;
-using Zenranix.Toolkit;
-using Zenranix.Modeler.Shared;
-using Zenranix.ModelSDK.Extensions;
 
 namespace Zenranix.Modeler.Security
 {
@@ -132,7 +126,9 @@ namespace Zenranix.Modeler.Security
 
 		Guid Guid { get; }
 
-		IList<UserRoleIdentifier> RuntimeManageableRoles { get; }
+		IEnumerable<UserRoleIdentifier> RuntimeManageableRoles { get; }
+
+		bool GetIsSystemAdministrator();
 	}
 
 	internal interface IUserRoleInternal : IUserRole
@@ -160,7 +156,8 @@ namespace Zenranix.Modeler.Security
 		/// <summary>
 		/// The ActionMode controls how the rename is carried out; returns whether it succeeded.
 		/// </summary>
-		bool Rename(ActionMode mode, string newName);
+		bool Rename(Zenranix.Modeler.Operations.IRenamer renamer, ActionMode mode, string newName);
+		bool ObsoleteRename(ActionMode mode, string newName);
 		void AddModuleRole(ModuleRole moduleRole);
 		void RemoveModuleRole(ModuleRole moduleRole);
 	}

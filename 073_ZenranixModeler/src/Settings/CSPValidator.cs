@@ -216,8 +216,8 @@ public static partial class CSPValidator
     /// A single-quoted run, including \' escapes and spaces, stays one token. Everything else
     /// splits on whitespace.
     /// </summary>
-    [System.Text.RegularExpressions.GeneratedRegex(@"('(?:\\'|[^'])*'|\S+)")]
-    private static partial System.Text.RegularExpressions.Regex TokenRegex();
+    private static readonly System.Text.RegularExpressions.Regex TokenRegexInstance = new System.Text.RegularExpressions.Regex(@"('(?:\\'|[^'])*'|\S+)");
+    private static System.Text.RegularExpressions.Regex TokenRegex() => TokenRegexInstance;
 
     private static readonly char[] Separator = [';'];
 }

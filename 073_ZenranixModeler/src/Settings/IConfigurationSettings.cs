@@ -7,10 +7,11 @@ namespace Zenranix.Modeler.Settings
     public interface IConfigurationSettings : IProjectSettingsPart
     {
         /// <summary>
-        /// A default method that returns a fresh name-ordered view each time and leaves
-        /// Configurations unchanged.
+        /// A fresh name-ordered view each time; Configurations stays unchanged. (net48 runs no
+        /// interface bodies, so ConfigurationSettings implements it.)
         /// </summary>
-        IEnumerable<IConfiguration> ConfigurationsSorted => Configurations.OrderBy(x => x.Name);
+        IEnumerable<IConfiguration> ConfigurationsSorted { get; }
+        IConfiguration ActiveConfiguration { get; set; }
         IList<IConfiguration> Configurations { get; }
     }
 }

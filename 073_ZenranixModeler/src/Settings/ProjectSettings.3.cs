@@ -91,6 +91,20 @@ namespace Zenranix.Modeler.Settings
             }
         }
 
+        /// <summary>
+        /// Like GetPart, but returns null instead of throwing when the part is absent.
+        /// </summary>
+        public T FindPart<T>() where T : IProjectSettingsPart
+        {
+            return SettingsParts.OfType<T>().FirstOrDefault();
+        }
+
+        public IJarDeploymentSettings JarDeploymentSettings => GetPart<IJarDeploymentSettings>();
+
+        public IDistributionSettings DistributionSettings => GetPart<IDistributionSettings>();
+
+        public WebUI.IWebUISettings WebUISettings => GetPart<WebUI.IWebUISettings>();
+
         [ModelProperty("Settings", RetentionType.Content, SdkName = "settingsParts")]
         public IList<IProjectSettingsPart> SettingsParts
         {

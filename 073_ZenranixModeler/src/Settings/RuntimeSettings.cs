@@ -45,6 +45,18 @@ namespace Zenranix.Modeler.Settings
 
         public const bool DEFAULT_ENABLE_DATA_STORAGE_OPTIMISTIC_LOCKING = true;
 
+        public const int DEFAULT_BCRYPT_COST = 10;
+
+        public const bool DEFAULT_USE_SYSTEM_CONTEXT_FOR_BACKGROUND_TASKS = false;
+
+        public const bool DEFAULT_USE_DATABASE_FOREIGN_KEY_CONSTRAINTS = true;
+
+        public const JavaVersion DEFAULT_JAVA_VERSION = JavaVersion.Java21;
+
+        public const bool DEFAULT_USE_OQL_VERSION_2 = true;
+
+        public const SslCertificateAlgorithm DEFAULT_SSL_CERTIFICATE_ALGORITHM = SslCertificateAlgorithm.PKIX;
+
         private readonly UndoAware<MicroflowIdentifier> _afterStartupMicroflowId;
         private readonly UndoAware<MicroflowIdentifier> _beforeShutdownMicroflowId;
         private readonly UndoAware<MicroflowIdentifier> _healthCheckMicroflowId;
@@ -55,6 +67,12 @@ namespace Zenranix.Modeler.Settings
         private readonly UndoAware<RoundingMode> _roundingMode;
         private readonly UndoAware<bool> _allowUserMultipleSessions;
         private readonly UndoAware<bool> _enableDataStorageOptimisticLocking;
+        private readonly UndoAware<int> _bcryptCost;
+        private readonly UndoAware<bool> _useSystemContextForBackgroundTasks;
+        private readonly UndoAware<bool> _useDatabaseForeignKeyConstraints;
+        private readonly UndoAware<JavaVersion> _javaVersion;
+        private readonly UndoAware<bool> _useOQLVersion2;
+        private readonly UndoAware<SslCertificateAlgorithm> _sslCertificateAlgorithm;
 
         /// <summary>
         /// Checks the settings without changing them. A weak hash algorithm gives only a warning. A
@@ -137,6 +155,12 @@ namespace Zenranix.Modeler.Settings
             _roundingMode = new UndoAware<RoundingMode>(this, DEFAULT_ROUNDING_MODE);
             _allowUserMultipleSessions = new UndoAware<bool>(this, DEFAULT_ALLOW_USER_MULTIPLE_SESSIONS);
             _enableDataStorageOptimisticLocking = new UndoAware<bool>(this, DEFAULT_ENABLE_DATA_STORAGE_OPTIMISTIC_LOCKING);
+            _bcryptCost = new UndoAware<int>(this, DEFAULT_BCRYPT_COST);
+            _useSystemContextForBackgroundTasks = new UndoAware<bool>(this, DEFAULT_USE_SYSTEM_CONTEXT_FOR_BACKGROUND_TASKS);
+            _useDatabaseForeignKeyConstraints = new UndoAware<bool>(this, DEFAULT_USE_DATABASE_FOREIGN_KEY_CONSTRAINTS);
+            _javaVersion = new UndoAware<JavaVersion>(this, DEFAULT_JAVA_VERSION);
+            _useOQLVersion2 = new UndoAware<bool>(this, DEFAULT_USE_OQL_VERSION_2);
+            _sslCertificateAlgorithm = new UndoAware<SslCertificateAlgorithm>(this, DEFAULT_SSL_CERTIFICATE_ALGORITHM);
         }
 
         /// <summary>
@@ -212,6 +236,51 @@ namespace Zenranix.Modeler.Settings
         {
             get { return _enableDataStorageOptimisticLocking.Value; }
             set { _enableDataStorageOptimisticLocking.Value = value; }
+        }
+
+        /// <summary>
+        /// Only meaningful when HashAlgorithm is BCrypt.
+        /// </summary>
+        [ModelProperty("BcryptCost", RetentionType.Manual, SdkName = "bcryptCost")]
+        public int BcryptCost
+        {
+            get { return _bcryptCost.Value; }
+            set { _bcryptCost.Value = value; }
+        }
+
+        [ModelProperty("UseSystemContextForBackgroundTasks", RetentionType.Manual, SdkName = "useSystemContextForBackgroundTasks")]
+        public bool UseSystemContextForBackgroundTasks
+        {
+            get { return _useSystemContextForBackgroundTasks.Value; }
+            set { _useSystemContextForBackgroundTasks.Value = value; }
+        }
+
+        [ModelProperty("UseDatabaseForeignKeyConstraints", RetentionType.Manual, SdkName = "useDatabaseForeignKeyConstraints")]
+        public bool UseDatabaseForeignKeyConstraints
+        {
+            get { return _useDatabaseForeignKeyConstraints.Value; }
+            set { _useDatabaseForeignKeyConstraints.Value = value; }
+        }
+
+        [ModelProperty("JavaVersion", RetentionType.Manual, SdkName = "javaVersion")]
+        public JavaVersion JavaVersion
+        {
+            get { return _javaVersion.Value; }
+            set { _javaVersion.Value = value; }
+        }
+
+        [ModelProperty("UseOQLVersion2", RetentionType.Manual, SdkName = "useOQLVersion2")]
+        public bool UseOQLVersion2
+        {
+            get { return _useOQLVersion2.Value; }
+            set { _useOQLVersion2.Value = value; }
+        }
+
+        [ModelProperty("SslCertificateAlgorithm", RetentionType.Manual, SdkName = "sslCertificateAlgorithm")]
+        public SslCertificateAlgorithm SslCertificateAlgorithm
+        {
+            get { return _sslCertificateAlgorithm.Value; }
+            set { _sslCertificateAlgorithm.Value = value; }
         }
 
         /// <summary>

@@ -14,7 +14,6 @@ using Zenranix.Modeler.Operations;
 using Zenranix.Modeler.Settings;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.UIFramework;
-using Zenranix.Modeler.UIFramework.Dialogs;
 using Zenranix.Modeler.UIFramework.Progress;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Grids;

@@ -15,7 +15,7 @@ namespace Zenranix.Modeler.TransactionService
         /// <summary>
         /// Whether this transaction is running or not
         /// </summary>
-        protected internal bool Running { get; }
+        bool Running { get; }
 
         /// <summary>
         /// A description explaining what changes has been applied in this transaction
@@ -29,15 +29,15 @@ namespace Zenranix.Modeler.TransactionService
         /// <summary>
         /// Called only from <code>IModelTransactionService</code>.
         /// </summary>
-        protected internal void AddRollbackAction(Action undoAction);
+        void AddRollbackAction(Action undoAction);
         
         /// <summary>
         /// Like AddRollbackAction, these are protected internal, so only this assembly and
         /// implementing types can call them. They record units as removed or added for the
         /// transaction.
         /// </summary>
-        protected internal void MarkUnitAsRemoved(IStorageUnit unit);
+        void MarkUnitAsRemoved(IStorageUnit unit);
 
-        protected internal void MarkUnitAsAdded(IStorageUnit unit);
+        void MarkUnitAsAdded(IStorageUnit unit);
     }
 }

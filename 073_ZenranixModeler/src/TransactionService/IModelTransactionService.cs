@@ -28,7 +28,7 @@ namespace Zenranix.Modeler.TransactionService
         /// <param name="project">The project for this transaction.</param>
         /// <param name="description">A description for what kind of changes you are applying</param>
         /// <param name="changeHandler">Handle notifications/final actions from model transation</param>
-        protected internal IModelTransaction BeginTransactionWithChangeHandler(IProject project, string description, ITransactionChangeHandler changeHandler);
+        IModelTransaction BeginTransactionWithChangeHandler(IProject project, string description, ITransactionChangeHandler changeHandler);
 
         /// <summary>
         /// Wrap the supplied function within a transaction. Nested transactions are supported.
@@ -63,6 +63,6 @@ namespace Zenranix.Modeler.TransactionService
         /// <param name="modelTransaction">The transaction to complete</param>
         /// <param name="discardTransactionOnFailure">Whether the transaction should be discarded on failure</param>
         /// <param name="action">Action that needs to be executed by the transaction</param>
-        protected internal void FinalizeTransaction(IModelTransaction modelTransaction, bool discardTransactionOnFailure, Action action);
+        void FinalizeTransaction(IModelTransaction modelTransaction, bool discardTransactionOnFailure, Action action);
     }
 }

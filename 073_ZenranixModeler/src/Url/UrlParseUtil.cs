@@ -245,14 +245,14 @@ internal partial class UrlChecker : Projects.Checks.IProjectCheck
     /// <summary>
     /// Matches "{Word/Id}", an id attribute of an object parameter.
     /// </summary>
-    [GeneratedRegex("{\\w+/Id}")]
-    private static partial Regex IdAttributeRegex();
+    private static readonly Regex IdAttributeRegexInstance = new Regex("{\\w+/Id}");
+    private static Regex IdAttributeRegex() => IdAttributeRegexInstance;
 
     /// <summary>
     /// Matches any "{Word/Word}". It is applied only after id attributes have been replaced.
     /// </summary>
-    [GeneratedRegex("{\\w+/\\w+}")]
-    private static partial Regex AttributeRegex();
+    private static readonly Regex AttributeRegexInstance = new Regex("{\\w+/\\w+}");
+    private static Regex AttributeRegex() => AttributeRegexInstance;
 
     /// <summary>
     /// Text before the first '*' or '#': "ab*cd" gives "ab".

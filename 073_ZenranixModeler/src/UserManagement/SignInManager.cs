@@ -28,7 +28,7 @@ namespace Zenranix.Modeler.UserManagement
             this.tokenStore = tokenStore;
         }
 
-        public bool SignIn()
+        public bool SignIn(bool isAutoSignIn = false)
         {
             // A successful refresh counts as signed in; otherwise listeners are asked to start an
             // interactive sign-in, and the result stays false until OnUserSignedIn runs.
@@ -43,13 +43,13 @@ namespace Zenranix.Modeler.UserManagement
                 var handler = SignInRequested;
                 if (handler != null)
                 {
-                    handler();
+                    handler(isAutoSignIn);
                 }
             }
             return IsUserSignedIn;
         }
 
-        public async Task<bool> SignInAsync()
+        public async Task<bool> SignInAsync(bool isAutoSignIn = false)
         {
             // ConfigureAwait(false) means handlers raised below may run off the UI thread.
             if (await authenticationTokensRefresher.RefreshAsync().ConfigureAwait(false))
@@ -61,7 +61,7 @@ namespace Zenranix.Modeler.UserManagement
                 var handler = SignInRequested;
                 if (handler != null)
                 {
-                    handler();
+                    handler(isAutoSignIn);
                 }
             }
             return IsUserSignedIn;
@@ -118,10 +118,40 @@ namespace Zenranix.Modeler.UserManagement
         }
 
         /// <summary>
+        /// Like RetrieveAccessToken, but never asks the user to sign in: None when nobody is signed
+        /// in or the tokens cannot be refreshed.
+        /// </summary>
+        public Option<SecureString> RetrieveAccessTokenSilently()
+        {
+            return IsUserSignedIn && authenticationTokensRefresher.Refresh() && tokenStore.HasEnduringAccessToken
+                ? Option.Some(tokenStore.AccessToken)
+                : Option.None;
+        }
+
+        public async Task<Option<SecureString>> RetrieveAccessTokenSilentlyAsync()
+        {
+            return IsUserSignedIn && await authenticationTokensRefresher.RefreshAsync().ConfigureAwait(false) && tokenStore.HasEnduringAccessToken
+                ? Option.Some(tokenStore.AccessToken)
+                : Option.None;
+        }
+
+        /// <summary>
+        /// Signs in with the stored tokens only; no sign-in dialog is requested.
+        /// </summary>
+        public async Task<bool> SignInUsingStoredTokensAsync()
+        {
+            var result = await authenticationTokensRefresher.RefreshAsync().ConfigureAwait(false);
+            if (result)
+                OnUserSignedIn();
+            return result;
+        }
+
+        /// <summary>
         /// Stored credentials are cleared before listeners hear of the sign-out.
         /// </summary>
         public void SignOut()
         {
+            UserSigningOut?.Invoke();
             tokenStore.ClearCredentials();
             IsUserSignedIn = false;
 
@@ -147,9 +177,10 @@ namespace Zenranix.Modeler.UserManagement
         }
 
         public event Action UserSignedIn;
+        public event Action UserSigningOut;
         public event Action UserSignedOut;
 
-        public event Action SignInRequested;
+        public event Action<bool> SignInRequested;
 
         /// <summary>
         /// Parses the ID token as JSON and reads a claim; a missing claim, bad JSON or a null token

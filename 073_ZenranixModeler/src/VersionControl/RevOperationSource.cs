@@ -10,5 +10,17 @@ namespace Zenranix.Modeler.VersionControl
     ChangesDock,
     LegacyChangesDock,
     ProjectExplorer,
+    // the names the other entry points pass
+    SourceMenu,
+    MenuCommand,
+    ShortCut,
+    Impact,
+    StatusList,
+    StatusWindow,
+    ManualConflictResolver,
+    Studio,
+    User,
+    Unknown,
+    Invalid,
   }
 }

@@ -1,6 +1,6 @@
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Utility;
-using Zenranix.Modeler.VersionControl.RevisionMetadata;
+using static Zenranix.Modeler.VersionControl.RevisionMetadata;
 using Zenranix.Modeler.VersionControl.Status;
 
 namespace Zenranix.Modeler.VersionControl

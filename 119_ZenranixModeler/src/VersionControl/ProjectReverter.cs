@@ -19,6 +19,7 @@ using Zenranix.Modeler.VersionControl.AnalyticsEvents;
 using Zenranix.Modeler.VersionControl.Operations;
 using Zenranix.Modeler.VersionControl.Properties;
 using Zenranix.Modeler.VersionControl.Status;
+using IProcessFactory = Zenranix.Modeler.Deployment.IProcessFactory;
 
 namespace Zenranix.Modeler.VersionControl;
 

@@ -18,6 +18,7 @@ using Zenranix.Modeler.Utility.Progress;
 using Zenranix.Modeler.VersionControl.AnalyticsEvents;
 using Zenranix.Modeler.VersionControl.Status;
 using ModelerResources = Zenranix.Modeler.Properties.Resources;
+using IProcessFactory = Zenranix.Modeler.Deployment.IProcessFactory;
 
 namespace Zenranix.Modeler.VersionControl
 {

@@ -23,6 +23,7 @@ using Zenranix.Modeler.VersionControl.Branches;
 using Zenranix.Modeler.VersionControl.Properties;
 using Zenranix.Modeler.VersionControl.RevisionViewer;
 using Zenranix.Modeler.VersionControl.Status;
+using IProcessFactory = Zenranix.Modeler.Deployment.IProcessFactory;
 
 namespace Zenranix.Modeler.VersionControl
 {

@@ -5,6 +5,11 @@ namespace Zenranix.Modeler.VersionControl.Api
         User,
         Author,
         Committer,
-        AuthorAndCommitter
+        AuthorAndCommitter,
+        // the names GitCommandLineClient and GitRebaseAction pass
+        DoNotMatterSignatureAuthorAndCommitter,
+        Default = User,
+        AuthorOnly = Author,
+        CommitterOnly = Committer
     }
 }

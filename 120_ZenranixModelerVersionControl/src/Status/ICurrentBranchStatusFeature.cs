@@ -14,5 +14,5 @@ public interface ICurrentBranchStatusFeature
     /// <summary>
     /// Tuple form that accepts GetCommitCounters' value directly.
     /// </summary>
-    void UpdateWith((int inboundCommits, int outboundCommits) commitsStatus);
+    void UpdateWith((int InboundCommits, int OutboundCommits) commitsStatus);
 }

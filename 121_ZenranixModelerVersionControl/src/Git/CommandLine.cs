@@ -11,7 +11,7 @@ using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
 using Zenranix.Modeler.VersionControl.Git.AnalyticsEvents;
 using Zenranix.Modeler.VersionControl.Git.CommandLineOutputAnalyzers;
 using Zenranix.Modeler.VersionControl.Git.GitLocation;
-using Zenranix.Modeler.VersionControl.RevisionMetadata;
+using static Zenranix.Modeler.VersionControl.RevisionMetadata;
 using Zenranix.Modeler.Main;
 
 namespace Zenranix.Modeler.VersionControl.Git

@@ -12,7 +12,7 @@ using Zenranix.Modeler.VersionControl.Api.Rebase;
 using Zenranix.Modeler.VersionControl.Api.Services;
 using Zenranix.Modeler.VersionControl.Git.Builders;
 using Zenranix.Modeler.VersionControl.Git.CommandLine.Readers;
-using Zenranix.Modeler.VersionControl.RevisionMetadata;
+using static Zenranix.Modeler.VersionControl.RevisionMetadata;
 using Zenranix.Modeler.VersionControl.Git.Worktree;
 using System.Text;
 using LibGit2Sharp;

@@ -74,7 +74,7 @@ public class GitVersionControlSystem : IGitVersionControlSystem
     /// <summary>
     /// Always fails, in line with SupportsInfoUpdate being false.
     /// </summary>
-    public Result<(ILocalGitBranch Branch, string Url)> RetrieveWorkingCopyInfo(string projectPath) =>
+    public Result<(ILocalGitBranch localBranch, string remoteUrl)> RetrieveWorkingCopyInfo(string projectPath) =>
         CreateFailure("Git app doesn't support updating the project info with the values extracted from the project folder");
 
     public string Name => "Git";

@@ -5,7 +5,7 @@ using Zenranix.Modeler.VersionControl.Api;
 using Zenranix.Modeler.VersionControl.Api.Branches;
 using Zenranix.Modeler.VersionControl.Api.Merge;
 using Zenranix.Modeler.VersionControl.Api.Rebase;
-using Zenranix.Modeler.VersionControl.Api.Revision;
+using static Zenranix.Modeler.VersionControl.Api.Revision;
 using GitCommandLineResult = Zenranix.Modeler.Utility.Result<Zenranix.Modeler.Utility.Nothing, Zenranix.Modeler.VersionControl.Git.GitCommandLineClientError>;
 using GitCommandLineResultStr = Zenranix.Modeler.Utility.Result<string, Zenranix.Modeler.VersionControl.Git.GitCommandLineClientError>;
 

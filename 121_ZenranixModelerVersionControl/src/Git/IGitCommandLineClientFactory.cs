@@ -9,11 +9,6 @@ namespace Zenranix.Modeler.VersionControl.Git;
 public interface IGitCommandLineClientFactory
 {
     /// <summary>
-    /// Link shown to users when no usable git install can be found.
-    /// </summary>
-    const string GIT_CLI_DOWNLOAD_URL = "https://git-scm.com/downloads";
-
-    /// <summary>
     /// Fails with a client error instead of throwing when git is missing or unusable.
     /// </summary>
     GitCommandLineClientResult TryCreate();

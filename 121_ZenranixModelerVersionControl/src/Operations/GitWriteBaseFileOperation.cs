@@ -2,6 +2,7 @@ using Zenranix.Common;
 using Zenranix.Modeler.Core.VersionControl.Operations;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.VersionControl.Api;
+using Zenranix.Modeler.VersionControl.Git;
 
 namespace Zenranix.Modeler.VersionControl.Operations
 {

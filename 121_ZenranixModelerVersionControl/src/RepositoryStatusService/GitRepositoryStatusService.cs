@@ -8,6 +8,7 @@ using Zenranix.Modeler.VersionControl.Status;
 using Zenranix.Modeler.Core.VersionControl.Operations;
 using Zenranix.Modeler.VersionControl.Api.Status;
 using Zenranix.Common;
+using Zenranix.Modeler.VersionControl.Git;
 
 namespace Zenranix.Modeler.VersionControl.RepositoryStatusService
 {
@@ -74,7 +75,7 @@ namespace Zenranix.Modeler.VersionControl.RepositoryStatusService
             return counters;
         }
 
-        public (int ahead, int behind) GetCommitsStatus(string workingDirectory)
+        public (int, int) GetCommitsStatus(string workingDirectory)
         {
             var result = gitRepositoryService.GetCommitCounters(workingDirectory);
             var counters = result.OkValue;

@@ -29,7 +29,7 @@ namespace Zenranix.Modeler.VersionControl.Status.Conflicts
         /// Returns None when the conflict file paths cannot be found or need conversion; the user
         /// has already seen an error by then.
         /// </summary>
-        public Option<(MprUnit MineUnit, MprUnit BaseUnit, MprUnit IncomingUnit)> Retrieve(System.Guid unitID)
+        public Option<(MprUnit basePart, MprUnit headPart, MprUnit merged)> Retrieve(System.Guid unitID)
         {
             // Throws if no project is open.
             var projectFilePath = projectManager.Project.ThrowIfNull().FilePath;

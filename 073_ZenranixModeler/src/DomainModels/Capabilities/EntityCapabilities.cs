@@ -1,6 +1,5 @@
 using System;
 using Zenranix.Modeler.Core;
-using Zenranix.Modeler.DomainModels.Capabilities.Support;
 using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Utility;

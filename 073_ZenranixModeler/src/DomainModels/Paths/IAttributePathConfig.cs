@@ -6,7 +6,6 @@ namespace Zenranix.Modeler.DomainModels.Paths
     using Zenranix.Common;
     using Zenranix.Modeler.Core;
     using Zenranix.Modeler.Projects;
-    using Zenranix.Modeler.TypeSystem;
     using Zenranix.Modeler.Utility;
     using Zenranix.Modeler.Utility.Trees;
 

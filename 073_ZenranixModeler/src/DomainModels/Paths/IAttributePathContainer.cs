@@ -2,7 +2,6 @@ using Zenranix.Modeler.Undo;
 namespace Zenranix.Modeler.DomainModels.Paths
 {
 	using Zenranix.Modeler.Common;
-	using Zenranix.Modeler.Gateway;
 	using Zenranix.Modeler.Utility;
 
 	/// <summary>

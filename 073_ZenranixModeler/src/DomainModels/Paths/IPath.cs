@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Zenranix.Common;
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.CopyPaste;
 using Zenranix.Modeler.Projects;
 
 namespace Zenranix.Modeler.DomainModels.Paths

@@ -1,18 +1,11 @@
-using DomainModels_Shared.EntityAccess;
-using DomainModels_Shared.Paths;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Operations;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Security;
 using Zenranix.Modeler.Storage;
-using Zenranix.Modeler.Storage.Converters;
-using Zenranix.Modeler.Storage.Elements;
-using Zenranix.Modeler.Storage.Load;
-using Zenranix.Modeler.Storage.Sublodel;
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
 using MoreLinq;
-using AbstractElement = Zenranix.Modeler.Storage.Elements.AbstractElement;
 
 namespace Zenranix.Modeler.DomainModels.Paths
 {

@@ -29,7 +29,7 @@ namespace Zenranix.Modeler.Sharing.Import
 	{
 		void SetClipboard(string clipboardType, IModule originModule, IEnumerable<ICopyable> content);
 		bool HasData(string clipboardType);
-		(IEnumerable<IStorageObject>, Dictionary<INamedDocument, byte[]>) GetObjectsAndFilesFromClipboard(string clipboardType, IProject targetProject);
+		(IEnumerable<IStorageObject> objects, Dictionary<INamedDocument, byte[]> fileMapping) GetObjectsAndFilesFromClipboard(string clipboardType, IProject targetProject);
 		ICopyable GetSingleObjectFromClipboard(string clipboardType, IStorageObject container);
 		(IStorageObject, Guid) GetSingleViewFromClipboard(string clipboardType, IProject targetProject);
 		/// <summary>

@@ -9,7 +9,7 @@ using Zenranix.Modeler.VersionControl.Api.RevisionMetadata;
 using Zenranix.Modeler.VersionControl.Status;
 using VersionedProject = Zenranix.Modeler.Core.VersionedProject;
 
-namespace Zenranix.Modeler.VersionControl.RevisionMetadata
+namespace Zenranix.Modeler.VersionControl
 {
 	/// <summary>
 	/// The first three overloads share one summary: they run without a StatusCache, by branch name,

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using Zenranix.Modeler.Analytics.Events;
 using Zenranix.Modeler.VersionControl.Merge;
+using Zenranix.Modeler.VersionControl.Branches;
 
 namespace Zenranix.Modeler.VersionControl.AnalyticsEvents
 {

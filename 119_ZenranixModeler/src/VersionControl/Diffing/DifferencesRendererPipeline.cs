@@ -13,7 +13,6 @@ using Zenranix.Modeler.Storage.Mpr;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.VersionControl.Properties;
 using Zenranix.Modeler.VersionControl.Status;
-using Service = Zenranix.Modeler.Utility.ServiceAttribute;
 
 namespace Zenranix.Modeler.VersionControl.Diffing
 {

@@ -6,7 +6,6 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Storage.Database;
 using Zenranix.Modeler.Storage.Mpr;
 using Zenranix.Modeler.Utility;
-using Service = Zenranix.Modeler.Utility.ServiceAttribute;
 
 namespace Zenranix.Modeler.VersionControl.Diffing
 {

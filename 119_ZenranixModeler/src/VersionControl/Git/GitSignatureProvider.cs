@@ -7,6 +7,7 @@ namespace Zenranix.Modeler.VersionControl.Git
     using Zenranix.Modeler.SprintrConnector;
     using Zenranix.Modeler.UserManagement;
     using Zenranix.Modeler.Utility;
+    using Zenranix.Modeler.VersionControl.Api;
     using Zenranix.Modeler.VersionControl.Git.Settings;
 
     /// <summary>
@@ -41,6 +42,42 @@ namespace Zenranix.Modeler.VersionControl.Git
             }
 
             return this.FromGitSettings(repository);
+        }
+
+        /// <summary>
+        /// The directory form that the 121 operations call: the same strategy, on the repository at
+        /// the given directory; without a directory only the global Git settings are read.
+        /// </summary>
+        public Result<GitSignature, Api.Operations.Errors.VersionControlError> RetrieveCurrentUserSignature(string repositoryDirectory = "")
+        {
+            Result<Signature, VersionControlError> result;
+            if (string.IsNullOrEmpty(repositoryDirectory))
+            {
+                var settings = gitSettingsManager.Load();
+                result = settings.IsError
+                    ? NewResult.Error(settings.ErrorValue)
+                    : NewResult.Ok(new Signature(settings.OkValue.Username, settings.OkValue.Email, DateTimeOffset.UtcNow));
+            }
+            else
+            {
+                using (var repository = new Repository(repositoryDirectory))
+                {
+                    result = RetrieveCurrentUserSignature(repository);
+                }
+            }
+
+            if (result.IsError)
+            {
+                return NewResult.Error(new Api.Operations.Errors.VersionControlError(result.ErrorValue.ErrorMessage, result.ErrorValue.ErrorDetails));
+            }
+
+            return NewResult.Ok(new GitSignature(result.OkValue.Name, result.OkValue.Email));
+        }
+
+        public Result<Nothing, Api.Operations.Errors.VersionControlError> CheckUserSignatureExists(string repositoryDirectory = "")
+        {
+            var result = RetrieveCurrentUserSignature(repositoryDirectory);
+            return result.IsError ? NewResult.Error(result.ErrorValue) : NewResult.Ok();
         }
 
         Result<Signature, VersionControlError> FromGitSettings(IRepository repository)

@@ -11,6 +11,7 @@ using Zenranix.Modeler.Utility.Progress;
 using Zenranix.Modeler.VersionControl.Status;
 using Zenranix.Modeler.VersionControl.Svn;
 using Core = Zenranix.Modeler.Core;
+using IProcessFactory = Zenranix.Modeler.Deployment.IProcessFactory;
 
 namespace Zenranix.Modeler.VersionControl.ProcessRunners
 {

@@ -5,6 +5,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Progress;
 using Zenranix.Modeler.VersionControl.Properties;
 using Zenranix.Modeler.VersionControl.ProcessRunners.CommitSteps;
+using IProcessFactory = Zenranix.Modeler.Deployment.IProcessFactory;
 
 namespace Zenranix.Modeler.VersionControl.ProcessRunners
 {

@@ -19,6 +19,7 @@ using SharpSvn;
 using System;
 using System.Collections.ObjectModel;
 using System.Runtime.ExceptionServices;
+using IProcessFactory = Zenranix.Modeler.Deployment.IProcessFactory;
 
 namespace Zenranix.Modeler.VersionControl.Svn
 {

@@ -8,11 +8,6 @@ namespace Zenranix.Modeler.VersionControl.Api.RevisionMetadata
     /// </summary>
     public interface IRevisionMetadata
     {
-        /// <summary>
-        /// Shown for fields whose value could not be determined.
-        /// </summary>
-        const string UNKNOWN = "(unknown)";
-
         [JsonProperty(JsonNames.BRANCH_NAME)]
         string BranchName { get; }
 
@@ -32,11 +27,23 @@ namespace Zenranix.Modeler.VersionControl.Api.RevisionMetadata
         string MprFormatVersion { get; }
 
         bool HasModelerVersion { get; }
+    }
+
+    /// <summary>
+    /// The shared empty metadata and its placeholder text (net48 holds no static members in an
+    /// interface, so they live beside it).
+    /// </summary>
+    public static class RevisionMetadataDefaults
+    {
+        /// <summary>
+        /// Shown for fields whose value could not be determined.
+        /// </summary>
+        public const string UNKNOWN = "(unknown)";
 
         /// <summary>
         /// Shared placeholder used when a commit carries no readable metadata.
         /// </summary>
-        static readonly IRevisionMetadata Empty = new EmptyMetadata();
+        public static readonly IRevisionMetadata Empty = new EmptyMetadata();
 
         private record EmptyMetadata : IRevisionMetadata
         {

@@ -2,7 +2,7 @@ using Zenranix.Common;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.VersionControl.Api.Branches;
 using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
-using Zenranix.Modeler.VersionControl.Api.Revision;
+using static Zenranix.Modeler.VersionControl.Api.Revision;
 using Zenranix.Modeler.VersionControl.Api.Services;
 using Zenranix.Modeler.VersionControl.Git;
 using Zenranix.Modeler.VersionControl.Git.AnalyticsEvents.Scope;

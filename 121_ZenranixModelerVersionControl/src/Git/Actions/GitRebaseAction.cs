@@ -13,7 +13,7 @@ using Zenranix.Modeler.VersionControl.AnalyticsEvents.Scope.Abstract;
 using Zenranix.Modeler.VersionControl.Git.AnalyticsEvents.Scope;
 using Zenranix.Modeler.VersionControl.Git.AnalyticsEvents.Scope.Enums;
 using Zenranix.Modeler.VersionControl.Git.ConflictState;
-using Zenranix.Modeler.VersionControl.RevisionMetadata;
+using static Zenranix.Modeler.VersionControl.RevisionMetadata;
 
 namespace Zenranix.Modeler.VersionControl.Git.Actions
 {

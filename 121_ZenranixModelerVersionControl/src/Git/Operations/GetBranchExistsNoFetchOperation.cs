@@ -31,7 +31,7 @@ namespace Zenranix.Modeler.VersionControl.Git.Operations
         /// <summary>
         /// Ties this operation interface to the git system it implements.
         /// </summary>
-        public (System.Type OperationType, IVersionControlSystem ForImplementation) Signature =>
+        public (System.Type, IVersionControlSystem) Signature =>
             (typeof(IGetBranchExistsNoFetchOperation), system);
     }
 }

@@ -11,7 +11,7 @@ using Zenranix.Modeler.Utility.Progress;
 using Zenranix.Modeler.Utility.Versioning;
 using Zenranix.Modeler.VersionControl.Api.Branches;
 using Zenranix.Modeler.VersionControl.Api.RevisionMetadata;
-using Zenranix.Modeler.VersionControl.RevisionMetadata;
+using static Zenranix.Modeler.VersionControl.RevisionMetadata;
 using Zenranix.Modeler.VersionControl.Status;
 using Newtonsoft.Json;
 
@@ -49,7 +49,7 @@ namespace Zenranix.Modeler.VersionControl.Git.RevisionMetadata
                 return JsonConvert.DeserializeObject<IRevisionMetadata>(GetTextBeforeEmptyLine(json), jsonConverters);
             }
 
-            return IRevisionMetadata.Empty;
+            return RevisionMetadataDefaults.Empty;
         }
 
         public string ToJson(IRevisionMetadata metadata)
@@ -61,7 +61,7 @@ namespace Zenranix.Modeler.VersionControl.Git.RevisionMetadata
         {
             if (project == null)
             {
-                return IRevisionMetadata.Empty;
+                return RevisionMetadataDefaults.Empty;
             }
 
             var operation = LocalCheckoutFactory.TryCreate(project.FilePath);
@@ -93,7 +93,7 @@ namespace Zenranix.Modeler.VersionControl.Git.RevisionMetadata
         {
             if (project == null)
             {
-                return IRevisionMetadata.Empty;
+                return RevisionMetadataDefaults.Empty;
             }
 
             var solutionVersion = project.Settings?.DistributionSettings?.BasedOnVersion;

@@ -10,12 +10,12 @@ namespace Zenranix.Modeler.VersionControl.Git.Settings
     /// </summary>
     public interface IGitConfigurationWrapper
     {
-        Result<(string username, string password), VersionControlError> ReadCredentials();
+        Result<(string UserName, string Email), VersionControlError> ReadCredentials();
 
         /// <summary>
         /// Reads from the configuration of the given repository instead of the global one.
         /// </summary>
-        Result<(string username, string password), VersionControlError> ReadCredentialsFromRepository(string workingDirectory);
+        Result<(string UserName, string Email), VersionControlError> ReadCredentialsFromRepository(string workingDirectory);
 
         Result<Nothing, VersionControlError> WriteGlobalUserInfo(string username, string email);
     }

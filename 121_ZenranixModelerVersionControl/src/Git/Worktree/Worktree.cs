@@ -104,10 +104,10 @@ namespace Zenranix.Modeler.VersionControl.Git.Worktree
         /// The value must begin with a non-space character, so a line with a trailing empty value
         /// matches as a single label instead.
         /// </summary>
-        [GeneratedRegex("(?<label>\\S*)\\s(?<value>\\S.*)$")]
-        private static partial Regex RegexForPair();
+        private static readonly Regex RegexForPairInstance = new Regex("(?<label>\\S*)\\s(?<value>\\S.*)$");
+        private static Regex RegexForPair() => RegexForPairInstance;
         
-        [GeneratedRegex("(?<label>\\S.*)$")]
-        private static partial Regex RegexForSingle();
+        private static readonly Regex RegexForSingleInstance = new Regex("(?<label>\\S.*)$");
+        private static Regex RegexForSingle() => RegexForSingleInstance;
     }
 }

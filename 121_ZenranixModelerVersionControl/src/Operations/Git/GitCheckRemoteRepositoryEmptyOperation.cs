@@ -5,6 +5,7 @@ using Zenranix.Modeler.VersionControl.Api;
 using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
 using Zenranix.Modeler.VersionControl.Api.Operations.Results;
 using ICheckRemoteRepositoryEmptyOperation = Zenranix.Modeler.Core.VersionControl.Operations.ICheckRemoteRepositoryEmptyOperation;
+using Zenranix.Modeler.VersionControl.Git;
 
 namespace Zenranix.Modeler.VersionControl.Operations.Git
 {

@@ -11,7 +11,7 @@ using Zenranix.Modeler.VersionControl.Api.Operations;
 using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
 using Zenranix.Modeler.VersionControl.Api.RevisionMetadata;
 using Zenranix.Modeler.VersionControl.Git;
-using Zenranix.Modeler.VersionControl.RevisionMetadata;
+using static Zenranix.Modeler.VersionControl.RevisionMetadata;
 using System;
 
 namespace Zenranix.Modeler.VersionControl.Operations.Git

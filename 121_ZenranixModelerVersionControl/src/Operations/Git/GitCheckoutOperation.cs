@@ -9,6 +9,7 @@ using Zenranix.Modeler.VersionControl.Api;
 using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
 using Zenranix.Modeler.VersionControl.Git.AnalyticsEvents.Scope;
 using ICheckoutOperation = Zenranix.Modeler.Core.VersionControl.Operations.ICheckoutOperation;
+using Zenranix.Modeler.VersionControl.Git;
 
 namespace Zenranix.Modeler.VersionControl.Operations.Git
 {

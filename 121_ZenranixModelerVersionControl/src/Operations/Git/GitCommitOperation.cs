@@ -6,12 +6,13 @@ using Zenranix.Modeler.Core.VersionControl.Operations.Requests;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.VersionControl.Api;
 using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
-using Zenranix.Modeler.VersionControl.Api.Revision;
+using static Zenranix.Modeler.VersionControl.Api.Revision;
 using Zenranix.Modeler.VersionControl.AnalyticsEvents.Scope.Common.Enums;
 using Zenranix.Modeler.VersionControl.Extensions;
 using Zenranix.Modeler.VersionControl.Git.AnalyticsEvents.Scope;
 using Zenranix.Modeler.VersionControl.Git.Errors;
 using Zenranix.Modeler.VersionControl.Services.CommitCounter;
+using Zenranix.Modeler.VersionControl.Git;
 
 namespace Zenranix.Modeler.VersionControl.Operations.Git
 {

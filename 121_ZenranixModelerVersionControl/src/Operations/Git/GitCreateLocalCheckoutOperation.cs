@@ -11,6 +11,7 @@ using Zenranix.Modeler.VersionControl.Extensions;
 using Zenranix.Modeler.VersionControl.Git.Errors;
 using Zenranix.Modeler.VersionControl.Sprintr;
 using Zenranix.Modeler.Sprintr.Api;
+using Zenranix.Modeler.VersionControl.Git;
 
 namespace Zenranix.Modeler.VersionControl.Operations.Git
 {

@@ -5,7 +5,8 @@ using Zenranix.Modeler.Core.VersionControl.Operations.Requests;
 using Zenranix.Modeler.VersionControl.Actions;
 using Zenranix.Modeler.VersionControl.Api;
 using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
-using Zenranix.Modeler.VersionControl.Api.Revision;
+using static Zenranix.Modeler.VersionControl.Api.Revision;
+using Zenranix.Modeler.VersionControl.Git;
 
 namespace Zenranix.Modeler.VersionControl.Operations.Git
 {

@@ -7,6 +7,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.VersionControl.Actions;
 using Zenranix.Modeler.VersionControl.Api;
 using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
+using Zenranix.Modeler.VersionControl.Git;
 
 namespace Zenranix.Modeler.VersionControl.Operations.Git
 {

@@ -35,7 +35,7 @@ namespace Zenranix.Modeler.VersionControl.Operations.Git
             this.fileSystem = fileSystem;
         }
 
-        public (Type operationInterface, IVersionControlSystem versionControlSystem) Signature => (typeof(IExportOperation), system);
+        public (Type, IVersionControlSystem) Signature => (typeof(IExportOperation), system);
 
         public Result<Nothing, VersionControlError> Execute(ExportRequest request)
         {

@@ -26,7 +26,7 @@ namespace Zenranix.Modeler.VersionControl.Operations.Git
             this.gitFetchAction = gitFetchAction;
         }
 
-        public (Type operationInterface, IVersionControlSystem versionControlSystem) Signature => (typeof(IFetchOperation), system);
+        public (Type, IVersionControlSystem) Signature => (typeof(IFetchOperation), system);
 
         /// <summary>
         /// isAutoFetch is passed straight to the fetch action; this operation adds no behaviour of

@@ -27,7 +27,7 @@ namespace Zenranix.Modeler.VersionControl.Operations.Git
             this.getChangesOnDiskAction = getChangesOnDiskAction;
         }
 
-        public (Type operationInterface, IVersionControlSystem versionControlSystem) Signature => (typeof(IGetChangesOnDiskOperation), system);
+        public (Type, IVersionControlSystem) Signature => (typeof(IGetChangesOnDiskOperation), system);
 
         /// <summary>
         /// The action's result is returned as is, so its errors and empty list pass through

@@ -54,7 +54,7 @@ namespace Zenranix.Modeler.VersionControl.Operations.Git
             return NewResult.Ok<IList<ICommitInfo>>(historyResult.OkValue.Commits.ToList());
         }
 
-        public (Type operationInterface, IVersionControlSystem versionControlSystem) Signature => (typeof(IGetCommitHistoryOperation), this.system);
+        public (Type, IVersionControlSystem) Signature => (typeof(IGetCommitHistoryOperation), this.system);
     }
 
 }

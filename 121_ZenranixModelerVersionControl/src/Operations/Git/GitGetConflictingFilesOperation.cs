@@ -56,7 +56,7 @@ namespace Zenranix.Modeler.VersionControl.Operations.Git
             return NewResult.Ok<IReadOnlyList<string>>(files);
         }
 
-        public (Type operationInterface, IVersionControlSystem versionControlSystem) Signature =>
+        public (Type, IVersionControlSystem) Signature =>
             (typeof(IGetConflictingFilesOperation), this.system);
     }
 

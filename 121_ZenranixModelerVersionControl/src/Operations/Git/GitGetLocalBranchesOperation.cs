@@ -63,7 +63,7 @@ namespace Zenranix.Modeler.VersionControl.Operations.Git
                 remoteBranches.AsReadOnly()));
         }
 
-        public (Type operationInterface, IVersionControlSystem versionControlSystem) Signature => (typeof(IGetLocalBranchesOperation), this.system);
+        public (Type, IVersionControlSystem) Signature => (typeof(IGetLocalBranchesOperation), this.system);
     }
 
 }

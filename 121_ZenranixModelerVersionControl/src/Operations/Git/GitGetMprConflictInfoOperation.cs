@@ -50,7 +50,7 @@ namespace Zenranix.Modeler.VersionControl.Operations.Git
             return Result.Failure<MprConflictInfo>("Unable to find conflicts.");
         }
 
-        public (Type operationInterface, IVersionControlSystem versionControlSystem) Signature => (typeof(IGetMprConflictInfoOperation), this.system);
+        public (Type, IVersionControlSystem) Signature => (typeof(IGetMprConflictInfoOperation), this.system);
     }
 
 }

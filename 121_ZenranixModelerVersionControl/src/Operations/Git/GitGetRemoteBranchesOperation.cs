@@ -49,7 +49,7 @@ namespace Zenranix.Modeler.VersionControl.Operations.Git
         }
 
 
-        public (Type operationInterface, IVersionControlSystem versionControlSystem) Signature => (typeof(IGetRemoteBranchesOperation), this.system);
+        public (Type, IVersionControlSystem) Signature => (typeof(IGetRemoteBranchesOperation), this.system);
     }
 
 }

@@ -5,6 +5,7 @@ using Zenranix.Modeler.VersionControl.Actions;
 using Zenranix.Modeler.VersionControl.Api;
 using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
 using DeleteTagRequestResult = Zenranix.Modeler.Utility.Nothing;
+using Zenranix.Modeler.VersionControl.Git;
 
 namespace Zenranix.Modeler.VersionControl.Operations.Svn
 {

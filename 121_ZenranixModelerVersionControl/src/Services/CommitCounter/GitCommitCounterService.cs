@@ -7,6 +7,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Logging;
 using Zenranix.Modeler.VersionControl.Api.Operations.Results;
 using Error = Zenranix.Modeler.VersionControl.Api.Operations.Errors.VersionControlError;
+using Zenranix.Modeler.VersionControl.Git;
 
 namespace Zenranix.Modeler.VersionControl.Services.CommitCounter
 {

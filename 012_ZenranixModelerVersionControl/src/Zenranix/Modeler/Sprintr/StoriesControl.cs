@@ -10,6 +10,7 @@ using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.DIContainer;
 using Zenranix.Modeler.Utility.Gui;
+using IContainer = System.ComponentModel.IContainer;
 
 namespace Zenranix.Modeler.Sprintr
 {

@@ -8,6 +8,7 @@ using Zenranix.Modeler.Core.VersionControl.Operations.Errors;
 using Zenranix.Modeler.Core.VersionControl.Operations.Requests;
 using Zenranix.Modeler.Core.VersionControl.Operations.Results;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.VersionControl.Svn;
 
 namespace Zenranix.Modeler.VersionControl.Operations.Svn;
 

@@ -17,6 +17,11 @@ namespace Zenranix.Modeler.VersionControl.Api.Operations.Errors
             KeyNotFoundError,
             MergeError,
             NoFastForwardMergeError,
+            BehindHead = RemoteChangesError,
+            RateLimitedError = RequestLimitError,
+            NotFound = KeyNotFoundError,
+            FastForwardError = NoFastForwardMergeError,
+            SSH,
         }
 
         /// <summary>

@@ -1,6 +1,6 @@
 using Zenranix.Common;
 using Zenranix.Modeler.VersionControl.Api.Rebase;
-using Zenranix.Modeler.VersionControl.Api.Revision;
+using static Zenranix.Modeler.VersionControl.Api.Revision;
 using Zenranix.Modeler.VersionControl.Api.AnalyticsEvents;
 using Zenranix.Modeler.VersionControl.Api.ResolveState;
 using Zenranix.Modeler.VersionControl.Api.Status.Base;

@@ -1,10 +1,10 @@
 using System.Text;
 using System.Text.RegularExpressions;
 using Zenranix.Modeler.VersionControl.Api;
-using Zenranix.Modeler.VersionControl.Api.Revision;
+using static Zenranix.Modeler.VersionControl.Api.Revision;
 using Zenranix.Modeler.VersionControl.Api.Services;
 using Zenranix.Modeler.VersionControl.Api.Status;
-using Zenranix.Modeler.VersionControl.RevisionMetadata;
+using static Zenranix.Modeler.VersionControl.RevisionMetadata;
 
 namespace Zenranix.Modeler.VersionControl.Git.CommandLine.Readers;
 
@@ -165,12 +165,12 @@ internal partial class BranchHistoryReader : GitResponseReader<BranchHistoryResu
     /// <summary>
     /// The hash is the first field and must be non-empty; the other fields may be empty.
     /// </summary>
-    [GeneratedRegex("{:{{(?<hash>[\\S\\s]+)}}:}\\s*{:{{(?<message>[\\S\\s]*)}}:}\\s*{:{{(?<author>[\\S\\s]*)}}:}\\s*{:{{(?<date>[\\S\\s]*)}}:}\\s*{:{{(?<parents>[\\S\\s]*)}}:}\\s*{:{{(?<metadata>[\\S\\s]*)\\s*}}:}", RegexOptions.Multiline)]
-    private static partial Regex CommitRegex();
+    private static readonly Regex CommitRegexInstance = new Regex("{:{{(?<hash>[\\S\\s]+)}}:}\\s*{:{{(?<message>[\\S\\s]*)}}:}\\s*{:{{(?<author>[\\S\\s]*)}}:}\\s*{:{{(?<date>[\\S\\s]*)}}:}\\s*{:{{(?<parents>[\\S\\s]*)}}:}\\s*{:{{(?<metadata>[\\S\\s]*)\\s*}}:}", RegexOptions.Multiline);
+    private static Regex CommitRegex() => CommitRegexInstance;
 
     /// <summary>
     /// The trailing arrow group covers rename output written as "old -&gt; new".
     /// </summary>
-    [GeneratedRegex("^:(?<oldMode>\\d{6})\\s+(?<newMode>\\d{6})\\s+(?<oldHash>\\w+)\\s+(?<newHash>\\w+)\\s+(?<status>[MADRCUXT](?:\\d{3})?)\\s+(?<filePath>.+?)(?:\\s+->\\s+(?<newFilePath>.+))?$", RegexOptions.Multiline)]
-    private static partial Regex ChangedFilesRegex();
+    private static readonly Regex ChangedFilesRegexInstance = new Regex("^:(?<oldMode>\\d{6})\\s+(?<newMode>\\d{6})\\s+(?<oldHash>\\w+)\\s+(?<newHash>\\w+)\\s+(?<status>[MADRCUXT](?:\\d{3})?)\\s+(?<filePath>.+?)(?:\\s+->\\s+(?<newFilePath>.+))?$", RegexOptions.Multiline);
+    private static Regex ChangedFilesRegex() => ChangedFilesRegexInstance;
 }

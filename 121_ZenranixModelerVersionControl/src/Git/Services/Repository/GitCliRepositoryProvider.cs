@@ -9,7 +9,7 @@ using Zenranix.Modeler.VersionControl.Api.Branches;
 using Zenranix.Modeler.VersionControl.Api.Merge;
 using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
 using Zenranix.Modeler.VersionControl.Api.Rebase;
-using Zenranix.Modeler.VersionControl.Api.Revision;
+using static Zenranix.Modeler.VersionControl.Api.Revision;
 using Zenranix.Modeler.VersionControl.Api.Services;
 using Zenranix.Modeler.VersionControl.AnalyticsEvents.Scope.Abstract;
 using Zenranix.Modeler.VersionControl.Git.AnalyticsEvents.Scope;

@@ -5,7 +5,7 @@ using Zenranix.Modeler.VersionControl.Api.Branches;
 using Zenranix.Modeler.VersionControl.Api.Merge;
 using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
 using Zenranix.Modeler.VersionControl.Api.Rebase;
-using Zenranix.Modeler.VersionControl.Api.Revision;
+using static Zenranix.Modeler.VersionControl.Api.Revision;
 using Zenranix.Modeler.VersionControl.Api.Services;
 using System;
 using System.Collections.Generic;

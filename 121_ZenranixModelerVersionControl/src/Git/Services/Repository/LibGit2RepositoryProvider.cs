@@ -25,7 +25,7 @@ using Zenranix.Modeler.VersionControl.Git.Exceptions;
 using Zenranix.Modeler.VersionControl.Git.Extensions;
 using Zenranix.Modeler.VersionControl.Git.GitCore;
 using Zenranix.Modeler.VersionControl.GitLab.Exception;
-using Zenranix.Modeler.VersionControl.RevisionMetadata;
+using static Zenranix.Modeler.VersionControl.RevisionMetadata;
 using Zenranix.Modeler.VersionControl.Sprintr.Services;
 using Zenranix.Modeler.VersionControl.TeamServer;
 using Zenranix.Modeler.VersionControl.Utility;
@@ -52,6 +52,7 @@ using Zenranix.Modeler.VersionControl.Status;
 using Zenranix.Modeler.VersionControl.TeamServer.Extensions;
 using LibGit2Sharp;
 using Zenranix.Modeler.Sprintr.Api;
+using Metadata = Zenranix.Modeler.Storage.Metadata;
 
 namespace Zenranix.Modeler.VersionControl.Git.Services.Repository
 {

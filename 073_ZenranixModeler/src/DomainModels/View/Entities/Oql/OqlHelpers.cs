@@ -5,7 +5,6 @@ using Zenranix.Common.Util;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.DomainModels;
-using Zenranix.Modeler.DomainModels.Attributes;
 using Zenranix.Modeler.DomainModels.Oql;
 using Zenranix.Modeler.Oql;
 using Zenranix.Modeler.Projects;

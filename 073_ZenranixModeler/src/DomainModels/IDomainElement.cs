@@ -1,0 +1,10 @@
+namespace Zenranix.Modeler.DomainModels
+{
+    /// <summary>
+    /// An element whose name must be unique among the entities, associations and enumerations of a module.
+    /// </summary>
+    public interface IDomainElement
+    {
+        string Name { get; }
+    }
+}
