@@ -7,7 +7,6 @@ namespace Zenranix.Modeler.Packages
     using Zenranix.Modeler.Core;
     using Zenranix.Modeler.Operations;
     using Zenranix.Modeler.Packages.Exceptions;
-    using Zenranix.Modeler.Packages.Metadata.Exceptions;
     using Zenranix.Modeler.Projects;
     using Zenranix.Modeler.Utility;
 

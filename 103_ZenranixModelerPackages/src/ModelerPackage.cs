@@ -1,7 +1,6 @@
 namespace Zenranix.Modeler.Packages
 {
     using System.Collections.Generic;
-    using Zenranix.Modeler.Packages.Metadata;
 
     /// <summary>
     /// A Package with extra metadata available in the Modeler.

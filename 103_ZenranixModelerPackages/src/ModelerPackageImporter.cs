@@ -8,8 +8,6 @@ namespace Zenranix.Modeler.Packages
     using Zenranix.Modeler.Core;
     using Zenranix.Modeler.Operations;
     using Zenranix.Modeler.Packages.Exceptions;
-    using Zenranix.Modeler.Packages.Metadata;
-    using Zenranix.Modeler.Packages.Metadata.Exceptions;
     using Zenranix.Modeler.Projects.Conversions;
     using Zenranix.Modeler.Storage;
     using Zenranix.Modeler.Utility;

@@ -1,6 +1,5 @@
 namespace Zenranix.Modeler.Packages
 {
-    using Zenranix.Modeler.Packages.Metadata;
 
     /// <summary>
     /// Abstract class to model a package as a class.

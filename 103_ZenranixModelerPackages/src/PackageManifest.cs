@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Zenranix.Common;
-using Zenranix.Modeler.Packages.Metadata.Xml;
+using Zenranix.Modeler.Packages.Xml;
 
 namespace Zenranix.Modeler.Packages
 {

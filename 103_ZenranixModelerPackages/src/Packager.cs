@@ -6,7 +6,7 @@ using System.Xml.Serialization;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Operations;
 using Zenranix.Modeler.Packages.Analytics;
-using Zenranix.Modeler.Packages.Metadata.Xml;
+using Zenranix.Modeler.Packages.Xml;
 using Zenranix.Modeler.ProtectedModules;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;

@@ -9,6 +9,7 @@ using Zenranix.Modeler.Core;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.MergeLib;
 using Zenranix.Modeler.Operations;
+using Zenranix.Modeler.Packages.Exceptions;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Projects.ProjectExplorers;
 using Zenranix.Modeler.UIFramework;

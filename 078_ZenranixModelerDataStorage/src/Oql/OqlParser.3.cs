@@ -1,4 +1,5 @@
 using Antlr.Runtime;
+using ParserRuleReturnScope = Antlr.Runtime.ParserRuleReturnScope<Antlr.Runtime.IToken>;
 
 namespace Zenranix.Modeler.DataStorage.Oql
 {

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using Antlr.Runtime;
+using ParserRuleReturnScope = Antlr.Runtime.ParserRuleReturnScope<Antlr.Runtime.IToken>;
 using Hashtable = System.Collections.Hashtable;
 using Zenranix.Modeler.DataStorage.Oql.AutoCompletion;
 using Zenranix.Modeler.DataStorage.Oql.Ast;

@@ -1,4 +1,5 @@
 using Antlr.Runtime;
+using ParserRuleReturnScope = Antlr.Runtime.ParserRuleReturnScope<Antlr.Runtime.IToken>;
 using Zenranix.Modeler.DataStorage.Oql.Ast;
 
 namespace Zenranix.Modeler.DataStorage.Oql
@@ -92,101 +93,6 @@ namespace Zenranix.Modeler.DataStorage.Oql
 		public class expr_return : ParserRuleReturnScope
 		{
 			public Expr result;
-		}
-
-		public class andOrExpr_return : ParserRuleReturnScope
-		{
-			public Expr result;
-		}
-
-		public class notExpr_return : ParserRuleReturnScope
-		{
-			public Expr result;
-		}
-
-		public class predicateExpr_return : ParserRuleReturnScope
-		{
-			public Expr result;
-		}
-
-		public class likePattern_return : ParserRuleReturnScope
-		{
-			public Expr result;
-		}
-
-		public class comparisonExpr_return : ParserRuleReturnScope
-		{
-			public Expr result;
-		}
-
-		public class arithmeticExpr_return : ParserRuleReturnScope
-		{
-			public Expr result;
-		}
-
-		public class unaryExpr_return : ParserRuleReturnScope
-		{
-			public Expr result;
-		}
-
-		public class primaryExpr_return : ParserRuleReturnScope
-		{
-			public Expr result;
-		}
-
-		public class literalOrVariableExpr_return : ParserRuleReturnScope
-		{
-			public Expr result;
-		}
-
-		public class literalExpr_return : ParserRuleReturnScope
-		{
-			public LiteralExpr result;
-		}
-
-		public class variableExpr_return : ParserRuleReturnScope
-		{
-			public VariableExpr result;
-		}
-
-		public class columnExpr_return : ParserRuleReturnScope
-		{
-			public ColumnExpr result;
-		}
-
-		public class aggregateColumn_return : ParserRuleReturnScope
-		{
-			public Expr result;
-		}
-
-		public class functionCall_return : ParserRuleReturnScope
-		{
-			public Expr result;
-		}
-
-		public class castExpr_return : ParserRuleReturnScope
-		{
-			public Expr result;
-		}
-
-		public class dataType_return : ParserRuleReturnScope
-		{
-			public IToken result;
-		}
-
-		public class coalesceExpr_return : ParserRuleReturnScope
-		{
-			public CoalesceExpr result;
-		}
-
-		public class datePartExpr_return : ParserRuleReturnScope
-		{
-			public DatePartExpr result;
-		}
-
-		public class dateDiffExpr_return : ParserRuleReturnScope
-		{
-			public DateDiffExpr result;
 		}
 
 		public class datePartType_return : ParserRuleReturnScope

@@ -67,6 +67,20 @@ namespace Zenranix.Modeler.Packages.Xml
         public FileXml ProjectFile { get; set; }
         [XmlElement("files")]
         public FilesXml Files { get; set; }
+        [XmlElement("extensions")]
+        public ExtensionsXml Extensions { get; set; }
+    }
+
+    public class ExtensionsXml
+    {
+        [XmlElement("extension")]
+        public ExtensionXml[] Extensions { get; set; }
+    }
+
+    public class ExtensionXml
+    {
+        [XmlAttribute("name")]
+        public string Name { get; set; }
     }
 
     public class ModelerProjectProjectXml

@@ -27,7 +27,7 @@ namespace Zenranix.Modeler.Core.Background.Activities.Config
 		/// Each pair holds a property selector and the wait description shown while the job is
 		/// blocked on that property.
 		/// </summary>
-		IList<(PropertySelector, string)> PropertiesToBlock { get; }
+		IList<(PropertySelector propertiesToBlock, string message)> PropertiesToBlock { get; }
 
 		bool AutoSchedule { get; }
 		bool CanSchedule(IRootContext rootContext);
