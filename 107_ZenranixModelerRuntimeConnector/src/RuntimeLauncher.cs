@@ -52,7 +52,7 @@ namespace Zenranix.Modeler.RuntimeConnector
             // Reset so a ForceQuit from an earlier launch does not turn this launch's failure into
             // an abort.
             this.forceQuitting = false;
-            var ralmeTixClient = new RALMETIXClient("http://127.0.0.1:" + launchConfig.ServerPort + "/", launchConfig.ServerPassword);
+            var ralmeTixClient = new RALMETIXClient("http://" + launchConfig.ServerHost + ":" + launchConfig.ServerPort + "/", launchConfig.ServerPassword);
             var client = configFile == null ? (IM2EEClient)ralmeTixClient : new ConfigFileRALMETIXClient(ralmeTixClient);
 
             string logFileLocation = Path.Combine(launchConfig.RALMETIXLogDir, "ralmetix_log.txt");
