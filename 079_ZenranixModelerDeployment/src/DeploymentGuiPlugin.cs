@@ -10,7 +10,7 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Core.Gui;
 using Zenranix.Modeler.Deployment.CloudFoundry;
-using Zenranix.Modeler.RALMETIXConnector;
+using Zenranix.Modeler.RuntimeConnector;
 using Zenranix.Modeler.Main;
 using Zenranix.Modeler.Microflows.Debugger;
 using Zenranix.Modeler.Plugins.Gui;
@@ -24,7 +24,7 @@ using Zenranix.Modeler.Utility.NotificationWindows;
 using Zenranix.Modeler.Utility.Settings;
 using Zenranix.Modeler.Deployment.Cloud;
 using System.Drawing;
-using DeploymentIdentifier = Zenranix.Modeler.Deployment.Cloud.DeploymentIdentifier;
+using DeploymentIdentifier = Zenranix.Modeler.Deployment.DeploymentIdentifier;
 
 namespace Zenranix.Modeler.Deployment
 {

@@ -176,9 +176,9 @@ namespace Zenranix.Modeler.Deployment
 			var formatter = new SmartFormatter();
 			// An unknown placeholder fails generation instead of writing half-filled text.
 			formatter.Settings.FormatErrorAction = ErrorAction.ThrowError;
-			formatter.AddExtensions(new ListFormatter(formatter), new PluralLocalizationFormatter("en"), new ConditionalFormatter(), new TimeFormatter("en"), new HtmlEncodeFormatter(),
+			formatter.AddExtensions(new ListFormatter(), new PluralLocalizationFormatter("en"), new ConditionalFormatter(), new TimeFormatter("en"), new HtmlEncodeFormatter(),
 				new DefaultFormatter());
-			formatter.AddExtensions(new ReflectionSource(formatter), new DictionarySource(formatter), new DefaultSource(formatter));
+			formatter.AddExtensions(new ReflectionSource(), new DictionarySource(), new DefaultSource());
 			// Templates escape braces as \{ and \}.
 			formatter.Parser.UseAlternativeEscapeChar('\\');
 			return formatter;
@@ -223,6 +223,12 @@ namespace Zenranix.Modeler.Deployment
 			}
 
 			public string[] Names { get; set; }
+
+			// The formatter has no name of its own (Names holds only ""), so it is tried for every
+			// placeholder.
+			public string Name { get; set; } = "";
+
+			public bool CanAutoDetect { get; set; } = true;
 		}
 	}
 }

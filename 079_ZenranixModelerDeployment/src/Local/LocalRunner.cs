@@ -25,6 +25,7 @@ using Zenranix.Modeler.Utility.Help;
 using Zenranix.Modeler.Utility.Logging;
 using Zenranix.Modeler.Utility.Profiling;
 using Zenranix.Modeler.Utility.Progress;
+using LogLevel = Zenranix.Modeler.RuntimeConnector.LogLevel;
 
 namespace Zenranix.Modeler.Deployment.Local
 {

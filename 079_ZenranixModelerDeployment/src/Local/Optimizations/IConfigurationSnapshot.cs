@@ -1,4 +1,3 @@
-using Zenranix.Modeler.Runners.Optimizations;
 
 namespace Zenranix.Modeler.Deployment.Local.Optimizations {
 	internal interface IConfigurationSnapshot: ISnapshot {

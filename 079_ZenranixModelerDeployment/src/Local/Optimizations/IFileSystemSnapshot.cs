@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Zenranix.Modeler.Runners.Optimizations;
 
 namespace Zenranix.Modeler.Deployment.Local.Optimizations {
 	public interface IFileSystemSnapshot : ISnapshot {

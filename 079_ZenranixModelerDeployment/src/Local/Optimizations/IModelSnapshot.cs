@@ -1,5 +1,4 @@
 using System;
-using Zenranix.Modeler.Runners.Optimizations;
 using System.Collections.Generic;
 
 namespace Zenranix.Modeler.Deployment.Local.Optimizations {
