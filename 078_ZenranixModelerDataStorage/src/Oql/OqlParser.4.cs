@@ -639,7 +639,7 @@ public partial class OqlParser : Parser {
     // $ANTLR end "functionCall"
 
     public class functionCall_return : ParserRuleReturnScope {
-        public FunctionCall result;
+        public Expr result;
     };
 
     // $ANTLR start "castExpr"
@@ -978,7 +978,7 @@ public partial class OqlParser : Parser {
             	Match(input,RPAREN,FOLLOW_RPAREN_in_datePartExpr2438); 
             	// Value is read from the nullable date part, so a missing date part result raises
             	// InvalidOperationException here rather than being stored as null.
-            	retval.result = new DatePartExpr((datePartType23 != null ? datePartType23.result : (Zenranix.Modeler.DataStorage.Oql.Ast.DatePartType?)null).Value, expression!=null ? expression.result : null);
+            	retval.result = new DatePartExpr((datePartType23 != null ? datePartType23.result : (Zenranix.Modeler.Oql.Ast.DatePartType?)null).Value, expression!=null ? expression.result : null);
             
             }
             
@@ -1043,7 +1043,7 @@ public partial class OqlParser : Parser {
             	Match(input,RPAREN,FOLLOW_RPAREN_in_dateDiffExpr2498); 
             	// As in datePartExpr, a null date part result makes .Value throw instead of
             	// building the node.
-            	retval.result = new DateDiffExpr((datePartType24 != null ? datePartType24.result : (Zenranix.Modeler.DataStorage.Oql.Ast.DatePartType?)null).Value, datestart!=null ? datestart.result : null, dateend!=null ? dateend.result : null);
+            	retval.result = new DateDiffExpr((datePartType24 != null ? datePartType24.result : (Zenranix.Modeler.Oql.Ast.DatePartType?)null).Value, datestart!=null ? datestart.result : null, dateend!=null ? dateend.result : null);
             
             }
             

@@ -3,6 +3,7 @@ using Antlr.Runtime;
 using Zenranix.Modeler.DataStorage.Oql.AutoCompletion;
 using Zenranix.Modeler.DataStorage.Oql.Ast;
 using Zenranix.Modeler.Utility.TextEditor;
+using DatePartType = Zenranix.Modeler.Oql.Ast.DatePartType;
 
 namespace Zenranix.Modeler.DataStorage.Oql {
 	public partial class OqlParser : Parser {

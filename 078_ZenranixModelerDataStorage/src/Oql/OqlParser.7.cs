@@ -1,6 +1,7 @@
 using Antlr.Runtime;
 using ParserRuleReturnScope = Antlr.Runtime.ParserRuleReturnScope<Antlr.Runtime.IToken>;
 using Zenranix.Modeler.DataStorage.Oql.Ast;
+using DatePartType = Zenranix.Modeler.Oql.Ast.DatePartType;
 
 namespace Zenranix.Modeler.DataStorage.Oql
 {

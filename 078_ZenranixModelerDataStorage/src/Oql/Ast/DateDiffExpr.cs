@@ -3,6 +3,7 @@ using Zenranix.Common;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Utility.TextEditor;
+using DatePartType = Zenranix.Modeler.Oql.Ast.DatePartType;
 
 namespace Zenranix.Modeler.DataStorage.Oql.Ast
 {

@@ -5,6 +5,7 @@ using Zenranix.Modeler.DataStorage.Oql.Ast;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Theming;
+using AutoCompleteViewModel = Zenranix.Modeler.Controls.TextEditors.AutoCompleteViewModel;
 using Zenranix.Modeler.Utility.TextEditor;
 
 namespace Zenranix.Modeler.DataStorage.Oql.AutoCompletion

@@ -9,6 +9,7 @@ using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Security;
 using Zenranix.Modeler.Texts;
 using Zenranix.Modeler.Utility;
+using AutoCompleteViewModel = Zenranix.Modeler.Controls.TextEditors.AutoCompleteViewModel;
 using Zenranix.Modeler.Utility.TextEditor;
 
 namespace Zenranix.Modeler.DataStorage.Oql.AutoCompletion;

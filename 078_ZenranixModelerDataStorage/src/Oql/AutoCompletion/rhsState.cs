@@ -6,6 +6,7 @@ using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Enumerations;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Security;
+using AutoCompleteViewModel = Zenranix.Modeler.Controls.TextEditors.AutoCompleteViewModel;
 using Zenranix.Modeler.Utility.TextEditor;
 
 namespace Zenranix.Modeler.DataStorage.Oql.AutoCompletion;

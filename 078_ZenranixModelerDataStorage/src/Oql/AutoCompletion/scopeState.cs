@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using AutoCompleteViewModel = Zenranix.Modeler.Controls.TextEditors.AutoCompleteViewModel;
 using Zenranix.Modeler.Utility.TextEditor;
 
 namespace Zenranix.Modeler.DataStorage.Oql.AutoCompletion;

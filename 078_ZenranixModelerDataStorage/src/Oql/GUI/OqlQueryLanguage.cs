@@ -6,6 +6,7 @@ using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Gui.TextEditor;
+using AutoCompleteInfo = Zenranix.Modeler.Controls.TextEditors.AutoCompleteInfo;
 using Zenranix.Modeler.Utility.TextEditor;
 
 namespace Zenranix.Modeler.DataStorage.Oql.GUI
