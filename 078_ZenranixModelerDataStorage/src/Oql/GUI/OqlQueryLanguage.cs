@@ -7,6 +7,8 @@ using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Gui.TextEditor;
 using AutoCompleteInfo = Zenranix.Modeler.Controls.TextEditors.AutoCompleteInfo;
+using ITextEditorLanguage = Zenranix.Modeler.Controls.TextEditors.ITextEditorLanguage;
+using SyntaxColoringString = Zenranix.Modeler.Controls.TextEditors.SyntaxColoringString;
 using Zenranix.Modeler.Utility.TextEditor;
 
 namespace Zenranix.Modeler.DataStorage.Oql.GUI
