@@ -58,7 +58,8 @@ namespace Zenranix.Modeler.Packages
         /// <summary>
         /// Regular expression for commands which we skip while extraction.
         /// </summary>
-        [GeneratedRegex(@"^((\.)|((releases|packages|deployment|nativemobile\/builds|vendorlib\/temp)\/))")]
-        private static partial Regex IllegalEntries();
+        private static Regex IllegalEntries() => IllegalEntriesRegex;
+
+        private static readonly Regex IllegalEntriesRegex = new Regex(@"^((\.)|((releases|packages|deployment|nativemobile\/builds|vendorlib\/temp)\/))", RegexOptions.Compiled);
     }
 }

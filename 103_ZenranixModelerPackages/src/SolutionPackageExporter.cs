@@ -2,7 +2,6 @@ using Zenranix.Common;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Dependencies;
 using Zenranix.Modeler.Internationalization;
-using Zenranix.Modeler.Logging;
 using Zenranix.Modeler.Main.FileSystems;
 using Zenranix.Modeler.Packages.Export;
 using Zenranix.Modeler.Packages.Properties;

@@ -1,4 +1,5 @@
 using System.IO;
+using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Core.Gui;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Projects.Conversions;
