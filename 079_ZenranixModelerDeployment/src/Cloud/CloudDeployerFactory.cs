@@ -2,6 +2,7 @@ using System;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.CloudConnector;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Utility.Progress;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Core.Gui;
 using Zenranix.Modeler.Runners;

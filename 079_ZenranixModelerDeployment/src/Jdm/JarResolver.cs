@@ -7,6 +7,7 @@ using Zenranix.Common;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Core.Jdm;
 using Zenranix.Modeler.Main;
+using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Logging;
 using Zenranix.Modeler.Utility.Processes;
@@ -44,6 +45,57 @@ namespace Zenranix.Modeler.Deployment.Jdm
             this.projectManager = projectManager;
             this.settings = modelerSettingsManager.Settings;
             this.logger = logManager.GetCurrentClassLogger();
+        }
+
+        /// <summary>
+        /// Resolves the dependencies of the open project into its vendorlib folder (with the bill
+        /// of materials beside them), working in a scratch folder that is removed afterwards. Any
+        /// exception becomes an Error result instead of propagating.
+        /// </summary>
+        public Result<Nothing, DependencySynchronizationException> ResolveDependencies(IEnumerable<string> dependencies)
+        {
+            var gradleWorkDir = Path.Combine(Path.GetTempPath(), "zenranix-jdm-" + Guid.NewGuid().ToString("N"));
+            try
+            {
+                var project = projectManager.Project ?? throw new Exception("Trying to get project while there is no project open.");
+                var vendorLib = ProjectUtil.ToAbsolutePath(project, "vendorlib");
+                var sbomPath = Path.Combine(vendorLib, "vendorlib-sbom.json");
+                var maybeOldSbomContents = fileSystem.FileExists(sbomPath) ? Option.From(fileSystem.ReadAllText(sbomPath)) : Option.None;
+
+                // Both scripts are written before the build tool runs; the vendorlib folder is only
+                // touched once it succeeded.
+                fileSystem.CreateDirectory(gradleWorkDir);
+                fileSystem.CreateDirectory(vendorLib);
+                GenerateBuildScript(gradleWorkDir, dependencies);
+                GenerateSettingsScript(gradleWorkDir);
+                var javaHomeDir = javaLocationProvider.JavaHomeDir(project.Settings.RuntimeSettings.JavaVersion);
+
+                var result = CopyDependencies(gradleWorkDir, vendorLib, javaHomeDir, maybeOldSbomContents);
+                if (result.ExitCode != 0)
+                {
+                    return NewResult.Error(ParseResolutionError(result.StandardError));
+                }
+
+                return NewResult.Ok(Nothing.Default);
+            }
+            catch (Exception e)
+            {
+                return NewResult.Error(new DependencySynchronizationException($"Unknown dependency synchronization error: {e.Message}", e.ToString()));
+            }
+            finally
+            {
+                try
+                {
+                    if (fileSystem.DirectoryExists(gradleWorkDir))
+                    {
+                        fileSystem.DeleteDirectory(gradleWorkDir);
+                    }
+                }
+                catch (Exception e)
+                {
+                    logger.DebugException("Unable to remove the dependency resolution folder.", e);
+                }
+            }
         }
 
         /// <summary>

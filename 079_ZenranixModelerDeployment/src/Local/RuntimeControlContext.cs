@@ -3,6 +3,7 @@ using Zenranix.Common;
 using Zenranix.Modeler.Analytics.Events;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.RALMETIXGui;
+using Zenranix.Modeler.RuntimeConnector;
 using Zenranix.Modeler.Runners;
 using Zenranix.Modeler.Settings;
 
