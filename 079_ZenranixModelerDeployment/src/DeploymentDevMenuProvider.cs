@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using Zenranix.Modeler.Core.CommandLine;
+using Zenranix.Modeler.Utility.CommandLine;
 using Zenranix.Modeler.Deployment.CloudFoundry;
 using Zenranix.Modeler.Utility;
 using Zenranix.Common;

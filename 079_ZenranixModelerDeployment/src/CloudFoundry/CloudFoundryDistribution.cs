@@ -1,5 +1,5 @@
 using System;
-using Zenranix.Modeler.Core.CommandLine;
+using Zenranix.Modeler.Utility.CommandLine;
 using Zenranix.Modeler.Utility;
 using Zenranix.Common;
 

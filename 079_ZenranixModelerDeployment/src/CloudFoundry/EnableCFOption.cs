@@ -1,4 +1,4 @@
-using Zenranix.Modeler.Core.CommandLine;
+using Zenranix.Modeler.Utility.CommandLine;
 using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.Deployment.CloudFoundry

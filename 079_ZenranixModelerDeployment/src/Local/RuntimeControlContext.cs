@@ -18,6 +18,8 @@ namespace Zenranix.Modeler.Deployment.Local
 
 		public event Action RuntimeLaunching;
 
+		public event Action DeploymentFailed;
+
 		/// <summary>
 		/// projectManager and analyticsEventManager are not null-checked, so StopServer and
 		/// ShowBrowseBuiltInDatabaseButton rely on them being supplied.
@@ -42,6 +44,7 @@ namespace Zenranix.Modeler.Deployment.Local
 			// Relays the runner's event through this context's own event. Subscribing to the
 			// runner is not undone.
 			localRunner.RuntimeLaunching += RaiseRuntimeLaunching;
+			localRunner.DeploymentFailed += () => DeploymentFailed?.Invoke();
 		}
 
 		public bool ShowBrowseBuiltInDatabaseButton()
