@@ -227,10 +227,10 @@ namespace Zenranix.Modeler.Deployment.Cloud
     {
       switch (exception.ErrorType)
       {
-        case CloudServiceErrorType.Authentication:
+        case CloudServiceErrorType.AuthenticationError:
           this.dialogs.Info((LocalizableString) "An authentication error occurred while communicating with the cloud.", Localizations.I18n("Error message: {0}", (object) exception.Message));
           break;
-        case CloudServiceErrorType.General:
+        case CloudServiceErrorType.KnownError:
           switch (exception.ErrorCode)
           {
             // An app not linked to a cloud node offers to open the portal so the user can choose
