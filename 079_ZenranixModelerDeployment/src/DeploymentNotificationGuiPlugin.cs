@@ -3,7 +3,6 @@ using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Core.View.Notifications;
 using Zenranix.Modeler.Deployment.Cloud;
 using Zenranix.Modeler.Deployment.CloudFoundry;
-using Zenranix.Modeler.Plugins.Api;
 using Zenranix.Modeler.Plugins.Gui;
 using Zenranix.Modeler.Runners;
 using Zenranix.Modeler.Theming;

@@ -1,6 +1,5 @@
 using System;
 using Zenranix.Common;
-using Zenranix.Modeler.Plugins.Api;
 using Zenranix.Modeler.Plugins.Gui;
 using Zenranix.Modeler.Utility;
 

@@ -1,6 +1,5 @@
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Runners;
-using Zenranix.Modeler.Utility.Debugger;
 using Newtonsoft.Json;
 
 namespace Zenranix.Modeler.Deployment.Events

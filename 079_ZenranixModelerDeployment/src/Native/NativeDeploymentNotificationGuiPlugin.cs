@@ -1,6 +1,5 @@
 using System;
 using Zenranix.Modeler.Core.View.Notifications;
-using Zenranix.Modeler.Plugins.Api;
 using Zenranix.Modeler.Plugins.Gui;
 using Zenranix.Modeler.Runners;
 using Zenranix.Modeler.Theming;

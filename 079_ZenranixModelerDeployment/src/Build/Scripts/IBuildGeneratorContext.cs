@@ -47,9 +47,9 @@ namespace Zenranix.Modeler.Deployment.Build.Scripts
 
         IEnumerable<string> JarExclusions { get; }
         /// <summary>
-        /// Each module carries its own jar and run template exclusions.
+        /// Each module carries its directory, its jars and its own exclusions.
         /// </summary>
-        IEnumerable<(string name, IEnumerable<string> jarExclusions, IEnumerable<string> runTemplateExclusions)> ProtectedModules { get; }
+        IEnumerable<(string baseDirectory, IEnumerable<string> allJars, IEnumerable<string> exclusions)> ProtectedModules { get; }
         string TemplatesDir { get; }
         /// <summary>
         /// Run template files excluded from the build.
