@@ -3,6 +3,7 @@ using Zenranix.Common;
 using Zenranix.Modeler.Analytics.Events;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.RALMETIXGui;
+using Zenranix.Modeler.RuntimeConnector;
 using Zenranix.Modeler.Runners;
 using Zenranix.Modeler.Settings;
 
@@ -16,6 +17,8 @@ namespace Zenranix.Modeler.Deployment.Local
 		private readonly IProjectManager projectManager;
 
 		public event Action RuntimeLaunching;
+
+		public event Action DeploymentFailed;
 
 		/// <summary>
 		/// projectManager and analyticsEventManager are not null-checked, so StopServer and
@@ -41,6 +44,7 @@ namespace Zenranix.Modeler.Deployment.Local
 			// Relays the runner's event through this context's own event. Subscribing to the
 			// runner is not undone.
 			localRunner.RuntimeLaunching += RaiseRuntimeLaunching;
+			localRunner.DeploymentFailed += () => DeploymentFailed?.Invoke();
 		}
 
 		public bool ShowBrowseBuiltInDatabaseButton()
