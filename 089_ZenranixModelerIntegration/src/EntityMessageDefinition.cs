@@ -14,7 +14,6 @@ using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
 using Zenranix.ModelSDK.ModelLoader;
-using Newtonsoft.Json.Schema;
 
 namespace Zenranix.Modeler.Integration;
 

@@ -11,7 +11,6 @@ using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
-using Newtonsoft.Json.Schema;
 using Zenranix.Modeler.Integration;
 using Microsoft.OpenApi.Models;
 

@@ -9,7 +9,6 @@ using Zenranix.Modeler.Integration.JsonSchema;
 using Zenranix.Modeler.Integration.Rest;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
-using Newtonsoft.Json.Schema;
 using Zenranix.Modeler.Integration;
 using Microsoft.OpenApi.Models;
 

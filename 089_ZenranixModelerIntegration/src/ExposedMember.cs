@@ -8,7 +8,6 @@ using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;
 using Microsoft.OpenApi.Models;
-using Newtonsoft.Json.Schema;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;

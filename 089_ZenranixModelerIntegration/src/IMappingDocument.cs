@@ -97,6 +97,6 @@ namespace Zenranix.Modeler.Integration
         /// <summary>
         /// Produces a JSON schema for the mapping in the requested schema version.
         /// </summary>
-        Newtonsoft.Json.Schema.JSchema JSchema(JsonSchemaVersion version);
+        Zenranix.Modeler.Integration.JsonSchema.JSchema JSchema(JsonSchemaVersion version);
     }
 }

@@ -20,7 +20,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.ModelSDK.Pathfind;
 using Zenranix.ModelSDK.Structures;
 using Newtonsoft.Json.Linq;
-using Newtonsoft.Json.Schema;
+using Zenranix.Modeler.Integration.JsonSchema;
 
 namespace Zenranix.Modeler.Integration;
 

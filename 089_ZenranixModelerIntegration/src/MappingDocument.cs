@@ -30,7 +30,6 @@ using Zenranix.Modeler.Utility.Web.WebService;
 using Zenranix.Modeler.Utility.Web.Wsdl;
 using Zenranix.Modeler.Utility.Xml;
 using Zenranix.Web.Services.Discovery;
-using Newtonsoft.Json.Schema;
 
 namespace Zenranix.Modeler.Integration
 {

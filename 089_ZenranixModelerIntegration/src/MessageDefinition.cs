@@ -12,7 +12,6 @@ using Zenranix.Modeler.Operations;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
-using Newtonsoft.Json.Schema;
 
 namespace Zenranix.Modeler.Integration;
 

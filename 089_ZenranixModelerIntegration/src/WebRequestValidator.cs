@@ -6,7 +6,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Common;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using Newtonsoft.Json.Schema;
+using Zenranix.Modeler.Integration.JsonSchema;
 
 namespace Zenranix.Modeler.Integration
 {

@@ -1,5 +1,5 @@
 using Newtonsoft.Json;
-using Newtonsoft.Json.Schema;
+using Zenranix.Modeler.Integration.JsonSchema;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

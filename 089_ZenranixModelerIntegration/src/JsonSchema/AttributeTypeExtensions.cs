@@ -3,7 +3,7 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Utility;
 using Newtonsoft.Json.Linq;
-using Newtonsoft.Json.Schema;
+using Zenranix.Modeler.Integration.JsonSchema;
 
 namespace Zenranix.Modeler.Integration.JsonSchema
 {

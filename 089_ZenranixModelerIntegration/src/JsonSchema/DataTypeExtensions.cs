@@ -4,7 +4,7 @@ using Zenranix.Modeler.Enumerations;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Utility;
 using Newtonsoft.Json.Linq;
-using Newtonsoft.Json.Schema;
+using Zenranix.Modeler.Integration.JsonSchema;
 
 namespace Zenranix.Modeler.Integration.JsonSchema
 {

@@ -1,6 +1,6 @@
 using System;
 using Newtonsoft.Json.Linq;
-using Newtonsoft.Json.Schema;
+using Zenranix.Modeler.Integration.JsonSchema;
 
 namespace Zenranix.Modeler.Integration.JsonSchema
 {

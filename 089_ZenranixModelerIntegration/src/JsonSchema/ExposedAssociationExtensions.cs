@@ -1,4 +1,4 @@
-using Newtonsoft.Json.Schema;
+using Zenranix.Modeler.Integration.JsonSchema;
 
 namespace Zenranix.Modeler.Integration.JsonSchema
 {

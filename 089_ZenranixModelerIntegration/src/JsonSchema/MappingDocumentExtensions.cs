@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Zenranix.Modeler.Integration.JsonStructures;
-using Newtonsoft.Json.Schema;
+using Zenranix.Modeler.Integration.JsonSchema;
 
 namespace Zenranix.Modeler.Integration.JsonSchema
 {

@@ -4,7 +4,6 @@ using System.Linq;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Integration.JsonSchema;
 using Zenranix.Modeler.Utility;
-using Newtonsoft.Json.Schema;
 
 namespace Zenranix.Modeler.Integration.OpenApi
 {

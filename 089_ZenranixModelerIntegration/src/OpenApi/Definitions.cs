@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Newtonsoft.Json.Schema;
+using Zenranix.Modeler.Integration.JsonSchema;
 
 namespace Zenranix.Modeler.Integration.OpenApi;
 

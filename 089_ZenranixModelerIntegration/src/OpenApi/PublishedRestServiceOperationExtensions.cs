@@ -4,7 +4,7 @@ namespace Zenranix.Modeler.Integration.OpenApi
     using System.Collections.Generic;
     using System.Linq;
     using JsonSchema;
-    using Newtonsoft.Json.Schema;
+    using Zenranix.Modeler.Integration.JsonSchema;
 
     public static class PublishedRestServiceOperationExtensions
     {

@@ -6,7 +6,6 @@ using Zenranix.Modeler.JsonStructures;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Security;
 using Zenranix.Modeler.Utility;
-using Newtonsoft.Json.Schema;
 using NewtonsoftJsonSchema = Zenranix.Modeler.Integration.OpenApi.NewtonsoftJsonSchema;
 
 namespace Zenranix.Modeler.Integration.OpenApi

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using Zenranix.Common;
-using Newtonsoft.Json.Schema;
+using Zenranix.Modeler.Integration.JsonSchema;
 
 namespace Zenranix.Modeler.Integration.OpenApi;
 
