@@ -21,6 +21,12 @@ namespace Zenranix.Modeler.Integration {
         IEdmxEntityType ElementType { get; }
     }
 
+    /// <summary>
+    /// Any EDM type, whichever OData version produced it; the kinds below add what they have.
+    /// </summary>
+    public interface IEdmxType {
+    }
+
     public interface IEdmxEntityType : IEdmxType {
         string Name { get; }
         string FullName { get; } // Unique across all types

@@ -24,6 +24,13 @@ namespace Zenranix.Modeler.Integration.DataContract.Parsers.OData
     }
 
     /// <summary>
+    /// Any EDM type, whichever OData version produced it; the kinds below add what they have.
+    /// </summary>
+    internal interface IEdmxType : IHasDocumentation
+    {
+    }
+
+    /// <summary>
     /// A collection type; ElementType describes what each item is.
     /// </summary>
     internal interface IEdmxCollectionType : IEdmxType, IHasDocumentation
