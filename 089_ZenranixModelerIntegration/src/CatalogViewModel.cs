@@ -19,7 +19,7 @@ namespace Zenranix.Modeler.Integration
         private const string CATALOG_NOT_ACTIVE_MESSAGE = "Nothing to connect";
         private string searchText;
 
-        public TreeViewModel<object> TreeViewModel { get; } = new TreeViewModel<object>
+        public Controls.Tree.TreeViewModel<object> TreeViewModel { get; } = new Controls.Tree.TreeViewModel<object>
         {
             ShowFilter = false
         };

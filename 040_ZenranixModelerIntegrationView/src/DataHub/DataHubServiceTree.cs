@@ -11,7 +11,7 @@ namespace Zenranix.Modeler.Integration.View.DataHub
 		/// <summary>
 		/// The tree and its inner control share one style name so that both pick up the same theme.
 		/// </summary>
-		public DataHubServiceTree(TreeViewModel<EntitySourceInfo> viewModel)
+		public DataHubServiceTree(Controls.Tree.TreeViewModel<EntitySourceInfo> viewModel)
 			: base(viewModel)
 		{
 			TreeControl.Style = "DataHubServiceTreeStyle";

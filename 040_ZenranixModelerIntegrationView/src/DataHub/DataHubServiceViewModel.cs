@@ -135,7 +135,7 @@ namespace Zenranix.Modeler.Integration.View.DataHub
 
         internal DataHubServiceSummaryViewModel ServiceSummaryViewModel { get; }
 
-        public TreeViewModel<EntitySourceInfo> TreeViewModel { get; } = new TreeViewModel<EntitySourceInfo>(null)
+        public Controls.Tree.TreeViewModel<EntitySourceInfo> TreeViewModel { get; } = new Controls.Tree.TreeViewModel<EntitySourceInfo>(null)
         {
             ShowFilter = false,
             ShowToolbar = false,

@@ -20,7 +20,7 @@ namespace Zenranix.Modeler.Integration.View.DataHub
         /// <summary>
         /// Tree of entity sources that can be dragged from this service.
         /// </summary>
-        TreeViewModel<EntitySourceInfo> TreeViewModel { get; }
+        Controls.Tree.TreeViewModel<EntitySourceInfo> TreeViewModel { get; }
         DataHubServiceSummaryViewModel ServiceSummaryViewModel { get; }
         /// <summary>
         /// Unlike the other members, this text can be set from outside.
