@@ -31,7 +31,7 @@ namespace Zenranix.Modeler.Integration
         /// <inheritdoc />
         public IEdmxNavigationProperty Partner => new EdmxNavigationPropertyV3(navigationProperty.Partner);
 
-        public (string schema, string name) QualifiedAssociationName
+        public (string PackageName, string ElementName) QualifiedAssociationName
         {
             get
             {

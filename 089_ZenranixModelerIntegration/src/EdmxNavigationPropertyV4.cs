@@ -29,7 +29,7 @@ namespace Zenranix.Modeler.Integration
 		/// Both ends of a partnered pair must derive the same name, so the order of the two names
 		/// does not depend on which end is asked.
 		/// </summary>
-		public (string namespaceString, string fullName) QualifiedAssociationName
+		public (string PackageName, string ElementName) QualifiedAssociationName
 		{
 			get
 			{

@@ -32,7 +32,7 @@ internal class EdmxNavigationPropertyV4 : EdmxPropertyV4, IEdmxNavigationPropert
     /// Builds one name shared by both ends, so each side of a partnered pair computes the same
     /// string.
     /// </summary>
-    public (string ns, string name) QualifiedAssociationName
+    public (string Namespace, string Name) QualifiedAssociationName
     {
         get
         {
