@@ -26,7 +26,7 @@ namespace Zenranix.Modeler.Integration
         public IEdmxEntityType Target => new EdmxEntityTypeV3(navigationProperty.ToEntityType());
 
         /// <inheritdoc />
-        public EdmxMultiplicity Multiplicity => navigationProperty.Multiplicity();
+        public EdmxMultiplicity Multiplicity => (EdmxMultiplicity)navigationProperty.Multiplicity();
 
         /// <inheritdoc />
         public IEdmxNavigationProperty Partner => new EdmxNavigationPropertyV3(navigationProperty.Partner);

@@ -19,7 +19,7 @@ namespace Zenranix.Modeler.Integration
 
 		public IEdmxEntityType DeclaringEntityType => new EdmxEntityTypeV4(navigationProperty.DeclaringEntityType());
 		public IEdmxEntityType Target => new EdmxEntityTypeV4(navigationProperty.ToEntityType());
-		public EdmxMultiplicity Multiplicity => navigationProperty.TargetMultiplicity();
+		public EdmxMultiplicity Multiplicity => (EdmxMultiplicity)navigationProperty.TargetMultiplicity();
 
 		[CanBeNull]
 		public IEdmxNavigationProperty Partner =>

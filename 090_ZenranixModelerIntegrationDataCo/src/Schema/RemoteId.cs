@@ -8,6 +8,12 @@ namespace Zenranix.Modeler.Integration.DataContract.Schema
     {
         public Option<string> EntitySetName { get; }
 
+        private RemoteId(Option<string> entitySetName, string entityTypeName)
+        {
+            EntitySetName = entitySetName;
+            EntityTypeName = entityTypeName;
+        }
+
         public string EntityTypeName { get; }
 
         public static RemoteId Create(string entitySetName, string entityTypeName){
@@ -73,7 +79,7 @@ namespace Zenranix.Modeler.Integration.DataContract.Schema
 
         public bool Equals(RemoteId other)
         {
-            return EntitySetName == other.EntitySetName && EntityTypeName == other.EntityTypeName;
+            return EntitySetName.Equals(other.EntitySetName) && EntityTypeName == other.EntityTypeName;
         }
 
         public override bool Equals(object obj)
@@ -88,7 +94,7 @@ namespace Zenranix.Modeler.Integration.DataContract.Schema
 
         public override int GetHashCode()
         {
-            return ((EntitySetName != null ? EntitySetName.GetHashCode() : 0) * 397) ^
+            return (EntitySetName.GetHashCode() * 397) ^
                    (EntityTypeName != null ? EntityTypeName.GetHashCode() : 0);
         }
 

@@ -103,10 +103,10 @@ namespace Zenranix.Modeler.Integration.DataContract.Parsers.OData
 				// Without a child-side property the association can only be navigated from the
 				// parent.
 				AssociationNavigability associationNavigability =
-					toParentFromChildNavigationProp == null ? AssociationNavigability.Single : AssociationNavigability.Both;
+					toParentFromChildNavigationProp == null ? AssociationNavigability.ParentToChild : AssociationNavigability.BothDirections;
 
 				AssociationOwner associationOwner = navigationProperty.IsOneToOne() ||
-				                                    (navigationProperty.IsManyToMany() && associationNavigability == AssociationNavigability.Both)
+				                                    (navigationProperty.IsManyToMany() && associationNavigability == AssociationNavigability.BothDirections)
 					? AssociationOwner.Both
 					: AssociationOwner.Default;
 				// Appends to the name when it is already taken, so duplicate association names

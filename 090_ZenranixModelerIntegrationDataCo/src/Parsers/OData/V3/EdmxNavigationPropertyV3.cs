@@ -22,7 +22,7 @@ namespace Zenranix.Modeler.Integration.DataContract.Parsers.OData.V3
 
         public IEdmxEntityType Target => new EdmxEntityTypeV3(model, navigationProperty.ToEntityType());
 
-        public EdmxMultiplicity MultiplicityOfThisSide => navigationProperty.Multiplicity();
+        public EdmxMultiplicity MultiplicityOfThisSide => (EdmxMultiplicity)navigationProperty.Multiplicity();
 
         /// <summary>
         /// Null when the partner is not among the navigation properties of its own declaring type.

@@ -1,6 +1,7 @@
 using Microsoft.OData.Edm;
 using Microsoft.OData.Edm.Vocabularies;
 using Zenranix.Common;
+using Zenranix.Modeler.Integration.DataContract.Schema;
 
 namespace Zenranix.Modeler.Integration.DataContract.Parsers.OData.V4;
 

@@ -1,6 +1,7 @@
 using Microsoft.OData.Edm;
 using Microsoft.OData.Edm.Vocabularies;
 using Zenranix.Common;
+using Zenranix.Modeler.Integration.DataContract.Schema;
 
 namespace Zenranix.Modeler.Integration.DataContract.Parsers.OData.V4;
 
@@ -19,7 +20,7 @@ internal class EdmxEntitySetV4 : EdmxElementV4, IEdmxEntitySet
 
     public string Name => entitySet.Name;
 
-    public IEdmxEntityType ElementType => new EdmxEntityTypeV4(model, entitySet.EntityType);
+    public IEdmxEntityType ElementType => new EdmxEntityTypeV4(model, entitySet.EntityType());
 
     /// <summary>
     /// Missing annotation or missing property gives the default; a present property that is not a
@@ -67,7 +68,7 @@ internal class EdmxEntitySetV4 : EdmxElementV4, IEdmxEntitySet
     /// </summary>
     internal bool IsUpdatableProperty(IEdmProperty property) => HasCorrectUpdatableAnnotations
                                                                 && HasUpdatableCapability(property)
-                                                                && !entitySet.EntityType.Key().Contains(property); //Doesn't apply to keys https://docs.oasis-open.org/odata/odata-vocabularies/v2.0/odata-vocabularies-v2.0.html#_Reference_30
+                                                                && !entitySet.EntityType().Key().Contains(property); //Doesn't apply to keys https://docs.oasis-open.org/odata/odata-vocabularies/v2.0/odata-vocabularies-v2.0.html#_Reference_30
 
     /// <summary>
     /// Needs an explicit Insertable true on the set; a property listed in NonInsertableProperties

@@ -24,7 +24,7 @@ internal class EdmxNavigationPropertyV4 : EdmxPropertyV4, IEdmxNavigationPropert
     /// Many.
     /// </summary>
     public EdmxMultiplicity MultiplicityOfThisSide =>
-        navigationProperty.Partner?.TargetMultiplicity() ?? EdmxMultiplicity.Many;
+        (EdmxMultiplicity?)navigationProperty.Partner?.TargetMultiplicity() ?? EdmxMultiplicity.Many;
 
     [CanBeNull] public IEdmxNavigationProperty Partner => navigationProperty.Partner is not null ? new EdmxNavigationPropertyV4(model, navigationProperty.Partner) : null;
 

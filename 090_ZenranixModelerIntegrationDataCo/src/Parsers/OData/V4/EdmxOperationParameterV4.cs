@@ -1,5 +1,6 @@
 using Microsoft.OData.Edm;
 using Zenranix.Common;
+using Zenranix.Modeler.Integration.DataContract.Schema;
 
 namespace Zenranix.Modeler.Integration.DataContract.Parsers.OData.V4;
 
