@@ -3,6 +3,8 @@ using System;
 using System.Text.Json.Serialization;
 using Zenranix.Common;
 
+using Zenranix.Modeler.DataHubConnector.CatalogNew;
+
 namespace Zenranix.Modeler.IntegrationOverview.ApiSearchResults
 {
     /// <summary>

@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using Zenranix.Common;
 
+using Zenranix.Modeler.DataHubConnector.CatalogNew;
+
 namespace Zenranix.Modeler.IntegrationOverview.ApiSearchResults
 {
     /// <summary>

@@ -1,6 +1,8 @@
 using JetBrains.Annotations;
 using Zenranix.Common;
 
+using Zenranix.Modeler.DataHubConnector.CatalogNew;
+
 namespace Zenranix.Modeler.IntegrationOverview.ApiSearchResults
 {
     /// <summary>

@@ -23,6 +23,7 @@ using CatalogNew = Zenranix.Modeler.DataHubConnector.CatalogNew;
 using Contract = Zenranix.Modeler.IntegrationOverview.ApiSearchResults.Contract;
 using Document = Zenranix.Modeler.IntegrationOverview.ApiSearchResults.Document;
 using Environment = Zenranix.Modeler.DataHubConnector.CatalogNew.Environment;
+using Entity = Zenranix.Modeler.DataHubConnector.CatalogNew.Entity;
 
 namespace Zenranix.Modeler.IntegrationOverview.ApiSources.Catalog
 {
