@@ -11,12 +11,12 @@ namespace Zenranix.Modeler.Integration
     /// </summary>
     public interface IMetadataReferenceReader
     {
-        (string, IList<MetadataReference>) Read(Uri uri);
+        (string content, IList<MetadataReference> references) Read(Uri uri);
 
         /// <summary>
         /// Same read, asking for credentials when needed; an empty option means no result was
         /// obtained.
         /// </summary>
-        Option<(string, IList<MetadataReference>)> Read(Uri uri, IAskForCredentials askForCredentials);
+        Option<(string content, IList<MetadataReference> references)> Read(Uri uri, IAskForCredentials askForCredentials);
     }
 }

@@ -38,7 +38,7 @@ namespace Zenranix.Modeler.Integration.ODataServices.Publish
             publishedAttribute.Attribute?.Container.ValidationRules.Any(v => v.AttributeId == publishedAttribute.AttributeId && v.RuleInfo is RequiredRuleInfo) == true) &&
             string.IsNullOrEmpty(publishedAttribute.Attribute?.GetDefaultValue());
 
-        public override (Annotated<IEdmStructuralProperty> Property, bool IsIdProperty) CreateEdmStructuralProperty(
+        public override (Annotated<IEdmStructuralProperty> edmStructuralProperty, bool comesFromEnum) CreateEdmStructuralProperty(
             IEdmStructuredType declaringType,
             Func<EnumerationIdentifier, IEdmEnumType> lookupEnumType)
         {

@@ -17,7 +17,7 @@ namespace Zenranix.Modeler.Integration.ODataServices.Publish
 
         public override bool? IsSortable => true;
 
-        public override (Annotated<IEdmStructuralProperty> Property, bool IsIdProperty) CreateEdmStructuralProperty(
+        public override (Annotated<IEdmStructuralProperty> edmStructuralProperty, bool comesFromEnum) CreateEdmStructuralProperty(
             IEdmStructuredType declaringType,
             Func<EnumerationIdentifier, IEdmEnumType> lookupEnumType)
         {
