@@ -35,7 +35,7 @@ namespace Zenranix.Modeler.Integration
 		/// Lazily yields each enumeration it assigns a remote source to. If several attributes map
 		/// to the same enumeration, the last one processed sets the source.
 		/// </summary>
-		private static IEnumerable<Enumeration> Convert(ODataRemoteEntitySource entitySource)
+		private static IEnumerable<Enumerations.Enumeration> Convert(ODataRemoteEntitySource entitySource)
 		{
 			var attributes = entitySource.Container.Attributes;
 			foreach (var attribute in attributes)

@@ -99,7 +99,7 @@ namespace Zenranix.Modeler.Integration
                 ? (SchemaParameter.ZenranixType?.IsAlignedWith(Type, this, Container.ConsumedODataServiceId) ?? true) && SchemaParameter.CanBeEmpty == CanBeEmpty
                 : true);
 
-        IEntity IHasIncludedAssociations.Entity => Type.EntityId?.Resolve(this);
+        DomainModels.IEntity IHasIncludedAssociations.Entity => Type.EntityId?.Resolve(this);
 
         public void Check(IProblems problems)
         {

@@ -45,7 +45,7 @@ namespace Zenranix.Modeler.Integration
 		/// Copies navigation properties, navigability and capabilities from the schema association
 		/// so that a newly imported association starts in agreement with the schema.
 		/// </summary>
-		public ODataRemoteAssociationSource(IAssociation remoteAssociation, Zenranix.Modeler.DomainModels.AbstractAssociation container) : this(container)
+		public ODataRemoteAssociationSource(DataContract.Schema.IAssociation remoteAssociation, Zenranix.Modeler.DomainModels.AbstractAssociation container) : this(container)
 		{
 			RemoteParentNavigationProperty = remoteAssociation.ParentNavigationProperty;
 			RemoteChildNavigationProperty = remoteAssociation.ChildNavigationProperty;
@@ -73,8 +73,8 @@ namespace Zenranix.Modeler.Integration
 			_creatableFromParent = new UndoAware<Boolean>(this, DEFAULT_CREATABLE_FROM_PARENT, false);
 		}
 
-		private IEntity Parent => Container.Parent;
-		private IEntity Child => Container.ChildEntity;
+		private DomainModels.IEntity Parent => Container.Parent;
+		private DomainModels.IEntity Child => Container.ChildEntity;
 		private String ChildName => Container.ChildIdentifier.Name;
 		/// <summary>
 		/// Parent is dereferenced without a null test, unlike Child, so callers rely on Parent
@@ -87,12 +87,12 @@ namespace Zenranix.Modeler.Integration
 		/// Empty when the parent is not an OData entity or has no consumed service, so lookups
 		/// return nothing.
 		/// </summary>
-		private IEnumerable<IAssociation> AllSchemaAssociations => ParentSource?.ConsumedODataService?.Schema.Associations ?? Enumerable.Empty<IAssociation>();
+		private IEnumerable<DataContract.Schema.IAssociation> AllSchemaAssociations => ParentSource?.ConsumedODataService?.Schema.Associations ?? Enumerable.Empty<DataContract.Schema.IAssociation>();
 		/// <summary>
 		/// Evaluated on every access; returns null when the parent has no OData source or no
 		/// association matches RemoteId.
 		/// </summary>
-		public IAssociation SchemaAssociation => AllSchemaAssociations.FirstOrDefault(association => association.Id == RemoteId);
+		public DataContract.Schema.IAssociation SchemaAssociation => AllSchemaAssociations.FirstOrDefault(association => association.Id == RemoteId);
 
 		public void Check(IProblems problems)
 		{
@@ -125,7 +125,7 @@ namespace Zenranix.Modeler.Integration
 			CheckCapabilities(problems);
 		}
 
-		private Boolean CheckEntity(IEntity entity, IProblems problems)
+		private Boolean CheckEntity(DomainModels.IEntity entity, IProblems problems)
 		{
 			if (entity.Source is not IODataEntitySource source)
 			{

@@ -68,7 +68,7 @@ namespace Zenranix.Modeler.Integration
         /// Chains to the container constructor first, because that constructor creates the
         /// undo-aware fields every setter below writes to.
         /// </summary>
-        public ODataRemoteEntitySource(IEntity container, IEntity schemaEntity, ConsumedODataServiceIdentifier serviceIdentifier) : this(container)
+        public ODataRemoteEntitySource(DomainModels.IEntity container, DataContract.Schema.IEntity schemaEntity, ConsumedODataServiceIdentifier serviceIdentifier) : this(container)
         {
             EntityTypeName = schemaEntity.Name;
             SourceDocumentId = serviceIdentifier;
@@ -101,7 +101,7 @@ namespace Zenranix.Modeler.Integration
         /// either one breaks the link until both match the schema again. Null when the service, its
         /// schema or a match is missing; among duplicates the first match wins.
         /// </summary>
-        public override IEntity SchemaEntity => ConsumedODataService?.Schema?.Entities.FirstOrDefault(e => e.RemoteIdentifier == RemoteId);
+        public override DataContract.Schema.IEntity SchemaEntity => ConsumedODataService?.Schema?.Entities.FirstOrDefault(e => e.RemoteIdentifier == RemoteId);
 
         /// <summary>
         /// Falls back to the type name when the set name is null or empty.
@@ -116,7 +116,7 @@ namespace Zenranix.Modeler.Integration
         /// </summary>
         public override IEnumerable<IAttribute> SchemaAttributes => SchemaEntity?.Attributes ?? Enumerable.Empty<IAttribute>();
 
-        IEntity IODataEntitySource.Container => Container;
+        DomainModels.IEntity IODataEntitySource.Container => Container;
 
         public override MappedValue AttributeValue(IAttribute schemaAttribute, Attr attribute)
         {
@@ -492,7 +492,7 @@ namespace Zenranix.Modeler.Integration
         /// CreateChangeLocally start false; the names start empty; the identifier and the key start
         /// null.
         /// </summary>
-        public ODataRemoteEntitySource(IEntity container)
+        public ODataRemoteEntitySource(DomainModels.IEntity container)
             : base(container)
         {
             _sourceDocumentId = new UndoAware<ConsumedODataServiceIdentifier>(this, null, outer: false);
@@ -512,7 +512,7 @@ namespace Zenranix.Modeler.Integration
             addUsage(this, SourceDocumentId, "Source document");
         }
 
-        internal static bool HasUnsupportedSource(IAssociation association)
+        internal static bool HasUnsupportedSource(DomainModels.IAssociation association)
         {
             // Associations without a source are not reported; only a source of another kind counts
             // as unsupported.

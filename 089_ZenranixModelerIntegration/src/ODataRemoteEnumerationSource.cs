@@ -29,14 +29,14 @@ namespace Zenranix.Modeler.Integration
 		/// Creates a source already bound to a schema enumeration; RemoteName stores its full name,
 		/// which is the key SchemaEnumeration looks it up by.
 		/// </summary>
-		public ODataRemoteEnumerationSource(IEnumeration schemaEnumeration, ConsumedODataServiceIdentifier consumedODataServiceId, Enumeration container)
+		public ODataRemoteEnumerationSource(DataContract.Schema.IEnumeration schemaEnumeration, ConsumedODataServiceIdentifier consumedODataServiceId, Enumerations.Enumeration container)
 		  : this(container)
 		{
 			ConsumedODataServiceId = consumedODataServiceId;
 			RemoteName = schemaEnumeration.FullName;
 		}
 
-		public ODataRemoteEnumerationSource(Enumeration container)
+		public ODataRemoteEnumerationSource(Enumerations.Enumeration container)
 		  : base(container)
 		{
 			// The service id starts as null, so a source made this way has no service until one is
@@ -65,7 +65,7 @@ namespace Zenranix.Modeler.Integration
 		/// Null when no service is set or resolvable, or when no schema enumeration has a full name
 		/// equal to RemoteName.
 		/// </summary>
-		public override IEnumeration SchemaEnumeration
+		public override DataContract.Schema.IEnumeration SchemaEnumeration
 		{
 			get
 			{
@@ -137,7 +137,7 @@ namespace Zenranix.Modeler.Integration
 		/// The fix captures the schema enumeration as seen during the check and applies it as one
 		/// undoable document update.
 		/// </summary>
-		private System.Action<ITaskRegistry, IUpdaterFactory> UpdateEnumerationTask(IEnumeration schemaEnumeration)
+		private System.Action<ITaskRegistry, IUpdaterFactory> UpdateEnumerationTask(DataContract.Schema.IEnumeration schemaEnumeration)
 		{
 			return (taskRegistry, updaterFactory) => {
 				taskRegistry.RegisterAction(

@@ -12,7 +12,7 @@ internal static class EnumerationExtensions
     /// Keeps local values whose remote name exists in the schema, removes the rest and any
     /// duplicates, then adds values for missing schema names.
     /// </summary>
-    public static void AlignWithSchema(this Enumeration enumeration, IEnumeration schemaEnumeration)
+    public static void AlignWithSchema(this Enumerations.Enumeration enumeration, DataContract.Schema.IEnumeration schemaEnumeration)
     {
         var activeLanguageCode = enumeration.GetProject().Settings.LanguageSettings.ActiveLanguage.Code;
         var existingRemoteValues = new List<string>();
@@ -55,7 +55,7 @@ internal static class EnumerationExtensions
         return (value.RemoteValue as ODataRemoteEnumerationValue)?.RemoteName;
     }
 
-    private static EnumerationValue CreateEnumerationValue(Enumeration enumeration, string newValue, string activeLanguageCode)
+    private static EnumerationValue CreateEnumerationValue(Enumerations.Enumeration enumeration, string newValue, string activeLanguageCode)
     {
         // The local name has invalid characters replaced, while the caption and remote name keep
         // the schema value unchanged.
