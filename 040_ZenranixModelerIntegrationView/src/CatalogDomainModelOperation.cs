@@ -6,6 +6,8 @@ using Zenranix.Modeler.Integration.Catalog;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 
+using Environment = Zenranix.Modeler.Integration.Catalog.Environment;
+
 namespace Zenranix.Modeler.Integration.View
 {
     /// <summary>

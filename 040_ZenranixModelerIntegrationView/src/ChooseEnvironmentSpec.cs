@@ -3,6 +3,8 @@ using System.Linq;
 using Zenranix.Modeler.Integration.Catalog;
 using Zenranix.Modeler.UIFramework;
 
+using Environment = Zenranix.Modeler.Integration.Catalog.Environment;
+
 namespace Zenranix.Modeler.Integration.View
 {
     /// <summary>

@@ -9,6 +9,7 @@ using Zenranix.Common;
 using Zenranix.Common.Util;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Utility;
+using ParameterLocation = Microsoft.OpenApi.Models.ParameterLocation;
 
 namespace Zenranix.Modeler.Integration.Rest
 {
