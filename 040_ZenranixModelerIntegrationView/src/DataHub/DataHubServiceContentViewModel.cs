@@ -10,6 +10,7 @@ using Zenranix.Modeler.Controls.ViewModels;
 using Zenranix.Modeler.Controls.Popups;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Integration.DataHub;
+using Zenranix.Modeler.DataHub.Catalog;
 
 namespace Zenranix.Modeler.Integration.View.DataHub {
 	/// <summary>

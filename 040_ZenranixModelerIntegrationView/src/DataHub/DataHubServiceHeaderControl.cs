@@ -4,6 +4,7 @@ using Eto.Forms;
 using Zenranix.Modeler.Controls;
 using Zenranix.Modeler.Controls.Menus;
 using Zenranix.Modeler.Integration.DataHub;
+using Zenranix.Modeler.DataHub.Catalog;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Theming;
 

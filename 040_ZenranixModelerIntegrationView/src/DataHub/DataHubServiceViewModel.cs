@@ -17,6 +17,7 @@ using Zenranix.Modeler.Integration.Analytics;
 using Zenranix.Modeler.Integration.Analytics.Events;
 using Zenranix.Modeler.Integration.DataContract.Schema;
 using Zenranix.Modeler.Integration.DataHub;
+using Zenranix.Modeler.DataHub.Catalog;
 using Zenranix.Modeler.Main;
 using Zenranix.Modeler.Controls;
 using Zenranix.Modeler.Controls.Menus;
