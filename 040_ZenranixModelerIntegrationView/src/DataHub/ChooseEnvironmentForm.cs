@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.DataHubConnector.Catalog;
+using Environment = Zenranix.Modeler.DataHubConnector.CatalogNew.Environment;
 
 namespace Zenranix.Modeler.Integration.View.DataHub
 {

@@ -401,7 +401,7 @@ namespace Zenranix.Modeler.Integration.View.DataHub
             }
         }
 
-        private DataHubEntityNode CreateDataHubEntityNode(DataHubEntityData entityData, EntitySourceInfo entitySourceInfo, IEnumerable<IEntity> allConsumingEntities, [CanBeNull] IEnumerable<DataHubAttributeData> attributes, bool initiallyExpanded)
+        private DataHubEntityNode CreateDataHubEntityNode(DataHubEntityData entityData, EntitySourceInfo entitySourceInfo, IEnumerable<Zenranix.Modeler.DomainModels.IEntity> allConsumingEntities, [CanBeNull] IEnumerable<DataHubAttributeData> attributes, bool initiallyExpanded)
         {
             // An entity counts as consuming this one only if it is remote, its source document is
             // one of this service's consumed documents, and its remote name matches.
