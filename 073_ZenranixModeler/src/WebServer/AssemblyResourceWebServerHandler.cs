@@ -36,7 +36,7 @@ namespace Zenranix.Modeler.WebServer
                 return Task.CompletedTask;
             }
 
-            response.ContentType = MimeTypes.MimeTypeMap.GetMimeType(Path.GetExtension(resourceName));
+            response.ContentType = global::MimeTypes.MimeTypeMap.GetMimeType(Path.GetExtension(resourceName));
             // The copy is synchronous, so the returned task is already complete.
             stream.CopyTo(response.OutputStream);
             return Task.CompletedTask;

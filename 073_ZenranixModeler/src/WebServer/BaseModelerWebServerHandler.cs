@@ -1,6 +1,6 @@
 namespace Zenranix.Modeler.WebServer
 {
-    using MimeTypes;
+    using global::MimeTypes;
     using System;
     using System.IO;
     using System.Linq;

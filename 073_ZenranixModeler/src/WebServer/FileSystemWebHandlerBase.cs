@@ -1,6 +1,6 @@
 namespace Zenranix.Modeler.WebServer
 {
-    using MimeTypes;
+    using global::MimeTypes;
     using Zenranix.Common;
     using Zenranix.Modeler.Utility;
     using Zenranix.Modeler.Utility.Logging;
