@@ -1,13 +1,10 @@
 using System;
 using System.Windows.Forms;
 using System.Xml.Schema;
-using Zenranix.Modeler.Api;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Integration;
 using Zenranix.Modeler.Microflows.Actions;
-using Zenranix.Modeler.Microflows.Actions.CodeActions;
 using Zenranix.Modeler.Microflows.Expressions;
-using Zenranix.Modeler.Microflows.View;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;

@@ -3,14 +3,9 @@ using System.Xml;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Integration;
 using Zenranix.Modeler.Microflows.Expressions;
-using Zenranix.Modeler.Storage.Extensions;
-using Zenranix.Modeler.Tools.VersionControl;
 using Zenranix.Modeler.Utility;
 using System.Collections.Generic;
-using Zenranix.Modeler.Api;
-using Zenranix.Modeler.Microflows.View.ExpressionEditors;
 using Zenranix.Modeler.UIFramework;
-using Zenranix.Modeler.Microflows.View;
 
 namespace Zenranix.Modeler.Integration.View {
     /// <summary>

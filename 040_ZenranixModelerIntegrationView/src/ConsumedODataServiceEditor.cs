@@ -4,8 +4,6 @@ using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Core.Gui;
 using Zenranix.Modeler.Core.View.TabbedEditors;
 using Zenranix.Modeler.Core.View.VersionControl;
-using Zenranix.Modeler.Integration.DataContract.ODataService;
-using Zenranix.Modeler.Integration.View.ODataService;
 using Zenranix.Modeler.Main;
 using Zenranix.Modeler.Operations;
 using Zenranix.Modeler.Sharing.Import;

@@ -2,8 +2,6 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Deployment;
 using Zenranix.Modeler.Integration.DataContract;
 using Zenranix.Modeler.UIFramework;
-using Zenranix.Modeler.UIFramework.Specifications;
-using Zenranix.Modeler.UIFramework.Table;
 using System;
 using Zenranix.Common;
 

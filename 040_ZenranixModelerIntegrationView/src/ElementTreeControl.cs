@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using Aga.Controls.Tree;
 using Aga.Controls.Tree.NodeControls;
 using JetBrains.Annotations;
-using Zenranix.Modeler.Integration.Helpers;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.Utility;
 using Zenranix.Common;

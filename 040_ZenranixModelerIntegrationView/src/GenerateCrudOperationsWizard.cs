@@ -3,12 +3,9 @@ using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Integration.Rest;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Microflows.Expressions;
-using Zenranix.Modeler.MicroflowSystem.WebservicePublishing.Rest;
 using Zenranix.Modeler.Operations;
-using Zenranix.Modeler.Textual.Ast;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
-using Zenranix.Modeler.Validation;
 
 namespace Zenranix.Modeler.Integration.View
 {

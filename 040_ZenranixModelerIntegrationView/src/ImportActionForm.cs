@@ -1,6 +1,5 @@
 using System.Linq;
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.DataManipulation;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Microflows.Actions;
 using Zenranix.Modeler.UIFramework;

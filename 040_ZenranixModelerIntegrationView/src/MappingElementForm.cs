@@ -1,13 +1,11 @@
 using System.Collections.Generic;
 using System.Globalization;
-using Zenranix.Modeler.CodeActions.ProjectSchemaApi;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.DataHub;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Integration.DataContract;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.UIFramework;
-using Zenranix.Modeler.UIFramework.Settings;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Grids;
 

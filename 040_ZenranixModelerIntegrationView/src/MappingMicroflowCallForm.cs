@@ -1,9 +1,6 @@
 using Zenranix.Common.Util;
 using Zenranix.Modeler.Analytics;
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.CoreExtensions;
-using Zenranix.Modeler.DataHub.Model.Mapping;
-using Zenranix.Modeler.Integration.Data.Mapping;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Texts;

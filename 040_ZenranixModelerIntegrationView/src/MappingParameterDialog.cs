@@ -2,7 +2,6 @@ using System.Collections.Generic;
 
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.UIFramework;
-using Zenranix.Modeler.Integration.Data.Mapping;
 
 namespace Zenranix.Modeler.Integration.View
 {

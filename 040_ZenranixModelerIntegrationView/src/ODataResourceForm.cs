@@ -1,12 +1,8 @@
 using Zenranix.Common;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.DomainModels;
-using Zenranix.Modeler.DomainModels.RuleChecks;
 using Zenranix.Modeler.UIFramework;
-using Zenranix.Modeler.UIFramework.RibbonFramework;
 using Zenranix.Modeler.Utility;
-using Zenranix.Modeler.UseCases;
-using Zenranix.Modeler.Validation;
 
 namespace Zenranix.Modeler.Integration.View
 {

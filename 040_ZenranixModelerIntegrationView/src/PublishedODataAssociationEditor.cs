@@ -3,7 +3,6 @@ using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Integration.DataContract;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
-using Zenranix.Modeler.Validation;
 
 namespace Zenranix.Modeler.Integration.View
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.Common.DocumentPartUtilities;
 using Zenranix.Modeler.Controls.Grids;
 using Zenranix.Modeler.Core.View.Security;
 using Zenranix.Modeler.Microflows;

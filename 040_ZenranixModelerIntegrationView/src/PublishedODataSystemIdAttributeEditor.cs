@@ -1,5 +1,4 @@
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.Common.DocumentPartUtilities;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 

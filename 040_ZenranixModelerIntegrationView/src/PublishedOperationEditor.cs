@@ -7,7 +7,6 @@ using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Grids;
-using Zenranix.Modeler.Utility.Log;
 using Zenranix.Modeler.Controls.Grids;
 
 namespace Zenranix.Modeler.Integration.View

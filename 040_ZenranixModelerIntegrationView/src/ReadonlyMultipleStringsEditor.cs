@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Zenranix.Modeler.UIFramework;
-using Zenranix.Modeler.UIFramework.Dialogs;
 
 namespace Zenranix.Modeler.Integration.View
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Zenranix.Modeler.Controls.Grids;
-using Zenranix.Modeler.Types.KML;
 using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.Integration.View

@@ -6,7 +6,6 @@ using Zenranix.Modeler.DataHub;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Microflows.Actions;
-using Zenranix.Modeler.Microflows.ToBeMigrated;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;

@@ -3,7 +3,6 @@ using Aga.Controls.Tree.NodeControls;
 
 namespace Zenranix.Modeler.Integration.View
 {
-	using Zenranix.Modeler.Integration.Framework;
 
 	public class SupportToolTipProvider : IToolTipProvider
 	{

@@ -2,14 +2,11 @@ using System;
 using System.Windows.Forms;
 using Zenranix.Common.Util;
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.Common.Util;
 using Zenranix.Modeler.Integration.DataContract;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Microflows.Actions;
 using Zenranix.Modeler.Microflows.Expressions;
-using Zenranix.Modeler.Microflows.Web;
 using Zenranix.Modeler.UIFramework;
-using Zenranix.Modeler.UIFramework.ComputedTypes;
 using Zenranix.Modeler.Utility;
 using DataType = Zenranix.Modeler.Common.DataType;
 

@@ -4,7 +4,6 @@ using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Plugins;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.UIFramework;
-using Zenranix.Modeler.UndoFramework.Implementation;
 using Zenranix.Modeler.Utility;
 using System;
 using System.Collections.Generic;

@@ -1,7 +1,5 @@
 using Zenranix.Common;
 using Zenranix.Modeler.UIFramework;
-using Zenranix.Modeler.UIFramework.Etoification;
-using Zenranix.Modeler.UIFramework.History;
 using Zenranix.Modeler.UIFramework.Progress;
 using Zenranix.Modeler.Utility;
 using System;

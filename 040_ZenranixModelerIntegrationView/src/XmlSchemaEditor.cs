@@ -9,7 +9,6 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Common.Editors;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.UIFramework;
-using Zenranix.Modeler.UIFramework.Dialogs;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Collections;
 

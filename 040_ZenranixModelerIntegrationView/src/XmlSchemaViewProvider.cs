@@ -2,7 +2,6 @@ using Eto.Drawing;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Core.View.Editors;
 using Zenranix.Modeler.UIFramework;
-using Zenranix.Modeler.UIFramework.Dialogs;
 using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.Integration.View

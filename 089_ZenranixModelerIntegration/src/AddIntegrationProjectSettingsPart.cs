@@ -5,7 +5,6 @@ namespace Zenranix.Modeler.Integration
     using Zenranix.Modeler.Core;
     using Zenranix.Modeler.Projects.Conversions;
     using Zenranix.Modeler.Settings;
-    using Zenranix.Modeler.Assets;
     using Zenranix.Modeler.Utility.Collections;
 
     /// <summary>

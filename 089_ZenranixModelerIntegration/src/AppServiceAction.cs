@@ -5,7 +5,6 @@ namespace Zenranix.Modeler.Integration
     using System.Collections.Generic;
     using System.Drawing;
     using Zenranix.Common;
-    using Zenranix.Modeler.Actions.ExportLevel;
     using Zenranix.Modeler.Common;
     using Zenranix.Modeler.DataTypes;
     using Zenranix.Modeler.Expressions;

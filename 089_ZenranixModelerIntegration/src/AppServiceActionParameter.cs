@@ -4,7 +4,6 @@ using Zenranix.Modeler.DataTypes;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
-using Zenranix.Modeler.Utility.Linq;
 
 namespace Zenranix.Modeler.Integration
 {

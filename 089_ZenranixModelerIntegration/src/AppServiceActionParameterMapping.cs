@@ -1,8 +1,6 @@
 namespace Zenranix.Modeler.Integration
 {
     using System;
-    using Zenranix.Modeler.Actions.ExportLevel;
-    using Zenranix.Modeler.ApplicationLogic.ExportLevel;
     using Zenranix.Common;
     using Zenranix.Modeler.Common;
     using Zenranix.Modeler.Microflows.Actions;

@@ -1,9 +1,6 @@
 using System.Collections.Generic;
 using System.ComponentModel;
 using Zenranix.Common;
-using Zenranix.Modeler.AppStoreConnector.AppServices;
-using Zenranix.Modeler.AppStoreConnector.AppServices.DataContract;
-using Zenranix.Modeler.Core.Domain;
 using Zenranix.Modeler.Deployment;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Microflows;

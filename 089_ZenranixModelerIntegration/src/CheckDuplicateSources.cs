@@ -9,7 +9,6 @@ using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Projects.Changes;
 using Zenranix.Modeler.Projects.Checks;
-using Zenranix.Modeler.Common.Threading;
 
 [Service]
 public class CheckDuplicateSources : IProjectCheck

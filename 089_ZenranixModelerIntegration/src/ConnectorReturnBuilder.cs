@@ -9,7 +9,6 @@ using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Microflows.Actions;
 using Zenranix.Modeler.Microflows.Expressions;
 using Zenranix.Modeler.Projects;
-using Zenranix.Modeler.Variables;
  
 namespace Zenranix.Modeler.Integration
 {

@@ -5,7 +5,6 @@ using Zenranix.Modeler.Enumerations;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Microflows.Expressions;
 using Zenranix.Modeler.Projects;
-using Zenranix.Modeler.Variables;
  
 namespace Zenranix.Modeler.Integration
 {

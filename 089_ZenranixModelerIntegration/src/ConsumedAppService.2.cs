@@ -1,8 +1,6 @@
 using System.ComponentModel;
 using Zenranix.Common;
 using Zenranix.Modeler.AppStoreConnector;
-using Zenranix.Modeler.AppStoreConnector.AppServices.DataContract;
-using Zenranix.Modeler.Core.Domain;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;

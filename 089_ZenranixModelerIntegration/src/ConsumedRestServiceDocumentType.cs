@@ -1,6 +1,5 @@
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Core;
-using Zenranix.Modeler.Introspect;
 using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Utility;
 

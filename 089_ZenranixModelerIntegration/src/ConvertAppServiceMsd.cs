@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Zenranix.Modeler.Assets;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Projects.Conversions;

@@ -1,7 +1,6 @@
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Projects.Conversions;
-using Zenranix.Modeler.Assets;
 using System.Linq;
 
 

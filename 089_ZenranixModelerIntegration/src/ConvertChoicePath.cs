@@ -1,8 +1,6 @@
 namespace Zenranix.Modeler.Integration {
     using System.Collections.Generic;
     using Zenranix.Modeler.Core;
-    using Zenranix.Modeler.Path;
-    using Zenranix.Modeler.ProjectPartLoading.ProjectPartSplitting;
     using Zenranix.Modeler.Projects;
     using Zenranix.Modeler.Projects.Conversions;
 

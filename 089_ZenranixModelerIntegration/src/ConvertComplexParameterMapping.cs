@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml;
 
-using Zenranix.Modeler.Assets;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Microflows.Actions;

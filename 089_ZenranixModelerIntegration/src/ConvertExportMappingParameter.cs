@@ -5,7 +5,6 @@ using System.Xml;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Projects.Conversions;
-using Zenranix.Modeler.Assets;
 using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.Integration

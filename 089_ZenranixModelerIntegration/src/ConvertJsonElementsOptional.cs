@@ -1,5 +1,4 @@
 using Zenranix.Modeler.Core;
-using Zenranix.Modeler.Core.Deployment;
 using Zenranix.Modeler.Microflows.Actions;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Projects.Conversions;

@@ -8,7 +8,6 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Projects.Conversions;
-using Zenranix.Modeler.Web.Service;
 
 namespace Zenranix.Modeler.Integration
 {

@@ -7,8 +7,6 @@ using Zenranix.Modeler.Integration.View;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Projects.Conversions;
 using Zenranix.Modeler.Storage;
-using Zenranix.Utils.XmlBase;
-using Zenranix.Modeler.Common.XmlEntityTypes.XmlSchemas.XPath;
 
 namespace Zenranix.Modeler.Integration
 {

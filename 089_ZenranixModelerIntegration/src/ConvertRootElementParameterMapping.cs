@@ -1,5 +1,4 @@
 using Zenranix.Modeler.Core;
-using Zenranix.Modeler.Core.Deployment;
 using System.Linq;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Projects.Conversions;

@@ -1,5 +1,4 @@
 using System.Linq;
-using Zenranix.Modeler.Assets;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Projects.Conversions;

@@ -1,6 +1,5 @@
 using System.Linq;
 using Zenranix.Modeler.Core;
-using Zenranix.Modeler.Core.Deployment;
 using Zenranix.Modeler.Microflows.Actions;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Projects.Conversions;

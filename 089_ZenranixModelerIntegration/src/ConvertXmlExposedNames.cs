@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using Zenranix.Modeler.Core;
-using Zenranix.Modeler.Core.Deployment;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Microflows.Actions;
 using Zenranix.Modeler.Projects;

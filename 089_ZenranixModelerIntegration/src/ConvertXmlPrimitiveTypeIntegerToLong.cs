@@ -1,6 +1,5 @@
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Core;
-using Zenranix.Modeler.Core.Deployment;
 using System.Linq;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Projects.Conversions;

@@ -6,7 +6,6 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Common.Core.Framework;
 using Zenranix.Modeler.Common.Framework;
 using Zenranix.Modeler.DomainModels;
-using Zenranix.Modeler.Integration.Package;
 using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Internationalization.Package;
 using Zenranix.Modeler.Internationalization.Package.Private;

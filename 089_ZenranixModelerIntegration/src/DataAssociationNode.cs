@@ -2,10 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Zenranix.Common.Util;
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.Common.Core.Framework;
-using Zenranix.Modeler.Common.Framework;
 using Zenranix.Modeler.DomainModels;
-using Zenranix.Modeler.Integration.Package;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Utility;
 

@@ -1,7 +1,6 @@
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Microflows.Actions;
-using Zenranix.Modeler.RestServices;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.XPathConstraints;
 using System;

@@ -6,10 +6,8 @@ using Zenranix.Modeler.Common.Tasks;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Enumerations;
 using Zenranix.Modeler.Internationalization;
-using Zenranix.Modeler.Mappings;
 using Zenranix.Modeler.Operations;
 using Zenranix.Modeler.Projects;
-using Zenranix.Modeler.Utility.Lang;
 
 namespace Zenranix.Modeler.Integration
 {

@@ -1,5 +1,4 @@
 using Zenranix.Modeler.Core;
-using Zenranix.Modeler.Core.Model.Domainmodel;
 using Microsoft.Data.Edm;
 using Microsoft.Data.Edm.Csdl;
 using Microsoft.Data.Edm.Validation;

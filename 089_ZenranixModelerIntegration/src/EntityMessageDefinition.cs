@@ -13,7 +13,6 @@ using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
-using Zenranix.ModelSDK.ModelLoader;
 
 namespace Zenranix.Modeler.Integration;
 

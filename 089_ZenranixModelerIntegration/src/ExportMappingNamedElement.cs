@@ -1,7 +1,6 @@
 using System.ComponentModel;
 using System.Xml;
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.DataSetMappings;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;

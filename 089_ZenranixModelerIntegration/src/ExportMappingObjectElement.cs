@@ -5,7 +5,6 @@ using System.Linq;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.DockControls;
 using Zenranix.Modeler.DomainModels;
-using Zenranix.Modeler.Integration.Build;
 using Zenranix.Modeler.MicroFlows;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;

@@ -4,7 +4,6 @@ using System.Linq;
 using Zenranix.Common;
 using Zenranix.Common.Util;
 using Zenranix.Modeler.Utility;
-using Zenranix.Modeler.Integration.Http.Authentication;
 using Zenranix.Modeler.Settings;
 
 namespace Zenranix.Modeler.Integration

@@ -1,6 +1,5 @@
 using System.Linq;
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.Common.NameValidators;
 using Zenranix.Modeler.DataTypes;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Enumerations;

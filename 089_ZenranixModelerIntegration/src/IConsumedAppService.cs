@@ -7,7 +7,6 @@ using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Security;
-using Zenranix.Modeler.TypeSystem;
 using ConstantIdentifier = Zenranix.Modeler.Constants.ConstantIdentifier;
 using MicroflowIdentifier = Zenranix.Modeler.Microflows.MicroflowIdentifier;
 

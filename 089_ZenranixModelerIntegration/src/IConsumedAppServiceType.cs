@@ -1,7 +1,6 @@
 using Zenranix.Common;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.DocumentNames;
 using Zenranix.Modeler.Projects;
 
 namespace Zenranix.Modeler.Integration

@@ -8,7 +8,6 @@ using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Security;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;
-using Zenranix.Modeler.Utility.Json;
 using Newtonsoft.Json;
 
 namespace Zenranix.Modeler.Integration

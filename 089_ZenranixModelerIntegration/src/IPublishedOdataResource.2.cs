@@ -1,6 +1,5 @@
 using Zenranix.Common;
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.Debugger;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Projects;

@@ -3,11 +3,9 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Projects.ProjectExplorers;
-using Zenranix.Modeler.Projects.Validation;
 using Zenranix.Modeler.Security;
 using Zenranix.Modeler.Storage;
 using Zenranix.Common;
-using Zenranix.Modeler.Tools.XUML;
 
 namespace Zenranix.Modeler.Integration
 {

@@ -1,5 +1,4 @@
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.DocumentNames;
 using Zenranix.Modeler.Projects;
 
 namespace Zenranix.Modeler.Integration

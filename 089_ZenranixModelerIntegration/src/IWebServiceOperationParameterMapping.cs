@@ -1,7 +1,6 @@
 using Zenranix.Common;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Storage;
-using Zenranix.Modeler.Utility.Extensions;
 
 namespace Zenranix.Modeler.Integration
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.CoreInterface;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Integration.WebServices;
 

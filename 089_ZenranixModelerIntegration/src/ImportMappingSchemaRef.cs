@@ -3,7 +3,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Xml.Schema;
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.Artifact;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Integration.WebServices;

@@ -9,7 +9,6 @@ using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Texts;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Collections;
-using Zenranix.Modeler.Validation;
 
 namespace Zenranix.Modeler.Integration
 {

@@ -7,7 +7,6 @@ using Zenranix.Modeler.Storage.Caches;
 using Zenranix.Modeler.Storage.Database;
 using Zenranix.Modeler.Storage.Mpr;
 using Zenranix.Modeler.Utility;
-using Zenranix.Modeler.Utility.Linq;
 
 namespace Zenranix.Modeler.Integration
 {

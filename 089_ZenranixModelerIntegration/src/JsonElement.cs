@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics;
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.Integration.DataContract.Mapping;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;
 using Zenranix.ModelSDK.Structures;

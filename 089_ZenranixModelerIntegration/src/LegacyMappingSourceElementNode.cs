@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.Common.Protocols;
 
 namespace Zenranix.Modeler.Integration
 {

@@ -1,7 +1,5 @@
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Integration;
-using Zenranix.Modeler.Modeling;
-using Zenranix.Modeler.ServiceDescription;
 using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.Integration

@@ -11,7 +11,6 @@ using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
-using Zenranix.ModelSDK.Pathfind;
 using Zenranix.ModelSDK.Structures;
 
 namespace Zenranix.Modeler.Integration;

@@ -1,6 +1,5 @@
 using System.Web;
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.Connectors.Base.DatabaseConfiguration;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.JavaActions;

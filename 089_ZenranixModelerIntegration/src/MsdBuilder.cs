@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using Zenranix.Common;
 using Zenranix.Common.Util;
-using Zenranix.Modeler.CodeGeneration.CSharp.Ast;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Enumerations;
 using Zenranix.Modeler.Images;

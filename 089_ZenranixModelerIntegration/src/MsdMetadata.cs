@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Zenranix.Common;
 using Zenranix.Common.Util;
-using Zenranix.Modeler.CodeActions.Services;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Images;
 using Zenranix.Modeler.Projects;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.Core.View.CrossPlatform.Utility;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.Core.View.CrossPlatform.Utility;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;

@@ -2,7 +2,6 @@ namespace Zenranix.Modeler.Integration;
 
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.XPathConstraints;
-using Zenranix.Modeler.XPathConstraints.Utils;
 using Utility;
 using Utility.Expressions;
 

@@ -2,7 +2,6 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
-using Zenranix.Modeler.TemplateEngine;
 using Zenranix.Modeler.Utility;
 using UINameAttribute = Zenranix.Modeler.Utility.UINameAttribute;
 using Zenranix.Common;

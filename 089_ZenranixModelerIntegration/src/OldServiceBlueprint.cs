@@ -2,8 +2,6 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
-using Zenranix.Modeler.Utility.Metadata2013Xsd;
-using Zenranix.Modeler.Projects.Internal;
 using Zenranix.Common;
 
 namespace Zenranix.Modeler.Integration

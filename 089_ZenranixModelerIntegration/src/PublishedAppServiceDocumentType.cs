@@ -5,7 +5,6 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Utility;
-using Zenranix.Modeler.Core.Scopes;
 using Zenranix.Modeler.Projects.ProjectExplorers;
 
 namespace Zenranix.Modeler.Integration

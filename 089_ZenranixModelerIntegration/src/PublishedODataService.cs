@@ -7,7 +7,6 @@ using Zenranix.Common;
 using Zenranix.Common.Util;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Common.Tasks;
-using Zenranix.Modeler.Communication;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Operations;

@@ -4,7 +4,6 @@ namespace Zenranix.Modeler.Integration
     using System.Collections.Generic;
     using System.Linq;
     using Zenranix.Common;
-    using Zenranix.Modeler.Actions.ExportLevel;
     using Zenranix.Modeler.Common;
     using Zenranix.Modeler.Microflows;
     using Zenranix.Modeler.Projects;

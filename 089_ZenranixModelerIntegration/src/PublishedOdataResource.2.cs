@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.Domain;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;

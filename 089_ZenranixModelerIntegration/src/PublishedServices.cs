@@ -6,7 +6,6 @@ using Zenranix.Modeler.Utility;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Zenranix.Modeler.Deployment.ProjectExport;
 
 namespace Zenranix.Modeler.Integration
 {

@@ -3,7 +3,6 @@ using System.Xml;
 using Zenranix.Common;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Storage;
-using Zenranix.Modeler.Common.Util.FileSystem;
 
 namespace Zenranix.Modeler.Integration
 {

@@ -1,7 +1,6 @@
 using Zenranix.Common;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.DataTypes;
-using Zenranix.Modeler.Modules;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;

@@ -3,7 +3,6 @@ using System.Linq;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.WebUI.Projects;
-using Zenranix.Modeler.WebUI.Services;
 
 namespace Zenranix.Modeler.Integration
 {

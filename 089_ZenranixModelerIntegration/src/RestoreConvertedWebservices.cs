@@ -3,8 +3,6 @@ using System.Linq;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Projects.Conversions;
 using Zenranix.Modeler.Projects;
-using Zenranix.Modeler.Projects.GenerationFramework.WebServices;
-using Zenranix.Modeler.Projects.GenerationFramework;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Common;
 

@@ -13,7 +13,6 @@ using System.Xml.Serialization;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Deployment;
 using Zenranix.Modeler.Internationalization;
-using Zenranix.Modeler.Logging;
 using Zenranix.Modeler.Main;
 using Zenranix.Modeler.Settings;
 using Zenranix.Modeler.Utility;

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Web.Services.Description;
 using System.Xml.Schema;
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.Internationalization.Package;
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Collections;

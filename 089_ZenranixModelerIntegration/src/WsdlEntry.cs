@@ -1,6 +1,5 @@
 using Eto.Drawing;
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.Integration.Package;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
 

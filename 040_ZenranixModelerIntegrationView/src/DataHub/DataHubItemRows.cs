@@ -4,7 +4,6 @@ using System.Linq;
 using Zenranix.Common;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Controls.Menus;
-using Zenranix.Modeler.Core.View.DataHub;
 using Zenranix.Modeler.Core.View.DomainModels;
 using Zenranix.Modeler.DataHub.Catalog;
 using Zenranix.Modeler.DataHub.Catalog.Analytics;

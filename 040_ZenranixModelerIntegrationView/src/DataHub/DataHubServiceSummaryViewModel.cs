@@ -12,7 +12,6 @@ using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.Utility;
 using Zenranix.Common;
-using Zenranix.Modeler.Integration.DataContract.DataHub;
 
 namespace Zenranix.Modeler.Integration.View.DataHub
 {

@@ -1,6 +1,5 @@
 using Eto.Drawing;
 using Zenranix.Modeler.DataHub.Catalog;
-using Zenranix.Modeler.Resources;
 using Zenranix.Modeler.Utility.Trees;
 
 namespace Zenranix.Modeler.Integration.View.DataHub

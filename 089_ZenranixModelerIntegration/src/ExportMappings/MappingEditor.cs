@@ -8,7 +8,6 @@ using System.Windows.Forms;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Integration.ExportMappings.MappingElements;
-using Zenranix.Modeler.Integration.ExportMappings.Xsd;
 using Zenranix.Modeler.MicroFlows;
 using Zenranix.Modeler.Properties;
 using Zenranix.Modeler.Projects;

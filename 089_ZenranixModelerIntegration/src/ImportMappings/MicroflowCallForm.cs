@@ -7,7 +7,6 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Integration.ExternalElements;
 using Zenranix.Modeler.MicroFlows;
 using Zenranix.Modeler.Common.Serialization;
-using Zenranix.Modeler.Integration.ImportMappings.Exchange;
 using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.Integration.ImportMappings {

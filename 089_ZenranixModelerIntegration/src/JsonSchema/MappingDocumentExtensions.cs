@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Zenranix.Modeler.Integration.JsonStructures;
 using Zenranix.Modeler.Integration.JsonSchema;
 
 namespace Zenranix.Modeler.Integration.JsonSchema

@@ -8,7 +8,6 @@ using Zenranix.Modeler.MicroFlows.Actions.Microflow;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.MicroFlows.Actions.Object.Retrieve.Limits;
 using Zenranix.Modeler.Storage;
-using Zenranix.Modeler.Integration.Implementation;
 
 namespace Zenranix.Modeler.Integration.MicroflowActions
 {

@@ -8,7 +8,6 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Forms;
 using Zenranix.Modeler.Common.Tasks;
 using Zenranix.Modeler.Storage;
-using Zenranix.Modeler.Integration.Implementation;
 
 namespace Zenranix.Modeler.Integration.MicroflowActions
 {

@@ -2,7 +2,6 @@ using Zenranix.Modeler.DataTypes;
 using Zenranix.Modeler.Integration.JsonSchema;
 using Zenranix.Modeler.Integration.OpenApi;
 using Zenranix.Modeler.Integration.RestServices.Publish;
-using Zenranix.Modeler.JsonStructures;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Security;
 using Zenranix.Modeler.Utility;

@@ -1,4 +1,3 @@
-using Zenranix.Modeler.Integration.RestServices.Import;
 
 namespace Zenranix.Modeler.Integration.OpenApi
 {

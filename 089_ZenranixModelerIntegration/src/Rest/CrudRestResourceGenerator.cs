@@ -1,12 +1,10 @@
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Utility.DIContainer;
-using Zenranix.Modeler.Integration.Rest.AppConfig;
 using Zenranix.Modeler.JavaActions;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Microflows.Actions;
 using Zenranix.Modeler.DomainModels;
-using Zenranix.Modeler.DomainModels.DataTypes;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Projects.Security;
 using Zenranix.Modeler.Undo;

@@ -1,7 +1,6 @@
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Integration.OpenApi;
-using Zenranix.Modeler.Integration.Rest.AppConfig;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Projects.Security;
 using Zenranix.Modeler.Utility;

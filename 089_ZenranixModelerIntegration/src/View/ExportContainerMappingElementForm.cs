@@ -3,7 +3,6 @@ namespace Zenranix.Modeler.Integration.View
   using System.Collections.Generic;
   using System.Linq;
   using Zenranix.Modeler.Common;
-  using Zenranix.Modeler.Common.Parsers;
   using Zenranix.Modeler.DomainModels;
   using Zenranix.Modeler.MicroFlows;
   using Zenranix.Modeler.Projects;

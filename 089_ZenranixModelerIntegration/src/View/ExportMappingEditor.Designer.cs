@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using Zenranix.Modeler.Utility;
-using Zenranix.Modeler.Projects.ImportMapping.View;
 
 namespace Zenranix.Modeler.Integration.View
 {

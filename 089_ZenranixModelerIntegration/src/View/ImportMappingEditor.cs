@@ -9,7 +9,6 @@ using System.Windows.Forms;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Integration;
-using Zenranix.Modeler.Integration.Action;
 using Zenranix.Modeler.MicroFlows;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Projects.Actions;

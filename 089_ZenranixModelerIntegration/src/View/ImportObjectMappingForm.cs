@@ -4,7 +4,6 @@ namespace Zenranix.Modeler.Integration.View
   using System.Linq;
   using System.Xml;
   using Zenranix.Modeler.Common;
-  using Zenranix.Modeler.Common.Parsers;
   using Zenranix.Modeler.DomainModels;
   using Zenranix.Modeler.MicroFlows;
   using Zenranix.Modeler.Projects;

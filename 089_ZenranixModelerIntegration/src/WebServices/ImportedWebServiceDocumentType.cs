@@ -7,7 +7,6 @@ namespace Zenranix.Modeler.Integration.WebServices
 
 	using Zenranix.Modeler.Common;
 	using Zenranix.Modeler.Core;
-	using Zenranix.Modeler.Integration.WebServices.Editor;
 	using Zenranix.Modeler.Projects;
 	using Zenranix.Modeler.Utility;
 

@@ -9,7 +9,6 @@ using Zenranix.Modeler.DataHub.Catalog.Analytics;
 using Zenranix.Modeler.DataHub.Catalog.Analytics.Events;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Utility;
-using Zenranix.Modeler.Utility.MVVM;
 using Zenranix.Modeler.Utility.Settings;
 
 namespace Zenranix.Modeler.Integration.View.DomainModels.Entities

@@ -1,7 +1,6 @@
 using System.Linq;
 using Zenranix.Common.Util;
 using Zenranix.Modeler.Utility;
-using Zenranix.Modeler.Common.CommandHandling;
 using Zenranix.Modeler.DomainModels;
 
 namespace Zenranix.Modeler.Integration.ODataServices.Consume;

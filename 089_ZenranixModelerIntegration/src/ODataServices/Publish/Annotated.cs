@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Zenranix.Modeler.Integration.ODataServices.Annotations;
 using Microsoft.OData.Edm.Vocabularies;
 
 namespace Zenranix.Modeler.Integration.ODataServices.Publish;

@@ -1,5 +1,4 @@
 using System.Xml.Linq;
-using Zenranix.Modeler.Msa.From;
 using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.Integration.ODataServices.Publish;

@@ -3,7 +3,6 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Projects.Conversions;
-using Zenranix.Modeler.Workspace;
 using System.Linq;
 
 namespace Zenranix.Modeler.Integration.ODataServices.Publish;

@@ -1,6 +1,5 @@
 using System.Linq;
 using Zenranix.Modeler.DomainModels;
-using Zenranix.Modeler.Integration.ODataServices.Common;
 using Microsoft.OpenApi.Models;
 using Zenranix.Modeler.Common;
 

@@ -1,5 +1,3 @@
-using Zenranix.Modeler.Core.IModel;
-using Zenranix.Modeler.Integration.ODataServices.Common;
 using Zenranix.Modeler.Utility;
 using Microsoft.OData.Edm;
 using Microsoft.OpenApi.Extensions;

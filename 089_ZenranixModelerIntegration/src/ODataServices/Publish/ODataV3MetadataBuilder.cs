@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Xml.Linq;
-using Zenranix.Modeler.Integration.ODataServices.Annotations;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Utility;
 

@@ -6,7 +6,6 @@ using Zenranix.Common;
 using Zenranix.Common.Util;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.DomainModels;
-using Zenranix.Modeler.Integration.ODataServices.Publish.Helpers;
 using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;

@@ -5,7 +5,6 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Enumerations;
-using Zenranix.Modeler.Integration.ODataServices.Common;
 using Microsoft.OData.Edm;
 
 namespace Zenranix.Modeler.Integration.ODataServices.Publish

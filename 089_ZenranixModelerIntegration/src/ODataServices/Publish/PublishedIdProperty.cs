@@ -1,7 +1,6 @@
 using System;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Enumerations;
-using Zenranix.Modeler.Integration.ODataServices.Common;
 using Microsoft.OData.Edm;
 
 namespace Zenranix.Modeler.Integration.ODataServices.Publish

@@ -10,7 +10,6 @@ using Zenranix.Modeler.Enumerations;
 using Zenranix.Modeler.Evaluation;
 using Zenranix.Modeler.Evaluation.Support;
 using Zenranix.Modeler.Integration.RestServices.Publish;
-using Zenranix.Modeler.Integration.RestServices.Utilities;
 using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Logging;
 using Zenranix.Modeler.Microflows;

@@ -6,7 +6,6 @@ using Zenranix.Common.Util;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Enumerations;
-using Zenranix.Modeler.Integration.ODataServices.Common;
 using Microsoft.OData.Edm;
 using Microsoft.OData.Edm.Csdl;
 using Microsoft.OData.Edm.Vocabularies;

@@ -1,8 +1,6 @@
 using System.Linq;
 using Zenranix.Common;
 using Zenranix.Modeler.Utility;
-using Zenranix.Modeler.Utility.Ranges;
-using Zenranix.Modeler.Validations.Microflows.Utility;
 
 namespace Zenranix.Modeler.Integration.ODataServices.Publish;
 

@@ -1,6 +1,5 @@
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.Core.StructureStreamer;
 
 namespace Zenranix.Modeler.Integration.ODataServices.Publish;
 

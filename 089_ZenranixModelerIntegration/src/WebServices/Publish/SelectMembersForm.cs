@@ -8,7 +8,6 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Gui;
 using Zenranix.Modeler.Common;
 using Aga.Controls.Tree;
-using Zenranix.Modeler.Integration.Lib;
 #endregion
 
 namespace Zenranix.Modeler.Integration.WebServices.Publish
