@@ -9,8 +9,9 @@ namespace Zenranix.Modeler.Integration
 	public interface IMappingSourceElement : IElement, IDocumentObject, IUndoManagerProvider, IStorageObject, IHelpPageNameProvider, IHasContext, Zenranix.ModelSDK.Structures.IElement
 	{
 		/// <summary>
-		/// Default interface member; only element type Array counts, so wrappers do not.
+		/// Only element type Array counts, so wrappers do not (implementers answer
+		/// ElementType == ElementType.Array; net48 has no default interface members).
 		/// </summary>
-		public bool IsArray => ElementType == ElementType.Array;
+		bool IsArray { get; }
 	}
 }
