@@ -19,7 +19,7 @@ namespace Zenranix.Modeler.Integration
 
 		public IEdmxEntityType DeclaringEntityType => new EdmxEntityTypeV4(navigationProperty.DeclaringEntityType());
 		public IEdmxEntityType Target => new EdmxEntityTypeV4(navigationProperty.ToEntityType());
-		public EdmxMultiplicity Multiplicity => navigationProperty.TargetMultiplicity();
+		public EdmxMultiplicity Multiplicity => (EdmxMultiplicity)navigationProperty.TargetMultiplicity();
 
 		[CanBeNull]
 		public IEdmxNavigationProperty Partner =>
@@ -29,7 +29,7 @@ namespace Zenranix.Modeler.Integration
 		/// Both ends of a partnered pair must derive the same name, so the order of the two names
 		/// does not depend on which end is asked.
 		/// </summary>
-		public (string namespaceString, string fullName) QualifiedAssociationName
+		public (string PackageName, string ElementName) QualifiedAssociationName
 		{
 			get
 			{

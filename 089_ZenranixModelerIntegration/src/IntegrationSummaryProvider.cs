@@ -4,10 +4,9 @@ using Zenranix.Common;
 using Zenranix.Modeler.Main;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Storage.Caches;
-using Zenranix.Modeler.Storage.Database;
+using static Zenranix.Modeler.Storage.Database;
 using Zenranix.Modeler.Storage.Mpr;
 using Zenranix.Modeler.Utility;
-using Zenranix.Modeler.Utility.Linq;
 
 namespace Zenranix.Modeler.Integration
 {

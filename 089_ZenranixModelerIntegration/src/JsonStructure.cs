@@ -7,20 +7,17 @@ using Zenranix.Common;
 using Zenranix.Common.Util;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Common.Tasks;
-using Zenranix.Modeler.CSharpHelpers;
 using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.IntegrationOverview;
-using Zenranix.Modeler.Logging;
 using Zenranix.Modeler.Operations;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
-using Zenranix.ModelSDK.Pathfind;
 using Zenranix.ModelSDK.Structures;
 using Newtonsoft.Json.Linq;
-using Newtonsoft.Json.Schema;
+using Zenranix.Modeler.Integration.JsonSchema;
 
 namespace Zenranix.Modeler.Integration;
 

@@ -17,6 +17,7 @@ using Zenranix.Modeler.Integration.Analytics;
 using Zenranix.Modeler.Integration.Analytics.Events;
 using Zenranix.Modeler.Integration.DataContract.Schema;
 using Zenranix.Modeler.Integration.DataHub;
+using Zenranix.Modeler.DataHub.Catalog;
 using Zenranix.Modeler.Main;
 using Zenranix.Modeler.Controls;
 using Zenranix.Modeler.Controls.Menus;
@@ -135,7 +136,7 @@ namespace Zenranix.Modeler.Integration.View.DataHub
 
         internal DataHubServiceSummaryViewModel ServiceSummaryViewModel { get; }
 
-        public TreeViewModel<EntitySourceInfo> TreeViewModel { get; } = new TreeViewModel<EntitySourceInfo>(null)
+        public Controls.Tree.TreeViewModel<EntitySourceInfo> TreeViewModel { get; } = new Controls.Tree.TreeViewModel<EntitySourceInfo>(null)
         {
             ShowFilter = false,
             ShowToolbar = false,
@@ -400,7 +401,7 @@ namespace Zenranix.Modeler.Integration.View.DataHub
             }
         }
 
-        private DataHubEntityNode CreateDataHubEntityNode(DataHubEntityData entityData, EntitySourceInfo entitySourceInfo, IEnumerable<IEntity> allConsumingEntities, [CanBeNull] IEnumerable<DataHubAttributeData> attributes, bool initiallyExpanded)
+        private DataHubEntityNode CreateDataHubEntityNode(DataHubEntityData entityData, EntitySourceInfo entitySourceInfo, IEnumerable<Zenranix.Modeler.DomainModels.IEntity> allConsumingEntities, [CanBeNull] IEnumerable<DataHubAttributeData> attributes, bool initiallyExpanded)
         {
             // An entity counts as consuming this one only if it is remote, its source document is
             // one of this service's consumed documents, and its remote name matches.

@@ -1,7 +1,6 @@
 using System;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Enumerations;
-using Zenranix.Modeler.Integration.ODataServices.Common;
 using Microsoft.OData.Edm;
 
 namespace Zenranix.Modeler.Integration.ODataServices.Publish
@@ -17,7 +16,7 @@ namespace Zenranix.Modeler.Integration.ODataServices.Publish
 
         public override bool? IsSortable => true;
 
-        public override (Annotated<IEdmStructuralProperty> Property, bool IsIdProperty) CreateEdmStructuralProperty(
+        public override (Annotated<IEdmStructuralProperty> edmStructuralProperty, bool comesFromEnum) CreateEdmStructuralProperty(
             IEdmStructuredType declaringType,
             Func<EnumerationIdentifier, IEdmEnumType> lookupEnumType)
         {

@@ -24,7 +24,7 @@ internal class EdmxNavigationPropertyV4 : EdmxPropertyV4, IEdmxNavigationPropert
     /// Many.
     /// </summary>
     public EdmxMultiplicity MultiplicityOfThisSide =>
-        navigationProperty.Partner?.TargetMultiplicity() ?? EdmxMultiplicity.Many;
+        (EdmxMultiplicity?)navigationProperty.Partner?.TargetMultiplicity() ?? EdmxMultiplicity.Many;
 
     [CanBeNull] public IEdmxNavigationProperty Partner => navigationProperty.Partner is not null ? new EdmxNavigationPropertyV4(model, navigationProperty.Partner) : null;
 
@@ -32,7 +32,7 @@ internal class EdmxNavigationPropertyV4 : EdmxPropertyV4, IEdmxNavigationPropert
     /// Builds one name shared by both ends, so each side of a partnered pair computes the same
     /// string.
     /// </summary>
-    public (string ns, string name) QualifiedAssociationName
+    public (string Namespace, string Name) QualifiedAssociationName
     {
         get
         {
