@@ -1,6 +1,6 @@
 using Zenranix.Modeler.Common;
+using Zenranix.Modeler.CodeActions.CallActions;
 using Zenranix.Modeler.DomainModels;
-using Zenranix.Modeler.DomainModels.WebServices;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Microflows.Actions;
 using Zenranix.Modeler.Projects.Postprocessing;

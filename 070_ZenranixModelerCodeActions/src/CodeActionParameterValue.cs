@@ -1,21 +1,19 @@
 using System.Collections.Generic;
 using Zenranix.ModelSDK.Model;
 using Zenranix.Modeler.Common;
+using Zenranix.Modeler.CodeActions.CallActions;
 using Zenranix.Modeler.Microflows.Expressions;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
-using Zenranix.Modeler.Storage.Meta;
 using Zenranix.Common;
 using Zenranix.Common.Util;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Texts;
-using Texts = Zenranix.Modeler.CodeActions.Texts.CodeActionTexts;
 using Zenranix.Modeler.Packages;
 using Zenranix.Modeler.Projects.Postprocessing;
 using Zenranix.Modeler.Microflows.Actions;
 using Zenranix.Modeler.Utility.Collections;
 using Zenranix.Modeler.Microflows;
-using Zenranix.Modeler.CodeGeneration.XPath;
 
 namespace Zenranix.Modeler.CodeActions
 {

@@ -2,13 +2,11 @@ using Zenranix.Common;
 using Zenranix.ModelSDK.Model;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.DomainModels;
-using Zenranix.Modeler.DomainModels.WebServices;
 using Zenranix.Modeler.Microflows.Expressions;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;
 using System.Collections.Generic;
 using System.Linq;
-using Texts = Zenranix.Modeler.CodeActions.Texts.CodeActionTexts;
 
 // ReSharper disable once CheckNamespace
 namespace Zenranix.Modeler.CodeActions

@@ -4,7 +4,6 @@ using Zenranix.Common;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Microflows;
-using Texts = Zenranix.Modeler.CodeActions.Texts.CodeActionTexts;
 
 namespace Zenranix.Modeler.CodeActions
 {

@@ -1,6 +1,5 @@
 using System;
 using Zenranix.Modeler.UIFramework;
-using Zenranix.ModelSDK.Microflows;
 using System.Windows.Forms;
 using Eto.Drawing;
 using Zenranix.Common;
@@ -9,9 +8,7 @@ using Zenranix.Modeler.CodeActions.CallActions;
 using Zenranix.Modeler.Controls;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Common.Selection;
-using Zenranix.Modeler.CodeActions.Schema;
 using Zenranix.Modeler.Core;
-using Zenranix.Modeler.Core.ModelSDK.Schema;
 using Zenranix.Modeler.Images;
 using Zenranix.Modeler.Utility;
 

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Reflection;
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.Domain.Common;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Enumerations;
 using Zenranix.Modeler.UIFramework;

@@ -3,16 +3,13 @@ using System.Collections.Generic;
 using Zenranix.Common.Util;
 using Zenranix.Modeler.Commands;
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.ComponentUtils;
 using Zenranix.Modeler.InlineEditor;
-using Zenranix.Modeler.InlineEditor.Callbacks;
 using Zenranix.Modeler.Microflows.Actions;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Texts;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Collections;
-using Zenranix.Modeler.Utility.Driver;
 using Zenranix.Modeler.Utility.Gui;
 
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.Domain.Expressions;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Expressions;
 using Zenranix.Modeler.Microflows.Expressions;

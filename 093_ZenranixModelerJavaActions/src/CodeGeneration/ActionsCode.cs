@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
-using Zenranix.Modeler.Basics;
 using Zenranix.Modeler.CodeGeneration;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Core;

@@ -1,6 +1,5 @@
 using Zenranix.Modeler.JavaActions.CallActions;
 using Zenranix.Modeler.Projects.Conversions;
-using Zenranix.Modeler.Projects.Upgrade;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Queues;
 using Zenranix.Modeler.Microflows;
