@@ -16,7 +16,7 @@ namespace Zenranix.Modeler.CodeActions
 	{
 		private readonly UndoAware<MxType> _type;
 
-		public BasicParameterType(ICodeActionParameter container, [NotNull] MxType type) : base(container)
+		public BasicParameterType(ICodeActionParameter container = null, [NotNull] MxType type = null) : base(container)
 		{
 			if (type == null)
 				throw new ArgumentNullException(nameof(type));
@@ -54,7 +54,7 @@ namespace Zenranix.Modeler.CodeActions
 			return Type.GetTypeParameter();
 		}
 
-		public override CodeActionParameterValue CreateValue()
+		public override ICodeActionParameterValue CreateValue()
 		{
 			// A call-site value with no argument chosen yet.
 			return new BasicCodeActionParameterValue(null, null);

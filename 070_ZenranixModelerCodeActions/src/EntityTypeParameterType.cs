@@ -1,4 +1,5 @@
 using Zenranix.Common;
+using Zenranix.Modeler.CodeActions.CallActions;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;
@@ -60,7 +61,7 @@ namespace Zenranix.Modeler.CodeActions
 			return Option.None;
 		}
 
-		public override CodeActionParameterValue CreateValue()
+		public override ICodeActionParameterValue CreateValue()
 		{
 			return new EntityTypeCodeActionParameterValue(null);
 		}

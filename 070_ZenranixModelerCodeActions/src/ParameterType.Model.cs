@@ -1,4 +1,5 @@
 using Zenranix.Common;
+using Zenranix.Modeler.CodeActions.CallActions;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
@@ -23,11 +24,16 @@ namespace Zenranix.Modeler.CodeActions
 		/// A fresh value for a call of the action, not yet in a mapping.
 		/// </summary>
 		[NotNull]
-		public abstract CodeActionParameterValue CreateValue();
+		public abstract ICodeActionParameterValue CreateValue();
 
 		public virtual Option<ProblemDescription> CheckType(DataType actualType)
 		{
 			return GetMxType().CheckType(actualType);
+		}
+
+		public virtual bool CanBeOptionalJavaActionParameter()
+		{
+			return GetMxType().CanBeOptionalJavaActionParameter();
 		}
 
 		/// <summary>

@@ -1,5 +1,6 @@
 using Zenranix.Common;
 using Zenranix.Modeler.Common;
+using Zenranix.Modeler.CodeActions.CallActions;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Projects.Postprocessing;
 using Zenranix.Modeler.Storage;

@@ -45,7 +45,7 @@ namespace Zenranix.Modeler.CodeActions
 			return Option.None;
 		}
 
-		public override CodeActionParameterValue CreateValue()
+		public override ICodeActionParameterValue CreateValue()
 		{
 			return new StringTemplateParameterValue(null);
 		}

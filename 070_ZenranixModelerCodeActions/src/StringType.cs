@@ -14,7 +14,7 @@ namespace Zenranix.Modeler.CodeActions
 			return DataType.String;
 		}
 
-		public StringType(IDocumentObject container) : base(container)
+		public StringType(IDocumentObject container = null) : base(container)
 		{
 		}
 	}
