@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Zenranix.ModelSDK.Model;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.CodeActions.CallActions;
 using Zenranix.Modeler.Microflows.Expressions;

@@ -1,5 +1,4 @@
 using Zenranix.Common;
-using Zenranix.ModelSDK.Model;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Microflows.Expressions;

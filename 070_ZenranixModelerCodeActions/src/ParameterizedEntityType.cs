@@ -1,6 +1,7 @@
 using System;
 using Zenranix.Common;
 using Zenranix.Modeler.Common;
+using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;

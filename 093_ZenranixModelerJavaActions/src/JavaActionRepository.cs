@@ -1,4 +1,3 @@
-using I18NResources;
 using Zenranix.Common;
 using Zenranix.Modeler.CodeActions;
 using Zenranix.Modeler.Core;

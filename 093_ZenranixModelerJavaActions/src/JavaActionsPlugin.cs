@@ -1,4 +1,3 @@
-using I18NResources;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Plugins;
 using Zenranix.Modeler.Undo;

@@ -6,7 +6,6 @@ using Zenranix.Modeler.JavaActions.CallActions;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
-using I18NResources;
 using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.JavaActions
