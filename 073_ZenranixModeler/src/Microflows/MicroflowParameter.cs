@@ -24,7 +24,7 @@ namespace Zenranix.Modeler.Microflows
     /// </summary>
     [ModelClass("Microflows", "MicroflowParameter", SdkName = "Microflows$MicroflowParameterObject")]
     [UINameAttribute("Parameter")]
-    public sealed class MicroflowParameter : MicroflowObject, IVariableSource, ICopyable, IMicroflowParameter
+    public sealed class MicroflowParameter : MicroflowObject, IVariableSource, ICopyable, IMicroflowParameter, INamedDocumentObject
     {
         public const int DEFAULT_WIDTH = 30;
         public const int DEFAULT_HEIGHT = 30;

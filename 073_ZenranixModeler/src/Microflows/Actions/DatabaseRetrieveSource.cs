@@ -277,6 +277,8 @@ namespace Zenranix.Modeler.Microflows.Actions
 			return GetXPathConstraintContext(entity);
 		}
 
+		IXPathConstraintContext IXPathConstraintContextProvider.GetXPathConstraintContext() => GetXPathConstraintContext();
+
 		private readonly UndoAware<EntityIdentifier> _entityId;
 
 		[ModelProperty("Entity", SdkName = "entity", Optional = true)]

@@ -51,7 +51,10 @@ public abstract class MicroflowAction : DocumentObject<ActionActivity>, IMicrofl
 	#endregion
 
 	#region Public
-	public abstract string GetCaption();
+	public virtual string GetCaption()
+	{
+		return Description.Type(GetType());
+	}
 
 	public virtual SupportedPlatform SupportedPlatform => SupportedPlatform.ServerSide;
 

@@ -34,7 +34,7 @@ namespace Zenranix.Modeler.Oql.Ast
             return token.Text.Substring(1, token.Text.Length - 2);
         }
         
-        internal override (DataType DataType, IAttributeType AttributeType) GetDataTypeAndAttributeType(IHasContext context)
+        internal override (DataType, IAttributeType) GetDataTypeAndAttributeType(IHasContext context)
         {
             switch (value)
             {
