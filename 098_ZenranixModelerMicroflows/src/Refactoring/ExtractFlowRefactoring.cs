@@ -4,6 +4,7 @@ using System.Linq;
 using Zenranix.Common;
 using Zenranix.Common.Util;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.CallableDocument;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Microflows.Actions;
@@ -186,7 +187,7 @@ namespace Zenranix.Modeler.Microflows.Refactoring
         /// "order" becomes "$order".
         /// </summary>
         protected void CreateFlowCallParameters<T>(IEnumerable<string> inputVariables, IDocumentCall<T> call)
-            where T : IMicroflowBase
+            where T : ICallableDocument
         {
             inputVariables
                 .Select(variable => call.CreateParameterMapping(variable,
