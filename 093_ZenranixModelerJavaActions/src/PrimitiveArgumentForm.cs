@@ -1,3 +1,4 @@
+using Zenranix.Modeler.Internationalization;
 using System;
 using Zenranix.Modeler.CodeActions;
 using Zenranix.Modeler.CodeActions.CallActions;
@@ -25,7 +26,7 @@ namespace Zenranix.Modeler.JavaActions
                 PointerUtil.New(() => primitiveTypedTemplateArgument.Expression, v => { primitiveTypedTemplateArgument.Expression = v; }));
         }
 
-        public override string Title => "Edit parameter";
+        public override LocalizableString Title => "Edit parameter";
 
         public override void CollectControls(IGroup grp, IUIFrameworkForm uiForm)
         {

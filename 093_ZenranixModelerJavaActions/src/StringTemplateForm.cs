@@ -1,3 +1,4 @@
+using Zenranix.Modeler.Internationalization;
 using System;
 using Zenranix.Modeler.CodeActions;
 using Zenranix.Modeler.CodeActions.CallActions;
@@ -25,7 +26,7 @@ namespace Zenranix.Modeler.JavaActions
             Title = formTitle;
         }
 
-        public override string Title { get; }
+        public override LocalizableString Title { get; }
 
         public override void CollectControls(IGroup grp, IUIFrameworkForm uiForm)
         {

@@ -1,3 +1,4 @@
+using Zenranix.Modeler.Internationalization;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
@@ -19,7 +20,7 @@ namespace Zenranix.Modeler.JavaActions {
         /// <summary>
         /// Get-only, so the title is fixed by the constructor for the life of the form.
         /// </summary>
-        public override string Title { get; }
+        public override LocalizableString Title { get; }
         
         public override void CollectControls(IGroup grp, IUIFrameworkForm uiForm) {
             grp.AddMultilineTextBox("Template", 7, resizable:true)

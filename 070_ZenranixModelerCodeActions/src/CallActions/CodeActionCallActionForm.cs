@@ -1,3 +1,4 @@
+using Zenranix.Modeler.Internationalization;
 using System;
 using System.Collections.Generic;
 using Zenranix.Common.Util;
@@ -78,7 +79,7 @@ namespace Zenranix.Modeler.CodeActions.CallActions
         /// <summary>
         /// An action exposed as a microflow action takes its caption as the dialog title.
         /// </summary>
-        public override string Title => IsExposedAsMicroflowAction()
+        public override LocalizableString Title => IsExposedAsMicroflowAction()
             ? Element.Action.MicroflowActionInfo.Caption.TitleCase()
             : base.Title;
 

@@ -210,7 +210,7 @@ namespace Zenranix.Modeler.JavaActions.CallActions
 
         protected override bool AllowContinueErrorHandling => true;
 
-        public override LocalizableString GetCaption()
+        public override string GetCaption()
         {
             // An action exposed as a microflow action uses its configured caption, then the Java
             // action name, then the base caption.
