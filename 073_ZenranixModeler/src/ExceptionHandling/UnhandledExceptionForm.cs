@@ -19,6 +19,10 @@ namespace Zenranix.Modeler.ExceptionHandling
     {
         private const int MARGIN = 6;
 
+        public override bool CanBeOwner => true;
+
+        public override bool SendAnalyticsEventOnOpen => false;
+
         public UnhandledExceptionForm(Exception exception)
         {
             Title = "Oops!";

@@ -9,7 +9,6 @@ using Zenranix.Modeler.ScheduledEvents;
 using Zenranix.Modeler.Settings;
 using System;
 using System.Collections.Generic;
-using Zenranix.Modeler.Settings.Certificate;
 using Zenranix.Modeler.Utility;
 using System.IO;
 using System.Linq;
