@@ -12,7 +12,7 @@ namespace Zenranix.Modeler.Microflows.Expressions
 	/// </summary>
 	internal class MathematicalErrorMessageProvider : ICustomErrorMessageProvider<Expr>
 	{
-		public string GetInvalidSignatureMessage(string name, IList<Expr> arguments, IList<DataType> argumentTypes)
+		public Internationalization.LocalizableString GetInvalidSignatureMessage(string name, IList<Expr> arguments, IList<DataType> argumentTypes)
 		{
 			// Unary minus is the only case that has one argument; every other case reads two
 			// argument types.
