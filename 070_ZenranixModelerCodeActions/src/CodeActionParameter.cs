@@ -101,7 +101,7 @@ namespace Zenranix.Modeler.CodeActions
 
 		public bool ObsoleteRename(ActionMode mode, string newName)
 		{
-			return Rename(DIContainer.ServiceLocator.ObsoleteResolve<IRenamer>(), mode, newName);
+			return Rename(Utility.DIContainer.ServiceLocator.ObsoleteResolve<IRenamer>(), mode, newName);
 		}
 	}
 }

@@ -1,4 +1,5 @@
 using System;
+using Zenranix.Modeler.Undo;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using Zenranix.Modeler.CodeActions;

@@ -1,4 +1,5 @@
 using Zenranix.Modeler.Internationalization;
+using Zenranix.Modeler.Undo;
 using System;
 using Zenranix.Modeler.CodeActions;
 using Zenranix.Modeler.CodeActions.CallActions;

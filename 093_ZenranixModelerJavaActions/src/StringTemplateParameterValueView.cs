@@ -1,4 +1,5 @@
 using System;
+using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.CodeActions;
 using Zenranix.Modeler.CodeActions.CallActions;
 using Zenranix.Modeler.JavaActions.StringTemplate.TemplateLanguage;

@@ -1,4 +1,5 @@
 using Zenranix.Modeler.Internationalization;
+using Zenranix.Modeler.Undo;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;

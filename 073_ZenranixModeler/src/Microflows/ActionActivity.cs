@@ -1,4 +1,5 @@
 using System;
+using Zenranix.Modeler.Undo;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
@@ -33,7 +34,7 @@ namespace Zenranix.Modeler.Microflows
 	[ModelClass("Microflows", "ActionActivity")]
 	public sealed class ActionActivity: Activity, IActionActivity, IConfigurableByUser, IConnectorTarget, IDragDropTarget, ICopyable, ICanThrowError, IUseVariables, IMaybeVariableSource, IDocumentedObject, IHasMultilineCaption, IPostprocess, IHasUsages, IHasTasks, IDescribable
 	{
-		private readonly Lazy<IActionActivityColorProvider> colorProvider = new Lazy<IActionActivityColorProvider> (() => DIContainer.ServiceLocator.Resolve<IActionActivityColorProvider>());
+		private readonly Lazy<IActionActivityColorProvider> colorProvider = new Lazy<IActionActivityColorProvider> (() => Utility.DIContainer.ServiceLocator.Resolve<IActionActivityColorProvider>());
 		private  readonly UndoAware<MicroflowAction> _action;
 		private readonly UndoAware<string> _documentation;
 		private readonly UndoAware<string> _caption;
@@ -412,7 +413,7 @@ namespace Zenranix.Modeler.Microflows
 			if (legacyEditableMicroflowAction != null)
 				legacyEditableMicroflowAction.Edit();
 			else
-				DIContainer.ServiceLocator.Resolve<IDocumentObjectViewManager>().Edit(action);
+				Utility.DIContainer.ServiceLocator.Resolve<IDocumentObjectViewManager>().Edit(action);
 		}
 
 		/// <summary>
@@ -467,7 +468,7 @@ namespace Zenranix.Modeler.Microflows
 
 		private void SetAsDefaultColor()
 		{
-			DIContainer.ServiceLocator.Resolve<IActionActivityColorManager>().SetDefaultColor(this);
+			Utility.DIContainer.ServiceLocator.Resolve<IActionActivityColorManager>().SetDefaultColor(this);
 		}
 
 		#region IPostprocess Members
@@ -529,7 +530,7 @@ namespace Zenranix.Modeler.Microflows
 		public static MicroflowAction SetActionType(ActionActivity actionActivity, Type actionType)
 		{
 			// Single throws unless exactly one registered action type matches actionType.
-			var action = DIContainer.ServiceLocator.Resolve<IMicroflowActionManager>().GetTypes().Single(t => t.ActionType == actionType).Create(actionActivity);
+			var action = Utility.DIContainer.ServiceLocator.Resolve<IMicroflowActionManager>().GetTypes().Single(t => t.ActionType == actionType).Create(actionActivity);
 			actionActivity.Action = action;
 			return action;
 		}
@@ -538,8 +539,8 @@ namespace Zenranix.Modeler.Microflows
 
 		public static IEnumerable<ToolboxCategory> GetTools(MicroflowBase microflow)
 		{
-			var iconManager = DIContainer.ServiceLocator.Resolve<IIconManager>();
-			var microflowActionManager = DIContainer.ServiceLocator.Resolve<IMicroflowActionManager>();
+			var iconManager = Utility.DIContainer.ServiceLocator.Resolve<IIconManager>();
+			var microflowActionManager = Utility.DIContainer.ServiceLocator.Resolve<IMicroflowActionManager>();
 
 			// Categories with no tool allowed in this microflow are left out of the toolbox.
 			return from category in microflowActionManager.GetCategories() select new ToolboxCategory(category.Name, CreateToolboxTools(microflowActionManager.GetTypes(category.Name), microflow, iconManager)) into cat where cat.Tools.Any() select cat;
@@ -818,7 +819,7 @@ namespace Zenranix.Modeler.Microflows
 
 		public Result Accepts(object obj)
 		{
-			var mfActionManager = DIContainer.ServiceLocator.Resolve<IMicroflowActionCreatorManager>();
+			var mfActionManager = Utility.DIContainer.ServiceLocator.Resolve<IMicroflowActionCreatorManager>();
 			// An empty activity accepts a drop only if an action can be created from the object.
 			// Otherwise the existing action decides.
 			if (Action == null)
@@ -830,7 +831,7 @@ namespace Zenranix.Modeler.Microflows
 
 		public void Drop(object obj, System.Drawing.Point location)
 		{
-			var mfActionManager = DIContainer.ServiceLocator.Resolve<IMicroflowActionCreatorManager>();
+			var mfActionManager = Utility.DIContainer.ServiceLocator.Resolve<IMicroflowActionCreatorManager>();
 			if (Action == null)
 				Action = mfActionManager.CreateAction(obj, this);
 			else

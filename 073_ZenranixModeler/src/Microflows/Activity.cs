@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Zenranix.Modeler.Undo;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Zenranix.Modeler.Common;

@@ -1,4 +1,5 @@
 using Zenranix.Common;
+using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Controls.Menus;
 using Zenranix.Modeler.DockControls;

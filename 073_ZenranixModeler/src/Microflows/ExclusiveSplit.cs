@@ -1,4 +1,5 @@
 using System.Linq;
+using Zenranix.Modeler.Undo;
 using System.Windows.Forms;
 using Eto.Drawing;
 using Zenranix.Common;

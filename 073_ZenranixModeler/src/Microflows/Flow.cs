@@ -1,4 +1,5 @@
 using System;
+using Zenranix.Modeler.Undo;
 using System.ComponentModel;
 using System.Collections.Generic;
 using System.Drawing;

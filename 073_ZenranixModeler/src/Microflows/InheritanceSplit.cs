@@ -1,4 +1,5 @@
 using System;
+using Zenranix.Modeler.Undo;
 using System.Collections.Generic;
 using System.Linq;
 using System.Drawing;

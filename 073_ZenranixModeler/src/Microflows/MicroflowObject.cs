@@ -1,4 +1,5 @@
 using System;
+using Zenranix.Modeler.Undo;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
@@ -255,7 +256,7 @@ namespace Zenranix.Modeler.Microflows
 			var document = GetDocument();
 			ContainerInternal.RemoveIncludingFlows(this);
 
-			DIContainer.ServiceLocator.Resolve<IMicroflowAnalyticsEventManager>().RegisterMicroflowObjectDeleted(objectId, document);
+			Utility.DIContainer.ServiceLocator.Resolve<IMicroflowAnalyticsEventManager>().RegisterMicroflowObjectDeleted(objectId, document);
 		}
 
 		public virtual bool CanBeDeleted()

@@ -32,7 +32,7 @@ namespace Zenranix.Modeler.Microflows
         public const string DEFAULT_NAME = "";
         public const string DEFAULT_DOCUMENTATION = "";
 
-        private readonly Lazy<IIconManager> iconManager = new Lazy<IIconManager>(() => DIContainer.ServiceLocator.Resolve<IIconManager>());
+        private readonly Lazy<IIconManager> iconManager = new Lazy<IIconManager>(() => Utility.DIContainer.ServiceLocator.Resolve<IIconManager>());
 
         private string variableName;
         private readonly UndoAware<DataTypeStorage> _variableType;

@@ -30,7 +30,7 @@ namespace Zenranix.Modeler.Microflows
 
             // Extra tabs come from every visible registered IExposedActionForm, ordered by
             // ascending Weight, so lower weights appear first after General.
-            this.exposedActionForms = DIContainer.ServiceLocator.ResolveAll<IExposedActionForm>()
+            this.exposedActionForms = Utility.DIContainer.ServiceLocator.ResolveAll<IExposedActionForm>()
                 .Where(f => f.IsVisible)
                 .OrderBy(f => f.Weight)
                 .ToArray();

@@ -121,7 +121,7 @@ namespace Zenranix.Modeler.Microflows
                 // loop's collection when the click was inside a loop.
                 MicroflowObject o = (MicroflowObject)TypeUtil.InvokeConstructor(microflowObjectType, new Type[] {typeof (MicroflowObjectCollection)}, new object[] {microflow.ObjectCollection});
                 microflowOrLoop.ObjectCollection.AddMicroflowObject(o, new Rectangle(gridLocation, o.DefaultSize));
-                DIContainer.ServiceLocator.Resolve<IMicroflowAnalyticsEventManager>().RegisterMicroflowObjectCreated(o);
+                Utility.DIContainer.ServiceLocator.Resolve<IMicroflowAnalyticsEventManager>().RegisterMicroflowObjectCreated(o);
             }), category, icon, Keys.None, false);
         }
 

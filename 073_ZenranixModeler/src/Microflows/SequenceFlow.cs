@@ -1,4 +1,5 @@
 using System;
+using Zenranix.Modeler.Undo;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
@@ -493,7 +494,7 @@ namespace Zenranix.Modeler.Microflows
             {
                 var microflowObject = createMicroflowObject();
                 selectionHandler.Selection.Set(microflowObject);
-                DIContainer.ServiceLocator.Resolve<IMicroflowAnalyticsEventManager>().RegisterMicroflowObjectCreated(microflowObject);
+                Utility.DIContainer.ServiceLocator.Resolve<IMicroflowAnalyticsEventManager>().RegisterMicroflowObjectCreated(microflowObject);
             };
         }
 

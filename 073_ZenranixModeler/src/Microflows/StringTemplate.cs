@@ -1,4 +1,5 @@
 using System;
+using Zenranix.Modeler.Undo;
 using Zenranix.Common;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Microflows.Expressions;

@@ -22,7 +22,7 @@ namespace Zenranix.Modeler.JavaActions.CallActions
         private bool inBackground;
 
         public JavaActionCallActionForm(JavaActionCallAction action) :
-            base(action, DIContainer.ServiceLocator.Resolve<IJavaActionParameterMappingUpdater>(), DIContainer.ServiceLocator.Resolve<IJavaActionParameterTypeManager>())
+            base(action, Utility.DIContainer.ServiceLocator.Resolve<IJavaActionParameterMappingUpdater>(), Utility.DIContainer.ServiceLocator.Resolve<IJavaActionParameterTypeManager>())
         {
             this.javaAction = action;
             // The checkbox starts ticked only when the action already has a queue assigned.

@@ -1,4 +1,5 @@
 using System.Linq;
+using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Microflows.Expressions;
 
 namespace Zenranix.Modeler.Microflows.Actions
@@ -65,7 +66,7 @@ namespace Zenranix.Modeler.Microflows.Actions
 
             // Both assignments run in one undo step, so a single undo restores the name and the
             // value together.
-            Utility.UndoManager.Do(this.action.GetDocument(), "set change variable action", () =>
+            Undo.UndoManager.Do(this.action.GetDocument(), "set change variable action", () =>
             {
                 this.action.ChangeVariableName = ((Variable)this.cmbInput.SelectedItem).Name;
                 this.action.Value = Microflows.Expressions.MicroflowExpression.FromString(this.txtExpression.Text);

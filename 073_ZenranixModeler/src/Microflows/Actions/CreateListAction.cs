@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Zenranix.Modeler.Undo;
 using System.Drawing;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Controls.Menus;

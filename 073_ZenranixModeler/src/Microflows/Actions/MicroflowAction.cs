@@ -29,7 +29,7 @@ public abstract class MicroflowAction : DocumentObject<ActionActivity>, IMicrofl
 	/// icon manager is asked for.
 	/// </summary>
 	private readonly Lazy<IIconManager> iconManager =
-		new Lazy<IIconManager>(() => DIContainer.ServiceLocator.Resolve<IIconManager>());
+		new Lazy<IIconManager>(() => Utility.DIContainer.ServiceLocator.Resolve<IIconManager>());
 
 	private readonly UndoAware<ErrorHandlingType> _errorHandlingType;
 

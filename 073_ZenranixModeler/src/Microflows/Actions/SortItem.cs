@@ -1,4 +1,5 @@
 using System;
+using Zenranix.Modeler.Undo;
 using System.Collections.Generic;
 using Zenranix.Common;
 using Zenranix.Modeler.Common;

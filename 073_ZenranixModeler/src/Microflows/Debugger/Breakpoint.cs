@@ -146,7 +146,7 @@ namespace Zenranix.Modeler.Microflows.Debugger
 				items.Add(new ActionMenuItemModel("Edit breakpoint condition…", () => breakpoint.EditCondition(obj)));
 			}
 			// The ID copy item appears only in dev mode.
-			if (DIContainer.ServiceLocator.Resolve<IDevSettingsProvider>().IsDevModeEnabled)
+			if (Utility.DIContainer.ServiceLocator.Resolve<IDevSettingsProvider>().IsDevModeEnabled)
 			{
 				items.Add(new ActionMenuItemModel("Copy ID to clipboard (" + obj.ID + ")", () => Clipboard.SetText(obj.ID.ToString())));
 			}
@@ -169,7 +169,7 @@ namespace Zenranix.Modeler.Microflows.Debugger
 				registry.RegisterAction(breakpoint.Enabled ? "Disable breakpoint" : "Enable breakpoint", Result.Success<Action>(() => breakpoint.SetEnabled(!breakpoint.Enabled)), "breakpoint", null);
 				registry.RegisterAction("Edit breakpoint condition…", Result.Success<Action>(() => breakpoint.EditCondition(obj)), "breakpoint", null);
 			}
-			if (DIContainer.ServiceLocator.Resolve<IDevSettingsProvider>().IsDevModeEnabled)
+			if (Utility.DIContainer.ServiceLocator.Resolve<IDevSettingsProvider>().IsDevModeEnabled)
 			{
 				registry.RegisterAction("Copy ID to clipboard (" + obj.ID + ")", Result.Success<Action>(() => Clipboard.SetText(obj.ID.ToString())), "breakpoint", null);
 			}
@@ -193,7 +193,7 @@ namespace Zenranix.Modeler.Microflows.Debugger
 			// list, so additions to it are not kept.
 			if (!ModelerCore.IsInitialized) { return new List<Breakpoint>(); }
 			var project = GetProject();
-			var settings = DIContainer.ServiceLocator.Resolve<IModelerSettingsManager>().Settings;
+			var settings = Utility.DIContainer.ServiceLocator.Resolve<IModelerSettingsManager>().Settings;
 			// Otherwise this is the settings list itself, and Add and Remove change it directly.
 			return string.IsNullOrEmpty(project?.FilePath) ? new List<Breakpoint>() : settings.GetBreakpoints(project.FilePath);
 		}
@@ -205,8 +205,8 @@ namespace Zenranix.Modeler.Microflows.Debugger
 
 		private static void Add(IMicroflowObject obj, IProject project)
 		{
-			var client = DIContainer.ServiceLocator.Resolve<IDebuggerController>();
-			var debuggerUI = DIContainer.ServiceLocator.Resolve<IDebuggerUI>();
+			var client = Utility.DIContainer.ServiceLocator.Resolve<IDebuggerController>();
+			var debuggerUI = Utility.DIContainer.ServiceLocator.Resolve<IDebuggerUI>();
 			// The breakpoint is sent to the runtime only when no debugger is connected or the
 			// connection is local. A remote connection stores it disabled.
 			var enabled = !client.IsConnected || client.ConnectionMode == ConnectionMode.Local;
@@ -261,27 +261,27 @@ namespace Zenranix.Modeler.Microflows.Debugger
 			DebuggerBreakpoint debugBreakpoint = ToDebuggerBreakpoint();
 			// If the object is not found, nothing is sent and Enabled is left unchanged.
 			if (debugBreakpoint == null) { return; }
-			var debuggerUI = DIContainer.ServiceLocator.Resolve<IDebuggerUI>();
+			var debuggerUI = Utility.DIContainer.ServiceLocator.Resolve<IDebuggerUI>();
 			Enabled = debuggerUI.AddBreakpoint(debugBreakpoint);
 		}
 
 		private void RemoveBreakpointFromRuntime()
 		{
-			var debuggerUI = DIContainer.ServiceLocator.Resolve<IDebuggerUI>();
+			var debuggerUI = Utility.DIContainer.ServiceLocator.Resolve<IDebuggerUI>();
 			// The runtime identifies breakpoints by the object ID text.
 			debuggerUI.RemoveBreakpoint(ContainerID.ToString());
 		}
 
 		public DebuggerBreakpoint ToDebuggerBreakpoint()
 		{
-			var toolWindowManager = DIContainer.ServiceLocator.Resolve<IToolWindowManager>();
+			var toolWindowManager = Utility.DIContainer.ServiceLocator.Resolve<IToolWindowManager>();
 			var microflowObject = toolWindowManager.GetMicroflowObjectFromBreakpointID(ContainerID);
 			return DebuggerBreakpoint.Create(microflowObject, Condition);
 		}
 
 		private static IProject GetProject()
 		{
-			return DIContainer.ServiceLocator.Resolve<IProjectManager>().Project;
+			return Utility.DIContainer.ServiceLocator.Resolve<IProjectManager>().Project;
 		}
 	}
 }

@@ -34,7 +34,7 @@ namespace Zenranix.Modeler.Microflows.Debugger
 				using (var sw = new StringWriter(jsonBuilder))
 				using (var writer = new JsonTextWriter(sw))
 				{
-					DIContainer.ServiceLocator.Resolve<IExpressionWriter>().Write(condition, writer);
+					Utility.DIContainer.ServiceLocator.Resolve<IExpressionWriter>().Write(condition, writer);
 				}
 				return new NanoflowBreakpoint(microflowName, microflowObj.ID.ToString(), JObject.Parse(jsonBuilder.ToString()));
 			}
