@@ -9,6 +9,8 @@ using Hashtable 	= System.Collections.Hashtable;
 namespace Zenranix.Modeler.Microflows.Expressions
 {
 public class MicroflowExpressionLexer : Lexer {
+    private const int DEFAULT_TOKEN_CHANNEL = TokenChannels.Default;
+    private const int HIDDEN = TokenChannels.Hidden;
     public const int INCOMPLETE_RUNTIME_TOKEN = 31;
     public const int WHITESPACE = 32;
     public const int INCOMPLETE_QUALIFIED_NAME = 27;
@@ -1655,8 +1657,7 @@ public class MicroflowExpressionLexer : Lexer {
 
 	private void InitializeCyclicDFAs()
 	{
-    	this.dfa15 = new DFA15(this);
-	    this.dfa15.specialStateTransitionHandler = new DFA.SpecialStateTransitionHandler(DFA15_SpecialStateTransition);
+    	this.dfa15 = new DFA15(this, DFA15_SpecialStateTransition);
 	}
 
     const string DFA15_eotS =
@@ -1792,11 +1793,12 @@ public class MicroflowExpressionLexer : Lexer {
     static readonly char[] DFA15_max = DFA.UnpackEncodedStringToUnsignedChars(DFA15_maxS);
     static readonly short[] DFA15_accept = DFA.UnpackEncodedString(DFA15_acceptS);
     static readonly short[] DFA15_special = DFA.UnpackEncodedString(DFA15_specialS);
-    static readonly short[][] DFA15_transition = DFA.UnpackEncodedStringArray(DFA15_transitionS);
+    static readonly short[][] DFA15_transition = System.Array.ConvertAll(DFA15_transitionS, DFA.UnpackEncodedString);
 
     protected class DFA15 : DFA
     {
-        public DFA15(BaseRecognizer recognizer)
+        public DFA15(BaseRecognizer recognizer, SpecialStateTransitionHandler specialStateTransition)
+            : base(specialStateTransition)
         {
             this.recognizer = recognizer;
             this.decisionNumber = 15;
