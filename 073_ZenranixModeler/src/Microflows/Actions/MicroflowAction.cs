@@ -10,6 +10,7 @@ using Zenranix.Modeler.Microflows.Expressions;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Theming;
+using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Trees;
 using Zenranix.ModelSDK.Client;
@@ -56,7 +57,7 @@ public abstract class MicroflowAction : DocumentObject<ActionActivity>, IMicrofl
 		return Description.Type(GetType());
 	}
 
-	public virtual SupportedPlatform SupportedPlatform => SupportedPlatform.ServerSide;
+	public virtual SupportedPlatform SupportedPlatform => SupportedPlatform.All;
 
 	/// <summary>
 	/// Returns the icon to use in the treeview, in the new actions flyout, ...
@@ -76,7 +77,7 @@ public abstract class MicroflowAction : DocumentObject<ActionActivity>, IMicrofl
 
 	public MicroflowBase GetMicroflow()
 	{
-		IMicroflowContainer microflowContainer = Container;
+		IMicroflowObject microflowContainer = Container;
 		if (microflowContainer == null)
 		{
 			return null;
@@ -160,7 +161,7 @@ public abstract class MicroflowAction : DocumentObject<ActionActivity>, IMicrofl
 		get => ErrorHandlingTypeStorage;
 		// Goes through PropDo so the value change and any error-handler flags cleared on outgoing
 		// flows form one undoable step named "error handling type".
-		set => this.PropDo("error handling type", () => SetErrorHandlingType(value));
+		set => UndoManager.PropDo(this, "error handling type", () => SetErrorHandlingType(value));
 	}
 
 	private void SetErrorHandlingType(ErrorHandlingType value)
