@@ -50,7 +50,7 @@ namespace Zenranix.Modeler.CodeActions
 		/// </summary>
 		public string[] GetActionNameParts(IModule module, string name)
 		{
-			return new[] { module.Name.ToLowerInvariant(), ACTIONS_DIRECTORY_NAME, name };
+			return new string[] { module.Name.ToLowerInvariant(), ACTIONS_DIRECTORY_NAME, name };
 		}
 
 		private static string ToPath(IModule module, string relativePath, bool relativeToProjectDir)
