@@ -1,11 +1,13 @@
 using System.Collections.Generic;
 using Zenranix.Modeler.Core;
+using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.CodeGeneration
 {
 	/// <summary>
 	/// Writes the Java proxy classes of one kind for a module (see ProxyGenerationManager).
 	/// </summary>
+	[RegisterAll]
 	public interface IProxyGenerator
 	{
 		/// <summary>
