@@ -63,8 +63,8 @@ namespace Zenranix.Modeler.ScheduledEvents
         {
             switch (dayOfWeek)
             {
-                case FirstDayOfWeekEnum.System:
-                    // System follows CurrentCulture when the call is made. The same setting can
+                case FirstDayOfWeekEnum.Default:
+                    // Default follows CurrentCulture when the call is made. The same setting can
                     // therefore give Sunday under en-US and Monday under en-GB.
                     return FromDayOfWeek(CultureInfo.CurrentCulture.DateTimeFormat.FirstDayOfWeek);
                 case FirstDayOfWeekEnum.Sunday:
