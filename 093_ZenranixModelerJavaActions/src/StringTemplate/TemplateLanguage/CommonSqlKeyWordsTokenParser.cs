@@ -29,7 +29,7 @@ namespace Zenranix.Modeler.JavaActions.StringTemplate.TemplateLanguage
 			{
 				yield return new ParseResult(
 					keywordMatch.Index,
-					new Token(keywordMatch.Value, TokenType.Text));
+					new Token(keywordMatch.Value, TokenType.Keyword));
 			}
 		}
 
