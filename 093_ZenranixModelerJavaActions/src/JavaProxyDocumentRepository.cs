@@ -6,7 +6,6 @@ using Zenranix.Modeler.CodeGeneration;
 using Zenranix.Modeler.Constants;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Core;
-using Zenranix.Modeler.Shared;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Enumerations;
 using Zenranix.Modeler.Microflows;

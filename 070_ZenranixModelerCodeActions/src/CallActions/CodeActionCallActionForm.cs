@@ -2,7 +2,6 @@ using Zenranix.Modeler.Internationalization;
 using System;
 using System.Collections.Generic;
 using Zenranix.Common.Util;
-using Zenranix.Modeler.Commands;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.InlineEditor;
 using Zenranix.Modeler.Microflows.Actions;

@@ -4,7 +4,6 @@ using Zenranix.Modeler.Queues;
 using Zenranix.Modeler.CodeActions;
 using Zenranix.Modeler.CodeActions.CallActions;
 using Zenranix.Modeler.Microflows;
-using Zenranix.Modeler.Tasks;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Projects;
