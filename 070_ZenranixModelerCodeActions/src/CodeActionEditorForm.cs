@@ -13,7 +13,6 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Common.GUI;
 using Zenranix.Modeler.Common;
 using f = Eto.Forms;
-using Zenranix.Modeler.Common.Selection;
 using Zenranix.Modeler.Images;
 using Zenranix.Modeler.Undo;
 

@@ -7,7 +7,6 @@ using Zenranix.Common.Util;
 using Zenranix.Modeler.CodeActions.CallActions;
 using Zenranix.Modeler.Controls;
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.Common.Selection;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Images;
 using Zenranix.Modeler.Utility;
