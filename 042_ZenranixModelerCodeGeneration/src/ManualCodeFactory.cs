@@ -35,11 +35,24 @@ namespace Zenranix.Modeler.CodeGeneration
 			List<string> block = null;
 			string blockEnd = null;
 
+			// An import whose braces span several lines (JavaScript: import {\n a,\n b\n} from "x";)
+			// is kept as one entry.
+			List<string> openImport = null;
+
 			var lines = (content ?? string.Empty).Split(new[] { "\r\n", "\n" }, StringSplitOptions.None);
 			foreach (var line in lines)
 			{
 				var trimmed = line.Trim();
-				if (block != null)
+				if (openImport != null)
+				{
+					openImport.Add(line.TrimEnd());
+					if (trimmed.Contains("}"))
+					{
+						imports.Add(string.Join("\n", openImport));
+						openImport = null;
+					}
+				}
+				else if (block != null)
 				{
 					if (IsMarker(trimmed, blockEnd))
 						block = null;
@@ -58,7 +71,10 @@ namespace Zenranix.Modeler.CodeGeneration
 				}
 				else if (trimmed.StartsWith("import ", StringComparison.Ordinal))
 				{
-					imports.Add(line.TrimEnd());
+					if (trimmed.Contains("{") && !trimmed.Contains("}"))
+						openImport = new List<string> { line.TrimEnd() };
+					else
+						imports.Add(line.TrimEnd());
 				}
 			}
 
