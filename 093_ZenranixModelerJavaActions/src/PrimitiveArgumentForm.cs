@@ -1,4 +1,6 @@
+using Zenranix.Modeler.Internationalization;
 using System;
+using Zenranix.Modeler.CodeActions;
 using Zenranix.Modeler.CodeActions.CallActions;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Microflows.Expressions;
@@ -24,7 +26,7 @@ namespace Zenranix.Modeler.JavaActions
                 PointerUtil.New(() => primitiveTypedTemplateArgument.Expression, v => { primitiveTypedTemplateArgument.Expression = v; }));
         }
 
-        public override string Title => "Edit parameter";
+        public override LocalizableString Title => "Edit parameter";
 
         public override void CollectControls(IGroup grp, IUIFrameworkForm uiForm)
         {

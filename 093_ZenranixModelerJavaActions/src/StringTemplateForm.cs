@@ -1,4 +1,7 @@
+using Zenranix.Modeler.Internationalization;
+using Zenranix.Modeler.Undo;
 using System;
+using Zenranix.Modeler.CodeActions;
 using Zenranix.Modeler.CodeActions.CallActions;
 using Zenranix.Modeler.Controls.Grids;
 using Zenranix.Modeler.Microflows;
@@ -24,7 +27,7 @@ namespace Zenranix.Modeler.JavaActions
             Title = formTitle;
         }
 
-        public override string Title { get; }
+        public override LocalizableString Title { get; }
 
         public override void CollectControls(IGroup grp, IUIFrameworkForm uiForm)
         {

@@ -1,7 +1,10 @@
+using Zenranix.Modeler.Internationalization;
+using Zenranix.Modeler.Undo;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Zenranix.Modeler.UIFramework;
+using Zenranix.Modeler.CodeActions;
 using Zenranix.Modeler.CodeActions.CallActions;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Grids;
@@ -18,7 +21,7 @@ namespace Zenranix.Modeler.JavaActions {
         /// <summary>
         /// Get-only, so the title is fixed by the constructor for the life of the form.
         /// </summary>
-        public override string Title { get; }
+        public override LocalizableString Title { get; }
         
         public override void CollectControls(IGroup grp, IUIFrameworkForm uiForm) {
             grp.AddMultilineTextBox("Template", 7, resizable:true)

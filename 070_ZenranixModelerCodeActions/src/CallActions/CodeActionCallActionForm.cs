@@ -1,18 +1,15 @@
+using Zenranix.Modeler.Internationalization;
 using System;
 using System.Collections.Generic;
 using Zenranix.Common.Util;
-using Zenranix.Modeler.Commands;
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.ComponentUtils;
 using Zenranix.Modeler.InlineEditor;
-using Zenranix.Modeler.InlineEditor.Callbacks;
 using Zenranix.Modeler.Microflows.Actions;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Texts;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Collections;
-using Zenranix.Modeler.Utility.Driver;
 using Zenranix.Modeler.Utility.Gui;
 
 
@@ -81,7 +78,7 @@ namespace Zenranix.Modeler.CodeActions.CallActions
         /// <summary>
         /// An action exposed as a microflow action takes its caption as the dialog title.
         /// </summary>
-        public override string Title => IsExposedAsMicroflowAction()
+        public override LocalizableString Title => IsExposedAsMicroflowAction()
             ? Element.Action.MicroflowActionInfo.Caption.TitleCase()
             : base.Title;
 

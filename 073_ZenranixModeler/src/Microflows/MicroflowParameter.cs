@@ -24,7 +24,7 @@ namespace Zenranix.Modeler.Microflows
     /// </summary>
     [ModelClass("Microflows", "MicroflowParameter", SdkName = "Microflows$MicroflowParameterObject")]
     [UINameAttribute("Parameter")]
-    public sealed class MicroflowParameter : MicroflowObject, IVariableSource, ICopyable, IMicroflowParameter
+    public sealed class MicroflowParameter : MicroflowObject, IVariableSource, ICopyable, IMicroflowParameter, INamedDocumentObject
     {
         public const int DEFAULT_WIDTH = 30;
         public const int DEFAULT_HEIGHT = 30;
@@ -32,7 +32,7 @@ namespace Zenranix.Modeler.Microflows
         public const string DEFAULT_NAME = "";
         public const string DEFAULT_DOCUMENTATION = "";
 
-        private readonly Lazy<IIconManager> iconManager = new Lazy<IIconManager>(() => DIContainer.ServiceLocator.Resolve<IIconManager>());
+        private readonly Lazy<IIconManager> iconManager = new Lazy<IIconManager>(() => Utility.DIContainer.ServiceLocator.Resolve<IIconManager>());
 
         private string variableName;
         private readonly UndoAware<DataTypeStorage> _variableType;

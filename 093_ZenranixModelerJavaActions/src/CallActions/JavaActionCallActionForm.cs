@@ -4,7 +4,6 @@ using Zenranix.Modeler.Queues;
 using Zenranix.Modeler.CodeActions;
 using Zenranix.Modeler.CodeActions.CallActions;
 using Zenranix.Modeler.Microflows;
-using Zenranix.Modeler.Tasks;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Projects;
@@ -22,7 +21,7 @@ namespace Zenranix.Modeler.JavaActions.CallActions
         private bool inBackground;
 
         public JavaActionCallActionForm(JavaActionCallAction action) :
-            base(action, DIContainer.ServiceLocator.Resolve<IJavaActionParameterMappingUpdater>(), DIContainer.ServiceLocator.Resolve<IJavaActionParameterTypeManager>())
+            base(action, Utility.DIContainer.ServiceLocator.Resolve<IJavaActionParameterMappingUpdater>(), Utility.DIContainer.ServiceLocator.Resolve<IJavaActionParameterTypeManager>())
         {
             this.javaAction = action;
             // The checkbox starts ticked only when the action already has a queue assigned.
