@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Eto;
 using Eto.Drawing;
 using Eto.Forms;
 using Zenranix.Modeler.Analytics.Events;

@@ -63,6 +63,16 @@ namespace Zenranix.Modeler.Core.View.Windows.MainWindow
             Control.Focus();
         }
 
+        /// <summary>
+        /// Shows the menu bar's WPF menu in the window and copies its shortcuts onto the window.
+        /// </summary>
+        public void SetMainMenu(eto.MenuBar mainMenu)
+        {
+            var menu = (System.Windows.Controls.Menu) mainMenu.ControlObject;
+            NativeMainWindow.MainMenu = menu;
+            AddMenuKeyBindings(Control.InputBindings, menu.Items);
+        }
+
         protected override void Initialize()
         {
             base.Initialize();
