@@ -4,7 +4,6 @@ using System.Text;
 using Zenranix.Modeler.ProjectHandling.Creators;
 using Zenranix.Modeler.ProjectHandling.Openers;
 using Zenranix.Modeler.UserManagement;
-using Zenranix.Modeler.UserManagement.SignedOutStates;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.CommandLine;
 
