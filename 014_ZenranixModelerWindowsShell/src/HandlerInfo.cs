@@ -1,6 +1,6 @@
-using Zenranix.Modeler.WindowsShell.AppStoreService;
+using Zenranix.Modeler.AppStoreConnector.Proxies;
 
-namespace Zenranix.Modeler.WindowsShell
+namespace Zenranix.Modeler.AppStoreConnector
 {
     /// <summary>
     /// Mutable settings bag describing one app download and install; every property is set

@@ -1,7 +1,8 @@
 using System;
+using System.Collections.Generic;
 using Zenranix.Modeler.Utility;
 
-namespace Zenranix.Modeler.WindowsShell
+namespace Zenranix.Modeler.SprintrConnector
 {
     /// <summary>
     /// Wrapper around connection to Sprintr. Can be replaced by a dummy implementation.
@@ -18,9 +19,26 @@ namespace Zenranix.Modeler.WindowsShell
         /// </summary>
         ReadOnlyList<ISprintrProject> Projects { get; }
 
-        /// <summary>
-        /// Gets a value indicating whether sprintr connector could retrieve sprintr projects.
-        /// </summary>
-        bool CouldRetrieveSprintrProjects { get; }
+        void AddProject(ISprintrProject newProject);
+
+        void RefreshProjects();
+
+        void RefreshProjectsAsync(Action<Exception> onError = null);
+
+        Result<Sprint> GetCurrentSprint(string projectID);
+
+        Result SetStoryStatus(string projectID, long storyNr, StoryStatus status);
+
+        ISprintrProject CreateProject(string projectName, string projectSummary, IEnumerable<KeyValuePair<string, string>> metadata);
+
+        bool IsSprintrProject(string projectFilePath);
+
+        bool IsZenranixHostedProject(Uri repositoryRootUrl);
+
+        ISprintrProject GetSprintrProject(string projectFilePath);
+
+        ISprintrProject GetSprintrProject(Uri repositoryRootUrl);
+
+        string GetSprintrProjectID(string projectFilePath);
     }
 }

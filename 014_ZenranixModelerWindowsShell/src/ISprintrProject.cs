@@ -1,4 +1,8 @@
-namespace Zenranix.Modeler.WindowsShell
+using System.Collections.Generic;
+using Zenranix.Modeler.Core.VersionControl;
+using Zenranix.Modeler.SprintrConnector.Features;
+
+namespace Zenranix.Modeler.SprintrConnector
 {
     /// <summary>
     /// Representing a project on Sprintr.
@@ -19,5 +23,17 @@ namespace Zenranix.Modeler.WindowsShell
         /// Gets the logo for the project.
         /// </summary>
         string Base64Image { get; }
+
+        string TeamServerLocation { get; }
+
+        bool ExternalTeamServer { get; }
+
+        string DeploymentURL { get; }
+
+        VersionControlSystem VersionControlSystem { get; }
+
+        IEnumerable<IFeature> Features { get; }
+
+        T GetFeature<T>() where T : IFeature;
     }
 }

@@ -14,6 +14,7 @@ using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Platform;
 using Zenranix.Modeler.VersionControl;
+using IToolWindowContentViewModel = Zenranix.Modeler.Core.View.ToolWindows.IToolWindowContentViewModel;
 
 namespace Zenranix.Modeler.Core.View.MainWindow
 {

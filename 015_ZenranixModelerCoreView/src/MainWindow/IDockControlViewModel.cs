@@ -5,6 +5,7 @@ using Zenranix.Common;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Core.Gui;
 using Zenranix.Modeler.Core.View.ToolWindows;
+using IToolWindowContentViewModel = Zenranix.Modeler.Core.View.ToolWindows.IToolWindowContentViewModel;
 
 namespace Zenranix.Modeler.Core.View.MainWindow
 {

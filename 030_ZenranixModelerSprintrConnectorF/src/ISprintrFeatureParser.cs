@@ -1,0 +1,12 @@
+namespace Zenranix.Modeler.SprintrConnector.Features
+{
+    /// <summary>
+    /// Turns the portal's feature flag named FeatureName into a feature.
+    /// </summary>
+    public interface ISprintrFeatureParser
+    {
+        string FeatureName { get; }
+
+        IFeature Parse(SprintrFeatureFlag featureFlag);
+    }
+}

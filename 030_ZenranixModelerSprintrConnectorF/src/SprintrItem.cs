@@ -1,0 +1,31 @@
+using System.Collections.Generic;
+using Zenranix.Modeler.Utility;
+
+namespace Zenranix.Modeler.SprintrConnector
+{
+    /// <summary>
+    /// An item of a sprint's tree on the Developer Portal (the sprint itself or a story), with the
+    /// stories directly under it.
+    /// </summary>
+    public abstract class SprintrItem
+    {
+        private readonly List<Story> stories = new List<Story>();
+
+        protected SprintrItem(long id, string title)
+        {
+            ID = id;
+            Title = title;
+        }
+
+        public long ID { get; }
+
+        public string Title { get; }
+
+        public ReadOnlyList<Story> Stories => stories.ReadOnly();
+
+        public void AddStory(Story story)
+        {
+            stories.Add(story);
+        }
+    }
+}

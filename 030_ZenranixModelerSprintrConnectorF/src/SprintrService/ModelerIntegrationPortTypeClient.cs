@@ -1,0 +1,203 @@
+using System;
+
+// Stand-in for the Developer Portal's "ModelerIntegration" SOAP service proxy (an outside server that
+// can't be reached from here): the request and response types the Sprintr connector uses, and a client
+// that lists no apps and no stories and refuses to create apps or change stories.
+namespace Zenranix.Modeler.SprintrConnector.SprintrService
+{
+    public class authentication
+    {
+        public string username { get; set; }
+        public string password { get; set; }
+    }
+
+    public class ModelerIntegrationPortTypeClient
+    {
+        public ModelerIntegrationPortTypeClient(string endpointConfigurationName)
+        {
+            EndpointConfigurationName = endpointConfigurationName;
+        }
+
+        public string EndpointConfigurationName { get; }
+
+        public GetProjectsV4ResponseProjects[] GetProjectsV4(authentication authentication, GetProjectsV4 request)
+        {
+            return new GetProjectsV4ResponseProjects[0];
+        }
+
+        public GetStoriesV4ResponseItems[] GetStoriesV4(authentication authentication, GetStoriesV4 request)
+        {
+            return new GetStoriesV4ResponseItems[0];
+        }
+
+        public CreateNewProjectV4Response CreateNewProjectV4(authentication authentication, CreateNewProjectV4 request)
+        {
+            throw new InvalidOperationException($"The Developer Portal service ({EndpointConfigurationName}) is not available.");
+        }
+
+        public void SetStoryStatusV3(authentication authentication, SetStoryStatusV3 request)
+        {
+            throw new InvalidOperationException($"The Developer Portal service ({EndpointConfigurationName}) is not available.");
+        }
+    }
+
+    public class GetProjectsV4
+    {
+        public string Username { get; set; }
+        public string Password { get; set; }
+        public string ModelerVersion { get; set; }
+    }
+
+    public class GetProjectsV4ResponseProjects
+    {
+        public string AppId { get; set; }
+        public string ProjectID { get; set; }
+        public string Name { get; set; }
+        public string TeamServerLocation { get; set; }
+        public string Base64Thumbnail { get; set; }
+        public bool UseAltSvnLocation { get; set; }
+        public bool TeamServerEnabled { get; set; }
+        public string DeploymentURL { get; set; }
+        public FeatureFlagView[] ProjectView_FeatureFlagView { get; set; } = new FeatureFlagView[0];
+    }
+
+    public class FeatureFlagView
+    {
+        public string Name { get; set; }
+        public string Value { get; set; }
+        public string ReasonFeatureNotActive { get; set; }
+    }
+
+    public class CreateNewProjectV4
+    {
+        public CreateNewProjectV4CreateNewAppRequest CreateNewAppRequest { get; set; }
+    }
+
+    public class CreateNewProjectV4CreateNewAppRequest
+    {
+        public string Username { get; set; }
+        public string Password { get; set; }
+        public string Name { get; set; }
+        public string Summary { get; set; }
+        public string ModelerVersion { get; set; }
+        public CreateNewProjectV4CreateNewAppRequestTemplateTag[] TemplateTags { get; set; }
+    }
+
+    public class CreateNewProjectV4CreateNewAppRequestTemplateTag
+    {
+        public string Name { get; set; }
+        public string Value { get; set; }
+    }
+
+    public class CreateNewProjectV4Response
+    {
+        public CreateNewProjectV4ResponseProjectView ProjectView { get; set; }
+    }
+
+    public class CreateNewProjectV4ResponseProjectView
+    {
+        public string AppId { get; set; }
+        public string Name { get; set; }
+        public string TeamServerLocation { get; set; }
+        public string Base64Thumbnail { get; set; }
+        public bool UseAltSvnLocation { get; set; }
+        public bool TeamServerEnabled { get; set; }
+        public string DeploymentURL { get; set; }
+        public FeatureFlagView[] FeatureFlags { get; set; } = new FeatureFlagView[0];
+    }
+
+    public class SetStoryStatusV3
+    {
+        public string ProjectID { get; set; }
+        public long StoryNr { get; set; }
+        public SetStoryStatusV3Status Status { get; set; }
+        public string Username { get; set; }
+        public string Password { get; set; }
+        public string ModelerVersion { get; set; }
+    }
+
+    public enum SetStoryStatusV3Status
+    {
+        Development,
+        Closed,
+        Archived
+    }
+
+    public class GetStoriesV4
+    {
+        public string Username { get; set; }
+        public string Password { get; set; }
+        public string ProjectID { get; set; }
+        public string ModelerVersion { get; set; }
+    }
+
+    public class GetStoriesV4ResponseItems
+    {
+        public long Nr { get; set; }
+        public string Caption { get; set; }
+        public string BL_Description { get; set; }
+        public GetStoriesV4ResponseItemsBL_StoryType BL_StoryType { get; set; }
+        public GetStoriesV4ResponseItemsBL_StoryPoints BL_StoryPoints { get; set; }
+        public GetStoriesV4ResponseItemsBL_State BL_State { get; set; }
+        public GetStoriesV4ResponseItemsPlanningItem_Milestone PlanningItem_Milestone { get; set; }
+        public GetStoriesV4ResponseItemsIssue_Item Issue_Item { get; set; }
+        public GetStoriesV4ResponseItemsParent parent { get; set; }
+    }
+
+    public class GetStoriesV4ResponseItemsPlanningItem_Milestone
+    {
+        public GetStoriesV4ResponseItemsPlanningItem PlanningItem { get; set; }
+    }
+
+    public class GetStoriesV4ResponseItemsPlanningItem
+    {
+        public DateTime EndDate { get; set; }
+    }
+
+    public class GetStoriesV4ResponseItemsIssue_Item
+    {
+        public GetStoriesV4ResponseItemsIssue Issue { get; set; }
+    }
+
+    public class GetStoriesV4ResponseItemsIssue
+    {
+        public string DocumentName { get; set; }
+        public string DocumentId { get; set; }
+    }
+
+    public class GetStoriesV4ResponseItemsParent
+    {
+        public GetStoriesV4ResponseItemsParentItem Item { get; set; }
+    }
+
+    public class GetStoriesV4ResponseItemsParentItem
+    {
+        public long Nr { get; set; }
+    }
+
+    public enum GetStoriesV4ResponseItemsBL_StoryType
+    {
+        Feature,
+        Bug
+    }
+
+    public enum GetStoriesV4ResponseItemsBL_StoryPoints
+    {
+        _1,
+        _2,
+        _3,
+        _5,
+        _8,
+        _13,
+        _20,
+        _40,
+        _100
+    }
+
+    public enum GetStoriesV4ResponseItemsBL_State
+    {
+        Active,
+        Closed,
+        Archived
+    }
+}
