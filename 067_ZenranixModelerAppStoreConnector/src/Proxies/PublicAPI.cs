@@ -28,6 +28,10 @@ namespace Zenranix.Modeler.AppStoreConnector
         /// Company keeps only private apps; Public keeps only public ones.
         /// </summary>
         [Description("My company apps")]
-        Company
+        Company,
+        /// <summary>
+        /// The name callers use for the same private (company) apps.
+        /// </summary>
+        Private = Company
     }
 }
