@@ -1,6 +1,5 @@
 using Zenranix.Common;
 using Zenranix.Modeler.Core;
-using Zenranix.Modeler.ProjectHandling.ProjectConnectivity.UserInterface;
 using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.ProjectHandling.Openers;

@@ -1,0 +1,62 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Zenranix.Modeler.Controls.Menus;
+using Zenranix.Modeler.Core.View.ToolWindows;
+using Zenranix.Modeler.Utility;
+
+namespace Zenranix.Modeler.Core.View.Menus
+{
+	/// <summary>
+	/// The main menu's contents: the top-level menus of every ITopLevelMenuItemsProvider in position
+	/// order, the items of every IMenuItemsProvider, and the items registered later (tool windows,
+	/// extensions).
+	/// </summary>
+	[Service]
+	internal class MainMenuViewModel : IMainMenuViewModel
+	{
+		private readonly IEnumerable<IMenuItemsProvider> menuItemsProviders;
+		private readonly IEnumerable<ITopLevelMenuItemsProvider> topLevelMenuItemsProviders;
+		private readonly List<IMenuItemViewModel> registeredMenuItems = new List<IMenuItemViewModel>();
+
+		public MainMenuViewModel(IEnumerable<IMenuItemsProvider> menuItemsProviders, IEnumerable<ITopLevelMenuItemsProvider> topLevelMenuItemsProviders)
+		{
+			this.menuItemsProviders = menuItemsProviders;
+			this.topLevelMenuItemsProviders = topLevelMenuItemsProviders;
+		}
+
+		public IList<IMenuItemViewModel> MenuItems { get; } = new List<IMenuItemViewModel>();
+
+		public IList<(string title, string description, int position)> TopLevelMenuItems { get; } = new List<(string title, string description, int position)>();
+
+		public void Init()
+		{
+			TopLevelMenuItems.Clear();
+			foreach (var topLevelMenuItem in topLevelMenuItemsProviders.SelectMany(p => p.GetTopLevelMenuItems()).OrderBy(m => m.position))
+				TopLevelMenuItems.Add(topLevelMenuItem);
+
+			MenuItems.Clear();
+			foreach (var menuItem in menuItemsProviders.SelectMany(p => p.GetMenuItems()).Concat(registeredMenuItems))
+				MenuItems.Add(menuItem);
+		}
+
+		/// <summary>
+		/// Adds an item to the View menu that shows the tool window.
+		/// </summary>
+		public void RegisterToolWindow(IToolWindowViewModel toolWindowViewModel, int menuItemPosition, string menuItemTitle, Func<IEnumerable<IMenuItemViewModel>> getExtraMenuItems)
+		{
+			var menuItem = new MenuItemViewModel(TopLevelMenu.View, menuItemPosition, menuItemTitle,
+				() => toolWindowViewModel.IsVisible = true, getExtraMenuItems());
+			toolWindowViewModel.MenuItemViewModel = menuItem;
+			RegisterMenuItemViewModels(new[] { menuItem });
+		}
+
+		public void RegisterMenuItemViewModels(IEnumerable<IMenuItemViewModel> viewModels)
+		{
+			var newMenuItems = viewModels.ToList();
+			registeredMenuItems.AddRange(newMenuItems);
+			foreach (var menuItem in newMenuItems)
+				MenuItems.Add(menuItem);
+		}
+	}
+}
