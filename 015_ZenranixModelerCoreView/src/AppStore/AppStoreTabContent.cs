@@ -63,6 +63,13 @@ namespace Zenranix.Modeler.Core.View.AppStore
         }
 
         /// <summary>
+        /// The callback the platform handler gets; it adds nothing to the control's.
+        /// </summary>
+        public interface IAppStoreTabContentCallback : Control.ICallback
+        {
+        }
+
+        /// <summary>
         /// Platform implementation of the Marketplace view; Init must run before navigation or
         /// privacy changes.
         /// </summary>

@@ -1,7 +1,6 @@
 using System.Drawing;
 using Zenranix.Modeler.AppStoreConnector;
 using Zenranix.Modeler.Core.View.MainWindow;
-using Zenranix.Modeler.UIFramework.Gui;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Theming;
 

@@ -10,7 +10,6 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Gui;
 using Zenranix.Modeler.Utility.Settings;
 using Zenranix.Common;
-using Zenranix.Modeler.Core.Model;
 using Zenranix.Modeler.Core.View.AppStore;
 
 namespace Zenranix.Modeler.Core.View.Windows.Dashboard
