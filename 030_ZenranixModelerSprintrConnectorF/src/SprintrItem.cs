@@ -21,7 +21,7 @@ namespace Zenranix.Modeler.SprintrConnector
 
         public string Title { get; }
 
-        public ReadOnlyList<Story> Stories => stories.ReadOnly();
+        public ReadOnlyList<Story> Stories => new ReadOnlyList<Story>(stories);
 
         public void AddStory(Story story)
         {

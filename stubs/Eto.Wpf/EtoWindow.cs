@@ -6,3 +6,21 @@ namespace Eto.Wpf.Forms
     {
     }
 }
+
+// Stub of Eto.Wpf (the Eto.Forms WPF platform, not served): the helpers that give the WPF control
+// behind an Eto widget.
+namespace Eto.Forms
+{
+    public static class WpfHelpers
+    {
+        public static System.Windows.Window ToNative(this Eto.Forms.Window window, bool attach = false)
+        {
+            return window.ControlObject as System.Windows.Window;
+        }
+
+        public static System.Windows.FrameworkElement ToNative(this Eto.Forms.Control control, bool attach = false)
+        {
+            return control.ControlObject as System.Windows.FrameworkElement;
+        }
+    }
+}

@@ -26,7 +26,7 @@ namespace Zenranix.Modeler.Core.View.MainWindow
 		private readonly IEnumerable<IDocumentViewProvider> documentViewProviders;
 		private readonly IPlatformProvider platformProvider;
 		private readonly IDialogs dialogs;
-		private readonly IconManager iconManager;
+		private readonly IIconManager iconManager;
 		private readonly IMergingDocumentCloseBehavior mergingDocumentCloseBehavior;
 
 		public event Action<ITabbedEditor> ActiveTabbedEditorChanged;
@@ -49,7 +49,7 @@ namespace Zenranix.Modeler.Core.View.MainWindow
 
 		public DockControlViewModel(IEnumerable<IToolWindowProvider> toolWindowProviders, IProjectManager projectManager,
 			IEnumerable<IDocumentViewProvider> documentViewProviders, IPlatformProvider platformProvider, IDialogs dialogs,
-			IconManager iconManager, IMergingDocumentCloseBehavior mergingDocumentCloseBehavior)
+			IIconManager iconManager, IMergingDocumentCloseBehavior mergingDocumentCloseBehavior)
 		{
 			this.toolWindowProviders = toolWindowProviders;
 			this.projectManager = projectManager;
