@@ -88,6 +88,22 @@ namespace Zenranix.Modeler.Core.View.Windows.Dashboard
             Eto.Forms.Application.Instance.Invoke(OpenDashboardTab);
         }
 
+        /// <summary>
+        /// Makes the dashboard tab the first time and shows it on the My Apps page.
+        /// </summary>
+        private void OpenDashboardTab()
+        {
+            if (dashboardTabViewModel == null)
+            {
+                var dashboardTabContent = new DashboardTabContent(signInManager, urlOpener, sprintrConnector, settingsManager,
+                    dashboardDataRetriever, appDescriptionProvider, marketRestrictions, urlResolver, dialogs,
+                    projectOpenerUI, projectCreatorUI, mainWindowManager);
+                dashboardTabViewModel = new DashboardTabViewModel(dashboardTabContent);
+            }
+
+            ShowMyApps();
+        }
+
         private void CloseDashboard()
         {
             tabbedEditorManager.CloseTab(dashboardTabViewModel);
