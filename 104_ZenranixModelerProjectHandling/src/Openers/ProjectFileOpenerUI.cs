@@ -122,15 +122,15 @@ namespace Zenranix.Modeler.ProjectHandling.Openers
 		
 		public OpenProjectResult OpenProject()
 		{
-			// Start from Failed so any early exit without an explicit Cancelled reports failure;
+			// Start from OtherError so any early exit without an explicit Cancelled reports failure;
 			// the cancel paths in the steps overwrite this field.
-			this.openStatus = OpenProjectStatus.Failed;
+			this.openStatus = OpenProjectStatus.OtherError;
 			
 			// Check existence
 			if (!fileSystem.FileExists(projectFilePath))
 			{
 				dialogs.Error("The file " + projectFilePath + " does not exist.");
-				return new OpenProjectResult(OpenProjectStatus.Nothing, null);
+				return new OpenProjectResult(OpenProjectStatus.FileNotFound, null);
 			}
 			
 			// Close the current project
@@ -176,12 +176,12 @@ namespace Zenranix.Modeler.ProjectHandling.Openers
 
 			if (!success)
 			{
-				// Reports Cancelled or Failed depending on what the steps set, so a user cancel is
+				// Reports Cancelled or OtherError depending on what the steps set, so a user cancel is
 				// not shown as an error.
 				return new OpenProjectResult(openStatus, null);
 			}
 			
-			return new OpenProjectResult(OpenProjectStatus.Opened, LoadResult.Project);
+			return new OpenProjectResult(OpenProjectStatus.Success, LoadResult.Project);
 		}
 
 		private bool DoOpenProject()
@@ -274,7 +274,7 @@ namespace Zenranix.Modeler.ProjectHandling.Openers
 				switch (operationOption.Value.Execute(projectFilePath))
 				{
 					// An unknown state cancels without changing openStatus, so it is reported as
-					// Failed; only FailedOrCancelled is reported as a user cancel.
+					// OtherError; only FailedOrCancelled is reported as a user cancel.
 					case UpgradeWorkingCopyResult.UnknownState:
 						info.Cancelled = true;
 						break;
