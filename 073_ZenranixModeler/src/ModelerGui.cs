@@ -97,8 +97,9 @@ namespace Zenranix.Modeler
 			this.mainForm = _mainForm;
 		}
 
-		private void AfterGlobalTransactionCommit(HashSet<UndoManager> changedUndomanagers)
+		private void AfterGlobalTransactionCommit(AfterGlobalTransactionEventArgs eventArgs)
 		{
+			var changedUndomanagers = eventArgs.AffectedUndoManagers;
 			var changedDocuments = Project.GetAllStorageObjects<IDocument>().Concat(mergingDocumentsManager.GetMergingDocuments())
 				.Where(d => changedUndomanagers.Contains(d.UndoManager)).ToList();
 			if (changedDocuments.Count == 0)

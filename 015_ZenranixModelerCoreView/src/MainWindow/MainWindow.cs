@@ -192,8 +192,9 @@ namespace Zenranix.Modeler.Core.View.MainWindow
         /// Saves the documents whose undo managers changed in a committed transaction. Merging
         /// documents are included even though they are not storage objects of the project.
         /// </summary>
-        private void AfterGlobalTransactionCommit(HashSet<UndoManager> changedUndoManagers)
+        private void AfterGlobalTransactionCommit(AfterGlobalTransactionEventArgs eventArgs)
         {
+            var changedUndoManagers = eventArgs.AffectedUndoManagers;
             if (this.projectManager.Project == null)
             {
                 return;
