@@ -27,5 +27,19 @@ namespace Zenranix.Modeler.SprintrConnector
         {
             stories.Add(story);
         }
+
+        /// <summary>
+        /// The stories under this item at any depth, each before its own stories.
+        /// </summary>
+        public List<Story> GetAllStories()
+        {
+            var allStories = new List<Story>();
+            foreach (var story in stories)
+            {
+                allStories.Add(story);
+                allStories.AddRange(story.GetAllStories());
+            }
+            return allStories;
+        }
     }
 }

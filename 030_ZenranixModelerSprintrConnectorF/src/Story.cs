@@ -30,6 +30,11 @@ namespace Zenranix.Modeler.SprintrConnector
         public string DocumentName { get; }
 
         public string DocumentId { get; }
+
+        /// <summary>
+        /// Whether the story is ticked in a stories tree (e.g. as related to a commit).
+        /// </summary>
+        public bool NodeChecked { get; set; }
     }
 
     public enum StoryStatus
