@@ -10,6 +10,7 @@ using Zenranix.Modeler.AppStoreConnector.PackagesApi;
 using Zenranix.Modeler.AppStoreConnector.Proxies;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Logging;
+using Version = System.Version;
 
 namespace Zenranix.Modeler.AppStoreConnector
 {

@@ -11,6 +11,19 @@ namespace Zenranix.Modeler.AppStoreConnector.Proxies
         Widget,
         Theme,
         AppService,
-        AppServiceFromConsumer
+        AppServiceFromConsumer,
+        /// <summary>
+        /// The kinds of package the importers handle (HandlerInfo.Type, IAppStoreTypeHandler.HandledType).
+        /// </summary>
+        App,
+        AppProxy,
+        ModulePackage,
+        MarketplaceModule,
+        Snippet,
+        Solution,
+        StarterApp,
+        TemplateProject,
+        UI,
+        Unsupported
     }
 }
