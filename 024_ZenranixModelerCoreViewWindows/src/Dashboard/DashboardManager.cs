@@ -10,7 +10,6 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Gui;
 using Zenranix.Modeler.Utility.Settings;
 using Zenranix.Common;
-using Zenranix.Modeler.Core.Model;
 using Zenranix.Modeler.Core.View.AppStore;
 
 namespace Zenranix.Modeler.Core.View.Windows.Dashboard
@@ -87,6 +86,22 @@ namespace Zenranix.Modeler.Core.View.Windows.Dashboard
             projectManager.ProjectOpened += (project, b) => CloseDashboard();
             // Opening the tab is marshalled to the UI thread through the Eto application.
             Eto.Forms.Application.Instance.Invoke(OpenDashboardTab);
+        }
+
+        /// <summary>
+        /// Makes the dashboard tab the first time and shows it on the My Apps page.
+        /// </summary>
+        private void OpenDashboardTab()
+        {
+            if (dashboardTabViewModel == null)
+            {
+                var dashboardTabContent = new DashboardTabContent(signInManager, urlOpener, sprintrConnector, settingsManager,
+                    dashboardDataRetriever, appDescriptionProvider, marketRestrictions, urlResolver, dialogs,
+                    projectOpenerUI, projectCreatorUI, mainWindowManager);
+                dashboardTabViewModel = new DashboardTabViewModel(dashboardTabContent);
+            }
+
+            ShowMyApps();
         }
 
         private void CloseDashboard()
