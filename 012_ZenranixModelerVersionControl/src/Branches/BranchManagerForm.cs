@@ -33,6 +33,7 @@ using Zenranix.Modeler.VersionControl;
 using Zenranix.Modeler.VersionControl.Svn;
 using Resources = Zenranix.Modeler.VersionControl.View.Properties.Resources;
 using Zenranix.Modeler.VersionControl.View;
+using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
 
 namespace Zenranix.Modeler.VersionControl.Branches
 {

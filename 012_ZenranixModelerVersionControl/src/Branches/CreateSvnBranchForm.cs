@@ -12,6 +12,7 @@ using Zenranix.Modeler.Core.VersionControl.Operations.Requests;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.VersionControl.View.Branches;
+using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
 
 namespace Zenranix.Modeler.VersionControl.Branches
 {

@@ -16,6 +16,7 @@ using Zenranix.Modeler.Utility.Help;
 using Zenranix.Modeler.VersionControl.Status;
 using LabResources = Zenranix.Modeler.VersionControl.Properties.Resources;
 using Process = Zenranix.Modeler.Utility.Progress.Process;
+using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
 
 
 namespace Zenranix.Modeler.VersionControl

@@ -23,6 +23,7 @@ using Zenranix.Modeler.VersionControl.Svn;
 using ErrorCode = Zenranix.Modeler.Collaboration.ErrorCode;
 using LabResources = Zenranix.Modeler.VersionControl.Properties.Resources;
 using NotSupportedException = System.NotSupportedException;
+using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
 
 namespace Zenranix.Modeler.VersionControl
 {

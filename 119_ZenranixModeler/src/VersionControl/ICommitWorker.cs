@@ -4,6 +4,7 @@ using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Core.VersionControl;
 using Zenranix.Modeler.Core.VersionControl.Operations.Errors;
 using Zenranix.Modeler.Utility.Progress;
+using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
 
 namespace Zenranix.Modeler.VersionControl
 {

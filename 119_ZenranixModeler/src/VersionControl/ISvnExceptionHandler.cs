@@ -1,5 +1,6 @@
 using Zenranix.Modeler.Core.VersionControl.Operations.Errors;
 using SharpSvn;
+using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
 
 namespace Zenranix.Modeler.VersionControl
 {

@@ -6,6 +6,7 @@ using Zenranix.Modeler.Core.VersionControl.Operations.Errors;
 using Zenranix.Modeler.Core.VersionControl.Operations.Results;
 using Zenranix.Modeler.Utility.Progress;
 using Zenranix.Modeler.VersionControl.Branches;
+using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
 
 namespace Zenranix.Modeler.VersionControl
 {

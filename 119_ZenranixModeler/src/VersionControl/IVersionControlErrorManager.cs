@@ -2,6 +2,7 @@ using System;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Core.VersionControl.Operations;
 using Zenranix.Modeler.Core.VersionControl.Operations.Errors;
+using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
 
 namespace Zenranix.Modeler.VersionControl {
     /// <summary>

@@ -20,6 +20,7 @@ using Zenranix.Modeler.VersionControl.Operations;
 using Zenranix.Modeler.VersionControl.Properties;
 using Zenranix.Modeler.VersionControl.Status;
 using IProcessFactory = Zenranix.Modeler.Deployment.IProcessFactory;
+using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
 
 namespace Zenranix.Modeler.VersionControl;
 

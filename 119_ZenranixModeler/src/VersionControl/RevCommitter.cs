@@ -19,6 +19,7 @@ using Zenranix.Modeler.VersionControl.AnalyticsEvents;
 using Zenranix.Modeler.VersionControl.Status;
 using ModelerResources = Zenranix.Modeler.Properties.Resources;
 using IProcessFactory = Zenranix.Modeler.Deployment.IProcessFactory;
+using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
 
 namespace Zenranix.Modeler.VersionControl
 {

@@ -24,6 +24,7 @@ using Zenranix.Modeler.VersionControl.Properties;
 using Zenranix.Modeler.VersionControl.RevisionViewer;
 using Zenranix.Modeler.VersionControl.Status;
 using IProcessFactory = Zenranix.Modeler.Deployment.IProcessFactory;
+using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
 
 namespace Zenranix.Modeler.VersionControl
 {

@@ -14,6 +14,7 @@ using Zenranix.Modeler.Collaboration;
 using Zenranix.Modeler.Properties;
 using Zenranix.Modeler.UserManagement;
 using Zenranix.Modeler.VersionControl.Svn;
+using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
 
 namespace Zenranix.Modeler.VersionControl
 {

@@ -15,6 +15,7 @@ using System.Linq;
 using Zenranix.Modeler.UIFramework.Progress;
 using Zenranix.Modeler.VersionControl.View.Properties;
 using static Zenranix.Modeler.Utility.Validation;
+using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
 
 namespace Zenranix.Modeler.VersionControl.View.Branches
 {

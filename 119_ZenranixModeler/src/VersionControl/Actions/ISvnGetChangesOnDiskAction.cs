@@ -3,6 +3,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Core.VersionControl;
 using Zenranix.Modeler.Core.VersionControl.Operations.Errors;
 using System.Collections.Generic;
+using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
 
 namespace Zenranix.Modeler.VersionControl.Actions
 {

@@ -6,6 +6,7 @@ using Zenranix.Modeler.VersionControl.Svn;
 using System.Collections.Generic;
 using System.Linq;
 using Zenranix.Modeler.Core.VersionControl.Diff;
+using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
 
 namespace Zenranix.Modeler.VersionControl.Actions
 {

@@ -6,6 +6,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.VersionControl.Operations.Results;
 using Zenranix.Modeler.VersionControl.Svn;
 using SharpSvn;
+using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
 
 namespace Zenranix.Modeler.VersionControl.Operations
 {

@@ -3,6 +3,7 @@ using Zenranix.Modeler.Core.VersionControl.Operations.Errors;
 using Zenranix.Modeler.Utility.Progress;
 using Zenranix.Modeler.VersionControl.Properties;
 using static Zenranix.Modeler.Utility.ResultOkErrorUtil;
+using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
 
 namespace Zenranix.Modeler.VersionControl.ProcessRunners
 {

@@ -2,6 +2,7 @@ using Zenranix.Modeler.Core.VersionControl;
 using Zenranix.Modeler.Core.VersionControl.Operations.Errors;
 using Zenranix.Modeler.Utility.Progress;
 using static Zenranix.Modeler.Utility.ResultOkErrorUtil;
+using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
 
 namespace Zenranix.Modeler.VersionControl.ProcessRunners
 {

@@ -6,6 +6,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Progress;
 using Zenranix.Modeler.Properties;
 using Zenranix.Modeler.Utility.Logging;
+using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
 
 namespace Zenranix.Modeler.VersionControl.ProcessRunners
 {

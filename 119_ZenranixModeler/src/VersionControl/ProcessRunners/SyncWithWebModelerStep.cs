@@ -9,6 +9,7 @@ using Zenranix.Modeler.Utility.Help;
 using Zenranix.Modeler.Utility.Logging;
 using Zenranix.Modeler.Properties;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
 
 namespace Zenranix.Modeler.VersionControl.ProcessRunners
 {

@@ -8,6 +8,7 @@ using Zenranix.Modeler.Core.VersionControl.Operations.Results;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.VersionControl.Branches;
 using System.Runtime.CompilerServices;
+using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
 
 namespace Zenranix.Modeler.VersionControl.Svn
 {

@@ -20,6 +20,7 @@ using System;
 using System.Collections.ObjectModel;
 using System.Runtime.ExceptionServices;
 using IProcessFactory = Zenranix.Modeler.Deployment.IProcessFactory;
+using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
 
 namespace Zenranix.Modeler.VersionControl.Svn
 {

@@ -1,4 +1,5 @@
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
 
 namespace Zenranix.Modeler.VersionControl.Actions.Git;
 

@@ -17,6 +17,7 @@ using Zenranix.Modeler.VersionControl.Branches;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
 
 namespace Zenranix.Modeler.VersionControl.View.Branches.Git
 {

@@ -1,5 +1,6 @@
 using Zenranix.Modeler.Core.VersionControl.Operations.Requests;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
 
 namespace Zenranix.Modeler.Core.VersionControl.Operations;
 

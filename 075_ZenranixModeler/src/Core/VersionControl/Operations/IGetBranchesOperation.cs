@@ -5,6 +5,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Common;
 using Zenranix.Modeler.VersionControl;
 using Zenranix.Modeler.VersionControl.Branches;
+using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
 
 namespace Zenranix.Modeler.Core.VersionControl.Operations
 {

@@ -1,6 +1,7 @@
 using Zenranix.Common;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Core.VersionControl.Operations.Results;
+using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
 
 namespace Zenranix.Modeler.Core.VersionControl.Operations;
 

@@ -1,3 +1,4 @@
+using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
 namespace Zenranix.Modeler.VersionControl.Git.Settings
 {
     using System;

@@ -3,6 +3,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Core.VersionControl.Operations.Errors;
 using LibGit2Sharp;
 using static Zenranix.Modeler.Utility.Result;
+using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
 
 namespace Zenranix.Modeler.VersionControl.Git.Settings
 {

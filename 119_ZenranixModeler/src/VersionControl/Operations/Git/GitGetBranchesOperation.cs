@@ -16,6 +16,7 @@ using Zenranix.Modeler.VersionControl.Branches;
 using Zenranix.Modeler.VersionControl.Git;
 using Zenranix.Modeler.VersionControl.Properties;
 using Zenranix.Modeler.VersionControl.TeamServer;
+using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
 
 namespace Zenranix.Modeler.VersionControl.Operations.Git
 {

@@ -10,6 +10,7 @@ using Zenranix.Modeler.Core.VersionControl.Operations.Requests;
 using static Zenranix.Modeler.Core.VersionControl.Revision;
 using Zenranix.Modeler.VersionControl.Actions;
 using Zenranix.Modeler.VersionControl.Git;
+using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
 
 namespace Zenranix.Modeler.VersionControl.Operations.Git
 {

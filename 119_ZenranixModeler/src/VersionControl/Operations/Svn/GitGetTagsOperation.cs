@@ -9,6 +9,7 @@ using Zenranix.Modeler.VersionControl.Git;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
 
 namespace Zenranix.Modeler.VersionControl.Operations.Svn
 {

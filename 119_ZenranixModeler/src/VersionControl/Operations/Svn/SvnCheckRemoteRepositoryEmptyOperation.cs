@@ -7,6 +7,7 @@ using Zenranix.Modeler.Core.VersionControl.Operations.Results;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.VersionControl.Properties;
 using Zenranix.Modeler.VersionControl.Svn;
+using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
 
 namespace Zenranix.Modeler.VersionControl.Operations.Svn
 {

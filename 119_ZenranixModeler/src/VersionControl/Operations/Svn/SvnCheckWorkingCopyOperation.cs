@@ -12,6 +12,7 @@ using Zenranix.Modeler.VersionControl.Properties;
 using Zenranix.Modeler.VersionControl.Svn;
 using SharpSvn;
 using VersionControlError = Zenranix.Modeler.Core.VersionControl.Operations.Errors.VersionControlError;
+using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
 
 namespace Zenranix.Modeler.VersionControl.Operations.Svn
 {

@@ -9,6 +9,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.VersionControl.Branches;
 using Zenranix.Modeler.VersionControl.Svn;
 using SharpSvn;
+using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
 
 namespace Zenranix.Modeler.VersionControl.Operations.Svn
 {

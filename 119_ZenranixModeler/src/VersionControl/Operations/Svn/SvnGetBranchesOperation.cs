@@ -9,6 +9,7 @@ using Zenranix.Modeler.Core.VersionControl.Operations.Requests;
 using Zenranix.Modeler.Core.VersionControl.Operations.Results;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.VersionControl.Svn;
+using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
 
 namespace Zenranix.Modeler.VersionControl.Operations.Svn;
 
