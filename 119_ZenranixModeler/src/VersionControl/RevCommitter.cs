@@ -123,7 +123,7 @@ namespace Zenranix.Modeler.VersionControl
                 // A failed run without a recorded error shows nothing here.
                 if (state.ProcessError.TryGetValue(out var processError))
                 {
-                    versionControlErrorManager.HandleInteractive(processError);
+                    versionControlErrorManager.HandleInteractive(processError.Error, processError.Severity);
                 }
             }
         }

@@ -27,7 +27,7 @@ internal class VersionControlErrorManager : IVersionControlErrorManager
     {
         if (error is AuthenticationError)
         {
-            return ErrorHandlingAdvice.Ignore;
+            return ErrorHandlingAdvice.None;
         }
 
         // A behind-head error offers pulling changes whatever the severity; the severity dialogs
@@ -50,10 +50,10 @@ internal class VersionControlErrorManager : IVersionControlErrorManager
         }
         else
         {
-            // A severity without a case shows nothing and falls through to Ignore.
+            // A severity without a case shows nothing and falls through to None.
             switch (severity)
             {
-                case ErrorSeverity.Informational:
+                case ErrorSeverity.Info:
                     dialogs.Info(error.ErrorMessage.NotI18n(), error.ErrorDetails.NotI18n());
                     break;
                 case ErrorSeverity.Warning:
@@ -65,7 +65,7 @@ internal class VersionControlErrorManager : IVersionControlErrorManager
             }
         }
 
-        return ErrorHandlingAdvice.Ignore;
+        return ErrorHandlingAdvice.None;
     }
 
     public ErrorHandlingAdvice HandleErrorInteractive(VersionControlError error)
