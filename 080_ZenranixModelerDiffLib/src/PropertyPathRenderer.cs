@@ -7,6 +7,7 @@ using Zenranix.Common.Util;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Core.VersionControl.Diffing;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.VersionControl.Diffing;
 
 namespace Zenranix.Modeler.DiffLib
 {

@@ -5,6 +5,7 @@ using Zenranix.Modeler.MergeLib.ContentsAlgorithmNewStyle.Differences;
 using Zenranix.Modeler.Storage.Caches;
 using Zenranix.Modeler.Storage.Mpr;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.VersionControl.Diffing;
 
 namespace Zenranix.Modeler.DiffLib
 {

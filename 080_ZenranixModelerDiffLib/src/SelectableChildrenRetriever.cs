@@ -5,6 +5,7 @@ using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Storage.Caches;
 using Zenranix.Modeler.Storage.Database;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.VersionControl.Diffing;
 
 namespace Zenranix.Modeler.DiffLib
 {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Zenranix.Common;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.VersionControl.Diffing;
 
 namespace Zenranix.Modeler.DiffLib
 {

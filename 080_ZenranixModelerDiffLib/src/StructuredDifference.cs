@@ -4,6 +4,7 @@ using System.Linq;
 using Zenranix.Modeler.MergeLib.ContentsAlgorithmNewStyle.Differences;
 using Zenranix.Modeler.Utility;
 using Zenranix.Common;
+using Zenranix.Modeler.VersionControl.Diffing;
 
 namespace Zenranix.Modeler.DiffLib
 {

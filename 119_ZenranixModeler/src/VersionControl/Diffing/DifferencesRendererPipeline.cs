@@ -13,6 +13,7 @@ using Zenranix.Modeler.Storage.Mpr;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.VersionControl.Properties;
 using Zenranix.Modeler.VersionControl.Status;
+using Zenranix.Modeler.DiffLib;
 
 namespace Zenranix.Modeler.VersionControl.Diffing
 {

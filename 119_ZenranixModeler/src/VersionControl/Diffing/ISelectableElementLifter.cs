@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Zenranix.Modeler.DiffLib;
 
 namespace Zenranix.Modeler.VersionControl.Diffing
 {
