@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Zenranix.Modeler.MergeLib.ContentsAlgorithmNewStyle.Differences;
 
 namespace Zenranix.Modeler.MergeLib.ContentsAlgorithmNewStyle
 {

@@ -21,7 +21,7 @@ namespace Zenranix.Modeler.MergeLib.UnitsAlgorithm
             this.mprRepository = mprRepository;
         }
 
-        public (bool result, IEnumerable<MergeItem> mergeItems, DatabaseFormat retainedDataModelFormat) MergeMprs(string baseFilePath, string headFilePath, string mineFilePath)
+        public (bool Successful, IEnumerable<MergeItem> MergePlan, DatabaseFormat DatabaseFormat) MergeMprs(string baseFilePath, string headFilePath, string mineFilePath)
         {
             var baseMpr = mprRepository.LoadMpr(baseFilePath);
             var headMpr = mprRepository.LoadMpr(headFilePath);

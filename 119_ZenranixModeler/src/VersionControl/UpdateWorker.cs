@@ -141,7 +141,7 @@ internal class UpdateWorker : IUpdateWorker
             return;
         }
 
-        (bool mergeSucceeded, DeltaList? _) = unitsAlgorithm.MergeMprs(state.ConflictBaseFilePath,
+        (bool mergeSucceeded, _, _) = unitsAlgorithm.MergeMprs(state.ConflictBaseFilePath,
                                                                        state.ConflictHeadFilePath,
                                                                        state.ProjectFilePath);
 

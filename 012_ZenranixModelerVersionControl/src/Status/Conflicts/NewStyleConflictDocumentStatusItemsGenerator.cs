@@ -6,6 +6,7 @@ using Zenranix.Modeler.MergeLib.ContentsAlgorithmNewStyle;
 using Zenranix.Modeler.Storage.Mpr;
 using Zenranix.Modeler.Utility;
 using MoreLinq.Extensions;
+using Zenranix.Modeler.MergeLib.ContentsAlgorithmNewStyle.Differences;
 
 namespace Zenranix.Modeler.VersionControl.Status.Conflicts;
 

@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using ObjectType = Zenranix.Modeler.Storage.Mpr.MprObject;
+using Zenranix.Modeler.MergeLib.ContentsAlgorithmNewStyle.Differences;
 
 namespace Zenranix.Modeler.VersionControl.Diffing
 {
