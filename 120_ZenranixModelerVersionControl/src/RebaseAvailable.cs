@@ -1,9 +1,7 @@
 using Zenranix.Common;
-using Zenranix.Modeler.Sprintr.Api.VersionInformation;
 using Zenranix.Modeler.Utility.DIContainer;
 using Zenranix.Modeler.VersionControl.Api;
 using Zenranix.Modeler.VersionControl.Api.Branches;
-using Zenranix.Modeler.VersionControl.Api.Configuration;
 
 namespace Zenranix.Modeler.VersionControl
 {

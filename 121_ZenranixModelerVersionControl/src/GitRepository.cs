@@ -1,6 +1,5 @@
 using System;
 using Zenranix.Modeler.VersionControl.Api;
-using Zenranix.Modeler.VersionControl.Api.Accessibility;
 
 namespace Zenranix.Modeler.VersionControl
 {

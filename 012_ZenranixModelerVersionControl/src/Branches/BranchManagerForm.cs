@@ -19,7 +19,6 @@ using Zenranix.Modeler.Sprintr;
 using Zenranix.Modeler.SprintrConnector;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.UIFramework;
-using Zenranix.Modeler.UIFramework.Forms;
 using Zenranix.Modeler.UIFramework.Progress;
 using Zenranix.Modeler.UserManagement;
 using Zenranix.Modeler.Utility;

@@ -4,7 +4,6 @@ using System.Linq;
 using Zenranix.Modeler.Controls.Menus;
 using Zenranix.Modeler.Properties;
 using Zenranix.Modeler.Utility;
-using Zenranix.Modeler.VersionControl.Templates;
 
 namespace Zenranix.Modeler.VersionControl.Status
 {

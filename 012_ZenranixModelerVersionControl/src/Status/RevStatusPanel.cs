@@ -11,8 +11,6 @@ using Zenranix.Modeler.Controls.ToolBar.ViewModels;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Diff.ViewModel.ThreeWayDifference;
 using Zenranix.Modeler.Extensibility;
-using Zenranix.Modeler.Extensibility.Management;
-using Zenranix.Modeler.Extensibility.Unit;
 using Zenranix.Modeler.MergeLib;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Studio.Internal;

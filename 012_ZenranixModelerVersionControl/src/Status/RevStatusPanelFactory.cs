@@ -10,7 +10,6 @@ using Zenranix.Modeler.VersionControl;
 using Zenranix.Modeler.VersionControl.Status;
 using Zenranix.Modeler.VersionControl.Status.Conflicts;
 using Zenranix.Modeler.VersionControl.Status.States;
-using Zenranix.Modeler.VersionControl.StatusCache;
 
 namespace Zenranix.Modeler.VersionControl.Status {
     /// <summary>

@@ -12,7 +12,6 @@ using Zenranix.Modeler.Main;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.UIFramework.Progress;
 using Zenranix.Modeler.Utility;
-using Zenranix.Modeler.Utility.Util;
 using Zenranix.Modeler.VersionControl.Branches;
 using Zenranix.Modeler.VersionControl.View.MergeForm;
 using MoreLinq;

@@ -2,7 +2,6 @@ namespace Zenranix.Modeler.Collaboration
 {
 	using Zenranix.Common;
 	using Zenranix.Modeler.Core;
-	using Zenranix.Modeler.VersionControl.Implementation;
 	using System;
 
 	/// <summary>

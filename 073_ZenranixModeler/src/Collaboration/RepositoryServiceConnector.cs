@@ -6,7 +6,6 @@ namespace Zenranix.Modeler.Collaboration
 	using Zenranix.Modeler.Controls;
 	using Zenranix.Modeler.Core;
 	using Zenranix.Modeler.Rest;
-	using Zenranix.Modeler.Tasks;
 	using Zenranix.Modeler.UserManagement;
 	using Zenranix.Modeler.Utility;
 	using Zenranix.Modeler.Utility.Logging;

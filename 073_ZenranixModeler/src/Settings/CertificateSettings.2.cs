@@ -1,6 +1,5 @@
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Storage;
-using Zenranix.Modeler.Thumbnails;
 using System;
 using System.Collections.Generic;
 using System.Security.Cryptography.X509Certificates;

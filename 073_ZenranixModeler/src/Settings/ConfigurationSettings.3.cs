@@ -9,7 +9,6 @@ using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Collections;
 using Zenranix.Modeler.Utility.Grids;
-using Zenranix.Modeler.Utility.ToolBars;
 using Zenranix.Common.Util;
 using Zenranix.ModelSDK.Structures;
 using static Zenranix.Modeler.Utility.EnumUtil;

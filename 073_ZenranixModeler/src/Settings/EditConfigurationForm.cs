@@ -9,7 +9,6 @@ using Zenranix.Modeler.Controls.Grids;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
-using Zenranix.Modeler.Utility.Extensions;
 
 namespace Zenranix.Modeler.Settings
 {

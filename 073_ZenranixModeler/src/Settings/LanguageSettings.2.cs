@@ -18,7 +18,6 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.DIContainer;
 using Zenranix.Modeler.Utility.Grids;
 using Zenranix.Modeler.Utility.Progress;
-using Zenranix.Modeler.Utility.UndoStack;
 using Zenranix.ModelSDK.Structures;
 using EnumerableUtil = Zenranix.Modeler.Utility.EnumerableUtil;
 using Zenranix.Modeler.Undo;

@@ -1,4 +1,3 @@
-using Zenranix.Modeler.Configuration;
 using Zenranix.Modeler.Constants;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Plugins;

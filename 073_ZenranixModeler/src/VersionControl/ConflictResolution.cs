@@ -4,14 +4,10 @@ using System.Diagnostics.CodeAnalysis;
 using Zenranix.Common;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Core.VersionControl;
-using Zenranix.Modeler.Documents;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Progress;
 using Zenranix.Modeler.VersionControl.Status;
-using Zenranix.Modeler.VersionControl.ThreeWayMerging;
-using Zenranix.Utilities;
-using Zenranix.ModelSDK.Extensions;
 
 namespace Zenranix.Modeler.VersionControl
 {

@@ -3,7 +3,6 @@ using System.Windows.Forms.VisualStyles;
 using Zenranix.Common;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Utility;
-using Zenranix.Modeler.Documents;
 using Zenranix.Modeler.VersionControl.Status;
 using WinFormsControls;
 

@@ -1,5 +1,4 @@
 using Zenranix.Common;
-using Zenranix.Modeler.Exceptions;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility.Progress;
 using Zenranix.Modeler.Utility;

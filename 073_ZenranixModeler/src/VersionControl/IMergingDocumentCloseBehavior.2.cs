@@ -2,7 +2,6 @@ using Zenranix.Common;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Core.VersionControl;
-using Zenranix.Modeler.Documents;
 using Zenranix.Modeler.Utility;
 using System.Collections.Generic;
 using System.Windows.Forms;

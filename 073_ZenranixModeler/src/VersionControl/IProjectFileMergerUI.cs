@@ -5,8 +5,6 @@ using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Progress;
 using Zenranix.Modeler.VersionControl.Status;
-using Zenranix.Modeler.VersionControl.ThreeWayMerging;
-using Zenranix.Modeler.VersionControl.Unpersisting;
 
 namespace Zenranix.Modeler.VersionControl
 {

@@ -4,10 +4,7 @@ using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.SprintrConnector;
 using Zenranix.Modeler.Utility;
-using Zenranix.Modeler.Documents;
-using Zenranix.Modeler.Projects.Tco;
 using Zenranix.Modeler.VersionControl.Branches;
-using Zenranix.Modeler.Javascript;
 
 namespace Zenranix.Modeler.VersionControl
 {

@@ -1,5 +1,4 @@
 using System.ComponentModel.DataAnnotations;
-using Zenranix.Modeler.Sprintr.Interface;
 using Zenranix.Modeler.SprintrConnector;
 using Zenranix.Modeler.Utility;
 using Zenranix.Common;

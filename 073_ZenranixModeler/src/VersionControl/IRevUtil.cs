@@ -6,12 +6,9 @@ using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.VersionControl.Status;
-using Zenranix.Modeler.Javascript;
 using Zenranix.Modeler.Core.VersionControl;
 using Zenranix.Modeler.Utility.Progress;
 using Zenranix.Modeler.VersionControl.Git;
-using Zenranix.Modeler.VersionControl.Unpersisting;
-using Zenranix.Utilities;
 
 namespace Zenranix.Modeler.VersionControl
 {

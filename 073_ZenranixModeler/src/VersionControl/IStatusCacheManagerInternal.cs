@@ -2,17 +2,12 @@ using Ionic.Zip;
 using Zenranix.Common;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Core.Implementation.Validation;
-using Zenranix.Modeler.Exceptions;
 using Zenranix.Modeler.Storage;
-using Zenranix.Modeler.Storage.Compare;
 using Zenranix.Modeler.Storage.Mpr;
 using Zenranix.Modeler.Utility;
-using Zenranix.Modeler.Utility.Application;
-using Zenranix.Modeler.Utility.MultiThreading;
 using Zenranix.Modeler.Utility.Progress;
 using Zenranix.Modeler.VersionControl.Files;
 using Zenranix.Modeler.VersionControl.Status;
-using Zenranix.Modeler.VersionControl.Utility;
 
 namespace Zenranix.Modeler.VersionControl;
 

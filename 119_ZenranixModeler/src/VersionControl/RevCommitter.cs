@@ -1,13 +1,10 @@
 using System;
 using System.Collections.Generic;
 using Zenranix.Common;
-using Zenranix.Metadata;
 using Zenranix.Modeler.Analytics.Events;
 using Zenranix.Modeler.Collaboration;
-using Zenranix.Modeler.Collaboration.DataModel;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Core.Gui;
-using Zenranix.Modeler.Core.Util;
 using Zenranix.Modeler.Core.VersionControl;
 using Zenranix.Modeler.Core.VersionControl.Operations;
 using Zenranix.Modeler.Core.VersionControl.Operations.Errors;

@@ -4,7 +4,6 @@ using Zenranix.Modeler.Core.VersionControl;
 using Zenranix.Modeler.UserManagement;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Progress;
-using Zenranix.Modeler.VersionControl.Util;
 using ModelerResources = Zenranix.Modeler.Properties.Resources;
 
 namespace Zenranix.Modeler.VersionControl

@@ -8,7 +8,6 @@ using Zenranix.Modeler.UserManagement;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Logging;
 using Zenranix.Modeler.VersionControl.Svn;
-using Zenranix.Modeler.VersionControl.Utils;
 using SharpSvn;
 using SharpSvn.Security;
 

@@ -21,7 +21,6 @@ using Zenranix.Modeler.Utility.Progress;
 using Zenranix.Modeler.VersionControl.AnalyticsEvents;
 using Zenranix.Modeler.VersionControl.Branches;
 using Zenranix.Modeler.VersionControl.Properties;
-using Zenranix.Modeler.VersionControl.RevisionViewer;
 using Zenranix.Modeler.VersionControl.Status;
 using IProcessFactory = Zenranix.Modeler.Deployment.IProcessFactory;
 using Zenranix.Modeler.VersionControl.Api.Operations.Errors;

@@ -1,7 +1,6 @@
 using Zenranix.Common.Util;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Core.Gui;
-using Zenranix.Modeler.Core.Util;
 using Zenranix.Modeler.Core.VersionControl;
 using Zenranix.Modeler.OnlineServices;
 using Zenranix.Modeler.Utility;

@@ -1,6 +1,5 @@
 using System;
 using Zenranix.Common;
-using Zenranix.Modeler.Core.Async;
 using Zenranix.Modeler.Core.VersionControl.Extensions;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.VersionControl.Api;

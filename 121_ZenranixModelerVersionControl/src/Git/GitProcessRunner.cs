@@ -8,7 +8,6 @@ using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Logging;
 using Zenranix.Modeler.VersionControl.Git.CommandLine;
-using Zenranix.Modeler.VersionControl.Git.CommandLine.GitProgress;
 
 namespace Zenranix.Modeler.VersionControl.Git
 {

@@ -4,14 +4,12 @@ using Zenranix.Modeler.Analytics;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Internationalization;
-using Zenranix.Modeler.Logging;
 using Zenranix.Modeler.Main;
 using Zenranix.Modeler.Sprintr.Api;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.VersionControl.Api;
 using Zenranix.Modeler.VersionControl.Api.Branches;
 using Zenranix.Modeler.VersionControl.Operations.Git;
-using Zenranix.Modeler.VersionControl.Operations.Git.Commands;
 
 namespace Zenranix.Modeler.VersionControl.Git;
 

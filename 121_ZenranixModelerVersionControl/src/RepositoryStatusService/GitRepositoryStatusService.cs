@@ -1,5 +1,4 @@
 using Zenranix.Modeler.Core.State;
-using Zenranix.Modeler.Core.State.Events;
 using Zenranix.Modeler.Core.VersionControl;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.VersionControl.Api;

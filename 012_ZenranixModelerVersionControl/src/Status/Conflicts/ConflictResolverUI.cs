@@ -12,7 +12,6 @@ using Zenranix.Modeler.Storage.Mpr;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.VersionControl.Status;
 using Zenranix.Modeler.VersionControl.Status.Conflicts;
-using Zenranix.Modeler.VersionControl.Status.UnitRetrievers;
 
 namespace Zenranix.Modeler.VersionControl.Status.Conflicts
 {

@@ -7,7 +7,6 @@ using Zenranix.Modeler.Controls.Buttons;
 using Zenranix.Modeler.Controls.Grids;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Theming;
-using Zenranix.Modeler.VersionControl.Status.States.Operations;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,5 +1,4 @@
 using Zenranix.Modeler.Internationalization;
-using Zenranix.Modeler.Search;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.VersionControl.Api.Status;
 

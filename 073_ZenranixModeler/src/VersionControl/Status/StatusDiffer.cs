@@ -7,7 +7,6 @@ using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.MergeLib.ContentsAlgorithm.Diff;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Properties;
-using Zenranix.Modeler.Sprintr.Api.ProjectManagement;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Storage.Database;
 using Zenranix.Modeler.Storage.Mpr;

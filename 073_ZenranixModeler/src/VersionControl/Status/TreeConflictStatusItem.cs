@@ -1,9 +1,7 @@
 using Zenranix.Modeler.Controls;
-using Zenranix.Modeler.Controls.Design;
 using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Properties;
 using Zenranix.Modeler.Projects;
-using Zenranix.Modeler.Sprintr.Api.ProjectManagement;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.VersionControl.Api.Status;
 using System;

@@ -5,7 +5,6 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.VersionControl.Svn;
 using System.Collections.Generic;
 using System.Linq;
-using Zenranix.Modeler.Core.VersionControl.Diff;
 using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
 
 namespace Zenranix.Modeler.VersionControl.Actions

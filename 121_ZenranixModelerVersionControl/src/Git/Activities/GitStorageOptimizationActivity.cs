@@ -1,6 +1,4 @@
 using Zenranix.Common;
-using Zenranix.Modeler.AnalyticsEvents;
-using Zenranix.Modeler.Core.Background.Activities.ActivityLogging;
 using Zenranix.Modeler.Core.Operation.Events;
 using Zenranix.Modeler.Main;
 using Zenranix.Modeler.VersionControl.AnalyticsEvents.Scope.Abstract;

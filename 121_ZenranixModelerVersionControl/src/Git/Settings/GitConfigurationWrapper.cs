@@ -3,7 +3,6 @@ using Zenranix.Common;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
 using Zenranix.Modeler.VersionControl.Operations.Git;
-using Zenranix.Modeler.VersionControl.Operations.Git.Models;
 
 namespace Zenranix.Modeler.VersionControl.Git.Settings;
 

@@ -1,5 +1,4 @@
 using Zenranix.Common;
-using Zenranix.Modeler.Core.Logging;
 using Zenranix.Modeler.Core.VersionControl.Extensions;
 using Zenranix.Modeler.Core.VersionControl.Operations;
 using Zenranix.Modeler.Core.VersionControl.Operations.Requests;

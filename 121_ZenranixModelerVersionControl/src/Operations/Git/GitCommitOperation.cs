@@ -10,7 +10,6 @@ using static Zenranix.Modeler.VersionControl.Api.Revision;
 using Zenranix.Modeler.VersionControl.AnalyticsEvents.Scope.Common.Enums;
 using Zenranix.Modeler.VersionControl.Extensions;
 using Zenranix.Modeler.VersionControl.Git.AnalyticsEvents.Scope;
-using Zenranix.Modeler.VersionControl.Git.Errors;
 using Zenranix.Modeler.VersionControl.Services.CommitCounter;
 using Zenranix.Modeler.VersionControl.Git;
 

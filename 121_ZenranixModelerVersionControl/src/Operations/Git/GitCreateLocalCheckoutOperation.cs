@@ -8,8 +8,6 @@ using Zenranix.Modeler.VersionControl.Api;
 using Zenranix.Modeler.VersionControl.Api.Branches;
 using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
 using Zenranix.Modeler.VersionControl.Extensions;
-using Zenranix.Modeler.VersionControl.Git.Errors;
-using Zenranix.Modeler.VersionControl.Sprintr;
 using Zenranix.Modeler.Sprintr.Api;
 using Zenranix.Modeler.VersionControl.Git;
 

@@ -7,7 +7,6 @@ using Zenranix.Modeler.Core.VersionControl.Extensions;
 using Zenranix.Modeler.Core.VersionControl.Operations;
 using Zenranix.Modeler.Core.VersionControl.Operations.Requests;
 using Zenranix.Modeler.Internationalization;
-using Zenranix.Modeler.Logging;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.VersionControl.Api;
 using Zenranix.Modeler.VersionControl.Api.Operations.Errors;

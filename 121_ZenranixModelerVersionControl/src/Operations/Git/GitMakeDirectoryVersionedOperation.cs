@@ -10,7 +10,6 @@ using Zenranix.Modeler.VersionControl.Api.Merge;
 using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
 using Zenranix.Modeler.Sprintr.Api;
 using Zenranix.Modeler.Utility;
-using Zenranix.Modeler.VersionControl.Actions.Git.Requests.Merge;
 using Zenranix.Modeler.VersionControl.Git;
 using Zenranix.Modeler.Main;
 

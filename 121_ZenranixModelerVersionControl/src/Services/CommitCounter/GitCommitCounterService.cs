@@ -1,6 +1,5 @@
 using Zenranix.Common;
 using Zenranix.Modeler.Core.State;
-using Zenranix.Modeler.Core.State.Events;
 using Zenranix.Modeler.Main;
 using Zenranix.Modeler.Properties;
 using Zenranix.Modeler.Utility;

@@ -2,11 +2,8 @@ using Zenranix.Common;
 using Zenranix.Modeler.VersionControl.Api.Rebase;
 using static Zenranix.Modeler.VersionControl.Api.Revision;
 using Zenranix.Modeler.VersionControl.Api.AnalyticsEvents;
-using Zenranix.Modeler.VersionControl.Api.ResolveState;
-using Zenranix.Modeler.VersionControl.Api.Status.Base;
 using Zenranix.Modeler.VersionControl.AnalyticsEvents.Scope.Abstract;
 using Zenranix.Modeler.VersionControl.AnalyticsEvents.Scope.Common.Enums;
-using Zenranix.Modeler.VersionControl.AnalyticsEvents.Scope.Common.Models;
 using Zenranix.Modeler.VersionControl.Git.AnalyticsEvents.Scope.Enums;
 
 namespace Zenranix.Modeler.VersionControl.Git.AnalyticsEvents.Scope
