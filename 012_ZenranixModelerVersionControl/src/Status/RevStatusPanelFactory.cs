@@ -1,7 +1,6 @@
 using Zenranix.Modeler.Controls.Grids;
 using Zenranix.Modeler.Controls.ToolBar.ViewModels;
 using Zenranix.Modeler.Core;
-using Zenranix.Modeler.Diff.ViewModel.ThreeWayDifference;
 using Zenranix.Modeler.Extensibility;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;

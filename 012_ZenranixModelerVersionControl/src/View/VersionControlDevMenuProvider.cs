@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows.Forms;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Core.VersionControl;
-using Zenranix.Modeler.Core.VersionControl.Git.Operations;
 using Zenranix.Modeler.Core.VersionControl.Operations;
 using Zenranix.Modeler.Core.VersionControl.Operations.Errors;
 using Zenranix.Modeler.Core.VersionControl.Operations.Results;

@@ -1,7 +1,6 @@
 using Ionic.Zip;
 using Zenranix.Common;
 using Zenranix.Modeler.Core;
-using Zenranix.Modeler.Core.Implementation.Validation;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Storage.Mpr;
 using Zenranix.Modeler.Utility;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Zenranix.Modeler.MergeLib.ContentsAlgorithmNewStyle.Differences;
 using Zenranix.Modeler.Storage.Mpr;
-using Zenranix.Modeler.Utility.DependencyInjection.Attributes;
 
 namespace Zenranix.Modeler.MergeLib.ContentsAlgorithmNewStyle
 {

@@ -2,7 +2,6 @@ using Zenranix.Common;
 using Zenranix.Common.Util;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Settings;
-using Zenranix.Modeler.Controls.Design.Widget;
 using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.MergeLib.ContentsAlgorithm.Diff;
 using Zenranix.Modeler.Microflows;

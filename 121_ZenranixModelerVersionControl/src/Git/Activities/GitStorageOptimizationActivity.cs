@@ -1,5 +1,4 @@
 using Zenranix.Common;
-using Zenranix.Modeler.Core.Operation.Events;
 using Zenranix.Modeler.Main;
 using Zenranix.Modeler.VersionControl.AnalyticsEvents.Scope.Abstract;
 using Zenranix.Modeler.VersionControl.Git.AnalyticsEvents.Scope;

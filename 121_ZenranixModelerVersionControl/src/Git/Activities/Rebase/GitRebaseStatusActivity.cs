@@ -4,7 +4,6 @@ using Zenranix.Modeler.Core.Background.Activities;
 using Zenranix.Modeler.Core.Background.Activities.Config;
 using Zenranix.Modeler.Core.Background.Activities.Config.Rules;
 using Zenranix.Modeler.Core.Background.Engine.Pool.Jobs;
-using Zenranix.Modeler.Core.Lib.Modules;
 using Zenranix.Modeler.Core.State;
 using Zenranix.Modeler.VersionControl.Git.Actions;
 using Zenranix.Modeler.Utility;
