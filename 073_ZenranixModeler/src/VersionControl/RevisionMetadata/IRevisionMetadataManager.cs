@@ -7,7 +7,6 @@ using Zenranix.Modeler.VersionControl.Api;
 using Zenranix.Modeler.VersionControl.Api.Branches;
 using Zenranix.Modeler.VersionControl.Api.RevisionMetadata;
 using Zenranix.Modeler.VersionControl.Status;
-using VersionedProject = Zenranix.Modeler.Core.VersionedProject;
 
 namespace Zenranix.Modeler.VersionControl
 {
