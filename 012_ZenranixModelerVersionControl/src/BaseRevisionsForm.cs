@@ -22,6 +22,8 @@ using Zenranix.Modeler.Utility.DIContainer;
 using Zenranix.Modeler.Utility.Grids;
 using Zenranix.Modeler.Utility.Processes;
 using Zenranix.Modeler.Utility.Settings;
+using Zenranix.Modeler.VersionControl.Api.RevisionMetadata;
+using Zenranix.Modeler.VersionControl.Api;
 
 namespace Zenranix.Modeler.VersionControl
 {

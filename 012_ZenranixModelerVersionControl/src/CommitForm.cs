@@ -17,6 +17,8 @@ using Zenranix.Common;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Core.VersionControl.Operations;
 using Zenranix.Modeler.Projects;
+using Zenranix.Modeler.VersionControl.Api.RevisionMetadata;
+using Zenranix.Modeler.VersionControl.Api;
 
 namespace Zenranix.Modeler.VersionControl
 {

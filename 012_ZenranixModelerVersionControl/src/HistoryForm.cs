@@ -7,6 +7,7 @@ using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.VersionControl.Branches;
 using Zenranix.Common.Util;
+using Zenranix.Modeler.VersionControl.Api;
 
 namespace Zenranix.Modeler.VersionControl
 {

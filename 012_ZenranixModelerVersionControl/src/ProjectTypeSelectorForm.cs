@@ -14,6 +14,7 @@ using Zenranix.Modeler.Utility.Logging;
 using Zenranix.Modeler.Utility.Progress;
 using Zenranix.Modeler.VersionControl.Branches;
 using Zenranix.Common;
+using Zenranix.Modeler.VersionControl.Api;
 
 namespace Zenranix.Modeler.VersionControl {
 

@@ -12,6 +12,8 @@ using Zenranix.Modeler.Utility.Processes;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Core.VersionControl;
 using Zenranix.Modeler.VersionControl.Status;
+using Zenranix.Modeler.VersionControl.Api;
+using Zenranix.Modeler.VersionControl.Api.Status;
 
 namespace Zenranix.Modeler.VersionControl
 {

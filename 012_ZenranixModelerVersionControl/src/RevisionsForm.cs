@@ -4,6 +4,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.VersionControl.Branches;
 using Zenranix.Modeler.Core.VersionControl;
 using Zenranix.Modeler.Sprintr;
+using Zenranix.Modeler.VersionControl.Api;
 
 namespace Zenranix.Modeler.VersionControl
 {

@@ -3,6 +3,7 @@ using Eto.Forms;
 using Zenranix.Modeler.VersionControl.Branches;
 using Zenranix.Modeler.Core.VersionControl;
 using Zenranix.Modeler.Sprintr;
+using Zenranix.Modeler.VersionControl.Api;
 
 namespace Zenranix.Modeler.VersionControl
 {

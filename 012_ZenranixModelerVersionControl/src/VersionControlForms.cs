@@ -13,6 +13,7 @@ using Zenranix.Modeler.VersionControl.Branches;
 using Zenranix.Modeler.VersionControl.Git.Settings;
 using Zenranix.Modeler.VersionControl.Status;
 using Panel = Eto.Forms.Panel;
+using Zenranix.Modeler.VersionControl.Api;
 
 namespace Zenranix.Modeler.VersionControl
 {

@@ -9,6 +9,7 @@ using Zenranix.Modeler.SprintrConnector;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Core.VersionControl;
+using Zenranix.Modeler.VersionControl.Api;
 
 namespace Zenranix.Modeler.ProjectHandling.View.Openers
 {

@@ -4,6 +4,7 @@ using Zenranix.Modeler.SprintrConnector;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.VersionControl;
 using Zenranix.Modeler.VersionControl.Branches;
+using Zenranix.Modeler.VersionControl.Api;
 
 namespace Zenranix.Modeler.ProjectHandling.View.Openers
 {

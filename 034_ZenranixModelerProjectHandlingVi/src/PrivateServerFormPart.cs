@@ -10,6 +10,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Logging;
 using Zenranix.Modeler.VersionControl;
 using Zenranix.Modeler.VersionControl.Branches;
+using Zenranix.Modeler.VersionControl.Api;
 
 namespace Zenranix.Modeler.ProjectHandling.View.Openers
 {

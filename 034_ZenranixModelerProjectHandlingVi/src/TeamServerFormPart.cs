@@ -18,6 +18,7 @@ using Zenranix.Modeler.Utility.Progress;
 using Zenranix.Modeler.Utility.Settings;
 using Zenranix.Modeler.VersionControl;
 using Zenranix.Modeler.VersionControl.Branches;
+using Zenranix.Modeler.VersionControl.Api;
 
 namespace Zenranix.Modeler.ProjectHandling.View.Openers
 {

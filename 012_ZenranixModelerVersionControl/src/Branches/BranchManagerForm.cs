@@ -33,6 +33,7 @@ using Zenranix.Modeler.VersionControl.Svn;
 using Resources = Zenranix.Modeler.VersionControl.View.Properties.Resources;
 using Zenranix.Modeler.VersionControl.View;
 using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
+using Zenranix.Modeler.VersionControl.Api;
 
 namespace Zenranix.Modeler.VersionControl.Branches
 {

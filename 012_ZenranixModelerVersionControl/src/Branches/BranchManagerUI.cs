@@ -16,6 +16,7 @@ using Zenranix.Modeler.Utility.Settings;
 using Zenranix.Modeler.UserManagement;
 using Zenranix.Modeler.VersionControl.View;
 using Zenranix.Modeler.VersionControl.View.Branches.Git;
+using Zenranix.Modeler.VersionControl.Api;
 
 namespace Zenranix.Modeler.VersionControl.Branches
 {

@@ -13,6 +13,7 @@ using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.VersionControl.View.Branches;
 using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
+using Zenranix.Modeler.VersionControl.Api;
 
 namespace Zenranix.Modeler.VersionControl.Branches
 {

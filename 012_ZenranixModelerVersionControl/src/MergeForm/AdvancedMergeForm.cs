@@ -11,6 +11,7 @@ using Zenranix.Modeler.VersionControl.Svn;
 using Zenranix.Modeler.UIFramework.Wizards;
 using SharpSvn;
 using Zenranix.Modeler.VersionControl.View.Properties;
+using Zenranix.Modeler.VersionControl.Api;
 
 namespace Zenranix.Modeler.VersionControl.MergeForm
 {

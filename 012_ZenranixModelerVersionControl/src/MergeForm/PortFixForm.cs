@@ -7,6 +7,7 @@ using Zenranix.Modeler.VersionControl.Merge;
 using Zenranix.Modeler.VersionControl.Svn;
 using Zenranix.Modeler.VersionControl.View.Properties;
 using Zenranix.Modeler.VersionControl.Branches;
+using Zenranix.Modeler.VersionControl.Api;
 
 namespace Zenranix.Modeler.VersionControl.MergeForm
 {

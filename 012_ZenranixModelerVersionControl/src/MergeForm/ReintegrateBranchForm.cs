@@ -14,6 +14,7 @@ using Zenranix.Modeler.VersionControl.Svn;
 using Zenranix.Modeler.Utility.CommandLine;
 using SharpSvn;
 using Zenranix.Modeler.VersionControl.View.Properties;
+using Zenranix.Modeler.VersionControl.Api;
 
 namespace Zenranix.Modeler.VersionControl.MergeForm
 {

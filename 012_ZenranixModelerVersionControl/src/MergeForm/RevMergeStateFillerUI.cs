@@ -11,6 +11,7 @@ using Zenranix.Modeler.VersionControl.Branches;
 using Zenranix.Modeler.VersionControl.Merge;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.VersionControl.View.MergeForm;
+using Zenranix.Modeler.VersionControl.Api;
 
 namespace Zenranix.Modeler.VersionControl.MergeForm
 {

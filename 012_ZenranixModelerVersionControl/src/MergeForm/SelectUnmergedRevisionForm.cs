@@ -8,6 +8,7 @@ using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.VersionControl.Branches;
 using Zenranix.Modeler.VersionControl.View;
 using SharpSvn;
+using Zenranix.Modeler.VersionControl.Api;
 
 namespace Zenranix.Modeler.VersionControl.MergeForm
 {

@@ -1,3 +1,4 @@
+using Zenranix.Modeler.VersionControl.Api.Status;
 namespace Zenranix.Modeler.VersionControl.Status
 {
     static class ConflictTypeExtensions

@@ -1,4 +1,5 @@
 using Zenranix.Modeler.VersionControl;
+using Zenranix.Modeler.VersionControl.Api;
 
 namespace Zenranix.Modeler.VersionControl.View
 {

@@ -1,5 +1,6 @@
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.VersionControl;
+using Zenranix.Modeler.VersionControl.Api;
 
 namespace Zenranix.Modeler.Collaboration
 {

@@ -8,6 +8,7 @@ using Zenranix.Modeler.UserManagement;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.VersionControl;
 using Zenranix.Modeler.VersionControl.Branches;
+using Zenranix.Modeler.VersionControl.Api;
 
 namespace Zenranix.Modeler.Deployment
 {

@@ -5,6 +5,7 @@ using Zenranix.Modeler.UserManagement;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.VersionControl;
 using System;
+using Zenranix.Modeler.VersionControl.Api;
 
 namespace Zenranix.Modeler.Deployment
 {

@@ -5,6 +5,7 @@ using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.SprintrConnector;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.VersionControl.Branches;
+using Zenranix.Modeler.VersionControl.Api.RevisionMetadata;
 
 namespace Zenranix.Modeler.VersionControl
 {

@@ -5,6 +5,7 @@ using Zenranix.Common;
 using Zenranix.Modeler.Core.VersionControl;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Sprintr;
+using Zenranix.Modeler.VersionControl.Api;
 
 namespace Zenranix.Modeler.VersionControl
 {

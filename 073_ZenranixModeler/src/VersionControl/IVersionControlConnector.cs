@@ -5,6 +5,7 @@ using Zenranix.Modeler.Core.VersionControl;
 using Zenranix.Modeler.VersionControl.Branches;
 using System;
 using System.IO;
+using Zenranix.Modeler.VersionControl.Api;
 
 namespace Zenranix.Modeler.VersionControl
 {

@@ -6,6 +6,7 @@ using Zenranix.Modeler.VersionControl.Branches;
 using System;
 
 using Zenranix.Modeler.Main;
+using Zenranix.Modeler.VersionControl.Api;
 
 namespace Zenranix.Modeler.VersionControl
 {

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.SprintrConnector;
+using Zenranix.Modeler.VersionControl.Api.RevisionMetadata;
 
 namespace Zenranix.Modeler.VersionControl
 {

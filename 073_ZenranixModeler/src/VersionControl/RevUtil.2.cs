@@ -27,6 +27,7 @@ using Zenranix.Modeler.Projects.ProjectExplorers;
 using Zenranix.Modeler.VersionControl.AnalyticsEvents;
 using RC = Zenranix.Modeler.Common.ProblemDescriptions;
 using Zenranix.Modeler.Storage;
+using Zenranix.Modeler.VersionControl.Api.Status;
 
 namespace Zenranix.Modeler.VersionControl
 {

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Newtonsoft.Json;
+using Zenranix.Modeler.VersionControl.Api.RevisionMetadata;
 
 namespace Zenranix.Modeler.VersionControl
 {

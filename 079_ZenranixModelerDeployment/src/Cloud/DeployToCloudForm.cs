@@ -5,6 +5,7 @@ using Zenranix.Modeler.VersionControl.Branches;
 using Zenranix.Modeler.VersionControl;
 using Zenranix.Modeler.Utility.Help;
 using Zenranix.Modeler.CloudConnector;
+using Zenranix.Modeler.VersionControl.Api;
 
 namespace Zenranix.Modeler.Deployment.Cloud
 {

@@ -6,6 +6,7 @@ using Zenranix.Modeler.Core;
 using Zenranix.Common;
 using Zenranix.Modeler.VersionControl.Branches;
 using Zenranix.Modeler.CloudConnector;
+using Zenranix.Modeler.VersionControl.Api;
 
 namespace Zenranix.Modeler.Deployment.Cloud
 {

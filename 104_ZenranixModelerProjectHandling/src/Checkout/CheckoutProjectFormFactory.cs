@@ -1,3 +1,4 @@
+using Zenranix.Modeler.VersionControl.Api;
 namespace Zenranix.Modeler.ProjectHandling.Checkout
 {
     using System.Collections.Generic;

@@ -3,6 +3,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.ProjectHandling.Openers;
 using Zenranix.Modeler.VersionControl;
 using Zenranix.Modeler.VersionControl.Branches;
+using Zenranix.Modeler.VersionControl.Api;
 
 namespace Zenranix.Modeler.ProjectHandling.Checkout
 {

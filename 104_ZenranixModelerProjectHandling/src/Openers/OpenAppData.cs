@@ -1,6 +1,7 @@
 using Zenranix.Modeler.SprintrConnector;
 using Zenranix.Modeler.VersionControl;
 using Zenranix.Modeler.VersionControl.Branches;
+using Zenranix.Modeler.VersionControl.Api;
 
 namespace Zenranix.Modeler.ProjectHandling.Openers
 {

@@ -9,6 +9,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Help;
 using Zenranix.Modeler.VersionControl;
 using Zenranix.Modeler.VersionControl.Branches;
+using Zenranix.Modeler.VersionControl.Api;
 
 namespace Zenranix.Modeler.ProjectHandling.Validators
 {

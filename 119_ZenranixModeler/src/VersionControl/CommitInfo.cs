@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using Zenranix.Modeler.Utility;
 using SharpSvn;
+using Zenranix.Modeler.VersionControl.Api;
+using Zenranix.Modeler.VersionControl.Api.Status;
 
 namespace Zenranix.Modeler.VersionControl
 {

@@ -24,6 +24,9 @@ using ErrorCode = Zenranix.Modeler.Collaboration.ErrorCode;
 using LabResources = Zenranix.Modeler.VersionControl.Properties.Resources;
 using NotSupportedException = System.NotSupportedException;
 using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
+using Zenranix.Modeler.VersionControl.Api.RevisionMetadata;
+using Zenranix.Modeler.VersionControl.Api.Status;
+using Zenranix.Modeler.VersionControl.Api;
 
 namespace Zenranix.Modeler.VersionControl
 {

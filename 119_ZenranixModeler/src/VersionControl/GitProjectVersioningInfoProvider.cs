@@ -7,6 +7,7 @@ using System.IO;
 using System.Linq;
 using Zenranix.Modeler.VersionControl;
 using Zenranix.Modeler.Utility.CommandLine;
+using Zenranix.Modeler.VersionControl.Api;
 
 namespace Zenranix.Modeler.VersionControl
 {

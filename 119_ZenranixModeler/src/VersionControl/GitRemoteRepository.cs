@@ -3,6 +3,7 @@ using Zenranix.Common;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Core.VersionControl;
 using Zenranix.Modeler.SprintrConnector;
+using Zenranix.Modeler.VersionControl.Api;
 
 namespace Zenranix.Modeler.VersionControl {
     /// <summary>

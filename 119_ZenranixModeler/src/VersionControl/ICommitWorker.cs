@@ -5,6 +5,7 @@ using Zenranix.Modeler.Core.VersionControl;
 using Zenranix.Modeler.Core.VersionControl.Operations.Errors;
 using Zenranix.Modeler.Utility.Progress;
 using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
+using Zenranix.Modeler.VersionControl.Api;
 
 namespace Zenranix.Modeler.VersionControl
 {

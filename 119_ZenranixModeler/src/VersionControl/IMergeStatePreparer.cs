@@ -1,6 +1,7 @@
 using Zenranix.Modeler.Core.VersionControl;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.VersionControl.Branches;
+using Zenranix.Modeler.VersionControl.Api;
 
 namespace Zenranix.Modeler.VersionControl
 {

@@ -7,6 +7,8 @@ using Zenranix.Modeler.Core.VersionControl.Operations.Results;
 using Zenranix.Modeler.Utility.Progress;
 using Zenranix.Modeler.VersionControl.Branches;
 using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
+using Zenranix.Modeler.VersionControl.Api.Operations.Results;
+using Zenranix.Modeler.VersionControl.Api;
 
 namespace Zenranix.Modeler.VersionControl
 {

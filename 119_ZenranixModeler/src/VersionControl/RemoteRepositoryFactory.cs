@@ -3,6 +3,7 @@ using Zenranix.Common.Util;
 using Zenranix.Modeler.Core.VersionControl;
 using Zenranix.Modeler.SprintrConnector;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.VersionControl.Api;
 
 namespace Zenranix.Modeler.VersionControl;
 

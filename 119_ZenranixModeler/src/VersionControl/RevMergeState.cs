@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.VersionControl.Branches;
+using Zenranix.Modeler.VersionControl.Api;
 
 namespace Zenranix.Modeler.VersionControl
 {

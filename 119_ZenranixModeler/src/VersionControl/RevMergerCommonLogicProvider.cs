@@ -5,6 +5,7 @@ using Zenranix.Modeler.UserManagement;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Progress;
 using ModelerResources = Zenranix.Modeler.Properties.Resources;
+using Zenranix.Modeler.VersionControl.Api;
 
 namespace Zenranix.Modeler.VersionControl
 {

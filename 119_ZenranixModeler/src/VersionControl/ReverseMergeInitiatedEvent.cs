@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Zenranix.Modeler.Analytics.Events;
 using Zenranix.Modeler.Core.VersionControl;
+using Zenranix.Modeler.VersionControl.Api;
 
 namespace Zenranix.Modeler.VersionControl
 {

@@ -7,6 +7,9 @@ using Zenranix.Modeler.Core.VersionControl;
 using Zenranix.Modeler.VersionControl.Status;
 using Newtonsoft.Json;
 using SharpSvn;
+using Zenranix.Modeler.VersionControl.Api.RevisionMetadata;
+using Zenranix.Modeler.VersionControl.Api.Status;
+using Zenranix.Modeler.VersionControl.Api;
 
 namespace Zenranix.Modeler.VersionControl
 {

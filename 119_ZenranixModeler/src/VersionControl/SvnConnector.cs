@@ -11,6 +11,8 @@ using Zenranix.Modeler.VersionControl.Status;
 using Zenranix.Modeler.VersionControl.Svn;
 using SharpSvn;
 using File = System.IO.File;
+using Zenranix.Modeler.VersionControl.Api.Status;
+using Zenranix.Modeler.VersionControl.Api;
 
 namespace Zenranix.Modeler.VersionControl
 {

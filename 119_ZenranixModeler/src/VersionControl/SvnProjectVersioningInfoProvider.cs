@@ -4,6 +4,7 @@ using Zenranix.Modeler.Core.VersionControl;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.VersionControl.Svn;
 using SharpSvn;
+using Zenranix.Modeler.VersionControl.Api;
 
 namespace Zenranix.Modeler.VersionControl
 {

@@ -1,6 +1,7 @@
 using System;
 using Zenranix.Modeler.Core.VersionControl;
 using SharpSvn;
+using Zenranix.Modeler.VersionControl.Api;
 
 namespace Zenranix.Modeler.VersionControl
 {

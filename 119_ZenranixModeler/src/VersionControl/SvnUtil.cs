@@ -4,6 +4,7 @@ using System.Linq;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.VersionControl.Branches;
 using SharpSvn;
+using Zenranix.Modeler.VersionControl.Api;
 
 namespace Zenranix.Modeler.VersionControl
 {

@@ -3,6 +3,7 @@ using System.Linq;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Properties;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.VersionControl.Api;
 
 namespace Zenranix.Modeler.VersionControl
 {

@@ -11,6 +11,7 @@ using Zenranix.Modeler.VersionControl.Branches;
 using Zenranix.Modeler.VersionControl.Operations;
 using Zenranix.Modeler.VersionControl.Svn;
 using SharpSvn;
+using Zenranix.Modeler.VersionControl.Api;
 
 namespace Zenranix.Modeler.VersionControl.Windows
 {

@@ -10,6 +10,7 @@ using Zenranix.Modeler.Theming;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Zenranix.Modeler.VersionControl.Api.Status;
 
 namespace Zenranix.Modeler.VersionControl.Status.States {
     /// <summary>

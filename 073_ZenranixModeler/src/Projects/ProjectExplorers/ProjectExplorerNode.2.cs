@@ -18,6 +18,7 @@ using Zenranix.Modeler.VersionControl;
 using Zenranix.Modeler.VersionControl.Status;
 using Wintellect.PowerCollections;
 using Control = System.Windows.Forms.Control;
+using Zenranix.Modeler.VersionControl.Api.Status;
 
 namespace Zenranix.Modeler.Projects.ProjectExplorers
 {

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Zenranix.Modeler.Core;
+using Zenranix.Modeler.VersionControl.Api;
 
 namespace Zenranix.Modeler.VersionControl.Branches
 {

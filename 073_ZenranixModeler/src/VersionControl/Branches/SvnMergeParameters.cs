@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Zenranix.Modeler.VersionControl.Api;
 
 namespace Zenranix.Modeler.VersionControl.Branches
 {

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Zenranix.Modeler.VersionControl.Api;
 
 namespace Zenranix.Modeler.Core.VersionControl
 {

@@ -5,6 +5,7 @@ using Zenranix.Common;
 using System.IO;
 using System.Linq;
 using Zenranix.Modeler.VersionControl.Status;
+using Zenranix.Modeler.VersionControl.Api.Status;
 
 
 namespace Zenranix.Modeler.VersionControl.Actions

@@ -1,5 +1,6 @@
 using Zenranix.Modeler.Core.VersionControl;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.VersionControl.Api;
 
 namespace Zenranix.Modeler.VersionControl.Actions
 {

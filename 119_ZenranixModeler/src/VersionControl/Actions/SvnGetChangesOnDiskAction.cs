@@ -6,6 +6,7 @@ using Zenranix.Modeler.VersionControl.Svn;
 using System.Collections.Generic;
 using System.Linq;
 using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
+using Zenranix.Modeler.VersionControl.Api;
 
 namespace Zenranix.Modeler.VersionControl.Actions
 {

@@ -6,6 +6,7 @@ using Zenranix.Modeler.VersionControl.Actions;
 using Zenranix.Modeler.VersionControl.Status;
 using Zenranix.Modeler.VersionControl.Svn;
 using SharpSvn;
+using Zenranix.Modeler.VersionControl.Api;
 
 namespace Zenranix.Modeler.VersionControl.Actions
 {

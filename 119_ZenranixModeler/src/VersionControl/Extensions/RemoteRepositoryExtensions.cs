@@ -1,5 +1,6 @@
 using System;
 using Zenranix.Modeler.Core.VersionControl;
+using Zenranix.Modeler.VersionControl.Api;
 
 namespace Zenranix.Modeler.VersionControl.Extensions {
     public static class RemoteRepositoryExtensions {

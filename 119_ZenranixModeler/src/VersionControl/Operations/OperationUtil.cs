@@ -2,6 +2,7 @@ using Zenranix.Modeler.VersionControl;
 using SharpSvn;
 using System;
 using System.Collections.Generic;
+using Zenranix.Modeler.VersionControl.Api;
 
 namespace Zenranix.Modeler.VersionControl.Operations
 {

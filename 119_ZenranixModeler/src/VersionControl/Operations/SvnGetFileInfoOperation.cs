@@ -7,6 +7,7 @@ using Zenranix.Modeler.VersionControl.Operations.Results;
 using Zenranix.Modeler.VersionControl.Svn;
 using SharpSvn;
 using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
+using Zenranix.Modeler.VersionControl.Api.Operations.Results;
 
 namespace Zenranix.Modeler.VersionControl.Operations
 {

@@ -4,6 +4,7 @@ using Zenranix.Modeler.Utility.Progress;
 using Zenranix.Modeler.VersionControl.Properties;
 using static Zenranix.Modeler.Utility.ResultOkErrorUtil;
 using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
+using Zenranix.Modeler.VersionControl.Api;
 
 namespace Zenranix.Modeler.VersionControl.ProcessRunners
 {

@@ -3,6 +3,7 @@ using Zenranix.Modeler.Core.VersionControl.Operations.Errors;
 using Zenranix.Modeler.Utility.Progress;
 using static Zenranix.Modeler.Utility.ResultOkErrorUtil;
 using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
+using Zenranix.Modeler.VersionControl.Api;
 
 namespace Zenranix.Modeler.VersionControl.ProcessRunners
 {

@@ -7,6 +7,7 @@ using Zenranix.Modeler.Utility.Help;
 using Zenranix.Modeler.Utility.Logging;
 using Zenranix.Modeler.Utility.Progress;
 using Zenranix.Modeler.VersionControl.Status;
+using Zenranix.Modeler.VersionControl.Api;
 
 namespace Zenranix.Modeler.VersionControl.ProcessRunners
 {

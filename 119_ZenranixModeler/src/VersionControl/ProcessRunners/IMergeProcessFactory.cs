@@ -1,6 +1,7 @@
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Core.VersionControl;
 using Zenranix.Modeler.Utility.Progress;
+using Zenranix.Modeler.VersionControl.Api;
 
 namespace Zenranix.Modeler.VersionControl.ProcessRunners
 {

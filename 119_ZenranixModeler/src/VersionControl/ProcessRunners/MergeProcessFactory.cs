@@ -12,6 +12,7 @@ using Zenranix.Modeler.VersionControl.Status;
 using Zenranix.Modeler.VersionControl.Svn;
 using Core = Zenranix.Modeler.Core;
 using IProcessFactory = Zenranix.Modeler.Deployment.IProcessFactory;
+using Zenranix.Modeler.VersionControl.Api;
 
 namespace Zenranix.Modeler.VersionControl.ProcessRunners
 {

@@ -10,6 +10,7 @@ using Zenranix.Modeler.Utility.Logging;
 using Zenranix.Modeler.Properties;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
+using Zenranix.Modeler.VersionControl.Api;
 
 namespace Zenranix.Modeler.VersionControl.ProcessRunners
 {

@@ -5,6 +5,7 @@ using Zenranix.Modeler.VersionControl.Branches;
 using SharpSvn;
 using RevLine = Zenranix.Modeler.VersionControl.Branches.IRevLine;
 using Revision = Zenranix.Modeler.Core.VersionControl.Revision;
+using Zenranix.Modeler.VersionControl.Api;
 
 namespace Zenranix.Modeler.VersionControl.Svn
 {

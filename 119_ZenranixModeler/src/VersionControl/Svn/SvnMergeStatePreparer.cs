@@ -9,6 +9,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.VersionControl.Branches;
 using System.Runtime.CompilerServices;
 using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
+using Zenranix.Modeler.VersionControl.Api;
 
 namespace Zenranix.Modeler.VersionControl.Svn
 {

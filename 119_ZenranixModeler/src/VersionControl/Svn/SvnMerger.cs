@@ -21,6 +21,7 @@ using System.Collections.ObjectModel;
 using System.Runtime.ExceptionServices;
 using IProcessFactory = Zenranix.Modeler.Deployment.IProcessFactory;
 using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
+using Zenranix.Modeler.VersionControl.Api;
 
 namespace Zenranix.Modeler.VersionControl.Svn
 {

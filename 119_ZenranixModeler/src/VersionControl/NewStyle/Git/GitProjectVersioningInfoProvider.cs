@@ -6,6 +6,7 @@ using Zenranix.Modeler.Utility.CommandLine;
 using Zenranix.Modeler.Utility.Settings;
 using Zenranix.Modeler.VersionControl.Operations.Git;
 using LibGit2Sharp;
+using Zenranix.Modeler.VersionControl.Api;
 
 namespace Zenranix.Modeler.VersionControl.NewStyle.Git {
 	[ServiceAttribute]

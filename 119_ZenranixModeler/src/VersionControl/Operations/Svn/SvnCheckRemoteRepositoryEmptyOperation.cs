@@ -8,6 +8,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.VersionControl.Properties;
 using Zenranix.Modeler.VersionControl.Svn;
 using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
+using Zenranix.Modeler.VersionControl.Api;
 
 namespace Zenranix.Modeler.VersionControl.Operations.Svn
 {

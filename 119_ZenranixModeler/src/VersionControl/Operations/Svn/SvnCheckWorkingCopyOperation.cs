@@ -13,6 +13,7 @@ using Zenranix.Modeler.VersionControl.Svn;
 using SharpSvn;
 using VersionControlError = Zenranix.Modeler.VersionControl.Api.Operations.Errors.VersionControlError;
 using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
+using Zenranix.Modeler.VersionControl.Api;
 
 namespace Zenranix.Modeler.VersionControl.Operations.Svn
 {

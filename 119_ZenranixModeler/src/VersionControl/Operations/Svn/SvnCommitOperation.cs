@@ -10,6 +10,7 @@ using Zenranix.Modeler.VersionControl.Extensions;
 using Zenranix.Modeler.VersionControl.Svn;
 using SharpSvn;
 using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
+using Zenranix.Modeler.VersionControl.Api;
 
 namespace Zenranix.Modeler.VersionControl.Operations.Svn
 {

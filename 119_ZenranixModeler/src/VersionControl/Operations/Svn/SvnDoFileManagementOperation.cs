@@ -11,6 +11,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.VersionControl.Svn;
 using SharpSvn;
 using ChangeKind = Zenranix.Modeler.VersionControl.ChangeKind;
+using Zenranix.Modeler.VersionControl.Api;
 
 namespace Zenranix.Modeler.VersionControl.Operations.Svn;
 

@@ -10,6 +10,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.VersionControl.Svn;
 using static Zenranix.Modeler.Utility.OptionUtil;
 using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
+using Zenranix.Modeler.VersionControl.Api;
 
 namespace Zenranix.Modeler.VersionControl.Operations.Svn;
 

@@ -3,6 +3,7 @@ using Zenranix.Modeler.Core.VersionControl;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Core.VersionControl.Operations;
 using Zenranix.Modeler.VersionControl.Actions;
+using Zenranix.Modeler.VersionControl.Api;
 
 namespace Zenranix.Modeler.VersionControl.Operations.Svn
 {

@@ -1,6 +1,7 @@
 using Zenranix.Common;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.VersionControl;
+using Zenranix.Modeler.VersionControl.Api;
 
 namespace Zenranix.Modeler.Core.VersionControl.Operations.Requests
 {

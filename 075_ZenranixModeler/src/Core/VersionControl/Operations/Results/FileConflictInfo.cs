@@ -1,4 +1,5 @@
 using Zenranix.Modeler.VersionControl.Status;
+using Zenranix.Modeler.VersionControl.Api.Status;
 
 namespace Zenranix.Modeler.Core.VersionControl.Operations.Results
 {
