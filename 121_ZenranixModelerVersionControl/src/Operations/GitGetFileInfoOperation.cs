@@ -5,6 +5,7 @@ using Zenranix.Modeler.VersionControl.Api;
 using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
 using Zenranix.Modeler.VersionControl.Api.Operations.Results;
 using Zenranix.Modeler.VersionControl.Git;
+using Zenranix.Modeler.Core.VersionControl;
 
 namespace Zenranix.Modeler.VersionControl.Operations
 {

@@ -3,6 +3,7 @@ using Zenranix.Modeler.Core.VersionControl.Operations;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.VersionControl.Api;
 using Zenranix.Modeler.VersionControl.Git;
+using Zenranix.Modeler.Core.VersionControl;
 
 namespace Zenranix.Modeler.VersionControl.Operations
 {

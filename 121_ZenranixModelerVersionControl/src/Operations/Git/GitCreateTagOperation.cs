@@ -7,6 +7,7 @@ using Zenranix.Modeler.VersionControl.Api;
 using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
 using static Zenranix.Modeler.VersionControl.Api.Revision;
 using Zenranix.Modeler.VersionControl.Git;
+using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.VersionControl.Operations.Git
 {
