@@ -82,7 +82,7 @@ namespace Zenranix.Modeler.VersionControl.RepositoryStatusService
             // Only the current checkout folder feeds the branch status feature; queries for other
             // directories leave it unchanged.
             if (currentLocalCheckoutFolderPath.Equals(workingDirectory))
-                currentBranchStatusFeature.UpdateWith(counters.ahead, counters.behind);
+                currentBranchStatusFeature.UpdateWith(counters.inboundCommits, counters.outboundCommits);
 
             return counters;
         }
@@ -94,6 +94,23 @@ namespace Zenranix.Modeler.VersionControl.RepositoryStatusService
         public IShortRebaseState GetShortRebaseState(string projectDirectory)
         {
             return gitRepositoryService.GetShortRebaseState(projectDirectory).OkValue;
+        }
+
+        /// <summary>
+        /// None when no Git conflicting-files operation is registered or a query fails; otherwise
+        /// the files git reports as conflicted, and whether the project file is one of them.
+        /// </summary>
+        public Option<IConflictState> GetConflictState(string projectDirectory)
+        {
+            if (!getConflictingFilesOperation.HasValue)
+                return Option.None;
+
+            var conflictingFiles = getConflictingFilesOperation.Value.Execute(projectDirectory);
+            var isProjectFileConflicted = gitRepositoryService.IsProjectFileConflicted(projectDirectory);
+            if (conflictingFiles.IsError || isProjectFileConflicted.IsError)
+                return Option.None;
+
+            return Option.Some<IConflictState>(new RepositoryConflictState(isProjectFileConflicted.OkValue, conflictingFiles.OkValue.ToList()));
         }
 
         public IRebaseState GetRebaseState(string projectDirectory)

@@ -282,7 +282,7 @@ namespace Zenranix.Modeler.VersionControl.Git.Services.Repository
             return libGit2Provider.GetTrackingBranches(workingDirectory);
         }
 
-        public Result<(int ahead, int behind), VersionControlError> GetCommitCounters(string workingDirectory)
+        public Result<(int inboundCommits, int outboundCommits), VersionControlError> GetCommitCounters(string workingDirectory)
         {
             // An empty or null directory gives (0, 0) rather than an argument error, so callers
             // without a project can ask safely.

@@ -53,7 +53,7 @@ namespace Zenranix.Modeler.VersionControl.Git.Services.Repository
         Result<Nothing, VersionControlError> ReFetch(string workingDirectory);
 
         Result<BranchHistoryResult, VersionControlError> GetBranchHistory(string workingDirectory, IGitBranch branch, Option<HashRevision> startRevision, Option<HashRevision> endRevision, Option<int> maxCommits, HashSet<Guid> unitIds, IGitRepositoryService gitRepositoryService);
-        Result<Revision.Revision, VersionControlError> GetHeadRevision(string workingDirectory);
+        Result<Revision, VersionControlError> GetHeadRevision(string workingDirectory);
         /// <summary>
         /// Takes the branch object, unlike the client's call, which needs the canonical name.
         /// </summary>

@@ -63,14 +63,14 @@ namespace Zenranix.Modeler.VersionControl.Git.Services.Repository
         Result<Nothing, VersionControlError> RestoreUnpublishedNotes(string workingDirectory, GitSignature signature, Dictionary<ObjectId, string> notes);
 
         /// <summary>
-        /// The pair is the number of local commits not on the tracked branch and the number of
-        /// tracked commits not yet local.
+        /// The pair is the number of tracked commits not yet local and the number of local commits
+        /// not on the tracked branch.
         /// </summary>
-        Result<(int ahead, int behind), VersionControlError> GetCommitCounters(string workingDirectory);
+        Result<(int behindBy, int aheadBy), VersionControlError> GetCommitCounters(string workingDirectory);
 
         Result<bool, VersionControlError> IsCurrentBranchTracking(string workingDirectory);
 
-        Result<(string branchName, Uri remoteUri, List<string> messages), VersionControlError> ExtractRemoteDetails(string workingDirectory);
+        Result<(string remoteName, Uri remoteUrl, List<string> fetchRefSpecs), VersionControlError> ExtractRemoteDetails(string workingDirectory);
 
         Result<IWorkingGitBranch, VersionControlError> GetCurrentBranch(string workingDirectory);
 
