@@ -1,4 +1,5 @@
 using System.ComponentModel;
+using Zenranix.Modeler.VersionControl.Api;
 
 namespace Zenranix.Modeler.VersionControl
 {
