@@ -114,8 +114,8 @@ namespace Zenranix.Modeler.VersionControl.Actions
                 // An existing local copy is reused only when its clone type matches the
                 // partial-clone setting: a partial copy with the setting on, or a regular copy
                 // with it off. Any mismatch falls through to a fresh clone.
-                if ((existingCheckoutType == GitRepositoryCloneType.Partial && IsPartialEnabled) ||
-                    (existingCheckoutType == GitRepositoryCloneType.Regular && !IsPartialEnabled))
+                if ((existingCheckoutType == GitRepositoryCloneType.Blobless && IsPartialEnabled) ||
+                    (existingCheckoutType == GitRepositoryCloneType.Full && !IsPartialEnabled))
                 {
                     yield return new CopyFolderWithFilesRequest(
                         existingCheckoutFolder,

@@ -45,8 +45,8 @@ public class GitVersionControlSystem : IGitVersionControlSystem
     public string GetRepositoryCloneType(string projectDirectory)
     {
         var cloneType = gitRepositoryService.GetRepositoryCloneType(projectDirectory);
-        // A failed clone-type lookup is reported as NORMAL rather than surfaced as an error.
-        return cloneType.IsOk ? cloneType.OkValue.ToString() : GitRepositoryCloneType.NORMAL.ToString();
+        // A failed clone-type lookup is reported as Full rather than surfaced as an error.
+        return cloneType.IsOk ? cloneType.OkValue.ToString() : GitRepositoryCloneType.Full.ToString();
     }
 
     /// <summary>

@@ -112,7 +112,7 @@ namespace Zenranix.Modeler.VersionControl.Git.Services.Repository
             }
             // Only a filter containing "blob:none" counts as partial. Any other non-empty filter
             // is reported as Full.
-            return NewResult.Ok(filter.Contains("blob:none") ? GitRepositoryCloneType.PartialBlobNone : GitRepositoryCloneType.Full);
+            return NewResult.Ok(filter.Contains("blob:none") ? GitRepositoryCloneType.Blobless : GitRepositoryCloneType.Full);
         }
 
         public Result<Nothing, VersionControlError> ConfigureLineEndingsSettings(string workingDirectory)

@@ -43,7 +43,7 @@ namespace Zenranix.Modeler.VersionControl.Actions.Git.Requests.Clone
         protected override Result<Nothing, VersionControlError> ExecuteRequest()
         {
             var scope = analyticScopeFactory.OpenCloneActionScope(GitVersionControlClient.GitCLI,
-                                                                  GitRepositoryCloneType.BloblessClone);
+                                                                  GitRepositoryCloneType.Blobless);
 
             progressTracker?.HandleProgress("Trying partial cloning.");
             var result = client.ClonePartialBlobless(new Uri(remoteUrl),

@@ -40,7 +40,7 @@ namespace Zenranix.Modeler.VersionControl.Actions.Git.Requests.Clone
         protected override Result<Nothing, VersionControlError> ExecuteRequest()
         {
             var scope = analyticScopeFactory.OpenCloneActionScope(GitVersionControlClient.GitCLI,
-                                                                  GitRepositoryCloneType.FullClone);
+                                                                  GitRepositoryCloneType.Full);
 
             progressTracker?.HandleProgress("Trying full cloning.");
             // Throws UriFormatException for a malformed URL. The base Execute turns it into an

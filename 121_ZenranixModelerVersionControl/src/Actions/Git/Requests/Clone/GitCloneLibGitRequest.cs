@@ -50,7 +50,7 @@ namespace Zenranix.Modeler.VersionControl.Actions.Git.Requests.Clone
 
         protected override Result<Nothing, VersionControlError> ExecuteRequest()
         {
-            GitCloneActionAnalyticsScope scope = analyticScopeFactory.OpenCloneActionScope(GitVersionControlClient.LibGit2, GitRepositoryCloneType.RemoteRepository);
+            GitCloneActionAnalyticsScope scope = analyticScopeFactory.OpenCloneActionScope(GitVersionControlClient.LibGit2, GitRepositoryCloneType.Full);
             try
             {
                 // Checkout is false, so the clone writes no working-tree files; BranchName still
