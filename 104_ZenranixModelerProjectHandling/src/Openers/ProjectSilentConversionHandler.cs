@@ -57,7 +57,7 @@ namespace Zenranix.Modeler.ProjectHandling.Openers
         /// </summary>
         private ICommitInfo FindLastNonCollaborationCommit(IRemoteRepository repository, VersionControl.Branches.IRevLine branch)
         {
-            var rev = Core.VersionControl.Revision.Head;
+            var rev = VersionControl.Api.Revision.Head;
             while (true)
             {
                 var commitHistory = versionControlConnector.GetCommitHistory(repository, branch, PAGE_SIZE, rev);
@@ -70,7 +70,7 @@ namespace Zenranix.Modeler.ProjectHandling.Openers
                 }
 
                 // When doing individual requests using GetCommitHistory, the lastly added request is the root.
-                rev = Core.VersionControl.Revision.Num(commitHistory.Last().Revision);
+                rev = VersionControl.Api.Revision.Num(commitHistory.Last().Revision);
             }
         }
     }

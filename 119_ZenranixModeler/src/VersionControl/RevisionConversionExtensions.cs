@@ -7,17 +7,17 @@ namespace Zenranix.Modeler.VersionControl
     /// </summary>
     public static class RevisionConversionExtensions
     {
-        public static SvnRevision ToSvnRevision(this Core.VersionControl.Revision revision)
+        public static SvnRevision ToSvnRevision(this Api.Revision revision)
         {
             switch (revision)
             {
-                case Core.VersionControl.Revision.NumRevision numRevision:
+                case Api.Revision.NumRevision numRevision:
                     return (SvnRevision) numRevision.Revision;
 
-                case Core.VersionControl.Revision.HeadRevision _:
+                case Api.Revision.HeadRevision _:
                     return SvnRevision.Head;
 
-                case Core.VersionControl.Revision.RootRevision _:
+                case Api.Revision.RootRevision _:
                     // The root revision maps to revision zero, the repository's empty starting
                     // state.
                     return SvnRevision.Zero;

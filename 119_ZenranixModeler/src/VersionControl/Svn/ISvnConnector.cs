@@ -4,7 +4,7 @@ using System.IO;
 using Zenranix.Modeler.VersionControl.Branches;
 using SharpSvn;
 using RevLine = Zenranix.Modeler.VersionControl.Branches.IRevLine;
-using Revision = Zenranix.Modeler.Core.VersionControl.Revision;
+using Revision = Zenranix.Modeler.VersionControl.Api.Revision;
 using Zenranix.Modeler.VersionControl.Api;
 
 namespace Zenranix.Modeler.VersionControl.Svn

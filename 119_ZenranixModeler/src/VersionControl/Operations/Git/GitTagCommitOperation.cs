@@ -7,7 +7,7 @@ using Zenranix.Modeler.Core.VersionControl.Operations;
 using Zenranix.Modeler.Core.VersionControl.Operations.Errors;
 using LibGit2Sharp;
 using Zenranix.Modeler.Core.VersionControl.Operations.Requests;
-using static Zenranix.Modeler.Core.VersionControl.Revision;
+using static Zenranix.Modeler.VersionControl.Api.Revision;
 using Zenranix.Modeler.VersionControl.Actions;
 using Zenranix.Modeler.VersionControl.Git;
 using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
