@@ -12,6 +12,6 @@ namespace Zenranix.Modeler.VersionControl.Branches
         /// <summary>
         /// Returns None when no branch was chosen.
         /// </summary>
-        Option<(VersionControl.IRemoteRepository Repository, IRevLine Branch)> OpenBranchManager(Option<IProject> projectOption);
+        Option<(VersionControl.Api.IRemoteRepository Repository, IRevLine Branch)> OpenBranchManager(Option<IProject> projectOption);
     }
 }

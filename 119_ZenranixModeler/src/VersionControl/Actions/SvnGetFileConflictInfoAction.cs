@@ -3,7 +3,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.VersionControl.Status;
 using Zenranix.Modeler.VersionControl.Svn;
 using System;
-using ConflictType = Zenranix.Modeler.VersionControl.Status.ConflictType;
+using ConflictType = Zenranix.Modeler.VersionControl.Api.Status.ConflictType;
 
 namespace Zenranix.Modeler.VersionControl.Actions
 {
