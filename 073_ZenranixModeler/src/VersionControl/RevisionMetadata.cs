@@ -39,6 +39,16 @@ namespace Zenranix.Modeler.VersionControl
         [JsonProperty(JsonNames.IS_WEB_MODELER_COMMIT)]
         public bool IsWebModelerCommit { get; }
 
+        /// <summary>
+        /// This older form of the metadata records no solution or project-file format version:
+        /// both read as empty.
+        /// </summary>
+        [JsonProperty("SolutionVersion")]
+        public string SolutionVersion { get; } = string.Empty;
+
+        [JsonProperty("MPRFormatVersion")]
+        public string MprFormatVersion { get; } = string.Empty;
+
         public bool HasModelerVersion => !string.IsNullOrEmpty(ModelerVersion) &&
                                         !ModelerVersion.Equals(UNKNOWN_VERSION_NAME,
                                             StringComparison.OrdinalIgnoreCase);

@@ -387,6 +387,7 @@ namespace Zenranix.Modeler.VersionControl
     public string UserMessage { get; }
     public IRevisionMetadata Metadata { get; }
     public Revision Revision { get; }
+    public IList<Revision> ParentsRevisions { get; } = new List<Revision>();
     public bool VersionChanged { get; set; }
     public IEnumerable<RevFileStatusItem> ChangesOnDisk { get; }
     public DateTime Time { get; }
