@@ -6,7 +6,6 @@ using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using System;
-using Zenranix.Modeler.VersionControl.Utils;
 
 namespace Zenranix.Modeler.VersionControl.Status
 {
