@@ -11,7 +11,7 @@ namespace Zenranix.Modeler.VersionControl
         /// <summary>
         /// Returns null when the dialog is cancelled.
         /// </summary>
-        public VersionControlCredentials ShowCredentialsForm(string userName, string repositoryUrl, bool canSaveCredentials)
+        public VersionControlCredentials AskForCredentials(string userName, string repositoryUrl, bool canSaveCredentials)
         {
             var dialog = new VersionControlCredentialsForm(userName, repositoryUrl, canSaveCredentials);
             if (DialogUtils.ShowEtoDialog(dialog))

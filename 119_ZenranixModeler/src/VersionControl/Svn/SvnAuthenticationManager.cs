@@ -129,7 +129,7 @@ namespace Zenranix.Modeler.VersionControl.Svn
             }
 
             var initialUserName = cachedCredentials?.UserName;
-            var svnCredentials = authenticationUI.ShowCredentialsForm(initialUserName, repositoryUri.ToString());
+            var svnCredentials = authenticationUI.AskForCredentials(initialUserName, repositoryUri.ToString(), true);
             if (svnCredentials == null)
             {
                 return SvnAuthenticationResult.Failure;
