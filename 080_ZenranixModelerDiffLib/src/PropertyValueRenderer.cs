@@ -6,7 +6,6 @@ using Zenranix.Common.Util;
 using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Properties;
 using Zenranix.Modeler.Storage;
-using Zenranix.Modeler.Storage.Database;
 using Zenranix.Modeler.Storage.Mpr;
 using Zenranix.Modeler.Utility;
 

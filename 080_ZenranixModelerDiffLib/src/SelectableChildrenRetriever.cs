@@ -3,7 +3,6 @@ using System.Linq;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Storage.Caches;
-using Zenranix.Modeler.Storage.Database;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.VersionControl.Diffing;
 

@@ -3,7 +3,6 @@ using Eto.Drawing;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.MergeLib.ContentsAlgorithmNewStyle;
 using Zenranix.Modeler.Storage;
-using Zenranix.Modeler.Storage.Database;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.Utility.DIContainer;
 

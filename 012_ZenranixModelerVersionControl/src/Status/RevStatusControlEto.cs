@@ -6,7 +6,7 @@ using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Core.Gui;
 using Zenranix.Modeler.Core.View.ToolWindows;
 using Zenranix.Modeler.Core.VersionControl;
-using Zenranix.Modeler.MergeLib.ContentsAlgorithmNewStyle.Conflict;
+using Zenranix.Modeler.MergeLib.ContentsAlgorithmNewStyle;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.VersionControl.Status.Conflicts;

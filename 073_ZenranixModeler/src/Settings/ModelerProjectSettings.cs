@@ -10,7 +10,6 @@ using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Main;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Storage;
-using Zenranix.Modeler.Storage.Database;
 using Zenranix.Modeler.Texts;
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;

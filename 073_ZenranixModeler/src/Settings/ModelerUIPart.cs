@@ -10,7 +10,7 @@ using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Microflows.Actions;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage.Caches;
-using Zenranix.Modeler.Storage.Database;
+using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;

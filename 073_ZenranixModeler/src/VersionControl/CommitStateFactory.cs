@@ -4,7 +4,7 @@ namespace Zenranix.Modeler.VersionControl
 	using Zenranix.Common;
 	using Zenranix.Modeler.Core;
 	using Zenranix.Modeler.Main;
-	using Zenranix.Modeler.Storage.Database;
+	using Zenranix.Modeler.Storage;
 	using Zenranix.Modeler.Utility;
 	using VersionControl.Branches;
 	using VersionControl.Status;

@@ -3,7 +3,6 @@ using Zenranix.Common.Util;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.VersionControl.Status;
-using Zenranix.Modeler.Storage.Database;
 using Zenranix.Modeler.VersionControl.Api.RevisionMetadata;
 
 namespace Zenranix.Modeler.VersionControl

@@ -9,7 +9,6 @@ using Zenranix.Modeler.Core.VersionControl.Operations;
 using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.MergeLib.UnitsAlgorithm;
 using Zenranix.Modeler.Storage;
-using Zenranix.Modeler.Storage.Database;
 using Zenranix.Modeler.Storage.Mpr;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Progress;

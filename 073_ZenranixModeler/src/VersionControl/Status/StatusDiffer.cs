@@ -7,7 +7,6 @@ using Zenranix.Modeler.MergeLib.ContentsAlgorithm.Diff;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Properties;
 using Zenranix.Modeler.Storage;
-using Zenranix.Modeler.Storage.Database;
 using Zenranix.Modeler.Storage.Mpr;
 using Zenranix.Modeler.Texts;
 using Zenranix.Modeler.Utility;

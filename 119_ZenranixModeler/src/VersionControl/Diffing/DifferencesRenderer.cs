@@ -5,7 +5,6 @@ using Zenranix.Common;
 using Zenranix.Modeler.MergeLib.ContentsAlgorithmNewStyle.Differences;
 using Zenranix.Modeler.MergeLib.ContentsAlgorithmNewStyle;
 using Zenranix.Modeler.Storage;
-using Zenranix.Modeler.Storage.Database;
 using Zenranix.Modeler.Storage.Mpr;
 using Zenranix.Modeler.VersionControl;
 using Zenranix.Modeler.VersionControl.Properties;

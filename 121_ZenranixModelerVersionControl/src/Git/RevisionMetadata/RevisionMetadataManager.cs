@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using Zenranix.Modeler.Core;
-using Zenranix.Modeler.Storage.Database;
+using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Storage.Mpr;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.DIContainer;
