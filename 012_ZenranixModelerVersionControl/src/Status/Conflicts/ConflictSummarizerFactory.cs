@@ -10,13 +10,13 @@ namespace Zenranix.Modeler.VersionControl.Status.Conflicts;
 /// Builds the conflicts summarizer; the chosen kind depends on the options at the moment of the
 /// call.
 /// </summary>
-public interface IConflictSummarizerFactory
+internal interface IConflictSummarizerFactory
 {
     IConflictsSummarizer Create();
 }
 
 [Service]
-public class ConflictSummarizerFactory : IConflictSummarizerFactory
+internal class ConflictSummarizerFactory : IConflictSummarizerFactory
 {
     private readonly IOptionProvider optionProvider;
     private readonly IMergeAlgorithm mergeAlgorithm;

@@ -5,7 +5,7 @@ namespace Zenranix.Modeler.VersionControl.Status.Conflicts;
 /// <summary>
 /// Returns none when the item yields no summary.
 /// </summary>
-public interface IConflictsSummarizer
+internal interface IConflictsSummarizer
 {
     Option<ConflictsSummary> GetConflictsSummary(ConflictStatusItem item);
 }
