@@ -117,7 +117,7 @@ namespace Zenranix.Modeler.VersionControl.Status
             this.showTheirChangesButtonViewModel = AddRadioButton(
                 CONFLICT_BUTTONS_GROUP_NAME, 
                 EtoIcons.Users,
-                () => ConflictsDisplayMode = ConflictsDisplayMode.Their, 
+                () => ConflictsDisplayMode = ConflictsDisplayMode.Head, 
                 GetHeadCaption(theirChangesCount), 
                 null, 
                 false, 
@@ -126,7 +126,7 @@ namespace Zenranix.Modeler.VersionControl.Status
             this.AddPropertyEvent(tb => tb.ConflictsDisplayMode, 
                 (sender, args) =>
                 {
-                    this.showTheirChangesButtonViewModel.Checked = ConflictsDisplayMode == ConflictsDisplayMode.Their;
+                    this.showTheirChangesButtonViewModel.Checked = ConflictsDisplayMode == ConflictsDisplayMode.Head;
                 });
         }
         

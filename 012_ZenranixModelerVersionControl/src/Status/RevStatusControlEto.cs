@@ -35,7 +35,7 @@ namespace Zenranix.Modeler.VersionControl.Status
         private readonly IStatusPanelToolBarFactory toolBarFactory;
         private readonly IRevStatusCommandsRetriever revStatusCommandsRetriever;
         private readonly IDocumentLevelStateSelector documentLevelStateSelector;
-        private readonly Zenranix.Modeler.VersionControl.Status.Conflicts.IConflictResolverUI conflictResolverUI;
+        private readonly Zenranix.Modeler.VersionControl.Status.IConflictResolverUI conflictResolverUI;
         private readonly IMergingDocumentsManager mergingDocumentsManager;
         private readonly Zenranix.Modeler.VersionControl.Status.Conflicts.IConflictResolutionManager conflictResolutionManager;
         private readonly Zenranix.Modeler.Core.Gui.ITabbedEditorManager tabbedEditorManager;
@@ -527,8 +527,8 @@ namespace Zenranix.Modeler.VersionControl.Status
                 return;
             }
 
-            // Unspecified carries no mode to switch to, so the grid is left as it is.
-            if (conflictsDisplayMode == ConflictsDisplayMode.Unspecified)
+            // None carries no mode to switch to, so the grid is left as it is.
+            if (conflictsDisplayMode == ConflictsDisplayMode.None)
             {
                 return;
             }

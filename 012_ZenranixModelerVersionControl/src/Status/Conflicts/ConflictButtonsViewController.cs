@@ -85,7 +85,7 @@ namespace Zenranix.Modeler.VersionControl.Status.Conflicts
 			showConflictsButtonViewModel = toolbar.AddRadioButton(
 				CONFLICT_BUTTONS_GROUP_NAME,
 				EtoIcons.Critical,
-				() => toolbar.ConflictsDisplayMode = ConflictsDisplayMode.Conflicting,
+				() => toolbar.ConflictsDisplayMode = ConflictsDisplayMode.Conflicts,
 				"Conflicts",
 				null,
 				false,
@@ -96,7 +96,7 @@ namespace Zenranix.Modeler.VersionControl.Status.Conflicts
 			showConflictsButtonViewModel
 				.BindChecked(Binding
 					.Property(toolbar, (StatusPanelToolBar tb) => tb.ConflictsDisplayMode)
-					.Convert(mode => mode == ConflictsDisplayMode.Conflicting));
+					.Convert(mode => mode == ConflictsDisplayMode.Conflicts));
 		}
 
 		private void CreateShowMyChangesButton(int mineConflicts)
@@ -105,7 +105,7 @@ namespace Zenranix.Modeler.VersionControl.Status.Conflicts
 				toolbar.AddRadioButton(
 					CONFLICT_BUTTONS_GROUP_NAME,
 					EtoIcons.User,
-					() => toolbar.ConflictsDisplayMode = ConflictsDisplayMode.MyChanges,
+					() => toolbar.ConflictsDisplayMode = ConflictsDisplayMode.Mine,
 					$"Changes in mine ({mineConflicts})",
 					null,
 					false,
@@ -113,7 +113,7 @@ namespace Zenranix.Modeler.VersionControl.Status.Conflicts
 			
 			showMyChangesButtonViewModel.BindChecked(Binding
 				.Property(toolbar, (StatusPanelToolBar tb) => tb.ConflictsDisplayMode)
-				.Convert(mode => mode == ConflictsDisplayMode.MyChanges));
+				.Convert(mode => mode == ConflictsDisplayMode.Mine));
 		}
 		
 		private void CreateHeadChangesButton(int theirConflicts, string headCaption)
@@ -122,7 +122,7 @@ namespace Zenranix.Modeler.VersionControl.Status.Conflicts
 				toolbar.AddRadioButton(
 					CONFLICT_BUTTONS_GROUP_NAME,
 					EtoIcons.Users,
-					() => toolbar.ConflictsDisplayMode = ConflictsDisplayMode.TheirChanges,
+					() => toolbar.ConflictsDisplayMode = ConflictsDisplayMode.Head,
 					GetHeadCaption(theirConflicts, headCaption),
 					null,
 					false,
@@ -130,7 +130,7 @@ namespace Zenranix.Modeler.VersionControl.Status.Conflicts
 			
 			showTheirChangesButtonViewModel.BindChecked(Binding
 				.Property(toolbar, (StatusPanelToolBar tb) => tb.ConflictsDisplayMode)
-				.Convert(mode => mode == ConflictsDisplayMode.TheirChanges));
+				.Convert(mode => mode == ConflictsDisplayMode.Head));
 		}
 	}
 }

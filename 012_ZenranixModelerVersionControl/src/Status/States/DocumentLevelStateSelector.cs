@@ -93,7 +93,7 @@ namespace Zenranix.Modeler.VersionControl.Status.States
             return legacyConflictsSummarizer.GetConflictsSummary(contentsConflictStatusItem)
                 .Select(summary => (IDocumentLevelState)new LegacyContentsConflictState(
                     summary, 
-                    ConflictsDisplayMode.ContentsDifferences, 
+                    ConflictsDisplayMode.Conflicts, 
                     contentsConflictStatusItem.Unit));
         }
 

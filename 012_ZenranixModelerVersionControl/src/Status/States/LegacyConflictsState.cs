@@ -106,18 +106,37 @@ namespace Zenranix.Modeler.VersionControl.Status.States
             // None.
             if (item is ModificationRow modificationRow && modificationRow.NewStatus == DocumentStatusKind.Changed)
             {
-                // In Contents mode the row is shown as a Head change; in TreeStructure mode it is
-                // shown as a Mine change. Any other mode falls through to None.
-                if (mode == ConflictsDisplayMode.Contents) 
+                // In Head mode the row is shown as a Head change; in Mine mode it is shown as a
+                // Mine change. Any other mode falls through to None.
+                if (mode == ConflictsDisplayMode.Head) 
 			    {
 				    return new HeadModifiedObjectLevelState(modificationRow);
 			    }
-			    if (mode == ConflictsDisplayMode.TreeStructure) 
+			    if (mode == ConflictsDisplayMode.Mine) 
 			    {
 				    return new MineModifiedObjectLevelState(modificationRow);
 			    }
             }
 			return Option.None;
+        }
+
+        /// <summary>
+        /// The grid of the current mode: the conflicts (both sides next to each other), or the
+        /// changes accepted from head or from mine; None in any other mode.
+        /// </summary>
+        public Option<IDocumentStatusGrid> CreateGrid(System.Func<DocumentStatusItem, bool> filter = null)
+        {
+            switch (mode)
+            {
+                case ConflictsDisplayMode.Conflicts:
+                    return CreateGrid(ConflictsSummary.Conflicts, InitConflictsGrid, filter);
+                case ConflictsDisplayMode.Head:
+                    return CreateGrid(ConflictsSummary.HeadDiffs, InitHeadGrid, filter);
+                case ConflictsDisplayMode.Mine:
+                    return CreateGrid(ConflictsSummary.MineDiffs, InitMineGrid, filter);
+                default:
+                    return Option.None;
+            }
         }
 
 	    private Option<IDocumentStatusGrid> CreateGrid<TObj>(IReadOnlyList<TObj> rows, System.Action<IEtoGridConfig<TObj>> initGrid, System.Func<DocumentStatusItem, bool> filter)
@@ -178,6 +197,13 @@ namespace Zenranix.Modeler.VersionControl.Status.States
 		}
 
         public IStorageUnit Unit { get; }
+
+        public Option<IDocumentStatusGrid> CreateGrid(System.Func<DocumentStatusItem, bool> filter = null)
+        {
+            var listUnits = new DocumentStatusGrid<ModificationRow>(modificationItems, Unit, InitDocumentStatusGrid);
+            listUnits.SetFilter(filter);
+            return listUnits;
+        }
         
         private static void InitDocumentStatusGrid(IEtoGridConfig<ModificationRow> config)
         {

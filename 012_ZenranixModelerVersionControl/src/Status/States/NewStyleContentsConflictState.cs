@@ -111,13 +111,13 @@ namespace Zenranix.Modeler.VersionControl.Status.States {
           
             if (item is ModificationItem modificationItem && modificationItem.NewStatus == DocumentStatusKind.Conflict) {
                 IReadOnlyList<NewStyleConflictGrouping> conflictGroups = ConflictsSummary.ConflictGroups;
-                // ShowHead always opens the head view; ShowAll does so only if some conflict group
+                // Head mode always opens the head view; Conflicts mode does so only if some conflict group
                 // lists the item among its head diffs, and head is checked first, so an item on
                 // both sides opens as head.
-                if (mode == ConflictsDisplayMode.ShowHead || mode==ConflictsDisplayMode.ShowAll && conflictGroups.Any(g => g.HeadDiffs.Contains(modificationItem))) {
+                if (mode == ConflictsDisplayMode.Head || mode==ConflictsDisplayMode.Conflicts && conflictGroups.Any(g => g.HeadDiffs.Contains(modificationItem))) {
                     return new HeadModifiedObjectLevelState(modificationItem, ConflictType);
                 }
-                if (mode == ConflictsDisplayMode.ShowMine || (mode==ConflictsDisplayMode.ShowAll && conflictGroups.Any(g => g.MineDiffs.Contains(modificationItem)))) {
+                if (mode == ConflictsDisplayMode.Mine || (mode==ConflictsDisplayMode.Conflicts && conflictGroups.Any(g => g.MineDiffs.Contains(modificationItem)))) {
                     return new MineModifiedObjectLevelState(modificationItem, ConflictType);
                 }
             }
