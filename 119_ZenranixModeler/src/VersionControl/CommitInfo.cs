@@ -70,21 +70,21 @@ namespace Zenranix.Modeler.VersionControl
                 ).ToList();
         }
         
-        private static Status.ProjectStatusKind GetStatus(SvnChangeAction action)
+        private static Api.Status.ProjectStatusKind GetStatus(SvnChangeAction action)
         {
             switch (action)
             {
                 case SvnChangeAction.Add:
-                    return Status.ProjectStatusKind.CreatedInRepository;
+                    return Api.Status.ProjectStatusKind.CreatedInRepository;
                 case SvnChangeAction.Delete:
-                    return Status.ProjectStatusKind.DeletedInRepository;
+                    return Api.Status.ProjectStatusKind.DeletedInRepository;
                 case SvnChangeAction.Modify:
                 // A replaced file is reported as modified, the same as an ordinary edit.
                 case SvnChangeAction.Replace:
-                    return Status.ProjectStatusKind.ModifiedInRepository;
+                    return Api.Status.ProjectStatusKind.ModifiedInRepository;
                 default:
                     // Any other action is treated as up to date rather than failing.
-                    return Status.ProjectStatusKind.UpToDate;
+                    return Api.Status.ProjectStatusKind.UpToDate;
             }
         }
 

@@ -10,7 +10,7 @@ using Zenranix.Modeler.Properties;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.VersionControl.Svn;
 using SharpSvn;
-using ChangeKind = Zenranix.Modeler.VersionControl.ChangeKind;
+using ChangeKind = Zenranix.Modeler.VersionControl.Api.ChangeKind;
 using Zenranix.Modeler.VersionControl.Api;
 
 namespace Zenranix.Modeler.VersionControl.Operations.Svn;
