@@ -14,6 +14,7 @@ using Zenranix.Modeler.VersionControl.Operations;
 using Zenranix.Modeler.VersionControl.Svn;
 using SharpSvn;
 using SharpSvn.Security;
+using Zenranix.Modeler.VersionControl.Api;
 
 namespace Zenranix.Modeler.VersionControl
 {
@@ -323,6 +324,27 @@ namespace Zenranix.Modeler.VersionControl
             }
         }
 
+        public bool HasLocalChanges(string path)
+        {
+            return GetChanges(path).Any();
+        }
+
+        public void Add(DirectoryInfo directory)
+        {
+            LocalClientDo(c => c.Add(directory.FullName));
+        }
+
+        public void Add(string filePath)
+        {
+            // Depth Empty adds only the named item, so a directory's children are not added with it.
+            LocalClientDo(c => c.Add(filePath, SvnDepth.Empty));
+        }
+
+        public void CleanUp(string projectDir)
+        {
+            LocalClientDo(c => c.CleanUp(projectDir));
+        }
+
         public void Revert(string path)
         {
             try
@@ -362,7 +384,7 @@ namespace Zenranix.Modeler.VersionControl
         /// Returns each directory under "branches" with its last-changed time, as a branch line
         /// built from its URL relative to the repository root.
         /// </summary>
-        public IEnumerable<(IRevLine line, DateTime date)> GetBranches(IRemoteRepository repository)
+        public IEnumerable<(IRevLine revLine, DateTime lastModified)> GetBranches(IRemoteRepository repository)
         {
             return GetBranchesFromFolder(repository, "branches");
         }

@@ -181,7 +181,7 @@ namespace Zenranix.Modeler.VersionControl
         /// </summary>
         /// <param name="repository">The repository</param>
         /// <returns>List of branches with creation dates</returns>
-        IEnumerable<(IRevLine, DateTime)> GetBranches(VersionControl.Api.IRemoteRepository repository);
+        IEnumerable<(IRevLine revLine, DateTime lastModified)> GetBranches(VersionControl.Api.IRemoteRepository repository);
 
         /// <summary>
         /// Determines whether a repository is empty (does not contain any files or directories).
