@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net;
-using Zenranix.Modeler.Core.VersionControl.Git;
 using Zenranix.Modeler.Utility;
 using Windows.Security.Credentials;
 
