@@ -19,7 +19,6 @@ using Zenranix.Modeler.Sprintr;
 using Zenranix.Modeler.SprintrConnector;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.UIFramework;
-using Zenranix.Modeler.UIFramework.Forms;
 using Zenranix.Modeler.UIFramework.Progress;
 using Zenranix.Modeler.UserManagement;
 using Zenranix.Modeler.Utility;
@@ -33,6 +32,8 @@ using Zenranix.Modeler.VersionControl;
 using Zenranix.Modeler.VersionControl.Svn;
 using Resources = Zenranix.Modeler.VersionControl.View.Properties.Resources;
 using Zenranix.Modeler.VersionControl.View;
+using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
+using Zenranix.Modeler.VersionControl.Api;
 
 namespace Zenranix.Modeler.VersionControl.Branches
 {

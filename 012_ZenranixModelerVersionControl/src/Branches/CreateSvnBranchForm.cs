@@ -12,6 +12,8 @@ using Zenranix.Modeler.Core.VersionControl.Operations.Requests;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.VersionControl.View.Branches;
+using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
+using Zenranix.Modeler.VersionControl.Api;
 
 namespace Zenranix.Modeler.VersionControl.Branches
 {

@@ -1,7 +1,6 @@
 using Zenranix.Modeler.Controls.Grids;
 using Zenranix.Modeler.Controls.ToolBar.ViewModels;
 using Zenranix.Modeler.Core;
-using Zenranix.Modeler.Diff.ViewModel.ThreeWayDifference;
 using Zenranix.Modeler.Extensibility;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
@@ -10,7 +9,6 @@ using Zenranix.Modeler.VersionControl;
 using Zenranix.Modeler.VersionControl.Status;
 using Zenranix.Modeler.VersionControl.Status.Conflicts;
 using Zenranix.Modeler.VersionControl.Status.States;
-using Zenranix.Modeler.VersionControl.StatusCache;
 
 namespace Zenranix.Modeler.VersionControl.Status {
     /// <summary>

@@ -1,11 +1,11 @@
 using System.ComponentModel.DataAnnotations;
-using Zenranix.Modeler.Sprintr.Interface;
 using Zenranix.Modeler.SprintrConnector;
 using Zenranix.Modeler.Utility;
 using Zenranix.Common;
 using Zenranix.Modeler.Core.VersionControl;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Sprintr;
+using Zenranix.Modeler.VersionControl.Api;
 
 namespace Zenranix.Modeler.VersionControl
 {

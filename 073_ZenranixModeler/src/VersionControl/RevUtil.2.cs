@@ -11,17 +11,12 @@ using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Core.Gui;
 using Zenranix.Modeler.Core.VersionControl;
 using Zenranix.Modeler.Core.VersionControl.Operations;
-using Zenranix.Modeler.Grids.DataGrid;
-using Zenranix.Modeler.PulseConnector;
-using Zenranix.Modeler.SearchRegex;
 using Zenranix.Modeler.Sprintr;
 using Zenranix.Modeler.Storage.Mpr;
 using Zenranix.Modeler.VersionControl.Files;
 using Zenranix.Modeler.VersionControl.Status;
-using Zenranix.Modeler.Wizard.Rev;
 using Wintellect.PowerCollections;
 using Zenranix.Modeler.Theming;
-using Zenranix.Modeler.UIControls;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.UIFramework.Progress;
 using Zenranix.Modeler.Utility;
@@ -29,15 +24,10 @@ using Zenranix.Modeler.Utility.Progress;
 using Zenranix.Modeler.Analytics.Events;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Projects.ProjectExplorers;
-using Zenranix.Modeler.Utility.Task;
-using Zenranix.Modeler.VersionControl.Files.Exceptions;
-using Zenranix.Modeler.VersionControl.Status.Conflicts.UnitConflicts;
-using Zenranix.Modeler.VersionControl.Conflicts;
 using Zenranix.Modeler.VersionControl.AnalyticsEvents;
 using RC = Zenranix.Modeler.Common.ProblemDescriptions;
-using Zenranix.Modeler.VersionControl.Status.Conflicts.FileConflicts;
-using Zenranix.Modeler.VersionControl.Status.Conflicts.ProjectConflicts;
 using Zenranix.Modeler.Storage;
+using Zenranix.Modeler.VersionControl.Api.Status;
 
 namespace Zenranix.Modeler.VersionControl
 {

@@ -23,6 +23,10 @@ using Zenranix.Modeler.VersionControl.Svn;
 using ErrorCode = Zenranix.Modeler.Collaboration.ErrorCode;
 using LabResources = Zenranix.Modeler.VersionControl.Properties.Resources;
 using NotSupportedException = System.NotSupportedException;
+using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
+using Zenranix.Modeler.VersionControl.Api.RevisionMetadata;
+using Zenranix.Modeler.VersionControl.Api.Status;
+using Zenranix.Modeler.VersionControl.Api;
 
 namespace Zenranix.Modeler.VersionControl
 {
@@ -383,6 +387,7 @@ namespace Zenranix.Modeler.VersionControl
     public string UserMessage { get; }
     public IRevisionMetadata Metadata { get; }
     public Revision Revision { get; }
+    public IList<Revision> ParentsRevisions { get; } = new List<Revision>();
     public bool VersionChanged { get; set; }
     public IEnumerable<RevFileStatusItem> ChangesOnDisk { get; }
     public DateTime Time { get; }

@@ -1,13 +1,10 @@
 using System;
 using System.Collections.Generic;
 using Zenranix.Common;
-using Zenranix.Metadata;
 using Zenranix.Modeler.Analytics.Events;
 using Zenranix.Modeler.Collaboration;
-using Zenranix.Modeler.Collaboration.DataModel;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Core.Gui;
-using Zenranix.Modeler.Core.Util;
 using Zenranix.Modeler.Core.VersionControl;
 using Zenranix.Modeler.Core.VersionControl.Operations;
 using Zenranix.Modeler.Core.VersionControl.Operations.Errors;
@@ -19,6 +16,7 @@ using Zenranix.Modeler.VersionControl.AnalyticsEvents;
 using Zenranix.Modeler.VersionControl.Status;
 using ModelerResources = Zenranix.Modeler.Properties.Resources;
 using IProcessFactory = Zenranix.Modeler.Deployment.IProcessFactory;
+using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
 
 namespace Zenranix.Modeler.VersionControl
 {
@@ -122,7 +120,7 @@ namespace Zenranix.Modeler.VersionControl
                 // A failed run without a recorded error shows nothing here.
                 if (state.ProcessError.TryGetValue(out var processError))
                 {
-                    versionControlErrorManager.HandleInteractive(processError);
+                    versionControlErrorManager.HandleInteractive(processError.Error, processError.Severity);
                 }
             }
         }

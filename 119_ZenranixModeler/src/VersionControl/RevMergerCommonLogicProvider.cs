@@ -4,8 +4,8 @@ using Zenranix.Modeler.Core.VersionControl;
 using Zenranix.Modeler.UserManagement;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Progress;
-using Zenranix.Modeler.VersionControl.Util;
 using ModelerResources = Zenranix.Modeler.Properties.Resources;
+using Zenranix.Modeler.VersionControl.Api;
 
 namespace Zenranix.Modeler.VersionControl
 {

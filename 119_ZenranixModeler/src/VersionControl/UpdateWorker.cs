@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Zenranix.Common;
-using Zenranix.Modeler.Core.Common.Diff;
 using Zenranix.Modeler.Core.State;
 using Zenranix.Modeler.Core.VersionControl;
 using Zenranix.Modeler.Core.VersionControl.Operations;
@@ -141,7 +140,7 @@ internal class UpdateWorker : IUpdateWorker
             return;
         }
 
-        (bool mergeSucceeded, DeltaList? _) = unitsAlgorithm.MergeMprs(state.ConflictBaseFilePath,
+        (bool mergeSucceeded, _, _) = unitsAlgorithm.MergeMprs(state.ConflictBaseFilePath,
                                                                        state.ConflictHeadFilePath,
                                                                        state.ProjectFilePath);
 

@@ -1,7 +1,6 @@
 using Zenranix.Common.Util;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Core.Gui;
-using Zenranix.Modeler.Core.Util;
 using Zenranix.Modeler.Core.VersionControl;
 using Zenranix.Modeler.OnlineServices;
 using Zenranix.Modeler.Utility;
@@ -14,6 +13,7 @@ using Zenranix.Modeler.Collaboration;
 using Zenranix.Modeler.Properties;
 using Zenranix.Modeler.UserManagement;
 using Zenranix.Modeler.VersionControl.Svn;
+using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
 
 namespace Zenranix.Modeler.VersionControl
 {

@@ -4,14 +4,12 @@ using Zenranix.Modeler.Analytics;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Internationalization;
-using Zenranix.Modeler.Logging;
 using Zenranix.Modeler.Main;
 using Zenranix.Modeler.Sprintr.Api;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.VersionControl.Api;
 using Zenranix.Modeler.VersionControl.Api.Branches;
 using Zenranix.Modeler.VersionControl.Operations.Git;
-using Zenranix.Modeler.VersionControl.Operations.Git.Commands;
 
 namespace Zenranix.Modeler.VersionControl.Git;
 
@@ -47,8 +45,8 @@ public class GitVersionControlSystem : IGitVersionControlSystem
     public string GetRepositoryCloneType(string projectDirectory)
     {
         var cloneType = gitRepositoryService.GetRepositoryCloneType(projectDirectory);
-        // A failed clone-type lookup is reported as NORMAL rather than surfaced as an error.
-        return cloneType.IsOk ? cloneType.OkValue.ToString() : GitRepositoryCloneType.NORMAL.ToString();
+        // A failed clone-type lookup is reported as Full rather than surfaced as an error.
+        return cloneType.IsOk ? cloneType.OkValue.ToString() : GitRepositoryCloneType.Full.ToString();
     }
 
     /// <summary>
