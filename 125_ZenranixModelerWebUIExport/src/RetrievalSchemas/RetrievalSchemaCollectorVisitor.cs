@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.DomainModels.Paths;
-using Zenranix.Modeler.WebUI.Export.Visitors;
+using Zenranix.Modeler.WebUI.Visitors;
 using Zenranix.Modeler.WebUI.Forms.Widgets;
 using Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets;
 using Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets.Types;
