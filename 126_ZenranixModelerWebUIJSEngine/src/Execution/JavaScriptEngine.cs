@@ -1,9 +1,8 @@
-using Esprima;
+using Acornima;
 using Jint;
 using Jint.Native;
 using Jint.Native.Object;
 using Jint.Runtime;
-using Jint.Runtime.References;
 using Zenranix.Common.Util;
 using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Microflows;
