@@ -35,7 +35,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Actions
             registry.RegisterAction("Edit action", delegate { FormSpecUtil.ShowDialogInTransaction(new ActionEditForm(this.Container), this.Container, "edit action"); }, "Edit action");
         }
 
-        public abstract void Check(IProblemsInfo problems);
+        public abstract void Check(IProblems problems);
 
         public abstract void WriteProperties(JsonWriter writer, string languageCode, string propertyName);
 

@@ -52,7 +52,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Actions
             get { return Container.GetActionConfig().MicroflowConfig; }
         }
 
-        public override void Check(IProblemsInfo problems)
+        public override void Check(IProblems problems)
         {
             MicroflowSettings.Check(problems, this, MicroflowConfig);
         }

@@ -23,7 +23,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Actions
         {
         }
 
-        public override void Check(IProblemsInfo problems)
+        public override void Check(IProblems problems)
         {
             var actionConfig = this.Container.GetActionConfig();
             // Whether a missing action is a warning depends on the container's config; the warning

@@ -54,7 +54,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Actions
             PageSettings.CollectUsages(usages, this.Container.GetActionConfig().PageConfig);
         }
 
-        public override void Check(IProblemsInfo problems)
+        public override void Check(IProblems problems)
         {
             var actionConfig = this.Container.GetActionConfig();
             PageSettings.Check(problems, actionConfig.PageConfig);

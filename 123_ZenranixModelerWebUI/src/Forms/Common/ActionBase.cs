@@ -23,7 +23,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Common
 		}
 
 		public abstract void CollectUsages(UsagesInfo usages, bool needsModuleRoles);
-		public abstract void Check(IProblemsInfo problems, MicroflowSettingsConfig microflowConfig, PageSettingsConfig pageConfig, System.Action<Page> checkPage);
+		public abstract void Check(IProblems problems, MicroflowSettingsConfig microflowConfig, PageSettingsConfig pageConfig, System.Action<Page> checkPage);
 		public abstract void WriteProperties(JsonWriter writer, string languageCode, string propertyName);
 		public abstract void CollectControls(IGroup group, PageSettingsConfig pageConfig, MicroflowSettingsConfig microflowConfig);
 		public abstract void RegisterTasks(TaskRegistry registry, PageSettingsConfig pageConfig, MicroflowSettingsConfig microflowConfig);

@@ -88,14 +88,14 @@ namespace Zenranix.Modeler.WebUI.Forms.Common
 		/// The no-action error is reported and checking still continues, so the action's own checks
 		/// run either way.
 		/// </summary>
-		public virtual void Check(IProblemsInfo problems)
+		public virtual void Check(IProblems problems)
 		{
 			if (Action is NoAction && !AllowNoAction)
 				problems.AddError("No action selected.").At(this);
 			Action.Check(problems, MicroflowConfig, PageConfig, page => CheckPage(problems, page));
 		}
 
-		protected virtual void CheckPage(IProblemsInfo problems, Page page)
+		protected virtual void CheckPage(IProblems problems, Page page)
 		{
 		}
 

@@ -31,7 +31,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Common
 			PageSettings.CollectUsages(usages, needsModuleRoles);
 		}
 
-		public override void Check(IProblemsInfo problems, MicroflowSettingsConfig microflowConfig, PageSettingsConfig pageConfig, System.Action<Documents.Pages.Page> checkPage)
+		public override void Check(IProblems problems, MicroflowSettingsConfig microflowConfig, PageSettingsConfig pageConfig, System.Action<Documents.Pages.Page> checkPage)
 		{
 			PageSettings.Check(problems, pageConfig, checkPage);
 		}

@@ -46,7 +46,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Common
             Widget?.ForEachWidgetDo(action);
         }
 
-        public void Check(IProblemsInfo problems)
+        public void Check(IProblems problems)
         {
             Widget?.Check(problems);
         }

@@ -37,7 +37,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Common
 		{
 		}
 
-		public override void Check(IProblemsInfo problems, MicroflowSettingsConfig microflowConfig, PageSettingsConfig pageConfig, System.Action<Documents.Pages.Page> checkForm)
+		public override void Check(IProblems problems, MicroflowSettingsConfig microflowConfig, PageSettingsConfig pageConfig, System.Action<Documents.Pages.Page> checkForm)
 		{
 			MicroflowSettings.Check(problems, this, microflowConfig);
 		}

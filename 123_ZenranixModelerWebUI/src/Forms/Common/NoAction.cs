@@ -26,7 +26,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Common
 		{
 		}
 
-		public override void Check(IProblemsInfo problems, MicroflowSettingsConfig microflowConfig, PageSettingsConfig pageConfig, System.Action<Page> checkForm)
+		public override void Check(IProblems problems, MicroflowSettingsConfig microflowConfig, PageSettingsConfig pageConfig, System.Action<Page> checkForm)
 		{
 		}
 

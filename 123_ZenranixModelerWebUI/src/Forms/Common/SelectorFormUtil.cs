@@ -20,7 +20,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Common
 		/// view of the expected entity or a specialization of it. Errors are attached both to the
 		/// widget or page and to the origin.
 		/// </summary>
-		public static void CheckSelectorForm(IDocumentObject origin, IProblemsInfo problems, PageSettings selectPageSettings, PageSettingsConfig selectPageConfig, IEntity expectedEntity, IEnumerable<Type> allowedWidgetTypes)
+		public static void CheckSelectorForm(IDocumentObject origin, IProblems problems, PageSettings selectPageSettings, PageSettingsConfig selectPageConfig, IEntity expectedEntity, IEnumerable<Type> allowedWidgetTypes)
 		{
 			// Readable name of the origin type used in the messages, built from its class name.
 			string what = origin.GetType().Name.DeCamelCase(capitalize: true);

@@ -94,7 +94,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Common
         /// A dynamic value without a path is an error; any path set is also checked against the
         /// context entity, even when not dynamic.
         /// </summary>
-        public void Check(IProblemsInfo problems)
+        public void Check(IProblems problems)
         {
             if (IsDynamic && AttributePath == null)
             {

@@ -20,7 +20,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Constraints
             return selector.ConstrainedBy;
         }
 
-        public static void CheckConstrainedByPaths(ISelectorWidget selector, IProblemsInfo problems)
+        public static void CheckConstrainedByPaths(ISelectorWidget selector, IProblems problems)
         {
             // With no constraints there is nothing to check, so entity lookup errors are not
             // reported either.

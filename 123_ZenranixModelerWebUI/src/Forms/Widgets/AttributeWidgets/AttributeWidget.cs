@@ -66,7 +66,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets
         /// Adds at most one error, tied to the "Attribute (path)" property, and returns false when
         /// the binding is missing or rejected.
         /// </summary>
-        protected bool CheckAttributePath(IProblemsInfo problems)
+        protected bool CheckAttributePath(IProblems problems)
         {
             if (AttributePath == null)
             {

@@ -150,7 +150,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets
 			occurrences.AddOccurrence(this, this.requiredMessageText);
 		}
 
-		public override void Check(IProblemsInfo problems)
+		public override void Check(IProblems problems)
 		{
 			base.Check(problems);
 			// If the attribute path is invalid, the other checks are skipped, so they never
@@ -174,7 +174,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets
 			this.WarnAboutEventsInNonEditableContexts(problems);
 		}
 
-		private void CheckEditability(IProblemsInfo problems)
+		private void CheckEditability(IProblems problems)
 		{
 			Result result = this.CheckMustBeReadOnlyFor(this.AttributePath);
 			// This reports an error only inside an editable context, and only if the widget has
@@ -185,14 +185,14 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets
 			}
 		}
 
-		private void CheckEvents(IProblemsInfo problems)
+		private void CheckEvents(IProblems problems)
 		{
 			this.OnChangeMicroflowSettings.Check(problems, this, this.OnChangeMicroflowConfig);
 			this.OnLeaveMicroflowSettings.Check(problems, this, this.OnLeaveMicroflowConfig);
 			this.OnEnterMicroflowSettings.Check(problems, this, this.OnEnterMicroflowConfig);
 		}
 
-		private void WarnAboutEventsInNonEditableContexts(IProblemsInfo problems)
+		private void WarnAboutEventsInNonEditableContexts(IProblems problems)
 		{
 			// A warning is given if any of the three events has a microflow, because events do
 			// nothing when the context is not editable.

@@ -38,7 +38,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets
 
         public abstract EntityIdentifier EntityId { get; }
 
-        public abstract bool Check(IProblemsInfo problems);
+        public abstract bool Check(IProblems problems);
 
         public abstract void CollectControls(IGroup grp);
 
@@ -144,7 +144,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets
                 .Set(v => this.EntityPath = v);
         }
 
-        public override bool Check(IProblemsInfo problems)
+        public override bool Check(IProblems problems)
         {
             // Without a path no other check is meaningful, so the method stops here.
             if (this.EntityPath == null)

@@ -29,7 +29,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets {
 			return new DataViewPathConfig();
 		}
 
-		public override bool Check(IProblemsInfo problems) {
+		public override bool Check(IProblems problems) {
 			if (!base.Check(problems)) 
 				return false;
 			

@@ -100,7 +100,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets
             }
         }
 
-        public override bool Check(IProblemsInfo problems) {
+        public override bool Check(IProblems problems) {
             // Without a valid base, the constraint is not checked.
             if (!base.Check(problems)) {
                 return false;

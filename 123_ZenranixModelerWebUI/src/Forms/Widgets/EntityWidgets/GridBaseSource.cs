@@ -105,7 +105,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets
             get { return (IGridBaseSourceContainer) base.Container; }
         }
 
-        public override bool Check(IProblemsInfo problems) {
+        public override bool Check(IProblems problems) {
             // A failed base check stops here, so the entity-based checks below never run on an
             // invalid base.
             if (!base.Check(problems)) {

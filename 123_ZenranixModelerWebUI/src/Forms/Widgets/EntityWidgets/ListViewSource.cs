@@ -104,7 +104,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets
 		/// Returns false only when the base check fails; the errors found below are reported, but
 		/// true is still returned.
 		/// </summary>
-		public override bool Check(IProblemsInfo problems)
+		public override bool Check(IProblems problems)
 		{
 			if (!base.Check(problems))
 				return false;

@@ -59,7 +59,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets {
 			get { return ListenTargetWidget.Apply(grid => grid.EntityId); }
 		}
 
-		public override bool Check(IProblemsInfo problems)
+		public override bool Check(IProblems problems)
 		{
 			// An empty string means no target; ListenTargetWidget also returns null for it.
 			if (ListenTarget =="")

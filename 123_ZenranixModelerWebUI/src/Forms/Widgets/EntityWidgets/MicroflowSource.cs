@@ -64,7 +64,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets
             get { return MicroflowSettings.MicroflowId.ApplyResolve(this).Apply(mf => mf.ReturnType.EntityId); }
         }
 
-        public override Boolean Check(IProblemsInfo problems)
+        public override Boolean Check(IProblems problems)
         {
             // Runs before the null check so a missing microflow is still reported by the settings
             // themselves.

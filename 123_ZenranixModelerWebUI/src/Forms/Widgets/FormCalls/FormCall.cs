@@ -95,7 +95,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.FormCalls
       }
     }
 
-    public void Check(IProblemsInfo problems)
+    public void Check(IProblems problems)
     {
       if (FormId == null)
       {

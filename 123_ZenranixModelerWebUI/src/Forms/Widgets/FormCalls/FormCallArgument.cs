@@ -87,7 +87,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.FormCalls
             }
         }
 
-		public void Check(IProblemsInfo problems)
+		public void Check(IProblems problems)
 		{
 			maybeWidget.Check(problems);
 		}

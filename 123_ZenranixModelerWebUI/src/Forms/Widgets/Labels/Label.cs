@@ -78,7 +78,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.Labels
             occurrences.AddOccurrence(this, captionText);
         }
 
-        public override void Check(IProblemsInfo problems)
+        public override void Check(IProblems problems)
         {
             base.Check(problems);
             captionText.WarningIfEmpty(problems, this, "Caption", "Empty caption");

@@ -82,7 +82,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.VerticalFlows
       get { return true; }
     }
 
-    public override void Check(IProblemsInfo problems)
+    public override void Check(IProblems problems)
     {
       base.Check(problems);
 

@@ -44,7 +44,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets.DatePickers
 			return allowedTypes;
 		}
 
-		public override void Check(IProblemsInfo problems)
+		public override void Check(IProblems problems)
 		{
 			base.Check(problems);
 			// Editability is the inherited value. A custom format is accepted only when the

@@ -164,7 +164,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets.ReferenceSelecto
         /// The required message must be filled exactly when Required is true, so a stale message
         /// left after switching Required off is reported too.
         /// </summary>
-        public override void Check(IProblemsInfo problems)
+        public override void Check(IProblems problems)
         {
             base.Check(problems);
             if (Required)

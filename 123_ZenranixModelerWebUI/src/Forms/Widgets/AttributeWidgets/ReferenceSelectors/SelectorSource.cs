@@ -35,7 +35,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets.ReferenceSelecto
     {
         public abstract UndoAwareList<EntityPath> ConstrainedByPaths { get; }
 
-        public abstract void Check(IProblemsInfo problems);
+        public abstract void Check(IProblems problems);
         public abstract void WriteWidgetProperties(JsonWriter writer);
         public abstract void CollectControls(IGroup grp);
 
@@ -127,7 +127,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets.ReferenceSelecto
             get { return constrainedByPaths; }
         }
 
-        public override void Check(IProblemsInfo problems)
+        public override void Check(IProblems problems)
         {
             if (XPathConstraint != null)
                 XPathConstraint.Check(problems, this);
@@ -240,7 +240,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets.ReferenceSelecto
             get { return new UndoAwareList<EntityPath>(this); }
         }
 
-        public override void Check(IProblemsInfo problems)
+        public override void Check(IProblems problems)
         {
             DataSourceMicroflowSettings.Check(problems, this, DataSourceMicroflowConfig);
         }

@@ -98,7 +98,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets.TextBoxes
 			return allowedTypes;
 		}
 
-		public override void Check(IProblemsInfo problems)
+		public override void Check(IProblems problems)
 		{
 			base.Check(problems);
 

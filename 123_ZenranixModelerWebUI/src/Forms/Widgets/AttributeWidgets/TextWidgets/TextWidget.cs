@@ -64,7 +64,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets.TextWidgets
         }
         #endregion
 
-        public override void Check(IProblemsInfo problems)
+        public override void Check(IProblems problems)
         {
             base.Check(problems);
 

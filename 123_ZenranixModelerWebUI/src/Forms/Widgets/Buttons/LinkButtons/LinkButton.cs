@@ -51,7 +51,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.Buttons.LinkButtons
             }
         }
 
-        public override void Check(IProblemsInfo problems)
+        public override void Check(IProblems problems)
         {
             base.Check(problems);
 

@@ -56,7 +56,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.Buttons.MicroflowButtons
 			set { _transition.Value = value; }
 		}
 
-		public override void Check(IProblemsInfo problems) {
+		public override void Check(IProblems problems) {
 			base.Check(problems);
 
 			microflowSettings.Check(problems, this, OnClickMicroflowConfig);

@@ -210,7 +210,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.Buttons.NewButtons
 			return "Pages$NewButton";
 		}
 
-		public override void Check(IProblemsInfo problems)
+		public override void Check(IProblems problems)
 		{
 			base.Check(problems);
 			{

@@ -113,7 +113,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources
 
         // If the base checks fail, the constraint checks are skipped and false is returned;
         // otherwise the result is always true.
-        public override bool Check(IProblemsInfo problems)
+        public override bool Check(IProblems problems)
         {
             if (!base.Check(problems))
             {

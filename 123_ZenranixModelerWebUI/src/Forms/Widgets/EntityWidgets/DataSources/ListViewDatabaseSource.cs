@@ -130,7 +130,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources
                 JsonWriterUtil.WriteProperty(writer, "constraint", FormExporter.TrimAndRemoveNewLines(XPathConstraint.ToString()));
         }
 
-        public override bool Check(IProblemsInfo problems)
+        public override bool Check(IProblems problems)
         {
             // When the base check fails, the later checks are skipped.
             if (!base.Check(problems))

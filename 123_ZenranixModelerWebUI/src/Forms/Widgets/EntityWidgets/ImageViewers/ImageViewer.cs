@@ -119,7 +119,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.ImageViewers
             get { return DataSource.EntityPath; }
         }
 
-        public override void Check(IProblemsInfo problems)
+        public override void Check(IProblems problems)
         {
             base.Check(problems);
             // Every later check needs an enclosing entity context, so when none is found only this

@@ -21,7 +21,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.ImageViewers
 			return "image-viewer";
 		}
 
-		public abstract void Check(IProblemsInfo problems);
+		public abstract void Check(IProblems problems);
 
 		public abstract void CollectControls(IGroup grp);
 

@@ -86,7 +86,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.ImageViewers
 			}
 		}
 
-		public override void Check(IProblemsInfo problems)
+		public override void Check(IProblems problems)
 		{
 			this.MicroflowSettings.Check(problems);
 			// The action is still exported in a non-editable context, but the user is warned that

@@ -343,7 +343,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.LayoutContainers
             LayoutMode = LayoutMode == LayoutModeType.Headline ? LayoutModeType.Canvas : LayoutModeType.Headline;
         }
 
-        public override void Check(IProblemsInfo problems)
+        public override void Check(IProblems problems)
         {
             base.Check(problems);
 

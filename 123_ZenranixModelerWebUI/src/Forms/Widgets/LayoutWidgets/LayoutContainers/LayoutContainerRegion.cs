@@ -158,7 +158,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.LayoutContainers
 			maybeWidget.ReplaceChild(child, replacement);
 		}
 
-		public void Check(IProblemsInfo problems, string sizeName, string regionName)
+		public void Check(IProblems problems, string sizeName, string regionName)
 		{
 			// Pixel sizes are not checked here; only a percentage above 100 is reported, for
 			// example 120 percent.

@@ -29,7 +29,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.MasterDetail
     /// Region checks run first so their own errors are reported even when the weight or listen
     /// checks below also fail.
     /// </summary>
-    public override void Check(IProblemsInfo problems)
+    public override void Check(IProblems problems)
     {
       base.Check(problems);
       this.Master.Check(problems);

@@ -64,7 +64,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.MasterDetail
       }));
     }
 
-    public override void Check(IProblemsInfo problems)
+    public override void Check(IProblems problems)
     {
       base.Check(problems);
       if (this.HasValidWidget)

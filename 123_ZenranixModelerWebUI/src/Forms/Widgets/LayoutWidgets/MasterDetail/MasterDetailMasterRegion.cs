@@ -21,7 +21,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.MasterDetail
     private readonly UndoAware<int> _responsiveWeight;
     private readonly UndoAware<int> _tabletWeight;
 
-    public override void Check(IProblemsInfo problems)
+    public override void Check(IProblems problems)
     {
       base.Check(problems);
       if (this.HasValidWidget)

@@ -55,7 +55,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.MasterDetail
     /// An empty region has nothing to check here; subclasses report the missing widget through
     /// HasValidWidget.
     /// </summary>
-    public virtual void Check(IProblemsInfo problems)
+    public virtual void Check(IProblems problems)
     {
       if (this.Widget == null)
         return;

@@ -148,7 +148,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.SplitPanes
         /// Always reports an error, offering conversion of this pane or of every pane in the
         /// project, then still checks both children so their own problems are reported too.
         /// </summary>
-        public override void Check(IProblemsInfo problems)
+        public override void Check(IProblems problems)
         {
             problems.AddError("{0} widget is not supported in Zenranix 7. You can right-click on this error message to convert it to Layout Grid.", Zenranix.Modeler.Utility.Description.Type(this, false))
                .At(this)

@@ -178,7 +178,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.Reporting.ReportPanes
             return DataType.Unknown;
         }
 
-        public override void Check(IProblemsInfo problems)
+        public override void Check(IProblems problems)
         {
             base.Check(problems);
 

@@ -151,7 +151,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources.Offline
 		/// Filters are checked only when the base source passes, since their attributes resolve
 		/// through its entity.
 		/// </summary>
-		public override bool Check(IProblemsInfo problems)
+		public override bool Check(IProblems problems)
 		{
 			if (!base.Check(problems))
 			{

@@ -101,7 +101,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources.Offline
 		/// Reports problems against the one-based position in the filter list, e.g. the third
 		/// filter reads "item 3".
 		/// </summary>
-		public void Check(IProblemsInfo problems)
+		public void Check(IProblems problems)
 		{
 			string propertyName = string.Format("Property 'Filter' (item {0})", this.Container.FilterOptions.IndexOf(this) + 1);
 			if (this.AttributeId == null)

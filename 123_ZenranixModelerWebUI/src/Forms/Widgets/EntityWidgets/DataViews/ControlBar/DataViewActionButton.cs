@@ -56,7 +56,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataViews.ControlBa
 			return "actionButton";
 		}
 
-		public override void Check(IProblemsInfo problems)
+		public override void Check(IProblems problems)
 		{
 			base.Check(problems);
 			Action.Check(problems);

@@ -40,7 +40,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataViews.ControlBa
 			return "closeButton";
 		}
 
-		public override void Check(IProblemsInfo problems)
+		public override void Check(IProblems problems)
 		{
 			base.Check(problems);
 

@@ -30,7 +30,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataViews.ControlBa
 			_closeButton = new UndoAware<ControlBarItem>(this, null);
 		}
 
-		internal override void Check(IProblemsInfo problems)
+		internal override void Check(IProblems problems)
 		{
 			// When the control bar is hidden, the close button is still checked on its own, while
 			// the general bar checks are skipped.

@@ -64,7 +64,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataViews.ControlBa
             return "microflowButton";
         }
 
-		public override void Check(IProblemsInfo problems)
+		public override void Check(IProblems problems)
 		{
 			base.Check(problems);
 			onClick.Check(problems, this, OnClickMicroflowConfig);

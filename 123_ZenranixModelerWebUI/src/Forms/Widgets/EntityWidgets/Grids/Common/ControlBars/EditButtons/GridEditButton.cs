@@ -121,7 +121,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.Contro
 			return "editButton";
 		}
 
-		public override void Check(IProblemsInfo problems) {
+		public override void Check(IProblems problems) {
 			base.Check(problems);
 			// Page checks run only when the grid's entity resolves; without it there is nothing to
 			// check the pages against.

@@ -77,7 +77,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.Contro
             return "microflowButton";
         }
 
-		public override void Check(IProblemsInfo problems)
+		public override void Check(IProblems problems)
 		{
 			base.Check(problems);
 			onClick.Check(problems, this, OnClickMicroflowConfig);
