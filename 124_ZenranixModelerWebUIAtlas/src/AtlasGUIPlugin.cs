@@ -8,7 +8,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Logging;
 using Zenranix.Modeler.WebUI.Atlas.Bundling;
 using Zenranix.Modeler.WebUI.Forms.PageTemplates;
-using Zenranix.Modeler.RALMETIXConnector;
+using Zenranix.Modeler.RuntimeConnector;
 
 namespace Zenranix.Modeler.WebUI.Atlas
 {

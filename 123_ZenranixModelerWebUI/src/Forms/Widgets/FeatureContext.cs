@@ -14,6 +14,8 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets {
         Template,
         BuildingBlock,
         Snippet,
-        TemplateWithPlaceholders
+        TemplateWithPlaceholders,
+        Workflows,
+        PageSnippet
     }
 }
