@@ -7,6 +7,7 @@ using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Workflows.Model;
+using Flow = Zenranix.Modeler.Workflows.Model.Flow;
 
 namespace Zenranix.Modeler.Workflows.View
 {

@@ -1,3 +1,4 @@
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Analytics.Events;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Workflows.Model;

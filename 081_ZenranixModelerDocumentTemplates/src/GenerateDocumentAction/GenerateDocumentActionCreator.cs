@@ -4,6 +4,7 @@ using Zenranix.Modeler.DocumentTemplates.Documents;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Microflows.Actions;
 using Zenranix.Modeler.Projects;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.DIContainer;
 
 namespace Zenranix.Modeler.DocumentTemplates.GenerateDocumentAction

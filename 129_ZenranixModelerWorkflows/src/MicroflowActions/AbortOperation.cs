@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using Zenranix.Modeler;
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.Common.Importing;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Microflows.Expressions;
 using Zenranix.Modeler.Projects;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.Common.Importing;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Microflows.Actions;
 using Zenranix.Modeler.Projects;

@@ -1,7 +1,6 @@
 using System;
 using Zenranix.Modeler;
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.Common.Importing;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Workflows.Model;

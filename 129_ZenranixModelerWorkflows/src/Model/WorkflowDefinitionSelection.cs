@@ -1,6 +1,5 @@
 using Zenranix.Modeler;
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.Common.Importing;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Workflows.Model;
 
