@@ -4,11 +4,11 @@ using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources;
 namespace Zenranix.Modeler.WebUI.RetrievalSchemas
 {
     /// <summary>
-    /// Returns two separate name lists, one for retrieved members and one for aggregates.
+    /// Returns two separate name lists: the association paths and the attributes a data source retrieves.
     /// </summary>
     public interface IRetrievalSchemaCollector
     {
-        (IEnumerable<string> retrieve, IEnumerable<string> aggregate) CollectSchema(IDataSourceContainer root);
+        (IEnumerable<string> Associations, IEnumerable<string> Attributes) CollectSchema(IDataSourceContainer root);
 
         bool RetrievesPartialObjects(DataSource dataSource);
     }

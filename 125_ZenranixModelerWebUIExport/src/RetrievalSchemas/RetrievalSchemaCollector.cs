@@ -51,7 +51,7 @@ public class RetrievalSchemaCollector : IRetrievalSchemaCollector
 {
   private readonly Lazy<TypeWalk> typeWalk = new( () => new TypeWalk( typeof (Widget).IsAssignableFrom ) );
 
-  public (IEnumerable<string> EntityPaths, IEnumerable<string> AttributePaths) CollectSchema( IDataSourceContainer root )
+  public (IEnumerable<string> Associations, IEnumerable<string> Attributes) CollectSchema( IDataSourceContainer root )
   {
     return this.CollectSchema( root, root.DataSource, root.DataSource.ForceFullObjects );
   }
