@@ -13,6 +13,6 @@ public static class PersistentHashUtils
     public static string CreatePersistentHashCodeViaMD5(string input) {
         using var algorithm = MD5.Create();
         var hashBytes = Encoding.UTF8.GetBytes(input);
-        return Convert.ToHexString(algorithm.ComputeHash(hashBytes));
+        return BitConverter.ToString(algorithm.ComputeHash(hashBytes)).Replace("-", string.Empty);
     }
 }
