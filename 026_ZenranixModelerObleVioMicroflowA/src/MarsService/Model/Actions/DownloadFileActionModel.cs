@@ -1,4 +1,4 @@
-using Zenranix.Modeler.ObleVio.MicroflowAssist.MarsService.Model.Extensions;
+using Zenranix.Modeler.ObleVio.MicroflowAssist.MarsService;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.MicroflowActions.DownloadFile;
 using Newtonsoft.Json;

@@ -1,4 +1,4 @@
-using Zenranix.Modeler.ObleVio.MicroflowAssist.MarsService.Model.Extensions;
+using Zenranix.Modeler.ObleVio.MicroflowAssist.MarsService;
 using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.ObleVio.MicroflowAssist.MarsService.Model.Actions

@@ -1,5 +1,5 @@
 using Zenranix.Modeler.Microflows;
-using Zenranix.Modeler.ObleVio.MicroflowAssist.MarsService.Model.Extensions;
+using Zenranix.Modeler.ObleVio.MicroflowAssist.MarsService;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Common;
 using Newtonsoft.Json;

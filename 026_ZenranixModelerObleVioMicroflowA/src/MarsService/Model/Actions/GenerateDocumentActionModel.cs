@@ -1,5 +1,5 @@
 using Zenranix.Modeler.DocumentTemplates.GenerateDocumentAction;
-using Zenranix.Modeler.ObleVio.MicroflowAssist.MarsService.Model.Extensions;
+using Zenranix.Modeler.ObleVio.MicroflowAssist.MarsService;
 using Zenranix.Modeler.Utility;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using Zenranix.Modeler.JavaActions.CallActions;
-using Zenranix.Modeler.ObleVio.MicroflowAssist.MarsService.Model.Extensions;
+using Zenranix.Modeler.ObleVio.MicroflowAssist.MarsService;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Common;
 using Newtonsoft.Json;

@@ -1,6 +1,6 @@
 using Zenranix.Common;
 using Zenranix.Modeler.Microflows.Actions;
-using Zenranix.Modeler.ObleVio.MicroflowAssist.MarsService.Model.Extensions;
+using Zenranix.Modeler.ObleVio.MicroflowAssist.MarsService;
 using Zenranix.Modeler.Utility;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Microflows.Actions;
-using Zenranix.Modeler.ObleVio.MicroflowAssist.MarsService.Model.Extensions;
+using Zenranix.Modeler.ObleVio.MicroflowAssist.MarsService;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Common;
 using Newtonsoft.Json;
