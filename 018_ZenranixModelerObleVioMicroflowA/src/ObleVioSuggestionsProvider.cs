@@ -8,6 +8,7 @@ using Zenranix.Modeler.Controls.Menus;
 using Zenranix.Modeler.ObleVio.MicroflowAssist.ActionRecommendations;
 using Zenranix.Modeler.ObleVio.MicroflowAssist.MarsService.Model;
 using Zenranix.Modeler.ObleVio.MicroflowAssist.MarsService.Model.Actions;
+using Zenranix.Modeler.ObleVio.MicroflowAssist.View.Analytics;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.Utility;
@@ -28,7 +29,7 @@ namespace Zenranix.Modeler.ObleVio.MicroflowAssist.View
         private readonly IMicroflowRecommendationApplier microflowRecommendationApplier;
         private readonly IMicroflowBase microflow;
         private readonly IObleVioSuggestionPointFinder suggestionPointFinder;
-        private readonly IAssistApplicationEventRegistry assistApplicationEventRegistry;
+        private readonly IAssistAnalyticsEventManager assistApplicationEventRegistry;
         private readonly ISuggestionPointViewFactory suggestionPointViewFactory;
         public event Action<AssistServiceStatus> AssistServiceStateUpdated;
 
@@ -38,7 +39,7 @@ namespace Zenranix.Modeler.ObleVio.MicroflowAssist.View
             IMicroflowBase microflow,
             IObleVioSuggestionPointFinder suggestionPointFinder,
             IAssistServiceFactory assistServiceFactory,
-            IAssistApplicationEventRegistry assistApplicationEventRegistry,
+            IAssistAnalyticsEventManager assistApplicationEventRegistry,
             ISuggestionPointViewFactory suggestionPointViewFactory)
         {
             // The assist service is created here from the same finder that GetSuggestionPoints

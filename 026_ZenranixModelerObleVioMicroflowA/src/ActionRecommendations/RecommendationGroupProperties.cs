@@ -21,7 +21,7 @@ namespace Zenranix.Modeler.ObleVio.MicroflowAssist.ActionRecommendations
         /// True only in top-N mode, where the generic entry is always present next to the top
         /// entries.
         /// </summary>
-        public bool AlwaysHasGenericRecommendation
+        public virtual bool AlwaysHasGenericRecommendation
         {
             get { return TruncationMode == RecommendationTruncationMode.ToTopNWithGeneric; }
         }

@@ -21,6 +21,9 @@ using Zenranix.Modeler.WebUI.MicroflowActions.ShowHomePageActions;
 using Zenranix.Modeler.WebUI.MicroflowActions.ShowMessageActions;
 using Zenranix.Modeler.WebUI.MicroflowActions.ShowPageActions;
 using Zenranix.Modeler.WebUI.MicroflowActions.ValidationFeedbackActions;
+using Range = Zenranix.Modeler.Microflows.Actions.Range;
+using RangeType = Zenranix.Modeler.ObleVio.MicroflowAssist.MarsService.Model.RangeType;
+using MultiplicityType = Zenranix.Modeler.ObleVio.MicroflowAssist.MarsService.Model.MultiplicityType;
 
 namespace Zenranix.Modeler.ObleVio.MicroflowAssist.MarsService
 {

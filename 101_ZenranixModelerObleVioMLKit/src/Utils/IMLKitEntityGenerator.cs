@@ -9,6 +9,6 @@ namespace Zenranix.Modeler.ObleVio.MLKit.Utils
     /// </summary>
     public interface IMLKitEntityGenerator
     {
-        (IEntity EntityName, IList<string> UnusedMappings) GenerateAndMapEntity(IUndoManagerProvider provider, IDomainModel domainModel, in string entityName, IEnumerable<TensorMappingElement> mappingElements);
+        (IEntity Entity, IList<string> Messages) GenerateAndMapEntity(IUndoManagerProvider provider, IDomainModel domainModel, in string entityName, IEnumerable<TensorMappingElement> mappingElements);
     }
 }

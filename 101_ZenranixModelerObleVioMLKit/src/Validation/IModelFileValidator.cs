@@ -11,7 +11,7 @@ namespace Zenranix.Modeler.ObleVio.MLKit.Validation
     {
         bool Validate(
             string file,
-            IList<(string message, ProblemSeverity severity)> problems,
+            IList<(string Message, ProblemSeverity Severity)> problems,
             MLKitModelFileImportedEvent importedEvent);
     }
 }

@@ -14,6 +14,6 @@ namespace Zenranix.Modeler.ObleVio.MLKit.Validation
     {
         bool Validate(
             InferenceSession session,
-            IList<(string message, ProblemSeverity severity)> problems);
+            IList<(string Message, ProblemSeverity Severity)> problems);
     }
 }

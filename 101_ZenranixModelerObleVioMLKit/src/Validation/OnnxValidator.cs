@@ -6,7 +6,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Logging;
 using Microsoft.ML.OnnxRuntime;
 
-[assembly: Zenranix.Modeler.Utility.ImportServiceInterfaces(typeof(Zenranix.Modeler.ObleVio.MLKit.IOnnxValidation))]
+[assembly: Zenranix.Modeler.Utility.ImportServiceInterfaces(typeof(Zenranix.Modeler.ObleVio.MLKit.Validation.IOnnxValidation))]
 
 namespace Zenranix.Modeler.ObleVio.MLKit.Validation;
 

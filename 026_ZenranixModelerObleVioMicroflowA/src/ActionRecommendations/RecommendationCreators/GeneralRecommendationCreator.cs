@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Zenranix.Modeler.ObleVio.MicroflowAssist.ActionRecommendations.MicroflowActions;
 using Zenranix.Modeler.ObleVio.MicroflowAssist.MarsService.Model;
 using Zenranix.Modeler.ObleVio.MicroflowAssist.MarsService.Model.Actions;
 using Zenranix.Modeler.Projects;

@@ -4,7 +4,6 @@ using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.ObleVio.MicroflowAssist.MarsService.Model.Actions;
 using Zenranix.Common;
-using Zenranix.Modeler.ObleVio.MicroflowAssist.MicroflowModelAdapter;
 using Zenranix.Modeler.ObleVio.MicroflowAssist.MarsService.Model.PropertyTypes;
 
 namespace Zenranix.Modeler.ObleVio.MicroflowAssist.MarsService.Model

@@ -1,6 +1,5 @@
 using Zenranix.Modeler.ObleVio.MicroflowAssist.MarsService.Model;
 using System.Collections.Generic;
-using Zenranix.Modeler.ObleVio.MicroflowAssist.MarsService.ObjectMapper;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 
