@@ -10,6 +10,7 @@ using Zenranix.Modeler.ObleVio.PerformanceBot.Interfaces;
 using Zenranix.Modeler.ObleVio.PerformanceBot.Serialization.Configuration;
 using Zenranix.Modeler.ProjectUserSettings;
 using Zenranix.Modeler.Utility;
+using PerformanceBotSuppression = Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.Interfaces.StaticAssistSuppression;
 
 namespace Zenranix.Modeler.ObleVio.BestPracticeBot;
 

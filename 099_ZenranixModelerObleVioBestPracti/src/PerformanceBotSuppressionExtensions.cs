@@ -3,6 +3,7 @@ using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.ObleVio.PerformanceBot.Interfaces;
 using Zenranix.Modeler.WebUI.Forms.Documents.Pages;
+using PerformanceBotSuppression = Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.Interfaces.StaticAssistSuppression;
 
 namespace Zenranix.Modeler.ObleVio.BestPracticeBot;
 

@@ -3,6 +3,7 @@ using Zenranix.Common;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.ObleVio.BestPracticeBot.Interfaces;
 using Zenranix.Modeler.ObleVio.PerformanceBot.Interfaces;
+using PerformanceBotReadRecommendation = Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.Interfaces.StaticAssistReadRecommendation;
 
 namespace Zenranix.Modeler.ObleVio.BestPracticeBot.Persistence
 {

@@ -4,6 +4,7 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.ObleVio.BestPracticeBot.Interfaces;
 using Zenranix.Modeler.ObleVio.PerformanceBot.Interfaces;
 using Zenranix.Modeler.Utility;
+using PerformanceBotReadRecommendation = Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.Interfaces.StaticAssistReadRecommendation;
 
 namespace Zenranix.Modeler.ObleVio.BestPracticeBot.Persistence;
 

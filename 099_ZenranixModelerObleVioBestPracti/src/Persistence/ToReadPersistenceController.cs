@@ -7,6 +7,7 @@ using Zenranix.Modeler.ObleVio.PerformanceBot.Interfaces;
 using Zenranix.Modeler.ObleVio.PerformanceBot.Serialization.Configuration;
 using Zenranix.Modeler.ProjectUserSettings;
 using Zenranix.Modeler.Utility;
+using PerformanceBotReadRecommendation = Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.Interfaces.StaticAssistReadRecommendation;
 
 namespace Zenranix.Modeler.ObleVio.BestPracticeBot.Persistence;
 

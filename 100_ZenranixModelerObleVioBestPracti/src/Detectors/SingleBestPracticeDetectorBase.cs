@@ -1,5 +1,4 @@
 using Zenranix.Modeler.ObleVio.BestPracticeBot.Interfaces;
-using Zenranix.Modeler.ObleVio.BestPracticeBot.Interfaces.Detectors;
 using System.Collections.Generic;
 using System.Linq;
 

@@ -5,7 +5,6 @@ using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.ObleVio.BestPracticeBot.BestPractices.Detectors.Utils;
 using Zenranix.Modeler.ObleVio.BestPracticeBot.Interfaces;
 using Zenranix.Modeler.ObleVio.BestPracticeBot.Interfaces.Analytics;
-using Zenranix.Modeler.ObleVio.BestPracticeBot.Interfaces.Analytics.Results;
 using Zenranix.Modeler.ObleVio.BestPracticeBot.Interfaces.Fixers;
 using Zenranix.Modeler.Utility;
 

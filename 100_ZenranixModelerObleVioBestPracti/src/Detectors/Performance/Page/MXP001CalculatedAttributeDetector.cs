@@ -7,7 +7,6 @@ using Zenranix.Modeler.DomainModels.Refs;
 using Zenranix.Modeler.ObleVio.BestPracticeBot.BestPractices.Detectors.Utils;
 using Zenranix.Modeler.ObleVio.BestPracticeBot.Interfaces;
 using Zenranix.Modeler.ObleVio.BestPracticeBot.Interfaces.Analytics;
-using Zenranix.Modeler.ObleVio.BestPracticeBot.Interfaces.BestPracticeBotRecommendation;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 

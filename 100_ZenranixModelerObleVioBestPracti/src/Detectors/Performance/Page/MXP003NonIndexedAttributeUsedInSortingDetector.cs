@@ -8,7 +8,6 @@ using Zenranix.Modeler.ObleVio.BestPracticeBot.BestPractices.Detectors.Utils;
 using Zenranix.Modeler.ObleVio.BestPracticeBot.BestPractices.Fixers.Performance.Microflow;
 using Zenranix.Modeler.ObleVio.BestPracticeBot.Interfaces;
 using Zenranix.Modeler.ObleVio.BestPracticeBot.Interfaces.Analytics;
-using Zenranix.Modeler.ObleVio.BestPracticeBot.Interfaces.BestPracticeBotRecommendation;
 using Zenranix.Modeler.ObleVio.BestPracticeBot.Interfaces.Fixers;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.SortBars;

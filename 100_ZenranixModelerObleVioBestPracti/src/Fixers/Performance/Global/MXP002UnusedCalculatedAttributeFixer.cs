@@ -3,7 +3,6 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.ObleVio.BestPracticeBot.Interfaces;
-using Zenranix.Modeler.ObleVio.BestPracticeBot.Interfaces.Detectors;
 using Zenranix.Modeler.ObleVio.BestPracticeBot.Interfaces.Fixers;
 using System.Linq;
 

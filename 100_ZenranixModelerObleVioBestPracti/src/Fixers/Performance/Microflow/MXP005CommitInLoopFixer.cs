@@ -10,7 +10,6 @@ using Zenranix.Modeler.Microflows.Actions;
 using Zenranix.Modeler.Microflows.Loops;
 using Zenranix.Modeler.ObleVio.BestPracticeBot.BestPractices.Fixers.Microflow;
 using Zenranix.Modeler.ObleVio.BestPracticeBot.Interfaces;
-using Zenranix.Modeler.ObleVio.BestPracticeBot.Interfaces.Ast;
 using Zenranix.Modeler.ObleVio.BestPracticeBot.Interfaces.Fixers;
 
 namespace Zenranix.Modeler.ObleVio.BestPracticeBot.BestPractices.Fixers.Performance.Microflow
