@@ -6,7 +6,6 @@ using Zenranix.Modeler.ObleVio.BestPracticeBot.Interfaces;
 using Zenranix.Modeler.ObleVio.BestPracticeBot.Interfaces.Analytics;
 using Zenranix.Modeler.ObleVio.PerformanceBot.Interfaces;
 using Zenranix.Modeler.ObleVio.PerformanceBot.Serialization.History;
-using Zenranix.Modeler.Storage.Analytics;
 using Newtonsoft.Json;
 
 namespace Zenranix.Modeler.ObleVio.BestPracticeBot.Analytics

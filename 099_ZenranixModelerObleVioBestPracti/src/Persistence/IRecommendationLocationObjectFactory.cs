@@ -4,6 +4,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.ObleVio.BestPracticeBot.Interfaces;
 using Zenranix.Modeler.ObleVio.PerformanceBot.Interfaces;
 using PerformanceBotReadRecommendation = Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.Interfaces.StaticAssistReadRecommendation;
+using RecommendationLocationObject = Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.Interfaces.RecommendationLocationObject;
 
 namespace Zenranix.Modeler.ObleVio.BestPracticeBot.Persistence
 {

@@ -5,6 +5,7 @@ using Zenranix.Modeler.ObleVio.BestPracticeBot.Interfaces;
 using Zenranix.Modeler.ObleVio.PerformanceBot.Interfaces;
 using Zenranix.Modeler.Utility;
 using PerformanceBotReadRecommendation = Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.Interfaces.StaticAssistReadRecommendation;
+using RecommendationLocationObject = Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.Interfaces.RecommendationLocationObject;
 
 namespace Zenranix.Modeler.ObleVio.BestPracticeBot.Persistence;
 

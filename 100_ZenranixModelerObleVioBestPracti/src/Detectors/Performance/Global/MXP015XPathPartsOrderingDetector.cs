@@ -22,6 +22,7 @@ using MoreLinq;
 
 namespace Zenranix.Modeler.ObleVio.BestPracticeBot.BestPractices.Detectors.Performance.Global
 {
+    using Microflow = Zenranix.Modeler.Microflows.Microflow;
     [Service]
     internal class MXP015XPathPartsOrderingDetector : SingleBestPracticeDetectorBase
     {

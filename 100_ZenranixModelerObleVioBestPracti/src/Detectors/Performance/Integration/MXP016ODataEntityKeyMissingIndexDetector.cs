@@ -5,7 +5,6 @@ using Zenranix.Common;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Integration.ODataServices.Publish;
-using Zenranix.Modeler.Integration.ODataServices.Publish.Validation;
 using Zenranix.Modeler.ObleVio.BestPracticeBot.BestPractices.Detectors.Utils;
 using Zenranix.Modeler.ObleVio.BestPracticeBot.BestPractices.Fixers.Performance.Microflow;
 using Zenranix.Modeler.ObleVio.BestPracticeBot.Interfaces;

@@ -6,6 +6,7 @@ using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.DomainModels.Refs;
 using Zenranix.Modeler.ObleVio.BestPracticeBot.BestPractices.Detectors.Utils;
 using Zenranix.Modeler.ObleVio.BestPracticeBot.Interfaces;
+using static Zenranix.Modeler.ObleVio.BestPracticeBot.Interfaces.BestPracticeBotRecommendation;
 using Zenranix.Modeler.ObleVio.BestPracticeBot.Interfaces.Analytics;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;

@@ -3,7 +3,6 @@ namespace Zenranix.Modeler.ObleVio.BestPracticeBot.BestPractices.Detectors.Secur
 using System.Collections.Generic;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.DomainModels;
-using Zenranix.Modeler.ObleVio.BestPracticeBot.BestPractices.Detectors.Security.MicroflowSecurity;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Security;
 using Zenranix.Modeler.XPathConstraints;

@@ -32,7 +32,7 @@ using MxMicroflowCall = Zenranix.Modeler.Microflows.MicroflowCall;
 using MxNanoflowCall = Zenranix.Modeler.Microflows.NanoflowCall;
 using UsageKind = Zenranix.Modeler.ObleVio.BestPracticeBot.BestPractices.Detectors.Security.SecurityUsage.Entity.EntityRight;
 using Zenranix.Modeler.WebUI.Forms.Documents.Pages;
-using Zenranix.Modeler.WebUI.Visitors.ObjectVisitor;
+using static Zenranix.Modeler.WebUI.Visitors.ObjectVisitor;
 using Zenranix.Modeler.XPathConstraints;
 using Zenranix.Modeler.WebUI.Forms.Widgets.ImageUploaders;
 using Zenranix.Modeler.ObleVio.BestPracticeBot.BestPractices.Detectors.Security.MemberSecurityUsage;

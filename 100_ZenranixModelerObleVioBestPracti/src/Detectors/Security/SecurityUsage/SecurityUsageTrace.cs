@@ -3,7 +3,7 @@ using System.Linq;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Security;
-using Zenranix.Modeler.WebUI.Visitors.ObjectVisitor;
+using static Zenranix.Modeler.WebUI.Visitors.ObjectVisitor;
 
 namespace Zenranix.Modeler.ObleVio.BestPracticeBot.BestPractices.Detectors.Security.SecurityUsage
 {

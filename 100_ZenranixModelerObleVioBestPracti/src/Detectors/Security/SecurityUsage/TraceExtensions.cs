@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using Zenranix.Modeler.Security;
-using Zenranix.Modeler.WebUI.Visitors.ObjectVisitor;
+using static Zenranix.Modeler.WebUI.Visitors.ObjectVisitor;
 
 namespace Zenranix.Modeler.ObleVio.BestPracticeBot.BestPractices.Detectors.Security.SecurityUsage
 {

@@ -2,7 +2,6 @@ using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.XPathConstraints;
 using System.Linq;
 using MoreLinq;
-using LLL = Zenranix.Modeler.Internationalization.LLL;
 using Zenranix.Modeler.ObleVio.BestPracticeBot.Interfaces;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Microflows;

@@ -3,7 +3,6 @@ using Zenranix.Modeler.XPathConstraints;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using LLL = Zenranix.Modeler.Internationalization.LLL;
 using MoreLinq;
 
 namespace Zenranix.Modeler.ObleVio.BestPracticeBot.BestPractices.Detectors.Utils.XPathEvaluation;

@@ -7,7 +7,6 @@ using Zenranix.Common.Util;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.ObleVio.BestPracticeBot.BestPractices.Detectors.Performance.Microflow.MXP006MicroflowConvertibleToNanoflow.Filters;
 using Zenranix.Modeler.ObleVio.BestPracticeBot.BestPractices.Fixers.Performance.Microflow.MXP006;
-using Zenranix.Modeler.ObleVio.BestPracticeBot.BestPractices.Internal;
 using Zenranix.Modeler.ObleVio.BestPracticeBot.Interfaces;
 using Zenranix.Modeler.ObleVio.BestPracticeBot.Interfaces.Analytics;
 using Zenranix.Modeler.Utility;

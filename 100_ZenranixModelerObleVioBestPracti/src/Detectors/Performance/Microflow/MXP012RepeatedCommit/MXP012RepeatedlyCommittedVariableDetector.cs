@@ -9,7 +9,6 @@ using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Microflows.Actions;
 using Zenranix.Modeler.Microflows.Loops;
 using Zenranix.Modeler.ObleVio.BestPracticeBot.BestPractices.Detectors.Utils;
-using Zenranix.Modeler.ObleVio.BestPracticeBot.BestPractices.Detectors.Utils.Microflows;
 using Zenranix.Modeler.ObleVio.BestPracticeBot.Interfaces;
 using Zenranix.Modeler.ObleVio.BestPracticeBot.Interfaces.Analytics;
 using Zenranix.Modeler.Projects;

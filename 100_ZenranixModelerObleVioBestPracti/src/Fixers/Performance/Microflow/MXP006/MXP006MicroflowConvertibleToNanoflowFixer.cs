@@ -19,6 +19,7 @@ using Zenranix.Modeler.WebUI.Forms.Widgets.Buttons.ActionButtons;
 
 namespace Zenranix.Modeler.ObleVio.BestPracticeBot.BestPractices.Fixers.Performance.Microflow.MXP006
 {
+    using Microflow = Zenranix.Modeler.Microflows.Microflow;
     [Service]
     class MXP006MicroflowConvertibleToNanoflowFixer : FixerBase, IMXP006MicroflowConvertibleToNanoflowFixer
     {

@@ -6,6 +6,7 @@ using Zenranix.Modeler.Utility;
 
 #nullable enable
 namespace Zenranix.Modeler.ObleVio.BestPracticeBot.BestPractices.Fixers.Performance.Microflow.MXP006 {
+    using Microflow = Zenranix.Modeler.Microflows.Microflow;
     [Service]
     internal class NanoflowCreator : INanoflowCreator {
         private readonly IMicroflowToNanoflowConverter microflowToNanoflowConverter;

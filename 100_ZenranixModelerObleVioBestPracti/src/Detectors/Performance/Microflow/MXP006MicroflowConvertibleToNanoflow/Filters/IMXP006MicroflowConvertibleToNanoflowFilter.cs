@@ -4,6 +4,7 @@ using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.ObleVio.BestPracticeBot.BestPractices.Detectors.Performance.Microflow.MXP006MicroflowConvertibleToNanoflow.Filters
 {
+    using Microflow = Zenranix.Modeler.Microflows.Microflow;
     /// <summary>
     /// Returns whether the microflow passes this check for conversion; filterContext carries state
     /// shared between filters.
