@@ -4,7 +4,7 @@ using Eto.Forms;
 using Zenranix.Modeler.Analytics.Events;
 using Zenranix.Modeler.Controls.Buttons;
 using Zenranix.Modeler.Utility;
-using Zenranix.Modeler.Utility.DIContainer.ServiceLocator;
+using Zenranix.Modeler.Utility.DIContainer;
 
 namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.View.Controls.Buttons
 {

@@ -1,6 +1,5 @@
 using Zenranix.Common;
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.Common.Entities;
 using Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.Interfaces;
 using Zenranix.Modeler.Utility;
 

@@ -3,7 +3,6 @@ using Zenranix.Modeler.ObleVio.PerformanceBot.Detectors.Utils;
 using Zenranix.Modeler.ObleVio.PerformanceBot.Interfaces.Analytics;
 using Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.Fixers.Microflow;
 using Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.Interfaces;
-using Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.Interfaces.Detectors.Microflow;
 using Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.Interfaces.Fixers;
 using Zenranix.Modeler.Utility;
 using System;

@@ -9,7 +9,6 @@ using Zenranix.Modeler.ObleVio.PerformanceBot.Interfaces.Analytics;
 using Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.Detectors.Utils;
 using Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.Fixers.Microflow;
 using Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.Interfaces;
-using Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.Interfaces.Detectors.Page;
 using Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.Interfaces.Fixers;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Utility;
