@@ -6,7 +6,6 @@ using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.ObleVio.BestPracticeBot.Analytics;
 using Zenranix.Modeler.ObleVio.BestPracticeBot.BestPractices.Detectors;
 using Zenranix.Modeler.ObleVio.BestPracticeBot.Interfaces;
-using Zenranix.Modeler.ObleVio.PerformanceBot.Interfaces;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Logging;
 using System;

@@ -26,6 +26,15 @@ namespace Zenranix.Modeler.ObleVio.BestPracticeBot.Interfaces
         IReadOnlyCollection<BestPracticeBotRecommendation> GetSuppressedRecommendations(IDocumentObject obj);
     }
 
+    /// <summary>
+    /// Gives the id of the last inspection, sent with analytics of what the user does with its
+    /// recommendations.
+    /// </summary>
+    public interface InspectionIdHolder
+    {
+        Guid InspectionId { get; }
+    }
+
     public enum RecommendationFilterState
     {
         Active,

@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Microflows;
-using Zenranix.Modeler.ObleVio.MicroflowAssist.View.Microflow;
 using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.ObleVio.MicroflowAssist.View

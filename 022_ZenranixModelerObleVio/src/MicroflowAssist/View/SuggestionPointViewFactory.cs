@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Zenranix.Modeler.Microflows;
-using Zenranix.Modeler.ObleVio.MicroflowAssist.View.Microflow;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Collections;
 

@@ -4,7 +4,6 @@ using Zenranix.Modeler.Microflows.Animations;
 using Zenranix.Modeler.ObleVio.MicroflowAssist.View.Analytics;
 using Zenranix.Modeler.Microflows.Analytics;
 using Zenranix.Modeler.Utility;
-using Zenranix.Modeler.ObleVio.MicroflowAssist.View.Microflow;
 
 namespace Zenranix.Modeler.ObleVio.MicroflowAssist.View
 {

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using Zenranix.Common;
-using Zenranix.Modeler.Core.View.Utility;
 using Zenranix.Modeler.Microflows.ZenranixAssist;
 using Zenranix.Modeler.ObleVio.MicroflowAssist.View.Analytics;
 

@@ -1,4 +1,3 @@
-using Zenranix.Modeler.Core.View.FlowExplorer;
 using Zenranix.Modeler.Core.Gui;
 using Zenranix.Modeler.Extension;
 using Zenranix.Modeler.Main;
@@ -6,7 +5,6 @@ using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Microflows.Animations;
 using Zenranix.Modeler.Microflows.ZenranixAssist;
 using Zenranix.Modeler.ObleVio.MicroflowAssist.View.Analytics;
-using Zenranix.Modeler.ObleVio.MicroflowAssist.View.Tracking;
 using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.ObleVio.MicroflowAssist.View

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Zenranix.Modeler.Analytics.Events;
 using Zenranix.Modeler.Microflows.Analytics;
-using Zenranix.Modeler.Microflows.Analytics.Events;
 using Zenranix.Modeler.ObleVio.MicroflowAssist.ActionRecommendations;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
