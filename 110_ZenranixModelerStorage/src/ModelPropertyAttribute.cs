@@ -20,9 +20,16 @@ public sealed class ModelPropertyAttribute : Attribute
 	public StorageType StorageType { get; set; }
 
 	/// <summary>
-	/// Fixed at construction; it can only be given through the constructor argument.
+	/// Given through the constructor argument or by name.
 	/// </summary>
-	public RetentionType Retention { get; }
+	public RetentionType Retention { get; set; }
+
+	// The retention under the other names some model classes give it
+	public RetentionType RetentionType { get => Retention; set => Retention = value; }
+	public RetentionType Type { get => Retention; set => Retention = value; }
+	public RetentionType Changeable { get => Retention; set => Retention = value; }
+
+	public bool JavaGetterIsOverride { get; set; }
 		
 	public bool IsIdentifier { get; set; }
 
@@ -53,6 +60,13 @@ public sealed class ModelPropertyAttribute : Attribute
 		IsIdentifier = false;
 	}
 
+	// The name may also be given by name (Name = or Container =)
+	public ModelPropertyAttribute() : this(null)
+	{
+	}
+
 	// Gets the name for this property in the model
-	public string Name { get; }
+	public string Name { get; set; }
+
+	public string Container { get => Name; set => Name = value; }
 }

@@ -25,6 +25,22 @@ namespace Zenranix.Modeler.Storage
 		///  Creates a reference to the id of the object. Only the pointer id is serialized and the actual contents of
 		///  the property is stored in the database table.
         /// </summary>
-		Pointer
+		Pointer,
+
+		// Other names the model classes give their pointer properties (all on "...Pointer" properties):
+		// they are stored as pointers.
+		AppInternalSoft = Pointer,
+		ByName = Pointer,
+		Composition = Pointer,
+		ConnectedObject = Pointer,
+		Container = Pointer,
+		Document = Pointer,
+		Embedded = Pointer,
+		ID = Pointer,
+		Id = Pointer,
+		InternalReference = Pointer,
+		LocalInternal = Pointer,
+		Reference = Pointer,
+		SameModel = Pointer
 	}
 }

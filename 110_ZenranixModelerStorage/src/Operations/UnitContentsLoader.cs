@@ -85,7 +85,7 @@ namespace Zenranix.Modeler.Storage.Operations
                 {
                     // Transient properties may be absent without a log entry; others are logged
                     // and keep their default value.
-                    if (prop.Attribute.Retention != Retention.Transient)
+                    if (prop.Attribute.Retention != RetentionType.Transient)
                         this.databaseLog.Add($"Missing value for '{prop.Attribute.Name}' in '{cachedType.Type.FullName}'.");
                 }
                 else
