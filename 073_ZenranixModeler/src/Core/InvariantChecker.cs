@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Common;
 
 namespace Zenranix.Modeler.Core
 {

@@ -1,5 +1,6 @@
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Common;
 
 namespace Zenranix.Modeler.Core
 {

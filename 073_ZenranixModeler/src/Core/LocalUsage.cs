@@ -1,3 +1,4 @@
+using Zenranix.Modeler.Common;
 namespace Zenranix.Modeler.Core
 {
 	/// <summary>

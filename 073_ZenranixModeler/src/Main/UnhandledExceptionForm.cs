@@ -7,6 +7,7 @@ using Eto.Forms;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Common;
+using Zenranix.Modeler.Controls.Dialogs;
 
 namespace Zenranix.Modeler.Main
 {

@@ -6,6 +6,7 @@ using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Logging;
 using Zenranix.Modeler.Utility.Progress;
+using Zenranix.Modeler.Core;
 
 namespace Zenranix.Modeler.Operations
 {

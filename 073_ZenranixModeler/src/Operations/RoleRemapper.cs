@@ -4,6 +4,7 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Security;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Core;
 
 namespace Zenranix.Modeler.Operations
 {

@@ -7,6 +7,7 @@ using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.CommandLine;
+using Zenranix.Modeler.Core;
 
 namespace Zenranix.Modeler.Packages
 {

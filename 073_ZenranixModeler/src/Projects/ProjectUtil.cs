@@ -14,6 +14,7 @@ using Zenranix.Modeler.Storage.Operations;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Texts;
+using Zenranix.Modeler.Common;
 
 namespace Zenranix.Modeler.Projects
 {

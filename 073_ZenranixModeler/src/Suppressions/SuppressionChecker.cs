@@ -2,6 +2,7 @@ using Zenranix.Common;
 using Zenranix.Modeler.Common;
 using System;
 using System.Linq;
+using Zenranix.Modeler.ProjectUserSettings;
 
 namespace Zenranix.Modeler.Suppressions
 {

@@ -1,4 +1,5 @@
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.ProjectUserSettings;
 
 namespace Zenranix.Modeler.Suppressions
 {

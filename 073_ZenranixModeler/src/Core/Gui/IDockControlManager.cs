@@ -19,6 +19,7 @@ using Zenranix.Modeler.Projects.Checks.Problems;
 using Zenranix.Modeler.Search.SpecificSearchers.UsagesInDataWidgets.UI.ViewModel;
 using Zenranix.Modeler.Search.SpecificSearchers.UsagesIn.UI.ViewModel;
 using Zenranix.Modeler.Search.SpecificSearchers.UsagesInXPathConstraints;
+using Zenranix.Modeler.RuntimeConnector;
 
 namespace Zenranix.Modeler.Core.Gui
 {

@@ -2,6 +2,7 @@ using System;
 using Zenranix.Modeler.RALMETIXConnector;
 using Zenranix.Modeler.RALMETIXGui;
 using Zenranix.Modeler.Microflows;
+using Zenranix.Modeler.RuntimeConnector;
 
 namespace Zenranix.Modeler.Core.Gui
 {

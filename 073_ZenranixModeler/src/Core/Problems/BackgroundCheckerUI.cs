@@ -1,5 +1,6 @@
 using Zenranix.Modeler.Core.Gui;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Common;
 
 namespace Zenranix.Modeler.Core.Problems
 {

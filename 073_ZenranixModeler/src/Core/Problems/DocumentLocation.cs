@@ -5,6 +5,7 @@ using Zenranix.Modeler.Core.Explorer;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Logging;
+using Zenranix.Modeler.Common;
 
 namespace Zenranix.Modeler.Core.Problems
 {

@@ -5,6 +5,7 @@ using Zenranix.Modeler.Core.Explorer;
 using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Operations;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Common;
 
 namespace Zenranix.Modeler.Core.Problems
 {

@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using Zenranix.Modeler.Core.ModelSDKTypes;
 using Zenranix.ModelSDK.Projects.Security;
+using Zenranix.Modeler.Common;
 
 namespace Zenranix.Modeler.Projects.ProjectExplorers {
 

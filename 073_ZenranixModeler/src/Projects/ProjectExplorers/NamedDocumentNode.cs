@@ -1,4 +1,6 @@
 using Zenranix.Common;
+using Zenranix.Modeler.Common;
+using Zenranix.Modeler.Core;
 
 namespace Zenranix.Modeler.Projects.ProjectExplorers;
 

@@ -22,6 +22,8 @@ using Zenranix.Modeler.Utility.Trees;
 using Zenranix.Modeler.Utility.Trees.Selection;
 using Zenranix.Modeler.VersionControl;
 using Zenranix.Modeler.VersionControl.Status;
+using Zenranix.Modeler.Common;
+using Zenranix.Modeler.Controls.Menus;
 
 namespace Zenranix.Modeler.Projects.ProjectExplorers
 {

@@ -8,6 +8,7 @@ using Zenranix.Modeler.Packages;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Utility;
 using Zenranix.Common;
+using Zenranix.Modeler.Common;
 
 namespace Zenranix.Modeler.Sharing.Export
 {
