@@ -34,9 +34,9 @@ namespace Zenranix.Modeler.Common
 	public interface IHasUsages
 	{
 		/// <summary>
-		///     Add the usages of this object to the given collection.
+		///     Report the usages of this object through the given callback.
 		/// </summary>
-		void CollectUsages(UsagesInfo usages);
+		void CollectUsages(AddUsageCallback addUsage);
 	}
 
 	/// <summary>

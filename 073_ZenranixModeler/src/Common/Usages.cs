@@ -30,7 +30,7 @@ namespace Zenranix.Modeler.Common
 				usageProvider =>
 					{
 						var usagesInfo = new UsagesInfo(usages);
-						usageProvider.CollectUsages(usagesInfo);
+						usageProvider.CollectUsages(usagesInfo.Add);
 						return !usagesInfo.SkipChildren;
 					},
 				onlyLoadedStorageObjects: true);

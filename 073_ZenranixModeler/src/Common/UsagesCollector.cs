@@ -59,7 +59,7 @@ namespace Zenranix.Modeler.Common
         {
             storageObject.ForEachStorageObjectDo<IHasUsages>(usageProvider =>
             {
-                usageProvider.CollectUsages(new UsagesInfo(usages));
+                usageProvider.CollectUsages(new UsagesInfo(usages).Add);
                 // Returning true continues the walk, so every usage provider is visited.
                 return true;
             }, true);

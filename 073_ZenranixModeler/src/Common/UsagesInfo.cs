@@ -37,6 +37,18 @@ namespace Zenranix.Modeler.Common
 			return usage;
 		}
 
+		/// <summary>
+		/// The form of AddUsageCallback, for providers that report through the callback.
+		/// </summary>
+		public void Add([NotNull] IDocumentObject origin, IIdentifier identifier, String propertyName, Func<String> getPropertyName, Func<Boolean> isActuallyUsed, Boolean isRelevantToUser, Boolean needsModuleRoles)
+		{
+			if (isActuallyUsed != null && !isActuallyUsed())
+			{
+				return;
+			}
+			AddUsage(origin, identifier, getPropertyName ?? (() => propertyName)).RelevantToUser(isRelevantToUser).NeedsModuleRoles(needsModuleRoles);
+		}
+
 		public Usage AddUsage([NotNull] IDocumentObject origin, IPath path, String propertyName = "")
 		{
 			Validate.ArgumentNotNull(origin, "origin");
