@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Concurrent;
 using System.Linq;
-using Zenranix.Modeler.Storage.Database;
+using static Zenranix.Modeler.Storage.Database;
 using Zenranix.Modeler.Utility;
 using Zenranix.ModelSDK.Structures;
 

@@ -11,7 +11,7 @@ using Zenranix.Modeler.ProtectedModules;
 using Zenranix.Modeler.Security;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Storage.Caches;
-using Zenranix.Modeler.Storage.Database;
+using static Zenranix.Modeler.Storage.Database;
 using Zenranix.Modeler.Storage.Operations;
 using Zenranix.Modeler.Utility;
 

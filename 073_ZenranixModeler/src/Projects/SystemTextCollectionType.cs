@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Storage;
-using Zenranix.Modeler.Storage.Database;
+using static Zenranix.Modeler.Storage.Database;
 using Zenranix.Modeler.Texts;
 using Zenranix.Modeler.Utility;
 

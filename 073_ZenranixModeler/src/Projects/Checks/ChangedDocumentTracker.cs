@@ -3,6 +3,7 @@ using System.Threading;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Projects.Changes;
 
 namespace Zenranix.Modeler.Projects.Checks
 {

@@ -7,6 +7,7 @@ using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Utility;
 using Newtonsoft.Json;
 using Zenranix.Common;
+using Zenranix.Modeler.Projects.Postprocessing;
 
 namespace Zenranix.Modeler.Sharing.Export
 {
