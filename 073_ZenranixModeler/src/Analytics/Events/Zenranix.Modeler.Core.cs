@@ -821,7 +821,7 @@ namespace Zenranix.Modeler.Common
     [RegisterAll]
     public interface IDocumentType
     {
-        string Name { get;}
+        Zenranix.Modeler.Internationalization.LocalizableString Name { get; }
         string LowerName { get; }
         Type Type { get; }
         /// <summary>
