@@ -24,6 +24,7 @@ using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Trees;
 using Zenranix.ModelSDK.Structures;
+using Zenranix.Modeler.Projects.Postprocessing;
 using Node = Zenranix.Modeler.Utility.Trees.Node;
 
 namespace Zenranix.Modeler.Microflows

@@ -18,6 +18,7 @@ using Zenranix.Modeler.Utility.TextEditor;
 using Point = System.Drawing.Point;
 using Size = System.Drawing.Size;
 using Zenranix.Modeler.Microflows.Flows;
+using Zenranix.Modeler.Projects.Postprocessing;
 
 namespace Zenranix.Modeler.Microflows
 {

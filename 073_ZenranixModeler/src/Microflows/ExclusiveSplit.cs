@@ -13,6 +13,7 @@ using Zenranix.Modeler.Microflows.Loops;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.UIFramework;
+using Zenranix.Modeler.Projects.Postprocessing;
 
 namespace Zenranix.Modeler.Microflows
 {

@@ -6,6 +6,7 @@ using Zenranix.Modeler.Microflows.Expressions;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Projects.Postprocessing;
 
 namespace Zenranix.Modeler.Microflows
 {

@@ -16,6 +16,7 @@ using Zenranix.Modeler.Microflows.Debugger;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.DockControls;
 using Zenranix.Common;
+using Zenranix.Modeler.Projects.Postprocessing;
 using Windows = System.Windows.Forms;
 
 namespace Zenranix.Modeler.Microflows

@@ -12,6 +12,7 @@ using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Projects.Postprocessing;
 
 namespace Zenranix.Modeler.Microflows.Actions {
 	[ModelClass("Microflows", "ChangeActionItem", SdkName = "Microflows$MemberChange")]

@@ -15,6 +15,7 @@ using Zenranix.Modeler.Utility.TextEditor;
 using Zenranix.Modeler.Utility.Trees;
 using Zenranix.Modeler.XPathConstraints;
 using Eto.Drawing;
+using Zenranix.Modeler.Projects.Postprocessing;
 using Image = System.Drawing.Image;
 using LightIcons = Zenranix.Modeler.Theming.EtoIcons;
 using Node = Zenranix.Modeler.Utility.Trees.Node;

@@ -9,6 +9,7 @@ using Zenranix.Modeler.Utility;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Zenranix.Modeler.Projects.Postprocessing;
 
 namespace Zenranix.Modeler.Microflows.Actions
 {

@@ -9,6 +9,7 @@ using Zenranix.Modeler.Expressions;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.UIFramework;
+using Zenranix.Modeler.Projects.Postprocessing;
 
 namespace Zenranix.Modeler.Microflows.Actions
 {

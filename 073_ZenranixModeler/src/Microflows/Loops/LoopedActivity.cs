@@ -19,6 +19,7 @@ using Zenranix.ModelSDK.Structures;
 using Zenranix.Modeler.Controls;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.UIFramework;
+using Zenranix.Modeler.Projects.Postprocessing;
 
 namespace Zenranix.Modeler.Microflows.Loops
 {

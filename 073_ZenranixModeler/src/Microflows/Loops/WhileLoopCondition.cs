@@ -13,6 +13,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
+using Zenranix.Modeler.Projects.Postprocessing;
 
 namespace Zenranix.Modeler.Microflows.Loops
 {
