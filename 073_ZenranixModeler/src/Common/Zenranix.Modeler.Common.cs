@@ -108,21 +108,21 @@ namespace Zenranix.Modeler.Common
         private readonly System.Collections.Generic.List<object> columnValues;
 
         // Methods
-        public FindResult(Zenranix.Modeler.Projects.IDocument document)
+        public FindResult(Zenranix.Modeler.Common.IDocument document)
         {
             Document = document;
             columnValues = new System.Collections.Generic.List<object>();
             Element = null;
         }
 
-        public FindResult(Zenranix.Modeler.Projects.IDocument document, Zenranix.Modeler.Projects.IDocumentObject element, params string[] texts) : this(document)
+        public FindResult(Zenranix.Modeler.Common.IDocument document, Zenranix.Modeler.Common.IDocumentObject element, params string[] texts) : this(document)
         {
             SetElement(element);
             foreach (string text in texts)
                 WithText(text);
         }
 
-        private void SetElement(Zenranix.Modeler.Projects.IDocumentObject newElement)
+        private void SetElement(Zenranix.Modeler.Common.IDocumentObject newElement)
         {
             // A result carries at most one element, so SetElement may run only while Element is
             // still null. The constructor calls it exactly once.
@@ -148,8 +148,8 @@ namespace Zenranix.Modeler.Common
 
 
         // Properties
-        public Zenranix.Modeler.Projects.IDocument Document { get; }
-        public Zenranix.Modeler.Projects.IDocumentObject Element { get; private set; }
+        public Zenranix.Modeler.Common.IDocument Document { get; }
+        public Zenranix.Modeler.Common.IDocumentObject Element { get; private set; }
         /// <summary>
         /// Callers get a read-only view, so values can be added only through WithNumber and
         /// WithText.
@@ -175,14 +175,14 @@ namespace Zenranix.Modeler.Common
             Results.Add(findResult);
         }
 
-        public Zenranix.Modeler.Common.FindResult Add(Zenranix.Modeler.Projects.IDocument document)
+        public Zenranix.Modeler.Common.FindResult Add(Zenranix.Modeler.Common.IDocument document)
         {
             var result = new Zenranix.Modeler.Common.FindResult(document);
             Results.Add(result);
             return result;
         }
 
-        public Zenranix.Modeler.Common.FindResult Add(Zenranix.Modeler.Projects.IDocument document, Zenranix.Modeler.Projects.IDocumentObject element)
+        public Zenranix.Modeler.Common.FindResult Add(Zenranix.Modeler.Common.IDocument document, Zenranix.Modeler.Common.IDocumentObject element)
         {
             var result = new Zenranix.Modeler.Common.FindResult(document, element);
             Results.Add(result);
@@ -245,7 +245,7 @@ namespace Zenranix.Modeler.Common
             // Criteria is built once per search. With Text at its default "", Contains matches
             // every visited string unless whole word is on.
             var criteria = new Criteria(Text, MatchCase, MatchWholeWord);
-            System.Action<Zenranix.Modeler.Projects.IDocumentObject, string> match =
+            System.Action<Zenranix.Modeler.Common.IDocumentObject, string> match =
                 (obj, text) => Match(results, obj.GetDocument(), obj, text, criteria);
 
             foreach (Zenranix.Modeler.Common.IFindTextQuery query in FindTextQueryRegistry.Instance.Queries)
@@ -258,7 +258,7 @@ namespace Zenranix.Modeler.Common
             return resultSet;
         }
 
-        private static void Match(System.Collections.Generic.ICollection<Zenranix.Modeler.Common.FindResult> results, Zenranix.Modeler.Projects.IDocument document, Zenranix.Modeler.Projects.IDocumentObject obj, string haystackOriginal, Criteria criteria)
+        private static void Match(System.Collections.Generic.ICollection<Zenranix.Modeler.Common.FindResult> results, Zenranix.Modeler.Common.IDocument document, Zenranix.Modeler.Common.IDocumentObject obj, string haystackOriginal, Criteria criteria)
         {
             string needle = criteria.Text;
             string haystack = haystackOriginal;
@@ -333,7 +333,7 @@ namespace Zenranix.Modeler.Common
         // Methods
         public AllDocumentsEntry() { }
 
-        public bool Match(Zenranix.Modeler.Projects.IDocument document) => true;
+        public bool Match(Zenranix.Modeler.Common.IDocument document) => true;
 
         public void CollectControls(Zenranix.Modeler.UIFramework.IGroup grp) { }
 
@@ -358,12 +358,12 @@ namespace Zenranix.Modeler.Common
     public class FindDocumentColumn
     {
         // Properties
-        public System.Func<Zenranix.Modeler.Projects.IDocument,string> GetValue { get; set; }
+        public System.Func<Zenranix.Modeler.Common.IDocument,string> GetValue { get; set; }
         public string Name { get; set; }
     }
 
     // Zenranix.Modeler.Common.FindDocumentColumnCollector`1
-    public class FindDocumentColumnCollector<T> where T : Zenranix.Modeler.Projects.IDocument
+    public class FindDocumentColumnCollector<T> where T : Zenranix.Modeler.Common.IDocument
     {
         // Methods
         public FindDocumentColumnCollector()
@@ -460,7 +460,7 @@ namespace Zenranix.Modeler.Common
             return result;
         }
 
-        private void MatchDocument(Zenranix.Modeler.Common.FindResultSet result, Zenranix.Modeler.Projects.IDocument document)
+        private void MatchDocument(Zenranix.Modeler.Common.FindResultSet result, Zenranix.Modeler.Common.IDocument document)
         {
             if (!SelectedEntry.Match(document))
                 return;
