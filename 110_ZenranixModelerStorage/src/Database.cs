@@ -43,7 +43,7 @@ public class Database : IDatabase
 	{
 		// Resolves lazily from the service locator on first use unless a test has set it
 		// beforehand.
-		get => staticTypeCache ?? (staticTypeCache = DIContainer.ServiceLocator.ObsoleteResolve<IDatabaseManager>().TypeCache);
+		get => staticTypeCache ?? (staticTypeCache = Utility.DIContainer.ServiceLocator.ObsoleteResolve<IDatabaseManager>().TypeCache);
 		internal set => staticTypeCache = value;
 	}
 

@@ -10,6 +10,13 @@ namespace Zenranix.Modeler.Storage;
 /// </summary>
 public class StorageLoadException : StorageException
 {
+	public StorageLoadException(IStorageUnit rootUnit, IList<StorageValueError> valueErrors)
+		: base($"{valueErrors.Count} value(s) could not be loaded.")
+	{
+		RootUnit = rootUnit;
+		ValueErrors = valueErrors;
+	}
+
 	public IStorageUnit RootUnit { get; }
 
 	public IList<StorageValueError> ValueErrors { get; }

@@ -86,7 +86,7 @@ public class StorageTypeConverter
 
 	public static StorageTypeConverter Create<T>(Func<string, T> fromString, Func<T, string>? toString = null)
 	{
-		Validate.ArgumentNotNull(fromString);
+		Validate.ArgumentNotNull(fromString, nameof(fromString));
 		toString ??= o => o.ToString();
 
 		var convertedType = typeof(T);
@@ -96,8 +96,8 @@ public class StorageTypeConverter
 
 	public static StorageTypeConverter CreateBinary<T>(Func<byte[], T> fromByteArray, Func<T, byte[]> toByteArray)
 	{
-		Validate.ArgumentNotNull(fromByteArray);
-		Validate.ArgumentNotNull(toByteArray);
+		Validate.ArgumentNotNull(fromByteArray, nameof(fromByteArray));
+		Validate.ArgumentNotNull(toByteArray, nameof(toByteArray));
 
 		var convertedType = typeof(T);
 		// Binary values bypass the empty check; a null array is passed on to fromByteArray.

@@ -95,6 +95,10 @@ namespace Zenranix.Modeler.Storage.Caches
 		Objects,
 		Contents,
 		Primitives,
-		All
+		All,
+
+		// Other names callers give: the properties kept in the unit's own record, or all of them
+		DatabaseAttribute = Contents,
+		ContentsAndContainedUnits = All
 	}
 }

@@ -21,7 +21,7 @@ namespace Zenranix.Modeler.Storage.Mpr
         {
             // Every new unit starts with no tree conflict and an empty list of contents conflicts.
             mprStorageService.UnitRepository.InsertOrUpdateUnit(
-                newUnit: true, 
+                isNew: true, 
                 unitID: unitID, 
                 containerID: containerID, 
                 containmentName: containmentName, 

@@ -20,7 +20,7 @@ namespace Zenranix.Modeler.Storage.Operations
         private readonly bool isDeploy;
         private readonly bool writeContainedUnits;
 
-        public UnitWriter(ITypeCache typeCache, bool isDeploy, bool writeContainedUnits = false)
+        public UnitWriter(ITypeCache typeCache, bool isDeploy = false, bool writeContainedUnits = false)
         {
             this.typeCache = typeCache;
             this.isDeploy = isDeploy;
@@ -58,8 +58,8 @@ namespace Zenranix.Modeler.Storage.Operations
             if (!isDeploy)
             {
                 var propertyTypes = writeContainedUnits
-                    ? StoragePropertyType.Primitives | StoragePropertyType.ObjectContents
-                    : StoragePropertyType.Primitives | StoragePropertyType.ObjectNoContents;
+                    ? StoragePropertyType.All
+                    : StoragePropertyType.Contents;
                 // Sorting by name keeps the byte output stable for the same values, which matters
                 // if the bytes are hashed or compared.
                 properties = type.GetProperties(propertyTypes, StorageMoment.Save, true).OrderBy(p => p.Attribute.Name);

@@ -149,7 +149,7 @@ internal class AbandonedMprV2Journal : BaseMprV2Journal
     /// </summary>
     private string GetTimeNamedNonFinalizedJournalFilePath() => fileSystem
             .GetFilesInDirectory(unitContentsDirectory, "mprjournal*", SearchOption.TopDirectoryOnly)
-            .OrderDescending()
+            .OrderByDescending(name => name)
             .FirstOrDefault(journalFile =>
             {
                 try

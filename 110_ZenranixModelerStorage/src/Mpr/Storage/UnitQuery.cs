@@ -4,6 +4,7 @@ internal abstract record UnitQuery
 {
     public static UnitQuery AllUnits { get; } = new AllUnits();
     public static UnitQuery SelectedUnits(IEnumerable<Guid> unitIDs) => new SelectedUnits(unitIDs);
+    public static UnitQuery SelectedUnits(Guid unitID) => new SelectedUnits(new[] { unitID });
     public static UnitQuery ChildUnits(Guid containerID) => new ChildUnits(containerID);
 }
 

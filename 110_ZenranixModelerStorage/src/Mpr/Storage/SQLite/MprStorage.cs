@@ -193,7 +193,7 @@ namespace Zenranix.Modeler.Storage.Mpr.Storage.SQLite
 			using var reader = command.ExecuteReader();
 			if (!reader.Read())
 			{
-				throw new StorageMetadataException("The file holds no metadata.");
+				throw new StorageMetadataException("The file holds no metadata.", null);
 			}
 
 			string Text(string column) => HasColumn(reader, column) && !reader.IsDBNull(reader.GetOrdinal(column)) ? reader.GetString(reader.GetOrdinal(column)) : null;
