@@ -11,7 +11,7 @@ using System.Linq;
 namespace Zenranix.Modeler.Storage.Mpr;
 
 [Service]
-internal class MprRepository : IMprRepository
+internal class MprRepository : IMprRepository, IMprLoader
 {
     private readonly IMprStorageManager mprStorageManager;
     private readonly IFileSystem fileSystem;
