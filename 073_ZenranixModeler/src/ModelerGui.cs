@@ -454,7 +454,7 @@ namespace Zenranix.Modeler
 			Validate.Precondition(!IsInitialized, "Zenranix Studio Pro cannot be initialized more than once.");
 			instance = this;
 			InitStorage();
-			PluginManager.Init(this);
+			PluginManager.Init(this is IModelerGui);
             SystemModule = Projects.SystemModule.LoadSystemModule();
         }
 
