@@ -1,4 +1,5 @@
 using Zenranix.Modeler.Core;
+using Zenranix.Modeler.Utility.DIContainer;
 
 namespace Zenranix.Modeler.Plugins;
 
@@ -7,6 +8,11 @@ namespace Zenranix.Modeler.Plugins;
 /// </summary>
 public abstract class PluginBase<TSelf> : IPlugin where TSelf : PluginBase<TSelf>
 {
+    /// <summary>
+    /// TSelf lets Instance resolve the concrete plugin type from the service locator.
+    /// </summary>
+    public static TSelf Instance => ServiceLocator.Resolve<TSelf>();
+
     public virtual void Init()
     {
     }
