@@ -9,6 +9,7 @@ using Zenranix.Modeler.Texts;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Common;
 
 namespace Zenranix.Modeler
 {

@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using Zenranix.Modeler.Common;
 
 namespace Zenranix.Modeler
 {

@@ -1,4 +1,5 @@
 using Zenranix.Modeler.Storage;
+using Zenranix.Modeler.Common;
 
 namespace Zenranix.Modeler
 {

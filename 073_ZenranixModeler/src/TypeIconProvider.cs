@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Common;
 
 namespace Zenranix.Modeler
 {
