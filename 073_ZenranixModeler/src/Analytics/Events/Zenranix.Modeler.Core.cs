@@ -721,13 +721,13 @@ namespace Zenranix.Modeler.Common
     public interface IDocument : IDocumentBase, IStorageUnit, IDocumentObject, IUndoManagerProvider, IElement
     {
         UndoManager UndoManager { get; }
-        void Save(IStorageUI storageUI);
+        void Save(IStorageUI storageUI, Zenranix.Modeler.Utility.Progress.IProgressInfo info = null, bool raiseEvents = true);
 
         /// <summary>
         /// Pass true when only the look changed, so listeners can skip work that depends on
         /// content.
         /// </summary>
-        void RaiseContentsChanged(bool onlyVisualChanges = false);
+        void RaiseContentsChanged(bool onlyVisualChanges = false, Zenranix.Modeler.Undo.ChangeSource source = null);
     }
 }
 namespace Zenranix.Modeler.Common

@@ -10,13 +10,41 @@ namespace Zenranix.Modeler.Core.Gui
 	/// queues and returns.
 	/// </summary>
 	[Service]
-	internal class GuiThreadExecutor : IGuiThreadExecutor
+	internal class GuiThreadExecutor : IGuiThreadExecutor, Zenranix.Modeler.Controls.IGuiThreadExecutor
 	{
 		public void Execute(Action action) => Application.Instance.Invoke(WrapActionWithRethrowHack(action));
 
 		public T Execute<T>(Func<T> func) => Application.Instance.Invoke(WrapActionWithRethrowHack(func));
 
 		public void ExecuteAsync(Action action) => Application.Instance.AsyncInvoke(WrapActionWithRethrowHack(action));
+
+		/// <summary>
+		/// Runs the action later on the GUI thread; the task ends when it has run. The GUI queue has
+		/// one priority, so lowPriority changes nothing.
+		/// </summary>
+		public System.Threading.Tasks.Task ExecuteAsyncAsTask(Action action, bool lowPriority = false) =>
+			ExecuteAsyncAsTask(() =>
+			{
+				action();
+				return true;
+			});
+
+		public System.Threading.Tasks.Task<T> ExecuteAsyncAsTask<T>(Func<T> func)
+		{
+			var completion = new System.Threading.Tasks.TaskCompletionSource<T>();
+			Application.Instance.AsyncInvoke(() =>
+			{
+				try
+				{
+					completion.SetResult(func());
+				}
+				catch (Exception ex)
+				{
+					completion.SetException(ex);
+				}
+			});
+			return completion.Task;
+		}
 
 		/// <summary>
 		/// Wraps the action so that an exception thrown inside it is rethrown with its original stack trace.
