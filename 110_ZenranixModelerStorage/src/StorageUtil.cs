@@ -125,7 +125,7 @@ namespace Zenranix.Modeler.Storage
             return GetAllStorageObjects<T>(haystack).Contains(needle);
         }
 
-        public static void ForEachStorageObjectDo<T>(IStorageObject root, Func<T, bool> work, bool skipExcludedObjects = false) where T : class, IStorageObject {
+        public static void ForEachStorageObjectDo<T>(this IStorageObject root, Func<T, bool> work, bool skipExcludedObjects = false) where T : class, IStorageObject {
             // CollectObjects is lazy, so the loop must run for work to be called. work is the
             // visit-children predicate: returning false stops the descent below that object.
             Validate.ArgumentNotNull(root, "root");
