@@ -5,7 +5,7 @@ using Zenranix.Modeler.Utility.Versioning;
 namespace Zenranix.Modeler.Versioning;
 
 [Service]
-class ModelerVersionProvider : IModelerVersionProvider
+class ModelerVersionProvider : Zenranix.Modeler.Utility.Versioning.IModelerVersionProvider
 {
 	private readonly Main.IProductNameProvider productNameProvider;
 
