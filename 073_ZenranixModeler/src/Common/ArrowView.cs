@@ -4,9 +4,6 @@ using System.Windows.Forms;
 using System.Drawing;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
-using Zenranix.Modeler.Metamodel;
-using Zenranix.Modeler.ComponentModel;
-using Zenranix.Modeler.Storage.ComponentModel;
 using System.Drawing.Drawing2D;
 using Zenranix.Modeler.Utility.ArrowRenderer;
 

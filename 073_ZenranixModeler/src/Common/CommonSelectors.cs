@@ -13,14 +13,10 @@ using Zenranix.Modeler.Images;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Plugins;
 using Zenranix.Modeler.Projects;
-using Zenranix.Modeler.Project_Plugin.Common;
-using Zenranix.Modeler.Rules;
 using Zenranix.Modeler.UIFramework;
-using Zenranix.Modeler.UIFramework.Dialogs;
 using Zenranix.Modeler.UIFramework.GeneralSelector;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Gui;
-using Zenranix.Modeler.Utility.Gui.Tree;
 using Zenranix.Modeler.Utility.Trees;
 
 namespace Zenranix.Modeler.Common

@@ -14,8 +14,6 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.DIContainer;
 using Zenranix.Modeler.Utility.Gui;
 using Zenranix.Modeler.Utility.Menus;
-using Zenranix.Modeler.Utility.SchemaUpdate;
-using Zenranix.Modeler.Utility.ValidationController;
 using Zenranix.Modeler.Images;
 using Zenranix.Modeler.EditActions;
 using MicroflowExpression = Zenranix.Modeler.Microflows.Expressions.MicroflowExpression;

@@ -1,5 +1,3 @@
-using Zenranix.Buildable.Core;
-using Zenranix.Modeler.Informations;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;
 

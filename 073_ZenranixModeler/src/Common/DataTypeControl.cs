@@ -8,7 +8,6 @@ using Zenranix.Modeler.Common.DataTypes.Utils;
 using Zenranix.Modeler.Enumerations;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Utility;
-using Zenranix.Modeler.Utility.Extensions;
 
 namespace Zenranix.Modeler.Common
 {

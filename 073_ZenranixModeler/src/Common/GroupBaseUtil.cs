@@ -5,7 +5,6 @@ using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Projects;
 using Zenranix.Common.Util;
-using Zenranix.Modeler.UIFramework.ControlSpecs;
 
 namespace Zenranix.Modeler.Common {
     public static class GroupBaseUtil {

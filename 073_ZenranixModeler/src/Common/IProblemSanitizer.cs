@@ -1,5 +1,4 @@
 using Zenranix.Modeler.Core;
-using Zenranix.Modeler.Controls.CodeEditor;
 using System.Collections.Generic;
 #nullable enable
 

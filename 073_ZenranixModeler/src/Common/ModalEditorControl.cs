@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Zenranix.Common.Util;
-using Zenranix.Modeler.Types;
 using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.Common

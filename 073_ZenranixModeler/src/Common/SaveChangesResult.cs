@@ -1,4 +1,3 @@
-using Zenranix.Modeler.Storage.Gui;
 using Zenranix.Modeler.UIFramework;
 
 namespace Zenranix.Modeler.Common

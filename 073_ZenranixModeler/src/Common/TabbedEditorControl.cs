@@ -9,7 +9,6 @@ using Zenranix.Modeler.Controls.Tree;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Core.Gui;
 using Zenranix.Modeler.EditActions;
-using Zenranix.Modeler.EditActions.Shared;
 using Zenranix.Modeler.Main;
 using Zenranix.Modeler.Operations;
 using Zenranix.Modeler.Projects;

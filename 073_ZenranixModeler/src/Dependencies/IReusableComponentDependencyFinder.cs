@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Zenranix.Modeler.Core;
-using Zenranix.Modeler.Interfaces.Configuration;
 using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.Dependencies

@@ -1,6 +1,5 @@
 using System.Text.Json;
 using Zenranix.Modeler.Core;
-using Zenranix.Modeler.Settings.Api;
 using Zenranix.Modeler.Sprintr.Api;
 using Newtonsoft.Json;
 

@@ -7,7 +7,6 @@ using Zenranix.Common;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Core.Find;
-using Zenranix.Modeler.Logging;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Settings;
 using Zenranix.Modeler.Theming;

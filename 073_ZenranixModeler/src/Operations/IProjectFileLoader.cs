@@ -7,16 +7,9 @@ using Zenranix.Modeler.Settings;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Storage.DbConnectors;
-using Zenranix.Modeler.Storage.Elements;
-using Zenranix.Modeler.Storage.Load;
-using Zenranix.Modeler.Storage.Sublodel;
 using Zenranix.Modeler.Microflows.Actions;
-using Zenranix.Modeler.Microflows.Model;
-using Zenranix.Modeler.Models.Snippets;
-using Zenranix.Modeler.Core.Logging;
 using Zenranix.Modeler.Utility.Logging;
 using Zenranix.Modeler.Utility.Progress;
-using Zenranix.Modeler.ViewOperations;
 
 namespace Zenranix.Modeler.Operations
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
-using Zenranix.Modeler.Storage.Exceptions;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility.Progress;
 

@@ -1,6 +1,4 @@
-using Zenranix.Modeler.DomainModels.Serialization;
 using Zenranix.Modeler.Projects;
-using Zenranix.Modeler.Protection;
 
 namespace Zenranix.Modeler.Packages
 {

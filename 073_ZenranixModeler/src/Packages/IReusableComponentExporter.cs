@@ -1,5 +1,4 @@
 using Zenranix.Modeler.Core;
-using Zenranix.Modeler.Quirks;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Progress;
 

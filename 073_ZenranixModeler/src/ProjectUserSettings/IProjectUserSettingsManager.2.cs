@@ -1,5 +1,4 @@
 using Zenranix.Modeler.Core;
-using Zenranix.Modeler.ProjectUserSettings.Datamodel;
 
 namespace Zenranix.Modeler.ProjectUserSettings
 {

@@ -1,6 +1,5 @@
 using System.Linq;
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.Common.Utility;
 using Zenranix.Modeler.Utility;
 using Zenranix.Common;
 

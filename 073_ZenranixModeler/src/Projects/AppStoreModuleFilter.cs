@@ -1,4 +1,3 @@
-using Zenranix.Modeler.Domain;
 using System;
 
 namespace Zenranix.Modeler.Projects;

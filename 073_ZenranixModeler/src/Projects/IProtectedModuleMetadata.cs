@@ -1,6 +1,4 @@
 using Zenranix.Modeler.Core;
-using Zenranix.Modeler.Modules;
-using Zenranix.Modeler.Protection;
 using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.Projects

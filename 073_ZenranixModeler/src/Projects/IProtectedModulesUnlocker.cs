@@ -1,7 +1,6 @@
 using System;
 using Zenranix.Common;
 using Zenranix.Modeler.Core;
-using Zenranix.Modeler.Protection;
 using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.Projects

@@ -10,8 +10,6 @@ using Zenranix.Modeler.ProtectedModules;
 using Zenranix.Modeler.Projects.Conversions;
 using Zenranix.Modeler.Projects.ProjectExplorers;
 using Zenranix.Modeler.Projects.Security;
-using Zenranix.Modeler.Rules;
-using Zenranix.Modeler.Rules.Events;
 using Zenranix.Modeler.Settings;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Texts;

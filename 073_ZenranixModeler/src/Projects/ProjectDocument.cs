@@ -1,7 +1,6 @@
 using System;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Core;
-using Zenranix.Modeler.Projects.Metadata;
 using Zenranix.Modeler.Projects.ProjectExplorers;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;

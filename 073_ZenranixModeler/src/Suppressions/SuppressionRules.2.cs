@@ -4,7 +4,6 @@ using System.Linq;
 using Zenranix.Common;
 using Zenranix.Modeler.ProjectUserSettings;
 using Zenranix.Modeler.Utility;
-using Zenranix.Modeler.Utility.JsonNet;
 using Newtonsoft.Json;
 
 namespace Zenranix.Modeler.Suppressions

@@ -8,7 +8,6 @@ using Eto.Forms;
 using Zenranix.Common.Util;
 using Zenranix.Modeler.Controls;
 using Zenranix.Modeler.Controls.Menus;
-using Zenranix.Modeler.Documents;
 using Zenranix.Modeler.Texts;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.Utility;

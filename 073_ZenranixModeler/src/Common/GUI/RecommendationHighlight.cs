@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 
 using Zenranix.Modeler.Common.Recommendations;
-using Zenranix.Modeler.Documents;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.Utility.DIContainer;
 

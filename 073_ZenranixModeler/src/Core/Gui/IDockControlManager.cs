@@ -3,22 +3,8 @@ using System.ComponentModel.Composition;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Main;
 using Zenranix.Modeler.RALMETIXGui;
-using Zenranix.Modeler.Search.Presentation.ViewModel;
 using Zenranix.Modeler.UIFramework;
-using Zenranix.Modeler.UIFramework.View;
 using Zenranix.Modeler.Utility;
-using Zenranix.Modeler.Microflows.Action.CreateObject.UI.ViewModel;
-using Zenranix.Modeler.CallMicroflow.Microflows.Action.UI.ViewModel;
-using Zenranix.Modeler.Journal.Presentation.ViewModel;
-using Zenranix.Modeler.NavigationAnalysis.AnaylsisResult;
-using Zenranix.Modeler.Microflows.Search;
-using Zenranix.Modeler.Texts.Presentation;
-using Zenranix.Modeler.Microflows.Microflows.Action.ChangeObject.UI.ViewModel;
-using Zenranix.Modeler.VersionControl.UsersOverviewTool;
-using Zenranix.Modeler.Projects.Checks.Problems;
-using Zenranix.Modeler.Search.SpecificSearchers.UsagesInDataWidgets.UI.ViewModel;
-using Zenranix.Modeler.Search.SpecificSearchers.UsagesIn.UI.ViewModel;
-using Zenranix.Modeler.Search.SpecificSearchers.UsagesInXPathConstraints;
 using Zenranix.Modeler.RuntimeConnector;
 
 namespace Zenranix.Modeler.Core.Gui

@@ -3,11 +3,8 @@ using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using Zenranix.Common;
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.Core.Document;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.UIFramework;
-using Zenranix.Modeler.UIFramework.Control;
-using Zenranix.Modeler.UIFramework.View;
 
 namespace Zenranix.Modeler.Core.Gui
 {

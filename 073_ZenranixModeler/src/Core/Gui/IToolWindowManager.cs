@@ -1,5 +1,4 @@
 using System;
-using Zenranix.Modeler.RALMETIXConnector;
 using Zenranix.Modeler.RALMETIXGui;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.RuntimeConnector;

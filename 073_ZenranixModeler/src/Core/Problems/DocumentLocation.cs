@@ -1,7 +1,6 @@
 using System;
 using System.Text;
 using Zenranix.Common;
-using Zenranix.Modeler.Core.Explorer;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Logging;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Zenranix.Modeler.Common.Tasks;
-using Zenranix.Modeler.Core.Explorer;
 using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Operations;
 using Zenranix.Modeler.Utility;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Zenranix.Modeler.Core;
-using Zenranix.Modeler.Logging;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Progress;
 

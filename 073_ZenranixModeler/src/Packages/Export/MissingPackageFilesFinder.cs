@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Zenranix.Common.Util;
-using Zenranix.Modeler.Api;
 using Zenranix.Modeler.CodeActions;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Core;

@@ -1,9 +1,6 @@
 using System;
 using Zenranix.Modeler.Core;
-using Zenranix.Modeler.Domainmodels;
-using Zenranix.Modeler.Extensions;
 using Zenranix.Modeler.Projects.Conversions;
-using Zenranix.Modeler.Projects.Conversions.ModelSDK;
 using Zenranix.Modeler.Storage;
 
 namespace Zenranix.Modeler.Projects.ModuleSettingsConversions

@@ -1,6 +1,5 @@
 using Zenranix.Common;
 using Zenranix.Modeler.Core;
-using Zenranix.Modeler.Domain;
 using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.Projects.Modules;

@@ -7,9 +7,7 @@ using Zenranix.Common.Util;
 using static Zenranix.Modeler.Utility.StringUtil;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Core;
-using Zenranix.Modeler.Extensions;
 using Zenranix.Modeler.Main.FileSystems;
-using Zenranix.Modeler.Modelfragment;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 

@@ -2,8 +2,6 @@ using Zenranix.Common;
 using Zenranix.Modeler.Analytics.Events;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Core;
-using Zenranix.Modeler.Domain;
-using Zenranix.Modeler.ModelChange;
 using Zenranix.Modeler.Projects.ProjectExplorers;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;

@@ -5,8 +5,6 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Storage;
 using System.Collections.Generic;
 using System.Drawing;
-using Zenranix.Modeler.Core.ModelSDKTypes;
-using Zenranix.ModelSDK.Projects.Security;
 using Zenranix.Modeler.Common;
 
 namespace Zenranix.Modeler.Projects.ProjectExplorers {

@@ -4,9 +4,7 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Controls.Tree;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Internationalization;
-using Zenranix.Modeler.Modules.Coverage;
 using Zenranix.Modeler.Storage;
-using Zenranix.Modeler.Texts.ExportTexts;
 using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.Projects.ProjectExplorers;

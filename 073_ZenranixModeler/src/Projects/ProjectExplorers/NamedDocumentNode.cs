@@ -13,7 +13,6 @@ using Zenranix.Modeler.Operations;
 using Zenranix.Modeler.Utility.Profiling;
 using Zenranix.Modeler.ProtectedModules;
 #if !LICENSEMANAGER
-using Zenranix.Modeler.Studio.Core.Base;
 #endif
 
 public class NamedDocumentNode : DocumentNode, INamedDocumentNode

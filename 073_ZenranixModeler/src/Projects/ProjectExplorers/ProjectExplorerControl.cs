@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using Eto.Drawing;
-using Zenranix.Modeler.Common.ModelQueries;
 using Zenranix.Modeler.Controls;
 using Zenranix.Modeler.Controls.Tree;
 using Zenranix.Modeler.Core;

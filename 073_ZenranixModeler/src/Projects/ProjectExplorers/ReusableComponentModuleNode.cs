@@ -1,7 +1,6 @@
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Microflows;
-using Zenranix.Modeler.Pages;
 using Zenranix.Modeler.Storage;
 using System.Collections.Generic;
 using Zenranix.Modeler.Controls.Menus;

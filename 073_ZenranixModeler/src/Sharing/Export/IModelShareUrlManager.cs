@@ -1,12 +1,8 @@
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Core;
-using Zenranix.Modeler.Documents;
 using Zenranix.Modeler.Projects.Security;
-using Zenranix.Modeler.Projects.Tco;
 using Zenranix.Modeler.Sharing.Export;
 using Zenranix.Modeler.Storage;
-using Zenranix.Modeler.WebServices.Generation;
-using Zenranix.Utilities;
 using Zenranix.Modeler.Projects;
 using AnalyticsInformation = Zenranix.Modeler.Projects.Tco.AnalyticsInformation;
 

@@ -3,7 +3,6 @@ using System.Linq.Expressions;
 using Zenranix.Common;
 using Zenranix.Modeler.Main;
 using Zenranix.Modeler.DataTypes;
-using Zenranix.ModelSDK.Api;
 
 namespace Zenranix.Modeler.Common.DataTypes.Utils;
 

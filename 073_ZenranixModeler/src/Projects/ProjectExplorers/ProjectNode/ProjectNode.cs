@@ -6,8 +6,6 @@ using static Zenranix.Modeler.Utility.StringUtil;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Controls.Menus;
 using Zenranix.Modeler.Core;
-using Zenranix.Modeler.DocumentationExports;
-using Zenranix.Modeler.Extensions;
 using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Main;
 using Zenranix.Modeler.Settings;
