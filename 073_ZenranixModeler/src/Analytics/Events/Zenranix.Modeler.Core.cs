@@ -822,13 +822,7 @@ namespace Zenranix.Modeler.Common
     public interface IDocumentType
     {
         Zenranix.Modeler.Internationalization.LocalizableString Name { get; }
-        string LowerName { get; }
         Type Type { get; }
-        /// <summary>
-        /// May be null when the document type has no separate interface.
-        /// </summary>
-        [CanBeNull]
-        Type InterfaceType { get; }
         /// <summary>
         /// Decides whether a running project may be updated in place after the listed documents
         /// changed or were deleted.
