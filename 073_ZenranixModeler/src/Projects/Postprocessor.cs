@@ -1,6 +1,5 @@
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
-using Zenranix.Modeler.Projects.Postprocessing;
 
 namespace Zenranix.Modeler.Projects
 {
