@@ -1,5 +1,6 @@
 using System;
 using Zenranix.Common;
+using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.UIFramework.Progress;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Progress;
@@ -12,12 +13,12 @@ namespace Zenranix.Modeler.Core.Gui
 	[Service]
 	public class ProgressDialogAdapter : IProgressDialog
 	{
-		public void Do(string message, [InstantHandle] Action action)
+		public void Do(LocalizableString message, [InstantHandle] Action action)
 		{
 			ProgressUtil.Do(message, action);
 		}
 
-		public T Do<T>(string message, [InstantHandle] Func<T> action)
+		public T Do<T>(LocalizableString message, [InstantHandle] Func<T> action)
 		{
 			return ProgressUtil.Do(message, action);
 		}
