@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
-using Zenranix.Modeler.Common;
 
 namespace Zenranix.Modeler.Core
 {

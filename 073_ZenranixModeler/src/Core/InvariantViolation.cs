@@ -1,6 +1,5 @@
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Utility;
-using Zenranix.Modeler.Common;
 
 namespace Zenranix.Modeler.Core
 {
