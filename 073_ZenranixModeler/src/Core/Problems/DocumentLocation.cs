@@ -1,10 +1,10 @@
 using System;
 using System.Text;
 using Zenranix.Common;
-using Zenranix.Modeler.Core.Explorer;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Logging;
+using Zenranix.Modeler.Common;
 
 namespace Zenranix.Modeler.Core.Problems
 {

@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using Eto.Drawing;
-using Zenranix.Modeler.Common.ModelQueries;
 using Zenranix.Modeler.Controls;
 using Zenranix.Modeler.Controls.Tree;
 using Zenranix.Modeler.Core;
@@ -22,6 +21,8 @@ using Zenranix.Modeler.Utility.Trees;
 using Zenranix.Modeler.Utility.Trees.Selection;
 using Zenranix.Modeler.VersionControl;
 using Zenranix.Modeler.VersionControl.Status;
+using Zenranix.Modeler.Common;
+using Zenranix.Modeler.Controls.Menus;
 
 namespace Zenranix.Modeler.Projects.ProjectExplorers
 {
