@@ -11,6 +11,7 @@ using Zenranix.Modeler.WebUI.Projects;
 using Zenranix.Modeler.WebUI.Util;
 
 using CycloneDxComponent = CycloneDX.Models.Component;
+using IModelerVersionProvider = Zenranix.Modeler.Utility.Versioning.IModelerVersionProvider;
 
 namespace Zenranix.Modeler.Governance.WebUI
 {

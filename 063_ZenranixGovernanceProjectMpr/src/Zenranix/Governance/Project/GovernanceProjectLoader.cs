@@ -6,7 +6,6 @@ using Zenranix.Modeler.Main;
 using Zenranix.Modeler.Plugins;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Projects.Conversions;
-using Zenranix.Modeler.Projects.Loaders;
 using Zenranix.Modeler.Projects.Postprocessing;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Storage.Mpr;
@@ -14,6 +13,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Logging;
 using Zenranix.Modeler.Utility.Versioning;
 using Result = Zenranix.Modeler.Utility.Result;
+using IModelerVersionProvider = Zenranix.Modeler.Utility.Versioning.IModelerVersionProvider;
 
 namespace Zenranix.Governance.Project;
 
