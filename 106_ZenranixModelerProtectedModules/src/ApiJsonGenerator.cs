@@ -10,6 +10,7 @@ using Zenranix.Modeler.Storage.Caches;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Versioning;
 using Newtonsoft.Json;
+using IModelerVersionProvider = Zenranix.Modeler.Utility.Versioning.IModelerVersionProvider;
 
 namespace Zenranix.Modeler.ProtectedModules
 {

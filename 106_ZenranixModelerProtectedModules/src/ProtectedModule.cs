@@ -44,7 +44,7 @@ public class ProtectedModule : IProtectedModule
     public Module ApiModule { get; }
     public DateTime PackageLastModifiedUtc { get; }
 
-    public Option<(string Name, string Path)> Extension { get; }
+    public Option<(string moduleName, string moduleVersion)> Extension { get; }
 
     public ProtectedModule(string path, DateTime lastModifiedUtc, Module implementationModule, Module apiModule, IEnumerable<string> packageFiles, string extensionName = null)
         : this(path, lastModifiedUtc, Result.Success(implementationModule), apiModule, packageFiles, extensionName)

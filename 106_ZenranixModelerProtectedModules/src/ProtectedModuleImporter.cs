@@ -19,6 +19,7 @@ using Zenranix.Modeler.Utility.Progress;
 using Zenranix.Modeler.Utility.Versioning;
 using Newtonsoft.Json.Linq;
 using ZipParameters = Zenranix.Modeler.Packages.Metadata.ZipParameters;
+using IModelerVersionProvider = Zenranix.Modeler.Utility.Versioning.IModelerVersionProvider;
 
 namespace Zenranix.Modeler.ProtectedModules
 {

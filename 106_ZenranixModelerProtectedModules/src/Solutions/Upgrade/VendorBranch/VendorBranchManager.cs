@@ -25,6 +25,7 @@ using Zenranix.Modeler.VersionControl.RevisionMetadata;
 using Zenranix.Modeler.VersionControl.RevisionMetadata.InformationalVersioning;
 using Zenranix.Modeler.VersionControl.Status;
 using LibGit2Sharp;
+using IModelerVersionProvider = Zenranix.Modeler.Utility.Versioning.IModelerVersionProvider;
 
 namespace Zenranix.Modeler.ProtectedModules.Solutions.Upgrade.VendorBranch;
 
