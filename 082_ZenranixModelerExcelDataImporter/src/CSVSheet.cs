@@ -55,7 +55,7 @@ namespace Zenranix.Modeler.ExcelDataImporter.Model
         {
         }
 
-        public override CSVSheetIdentifier Identifier
+        public override IMappingSourceIdentifier Identifier
         {
             // The identifier is rebuilt from the owning template's identifier and the sheet name
             // on every read, so renaming either changes it.
@@ -65,10 +65,10 @@ namespace Zenranix.Modeler.ExcelDataImporter.Model
         {
             get { return CsvRootElement; }
         }
-        public override CsvSheetMappingSourceReference ToMappingSourceReference()
+        public override MappingSourceReference ToMappingSourceReference()
         {
             // The reference is created without a mapping document; the receiver supplies one.
-            return new CsvSheetMappingSourceReference(null, Identifier);
+            return new CsvSheetMappingSourceReference(null, (CSVSheetIdentifier)Identifier);
         }
         
         [ModelProperty("Delimiter", RetentionType.Internal, SdkName = "delimiter")]

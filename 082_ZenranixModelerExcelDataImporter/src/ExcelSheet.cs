@@ -45,7 +45,7 @@ namespace Zenranix.Modeler.ExcelDataImporter.Model
         {
         }
 
-        public override ExcelSheetIdentifier Identifier
+        public override IMappingSourceIdentifier Identifier
         {
             // The identifier is rebuilt from the template identifier and sheet name on every read.
             get { return new ExcelSheetIdentifier(Container.Container.Identifier, Name); }
@@ -54,10 +54,10 @@ namespace Zenranix.Modeler.ExcelDataImporter.Model
         {
             get { return ExcelRootElement; }
         }
-        public override ExcelSheetMappingSourceReference ToMappingSourceReference()
+        public override MappingSourceReference ToMappingSourceReference()
         {
             // Created without a mapping document; the receiver supplies one.
-            return new ExcelSheetMappingSourceReference(null, Identifier);
+            return new ExcelSheetMappingSourceReference(null, (ExcelSheetIdentifier)Identifier);
         }
         [ModelProperty("Reference", RetentionType.Internal, SdkName = "reference")]
         public Reference Reference
