@@ -1,4 +1,6 @@
+using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Projects;
+using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.DataBroker
 {

@@ -1,14 +1,9 @@
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Controls.Menus;
 using Zenranix.Modeler.Core;
-using Zenranix.Modeler.DataHub.OpenAPI;
 using Zenranix.Modeler.Integration;
 using Zenranix.Modeler.Integration.View;
-using Zenranix.Modeler.Model;
 using Zenranix.Modeler.Utility;
-using Zenranix.Modeler.TypeSystem;
-using Zenranix.Modeler.Common.Model.Picasso;
-using Zenranix.Modeler.Extensions.Migration;
 
 namespace Zenranix.Modeler.DataBroker.View
 {

@@ -1,10 +1,7 @@
 using Zenranix.Modeler.DatabaseConnector;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Microflows.Actions;
-using Zenranix.Modeler.Microflows.Mappings.ActionMapping;
-using Zenranix.Modeler.Microflows.Mappings.TypeMapping;
 using Zenranix.Modeler.Plugins;
-using Zenranix.Modeler.Resources;
 using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.DatabaseConnector

@@ -8,8 +8,6 @@ using Zenranix.Modeler.Microflows.Expressions;
 using Zenranix.Modeler.Settings;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;
-using Zenranix.Modeler.Validations;
-using Zenranix.Modeler.WebServices.Consumption;
 
 namespace Zenranix.Modeler.DatabaseConnector;
 #pragma warning disable 1591

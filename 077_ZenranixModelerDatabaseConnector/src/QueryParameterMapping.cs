@@ -5,7 +5,6 @@ using Zenranix.Modeler.Microflows.Expressions;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.WebServices;
-using Zenranix.Modeler.WebServices.WSDLParsing;
 
 namespace Zenranix.Modeler.DatabaseConnector;
 #pragma warning disable 1591

@@ -3,8 +3,6 @@ using Zenranix.Modeler.Constants;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.WebServices;
-using Zenranix.Modeler.WebServices.Consumption;
-using Zenranix.Modeler.XForms.WidgetProperties;
 using Zenranix.StudioPro.ExtensionsAPI.Model.DatabaseConnector;
 
 namespace Zenranix.Modeler.DatabaseConnector;

@@ -2,8 +2,6 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.WebServices;
-using Zenranix.Modeler.WebServices.Consumption;
-using Zenranix.Modeler.XForms.WidgetProperties;
 using Zenranix.StudioPro.ExtensionsAPI.Model.DatabaseConnector;
 
 namespace Zenranix.Modeler.DatabaseConnector;

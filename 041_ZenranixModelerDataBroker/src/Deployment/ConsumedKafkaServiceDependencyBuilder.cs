@@ -5,7 +5,7 @@ using Zenranix.Modeler.Core;
 using Zenranix.Modeler.DataHub.Dependencies;
 
 using Zenranix.Modeler.DomainModels;
-using Zenranix.Modeler.Services;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.DataBroker.Services.Kafka;
 

@@ -10,7 +10,6 @@ using Zenranix.Modeler.Integration;
 using Zenranix.Modeler.Integration.DataContract.Schema;
 using Zenranix.Modeler.Operations;
 using Zenranix.Modeler.Projects;
-using Zenranix.Modeler.Services;
 using Zenranix.Modeler.DataHub.Catalog;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Progress;

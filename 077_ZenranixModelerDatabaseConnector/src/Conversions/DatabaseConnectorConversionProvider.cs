@@ -3,10 +3,8 @@ using System.Collections.Generic;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Projects.Conversions;
-using Zenranix.Modeler.Resources;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
-using Zenranix.Modeler.XPath;
 
 namespace Zenranix.Modeler.DatabaseConnector.Conversions;
 #pragma warning disable 1591
