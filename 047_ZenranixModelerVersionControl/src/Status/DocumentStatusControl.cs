@@ -38,7 +38,7 @@ namespace Zenranix.Modeler.VersionControl.Status
         private List<LegacyDocumentStatusItem> headDiffs;
         private string headCaption;
 
-        private IContainer components;
+        private System.ComponentModel.IContainer components;
         private Grid grid;
 
         public DocumentStatusControl()
@@ -441,7 +441,7 @@ namespace Zenranix.Modeler.VersionControl.Status
         private string baseCaption;
         private string headCaption;
 
-        private IContainer components;
+        private System.ComponentModel.IContainer components;
         private Grid grid;
 
         public ObjectStatusControl()

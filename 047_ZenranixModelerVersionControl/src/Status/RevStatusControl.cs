@@ -28,7 +28,7 @@ namespace Zenranix.Modeler.VersionControl.Status
         private readonly ISprintrConnector sprintrConnector;
         private readonly IStatusCacheManager statusCacheManager;
         private readonly IVersionControlForms versionControlForms;
-        private IContainer components = null;
+        private System.ComponentModel.IContainer components = null;
         private ProjectStatusControl projectStatusControl = null;
         private ToolStripEx toolStrip;
         private ToolStripButton btnGoTo = null;
