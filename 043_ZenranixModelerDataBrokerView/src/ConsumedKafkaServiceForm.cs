@@ -7,7 +7,6 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Constants;
 using Zenranix.Modeler.Controls.Menus;
 using Zenranix.Modeler.Controls.Popups;
-using Zenranix.Modeler.DataBroker.Impl.Contract;
 using Zenranix.Modeler.DataHub.Catalog;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Integration.ServiceContract;
@@ -18,8 +17,8 @@ using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
-using ContractResult = Zenranix.Modeler.Utility.Result<Zenranix.Modeler.DataBroker.Impl.Contract.KafkaServiceDescriptor>;
-using ContractResultParse = Zenranix.Modeler.Utility.Result<Zenranix.Modeler.DataBroker.View.ServiceFeed>;
+using ContractResult = Zenranix.Modeler.Utility.Result<Zenranix.Modeler.DataBroker.KafkaServiceDescriptor>;
+using ContractResultParse = Zenranix.Modeler.Utility.Result<Zenranix.Modeler.DataBroker.ServiceFeed>;
 
 namespace Zenranix.Modeler.DataBroker.View
 {
