@@ -12,6 +12,7 @@ using Zenranix.Modeler.UIFramework.Progress;
 using Zenranix.Modeler.UserManagement;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Logging;
+using ILogger = Zenranix.Modeler.Utility.Logging.ILogger;
 
 namespace Zenranix.Modeler.DataBroker.View
 {

@@ -22,6 +22,8 @@ using Zenranix.Modeler.Utility.Logging;
 using Zenranix.Modeler.Utility.Operations;
 using Zenranix.Modeler.Utility.Threading;
 using ImageConverter = Zenranix.Modeler.Theming.ImageConverter;
+using ILogger = Zenranix.Modeler.Utility.Logging.ILogger;
+using IDataHubDataManager = Zenranix.Modeler.DataHub.Catalog.IDataHubDataManager;
 
 namespace Zenranix.Modeler.DataBroker.View
 {

@@ -8,6 +8,7 @@ using Zenranix.Modeler.Integration.View.DataHub;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Settings;
 using System.Linq;
+using IDataHubDataManager = Zenranix.Modeler.DataHub.Catalog.IDataHubDataManager;
 
 namespace Zenranix.Modeler.DataBroker.View
 {

@@ -7,6 +7,7 @@ using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Integration.View.DataHub;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Settings;
+using IDataHubDataManager = Zenranix.Modeler.DataHub.Catalog.IDataHubDataManager;
 
 namespace Zenranix.Modeler.DataBroker.View
 {
