@@ -2,7 +2,6 @@ using Zenranix.Modeler.CodeActions;
 using Zenranix.Modeler.JavaScriptActions.CallActions;
 using Zenranix.Modeler.Microflows.Actions;
 using Zenranix.Modeler.Core;
-using Zenranix.ModelSDK.Model.JavaScriptActions;
 using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.JavaScriptActions

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Zenranix.Modeler.CodeActions;
 using Zenranix.Modeler.Utility;
-using DravoVioSDK = Zenranix.ModelSDK.Model.JavaScriptActions;
 
 namespace Zenranix.Modeler.JavaScriptActions
 {

@@ -9,7 +9,7 @@ using static Zenranix.Modeler.Theming.EtoIcons;
 namespace Zenranix.Modeler.JavaScriptActions.CallActions
 {
     [Service]
-    public class JavaScriptActionCallActionIconProvider : Zenranix.Modeler.Common.MultiScaleIconProvider
+    public class JavaScriptActionCallActionIconProvider : Zenranix.Modeler.MultiScaleIconProvider
     {
         /// <summary>
         /// Scalable icon used when an activity of this action type is drawn with Eto.

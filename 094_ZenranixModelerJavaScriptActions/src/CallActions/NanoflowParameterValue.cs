@@ -1,3 +1,4 @@
+using Zenranix.Modeler.CodeActions;
 using Zenranix.Modeler.CodeActions.CallActions;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.DomainModels;
