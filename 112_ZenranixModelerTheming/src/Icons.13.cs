@@ -1,5 +1,4 @@
 using System.Drawing;
-using Zenranix.Modeler.Theming.Images;
 
 namespace Zenranix.Modeler.Theming;
 

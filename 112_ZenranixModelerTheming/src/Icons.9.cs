@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using Zenranix.Modeler.Theming.Scaling;
 
 namespace Zenranix.Modeler.Theming
 {
