@@ -13,13 +13,15 @@ namespace Zenranix.Modeler.UIFramework
     public abstract class DefaultFormSpec: IFormSpec, IWindowProperties
     {
         /// <inheritdoc />
-        public abstract LocalizableString Title { get; }
+        public abstract string Title { get; }
+        // The form specs that derive from this give their title as a plain string.
+        LocalizableString IFormSpec.Title => Title;
         /// <inheritdoc />
         public abstract void CollectControls(IGroup grp, IUIFrameworkForm uiForm);
 
-        public virtual LocalizableString OkButtonCaption => OkButton.OkCaption;
+        public virtual string OkButtonCaption => OkButton.OkCaption;
         /// <inheritdoc />
-        public virtual LocalizableString CancelButtonCaption => CancelButton.CancelCaption;
+        public virtual string CancelButtonCaption => CancelButton.CancelCaption;
         /// <inheritdoc />
         public virtual bool CanBeOwner => true;
         /// <inheritdoc />

@@ -16,7 +16,7 @@ namespace Zenranix.Modeler.UIFramework
         }
 
         /// <inheritdoc />
-        public override LocalizableString Title { get; }
+        public override string Title { get; }
 
         /// <inheritdoc />
         public override void CollectControls(IGroup grp, IUIFrameworkForm uiForm)

@@ -143,7 +143,7 @@ namespace Zenranix.Modeler.UIFramework
 					.ShrinkImageToFit(imageFileSelectorSpec.shrinkImageToFit);
 			}
 
-			public override LocalizableString Title => "Upload Image";
+			public override string Title => "Upload Image";
 		}
 	}
 }

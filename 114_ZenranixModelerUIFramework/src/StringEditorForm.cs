@@ -25,7 +25,7 @@ namespace Zenranix.Modeler.UIFramework
         /// </summary>
         Func<string, Validation> validation = (string val) => null;
         
-        public override LocalizableString Title { get; }
+        public override string Title { get; }
 
         public StringEditorForm(LocalizableString title, string text)
         {

@@ -81,7 +81,7 @@ namespace Zenranix.Modeler.UIFramework.GeneralSelector
             ? SelectedElementBase.Exists(element => element is TElement)
             : SelectedElementBase.Exists(baseEl => baseEl is TElement element && selectable(element));
 
-        public override LocalizableString Title { get; }
+        public override string Title { get; }
 
         public override void CollectControls(IGroup grp, IUIFrameworkForm form)
         {

@@ -21,7 +21,7 @@ public class ProgressFormSpec(IProcessProgressInfo progressInfo, IDialogManager 
 {
     public event EventHandler<EventArgs> Shown;
 
-    public override LocalizableString Title => progressInfo.Title;
+    public override string Title => progressInfo.Title;
 
     public override bool AllowHorizontalResize => false;
 

@@ -14,7 +14,7 @@ namespace Zenranix.Modeler.UIFramework.Properties
 
 		protected DefaultPropertiesSpec(T element) => Element = element;
 
-		public override LocalizableString Title => Localizations.NotI18n(Description.Type(typeof(T)));
+		public override string Title => Localizations.NotI18n(Description.Type(typeof(T)));
 
 		public override void CollectControls(IGroup grp, IUIFrameworkForm uiForm)
 		{

@@ -17,7 +17,7 @@ namespace Zenranix.Modeler.UIFramework.Properties
 			this.CanEdit = canEdit;
 		}
 
-		public override LocalizableString Title => Localizations.I18n("Edit {0}", StringUtil.TitleCase(this.gridSpec.Name.LocalizedValue));
+		public override string Title => Localizations.I18n("Edit {0}", StringUtil.TitleCase(this.gridSpec.Name.LocalizedValue));
 		public override int Width => 512;
 		protected override bool CanEdit { get; }
 		

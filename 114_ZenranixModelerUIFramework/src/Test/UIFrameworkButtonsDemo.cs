@@ -32,7 +32,7 @@ namespace Zenranix.Modeler.UIFramework.Test {
 			get; set;
 		}
 
-		public override LocalizableString Title {
+		public override string Title {
 			get {
 				return @"UIFramework Buttons Demo".NotI18n();
 			}

@@ -78,7 +78,7 @@ namespace Zenranix.Modeler.UIFramework.Test
             this.userControl = new UIFrameworkControlsDemoUserControl();
         }
 
-        public override LocalizableString Title
+        public override string Title
         {
             get { return Localizations.NotI18n("UIFramework Controls Demo"); }
         }

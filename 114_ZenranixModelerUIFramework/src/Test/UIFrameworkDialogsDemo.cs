@@ -29,7 +29,7 @@ public class UIFrameworkDialogsDemo : DefaultFormSpec
         this.uiFrameworkControlsDemoPartProviders = uiFrameworkControlsDemoPartProviders;
     }
 
-    public override LocalizableString Title => Localizations.NotI18n("UIFramework Dialogs Demo");
+    public override string Title => Localizations.NotI18n("UIFramework Dialogs Demo");
 
     public override int Width => 300;
 

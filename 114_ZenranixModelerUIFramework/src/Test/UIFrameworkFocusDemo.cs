@@ -8,7 +8,7 @@ namespace Zenranix.Modeler.UIFramework.Test
 {
     class UIFrameworkFocusDemo : DefaultFormSpec
     {
-        public override LocalizableString Title => Localizations.NotI18n("UIFramework Focus Demo");
+        public override string Title => Localizations.NotI18n("UIFramework Focus Demo");
 
         public override string HelpPageName => "dialogs";
 

@@ -24,7 +24,7 @@ namespace Zenranix.Modeler.UIFramework.Test
         private readonly IDialogs dialogs;
         private readonly UIFrameworkControlsDemoGrid demoGrid;
 
-        public override LocalizableString Title => Localizations.NotI18n("UIFramework Styling Demo");
+        public override string Title => Localizations.NotI18n("UIFramework Styling Demo");
         public override string HelpPageName => "dialogs";
         public override int Width => 1130;
         public override int ControlMargin => 95;

@@ -7,7 +7,7 @@ namespace Zenranix.Modeler.UIFramework.Test
     [ContainerManaged(Lifetime.Factoried)]
     public class UIFrameworkTabControlDemo: DefaultFormSpec
     {
-        public override LocalizableString Title => Localizations.NotI18n("UIFramework Tab Control Demo");
+        public override string Title => Localizations.NotI18n("UIFramework Tab Control Demo");
 
         /// <summary>
         /// Each tab with changing labels has its own model, so labels added on Tab1 never show up

@@ -6,7 +6,7 @@ namespace Zenranix.Modeler.UIFramework.Test
     [ContainerManaged(Lifetime.Factoried)]
     class UIFrameworkTablesDemo : DefaultFormSpec
     {
-        public override LocalizableString Title => Localizations.NotI18n("UIFramework Tables Demo");
+        public override string Title => Localizations.NotI18n("UIFramework Tables Demo");
 
         /// <summary>
         /// Starts at one, so the page opens with one removable button.

@@ -20,7 +20,7 @@ namespace Zenranix.Modeler.UIFramework.Test
 		private string ValidationCombo1 { get; set; }
 		private string ValidationCombo2 { get; set; }
 
-		public override LocalizableString Title => Localizations.NotI18n("UIFramework Validations Demo");
+		public override string Title => Localizations.NotI18n("UIFramework Validations Demo");
 
 		public override void CollectControls(IGroup grp, IUIFrameworkForm uiForm)
 		{
