@@ -3,7 +3,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Interop;
 using Zenranix.Modeler.Controls.Dialogs;
-using Zenranix.Modeler.Services.Controls.Eto;
 using Zenranix.Modeler.UIFramework.Windows;
 using Zenranix.Modeler.Utility;
 
