@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Eto.Drawing;
+using Eto;
 using Eto.Forms;
 
 namespace Zenranix.Modeler.Controls.Animations;

@@ -1,4 +1,5 @@
 using Eto.Drawing;
+using Eto;
 using Eto.Forms;
 using Zenranix.Common;
 using Zenranix.Modeler.Theming;

@@ -1,4 +1,5 @@
 using Eto.Drawing;
+using Eto;
 using Eto.Forms;
 
 namespace Zenranix.Modeler.Controls.Buttons

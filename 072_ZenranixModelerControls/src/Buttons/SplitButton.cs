@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Eto.Drawing;
+using Eto;
 using Eto.Forms;
 using Zenranix.Modeler.Controls.Menus;
 

@@ -1,4 +1,5 @@
 using Eto.Drawing;
+using Eto;
 using Eto.Forms;
 using Zenranix.Modeler.Controls.Labels;
 using Zenranix.Modeler.Controls.Menus;

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using Eto;
 using Eto.Forms;
 
 namespace Zenranix.Modeler.Controls.Containers

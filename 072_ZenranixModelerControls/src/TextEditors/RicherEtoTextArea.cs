@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using System.Threading;
 using Eto.Drawing;
+using Eto;
 using Eto.Forms;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.Utility.Expressions;
