@@ -25,6 +25,9 @@ public static class ColorScheme
 		// it.
 		new ColorThemeDark().Init();
 		new ColorThemeLight().Init();
+		// The colours the WPF/WinForms styles use, the same in both themes.
+		new ColorThemeCommon(Theme.Dark).Init();
+		new ColorThemeCommon(Theme.Light).Init();
 	}
 
 	public static class Accent
@@ -45,6 +48,43 @@ public static class ColorScheme
 		public static ColorSchemeColor Selection { get; } = new ColorSchemeColor();
 		public static ColorSchemeColor SelectionInactive { get; } = new ColorSchemeColor();
 		public static ColorSchemeColor Tag { get; } = new ColorSchemeColor();
+		public static ColorSchemeColor Disabled { get; } = new ColorSchemeColor();
+		public static ColorSchemeColor Grid { get; } = new ColorSchemeColor();
+		public static ColorSchemeColor Highlight { get; } = new ColorSchemeColor();
+		public static ColorSchemeColor InactiveHighlight { get; } = new ColorSchemeColor();
+		public static ColorSchemeColor Light { get; } = new ColorSchemeColor();
+		public static ColorSchemeColor TabbedEditor { get; } = new ColorSchemeColor();
+		public static ColorSchemeColor Toolbar { get; } = new ColorSchemeColor();
+		public static ColorSchemeColor ToolbarButtonHighlight { get; } = new ColorSchemeColor();
+		public static ColorSchemeColor ToolWindow { get; } = new ColorSchemeColor();
+		public static ColorSchemeColor Transparent { get; } = new ColorSchemeColor();
+	}
+
+	/// <summary>
+	/// Borders of the WPF/WinForms styled controls (buttons, toolbars).
+	/// </summary>
+	public static class Border
+	{
+		public static ColorSchemeColor Button { get; } = new ColorSchemeColor();
+		public static ColorSchemeColor Default { get; } = new ColorSchemeColor();
+		public static ColorSchemeColor ToolbarButtonHighlight { get; } = new ColorSchemeColor();
+		public static ColorSchemeColor ToolbarSeparator { get; } = new ColorSchemeColor();
+	}
+
+	/// <summary>
+	/// Named palette colours the styles use directly.
+	/// </summary>
+	public static class CommonColors
+	{
+		public static ColorSchemeColor Blue3 { get; } = new ColorSchemeColor();
+		public static ColorSchemeColor Midnight1 { get; } = new ColorSchemeColor();
+		public static ColorSchemeColor Midnight5 { get; } = new ColorSchemeColor();
+		public static ColorSchemeColor Midnight10 { get; } = new ColorSchemeColor();
+		public static ColorSchemeColor Midnight50 { get; } = new ColorSchemeColor();
+		public static ColorSchemeColor Midnight75 { get; } = new ColorSchemeColor();
+		public static ColorSchemeColor Midnight90 { get; } = new ColorSchemeColor();
+		public static ColorSchemeColor Midnight100 { get; } = new ColorSchemeColor();
+		public static ColorSchemeColor White { get; } = new ColorSchemeColor();
 	}
 
 	public static class Breadcrumbs
@@ -73,6 +113,11 @@ public static class ColorScheme
 		public static ColorSchemeColor InfoWindow { get; } = new ColorSchemeColor();
 		public static ColorSchemeColor Link { get; } = new ColorSchemeColor();
 		public static ColorSchemeColor Selection { get; } = new ColorSchemeColor();
+		public static ColorSchemeColor Accent { get; } = new ColorSchemeColor();
+		public static ColorSchemeColor Light { get; } = new ColorSchemeColor();
+		public static ColorSchemeColor Primary { get; } = new ColorSchemeColor();
+		public static ColorSchemeColor Secondary { get; } = new ColorSchemeColor();
+		public static ColorSchemeColor SuppressedPerformanceBotRecommendation { get; } = new ColorSchemeColor();
 	}
 
 	public static class ToolTip
