@@ -3,7 +3,6 @@ using System.Linq;
 
 using Eto.Drawing;
 using Eto.Forms;
-using Zenranix.Modeler.Logging;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.Utility;
 

@@ -5,6 +5,7 @@ using Eto.Drawing;
 using Eto.Forms;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.Utility;
+using Icon = Zenranix.Modeler.Theming.Icon;
 
 namespace Zenranix.Modeler.UIFramework;
 

@@ -3,10 +3,10 @@ using System.Collections.Generic;
 using Eto.Forms;
 using Zenranix.Modeler.Controls;
 using Zenranix.Modeler.Controls.Dialogs;
-using Zenranix.Modeler.UIFramework.Internal;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Help;
 using Zenranix.Modeler.Utility.Logging;
+using IKeysPressedProvider = Zenranix.Modeler.Controls.IKeysPressedProvider;
 
 namespace Zenranix.Modeler.UIFramework
 {

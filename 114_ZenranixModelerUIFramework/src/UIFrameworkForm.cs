@@ -6,6 +6,7 @@ using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Help;
 using Zenranix.Modeler.Utility.Logging;
+using IKeysPressedProvider = Zenranix.Modeler.Controls.IKeysPressedProvider;
 
 namespace Zenranix.Modeler.UIFramework
 {

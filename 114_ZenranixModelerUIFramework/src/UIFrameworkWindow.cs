@@ -6,7 +6,6 @@ using Eto.Forms;
 using Zenranix.Modeler.Controls.Windows;
 using Zenranix.Modeler.Utility.Help;
 using Zenranix.Modeler.Utility.Logging;
-using Zenranix.Modeler.Utility.Logging.Extensions;
 using Zenranix.Modeler.Controls;
 using ButtonSpec = Zenranix.Modeler.UIFramework.ButtonSpec;
 using Zenranix.Modeler.Controls.NotificationBar;

@@ -1,8 +1,8 @@
-using Zenranix.Modeler.Logging.Extensions;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Help;
 using Zenranix.Modeler.Utility.Logging;
 using Zenranix.Modeler.Controls;
+using IKeysPressedProvider = Zenranix.Modeler.Controls.IKeysPressedProvider;
 
 namespace Zenranix.Modeler.UIFramework;
 

@@ -8,7 +8,6 @@ using Eto.Forms;
 using Zenranix.Common;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Controls.WebBrowser;
-using Zenranix.Modeler.Logging;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.UIFramework.Properties;
 

@@ -9,6 +9,8 @@ using Zenranix.Common;
 using Microsoft.Collections.Extensions;
 using Zenranix.Modeler.Theming;
 using Graphics = Eto.Drawing.Graphics;
+using MouseEventArgs = Eto.Forms.MouseEventArgs;
+using KeyEventArgs = Eto.Forms.KeyEventArgs;
 
 namespace Zenranix.Modeler.Controls.Buttons
 {

@@ -2,7 +2,6 @@ using Eto.Drawing;
 using Eto.Forms;
 using Zenranix.Common;
 using Zenranix.Modeler.Theming;
-using Zenranix.Modeler.Utility.EtoExt.Drawing;
 
 namespace Zenranix.Modeler.Controls.Grids
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Zenranix.Modeler.Controls.Localization;
 using Zenranix.Modeler.Controls.ViewModels;
 using Zenranix.Modeler.Internationalization;
 

@@ -7,6 +7,7 @@ using Eto.Forms;
 using Zenranix.Common;
 using Zenranix.Modeler.Controls.ViewModels;
 using Zenranix.Modeler.Internationalization;
+using MouseEventArgs = Eto.Forms.MouseEventArgs;
 
 namespace Zenranix.Modeler.Controls.Menus
 {

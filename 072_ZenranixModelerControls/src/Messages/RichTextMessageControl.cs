@@ -5,8 +5,6 @@ using System.ComponentModel;
 using Eto.Drawing;
 using Eto.Forms;
 using Zenranix.Modeler.Controls.Buttons;
-using Zenranix.Modeler.Controls.Controls;
-using Zenranix.Modeler.Controls.UIExtentions;
 using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.Controls.Messages;

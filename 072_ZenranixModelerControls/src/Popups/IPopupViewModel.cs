@@ -1,9 +1,7 @@
 using System;
 using System.ComponentModel;
 using Eto.Drawing;
-using Zenranix.Modeler.Controls.Localization;
 using Zenranix.Modeler.Controls.ViewModels;
-using Zenranix.Modeler.Utility.EtoExt.Layout;
 
 namespace Zenranix.Modeler.Controls.Popups
 {

@@ -3,7 +3,6 @@ using Eto.Forms;
 using Zenranix.Modeler.Controls.Search;
 using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Theming;
-using Zenranix.Modeler.Theming.ID.Collection;
 
 namespace Zenranix.Modeler.Controls.ToolBar {
     public class CollectionToolBar : ToolBar {

@@ -7,11 +7,11 @@ using Zenranix.Modeler.Controls.Search;
 using Zenranix.Modeler.Controls.Search.ViewModels;
 using Zenranix.Modeler.Controls.ToolBar.ViewModels;
 using Zenranix.Modeler.Controls.ViewModels;
-using Zenranix.Modeler.Controls.ViewModels.Utils;
 using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Utility;
 using System.Windows.Input;
 using Eto.Forms;
+using KeyEventArgs = Eto.Forms.KeyEventArgs;
 
 namespace Zenranix.Modeler.Controls.ToolBar
 {

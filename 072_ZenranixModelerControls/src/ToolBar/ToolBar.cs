@@ -13,6 +13,7 @@ using Zenranix.Modeler.Controls.ToolBar.ViewModels;
 using Zenranix.Modeler.Controls.ViewModels;
 using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Utility;
+using KeyEventArgs = Eto.Forms.KeyEventArgs;
 
 namespace Zenranix.Modeler.Controls.ToolBar {
     public class ToolBar : Panel, IToolBar {

@@ -5,7 +5,6 @@ using System.Linq;
 using Eto.Drawing;
 using Zenranix.Common;
 using Zenranix.Modeler.Controls.Menus;
-using Zenranix.Modeler.Controls.Tree.Actions;
 using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.Controls.Tree

@@ -1,5 +1,4 @@
 using Zenranix.Modeler.Utility;
-using Zenranix.Modeler.Utility.KeyBehaviour;
 
 namespace Zenranix.Modeler.Controls.Grids.Cells
 {

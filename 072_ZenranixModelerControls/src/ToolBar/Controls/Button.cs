@@ -3,7 +3,6 @@ using System.Linq.Expressions;
 using System.Windows.Input;
 using Eto.Drawing;
 using Eto.Forms;
-using Zenranix.Modeler.Controls.DataContext;
 using Zenranix.Modeler.Controls.ToolBar.ViewModels;
 using Zenranix.Modeler.Controls.UIAutomation;
 using Zenranix.Modeler.Internationalization;
