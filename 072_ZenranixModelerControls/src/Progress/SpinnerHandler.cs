@@ -1,5 +1,6 @@
 using Eto.Forms;
 using Eto.Forms.ThemedControls;
+using Zenranix.Modeler.Utility.Gui;
 using Zenranix.Modeler.Theming;
 
 namespace Zenranix.Modeler.Controls.Progress

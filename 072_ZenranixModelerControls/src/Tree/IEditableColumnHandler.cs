@@ -10,12 +10,8 @@ public interface IEditableColumnHandler
     bool? IsItemReadOnly(object dataItem);
 
     /// <summary>
-    /// The default accessors ignore subscriptions, so handlers that never request a commit need not
-    /// implement this event.
+    /// A handler that never requests a commit implements it with accessors that ignore
+    /// subscriptions (net48 runs no default bodies of interface members).
     /// </summary>
-    event EventHandler CommitEditRequested
-    {
-        add { }
-        remove { }
-    }
+    event EventHandler CommitEditRequested;
 }
