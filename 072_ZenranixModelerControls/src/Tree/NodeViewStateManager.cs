@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Zenranix.Common;
+using Zenranix.Modeler.Controls.Tree.Data;
 
 namespace Zenranix.Modeler.Controls.Tree
 {

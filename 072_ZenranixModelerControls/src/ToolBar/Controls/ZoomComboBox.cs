@@ -1,6 +1,7 @@
 using System;
 using System.Threading;
 using Zenranix.Modeler.Controls.ToolBar.ViewModels;
+using Zenranix.Modeler.Core.View.TabbedEditors;
 using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Utility;
 

@@ -1,5 +1,6 @@
 using System;
 using Zenranix.Modeler.Controls;
+using Zenranix.Modeler.Core.View.TabbedEditors;
 
 namespace Zenranix.Modeler.Utility
 {
