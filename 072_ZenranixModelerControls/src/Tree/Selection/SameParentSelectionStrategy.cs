@@ -12,7 +12,7 @@ namespace Zenranix.Modeler.Controls.Tree.Selection
     {
         public bool AllowMultipleSelection => true;
 
-        public virtual bool CanMultiSelect(IReadOnlyList<ITreeGridItem> currentlySelectedItems, ITreeGridItem selectingItem)
+        public virtual bool CanMultiSelect(IReadOnlyList<ITreeItemViewModel> currentlySelectedItems, ITreeItemViewModel selectingItem)
         {
             if (selectingItem == null)
             {

@@ -10,7 +10,7 @@ namespace Zenranix.Modeler.Controls.Tree.Selection
     {
         public bool AllowMultipleSelection => false;
 
-        public bool CanMultiSelect(IReadOnlyList<ITreeGridItem> currentlySelectedItems, ITreeGridItem selectingItem)
+        public bool CanMultiSelect(IReadOnlyList<ITreeItemViewModel> currentlySelectedItems, ITreeItemViewModel selectingItem)
         {
             return false;
         }
