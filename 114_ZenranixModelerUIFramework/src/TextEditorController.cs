@@ -5,6 +5,9 @@ using Zenranix.Modeler.UIFramework.Properties;
 
 namespace Zenranix.Modeler.UIFramework
 {
+	// The namespace UIFramework.TextEditor would otherwise hide the Eto text editor control.
+	using TextEditor = Zenranix.Modeler.Controls.TextEditors.TextEditor;
+
 	public class TextEditorController : NormalEditController<string>
 	{
 		private int height;
