@@ -11,7 +11,7 @@ using Eto.Wpf.Drawing;
 
 namespace Zenranix.Modeler.UIFramework.Windows
 {
-	class DialogBaseHandler : DialogHandler, DialogBase.IDialogBaseHandler
+	public class DialogBaseHandler : DialogHandler, DialogBase.IDialogBaseHandler
 	{
 		public DialogBaseHandler()
 		{
@@ -42,6 +42,17 @@ namespace Zenranix.Modeler.UIFramework.Windows
 				}
 			};
 			Control.Dispatcher.BeginInvoke(invokeAction, DispatcherPriority.ApplicationIdle);
+		}
+
+		public void BeginInvokeOnIdle(Action action)
+		{
+			// Queued like InvokeOnIdle; the caller does not wait for it.
+			InvokeOnIdle(action);
+		}
+
+		public void SetMainMenu(MenuBar mainMenu)
+		{
+			Menu = mainMenu;
 		}
 
 		void OnPreviewKeyDown(object sender, System.Windows.Input.KeyEventArgs e)

@@ -24,5 +24,50 @@ namespace Zenranix.Modeler.UIFramework.Windows
 			// shown.
 			ElementHost.EnableModelessKeyboardInterop(Control);
 		}
+
+		/// <summary>
+		/// Whether the window takes the focus when it is shown.
+		/// </summary>
+		public bool FocusOnShow
+		{
+			get => Control.ShowActivated;
+			set => Control.ShowActivated = value;
+		}
+
+		public object GetNativeWindow(Eto.Forms.Window window)
+		{
+			return window.ToNative();
+		}
+
+		public void SetStartupLocation(System.IntPtr ownerHandle)
+		{
+			// A minimised or maximised owner centres the window on the screen instead.
+			Control.WindowStartupLocation = Zenranix.Modeler.Utility.Win32WindowInterop.IsMinOrMaximized(ownerHandle)
+				? WindowStartupLocation.CenterScreen
+				: WindowStartupLocation.CenterOwner;
+		}
+
+		public void InvokeOnIdle(System.Action action)
+		{
+			System.Action invokeAction = () =>
+			{
+				// The window may be closed before idle arrives; skip the action then.
+				if (!Widget.IsDisposed && Widget.Handler != null)
+				{
+					action();
+				}
+			};
+			Control.Dispatcher.BeginInvoke(invokeAction, System.Windows.Threading.DispatcherPriority.ApplicationIdle);
+		}
+
+		public void BeginInvokeOnIdle(System.Action action)
+		{
+			InvokeOnIdle(action);
+		}
+
+		public void SetMainMenu(Eto.Forms.MenuBar mainMenu)
+		{
+			Menu = mainMenu;
+		}
 	}
 }
