@@ -22,6 +22,9 @@ namespace Zenranix.Modeler.UIFramework.Windows
 		public void HandleEvent(string id, bool defaultEvent = false)
 		{
 		}
+		public void UnhandleEvent(string id)
+		{
+		}
 
 		public Theming.Icon GetIcon(DialogType dialogType)
 		{
