@@ -33,6 +33,17 @@ namespace Zenranix.Modeler.UIFramework
 
         public bool StretchVertically { get; private set; }
 
+        public bool HasDynamicWidth => currentForm?.HasDynamicWidth ?? false;
+
+        /// <summary>
+        /// The contents take the height they are given when an element stretches vertically.
+        /// </summary>
+        public bool HasDynamicHeight => StretchVertically;
+
+        public void Invoke(Action action) => Application.Instance.Invoke(action);
+
+        public System.Threading.Tasks.Task InvokeAsync(Action action) => Application.Instance.InvokeAsync(action);
+
         public int ControlMargin
         {
             get
