@@ -6,6 +6,9 @@ using Zenranix.Modeler.Theming;
 
 namespace Zenranix.Modeler.Controls.ToolBar
 {
+    // Forms means Eto.Forms here, not the namespace Zenranix.Modeler.Controls.Forms.
+    using Forms = Eto.Forms;
+
     /// <summary>
     /// Runs with the highest priority value, so these toolbar styles are registered after the
     /// general styles they build on.

@@ -9,6 +9,9 @@ using Zenranix.Modeler.Internationalization;
 
 namespace Zenranix.Modeler.Controls.ToolBar.Controls
 {
+    // Forms means Eto.Forms here, not the namespace Zenranix.Modeler.Controls.Forms.
+    using Forms = Eto.Forms;
+
     public class Button : Forms.Button
     {
         public Button(ButtonViewModel viewModel)
