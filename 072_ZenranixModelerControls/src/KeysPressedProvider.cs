@@ -30,7 +30,7 @@ public class KeysPressedProvider : IKeysPressedProvider
     /// <summary>
     /// A key that types no character gives '\0'.
     /// </summary>
-    public char GetPressedChar(KeyEventArgs args) => args.KeyChar ?? '\0';
+    public char GetPressedChar(KeyEventArgs args) => args.IsChar ? args.KeyChar : '\0';
 
     private static Keys GetModifiers() => Application.Instance.Invoke(() => Keyboard.Modifiers);
 }

@@ -1,63 +1,34 @@
-using Zenranix.Common;
-using Zenranix.Modeler.Utility;
-
 namespace Zenranix.Modeler.UIFramework
 {
     /// <summary>
-    /// Fixed-width implementation that ignores the properties control.
+    /// A fixed width in pixels.
     /// </summary>
-    internal class AbsoluteWidth : DynamicWidth
+    internal sealed class AbsoluteWidth : DynamicWidth
     {
         private readonly int width;
 
         public AbsoluteWidth(int width)
         {
-            // Zero is allowed; negative widths are rejected.
-            Validate.Argument(width >= 0, "width should be zero or greater");
             this.width = width;
         }
 
-        public override int GetWidth(IUIFrameworkControlInner propertiesControl)
-        {
-            return width;
-        }
+        public override int GetWidth(IUIFrameworkControlInner propertiesControl) => width;
 
-        private bool Equals(AbsoluteWidth other)
-        {
-            if (other == null)
-            {
-                return false;
-            }
-
-            if (ReferenceEquals(this, other))
-            {
-                return true;
-            }
-
-            return other.width == width;
-        }
-
-        public override bool Equals(object obj)
-        {
-            if (obj is null)
-            {
-                return false;
-            }
-
-            if (ReferenceEquals(this, obj))
-            {
-                return true;
-            }
-
-            // Exact type match, so subclasses are never equal to this class.
-            if (obj.GetType() != typeof(AbsoluteWidth))
-            {
-                return false;
-            }
-
-            return Equals((AbsoluteWidth)obj);
-        }
+        public override bool Equals(object obj) => obj is AbsoluteWidth other && other.width == width;
 
         public override int GetHashCode() => width;
+    }
+
+    /// <summary>
+    /// The control margin of the properties control the element is shown in (the width of the
+    /// label column).
+    /// </summary>
+    internal sealed class ControlMarginWidth : DynamicWidth
+    {
+        public override int GetWidth(IUIFrameworkControlInner propertiesControl) => propertiesControl.ControlMargin;
+
+        public override bool Equals(object obj) => obj is ControlMarginWidth;
+
+        public override int GetHashCode() => typeof(ControlMarginWidth).GetHashCode();
     }
 }

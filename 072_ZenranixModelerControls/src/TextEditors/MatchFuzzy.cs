@@ -192,7 +192,7 @@ namespace Zenranix.Modeler.Controls.TextEditors
         /// </summary>
         private Match GetBestMatch(IEnumerable<Match> matches)
         {
-            return matches.Take(MaxResultsToConsider ?? int.MaxValue).MinBy(x => x, Match.Comparer);
+            return matches.Take(MaxResultsToConsider ?? int.MaxValue).OrderBy(x => x, Match.Comparer).FirstOrDefault();
         }
 
         /// <summary>

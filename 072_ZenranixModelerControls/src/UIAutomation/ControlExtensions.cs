@@ -17,7 +17,7 @@ namespace Zenranix.Modeler.Controls.UIAutomation
         /// Example: "Save as new" truncates to "Save as ne" and becomes "Saveasne". Blank text
         /// falls back to defaultId, which then also has spaces removed.
         /// </summary>
-        public static string GetAutomationId(string text, string defaultId = "control")
+        public static string GetAutomationId(this string text, string defaultId = "control")
         {
             string id = StringUtil.Truncate(text, 10);
             return (string.IsNullOrWhiteSpace(id) ? defaultId : id).Replace(" ", "");

@@ -6,6 +6,7 @@ using Eto.Drawing;
 using Zenranix.Common.Util;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Controls.ToolBar.ViewModels;
+using Zenranix.Modeler.Controls.RadioButtons;
 using Zenranix.Modeler.Controls.ViewModels;
 using Zenranix.Modeler.Internationalization;
 

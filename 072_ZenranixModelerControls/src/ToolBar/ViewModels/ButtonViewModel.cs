@@ -58,7 +58,7 @@ namespace Zenranix.Modeler.Controls.ToolBar.ViewModels
             get
             {
                 // icon is already semi-transparent on macOS
-                if (OperatingSystem.IsMacOS())
+                if (System.Runtime.InteropServices.RuntimeInformation.IsOSPlatform(System.Runtime.InteropServices.OSPlatform.OSX))
                     return icon;
                 // The dimmed copy is rebuilt on every read while disabled.
                 return Enabled ? icon : imageEditor.MakeSemiTransparent(icon);
