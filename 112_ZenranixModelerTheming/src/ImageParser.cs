@@ -99,8 +99,8 @@ namespace Zenranix.Modeler.Theming
             if (imageData.Length < 24)
                 throw new IndexOutOfRangeException("Invalid PNG image data");
 
-            var width = BitConverter.ToInt32(imageData.AsSpan(16, 4));
-            var height = BitConverter.ToInt32(imageData.AsSpan(20, 4));
+            var width = BitConverter.ToInt32(imageData, 16);
+            var height = BitConverter.ToInt32(imageData, 20);
 
             if (!BitConverter.IsLittleEndian) 
                 return (width, height);

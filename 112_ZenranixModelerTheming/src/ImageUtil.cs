@@ -23,13 +23,13 @@ namespace Zenranix.Modeler.Theming
     /// </summary>
     /// <param name="image">The image.</param>
     /// <returns>The icon.</returns>
-    public static Icon ToSystemIcon(this Image image)
+    public static System.Drawing.Icon ToSystemIcon(this Image image)
     {
       // The cast throws InvalidCastException for any image that is not a Bitmap, such as a
       // Metafile.
       var bitmap = (Bitmap)image;
       // The icon wraps a native handle created here; disposing the icon does not free that handle.
-      return Icon.FromHandle(bitmap.GetHicon());
+      return System.Drawing.Icon.FromHandle(bitmap.GetHicon());
     }
 
     /// <summary>
