@@ -33,7 +33,7 @@ namespace Zenranix.Modeler.Theming {
 			using (Graphics graphics = new Graphics(bitmap))
 			{
 				graphics.ImageInterpolation = ImageInterpolation.High;
-				graphics.PixelOffsetMode = PixelOffsetMode.HighQuality;
+				graphics.PixelOffsetMode = PixelOffsetMode.Half;
 				// The whole source is stretched into the target, so Resize itself does not keep
 				// the aspect ratio.
 				graphics.DrawImage(image, new RectangleF(image.Size), new RectangleF(realSize));

@@ -43,7 +43,7 @@ namespace Zenranix.Modeler.Theming {
 
 		private static Font CreateItalicFont(float size)
 		{
-			return CreatePlatformFont("Segoe UI Italic", SystemFont.TextListItalic, size);
+			return CreatePlatformFont("Segoe UI Italic", SystemFont.Default, size);
 		}
 
 		private static Font CreatePlatformFont(string windowsFont, SystemFont macOSFont, float size)

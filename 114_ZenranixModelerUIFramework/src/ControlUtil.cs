@@ -12,6 +12,11 @@ namespace Zenranix.Modeler.UIFramework
 {
 	internal static class ControlUtil
 	{
+		public static void DisposeControls(params IDisposable[] controls)
+		{
+			DisposeControls((IEnumerable<IDisposable>)controls);
+		}
+
 		[SuppressMessage("ReSharper", "AccessToDisposedClosure")]
 		public static void DisposeControls(IEnumerable<IDisposable> controls)
 		{
