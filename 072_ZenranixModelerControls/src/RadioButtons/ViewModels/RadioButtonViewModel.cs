@@ -19,7 +19,7 @@ namespace Zenranix.Modeler.Controls.RadioButtons.ViewModels
         private readonly Image selectedIcon;
 
         public RadioButtonViewModel(Image defaultIcon, Image selectedIcon, LocalizableString? toolTip, bool @checked, Action action, LocalizableString? description = null)
-            : this(@checked ? selectedIcon : defaultIcon, null, toolTip, @checked, action, description)
+            : this(@checked ? selectedIcon : defaultIcon, (LocalizableString?)null, toolTip, @checked, action, description)
         {
             this.defaultIcon = defaultIcon;
             this.selectedIcon = selectedIcon;
