@@ -1,6 +1,7 @@
 using Eto.Forms;
 using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Utility;
+using DIContainer = Zenranix.Modeler.Utility.DIContainer;
 
 namespace Zenranix.Modeler.UIFramework;
 

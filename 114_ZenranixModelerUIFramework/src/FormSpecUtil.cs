@@ -1,5 +1,6 @@
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
+using DIContainer = Zenranix.Modeler.Utility.DIContainer;
 
 namespace Zenranix.Modeler.UIFramework
 {

@@ -7,6 +7,7 @@ using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.UIFramework.Properties;
 using Zenranix.Modeler.Utility;
 using Eto.Forms;
+using DIContainer = Zenranix.Modeler.Utility.DIContainer;
 
 namespace Zenranix.Modeler.UIFramework
 {

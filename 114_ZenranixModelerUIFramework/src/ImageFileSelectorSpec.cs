@@ -6,6 +6,7 @@ using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.UIFramework.Properties;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Progress;
+using DIContainer = Zenranix.Modeler.Utility.DIContainer;
 
 namespace Zenranix.Modeler.UIFramework
 {

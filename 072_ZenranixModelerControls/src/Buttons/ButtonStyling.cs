@@ -5,6 +5,7 @@ using Zenranix.Modeler.Controls.ViewModels;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.Utility;
 using Eto;
+using DIContainer = Zenranix.Modeler.Utility.DIContainer;
 
 namespace Zenranix.Modeler.Controls.Buttons
 {

@@ -5,6 +5,7 @@ using System.Runtime.InteropServices;
 using Eto.Forms;
 using Zenranix.Common;
 using Zenranix.Modeler.Utility;
+using DIContainer = Zenranix.Modeler.Utility.DIContainer;
 
 namespace Zenranix.Modeler.Controls.Menus;
 

@@ -9,6 +9,7 @@ using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Expressions;
 using Zenranix.Modeler.Utility.Settings;
+using DIContainer = Zenranix.Modeler.Utility.DIContainer;
 
 namespace Zenranix.Modeler.Controls.TextEditors;
 

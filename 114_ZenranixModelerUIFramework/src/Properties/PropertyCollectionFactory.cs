@@ -1,6 +1,7 @@
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.UIFramework.Test;
 using Zenranix.Modeler.Utility;
+using DIContainer = Zenranix.Modeler.Utility.DIContainer;
 
 namespace Zenranix.Modeler.UIFramework.Properties
 {
