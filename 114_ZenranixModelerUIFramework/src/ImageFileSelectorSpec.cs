@@ -6,6 +6,7 @@ using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.UIFramework.Properties;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Progress;
+using DIContainer = Zenranix.Modeler.Utility.DIContainer;
 
 namespace Zenranix.Modeler.UIFramework
 {
@@ -143,7 +144,7 @@ namespace Zenranix.Modeler.UIFramework
 					.ShrinkImageToFit(imageFileSelectorSpec.shrinkImageToFit);
 			}
 
-			public override LocalizableString Title => "Upload Image";
+			public override string Title => "Upload Image";
 		}
 	}
 }

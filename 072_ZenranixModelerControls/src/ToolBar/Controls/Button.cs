@@ -3,13 +3,15 @@ using System.Linq.Expressions;
 using System.Windows.Input;
 using Eto.Drawing;
 using Eto.Forms;
-using Zenranix.Modeler.Controls.DataContext;
 using Zenranix.Modeler.Controls.ToolBar.ViewModels;
 using Zenranix.Modeler.Controls.UIAutomation;
 using Zenranix.Modeler.Internationalization;
 
 namespace Zenranix.Modeler.Controls.ToolBar.Controls
 {
+    // Forms means Eto.Forms here, not the namespace Zenranix.Modeler.Controls.Forms.
+    using Forms = Eto.Forms;
+
     public class Button : Forms.Button
     {
         public Button(ButtonViewModel viewModel)
