@@ -11,7 +11,7 @@ namespace Zenranix.Modeler.Utility
     public static class Validate
     {
         [ContractAnnotation("halt <= argument: null")]
-        public static void ArgumentNotNull(object argument, [InvokerParameterName] string argumentName)
+        public static void ArgumentNotNull(object argument, [InvokerParameterName, System.Runtime.CompilerServices.CallerArgumentExpression(nameof(argument))] string argumentName = null)
         {
             if(argument == null)
             {
