@@ -4,7 +4,7 @@ using Zenranix.Modeler.Internationalization;
 
 namespace Zenranix.Modeler.Utility;
 
-public static class ResultUtil
+public static partial class ResultUtil
 {
     public class UnsuccessfulException(string message)
         : Exception(message)

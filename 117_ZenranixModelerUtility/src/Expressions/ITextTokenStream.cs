@@ -3,31 +3,25 @@ using System.Collections;
 namespace Zenranix.Modeler.Utility.Expressions
 {
     /// <summary>
-    /// Implementers supply only Tokens. Enumeration, GetText and the cursor lookup are default
-    /// members built on it.
+    /// Implementers supply Tokens and enumerate them. GetText and the cursor lookup are extension
+    /// members built on the enumeration (TextTokenStreamExtensions; net48 has no default
+    /// interface members).
     /// </summary>
     public interface ITextTokenStream: IEnumerable<ITextToken>
     {
         IEnumerable<ITextToken> Tokens { get; }
+    }
 
-        IEnumerator<ITextToken> IEnumerable<ITextToken>.GetEnumerator()
+    public static class TextTokenStreamExtensions
+    {
+        public static string GetText(this ITextTokenStream stream)
         {
-            return Tokens.GetEnumerator();
+            return String.Join("", stream.Select(t => t.Text));
         }
 
-        IEnumerator IEnumerable.GetEnumerator()
+        public static ITextToken? GetTokenAtCursor(this ITextTokenStream stream, int cursor)
         {
-            return Tokens.GetEnumerator();
-        }
-
-        public string GetText()
-        {
-            return String.Join("", this.Select(t => t.Text));
-        }
-
-        public ITextToken? GetTokenAtCursor(int cursor)
-        {
-            return GetTokenAtCursor(cursor, out _);
+            return GetTokenAtCursor(stream, cursor, out _);
         }
 
         /// <summary>
@@ -35,11 +29,11 @@ namespace Zenranix.Modeler.Utility.Expressions
         /// "cd", cursor 2 gives "ab" with start 0, and cursor 3 gives "cd" with start 2. Cursor 0,
         /// or a cursor past the text, returns null.
         /// </summary>
-        public ITextToken? GetTokenAtCursor(int cursor, out int tokenStartIndex)
+        public static ITextToken? GetTokenAtCursor(this ITextTokenStream stream, int cursor, out int tokenStartIndex)
         {
             tokenStartIndex = 0;
 
-            foreach (var token in this)
+            foreach (var token in stream)
             {
                 if (cursor > tokenStartIndex && cursor <= tokenStartIndex + token.Text.Length)
                 {
