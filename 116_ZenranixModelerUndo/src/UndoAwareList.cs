@@ -19,6 +19,8 @@ public class UndoAwareList<T> : ListWrapper<T>
 {
   private readonly IUndoManagerProvider provider;
 
+  public IUndoManagerProvider Provider => this.provider;
+
   public UndoAwareList(IUndoManagerProvider provider) : base(new List<T>()) => this.provider = provider ?? throw new ArgumentNullException(nameof (provider));
 
   public UndoAwareList(IUndoManagerProvider provider, params T[] initialValue) : this(provider, (IEnumerable<T>) initialValue)

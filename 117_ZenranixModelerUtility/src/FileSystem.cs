@@ -347,8 +347,13 @@ namespace Zenranix.Modeler.Utility
             logger.Debug("Moving file: " + sourceFilePath + " - to: " + destinationFilePath);
             EnsurePathSafety(sourceFilePath);
             EnsurePathSafety(destinationFilePath);
-            // With overwrite false, an existing destination makes File.Move throw.
-            File.Move(sourceFilePath, destinationFilePath, overwrite);
+            // With overwrite false, an existing destination makes File.Move throw (net48's
+            // File.Move has no overwrite flag: the destination is deleted first).
+            if (overwrite && File.Exists(destinationFilePath))
+            {
+                File.Delete(destinationFilePath);
+            }
+            File.Move(sourceFilePath, destinationFilePath);
             logger.Debug("Moved file: " + sourceFilePath + " - to: " + destinationFilePath);
         }
 
@@ -482,14 +487,43 @@ namespace Zenranix.Modeler.Utility
         {
             if (IsSymbolicLink(path))
             {
-                var fi = new FileInfo(path);
-                // LinkTarget is the stored target text, possibly relative, and is not resolved
-                // further. It is null for a reparse point that is not a link.
-                return fi.LinkTarget;
+                // net48 has no FileInfo.LinkTarget: the final path the system resolves the link to
+                // is asked for instead (null when it can't be had).
+                return FinalPathOfLink(path);
             }
 
             return path;
         }
+
+        private static string FinalPathOfLink(string path)
+        {
+            // FILE_FLAG_BACKUP_SEMANTICS opens directories too; no access rights are needed.
+            using (var handle = CreateFile(path, 0, FileShare.ReadWrite | FileShare.Delete, IntPtr.Zero, FileMode.Open, 0x02000000, IntPtr.Zero))
+            {
+                if (handle.IsInvalid)
+                {
+                    return null;
+                }
+
+                var buffer = new System.Text.StringBuilder(1024);
+                var length = GetFinalPathNameByHandle(handle, buffer, buffer.Capacity, 0);
+                if (length == 0 || length >= buffer.Capacity)
+                {
+                    return null;
+                }
+
+                var target = buffer.ToString();
+                return target.StartsWith(@"\\?\UNC\") ? @"\\" + target.Substring(8)
+                    : target.StartsWith(@"\\?\") ? target.Substring(4)
+                    : target;
+            }
+        }
+
+        [System.Runtime.InteropServices.DllImport("kernel32.dll", CharSet = System.Runtime.InteropServices.CharSet.Unicode, SetLastError = true)]
+        private static extern Microsoft.Win32.SafeHandles.SafeFileHandle CreateFile(string fileName, uint desiredAccess, FileShare shareMode, IntPtr securityAttributes, FileMode creationDisposition, uint flagsAndAttributes, IntPtr templateFile);
+
+        [System.Runtime.InteropServices.DllImport("kernel32.dll", CharSet = System.Runtime.InteropServices.CharSet.Unicode, SetLastError = true)]
+        private static extern int GetFinalPathNameByHandle(Microsoft.Win32.SafeHandles.SafeFileHandle file, System.Text.StringBuilder filePath, int filePathLength, int flags);
 
         public static bool IsDirectory(string path)
         {

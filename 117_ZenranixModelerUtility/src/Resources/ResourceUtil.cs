@@ -39,6 +39,6 @@ public static class ResourceUtil
             }
         }
 
-        return string.Join(Type.Delimiter, path);
+        return string.Join(Type.Delimiter.ToString(), path);
     }
 }
