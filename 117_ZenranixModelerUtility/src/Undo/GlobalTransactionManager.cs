@@ -3,13 +3,17 @@ using System.Collections.Generic;
 using System.Linq;
 using Zenranix.Common;
 using Zenranix.Common.Util;
+using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Utility.Undo
 {
     /// <summary>
     /// Holds a stack of nested global transactions. Only when the outermost one commits are its
-    /// undo managers committed and AfterCommit raised.
+    /// undo managers committed and AfterCommit raised. Every undo manager that changes while a
+    /// global transaction is open joins it with an undo transaction of its own (116's UndoManager
+    /// reports each change through HandleChange); while a global just-do runs, each manager that
+    /// changes is put in just-do mode instead.
     /// </summary>
     [Service]
     public class GlobalTransactionManager : IGlobalTransactionManager
@@ -17,15 +21,24 @@ namespace Zenranix.Modeler.Utility.Undo
         /// <summary>
         /// Starting with an empty handler means the event can be raised without a null check.
         /// </summary>
-        public event Action<HashSet<UndoManager>> AfterCommit = l => { };
+        public event Action<AfterGlobalTransactionEventArgs> AfterCommit = e => { };
+
+        public event Action<AfterGlobalTransactionEventArgs> AfterRollback = e => { };
 
         private readonly Stack<GlobalTransaction> transactions = new Stack<GlobalTransaction>();
+
+        private readonly Stack<GlobalJustDo> justDos = new Stack<GlobalJustDo>();
 
         public bool InTransaction => transactions.Any();
 
         public void HandleChange(UndoManager manager)
         {
-            if (InTransaction)
+            if (justDos.Count > 0)
+            {
+                // Inside a global just-do nothing is recorded, also within an open transaction.
+                justDos.Peek().HandleChange(manager);
+            }
+            else if (InTransaction)
             {
                 // Changes made outside any transaction are not tracked here.
                 Current.HandleChange(manager);
@@ -49,7 +62,7 @@ namespace Zenranix.Modeler.Utility.Undo
         /// </summary>
         internal GlobalTransaction Current => transactions.FirstOrDefault();
 
-        public void Begin(string description)
+        public void Begin(LocalizableString description)
         {
             transactions.Push(new GlobalTransaction(description));
         }
@@ -60,7 +73,11 @@ namespace Zenranix.Modeler.Utility.Undo
             // The transaction is popped only after its rollback succeeds, so an exception thrown
             // here leaves it on the stack.
             Current.Rollback();
-            transactions.Pop();
+            var rolledBack = transactions.Pop();
+            if (!InTransaction)
+            {
+                AfterRollback(new AfterGlobalTransactionEventArgs(rolledBack.UndoManagersInTransaction));
+            }
         }
 
         public void Commit()
@@ -71,14 +88,11 @@ namespace Zenranix.Modeler.Utility.Undo
             {
                 // A nested commit passes its managers up to the enclosing transaction, so they are
                 // only committed when the outermost transaction commits.
-                Current.UndoManagersInTransaction.AddRange(committed.UndoManagersInTransaction);
+                Current.TakeOver(committed);
             }
             else
             {
-                foreach (var undoManager in committed.UndoManagersInTransaction)
-                {
-                    UndoManager.CommitTransaction(undoManager);
-                }
+                committed.CommitUndoTransactions();
             }
             // Managers that the transaction switched on are switched off again whenever it ends,
             // whether nested or outermost.
@@ -90,17 +104,17 @@ namespace Zenranix.Modeler.Utility.Undo
             {
                 // The set contains only the managers that were merged directly into this
                 // transaction.
-                AfterCommit(committed.UndoManagersInTransaction.ToSet());
+                AfterCommit(new AfterGlobalTransactionEventArgs(committed.UndoManagersInTransaction));
             }
         }
 
-        public void Do(string description, Action action)
+        public void Do(LocalizableString description, Action action)
         {
             // A plain action always commits unless it throws, in which case it rolls back.
             DoConditionally(description, () => { action(); return true; });
         }
 
-        public bool DoConditionally(string description, Func<bool> action)
+        public bool DoConditionally(LocalizableString description, Func<bool> action)
         {
             bool success = false;
             Begin(description);
@@ -125,14 +139,62 @@ namespace Zenranix.Modeler.Utility.Undo
             return success;
         }
 
+        public void JustDo(Action action)
+        {
+            JustDo(() => { action(); return true; });
+        }
+
+        /// <summary>
+        /// Runs the action with every undo manager it changes in just-do mode: the changes are
+        /// made but not recorded, and no transaction is needed for them.
+        /// </summary>
+        public T JustDo<T>(Func<T> action)
+        {
+            var justDo = new GlobalJustDo();
+            justDos.Push(justDo);
+            try
+            {
+                return action();
+            }
+            finally
+            {
+                justDos.Pop();
+                justDo.End();
+            }
+        }
+
+        internal class GlobalJustDo
+        {
+            private readonly List<(UndoManager Manager, JustDoTransaction JustDo)> justDos = new List<(UndoManager, JustDoTransaction)>();
+
+            internal void HandleChange(UndoManager undoManager)
+            {
+                if (justDos.Any(j => j.Manager == undoManager))
+                {
+                    return;
+                }
+                justDos.Add((undoManager, undoManager.BeginJustDo(false)));
+            }
+
+            internal void End()
+            {
+                // Just-do scopes end in reverse order of beginning.
+                for (var i = justDos.Count - 1; i >= 0; i--)
+                {
+                    justDos[i].JustDo.EndJustDo();
+                }
+            }
+        }
+
         internal class GlobalTransaction
         {
-            private readonly string description;
+            private readonly LocalizableString description;
             private readonly List<UndoManager> undoManagersInTransaction = new List<UndoManager>();
+            private readonly Dictionary<UndoManager, IUndoTransaction> undoTransactions = new Dictionary<UndoManager, IUndoTransaction>();
             private readonly HashSet<UndoManager> implicitlyEnabledUndoManagers = new HashSet<UndoManager>();
             private readonly List<Action> rollbackActions = new List<Action>();
 
-            public GlobalTransaction(string description)
+            public GlobalTransaction(LocalizableString description)
             {
                 this.description = description;
             }
@@ -140,7 +202,7 @@ namespace Zenranix.Modeler.Utility.Undo
             public IList<UndoManager> UndoManagersInTransaction => undoManagersInTransaction;
             public HashSet<UndoManager> ImplicitlyEnabledUndoManagers => implicitlyEnabledUndoManagers;
 
-            public string Description => description;
+            public LocalizableString Description => description;
 
             internal void HandleChange(UndoManager undoManager)
             {
@@ -157,8 +219,48 @@ namespace Zenranix.Modeler.Utility.Undo
                     undoManager.Enabled = true;
                     implicitlyEnabledUndoManagers.Add(undoManager);
                 }
+                // The manager is listed before its transaction begins: BeginTransaction reports
+                // the change here again, and that second report must find it joined.
                 undoManagersInTransaction.Add(undoManager);
-                UndoManager.BeginTransaction(undoManager, Description);
+                undoTransactions[undoManager] = undoManager.BeginTransaction(Description, lockExclusively: false);
+            }
+
+            /// <summary>
+            /// A committed nested transaction's undo transactions become this one's; a manager
+            /// already in this one keeps its own transaction and the nested one is committed into
+            /// its history.
+            /// </summary>
+            internal void TakeOver(GlobalTransaction nested)
+            {
+                foreach (var undoManager in nested.undoManagersInTransaction)
+                {
+                    if (undoManagersInTransaction.Contains(undoManager))
+                    {
+                        CommitOrRollBack(nested.undoTransactions[undoManager]);
+                        continue;
+                    }
+                    undoManagersInTransaction.Add(undoManager);
+                    undoTransactions[undoManager] = nested.undoTransactions[undoManager];
+                }
+                rollbackActions.AddRange(nested.rollbackActions);
+            }
+
+            internal void CommitUndoTransactions()
+            {
+                foreach (var undoManager in undoManagersInTransaction)
+                {
+                    CommitOrRollBack(undoTransactions[undoManager]);
+                }
+            }
+
+            private static void CommitOrRollBack(IUndoTransaction transaction)
+            {
+                // A commit a BeforeCommit handler refuses leaves the transaction open: it is
+                // rolled back.
+                if (!transaction.Commit())
+                {
+                    transaction.Rollback();
+                }
             }
 
             internal void AddRollbackAction(Action rollbackAction)
@@ -170,9 +272,9 @@ namespace Zenranix.Modeler.Utility.Undo
             {
                 // Undo transactions are rolled back first, then the managers are disabled, and the
                 // registered actions run last in the order they were added.
-                foreach (var undoManager in UndoManagersInTransaction)
+                for (var i = undoManagersInTransaction.Count - 1; i >= 0; i--)
                 {
-                    UndoManager.RollbackTransaction(undoManager);
+                    undoTransactions[undoManagersInTransaction[i]].Rollback();
                 }
                 foreach (var undoManager in ImplicitlyEnabledUndoManagers)
                 {
