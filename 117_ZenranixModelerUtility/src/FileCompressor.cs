@@ -12,7 +12,7 @@ namespace Zenranix.Modeler.Utility {
         }
 
         public void AddFile(FileArchive fileArchive, string filePath, string archiveFilePath) {
-            fileArchive.AddFile(filePath, archiveFilePath);
+            fileArchive.AddFile(archiveFilePath, filePath);
         }
 
         /// <summary>

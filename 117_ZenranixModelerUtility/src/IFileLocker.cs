@@ -23,6 +23,11 @@ namespace Zenranix.Modeler.Utility
 		string GetLockFilePath(string filePath);
 
 		/// <summary>
+		/// The directory under projectDirectory that holds the lock files of its files.
+		/// </summary>
+		string GetLockDirPath(string projectDirectory);
+
+		/// <summary>
 		/// Reads what the current lock file for filePath records.
 		/// </summary>
 		LockFileData GetLockFileData(string filePath);

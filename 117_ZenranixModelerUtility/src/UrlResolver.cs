@@ -60,6 +60,11 @@ namespace Zenranix.Modeler.Utility
 			return configurationProvider.GetSetting("ForumUrl");
 		}
 
+		public string ResolveMyAppsUrl()
+		{
+			return configurationProvider.GetSetting("MyAppsUrl");
+		}
+
 		/// <summary>
 		/// Absolute URLs must pass the help URL check or an ArgumentException is thrown; anything
 		/// else is treated as a page name under the help base.
