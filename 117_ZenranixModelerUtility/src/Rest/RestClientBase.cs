@@ -5,7 +5,7 @@ using System.Linq;
 using System.Net;
 using System.Threading.Tasks;
 using Zenranix.Common.Util;
-using Newtonsoft.Json.Schema;
+using NJsonSchema;
 
 namespace Zenranix.Modeler.Utility.Rest
 {
@@ -74,7 +74,7 @@ namespace Zenranix.Modeler.Utility.Rest
             Uri uri,
             IEnumerable<(string Name, string Value)> headers,
             string jSchema,
-            Func<WebResponse, JSchema, Result<TData>> processResponseFunc)
+            Func<WebResponse, JsonSchema, Result<TData>> processResponseFunc)
         {
             try
             {
@@ -98,7 +98,7 @@ namespace Zenranix.Modeler.Utility.Rest
             }
         }
 
-        private Result<TData> ProcessResponse<TData>(WebResponse response, JSchema jSchema)
+        private Result<TData> ProcessResponse<TData>(WebResponse response, JsonSchema jSchema)
         {
             try
             {
@@ -131,20 +131,16 @@ namespace Zenranix.Modeler.Utility.Rest
             }
         }
 
-        private TData DeserializeWithSchemaValidation<TData>(Newtonsoft.Json.JsonSerializer jsonSerializer, Newtonsoft.Json.JsonReader jsonReader, JSchema jSchema)
+        private TData DeserializeWithSchemaValidation<TData>(Newtonsoft.Json.JsonSerializer jsonSerializer, Newtonsoft.Json.JsonReader jsonReader, JsonSchema jSchema)
         {
             var validationErrorMessages = new List<string>();
             TData result;
 
-            using (var validatingReader = new JSchemaValidatingReader(jsonReader))
-            {
-                validatingReader.ValidationEventHandler += (sender, args) => validationErrorMessages.Add(args.Message);
-                validatingReader.Schema = jSchema;
-
-                // Validation runs while deserializing, so errors are collected from the whole
-                // document before any decision is made.
-                result = jsonSerializer.Deserialize<TData>(validatingReader);
-            }
+            // The whole document is read and validated before it is deserialized, so errors are
+            // collected from all of it before any decision is made.
+            var document = Newtonsoft.Json.Linq.JToken.ReadFrom(jsonReader);
+            validationErrorMessages.AddRange(jSchema.Validate(document).Select(error => error.ToString()));
+            result = document.ToObject<TData>(jsonSerializer);
 
             if (validationErrorMessages.Any())
             {
@@ -154,7 +150,7 @@ namespace Zenranix.Modeler.Utility.Rest
             return result;
         }
 
-        private Result<Stream> ProcessFileResponse(WebResponse response, JSchema jSchema)
+        private Result<Stream> ProcessFileResponse(WebResponse response, JsonSchema jSchema)
         {
             try
             {
@@ -168,20 +164,14 @@ namespace Zenranix.Modeler.Utility.Rest
             }
         }
 
-        private JSchema GetJsonSchema(string schemaContent)
+        private JsonSchema GetJsonSchema(string schemaContent)
         {
             if (string.IsNullOrEmpty(schemaContent))
             {
                 return null;
             }
 
-            using (StringReader schemaStringReader = new StringReader(schemaContent))
-            {
-                using (Newtonsoft.Json.JsonTextReader schemaJsonReader = new Newtonsoft.Json.JsonTextReader(schemaStringReader))
-                {
-                    return JSchema.Load(schemaJsonReader);
-                }
-            }
+            return JsonSchema.FromJsonAsync(schemaContent).GetAwaiter().GetResult();
         }
     }
 }
