@@ -33,9 +33,12 @@ namespace Zenranix.Modeler.Utility
             zipFile.AddEntry(archiveFilePath, stream);
         }
 
+        /// <summary>
+        /// The entry holds the text as UTF-8, without a byte-order mark.
+        /// </summary>
         public void AddContent(string archiveFilePath, string content)
         {
-            zipFile.AddEntry(archiveFilePath, content, Encoding.UTF8);
+            zipFile.AddEntry(archiveFilePath, content, new UTF8Encoding(false));
         }
 
         /// <summary>

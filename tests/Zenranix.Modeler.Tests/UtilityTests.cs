@@ -1,0 +1,395 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.IO;
+using System.Linq;
+using Xunit;
+using Zenranix.Modeler.Internationalization;
+using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Utility.Collections;
+using Zenranix.Modeler.Utility.Expressions;
+using Zenranix.Modeler.Utility.Guard;
+
+namespace Zenranix.Modeler.Tests
+{
+    /// <summary>
+    /// The rules the utility helpers hold that the parts rely on (Zenranix.Modeler.Utility).
+    /// </summary>
+    public class UtilityTests
+    {
+        public class EnumerableUtilTests
+        {
+            private class Link
+            {
+                public Link Parent;
+                public string Name;
+            }
+
+            [Fact]
+            public void RepeatYieldsTheStartAndItsSuccessorsUpToTheFirstNull()
+            {
+                var root = new Link { Name = "root" };
+                var child = new Link { Name = "child", Parent = root };
+
+                Assert.Equal(new[] { "child", "root" }, child.Repeat(l => l.Parent).Select(l => l.Name));
+                Assert.Empty(((Link)null).Repeat(l => l.Parent));
+            }
+
+            [Fact]
+            public void IntertwineAlternatesAndThenGivesTheRestOfTheLongerSequence()
+            {
+                Assert.Equal(new[] { 1, 10, 2, 20, 3, 4 }, EnumerableUtil.Intertwine(new[] { 1, 2, 3, 4 }, new[] { 10, 20 }));
+            }
+
+            [Fact]
+            public void SingleOrDefaultSafeGivesTheDefaultWhenMoreThanOneItemMatches()
+            {
+                Assert.Equal("none", new[] { "ab", "ac", "b" }.SingleOrDefaultSafe(s => s.StartsWith("a"), "none"));
+            }
+
+            [Fact]
+            public void DuplicatesAsDictionaryHoldsOnlyRepeatedKeysWithAllTheirItems()
+            {
+                var duplicates = new[] { "Ab", "ab", "c", "AB" }.DuplicatesAsDictionary(s => s.ToLowerInvariant());
+
+                Assert.Equal(new[] { "ab" }, duplicates.Keys);
+                Assert.Equal(new[] { "Ab", "ab", "AB" }, duplicates["ab"]);
+            }
+
+            [Fact]
+            public void UnorderedEqualsCountsHowOftenEachItemOccurs()
+            {
+                Assert.True(new[] { "a", "b", "a" }.UnorderedEquals(new[] { "a", "a", "b" }));
+                Assert.False(new[] { "a", "a", "b" }.UnorderedEquals(new[] { "a", "b", "b" }));
+            }
+
+            [Fact]
+            public void AppendIfMakesTheExtraItemOnlyWhenTheConditionHolds()
+            {
+                Assert.Equal(new[] { 1 }, new[] { 1 }.AppendIf(false, () => throw new InvalidOperationException()));
+                Assert.Equal(new[] { 1, 2 }, new[] { 1 }.AppendIf(true, () => 2));
+            }
+
+            [Fact]
+            public void AReadOnlyViewShowsLaterChangesOfItsListAndRefusesItsOwn()
+            {
+                var list = new List<int> { 1 };
+                var view = list.ReadOnly();
+                list.Add(2);
+
+                Assert.Equal(new[] { 1, 2 }, view);
+                Assert.Throws<NotSupportedException>(() => view.Add(3));
+            }
+        }
+
+        public class KeyValueListTests
+        {
+            private enum Shade
+            {
+                LightRed,
+                [Description("Deep blue")] Blue,
+                Green
+            }
+
+            [Fact]
+            public void FindKeyGivesTheFirstCaptionOfAValueAndNullForAnUnknownOne()
+            {
+                var list = new KeyValueList<int> { { "one", 1 }, { "uno", 1 }, { "two", 2 } };
+
+                Assert.Equal("one", list.FindKey(1));
+                Assert.Null(list.FindKey(3));
+                Assert.Equal(0, list.FindValue("three"));
+            }
+
+            [Fact]
+            public void FromEnumCaptionsTheValuesInDeclarationOrderAndKeepsThoseThePredicatePasses()
+            {
+                var list = KeyValueList.FromEnum<Shade>(shade => shade != Shade.Green);
+
+                Assert.Equal(new[] { Shade.LightRed, Shade.Blue }, list.Values.ToArray());
+                Assert.Equal("Deep blue", list.FindKey(Shade.Blue));
+                Assert.Equal(list.FindKey(Shade.LightRed), Shade.LightRed.GetCaption());
+            }
+        }
+
+        public class ListUtilTests
+        {
+            [Fact]
+            public void MoveUpLeavesTheFirstItemInPlaceAndMoveDownSwapsWithTheNext()
+            {
+                var list = new List<string> { "a", "b", "c" };
+
+                list.MoveUp("a");
+                list.MoveDown("a");
+
+                Assert.Equal(new[] { "b", "a", "c" }, list);
+            }
+
+            [Fact]
+            public void MergeWithNewOrderKeepsEqualItemsAsTheyAreAndFollowsTheNewOrder()
+            {
+                var keptB = new StringBuilderItem("b");
+                var list = new List<StringBuilderItem> { new StringBuilderItem("a"), keptB, new StringBuilderItem("c") };
+                var newItems = new List<StringBuilderItem> { new StringBuilderItem("d"), new StringBuilderItem("b") };
+
+                ListUtil.MergeWithNewOrder(list, newItems, new ByName());
+
+                Assert.Equal(new[] { "d", "b" }, list.Select(i => i.Name));
+                Assert.Same(keptB, list[1]);
+            }
+
+            [Fact]
+            public void RemoveAllReturnsHowManyItemsItRemoved()
+            {
+                var list = new List<int> { 1, 2, 3, 4 };
+
+                Assert.Equal(2, ListUtil.RemoveAll(list, i => i % 2 == 0));
+                Assert.Equal(new[] { 1, 3 }, list);
+            }
+
+            private class StringBuilderItem
+            {
+                public StringBuilderItem(string name) => Name = name;
+
+                public string Name { get; }
+            }
+
+            private class ByName : IEqualityComparer<StringBuilderItem>
+            {
+                public bool Equals(StringBuilderItem x, StringBuilderItem y) => x?.Name == y?.Name;
+
+                public int GetHashCode(StringBuilderItem obj) => obj.Name.GetHashCode();
+            }
+        }
+
+        public class GuardTests
+        {
+            [Fact]
+            public void AddingAKeyTwiceFailsWithAMessageNamingWhatWasRegistered()
+            {
+                var registry = new Dictionary<Type, string>();
+                registry.AddOrFailWithMessage(typeof(Guid), "first", "type converter", t => t.FullName);
+
+                var exception = Assert.Throws<InvalidOperationException>(() =>
+                    registry.AddOrFailWithMessage(typeof(Guid), "second", "type converter", t => t.FullName));
+
+                Assert.Equal("Duplicate type converter: System.Guid", exception.Message);
+                Assert.Equal("first", registry[typeof(Guid)]);
+            }
+
+            [Fact]
+            public void AOneArgumentNullCheckNamesTheArgumentItWasGiven()
+            {
+                string name = null;
+
+                var exception = Assert.Throws<ArgumentNullException>(() => Validate.ArgumentNotNull(name));
+
+                Assert.Equal("name", exception.ParamName);
+            }
+        }
+
+        public class DefaultListTests
+        {
+            private class ArrayBackedList : DefaultList<string>
+            {
+                private readonly List<string> items = new List<string>();
+
+                public override int Count => items.Count;
+
+                public override string this[int index]
+                {
+                    get => items[index];
+                    set => items[index] = value;
+                }
+
+                public override void Insert(int index, string item) => items.Insert(index, item);
+
+                public override void RemoveAt(int index) => items.RemoveAt(index);
+
+                public override void Clear() => items.Clear();
+            }
+
+            [Fact]
+            public void AddAppendsThroughInsertAndRemoveOfAnAbsentItemReportsFalse()
+            {
+                var list = new ArrayBackedList { "a", "b" };
+
+                Assert.Equal(new[] { "a", "b" }, list);
+                Assert.False(list.Remove("c"));
+                Assert.True(list.Remove("a"));
+                Assert.Equal(new[] { "b" }, list.ToArray());
+            }
+        }
+
+        public class TextTokenStreamTests
+        {
+            private class Token : ITextToken
+            {
+                public Token(string text) => Text = text;
+
+                public string Text { get; set; }
+                public int Type => 0;
+                public int Line => 1;
+                public int Column => 0;
+            }
+
+            private class Stream : ITextTokenStream
+            {
+                public IEnumerable<ITextToken> Tokens { get; } = new[] { new Token("ab"), new Token("cd") };
+
+                public IEnumerator<ITextToken> GetEnumerator() => Tokens.GetEnumerator();
+
+                System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => GetEnumerator();
+            }
+
+            [Fact]
+            public void ACursorAtATokensEndBelongsToThatTokenAndCursorZeroToNone()
+            {
+                var stream = new Stream();
+
+                Assert.Equal("ab", stream.GetTokenAtCursor(2, out var start).Text);
+                Assert.Equal(0, start);
+                Assert.Equal("cd", stream.GetTokenAtCursor(3, out start).Text);
+                Assert.Equal(2, start);
+                Assert.Null(stream.GetTokenAtCursor(0));
+                Assert.Equal("abcd", stream.GetText());
+            }
+        }
+
+        public class FileLockerTests : IDisposable
+        {
+            private readonly string directory = Path.Combine(Path.GetTempPath(), "zenranix-locker-" + Guid.NewGuid().ToString("N"));
+
+            public FileLockerTests()
+            {
+                Directory.CreateDirectory(directory);
+            }
+
+            public void Dispose()
+            {
+                Directory.Delete(directory, true);
+            }
+
+            [Fact]
+            public void ASecondLockerIsRefusedWhileTheLockIsHeldAndGetsItAfterRelease()
+            {
+                var file = Path.Combine(directory, "App.mpr");
+                var first = new FileLocker();
+                var second = new FileLocker();
+
+                Assert.True(first.AcquireLock(file));
+                Assert.False(second.AcquireLock(file));
+                first.ReleaseLock(file);
+                Assert.True(second.AcquireLock(file));
+                second.ReleaseLock(file);
+                Assert.False(File.Exists(first.GetLockFilePath(file)));
+            }
+
+            [Fact]
+            public void TheLockFileTellsWhichProcessHoldsTheLock()
+            {
+                var file = Path.Combine(directory, "App.mpr");
+                var locker = new FileLocker();
+                Assert.Null(locker.GetLockFileData(file));
+
+                locker.AcquireLock(file);
+                var data = locker.GetLockFileData(file);
+                locker.ReleaseLock(file);
+
+                Assert.Equal(System.Diagnostics.Process.GetCurrentProcess().Id, data.ProcessId);
+                Assert.Equal(Environment.MachineName, data.MachineName);
+            }
+        }
+
+        public class FileArchiveTests
+        {
+            [Fact]
+            public void SavedEntriesHoldTheAddedTextAndFileUnderTheirArchivePaths()
+            {
+                var directory = Path.Combine(Path.GetTempPath(), "zenranix-archive-" + Guid.NewGuid().ToString("N"));
+                Directory.CreateDirectory(directory);
+                try
+                {
+                    var source = Path.Combine(directory, "source.txt");
+                    File.WriteAllText(source, "from a file");
+                    var zip = Path.Combine(directory, "out.zip");
+                    using (var archive = new FileArchiveFactory().CreateArchive())
+                    {
+                        archive.AddContent("docs/readme.txt", "héllo");
+                        archive.AddFile("data/copy.txt", source);
+                        archive.Save(zip);
+                    }
+
+                    using (var read = Ionic.Zip.ZipFile.Read(zip))
+                    {
+                        Assert.Equal("héllo", ReadEntry(read["docs/readme.txt"]));
+                        Assert.Equal("from a file", ReadEntry(read["data/copy.txt"]));
+                    }
+                }
+                finally
+                {
+                    Directory.Delete(directory, true);
+                }
+            }
+
+            private static string ReadEntry(Ionic.Zip.ZipEntry entry)
+            {
+                using (var stream = new MemoryStream())
+                {
+                    entry.Extract(stream);
+                    return System.Text.Encoding.UTF8.GetString(stream.ToArray());
+                }
+            }
+        }
+
+        public class ResultTests
+        {
+            [Fact]
+            public void AFailureFromAnExceptionCarriesItAndItsMessageAndNoValue()
+            {
+                var exception = new IOException("disk full");
+
+                var result = Result.Failure<int>(exception);
+
+                Assert.True(result.Failed);
+                Assert.Same(exception, result.Exception);
+                Assert.Equal("disk full", result.ErrorMessage.ToString());
+                Assert.Equal(0, result.Value);
+            }
+
+            [Fact]
+            public void AndAfterAFailureKeepsTheFailureAndIgnoresTheSecondResult()
+            {
+                var exception = new IOException("first");
+
+                var result = Result.Failure(exception).And(Result.Success(5));
+
+                Assert.True(result.Failed);
+                Assert.Same(exception, result.Exception);
+            }
+
+            [Fact]
+            public void ThrowIfFailedWithoutAnExceptionThrowsOneWithTheMessage()
+            {
+                var result = Result.Failure<int>(Localizations.NotI18n("no value"));
+
+                var thrown = Assert.Throws<ResultUtil.UnsuccessfulException>(() => result.ThrowIfFailed());
+
+                Assert.Equal("no value", thrown.Message);
+            }
+
+            [Fact]
+            public void CatchExceptionsTurnsAThrownExceptionIntoAFailure()
+            {
+                var exception = new FormatException("bad");
+
+                Func<int> parse = () => throw exception;
+
+                var result = Result.CatchExceptions(parse);
+
+                Assert.True(result.Failed);
+                Assert.Same(exception, result.Exception);
+            }
+        }
+    }
+}
