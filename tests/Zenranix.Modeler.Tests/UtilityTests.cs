@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using Xunit;
+using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Collections;
@@ -159,6 +160,19 @@ namespace Zenranix.Modeler.Tests
                 public bool Equals(StringBuilderItem x, StringBuilderItem y) => x?.Name == y?.Name;
 
                 public int GetHashCode(StringBuilderItem obj) => obj.Name.GetHashCode();
+            }
+        }
+
+        public class ProblemDescriptionsTests
+        {
+            [Fact]
+            public void AProblemsNamedValuesFillItsEnglishTextInTheDefaultCulture()
+            {
+                var problem = ProblemDescriptions.CE6683__MICROFLOW_SELECTED_FOR_ON_CREATE_EVENT_SHOULD_ACCEPT("s", "Order, Line", "microflow 'Create'", "nothing");
+
+                Assert.Equal("CE6683", problem.ErrorCode);
+                Assert.Equal("The microflow selected to trigger after the user task is created should accept parameters of type Order, Line. Instead the selected microflow 'Create' expects nothing.", problem.Message.LocalizedValue);
+                Assert.Equal(problem.Message.OriginalValue, problem.Message.LocalizedValue);
             }
         }
 
@@ -376,6 +390,18 @@ namespace Zenranix.Modeler.Tests
                 var thrown = Assert.Throws<ResultUtil.UnsuccessfulException>(() => result.ThrowIfFailed());
 
                 Assert.Equal("no value", thrown.Message);
+            }
+
+            [Fact]
+            public void AFailureFromAProblemCarriesTheProblemsMessage()
+            {
+                var problem = ProblemDescriptions.CE6682__JUMP_OUTSIDE_OF_NON_LINEAR_BRANCH("loop");
+
+                var result = Result.Failure<int>(problem);
+
+                Assert.True(result.Failed);
+                Assert.Null(result.Exception);
+                Assert.Equal(problem.Message, result.ErrorMessage);
             }
 
             [Fact]

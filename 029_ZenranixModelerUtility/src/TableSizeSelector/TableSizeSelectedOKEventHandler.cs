@@ -1,3 +1,5 @@
+using Zenranix.Modeler.Controls.TableSizeSelector;
+
 namespace Zenranix.Modeler.Utility.TableSizeSelector
 {
     /// <summary>
