@@ -391,5 +391,64 @@ namespace Zenranix.Modeler.Utility
         /// '/'.
         /// </summary>
         public static string CreateShortIdentifier() => Convert.ToBase64String(Guid.NewGuid().ToByteArray()).Replace("=", "");
+
+        /// <summary>
+        /// The suggested name, or when the scope has it already (same case), the first free one of
+        /// "Name_2", "Name_3", ...
+        /// </summary>
+        public static string GetUniqueName(string suggestedName, IEnumerable<string> scopeNames)
+        {
+            var names = new HashSet<string>(scopeNames);
+            var i = 2;
+            var nameToTest = suggestedName;
+            while (names.Contains(nameToTest))
+            {
+                nameToTest = $"{suggestedName}_{i++}";
+            }
+
+            return nameToTest;
+        }
+
+        /// <summary>
+        /// The lines of the text, split at "\r\n", "\n" and "\r"; empty lines are kept unless
+        /// removeEmptyLines is set.
+        /// </summary>
+        public static string[] ToLines(string text, bool removeEmptyLines)
+        {
+            return text.Split(new[] { "\r\n", "\n", "\r" }, removeEmptyLines ? StringSplitOptions.RemoveEmptyEntries : StringSplitOptions.None);
+        }
+
+        /// <summary>
+        /// The plural of a (singular or plural) English name, e.g. "Customer" gives "Customers".
+        /// </summary>
+        public static string Plural(string name) => Pluralize(name);
+
+        /// <summary>
+        /// The singular of a (plural or singular) English name, e.g. "Customers" gives "Customer".
+        /// </summary>
+        public static string Singularize(string name) => InflectorExtensions.Singularize(name, false);
+
+        /// <summary>
+        /// The text without the suffix at its end, however often it repeats there: "a//" without
+        /// "/" gives "a".
+        /// </summary>
+        public static string StripTrailing(string text, string suffix)
+        {
+            if (string.IsNullOrEmpty(text) || string.IsNullOrEmpty(suffix)) return text;
+            while (text.EndsWith(suffix, StringComparison.Ordinal))
+            {
+                text = text.Substring(0, text.Length - suffix.Length);
+            }
+            return text;
+        }
+
+        /// <summary>
+        /// The text on one line: carriage returns and line feeds become the two characters "\r"
+        /// and "\n".
+        /// </summary>
+        public static string EscapeLineEndings(string text)
+        {
+            return text?.Replace("\r", "\\r").Replace("\n", "\\n");
+        }
     }
 }

@@ -83,6 +83,29 @@ namespace Zenranix.Modeler.Tests
             }
         }
 
+        public class StringUtilTests
+        {
+            [Fact]
+            public void ToLinesSplitsAtEveryKindOfLineEndAndKeepsEmptyLinesUnlessAsked()
+            {
+                Assert.Equal(new[] { "a", "", "b", "c" }, StringUtil.ToLines("a\r\n\nb\rc", false));
+                Assert.Equal(new[] { "a", "b", "c" }, StringUtil.ToLines("a\r\n\nb\rc", true));
+            }
+
+            [Fact]
+            public void StripTrailingRemovesEveryRepeatOfTheSuffixAtTheEndOnly()
+            {
+                Assert.Equal("http://host/app", StringUtil.StripTrailing("http://host/app//", "/"));
+            }
+
+            [Fact]
+            public void GetUniqueNameNumbersFromTwoAndComparesWithCase()
+            {
+                Assert.Equal("Name_3", StringUtil.GetUniqueName("Name", new[] { "Name", "Name_2" }));
+                Assert.Equal("Name", StringUtil.GetUniqueName("Name", new[] { "name" }));
+            }
+        }
+
         public class KeyValueListTests
         {
             private enum Shade
