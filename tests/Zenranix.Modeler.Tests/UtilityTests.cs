@@ -106,6 +106,17 @@ namespace Zenranix.Modeler.Tests
             }
         }
 
+        public class MathUtilTests
+        {
+            [Fact]
+            public void IsWithinIncludesBothEndsAndBoundedClampsToThem()
+            {
+                Assert.True(MathUtil.IsWithin(0, 3, 3));
+                Assert.False(MathUtil.IsWithin(1L, 0L, 3L));
+                Assert.Equal(5, MathUtil.Bounded(1, 5, 9));
+            }
+        }
+
         public class KeyValueListTests
         {
             private enum Shade
