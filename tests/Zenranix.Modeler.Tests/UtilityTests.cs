@@ -106,6 +106,26 @@ namespace Zenranix.Modeler.Tests
             }
         }
 
+        public class BackgroundUtilTests
+        {
+            [Fact]
+            public void AFailingWorkReachesOnlyTheErrorCallbackAndThenFinally()
+            {
+                var calls = new List<string>();
+                using (var done = new System.Threading.ManualResetEventSlim())
+                {
+                    BackgroundUtil.Do<int>(() => throw new InvalidOperationException("boom"),
+                        value => calls.Add("success"),
+                        error => calls.Add("error " + error.Message),
+                        () => { calls.Add("finally"); done.Set(); });
+
+                    Assert.True(done.Wait(TimeSpan.FromSeconds(10)));
+                }
+
+                Assert.Equal(new[] { "error boom", "finally" }, calls);
+            }
+        }
+
         public class MathUtilTests
         {
             [Fact]
@@ -114,6 +134,19 @@ namespace Zenranix.Modeler.Tests
                 Assert.True(MathUtil.IsWithin(0, 3, 3));
                 Assert.False(MathUtil.IsWithin(1L, 0L, 3L));
                 Assert.Equal(5, MathUtil.Bounded(1, 5, 9));
+            }
+        }
+
+        public class ColorUtilTests
+        {
+            [Fact]
+            public void LerpMovesEachChannelByTheFractionAndKeepsTheFractionWithinZeroAndOne()
+            {
+                var from = System.Drawing.Color.FromArgb(255, 0, 100, 200);
+                var to = System.Drawing.Color.FromArgb(255, 100, 100, 0);
+
+                Assert.Equal(System.Drawing.Color.FromArgb(255, 25, 100, 150).ToArgb(), ColorUtil.Lerp(from, to, 0.25f).ToArgb());
+                Assert.Equal(to.ToArgb(), ColorUtil.Lerp(from, to, 3f).ToArgb());
             }
         }
 

@@ -10,33 +10,6 @@ namespace Zenranix.Modeler.Utility
     public static class EnumerableUtil
     {
         /// <summary>
-        /// Returns the value stored under the key; when there is none, creates it, stores it and
-        /// returns it.
-        /// </summary>
-        public static TValue GetOrCreate<TKey, TValue>(this IDictionary<TKey, TValue> dictionary, TKey key, Func<TValue> create)
-        {
-            if (!dictionary.TryGetValue(key, out var value))
-            {
-                value = create();
-                dictionary.Add(key, value);
-            }
-            return value;
-        }
-
-        public static TValue GetOrCreate<TKey, TValue>(this IDictionary<TKey, TValue> dictionary, TKey key, Func<TKey, TValue> create)
-        {
-            return dictionary.GetOrCreate(key, () => create(key));
-        }
-
-        /// <summary>
-        /// The value under the key, or the given default when the key is absent.
-        /// </summary>
-        public static TValue GetOrDefault<TKey, TValue>(this IDictionary<TKey, TValue> dictionary, TKey key, TValue defaultValue = default)
-        {
-            return dictionary.TryGetValue(key, out var value) ? value : defaultValue;
-        }
-
-        /// <summary>
         /// The items' texts joined with ", ".
         /// </summary>
         public static string CommaSeparated<T>(this IEnumerable<T> items)
