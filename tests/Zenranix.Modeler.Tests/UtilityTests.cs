@@ -150,6 +150,27 @@ namespace Zenranix.Modeler.Tests
             }
         }
 
+        public class JsonWriterUtilTests
+        {
+            [Fact]
+            public void PropertiesAreWrittenAsNameAndValueAndAFalseFlagIsLeftOut()
+            {
+                var text = new StringWriter();
+                using (var writer = new Newtonsoft.Json.JsonTextWriter(text))
+                {
+                    writer.WriteStartObject();
+                    JsonWriterUtil.WriteProperty(writer, "name", "a");
+                    JsonWriterUtil.WritePropertyIfTrue(writer, "skipped", false);
+                    JsonWriterUtil.WriteStartArrayProperty(writer, "list");
+                    writer.WriteValue(1);
+                    writer.WriteEndArray();
+                    writer.WriteEndObject();
+                }
+
+                Assert.Equal("{\"name\":\"a\",\"list\":[1]}", text.ToString());
+            }
+        }
+
         public class KeyValueListTests
         {
             private enum Shade
