@@ -33,6 +33,14 @@ namespace Zenranix.Modeler.Utility
             return result.Map(mapOk, err => err);
         }
         
+        /// <returns> A new Result object resulting from transforming the provided Result object.
+        /// The provided transformation of the Error value will only be used if the Result object is an Error result.</returns>
+        public static Result<T, E2> MapError<T, E1, E2>(this Result<T, E1> result,
+            [InstantHandle] Func<E1, E2> mapErr)
+        {
+            return result.Map(ok => ok, mapErr);
+        }
+
         /// <returns> A new Result object resulting from "clearing" the provided Result object.
         /// The new result will not keep the original value.</returns>
         public static Result<Nothing, E> Map<T, E>(this Result<T, E> result)
