@@ -53,6 +53,11 @@ namespace Zenranix.Modeler.Utility
 
         public static List<TEnum> GetValues<TEnum>() => Enum.GetValues(typeof(TEnum)).Cast<TEnum>().ToList();
 
+        /// <summary>
+        /// The captions (GetCaption) of every value of the enumeration, in declaration order.
+        /// </summary>
+        public static IEnumerable<string> GetCaptions<TEnum>() => GetValues<TEnum>().Select(value => value.GetCaption());
+
         public static bool HasFlag(this Enum enumeration, Enum flag)
         {
             // True when any bit is shared, not when all flag bits are set. Values that do not fit

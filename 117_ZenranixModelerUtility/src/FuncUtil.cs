@@ -20,6 +20,14 @@ public static class FuncUtil
     }
 
     /// <summary>
+    /// Calls the action when there is one (an event with no handlers is null).
+    /// </summary>
+    public static void CallMeMaybe(Action action)
+    {
+        action?.Invoke();
+    }
+
+    /// <summary>
     /// Memoizes a function so that it is only evaluated once for a given argument.
     /// Thread-safe using a concurrent dictionary and lazy evaluation.
     /// </summary>
