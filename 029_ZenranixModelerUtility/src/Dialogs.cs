@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using System.IO;
 using Zenranix.Modeler.Utility.MessageBoxExLib;
 using Zenranix.Modeler.Utility.Progress;
+using Zenranix.Modeler.UIFramework.Progress;
 using System.Diagnostics.CodeAnalysis;
 
 namespace Zenranix.Modeler.Utility {
