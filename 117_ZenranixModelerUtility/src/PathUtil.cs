@@ -8,7 +8,7 @@ public static class PathUtil
     /// <summary>
     /// The path, relative to the rootpath given. This method is case insensitive to support Windows file systems.
     /// </summary>
-    public static string ToRelativePath(string path, string rootPath)
+    public static string ToRelativePath(this string path, string rootPath)
     {
         // The trailing separator stops a sibling such as "/a/bc" from matching root "/a/b" by
         // prefix.

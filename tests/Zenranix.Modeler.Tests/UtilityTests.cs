@@ -72,6 +72,13 @@ namespace Zenranix.Modeler.Tests
             }
 
             [Fact]
+            public void AlphaNumericOrderComparesRunsOfDigitsAsNumbers()
+            {
+                Assert.Equal(new[] { "jdk-11.0.2", "jdk-9.0.1", "jdk-8" },
+                    new[] { "jdk-8", "jdk-11.0.2", "jdk-9.0.1" }.OrderByDescendingAlphaNumeric(s => s));
+            }
+
+            [Fact]
             public void AReadOnlyViewShowsLaterChangesOfItsListAndRefusesItsOwn()
             {
                 var list = new List<int> { 1 };

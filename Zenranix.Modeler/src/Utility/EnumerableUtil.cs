@@ -307,5 +307,82 @@ namespace Zenranix.Modeler.Utility
                 yield return getItem();
             }
         }
+
+        public static IEnumerable<T> WhereNotNull<T>(this IEnumerable<T> items) where T : class
+        {
+            return items.Where(item => item != null);
+        }
+
+        /// <summary>
+        /// True when the two have at least one item in common.
+        /// </summary>
+        public static bool OverlapsWith<T>(this IEnumerable<T> first, IEnumerable<T> second)
+        {
+            var set = new HashSet<T>(second);
+            return first.Any(set.Contains);
+        }
+
+        /// <summary>
+        /// Removes each of the items from the collection (the items are read first, so they may
+        /// come from the collection itself).
+        /// </summary>
+        public static void RemoveMany<T>(this ICollection<T> collection, IEnumerable<T> items)
+        {
+            foreach (var item in items.ToList())
+            {
+                collection.Remove(item);
+            }
+        }
+
+        /// <summary>
+        /// Sorted by the texts in natural order: runs of digits compare as numbers, so "jdk-9"
+        /// comes before "jdk-11"; other text compares ordinally, ignoring case.
+        /// </summary>
+        public static IOrderedEnumerable<T> OrderByAlphaNumeric<T>(this IEnumerable<T> items, Func<T, string> getText)
+        {
+            return items.OrderBy(getText, AlphaNumericComparer.Instance);
+        }
+
+        public static IOrderedEnumerable<T> OrderByDescendingAlphaNumeric<T>(this IEnumerable<T> items, Func<T, string> getText)
+        {
+            return items.OrderByDescending(getText, AlphaNumericComparer.Instance);
+        }
+
+        private sealed class AlphaNumericComparer : IComparer<string>
+        {
+            public static readonly AlphaNumericComparer Instance = new AlphaNumericComparer();
+
+            public int Compare(string x, string y)
+            {
+                if (ReferenceEquals(x, y)) return 0;
+                if (x == null) return -1;
+                if (y == null) return 1;
+
+                int i = 0, j = 0;
+                while (i < x.Length && j < y.Length)
+                {
+                    if (char.IsDigit(x[i]) && char.IsDigit(y[j]))
+                    {
+                        int startX = i, startY = j;
+                        while (i < x.Length && char.IsDigit(x[i])) i++;
+                        while (j < y.Length && char.IsDigit(y[j])) j++;
+                        var numberX = x.Substring(startX, i - startX).TrimStart('0');
+                        var numberY = y.Substring(startY, j - startY).TrimStart('0');
+                        var byNumber = numberX.Length != numberY.Length
+                            ? numberX.Length.CompareTo(numberY.Length)
+                            : string.CompareOrdinal(numberX, numberY);
+                        if (byNumber != 0) return byNumber;
+                    }
+                    else
+                    {
+                        var byChar = char.ToUpperInvariant(x[i]).CompareTo(char.ToUpperInvariant(y[j]));
+                        if (byChar != 0) return byChar;
+                        i++;
+                        j++;
+                    }
+                }
+                return (x.Length - i).CompareTo(y.Length - j);
+            }
+        }
     }
 }
