@@ -144,6 +144,19 @@ namespace Zenranix.Modeler.Tests
             }
         }
 
+        public class DistanceTests
+        {
+            [Fact]
+            public void TheDistanceToALineIsMeasuredToItsNearestEndBeyondTheSegment()
+            {
+                var start = new System.Drawing.Point(0, 0);
+                var end = new System.Drawing.Point(10, 0);
+
+                Assert.Equal(3f, Distance.ToLine(new System.Drawing.Point(5, 3), start, end));
+                Assert.Equal(5f, Distance.ToLine(new System.Drawing.Point(13, 4), start, end));
+            }
+        }
+
         public class ColorUtilTests
         {
             [Fact]

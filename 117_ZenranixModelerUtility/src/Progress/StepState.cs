@@ -8,8 +8,8 @@ namespace Zenranix.Modeler.Utility.Progress {
 		Pending,
 		Running,
 		Finished,
-		Aborted,
-		Error
+		Cancelled,
+		Failed
 	}
 
 }
