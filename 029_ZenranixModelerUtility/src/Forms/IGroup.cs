@@ -9,6 +9,7 @@ namespace Zenranix.Modeler.Utility.Forms
     [Flags]
     public enum Target
     {
+        None = 0,
         Form = 1,
         PropertyGrid = 2,
         Both = Form | PropertyGrid

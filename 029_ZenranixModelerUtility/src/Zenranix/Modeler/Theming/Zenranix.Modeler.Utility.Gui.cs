@@ -54,8 +54,8 @@ namespace Zenranix.Modeler.Utility
         {
             // The factor is applied first and the result is then passed through DPI adjustment, so
             // the output size follows both the factor and screen scaling.
-            var width = Convert.ToInt32(DpiUtil.DpiAware(image.Width * scaleFactor));
-            var height = Convert.ToInt32(DpiUtil.DpiAware(image.Height * scaleFactor));
+            var width = Convert.ToInt32(Theming.DpiUtil.DpiAware(image.Width * scaleFactor));
+            var height = Convert.ToInt32(Theming.DpiUtil.DpiAware(image.Height * scaleFactor));
             return GetScalingFunc(useSmoothScaling)(image, width, height);
         }
 
