@@ -21,14 +21,23 @@ namespace Zenranix.Modeler.Common
         /// </summary>
         private static readonly CultureCatalog translationCatalog = new CultureCatalog();
 
-        public static ProblemDescription CE0689__YOU_ARE_CURRENTLY_NOT_AUTHORIZED_TO_DOWNLOAD_APPS_FROM_APP_STORE
+        public static ProblemDescription CE0689__YOU_ARE_CURRENTLY_NOT_AUTHORIZED_TO_DOWNLOAD_APPS_FROM_APP_STORE =>
+            FixedText("CE0689", "CE0689__YOU_ARE_CURRENTLY_NOT_AUTHORIZED_TO_DOWNLOAD_APPS_FROM_APP_STORE", "You are currently not authorized to download apps from the App Store.");
+
+        public static ProblemDescription CE6426__ALTERNATIVE_EXPOSED_NAME_CANNOT_SAME_EXPOSED_NAME =>
+            FixedText("CE6426", "CE6426__ALTERNATIVE_EXPOSED_NAME_CANNOT_SAME_EXPOSED_NAME", "The alternative exposed name cannot be the same as the exposed name.");
+
+        public static ProblemDescription CE6527__LOCATION_SHOULD_BE_WELLFORMED_URI_STRING =>
+            FixedText("CE6527", "CE6527__LOCATION_SHOULD_BE_WELLFORMED_URI_STRING", "The location should be a well-formed URI string.");
+
+        /// <summary>
+        /// A problem with a fixed English text: like the other fixed entries, each read asks the
+        /// catalogue again and uses the cleaned translation when there is one.
+        /// </summary>
+        private static ProblemDescription FixedText(string code, string key, string text)
         {
-            get
-            {
-                const string text = "You are currently not authorized to download apps from the App Store.";
-                var translation = translationCatalog.Value?.GetTranslation("CE0689__YOU_ARE_CURRENTLY_NOT_AUTHORIZED_TO_DOWNLOAD_APPS_FROM_APP_STORE");
-                return new ProblemDescription("CE0689", string.IsNullOrEmpty(translation) ? CreateLocalizableString(text) : CreateLocalizableString(text, CleanTemplate(translation)), "");
-            }
+            var translation = translationCatalog.Value?.GetTranslation(key);
+            return new ProblemDescription(code, string.IsNullOrEmpty(translation) ? CreateLocalizableString(text) : CreateLocalizableString(text, CleanTemplate(translation)), "");
         }
 
         /// <summary>
