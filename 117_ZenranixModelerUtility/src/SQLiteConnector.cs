@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Microsoft.Data.Sqlite;
+using Mono.Data.Sqlite;
 using Zenranix.Common;
 
 namespace Zenranix.Modeler.Utility
@@ -30,9 +30,9 @@ namespace Zenranix.Modeler.Utility
 
         private static SqliteConnection BuildConnection(string filePath)
         {
-            // Mode ReadWrite makes opening a path with no file fail instead of creating an empty
+            // FailIfMissing makes opening a path with no file fail instead of creating an empty
             // database.
-            SqliteConnectionStringBuilder? builder = new SqliteConnectionStringBuilder() { DataSource = filePath, Mode = SqliteOpenMode.ReadWrite };
+            SqliteConnectionStringBuilder? builder = new SqliteConnectionStringBuilder() { DataSource = filePath, FailIfMissing = true };
             return new SqliteConnection(builder.ConnectionString);
         }
 
