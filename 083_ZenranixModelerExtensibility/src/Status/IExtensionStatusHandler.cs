@@ -1,7 +1,6 @@
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Extensibility.ExtensionDescriptions;
 using Zenranix.Modeler.Main;
-using Zenranix.Modeler.Projects.Data;
 using Zenranix.Modeler.Utility;
 using System.Collections.Generic;
 
