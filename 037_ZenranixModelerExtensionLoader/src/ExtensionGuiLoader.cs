@@ -98,7 +98,7 @@ namespace Zenranix.Modeler.Extension.Loader
             return result;
         }
 
-        public IEnumerable<(string Header, string CommandId, int Priority)> GetTopLevelMenuItems()
+        public IEnumerable<(string title, string description, int position)> GetTopLevelMenuItems()
         {
             // Initialize runs first because the host may ask for menus, dock buttons or Init in
             // any order.

@@ -14,8 +14,9 @@ using Zenranix.Modeler.Extension.Model.Projects;
 using System;
 using System.Linq;
 using System.Runtime.CompilerServices;
-using Document = Zenranix.Modeler.Projects.Document;
+using Document = Zenranix.Modeler.Common.Document;
 using IDocument = Zenranix.Modeler.Common.IDocument;
+using IModelerGui = Zenranix.Modeler.Extension.Interactive.IModelerGui;
 
 namespace Zenranix.Modeler.Extension.Loader.Apis
 {

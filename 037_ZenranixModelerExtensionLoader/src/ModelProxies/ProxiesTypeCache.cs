@@ -10,7 +10,6 @@ using Zenranix.Modeler.Extension.Model;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Storage.Caches;
-using Zenranix.Modeler.Storage.Database;
 using Zenranix.Modeler.Utility;
 using MoreLinq;
 

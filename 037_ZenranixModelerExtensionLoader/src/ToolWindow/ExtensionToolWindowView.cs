@@ -1,7 +1,8 @@
-using ActiproSoftware.Windows.Extensions;
+using Zenranix.Modeler.Utility;
 using Eto.Forms;
 using Zenranix.Modeler.Core.View.ToolWindows;
 using Zenranix.Modeler.Extension.Interactive.ToolWindow;
+using ToolWindowViewModel = Zenranix.Modeler.Extension.Interactive.ToolWindow.ToolWindowViewModel;
 
 namespace Zenranix.Modeler.Extension.Loader.ToolWindow
 {

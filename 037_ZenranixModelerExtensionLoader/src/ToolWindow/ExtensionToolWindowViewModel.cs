@@ -1,7 +1,7 @@
 using Eto.Forms;
-using Zenranix.Modeler.Core.Gui.Images;
 using Zenranix.Modeler.Core.View.ToolWindows;
 using Zenranix.Modeler.Extension.Interactive.ToolWindow;
+using ToolWindowViewModel = Zenranix.Modeler.Extension.Interactive.ToolWindow.ToolWindowViewModel;
 
 namespace Zenranix.Modeler.Extension.Loader.ToolWindow
 {

@@ -159,9 +159,9 @@ namespace Zenranix.Modeler.Extension.Loader.ModelProxies.Transactions
     [Service]
     internal class UnitSaver : IUnitSaver
     {
-        private readonly DIContainer.IContainer container;
+        private readonly Utility.DIContainer.IContainer container;
 
-        public UnitSaver(DIContainer.IContainer container)
+        public UnitSaver(Utility.DIContainer.IContainer container)
         {
             this.container = container;
         }
