@@ -5,7 +5,7 @@ using Zenranix.Modeler.AppStoreConnector;
 using Zenranix.Modeler.AppStoreConnector.Proxies;
 using Zenranix.Modeler.AppStoreIntegration;
 using Zenranix.Modeler.Core.View.AppStore;
-using Zenranix.Modeler.Core.View.AppStore.AppStoreTabContent;
+using static Zenranix.Modeler.Core.View.AppStore.AppStoreTabContent;
 using Zenranix.Modeler.UserManagement;
 using Zenranix.Modeler.Utility.Gui;
 

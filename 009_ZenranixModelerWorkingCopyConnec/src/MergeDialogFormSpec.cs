@@ -1,5 +1,4 @@
 using Zenranix.Modeler.UIFramework;
-using Zenranix.Utilities;
 
 namespace Zenranix.Modeler.WorkingCopyConnector {
 	internal class MergeDialogFormSpec : DialogFormSpec {
