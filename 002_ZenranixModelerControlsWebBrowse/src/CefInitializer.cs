@@ -9,7 +9,6 @@ using Zenranix.Modeler.Utility.CommandLine;
 using Zenranix.Modeler.Utility.Gui;
 using Zenranix.Modeler.Core.Gui;
 using Zenranix.Modeler.Utility.Logging;
-using Zenranix.Modeler.Utility.Option;
 
 namespace Zenranix.Modeler.Controls.WebBrowser.Windows
 {
