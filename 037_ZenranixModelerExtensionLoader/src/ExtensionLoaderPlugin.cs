@@ -47,8 +47,7 @@ namespace Zenranix.Modeler.Extension.Loader
         /// <summary>
         /// Registers the APIs, then composes and initializes all extensions.
         /// </summary>
-        /// <param name="modelerCore"></param>
-        public void Init(IModelerCore modelerCore)
+        public void Init()
         {
             var configurationApi = new ConfigurationProviderApi(modelerSettingsManager, marketRestrictions, environmentProvider);
             extensionComposer.RegisterApi<IConfigurationProvider>(configurationApi);
@@ -60,7 +59,7 @@ namespace Zenranix.Modeler.Extension.Loader
             // whatever extensions did compose.
             extensions = extensionComposer.ComposeExtensions<ExtensionBase>(out Option<CompositionException> compositionError);
 
-            var modelerCoreIsHeadless = modelerCore.IsHeadless;
+            var modelerCoreIsHeadless = ModelerCore.Instance.IsHeadless;
             // With a UI the composition error is only shown and startup continues; headless there
             // is no one to see a dialog, so the error is rethrown and stops Init.
             if (compositionError.HasValue)

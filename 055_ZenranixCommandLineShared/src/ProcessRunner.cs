@@ -1,4 +1,6 @@
 using System;
+using System.Threading;
+using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Utility.Progress;
 
 namespace Zenranix.CommandLine.Shared
@@ -13,8 +15,8 @@ namespace Zenranix.CommandLine.Shared
 		}
 
 		/// <summary>
-		/// Cancellation is never requested and setting Cancelled has no effect, so every step runs
-		/// to completion or throws.
+		/// Cancellation is never requested, and setting Cancelled or requesting cancellation has no
+		/// effect, so every step runs to completion or throws.
 		/// </summary>
 		public bool CancellationPending => false;
 
@@ -24,12 +26,29 @@ namespace Zenranix.CommandLine.Shared
 			set { }
 		}
 
+		public CancellationToken CancellationToken => CancellationToken.None;
+
+		public bool IsCancellationRequested => false;
+
+		public void RequestCancellation()
+		{
+		}
+
+		public void ThrowIfCancellationRequested()
+		{
+		}
+
 		public void ReportMessage(string message)
 		{
 			if (!quiet)
 			{
 				Console.WriteLine(" * " + message);
 			}
+		}
+
+		public void ReportMessage(LocalizableString message)
+		{
+			ReportMessage((string)message);
 		}
 
 		/// <summary>

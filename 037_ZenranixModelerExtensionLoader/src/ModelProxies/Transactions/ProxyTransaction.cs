@@ -195,7 +195,31 @@ namespace Zenranix.Modeler.Extension.Loader.ModelProxies.Transactions
             public bool Cancelled { get; set; } = false;
 
             /// <inheritdoc />
+            public CancellationToken CancellationToken => CancellationToken.None;
+
+            /// <inheritdoc />
+            public bool IsCancellationRequested => false;
+
+            /// <inheritdoc />
+            public void RequestCancellation()
+            {
+                // NOOP
+            }
+
+            /// <inheritdoc />
+            public void ThrowIfCancellationRequested()
+            {
+                // NOOP
+            }
+
+            /// <inheritdoc />
             public void ReportMessage(string message)
+            {
+                // NOOP
+            }
+
+            /// <inheritdoc />
+            public void ReportMessage(Internationalization.LocalizableString message)
             {
                 // NOOP
             }
