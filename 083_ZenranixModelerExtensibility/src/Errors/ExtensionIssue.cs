@@ -23,6 +23,13 @@ namespace Zenranix.Modeler.Extensibility.Errors
     /// </summary>
     public class ExtensionLoadIssue : ExtensionIssue
     {
+        public ExtensionLoadIssue(string reason,
+            Zenranix.Modeler.Extensibility.ExtensionDescriptions.IExtensionDescription extensionDescription)
+            : base(extensionDescription.ExtensionName, reason)
+        {
+            ExtensionDescription = extensionDescription;
+        }
+
         public Zenranix.Modeler.Extensibility.ExtensionDescriptions.IExtensionDescription ExtensionDescription { get; set; }
     }
 }
