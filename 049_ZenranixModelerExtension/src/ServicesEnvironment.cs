@@ -8,5 +8,13 @@ public enum ServicesEnvironment
     None,
     Test,
     Acceptance,
-    Production
+    Production,
+    /// <summary>
+    /// The services one stage before production (what a Test build of the tool targets).
+    /// </summary>
+    Staging,
+    /// <summary>
+    /// The tool may not reach the marketplace (market restrictions).
+    /// </summary>
+    NoAppStoreAccess
 }
