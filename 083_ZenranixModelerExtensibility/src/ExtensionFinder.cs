@@ -16,8 +16,6 @@ namespace Zenranix.Modeler.Extensibility
     [Service]
     internal class ExtensionFinder : IExtensionFinder
     {
-        private const string MANIFEST_FILE_NAME = "manifest.json";
-
         private readonly IFileSystem fileSystem;
         private readonly IEnumerable<IManifestParser> manifestParsers;
         private readonly IExtensionManagementErrorHandler extensionManagementErrorHandler;
@@ -45,7 +43,7 @@ namespace Zenranix.Modeler.Extensibility
 
             foreach (var extensionDirectory in fileSystem.GetDirectories(extensionsRoot).OrderBy(d => d))
             {
-                if (!fileSystem.FileExists(Path.Combine(extensionDirectory, MANIFEST_FILE_NAME)))
+                if (!fileSystem.FileExists(Path.Combine(extensionDirectory, ExtensibilityUtils.MANIFEST_FILE_NAME)))
                 {
                     continue;
                 }
@@ -78,12 +76,12 @@ namespace Zenranix.Modeler.Extensibility
                 var parseResult = manifestParser.TryParse(extensionDirectory);
                 if (parseResult.IsError(out var parseError))
                 {
-                    if (parseError.Result == ParseResult.WrongExtensionType)
+                    if (parseError.ParseResult == ParseResult.WrongExtensionType)
                     {
                         continue;
                     }
 
-                    return NewResult.Error(new ExtensionLoadIssue($"The manifest is not valid: {parseError.Message}", extensionDescription));
+                    return NewResult.Error(new ExtensionLoadIssue($"The manifest is not valid: {parseError.ErrorMessage}", extensionDescription));
                 }
 
                 return NewResult.Ok(parseResult.OkValue);

@@ -33,7 +33,7 @@ namespace Zenranix.Modeler.Extensibility
             {
                 var sha256 = SHA256.Create();
                 // Lowercase hex of 32 bytes, so 64 characters per file.
-                return Convert.ToHexString(sha256.ComputeHash(stream)).ToLowerInvariant();
+                return BitConverter.ToString(sha256.ComputeHash(stream)).Replace("-", "").ToLowerInvariant();
             }
         }
 

@@ -11,7 +11,7 @@ namespace Zenranix.Modeler.Extensibility.Errors
     {
         public ExtensionUnloadError(string[] extensionKeys)
             : base("Some extensions could not be unloaded.",
-                $@"Extension unload exception.{System.Environment.NewLine}Extensions with the following keys could not be unloaded, because they were not previously loaded{System.Environment.NewLine}{extensionKeys.Select(s => s.Split(", ").NewlineSeparated()).NewlineSeparated()}",
+                $@"Extension unload exception.{System.Environment.NewLine}Extensions with the following keys could not be unloaded, because they were not previously loaded{System.Environment.NewLine}{extensionKeys.Select(s => s.Split(new[] { ", " }, System.StringSplitOptions.None).NewlineSeparated()).NewlineSeparated()}",
                 null,
                 false)
         {

@@ -1,4 +1,4 @@
-using Zenranix.Common.Util;
+using Zenranix.Modeler.Utility;
 using Zenranix.ModelSDK.Client;
 using Zenranix.ModelSDK.CustomWidgets;
 using Zenranix.ModelSDK.Structures;
