@@ -18,6 +18,7 @@ using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.DIContainer;
+using Zenranix.Modeler.Undo;
 using IEntity = Zenranix.Modeler.DomainModels.IEntity;
 using IDocumentObject = Zenranix.Modeler.Common.IDocumentObject;
 

@@ -8,6 +8,7 @@ using Zenranix.Modeler.DataBroker.Services;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.DataBroker
 {

@@ -6,6 +6,7 @@ using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;
 using System.Collections.Generic;
 using System.Linq;
+using Zenranix.Modeler.Utility;
 
 // ReSharper disable once CheckNamespace
 namespace Zenranix.Modeler.CodeActions

@@ -7,6 +7,7 @@ using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;
 using System.Collections.Generic;
 using Zenranix.Modeler.Microflows.Expressions;
+using Zenranix.Modeler.Utility;
 
 // ReSharper disable once CheckNamespace
 namespace Zenranix.Modeler.CodeActions

@@ -5,6 +5,7 @@ using Zenranix.Modeler.JavaActions;
 using Zenranix.Modeler.Microflows.Expressions;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;
+using Zenranix.Modeler.Utility;
 // ReSharper disable UnusedMember.Local, UnusedParameter.Local
 
 namespace Zenranix.Modeler.ConnectorKit

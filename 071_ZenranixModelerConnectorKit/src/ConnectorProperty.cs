@@ -5,6 +5,7 @@ using Zenranix.Modeler.Core;
 using Zenranix.Modeler.DataTypes;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;
+using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.ConnectorKit
 {

@@ -7,6 +7,7 @@ using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.WebServices;
+using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.DatabaseConnector;
 #pragma warning disable 1591

@@ -4,6 +4,7 @@ using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.WebServices;
 using Zenranix.StudioPro.ExtensionsAPI.Model.DatabaseConnector;
+using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.DatabaseConnector;
 #pragma warning disable 1591

@@ -2,6 +2,7 @@ using Zenranix.Modeler.Integration;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;
 using System.Collections.Generic;
+using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.ExcelDataImporter.Model
 {

@@ -4,6 +4,7 @@ using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Integration;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;
+using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.ExcelDataImporter.Model
 {

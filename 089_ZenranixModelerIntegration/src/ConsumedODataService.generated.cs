@@ -6,6 +6,7 @@ using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Microflows.Expressions;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;
+using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.Integration {
     // This is a generated class and its properties should not be changed, instead define a partial class in a separate file

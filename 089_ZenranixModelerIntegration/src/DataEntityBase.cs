@@ -7,6 +7,7 @@ using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;
 
 using Zenranix.Modeler.Theming;
+using Zenranix.Modeler.Utility;
 
 
 

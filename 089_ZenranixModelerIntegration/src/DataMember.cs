@@ -5,6 +5,7 @@ using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;
 using Zenranix.ModelSDK.Structures;
 using Zenranix.Modeler.Utility.Collections;
+using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.Integration;
 

@@ -11,6 +11,7 @@ using Microsoft.OpenApi.Models;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.Integration {
 	/// <summary>

@@ -7,6 +7,7 @@ using Zenranix.Modeler.DataTypes;
 using Zenranix.Modeler.Operations;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;
+using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.Integration
 {

@@ -1,6 +1,7 @@
 #nullable enable
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;
+using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.Integration
 {

@@ -5,6 +5,7 @@ using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;
 using System.Collections.Generic;
+using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.Integration;
 

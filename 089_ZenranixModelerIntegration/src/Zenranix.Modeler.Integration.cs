@@ -1,3 +1,4 @@
+using Zenranix.Modeler.Utility;
 namespace Zenranix.Modeler.Integration {
 	
 	[Zenranix.Modeler.Common.SelectableElement]
@@ -10,9 +11,9 @@ namespace Zenranix.Modeler.Integration {
 		
 		private Zenranix.Modeler.DomainModels.EntityIdentifier entityId;
 		
-		private readonly Zenranix.Modeler.Undo.UndoAware<string> _summary;
+		private readonly Zenranix.Modeler.Utility.UndoAware<string> _summary;
 		
-		private readonly Zenranix.Modeler.Undo.UndoAware<string> _description;
+		private readonly Zenranix.Modeler.Utility.UndoAware<string> _description;
 		
 		/// <summary>
 		/// Attributes created for an entity are exposed under the name "ID". The single-argument
@@ -27,8 +28,8 @@ namespace Zenranix.Modeler.Integration {
 		public SystemIdDataAttribute(Zenranix.Modeler.Common.IDocumentObject container) : 
 				base(container) {
 			this.entityId = null;
-			this._summary = new Zenranix.Modeler.Undo.UndoAware<string>(this, DEFAULT_SUMMARY, false);
-			this._description = new Zenranix.Modeler.Undo.UndoAware<string>(this, DEFAULT_DESCRIPTION, false);
+			this._summary = new Zenranix.Modeler.Utility.UndoAware<string>(this, DEFAULT_SUMMARY, false);
+			this._description = new Zenranix.Modeler.Utility.UndoAware<string>(this, DEFAULT_DESCRIPTION, false);
 		}
 		
 		public override Zenranix.Modeler.Common.DataType DataType {
@@ -169,31 +170,31 @@ namespace Zenranix.Modeler.Integration {
 		
 		public const bool DEFAULT_VALIDATE = false;
 		
-		private readonly Zenranix.Modeler.Undo.UndoAware<string> _documentation;
+		private readonly Zenranix.Modeler.Utility.UndoAware<string> _documentation;
 		
-		private readonly Zenranix.Modeler.Undo.UndoAware<string> _targetNamespace;
+		private readonly Zenranix.Modeler.Utility.UndoAware<string> _targetNamespace;
 		
-		private readonly Zenranix.Modeler.Undo.UndoAware<Zenranix.Modeler.Integration.HeaderAuthentication> _headerAuthentication;
+		private readonly Zenranix.Modeler.Utility.UndoAware<Zenranix.Modeler.Integration.HeaderAuthentication> _headerAuthentication;
 		
 		private readonly Zenranix.Modeler.Undo.UndoAwareList<PublishedOperation> operations;
 		
-		private readonly Zenranix.Modeler.Undo.UndoAware<bool> _optimizedXml;
+		private readonly Zenranix.Modeler.Utility.UndoAware<bool> _optimizedXml;
 		
-		private readonly Zenranix.Modeler.Undo.UndoAware<Zenranix.Modeler.Integration.ImportMappingIdentifier> _headerImportMappingId;
+		private readonly Zenranix.Modeler.Utility.UndoAware<Zenranix.Modeler.Integration.ImportMappingIdentifier> _headerImportMappingId;
 		
-		private readonly Zenranix.Modeler.Undo.UndoAware<Zenranix.Modeler.Integration.ObjectHandlingBackupEnum> _objectHandlingBackup;
+		private readonly Zenranix.Modeler.Utility.UndoAware<Zenranix.Modeler.Integration.ObjectHandlingBackupEnum> _objectHandlingBackup;
 		
-		private readonly Zenranix.Modeler.Undo.UndoAware<Zenranix.Modeler.Microflows.MicroflowIdentifier> _headerMicroflowId;
+		private readonly Zenranix.Modeler.Utility.UndoAware<Zenranix.Modeler.Microflows.MicroflowIdentifier> _headerMicroflowId;
 		
-		private readonly Zenranix.Modeler.Undo.UndoAware<int> _versionNumber;
+		private readonly Zenranix.Modeler.Utility.UndoAware<int> _versionNumber;
 		
-		private readonly Zenranix.Modeler.Undo.UndoAware<string> _caption;
+		private readonly Zenranix.Modeler.Utility.UndoAware<string> _caption;
 		
-		private readonly Zenranix.Modeler.Undo.UndoAware<string> _description;
+		private readonly Zenranix.Modeler.Utility.UndoAware<string> _description;
 		
-		private readonly Zenranix.Modeler.Undo.UndoAware<Zenranix.Modeler.Images.ImageIdentifier> _imageId;
+		private readonly Zenranix.Modeler.Utility.UndoAware<Zenranix.Modeler.Images.ImageIdentifier> _imageId;
 		
-		private readonly Zenranix.Modeler.Undo.UndoAware<bool> _validate;
+		private readonly Zenranix.Modeler.Utility.UndoAware<bool> _validate;
 		
 		public VersionedService(Zenranix.Modeler.Integration.IPublishedServiceBase container, bool optimizedXml = true) : 
 				this(container) {
@@ -214,19 +215,19 @@ namespace Zenranix.Modeler.Integration {
 		/// </summary>
 		private VersionedService(Zenranix.Modeler.Integration.IPublishedServiceBase container) : 
 				base(container) {
-			this._documentation = new Zenranix.Modeler.Undo.UndoAware<string>(this, DEFAULT_DOCUMENTATION, false);
-			this._targetNamespace = new Zenranix.Modeler.Undo.UndoAware<string>(this, DEFAULT_TARGET_NAMESPACE, false);
-			this._headerAuthentication = new Zenranix.Modeler.Undo.UndoAware<Zenranix.Modeler.Integration.HeaderAuthentication>(this, DEFAULT_HEADER_AUTHENTICATION, false);
+			this._documentation = new Zenranix.Modeler.Utility.UndoAware<string>(this, DEFAULT_DOCUMENTATION, false);
+			this._targetNamespace = new Zenranix.Modeler.Utility.UndoAware<string>(this, DEFAULT_TARGET_NAMESPACE, false);
+			this._headerAuthentication = new Zenranix.Modeler.Utility.UndoAware<Zenranix.Modeler.Integration.HeaderAuthentication>(this, DEFAULT_HEADER_AUTHENTICATION, false);
 			this.operations = new Zenranix.Modeler.Undo.UndoAwareList<PublishedOperation>(this);
-			this._optimizedXml = new Zenranix.Modeler.Undo.UndoAware<bool>(this, DEFAULT_OPTIMIZED_XML, false);
-			this._headerImportMappingId = new Zenranix.Modeler.Undo.UndoAware<Zenranix.Modeler.Integration.ImportMappingIdentifier>(this, null, false);
-			this._objectHandlingBackup = new Zenranix.Modeler.Undo.UndoAware<Zenranix.Modeler.Integration.ObjectHandlingBackupEnum>(this, DEFAULT_OBJECT_HANDLING_BACKUP, false);
-			this._headerMicroflowId = new Zenranix.Modeler.Undo.UndoAware<Zenranix.Modeler.Microflows.MicroflowIdentifier>(this, null, false);
-			this._versionNumber = new Zenranix.Modeler.Undo.UndoAware<int>(this, DEFAULT_VERSION_NUMBER, false);
-			this._caption = new Zenranix.Modeler.Undo.UndoAware<string>(this, DEFAULT_CAPTION, false);
-			this._description = new Zenranix.Modeler.Undo.UndoAware<string>(this, DEFAULT_DESCRIPTION, false);
-			this._imageId = new Zenranix.Modeler.Undo.UndoAware<Zenranix.Modeler.Images.ImageIdentifier>(this, null, false);
-			this._validate = new Zenranix.Modeler.Undo.UndoAware<bool>(this, DEFAULT_VALIDATE, false);
+			this._optimizedXml = new Zenranix.Modeler.Utility.UndoAware<bool>(this, DEFAULT_OPTIMIZED_XML, false);
+			this._headerImportMappingId = new Zenranix.Modeler.Utility.UndoAware<Zenranix.Modeler.Integration.ImportMappingIdentifier>(this, null, false);
+			this._objectHandlingBackup = new Zenranix.Modeler.Utility.UndoAware<Zenranix.Modeler.Integration.ObjectHandlingBackupEnum>(this, DEFAULT_OBJECT_HANDLING_BACKUP, false);
+			this._headerMicroflowId = new Zenranix.Modeler.Utility.UndoAware<Zenranix.Modeler.Microflows.MicroflowIdentifier>(this, null, false);
+			this._versionNumber = new Zenranix.Modeler.Utility.UndoAware<int>(this, DEFAULT_VERSION_NUMBER, false);
+			this._caption = new Zenranix.Modeler.Utility.UndoAware<string>(this, DEFAULT_CAPTION, false);
+			this._description = new Zenranix.Modeler.Utility.UndoAware<string>(this, DEFAULT_DESCRIPTION, false);
+			this._imageId = new Zenranix.Modeler.Utility.UndoAware<Zenranix.Modeler.Images.ImageIdentifier>(this, null, false);
+			this._validate = new Zenranix.Modeler.Utility.UndoAware<bool>(this, DEFAULT_VALIDATE, false);
 		}
 		
 		public string Name {

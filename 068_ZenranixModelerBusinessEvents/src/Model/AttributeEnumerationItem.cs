@@ -2,6 +2,7 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Undo;
+using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.BusinessEvents.Model
 {

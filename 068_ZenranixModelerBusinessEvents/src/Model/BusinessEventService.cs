@@ -6,6 +6,7 @@ using Zenranix.Modeler.Undo;
 using System.Collections.Generic;
 using Zenranix.Common;
 using Zenranix.Modeler.IntegrationOverview.ApiSources;
+using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.BusinessEvents.Model
 {

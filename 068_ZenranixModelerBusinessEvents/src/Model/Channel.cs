@@ -3,6 +3,7 @@ using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Undo;
 using System.Collections.Generic;
+using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.BusinessEvents.Model
 {

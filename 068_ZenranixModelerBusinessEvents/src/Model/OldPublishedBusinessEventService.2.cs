@@ -6,6 +6,7 @@ using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.IntegrationOverview;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;
+using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.BusinessEvents.Model
 {

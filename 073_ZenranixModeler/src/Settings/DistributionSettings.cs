@@ -2,6 +2,7 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Projects.Conversions;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;
+using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.Settings
 {

@@ -7,6 +7,7 @@ using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;
 using Zenranix.ModelSDK.Structures;
+using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.DataStorage.DataSets
 {

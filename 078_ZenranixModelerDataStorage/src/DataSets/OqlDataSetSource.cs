@@ -7,6 +7,7 @@ using Zenranix.Modeler.Undo;
 using Zenranix.ModelSDK.Structures;
 using System.Collections.Generic;
 using System.Linq;
+using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.DataStorage.DataSets
 {

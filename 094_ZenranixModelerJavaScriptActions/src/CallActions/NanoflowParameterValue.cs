@@ -8,6 +8,7 @@ using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;
 using System.Collections.Generic;
 using System.Linq;
+using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.JavaScriptActions.CallActions
 {

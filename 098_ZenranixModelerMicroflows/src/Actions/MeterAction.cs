@@ -1,3 +1,4 @@
+using Zenranix.Modeler.Utility;
 namespace Zenranix.Modeler.Microflows.Actions
 {
     using System.Collections.Generic;

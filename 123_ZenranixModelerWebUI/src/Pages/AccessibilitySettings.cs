@@ -4,6 +4,7 @@ using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.WebUI.Forms.Common;
 using Zenranix.Modeler.WebUI.Forms.Widgets.Texts;
+using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.WebUI.Pages
 {

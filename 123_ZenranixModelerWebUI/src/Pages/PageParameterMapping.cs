@@ -11,6 +11,7 @@ using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.WebUI.Forms;
 using Zenranix.Modeler.WebUI.Forms.PageSettingss;
 using Zenranix.Modeler.WebUI.Forms.Widgets;
+using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.WebUI.Pages
 {

@@ -8,6 +8,7 @@ using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.WebUI.Forms;
 using Zenranix.Modeler.WebUI.Forms.Documents.Snippets;
 using Zenranix.ModelSDK.Structures;
+using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.WebUI.Pages;
 

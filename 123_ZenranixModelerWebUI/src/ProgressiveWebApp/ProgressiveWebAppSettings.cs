@@ -1,3 +1,4 @@
+using Zenranix.Modeler.Utility;
 namespace Zenranix.Modeler.WebUI.ProgressiveWebApp {
 	using Zenranix.Modeler.Common;
 	using Zenranix.Modeler.Storage;

@@ -16,6 +16,7 @@ using Zenranix.Modeler.WebUI.Forms.Common;
 using Zenranix.Modeler.WebUI.Forms.Documents.Pages;
 using Zenranix.Modeler.Workflows.Expressions;
 using Zenranix.Modeler.Workflows.Security;
+using Zenranix.Modeler.Undo;
 using IModelObject = Zenranix.ModelSDK.Structures.IElement;
 
 namespace Zenranix.Modeler.Workflows.Model

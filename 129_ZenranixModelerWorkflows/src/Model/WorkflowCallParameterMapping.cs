@@ -7,6 +7,7 @@ using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Workflows.Model;
 using Zenranix.Modeler.Microflows.Expressions;
+using Zenranix.Modeler.Utility;
 
 
 namespace Zenranix.Modeler.Workflows.Model

@@ -4,6 +4,7 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Workflows.Model;
+using Zenranix.Modeler.Utility;
 
 
 namespace Zenranix.Modeler.Workflows.Model

@@ -1,6 +1,7 @@
 using Zenranix.Common;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;
+using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.Settings.JarDeployment
 {

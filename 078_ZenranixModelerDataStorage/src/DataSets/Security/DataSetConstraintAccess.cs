@@ -4,6 +4,7 @@ using Zenranix.Modeler.Security;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;
 using System.Linq;
+using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.DataStorage.DataSets.Security
 {

@@ -2,6 +2,7 @@ using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Core.StructureStreamer;
+using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.Integration.ODataServices.Publish;
 

@@ -14,6 +14,7 @@ using Zenranix.Modeler.Utility.Collections;
 using Zenranix.Modeler.Utility.Undo;
 using Zenranix.Modeler.WebUI.Security;
 using Zenranix.Modeler.Properties;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.WebUI.Forms.ConditionSettingss
 {

@@ -10,6 +10,7 @@ using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.WebUI.Forms.Widgets;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets;
 using Zenranix.Modeler.WebUI.Pages;
+using Zenranix.Modeler.Utility;
 
 using PageVariable = Zenranix.Modeler.WebUI.Pages.PageVariable;
 

@@ -1,3 +1,4 @@
+using Zenranix.Modeler.Utility;
 namespace Zenranix.Modeler.Queues;
 
 /// <summary>
@@ -16,10 +17,10 @@ public sealed class QueueExponentialRetry : QueueRetry
     public const int DEFAULT_MAXIMUM_INTERVAL = 86400;
     public const QueueRetryIntervalType DEFAULT_INTERVAL_TYPE = QueueRetryIntervalType.Seconds;
 
-    private readonly Zenranix.Modeler.Undo.UndoAware<int> _retries ;
-    private readonly Zenranix.Modeler.Undo.UndoAware<int> _initialInterval ;
-    private readonly Zenranix.Modeler.Undo.UndoAware<int> _maximumInterval ;
-    private readonly Zenranix.Modeler.Undo.UndoAware<QueueRetryIntervalType> _intervalType ;
+    private readonly Zenranix.Modeler.Utility.UndoAware<int> _retries ;
+    private readonly Zenranix.Modeler.Utility.UndoAware<int> _initialInterval ;
+    private readonly Zenranix.Modeler.Utility.UndoAware<int> _maximumInterval ;
+    private readonly Zenranix.Modeler.Utility.UndoAware<QueueRetryIntervalType> _intervalType ;
 
     /// <summary>
     /// The container is any document object, so the same retry policy can hang under QueueSettings
@@ -27,10 +28,10 @@ public sealed class QueueExponentialRetry : QueueRetry
     /// </summary>
     public QueueExponentialRetry (Zenranix.Modeler.Common.IDocumentObject container) : base(container)
     {
-        _retries = new Zenranix.Modeler.Undo.UndoAware<int>(this, DEFAULT_RETRIES, false);
-        _initialInterval = new Zenranix.Modeler.Undo.UndoAware<int>(this, DEFAULT_INITIAL_INTERVAL, false);
-        _maximumInterval = new Zenranix.Modeler.Undo.UndoAware<int>(this, DEFAULT_MAXIMUM_INTERVAL, false);
-        _intervalType = new Zenranix.Modeler.Undo.UndoAware<QueueRetryIntervalType>(this, DEFAULT_INTERVAL_TYPE, false);
+        _retries = new Zenranix.Modeler.Utility.UndoAware<int>(this, DEFAULT_RETRIES, false);
+        _initialInterval = new Zenranix.Modeler.Utility.UndoAware<int>(this, DEFAULT_INITIAL_INTERVAL, false);
+        _maximumInterval = new Zenranix.Modeler.Utility.UndoAware<int>(this, DEFAULT_MAXIMUM_INTERVAL, false);
+        _intervalType = new Zenranix.Modeler.Utility.UndoAware<QueueRetryIntervalType>(this, DEFAULT_INTERVAL_TYPE, false);
     }
     
     [Zenranix.Modeler.Storage.ModelProperty("Retries", Zenranix.Modeler.Storage.RetentionType.Default, SdkName = "retries")]

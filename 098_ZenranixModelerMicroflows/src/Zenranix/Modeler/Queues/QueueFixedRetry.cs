@@ -1,3 +1,4 @@
+using Zenranix.Modeler.Utility;
 namespace Zenranix.Modeler.Queues;
 
 /// <summary>
@@ -13,15 +14,15 @@ public sealed class QueueFixedRetry : QueueRetry
     public const int DEFAULT_INTERVAL = 10;
     public const QueueRetryIntervalType DEFAULT_INTERVAL_TYPE = QueueRetryIntervalType.Seconds;
 
-    private readonly Zenranix.Modeler.Undo.UndoAware<int> _retries ;
-    private readonly Zenranix.Modeler.Undo.UndoAware<int> _interval ;
-    private readonly Zenranix.Modeler.Undo.UndoAware<QueueRetryIntervalType> _intervalType ;
+    private readonly Zenranix.Modeler.Utility.UndoAware<int> _retries ;
+    private readonly Zenranix.Modeler.Utility.UndoAware<int> _interval ;
+    private readonly Zenranix.Modeler.Utility.UndoAware<QueueRetryIntervalType> _intervalType ;
 
     public QueueFixedRetry (Zenranix.Modeler.Common.IDocumentObject container) : base(container)
     {
-        _retries = new Zenranix.Modeler.Undo.UndoAware<int>(this, DEFAULT_RETRIES, false);
-        _interval = new Zenranix.Modeler.Undo.UndoAware<int>(this, DEFAULT_INTERVAL, false);
-        _intervalType = new Zenranix.Modeler.Undo.UndoAware<QueueRetryIntervalType>(this, DEFAULT_INTERVAL_TYPE, false);
+        _retries = new Zenranix.Modeler.Utility.UndoAware<int>(this, DEFAULT_RETRIES, false);
+        _interval = new Zenranix.Modeler.Utility.UndoAware<int>(this, DEFAULT_INTERVAL, false);
+        _intervalType = new Zenranix.Modeler.Utility.UndoAware<QueueRetryIntervalType>(this, DEFAULT_INTERVAL_TYPE, false);
     }
     
     [Zenranix.Modeler.Storage.ModelProperty("Retries", Zenranix.Modeler.Storage.RetentionType.Default, SdkName = "retries")]

@@ -1,3 +1,4 @@
+using Zenranix.Modeler.Utility;
 namespace Zenranix.Modeler.Queues;
 
 /// <summary>
@@ -6,14 +7,14 @@ namespace Zenranix.Modeler.Queues;
 [Zenranix.Modeler.Storage.ModelClass("Queues", "QueueSettings", SdkName = "Queues$QueueSettings")]
 public sealed class QueueSettings : Zenranix.Modeler.Common.DocumentObject<Zenranix.Modeler.Common.IDocumentObject>, Zenranix.Modeler.Common.IHasUsages, Zenranix.Modeler.Storage.IStorageObject
 {
-    private readonly Zenranix.Modeler.Undo.UndoAware<QueueIdentifier> _queueId ;
-    private readonly Zenranix.Modeler.Undo.UndoAware<QueueRetry> _retry ;
+    private readonly Zenranix.Modeler.Utility.UndoAware<QueueIdentifier> _queueId ;
+    private readonly Zenranix.Modeler.Utility.UndoAware<QueueRetry> _retry ;
     
     public QueueSettings (Zenranix.Modeler.Common.IDocumentObject container) : base(container)
     {
         // Null means no queue is chosen yet. The property is marked Optional.
-        _queueId = new Zenranix.Modeler.Undo.UndoAware<QueueIdentifier>(this, null, false);
-        _retry = new Zenranix.Modeler.Undo.UndoAware<QueueRetry>(this, null, false);
+        _queueId = new Zenranix.Modeler.Utility.UndoAware<QueueIdentifier>(this, null, false);
+        _retry = new Zenranix.Modeler.Utility.UndoAware<QueueRetry>(this, null, false);
     }
     
     [Zenranix.Modeler.Storage.ModelProperty("Queue", Zenranix.Modeler.Storage.RetentionType.Default, SdkName = "queue", Optional = true)]

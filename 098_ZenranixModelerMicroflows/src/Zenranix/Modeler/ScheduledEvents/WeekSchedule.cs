@@ -1,3 +1,4 @@
+using Zenranix.Modeler.Utility;
 namespace Zenranix.Modeler.ScheduledEvents;
 
 /// <summary>
@@ -24,15 +25,15 @@ public sealed class WeekSchedule : Schedule
     public const int DEFAULT_HOUR_OF_DAY = 0;
     public const int DEFAULT_MINUTE_OF_HOUR = 0;
 
-    private readonly Zenranix.Modeler.Undo.UndoAware<bool> _sunday ;
-    private readonly Zenranix.Modeler.Undo.UndoAware<bool> _monday ;
-    private readonly Zenranix.Modeler.Undo.UndoAware<bool> _tuesday ;
-    private readonly Zenranix.Modeler.Undo.UndoAware<bool> _wednesday ;
-    private readonly Zenranix.Modeler.Undo.UndoAware<bool> _thursday ;
-    private readonly Zenranix.Modeler.Undo.UndoAware<bool> _friday ;
-    private readonly Zenranix.Modeler.Undo.UndoAware<bool> _saturday ;
-    private readonly Zenranix.Modeler.Undo.UndoAware<int> _hourOfDay ;
-    private readonly Zenranix.Modeler.Undo.UndoAware<int> _minuteOfHour ;
+    private readonly Zenranix.Modeler.Utility.UndoAware<bool> _sunday ;
+    private readonly Zenranix.Modeler.Utility.UndoAware<bool> _monday ;
+    private readonly Zenranix.Modeler.Utility.UndoAware<bool> _tuesday ;
+    private readonly Zenranix.Modeler.Utility.UndoAware<bool> _wednesday ;
+    private readonly Zenranix.Modeler.Utility.UndoAware<bool> _thursday ;
+    private readonly Zenranix.Modeler.Utility.UndoAware<bool> _friday ;
+    private readonly Zenranix.Modeler.Utility.UndoAware<bool> _saturday ;
+    private readonly Zenranix.Modeler.Utility.UndoAware<int> _hourOfDay ;
+    private readonly Zenranix.Modeler.Utility.UndoAware<int> _minuteOfHour ;
     
     /// <summary>
     /// Builds the selected days in Sunday-to-Saturday order, whatever order they were set in. With
@@ -81,15 +82,15 @@ public sealed class WeekSchedule : Schedule
     /// </summary>
     public WeekSchedule (ScheduledEvent container) : base(container)
     {
-        _sunday = new Zenranix.Modeler.Undo.UndoAware<bool>(this, DEFAULT_SUNDAY, false);
-        _monday = new Zenranix.Modeler.Undo.UndoAware<bool>(this, DEFAULT_MONDAY, false);
-        _tuesday = new Zenranix.Modeler.Undo.UndoAware<bool>(this, DEFAULT_TUESDAY, false);
-        _wednesday = new Zenranix.Modeler.Undo.UndoAware<bool>(this, DEFAULT_WEDNESDAY, false);
-        _thursday = new Zenranix.Modeler.Undo.UndoAware<bool>(this, DEFAULT_THURSDAY, false);
-        _friday = new Zenranix.Modeler.Undo.UndoAware<bool>(this, DEFAULT_FRIDAY, false);
-        _saturday = new Zenranix.Modeler.Undo.UndoAware<bool>(this, DEFAULT_SATURDAY, false);
-        _hourOfDay = new Zenranix.Modeler.Undo.UndoAware<int>(this, DEFAULT_HOUR_OF_DAY, false);
-        _minuteOfHour = new Zenranix.Modeler.Undo.UndoAware<int>(this, DEFAULT_MINUTE_OF_HOUR, false);
+        _sunday = new Zenranix.Modeler.Utility.UndoAware<bool>(this, DEFAULT_SUNDAY, false);
+        _monday = new Zenranix.Modeler.Utility.UndoAware<bool>(this, DEFAULT_MONDAY, false);
+        _tuesday = new Zenranix.Modeler.Utility.UndoAware<bool>(this, DEFAULT_TUESDAY, false);
+        _wednesday = new Zenranix.Modeler.Utility.UndoAware<bool>(this, DEFAULT_WEDNESDAY, false);
+        _thursday = new Zenranix.Modeler.Utility.UndoAware<bool>(this, DEFAULT_THURSDAY, false);
+        _friday = new Zenranix.Modeler.Utility.UndoAware<bool>(this, DEFAULT_FRIDAY, false);
+        _saturday = new Zenranix.Modeler.Utility.UndoAware<bool>(this, DEFAULT_SATURDAY, false);
+        _hourOfDay = new Zenranix.Modeler.Utility.UndoAware<int>(this, DEFAULT_HOUR_OF_DAY, false);
+        _minuteOfHour = new Zenranix.Modeler.Utility.UndoAware<int>(this, DEFAULT_MINUTE_OF_HOUR, false);
     }
     
     [Zenranix.Modeler.Storage.ModelProperty("Sunday", Zenranix.Modeler.Storage.RetentionType.Default, SdkName = "sunday")]

@@ -1,3 +1,4 @@
+using Zenranix.Modeler.Utility;
 namespace Zenranix.Modeler.ScheduledEvents;
 
 /// <summary>
@@ -11,11 +12,11 @@ public sealed class YearDateSchedule : YearSchedule
     /// </summary>
     public const int DEFAULT_DAY_OF_MONTH = 1;
 
-    private readonly Zenranix.Modeler.Undo.UndoAware<int> _dayOfMonth ;
+    private readonly Zenranix.Modeler.Utility.UndoAware<int> _dayOfMonth ;
     
     public YearDateSchedule (ScheduledEvent container) : base(container)
     {
-        _dayOfMonth = new Zenranix.Modeler.Undo.UndoAware<int>(this, DEFAULT_DAY_OF_MONTH, false);
+        _dayOfMonth = new Zenranix.Modeler.Utility.UndoAware<int>(this, DEFAULT_DAY_OF_MONTH, false);
     }
     
     /// <summary>

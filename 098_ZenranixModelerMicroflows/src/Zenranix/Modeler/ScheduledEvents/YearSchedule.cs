@@ -1,3 +1,4 @@
+using Zenranix.Modeler.Utility;
 namespace Zenranix.Modeler.ScheduledEvents;
 
 /// <summary>
@@ -19,9 +20,9 @@ public abstract class YearSchedule : Schedule
     /// These fields are separate from the same-named ones in WeekSchedule, because the two classes
     /// only share Schedule as a base.
     /// </summary>
-    private readonly Zenranix.Modeler.Undo.UndoAware<int> _month ;
-    private readonly Zenranix.Modeler.Undo.UndoAware<int> _hourOfDay ;
-    private readonly Zenranix.Modeler.Undo.UndoAware<int> _minuteOfHour ;
+    private readonly Zenranix.Modeler.Utility.UndoAware<int> _month ;
+    private readonly Zenranix.Modeler.Utility.UndoAware<int> _hourOfDay ;
+    private readonly Zenranix.Modeler.Utility.UndoAware<int> _minuteOfHour ;
     
     /// <summary>
     /// Protected because only the sealed subclasses build this. Each field is undo-aware and owned
@@ -29,9 +30,9 @@ public abstract class YearSchedule : Schedule
     /// </summary>
     protected YearSchedule (ScheduledEvent container) : base(container)
     {
-        _month = new Zenranix.Modeler.Undo.UndoAware<int>(this, DEFAULT_MONTH, false);
-        _hourOfDay = new Zenranix.Modeler.Undo.UndoAware<int>(this, DEFAULT_HOUR_OF_DAY, false);
-        _minuteOfHour = new Zenranix.Modeler.Undo.UndoAware<int>(this, DEFAULT_MINUTE_OF_HOUR, false);
+        _month = new Zenranix.Modeler.Utility.UndoAware<int>(this, DEFAULT_MONTH, false);
+        _hourOfDay = new Zenranix.Modeler.Utility.UndoAware<int>(this, DEFAULT_HOUR_OF_DAY, false);
+        _minuteOfHour = new Zenranix.Modeler.Utility.UndoAware<int>(this, DEFAULT_MINUTE_OF_HOUR, false);
     }
     
     /// <summary>

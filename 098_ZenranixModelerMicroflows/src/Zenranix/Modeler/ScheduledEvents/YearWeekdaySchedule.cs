@@ -1,3 +1,4 @@
+using Zenranix.Modeler.Utility;
 namespace Zenranix.Modeler.ScheduledEvents;
 
 /// <summary>
@@ -14,13 +15,13 @@ public sealed class YearWeekdaySchedule : YearSchedule
     public const DaySelector DEFAULT_DAY_SELECTOR = Zenranix.Modeler.ScheduledEvents.DaySelector.First;
     public const Weekday DEFAULT_WEEKDAY = Zenranix.Modeler.ScheduledEvents.Weekday.Sunday;
 
-    private readonly Zenranix.Modeler.Undo.UndoAware<DaySelector> _daySelector ;
-    private readonly Zenranix.Modeler.Undo.UndoAware<Weekday> _weekday ;
+    private readonly Zenranix.Modeler.Utility.UndoAware<DaySelector> _daySelector ;
+    private readonly Zenranix.Modeler.Utility.UndoAware<Weekday> _weekday ;
     
     public YearWeekdaySchedule (ScheduledEvent container) : base(container)
     {
-        _daySelector = new Zenranix.Modeler.Undo.UndoAware<DaySelector>(this, DEFAULT_DAY_SELECTOR, false);
-        _weekday = new Zenranix.Modeler.Undo.UndoAware<Weekday>(this, DEFAULT_WEEKDAY, false);
+        _daySelector = new Zenranix.Modeler.Utility.UndoAware<DaySelector>(this, DEFAULT_DAY_SELECTOR, false);
+        _weekday = new Zenranix.Modeler.Utility.UndoAware<Weekday>(this, DEFAULT_WEEKDAY, false);
     }
     
     [Zenranix.Modeler.Storage.ModelProperty("DaySelector", Zenranix.Modeler.Storage.RetentionType.Default, SdkName = "daySelector")]

@@ -14,6 +14,7 @@ using Zenranix.Modeler.WebUI.Forms.Common;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.SortBars;
 using Zenranix.Modeler.WebUI.Forms.Widgets.Inputs;
 using Zenranix.Modeler.XPathConstraints;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets
 {

@@ -16,6 +16,7 @@ using Zenranix.Modeler.DomainModels.Paths;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.WebUI.Forms.ConditionSettings;
 using Zenranix.Common;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.FormCalls
 {

@@ -1,3 +1,4 @@
+using Zenranix.Modeler.Undo;
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.VerticalFlows
 {
   using Zenranix.Modeler.Common;

@@ -25,6 +25,7 @@ using Zenranix.Modeler.XPathConstraints;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets.ReferenceSelectors
 {

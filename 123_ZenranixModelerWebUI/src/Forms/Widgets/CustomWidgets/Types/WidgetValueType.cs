@@ -12,6 +12,7 @@ using Zenranix.ModelSDK;
 using Zenranix.ModelSDK.CustomWidgets;
 using Zenranix.ModelSDK.Structures;
 using Zenranix.ModelSDK.Utils;
+using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets.Types
 {

@@ -15,6 +15,7 @@ using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources.Conversion;
 using Zenranix.Modeler.XPathConstraints;
 using Newtonsoft.Json;
 using Zenranix.Common;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources
 {

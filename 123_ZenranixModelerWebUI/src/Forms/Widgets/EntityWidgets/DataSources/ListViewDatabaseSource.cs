@@ -21,6 +21,7 @@ using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.ListViews;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.ListViews.Filters.Dialogs;
 using Zenranix.Modeler.WebUI.Forms.Widgets.Modals;
 using Zenranix.Modeler.XPathConstraints;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources
 {

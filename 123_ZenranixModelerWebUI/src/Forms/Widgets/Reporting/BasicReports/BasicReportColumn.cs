@@ -8,6 +8,7 @@ using Zenranix.Modeler.Texts;
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.WebUI.Forms.Common;
 using Zenranix.Modeler.WebUI.Forms.Elements;
+using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.Reporting.BasicReports
 {

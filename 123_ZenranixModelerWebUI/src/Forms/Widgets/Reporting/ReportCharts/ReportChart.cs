@@ -12,6 +12,7 @@ using Zenranix.Modeler.WebUI.Forms.Elements;
 using Zenranix.Modeler.WebUI.Forms.Properties;
 using Zenranix.Modeler.WebUI.Forms.Widgets.Reporting.BasicReports;
 using Zenranix.Modeler.WebUI.Forms.Widgets.Reporting.BasicReports.Filter;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.Reporting.ReportCharts
 {

@@ -13,6 +13,7 @@ using Zenranix.Modeler.WebUI.Forms.Exporter;
 using Zenranix.Modeler.WebUI.Util;
 using Newtonsoft.Json;
 using Zenranix.Common;
+using Zenranix.Modeler.Undo;
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources.Offline
 {
 	[ModelClass("Forms", "OfflineDatabaseSource"), UINameAttribute("Offline database")]
