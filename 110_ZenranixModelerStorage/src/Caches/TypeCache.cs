@@ -5,6 +5,7 @@ using System.Reflection;
 using Zenranix.Common.Util;
 using Zenranix.Modeler.Storage.TypeWalks;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Utility.Guard;
 
 namespace Zenranix.Modeler.Storage.Caches
 {

@@ -151,7 +151,7 @@ namespace Zenranix.Modeler.Storage.Json
                     WriteObject((IStorageObject) value, onlyPublic, writer);
                 }
             }
-            else if (typeCache.CanConvertType(property.ElementType) && typeCache.GetConversionType(property.ElementType) == StorageConversionType.Sdk)
+            else if (typeCache.CanConvertType(property.ElementType) && typeCache.GetConversionType(property.ElementType) == ConversionType.String)
             {
                 // Only types whose conversion kind is Sdk are converted; other convertible types
                 // fall through to the enum or raw checks.

@@ -48,7 +48,7 @@ namespace Zenranix.Modeler.Storage.Operations
             writer.WriteStartObject();
             var type = typeCache.GetCachedType(unit.GetType());
             UnitWriter.WriteIDAndType(writer, type, unit);
-            foreach (var prop in type.GetProperties(StoragePropertyType.Units, StorageMoment.Deploy, ignoreOverride: true))
+            foreach (var prop in type.GetProperties(StoragePropertyType.Units, StorageMoment.Deploy, includeInherited: true))
             {
                 writer.WritePropertyName(prop.Attribute.Name);
                 var value = prop.Property.GetValue(unit, null);
