@@ -117,5 +117,28 @@ namespace Zenranix.Modeler.Tests
             Assert.Throws<FileNotFoundException>(() => databaseManager.Do(path, db => db.RetrieveRootId()));
             Assert.False(File.Exists(path));
         }
+
+        [Fact]
+        public void AFileThatIsNoMprIsRefusedWithTheStoragesOwnErrors()
+        {
+            var databaseManager = CreateDatabaseManager();
+            Directory.CreateDirectory(directory);
+
+            // Not a database at all: a format error, which the program reports as "not a project file".
+            var textFile = Path.Combine(directory, "Notes.mpr");
+            File.WriteAllText(textFile, "These are notes, not an app. These are notes, not an app. These are notes, not an app. These are notes, not an app.");
+            Assert.Throws<StorageFormatException>(() => databaseManager.RetrieveMetadata(textFile));
+
+            // A database without the _MetaData table: a metadata error.
+            var otherDatabase = Path.Combine(directory, "Other.mpr");
+            using (var connection = new Microsoft.Data.Sqlite.SqliteConnection("Data Source=" + otherDatabase + ";Pooling=False"))
+            {
+                connection.Open();
+                using var command = connection.CreateCommand();
+                command.CommandText = "CREATE TABLE Things (Name TEXT);";
+                command.ExecuteNonQuery();
+            }
+            Assert.Throws<StorageMetadataException>(() => databaseManager.RetrieveMetadata(otherDatabase));
+        }
     }
 }

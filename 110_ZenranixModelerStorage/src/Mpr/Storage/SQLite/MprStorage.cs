@@ -52,7 +52,14 @@ namespace Zenranix.Modeler.Storage.Mpr.Storage.SQLite
 			using (var connection = SQLiteConnector.OpenConnection(mprFilePath))
 			using (var service = new MprStorageService(mprFilePath, connection))
 			{
-				service.PrepareForAccess();
+				try
+				{
+					service.PrepareForAccess();
+				}
+				catch (SqliteException e) when (e.SqliteErrorCode == MprMetadataRepository.SQLITE_NOTADB)
+				{
+					throw new StorageFormatException("The file is not an SQLite database: " + e.Message);
+				}
 				T result;
 				try
 				{
@@ -187,6 +194,25 @@ namespace Zenranix.Modeler.Storage.Mpr.Storage.SQLite
 		}
 
 		public MprMetadata RetrieveMetadata()
+		{
+			try
+			{
+				return ReadMetadata();
+			}
+			catch (SqliteException e) when (e.SqliteErrorCode == SQLITE_NOTADB)
+			{
+				throw new StorageFormatException("The file is not an SQLite database: " + e.Message);
+			}
+			catch (SqliteException e)
+			{
+				throw new StorageMetadataException("The table " + StorageConstants.METADATA_TABLE_NAME + " is missing or of the wrong format.", e);
+			}
+		}
+
+		// SQLite's result code for a file that is not a database.
+		internal const int SQLITE_NOTADB = 26;
+
+		private MprMetadata ReadMetadata()
 		{
 			using var command = connector.CreateCommand();
 			command.CommandText = $"SELECT * FROM {StorageConstants.METADATA_TABLE_NAME} LIMIT 1;";
