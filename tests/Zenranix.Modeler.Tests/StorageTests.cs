@@ -140,5 +140,23 @@ namespace Zenranix.Modeler.Tests
             }
             Assert.Throws<StorageMetadataException>(() => databaseManager.RetrieveMetadata(otherDatabase));
         }
+
+        [Fact]
+        public void TheContentsFolderOfAFormat2MprServesNoOtherMpr()
+        {
+            var databaseManager = CreateDatabaseManager();
+            var first = Path.Combine(directory, "First.mpr");
+            databaseManager.Create(first, DatabaseFormat.Version2, CreateApp());
+
+            // A second app in the same folder would share mprcontents: refused when created...
+            var second = Path.Combine(directory, "Second.mpr");
+            Assert.Throws<StorageMprNameDiscrepancyException>(() => databaseManager.Create(second, DatabaseFormat.Version2, CreateApp()));
+            Assert.False(File.Exists(second));
+
+            // ...and when the first file is opened under another name.
+            File.Copy(first, second);
+            Assert.Throws<StorageMprNameDiscrepancyException>(() => databaseManager.Do(second, db => db.Load<StoredApp>(new SilentProgressInfo())));
+            Assert.Equal("Orders", databaseManager.Do(first, db => db.Load<StoredApp>(new SilentProgressInfo())).Name);
+        }
     }
 }

@@ -23,6 +23,11 @@ namespace Zenranix.Modeler.Storage.Mpr.Storage.SQLite
 	{
 		public void InitializeMpr(string mprFilePath, MprMetadata metadata)
 		{
+			if (metadata.FormatVersion == DatabaseFormat.Version2)
+			{
+				ThrowIfContentsBelongToAnotherMpr(mprFilePath, whileCreatingMpr: true);
+			}
+
 			using (var connection = SQLiteConnector.OpenConnection(mprFilePath, forceNewDatabase: true))
 			using (var service = new MprStorageService(mprFilePath, connection))
 			{
@@ -35,6 +40,26 @@ namespace Zenranix.Modeler.Storage.Mpr.Storage.SQLite
 			if (metadata.FormatVersion == DatabaseFormat.Version2)
 			{
 				Directory.CreateDirectory(MprV2UnitContentsUtil.GetUnitContentsDirectory(mprFilePath));
+				// The contents folder records which .mpr file it belongs to.
+				File.WriteAllText(MprV2UnitContentsUtil.GetMprNameFilePath(mprFilePath), Path.GetFileName(mprFilePath));
+			}
+		}
+
+		/// <summary>
+		/// The contents folder of a format 2 file may serve only the .mpr file named in its mprname
+		/// file, so that two .mpr files in one folder do not share unit contents.
+		/// </summary>
+		private static void ThrowIfContentsBelongToAnotherMpr(string mprFilePath, bool whileCreatingMpr)
+		{
+			var mprNameFile = MprV2UnitContentsUtil.GetMprNameFilePath(mprFilePath);
+			if (!File.Exists(mprNameFile))
+			{
+				return;
+			}
+			var recordedName = File.ReadAllText(mprNameFile).Trim();
+			if (!string.Equals(recordedName, Path.GetFileName(mprFilePath), StringComparison.OrdinalIgnoreCase))
+			{
+				throw new StorageMprNameDiscrepancyException(mprFilePath, recordedName, whileCreatingMpr);
 			}
 		}
 
@@ -59,6 +84,10 @@ namespace Zenranix.Modeler.Storage.Mpr.Storage.SQLite
 				catch (SqliteException e) when (e.SqliteErrorCode == MprMetadataRepository.SQLITE_NOTADB)
 				{
 					throw new StorageFormatException("The file is not an SQLite database: " + e.Message);
+				}
+				if (service.MetadataRepository.RetrieveMetadata().FormatVersion == DatabaseFormat.Version2)
+				{
+					ThrowIfContentsBelongToAnotherMpr(mprFilePath, whileCreatingMpr: false);
 				}
 				T result;
 				try

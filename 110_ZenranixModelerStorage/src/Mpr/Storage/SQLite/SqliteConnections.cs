@@ -127,6 +127,9 @@ namespace Zenranix.Modeler.Storage.Mpr.Storage
 		public static string GetUnitContentsDirectory(string mprFilePath) =>
 			Path.Combine(Path.GetDirectoryName(Path.GetFullPath(mprFilePath)) ?? "", StorageConstants.UNIT_CONTENTS_DIRECTORY);
 
+		public static string GetMprNameFilePath(string mprFilePath) =>
+			Path.Combine(GetUnitContentsDirectory(mprFilePath), StorageConstants.MPR_NAME_FILE_NAME);
+
 		public static string GetUnitContentsFilePath(string mprFilePath, Guid unitID) =>
 			Path.Combine(GetUnitContentsDirectory(mprFilePath), unitID.ToString("D") + StorageConstants.UNIT_CONTENTS_FILE_EXTENSION);
 	}
