@@ -99,6 +99,13 @@ namespace Zenranix.Modeler.Tests
             Assert.Equal(app.Modules.Select(m => m.ID), loaded.Modules.Select(m => m.ID));
             Assert.All(loaded.Modules, m => Assert.Same(loaded, m.StorageContainer));
 
+            // The single-unit access the version control and merge code use reads the same file.
+            var module = Zenranix.Modeler.Storage.Mpr.MprLoader.LoadUnit(path, app.Modules[1].ID);
+            Assert.Equal(app.ID, module.ContainerID);
+            Assert.Equal("Modules", module.ContainmentName);
+            Assert.Equal("Stock", (string)module.RawContents["Name"]);
+            Assert.Equal("StorageTests$Module", (string)module.RawContents["$Type"]);
+
             // Format 2 keeps each unit's contents in a file of its own beside the .mpr.
             var contents = Path.Combine(directory, folder, "mprcontents");
             var unitFiles = Directory.Exists(contents)
