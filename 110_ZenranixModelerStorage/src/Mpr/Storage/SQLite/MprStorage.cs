@@ -23,6 +23,11 @@ namespace Zenranix.Modeler.Storage.Mpr.Storage.SQLite
 	{
 		public void InitializeMpr(string mprFilePath, MprMetadata metadata)
 		{
+			if (metadata.FormatVersion == DatabaseFormat.Version2)
+			{
+				ThrowIfContentsBelongToAnotherMpr(mprFilePath, whileCreatingMpr: true);
+			}
+
 			using (var connection = SQLiteConnector.OpenConnection(mprFilePath, forceNewDatabase: true))
 			using (var service = new MprStorageService(mprFilePath, connection))
 			{
@@ -35,6 +40,26 @@ namespace Zenranix.Modeler.Storage.Mpr.Storage.SQLite
 			if (metadata.FormatVersion == DatabaseFormat.Version2)
 			{
 				Directory.CreateDirectory(MprV2UnitContentsUtil.GetUnitContentsDirectory(mprFilePath));
+				// The contents folder records which .mpr file it belongs to.
+				File.WriteAllText(MprV2UnitContentsUtil.GetMprNameFilePath(mprFilePath), Path.GetFileName(mprFilePath));
+			}
+		}
+
+		/// <summary>
+		/// The contents folder of a format 2 file may serve only the .mpr file named in its mprname
+		/// file, so that two .mpr files in one folder do not share unit contents.
+		/// </summary>
+		private static void ThrowIfContentsBelongToAnotherMpr(string mprFilePath, bool whileCreatingMpr)
+		{
+			var mprNameFile = MprV2UnitContentsUtil.GetMprNameFilePath(mprFilePath);
+			if (!File.Exists(mprNameFile))
+			{
+				return;
+			}
+			var recordedName = File.ReadAllText(mprNameFile).Trim();
+			if (!string.Equals(recordedName, Path.GetFileName(mprFilePath), StringComparison.OrdinalIgnoreCase))
+			{
+				throw new StorageMprNameDiscrepancyException(mprFilePath, recordedName, whileCreatingMpr);
 			}
 		}
 
@@ -52,7 +77,18 @@ namespace Zenranix.Modeler.Storage.Mpr.Storage.SQLite
 			using (var connection = SQLiteConnector.OpenConnection(mprFilePath))
 			using (var service = new MprStorageService(mprFilePath, connection))
 			{
-				service.PrepareForAccess();
+				try
+				{
+					service.PrepareForAccess();
+				}
+				catch (SqliteException e) when (e.SqliteErrorCode == MprMetadataRepository.SQLITE_NOTADB)
+				{
+					throw new StorageFormatException("The file is not an SQLite database: " + e.Message);
+				}
+				if (service.MetadataRepository.RetrieveMetadata().FormatVersion == DatabaseFormat.Version2)
+				{
+					ThrowIfContentsBelongToAnotherMpr(mprFilePath, whileCreatingMpr: false);
+				}
 				T result;
 				try
 				{
@@ -187,6 +223,25 @@ namespace Zenranix.Modeler.Storage.Mpr.Storage.SQLite
 		}
 
 		public MprMetadata RetrieveMetadata()
+		{
+			try
+			{
+				return ReadMetadata();
+			}
+			catch (SqliteException e) when (e.SqliteErrorCode == SQLITE_NOTADB)
+			{
+				throw new StorageFormatException("The file is not an SQLite database: " + e.Message);
+			}
+			catch (SqliteException e)
+			{
+				throw new StorageMetadataException("The table " + StorageConstants.METADATA_TABLE_NAME + " is missing or of the wrong format.", e);
+			}
+		}
+
+		// SQLite's result code for a file that is not a database.
+		internal const int SQLITE_NOTADB = 26;
+
+		private MprMetadata ReadMetadata()
 		{
 			using var command = connector.CreateCommand();
 			command.CommandText = $"SELECT * FROM {StorageConstants.METADATA_TABLE_NAME} LIMIT 1;";
