@@ -138,6 +138,8 @@ namespace Eto.Wpf.Forms
 {
     public class DialogHandler : WpfWindow<System.Windows.Window, Eto.Forms.Dialog, Eto.Forms.Dialog.ICallback>, Eto.Forms.Dialog.IHandler
     {
+        public DialogHandler() { }
+        public DialogHandler(System.Windows.Window window) { Control = window; }
         public virtual void ShowModal() { }
         public virtual global::System.Threading.Tasks.Task ShowModalAsync() { return default; }
         public virtual void InsertDialogButton(global::System.Boolean @positive, global::System.Int32 @index, global::Eto.Forms.Button @item) { }

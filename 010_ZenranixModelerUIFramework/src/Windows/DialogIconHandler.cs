@@ -31,8 +31,7 @@ namespace Zenranix.Modeler.UIFramework.Windows
 			System.Drawing.Icon icon;
 			switch (dialogType)
 			{
-				// DialogType.None is shown with the information icon.
-				case DialogType.None:
+				case DialogType.Information:
 					icon = SystemIcons.Information;
 					break;
 				case DialogType.Warning:

@@ -1,4 +1,5 @@
 using Eto;
+using Zenranix.Modeler.Controls.Dialogs;
 using static Zenranix.Modeler.Controls.Dialogs.TransparentDialog;
 
 namespace Zenranix.Modeler.UIFramework.Windows

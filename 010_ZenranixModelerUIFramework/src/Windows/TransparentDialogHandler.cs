@@ -1,4 +1,5 @@
 using Eto.Wpf.Forms;
+using static Eto.Forms.WpfHelpers;
 using static Zenranix.Modeler.Controls.Dialogs.TransparentDialog;
 using System.Windows;
 using System.Windows.Forms.Integration;
