@@ -4,6 +4,7 @@ using System.Windows;
 using Eto;
 using Zenranix.Modeler.Core.View.InfoWindow;
 using Zenranix.Modeler.Theming;
+using Zenranix.Modeler.UIFramework.Windows;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.DIContainer;
 using Zenranix.Modeler.Utility.Gui;
@@ -46,6 +47,9 @@ namespace Zenranix.Modeler
 
             var splashScreen = InfoWindowProvider.Create(new SplashScreenViewModel());
             splashScreen.Show();
+
+            // The WPF handlers of the dialog base classes (DialogBase, TransparentDialog, DialogIcon).
+            HandlerUtil.RegisterDialogHandlers();
 
             // Still to join once their classes compile: IModelerGui, the main window with its menu and
             // the WPF message loop, and 104's ICommandLineHandler opening the .mpr given on the command line.
