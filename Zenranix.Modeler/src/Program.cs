@@ -40,6 +40,9 @@ namespace Zenranix.Modeler
 
             RegisterPlatformHandlers(typesProvider, container);
 
+            // The WPF handlers of the dialog base classes (DialogBase, TransparentDialog, DialogIcon).
+            HandlerUtil.RegisterDialogHandlers();
+
             // Unhandled exceptions on the WPF dispatcher go to the IDE's exception handling.
             new Zenranix.Modeler.ExceptionHandling.PlatformExceptionHandler().Init();
 
@@ -47,9 +50,6 @@ namespace Zenranix.Modeler
 
             var splashScreen = InfoWindowProvider.Create(new SplashScreenViewModel());
             splashScreen.Show();
-
-            // The WPF handlers of the dialog base classes (DialogBase, TransparentDialog, DialogIcon).
-            HandlerUtil.RegisterDialogHandlers();
 
             // Still to join once their classes compile: IModelerGui, the main window with its menu and
             // the WPF message loop, and 104's ICommandLineHandler opening the .mpr given on the command line.
