@@ -4,6 +4,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Progress;
 using Zenranix.Modeler.VersionControl;
 using Zenranix.Common;
+using NotNullAttribute = Zenranix.Common.NotNullAttribute;
 
 namespace Zenranix.Modeler.ProjectHandling.Checkout
 {

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Windows.Forms;
 using Zenranix.Common;
+using NotNullAttribute = Zenranix.Common.NotNullAttribute;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Controls.Menus;
 using Zenranix.Modeler.Core.View.DomainModels.Entities;

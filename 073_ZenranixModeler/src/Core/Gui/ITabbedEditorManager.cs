@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using Zenranix.Common;
+using NotNullAttribute = Zenranix.Common.NotNullAttribute;
 using Zenranix.Modeler.Common;
 
 namespace Zenranix.Modeler.Core.Gui
