@@ -8,7 +8,7 @@ using Hashtable 	= System.Collections.Hashtable;
 
 namespace Zenranix.Modeler.Microflows.Expressions
 {
-public class MicroflowExpressionLexer : Lexer {
+public partial class MicroflowExpressionLexer : Lexer {
     private const int DEFAULT_TOKEN_CHANNEL = TokenChannels.Default;
     private const int HIDDEN = TokenChannels.Hidden;
     public const int INCOMPLETE_RUNTIME_TOKEN = 31;
@@ -1358,7 +1358,7 @@ public class MicroflowExpressionLexer : Lexer {
     override public void mTokens() // throws RecognitionException 
     {
     	int alt15 = 41;
-    	alt15 = dfa15.Predict(input);
+    	alt15 = PredictToken();
     	switch (alt15) 
     	{
     	    case 1 :
