@@ -109,6 +109,7 @@ namespace Zenranix.Modeler.Microflows.Expressions
 			// Colouring works on raw lexer tokens without parsing, so it still works for text that
 			// does not parse.
 			var tokens = new Antlr.Runtime.CommonTokenStream(MicroflowExpression.CreateLexer(text));
+			tokens.Fill();
 
 			int charCount = 0;
 			foreach (var token in tokens.GetTokens())
