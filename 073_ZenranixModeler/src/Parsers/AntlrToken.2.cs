@@ -26,6 +26,10 @@ namespace Zenranix.Modeler.Parsers
                 get { return stream.GetTokens().Select(AntlrToken.From).Where(t => t.Type != TokenConstants.EOF); }                                    
             }
 
+            public IEnumerator<ITextToken> GetEnumerator() => Tokens.GetEnumerator();
+
+            System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => GetEnumerator();
+
             /// <summary>
             /// Justs returns a string obtained from concatenate all the token texts.
             /// </summary>
