@@ -2,7 +2,9 @@ using System.Collections.Generic;
 using System.Linq;
 using Antlr.Runtime;
 using Xunit;
+using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Microflows.Expressions;
+using Zenranix.Modeler.Theming;
 
 namespace Zenranix.Modeler.Tests
 {
@@ -78,6 +80,31 @@ namespace Zenranix.Modeler.Tests
 
             Assert.Equal(new[] { MicroflowExpressionLexer.INT, MicroflowExpressionLexer.WILDCARD, MicroflowExpressionLexer.INT, MicroflowExpressionLexer.EOF }, tokens.Select(t => t.Type));
             Assert.Equal(2, tokens[1].StartIndex);
+        }
+
+        [Fact]
+        public void ATemplateIsColouredWithItsNumberedPlaceholdersApartFromEscapedBracesAndNonPlaceholders()
+        {
+            try
+            {
+                ColorScheme.Init();
+            }
+            catch (System.InvalidOperationException)
+            {
+                // the theme colours were registered already
+            }
+            // as the microflow editor's template form part sets it up
+            var language = new StringTemplateTextEditorLanguage(new ParameterPlaceholdersTemplateLanguage());
+
+            var items = language.GetSyntaxColoringString("Total: {1} of {{2} and {{{3}, not {0}").Items;
+
+            Assert.Equal(
+                new[] { "Total: ", "{", "1", "}", " of {{2} and {{", "{", "3", "}", ", not {0}" },
+                items.Select(i => i.Text));
+            var def = StyleSheet.DefaultStyle.Color;
+            var fun = StyleSheet.FunctionStyle.Color;
+            var variable = StyleSheet.VariableStyle.Color;
+            Assert.Equal(new[] { def, fun, variable, fun, def, fun, variable, fun, def }, items.Select(i => i.Style.Color));
         }
     }
 }
