@@ -19,7 +19,7 @@ namespace Zenranix.Modeler.RuntimeConnector
         public static Option<RuntimeStartupMetrics> ToRuntimeStartupMetricsFrom(JObject json)
         {
             return Option.From(json)
-                .Map(j =>
+                .Select(j =>
                 {
                     // A missing or non-object startup_metrics still yields metrics, with all
                     // fields null. Result is never read here and keeps its default.
