@@ -1,0 +1,179 @@
+using System;
+using System.Collections.Concurrent;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Security;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using Newtonsoft.Json.Linq;
+using Xunit;
+using Zenranix.Modeler.RuntimeConnector;
+using Zenranix.Modeler.Utility.DIContainer;
+
+namespace Zenranix.Modeler.Tests
+{
+    public class BackgroundAndRuntimeTests
+    {
+        /// <summary>
+        /// Stands in for the runtime's admin interface on this machine: answers each admin action with
+        /// the reply the test sets, and when asked to create a TCP JSON log subscriber, connects to the
+        /// host and port it was given and sends the lines the test set, one JSON object per line.
+        /// </summary>
+        private sealed class FakeRuntimeAdmin : IDisposable
+        {
+            private readonly HttpListener listener = new HttpListener();
+            private readonly Func<string, JObject> reply;
+            private readonly string[] logLines;
+
+            public readonly ConcurrentQueue<JObject> Requests = new ConcurrentQueue<JObject>();
+
+            public FakeRuntimeAdmin(Func<string, JObject> reply, params string[] logLines)
+            {
+                this.reply = reply;
+                this.logLines = logLines;
+                var probe = new TcpListener(IPAddress.Loopback, 0);
+                probe.Start();
+                var port = ((IPEndPoint)probe.LocalEndpoint).Port;
+                probe.Stop();
+                Url = $"http://localhost:{port}/";
+                listener.Prefixes.Add(Url);
+                listener.Start();
+                Task.Run(Serve);
+            }
+
+            public string Url { get; }
+
+            private void Serve()
+            {
+                while (listener.IsListening)
+                {
+                    HttpListenerContext context;
+                    try
+                    {
+                        context = listener.GetContext();
+                    }
+                    catch (Exception)
+                    {
+                        return;
+                    }
+
+                    JObject request;
+                    using (var reader = new StreamReader(context.Request.InputStream, Encoding.UTF8))
+                    {
+                        request = JObject.Parse(reader.ReadToEnd());
+                    }
+                    Requests.Enqueue(request);
+                    var action = (string)request["action"];
+                    var bytes = Encoding.UTF8.GetBytes(reply(action).ToString());
+                    context.Response.ContentType = "application/json";
+                    context.Response.ContentLength64 = bytes.Length;
+                    context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                    context.Response.Close();
+
+                    if (action == "create_tcp_json_log_subscriber")
+                    {
+                        var host = (string)request["params"]["host"];
+                        var port = (int)request["params"]["port"];
+                        Task.Run(() => SendLog(host, port));
+                    }
+                }
+            }
+
+            private void SendLog(string host, int port)
+            {
+                using var client = new TcpClient();
+                client.Connect(IPAddress.Parse(host), port);
+                using var writer = new StreamWriter(client.GetStream(), new UTF8Encoding(false));
+                foreach (var line in logLines)
+                {
+                    writer.Write(line + "\n");
+                }
+                writer.Flush();
+            }
+
+            public void Dispose() => listener.Close();
+        }
+
+        /// <summary>
+        /// The part of the start this test does not cover (configuring and starting the runtime) answers
+        /// that the runtime started.
+        /// </summary>
+        private sealed class StartedStartupManager : IStartupManager
+        {
+            public bool PerformStartup(StartupInfo info, string deploymentId, IM2EEClient client) => true;
+
+            public void PerformReload(string deploymentId, IM2EEClient client) { }
+        }
+
+        private static SecureString Password(string text)
+        {
+            var password = new SecureString();
+            foreach (var c in text)
+            {
+                password.AppendChar(c);
+            }
+            return password;
+        }
+
+        private static ILogSubscriberFactory SubscriberFactoryOfTheProgram() =>
+            Program.CreateContainer(new LoadableTypesProvider(typeof(Program).Assembly)).Resolve<ILogSubscriberFactory>();
+
+        private static JObject Ok() => new JObject { ["result"] = 0, ["feedback"] = new JObject() };
+
+        [Fact]
+        public void AStartedRuntimeIsToldWhereToSendItsLogAndTheLinesItSendsArriveAtTheController()
+        {
+            using var admin = new FakeRuntimeAdmin(_ => Ok(),
+                "{\"level\":\"Warning\",\"timestamp\":\"2026-12-13T10:00:00\",\"node\":\"Core\",\"message\":\"Low disk space\",\"cause\":\"\"}",
+                "{\"level\":\"Info\",\"timestamp\":\"2026-12-13T10:00:01\",\"node\":\"Connector\",\"message\":\"Runtime started\",\"cause\":\"\"}");
+            var controller = new RuntimeController(new StartedStartupManager(), SubscriberFactoryOfTheProgram());
+            var received = new BlockingCollection<LogLine>();
+            var disconnected = new ManualResetEventSlim();
+            controller.LogLineReceived += received.Add;
+            controller.LoggingDisconnected += disconnected.Set;
+            controller.Connect(new RALMETIXClient(admin.Url, Password("secret")));
+
+            var started = controller.Start(null, autoSubscribeLogLevel: LogLevel.Warning);
+
+            Assert.True(started);
+            Assert.True(controller.IsConnected);
+            Assert.True(received.TryTake(out var first, TimeSpan.FromSeconds(10)));
+            Assert.True(received.TryTake(out var second, TimeSpan.FromSeconds(10)));
+            Assert.Equal(LogLevel.Warning, first.Level);
+            Assert.Equal("Core", first.Node);
+            Assert.Equal("Low disk space", first.Message);
+            Assert.Equal(new DateTime(2026, 12, 13, 10, 0, 0), first.TimeStamp);
+            Assert.Equal("Runtime started", second.Message);
+            Assert.True(disconnected.Wait(TimeSpan.FromSeconds(10)));
+
+            Assert.True(admin.Requests.TryDequeue(out var request));
+            Assert.Equal("create_tcp_json_log_subscriber", (string)request["action"]);
+            Assert.Equal("Warning", (string)request["params"]["auto_subscribe_level"]);
+            Assert.StartsWith(nameof(TcpJsonLogSubscriber), (string)request["params"]["name"]);
+        }
+
+        [Fact]
+        public void ARuntimeRefusingTheLogSubscriberFailsTheStartWithItsMessageAndDropsTheConnection()
+        {
+            using var admin = new FakeRuntimeAdmin(_ => new JObject
+            {
+                ["result"] = 3,
+                ["message"] = "Subscriber exists",
+                ["cause"] = "duplicate name",
+                ["stacktrace"] = ""
+            });
+            var controller = new RuntimeController(new StartedStartupManager(), SubscriberFactoryOfTheProgram());
+            controller.Connect(new RALMETIXClient(admin.Url, Password("secret")));
+
+            var exception = Assert.Throws<RALMETIXException>(() => controller.Start(null));
+
+            Assert.True(exception.IsServerError);
+            Assert.Equal("create_tcp_json_log_subscriber", exception.RequestActionName);
+            Assert.Equal(3, exception.Result);
+            Assert.Equal("Subscriber exists", exception.ServerMessage);
+            Assert.False(controller.IsConnected);
+        }
+    }
+}
