@@ -155,6 +155,37 @@ namespace Zenranix.Modeler.Tests
         }
 
         [Fact]
+        public void LogLevelsReadAtStopAreForcedOntoTheSameSubscriberAtTheNextStart()
+        {
+            using var admin = new FakeRuntimeAdmin(action => action == "get_log_levels"
+                ? new JObject { ["result"] = 0, ["feedback"] = new JObject { ["Core"] = "Debug", ["Connector"] = "Trace" } }
+                : Ok());
+            var controller = new RuntimeController(new StartedStartupManager(), SubscriberFactoryOfTheProgram());
+            controller.Connect(new RALMETIXClient(admin.Url, Password("secret")));
+            Assert.True(controller.Start(null));
+
+            controller.Stop();
+
+            Assert.False(controller.IsConnected);
+            Assert.Equal("Debug", controller.GetLogLevels()["Core"]);
+            controller.Connect(new RALMETIXClient(admin.Url, Password("secret")));
+            Assert.True(controller.Start(null));
+            var requests = admin.Requests.ToArray();
+            var actions = Array.ConvertAll(requests, r => (string)r["action"]);
+            Assert.Equal(new[]
+            {
+                "create_tcp_json_log_subscriber", "set_log_levels", "get_log_levels", "shutdown",
+                "create_tcp_json_log_subscriber", "set_log_levels"
+            }, actions);
+            var reapplied = requests[5]["params"];
+            Assert.Equal((string)requests[0]["params"]["name"], (string)reapplied["subscriber_name"]);
+            Assert.Equal((string)requests[0]["params"]["name"], (string)requests[4]["params"]["name"]);
+            Assert.Equal("Debug", (string)reapplied["levels"]["Core"]);
+            Assert.Equal("Trace", (string)reapplied["levels"]["Connector"]);
+            Assert.True((bool)reapplied["force"]);
+        }
+
+        [Fact]
         public void ARuntimeRefusingTheLogSubscriberFailsTheStartWithItsMessageAndDropsTheConnection()
         {
             using var admin = new FakeRuntimeAdmin(_ => new JObject
