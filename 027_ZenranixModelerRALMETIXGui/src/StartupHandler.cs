@@ -1,5 +1,5 @@
 using System.Windows.Forms;
-using Zenranix.Modeler.RALMETIXConnector;
+using Zenranix.Modeler.RuntimeConnector;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 

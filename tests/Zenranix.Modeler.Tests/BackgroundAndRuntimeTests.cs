@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Linq;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -107,6 +109,32 @@ namespace Zenranix.Modeler.Tests
             public void PerformReload(string deploymentId, IM2EEClient client) { }
         }
 
+        /// <summary>
+        /// Stands in for the question the IDE asks before creating a missing database: answers yes and
+        /// remembers the name asked about.
+        /// </summary>
+        private sealed class CreatingStartupHandler : IStartupHandler
+        {
+            public readonly List<string> AskedToCreate = new List<string>();
+
+            public bool ShouldCreateDatabase(string databaseName)
+            {
+                AskedToCreate.Add(databaseName);
+                return true;
+            }
+
+            public bool ShouldSynchronizeDatabase(DdlCommands ddlCommands, SynchronizationReason synchronizationReason, int numberOfCommands) => true;
+        }
+
+        private static StartupManager StartupManagerOfTheProgram(IStartupHandler handler)
+        {
+            var container = Program.CreateContainer(new LoadableTypesProvider(typeof(Program).Assembly));
+            // No analytics manager: a start without a deployment id sends no analytics event (and the
+            // analytics service is not in the build yet).
+            return new StartupManager(handler, container.Resolve<Zenranix.Modeler.Utility.IFileSystem>(), null,
+                container.Resolve<Zenranix.Modeler.Utility.Logging.ILogManager>());
+        }
+
         private static SecureString Password(string text)
         {
             var password = new SecureString();
@@ -183,6 +211,63 @@ namespace Zenranix.Modeler.Tests
             Assert.Equal("Debug", (string)reapplied["levels"]["Core"]);
             Assert.Equal("Trace", (string)reapplied["levels"]["Connector"]);
             Assert.True((bool)reapplied["force"]);
+        }
+
+        [Fact]
+        public void ARuntimeWithoutItsDatabaseGetsItCreatedAndStartsAgainWhileAFailedStartShutsItDown()
+        {
+            var basePath = Path.Combine(Path.GetTempPath(), "zx-runtime-" + Guid.NewGuid().ToString("N"));
+            var starts = new ConcurrentQueue<JObject>(new[]
+            {
+                new JObject { ["result"] = 2, ["feedback"] = new JObject { ["database_name"] = "app" } },
+                Ok(),
+                new JObject { ["result"] = 12, ["feedback"] = new JObject() }
+            });
+            using var admin = new FakeRuntimeAdmin(action =>
+            {
+                switch (action)
+                {
+                    case "start":
+                        starts.TryDequeue(out var start);
+                        return start;
+                    case "get_ddl_commands":
+                        return new JObject { ["result"] = 0, ["feedback"] = new JObject { ["ddl_commands"] = new JArray("CREATE TABLE app_order (id BIGINT)") } };
+                    default:
+                        return Ok();
+                }
+            });
+            var handler = new CreatingStartupHandler();
+            var controller = new RuntimeController(StartupManagerOfTheProgram(handler), SubscriberFactoryOfTheProgram());
+            var info = new StartupInfo(Path.Combine(basePath, "runtime"), 8080, null, basePath);
+            try
+            {
+                controller.Connect(new RALMETIXClient(admin.Url, Password("secret")));
+
+                Assert.True(controller.Start(info));
+
+                Assert.Equal(new[] { "app" }, handler.AskedToCreate);
+                var executed = admin.Requests.Single(r => (string)r["action"] == "execute_ddl_commands");
+                Assert.Equal("CREATE TABLE app_order (id BIGINT)", (string)executed["params"]["ddl_commands"][0]);
+                var logged = Directory.GetFiles(Path.Combine(basePath, "data", "database"), "ddl-commands_*.sql").Single();
+                Assert.Equal("CREATE TABLE app_order (id BIGINT);", File.ReadAllLines(logged).Single());
+                var configured = admin.Requests.Single(r => (string)r["action"] == "update_app_container_configuration");
+                Assert.Equal(8080, (int)configured["params"]["port"]);
+                Assert.Equal(0, admin.Requests.Count(r => (string)r["action"] == "shutdown"));
+
+                controller.Connect(new RALMETIXClient(admin.Url, Password("secret")));
+                var failure = Assert.Throws<StartupFailedException>(() => controller.Start(info));
+
+                Assert.Equal(StartResultType.StartupActionFailed, failure.Type);
+                Assert.Equal(1, admin.Requests.Count(r => (string)r["action"] == "shutdown"));
+                Assert.False(controller.IsConnected);
+            }
+            finally
+            {
+                if (Directory.Exists(basePath))
+                {
+                    Directory.Delete(basePath, true);
+                }
+            }
         }
 
         [Fact]
