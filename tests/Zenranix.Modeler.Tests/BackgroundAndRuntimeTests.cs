@@ -271,6 +271,34 @@ namespace Zenranix.Modeler.Tests
         }
 
         [Fact]
+        public void AMalformedLogLineEndsTheLogConnectionAfterTheLinesBeforeIt()
+        {
+            var subscriber = SubscriberFactoryOfTheProgram().CreateSubscriber();
+            var received = new BlockingCollection<LogLine>();
+            var disconnected = new ManualResetEventSlim();
+            subscriber.LogLineReceived += received.Add;
+            subscriber.LoggingDisconnected += disconnected.Set;
+            subscriber.StartListening();
+            var tcpSubscriber = Assert.IsType<TcpJsonLogSubscriber>(subscriber);
+
+            using (var runtime = new TcpClient())
+            {
+                runtime.Connect(tcpSubscriber.Address, tcpSubscriber.Port);
+                using var writer = new StreamWriter(runtime.GetStream(), new UTF8Encoding(false));
+                writer.Write("{\"level\":\"Error\",\"node\":\"Core\",\"message\":\"before\"}\n");
+                writer.Write("level=Info message=not json\n");
+                writer.Write("{\"level\":\"Info\",\"node\":\"Core\",\"message\":\"after\"}\n");
+                writer.Flush();
+            }
+
+            Assert.True(disconnected.Wait(TimeSpan.FromSeconds(10)));
+            Assert.True(received.TryTake(out var first, TimeSpan.FromSeconds(1)));
+            Assert.Equal("before", first.Message);
+            Assert.Equal(LogLevel.Error, first.Level);
+            Assert.False(received.TryTake(out _, TimeSpan.FromMilliseconds(500)));
+        }
+
+        [Fact]
         public void ARuntimeRefusingTheLogSubscriberFailsTheStartWithItsMessageAndDropsTheConnection()
         {
             using var admin = new FakeRuntimeAdmin(_ => new JObject
