@@ -67,7 +67,7 @@ namespace Zenranix.Modeler.Core.Background.Engine.Pool
         {
             // SingleOrDefault throws if more than one lane's activity can be assigned to
             // TActivity, so a base type shared by several activities cannot be used here.
-            return lanes.Values.SingleOrDefault(s => s.Activity.GetType().IsAssignableTo(typeof(TActivity)));
+            return lanes.Values.SingleOrDefault(s => typeof(TActivity).IsAssignableFrom(s.Activity.GetType()));
         }
 
         public bool TryFindRunningJob<TActivity>(out IJob? job) where TActivity : IActivity

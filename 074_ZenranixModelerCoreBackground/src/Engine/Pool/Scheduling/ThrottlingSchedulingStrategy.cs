@@ -42,7 +42,7 @@ namespace Zenranix.Modeler.Core.Background.Engine.Pool.Scheduling
             // Growth stops after AttemptsWithScale steps. Example: 2s delay, factor 2, 3 steps
             // gives 4s, 8s, 16s, then stays at 16s.
             if (attempt < settings.AttemptsWithScale)
-                delay *= settings.DelayScaleFactor;
+                delay = TimeSpan.FromTicks((long)(delay.Ticks * settings.DelayScaleFactor));
 
             attempt++;
             return Option.Some(result);
