@@ -14,6 +14,14 @@ namespace Zenranix.Modeler.Utility
             return isError;
         }
 
+        /// <summary> Determine whether the provided Result object is Ok, giving its value. </summary>
+        public static bool IsOk<T, E>(this Result<T, E> result, out T okValue)
+        {
+            var isOk = result.IsOk;
+            okValue = isOk ? result.OkValue : default!;
+            return isOk;
+        }
+
         /// <returns> A new Result object resulting from transforming the provided Result object.
         /// The two transformation functions will be used if the Result object is respectively
         /// an Ok result and an Error result.</returns>

@@ -76,7 +76,7 @@ namespace Zenranix.Modeler.VersionControl.TeamServer
         {
             if (repositoryItem.Type != GetRepositoriesResponse.RepositoryType.Git)
             {
-                return (repositoryItem.Url, VersionControlSystem.SVN);
+                return (repositoryItem.Url, VersionControlSystem.Subversion);
             }
             var repositoryUrl = $"zenranix-git://api/{repositoryItem.ProjectId}";
             return (repositoryUrl, VersionControlSystem.Git);

@@ -73,7 +73,7 @@ public class GitStorageOptimizationActivity : Activity<GitStorageOptimizationAct
     protected override Task Execute(GitStorageOptimizationActivityArguments arguments, IJobExecutionContext context)
     {
         var operationScope = this.analyticScopeFactory
-            .OpenOptimizeStorageOperationScope(context.IsAutomaticJob ? GitTriggeredMode.Auto : GitTriggeredMode.Manual);
+            .OpenOptimizeStorageOperationScope(context.IsAutomaticJob ? GitTriggeredMode.Automatic : GitTriggeredMode.Manual);
         // Every path closes the analytics scope: errors from Optimize are recorded via AcceptError
         // before the throw, and any exception is also recorded as a failure and rethrown.
         try

@@ -127,7 +127,7 @@ namespace Zenranix.Modeler.VersionControl.Operations.Git
         /// </summary>
         private static VersionControlError ErrorResult(VersionControlError error)
         {
-            return new(Api.Resources.FailedCheckoutError, $"{error.ErrorMessage} {error.ErrorDetails}");
+            return new(Api.Properties.Resources.FailedCheckoutError, $"{error.ErrorMessage} {error.ErrorDetails}");
         }
     }
 }

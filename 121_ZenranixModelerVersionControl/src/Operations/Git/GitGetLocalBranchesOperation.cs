@@ -38,7 +38,7 @@ namespace Zenranix.Modeler.VersionControl.Operations.Git
             // NoRemoteTrackingBranchError.
             if (!this.gitRepositoryService.IsCurrentBranchTracking(projectDirectory).IsOk(out bool currentBranchIsTracking) || currentBranchIsTracking == false)
             {
-                var error = new NoRemoteTrackingBranchError("Failed to retrieve repo information. " + Api.Resources.NoRemoteTrackingBranchError);
+                var error = new NoRemoteTrackingBranchError("Failed to retrieve repo information. " + Api.Properties.Resources.NoRemoteTrackingBranchError);
                 return NewResult.Error<VersionControlError>(error);
             }
 

@@ -41,7 +41,7 @@ namespace Zenranix.Modeler.VersionControl.Operations.Git
                 !isTracking)
             {
                 return NewResult.Error(new NoRemoteTrackingBranchError(
-                    "Failed to compare file changes. " + Zenranix.Modeler.VersionControl.Api.Resources.NoRemoteTrackingBranchError));
+                    "Failed to compare file changes. " + Zenranix.Modeler.VersionControl.Api.Properties.Resources.NoRemoteTrackingBranchError));
             }
 
             // The comparison below depends on a remote tracking branch, so the tracking check

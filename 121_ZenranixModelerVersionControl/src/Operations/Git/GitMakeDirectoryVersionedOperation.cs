@@ -158,15 +158,15 @@ namespace Zenranix.Modeler.VersionControl.Operations.Git
             if (mergeResult.IsError && mergeResult.ErrorValue is MergeResultNullError)
             {
                 return NewResult.Error(new VersionControlError(string.Format(
-                    Zenranix.Modeler.VersionControl.Api.Resources.RemoteDirNonEmptyMergingError,
-                    Zenranix.Modeler.VersionControl.Api.Resources.RemoteNonEmptyGenericReasonAddition)));
+                    Zenranix.Modeler.VersionControl.Api.Properties.Resources.RemoteDirNonEmptyMergingError,
+                    Zenranix.Modeler.VersionControl.Api.Properties.Resources.RemoteNonEmptyGenericReasonAddition)));
             }
             else if (mergeResult.IsOk && mergeResult.OkValue == GitMergeStatus.Conflicts)
             {
                 return NewResult.Error(
                     new ConflictedError(string.Format(
-                        Zenranix.Modeler.VersionControl.Api.Resources.RemoteDirNonEmptyMergingError,
-                        Zenranix.Modeler.VersionControl.Api.Resources.RemoteNonEmptyConflictReasonAddition)));
+                        Zenranix.Modeler.VersionControl.Api.Properties.Resources.RemoteDirNonEmptyMergingError,
+                        Zenranix.Modeler.VersionControl.Api.Properties.Resources.RemoteNonEmptyConflictReasonAddition)));
             }
 
             return NewResult.Ok();

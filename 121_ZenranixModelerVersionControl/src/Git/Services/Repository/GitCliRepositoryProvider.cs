@@ -79,8 +79,8 @@ internal sealed class GitCliRepositoryProvider : IGitCliRepositoryProvider,
         return Execute(workingDirectory, () =>
         {
             var triggeredMode = isAutoFetch
-                ? GitTriggeredMode.AUTO
-                : GitTriggeredMode.MANUAL;
+                ? GitTriggeredMode.Automatic
+                : GitTriggeredMode.Manual;
 
             var analyticsScope =
                 analyticsScopeFactory.OpenFetchActionScope(

@@ -649,13 +649,13 @@ namespace Zenranix.Modeler.VersionControl.Git.Services.Repository
                 return NewResult.Error(error);
             }
             // If the remote has any reference, it is not treated as empty. A team server rejects
-            // it outright. Otherwise the remote's default branch is returned with isBranchCreated
+            // it outright. Otherwise the remote's default branch is returned with isEmpty
             // false.
             if (refs.OkValue.Any())
             {
                 if (request.IsTeamServer)
                 {
-                    return NewResult.Error(new VersionControlError(Api.Resources.CheckRemoteRepositoryEmptyError));
+                    return NewResult.Error(new VersionControlError(Api.Properties.Resources.CheckRemoteRepositoryEmptyError));
                 }
                 var defaultBranchRef = gitRemoteConnector.GetRemoteDefaultBranch(remoteUrl);
                 if (defaultBranchRef.IsError(out error))
@@ -676,7 +676,7 @@ namespace Zenranix.Modeler.VersionControl.Git.Services.Repository
             {
                 return error.AsResultOf($"make a remote branch for {request.Branch.CanonicalName}");
             }
-            return NewResult.Ok(new CheckRemoteRepositoryEmptyResult(result.OkValue, isBranchCreated: true));
+            return NewResult.Ok(new CheckRemoteRepositoryEmptyResult(result.OkValue, isEmpty: true));
         }
 
         public Result<List<IRemoteGitBranch>, VersionControlError> ListRemoteBranches(string remoteUrl)
@@ -768,7 +768,7 @@ namespace Zenranix.Modeler.VersionControl.Git.Services.Repository
             {
                 // The fixed prefix states which operation failed ahead of the shared resource
                 // text.
-                return NewResult.Error((VersionControlError)new NoRemoteTrackingBranchError("Failed to push to the repository. " + Api.Resources.NoRemoteTrackingBranchError));
+                return NewResult.Error((VersionControlError)new NoRemoteTrackingBranchError("Failed to push to the repository. " + Api.Properties.Resources.NoRemoteTrackingBranchError));
             }
             // The repository is opened only after the tracking check, so Head.RemoteName names an
             // existing remote. The handle is disposed when the method returns.

@@ -93,7 +93,7 @@ namespace Zenranix.Modeler.VersionControl.Git.Services.Repository
             {
                 // Auto-fetch runs in the background, so it is tagged as such for analytics and its
                 // credentials provider is built for non-interactive use.
-                var triggeredMode = isAutoFetch ? GitTriggeredMode.Background : GitTriggeredMode.Manual;
+                var triggeredMode = isAutoFetch ? GitTriggeredMode.Automatic : GitTriggeredMode.Manual;
                 var fetchScope = analyticScopeFactory.OpenFetchActionScope(GitVersionControlClient.LibGit2, triggeredMode);
 
                 try
@@ -205,7 +205,7 @@ namespace Zenranix.Modeler.VersionControl.Git.Services.Repository
                 }
                 catch (LibGit2SharpException ex)
                 {
-                    return NewResult.Error(gitExceptionHandler.HandleException(ex, Zenranix.Modeler.VersionControl.Api.Resources.CommitFailureError, Option.None));
+                    return NewResult.Error(gitExceptionHandler.HandleException(ex, Zenranix.Modeler.VersionControl.Api.Properties.Resources.CommitFailureError, Option.None));
                 }
             });
         }
@@ -371,7 +371,7 @@ namespace Zenranix.Modeler.VersionControl.Git.Services.Repository
                 }
                 catch (EmptyCommitException)
                 {
-                    return NewResult.Error((VersionControlError)new NothingToCommitError(Zenranix.Modeler.VersionControl.Api.Resources.CommitNoChangesToCommitMessage));
+                    return NewResult.Error((VersionControlError)new NothingToCommitError(Zenranix.Modeler.VersionControl.Api.Properties.Resources.CommitNoChangesToCommitMessage));
                 }
                 catch (Exception exception)
                 {
@@ -599,12 +599,12 @@ namespace Zenranix.Modeler.VersionControl.Git.Services.Repository
                     // tracking has no remote to use and the call fails before creating anything.
                     if (!repo.Head.IsTracking)
                     {
-                        return NewResult.Error((VersionControlError)new NoRemoteTrackingBranchError($"{Zenranix.Modeler.VersionControl.Api.Resources.FailedToCreateGitBranchError} {Zenranix.Modeler.VersionControl.Api.Resources.NotConnectedToServerError}"));
+                        return NewResult.Error((VersionControlError)new NoRemoteTrackingBranchError($"{Zenranix.Modeler.VersionControl.Api.Properties.Resources.FailedToCreateGitBranchError} {Zenranix.Modeler.VersionControl.Api.Properties.Resources.NotConnectedToServerError}"));
                     }
 
                     if (GitUtils.IsBranchNameTooLong(workingDirectory, repo.Head.RemoteName, branchName))
                     {
-                        return NewResult.Error(new VersionControlError(Zenranix.Modeler.VersionControl.Api.Resources.BranchNameTooLongError));
+                        return NewResult.Error(new VersionControlError(Zenranix.Modeler.VersionControl.Api.Properties.Resources.BranchNameTooLongError));
                     }
 
                     var commit = repo.Lookup<Commit>(revision);
@@ -699,7 +699,7 @@ namespace Zenranix.Modeler.VersionControl.Git.Services.Repository
                 var trackedBranchTip = repo.Head.TrackedBranch?.Tip;
                 if (trackedBranchTip == null)
                 {
-                    return NewResult.Error(new VersionControlError(Zenranix.Modeler.VersionControl.Api.Resources.FailedRetrieveLatestCommit));
+                    return NewResult.Error(new VersionControlError(Zenranix.Modeler.VersionControl.Api.Properties.Resources.FailedRetrieveLatestCommit));
                 }
                 return NewResult.Ok(trackedBranchTip.Sha);
             });
@@ -797,12 +797,12 @@ namespace Zenranix.Modeler.VersionControl.Git.Services.Repository
                 // Execute.
                 if (IsCurrentBranchTrackingBranchOf(repo, branch))
                 {
-                    return NewResult.Error(new VersionControlError(Zenranix.Modeler.VersionControl.Api.Resources.CannotDeleteCurrentBranchError));
+                    return NewResult.Error(new VersionControlError(Zenranix.Modeler.VersionControl.Api.Properties.Resources.CannotDeleteCurrentBranchError));
                 }
 
                 if (!repo.Head.IsTracking)
                 {
-                    return NewResult.Error((VersionControlError)new NoRemoteTrackingBranchError($"{string.Format(Zenranix.Modeler.VersionControl.Api.Resources.FailedToDeleteBranchError, branch.Name)} {Zenranix.Modeler.VersionControl.Api.Resources.NotConnectedToServerError}"));
+                    return NewResult.Error((VersionControlError)new NoRemoteTrackingBranchError($"{string.Format(Zenranix.Modeler.VersionControl.Api.Properties.Resources.FailedToDeleteBranchError, branch.Name)} {Zenranix.Modeler.VersionControl.Api.Properties.Resources.NotConnectedToServerError}"));
                 }
 
                 repo.Branches.Remove(branch.Name);
@@ -952,7 +952,7 @@ namespace Zenranix.Modeler.VersionControl.Git.Services.Repository
                 {
                     if (!repo.Head.IsTracking)
                     {
-                        return NewResult.Error((VersionControlError)new NoRemoteTrackingBranchError($"{Zenranix.Modeler.VersionControl.Api.Resources.FailedToPortFixError} {Zenranix.Modeler.VersionControl.Api.Resources.NotConnectedToServerError}"));
+                        return NewResult.Error((VersionControlError)new NoRemoteTrackingBranchError($"{Zenranix.Modeler.VersionControl.Api.Properties.Resources.FailedToPortFixError} {Zenranix.Modeler.VersionControl.Api.Properties.Resources.NotConnectedToServerError}"));
                     }
 
                     var commit = repo.Lookup<Commit>(commitHash);

@@ -38,7 +38,7 @@ namespace Zenranix.Modeler.VersionControl.Actions.Git.Requests.Fetch
         /// </summary>
         protected override Result<Nothing, VersionControlError> ExecuteRequest()
         {
-            var triggeredMode = isAutoFetch ? GitTriggeredMode.Auto : GitTriggeredMode.Manual;
+            var triggeredMode = isAutoFetch ? GitTriggeredMode.Automatic : GitTriggeredMode.Manual;
             var scope = analyticScopeFactory.OpenFetchActionScope(GitVersionControlClient.GitCLI, triggeredMode);
 
             // The working directory is read from the LibGit2Sharp repository, so that repository

@@ -48,7 +48,7 @@ namespace Zenranix.Modeler.VersionControl.Actions.Git.Requests.Fetch
         /// </summary>
         protected override Result<Nothing, VersionControlError> ExecuteRequest()
         {
-            var triggeredMode = isAutoFetch ? GitTriggeredMode.Auto : GitTriggeredMode.Manual;
+            var triggeredMode = isAutoFetch ? GitTriggeredMode.Automatic : GitTriggeredMode.Manual;
             var scope = analyticScopeFactory.OpenFetchActionScope(GitVersionControlClient.LibGit2, triggeredMode);
 
             try
