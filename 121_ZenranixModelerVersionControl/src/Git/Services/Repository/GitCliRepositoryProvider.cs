@@ -76,7 +76,7 @@ internal sealed class GitCliRepositoryProvider : IGitCliRepositoryProvider,
         List<string> fetchRefSpecs,
         bool isAutoFetch)
     {
-        return Execute(workingDirectory, () =>
+        return Execute<Nothing>(workingDirectory, () =>
         {
             var triggeredMode = isAutoFetch
                 ? GitTriggeredMode.Automatic
@@ -139,7 +139,7 @@ internal sealed class GitCliRepositoryProvider : IGitCliRepositoryProvider,
 
     public Result<IList<string>, VersionControlError> WorktreeList(string workingDirectory)
     {
-        return Execute(workingDirectory, () =>
+        return Execute<IList<string>>(workingDirectory, () =>
         {
             var result = client!.WorktreeList(workingDirectory);
             if (result.IsError)
@@ -259,7 +259,7 @@ internal sealed class GitCliRepositoryProvider : IGitCliRepositoryProvider,
 
     public Result<Nothing, VersionControlError> IsGitRepository(string workingDirectory)
     {
-        return Execute(workingDirectory, () =>
+        return Execute<Nothing>(workingDirectory, () =>
         {
             var pathResult = GetRepositoryPath(workingDirectory);
             if (pathResult.IsError)
@@ -272,7 +272,7 @@ internal sealed class GitCliRepositoryProvider : IGitCliRepositoryProvider,
 
     private Result<string, VersionControlError> GetRepositoryPath(string workingDirectory)
     {
-        return Execute(workingDirectory, () =>
+        return Execute<string>(workingDirectory, () =>
         {
             // A repository is recognised only by a ".git" directory in the working directory. A
             // ".git" file, as used by linked worktrees, fails this check.
@@ -290,7 +290,7 @@ internal sealed class GitCliRepositoryProvider : IGitCliRepositoryProvider,
         string workingDirectory,
         string key)
     {
-        return Execute(workingDirectory, () =>
+        return Execute<Nothing>(workingDirectory, () =>
         {
             var result = client!.UnsetConfigOption(workingDirectory, key);
             if (result.IsError)
@@ -353,7 +353,7 @@ internal sealed class GitCliRepositoryProvider : IGitCliRepositoryProvider,
 
     public Result<Revision, VersionControlError> GetHeadRevision(string workingDirectory)
     {
-        return Execute(
+        return Execute<Revision>(
             workingDirectory, () =>
             {
                 var gitResult = client!.GetHeadRevision(workingDirectory);
@@ -369,7 +369,7 @@ internal sealed class GitCliRepositoryProvider : IGitCliRepositoryProvider,
 
     public Result<Nothing, VersionControlError> ConfigureLineEndingsSettings(string repository)
     {
-        return Execute(() =>
+        return Execute<Nothing>(() =>
         {
             var readConfigResult = client!.ReadConfigOption(
                 repository, "zenranix.lineEndingResetDone");
@@ -440,7 +440,7 @@ internal sealed class GitCliRepositoryProvider : IGitCliRepositoryProvider,
     public Result<string, VersionControlError> ReadObjectNotes(
         string workingDirectory, string objectSha)
     {
-        return Execute(workingDirectory, () =>
+        return Execute<string>(workingDirectory, () =>
         {
             var result = client!.ReadNotes(
                 workingDirectory, "refs/notes/mx_metadata", objectSha);
@@ -524,7 +524,7 @@ internal sealed class GitCliRepositoryProvider : IGitCliRepositoryProvider,
                 // Exit code 128 is treated as the abort subcommand being unavailable, and the
                 // result of a hard reset is returned in its place. Any other error, or an error
                 // without an exit code, is passed through unchanged.
-                if (result.IsError && result.ErrorValue.ExitCode == (Option<int>)128)
+                if (result.IsError && result.ErrorValue.ExitCode.Equals((Option<int>)128))
                 {
                     // Newer versions of git (v2.34.1 and up) do not support revert/cherry-pick --abort
                     logger.Debug("Revert abort failed, retrying with hard reset.");
@@ -543,7 +543,7 @@ internal sealed class GitCliRepositoryProvider : IGitCliRepositoryProvider,
             () =>
             {
                 var result = client!.CherryPickAbort(workingDirectory);
-                if (result.IsError && result.ErrorValue.ExitCode == (Option<int>)128)
+                if (result.IsError && result.ErrorValue.ExitCode.Equals((Option<int>)128))
                 {
                     // Newer versions of git (v2.34.1 and up) do not support revert/cherry-pick --abort
                     // Yet, the method call needs to succeed
@@ -563,7 +563,7 @@ internal sealed class GitCliRepositoryProvider : IGitCliRepositoryProvider,
             () =>
             {
                 var result = client!.MergeAbort(workingDirectory);
-                if (result.IsError && result.ErrorValue.ExitCode == (Option<int>)128)
+                if (result.IsError && result.ErrorValue.ExitCode.Equals((Option<int>)128))
                 {
                     // Newer versions of git (v2.34.1 and up) do not support revert/cherry-pick --abort
                     logger.Debug("Merge abort failed, retrying with hard reset.");
@@ -578,7 +578,7 @@ internal sealed class GitCliRepositoryProvider : IGitCliRepositoryProvider,
 
     public Result<bool, VersionControlError> IsBranchTracking(string workingDirectory, IGitBranch branch)
     {
-        return Execute(workingDirectory,
+        return Execute<bool>(workingDirectory,
             () =>
             {
                 var result = client!.IsBranchTracking(workingDirectory, branch.CanonicalName);
@@ -627,7 +627,7 @@ internal sealed class GitCliRepositoryProvider : IGitCliRepositoryProvider,
         string remoteName, string remotePushUrl, IReadOnlyList<string> refSpec)
     {
         // Has no working-directory null check, unlike most operations.
-        return Execute(() =>
+        return Execute<Nothing>(() =>
         {
             var analyticsScope =
                 analyticsScopeFactory.OpenPushActionScope(
