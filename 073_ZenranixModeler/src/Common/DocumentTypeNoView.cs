@@ -8,6 +8,8 @@ namespace Zenranix.Modeler.Common
     {
         public abstract string Name { get; }
 
+        Zenranix.Modeler.Internationalization.LocalizableString IDocumentType.Name => Name;
+
         /// <summary>
         /// The registry keys its lookups on this exact class.
         /// </summary>

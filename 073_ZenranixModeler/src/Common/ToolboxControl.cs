@@ -9,6 +9,7 @@ using Zenranix.Modeler.Core.Gui;
 using Zenranix.Modeler.DockControls;
 using Zenranix.Modeler.Utility.DIContainer;
 using Zenranix.Modeler.Utility.Trees;
+using IContainer = System.ComponentModel.IContainer;
 
 namespace Zenranix.Modeler.Common {
 	public class ToolboxControl : ModelerDockControl

@@ -7,6 +7,7 @@ using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Analytics.Events;
 using Zenranix.Modeler.Controls;
 using Zenranix.Modeler.Core.Gui;
+using IGuiThreadExecutor = Zenranix.Modeler.Core.Gui.IGuiThreadExecutor;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Projects.Postprocessing;
 using Zenranix.Modeler.Undo;

@@ -1,7 +1,6 @@
 using Zenranix.Common;
 using Zenranix.Modeler.Controls;
 using Zenranix.Modeler.Microflows;
-using Zenranix.Modeler.Texts.Translation;
 using Zenranix.Modeler.Security;
 using Zenranix.Modeler.Utility.Logging;
 

@@ -124,7 +124,7 @@ class ModelerSettingsManager : IModelerSettingsManager
     /// Any failure yields an empty sequence instead of an exception. Single unreadable versions are
     /// skipped in ReadSettings.
     /// </summary>
-    public IEnumerable<(string Version, ModelerSettings Settings)> RetrieveAllSettings()
+    public IEnumerable<(string version, ModelerSettings settings)> RetrieveAllSettings()
     {
         try
         {

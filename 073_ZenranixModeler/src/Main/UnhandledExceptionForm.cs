@@ -21,6 +21,10 @@ namespace Zenranix.Modeler.Main
         private const int MARGIN = 6;
         private const int EXCEPTION_DETAILS_TEXT_AREA_HEIGHT = 300;
         
+        public override bool CanBeOwner => true;
+
+        public override bool SendAnalyticsEventOnOpen => false;
+
         private readonly Exception exception;
         
         private TabControl tabControl;

@@ -644,6 +644,7 @@ namespace Zenranix.Modeler.Common
 {
     using System.Collections.Generic;
     using Zenranix.Modeler.Utility.Trees;
+    using Zenranix.Modeler.Controls.Tree;
     
     public interface IConnectorTarget : IDragDropTarget
     {
@@ -985,6 +986,7 @@ namespace Zenranix.Modeler.Common
     using System.Drawing;
     using Zenranix.Modeler.DomainModels.Paths;
     using Zenranix.Modeler.Utility.Trees;
+    using Zenranix.Modeler.Controls.Tree;
     
     public interface IEntityPathContainerView
     {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using Zenranix.Common;
 using Zenranix.Modeler.Common;
+using NotNull = Zenranix.Common.NotNullAttribute;
 
 namespace Zenranix.Modeler.Core.Gui
 {

@@ -23,6 +23,8 @@ using Zenranix.Modeler.VersionControl;
 using Zenranix.Modeler.VersionControl.Status;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Controls.Menus;
+using IGuiThreadExecutor = Zenranix.Modeler.Core.Gui.IGuiThreadExecutor;
+using IContainer = System.ComponentModel.IContainer;
 
 namespace Zenranix.Modeler.Projects.ProjectExplorers
 {
