@@ -2,7 +2,6 @@ using Zenranix.Common;
 using Zenranix.Modeler.Texts;
 using Zenranix.Modeler.Utility;
 using RestSharp;
-using RestSharp.Serializers.Json;
 using Zenranix.Modeler.Settings;
 
 namespace Zenranix.Modeler.Main

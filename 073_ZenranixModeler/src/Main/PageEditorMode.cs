@@ -2,7 +2,6 @@ using Zenranix.Common;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Texts;
-using Textmaker = Zenranix.Utils.Textmaker;
 
 namespace Zenranix.Modeler.Main
 {

@@ -22,7 +22,7 @@ namespace Zenranix.Modeler.Core.Gui
         /// <summary>
         /// The console dock must be initialised with a runtime context before it can be activated.
         /// </summary>
-        void InitConsoleDock(IRuntimeControlContext runtimeControlContext, RALMETIXConnector.IRuntimeController localRunnerRuntimeController);
+        void InitConsoleDock(IRuntimeControlContext runtimeControlContext, IRuntimeController localRunnerRuntimeController);
         void StoreSession();
         void RestoreSession(IProject project);
         void SendKeyToPropertiesControl(char keyChar);
