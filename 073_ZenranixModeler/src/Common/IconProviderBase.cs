@@ -63,5 +63,9 @@ namespace Zenranix.Modeler.Common
         {
             return null;
         }
+
+        Eto.Drawing.Image ITypeIconProvider.GetIcon(Type type) => GetEtoIcon(type);
+
+        Image ITypeIconProvider.GetLegacyIcon(Type type, IconSize iconSize) => GetIcon(type, iconSize);
     }
 }
