@@ -4,7 +4,6 @@ using System.Diagnostics.CodeAnalysis;
 using Zenranix.Common;
 using NotNullAttribute = Zenranix.Common.NotNullAttribute;
 using Zenranix.Modeler.Common;
-using NotNull = Zenranix.Common.NotNullAttribute;
 
 namespace Zenranix.Modeler.Core.Gui
 {

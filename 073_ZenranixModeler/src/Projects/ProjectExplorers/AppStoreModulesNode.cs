@@ -62,6 +62,8 @@ namespace Zenranix.Modeler.Projects.ProjectExplorers {
 		/// <summary>
 		/// Intentionally empty: this grouping node has no name to change.
 		/// </summary>
+		public override Guid Id => dummyUnit.ID;
+
 		public override void Rename() {
 		}
 

@@ -85,6 +85,8 @@ namespace Zenranix.Modeler.Projects.ProjectExplorers
 		/// Rename is ignored for folders in a module that is not editable, even when reached by the
 		/// F2 shortcut.
 		/// </summary>
+		public override Guid Id => folder.ID;
+
 		public override void Rename()
 		{
 			if (folder.GetModule().IsEditable)
@@ -204,6 +206,8 @@ namespace Zenranix.Modeler.Projects.ProjectExplorers
 			bool isDraggable = info.ForProjectExplorer && module.IsEditable && !module.FromAppStore;
 			return new ModuleNode(explorerOperations, module, module.Name, isDraggable, children, info);
 		}
+
+		public override Guid Id => module.ID;
 
 		public override void Rename()
 		{

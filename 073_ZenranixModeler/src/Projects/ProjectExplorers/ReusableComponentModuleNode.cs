@@ -62,6 +62,8 @@ namespace Zenranix.Modeler.Projects.ProjectExplorers
 			return new ReusableComponentModuleNode(explorerOperations, module, module.Name, children, info);
 		}
 
+		public override Guid Id => module.ID;
+
 		public override void Rename()
 		{
 			//Not available

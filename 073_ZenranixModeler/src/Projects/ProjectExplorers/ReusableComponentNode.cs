@@ -59,6 +59,8 @@ namespace Zenranix.Modeler.Projects.ProjectExplorers
 				ToList();
 		}
 
+		public override Guid Id => dummyUnit.ID;
+
 		public override void Rename()
 		{
 			//Not implemented
