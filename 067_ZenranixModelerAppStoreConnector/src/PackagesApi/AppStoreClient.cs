@@ -23,7 +23,7 @@ namespace Zenranix.Modeler.AppStoreConnector.PackagesApi
         /// Adds the bearer token to every request built from these headers, converting the secure
         /// string to plain text each call.
         /// </summary>
-        protected override System.Collections.Generic.IList<(string key, string value)> GetHeaders()
+        protected override System.Collections.Generic.IList<(string Name, string Value)> GetHeaders()
         {
             var headers = base.GetHeaders();
             headers.Add(("Authorization", $"Bearer {SecureStringUtil.ToUnsecuredString(accessToken)}"));

@@ -1,0 +1,330 @@
+// The message contracts of the App Store SOAP service (urn:AppStore) that AppStoreServiceMx6_2PortTypeClient
+// sends and reads: a request wrapper with the authentication header and the body, a response wrapper with the result.
+// The service itself is an outside server; only the shapes the client code uses are written here.
+namespace Zenranix.Modeler.AppStoreConnector.AppStoreService
+{
+    public partial class authentication
+    {
+    }
+
+    public class GetCategoriesRequest
+    {
+        public authentication authentication;
+
+        public GetCategories GetCategories;
+    }
+
+    public class GetCategoriesResponse
+    {
+        public GetCategoriesResponseCategory[] GetCategoriesResponse1;
+    }
+
+    public class GetOlderVersionsRequest
+    {
+        public authentication authentication;
+
+        public GetOlderVersions GetOlderVersions;
+    }
+
+    public class GetOlderVersionsResponse
+    {
+        public GetOlderVersionsResponseAppVersionViews[] GetOlderVersionsResponse1;
+    }
+
+    public class GetAppRequest
+    {
+        public authentication authentication;
+
+        public GetApp GetApp;
+    }
+
+    public class GetAppResponse1
+    {
+        public GetAppResponse GetAppResponse;
+    }
+
+    public class GetOrganisationRequest
+    {
+        public authentication authentication;
+
+        public GetOrganisation GetOrganisation;
+    }
+
+    public class GetOrganisationResponse1
+    {
+        public GetOrganisationResponse GetOrganisationResponse;
+    }
+
+    public class GetEmployeeRequest
+    {
+        public authentication authentication;
+
+        public GetEmployee GetEmployee;
+    }
+
+    public class GetEmployeeResponse1
+    {
+        public GetEmployeeResponse GetEmployeeResponse;
+    }
+
+    public class GetDownloadUrlRequest
+    {
+        public authentication authentication;
+
+        public GetDownloadUrl GetDownloadUrl;
+    }
+
+    public class GetDownloadUrlResponse1
+    {
+        public GetDownloadUrlResponse GetDownloadUrlResponse;
+    }
+
+    public class RequestInformationRequest
+    {
+        public authentication authentication;
+
+        public RequestInformation RequestInformation;
+    }
+
+    public class RequestInformationResponse1
+    {
+        public RequestInformationResponse RequestInformationResponse;
+    }
+
+    public class NewCommentRequest
+    {
+        public authentication authentication;
+
+        public NewComment NewComment;
+    }
+
+    public class NewCommentResponse1
+    {
+        public NewCommentResponse NewCommentResponse;
+    }
+
+    public class GetUserCommentRequest
+    {
+        public authentication authentication;
+
+        public GetUserComment GetUserComment;
+    }
+
+    public class GetUserCommentResponse1
+    {
+        public GetUserCommentResponse GetUserCommentResponse;
+    }
+
+    public class GetExamplesCategoryRequest
+    {
+        public authentication authentication;
+
+        public GetExamplesCategory GetExamplesCategory;
+    }
+
+    public class GetExamplesCategoryResponse1
+    {
+        public GetExamplesCategoryResponse GetExamplesCategoryResponse;
+    }
+
+    public class GetAppsPageCountRequest
+    {
+        public authentication authentication;
+
+        public GetAppsPageCount GetAppsPageCount;
+    }
+
+    public class GetAppsPageCountResponse1
+    {
+        public GetAppsPageCountResponse GetAppsPageCountResponse;
+    }
+
+    public class GetAppsRequest
+    {
+        public authentication authentication;
+
+        public GetApps GetApps;
+    }
+
+    public class GetAppsResponse
+    {
+        public GetAppsResponseAppVersionView[] GetAppsResponse1;
+    }
+
+    public class GetExampleProjectDownloadUrlRequest
+    {
+        public authentication authentication;
+
+        public GetExampleProjectDownloadUrl GetExampleProjectDownloadUrl;
+    }
+
+    public class GetExampleProjectDownloadUrlResponse1
+    {
+        public GetExampleProjectDownloadUrlResponse GetExampleProjectDownloadUrlResponse;
+    }
+
+    public class GetZenranixSSOModuleUUIDRequest
+    {
+        public authentication authentication;
+
+        public GetZenranixSSOModuleUUID GetZenranixSSOModuleUUID;
+    }
+
+    public class GetZenranixSSOModuleUUIDResponse1
+    {
+        public GetZenranixSSOModuleUUIDResponse GetZenranixSSOModuleUUIDResponse;
+    }
+
+    public class GetAppByKeyRequest
+    {
+        public authentication authentication;
+
+        public GetAppByKey GetAppByKey;
+    }
+
+    public class GetAppByKeyResponse1
+    {
+        public GetAppByKeyResponse GetAppByKeyResponse;
+    }
+
+    public class GetLayoutsCategoryRequest
+    {
+        public authentication authentication;
+
+        public GetLayoutsCategory GetLayoutsCategory;
+    }
+
+    public class GetLayoutsCategoryResponse1
+    {
+        public GetLayoutsCategoryResponse GetLayoutsCategoryResponse;
+    }
+
+    public partial class GetApp
+    {
+    }
+
+    public partial class GetAppByKey
+    {
+    }
+
+    public partial class GetAppByKeyResponse
+    {
+    }
+
+    public partial class GetAppResponse
+    {
+    }
+
+    public partial class GetApps
+    {
+    }
+
+    public partial class GetAppsPageCount
+    {
+    }
+
+    public partial class GetAppsPageCountResponse
+    {
+    }
+
+    public partial class GetAppsResponseAppVersionView
+    {
+    }
+
+    public partial class GetCategories
+    {
+    }
+
+    public partial class GetCategoriesResponseCategory
+    {
+    }
+
+    public partial class GetDownloadUrl
+    {
+    }
+
+    public partial class GetDownloadUrlResponse
+    {
+    }
+
+    public partial class GetEmployee
+    {
+    }
+
+    public partial class GetEmployeeResponse
+    {
+    }
+
+    public partial class GetExampleProjectDownloadUrl
+    {
+    }
+
+    public partial class GetExampleProjectDownloadUrlResponse
+    {
+    }
+
+    public partial class GetExamplesCategory
+    {
+    }
+
+    public partial class GetExamplesCategoryResponse
+    {
+    }
+
+    public partial class GetLayoutsCategory
+    {
+    }
+
+    public partial class GetLayoutsCategoryResponse
+    {
+    }
+
+    public partial class GetOlderVersions
+    {
+    }
+
+    public partial class GetOlderVersionsResponseAppVersionViews
+    {
+    }
+
+    public partial class GetOrganisation
+    {
+    }
+
+    public partial class GetOrganisationResponse
+    {
+    }
+
+    public partial class GetUserComment
+    {
+    }
+
+    public partial class GetUserCommentResponse
+    {
+    }
+
+    public partial class GetZenranixSSOModuleUUID
+    {
+    }
+
+    public partial class GetZenranixSSOModuleUUIDResponse
+    {
+    }
+
+    public partial class NewComment
+    {
+    }
+
+    public partial class NewCommentResponse
+    {
+    }
+
+    public partial class RequestInformation
+    {
+    }
+
+    public partial class RequestInformationResponse
+    {
+    }
+
+}
