@@ -34,7 +34,7 @@ namespace Zenranix.Modeler.AppStoreConnector
             for (int i = 0; i < categoriesResult.Value.Count; i++)
             {
                 CategoryDto category = categoriesResult.Value[i];
-                var templatesResult = await appStoreClient.GetAppTemplatesAsync(category, cancellationToken: CancellationToken.None).ConfigureAwait(false);
+                var templatesResult = await appStoreClient.GetAppTemplatesAsync(category, token: CancellationToken.None).ConfigureAwait(false);
 
                 if (templatesResult.Failed)
                 {
