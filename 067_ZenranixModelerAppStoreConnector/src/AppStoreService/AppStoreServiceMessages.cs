@@ -5,6 +5,8 @@ namespace Zenranix.Modeler.AppStoreConnector.AppStoreService
 {
     public partial class authentication
     {
+        public string username;
+        public string password;
     }
 
     public class GetCategoriesRequest
@@ -201,6 +203,12 @@ namespace Zenranix.Modeler.AppStoreConnector.AppStoreService
 
     public partial class GetApp
     {
+        public string UUID;
+        public string Username;
+        public string Password;
+        public int major;
+        public int minor;
+        public int patch;
     }
 
     public partial class GetAppByKey
@@ -217,14 +225,40 @@ namespace Zenranix.Modeler.AppStoreConnector.AppStoreService
 
     public partial class GetApps
     {
+        public GetAppsGetAppsType GetAppsType;
+        public int number;
+        public string searchString;
+        public int pageSize;
+        public int pageNumber;
+        public GetAppsSortOn sortOn;
+        public GetAppsSortOrder sortOrder;
+        public string Username;
+        public string Password;
+        public bool excludePrivate;
+        public bool excludePublic;
+        public int major;
+        public int minor;
+        public int patch;
     }
 
     public partial class GetAppsPageCount
     {
+        public GetAppsPageCountGetAppsType getAppsType;
+        public int number;
+        public string searchString;
+        public int pageSize;
+        public string Username;
+        public string Password;
+        public bool excludePrivate;
+        public bool excludePublic;
+        public int major;
+        public int minor;
+        public int patch;
     }
 
     public partial class GetAppsPageCountResponse
     {
+        public long Result;
     }
 
     public partial class GetAppsResponseAppVersionView
@@ -241,14 +275,18 @@ namespace Zenranix.Modeler.AppStoreConnector.AppStoreService
 
     public partial class GetDownloadUrl
     {
+        public string versionNumber;
+        public string EmployeeName;
     }
 
     public partial class GetDownloadUrlResponse
     {
+        public string Result;
     }
 
     public partial class GetEmployee
     {
+        public int Number;
     }
 
     public partial class GetEmployeeResponse
@@ -281,6 +319,9 @@ namespace Zenranix.Modeler.AppStoreConnector.AppStoreService
 
     public partial class GetOlderVersions
     {
+        public string Username;
+        public string Password;
+        public string UUID;
     }
 
     public partial class GetOlderVersionsResponseAppVersionViews
@@ -289,6 +330,7 @@ namespace Zenranix.Modeler.AppStoreConnector.AppStoreService
 
     public partial class GetOrganisation
     {
+        public int Number;
     }
 
     public partial class GetOrganisationResponse
@@ -297,6 +339,8 @@ namespace Zenranix.Modeler.AppStoreConnector.AppStoreService
 
     public partial class GetUserComment
     {
+        public string AppId;
+        public string Username;
     }
 
     public partial class GetUserCommentResponse
@@ -313,6 +357,12 @@ namespace Zenranix.Modeler.AppStoreConnector.AppStoreService
 
     public partial class NewComment
     {
+        public string AppNr;
+        public int Rating;
+        public string Text;
+        public string Title;
+        public string UserName;
+        public string Password;
     }
 
     public partial class NewCommentResponse
@@ -321,6 +371,11 @@ namespace Zenranix.Modeler.AppStoreConnector.AppStoreService
 
     public partial class RequestInformation
     {
+        public string UUID;
+        public string Subject;
+        public string Text;
+        public string Username;
+        public string Password;
     }
 
     public partial class RequestInformationResponse
