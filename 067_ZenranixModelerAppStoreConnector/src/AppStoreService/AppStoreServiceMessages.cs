@@ -263,6 +263,20 @@ namespace Zenranix.Modeler.AppStoreConnector.AppStoreService
 
     public partial class GetAppsResponseAppVersionView
     {
+        public string UUID;
+        public string LogoUrl;
+        public string DisplayName;
+        public string Description;
+        public GetAppsResponseAppVersionViewPricing? Pricing;
+        public GetAppsResponseAppVersionViewAppTypeView? AppTypeView;
+        public long? NrOfDownloads;
+        public long? NrOfReviews;
+        public decimal? AvgRating;
+        public bool PrivateApp;
+        public GetAppsResponseAppVersionViewAppView_Version AppView_Version;
+        public GetAppsResponseAppVersionViewAppView_Publisher AppView_Publisher;
+        public GetAppsResponseAppVersionViewAppView_Subcategory[] AppView_Subcategory;
+        public GetAppsResponseAppVersionViewAppView_Tag[] AppView_Tag;
     }
 
     public partial class GetCategories
@@ -271,6 +285,10 @@ namespace Zenranix.Modeler.AppStoreConnector.AppStoreService
 
     public partial class GetCategoriesResponseCategory
     {
+        public long Number;
+        public string Name;
+        public GetCategoriesResponseCategoryCategory Category;
+        public GetCategoriesResponseCategorySubcategories[] Subcategories;
     }
 
     public partial class GetDownloadUrl
@@ -291,6 +309,7 @@ namespace Zenranix.Modeler.AppStoreConnector.AppStoreService
 
     public partial class GetEmployeeResponse
     {
+        public GetEmployeeResponseEmployee Employee;
     }
 
     public partial class GetExampleProjectDownloadUrl
@@ -326,6 +345,15 @@ namespace Zenranix.Modeler.AppStoreConnector.AppStoreService
 
     public partial class GetOlderVersionsResponseAppVersionViews
     {
+        public string UUID;
+        public string DisplayName;
+        public string VersionNr;
+        public string ReleaseNotes;
+        public System.DateTime PublishDate;
+        public string FrameworkVersion;
+        public string _imgUrl;
+        public GetOlderVersionsResponseAppVersionViewsAppTypeView AppTypeView;
+        public GetOlderVersionsResponseAppVersionViewsAppView_Version AppView_Version;
     }
 
     public partial class GetOrganisation
@@ -335,6 +363,7 @@ namespace Zenranix.Modeler.AppStoreConnector.AppStoreService
 
     public partial class GetOrganisationResponse
     {
+        public GetOrganisationResponseOrganisation Organisation;
     }
 
     public partial class GetUserComment
@@ -345,6 +374,7 @@ namespace Zenranix.Modeler.AppStoreConnector.AppStoreService
 
     public partial class GetUserCommentResponse
     {
+        public GetUserCommentResponseComment Comment;
     }
 
     public partial class GetZenranixSSOModuleUUID
@@ -382,4 +412,90 @@ namespace Zenranix.Modeler.AppStoreConnector.AppStoreService
     {
     }
 
+    public partial class GetAppsResponseAppVersionViewAppView_Version
+    {
+        public GetAppsResponseAppVersionViewAppView_VersionVersion Version;
+    }
+
+    public partial class GetAppsResponseAppVersionViewAppView_VersionVersion
+    {
+        public string WebsiteUrl;
+        public string SupportContract;
+        public GetAppsResponseAppVersionViewAppView_VersionVersionPublishedByType PublishedByType;
+        public string FileName;
+    }
+
+    public partial class GetAppsResponseAppVersionViewAppView_Publisher
+    {
+        public GetAppsResponseAppVersionViewAppView_PublisherPublisher Publisher;
+    }
+
+    public partial class GetAppsResponseAppVersionViewAppView_PublisherPublisher
+    {
+        public long Number;
+        public string PublicName;
+    }
+
+    public partial class GetAppsResponseAppVersionViewAppView_Subcategory
+    {
+        public long Number;
+        public string FullName;
+    }
+
+    public partial class GetAppsResponseAppVersionViewAppView_Tag
+    {
+        public long? Number;
+        public string Caption;
+    }
+
+    public partial class GetCategoriesResponseCategorySubcategories
+    {
+        public long? Number;
+        public string Name;
+    }
+
+    public partial class GetOlderVersionsResponseAppVersionViewsAppView_Version
+    {
+        public GetOlderVersionsResponseAppVersionViewsAppView_VersionVersion Version;
+    }
+
+    public partial class GetOlderVersionsResponseAppVersionViewsAppView_VersionVersion
+    {
+        public string FileName;
+    }
+
+    public partial class GetEmployeeResponseEmployee
+    {
+        public long Number;
+        public string Name;
+        public string Profile;
+        public string AvatarUrl;
+        public GetEmployeeResponseEmployeeOrganisation Organisation;
+    }
+
+    public partial class GetEmployeeResponseEmployeeOrganisation
+    {
+        public GetEmployeeResponseEmployeeOrganisationOrganisation Organisation;
+    }
+
+    public partial class GetEmployeeResponseEmployeeOrganisationOrganisation
+    {
+        public long Number;
+        public string Name;
+    }
+
+    public partial class GetOrganisationResponseOrganisation
+    {
+        public long Number;
+        public string Name;
+        public string Profile;
+        public string LogoUrl;
+    }
+
+    public partial class GetUserCommentResponseComment
+    {
+        public string Text;
+        public decimal Rating;
+        public System.DateTime DateCreated;
+    }
 }
