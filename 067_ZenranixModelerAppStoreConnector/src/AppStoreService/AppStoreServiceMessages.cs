@@ -221,6 +221,7 @@ namespace Zenranix.Modeler.AppStoreConnector.AppStoreService
 
     public partial class GetAppResponse
     {
+        public GetAppResponseAppVersionView AppVersionView;
     }
 
     public partial class GetApps
@@ -497,5 +498,178 @@ namespace Zenranix.Modeler.AppStoreConnector.AppStoreService
         public string Text;
         public decimal Rating;
         public System.DateTime DateCreated;
+    }
+
+    public partial class GetAppResponseAppVersionViewAppView_VersionVersionVersion_FrameworkFramework
+    {
+        public string Version;
+    }
+
+    public partial class GetAppResponseAppVersionViewAppView_VersionVersionVersion_Framework
+    {
+        public GetAppResponseAppVersionViewAppView_VersionVersionVersion_FrameworkFramework Framework;
+    }
+
+    public partial class GetAppResponseAppVersionViewAppView_VersionVersionVersion_AppAppComment_AppComment_PartnerEmployeeOrganisationEmployee
+    {
+        public string PublicName;
+    }
+
+    public partial class GetAppResponseAppVersionViewAppView_VersionVersionVersion_AppAppComment_AppComment_PartnerEmployee
+    {
+        public GetAppResponseAppVersionViewAppView_VersionVersionVersion_AppAppComment_AppComment_PartnerEmployeeOrganisationEmployee OrganisationEmployee;
+    }
+
+    public partial class GetAppResponseAppVersionViewAppView_VersionVersionVersion_AppAppComment_App
+    {
+        public GetAppResponseAppVersionViewAppView_VersionVersionVersion_AppAppComment_AppComment_PartnerEmployee Comment_PartnerEmployee;
+        public string Text;
+        public decimal Rating;
+        public System.DateTime DateCreated;
+    }
+
+    public partial class GetAppResponseAppVersionViewAppView_VersionVersionVersion_AppApp
+    {
+        public GetAppResponseAppVersionViewAppView_VersionVersionVersion_AppAppComment_App[] Comment_App;
+    }
+
+    public partial class GetAppResponseAppVersionViewAppView_VersionVersionVersion_App
+    {
+        public GetAppResponseAppVersionViewAppView_VersionVersionVersion_AppApp App;
+    }
+
+    public partial class GetAppResponseAppVersionViewAppView_VersionVersion
+    {
+        public GetAppResponseAppVersionViewAppView_VersionVersionVersion_Framework Version_Framework;
+        public string SupportContract;
+        public GetAppResponseAppVersionViewAppView_VersionVersionPublishedByType PublishedByType;
+        public string FileName;
+        public string screenshotUrls;
+        public GetAppResponseAppVersionViewAppView_VersionVersionVersion_App Version_App;
+    }
+
+    public partial class GetAppResponseAppVersionViewAppView_Version
+    {
+        public GetAppResponseAppVersionViewAppView_VersionVersion Version;
+    }
+
+    public partial class GetAppResponseAppVersionViewAppView_PublisherPublisher
+    {
+        public long Number;
+        public string PublicName;
+    }
+
+    public partial class GetAppResponseAppVersionViewAppView_Publisher
+    {
+        public GetAppResponseAppVersionViewAppView_PublisherPublisher Publisher;
+    }
+
+    public partial class GetAppResponseAppVersionViewAppView_Tag
+    {
+        public long Number;
+        public string Caption;
+    }
+
+    public partial class GetAppResponseAppVersionViewAppView_Subcategory
+    {
+        public long Number;
+        public string FullName;
+    }
+
+    public partial class GetAppResponseAppVersionViewAppView_ServiceVersionServiceVersionServiceVersion_AppServiceAppServiceComment_AppServiceComment_PartnerEmployeeOrganisationEmployee
+    {
+        public string PublicName;
+    }
+
+    public partial class GetAppResponseAppVersionViewAppView_ServiceVersionServiceVersionServiceVersion_AppServiceAppServiceComment_AppServiceComment_PartnerEmployee
+    {
+        public GetAppResponseAppVersionViewAppView_ServiceVersionServiceVersionServiceVersion_AppServiceAppServiceComment_AppServiceComment_PartnerEmployeeOrganisationEmployee OrganisationEmployee;
+    }
+
+    public partial class GetAppResponseAppVersionViewAppView_ServiceVersionServiceVersionServiceVersion_AppServiceAppServiceComment_AppService
+    {
+        public GetAppResponseAppVersionViewAppView_ServiceVersionServiceVersionServiceVersion_AppServiceAppServiceComment_AppServiceComment_PartnerEmployee Comment_PartnerEmployee;
+        public string Text;
+        public decimal Rating;
+        public System.DateTime DateCreated;
+    }
+
+    public partial class GetAppResponseAppVersionViewAppView_ServiceVersionServiceVersionServiceVersion_AppServiceAppService
+    {
+        public GetAppResponseAppVersionViewAppView_ServiceVersionServiceVersionServiceVersion_AppServiceAppServiceComment_AppService[] Comment_AppService;
+    }
+
+    public partial class GetAppResponseAppVersionViewAppView_ServiceVersionServiceVersionServiceVersion_AppService
+    {
+        public GetAppResponseAppVersionViewAppView_ServiceVersionServiceVersionServiceVersion_AppServiceAppService AppService;
+    }
+
+    public partial class GetAppResponseAppVersionViewAppView_ServiceVersionServiceVersion
+    {
+        public GetAppResponseAppVersionViewAppView_ServiceVersionServiceVersionServiceVersion_AppService ServiceVersion_AppService;
+    }
+
+    public partial class GetAppResponseAppVersionViewAppView_ServiceVersion
+    {
+        public GetAppResponseAppVersionViewAppView_ServiceVersionServiceVersion ServiceVersion;
+    }
+
+    public partial class GetAppResponseAppVersionViewAppVersionView_GitHubViewGitHubView
+    {
+        public string RepositoryFullName;
+        public string RepositoryURL;
+        public bool hasReleaseURL;
+        public string ReleaseTagName;
+        public string ReleaseURL;
+    }
+
+    public partial class GetAppResponseAppVersionViewAppVersionView_GitHubView
+    {
+        public GetAppResponseAppVersionViewAppVersionView_GitHubViewGitHubView GitHubView;
+    }
+
+    public partial class GetAppResponseAppVersionViewAppVersionView_ContentSupportTypeContentSupportType
+    {
+        public string Name;
+        public string Color;
+        public string Link;
+    }
+
+    public partial class GetAppResponseAppVersionViewAppVersionView_ContentSupportType
+    {
+        public GetAppResponseAppVersionViewAppVersionView_ContentSupportTypeContentSupportType ContentSupportType;
+    }
+
+    public partial class GetAppResponseAppVersionViewAppVersionView_RelevantAppVersionView
+    {
+        public string UUID;
+        public string FrameworkVersion;
+    }
+
+    public partial class GetAppResponseAppVersionView
+    {
+        public string UUID;
+        public string VersionNr;
+        public string LogoUrl;
+        public string DisplayName;
+        public string Description;
+        public GetAppResponseAppVersionViewPricing Pricing;
+        public GetAppResponseAppVersionViewAppTypeView AppTypeView;
+        public long NrOfDownloads;
+        public long NrOfReviews;
+        public decimal AvgRating;
+        public System.DateTime PublishDate;
+        public string DocumentationURL;
+        public string ReleaseNotes;
+        public bool PrivateApp;
+        public bool hasGitHubRepo;
+        public GetAppResponseAppVersionViewAppView_Version AppView_Version;
+        public GetAppResponseAppVersionViewAppView_Publisher AppView_Publisher;
+        public GetAppResponseAppVersionViewAppView_Tag[] AppView_Tag;
+        public GetAppResponseAppVersionViewAppView_Subcategory[] AppView_Subcategory;
+        public GetAppResponseAppVersionViewAppView_ServiceVersion AppView_ServiceVersion;
+        public GetAppResponseAppVersionViewAppVersionView_GitHubView AppVersionView_GitHubView;
+        public GetAppResponseAppVersionViewAppVersionView_ContentSupportType AppVersionView_ContentSupportType;
+        public GetAppResponseAppVersionViewAppVersionView_RelevantAppVersionView[] AppVersionView_RelevantAppVersionView;
     }
 }
