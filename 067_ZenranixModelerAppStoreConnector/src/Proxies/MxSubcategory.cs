@@ -15,6 +15,11 @@ namespace Zenranix.Modeler.AppStoreConnector.Proxies
             AppTemplateOverviewDataSources = appTemplateOverviewDataSources;
         }
 
+        public MxSubcategory(long number, string name)
+            : this(number, name, Enumerable.Empty<AppTemplateOverviewDataSource>())
+        {
+        }
+
         public long Number { get; private set; }
 
         public string Name { get; private set; }
