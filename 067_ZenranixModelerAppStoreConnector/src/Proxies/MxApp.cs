@@ -5,7 +5,7 @@ namespace Zenranix.Modeler.AppStoreConnector.Proxies
     /// <summary>
     /// App found by id, with a list of free-form metadata tags.
     /// </summary>
-    public class MxApp
+    public partial class MxApp
     {
         public MxApp(string appId, string name)
         {

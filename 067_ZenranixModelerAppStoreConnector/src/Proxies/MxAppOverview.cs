@@ -9,7 +9,7 @@ namespace Zenranix.Modeler.AppStoreConnector.Proxies
 		/// The public constructor chains here through this(), so Subcategories, Tags and Metadata
 		/// always start empty and are never null.
 		/// </summary>
-		private MxAppOverview()
+		protected MxAppOverview()
 		{
 			Subcategories = new List<MxSubcategory>();
 			Tags = new List<MxTag>();
