@@ -24,5 +24,13 @@ namespace Zenranix.Modeler.Utility
         Version GetBuildVersion();
         bool IsDevelopmentVersion();
         bool IsDevelopmentVersion(string version);
+
+        // the members that callers of the Versioning generation's interface call
+        string GetVersion();
+        string GetVersion(string version);
+        string GetVersionWithBuildNumber();
+        string GetRealVersionWithBuildNumber();
+        string GetDisplayVersion(bool includePreReleaseVersionSuffix, bool includeBuildNumber = false);
+        string GetBuildNumber();
     }
 }

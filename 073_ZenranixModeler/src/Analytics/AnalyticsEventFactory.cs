@@ -6,6 +6,7 @@ using Zenranix.Modeler.Sprintr.Api;
 using Zenranix.Modeler.UserManagement;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Versioning;
+using IModelerVersionProvider = Zenranix.Modeler.Utility.IModelerVersionProvider;
 
 namespace Zenranix.Modeler.Analytics
 {

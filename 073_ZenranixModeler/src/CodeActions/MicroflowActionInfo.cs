@@ -55,6 +55,7 @@ namespace Zenranix.Modeler.CodeActions
             }
         }
 
+        void IHasUsages.CollectUsages(AddUsageCallback addUsage) => CollectUsages(new UsagesInfo(addUsage));
         public void CollectUsages(UsagesInfo usages)
         {
             // Records the icon reference as a usage.

@@ -680,26 +680,6 @@ namespace Zenranix.Modeler.Common
 	}
 
 	/// <summary>
-	///     A project-wide consistency check.
-	///     This interface, and the subsequent handling within the modeler, is a very central spot -
-	///     Whenever we modify the model in the editors, this gets called to ensure that the whole model is still consistent.
-	///     Users see the results in the error window.
-	/// </summary>
-	[RegisterAll]
-	public interface IProjectCheck
-	{
-		/// <summary>
-		///     Gets the weight of this configuration check. Lightest go first.
-		/// </summary>
-		int Weight { get; }
-
-		/// <summary>
-		///     Perform the consistency check.
-		/// </summary>
-		void Check(IProject project, ProjectChanges changes, IProblems problems);
-	}
-
-	/// <summary>
 	///     This interface describes safe renaming.
 	///     The idea is that externally visible attributes contain the name of another document (stored as an
 	///     <see cref="Identifier" />).

@@ -17,9 +17,9 @@ namespace Zenranix.Modeler.Common
     /// </summary>
     public abstract class NamedDocumentType<T> : DocumentType<T>, INamedDocumentType where T : NamedDocument
     {
-        public abstract INamedDocumentCategory Category { get; }
-
         public abstract Identifier CreateIdentifier(IModule module, string name);
+
+        public virtual Type InterfaceType => null;
 
         // for backwards compatibility
         public virtual bool Visible => true;
@@ -37,27 +37,6 @@ namespace Zenranix.Modeler.Common
         public virtual bool EditNewDocument => false;
 
         public virtual float Weight => 1;
-
-        #region INamedDocumentTypeView Members
-
-        Option<INamedDocument> INamedDocumentTypeView.CreateDocument(IFolder container, string suggestedName)
-        {
-            return CreateDocument(container, suggestedName).Select(document => (INamedDocument)document);
-        }
-
-        /// <summary>
-        /// Returns None when the user cancels; otherwise constructs T through its (FolderBase,
-        /// string) constructor, which every document type must provide.
-        /// </summary>
-        protected virtual Option<T> CreateDocument(IFolder container, string suggestedName)
-        {
-            var name = AskUserForName(container, suggestedName);
-
-            if (!name.HasValue)
-                return Option.None;
-
-            return Option.Some((T)TypeUtil.InvokeConstructor(Type, new[] { typeof(FolderBase), typeof(string) }, new object[] { container, name.Value }));
-        }
 
         /// <returns>None when user chose cancel</returns>
         public Option<string> AskUserForName(IFolder container, string suggestedName)
@@ -94,6 +73,64 @@ namespace Zenranix.Modeler.Common
             // Duplicates are compared case-insensitively within the module's scope for this type.
             return NameUtil.CheckNewName(module, NameConfig, module.GetNamesInScope(this), newName);
         }
+    }
+
+    /// <summary>
+    /// A document type that carries its own presentation (category, icons, editor, explorer node),
+    /// as the older generation did: it is registered as its own view too, so the explorer, the icon
+    /// providers and the document view manager reach what it adds.
+    /// </summary>
+    public abstract class NamedDocumentTypeWithView<T> : NamedDocumentType<T>, INamedDocumentTypeView, IDocumentTypeView where T : NamedDocument
+    {
+        public abstract INamedDocumentCategory Category { get; }
+
+        public abstract Eto.Drawing.Image EtoIcon { get; }
+
+        public abstract System.Drawing.Image Icon { get; }
+
+        public abstract bool HasModalEditor { get; }
+
+        protected abstract System.Windows.Forms.Control CreateEditor(T document);
+
+        string INamedDocumentTypeView.Name => Name;
+
+        /// <summary>
+        /// The editor is not built here: the GUI gets a factory and decides whether to call it.
+        /// </summary>
+        public void Edit(IDocument document, FocusInfo focusInfo, bool isNew = false)
+        {
+            ModelerGui.Instance.EditDocument(document, () => CreateEditor((T)document), focusInfo);
+        }
+
+        string LowerNamePlural => Name.OriginalValue.ToLowerInvariant() + "s";
+
+        protected System.Collections.Generic.IEnumerable<FindDocumentColumn> GetFindDocumentColumns()
+        {
+            var collector = new FindDocumentColumnCollector<T>();
+            CollectFindDocumentColumns(collector);
+            return collector.Columns;
+        }
+
+        #region INamedDocumentTypeView Members
+
+        Option<INamedDocument> INamedDocumentTypeView.CreateDocument(IFolder container, string suggestedName)
+        {
+            return CreateDocument(container, suggestedName).Select(document => (INamedDocument)document);
+        }
+
+        /// <summary>
+        /// Returns None when the user cancels; otherwise constructs T through its (FolderBase,
+        /// string) constructor, which every document type must provide.
+        /// </summary>
+        protected virtual Option<T> CreateDocument(IFolder container, string suggestedName)
+        {
+            var name = AskUserForName(container, suggestedName);
+
+            if (!name.HasValue)
+                return Option.None;
+
+            return Option.Some((T)TypeUtil.InvokeConstructor(Type, new[] { typeof(FolderBase), typeof(string) }, new object[] { container, name.Value }));
+        }
 
         /// <summary>
         /// Creates a presentation for a project explorer node.
@@ -124,10 +161,8 @@ namespace Zenranix.Modeler.Common
 
         #endregion
 
-        protected override void CollectFindDocumentColumns(FindDocumentColumnCollector<T> collector)
+        protected virtual void CollectFindDocumentColumns(FindDocumentColumnCollector<T> collector)
         {
-            base.CollectFindDocumentColumns(collector);
-
             collector.Column("Documentation", d => StringUtil.Compactify(d.Documentation));
         }
 

@@ -19,6 +19,37 @@ namespace Zenranix.Modeler.Common
 			this.usages = usages;
 		}
 
+		private readonly AddUsageCallback addUsage;
+
+		/// <summary>
+		/// For providers written against UsagesInfo that are handed the AddUsageCallback of IHasUsages:
+		/// the collector's callback is a UsagesInfo's own Add, whose Usages are fed directly; any
+		/// other callback gets each usage passed on.
+		/// </summary>
+		public UsagesInfo(AddUsageCallback addUsage)
+		{
+			if (addUsage.Target is UsagesInfo info && info.usages != null)
+			{
+				this.usages = info.usages;
+			}
+			else
+			{
+				this.addUsage = addUsage;
+			}
+		}
+
+		private void Report(Usage usage)
+		{
+			if (addUsage != null)
+			{
+				addUsage(usage.Origin, usage.Identifier, getPropertyName: () => usage.PropertyName, isRelevantToUser: usage.IsRelevantToUser, needsModuleRoles: usage.IsPublicUse);
+			}
+			else
+			{
+				usages.AddUsage(usage);
+			}
+		}
+
 		public Usage AddUsage([NotNull] IDocumentObject origin, IIdentifier identifier, String propertyName = "")
 		{
 			return AddUsage(origin, identifier, () => propertyName);
@@ -32,7 +63,7 @@ namespace Zenranix.Modeler.Common
 			// A usage with a null identifier is returned for chaining but never stored.
 			if (identifier != null)
 			{
-				usages.AddUsage(usage);
+				Report(usage);
 			}
 			return usage;
 		}
@@ -56,7 +87,7 @@ namespace Zenranix.Modeler.Common
 			// A null path likewise yields an unstored usage.
 			if (path != null)
 			{
-				usages.AddUsage(usage);
+				Report(usage);
 			}
 			return usage;
 		}

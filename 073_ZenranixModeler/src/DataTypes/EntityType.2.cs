@@ -39,6 +39,7 @@ namespace Zenranix.Modeler.DataTypes
 			}
 		}
 
+		void IHasUsages.CollectUsages(AddUsageCallback addUsage) => CollectUsages(new UsagesInfo(addUsage));
 		/// <summary>
 		/// Records the entity reference so that finding usages and renaming can reach it.
 		/// </summary>

@@ -53,6 +53,7 @@ namespace Zenranix.Modeler.DataTypes
 			}
 		}
 
+		void IHasUsages.CollectUsages(AddUsageCallback addUsage) => CollectUsages(new UsagesInfo(addUsage));
 		/// <summary>
 		/// Records the enumeration reference so that usage search and renaming can find it.
 		/// </summary>

@@ -29,7 +29,7 @@ namespace Zenranix.Modeler.DomainModels
 {
     [SelectableElement]
     [ModelClass("DomainModels", "EntityImpl", SdkName = "DomainModels$Entity", OldQualifiedNames = ["DomainModels$Entity"], IndependentProperties = true)]
-    public sealed class Entity : DocumentObject<IDomainModel>, IEntity
+    public sealed class Entity : DocumentObject<IDomainModel>, IEntity, IHasUsages
     {
         public const string CREATED_DATE_ATTRIBUTE_NAME = "createdDate";
         public const string CHANGED_DATE_ATTRIBUTE_NAME = "changedDate";

@@ -226,6 +226,7 @@ namespace Zenranix.Modeler.DomainModels
             set { _passEventObject.Value = value; }
         }
 
+        void IHasUsages.CollectUsages(AddUsageCallback addUsage) => CollectUsages(new UsagesInfo(addUsage));
         public void CollectUsages(UsagesInfo usages)
         {
             usages.AddUsage(this, MicroflowId, "Microflow");

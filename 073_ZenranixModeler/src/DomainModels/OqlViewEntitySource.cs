@@ -18,7 +18,7 @@ namespace Zenranix.Modeler.DomainModels
     /// ViewEntitySourceDocument, which is found through SourceDocumentId.
     /// </summary>
     [ModelClass("DomainModels", "OqlViewEntitySource", SdkName = "DomainModels$OqlViewEntitySource")]
-    public sealed class OqlViewEntitySource : ViewEntitySource, IPostprocess
+    public sealed class OqlViewEntitySource : ViewEntitySource, IPostprocess, IHasUsages
     {
         private readonly UndoAware<ViewEntitySourceDocumentIdentifier> _sourceDocumentId;
 

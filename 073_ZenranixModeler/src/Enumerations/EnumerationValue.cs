@@ -18,7 +18,7 @@ namespace Zenranix.Modeler.Enumerations;
 
 [SelectableElement]
 [ModelClass("Enumerations", "EnumerationValue", SdkName = "Enumerations$EnumerationValue")]
-public sealed class EnumerationValue : DocumentObject<Enumeration>, IEnumerationValue
+public sealed class EnumerationValue : DocumentObject<Enumeration>, IEnumerationValue, IHasUsages
 {
     /// <summary>
     /// One shared rule set, used by Check and exposed through NameConfig.

@@ -31,6 +31,7 @@ namespace Zenranix.Modeler.Expressions {
       }
     }
 
+    void IHasUsages.CollectUsages(AddUsageCallback addUsage) => CollectUsages(new UsagesInfo(addUsage));
     /// <summary>
     /// Records this node as a user of the constant under the property name "Constant". The
     /// identifier may still be null if it was never set.

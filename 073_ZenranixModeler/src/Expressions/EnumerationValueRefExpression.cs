@@ -29,6 +29,7 @@ namespace Zenranix.Modeler.Expressions {
       }
     }
 
+    void IHasUsages.CollectUsages(AddUsageCallback addUsage) => CollectUsages(new UsagesInfo(addUsage));
     /// <summary>
     /// Records the usage under the property name "Value". ValueId is null if it was never assigned.
     /// </summary>

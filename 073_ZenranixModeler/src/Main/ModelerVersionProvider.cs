@@ -52,6 +52,38 @@ namespace Zenranix.Modeler.Main
             return VersionUtil.GetDisplayVersion(versionString, version);
         }
 
+        /// <summary>The version in three numbers (e.g. 10.21.0); a development version unchanged.</summary>
+        public string GetVersion()
+        {
+            return GetVersion(GetVersionText());
+        }
+
+        public string GetVersion(string version)
+        {
+            return Zenranix.Modeler.Utility.Versioning.ModelerVersion.GetVersion(version);
+        }
+
+        public string GetVersionWithBuildNumber()
+        {
+            return GetVersionText();
+        }
+
+        public string GetRealVersionWithBuildNumber()
+        {
+            return GetRealVersionText();
+        }
+
+        /// <summary>The pre-release suffix is no longer kept apart, so includePreReleaseVersionSuffix is ignored.</summary>
+        public string GetDisplayVersion(bool includePreReleaseVersionSuffix, bool includeBuildNumber = false)
+        {
+            return includeBuildNumber ? GetDisplayVersionWithBuildNumber() : GetDisplayVersion();
+        }
+
+        public string GetBuildNumber()
+        {
+            return ModelerVersion.GetBuildNumber();
+        }
+
         public string GetDisplayVersionWithBuildNumber()
         {
             return ModelerVersion.GetDisplayVersionWithBuildNumber();

@@ -478,8 +478,9 @@ namespace Zenranix.Modeler.Microflows
 			Breakpoint.PostprocessCondition(this);
 		}
 
-		void IHasUsages.CollectUsages(UsagesInfo usages)
+		void IHasUsages.CollectUsages(AddUsageCallback addUsage)
 		{
+			var usages = new UsagesInfo(addUsage);
 			Breakpoint.CollectUsages(this, usages);
 		}
 

@@ -20,7 +20,7 @@ namespace Zenranix.Modeler.Microflows {
 			colors[ActionActivityColor.Default] = EnumUtil.GetCaption(ActionActivityColor.Default) + " ("+EnumUtil.GetCaption(color)+")";
 		}
 
-		public override Zenranix.Modeler.Internationalization.LocalizableString Title => throw new System.NotSupportedException();
+		public override string Title => throw new System.NotSupportedException();
 
 		public override void CollectControls(IGroup grp, IUIFrameworkForm uiForm) {
 			grp.AddGroupBox("Action")

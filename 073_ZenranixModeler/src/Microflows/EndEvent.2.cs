@@ -43,7 +43,7 @@ namespace Zenranix.Modeler.Microflows
 			RefreshLanguage();
 		}
 
-		public override Zenranix.Modeler.Internationalization.LocalizableString Title
+		public override string Title
 		{
 			get { return "End Event"; }
 		}
@@ -219,8 +219,9 @@ namespace Zenranix.Modeler.Microflows
 			Breakpoint.PostprocessCondition(this);
 		}
 
-		void IHasUsages.CollectUsages(UsagesInfo usages)
+		void IHasUsages.CollectUsages(AddUsageCallback addUsage)
 		{
+			var usages = new UsagesInfo(addUsage);
 			Breakpoint.CollectUsages(this, usages);
 		}
 

@@ -161,8 +161,9 @@ namespace Zenranix.Modeler.Microflows
 			Breakpoint.PostprocessCondition(this);
 		}
 
-		void Zenranix.Modeler.Common.IHasUsages.CollectUsages(Zenranix.Modeler.Common.UsagesInfo usages)
+		void IHasUsages.CollectUsages(AddUsageCallback addUsage)
 		{
+			var usages = new UsagesInfo(addUsage);
 			this.CollectUsages(usages);
 			Breakpoint.CollectUsages(this, usages);
 		}

@@ -243,7 +243,8 @@ namespace Zenranix.Modeler.Microflows
 
         #region IHasUsages Members
 
-        void IHasUsages.CollectUsages(UsagesInfo usages) {
+        void IHasUsages.CollectUsages(AddUsageCallback addUsage) {
+            var usages = new UsagesInfo(addUsage);
             Breakpoint.CollectUsages(this, usages);
         }
 

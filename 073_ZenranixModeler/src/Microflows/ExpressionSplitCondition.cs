@@ -100,6 +100,7 @@ namespace Zenranix.Modeler.Microflows
 			_expressionModel = new UndoAware<Expression>(this, new NoExpression(this), false);
 		}
 
+		void IHasUsages.CollectUsages(AddUsageCallback addUsage) => CollectUsages(new UsagesInfo(addUsage));
 		public void CollectUsages(UsagesInfo usages)
 		{
 			if (Expression != null)

@@ -269,8 +269,9 @@ namespace Zenranix.Modeler.Microflows
             Breakpoint.PostprocessCondition(this);
         }
 
-        void IHasUsages.CollectUsages(UsagesInfo usages)
+        void IHasUsages.CollectUsages(AddUsageCallback addUsage)
         {
+            var usages = new UsagesInfo(addUsage);
             Breakpoint.CollectUsages(this, usages);
         }
 
@@ -459,7 +460,7 @@ namespace Zenranix.Modeler.Microflows
             inputVariableFormPart = new Microflows.Actions.InputVariableFormPart(split.ScopeVariables, objectVariables, PointerUtil.New(() => split.SplitVariableName, v => split.SplitVariableName = v));
         }
 
-        public override Zenranix.Modeler.Internationalization.LocalizableString Title
+        public override string Title
         {
             get { return "Object Type Decision"; }
         }

@@ -13,7 +13,7 @@ namespace Zenranix.Modeler.Microflows
 	/// Document type shared by microflow-like documents; opens them in a non-modal canvas editor
 	/// under the "Action" namespace.
 	/// </summary>
-	public abstract class MicroflowBaseDocumentType<T> : NamedDocumentType<T>
+	public abstract class MicroflowBaseDocumentType<T> : NamedDocumentTypeWithView<T>
 		where T : MicroflowBase
 	{
 		protected override Control CreateEditor(T microflow)

@@ -78,6 +78,7 @@ namespace Zenranix.Modeler.Microflows
             return FlowCallUtil.GetUsedVariables(this.ParameterMappings);
         }
 
+        void IHasUsages.CollectUsages(AddUsageCallback addUsage) => CollectUsages(new UsagesInfo(addUsage));
         public void CollectUsages(UsagesInfo usages)
         {
             // Module roles are needed only when the enclosing flow is a nanoflow.

@@ -34,6 +34,7 @@ namespace Zenranix.Modeler.Microflows
             }
         }
 
+        void IHasUsages.CollectUsages(AddUsageCallback addUsage) => CollectUsages(new UsagesInfo(addUsage));
         public void CollectUsages(UsagesInfo usages)
         {
             // The parameter is always recorded, but the argument only when one is set.

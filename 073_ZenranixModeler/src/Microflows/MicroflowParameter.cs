@@ -374,7 +374,7 @@ namespace Zenranix.Modeler.Microflows
             variableNameChanged = parameter.Name != MicroflowParameter.DEFAULT_NAME;
         }
 
-        public override Zenranix.Modeler.Internationalization.LocalizableString Title => "Parameter";
+        public override string Title => "Parameter";
         public override string HelpPageName => parameter.GetHelpPageName();
 
         public override void CollectControls(IGroup properties, IUIFrameworkForm uiForm)

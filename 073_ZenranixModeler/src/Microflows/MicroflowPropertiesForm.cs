@@ -16,7 +16,7 @@ namespace Zenranix.Modeler.Microflows
         private List<ModuleRoleIdentifier> allowedRoleIds;
         private ConcurrentExecutionMethod selectedMethod;
 
-        public override Zenranix.Modeler.Internationalization.LocalizableString Title => microflow.Type(false) + " properties";
+        public override string Title => microflow.Type(false) + " properties";
 
         public MicroflowPropertiesForm(Microflow microflow)
         {

@@ -17,7 +17,7 @@ namespace Zenranix.Modeler.Microflows
 			this.nanoflow = nanoflow;
 		}
 
-		public override Zenranix.Modeler.Internationalization.LocalizableString Title => "Nanoflow Properties";
+		public override string Title => "Nanoflow Properties";
 
 		public override void CollectControls(IGroup grp, IUIFrameworkForm uiForm)
 		{

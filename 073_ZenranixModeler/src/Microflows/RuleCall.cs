@@ -77,6 +77,7 @@ namespace Zenranix.Modeler.Microflows
             return FlowCallUtil.GetUsedVariables(this.ParameterMappings);
         }
 
+        void IHasUsages.CollectUsages(AddUsageCallback addUsage) => CollectUsages(new UsagesInfo(addUsage));
         public void CollectUsages(UsagesInfo usages)
         {
             // Unlike a microflow call, no module-role requirement or queue usage is recorded.

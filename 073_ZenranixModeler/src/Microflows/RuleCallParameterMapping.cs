@@ -118,6 +118,7 @@ namespace Zenranix.Modeler.Microflows
             }
         }
 
+        void IHasUsages.CollectUsages(AddUsageCallback addUsage) => CollectUsages(new UsagesInfo(addUsage));
         public void CollectUsages(UsagesInfo usages)
         {
             usages.AddUsage(this, ParameterId, "Parameter");

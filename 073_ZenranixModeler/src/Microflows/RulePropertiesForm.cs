@@ -8,7 +8,7 @@ namespace Zenranix.Modeler.Microflows
 	{
 		private readonly Rule rule;
 
-		public override Zenranix.Modeler.Internationalization.LocalizableString Title
+		public override string Title
 		{
 			get
 			{

@@ -277,8 +277,9 @@ namespace Zenranix.Modeler.Microflows
             }
         }
 
-        void IHasUsages.CollectUsages(UsagesInfo usages)
+        void IHasUsages.CollectUsages(AddUsageCallback addUsage)
         {
+            var usages = new UsagesInfo(addUsage);
             // Only object type decisions record their case's Value as a usage of this flow.
             var unboxedSplit = Origin as InheritanceSplit;
             if (unboxedSplit != null)

@@ -11,7 +11,7 @@ public class SetErrorHandlingForm : DefaultFormSpec
         this.iCanThrowErr = iCanThrowErr;
     }
 
-    public override Zenranix.Modeler.Internationalization.LocalizableString Title => "Error handling";
+    public override string Title => "Error handling";
 
     public override void CollectControls(IGroup grp, IUIFrameworkForm uiForm)
     {

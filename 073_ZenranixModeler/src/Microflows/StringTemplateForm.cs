@@ -18,7 +18,7 @@ namespace Zenranix.Modeler.Microflows
 			templateFormPart = new TemplateFormPart(stringTemplate);
 		}
 
-		public override Zenranix.Modeler.Internationalization.LocalizableString Title { get; }
+		public override string Title { get; }
 		public override int Width => 700;
 
 		public override void CollectControls(IGroup grp, IUIFrameworkForm uiForm)

@@ -13,7 +13,7 @@ namespace Zenranix.Modeler.Microflows
             templateFormPart = new TemplateFormPart(template);
         }
 
-        public override Zenranix.Modeler.Internationalization.LocalizableString Title { get; }
+        public override string Title { get; }
 
         public override int Width => 700;
 

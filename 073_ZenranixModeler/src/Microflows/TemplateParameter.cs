@@ -83,6 +83,7 @@ public sealed class TemplateParameter : DocumentObject<Template>, IPostprocess, 
         problems.AddError(ProblemDescriptions.CE0152__NO_EXPRESSION_SPECIFIED).At(this);
     }
 
+    void IHasUsages.CollectUsages(AddUsageCallback addUsage) => CollectUsages(new UsagesInfo(addUsage));
     public void CollectUsages(UsagesInfo usages)
     {
         if (Expression is not null)

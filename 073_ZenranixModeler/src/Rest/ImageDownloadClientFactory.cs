@@ -3,6 +3,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Network;
 using Zenranix.Modeler.Utility.Network.Rest;
 using Zenranix.Modeler.Utility.Versioning;
+using IModelerVersionProvider = Zenranix.Modeler.Utility.IModelerVersionProvider;
 using System.Security;
 using Zenranix.Modeler.Controls;
 using Zenranix.Modeler.Theming;

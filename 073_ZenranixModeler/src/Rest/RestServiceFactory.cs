@@ -3,6 +3,7 @@ using Zenranix.Modeler.Utility.Network.Rest;
 using RestSharp;
 using Zenranix.Modeler.UserManagement;
 using Zenranix.Modeler.Utility.Versioning;
+using IModelerVersionProvider = Zenranix.Modeler.Utility.IModelerVersionProvider;
 using Zenranix.Modeler.Utility.Network;
 using IRestClient = Zenranix.Modeler.Utility.Network.Rest.IRestClient;
 

@@ -13,7 +13,7 @@ namespace Zenranix.Modeler.ScheduledEvents
     /// as unused.
     /// </summary>
     [ModelClass("ScheduledEvents", "ScheduledEvent")]
-    public class ScheduledEvent : NamedDocument, IScheduledEvent
+    public class ScheduledEvent : NamedDocument, IScheduledEvent, IHasUsages
     {
         private readonly UndoAware<DateTime> _startDateTime;
         private readonly UndoAware<TimeZoneEnum> _timeZone;
@@ -121,8 +121,9 @@ namespace Zenranix.Modeler.ScheduledEvents
 
         #region IHasUsages Members
 
-        void IHasUsages.CollectUsages(UsagesInfo usages)
+        void IHasUsages.CollectUsages(AddUsageCallback addUsage)
         {
+            var usages = new UsagesInfo(addUsage);
             usages.AddUsage(this, MicroflowId);
         }
 

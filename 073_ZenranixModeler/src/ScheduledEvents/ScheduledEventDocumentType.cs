@@ -16,8 +16,9 @@ using Zenranix.Modeler.Utility;
 namespace Zenranix.Modeler.ScheduledEvents
 {
     [Service]
-    public class ScheduledEventDocumentType : NamedDocumentTypeWithInterface<ScheduledEvent, IScheduledEvent>
+    public class ScheduledEventDocumentType : NamedDocumentTypeWithView<ScheduledEvent>
     {
+        public override Type InterfaceType => typeof(IScheduledEvent);
         public override Zenranix.Modeler.Internationalization.LocalizableString Name => "Scheduled event";
         public override System.Drawing.Image Icon => Icons.EventScheduled;
         public override Eto.Drawing.Image EtoIcon => EtoIcons.EventScheduled;

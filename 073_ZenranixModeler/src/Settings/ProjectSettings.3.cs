@@ -185,8 +185,13 @@ namespace Zenranix.Modeler.Settings
     }
 
     [Service]
-    internal class ProjectSettingsType : ProjectDocumentType<ProjectSettings>
+    internal class ProjectSettingsType : ProjectDocumentType<ProjectSettings>, IDocumentTypeView
     {
+        public override ProjectDocument CreateDocument(IProject project)
+        {
+            return new ProjectSettings(project);
+        }
+
         public override float Weight
         {
             get
@@ -195,7 +200,7 @@ namespace Zenranix.Modeler.Settings
             }
         }
 
-        public override string Name
+        public override Zenranix.Modeler.Internationalization.LocalizableString Name
         {
             get
             {
@@ -203,7 +208,7 @@ namespace Zenranix.Modeler.Settings
             }
         }
 
-        public override Image Icon
+        public Image Icon
         {
             get
             {
@@ -211,7 +216,7 @@ namespace Zenranix.Modeler.Settings
             }
         }
 
-        public override Eto.Drawing.Image EtoIcon
+        public Eto.Drawing.Image EtoIcon
         {
             get
             {
@@ -230,7 +235,7 @@ namespace Zenranix.Modeler.Settings
         /// <summary>
         /// The settings document opens in a modal dialog instead of a docked editor.
         /// </summary>
-        public override bool HasModalEditor
+        public bool HasModalEditor
         {
             get
             {
@@ -238,7 +243,12 @@ namespace Zenranix.Modeler.Settings
             }
         }
 
-        protected override Control CreateEditor(ProjectSettings projectSettings)
+        public void Edit(IDocument document, FocusInfo focusInfo, bool isNew = false)
+        {
+            ModelerGui.Instance.EditDocument(document, () => CreateEditor((ProjectSettings)document), focusInfo);
+        }
+
+        protected Control CreateEditor(ProjectSettings projectSettings)
         {
             IEnumerable<IProjectSettingsUIPartProvider> providers = ProjectSettingsUIPartProviderRegistry.Instance.Providers;
             // The editor's tabs and controls come from the registered UI part providers, such as

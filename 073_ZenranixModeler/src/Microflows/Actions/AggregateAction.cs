@@ -197,8 +197,9 @@ namespace Zenranix.Modeler.Microflows.Actions
 			}
 		}
 
-		void IHasUsages.CollectUsages(UsagesInfo usages)
+		void IHasUsages.CollectUsages(AddUsageCallback addUsage)
 		{
+			var usages = new UsagesInfo(addUsage);
 			usages.AddUsage(this, AttributeId);
 		}
 

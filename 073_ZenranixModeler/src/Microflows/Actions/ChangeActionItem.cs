@@ -333,6 +333,7 @@ namespace Zenranix.Modeler.Microflows.Actions {
 		public ChangeActionItem(ChangeItemsAction container) : this(container, null, null) {
 		}
 
+		void IHasUsages.CollectUsages(AddUsageCallback addUsage) => CollectUsages(new UsagesInfo(addUsage));
 		/// <summary>
 		/// Records both identifiers even when one is null, then the variables and members referred
 		/// to by the value expression.

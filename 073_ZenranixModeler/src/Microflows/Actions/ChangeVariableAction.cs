@@ -228,6 +228,7 @@ namespace Zenranix.Modeler.Microflows.Actions
             }
         }
 
+        void IHasUsages.CollectUsages(AddUsageCallback addUsage) => CollectUsages(new UsagesInfo(addUsage));
         public void CollectUsages(UsagesInfo usages) {
             if(Value != null) {
                 Value.CollectUsages(this, usages, "Value");

@@ -49,8 +49,9 @@ namespace Zenranix.Modeler.Microflows.Actions
 			new CreateChangeActionForm(this).ShowEtoDialogInTransaction(this, "edit create-object action");
 		}
 
-		void IHasUsages.CollectUsages(UsagesInfo usages)
+		void IHasUsages.CollectUsages(AddUsageCallback addUsage)
 		{
+			var usages = new UsagesInfo(addUsage);
 			usages.AddUsage(this, EntityId, "");
 		}
 

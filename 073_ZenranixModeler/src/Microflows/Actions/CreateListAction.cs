@@ -110,8 +110,9 @@ namespace Zenranix.Modeler.Microflows.Actions
 			Entity = ((IEntity)obj);
 		}
 
-		void IHasUsages.CollectUsages(UsagesInfo usages)
+		void IHasUsages.CollectUsages(AddUsageCallback addUsage)
 		{
+			var usages = new UsagesInfo(addUsage);
 			usages.AddUsage(this, EntityId, "entity");
 		}
 

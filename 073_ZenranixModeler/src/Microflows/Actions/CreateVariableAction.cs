@@ -215,6 +215,7 @@ namespace Zenranix.Modeler.Microflows.Actions
             return l;
         }
 
+        void IHasUsages.CollectUsages(AddUsageCallback addUsage) => CollectUsages(new UsagesInfo(addUsage));
         public void CollectUsages(UsagesInfo usages)
         {
             if (InitialValue != null)

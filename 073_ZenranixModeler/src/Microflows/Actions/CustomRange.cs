@@ -175,6 +175,7 @@ namespace Zenranix.Modeler.Microflows.Actions
 			}
 		}
 
+		void IHasUsages.CollectUsages(AddUsageCallback addUsage) => CollectUsages(new UsagesInfo(addUsage));
 		public void CollectUsages(UsagesInfo usages)
 		{
 		    LimitExpression?.CollectUsages(this, usages, "Amount expression");

@@ -323,6 +323,7 @@ namespace Zenranix.Modeler.Microflows.Actions
 		}
 
 
+		void IHasUsages.CollectUsages(AddUsageCallback addUsage) => CollectUsages(new UsagesInfo(addUsage));
 		public void CollectUsages(UsagesInfo usages) {
 			// Recorded even when EntityId is null; only the constraint is conditional.
 			usages.AddUsage(this, EntityId, "Entity");

@@ -114,6 +114,7 @@ namespace Zenranix.Modeler.Microflows.Actions
             }
         }
 
+        void IHasUsages.CollectUsages(AddUsageCallback addUsage) => CollectUsages(new UsagesInfo(addUsage));
         public virtual void CollectUsages(UsagesInfo usages)
         {
             if (Expression != null)

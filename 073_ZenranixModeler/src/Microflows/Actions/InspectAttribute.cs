@@ -259,6 +259,7 @@ namespace Zenranix.Modeler.Microflows.Actions
 			this._associationId = new UndoAware<AssociationIdentifier>(this, null, false);
 		}
 
+		void IHasUsages.CollectUsages(AddUsageCallback addUsage) => CollectUsages(new UsagesInfo(addUsage));
 		public virtual void CollectUsages(UsagesInfo usages)
 		{
 			usages.AddUsage(this, this.AttributeId, "Attribute");

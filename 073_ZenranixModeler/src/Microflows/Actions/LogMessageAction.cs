@@ -227,6 +227,7 @@ namespace Zenranix.Modeler.Microflows.Actions
 			this._includeLatestStackTrace = new UndoAware<bool>(this, false, false);
 		}
 
+		void IHasUsages.CollectUsages(AddUsageCallback addUsage) => CollectUsages(new UsagesInfo(addUsage));
 		/// <summary>
 		/// Only the node expression contributes usages; the message template is not included.
 		/// </summary>

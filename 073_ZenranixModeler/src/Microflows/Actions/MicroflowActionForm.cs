@@ -21,7 +21,7 @@ public abstract class MicroflowActionForm<TAction> : DefaultFormSpec
 	/// <summary>
 	/// The title comes from the element's type description in title case, not from its caption.
 	/// </summary>
-	public override Zenranix.Modeler.Internationalization.LocalizableString Title => Description.Type(Element, false).TitleCase();
+	public override string Title => Description.Type(Element, false).TitleCase();
 
 	public override string HelpPageName => Element.GetHelpPageName();
 

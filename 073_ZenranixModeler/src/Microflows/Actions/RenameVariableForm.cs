@@ -13,7 +13,7 @@ namespace Zenranix.Modeler.Microflows.Actions
 			outputVariableFormPart = new OutputVariableFormPart(microflow, namePointer);
 		}
 		
-		public override Zenranix.Modeler.Internationalization.LocalizableString Title => "Rename Variable";
+		public override string Title => "Rename Variable";
 
 		public override void CollectControls(IGroup grp, IUIFrameworkForm uiForm)
 		{

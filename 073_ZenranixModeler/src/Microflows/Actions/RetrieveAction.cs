@@ -217,6 +217,7 @@ namespace Zenranix.Modeler.Microflows.Actions
 			set { _associationId.Value = value; }
 		}
 
+		void IHasUsages.CollectUsages(AddUsageCallback addUsage) => CollectUsages(new UsagesInfo(addUsage));
 		public void CollectUsages(UsagesInfo usages)
 		{
 			usages.AddUsage(this, AssociationId, "Association");

@@ -23,7 +23,7 @@ namespace Zenranix.Modeler.Microflows.Debugger
 
 		public System.Security.SecureString Password { get; private set; }
 
-		public override Zenranix.Modeler.Internationalization.LocalizableString Title
+		public override string Title
 		{
 			get { return "Connect Debugger"; }
 		}

@@ -260,8 +260,9 @@ namespace Zenranix.Modeler.Microflows.Loops
     }
 
 
-    void IHasUsages.CollectUsages(UsagesInfo usages)
+    void IHasUsages.CollectUsages(AddUsageCallback addUsage)
     {
+      var usages = new UsagesInfo(addUsage);
       Breakpoint.CollectUsages(this, usages);
     }
 

@@ -26,7 +26,7 @@ namespace Zenranix.Modeler.Microflows.Loops
             whileLoopFormPart = new WhileLoopFormPart(whileLoopCondition);
         }
 
-        public override Zenranix.Modeler.Internationalization.LocalizableString Title
+        public override string Title
         {
             get { return "Edit Loop"; }
         }

@@ -110,6 +110,7 @@ namespace Zenranix.Modeler.Microflows.Loops
             return string.IsNullOrEmpty(text) ? string.Empty : text.Replace(Environment.NewLine, " ");
         }
 
+        void IHasUsages.CollectUsages(AddUsageCallback addUsage) => CollectUsages(new UsagesInfo(addUsage));
         public void CollectUsages(UsagesInfo usages)
         {
             if (WhileExpression != null)

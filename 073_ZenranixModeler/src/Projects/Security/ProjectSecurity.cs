@@ -31,7 +31,7 @@ namespace Zenranix.Modeler.Projects.Security
     // Model document for the project's security settings. Each stored value is undo-aware, and
     // Check reports problems in the settings.
     [ModelClass("Security", "ProjectSecurity", SdkName = "Security$ProjectSecurity")]
-    public sealed class ProjectSecurity : ProjectDocument, IProjectSecurityInternal
+    public sealed class ProjectSecurity : ProjectDocument, IProjectSecurityInternal, IHasUsages
     {
         /// <summary>
         /// Under CheckNothing, Check skips the administrator and strict-mode checks and demo users
