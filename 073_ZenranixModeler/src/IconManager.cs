@@ -66,13 +66,13 @@ namespace Zenranix.Modeler
 				ImageRegistry.GetEto(type);
 		}
 
-		public System.Drawing.Image GetLegacyIcon(object obj, IconSize iconSize = IconSize.SmallIcon)
+		public System.Drawing.Image GetLegacyIcon(object obj, IconSize iconSize = IconSize.Normal)
 		{
 			// Object providers get no size; iconSize only applies in the type fallback.
 			return GetObjectIconProviders(obj).Select(p => p.GetLegacyIcon(obj)).FirstOrDefault(i => i != null) ?? GetLegacyIcon(obj.GetType(), iconSize);
 		}
 
-		public System.Drawing.Image GetLegacyIcon(Type type, IconSize iconSize = IconSize.SmallIcon)
+		public System.Drawing.Image GetLegacyIcon(Type type, IconSize iconSize = IconSize.Normal)
 		{
 			// Only type providers receive iconSize. Document view icons and the registry ignore
 			// it.

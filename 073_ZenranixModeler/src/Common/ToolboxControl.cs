@@ -10,6 +10,7 @@ using Zenranix.Modeler.DockControls;
 using Zenranix.Modeler.Utility.DIContainer;
 using Zenranix.Modeler.Utility.Trees;
 using IContainer = System.ComponentModel.IContainer;
+using Zenranix.Modeler.Controls.Tree;
 
 namespace Zenranix.Modeler.Common {
 	public class ToolboxControl : ModelerDockControl

@@ -20,6 +20,7 @@ namespace Zenranix.Modeler.RegularExpressions
             // New documents start with DEFAULT_REG_EX; later changes go through UndoAware so they
             // can be undone.
             _regEx = new UndoAware<string>(this, DEFAULT_REG_EX, false);
+            _exportLevel = new UndoAware<ExportLevel>(this, ExportLevel.Hidden, false);
         }
 
         /// <summary>
@@ -38,6 +39,18 @@ namespace Zenranix.Modeler.RegularExpressions
         public string RegEx {
             get { return _regEx.Value; }
             set { _regEx.Value = value; }
+        }
+
+        private readonly UndoAware<ExportLevel> _exportLevel;
+
+        /// <summary>
+        /// Whether the regular expression is visible outside a protected module; hidden by default.
+        /// </summary>
+        [ModelProperty("ExportLevel", RetentionType.SavedAndRestored, SdkName = "exportLevel")]
+        public ExportLevel ExportLevel
+        {
+            get { return _exportLevel.Value; }
+            set { _exportLevel.Value = value; }
         }
 
         public override string GetHelpPageName()

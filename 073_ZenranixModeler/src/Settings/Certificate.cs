@@ -15,7 +15,7 @@ namespace Zenranix.Modeler.Settings
 {
     [SelectableElement]
     [ModelClass("Settings", "Certificate", SdkName = "Settings$Certificate")]
-    public sealed class Certificate : DocumentObject<ICertificateSettings>, ICertificate
+    public sealed class Certificate : DocumentObject<ICertificateSettings>, ICertificate, IDescribable
     {
         /// <summary>
         /// Stored Data is always exported with this password, so GetCertificate must load it with
@@ -72,7 +72,7 @@ namespace Zenranix.Modeler.Settings
             return _certificate;
         }
 
-        string IDescribable.GetCustomDescription(DescriptionType descriptionType)
+        Zenranix.Modeler.Internationalization.LocalizableString IDescribable.GetCustomDescription(DescriptionType descriptionType)
         {
             var sb = new StringBuilder();
             sb.Append(Description.Type(GetType()));

@@ -21,7 +21,7 @@ namespace Zenranix.Modeler.Settings
             this.offlineFirstExperience = offlineFirstExperience;
         }
 
-        public void Init(IModelerCore modelerCore)
+        public void Init()
         {
             if (offlineFirstExperience.Enabled)
             {
@@ -40,7 +40,7 @@ namespace Zenranix.Modeler.Settings
         {
         }
 
-        public void HandleProjectStructureChanged()
+        public void HandleProjectStructureChanged(IProject project)
         {
         }
     }

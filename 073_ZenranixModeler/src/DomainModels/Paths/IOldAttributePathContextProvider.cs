@@ -3,6 +3,7 @@ namespace Zenranix.Modeler.DomainModels.Paths
 	using Zenranix.Common;
 	using Zenranix.Modeler.Utility;
 	using Utility.Trees;
+	using Zenranix.Modeler.Controls.Tree;
 
 	/// <summary>
 	/// Interface IOldAttributePathContextProvider

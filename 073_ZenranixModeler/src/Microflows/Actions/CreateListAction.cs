@@ -9,6 +9,7 @@ using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Trees;
+using Zenranix.Modeler.Controls.Tree;
 
 namespace Zenranix.Modeler.Microflows.Actions
 {

@@ -18,7 +18,7 @@ using Eto.Drawing;
 using Zenranix.Modeler.Projects.Postprocessing;
 using Image = System.Drawing.Image;
 using LightIcons = Zenranix.Modeler.Theming.EtoIcons;
-using Node = Zenranix.Modeler.Utility.Trees.Node;
+using Node = Zenranix.Modeler.Controls.Tree.Node;
 
 namespace Zenranix.Modeler.Microflows.Actions
 {

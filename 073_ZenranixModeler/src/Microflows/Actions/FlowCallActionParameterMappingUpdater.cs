@@ -5,6 +5,7 @@ using Zenranix.Common;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Microflows.Expressions;
 using Zenranix.Modeler.Projects;
+using Zenranix.Modeler.Projects.Postprocessing;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 
@@ -37,7 +38,7 @@ namespace Zenranix.Modeler.Microflows.Actions
 			{
 				call.AddParameterMapping(parameterMapping);
 			}
-			postprocessor.Postprocess((IStorageObject)call);
+			postprocessor.PostprocessElementTree((IStorageObject)call);
 		}
 
 		private static IEnumerable<IParameterMapping> GetUpdatedParameterMappings<TFlowCall, TFlowType>(TFlowCall call)

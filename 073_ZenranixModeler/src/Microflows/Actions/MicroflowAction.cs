@@ -15,6 +15,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Trees;
 using Zenranix.ModelSDK.Client;
 using EventHandler = Zenranix.Modeler.DomainModels.EventHandler;
+using Zenranix.Modeler.Controls.Tree;
 
 namespace Zenranix.Modeler.Microflows.Actions;
 

@@ -14,6 +14,7 @@ using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Trees;
 using Image = System.Drawing.Image;
+using Zenranix.Modeler.Controls.Tree;
 
 namespace Zenranix.Modeler.Microflows.Actions {
 	/// <summary>

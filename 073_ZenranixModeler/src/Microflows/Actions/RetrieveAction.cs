@@ -130,15 +130,15 @@ namespace Zenranix.Modeler.Microflows.Actions
 		private SelectorResult<VariableAndAssociation> SelectAssociation(
 			VariableAndAssociation selection)
 		{
-			List<Utility.Trees.Node> nodes =
+			List<Zenranix.Modeler.Controls.Tree.Node> nodes =
 				GetNodesForSelectAssociationDialog();
 			return CommonSelectors.Select("Select Association", nodes, selection);
 		}
 
-		private List<Utility.Trees.Node> GetNodesForSelectAssociationDialog()
+		private List<Zenranix.Modeler.Controls.Tree.Node> GetNodesForSelectAssociationDialog()
 		{
-			var nodes = new List<Utility.Trees.Node>();
-			Utility.Trees.Node node = new Utility.Trees.Node(
+			var nodes = new List<Zenranix.Modeler.Controls.Tree.Node>();
+			Zenranix.Modeler.Controls.Tree.Node node = new Zenranix.Modeler.Controls.Tree.Node(
 				RetrieveAction.ObjectForVariablesNode,
 				"Variables",
 				Icons.Entities,
@@ -153,7 +153,7 @@ namespace Zenranix.Modeler.Microflows.Actions
 				if (!scopeVariable.DataType.IsUnknown)
 					if (scopeVariable.DataType.Kind == DataTypeKind.Object)
 					{
-						Utility.Trees.Node node1 = new Utility.Trees.Node(
+						Zenranix.Modeler.Controls.Tree.Node node1 = new Zenranix.Modeler.Controls.Tree.Node(
 							scopeVariable,
 							scopeVariable.DisplayMember,
 							Icons.Parameter,
@@ -175,8 +175,8 @@ namespace Zenranix.Modeler.Microflows.Actions
 								// side, for example "Name (List of X)".
 								string text = string.Format("{0} ({1})", association.Name,
 									association.GetDataType(entity));
-								Utility.Trees.Node node2 =
-									new Utility.Trees.Node(
+								Zenranix.Modeler.Controls.Tree.Node node2 =
+									new Zenranix.Modeler.Controls.Tree.Node(
 										new VariableAndAssociation(
 											association,
 											scopeVariable.Name,

@@ -3,7 +3,7 @@ using Zenranix.Common;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Utility;
-using Zenranix.Modeler.Utility.TextEditor;
+using Zenranix.Modeler.Utility.Expressions;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -2,7 +2,7 @@ using Antlr.Runtime;
 using Zenranix.Common;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Constants;
-using Zenranix.Modeler.Utility.TextEditor;
+using Zenranix.Modeler.Utility.Expressions;
 using System.Collections.Generic;
 
 namespace Zenranix.Modeler.Microflows.Expressions

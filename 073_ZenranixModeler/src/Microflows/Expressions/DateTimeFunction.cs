@@ -1,7 +1,7 @@
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Expressions;
 using Zenranix.Modeler.Projects;
-using Zenranix.Modeler.Utility.TextEditor;
+using Zenranix.Modeler.Utility.Expressions;
 using System;
 using System.Collections.Generic;
 using System.Linq;

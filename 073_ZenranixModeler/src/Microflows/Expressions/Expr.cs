@@ -4,7 +4,7 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Enumerations;
 using Zenranix.Modeler.Expressions;
 using Zenranix.Modeler.Projects;
-using Zenranix.Modeler.Utility.TextEditor;
+using Zenranix.Modeler.Utility.Expressions;
 using System.Linq;
 using Antlr.Runtime;
 using Zenranix.Common;

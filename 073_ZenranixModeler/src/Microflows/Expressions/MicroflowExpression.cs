@@ -7,7 +7,7 @@ using Zenranix.Common;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
-using Zenranix.Modeler.Utility.TextEditor;
+using Zenranix.Modeler.Utility.Expressions;
 using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Microflows.Expressions

@@ -1,6 +1,6 @@
 using System;
 using Antlr.Runtime;
-using Zenranix.Modeler.Utility.TextEditor;
+using Zenranix.Modeler.Utility.Expressions;
 
 namespace Zenranix.Modeler.Microflows.Expressions
 {

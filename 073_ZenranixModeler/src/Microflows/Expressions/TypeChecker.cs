@@ -8,7 +8,7 @@ using Zenranix.Modeler.Enumerations;
 using Zenranix.Modeler.Expressions;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Utility;
-using Zenranix.Modeler.Utility.TextEditor;
+using Zenranix.Modeler.Utility.Expressions;
 
 namespace Zenranix.Modeler.Microflows.Expressions
 {

@@ -23,7 +23,7 @@ using Zenranix.Modeler.Security;
 [assembly: ModelXmlMerger(
 	new[] {"Security"},
 	new[] {"ProjectSecurity"},
-	typeof(SectionMerger<ProjectSecurity>)
+	typeof(SectionMerger<Zenranix.Modeler.Projects.Security.ProjectSecurity>)
 )]
 
 namespace Zenranix.Modeler.Projects.Security
