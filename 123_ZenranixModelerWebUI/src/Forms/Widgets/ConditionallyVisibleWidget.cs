@@ -40,14 +40,14 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets
             }
         }
 
-        public bool HasRolesRestrictions => ConditionalVisibilitySettings != null && ConditionalVisibilitySettings.IgnoreSecurity == false && ConditionalVisibilitySettings.ModuleRoles.Any();
+        public virtual bool HasRolesRestrictions => ConditionalVisibilitySettings != null && ConditionalVisibilitySettings.IgnoreSecurity == false && ConditionalVisibilitySettings.ModuleRoles.Any();
 
-        public IEnumerable<UserRoleIdentifier> GetAllowedRoles()
+        public virtual IEnumerable<UserRoleIdentifier> GetAllowedRoles()
         {
             return ConditionalVisibilitySettings?.GetAllowedRoles() ?? Enumerable.Empty<UserRoleIdentifier>();
         }
 
-        public bool NeedsNamedUser => HasRolesRestrictions;
+        public virtual bool NeedsNamedUser => HasRolesRestrictions;
 
         public virtual Option<MicroflowExpression> AdditionalVisibilityConstraint => Option<MicroflowExpression>.None;
 

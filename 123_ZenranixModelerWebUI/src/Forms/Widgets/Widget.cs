@@ -139,12 +139,12 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets
             return "zenranix.ui." + GetType().Name;
         }
 
-        protected virtual string GetExportClass()
+        public virtual string GetExportClass()
         {
             return Class ?? "";
         }
 
-        protected virtual string GetExportClass(IExportContext context)
+        public virtual string GetExportClass(IExportContext context)
         {
             var designClasses = Appearance?.GetResultingClassNames(context.Platform == ExportPlatform.Native) ?? "";
             return (GetExportClass() + " " + designClasses).Trim();

@@ -19,7 +19,6 @@ using Zenranix.Modeler.WebUI.Forms.Widgets.FormCalls;
 using Zenranix.Modeler.WebUI.Pages;
 using Zenranix.Modeler.CallableDocument;
 using Zenranix.Modeler.Undo;
-using Zenranix.Modeler.DataTypes;
 using Zenranix.Modeler.WebUI.Forms.Common;
 
 namespace Zenranix.Modeler.WebUI.Forms.Documents.Pages
@@ -256,7 +255,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Documents.Pages
                 Name = NamedElementUtil.GetUniqueName(preferredName ?? entityId.Name, parameters.Select(p => p.Name)),
             };
             parameters.Add(parameter);
-            parameter.Type = new ObjectType(entityId);
+            parameter.Type = DataType.Object(entityId);
             return parameter;
         }
 

@@ -13,7 +13,6 @@ using Zenranix.Modeler.WebUI.Pages;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.CallableDocument;
 using Zenranix.Modeler.Undo;
-using Zenranix.Modeler.DataTypes;
 using Zenranix.Modeler.WebUI.Forms.Common;
 
 namespace Zenranix.Modeler.WebUI.Forms.Documents.Snippets
@@ -72,7 +71,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Documents.Snippets
         /// <summary>
         /// The entity of the snippet's one object parameter; null when it has none.
         /// </summary>
-        public EntityIdentifier EntityId => parameters.Select(p => p.Type).OfType<ObjectType>().Select(t => t.EntityId).FirstOrDefault();
+        public EntityIdentifier EntityId => parameters.Select(p => p.Type).Where(t => t.IsObject).Select(t => t.EntityId).FirstOrDefault();
 
         public new SnippetIdentifier Identifier => new SnippetIdentifier(GetModule().Identifier, Name);
 
@@ -95,7 +94,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Documents.Snippets
                 Name = NamedElementUtil.GetUniqueName(preferredName ?? entityId.Name, parameters.Select(p => p.Name)),
             };
             parameters.Add(parameter);
-            parameter.Type = new ObjectType(entityId);
+            parameter.Type = DataType.Object(entityId);
             return parameter;
         }
 

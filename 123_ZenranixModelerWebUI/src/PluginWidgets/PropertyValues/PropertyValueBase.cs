@@ -1,0 +1,40 @@
+using Newtonsoft.Json;
+using Zenranix.Modeler.Common;
+using Zenranix.Modeler.Storage;
+using Zenranix.Modeler.Storage.Caches;
+using Zenranix.Modeler.WebUI.Forms.Exporter;
+using Zenranix.Modeler.WebUI.PluginWidgets.Export;
+
+namespace Zenranix.Modeler.WebUI.PluginWidgets.PropertyValues
+{
+    /// <summary>
+    /// The value of one property of a plugin widget; each kind of property (string, expression,
+    /// action, widgets, ...) has its own value class that writes itself for the client.
+    /// </summary>
+    [ModelClass("PluginWidgets", "PropertyValue", SdkName = "PluginWidgets$PropertyValue")]
+    public abstract class PropertyValue : DocumentObject<PluginWidgetProperty>
+    {
+        protected PropertyValue(PluginWidgetProperty container) : base(container)
+        {
+        }
+
+        /// <summary>
+        /// The key of the property this is the value of.
+        /// </summary>
+        public string Key => Container?.Key;
+
+        /// <summary>
+        /// Writes the value as the client's widget reads it.
+        /// </summary>
+        public abstract void Write(IJsWriter writer, IExportContext context);
+
+        protected virtual string GetSdkTypeName()
+        {
+            return "PluginWidgets$" + GetType().Name;
+        }
+
+        protected virtual void WriteSdkProperties(ITypeCache typeCache, JsonWriter writer, bool onlyPublic)
+        {
+        }
+    }
+}
