@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Zenranix.Common;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Plugins;
 using Zenranix.Modeler.Storage;

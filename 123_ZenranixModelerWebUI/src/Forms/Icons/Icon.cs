@@ -1,0 +1,83 @@
+using System.Linq;
+using Zenranix.Common;
+using Zenranix.Modeler.Common;
+using Zenranix.Modeler.Images;
+using Zenranix.Modeler.Storage;
+using Zenranix.Modeler.Undo;
+using Zenranix.Modeler.Utility;
+
+namespace Zenranix.Modeler.WebUI.Forms.Icons
+{
+    /// <summary>
+    /// The icon of a button or menu item: a glyph of the glyph font, an image of the app, or an
+    /// icon of an icon collection.
+    /// </summary>
+    [ModelClass("Forms", "Icon", SdkName = "Pages$Icon")]
+    public abstract class Icon : DocumentObject<IDocumentObject>
+    {
+        protected Icon(IDocumentObject container) : base(container)
+        {
+        }
+    }
+
+    /// <summary>
+    /// A glyph of the glyph font, by its character code.
+    /// </summary>
+    [ModelClass("Forms", "GlyphIcon", SdkName = "Pages$GlyphIcon")]
+    public sealed class GlyphIcon : Icon
+    {
+        private readonly UndoAware<int> _code;
+
+        public GlyphIcon(IDocumentObject container, int code) : base(container)
+        {
+            _code = new UndoAware<int>(this, code);
+        }
+
+        [UsedImplicitly]
+        private GlyphIcon(IDocumentObject container) : this(container, 0)
+        {
+        }
+
+        [ModelProperty("Code", RetentionType.Persistent, SdkName = "code")]
+        public int Code
+        {
+            get { return _code.Value; }
+            set { _code.Value = value; }
+        }
+
+        /// <summary>
+        /// The CSS classes the client shows the glyph with, e.g. "glyphicon glyphicon-list".
+        /// </summary>
+        public string GetIconClass()
+        {
+            var glyph = GlyphFont.AllGlyphs.FirstOrDefault(g => g.Code == Code);
+            return glyph == null ? "" : "glyphicon " + glyph.Clazz;
+        }
+    }
+
+    /// <summary>
+    /// An image of the app used as icon.
+    /// </summary>
+    [ModelClass("Forms", "ImageIcon", SdkName = "Pages$ImageIcon")]
+    public sealed class ImageIcon : Icon
+    {
+        private readonly UndoAware<ImageIdentifier> _imageId;
+
+        public ImageIcon(IDocumentObject container, ImageIdentifier imageId) : base(container)
+        {
+            _imageId = new UndoAware<ImageIdentifier>(this, imageId);
+        }
+
+        [UsedImplicitly]
+        private ImageIcon(IDocumentObject container) : this(container, null)
+        {
+        }
+
+        [ModelProperty("Image", RetentionType.Model, SdkName = "image", Optional = true)]
+        public ImageIdentifier ImageId
+        {
+            get { return _imageId.Value; }
+            set { _imageId.Value = value; }
+        }
+    }
+}

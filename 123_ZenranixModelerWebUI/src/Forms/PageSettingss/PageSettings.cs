@@ -1,0 +1,192 @@
+using System.Collections.Generic;
+using System.Linq;
+using Newtonsoft.Json;
+using Zenranix.Common;
+using Zenranix.Modeler.Common;
+using Zenranix.Modeler.Storage;
+using Zenranix.Modeler.Texts;
+using Zenranix.Modeler.Undo;
+using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.WebUI.Forms.Documents.Pages;
+using Zenranix.Modeler.WebUI.Forms.Exporter;
+using Zenranix.Modeler.WebUI.Pages;
+using Zenranix.ModelSDK.Client;
+
+namespace Zenranix.Modeler.WebUI.Forms.PageSettingss
+{
+    /// <summary>
+    /// The page a button, menu item or widget opens: the page, the values of its parameters, and
+    /// optionally a title that replaces the page's own.
+    /// </summary>
+    [ModelClass("Forms", "PageSettings", SdkName = "Pages$PageSettings")]
+    public sealed class PageSettings : DocumentObject<IPageSettingsContainer>, IHasUsages
+    {
+        private readonly UndoAware<PageIdentifier> _pageId;
+        private readonly UndoAware<Text> _formTitle;
+        private readonly UndoAware<bool> _overrideFormTitle;
+        private readonly UndoAware<FormLocation> _legacyLocation;
+        private readonly UndoAwareList<PageParameterMapping> parameterMappings;
+
+        public PageSettings(IPageSettingsContainer container, PageIdentifier pageId = null, bool overrideFormTitle = false) : base(container)
+        {
+            _pageId = new UndoAware<PageIdentifier>(this, pageId);
+            _formTitle = new UndoAware<Text>(this, null);
+            _overrideFormTitle = new UndoAware<bool>(this, overrideFormTitle);
+            _legacyLocation = new UndoAware<FormLocation>(this, FormLocation.Content);
+            parameterMappings = new UndoAwareList<PageParameterMapping>(this);
+            FormTitle = new Text(this);
+        }
+
+        [UsedImplicitly]
+        private PageSettings(IPageSettingsContainer container) : this(container, null)
+        {
+        }
+
+        [ModelProperty("Form", RetentionType.Model, SdkName = "page", Optional = true, IsPublic = true)]
+        public PageIdentifier PageId
+        {
+            get { return _pageId.Value; }
+            set { _pageId.Value = value; }
+        }
+
+        [CanBeNull]
+        public Page Page => PageId.ApplyResolve(this);
+
+        /// <summary>
+        /// The platform of the page (web or native); web when no page is set.
+        /// </summary>
+        public SupportedPlatform PagePlatform => Page?.LayoutCall?.Layout?.GetPlatform() ?? SupportedPlatform.Web;
+
+        [ModelProperty("TitleOverride", RetentionType.Owned, SdkName = "titleOverride", Optional = true)]
+        public Text FormTitle
+        {
+            get { return _formTitle.Value; }
+            set
+            {
+                _formTitle.Value = value;
+                if (value != null)
+                    value.Container = this;
+            }
+        }
+
+        [ModelProperty("OverrideFormTitle", RetentionType.Persistent)]
+        public bool OverrideFormTitle
+        {
+            get { return _overrideFormTitle.Value; }
+            set { _overrideFormTitle.Value = value; }
+        }
+
+        /// <summary>
+        /// Where the page opened before pages had layouts (in content or as pop-up).
+        /// </summary>
+        [ModelProperty("Location", RetentionType.Persistent)]
+        public FormLocation LegacyLocation
+        {
+            get { return _legacyLocation.Value; }
+            set { _legacyLocation.Value = value; }
+        }
+
+        [ModelProperty("ParameterMappings", RetentionType.Owned, SdkName = "parameterMappings")]
+        public IList<PageParameterMapping> ParameterMappings => parameterMappings;
+
+        public void Clear()
+        {
+            PageId = null;
+            parameterMappings.Clear();
+            OverrideFormTitle = false;
+        }
+
+        public void Check(IProblems problems)
+        {
+            Check(problems, Container.GetPageSettingsConfig(this));
+        }
+
+        public void Check(IProblems problems, PageSettingsConfig config, System.Action<Page> checkPage = null)
+        {
+            if (PageId == null)
+            {
+                if (config.IsFormRequired)
+                    problems.AddError("No page is selected for {0}.", config.PropertyName).At(this);
+                return;
+            }
+
+            var page = Page;
+            if (page == null)
+            {
+                problems.AddError("The page '{0}' does not exist.", PageId.ToString()).AtProperty(this, config.PropertyName);
+                return;
+            }
+
+            if (config.MustAcceptArgument && config.ContextEntity != null && !page.Parameters.Any(p => p.Type.EntityId == config.ContextEntity.Identifier))
+                problems.AddError("The page '{0}' must have a parameter of entity '{1}'.", page.Name, config.ContextEntity.Name).AtProperty(this, config.PropertyName);
+
+            checkPage?.Invoke(page);
+        }
+
+        public void CollectUsages(UsagesInfo usages, PageSettingsConfig config)
+        {
+            usages.AddUsage(this, PageId, config.PropertyName);
+        }
+
+        public void CollectUsages(UsagesInfo usages, bool needsModuleRoles)
+        {
+            usages.AddUsage(this, PageId, "Page");
+        }
+
+        void IHasUsages.CollectUsages(UsagesInfo usages)
+        {
+            CollectUsages(usages, Container.GetPageSettingsConfig(this));
+        }
+
+        public void WritePropertiesObject(JsonWriter writer, string languageCode, string propertyName)
+        {
+            WritePropertiesObject(writer, languageCode, propertyName, Container.GetPageSettingsConfig(this));
+        }
+
+        /// <summary>
+        /// Writes the page to open as the client reads it: the page's file, its title (the
+        /// override when there is one) and where it opens.
+        /// </summary>
+        public void WritePropertiesObject(JsonWriter writer, string languageCode, string propertyName, PageSettingsConfig config)
+        {
+            writer.WritePropertyName(propertyName);
+            writer.WriteStartObject();
+            var page = Page;
+            if (page != null)
+            {
+                writer.WriteProperty("page", GetPageFilePath());
+                writer.WriteProperty("title", OverrideFormTitle ? FormTitle?.Get(languageCode) : page.TitleText?.Get(languageCode));
+                writer.WriteProperty("location", page.IsPopup ? (page.LayoutCall.Layout.LayoutType == Documents.Layouts.LayoutType.ModalPopup ? "modal" : "popup") : "content");
+            }
+            writer.WriteEndObject();
+        }
+
+        /// <summary>
+        /// The same for the export of all languages at once: the title is written per language.
+        /// </summary>
+        public void WritePropertiesObject(JsonWriter writer, IExportContext context, string propertyName, PageSettingsConfig config)
+        {
+            writer.WritePropertyName(propertyName);
+            writer.WriteStartObject();
+            var page = Page;
+            if (page != null)
+            {
+                writer.WriteProperty("page", GetPageFilePath());
+                writer.WritePropertyName("title");
+                var title = OverrideFormTitle ? FormTitle : page.TitleText;
+                context.WriteTranslatable(writer, languageCode => writer.WriteValue(title?.Get(languageCode) ?? ""));
+                writer.WriteProperty("location", page.IsPopup ? (page.LayoutCall.Layout.LayoutType == Documents.Layouts.LayoutType.ModalPopup ? "modal" : "popup") : "content");
+            }
+            writer.WriteEndObject();
+        }
+
+        /// <summary>
+        /// The path of the page's file in the deployment, e.g. "MyModule/Customer_Edit.page.xml".
+        /// </summary>
+        public string GetPageFilePath()
+        {
+            var page = Page;
+            return page == null ? null : page.GetModule().Name + "/" + page.Name + ".page.xml";
+        }
+    }
+}

@@ -1,0 +1,205 @@
+using System.Collections.Generic;
+using Zenranix.Common;
+using Zenranix.Modeler.Common;
+using Zenranix.Modeler.Microflows;
+using Zenranix.Modeler.Security;
+using Zenranix.Modeler.Storage;
+using Zenranix.Modeler.Undo;
+using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.WebUI.Forms.Documents.Pages;
+using Zenranix.Modeler.WebUI.Navigation;
+using Zenranix.ModelSDK.Client;
+
+namespace Zenranix.Modeler.WebUI.Native.Navigation
+{
+    /// <summary>
+    /// The navigation of the native mobile app: its home page (a page or a nanoflow), role based
+    /// home pages and the encryption settings of the app.
+    /// </summary>
+    [ModelClass("Navigation", "NativeNavigationProfile", SdkName = "Navigation$NativeNavigationProfile")]
+    public sealed class NativeNavigationProfile : NavigationProfileBase
+    {
+        private readonly UndoAware<NativeHomePage> _nativeHomePage;
+        private readonly UndoAwareList<RoleBasedNativeHomePage> roleBasedNativeHomePages;
+        private readonly UndoAware<PageIdentifier> _oldHomePage;
+        private readonly UndoAware<bool> _encryptionDbEnabled;
+        private readonly UndoAware<bool> _enableLocalFileEncryption;
+        private readonly UndoAware<bool> _sessionCookieEncryptionEnabled;
+
+        public NativeNavigationProfile(NavigationDocument container, string name) : base(container, name)
+        {
+            _nativeHomePage = new UndoAware<NativeHomePage>(this, null);
+            roleBasedNativeHomePages = new UndoAwareList<RoleBasedNativeHomePage>(this);
+            _oldHomePage = new UndoAware<PageIdentifier>(this, null);
+            _encryptionDbEnabled = new UndoAware<bool>(this, false);
+            _enableLocalFileEncryption = new UndoAware<bool>(this, false);
+            _sessionCookieEncryptionEnabled = new UndoAware<bool>(this, false);
+            NativeHomePage = new NativeHomePage(this);
+        }
+
+        [UsedImplicitly]
+        private NativeNavigationProfile(NavigationDocument container) : this(container, "")
+        {
+        }
+
+        [ModelProperty("NativeHomePage", RetentionType.Owned, SdkName = "nativeHomePage", IsPublic = true)]
+        public NativeHomePage NativeHomePage
+        {
+            get { return _nativeHomePage.Value; }
+            set
+            {
+                _nativeHomePage.Value = value;
+                if (value != null)
+                    value.Container = this;
+            }
+        }
+
+        [ModelProperty("RoleBasedNativeHomePages", RetentionType.Owned, SdkName = "roleBasedNativeHomePages", IsPublic = true)]
+        public IList<RoleBasedNativeHomePage> RoleBasedNativeHomePages => roleBasedNativeHomePages;
+
+        /// <summary>
+        /// The home page before native home pages could be nanoflows; the conversion moves it.
+        /// </summary>
+        [ModelProperty("HomePage", RetentionType.Model, Optional = true)]
+        public PageIdentifier OldHomePage
+        {
+            get { return _oldHomePage.Value; }
+            set { _oldHomePage.Value = value; }
+        }
+
+        [ModelProperty("EncryptionDbEnabled", RetentionType.Persistent, SdkName = "encryptionDbEnabled")]
+        public bool EncryptionDbEnabled
+        {
+            get { return _encryptionDbEnabled.Value; }
+            set { _encryptionDbEnabled.Value = value; }
+        }
+
+        [ModelProperty("LocalFileEncryptionEnabled", RetentionType.Persistent, SdkName = "localFileEncryptionEnabled")]
+        public bool EnableLocalFileEncryption
+        {
+            get { return _enableLocalFileEncryption.Value; }
+            set { _enableLocalFileEncryption.Value = value; }
+        }
+
+        [ModelProperty("SessionCookieEncryptionEnabled", RetentionType.Persistent, SdkName = "sessionCookieEncryptionEnabled")]
+        public bool SessionCookieEncryptionEnabled
+        {
+            get { return _sessionCookieEncryptionEnabled.Value; }
+            set { _sessionCookieEncryptionEnabled.Value = value; }
+        }
+
+        public override string DisplayName => "Native mobile";
+
+        public override SupportedPlatform GetPlatform() => SupportedPlatform.Native;
+
+        /// <summary>
+        /// Native apps always work offline.
+        /// </summary>
+        public override bool GetIsOffline() => true;
+
+        public override void Check(IProblems problems)
+        {
+            base.Check(problems);
+            NativeHomePage?.Check(problems);
+            foreach (var homePage in roleBasedNativeHomePages)
+                homePage.Check(problems);
+        }
+
+        public override string GetHelpPageName() => "native-navigation";
+    }
+
+    /// <summary>
+    /// A home page of the native app: a page or a nanoflow.
+    /// </summary>
+    [ModelClass("Navigation", "NativeHomePageBase", SdkName = "Navigation$NativeHomePageBase")]
+    public abstract class NativeHomePageBase : DocumentObject<NativeNavigationProfile>, IHasUsages, ICheckable
+    {
+        private readonly UndoAware<PageIdentifier> _pageId;
+        private readonly UndoAware<NanoflowIdentifier> _nanoflowId;
+
+        protected NativeHomePageBase(NativeNavigationProfile container) : base(container)
+        {
+            _pageId = new UndoAware<PageIdentifier>(this, null);
+            _nanoflowId = new UndoAware<NanoflowIdentifier>(this, null);
+        }
+
+        [ModelProperty("HomePagePage", RetentionType.Model, SdkName = "homePagePage", Optional = true)]
+        public PageIdentifier PageId
+        {
+            get { return _pageId.Value; }
+            set { _pageId.Value = value; }
+        }
+
+        [ModelProperty("HomePageNanoflow", RetentionType.Model, SdkName = "homePageNanoflow", Optional = true)]
+        public NanoflowIdentifier NanoflowId
+        {
+            get { return _nanoflowId.Value; }
+            set { _nanoflowId.Value = value; }
+        }
+
+        /// <summary>
+        /// The page or the nanoflow; setting one clears the other.
+        /// </summary>
+        public Identifier DocumentId
+        {
+            get { return (Identifier)PageId ?? NanoflowId; }
+            set
+            {
+                PageId = value as PageIdentifier;
+                NanoflowId = value as NanoflowIdentifier;
+            }
+        }
+
+        [CanBeNull]
+        public IDocument Document => (IDocument)PageId.ApplyResolve(this) ?? NanoflowId.ApplyResolve(this);
+
+        public void Check(IProblems problems)
+        {
+            if (DocumentId != null && Document == null)
+                problems.AddError("The home page '{0}' does not exist.", DocumentId.ToString()).At(this);
+        }
+
+        public void CollectUsages(UsagesInfo usages)
+        {
+            usages.AddUsage(this, DocumentId, "Home page");
+        }
+    }
+
+    [ModelClass("Navigation", "NativeHomePage", SdkName = "Navigation$NativeHomePage")]
+    public sealed class NativeHomePage : NativeHomePageBase
+    {
+        public NativeHomePage(NativeNavigationProfile container) : base(container)
+        {
+        }
+    }
+
+    [ModelClass("Navigation", "RoleBasedNativeHomePage", SdkName = "Navigation$RoleBasedNativeHomePage")]
+    public sealed class RoleBasedNativeHomePage : NativeHomePageBase
+    {
+        private readonly UndoAware<UserRoleIdentifier> _userRoleId;
+        private readonly UndoAware<PageIdentifier> _oldPage;
+
+        public RoleBasedNativeHomePage(NativeNavigationProfile container) : base(container)
+        {
+            _userRoleId = new UndoAware<UserRoleIdentifier>(this, null);
+            _oldPage = new UndoAware<PageIdentifier>(this, null);
+        }
+
+        [ModelProperty("UserRole", RetentionType.Model, SdkName = "userRole", Optional = true)]
+        public UserRoleIdentifier UserRoleId
+        {
+            get { return _userRoleId.Value; }
+            set { _userRoleId.Value = value; }
+        }
+
+        /// <summary>
+        /// The page before role based native home pages could be nanoflows; the conversion moves it.
+        /// </summary>
+        [ModelProperty("Page", RetentionType.Model, Optional = true)]
+        public PageIdentifier OldPage
+        {
+            get { return _oldPage.Value; }
+            set { _oldPage.Value = value; }
+        }
+    }
+}
