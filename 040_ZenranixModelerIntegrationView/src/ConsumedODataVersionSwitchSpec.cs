@@ -10,7 +10,6 @@ using Zenranix.Modeler.DataHub.Catalog;
 using Zenranix.Modeler.Integration.SchemaDiffer;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Integration.View.DataHub;
-using Zenranix.Modeler.Output;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;

@@ -8,9 +8,6 @@ using Zenranix.Modeler.Deployment;
 using Zenranix.Modeler.Integration.DataContract;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.UIFramework;
-using Zenranix.Modeler.UIFramework.Handlers;
-using Zenranix.Modeler.UIFramework.Specifications;
-using Zenranix.Modeler.UIFramework.Table;
 using Zenranix.Modeler.Utility;
 
 

@@ -8,7 +8,6 @@ using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Operations;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.UIFramework;
-using Zenranix.Modeler.UIFramework.Dialogs;
 using Zenranix.Modeler.Utility;
 namespace Zenranix.Modeler.Integration.View
 {

@@ -2,7 +2,6 @@ using System.Windows.Forms;
 using Zenranix.Modeler.Analytics;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Core;
-using Zenranix.Modeler.Core.Data;
 using Zenranix.Modeler.Images;
 using Zenranix.Modeler.ModelerCore;
 using Zenranix.Modeler.UIFramework.Wizards;

@@ -4,7 +4,6 @@ using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Microflows.Actions;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
-using static Zenranix.Modeler.UIFramework.RadioButtonsBoolGroup;
 
 namespace Zenranix.Modeler.Integration.View
 {

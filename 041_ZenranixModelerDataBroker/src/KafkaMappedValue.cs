@@ -8,7 +8,6 @@ using Zenranix.Modeler.Operations;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
-using Zenranix.Modeler.Utility.ExtensionMethods;
 #nullable enable
 #nullable disable
 #nullable enable

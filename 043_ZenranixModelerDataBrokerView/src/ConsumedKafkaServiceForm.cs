@@ -9,7 +9,6 @@ using Zenranix.Modeler.Controls.Menus;
 using Zenranix.Modeler.Controls.Popups;
 using Zenranix.Modeler.DataHub.Catalog;
 using Zenranix.Modeler.DomainModels;
-using Zenranix.Modeler.Integration.ServiceContract;
 using Zenranix.Modeler.Integration.View;
 using Zenranix.Modeler.Integration.View.DataHub;
 using Zenranix.Modeler.Operations;

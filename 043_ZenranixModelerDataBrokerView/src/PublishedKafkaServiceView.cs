@@ -6,7 +6,6 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Controls;
 using Zenranix.Modeler.Controls.Grids;
 using Zenranix.Modeler.DataBroker.View.ViewModels;
-using Zenranix.Modeler.DataHub.OpenAPI;
 using Zenranix.Modeler.DockControls;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Integration.View;

@@ -9,7 +9,6 @@ using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Microflows.Actions;
-using Zenranix.Modeler.Microflows.Analysis;
 using Zenranix.Modeler.Microflows.Expressions;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;

@@ -310,7 +310,7 @@ namespace Zenranix.Modeler.Integration
       usages.AddUsage(this, ImportedWebServiceId);
     }
 
-    public override void Check(IProblemsInfo problems)
+    public override void Check(IProblems problems)
     {
       // Later checks need the service and the operation, so each missing one reports a single
       // error and stops.

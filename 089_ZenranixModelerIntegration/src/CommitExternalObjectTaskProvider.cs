@@ -5,6 +5,7 @@ using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Microflows.Actions;
 using System;
 using System.Collections.Generic;
+using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.Integration
 {

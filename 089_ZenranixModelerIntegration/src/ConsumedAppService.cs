@@ -9,14 +9,12 @@ using Zenranix.Modeler.AppStoreConnector;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Constants;
 using Zenranix.Modeler.Core;
-using Zenranix.Modeler.Core.Widgets;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Microflows.Actions;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Collections;
-using Zenranix.Modeler.Utility.Collections.Undo;
 
 namespace Zenranix.Modeler.Integration
 {

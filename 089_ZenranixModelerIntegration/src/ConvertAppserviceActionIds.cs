@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Integration.AppServices;
-using Zenranix.Modeler.MicroFlows;
+using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Projects.Conversions;
 using Zenranix.Modeler.Storage;

@@ -4,6 +4,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Projects.Conversions;
 using Zenranix.Modeler.DomainModels;
+using Zenranix.Modeler.Core;
 
 namespace Zenranix.Modeler.Integration
 {

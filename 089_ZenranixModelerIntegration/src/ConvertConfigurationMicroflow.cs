@@ -2,6 +2,7 @@ using Zenranix.Common.Util;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Projects.Conversions;
+using Zenranix.Modeler.Core;
 
 namespace Zenranix.Modeler.Integration
 {

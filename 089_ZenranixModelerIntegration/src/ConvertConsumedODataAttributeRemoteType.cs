@@ -2,6 +2,7 @@ using System.Linq;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Projects.Conversions;
 using Zenranix.Modeler.DomainModels;
+using Zenranix.Modeler.Core;
 
 namespace Zenranix.Modeler.Integration
 {

@@ -8,6 +8,7 @@ using Zenranix.Modeler.Integration.DataContract.Schema;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Projects.Conversions;
 using Zenranix.Modeler.DomainModels;
+using Zenranix.Modeler.Core;
 
 namespace Zenranix.Modeler.Integration
 {

@@ -1,4 +1,3 @@
-using Zenranix.Modeler.Assets;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Projects.Conversions;
 using Zenranix.Modeler.Storage;

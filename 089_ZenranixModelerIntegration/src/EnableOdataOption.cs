@@ -1,5 +1,4 @@
 using Zenranix.Modeler.Core;
-using Zenranix.Modeler.Core.CommandLine;
 using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.Integration

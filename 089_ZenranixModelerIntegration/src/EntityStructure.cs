@@ -68,7 +68,7 @@ namespace Zenranix.Modeler.Integration
             }
         }
 
-        public override void Check(IProblemsInfo problems)
+        public override void Check(IProblems problems)
         {
             base.Check(problems);
 

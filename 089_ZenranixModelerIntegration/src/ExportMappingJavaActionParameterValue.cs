@@ -73,7 +73,7 @@ namespace Zenranix.Modeler.Integration
         {
         }
 
-        public override void Check(IProblemsInfo problems, string parameterText)
+        public override void Check(IProblems problems, string parameterText)
         {
         }
 

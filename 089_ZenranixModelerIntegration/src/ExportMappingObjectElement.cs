@@ -5,7 +5,7 @@ using System.Linq;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.DockControls;
 using Zenranix.Modeler.DomainModels;
-using Zenranix.Modeler.MicroFlows;
+using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;

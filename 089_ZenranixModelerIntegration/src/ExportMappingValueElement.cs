@@ -2,7 +2,7 @@ using System.ComponentModel;
 using System.Linq;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Integration.XmlSchemas;
-using Zenranix.Modeler.MicroFlows;
+using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Utility;

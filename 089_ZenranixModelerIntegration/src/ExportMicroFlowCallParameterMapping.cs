@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.MicroFlows;
+using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using System;

@@ -7,7 +7,6 @@ using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Utility;
-using Zenranix.Modeler.MxIDConnector;
 using Zenranix.Modeler.UIFramework;
 
 namespace Zenranix.Modeler.Integration
@@ -118,7 +117,7 @@ namespace Zenranix.Modeler.Integration
       usages.AddUsage(this, ExportMappingId);
     }
 
-    public override void Check(IProblemsInfo problems)
+    public override void Check(IProblems problems)
     {
       if (ExportMapping == null)
       {

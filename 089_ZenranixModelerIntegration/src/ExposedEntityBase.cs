@@ -1,7 +1,6 @@
 using Eto.Threading;
 using Zenranix.Common;
 using Zenranix.Common.Util;
-using Zenranix.Modeler.Authorization.UI;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.DomainModels;

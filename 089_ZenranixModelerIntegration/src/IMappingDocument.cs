@@ -7,12 +7,10 @@ using Zenranix.Modeler.Integration;
 using Zenranix.Modeler.Integration.JsonSchema;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Projects;
-using Zenranix.Modeler.Projects.Checkers;
 using Zenranix.Modeler.Security;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
-using Zenranix.Modeler.Utility.Json;
 
 namespace Zenranix.Modeler.Integration
 {

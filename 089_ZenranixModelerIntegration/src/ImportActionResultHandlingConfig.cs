@@ -16,7 +16,7 @@ namespace Zenranix.Modeler.Integration
             this.action = action;
         }
 
-        public override void CheckImportMappingCall(IProblemsInfo problems, ImportMappingCall importMappingCall)
+        public override void CheckImportMappingCall(IProblems problems, ImportMappingCall importMappingCall)
         {
         }
 

@@ -1,5 +1,5 @@
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.MicroFlows;
+using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
 using System;

@@ -7,7 +7,6 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
-using Zenranix.Modeler.Messages;
 using Zenranix.Modeler.Microflows.Actions;
 using Zenranix.Modeler.Microflows.Expressions;
 using Zenranix.Modeler.Utility;
@@ -156,7 +155,7 @@ namespace Zenranix.Modeler.Integration
 			ViewFactory.CreateView(ViewType.ImportXmlActionForm, parameters);
 		}
 
-		public override void Check(IProblemsInfo problems)
+		public override void Check(IProblems problems)
 		{
 			if (XmlDocumentVariableName == "")
 			{

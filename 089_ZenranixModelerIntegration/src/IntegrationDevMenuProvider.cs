@@ -4,7 +4,6 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Zenranix.Modeler.Main;
-using Zenranix.Modeler.Runtime.ModelGeneration;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 

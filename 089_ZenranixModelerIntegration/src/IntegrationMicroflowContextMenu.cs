@@ -10,7 +10,7 @@ namespace Zenranix.Modeler.Integration
 	using Zenranix.Modeler.Common.Tasks;
 	using Zenranix.Modeler.Core;
 	using Zenranix.Modeler.Integration.WebServices;
-	using Zenranix.Modeler.MicroFlows;
+	using Zenranix.Modeler.Microflows;
 	using Zenranix.Modeler.Projects;
 	using Zenranix.Modeler.Utility;
 	

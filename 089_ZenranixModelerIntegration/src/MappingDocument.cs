@@ -5,7 +5,6 @@ using System.Runtime.CompilerServices;
 using Zenranix.Common;
 using Zenranix.ModelSDK;
 using Zenranix.Modeler.Analytics;
-using Zenranix.Modeler.Analytics.Utilities;
 using Zenranix.Modeler.CodeActions;
 using Zenranix.Modeler.CodeGeneration;
 using Zenranix.Modeler.Common;
@@ -13,23 +12,15 @@ using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Integration.DataContract;
 using Zenranix.Modeler.Integration.JsonSchema;
 using Zenranix.Modeler.Internationalization;
-using Zenranix.Modeler.ModelReferences;
-using Zenranix.Modeler.Modeling;
 using Zenranix.Modeler.Projects;
-using Zenranix.Modeler.ServiceDescription;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.UIFramework;
-using Zenranix.Modeler.UIFramework.ContextualHelp;
 using Zenranix.Modeler.UIFramework.Properties;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.CommandLine;
 using Zenranix.Modeler.Utility.Collections;
 using Zenranix.Modeler.Utility.Network;
-using Zenranix.Modeler.Utility.Web.WebService;
-using Zenranix.Modeler.Utility.Web.Wsdl;
-using Zenranix.Modeler.Utility.Xml;
-using Zenranix.Web.Services.Discovery;
 
 namespace Zenranix.Modeler.Integration
 {

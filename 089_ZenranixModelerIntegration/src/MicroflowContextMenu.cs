@@ -8,7 +8,7 @@ using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Integration.ImportMappings;
 using Zenranix.Modeler.Integration.WebServices;
 using Zenranix.Modeler.Integration.WebServices.Publish;
-using Zenranix.Modeler.MicroFlows;
+using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Gui;
 using Zenranix.Modeler.Projects;

@@ -8,7 +8,6 @@ using System;
 using System.ComponentModel;
 using System.IO;
 using System.Linq;
-using Zenranix.Modeler.Utility.CollectionExtensions;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Common;
 using Zenranix.Modeler.Undo;

@@ -137,7 +137,7 @@ namespace Zenranix.Modeler.Integration
             return (bool)ViewFactory.CreateView(ViewType.RestResourceForm, parameters);
         }
 
-        public void Check(IProblemsInfo problems)
+        public void Check(IProblems problems)
         {
             // Entity is dereferenced without a null check, so this assumes an entity has been set.
             if (!Entity.Persistable)

@@ -102,7 +102,7 @@ namespace Zenranix.Modeler.Integration
         }
 
 
-        public override void Check(IProblemsInfo problems)
+        public override void Check(IProblems problems)
         {
             base.Check(problems);
 

@@ -6,7 +6,6 @@ using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Microflows.Actions;
 using Zenranix.Modeler.Microflows.Expressions;
-using Zenranix.Modeler.Microflows.MicroflowObjectComposition;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Security;
 using Zenranix.Modeler.Storage;

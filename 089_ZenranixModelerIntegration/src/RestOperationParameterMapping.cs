@@ -1,17 +1,12 @@
 using Zenranix.Common;
-using Zenranix.Modeler.Calculations;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Microflows.Expressions;
-using Zenranix.Modeler.Microflows.MicroflowParsing;
-using Zenranix.Modeler.Microflows.Types;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Projects.Postprocessing;
 using Zenranix.Modeler.Storage;
-using Zenranix.Modeler.Storage.Assignment;
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
-using Zenranix.Modeler.Utility.Util;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -9,7 +9,7 @@ namespace Zenranix.Modeler.Integration
 	/// </summary>
 	public abstract class ResultHandlingConfig
 	{
-        public abstract void CheckImportMappingCall(IProblemsInfo problems, ImportMappingCall importMappingCall);
+        public abstract void CheckImportMappingCall(IProblems problems, ImportMappingCall importMappingCall);
         public abstract DataType GetReturnType(bool storeInVariable, ImportMappingCall importMappingCall);
 
         /// <summary>

@@ -18,7 +18,7 @@ namespace Zenranix.Modeler.Integration
         /// Reports an error when the mapping is missing or was built for a different web service,
         /// service or operation than this action calls.
         /// </summary>
-        public override void CheckImportMappingCall(IProblemsInfo problems, ImportMappingCall importMappingCall)
+        public override void CheckImportMappingCall(IProblems problems, ImportMappingCall importMappingCall)
         {
             var mapping = IdentifierUtil.Resolve(importMappingCall.MappingId, action);
             if (mapping == null ||

@@ -2,16 +2,11 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.Common.DocumentDependencies;
 using Zenranix.Modeler.Controls;
 using Zenranix.Modeler.Controls.Menus;
 using Zenranix.Modeler.Controls.Tree;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Core.Gui;
-using Zenranix.Modeler.Core.Gui.Menu;
-using Zenranix.Modeler.Core.View.Analytics.Events;
-using Zenranix.Modeler.Core.View.Messages;
-using Zenranix.Modeler.Core.View.PublishedRestServices;
 using Zenranix.Modeler.Core.View.VersionControl;
 using Zenranix.Modeler.Main;
 using Zenranix.Modeler.Operations;
@@ -23,8 +18,6 @@ using Zenranix.Modeler.Sharing;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.CommandLine;
-using Zenranix.Modeler.Utility.Export;
-using Zenranix.Modeler.Utility.GoTo;
 using Zenranix.Modeler.Utility.Settings;
 
 namespace Zenranix.Modeler.Integration.View.DocumentTypeViews

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Windows.Forms;
 using Zenranix.Modeler.Main;
 using Zenranix.Modeler.Utility;
-using static Zenranix.Modeler.Main.DevMenuPlugin;
 
 namespace Zenranix.Modeler.Integration.View.Menu
 {

@@ -1,7 +1,5 @@
-using Zenranix.Modeler.ConfigurationConverter;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Deployment;
-using Zenranix.Modeler.DeploymentStub.DataHub;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Utility;
 using Newtonsoft.Json;

@@ -14,7 +14,6 @@ using Zenranix.Modeler.DataHub.Catalog;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Progress;
 using Zenranix.Common.Util;
-using Zenranix.Modeler.Integration.DataContract.Metadata;
 
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.DataBroker.Services.Kafka;

@@ -1,7 +1,6 @@
 using System;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Controls.ViewModels;
-using Zenranix.Modeler.AppStoreConnection;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Utility;
 

@@ -1,13 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Zenranix.Modeler.AppStoreConnection;
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.Common.Math;
-using Zenranix.Modeler.Common.Structure;
 using Zenranix.Modeler.Controls.ViewModels;
 using Zenranix.Modeler.Core;
-using Zenranix.Modeler.DataHub.OpenAPI;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Utility;
 

@@ -16,6 +16,7 @@ using Zenranix.Modeler.Utility.DIContainer;
 using Zenranix.Modeler.Utility.Progress;
 using Zenranix.Modeler.UserManagement;
 using PrivacyType = Zenranix.Modeler.AppStoreConnector.PrivacyType;
+using NotNull = Zenranix.Common.NotNullAttribute;
 
 namespace Zenranix.Modeler.Integration.View.Windows.ViewPlugins
 {

@@ -69,7 +69,7 @@ namespace Zenranix.Modeler.Integration.AppServices
             }
         }
 
-        public void SetArgument(IAppServiceActionParameterMapping parameterMapping, Zenranix.Modeler.MicroFlows.Expressions.MicroFlowExpression argument)
+        public void SetArgument(IAppServiceActionParameterMapping parameterMapping, Zenranix.Modeler.Microflows.Expressions.MicroflowExpression argument)
         {
             UndoManager.Do(AppServiceCallAction, "edit 'call App Service' action", () => parameterMapping.Argument = argument);
         }

@@ -10,9 +10,9 @@ using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Images;
 using Zenranix.Modeler.Integration.WebServices;
 using Zenranix.Modeler.Integration.XmlSchemas;
-using Zenranix.Modeler.MicroFlows;
-using Zenranix.Modeler.MicroFlows.Actions;
-using Zenranix.Modeler.MicroFlows.Expressions;
+using Zenranix.Modeler.Microflows;
+using Zenranix.Modeler.Microflows.Actions;
+using Zenranix.Modeler.Microflows.Expressions;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Security;
 using Zenranix.Modeler.Utility;
@@ -208,7 +208,7 @@ namespace Zenranix.Modeler.Integration.AppServices
                                                             tokenName, DataType.String);
                 microflow.ObjectCollection.AddMicroFlowObject(param);
 
-                var expression = MicroFlowExpression.FromString(string.Format("${0}", tokenName));
+                var expression = MicroflowExpression.FromString(string.Format("${0}", tokenName));
 
                 var mapping = new WebServiceOperationComplexParameterMapping(customHandling, true, tokenName, expression, (ExportMappingIdentifier)null, "");
                 customHandling.AddParameterMapping(mapping);
@@ -264,7 +264,7 @@ namespace Zenranix.Modeler.Integration.AppServices
                 var entity = domainModelMappingStrategy.Map(new IObjectMappingElement[] {mapping.RootElement}, connectorModule.DomainModel, predefinedParameterMapping);
 
                 var entityDataType = DataType.Object(entity);
-                var mappingWebServiceParameterMapping = new WebServiceOperationComplexParameterMapping(bodyHandling, true, root.LocalName, (MicroFlowExpression)null, mapping.Identifier, root.LocalName);
+                var mappingWebServiceParameterMapping = new WebServiceOperationComplexParameterMapping(bodyHandling, true, root.LocalName, (MicroflowExpression)null, mapping.Identifier, root.LocalName);
                 bodyHandling.AddParameterMapping(mappingWebServiceParameterMapping);
                 microflow.ObjectCollection.AddMicroFlowObject(new MicroflowParameter(microflow.ObjectCollection, new Point(0, y), root.LocalName, entityDataType));
                 y += 100;
@@ -278,7 +278,7 @@ namespace Zenranix.Modeler.Integration.AppServices
                 // ignoring case, gets a unique name; the body mapping keeps the original local
                 // name.
                 var name = parameter.LocalName.GetUniqueNameIgnoreCase(microflow.GetParameters().Select(p => p.Name));
-                bodyHandling.AddParameterMapping(new WebServiceOperationComplexParameterMapping(bodyHandling, true, parameter.LocalName, MicroFlowExpression.FromString(string.Format("${0}", name)), (ExportMappingIdentifier)null, null));
+                bodyHandling.AddParameterMapping(new WebServiceOperationComplexParameterMapping(bodyHandling, true, parameter.LocalName, MicroflowExpression.FromString(string.Format("${0}", name)), (ExportMappingIdentifier)null, null));
                 microflow.ObjectCollection.AddMicroFlowObject(new MicroflowParameter(microflow.ObjectCollection, new Point(0, y), name, dataType));
                 y += 100;
             }
@@ -385,7 +385,7 @@ namespace Zenranix.Modeler.Integration.AppServices
             {
                 callAction.ResultHandling.SetStoreInVariable(true, "output");
                 var end = callAction.GetMicroflow().ObjectCollection.Objects.OfType<EndEvent>().First();
-                end.ReturnValue = MicroFlowExpression.FromString("$output");
+                end.ReturnValue = MicroflowExpression.FromString("$output");
             }
             return objectType;
         }

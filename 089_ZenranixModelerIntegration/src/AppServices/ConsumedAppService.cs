@@ -14,7 +14,7 @@ namespace Zenranix.Modeler.Integration.AppServices
     using Zenranix.Modeler.Core;
     using Zenranix.Modeler.DockControls;
     using Zenranix.Modeler.Integration.WebServices;
-    using Zenranix.Modeler.MicroFlows;
+    using Zenranix.Modeler.Microflows;
     using Zenranix.Modeler.Projects;
     using Zenranix.Modeler.Projects.ProjectExplorers;
     using Zenranix.Modeler.Storage;

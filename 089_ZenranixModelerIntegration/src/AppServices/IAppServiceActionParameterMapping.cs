@@ -1,5 +1,5 @@
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.MicroFlows.Expressions;
+using Zenranix.Modeler.Microflows.Expressions;
 using Zenranix.Modeler.Projects;
 
 namespace Zenranix.Modeler.Integration.AppServices
@@ -11,7 +11,7 @@ namespace Zenranix.Modeler.Integration.AppServices
 	public interface IAppServiceActionParameterMapping: IPostprocess
 	{
 		Identifier<IAppServiceActionParameter> ParameterId { get; }
-		MicroFlowExpression Argument { get; set; }
+		MicroflowExpression Argument { get; set; }
 		string ArgumentAsString { get; }
 		/// <summary>
 		/// Returns a copy of this mapping.

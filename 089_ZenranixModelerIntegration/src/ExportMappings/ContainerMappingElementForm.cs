@@ -10,12 +10,10 @@ using Zenranix.Modeler.Utility.Forms;
 using Zenranix.Modeler.Utility.Grids;
 using Zenranix.Modeler.Utility.UIFramework.Specs.ControlSpecs;
 using Zenranix.Modeler.Utility.UIFramework.Specs.GridSpecs;
-using Zenranix.Modeler.Utility.UIFramework.Specs.ViewStateSpecs;
 using Zenranix.Modeler.Utility.UIFramework.Specs;
-using Zenranix.Modeler.Utility.UIFramework.Specs.FormSpecs;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using Zenranix.Modeler.MicroFlows;
+using Zenranix.Modeler.Microflows;
 
 namespace Zenranix.Modeler.Integration.ExportMappings
 {

@@ -5,7 +5,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Linq;
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.MicroFlows;
+using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.Integration.ExportMappings {

@@ -12,7 +12,6 @@ namespace Zenranix.Modeler.Integration.ImportMappings
 	using Zenranix.Modeler.Storage;
 	using Zenranix.Modeler.Utility;
 	using Zenranix.Modeler.Utility.Forms;
-	using Zenranix.Modeler.Utility.Inspectable;
 	using Zenranix.Modeler.Utility.UIFramework;
 	using Zenranix.Modeler.Utility.Collections;
 

@@ -5,8 +5,7 @@ using System.Xml;
 using System.Windows.Forms;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Integration.ExternalElements;
-using Zenranix.Modeler.MicroFlows;
-using Zenranix.Modeler.Common.Serialization;
+using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.Integration.ImportMappings {

@@ -12,7 +12,6 @@ using Zenranix.Modeler.Integration.XmlSchemas;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Projects;
-using Zenranix.Modeler.Utility.Controls;
 
 namespace Zenranix.Modeler.Integration.ImportMappings
 {

@@ -1,12 +1,12 @@
 using System;
 using System.Collections.Generic;
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.MicroFlows;
-using Zenranix.Modeler.MicroFlows.Actions;
+using Zenranix.Modeler.Microflows;
+using Zenranix.Modeler.Microflows.Actions;
 using Zenranix.Modeler.Utility;
-using Zenranix.Modeler.MicroFlows.Actions.Microflow;
+using Zenranix.Modeler.Microflows.Actions;
 using Zenranix.Modeler.Projects;
-using Zenranix.Modeler.MicroFlows.Actions.Object.Retrieve.Limits;
+using Zenranix.Modeler.Microflows.Actions;
 using Zenranix.Modeler.Storage;
 
 namespace Zenranix.Modeler.Integration.MicroflowActions

@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
-using Zenranix.Modeler.MicroFlows.Actions.Microflow;
+using Zenranix.Modeler.Microflows.Actions;
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.MicroFlows;
-using Zenranix.Modeler.MicroFlows.Actions;
+using Zenranix.Modeler.Microflows;
+using Zenranix.Modeler.Microflows.Actions;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Forms;
 using Zenranix.Modeler.Common.Tasks;

@@ -1,6 +1,6 @@
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Integration.WebServices;
-using Zenranix.Modeler.MicroFlows;
+using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.UIFramework.Controls;
 

@@ -4,7 +4,7 @@ namespace Zenranix.Modeler.Integration.View
   using System.Linq;
   using Zenranix.Modeler.Common;
   using Zenranix.Modeler.DomainModels;
-  using Zenranix.Modeler.MicroFlows;
+  using Zenranix.Modeler.Microflows;
   using Zenranix.Modeler.Projects;
   using Zenranix.Modeler.Utility;
   using Zenranix.Modeler.Utility.Forms;

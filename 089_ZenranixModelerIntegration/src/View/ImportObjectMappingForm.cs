@@ -5,7 +5,7 @@ namespace Zenranix.Modeler.Integration.View
   using System.Xml;
   using Zenranix.Modeler.Common;
   using Zenranix.Modeler.DomainModels;
-  using Zenranix.Modeler.MicroFlows;
+  using Zenranix.Modeler.Microflows;
   using Zenranix.Modeler.Projects;
   using Zenranix.Modeler.Utility;
   using Zenranix.Modeler.Utility.Collections;

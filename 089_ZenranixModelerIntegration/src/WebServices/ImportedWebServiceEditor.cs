@@ -4,11 +4,8 @@ using System.Linq;
 using Aga.Controls.Tree;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Common.Editors;
-using Zenranix.Modeler.Common.NodeProperties;
 using Zenranix.Modeler.Constants;
-using Zenranix.Modeler.IdentifierTypes;
 using Zenranix.Modeler.Integration.MappingWizard;
-using Zenranix.Modeler.DravoVio.exporter.WCF;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Forms;
@@ -16,8 +13,6 @@ using Zenranix.Modeler.Utility.Grids;
 using Zenranix.Modeler.Utility.Progress;
 using Zenranix.Modeler.Utility.UIFramework;
 using Zenranix.Modeler.Utility.UIFramework.Controls;
-using Zenranix.Modeler.Utility.UIFramework.Specs.CommandSpecs;
-using Zenranix.Modeler.WebServices.EditorHelper.Inspectors;
 
 namespace Zenranix.Modeler.Integration.WebServices
 {

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Zenranix.Common;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Analytics.Events;
-using Zenranix.Modeler.Core.UI;
 
 namespace Zenranix.Modeler.Integration.Analytics.Events
 {

@@ -9,10 +9,9 @@ namespace Zenranix.Modeler.Integration.ImportMappings.MappingElements
 
 	using Zenranix.Modeler.Common;
 	using Zenranix.Modeler.DomainModels;
-	using Zenranix.Modeler.Extensions;
 	using Zenranix.Modeler.Integration.ExternalElements;
 	using Zenranix.Modeler.Integration.XmlSchemas;
-	using Zenranix.Modeler.MicroFlows;
+	using Zenranix.Modeler.Microflows;
 	using Zenranix.Modeler.Projects;
 	using Zenranix.Modeler.Storage;
 	using Zenranix.Modeler.Utility;

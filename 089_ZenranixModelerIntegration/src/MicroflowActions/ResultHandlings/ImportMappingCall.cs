@@ -1,9 +1,9 @@
 using System.Collections.Generic;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Integration.ImportMappings;
-using Zenranix.Modeler.MicroFlows;
-using Zenranix.Modeler.MicroFlows.Actions;
-using Zenranix.Modeler.MicroFlows.Actions.Object.Retrieve.Limits;
+using Zenranix.Modeler.Microflows;
+using Zenranix.Modeler.Microflows.Actions;
+using Zenranix.Modeler.Microflows.Actions;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Collections;

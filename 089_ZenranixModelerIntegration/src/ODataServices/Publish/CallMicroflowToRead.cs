@@ -1,10 +1,8 @@
 using Zenranix.Modeler.CallableDocument;
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.Documents;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
-using Zenranix.Modeler.Texts.Property;
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
 using System;

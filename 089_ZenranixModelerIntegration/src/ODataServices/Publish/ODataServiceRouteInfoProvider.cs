@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Zenranix.Modeler.Core;
-using Zenranix.Modeler.Core.IModel;
 using Zenranix.Modeler.Deployment.Build;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Utility;

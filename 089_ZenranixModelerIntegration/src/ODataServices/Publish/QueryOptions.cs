@@ -1,7 +1,6 @@
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.Core.StructureStreamer;
 using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.Integration.ODataServices.Publish;

@@ -9,7 +9,7 @@ using Zenranix.Modeler.Images;
 using Zenranix.Modeler.Integration.AppServices;
 using Zenranix.Modeler.Integration.ImportMappings;
 using Zenranix.Modeler.Integration.ImportMappings.MappingElements;
-using Zenranix.Modeler.MicroFlows;
+using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;

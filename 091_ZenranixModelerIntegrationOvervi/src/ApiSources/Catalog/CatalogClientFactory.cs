@@ -7,7 +7,6 @@ using Zenranix.Modeler.Utility.CommandLine;
 using Zenranix.Modeler.Utility.Network;
 using Zenranix.Modeler.Utility.Network.Rest;
 using Zenranix.Modeler.Utility.Security;
-using Zenranix.Modeler.Utility.Versioning;
 using System.Threading.Tasks;
 using Zenranix.Common;
 

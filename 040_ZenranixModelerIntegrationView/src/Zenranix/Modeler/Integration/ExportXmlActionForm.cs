@@ -1,9 +1,9 @@
 using System;
 using System.Linq;
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.MicroFlows;
-using Zenranix.Modeler.MicroFlows.Actions;
-using Zenranix.Modeler.MicroFlows.Actions.Object.Retrieve;
+using Zenranix.Modeler.Microflows;
+using Zenranix.Modeler.Microflows.Actions;
+using Zenranix.Modeler.Microflows.Actions;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 

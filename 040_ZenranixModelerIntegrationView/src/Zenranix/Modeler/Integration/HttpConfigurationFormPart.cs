@@ -1,6 +1,6 @@
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.MicroFlows;
-using Zenranix.Modeler.MicroFlows.Expressions;
+using Zenranix.Modeler.Microflows;
+using Zenranix.Modeler.Microflows.Expressions;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Grids;
@@ -101,7 +101,7 @@ namespace Zenranix.Modeler.Integration
         /// Gives CustomLocation when the override applies, otherwise the operation's own location,
         /// as HttpConfiguration decides.
         /// </summary>
-        private MicroFlowExpression GetLocation()
+        private MicroflowExpression GetLocation()
         {
             return httpConfiguration.GetLocation(Action.FindOperation());
         }
@@ -110,7 +110,7 @@ namespace Zenranix.Modeler.Integration
         {
             // The form opens on the location in effect now, so the default location can be used as
             // a starting point.
-            using (var form = new EditExpressionForm("Location", Action.GetMicroFlowExpressionContext(), GetLocation()))
+            using (var form = new EditExpressionForm("Location", Action.GetMicroflowExpressionContext(), GetLocation()))
             {
                 if (form.ShowDialog() == System.Windows.Forms.DialogResult.OK) 
                     httpConfiguration.CustomLocation = form.Expression;
@@ -119,7 +119,7 @@ namespace Zenranix.Modeler.Integration
 
         private void EditUserName()
         {
-            using (var form = new EditExpressionForm("HTTP Authentication User Name", Action.GetMicroFlowExpressionContext(), httpConfiguration.HttpAuthenticationUserName))
+            using (var form = new EditExpressionForm("HTTP Authentication User Name", Action.GetMicroflowExpressionContext(), httpConfiguration.HttpAuthenticationUserName))
             {
                 if (form.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                     httpConfiguration.HttpAuthenticationUserName = form.Expression;
@@ -128,7 +128,7 @@ namespace Zenranix.Modeler.Integration
 
         private void EditPassword()
         {
-            using (var form = new EditExpressionForm("HTTP Authentication Password", Action.GetMicroFlowExpressionContext(), httpConfiguration.AuthenticationPassword))
+            using (var form = new EditExpressionForm("HTTP Authentication Password", Action.GetMicroflowExpressionContext(), httpConfiguration.AuthenticationPassword))
             {
                 if (form.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                     httpConfiguration.AuthenticationPassword = form.Expression;

@@ -5,7 +5,7 @@ using Zenranix.Modeler.Common.Tasks;
 using Zenranix.Modeler.Integration.ExternalElements;
 using Zenranix.Modeler.Integration.ExportMappings;
 using Zenranix.Modeler.Integration.WebServices.Call;
-using Zenranix.Modeler.MicroFlows;
+using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
