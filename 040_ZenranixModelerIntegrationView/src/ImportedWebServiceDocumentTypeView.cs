@@ -16,6 +16,7 @@ using System;
 using System.Drawing;
 using Zenranix.Common;
 using Zenranix.Modeler.Theming;
+using Zenranix.Modeler.Integration.WebServices;
 
 namespace Zenranix.Modeler.Integration.View
 {

@@ -10,6 +10,7 @@ using Zenranix.Modeler.Microflows.Expressions;
 using Zenranix.Modeler.Texts;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Integration.MicroflowActions;
 
 namespace Zenranix.Modeler.Integration.View
 {

@@ -6,6 +6,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Microflows.Actions;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Projects;
+using Zenranix.Modeler.Integration.MicroflowActions;
 
 namespace Zenranix.Modeler.Integration.View
 {

@@ -8,6 +8,7 @@ using Zenranix.Modeler.Utility.Gui;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Integration;
 using System.Linq;
+using Zenranix.Modeler.Integration.WebServices;
 
 namespace Zenranix.Modeler.Integration.View
 {

@@ -1,6 +1,7 @@
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using System;
+using Zenranix.Modeler.Integration.MicroflowActions;
 namespace Zenranix.Modeler.Integration.View
 {
     /// <summary>

@@ -246,11 +246,11 @@ namespace Zenranix.Modeler.DataBroker
 
     /// <summary>Collects used documents and document objects.</summary>
     /// <param name="usages">The usages info.</param>
-    public void CollectUsages(UsagesInfo usages)
+    public void CollectUsages(AddUsageCallback usages)
     {
       // Records a dependency on the service document, so finding usages or deleting that document
       // takes this source into account.
-      usages.AddUsage((IDocumentObject) this, (IIdentifier) this.SourceDocumentId, "Source document");
+      usages((IDocumentObject) this, (IIdentifier) this.SourceDocumentId, "Source document");
     }
   }
 }

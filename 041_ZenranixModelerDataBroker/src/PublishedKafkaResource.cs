@@ -194,9 +194,9 @@ namespace Zenranix.Modeler.DataBroker
 
     /// <summary>Collects used documents and document objects.</summary>
     /// <param name="usages">The usages info.</param>
-    public void CollectUsages(UsagesInfo usages)
+    public void CollectUsages(AddUsageCallback usages)
     {
-      usages.AddUsage((IDocumentObject) this, (IIdentifier) this.EntityId, "Entity");
+      usages((IDocumentObject) this, (IIdentifier) this.EntityId, "Entity");
     }
   }
 }

@@ -108,11 +108,11 @@ namespace Zenranix.Modeler.DataBroker
 
     /// <summary>Collects used documents and document objects.</summary>
     /// <param name="usages">The usages info.</param>
-    public void CollectUsages(UsagesInfo usages)
+    public void CollectUsages(AddUsageCallback usages)
     {
       // Records the attribute as a dependency, so it is seen when the attribute is renamed or
       // deleted.
-      usages.AddUsage((IDocumentObject) this, (IIdentifier) this.AttributeId, "Attribute");
+      usages((IDocumentObject) this, (IIdentifier) this.AttributeId, "Attribute");
     }
   }
 }

@@ -310,11 +310,11 @@ namespace Zenranix.Modeler.DataBroker
         /// <summary>
         /// A null reference is passed on as it is, for each of the three broker references.
         /// </summary>
-        public void CollectUsages(UsagesInfo usages)
+        public void CollectUsages(AddUsageCallback usages)
         {
-            usages.AddUsage(this, BrokerUrlId, "Broker url");
-            usages.AddUsage(this, BrokerUsernameId, "Broker username");
-            usages.AddUsage(this, BrokerPasswordId, "Broker password");
+            usages(this, BrokerUrlId, "Broker url");
+            usages(this, BrokerUsernameId, "Broker username");
+            usages(this, BrokerPasswordId, "Broker password");
         }
     }
 }

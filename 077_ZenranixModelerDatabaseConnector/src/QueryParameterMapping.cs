@@ -4,7 +4,6 @@ using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Microflows.Expressions;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;
-using Zenranix.Modeler.WebServices;
 using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.DatabaseConnector;

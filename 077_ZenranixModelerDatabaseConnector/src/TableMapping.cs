@@ -6,7 +6,6 @@ using Zenranix.Modeler.Constants;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;
-using Zenranix.Modeler.WebServices;
 using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.DatabaseConnector;

@@ -2,7 +2,6 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Constants;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;
-using Zenranix.Modeler.WebServices;
 using Zenranix.StudioPro.ExtensionsAPI.Model.DatabaseConnector;
 using Zenranix.Modeler.Utility;
 

@@ -148,9 +148,9 @@ namespace Zenranix.Modeler.Integration
             set { this.image = value; }
         }
 
-        public void CollectUsages(UsagesInfo usages)
+        public void CollectUsages(AddUsageCallback usages)
         {
-            usages.AddUsage(this, MicroflowId, "Microflow");
+            usages(this, MicroflowId, "Microflow");
         }
 
         public override string GetHelpPageName()

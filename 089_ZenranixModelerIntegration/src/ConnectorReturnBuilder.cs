@@ -9,6 +9,7 @@ using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Microflows.Actions;
 using Zenranix.Modeler.Microflows.Expressions;
 using Zenranix.Modeler.Projects;
+using Zenranix.Modeler.Integration.MicroflowActions;
  
 namespace Zenranix.Modeler.Integration
 {

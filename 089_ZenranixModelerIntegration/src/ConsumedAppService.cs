@@ -159,11 +159,11 @@ namespace Zenranix.Modeler.Integration
         {
         }
 
-        public void CollectUsages(UsagesInfo usages)
+        public void CollectUsages(AddUsageCallback usages)
         {
             // This overload records the constant whatever the location mode, while the explicit
             // IHasUsages one below records it only when the location is Constant.
-            usages.AddUsage(this, LocationConstantId, "Location constant");
+            usages(this, LocationConstantId, "Location constant");
         }
 
         public override string GetHelpPageName()
@@ -478,12 +478,12 @@ namespace Zenranix.Modeler.Integration
         }
         #endregion
 
-        void IHasUsages.CollectUsages(UsagesInfo usages)
+        void IHasUsages.CollectUsages(AddUsageCallback usages)
         {
             // Counts the constant as used only in Constant mode; a constant left over from another
             // mode is ignored.
             if (AppServiceLocation == AppServiceLocationEnum.Constant)
-                usages.AddUsage(this, LocationConstantId, "");
+                usages(this, LocationConstantId, "");
         }
     }
 }

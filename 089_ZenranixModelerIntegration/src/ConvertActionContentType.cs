@@ -6,6 +6,7 @@ using Zenranix.Modeler.Projects.Conversions;
 using Zenranix.Modeler.Storage;
 using System;
 using System.Linq;
+using Zenranix.Modeler.Integration.MicroflowActions;
 
 namespace Zenranix.Modeler.Integration
 {

@@ -27,16 +27,16 @@ namespace Zenranix.Modeler.Integration
                 IEnumerable<ActionActivity> actionActivities = microflow.ObjectCollection.Objects.OfType<ActionActivity>();
                 // Only action activities whose action is a web service call are converted; other
                 // actions in the microflow are left unchanged.
-                IEnumerable<CallWebServiceAction> callWebServiceActions = actionActivities.Select(a => a.Action).OfType<CallWebServiceAction>();
+                IEnumerable<WebServiceCallAction> callWebServiceActions = actionActivities.Select(a => a.Action).OfType<WebServiceCallAction>();
                 
-                foreach (CallWebServiceAction callWebServiceAction in callWebServiceActions)
+                foreach (WebServiceCallAction callWebServiceAction in callWebServiceActions)
                 {
                     ConvertCallWebserviceAction(callWebServiceAction);               
                 }
             }
         }
 
-        private void ConvertCallWebserviceAction(CallWebServiceAction callWebServiceAction)
+        private void ConvertCallWebserviceAction(WebServiceCallAction callWebServiceAction)
         {
             // Without an imported web service or a matching operation there is no schema to
             // resolve names against, so the mappings stay as they are.

@@ -1,6 +1,7 @@
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Projects.Conversions;
 using Zenranix.Modeler.Storage;
+using Zenranix.Modeler.Integration.MicroflowActions;
 
 
 namespace Zenranix.Modeler.Integration
@@ -25,7 +26,7 @@ namespace Zenranix.Modeler.Integration
         /// <param name="project">The project.</param>
         public override void Convert(IProject project)
         {
-            foreach (CallWebServiceAction action in project.GetAllStorageObjects<CallWebServiceAction>())
+            foreach (WebServiceCallAction action in project.GetAllStorageObjects<WebServiceCallAction>())
             {
                 // Validation is switched on only when the action's import mapping had the old
                 // validate flag set.

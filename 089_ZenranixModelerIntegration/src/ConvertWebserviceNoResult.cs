@@ -3,6 +3,7 @@ using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Microflows.Actions;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Projects.Conversions;
+using Zenranix.Modeler.Integration.MicroflowActions;
 
 namespace Zenranix.Modeler.Integration
 {

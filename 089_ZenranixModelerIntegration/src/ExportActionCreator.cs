@@ -1,5 +1,6 @@
 using Zenranix.Modeler.Microflows.Actions;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Integration.MicroflowActions;
 
 namespace Zenranix.Modeler.Integration
 {

@@ -243,10 +243,10 @@ namespace Zenranix.Modeler.Integration
             }
         }
 
-        void IHasUsages.CollectUsages(UsagesInfo usages)
+        void IHasUsages.CollectUsages(AddUsageCallback usages)
         {
-            usages.AddUsage(this, EntityId);
-            usages.AddUsage(this, AssociationId);
+            usages(this, EntityId);
+            usages(this, AssociationId);
         }
 
         public List<ExportArgumentItem> GetAllowedArguments()

@@ -87,9 +87,9 @@ namespace Zenranix.Modeler.Integration
         /// <summary>
         /// Registers the reference so the export mapping shows up in usage searches.
         /// </summary>
-        public void CollectUsages(UsagesInfo usages)
+        public void CollectUsages(AddUsageCallback usages)
         {
-            usages.AddUsage(this, this.ExportMappingId, "Export mapping");
+            usages(this, this.ExportMappingId, "Export mapping");
         }
 
         private readonly UndoAware<ExportMappingIdentifier> m_exportMappingId;

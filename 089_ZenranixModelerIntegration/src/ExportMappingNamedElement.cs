@@ -4,7 +4,6 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
-using Zenranix.Modeler.WebServices;
 
 namespace Zenranix.Modeler.Integration
 {

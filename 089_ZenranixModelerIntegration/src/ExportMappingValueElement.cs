@@ -129,9 +129,9 @@ namespace Zenranix.Modeler.Integration
 			return AttributeId != null;
 		}
 
-		void IHasUsages.CollectUsages(UsagesInfo usages) {
-			usages.AddUsage(this, AttributeId);
-			usages.AddUsage(this, ConverterId);
+		void IHasUsages.CollectUsages(AddUsageCallback usages) {
+			usages(this, AttributeId);
+			usages(this, ConverterId);
 		}
 
 		internal override void Check(Problems problems) {

@@ -52,9 +52,9 @@ namespace Zenranix.Modeler.Integration
 			set { UndoManager.PropDo(this, "level of parent", () => levelOfParent.Value = value); }
 		}
 		
-		void IHasUsages.CollectUsages(UsagesInfo usages)
+		void IHasUsages.CollectUsages(AddUsageCallback usages)
 		{
-			usages.AddUsage(this, parameterId, "");
+			usages(this, parameterId, "");
 		}
 
 

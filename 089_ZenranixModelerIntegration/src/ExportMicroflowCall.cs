@@ -66,8 +66,8 @@ namespace Zenranix.Modeler.Integration
 			return "" + MicroflowId;
 		}
 
-		void IHasUsages.CollectUsages(UsagesInfo usages) {
-			usages.AddUsage(this, MicroflowId);
+		void IHasUsages.CollectUsages(AddUsageCallback usages) {
+			usages(this, MicroflowId);
 		}
 
 		public void Check(Problems problems, DataType expectedReturnType) {

@@ -1,4 +1,5 @@
 using Zenranix.Modeler.Microflows;
+using Zenranix.Modeler.Integration.MicroflowActions;
 
 namespace Zenranix.Modeler.Integration
 {

@@ -1,6 +1,7 @@
 using System;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Integration.MicroflowActions;
 
 namespace Zenranix.Modeler.Integration
 {

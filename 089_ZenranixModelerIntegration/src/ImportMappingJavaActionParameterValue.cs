@@ -87,9 +87,9 @@ namespace Zenranix.Modeler.Integration
         /// <summary>
         /// Registers the reference so the import mapping shows up in usage searches.
         /// </summary>
-        public void CollectUsages(UsagesInfo usages)
+        public void CollectUsages(AddUsageCallback usages)
         {
-            usages.AddUsage(this, this.ImportMappingId, "Import mapping");
+            usages(this, this.ImportMappingId, "Import mapping");
         }
 
         private readonly UndoAware<ImportMappingIdentifier> m_importMappingId;

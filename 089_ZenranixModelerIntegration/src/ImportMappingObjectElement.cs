@@ -285,10 +285,10 @@ namespace Zenranix.Modeler.Integration
 			return associations;
 		}
 
-		public void CollectUsages(UsagesInfo usages)
+		public void CollectUsages(AddUsageCallback usages)
 		{
-			usages.AddUsage(this, EntityId);
-			usages.AddUsage(this, AssociationId);
+			usages(this, EntityId);
+			usages(this, AssociationId);
 		}
 
 		internal override void Check(Problems problems)

@@ -70,9 +70,9 @@ namespace Zenranix.Modeler.Integration
 			internal set { UndoManager.PropDo(this, "operation name", () => _operationName.Value = value); }
 		}
 
-		void IHasUsages.CollectUsages(UsagesInfo usages)
+		void IHasUsages.CollectUsages(AddUsageCallback usages)
 		{
-			usages.AddUsage(this, WsdlFileId);
+			usages(this, WsdlFileId);
 		}
 
 		/// <summary>
@@ -145,9 +145,9 @@ namespace Zenranix.Modeler.Integration
 			internal set { UndoManager.PropDo(this, "XSD root element", () => _xsdRootElementName.Value = value); }
 		}
 
-		void IHasUsages.CollectUsages(UsagesInfo usages)
+		void IHasUsages.CollectUsages(AddUsageCallback usages)
 		{
-			usages.AddUsage(this, XmlSchemaId);
+			usages(this, XmlSchemaId);
 		}
 
 		public override bool Check(Problems problems)

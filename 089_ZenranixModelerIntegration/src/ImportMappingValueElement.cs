@@ -172,10 +172,10 @@ namespace Zenranix.Modeler.Integration
             return false;
         }
 
-		void IHasUsages.CollectUsages(UsagesInfo usages)
+		void IHasUsages.CollectUsages(AddUsageCallback usages)
 		{
-			usages.AddUsage(this, AttributeId);
-			usages.AddUsage(this, ConverterId);
+			usages(this, AttributeId);
+			usages(this, ConverterId);
 		}
 
 		internal override void Check(Problems problems)

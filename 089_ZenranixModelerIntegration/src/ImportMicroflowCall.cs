@@ -58,9 +58,9 @@ namespace Zenranix.Modeler.Integration
 			return MicroflowId + "";
 		}
 
-		void IHasUsages.CollectUsages(UsagesInfo usages)
+		void IHasUsages.CollectUsages(AddUsageCallback usages)
 		{
-			usages.AddUsage(this, MicroflowId);
+			usages(this, MicroflowId);
 		}
 
 		/// <summary>

@@ -92,9 +92,9 @@ namespace Zenranix.Modeler.Integration
 
 		#region Overrides
 
-		void IHasUsages.CollectUsages(UsagesInfo usages)
+		void IHasUsages.CollectUsages(AddUsageCallback usages)
 		{
-			usages.AddUsage(this, parameterId, "");
+			usages(this, parameterId, "");
 		}
 
 		#endregion

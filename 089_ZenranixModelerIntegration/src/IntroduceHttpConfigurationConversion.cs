@@ -22,7 +22,7 @@ namespace Zenranix.Modeler.Integration
 		{
 			// Copies values as they are, including false flags and null expressions, so it
 			// overwrites whatever the configuration already holds.
-			foreach (CallWebServiceAction action in project.GetAllStorageObjects<CallWebServiceAction>())
+			foreach (WebServiceCallAction action in project.GetAllStorageObjects<WebServiceCallAction>())
 			{
 				action.HttpConfiguration.OverrideLocation = action.OldOverrideLocation;
 				action.HttpConfiguration.CustomLocation = action.OldCustomLocation;

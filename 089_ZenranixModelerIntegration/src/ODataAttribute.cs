@@ -60,9 +60,9 @@ namespace Zenranix.Modeler.Integration
         private readonly UndoAware<string> _name;
         private readonly UndoAware<AttributeIdentifier> _attributeId;
 
-        public void CollectUsages(UsagesInfo usages)
+        public void CollectUsages(AddUsageCallback usages)
         {
-            usages.AddUsage(this, AttributeId, "Attribute");
+            usages(this, AttributeId, "Attribute");
         }
     }
 }

@@ -211,9 +211,9 @@ namespace Zenranix.Modeler.Integration
         [ModelProperty("Attributes", SdkName = "attributes")]
         public IList<ODataAttribute> Attributes => attributes;
 
-        public void CollectUsages(UsagesInfo usages)
+        public void CollectUsages(AddUsageCallback usages)
         {
-            usages.AddUsage(this, EntityId, "Entity");
+            usages(this, EntityId, "Entity");
         }
 
         public const string DEFAULT_NAME = "";

@@ -134,9 +134,9 @@ namespace Zenranix.Modeler.Integration
         /// Registers the association reference so that renames and usage searches reach this
         /// object.
         /// </summary>
-        public void CollectUsages(UsagesInfo usages)
+        public void CollectUsages(AddUsageCallback usages)
         {
-            usages.AddUsage(this, this.AssociationId, "Association");
+            usages(this, this.AssociationId, "Association");
         }
     }
 }

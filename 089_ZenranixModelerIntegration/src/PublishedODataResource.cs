@@ -242,7 +242,7 @@ namespace Zenranix.Modeler.Integration
             return Option.None;
         }
 
-        public void CollectUsages(UsagesInfo usages)
+        public void CollectUsages(AddUsageCallback usages)
         {
         }
 

@@ -459,14 +459,14 @@ namespace Zenranix.Modeler.Integration
 		}
 		#endregion Public properties
 
-		public void CollectUsages(UsagesInfo usages)
+		public void CollectUsages(AddUsageCallback usages)
 		{
 			foreach (var moduleRoleId in AllowedRoleIds)
 			{
-				usages.AddUsage(this, moduleRoleId, "Allowed module roles");
+				usages(this, moduleRoleId, "Allowed module roles");
 			}
 			// Added even when no microflow is set, so the value passed in can be null.
-			usages.AddUsage(this, AuthenticationMicroflowId, "Authentication microflow");
+			usages(this, AuthenticationMicroflowId, "Authentication microflow");
 		}
 
 		public override string GetHelpPageName()

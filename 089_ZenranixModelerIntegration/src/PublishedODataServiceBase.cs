@@ -301,9 +301,9 @@ namespace Zenranix.Modeler.Integration
             return target.Resources.Any(x => x.Path == invalidResourcePath);
         }
 
-        public virtual void CollectUsages(UsagesInfo usages)
+        public virtual void CollectUsages(AddUsageCallback usages)
         {
-            usages.AddUsage(this, AuthenticationMicroflowId, "Authentication microflow");
+            usages(this, AuthenticationMicroflowId, "Authentication microflow");
         }
 
         private IList<RestAuthenticationType> GetAuthenticationTypesRuntime()

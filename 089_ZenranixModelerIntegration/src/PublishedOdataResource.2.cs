@@ -234,7 +234,7 @@ namespace Zenranix.Modeler.Integration
 			entityNode.RefreshDataMember();
 		}
 
-		void IHasUsages.CollectUsages(UsagesInfo usages)
+		void IHasUsages.CollectUsages(AddUsageCallback usages)
 		{
 		}
 

@@ -93,13 +93,13 @@ namespace Zenranix.Modeler.Integration
 			File.WriteAllText(path, ODataMetadataString);
 		}
 
-		public override void CollectUsages(UsagesInfo usages)
+		public override void CollectUsages(AddUsageCallback usages)
 		{
 			base.CollectUsages(usages);
 
 			foreach (var identifier in this.AllowedRoleIds)
 			{
-				usages.AddUsage(this, identifier, "");
+				usages(this, identifier, "");
 			}
 		}
 

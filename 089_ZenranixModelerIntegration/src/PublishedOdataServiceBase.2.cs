@@ -270,10 +270,10 @@ namespace Zenranix.Modeler.Integration
             return target.Resources.Any(x => x.Path == invalidResource);
         }
 
-        public virtual void CollectUsages(UsagesInfo usages)
+        public virtual void CollectUsages(AddUsageCallback usages)
         {
             // Registers the authentication microflow so it shows up as used by this service.
-            usages.AddUsage(this, AuthenticationMicroflowId, "Authentication microflow");
+            usages(this, AuthenticationMicroflowId, "Authentication microflow");
         }
 
         private IList<RestAuthenticationType> GetAuthenticationTypesRuntime()

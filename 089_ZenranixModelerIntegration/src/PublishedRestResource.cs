@@ -126,7 +126,7 @@ namespace Zenranix.Modeler.Integration
             node.RefreshDataMember();
         }
 
-        void IHasUsages.CollectUsages(UsagesInfo usages)
+        void IHasUsages.CollectUsages(AddUsageCallback usages)
         {
         }
 

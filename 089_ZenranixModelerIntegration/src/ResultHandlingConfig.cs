@@ -1,5 +1,6 @@
 using System;
 using Zenranix.Modeler.Common;
+using Zenranix.Modeler.Integration.MicroflowActions;
 
 namespace Zenranix.Modeler.Integration
 {

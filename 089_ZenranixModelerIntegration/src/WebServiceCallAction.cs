@@ -21,6 +21,8 @@ using Zenranix.Modeler.UIFramework.Properties;
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Collections;
+using Zenranix.Modeler.Integration.MicroflowActions;
+using Zenranix.Modeler.Integration.WebServices;
 using static Zenranix.Modeler.Utility.Result;
 
 namespace Zenranix.Modeler.Integration;

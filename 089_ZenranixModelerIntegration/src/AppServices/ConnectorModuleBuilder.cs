@@ -148,7 +148,7 @@ namespace Zenranix.Modeler.Integration.AppServices
         /// Replaces the default start-to-end flow with start -&gt; call action -&gt; end, placing
         /// the action midway, e.g. start at (0,0) and end at (400,200) give (200,100).
         /// </summary>
-        CallWebServiceAction CreateCallWebserviceAction(Microflow microflow, ImportedWebService connectorWebService, string serviceName, string operationName)
+        WebServiceCallAction CreateCallWebserviceAction(Microflow microflow, ImportedWebService connectorWebService, string serviceName, string operationName)
         {
             microflow.Init();
             var activities = microflow.ObjectCollection.Objects;
@@ -167,7 +167,7 @@ namespace Zenranix.Modeler.Integration.AppServices
             microflow.AddFlow(new SequenceFlow(microflow, actionActivity, 1, end, 3));
 
             // configure action
-            var call = new CallWebServiceAction(actionActivity);
+            var call = new WebServiceCallAction(actionActivity);
             actionActivity.Action = call;
 
             call.ImportedWebServiceId = connectorWebService.Identifier;
@@ -196,7 +196,7 @@ namespace Zenranix.Modeler.Integration.AppServices
         /// Adds String parameters username and password, spaced 100 apart on x, each mapped into
         /// the header by its own $name expression.
         /// </summary>
-        void CreateHeaderParametersUsernamePassword(Microflow microflow, CallWebServiceAction callAction)
+        void CreateHeaderParametersUsernamePassword(Microflow microflow, WebServiceCallAction callAction)
         {
             int y = 0;
             var customHandling = (ComplexRequestHandling)callAction.RequestHeaderHandling;
@@ -216,7 +216,7 @@ namespace Zenranix.Modeler.Integration.AppServices
             }
         }
 
-        void CreateBodyMapping(ImportedWebService connectorWebService, OperationInfo operationInfo, Microflow microflow, CallWebServiceAction callAction, MsdMicroflow msdMicroflow)
+        void CreateBodyMapping(ImportedWebService connectorWebService, OperationInfo operationInfo, Microflow microflow, WebServiceCallAction callAction, MsdMicroflow msdMicroflow)
         {
             // Starts at 100 so body parameters sit below the header parameters placed at y = 0.
             int y = 100;
@@ -329,7 +329,7 @@ namespace Zenranix.Modeler.Integration.AppServices
         /// Returns Void for an empty object response or when no import mapping element can be
         /// built; otherwise the result is stored in $output and returned by the end event.
         /// </summary>
-        DataType CreateReturnMapping(OperationInfo operationInfo, ImportedWebService importedWebService, Module connectorModule, CallWebServiceAction callAction, SystemEntityType systemEntityType)
+        DataType CreateReturnMapping(OperationInfo operationInfo, ImportedWebService importedWebService, Module connectorModule, WebServiceCallAction callAction, SystemEntityType systemEntityType)
         {
             DataType objectType = DataType.Unknown;
             var fileId = importedWebService.Identifier;

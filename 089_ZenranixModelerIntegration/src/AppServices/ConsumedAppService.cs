@@ -390,13 +390,13 @@ namespace Zenranix.Modeler.Integration.AppServices
             return PropertiesControl.GetCustomTypeDescriptor(new ConsumedAppServiceSpec(this), this);
         }
         
-        void IHasUsages.CollectUsages(UsagesInfo usages)
+        void IHasUsages.CollectUsages(AddUsageCallback usages)
         {
             // The constant counts as a usage only while it is in use, even if an identifier is
             // still stored.
             if (UseLocationConstant)
             {
-                usages.AddUsage(this, LocationConstantId, "");
+                usages(this, LocationConstantId, "");
             }
         }
 

@@ -5,7 +5,6 @@ using System.Drawing;
 using Aga.Controls.Tree;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Integration.ExportMappings.MappingElements;
-using Zenranix.Modeler.Integration.WebServices.Call;
 using Zenranix.Modeler.Integration.XmlSchemas;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Utility;

@@ -7,7 +7,6 @@ using Aga.Controls.Tree;
 using Aga.Controls.Tree.NodeControls;
 using Zenranix.Modeler.Integration.ExternalElements;
 using Zenranix.Modeler.Integration.ImportMappings.MappingElements;
-using Zenranix.Modeler.Integration.WebServices.Call;
 using Zenranix.Modeler.Integration.XmlSchemas;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Common;

@@ -8,6 +8,8 @@ using Zenranix.Modeler.Microflows.Actions;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Microflows.Actions;
 using Zenranix.Modeler.Storage;
+using Range = Zenranix.Modeler.Microflows.Actions.Range;
+using Zenranix.Modeler.Microflows.Expressions;
 
 namespace Zenranix.Modeler.Integration.MicroflowActions
 {
@@ -21,6 +23,10 @@ namespace Zenranix.Modeler.Integration.MicroflowActions
 		private readonly UndoAware<ImportMappingIdentifier> _resultMappingId;
 		private readonly UndoAware<string> _parameterVariableName;
 		private readonly UndoAware<Range> _range;
+		private readonly UndoAware<ContentType> _contentType;
+		private readonly UndoAware<bool> _forceSingleOccurrence;
+		private readonly UndoAware<ObjectHandlingBackupEnum> _objectHandlingBackup;
+		private readonly UndoAware<CommitEnum> _commit;
 
 		public ImportMappingCall(ResultHandling container)
 			: base(container)
@@ -31,6 +37,53 @@ namespace Zenranix.Modeler.Integration.MicroflowActions
 			this._parameterVariableName = new UndoAware<string>(this, "");
 			// A constant range is the default until the user picks another.
 			this._range = new UndoAware<Range>(this, new ConstantRange(this));
+			this._contentType = new UndoAware<ContentType>(this, ContentType.Xml);
+			this._forceSingleOccurrence = new UndoAware<bool>(this, false);
+			this._objectHandlingBackup = new UndoAware<ObjectHandlingBackupEnum>(this, ObjectHandlingBackupEnum.Create);
+			this._commit = new UndoAware<CommitEnum>(this, CommitEnum.Yes);
+		}
+
+		[ModelProperty("ContentType", RetentionType.Default, SdkName = "contentType")]
+		public ContentType ContentType
+		{
+			get { return _contentType.Value; }
+			set { _contentType.Value = value; }
+		}
+
+		/// <summary>
+		/// When set, a mapping whose root gives a list yields a single object.
+		/// </summary>
+		[ModelProperty("ForceSingleOccurrence", RetentionType.Default, SdkName = "forceSingleOccurrence")]
+		public bool ForceSingleOccurrence
+		{
+			get { return _forceSingleOccurrence.Value; }
+			set { _forceSingleOccurrence.Value = value; }
+		}
+
+		[ModelProperty("ObjectHandlingBackup", RetentionType.Default, SdkName = "objectHandlingBackup")]
+		public ObjectHandlingBackupEnum ObjectHandlingBackup
+		{
+			get { return _objectHandlingBackup.Value; }
+			set { _objectHandlingBackup.Value = value; }
+		}
+
+		[ModelProperty("Commit", RetentionType.Default, SdkName = "commit")]
+		public CommitEnum Commit
+		{
+			get { return _commit.Value; }
+			set { _commit.Value = value; }
+		}
+
+		/// <summary>
+		/// Chooses the mapping and makes this call the one of its result handling.
+		/// </summary>
+		public void SetMappingId(ImportMappingIdentifier mappingId)
+		{
+			MappingId = mappingId;
+			if (Container.ImportMappingCall != this)
+			{
+				Container.ImportMappingCall = this;
+			}
 		}
 
 		[ModelProperty("Range", RetentionType.OwnedNeverShrink)]
@@ -103,17 +156,18 @@ namespace Zenranix.Modeler.Integration.MicroflowActions
 			result.AddRange(Range.GetUsedVariables());
 		}
 
-		void IHasUsages.CollectUsages(UsagesInfo usages)
+		void IHasUsages.CollectUsages(AddUsageCallback usages)
 		{
-			usages.AddUsage(this, MappingId);
+			usages(this, MappingId);
 		}
 
 		public DataType GetReturnType()
 		{
 			var result = GetUnrangedReturnType();
-			// A list result under a range that is not a list (e.g. first object) becomes a single
+			// A list result under a range that is not a list (e.g. first object), or with a forced
+			// single occurrence, becomes a single
 			// object of the same entity.
-			return !Range.IsList && result.IsList ? DataType.Object(result.EntityId, result.Context) : result;
+			return (ForceSingleOccurrence || !Range.IsList) && result.IsList ? DataType.Object(result.EntityId, result.Context) : result;
 		}
 
 		// Only a mapping with exactly one root element with an entity gives a typed result; zero
@@ -134,7 +188,7 @@ namespace Zenranix.Modeler.Integration.MicroflowActions
 			return DataType.Unknown;
 		}
 
-		public void Check(Problems problems)
+		public void Check(IProblems problems)
 		{
 			// Without a mapping there is nothing to check, including the range and the config.
 			if (MappingId == null)
@@ -144,21 +198,21 @@ namespace Zenranix.Modeler.Integration.MicroflowActions
 			ImportMapping mapping = MappingId.Resolve(this);
 			if (Container.StoreInVariable && mapping.Elements.Count != 1)
 			{
-				problems.AddError("The result of an import mapping with zero or more than one root elements cannot be stored in a variable.").At(this);
+				problems.LegacyAddError("The result of an import mapping with zero or more than one root elements cannot be stored in a variable.").At(this);
 			}
 			if (mapping.ParameterId != null)
 			{
 				// Only the empty string counts as "no parameter" here.
 				if (ParameterVariableName == "")
 				{
-					problems.AddError("No parameter specified even though response mapping requires one.").At(this);
+					problems.LegacyAddError("No parameter specified even though response mapping requires one.").At(this);
 				}
 				else
 				{
-					Variable variable = ((MicroFlowObject)((IMicroflowAction)Container.Container).Container).FindScopeVariable(ParameterVariableName);
+					Variable variable = Container.ScopeVariables.FirstOrDefault(v => v.Name == ParameterVariableName);
 					if (!variable.DataType.CanBeUsedAs(DataType.Object(mapping.ParameterId, this)))
 					{
-						problems.AddError("Parameter for response mapping should be of type {0} but is of type {1}.", mapping.ParameterId, variable.DataType).At(this);
+						problems.LegacyAddError("Parameter for response mapping should be of type {0} but is of type {1}.", mapping.ParameterId, variable.DataType).At(this);
 					}
 				}
 			}
@@ -166,7 +220,7 @@ namespace Zenranix.Modeler.Integration.MicroflowActions
 			// The reverse case: a parameter chosen for a mapping that takes none.
 			if (mapping.ParameterId == null && ParameterVariableName != "")
 			{
-				problems.AddError("Parameter specified even though response mapping has none.").At(this);
+				problems.LegacyAddError("Parameter specified even though response mapping has none.").At(this);
 			}
 
 			Config.CheckImportMappingCall(problems, this);
@@ -176,6 +230,11 @@ namespace Zenranix.Modeler.Integration.MicroflowActions
 		public IList<Variable> ScopeVariables
 		{
 			get { return Container.ScopeVariables; }
+		}
+
+		public IMicroflowExpressionContext CreateExpressionContext(params DataType[] expectedTypes)
+		{
+			return Container.Container.CreateExpressionContext(expectedTypes);
 		}
 
 		public bool UseOffset => false;

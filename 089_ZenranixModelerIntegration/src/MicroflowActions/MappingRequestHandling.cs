@@ -5,6 +5,7 @@ using Zenranix.Modeler.Integration.WebServices;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Microflows.Actions;
 
 namespace Zenranix.Modeler.Integration.MicroflowActions
 {
@@ -18,6 +19,20 @@ namespace Zenranix.Modeler.Integration.MicroflowActions
 		private readonly UndoAware<ExportMappingIdentifier> mappingId;
 
 		private readonly UndoAware<string> mappingVariableName;
+
+		private readonly UndoAware<ContentType> contentType;
+
+		[ModelProperty("ContentType", RetentionType.Default, SdkName = "contentType")]
+		public ContentType ContentType
+		{
+			get { return contentType.Value; }
+			set { contentType.Value = value; }
+		}
+
+		/// <summary>
+		/// The content type the mapping produces; null while no mapping is chosen.
+		/// </summary>
+		public ContentType? MappedContentType => MappingId == null ? (ContentType?)null : ContentType;
 
 		[ModelProperty("MappingVariableName")]
         public string MappingVariableName
@@ -42,64 +57,66 @@ namespace Zenranix.Modeler.Integration.MicroflowActions
             get { return mappingId.Value; }
             set { mappingId.Value = value; }
         }
-        public MappingRequestHandling(CallWebServiceAction container)
+        public MappingRequestHandling(MicroflowAction container)
 			: base(container)
 		{
 			this.mappingId = new UndoAware<ExportMappingIdentifier>(this, null);
 			this.mappingVariableName = new UndoAware<string>(this, "");
+			this.contentType = new UndoAware<ContentType>(this, ContentType.Xml);
 		}
 
-        public override void PostProcess(bool isHeader)
+        public override void PostProcess()
 		{
 		}
 
-		void IHasUsages.CollectUsages(UsagesInfo usages)
+		void IHasUsages.CollectUsages(AddUsageCallback usages)
 		{
-			usages.AddUsage(this, MappingId, "");
+			usages(this, MappingId, "");
 		}
 
 		/// <summary>
-		/// Checks are skipped when the action's operation cannot be found.
+		/// Checks are skipped when the web service call's operation cannot be found.
 		/// </summary>
-		public override void Check(Problems problems, OperationInfo operation, bool isHeader)
+		public override void Check(IProblems problems)
 		{
-			OperationInfo operation2 = base.Container.FindOperation();
-			if (operation2 == null)
+			IOperationInfo operation2 = OperationInfo;
+			bool isHeader = IsSoapHeader;
+			if (Container is WebServiceCallAction && operation2 == null)
 			{
 				return;
 			}
 			string arg = "Request " + (isHeader ? "header" : "body");
 			if (MappingId == null)
 			{
-				problems.AddError("No domain-to-XML mapping specified.").At(this, arg);
+				problems.LegacyAddError("No domain-to-XML mapping specified.").At(this, arg);
 				return;
 			}
 			ExportMapping exportMapping = MappingId.Resolve<ExportMapping>(this);
 			// A mapping meant for the other part (header versus body) or another operation fails
 			// here, and its parameter is then not checked.
-			if (!exportMapping.CanBeUsedFor(operation2, isHeader))
+			if (operation2 != null && !exportMapping.CanBeUsedFor(operation2, isHeader))
 			{
-				problems.AddError("{0} should map the {1} of the web service.", Description.TypeAndName(exportMapping), arg.ToLowerInvariant()).At(this, arg)
+				problems.LegacyAddError("{0} should map the {1} of the web service.", Description.TypeAndName(exportMapping), arg.ToLowerInvariant()).At(this, arg)
 					.At(exportMapping);
 			}
 			else if (exportMapping.HasParameter)
 			{
 				if (MappingVariableName == "")
 				{
-					problems.AddError("No domain-to-XML mapping parameter specified.").At(this, arg);
+					problems.LegacyAddError("No domain-to-XML mapping parameter specified.").At(this, arg);
 					return;
 				}
 				// Looks up the variable by name in the enclosing scope; the code assumes the name
 				// is found.
-				Variable variable = base.Container.Container.ScopeVariables.Find((Variable v) => v.Name == MappingVariableName);
+				Variable variable = ScopeVariables.FirstOrDefault((Variable v) => v.Name == MappingVariableName);
 				if (!variable.DataType.CanBeUsedAs(exportMapping.ParameterDataType))
 				{
-					problems.AddError("Parameter of domain-to-XML mapping should be of type {0}, but is of type {1}.", exportMapping.ParameterDataType, variable.DataType).At(this, arg);
+					problems.LegacyAddError("Parameter of domain-to-XML mapping should be of type {0}, but is of type {1}.", exportMapping.ParameterDataType, variable.DataType).At(this, arg);
 				}
 			}
 			else if (MappingVariableName != "")
 			{
-				problems.AddError("Domain-to-XML mapping parameter specified even though it has no parameter.").At(this, arg);
+				problems.LegacyAddError("Domain-to-XML mapping parameter specified even though it has no parameter.").At(this, arg);
 			}
 		}
 
@@ -121,11 +138,11 @@ namespace Zenranix.Modeler.Integration.MicroflowActions
 			}
 		}
 
-		public override void RegisterGoToContextMenuItems(TaskRegistry registry, string headerOrBody)
+		public void RegisterGoToContextMenuItems(TaskRegistry registry, string headerOrBody)
 		{
 			if (MappingId != null)
 			{
-				CallWebServiceAction.RegisterOpenMappingItem(registry, Mapping, headerOrBody);
+				registry.RegisterAction("For " + headerOrBody, () => Mapping.Edit(), null, Result.Conditional(Mapping != null, "No mapping selected"));
 			}
 		}
 	}

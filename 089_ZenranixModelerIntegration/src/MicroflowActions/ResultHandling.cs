@@ -8,6 +8,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Forms;
 using Zenranix.Modeler.Common.Tasks;
 using Zenranix.Modeler.Storage;
+using Zenranix.Modeler.DataTypes;
 
 namespace Zenranix.Modeler.Integration.MicroflowActions
 {
@@ -16,21 +17,41 @@ namespace Zenranix.Modeler.Integration.MicroflowActions
 	/// through an import mapping.
 	/// </summary>
 	[ModelClass("Microflows", "ResultHandling", OldQualifiedNames = new[] { "Microflows$ImportXmlResultHandling" })]
-	public class ResultHandling : DocumentObject<IResultHandlingContainer>, IHasTasks
+	public class ResultHandling : DocumentObject<MicroflowAction>, IHasTasks
 	{
 		private readonly UndoAware<ImportMappingCall> _importMappingCall;
 		private readonly UndoAware<string> _resultVariableName;
 		private readonly UndoAware<bool> _storeInVariable;
+		private readonly UndoAware<DataTypeStorage> _variableType;
+		private readonly UndoAware<DataType> _oldVariableDataType;
 		private readonly ResultHandlingConfig config;
 
-		public ResultHandling(IResultHandlingContainer container)
+		public ResultHandling(MicroflowAction container)
 			: base(container)
 		{
 			// The config comes from the container once and is kept for the life of this object.
-			this.config = container.ResultHandlingConfig;
+			this.config = CreateConfig(container);
 			_importMappingCall = new UndoAware<ImportMappingCall>(this, null);
 			_storeInVariable = new UndoAware<bool>(this, false);
 			_resultVariableName = new UndoAware<string>(this, "");
+			_variableType = new UndoAware<DataTypeStorage>(this, new UnknownType(this));
+			_oldVariableDataType = new UndoAware<DataType>(this, DataType.Unknown);
+		}
+
+		// Each kind of action that handles a result has its own config.
+		private static ResultHandlingConfig CreateConfig(MicroflowAction container)
+		{
+			switch (container)
+			{
+				case ImportAction importAction:
+					return new ImportActionResultHandlingConfig(importAction);
+				case RestCallAction restCallAction:
+					return new RestCallResultHandlingConfig(restCallAction);
+				case WebServiceCallAction webServiceCallAction:
+					return new WebServiceCallResultHandlingConfig(webServiceCallAction);
+				default:
+					return ((IResultHandlingContainer)container).ResultHandlingConfig;
+			}
 		}
 
 		[ModelProperty("ImportMappingCall", RetentionType.OwnedNeverShrink)]
@@ -59,17 +80,43 @@ namespace Zenranix.Modeler.Integration.MicroflowActions
 		/// Gets the runtime data type.
 		/// </summary>
 		/// <value>The runtime data type.</value>
-		[ModelProperty("ResultType", RetentionType.PersistentNeverShrink)]
 		public DataType RuntimeDataType => VariableDataType;
 
 		/// <summary>
-		/// Gets the data type of the variable that stores the result of this action.
+		/// The type as stored before the new storage format; ConvertDataTypesToNewStorageFormat copies it
+		/// into VariableDataType.
+		/// </summary>
+		[ModelProperty("ResultType", RetentionType.PersistentNeverShrink)]
+		public DataType OldVariableDataType
+		{
+			get { return _oldVariableDataType.Value; }
+			set { _oldVariableDataType.Value = value; }
+		}
+
+		[ModelProperty("VariableType", RetentionType.Default, SdkName = "variableType")]
+		private DataTypeStorage VariableType
+		{
+			get { return _variableType.Value; }
+			set
+			{
+				if (value == null)
+				{
+					throw new ArgumentNullException("value");
+				}
+				_variableType.Value = value;
+				value.Container = this;
+			}
+		}
+
+		/// <summary>
+		/// Gets or sets the data type of the variable that stores the result of this action.
 		/// </summary>
 		/// <value>The data type of the variable.</value>
-		public DataType VariableDataType =>
-			StoreInVariable
-				? GetReturnType()
-				: DataType.Void;
+		public DataType VariableDataType
+		{
+			get { return VariableType.ToDataType(); }
+			set { VariableType = DataTypeStorageUtil.FromDataType(VariableType, value); }
+		}
 
 		public ResultHandlingConfig Config
 		{
@@ -85,7 +132,8 @@ namespace Zenranix.Modeler.Integration.MicroflowActions
 
 		public DataType? GetPrimitiveReturnType()
 		{
-			return config.GetPrimitiveReturnType();
+			// Only a web service call has an operation that can return a primitive type.
+			return (config as WebServiceCallResultHandlingConfig)?.GetPrimitiveReturnType();
 		}
 
 		private DataType GetReturnType()
@@ -93,24 +141,11 @@ namespace Zenranix.Modeler.Integration.MicroflowActions
 			return GetReturnType(StoreInVariable, Config, ImportMappingCall);
 		}
 
-		// Static so the form part can compute the type from its unsaved edits. A primitive return
-		// type from the config wins over any mapping; without storing, the result is always Void.
+		// Static so the form part can compute the type from its unsaved edits; the config of the
+		// action decides it.
 		public static DataType GetReturnType(bool storeInVariable, ResultHandlingConfig config, ImportMappingCall importMappingCall)
 		{
-			if (!storeInVariable)
-			{
-				return DataType.Void;
-			}
-			var primitiveReturn = config.GetPrimitiveReturnType();
-			if (primitiveReturn != null)
-			{
-				return primitiveReturn.Value;
-			}
-			if (importMappingCall == null || importMappingCall.MappingId == null)
-			{
-				return DataType.Void;
-			}
-			return importMappingCall.GetReturnType();
+			return config.GetReturnType(storeInVariable, importMappingCall);
 		}
 
 		public void RegisterGotoContextMenuItems(TaskRegistry gotoMappingRegistry)
@@ -118,7 +153,7 @@ namespace Zenranix.Modeler.Integration.MicroflowActions
 			// Without a chosen mapping there is nothing to open, so no item is added.
 			if (ImportMappingCall != null && ImportMappingCall.MappingId != null)
 			{
-				CallWebServiceAction.RegisterOpenMappingItem(gotoMappingRegistry, ImportMappingCall.Mapping, "response");
+				gotoMappingRegistry.RegisterAction("For response", () => ImportMappingCall.Mapping.Edit(), null, Result.Conditional(ImportMappingCall.Mapping != null, "No mapping selected"));
 			}
 		}
 
@@ -130,7 +165,7 @@ namespace Zenranix.Modeler.Integration.MicroflowActions
 			}
 		}
 
-		public void GetUsedVariables(List<string> result)
+		public void CollectVariableUsages(List<string> result)
 		{
 			if (ImportMappingCall != null)
 			{
@@ -140,30 +175,30 @@ namespace Zenranix.Modeler.Integration.MicroflowActions
 
 		// The caller decides whether a mapping is allowed or required for this action; each rule
 		// adds its own error, so several can show at once.
-		public void Check(Problems problems, bool isMappingAllowed, bool isMappingRequired)
+		public void Check(IProblems problems, bool isMappingAllowed, bool isMappingRequired)
 		{
 			if (this.StoreInVariable && this.ResultVariableName == "")
 			{
-				problems.AddError("No variable name specified for the response.").At(this);
+				problems.LegacyAddError("No variable name specified for the response.").At(this);
 			}
 
 			var returnType = this.GetReturnType();
 			// Void covers both a missing mapping and no primitive return type.
 			if (this.StoreInVariable && returnType == DataType.Void)
 			{
-				problems.AddError("Cannot store in variable when there is no return value.").At(this);
+				problems.LegacyAddError("Cannot store in variable when there is no return value.").At(this);
 			}
 
 			if (!isMappingAllowed && this.ImportMappingCall != null)
 			{
-				problems.AddError("Response mapping specified even though the return value is not a complex XML structure.").At(this);
+				problems.LegacyAddError("Response mapping specified even though the return value is not a complex XML structure.").At(this);
 			}
 
 			if (isMappingRequired)
 			{
 				if (this.ImportMappingCall == null || this.ImportMappingCall.MappingId == null)
 				{
-					problems.AddError("Response mapping not specified.").At(this);
+					problems.LegacyAddError("Response mapping not specified.").At(this);
 				}
 			}
 
@@ -175,10 +210,10 @@ namespace Zenranix.Modeler.Integration.MicroflowActions
 
 		public IList<Variable> ScopeVariables
 		{
-			get { return ((MicroFlowObject)((IMicroflowAction)Container).Container).ScopeVariables; }
+			get { return Container.ScopeVariables; }
 		}
 
-		public void RegisterTasks(TaskRegistry registry, TabbedEditorControl tabbedEditor, System.Drawing.Point location)
+		public void RegisterTasks(TaskRegistry registry, ITabbedEditor tabbedEditor, System.Drawing.Point location)
 		{
 			registry.RegisterAction("Select response mapping...", () =>
 			{

@@ -6,6 +6,7 @@ using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Integration;
 using System.Windows.Forms;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Integration.WebServices;
 
 namespace Zenranix.Modeler.Integration.View
 {

@@ -104,7 +104,7 @@ namespace Zenranix.Modeler.Integration.WebServices
 			}
 		}
 
-		public abstract void CollectUsages(UsagesInfo usages);
+		public abstract void CollectUsages(AddUsageCallback usages);
 		public abstract bool EqualTo(DataMemberNode other);
 
 		internal abstract bool IsValid(IEntity entity);
@@ -296,10 +296,10 @@ namespace Zenranix.Modeler.Integration.WebServices
 			}
 		}
 
-		public override void CollectUsages(UsagesInfo usages)
+		public override void CollectUsages(AddUsageCallback usages)
 		{
-			usages.AddUsage(this, AssociationId, "");
-			usages.AddUsage(this, OtherEntityId, "");
+			usages(this, AssociationId, "");
+			usages(this, OtherEntityId, "");
 		}
 
 		public override bool EqualTo(DataMemberNode other)
@@ -725,9 +725,9 @@ namespace Zenranix.Modeler.Integration.WebServices
 			}
 		}
 
-		public override void CollectUsages(UsagesInfo usages)
+		public override void CollectUsages(AddUsageCallback usages)
 		{
-			usages.AddUsage(this, AttributeId, "");
+			usages(this, AttributeId, "");
 		}
 
 		public override bool EqualTo(DataMemberNode other)

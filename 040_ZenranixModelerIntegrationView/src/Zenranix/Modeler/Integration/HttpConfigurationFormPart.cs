@@ -15,7 +15,7 @@ namespace Zenranix.Modeler.Integration
     {
         private readonly HttpConfiguration httpConfiguration;
 
-        CallWebServiceAction Action { get { return httpConfiguration.Container; } }
+        WebServiceCallAction Action { get { return httpConfiguration.Container; } }
 
         public HttpConfigurationFormPart(HttpConfiguration httpConfiguration)
         {

@@ -9,6 +9,7 @@ using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Gui;
+using Zenranix.Modeler.Integration.MicroflowActions;
 
 namespace Zenranix.Modeler.Integration
 {

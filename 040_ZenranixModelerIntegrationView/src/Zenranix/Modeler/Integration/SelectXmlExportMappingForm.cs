@@ -11,14 +11,14 @@ using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.Integration
 {
-	class SelectXmlExportMappingForm : OldDocumentObjectForm<CallWebServiceAction>
+	class SelectXmlExportMappingForm : OldDocumentObjectForm<WebServiceCallAction>
 	{
 		private ExportMappingIdentifier mappingId;
 		private readonly Func<IOperationInfo> getOperation;
 		private readonly bool isHeader;
 		private readonly XmlQualifiedName parameterName;
 
-		public SelectXmlExportMappingForm(CallWebServiceAction action, ExportMappingIdentifier mapping, string argumentName, Func<IOperationInfo> getOperation,
+		public SelectXmlExportMappingForm(WebServiceCallAction action, ExportMappingIdentifier mapping, string argumentName, Func<IOperationInfo> getOperation,
 		                                  bool isHeader, XmlQualifiedName parameterName)
 			: base(action)
 		{
