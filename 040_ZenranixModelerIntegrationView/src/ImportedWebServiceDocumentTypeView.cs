@@ -1,20 +1,14 @@
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.Common.Model.Platform.ConsumedWebServices;
 using Zenranix.Modeler.Controls;
 using Zenranix.Modeler.Controls.Buttons;
-using Zenranix.Modeler.Controls.Ribbon;
-using Zenranix.Modeler.Controls.Workspace;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Core.Gui;
-using Zenranix.Modeler.Core.Model.Texts;
-using Zenranix.Modeler.Core.UndoRedo;
 using Zenranix.Modeler.Core.View.VersionControl;
 using Zenranix.Modeler.Sharing.Import;
 using Zenranix.Modeler.Main;
 using Zenranix.Modeler.Operations;
 using Zenranix.Modeler.Sharing.Export;
 using Zenranix.Modeler.UIFramework;
-using Zenranix.Modeler.UIFramework.Generators;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.DIContainer;
 using Zenranix.Modeler.Utility.Gui;
@@ -22,6 +16,7 @@ using System;
 using System.Drawing;
 using Zenranix.Common;
 using Zenranix.Modeler.Theming;
+using Zenranix.Modeler.Integration.WebServices;
 
 namespace Zenranix.Modeler.Integration.View
 {

@@ -4,7 +4,7 @@ using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Microflows.Actions;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
-using static Zenranix.Modeler.UIFramework.RadioButtonsBoolGroup;
+using Zenranix.Modeler.Integration.MicroflowActions;
 
 namespace Zenranix.Modeler.Integration.View
 {

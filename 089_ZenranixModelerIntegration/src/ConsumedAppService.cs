@@ -9,14 +9,12 @@ using Zenranix.Modeler.AppStoreConnector;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Constants;
 using Zenranix.Modeler.Core;
-using Zenranix.Modeler.Core.Widgets;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Microflows.Actions;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Collections;
-using Zenranix.Modeler.Utility.Collections.Undo;
 
 namespace Zenranix.Modeler.Integration
 {
@@ -161,11 +159,11 @@ namespace Zenranix.Modeler.Integration
         {
         }
 
-        public void CollectUsages(UsagesInfo usages)
+        public void CollectUsages(AddUsageCallback usages)
         {
             // This overload records the constant whatever the location mode, while the explicit
             // IHasUsages one below records it only when the location is Constant.
-            usages.AddUsage(this, LocationConstantId, "Location constant");
+            usages(this, LocationConstantId, "Location constant");
         }
 
         public override string GetHelpPageName()
@@ -480,12 +478,12 @@ namespace Zenranix.Modeler.Integration
         }
         #endregion
 
-        void IHasUsages.CollectUsages(UsagesInfo usages)
+        void IHasUsages.CollectUsages(AddUsageCallback usages)
         {
             // Counts the constant as used only in Constant mode; a constant left over from another
             // mode is ignored.
             if (AppServiceLocation == AppServiceLocationEnum.Constant)
-                usages.AddUsage(this, LocationConstantId, "");
+                usages(this, LocationConstantId, "");
         }
     }
 }

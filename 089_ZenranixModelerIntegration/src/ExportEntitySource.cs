@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.DomainModels;
-using Zenranix.Modeler.MicroFlows;
+using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
@@ -243,10 +243,10 @@ namespace Zenranix.Modeler.Integration
             }
         }
 
-        void IHasUsages.CollectUsages(UsagesInfo usages)
+        void IHasUsages.CollectUsages(AddUsageCallback usages)
         {
-            usages.AddUsage(this, EntityId);
-            usages.AddUsage(this, AssociationId);
+            usages(this, EntityId);
+            usages(this, AssociationId);
         }
 
         public List<ExportArgumentItem> GetAllowedArguments()

@@ -2,7 +2,7 @@ using System.ComponentModel;
 using System.Linq;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Integration.XmlSchemas;
-using Zenranix.Modeler.MicroFlows;
+using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Utility;
@@ -129,9 +129,9 @@ namespace Zenranix.Modeler.Integration
 			return AttributeId != null;
 		}
 
-		void IHasUsages.CollectUsages(UsagesInfo usages) {
-			usages.AddUsage(this, AttributeId);
-			usages.AddUsage(this, ConverterId);
+		void IHasUsages.CollectUsages(AddUsageCallback usages) {
+			usages(this, AttributeId);
+			usages(this, ConverterId);
 		}
 
 		internal override void Check(Problems problems) {

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.MicroFlows;
+using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using System;
@@ -52,9 +52,9 @@ namespace Zenranix.Modeler.Integration
 			set { UndoManager.PropDo(this, "level of parent", () => levelOfParent.Value = value); }
 		}
 		
-		void IHasUsages.CollectUsages(UsagesInfo usages)
+		void IHasUsages.CollectUsages(AddUsageCallback usages)
 		{
-			usages.AddUsage(this, parameterId, "");
+			usages(this, parameterId, "");
 		}
 
 

@@ -1,6 +1,6 @@
 using System.Linq;
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.MicroFlows;
+using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Collections;
@@ -66,8 +66,8 @@ namespace Zenranix.Modeler.Integration
 			return "" + MicroflowId;
 		}
 
-		void IHasUsages.CollectUsages(UsagesInfo usages) {
-			usages.AddUsage(this, MicroflowId);
+		void IHasUsages.CollectUsages(AddUsageCallback usages) {
+			usages(this, MicroflowId);
 		}
 
 		public void Check(Problems problems, DataType expectedReturnType) {

@@ -2,10 +2,9 @@ using System;
 using System.ComponentModel;
 using System.Linq;
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.CoreInterface;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Integration.XmlSchemas;
-using Zenranix.Modeler.MicroFlows;
+using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Collections;
@@ -173,10 +172,10 @@ namespace Zenranix.Modeler.Integration
             return false;
         }
 
-		void IHasUsages.CollectUsages(UsagesInfo usages)
+		void IHasUsages.CollectUsages(AddUsageCallback usages)
 		{
-			usages.AddUsage(this, AttributeId);
-			usages.AddUsage(this, ConverterId);
+			usages(this, AttributeId);
+			usages(this, ConverterId);
 		}
 
 		internal override void Check(Problems problems)

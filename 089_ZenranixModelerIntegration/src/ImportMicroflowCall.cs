@@ -1,6 +1,6 @@
 using System.Linq;
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.MicroFlows;
+using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Undo;
@@ -58,9 +58,9 @@ namespace Zenranix.Modeler.Integration
 			return MicroflowId + "";
 		}
 
-		void IHasUsages.CollectUsages(UsagesInfo usages)
+		void IHasUsages.CollectUsages(AddUsageCallback usages)
 		{
-			usages.AddUsage(this, MicroflowId);
+			usages(this, MicroflowId);
 		}
 
 		/// <summary>

@@ -1,5 +1,5 @@
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.MicroFlows;
+using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
 using System;
@@ -92,9 +92,9 @@ namespace Zenranix.Modeler.Integration
 
 		#region Overrides
 
-		void IHasUsages.CollectUsages(UsagesInfo usages)
+		void IHasUsages.CollectUsages(AddUsageCallback usages)
 		{
-			usages.AddUsage(this, parameterId, "");
+			usages(this, parameterId, "");
 		}
 
 		#endregion

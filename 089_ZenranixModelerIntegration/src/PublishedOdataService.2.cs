@@ -8,7 +8,6 @@ using System;
 using System.ComponentModel;
 using System.IO;
 using System.Linq;
-using Zenranix.Modeler.Utility.CollectionExtensions;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Common;
 using Zenranix.Modeler.Undo;
@@ -94,13 +93,13 @@ namespace Zenranix.Modeler.Integration
 			File.WriteAllText(path, ODataMetadataString);
 		}
 
-		public override void CollectUsages(UsagesInfo usages)
+		public override void CollectUsages(AddUsageCallback usages)
 		{
 			base.CollectUsages(usages);
 
 			foreach (var identifier in this.AllowedRoleIds)
 			{
-				usages.AddUsage(this, identifier, "");
+				usages(this, identifier, "");
 			}
 		}
 

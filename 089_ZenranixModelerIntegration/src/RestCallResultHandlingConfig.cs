@@ -1,6 +1,7 @@
 using System;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Integration.MicroflowActions;
 
 namespace Zenranix.Modeler.Integration
 {
@@ -13,7 +14,7 @@ namespace Zenranix.Modeler.Integration
             this.action = action;
         }
 
-        public override void CheckImportMappingCall(IProblemsInfo problems, ImportMappingCall importMappingCall)
+        public override void CheckImportMappingCall(IProblems problems, ImportMappingCall importMappingCall)
         {
         }
 

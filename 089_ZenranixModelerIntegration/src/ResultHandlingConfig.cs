@@ -1,5 +1,6 @@
 using System;
 using Zenranix.Modeler.Common;
+using Zenranix.Modeler.Integration.MicroflowActions;
 
 namespace Zenranix.Modeler.Integration
 {
@@ -9,7 +10,7 @@ namespace Zenranix.Modeler.Integration
 	/// </summary>
 	public abstract class ResultHandlingConfig
 	{
-        public abstract void CheckImportMappingCall(IProblemsInfo problems, ImportMappingCall importMappingCall);
+        public abstract void CheckImportMappingCall(IProblems problems, ImportMappingCall importMappingCall);
         public abstract DataType GetReturnType(bool storeInVariable, ImportMappingCall importMappingCall);
 
         /// <summary>

@@ -10,9 +10,9 @@ using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Images;
 using Zenranix.Modeler.Integration.WebServices;
 using Zenranix.Modeler.Integration.XmlSchemas;
-using Zenranix.Modeler.MicroFlows;
-using Zenranix.Modeler.MicroFlows.Actions;
-using Zenranix.Modeler.MicroFlows.Expressions;
+using Zenranix.Modeler.Microflows;
+using Zenranix.Modeler.Microflows.Actions;
+using Zenranix.Modeler.Microflows.Expressions;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Security;
 using Zenranix.Modeler.Utility;
@@ -148,7 +148,7 @@ namespace Zenranix.Modeler.Integration.AppServices
         /// Replaces the default start-to-end flow with start -&gt; call action -&gt; end, placing
         /// the action midway, e.g. start at (0,0) and end at (400,200) give (200,100).
         /// </summary>
-        CallWebServiceAction CreateCallWebserviceAction(Microflow microflow, ImportedWebService connectorWebService, string serviceName, string operationName)
+        WebServiceCallAction CreateCallWebserviceAction(Microflow microflow, ImportedWebService connectorWebService, string serviceName, string operationName)
         {
             microflow.Init();
             var activities = microflow.ObjectCollection.Objects;
@@ -167,7 +167,7 @@ namespace Zenranix.Modeler.Integration.AppServices
             microflow.AddFlow(new SequenceFlow(microflow, actionActivity, 1, end, 3));
 
             // configure action
-            var call = new CallWebServiceAction(actionActivity);
+            var call = new WebServiceCallAction(actionActivity);
             actionActivity.Action = call;
 
             call.ImportedWebServiceId = connectorWebService.Identifier;
@@ -196,7 +196,7 @@ namespace Zenranix.Modeler.Integration.AppServices
         /// Adds String parameters username and password, spaced 100 apart on x, each mapped into
         /// the header by its own $name expression.
         /// </summary>
-        void CreateHeaderParametersUsernamePassword(Microflow microflow, CallWebServiceAction callAction)
+        void CreateHeaderParametersUsernamePassword(Microflow microflow, WebServiceCallAction callAction)
         {
             int y = 0;
             var customHandling = (ComplexRequestHandling)callAction.RequestHeaderHandling;
@@ -208,7 +208,7 @@ namespace Zenranix.Modeler.Integration.AppServices
                                                             tokenName, DataType.String);
                 microflow.ObjectCollection.AddMicroFlowObject(param);
 
-                var expression = MicroFlowExpression.FromString(string.Format("${0}", tokenName));
+                var expression = MicroflowExpression.FromString(string.Format("${0}", tokenName));
 
                 var mapping = new WebServiceOperationComplexParameterMapping(customHandling, true, tokenName, expression, (ExportMappingIdentifier)null, "");
                 customHandling.AddParameterMapping(mapping);
@@ -216,7 +216,7 @@ namespace Zenranix.Modeler.Integration.AppServices
             }
         }
 
-        void CreateBodyMapping(ImportedWebService connectorWebService, OperationInfo operationInfo, Microflow microflow, CallWebServiceAction callAction, MsdMicroflow msdMicroflow)
+        void CreateBodyMapping(ImportedWebService connectorWebService, OperationInfo operationInfo, Microflow microflow, WebServiceCallAction callAction, MsdMicroflow msdMicroflow)
         {
             // Starts at 100 so body parameters sit below the header parameters placed at y = 0.
             int y = 100;
@@ -264,7 +264,7 @@ namespace Zenranix.Modeler.Integration.AppServices
                 var entity = domainModelMappingStrategy.Map(new IObjectMappingElement[] {mapping.RootElement}, connectorModule.DomainModel, predefinedParameterMapping);
 
                 var entityDataType = DataType.Object(entity);
-                var mappingWebServiceParameterMapping = new WebServiceOperationComplexParameterMapping(bodyHandling, true, root.LocalName, (MicroFlowExpression)null, mapping.Identifier, root.LocalName);
+                var mappingWebServiceParameterMapping = new WebServiceOperationComplexParameterMapping(bodyHandling, true, root.LocalName, (MicroflowExpression)null, mapping.Identifier, root.LocalName);
                 bodyHandling.AddParameterMapping(mappingWebServiceParameterMapping);
                 microflow.ObjectCollection.AddMicroFlowObject(new MicroflowParameter(microflow.ObjectCollection, new Point(0, y), root.LocalName, entityDataType));
                 y += 100;
@@ -278,7 +278,7 @@ namespace Zenranix.Modeler.Integration.AppServices
                 // ignoring case, gets a unique name; the body mapping keeps the original local
                 // name.
                 var name = parameter.LocalName.GetUniqueNameIgnoreCase(microflow.GetParameters().Select(p => p.Name));
-                bodyHandling.AddParameterMapping(new WebServiceOperationComplexParameterMapping(bodyHandling, true, parameter.LocalName, MicroFlowExpression.FromString(string.Format("${0}", name)), (ExportMappingIdentifier)null, null));
+                bodyHandling.AddParameterMapping(new WebServiceOperationComplexParameterMapping(bodyHandling, true, parameter.LocalName, MicroflowExpression.FromString(string.Format("${0}", name)), (ExportMappingIdentifier)null, null));
                 microflow.ObjectCollection.AddMicroFlowObject(new MicroflowParameter(microflow.ObjectCollection, new Point(0, y), name, dataType));
                 y += 100;
             }
@@ -329,7 +329,7 @@ namespace Zenranix.Modeler.Integration.AppServices
         /// Returns Void for an empty object response or when no import mapping element can be
         /// built; otherwise the result is stored in $output and returned by the end event.
         /// </summary>
-        DataType CreateReturnMapping(OperationInfo operationInfo, ImportedWebService importedWebService, Module connectorModule, CallWebServiceAction callAction, SystemEntityType systemEntityType)
+        DataType CreateReturnMapping(OperationInfo operationInfo, ImportedWebService importedWebService, Module connectorModule, WebServiceCallAction callAction, SystemEntityType systemEntityType)
         {
             DataType objectType = DataType.Unknown;
             var fileId = importedWebService.Identifier;
@@ -385,7 +385,7 @@ namespace Zenranix.Modeler.Integration.AppServices
             {
                 callAction.ResultHandling.SetStoreInVariable(true, "output");
                 var end = callAction.GetMicroflow().ObjectCollection.Objects.OfType<EndEvent>().First();
-                end.ReturnValue = MicroFlowExpression.FromString("$output");
+                end.ReturnValue = MicroflowExpression.FromString("$output");
             }
             return objectType;
         }

@@ -14,7 +14,7 @@ namespace Zenranix.Modeler.Integration.AppServices
     using Zenranix.Modeler.Core;
     using Zenranix.Modeler.DockControls;
     using Zenranix.Modeler.Integration.WebServices;
-    using Zenranix.Modeler.MicroFlows;
+    using Zenranix.Modeler.Microflows;
     using Zenranix.Modeler.Projects;
     using Zenranix.Modeler.Projects.ProjectExplorers;
     using Zenranix.Modeler.Storage;
@@ -390,13 +390,13 @@ namespace Zenranix.Modeler.Integration.AppServices
             return PropertiesControl.GetCustomTypeDescriptor(new ConsumedAppServiceSpec(this), this);
         }
         
-        void IHasUsages.CollectUsages(UsagesInfo usages)
+        void IHasUsages.CollectUsages(AddUsageCallback usages)
         {
             // The constant counts as a usage only while it is in use, even if an identifier is
             // still stored.
             if (UseLocationConstant)
             {
-                usages.AddUsage(this, LocationConstantId, "");
+                usages(this, LocationConstantId, "");
             }
         }
 

@@ -7,12 +7,10 @@ using Aga.Controls.Tree;
 using Aga.Controls.Tree.NodeControls;
 using Zenranix.Modeler.Integration.ExternalElements;
 using Zenranix.Modeler.Integration.ImportMappings.MappingElements;
-using Zenranix.Modeler.Integration.WebServices.Call;
 using Zenranix.Modeler.Integration.XmlSchemas;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Projects;
-using Zenranix.Modeler.Utility.Controls;
 
 namespace Zenranix.Modeler.Integration.ImportMappings
 {
