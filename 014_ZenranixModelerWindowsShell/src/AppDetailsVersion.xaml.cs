@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using Zenranix.Modeler.MxIDConnector;
 
 namespace Zenranix.Modeler.WindowsShell
 {

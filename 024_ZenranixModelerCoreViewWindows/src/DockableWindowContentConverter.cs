@@ -8,7 +8,7 @@ using Zenranix.Common;
 namespace Zenranix.Modeler.Core.View.Windows
 {
     [UsedImplicitly]
-    internal class DockableWindowContentConverter : IValueConverter
+    internal class DockableWindowContentConverter : System.Windows.Data.IValueConverter
     {
         /// <summary>
         /// Throws an invalid cast if the bound value is not an Eto Control. The second argument

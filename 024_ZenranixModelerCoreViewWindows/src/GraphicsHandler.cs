@@ -33,7 +33,7 @@ namespace Zenranix.Modeler.Core.View.Windows
         /// Draws nothing when the graphics object does not wrap a WPF DrawingContext. The text is
         /// clipped to the rectangle's width and height.
         /// </summary>
-        public void DrawString(Graphics graphics, string text, Font font, SolidBrush brush, RectangleF rectangle, [NotNull] StringFormat format)
+        public void DrawString(Eto.Drawing.Graphics graphics, string text, Font font, SolidBrush brush, RectangleF rectangle, [NotNull] StringFormat format)
         {
             WpfGraphics wpfGraphics = graphics?.ControlObject as WpfGraphics;
             if (wpfGraphics != null)

@@ -1,4 +1,5 @@
 using Zenranix.Modeler.Core;
+using Zenranix.Modeler.VersionControl;
 using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.ProjectHandling

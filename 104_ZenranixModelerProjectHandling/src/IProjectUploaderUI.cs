@@ -1,4 +1,5 @@
 using Zenranix.Modeler.Core;
+using Zenranix.Modeler.VersionControl;
 
 namespace Zenranix.Modeler.ProjectHandling
 {

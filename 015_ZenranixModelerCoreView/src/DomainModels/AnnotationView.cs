@@ -2,7 +2,6 @@ using Eto.Drawing;
 using Zenranix.Common;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Controls.Menus;
-using Zenranix.Modeler.Core.DocumentEditor;
 using Zenranix.Modeler.Core.View.Drawing;
 using Zenranix.Modeler.DockControls;
 using Zenranix.Modeler.DomainModels;

@@ -1,5 +1,6 @@
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.UIFramework;
+using Index = Zenranix.Modeler.DomainModels.Index;
 
 namespace Zenranix.Modeler.Core.View.DomainModels
 {

@@ -6,11 +6,9 @@ namespace Zenranix.Modeler.Core.View.DomainModels
   using Eto.Drawing;
   using Eto.Forms;
   using Zenranix.Modeler.Common;
-  using Zenranix.Modeler.Common.IO;
   using Zenranix.Modeler.Common.Recommendations;
   using Zenranix.Modeler.Controls.ToolBar;
   using Zenranix.Modeler.Controls.ToolBar.ViewModels;
-  using Zenranix.Modeler.Controls.Utility;
   using Zenranix.Modeler.Core.Gui;
   using Zenranix.Modeler.Core.View.Drawing;
   using Zenranix.Modeler.DomainModels;
@@ -27,7 +25,6 @@ namespace Zenranix.Modeler.Core.View.DomainModels
   using Zenranix.Modeler.Controls.Menus;
   using Zenranix.Modeler.Projects;
   using Zenranix.Modeler.Storage;
-  using Zenranix.Modeler.Utility.Texts;
 
   public class DomainModelEditor : TabbedCanvasEditor, ICreateImage
   {

@@ -1,6 +1,7 @@
 using Zenranix.Modeler.Core.View.LegacyForms;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.UIFramework;
+using Index = Zenranix.Modeler.DomainModels.Index;
 
 
 namespace Zenranix.Modeler.Core.View.DomainModels {

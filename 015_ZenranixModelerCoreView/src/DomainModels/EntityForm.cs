@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
-using Zenranix.Modeler.Actions;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Controls;
 using Zenranix.Modeler.DomainModels;
@@ -13,12 +12,10 @@ using Zenranix.Modeler.Projects.Security;
 using Zenranix.Modeler.Security;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.UIFramework;
-using Zenranix.Modeler.UIFramework.Platform;
-using Zenranix.Modeler.UIFramework.Util;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Grids;
-using Zenranix.Modeler.View.Common.DesignProperties;
 using EventHandler = Zenranix.Modeler.DomainModels.EventHandler;
+using Index = Zenranix.Modeler.DomainModels.Index;
 
 namespace Zenranix.Modeler.Core.View.DomainModels
 {

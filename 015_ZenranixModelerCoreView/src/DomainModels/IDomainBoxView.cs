@@ -1,5 +1,4 @@
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.UIFramework.Canvas.Style;
 using Point = Eto.Drawing.PointF;
 using Rectangle = Eto.Drawing.RectangleF;
 using Size = Eto.Drawing.SizeF;

@@ -1,4 +1,3 @@
-using Zenranix.Model.Metamodel;
 using Zenranix.Modeler.Controls.ToolBar;
 using Zenranix.Modeler.Utility;
 

@@ -9,6 +9,7 @@ using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.DIContainer;
+using Index = Zenranix.Modeler.DomainModels.Index;
 
 namespace Zenranix.Modeler.Core.View.DomainModels
 {

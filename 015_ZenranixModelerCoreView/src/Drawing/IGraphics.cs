@@ -44,7 +44,7 @@ namespace Zenranix.Modeler.Core.View.Drawing
 	/// </summary>
 	public interface IGraphicsFactory
 	{
-		IGraphics Create(Graphics graphics);
+		IGraphics Create(global::Eto.Drawing.Graphics graphics);
 		IGraphics Create(ITabbedEditor control);
 		IGraphics FromImage(Bitmap bitmap);
 	}

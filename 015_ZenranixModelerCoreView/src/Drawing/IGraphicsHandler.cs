@@ -9,7 +9,7 @@ namespace Zenranix.Modeler.Core.View.Drawing
 	/// </summary>
 	public interface IGraphicsHandler
 	{
-		void DrawString(Graphics graphics, string text, Font font, SolidBrush brush, RectangleF rectangle, [NotNull] StringFormat format);
+		void DrawString(global::Eto.Drawing.Graphics graphics, string text, Font font, SolidBrush brush, RectangleF rectangle, [NotNull] StringFormat format);
 		/// <summary>
 		/// pixelsPerDip lets the measurement account for display scaling; width bounds the layout
 		/// width.

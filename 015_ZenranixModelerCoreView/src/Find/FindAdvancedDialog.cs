@@ -3,7 +3,6 @@ using System.Linq;
 using Zenranix.Common;
 using Zenranix.Common.Util;
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.Common.Implementation;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 

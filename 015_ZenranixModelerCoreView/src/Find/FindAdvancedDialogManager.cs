@@ -1,6 +1,5 @@
 using Zenranix.Common;
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.Common.Implementation;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Zenranix.Modeler.DomainModels;
+using Index = Zenranix.Modeler.DomainModels.Index;
 
 namespace Zenranix.Modeler.Core.View.LegacyForms
 {

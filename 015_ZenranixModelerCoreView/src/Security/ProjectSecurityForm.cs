@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows.Forms;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Common.Editors;
-using Zenranix.Modeler.Common.ViewModel;
 using Zenranix.Modeler.Controls;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Main;

@@ -2,7 +2,6 @@ using System.Windows.Forms;
 using Eto.Drawing;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Common.Editors;
-using Zenranix.Modeler.Core.Authorization;
 using Zenranix.Modeler.Main;
 using Zenranix.Modeler.Operations;
 using Zenranix.Modeler.Projects;

@@ -1,7 +1,6 @@
 using Zenranix.Modeler.Core.Gui;
 using Zenranix.Modeler.Core.View.MainWindow;
 using Zenranix.Modeler.Microflows.Debugger;
-using Zenranix.Modeler.Models;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.CommandLine;
 using PausedMicroflow = Zenranix.Modeler.Microflows.Debugger.PausedMicroflow;

@@ -1,6 +1,5 @@
 using System;
 using Zenranix.Modeler.Controls.Menus;
-using Zenranix.Modeler.Domain;
 using Zenranix.Modeler.Suppressions;
 
 namespace Zenranix.Modeler.Core.View.ToolWindows

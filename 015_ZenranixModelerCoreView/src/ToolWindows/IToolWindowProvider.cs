@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Eto.Drawing;
-using Zenranix.Model.Metamodel;
 using Zenranix.Modeler.Controls.Menus;
 using Zenranix.Modeler.Core.Gui;
 using Zenranix.Modeler.Core.View.MainWindow;

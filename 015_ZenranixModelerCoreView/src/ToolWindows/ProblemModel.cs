@@ -10,7 +10,6 @@ using Zenranix.Modeler.Controls.Menus;
 using Zenranix.Modeler.Suppressions;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Help;
-using Zenranix.Modeler.Utility.Windows;
 using Zenranix.Modeler.Theming;
 
 namespace Zenranix.Modeler.Core.View.ToolWindows

@@ -1,5 +1,4 @@
 using Zenranix.Modeler.Controls.Menus;
-using Zenranix.Modeler.Core.ImportExport;
 using Zenranix.Modeler.Core.View.MainWindow;
 using Eto.Drawing;
 using Eto.Forms;

@@ -3,17 +3,14 @@ using Eto.Wpf.Forms;
 using Zenranix.Common;
 using Zenranix.Modeler.AppStoreConnector;
 using Zenranix.Modeler.AppStoreIntegration;
-using Zenranix.Modeler.Core.Model.Repository;
 using Zenranix.Modeler.Core.View.CrossPlatform.Dashboard;
 using Zenranix.Modeler.Core.View.Dashboard;
 using Zenranix.Modeler.Core.View.Windows.Dashboard.ViewModels;
-using Zenranix.Modeler.Core.View.Windows.EditorHandling;
 using Zenranix.Modeler.Main;
 using Zenranix.Modeler.ProjectHandling;
 using Zenranix.Modeler.SprintrConnector;
 using Zenranix.Modeler.UserManagement;
 using Zenranix.Modeler.Utility;
-using BrushUtil = Zenranix.Modeler.Utility.Gui.BrushUtil;
 
 namespace Zenranix.Modeler.Core.View.Windows.Dashboard
 {

@@ -77,7 +77,7 @@ namespace Zenranix.Modeler.ProjectHandling.Creators
       ProjectDirectory = projectDirFormPart.ProjectDirectory
     };
 
-    public override IEnumerable<FormButtonSpec> GetButtons(IUIFrameworkForm form)
+    public override IEnumerable<ButtonSpec> GetButtons(IUIFrameworkForm form)
     {
       yield return new OkButton("Create app", true, false, true);
       yield return new CancelButton("Cancel", true, false);

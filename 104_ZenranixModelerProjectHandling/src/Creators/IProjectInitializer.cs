@@ -1,8 +1,4 @@
-using Zenranix.Modeler.Core.ChangeManagement;
-using Zenranix.Modeler.Layouts;
-using Zenranix.Modeler.UntypedModel;
 using Zenranix.Modeler.Utility.Progress;
-using Zenranix.Modeler.VersionControl.Core.Interfaces;
 
 namespace Zenranix.Modeler.ProjectHandling.Creators
 {

@@ -7,6 +7,7 @@ using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Progress;
 using Zenranix.Modeler.Sprintr;
+using Zenranix.Modeler.VersionControl;
 
 
 namespace Zenranix.Modeler.ProjectHandling.Creators

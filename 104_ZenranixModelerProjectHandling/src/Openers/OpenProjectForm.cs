@@ -14,7 +14,6 @@ namespace Zenranix.Modeler.ProjectHandling.Openers
     using Utility;
     using VersionControl;
     using VersionControl.Branches;
-    using VersionControl.Exceptions;
     using VersionControl.Extensions;
     using ICollaborationProvider = Collaboration.ICollaborationProvider;
 

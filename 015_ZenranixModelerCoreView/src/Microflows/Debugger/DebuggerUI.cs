@@ -5,7 +5,6 @@ using System.Security;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Core.Gui;
 using Zenranix.Modeler.Main;
-using Zenranix.Modeler.RALMETIXConnector;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Microflows.Debugger;
 using Zenranix.Modeler.Runners;

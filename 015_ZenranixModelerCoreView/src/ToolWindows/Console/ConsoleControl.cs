@@ -1,7 +1,6 @@
 using Eto.Forms;
 using Zenranix.Modeler.Controls;
 using Zenranix.Modeler.DockControls;
-using Zenranix.Modeler.RALMETIXConnector;
 using Zenranix.Modeler.RALMETIXGui;
 using Zenranix.Modeler.Utility;
 

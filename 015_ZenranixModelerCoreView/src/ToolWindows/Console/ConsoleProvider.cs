@@ -1,11 +1,7 @@
 using Eto.Drawing;
 using Eto.Forms;
 using Zenranix.Modeler.Controls.Menus;
-using Zenranix.Modeler.Core.ImportExport;
-using Zenranix.Modeler.Core.Requests.Util;
 using Zenranix.Modeler.Core.View.MainWindow;
-using Zenranix.Modeler.Core.ViewAppQuery;
-using Zenranix.Modeler.RALMETIXConnector;
 using Zenranix.Modeler.RALMETIXGui;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.Utility;

@@ -1,6 +1,4 @@
 using Zenranix.Modeler.Controls.Menus;
-using Zenranix.Modeler.Core.ImportExport;
-using Zenranix.Modeler.Core.Variables;
 using Zenranix.Modeler.Core.View.MainWindow;
 using Zenranix.Modeler.Utility;
 

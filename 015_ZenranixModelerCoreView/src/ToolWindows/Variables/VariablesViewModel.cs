@@ -1,9 +1,6 @@
 using Eto.Drawing;
 using Eto.Forms;
-using Zenranix.Modeler.Core.ImportExport;
-using Zenranix.Modeler.Core.Variables;
 using Zenranix.Modeler.Utility;
-using Zenranix.Modeler.VariablesView.ViewModels;
 
 namespace Zenranix.Modeler.Core.View.ToolWindows.Variables
 {

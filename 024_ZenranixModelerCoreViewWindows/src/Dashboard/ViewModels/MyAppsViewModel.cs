@@ -12,6 +12,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
+using ImageConversions = Zenranix.Modeler.WindowsShell.ImageUrlUtil;
 
 namespace Zenranix.Modeler.Core.View.Windows.Dashboard.ViewModels
 {

@@ -12,7 +12,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Logging;
 using Zenranix.Modeler.Utility.Settings;
 using Zenranix.Modeler.UserManagement;
-using ImageConversions = Zenranix.Modeler.Utility.ImageConversions;
+using ImageConversions = Zenranix.Modeler.WindowsShell.ImageUrlUtil;
 using Category = Zenranix.Modeler.Core.View.Windows.Dashboard.ViewModels.Category;
 using Zenranix.Modeler.Controls.ViewModels;
 

@@ -3,7 +3,6 @@ using System;
 using Eto.Drawing;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Common.Editors;
-using Zenranix.Modeler.Drawing;
 using Zenranix.Modeler.Properties;
 using Zenranix.Modeler.Core.View.DomainModels;
 

@@ -8,7 +8,6 @@ using Zenranix.Modeler.Images;
 using Zenranix.Modeler.Properties;
 using Zenranix.Modeler.Theming;
 
-using Zenranix.Modeler.Controls.Views;
 using Zenranix.Modeler.Core.View.Notifications;
 using Zenranix.Modeler.Core.View;
 
