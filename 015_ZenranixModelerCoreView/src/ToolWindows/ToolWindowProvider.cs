@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Zenranix.Modeler.Controls.Menus;
+using Zenranix.Modeler.Core.Gui;
 using Zenranix.Modeler.Core.View.MainWindow;
 
 namespace Zenranix.Modeler.Core.View.ToolWindows

@@ -3,6 +3,7 @@ using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Packages;
 using Zenranix.Modeler.ProjectHandling.Packages;
 using Zenranix.Modeler.Sprintr;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Progress;
 using Zenranix.Modeler.Main;
 

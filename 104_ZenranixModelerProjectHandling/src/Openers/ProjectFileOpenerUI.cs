@@ -25,6 +25,7 @@ using Zenranix.Modeler.VersionControl;
 using Zenranix.Modeler.VersionControl.Status;
 using Zenranix.Modeler.Main;
 using Zenranix.Modeler.UserManagement;
+using Metadata = Zenranix.Modeler.Storage.Metadata;
 
 namespace Zenranix.Modeler.ProjectHandling.Openers
 {
