@@ -10,6 +10,7 @@ using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Core.VersionControl;
 using Zenranix.Modeler.VersionControl.Api;
+using Zenranix.Modeler.VersionControl.Branches;
 
 namespace Zenranix.Modeler.ProjectHandling.View.Openers
 {

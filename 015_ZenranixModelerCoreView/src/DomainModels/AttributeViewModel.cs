@@ -4,6 +4,7 @@ using Zenranix.Modeler.Controls;
 using Zenranix.Modeler.Controls.Grids;
 using Zenranix.Modeler.Controls.ViewModels;
 using Zenranix.Modeler.Integration.DataContract.Schema;
+using Attribute = Zenranix.Modeler.Integration.DataContract.Schema.Attribute;
 using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.Core.View.DomainModels
@@ -12,7 +13,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
     /// Grid row for one attribute of an external data source; unsupported attributes are shown
     /// read-only with an explanatory tooltip.
     /// </summary>
-    public class AttributeViewModel : ViewModel, IGridItem
+    public class AttributeViewModel : BaseGridItem
     {
         private readonly IModelerVersionProvider modelerVersionProvider;
 
@@ -33,9 +34,9 @@ namespace Zenranix.Modeler.Core.View.DomainModels
         public string Type { get; }
         private string RemoteAttributeType { get; }
         public bool IsSupported { get; }
-        public bool IsReadOnly => !IsSupported;
+        public override bool IsReadOnly => !IsSupported;
 
-        public string ToolTipText
+        public override string ToolTipText
         {
             get
             {

@@ -7,6 +7,7 @@ using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Collections;
 using Zenranix.Modeler.Utility.Grids;
+using Grid = Zenranix.Modeler.Utility.Grids.Grid;
 using DialogUtils = Zenranix.Modeler.UIFramework.DialogUtils;
 
 namespace Zenranix.Modeler.Core.View.DomainModels

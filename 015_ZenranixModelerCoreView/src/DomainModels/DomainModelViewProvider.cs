@@ -18,7 +18,7 @@ using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Platform;
 using Zenranix.Modeler.Utility.Progress;
-using CommonIcons = Zenranix.Modeler.Common.Icons;
+using IKeysPressedProvider = Zenranix.Modeler.Utility.IKeysPressedProvider;
 
 namespace Zenranix.Modeler.Core.View.DomainModels
 {

@@ -8,6 +8,6 @@ namespace Zenranix.Modeler.Core.View.DomainModels
     /// </summary>
     public interface IAssociationRenamersSorter
     {
-        ValueTuple<IEnumerable<AssociationRenamer>, IEnumerable<AssociationRenamer>> Sort(IEnumerable<AssociationRenamer> renamers, IEnumerable<string> existingNames);
+        (IEnumerable<AssociationRenamer> successfullOrder, IEnumerable<AssociationRenamer> failedRenamer) Sort(IEnumerable<AssociationRenamer> renamers, IEnumerable<string> existingNames);
     }
 }

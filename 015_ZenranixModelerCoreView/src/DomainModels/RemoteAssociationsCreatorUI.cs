@@ -11,13 +11,13 @@ namespace Zenranix.Modeler.Core.View.DomainModels
     [Service]
     class RemoteAssociationsCreatorUI : IRemoteAssociationsCreatorUI
     {
-        public SelectorResult<IList<RemoteAssociationInfo>> SelectSchemaAssociations(IEnumerable<RemoteAssociationInfo> associations)
+        public Option<IList<RemoteAssociationInfo>> SelectSchemaAssociations(IEnumerable<RemoteAssociationInfo> associations)
         {
             var form = new AddRemoteAssociationForm(associations);
             DialogUtils.ShowEtoDialog(form);
-            // A cancelled dialog gives Cancel, so callers can tell that apart from confirming with
+            // A cancelled dialog gives no value, so callers can tell that apart from confirming with
             // no rows chosen.
-            return form.Canceled ? SelectorResult.Cancel<IList<RemoteAssociationInfo>>() : SelectorResult.New<IList<RemoteAssociationInfo>>(form.Selected);
+            return form.Canceled ? Option.Empty<IList<RemoteAssociationInfo>>() : Option.New<IList<RemoteAssociationInfo>>(form.Selected);
         }
     }
 }

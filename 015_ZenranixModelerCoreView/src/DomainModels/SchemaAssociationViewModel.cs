@@ -7,7 +7,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
     /// Read-only grid row over a remote association. Rows whose info is not enabled cannot be
     /// ticked, and the info's message is shown as the tooltip.
     /// </summary>
-    public class SchemaAssociationViewModel : IGridItem
+    public class SchemaAssociationViewModel : BaseGridItem
     {
         public SchemaAssociationViewModel(RemoteAssociationInfo info)
         {
@@ -32,8 +32,8 @@ namespace Zenranix.Modeler.Core.View.DomainModels
         /// </summary>
         public bool IsSelected { get; set; }
     
-        public bool IsReadOnly => !RemoteAssociationInfo.IsEnabled;
+        public override bool IsReadOnly => !RemoteAssociationInfo.IsEnabled;
     
-        public string ToolTipText => RemoteAssociationInfo.Message;
+        public override string ToolTipText => RemoteAssociationInfo.Message;
     }
 }

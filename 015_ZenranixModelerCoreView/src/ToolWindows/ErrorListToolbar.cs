@@ -1,6 +1,7 @@
 using System.Linq.Expressions;
 using Eto.Forms;
 using Zenranix.Modeler.Controls.ToolBar;
+using ToolBar = Zenranix.Modeler.Controls.ToolBar.ToolBar;
 using Zenranix.Modeler.Controls.ToolBar.ViewModels;
 using Zenranix.Modeler.Theming;
 

@@ -10,6 +10,8 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Common.Suppressions;
 using Zenranix.Modeler.Common.Suppressions.Analytics;
 using Zenranix.Modeler.Suppressions;
+using Suppression = Zenranix.Modeler.Suppressions.Suppression;
+using SuppressionRules = Zenranix.Modeler.Suppressions.SuppressionRules;
 
 namespace Zenranix.Modeler.Core.View.ToolWindows
 {

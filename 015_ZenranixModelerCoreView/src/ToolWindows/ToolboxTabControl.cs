@@ -3,6 +3,7 @@ using System.Collections.ObjectModel;
 using Eto.Forms;
 using Zenranix.Common;
 using Zenranix.Modeler.Controls.ToolBar;
+using ToolBar = Zenranix.Modeler.Controls.ToolBar.ToolBar;
 
 namespace Zenranix.Modeler.Core.View.ToolWindows
 {
