@@ -25,6 +25,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
   using Zenranix.Modeler.Controls.Menus;
   using Zenranix.Modeler.Projects;
   using Zenranix.Modeler.Storage;
+  using IPlatformProvider = Zenranix.Modeler.Utility.Platform.IPlatformProvider;
 
   public class DomainModelEditor : TabbedCanvasEditor, ICreateImage
   {

@@ -36,6 +36,14 @@ namespace Zenranix.Modeler.Core.View.Editors
             return CreateModalEditor((TDocument) document, focusInfo, isNew);
         }
 
+        /// <summary>
+        /// Subclasses override only the factory matching their HasModalEditor value; the other
+        /// keeps throwing NotSupportedException.
+        /// </summary>
+        protected virtual ITabbedEditor CreateTabbedEditor(TDocument document) => throw new NotSupportedException();
+
+        protected virtual ModalEditorControl CreateModalEditor(TDocument document, FocusInfo focusInfo, bool isNew = false) => throw new NotSupportedException();
+
         public virtual void AfterEditorOpened(IDocument document, bool isNew)
         {
             // no-op

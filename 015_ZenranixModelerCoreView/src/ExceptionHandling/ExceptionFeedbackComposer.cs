@@ -6,6 +6,7 @@ using Zenranix.Modeler.Main;
 using Zenranix.Modeler.UserManagement;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Progress;
+using IExceptionFeedbackComposer = Zenranix.Modeler.ExceptionHandling.IExceptionFeedbackComposer;
 
 
 namespace Zenranix.Modeler.Core.View.ExceptionHandling {

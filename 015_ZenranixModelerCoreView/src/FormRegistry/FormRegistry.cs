@@ -5,7 +5,6 @@ using System.Reflection;
 using Zenranix.Common.Util;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Plugins.Gui;
-using Zenranix.Modeler.Storage.Database;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.DIContainer;
 using Zenranix.Modeler.Utility.Logging;

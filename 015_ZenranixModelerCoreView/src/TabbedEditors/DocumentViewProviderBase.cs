@@ -21,8 +21,6 @@ namespace Zenranix.Modeler.Core.View.TabbedEditors {
 
 		public abstract bool HasModalEditor { get; }
 
-		public virtual bool IsEnabled => true;
-
 		/// <summary>
 		/// A provider supports exactly one editor kind, chosen by HasModalEditor; asking for the
 		/// other kind throws before the cast is attempted.
@@ -35,7 +33,7 @@ namespace Zenranix.Modeler.Core.View.TabbedEditors {
 			return CreateTabbedEditor((TDocument) document);
 		}
 
-		ModalEditorControl IDocumentViewProvider.CreateModalEditor(IDocument document, FocusInfo focusInfo, bool isNew) {
+		IFormSpec IDocumentViewProvider.CreateModalEditor(IDocument document, FocusInfo focusInfo, bool isNew) {
 			if (!HasModalEditor)
 				throw new InvalidOperationException("Attempting to create a modal editor for a document with a tabbed editor.");
 			return CreateModalEditor((TDocument) document, focusInfo, isNew);
@@ -47,7 +45,7 @@ namespace Zenranix.Modeler.Core.View.TabbedEditors {
 		/// </summary>
 		protected virtual ITabbedEditor CreateTabbedEditor(TDocument document) => throw new NotSupportedException();
 
-		protected virtual ModalEditorControl CreateModalEditor(TDocument document, FocusInfo focusInfo, bool isNew = false) => throw new NotSupportedException();
+		protected virtual IFormSpec CreateModalEditor(TDocument document, FocusInfo focusInfo, bool isNew = false) => throw new NotSupportedException();
 
 		public virtual void AfterEditorOpened(IDocument document, bool isNew) { }
 	}

@@ -12,6 +12,7 @@ using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Sharing.Import;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Core.View.TabbedEditors
 {

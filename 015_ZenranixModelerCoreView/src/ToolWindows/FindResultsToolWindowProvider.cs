@@ -8,7 +8,6 @@ using Zenranix.Modeler.Controls.ToolBar.ViewModels;
 using Zenranix.Modeler.Core.Gui;
 using Zenranix.Modeler.Main;
 using Zenranix.Modeler.Theming;
-using Zenranix.Modeler.Theming.Icons;
 using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.Core.View.ToolWindows

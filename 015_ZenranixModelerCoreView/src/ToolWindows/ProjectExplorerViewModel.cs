@@ -15,7 +15,7 @@ using Zenranix.Modeler.DockControls;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Trees;
 using Zenranix.Modeler.VersionControl.Status;
-using IProject = Zenranix.Modeler.Projects.IProject;
+using IProject = Zenranix.Modeler.Core.IProject;
 
 namespace Zenranix.Modeler.Core.View.ToolWindows
 {

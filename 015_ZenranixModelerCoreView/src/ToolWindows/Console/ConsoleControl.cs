@@ -2,6 +2,7 @@ using Eto.Forms;
 using Zenranix.Modeler.Controls;
 using Zenranix.Modeler.DockControls;
 using Zenranix.Modeler.RALMETIXGui;
+using Zenranix.Modeler.RuntimeConnector;
 using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.Core.View.ToolWindows.Console

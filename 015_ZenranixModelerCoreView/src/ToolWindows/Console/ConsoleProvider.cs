@@ -3,6 +3,7 @@ using Eto.Forms;
 using Zenranix.Modeler.Controls.Menus;
 using Zenranix.Modeler.Core.View.MainWindow;
 using Zenranix.Modeler.RALMETIXGui;
+using Zenranix.Modeler.RuntimeConnector;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.Utility;
 

@@ -40,7 +40,7 @@ namespace Zenranix.Modeler.Controls.Notifications
 		/// Pins the popup's top right corner just under the main window's title bar, so the popup's
 		/// left edge sits Width (360) pixels left of the window's right edge.
 		/// </summary>
-		protected override Point GetDesiredLocation()
+		protected override Point GetDesiredLocation(Rectangle popupContentBoundingBox)
 		{
 			// Runs on the UI thread, because reading the main form's bounds and state must happen
 			// there.
@@ -71,9 +71,9 @@ namespace Zenranix.Modeler.Controls.Notifications
 		/// An empty rectangle is returned when the desired point lies on no screen, for example a
 		/// window dragged fully off screen.
 		/// </summary>
-		protected override Rectangle GetTargetWorkingArea()
+		protected Rectangle GetTargetWorkingArea()
 		{
-			var location = GetDesiredLocation();
+			var location = GetDesiredLocation(Rectangle.Empty);
 			var targetScreen = Screen.Screens.FirstOrDefault(s => s.Bounds.Contains(location));
 
 			return targetScreen == null
