@@ -3,6 +3,7 @@ using Eto.Drawing;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Common.Recommendations;
 using Zenranix.Modeler.Core.View.Drawing;
+using Zenranix.Modeler.Core.View.DomainModels;
 using Zenranix.Modeler.Theming;
 
 namespace Zenranix.Modeler.Core.View
