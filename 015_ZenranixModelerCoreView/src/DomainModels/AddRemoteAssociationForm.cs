@@ -5,7 +5,7 @@ using Zenranix.Modeler.UIFramework;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using GC = Zenranix.Modeler.UIFramework.GroupExtensions;
+using GC = Zenranix.Modeler.UIFramework.GroupUtil;
 
 namespace Zenranix.Modeler.Core.View.DomainModels
 {

@@ -16,7 +16,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
 		/// </summary>
 		public override void CollectControls(global::Zenranix.Modeler.UIFramework.IGroup grp, global::Zenranix.Modeler.UIFramework.IUIFrameworkForm uiForm)
 		{
-			global::Zenranix.Modeler.UIFramework.GroupExtensions.AddMultilineTextBox(global::Zenranix.Modeler.UIFramework.GroupExtensions.AddGroupBox(grp, "Common"), "Caption", 5, null, false, true).Get(() => base.Element.Caption).Set(delegate(string v)
+			global::Zenranix.Modeler.UIFramework.GroupUtil.AddMultilineTextBox(global::Zenranix.Modeler.UIFramework.GroupUtil.AddGroupBox(grp, "Common"), "Caption", 5, null, false, true).Get(() => base.Element.Caption).Set(delegate(string v)
 			{
 				base.Element.Caption = v;
 			}).ShowLabel(show: false)

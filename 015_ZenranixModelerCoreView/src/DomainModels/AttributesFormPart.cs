@@ -7,7 +7,6 @@ using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Collections;
 using Zenranix.Modeler.Utility.Grids;
-using Grid = Zenranix.Modeler.Utility.Grids.Grid;
 using DialogUtils = Zenranix.Modeler.UIFramework.DialogUtils;
 
 namespace Zenranix.Modeler.Core.View.DomainModels
@@ -17,7 +16,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
         private readonly IEntity entity;
         private readonly int gridHeight;
         private readonly IModelerVersionProvider modelerVersionProvider;
-        private Grid grid;
+        private Zenranix.Modeler.Utility.Grids.Grid grid;
 
         public AttributesFormPart(IEntity entity, int gridHeight, IModelerVersionProvider modelerVersionProvider)
         {

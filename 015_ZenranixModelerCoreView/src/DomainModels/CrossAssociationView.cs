@@ -6,7 +6,7 @@ using Zenranix.Common;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Controls.Menus;
 using Zenranix.Modeler.DomainModels;
-using static Zenranix.Modeler.UIFramework.Dialogs;
+using static Zenranix.Modeler.Utility.Dialogs;
 
 namespace Zenranix.Modeler.Core.View.DomainModels
 {

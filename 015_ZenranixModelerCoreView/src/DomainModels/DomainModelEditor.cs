@@ -11,6 +11,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
   using Zenranix.Modeler.Controls.ToolBar.ViewModels;
   using Zenranix.Modeler.Core.Gui;
   using Zenranix.Modeler.Core.View.Drawing;
+  using Zenranix.Modeler.Core.View.TabbedEditors;
   using Zenranix.Modeler.DomainModels;
   using Zenranix.Modeler.Operations;
   using Zenranix.Modeler.Sharing.Import;
