@@ -149,7 +149,7 @@ namespace Zenranix.Modeler.ProjectHandling.Checkout
 
         protected override ProjectDirectoryFormPart GetProjectDirectoryFormPart()
         {
-            return projectDirectoryFormPartFactory.CreateProjectDirectoryFormPart("");
+            return projectDirectoryFormPartFactory.Create("");
         }
 
         public override bool OnOKPressed()

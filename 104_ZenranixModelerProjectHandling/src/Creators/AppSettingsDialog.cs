@@ -45,7 +45,7 @@ namespace Zenranix.Modeler.ProjectHandling.Creators
 
       this.helpPageOpener = helpPageOpener;
 
-      projectDirFormPart = projectDirectoryFormPartFactory.CreateProjectDirectoryFormPart(string.Empty);
+      projectDirFormPart = projectDirectoryFormPartFactory.Create(string.Empty);
       appName = DEFAULT_APP_NAME;
 
       // Online services start enabled unless dev mode is on and settings ask for new projects to

@@ -202,7 +202,7 @@ namespace Zenranix.Modeler.ProjectHandling.Openers
                 return null;
             }
 
-            return projectDirectoryFormPartFactory.CreateProjectDirectoryFormPart("");
+            return projectDirectoryFormPartFactory.Create("");
         }
 
         private string GetSuggestedProjectName()
