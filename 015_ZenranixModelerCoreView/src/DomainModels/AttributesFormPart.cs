@@ -16,7 +16,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
         private readonly IEntity entity;
         private readonly int gridHeight;
         private readonly IModelerVersionProvider modelerVersionProvider;
-        private Grid grid;
+        private Zenranix.Modeler.Utility.Grids.Grid grid;
 
         public AttributesFormPart(IEntity entity, int gridHeight, IModelerVersionProvider modelerVersionProvider)
         {

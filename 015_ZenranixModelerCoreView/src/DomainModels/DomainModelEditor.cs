@@ -6,13 +6,12 @@ namespace Zenranix.Modeler.Core.View.DomainModels
   using Eto.Drawing;
   using Eto.Forms;
   using Zenranix.Modeler.Common;
-  using Zenranix.Modeler.Common.IO;
   using Zenranix.Modeler.Common.Recommendations;
   using Zenranix.Modeler.Controls.ToolBar;
   using Zenranix.Modeler.Controls.ToolBar.ViewModels;
-  using Zenranix.Modeler.Controls.Utility;
   using Zenranix.Modeler.Core.Gui;
   using Zenranix.Modeler.Core.View.Drawing;
+  using Zenranix.Modeler.Core.View.TabbedEditors;
   using Zenranix.Modeler.DomainModels;
   using Zenranix.Modeler.Operations;
   using Zenranix.Modeler.Sharing.Import;
@@ -27,7 +26,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
   using Zenranix.Modeler.Controls.Menus;
   using Zenranix.Modeler.Projects;
   using Zenranix.Modeler.Storage;
-  using Zenranix.Modeler.Utility.Texts;
+  using IPlatformProvider = Zenranix.Modeler.Utility.Platform.IPlatformProvider;
 
   public class DomainModelEditor : TabbedCanvasEditor, ICreateImage
   {

@@ -3,15 +3,11 @@ using System.Linq.Expressions;
 using System.Windows;
 using Eto.Forms;
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.Controls.MessageBoxes;
 using Zenranix.Modeler.Controls.ToolBar;
 using Zenranix.Modeler.Controls.ToolBar.ViewModels;
 using Zenranix.Modeler.Core.Gui;
-using Zenranix.Modeler.Core.View.Services;
-using Zenranix.Modeler.Core.ViewModels;
 using Zenranix.Modeler.Main;
 using Zenranix.Modeler.Theming;
-using Zenranix.Modeler.Theming.Icons;
 using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.Core.View.ToolWindows

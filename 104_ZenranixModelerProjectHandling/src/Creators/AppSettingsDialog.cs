@@ -45,7 +45,7 @@ namespace Zenranix.Modeler.ProjectHandling.Creators
 
       this.helpPageOpener = helpPageOpener;
 
-      projectDirFormPart = projectDirectoryFormPartFactory.CreateProjectDirectoryFormPart(string.Empty);
+      projectDirFormPart = projectDirectoryFormPartFactory.Create(string.Empty);
       appName = DEFAULT_APP_NAME;
 
       // Online services start enabled unless dev mode is on and settings ask for new projects to
@@ -77,7 +77,7 @@ namespace Zenranix.Modeler.ProjectHandling.Creators
       ProjectDirectory = projectDirFormPart.ProjectDirectory
     };
 
-    public override IEnumerable<FormButtonSpec> GetButtons(IUIFrameworkForm form)
+    public override IEnumerable<ButtonSpec> GetButtons(IUIFrameworkForm form)
     {
       yield return new OkButton("Create app", true, false, true);
       yield return new CancelButton("Cancel", true, false);

@@ -14,7 +14,6 @@ namespace Zenranix.Modeler.ProjectHandling.Openers
     using Utility;
     using VersionControl;
     using VersionControl.Branches;
-    using VersionControl.Exceptions;
     using VersionControl.Extensions;
     using ICollaborationProvider = Collaboration.ICollaborationProvider;
 
@@ -203,7 +202,7 @@ namespace Zenranix.Modeler.ProjectHandling.Openers
                 return null;
             }
 
-            return projectDirectoryFormPartFactory.CreateProjectDirectoryFormPart("");
+            return projectDirectoryFormPartFactory.Create("");
         }
 
         private string GetSuggestedProjectName()

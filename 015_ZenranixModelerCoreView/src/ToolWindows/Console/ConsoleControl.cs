@@ -1,8 +1,8 @@
 using Eto.Forms;
 using Zenranix.Modeler.Controls;
 using Zenranix.Modeler.DockControls;
-using Zenranix.Modeler.RALMETIXConnector;
 using Zenranix.Modeler.RALMETIXGui;
+using Zenranix.Modeler.RuntimeConnector;
 using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.Core.View.ToolWindows.Console
