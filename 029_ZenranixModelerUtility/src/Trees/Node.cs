@@ -70,6 +70,13 @@ namespace Zenranix.Modeler.Utility.Trees
 		public Eto.Drawing.Image EtoIcon { get; }
 
 		public Eto.Drawing.Image EtoPreIcon { get; protected set;  }
+		// The Eto tree (Controls.Tree.INode) shows the Eto icons; this node has no post icon or post label.
+		Eto.Drawing.Image INode<object>.Icon => this.EtoIcon;
+		Eto.Drawing.Image INode<object>.PreIcon => this.EtoPreIcon;
+		public Eto.Drawing.Image PostIcon => null;
+		public string PostLabel => "";
+		public bool PostLabelTransparent => false;
+		public bool ExpandCollapseOnActivate => true;
 		[UsedImplicitly]
 		public Image PreIcon { get; protected set; }
 		[UsedImplicitly]
@@ -83,6 +90,11 @@ namespace Zenranix.Modeler.Utility.Trees
 		public Boolean IsUnexpandedLazyNode()
 		{
 			return IsLazy && _children == null;
+		}
+
+		public virtual bool ShouldExpandRecursively()
+		{
+			return !IsUnexpandedLazyNode();
 		}
 
 		public Boolean IsExpandedLazyNode()
@@ -232,6 +244,8 @@ namespace Zenranix.Modeler.Utility.Trees
 
 		public new INode<TElement> this[int i] => base[i] as INode<TElement>;
 		public new TElement Object { get; }
+		Eto.Drawing.Image INode<TElement>.Icon => this.EtoIcon;
+		Eto.Drawing.Image INode<TElement>.PreIcon => this.EtoPreIcon;
 
 		public new INode<TElement> AddRange(IEnumerable<INode<TElement>> nodes)
 		{
