@@ -12,7 +12,7 @@ namespace Zenranix.Modeler.UIFramework
 	/// rather than both.
 	/// </summary>
 	public class CustomControlSpec<TControl> : InPanelSpec<CustomControlSpec<TControl>>
-		where TControl : Control
+		where TControl : class
 	{
 		private readonly Func<TControl> createControl;
 		private readonly Action<TControl> updateControl;
@@ -72,7 +72,7 @@ namespace Zenranix.Modeler.UIFramework
 		{
 			// The inner control is cast with 'as', so commitEdit may receive null if the control
 			// is of another type.
-			commitEdit(GetInnerControl() as TControl);
+			commitEdit(Unwrap(GetInnerControl()));
 		}
 
 		internal override bool IsEquivalentTo(CustomControlSpec<TControl> other)
@@ -94,15 +94,24 @@ namespace Zenranix.Modeler.UIFramework
 			// Height is applied only when set and the factory returned a control.
 			if (control != null && height.HasValue)
 			{
-				control.Height = height.Value;
+				if (control is Control etoControl)
+					etoControl.Height = height.Value;
+				else if (control is System.Windows.Forms.Control winFormsControl)
+					winFormsControl.Height = height.Value;
 			}
 
-			return control;
+			// A WinForms user control (AddUserControl) is hosted in the Eto form as a native control.
+			return control as Control ?? (control == null ? null : new NativeControlHost(control) { Tag = control });
 		}
 
 		internal override void UpdateInnerControl(IUIFrameworkControlInner propertiesControl, Control innerControl, FormElement oldElement)
 		{
-			updateControl(innerControl as TControl);
+			updateControl(Unwrap(innerControl));
+		}
+
+		private static TControl Unwrap(Control control)
+		{
+			return control as TControl ?? (control as NativeControlHost)?.Tag as TControl;
 		}
 	}
 }

@@ -5,7 +5,7 @@ using Zenranix.Modeler.Controls.DateTimePickers;
 namespace Zenranix.Modeler.UIFramework
 {
     /// <summary>
-    /// DateTime editor that uses a SplitDateTimePicker and by default shows the date in full form
+    /// DateTime editor that uses a SplitDateTimePicker and by default shows the date in long form
     /// with a truncated time.
     /// </summary>
     public sealed class DateTimeEditController : NormalEditController<DateTime>
@@ -16,7 +16,7 @@ namespace Zenranix.Modeler.UIFramework
         private readonly TimeFormat timeFormat;
 
         public DateTimeEditController(DateTimePickerMode mode = DateTimePickerMode.DateTime,
-            DateFormat dateFormat = DateFormat.Full, TimeFormat timeFormat = TimeFormat.Truncated, bool showLabel = true) : base(showLabel)
+            DateFormat dateFormat = DateFormat.LongDate, TimeFormat timeFormat = TimeFormat.ShortTime, bool showLabel = true) : base(showLabel)
         {
             this.mode = mode;
             this.dateFormat = dateFormat;

@@ -80,6 +80,19 @@ namespace Zenranix.Modeler.UIFramework
         }
 
         /// <summary>
+        /// The legacy WinForms edit control that some controllers still build beside the Eto one.
+        /// </summary>
+        protected virtual System.Windows.Forms.Control CreateEditControl()
+        {
+            throw new NotImplementedException("This method should be abstract and implemented in all derived classes.");
+        }
+
+        protected virtual void UpdateEditControl()
+        {
+            throw new NotImplementedException("This method should be abstract and implemented in all derived classes.");
+        }
+
+        /// <summary>
         /// Gives the edit controller the opportunity to commit pending edits, e.g. when text boxes have the focus.
         /// </summary>
         protected internal virtual void CommitEdit()

@@ -1,5 +1,8 @@
 using System.Collections.Generic;
 using System.Drawing;
+using Zenranix.Modeler.Controls.NotificationBar;
+using Zenranix.Modeler.Controls.ToolBar;
+using Zenranix.Modeler.Internationalization;
 
 namespace Zenranix.Modeler.UIFramework
 {
@@ -29,6 +32,22 @@ namespace Zenranix.Modeler.UIFramework
         public string Title
         {
             get { return title; }
+        }
+
+        LocalizableString IFormSpec.Title => Title;
+
+        public bool CanBeOwner => true;
+
+        public bool SendAnalyticsEventOnOpen => true;
+
+        public NotificationBar NotificationBar => null;
+
+        public void OnLoadComplete()
+        {
+        }
+
+        public void CollectToolBarControls(IToolBar toolBar)
+        {
         }
 
         public void OnCancelPressed()
@@ -143,8 +162,9 @@ namespace Zenranix.Modeler.UIFramework
             get { return true; }
         }
 
-        public void OnCopy()
+        public bool OnCopy()
         {
+            return false;
         }
     }
 }

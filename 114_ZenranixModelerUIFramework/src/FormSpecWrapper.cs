@@ -1,5 +1,8 @@
 using System.Collections.Generic;
 using System.Drawing;
+using Zenranix.Modeler.Controls.NotificationBar;
+using Zenranix.Modeler.Controls.ToolBar;
+using Zenranix.Modeler.Internationalization;
 
 namespace Zenranix.Modeler.UIFramework
 {
@@ -16,7 +19,7 @@ namespace Zenranix.Modeler.UIFramework
             this.wrappedFormSpec = wrappedFormSpec;
         }
 
-        public virtual string Title
+        public virtual LocalizableString Title
         {
             get { return wrappedFormSpec.Title; }
         }
@@ -31,9 +34,20 @@ namespace Zenranix.Modeler.UIFramework
             get { return wrappedFormSpec.ControlMargin; }
         }
 
-        public virtual Size ButtonMargin
+        public virtual bool CanBeOwner => wrappedFormSpec.CanBeOwner;
+
+        public virtual bool SendAnalyticsEventOnOpen => wrappedFormSpec.SendAnalyticsEventOnOpen;
+
+        public virtual NotificationBar NotificationBar => wrappedFormSpec.NotificationBar;
+
+        public virtual void OnLoadComplete()
         {
-            get { return wrappedFormSpec.ButtonMargin; }
+            this.wrappedFormSpec.OnLoadComplete();
+        }
+
+        public virtual void CollectToolBarControls(IToolBar toolBar)
+        {
+            this.wrappedFormSpec.CollectToolBarControls(toolBar);
         }
 
         public virtual int Width
@@ -120,8 +134,9 @@ namespace Zenranix.Modeler.UIFramework
             return true;
         }
 
-        public void OnCopy()
+        public bool OnCopy()
         {
+            return false;
         }
     }
 }

@@ -15,6 +15,8 @@ namespace Zenranix.Modeler.UIFramework
             this.buttonAction = buttonAction;
             this.isButtonEnabled = isButtonEnabled;
         }
+        protected override PropertyKind Kind => PropertyKind.Normal;
+
         protected override bool InnerEquals(PropertySpec<string> otherPropertySpec)
         {
             // Only the enabled flag takes part in equality, so specs that differ in text, caption
@@ -22,7 +24,8 @@ namespace Zenranix.Modeler.UIFramework
             return otherPropertySpec is LinkLabelAndButtonSpec other && other.isButtonEnabled == isButtonEnabled;
         }
 
-        protected override Control CreateInnerControl(UIFrameworkControl uiFrameworkControl)
+        // The WinForms link label and button are hosted in the Eto form as a native control.
+        internal override Eto.Forms.Control CreateInnerControl(IUIFrameworkControlInner uiFrameworkControl)
         {
             var control = new LinkLabelAndButtonControl();
             control.LinkLabel.LinkClicked += (sender, args) =>
@@ -37,11 +40,11 @@ namespace Zenranix.Modeler.UIFramework
                 ((Action)control.Button.Tag)?.Invoke();
                 uiFrameworkControl.RebuildContents();
             };
-            return control;
+            return new Eto.Forms.NativeControlHost(control) { Tag = control };
         }
-        internal override void UpdateInnerControl(UIFrameworkControl propertiesControl, Control innerControl)
+        internal override void UpdateInnerControl(IUIFrameworkControlInner propertiesControl, Eto.Forms.Control innerControl, FormElement oldElement)
         {
-            var control = (LinkLabelAndButtonControl)innerControl;
+            var control = (LinkLabelAndButtonControl)innerControl.Tag;
             var label = control.LinkLabel;
             // The handlers read their actions from Tag at click time, so each update rebinds them
             // and one control can be reused by another spec.

@@ -5,16 +5,14 @@ using Zenranix.Modeler.UIFramework.Properties;
 
 namespace Zenranix.Modeler.UIFramework
 {
-	// The namespace UIFramework.TextEditor would otherwise hide the Eto text editor control.
-	using TextEditor = Zenranix.Modeler.Controls.TextEditors.TextEditor;
-
 	public class TextEditorController : NormalEditController<string>
 	{
 		private int height;
 		private bool showErrors = true;
 		private bool multiline = true;
 		private Padding textPadding;
-		private TextEditor etoEditControl;
+		// Qualified: the namespace UIFramework.TextEditor would otherwise hide the Eto text editor control.
+		private Controls.TextEditors.TextEditor etoEditControl;
 		private readonly ITextEditorLanguage textEditorLanguage;
 
 		public TextEditorController(ITextEditorLanguage textEditorLanguage, bool showLabel) : base(showLabel)
@@ -64,7 +62,7 @@ namespace Zenranix.Modeler.UIFramework
 
 		protected override Control CreateEtoEditControl()
 		{
-			etoEditControl = new TextEditor(textPadding);
+			etoEditControl = new Controls.TextEditors.TextEditor(textPadding);
 			etoEditControl.SetLanguage(textEditorLanguage);
 			// A height of 0 means "not set", and the editor keeps its own height.
 			if (height != 0)

@@ -32,6 +32,16 @@ namespace Zenranix.Modeler.UIFramework
         protected IFormSpec FormSpec { get; }
 
         public DialogResult Result { get; private set; }
+
+        public override bool CanBeOwner => FormSpec.CanBeOwner;
+
+        public override bool SendAnalyticsEventOnOpen => FormSpec.SendAnalyticsEventOnOpen;
+
+        public bool HasDynamicWidth => propertiesControl?.HasDynamicWidth ?? false;
+
+        public bool HasDynamicHeight => propertiesControl?.HasDynamicHeight ?? false;
+
+        void IFormButtonsManager.CollectButtons(IGroup formSpec, IList<ButtonSpec> buttonSpecs) => CollectButtons(formSpec, buttonSpecs);
         protected int MaxHeight => FormSpec.MaxFormHeight;
 
         public void Init() {
