@@ -32,6 +32,19 @@ public class CheckboxDialog : DialogFormSpec
         checkboxValue = checkboxPointer.Get();
     }
 
+    /// <summary>
+    /// Below the message: the check box, and the link when there is one.
+    /// </summary>
+    protected override void CollectMessageControls(IGroup grp)
+    {
+        base.CollectMessageControls(grp);
+        grp.AddCheckBox(checkboxText).Get(GetCheckboxValue).Set(SetCheckboxValue);
+        if (!linkText.IsEmpty && linkUrl != null)
+        {
+            grp.Elements.Add(new LinkLabelSpec(linkText, linkUrl));
+        }
+    }
+
     public override void OnClosed()
     {
         // Stored before the base close handling runs.

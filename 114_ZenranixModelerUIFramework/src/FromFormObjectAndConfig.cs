@@ -34,6 +34,10 @@ namespace Zenranix.Modeler.UIFramework
             }
         }
 
+        public void CollectToolBarControls(Zenranix.Modeler.Controls.ToolBar.IToolBar toolBar)
+        {
+        }
+
         public bool LabelsAboveEditControls
         {
             get { return this.config.LabelsAboveEditControls; }

@@ -1,5 +1,4 @@
 using System;
-using Zenranix.Modeler.UIFramework.Specs;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Grids;
 using System.Collections.Generic;
@@ -309,9 +308,8 @@ namespace Zenranix.Modeler.UIFramework {
 		public static LinkLabelSpec AddLinkLabel(this IGroup grp, string text, Action onClick) {
 			Validate.StringArgument(text, nameof(text));
 			Validate.ArgumentNotNull(onClick, nameof(onClick));
-			// A link label always starts with zero top padding. The LinkLabelSpec constructor
-			// takes a padding value, but this helper does not expose it.
-			var result = new LinkLabelSpec(text, onClick, 0);
+			// A link label always starts with zero top padding.
+			var result = new LinkLabelSpec(text, onClick);
 			grp.Elements.Add(result);
 			return result;
 		}

@@ -40,6 +40,11 @@ namespace Zenranix.Modeler.UIFramework
             return base.InnerEquals(other) && other is ImageSelectorSpec;
         }
 
+        protected override TextControl CreateTextControl()
+        {
+            return new TextBox { ReadOnly = true };
+        }
+
         /// <summary>
         /// The control is always a TextBox here, so the cast holds; read-only mode also switches
         /// its background color to match.

@@ -15,7 +15,7 @@ namespace Zenranix.Modeler.UIFramework
             this.buttonAction = buttonAction;
             this.isButtonEnabled = isButtonEnabled;
         }
-        protected override PropertyKind Kind => PropertyKind.Normal;
+        protected override Properties.PropertyKind Kind => Properties.PropertyKind.Normal;
 
         protected override bool InnerEquals(PropertySpec<string> otherPropertySpec)
         {

@@ -31,6 +31,34 @@ namespace Zenranix.Modeler.Controls.Tree
 
         public event EventHandler<MouseEventArgs> BeginDragDrop;
 
+        /// <summary>
+        /// Joins the control to its view model: the items, the columns, the mouse and keyboard
+        /// handlers, and the two-way binding of the selected items.
+        /// </summary>
+        public void Init(TreeViewModel<TElement, TItemViewModel> treeViewModel, IEnumerable<ITreeColumn> columns)
+        {
+            viewModel = treeViewModel;
+            DataContext = viewModel;
+            mouseHandler = new TreeControlMouseHandler<TElement, TItemViewModel>(this, viewModel);
+            keyboardHandler = new TreeControlKeyboardHandler(this, viewModel, new KeysPressedProvider());
+            AllowMultipleSelection = viewModel.AllowMultipleSelection;
+            InitColumns(columns);
+            DataStore = viewModel.Items;
+
+            viewModel.RefreshRequested += OnRefreshRequested;
+            viewModel.ScrollToSelectionRequested += ScrollToSelection;
+            viewModel.FocusRequested += () => Focus();
+            viewModel.PropertyChanged += OnViewModelPropertyChanged;
+            SelectionChanged += OnSelectionChanged;
+            Collapsing += OnCollapsing;
+            Collapsed += OnCollapsed;
+            Expanded += OnExpanded;
+            Activated += OnActivated;
+            selectedItemsBinding = this.BindDataContext<TreeControl<TElement, TItemViewModel>, TreeViewModel<TElement, TItemViewModel>, IEnumerable<object>>(
+                t => t.SelectedItems,
+                vm => vm.SelectedItems);
+        }
+
         public override void ClearSelection()
         {
             SelectedItem = null;

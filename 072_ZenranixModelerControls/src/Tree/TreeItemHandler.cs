@@ -16,7 +16,7 @@ internal class TreeItemHandler<TElement, TItemViewModel>
             return false;
 
         var node = item.GetNode<TElement>();
-        if (!node.HasChildren(canExpandLazyNodes: true))
+        if (!node.HasChildren(loadLazyChildren: true))
             return false;
 
         return true;

@@ -208,6 +208,8 @@ namespace Zenranix.Modeler.Controls.Tree
     [NotNull]
     public IEnumerable<INode<TElement>> SelectedNodes => this.selectedItems?.Select(TreeControlExtensions.GetNode<TElement>) ?? Enumerable.Empty<INode<TElement>>();
 
+    public IEnumerable<MenuItemModel> CollectContextMenuItems() => CollectContextMenuItems(SelectedNode);
+
     public virtual IEnumerable<MenuItemModel> CollectContextMenuItems([CanBeNull]INode<TElement> node)
     {
       var menuItems = new List<MenuItemModel>();

@@ -29,6 +29,11 @@ namespace Zenranix.Modeler.UIFramework.PropertyGrid
         {
             #region IUIFrameworkForm implementation
 
+            public bool HasDynamicWidth { get; }
+            public bool HasDynamicHeight { get; }
+            public bool CanBeOwner { get; }
+            public bool SendAnalyticsEventOnOpen { get; }
+
             public void RebuildContents()
             {
             }
