@@ -2,7 +2,7 @@ using System.Windows;
 using System.Windows.Controls;
 using Eto.Forms;
 using Eto.Wpf.Forms.Controls;
-using Zenranix.Modeler.Controls.Buttons.HyperlinkLabel;
+using static Zenranix.Modeler.Controls.Buttons.HyperlinkLabel;
 using Zenranix.Modeler.Utility.Gui;
 
 namespace Zenranix.Modeler.Controls.Windows.Buttons

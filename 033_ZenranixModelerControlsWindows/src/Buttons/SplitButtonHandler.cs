@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Eto.Forms;
 using Eto.Wpf.Forms.Controls;
-using Zenranix.Modeler.Controls.Buttons.SplitButton;
+using static Zenranix.Modeler.Controls.Buttons.SplitButton;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.Utility.Gui;
 using Orientation = Eto.Forms.Orientation;
@@ -68,7 +68,7 @@ namespace Zenranix.Modeler.Controls.Windows.Buttons
     /// This adapter meets the segmented-button contract without any segments, so the item and
     /// selection members do nothing and hold only what is assigned to them.
     /// </summary>
-    public class SegmentedButtonHandlerAdapter : ThemedControlHandler<StackLayout, Zenranix.Modeler.Controls.Buttons.SplitButton.SplitButton, SegmentedButton.ICallback>, SegmentedButton.IHandler
+    public class SegmentedButtonHandlerAdapter : ThemedControlHandler<StackLayout, Zenranix.Modeler.Controls.Buttons.SplitButton, SegmentedButton.ICallback>, SegmentedButton.IHandler
     {
         public void SelectAll()
         {

@@ -1,7 +1,7 @@
 using System;
 using Eto.Forms;
 using Eto.Wpf.Forms.Controls;
-using Zenranix.Modeler.Controls.Buttons.TemplateButton;
+using static Zenranix.Modeler.Controls.Buttons.TemplateButton;
 using Zenranix.Modeler.Utility.Gui;
 
 namespace Zenranix.Modeler.Controls.Windows.Buttons

@@ -8,14 +8,14 @@ using Eto.Forms;
 using Eto.Wpf;
 using Eto.Wpf.Drawing;
 using Eto.Wpf.Forms;
-using Zenranix.Modeler.Controls.Containers.WrapPanel;
+using static Zenranix.Modeler.Controls.Containers.WrapPanel;
 using Zenranix.Modeler.Utility.Gui;
 using Control = Eto.Forms.Control;
 
 namespace Zenranix.Modeler.Controls.Windows.Containers
 {
     [PlatformHandler(typeof(IWrapPanelHandler))]
-    public class WrapPanelHandler : WpfContainer<System.Windows.Controls.WrapPanel, Zenranix.Modeler.Controls.Containers.WrapPanel.WrapPanel, Control.ICallback>, IWrapPanelHandler
+    public class WrapPanelHandler : WpfContainer<System.Windows.Controls.WrapPanel, Zenranix.Modeler.Controls.Containers.WrapPanel, Control.ICallback>, IWrapPanelHandler
     {
         private readonly System.Windows.Controls.WrapPanel wrapPanel;
 

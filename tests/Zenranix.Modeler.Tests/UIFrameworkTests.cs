@@ -1,0 +1,31 @@
+using System.Globalization;
+using Xunit;
+using Zenranix.Modeler.Internationalization;
+using Zenranix.Modeler.UIFramework;
+
+namespace Zenranix.Modeler.Tests
+{
+    public class UIFrameworkTests
+    {
+        [Fact]
+        public void WithThePoCatalogueOfALanguageATextIsTranslatedAndAnUntranslatedTextStaysAsWritten()
+        {
+            try
+            {
+                Localizations.SetTargetCulture(CultureInfo.GetCultureInfo("nl-NL"));
+
+                Assert.Equal("nl-NL", Localizations.CurrentUICulture.Name);
+                LocalizableString cancel = "Cancel".I18n();
+                Assert.Equal("Annuleren", cancel.LocalizedValue);
+                Assert.Equal("Cancel", cancel.OriginalValue);
+                Assert.Equal("Waarschuwing", DialogType.Warning.GetLocalizedCaption().LocalizedValue);
+                Assert.Equal("3 bestanden", "{0} file".I18nPlural("{0} files", 3, 3).LocalizedValue);
+                Assert.Equal("Not translated", "Not translated".I18n().LocalizedValue);
+            }
+            finally
+            {
+                Localizations.SetTargetCulture(CultureInfo.GetCultureInfo("en-US"));
+            }
+        }
+    }
+}
