@@ -1,6 +1,5 @@
 using Eto;
 using Zenranix.Modeler.Controls.Dialogs;
-using Zenranix.Modeler.Controls.Windows.Dialogs;
 using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.UIFramework.Windows

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Input;
 using Eto.Wpf.Forms;
-using Zenranix.Modeler.Controls.Windows.Dialogs;
 using Zenranix.Modeler.Utility.Gui;
 
 namespace Zenranix.Modeler.UIFramework.Windows
