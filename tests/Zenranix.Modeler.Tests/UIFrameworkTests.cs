@@ -1,6 +1,7 @@
 using System.Globalization;
 using Xunit;
 using Zenranix.Modeler.Internationalization;
+using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.UIFramework;
 
 namespace Zenranix.Modeler.Tests
@@ -25,6 +26,35 @@ namespace Zenranix.Modeler.Tests
             finally
             {
                 Localizations.SetTargetCulture(CultureInfo.GetCultureInfo("en-US"));
+            }
+        }
+
+        [Fact]
+        public void SwitchingTheColourThemeChangesTheColoursTheSchemeGivesTheStyles()
+        {
+            try
+            {
+                ColorScheme.Init();
+            }
+            catch (System.InvalidOperationException)
+            {
+                // the theme colours were registered already
+            }
+            var themeBefore = ThemeManager.CurrentTheme;
+            try
+            {
+                ThemeManager.Init(Theme.Light);
+                Eto.Drawing.Color light = ColorScheme.Background.Default;
+                ThemeManager.Init(Theme.Dark);
+                Eto.Drawing.Color dark = ColorScheme.Background.Default;
+
+                Assert.Equal(Theme.Light, ThemeManager.AlternativeTheme);
+                Assert.NotEqual(light, dark);
+                Assert.True(light.ToHSB().B > dark.ToHSB().B);
+            }
+            finally
+            {
+                ThemeManager.Init(themeBefore);
             }
         }
     }
