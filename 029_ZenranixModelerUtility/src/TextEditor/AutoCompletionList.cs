@@ -6,6 +6,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Zenranix.Modeler.Theming;
 using Zenranix.Common.Util;
+using Zenranix.Modeler.Controls.TextEditors;
 
 
 namespace Zenranix.Modeler.Utility.TextEditor {

@@ -4,6 +4,8 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
+using IContainer = System.ComponentModel.IContainer;
+using Timer = System.Windows.Forms.Timer;
 using Aga.Controls.Tree;
 using Zenranix.Common;
 using Zenranix.Modeler.Controls;
