@@ -1,9 +1,11 @@
+// Svg.Skia draws the document model of Svg.Custom, whose namespace Svg is also that of the Svg package.
+extern alias SvgCustom;
 using System;
 using System.Collections.Generic;
 using System.Xml;
 using Eto.Forms;
 using SkiaSharp;
-using Svg;
+using SvgCustom::Svg;
 using Svg.Skia;
 using Zenranix.Common.Util;
 using Zenranix.Modeler.Utility;
