@@ -4,6 +4,7 @@ using System.Text;
 
 using Zenranix.Common;
 using Zenranix.Modeler.Security;
+using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.UserManagement
 {

@@ -1,5 +1,4 @@
 using System;
-using Zenranix.Modeler.Sprintr.Api.Enum;
 
 namespace Zenranix.Modeler.Sprintr.Api;
 

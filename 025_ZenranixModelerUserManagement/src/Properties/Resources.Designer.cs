@@ -52,5 +52,12 @@ namespace Zenranix.Modeler.UserManagement.Properties {
                 return ((global::System.Drawing.Bitmap)(obj));
             }
         }
+
+        internal static global::System.Drawing.Bitmap SignInBanner {
+            get {
+                object obj = ResourceManager.GetObject("SignInBanner", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
     }
 }

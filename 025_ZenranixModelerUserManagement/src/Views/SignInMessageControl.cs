@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Windows.Input;
 using Eto.Drawing;
 using Eto.Forms;
+using KeyEventArgs = Eto.Forms.KeyEventArgs; // the Eto key event, read with Eto Keys
 using Zenranix.Modeler.Main;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.UIFramework;

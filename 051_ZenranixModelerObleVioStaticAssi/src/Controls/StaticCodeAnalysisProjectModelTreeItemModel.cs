@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using Zenranix.Modeler.Controls.ViewModels;
 using Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.Interfaces;
+using Zenranix.Modeler.Controls.Tree;
 using Zenranix.Modeler.Utility.Trees;
 
 namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.View.Controls {

@@ -9,12 +9,13 @@ using Zenranix.Modeler.VersionControl.Branches;
 using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
 using Zenranix.Modeler.VersionControl.Api.Operations.Results;
 using Zenranix.Modeler.VersionControl.Api;
+using Zenranix.Modeler.VersionControl.Api.Branches;
 
 namespace Zenranix.Modeler.VersionControl
 {
     public interface IUpdateWorker
     {
-        Result<Nothing, VersionControlError> CheckVersion(ICheckConflictState state, IRemoteRepository remoteRepository, IRevLine branchLine, Revision revision, bool oneRevisionEarlier,
+        Result<Nothing, VersionControlError> CheckVersion(ICheckConflictState state, IRemoteRepository remoteRepository, ILocalGitBranch branch, Revision revision, bool oneRevisionEarlier,
             string revisionDescription);
 
         void BackupProject(string projectFilePath);

@@ -87,6 +87,7 @@ namespace Zenranix.Modeler.VersionControl
 		private static readonly RevisionMetadata EMPTY_METADATA = new RevisionMetadata("(unknown)");
 
 		public Revision Revision { get; }
+		public IList<Revision> ParentsRevisions { get; } = new List<Revision>(); // the SVN log holds no parent links
 		public string Author { get; }
 		public DateTime Time { get; }
 		public bool SilentConvert { get; }

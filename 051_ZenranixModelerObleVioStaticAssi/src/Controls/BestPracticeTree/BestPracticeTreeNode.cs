@@ -1,5 +1,6 @@
 namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.View.Controls.BestPracticeTree
 {
+    using Zenranix.Modeler.Controls.Tree;
     using Zenranix.Modeler.Utility.Trees;
 
     /// <summary>

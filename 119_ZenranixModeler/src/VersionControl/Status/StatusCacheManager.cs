@@ -11,6 +11,7 @@ using Zenranix.Modeler.Storage.Mpr;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Progress;
 using Zenranix.Modeler.Utility.Versioning;
+using IModelerVersionProvider = Zenranix.Modeler.Utility.Versioning.IModelerVersionProvider; // the form RevStatusCache takes
 
 namespace Zenranix.Modeler.VersionControl.Status;
 

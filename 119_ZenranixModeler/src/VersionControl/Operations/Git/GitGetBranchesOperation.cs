@@ -32,8 +32,11 @@ namespace Zenranix.Modeler.VersionControl.Operations.Git
 		private readonly IGitFetchAction gitFetchAction;
 		private readonly IGitRemoteResolver gitRemoteResolver;
 
-		public GitGetBranchesOperation(IGitAuthenticationManager gitAuthenticationManager, IGitExceptionHandler gitExceptionHandler, IGitFetchAction gitFetchAction, IGitRemoteResolver gitRemoteResolver)
+		private readonly IGitVersionControlSystem system;
+
+		public GitGetBranchesOperation(IGitAuthenticationManager gitAuthenticationManager, IGitExceptionHandler gitExceptionHandler, IGitFetchAction gitFetchAction, IGitRemoteResolver gitRemoteResolver, IGitVersionControlSystem system)
 		{
+			this.system = system;
 			this.gitAuthenticationManager = gitAuthenticationManager;
 			this.gitExceptionHandler = gitExceptionHandler;
 			this.gitFetchAction = gitFetchAction;
@@ -148,6 +151,6 @@ namespace Zenranix.Modeler.VersionControl.Operations.Git
 				});
 		}
 
-		public (Type, VersionControlSystem) Signature => (typeof(IGetBranchesOperation), VersionControlSystem.Git);
+		public (Type, Api.IVersionControlSystem) Signature => (typeof(IGetBranchesOperation), system);
 	}
 }

@@ -16,8 +16,11 @@ namespace Zenranix.Modeler.VersionControl.Operations.Git
 		private readonly IGitGetFileConflictInfoAction gitGetFileConflictInfoAction;
 		private readonly IGitSaveConflictingMprsAction saveConflictingMprsAction;
 
-		public GitGetFileConflictInfoOperation(IGitGetFileConflictInfoAction gitGetFileConflictInfoAction, IGitSaveConflictingMprsAction saveConflictingMprsAction)
+		private readonly IGitVersionControlSystem system;
+
+		public GitGetFileConflictInfoOperation(IGitGetFileConflictInfoAction gitGetFileConflictInfoAction, IGitSaveConflictingMprsAction saveConflictingMprsAction, IGitVersionControlSystem system)
 		{
+			this.system = system;
 			this.gitGetFileConflictInfoAction = gitGetFileConflictInfoAction;
 			this.saveConflictingMprsAction = saveConflictingMprsAction;
 		}
@@ -52,6 +55,6 @@ namespace Zenranix.Modeler.VersionControl.Operations.Git
 			}
 		}
 
-		public (Type, VersionControlSystem) Signature => (typeof(IGetFileConflictInfoOperation), VersionControlSystem.Git);
+		public (Type, Api.IVersionControlSystem) Signature => (typeof(IGetFileConflictInfoOperation), system);
 	}
 }

@@ -17,7 +17,10 @@ namespace Zenranix.Modeler.VersionControl.Operations.Git {
         private readonly IGitSettingsManager gitSettingsManager;
         private readonly IGitExceptionHandler gitExceptionHandler;
 
-        public GitMergeBranchOperation(IGitMergeAction mergeAction, IGitSettingsManager gitSettingsManager, IGitExceptionHandler gitExceptionHandler) {
+        private readonly IGitVersionControlSystem system;
+
+        public GitMergeBranchOperation(IGitMergeAction mergeAction, IGitSettingsManager gitSettingsManager, IGitExceptionHandler gitExceptionHandler, IGitVersionControlSystem system) {
+            this.system = system;
             this.mergeAction = mergeAction;
             this.gitSettingsManager = gitSettingsManager;
             this.gitExceptionHandler = gitExceptionHandler;
@@ -65,6 +68,6 @@ namespace Zenranix.Modeler.VersionControl.Operations.Git {
         /// <summary>
         /// Key under which this operation is registered: merge operation for Git.
         /// </summary>
-        public (Type, VersionControlSystem) Signature => (typeof(IMergeBranchOperation), VersionControlSystem.Git);
+        public (Type, Api.IVersionControlSystem) Signature => (typeof(IMergeBranchOperation), system);
     }
 }

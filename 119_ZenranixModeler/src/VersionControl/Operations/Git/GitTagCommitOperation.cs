@@ -21,8 +21,11 @@ namespace Zenranix.Modeler.VersionControl.Operations.Git
         private readonly IGitPushAction gitPushAction;
         private readonly IGitExceptionHandler gitExceptionHandler;
 
-        public GitTagCommitOperation(IGitPushAction gitPushAction, IGitExceptionHandler gitExceptionHandler)
+        private readonly IGitVersionControlSystem system;
+
+        public GitTagCommitOperation(IGitPushAction gitPushAction, IGitExceptionHandler gitExceptionHandler, IGitVersionControlSystem system)
         {
+            this.system = system;
             this.gitPushAction = gitPushAction;
             this.gitExceptionHandler = gitExceptionHandler;
         }
@@ -79,6 +82,6 @@ namespace Zenranix.Modeler.VersionControl.Operations.Git
             return result;
         }
 
-        public (Type Interface, VersionControlSystem VersionControlSystem) Signature => (typeof(ITagCommitOperation), VersionControlSystem.Git);
+        public (Type, Api.IVersionControlSystem) Signature => (typeof(ITagCommitOperation), system);
     }
 }

@@ -30,14 +30,18 @@ namespace Zenranix.Modeler.VersionControl.Operations.Git
 
         [NotNull] private readonly IGitSaveConflictingMprsAction gitSaveConflictingMprsAction;
 
+        private readonly IGitVersionControlSystem system;
+
         public GitUpdateOperation(
             [NotNull] IGitFetchAction gitFetchAction,
             [NotNull] IGitExceptionHandler gitExceptionHandler,
             [NotNull] IGitMergeAction mergeAction,
             [NotNull] IGitSignatureProvider gitSignatureProvider,
-            [NotNull] IGitSaveConflictingMprsAction gitSaveConflictingMprsAction
+            [NotNull] IGitSaveConflictingMprsAction gitSaveConflictingMprsAction,
+            IGitVersionControlSystem system
         )
         {
+            this.system = system;
             this.gitFetchAction = gitFetchAction;
             this.gitExceptionHandler = gitExceptionHandler;
             this.mergeAction = mergeAction;
@@ -117,6 +121,6 @@ namespace Zenranix.Modeler.VersionControl.Operations.Git
             return mergeAction.Merge(repo, repo.Head.TrackedBranch, signature, FastForwardStrategy.Default);
         }
 
-        public (Type, VersionControlSystem) Signature => (typeof(IUpdateOperation), VersionControlSystem.Git);
+        public (Type, Api.IVersionControlSystem) Signature => (typeof(IUpdateOperation), system);
     }
 }
