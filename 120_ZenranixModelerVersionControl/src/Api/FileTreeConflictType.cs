@@ -5,6 +5,14 @@ namespace Zenranix.Modeler.VersionControl.Api
         None,
         ChangeDelete,
         DeleteChange,
-        DeleteDelete
+        DeleteDelete,
+
+        // the names the status readers use: git's DU/UD/DD codes and the conflict details texts
+        DeletedByThem = ChangeDelete,
+        LocalModification = ChangeDelete,
+        DeletedByUs = DeleteChange,
+        ModifiedInRepository = DeleteChange,
+        BothDeleted = DeleteDelete,
+        DeletedInRepository = DeleteDelete
     }
 }

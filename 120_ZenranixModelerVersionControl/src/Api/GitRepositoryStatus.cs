@@ -7,6 +7,17 @@ namespace Zenranix.Modeler.VersionControl.Api
         Rebasing,
         Merging,
         CherryPick,
-        Revert
+        Revert,
+
+        // the names the repository providers, the working-copy check and the app caption use
+        Ok = Normal,
+        None = Normal,
+        RebaseInProgress = Rebasing,
+        Conflict = Rebasing,
+        ResolvingMerge = Merging,
+        CherryPicking = CherryPick,
+        ResolvingCherryPick = CherryPick,
+        Reverting = Revert,
+        ResolvingRevert = Revert
     }
 }

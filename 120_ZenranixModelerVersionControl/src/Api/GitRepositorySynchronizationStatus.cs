@@ -14,6 +14,15 @@ namespace Zenranix.Modeler.VersionControl.Api
         Synchronized = 0,
         OutgoingCommits = 1,
         IncomingCommits = 2,
-        UncommittedChanges = 4
+        UncommittedChanges = 4,
+
+        // the names the status check and the prerequisite checks use
+        None = Synchronized,
+        Normal = Synchronized,
+        LocalChanges = OutgoingCommits,
+        UpstreamChanges = IncomingCommits,
+        RemoteAhead = IncomingCommits,
+        PossibleConflictWithUpstream = UncommittedChanges,
+        Diverged = OutgoingCommits | IncomingCommits
     }
 }

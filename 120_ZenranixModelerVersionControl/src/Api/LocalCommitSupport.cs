@@ -5,5 +5,7 @@ namespace Zenranix.Modeler.VersionControl.Api
         Unsupported,
         ChoiceAvailable,
         LocalCommitOnly,
+        Unknown,
+        Supported = ChoiceAvailable, // the name the Git working-copy check uses
     }
 }

@@ -6,6 +6,15 @@ namespace Zenranix.Modeler.VersionControl.Api.Merge
 
         NoFastForward,
 
-        FastForwardOnly
+        FastForwardOnly,
+
+        // the names the merge callers use: the command-line flags (--ff, --no-ff, --ff-only) and
+        // the LibGit2Sharp mapping
+        FastForwardAllowed = Default,
+        DelegateToConflictResolution = Default,
+        FastForwardDisallowed = NoFastForward,
+        AllowNone = NoFastForward,
+        OnlyFastForward = FastForwardOnly,
+        AllowFastForward = FastForwardOnly
     }
 }

@@ -20,6 +20,12 @@ namespace Zenranix.Modeler.VersionControl.Api.Merge
         UpToDate,
         FastForward,
         NonFastForward,
-        Conflicts
+        Conflicts,
+
+        // the names the command-line reader and the LibGit2Sharp mapping use
+        AlreadyUpToDate = UpToDate,
+        NoOp = UpToDate,
+        Success = NonFastForward,
+        Conflict = Conflicts
     }
 }
