@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using LibGit2Sharp;
+using ChangeKind = LibGit2Sharp.ChangeKind; // the tree change status read here
 using Zenranix.Modeler.Storage.Mpr;
 using Zenranix.Modeler.VersionControl.Api;
 using static Zenranix.Modeler.VersionControl.Api.Revision;
@@ -42,11 +43,11 @@ namespace Zenranix.Modeler.VersionControl
             ChangesOnDisk = treeChanges
                 .Where(change => change.Mode is not (Mode.Directory or Mode.SymbolicLink or Mode.GitLink)
                                  && MprUtils.IsMprRelatedFile(change.Path) == false)
-                .Select(change => new RevFileStatusItem(GetStatus(change), change.Path, isStaged: false));
+                .Select(change => new RevFileStatusItem(GetStatus(change), change.Path, false));
         }
 
         /// <summary>
-        /// Unmodified, Ignored and TypeChanged all count as Changed. Copied and Untracked count as
+        /// Unmodified, Ignored and TypeChanged all count as Modified. Copied and Untracked count as
         /// Added. Unreadable throws with the path, and any unlisted value throws
         /// ArgumentOutOfRangeException.
         /// </summary>
@@ -57,7 +58,7 @@ namespace Zenranix.Modeler.VersionControl
                 case ChangeKind.Unmodified:
                 case ChangeKind.Ignored:
                 case ChangeKind.TypeChanged:
-                    return ProjectStatusKind.Changed;
+                    return ProjectStatusKind.Modified;
                 case ChangeKind.Added:
                 case ChangeKind.Copied:
                 case ChangeKind.Untracked:
@@ -67,9 +68,9 @@ namespace Zenranix.Modeler.VersionControl
                 case ChangeKind.Modified:
                     return ProjectStatusKind.Modified;
                 case ChangeKind.Renamed:
-                    return ProjectStatusKind.Renamed;
+                    return ProjectStatusKind.Moved;
                 case ChangeKind.Conflicted:
-                    return ProjectStatusKind.Conflicted;
+                    return ProjectStatusKind.ContentsConflicted;
                 case ChangeKind.Unreadable:
                     throw new InvalidOperationException("Encountered an unreadable file: " + change.Path);
                 default:

@@ -59,7 +59,7 @@ namespace Zenranix.Modeler.VersionControl
             // GetDirectoryName returns null for a root path or an empty path. In that case
             // svnPresent is false and no disk check is made.
             var svnPresent = projectDirectoryPath != null && this.fileSystem.DirectoryExists(Path.Combine(projectDirectoryPath, ".svn"));
-            return new Modeler.VersionControl.Api.ProjectVersioningInfo(versionControlSystem: null, projectInfoFileExists: false, svnPresent: svnPresent);
+            return new Modeler.VersionControl.Api.ProjectVersioningInfo(versionControlSystem: null, needsUpgrade: false, isObsoleteSvnApp: svnPresent);
         }
 
         /// <summary>
@@ -70,7 +70,7 @@ namespace Zenranix.Modeler.VersionControl
         {
             var result = this.TryGetOperation<TOperation>(vcs);
 
-            if (result.HasNoValue)
+            if (!result.HasValue)
             {
                 throw new NotSupportedException($"{typeof(TOperation).Name} is not supported for {vcs}.");
             }

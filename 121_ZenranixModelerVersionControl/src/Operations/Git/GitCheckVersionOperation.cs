@@ -13,6 +13,7 @@ using Zenranix.Modeler.VersionControl.Api.RevisionMetadata;
 using Zenranix.Modeler.VersionControl.Git;
 using static Zenranix.Modeler.VersionControl.RevisionMetadata;
 using System;
+using Zenranix.Modeler.VersionControl.Api.Properties;
 
 namespace Zenranix.Modeler.VersionControl.Operations.Git
 {

@@ -12,6 +12,7 @@ using Zenranix.Modeler.VersionControl.Git;
 using static Zenranix.Modeler.VersionControl.RevisionMetadata;
 using System;
 using System.Collections.Generic;
+using Zenranix.Modeler.VersionControl.Api.Properties;
 
 namespace Zenranix.Modeler.VersionControl.Operations.Git
 {

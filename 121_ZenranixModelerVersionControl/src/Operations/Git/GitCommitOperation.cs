@@ -2,6 +2,7 @@ using System;
 using Zenranix.Modeler.Core.VersionControl;
 using Zenranix.Modeler.Core.VersionControl.Extensions;
 using Zenranix.Modeler.Core.VersionControl.Operations;
+using Zenranix.Modeler.Core.VersionControl.Operations.Errors;
 using Zenranix.Modeler.Core.VersionControl.Operations.Requests;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.VersionControl.Api;
@@ -12,6 +13,7 @@ using Zenranix.Modeler.VersionControl.Extensions;
 using Zenranix.Modeler.VersionControl.Git.AnalyticsEvents.Scope;
 using Zenranix.Modeler.VersionControl.Services.CommitCounter;
 using Zenranix.Modeler.VersionControl.Git;
+using Zenranix.Modeler.VersionControl.Api.Properties;
 
 namespace Zenranix.Modeler.VersionControl.Operations.Git
 {
@@ -35,13 +37,13 @@ namespace Zenranix.Modeler.VersionControl.Operations.Git
         {
             analyticScopeFactory.PrepareContext(system, request.ProjectDirectory, true);
             var commitScope = analyticScopeFactory.OpenCommitOperationScope(
-                silent ? CommandMode.CommitSilent : CommandMode.Commit);
+                silent ? CommandMode.Silent : CommandMode.Manual);
 
             var gitSignatureResult = gitSignatureProvider.RetrieveCurrentUserSignature(request.ProjectDirectory);
             if (!gitSignatureResult.IsOk(out var gitSignature))
             {
                 commitScope.AcceptFailure("Couldn't obtain user Git signature");
-                return Result.Error(gitSignatureResult.ErrorValue);
+                return NewResult.Error(gitSignatureResult.ErrorValue);
             }
 
             var result = gitRepositoryService.Commit(
@@ -55,7 +57,7 @@ namespace Zenranix.Modeler.VersionControl.Operations.Git
                     error is NothingToCommitError 
                         ? Resources.CommitNoChangesToCommitMessage 
                         : Resources.CommitFailureError);
-                return Result.Error(error);
+                return NewResult.Error(error);
             }
             // Analytics records success as soon as the commit exists, even if a later counter step
             // fails.
@@ -77,7 +79,7 @@ namespace Zenranix.Modeler.VersionControl.Operations.Git
             // Line-ending settings are applied after every successful commit.
             gitRepositoryService.ConfigureLineEndingsSettings(request.ProjectDirectory);
 
-            return Result.Ok(result.OkValue);
+            return NewResult.Ok(result.OkValue);
         }
     }
 }

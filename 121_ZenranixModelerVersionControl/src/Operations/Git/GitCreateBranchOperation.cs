@@ -9,6 +9,7 @@ using Zenranix.Modeler.VersionControl.Api;
 using Zenranix.Modeler.VersionControl.Api.Branches;
 using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
 using Zenranix.Modeler.VersionControl.Git;
+using Zenranix.Modeler.VersionControl.Api.Properties;
 
 namespace Zenranix.Modeler.VersionControl.Operations.Git
 {
@@ -39,21 +40,21 @@ namespace Zenranix.Modeler.VersionControl.Operations.Git
                 request.ProjectDirectory, request.NewBranchName, request.SourceCommit.Revision.ToString());
             if (branchResult.IsError(out var errResult))
             {
-                return Result.Error(errResult);
+                return NewResult.Error(errResult);
             }
             var workingGitBranch = branchResult.OkValue;
             // Pushes the local ref to its upstream name, so the branch appears on the remote under
             // the tracking name.
-            var pushResult = gitPushAction.Execute(request.ProjectDirectory, [$"{workingGitBranch.CanonicalName}:{workingGitBranch.UpstreamCanonicalName}"]);
+            var pushResult = gitPushAction.Execute(request.ProjectDirectory, new[] { $"{workingGitBranch.CanonicalName}:{workingGitBranch.UpstreamCanonicalName}" });
             // The local branch is removed whether or not the push succeeded, so a failed push
             // leaves no branch behind locally.
             gitRepositoryService.RemoveLocalBranch(request.ProjectDirectory, workingGitBranch);
             if (pushResult.IsOk)
             {
                 // The caller gets the tracking branch, since the local one no longer exists.
-                return Result.Ok(new CreateBranchResult(workingGitBranch.TrackingBranch));
+                return NewResult.Ok(new CreateBranchResult(workingGitBranch.TrackingBranch));
             }
-            return Result.Error(new VersionControlError(Resources.FailedToCreateGitBranchError, pushResult.ErrorValue.ErrorDetails));
+            return NewResult.Error(new VersionControlError(Resources.FailedToCreateGitBranchError, pushResult.ErrorValue.ErrorDetails));
         }
 
         public (Type, IVersionControlSystem) Signature { get; } = (typeof(ICreateBranchOperation), system);

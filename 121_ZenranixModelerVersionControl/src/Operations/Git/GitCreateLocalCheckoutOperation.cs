@@ -58,7 +58,7 @@ namespace Zenranix.Modeler.VersionControl.Operations.Git
 
                 // new Uri throws on a malformed remote URL; the catch below turns that into an
                 // error result.
-                return Result.Ok(
+                return NewResult.Ok(
                     new LocalCheckoutResult(
                         new GitRepository(system, new Uri(workingLocalCheckoutResult.OkValue.RemoteUrl)),
                         branch)
@@ -68,7 +68,7 @@ namespace Zenranix.Modeler.VersionControl.Operations.Git
             {
                 // Every exception, including ones from the services, is returned as an error
                 // rather than thrown.
-                return Result.Error(new VersionControlError(e));
+                return NewResult.Error(new VersionControlError(e));
             }
         }
     }

@@ -31,7 +31,7 @@ namespace Zenranix.Modeler.VersionControl.Operations.Git
             var gitSignatureResult = gitSignatureProvider.RetrieveCurrentUserSignature(request.ProjectDirectory);
             if (gitSignatureResult.IsError(out var error1))
             {
-                return Result.Error(error1);
+                return NewResult.Error(error1);
             }
 
             if (gitResRepositoryService.CreateTag(
@@ -41,7 +41,7 @@ namespace Zenranix.Modeler.VersionControl.Operations.Git
                 request.TagName,
                 request.TagAnnotation).IsError(out var error2))
             {
-                return Result.Error(error2);
+                return NewResult.Error(error2);
             }
 
             // For a tag named v1 the mapping is refs/tags/v1:refs/tags/v1, which pushes the tag
@@ -51,7 +51,7 @@ namespace Zenranix.Modeler.VersionControl.Operations.Git
 
             // If the push fails, the tag stays in the local repository and the push error is
             // returned.
-            return gitPushAction.Execute(request.ProjectDirectory, [mapping]);
+            return gitPushAction.Execute(request.ProjectDirectory, new[] { mapping });
         }
         
         public (Type, IVersionControlSystem) Signature { get; } = (typeof(ICreateTagOperation), system);

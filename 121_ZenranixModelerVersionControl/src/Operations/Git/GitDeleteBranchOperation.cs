@@ -8,6 +8,7 @@ using Zenranix.Modeler.VersionControl.Actions;
 using Zenranix.Modeler.VersionControl.Api;
 using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
 using Zenranix.Modeler.VersionControl.Git;
+using Zenranix.Modeler.VersionControl.Api.Properties;
 
 namespace Zenranix.Modeler.VersionControl.Operations.Git
 {
@@ -33,12 +34,12 @@ namespace Zenranix.Modeler.VersionControl.Operations.Git
             // is :refs/heads/main.
             var refspec = $":refs/heads/{deleteBranchRequest.Branch.Name}";
             // push deletion
-            if (gitPushAction.Execute(deleteBranchRequest.ProjectDirectory, [refspec]).IsError(out var error2))
+            if (gitPushAction.Execute(deleteBranchRequest.ProjectDirectory, new[] { refspec }).IsError(out var error2))
             {
                 // At this point the local branch is already gone, so only the remote copy is left.
-                return Result.Error(new VersionControlError(Resources.FailedRemoteBranchDeletionError, error2.ErrorDetails));
+                return NewResult.Error(new VersionControlError(Resources.FailedRemoteBranchDeletionError, error2.ErrorDetails));
             }
-            return Result.Ok();
+            return NewResult.Ok();
         }
         
         public (Type, IVersionControlSystem) Signature { get; } = (typeof(IDeleteBranchOperation), system);

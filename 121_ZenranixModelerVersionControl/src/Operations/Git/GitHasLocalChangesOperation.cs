@@ -40,7 +40,7 @@ namespace Zenranix.Modeler.VersionControl.Operations.Git
             if (!gitRepositoryService.IsCurrentBranchTracking(projectDirectory).IsOk(out var isTracking) &&
                 !isTracking)
             {
-                return NewResult.Error(new NoRemoteTrackingBranchError(
+                return NewResult.Error<VersionControlError>(new NoRemoteTrackingBranchError(
                     "Failed to compare file changes. " + Zenranix.Modeler.VersionControl.Api.Properties.Resources.NoRemoteTrackingBranchError));
             }
 
