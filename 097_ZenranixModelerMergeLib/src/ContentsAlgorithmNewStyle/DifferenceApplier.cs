@@ -4,6 +4,7 @@ using System.Linq;
 using Zenranix.Modeler.MergeLib.ContentsAlgorithmNewStyle.Differences;
 using Zenranix.Modeler.Storage.Mpr;
 using Zenranix.Modeler.Utility;
+using static MoreLinq.Extensions.DistinctByExtension; // DistinctBy on net48
 
 namespace Zenranix.Modeler.MergeLib.ContentsAlgorithmNewStyle
 {

@@ -1,4 +1,5 @@
 using System;
+using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.MergeLib.ContentsAlgorithmNewStyle
 {
@@ -11,7 +12,20 @@ namespace Zenranix.Modeler.MergeLib.ContentsAlgorithmNewStyle
             this.newID = newID;
         }
 
+        /// <summary>
+        /// The form the builder gives: the object created in the property and the one deleted from it.
+        /// </summary>
+        public ObjectValuePropertyChange(string propertyName, Guid newID, Option<ObjectCreateItem> createItem, Option<ObjectDeleteItem> deleteItem) : this(propertyName, newID)
+        {
+            CreateItem = createItem;
+            DeleteItem = deleteItem;
+        }
+
         public Guid NewID => this.newID;
+
+        public Option<ObjectCreateItem> CreateItem { get; }
+
+        public Option<ObjectDeleteItem> DeleteItem { get; }
 
         /// <summary>
         /// Requires the same subclass and property name; Guids compare by value, so two empty Guids

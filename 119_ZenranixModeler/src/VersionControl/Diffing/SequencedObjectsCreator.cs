@@ -125,11 +125,11 @@ namespace Zenranix.Modeler.VersionControl.Diffing
                     parent.NewValue = objectValue.NewID.ToString();
                     // One object value change can both create a new object and delete the old one,
                     // so both branches can run.
-                    if (objectValue.CreateItem != null)
+                    if (objectValue.CreateItem.HasValue)
                     {
                         sequenceSteps.AddRange(GenerateForCreateItem(parent, objectValue.CreateItem.Value));
                     }
-                    if (objectValue.DeleteItem != null)
+                    if (objectValue.DeleteItem.HasValue)
                     {
                         sequenceSteps.AddRange(GenerateForDeleteItem(parent, objectValue.DeleteItem.Value));
                     }

@@ -6,6 +6,7 @@ using Zenranix.Modeler.ObleVio.BestPracticeBot.Interfaces;
 using Zenranix.Modeler.ObleVio.BestPracticeBot.Interfaces.Analytics;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Profiling;
+using static MoreLinq.Extensions.DistinctByExtension; // DistinctBy on net48
 namespace Zenranix.Modeler.ObleVio.BestPracticeBot.BestPractices.Detectors.Security.SecuritySubDetector;
 
 [Service]

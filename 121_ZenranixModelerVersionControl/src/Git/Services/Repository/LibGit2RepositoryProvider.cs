@@ -31,6 +31,7 @@ using Zenranix.Modeler.VersionControl.Status;
 using LibGit2Sharp;
 using Zenranix.Modeler.Sprintr.Api;
 using Metadata = Zenranix.Modeler.Storage.Metadata;
+using static MoreLinq.Extensions.DistinctByExtension; // DistinctBy on net48
 
 namespace Zenranix.Modeler.VersionControl.Git.Services.Repository
 {

@@ -6,6 +6,7 @@ using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Security;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
+using static MoreLinq.Extensions.DistinctByExtension; // DistinctBy on net48
 
 namespace Zenranix.Modeler.ObleVio.BestPracticeBot.BestPractices.Detectors.Security.SecurityUsage.Member
 {
