@@ -6,7 +6,7 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using Zenranix.Common;
-using Zenranix.Modeler.RALMETIXConnector;
+using Zenranix.Modeler.RuntimeConnector;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;

@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Zenranix.Modeler.Controls.Grids;
-using Zenranix.Modeler.Controls.Grids.Objects;
-using Zenranix.Modeler.Controls.Objects;
-using Zenranix.Modeler.RALMETIXConnector;
+using Zenranix.Modeler.RuntimeConnector;
 using Zenranix.Modeler.UIFramework;
 
 namespace Zenranix.Modeler.RALMETIXGui

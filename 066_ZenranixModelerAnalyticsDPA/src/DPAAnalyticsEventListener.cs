@@ -78,6 +78,16 @@ namespace Zenranix.Modeler.Analytics.DPA
             }
         }
 
+        /// <summary>
+        /// Completes the buffer, which hands its last batch to the sender, and finishes when the
+        /// pipeline has terminated.
+        /// </summary>
+        public Task FlushAsync()
+        {
+            this.subject.OnCompleted();
+            return this.taskCompletionSource.Task;
+        }
+
         private void LogEvent(AnalyticsEvent analyticsEvent)
         {
             try

@@ -25,7 +25,6 @@ using Zenranix.Modeler.Utility.Versioning;
 
 using Newtonsoft.Json;
 
-using CollectionExtensions = Zenranix.Modeler.Utility.CollectionExtensions;
 
 namespace Zenranix.Modeler.Deployment;
 

@@ -13,6 +13,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Versioning;
 
 using Newtonsoft.Json;
+using IModelerVersionProvider = Zenranix.Modeler.Utility.Versioning.IModelerVersionProvider;
 
 namespace Zenranix.Modeler.Deployment;
 

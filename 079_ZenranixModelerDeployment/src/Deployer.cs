@@ -23,6 +23,7 @@ using Zenranix.Modeler.Utility.Versioning;
 using Zenranix.Modeler.VersionControl;
 using Zenranix.Modeler.VersionControl.Api;
 using Zenranix.Modeler.VersionControl.Api.Branches;
+using IModelerVersionProvider = Zenranix.Modeler.Utility.Versioning.IModelerVersionProvider;
 
 namespace Zenranix.Modeler.Deployment
 {

@@ -14,7 +14,6 @@ using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Storage.Operations;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Profiling;
-using Zenranix.Modeler.Utility.Profiling.PerformanceLogging;
 using Zenranix.Modeler.Utility.Progress;
 using Zenranix.Modeler.Utility.Versioning;
 using Newtonsoft.Json.Linq;

@@ -7,8 +7,6 @@ using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Packages;
 using Zenranix.Modeler.Packages.Exceptions;
-using Zenranix.Modeler.Packages.Metadata;
-using Zenranix.Modeler.Packages.Metadata.Exceptions;
 using Zenranix.Modeler.ProtectedModules.AppStore;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Projects.Conversions;
@@ -18,7 +16,6 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Progress;
 using Zenranix.Modeler.Utility.Versioning;
 using Newtonsoft.Json.Linq;
-using ZipParameters = Zenranix.Modeler.Packages.Metadata.ZipParameters;
 using IModelerVersionProvider = Zenranix.Modeler.Utility.Versioning.IModelerVersionProvider;
 
 namespace Zenranix.Modeler.ProtectedModules

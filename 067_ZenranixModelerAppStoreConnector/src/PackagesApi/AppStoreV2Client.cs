@@ -8,6 +8,7 @@ using Zenranix.Modeler.AppStoreConnector.PackagesApi.Client;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Network;
 using Zenranix.Modeler.Utility.Network.Rest;
+using Zenranix.Modeler.Utility.Rest;
 
 namespace Zenranix.Modeler.AppStoreConnector.PackagesApi
 {
@@ -25,10 +26,9 @@ namespace Zenranix.Modeler.AppStoreConnector.PackagesApi
             string userAgent,
             SecureString accessToken,
             ProxySettings proxySettings,
-            IHttpClientFactory httpClientFactory,
-            IWebProxyManager webProxyManager,
+            IProxyAwareHttpClientFactory proxyAwareHttpClientFactory,
             IFileSystem fileSystem)
-            : base("Marketplace", endpoint, userAgent, proxySettings, httpClientFactory, webProxyManager)
+            : base("Marketplace", endpoint, userAgent, proxySettings, proxyAwareHttpClientFactory)
         {
             this.fileSystem = fileSystem;
             this.accessToken = accessToken;

@@ -7,6 +7,7 @@ using System.Threading.Tasks;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Network;
 using Zenranix.Modeler.Utility.Network.Rest;
+using Zenranix.Modeler.Utility.Rest;
 
 namespace Zenranix.Modeler.AppStoreConnector.PackagesApi
 {
@@ -27,9 +28,8 @@ namespace Zenranix.Modeler.AppStoreConnector.PackagesApi
             string latestSupportedVersion,
             SecureString accessToken,
             ProxySettings proxySettings,
-            IHttpClientFactory httpClientFactory,
-            IWebProxyManager webProxyManager)
-            : base("Marketplace", endpoint, userAgent, proxySettings, httpClientFactory, webProxyManager)
+            IProxyAwareHttpClientFactory proxyAwareHttpClientFactory)
+            : base("Marketplace", endpoint, userAgent, proxySettings, proxyAwareHttpClientFactory)
         {
             this.accessToken = accessToken;
             this.earliestSupportedVersion = earliestSupportedVersion;

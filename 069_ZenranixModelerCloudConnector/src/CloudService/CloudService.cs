@@ -72,5 +72,10 @@ namespace Zenranix.Modeler.CloudConnector.CloudService
         
         [System.ServiceModel.OperationContractAttribute(Action="http://www.zenranix.com/cloudGetBuildJobStatus", ReplyAction="*")]
         System.Threading.Tasks.Task<GetBuildJobStatusResponse1> GetBuildJobStatusAsync(GetBuildJobStatusRequest request);
+        
+        // CODEGEN: Generating message contract since the operation GetApps is neither RPC nor document wrapped.
+        [System.ServiceModel.OperationContractAttribute(Action="http://www.zenranix.com/cloudGetApps", ReplyAction="*")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        GetAppsResponse GetApps(GetAppsRequest request);
     }
 }

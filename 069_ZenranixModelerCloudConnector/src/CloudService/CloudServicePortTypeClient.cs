@@ -144,5 +144,20 @@ namespace Zenranix.Modeler.CloudConnector.CloudService
             inValue.GetBuildJobStatus = GetBuildJobStatus;
             return ((Zenranix.Modeler.CloudConnector.CloudService.CloudServicePortType)(this)).GetBuildJobStatusAsync(inValue);
         }
+        
+        [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+        Zenranix.Modeler.CloudConnector.CloudService.GetAppsResponse Zenranix.Modeler.CloudConnector.CloudService.CloudServicePortType.GetApps(Zenranix.Modeler.CloudConnector.CloudService.GetAppsRequest request)
+        {
+            return base.Channel.GetApps(request);
+        }
+        
+        public Zenranix.Modeler.CloudConnector.CloudService.GetAppsResponseApps[] GetApps(Zenranix.Modeler.CloudConnector.CloudService.MxIDLogin MxIDLogin, Zenranix.Modeler.CloudConnector.CloudService.GetApps GetApps1)
+        {
+            Zenranix.Modeler.CloudConnector.CloudService.GetAppsRequest inValue = new Zenranix.Modeler.CloudConnector.CloudService.GetAppsRequest();
+            inValue.MxIDLogin = MxIDLogin;
+            inValue.GetApps = GetApps1;
+            Zenranix.Modeler.CloudConnector.CloudService.GetAppsResponse retVal = ((Zenranix.Modeler.CloudConnector.CloudService.CloudServicePortType)(this)).GetApps(inValue);
+            return retVal.GetAppsResponse1;
+        }
     }
 }

@@ -19,6 +19,8 @@ using Zenranix.Modeler.VersionControl.Api.Branches;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using IModelerVersionProvider = Zenranix.Modeler.Utility.Versioning.IModelerVersionProvider;
+using IUrlOpener = Zenranix.Modeler.Controls.UrlOpeners.IUrlOpener;
 
 #nullable disable
 namespace Zenranix.Modeler.Deployment.Cloud

@@ -7,6 +7,7 @@ using Zenranix.Common;
 using Zenranix.Modeler.VersionControl.Branches;
 using Zenranix.Modeler.CloudConnector;
 using Zenranix.Modeler.VersionControl.Api;
+using Zenranix.Modeler.VersionControl.Api.Branches;
 
 namespace Zenranix.Modeler.Deployment.Cloud
 {
@@ -96,7 +97,7 @@ namespace Zenranix.Modeler.Deployment.Cloud
 		/// </summary>
 		private class DeployToCloudSettings : IDeployToCloudSettings
 		{
-			public IRevLine Branch { get; set; }
+			public ILocalGitBranch Branch { get; set; }
 			public MdaVersion NewVersion { get; set; }
 			public string Description { get; set; }
 		}

@@ -26,6 +26,7 @@ using Zenranix.Modeler.Utility.Logging;
 using Zenranix.Modeler.Utility.Profiling;
 using Zenranix.Modeler.Utility.Progress;
 using LogLevel = Zenranix.Modeler.RuntimeConnector.LogLevel;
+using IGuiThreadExecutor = Zenranix.Modeler.Controls.IGuiThreadExecutor;
 
 namespace Zenranix.Modeler.Deployment.Local
 {

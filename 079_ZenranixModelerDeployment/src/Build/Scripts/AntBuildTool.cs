@@ -13,6 +13,7 @@ using Zenranix.Modeler.ProtectedModules;
 using Zenranix.Modeler.Settings.JarDeployment;
 using Zenranix.Modeler.VersionControl;
 using Zenranix.Modeler.Internationalization;
+using IProcessRunner = Zenranix.Modeler.Utility.Processes.IProcessRunner;
 
 namespace Zenranix.Modeler.Deployment.Build.Scripts
 {

@@ -9,6 +9,7 @@ using Zenranix.Modeler.Utility.Progress;
 using Zenranix.Modeler.Utility.Processes;
 using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Settings;
+using IProcessRunner = Zenranix.Modeler.Utility.Processes.IProcessRunner;
 
 namespace Zenranix.Modeler.Deployment.Build.Scripts.Gradle
 {
