@@ -6,6 +6,7 @@ using Zenranix.Modeler.VersionControl;
 using Zenranix.Modeler.Utility.Help;
 using Zenranix.Modeler.CloudConnector;
 using Zenranix.Modeler.VersionControl.Api;
+using Zenranix.Modeler.VersionControl.Api.Branches;
 
 namespace Zenranix.Modeler.Deployment.Cloud
 {
@@ -26,7 +27,7 @@ namespace Zenranix.Modeler.Deployment.Cloud
 			this.versionedMdaControl = versionedMdaControlFactory.Create( project, checkCommit );
 		}
 
-		public IRevLine Branch
+		public ILocalGitBranch Branch
 		{
 			get { return versionedMdaControl.Branch; }
 		}
