@@ -103,7 +103,7 @@ namespace Zenranix.Modeler.Extensibility
 
                 // The Select above is materialized first, so cache copies exist before
                 // registration even if the registry rejects some entries.
-                var newlyLoadedExtensions = registry.RegisterExtensions(extensionLoadInfos, enableExtensibility: true).ToList();
+                var newlyLoadedExtensions = registry.RegisterExtensions(extensionLoadInfos, supportsUnloading: true, useSeparateContext: false).ToList();
 
                 // Analytics are sent only when something new was loaded, so a sync with no changes
                 // reports nothing.
@@ -132,7 +132,7 @@ namespace Zenranix.Modeler.Extensibility
             foreach (var extensionObject in extensionTypeProvider.GetPathsForHashing(extensionLoadInfos))
             {
                 _extensionStatusHandler.SetExtensionStatus(project, extensionObject.Key, extensionObject.Value,
-                    useNewVersionOfExtensionObject: true);
+                    enabled: true);
             }
         }
     }

@@ -18,7 +18,9 @@ namespace Zenranix.Modeler.Extensibility.AddOnModules
     /// </summary>
     public enum LoadTrigger
     {
-        OpenApp,
-        FileSystemSync
+        ProjectOpened,
+        FileSystemSynchronized,
+        ClosingProject,
+        Other
     }
 }

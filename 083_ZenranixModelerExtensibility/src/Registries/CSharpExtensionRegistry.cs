@@ -1,0 +1,141 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel.Composition;
+using System.ComponentModel.Composition.Hosting;
+using System.ComponentModel.Composition.Primitives;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Zenranix.Modeler.Extensibility.Errors;
+using Zenranix.Modeler.Extensibility.Manifest;
+using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Utility.DIContainer;
+using Zenranix.StudioPro.ExtensionsAPI;
+
+namespace Zenranix.Modeler.Extensibility.Registries
+{
+    /// <summary>
+    /// Loads .NET extensions: the assembly the manifest names is composed over MEF, and every part it
+    /// exports that is an extension (an ExtensionBase) is created, its imports satisfied from the other
+    /// parts of the assembly and, for the Extensions API's interfaces, from the IDE's own services.
+    /// An extension whose imports can't be satisfied is not loaded. Unloading disposes the extension's
+    /// parts and composition; the assembly itself stays in the IDE's process (net48 can't unload it).
+    /// </summary>
+    [Service]
+    public class CSharpExtensionRegistry : ExtensionRegistryBase<CSharpExtensionInfo>
+    {
+        private readonly IContainer container;
+
+        public CSharpExtensionRegistry(IExtensionManagementErrorHandler extensionManagementErrorHandler, IContainer container)
+            : base(extensionManagementErrorHandler)
+        {
+            this.container = container;
+        }
+
+        public override ExtensionType ExtensionType => ExtensionType.CSharp;
+
+        protected override CSharpExtensionInfo Load(ExtensionLoadInfo extensionLoadInfo, bool supportsUnloading, bool useSeparateContext)
+        {
+            var manifest = (CSharpExtensionManifest)extensionLoadInfo.Manifest;
+            var assembly = Assembly.LoadFrom(Path.Combine(extensionLoadInfo.ExtensionDirectory, manifest.Assembly));
+            var catalog = new AssemblyCatalog(assembly);
+            var composition = new CompositionContainer(catalog, CompositionOptions.DisableSilentRejection, new HostServicesExportProvider(container));
+            try
+            {
+                var extensions = new List<ExtensionBase>();
+                foreach (var partDefinition in catalog.Parts)
+                {
+                    if (!partDefinition.ExportDefinitions.Any())
+                    {
+                        continue;
+                    }
+
+                    var part = partDefinition.CreatePart();
+                    composition.SatisfyImportsOnce(part);
+                    foreach (var exportDefinition in partDefinition.ExportDefinitions)
+                    {
+                        if (part.GetExportedValue(exportDefinition) is ExtensionBase extension && !extensions.Contains(extension))
+                        {
+                            extensions.Add(extension);
+                        }
+                    }
+                }
+
+                if (extensions.Count == 0)
+                {
+                    throw new InvalidOperationException($"The assembly '{manifest.Assembly}' exports no extension.");
+                }
+
+                return new CSharpExtensionInfo(extensionLoadInfo, supportsUnloading, extensions, composition);
+            }
+            catch
+            {
+                composition.Dispose();
+                throw;
+            }
+        }
+
+        protected override void Unload(CSharpExtensionInfo extension)
+        {
+            foreach (var disposable in extension.Extensions.OfType<IDisposable>())
+            {
+                disposable.Dispose();
+            }
+
+            extension.Composition.Dispose();
+        }
+
+        /// <summary>
+        /// Hands an extension's imports of the Extensions API's interfaces the IDE's service of that
+        /// interface. Nothing else of the IDE is exported to extensions.
+        /// </summary>
+        private class HostServicesExportProvider : ExportProvider
+        {
+            private static readonly Assembly ExtensionsApiAssembly = typeof(ExtensionBase).Assembly;
+
+            private readonly IContainer container;
+
+            public HostServicesExportProvider(IContainer container)
+            {
+                this.container = container;
+            }
+
+            protected override IEnumerable<Export> GetExportsCore(ImportDefinition definition, AtomicComposition atomicComposition)
+            {
+                var contract = definition as ContractBasedImportDefinition;
+                var serviceType = contract == null ? null : ExtensionsApiAssembly.GetType(contract.RequiredTypeIdentity ?? contract.ContractName, throwOnError: false);
+                if (serviceType == null || !serviceType.IsInterface)
+                {
+                    return Enumerable.Empty<Export>();
+                }
+
+                object service;
+                try
+                {
+                    service = container.Resolve(serviceType);
+                }
+                catch (Exception)
+                {
+                    // The IDE has no service for this interface.
+                    return Enumerable.Empty<Export>();
+                }
+
+                return new[] { new Export(contract.ContractName, () => service) };
+            }
+        }
+    }
+
+    public class CSharpExtensionInfo : LoadedExtensionInfo
+    {
+        public CSharpExtensionInfo(ExtensionLoadInfo extensionLoadInfo, bool supportsUnloading, IReadOnlyList<ExtensionBase> extensions, CompositionContainer composition)
+            : base(extensionLoadInfo, supportsUnloading)
+        {
+            Extensions = extensions;
+            Composition = composition;
+        }
+
+        public IReadOnlyList<ExtensionBase> Extensions { get; }
+
+        public CompositionContainer Composition { get; }
+    }
+}
