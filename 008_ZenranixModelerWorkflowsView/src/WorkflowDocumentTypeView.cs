@@ -5,12 +5,9 @@ using Zenranix.Common;
 using Zenranix.Modeler.Analytics.Events;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Controls;
-using Zenranix.Modeler.Controls.Eto;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Core.Gui;
 using Zenranix.Modeler.Core.View.VersionControl;
-using Zenranix.Modeler.Gui;
-using Zenranix.Modeler.Gui.Wizards.NewDocument;
 using Zenranix.Modeler.Main;
 using Zenranix.Modeler.Operations;
 using Zenranix.Modeler.Projects;
@@ -20,12 +17,9 @@ using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.CommandLine;
-using Zenranix.Modeler.Workflows.ApplicationModel;
-using Zenranix.Modeler.Workflows.Extensions;
 using Zenranix.Modeler.Workflows.Model;
 using Zenranix.Modeler.Workflows.View.Analytics;
 using Zenranix.Modeler.Workflows.View.ViewModel;
-using Zenranix.Modeler.Workflows.View.ViewModelUtils;
 using Zenranix.Modeler.WebEditors.Pool;
 
 namespace Zenranix.Modeler.Workflows.View

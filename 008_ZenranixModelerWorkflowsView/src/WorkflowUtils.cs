@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.Domain;
 using Zenranix.Modeler.Enumerations;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Projects;

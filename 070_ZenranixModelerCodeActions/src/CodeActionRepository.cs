@@ -19,7 +19,7 @@ namespace Zenranix.Modeler.CodeActions
 			this.project = project ?? throw new ArgumentNullException(nameof(project));
 		}
 
-		public IEnumerable<TAction> GetCodeActions(ModuleTypeFilter moduleTypeFilter = ModuleTypeFilter.AllModules)
+		public IEnumerable<TAction> GetCodeActions(ModuleTypeFilter moduleTypeFilter = ModuleTypeFilter.All)
 		{
 			return project.GetModules(moduleTypeFilter).SelectMany(module => module.GetDocuments<TAction>()).ToList();
 		}

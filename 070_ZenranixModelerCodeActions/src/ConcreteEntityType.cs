@@ -51,9 +51,9 @@ namespace Zenranix.Modeler.CodeActions
 			return EntityId.ToString();
 		}
 
-		public void CollectUsages(UsagesInfo usages)
+		public void CollectUsages(AddUsageCallback addUsage)
 		{
-			usages.AddUsage(this, EntityId, "Entity");
+			addUsage(this, EntityId, "Entity");
 		}
 	}
 }

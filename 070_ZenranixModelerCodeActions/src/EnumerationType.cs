@@ -51,9 +51,9 @@ namespace Zenranix.Modeler.CodeActions
 			return string.Format("Enumeration {0}", EnumerationId);
 		}
 
-		public void CollectUsages(UsagesInfo usages)
+		public void CollectUsages(AddUsageCallback addUsage)
 		{
-			usages.AddUsage(this, EnumerationId, "Enumeration");
+			addUsage(this, EnumerationId, "Enumeration");
 		}
 	}
 }

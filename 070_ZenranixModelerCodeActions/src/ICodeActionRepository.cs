@@ -12,6 +12,6 @@ namespace Zenranix.Modeler.CodeActions
 		/// <summary>
 		/// Covers all modules unless a filter is given.
 		/// </summary>
-		IEnumerable<TAction> GetCodeActions(ModuleTypeFilter moduleTypeFilter = ModuleTypeFilter.AllModules);
+		IEnumerable<TAction> GetCodeActions(ModuleTypeFilter moduleTypeFilter = ModuleTypeFilter.All);
 	}
 }

@@ -10,12 +10,12 @@ namespace Zenranix.Modeler.JavaActions
     interface IJavaProxyDocumentRepository
     {
         /// <summary>
-        /// Each lookup defaults to the AllowedInJavaProxy filter. Callers that omit the argument
-        /// get only what that filter admits, so pass another filter explicitly when needed.
+        /// Each lookup defaults to the system and source modules. Callers that omit the argument
+        /// get only those modules, so pass another filter explicitly when needed.
         /// </summary>
-        IEnumerable<IEntity> GetEntities(ModuleTypeFilter moduleTypeFilter = ModuleTypeFilter.AllowedInJavaProxy);
-        IEnumerable<IEnumeration> GetEnumerations(ModuleTypeFilter moduleTypeFilter = ModuleTypeFilter.AllowedInJavaProxy);
-        IEnumerable<IConstant> GetConstants(ModuleTypeFilter moduleTypeFilter = ModuleTypeFilter.AllowedInJavaProxy);
-        IEnumerable<IMicroflow> GetMicroflows(ModuleTypeFilter moduleTypeFilter = ModuleTypeFilter.AllowedInJavaProxy);
+        IEnumerable<IEntity> GetEntities(ModuleTypeFilter moduleTypeFilter = ModuleTypeFilter.System | ModuleTypeFilter.Source);
+        IEnumerable<IEnumeration> GetEnumerations(ModuleTypeFilter moduleTypeFilter = ModuleTypeFilter.System | ModuleTypeFilter.Source);
+        IEnumerable<IConstant> GetConstants(ModuleTypeFilter moduleTypeFilter = ModuleTypeFilter.System | ModuleTypeFilter.Source);
+        IEnumerable<IMicroflow> GetMicroflows(ModuleTypeFilter moduleTypeFilter = ModuleTypeFilter.System | ModuleTypeFilter.Source);
     }
 }

@@ -13,6 +13,8 @@ namespace Zenranix.Modeler.JavaActions
 
         public override LocalizableString Name => (LocalizableString)"Java action";
 
+        public override INamedDocumentCategory Category => DocumentTypeRegistry.PageResourcesCategory;
+
         /// <summary>
         /// The identifier combines the module's identifier with the action name, so equal names in
         /// different modules stay distinct.

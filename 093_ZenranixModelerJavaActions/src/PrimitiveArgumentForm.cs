@@ -26,7 +26,7 @@ namespace Zenranix.Modeler.JavaActions
                 PointerUtil.New(() => primitiveTypedTemplateArgument.Expression, v => { primitiveTypedTemplateArgument.Expression = v; }));
         }
 
-        public override LocalizableString Title => "Edit parameter";
+        public override string Title => "Edit parameter";
 
         public override void CollectControls(IGroup grp, IUIFrameworkForm uiForm)
         {

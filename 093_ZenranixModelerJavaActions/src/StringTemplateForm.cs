@@ -27,7 +27,7 @@ namespace Zenranix.Modeler.JavaActions
             Title = formTitle;
         }
 
-        public override LocalizableString Title { get; }
+        public override string Title { get; }
 
         public override void CollectControls(IGroup grp, IUIFrameworkForm uiForm)
         {

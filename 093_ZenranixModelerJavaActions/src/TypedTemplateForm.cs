@@ -21,7 +21,7 @@ namespace Zenranix.Modeler.JavaActions {
         /// <summary>
         /// Get-only, so the title is fixed by the constructor for the life of the form.
         /// </summary>
-        public override LocalizableString Title { get; }
+        public override string Title { get; }
         
         public override void CollectControls(IGroup grp, IUIFrameworkForm uiForm) {
             grp.AddMultilineTextBox("Template", 7, resizable:true)

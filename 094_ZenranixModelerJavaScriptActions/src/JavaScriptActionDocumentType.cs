@@ -16,6 +16,8 @@ namespace Zenranix.Modeler.JavaScriptActions
 
 		public override LocalizableString Name => "JavaScript action";
 
+		public override INamedDocumentCategory Category => DocumentTypeRegistry.PageResourcesCategory;
+
 		public override Identifier CreateIdentifier(IModule module, string name)
 		{
 			return new JavaScriptActionIdentifier(module.Identifier, name);

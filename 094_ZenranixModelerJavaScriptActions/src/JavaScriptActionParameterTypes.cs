@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Zenranix.Modeler.CodeActions;
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.CommonUI;
 using Zenranix.Modeler.Images;
 using Zenranix.Modeler.JavaActions;
 using Zenranix.Modeler.JavaScriptActions.CallActions;

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Mono.Data.Sqlite;
+using Microsoft.Data.Sqlite;
 using Zenranix.Common;
 
 namespace Zenranix.Modeler.Utility
@@ -30,9 +30,9 @@ namespace Zenranix.Modeler.Utility
 
         private static SqliteConnection BuildConnection(string filePath)
         {
-            // FailIfMissing makes opening a path with no file fail instead of creating an empty
-            // database.
-            SqliteConnectionStringBuilder? builder = new SqliteConnectionStringBuilder() { DataSource = filePath, FailIfMissing = true };
+            // ReadWrite (without Create) makes opening a path with no file fail instead of creating
+            // an empty database.
+            SqliteConnectionStringBuilder? builder = new SqliteConnectionStringBuilder() { DataSource = filePath, Mode = SqliteOpenMode.ReadWrite };
             return new SqliteConnection(builder.ConnectionString);
         }
 

@@ -13,6 +13,8 @@ namespace Zenranix.Modeler.Workflows
 	{
 		public override LocalizableString Name => "Workflow";
 
+		public override INamedDocumentCategory Category => DocumentTypeRegistry.CommonCategory;
+
 		public override Identifier CreateIdentifier(IModule module, string name)
 		{
 			return new WorkflowIdentifier(module.Identifier, name);

@@ -6,7 +6,6 @@ using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Enumerations;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Microflows.Expressions;
-using Zenranix.Modeler.Pages;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Projects.Modules;
 using Zenranix.Modeler.Queues;

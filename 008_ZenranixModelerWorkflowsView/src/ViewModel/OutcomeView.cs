@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Zenranix.Modeler.Analytics.Events;
-using Zenranix.Modeler.Analytics.Events.Microflows;
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.Controls.Graphics.Geometry;
 using Zenranix.Modeler.Controls.Menus;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Workflows.Model;

@@ -4,7 +4,6 @@ using Zenranix.Modeler.Analytics.Events;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Workflows.Model;
 using Zenranix.Modeler.Controls.Grids;
-using Zenranix.Modeler.Storage.Implementation;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Workflows.View.Analytics;
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Zenranix.Modeler.Analytics.Events;
-using Zenranix.Modeler.Analytics.Events.Microflows;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Controls.Menus;
 using Zenranix.Modeler.Utility;

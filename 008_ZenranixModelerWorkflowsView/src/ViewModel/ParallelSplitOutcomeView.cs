@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Zenranix.Common;
 using Zenranix.Modeler.Analytics.Events;
-using Zenranix.Modeler.Analytics.Events.Microflows;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Controls.Menus;
 using Zenranix.Modeler.Utility;

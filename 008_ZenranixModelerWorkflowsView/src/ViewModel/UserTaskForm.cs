@@ -5,7 +5,6 @@ using Zenranix.Common;
 using Zenranix.Common.Util;
 using Zenranix.Modeler.Analytics.Events;
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.Common.GroupBase;
 using Zenranix.Modeler.Controls.Grids;
 using Zenranix.Modeler.Core.View.Security;
 using Zenranix.Modeler.Microflows;

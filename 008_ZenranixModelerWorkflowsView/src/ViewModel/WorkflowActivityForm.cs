@@ -1,11 +1,9 @@
 using System.Linq.Expressions;
 using Zenranix.Common;
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.DockControls.ActivityList;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Workflows.Model;
-using Zenranix.Utilities;
 
 namespace Zenranix.Modeler.Workflows.View.ViewModel
 {

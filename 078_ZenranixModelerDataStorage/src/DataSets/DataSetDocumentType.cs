@@ -18,6 +18,8 @@ namespace Zenranix.Modeler.DataStorage.DataSets
             get { return "Data set"; }
         }
 
+        public override INamedDocumentCategory Category => DocumentTypeRegistry.ResourcesCategory;
+
         public override string Namespace
         {
             // Data sets share the "Action" namespace, so their names are checked against actions

@@ -1,6 +1,7 @@
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Projects;
+using Zenranix.Modeler.Projects.Postprocessing;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.XPathConstraints;
@@ -75,11 +76,11 @@ namespace Zenranix.Modeler.DataStorage.DataSets
         }
 
 
-        void IHasUsages.CollectUsages(UsagesInfo usages)
+        void IHasUsages.CollectUsages(AddUsageCallback addUsage)
         {
             // The label names the parameter, so usages found in the constraint can be traced back
             // to it.
-            this.Constraint?.CollectUsages(this, usages, "XPath constraint of parameter '" + this.Container.Name + "'");
+            this.Constraint?.CollectUsages(addUsage, this, "XPath constraint of parameter '" + this.Container.Name + "'");
         }
 
         public override void Check(IProblems problems)

@@ -9,6 +9,7 @@ using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Versioning;
+using IModelerVersionProvider = Zenranix.Modeler.Utility.IModelerVersionProvider;
 
 namespace Zenranix.Modeler.JavaActions.CodeGeneration {
     [Service]

@@ -25,7 +25,7 @@ namespace Zenranix.Modeler.JavaScriptActions.CallActions
 	/// a variable.
 	/// </summary>
 	[ModelClass("Microflows", "JavaScriptActionCallAction", SdkName = "Microflows$JavaScriptActionCallAction")]
-	[Microflows.Actions.AllowedFlows( Microflows.Actions.AllowedIn.Nanoflow )]
+	[Microflows.Actions.AllowedFlows( Microflows.Actions.AllowedIn.Nanoflows )]
 	[UIName("Call JavaScript action")]
 	public sealed class JavaScriptActionCallAction : MicroflowAction, ICodeActionCallAction<JavaScriptAction, JavaScriptActionParameter, JavaScriptActionParameterMapping>
 	{
@@ -108,7 +108,7 @@ namespace Zenranix.Modeler.JavaScriptActions.CallActions
 		
 		protected override bool? HasRuntimeSideEffect => null;
 
-        public override LocalizableString GetCaption()
+        public override string GetCaption()
 		{
 			// Order of choice: the exposed caption of the resolved action, then the stored action
 			// name, then the default. The name keeps a caption when the action cannot be resolved.

@@ -2,7 +2,6 @@ using Zenranix.Common;
 using Zenranix.Modeler.CodeActions;
 using Zenranix.Modeler.CodeActions.CallActions;
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.Common.Conditions;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Microflows.Actions;

@@ -1,5 +1,4 @@
 using Zenranix.Modeler.CodeActions;
-using Zenranix.Modeler.CodeActions.CodeGeneration;
 using Zenranix.Modeler.Core;
 
 namespace Zenranix.Modeler.JavaScriptActions.CodeGeneration

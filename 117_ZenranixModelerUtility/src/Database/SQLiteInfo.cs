@@ -1,6 +1,6 @@
 using System;
 using System.Text;
-using Mono.Data.Sqlite;
+using Microsoft.Data.Sqlite;
 using System.Data.Common;
 using System.Data;
 

@@ -22,7 +22,7 @@ namespace Zenranix.Modeler.Workflows.MicroflowActions
     /// </summary>
     [ModelClass("Microflows","ApplyJumpToOptionAction", SdkName = "Microflows$ApplyJumpToOptionAction")]
     [UIName("Apply jump-to option")]
-    [AllowedFlows(AllowedIn.MicroflowOnly)]
+    [AllowedFlows(AllowedIn.Microflows)]
     public sealed class ApplyJumpToOptionAction : MicroflowAction, IUseVariables, IUseVariableBase, IVariableSource, IMicroflowStateHandling
     {
         #region Generated meta code

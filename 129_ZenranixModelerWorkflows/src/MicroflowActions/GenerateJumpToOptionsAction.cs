@@ -20,7 +20,7 @@ namespace Zenranix.Modeler.Workflows.MicroflowActions
     /// </summary>
     [ModelClass("Microflows","GenerateJumpToOptionsAction", SdkName = "Microflows$GenerateJumpToOptionsAction")]
     [UIName("Generate jump-to options")]
-    [AllowedFlows(AllowedIn.MicroflowOnly)]
+    [AllowedFlows(AllowedIn.Microflows)]
     public sealed class GenerateJumpToOptionsAction : MicroflowAction, IUseVariables, IUseVariableBase, IVariableSource
     {
         #region Generated meta code

@@ -24,7 +24,7 @@ namespace Zenranix.Modeler.Workflows.MicroflowActions
 	/// Microflow action that returns the activity records of the workflow held in WorkflowVariable,
 	/// as a list exposed through the output variable.
 	/// </summary>
-	[ModelClass("Microflows", "GetWorkflowActivityRecordsAction", SdkName = "Microflows$GetWorkflowActivityRecordsAction"), AllowedFlows(AllowedIn.SourceFlow), UINameAttribute("Retrieve workflow activity records")]
+	[ModelClass("Microflows", "GetWorkflowActivityRecordsAction", SdkName = "Microflows$GetWorkflowActivityRecordsAction"), AllowedFlows(AllowedIn.Microflows), UINameAttribute("Retrieve workflow activity records")]
 	public sealed class GetWorkflowActivityRecordsAction : MicroflowAction, IUseVariables, IVariableSource
 	{
 		public override void Check(IProblems problems)
@@ -118,7 +118,7 @@ namespace Zenranix.Modeler.Workflows.MicroflowActions
 	/// Microflow action that returns the context object of a workflow, typed from the parameter
 	/// entity of the workflow chosen in WorkflowId.
 	/// </summary>
-	[ModelClass("Microflows", "GetWorkflowDataAction", SdkName = "Microflows$GetWorkflowDataAction"), AllowedFlows(AllowedIn.SourceFlow), UINameAttribute("Retrieve workflow context")]
+	[ModelClass("Microflows", "GetWorkflowDataAction", SdkName = "Microflows$GetWorkflowDataAction"), AllowedFlows(AllowedIn.Microflows), UINameAttribute("Retrieve workflow context")]
 	public sealed class GetWorkflowDataAction : MicroflowAction, IUseVariables, IVariableSource, IHasUsages
 	{
 		public Workflow Workflow
@@ -136,7 +136,7 @@ namespace Zenranix.Modeler.Workflows.MicroflowActions
 			}
 		}
 
-		public override LocalizableString GetCaption()
+		public override string GetCaption()
 		{
 			if (WorkflowId == null)
 			{
@@ -268,10 +268,10 @@ namespace Zenranix.Modeler.Workflows.MicroflowActions
 	/// Microflow action that returns every workflow whose context object is the one held in
 	/// WorkflowContextVariableName.
 	/// </summary>
-	[ModelClass("Microflows", "GetWorkflowsAction", SdkName = "Microflows$GetWorkflowsAction"), AllowedFlows(AllowedIn.SourceFlow), UINameAttribute("Retrieve workflows")]
+	[ModelClass("Microflows", "GetWorkflowsAction", SdkName = "Microflows$GetWorkflowsAction"), AllowedFlows(AllowedIn.Microflows), UINameAttribute("Retrieve workflows")]
 	public sealed class GetWorkflowsAction : MicroflowAction, IUseVariables, IVariableSource
 	{
-		public override LocalizableString GetCaption()
+		public override string GetCaption()
 		{
 			var workflowContextEntityId = GetWorkflowContextEntityId();
 			if (workflowContextEntityId.HasValue)
@@ -378,7 +378,7 @@ namespace Zenranix.Modeler.Workflows.MicroflowActions
 	/// Microflow action that locks a workflow definition, chosen either by name or through a
 	/// variable holding a definition object.
 	/// </summary>
-	[ModelClass("Microflows", "LockWorkflowAction", SdkName = "Microflows$LockWorkflowAction"), AllowedFlows(AllowedIn.SourceFlow), UINameAttribute("Lock workflow")]
+	[ModelClass("Microflows", "LockWorkflowAction", SdkName = "Microflows$LockWorkflowAction"), AllowedFlows(AllowedIn.Microflows), UINameAttribute("Lock workflow")]
 	public sealed class LockWorkflowAction : MicroflowAction, ILockAndUnlockWorkflowAction
 	{
 		[CanBeNull]
@@ -505,7 +505,7 @@ namespace Zenranix.Modeler.Workflows.MicroflowActions
 	/// Microflow action that notifies the workflow in WorkflowVariable at a wait-for-notification
 	/// activity; its output variable is a Boolean.
 	/// </summary>
-	[ModelClass("Microflows", "NotifyWorkflowAction", SdkName = "Microflows$NotifyWorkflowAction"), AllowedFlows(AllowedIn.SourceFlow), UINameAttribute("Notify workflow")]
+	[ModelClass("Microflows", "NotifyWorkflowAction", SdkName = "Microflows$NotifyWorkflowAction"), AllowedFlows(AllowedIn.Microflows), UINameAttribute("Notify workflow")]
 	public sealed class NotifyWorkflowAction : MicroflowAction, IVariableSource, IUseVariables, IHasUsages
 	{
 		public IEnumerable<Pointer<string>> Variables

@@ -1,12 +1,13 @@
 #pragma warning disable 1591
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using Zenranix.Common;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
-using Zenranix.Modeler.WebUI.MicroflowAnalyzer.PositionServices;
 
 namespace Zenranix.Modeler.Workflows.MicroflowActions
 {
@@ -22,6 +23,18 @@ namespace Zenranix.Modeler.Workflows.MicroflowActions
 		public OldResumeOperation(WorkflowOperationAction container) : base(container)
 		{
 			
+		}
+
+		public override IEnumerable<Pointer<string>> Variables =>
+			string.IsNullOrEmpty(WorkflowVariable)
+				? Enumerable.Empty<Pointer<string>>()
+				: new List<Pointer<string>> { PointerUtil.New(() => WorkflowVariable, v => WorkflowVariable = v) };
+
+		/// <summary>
+		/// Only loaded to be replaced by the unpause operation, so it reports nothing of its own.
+		/// </summary>
+		public override void Check(IProblems problems)
+		{
 		}
 	}
 }

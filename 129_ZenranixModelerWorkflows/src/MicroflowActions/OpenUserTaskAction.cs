@@ -15,7 +15,7 @@ namespace Zenranix.Modeler.Workflows.MicroflowActions
 	/// <summary>
 	/// Action to open a user task page.
 	/// </summary>
-	[UIName("Show user task page"), AllowedFlows(AllowedIn.Flow)]
+	[UIName("Show user task page"), AllowedFlows(AllowedIn.Microflows | AllowedIn.Nanoflows)]
 	[Storage.ModelClass("Microflows", "OpenUserTaskAction", SdkName = "Microflows$OpenUserTaskAction")]
 	public sealed class OpenUserTaskAction : MicroflowAction, IUseVariables, IOpenUserTask
 	{

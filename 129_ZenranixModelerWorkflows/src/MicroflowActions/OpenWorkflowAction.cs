@@ -14,7 +14,7 @@ namespace Zenranix.Modeler.Workflows.MicroflowActions
 	/// <summary>
 	/// Action to open the workflow management page.
 	/// </summary>
-	[UIName("Show workflow admin page"), AllowedFlows(AllowedIn.Flow)]
+	[UIName("Show workflow admin page"), AllowedFlows(AllowedIn.Microflows | AllowedIn.Nanoflows)]
 	[Storage.ModelClass("Microflows", "OpenWorkflowAction", SdkName = "Microflows$OpenWorkflowAction")]
 	public sealed class OpenWorkflowAction : MicroflowAction, IUseVariables
 	{

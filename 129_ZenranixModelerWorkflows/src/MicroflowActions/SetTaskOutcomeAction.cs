@@ -15,7 +15,7 @@ namespace Zenranix.Modeler.Workflows.MicroflowActions
 	/// <summary>
 	/// Action to complete a user task with an outcome.
 	/// </summary>
-	[UIName("Complete user task"), AllowedFlows(AllowedIn.Flow)]
+	[UIName("Complete user task"), AllowedFlows(AllowedIn.Microflows | AllowedIn.Nanoflows)]
 	[Storage.ModelClass("Microflows", "SetTaskOutcomeAction", SdkName = "Microflows$SetTaskOutcomeAction")]
 	public sealed class SetTaskOutcomeAction : MicroflowAction, IUseVariables
 	{

@@ -51,10 +51,10 @@ namespace Zenranix.Modeler.Workflows.MicroflowActions
         /// <summary>
         /// Reporting the outcome reference lets usage search find this action from the outcome.
         /// </summary>
-        public void CollectUsages(UsagesInfo usages)
+        public void CollectUsages(AddUsageCallback addUsage)
         {
             // nameof keeps the reported property name in step with the property if it is renamed.
-            usages.AddUsage(this, OutcomeId, nameof(OutcomeId));
+            addUsage(this, OutcomeId, nameof(OutcomeId));
         }
     }
 }

@@ -14,7 +14,7 @@ namespace Zenranix.Modeler.Workflows.MicroflowActions
 	/// <summary>
 	/// Action to unlock a workflow.
 	/// </summary>
-	[UIName("Unlock workflow"), AllowedFlows(AllowedIn.Flow)]
+	[UIName("Unlock workflow"), AllowedFlows(AllowedIn.Microflows | AllowedIn.Nanoflows)]
 	[Storage.ModelClass("Microflows", "UnlockWorkflowAction", SdkName = "Microflows$UnlockWorkflowAction")]
 	public sealed class UnlockWorkflowAction : MicroflowAction, ILockAndUnlockWorkflowAction
 	{

@@ -16,7 +16,7 @@ namespace Zenranix.Modeler.Workflows.MicroflowActions {
 	/// </summary>
 	[ModelClass("Microflows", "WorkflowCallAction", SdkName = "Microflows$WorkflowCallAction")]
 	[UIName("Call workflow")]
-	[AllowedFlows(AllowedIn.Activity)]
+	[AllowedFlows(AllowedIn.Microflows)]
 	public sealed class WorkflowCallAction : MicroflowAction, IUseVariables, IMaybeVariableSource, IHasUsages {
 		public const string DEFAULT_WORKFLOW_CONTEXT_VARIABLE = "";
 		public const bool DEFAULT_USE_RETURN_VARIABLE = true;
@@ -65,7 +65,7 @@ namespace Zenranix.Modeler.Workflows.MicroflowActions {
 			_outputVariableName = new UndoAware<string>(this, DEFAULT_OUTPUT_VARIABLE_NAME);
 		}
 
-		public override LocalizableString GetCaption() {
+		public override string GetCaption() {
 			if (WorkflowId != null) {
 				// Uses the identifier's own name, so the caption still shows when the workflow
 				// cannot be resolved.

@@ -11,7 +11,7 @@ using System;
 namespace Zenranix.Modeler.Workflows.MicroflowActions {
 	[ModelClass("Microflows", "WorkflowOperationAction", SdkName = "Microflows$WorkflowOperationAction")]
 	[UIName("Change workflow state")]
-	[AllowedFlows(AllowedIn.Activity)]
+	[AllowedFlows(AllowedIn.Microflows)]
 	public sealed class WorkflowOperationAction : MicroflowAction, IUseVariables {
 		private readonly UndoAware<WorkflowOperation> _operation;
 
@@ -37,7 +37,7 @@ namespace Zenranix.Modeler.Workflows.MicroflowActions {
 
 		public IEnumerable<Pointer<string>> Variables => Operation.Variables;
 		
-		public override LocalizableString GetCaption() {
+		public override string GetCaption() {
 			return LocalizableDescription.Type(typeof(WorkflowOperationAction));
 		}
 

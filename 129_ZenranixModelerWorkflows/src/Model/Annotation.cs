@@ -1,5 +1,6 @@
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Internationalization;
+using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;

@@ -1,7 +1,6 @@
 using Zenranix.Common;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Storage;
-using Zenranix.Modeler.Tasks;
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
 

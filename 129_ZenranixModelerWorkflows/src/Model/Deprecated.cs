@@ -6,7 +6,6 @@ using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
-using Zenranix.Modeler.Workflows.Misc;
 using Zenranix.Modeler.Workflows.Expressions;
 using Zenranix.Modeler.WebUI.Pages;
 using Zenranix.Modeler.WebUI.Forms.Documents.Pages;

@@ -1,6 +1,5 @@
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Storage;
-using Zenranix.Modeler.Tasks;
 using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.Workflows.Model;

@@ -41,11 +41,11 @@ namespace Zenranix.Modeler.Workflows.Model
 
         #endregion
 
-        public void CollectUsages(UsagesInfo usages)
+        public void CollectUsages(AddUsageCallback addUsage)
         {
             // Registers the referenced enumeration value under "Outcome" so usages can find this
             // flow value; OutcomeId may be null here.
-            usages.AddUsage(this, OutcomeId, "Outcome");
+            addUsage(this, OutcomeId, "Outcome");
         }
 
         public EnumerationValueOutcomeValue(Flow container) : base(container)

@@ -74,9 +74,9 @@ namespace Zenranix.Modeler.Workflows.Model
 			_valueId = new UndoAware<EnumerationValueIdentifier>(this);
 		}
 
-		public void CollectUsages(UsagesInfo usages)
+		public void CollectUsages(AddUsageCallback addUsage)
 		{
-			usages.AddUsage(this, ValueId, "Value");
+			addUsage(this, ValueId, "Value");
 		}
 	}
 }

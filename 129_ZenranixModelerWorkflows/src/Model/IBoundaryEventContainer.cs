@@ -7,8 +7,6 @@ namespace Zenranix.Modeler.Workflows.Model
     /// </summary>
     public interface IBoundaryEventContainer : IWorkflowElement
     {
-        public static readonly int MAX_BOUNDARY_EVENTS = 5;
-        public static readonly int MAX_INTERRUPTING_BOUNDARY_EVENTS = 1;
         IList<BoundaryEvent> BoundaryEvents { get; }
     }
 }

@@ -8,9 +8,14 @@ namespace Zenranix.Modeler.Workflows.Model
     public sealed class StartWorkflowActivity : WorkflowActivity
     {
         /// <summary>
-        /// A start step needs no incoming flow, so the base check must not demand one.
+        /// A start step needs no incoming flow.
         /// </summary>
-        protected override bool RequiresIncomingFlow { get { return false; } }
+        protected bool RequiresIncomingFlow { get { return false; } }
+
+        public override string GetNamePrefix()
+        {
+            return "start";
+        }
 
         internal override void Check(IProblems problems)
         {

@@ -6,12 +6,12 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Microflows.Expressions;
 using Zenranix.Modeler.Projects;
+using Zenranix.Modeler.Projects.Postprocessing;
 using Zenranix.Modeler.Projects.Security;
 using Zenranix.Modeler.Security;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Collections;
-using Zenranix.Modeler.WebUI.Common;
 using Zenranix.Modeler.WebUI.Forms.Common;
 using Zenranix.Modeler.WebUI.Forms.Documents.Pages;
 using Zenranix.Modeler.Workflows.Expressions;
@@ -214,15 +214,15 @@ namespace Zenranix.Modeler.Workflows.Model
 		[ModelProperty("OnCreatedEvent", RetentionType.Public, SdkName = "onCreatedEvent")]
 		public UserTaskEvent OnCreatedEvent { get { return _onCreatedEvent.Value; } set { if (value == null) throw new ArgumentNullException(nameof(value)); _onCreatedEvent.Value = value; value.Container = this; } }
 		
-		public void CollectUsages(UsagesInfo usages)
+		public void CollectUsages(AddUsageCallback addUsage)
 		{
-			usages.AddUsage(this, PageId, nameof(Page));
+			addUsage(this, PageId, nameof(Page));
 			foreach (ModuleRoleIdentifier id in AllowedModuleRoleIds)
-				usages.AddUsage(this, id, "Allowed module roles");
+				addUsage(this, id, "Allowed module roles");
 
 			// Due date is optional, so it only adds usages when set.
 			if (DueDate != null)
-				DueDate.CollectUsages(this, usages, "Due date");
+				DueDate.CollectUsages(addUsage, this, "Due date");
 		}
 	}
 }

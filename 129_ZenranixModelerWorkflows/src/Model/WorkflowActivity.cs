@@ -12,7 +12,7 @@ namespace Zenranix.Modeler.Workflows.Model
     /// </summary>
     [SelectableElement]
     [ModelClass("Workflows", "WorkflowActivity", SdkName = "Workflows$WorkflowActivity")]
-    public abstract class WorkflowActivity : DocumentObject<Flow>, IAnnotatableWorkflowElement, IHasPersistentId, INamedDocumentObject
+    public abstract class WorkflowActivity : DocumentObject<Flow>, IAnnotatableWorkflowElement, IHasPersistentId, INamedDocumentObject, IIdentifiable
     {
         public const string DEFAULT_NAME = "";
         public const string DEFAULT_CAPTION = "";
@@ -55,6 +55,13 @@ namespace Zenranix.Modeler.Workflows.Model
             // Null when the activity is not attached to a flow.
             return Container?.GetWorkflow();
         }
+
+        /// <summary>
+        /// The activity's name within its workflow; outcomes and tasks are identified under it.
+        /// </summary>
+        public WorkflowActivityIdentifier WorkflowActivityIdentifier => new WorkflowActivityIdentifier(GetWorkflow().Identifier, Name);
+
+        Identifier IIdentifiable.Identifier => WorkflowActivityIdentifier;
 
         internal virtual void Check(IProblems problems)
         {

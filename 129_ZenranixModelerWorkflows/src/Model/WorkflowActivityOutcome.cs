@@ -6,7 +6,7 @@ using Zenranix.Common;
 namespace Zenranix.Modeler.Workflows.Model
 {
     [ModelClass("Workflows", "WorkflowActivityOutcome", SdkName = "Workflows$WorkflowActivityOutcome")]
-    public sealed class WorkflowActivityOutcome : DocumentObject<WorkflowActivity>, INamedDocumentObject
+    public sealed class WorkflowActivityOutcome : DocumentObject<WorkflowActivity>, INamedDocumentObject, IIdentifiable
     {
         #region Defaults
         public const string DEFAULT_NAME = "";

@@ -1,7 +1,6 @@
 using System;
 using Zenranix.Modeler;
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.CoreInterfaces;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;

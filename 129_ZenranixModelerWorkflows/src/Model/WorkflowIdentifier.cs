@@ -1,7 +1,6 @@
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler;
-using Zenranix.Modeler.CoreInterfaces;
 
 
 namespace Zenranix.Modeler.Workflows.Model

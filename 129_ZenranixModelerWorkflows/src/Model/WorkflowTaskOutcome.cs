@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.EmbeddedMessages;
-using Zenranix.Modeler.Metadata;
 using Zenranix.Modeler.Operations;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;

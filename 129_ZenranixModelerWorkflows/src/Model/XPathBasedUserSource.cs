@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using Zenranix.Modeler;
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.CoreInterfaces;
 using Zenranix.Modeler.Microflows.Expressions;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Projects.Postprocessing;

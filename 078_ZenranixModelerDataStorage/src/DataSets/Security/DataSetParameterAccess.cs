@@ -26,12 +26,12 @@ namespace Zenranix.Modeler.DataStorage.DataSets.Security
 		private const string NOT_EMPTY = "(not empty)";
 
 		public const string DEFAULT_PARAMETER_NAME = "";
-		[ModelProperty(name: nameof(ParameterName), retentionType: RetentionType.SecondaryDocument, sdkName: Names.ParameterName)]
+		[ModelProperty(nameof(ParameterName), RetentionType.SecondaryDocument, SdkName = "parameterName")]
 		public string ParameterName { get; set; }
 
-		[ModelProperty(name: nameof(ConstraintAccessList), retentionType: RetentionType.SecondaryDocument, sdkName: Names.ConstraintAccessList)]
 		private readonly UndoAwareList<DataSetConstraintAccess> constraintAccessList;
 
+		[ModelProperty(nameof(ConstraintAccessList), RetentionType.SecondaryDocument, SdkName = "constraintAccessList")]
 		public IList<DataSetConstraintAccess> ConstraintAccessList => constraintAccessList;
 
 
