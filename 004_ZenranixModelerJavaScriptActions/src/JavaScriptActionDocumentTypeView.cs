@@ -106,6 +106,14 @@ namespace Zenranix.Modeler.JavaScriptActions.View
             collector.Column("Return type", j => j.ReturnType.ToString());
         }
 
+        /// <summary>
+        /// Not supported: these documents always open in the tabbed editor (HasModalEditor is false).
+        /// </summary>
+        public ModalEditorControl CreateModalEditor(IDocument document, FocusInfo focusInfo, bool isNew = false)
+        {
+            throw new NotSupportedException();
+        }
+
         public ITabbedEditor CreateTabbedEditor(IDocument document)
         {
             // The cast holds because this view is registered for JavaScriptAction documents only.

@@ -13,7 +13,7 @@ using System.Threading;
 namespace Zenranix.Modeler.Workflows
 {
 	[Service]
-	public class WorkflowCommonsVersionCheck: IProjectCheck
+	public class WorkflowCommonsVersionCheck: Projects.Checks.IProjectCheck
 	{
 		public int Weight => 4;
 

@@ -1,4 +1,7 @@
+using System.Collections.Generic;
 using Eto.Drawing;
+using Zenranix.Modeler.Common;
+using Zenranix.Modeler.Controls.Menus;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Workflows.Model;
 
@@ -8,25 +11,38 @@ namespace Zenranix.Modeler.Workflows.View.ViewModel
     /// Shared canvas behaviour for decision outcomes: delete and adding a neighbour outcome on
     /// either side.
     /// </summary>
-    public abstract class ExclusiveSplitOutcomeView<T> : OutcomeView<T> where T : ExclusiveSplitOutcome
+    public abstract class ExclusiveSplitOutcomeView<T> : OutcomeView<T>, IDeletableView where T : ExclusiveSplitOutcome
     {
         protected ExclusiveSplitOutcomeView(T element) : base(element) { }
 
-        public override bool CanBeDeleted() { return true; }
+        public bool CanBeDeleted() { return true; }
 
-        public override void Delete()
+        public Option<IWorkflowElement> Delete()
         {
             // Deleting down to one outcome merges that outcome's activities back into the parent
             // flow.
             WorkflowUtils.RemoveOutcome(Element.Split, Element);
+            return Option.None;
         }
 
-        protected override bool CanAddOutcome()
+        public override List<MenuItemModel> GetExtraContextMenuItems(ITabbedEditor editor, int locationX, int locationY)
+        {
+            var items = new List<MenuItemModel>
+            {
+                new ActionMenuItemModel("Add outcome left…", AddOutcomeLeft, enabled: CanAddOutcome()),
+                new ActionMenuItemModel("Add outcome right…", AddOutcomeRight, enabled: CanAddOutcome()),
+                new SeparatorMenuItemModel()
+            };
+            items.AddRange(base.GetExtraContextMenuItems(editor, locationX, locationY));
+            return items;
+        }
+
+        protected bool CanAddOutcome()
         {
             return DecisionForm.CanAddOutcome(Element.Split).Successful;
         }
 
-        protected override void AddOutcomeLeft()
+        protected void AddOutcomeLeft()
         {
             // Runs inside an undo transaction, which counts as successful only when an outcome was
             // actually added.
@@ -37,7 +53,7 @@ namespace Zenranix.Modeler.Workflows.View.ViewModel
             });
         }
 
-        protected override void AddOutcomeRight()
+        protected void AddOutcomeRight()
         {
             UndoManager.TransactionDo(Element, "add outcome", () =>
             {

@@ -6,7 +6,7 @@ using Zenranix.Modeler.Workflows.Model;
 
 namespace Zenranix.Modeler.Workflows.View.ViewModel
 {
-	public class FlowView : WorkflowElementView<Flow>, IContextMenu
+	public class FlowView : WorkflowElementView<Flow>, IContextMenu, IDeletableView
 	{
 		public FlowView(Flow element) : base(element)
 		{
@@ -39,15 +39,16 @@ namespace Zenranix.Modeler.Workflows.View.ViewModel
 			return items;
 		}
 
-		public override bool CanBeDeleted()
+		public bool CanBeDeleted()
 		{
 			return true;
 		}
 
-		public override void Delete()
+		public Option<IWorkflowElement> Delete()
 		{
 			// Runs through the undo manager so removing the flow from its container can be undone.
 			UndoManager.Do(Element, @"delete", () => WorkflowUtils.RemoveFlow(Element.Container, Element));
+			return Option.None;
 		}
 
 		private void ResetOutcome()

@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.DockControls;
+using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Workflows.Model;
@@ -35,9 +36,17 @@ namespace Zenranix.Modeler.Workflows.View.ViewModel
             return PropertiesControl.GetCustomTypeDescriptor(GetProperties(), Element);
         }
 
-        string IDescribable.GetCustomDescription(DescriptionType descriptionType)
+        LocalizableString IDescribable.GetCustomDescription(DescriptionType descriptionType)
         {
             return DocumentObjectUtil.GetDescription(Element, descriptionType);
+        }
+
+        /// <summary>
+        /// The help page the element names; the workflows page for elements that name none.
+        /// </summary>
+        public string GetHelpPageName()
+        {
+            return (Element as IHelpPageNameProvider)?.GetHelpPageName() ?? "workflows";
         }
 
         public virtual bool HasProperties

@@ -1,10 +1,12 @@
+using System.Collections.Generic;
 using Zenranix.Modeler.Common;
+using Zenranix.Modeler.Controls.Menus;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Workflows.Model;
 
 namespace Zenranix.Modeler.Workflows.View.ViewModel
 {
-	public class WorkflowTaskOutcomeView : OutcomeView<WorkflowTaskOutcome>
+	public class WorkflowTaskOutcomeView : OutcomeView<WorkflowTaskOutcome>, IDeletableView
 	{
 		public WorkflowTaskOutcomeView(WorkflowTaskOutcome element) : base(element)
 		{
@@ -18,22 +20,35 @@ namespace Zenranix.Modeler.Workflows.View.ViewModel
 		/// <summary>
 		/// Blocks deletion of the only outcome, matching the grid's delete rule.
 		/// </summary>
-		public override bool CanBeDeleted()
+		public bool CanBeDeleted()
 		{
 			return Element.Task.Outcomes.Count > 1;
 		}
 
-		public override void Delete()
+		public Option<IWorkflowElement> Delete()
 		{
 			WorkflowUtils.RemoveOutcome(Element.Task, Element);
+			return Option.None;
 		}
 
-		protected override bool CanAddOutcome()
+		public override List<MenuItemModel> GetExtraContextMenuItems(ITabbedEditor editor, int locationX, int locationY)
+		{
+			var items = new List<MenuItemModel>
+			{
+				new ActionMenuItemModel("Add outcome left…", AddOutcomeLeft, enabled: CanAddOutcome()),
+				new ActionMenuItemModel("Add outcome right…", AddOutcomeRight, enabled: CanAddOutcome()),
+				new SeparatorMenuItemModel()
+			};
+			items.AddRange(base.GetExtraContextMenuItems(editor, locationX, locationY));
+			return items;
+		}
+
+		protected bool CanAddOutcome()
 		{
 			return true;
 		}
 
-		protected override void AddOutcomeLeft()
+		protected void AddOutcomeLeft()
 		{
 			// If the callback returns false because the dialog returned false, nothing is
 			// inserted.
@@ -46,7 +61,7 @@ namespace Zenranix.Modeler.Workflows.View.ViewModel
 			});
 		}
 
-		protected override void AddOutcomeRight()
+		protected void AddOutcomeRight()
 		{
 			UndoManager.TransactionDo(Element, "add outcome", delegate
 			{
