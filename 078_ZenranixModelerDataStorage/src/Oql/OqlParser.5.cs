@@ -2,7 +2,7 @@ using System;
 using Antlr.Runtime;
 using Zenranix.Modeler.DataStorage.Oql.AutoCompletion;
 using Zenranix.Modeler.DataStorage.Oql.Ast;
-using Zenranix.Modeler.Utility.TextEditor;
+using Zenranix.Modeler.Utility.Expressions;
 using DatePartType = Zenranix.Modeler.Oql.Ast.DatePartType;
 
 namespace Zenranix.Modeler.DataStorage.Oql {

@@ -6,7 +6,7 @@ using ArrayList = System.Collections.ArrayList;
 using Zenranix.Modeler.DataStorage.Oql.Ast;
 using Zenranix.Modeler.DataStorage.Oql.AutoCompletion;
 using Zenranix.Modeler.Utility;
-using Zenranix.Modeler.Utility.TextEditor;
+using Zenranix.Modeler.Utility.Expressions;
 
 using Hashtable = System.Collections.Hashtable;
 

@@ -16,18 +16,19 @@ namespace Zenranix.Modeler.Workflows.Model
     /// parameter reference and any references inside the expression.
     /// </summary>
     [ModelClass("Workflows","WorkflowCallParameterMapping", SdkName = "Workflows$WorkflowCallParameterMapping")]
-    public sealed class WorkflowCallParameterMapping : DocumentObject<IDocumentObject>, IParameterMapping, INamedParameterMapping, IHasUsages
+    public sealed class WorkflowCallParameterMapping : DocumentObject<IDocumentObject>, INamedParameterMapping, IHasUsages
     {
         private readonly UndoAware<ParameterIdentifier> _parameterId;
 
         private readonly UndoAware<MicroflowExpression> _expression;
 
         /// <summary>
-        /// Explicit interface member, so IParameterMapping sees the same identifier as ParameterId.
+        /// The mapped workflow parameter's name, taken from ParameterId. (The built IParameterMapping
+        /// maps microflow parameters only, so a workflow call maps by name.)
         /// </summary>
-        Common.IIdentifier<CallableDocument.ICallableDocumentParameter> IParameterMapping.ParameterId
+        string INamedParameterMapping.ParameterName
         {
-            get { return ParameterId; }
+            get { return ParameterId?.Name; }
         }
 
         /// <summary>

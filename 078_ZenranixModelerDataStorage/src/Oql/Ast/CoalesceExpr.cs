@@ -4,7 +4,7 @@ using Zenranix.Common;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Utility;
-using Zenranix.Modeler.Utility.TextEditor;
+using Zenranix.Modeler.Utility.Expressions;
 
 namespace Zenranix.Modeler.DataStorage.Oql.Ast {
 	/// <summary>

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using Zenranix.Common;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Projects;
-using Zenranix.Modeler.Utility.TextEditor;
+using Zenranix.Modeler.Utility.Expressions;
 using DatePartType = Zenranix.Modeler.Oql.Ast.DatePartType;
 
 namespace Zenranix.Modeler.DataStorage.Oql.Ast

@@ -1,5 +1,5 @@
 using Antlr.Runtime;
-using Zenranix.Modeler.Utility.TextEditor;
+using Zenranix.Modeler.Utility.Expressions;
 using System;
 
 namespace Zenranix.Modeler.DataStorage.Oql.Ast

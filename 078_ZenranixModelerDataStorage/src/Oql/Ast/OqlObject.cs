@@ -1,5 +1,5 @@
 using Antlr.Runtime;
-using Zenranix.Modeler.Utility.TextEditor;
+using Zenranix.Modeler.Utility.Expressions;
 
 namespace Zenranix.Modeler.DataStorage.Oql.Ast
 {

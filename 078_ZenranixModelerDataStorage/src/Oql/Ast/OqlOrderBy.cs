@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.DataStorage.Oql.Ast;
 using Zenranix.Modeler.Projects;
-using Zenranix.Modeler.Utility.TextEditor;
+using Zenranix.Modeler.Utility.Expressions;
 using Zenranix.Modeler.UIFramework;
 
 namespace Zenranix.Modeler.DataStorage.Oql.Ast

@@ -6,7 +6,7 @@ using Zenranix.Modeler.Core;
 using Zenranix.Modeler.DataStorage.DataSets;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Utility;
-using Zenranix.Modeler.Utility.TextEditor;
+using Zenranix.Modeler.Utility.Expressions;
 
 namespace Zenranix.Modeler.DataStorage.Oql.Ast
 {

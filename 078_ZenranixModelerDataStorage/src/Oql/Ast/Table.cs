@@ -3,7 +3,7 @@ using System.Linq;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Projects;
-using Zenranix.Modeler.Utility.TextEditor;
+using Zenranix.Modeler.Utility.Expressions;
 using Zenranix.Modeler.DataStorage.DataSets;
 
 namespace Zenranix.Modeler.DataStorage.Oql.Ast

@@ -3,7 +3,7 @@ using System.Linq;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Utility;
-using Zenranix.Modeler.Utility.TextEditor;
+using Zenranix.Modeler.Utility.Expressions;
 
 namespace Zenranix.Modeler.DataStorage.Oql.Ast
 {

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using Antlr.Runtime;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Projects;
-using Zenranix.Modeler.Utility.TextEditor;
+using Zenranix.Modeler.Utility.Expressions;
 using Zenranix.Modeler.DataStorage.DataSets;
 using Zenranix.Modeler.XPathConstraints;
 

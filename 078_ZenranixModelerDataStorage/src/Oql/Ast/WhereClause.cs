@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Projects;
-using Zenranix.Modeler.Utility.TextEditor;
+using Zenranix.Modeler.Utility.Expressions;
 using Zenranix.Modeler.DataStorage.DataSets;
 
 namespace Zenranix.Modeler.DataStorage.Oql.Ast

@@ -3,7 +3,7 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.DataStorage.Oql.AutoCompletion;
 using Zenranix.Modeler.Enumerations;
 using Zenranix.Modeler.Projects;
-using Zenranix.Modeler.Utility.TextEditor;
+using Zenranix.Modeler.Utility.Expressions;
 
 namespace Zenranix.Modeler.DataStorage.Oql.Ast; 
 

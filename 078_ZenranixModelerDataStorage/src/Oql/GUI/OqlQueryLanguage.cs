@@ -9,6 +9,9 @@ using Zenranix.Modeler.Utility.Gui.TextEditor;
 using AutoCompleteInfo = Zenranix.Modeler.Controls.TextEditors.AutoCompleteInfo;
 using ITextEditorLanguage = Zenranix.Modeler.Controls.TextEditors.ITextEditorLanguage;
 using SyntaxColoringString = Zenranix.Modeler.Controls.TextEditors.SyntaxColoringString;
+using ErrorCollection = Zenranix.Modeler.Utility.Expressions.ErrorCollection;
+using TextRange = Zenranix.Modeler.Utility.Expressions.TextRange;
+using SyntaxColoringItem = Zenranix.Modeler.Controls.TextEditors.SyntaxColoringItem;
 using Zenranix.Modeler.Utility.TextEditor;
 
 namespace Zenranix.Modeler.DataStorage.Oql.GUI
