@@ -174,7 +174,7 @@ namespace Zenranix.Modeler.DataStorage.Oql
 			// Tokens that can begin a comparison operand send this rule to case 1. The range tests
 			// rely on the token type numbers REAL..CAST, COALESCE..DATEDIFF and ROUND..CASE being
 			// contiguous, so reordering the token vocabulary would change what is accepted here.
-			if ( (LA79_0 == SELECT || LA79_0 == LPAREN || LA79_0 == FROM || LA79_0 == PLACEHOLDER || LA79_0 == PLUS || LA79_0 == NULL || (LA79_0 >= REAL && LA79_0 <= CAST) || (LA79_0 >= COALESCE && LA79_0 <= DATEDIFF) || (LA79_0 >= ROUND && LA79_0 <= CASE) || LA79_0 == MINUS) )
+			if ( (LA79_0 == SELECT || LA79_0 == LPAREN || LA79_0 == FROM || LA79_0 == NATURAL || LA79_0 == PLUS || LA79_0 == NULL || (LA79_0 >= REAL && LA79_0 <= CAST) || (LA79_0 >= COALESCE && LA79_0 <= DATEDIFF) || (LA79_0 >= ROUND && LA79_0 <= CASE) || LA79_0 == MINUS) )
 			{
 				alt79 = 1;
 			}
@@ -458,7 +458,7 @@ namespace Zenranix.Modeler.DataStorage.Oql
 			case LPAREN:
 				{
 				// After IN, an opening parenthesis is ambiguous. A second token of SELECT or FROM
-				// means a subquery. A placeholder, NULL or a token in the REAL..VARIABLE range
+				// means a subquery. NATURAL, NULL or a token in the REAL..VARIABLE range
 				// means a parenthesized value list. Anything else fails here with a recognition
 				// error.
 				int LA84_1 = input.LA(2);
@@ -466,7 +466,7 @@ namespace Zenranix.Modeler.DataStorage.Oql
 				{
 					alt84 = 1;
 				}
-				else if ( (LA84_1 == PLACEHOLDER || LA84_1 == NULL || (LA84_1 >= REAL && LA84_1 <= VARIABLE)) )
+				else if ( (LA84_1 == NATURAL || LA84_1 == NULL || (LA84_1 >= REAL && LA84_1 <= VARIABLE)) )
 				{
 					alt84 = 2;
 				}
@@ -771,7 +771,7 @@ namespace Zenranix.Modeler.DataStorage.Oql
 				// tighter than another. For example, `1 + 2 * 3` builds *( +(1, 2), 3 ).
 				// Evaluation order therefore follows the written sequence unless parentheses are
 				// used.
-				if ( (LA87_0 == STAR || LA87_0 == PLUS || (LA87_0 >= MINUS && LA87_0 <= EXP)) )
+				if ( (LA87_0 == ASTERISK || LA87_0 == PLUS || (LA87_0 >= MINUS && LA87_0 <= EXP)) )
 				{
 					alt87 = 1;
 				}
@@ -1020,10 +1020,10 @@ namespace Zenranix.Modeler.DataStorage.Oql
 			// Oql.g:720:7: (l= literalExpr | v= variableExpr )
 			int alt90 = 2;
 			int LA90_0 = input.LA(1);
-			// A placeholder, NULL and the REAL..STRING_LITERAL range count as literals, while
+			// NATURAL, NULL and the REAL..STRING_LITERAL range count as literals, while
 			// VARIABLE counts as a variable. The range test relies on the token numbering, with
 			// VARIABLE outside that range.
-			if ( (LA90_0 == PLACEHOLDER || LA90_0 == NULL || (LA90_0 >= REAL && LA90_0 <= STRING_LITERAL)) )
+			if ( (LA90_0 == NATURAL || LA90_0 == NULL || (LA90_0 >= REAL && LA90_0 <= STRING_LITERAL)) )
 			{
 				alt90 = 1;
 			}

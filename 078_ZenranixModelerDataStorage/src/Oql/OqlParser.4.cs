@@ -526,9 +526,9 @@ public partial class OqlParser : Parser {
                 alt5 = 5;
                 }
                 break;
-            // RANGE and UNIQUEVALUE both go to rangeExpr, which tells them apart itself.
-            case RANGE:
-            case UNIQUEVALUE:
+            // RANGEBEGIN and RANGEEND both go to rangeExpr, which tells them apart itself.
+            case RANGEBEGIN:
+            case RANGEEND:
             	{
                 alt5 = 6;
                 }

@@ -137,7 +137,7 @@ namespace Zenranix.Modeler.DataStorage.Oql
 
 		private static readonly short[] DFA49_special = DFA.UnpackEncodedString("\r\uFFFF}>");
 
-		private static readonly short[][] DFA49_transition = DFA.UnpackEncodedStringArray(DFA49_transitionS);
+		private static readonly short[][] DFA49_transition = System.Array.ConvertAll(DFA49_transitionS, DFA.UnpackEncodedString);
 
 		public static readonly BitSet FOLLOW_unionQuery_in_oqlQuery92 = new BitSet(new ulong[]
 		{

@@ -168,6 +168,48 @@ namespace Zenranix.Modeler.DataStorage.Oql
 				this.transition = DFA49_transition;
 			}
 
+			/// <summary>
+			/// The tables of this decision are lost (their strings are empty in the tree), so the
+			/// alternative is chosen from the lookahead, by the first token each alternative takes:
+			/// a literal or variable; an aggregate; a function (a function keyword, or a name followed
+			/// by '('); CASE; '(' followed by SELECT or FROM for a subquery, any other '(' for a
+			/// parenthesized expression; anything else is a column path, which reports the error.
+			/// </summary>
+			public override int Predict(IIntStream input)
+			{
+				switch (input.LA(1))
+				{
+					case NATURAL:
+					case REAL:
+					case STRING_LITERAL:
+					case NULL:
+					case VARIABLE:
+						return 1;
+					case COUNT:
+					case SUM:
+					case AVG:
+					case MIN:
+					case MAX:
+						return 3;
+					case CAST:
+					case COALESCE:
+					case DATEDIFF:
+					case DATEPART:
+					case ROUND:
+					case RANGEBEGIN:
+					case RANGEEND:
+						return 4;
+					case CASE:
+						return 6;
+					case LPAREN:
+						return input.LA(2) == SELECT || input.LA(2) == FROM ? 5 : 7;
+					case IDENTIFIER:
+						return input.LA(2) == LPAREN ? 4 : 2;
+					default:
+						return 2;
+				}
+			}
+
 			public override string Description
 			{
 				// This text shows up in error messages when none of the alternatives match.
