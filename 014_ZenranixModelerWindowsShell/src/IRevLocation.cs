@@ -1,3 +1,5 @@
+using Zenranix.Modeler.SprintrConnector;
+
 namespace Zenranix.Modeler.WindowsShell
 {
     /// <summary>
