@@ -41,7 +41,7 @@ namespace Zenranix.Modeler.Core.View.Notifications
             this.Style = "NotificationWindowStyle";
         }
 
-        protected override Control WrapContent(Control content)
+        private Control WrapContent(Control content)
         {
             var panel =
                 new Panel
@@ -98,7 +98,7 @@ namespace Zenranix.Modeler.Core.View.Notifications
             // Top alignment keeps the close button in the corner when the message wraps onto
             // several lines.
             container.Items.Add(new StackLayoutItem(CreateCloseButton(), VerticalAlignment.Top, false));
-            return container;
+            return WrapContent(container);
         }
 
         private ImageViewButton CreateCloseButton()
