@@ -613,7 +613,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
     {
       UndoManager.Do(this.DomainModel, "add entity", () =>
       {
-        entity.Location = Grid.Snap(point);
+        entity.Location = (Location)Grid.Snap(point);
         this.DomainModel.AddEntity(entity);
         this.Selection.Set(EntityView.CreateDummyView(entity));
       });
@@ -623,7 +623,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
     {
       UndoManager.Do(this.DomainModel, "add annotation", () =>
       {
-        annotation.Location = Grid.Snap(point);
+        annotation.Location = (Location)Grid.Snap(point);
         this.DomainModel.AddAnnotation(annotation);
         this.Selection.Set(AnnotationView.CreateDummyView(annotation));
       });
