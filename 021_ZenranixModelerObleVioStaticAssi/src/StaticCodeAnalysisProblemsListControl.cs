@@ -16,6 +16,7 @@ using Zenranix.Modeler.Utility.Progress;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using IContainer = System.ComponentModel.IContainer; // the designer components container
 using System.Drawing;
 using System.Linq;
 using System.Threading.Tasks;

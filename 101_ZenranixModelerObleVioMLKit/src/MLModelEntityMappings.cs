@@ -14,7 +14,7 @@ namespace Zenranix.Modeler.ObleVio.MLKit
     [ModelClass("MLMappings", "MLModelEntityMappings", SdkName = "MLMappings$MLModelEntityMappings")]
     public sealed class MLModelEntityMappings : DocumentObject<MLModelMappings>, IHasUsages, IMLModelEntityMappings
     {
-        private readonly Undo.UndoAware<DomainModels.EntityIdentifier?> _entityId;
+        private readonly Zenranix.Modeler.Utility.UndoAware<DomainModels.EntityIdentifier?> _entityId;
         private readonly Undo.UndoAwareList<TensorMappingElement> mappings;
 
         /// <summary>
@@ -41,7 +41,7 @@ namespace Zenranix.Modeler.ObleVio.MLKit
 
         public MLModelEntityMappings(MLModelMappings container) : base(container)
         {
-            _entityId = new Undo.UndoAware<DomainModels.EntityIdentifier?>(this, null);
+            _entityId = new Zenranix.Modeler.Utility.UndoAware<DomainModels.EntityIdentifier?>(this, null);
             mappings = new Undo.UndoAwareList<TensorMappingElement>(this);
         }
 

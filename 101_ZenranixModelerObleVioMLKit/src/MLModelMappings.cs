@@ -19,11 +19,11 @@ public sealed class MLModelMappings : DocumentObject<MLMappingDocument>, IMLMode
 
     public MLModelMappings(MLMappingDocument container) : base(container)
     {
-        _input = new Undo.UndoAware<MLModelEntityMappings?>(this, null);
-        _output = new Undo.UndoAware<MLModelEntityMappings?>(this, null);
+        _input = new Zenranix.Modeler.Utility.UndoAware<MLModelEntityMappings?>(this, null);
+        _output = new Zenranix.Modeler.Utility.UndoAware<MLModelEntityMappings?>(this, null);
     }
 
-    private readonly Undo.UndoAware<MLModelEntityMappings?> _input;
+    private readonly Zenranix.Modeler.Utility.UndoAware<MLModelEntityMappings?> _input;
 
     [ModelProperty("Input", RetentionType.Required, SdkName = "input", Optional = true)]
     public MLModelEntityMappings? Input
@@ -41,7 +41,7 @@ public sealed class MLModelMappings : DocumentObject<MLMappingDocument>, IMLMode
         }
     }
 
-    private readonly Undo.UndoAware<MLModelEntityMappings?> _output;
+    private readonly Zenranix.Modeler.Utility.UndoAware<MLModelEntityMappings?> _output;
 
     [ModelProperty("Output", RetentionType.Required, SdkName = "output", Optional = true)]
     public MLModelEntityMappings? Output

@@ -15,13 +15,13 @@ public sealed class MLModelMetadata : DocumentObject<MLMappingDocument>, INamedD
     public const string DEFAULT_NAME = "";
     public const string DEFAULT_VALUE = "";
 
-    private readonly Undo.UndoAware<string> _name;
-    private readonly Undo.UndoAware<string> _value;
+    private readonly Zenranix.Modeler.Utility.UndoAware<string> _name;
+    private readonly Zenranix.Modeler.Utility.UndoAware<string> _value;
 
     public MLModelMetadata(MLMappingDocument container) : base(container)
     {
-        _name = new Undo.UndoAware<string>(this, DEFAULT_NAME);
-        _value = new Undo.UndoAware<string>(this, DEFAULT_VALUE);
+        _name = new Zenranix.Modeler.Utility.UndoAware<string>(this, DEFAULT_NAME);
+        _value = new Zenranix.Modeler.Utility.UndoAware<string>(this, DEFAULT_VALUE);
     }
 
     /// <summary>

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Utility;
 
@@ -12,4 +13,10 @@ public class TensorMappingElementIdentifier : IdentifierWithParent<TensorMapping
 	public TensorMappingElementIdentifier(MLModelEntityMappingsIdentifier entityId, string attributeName) : base(entityId, attributeName)
 	{
 	}
+
+	/// <summary>
+	/// The tensor elements of the same entity mapping.
+	/// </summary>
+	protected override IEnumerable<ITensorMappingElement> GetObjectsInSameScope(IMLModelEntityMappings parent) =>
+		((MLModelEntityMappings)parent).Mappings;
 }

@@ -15,6 +15,6 @@ namespace Zenranix.Modeler.ObleVio.MicroflowAssist.MarsService.Model
         /// changes the JSON.
         /// </summary>
         [JsonConverter(typeof(StringEnumConverter))]
-        FlowType FlowType { get; set; }
+        FlowType FlowType { get; } // read-only here: the LogicBot flows fix their type; MxFlow keeps its own setter
     }
 }

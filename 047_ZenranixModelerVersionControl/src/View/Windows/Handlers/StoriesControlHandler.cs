@@ -9,6 +9,7 @@ using Zenranix.Modeler.VersionControl.View.Sprintr;
 using Zenranix.Modeler.VersionControl.View.Windows.Sprintr;
 using Color = Eto.Drawing.Color;
 using Padding = Eto.Drawing.Padding;
+using StoriesControl = Zenranix.Modeler.VersionControl.View.Sprintr.StoriesControl; // the Eto control this handler serves
 
 namespace Zenranix.Modeler.VersionControl.View.Windows.Handlers
 {
