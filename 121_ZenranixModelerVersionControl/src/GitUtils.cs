@@ -20,7 +20,7 @@ namespace Zenranix.Modeler.VersionControl
                 repositoryPath = directoryInfo.Parent?.FullName.ThrowIfNull();
             }
 
-            return PathUtil.ToRelativePath(filePath, repositoryPath).ToUnixStyle();
+            return PathUtil.ToUnixStyle(PathUtil.ToRelativePath(filePath, repositoryPath));
         }
 
         /// <summary>

@@ -5,7 +5,7 @@ namespace Zenranix.Modeler.VersionControl.Api
     /// </summary>
     public sealed class FileChange
     {
-        public FileChange( string fullPath, bool isDirectory, bool isAdded, bool isDeleted, bool isConflicted, FileTreeConflictType fileTreeConflict )
+        public FileChange( string fullPath, bool isDirectory = false, bool isAdded = false, bool isDeleted = false, bool isConflicted = false, FileTreeConflictType fileTreeConflict = FileTreeConflictType.None )
         {
             FullPath = fullPath;
             IsDirectory = isDirectory;

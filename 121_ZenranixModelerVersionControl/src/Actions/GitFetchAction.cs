@@ -52,7 +52,7 @@ namespace Zenranix.Modeler.VersionControl.Actions
             if (currentBranchTrackingResult.IsError || //
                 currentBranchTrackingResult.IsOk(out var currentBranchIsTracking) && !currentBranchIsTracking)
             {
-                return NewResult.Error(new NoRemoteTrackingBranchError("Failed to retrieve changes from the repository. " + Resources.NoRemoteTrackingBranchError));
+                return NewResult.Error<VersionControlError>(new NoRemoteTrackingBranchError("Failed to retrieve changes from the repository. " + Resources.NoRemoteTrackingBranchError));
             }
 
             var signatureResult = gitSignatureProvider.RetrieveCurrentUserSignature(workingDirectory);

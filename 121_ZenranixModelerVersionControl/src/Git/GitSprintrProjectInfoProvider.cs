@@ -51,9 +51,9 @@ internal class GitSprintrProjectInfoProvider : ISprintrProjectInfoProvider
             return Result.Failure<SprintrProjectInfo>("Invalid Sprintr project ID.");
         }
         
-        // The first enabled system that supports SPRINTR supplies the URL; when none matches, the
+        // The first enabled system that supports the Git team server supplies the URL; when none matches, the
         // info is still returned successfully with a null repository URL.
-        var repositoryUrl = versionControlSystems.FirstOrDefault(s=> s.IsEnabled && s.Supports(RepositoryType.SPRINTR))
+        var repositoryUrl = versionControlSystems.FirstOrDefault(s=> s.IsEnabled && s.Supports(RepositoryType.Git))
             ?.TeamServerLocation(sprintrProjectId);
         var info = new SprintrProjectInfo(sprintrProjectId, repositoryUrl);
         

@@ -79,10 +79,10 @@ public class GitVersionControlSystem : IGitVersionControlSystem
     public bool CanMergeWithUncommittedChanges => false;
     public bool IsSupported => true;
     /// <summary>
-    /// Only SPRINTR repositories are claimed, which is what makes this system match the lookup in
+    /// Only Git team-server repositories are claimed, which is what makes this system match the lookup in
     /// the Sprintr info provider.
     /// </summary>
-    public bool Supports(RepositoryType repositoryType) => repositoryType == RepositoryType.SPRINTR;
+    public bool Supports(RepositoryType repositoryType) => repositoryType == RepositoryType.Git;
 
     private static Result<(ILocalGitBranch Branch, string Url)> CreateFailure(string message, Exception? ex = null) =>
         Result.Failure<(ILocalGitBranch Branch, string Url)>(ex, message);

@@ -53,14 +53,14 @@ namespace Zenranix.Modeler.VersionControl.Operations.Git
             // No remote branches means an empty result with the working branch marked not stale.
             if (!remoteBranches.Any())
             {
-                return NewResult.Ok(new GetBranchesResult<ILocalGitBranch>(workingBranchIsStale: false,
+                return NewResult.Ok(new GetBranchesResult<ILocalGitBranch>(false,
                     Array.Empty<ILocalGitBranch>()));
             }
 
             // At this point the list is non-empty, so this is always true.
             var hasStaleWorkingBranch = remoteBranches.Any();
             return NewResult.Ok(new GetBranchesResult<ILocalGitBranch>(hasStaleWorkingBranch,
-                remoteBranches.AsReadOnly()));
+                remoteBranches.Cast<ILocalGitBranch>().ToList()));
         }
 
         public (Type, IVersionControlSystem) Signature => (typeof(IGetLocalBranchesOperation), this.system);

@@ -600,7 +600,7 @@ internal sealed class GitCliRepositoryProvider : IGitCliRepositoryProvider,
 
     public Result<GitRevertStatus, VersionControlError> RevertCommit(string workingDirectory, string commitSha)
     {
-        return Execute(workingDirectory,
+        return Execute<GitRevertStatus>(workingDirectory,
             () =>
             {
                 var result = client!.RevertCommit(workingDirectory, commitSha);
