@@ -105,7 +105,8 @@ namespace Zenranix.Modeler.VersionControl.Git.Services.Repository
                         CertificateCheck = gitNetworkUtils.CertificateCheckHandler,
                         Prune = true
                     };
-                    repo.Network.Fetch(remoteName, fetchRefSpecs, fetchOptions, gitNetworkUtils.CreateProxyOptions(remoteUrl));
+                    fetchOptions.ProxyOptions.CopyFrom(gitNetworkUtils.CreateProxyOptions(remoteUrl));
+                    repo.Network.Fetch(remoteName, fetchRefSpecs, fetchOptions);
                     fetchScope.AcceptSuccess();
                     return NewResult.Ok();
                 }
@@ -1253,7 +1254,8 @@ namespace Zenranix.Modeler.VersionControl.Git.Services.Repository
                         OnPushStatusError = error => result = NewResult.Error((VersionControlError)new PushError("Pushing to remote has failed.", $"{error.Message}{Environment.NewLine}Reference: {error.Reference}")),
                     };
                     var proxyOptions = gitNetworkUtils.CreateProxyOptions(remote.PushUrl);
-                    repo.Network.Push(remote, refSpec, pushOptions, proxyOptions);
+                    pushOptions.ProxyOptions.CopyFrom(proxyOptions);
+                    repo.Network.Push(remote, refSpec, pushOptions);
                     // Success is recorded even when the status callback reported a per-ref
                     // rejection.
                     pushScope.AcceptSuccess();

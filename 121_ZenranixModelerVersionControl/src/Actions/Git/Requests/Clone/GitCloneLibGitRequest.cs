@@ -58,16 +58,17 @@ namespace Zenranix.Modeler.VersionControl.Actions.Git.Requests.Clone
                 CloneOptions cloneOptions = new CloneOptions
                 {
                     BranchName = branchToCheckout.Name,
-                    CredentialsProvider = gitAuthenticationManager.CreateCredentialsProvider(),
-                    CertificateCheck = gitNetworkUtils.CertificateCheckHandler,
                     Checkout = false
                 };
+                cloneOptions.FetchOptions.CredentialsProvider = gitAuthenticationManager.CreateCredentialsProvider();
+                cloneOptions.FetchOptions.CertificateCheck = gitNetworkUtils.CertificateCheckHandler;
+                cloneOptions.FetchOptions.ProxyOptions.CopyFrom(gitNetworkUtils.CreateProxyOptions(remoteUrl));
 
                 // progressTracker is optional; when it is null, no progress is reported.
                 progressTracker?.HandleProgress("Trying libgit2 cloning.");
 
                 // Proxy options are built from the same remote URL that is being cloned.
-                Repository.Clone(remoteUrl, checkoutDirectory, cloneOptions, gitNetworkUtils.CreateProxyOptions(remoteUrl));
+                Repository.Clone(remoteUrl, checkoutDirectory, cloneOptions);
 
                 scope.AcceptSuccess();
                 return NewResult.Ok();

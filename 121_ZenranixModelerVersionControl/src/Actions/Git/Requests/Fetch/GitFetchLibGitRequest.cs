@@ -60,7 +60,8 @@ namespace Zenranix.Modeler.VersionControl.Actions.Git.Requests.Fetch
                     Prune = true
                 };
 
-                repository.Network.Fetch(remote.Name, refSpecs, fetchOptions, gitNetworkUtils.CreateProxyOptions(remote.Url));
+                fetchOptions.ProxyOptions.CopyFrom(gitNetworkUtils.CreateProxyOptions(remote.Url));
+                repository.Network.Fetch(remote.Name, refSpecs, fetchOptions);
                 scope.AcceptSuccess();
             }
             catch (LibGit2Sharp.LibGit2SharpException exception)
