@@ -45,7 +45,7 @@ namespace Zenranix.Modeler.VersionControl.Operations.Git
 					// those saved files.
 					if (!File.Exists(conflictInfo.BaseFilePath) || !File.Exists(conflictInfo.HeadFilePath))
 					{
-						saveConflictingMprsAction.Execute(repo, projectFilePath, projectDir);
+						saveConflictingMprsAction.Execute(projectFilePath);
 					}
 					return Result.Success(conflictInfoOption.Value);
 				}

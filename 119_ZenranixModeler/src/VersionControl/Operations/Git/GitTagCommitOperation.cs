@@ -51,7 +51,7 @@ namespace Zenranix.Modeler.VersionControl.Operations.Git
             }
             catch (LibGit2SharpException e)
             {
-                var error = this.gitExceptionHandler.HandleException(e, "Failed to tag commit.");
+                var error = this.gitExceptionHandler.HandleException(e, "Failed to tag commit.", Option.None);
                 return NewResult.Error(error);
             }
         }
@@ -73,7 +73,7 @@ namespace Zenranix.Modeler.VersionControl.Operations.Git
             // "refs/tags/v1:refs/tags/v1".
             var refSpec = $"{refName}:{refName}";
 
-            var result = this.gitPushAction.Execute(repo, new[] { refSpec });
+            var result = this.gitPushAction.Execute(repo.Info.WorkingDirectory, new[] { refSpec });
 
             // The local tag is removed whatever the push result, so a failed push leaves no local
             // tag behind.

@@ -9,6 +9,8 @@ using Zenranix.Modeler.Core.VersionControl.Operations.Results;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.VersionControl.Actions;
 using Zenranix.Modeler.VersionControl.Git;
+using Zenranix.Modeler.VersionControl.Api;
+using Zenranix.Modeler.VersionControl.Api.Merge;
 using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
 
 namespace Zenranix.Modeler.VersionControl.Operations.Git
@@ -54,7 +56,7 @@ namespace Zenranix.Modeler.VersionControl.Operations.Git
             // The repository is opened per call and disposed when Execute returns, so no handle
             // stays open between updates.
             using var repo = new Repository(updateRequest.State.ProjectDirectory);
-            return gitFetchAction.Execute(repo)
+            return gitFetchAction.Execute(updateRequest.State.ProjectDirectory, false)
                                  .IsError(out var fetchError)
                 ? NewResult.Error(fetchError)
                 : DoUpdate(updateRequest, repo);
@@ -65,8 +67,8 @@ namespace Zenranix.Modeler.VersionControl.Operations.Git
             var updateResult = new UpdateResult(Option.None, Option.None);
             // Captured before the merge so that a merge producing a commit can report both the old
             // and the new revision.
-            var previousRevision = Revision.Hash(repo.Head.Tip.Sha);
-            var signatureResult = gitSignatureProvider.RetrieveCurrentUserSignature(repo);
+            var previousRevision = Api.Revision.Hash(repo.Head.Tip.Sha);
+            var signatureResult = gitSignatureProvider.RetrieveCurrentUserSignature(updateRequest.State.ProjectDirectory);
             // A merge needs a signature for any commit it creates, so a missing user identity
             // fails the update before the working copy is touched.
             if (signatureResult.IsError(out var error))
@@ -77,21 +79,26 @@ namespace Zenranix.Modeler.VersionControl.Operations.Git
             try
             {
                 var mergeResult = TryMerge(repo, signatureResult.OkValue);
+                if (mergeResult.IsError(out var mergeError))
+                {
+                    return NewResult.Error(mergeError);
+                }
+
                 // On conflicts the result keeps no revisions. The project is flagged as conflicted
                 // and the conflicting project files are saved for later resolution.
-                if (mergeResult.Status == MergeStatus.Conflicts)
+                if (mergeResult.OkValue == GitMergeStatus.Conflict)
                 {
                     updateRequest.State.SetIsProjectFileConflicted(true);
-                    if (gitSaveConflictingMprsAction.SaveConflictedMprFiles(repo, updateRequest.State)
+                    if (gitSaveConflictingMprsAction.SaveConflictingMprFiles(updateRequest.State)
                                                     .IsError(out var mprError)
                     )
                     {
                         return NewResult.Error(mprError);
                     }
                 }
-                else if (mergeResult.Commit != null)
+                else if (repo.Head.Tip.Sha != previousRevision.ToString())
                 {
-                    updateResult = new UpdateResult(Revision.Hash(mergeResult.Commit.Sha), previousRevision);
+                    updateResult = new UpdateResult(Api.Revision.Hash(repo.Head.Tip.Sha), previousRevision);
                 }
 
                 return NewResult.Ok(updateResult);
@@ -108,17 +115,18 @@ namespace Zenranix.Modeler.VersionControl.Operations.Git
         /// commits of its own. It falls back to a normal merge only when a fast-forward is
         /// impossible.
         /// </summary>
-        private MergeResult TryMerge(IRepository repo, Signature signature)
+        private Result<GitMergeStatus, VersionControlError> TryMerge(IRepository repo, GitSignature signature)
         {
-            try
+            var workingDirectory = repo.Info.WorkingDirectory;
+            var trackedBranchName = repo.Head.TrackedBranch.FriendlyName;
+            var fastForwardResult = mergeAction.Merge(workingDirectory, trackedBranchName, signature, GitFastForwardStrategy.FastForwardOnly);
+            if (fastForwardResult.IsOk)
             {
-                return mergeAction.Merge(repo, repo.Head.TrackedBranch, signature, FastForwardStrategy.FastForwardOnly);
+                return fastForwardResult;
             }
-            catch (NonFastForwardException)
-            {
-                // do nothing, perform normal merge instead
-            }
-            return mergeAction.Merge(repo, repo.Head.TrackedBranch, signature, FastForwardStrategy.Default);
+
+            // no fast-forward possible: perform normal merge instead
+            return mergeAction.Merge(workingDirectory, trackedBranchName, signature, GitFastForwardStrategy.Default);
         }
 
         public (Type, Api.IVersionControlSystem) Signature => (typeof(IUpdateOperation), system);
