@@ -22,9 +22,9 @@ namespace Zenranix.Modeler.VersionControl
  
         public static MergeResult From(bool result, PostMergeAction action, Api.IMergeState state)
         {
-            // A true flag maps to Merged and a false flag maps to Refused. The merge state is
+            // A true flag maps to Success and a false flag maps to Refused. The merge state is
             // passed through unchanged.
-            return new MergeResult(result ? MergeResultStatus.Merged : MergeResultStatus.Refused, action, state);
+            return new MergeResult(result ? MergeResultStatus.Success : MergeResultStatus.Refused, action, state);
         }
 
 

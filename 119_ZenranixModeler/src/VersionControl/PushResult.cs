@@ -21,14 +21,14 @@ namespace Zenranix.Modeler.VersionControl
         }
 
         /// <summary>
-        /// Creates a <see cref="PushResult"/> with a status of <see cref="PushResultStatus.Pushed"/> or <see cref="PushResultStatus.Refused"/>
+        /// Creates a <see cref="PushResult"/> with a status of <see cref="PushResultStatus.Success"/> or <see cref="PushResultStatus.Refused"/>
         /// depending on a boolean flag.
         /// </summary>
         public static PushResult From(bool result, PostPushAction action)
         {
-            // A true flag maps to Pushed and a false flag maps to Refused. PullMode stays at its
+            // A true flag maps to Success and a false flag maps to Refused. PullMode stays at its
             // default.
-            return new PushResult(result ? PushResultStatus.Pushed : PushResultStatus.Refused, action);
+            return new PushResult(result ? PushResultStatus.Success : PushResultStatus.Refused, action);
         }
 
         public PushResult(PushResultStatus status, PostPushAction action, Api.PullMode pullMode = default)

@@ -6,6 +6,7 @@ using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.VersionControl.Api;
 using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
+using Zenranix.Modeler.VersionControl.Api.Properties;
 
 namespace Zenranix.Modeler.VersionControl;
 

@@ -246,7 +246,7 @@ public class VersionedMdaDataRetriever : IVersionedMdaDataRetriever
             var getHistoryOperation = versionControlManager.GetOperation<IGetCommitHistoryOperation>(remoteRepo.VersionControlSystem);
             // Asks for at most one commit starting at Head, so the first item is the newest commit
             // of the current branch.
-            var getHistoryRequest = new CommitHistoryRequest(currentBranch, state.ProjectDirectory, maximumNumberOfCommits: 1, revisionOffset: Revision.Head);
+            var getHistoryRequest = new CommitHistoryRequest(currentBranch, state.ProjectDirectory, maxCommits: 1, startCommit: Revision.Head, endCommit: Option.None, unitIds: null);
             var result = getHistoryOperation.Execute(getHistoryRequest);
 
             if (result.IsError(out var getHistoryError))
