@@ -42,7 +42,7 @@ namespace Zenranix.Modeler.UserManagement
             if (result.Failed)
             {
                 // Falls back to a generic message when a failure carries none.
-                ssoContext.ErrorMessage = result.ErrorMessage ?? "Could not verify id token.";
+                ssoContext.ErrorMessage = result.ErrorMessage.LocalizedValue ?? "Could not verify id token.";
                 LoggerUtil.ErrorException(logger, ssoContext.ErrorMessage, result.Exception);
             }
 

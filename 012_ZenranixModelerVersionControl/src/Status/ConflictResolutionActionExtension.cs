@@ -14,9 +14,9 @@ namespace Zenranix.Modeler.VersionControl.Status
             switch (action)
             {
                 case ConflictResolutionAction.ResolveUsingMine:
-                    return DifferenceSource.Left;
+                    return DifferenceSource.Mine;
                 case ConflictResolutionAction.ResolveUsingTheirs:
-                    return DifferenceSource.Right;
+                    return DifferenceSource.Head;
                 default:
                     throw new InvalidOperationException($"Cannot convert action {action} to a DifferenceSource.");
             }

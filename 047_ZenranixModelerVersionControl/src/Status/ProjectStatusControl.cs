@@ -9,6 +9,7 @@ using Zenranix.Modeler.Properties;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Grids;
 using Zenranix.Modeler.VersionControl;
+using DIContainer = Zenranix.Modeler.Utility.DIContainer; // DIContainer.ServiceLocator
 
 namespace Zenranix.Modeler.VersionControl.Status
 {

@@ -1,6 +1,7 @@
 using Zenranix.Common;
 using Zenranix.Modeler.Utility;
 using System;
+using DIContainer = Zenranix.Modeler.Utility.DIContainer; // DIContainer.ServiceLocator
 
 namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.View.Utils
 {

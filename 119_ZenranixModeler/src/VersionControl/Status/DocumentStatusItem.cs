@@ -4,6 +4,7 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.Utility;
 using System.Collections.Generic;
+using DIContainer = Zenranix.Modeler.Utility.DIContainer; // DIContainer.ServiceLocator
 
 namespace Zenranix.Modeler.VersionControl.Status
 {

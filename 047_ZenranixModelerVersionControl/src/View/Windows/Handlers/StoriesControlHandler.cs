@@ -10,6 +10,7 @@ using Zenranix.Modeler.VersionControl.View.Windows.Sprintr;
 using Color = Eto.Drawing.Color;
 using Padding = Eto.Drawing.Padding;
 using StoriesControl = Zenranix.Modeler.VersionControl.View.Sprintr.StoriesControl; // the Eto control this handler serves
+using DIContainer = Zenranix.Modeler.Utility.DIContainer; // DIContainer.ServiceLocator
 
 namespace Zenranix.Modeler.VersionControl.View.Windows.Handlers
 {

@@ -16,6 +16,7 @@ using Zenranix.Modeler.Utility.DIContainer;
 using Zenranix.Modeler.Utility.Progress;
 using Zenranix.Modeler.WebUI.Forms.Actions;
 using Zenranix.Modeler.WebUI.Forms.Widgets.Buttons.ActionButtons;
+using DIContainer = Zenranix.Modeler.Utility.DIContainer; // DIContainer.ServiceLocator
 
 namespace Zenranix.Modeler.ObleVio.BestPracticeBot.BestPractices.Fixers.Performance.Microflow.MXP006
 {
