@@ -45,7 +45,7 @@ namespace Zenranix.Modeler.VersionControl.View
         {
             // Single() is safe here only because And evaluates its lambda lazily, after the count
             // check has passed. An eager check would throw for zero or several selections.
-            return Result.Conditional(selectedBranches.Count == 1, Resources.SelectSingleBranchTooltipMessage)
+            return Result.Conditional(selectedBranches.Count == 1, Properties.Resources.SelectSingleBranchTooltipMessage)
                 // Can't delete main line
                 .And(() => Result.Conditional(!branchLineManager.IsMainLine(selectedBranches.Single().Branch), Resources.SelectNonMainLineTooltipMessage));
         }

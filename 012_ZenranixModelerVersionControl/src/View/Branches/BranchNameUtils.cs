@@ -42,7 +42,7 @@ namespace Zenranix.Modeler.VersionControl.View.Branches
             // as a file name.
             if (!FileSystemUtil.IsValidFileName(branchName))
             {
-                return BlockingError(Resources.InvalidCharInBranchNameError);
+                return BlockingError(Properties.Resources.InvalidCharInBranchNameError);
             }
             return null;
         }
@@ -58,31 +58,31 @@ namespace Zenranix.Modeler.VersionControl.View.Branches
             // Only the exact "HEAD" is refused here, while "refs" below is refused in any casing.
             if (branchName.Equals("HEAD"))
             {
-                return BlockingError(string.Format(Resources.InvalidBranchNameError, branchName));
+                return BlockingError(string.Format(Properties.Resources.InvalidBranchNameError, branchName));
             }
 
             if (StringUtil.EqualsIgnoreCase(branchName, "refs"))
             {
-                return BlockingError(string.Format(Resources.InvalidBranchNameError, branchName));
+                return BlockingError(string.Format(Properties.Resources.InvalidBranchNameError, branchName));
             }
 
             if (branchName.StartsWith("refs/", StringComparison.CurrentCultureIgnoreCase))
             {
-                return BlockingError(string.Format(Resources.NoRefsBranchNameError, branchName));
+                return BlockingError(string.Format(Properties.Resources.NoRefsBranchNameError, branchName));
             }
 
             // Git checks the name as it would appear under refs/heads, so rules on slashes, dots
             // and control characters come from LibGit2Sharp.
             if (!Reference.IsValidName("refs/heads/" + branchName))
             {
-                return BlockingError(string.Format(Resources.InvalidBranchNameError, branchName));
+                return BlockingError(string.Format(Properties.Resources.InvalidBranchNameError, branchName));
             }
 
             // Git stores a branch as a file, so "a" and "a/b" cannot both exist; either nesting
             // direction is rejected.
             if (existingBranches.Any(b => branchName.StartsWith(b.Branch.Name + "/") || b.Branch.Name.StartsWith(branchName + "/")))
             {
-                return BlockingError(Resources.PathNameConflictError);
+                return BlockingError(Properties.Resources.PathNameConflictError);
             }
 
             return null;
@@ -93,13 +93,13 @@ namespace Zenranix.Modeler.VersionControl.View.Branches
             // Empty or whitespace input stops here, so later checks never see a null name.
             if (string.IsNullOrWhiteSpace(branchName))
             {
-                return BlockingError(Resources.NoBranchNameError);
+                return BlockingError(Properties.Resources.NoBranchNameError);
             }
 
             var branchNames = existingBranches.Select(b => b.Branch.Name).ToList();
             if (branchNames.Contains(branchName))
             {
-                return BlockingError(Resources.ExistingBranchNameError);
+                return BlockingError(Properties.Resources.ExistingBranchNameError);
             }
 
             return null;
