@@ -6,6 +6,7 @@ using Zenranix.Modeler.Core.VersionControl.Operations;
 using Zenranix.Modeler.Core.VersionControl.Operations.Requests;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.VersionControl.Api;
+using Zenranix.Modeler.VersionControl.Git;
 
 namespace Zenranix.Modeler.VersionControl.Operations.Git
 {

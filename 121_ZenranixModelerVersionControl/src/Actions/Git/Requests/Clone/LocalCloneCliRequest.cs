@@ -181,7 +181,7 @@ namespace Zenranix.Modeler.VersionControl.Actions.Git.Requests.Clone
                 return NewResult.Error(checkoutResult.ErrorValue);
             }
 
-            IGitBranch checkedOutBranch = checkoutResult.OkValue.Branch;
+            IWorkingGitBranch checkedOutBranch = checkoutResult.OkValue.Branch;
             // A null branch means checkout could not name one, for example in detached HEAD state;
             // extra branches are then left untouched.
             if (checkedOutBranch == null)
