@@ -6,6 +6,7 @@ namespace Zenranix.Modeler.ObleVio.MicroflowAssist.ActionRecommendations
     public enum RecommendationTruncationMode
     {
         ToSingleGeneric,
-        ToTopNWithGeneric
+        ToTopNWithGeneric,
+        ToTopNUserAndSystemWithGeneric // the exclusive split's groups: top user variables and system values, with the generic entry
     }
 }
