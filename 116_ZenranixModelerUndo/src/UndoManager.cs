@@ -217,6 +217,11 @@ public class UndoManager
   }
 
   /// <summary>
+  /// DoConditionally under the name the older undo manager gave it, which its callers still use.
+  /// </summary>
+  public static bool TransactionDo(IUndoManagerProvider provider, LocalizableString actionDescription, [InstantHandle] Func<bool> action) => UndoManager.DoConditionally(provider, actionDescription, action);
+
+  /// <summary>
   /// Runs the code with the undo manager disabled (neither adding actions nor throwing exceptions if actions are added).
   /// </summary>
   public static void JustDo(IUndoManagerProvider provider, [InstantHandle] Action action)

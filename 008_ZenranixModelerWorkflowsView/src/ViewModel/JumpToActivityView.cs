@@ -43,7 +43,7 @@ namespace Zenranix.Modeler.Workflows.View.ViewModel
             return new List<MenuItemModel>
             {
                 new ActionMenuItemModel(menuLabel, () => editor.FocusElement(new FocusInfo(Element.TargetActivity, true)),
-                    isEnabled: Element.TargetActivity != null),
+                    enabled: Element.TargetActivity != null),
                 new ActionMenuItemModel("Select target activity…", () =>
                     UndoManager.Do(Element, "select jump target", () => JumpToActivityForm.SelectAndSetTargetActivity(Element, iconManager)))
             };

@@ -29,10 +29,10 @@ namespace Zenranix.Modeler.Workflows.View.ViewModel
             return new List<MenuItemModel>
             {
                 new ActionMenuItemModel("Move left", MoveLeft,
-                    keys: Keys.LButton | Keys.MButton | Keys.Space | Keys.Control, isEnabled: CanMoveLeft()),
+                    shortcut: Keys.LButton | Keys.MButton | Keys.Space | Keys.Control, enabled: CanMoveLeft()),
                 new ActionMenuItemModel("Move right", MoveRight,
-                    keys: Keys.LButton | Keys.RButton | Keys.MButton | Keys.Space | Keys.Control,
-                    isEnabled: CanMoveRight())
+                    shortcut: Keys.LButton | Keys.RButton | Keys.MButton | Keys.Space | Keys.Control,
+                    enabled: CanMoveRight())
             };
         }
 

@@ -40,7 +40,7 @@ public partial class OqlParser : Parser {
                     // Every PushFollow must be balanced by this decrement before the next Match,
                     // otherwise error recovery computes follow sets from the wrong rule and
                     // resynchronizes at the wrong token.
-                    state.followingStackPointer--;
+                    state._fsp--;
 
                     // Here, what we matched: 'unionQuery' within parentheses
                     Match(input, RPAREN, FOLLOW_RPAREN_in_subQuery610);
@@ -56,7 +56,7 @@ public partial class OqlParser : Parser {
                     PushFollow(FOLLOW_oqlQueryCall_in_subQuery617);
                     oqlQueryCall8 = this.oqlQueryCall(scope);
                     
-                    state.followingStackPointer--;
+                    state._fsp--;
 
                     retval.result = ((oqlQueryCall8 != null)?oqlQueryCall8.result:default(OqlQueryCall));
 
@@ -145,7 +145,7 @@ public partial class OqlParser : Parser {
                     PushFollow(FOLLOW_arithmeticExpr_in_oqlQueryCall689);
                     e1 = this.arithmeticExpr(scope);
                     
-                    state.followingStackPointer--;
+                    state._fsp--;
 
                     retval.result.Arguments.Add(((e1 != null)?e1.result:default(ArithmeticOperation)));
                     while (true)
@@ -163,7 +163,7 @@ public partial class OqlParser : Parser {
                         Match(input, COMMA, FOLLOW_COMMA_in_oqlQueryCall699);
                         PushFollow(FOLLOW_arithmeticExpr_in_oqlQueryCall705);
                         e2 = this.arithmeticExpr(scope);
-                        state.followingStackPointer--;
+                        state._fsp--;
 
                         retval.result.Arguments.Add(((e2 != null)?e2.result:default(ArithmeticOperation)));
                     }
@@ -235,7 +235,7 @@ public partial class OqlParser : Parser {
                     PushFollow(FOLLOW_fromElement_in_join759);
                     fromElement9 = this.fromElement(scope);
                     
-                    state.followingStackPointer--;
+                    state._fsp--;
 
                     retval.result = new JoinElement(JoinType.Cross, ((fromElement9 != null)?fromElement9.result:default(FromElement)));
 
@@ -249,7 +249,7 @@ public partial class OqlParser : Parser {
                     PushFollow(FOLLOW_joinType_in_join769);
                     joinType11 = this.joinType();
                     
-                    state.followingStackPointer--;
+                    state._fsp--;
                     
                     if (autoCompletionEnabled) {
                       this.autoCompletion.Push(new FromClauseState(this.context, scope));
@@ -258,7 +258,7 @@ public partial class OqlParser : Parser {
                     PushFollow(FOLLOW_fromElement_in_join781);
                     fromElement10 = this.fromElement(scope);
 
-                    state.followingStackPointer--;
+                    state._fsp--;
 
                     // joinType returns null after it recovers from an error, and Value on a null
                     // JoinType? throws InvalidOperationException, which escapes the
@@ -289,7 +289,7 @@ public partial class OqlParser : Parser {
                             PushFollow(FOLLOW_expr_in_join805);
                             expr12 = this.expr(scope0);
                             
-                            state.followingStackPointer--;
+                            state._fsp--;
                             
                             retval.result.Condition = ((expr12 != null)?expr12.result:default(Expression));
                             
@@ -496,7 +496,7 @@ public partial class OqlParser : Parser {
             PushFollow(FOLLOW_expr_in_whereClause907);
             expr13 = this.expr(scope);
             
-            state.followingStackPointer--;
+            state._fsp--;
 
             retval.result = new WhereClause(((expr13 != null)?expr13.result:default(Expression)));
 
@@ -545,7 +545,7 @@ public partial class OqlParser : Parser {
             PushFollow(FOLLOW_arithmeticExpr_in_groupByClause950);
             e1 = this.arithmeticExpr(scope);
             
-            state.followingStackPointer--;
+            state._fsp--;
 
             // retval.result is not assigned in this method, so it must already hold a group-by
             // node by the time this line runs; otherwise Expressions throws.
@@ -566,7 +566,7 @@ public partial class OqlParser : Parser {
             	Match(input, COMMA, FOLLOW_COMMA_in_groupByClause959);
             	PushFollow(FOLLOW_arithmeticExpr_in_groupByClause965);
             	e2 = this.arithmeticExpr(scope);
-            	state.followingStackPointer--;
+            	state._fsp--;
 
             	retval.result.Expressions.Add(((e2 != null)?e2.result:default(ArithmeticOperation)));
             }
@@ -582,7 +582,7 @@ public partial class OqlParser : Parser {
                     PushFollow(FOLLOW_havingClause_in_groupByClause977);
                     havingClause14 = this.havingClause(scope);
                     
-                    state.followingStackPointer--;
+                    state._fsp--;
 
                     // HAVING is parsed only as part of GROUP BY, and the having clause pushes and
                     // pops its own completion state inside the group-by state.
@@ -631,7 +631,7 @@ public partial class OqlParser : Parser {
             PushFollow(FOLLOW_expr_in_havingClause1013);
             expr15 = this.expr(scope);
             
-            state.followingStackPointer--;
+            state._fsp--;
 
             retval.result = new HavingClause(((expr15 != null)?expr15.result:default(Expression)));
 
@@ -678,7 +678,7 @@ public partial class OqlParser : Parser {
             PushFollow(FOLLOW_orderByElement_in_orderByClause1055);
             e1 = this.orderByElement(scope);
             
-            state.followingStackPointer--;
+            state._fsp--;
 
             // Like the group-by rule, this relies on retval.result already holding an order-by
             // node with an Elements collection.
@@ -699,7 +699,7 @@ public partial class OqlParser : Parser {
             	Match(input, COMMA, FOLLOW_COMMA_in_orderByClause1064);
             	PushFollow(FOLLOW_orderByElement_in_orderByClause1070);
             	e2 = this.orderByElement(scope);
-            	state.followingStackPointer--;
+            	state._fsp--;
 
             	retval.result.Elements.Add(((e2 != null)?e2.result:default(OrderByElement)));
             }
@@ -737,7 +737,7 @@ public partial class OqlParser : Parser {
         try {
             PushFollow(FOLLOW_columnExpr_in_orderByElement1098);
             c = this.columnExpr(scope);
-            state.followingStackPointer--;
+            state._fsp--;
             // The column node is built before the optional direction is read; when no ASC or DESC
             // follows, Type keeps whatever default OrderByElement gives it.
             retval.result = new OrderByElement( ((c != null)?c.result:null) );
@@ -753,7 +753,7 @@ public partial class OqlParser : Parser {
                 case 1 :
                     PushFollow(FOLLOW_orderByType_in_orderByElement1107);
                     orderByType16 = this.orderByType();
-                    state.followingStackPointer--;
+                    state._fsp--;
 
                     // orderByType returns null after recovering, in which case Value throws
                     // InvalidOperationException outside the RecognitionException handler.
@@ -883,7 +883,7 @@ public partial class OqlParser : Parser {
         try {
             PushFollow(FOLLOW_andOrExpr_in_expr1203);
             aOrE = this.andOrExpr(scope);
-            state.followingStackPointer--;
+            state._fsp--;
 
             // The and/or result is returned directly, so its Range is overwritten below with the
             // span of this rule, which covers the same tokens.

@@ -32,7 +32,7 @@ namespace Zenranix.Modeler.DataStorage.Oql
 			// error recovery knows which tokens may follow. The two steps must stay paired.
 			PushFollow(FOLLOW_notExpr_in_andOrExpr1232);
 			b = notExpr(scope);
-			state.followingStackPointer--;
+			state._fsp--;
 			retval.result = b != null ? b.result : default;
 			while (true)
 			{
@@ -52,10 +52,10 @@ namespace Zenranix.Modeler.DataStorage.Oql
 				// Oql.g:620:7: c= andOrOperator n= notExpr[scope]
 				PushFollow(FOLLOW_andOrOperator_in_andOrExpr1245);
 				c = andOrOperator();
-				state.followingStackPointer--;
+				state._fsp--;
 				PushFollow(FOLLOW_notExpr_in_andOrExpr1251);
 				n = notExpr(scope);
-				state.followingStackPointer--;
+				state._fsp--;
 				// The operator text is taken verbatim from the source tokens, so its case follows
 				// what the user typed.
 				retval.result = new Zenranix.Modeler.DataStorage.Oql.Ast.BinaryExpr(c != null ? input.ToString((IToken) c.Start, (IToken) c.Stop) : default(string), retval.result, n != null ? n.result : default);
@@ -123,7 +123,7 @@ namespace Zenranix.Modeler.DataStorage.Oql
 
 			PushFollow(FOLLOW_predicateExpr_in_notExpr1300);
 			p = predicateExpr(scope);
-			state.followingStackPointer--;
+			state._fsp--;
 			retval.result = p != null ? p.result : default;
 			if(notSet) {
 				// The range set below covers the NOT keyword, because Start was captured before
@@ -196,7 +196,7 @@ namespace Zenranix.Modeler.DataStorage.Oql
 			        {
 			        	PushFollow(FOLLOW_comparisonExpr_in_predicateExpr1331);
 			        	c = comparisonExpr(scope);
-			        	state.followingStackPointer--;
+			        	state._fsp--;
 			        	retval.result = c != null ? c.result : default;
 			        	// Oql.g:640:8: ( likeClause[$c.result] | inClause[$c.result, scope] | isNullClause[$c.result] )?
 			        	int alt78 = 4;
@@ -239,7 +239,7 @@ namespace Zenranix.Modeler.DataStorage.Oql
 			        	        	// their operand. Their returned node replaces the result, so
 			        	        	// `a LIKE p` becomes the outer node with `a` inside it.
 			        	        	_likeClause112 = likeClause(retval.result);
-			        	        	state.followingStackPointer--;
+			        	        	state._fsp--;
 			        	        	retval.result =  _likeClause112;
 
 			        	        }
@@ -249,7 +249,7 @@ namespace Zenranix.Modeler.DataStorage.Oql
 			        	        {
 			        	        	PushFollow(FOLLOW_inClause_in_predicateExpr1361);
 			        	        	_inClause113 = inClause(retval.result, scope);
-			        	        	state.followingStackPointer--;
+			        	        	state._fsp--;
 			        	        	retval.result =  _inClause113;
 
 			        	        }
@@ -259,7 +259,7 @@ namespace Zenranix.Modeler.DataStorage.Oql
 			        	        {
 			        	        	PushFollow(FOLLOW_isNullClause_in_predicateExpr1375);
 			        	        	_isNullClause114 = isNullClause(retval.result);
-			        	        	state.followingStackPointer--;
+			        	        	state._fsp--;
 			        	        	retval.result =  _isNullClause114;
 
 			        	        }
@@ -275,7 +275,7 @@ namespace Zenranix.Modeler.DataStorage.Oql
 			        {
 			        	PushFollow(FOLLOW_existsExpr_in_predicateExpr1393);
 			        	_existsExpr115 = existsExpr(scope);
-			        	state.followingStackPointer--;
+			        	state._fsp--;
 			        	retval.result =  _existsExpr115;
 
 			        }
@@ -333,7 +333,7 @@ namespace Zenranix.Modeler.DataStorage.Oql
 			Match(input, LIKE, FOLLOW_LIKE_in_likeClause1422);
 			PushFollow(FOLLOW_likePattern_in_likeClause1424);
 			p = likePattern();
-			state.followingStackPointer--;
+			state._fsp--;
 			retval.Pattern = p != null ? p.result : default;
 			}
 
@@ -369,7 +369,7 @@ namespace Zenranix.Modeler.DataStorage.Oql
 			{
 			PushFollow(FOLLOW_literalOrVariableExpr_in_likePattern1450);
 			literalOrVariableExpr116 = literalOrVariableExpr();
-			state.followingStackPointer--;
+			state._fsp--;
 			retval.result = literalOrVariableExpr116 != null ? literalOrVariableExpr116.result : default;
 			// Oql.g:654:8: ( PLUS n= literalOrVariableExpr )*
 			while (true)
@@ -388,7 +388,7 @@ namespace Zenranix.Modeler.DataStorage.Oql
 				Match(input, PLUS, FOLLOW_PLUS_in_likePattern1458);
 				PushFollow(FOLLOW_literalOrVariableExpr_in_likePattern1464);
 				n = literalOrVariableExpr();
-				state.followingStackPointer--;
+				state._fsp--;
 				// Pattern parts joined by PLUS fold left into "+" binary nodes, so `'a' + v + 'b'`
 				// becomes +( +('a', v), 'b').
 				retval.result = new Zenranix.Modeler.DataStorage.Oql.Ast.BinaryExpr("+", retval.result, n != null ? n.result : default);
@@ -507,7 +507,7 @@ namespace Zenranix.Modeler.DataStorage.Oql
 			        {
 			        	PushFollow(FOLLOW_subQuery_in_inClause1504);
 			        	q = subQuery(scope);
-			        	state.followingStackPointer--;
+			        	state._fsp--;
 			        	retval.SubQuery = q != null ? q.result : default;
 
 			        }
@@ -518,7 +518,7 @@ namespace Zenranix.Modeler.DataStorage.Oql
 			        	Match(input, LPAREN, FOLLOW_LPAREN_in_inClause1513);
 			        	PushFollow(FOLLOW_literalOrVariableExpr_in_inClause1522);
 			        	c = literalOrVariableExpr();
-			        	state.followingStackPointer--;
+			        	state._fsp--;
 			        	// Constants keep source order, and duplicates are kept as written.
 			        	retval.Constants.Add(c != null ? c.result : default(Zenranix.Modeler.DataStorage.Oql.Ast.Expr));
 			        	// Oql.g:661:61: ( COMMA n= literalOrVariableExpr )*
@@ -538,7 +538,7 @@ namespace Zenranix.Modeler.DataStorage.Oql
 			        		Match(input, COMMA, FOLLOW_COMMA_in_inClause1531);
 			        		PushFollow(FOLLOW_literalOrVariableExpr_in_inClause1537);
 			        		n = literalOrVariableExpr();
-			        		state.followingStackPointer--;
+			        		state._fsp--;
 			        		retval.Constants.Add(n != null ? n.result : default(Zenranix.Modeler.DataStorage.Oql.Ast.Expr));
 			        	}
 
@@ -552,7 +552,7 @@ namespace Zenranix.Modeler.DataStorage.Oql
 			        {
 			        	PushFollow(FOLLOW_variableExpr_in_inClause1553);
 			        	var = variableExpr();
-			        	state.followingStackPointer--;
+			        	state._fsp--;
 			        	retval.Variable = var != null ? var.result : default;
 
 			        }
@@ -634,7 +634,7 @@ namespace Zenranix.Modeler.DataStorage.Oql
 			Match(input, EXISTS, FOLLOW_EXISTS_in_existsExpr1604);
 			PushFollow(FOLLOW_subQuery_in_existsExpr1606);
 			q = subQuery(scope);
-			state.followingStackPointer--;
+			state._fsp--;
 			// The EXISTS node wraps the subquery result. This rule returns the node directly and
 			// sets no range itself; predicateExpr sets the range after it returns.
 			retval =  new Zenranix.Modeler.DataStorage.Oql.Ast.ExistsExpr(q != null ? q.result : default);
@@ -675,7 +675,7 @@ namespace Zenranix.Modeler.DataStorage.Oql
 			{
 			PushFollow(FOLLOW_arithmeticExpr_in_comparisonExpr1636);
 			c = arithmeticExpr(scope);
-			state.followingStackPointer--;
+			state._fsp--;
 			retval.result = c != null ? c.result : default;
 			// Oql.g:678:8: ( comparisonOperator a= arithmeticExpr[scope] )?
 			int alt86 = 2;
@@ -694,7 +694,7 @@ namespace Zenranix.Modeler.DataStorage.Oql
 			        {
 			        	PushFollow(FOLLOW_comparisonOperator_in_comparisonExpr1652);
 			        	comparisonOperator116 = comparisonOperator();
-			        	state.followingStackPointer--;
+			        	state._fsp--;
 			        	// Before the right-hand side is parsed, a right-hand-side completion state
 			        	// is pushed that carries the left operand. Completion inside the right
 			        	// operand can then use the left side's result. With no left result, null
@@ -705,7 +705,7 @@ namespace Zenranix.Modeler.DataStorage.Oql
 
 			        	PushFollow(FOLLOW_arithmeticExpr_in_comparisonExpr1666);
 			        	_arithmeticExpr117 = arithmeticExpr(scope);
-			        	state.followingStackPointer--;
+			        	state._fsp--;
 			        	retval.result = new Zenranix.Modeler.DataStorage.Oql.Ast.BinaryExpr(comparisonOperator116 != null ? input.ToString((IToken) ((RuleReturnScope) comparisonOperator116).Start, (IToken) ((RuleReturnScope) comparisonOperator116).Stop) : default(string), retval.result, _arithmeticExpr117 != null ? _arithmeticExpr117.result : default);
 			        	if(autoCompletionEnabled) {
 			        		// The state is popped only when the right operand's last token lies
@@ -760,7 +760,7 @@ namespace Zenranix.Modeler.DataStorage.Oql
 			{
 			PushFollow(FOLLOW_unaryExpr_in_arithmeticExpr1703);
 			u = unaryExpr(scope);
-			state.followingStackPointer--;
+			state._fsp--;
 			retval.result = u != null ? u.result : default;
 			// Oql.g:688:7: ( arithmeticOperator a= unaryExpr[scope] )*
 			while (true)
@@ -782,10 +782,10 @@ namespace Zenranix.Modeler.DataStorage.Oql
 				// Oql.g:688:9: arithmeticOperator a= unaryExpr[scope]
 				PushFollow(FOLLOW_arithmeticOperator_in_arithmeticExpr1716);
 				_arithmeticOperator119 = arithmeticOperator();
-				state.followingStackPointer--;
+				state._fsp--;
 				PushFollow(FOLLOW_unaryExpr_in_arithmeticExpr1722);
 				_unaryExpr120 = unaryExpr(scope);
-				state.followingStackPointer--;
+				state._fsp--;
 				retval.result = new Zenranix.Modeler.DataStorage.Oql.Ast.BinaryExpr(_arithmeticOperator119 != null ? input.ToString((IToken) ((RuleReturnScope) _arithmeticOperator119).Start, (IToken) ((RuleReturnScope) _arithmeticOperator119).Stop) : default(string), retval.result, _unaryExpr120 != null ? _unaryExpr120.result : default);
 			}
 
@@ -840,7 +840,7 @@ namespace Zenranix.Modeler.DataStorage.Oql
 			        {
 			        	PushFollow(FOLLOW_unaryOperator_in_unaryExpr1761);
 			        	b = unaryOperator();
-			        	state.followingStackPointer--;
+			        	state._fsp--;
 			        	bText = b != null ? input.ToString((IToken) ((RuleReturnScope) b).Start, (IToken) ((RuleReturnScope) b).Stop) : default(string);
 
 			        }
@@ -850,7 +850,7 @@ namespace Zenranix.Modeler.DataStorage.Oql
 
 			PushFollow(FOLLOW_primaryExpr_in_unaryExpr1774);
 			p = primaryExpr(scope);
-			state.followingStackPointer--;
+			state._fsp--;
 			retval.result = p != null ? p.result : default;
 			// A leading + or - wraps the primary expression. The range set below then includes the
 			// sign.
@@ -913,7 +913,7 @@ namespace Zenranix.Modeler.DataStorage.Oql
 			        {
 			        	PushFollow(FOLLOW_literalOrVariableExpr_in_primaryExpr1801);
 			        	l = literalOrVariableExpr();
-			        	state.followingStackPointer--;
+			        	state._fsp--;
 			        	retval.result = l != null ? l.result : default(Zenranix.Modeler.DataStorage.Oql.Ast.Expr);
 
 			        }
@@ -923,7 +923,7 @@ namespace Zenranix.Modeler.DataStorage.Oql
 			        {
 			        	PushFollow(FOLLOW_columnExpr_in_primaryExpr1809);
 			        	c = columnExpr(scope);
-			        	state.followingStackPointer--;
+			        	state._fsp--;
 			        	retval.result = c != null ? c.result : default(Zenranix.Modeler.DataStorage.Oql.Ast.Expr);
 
 			        }
@@ -933,7 +933,7 @@ namespace Zenranix.Modeler.DataStorage.Oql
 			        {
 			        	PushFollow(FOLLOW_aggregateColumn_in_primaryExpr1819);
 			        	aggregate = aggregateColumn(scope);
-			        	state.followingStackPointer--;
+			        	state._fsp--;
 			        	retval.result = aggregate != null ? aggregate.result : default(Zenranix.Modeler.DataStorage.Oql.Ast.Expr);
 
 			        }
@@ -943,7 +943,7 @@ namespace Zenranix.Modeler.DataStorage.Oql
 			        {
 			        	PushFollow(FOLLOW_functionCall_in_primaryExpr1828);
 			        	f = functionCall(scope);
-			        	state.followingStackPointer--;
+			        	state._fsp--;
 			        	retval.result = f != null ? f.result : default(Zenranix.Modeler.DataStorage.Oql.Ast.Expr);
 
 			        }
@@ -953,7 +953,7 @@ namespace Zenranix.Modeler.DataStorage.Oql
 			        {
 			        	PushFollow(FOLLOW_subQuery_in_primaryExpr1838);
 			        	q = subQuery(scope);
-			        	state.followingStackPointer--;
+			        	state._fsp--;
 			        	// A subquery used as a value is wrapped in a SubQueryExpr node, whereas IN
 			        	// and EXISTS hold the subquery result directly.
 			        	retval.result = new Zenranix.Modeler.DataStorage.Oql.Ast.SubQueryExpr(q != null ? q.result : default);
@@ -965,7 +965,7 @@ namespace Zenranix.Modeler.DataStorage.Oql
 			        {
 			        	PushFollow(FOLLOW_caseExpr_in_primaryExpr1849);
 			        	e = caseExpr(scope);
-			        	state.followingStackPointer--;
+			        	state._fsp--;
 			        	retval.result = e != null ? e.result : default(Zenranix.Modeler.DataStorage.Oql.Ast.Expr);
 
 			        }
@@ -976,7 +976,7 @@ namespace Zenranix.Modeler.DataStorage.Oql
 			        	Match(input, LPAREN, FOLLOW_LPAREN_in_primaryExpr1860);
 			        	PushFollow(FOLLOW_expr_in_primaryExpr1862);
 			        	p = expr(scope);
-			        	state.followingStackPointer--;
+			        	state._fsp--;
 			        	Match(input, RPAREN, FOLLOW_RPAREN_in_primaryExpr1865);
 			        	// Parentheses add no node of their own. The inner expression is returned,
 			        	// and its range is then widened to include both parentheses by the
@@ -1045,7 +1045,7 @@ namespace Zenranix.Modeler.DataStorage.Oql
 			        {
 			        	PushFollow(FOLLOW_literalExpr_in_literalOrVariableExpr1887);
 			        	l = literalExpr();
-			        	state.followingStackPointer--;
+			        	state._fsp--;
 			        	retval.result = l != null ? l.result : default;
 
 			        }
@@ -1055,7 +1055,7 @@ namespace Zenranix.Modeler.DataStorage.Oql
 			        {
 			        	PushFollow(FOLLOW_variableExpr_in_literalOrVariableExpr1898);
 			        	v = variableExpr();
-			        	state.followingStackPointer--;
+			        	state._fsp--;
 			        	retval.result = v != null ? v.result : default;
 
 			        }

@@ -192,7 +192,7 @@ public partial class OqlParser : Parser {
             	// Each call must keep this pair balanced.
             	PushFollow(FOLLOW_pathIdentifier_in_columnExpr2012);
             	pathIdentifier2 = pathIdentifier(scope);
-            	 state.followingStackPointer--;
+            	 state._fsp--;
             	// The path is resolved against the scope passed in. If the sub-rule returned
             	// nothing, the ColumnExpr wraps null.
             	retval.result = new ColumnExpr(pathIdentifier2!=null ? pathIdentifier2.result : null);
@@ -307,7 +307,7 @@ public partial class OqlParser : Parser {
                     	// COUNT is matched again here, as an ordinary aggregate function, when the
                     	// third token is not an asterisk.
                     	aggregateFunction4 = aggregateFunction();
-                    	 state.followingStackPointer--;
+                    	 state._fsp--;
                     	Match(input,LPAREN,FOLLOW_LPAREN_in_aggregateColumn2052); 
                     	// Oql.g:172:32: (DISTINCT )?
                     	int alt2 = 2;
@@ -334,7 +334,7 @@ public partial class OqlParser : Parser {
 
                     	PushFollow(FOLLOW_arithmeticExpr_in_aggregateColumn2057);
                     	arithmeticExpr5 = arithmeticExpr(scope);
-                    	 state.followingStackPointer--;
+                    	 state._fsp--;
                     	Match(input,RPAREN,FOLLOW_RPAREN_in_aggregateColumn2060); 
                     	// Value is read from the nullable function kind. It is non-null whenever
                     	// aggregateFunction matched one of its five tokens.
@@ -552,7 +552,7 @@ public partial class OqlParser : Parser {
                     {
                     	PushFollow(FOLLOW_castExpr_in_functionCall2136);
                     	castExpr6 = castExpr(scope);
-                    	 state.followingStackPointer--;
+                    	 state._fsp--;
                     	// Each branch forwards the sub-rule's node unchanged. The Range set below
                     	// then overwrites the node's Range with the span measured from this rule's
                     	// start token.
@@ -565,7 +565,7 @@ public partial class OqlParser : Parser {
                     {
                     	PushFollow(FOLLOW_coalesceExpr_in_functionCall2146);
                     	coalesceExpr7 = coalesceExpr(scope);
-                    	 state.followingStackPointer--;
+                    	 state._fsp--;
                     	retval.result = coalesceExpr7!=null ? coalesceExpr7.result : null;
                     
                     }
@@ -575,7 +575,7 @@ public partial class OqlParser : Parser {
                     {
                     	PushFollow(FOLLOW_dateDiffExpr_in_functionCall2155);
                     	dateDiffExpr8 = dateDiffExpr(scope);
-                    	 state.followingStackPointer--;
+                    	 state._fsp--;
                     	retval.result = dateDiffExpr8!=null ? dateDiffExpr8.result : null;
                     
                     }
@@ -585,7 +585,7 @@ public partial class OqlParser : Parser {
                     {
                     	PushFollow(FOLLOW_datePartExpr_in_functionCall2164);
                     	datePartExpr9 = datePartExpr(scope);
-                    	 state.followingStackPointer--;
+                    	 state._fsp--;
                     	retval.result = datePartExpr9!=null ? datePartExpr9.result : null;
                     
                     }
@@ -595,7 +595,7 @@ public partial class OqlParser : Parser {
                     {
                     	PushFollow(FOLLOW_roundExpr_in_functionCall2173);
                     	roundExpr10 = roundExpr(scope);
-                    	 state.followingStackPointer--;
+                    	 state._fsp--;
                     	retval.result = roundExpr10!=null ? roundExpr10.result : null;
                     
                     }
@@ -605,7 +605,7 @@ public partial class OqlParser : Parser {
                     {
                     	PushFollow(FOLLOW_rangeExpr_in_functionCall2184);
                     	rangeExpr11 = rangeExpr(scope);
-                    	 state.followingStackPointer--;
+                    	 state._fsp--;
                     	retval.result = rangeExpr11!=null ? rangeExpr11.result : null;
                     
                     }
@@ -615,7 +615,7 @@ public partial class OqlParser : Parser {
                     {
                     	PushFollow(FOLLOW_functionCallExpr_in_functionCall2195);
                     	functionCallExpr12 = functionCallExpr(scope);
-                    	 state.followingStackPointer--;
+                    	 state._fsp--;
                     	retval.result = functionCallExpr12!=null ? functionCallExpr12.result : null;
                     
                     }
@@ -665,14 +665,14 @@ public partial class OqlParser : Parser {
             	Match(input,LPAREN,FOLLOW_LPAREN_in_castExpr2222); 
             	PushFollow(FOLLOW_expr_in_castExpr2224);
             	expr14 = expr(scope);
-            	 state.followingStackPointer--;
+            	 state._fsp--;
             	Match(input,AS,FOLLOW_AS_in_castExpr2227); 
             	// Once AS has been consumed, a CastAsState is pushed so that completion offers
             	// type names while the cursor is at the data type.
             	if (autoCompletionEnabled) { autoCompletion.Push(new CastAsState(context)); }
             	PushFollow(FOLLOW_dataType_in_castExpr2235);
             	dataType13 = dataType();
-            	 state.followingStackPointer--;
+            	 state._fsp--;
             	// The state is popped only when IsAfter reports true for the data type's start
             	// token. Otherwise the CastAsState stays on the stack for the autocompletion
             	// engine to use.
@@ -888,7 +888,7 @@ public partial class OqlParser : Parser {
             	// COALESCE needs at least one argument. The first argument creates the node, and
             	// each further one is appended.
             	first = expr(scope);
-            	 state.followingStackPointer--;
+            	 state._fsp--;
             	retval.result = new CoalesceExpr(first!=null ? first.result : null);
             	// Oql.g:261:7: ( COMMA restexpr= expr[scope] )*
             	do 
@@ -913,7 +913,7 @@ public partial class OqlParser : Parser {
             	    Match(input,COMMA,FOLLOW_COMMA_in_coalesceExpr2378);
             	    PushFollow(FOLLOW_expr_in_coalesceExpr2384);
             	    restexpr = expr(scope);
-            	     state.followingStackPointer--;
+            	     state._fsp--;
             	    // A failed argument is added as null, so argument positions stay in step with
             	    // the source.
             	    retval.result.Arguments.Add(restexpr!=null ? restexpr.result : null);
@@ -967,14 +967,14 @@ public partial class OqlParser : Parser {
             	if (autoCompletionEnabled) { autoCompletion.Push(new DatePartState(context)); }
             	PushFollow(FOLLOW_datePartType_in_datePartExpr2425);
             	datePartType23 = datePartType();
-            	 state.followingStackPointer--;
+            	 state._fsp--;
             	// Here the pop is decided by the date part's Stop token, that is, whether the
             	// cursor is past the whole date part.
             	if (autoCompletionEnabled) { if (IsAfter(datePartType23!=null?((IToken)datePartType23.Stop):null)) { autoCompletion.Pop(); } }
             	Match(input,COMMA,FOLLOW_COMMA_in_datePartExpr2433); 
             	PushFollow(FOLLOW_expr_in_datePartExpr2435);
             	expression = expr(scope);
-            	 state.followingStackPointer--;
+            	 state._fsp--;
             	Match(input,RPAREN,FOLLOW_RPAREN_in_datePartExpr2438); 
             	// Value is read from the nullable date part, so a missing date part result raises
             	// InvalidOperationException here rather than being stored as null.
@@ -1028,18 +1028,18 @@ public partial class OqlParser : Parser {
             	if (autoCompletionEnabled) { autoCompletion.Push(new DatePartState(context)); }
             	PushFollow(FOLLOW_datePartType_in_dateDiffExpr2472);
             	datePartType24 = datePartType();
-            	 state.followingStackPointer--;
+            	 state._fsp--;
             	if (autoCompletionEnabled) { if (IsAfter(datePartType24!=null?((IToken)datePartType24.Stop):null)) { autoCompletion.Pop(); } }
             	Match(input,COMMA,FOLLOW_COMMA_in_dateDiffExpr2480); 
             	PushFollow(FOLLOW_expr_in_dateDiffExpr2486);
             	// Arguments keep their source order, so datestart is passed to DateDiffExpr before
             	// dateend. For DATEDIFF(day, a, b), a is the start and b is the end.
             	datestart = expr(scope);
-            	 state.followingStackPointer--;
+            	 state._fsp--;
             	Match(input,COMMA,FOLLOW_COMMA_in_dateDiffExpr2489); 
             	PushFollow(FOLLOW_expr_in_dateDiffExpr2495);
             	dateend = expr(scope);
-            	 state.followingStackPointer--;
+            	 state._fsp--;
             	Match(input,RPAREN,FOLLOW_RPAREN_in_dateDiffExpr2498); 
             	// As in datePartExpr, a null date part result makes .Value throw instead of
             	// building the node.

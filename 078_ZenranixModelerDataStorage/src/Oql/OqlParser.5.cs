@@ -110,7 +110,7 @@ namespace Zenranix.Modeler.DataStorage.Oql {
 				ex = this.expr(scope);
 				// This pops the follow set pushed just above, so error recovery in later matches
 				// uses this rule's own follow set and not the inner rule's.
-				this.state.followingStackPointer--;
+				this.state._fsp--;
 				this.Match(this.input, 10, OqlParser.FOLLOW_COMMA_in_roundExpr2637);
 				places = (IToken)this.Match(this.input, 33, OqlParser.FOLLOW_NATURAL_in_roundExpr2639);
 				this.Match(this.input, 15, OqlParser.FOLLOW_RPAREN_in_roundExpr2641);
@@ -152,7 +152,7 @@ namespace Zenranix.Modeler.DataStorage.Oql {
 				this.Match(this.input, 14, OqlParser.FOLLOW_LPAREN_in_rangeExpr2679);
 				this.PushFollow(OqlParser.FOLLOW_variableExpr_in_rangeExpr2681);
 				str = this.variableExpr();
-				this.state.followingStackPointer--;
+				this.state._fsp--;
 				this.Match(this.input, 15, OqlParser.FOLLOW_RPAREN_in_rangeExpr2683);
 				result.result = new RangeExpr(b, (str != null ? str.result : null));
 				result.Stop = this.input.LT(-1);
@@ -178,7 +178,7 @@ namespace Zenranix.Modeler.DataStorage.Oql {
 				this.Match(this.input, 14, OqlParser.FOLLOW_LPAREN_in_functionCallExpr2713);
 				this.PushFollow(OqlParser.FOLLOW_expr_in_functionCallExpr2715);
 				ex = this.expr(scope);
-				this.state.followingStackPointer--;
+				this.state._fsp--;
 				this.Match(this.input, 15, OqlParser.FOLLOW_RPAREN_in_functionCallExpr2718);
 				result.result = new FunctionCallExpr(identifier.Text, (ex != null ? ex.result : null));
 				result.Stop = this.input.LT(-1);
@@ -219,7 +219,7 @@ namespace Zenranix.Modeler.DataStorage.Oql {
 				if (alt2 == 1) {
 					this.PushFollow(OqlParser.FOLLOW_expr_in_caseExpr2754);
 					switchEx = this.expr(scope);
-					this.state.followingStackPointer--;
+					this.state._fsp--;
 					switchExpr = result.result.SwitchExpr = (switchEx != null ? switchEx.result : null);
 				}
 				// At least one WHEN branch is required. If the first token after CASE, or after
@@ -240,7 +240,7 @@ namespace Zenranix.Modeler.DataStorage.Oql {
 						}
 						this.PushFollow(OqlParser.FOLLOW_expr_in_caseExpr2783);
 						conditionEx = this.expr(scope);
-						this.state.followingStackPointer--;
+						this.state._fsp--;
 						// The state is popped only when the caret lies after the condition's first
 						// token. Otherwise it stays on the stack so the completer can offer
 						// candidates for the condition.
@@ -250,7 +250,7 @@ namespace Zenranix.Modeler.DataStorage.Oql {
 						this.Match(this.input, 77, OqlParser.FOLLOW_THEN_in_caseExpr2794);
 						this.PushFollow(OqlParser.FOLLOW_expr_in_caseExpr2800);
 						thenEx = this.expr(scope);
-						this.state.followingStackPointer--;
+						this.state._fsp--;
 						result.result.AddWhen((conditionEx != null ? conditionEx.result : null), (thenEx != null ? thenEx.result : null));
 					} else {
 						if (cnt4 >= 1) {
@@ -270,7 +270,7 @@ namespace Zenranix.Modeler.DataStorage.Oql {
 					this.Match(this.input, 78, OqlParser.FOLLOW_ELSE_in_caseExpr2814);
 					this.PushFollow(OqlParser.FOLLOW_expr_in_caseExpr2820);
 					elseEx = this.expr(scope);
-					this.state.followingStackPointer--;
+					this.state._fsp--;
 					result.result.ElseExpr = (elseEx != null ? elseEx.result : null);
 				}
 				this.Match(this.input, 79, OqlParser.FOLLOW_END_in_caseExpr2830);
@@ -312,7 +312,7 @@ namespace Zenranix.Modeler.DataStorage.Oql {
 				if (alt5 == 1) {
 					this.PushFollow(OqlParser.FOLLOW_pathIdentifierPart_in_pathIdentifier2875);
 					this.pathIdentifierPart(result.result, scope);
-					this.state.followingStackPointer--;
+					this.state._fsp--;
 				}
 				result.Stop = this.input.LT(-1);
 				result.result.Range = new TextRange(
@@ -392,7 +392,7 @@ namespace Zenranix.Modeler.DataStorage.Oql {
 						if (alt7 == 1) {
 							this.PushFollow(OqlParser.FOLLOW_pathIdentifierPart_in_pathIdentifierPart2941);
 							this.pathIdentifierPart(result, scope);
-							this.state.followingStackPointer--;
+							this.state._fsp--;
 						}
 						break;
 					case 2:

@@ -207,7 +207,7 @@ namespace Zenranix.Modeler.DataStorage.Oql
                     PushFollow(FOLLOW_unionQuery_in_oqlQuery92);
                     unionQuery1 = unionQuery(scope);
 
-                    state.followingStackPointer--;
+                    state._fsp--;
 
                     int alt7 = 2;
                     int LA7_0 = input.LA(1);
@@ -263,7 +263,7 @@ namespace Zenranix.Modeler.DataStorage.Oql
                     PushFollow(FOLLOW_selectQuery_in_unionQuery131);
                     selectQuery2 = selectQuery(scope);
 
-                    state.followingStackPointer--;
+                    state._fsp--;
 
                     retval.result = new UnionQuery(selectQuery2 != null ? selectQuery2.result : default(SelectQuery));
                     if (autoCompletionEnabled)
@@ -315,7 +315,7 @@ namespace Zenranix.Modeler.DataStorage.Oql
                         PushFollow(FOLLOW_selectQuery_in_unionQuery151);
                         selectQuery3 = selectQuery(scope);
 
-                        state.followingStackPointer--;
+                        state._fsp--;
 
                         retval.result.SelectQueries.Add(selectQuery3 != null ? selectQuery3.result : default(SelectQuery)
                         );
@@ -337,7 +337,7 @@ namespace Zenranix.Modeler.DataStorage.Oql
                                 PushFollow(FOLLOW_orderByClause_in_unionQuery163);
                                 orderByClause4 = orderByClause(scopeAfterSelect);
 
-                                state.followingStackPointer--;
+                                state._fsp--;
 
                                 retval.result.OrderBy = orderByClause4 != null ? orderByClause4.result : default(OrderBy);
 
@@ -361,7 +361,7 @@ namespace Zenranix.Modeler.DataStorage.Oql
                                 PushFollow(FOLLOW_limitClause_in_unionQuery175);
                                 limitClause(retval.result);
 
-                                state.followingStackPointer--;
+                                state._fsp--;
 
 
                             }
@@ -384,7 +384,7 @@ namespace Zenranix.Modeler.DataStorage.Oql
                                 PushFollow(FOLLOW_offsetClause_in_unionQuery185);
                                 offsetClause(retval.result);
 
-                                state.followingStackPointer--;
+                                state._fsp--;
 
 
                             }
@@ -449,14 +449,14 @@ namespace Zenranix.Modeler.DataStorage.Oql
                                 PushFollow(FOLLOW_selectClause_in_selectQuery216);
                                 selectClause5 = selectClause(scopeForHaving);
 
-                                state.followingStackPointer--;
+                                state._fsp--;
 
                                 retval.result.Select = selectClause5 != null ? selectClause5.result : default(SelectClause);
 
                                 PushFollow(FOLLOW_tableExpression_in_selectQuery223);
                                 tableExpression(retval.result, scope);
 
-                                state.followingStackPointer--;
+                                state._fsp--;
 
 
                             }
@@ -467,7 +467,7 @@ namespace Zenranix.Modeler.DataStorage.Oql
                                 PushFollow(FOLLOW_tableExpression_in_selectQuery229);
                                 tableExpression(retval.result, scope);
 
-                                state.followingStackPointer--;
+                                state._fsp--;
 
                                 if (autoCompletionEnabled)
                                 {
@@ -481,7 +481,7 @@ namespace Zenranix.Modeler.DataStorage.Oql
                                 PushFollow(FOLLOW_selectClause_in_selectQuery238);
                                 selectClause6 = selectClause(scopeForHaving);
 
-                                state.followingStackPointer--;
+                                state._fsp--;
 
                                 retval.result.Select = selectClause6 != null ? selectClause6.result : default(SelectClause);
 
@@ -521,7 +521,7 @@ namespace Zenranix.Modeler.DataStorage.Oql
                     PushFollow(FOLLOW_fromClause_in_tableExpression259);
                     fromClause7 = fromClause(scope);
 
-                    state.followingStackPointer--;
+                    state._fsp--;
 
                     query.From = fromClause7 != null ? fromClause7.result : default(FromClause);
                     if (autoCompletionEnabled)
@@ -548,7 +548,7 @@ namespace Zenranix.Modeler.DataStorage.Oql
                                 PushFollow(FOLLOW_whereClause_in_tableExpression270);
                                 whereClause8 = whereClause(scopeForSelect);
 
-                                state.followingStackPointer--;
+                                state._fsp--;
 
                                 query.Where = whereClause8 != null ? whereClause8.result : default(WhereClause);
 
@@ -573,7 +573,7 @@ namespace Zenranix.Modeler.DataStorage.Oql
                                 PushFollow(FOLLOW_groupByClause_in_tableExpression282);
                                 groupByClause9 = groupByClause(scopeForSelect);
 
-                                state.followingStackPointer--;
+                                state._fsp--;
 
                                 query.GroupBy = groupByClause9 != null ? groupByClause9.result : default(GroupByClause);
 
@@ -668,7 +668,7 @@ namespace Zenranix.Modeler.DataStorage.Oql
                                 PushFollow(FOLLOW_selectColumn_in_selectClause349);
                                 selectColumn11 = selectColumn(scope);
 
-                                state.followingStackPointer--;
+                                state._fsp--;
 
                                 retval.result.Columns.Add(selectColumn11 != null ? selectColumn11.result : default(SelectColumn));
                                 // Oql.g:192:3: ( COMMA selectColumn[scope] )*
@@ -692,7 +692,7 @@ namespace Zenranix.Modeler.DataStorage.Oql
                                     PushFollow(FOLLOW_selectColumn_in_selectClause365);
                                     selectColumn12 = selectColumn(scope);
 
-                                    state.followingStackPointer--;
+                                    state._fsp--;
 
                                     retval.result.Columns.Add(selectColumn12 != null ? selectColumn12.result : default(SelectColumn));
 
@@ -743,7 +743,7 @@ namespace Zenranix.Modeler.DataStorage.Oql
                     PushFollow(FOLLOW_arithmeticExpr_in_selectColumn397);
                     arithmeticExpr13 = arithmeticExpr(scope);
 
-                    state.followingStackPointer--;
+                    state._fsp--;
 
                     retval.result = new SelectColumn(arithmeticExpr13 != null ? arithmeticExpr13.result : default(ColumnExpr));
                     // Oql.g:209:1: ( ( AS )? alias= IDENTIFIER )?
@@ -825,7 +825,7 @@ namespace Zenranix.Modeler.DataStorage.Oql
                     PushFollow(FOLLOW_fromElement_in_fromClause452);
                     fromElement14 = fromElement(scope);
 
-                    state.followingStackPointer--;
+                    state._fsp--;
 
                     retval.result = new FromClause(fromElement14 != null ? fromElement14.result : default(IFromElement));
                     if (autoCompletionEnabled)
@@ -856,7 +856,7 @@ namespace Zenranix.Modeler.DataStorage.Oql
                         PushFollow(FOLLOW_join_in_fromClause466);
                         join15 = join(scopeForJoinElement);
 
-                        state.followingStackPointer--;
+                        state._fsp--;
 
                         retval.result.Joins.Add(join15 != null ? join15.result : default(JoinedElement));
 
@@ -982,7 +982,7 @@ namespace Zenranix.Modeler.DataStorage.Oql
                                 PushFollow(FOLLOW_table_in_fromElement504);
                                 table16 = table(scope);
 
-                                state.followingStackPointer--;
+                                state._fsp--;
 
                                 retval.result = table16 != null ? table16.result : default(Table);
                                 // Oql.g:251:2: ( ( AS )? alias= IDENTIFIER )?
@@ -1032,7 +1032,7 @@ namespace Zenranix.Modeler.DataStorage.Oql
                                 PushFollow(FOLLOW_subQuery_in_fromElement532);
                                 subQuery17 = subQuery(scope);
 
-                                state.followingStackPointer--;
+                                state._fsp--;
 
                                 retval.result = subQuery17 != null ? subQuery17.result : default(SubQuery);
                                 // Oql.g:256:3: ( ( AS )? alias= IDENTIFIER )?
@@ -1108,7 +1108,7 @@ namespace Zenranix.Modeler.DataStorage.Oql
                     PushFollow(FOLLOW_pathIdentifier_in_table580);
                     pathIdentifier18 = pathIdentifier(scope);
 
-                    state.followingStackPointer--;
+                    state._fsp--;
 
                     retval.result = new Table(pathIdentifier18 != null ? pathIdentifier18.result : default(PathIdentifier));
                     retval.Stop = input.LT(-1);

@@ -1,0 +1,22 @@
+using System;
+using Zenranix.Common;
+using Zenranix.Modeler.Undo;
+
+namespace Zenranix.Modeler.Utility
+{
+    /// <summary>
+    /// UndoManager's just-do, called on the undo manager provider itself (element.JustDo(...)).
+    /// </summary>
+    public static class UndoManagerProviderExtensions
+    {
+        public static void JustDo(this IUndoManagerProvider provider, [InstantHandle] Action action)
+        {
+            UndoManager.JustDo(provider, action);
+        }
+
+        public static T JustDo<T>(this IUndoManagerProvider provider, [InstantHandle] Func<T> action)
+        {
+            return UndoManager.JustDo(provider, action);
+        }
+    }
+}
