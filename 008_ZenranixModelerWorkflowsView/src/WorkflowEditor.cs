@@ -21,6 +21,7 @@ using Zenranix.Modeler.Sharing.Import;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.UIFramework;
+using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebEditors;
 using Zenranix.Modeler.WebEditors.Common;

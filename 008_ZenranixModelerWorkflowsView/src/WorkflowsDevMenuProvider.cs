@@ -4,6 +4,7 @@ using Zenranix.Modeler.Core;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Main;
 using Zenranix.Modeler.Projects;
+using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Workflows.Model;
 using ToolStripMenuItem = System.Windows.Forms.ToolStripMenuItem;

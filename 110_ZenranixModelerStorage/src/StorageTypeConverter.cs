@@ -84,6 +84,11 @@ public class StorageTypeConverter
 		return new StorageTypeConverter(type, ConversionType.String, convertToStorage, convertFromStorage);
 	}
 
+	/// <summary>
+	/// The converter of T through its ToStorage and FromStorage methods, as Create(Type) makes it.
+	/// </summary>
+	public static StorageTypeConverter Create<T>() => Create(typeof(T));
+
 	public static StorageTypeConverter Create<T>(Func<string, T> fromString, Func<T, string>? toString = null)
 	{
 		Validate.ArgumentNotNull(fromString, nameof(fromString));

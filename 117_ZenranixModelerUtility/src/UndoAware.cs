@@ -28,6 +28,14 @@ namespace Zenranix.Modeler.Utility
 		}
 
 		/// <summary>
+		/// Creates a UndoAware that starts at the default value of T.
+		/// </summary>
+		public UndoAware(IUndoManagerProvider provider)
+			: this(provider, default(T))
+		{
+		}
+
+		/// <summary>
 		/// Value.
 		/// </summary>
 		public T Value

@@ -9,6 +9,7 @@ using Zenranix.Modeler.Enumerations;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Projects.Modules;
 using Zenranix.Modeler.Security;
+using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.XPathConstraints;
 

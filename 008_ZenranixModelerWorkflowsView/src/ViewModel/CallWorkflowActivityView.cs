@@ -6,6 +6,7 @@ using Zenranix.Modeler.Controls.Menus;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.UIFramework;
+using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Workflows.Model;
 using Zenranix.Modeler.Workflows.View;

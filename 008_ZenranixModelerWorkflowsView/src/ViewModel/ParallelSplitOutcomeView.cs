@@ -5,6 +5,7 @@ using Zenranix.Common;
 using Zenranix.Modeler.Analytics.Events;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Controls.Menus;
+using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Workflows.Model;
 using Zenranix.Modeler.Workflows.View.Analytics;

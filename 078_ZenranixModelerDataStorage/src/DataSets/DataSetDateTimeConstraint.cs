@@ -1,5 +1,6 @@
 using System;
 using Zenranix.Modeler.Storage;
+using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.DataStorage.DataSets

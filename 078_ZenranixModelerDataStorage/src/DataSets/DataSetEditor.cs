@@ -8,6 +8,7 @@ using Zenranix.Modeler.DataStorage.Oql;
 using Zenranix.Modeler.DataStorage.Oql.GUI;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.UIFramework;
+using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Grids;
 using Zenranix.Modeler.Utility.TextEditor;

@@ -1,4 +1,5 @@
 using Zenranix.Modeler.Storage;
+using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.DataStorage.DataSets

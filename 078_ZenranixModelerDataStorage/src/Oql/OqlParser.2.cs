@@ -2,7 +2,7 @@ namespace Zenranix.Modeler.DataStorage.Oql {
 using Antlr.Runtime;
 using Zenranix.Modeler.DataStorage.Oql.Ast;
 using Zenranix.Modeler.DataStorage.Oql.AutoCompletion;
-using TextRange = Zenranix.Modeler.Utility.TextEditor.TextRange;
+using TextRange = Zenranix.Modeler.Utility.Expressions.TextRange;
 
 public partial class OqlParser : Parser {
 

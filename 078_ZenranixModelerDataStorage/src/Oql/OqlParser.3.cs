@@ -1,4 +1,5 @@
 using Antlr.Runtime;
+using RuleReturnScope = Antlr.Runtime.ParserRuleReturnScope<Antlr.Runtime.IToken>;
 using ParserRuleReturnScope = Antlr.Runtime.ParserRuleReturnScope<Antlr.Runtime.IToken>;
 
 namespace Zenranix.Modeler.DataStorage.Oql
@@ -65,7 +66,7 @@ namespace Zenranix.Modeler.DataStorage.Oql
 			// The range starts at the first token of the rule and runs to the last consumed token.
 			// Its length is the character count of the source text between them, whitespace
 			// included. For example, `a AND b` on one line at column 4 gives a length of 7.
-			retval.result.Range = new Zenranix.Modeler.Utility.TextEditor.TextRange(((IToken) ((RuleReturnScope) retval).Start).Line, ((IToken) ((RuleReturnScope) retval).Start).CharPositionInLine, input.ToString((IToken) ((RuleReturnScope) retval).Start, input.LT(-1)).Length); 
+			retval.result.Range = new Zenranix.Modeler.Utility.Expressions.TextRange(((IToken) ((RuleReturnScope) retval).Start).Line, ((IToken) ((RuleReturnScope) retval).Start).CharPositionInLine, input.ToString((IToken) ((RuleReturnScope) retval).Start, input.LT(-1)).Length); 
 
 		}
 		catch (RecognitionException re)
@@ -133,7 +134,7 @@ namespace Zenranix.Modeler.DataStorage.Oql
 			}
 
 			((RuleReturnScope) retval).Stop = input.LT(-1);
-			retval.result.Range = new Zenranix.Modeler.Utility.TextEditor.TextRange(((IToken) ((RuleReturnScope) retval).Start).Line, ((IToken) ((RuleReturnScope) retval).Start).CharPositionInLine, input.ToString((IToken) ((RuleReturnScope) retval).Start, input.LT(-1)).Length); 
+			retval.result.Range = new Zenranix.Modeler.Utility.Expressions.TextRange(((IToken) ((RuleReturnScope) retval).Start).Line, ((IToken) ((RuleReturnScope) retval).Start).CharPositionInLine, input.ToString((IToken) ((RuleReturnScope) retval).Start, input.LT(-1)).Length); 
 
 		}
 		catch (RecognitionException re)
@@ -283,7 +284,7 @@ namespace Zenranix.Modeler.DataStorage.Oql
 
 			}
 			((RuleReturnScope) retval).Stop = input.LT(-1);
-			retval.result.Range = new Zenranix.Modeler.Utility.TextEditor.TextRange(((IToken) ((RuleReturnScope) retval).Start).Line, ((IToken) ((RuleReturnScope) retval).Start).CharPositionInLine, input.ToString((IToken) ((RuleReturnScope) retval).Start, input.LT(-1)).Length); 
+			retval.result.Range = new Zenranix.Modeler.Utility.Expressions.TextRange(((IToken) ((RuleReturnScope) retval).Start).Line, ((IToken) ((RuleReturnScope) retval).Start).CharPositionInLine, input.ToString((IToken) ((RuleReturnScope) retval).Start, input.LT(-1)).Length); 
 
 		}
 		catch (RecognitionException re)
@@ -395,7 +396,7 @@ namespace Zenranix.Modeler.DataStorage.Oql
 			}
 
 			((RuleReturnScope) retval).Stop = input.LT(-1);
-			retval.result.Range = new Zenranix.Modeler.Utility.TextEditor.TextRange(((IToken) ((RuleReturnScope) retval).Start).Line, ((IToken) ((RuleReturnScope) retval).Start).CharPositionInLine, input.ToString((IToken) ((RuleReturnScope) retval).Start, input.LT(-1)).Length); 
+			retval.result.Range = new Zenranix.Modeler.Utility.Expressions.TextRange(((IToken) ((RuleReturnScope) retval).Start).Line, ((IToken) ((RuleReturnScope) retval).Start).CharPositionInLine, input.ToString((IToken) ((RuleReturnScope) retval).Start, input.LT(-1)).Length); 
 
 			}
 
@@ -722,7 +723,7 @@ namespace Zenranix.Modeler.DataStorage.Oql
 			}
 
 			((RuleReturnScope) retval).Stop = input.LT(-1);
-			retval.result.Range = new Zenranix.Modeler.Utility.TextEditor.TextRange(((IToken) ((RuleReturnScope) retval).Start).Line, ((IToken) ((RuleReturnScope) retval).Start).CharPositionInLine, input.ToString((IToken) ((RuleReturnScope) retval).Start, input.LT(-1)).Length); 
+			retval.result.Range = new Zenranix.Modeler.Utility.Expressions.TextRange(((IToken) ((RuleReturnScope) retval).Start).Line, ((IToken) ((RuleReturnScope) retval).Start).CharPositionInLine, input.ToString((IToken) ((RuleReturnScope) retval).Start, input.LT(-1)).Length); 
 
 			}
 
@@ -790,7 +791,7 @@ namespace Zenranix.Modeler.DataStorage.Oql
 			}
 
 			((RuleReturnScope) retval).Stop = input.LT(-1);
-			retval.result.Range = new Zenranix.Modeler.Utility.TextEditor.TextRange(((IToken) ((RuleReturnScope) retval).Start).Line, ((IToken) ((RuleReturnScope) retval).Start).CharPositionInLine, input.ToString((IToken) ((RuleReturnScope) retval).Start, input.LT(-1)).Length); 
+			retval.result.Range = new Zenranix.Modeler.Utility.Expressions.TextRange(((IToken) ((RuleReturnScope) retval).Start).Line, ((IToken) ((RuleReturnScope) retval).Start).CharPositionInLine, input.ToString((IToken) ((RuleReturnScope) retval).Start, input.LT(-1)).Length); 
 
 			}
 
@@ -858,7 +859,7 @@ namespace Zenranix.Modeler.DataStorage.Oql
 				retval.result = new Zenranix.Modeler.DataStorage.Oql.Ast.UnaryExpr(bText,retval.result);
 			}
 			((RuleReturnScope) retval).Stop = input.LT(-1);
-			retval.result.Range = new Zenranix.Modeler.Utility.TextEditor.TextRange(((IToken) ((RuleReturnScope) retval).Start).Line, ((IToken) ((RuleReturnScope) retval).Start).CharPositionInLine, input.ToString((IToken) ((RuleReturnScope) retval).Start, input.LT(-1)).Length); 
+			retval.result.Range = new Zenranix.Modeler.Utility.Expressions.TextRange(((IToken) ((RuleReturnScope) retval).Start).Line, ((IToken) ((RuleReturnScope) retval).Start).CharPositionInLine, input.ToString((IToken) ((RuleReturnScope) retval).Start, input.LT(-1)).Length); 
 
 			}
 
@@ -988,7 +989,7 @@ namespace Zenranix.Modeler.DataStorage.Oql
 
 			}
 			((RuleReturnScope) retval).Stop = input.LT(-1);
-			retval.result.Range = new Zenranix.Modeler.Utility.TextEditor.TextRange(((IToken) ((RuleReturnScope) retval).Start).Line, ((IToken) ((RuleReturnScope) retval).Start).CharPositionInLine, input.ToString((IToken) ((RuleReturnScope) retval).Start, input.LT(-1)).Length); 
+			retval.result.Range = new Zenranix.Modeler.Utility.Expressions.TextRange(((IToken) ((RuleReturnScope) retval).Start).Line, ((IToken) ((RuleReturnScope) retval).Start).CharPositionInLine, input.ToString((IToken) ((RuleReturnScope) retval).Start, input.LT(-1)).Length); 
 
 		}
 		catch (RecognitionException re)
@@ -1063,7 +1064,7 @@ namespace Zenranix.Modeler.DataStorage.Oql
 
 			}
 			((RuleReturnScope) retval).Stop = input.LT(-1);
-			retval.result.Range = new Zenranix.Modeler.Utility.TextEditor.TextRange(((IToken) ((RuleReturnScope) retval).Start).Line, ((IToken) ((RuleReturnScope) retval).Start).CharPositionInLine, input.ToString((IToken) ((RuleReturnScope) retval).Start, input.LT(-1)).Length); 
+			retval.result.Range = new Zenranix.Modeler.Utility.Expressions.TextRange(((IToken) ((RuleReturnScope) retval).Start).Line, ((IToken) ((RuleReturnScope) retval).Start).CharPositionInLine, input.ToString((IToken) ((RuleReturnScope) retval).Start, input.LT(-1)).Length); 
 
 		}
 		catch (RecognitionException re)

@@ -8,7 +8,7 @@ using Zenranix.Modeler.DataStorage.Oql.Ast;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.DataStorage.Oql;
 
-using TextRange = Zenranix.Modeler.Utility.TextEditor.TextRange;
+using TextRange = Zenranix.Modeler.Utility.Expressions.TextRange;
 
 namespace Zenranix.Modeler.DataStorage.Oql {
 

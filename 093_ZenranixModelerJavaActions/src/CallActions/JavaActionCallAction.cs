@@ -317,11 +317,11 @@ namespace Zenranix.Modeler.JavaActions.CallActions
         {
             // Initial values are set with change tracking off, so building an action records no
             // undo steps.
-            _javaActionId = new UndoAware<JavaActionIdentifier>(this, null, trackChanges: false);
-            _queueSettings = new UndoAware<QueueSettings>(this, null, trackChanges: false);
+            _javaActionId = new UndoAware<JavaActionIdentifier>(this, null);
+            _queueSettings = new UndoAware<QueueSettings>(this, null);
             parameterMappings = new UndoAwareList<JavaActionParameterMapping>(this);
-            _useReturnVariable = new UndoAware<bool>(this, true, trackChanges: false);
-            _outputVariableName = new UndoAware<string>(this, "(resultVariable)", trackChanges: false);
+            _useReturnVariable = new UndoAware<bool>(this, true);
+            _outputVariableName = new UndoAware<string>(this, "(resultVariable)");
         }
 
         [ModelProperty("JavaAction", (RetentionType)2, SdkName = "javaAction", Optional = true)]

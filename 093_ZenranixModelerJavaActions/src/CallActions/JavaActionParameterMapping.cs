@@ -82,8 +82,8 @@ namespace Zenranix.Modeler.JavaActions.CallActions
             {
                 throw new ArgumentNullException("parameterValue");
             }
-            _parameterId = new UndoAware<JavaActionParameterIdentifier>(this, parameterId, trackChanges: false);
-            _parameterValue = new UndoAware<ICodeActionParameterValue>(this, parameterValue, trackChanges: false);
+            _parameterId = new UndoAware<JavaActionParameterIdentifier>(this, parameterId);
+            _parameterValue = new UndoAware<ICodeActionParameterValue>(this, parameterValue);
             // Claims ownership of the value without recording an undo step.
             UndoManager.JustDo<CodeActionParameterMapping>(this, () => Value.Container = this);
         }

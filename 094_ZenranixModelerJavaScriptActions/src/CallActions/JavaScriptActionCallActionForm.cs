@@ -1,4 +1,5 @@
 using Zenranix.Modeler.CodeActions;
+using DIContainer = Zenranix.Modeler.Utility.DIContainer;
 using Zenranix.Modeler.CodeActions.CallActions;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;

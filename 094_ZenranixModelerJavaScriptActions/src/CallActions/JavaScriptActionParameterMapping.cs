@@ -107,8 +107,8 @@ IMicroflowExpressionContext microflowExpressionContext= base.Container.GetMicrof
 			{
 				throw new ArgumentNullException("parameterValue");
 			}
-			_parameterId = new UndoAware<JavaScriptActionParameterIdentifier>(this, parameterId, isDerived: false);
-			_parameterValue = new UndoAware<ICodeActionParameterValue>(this, parameterValue, isDerived: false);
+			_parameterId = new UndoAware<JavaScriptActionParameterIdentifier>(this, parameterId);
+			_parameterValue = new UndoAware<ICodeActionParameterValue>(this, parameterValue);
 			// Setting the container is done outside undo history, so undoing the construction does
 			// not leave a separate step behind.
 			UndoManager.JustDo(this, () => Value.Container = this);

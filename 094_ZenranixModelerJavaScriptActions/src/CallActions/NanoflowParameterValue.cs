@@ -53,7 +53,7 @@ namespace Zenranix.Modeler.JavaScriptActions.CallActions
 			: base(container)
 		{
 			// Starts empty; the property is optional in the model.
-			_nanoflowId = new UndoAware<NanoflowIdentifier>(this, null, isDerived: false);
+			_nanoflowId = new UndoAware<NanoflowIdentifier>(this, null);
 		}
 
 		[ModelProperty("Nanoflow", RetentionType.Name, SdkName = "nanoflow", Optional = true)]

@@ -1,3 +1,4 @@
+using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
 namespace Zenranix.Modeler.Microflows.Actions
 {

@@ -1,6 +1,7 @@
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Enumerations;
 using Zenranix.Modeler.Storage;
+using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.Workflows.Model

@@ -43,8 +43,8 @@ namespace Zenranix.Modeler.Workflows.Model
 
         public WorkflowCallParameterMapping(IDocumentObject container) : base(container)
         {
-            _parameterId = new UndoAware<ParameterIdentifier>(this, value: null, isPartOfComparison: false);
-            _expression = new UndoAware<MicroflowExpression>(this, value: null, isPartOfComparison: false);
+            _parameterId = new UndoAware<ParameterIdentifier>(this, null);
+            _expression = new UndoAware<MicroflowExpression>(this, null);
         }
 
         [ModelProperty("Parameter", RetentionType.Aggregated, SdkName = "parameter")]

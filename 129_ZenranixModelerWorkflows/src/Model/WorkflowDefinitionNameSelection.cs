@@ -20,7 +20,7 @@ namespace Zenranix.Modeler.Workflows.Model
 
         public WorkflowDefinitionNameSelection(IDocumentObject container) : base(container)
         {
-            _workflowId = new UndoAware<WorkflowIdentifier>(this, value: null, isPartOfComparison: false);
+            _workflowId = new UndoAware<WorkflowIdentifier>(this, null);
         }
 
         [ModelProperty("Workflow", RetentionType.Aggregated, SdkName = "workflow")]

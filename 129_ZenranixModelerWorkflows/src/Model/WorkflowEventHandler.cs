@@ -47,7 +47,7 @@ namespace Zenranix.Modeler.Workflows.Model
         public WorkflowEventHandler(IDocumentObject container) : base(container)
         {
             _description = new UndoAware<string>(this, DEFAULT_DESCRIPTION, false);
-            _microflowEventHandler = new UndoAware<MicroflowEventHandler>(this, value: null, isPartOfComparison: false);
+            _microflowEventHandler = new UndoAware<MicroflowEventHandler>(this, null);
             eventTypes = new UndoAwareList<WorkflowEventType>(this);
             _documentation = new UndoAware<string>(this, DEFAULT_DOCUMENTATION, false);
         }

@@ -65,7 +65,7 @@ namespace Zenranix.Modeler.Workflows.Model
         /// </summary>
         public XPathBasedUserSource(WorkflowActivity container) : base(container)
         {
-            _xPathConstraint = new UndoAware<XPathConstraint>(this, value: null, isPartOfComparison: false);
+            _xPathConstraint = new UndoAware<XPathConstraint>(this, null);
         }
 
         [ModelProperty("XPathConstraint", RetentionType.Aggregated, SdkName = "xPathConstraint", Optional = true)]

@@ -107,9 +107,9 @@ namespace Zenranix.Modeler.Workflows.Settings
 
         public WorkflowsProjectSettingsPart(IProjectSettings container) : base(container)
         {
-            _userEntityId = new UndoAware<EntityIdentifier>(this, value: null, isPrimitive: false);
-            _workflowEngineParallelism = new UndoAware<int>(this, DEFAULT_WORKFLOW_ENGINE_PARALLELISM, isPrimitive: false);
-            _defaultTaskParallelism = new UndoAware<int>(this, DEFAULT_DEFAULT_TASK_PARALLELISM, isPrimitive: false);
+            _userEntityId = new UndoAware<EntityIdentifier>(this, null);
+            _workflowEngineParallelism = new UndoAware<int>(this, DEFAULT_WORKFLOW_ENGINE_PARALLELISM);
+            _defaultTaskParallelism = new UndoAware<int>(this, DEFAULT_DEFAULT_TASK_PARALLELISM);
             this.onWorkflowEvent = new UndoAwareList<WorkflowEventHandler>(this);
         }
 

@@ -1,4 +1,5 @@
 using Zenranix.Modeler.UIFramework;
+using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.Workflows.Pages.Actions;

@@ -1,6 +1,7 @@
 using System.Drawing;
 using Zenranix.Modeler.Texts;
 using Zenranix.Modeler.Theming;
+using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Workflows.Pages.Actions;
 using Zenranix.Modeler.Common;

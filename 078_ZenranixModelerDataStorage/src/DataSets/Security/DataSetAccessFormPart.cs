@@ -4,6 +4,7 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Security;
 using Zenranix.Modeler.UIFramework;
+using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.DataStorage.DataSets.Security

@@ -163,9 +163,9 @@ namespace Zenranix.Modeler.Workflows.Pages.Actions
 
         public CallWorkflowClientAction(IActionContainer container) : base(container)
         {
-            _workflowId = new UndoAware<WorkflowIdentifier>(this, value: null, isPrimitive: false);
-            _closePage = new UndoAware<bool>(this, DEFAULT_CLOSE_PAGE, isPrimitive: false);
-            _confirmationInfo = new UndoAware<ConfirmationInfo>(this, null, isPrimitive: false);
+            _workflowId = new UndoAware<WorkflowIdentifier>(this, null);
+            _closePage = new UndoAware<bool>(this, DEFAULT_CLOSE_PAGE);
+            _confirmationInfo = new UndoAware<ConfirmationInfo>(this, null);
         }
 
         public void CollectUsages(AddUsageCallback addUsage)

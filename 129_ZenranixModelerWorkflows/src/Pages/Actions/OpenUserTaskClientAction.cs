@@ -84,7 +84,7 @@ public sealed class OpenUserTaskClientAction : ClientAction, IOpenUserTask
 	{
 		// Defaults to true, matching DEFAULT_ASSIGN_ON_OPEN; _openWhenAssigned keeps the bool
 		// default false, matching DEFAULT_OPEN_WHEN_ASSIGNED.
-		_assignOnOpen = new UndoAware<bool>(this, defaultValue: true);
+		_assignOnOpen = new UndoAware<bool>(this, true);
 		_openWhenAssigned = new UndoAware<bool>(this);
 	}
 

@@ -112,8 +112,8 @@ public sealed class SetTaskOutcomeClientAction : ClientAction
 	{
 		// Defaults mirror the constants: empty outcome, close page and commit both true.
 		_outcomeValue = new UndoAware<string>(this, "");
-		_closePage = new UndoAware<bool>(this, defaultValue: true);
-		_commit = new UndoAware<bool>(this, defaultValue: true);
+		_closePage = new UndoAware<bool>(this, true);
+		_commit = new UndoAware<bool>(this, true);
 	}
 
 	/// <summary>
