@@ -1,13 +1,12 @@
 using System.Collections.Generic;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Controls.Menus;
-using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Workflows.Model;
 
 namespace Zenranix.Modeler.Workflows.View.ViewModel
 {
-	public class FlowView : WorkflowElementView<Flow>, IContextMenu, IDeletableView
+	public class FlowView : WorkflowElementView<Flow>, IContextMenu
 	{
 		public FlowView(Flow element) : base(element)
 		{
@@ -40,16 +39,15 @@ namespace Zenranix.Modeler.Workflows.View.ViewModel
 			return items;
 		}
 
-		public bool CanBeDeleted()
+		public override bool CanBeDeleted()
 		{
 			return true;
 		}
 
-		public Option<IWorkflowElement> Delete()
+		public override void Delete()
 		{
 			// Runs through the undo manager so removing the flow from its container can be undone.
 			UndoManager.Do(Element, @"delete", () => WorkflowUtils.RemoveFlow(Element.Container, Element));
-			return Option.None;
 		}
 
 		private void ResetOutcome()

@@ -30,9 +30,9 @@ namespace Zenranix.Modeler.Workflows.View.ViewModel
             return new List<MenuItemModel>
             {
                 new ActionMenuItemModel("Move left", MoveLeft,
-                    shortcut: Keys.LButton | Keys.MButton | Keys.Space | Keys.Control, enabled: CanMoveLeft()),
+                    shortcut: Eto.Forms.Keys.Control | Eto.Forms.Keys.Left, enabled: CanMoveLeft()),
                 new ActionMenuItemModel("Move right", MoveRight,
-                    shortcut: Keys.LButton | Keys.RButton | Keys.MButton | Keys.Space | Keys.Control,
+                    shortcut: Eto.Forms.Keys.Control | Eto.Forms.Keys.Right,
                     enabled: CanMoveRight())
             };
         }

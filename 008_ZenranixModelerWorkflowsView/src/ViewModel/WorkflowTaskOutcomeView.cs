@@ -1,13 +1,10 @@
-using System.Collections.Generic;
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.Controls.Menus;
-using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Workflows.Model;
 
 namespace Zenranix.Modeler.Workflows.View.ViewModel
 {
-	public class WorkflowTaskOutcomeView : OutcomeView<WorkflowTaskOutcome>, IDeletableView
+	public class WorkflowTaskOutcomeView : OutcomeView<WorkflowTaskOutcome>
 	{
 		public WorkflowTaskOutcomeView(WorkflowTaskOutcome element) : base(element)
 		{
@@ -21,35 +18,22 @@ namespace Zenranix.Modeler.Workflows.View.ViewModel
 		/// <summary>
 		/// Blocks deletion of the only outcome, matching the grid's delete rule.
 		/// </summary>
-		public bool CanBeDeleted()
+		public override bool CanBeDeleted()
 		{
 			return Element.Task.Outcomes.Count > 1;
 		}
 
-		public Option<IWorkflowElement> Delete()
+		public override void Delete()
 		{
 			WorkflowUtils.RemoveOutcome(Element.Task, Element);
-			return Option.None;
 		}
 
-		public override List<MenuItemModel> GetExtraContextMenuItems(ITabbedEditor editor, int locationX, int locationY)
-		{
-			var items = new List<MenuItemModel>
-			{
-				new ActionMenuItemModel("Add outcome left…", AddOutcomeLeft, enabled: CanAddOutcome()),
-				new ActionMenuItemModel("Add outcome right…", AddOutcomeRight, enabled: CanAddOutcome()),
-				new SeparatorMenuItemModel()
-			};
-			items.AddRange(base.GetExtraContextMenuItems(editor, locationX, locationY));
-			return items;
-		}
-
-		protected bool CanAddOutcome()
+		protected override bool CanAddOutcome()
 		{
 			return true;
 		}
 
-		protected void AddOutcomeLeft()
+		protected override void AddOutcomeLeft()
 		{
 			// If the callback returns false because the dialog returned false, nothing is
 			// inserted.
@@ -62,7 +46,7 @@ namespace Zenranix.Modeler.Workflows.View.ViewModel
 			});
 		}
 
-		protected void AddOutcomeRight()
+		protected override void AddOutcomeRight()
 		{
 			UndoManager.TransactionDo(Element, "add outcome", delegate
 			{
