@@ -76,7 +76,7 @@ namespace Zenranix.Modeler.JavaScriptActions
             RaiseEditorModifiedStateChanged();
         }
 
-        public void UpdateContentFromModelRetainingUserCode()
+        public void UpdateContentRetainingUserCode()
         {
             // Regenerates the generated parts from the action's current definition while keeping
             // manual code from the buffer; the result is not saved, so it usually leaves the
@@ -86,7 +86,7 @@ namespace Zenranix.Modeler.JavaScriptActions
             RaiseEditorModifiedStateChanged();
         }
 
-        public void ContentChangedInWebEditor(string content)
+        public void UpdateContent(string content)
         {
             currentValue = content;
             RaiseEditorModifiedStateChanged();

@@ -8,5 +8,11 @@ namespace Zenranix.Modeler.JavaScriptActions
 		/// Writes the script file for the action.
 		/// </summary>
 		void WriteFile(IJavaScriptAction action);
+
+		/// <summary>
+		/// The action's code for its editor, made from the given content with the user's code in it
+		/// kept.
+		/// </summary>
+		string GetActionCodeRetainingManualCode(IJavaScriptAction action, string content);
 	}
 }

@@ -76,6 +76,11 @@ namespace Zenranix.Modeler.JavaScriptActions
 			javaScriptActionCodeGenerator.Generate(project, action, CancellationToken.None);
 		}
 
+		public string GetActionCodeRetainingManualCode(IJavaScriptAction action, string content)
+		{
+			return javaScriptActionCodeGenerator.GetActionCodeForEditor(project, action, content);
+		}
+
 		public void WriteFiles(CancellationToken cancellationToken)
 		{
 			javaScriptActionCodeGenerator.GenerateAll(project, cancellationToken);
