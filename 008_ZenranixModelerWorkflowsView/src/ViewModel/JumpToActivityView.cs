@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Zenranix.Modeler.Analytics.Events;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Controls.Menus;
+using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Workflows.Model;
 
@@ -43,7 +44,7 @@ namespace Zenranix.Modeler.Workflows.View.ViewModel
             return new List<MenuItemModel>
             {
                 new ActionMenuItemModel(menuLabel, () => editor.FocusElement(new FocusInfo(Element.TargetActivity, true)),
-                    isEnabled: Element.TargetActivity != null),
+                    enabled: Element.TargetActivity != null),
                 new ActionMenuItemModel("Select target activity…", () =>
                     UndoManager.Do(Element, "select jump target", () => JumpToActivityForm.SelectAndSetTargetActivity(Element, iconManager)))
             };

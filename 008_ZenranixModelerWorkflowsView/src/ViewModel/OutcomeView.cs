@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using Zenranix.Modeler.Analytics.Events;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Controls.Menus;
+using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Workflows.Model;
 
@@ -29,10 +30,10 @@ namespace Zenranix.Modeler.Workflows.View.ViewModel
             return new List<MenuItemModel>
             {
                 new ActionMenuItemModel("Move left", MoveLeft,
-                    keys: Keys.LButton | Keys.MButton | Keys.Space | Keys.Control, isEnabled: CanMoveLeft()),
+                    shortcut: Eto.Forms.Keys.Control | Eto.Forms.Keys.Left, enabled: CanMoveLeft()),
                 new ActionMenuItemModel("Move right", MoveRight,
-                    keys: Keys.LButton | Keys.RButton | Keys.MButton | Keys.Space | Keys.Control,
-                    isEnabled: CanMoveRight())
+                    shortcut: Eto.Forms.Keys.Control | Eto.Forms.Keys.Right,
+                    enabled: CanMoveRight())
             };
         }
 
