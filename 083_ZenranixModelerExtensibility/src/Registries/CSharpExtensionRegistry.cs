@@ -8,9 +8,11 @@ using System.Linq;
 using System.Reflection;
 using Zenranix.Modeler.Extensibility.Errors;
 using Zenranix.Modeler.Extensibility.Manifest;
+using Zenranix.Modeler.Extensibility.Services;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.DIContainer;
 using Zenranix.StudioPro.ExtensionsAPI;
+using Zenranix.StudioPro.ExtensionsAPI.Services;
 
 namespace Zenranix.Modeler.Extensibility.Registries
 {
@@ -42,6 +44,12 @@ namespace Zenranix.Modeler.Extensibility.Registries
             var composition = new CompositionContainer(catalog, CompositionOptions.DisableSilentRejection, new HostServicesExportProvider(container));
             try
             {
+                // The one service that belongs to the extension rather than to the IDE: paths in its
+                // own folder.
+                var extensionServices = new CompositionBatch();
+                extensionServices.AddExportedValue<IExtensionFileService>(new ExtensionFileService(extensionLoadInfo.ExtensionDirectory));
+                composition.Compose(extensionServices);
+
                 var extensions = new List<ExtensionBase>();
                 foreach (var partDefinition in catalog.Parts)
                 {

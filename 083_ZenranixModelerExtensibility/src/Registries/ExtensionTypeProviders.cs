@@ -31,7 +31,7 @@ namespace Zenranix.Modeler.Extensibility.Registries
 
         public void NotifyLoadedExtensionsChanged()
         {
-            LoggerUtil.Info(logger, "The loaded .NET extensions changed.");
+            logger.Log(LogLevel.Info, "The loaded .NET extensions changed.");
         }
 
         public Dictionary<IExtensionDescription, string> GetPathsForHashing(List<ExtensionLoadInfo> extensionLoadInfos)
@@ -64,7 +64,7 @@ namespace Zenranix.Modeler.Extensibility.Registries
 
         public void NotifyLoadedExtensionsChanged()
         {
-            LoggerUtil.Info(logger, "The loaded web extensions changed.");
+            logger.Log(LogLevel.Info, "The loaded web extensions changed.");
         }
 
         public Dictionary<IExtensionDescription, string> GetPathsForHashing(List<ExtensionLoadInfo> extensionLoadInfos)
