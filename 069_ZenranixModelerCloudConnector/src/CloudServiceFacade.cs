@@ -86,7 +86,7 @@ internal class CloudServiceFacade
 
         // Maps the service's enum to the local one by member name. Parsing fails if the service
         // returns a name that AppType lacks.
-        AppType appType = response.App.AppType.ToString().Parse<AppType>();
+        AppType appType = EnumUtil.Parse<AppType>(response.App.AppType.ToString());
 
         return new App(response.App.Name, response.App.URL, appType, response.App.LicenseeName);
     }
@@ -113,6 +113,6 @@ internal class CloudServiceFacade
 
         // The status is mapped by name in the same way, so both enums must keep matching member
         // names.
-        return new(status.Status.ToString().Parse<BuildJobStatus>(), status.ReasonForFailure, status.ErrorMessage, status.ErrorUrl, status.ErrorLinkCaption);
+        return new(EnumUtil.Parse<BuildJobStatus>(status.Status.ToString()), status.ReasonForFailure, status.ErrorMessage, status.ErrorUrl, status.ErrorLinkCaption);
     }
 }
