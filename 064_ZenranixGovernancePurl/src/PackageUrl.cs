@@ -93,11 +93,11 @@ namespace Zenranix.Governance.Purl
 				return Option.None;
 			}
 
-			var subPathWithoutLeadingSlash = subPath.StartsWith(PATH_SEPARATOR)
+			var subPathWithoutLeadingSlash = subPath.StartsWith(PATH_SEPARATOR.ToString())
 				? subPath[1..]
 				: subPath;
 
-			var subPathWithoutTrailingSlash = subPathWithoutLeadingSlash.EndsWith(PATH_SEPARATOR)
+			var subPathWithoutTrailingSlash = subPathWithoutLeadingSlash.EndsWith(PATH_SEPARATOR.ToString())
 				? subPathWithoutLeadingSlash[..^1]
 				: subPathWithoutLeadingSlash;
 
@@ -177,7 +177,7 @@ namespace Zenranix.Governance.Purl
 				return Result.Failure("Duplicate keys in qualifiers: {0}", duplicateQualifierKeys.Separated(","));
 			}
 
-			foreach (var (key, value) in qualifiers)
+			foreach (var (key, value) in qualifiers.Select(qualifier => (qualifier.Key, qualifier.Value)))
 			{
 				if (key.ToLower().Contains(QUALIFIER_STRING_SEPARATOR) || value.Contains(QUALIFIER_STRING_SEPARATOR))
 				{
@@ -256,7 +256,7 @@ namespace Zenranix.Governance.Purl
 			char? delimiter = null;
 			var stringBuilder = new StringBuilder();
 
-			foreach (var (key, value) in qualifiers)
+			foreach (var (key, value) in qualifiers.Select(qualifier => (qualifier.Key, qualifier.Value)))
 			{
 				if (string.IsNullOrEmpty(value.Trim()))
 				{
@@ -278,7 +278,7 @@ namespace Zenranix.Governance.Purl
 
 		private static string GetEscapedPathString(IEnumerable<string> path)
 		{
-			return string.Join(PATH_SEPARATOR, path.Select(Encode));
+			return string.Join(PATH_SEPARATOR.ToString(), path.Select(Encode));
 		}
 
 		private static string Encode(string value)

@@ -55,7 +55,7 @@ namespace Zenranix.Governance.Purl
 				subPath = subPath == null
 					? null
 					: string.Join("/", subPath
-						.Split("/")
+						.Split('/')
 						.Where(IsRelevantPathElement)
 						.Select(Uri.UnescapeDataString));
 
@@ -95,14 +95,14 @@ namespace Zenranix.Governance.Purl
 				.ToDictionary(
 					qualifierKeyValuePair => qualifierKeyValuePair[0],
 					qualifierKeyValuePair => qualifierKeyValuePair.Length > 1
-						? Uri.UnescapeDataString(string.Join('=', qualifierKeyValuePair[1..]))
+						? Uri.UnescapeDataString(string.Join("=", qualifierKeyValuePair.Skip(1)))
 						: "");
 			return qualifiersMap;
 		}
 
 		private static string PreparePurlForUriParsing(string purl)
 		{
-			var purlElements = purl.Split(":");
+			var purlElements = purl.Split(':');
 
 			if (purlElements.Length == 1)
 			{
@@ -118,7 +118,7 @@ namespace Zenranix.Governance.Purl
 		{
 			// A literal '@' anywhere in the path, including in the namespace, counts as a version
 			// separator, so more than one fails.
-			var versionParse = fromUriPath.Split("@");
+			var versionParse = fromUriPath.Split('@');
 
 			if (versionParse.Length > 2)
 			{
@@ -132,7 +132,7 @@ namespace Zenranix.Governance.Purl
 				return Result.Failure<PathComponents>("Expected a single type to be specified, but multiple were found.");
 			}
 
-			var pathParse = versionParse[0].Split("/");
+			var pathParse = versionParse[0].Split('/');
 
 			// At least "type/name" is required; "npm" alone fails.
 			if (pathParse.Length <= 1)
@@ -148,7 +148,7 @@ namespace Zenranix.Governance.Purl
 
 			var ns =  pathParse.Length <= 2
 					? null
-					: string.Join("/", pathParse[1..^1]
+					: string.Join("/", pathParse.Skip(1).Take(pathParse.Length - 2)
 						.Where(IsRelevantNamespaceElement)
 						.Select(Uri.UnescapeDataString));
 

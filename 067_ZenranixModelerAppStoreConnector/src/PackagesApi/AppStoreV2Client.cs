@@ -110,7 +110,7 @@ namespace Zenranix.Modeler.AppStoreConnector.PackagesApi
             AppStoreClientError NewDownloadError(Exception exception = null)
             {
                 return exception != null
-                    ? new AppStoreClientError(uuid, uri, "V2", new ServiceResponseException(ServiceDisplayName, exception).Message, exception)
+                    ? new AppStoreClientError(uuid, uri, "V2", new ServiceResponseException(serviceDisplayName, exception).Message, exception)
                     : new AppStoreClientError(uuid, uri, "V2", sourceFileStreamResult.ErrorMessage);
             }
         }
