@@ -32,7 +32,7 @@ namespace Zenranix.Modeler.ProtectedModules.Solutions.Upgrade.VendorBranch;
 /// exists or is checked out.
 /// </summary>
 [Service]
-public class VendorBranchManager : IVendorBranchManager
+internal class VendorBranchManager : IVendorBranchManager
 {
     /// <summary>
     /// Every branch lookup in this class compares against this name; IsVendorBranchName ignores
