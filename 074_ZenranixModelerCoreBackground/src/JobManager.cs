@@ -58,11 +58,11 @@ namespace Zenranix.Modeler.Core.Background
             context.ProjectOpened += OnProjectOpened;
             context.ProjectClosed += OnProjectClosed;
             context.EventEmitted += Handle;
-            applicationManager.Closing += OnAppClosing;
+            applicationManager.RequestClose += OnAppClosing;
             this.logger = logManager.GetCurrentClassLogger();
         }        
 
-        void OnAppClosing(object sender, AppClosingEventArgs e)
+        void OnAppClosing()
         {            
         }
 

@@ -70,13 +70,13 @@ namespace Zenranix.Modeler.Common
 				.TakeWhile(o => o != null);
 		}
 
-		public static LocalizableString GetDescription(this IDocumentObject obj, DescriptionType descriptionType = DescriptionType.TypeAndName, bool toLower = false)
+		public static LocalizableString GetDescription(this IDocumentObject obj, DescriptionType descriptionType = DescriptionType.Instance, bool toLower = false)
 		{
 			switch (descriptionType)
 			{
 				case DescriptionType.Type:
 					return LocalizableDescription.Type(obj, toLower);
-				case DescriptionType.TypeAndName:
+				case DescriptionType.Instance:
 					return LocalizableDescription.TypeAndName(obj, toLower);
 				case DescriptionType.Detailed:
 					return LocalizableDescription.Detailed(obj, toLower);

@@ -14,6 +14,7 @@ using Zenranix.Modeler.Operations;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Sharing.Import;
 using Zenranix.Modeler.Storage;
+using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.DIContainer;
 namespace Zenranix.Modeler.Common {
@@ -310,6 +311,12 @@ namespace Zenranix.Modeler.Common {
 		public Eto.Forms.BindingCollection Bindings {
 			get;
 		}
+
+		/// <summary>
+		/// The data context is a plain value here, never handed down to children, so it is never in
+		/// the middle of changing.
+		/// </summary>
+		public bool IsDataContextChanging => false;
 
 		public ISelectedObjectProvider GetSelectedObjectProvider() {
 			throw new NotImplementedException("This method is only used in the cross-platform Zenranix Studio Pro.");

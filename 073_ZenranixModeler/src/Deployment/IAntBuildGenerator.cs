@@ -1,6 +1,5 @@
 namespace Zenranix.Modeler.Deployment
 {
-	using Controls.Dialogs.RuntimeSettingsEditor;
 
 	using Zenranix.Modeler.Core;
 

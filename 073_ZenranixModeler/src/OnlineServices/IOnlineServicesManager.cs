@@ -1,9 +1,6 @@
 using Zenranix.Common;
 using Zenranix.Modeler.Core;
-using Zenranix.Modeler.UI;
-using Zenranix.Modeler.Utility.NewTasks;
 using Zenranix.Modeler.VersionControl.Api;
-using Zenranix.Modeler.VersionControl.Websettings;
 
 namespace Zenranix.Modeler.OnlineServices
 {

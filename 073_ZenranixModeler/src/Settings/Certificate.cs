@@ -76,9 +76,9 @@ namespace Zenranix.Modeler.Settings
         {
             var sb = new StringBuilder();
             sb.Append(Description.Type(GetType()));
-            // Only the long description and longer ones name the subject, so short listings stay
+            // Only the detailed description names the subject, so short listings stay
             // compact.
-            if (descriptionType >= DescriptionType.Long)
+            if (descriptionType >= DescriptionType.Detailed)
             {
                 sb.Append(" for '" + Subject + "'");
             }

@@ -14,7 +14,6 @@ using Zenranix.Common.Util;
 using Zenranix.ModelSDK.Structures;
 using static Zenranix.Modeler.Utility.EnumUtil;
 using static Zenranix.Modeler.UIFramework.FormSpec;
-using static Zenranix.Modeler.Utility.Elements;
 
 namespace Zenranix.Modeler.Settings
 {

@@ -47,13 +47,13 @@ namespace Zenranix.Modeler.Texts {
 		LocalizableString IDescribable.GetCustomDescription(DescriptionType descriptionType) {
 			LocalizableString description = LocalizableDescription.Type(this.GetType());
 
-			// This relies on the enum order. Short and above add the item and category, and only
-			// Long appends the text cut to 25 characters.
-			if (descriptionType >= DescriptionType.Short) {
+			// This relies on the enum order. Instance and above add the item and category, and only
+			// Detailed appends the text cut to 25 characters.
+			if (descriptionType >= DescriptionType.Instance) {
 				description = description.Concat($": {this.SystemTextInfo.Item} [{this.SystemTextInfo.Category}]");
 			}
 
-			if (descriptionType == DescriptionType.Long) {
+			if (descriptionType == DescriptionType.Detailed) {
 				description = description.Concat(" \"" + StringUtil.TruncateWithEllipsis(this.textText.CurrentText, 25) + "\"");
 			}
 			return description;

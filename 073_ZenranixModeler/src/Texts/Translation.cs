@@ -58,9 +58,9 @@ namespace Zenranix.Modeler.Texts
             {
                 case DescriptionType.Type:
                     return LocalizableDescription.Type(GetType());
-                case DescriptionType.Name:
+                case DescriptionType.Instance:
                     return Localizations.NotI18n(Settings.Language.FromCode(LanguageCode).Description);
-                case DescriptionType.QualifiedName:
+                case DescriptionType.Detailed:
                     // For example: type name, then the text cut to 25 characters with an ellipsis
                     // in quotes, then the language description in brackets.
                     return LocalizableDescription.Type(GetType()).Concat($" \"{StringUtil.TruncateWithEllipsis(Text, 25)}\" [{Settings.Language.FromCode(LanguageCode).Description}]");

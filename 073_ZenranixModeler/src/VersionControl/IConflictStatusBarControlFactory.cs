@@ -4,7 +4,6 @@ using Zenranix.Common;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.VersionControl.Status;
-using WinFormsControls;
 
 namespace Zenranix.Modeler.VersionControl
 {

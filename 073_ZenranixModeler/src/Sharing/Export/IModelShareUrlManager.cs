@@ -4,7 +4,6 @@ using Zenranix.Modeler.Projects.Security;
 using Zenranix.Modeler.Sharing.Export;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Projects;
-using AnalyticsInformation = Zenranix.Modeler.Projects.Tco.AnalyticsInformation;
 
 namespace Zenranix.Modeler.Sharing.Export
 {

@@ -8,7 +8,6 @@ using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Suppressions;
 using Zenranix.Modeler.Utility;
 using Newtonsoft.Json;
-using ContentType = Zenranix.Modeler.Common.ContentType;
 using Zenranix.Modeler.UIFramework;
 using Ionic.Zip;
 using Zenranix.Modeler.Utility.Progress;

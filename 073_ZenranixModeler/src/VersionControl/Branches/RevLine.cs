@@ -25,6 +25,11 @@ namespace Zenranix.Modeler.VersionControl.Branches
         public abstract string Caption { get; }
         public abstract string ShortCaption { get; }
 
+        /// <summary>
+        /// The line's name as it may stand in a URL: its relative URL.
+        /// </summary>
+        public virtual string WebSafeName => RelativeUrl;
+
         protected RevLine(string name)
         {
             Name = name;

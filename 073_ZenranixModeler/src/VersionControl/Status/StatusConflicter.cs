@@ -360,7 +360,7 @@ namespace Zenranix.Modeler.VersionControl.Status
         private static string ShowObjectValue(IDocumentObject obj)
         {
             // A null object gets the same placeholder as a missing side.
-            return obj?.GetDescription(DescriptionType.Full) ?? "<not present>";
+            return obj?.GetDescription(DescriptionType.Detailed) ?? "<not present>";
         }
     }
 }

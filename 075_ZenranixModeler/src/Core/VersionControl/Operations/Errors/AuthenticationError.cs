@@ -1,6 +1,5 @@
 using System;
 using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
-using Zenranix.Modeler.VersionControl.Api.Operations.Push;
 
 namespace Zenranix.Modeler.Core.VersionControl.Operations.Errors
 {

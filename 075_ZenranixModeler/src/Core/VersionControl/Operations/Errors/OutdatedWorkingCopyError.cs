@@ -1,5 +1,4 @@
 using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
-using Zenranix.Modeler.VersionControl.Api.Operations.Push;
 
 namespace Zenranix.Modeler.Core.VersionControl.Operations.Errors
 {
