@@ -8,7 +8,9 @@ using Zenranix.Modeler.AppStoreConnector;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Common.GUI;
 using Zenranix.Modeler.Controls.Menus;
+using Zenranix.Modeler.Controls.Tree;
 using Zenranix.Modeler.Core;
+using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Documentation;
 using Zenranix.Modeler.Main;
 using Zenranix.Modeler.Operations;
@@ -51,10 +53,16 @@ namespace Zenranix.Modeler.Projects.ProjectExplorers
         private readonly ISafeDocumentRenamer safeDocumentRenamer;
         private readonly IFileContentDuplicator fileContentDuplicator;
         private readonly IProjectManager projectManager;
+        private readonly IDevSettingsProvider devSettingsProvider;
+        private readonly IEnumerable<INamedDocumentTypeView> documentTypeViews;
+        private readonly IProjectTreeProvider projectTreeProvider;
+        private readonly Zenranix.Modeler.Theming.IImageEditor imageEditor;
 
         public IProjectExplorerManager ProjectExplorerManager { get; }
 
         public IUsageFinder UsageFinder { get; }
+
+        public bool IsDevModeEnabled => devSettingsProvider.IsDevModeEnabled;
 
         public ExplorerOperations(
             IDocumentPackageExporter documentPackageExporter,
@@ -79,7 +87,11 @@ namespace Zenranix.Modeler.Projects.ProjectExplorers
             ISafeDocumentRenamer safeDocumentRenamer,
             IFileContentDuplicator fileContentDuplicator,
             IProjectManager projectManager,
-            IUsageFinder usageFinder)
+            IUsageFinder usageFinder,
+            IDevSettingsProvider devSettingsProvider,
+            IEnumerable<INamedDocumentTypeView> documentTypeViews,
+            IProjectTreeProvider projectTreeProvider,
+            Zenranix.Modeler.Theming.IImageEditor imageEditor)
         {
             this.documentPackageExporter = documentPackageExporter;
             this.storageUI = storageUI;
@@ -104,6 +116,10 @@ namespace Zenranix.Modeler.Projects.ProjectExplorers
             this.fileContentDuplicator = fileContentDuplicator;
             this.projectManager = projectManager;
             UsageFinder = usageFinder;
+            this.devSettingsProvider = devSettingsProvider;
+            this.documentTypeViews = documentTypeViews;
+            this.projectTreeProvider = projectTreeProvider;
+            this.imageEditor = imageEditor;
 
             // Subscribed for the lifetime of this service so a newly added folder or document can
             // be selected once the tree has been rebuilt.
@@ -185,14 +201,13 @@ namespace Zenranix.Modeler.Projects.ProjectExplorers
             documentPackageExporter.Export(document);
         }
 
-        public void ToggleExclusions(IEnumerable<INamedDocument> documents)
+        public void ToggleExclusions(IEnumerable<INamedDocument> documents, bool exclusion)
         {
             foreach (var document in documents)
             {
                 var project = document.GetProject();
-                // Each document is flipped in a separate update, so a list holding a document
-                // twice leaves that one unchanged.
-                updaterFactory.Create(project).UpdateDocument(document, "", () => document.Excluded = !document.Excluded);
+                // Each document is updated on its own and gets the given exclusion.
+                updaterFactory.Create(project).UpdateDocument(document, "", () => document.Excluded = exclusion);
             }
         }
 
@@ -275,7 +290,10 @@ namespace Zenranix.Modeler.Projects.ProjectExplorers
             moduleHandler.MoveModule(project, moduleToMove, targetModule, after);
         }
 
-        public void AddFolder(IFolder container)
+        /// <summary>
+        /// Returns the new folder, or null when the user cancels.
+        /// </summary>
+        public IFolder AddFolder(IFolder container)
         {
             IList<string> existingNames = container.GetFolderNames();
             // The default is "Folder", made unique ignoring case, e.g. "Folder2" when "Folder"
@@ -288,7 +306,7 @@ namespace Zenranix.Modeler.Projects.ProjectExplorers
                 nameEditorForm.ValidateName(name => Result.Conditional(!existingNames.Contains(name), "A folder named '" + name + "' already exists at this location."));
                 if (nameEditorForm.ShowDialog() != DialogResult.OK)
                 {
-                    return;
+                    return null;
                 }
                 var folder = new Folder(container, nameEditorForm.SelectedName);
 
@@ -297,6 +315,7 @@ namespace Zenranix.Modeler.Projects.ProjectExplorers
                 // the new folder.
                 elementToSelect = folder;
                 container.GetProject().RaiseStructureChanged();
+                return folder;
             }
         }
 
@@ -322,13 +341,46 @@ namespace Zenranix.Modeler.Projects.ProjectExplorers
             // The type view may return no document, for example when creation is cancelled;
             // nothing is added then.
             if (!documentOption.HasValue) { return; }
-            var document = documentOption.Value;
+            AddDocument(container, documentOption.Value);
+        }
+
+        /// <summary>
+        /// Adds a document made elsewhere (an add-document item's factory), opens it in its editor
+        /// and selects it in the tree.
+        /// </summary>
+        public void AddDocument(IFolder container, INamedDocument document)
+        {
             container.AddDocument(document, true, false);
             DocumentUtil.Edit(document, default(FocusInfo), true);
             // Set before the structure-change event so the handler can select this document once
             // the tree is rebuilt.
             elementToSelect = document;
             container.GetProject().RaiseStructureChanged();
+        }
+
+        /// <summary>
+        /// The document types a user may add, by category (lightest category first), each type
+        /// with its name, icon and the way it creates a document in a folder.
+        /// </summary>
+        public IReadOnlyList<(string category, IReadOnlyList<AddDocumentItem> items)> GetAddDocumentItems()
+        {
+            return documentTypeViews
+                .Where(view => view.Visible && view.Category != null)
+                .GroupBy(view => view.Category.Name)
+                .OrderBy(group => group.Min(view => view.Category.Weight))
+                .Select(group => (group.Key, (IReadOnlyList<AddDocumentItem>)group
+                    .OrderBy(view => view.Weight)
+                    .Select(view => new AddDocumentItem(view.Name, view.EtoIcon, folder => view.CreateDocument(folder)))
+                    .ToList()))
+                .ToList();
+        }
+
+        /// <summary>
+        /// The tree of the open app's modules and folders, as the new-document dialog shows it.
+        /// </summary>
+        public IReadOnlyList<INode> CreateProjectTree()
+        {
+            return projectTreeProvider.CreateProjectTree(ProjectTreeType.NewDocumentDialog, this);
         }
 
         private object elementToSelect;
@@ -376,9 +428,9 @@ namespace Zenranix.Modeler.Projects.ProjectExplorers
             return module;
         }
 
-        public void ImportModule(IProject project, HandlerInfo handlerInfo)
+        public void ImportModule(IProject project, string moduleFilePath)
         {
-            modulePackageImporter.ImportModule(project, handlerInfo);
+            modulePackageImporter.ImportModule(project, moduleFilePath);
         }
 
         public void ExportProject(IProject project)
@@ -416,9 +468,16 @@ namespace Zenranix.Modeler.Projects.ProjectExplorers
             revUtil.RevertChangedDocument(unit, RevOperationSource.ProjectExplorer);
         }
 
-        public Image GetEtoIcon(IStorageUnit unit)
+        public Image GetEtoIcon(IStorageUnit unit, bool makeSemiTransparent = false)
         {
-            return iconManager.GetIcon(unit);
+            var icon = iconManager.GetIcon(unit);
+            return makeSemiTransparent ? imageEditor.MakeSemiTransparent(icon) : icon;
+        }
+
+        public Image GetEtoIcon(System.Type unitType, bool makeSemiTransparent = false)
+        {
+            var icon = iconManager.GetIcon(unitType);
+            return makeSemiTransparent ? imageEditor.MakeSemiTransparent(icon) : icon;
         }
 
         public System.Drawing.Image GetIcon(IStorageUnit unit)
@@ -426,9 +485,51 @@ namespace Zenranix.Modeler.Projects.ProjectExplorers
             return iconManager.GetLegacyIcon(unit);
         }
 
-        public void GenerateOverviewPages(IModule module)
+        /// <summary>
+        /// Overview pages for every entity of the module's domain model.
+        /// </summary>
+        public void GenerateOverviewPages(IModule module, string languageCode)
         {
-            overviewPagesGenerator.GenerateOverviewPages(module);
+            foreach (var entity in module.DomainModel.Entities)
+            {
+                overviewPagesGenerator.GenerateOverviewPages(module, entity);
+            }
+        }
+
+        public void ToggleThemeModule(IModule module)
+        {
+            updaterFactory.Create(module.GetProject()).UpdateDocument(module, "", () => module.IsThemeModule = !module.IsThemeModule);
+        }
+
+        /// <summary>
+        /// Development aid: makes an App Store module an ordinary one again.
+        /// </summary>
+        public void ClearAppStoreInfo(IModule module)
+        {
+            updaterFactory.Create(module.GetProject()).UpdateDocument(module, "", () =>
+            {
+                module.FromAppStore = false;
+                module.AppStoreGuid = null;
+                module.AppStoreVersionGuid = null;
+                module.AppStoreVersion = null;
+                module.AppStorePackageId = null;
+            });
+        }
+
+        /// <summary>
+        /// Asks for a name; a failure when the user cancels.
+        /// </summary>
+        public Result<string> EditName(LocalizableString formTitle, string initialName, bool usePasswordChar = false, System.Func<string, bool> checkNameFunc = null, System.Func<string, Result> validateNameFunc = null)
+        {
+            using (NameEditorForm nameEditorForm = new NameEditorForm(formTitle, initialName))
+            {
+                nameEditorForm.UsePasswordChar = usePasswordChar;
+                if (checkNameFunc != null) nameEditorForm.CheckName(checkNameFunc);
+                if (validateNameFunc != null) nameEditorForm.ValidateName(validateNameFunc);
+                return nameEditorForm.ShowDialog() == DialogResult.OK
+                    ? Result.Success(nameEditorForm.SelectedName)
+                    : Result.Failure<string>("Cancelled");
+            }
         }
 
         public IEnumerable<MenuItemModel> GetExportMenuItems(IModule module)
@@ -449,7 +550,7 @@ namespace Zenranix.Modeler.Projects.ProjectExplorers
 
             List<Node> GetModulesAndFolders()
             {
-                List<Node> result = ProjectNode.GetProjectTree(this, this.statusCacheManager, this.dialogs, ProjectTreeType.NewDocumentDialog, project, this.onlineServicesManager.IsSprintrProject(project)).ToList();
+                List<Node> result = projectTreeProvider.CreateProjectTree(ProjectTreeType.NewDocumentDialog, this).OfType<Node>().ToList();
                 foreach (Node node in result)
                 {
                     // Every node starts expanded so nested folders can be picked without expanding

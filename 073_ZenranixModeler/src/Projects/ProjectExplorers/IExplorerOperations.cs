@@ -25,6 +25,11 @@ public interface IExplorerOperations
     void ExportDocument(INamedDocument document);
     void MoveDocuments(IEnumerable<INamedDocument> documents, IFolder targetFolder);
 
+    // called by the drag-and-drop handler and the explorer control of the other generation
+    void MoveDocument(INamedDocument document, IFolder targetFolder);
+    INamedDocument DuplicateDocument(INamedDocument original, IFolder target);
+    void DuplicateDocumentAndOpen(INamedDocument original, IFolder target);
+
     /// <summary>
     /// One flag applies to every given document: true excludes them all, false includes them all.
     /// </summary>
