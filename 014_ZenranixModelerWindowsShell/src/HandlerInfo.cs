@@ -13,6 +13,7 @@ namespace Zenranix.Modeler.AppStoreConnector
         public string AppId { get; set; }
         public string VersionId { get; set; }
         public string Version { get; set; }
+        public string PackageId { get; set; }
         public AppType Type { get; set; }
         public string FrameworkVersion { get; set; }
         public string FilePath { get; set; }

@@ -73,6 +73,21 @@ namespace Zenranix.Modeler.Packages
             return ImportModule(project, info, AskToAddOrReplaceModule);
         }
 
+        /// <summary>
+        /// The form the package importer calls: a module package file, with its App Store details
+        /// when it came from there.
+        /// </summary>
+        public Option<IModule> ImportModule(IProject project, string moduleFilePath, Option<AppStoreInfo> appStoreInfo) {
+            var info = new HandlerInfo { FilePath = moduleFilePath };
+            if (appStoreInfo.HasValue) {
+                info.AppId = appStoreInfo.Value.AppStoreGuid;
+                info.VersionId = appStoreInfo.Value.AppStoreVersionGuid;
+                info.Version = appStoreInfo.Value.AppStoreVersion;
+                info.PackageId = appStoreInfo.Value.AppStorePackageId;
+            }
+            return ImportModule(project, info);
+        }
+
         private static Result<(string newModuleName, IModule moduleToReplace)> AskToAddOrReplaceModule(IProject project, string moduleName) {
             var form = new ImportModuleForm(project, moduleName);
             if (!DialogUtils.ShowEtoDialog(form)) {

@@ -9,7 +9,7 @@ namespace Zenranix.Modeler.Analytics.ApplicationEvents
     public interface IApplicationEventRegistry
     {
         Task Register(IApplicationEvent applicationEvent);
-        Task RegisterMicroflowObjectDeleted(string id);
+        Task RegisterMicroflowObjectDeleted(System.Guid deletedObjectId, Zenranix.Modeler.Common.IDocument containingDocument);
         Task RegisterMicroflowObjectCreated(IMicroflowObject microflowObject);
     }
 }
