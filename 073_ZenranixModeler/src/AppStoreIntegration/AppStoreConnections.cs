@@ -135,9 +135,14 @@ namespace Zenranix.Modeler.AppStoreIntegration
         private readonly IProxyAwareHttpClientFactory proxyAwareHttpClientFactory;
         private readonly IModelerSettingsManager modelerSettingsManager;
         private readonly IFileSystem fileSystem;
+        private readonly Zenranix.Modeler.Utility.Network.IHttpClientFactory httpClientFactory;
+        private readonly IWebProxyManager webProxyManager;
 
-        public AppStoreClientFactory(IModelerVersionProvider modelerVersionProvider, ISignInManager signInManager, IConfigurationProvider configurationProvider, IProxyAwareHttpClientFactory proxyAwareHttpClientFactory, IModelerSettingsManager modelerSettingsManager, IFileSystem fileSystem)
+        public AppStoreClientFactory(IModelerVersionProvider modelerVersionProvider, ISignInManager signInManager, IConfigurationProvider configurationProvider, IProxyAwareHttpClientFactory proxyAwareHttpClientFactory, IModelerSettingsManager modelerSettingsManager, IFileSystem fileSystem,
+            Zenranix.Modeler.Utility.Network.IHttpClientFactory httpClientFactory, IWebProxyManager webProxyManager)
         {
+            this.httpClientFactory = httpClientFactory;
+            this.webProxyManager = webProxyManager;
             this.modelerVersionProvider = modelerVersionProvider;
             this.signInManager = signInManager;
             this.configurationProvider = configurationProvider;
@@ -165,6 +170,43 @@ namespace Zenranix.Modeler.AppStoreIntegration
             var proxySettings = new ProxySettings(modelerSettings.ProxyUserName, CredentialProtection.DecryptToSecureString(modelerSettings.EncryptedProxyPassword));
 
             return new AppStoreClient(serviceName, modelerVersionProvider.GetModelerUserAgent(), proxySettings, proxyAwareHttpClientFactory, fileSystem, signInManager.RetrieveAccessToken().ValueOrDefault());
+        }
+
+        /// <summary>
+        /// Like Create, for the second packages API; throws when the user is not signed in.
+        /// </summary>
+        public IAppStoreV2Client CreateV2()
+        {
+            if (!signInManager.IsUserSignedIn)
+            {
+                throw new InvalidOperationException("The user is not signed in.");
+            }
+
+            var modelerSettings = modelerSettingsManager.Settings;
+            var proxySettings = new ProxySettings(modelerSettings.ProxyUserName, CredentialProtection.DecryptToSecureString(modelerSettings.EncryptedProxyPassword));
+
+            return new AppStoreV2Client(configurationProvider.GetSetting("AppStorePackages"), modelerVersionProvider.GetModelerUserAgent(),
+                signInManager.RetrieveAccessToken().ValueOrDefault(), proxySettings, httpClientFactory, webProxyManager, fileSystem);
+        }
+
+        /// <summary>
+        /// The app template API: its base address is its own setting, and it is told the API
+        /// version and the first three parts of this modeler's version.
+        /// </summary>
+        public IAppStoreV3Client CreateV3()
+        {
+            if (!signInManager.IsUserSignedIn)
+            {
+                throw new InvalidOperationException("The user is not signed in.");
+            }
+
+            const string studioProApiVersion = "10.21.0";
+            var modelerBuild = modelerVersionProvider.GetNumericVersion().ToString(3);
+            var modelerSettings = modelerSettingsManager.Settings;
+            var proxySettings = new ProxySettings(modelerSettings.ProxyUserName, CredentialProtection.DecryptToSecureString(modelerSettings.EncryptedProxyPassword));
+
+            return new AppStoreV3Client(configurationProvider.GetSetting("AppTemplate"), modelerVersionProvider.GetModelerUserAgent(),
+                studioProApiVersion, modelerBuild, signInManager.RetrieveAccessToken().ValueOrDefault(), proxySettings, httpClientFactory, webProxyManager);
         }
     }
 
