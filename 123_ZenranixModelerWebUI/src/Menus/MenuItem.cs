@@ -3,6 +3,7 @@ using System.Linq;
 using Zenranix.Common;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Images;
+using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Security;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Texts;

@@ -81,9 +81,9 @@ namespace Zenranix.Modeler.WebUI.Navigation
         {
         }
 
-        public void CollectUsages(UsagesInfo usages)
+        public void CollectUsages(AddUsageCallback addUsage)
         {
-            usages.AddUsage(this, DocumentId, LocationDetails);
+            addUsage(this, DocumentId, LocationDetails);
         }
     }
 

@@ -133,9 +133,9 @@ namespace Zenranix.Modeler.WebUI.Forms.PageSettingss
             usages.AddUsage(this, PageId, "Page");
         }
 
-        void IHasUsages.CollectUsages(UsagesInfo usages)
+        void IHasUsages.CollectUsages(AddUsageCallback addUsage)
         {
-            CollectUsages(usages, Container.GetPageSettingsConfig(this));
+            addUsage(this, PageId, Container.GetPageSettingsConfig(this).PropertyName);
         }
 
         public void WritePropertiesObject(JsonWriter writer, string languageCode, string propertyName)

@@ -159,9 +159,9 @@ namespace Zenranix.Modeler.WebUI.Native.Navigation
                 problems.AddError("The home page '{0}' does not exist.", DocumentId.ToString()).At(this);
         }
 
-        public void CollectUsages(UsagesInfo usages)
+        public void CollectUsages(AddUsageCallback addUsage)
         {
-            usages.AddUsage(this, DocumentId, "Home page");
+            addUsage(this, DocumentId, "Home page");
         }
     }
 

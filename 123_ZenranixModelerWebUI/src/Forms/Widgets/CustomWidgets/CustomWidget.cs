@@ -1,0 +1,162 @@
+using System.Collections.Generic;
+using System.Linq;
+using Zenranix.Common;
+using Zenranix.Modeler.Common;
+using Zenranix.Modeler.Projects;
+using Zenranix.Modeler.Storage;
+using Zenranix.Modeler.Undo;
+using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets.Types;
+using Zenranix.Modeler.WebUI.Forms.Widgets.Texts;
+using Zenranix.Modeler.WebUI.WidgetPackages;
+using WidgetValueTypeEnum = Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets.Types.WidgetValueTypeEnum;
+
+namespace Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets
+{
+    /// <summary>
+    /// A pluggable widget placed on a page: a copy of its type as the package defined it when it was
+    /// placed or last updated, and the values of its properties (Object).
+    /// </summary>
+    [ModelClass("CustomWidgets", "CustomWidget", SdkName = "CustomWidgets$CustomWidget")]
+    public sealed class CustomWidget : ConditionallyEditableWidget
+    {
+        private readonly UndoAware<CustomWidgetType> _type;
+        private readonly UndoAware<WidgetObject> _object;
+        private readonly UndoAware<ClientTemplate> _labelTemplate;
+
+        public CustomWidget(IWidgetContainer container) : base(container)
+        {
+            _type = new UndoAware<CustomWidgetType>(this, null);
+            _object = new UndoAware<WidgetObject>(this, null);
+            _labelTemplate = new UndoAware<ClientTemplate>(this, null);
+        }
+
+        [ModelProperty("Type", RetentionType.Owned, SdkName = "type")]
+        public CustomWidgetType Type
+        {
+            get { return _type.Value; }
+            set
+            {
+                _type.Value = value;
+                if (value != null)
+                    value.Container = this;
+            }
+        }
+
+        [ModelProperty("Object", RetentionType.Owned, SdkName = "object")]
+        public WidgetObject Object
+        {
+            get { return _object.Value; }
+            set
+            {
+                _object.Value = value;
+                if (value != null)
+                    value.Container = this;
+            }
+        }
+
+        /// <summary>
+        /// The label of a widget whose type has the Label system property; null otherwise.
+        /// </summary>
+        [ModelProperty("LabelTemplate", RetentionType.Owned, SdkName = "labelTemplate", Optional = true)]
+        public ClientTemplate LabelTemplate
+        {
+            get { return _labelTemplate.Value; }
+            set
+            {
+                _labelTemplate.Value = value;
+                if (value != null)
+                    value.Container = this;
+            }
+        }
+
+        public override bool HasTabIndex => HasSystemProperty(SystemPropertyEnum.TabIndex);
+
+        public override bool CanBeEditable => HasSystemProperty(SystemPropertyEnum.Editability);
+
+        public override string GetNamePrefix()
+        {
+            var widgetName = Type?.Name;
+            if (string.IsNullOrEmpty(widgetName))
+                return "customWidget";
+            var prefix = new string(widgetName.Where(char.IsLetterOrDigit).ToArray());
+            return prefix.Length == 0 ? "customWidget" : char.ToLowerInvariant(prefix[0]) + prefix.Substring(1);
+        }
+
+        /// <summary>
+        /// Whether the widget's type declares the given system property (label, name, tab index,
+        /// editability, visibility).
+        /// </summary>
+        public bool HasSystemProperty(SystemPropertyEnum systemProperty)
+        {
+            return Type?.ObjectType?.PropertyTypes.Any(p => p.ValueType?.Type == WidgetValueTypeEnum.System && p.Key == systemProperty.ToString()) ?? false;
+        }
+
+        /// <summary>
+        /// The properties of the widget, those of the objects in its object lists included.
+        /// </summary>
+        public IEnumerable<WidgetProperty> GetAllWidgetProperties()
+        {
+            return GetAllStorageObjects<WidgetProperty>();
+        }
+
+        /// <summary>
+        /// The type of the widget in the app's widget packages now; null when no package declares it.
+        /// </summary>
+        [CanBeNull]
+        public CustomWidgetType FindDeclaredWidgetType()
+        {
+            return DIContainer.ServiceLocator.ObsoleteResolve<IWidgetPackageManager>().FindWidgetType(Type?.WidgetId);
+        }
+
+        /// <summary>
+        /// Whether the widget's copy of its type is the same as the declared one.
+        /// </summary>
+        public bool IsWidgetTypeUpToDate(CustomWidgetType declaredWidgetType)
+        {
+            return declaredWidgetType != null && Type != null && Type.IsEqualTo(declaredWidgetType);
+        }
+
+        public bool IsWidgetUpToDate(CustomWidgetType declaredWidgetType) => IsWidgetTypeUpToDate(declaredWidgetType);
+
+        /// <summary>
+        /// Takes over the declared type, keeping the values of the properties that remain.
+        /// </summary>
+        public void UpdateDefinition(CustomWidgetType declaredWidgetType)
+        {
+            if (declaredWidgetType == null)
+                return;
+            WidgetInstantiator.UpdateWidget(this, declaredWidgetType);
+        }
+
+        /// <summary>
+        /// Updates every widget of the project whose type differs from the declared one.
+        /// </summary>
+        public static void UpdateAllWidgets(IProject project)
+        {
+            foreach (var widget in ((IStorageObject)project).GetAllStorageObjects<CustomWidget>().ToList())
+            {
+                var declaredWidgetType = widget.FindDeclaredWidgetType();
+                if (declaredWidgetType != null && !widget.IsWidgetTypeUpToDate(declaredWidgetType))
+                    widget.UpdateDefinition(declaredWidgetType);
+            }
+        }
+
+        public override void Check(IProblems problems)
+        {
+            base.Check(problems);
+            if (Type == null || Object == null)
+            {
+                problems.AddError("The widget definition of '{0}' is missing.", Name).At(this);
+                return;
+            }
+            var declaredWidgetType = FindDeclaredWidgetType();
+            if (declaredWidgetType == null)
+                problems.AddError("The widget '{0}' ({1}) is not available in the app's widgets.", Type.Name, Type.WidgetId).At(this);
+            else if (!IsWidgetTypeUpToDate(declaredWidgetType))
+                problems.AddError("The definition of widget '{0}' has changed. Update this widget to its latest definition.", Type.Name).At(this);
+        }
+
+        public override string GetHelpPageName() => "pluggable-widgets";
+    }
+}

@@ -1,0 +1,150 @@
+using System.Collections.Generic;
+using Zenranix.Modeler.Common;
+using Zenranix.Modeler.Storage;
+using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets.Types;
+using Zenranix.ModelSDK.CustomWidgets;
+using SdkSupportedPlatform = Zenranix.ModelSDK.Client.SupportedPlatform;
+
+namespace Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets
+{
+    /// <summary>
+    /// The definition of a pluggable widget as read from its package's XML: its id, name, category,
+    /// platform, and the types of its properties. Each placed widget keeps its own copy, so a page
+    /// still opens when the package changes or is removed.
+    /// </summary>
+    [ModelClass("CustomWidgets", "CustomWidgetType", SdkName = "CustomWidgets$CustomWidgetType")]
+    public sealed class CustomWidgetType : DocumentObject<IDocumentObject>, ICustomWidgetType
+    {
+        private string widgetId;
+        private string name;
+        private string description;
+        private string studioProCategory;
+        private string studioCategory;
+        private string helpUrl;
+        private bool needsEntityContext;
+        private bool pluginWidget;
+        private bool offlineCapable;
+        private SdkSupportedPlatform supportedPlatform;
+        private WidgetObjectType objectType;
+
+        public CustomWidgetType(IDocumentObject container) : base(container)
+        {
+            widgetId = "";
+            name = "";
+            description = "";
+            studioProCategory = "";
+            studioCategory = "";
+            helpUrl = "";
+            supportedPlatform = SdkSupportedPlatform.Web;
+            ObjectType = new WidgetObjectType(this);
+        }
+
+        [ModelProperty("WidgetId", RetentionType.Core, SdkName = "widgetId")]
+        public string WidgetId
+        {
+            get { return widgetId; }
+            set { widgetId = value; }
+        }
+
+        [ModelProperty("Name", RetentionType.Core, SdkName = "name")]
+        public string Name
+        {
+            get { return name; }
+            set { name = value; }
+        }
+
+        [ModelProperty("Description", RetentionType.Core, SdkName = "description")]
+        public string Description
+        {
+            get { return description; }
+            set { description = value; }
+        }
+
+        [ModelProperty("StudioProCategory", RetentionType.Core, SdkName = "studioProCategory")]
+        public string StudioProCategory
+        {
+            get { return studioProCategory; }
+            set { studioProCategory = value; }
+        }
+
+        [ModelProperty("StudioCategory", RetentionType.Core, SdkName = "studioCategory")]
+        public string StudioCategory
+        {
+            get { return studioCategory; }
+            set { studioCategory = value; }
+        }
+
+        [ModelProperty("HelpUrl", RetentionType.Core, SdkName = "helpUrl")]
+        public string HelpUrl
+        {
+            get { return helpUrl; }
+            set { helpUrl = value; }
+        }
+
+        [ModelProperty("NeedsEntityContext", RetentionType.Core, SdkName = "needsEntityContext")]
+        public bool NeedsEntityContext
+        {
+            get { return needsEntityContext; }
+            set { needsEntityContext = value; }
+        }
+
+        [ModelProperty("PluginWidget", RetentionType.Core, SdkName = "pluginWidget")]
+        public bool PluginWidget
+        {
+            get { return pluginWidget; }
+            set { pluginWidget = value; }
+        }
+
+        [ModelProperty("OfflineCapable", RetentionType.Core, SdkName = "offlineCapable")]
+        public bool OfflineCapable
+        {
+            get { return offlineCapable; }
+            set { offlineCapable = value; }
+        }
+
+        [ModelProperty("SupportedPlatform", RetentionType.Core, SdkName = "supportedPlatform")]
+        public SdkSupportedPlatform SupportedPlatform
+        {
+            get { return supportedPlatform; }
+            set { supportedPlatform = value; }
+        }
+
+        [ModelProperty("ObjectType", RetentionType.Core, SdkName = "objectType")]
+        public WidgetObjectType ObjectType
+        {
+            get { return objectType; }
+            set
+            {
+                objectType = value;
+                if (value != null)
+                    value.Container = this;
+            }
+        }
+
+        IWidgetObjectType ICustomWidgetType.ObjectType
+        {
+            get { return ObjectType; }
+            set { ObjectType = (WidgetObjectType)value; }
+        }
+
+        /// <summary>
+        /// Two definitions are equal when their ids, names, platform and property types are.
+        /// </summary>
+        public bool IsEqualTo(CustomWidgetType that)
+        {
+            return that != null &&
+                WidgetId == that.WidgetId &&
+                Name == that.Name &&
+                Description == that.Description &&
+                StudioProCategory == that.StudioProCategory &&
+                StudioCategory == that.StudioCategory &&
+                HelpUrl == that.HelpUrl &&
+                NeedsEntityContext == that.NeedsEntityContext &&
+                PluginWidget == that.PluginWidget &&
+                OfflineCapable == that.OfflineCapable &&
+                SupportedPlatform == that.SupportedPlatform &&
+                ObjectType.IsEqualTo(that.ObjectType);
+        }
+    }
+}

@@ -1,0 +1,331 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Zenranix.Common;
+using Zenranix.Modeler.Common;
+using Zenranix.Modeler.DomainModels;
+using Zenranix.Modeler.DomainModels.Paths;
+using Zenranix.Modeler.Images;
+using Zenranix.Modeler.Internationalization;
+using Zenranix.Modeler.Microflows;
+using Zenranix.Modeler.Microflows.Expressions;
+using Zenranix.Modeler.Storage;
+using Zenranix.Modeler.Texts;
+using Zenranix.Modeler.Undo;
+using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.WebUI.Forms.Actions;
+using Zenranix.Modeler.WebUI.Forms.Documents.Pages;
+using Zenranix.Modeler.WebUI.Forms.Elements;
+using Zenranix.Modeler.WebUI.Forms.Icons;
+using Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets.Types;
+using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources;
+using Zenranix.Modeler.WebUI.Forms.Widgets.MemberWidgets.Variables;
+using Zenranix.ModelSDK.CustomWidgets;
+using WidgetValueTypeEnum = Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets.Types.WidgetValueTypeEnum;
+
+namespace Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets
+{
+    /// <summary>
+    /// The value of a property of a pluggable widget. Which of its fields is used depends on the
+    /// kind of the property (WidgetValueTypeEnum): a primitive value as text, an attribute or
+    /// entity path, an expression, an action, a data source, a page, a flow, an image, an icon, a
+    /// translatable text, a text template, child widgets, or a list of objects.
+    /// </summary>
+    [ModelClass("CustomWidgets", "WidgetValue", SdkName = "CustomWidgets$WidgetValue")]
+    public sealed class WidgetValue : DocumentObject<WidgetProperty>, IWidgetContainer, IActionContainer, IDataSourceContainer, IIconProvider
+    {
+        private readonly UndoAware<Guid> _typePointer;
+        private readonly UndoAware<string> _primitiveValue;
+        private readonly UndoAware<AttributePath> _attributePath;
+        private readonly UndoAware<EntityPath> _entityPath;
+        private readonly UndoAware<MicroflowExpression> _expression;
+        private readonly UndoAware<ClientAction> _action;
+        private readonly UndoAware<DataSource> _dataSource;
+        private readonly UndoAware<PageIdentifier> _pageId;
+        private readonly UndoAware<MicroflowIdentifier> _microflowId;
+        private readonly UndoAware<NanoflowIdentifier> _nanoflowId;
+        private readonly UndoAware<ImageIdentifier> _imageId;
+        private readonly UndoAware<Icon> _icon;
+        private readonly UndoAware<Text> _translatableValue;
+        private readonly UndoAware<ClientTemplate> _textTemplate;
+        private readonly UndoAware<string> _xPathConstraint;
+        private readonly UndoAware<CustomWidgetSelectionType> _selection;
+        private readonly UndoAwareList<Widget> widgets;
+        private readonly UndoAwareList<WidgetObject> objects;
+
+        public WidgetValue(WidgetProperty container, WidgetValueType type) : base(container)
+        {
+            _typePointer = new UndoAware<Guid>(this, type?.ID ?? Guid.Empty);
+            _primitiveValue = new UndoAware<string>(this, type?.DefaultValue ?? "");
+            _attributePath = new UndoAware<AttributePath>(this, null);
+            _entityPath = new UndoAware<EntityPath>(this, null);
+            _expression = new UndoAware<MicroflowExpression>(this, null);
+            _action = new UndoAware<ClientAction>(this, null);
+            _dataSource = new UndoAware<DataSource>(this, null);
+            _pageId = new UndoAware<PageIdentifier>(this, null);
+            _microflowId = new UndoAware<MicroflowIdentifier>(this, null);
+            _nanoflowId = new UndoAware<NanoflowIdentifier>(this, null);
+            _imageId = new UndoAware<ImageIdentifier>(this, null);
+            _icon = new UndoAware<Icon>(this, null);
+            _translatableValue = new UndoAware<Text>(this, null);
+            _textTemplate = new UndoAware<ClientTemplate>(this, null);
+            _xPathConstraint = new UndoAware<string>(this, "");
+            _selection = new UndoAware<CustomWidgetSelectionType>(this, default(CustomWidgetSelectionType));
+            widgets = new UndoAwareList<Widget>(this);
+            objects = new UndoAwareList<WidgetObject>(this);
+        }
+
+        [UsedImplicitly]
+        private WidgetValue(WidgetProperty container) : this(container, null)
+        {
+        }
+
+        [ModelProperty("Type", RetentionType.Persistent, SdkName = "type")]
+        public Guid TypePointer
+        {
+            get { return _typePointer.Value; }
+            set { _typePointer.Value = value; }
+        }
+
+        public WidgetValueType Type => CustomWidgetTypeUtil.FindType<WidgetValueType>(this, TypePointer);
+
+        /// <summary>
+        /// A boolean, integer, decimal, string or enumeration value, as text ("true", "12").
+        /// </summary>
+        [ModelProperty("PrimitiveValue", RetentionType.Persistent, SdkName = "primitiveValue")]
+        public string PrimitiveValue
+        {
+            get { return _primitiveValue.Value; }
+            set { _primitiveValue.Value = value; }
+        }
+
+        [ModelProperty("AttributePath", RetentionType.Model, SdkName = "attributeRef", Optional = true)]
+        public AttributePath AttributePath
+        {
+            get { return _attributePath.Value; }
+            set { _attributePath.Value = value; }
+        }
+
+        [ModelProperty("EntityPath", RetentionType.Model, SdkName = "entityRef", Optional = true)]
+        public EntityPath EntityPath
+        {
+            get { return _entityPath.Value; }
+            set { _entityPath.Value = value; }
+        }
+
+        [ModelProperty("Expression", RetentionType.Persistent, SdkName = "expression", Optional = true)]
+        public MicroflowExpression Expression
+        {
+            get { return _expression.Value; }
+            set { _expression.Value = value; }
+        }
+
+        [ModelProperty("Action", RetentionType.Owned, SdkName = "action", Optional = true)]
+        public ClientAction Action
+        {
+            get { return _action.Value; }
+            set
+            {
+                _action.Value = value;
+                if (value != null)
+                    value.Container = this;
+            }
+        }
+
+        [ModelProperty("DataSource", RetentionType.Owned, SdkName = "dataSource", Optional = true)]
+        public DataSource DataSource
+        {
+            get { return _dataSource.Value; }
+            set
+            {
+                _dataSource.Value = value;
+                if (value != null)
+                    value.Container = this;
+            }
+        }
+
+        [ModelProperty("Form", RetentionType.Model, SdkName = "page", Optional = true)]
+        public PageIdentifier PageId
+        {
+            get { return _pageId.Value; }
+            set { _pageId.Value = value; }
+        }
+
+        [ModelProperty("Microflow", RetentionType.Model, SdkName = "microflow", Optional = true)]
+        public MicroflowIdentifier MicroflowId
+        {
+            get { return _microflowId.Value; }
+            set { _microflowId.Value = value; }
+        }
+
+        [ModelProperty("Nanoflow", RetentionType.Model, SdkName = "nanoflow", Optional = true)]
+        public NanoflowIdentifier NanoflowId
+        {
+            get { return _nanoflowId.Value; }
+            set { _nanoflowId.Value = value; }
+        }
+
+        [ModelProperty("Image", RetentionType.Model, SdkName = "image", Optional = true)]
+        public ImageIdentifier ImageId
+        {
+            get { return _imageId.Value; }
+            set { _imageId.Value = value; }
+        }
+
+        [ModelProperty("Icon", RetentionType.Owned, SdkName = "icon", Optional = true)]
+        public Icon Icon
+        {
+            get { return _icon.Value; }
+            set
+            {
+                _icon.Value = value;
+                if (value != null)
+                    value.Container = this;
+            }
+        }
+
+        [ModelProperty("TranslatableValue", RetentionType.Owned, SdkName = "translatableValue", Optional = true)]
+        public Text TranslatableValue
+        {
+            get { return _translatableValue.Value; }
+            set
+            {
+                _translatableValue.Value = value;
+                if (value != null)
+                    value.Container = this;
+            }
+        }
+
+        [ModelProperty("TextTemplate", RetentionType.Owned, SdkName = "textTemplate", Optional = true)]
+        public ClientTemplate TextTemplate
+        {
+            get { return _textTemplate.Value; }
+            set
+            {
+                _textTemplate.Value = value;
+                if (value != null)
+                    value.Container = this;
+            }
+        }
+
+        [ModelProperty("XPathConstraint", RetentionType.Persistent, SdkName = "xPathConstraint")]
+        public string XPathConstraint
+        {
+            get { return _xPathConstraint.Value; }
+            set { _xPathConstraint.Value = value; }
+        }
+
+        [ModelProperty("Selection", RetentionType.Persistent, SdkName = "selection")]
+        public CustomWidgetSelectionType Selection
+        {
+            get { return _selection.Value; }
+            set { _selection.Value = value; }
+        }
+
+        /// <summary>
+        /// The variable (and path from it) an attribute or entity value is taken from; derived from
+        /// the stored paths when the page is read, not stored itself.
+        /// </summary>
+        [CanBeNull]
+        public TargetOfVariable SourceTarget { get; set; }
+
+        public AttributeOfVariable AttributeTarget => SourceTarget as AttributeOfVariable;
+
+        public EntityOfVariable EntityTarget => SourceTarget as EntityOfVariable;
+
+        [ModelProperty("Widgets", RetentionType.Owned, SdkName = "widgets", Mergeable = true)]
+        public IList<Widget> Widgets => widgets;
+
+        [ModelProperty("Objects", RetentionType.Owned, SdkName = "objects", Mergeable = true)]
+        public IList<WidgetObject> Objects => objects;
+
+        /// <summary>
+        /// The object the value's property belongs to.
+        /// </summary>
+        public WidgetObject ContainingObject => Container?.Container;
+
+        public CustomWidget GetContainingWidget() => this.FindContaining<CustomWidget>();
+
+        /// <summary>
+        /// A value that holds widgets that are repeated per object of a data source (the content of
+        /// a list or a column).
+        /// </summary>
+        public bool IsRepeatableContainer()
+        {
+            var type = Type;
+            return type != null && type.Type == WidgetValueTypeEnum.Widgets && !string.IsNullOrEmpty(type.DataSourceProperty);
+        }
+
+        /// <summary>
+        /// The caption of the property, prefixed by those of the object list properties it is in,
+        /// e.g. "Columns / Caption".
+        /// </summary>
+        public LocalizableString GetFullCaption()
+        {
+            var captions = new List<string>();
+            for (IDocumentObject element = this; element != null && !(element is CustomWidget); element = element.GetUntypedContainer())
+            {
+                if (element is WidgetProperty property && property.Type != null)
+                    captions.Insert(0, property.Type.Caption);
+            }
+            return Localizations.NotI18n(string.Join(" / ", captions));
+        }
+
+        /// <summary>
+        /// The entity the value's paths start from: that of the data source the value is linked to,
+        /// else the enclosing entity of the widget.
+        /// </summary>
+        public IEntity GetSourceEntity()
+        {
+            var type = Type;
+            if (type != null && !string.IsNullOrEmpty(type.DataSourceProperty))
+            {
+                var dataSource = ContainingObject?.ResolveProperty(type.DataSourceProperty)?.Value?.DataSource;
+                if (dataSource != null)
+                    return dataSource.Entity;
+            }
+            return GetContainingWidget()?.FindEnclosingEntity();
+        }
+
+        #region IWidgetContainer
+
+        public void RemoveChild(IFormsElement child)
+        {
+            if (child is Widget widget)
+                widgets.Remove(widget);
+        }
+
+        public void ReplaceChild(IWidget child, IEnumerable<IWidget> replacements, bool fix = true)
+        {
+            var index = widgets.IndexOf((Widget)child);
+            widgets.RemoveAt(index);
+            foreach (var replacement in replacements.Cast<Widget>().Reverse())
+            {
+                widgets.Insert(index, replacement);
+                replacement.Container = this;
+            }
+        }
+
+        #endregion
+
+        #region IDataSourceContainer
+
+        public IEnumerable<Type> GetAllowedDataSources()
+        {
+            return new[] { typeof(CustomWidgetXPathSource), typeof(MicroflowSource), typeof(NanoflowSource), typeof(AssociationSource) };
+        }
+
+        public bool DataSourceIsList => Type?.IsList ?? true;
+
+        public bool UsesPartialObjects => false;
+
+        public bool AllowForceFullObjects => false;
+
+        #endregion
+
+        public ActionConfig GetActionConfig(ClientAction clientAction)
+        {
+            return new ActionConfig(GetSourceEntity(), Type?.Container?.Caption ?? "Action");
+        }
+    }
+}
