@@ -2,6 +2,8 @@ using System.Collections.Generic;
 using System.Linq;
 using Zenranix.Common;
 using Zenranix.Modeler.Common;
+using Zenranix.Modeler.Core;
+using Zenranix.Modeler.WebUI.Forms.Elements;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;

@@ -18,6 +18,7 @@ using Zenranix.Modeler.WebUI.Forms.Documents.Pages;
 using Zenranix.Modeler.WebUI.Forms.Elements;
 using Zenranix.Modeler.WebUI.Forms.Icons;
 using Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets.Types;
+using Zenranix.Modeler.WebUI.Forms.Widgets.Texts;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources;
 using Zenranix.Modeler.WebUI.Forms.Widgets.MemberWidgets.Variables;
 using Zenranix.ModelSDK.CustomWidgets;
@@ -320,6 +321,8 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets
         public bool UsesPartialObjects => false;
 
         public bool AllowForceFullObjects => false;
+
+        public IDocumentObject GetVariableScope() => GetContainingWidget();
 
         #endregion
 

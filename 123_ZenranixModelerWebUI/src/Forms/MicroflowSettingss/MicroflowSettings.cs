@@ -1,0 +1,181 @@
+using System.Collections.Generic;
+using System.Linq;
+using Newtonsoft.Json;
+using Zenranix.Common;
+using Zenranix.Modeler.Common;
+using Zenranix.Modeler.Microflows;
+using Zenranix.Modeler.Security;
+using Zenranix.Modeler.Storage;
+using Zenranix.Modeler.Texts;
+using Zenranix.Modeler.Undo;
+using Zenranix.Modeler.Utility;
+
+namespace Zenranix.Modeler.WebUI.Forms.MicroflowSettingss
+{
+    /// <summary>
+    /// The microflow a button, event or data source calls: the microflow, the values of its
+    /// parameters, which validations run first, the progress bar and message, whether it runs
+    /// asynchronously, and the confirmation asked first.
+    /// </summary>
+    [ModelClass("Forms", "MicroflowSettings", SdkName = "Pages$MicroflowSettings")]
+    public sealed class MicroflowSettings : DocumentObject<IDocumentObject>
+    {
+        private readonly UndoAware<MicroflowIdentifier> _microflowId;
+        private readonly UndoAwareList<MicroflowParameterMapping> parameterMappings;
+        private readonly UndoAware<FormValidations> _formValidations;
+        private readonly UndoAware<ProgressBarType> _progressBar;
+        private readonly UndoAware<Text> _progressMessage;
+        private readonly UndoAware<bool> _asynchronous;
+        private readonly UndoAware<PassEntityType> _passEntity;
+
+        public MicroflowSettings(IDocumentObject container, MicroflowIdentifier microflowId = null) : base(container)
+        {
+            _microflowId = new UndoAware<MicroflowIdentifier>(this, microflowId);
+            parameterMappings = new UndoAwareList<MicroflowParameterMapping>(this);
+            _formValidations = new UndoAware<FormValidations>(this, FormValidations.All);
+            _progressBar = new UndoAware<ProgressBarType>(this, ProgressBarType.None);
+            _progressMessage = new UndoAware<Text>(this, null);
+            _asynchronous = new UndoAware<bool>(this, false);
+            _passEntity = new UndoAware<PassEntityType>(this, PassEntityType.None);
+        }
+
+        [ModelProperty("Microflow", RetentionType.Model, SdkName = "microflow", Optional = true, IsPublic = true)]
+        public MicroflowIdentifier MicroflowId
+        {
+            get { return _microflowId.Value; }
+            set { _microflowId.Value = value; }
+        }
+
+        [CanBeNull]
+        public Microflow Microflow => MicroflowId.ApplyResolve(this) as Microflow;
+
+        [ModelProperty("ParameterMappings", RetentionType.Owned, SdkName = "parameterMappings")]
+        public IList<MicroflowParameterMapping> ParameterMappings => parameterMappings;
+
+        [ModelProperty("FormValidations", RetentionType.Persistent, SdkName = "formValidations")]
+        public FormValidations FormValidations
+        {
+            get { return _formValidations.Value; }
+            set { _formValidations.Value = value; }
+        }
+
+        [ModelProperty("ProgressBar", RetentionType.Persistent, SdkName = "progressBar")]
+        public ProgressBarType ProgressBar
+        {
+            get { return _progressBar.Value; }
+            set { _progressBar.Value = value; }
+        }
+
+        [ModelProperty("ProgressMessage", RetentionType.Owned, SdkName = "progressMessage", Optional = true)]
+        public Text ProgressMessage
+        {
+            get { return _progressMessage.Value; }
+            set
+            {
+                _progressMessage.Value = value;
+                if (value != null)
+                    value.Container = this;
+            }
+        }
+
+        [ModelProperty("Asynchronous", RetentionType.Persistent, SdkName = "asynchronous")]
+        public bool Asynchronous
+        {
+            get { return _asynchronous.Value; }
+            set { _asynchronous.Value = value; }
+        }
+
+        /// <summary>
+        /// Which object the microflow was given before microflows had parameter mappings.
+        /// </summary>
+        [ModelProperty("PassEntity", RetentionType.Persistent)]
+        public PassEntityType PassEntity
+        {
+            get { return _passEntity.Value; }
+            set { _passEntity.Value = value; }
+        }
+
+        /// <summary>
+        /// Selects the microflow and gives it a mapping for each of its parameters (keeping those
+        /// of parameters that remain).
+        /// </summary>
+        public void SetMicroflowAndFixParameters(IMicroflowBase microflow)
+        {
+            MicroflowId = (microflow as IMicroflow)?.Identifier;
+            FixParameters();
+        }
+
+        public void FixParameters()
+        {
+            var parameters = Microflow?.GetParameters() ?? new List<IMicroflowParameter>();
+            var names = parameters.Select(p => p.Name).ToSet();
+            parameterMappings.RemoveAll(mapping => !names.Contains(mapping.ParameterId.Name));
+            foreach (var parameter in parameters.Where(p => parameterMappings.All(mapping => mapping.ParameterId.Name != p.Name)))
+                parameterMappings.Add(new MicroflowParameterMapping(this, new MicroflowParameterIdentifier(MicroflowId, parameter.Name)));
+        }
+
+        public void Check(IProblems problems)
+        {
+            Check(problems, Container, (Container as IMicroflowSettingsContainer)?.FlowSettingsConfig);
+        }
+
+        public void Check(IProblems problems, IDocumentObject owner, FlowSettingsConfig config)
+        {
+            CheckMicroflow(problems, config?.RequiredMessage, config?.PropertyName ?? "Microflow");
+        }
+
+        public void Check(IProblems problems, IDocumentObject owner, MicroflowSettingsConfig config)
+        {
+            CheckMicroflow(problems, config?.RequiredMessage, config?.PropertyName ?? "Microflow");
+        }
+
+        private void CheckMicroflow(IProblems problems, string requiredMessage, string propertyName)
+        {
+            if (MicroflowId == null)
+            {
+                if (!string.IsNullOrEmpty(requiredMessage))
+                    problems.AddError(requiredMessage).At(this);
+                return;
+            }
+            var microflow = Microflow;
+            if (microflow == null)
+            {
+                problems.AddError("The microflow '{0}' does not exist.", MicroflowId.ToString()).AtProperty(this, propertyName);
+                return;
+            }
+            var parameterNames = microflow.GetParameters().Select(p => p.Name).ToSet();
+            if (!parameterNames.SetEquals(parameterMappings.Select(mapping => mapping.ParameterId.Name)))
+                problems.AddError("The parameters of microflow '{0}' have changed. Update the parameters of the call.", microflow.Name).AtProperty(this, propertyName);
+        }
+
+        /// <summary>
+        /// With security on, only the users allowed to run the microflow can use the caller.
+        /// </summary>
+        public bool CheckSecurity(ISecurityCheckInfo info)
+        {
+            var microflow = Microflow;
+            return microflow == null || microflow.OverlapsWithUserRole(info.UserRole);
+        }
+
+        public void WritePropertiesObject(JsonWriter writer, string languageCode, string propertyName, MicroflowSettingsConfig config)
+        {
+            writer.WritePropertyName(propertyName);
+            writer.WriteStartObject();
+            if (MicroflowId != null)
+            {
+                writer.WriteProperty("microflow", MicroflowId.FullName);
+                if (config == null || config.SupportsValidation)
+                    writer.WriteProperty("validate", FormValidations.ToString().ToLowerInvariant());
+                if (config == null || config.SupportsProgress)
+                {
+                    writer.WriteProperty("progress", ProgressBar == ProgressBarType.None ? "none" : ProgressBar == ProgressBarType.Blocking ? "modal" : "nonmodal");
+                    if (ProgressBar != ProgressBarType.None && ProgressMessage != null)
+                        writer.WriteProperty("progressMsg", ProgressMessage.Get(languageCode));
+                }
+                if (config == null || config.SupportsAsynchronous)
+                    writer.WriteProperty("async", Asynchronous);
+            }
+            writer.WriteEndObject();
+        }
+    }
+}
