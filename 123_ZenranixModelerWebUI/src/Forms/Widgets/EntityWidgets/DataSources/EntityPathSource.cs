@@ -1,0 +1,129 @@
+using Newtonsoft.Json;
+using Zenranix.Common;
+using Zenranix.Modeler.Common;
+using Zenranix.Modeler.DomainModels;
+using Zenranix.Modeler.DomainModels.Paths;
+using Zenranix.Modeler.DomainModels.Refs;
+using Zenranix.Modeler.Internationalization;
+using Zenranix.Modeler.Storage;
+using Zenranix.Modeler.Undo;
+using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.WebUI.Forms.Exporter;
+
+namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources
+{
+    /// <summary>
+    /// A data source that gives the objects at the end of an entity path: the entity itself
+    /// (database, direct) or the objects over associations from the context object.
+    /// </summary>
+    [ModelClass("Forms", "EntityPathSource", SdkName = "Pages$EntityPathSource")]
+    public abstract class EntityPathSource : DataSource
+    {
+        private readonly UndoAware<EntityRef> _entityRef;
+
+        protected EntityPathSource(IDataSourceContainer container, EntityRef entityRef) : base(container)
+        {
+            _entityRef = new UndoAware<EntityRef>(this, null);
+            if (entityRef != null)
+                UndoManager.JustDo(this, () => EntityRef = entityRef);
+        }
+
+        protected EntityPathSource(IDataSourceContainer container, EntityPath entityPath) : this(container, (EntityRef)null)
+        {
+            if (entityPath != null)
+                UndoManager.JustDo(this, () => EntityPath = entityPath);
+        }
+
+        [ModelProperty("EntityRef", RetentionType.Owned, SdkName = "entityRef", Optional = true, IsPublic = true)]
+        public EntityRef EntityRef
+        {
+            get { return _entityRef.Value; }
+            set
+            {
+                _entityRef.Value = value;
+                if (value != null)
+                    value.Container = this;
+            }
+        }
+
+        /// <summary>
+        /// The path the objects are found over; null when none is chosen yet.
+        /// </summary>
+        [CanBeNull]
+        public EntityPath EntityPath
+        {
+            get { return EntityRef?.ToPath(); }
+            set
+            {
+                EntityRef = value?.ToRef(this);
+                OnEntityPathChanged();
+            }
+        }
+
+        public override EntityIdentifier EntityId => EntityPath?.EndPointId;
+
+        public override bool IsEmpty => EntityRef == null;
+
+        public override object GetConnectorObject() => EntityPath;
+
+        /// <summary>
+        /// Whether the source can take its object from a page variable (a parameter or the object
+        /// of an enclosing widget).
+        /// </summary>
+        public virtual bool SupportsSourceVariables => false;
+
+        public virtual bool ContainsPageVariable => false;
+
+        /// <summary>
+        /// Whether the steps of the path are checked against the allowed association types.
+        /// </summary>
+        protected virtual bool CheckStepsForSources => true;
+
+        public abstract IEntityPathConfig GetEntityPathConfig();
+
+        protected virtual void OnEntityPathChanged()
+        {
+        }
+
+        public virtual void CollectUsages(UsagesInfo usages)
+        {
+            if (EntityPath != null)
+                foreach (var identifier in EntityPath.Identifiers)
+                    usages.AddUsage(this, identifier, "Entity (path)");
+        }
+
+        public override bool Check(IProblems problems)
+        {
+            if (!base.Check(problems))
+                return false;
+            if (EntityPath == null)
+            {
+                problems.AddError("No entity is selected for the data source of this widget.").At(this);
+                return false;
+            }
+            var result = GetEntityPathConfig().IsValidPath(this, this.FindEnclosingEntity(), EntityPath);
+            if (CheckStepsForSources && result.Failed)
+            {
+                problems.AddError(result).At(this);
+                return false;
+            }
+            return true;
+        }
+
+        protected override LocalizableString GetDescriptionDetails()
+        {
+            return EntityPath != null && EntityPath.HasSteps
+                ? Localizations.I18n(", over association '{0}'", EntityPath.GetDescription())
+                : LocalizableString.Empty;
+        }
+
+        public override void WriteProperties(IExportContext context, JsonWriter writer)
+        {
+            if (EntityPath == null)
+                return;
+            writer.WriteProperty("entity", EntityPath.EndPointId?.FullName);
+            if (EntityPath.HasSteps)
+                writer.WriteProperty("path", EntityPath.ToString());
+        }
+    }
+}
