@@ -10,6 +10,7 @@ using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Forms.Elements;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources;
+using DataSource = Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources.DataSource;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets
 {
