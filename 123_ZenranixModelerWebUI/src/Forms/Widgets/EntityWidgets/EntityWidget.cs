@@ -10,7 +10,6 @@ using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Forms.Elements;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources;
-using DataSource = Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources.DataSource;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets
 {
@@ -21,15 +20,15 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets
     [ModelClass("Forms", "EntityWidget", SdkName = "Pages$EntityWidget")]
     public abstract class EntityWidget : ConditionallyVisibleWidget, IDataSourceContainer
     {
-        private readonly UndoAware<DataSource> _dataSource;
+        private readonly UndoAware<DataSources.DataSource> _dataSource;
 
         protected EntityWidget(IWidgetContainer container) : base(container)
         {
-            _dataSource = new UndoAware<DataSource>(this, null);
+            _dataSource = new UndoAware<DataSources.DataSource>(this, null);
         }
 
         [ModelProperty("DataSource", RetentionType.Owned, SdkName = "dataSource", IsPublic = true)]
-        public DataSource DataSource
+        public DataSources.DataSource DataSource
         {
             get { return _dataSource.Value; }
             set
@@ -73,7 +72,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets
         /// <summary>
         /// The data source a new widget starts with.
         /// </summary>
-        protected abstract DataSource GetDefaultDataSource();
+        protected abstract DataSources.DataSource GetDefaultDataSource();
 
         /// <summary>
         /// Gives the widget its default data source when it has none.
