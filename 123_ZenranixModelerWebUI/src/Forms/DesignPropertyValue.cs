@@ -26,6 +26,11 @@ namespace Zenranix.Modeler.WebUI.Forms
             _booleanValue = new UndoAware<bool>(this, false);
         }
 
+        public DesignPropertyValue(IDocumentObject container, string key) : this(container)
+        {
+            _key.Value = key;
+        }
+
         [ModelProperty("Key", RetentionType.Preserve, SdkName = "key")]
         public string Key
         {

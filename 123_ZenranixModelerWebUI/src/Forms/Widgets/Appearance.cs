@@ -113,6 +113,11 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets
             designProperties.Add(value);
         }
 
+        public void RemoveDesignProperty(DesignPropertyValue value)
+        {
+            designProperties.Remove(value);
+        }
+
         private void RemoveDesignPropertyValue(string key)
         {
             designProperties.RemoveAll(v => v.Key == key);
