@@ -13,6 +13,7 @@ using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Microflows.Actions;
 using Zenranix.Modeler.Navigation;
+using Zenranix.Modeler.WebUI.Navigation;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Projects.Changes;
 using Zenranix.Modeler.Projects.Checks;

@@ -5,6 +5,7 @@ using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Projects.Conversions;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Navigation;
+using Zenranix.Modeler.WebUI.Navigation;
 using Zenranix.Modeler.WebUI.Offline;
 using Zenranix.Modeler.WebUI.Projects;
 using Zenranix.Modeler.Projects;

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Zenranix.Modeler.Navigation;
+using Zenranix.Modeler.WebUI.Navigation;
 
 namespace Zenranix.Modeler.WebUI.Offline
 {

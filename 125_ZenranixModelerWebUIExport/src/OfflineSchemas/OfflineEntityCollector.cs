@@ -10,6 +10,7 @@ using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Microflows.Actions;
 using Zenranix.Modeler.Microflows.Expressions;
 using Zenranix.Modeler.Navigation;
+using Zenranix.Modeler.WebUI.Navigation;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Projects.Postprocessing;
 using Zenranix.Modeler.Utility;

@@ -4,6 +4,7 @@ using Zenranix.Modeler.WebUI.Offline;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Navigation;
+using Zenranix.Modeler.WebUI.Navigation;
 
 namespace Zenranix.Modeler.WebUI.Export.OfflineSchemas
 {
