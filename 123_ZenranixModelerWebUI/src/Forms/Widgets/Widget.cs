@@ -197,6 +197,11 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets
             return "Pages$" + GetType().Name;
         }
 
+        protected virtual void WriteSdkProperties(ITypeCache typeCache, JsonWriter writer)
+        {
+            WriteSdkProperties(typeCache, writer, false);
+        }
+
         protected virtual void WriteSdkProperties(ITypeCache typeCache, JsonWriter writer, bool onlyPublic)
         {
             writer.WriteProperty("name", Name);
