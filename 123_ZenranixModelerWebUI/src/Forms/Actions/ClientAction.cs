@@ -61,7 +61,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Actions
         /// A condition under which the container is shown only, on top of the user roles; none by
         /// default.
         /// </summary>
-        public virtual Option<MicroflowExpression> AdditionalVisibilityConstraint => Option<MicroflowExpression>.None;
+        public virtual Option<MicroflowExpression> AdditionalVisibilityConstraint => Option.None;
 
         /// <summary>
         /// Writes the action as the client reads it: its type, its configuration, the arguments it

@@ -96,7 +96,7 @@ namespace Zenranix.Modeler.WebUI.Forms.ControlBars
 
         public virtual bool NeedsNamedUser => HasRolesRestrictions;
 
-        public virtual Option<MicroflowExpression> AdditionalVisibilityConstraint => Option<MicroflowExpression>.None;
+        public virtual Option<MicroflowExpression> AdditionalVisibilityConstraint => Option.None;
 
         public virtual string GetNamePrefix() => "controlBarItem";
 

@@ -49,7 +49,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets
 
         public virtual bool NeedsNamedUser => HasRolesRestrictions;
 
-        public virtual Option<MicroflowExpression> AdditionalVisibilityConstraint => Option<MicroflowExpression>.None;
+        public virtual Option<MicroflowExpression> AdditionalVisibilityConstraint => Option.None;
 
         public override IEnumerable<UserRoleIdentifier> GetExportRoles()
         {

@@ -245,14 +245,14 @@ namespace Zenranix.Modeler.WebUI.Forms.Documents.Pages
 
         public Option<PageParameter> FindFormParameter()
         {
-            return parameters.Count == 1 ? Option.Some(parameters[0]) : Option<PageParameter>.None;
+            return parameters.Count == 1 ? Option.Some(parameters[0]) : Option.None;
         }
 
         public IFormParameter AddParameterFor(EntityIdentifier entityId, string preferredName = null)
         {
             var parameter = new PageParameter(this)
             {
-                Name = NamedElementUtil.GetUniqueName(preferredName ?? entityId.Name, parameters.Select(p => p.Name)),
+                Name = StringUtil.GetUniqueName(preferredName ?? entityId.Name, parameters.Select(p => p.Name)),
             };
             parameters.Add(parameter);
             parameter.Type = DataType.Object(entityId);

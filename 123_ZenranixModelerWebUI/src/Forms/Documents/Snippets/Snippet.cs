@@ -91,7 +91,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Documents.Snippets
         {
             var parameter = new SnippetParameter(this)
             {
-                Name = NamedElementUtil.GetUniqueName(preferredName ?? entityId.Name, parameters.Select(p => p.Name)),
+                Name = StringUtil.GetUniqueName(preferredName ?? entityId.Name, parameters.Select(p => p.Name)),
             };
             parameters.Add(parameter);
             parameter.Type = DataType.Object(entityId);
