@@ -7,6 +7,7 @@ using Zenranix.Modeler.Plugins;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.WebUI.Forms.Common;
 using Zenranix.Modeler.WebUI.Forms.Elements;
 using Zenranix.Modeler.WebUI.Forms.Widgets;
 using Zenranix.Modeler.WebUI.PluginWidgets.PropertyValues;
@@ -106,10 +107,7 @@ namespace Zenranix.Modeler.WebUI.PluginWidgets
 
         public void ReplaceChild(IWidget child, IEnumerable<IWidget> replacements, bool fix = true)
         {
-            var index = widgets.IndexOf((PluginWidget)child);
-            widgets.RemoveAt(index);
-            foreach (var replacement in replacements.Cast<PluginWidget>().Reverse())
-                widgets.Insert(index, replacement);
+            ElementUtil.ReplaceChild(this, widgets, child, replacements);
         }
 
         public override void Check(IProblems problems)

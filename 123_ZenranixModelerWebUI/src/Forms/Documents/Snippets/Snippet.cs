@@ -113,13 +113,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Documents.Snippets
 
         public override void ReplaceChild(IWidget child, IEnumerable<IWidget> replacements, bool fix = true)
         {
-            var index = widgets.IndexOf((Widget)child);
-            widgets.RemoveAt(index);
-            foreach (var replacement in replacements.Cast<Widget>().Reverse())
-            {
-                widgets.Insert(index, replacement);
-                replacement.Container = this;
-            }
+            ElementUtil.ReplaceChild(this, widgets, child, replacements);
             if (fix)
                 Fix();
         }

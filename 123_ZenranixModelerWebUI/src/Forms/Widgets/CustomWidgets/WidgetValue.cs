@@ -15,6 +15,7 @@ using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Forms.Actions;
 using Zenranix.Modeler.WebUI.Forms.Documents.Pages;
+using Zenranix.Modeler.WebUI.Forms.Common;
 using Zenranix.Modeler.WebUI.Forms.Elements;
 using Zenranix.Modeler.WebUI.Forms.Icons;
 using Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets.Types;
@@ -298,13 +299,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets
 
         public void ReplaceChild(IWidget child, IEnumerable<IWidget> replacements, bool fix = true)
         {
-            var index = widgets.IndexOf((Widget)child);
-            widgets.RemoveAt(index);
-            foreach (var replacement in replacements.Cast<Widget>().Reverse())
-            {
-                widgets.Insert(index, replacement);
-                replacement.Container = this;
-            }
+            ElementUtil.ReplaceChild(this, widgets, child, replacements);
         }
 
         #endregion

@@ -7,7 +7,7 @@ using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Texts;
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
-using Zenranix.Modeler.WebUI.Forms.Documents.Snippets;
+using Zenranix.Modeler.WebUI.Forms.Common;
 using Zenranix.Modeler.WebUI.Forms.Elements;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataViews.ControlBar;
@@ -188,14 +188,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataViews
 
         public void ReplaceChild(IWidget child, IEnumerable<IWidget> replacements, bool fix = true)
         {
-            var list = widgets.Contains((Widget)child) ? widgets : footerWidgets;
-            var index = list.IndexOf((Widget)child);
-            list.RemoveAt(index);
-            foreach (var replacement in replacements.Cast<Widget>().Reverse())
-            {
-                list.Insert(index, replacement);
-                replacement.Container = this;
-            }
+            ElementUtil.ReplaceChild(this, widgets.Contains((Widget)child) ? widgets : footerWidgets, child, replacements);
         }
 
         public override string GetHelpPageName() => "data-view";

@@ -8,6 +8,7 @@ using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Forms.Actions;
+using Zenranix.Modeler.WebUI.Forms.Common;
 using Zenranix.Modeler.WebUI.Forms.Elements;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources;
 
@@ -117,13 +118,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.ListViews
 
         public void ReplaceChild(IWidget child, IEnumerable<IWidget> replacements, bool fix = true)
         {
-            var index = widgets.IndexOf((Widget)child);
-            widgets.RemoveAt(index);
-            foreach (var replacement in replacements.Cast<Widget>().Reverse())
-            {
-                widgets.Insert(index, replacement);
-                replacement.Container = this;
-            }
+            ElementUtil.ReplaceChild(this, widgets, child, replacements);
         }
 
         public override void Check(IProblems problems)
@@ -170,13 +165,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.ListViews
 
         public void ReplaceChild(IWidget child, IEnumerable<IWidget> replacements, bool fix = true)
         {
-            var index = widgets.IndexOf((Widget)child);
-            widgets.RemoveAt(index);
-            foreach (var replacement in replacements.Cast<Widget>().Reverse())
-            {
-                widgets.Insert(index, replacement);
-                replacement.Container = this;
-            }
+            ElementUtil.ReplaceChild(this, widgets, child, replacements);
         }
     }
 }
