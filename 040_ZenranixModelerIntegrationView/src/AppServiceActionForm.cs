@@ -1,6 +1,7 @@
 using Zenranix.Common.Util;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.UIFramework;
+using Zenranix.Modeler.Utility.Grids;
 
 namespace Zenranix.Modeler.Integration.View
 {

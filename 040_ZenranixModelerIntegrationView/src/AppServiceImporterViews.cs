@@ -8,6 +8,7 @@ using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WindowsShell;
 using Zenranix.Modeler.WindowsShell.AppStoreService;
+using Zenranix.Modeler.AppStoreConnector;
 
 namespace Zenranix.Modeler.Integration.View
 {

@@ -2,6 +2,7 @@ using System;
 using Zenranix.Modeler.Controls.Grids;
 using Zenranix.Modeler.Theming;
 using Eto.Drawing;
+using Zenranix.Modeler.Controls.Grids.Columns;
 
 namespace Zenranix.Modeler.Integration.View
 {

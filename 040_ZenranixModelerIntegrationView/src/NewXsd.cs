@@ -4,6 +4,7 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.UIFramework.Wizards;
 using Zenranix.Modeler.Utility;
+using OpenFileDialog = System.Windows.Forms.OpenFileDialog;
 
 namespace Zenranix.Modeler.Integration.View
 {

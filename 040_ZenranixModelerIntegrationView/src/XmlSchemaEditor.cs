@@ -11,6 +11,7 @@ using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Collections;
+using OpenFileDialog = System.Windows.Forms.OpenFileDialog;
 
 namespace Zenranix.Modeler.Integration.View
 {

@@ -8,6 +8,7 @@ using Zenranix.Modeler.Operations;
 using Zenranix.Modeler.Sharing.Import;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Common;
 
 namespace Zenranix.Modeler.DataBroker.View
 {

@@ -23,6 +23,11 @@ namespace Zenranix.Modeler.ExcelDataImporter.Model
           }
         }
         
+        /// <summary>
+        /// A source named Order in document Shop gives "'Order' in 'Shop'".
+        /// </summary>
+        public string DisplayName => $"'{Name}' in '{DocumentId.Name}'";
+
         [FromStorage]
         public static new CSVSheetIdentifier FromString(string text)
         {

@@ -1,3 +1,4 @@
+using Zenranix.Modeler.Projects.Postprocessing;
 namespace Zenranix.Modeler.Integration
 {
     using System;

@@ -13,6 +13,7 @@ using Zenranix.Modeler.AppStoreIntegration;
 using System.IO;
 using System.Text;
 using System.Windows.Forms;
+using Zenranix.Modeler.AppStoreConnector;
 
 namespace Zenranix.Modeler.Integration
 {

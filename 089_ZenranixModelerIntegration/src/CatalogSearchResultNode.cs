@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using Zenranix.Modeler.Controls.Menus;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Trees;
+using Zenranix.Modeler.Controls.Tree;
 
 namespace Zenranix.Modeler.Integration
 {

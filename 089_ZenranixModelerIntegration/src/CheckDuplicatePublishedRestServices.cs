@@ -3,6 +3,7 @@ using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Projects.Changes;
 using Zenranix.Modeler.Projects.Checks;
+using IProjectCheck = Zenranix.Modeler.Projects.Checks.IProjectCheck;
 using Zenranix.Modeler.Utility;
 using System;
 using System.Collections.Generic;

@@ -9,6 +9,7 @@ using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Projects.Changes;
 using Zenranix.Modeler.Projects.Checks;
+using IProjectCheck = Zenranix.Modeler.Projects.Checks.IProjectCheck;
 
 [Service]
 public class CheckDuplicateSources : IProjectCheck

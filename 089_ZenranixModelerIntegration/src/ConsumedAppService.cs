@@ -15,6 +15,7 @@ using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Collections;
+using Zenranix.Modeler.Projects.ProjectExplorers;
 
 namespace Zenranix.Modeler.Integration
 {

@@ -28,6 +28,11 @@ namespace Zenranix.Modeler.Integration
         /// Performs the conversion.
         /// </summary>
         /// <param name="project">The project.</param>
+        public void Convert(IProject project, ConversionMode mode)
+        {
+            Convert(project);
+        }
+
         public void Convert(IProject project)
         {
 			var appServices = ProjectUtil.GetDocuments<ConsumedAppService>(project, false, true).ToList();

@@ -17,6 +17,11 @@ namespace Zenranix.Modeler.Integration
 			get { return "ConvertOperationAuthentication"; }
 		}
 
+		public void Convert(IProject project, ConversionMode mode)
+		{
+			Convert(project);
+		}
+
 		public void Convert(IProject project)
 		{
 			// Covers every published app service and each of its versions.

@@ -1,5 +1,6 @@
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Utility.CommandLine;
 
 namespace Zenranix.Modeler.Integration
 {

@@ -1,4 +1,5 @@
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Utility.CommandLine;
 
 namespace Zenranix.Modeler.Integration
 {

@@ -1,6 +1,7 @@
 using Zenranix.Modeler.Microflows.Actions;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Integration.MicroflowActions;
+using Zenranix.Modeler.Microflows;
 
 namespace Zenranix.Modeler.Integration
 {

@@ -2,6 +2,7 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Projects;
 
 namespace Zenranix.Modeler.Integration
 {

@@ -14,6 +14,11 @@ namespace Zenranix.Modeler.Integration
 			get { return "ConvertOldOutputMethod"; }
 		}
 
+		public void Convert(IProject project, ConversionMode mode)
+		{
+			Convert(project);
+		}
+
 		public void Convert(IProject project)
 		{
 			// Copies the stored old output variable name into the export's target document

@@ -11,6 +11,7 @@ using Zenranix.Modeler.Utility;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Zenranix.Modeler.Microflows;
 
 namespace Zenranix.Modeler.Integration
 {

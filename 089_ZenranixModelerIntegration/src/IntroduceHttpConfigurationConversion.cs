@@ -18,6 +18,11 @@ namespace Zenranix.Modeler.Integration
 			get { return "IntroduceHttpConfigurationConversion"; }
 		}
 
+		public void Convert(Zenranix.Modeler.Core.IProject project, ConversionMode mode)
+		{
+			Convert(project);
+		}
+
 		public void Convert(Zenranix.Modeler.Core.IProject project)
 		{
 			// Copies values as they are, including false flags and null expressions, so it

@@ -31,6 +31,11 @@ public abstract class MappingSource<TContainer> : DocumentObject<TContainer>, IM
 
     public abstract IMappingSourceIdentifier Identifier { get; }
 
+    /// <summary>
+    /// Exposes the typed identifier through IIdentifiable. Null when it isn't a Common.Identifier.
+    /// </summary>
+    Common.Identifier IIdentifiable.Identifier => Identifier as Zenranix.Modeler.Common.Identifier;
+
     public abstract Element RootElement { get; }
 
     /// <summary>

@@ -8,6 +8,7 @@ using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
 using Zenranix.ModelSDK.Structures;
+using Zenranix.Modeler.DataTypes;
 
 namespace Zenranix.Modeler.Integration
 {

@@ -312,6 +312,18 @@ namespace Zenranix.Modeler.Integration
 			set { this.OutputVariable = value ? this.NewOutputVariable() : null; }
 		}
 
+		/// <summary>
+		/// Maps VariableName onto OutputVariableName, so both
+		/// always hold the same value.
+		/// </summary>
+		string IVariableSource.VariableName
+		{
+			get => OutputVariableName;
+			set => OutputVariableName = value;
+		}
+
+		DataType IVariableSource.VariableDataType => OutputVariableDataType;
+
 		public string OutputVariableName
 		{
 			get { return this.OutputVariable?.VariableName ?? string.Empty; }

@@ -3,6 +3,7 @@ using System.Collections;
 using Aga.Controls.Tree;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Integration.View;
 
 namespace Zenranix.Modeler.Integration {
     /// <summary>

@@ -1,6 +1,7 @@
 using Eto.Drawing;
 using Zenranix.Modeler.DataHub.Catalog;
 using Zenranix.Modeler.Utility.Trees;
+using Zenranix.Modeler.Controls.Tree;
 
 namespace Zenranix.Modeler.Integration.View.DataHub
 {

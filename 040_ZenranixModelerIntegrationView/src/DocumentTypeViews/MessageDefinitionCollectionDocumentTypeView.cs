@@ -10,6 +10,7 @@ using Zenranix.Modeler.Sharing.Import;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Main;
 
 namespace Zenranix.Modeler.Integration.View.DocumentTypeViews
 {

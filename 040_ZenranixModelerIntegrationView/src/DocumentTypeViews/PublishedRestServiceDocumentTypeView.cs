@@ -19,6 +19,7 @@ using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.CommandLine;
 using Zenranix.Modeler.Utility.Settings;
+using System.ComponentModel.Composition;
 
 namespace Zenranix.Modeler.Integration.View.DocumentTypeViews
 {

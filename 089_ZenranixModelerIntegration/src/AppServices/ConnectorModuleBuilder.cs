@@ -18,6 +18,7 @@ using Zenranix.Modeler.Security;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Collections;
 using Zenranix.Modeler.Storage;
+using Module = Zenranix.Modeler.Projects.Module;
 namespace Zenranix.Modeler.Integration.AppServices
 {
     using Zenranix.Modeler.Core;

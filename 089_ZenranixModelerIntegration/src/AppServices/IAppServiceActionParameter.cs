@@ -4,6 +4,7 @@ using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Undo;
+using Zenranix.Modeler.Integration.DataContract.Schema;
 
 namespace Zenranix.Modeler.Integration.AppServices
 {

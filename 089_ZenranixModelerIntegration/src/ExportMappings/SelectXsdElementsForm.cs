@@ -9,6 +9,7 @@ using Zenranix.Modeler.Integration.XmlSchemas;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Utility;
 using System.Xml;
+using Zenranix.Modeler.Integration.View;
 
 namespace Zenranix.Modeler.Integration.ExportMappings
 {

@@ -5,6 +5,8 @@ using Zenranix.Modeler.Integration.XmlSchemas;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Forms;
 using Zenranix.Modeler.WindowsShell;
+using Zenranix.Modeler.Integration.View;
+using Zenranix.Modeler.UIFramework.Wizards;
 
 namespace Zenranix.Modeler.Integration.MappingWizard
 {

@@ -7,6 +7,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Forms;
 using Zenranix.Modeler.WindowsShell;
 using Zenranix.Modeler.Projects;
+using Zenranix.Modeler.UIFramework.Wizards;
 
 namespace Zenranix.Modeler.Integration.MappingWizard
 {

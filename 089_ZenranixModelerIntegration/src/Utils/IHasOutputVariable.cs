@@ -13,17 +13,5 @@ namespace Zenranix.Modeler.Integration.Utils
 
 		[NotNull]
 		MicroflowBase GetMicroflow();
-
-		/// <summary>
-		/// The default interface implementation maps VariableName onto OutputVariableName, so both
-		/// always hold the same value.
-		/// </summary>
-		string IVariableSource.VariableName
-		{
-			get => OutputVariableName;
-			set => OutputVariableName = value;
-		}
-
-		DataType IVariableSource.VariableDataType => OutputVariableDataType;
 	}
 }

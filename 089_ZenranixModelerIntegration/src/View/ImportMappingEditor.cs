@@ -18,6 +18,7 @@ using Zenranix.Modeler.Utility.Collections;
 using Zenranix.Modeler.Utility.Forms;
 using Zenranix.Modeler.Utility.Trees;
 using Zenranix.Modeler.Utility.UIFramework.Forms;
+using Zenranix.Modeler.Controls.Tree;
 
 namespace Zenranix.Modeler.Integration.View
 {

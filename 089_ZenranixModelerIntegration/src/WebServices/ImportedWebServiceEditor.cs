@@ -13,6 +13,7 @@ using Zenranix.Modeler.Utility.Grids;
 using Zenranix.Modeler.Utility.Progress;
 using Zenranix.Modeler.Utility.UIFramework;
 using Zenranix.Modeler.Utility.UIFramework.Controls;
+using Zenranix.Modeler.Integration.View;
 
 namespace Zenranix.Modeler.Integration.WebServices
 {

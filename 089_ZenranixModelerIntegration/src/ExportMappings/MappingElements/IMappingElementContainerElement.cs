@@ -1,5 +1,6 @@
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Projects;
+using Zenranix.Modeler.DomainModels;
 
 namespace Zenranix.Modeler.Integration.ExportMappings.MappingElements
 {

@@ -12,6 +12,8 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Collections;
 using Zenranix.Common;
 using Zenranix.Modeler.Undo;
+using Zenranix.Modeler.Microflows;
+using Zenranix.Modeler.Projects;
 
 namespace Zenranix.Modeler.Integration.ExportMappings.MappingElements
 {

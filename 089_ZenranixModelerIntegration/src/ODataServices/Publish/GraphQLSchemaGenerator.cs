@@ -1,3 +1,4 @@
+using Zenranix.Modeler.Integration.DataContract.Schema;
 namespace Zenranix.Modeler.Integration.ODataServices.Publish;
 
 using System;

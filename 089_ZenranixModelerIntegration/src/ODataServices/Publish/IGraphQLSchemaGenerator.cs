@@ -1,4 +1,5 @@
 using HotChocolate;
+using Zenranix.Modeler.Integration.DataContract.Schema;
 
 namespace Zenranix.Modeler.Integration.ODataServices.Publish
 {

@@ -19,20 +19,26 @@ public interface IHasRestAuthentication : IHasContext
 	IList<RestAuthenticationType> AuthenticationTypes { get; }
 
 	IList<UserRoleIdentifier> GetAllowedUserRoleIds();
+}
 
+/// <summary>
+/// The security a service with REST authentication publishes: its roles and authentication types.
+/// </summary>
+public static class HasRestAuthenticationExtensions
+{
 	/// <summary>
 	/// Roles are listed unless the single security type is None; with no types at all they are
 	/// still listed.
 	/// </summary>
-	ServiceSecurity GetSecurity(IProject project)
+	public static ServiceSecurity GetSecurity(this IHasRestAuthentication self, IProject project)
 	{
 		ServiceSecurity serviceSecurity = new ServiceSecurity();
-		List<ServiceSecurityType> serviceSecurityTypes = GetServiceSecurityTypes(project).ToList();
+		List<ServiceSecurityType> serviceSecurityTypes = self.GetServiceSecurityTypes(project).ToList();
 		// Yields null unless the list holds exactly one entry.
 		ServiceSecurityType serviceSecurityType = serviceSecurityTypes.SingleOrDefaultSafe(null);
 		if (serviceSecurityType == null || serviceSecurityType.Type != SecurityType.None)
 		{
-			serviceSecurity.AllowedRoles.AddRange(GetRoles(project));
+			serviceSecurity.AllowedRoles.AddRange(self.GetRoles(project));
 		}
 		serviceSecurity.Types.AddRange(serviceSecurityTypes);
 		return serviceSecurity;
@@ -42,9 +48,9 @@ public interface IHasRestAuthentication : IHasContext
 	/// Keeps project order of user roles, not the order of the allowed ids; ids matching no role
 	/// are dropped.
 	/// </summary>
-	IEnumerable<SecurityRole> GetRoles(IProject project)
+	public static IEnumerable<SecurityRole> GetRoles(this IHasRestAuthentication self, IProject project)
 	{
-		IList<UserRoleIdentifier> allowedUserRoleIds = GetAllowedUserRoleIds();
+		IList<UserRoleIdentifier> allowedUserRoleIds = self.GetAllowedUserRoleIds();
 		foreach (IUserRole item in from role in project.Security.UserRoles
 			where allowedUserRoleIds.Contains(role.Identifier)
 			select role)
@@ -60,24 +66,24 @@ public interface IHasRestAuthentication : IHasContext
 	/// <summary>
 	/// One entry per authentication type, plus None when guest access applies or no types are set.
 	/// </summary>
-	IEnumerable<ServiceSecurityType> GetServiceSecurityTypes(IProject project)
+	public static IEnumerable<ServiceSecurityType> GetServiceSecurityTypes(this IHasRestAuthentication self, IProject project)
 	{
 		// Guest access counts only when enabled in the project and its guest role is among the
 		// allowed roles.
-		bool isGuestAllowed = project.Security.EnableGuestAccess && GetRoles(project).Any((SecurityRole role) => role.Name == project.Security.GuestUserRoleName);
+		bool isGuestAllowed = project.Security.EnableGuestAccess && self.GetRoles(project).Any((SecurityRole role) => role.Name == project.Security.GuestUserRoleName);
 		// Null when the authentication microflow does not resolve; then the custom type is created
 		// without a module.
-		IModule module = IdentifierUtil.Resolve<IMicroflow>(AuthenticationMicroflowId, this)?.GetModule();
-		List<ServiceSecurityType> list = (from authType in AuthenticationTypes
+		IModule module = IdentifierUtil.Resolve<IMicroflow>(self.AuthenticationMicroflowId, self)?.GetModule();
+		List<ServiceSecurityType> list = (from authType in self.AuthenticationTypes
 			select CreateServiceSecurityType(authType, module)).ToList();
-		if (isGuestAllowed || !AuthenticationTypes.Any())
+		if (isGuestAllowed || !self.AuthenticationTypes.Any())
 		{
 			list.Add(ServiceSecurityType.Create(SecurityType.None));
 		}
 		return list;
 	}
 
-	static ServiceSecurityType CreateServiceSecurityType(RestAuthenticationType auth, IFromAppStore authenticationModule)
+	private static ServiceSecurityType CreateServiceSecurityType(RestAuthenticationType auth, IFromAppStore authenticationModule)
 	{
 		switch (auth)
 		{

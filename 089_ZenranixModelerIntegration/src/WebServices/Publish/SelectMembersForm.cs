@@ -8,6 +8,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Gui;
 using Zenranix.Modeler.Common;
 using Aga.Controls.Tree;
+using Aga.Controls.Tree.NodeControls;
 #endregion
 
 namespace Zenranix.Modeler.Integration.WebServices.Publish

@@ -22,6 +22,7 @@ using System.IO;
 using Ionic.Zip;
 using Zenranix.Common;
 using Zenranix.Modeler.Undo;
+using Zenranix.Modeler.Integration.View;
 
 namespace Zenranix.Modeler.Integration.WebServices.Publish
 {

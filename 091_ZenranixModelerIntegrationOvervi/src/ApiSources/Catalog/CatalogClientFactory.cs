@@ -9,6 +9,7 @@ using Zenranix.Modeler.Utility.Network.Rest;
 using Zenranix.Modeler.Utility.Security;
 using System.Threading.Tasks;
 using Zenranix.Common;
+using Zenranix.Modeler.Utility.Rest;
 
 namespace Zenranix.Modeler.IntegrationOverview.ApiSources.Catalog
 {
