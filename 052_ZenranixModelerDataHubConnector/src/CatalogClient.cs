@@ -104,8 +104,8 @@ public class CatalogClient : SystemTextJsonRestClientBase, ICatalogClient
             finally
             {
                 // The stream is disposed even if copying throws, so the response connection is
-                // released.
-                await streamResult.Value.DisposeAsync();
+                // released (synchronously: net48's Stream has no DisposeAsync).
+                streamResult.Value.Dispose();
             }
         });
     }

@@ -17,7 +17,7 @@ namespace Zenranix.Modeler.Integration
     /// HTTP call settings of a microflow action. Every setting lives in an UndoAware field, so
     /// edits through the properties can be undone.
     /// </summary>
-    [ModelClass(ModelPackage.MICROFLOWS, SdkName = "Microflows$HttpConfiguration")]
+    [ModelClass("Microflows", "HttpConfiguration", SdkName = "Microflows$HttpConfiguration")]
     public sealed class HttpConfiguration : DocumentObject<IDocumentObject>, IPostprocess, ITemplateContainer, IHasHttpHeaderEntries, IHttpHeaderEntryContainer, IHasUsages
     {
         public const bool DEFAULT_OVERRIDE_LOCATION = false;
@@ -234,7 +234,7 @@ namespace Zenranix.Modeler.Integration
             _clientCertificate = new UndoAware<MicroflowExpression>(this);
         }
 
-        [ModelProperty(ModelPropertyName.OverrideLocation, RetentionType.Model, SdkName = "overrideLocation")]
+        [ModelProperty("OverrideLocation", RetentionType.Model, SdkName = "overrideLocation")]
         public bool OverrideLocation
         {
             get
@@ -248,7 +248,7 @@ namespace Zenranix.Modeler.Integration
             }
         }
 
-        [ModelProperty(ModelPropertyName.CustomLocation, RetentionType.Content, SdkName = "customLocation", Optional = true)]
+        [ModelProperty("CustomLocation", RetentionType.Content, SdkName = "customLocation", Optional = true)]
         public MicroflowExpression CustomLocation
         {
             get
@@ -262,7 +262,7 @@ namespace Zenranix.Modeler.Integration
             }
         }
 
-        [ModelProperty(ModelPropertyName.CustomLocationTemplate, RetentionType.Content, SdkName = "customLocationTemplate", Optional = true)]
+        [ModelProperty("CustomLocationTemplate", RetentionType.Content, SdkName = "customLocationTemplate", Optional = true)]
         public StringTemplate CustomLocationTemplate
         {
             get
@@ -296,7 +296,7 @@ namespace Zenranix.Modeler.Integration
             }
         }
 
-        [ModelProperty(ModelPropertyName.HttpAuthenticationUserName, RetentionType.Content, SdkName = "httpAuthenticationUserName", Optional = true)]
+        [ModelProperty("HttpAuthenticationUserName", RetentionType.Content, SdkName = "httpAuthenticationUserName", Optional = true)]
         public MicroflowExpression HttpAuthenticationUserName
         {
             get
@@ -310,7 +310,7 @@ namespace Zenranix.Modeler.Integration
             }
         }
 
-        [ModelProperty(ModelPropertyName.HttpAuthenticationPassword, RetentionType.Content, SdkName = "authenticationPassword", Optional = true)]
+        [ModelProperty("HttpAuthenticationPassword", RetentionType.Content, SdkName = "authenticationPassword", Optional = true)]
         public MicroflowExpression AuthenticationPassword
         {
             get
@@ -324,13 +324,13 @@ namespace Zenranix.Modeler.Integration
             }
         }
 
-        [ModelProperty(ModelPropertyName.HttpHeaderEntries, RetentionType.Content, SdkName = "headerEntries", Mergeable = true)]
+        [ModelProperty("HttpHeaderEntries", RetentionType.Content, SdkName = "headerEntries", Mergeable = true)]
         public IList<HttpHeaderEntry> HeaderEntries => headerEntries;
 
         /// <summary>
         /// Stored under the SDK name "newHttpMethod", defaulting to POST.
         /// </summary>
-        [ModelProperty(ModelPropertyName.HttpMethod, RetentionType.Content, SdkName = "newHttpMethod")]
+        [ModelProperty("HttpMethod", RetentionType.Content, SdkName = "newHttpMethod")]
         public HttpMethod HttpMethod
         {
             get
@@ -344,7 +344,7 @@ namespace Zenranix.Modeler.Integration
             }
         }
 
-        [ModelProperty(ModelPropertyName.ClientCertificate, RetentionType.Content, SdkName = "clientCertificate", Optional = true)]
+        [ModelProperty("ClientCertificate", RetentionType.Content, SdkName = "clientCertificate", Optional = true)]
         public MicroflowExpression ClientCertificate
         {
             get

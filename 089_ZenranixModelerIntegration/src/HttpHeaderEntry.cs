@@ -14,7 +14,7 @@ namespace Zenranix.Modeler.Integration
     /// <summary>
     /// One custom header: a plain string key and an optional value expression.
     /// </summary>
-    [ModelClass(ModelPackage.MICROFLOWS, SdkName = "Microflows$HttpHeaderEntry", IndependentProperties = true)]
+    [ModelClass("Microflows", "HttpHeaderEntry", SdkName = "Microflows$HttpHeaderEntry", IndependentProperties = true)]
     public sealed class HttpHeaderEntry : DocumentObject<IHttpHeaderEntryContainer>, IPostprocess, IHasUsages
     {
         public const string DEFAULT_KEY = "";
