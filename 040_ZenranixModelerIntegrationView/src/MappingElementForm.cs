@@ -19,7 +19,7 @@ namespace Zenranix.Modeler.Integration.View
     {
         protected readonly IObjectMappingElement mappingElement;
         protected readonly IMappingMicroflowCall mappingMicroflowCall;
-        private readonly DomainModels.IEntity entity;
+        private readonly Zenranix.Modeler.DomainModels.IEntity entity;
 
         protected MappingElementForm(IObjectMappingElement mappingElement)
         {

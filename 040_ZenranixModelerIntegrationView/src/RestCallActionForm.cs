@@ -357,16 +357,16 @@ namespace Zenranix.Modeler.Integration.View
             CollectControlsForErrorHandling(responseTab);
         }
 
-        private SelectorResult<DomainModels.IEntity> SelectFileDocumentSpecialization()
+        private SelectorResult<Zenranix.Modeler.DomainModels.IEntity> SelectFileDocumentSpecialization()
         {
             // Entities from the system module are excluded, so only specializations of
             // FileDocument defined in the project's own modules can be picked.
             var forbiddenEntities = action.GetProject().MySystemModule.DomainModel.Entities;
-            var fileDocument = Projects.SystemModule.FileDocumentId.Resolve<DomainModels.IEntity>(action);
+            var fileDocument = Projects.SystemModule.FileDocumentId.Resolve<Zenranix.Modeler.DomainModels.IEntity>(action);
             // EntityId may be null when no entity has been chosen yet; the selector then opens
             // with no current type.
             var t = action.ResultHandling.VariableDataType.EntityId;
-            var currentType = t?.Resolve<DomainModels.IEntity>(action);
+            var currentType = t?.Resolve<Zenranix.Modeler.DomainModels.IEntity>(action);
             var nodes = Projects.Trees.Entities(action, false, false, e => !forbiddenEntities.Contains(e) && e.IsSpecializationOf(fileDocument));
             return CommonSelectors.SelectDocumentObject("Entity", nodes, currentType, action.GetModule());
         }
@@ -410,7 +410,7 @@ namespace Zenranix.Modeler.Integration.View
             var outputGroup = responseGroup.AddGroupBox("Output");
             storeInVariablePart.CollectControls(outputGroup, group =>
             {
-                group.AddIdentifierSelector<DomainModels.EntityIdentifier, DomainModels.IEntity>(action, "Type",
+                group.AddIdentifierSelector<DomainModels.EntityIdentifier, Zenranix.Modeler.DomainModels.IEntity>(action, "Type",
                         e => SelectFileDocumentSpecialization())
                     .Get(() => action.ResultHandling.VariableDataType.EntityId)
                     .Set(v => action.ResultHandling.VariableDataType = DataType.Object(v));

@@ -3,7 +3,6 @@ using Zenranix.Modeler.Analytics;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Images;
-using Zenranix.Modeler.ModelerCore;
 using Zenranix.Modeler.UIFramework.Wizards;
 using Zenranix.Modeler.UIFramework.Progress;
 using Zenranix.Modeler.UIFramework;

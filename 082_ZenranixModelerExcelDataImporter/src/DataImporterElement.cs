@@ -23,6 +23,11 @@ namespace Zenranix.Modeler.ExcelDataImporter.Model
             this.originalValues = new UndoAwareList<string>(this);
         }
 
+        /// <summary>
+        /// Only element type Array counts, as IMappingSourceElement asks.
+        /// </summary>
+        public bool IsArray => ElementType == ElementType.Array;
+
         public override string DisplayName
         {
             get

@@ -19,7 +19,6 @@ using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.CommandLine;
 using Zenranix.Modeler.Utility.Settings;
-using System.ComponentModel.Composition;
 
 namespace Zenranix.Modeler.Integration.View.DocumentTypeViews
 {
@@ -34,7 +33,7 @@ namespace Zenranix.Modeler.Integration.View.DocumentTypeViews
     IPublishedRestServiceDocumentTypeView
   {
     private readonly IApplicationRootUrlProvider applicationRootUrlProvider;
-    private readonly Import.IClipboard clipboard;
+    private readonly Sharing.Import.IClipboard clipboard;
     private readonly IDialogManager dialogManager;
     private readonly IDialogs dialogs;
     private readonly IDragDropHelper dragDropHelper;
@@ -48,7 +47,7 @@ namespace Zenranix.Modeler.Integration.View.DocumentTypeViews
     private readonly IConflictStatusBarFactory conflictStatusBarFactory;
 
     public PublishedRestServiceDocumentTypeView(IApplicationRootUrlProvider applicationRootUrlProvider,
-      Import.IClipboard clipboard, IDialogManager dialogManager, IDialogs dialogs, IDragDropHelper dragDropHelper,
+      Sharing.Import.IClipboard clipboard, IDialogManager dialogManager, IDialogs dialogs, IDragDropHelper dragDropHelper,
       ILocalRunner localRunner, IModelerSettingsManager modelerSettingsManager, IProjectManager projectManager,
       IRestOperationParameterUpdater parameterUpdater, IStorageUI storageUI, IToolWindowManager toolWindowManager,
       IUIFrameworkControlFactory controlFactory, IConflictStatusBarFactory conflictStatusBarFactory)
