@@ -32,6 +32,11 @@ public sealed class BinaryRequestHandling : RequestHandling, IPostprocess, ITemp
         new MicroflowExpressionContext(Container, Container.Container.ScopeVariables,
             DataType.Binary);
 
+    /// <summary>
+    /// The expression context the template container asks for is the one of the expression.
+    /// </summary>
+    public IMicroflowExpressionContext CreateExpressionContext(params DataType[] expectedTypes) => ExpressionContext;
+
     public BinaryRequestHandling(MicroflowAction container)
         : base(container) {
         // A new instance has no expression, so Check reports CE0176 until one is set.

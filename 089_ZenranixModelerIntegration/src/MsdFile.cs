@@ -20,7 +20,7 @@ namespace Zenranix.Modeler.Integration
 			FileContents = new Dictionary<string, string>();
 		}
 
-		public IMsdFile Load(string packageFilePath)
+		public bool Load(string packageFilePath)
 		{
 			// A unique temp file name is reserved, then swapped for a directory of that name to
 			// extract into.
@@ -50,9 +50,10 @@ namespace Zenranix.Modeler.Integration
 			catch (BadReadException)
 			{
 				Log.Error("The selected file does not seem to be a valid Zenranix Service Description (.msd) file.");
+				return false;
 			}
 
-			return this;
+			return true;
 		}
 
 		public void Save(string packageFilePath)

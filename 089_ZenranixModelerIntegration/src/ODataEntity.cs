@@ -8,6 +8,7 @@ using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Undo;
+using Zenranix.Modeler.Internationalization;
 
 namespace Zenranix.Modeler.Integration
 {
@@ -39,6 +40,14 @@ namespace Zenranix.Modeler.Integration
             var result = lower ? "entity" : "Entity";
             result += includeName ? " '" + Name + "'" : string.Empty;
             return result;
+        }
+
+        /// <summary>
+        /// The type alone, or the type with the name for an instance, as GetDescription words it.
+        /// </summary>
+        public LocalizableString GetCustomDescription(DescriptionType descriptionType)
+        {
+            return (LocalizableString)GetDescription(descriptionType != DescriptionType.Type, false);
         }
 
         public bool IsConsistent(bool includingChildren = false, IList<ProblemDescription> messages = null)

@@ -6,6 +6,7 @@ using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;
 using System.Collections.Generic;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Microflows;
 
 namespace Zenranix.Modeler.Integration;
 
