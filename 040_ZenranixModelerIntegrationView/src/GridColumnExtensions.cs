@@ -15,6 +15,7 @@ namespace Zenranix.Modeler.Integration.View
         public static EtoGridColumn<TObj, TCol> Deprecated<TObj, TCol>(this EtoGridColumn<TObj, TCol> column,
             Func<TObj, bool> getIsDeprecated,
             bool strikeout = false)
+            where TObj : class
         {
             column
                 .Strikeout(op => strikeout && getIsDeprecated(op))

@@ -7,7 +7,7 @@ namespace Zenranix.Modeler.Integration.View
     /// <summary>
     /// Subclasses supply the list operations; Init wires them to the toolbar.
     /// </summary>
-    public abstract class ResourcesGrid<T>
+    public abstract class ResourcesGrid<T> where T : class
     {
 
         public virtual void Init(IEtoGridConfig<T> config)
