@@ -6,6 +6,7 @@ using Zenranix.Modeler.Utility;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Zenranix.Modeler.DataHub.Dependencies;
 
 namespace Zenranix.Modeler.Integration
 {
@@ -55,13 +56,13 @@ namespace Zenranix.Modeler.Integration
   public class PublishedWebServicesDependencyBuilder : Dependencies.IPublishedDependencyBuilder
   {
     /// <inheritdoc />
-    public IEnumerable<Dependencies.PublishedDependency> Build(Core.IProject project)
+    public IEnumerable<PublishedDependency> Build(Core.IProject project)
     {
       // Built lazily, so the project is read only when the result is enumerated.
       return project.GetDocuments<PublishedWebService>()
         .Select(service =>
         {
-          var dependency = new Dependencies.PublishedDependency
+          var dependency = new PublishedDependency
           {
             Name = service.Name,
             Path = $"ws/{service.Name}",

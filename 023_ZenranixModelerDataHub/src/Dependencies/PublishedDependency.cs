@@ -1,10 +1,11 @@
 namespace Zenranix.Modeler.DataHub.Dependencies
 {
     using System.Collections.Generic;
+    using Zenranix.Modeler.Integration.Dependencies;
 
     /// <summary>
-    /// One entry in the published list. Contracts and Security are always present, since they are
-    /// created with the object and have no setter.
+    /// One entry in the published list. Contracts and Security start present, created with the
+    /// object; a builder may replace Security with the one it works out.
     /// </summary>
     public class PublishedDependency
     {
@@ -21,6 +22,6 @@ namespace Zenranix.Modeler.DataHub.Dependencies
         public ServiceType ServiceType { get; set; }
 
         public List<DependencyContract> Contracts { get; } = new List<DependencyContract>();
-        public ServiceSecurity Security { get; } = new ServiceSecurity();
+        public ServiceSecurity Security { get; set; } = new ServiceSecurity();
     }
 }

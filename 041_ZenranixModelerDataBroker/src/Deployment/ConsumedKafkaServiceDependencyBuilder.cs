@@ -8,6 +8,7 @@ using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.DataBroker.Services.Kafka;
+using Zenranix.Modeler.Integration.Dependencies;
 
 namespace Zenranix.Modeler.DataBroker.Deployment {
 

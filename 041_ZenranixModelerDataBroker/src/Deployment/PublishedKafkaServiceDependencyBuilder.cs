@@ -5,6 +5,7 @@ using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Utility;
 using System.Collections.Generic;
 using System.Linq;
+using Zenranix.Modeler.Integration.Dependencies;
 using PublishedDependency = Zenranix.Modeler.DataHub.Dependencies.PublishedDependency;
 
 namespace Zenranix.Modeler.DataBroker.Deployment

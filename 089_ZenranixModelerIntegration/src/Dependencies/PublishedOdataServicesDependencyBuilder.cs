@@ -10,6 +10,7 @@ using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 
 using System.Linq;
+using Zenranix.Modeler.DataHub.Dependencies;
 
 namespace Zenranix.Modeler.Integration.Dependencies {
     /// <summary>

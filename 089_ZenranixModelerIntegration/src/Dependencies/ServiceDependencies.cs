@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Zenranix.Modeler.DataHub.Dependencies;
 
 namespace Zenranix.Modeler.Integration.Dependencies
 {

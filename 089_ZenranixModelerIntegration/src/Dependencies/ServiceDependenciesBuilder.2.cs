@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Runtime.Serialization;
 using Zenranix.Common;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.DataHub.Dependencies;
 
 namespace Zenranix.Modeler.Integration.Dependencies
 {

@@ -5,6 +5,7 @@ using Zenranix.Modeler.Integration.Dependencies;
 using Zenranix.Modeler.Integration.RestServices.Publish;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.DataHub.Dependencies;
 
 namespace Zenranix.Modeler.Integration.ODataServices.Publish;
 
