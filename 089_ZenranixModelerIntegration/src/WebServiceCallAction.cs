@@ -32,7 +32,7 @@ namespace Zenranix.Modeler.Integration;
 /// </summary>
 [UIName("Call web service")]
 [AllowedFlows(AllowedIn.CurrentFlow)]
-[ModelClass(ModelDomain.Microflows, "CallWebServiceAction", SdkName = "Microflows$WebServiceCallAction")]
+[ModelClass("Microflows", "CallWebServiceAction", SdkName = "Microflows$WebServiceCallAction")]
 public sealed class WebServiceCallAction : MicroflowAction, IUseVariable, IHandlesMicroflowResult, IHasTimeOut
 {
     internal static readonly LocalizableString CAPTION = LocalizableDescription.Type(typeof(WebServiceCallAction));
