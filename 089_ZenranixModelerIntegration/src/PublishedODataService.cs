@@ -24,7 +24,7 @@ namespace Zenranix.Modeler.Integration
 {
 	[UINameAttribute("Published OData")]
 	[ModelClassAttribute("Rest", "PublishedOdataServiceImpl", SdkName="Rest$PublishedODataService")]
-	public sealed class PublishedODataService : NamedDocument, IDocument, ICopyable, INamedDocumentObject, INamedObject, IDocumentObject, IDocumentedObject, IIdentifiable, ISecuredDocument, ISecuredElement, IElement, INamedDocument, IDeletable, IStorageObject, IStorageUnit, IUndoManagerProvider, ICustomPropertiesProvider, IHasContext, IHasUsages, IHelpPageNameProvider
+	public sealed class PublishedODataService : NamedDocument, IDocument, ICopyable, INamedDocumentObject, INamedObject, IDocumentObject, IDocumentedObject, IIdentifiable, ISecuredDocument, ISecuredElement, Zenranix.ModelSDK.Structures.IElement, INamedDocument, IDeletable, IStorageObject, IStorageUnit, IUndoManagerProvider, ICustomPropertiesProvider, IHasContext, IHasUsages, IHelpPageNameProvider
 	{
 		public const string applicationRootUrlToken = "{applicationRootUrl}";
 		public const string DEFAULT_NAMESPACE = "DefaultNamespace";
