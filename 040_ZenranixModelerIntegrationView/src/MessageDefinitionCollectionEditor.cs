@@ -204,9 +204,9 @@ namespace Zenranix.Modeler.Integration.View
             return Common.CommonSelectors.Select(text, nodes, initialSelection, false, null, Create);
         }
         
-        static List<Utility.Trees.Node> OpenCollectionNode(Controls.Tree.INode collectionNode) => ((MessageDefinitionCollection) ((Controls.Tree.INode<object>) collectionNode).Object)
+        static List<Controls.Tree.Node> OpenCollectionNode(Controls.Tree.INode collectionNode) => ((MessageDefinitionCollection) ((Controls.Tree.INode<object>) collectionNode).Object)
             .MessageDefinitions
-            .Select(d => new Utility.Trees.Node(d, d.Name, d.Image))
+            .Select(d => new Controls.Tree.Node(d, d.Name, d.Image))
             .ToList();
 
         static MessageDefinition Create(IReadOnlyList<Controls.Tree.INode<object>> nodes)
@@ -227,7 +227,7 @@ namespace Zenranix.Modeler.Integration.View
                     if (external == null)
                         return null;
                     
-                    var node = new Utility.Trees.Node(external, external.Name, external.Image);
+                    var node = new Controls.Tree.Node(external, external.Name, external.Image);
                     // The new collection node is filled and attached under the folder node.
                     node.AddRange(OpenCollectionNode(node));
                     last.AddRange(new[] { node });

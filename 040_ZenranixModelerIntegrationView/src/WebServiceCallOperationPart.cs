@@ -17,8 +17,8 @@ namespace Zenranix.Modeler.Integration.View
         private readonly WebServiceCallAction action;
         private readonly WebServiceCallActionForm container;
 
-        private readonly Zenranix.Modeler.Microflows.Web.HttpConfiguration httpConfiguration;
-        private readonly Zenranix.Modeler.Microflows.Web.ProxyConfiguration proxyConfiguration;
+        private readonly HttpConfiguration httpConfiguration;
+        private readonly ProxyConfiguration proxyConfiguration;
 
         /// <summary>
         /// Timeout and validation values are held here and only copied to the action in
@@ -39,7 +39,7 @@ namespace Zenranix.Modeler.Integration.View
             // to bind to, even when the action has none yet; it is only attached to the action
             // when the proxy type asks for it.
             this.proxyConfiguration = this.action.ProxyConfiguration                         
-                                      ?? new Zenranix.Modeler.Microflows.Web.ProxyConfiguration(this.action);
+                                      ?? new ProxyConfiguration(this.action);
 
             this.useRequestTimeout = this.action.UseRequestTimeOut;
             this.timeOutExpression = this.action.TimeOutExpression;

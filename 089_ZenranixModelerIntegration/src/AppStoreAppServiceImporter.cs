@@ -26,7 +26,7 @@ namespace Zenranix.Modeler.Integration
     {
       // Only developed modules are offered; the folder filter excludes every folder, so a module
       // itself must be chosen.
-      List<Utility.Trees.Node> list = Projects.Trees.GetModuleNodes(project, false, folder => false,
+      List<Controls.Tree.Node> list = Projects.Trees.GetModuleNodes(project, false, folder => false,
         ModuleCategory.Developed).ToList();
 
       SelectorResult<FolderBase> selectorResult = CommonSelectors.Select<FolderBase>("Select Module", list, null, false);

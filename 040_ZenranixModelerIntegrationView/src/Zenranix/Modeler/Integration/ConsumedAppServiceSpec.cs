@@ -9,6 +9,7 @@ using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.UIFramework.PropertyGrid;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Grids;
+using Zenranix.Modeler.Constants;
 
 namespace Zenranix.Modeler.Integration
 {
