@@ -2,8 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.DomainModels;
-using Zenranix.Modeler.JavaActions;
-using Zenranix.Modeler.JavaActions.CallActions;
+using Zenranix.Modeler.CodeActions;
 using Zenranix.Modeler.Microflows.Expressions;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
@@ -11,11 +10,11 @@ using Zenranix.Modeler.Utility;
 namespace Zenranix.Modeler.Integration
 {
     /// <summary>
-    /// Java action argument that refers to an import mapping by identifier. It is passed at runtime
+    /// Code action argument that refers to an import mapping by identifier. It is passed at runtime
     /// as a string literal.
     /// </summary>
-    [ModelClass("Microflows", "ImportMappingJavaActionParameterValue")]
-    public sealed class ImportMappingJavaActionParameterValue : JavaActionParameterValue, IHasUsages
+    [ModelClass("Microflows", "ImportMappingParameterValue", OldQualifiedNames = new[] { "Microflows$ImportMappingJavaActionParameterValue" })]
+    public sealed class ImportMappingParameterValue : ExpressionBasedCodeActionParameterValue, IHasUsages
     {
         /// <summary>
         /// This value counts as filled in only once a mapping has been chosen. No other validation
@@ -29,7 +28,7 @@ namespace Zenranix.Modeler.Integration
             }
         }
 
-        public ImportMappingJavaActionParameterValue(JavaActionParameterMapping container) : base(container)
+        public ImportMappingParameterValue(CodeActionParameterMapping container) : base(container)
         {
             // Undo-aware storage, so changing the chosen mapping can be undone. It starts as null.
             m_importMappingId=new UndoAware<ImportMappingIdentifier>(this, null);
@@ -77,7 +76,7 @@ namespace Zenranix.Modeler.Integration
         {
         }
 
-        public override MicroflowExpression GetRuntimeArgument()
+        public override MicroflowExpression GetValueExpression()
         {
             // Wraps the identifier's string form in single quotes to make a string literal. The
             // identifier's text is not escaped.
