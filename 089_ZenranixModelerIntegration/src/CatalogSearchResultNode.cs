@@ -5,6 +5,7 @@ using Zenranix.Modeler.Controls.Menus;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Trees;
 using Zenranix.Modeler.Controls.Tree;
+using Node = Zenranix.Modeler.Utility.Trees.Node;
 
 namespace Zenranix.Modeler.Integration
 {
