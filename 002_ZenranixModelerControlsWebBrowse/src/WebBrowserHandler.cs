@@ -72,7 +72,7 @@ namespace Zenranix.Modeler.Controls.WebBrowser.Windows
                     e.Handled = true;
                     break;
                 // Ctrl+R reloads through Reload, so the message bus is reset as well.
-                case Key.R when Keyboard.Modifiers == ModifierKeys.Control:
+                case Key.R when AllowReload && Keyboard.Modifiers == ModifierKeys.Control:
                     Reload();
                     e.Handled = true;
                     break;
@@ -135,6 +135,30 @@ namespace Zenranix.Modeler.Controls.WebBrowser.Windows
         public void PostMessage(string message, object[] data)
         {
             messageBus.PostMessageToBrowser(message, data);
+        }
+
+        /// <summary>
+        /// The data goes to the page as JSON (written with the options given), with the channel it belongs to.
+        /// </summary>
+        public void PostMessage(string message, object? data, string channelID, System.Text.Json.JsonSerializerOptions options)
+        {
+            messageBus.PostMessageToBrowser(message, new object[] { System.Text.Json.JsonSerializer.Serialize(data, options), channelID });
+        }
+
+        public bool SuspendEnabled { get; set; }
+
+        public bool AllowReload { get; set; } = true;
+
+        public bool IsPinchZoomEnabled { get; set; }
+
+        public void ZoomTo(double zoomFactor)
+        {
+            Control.LayoutTransform = new ScaleTransform(zoomFactor, zoomFactor);
+        }
+
+        public void ReportError(string errorTitle, string errorDetails)
+        {
+            LoggerUtil.Error(logger, $"{errorTitle}: {errorDetails}");
         }
 
         public void Reload(bool ignoreCache = false)

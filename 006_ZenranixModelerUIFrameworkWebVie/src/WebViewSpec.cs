@@ -61,7 +61,7 @@ namespace Zenranix.Modeler.UIFramework.WebView
         /// Settings given to the fluent methods before this call are applied to the new control
         /// here.
         /// </summary>
-        internal override System.Windows.Forms.Control CreateControl(UIFrameworkControl propertiesControl)
+        internal override Eto.Forms.Control CreateControl(IUIFrameworkControlInner propertiesControl)
         {
             htmlControl = new HtmlControl();
             htmlControl.IsBrowserInitializedChanged += OnHtmlControlOnIsBrowserInitializedChanged;
@@ -93,7 +93,8 @@ namespace Zenranix.Modeler.UIFramework.WebView
                 Height = height
             };
 
-            return htmlControlHost;
+            // The WinForms host of the browser is hosted in the Eto form as a native control.
+            return new Eto.Forms.NativeControlHost(htmlControlHost);
         }
 
         /// <summary>
@@ -127,15 +128,9 @@ namespace Zenranix.Modeler.UIFramework.WebView
             onLoadError?.Invoke();
         }
 
-        internal override int UpdateControl(UIFrameworkControl propertiesControl,
-                                            System.Windows.Forms.Control control,
+        internal override void UpdateControl(IUIFrameworkControlInner propertiesControl,
+                                            Eto.Forms.Control control,
                                             FormElement oldElement)
-        {
-            // Without a control yet, the height is 0.
-            return htmlControlHost?.Height ?? 0;
-        }
-
-        internal override void ApplyResizable()
         {
         }
 

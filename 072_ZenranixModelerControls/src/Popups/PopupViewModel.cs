@@ -66,15 +66,12 @@ public abstract class PopupViewModel : ViewModel, IPopupViewModel
             return desiredLocation;
         }
 
-        // The screen is chosen from the toggle control's bottom-left corner, not from the mouse
-        // position.
-        var screenContainingToggleControl = Screen.Screens.FirstOrDefault(s => s.Bounds.Contains(ToggleControlBoundingBox.BottomLeft));
-        if (screenContainingToggleControl == null) // This should never happen
+        var screenArea = GetTargetWorkingArea(); // Top, bottom, left and right UI docks
+        if (screenArea.IsEmpty) // This should never happen
         {
             return desiredLocation;
         }
 
-        var screenArea = new Rectangle(screenContainingToggleControl.WorkingArea); // Top, bottom, left and right UI docks
         // The content offset is counted on both sides; for example, content at (1,1) sized 200x100
         // gives a 202x102 popup.
         var popupSize = popupContentBoundingBox.Size + new Size(popupContentBoundingBox.Left, popupContentBoundingBox.Top) * 2;
@@ -92,6 +89,16 @@ public abstract class PopupViewModel : ViewModel, IPopupViewModel
         }
 
         return location;
+    }
+
+    /// <summary>
+    /// The working area of the screen the popup is kept on: by default the one holding the toggle
+    /// control's bottom-left corner (not the mouse position); Rectangle.Empty when no screen does.
+    /// </summary>
+    protected virtual Rectangle GetTargetWorkingArea()
+    {
+        var screenContainingToggleControl = Screen.Screens.FirstOrDefault(s => s.Bounds.Contains(ToggleControlBoundingBox.BottomLeft));
+        return screenContainingToggleControl != null ? new Rectangle(screenContainingToggleControl.WorkingArea) : Rectangle.Empty;
     }
 
     protected virtual Point GetDesiredLocation(Rectangle popupContentBoundingBox)

@@ -128,6 +128,10 @@ namespace Zenranix.Modeler.Controls.Search
         private readonly IDialogs dialogs;
         private readonly SearchBarDemoDialogViewModel searchBarDemoDialogViewModel;
 
+        public override bool CanBeOwner => true;
+
+        public override bool SendAnalyticsEventOnOpen => false;
+
         public SearchBarDemoDialog(IDialogs dialogs)
         {
             this.dialogs = dialogs;
