@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using Zenranix.Modeler.Internationalization;
-using Zenranix.Modeler.Theming.Colors;
 using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.UIFramework.Test

@@ -18,7 +18,7 @@ namespace Zenranix.Modeler.UIFramework.Test
         {
             {
                 grp.AddGroupBox(Localizations.NotI18n("Long date and time format")).AddFormControl(Localizations.NotI18n("Select a date and time"),
-                    new DateTimeEditController(Eto.Forms.DateTimePickerMode.DateTime, DateFormat.Long, TimeFormat.Long, true))
+                    new DateTimeEditController(Eto.Forms.DateTimePickerMode.DateTime, DateFormat.LongDate, TimeFormat.LongTime, true))
                     .Get(() => DateTime).Set(v => DateTime = v);
             }
             {
@@ -26,8 +26,8 @@ namespace Zenranix.Modeler.UIFramework.Test
                 // In date-only mode the time format is not used, and in time-only mode the date
                 // format is not used; they are filled in only because the constructor asks for
                 // them.
-                group.AddFormControl(Localizations.NotI18n("Select a date"), new DateTimeEditController(Eto.Forms.DateTimePickerMode.Date, DateFormat.Minimal, TimeFormat.Long, true)).Get(() => DateTime).Set(v => DateTime = v);
-                group.AddFormControl(Localizations.NotI18n("Select time"), new DateTimeEditController(Eto.Forms.DateTimePickerMode.Time, DateFormat.Long, TimeFormat.Minimal, true)).Get(() => DateTime).Set(v => DateTime = v);
+                group.AddFormControl(Localizations.NotI18n("Select a date"), new DateTimeEditController(Eto.Forms.DateTimePickerMode.Date, DateFormat.ShortDate, TimeFormat.LongTime, true)).Get(() => DateTime).Set(v => DateTime = v);
+                group.AddFormControl(Localizations.NotI18n("Select time"), new DateTimeEditController(Eto.Forms.DateTimePickerMode.Time, DateFormat.LongDate, TimeFormat.ShortTime, true)).Get(() => DateTime).Set(v => DateTime = v);
             }
             {
                 // Without a setter the box only shows the value, formatted by DateTime.ToString in
@@ -39,7 +39,7 @@ namespace Zenranix.Modeler.UIFramework.Test
                 // Without a setter this picker cannot be edited, which is why it sits in the group
                 // of read-only controls.
                 table.AddColumn(ColumnWidth.SizeToContent).
-                    AddFormControl(Localizations.NotI18n("Select a date and time"), new DateTimeEditController(Eto.Forms.DateTimePickerMode.DateTime, DateFormat.Minimal, TimeFormat.Minimal, true)).
+                    AddFormControl(Localizations.NotI18n("Select a date and time"), new DateTimeEditController(Eto.Forms.DateTimePickerMode.DateTime, DateFormat.ShortDate, TimeFormat.ShortTime, true)).
                     Get(() => DateTime).ShowLabel(false);
                 table.AddSpacing();
                 table.AddColumn(ColumnWidth.SizeToContent).AddButton(Localizations.NotI18n("Button"), () => { }, 0).Enabled(false);

@@ -1,8 +1,5 @@
 using System.Linq;
 using Zenranix.Modeler.Internationalization;
-using Zenranix.Modeler.UIFramework.Controls.Specs;
-using Zenranix.Modeler.UIFramework.Controls.Subcomponent;
-using Zenranix.Modeler.UIFramework.ControlSpecs;
 
 namespace Zenranix.Modeler.UIFramework.Test
 {

@@ -1,7 +1,4 @@
 using Zenranix.Modeler.Internationalization;
-using Zenranix.Modeler.UIFramework.Controls.Specs;
-using Zenranix.Modeler.UIFramework.Controls.Subcomponent;
-using Zenranix.Modeler.UIFramework.ControlSpecs;
 using Zenranix.Modeler.UIFramework.Test;
 using Zenranix.Modeler.Utility;
 

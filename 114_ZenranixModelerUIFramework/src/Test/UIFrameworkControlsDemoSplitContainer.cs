@@ -1,6 +1,3 @@
-using Zenranix.Modeler.UIFramework.Controls.Specs;
-using Zenranix.Modeler.UIFramework.Controls.Subcomponent;
-using Zenranix.Modeler.UIFramework.ControlSpecs;
 using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.UIFramework.Test

@@ -1,6 +1,4 @@
 using System;
-using Zenranix.Modeler.Application;
-using Zenranix.Modeler.Extensions;
 using Zenranix.Modeler.Theming.Test;
 
 namespace Zenranix.Modeler.UIFramework.Test

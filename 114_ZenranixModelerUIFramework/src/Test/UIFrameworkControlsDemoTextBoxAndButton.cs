@@ -1,4 +1,3 @@
-using Zenranix.Modeler.Extensions;
 using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.UIFramework.Test

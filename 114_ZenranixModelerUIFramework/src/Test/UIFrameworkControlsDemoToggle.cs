@@ -1,4 +1,3 @@
-using Zenranix.Modeler.Extensions;
 
 namespace Zenranix.Modeler.UIFramework.Test
 {

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Utility;
-using Zenranix.Modeler.Controls.Icons.UIFont;
-using Zenranix.Modeler.Tools;
 
 namespace Zenranix.Modeler.UIFramework.Test
 {

@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Eto.Drawing;
-using Zenranix.Modeler.Ioc;
 using Zenranix.Modeler.Controls;
 using Zenranix.Modeler.Controls.DateTimePickers;
 using Zenranix.Modeler.Controls.Grids;
@@ -18,7 +17,6 @@ namespace Zenranix.Modeler.UIFramework.Test
     /// The container creates a new instance per request, so the field values below start fresh each
     /// time the form is opened.
     /// </summary>
-    [ContainerManaged(Lifetime.Factoried)]
     class UIFrameworkStylingDemo : DefaultFormSpec
     {
         private readonly IDialogs dialogs;
@@ -180,7 +178,7 @@ namespace Zenranix.Modeler.UIFramework.Test
                 .Set(v=> Number = v);
 
             cnt.AddFormControl<System.DateTime>(Localizations.NotI18n("Datetime picker"),
-                    new DateTimeEditController(Eto.Forms.DateTimePickerMode.DateTime, DateFormat.Short, TimeFormat.Short, true))
+                    new DateTimeEditController(Eto.Forms.DateTimePickerMode.DateTime, DateFormat.ShortDate, TimeFormat.ShortTime, true))
                 .Get(()=> DateTime)
                 .Set(v=> DateTime = v);
 
@@ -238,7 +236,7 @@ namespace Zenranix.Modeler.UIFramework.Test
             col5.AddNumericUpDown(Localizations.NotI18n("Numeric picker"))
                 .Get(()=> Number);
             col5.AddFormControl<System.DateTime>(Localizations.NotI18n("Datetime picker"),
-                    new DateTimeEditController(Eto.Forms.DateTimePickerMode.DateTime, DateFormat.Short, TimeFormat.Short, true))
+                    new DateTimeEditController(Eto.Forms.DateTimePickerMode.DateTime, DateFormat.ShortDate, TimeFormat.ShortTime, true))
                 .Get(()=> DateTime);
 
             col5.AddToggle(Localizations.NotI18n("Toggle"))

@@ -1,10 +1,8 @@
 using System.Linq;
-using Zenranix.Modeler.Ioc;
 using Zenranix.Modeler.Internationalization;
 
 namespace Zenranix.Modeler.UIFramework.Test
 {
-    [ContainerManaged(Lifetime.Factoried)]
     public class UIFrameworkTabControlDemo: DefaultFormSpec
     {
         public override string Title => Localizations.NotI18n("UIFramework Tab Control Demo");

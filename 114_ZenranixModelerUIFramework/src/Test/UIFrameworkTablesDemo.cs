@@ -1,9 +1,7 @@
-using Zenranix.Modeler.Ioc;
 using Zenranix.Modeler.Internationalization;
 
 namespace Zenranix.Modeler.UIFramework.Test
 {
-    [ContainerManaged(Lifetime.Factoried)]
     class UIFrameworkTablesDemo : DefaultFormSpec
     {
         public override string Title => Localizations.NotI18n("UIFramework Tables Demo");
