@@ -12,7 +12,7 @@ namespace Zenranix.Modeler.Controls.Demo
 {
     class ToolBarViewModel : ViewModel
     {
-        public List<RadioButtonViewModel> ViewOptions { get; } = new List<RadioButtonViewModel>();
+        public List<RadioButtons.ViewModels.RadioButtonViewModel> ViewOptions { get; } = new List<RadioButtons.ViewModels.RadioButtonViewModel>();
         public ButtonViewModel ButtonViewModel { get; set; }
         public IconViewModel IconViewModel { get; set; }
         public LabelViewModel LabelViewModel { get; set; }
