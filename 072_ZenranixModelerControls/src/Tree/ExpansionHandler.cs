@@ -64,7 +64,7 @@ namespace Zenranix.Modeler.Controls.Tree
         public static void ExpandSingleRootItem(IEnumerable<ITreeItemViewModel> items)
         {
             // Leaves the tree as it is unless there is exactly one root item.
-            var item = items.SingleOrDefaultSafe();
+            var item = items.SingleOrDefaultSafe(_ => true);
             if (item == null)
             {
                 return;

@@ -97,7 +97,7 @@ namespace Zenranix.Modeler.Controls.Tree
 
                 // A missing width counts as auto size; otherwise the width is used as pixels and
                 // Relative columns also take up the leftover space.
-                if (currentSpec.Width == null || currentSpec.Width.WidthType == WidthType.Auto)
+                if (currentSpec.Width == null || currentSpec.Width.WidthType == WidthType.SizeToContent)
                 {
                     gridColumn.AutoSize = true;
                 }
@@ -191,7 +191,7 @@ namespace Zenranix.Modeler.Controls.Tree
         {
             // Runs only when the collapsing item contains a selected descendant, because those
             // rows are about to disappear.
-            if (((ITreeItemViewModel) e.Item).GetAllChildItems().Intersect(SelectedItems).Any())
+            if (TreeControlExtensions.GetAllChildItems((ITreeItemViewModel) e.Item).Intersect(SelectedItems).Any())
             {
                 // The cache is refreshed only when something is selected, so an empty selection
                 // keeps the cache taken earlier.
@@ -305,7 +305,7 @@ namespace Zenranix.Modeler.Controls.Tree
         {
             // Zip pairs the columns with the specs by position, so both must stay in the order
             // InitColumns built them.
-            foreach (var (column, columnSpec) in Columns.Zip(columnSpecs))
+            foreach (var (column, columnSpec) in Columns.Zip(columnSpecs, (column, columnSpec) => (column, columnSpec)))
             {
                 column.Visible = columnSpec.GetVisibility?.Invoke() ?? true;
             }

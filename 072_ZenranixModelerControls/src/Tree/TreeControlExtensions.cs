@@ -26,7 +26,7 @@ namespace Zenranix.Modeler.Controls.Tree
             var itemsToFindList = treeGridItems?.ToList();
             if (itemsToFindList != null && itemsToFindList.Any())
             {
-                GetRowIndexesInner(treeControl.DataStore, itemsToFindList);
+                GetRowIndexesInner((TreeItemCollection)treeControl.DataStore, itemsToFindList);
             }
 
             return rowIndexes.AsReadOnly();
@@ -139,7 +139,7 @@ namespace Zenranix.Modeler.Controls.Tree
         /// <summary>
         /// Yields -1 for an empty tree.
         /// </summary>
-        public static int GetLastRowIndex(this ITreeControl treeControl) => GetVisibleRows(treeControl.DataStore) - 1;
+        public static int GetLastRowIndex(this ITreeControl treeControl) => GetVisibleRows((TreeItemCollection)treeControl.DataStore) - 1;
 
         /// <summary>
         /// The null check keeps an empty selection from being read as row 0.

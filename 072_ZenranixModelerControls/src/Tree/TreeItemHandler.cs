@@ -49,7 +49,7 @@ internal class TreeItemHandler<TElement, TItemViewModel>
         bool rootNodes) {
         // remove deleted items
         var toRemove = existingItems
-            .Where(item => newNodes.All(node => !node.IsEquivalent(item.Node)))
+            .Where(item => newNodes.All(node => !node.IsEquivalent(item.GetNode<TElement>())))
             .ToList();
 
         // Disposal happens before removal so no dropped item is left undisposed.
@@ -63,11 +63,11 @@ internal class TreeItemHandler<TElement, TItemViewModel>
         foreach (var existingItem in existingItems) {
             // Safe to take the first match because every item without an equivalent node was
             // removed above.
-            var uiNode = nodesCopy.First(existingItem.Node.IsEquivalent);
+            var uiNode = nodesCopy.First(existingItem.GetNode<TElement>().IsEquivalent);
             existingItem.Node = uiNode;
             existingItem.IsRootItem = rootNodes;
             existingItem.ExpandCollapseOnActivate = uiNode.ExpandCollapseOnActivate;
-            existingItem.Init(uiNode);
+            existingItem.Init((INode<object>)uiNode);
             // A lazy node the user has expanded must load its children so the recursion below can
             // sync them.
             if (existingItem.UserExpanded && uiNode.IsLazy) {
@@ -77,7 +77,7 @@ internal class TreeItemHandler<TElement, TItemViewModel>
 
         // Only nodes with no equivalent existing item become new items.
         foreach (var newNode in nodesCopy
-                     .Where(newNode => existingItems.All(existingItem => !existingItem.Node.IsEquivalent(newNode)))) {
+                     .Where(newNode => existingItems.All(existingItem => !existingItem.GetNode<TElement>().IsEquivalent(newNode)))) {
             var newItem = new TItemViewModel();
             if (newNode.IsLazy) {
                 newItem.MakeLazy(() => newNode.HasChildren(false));
@@ -86,7 +86,7 @@ internal class TreeItemHandler<TElement, TItemViewModel>
             newItem.Node = newNode;
             newItem.IsRootItem = rootNodes;
             newItem.ExpandCollapseOnActivate = newNode.ExpandCollapseOnActivate;
-            newItem.Init(newNode);
+            newItem.Init((INode<object>)newNode);
 
             if (newNode.InitiallyExpanded) {
                 if (newNode.IsLazy) {
@@ -107,10 +107,10 @@ internal class TreeItemHandler<TElement, TItemViewModel>
         foreach (var item in existingItems) {
             // Lazy nodes that are not yet expanded are skipped, so their children are not loaded
             // just to sync.
-            var node = item.Node;
+            var node = item.GetNode<TElement>();
             if (node.IsLazy && !node.IsExpandedLazyNode())
                 continue;
-            DoSyncItemsWithNewNodes(item.AllChildren, node.GetChildNodes(), false);
+            DoSyncItemsWithNewNodes(((TreeItemViewModel)item).AllChildren, node.GetChildNodes(), false);
         }
     }
 

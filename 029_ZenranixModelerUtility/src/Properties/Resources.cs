@@ -1,0 +1,20 @@
+using System.Drawing;
+
+namespace Zenranix.Modeler.Utility.Properties
+{
+    /// <summary>
+    /// The images of this part's resources that its code looks up (the error and warning icons of
+    /// the form validation, the notification icons). The image files are not in this source tree:
+    /// each is a blank (transparent) placeholder of the usual 16 by 16 icon size.
+    /// </summary>
+    internal static class Resources
+    {
+        internal static Bitmap Error { get; } = new Bitmap(16, 16);
+
+        internal static Bitmap Warning { get; } = new Bitmap(16, 16);
+
+        internal static Bitmap NotificationFailure { get; } = new Bitmap(16, 16);
+
+        internal static Bitmap NotificationSuccess { get; } = new Bitmap(16, 16);
+    }
+}
