@@ -36,7 +36,7 @@ namespace Zenranix.Modeler.UIFramework {
 		/// function, so each string is shown exactly as it is.
 		/// </summary>
 		private static ChoicePropertySpec<T> NewChoicePropertySpec<T>(string name, ChoiceEditController<T> editController, IEnumerable<T> allowedValues, Func<T, string> getCaption, bool allowTyping)
-			=> new ChoicePropertySpec<T>(name, editController, allowedValues, getCaption, allowTyping);
+			=> new ChoicePropertySpec<T>(name, editController, allowedValues, value => getCaption(value), allowTyping);
 
 		/// <summary>
 		/// Adds a group box containing other UI elements. Usually, you will want to call <c>Indent</c> on group box's child group to make it look distinctive from other content in this group.
@@ -100,7 +100,7 @@ namespace Zenranix.Modeler.UIFramework {
 			Validate.StringArgument(name, nameof(name));
 			Validate.StringArgument(buttonCaption, nameof(buttonCaption));
 			Validate.ArgumentNotNull(buttonAction, nameof(buttonAction));
-			return grp.AddControlSpec(new TextBoxAndButtonSpec(name, buttonCaption, buttonAction, isButtonEnabled));
+			return grp.AddControlSpec(new TextBoxAndButtonSpec(name, buttonCaption, buttonAction, isButtonEnabled, true));
 		}
 
 		/// <summary>
@@ -110,8 +110,8 @@ namespace Zenranix.Modeler.UIFramework {
 		public static TypedControlSpec<T> AddPropertyGridControl<T>(this IGroup grp, string name) {
 			Validate.StringArgument(name, nameof(name));
 			// The property-grid variant passes no edit controller, so it has no form editor of its
-			// own. It is valid only because Target(Target.PropertyGrid) keeps it out of the form.
-			return grp.AddControlSpec(NewPropertySpec<T>(name, null)).Target(Target.PropertyGrid);
+			// own. It is valid only because Target(Target.ToolWindow) keeps it out of the form.
+			return grp.AddControlSpec(NewPropertySpec<T>(name, null)).Target(Target.ToolWindow);
 		}
 		/// <summary>
 		/// Adds a textbox for editing any value that can be converted to a string by the TypeConverter defined in TypeConvertersProvider.
@@ -148,9 +148,9 @@ namespace Zenranix.Modeler.UIFramework {
 			Validate.ArgumentNotNull(buttonAction, nameof(buttonAction));
 			// The selector is reused as a plain button. The callback ignores the current text,
 			// runs buttonAction, and returns an Option holding an empty string.
-			return grp.AddSelector(name, str => {
+			return grp.AddSelector<string>(name, str => {
 				buttonAction();
-				return new Option<string>("");
+				return SelectorResult.New("");
 			}).Set(v => { });
 		}
 
@@ -182,7 +182,7 @@ namespace Zenranix.Modeler.UIFramework {
 		public static ButtonSpec AddButton(this IGroup grp, string name, Action onClick, int height = 23, Image icon = null) {
 			Validate.StringArgument(name, nameof(name));
 			Validate.ArgumentNotNull(onClick, nameof(onClick));
-			var result = new ButtonSpec(name, onClick, height, icon);
+			var result = new ButtonSpec(name, onClick);
 			grp.Elements.Add(result);
 			return result;
 		}
@@ -222,7 +222,7 @@ namespace Zenranix.Modeler.UIFramework {
 			// ListArgument is used here, while other helpers use ArgumentNotNull. The caller
 			// supplies this list directly.
 			Validate.ListArgument(allowedValues, nameof(allowedValues));
-			return grp.AddControlSpec(new ChoicePropertySpec<TEnum>(name, new ComboBoxEditController<TEnum>(), allowedValues, EnumUtil.GetCaption, false));
+			return grp.AddControlSpec(new ChoicePropertySpec<TEnum>(name, new ComboBoxEditController<TEnum>(), allowedValues, value => value.GetCaption(), false));
 		}
 
 
@@ -290,7 +290,7 @@ namespace Zenranix.Modeler.UIFramework {
 		/// </list>
 		/// </param>
 		/// <typeparam name="T">The type of the data in the grid.</typeparam>
-		public static GridSpec<T> AddGrid<T>(this IGroup grp, string name, Func<IEnumerable<T>> getObjects, Action<GridConfig<T>> initGrid, int height) where T : class {
+		public static GridSpec<T> AddGrid<T>(this IGroup grp, string name, Func<IEnumerable<T>> getObjects, Action<Controls.Grids.IEtoGridConfig<T>> initGrid, int height = 0) where T : class {
 			// Only initGrid is checked. name and getObjects go through to GridSpec<T> unchecked,
 			// so a null there surfaces later, when the grid is built or filled.
 			Validate.ArgumentNotNull(initGrid, nameof(initGrid));
@@ -377,7 +377,7 @@ namespace Zenranix.Modeler.UIFramework {
 			Validate.StringArgument(name, nameof(name));
 			// A single-line text box is always built with 10 passed as the row count and a
 			// proportional font. Only AddMultilineTextBox lets callers choose these.
-			return grp.AddSpec(new TextBoxSpec(name, false, 10, maxLength, false, rebuildContentsOnTextChange));
+			return grp.AddSpec(new TextBoxSpec(name, maxLength, rebuildContentsOnTextChange));
 		}
 
 		/// <summary>
@@ -388,7 +388,7 @@ namespace Zenranix.Modeler.UIFramework {
 		/// <param name="monospaceFont">If true, the textbox will use a font in which all characters are of equal width. Useful for scripts.</param>
 		public static TextBoxSpec AddMultilineTextBox(this IGroup grp, string name, int numberOfRows, int? maxLength = null, bool monospaceFont = false, bool rebuildContentsOnTextChange = true) {
 			Validate.StringArgument(name, nameof(name));
-			return grp.AddSpec(new TextBoxSpec(name, true, numberOfRows, maxLength, monospaceFont, rebuildContentsOnTextChange));
+			return grp.AddSpec(new MultilineTextBoxSpec(name, numberOfRows, maxLength, monospaceFont, rebuildContentsOnTextChange));
 		}
 
 		/// <summary>
@@ -396,10 +396,10 @@ namespace Zenranix.Modeler.UIFramework {
 		/// </summary>
 		public static TypedControlSpec<int> AddProgressBar(this IGroup grp, string name, bool useMarqueeStyle) {
 			Validate.StringArgument(name, nameof(name));
-			var spec = grp.AddControlSpec(NewPropertySpec(name, new ProgressBarEditController(useMarqueeStyle)));
+			var spec = grp.AddSpec(new ProgressBarSpec(name, useMarqueeStyle));
 			// Because the label is hidden, name mostly serves as the property identifier, not as
 			// visible text.
-			return spec.ShowLabel(false);
+			return grp.AddControlSpec(spec.ShowLabel(false));
 		}
 
 		/// <summary>
@@ -421,7 +421,7 @@ namespace Zenranix.Modeler.UIFramework {
 			// The choices are fixed as true, then false, in that order. trueCaption and
 			// falseCaption are not validated, so a null caption reaches the edit controller as it
 			// is.
-			return grp.AddControlSpec(NewChoicePropertySpec(name, new RadioButtonsEditController<bool>(renderVertically, editable: true, disabledValues: disabledValues, extraVerticalSpace: extraVerticalSpace), ListUtil.New(true, false), o => o ? trueCaption : falseCaption, false));
+			return grp.AddControlSpec(NewChoicePropertySpec(name, new RadioButtonsEditController<bool>(true, renderVertically, disabledValues, extraVerticalSpace), ListUtil.New(true, false), o => o ? trueCaption : falseCaption, false));
 		}
 
 		/// <summary>
@@ -431,7 +431,7 @@ namespace Zenranix.Modeler.UIFramework {
 			Validate.StringArgument(name, nameof(name));
 			// This offers every value from EnumUtil.GetValues<TEnum>(). disabledValues may be
 			// null, which the RadioButtonsEditController receives unchanged.
-			return grp.AddControlSpec(NewChoicePropertySpec(name, new RadioButtonsEditController<TEnum>(renderVertically, editable: true, disabledValues: disabledValues, extraVerticalSpace: extraVerticalSpace), EnumUtil.GetValues<TEnum>(), EnumUtil.GetCaption, false));
+			return grp.AddControlSpec(NewChoicePropertySpec(name, new RadioButtonsEditController<TEnum>(true, renderVertically, disabledValues, extraVerticalSpace), EnumUtil.GetValues<TEnum>(), value => value.GetCaption(), false));
 		}
 
 		/// <summary>
@@ -441,7 +441,7 @@ namespace Zenranix.Modeler.UIFramework {
 			Validate.StringArgument(name, nameof(name));
 			Validate.ArgumentNotNull(allowedValues, nameof(allowedValues));
 			Validate.ArgumentNotNull(getCaption, nameof(getCaption));
-			return grp.AddControlSpec(NewChoicePropertySpec(name, new RadioButtonsEditController<T>(renderVertically, editable: true, disabledValues: disabledValues, extraVerticalSpace: extraVerticalSpace), allowedValues, getCaption, false));
+			return grp.AddControlSpec(NewChoicePropertySpec(name, new RadioButtonsEditController<T>(true, renderVertically, disabledValues, extraVerticalSpace), allowedValues, getCaption, false));
 		}
 
 		/// <summary>
@@ -450,7 +450,7 @@ namespace Zenranix.Modeler.UIFramework {
 		/// <param name="name">A label for the component, to be displayed above it in the UI.</param>
 		/// <param name="selectElement">A callback to be called when the user input changes. If the function returns an <see cref="Option{T}">Option</see> that has a non-null value, the user input is changed to that value.</param>
 		/// <param name="showElement">A callback to be called when the user wants to show the item.</param>
-		public static TypedControlSpec<T> AddSelector<T>(this IGroup grp, string name, Func<T, Option<T>> selectElement, Action<T> showElement = null) where T : class {
+		public static TypedControlSpec<T> AddSelector<T>(this IGroup grp, string name, Func<T, SelectorResult<T>> selectElement, Action<T> showElement = null) where T : class {
 			Validate.StringArgument(name, nameof(name));
 			Validate.ArgumentNotNull(selectElement, nameof(selectElement));
 			// showElement may be null. SelectorSpec then receives no show callback, and only
@@ -488,17 +488,16 @@ namespace Zenranix.Modeler.UIFramework {
 		public static TypedControlSpec<bool> AddCheckBox(this IGroup grp, string name) {
 			Validate.StringArgument(name, nameof(name));
 			return grp.AddControlSpec(NewPropertySpec(name, new CheckBoxEditController()))
-				.ShowLabel(false)
-				.TypeConverter<BoolToYesNoConverter>();
+				.ShowLabel(false);
 		}
 
 		/// <summary>
 		/// Adds an image to the UI. An image can be decorated by drawing an icon over it.
 		/// </summary>
 		/// <param name="imageScalingFactor">A factor that is multiplied to the height and width of the image to set the size of the displayed image. The labels will be shifted automatically. For example, to render an image that is 25% smaller than its actual size, you can set this to 0.75.</param>
-		public static ImageSpec AddImage(this IGroup grp, Image image, float imageScalingFactor = 1) {
+		public static ImageSpec AddImage(this IGroup grp, Eto.Drawing.Image image, float imageScalingFactor = 1) {
 			Validate.ArgumentNotNull(image, nameof(image));
-			var spec = new ImageSpec(image, imageScalingFactor);
+			var spec = new ImageSpec(image, (int)(image.Width * imageScalingFactor), (int)(image.Height * imageScalingFactor));
 			grp.Elements.Add(spec);
 			return spec;
 		}
@@ -506,9 +505,9 @@ namespace Zenranix.Modeler.UIFramework {
 		/// <summary>
 		/// Adds an icon (bitmap after resizing to a 16x16 size) to the UI.
 		/// </summary>
-		public static IconSpec AddIcon(this IGroup grp, Image image) {
+		public static IconSpec AddIcon(this IGroup grp, Eto.Drawing.Image image) {
 			Validate.ArgumentNotNull(image, nameof(image));
-			var spec = new IconSpec(image);
+			var spec = new IconSpec(new Theming.Icon(image, Theming.IconSize.Normal));
 			grp.Elements.Add(spec);
 			return spec;
 		}
@@ -562,7 +561,7 @@ namespace Zenranix.Modeler.UIFramework {
 		/// </summary>
 		internal static void ForEach<T>(this IGroup grp, Target target, Action<T> action) where T : class {
 			foreach (FormElement e in grp.Elements) {
-				e.ForEach(target, action);
+				e.ForEach(target, action, applyParentFirst: true);
 			}
 		}
 	}

@@ -74,7 +74,7 @@ class UIFrameworkControlBase : StackLayout, IUIFrameworkControlInner, IUIFramewo
     /// </summary>
     public void CommitEdit()
     {
-        currentForm.ForEach(Target.Form, p => p.CommitEdit());
+        currentForm.ForEach<FormElement>(Target.Form, p => p.CommitEdit());
     }
 
     /// <summary>
