@@ -82,9 +82,9 @@ namespace Zenranix.Modeler.UIFramework
 			return
 				base.IsEquivalentTo(other) &&
 				other.height.Equals(height) &&
-				other.createControl.CompareDelegates(createControl) &&
-				other.updateControl.CompareDelegates(updateControl) &&
-				other.commitEdit.CompareDelegates(commitEdit)
+				FuncUtil.CompareDelegates(other.createControl, createControl) &&
+				FuncUtil.CompareDelegates(other.updateControl, updateControl) &&
+				FuncUtil.CompareDelegates(other.commitEdit, commitEdit)
 			;
 		}
 

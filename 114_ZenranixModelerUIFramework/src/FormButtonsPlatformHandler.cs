@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Runtime.InteropServices;
 using Zenranix.Common.Util;
 using Zenranix.Modeler.Utility;
 
@@ -14,7 +15,7 @@ namespace Zenranix.Modeler.UIFramework
         /// </summary>
         public void OrderButtons(IList<ButtonSpec> buttonSpecs)
         {
-            if (OperatingSystem.IsWindows())
+            if (RuntimeInformation.IsOSPlatform(OSPlatform.Windows))
             {
                 return; // On Windows the default buttons need to stay at the end
             }
@@ -65,16 +66,16 @@ namespace Zenranix.Modeler.UIFramework
                 {
                     // On Windows the spacer goes after any leading help button; on macOS it goes
                     // before the first dismissing button.
-                    if ((OperatingSystem.IsWindows() && buttonSpec is not HelpButton) ||
-                        (OperatingSystem.IsMacOS() && buttonSpec.IsDismissingDialog))
+                    if ((RuntimeInformation.IsOSPlatform(OSPlatform.Windows) && buttonSpec is not HelpButton) ||
+                        (RuntimeInformation.IsOSPlatform(OSPlatform.OSX) && buttonSpec.IsDismissingDialog))
                     {
                         tableSpec.AddColumn(ColumnWidth.AutoExpand);
                         spacerNeeded = false;
                     }
                 }
 
-                var columnSpec = tableSpec.AddColumn();
-                if (OperatingSystem.IsWindows())
+                var columnSpec = tableSpec.AddColumn(ColumnWidth.SizeToContent);
+                if (RuntimeInformation.IsOSPlatform(OSPlatform.Windows))
                 {
                     // Help gets the highest tab index on Windows, so focus reaches it after all
                     // other buttons.

@@ -269,8 +269,8 @@ namespace Zenranix.Modeler.UIFramework
 			var otherGridSpec = otherPropertySpec as GridSpec<T>;
 			return
 				otherGridSpec != null &&
-				otherGridSpec.getObjects.CompareDelegates(getObjects) &&
-				otherGridSpec.initEtoGrid.CompareDelegates(initEtoGrid) &&
+				FuncUtil.CompareDelegates(otherGridSpec.getObjects, getObjects) &&
+				FuncUtil.CompareDelegates(otherGridSpec.initEtoGrid, initEtoGrid) &&
 				otherGridSpec.height == height &&
 				Equals(equatable, otherGridSpec.equatable)
 				;

@@ -18,7 +18,7 @@ namespace Zenranix.Modeler.UIFramework
 			this.Elements = new List<FormElement>();
 		}
 
-		protected IEnumerable<FormElement> GetElements(Target target)
+		protected internal IEnumerable<FormElement> GetElements(Target target)
 		{
 			return this.Elements.Where(e => (e.Target & target) != Target.None);
 		}

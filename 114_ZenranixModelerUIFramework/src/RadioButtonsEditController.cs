@@ -356,7 +356,7 @@ namespace Zenranix.Modeler.UIFramework
             }
 
             // Size the panel so that there is no unwanted space between the flow panel and other controls.
-            int fixedHeight = DpiUtil.DpiAware(ROW_HEIGHT + extraVerticalSpace);
+            int fixedHeight = Theming.DpiUtil.DpiAware(ROW_HEIGHT + extraVerticalSpace);
             // 10000 is a height bound large enough that the preferred height is not capped by it.
             int preferredHeight = this.legacyPanel.GetPreferredSize(new Size(this.legacyPanel.Width, 10000)).Height;
             // Vertical: one scaled row per button, e.g. 3 buttons, 20 row height and 4 extra space

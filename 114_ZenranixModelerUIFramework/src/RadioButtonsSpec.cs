@@ -72,8 +72,9 @@ namespace Zenranix.Modeler.UIFramework
             // Note: on Windows the last created Radiotbutton is automatically selected regardless of the check value we set.
             var value = GetValue();
             // radioButtons can be empty if there are no choices to display
-            foreach (var (choice, radiobutton) in radioButtons)
+            foreach (var choiceAndRadioButton in radioButtons)
             {
+                var (choice, radiobutton) = (choiceAndRadioButton.Key, choiceAndRadioButton.Value);
                 if (oldRadioButtonsSpec != null)
                 {
                     radiobutton.CheckedChanged -= oldRadioButtonsSpec.OnRadioButtonCheckedChanged;
@@ -192,7 +193,7 @@ namespace Zenranix.Modeler.UIFramework
 
         private void RemoveRadioButton(IWrapPanel wrapPanel, Choice choice)
         {
-            if (!radioButtons.Remove(choice, out var radioButton))
+            if (!radioButtons.TryGetValue(choice, out var radioButton) || !radioButtons.Remove(choice))
             {
                 return;
             }

@@ -56,13 +56,13 @@ namespace Zenranix.Modeler.UIFramework
 
             SelectButton = new Button
             {
-                Text = "Select…".I18N(),
+                Text = "Select…".I18n(),
                 Command = new Command(OnSelectButtonClick)
             };
 
             showButton = new Button
             {
-                Text = "Show".I18N(),
+                Text = "Show".I18n(),
                 Command = new Command(OnShowButtonClick),
             };
 
@@ -147,7 +147,7 @@ namespace Zenranix.Modeler.UIFramework
             UpdateLayoutIfRequired();
 
             // A null selection displays "(none)".
-            LocalizableString text = "(none)".I18N();
+            LocalizableString text = "(none)".I18n();
             if (value != null)
             {
                 text = customFormatFunc != null

@@ -141,8 +141,8 @@ namespace Zenranix.Modeler.UIFramework
         private (int year, int month, int day) GetDate()
         {
             // Deconstructs the DateTime into year, month and day; the time part is dropped.
-            var (year, month, day) = (datePicker?.Value).GetValueOrDefault();
-            return (year, month, day);
+            var date = (datePicker?.Value).GetValueOrDefault();
+            return (date.Year, date.Month, date.Day);
         }
 
         private (int hour, int minute, int second) GetTime()

@@ -8,6 +8,7 @@ namespace Zenranix.Modeler.UIFramework
     [Flags]
     public enum Target
     {
+        None = 0,
         Form = 1,
         ToolWindow = 2,
         Both = Form | ToolWindow
