@@ -13,11 +13,11 @@ namespace Zenranix.Modeler.UIFramework
 			switch (fontSize)
 			{
 				case FontSize.Body:
-					return Styling.LabelBodyFontSize;
+					return Zenranix.Modeler.Theming.Styling.LabelBodyFontSize;
 				case FontSize.Heading:
-					return Styling.LabelHeadingFontSize;
+					return Zenranix.Modeler.Theming.Styling.LabelHeadingFontSize;
 				case FontSize.Title:
-					return Styling.LabelTitleFontSize;
+					return Zenranix.Modeler.Theming.Styling.LabelTitleFontSize;
 				default:
 					throw new ArgumentOutOfRangeException("fontSize", fontSize, null);
 			}

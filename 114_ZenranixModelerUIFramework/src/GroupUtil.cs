@@ -394,12 +394,11 @@ namespace Zenranix.Modeler.UIFramework {
 		/// <summary>
 		/// Adds a <see href="https://docs.microsoft.com/en-us/dotnet/api/system.windows.forms.progressbar">ProgressBar</see> to the UI.
 		/// </summary>
-		public static TypedControlSpec<int> AddProgressBar(this IGroup grp, string name, bool useMarqueeStyle) {
+		public static ProgressBarSpec AddProgressBar(this IGroup grp, string name, bool animate) {
 			Validate.StringArgument(name, nameof(name));
-			var spec = grp.AddSpec(new ProgressBarSpec(name, useMarqueeStyle));
 			// Because the label is hidden, name mostly serves as the property identifier, not as
-			// visible text.
-			return grp.AddControlSpec(spec.ShowLabel(false));
+			// visible text. An animated (indeterminate) bar shows activity without a percentage.
+			return grp.AddSpec(new ProgressBarSpec(name, animate)).ShowLabel(false);
 		}
 
 		/// <summary>
@@ -559,9 +558,9 @@ namespace Zenranix.Modeler.UIFramework {
 		/// Each element handles Target filtering and recursion into its own children. This loop
 		/// only fans the action out over direct elements in the order they were added.
 		/// </summary>
-		internal static void ForEach<T>(this IGroup grp, Target target, Action<T> action) where T : class {
+		internal static void ForEach<T>(this IGroup grp, Target target, Action<T> action, bool applyParentFirst = true, bool onlyVisibleElements = false) where T : class {
 			foreach (FormElement e in grp.Elements) {
-				e.ForEach(target, action, applyParentFirst: true);
+				e.ForEach(target, action, applyParentFirst, onlyVisibleElements);
 			}
 		}
 	}

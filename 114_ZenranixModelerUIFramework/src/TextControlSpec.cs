@@ -84,7 +84,7 @@ namespace Zenranix.Modeler.UIFramework
                 }
             }
 
-            LocalizableString toolTip = ToolTip;
+            LocalizableString toolTip = ((PropertySpec<TProperty>)this).ToolTip;
             // Only assigned when changed, to avoid resetting the tooltip on every rebuild.
             if ((LocalizableString)textControl.ToolTip != toolTip)
             {

@@ -53,8 +53,8 @@ public class TreeSpec<TElement, TItemViewModel> : FluentPropertySpec<TElement, T
     /// </summary>
     public TreeSpec(LocalizableString name, [NotNull] Func<IEnumerable<ITreeColumn>> getColumns, [NotNull] Func<IEnumerable<INode<TElement>>> getNodes) : base(name)
     {
-        Validate.ArgumentNotNull(getColumns);
-        Validate.ArgumentNotNull(getNodes);
+        Zenranix.Modeler.Utility.Validate.ArgumentNotNull(getColumns);
+        Zenranix.Modeler.Utility.Validate.ArgumentNotNull(getNodes);
 
         this.getColumns = getColumns;
         this.getNodes = getNodes;
@@ -118,7 +118,7 @@ public class TreeSpec<TElement, TItemViewModel> : FluentPropertySpec<TElement, T
     /// </summary>
     public TreeSpec<TElement, TItemViewModel> Height(int? value)
     {
-        Validate.Argument(value == null || !(value.Value < 0), "value", "The height of a tree cannot be negative");
+        Zenranix.Modeler.Utility.Validate.Argument(value == null || !(value.Value < 0), "value", "The height of a tree cannot be negative");
         height = value;
         return this;
     }

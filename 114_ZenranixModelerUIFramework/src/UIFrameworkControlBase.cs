@@ -46,7 +46,7 @@ class UIFrameworkControlBase : StackLayout, IUIFrameworkControlInner, IUIFramewo
     /// <summary>
     ///     Get the control margin based on the control specifications and the UI size.
     /// </summary>
-    public int ControlMargin => (int)(controlSpec.ControlMargin * Styling.ControlMarginScaleFactor);
+    public int ControlMargin => (int)(controlSpec.ControlMargin * Zenranix.Modeler.Theming.Styling.ControlMarginScaleFactor);
 
     public void Init([NotNull] IUIFrameworkControlSpec _controlSpec, IFormButtonsManager _formButtonsManager)
     {
@@ -229,7 +229,7 @@ class UIFrameworkControlBase : StackLayout, IUIFrameworkControlInner, IUIFramewo
 
     private void DisposeFormElements(bool disposeControls)
     {
-        currentForm?.ForEach(Target.Form, formElement =>
+        currentForm?.ForEach<FormElement>(Target.Form, formElement =>
         {
             if (formElement.CachedControl is {} control)
             {
@@ -243,7 +243,7 @@ class UIFrameworkControlBase : StackLayout, IUIFrameworkControlInner, IUIFramewo
 
         // On final disposal the cached controls are disposed as well, after every element has
         // released its control.
-        currentForm?.ForEach(Target.Form, formElement => formElement.DisposeControl(formElement.CachedControl), false, false);
+        currentForm?.ForEach<FormElement>(Target.Form, formElement => formElement.DisposeControl(formElement.CachedControl), false, false);
     }
 
     #region Pause / resume events

@@ -50,7 +50,7 @@ namespace Zenranix.Modeler.UIFramework
             {
                 // The spec margin is scaled by the styling factor and truncated toward zero by the
                 // int cast.
-                return (int)(controlSpec.ControlMargin * Styling.ControlMarginScaleFactor);
+                return (int)(controlSpec.ControlMargin * Zenranix.Modeler.Theming.Styling.ControlMarginScaleFactor);
             }
         }
 

@@ -195,7 +195,7 @@ internal class UIFrameworkWindow : IUIFrameworkForm, IUIFrameworkControl, IWindo
             panels.Add(notificationBar);
         }
 
-        panels.Add(new StackLayoutItem(propertiesControl, true));
+        panels.Add(new StackLayoutItem((Control)propertiesControl, true));
 
         // A splitter needs a fixed window size to divide, so auto-sizing is switched off.
         if (window.Children.Any(c => c is Splitter)) {
@@ -305,7 +305,7 @@ internal class UIFrameworkWindow : IUIFrameworkForm, IUIFrameworkControl, IWindo
         // A zero size before layout would place the window off-centre, so centring waits for a
         // real size.
         if (primaryScreen != null && window.Width > 0 && window.Height > 0) {
-            window.Location = Eto.Drawing.Rectangle.FromCenter(primaryScreen.WorkingArea.Center, window.Size).Location;
+            window.Location = Eto.Drawing.Rectangle.FromCenter(new Eto.Drawing.Point(primaryScreen.WorkingArea.Center), window.Size).Location;
         }
     }
 

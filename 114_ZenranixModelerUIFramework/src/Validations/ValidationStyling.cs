@@ -21,7 +21,7 @@ namespace Zenranix.Modeler.UIFramework.Validations {
 				panel.Visible = false;
 				// 8 pixels wider than the icon to make room for the 8-pixel left padding, and 8
 				// taller, e.g. a 16 icon gives a 24 by 24 panel.
-				panel.Size = new Size(8 + Styling.DEFAULT_ICON_SIZE, Styling.DEFAULT_ICON_SIZE + 8);
+				panel.Size = new Size(8 + Zenranix.Modeler.Theming.Styling.DEFAULT_ICON_SIZE, Zenranix.Modeler.Theming.Styling.DEFAULT_ICON_SIZE + 8);
 				panel.Padding = new Padding(8, 0, 0, 0);
 			});
 
@@ -32,8 +32,8 @@ namespace Zenranix.Modeler.UIFramework.Validations {
 				panel.Content = new ImageView {
 					Image = EtoIcons.Error,
 					// Images with size 16 are set with size 18 by Eto
-					Width = Styling.DEFAULT_ICON_SIZE,
-					Height = Styling.DEFAULT_ICON_SIZE,
+					Width = Zenranix.Modeler.Theming.Styling.DEFAULT_ICON_SIZE,
+					Height = Zenranix.Modeler.Theming.Styling.DEFAULT_ICON_SIZE,
 				};
 			});
 
@@ -42,8 +42,8 @@ namespace Zenranix.Modeler.UIFramework.Validations {
 				panel.Content = new ImageView {
 					Image = EtoIcons.Warning,
 					// Images with size 16 are set with size 18 by Eto
-					Width = Styling.DEFAULT_ICON_SIZE,
-					Height = Styling.DEFAULT_ICON_SIZE,
+					Width = Zenranix.Modeler.Theming.Styling.DEFAULT_ICON_SIZE,
+					Height = Zenranix.Modeler.Theming.Styling.DEFAULT_ICON_SIZE,
 				};
 			});
 		}
