@@ -281,7 +281,7 @@ namespace Zenranix.Modeler.UIFramework
                     var validation = Validation?.Invoke();
                     // Only error-level validations become a failure; warnings, other types and a
                     // missing validation all count as success.
-                    return validation != null && validation.Type == ValidationType.Error ? Result.Failure(validation.Message) : Result.Success();
+                    return validation != null && validation.Type == ValidationType.BlockingError ? Result.Failure(validation.Message) : Result.Success();
                 },
                 PropertyEditor = this as IPropertyEditor,
                 PropertyEditorType = EditorType,

@@ -85,7 +85,7 @@ namespace Zenranix.Modeler.UIFramework
         {
             // A browser that was disposed is replaced with a new one. A live browser is returned
             // unchanged, keeping its address and event subscriptions.
-            if (webBrowser.Exists(browser => !browser.IsDisposed))
+            if (webBrowser.HasValue && !webBrowser.Value.IsDisposed)
             {
                 return webBrowser.Value;
             }

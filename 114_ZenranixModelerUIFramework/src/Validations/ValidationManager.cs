@@ -41,7 +41,7 @@ namespace Zenranix.Modeler.UIFramework.Validations {
 		public bool ValidateForm(RootGroup form) {
 			// ToList is needed because FindAll is lazy and the dictionary could change before the
 			// summary is shown.
-			var validationResults = ValidateAllProperties(form, ValidationType.Error).ToList();
+			var validationResults = ValidateAllProperties(form, ValidationType.BlockingError).ToList();
 
 			var allValid = !validationResults.Any();
 			if (!allValid) {

@@ -82,7 +82,7 @@ namespace Zenranix.Modeler.UIFramework.Validations {
 		/// Any type other than Error is shown with the warning style.
 		/// </summary>
 		private static string GetStyle(ValidationType validationType) {
-			return validationType == ValidationType.Error ?
+			return validationType == ValidationType.BlockingError ?
 				ValidationStyling.VALIDATION_ERROR_STYLE : ValidationStyling.VALIDATION_WARNING_STYLE;
 		}
 	}
