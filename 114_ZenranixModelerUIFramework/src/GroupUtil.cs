@@ -545,6 +545,17 @@ namespace Zenranix.Modeler.UIFramework {
 		}
 
 		/// <summary>
+		/// Adds a tree of nodes shown in the given columns; its value is the object of the first
+		/// selected node.
+		/// </summary>
+		public static TreeSpec<TElement, TItemViewModel> AddTree<TElement, TItemViewModel>(this IGroup grp, Zenranix.Modeler.Internationalization.LocalizableString name,
+			Func<IEnumerable<Controls.Tree.ITreeColumn>> getColumns, Func<IEnumerable<Controls.Tree.INode<TElement>>> getNodes)
+			where TElement : class
+			where TItemViewModel : Controls.Tree.ITreeItemViewModel, new() {
+			return grp.AddSpec(new TreeSpec<TElement, TItemViewModel>(name, getColumns, getNodes));
+		}
+
+		/// <summary>
 		/// Add a line that fills with the all the space in one direction.
 		/// </summary>
 		public static HorizontalDividerSpec AddHorizontalDivider(this IGroup grp) {
