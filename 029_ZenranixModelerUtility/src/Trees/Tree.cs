@@ -782,7 +782,7 @@ namespace Zenranix.Modeler.Utility.Trees
 			this.nodeIcon = new Aga.Controls.Tree.NodeControls.NodeIcon();
 			this.nodeMarginImage = new Aga.Controls.Tree.NodeControls.NodeIcon();
 			this.nodeLabel = new Aga.Controls.Tree.NodeControls.NodeTextBox();
-			this.toolStrip = new Zenranix.Modeler.Utility.Trees.ToolStripEx();
+			this.toolStrip = new Zenranix.Modeler.Utility.ToolStripEx();
 			this.expandAllButton = new System.Windows.Forms.ToolStripButton();
 			this.collapseAllButton = new System.Windows.Forms.ToolStripButton();
 			this.searchPanel.SuspendLayout();
