@@ -50,7 +50,7 @@ namespace Zenranix.Modeler.Controls.DragDrop
 
             // SingleOrDefaultSafe is used here, so a drag carrying several matching elements is
             // not meant to throw.
-            return draggedObjects.OfType<TElement>().SingleOrDefaultSafe();
+            return draggedObjects.OfType<TElement>().SingleOrDefaultSafe(_ => true);
         }
 
         public IEnumerable<TElement> GetAll<TElement>(ILegacyDragDropObject legacyDragDropObject) where TElement : class
@@ -66,7 +66,7 @@ namespace Zenranix.Modeler.Controls.DragDrop
             if (!IsGuidCorrect(legacyDragDropObject))
                 return null;
 
-            return draggedObjects.OfType<TElement>().SingleOrDefaultSafe();
+            return draggedObjects.OfType<TElement>().SingleOrDefaultSafe(_ => true);
         }
 
         private bool IsGuidCorrect(IDataObject dataObject) => IsGuidCorrect(dataObject.GetString(UNICODE_TEXT_FORMAT));

@@ -87,13 +87,17 @@ namespace Zenranix.Modeler.Controls.Grids
                 await performExport(lines, tmpFileName).ConfigureAwait(false);
                 // Overwrite is true because the save dialog has already asked the user to confirm
                 // replacing the file.
-                File.Move(tmpFileName, filePath, true);
+                if (File.Exists(filePath))
+                {
+                    File.Delete(filePath);
+                }
+                File.Move(tmpFileName, filePath);
             }
             catch (Exception ex)
             {
                 dialogs.Warning(
-                    I18n("Failed to export '{0}'.", Path.GetFileName(filePath)),
-                    NotI18n(ex.Message)
+                    Localizations.I18n("Failed to export '{0}'.", Path.GetFileName(filePath)),
+                    Localizations.NotI18n(ex.Message)
                 );
                 logger.ErrorException("Failed to export " + filePath, ex);
                 if (!string.IsNullOrEmpty(tmpFileName))

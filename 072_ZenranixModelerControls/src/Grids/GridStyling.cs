@@ -84,7 +84,7 @@ public static class GridStyling
             TextAlignment.Left => TEXT_ALIGN_LEFT_STYLE_NAME,
             TextAlignment.Center => TEXT_ALIGN_CENTER_STYLE_NAME,
             TextAlignment.Right => TEXT_ALIGN_RIGHT_STYLE_NAME,
-            _ => throw new SwitchExpressionException(textAlignment),
+            _ => throw new ArgumentOutOfRangeException(nameof(textAlignment), textAlignment, null),
         };
     }
 
