@@ -13,7 +13,7 @@ namespace Zenranix.Modeler.Utility {
 			// the height, so layout can change only the width.
 			AutoSize = false;
 			Height = DpiUtil.DpiAware(28);
-			Padding = DpiUtil.DpiAware(new Padding(3, 2, 3, 2));
+			Padding = Theming.DpiUtil.DpiAware(new Padding(3, 2, 3, 2));
 
 			Renderer = new ZenranixToolStripRenderer();
 
