@@ -9,6 +9,7 @@ using Zenranix.Modeler.UIFramework;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Core.View.DomainModels
 {

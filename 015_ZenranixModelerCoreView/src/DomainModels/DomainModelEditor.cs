@@ -18,6 +18,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
   using Zenranix.Modeler.Theming;
   using Zenranix.Modeler.UIFramework;
   using Zenranix.Modeler.Utility;
+  using Zenranix.Modeler.Undo;
   using Zenranix.Modeler.Utility.Platform;
   using Zenranix.Modeler.Utility.Progress;
   using Zenranix.Modeler.Core.View.DomainModels.Entities;

@@ -4,6 +4,7 @@ using Eto.Forms;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Core.View.Drawing;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Core.View.DomainModels
 {

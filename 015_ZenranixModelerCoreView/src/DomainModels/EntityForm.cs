@@ -13,6 +13,7 @@ using Zenranix.Modeler.Security;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility.Grids;
 using EventHandler = Zenranix.Modeler.DomainModels.EventHandler;
 using Index = Zenranix.Modeler.DomainModels.Index;

@@ -8,6 +8,7 @@ using Zenranix.Modeler.Properties;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility.DIContainer;
 using Index = Zenranix.Modeler.DomainModels.Index;
 

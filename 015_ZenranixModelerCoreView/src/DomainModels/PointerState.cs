@@ -13,6 +13,7 @@ using Zenranix.Modeler.Core.View.Drawing;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Undo;
 using Action = System.Action;
 
 namespace Zenranix.Modeler.Core.View.DomainModels

@@ -1,5 +1,6 @@
 using Eto.Forms;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Core.View.DomainModels
 {

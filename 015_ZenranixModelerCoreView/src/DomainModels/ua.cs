@@ -11,6 +11,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels {
     using Zenranix.Modeler.Projects;
     using Zenranix.Modeler.Theming;
     using Zenranix.Modeler.Utility;
+    using Zenranix.Modeler.Undo;
     using System.Collections.Generic;
     using System.Linq;
     using System.Runtime.CompilerServices;

@@ -5,6 +5,7 @@ using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Security;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility.Grids;
 
 namespace Zenranix.Modeler.Core.View.Security
