@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.AppStoreConnector.Proxies;
+using Zenranix.Modeler.UIFramework.Progress;
 using Zenranix.Modeler.Utility.Logging;
 using Zenranix.Modeler.Utility.Progress;
 
