@@ -27,30 +27,30 @@ namespace Zenranix.Modeler.Core.View.ToolWindows
         {
             this.viewModel = viewModel;
 
-            var errorButton = AddToggleButton(EtoIcons.Error, ErrorText, "", viewModel.ShowErrors, LeftAlignment);
-            viewModel.AddPropertyEvent(vm => vm.ErrorCount, (_, __) => errorButton.Label = ErrorText);
+            var errorButton = AddToggleButton(EtoIcons.Error, ErrorText, "", viewModel.ShowErrors, alignment: LeftAlignment);
+            Binding.AddPropertyEvent(viewModel, vm => vm.ErrorCount, (_, __) => errorButton.Label = ErrorText);
             // Two-way binding: a click writes the view model, and the view model's change event
             // writes the button back. Setting Checked to the same value should not re-raise the
             // event, or the pair would loop.
-            errorButton.AddPropertyEvent(vm => vm.Checked, (_, __) => viewModel.ShowErrors = errorButton.Checked);
-            viewModel.AddPropertyEvent(vm => vm.ShowErrors, (_, __) => errorButton.Checked = viewModel.ShowErrors);
+            Binding.AddPropertyEvent(errorButton, vm => vm.Checked, (_, __) => viewModel.ShowErrors = errorButton.Checked);
+            Binding.AddPropertyEvent(viewModel, vm => vm.ShowErrors, (_, __) => errorButton.Checked = viewModel.ShowErrors);
 
-            var deprecationButton = AddToggleButton(EtoIcons.Deprecation, DeprecationText, "", viewModel.ShowDeprecations, LeftAlignment);
-            viewModel.AddPropertyEvent(vm => vm.DeprecationCount, (_, __) => deprecationButton.Label = DeprecationText);
-            deprecationButton.AddPropertyEvent(vm => vm.Checked, (_, __) => viewModel.ShowDeprecations = deprecationButton.Checked);
-            viewModel.AddPropertyEvent(vm => vm.ShowDeprecations, (_, __) => deprecationButton.Checked = viewModel.ShowDeprecations);
+            var deprecationButton = AddToggleButton(EtoIcons.Deprecation, DeprecationText, "", viewModel.ShowDeprecations, alignment: LeftAlignment);
+            Binding.AddPropertyEvent(viewModel, vm => vm.DeprecationCount, (_, __) => deprecationButton.Label = DeprecationText);
+            Binding.AddPropertyEvent(deprecationButton, vm => vm.Checked, (_, __) => viewModel.ShowDeprecations = deprecationButton.Checked);
+            Binding.AddPropertyEvent(viewModel, vm => vm.ShowDeprecations, (_, __) => deprecationButton.Checked = viewModel.ShowDeprecations);
 
-            var warningButton = AddToggleButton(EtoIcons.Warning, WarningText, "", viewModel.ShowWarnings, LeftAlignment);
-            viewModel.AddPropertyEvent(vm => vm.WarningCount, (_, __) => warningButton.Label = WarningText);
+            var warningButton = AddToggleButton(EtoIcons.Warning, WarningText, "", viewModel.ShowWarnings, alignment: LeftAlignment);
+            Binding.AddPropertyEvent(viewModel, vm => vm.WarningCount, (_, __) => warningButton.Label = WarningText);
             // The warning label depends on two counts, so it must refresh when either one changes.
-            viewModel.AddPropertyEvent(vm => vm.SuppressedCount, (_, __) => warningButton.Label = WarningText);
-            warningButton.AddPropertyEvent(vm => vm.Checked, (_, __) => viewModel.ShowWarnings = warningButton.Checked);
-            viewModel.AddPropertyEvent(vm => vm.ShowWarnings, (_, __) => warningButton.Checked = viewModel.ShowWarnings);
+            Binding.AddPropertyEvent(viewModel, vm => vm.SuppressedCount, (_, __) => warningButton.Label = WarningText);
+            Binding.AddPropertyEvent(warningButton, vm => vm.Checked, (_, __) => viewModel.ShowWarnings = warningButton.Checked);
+            Binding.AddPropertyEvent(viewModel, vm => vm.ShowWarnings, (_, __) => warningButton.Checked = viewModel.ShowWarnings);
             AddButton(EtoIcons.Check, viewModel.CheckForProblems, "Check now");
 
-            var limitButton = AddToggleButton(EtoIcons.Page, "Limit to current tab", "", viewModel.LimitToCurrentTab, LeftAlignment);
-            limitButton.AddPropertyEvent(vm => vm.Checked, (_, __) => viewModel.LimitToCurrentTab = limitButton.Checked);
-            viewModel.AddPropertyEvent(vm => vm.LimitToCurrentTab, (_, __) => limitButton.Checked = viewModel.LimitToCurrentTab);
+            var limitButton = AddToggleButton(EtoIcons.Page, "Limit to current tab", "", viewModel.LimitToCurrentTab, alignment: LeftAlignment);
+            Binding.AddPropertyEvent(limitButton, vm => vm.Checked, (_, __) => viewModel.LimitToCurrentTab = limitButton.Checked);
+            Binding.AddPropertyEvent(viewModel, vm => vm.LimitToCurrentTab, (_, __) => limitButton.Checked = viewModel.LimitToCurrentTab);
 
             AddButton(EtoIcons.WarningSuppression, viewModel.EditSuppressions, "Suppression rules");
         }

@@ -138,7 +138,7 @@ namespace Zenranix.Modeler.Core.View.ToolWindows
 				Padding = new Eto.Drawing.Padding(0, 2, 2, 2)
 			}, ToolBarItemAlignment.Left);
 
-			var limitButton = AddToggleButton(EtoIcons.Page, "Limit to current tab", "", viewModel.LimitToCurrentTab, ToolBarItemAlignment.Right);
+			var limitButton = AddToggleButton(EtoIcons.Page, "Limit to current tab", "", viewModel.LimitToCurrentTab, alignment: ToolBarItemAlignment.Right);
 			// Pushes toggle changes into the view model only; later changes to LimitToCurrentTab
 			// in the view model are not reflected back on the button.
 			Binding.AddPropertyEvent(limitButton, c => c.Checked, (s, e) => { viewModel.LimitToCurrentTab = limitButton.Checked; });
@@ -153,7 +153,7 @@ namespace Zenranix.Modeler.Core.View.ToolWindows
 			{
 				// Starts unchecked on the assumption that a new view model is not locked, since
 				// Init creates a fresh one.
-				var lockResultsButton = AddToggleButton(EtoIcons.Lock, "Lock results", "", false, ToolBarItemAlignment.Right);
+				var lockResultsButton = AddToggleButton(EtoIcons.Lock, "Lock results", "", false, alignment: ToolBarItemAlignment.Right);
 				Binding.AddPropertyEvent(lockResultsButton, c => c.Checked, (s, e) => viewModel.Locked = lockResultsButton.Checked);
 			}
 
