@@ -33,10 +33,10 @@ namespace Zenranix.VersionSelector
 
 		private void PurgeSettings(IList<IModelerInfo> installedModelers)
 		{
-			settings.CustomModelers.RemoveAll(cm => installedModelers.Any(im => im.ModelerVersion == cm.ModelerVersion));
+			ListUtil.RemoveAll(settings.CustomModelers, cm => installedModelers.Any(im => im.ModelerVersion == cm.ModelerVersion));
 			// Custom entries whose executable is gone are forgotten, and this is saved to disk on
 			// every refresh.
-			settings.CustomModelers.RemoveAll(cm => !File.Exists(cm.ModelerExePath));
+			ListUtil.RemoveAll(settings.CustomModelers, cm => !File.Exists(cm.ModelerExePath));
 			settings.Save();
 		}
 

@@ -67,11 +67,7 @@ namespace Zenranix.VersionSelector
 						if (PathUtil.IsInRootPath(Path.Combine(baseDirectory, entry.FileName), baseDirectory))
 							entry.Extract(baseDirectory);
 						info.ReportProgress(++i, count);
-						if (info.CancellationPending)
-						{
-							info.Cancelled = true;
-							return;
-						}
+						info.ThrowIfCancellationRequested();
 					}
 				});
 			}

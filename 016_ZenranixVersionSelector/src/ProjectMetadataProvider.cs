@@ -6,13 +6,16 @@ namespace Zenranix.VersionSelector
 	[Service]
 	internal class ProjectMetadataProvider : IProjectMetadataProvider
 	{
+		private readonly IDatabaseManager databaseManager;
+
+		public ProjectMetadataProvider(IDatabaseManager databaseManager)
+		{
+			this.databaseManager = databaseManager;
+		}
+
 		public Metadata GetMetadata(string filePath)
 		{
-			Metadata metadata = null;
-			// Opened with false as the second argument; metadata stays null if the callback never
-			// runs.
-			Database.Do(filePath, false, db => metadata = db.RetrieveMetadata());
-			return metadata;
+			return databaseManager.RetrieveMetadata(filePath);
 		}
 	}
 }

@@ -1,0 +1,165 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Microsoft.Win32;
+using Xunit;
+using Zenranix.Modeler;
+using Zenranix.Modeler.Storage;
+using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Utility.DIContainer;
+
+namespace Zenranix.VersionSelector.Tests
+{
+    [ModelClass("VersionSelectorTests", "App")]
+    public sealed class StoredApp : StorageUnit
+    {
+        public StoredApp() : base(null)
+        {
+        }
+
+        // As the program's app: the root unit is its own container.
+        public override IStorageUnit StorageContainer
+        {
+            get => this;
+            set { }
+        }
+    }
+
+    public class VersionSelectorTests : IDisposable
+    {
+        private readonly string directory = Path.Combine(Path.GetTempPath(), "zx-versionselector-" + Guid.NewGuid().ToString("N"));
+        private readonly IContainer container = Program.CreateContainer(new LoadableTypesProvider(typeof(Program).Assembly));
+
+        public VersionSelectorTests()
+        {
+            Directory.CreateDirectory(directory);
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(directory, true);
+        }
+
+        // A small program standing in for an installed IDE: it writes the arguments it receives to a file.
+        private string CreateRecordingProgram(string outputPath)
+        {
+            var path = Path.Combine(directory, "modeler", "studiopro.sh");
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            File.WriteAllText(path, "#!/bin/sh\nprintf '%s' \"$1\" > '" + outputPath + "'\n");
+            Process.Start("chmod", "+x \"" + path + "\"").WaitForExit();
+            return path;
+        }
+
+        private ModelerCollection CreateModelerCollection()
+        {
+            return new ModelerCollection(new RegistryCrawler(container.Resolve<IFileSystem>()));
+        }
+
+        [Fact]
+        public void AnMprOpensInTheCustomVersionThatMadeIt()
+        {
+            // The project's version is written through the storage, as the IDE writes it.
+            var databaseManager = container.Resolve<IDatabaseManager>();
+            databaseManager.Init(new HashSet<Assembly> { typeof(StoredApp).Assembly }, typeof(StoredApp), Enumerable.Empty<StorageTypeConverter>(), "98.7.6", "4321");
+            var mprPath = Path.Combine(directory, "My App.mpr");
+            databaseManager.Create(mprPath, DatabaseFormat.Version2, new StoredApp());
+
+            var received = Path.Combine(directory, "received.txt");
+            var modelers = CreateModelerCollection();
+            var custom = new CustomModeler("98.7.6", CreateRecordingProgram(received));
+            modelers.AddCustomModeler(custom);
+            try
+            {
+                // As CommandLineHandler handles a file: the version from the metadata, the modeler
+                // of that version, launched with the quoted path.
+                var version = new ProjectMetadataProvider(databaseManager).GetMetadata(mprPath).ProductVersion;
+                Assert.Equal("98.7.6", version);
+                Assert.True(modelers.HasModeler(version));
+                new ModelerLauncher().Launch(modelers.GetModeler(version), $"\"{mprPath}\"");
+
+                for (var i = 0; i < 100 && !File.Exists(received); i++)
+                    System.Threading.Thread.Sleep(100);
+                System.Threading.Thread.Sleep(200);
+                Assert.Equal(mprPath, File.ReadAllText(received));
+            }
+            finally
+            {
+                modelers.RemoveCustomModeler(custom);
+            }
+        }
+
+        [Fact]
+        public void ACustomVersionIsAddedListedAndRemoved()
+        {
+            var exe = CreateRecordingProgram(Path.Combine(directory, "unused.txt"));
+            var custom = new CustomModeler("97.1.0-custom", exe);
+
+            var modelers = CreateModelerCollection();
+            Assert.False(modelers.HasModeler("97.1.0-custom"));
+            modelers.AddCustomModeler(custom);
+
+            // Listed, and kept in the settings for the next start.
+            var reloaded = CreateModelerCollection();
+            var listed = reloaded.GetModeler("97.1.0-custom");
+            Assert.Equal(exe, listed.ModelerExePath);
+            Assert.Equal(ModelerType.Custom, listed.Type);
+            Assert.Throws<InvalidOperationException>(() => reloaded.AddCustomModeler(new CustomModeler("97.1.0-custom", exe)));
+
+            reloaded.RemoveCustomModeler((CustomModeler)listed);
+            Assert.False(reloaded.HasModeler("97.1.0-custom"));
+            Assert.False(CreateModelerCollection().HasModeler("97.1.0-custom"));
+        }
+
+        [Fact]
+        public void ABadCommandLineIsRefusedWithTheOptionsOfTheUsage()
+        {
+            var parser = new CommandLineParser();
+
+            var leftover = Assert.Throws<VersionSelectorException>(() => parser.ParseCommandLineArguments(new[] { "--file=a.mpr", "extra" }));
+            Assert.Equal("Wrong command line parameter specified.", leftover.Message);
+            Assert.Throws<VersionSelectorException>(() => parser.ParseCommandLineArguments(new[] { "--file=a.mpr", "--url=zenranix:app-store:42?modeler-version=9.0.0" }));
+            var badUrl = Assert.Throws<VersionSelectorException>(() => parser.ParseCommandLineArguments(new[] { "--url=zenranix:app-store:42" }));
+            Assert.StartsWith("The URL was not well-formed: The version parameter is required", badUrl.Message);
+
+            // The option descriptions the usage message prints.
+            var writer = new StringWriter();
+            parser.GetOptionSet(s => { }, s => { }).WriteOptionDescriptions(writer);
+            Assert.Contains("--file=VALUE", writer.ToString());
+            Assert.Contains("Path to the Zenranix project file to be opened.", writer.ToString());
+            Assert.Contains("--url=VALUE", writer.ToString());
+
+            var parameters = parser.ParseCommandLineArguments(new[] { "--url=zenranix:team-server:p-1?modeler-version=9.1.0" });
+            Assert.Equal("p-1", parameters.ProjectId);
+            Assert.Equal("9.1.0", parameters.Version);
+        }
+
+        [Fact]
+        public void AnInstalledVersionIsFoundInTheRegistry()
+        {
+            // Mono's registry emulation stands for the machine's uninstall entries.
+            const string uninstall = "SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Uninstall";
+            var productCode = "{" + Guid.NewGuid().ToString().ToUpperInvariant() + "}";
+            using (var key = Registry.LocalMachine.CreateSubKey(uninstall + "\\" + productCode))
+            {
+                key.SetValue("DisplayName", "Zenranix 96.2.1");
+                key.SetValue("DisplayVersion", "96.2.1.777");
+                key.SetValue("InstallLocation", directory);
+            }
+            try
+            {
+                var found = new RegistryCrawler(container.Resolve<IFileSystem>()).GetInstalledModelers()
+                    .Single(m => m.ModelerVersion == "96.2.1.777");
+                Assert.IsType<MsiInstalledModeler>(found);
+                Assert.Equal(ModelerType.Installed, found.Type);
+                Assert.Equal(Path.Combine(directory, "modeler", "studiopro.exe"), found.ModelerExePath);
+            }
+            finally
+            {
+                Registry.LocalMachine.DeleteSubKeyTree(uninstall + "\\" + productCode);
+            }
+        }
+    }
+}
