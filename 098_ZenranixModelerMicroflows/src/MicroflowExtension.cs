@@ -71,7 +71,7 @@ namespace Zenranix.Modeler.Microflows {
 			foreach (var microflowObject in flow.GetAllMicroflowObjects()) {
 				var def = VariableSourceUtil.GetVariableDefinition(microflowObject);
 				if (def != null && def.Name == name) {
-					return Option.Some((microflowObject, new Variable(def.Name, def.DataType, isAttribute: true)));
+					return Option.Some((microflowObject, new Variable(def.Name, def.DataType, allowChanges: true)));
 				}
 			}
 

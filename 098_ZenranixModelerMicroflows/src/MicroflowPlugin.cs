@@ -17,9 +17,9 @@ namespace Zenranix.Modeler.Microflows {
 		public override void Init() {
 			base.Init();
 			// The factories ignore their argument, so every document gets the same three
-			// variables. latestError is registered without isAttribute.
-			this.globalVariableRegistry.Add(p => new Variable("currentSession", DataType.Object(SystemModule.SessionId), isAttribute: true));
-			this.globalVariableRegistry.Add(p => new Variable("currentUser", DataType.Object(SystemModule.UserId), isAttribute: true));
+			// variables. latestError is registered without allowChanges.
+			this.globalVariableRegistry.Add(p => new Variable("currentSession", DataType.Object(SystemModule.SessionId), allowChanges: true));
+			this.globalVariableRegistry.Add(p => new Variable("currentUser", DataType.Object(SystemModule.UserId), allowChanges: true));
 			this.globalVariableRegistry.Add(p => new Variable("latestError", DataType.Object(SystemModule.ErrorId)));
 		}
 	}

@@ -87,5 +87,16 @@ namespace Zenranix.Modeler.Storage
 		// MPR v2: Unit store persisted in SQLite
 		[System.ComponentModel.Description("MPR format version 2")]
 		Version2 = 2,
+
+		// The names other generations of the callers give the same two formats: the single-file
+		// one, and the one whose unit contents live in the mprcontents folder.
+		ZenranixModeler = Version1,
+		DravoVio = Version1,
+		Compact = Version1,
+		Classic = Version1,
+		OakProjectDatabase = Version2,
+		DravoVioContents = Version2,
+		Blobstore = Version2,
+		Zenranix10_23_0_OData_JsonSchema = Version2,
 	}
 }

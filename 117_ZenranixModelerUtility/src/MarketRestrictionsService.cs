@@ -45,6 +45,8 @@ namespace Zenranix.Modeler.Utility
 		public bool ProServiceDisabled => restrictions.ProServiceDisabled;
 		public bool FromDiskAppTemplateDisabled => restrictions.FromDiskAppTemplateDisabled;
 		public bool AppSwitcherMenuDisabled => restrictions.AppSwitcherMenuDisabled;
+		public bool TeamServerGitDisabled => restrictions.TeamServerGitDisabled;
+		public bool TeamServerSubversionDisabled => restrictions.TeamServerSubversionDisabled;
 
 		/// <summary>
 		/// Names are matched exactly and case-sensitively after trimming, so " Chinese " and

@@ -38,7 +38,7 @@ public static class PathUtil
         return string.Equals(path + Path.DirectorySeparatorChar, rootPath, StringComparison.InvariantCultureIgnoreCase) || path.StartsWith(rootPath, StringComparison.InvariantCultureIgnoreCase);
     }
 
-    public static string ToUnixStyle(string path)
+    public static string ToUnixStyle(this string path)
     {
         return path.Replace('\\', '/');
     }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Zenranix.Modeler.Common;
+using Zenranix.Modeler.Microflows.Flows.ArrowRenderer;
 
 namespace Zenranix.Modeler.Microflows.ArrowRenderer
 {

@@ -23,7 +23,7 @@ namespace Zenranix.Modeler.Microflows.Loops
 		{
 			// With no variable name there is no loop variable, so null is returned instead of an
 			// unnamed variable.
-			return string.IsNullOrEmpty(VariableName) ? null : new Variable(VariableName, VariableDataType, isWritable: true);
+			return string.IsNullOrEmpty(VariableName) ? null : new Variable(VariableName, VariableDataType, allowChanges: true);
 		}
 
 		/// <summary>

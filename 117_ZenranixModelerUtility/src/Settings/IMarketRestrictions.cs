@@ -27,5 +27,7 @@ namespace Zenranix.Modeler.Utility.Settings
 		bool ProServiceDisabled { get; }
 		bool FromDiskAppTemplateDisabled { get; }
 		bool AppSwitcherMenuDisabled { get; }
+		bool TeamServerGitDisabled { get; }
+		bool TeamServerSubversionDisabled { get; }
 	}
 }

@@ -27,6 +27,8 @@ internal class ChineseMarketRestrictions : IMarketRestrictions
     public bool ProServiceDisabled => true;
     public bool FromDiskAppTemplateDisabled => false;
     public bool AppSwitcherMenuDisabled => true;
+    public bool TeamServerGitDisabled => false;
+    public bool TeamServerSubversionDisabled => true;
 }
 
 /// <summary>
@@ -52,6 +54,8 @@ internal class GlobalMarketRestrictions : IMarketRestrictions
     public bool ProServiceDisabled => false;
     public bool FromDiskAppTemplateDisabled => true;
     public bool AppSwitcherMenuDisabled => false;
+    public bool TeamServerGitDisabled => false;
+    public bool TeamServerSubversionDisabled => false;
 }
 
 /// <summary>
@@ -77,4 +81,6 @@ internal class PrivateMarketRestrictions : IMarketRestrictions
     public bool ProServiceDisabled => true;
     public bool FromDiskAppTemplateDisabled => false;
     public bool AppSwitcherMenuDisabled => true;
+    public bool TeamServerGitDisabled => true;
+    public bool TeamServerSubversionDisabled => true;
 }

@@ -150,6 +150,18 @@ namespace Zenranix.Modeler.Utility
         }
 
         /// <summary>
+        /// Calls the action with each item and its position (0, 1, ...).
+        /// </summary>
+        public static void ForEach<T>(this IEnumerable<T> items, Action<T, int> action)
+        {
+            var index = 0;
+            foreach (var item in items)
+            {
+                action(item, index++);
+            }
+        }
+
+        /// <summary>
         /// A read-only view of the list: later changes to the list show through it.
         /// </summary>
         public static ReadOnlyList<T> ReadOnly<T>(this IList<T> items)

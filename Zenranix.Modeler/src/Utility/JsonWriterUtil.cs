@@ -11,7 +11,7 @@ namespace Zenranix.Modeler.Utility
         /// Writes "name": value; the value is written as JsonWriter.WriteValue writes it (null as
         /// null).
         /// </summary>
-        public static void WriteProperty(JsonWriter writer, string name, object value)
+        public static void WriteProperty(this JsonWriter writer, string name, object value)
         {
             writer.WritePropertyName(name);
             writer.WriteValue(value);
@@ -20,7 +20,7 @@ namespace Zenranix.Modeler.Utility
         /// <summary>
         /// Writes "name": true when the value is true, nothing when it is false.
         /// </summary>
-        public static void WritePropertyIfTrue(JsonWriter writer, string name, bool value)
+        public static void WritePropertyIfTrue(this JsonWriter writer, string name, bool value)
         {
             if (value)
             {
@@ -31,7 +31,7 @@ namespace Zenranix.Modeler.Utility
         /// <summary>
         /// Writes "name": { and leaves the object open.
         /// </summary>
-        public static void WriteStartObjectProperty(JsonWriter writer, string name)
+        public static void WriteStartObjectProperty(this JsonWriter writer, string name)
         {
             writer.WritePropertyName(name);
             writer.WriteStartObject();
@@ -40,7 +40,7 @@ namespace Zenranix.Modeler.Utility
         /// <summary>
         /// Writes "name": [ and leaves the array open.
         /// </summary>
-        public static void WriteStartArrayProperty(JsonWriter writer, string name)
+        public static void WriteStartArrayProperty(this JsonWriter writer, string name)
         {
             writer.WritePropertyName(name);
             writer.WriteStartArray();
