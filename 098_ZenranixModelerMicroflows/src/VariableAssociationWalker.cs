@@ -22,7 +22,7 @@ namespace Zenranix.Modeler.Microflows
 			var entity = IdentifierUtil.Resolve<IEntity>(var.DataType.EntityId, context);
 			if (entity == null)
 				return null;
-			var root = new AssociationNode(entity);
+			var root = new AssociationNode(entity, null);
 			foreach (var assoc in entity.GetAssociations())
 			{
 				var node = new AssociationNode(entity, assoc);

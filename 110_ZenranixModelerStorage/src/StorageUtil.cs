@@ -89,7 +89,7 @@ namespace Zenranix.Modeler.Storage
             return (T) cloner.Clone(src, dstContainer, dstContainerType, mapping, true);
         }
 
-        public static void CopyTo<T>(T src, T dst) where T : IStorageObject {
+        public static void CopyTo<T>(this T src, T dst) where T : IStorageObject {
             // Copier updates dst in place and matches nested objects by ID, so both roots must
             // agree on exact type and ID.
             if (src.GetType() != dst.GetType()) {

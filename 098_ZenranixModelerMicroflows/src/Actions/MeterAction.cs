@@ -152,12 +152,12 @@ namespace Zenranix.Modeler.Microflows.Actions
         {
             if (Name != null)
             {
-                Name.CollectUsages(addUsage, this, "Name");
+                Name.CollectUsages(this, new UsagesInfo(addUsage), "Name");
             }
 
             if (Description != null)
             {
-                Description.CollectUsages(addUsage, this, "Description");
+                Description.CollectUsages(this, new UsagesInfo(addUsage), "Description");
             }
         }
     }
@@ -250,12 +250,12 @@ namespace Zenranix.Modeler.Microflows.Actions
         {
             if (Key != null)
             {
-                Key.CollectUsages(addUsage, this, "Key");
+                Key.CollectUsages(this, new UsagesInfo(addUsage), "Key");
             }
 
             if (Value != null)
             {
-                Value.CollectUsages(addUsage, this, "Value");
+                Value.CollectUsages(this, new UsagesInfo(addUsage), "Value");
             }
         }
 

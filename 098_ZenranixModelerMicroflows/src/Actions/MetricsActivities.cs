@@ -76,7 +76,7 @@ namespace Zenranix.Modeler.Microflows.Actions
             base.CollectUsages(addUsage);
             if (Value != null)
             {
-                Value.CollectUsages(addUsage, this, "Value");
+                Value.CollectUsages(this, new UsagesInfo(addUsage), "Value");
             }
         }
 
@@ -151,7 +151,7 @@ namespace Zenranix.Modeler.Microflows.Actions
             base.CollectUsages(addUsage);
             if (Value != null)
             {
-                Value.CollectUsages(addUsage, this, "Value");
+                Value.CollectUsages(this, new UsagesInfo(addUsage), "Value");
             }
         }
 

@@ -166,7 +166,7 @@ namespace Zenranix.Modeler.Microflows.Refactoring
                     // find the destination, which is either the cloned annotation, or the original destination
                     IMicroflowObject destination =
                         originalOutgoingFlow.Destination is Annotation a
-                            ? annotationDictionary[a.ID].CastTo<IMicroflowObject>()
+                            ? (IMicroflowObject)annotationDictionary[a.ID]
                             : originalOutgoingFlow.Destination;
 
                     AnnotationFlow clonedFlow = new AnnotationFlow(targetMicroflow,
