@@ -8,7 +8,18 @@ namespace Zenranix.Modeler.Storage
 		Change,
 		Move,
 		Delete,
-		Use
+		Use,
+
+		// The names the merge and status code of other generations give the same four kinds: a
+		// change (an object created or overridden), a move (created in another place), a delete,
+		// and a use (a reference to the object).
+		ChangeOrCreate = Change,
+		Overridden = Change,
+		Create = Move,
+		Moved = Move,
+		Deleted = Delete,
+		Used = Use,
+		Reference = Use
 	}
 
 	public enum RetentionType

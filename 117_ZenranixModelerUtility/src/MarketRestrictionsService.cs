@@ -47,6 +47,14 @@ namespace Zenranix.Modeler.Utility
 		public bool AppSwitcherMenuDisabled => restrictions.AppSwitcherMenuDisabled;
 		public bool TeamServerGitDisabled => restrictions.TeamServerGitDisabled;
 		public bool TeamServerSubversionDisabled => restrictions.TeamServerSubversionDisabled;
+		public bool DataHubDisabled => restrictions.DataHubDisabled;
+		public bool StudioToStudioProCollaborationDisabled => restrictions.StudioToStudioProCollaborationDisabled;
+		public bool MyAppsTrainingDisabled => restrictions.MyAppsTrainingDisabled;
+		public bool MyAppsForumDisabled => restrictions.MyAppsForumDisabled;
+		public bool MyAppsAtlasUIDisabled => restrictions.MyAppsAtlasUIDisabled;
+		public bool MyAppsSupportDisabled => restrictions.MyAppsSupportDisabled;
+		public bool MyAppsBlogDisabled => restrictions.MyAppsBlogDisabled;
+		public bool MyAppsDownloadDisabled => restrictions.MyAppsDownloadDisabled;
 
 		/// <summary>
 		/// Names are matched exactly and case-sensitively after trimming, so " Chinese " and

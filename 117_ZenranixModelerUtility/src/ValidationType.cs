@@ -18,6 +18,9 @@ namespace Zenranix.Modeler.Utility
 		/// <see cref="IBeforeUrlBuildValidation"/> can be used in Studio Pro and
 		/// Engine to create custom warning validation filter.
 		/// </summary>
-		BlockingError
+		BlockingError,
+
+		// the name other callers give a blocking error
+		Error = BlockingError
 	}
 }

@@ -1,6 +1,7 @@
 using Eto.Drawing;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Widgets.DrawShapes;
+using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Workflows.Model;
 
 namespace Zenranix.Modeler.Workflows.View.ViewModel

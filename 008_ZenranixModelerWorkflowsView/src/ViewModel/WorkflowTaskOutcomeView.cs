@@ -1,5 +1,6 @@
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Workflows.Model;
 
 namespace Zenranix.Modeler.Workflows.View.ViewModel

@@ -29,5 +29,13 @@ namespace Zenranix.Modeler.Utility.Settings
 		bool AppSwitcherMenuDisabled { get; }
 		bool TeamServerGitDisabled { get; }
 		bool TeamServerSubversionDisabled { get; }
+		bool DataHubDisabled { get; }
+		bool StudioToStudioProCollaborationDisabled { get; }
+		bool MyAppsTrainingDisabled { get; }
+		bool MyAppsForumDisabled { get; }
+		bool MyAppsAtlasUIDisabled { get; }
+		bool MyAppsSupportDisabled { get; }
+		bool MyAppsBlogDisabled { get; }
+		bool MyAppsDownloadDisabled { get; }
 	}
 }

@@ -29,6 +29,14 @@ internal class ChineseMarketRestrictions : IMarketRestrictions
     public bool AppSwitcherMenuDisabled => true;
     public bool TeamServerGitDisabled => false;
     public bool TeamServerSubversionDisabled => true;
+    public bool DataHubDisabled => true;
+    public bool StudioToStudioProCollaborationDisabled => true;
+    public bool MyAppsTrainingDisabled => true;
+    public bool MyAppsForumDisabled => true;
+    public bool MyAppsAtlasUIDisabled => true;
+    public bool MyAppsSupportDisabled => true;
+    public bool MyAppsBlogDisabled => true;
+    public bool MyAppsDownloadDisabled => true;
 }
 
 /// <summary>
@@ -56,6 +64,14 @@ internal class GlobalMarketRestrictions : IMarketRestrictions
     public bool AppSwitcherMenuDisabled => false;
     public bool TeamServerGitDisabled => false;
     public bool TeamServerSubversionDisabled => false;
+    public bool DataHubDisabled => false;
+    public bool StudioToStudioProCollaborationDisabled => false;
+    public bool MyAppsTrainingDisabled => false;
+    public bool MyAppsForumDisabled => false;
+    public bool MyAppsAtlasUIDisabled => false;
+    public bool MyAppsSupportDisabled => false;
+    public bool MyAppsBlogDisabled => false;
+    public bool MyAppsDownloadDisabled => false;
 }
 
 /// <summary>
@@ -83,4 +99,12 @@ internal class PrivateMarketRestrictions : IMarketRestrictions
     public bool AppSwitcherMenuDisabled => true;
     public bool TeamServerGitDisabled => true;
     public bool TeamServerSubversionDisabled => true;
+    public bool DataHubDisabled => true;
+    public bool StudioToStudioProCollaborationDisabled => true;
+    public bool MyAppsTrainingDisabled => true;
+    public bool MyAppsForumDisabled => true;
+    public bool MyAppsAtlasUIDisabled => true;
+    public bool MyAppsSupportDisabled => true;
+    public bool MyAppsBlogDisabled => true;
+    public bool MyAppsDownloadDisabled => true;
 }

@@ -56,7 +56,7 @@ namespace Zenranix.Modeler.Utility
         /// verbose is set (the form used inside a sentence); includeIdentifier names the element
         /// by its qualified name where it has one; appendUuid adds the element's ID.
         /// </summary>
-        public static string TypeAndName(object obj, bool verbose = false, bool includeIdentifier = false, bool appendUuid = false)
+        public static string TypeAndName(this object obj, bool verbose = false, bool includeIdentifier = false, bool appendUuid = false)
         {
             string text = null;
             if (obj is IDescribable describable)
