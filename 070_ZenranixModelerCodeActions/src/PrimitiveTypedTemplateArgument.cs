@@ -83,7 +83,7 @@ namespace Zenranix.Modeler.CodeActions
 
         public void CollectUsages(AddUsageCallback addUsage)
         {
-            Expression?.CollectUsages(addUsage, this, "Expression");
+            Expression?.CollectUsages(this, new UsagesInfo(addUsage), "Expression");
         }
     }
 }

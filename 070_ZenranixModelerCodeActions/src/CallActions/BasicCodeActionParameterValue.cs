@@ -85,7 +85,7 @@ namespace Zenranix.Modeler.CodeActions.CallActions
 		    if (Argument != null)
 		    {
 			    // Usages are reported under the property name "Argument".
-			    Argument.CollectUsages(addUsage, this, "Argument");
+			    Argument.CollectUsages(this, new UsagesInfo(addUsage), "Argument");
 		    }
 	    }
     }

@@ -34,6 +34,11 @@ namespace Zenranix.Modeler.Storage.Mpr
 		/// </summary>
 		MprInfo LoadMpr(string filePath, IProgressInfo info, bool loadContents);
 
+		/// <summary>
+		/// The whole file, unit contents included, with no progress reported.
+		/// </summary>
+		MprInfo LoadMpr(string filePath);
+
 		MprUnit LoadUnit(string filePath, Guid unitID);
 
 		/// <summary>

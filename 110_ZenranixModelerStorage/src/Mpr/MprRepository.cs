@@ -44,6 +44,8 @@ internal class MprRepository : IMprRepository, IMprLoader
         mprStorageManager.Do(filePath, mprStorageService => { mprStorageService.MetadataRepository.UpdateMetadata(metadata); });
     }
 
+    public MprInfo LoadMpr(string filePath) => LoadMpr(filePath, null, true);
+
     public MprInfo LoadMpr(string filePath, IProgressInfo info, bool loadContents)
     {
         return mprStorageManager.Do(filePath, mprStorageService =>

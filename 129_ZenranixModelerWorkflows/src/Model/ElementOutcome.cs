@@ -174,7 +174,7 @@ namespace Zenranix.Modeler.Workflows.Model
 			addUsage.Invoke(this, ParameterId, "Parameter", null, null, required: true, producesMessage: false);
 			if (Expression != null)
 			{
-				Expression.CollectUsages(addUsage, this, "Expression");
+				Expression.CollectUsages(this, new UsagesInfo(addUsage), "Expression");
 			}
 		}
 	}

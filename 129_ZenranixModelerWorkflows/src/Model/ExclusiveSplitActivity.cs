@@ -113,7 +113,7 @@ namespace Zenranix.Modeler.Workflows.Model
             if (this.Expression != null)
             {
                 this.Expression.
-                    CollectUsages(addUsage, this, "Expression", null);
+                    CollectUsages(this, new UsagesInfo(addUsage), "Expression");
             };
         }
         public override string GetHelpPageName()

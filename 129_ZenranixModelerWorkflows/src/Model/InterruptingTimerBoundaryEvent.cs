@@ -71,7 +71,7 @@ namespace Zenranix.Modeler.Workflows.Model
             if (this.FirstExecutionTime != null)
             {
                 this.FirstExecutionTime.
-                    CollectUsages(addUsage, this, "First execution time", null);
+                    CollectUsages(this, new UsagesInfo(addUsage), "First execution time");
             };
         }
     }

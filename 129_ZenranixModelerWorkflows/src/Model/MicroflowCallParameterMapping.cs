@@ -65,7 +65,7 @@ namespace Zenranix.Modeler.Workflows.Model
 			// The expression is optional, so its usages are collected only when one is set.
 			if (Expression != null)
 			{
-				Expression.CollectUsages(addUsage, this, "Expression");
+				Expression.CollectUsages(this, new UsagesInfo(addUsage), "Expression");
 			}
 		}
 

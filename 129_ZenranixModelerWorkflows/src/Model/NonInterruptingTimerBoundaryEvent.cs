@@ -88,7 +88,7 @@ namespace Zenranix.Modeler.Workflows.Model
         {
             if (FirstExecutionTime != null)
             {
-                FirstExecutionTime.CollectUsages(addUsage, this, "First execution time");
+                FirstExecutionTime.CollectUsages(this, new UsagesInfo(addUsage), "First execution time");
             }
         }
     }

@@ -222,7 +222,7 @@ namespace Zenranix.Modeler.Workflows.Model
 
 			// Due date is optional, so it only adds usages when set.
 			if (DueDate != null)
-				DueDate.CollectUsages(addUsage, this, "Due date");
+				DueDate.CollectUsages(this, new UsagesInfo(addUsage), "Due date");
 		}
 	}
 }

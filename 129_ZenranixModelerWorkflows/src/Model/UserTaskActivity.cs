@@ -270,7 +270,7 @@ public abstract class UserTaskActivity : WorkflowActivity, ITemplateContainer, I
 		}
 
 		if (DueDate != null) {
-			DueDate.CollectUsages(addUsage, this, "Due date", null);
+			DueDate.CollectUsages(this, new UsagesInfo(addUsage), "Due date");
 		}
 	}
 }

@@ -77,7 +77,7 @@ namespace Zenranix.Modeler.Workflows.Model
             // reported.
             if (Delay != null)
             {
-                Delay.CollectUsages(addUsage, this, "Delay");
+                Delay.CollectUsages(this, new UsagesInfo(addUsage), "Delay");
             }
         }
 

@@ -555,7 +555,7 @@ namespace Zenranix.Modeler.Workflows.Model
 
             if (DueDate != null)
             {
-                DueDate.CollectUsages(addUsage, this, "Due date");
+                DueDate.CollectUsages(this, new UsagesInfo(addUsage), "Due date");
             }
         }
 

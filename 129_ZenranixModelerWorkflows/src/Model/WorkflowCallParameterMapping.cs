@@ -69,7 +69,7 @@ namespace Zenranix.Modeler.Workflows.Model
         {
             addUsage(this, ParameterId, "Parameter", null, null, true);
             // Expression is optional; when it is null, no usages are added for it.
-            Expression?.CollectUsages(addUsage, this, "Expression", null);
+            Expression?.CollectUsages(this, new UsagesInfo(addUsage), "Expression");
         }
     }
 }
