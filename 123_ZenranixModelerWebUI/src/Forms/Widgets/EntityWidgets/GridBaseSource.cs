@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Zenranix.Modeler.Common;
+using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.DomainModels.Paths;
 using Zenranix.Modeler.Storage;
@@ -12,6 +13,7 @@ using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.SortBars;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.ColumnGrids;
 using Zenranix.Common;
+using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets
 {
@@ -20,7 +22,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets
     /// wait-for-search and sort bar settings, all undoable apart from the sort bar.
     /// </summary>
     [ModelClass("Forms", "GridBaseSource")]
-    public abstract class GridBaseSource : AssociationSource, IGridSortBarContainer
+    public abstract class GridBaseSource : EntityPathSource, IGridSortBarContainer, IGridSource
     {
         private readonly UndoAware<SearchBarTypeEnum> _searchBarType;
         private readonly UndoAware<bool> _waitForSearch;
@@ -38,12 +40,24 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets
         }
 
         protected GridBaseSource(IGridBaseSourceContainer container, EntityPath entityPath = null)
-            : base((EntityWidget)container, entityPath)
+            : base((IDataSourceContainer)container, entityPath)
         {
             _waitForSearch = new UndoAware<bool>(this, false);
             _searchBar = new UndoAware<Grids.Common.SearchBars.SearchBar>(this, new Grids.Common.SearchBars.SearchBar(this));
             // The search bar type starts at the container's default, so different grids can begin
             // with or without a search bar.
+            _searchBarType = new UndoAware<SearchBarTypeEnum>(this, Container.DefaultSearchBarType);
+            sortBar = new GridSortBar(this);
+        }
+
+        /// <summary>
+        /// The form the sources of the data sources folder create: the entity comes as a reference.
+        /// </summary>
+        protected GridBaseSource(IDataSourceContainer container, EntityRef entityRef)
+            : base(container, entityRef)
+        {
+            _waitForSearch = new UndoAware<bool>(this, false);
+            _searchBar = new UndoAware<Grids.Common.SearchBars.SearchBar>(this, new Grids.Common.SearchBars.SearchBar(this));
             _searchBarType = new UndoAware<SearchBarTypeEnum>(this, Container.DefaultSearchBarType);
             sortBar = new GridSortBar(this);
         }
@@ -136,17 +150,17 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets
             return true;
         }
 
-        protected override string GetDescriptionDetails() {
+        protected override LocalizableString GetDescriptionDetails() {
             if (EntityPath == null) {
                 // With no path there is nothing to describe, so no suffix is added.
-                return "";
+                return LocalizableString.Empty;
             }
             if (EntityPath.HasSteps) {
                 // Only the first step is named; for example, a path over association A reads ",
                 // from database over association 'A'".
-                return String.Format(", from database over association '{0}'", EntityPath.Steps[0].AssociationId.Name);
+                return Localizations.NotI18n(String.Format(", from database over association '{0}'", EntityPath.Steps[0].AssociationId.Name));
             }
-            return ", from database";
+            return Localizations.NotI18n(", from database");
         }
 
         public override EntityIdentifier EntityId {
@@ -174,8 +188,6 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets
             }
         }
 
-        public virtual IEnumerable<ItemType> GetButtonTypes() {
-            return GridAssociationSource.AssociationSourceButtonTypes;
-        }
+        public abstract IEnumerable<ItemType> GetAllowedButtonTypes();
     }
 }

@@ -4,9 +4,11 @@ using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.DomainModels.Paths;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
+using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Forms.Common;
 using Zenranix.Modeler.WebUI.Forms.Documents.Bases;
+using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets
 {
@@ -15,7 +17,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets
 	/// caller.
 	/// </summary>
 	[ModelClass("Forms", "ImageViewerSource")]
-	public class ImageViewerSource : AssociationSource
+	public class ImageViewerSource : EntityPathSource
 	{
 		public ImageViewerSource(EntityWidget container, EntityPath entityPath) : base(container, entityPath) { }
 
@@ -26,22 +28,22 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets
 			return new ImageViewerPathConfig();
 		}
 
-		protected override string GetDescriptionDetails()
+		protected override LocalizableString GetDescriptionDetails()
 		{
 			if (EntityPath != null) 
-				return EntityPath is StepsEntityPath ? String.Format(", over association '{0}'", ((StepsEntityPath)EntityPath).Steps[0].AssociationId.Name) : ", caller of the page";
+				return Localizations.NotI18n(EntityPath is StepsEntityPath ? String.Format(", over association '{0}'", ((StepsEntityPath)EntityPath).Steps[0].AssociationId.Name) : ", caller of the page");
 
-			return "";
+			return LocalizableString.Empty;
 		}
 	}
 
-	class ImageViewerPathConfig : DataViewPathConfig
+	class ImageViewerPathConfig : IEntityPathConfig
 	{
 		/// <summary>
 		/// Without steps the target must be the enclosing entity itself; either way the target must
 		/// specialize the system image entity.
 		/// </summary>
-		public override Result IsValidPath(IHasContext context, IEntity enclosingEntity, EntityPath entityPath)
+		public Result IsValidPath(IHasContext context, IEntity enclosingEntity, EntityPath entityPath)
 		{
 			var target = entityPath.EndPointId.ApplyResolve(context);
 
@@ -51,5 +53,11 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets
 			var systemImage = SystemModule.ImageId.Resolve(target);
 			return EntityPathConfigUtil.CheckIsSpecialization(target, systemImage);
 		}
+
+		/// <summary>
+		/// A single image object is followed, as for a data view.
+		/// </summary>
+		public Result IsValidAssociation(IHasContext context, EntityPath path, IAssociation association)
+			=> EntityPathConfigUtil.CheckSingleObject(context, path, association);
 	}
 }

@@ -2,16 +2,21 @@ using System;
 using System.Linq;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.DomainModels;
+using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Forms.Common;
 using Zenranix.Modeler.WebUI.Forms.Documents.Bases;
+using Zenranix.Modeler.WebUI.Forms.Exporter;
+using Zenranix.Modeler.WebUI.Security;
+using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.ListViews;
 using Zenranix.Modeler.WebUI.Forms.Widgets.Inputs;
 using Zenranix.Common;
+using Newtonsoft.Json;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets {
 	[ModelClass("Forms", "ListenTargetSource")]
@@ -48,7 +53,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets {
 		[ModelProperty("NewListenTarget", RetentionType.Not)]
 		public string OldListenTargetId { get; set; }
 
-		public override bool CheckSecurity(ISecurityCheckInfo info)
+		public bool CheckSecurity(ISecurityCheckInfo info)
 		{
 			return false;
 		}
@@ -105,9 +110,23 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets {
 			}
 		}
 
-		protected override string GetDescriptionDetails()
+		protected override LocalizableString GetDescriptionDetails()
 		{
-			return ListenTarget == "" ? "" : String.Format(", listens to widget '{0}'", ListenTarget);
+			return ListenTarget == "" ? LocalizableString.Empty : Localizations.NotI18n(String.Format(", listens to widget '{0}'", ListenTarget));
+		}
+
+		/// <summary>
+		/// No widget is listened to while the target name is empty.
+		/// </summary>
+		public override bool IsEmpty => ListenTarget == "";
+
+		/// <summary>
+		/// The runtime finds the widget listened to by its name.
+		/// </summary>
+		public override void WriteProperties(IExportContext context, JsonWriter writer)
+		{
+			writer.WriteProperty("type", "listen");
+			writer.WriteProperty("listenTarget", ListenTarget);
 		}
 
 		public override object GetConnectorObject()

@@ -6,6 +6,7 @@ using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
+using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Forms.Exporter;
@@ -153,6 +154,14 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources
         {
             get { return _forceFullObjects.Value; }
             set { _forceFullObjects.Value = value; }
+        }
+
+        /// <summary>
+        /// Adds the source's properties to the property group of its widget; the sources that have
+        /// properties of their own add them.
+        /// </summary>
+        public virtual void CollectControls(IGroup grp)
+        {
         }
 
         public override string GetHelpPageName()

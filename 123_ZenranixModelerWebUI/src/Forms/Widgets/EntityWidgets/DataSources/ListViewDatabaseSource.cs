@@ -6,6 +6,7 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.DocumentObserver;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.DomainModels.Paths;
+using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.MicroflowEditor;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
@@ -110,13 +111,13 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources
 
         // Example: a path with steps yields ", by XPath over association 'X'" using only the first
         // step's association; no path yields an empty string.
-        protected override string GetDescriptionDetails()
+        protected override LocalizableString GetDescriptionDetails()
         {
             return EntityPath == null
-                       ? string.Empty
-                       : EntityPath.HasSteps
+                       ? LocalizableString.Empty
+                       : Localizations.NotI18n(EntityPath.HasSteps
                              ? string.Format(", by XPath over association '{0}'", EntityPath.Steps[0].AssociationId.Name)
-                             : ", by XPath";
+                             : ", by XPath");
         }
 
         public override void WriteProperties(IExportContext context, JsonWriter writer)
