@@ -11,6 +11,7 @@ namespace Zenranix.Modeler.WebUI.Visitors
     using Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.Tables;
     using Zenranix.Modeler.WebUI.MicroflowActions.ShowPageActions;
     using Zenranix.Modeler.WebUI.Native.Navigation;
+    using Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.GenericTable;
 
     public abstract class UserScopedProjectVisitor : ProjectVisitor
     {

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System;
 using System.Linq;
 using Zenranix.Modeler.Utility.Collections;
+using Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.GenericTable;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.Tables
 {

@@ -3,6 +3,7 @@ using Zenranix.Modeler.WebUI.Forms.Common;
 using Zenranix.Modeler.WebUI.Forms.Widgets.Microflows;
 using Zenranix.Modeler.WebUI.Forms.Widgets.Navigations;
 using Zenranix.Modeler.UIFramework;
+using Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.GenericTable;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.Tables
 {

@@ -15,6 +15,7 @@ using Zenranix.Modeler.WebUI.Forms.PageGeneration;
 using Zenranix.Modeler.WebUI.Forms.Tasks;
 using Zenranix.Modeler.WebUI.Forms.ViewHelpers;
 using Zenranix.Modeler.Theming;
+using Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.GenericTable;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.Tables
 {

@@ -10,6 +10,7 @@ using Zenranix.Modeler.WebUI.Forms.Elements;
 using Zenranix.Modeler.WebUI.Forms.Tasks;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.Common;
+using Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.GenericTable;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.Tables
 {
