@@ -124,6 +124,14 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.VerticalFlows
       }
     }
 
+    /// <summary>
+    /// The container's form of the call: one widget takes the child's place.
+    /// </summary>
+    public void ReplaceChild(IWidget child, IEnumerable<IWidget> replacements, bool fix = true)
+    {
+        ReplaceChild(child, replacements.Single());
+    }
+
     public void ReplaceChild(IWidget child, IWidget replacement)
     {
       // Unknown children are ignored; otherwise the replacement takes the same index before the

@@ -58,6 +58,14 @@ namespace Zenranix.Modeler.WebUI.PluginWidgets.PropertyValues.Native
 			widgets.Remove((PluginWidget) child);
 		}
 
+		/// <summary>
+		/// The container's form of the call: one widget takes the child's place.
+		/// </summary>
+		public void ReplaceChild(IWidget child, IEnumerable<IWidget> replacements, bool fix = true)
+		{
+		    ReplaceChild(child, replacements.Single());
+		}
+
 		public void ReplaceChild(IWidget child, IWidget replacement)
 		{
 			// A child that is not in the list is ignored and nothing changes.

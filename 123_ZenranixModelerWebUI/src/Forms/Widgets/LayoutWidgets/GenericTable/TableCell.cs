@@ -119,6 +119,14 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.GenericTable
             maybeWidget.RemoveChild(child);
         }
 
+        /// <summary>
+        /// The container's form of the call: one widget takes the child's place.
+        /// </summary>
+        public void ReplaceChild(IWidget child, IEnumerable<IWidget> replacements, bool fix = true)
+        {
+            ReplaceChild(child, replacements.Single());
+        }
+
         public void ReplaceChild(IWidget child, IWidget replacement)
         {
             maybeWidget.ReplaceChild(child, replacement);

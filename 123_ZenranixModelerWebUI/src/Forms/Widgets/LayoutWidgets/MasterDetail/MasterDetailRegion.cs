@@ -70,6 +70,14 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.MasterDetail
       this.Widget = null;
     }
 
+    /// <summary>
+    /// The container's form of the call: one widget takes the child's place.
+    /// </summary>
+    public void ReplaceChild(IWidget child, IEnumerable<IWidget> replacements, bool fix = true)
+    {
+        ReplaceChild(child, replacements.Single());
+    }
+
     public void ReplaceChild(IWidget child, IWidget replacement)
     {
       this.Widget = (Widget) replacement;

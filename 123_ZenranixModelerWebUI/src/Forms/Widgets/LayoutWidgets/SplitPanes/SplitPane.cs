@@ -175,6 +175,14 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.SplitPanes
         /// <summary>
         /// The cast throws if the replacement is not a Widget.
         /// </summary>
+        /// <summary>
+        /// The container's form of the call: one widget takes the child's place.
+        /// </summary>
+        public void ReplaceChild(IWidget child, IEnumerable<IWidget> replacements, bool fix = true)
+        {
+            ReplaceChild(child, replacements.Single());
+        }
+
         public void ReplaceChild(IWidget child, IWidget replacement)
         {
             if (FirstWidget == child)

@@ -133,6 +133,14 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.Reporting.ReportPanes
 			maybeReportWidget.RemoveChild(child);
 		}
 
+		/// <summary>
+		/// The container's form of the call: one widget takes the child's place.
+		/// </summary>
+		public void ReplaceChild(IWidget child, IEnumerable<IWidget> replacements, bool fix = true)
+		{
+		    ReplaceChild(child, replacements.Single());
+		}
+
 		public void ReplaceChild(IWidget child, IWidget replacement)
 		{
 			maybeParameterWidget.ReplaceChild(child, replacement);
