@@ -127,7 +127,7 @@ namespace Zenranix.Modeler.WebUI.Atlas.DesignProperties
         {
             switch (selectedProperty?.Type)
             {
-                case DesignPropertyValueType.Dropdown:
+                case DesignPropertyType.DropDown:
                     group
                         .AddRadioButtonsEnum<ValueMode>("Search for")
                         .Get(() => selectedMode)
@@ -148,7 +148,7 @@ namespace Zenranix.Modeler.WebUI.Atlas.DesignProperties
                             .Set(v => selectedValue = v);
                     }
                     break;
-                case DesignPropertyValueType.Toggle:
+                case DesignPropertyType.Toggle:
                     group
                         .AddRadioButtons("Search for", EnumUtil.GetValues<ValueMode>().Except(new[] { ValueMode.SpecificValue }), EnumUtil.GetCaption)
                         .Get(() => selectedMode)
@@ -265,7 +265,7 @@ namespace Zenranix.Modeler.WebUI.Atlas.DesignProperties
 
             switch (selectedProperty.Type)
             {
-                case DesignPropertyValueType.Dropdown:
+                case DesignPropertyType.DropDown:
                     var value = themable.Appearance.GetDropdownDesignProperty(selectedProperty);
                     return selectedMode switch
                     {
@@ -274,7 +274,7 @@ namespace Zenranix.Modeler.WebUI.Atlas.DesignProperties
                         ValueMode.SpecificValue => value == selectedValue,
                         _ => false
                     };
-                case DesignPropertyValueType.Toggle:
+                case DesignPropertyType.Toggle:
                     var isSet = themable.Appearance.GetToggleDesignProperty(selectedProperty);
                     return (isSet && selectedMode == ValueMode.Set) || (!isSet && selectedMode == ValueMode.NotSet);
             }
@@ -301,9 +301,9 @@ namespace Zenranix.Modeler.WebUI.Atlas.DesignProperties
         {
             switch (property?.Type)
             {
-                case DesignPropertyValueType.Dropdown:
+                case DesignPropertyType.DropDown:
                     return appearance.GetDropdownDesignProperty(property);
-                case DesignPropertyValueType.Toggle:
+                case DesignPropertyType.Toggle:
                     return appearance.GetToggleDesignProperty(property) ? "Yes" : "No";
                 default:
                     return "";

@@ -1,5 +1,6 @@
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Internationalization;
+using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.ControlBars.ActionButtons;
 
 namespace Zenranix.Modeler.WebUI.Forms.MicroflowSettingss
 {
@@ -32,5 +33,11 @@ namespace Zenranix.Modeler.WebUI.Forms.MicroflowSettingss
         public bool SupportsAsynchronous { get; set; }
         public bool SupportsValidation { get; set; }
         public bool SupportsAbortOnValidationErrors { get; set; }
+
+        /// <summary>
+        /// The grid button that calls the flow; null when the flow is not called from a grid's
+        /// action button.
+        /// </summary>
+        public GridActionButton GridActionButton { get; set; }
     }
 }

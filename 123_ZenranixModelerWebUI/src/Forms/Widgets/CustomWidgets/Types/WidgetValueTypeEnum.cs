@@ -28,5 +28,10 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets.Types
 		TextTemplate,
 		System,
 		Widgets,
+		Selection,
+		AttributePath,
+		Association,
+		EntityList,
+		ObjectList,
 	}
 }
