@@ -16,6 +16,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Export.RuntimeOperationSchemas.Util;
 using Zenranix.Modeler.WebUI.Export.Util;
 using Zenranix.Modeler.WebUI.Forms.Actions;
+using MicroflowAction = Zenranix.Modeler.Microflows.Actions.MicroflowAction;
 using Zenranix.Modeler.WebUI.Forms.Common;
 using Zenranix.Modeler.WebUI.Forms.Exporter;
 using Zenranix.Modeler.WebUI.Forms.Widgets;
