@@ -36,7 +36,7 @@ namespace Zenranix.Modeler.WebUI.Tools
         public static void Convert(SplitPane splitPane)
         {
             new Updater(splitPane.GetProject()).UpdateDocument(splitPane.GetDocument(), "split pane conversion",
-                () => splitPane.Container.ReplaceChild(splitPane, BuildReplacement(splitPane)), true);
+                () => splitPane.Container.ReplaceChild(splitPane, new[] { BuildReplacement(splitPane) }), true);
         }
 
         private static void ConvertSplitPanes(IProject project)
@@ -57,7 +57,7 @@ namespace Zenranix.Modeler.WebUI.Tools
                     {
                         foreach (var splitPane in documentGroupedSplitPanes[document])
                         {
-                            splitPane.Container.ReplaceChild(splitPane, BuildReplacement(splitPane));
+                            splitPane.Container.ReplaceChild(splitPane, new[] { BuildReplacement(splitPane) });
                         }
                     }, true, info));
         }
