@@ -21,27 +21,27 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.ImageViewers
 	/// configurable click behaviour.
 	/// </summary>
 	[ModelClass("Forms", "ImageViewer"), UIName("Image viewer")]
-	public class ImageViewer : EntityWidget, IEntityContext, IHasUsages
+	public class DynamicImageViewer : EntityWidget, IEntityContext, IHasUsages
 	{
-        public ImageViewer(IWidgetContainer container) : base(container)
+        public DynamicImageViewer(IWidgetContainer container) : base(container)
         {
             _defaultImageId = new UndoAware<ImageIdentifier>(this, null);
             _width = new UndoAware<int>(this, DEFAULT_WIDTH);
             _height = new UndoAware<int>(this, DEFAULT_HEIGHT);
             _showAsThumbnail = new UndoAware<bool>(this, DEFAULT_SHOW_AS_THUMBNAIL);
             // The default click behaviour is built by reflection from DEFAULT_CLICK_BEHAVIOR_TYPE,
-            // which must have a constructor taking an ImageViewer.
+            // which must have a constructor taking a DynamicImageViewer.
             _onClickBehavior = new UndoAware<OnClickBehavior>(this, FromType(this, DEFAULT_CLICK_BEHAVIOR_TYPE));
         }
 
         public static readonly Type DEFAULT_CLICK_BEHAVIOR_TYPE = typeof(OnClickNothing);
         /// <summary>
-        /// Any type passed here needs a public constructor taking an ImageViewer and must derive
+        /// Any type passed here needs a public constructor taking a DynamicImageViewer and must derive
         /// from OnClickBehavior, or the cast fails.
         /// </summary>
-        public static OnClickBehavior FromType(ImageViewer container, Type type)
+        public static OnClickBehavior FromType(DynamicImageViewer container, Type type)
 	    {
-            return (OnClickBehavior)TypeUtil.InvokeConstructor(type, new[] { typeof(ImageViewer) }, container);
+            return (OnClickBehavior)TypeUtil.InvokeConstructor(type, new[] { typeof(DynamicImageViewer) }, container);
 	    }
 
         [ModelProperty("OnClickBehavior", RetentionType.Required)]

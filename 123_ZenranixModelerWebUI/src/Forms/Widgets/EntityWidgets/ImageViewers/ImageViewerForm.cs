@@ -26,7 +26,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.ImageViewers
     /// Property panel for an image viewer widget, reading and writing the widget's default image,
     /// size, display mode and click behavior.
     /// </summary>
-    internal class ImageViewerForm : EntityWidgetForm<ImageViewer, ImageViewerView>
+    internal class ImageViewerForm : EntityWidgetForm<DynamicImageViewer, ImageViewerView>
     {
         public ImageViewerForm(ImageViewerView view) : base(view) { }
 
@@ -72,11 +72,11 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.ImageViewers
         {
             var list = new List<Type> { typeof( OnClickNothing ), typeof( OnClickMicroflow ), typeof( OnClickEnlarge ) };
             // Choosing a type replaces the behavior with a fresh instance built by
-            // ImageViewer.FromType.
+            // DynamicImageViewer.FromType.
             grp.AddRadioButtons( "On click", list, Description.Type, false )
                 .Get( () => Element.OnClickBehavior.GetType() )
-                .Set( v => Element.OnClickBehavior = ImageViewer.FromType( Element, v ) )
-                .DefaultValue( ImageViewer.DEFAULT_CLICK_BEHAVIOR_TYPE )
+                .Set( v => Element.OnClickBehavior = DynamicImageViewer.FromType( Element, v ) )
+                .DefaultValue( DynamicImageViewer.DEFAULT_CLICK_BEHAVIOR_TYPE )
                 ;
             // Runs on the behavior held when the panel is built, so a change of type needs the
             // panel rebuilt to show the new controls.

@@ -27,14 +27,14 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.ImageViewers
     /// Canvas view of an image viewer; it also serves as the image selection context and undo
     /// provider for the widget.
     /// </summary>
-    internal class ImageViewerView : EntityWidgetView<ImageViewer>, ICanSelectImage, IUndoManagerProvider
+    internal class DynamicImageViewerView : EntityWidgetView<DynamicImageViewer>, ICanSelectImage, IUndoManagerProvider
     {
         private const int THUMBNAIL_SIZE = 32;
         private const int IMAGE_PADDING = 2;
         private static readonly Image previewImage = Resources.ImageViewerPreview;
         private static readonly Pen borderPen = FormsDraw.LinePen;
 
-        public ImageViewerView(IFormsContainerView container, ImageViewer widget)
+        public DynamicImageViewerView(IFormsContainerView container, DynamicImageViewer widget)
             : base(container, widget) { }
 
         protected override IViewHelper ConstructContentViewHelper()
@@ -91,9 +91,9 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.ImageViewers
 
         private class Content : EmptyViewHelper
         {
-            private readonly ImageViewer element;
+            private readonly DynamicImageViewer element;
 
-            public Content(ImageViewer element)
+            public Content(DynamicImageViewer element)
             {
                 this.element = element;
             }
