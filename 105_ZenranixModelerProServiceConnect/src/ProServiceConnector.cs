@@ -57,7 +57,7 @@ namespace Zenranix.Modeler.ProServiceConnector
 
         public ISprintrProject CreateProject(string projectName, string projectSummary, string templateId, RepositoryType repositoryType)
         {
-            RestRequest request = this.restServiceFactory.CreateRequest("/v1/projects/", Method.Post);
+            RestRequest request = this.restServiceFactory.CreateRequest("/v1/projects/", Method.POST);
 
             CreateProjectRequest createProjectRequest = new()
             {
@@ -168,7 +168,7 @@ namespace Zenranix.Modeler.ProServiceConnector
 
         public async Task<bool> SetStoryStatusAsync(string projectId, IStory story, IStatus status)
         {
-            RestRequest request = this.restServiceFactory.CreateRequest("/v1/stories", Method.Patch);
+            RestRequest request = this.restServiceFactory.CreateRequest("/v1/stories", Method.PATCH);
             request.AddJsonBody(JsonConvert.SerializeObject(new
             {
                 ProjectId = projectId,
@@ -195,7 +195,7 @@ namespace Zenranix.Modeler.ProServiceConnector
         /// </summary>
         public async System.Threading.Tasks.Task SetTaskStatusAsync(string projectId, ITask task, bool done)
         {
-            RestRequest request = this.restServiceFactory.CreateRequest("/v1/stories/tasks", Method.Patch);
+            RestRequest request = this.restServiceFactory.CreateRequest("/v1/stories/tasks", Method.PATCH);
             request.AddJsonBody(JsonConvert.SerializeObject(new
             {
                 ProjectId = projectId,
@@ -226,7 +226,7 @@ namespace Zenranix.Modeler.ProServiceConnector
 
         public async Task<IEnumerable<Translation>> GetTranslationsAsync(string projectId, Language sourceLanguage, Language targetLanguage, IEnumerable<Translation> translations, bool sendAnalytics)
         {
-            RestRequest request = this.restServiceFactory.CreateRequest("/v1/translator/translate-text", Method.Post);
+            RestRequest request = this.restServiceFactory.CreateRequest("/v1/translator/translate-text", Method.POST);
             request.AddJsonBody(JsonConvert.SerializeObject(new
             {
                 translations,

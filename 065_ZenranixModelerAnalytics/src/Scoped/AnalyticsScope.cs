@@ -66,10 +66,10 @@ namespace Zenranix.Modeler.Analytics.Scoped
 
 		protected abstract void Close();
 
-		public void AcceptFailure(Exception exception)
+		public void AcceptFailure(Exception error)
 		{
 			// The full exception text is used, including its stack trace.
-			AcceptFailure(exception.ToString());
+			AcceptFailure(error.ToString());
 		}
 
 		protected void SendEvent(IAnalyticsEvent evt)

@@ -10,7 +10,7 @@ namespace Zenranix.Modeler.Analytics.Scoped
 	{
 		string CorrelationId { get; }
 
-		void AcceptFailure(Exception exception);
+		void AcceptFailure(Exception error);
 
 		void AcceptFailure(string reason);
 

@@ -31,6 +31,9 @@ using Zenranix.Modeler.VersionControl.Status;
 using LibGit2Sharp;
 using Zenranix.Modeler.Sprintr.Api;
 using Metadata = Zenranix.Modeler.Storage.Metadata;
+using ChangeKind = LibGit2Sharp.ChangeKind;
+using LogLevel = Zenranix.Modeler.Utility.Logging.LogLevel;
+using RebaseStatus = Zenranix.Modeler.VersionControl.Api.Status.RebaseStatus;
 using static MoreLinq.Extensions.DistinctByExtension; // DistinctBy on net48
 
 namespace Zenranix.Modeler.VersionControl.Git.Services.Repository
@@ -82,7 +85,7 @@ namespace Zenranix.Modeler.VersionControl.Git.Services.Repository
 
         public Result<IList<FileChange>, VersionControlError> GetChangesOnDisk(string workingDirectory)
         {
-            return Execute(workingDirectory, repo =>
+            return Execute<IList<FileChange>>(workingDirectory, repo =>
                 NewResult.Ok((IList<FileChange>)repo.Diff.Compare<TreeChanges>(repo.Head.Tip.Tree, DiffTargets.Index | DiffTargets.WorkingDirectory)
                     .SelectMany(c => FromTreeChange(c, workingDirectory)).ToList())
             );
@@ -90,7 +93,7 @@ namespace Zenranix.Modeler.VersionControl.Git.Services.Repository
 
         public Result<Nothing, VersionControlError> Fetch(string workingDirectory, string remoteName, string remoteUrl, List<string> fetchRefSpecs, bool isAutoFetch)
         {
-            return Execute(workingDirectory, repo =>
+            return Execute<Nothing>(workingDirectory, repo =>
             {
                 // Auto-fetch runs in the background, so it is tagged as such for analytics and its
                 // credentials provider is built for non-interactive use.
@@ -126,7 +129,7 @@ namespace Zenranix.Modeler.VersionControl.Git.Services.Repository
 
         public Result<T, VersionControlError> GetConfigValue<T>(string workingDirectory, string key)
         {
-            return Execute(workingDirectory, repo =>
+            return Execute<T>(workingDirectory, repo =>
             {
                 var entry = repo.Config.Get<T>(key);
                 Result<T, VersionControlError> result = entry == null ? NewResult.Error(ConfigurationKeyIsNotFoundError(key)) : NewResult.Ok(entry.Value);
@@ -136,7 +139,7 @@ namespace Zenranix.Modeler.VersionControl.Git.Services.Repository
 
         public Result<T, VersionControlError> GetConfigValueOrDefault<T>(string workingDirectory, string key)
         {
-            return Execute(workingDirectory, repo => { return NewResult.Ok(repo.Config.GetValueOrDefault<T>(key)); });
+            return Execute<T>(workingDirectory, repo => { return NewResult.Ok(repo.Config.GetValueOrDefault<T>(key)); });
         }
 
         public Result<T, VersionControlError> GetConfigValue<T>(string key)
@@ -193,7 +196,7 @@ namespace Zenranix.Modeler.VersionControl.Git.Services.Repository
 
         public Result<Nothing, VersionControlError> Checkout(string workingDirectory, string branchSpec)
         {
-            return Execute(workingDirectory, repository =>
+            return Execute<Nothing>(workingDirectory, repository =>
             {
                 try
                 {
@@ -214,7 +217,7 @@ namespace Zenranix.Modeler.VersionControl.Git.Services.Repository
 
         public Result<IWorkingGitBranch, VersionControlError> GetCurrentBranch(string workingDirectory)
         {
-            return Execute(workingDirectory, repo =>
+            return Execute<IWorkingGitBranch>(workingDirectory, repo =>
             {
                 // When HEAD is detached no branch is current, so the null case covers that state.
                 var branch = repo.Branches.SingleOrDefault(b => b.IsCurrentRepositoryHead);
@@ -240,7 +243,7 @@ namespace Zenranix.Modeler.VersionControl.Git.Services.Repository
 
         public Result<IList<ITrackingGitBranch>, VersionControlError> GetTrackingBranches(string workingDirectory)
         {
-            return Execute(workingDirectory, repo =>
+            return Execute<IList<ITrackingGitBranch>>(workingDirectory, repo =>
             {
                 var branches = repo.Branches.Where(b => b.IsRemote && b.Reference is DirectReference);
 
@@ -260,7 +263,7 @@ namespace Zenranix.Modeler.VersionControl.Git.Services.Repository
 
         public Result<Dictionary<ObjectId, string>, VersionControlError> SaveUnpublishedNotes(string workingDirectory, Func<string, string, Result<string, VersionControlError>> readObjectNotes)
         {
-            return Execute(workingDirectory, repo => NewResult.Ok(GetNonPushedCommitNotes(repo, readObjectNotes)));
+            return Execute<Dictionary<ObjectId, string>>(workingDirectory, repo => NewResult.Ok(GetNonPushedCommitNotes(repo, readObjectNotes)));
         }
 
         public Result<Nothing, VersionControlError> RestoreUnpublishedNotes(string workingDirectory, GitSignature signature, Dictionary<ObjectId, string> notes)
@@ -327,7 +330,7 @@ namespace Zenranix.Modeler.VersionControl.Git.Services.Repository
 
         public Result<(int behindBy, int aheadBy), VersionControlError> GetCommitCounters(string workingDirectory)
         {
-            return Execute(workingDirectory, repo =>
+            return Execute<(int behindBy, int aheadBy)>(workingDirectory, repo =>
             {
                 var head = repo.Head;
 
@@ -340,12 +343,12 @@ namespace Zenranix.Modeler.VersionControl.Git.Services.Repository
 
         public Result<bool, VersionControlError> IsCurrentBranchTracking(string workingDirectory)
         {
-            return Execute(workingDirectory, repo => NewResult.Ok(repo.Head.IsTracking));
+            return Execute<bool>(workingDirectory, repo => NewResult.Ok(repo.Head.IsTracking));
         }
 
         public Result<(string remoteName, Uri remoteUrl, List<string> fetchRefSpecs), VersionControlError> ExtractRemoteDetails(string workingDirectory)
         {
-            return Execute(workingDirectory, repo =>
+            return Execute<(string remoteName, Uri remoteUrl, List<string> fetchRefSpecs)>(workingDirectory, repo =>
             {
                 var remote = repo.Network.Remotes[repo.Head.RemoteName];
                 // The notes ref is added to the remote's fetch refspecs so commit metadata notes
@@ -358,7 +361,7 @@ namespace Zenranix.Modeler.VersionControl.Git.Services.Repository
 
         public Result<Revision, VersionControlError> Commit(string workingDirectory, GitSignature signature, string commitMessage, IRevisionMetadata revisionMetadata)
         {
-            return Execute(workingDirectory, repo =>
+            return Execute<Revision>(workingDirectory, repo =>
             {
                 try
                 {
@@ -388,7 +391,7 @@ namespace Zenranix.Modeler.VersionControl.Git.Services.Repository
         /// </summary>
         public Result<GitRepositorySynchronizationStatus, VersionControlError> CheckRepositoryStatus(string workingDirectory)
         {
-            return Execute(workingDirectory, repo =>
+            return Execute<GitRepositorySynchronizationStatus>(workingDirectory, repo =>
             {
                 var aheadBy = repo.Head.TrackingDetails.AheadBy ?? 0;
                 var behindBy = repo.Head.TrackingDetails.BehindBy ?? 0;
@@ -437,7 +440,7 @@ namespace Zenranix.Modeler.VersionControl.Git.Services.Repository
         public Result<MprConflictInfo, VersionControlError> GetMprConflicts(string projectFilePath)
         {
             var workingDirectory = System.IO.Path.GetDirectoryName(projectFilePath).ThrowIfNull();
-            return Execute(workingDirectory, repo =>
+            return Execute<MprConflictInfo>(workingDirectory, repo =>
             {
                 var fileName = System.IO.Path.GetFileName(projectFilePath).ThrowIfNull();
                 var conflict = repo.Index.Conflicts[fileName];
@@ -486,7 +489,7 @@ namespace Zenranix.Modeler.VersionControl.Git.Services.Repository
 
         public Result<bool, VersionControlError> LocalBranchExists(string workingDirectory, string branchName)
         {
-            return Execute(workingDirectory, repo =>
+            return Execute<bool>(workingDirectory, repo =>
             {
                 // The match is a case-insensitive suffix, so "fix" also matches "bugfix" and
                 // remote branches such as "origin/fix".
@@ -497,7 +500,7 @@ namespace Zenranix.Modeler.VersionControl.Git.Services.Repository
 
         public Result<Nothing, VersionControlError> Stage(string workingDirectory, string path)
         {
-            return Execute(workingDirectory, repository =>
+            return Execute<Nothing>(workingDirectory, repository =>
             {
                 Commands.Stage(repository, path);
                 return NewResult.Ok();
@@ -506,12 +509,12 @@ namespace Zenranix.Modeler.VersionControl.Git.Services.Repository
 
         public Result<GitRepositoryStatus, VersionControlError> GetRepositoryStatus(string workingDirectory)
         {
-            return Execute(workingDirectory, repo => NewResult.Ok(GetRepositoryStatus(repo)));
+            return Execute<GitRepositoryStatus>(workingDirectory, repo => NewResult.Ok(GetRepositoryStatus(repo)));
         }
 
         public Result<bool, VersionControlError> IsMainBranch(string workingDirectory, IGitBranch branch)
         {
-            return Execute(workingDirectory, repo =>
+            return Execute<bool>(workingDirectory, repo =>
             {
                 var defaultBranchRefResult = GetDefaultBranchRef(workingDirectory);
                 if (defaultBranchRefResult.IsError(out var error))
@@ -535,7 +538,7 @@ namespace Zenranix.Modeler.VersionControl.Git.Services.Repository
 
         public Result<Nothing, VersionControlError> RewriteRemoteUri(string workingDirectory, string branchName, Uri remoteUri)
         {
-            return Execute(workingDirectory, repo =>
+            return Execute<Nothing>(workingDirectory, repo =>
             {
                 // SingleOrDefault throws when more than one local branch name ends with
                 // branchName, and Execute turns that into an error.
@@ -556,7 +559,7 @@ namespace Zenranix.Modeler.VersionControl.Git.Services.Repository
 
         public Result<Nothing, VersionControlError> DeleteTag(string workingDirectory, string tagName)
         {
-            return Execute(workingDirectory, repo =>
+            return Execute<Nothing>(workingDirectory, repo =>
             {
                 try
                 {
@@ -572,7 +575,7 @@ namespace Zenranix.Modeler.VersionControl.Git.Services.Repository
 
         public Result<Nothing, VersionControlError> CreateTag(string workingDirectory, GitSignature signature, string revisionHash, string tagName, string tagAnnotation)
         {
-            return Execute(workingDirectory, repo =>
+            return Execute<Nothing>(workingDirectory, repo =>
             {
                 try
                 {
@@ -593,7 +596,7 @@ namespace Zenranix.Modeler.VersionControl.Git.Services.Repository
 
         public Result<IWorkingGitBranch, VersionControlError> CreateBranch(string workingDirectory, string branchName, string revision)
         {
-            return Execute(workingDirectory, repo =>
+            return Execute<IWorkingGitBranch>(workingDirectory, repo =>
             {
                 try
                 {
@@ -636,7 +639,7 @@ namespace Zenranix.Modeler.VersionControl.Git.Services.Repository
 
         public Result<Nothing, VersionControlError> RemoveLocalBranch(string workingDirectory, IWorkingGitBranch branch)
         {
-            return Execute(workingDirectory, repo =>
+            return Execute<Nothing>(workingDirectory, repo =>
             {
                 try
                 {
@@ -688,7 +691,7 @@ namespace Zenranix.Modeler.VersionControl.Git.Services.Repository
 
         public Result<string, VersionControlError> GetHeadTrackedBranchName(string workingDirectory)
         {
-            return Execute(workingDirectory, repo =>
+            return Execute<string>(workingDirectory, repo =>
             {
                 return NewResult.Ok(repo.Head.TrackedBranch.FriendlyName);
             });
@@ -696,7 +699,7 @@ namespace Zenranix.Modeler.VersionControl.Git.Services.Repository
 
         public Result<string, VersionControlError> GetHeadTrackedBranchSha(string workingDirectory)
         {
-            return Execute(workingDirectory, repo =>
+            return Execute<string>(workingDirectory, repo =>
             {
                 var trackedBranchTip = repo.Head.TrackedBranch?.Tip;
                 if (trackedBranchTip == null)
@@ -721,7 +724,7 @@ namespace Zenranix.Modeler.VersionControl.Git.Services.Repository
         /// </summary>
         public Result<string, VersionControlError> GetDefaultBranchRef(string workingDirectory)
         {
-            return Execute(workingDirectory, repo =>
+            return Execute<string>(workingDirectory, repo =>
             {
                 return NewResult.Ok(TryGetRemoteHeadReference(repo)
                     .Select(headRef => headRef.TargetIdentifier)
@@ -782,17 +785,17 @@ namespace Zenranix.Modeler.VersionControl.Git.Services.Repository
 
         public Result<bool, VersionControlError> IsIndexHasConflicts(string workingDirectory)
         {
-            return Execute(workingDirectory, repo => NewResult.Ok(repo.Index.Conflicts.Any()));
+            return Execute<bool>(workingDirectory, repo => NewResult.Ok(repo.Index.Conflicts.Any()));
         }
 
         public Result<bool, VersionControlError> IsUpdateNecessary(string workingDirectory)
         {
-            return Execute(workingDirectory, repo => NewResult.Ok(repo.Head.TrackingDetails.BehindBy.GetValueOrDefault() > 0));
+            return Execute<bool>(workingDirectory, repo => NewResult.Ok(repo.Head.TrackingDetails.BehindBy.GetValueOrDefault() > 0));
         }
 
         public Result<Nothing, VersionControlError> DeleteBranch(string workingDirectory, IGitBranch branch)
         {
-            return Execute(workingDirectory, repo =>
+            return Execute<Nothing>(workingDirectory, repo =>
             {
                 // The branch is refused when it is the one HEAD tracks. This reads TrackedBranch
                 // without a null check, so an untracked HEAD throws here and becomes an error in
@@ -814,7 +817,7 @@ namespace Zenranix.Modeler.VersionControl.Git.Services.Repository
 
         public Result<Nothing, VersionControlError> Reset(string workingDirectory)
         {
-            return Execute(workingDirectory, repo =>
+            return Execute<Nothing>(workingDirectory, repo =>
             {
                 try
                 {
@@ -832,7 +835,7 @@ namespace Zenranix.Modeler.VersionControl.Git.Services.Repository
 
         public Result<Nothing, VersionControlError> DeleteExtraBranches(string workingDirectory, IWorkingGitBranch exceptBranch)
         {
-            return Execute(workingDirectory, repo =>
+            return Execute<Nothing>(workingDirectory, repo =>
             {
                 try
                 {
@@ -855,7 +858,7 @@ namespace Zenranix.Modeler.VersionControl.Git.Services.Repository
         public Result<GitLocalCheckoutDetails, VersionControlError> GetLocalCheckout(string projectFilePath, bool isSprintrProject)
         {
             var workingDirectory = Path.GetDirectoryName(projectFilePath);
-            return Execute(workingDirectory, repo =>
+            return Execute<GitLocalCheckoutDetails>(workingDirectory, repo =>
             {
                 if (string.IsNullOrWhiteSpace(repo.Head?.RemoteName))
                 {
@@ -871,7 +874,7 @@ namespace Zenranix.Modeler.VersionControl.Git.Services.Repository
         public Result<GitLocalCheckoutDetails, VersionControlError> GetLocalCheckoutForRebase(string projectFilePath, bool isSprintrProject)
         {
             var workingDirectory = Path.GetDirectoryName(projectFilePath);
-            return Execute(workingDirectory, repo =>
+            return Execute<GitLocalCheckoutDetails>(workingDirectory, repo =>
             {
                 var head = GetRebaseHeadName(workingDirectory);
                 if (!head.IsOk(out var headName))
@@ -913,7 +916,7 @@ namespace Zenranix.Modeler.VersionControl.Git.Services.Repository
         {
             // A conflict entry may lack some sides, so the path is taken from ours, then theirs,
             // then the ancestor.
-            return Execute(workingDirectory,  repo => NewResult.Ok(repo.Index.Conflicts
+            return Execute<IEnumerable<string>>(workingDirectory,  repo => NewResult.Ok(repo.Index.Conflicts
                 .Select(conflict => conflict.Ours?.Path ?? conflict.Theirs?.Path ?? conflict.Ancestor?.Path)
                 .Where(path => path is not null)
                 .Where(path => FilterFile(path, FileType.WithoutMprRelated))
@@ -922,7 +925,7 @@ namespace Zenranix.Modeler.VersionControl.Git.Services.Repository
 
         public Result<IEnumerable<string>, VersionControlError> GetConflictingMprFiles(string workingDirectory)
         {
-            return Execute(workingDirectory,  repo => NewResult.Ok(repo.Index.Conflicts
+            return Execute<IEnumerable<string>>(workingDirectory,  repo => NewResult.Ok(repo.Index.Conflicts
                 .Select(conflict => conflict.Ours?.Path ?? conflict.Theirs?.Path ?? conflict.Ancestor?.Path)
                 .Where(path => path is not null)
                 .Where(path => FilterFile(path, FileType.OnlyMprRelated))
@@ -942,13 +945,13 @@ namespace Zenranix.Modeler.VersionControl.Git.Services.Repository
 
         public Result<bool, VersionControlError> NonPushedCommitsExist(string workingDirectory)
         {
-            return Execute(workingDirectory, repo => NewResult.Ok(repo.Head.TrackingDetails.AheadBy.GetValueOrDefault() > 0));
+            return Execute<bool>(workingDirectory, repo => NewResult.Ok(repo.Head.TrackingDetails.AheadBy.GetValueOrDefault() > 0));
         }
 
         public Result<bool, VersionControlError> CherryPick(string projectFilePath, string commitHash, GitSignature signature, IGitRepositoryService gitRepositoryService)
         {
             var workingDirectory = Path.GetDirectoryName(projectFilePath);
-            return Execute(workingDirectory, repo =>
+            return Execute<bool>(workingDirectory, repo =>
             {
                 try
                 {
@@ -982,7 +985,7 @@ namespace Zenranix.Modeler.VersionControl.Git.Services.Repository
 
         public Result<IEnumerable<RevTag>, VersionControlError> GetTags(string workingDirectory, IGitRepositoryService gitRepositoryService)
         {
-            return Execute(workingDirectory, repo =>
+            return Execute<IEnumerable<RevTag>>(workingDirectory, repo =>
             {
                 try
                 {
@@ -1174,7 +1177,7 @@ namespace Zenranix.Modeler.VersionControl.Git.Services.Repository
         /// </summary>
         private Result<Nothing, VersionControlError> UpdateRebaseState(IRebaseState state, string projectDirectory)
         {
-            return Execute(projectDirectory, repo =>
+            return Execute<Nothing>(projectDirectory, repo =>
             {
                 if (IsRebasing(repo))
                 {
@@ -1239,7 +1242,7 @@ namespace Zenranix.Modeler.VersionControl.Git.Services.Repository
 
         public Result<Nothing, VersionControlError> Push(string workingDirectory, Remote remote, IReadOnlyList<string> refSpec)
         {
-            return Execute(workingDirectory, repo =>
+            return Execute<Nothing>(workingDirectory, repo =>
             {
                 // The status callback can run during Push and replace this Ok with a PushError, so
                 // a push the server rejects for some refs still ends in an error.
@@ -1283,7 +1286,7 @@ namespace Zenranix.Modeler.VersionControl.Git.Services.Repository
         public Result<MergeSpecificFilePaths, VersionControlError> SaveConflictingMprs(string projectFilePath, IGitRepositoryService gitRepositoryService, bool overwriteIfExist = false)
         {
             var workingDirectory = Path.GetDirectoryName(projectFilePath).ThrowIfNull();
-            return Execute(workingDirectory, repo =>
+            return Execute<MergeSpecificFilePaths>(workingDirectory, repo =>
             {
                 var relativeProjectFilePath = PathUtil.ToRelativePath(projectFilePath, workingDirectory);
                 var conflict = repo.Index.Conflicts[relativeProjectFilePath];

@@ -27,7 +27,7 @@ namespace Zenranix.Modeler.RepositoryService
         {
             var request = restServiceFactory.CreateRequest(
                 $"repositories/{projectId}/temporary-git-url",
-                Method.Post,
+                Method.POST,
                 isSilentSignInTokenRetrieval);
 
             var response = restServiceFactory.CreateClient(REPOSITORY_SERVICE_CONFIG_KEY)
