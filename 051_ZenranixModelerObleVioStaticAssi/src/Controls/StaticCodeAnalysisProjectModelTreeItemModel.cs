@@ -47,7 +47,7 @@ namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.View.Controls
         public Guid Guid { get; set; }
     }
 
-    public class StaticCodeAnalysisProjectModelTreeNode : Node<StaticCodeAnalysisProjectModelTreeItemModel> {
+    public class StaticCodeAnalysisProjectModelTreeNode : Zenranix.Modeler.Utility.Trees.Node<StaticCodeAnalysisProjectModelTreeItemModel> {
         /// <summary>
         /// The node caption is taken from Label once, at construction; later Label changes do not
         /// update it.

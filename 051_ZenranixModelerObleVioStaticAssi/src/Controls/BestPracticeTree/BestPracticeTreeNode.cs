@@ -6,7 +6,7 @@ namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.View.Controls
     /// <summary>
     /// Tree node wrapping one row model.
     /// </summary>
-    public class BestPracticeTreeNode : Node<BestPracticeTreeItemModel>
+    public class BestPracticeTreeNode : Zenranix.Modeler.Utility.Trees.Node<BestPracticeTreeItemModel>
     {
         public BestPracticeTreeNode(BestPracticeTreeItemModel model)
             : base(model, model.Label, null)

@@ -15,9 +15,9 @@ namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.View.Controls
     /// Tree node for either a group or a single recommendation; the context menu depends on which,
     /// and on suppress and read state.
     /// </summary>
-    internal class RecommendationsTreeNode : Node<RecommendationsTreeItemModel>
+    internal class RecommendationsTreeNode : Zenranix.Modeler.Utility.Trees.Node<RecommendationsTreeItemModel>
     {
-        public RecommendationsTreeNode(RecommendationsTreeItemModel model) : base(model, model.Label)
+        public RecommendationsTreeNode(RecommendationsTreeItemModel model) : base(model, model.Label, null)
         {
             InitiallyExpanded = false;
         }

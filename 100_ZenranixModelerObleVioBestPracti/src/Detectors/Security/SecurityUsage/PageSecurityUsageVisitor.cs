@@ -116,12 +116,12 @@ namespace Zenranix.Modeler.ObleVio.BestPracticeBot.BestPractices.Detectors.Secur
 
                     foreach (var (entity, id) in memberUsage.ReadMembers)
                     {
-                        memberCollection.AddMemberSecurityUsageLocation(userRole, entity, id, MemberAccessRights.Read, obj);
+                        memberCollection.AddMemberSecurityUsageLocation(userRole, entity, id, MemberAccessRights.ReadOnly, obj);
                     }
                     
                     break;
                 case ParameterAttributeUrlSegment parameter when parameter.AttributeId is not null:
-                    memberCollection.AddMemberSecurityUsageLocation(userRole, parameter.PageParameterId?.Resolve()?.Type.EntityId, parameter.AttributeId, MemberAccessRights.Read, obj);
+                    memberCollection.AddMemberSecurityUsageLocation(userRole, parameter.PageParameterId?.Resolve()?.Type.EntityId, parameter.AttributeId, MemberAccessRights.ReadOnly, obj);
                 
                     break;
                 // The layout is visited with a trace that includes this call, so its placeholders
@@ -154,13 +154,13 @@ namespace Zenranix.Modeler.ObleVio.BestPracticeBot.BestPractices.Detectors.Secur
 
                         foreach (var (entity, id) in constraintUsage.ReadMembers)
                         {
-                            memberCollection.AddMemberSecurityUsageLocation(userRole, entity, id, MemberAccessRights.Read, obj);
+                            memberCollection.AddMemberSecurityUsageLocation(userRole, entity, id, MemberAccessRights.ReadOnly, obj);
                         }
                     }
   
                     foreach (var entityPathStep in dataView.EntityPath.Steps)
                     {
-                        memberCollection.AddMemberSecurityUsageLocation(userRole, dataView.EntityId, entityPathStep.AssociationId, MemberAccessRights.Read, obj);
+                        memberCollection.AddMemberSecurityUsageLocation(userRole, dataView.EntityId, entityPathStep.AssociationId, MemberAccessRights.ReadOnly, obj);
                     }
                     
                     break;
@@ -193,14 +193,14 @@ namespace Zenranix.Modeler.ObleVio.BestPracticeBot.BestPractices.Detectors.Secur
                 case EntityPathSource { EntityPath: not null } ep:
                     foreach (var entityPathStep in ep.EntityPath.Steps)
                     {
-                        memberCollection.AddMemberSecurityUsageLocation(userRole, entityPathStep.EntityId, entityPathStep.AssociationId, MemberAccessRights.Read, obj);
+                        memberCollection.AddMemberSecurityUsageLocation(userRole, entityPathStep.EntityId, entityPathStep.AssociationId, MemberAccessRights.ReadOnly, obj);
                     }
                     
                     break;
                 case DynamicImageViewer imageViewer:
                     foreach (var attribute in fileAttributes)
                     {
-                        memberCollection.AddMemberSecurityUsageLocation(userRole, imageViewer.EntityId, attribute, MemberAccessRights.Read, obj);
+                        memberCollection.AddMemberSecurityUsageLocation(userRole, imageViewer.EntityId, attribute, MemberAccessRights.ReadOnly, obj);
                     }
 
                     break;
@@ -209,7 +209,7 @@ namespace Zenranix.Modeler.ObleVio.BestPracticeBot.BestPractices.Detectors.Secur
                 case FileManager fileManager:
                     var accessRights = fileManager.Type switch
                     {
-                        FileManagerType.Download => MemberAccessRights.Read,
+                        FileManagerType.Download => MemberAccessRights.ReadOnly,
                         _ => MemberAccessRights.ReadWrite
                     };
                     foreach (var attribute in fileAttributes)
@@ -267,11 +267,11 @@ namespace Zenranix.Modeler.ObleVio.BestPracticeBot.BestPractices.Detectors.Secur
             {
                 foreach (var usage in expression.FindReferencedAttributes())
                 {
-                    memberCollection.AddMemberSecurityUsageLocation(userRole, usage.Item1.Identifier, usage.Item2, MemberAccessRights.Read, obj);
+                    memberCollection.AddMemberSecurityUsageLocation(userRole, usage.Item1.Identifier, usage.Item2, MemberAccessRights.ReadOnly, obj);
                 }
                 foreach (var usage in expression.FindReferencedAssociations())
                 {
-                    memberCollection.AddMemberSecurityUsageLocation(userRole, usage.Item1.Identifier, usage.Item2, MemberAccessRights.Read, obj);
+                    memberCollection.AddMemberSecurityUsageLocation(userRole, usage.Item1.Identifier, usage.Item2, MemberAccessRights.ReadOnly, obj);
                 }
             }
             
@@ -321,11 +321,11 @@ namespace Zenranix.Modeler.ObleVio.BestPracticeBot.BestPractices.Detectors.Secur
                 
                 foreach (var usage in expression.FindReferencedAttributes())
                 {
-                    memberCollection.AddMemberSecurityUsageLocation(userRole, usage.Item1.Identifier, usage.Item2, MemberAccessRights.Read, obj);
+                    memberCollection.AddMemberSecurityUsageLocation(userRole, usage.Item1.Identifier, usage.Item2, MemberAccessRights.ReadOnly, obj);
                 }
                 foreach (var usage in expression.FindReferencedAssociations())
                 {
-                    memberCollection.AddMemberSecurityUsageLocation(userRole, usage.Item1.Identifier, usage.Item2, MemberAccessRights.Read, obj);
+                    memberCollection.AddMemberSecurityUsageLocation(userRole, usage.Item1.Identifier, usage.Item2, MemberAccessRights.ReadOnly, obj);
                 }
             }
 
@@ -341,23 +341,23 @@ namespace Zenranix.Modeler.ObleVio.BestPracticeBot.BestPractices.Detectors.Secur
                     var requiredAccess = memberRef switch
                     {
                         GridColumn { Editable: true } => MemberAccessRights.ReadWrite,
-                        ReferenceSelector or InputReferenceSetSelector or ClientTemplateParameter => MemberAccessRights.Read,
-                        ConditionallyEditableWidget { Editable: EditableEnum.Never } => MemberAccessRights.Read,
-                        SearchField or StaticOrDynamicString => MemberAccessRights.Read,
+                        ReferenceSelector or InputReferenceSetSelector or ClientTemplateParameter => MemberAccessRights.ReadOnly,
+                        ConditionallyEditableWidget { Editable: EditableEnum.Never } => MemberAccessRights.ReadOnly,
+                        SearchField or StaticOrDynamicString => MemberAccessRights.ReadOnly,
                         _ => memberRef.IsInEditableContext()
                             ? MemberAccessRights.ReadWrite
-                            : MemberAccessRights.Read
+                            : MemberAccessRights.ReadOnly
                     };
                     // Associations along the path are read only, except for reference selectors
                     // that can edit in an editable context, which write the association they set.
                     var stepAccess = memberRef switch
                     {
                         ReferenceSelector { Editable: EditableEnum.Never } or InputReferenceSetSelector { Editable: EditableEnum.Never } =>
-                            MemberAccessRights.Read,
+                            MemberAccessRights.ReadOnly,
                         ReferenceSelector or InputReferenceSetSelector => memberRef.IsInEditableContext()
                             ? MemberAccessRights.ReadWrite
-                            : MemberAccessRights.Read,
-                        _ => MemberAccessRights.Read
+                            : MemberAccessRights.ReadOnly,
+                        _ => MemberAccessRights.ReadOnly
                     };
 
                     if (memberRef.AttributePath.Steps is not null)
@@ -398,7 +398,7 @@ namespace Zenranix.Modeler.ObleVio.BestPracticeBot.BestPractices.Detectors.Secur
                         attrRef.Container is IConditionallyEditable symbolContainer &&
                         symbolContainer.GetEditableInherited() == EditableEnum.Never;
                     var requiredAccess = isNeverEditable || attrRef.IsInEditableContext() is false
-                        ? MemberAccessRights.Read
+                        ? MemberAccessRights.ReadOnly
                         : MemberAccessRights.ReadWrite;
                     
                     // The attribute belongs to the entity at the end of the path. The enclosing
@@ -426,7 +426,7 @@ namespace Zenranix.Modeler.ObleVio.BestPracticeBot.BestPractices.Detectors.Secur
                 // Prefers the entity at the end of the path, falling back to the widget's source
                 // entity. Both may be null.
                 var enclosing2 = path2.GetLastStepEntity(obj)?.Identifier ?? widgetValue.GetSourceEntity()?.Identifier;
-                memberCollection.AddMemberSecurityUsageLocation(userRole, enclosing2, path2.AttributeId, widgetValue.IsInEditableContext() ? MemberAccessRights.ReadWrite : MemberAccessRights.Read, obj);
+                memberCollection.AddMemberSecurityUsageLocation(userRole, enclosing2, path2.AttributeId, widgetValue.IsInEditableContext() ? MemberAccessRights.ReadWrite : MemberAccessRights.ReadOnly, obj);
             }
         }
     }

@@ -160,7 +160,7 @@ internal sealed class GitCliRepositoryProvider : IGitCliRepositoryProvider,
     public bool IsMprV2MergeDriverSupported()
     {
         // Any failure, including a missing client or an exception, is reported as false.
-        var result = Execute(() =>
+        var result = Execute<bool>(() =>
         {
             try
             {
