@@ -10,7 +10,6 @@ using Zenranix.Modeler.Packages;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.CommandLine;
 using Zenranix.Modeler.Utility.Logging;
-using MoreLinq;
 
 namespace Zenranix.Modeler.Extensibility.Plugins
 {

@@ -14,7 +14,6 @@ using Zenranix.Modeler.Operations;
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Logging;
-using MoreLinq;
 using LogLevel = Zenranix.Modeler.Utility.Logging.LogLevel;
 
 // ReSharper disable InconsistentNaming

@@ -18,7 +18,6 @@ using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataViews;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.DataGrids;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.ListViews;
 using Zenranix.Modeler.XPathConstraints;
-using MoreLinq;
 
 namespace Zenranix.Modeler.ObleVio.BestPracticeBot.BestPractices.Detectors.Performance.Global
 {

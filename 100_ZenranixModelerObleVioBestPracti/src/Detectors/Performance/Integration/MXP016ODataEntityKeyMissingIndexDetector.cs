@@ -10,7 +10,6 @@ using Zenranix.Modeler.ObleVio.BestPracticeBot.BestPractices.Fixers.Performance.
 using Zenranix.Modeler.ObleVio.BestPracticeBot.Interfaces;
 using Zenranix.Modeler.ObleVio.BestPracticeBot.Interfaces.Analytics;
 using Zenranix.Modeler.Utility;
-using MoreLinq;
 
 namespace Zenranix.Modeler.ObleVio.BestPracticeBot.BestPractices.Detectors.Performance.Integration
 {

@@ -9,7 +9,6 @@ using Zenranix.Modeler.Microflows.Actions;
 using Zenranix.Modeler.Microflows.Loops;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Utility;
-using MoreLinq;
 using System.Collections.Generic;
 using System.Linq;
 

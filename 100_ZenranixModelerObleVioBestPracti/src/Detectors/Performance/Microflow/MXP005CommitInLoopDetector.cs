@@ -8,7 +8,6 @@ using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Microflows.Actions;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Utility;
-using MoreLinq;
 using System.Collections.Generic;
 using System.Linq;
 

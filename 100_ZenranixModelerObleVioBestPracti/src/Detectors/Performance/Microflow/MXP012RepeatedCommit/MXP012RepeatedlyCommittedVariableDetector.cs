@@ -14,7 +14,6 @@ using Zenranix.Modeler.ObleVio.BestPracticeBot.Interfaces.Analytics;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
-using MoreLinq;
 using BestPracticeBotDocCategoryToUrl = Detectors.Utils.BestPracticeBotDocCategoryToUrl;
 using VisitedObjectsTracker = Detectors.Utils.VisitedObjectsTracker;
 

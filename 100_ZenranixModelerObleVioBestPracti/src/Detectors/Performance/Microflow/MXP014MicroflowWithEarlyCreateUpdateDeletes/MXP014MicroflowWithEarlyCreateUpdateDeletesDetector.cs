@@ -7,7 +7,6 @@ using System;
 using Zenranix.Common;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.ObleVio.BestPracticeBot.BestPractices.Detectors.Utils;
-using MoreLinq;
 using Zenranix.Modeler.Microflows.Actions;
 using Zenranix.Modeler.Microflows.Loops;
 using Zenranix.Modeler.Projects;
