@@ -26,13 +26,14 @@ namespace Zenranix.Modeler.ObleVio.MicroflowAssist
             projectManager.AfterProjectStructureChanged += OnAfterProjectStructureChanged;
         }
 
-        private void OnDocumentContentsChanged(IDocument document, bool onlyVisualChanges)
+        private void OnDocumentContentsChanged(DocumentContentsChangedEventArgs args)
         {
+            var document = args.Document;
             // Only this microflow, domain models and pages count. Changes that are only visual
             // never raise the event.
             if (document == microflowBase || document is IDomainModel || document is Page)
             { 
-                if (!onlyVisualChanges)
+                if (!args.OnlyVisualChanges)
                 {
                     MicroflowContextChanged?.Invoke();
                 }

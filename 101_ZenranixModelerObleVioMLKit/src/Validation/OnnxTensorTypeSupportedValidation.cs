@@ -22,7 +22,7 @@ class OnnxTensorTypeSupportedValidation
         {
             ModelDirection.Input => session.InputMetadata,
             ModelDirection.Output => session.OutputMetadata,
-            _ => throw new SwitchExpressionException(direction)
+            _ => throw new InvalidOperationException($"Unmatched value: {direction}") // what the compiler throws for an unmatched switch on net48, which has no SwitchExpressionException
         };
 
         string message = GetMessage(direction);
@@ -78,7 +78,7 @@ class OnnxTensorTypeSupportedValidation
         {
             ModelDirection.Input => "Input model: ",
             ModelDirection.Output => "Output model: ",
-            _ => throw new SwitchExpressionException(direction)
+            _ => throw new InvalidOperationException($"Unmatched value: {direction}") // what the compiler throws for an unmatched switch on net48, which has no SwitchExpressionException
         };
 
         return new StringBuilder(initial).Append("Sequence and Map tensor types are currently not supported").ToString();

@@ -19,5 +19,15 @@ namespace Zenranix.Modeler.VersionControl.Api.Rebase
 
         [Description("--skip")]
         Skip,
+
+        // a new rebase, with no flag, as the rebase action starts one
+        [Description("")]
+        Step,
+
+        [Description("--merge")]
+        Merge,
+
+        [Description("--interactive")]
+        Interactive,
     }
 }

@@ -4,6 +4,10 @@ namespace Zenranix.Modeler.VersionControl.Api.Status
     {
         None,
         Update,
-        Merge
+        Merge,
+        // the sides the conflict-info actions and the LibGit2 provider name
+        Theirs,
+        Ours,
+        Base
     }
 }

@@ -5,6 +5,13 @@ namespace Zenranix.Modeler.VersionControl.Api.Status
         Complete,
         Conflicts,
         InProgress,
-        Aborted
+        Aborted,
+        // the names the rebase action and the LibGit2 provider set and read
+        Abort,
+        Finish,
+        Someday,
+        NeedToResolveConflicts,
+        Conflict,
+        Success
     }
 }
