@@ -197,15 +197,15 @@ namespace Zenranix.Modeler.VersionControl.Git
         protected Result<string, GitCommandLineClientError> GetInstalledGitPath()
         {
             Result<string, VersionControlError> findResult;
-            if (OperatingSystem.IsMacOS())
+            if (System.Runtime.InteropServices.RuntimeInformation.IsOSPlatform(System.Runtime.InteropServices.OSPlatform.OSX))
             {
                 findResult = installedGitFinder.GetTheNewestInstalledGitVersionOnMacOS();
             }
-            else if (OperatingSystem.IsWindows())
+            else if (System.Runtime.InteropServices.RuntimeInformation.IsOSPlatform(System.Runtime.InteropServices.OSPlatform.Windows))
             {
                 findResult = installedGitFinder.GetInstalledGitVersionOnWindows();
             } 
-            else if (OperatingSystem.IsLinux())
+            else if (System.Runtime.InteropServices.RuntimeInformation.IsOSPlatform(System.Runtime.InteropServices.OSPlatform.Linux))
             {
                 findResult = installedGitFinder.GetTheNewestInstalledGitVersionOnLinux();
             }

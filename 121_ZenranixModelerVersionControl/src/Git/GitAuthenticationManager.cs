@@ -63,7 +63,7 @@ namespace Zenranix.Modeler.VersionControl.Git
                 }
 
                 // Use default credentials if enabled and the remote supports them
-                if (modelerSettingsManager.Settings.EnableGitDefaultAuth && Environment.OSVersion.Platform == PlatformID.Win32NT && types.HasFlag(SupportedCredentialTypes.Default))
+                if (modelerSettingsManager.Settings.EnableGitDefaultAuth && System.Runtime.InteropServices.RuntimeInformation.IsOSPlatform(System.Runtime.InteropServices.OSPlatform.Windows) && types.HasFlag(SupportedCredentialTypes.Default))
                 {
                     return new DefaultCredentials();
                 }

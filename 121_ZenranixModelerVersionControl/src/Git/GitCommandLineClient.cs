@@ -402,7 +402,7 @@ namespace Zenranix.Modeler.VersionControl.Git
 
 		public Result<string, GitCommandLineClientError> MergeBase(string workingDirectory, params string[] commits)
 		{
-			return CallAndRead<string, GitOneLineReader>("merge-base " + string.Join(' ', commits), c => c.OnRepository(workingDirectory));
+			return CallAndRead<string, GitOneLineReader>("merge-base " + string.Join(" ", commits), c => c.OnRepository(workingDirectory));
 		}
 
 		public Result<bool, GitCommandLineClientError> IsBranchTracking(string workingDirectory, string canonicalBranchName)
@@ -423,7 +423,7 @@ namespace Zenranix.Modeler.VersionControl.Git
 
 		private static string EscapeDoubleQuotation(string text)
 		{
-			var escaped = OperatingSystem.IsWindows() ? "\"" : "";
+			var escaped = System.Runtime.InteropServices.RuntimeInformation.IsOSPlatform(System.Runtime.InteropServices.OSPlatform.Windows) ? "\"" : "";
 			return new StringBuilder(text)
 				.Replace("\"", "\"\"\"")
 				.Insert(0, escaped)

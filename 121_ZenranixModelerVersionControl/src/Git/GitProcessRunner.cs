@@ -102,7 +102,7 @@ namespace Zenranix.Modeler.VersionControl.Git
         {
             // Empty or whitespace-only extra arguments leave the arguments unchanged, with no
             // trailing space.
-            string additionalArguments = string.Join(' ', request.ExtraArguments).Trim();
+            string additionalArguments = string.Join(" ", request.ExtraArguments).Trim();
             string commandLineArguments = string.IsNullOrWhiteSpace(additionalArguments) ? arguments : $"{arguments} {additionalArguments}";
             ProcessStartInfo processStartInfo = GitProcessStartInfo(commandLineArguments, environment, request.WorkingDirectory, networkResponseAnalysis);
 
@@ -145,7 +145,7 @@ namespace Zenranix.Modeler.VersionControl.Git
                 // every line has reached the handlers before the exit code is read.
                 gitProcess.BeginErrorReadLine();
                 gitProcess.BeginOutputReadLine();
-                gitProcess.WaitForExitAsync().Wait();
+                gitProcess.WaitForExit();
 
                 int errorCode = gitProcess.ExitCode;
 

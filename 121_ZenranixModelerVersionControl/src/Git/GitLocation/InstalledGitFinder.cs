@@ -109,7 +109,7 @@ internal class InstalledGitFinder
             process.BeginErrorReadLine();
             process.BeginOutputReadLine();
 
-            process.WaitForExitAsync().Wait();
+            process.WaitForExit();
             var exitCode = process.ExitCode;
             logger.Log(LogLevel.Debug, analyzer.Output);
 

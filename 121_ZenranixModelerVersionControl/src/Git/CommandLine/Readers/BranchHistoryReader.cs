@@ -103,7 +103,7 @@ internal partial class BranchHistoryReader : GitResponseReader<BranchHistoryResu
 
             // Parents are space separated; a merge commit yields two or more entries.
             var parentHashes = commitMatch.Groups["parents"].Value
-                .Split(" ")
+                .Split(' ')
                 .Select(p => new HashRevision(p));
             
             var includeRevision = true;

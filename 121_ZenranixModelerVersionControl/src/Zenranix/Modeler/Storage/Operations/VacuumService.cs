@@ -66,7 +66,7 @@ namespace Zenranix.Modeler.Storage.Operations
                 return;
             }
 
-            Logger.Log(LogLevel.Information, "Vacuum required, found ({unusedSpaceBefore}) bytes of unused space in the project");
+            Logger.Log(LogLevel.Info, "Vacuum required, found ({unusedSpaceBefore}) bytes of unused space in the project");
 
             var vacuumScope = gitVersionControlAnalyticsScopeFactory.OpenVacuumOperationScope(unusedSpace);
             try
@@ -87,7 +87,7 @@ namespace Zenranix.Modeler.Storage.Operations
         /// </summary>
         private long GetUnusedSpace(string filePath)
         {
-            var freelist = Convert.ToInt64(mprRepository.ReadPragma(filePath, PragmaStatements.FreeList));
+            var freelist = Convert.ToInt64(mprRepository.ReadPragma(filePath, PragmaStatements.FreeListCount));
             var pageSize = Convert.ToInt64(mprRepository.ReadPragma(filePath, PragmaStatements.PageSize));
             return freelist * pageSize;
         }
