@@ -287,31 +287,31 @@ namespace Zenranix.Modeler.VersionControl
         private void InitRevisionsGrid(IGridConfig<VersionControl.View.CommitViewModel> config, IUIFrameworkForm uiForm)
         {
             config.AddTextColumn("Revision", 75, i => i.Commit.Revision.ToDisplayString())
-                .BackColor(this.GetBackColor)
+                .BackColor(GetBackColor)
                 .ForeColor(this.GetForeColor)
                 .SortByIndex(c => c.SortIndex)
                 .FixedWidth();
             config.AddImageColumn("Changes", 56, GetChangesIcon)
-                .BackColor(this.GetBackColor)
+                .BackColor(GetBackColor)
                 .ForeColor(this.GetForeColor)
                 .FixedWidth()
                 .ToolTip(GetChangesText);
             config.AddTextColumn("Author", 100, GetAuthor)
-                .BackColor(this.GetBackColor)
+                .BackColor(GetBackColor)
                 .ForeColor(this.GetForeColor)
                 .ToolTip(i => i.Commit.Author)
                 .FixedWidth();
             config.AddTextColumn("Date", 75, i => ShowDate(i.Commit.Time.Date))
-                .BackColor(this.GetBackColor)
+                .BackColor(GetBackColor)
                 .ForeColor(this.GetForeColor)
                 .FixedWidth();
             config.AddTextColumn("Time", 75, i => i.Commit.Time.ToShortTimeString())
-                .BackColor(this.GetBackColor)
+                .BackColor(GetBackColor)
                 .ForeColor(this.GetForeColor)
                 .FixedWidth();
             config.AddTextColumn("Message", 30, i => i.Commit.UserMessage.Replace(Environment.NewLine, " "))
                 .ForeColor(this.GetForeColor)
-                .BackColor(this.GetBackColor);
+                .BackColor(GetBackColor);
 
             config.RowsActivated += (list =>
             {

@@ -108,7 +108,7 @@ namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.View
         private StaticCodeAnalysisProjectModelTreeNode CreateDomainModelsTreeNode(IModule module)
         {
             var dmID = module.DomainModel.ID;
-            return this.CreateStaticAssistTreeNode(
+            return CreateStaticAssistTreeNode(
                 "Domain Model",
                 dmID, 
                 TypeOfElement.DomainModel,
