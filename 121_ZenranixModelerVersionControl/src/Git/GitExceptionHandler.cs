@@ -26,7 +26,7 @@ class GitExceptionHandler : IGitExceptionHandler
         this.logger = logManager.GetCurrentClassLogger();
     }
 
-    public VersionControlError HandleException(LibGit2SharpException exception, string errorMessage, Option<string> remoteUrl)
+    public VersionControlError HandleException(LibGit2SharpException exception, string errorMessage, Option<string> remoteUrl = default)
     {
         LogGitException(exception, errorMessage);
 

@@ -14,6 +14,6 @@ public interface IGitExceptionHandler
     /// <summary>
     /// The remote URL is optional and only adds context to the error.
     /// </summary>
-    VersionControlError HandleException([NotNull] LibGit2SharpException exception, string errorMessage, Option<string> remoteUrl);
+    VersionControlError HandleException([NotNull] LibGit2SharpException exception, string errorMessage, Option<string> remoteUrl = default);
     VersionControlError HandleTeamServerException([NotNull] TeamServerRepositoryServiceException exception, string errorMessage);
 }
