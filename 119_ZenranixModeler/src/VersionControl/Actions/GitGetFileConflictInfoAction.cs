@@ -1,6 +1,7 @@
 using LibGit2Sharp;
 using Zenranix.Modeler.Core.VersionControl;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Utility.Collections; // KeyValuePair deconstruction on net48
 using Zenranix.Common;
 using System.IO;
 using System.Linq;

@@ -9,6 +9,7 @@ using Zenranix.Modeler.ObleVio.BestPracticeBot.Interfaces;
 using Zenranix.Modeler.ObleVio.BestPracticeBot.Interfaces.Analytics;
 using Zenranix.Modeler.Security;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Utility.Collections; // KeyValuePair deconstruction on net48
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataViews;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.DataGrids;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.ListViews;

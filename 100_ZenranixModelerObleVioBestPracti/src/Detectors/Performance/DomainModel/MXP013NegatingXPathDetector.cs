@@ -8,6 +8,7 @@ using Zenranix.Modeler.ObleVio.BestPracticeBot.BestPractices.Detectors.Utils;
 using Zenranix.Modeler.ObleVio.BestPracticeBot.Interfaces;
 using Zenranix.Modeler.ObleVio.BestPracticeBot.Interfaces.Analytics;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Utility.Collections; // KeyValuePair deconstruction on net48
 using Zenranix.Modeler.WebUI.Forms.Documents.Pages;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataViews;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.DataGrids;

@@ -10,6 +10,7 @@ using Zenranix.Modeler.ObleVio.BestPracticeBot.BestPractices.Fixers.Performance.
 using Zenranix.Modeler.ObleVio.BestPracticeBot.Interfaces;
 using Zenranix.Modeler.ObleVio.BestPracticeBot.Interfaces.Analytics;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Utility.Collections; // KeyValuePair deconstruction on net48
 
 namespace Zenranix.Modeler.ObleVio.BestPracticeBot.BestPractices.Detectors.Performance.Integration
 {
