@@ -30,6 +30,14 @@ namespace Zenranix.Modeler.Common
         public static ProblemDescription CE6527__LOCATION_SHOULD_BE_WELLFORMED_URI_STRING =>
             FixedText("CE6527", "CE6527__LOCATION_SHOULD_BE_WELLFORMED_URI_STRING", "The location should be a well-formed URI string.");
 
+        public static ProblemDescription CE0128__DUPLICATE_MODULE_NAME(string name)
+        {
+            var dictionary = new Dictionary<string, string> { { "NAME", name } };
+            var text = Interpolate("The module name '{NAME}' is used more than once.", dictionary);
+            var translation = translationCatalog.Value?.GetTranslation("CE0128__DUPLICATE_MODULE_NAME");
+            return new ProblemDescription("CE0128", string.IsNullOrEmpty(translation) ? CreateLocalizableString(text) : CreateLocalizableString(text, CleanTemplate(Interpolate(CleanTemplate(translation), dictionary))));
+        }
+
         /// <summary>
         /// A problem with a fixed English text: like the other fixed entries, each read asks the
         /// catalogue again and uses the cleaned translation when there is one.

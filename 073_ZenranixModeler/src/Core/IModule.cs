@@ -50,6 +50,11 @@ namespace Zenranix.Modeler.Core
         ModuleType Type { get; }
 
         /// <summary>
+        /// Only source modules can be edited; the system module and protected modules cannot.
+        /// </summary>
+        bool IsEditable { get; }
+
+        /// <summary>
         /// Empty when the module is not protected.
         /// </summary>
         Option<IProtectedModule> ProtectedModule { get; }

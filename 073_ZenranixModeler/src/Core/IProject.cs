@@ -50,7 +50,11 @@ namespace Zenranix.Modeler.Core
 		/// Same filters as GetOrderedModules; appStoreModuleFilter defaults to Both in both
 		/// methods.
 		/// </summary>
-		IReadOnlyList<IModule> GetModules(ModuleTypeFilter moduleTypeFilter, AppStoreModuleFilter appStoreModuleFilter = AppStoreModuleFilter.Both);
+		IReadOnlyList<IModule> GetModules(ModuleTypeFilter moduleTypeFilter = ModuleTypeFilter.All, AppStoreModuleFilter appStoreModuleFilter = AppStoreModuleFilter.Both);
+		/// <summary>
+		/// The older form by category, for its callers: system, user, then App Store and protected modules.
+		/// </summary>
+		IList<IModule> GetModules(ModuleCategory moduleCategory);
 		IReadOnlyList<IModule> GetOrderedModules(ModuleTypeFilter moduleTypeFilter, AppStoreModuleFilter appStoreModuleFilter = AppStoreModuleFilter.Both);
 		IEnumerable<IProtectedModule> GetProtectedModules(bool includeFailedModules = false);
 		void DeleteProtectedModule(IProtectedModule protectedModule);

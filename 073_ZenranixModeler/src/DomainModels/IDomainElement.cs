@@ -3,8 +3,8 @@ namespace Zenranix.Modeler.DomainModels
     /// <summary>
     /// An element whose name must be unique among the entities, associations and enumerations of a module.
     /// </summary>
-    public interface IDomainElement
+    public interface IDomainElement : Zenranix.Modeler.Utility.INamedObject
     {
-        string Name { get; }
+        new string Name { get; }
     }
 }

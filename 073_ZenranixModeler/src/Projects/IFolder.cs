@@ -13,9 +13,9 @@ namespace Zenranix.Modeler.Projects;
 using Storage;
 using Utility;
 
-public interface IFolder : IStorageUnit, IHasContext
+public interface IFolder : IStorageUnit, IHasContext, INamedObject
 {
-    string Name { get; set; }
+    new string Name { get; set; }
 
     /// <summary>
     /// Only concrete folders are returned, so every child can be copied, deleted and renamed.

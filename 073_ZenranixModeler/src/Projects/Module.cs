@@ -105,6 +105,8 @@ namespace Zenranix.Modeler.Projects
 
 		public ModuleType Type { get; set; }
 
+		public bool IsEditable => Type == ModuleType.Source;
+
 		[ModelProperty(
 			"DomainModel",
 			RetentionType.Yes, 

@@ -20,6 +20,8 @@ using Zenranix.Common;
 using Zenranix.Common.Util;
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility.DIContainer;
+using Zenranix.Modeler.Utility.Collections;
+using static MoreLinq.Extensions.PartitionExtension;
 
 namespace Zenranix.Modeler.Projects
 {
@@ -356,7 +358,7 @@ namespace Zenranix.Modeler.Projects
 
         public IUsages CollectUsages()
         {
-            return Modeler.Common.Usages.ObsoleteCollect(this, false);
+            return Modeler.Common.Usages.Collect(this);
         }
 
         /// <summary>
@@ -406,12 +408,32 @@ namespace Zenranix.Modeler.Projects
         public IReadOnlyList<IModule> GetOrderedModules(ModuleTypeFilter moduleTypeFilter, AppStoreModuleFilter appStoreModuleFilter = AppStoreModuleFilter.Both)
         {
             var (partitionTrue, partitionFalse) = GetModules(moduleTypeFilter, appStoreModuleFilter).Partition(m => ((IFromAppStore)m).FromAppStore);
-            IReadOnlyList<IModule> moduleAppStoreModules = partitionTrue;
+            IReadOnlyList<IModule> moduleAppStoreModules = partitionTrue.ToList();
             return partitionFalse
                 .OrderBy(m => m.Type != ModuleType.System)
                 .ThenBy(m => m.SortIndex)
                 .Concat(moduleAppStoreModules.OrderBy(m => m.Name))
                 .ToList();
+        }
+
+        /// <summary>
+        /// The older form by category: the system module, the user modules by sort index, then the
+        /// App Store modules by name followed by the protected modules.
+        /// </summary>
+        public IList<IModule> GetModules(ModuleCategory moduleCategory)
+        {
+            var resultModules = new List<IModule>();
+            if (moduleCategory.HasFlag(ModuleCategory.System)) {
+                resultModules.AddRange(GetModules(ModuleTypeFilter.System));
+            }
+            if (moduleCategory.HasFlag(ModuleCategory.User)) {
+                resultModules.AddRange(GetModules(ModuleTypeFilter.Source, AppStoreModuleFilter.NotFromAppStore).OrderBy(m => m.SortIndex));
+            }
+            if (moduleCategory.HasFlag(ModuleCategory.AppStore)) {
+                resultModules.AddRange(GetModules(ModuleTypeFilter.Source, AppStoreModuleFilter.FromAppStore).OrderBy(m => m.Name));
+                resultModules.AddRange(GetModules(ModuleTypeFilter.Protected));
+            }
+            return resultModules;
         }
 
         public IReadOnlyList<IModule> GetModules(ModuleTypeFilter moduleTypeFilter, AppStoreModuleFilter appStoreModuleFilter = AppStoreModuleFilter.Both)
@@ -443,7 +465,7 @@ namespace Zenranix.Modeler.Projects
             }
 
             if (moduleTypeFilter.HasFlag(ModuleTypeFilter.Protected)) {
-                result.AddRange(protectedModules.GetModules().Where(Filter));
+                result.AddRange(protectedModules.Select(m => m.ApiModule).Where(Filter));
             }
 
             return result;
@@ -504,7 +526,7 @@ namespace Zenranix.Modeler.Projects
         public void UnsafeAddModule(IModule module)
         {
             // Only app modules are accepted. Container is set before the module joins the list.
-            if (module.Type != ModuleType.AppModule)
+            if (module.Type != ModuleType.Source)
                 throw new ArgumentException("This is not an app module.");
 
             module.Container = this;

@@ -88,11 +88,11 @@ namespace Zenranix.Modeler.Analytics.Events
 
         public StopAppAnalyticsEvent(bool stoppedSuccessfully)
         {
-            // Records the name of the OperationResult member, SUCCESS or FAILURE, as the stored
+            // Records the name of the OperationResult member, Success or Fail, as the stored
             // result text.
             this.result = Enum.GetName(typeof(OperationResult), stoppedSuccessfully
-                    ? OperationResult.SUCCESS
-                    : OperationResult.FAILURE);
+                    ? OperationResult.Success
+                    : OperationResult.Fail);
         }
 
         public Dictionary<string, string> ToDictionary() => new()
@@ -110,6 +110,7 @@ namespace Zenranix.Modeler.Analytics.Creators
     using Zenranix.Modeler.Analytics.Events;
     using Zenranix.Modeler.Utility;
     using Zenranix.Modeler.Common;
+    using static MoreLinq.Extensions.BatchExtension;
     
     /// <summary>
     /// Splits the current consistency errors into count-per-error-code events for analytics.
@@ -140,7 +141,7 @@ namespace Zenranix.Modeler.Analytics.Creators
             var versionedErrorStatuses = allErrors
                 .Where(x => x.ErrorCode != null)
                 .GroupBy(pi => pi.ErrorCode)
-                .Batch(amount: 15)
+                .Batch(15)
                 .Select(x => x.ToDictionary(g => g.Key, g => g.Count()))
                 .ToList();
 
@@ -645,6 +646,7 @@ namespace Zenranix.Modeler.Common
     using System.Collections.Generic;
     using Zenranix.Modeler.Utility.Trees;
     using Zenranix.Modeler.Controls.Tree;
+    using Node = Zenranix.Modeler.Utility.Trees.Node;
     
     public interface IConnectorTarget : IDragDropTarget
     {
@@ -987,6 +989,7 @@ namespace Zenranix.Modeler.Common
     using Zenranix.Modeler.DomainModels.Paths;
     using Zenranix.Modeler.Utility.Trees;
     using Zenranix.Modeler.Controls.Tree;
+    using Node = Zenranix.Modeler.Utility.Trees.Node;
     
     public interface IEntityPathContainerView
     {
