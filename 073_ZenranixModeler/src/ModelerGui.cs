@@ -28,6 +28,7 @@ using Zenranix.Modeler.VersionControl;
 using Zenranix.Modeler.VersionControl.Operations;
 using Zenranix.Modeler.VersionControl.Status;
 using Zenranix.Modeler.Undo;
+using IUpdater = Zenranix.Modeler.Operations.IUpdater;
 
 namespace Zenranix.Modeler
 {
@@ -456,7 +457,7 @@ namespace Zenranix.Modeler
 			instance = this;
 			InitStorage();
 			PluginManager.Init(this is IModelerGui);
-            SystemModule = Projects.SystemModule.LoadSystemModule();
+            SystemModule = Zenranix.Modeler.Utility.DIContainer.ServiceLocator.ObsoleteResolve<SystemModulePlugin>().SystemModule;
         }
 
         public static IGlobalTransactionManager GlobalTransactionManager
@@ -558,26 +559,27 @@ namespace Zenranix.Modeler
 		{
 			switch (attributeTypeKind)
 			{
+				// Every type is created with a null container, unattached to any attribute.
 				case AttributeTypeKind.AutoNumber:
-					return new AutoNumberAttributeType();
+					return new AutoNumberAttributeType(null);
 				case AttributeTypeKind.Binary:
-					return new BinaryAttributeType();
+					return new BinaryAttributeType(null);
 				case AttributeTypeKind.Boolean:
-					return new BooleanAttributeType();
+					return new BooleanAttributeType(null);
 				case AttributeTypeKind.Decimal:
-					return new DecimalAttributeType();
+					return new DecimalAttributeType(null);
 				case AttributeTypeKind.DateTime:
-					return new DateTimeAttributeType();
+					return new DateTimeAttributeType(null);
 				case AttributeTypeKind.Enum:
-					return new EnumerationAttributeType(enumerationId: enumerationId);
+					return new EnumerationAttributeType(null, enumerationId);
 				case AttributeTypeKind.HashString:
-					return new HashedStringAttributeType();
+					return new HashedStringAttributeType(null);
 				case AttributeTypeKind.Integer:
-					return new IntegerAttributeType();
+					return new IntegerAttributeType(null);
 				case AttributeTypeKind.Long:
-					return new LongAttributeType();
+					return new LongAttributeType(null);
 				case AttributeTypeKind.String:
-					return new StringAttributeType();
+					return new StringAttributeType(null);
 				default:
 					throw new InvalidOperationException($"Unknown attribute type '{attributeTypeKind}'.");
 			}

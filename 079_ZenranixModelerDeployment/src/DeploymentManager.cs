@@ -7,6 +7,8 @@ using Zenranix.Modeler.Runners;
 using Zenranix.Modeler.Settings;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Profiling;
+using DeploymentStartAnalyticsEvent = Zenranix.Modeler.Deployment.Events.DeploymentStartAnalyticsEvent;
+using DeploymentCompletedAnalyticsEvent = Zenranix.Modeler.Deployment.Events.DeploymentCompletedAnalyticsEvent;
 
 namespace Zenranix.Modeler.Deployment
 {

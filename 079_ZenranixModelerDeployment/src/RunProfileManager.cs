@@ -59,7 +59,7 @@ namespace Zenranix.Modeler.Deployment
 
 		private void OnRunModeChanged(ProjectRunMode projectRunMode)
 		{
-			if (projectRunMode != ProjectRunMode.Cloud)
+			if (projectRunMode != ProjectRunMode.Sandbox)
 			{
 				//If the run mode is switched and the app has started the upload stop the uploading procedure.
 				cloudDeployer.Abort();
@@ -127,10 +127,10 @@ namespace Zenranix.Modeler.Deployment
 			{
 				// The local runner is stopped before deploying. Only the cloud result is passed
 				// back; CF and Local always return true, even when the local run threw.
-				case ProjectRunMode.Cloud:
+				case ProjectRunMode.Sandbox:
 					localRunner.Stop();
 					return cloudDeployer.DeployToCloud(projectManager.Project);
-				case ProjectRunMode.CF:
+				case ProjectRunMode.CloudFoundry:
 					localRunner.Stop();
 					cloudFoundryDeployer.Deploy();
 					break;

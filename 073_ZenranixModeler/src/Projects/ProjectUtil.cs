@@ -20,6 +20,12 @@ namespace Zenranix.Modeler.Projects
 {
     public static class ProjectUtil
     {
+        /// <summary>
+        /// Post process the project model after it has been updated with new data (an imported mpr,
+        /// changes applied from elsewhere).
+        /// </summary>
+        public static void PostprocessProject(this IProject project) => Postprocessing.Postprocessor.PostprocessProjectStatic(project);
+
         public static IEnumerable<T> GetDocuments<T>(this IProject project, ModuleTypeFilter moduleTypeFilter, 
             AppStoreModuleFilter appStoreModuleFilter = AppStoreModuleFilter.Both,
             bool includeExcludedDocuments = false) where T : INamedDocument

@@ -5,7 +5,7 @@ namespace Zenranix.Modeler.Runners
     /// </summary>
     public enum ProjectRunMode
     {
-        Locally,
+        Local,
         Sandbox,
         CloudFoundry
     }

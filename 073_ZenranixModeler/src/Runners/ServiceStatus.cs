@@ -5,8 +5,8 @@ namespace Zenranix.Modeler.Runners
     /// </summary>
     public enum ServiceStatus
     {
-        Off,
-        Launching,
+        Stopped,
+        Launched,
         Starting,
         Started,
     }

@@ -27,6 +27,8 @@ using Zenranix.Modeler.Utility.Profiling;
 using Zenranix.Modeler.Utility.Progress;
 using LogLevel = Zenranix.Modeler.RuntimeConnector.LogLevel;
 using IGuiThreadExecutor = Zenranix.Modeler.Controls.IGuiThreadExecutor;
+using DeploymentStartAnalyticsEvent = Zenranix.Modeler.Deployment.Events.DeploymentStartAnalyticsEvent;
+using DeploymentCompletedAnalyticsEvent = Zenranix.Modeler.Deployment.Events.DeploymentCompletedAnalyticsEvent;
 
 namespace Zenranix.Modeler.Deployment.Local
 {

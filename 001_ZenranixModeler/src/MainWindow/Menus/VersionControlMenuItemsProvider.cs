@@ -92,22 +92,22 @@ namespace Zenranix.Modeler.MainWindow.Menus
 			// Each item takes the next position in the menu, so the creation order here fixes the
 			// display order and must match GetMenuItems.
 			int i = 0;
-			mnuTeamUpdate = new MenuItemViewModel(TopLevelMenu.Team, i++, "&Update", UpdateTeamServer);
-			mnuTeamCommit = new MenuItemViewModel(TopLevelMenu.Team, i++, "C&ommit", CommitChanges);
-			mnuTeamPush = new MenuItemViewModel(TopLevelMenu.Team, i++, "Push…", Push);
-			mnuTeamShowChangesOnDisk = new MenuItemViewModel(TopLevelMenu.Team, i++, "Show Changes on D&isk", ShowChangesOnDisk);
-			separatorMenuItem1 = new SeparatorMenuItemViewModel(TopLevelMenu.Team, i++);
-			mnuTeamHistory = new MenuItemViewModel(TopLevelMenu.Team, i++, "&History…", ShowHistory);
-			separatorMenuItem2 = new SeparatorMenuItemViewModel(TopLevelMenu.Team, i++);
-			mnuTeamDownload = new MenuItemViewModel(TopLevelMenu.Team, i++, "&Download from Version Control Server…", Download);
-			mnuTeamUpload = new MenuItemViewModel(TopLevelMenu.Team, i++, "U&pload to Version Control Server…", Upload);
-			separatorMenuItem3 = new SeparatorMenuItemViewModel(TopLevelMenu.Team, i++);
-			mnuTeamBranchManager = new MenuItemViewModel(TopLevelMenu.Team, i++, "Manage &Branch Lines…", ManageBranchLines);
-			mnuTeamMerge = new MenuItemViewModel(TopLevelMenu.Team, i++, "&Merge Changes Here…", MergeChanges);
-			mnuTeamReverseMerge = new MenuItemViewModel(TopLevelMenu.Team, i++, "&Reverse Merge Changes…", ReverseMergeChanges);
-			mnuRevertAll = new MenuItemViewModel(TopLevelMenu.Team, i++, "Revert All Changes…", RevertAllChanges);
-			separatorMenuItem4 = new SeparatorMenuItemViewModel(TopLevelMenu.Team, i++);
-			mnuAddDataSnapshot = new MenuItemViewModel(TopLevelMenu.Team, i++, "&Add Snapshot of Data", AddSnapshot);
+			mnuTeamUpdate = new MenuItemViewModel(TopLevelMenu.VersionControl, i++, "&Update", UpdateTeamServer);
+			mnuTeamCommit = new MenuItemViewModel(TopLevelMenu.VersionControl, i++, "C&ommit", CommitChanges);
+			mnuTeamPush = new MenuItemViewModel(TopLevelMenu.VersionControl, i++, "Push…", Push);
+			mnuTeamShowChangesOnDisk = new MenuItemViewModel(TopLevelMenu.VersionControl, i++, "Show Changes on D&isk", ShowChangesOnDisk);
+			separatorMenuItem1 = new SeparatorMenuItemViewModel(TopLevelMenu.VersionControl, i++);
+			mnuTeamHistory = new MenuItemViewModel(TopLevelMenu.VersionControl, i++, "&History…", ShowHistory);
+			separatorMenuItem2 = new SeparatorMenuItemViewModel(TopLevelMenu.VersionControl, i++);
+			mnuTeamDownload = new MenuItemViewModel(TopLevelMenu.VersionControl, i++, "&Download from Version Control Server…", Download);
+			mnuTeamUpload = new MenuItemViewModel(TopLevelMenu.VersionControl, i++, "U&pload to Version Control Server…", Upload);
+			separatorMenuItem3 = new SeparatorMenuItemViewModel(TopLevelMenu.VersionControl, i++);
+			mnuTeamBranchManager = new MenuItemViewModel(TopLevelMenu.VersionControl, i++, "Manage &Branch Lines…", ManageBranchLines);
+			mnuTeamMerge = new MenuItemViewModel(TopLevelMenu.VersionControl, i++, "&Merge Changes Here…", MergeChanges);
+			mnuTeamReverseMerge = new MenuItemViewModel(TopLevelMenu.VersionControl, i++, "&Reverse Merge Changes…", ReverseMergeChanges);
+			mnuRevertAll = new MenuItemViewModel(TopLevelMenu.VersionControl, i++, "Revert All Changes…", RevertAllChanges);
+			separatorMenuItem4 = new SeparatorMenuItemViewModel(TopLevelMenu.VersionControl, i++);
+			mnuAddDataSnapshot = new MenuItemViewModel(TopLevelMenu.VersionControl, i++, "&Add Snapshot of Data", AddSnapshot);
 
 			// Every event below re-runs the same state refresh, because saved settings, a project
 			// update, opening, closing or a project settings change can all alter whether the

@@ -38,7 +38,7 @@ namespace Zenranix.Modeler.Analytics.ApplicationEvents
 
     public static DeploymentStartApplicationEvent ForLocal(DeploymentIdentifier deploymentId, bool updateRunningProject)
     {
-      return new DeploymentStartApplicationEvent(ProjectRunMode.Locally, deploymentId, updateRunningProject);
+      return new DeploymentStartApplicationEvent(ProjectRunMode.Local, deploymentId, updateRunningProject);
     }
 
     /// <summary>

@@ -37,7 +37,7 @@ namespace Zenranix.Modeler.Analytics.Events
         public static DeploymentStartApplicationEvent ForLocal(DeploymentIdentifier deploymentId, bool updateRunningProject)
         {
             // Only local runs can update an already running project.
-            return new DeploymentStartApplicationEvent(ProjectRunMode.Locally, deploymentId, updateRunningProject);
+            return new DeploymentStartApplicationEvent(ProjectRunMode.Local, deploymentId, updateRunningProject);
         }
 
         public static DeploymentStartApplicationEvent ForSandbox(DeploymentIdentifier deploymentId)

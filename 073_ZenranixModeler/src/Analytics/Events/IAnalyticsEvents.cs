@@ -131,7 +131,7 @@ namespace Zenranix.Modeler.Analytics.Events
         }
 
         public static DeploymentStartAnalyticsEvent ForLocal(Deployment.DeploymentIdentifier deploymentId, bool updateRunningProject) => 
-            new DeploymentStartAnalyticsEvent(ProjectRunMode.Locally, deploymentId, updateRunningProject);
+            new DeploymentStartAnalyticsEvent(ProjectRunMode.Local, deploymentId, updateRunningProject);
         public static DeploymentStartAnalyticsEvent ForSandbox(Deployment.DeploymentIdentifier deploymentId) => 
             new DeploymentStartAnalyticsEvent(ProjectRunMode.Sandbox, deploymentId, null);
         public static DeploymentStartAnalyticsEvent ForCloudFoundry(Deployment.DeploymentIdentifier deploymentId) => 
