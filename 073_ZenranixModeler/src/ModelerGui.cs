@@ -200,7 +200,7 @@ namespace Zenranix.Modeler
 
 		public IDocument GetActiveDocument()
 		{
-			return documentManager.GetActiveDocument();
+			return documentManager.GetActiveDocument() as IDocument;
 		}
 
 		public void TabbedEditDocument(IDocument document, Func<ITabbedEditor> createEditor, FocusInfo focusInfo)

@@ -14,11 +14,6 @@ namespace Zenranix.Modeler.Common
   public static class Replicator
   {
     /// <summary>
-    /// The name most callers use for MakeCopy: a copy of the source in the given container.
-    /// </summary>
-    public static T MakeClone<T>([NotNull] this T src, [NotNull] IStorageObject dstContainer) where T : IStorageObject => MakeCopy(src, dstContainer);
-
-    /// <summary>
     /// Make a copy of the given source object. Use the container IStorageObject as the destination.
     /// Undo is automatically handled when the container is an IDocument.
     /// </summary>
@@ -64,7 +59,7 @@ namespace Zenranix.Modeler.Common
     /// </summary>
     /// <param name="src">The source object to clone</param>
     /// <param name="dstContainer">The destination container.</param>
-    public static T MakeClone<T>([NotNull] T src, [NotNull] IStorageObject dstContainer) where T : class, IStorageObject
+    public static T MakeClone<T>([NotNull] this T src, [NotNull] IStorageObject dstContainer) where T : class, IStorageObject
     {
       if (src == null)
       {
