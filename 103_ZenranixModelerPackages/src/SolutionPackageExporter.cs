@@ -113,7 +113,7 @@ namespace Zenranix.Modeler.Packages
 
             foreach (var exportItem in state.ProtectedModuleExportItems)
             {
-                progressInfo.ReportMessage(I18n("Exporting add-on module '{0}'...", exportItem.Module.Name));
+                progressInfo.ReportMessage("Exporting add-on module '{0}'...".I18n(exportItem.Module.Name));
                 modulePackageExporter.Export(exportItem.Module, exportItem.AdditionalFiles, exportItem.AbsoluteExportPath, progressInfo);
                 // The first argument is the name inside the package and the second is the file on
                 // disk.

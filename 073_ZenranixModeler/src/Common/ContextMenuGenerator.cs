@@ -19,6 +19,7 @@ using Zenranix.Modeler.EditActions;
 using MicroflowExpression = Zenranix.Modeler.Microflows.Expressions.MicroflowExpression;
 using ToolStripSeparator = System.Windows.Forms.ToolStripSeparator;
 using Zenranix.Modeler.Plugins;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Common
 {

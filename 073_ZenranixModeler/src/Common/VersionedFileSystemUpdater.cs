@@ -43,26 +43,26 @@ namespace Zenranix.Modeler.Common
                 string dstDir = Path.GetDirectoryName(dstFilePath) ?? string.Empty;
                 if (!fileSystem.DirectoryExists(dstDir))
                 {
-                    dialogs.Error(I18n("Unable to move the {0} on disk. The destination directory '{1}' does not exist.", resourceName, dstDir));
+                    dialogs.Error("Unable to move the {0} on disk. The destination directory '{1}' does not exist.".I18n(resourceName, dstDir));
                     return false;
                 }
                 // A versioned source may only move into a directory that some handler also claims,
                 // while an unversioned source may go anywhere.
                 if (TryGetHandler(srcFilePath, out _) && !TryGetHandler(dstDir, out _))
                 {
-                    dialogs.Error(I18n("Unable to move the {0} on disk. The destination directory '{1}' is not yet under version control.", resourceName, dstDir));
+                    dialogs.Error("Unable to move the {0} on disk. The destination directory '{1}' is not yet under version control.".I18n(resourceName, dstDir));
                     return false;
                 }
                 // Handlers are compared by type, so two instances of one handler type count as the
                 // same version control system.
                 if (TryGetHandler(srcFilePath, out IVersionedResourceHandler srcHandler) && TryGetHandler(dstDir, out IVersionedResourceHandler dstHandler) && srcHandler.GetType() != dstHandler.GetType())
                 {
-                    dialogs.Error(I18n("Unable to move the {0} on disk. The destination directory '{1}' is under a different version control system.", resourceName, dstDir));
+                    dialogs.Error("Unable to move the {0} on disk. The destination directory '{1}' is under a different version control system.".I18n(resourceName, dstDir));
                     return false;
                 }
                 if (fileSystem.FileExists(dstFilePath))
                 {
-                    dialogs.Error(I18n("Unable to move the {0} on disk. The destination file '{1}' already exists.", resourceName, dstFilePath));
+                    dialogs.Error("Unable to move the {0} on disk. The destination file '{1}' already exists.".I18n(resourceName, dstFilePath));
                     return false;
                 }
             }
@@ -107,7 +107,7 @@ namespace Zenranix.Modeler.Common
             //Check dirs
             if (fileSystem.DirectoryExists(dstDir))
             {
-                dialogs.Error(I18n("Unable to rename the {0} on disk. The directory '{1}' already exists.", resourceName, dstDir));
+                dialogs.Error("Unable to rename the {0} on disk. The directory '{1}' already exists.".I18n(resourceName, dstDir));
                 return false;
             }
 
@@ -126,7 +126,7 @@ namespace Zenranix.Modeler.Common
             }
             catch (Exception e)
             {
-                var error = I18n("An error occurred while renaming the {0} on disk.", resourceName);
+                var error = "An error occurred while renaming the {0} on disk.".I18n(resourceName);
                 logger.ErrorException((string)error, e);
                 dialogs.Error(error, e);
                 return false;

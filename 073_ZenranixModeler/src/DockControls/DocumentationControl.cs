@@ -7,6 +7,7 @@ using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.UIFramework;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.DockControls
 {

@@ -11,6 +11,8 @@ using Zenranix.Modeler.Core.Gui;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.UIFramework.PropertyGrid;
 using Zenranix.Modeler.Utility;
+using DIContainer = Zenranix.Modeler.Utility.DIContainer;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.DockControls
 {

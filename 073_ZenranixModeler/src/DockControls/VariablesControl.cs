@@ -5,6 +5,7 @@ using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Microflows.Debugger;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.UIFramework;
+using DIContainer = Zenranix.Modeler.Utility.DIContainer;
 
 namespace Zenranix.Modeler.DockControls
 {

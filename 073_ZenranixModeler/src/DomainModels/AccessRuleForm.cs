@@ -18,6 +18,7 @@ using Zenranix.Modeler.XPathConstraints;
 using Zenranix.Common;
 using Zenranix.Common.Util;
 using Zenranix.Modeler.Projects;
+using DIContainer = Zenranix.Modeler.Utility.DIContainer;
 
 #endregion
 

@@ -11,6 +11,7 @@ using Zenranix.Modeler.Utility;
 using System;
 using System.Diagnostics;
 using System.Linq;
+using DIContainer = Zenranix.Modeler.Utility.DIContainer;
 
 namespace Zenranix.Modeler.DomainModels
 {

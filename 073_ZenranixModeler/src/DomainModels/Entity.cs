@@ -23,6 +23,7 @@ using Zenranix.Modeler.Utility.Collections;
 using static Zenranix.Modeler.Internationalization.Localizations;
 using Description = Zenranix.Modeler.Utility.Description;
 using ISchemaEntity = Zenranix.Modeler.Integration.DataContract.Schema.IEntity;
+using DIContainer = Zenranix.Modeler.Utility.DIContainer;
 
 #nullable enable
 namespace Zenranix.Modeler.DomainModels
@@ -382,7 +383,7 @@ namespace Zenranix.Modeler.DomainModels
         }
 
         public void DeleteAttribute(Attr attribute) =>
-            UndoManager.Do(attribute, I18n("delete {0}", Zenranix.Modeler.Utility.Description.TypeAndName(attribute)), () => { DeleteAttributeWithoutUndo(attribute); });
+            UndoManager.Do(attribute, "delete {0}".I18n(Zenranix.Modeler.Utility.Description.TypeAndName(attribute)), () => { DeleteAttributeWithoutUndo(attribute); });
 
         /// <summary>
         /// The order is: drop the attribute, then the rules and index entries that refer to it,

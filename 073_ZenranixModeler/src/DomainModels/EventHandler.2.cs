@@ -9,6 +9,7 @@ using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Projects;
+using Zenranix.Modeler.Undo;
 namespace Zenranix.Modeler.DomainModels
 {
     /// <summary>

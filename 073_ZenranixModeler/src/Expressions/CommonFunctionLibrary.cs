@@ -100,7 +100,7 @@ namespace Zenranix.Modeler.Expressions
             var function = context.Functions.GetOrDefault(functionName);
             if (function == null)
             {
-                errors.LegacyAddError(I18n("Unknown function '{0}'.", functionName), range);
+                errors.LegacyAddError("Unknown function '{0}'.".I18n(functionName), range);
                 return DataType.Unknown;
             }
 
@@ -225,7 +225,7 @@ namespace Zenranix.Modeler.Expressions
                     Internationalization.LocalizableString expectedTypesText = signatures.All(s => !s.ParameterTypes.Any())
                         ? (Internationalization.LocalizableString)"no arguments"
                         : Internationalization.Localizations.I18n("argument types ").Concat(signatures.Where(ShowToUser)
-                              .Select(s => GetTypesText(s.ParameterTypes)).CommasAnd((string)I18n(" or ")));
+                              .Select(s => GetTypesText(s.ParameterTypes)).CommasAnd((string)" or ".I18n()));
 
                     var actualTypesText = GetTypesText(argumentTypes.Select(t => t.Kind));
                     message =

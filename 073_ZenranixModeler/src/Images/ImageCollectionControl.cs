@@ -16,6 +16,7 @@ using Zenranix.Modeler.Utility.Grids;
 using Zenranix.Modeler.Utility.Progress;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.UIFramework.Progress;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Images
 {

@@ -8,6 +8,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Common;
 using Zenranix.Modeler.Controls.Dialogs;
+using DIContainer = Zenranix.Modeler.Utility.DIContainer;
 
 namespace Zenranix.Modeler.Main
 {

@@ -7,6 +7,7 @@ using Zenranix.Modeler.Images;
 using Zenranix.Modeler.Projects.Modules;
 using Zenranix.Modeler.Security;
 using Zenranix.Modeler.Utility;
+using DIContainer = Zenranix.Modeler.Utility.DIContainer;
 
 namespace Zenranix.Modeler.Projects
 {

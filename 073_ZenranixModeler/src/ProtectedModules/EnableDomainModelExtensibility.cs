@@ -1,5 +1,6 @@
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.CommandLine;
+using DIContainer = Zenranix.Modeler.Utility.DIContainer;
 
 namespace Zenranix.Modeler.ProtectedModules
 {

@@ -1,6 +1,7 @@
 using Zenranix.Modeler.Core;
 using System;
 using Zenranix.Modeler.Utility;
+using DIContainer = Zenranix.Modeler.Utility.DIContainer;
 
 namespace Zenranix.Modeler.Security
 {

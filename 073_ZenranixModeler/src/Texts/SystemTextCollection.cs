@@ -9,6 +9,7 @@ using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using Zenranix.Common;
 using Zenranix.Common.Util;
+using DIContainer = Zenranix.Modeler.Utility.DIContainer;
 
 namespace Zenranix.Modeler.Texts {
 	[ModelClass("Texts", "SystemTextCollection", SdkName = "Texts$SystemTextCollection")]

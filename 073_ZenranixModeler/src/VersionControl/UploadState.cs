@@ -1,4 +1,5 @@
 using Zenranix.Modeler.VersionControl.Api;
+using DIContainer = Zenranix.Modeler.Utility.DIContainer;
 namespace Zenranix.Modeler.VersionControl
 {
 	using System;

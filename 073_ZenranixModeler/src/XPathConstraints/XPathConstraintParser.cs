@@ -9,6 +9,7 @@ using Hashtable = System.Collections.Hashtable;
 
 using  Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.TextEditor;
+using TextRange = Zenranix.Modeler.Utility.Expressions.TextRange;
 using  Zenranix.Modeler.Common;
 using  Zenranix.Modeler.DomainModels;
 

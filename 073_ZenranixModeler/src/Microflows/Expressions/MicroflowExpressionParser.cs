@@ -14,6 +14,7 @@ namespace  Zenranix.Modeler.Microflows.Expressions
 using System.Collections.Generic;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.TextEditor;
+using TextRange = Zenranix.Modeler.Utility.Expressions.TextRange;
 
 /// <summary>
 /// Parses a single expression into an Expr tree, recording a source range for each node. When

@@ -25,6 +25,7 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Controls.Menus;
 using IGuiThreadExecutor = Zenranix.Modeler.Core.Gui.IGuiThreadExecutor;
 using IContainer = System.ComponentModel.IContainer;
+using DIContainer = Zenranix.Modeler.Utility.DIContainer;
 
 namespace Zenranix.Modeler.Projects.ProjectExplorers
 {

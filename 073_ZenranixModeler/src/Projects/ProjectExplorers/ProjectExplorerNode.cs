@@ -1,4 +1,5 @@
 using Zenranix.Modeler.Common;
+using DIContainer = Zenranix.Modeler.Utility.DIContainer;
 namespace Zenranix.Modeler.Projects.ProjectExplorers;
 
 using System;

@@ -19,6 +19,7 @@ using Zenranix.Modeler.Deployment.Web;
 using UserRoleIdentifier=Zenranix.Modeler.Security.UserRoleIdentifier;
 using ModuleRoleIdentifier=Zenranix.Modeler.Security.ModuleRoleIdentifier;
 using Zenranix.Modeler.Security;
+using DIContainer = Zenranix.Modeler.Utility.DIContainer;
 
 [assembly: ModelXmlMerger(
 	new[] {"Security"},

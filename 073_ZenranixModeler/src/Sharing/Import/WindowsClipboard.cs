@@ -15,6 +15,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Collections;
 using Newtonsoft.Json.Bson;
 using Newtonsoft.Json.Linq;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Sharing.Import
 {
