@@ -323,7 +323,7 @@ namespace Zenranix.Modeler
 			{
 				return true;
 			}
-            if (Project.MySystemModule.ContainsUnit(document))
+            if (Project.GetSystemModule().ContainsUnit(document))
             {
                 return true;
             }

@@ -103,10 +103,15 @@ namespace Zenranix.Modeler.Common
         }
 
         /// <summary>
+        /// The form most callers use: the name also keeps clear of the reserved words.
+        /// </summary>
+        public static string ReplaceInvalidChars(this string name) => ReplaceInvalidChars(name, true);
+
+        /// <summary>
         /// Turns any text into a name the pattern accepts: "3d view" becomes "_3d_view". Empty
         /// input stays empty, which IsValidName still rejects.
         /// </summary>
-        public static string ReplaceInvalidChars(string name, bool checkForReservedWords)
+        public static string ReplaceInvalidChars(this string name, bool checkForReservedWords)
         {
             if (string.IsNullOrEmpty(name))
             {
