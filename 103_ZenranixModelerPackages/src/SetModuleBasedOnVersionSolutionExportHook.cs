@@ -23,7 +23,7 @@ namespace Zenranix.Modeler.Packages
             {
                 // Only custom modules that are neither excluded by the app store filter nor marked
                 // FromAppStore are stamped.
-                var modules = db.Load<Project>(info, true).GetModules(ModuleTypeFilter.OnlyCustom, AppStoreModuleFilter.Exclude).Where(m => m.FromAppStore == false);
+                var modules = db.Load<Project>(info, true).GetModules(ModuleTypeFilter.Source, AppStoreModuleFilter.NotFromAppStore).Where(m => m.FromAppStore == false);
                 foreach (var module in modules)
                 {
                     var settings = module.ModuleSettings;

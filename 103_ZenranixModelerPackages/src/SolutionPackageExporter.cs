@@ -99,7 +99,7 @@ namespace Zenranix.Modeler.Packages
         {
             // Only custom, non-app-store modules with the Protected export level are exported
             // separately.
-            state.ProtectedModuleExportItems = state.Project.GetModules(ModuleTypeFilter.OnlyCustom, AppStoreModuleFilter.Exclude)
+            state.ProtectedModuleExportItems = state.Project.GetModules(ModuleTypeFilter.Source, AppStoreModuleFilter.NotFromAppStore)
                 .Where(m => m.ModuleSettings.ExportLevel == ModuleExportLevel.Protected)
                 .Select(m => ProtectedModuleExportItem.Create(fileSysteevdaRenRegistry, dependencyCandidateFinder, m, state.RelativeModuleExportBasePath))
                 .ToList();
@@ -125,7 +125,7 @@ namespace Zenranix.Modeler.Packages
         {
             // One custom module with an action missing its source file is enough to cancel the
             // whole export.
-            if (state.Project.GetModules(ModuleTypeFilter.OnlyCustom, AppStoreModuleFilter.Exclude).Any(m => actionsWithMissingFilesFinder.GetActionsWithMissingFiles(m).Any()))
+            if (state.Project.GetModules(ModuleTypeFilter.Source, AppStoreModuleFilter.NotFromAppStore).Any(m => actionsWithMissingFilesFinder.GetActionsWithMissingFiles(m).Any()))
             {
                 state.Errors.Add(Resources.SolutionPackageExporter_MissingSourceFilesModules);
                 progressInfo.RequestCancellation();

@@ -63,7 +63,7 @@ namespace Zenranix.Modeler.Core
             IProject systemProject = null;
             try
             {
-                databaseManager.Do(projectFilePath, db => systemProject = db.Load<Project>());
+                databaseManager.Do(projectFilePath, db => systemProject = db.Load<Project>(null));
             }
             catch (StorageException e)
             {
@@ -89,8 +89,9 @@ namespace Zenranix.Modeler.Core
             }
 
             var systemModule = systemModules[0];
-            // This returns a clone instead of the module owned by the temporary project.
-            return systemModule.MakeClone<IModule>();
+            // This returns a clone (same IDs, in no container) instead of the module owned by the
+            // temporary project; each project clones it again into itself.
+            return StorageUtil.MakeClone<IModule>(systemModule, null, typeof(Project));
         }
     }
 }
