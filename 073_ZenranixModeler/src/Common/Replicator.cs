@@ -59,7 +59,7 @@ namespace Zenranix.Modeler.Common
     /// </summary>
     /// <param name="src">The source object to clone</param>
     /// <param name="dstContainer">The destination container.</param>
-    public static T MakeClone<T>([NotNull] T src, [NotNull] IStorageObject dstContainer) where T : class, IStorageObject
+    public static T MakeClone<T>([NotNull] this T src, [NotNull] IStorageObject dstContainer) where T : class, IStorageObject
     {
       if (src == null)
       {
