@@ -1,4 +1,5 @@
 using Zenranix.Modeler.Common;
+using Zenranix.Modeler.Integration;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Storage;
@@ -10,6 +11,8 @@ namespace Zenranix.Modeler.DatabaseConnector
     public class DatabaseConnectionDocumentType : NamedDocumentType<DatabaseConnection>
     {
         public override LocalizableString Name => "DatabaseConnection";
+
+        public override INamedDocumentCategory Category => IntegrationPlugin.SERVICES;
 
         /// <summary>
         /// Builds the identifier from module and name, the same parts DatabaseConnection.Identifier

@@ -11,6 +11,8 @@ namespace Zenranix.Modeler.ExcelDataImporter.Model
 	{
 		public override LocalizableString Name => "Data importer document";
 
+		public override INamedDocumentCategory Category => DocumentTypeRegistry.ResourcesCategory;
+
 		/// <summary>
 		/// Must build the same identifier as Template.Identifier (module identifier plus name) so
 		/// lookups by either route match.

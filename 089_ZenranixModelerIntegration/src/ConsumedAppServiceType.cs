@@ -15,7 +15,7 @@ namespace Zenranix.Modeler.Integration
 	/// and creation flow.
 	/// </summary>
 	[Service]
-	public class ConsumedAppServiceType : NamedDocumentType<ConsumedAppService>, IConsumedAppServiceType
+	public class ConsumedAppServiceType : NamedDocumentTypeWithView<ConsumedAppService>, IConsumedAppServiceType
 	{
 		private readonly IConsumedAppServiceBuilder consumedAppServiceBuilder;
 

@@ -10,6 +10,8 @@ namespace Zenranix.Modeler.Integration
 	{
 		public override LocalizableString Name => $"Consumed OData service";
 
+		public override INamedDocumentCategory Category => IntegrationPlugin.SERVICES;
+
 		/// <summary>
 		/// Used by the factory's unique-name check; combines the module identifier with the
 		/// document name.

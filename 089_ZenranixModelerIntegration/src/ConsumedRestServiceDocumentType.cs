@@ -15,6 +15,8 @@ namespace Zenranix.Modeler.Integration
 	{
 		public override LocalizableString Name => "Consumed REST service";
 
+		public override INamedDocumentCategory Category => IntegrationPlugin.SERVICES;
+
 		public override Identifier CreateIdentifier(IModule module, string name)
 		{
 			return new ConsumedRestServiceIdentifier(module.Identifier, name);

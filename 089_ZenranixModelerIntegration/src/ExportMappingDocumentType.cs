@@ -14,6 +14,8 @@ namespace Zenranix.Modeler.Integration
     {
         public override LocalizableString Name => "Export mapping";
 
+        public override INamedDocumentCategory Category => DocumentTypeRegistry.ResourcesCategory;
+
         public override Identifier CreateIdentifier(IModule module, string name)
         {
             return new ExportMappingIdentifier(module.Identifier, name);

@@ -16,6 +16,8 @@ namespace Zenranix.Modeler.Integration
             get { return "Import mapping"; }
         }
 
+        public override INamedDocumentCategory Category => DocumentTypeRegistry.ResourcesCategory;
+
         public override Identifier CreateIdentifier(IModule module, string name)
         {
             // The identifier is made from the module identifier and the document name.

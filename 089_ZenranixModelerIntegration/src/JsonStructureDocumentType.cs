@@ -13,6 +13,8 @@ public class JsonStructureDocumentType : NamedDocumentType<JsonStructure>
 {
     public override LocalizableString Name => "JSON structure";
 
+    public override INamedDocumentCategory Category => DocumentTypeRegistry.ResourcesCategory;
+
     public override Zenranix.Modeler.Common.Identifier CreateIdentifier(IModule module, string name)
     {
         return new JsonStructureIdentifier(module.Identifier, name);

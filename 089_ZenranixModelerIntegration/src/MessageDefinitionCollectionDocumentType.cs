@@ -19,4 +19,6 @@ public class MessageDefinitionCollectionDocumentType : NamedDocumentType<Message
     }
 
     public override LocalizableString Name => "Message definitions";
+
+    public override INamedDocumentCategory Category => DocumentTypeRegistry.PageResourcesCategory;
 }

@@ -10,6 +10,8 @@ namespace Zenranix.Modeler.Integration
 	{
 		public override LocalizableString Name => "XML schema";
 
+		public override INamedDocumentCategory Category => DocumentTypeRegistry.ResourcesCategory;
+
 		/// <summary>
 		/// Combines the module identifier with the document name, the same form
 		/// MxXmlSchema.Identifier builds.

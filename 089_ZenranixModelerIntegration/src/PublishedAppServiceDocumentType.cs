@@ -13,7 +13,7 @@ namespace Zenranix.Modeler.Integration
 	/// Registers the deprecated published app service document type and its editor.
 	/// </summary>
 	[Service]
-	public class PublishedAppServiceDocumentType : NamedDocumentType<PublishedAppService>
+	public class PublishedAppServiceDocumentType : NamedDocumentTypeWithView<PublishedAppService>
 	{
 		public override string Name => "Published app service (deprecated)";
 

@@ -15,6 +15,8 @@ public class PublishedRestServiceDocumentType : NamedDocumentType<PublishedRestS
     /// <inheritdoc />
     public override LocalizableString Name => "Published REST service";
 
+    public override INamedDocumentCategory Category => IntegrationPlugin.SERVICES;
+
     /// <inheritdoc />
     public override Identifier CreateIdentifier(IModule module, string name)
     {

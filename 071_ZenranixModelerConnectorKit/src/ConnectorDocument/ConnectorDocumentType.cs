@@ -1,4 +1,5 @@
 using Zenranix.Modeler.Common;
+using Zenranix.Modeler.Integration;
 using Zenranix.Modeler.ConnectorKit.Model;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Internationalization;
@@ -14,6 +15,8 @@ namespace Zenranix.Modeler.ConnectorKit.ConnectorDocument
 	public class ConnectorDocumentType : NamedDocumentType<Connector>
 	{
 		public override LocalizableString Name => "Consume Connector";
+
+		public override INamedDocumentCategory Category => IntegrationPlugin.SERVICES;
 
         public override Identifier CreateIdentifier(IModule module, string name)
         {

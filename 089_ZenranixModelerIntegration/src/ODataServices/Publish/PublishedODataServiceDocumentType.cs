@@ -30,6 +30,8 @@ public class PublishedODataServiceDocumentType : NamedDocumentType<PublishedODat
         get => (LocalizableString)(_experimentalSettingsProvider.GetSettingValue(ExperimentalFeature.SupportGraphQL) ? "Published OData/GraphQL service" : "Published OData service");
     }
 
+    public override INamedDocumentCategory Category => IntegrationPlugin.SERVICES;
+
     public override Identifier CreateIdentifier(IModule module, string name)
     {
         return new PublishedODataServiceIdentifier(module.Identifier, name);

@@ -7,6 +7,8 @@ using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.Integration.DataContract.Parsers.OData
 {
+	using AssociationNavigability = Zenranix.Modeler.Integration.DataContract.Schema.AssociationNavigability;
+
 	internal static class EdmxToSchemaConverter
 	{
 		/// <summary>
