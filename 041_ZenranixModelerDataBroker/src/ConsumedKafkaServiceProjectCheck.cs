@@ -1,10 +1,13 @@
 #nullable disable
 using System;
+using System.Threading;
 using System.Collections.Generic;
 using System.Linq;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Projects.Changes;
+using Zenranix.Modeler.Projects.Checks;
+using IProjectCheck = Zenranix.Modeler.Projects.Checks.IProjectCheck;
 using Zenranix.Modeler.Utility;
 #nullable enable
 #nullable disable
@@ -34,11 +37,15 @@ namespace Zenranix.Modeler.DataBroker
     /// </summary>
     public int Weight => 3;
 
+    public void OnProjectClosed()
+    {
+    }
+
     /// <summary>Performs the check.</summary>
     /// <param name="project">The project to perform the check on.</param>
     /// <param name="changes">The changes to the project.</param>
     /// <param name="problems">Container for detected problems.</param>
-    public void Check(Zenranix.Modeler.Core.IProject project, ProjectChanges changes, IProblems problems)
+    public void Check(Zenranix.Modeler.Core.IProject project, ProjectChanges changes, IProblems problems, CancellationToken cancellationToken)
     {
       // Counts every consumed Kafka service document in the project, so the limit is per project
       // and not per module.

@@ -72,6 +72,8 @@ namespace Zenranix.Modeler.Integration
             }
         }
 
+        void IHasUsages.CollectUsages(AddUsageCallback addUsage) => CollectUsages(new UsagesInfo(addUsage));
+
         public void CollectUsages(UsagesInfo usages)
         {
             usages.AddUsage(this, ParameterId, "Parameter");

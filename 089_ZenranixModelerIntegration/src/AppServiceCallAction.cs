@@ -250,7 +250,9 @@ namespace Zenranix.Modeler.Integration
       DbParameterMappings.Add(parameterMapping);
     }
 
-    void IHasUsages.CollectUsages(UsagesInfo usages)
+    void IHasUsages.CollectUsages(AddUsageCallback addUsage) => CollectUsages(new UsagesInfo(addUsage));
+
+    void CollectUsages(UsagesInfo usages)
     {
       // Passed even when null; only the parent id is guarded, because it is reached through the
       // action id.

@@ -1,3 +1,4 @@
+using System.Threading;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -7,6 +8,8 @@ using Zenranix.Modeler.Common.Tasks;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Projects.Changes;
+using Zenranix.Modeler.Projects.Checks;
+using IProjectCheck = Zenranix.Modeler.Projects.Checks.IProjectCheck;
 using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.Integration
@@ -16,10 +19,14 @@ namespace Zenranix.Modeler.Integration
     {
         public int Weight => 3;
 
+        public void OnProjectClosed()
+        {
+        }
+
         /// <summary>
         /// The two OData checks share one array, so the project is queried once for them.
         /// </summary>
-        public void Check(IProject project, ProjectChanges changes, IProblems problems)
+        public void Check(IProject project, ProjectChanges changes, IProblems problems, CancellationToken cancellationToken)
         {
             CheckDuplicateProvidedWebServices(project, problems);
             CheckDuplicateExposedRestResourcePaths(project, problems);
