@@ -12,7 +12,7 @@ using System.Xml;
 
 namespace Zenranix.Modeler.Integration.View
 {
-	internal class CallWebServiceRequestPart
+	internal class WebServiceCallRequestPart
 	{
 		const int PARAMETER_GRID_HEIGHT = 250;
 
@@ -26,9 +26,9 @@ namespace Zenranix.Modeler.Integration.View
 		readonly XmlTemplateManager templateManager;
 
 
-		readonly CallWebServiceAction action;
+		readonly WebServiceCallAction action;
 		readonly ComplexRequestHandling complexHandling;
-		readonly CallWebServiceActionForm container;
+		readonly WebServiceCallActionForm container;
 		readonly CustomRequestHandling customHandling;
 		readonly bool isHeader;
 		readonly MappingRequestHandling mappingHandling;
@@ -36,7 +36,7 @@ namespace Zenranix.Modeler.Integration.View
 		readonly SimpleRequestHandling simpleHandling;
 		readonly TemplateFormPart templateFormPart;
 
-		public CallWebServiceRequestPart(CallWebServiceActionForm container, bool isHeader)
+		public WebServiceCallRequestPart(WebServiceCallActionForm container, bool isHeader)
 		{
 			this.container = container;
 			this.action = container.Element;
@@ -56,7 +56,7 @@ namespace Zenranix.Modeler.Integration.View
 				this.action,
 				this.mappingHandling.MappingId,
 				this.mappingHandling.MappingVariableName,
-				this.container.FindOperation,
+				this.action.FindOperation,
 				isHeader,
 				XmlQualifiedName.Empty);
 
@@ -124,7 +124,7 @@ namespace Zenranix.Modeler.Integration.View
 			// with no operation found Simple stays.
 			Handling = RequestHandlingEnum.Simple;
 
-			var operation = container.FindOperation();
+			var operation = action.FindOperation();
 			if (operation != null && !operation.CanUseSimpleRequestMapping(isHeader))
 			{
 				Handling = RequestHandlingEnum.Mapping;
@@ -158,7 +158,7 @@ namespace Zenranix.Modeler.Integration.View
 			
 			var excluded = new HashSet<RequestHandlingEnum>();
 
-			var operation = container.FindOperation();
+			var operation = action.FindOperation();
 			// Switching a stored Simple choice to Mapping here keeps the action from staying in a
 			// mode the radio buttons no longer offer.
 			if (operation != null && !operation.CanUseSimpleRequestMapping(isHeader))
@@ -347,7 +347,7 @@ namespace Zenranix.Modeler.Integration.View
 
 		private void InitSimpleItems()
 		{
-			var operation = this.container.FindOperation();
+			var operation = this.action.FindOperation();
 
 			simpleItems = new List<CallWebServiceSimpleParameterMappingItem>();
             foreach (var m in this.simpleHandling.ParameterMappings)
@@ -374,7 +374,7 @@ namespace Zenranix.Modeler.Integration.View
         private void RefreshSimpleItems()
         {
             var newItems = new List<CallWebServiceSimpleParameterMappingItem>();
-            var operation = this.container.FindOperation();
+            var operation = this.action.FindOperation();
             if (operation != null)
             {
                 var simpleParameters = operation.GetSimpleParameters(this.isHeader);
@@ -449,7 +449,7 @@ namespace Zenranix.Modeler.Integration.View
 
 		private void InitComplexItems()
 		{
-            var operation = container.FindOperation();
+            var operation = action.FindOperation();
 			complexItems = new List<CallWebServiceComplexParameterMappingItem>();
             foreach (var m in this.complexHandling.ParameterMappings)
 			{
@@ -476,7 +476,7 @@ namespace Zenranix.Modeler.Integration.View
         private void RefreshComplexItems()
         {
             var newItems = new List<CallWebServiceComplexParameterMappingItem>();
-            var operation = this.container.FindOperation();
+            var operation = this.action.FindOperation();
             if (operation != null)
             {
                 var inserted = new HashSet<XmlQualifiedName>();
@@ -557,7 +557,7 @@ namespace Zenranix.Modeler.Integration.View
 			}
 			else
 			{
-				var form = new SelectXmlExportMappingForm(action, item.MappingId, item.MappingVariableName, () => container.FindOperation(), item.IsHeaderParameter, item.ParameterName);
+				var form = new SelectXmlExportMappingForm(action, item.MappingId, item.MappingVariableName, () => action.FindOperation(), item.IsHeaderParameter, item.ParameterName);
 				var propsFormConfig = new PropertiesFormConfig();
 				propsFormConfig.HelpPageName = action.GetHelpPageName();
 				var f = new UIFrameworkForm("Select Domain-to-XML Mapping", form, propsFormConfig);
@@ -584,7 +584,7 @@ namespace Zenranix.Modeler.Integration.View
 
 		private void ConvertSimpleItemsToCustomTemplate()
 		{
-			var operation = this.container.FindOperation();
+			var operation = this.action.FindOperation();
 			// With no operation there are no parameters to build the template from, so the mode is
 			// not changed.
 			if (operation == null)

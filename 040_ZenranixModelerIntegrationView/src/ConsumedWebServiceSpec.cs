@@ -30,7 +30,7 @@ namespace Zenranix.Modeler.Integration.View
 		private WsdlTreeElement selectedElement;
 		private IUIFrameworkControl uiControl;
 		
-		private List<Node<WsdlTreeElement>> nodes;
+		private List<Utility.Trees.Node<WsdlTreeElement>> nodes;
 
 		public ConsumedWebServiceSpec(IImportedWebService service, IIconManager iconManager, IWsdlCompiler wsdlCompiler, IDialogManager dialogManager, IDialogs dialogs, IAskForCredentialsFactory askForCredentialsFactory)
 		{

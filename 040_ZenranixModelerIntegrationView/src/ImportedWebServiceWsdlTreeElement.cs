@@ -23,9 +23,9 @@ namespace Zenranix.Modeler.Integration.View
       this.iconManager = iconManager;
     }
 
-    protected override Node<WsdlTreeElement> CreateNodeWithoutChildren()
+    protected override Utility.Trees.Node<WsdlTreeElement> CreateNodeWithoutChildren()
     {
-      return new Node<WsdlTreeElement>(this, importedWebService.Name, iconManager.GetLegacyIcon(importedWebService), false, true, null, false, iconManager.GetIcon(importedWebService));
+      return new Utility.Trees.Node<WsdlTreeElement>(this, importedWebService.Name, iconManager.GetLegacyIcon(importedWebService), false, true, null, false, iconManager.GetIcon(importedWebService));
     }
 
     protected override IEnumerable<WsdlTreeElement> CreateChildren()

@@ -16,7 +16,7 @@ namespace Zenranix.Modeler.Integration.View
     /// </summary>
     public abstract class WsdlTreeElement
     {
-        public Node<WsdlTreeElement> CreateNode()
+        public Utility.Trees.Node<WsdlTreeElement> CreateNode()
         {
             var node = CreateNodeWithoutChildren();
             // Children are built eagerly, so the full tree exists once CreateNode returns on the
@@ -25,7 +25,7 @@ namespace Zenranix.Modeler.Integration.View
             return node;
         }
 
-        protected abstract Node<WsdlTreeElement> CreateNodeWithoutChildren();
+        protected abstract Utility.Trees.Node<WsdlTreeElement> CreateNodeWithoutChildren();
         protected abstract IEnumerable<WsdlTreeElement> CreateChildren();
     }
 
@@ -39,9 +39,9 @@ namespace Zenranix.Modeler.Integration.View
             this.iconManager = iconManager;
         }
 
-        protected override Node<WsdlTreeElement> CreateNodeWithoutChildren()
+        protected override Utility.Trees.Node<WsdlTreeElement> CreateNodeWithoutChildren()
         {
-            return new Node<WsdlTreeElement>(this, "Marketplace modules", Icons.ModuleImported, false, true, null, false, EtoIcons.ModuleImported, null);
+            return new Utility.Trees.Node<WsdlTreeElement>(this, "Marketplace modules", Icons.ModuleImported, false, true, null, false, EtoIcons.ModuleImported, null);
         }
 
         /// <summary>
@@ -65,9 +65,9 @@ namespace Zenranix.Modeler.Integration.View
             this.iconManager = iconManager;
         }
 
-        protected override Node<WsdlTreeElement> CreateNodeWithoutChildren()
+        protected override Utility.Trees.Node<WsdlTreeElement> CreateNodeWithoutChildren()
         {
-            return new Node<WsdlTreeElement>(this, module.Name, iconManager.GetLegacyIcon(module, IconSize.ModelTree), false, true, null, false, iconManager.GetIcon(module), null);
+            return new Utility.Trees.Node<WsdlTreeElement>(this, module.Name, iconManager.GetLegacyIcon(module, IconSize.ModelTree), false, true, null, false, iconManager.GetIcon(module), null);
         }
 
         protected override IEnumerable<WsdlTreeElement> CreateChildren()
@@ -86,9 +86,9 @@ namespace Zenranix.Modeler.Integration.View
             this.serviceInfo = serviceInfo;
         }
 
-        protected override Node<WsdlTreeElement> CreateNodeWithoutChildren()
+        protected override Utility.Trees.Node<WsdlTreeElement> CreateNodeWithoutChildren()
         {
-            return new Node<WsdlTreeElement>(this, serviceInfo.Name, Icons.WebServices, false, true, null, false, EtoIcons.WebServices, null);
+            return new Utility.Trees.Node<WsdlTreeElement>(this, serviceInfo.Name, Icons.WebServices, false, true, null, false, EtoIcons.WebServices, null);
         }
 
         protected override IEnumerable<WsdlTreeElement> CreateChildren()

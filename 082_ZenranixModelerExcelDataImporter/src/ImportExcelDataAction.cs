@@ -35,7 +35,7 @@ namespace Zenranix.Modeler.ExcelDataImporter.Model
             _fileVariableName = new UndoAware<string>(this, DEFAULT_FILE_VARIABLE_NAME);
             _outputVariableName = new UndoAware<string>(this, DEFAULT_OUTPUT_VARIABLE_NAME);
         }
-        public override LocalizableString GetCaption()
+        public override string GetCaption()
         {
             // This is part of an extension, so we just assume the caption is not translatable;
             // the extension defines what the appropriate captions are.

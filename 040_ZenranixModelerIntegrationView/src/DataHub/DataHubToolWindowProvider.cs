@@ -3,6 +3,7 @@ using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Core.Gui;
 using Zenranix.Modeler.Core.View.MainWindow;
 using Zenranix.Modeler.Core.View.ToolWindows;
+using IToolWindowContentViewModel = Zenranix.Modeler.Core.View.ToolWindows.IToolWindowContentViewModel;
 using Zenranix.Modeler.DataHub.Catalog;
 using Zenranix.Modeler.UserManagement;
 using Zenranix.Modeler.Utility;

@@ -9,7 +9,7 @@ namespace Zenranix.Modeler.Integration.View.DataHub
     /// Base for catalog tree nodes. IsEnabled is fixed at construction, while Tooltip can be set
     /// afterwards.
     /// </summary>
-    public abstract class DataHubTreeNode : Node<EntitySourceInfo>
+    public abstract class DataHubTreeNode : Controls.Tree.Node<EntitySourceInfo>
     {
         public bool IsEnabled { get; }
 
