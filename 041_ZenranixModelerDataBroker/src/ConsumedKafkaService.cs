@@ -168,6 +168,18 @@ namespace Zenranix.Modeler.DataBroker
             return null;
         }
 
+        // A Kafka contract carries no enumerations: like associations, they have no remote source.
+        public override Zenranix.Modeler.Enumerations.RemoteEnumerationSource GetRemoteEnumerationSource(Integration.DataContract.Schema.IEnumeration schemaEnumeration) => null;
+
+        public override Zenranix.Modeler.Enumerations.RemoteEnumerationValue GetRemoteEnumerationValue(string value) => null;
+
+        public override Option<Zenranix.Modeler.Enumerations.IEnumeration> GetEnumeration(Integration.DataContract.Schema.IEnumeration schemaEnumeration) => Option.None;
+
+        /// <summary>
+        /// The contract type the Data Hub's Kafka handler accepts.
+        /// </summary>
+        public override string GetContractType() => "Kafka_1_0";
+
         protected override IEnumerable<IEntity> FilterEntities(IEnumerable<IEntity> entitiesToFilter)
         {
             // Keeps only the entities whose Kafka source points at this document.

@@ -4,6 +4,7 @@ using System.Linq;
 using Zenranix.Modeler.Controls.Tree;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Utility.Trees;
+using Node = Zenranix.Modeler.Controls.Tree.Node;
 
 namespace Zenranix.Modeler.Integration
 {
