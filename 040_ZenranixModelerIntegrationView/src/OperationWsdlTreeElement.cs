@@ -21,9 +21,9 @@ namespace Zenranix.Modeler.Integration.View
 
     public IOperationInfo OperationInfo { get; private set; }
 
-    protected override Node<WsdlTreeElement> CreateNodeWithoutChildren()
+    protected override Utility.Trees.Node<WsdlTreeElement> CreateNodeWithoutChildren()
     {
-      return new Node<WsdlTreeElement>(this, OperationInfo.Name, OperationInfo.IsOneWay ? Icons.WebServiceOneWay : Icons.WebServiceTwoWay, false, true, null, false, OperationInfo.IsOneWay ? EtoIcons.WebServiceOneWay : EtoIcons.WebServiceTwoWay);
+      return new Utility.Trees.Node<WsdlTreeElement>(this, OperationInfo.Name, OperationInfo.IsOneWay ? Icons.WebServiceOneWay : Icons.WebServiceTwoWay, false, true, null, false, OperationInfo.IsOneWay ? EtoIcons.WebServiceOneWay : EtoIcons.WebServiceTwoWay);
     }
 
     protected override IEnumerable<WsdlTreeElement> CreateChildren()

@@ -10,6 +10,7 @@ using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Trees;
+using Node = Zenranix.Modeler.Utility.Trees.Node;
 
 namespace Zenranix.Modeler.Integration.View
 {
@@ -31,7 +32,7 @@ namespace Zenranix.Modeler.Integration.View
       this.iconManager = iconManager;
     }
 
-    public IEnumerable<Node<WsdlTreeElement>> GetNodes()
+    public IEnumerable<Utility.Trees.Node<WsdlTreeElement>> GetNodes()
     {
       // Without a description the roots are the marketplace folder followed by every marketplace
       // module.

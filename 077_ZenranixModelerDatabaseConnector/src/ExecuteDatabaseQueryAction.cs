@@ -26,7 +26,7 @@ namespace Zenranix.Modeler.DatabaseConnector
         private readonly UndoAwareList<QueryParameterMapping> parameterMappings;
         private readonly UndoAware<string> _outputVariableName;
 
-        public override LocalizableString GetCaption () => Localizations.NotI18n(bridge.Value.GetCaption(this));
+        public override string GetCaption () => Localizations.NotI18n(bridge.Value.GetCaption(this));
 
         /// <summary>
         /// Null when the bridge defines no variable for this action.
