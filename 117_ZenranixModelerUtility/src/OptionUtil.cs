@@ -73,5 +73,9 @@ namespace Zenranix.Modeler.Utility
         }
 
         public static Option<T> FirstOrNone<T>(this IEnumerable<T> enumerable, Func<T, bool> predicate) => enumerable.Where(predicate).FirstOrNone();
+
+        public static Option<T> Where<T>(this Option<T> option, [InstantHandle] Func<T, bool> predicate) => option.HasValue && predicate(option.Value) ? option : new Option<T>();
+
+        public static U Fold<T, U>(this Option<T> option, [InstantHandle] Func<T, U> some, [InstantHandle] Func<U> none) => option.HasValue ? some(option.Value) : none();
     }
 }
