@@ -19,6 +19,11 @@ namespace Zenranix.Modeler.Common
     {
         public abstract Identifier CreateIdentifier(IModule module, string name);
 
+        /// <summary>
+        /// The category of the older generation, which gave it on the model side; the newer one gives it in its view.
+        /// </summary>
+        public virtual INamedDocumentCategory Category => null;
+
         public virtual Type InterfaceType => null;
 
         // for backwards compatibility
@@ -82,7 +87,7 @@ namespace Zenranix.Modeler.Common
     /// </summary>
     public abstract class NamedDocumentTypeWithView<T> : NamedDocumentType<T>, INamedDocumentTypeView, IDocumentTypeView where T : NamedDocument
     {
-        public abstract INamedDocumentCategory Category { get; }
+        public abstract override INamedDocumentCategory Category { get; }
 
         public abstract Eto.Drawing.Image EtoIcon { get; }
 
