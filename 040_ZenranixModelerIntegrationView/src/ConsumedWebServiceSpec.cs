@@ -15,6 +15,7 @@ using static Zenranix.Modeler.Common.CommonSelectors;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Gui;
 using Zenranix.Modeler.Utility.Trees;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Integration.View
 {

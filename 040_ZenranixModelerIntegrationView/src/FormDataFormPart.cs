@@ -4,6 +4,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Grids;
 using System.Collections.Generic;
 using System.Windows.Forms;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Integration.View
 {

@@ -6,6 +6,7 @@ using Zenranix.Modeler.Microflows.Expressions;
 using Zenranix.Modeler.Operations;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Integration.View
 {

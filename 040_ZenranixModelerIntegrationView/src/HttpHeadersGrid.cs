@@ -5,6 +5,7 @@ using Zenranix.Modeler.Utility.Grids;
 using Zenranix.Modeler.Microflows.Expressions;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Controls.Grids;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Integration.View
 {

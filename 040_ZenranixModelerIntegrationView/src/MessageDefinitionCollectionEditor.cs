@@ -13,6 +13,7 @@ using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.Utility;
 using System.Linq;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Integration.View
 {

@@ -55,7 +55,7 @@ namespace Zenranix.Modeler.Integration.View
         {
             // Wrapping the change in UndoManager.Do makes the reorder one undoable step recorded
             // against the service.
-            Zenranix.Modeler.Utility.UndoManager.Do(service, "move entity up", () =>
+            Zenranix.Modeler.Undo.UndoManager.Do(service, "move entity up", () =>
             {
                 ListUtil.MoveUp(service.Entities, obj);
             });
@@ -63,7 +63,7 @@ namespace Zenranix.Modeler.Integration.View
 
         private void MoveDown(ODataEntity obj)
         {
-            Zenranix.Modeler.Utility.UndoManager.Do(service, "move entity down", () =>
+            Zenranix.Modeler.Undo.UndoManager.Do(service, "move entity down", () =>
             {
                 ListUtil.MoveDown(service.Entities, obj);
             });

@@ -1,6 +1,7 @@
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Integration.View
 {

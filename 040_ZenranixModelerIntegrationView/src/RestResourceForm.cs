@@ -5,6 +5,7 @@ using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Integration;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Integration.View
 {

@@ -13,6 +13,7 @@ using Zenranix.Modeler.UserManagement;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.CommandLine;
 using Zenranix.Modeler.Utility.Logging;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Integration.View
 {

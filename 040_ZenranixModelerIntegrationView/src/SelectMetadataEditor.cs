@@ -15,6 +15,7 @@ using Zenranix.Modeler.UIFramework;
 using TreeColumn = Aga.Controls.Tree.TreeColumn;
 using TreeViewAdv = Aga.Controls.Tree.TreeViewAdv;
 using Zenranix.Common;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Integration.View
 {

@@ -11,6 +11,7 @@ using Zenranix.Modeler.Operations;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Undo;
 using Attribute = Zenranix.Modeler.Integration.DataContract.Schema.Attribute;
 using IEntity = Zenranix.Modeler.DomainModels.IEntity;
 #nullable enable

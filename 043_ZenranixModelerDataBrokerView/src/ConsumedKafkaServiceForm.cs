@@ -16,6 +16,7 @@ using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Undo;
 using ContractResult = Zenranix.Modeler.Utility.Result<Zenranix.Modeler.DataBroker.KafkaServiceDescriptor>;
 using ContractResultParse = Zenranix.Modeler.Utility.Result<Zenranix.Modeler.DataBroker.ServiceFeed>;
 

@@ -6,6 +6,7 @@ using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using System;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.DataBroker.View
 {

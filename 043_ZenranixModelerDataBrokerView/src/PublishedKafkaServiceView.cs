@@ -11,6 +11,7 @@ using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Integration.View;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.UIFramework;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.DataBroker.View
 {

@@ -14,6 +14,7 @@ using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.DIContainer;
 using Zenranix.Modeler.WebUI.Forms.Documents.PageTemplates;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.DocumentTemplates
 {

@@ -13,6 +13,7 @@ using Zenranix.Modeler.Microflows.Expressions;
 using System.Xml;
 using System.Collections;
 using Zenranix.Common;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Integration
 {

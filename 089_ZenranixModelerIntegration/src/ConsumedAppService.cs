@@ -16,6 +16,7 @@ using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Collections;
 using Zenranix.Modeler.Projects.ProjectExplorers;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Integration
 {

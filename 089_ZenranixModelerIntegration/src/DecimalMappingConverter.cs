@@ -11,6 +11,7 @@ using Zenranix.Modeler.Microflows.Expressions;
 using Zenranix.Modeler.Plugins;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Integration
 {

@@ -4,6 +4,7 @@ using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using System;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Integration
 {

@@ -8,6 +8,7 @@ using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.UIFramework;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Integration
 {

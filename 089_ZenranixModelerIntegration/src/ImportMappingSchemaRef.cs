@@ -8,6 +8,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Integration.WebServices;
 using Zenranix.Modeler.Integration.XmlSchemas;
 using Zenranix.Modeler.Projects;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Integration
 {

@@ -5,6 +5,7 @@ using Zenranix.Modeler.Storage;
 using System;
 using Zenranix.Modeler.Utility;
 using Zenranix.Common;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Integration
 {

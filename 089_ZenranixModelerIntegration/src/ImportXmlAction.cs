@@ -12,6 +12,7 @@ using Zenranix.Modeler.Microflows.Expressions;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Trees;
 using Zenranix.Modeler.Properties;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Integration
 {

@@ -7,6 +7,7 @@ using Zenranix.Modeler.Deployment;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Progress;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Integration
 {

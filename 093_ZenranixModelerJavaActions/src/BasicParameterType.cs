@@ -4,6 +4,7 @@ using Zenranix.Modeler.JavaActions.CallActions;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using Zenranix.Common;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.JavaActions
 {

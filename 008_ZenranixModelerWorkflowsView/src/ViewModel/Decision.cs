@@ -17,6 +17,7 @@ using Zenranix.Modeler.Workflows.Model;
 using Zenranix.Modeler.Workflows.View;
 using Zenranix.Modeler.Workflows.View.Analytics;
 using Zenranix.Modeler.Workflows.View.ViewModel;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Workflows.View.ViewModel
 {

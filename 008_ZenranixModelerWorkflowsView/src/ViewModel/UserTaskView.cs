@@ -7,6 +7,7 @@ using Zenranix.Modeler.Workflows.Model;
 using Zenranix.Modeler.Workflows.View.Analytics;
 using Zenranix.Modeler.WebUI.Forms.Documents;
 using Zenranix.Modeler.WebUI.Forms.Documents.Pages;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Workflows.View.ViewModel
 {

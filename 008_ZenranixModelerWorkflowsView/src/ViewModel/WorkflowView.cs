@@ -10,6 +10,7 @@ using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Forms.Documents.Pages;
 using Zenranix.Modeler.Workflows.Model;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Workflows.View.ViewModel
 {

@@ -9,6 +9,7 @@ using Zenranix.Modeler.Utility.Menus;
 using Zenranix.Modeler.WebUI.Atlas.DesignProperties;
 using Zenranix.Modeler.WebUI.Forms.Documents.Bases;
 using Zenranix.Modeler.WebUI.Forms.PageTemplates;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.WebUI.Gui.GuiPlugins
 {

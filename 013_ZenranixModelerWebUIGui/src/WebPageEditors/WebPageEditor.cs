@@ -48,6 +48,7 @@ using Zenranix.Modeler.WebUI.Projects;
 using Zenranix.Modeler.WebUI.Util;
 using Zenranix.Modeler.WebUI.WebPageEditors;
 using Zenranix.ModelSDK.Client;
+using Zenranix.Modeler.Undo;
 using SupportedPlatform = Zenranix.ModelSDK.Client.SupportedPlatform;
 using KeyEventArgs = Eto.Forms.KeyEventArgs;
 using Keys = Eto.Forms.Keys;

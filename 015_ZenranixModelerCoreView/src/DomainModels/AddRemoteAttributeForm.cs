@@ -5,6 +5,7 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Undo;
 using Attribute = Zenranix.Modeler.Integration.DataContract.Schema.Attribute;
 
 namespace Zenranix.Modeler.Core.View.DomainModels

@@ -1,6 +1,7 @@
 using System;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.ObleVio.MicroflowAssist.ActionRecommendations
 {

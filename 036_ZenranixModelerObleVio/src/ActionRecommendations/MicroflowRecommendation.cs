@@ -67,7 +67,7 @@ namespace Zenranix.Modeler.ObleVio.ActionRecommendations
             TMfObject obj = null;
             // Captured inside the undo action and read after Do returns.
             var needsUserInput = false;
-            Zenranix.Modeler.Utility.UndoManager.Do(
+            Zenranix.Modeler.Undo.UndoManager.Do(
                 suggestionPointView.SuggestionPoint.OriginObject, GetUndoMessage(), () =>
                 {
                     obj = this.InsertMicroflowObject(suggestionPointView);

@@ -10,6 +10,7 @@ using Zenranix.Modeler.Texts;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Serialization;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Enumerations
 {

@@ -10,6 +10,7 @@ using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Progress;
+using Zenranix.Modeler.Undo;
 using Form = System.Windows.Forms.Form;
 
 namespace Zenranix.Modeler.Operations

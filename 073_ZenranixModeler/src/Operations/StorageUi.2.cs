@@ -11,6 +11,7 @@ using Zenranix.Modeler.VersionControl.Status;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Operations
 {

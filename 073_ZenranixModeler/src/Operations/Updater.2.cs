@@ -14,6 +14,7 @@ using Zenranix.Modeler.Utility.Dispatching;
 using Zenranix.Modeler.Utility.Logging;
 using Zenranix.Modeler.Utility.Progress;
 using Zenranix.Modeler.VersionControl.Status;
+using Zenranix.Modeler.Undo;
 using Description = Zenranix.Modeler.Utility.Description;
 
 namespace Zenranix.Modeler.Operations

@@ -20,6 +20,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Diagnostics;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Projects
 {

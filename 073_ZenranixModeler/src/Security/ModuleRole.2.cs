@@ -7,6 +7,7 @@ using Zenranix.Modeler.Projects.Security;
 using Zenranix.Modeler.Common;
 using Zenranix.Common;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Security
 {

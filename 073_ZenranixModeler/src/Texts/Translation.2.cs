@@ -7,6 +7,7 @@ using Zenranix.Modeler.Utility;
 using System;
 using Zenranix.Common;
 using Zenranix.Common.Util;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Texts
 {

@@ -13,6 +13,7 @@ using Zenranix.Modeler.Security;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Grids;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.DomainModels
 {

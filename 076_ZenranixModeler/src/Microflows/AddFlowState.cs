@@ -11,6 +11,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.ArrowRenderer;
 using Icons = Zenranix.Modeler.Theming.Icons;
 using static Zenranix.Modeler.Utility.DIContainer;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Microflows
 {

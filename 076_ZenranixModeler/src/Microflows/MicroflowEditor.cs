@@ -25,6 +25,7 @@ using Zenranix.Modeler.Utility;
 using Util = Zenranix.Modeler.Microflows.Util;
 using Zenranix.Modeler.Common.UIContracts;
 using Zenranix.UIFramework.Contracts.Microflows;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Microflows
 {

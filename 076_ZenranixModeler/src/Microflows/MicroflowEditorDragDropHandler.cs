@@ -7,6 +7,7 @@ using Zenranix.Modeler.Common.Recommendations;
 using Zenranix.Modeler.Core.Gui;
 using Zenranix.Modeler.Microflows.Actions;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Microflows
 {

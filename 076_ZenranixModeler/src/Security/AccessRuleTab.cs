@@ -4,6 +4,7 @@ using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Grids;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Security
 {

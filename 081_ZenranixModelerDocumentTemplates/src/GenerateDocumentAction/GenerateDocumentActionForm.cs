@@ -13,6 +13,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Collections;
 using Zenranix.Modeler.Utility.Grids;
 using Zenranix.Modeler.Utility.Grids.Columns;
+using Zenranix.Modeler.Undo;
 using TextBox = System.Windows.Forms.TextBox;
 
 namespace Zenranix.Modeler.DocumentTemplates.GenerateDocumentAction

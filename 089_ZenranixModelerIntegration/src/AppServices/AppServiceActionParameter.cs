@@ -3,6 +3,7 @@ using Zenranix.Modeler.JavaActions;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Integration.AppServices
 {

@@ -3,6 +3,7 @@ using Zenranix.Modeler.Utility;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Integration.AppServices
 {

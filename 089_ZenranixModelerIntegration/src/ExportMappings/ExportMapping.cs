@@ -14,6 +14,7 @@ using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using Zenranix.Common;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Integration.ExportMappings
 {

@@ -16,6 +16,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Forms;
 using Zenranix.Modeler.Utility.Trees;
 using Zenranix.Modeler.WindowsShell;
+using Zenranix.Modeler.Undo;
 using Node = Zenranix.Modeler.Utility.Trees.Node;
 
 namespace Zenranix.Modeler.Integration.ExportMappings

@@ -4,6 +4,7 @@ using Zenranix.Modeler.Queries;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Threading;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Integration.ImportMappings
 {

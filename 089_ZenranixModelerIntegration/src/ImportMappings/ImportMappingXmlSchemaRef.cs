@@ -3,6 +3,7 @@ using Zenranix.Modeler.Integration.XmlSchemas;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Threading;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Integration.ImportMappings
 {

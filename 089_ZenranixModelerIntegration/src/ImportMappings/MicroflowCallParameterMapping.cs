@@ -7,6 +7,7 @@ using Zenranix.Modeler.MicroFlows;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using Zenranix.Common;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Integration.ImportMappings {
 	/// <summary>

@@ -22,6 +22,7 @@ using Zenranix.Modeler.Utility.UIFramework.Forms;
 using Zenranix.Modeler.Utility.UIFramework.Specs;
 using HttpConfiguration=Zenranix.Modeler.MicroFlows.HttpConfiguration;
 using Zenranix.Common;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Integration.MicroflowActions
 {

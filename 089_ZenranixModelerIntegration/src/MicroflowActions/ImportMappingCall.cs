@@ -10,6 +10,7 @@ using Zenranix.Modeler.Microflows.Actions;
 using Zenranix.Modeler.Storage;
 using Range = Zenranix.Modeler.Microflows.Actions.Range;
 using Zenranix.Modeler.Microflows.Expressions;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Integration.MicroflowActions
 {

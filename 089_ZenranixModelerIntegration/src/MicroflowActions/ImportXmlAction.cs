@@ -9,6 +9,7 @@ using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Forms;
 using Zenranix.Modeler.Utility.Trees;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Integration.MicroflowActions
 {

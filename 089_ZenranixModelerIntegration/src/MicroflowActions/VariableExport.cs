@@ -6,6 +6,7 @@ using Zenranix.Modeler.MicroFlows.Actions.Object.Retrieve;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Forms;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Integration.MicroflowActions
 {

@@ -3,6 +3,7 @@ using Zenranix.Modeler.Integration.WebServices;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.UIFramework.Controls;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Integration.View
 {

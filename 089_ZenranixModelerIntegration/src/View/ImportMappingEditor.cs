@@ -19,6 +19,7 @@ using Zenranix.Modeler.Utility.Forms;
 using Zenranix.Modeler.Utility.Trees;
 using Zenranix.Modeler.Utility.UIFramework.Forms;
 using Zenranix.Modeler.Controls.Tree;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Integration.View
 {

@@ -7,6 +7,7 @@ using Zenranix.Modeler.Integration.WebServices;
 using Zenranix.Modeler.Integration.XmlSchemas;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Collections;
+using Zenranix.Modeler.Undo;
  
 namespace Zenranix.Modeler.Integration.View {
   public partial class ImportSelectXsdElementsForm : ModelerForm {

@@ -12,6 +12,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Forms;
 using Zenranix.Modeler.Utility.Gui;
 using Zenranix.Modeler.Utility.UIFramework.Forms;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Integration.View
 {

@@ -3,6 +3,7 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Integration.WebServices;
 using Zenranix.Modeler.MicroFlows;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Integration.View
 {

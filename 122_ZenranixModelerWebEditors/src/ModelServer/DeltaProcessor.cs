@@ -12,6 +12,7 @@ using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebEditors.Common;
 using Newtonsoft.Json.Linq;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.WebEditors.ModelServer
 {

@@ -11,6 +11,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Forms.Documents.Pages;
 using Zenranix.Modeler.WebUI.Menus;
 using Zenranix.Modeler.WebUI.Projects;
+using Zenranix.Modeler.Undo;
 using MenuItem = Zenranix.Modeler.WebUI.Menus.MenuItem;
 
 namespace Zenranix.Modeler.WebUI.Navigation

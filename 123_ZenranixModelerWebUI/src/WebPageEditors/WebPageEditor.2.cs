@@ -35,6 +35,7 @@ using Zenranix.Modeler.WebUI.Forms.Widgets.Texts;
 using Zenranix.Modeler.WebUI.Util;
 using Zenranix.Modeler.Storage.Caches;
 using Zenranix.Modeler.Storage.Database;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.WebUI.WebPageEditors
 {

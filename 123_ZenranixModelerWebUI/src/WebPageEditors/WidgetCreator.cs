@@ -22,6 +22,7 @@ using Zenranix.Modeler.WebUI.Forms.Widgets.VerticalFlows;
 using Zenranix.Modeler.WebUI.Util;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Forms.Documents.Pages;
+using Zenranix.Modeler.Undo;
 using PageType = Zenranix.Modeler.WebUI.Forms.Common.CSharpElementType;
 
 namespace Zenranix.Modeler.WebUI.WebPageEditors

@@ -12,6 +12,7 @@ using Zenranix.Modeler.Storage.Mpr;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.VersionControl.Status;
 using Zenranix.Modeler.VersionControl.Status.Conflicts;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.VersionControl.Status.Conflicts
 {

@@ -10,6 +10,7 @@ using Zenranix.Modeler.WebUI.Forms.Actions.Grid;
 using Zenranix.Modeler.WebUI.Forms.Common;
 using Zenranix.Modeler.WebUI.Forms.PageSettingss;
 using Zenranix.Modeler.WebUI.Gui.Forms.Actions;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.WebUI.Gui.Forms.Actions
 {

@@ -9,6 +9,7 @@ using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Logging;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Extension.Loader.ModelProxies.Transactions
 {

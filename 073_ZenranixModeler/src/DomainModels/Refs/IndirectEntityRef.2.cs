@@ -5,6 +5,7 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.DomainModels.Paths;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.DomainModels.Refs
 {

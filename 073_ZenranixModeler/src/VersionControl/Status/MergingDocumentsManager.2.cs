@@ -5,6 +5,7 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.DIContainer;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.VersionControl.Status
 {

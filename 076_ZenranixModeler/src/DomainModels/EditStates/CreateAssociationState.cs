@@ -5,6 +5,7 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.DomainModels.EditStates;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.DomainModels.EditStates {
 	class CreateAssociationState : EditState {

@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Linq;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.DomainModels.EditStates {
 	class DragBoxState : EditState {

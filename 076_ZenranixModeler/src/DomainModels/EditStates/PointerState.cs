@@ -7,6 +7,7 @@ using Zenranix.Modeler.Utility;
 using System.Drawing;
 using System.Linq;
 using Zenranix.Common;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.DomainModels.EditStates {
 	class PointerState : EditState {

@@ -2,6 +2,7 @@ using System.Windows.Forms;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.DomainModels.EditStates;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.DomainModels.EditStates {
 	/// <summary>

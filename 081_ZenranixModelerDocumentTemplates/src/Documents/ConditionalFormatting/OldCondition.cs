@@ -3,6 +3,7 @@ using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using Zenranix.Common;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.DocumentTemplates.Documents.ConditionalFormatting
 {

@@ -6,6 +6,7 @@ using Zenranix.Modeler.DocumentTemplates.Documents;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.DocumentTemplates.Documents.Styling
 {

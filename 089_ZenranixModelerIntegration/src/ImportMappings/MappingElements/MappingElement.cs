@@ -8,6 +8,7 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Integration.ExternalElements;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Integration.ImportMappings.MappingElements {
 	/// <summary>

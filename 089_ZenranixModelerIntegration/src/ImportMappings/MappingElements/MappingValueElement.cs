@@ -1,4 +1,5 @@
 using Zenranix.Common;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Integration.ImportMappings.MappingElements
 {

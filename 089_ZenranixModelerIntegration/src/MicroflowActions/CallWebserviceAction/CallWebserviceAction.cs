@@ -12,6 +12,7 @@ using Zenranix.Modeler.MicroFlows;
 using Zenranix.Modeler.MicroFlows.Expressions;
 using Zenranix.Modeler.Integration.MicroflowActions.ResultHandlings;
 using Zenranix.Common;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Integration.MicroflowActions.CallWebserviceAction
 {

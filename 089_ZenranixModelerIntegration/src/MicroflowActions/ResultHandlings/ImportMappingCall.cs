@@ -7,6 +7,7 @@ using Zenranix.Modeler.Microflows.Actions;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Collections;
+using Zenranix.Modeler.Undo;
 namespace Zenranix.Modeler.Integration.MicroflowActions.ResultHandlings {
     /// <summary>
     /// OldQualifiedNames lets models saved under the older class name still load.

@@ -7,6 +7,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Forms;
 using Zenranix.Modeler.Utility.Grids;
 using Zenranix.Modeler.Utility.UIFramework.Controls;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Integration.WebServices.Publish
 {

@@ -13,6 +13,7 @@ using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.ControlBars;
 using Zenranix.Modeler.WebUI.Util.ClosePage;
 using System.Collections.Generic;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.WebUI.Forms.Actions
 {

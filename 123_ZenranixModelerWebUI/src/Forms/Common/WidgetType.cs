@@ -7,6 +7,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Forms.Elements;
 using Zenranix.Modeler.WebUI.Forms.Widgets;
 using Zenranix.Modeler.WebUI.Runtime;
+using Zenranix.Modeler.Undo;
 using Operations = Zenranix.Modeler.Core.IModel.Operations;
 
 namespace Zenranix.Modeler.WebUI.Forms.Common

@@ -2,6 +2,7 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Projects;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.WebUI.Forms.Elements
 {

@@ -12,6 +12,7 @@ using Zenranix.Modeler.WebUI.Forms.Documents.Bases;
 using Zenranix.Modeler.WebUI.Forms.Documents.PageTemplates;
 using Zenranix.Modeler.WebUI.Forms.Documents.Pages;
 using Zenranix.Modeler.WebUI.Forms.Widgets;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.WebUI.Forms.Tasks
 {

@@ -8,6 +8,7 @@ using Zenranix.Modeler.WebUI.Forms.Elements;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataViews;
 using System.Drawing;
 using System.Linq;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets
 {

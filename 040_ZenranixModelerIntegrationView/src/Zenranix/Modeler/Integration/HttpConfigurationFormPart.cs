@@ -4,6 +4,7 @@ using Zenranix.Modeler.Microflows.Expressions;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Grids;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Integration
 {

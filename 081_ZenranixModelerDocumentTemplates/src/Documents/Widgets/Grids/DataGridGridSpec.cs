@@ -6,6 +6,7 @@ using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Trees;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.DocumentTemplates.Documents.Widgets.Grids
 {

@@ -1,6 +1,7 @@
 using Zenranix.Modeler.DocumentTemplates.Documents.ConditionalFormatting;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.DocumentTemplates.Documents.Widgets.Tables
 {

@@ -8,6 +8,7 @@ using Zenranix.Modeler.MicroFlows.Actions;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Forms;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.MicroFlows
 {

@@ -11,6 +11,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Trees;
 using Zenranix.Modeler.WebUI.Forms.Bases.Dom;
 using Zenranix.Modeler.WebUI.Forms.Elements;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets
 {

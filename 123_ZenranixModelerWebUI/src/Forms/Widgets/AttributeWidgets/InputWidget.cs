@@ -16,6 +16,7 @@ using Zenranix.Modeler.WebUI.Forms.MicroflowSettingss;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets;
 using Zenranix.Modeler.WebUI.Util;
 using Newtonsoft.Json;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets
 {

@@ -44,6 +44,7 @@ using Zenranix.ModelSDK.CustomWidgets;
 using Zenranix.Shared.CustomWidgets.Util;
 using Pens = System.Drawing.Pens;
 using Zenranix.Common;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets
 {

@@ -12,6 +12,7 @@ using Zenranix.Modeler.WebUI.Forms.Widgets.Dials;
 using Zenranix.Modeler.Types;
 using Zenranix.Modeler.WebUI.Forms.Exporter;
 using Zenranix.Modeler.Texts;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.Labels
 {

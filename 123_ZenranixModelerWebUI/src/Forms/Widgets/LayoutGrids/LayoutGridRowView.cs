@@ -8,6 +8,7 @@ using Zenranix.Modeler.WebUI.Forms.Common;
 using Zenranix.Modeler.WebUI.Forms.ConditionSettings;
 using Zenranix.Modeler.WebUI.Forms.DropZones;
 using Zenranix.Modeler.WebUI.Forms.PageTemplates;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutGrids
 {

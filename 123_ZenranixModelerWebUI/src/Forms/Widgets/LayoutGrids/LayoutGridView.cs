@@ -13,6 +13,7 @@ using Zenranix.Modeler.WebUI.WebPageEditors;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutGrids
 {

@@ -15,6 +15,7 @@ using Zenranix.Modeler.WebUI.Forms.Controls.Selectors;
 using Zenranix.Modeler.WebUI.Forms.Elements;
 using Zenranix.Modeler.WebUI.Forms.Widgets.Validations;
 using Zenranix.Modeler.WebUI.Pages;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.MemberWidgets
 {

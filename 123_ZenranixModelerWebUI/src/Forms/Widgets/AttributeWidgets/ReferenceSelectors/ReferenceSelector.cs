@@ -19,6 +19,7 @@ using Zenranix.Modeler.WebUI.Forms.PageSettingss;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common;
 using Zenranix.Modeler.XPathConstraints;
 using Newtonsoft.Json;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets.ReferenceSelectors
 {

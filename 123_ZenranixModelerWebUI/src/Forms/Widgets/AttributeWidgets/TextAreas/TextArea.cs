@@ -11,6 +11,7 @@ using Zenranix.Modeler.WebUI.Forms.Exporter;
 using Zenranix.Modeler.Utility.Gui;
 using Zenranix.Modeler.Texts;
 using Zenranix.Modeler.Common;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets.TextAreas
 {

@@ -17,6 +17,7 @@ using Zenranix.Modeler.WebUI.Forms.Exporter;
 using Newtonsoft.Json;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Utility.Gui;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets.TextBoxes
 {

@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets.TextWidgets
 {

@@ -8,6 +8,7 @@ using Zenranix.Modeler.Utility.Collections;
 using Zenranix.Modeler.WebUI.Forms.Common;
 using Zenranix.Modeler.WebUI.Forms.DataSources;
 using Zenranix.Modeler.WebUI.Forms.Elements;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets.TextWidgets
 {

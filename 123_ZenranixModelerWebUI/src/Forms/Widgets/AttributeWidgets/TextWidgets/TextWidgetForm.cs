@@ -5,6 +5,7 @@ using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Forms.Properties;
 using Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets.TextBoxes;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets.TextWidgets
 {

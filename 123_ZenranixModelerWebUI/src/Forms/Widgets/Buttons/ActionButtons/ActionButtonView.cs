@@ -16,6 +16,7 @@ using Zenranix.Modeler.WebUI.Forms.Elements;
 using Zenranix.Modeler.WebUI.Forms.MicroflowSettingss;
 using Zenranix.Modeler.WebUI.Forms.NanoflowSettings;
 using Zenranix.Modeler.WebUI.Forms.PageSettingss;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.Buttons.ActionButtons
 {

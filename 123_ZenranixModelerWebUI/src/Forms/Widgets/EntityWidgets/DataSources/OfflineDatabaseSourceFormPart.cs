@@ -4,6 +4,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Grids;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources.Offline;
 using System;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources
 {

@@ -13,6 +13,7 @@ using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.ControlBar
 using Putility = Zenranix.Modeler.Projects.SystemModule;
 using Newtonsoft.Json;
 using Zenranix.Modeler.WebUI.Forms.MicroflowSettingss;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.ImageViewers
 {

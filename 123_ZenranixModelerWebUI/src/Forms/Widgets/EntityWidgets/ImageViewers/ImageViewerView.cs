@@ -20,6 +20,7 @@ using System.Drawing;
 using Zenranix.Modeler.Utility.Mutating;
 using Zenranix.Modeler.DomainModels.Operations;
 using Zenranix.Modeler.DomainModels.Paths;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.ImageViewers
 {

@@ -10,6 +10,7 @@ using Zenranix.Modeler.WebUI.Forms.Elements;
 using Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.Tables;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.WebUI.Forms.DropZones;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.GenericTable
 {

@@ -16,6 +16,7 @@ using Zenranix.Modeler.WebUI.Forms.Common;
 using Zenranix.Modeler.Plugins.StandardPlugin;
 using Zenranix.Modeler.WebUI.Forms.Actions;
 using Zenranix.Modeler.WebUI.Forms.Elements;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.GenericTable
 {

@@ -10,6 +10,7 @@ using Zenranix.Modeler.WebUI.Forms.DropZones;
 using Zenranix.Modeler.WebUI.Forms.Elements;
 using Zenranix.Modeler.WebUI.Forms.Tasks;
 using Zenranix.Modeler.WebUI.Forms.Widgets.FormCalls;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.LayoutContainers
 {

@@ -13,6 +13,7 @@ using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.ListViews;
 using Newtonsoft.Json;
 using System;
 using System.Xml;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.MasterDetail
 {

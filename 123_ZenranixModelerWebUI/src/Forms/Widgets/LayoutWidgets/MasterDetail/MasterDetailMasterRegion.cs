@@ -7,6 +7,7 @@ using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.DataGrids;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.TemplateGrids;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.ListViews;
 using Newtonsoft.Json;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.MasterDetail
 {

@@ -7,6 +7,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Drawing2D;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.MasterDetail
 {

@@ -5,6 +5,7 @@ using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Forms.Widgets.MemberWidgets.FilterWidgets;
 using Zenranix.Modeler.WebUI.Util;
+using Zenranix.Modeler.Undo;
 using ModelSdkRobust = Zenranix.Modeler.Storage.ModelSdkRobust;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.MemberWidgets.TextWidgets

@@ -10,6 +10,7 @@ using Zenranix.Modeler.WebUI.Forms.Common;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
+using Zenranix.Modeler.Undo;
 using WPoint = System.Drawing.Point;
 using WRectangle = System.Drawing.Rectangle;
 

@@ -4,6 +4,7 @@ using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Texts;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Forms.Elements;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.Reporting.ReportCharts
 {

@@ -17,6 +17,7 @@ using Zenranix.Modeler.Utility;
 
 using Zenranix.Modeler.WebUI.Forms.Widgets;
 using Zenranix.Common;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.Reporting.ReportPanes
 {

@@ -7,6 +7,7 @@ using Zenranix.Modeler.Utility.Trees;
 using Zenranix.Modeler.WebUI.Forms.Actions;
 using Zenranix.Modeler.WebUI.Forms.Documents.Pages;
 using System.Drawing;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataViews.ControlBar
 {

@@ -21,6 +21,7 @@ using Zenranix.Modeler.FormEditorControls;
 using Zenranix.Modeler.Common.Tasks;
 using Zenranix.Modeler.UIFramework;
 using System.Diagnostics.CodeAnalysis;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataViews.ControlBar
 {

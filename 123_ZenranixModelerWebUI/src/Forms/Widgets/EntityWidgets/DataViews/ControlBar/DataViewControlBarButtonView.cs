@@ -6,6 +6,7 @@ using Zenranix.Modeler.WebUI.Forms.Elements;
 using Zenranix.Modeler.FormEditorControls;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Common.Tasks;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataViews.ControlBar
 {

@@ -9,6 +9,7 @@ using Zenranix.Modeler.FormEditorControls;
 using Zenranix.Modeler.Storage.Reporting.BasicReports.Aggregates;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.Reporting.BasicReports.Aggregates
 {

@@ -7,6 +7,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Trees;
 using Zenranix.Modeler.WebUI.Forms.Documents.Pages;
 using Zenranix.Modeler.WebUI.Forms.PageSettingss;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.ControlBars.EditButtons {
 	internal class GridEditButtonView : GridControlBarButtonView<GridEditButton>, IConnectorTarget, IDragDropTarget, IContextMenu {
