@@ -14,6 +14,7 @@ using Zenranix.Modeler.Core.VersionControl;
 using Zenranix.Modeler.VersionControl.Status;
 using Zenranix.Modeler.VersionControl.Api;
 using Zenranix.Modeler.VersionControl.Api.Status;
+using DIContainer = Zenranix.Modeler.Utility.DIContainer;
 
 namespace Zenranix.Modeler.VersionControl
 {

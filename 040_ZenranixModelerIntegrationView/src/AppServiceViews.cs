@@ -5,6 +5,7 @@ using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Projects.ProjectExplorers;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
+using DIContainer = Zenranix.Modeler.Utility.DIContainer;
 
 namespace Zenranix.Modeler.Integration.View
 {

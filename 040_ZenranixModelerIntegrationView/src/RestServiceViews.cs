@@ -14,6 +14,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.CommandLine;
 using Zenranix.Modeler.Utility.Logging;
 using Zenranix.Modeler.Undo;
+using DIContainer = Zenranix.Modeler.Utility.DIContainer;
 
 namespace Zenranix.Modeler.Integration.View
 {

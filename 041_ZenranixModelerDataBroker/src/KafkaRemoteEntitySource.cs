@@ -14,6 +14,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Undo;
 using Attribute = Zenranix.Modeler.Integration.DataContract.Schema.Attribute;
 using IEntity = Zenranix.Modeler.DomainModels.IEntity;
+using DIContainer = Zenranix.Modeler.Utility.DIContainer;
 #nullable enable
 #nullable disable
 #nullable enable

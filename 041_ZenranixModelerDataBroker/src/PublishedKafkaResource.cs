@@ -12,6 +12,7 @@ using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Undo;
+using DIContainer = Zenranix.Modeler.Utility.DIContainer;
 #nullable enable
 #nullable disable
 #nullable enable

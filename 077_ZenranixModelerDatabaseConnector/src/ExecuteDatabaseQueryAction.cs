@@ -8,6 +8,7 @@ using Zenranix.Modeler.Microflows.Actions;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
+using DIContainer = Zenranix.Modeler.Utility.DIContainer;
 
 namespace Zenranix.Modeler.DatabaseConnector
 {

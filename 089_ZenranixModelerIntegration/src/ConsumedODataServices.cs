@@ -19,6 +19,7 @@ using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Progress;
+using DIContainer = Zenranix.Modeler.Utility.DIContainer;
 
 
 namespace Zenranix.Modeler.Integration {

@@ -4,6 +4,7 @@ using Zenranix.Modeler.Controls.Tree;
 using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Utility;
 using Eto.Drawing;
+using DIContainer = Zenranix.Modeler.Utility.DIContainer;
 
 namespace Zenranix.Modeler.Integration;
 

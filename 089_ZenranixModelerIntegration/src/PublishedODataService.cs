@@ -19,6 +19,7 @@ using Zenranix.Modeler.Utility.Collections;
 using Zenranix.Modeler.Utility.DIContainer;
 using Zenranix.ModelSDK.Structures;
 using Zenranix.Modeler.Undo;
+using DIContainer = Zenranix.Modeler.Utility.DIContainer;
 
 namespace Zenranix.Modeler.Integration
 {

@@ -12,6 +12,7 @@ using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
 using PPoint = Zenranix.Modeler.Common.Location;
+using DIContainer = Zenranix.Modeler.Utility.DIContainer;
 namespace Zenranix.Modeler.Microflows
 {
 	using System;

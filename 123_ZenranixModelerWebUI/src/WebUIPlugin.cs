@@ -8,6 +8,7 @@ using Zenranix.Modeler.Utility.DIContainer;
 using Zenranix.Modeler.WebUI.Forms.Widgets;
 using Zenranix.Modeler.Storage.Caches;
 using Zenranix.Modeler.Storage.Database;
+using DIContainer = Zenranix.Modeler.Utility.DIContainer;
 
 namespace Zenranix.Modeler.WebUI
 {

@@ -6,6 +6,7 @@ using Zenranix.Modeler.DataBroker.Utils;
 using Zenranix.Modeler.Operations;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Utility;
+using DIContainer = Zenranix.Modeler.Utility.DIContainer;
 
 namespace Zenranix.Modeler.DataBroker.Services
 {

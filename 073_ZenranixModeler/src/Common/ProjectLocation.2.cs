@@ -5,6 +5,7 @@ using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Projects.ProjectExplorers;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
+using DIContainer = Zenranix.Modeler.Utility.DIContainer;
 
 namespace Zenranix.Modeler.Common {
     /// <summary>

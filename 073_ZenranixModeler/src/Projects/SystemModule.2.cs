@@ -16,6 +16,7 @@ using System.Reflection;
 using Zenranix.Common;
 using Zenranix.Modeler.Utility.Progress;
 using IProgressInfo = Zenranix.Modeler.Utility.Progress.IProgressInfo;
+using DIContainer = Zenranix.Modeler.Utility.DIContainer;
 
 namespace Zenranix.Modeler.Projects
 {

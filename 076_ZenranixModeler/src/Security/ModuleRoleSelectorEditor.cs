@@ -5,6 +5,7 @@ using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.UIFramework.Properties;
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
+using DIContainer = Zenranix.Modeler.Utility.DIContainer;
 
 namespace Zenranix.Modeler.Security
 {

@@ -19,6 +19,7 @@ using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Collections;
+using DIContainer = Zenranix.Modeler.Utility.DIContainer;
 
 namespace Zenranix.Modeler.DocumentTemplates.Documents
 {

@@ -6,6 +6,7 @@ using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Deployment;
 using Zenranix.Modeler.WebUI.Forms.PageTemplates;
+using DIContainer = Zenranix.Modeler.Utility.DIContainer;
 
 namespace Zenranix.Modeler.WebUI.WebPageEditors
 {

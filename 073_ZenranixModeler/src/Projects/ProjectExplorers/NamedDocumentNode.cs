@@ -12,6 +12,7 @@ using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Operations;
 using Zenranix.Modeler.Utility.Profiling;
 using Zenranix.Modeler.ProtectedModules;
+using DIContainer = Zenranix.Modeler.Utility.DIContainer;
 #if !LICENSEMANAGER
 #endif
 

@@ -19,6 +19,7 @@ using Zenranix.Modeler.VersionControl.Status;
 using Wintellect.PowerCollections;
 using Control = System.Windows.Forms.Control;
 using Zenranix.Modeler.VersionControl.Api.Status;
+using DIContainer = Zenranix.Modeler.Utility.DIContainer;
 
 namespace Zenranix.Modeler.Projects.ProjectExplorers
 {

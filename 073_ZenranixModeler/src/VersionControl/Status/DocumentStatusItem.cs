@@ -6,6 +6,7 @@ using Zenranix.Modeler.Storage.Database;
 using Zenranix.Modeler.Storage.Mpr;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.Utility;
+using DIContainer = Zenranix.Modeler.Utility.DIContainer;
 
 namespace Zenranix.Modeler.VersionControl.Status
 {

@@ -17,6 +17,7 @@ using Zenranix.Modeler.Texts;
 using Zenranix.Modeler.Utility;
 using Newtonsoft.Json.Linq;
 using Wintellect.PowerCollections;
+using DIContainer = Zenranix.Modeler.Utility.DIContainer;
 
 namespace Zenranix.Modeler.VersionControl.Status
 {

@@ -27,6 +27,7 @@ using Zenranix.Modeler.Utility.Resources;
 using Zenranix.Modeler.Utility.Security;
 using Zenranix.Modeler.Runners;
 using Zenranix.Modeler.Theming;
+using DIContainer = Zenranix.Modeler.Utility.DIContainer;
 
 namespace Zenranix.Modeler.Microflows.Debugger
 {

@@ -7,6 +7,7 @@ using Aga.Controls.Tree.NodeControls;
 using Zenranix.Modeler.DockControls;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
+using DIContainer = Zenranix.Modeler.Utility.DIContainer;
 
 namespace Zenranix.Modeler.Microflows.Debugger
 {

@@ -21,6 +21,7 @@ using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Common;
 using Zenranix.Modeler.WebUI.Forms.Common;
+using DIContainer = Zenranix.Modeler.Utility.DIContainer;
 
 namespace Zenranix.Modeler.DocumentTemplates.Documents.Widgets
 {

@@ -29,6 +29,7 @@ using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Web;
 using System.Xml.Serialization;
+using DIContainer = Zenranix.Modeler.Utility.DIContainer;
 
 namespace Zenranix.Modeler.Integration.ODataServices.Publish
 {

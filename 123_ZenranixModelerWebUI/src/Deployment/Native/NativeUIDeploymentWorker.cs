@@ -8,6 +8,7 @@ using Zenranix.Modeler.Utility.CommandLine;
 using Zenranix.Modeler.Utility.Progress;
 using Zenranix.Modeler.WebUI.Forms.Documents.Pages;
 using Zenranix.Modeler.WebUI.PluginWidgets.Export;
+using DIContainer = Zenranix.Modeler.Utility.DIContainer;
 
 namespace Zenranix.Modeler.WebUI.Deployment.Native
 {

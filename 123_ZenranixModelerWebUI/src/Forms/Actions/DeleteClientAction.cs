@@ -19,6 +19,7 @@ using Zenranix.Modeler.Projects.Security;
 
 using Zenranix.Modeler.Projects.Postprocessing;
 using Zenranix.Modeler.WebUI.Forms.Common;
+using DIContainer = Zenranix.Modeler.Utility.DIContainer;
 
 namespace Zenranix.Modeler.WebUI.Forms.Actions;
 

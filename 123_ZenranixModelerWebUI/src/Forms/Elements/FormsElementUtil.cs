@@ -6,6 +6,7 @@ using Zenranix.Modeler.WebUI.Forms.Documents.Bases;
 using Zenranix.Modeler.WebUI.Forms.PageTemplates;
 using Zenranix.Modeler.WebUI.Forms.Pages;
 using Zenranix.Modeler.WebUI.Forms.Widgets;
+using DIContainer = Zenranix.Modeler.Utility.DIContainer;
 
 namespace Zenranix.Modeler.WebUI.Forms.Elements
 {

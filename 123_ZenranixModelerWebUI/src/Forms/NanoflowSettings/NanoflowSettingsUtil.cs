@@ -12,6 +12,7 @@ using Zenranix.Modeler.WebUI.Forms.Actions;
 using Zenranix.Modeler.WebUI.Forms.Exporter;
 
 using Newtonsoft.Json;
+using DIContainer = Zenranix.Modeler.Utility.DIContainer;
 
 namespace Zenranix.Modeler.WebUI.Forms.NanoflowSettings
 {

@@ -13,6 +13,7 @@ using Zenranix.Modeler.Utility;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using DIContainer = Zenranix.Modeler.Utility.DIContainer;
 
 namespace Zenranix.Modeler.Core.View.Oql
 {

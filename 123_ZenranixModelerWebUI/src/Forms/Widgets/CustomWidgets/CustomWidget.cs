@@ -12,6 +12,7 @@ using Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets.Types;
 using Zenranix.Modeler.WebUI.Forms.Widgets.Texts;
 using Zenranix.Modeler.WebUI.WidgetPackages;
 using WidgetValueTypeEnum = Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets.Types.WidgetValueTypeEnum;
+using DIContainer = Zenranix.Modeler.Utility.DIContainer;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets
 {

@@ -14,6 +14,7 @@ using Zenranix.Modeler.Utility.DIContainer;
 using Zenranix.Modeler.Utility.Gui;
 using System;
 using System.Collections.Generic;
+using DIContainer = Zenranix.Modeler.Utility.DIContainer;
 
 namespace Zenranix.Modeler.UIFramework.Test
 {

@@ -15,6 +15,7 @@ using Zenranix.Modeler.WebUI.RuntimeOperationSchemas;
 using Zenranix.Modeler.WebUI.Util;
 using Newtonsoft.Json;
 using Zenranix.Modeler.Utility.DIContainer;
+using DIContainer = Zenranix.Modeler.Utility.DIContainer;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources
 {

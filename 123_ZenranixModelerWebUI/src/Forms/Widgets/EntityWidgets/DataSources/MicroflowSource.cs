@@ -21,6 +21,7 @@ using Zenranix.Modeler.Microflows.Actions;
 using System.Linq;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets;
 using System;
+using DIContainer = Zenranix.Modeler.Utility.DIContainer;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources
 {

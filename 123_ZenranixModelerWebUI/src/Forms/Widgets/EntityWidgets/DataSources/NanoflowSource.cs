@@ -22,6 +22,7 @@ using Zenranix.Modeler.Microflows.Actions;
 using System.Linq;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets;
 using MoreLinq.Extensions;
+using DIContainer = Zenranix.Modeler.Utility.DIContainer;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources
 {

@@ -12,6 +12,7 @@ using Zenranix.Modeler.Utility.Grids;
 using Zenranix.Modeler.Utility.Trees;
 using Zenranix.Modeler.WebUI.Forms.Actions;
 using Zenranix.Modeler.WebUI.Forms.PageSettingss;
+using DIContainer = Zenranix.Modeler.Utility.DIContainer;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.ControlBars
 {
