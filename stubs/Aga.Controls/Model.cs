@@ -89,6 +89,9 @@ namespace Aga.Controls.Tree
 		public abstract IEnumerable GetChildren(TreePath treePath);
 		public abstract bool IsLeaf(TreePath treePath);
 
+		// Asked by the view when a node collapses: true lets it drop the node's children so they are read again on the next expansion.
+		public virtual bool RemoveCollapsedNode(TreePath treePath) => false;
+
 		public event EventHandler<TreeModelEventArgs> NodesChanged;
 		public event EventHandler<TreeModelEventArgs> NodesInserted;
 		public event EventHandler<TreeModelEventArgs> NodesRemoved;

@@ -403,7 +403,15 @@ namespace Aga.Controls.Tree
 
 		internal void OnCollapsing(TreeNodeAdv node) => Collapsing?.Invoke(this, new TreeViewAdvEventArgs(node));
 
-		internal void OnCollapsed(TreeNodeAdv node) => Collapsed?.Invoke(this, new TreeViewAdvEventArgs(node));
+		internal void OnCollapsed(TreeNodeAdv node)
+		{
+			if (_model is TreeModelBase modelBase && modelBase.RemoveCollapsedNode(GetPath(node)))
+			{
+				node.ChildList.Clear();
+				node.IsExpandedOnce = false;
+			}
+			Collapsed?.Invoke(this, new TreeViewAdvEventArgs(node));
+		}
 
 		protected virtual void OnSelectionChanged() => SelectionChanged?.Invoke(this, EventArgs.Empty);
 

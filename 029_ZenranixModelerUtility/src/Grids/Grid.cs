@@ -11,7 +11,6 @@ using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.Texts;
 using Zenranix.Common;
 using System.Collections.Generic;
-using Zenranix.Modeler.Global.Controls;
 using TextBox = System.Windows.Forms.TextBox;
 
 namespace Zenranix.Modeler.Utility.Grids

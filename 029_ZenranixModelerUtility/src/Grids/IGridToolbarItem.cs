@@ -14,7 +14,7 @@ namespace Zenranix.Modeler.Utility.Grids
         /// </summary>
         /// <param name="grid">The grid</param>
         /// <returns>A ToolStripItem that will be put into the toolbar.</returns>
-        ToolStripItem CreateToolStripItem(Zenranix.Modeler.Controls.Grids.Grid grid);
+        ToolStripItem CreateToolStripItem(Grid grid);
 
         /// <summary>
         /// String to display, in the GridMenu format: use '-' for group separation, '_'
