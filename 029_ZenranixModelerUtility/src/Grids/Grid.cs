@@ -51,8 +51,8 @@ namespace Zenranix.Modeler.Utility.Grids
 		[PublicAPI]
 		public void Init<TObj>(Func<IEnumerable<TObj>> getObjects, Action<IGridConfig<TObj>> initAction)
 		{
-			Validate.ArgumentNotNull(getObjects, "getObjects");
-			Validate.ArgumentNotNull(initAction, "initAction");
+			Utility.Validate.ArgumentNotNull(getObjects, "getObjects");
+			Utility.Validate.ArgumentNotNull(initAction, "initAction");
 			var configImpl = new GridConfig<TObj>(this, getObjects);
 			initAction(configImpl);
 			config = configImpl;

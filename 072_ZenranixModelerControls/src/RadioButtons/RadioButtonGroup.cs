@@ -7,6 +7,7 @@ using Eto.Forms;
 using Zenranix.Modeler.Controls.RadioButtons.ViewModels;
 using Zenranix.Modeler.Controls.ToolBar.Controls;
 using Zenranix.Modeler.Utility;
+using Label = Eto.Forms.Label;
 
 namespace Zenranix.Modeler.Controls.RadioButtons
 {
