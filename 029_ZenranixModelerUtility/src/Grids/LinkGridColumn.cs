@@ -47,7 +47,7 @@ namespace Zenranix.Modeler.Utility.Grids
 				Color linkColor;
 				// Active, visited and normal link colours are all set to the theme link colour, so
 				// a link keeps one colour after it is clicked.
-				linkCell.ActiveLinkColor = linkColor = linkCell.VisitedLinkColor = ColorScheme.Text.Link;
+				linkCell.ActiveLinkColor = linkColor = linkCell.VisitedLinkColor = ((Eto.Drawing.Color)ColorScheme.Text.Link).ToLegacy();
 				linkCell.LinkColor = linkColor;
 			}
 			else if (!(cell is DataGridViewTextBoxCell))
