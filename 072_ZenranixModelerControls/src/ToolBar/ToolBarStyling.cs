@@ -1,4 +1,5 @@
 using System.Diagnostics.CodeAnalysis;
+using Eto;
 using Eto.Drawing;
 using Eto.Forms;
 using Zenranix.Modeler.Controls.RadioButtons;
