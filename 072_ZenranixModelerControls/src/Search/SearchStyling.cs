@@ -57,14 +57,14 @@ internal static class SearchStyling
         });
 
         Style.Add(SEARCH_BOX_CLEAR_BUTTON_STYLE, (CustomStateButton clearButton) => {
-            clearButton.Size = IconSize.Size16.ToSize();
+            clearButton.Size = IconSize.Normal.ToSize();
             clearButton.CornerRadius = 2;
-            clearButton.ForAllStates(s => s.Image = EtoIcons.Close, applyOnHover: true);
+            clearButton.ForAllStates(s => s.Image = EtoIcons.Close, applyToExcludedStates: true);
             clearButton.HoverState.BackgroundColor = ColorScheme.Controls.ToolBar.SearchBox.ButtonMouseOver;
         });
 
         Style.Add(SEARCH_BOX_ICON_STYLE, (ImageView imageView) => {
-            imageView.Size = IconSize.Size16.ToSize();
+            imageView.Size = IconSize.Normal.ToSize();
         });
 
         Style.Add(SEARCH_BOX_SEARCH_ICON_STYLE, (Panel panel) => {
