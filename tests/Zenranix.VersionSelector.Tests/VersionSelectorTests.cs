@@ -10,6 +10,7 @@ using Zenranix.Modeler;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.DIContainer;
+using Zenranix.Modeler.Tests;
 
 namespace Zenranix.VersionSelector.Tests
 {
