@@ -10,6 +10,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Versioning;
 using Zenranix.Modeler.WebUI.Native.Navigation;
 using Zenranix.Modeler.WebUI.Projects;
+using ProjectUtil = Zenranix.Modeler.WebUI.Projects.ProjectUtil;
 
 namespace Zenranix.Modeler.WebUI
 {

@@ -1,8 +1,10 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Deployment;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Utility.Processes;
 
 namespace Zenranix.Modeler.WebUI.Deployment.Native
 {
@@ -14,7 +16,24 @@ namespace Zenranix.Modeler.WebUI.Deployment.Native
     internal sealed class WatchmanServer : IWatchmanServer
     {
         private readonly object processLock = new object();
+        private readonly IProcessRunner processRunner;
         private Process process;
+
+        public WatchmanServer()
+        {
+        }
+
+        /// <summary>
+        /// The packagers each start their own Watchman, through their process runner, in the
+        /// project's directory, which is what Watchman watches for them.
+        /// </summary>
+        public WatchmanServer(IProcessRunner processRunner, IProject project)
+        {
+            this.processRunner = processRunner;
+            WorkingDirectory = project.ProjectDir;
+        }
+
+        private string WorkingDirectory { get; }
 
         public string Directory => Path.Combine(Locations.ToolsDir, "watchman");
 
@@ -35,6 +54,13 @@ namespace Zenranix.Modeler.WebUI.Deployment.Native
             {
                 if (process != null && !process.HasExited)
                 {
+                    return;
+                }
+                if (processRunner != null)
+                {
+                    var processInfo = new ProcessInfo { FileName = Executable, Arguments = "--foreground", WorkingDirectory = WorkingDirectory };
+                    process = processRunner.CreateProcess(processInfo);
+                    processRunner.RunProcessAsynchronously(process, processInfo);
                     return;
                 }
                 process = Process.Start(new ProcessStartInfo(Executable, "--foreground")

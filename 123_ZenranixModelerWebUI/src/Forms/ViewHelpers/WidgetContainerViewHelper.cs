@@ -115,8 +115,8 @@ namespace Zenranix.Modeler.WebUI.Forms.ViewHelpers {
 
         public Size CalculateSizeAndReturnIt(Graphics graphics, int maxWidth) {
             CalculateSize(graphics, maxWidth);
-            // Width and cec are only valid after CalculateSize has run.
-            return new Size(width, cec);
+            // Width and height are only valid after CalculateSize has run.
+            return new Size(width, this.height);
         }
 
         /// <summary>
@@ -139,22 +139,22 @@ namespace Zenranix.Modeler.WebUI.Forms.ViewHelpers {
             rows = DetermineRows(blocks, cw).ToArray();
 
             // then, place them using the available space
-            cec = 2 * margin;
+            this.height = 2 * margin;
 
             var index = 0;
-            cec += dropZones[index].Height;
+            this.height += dropZones[index].Height;
             dropZones[index++].Width = cw;
             foreach (var row in rows) {
                 // A row is as tall as its tallest widget; the drop zones between its widgets get
                 // that height.
                 var height = row.Select(w => w.Height).Max();
-                cec += height;
+                this.height += height;
 
                 for (var i = 0; i < row.Length - 1; i++) {
                     dropZones[index++].SetSize(DROP_ZONE_WIDTH, height);
                 }
 
-                cec += dropZones[index].Height;
+                this.height += dropZones[index].Height;
                 dropZones[index++].Width = cw;
             }
         }
@@ -208,12 +208,12 @@ namespace Zenranix.Modeler.WebUI.Forms.ViewHelpers {
         }
 
         /// <summary>
-        /// Requires CalculateSize first, as it reads rows and cec. Each block-level widget is
+        /// Requires CalculateSize first, as it reads rows and height. Each block-level widget is
         /// offered the remaining extra height plus its own. Only the growth it actually takes is
         /// counted.
         /// </summary>
         public override void SetPreferredHeight(int preferredHeight) {
-            var ph = preferredHeight - cec;
+            var ph = preferredHeight - this.height;
             var currentHeight = 0;
             // Fit all block elements in the preferred height first
 
@@ -240,7 +240,7 @@ namespace Zenranix.Modeler.WebUI.Forms.ViewHelpers {
                 // Add the height of the view to the current height of the container
                 currentHeight += lastDropZone.Height - height;
             }
-            cec += currentHeight;
+            this.height += currentHeight;
         }
 
         public override void SetLocation(Graphics graphics, Point newLocation) {

@@ -16,6 +16,7 @@ using Zenranix.Modeler.Utility.Processes;
 using Zenranix.Modeler.WebUI.Deployment.Native.Options;
 using Zenranix.Modeler.WebUI.Native.Navigation;
 using Zenranix.Modeler.WebUI.Projects;
+using ProjectUtil = Zenranix.Modeler.WebUI.Projects.ProjectUtil;
 
 namespace Zenranix.Modeler.WebUI.Deployment.Native.Packager
 {

@@ -45,7 +45,7 @@ namespace Zenranix.Modeler.WebUI.Forms.ViewHelpers.CustomViewHelpers {
 
         protected override void CalculateContentSize(Graphics graphics, int maxWidth) {
             width = 0;
-            cec = 0;
+            this.height = 0;
             var cw = maxWidth;
 
             var sizes = new Size[children.Count];
@@ -53,9 +53,9 @@ namespace Zenranix.Modeler.WebUI.Forms.ViewHelpers.CustomViewHelpers {
                 var child = children[i];
                 child.CalculateSize(graphics, cw);
 
-                // cec accumulates child heights; childSizes records each at the full width for
+                // height accumulates child heights; childSizes records each at the full width for
                 // SetContentLocation.
-                cec += child.Rectangle.Height;
+                this.height += child.Rectangle.Height;
                 sizes[i] = new Size(cw, child.Rectangle.Height);
             }
             childSizes = sizes;
@@ -65,13 +65,13 @@ namespace Zenranix.Modeler.WebUI.Forms.ViewHelpers.CustomViewHelpers {
         protected override void SetPreferredContentHeight(int preferredContentHeight) {
             var currentChildHeight = children.Sum(c => c.Rectangle.Height);
             // Only grows: when children already exceed the preferred height, nothing is resized
-            // and cec keeps the larger value.
+            // and height keeps the larger value.
             if (currentChildHeight < preferredContentHeight) {
                 // Exclude the last element from calculations, it will enlarge to fit the difference
                 var preferredHeight = preferredContentHeight - children.SkipLast().Sum(c => c.Rectangle.Height);
                 children.LastOrDefault()?.SetPreferredHeight(preferredHeight);
             }
-            cec = Math.Max(currentChildHeight, preferredContentHeight);
+            this.height = Math.Max(currentChildHeight, preferredContentHeight);
         }
     }
 }

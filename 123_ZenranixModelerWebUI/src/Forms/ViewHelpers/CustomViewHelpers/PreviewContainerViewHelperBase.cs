@@ -64,15 +64,15 @@ namespace Zenranix.Modeler.WebUI.Forms.ViewHelpers.CustomViewHelpers {
             // The subclass has set width to the content width; adding the frame and capping at
             // maxWidth keeps the total within the space offered.
             width = Math.Min(width + GetOffset(2), maxWidth);
-            // cec holds the content height here, so the frame is added for the full height.
-            cec += GetOffset(2);
+            // height holds the content height here, so the frame is added for the full height.
+            this.height += GetOffset(2);
         }
 
         public override void SetPreferredHeight(int preferredHeight) {
             // Same clamp as for width: the frame comes off before the content sees the height, and
             // the total is capped at preferredHeight.
             SetPreferredContentHeight(Math.Max(0, preferredHeight - GetOffset(2)));
-            cec = Math.Min(cec + GetOffset(2), preferredHeight);
+            this.height = Math.Min(this.height + GetOffset(2), preferredHeight);
         }
 
         public override void SetLocation(Graphics g, Point _location) {
@@ -94,13 +94,13 @@ namespace Zenranix.Modeler.WebUI.Forms.ViewHelpers.CustomViewHelpers {
 
         public override void Paint(Graphics g) {
             // The background fills only the area inside the frame, so padding stays unfilled.
-            var bgRect = new Rectangle(location.X + GetOffset(), location.Y + GetOffset(), Math.Max(0, width - GetOffset(2)), Math.Max(0, cec - GetOffset(2)));
+            var bgRect = new Rectangle(location.X + GetOffset(), location.Y + GetOffset(), Math.Max(0, width - GetOffset(2)), Math.Max(0, this.height - GetOffset(2)));
             DrawBackground(g, bgRect);
 
             // Children paint over the background, and the border is drawn last so it stays on top.
             children.ForEach(c => { c.Paint(g); });
 
-            var rect = new Rectangle(location.X, location.Y, width, cec);
+            var rect = new Rectangle(location.X, location.Y, width, this.height);
             DrawBorders(g, rect);
         }
 

@@ -45,12 +45,12 @@ namespace Zenranix.Modeler.WebUI.Forms.ViewHelpers.CustomViewHelpers {
             width = Math.Min(GetPreferredWidth(graphics) ?? maxWidth, maxWidth);
             // A fixed height wins over the aspect ratio, and CalculateSrcRectangle crops the
             // mismatch.
-            cec = preferredHeight ?? (int) Math.Ceiling((width*((float) image.Height)/image.Width));
+            this.height = preferredHeight ?? (int) Math.Ceiling((width*((float) image.Height)/image.Width));
             CalculateSrcRectangle();
         }
 
         private void CalculateSrcRectangle() {
-            var rectAspect = ((float)width) / cec;
+            var rectAspect = ((float)width) / this.height;
             var imageAspect = ((float)image.Width) / image.Height;
             // When the target is wider than the image relative to its height, the sides are
             // cropped evenly. For a 200x100 image in 100x100, rectAspect 1 and imageAspect 2 give

@@ -52,7 +52,7 @@ namespace Zenranix.Modeler.WebUI.Forms.ViewHelpers.CustomViewHelpers
         protected override void CalculateContentSize(Graphics graphics, int maxWidth)
         {
             width = 0;
-            cec = 0;
+            this.height = 0;
             var totalWidth = maxWidth;
 
             if (children.Any())
@@ -274,15 +274,15 @@ namespace Zenranix.Modeler.WebUI.Forms.ViewHelpers.CustomViewHelpers
 
             // layout works with the space normally, but preferred height is the tallest child, with 
             //  minimum height zero (empty row layout)
-            cec = children.Any() ? children.Max(c => c.Rectangle.Height) : 0;
+            this.height = children.Any() ? children.Max(c => c.Rectangle.Height) : 0;
 
             var childSizes = new Size[sizePerChild.Count];
             for (var i = 0; i < children.Count; i++)
             {
                 // Every column is given the height of the tallest child, so the row lines up
                 // evenly.
-                childSizes[i] = new Size(sizePerChild[i], cec);
-                children[i].SetPreferredHeight(cec);
+                childSizes[i] = new Size(sizePerChild[i], this.height);
+                children[i].SetPreferredHeight(this.height);
             }
 
             this.childSizes = childSizes;
@@ -341,7 +341,7 @@ namespace Zenranix.Modeler.WebUI.Forms.ViewHelpers.CustomViewHelpers
 
             // layout works with the space normally, but preferred height is the tallest child, with 
             //  minimum height zero (empty row layout)
-            cec = children.Any() ? children.Max(c => c.Rectangle.Height) : 0;
+            this.height = children.Any() ? children.Max(c => c.Rectangle.Height) : 0;
         }
     }
 }

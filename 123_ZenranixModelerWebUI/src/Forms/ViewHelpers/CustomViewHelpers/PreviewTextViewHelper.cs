@@ -80,7 +80,7 @@ namespace Zenranix.Modeler.WebUI.Forms.ViewHelpers.CustomViewHelpers
                 formattedContent += "...";
             }
             var size = SizeUtil.Ceiling(graphics.MeasureString(formattedContent, font));
-            cec = size.Height;
+            this.height = size.Height;
             // The width always takes the full space given, however short the text is.
             this.width = maxWidth;
         }
