@@ -19,6 +19,8 @@ using Zenranix.Modeler.JavaActions.CallActions;
 using MicroflowVariableExpr = Zenranix.Modeler.Microflows.Expressions.VariableExpr;
 using XPathVariableExpr = Zenranix.Modeler.XPathConstraints.VariableExpr;
 using XPathFunctionCallExpr = Zenranix.Modeler.XPathConstraints.FunctionCallExpr;
+using AssociationStep = Zenranix.Modeler.XPathConstraints.AssociationStep;
+using EntityStep = Zenranix.Modeler.XPathConstraints.EntityStep;
 
 namespace Zenranix.Modeler.WebUI.MicroflowAnalyzer {
 

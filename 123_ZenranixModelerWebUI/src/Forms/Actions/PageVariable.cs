@@ -19,13 +19,13 @@ using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.ControlBars.NewButtons;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.TemplateGrids;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.ListViews;
-using Zenranix.Modeler.WebUI.Forms.Actions;
+using Zenranix.Modeler.WebUI.Pages;
 using Zenranix.Modeler.WebUI.Forms.Common;
 using Zenranix.Modeler.WebUI.Forms.MicroflowSettingss;
 using Zenranix.Modeler.WebUI.PluginWidgets.PropertyValues;
 using Zenranix.Common;
 
-namespace Zenranix.Modeler.WebUI.Pages
+namespace Zenranix.Modeler.WebUI.Forms.Actions
 {
     /// <summary>
     /// One variable a button or action on a page can use: the object of a surrounding data widget,

@@ -1,5 +1,4 @@
 using Zenranix.Modeler.WebUI.Forms.Actions;
-using Zenranix.Modeler.WebUI.Pages;
 
 namespace Zenranix.Modeler.WebUI.Forms.MicroflowSettingss
 {

@@ -12,7 +12,7 @@ using Zenranix.Modeler.WebUI.Forms.Widgets;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets;
 using Zenranix.Modeler.WebUI.Pages;
 using Zenranix.Modeler.Utility;
-using PageVariable = Zenranix.Modeler.WebUI.Pages.PageVariable;
+using PageVariable = Zenranix.Modeler.WebUI.Forms.Actions.PageVariable;
 
 namespace Zenranix.Modeler.WebUI.Forms.NanoflowSettings
 {
