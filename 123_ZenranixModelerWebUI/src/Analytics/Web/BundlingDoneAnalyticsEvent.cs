@@ -1,3 +1,4 @@
+using System.Runtime.InteropServices;
 using Zenranix.Modeler.Analytics.Events;
 using Zenranix.Modeler.Deployment.Web;
 using Zenranix.Modeler.WebUI.Projects;
@@ -75,7 +76,7 @@ namespace Zenranix.Modeler.WebUI.Analytics.Web
 
             // Peak memory keys are sent only on Windows and only when a usage object was supplied.
             // In every other case the payload leaves them out instead of sending empty values.
-            if (OperatingSystem.IsWindows() && PeakMemoryUsage != null)
+            if (RuntimeInformation.IsOSPlatform(OSPlatform.Windows) && PeakMemoryUsage != null)
             {
                 result.Add("peak_virtual_memory_size_64", PeakMemoryUsage.PeakVirtualMemorySize64.ToString());
                 result.Add("peak_paged_memory_size_64", PeakMemoryUsage.PeakPagedMemorySize64.ToString());

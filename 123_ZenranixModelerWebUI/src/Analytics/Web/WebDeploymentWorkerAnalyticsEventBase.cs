@@ -1,3 +1,4 @@
+using System.Runtime.InteropServices;
 using Zenranix.Modeler.Analytics.Events;
 using Zenranix.Modeler.WebUI.Projects;
 using System;
@@ -54,7 +55,7 @@ namespace Zenranix.Modeler.WebUI.Analytics.Web
             { "update_running_project", UpdateRunningProject.ToString()},
             { "result", Enum.GetName(typeof(OperationResult), OperationResult) },
             { "error_message", ErrorMessage },
-            { "platform", OperatingSystem.IsMacOS() ? "macos" : OperatingSystem.IsWindows() ? "windows" : "unkown"}
+            { "platform", RuntimeInformation.IsOSPlatform(OSPlatform.OSX) ? "macos" : RuntimeInformation.IsOSPlatform(OSPlatform.Windows) ? "windows" : "unkown"}
         };
     }
 }

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Microflows.Actions;
 using Zenranix.Modeler.Microflows.Expressions;
@@ -15,7 +14,7 @@ namespace Zenranix.Modeler.WebUI.MicroflowActions.CloseFormActions
     /// expression, unset meaning one page (see ClosePageUtil for the options the form offers).
     /// </summary>
     [ModelClass("Microflows", "CloseFormAction", SdkName = "Microflows$ClosePageAction")]
-    [AllowedFlows(AllowedIn.Microflow)]
+    [AllowedFlows(AllowedIn.Microflows)]
     public sealed class CloseFormAction : MicroflowAction, IUseVariable
     {
         private readonly UndoAware<MicroflowExpression> _numberOfPagesToClose;
@@ -62,9 +61,9 @@ namespace Zenranix.Modeler.WebUI.MicroflowActions.CloseFormActions
             return result;
         }
 
-        public override LocalizableString GetCaption()
+        public override string GetCaption()
         {
-            return Localizations.I18nWithContext("Close page", LocalizationContext);
+            return "Close page";
         }
 
         public override string GetHelpPageName()

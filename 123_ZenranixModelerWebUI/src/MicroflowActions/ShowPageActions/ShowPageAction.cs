@@ -7,7 +7,6 @@ using Zenranix.Modeler.Microflows.Expressions;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
-using Zenranix.Modeler.WebUI.Forms.Common.Settings;
 using Zenranix.Modeler.WebUI.Forms.PageSettingss;
 
 namespace Zenranix.Modeler.WebUI.MicroflowActions.ShowPageActions
@@ -18,7 +17,7 @@ namespace Zenranix.Modeler.WebUI.MicroflowActions.ShowPageActions
     /// like the page action, under the old name "ShowFormAction".
     /// </summary>
     [ModelClass("Microflows", "ShowFormAction", SdkName = "Microflows$ShowPageAction")]
-    [AllowedFlows(AllowedIn.Microflow)]
+    [AllowedFlows(AllowedIn.Microflows)]
     public sealed class ShowPageAction : MicroflowAction, IShowPageAction, IPageSettingsContainer, IUseVariable
     {
         private readonly UndoAware<MicroflowExpression> _numberOfPagesToClose;
@@ -64,7 +63,7 @@ namespace Zenranix.Modeler.WebUI.MicroflowActions.ShowPageActions
 
         public PageSettingsConfig GetPageSettingsConfig(PageSettings settings)
         {
-            return new PageSettingsConfig(Localizations.I18nWithContext("Page", LocalizationContext)) { IsFormRequired = true };
+            return new PageSettingsConfig(Localizations.I18nWithContext("Page", "Microflow activity")) { IsFormRequired = true };
         }
 
         public override void Check(IProblems problems)
@@ -96,10 +95,13 @@ namespace Zenranix.Modeler.WebUI.MicroflowActions.ShowPageActions
             return result;
         }
 
-        public override LocalizableString GetCaption()
+        /// <summary>
+        /// With page "Orders" the caption is "Show page Orders".
+        /// </summary>
+        public override string GetCaption()
         {
             var page = PageSettings.Page;
-            return page == null ? base.GetCaption() : Localizations.I18nWithContext("Show page {0}", LocalizationContext, page.Name);
+            return page == null ? base.GetCaption() : "Show page " + page.Name;
         }
 
         public override string GetHelpPageName()

@@ -1,3 +1,4 @@
+using System.Runtime.InteropServices;
 using System;
 using System.Diagnostics;
 using System.IO;
@@ -40,11 +41,11 @@ internal class BuildingHermes : IDisposable
         var fileName = Path.Combine("win64-bin", "hermesc.exe");
         // Windows is the default; Linux and macOS replace the binary folder and name, which have
         // no .exe there.
-        if (OperatingSystem.IsLinux())
+        if (RuntimeInformation.IsOSPlatform(OSPlatform.Linux))
         {
             fileName = Path.Combine("linux64-bin", "hermesc");
         }
-        if (OperatingSystem.IsMacOS())
+        if (RuntimeInformation.IsOSPlatform(OSPlatform.OSX))
         {
             fileName = Path.Combine("osx-bin", "hermesc");
         }
