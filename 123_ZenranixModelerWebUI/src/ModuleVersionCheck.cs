@@ -11,6 +11,7 @@ using Zenranix.Modeler.Utility.Versioning;
 using Zenranix.Modeler.WebUI.Native.Navigation;
 using Zenranix.Modeler.WebUI.Projects;
 using ProjectUtil = Zenranix.Modeler.WebUI.Projects.ProjectUtil;
+using VersionUtil = Zenranix.Modeler.Utility.Versioning.VersionUtil;
 
 namespace Zenranix.Modeler.WebUI
 {

@@ -9,6 +9,7 @@ using Zenranix.Modeler.Utility.Logging;
 using Zenranix.Modeler.WebUI.Atlas.Bundling;
 using Zenranix.Modeler.WebUI.Forms.PageTemplates;
 using Zenranix.Modeler.RuntimeConnector;
+using LogLevel = Zenranix.Modeler.Utility.Logging.LogLevel;
 
 namespace Zenranix.Modeler.WebUI.Atlas
 {

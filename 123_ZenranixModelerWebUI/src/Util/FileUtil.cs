@@ -5,6 +5,7 @@ using System.Linq;
 using Zenranix.Modeler.Utility;
 using SharpCompress.Archives;
 using SharpCompress.Archives.Zip;
+using ZipArchive = SharpCompress.Archives.Zip.ZipArchive;
 
 namespace Zenranix.Modeler.WebUI.Util
 {

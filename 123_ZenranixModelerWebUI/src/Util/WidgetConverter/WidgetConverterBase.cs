@@ -6,6 +6,7 @@ using Zenranix.Modeler.WebUI.Forms.Widgets;
 using Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets;
 using Zenranix.Modeler.WebUI.WidgetPackages;
 using Zenranix.ModelSDK.Client;
+using VersionUtil = Zenranix.Modeler.Utility.Versioning.VersionUtil;
 
 namespace Zenranix.Modeler.WebUI.Util.WidgetConverter
 {

@@ -202,7 +202,7 @@ namespace Zenranix.Modeler.WebUI.Deployment.Native.Packager
                 // step throws.
                 if (logWriter != null)
                 {
-                    await logWriter.DisposeAsync();
+                    logWriter.Dispose();
                 }
             }
         }
