@@ -137,6 +137,8 @@ namespace Zenranix.Modeler.Integration.View
         where T : NodeViewModel<T>
         where V : NodeView<T, V>, new()
     {
+        public T Node => (T)UntypedNode;
+
         /// <summary>
         /// Child views are bound to the same TreeView as their parent.
         /// </summary>

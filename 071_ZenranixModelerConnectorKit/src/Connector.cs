@@ -23,7 +23,7 @@ namespace Zenranix.Modeler.ConnectorKit
 		public Connector(IFolder container, string name) : base(container, name)
 		{
 			// Starts with no connector type chosen, matching the Optional flag on ConnectorId.
-			_connectorId = new UndoAware<ConnectorTypeIdentifier>(this, value: null);
+			_connectorId = new UndoAware<ConnectorTypeIdentifier>(this, initialValue: null);
 			propertyMapping = new UndoAwareList<ConnectorPropertyMapping>(this);
 		}
 

@@ -57,7 +57,7 @@ namespace Zenranix.Modeler.ConnectorKit
 			iconDark = new UndoAware<string>(this, DEFAULT_ICON_DARK);
 			// No Java action is linked until one is set, which is why the property is marked
 			// optional.
-			_javaActionId = new UndoAware<JavaActionIdentifier>(this, value: null);
+			_javaActionId = new UndoAware<JavaActionIdentifier>(this, initialValue: null);
 		}
 
 		[ModelProperty("Name", RetentionType.Containment, SdkName = "name", IsPublic = true)]

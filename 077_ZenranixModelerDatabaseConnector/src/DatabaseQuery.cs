@@ -22,7 +22,7 @@ namespace Zenranix.Modeler.DatabaseConnector
     [
         ModelClass("DatabaseConnector", "DatabaseQuery", SdkName = "DatabaseConnector$DatabaseQuery")
     ]
-    public sealed class DatabaseQuery : DocumentObject<DatabaseConnection>, INamedDocumentObject, IElement
+    public sealed class DatabaseQuery : DocumentObject<DatabaseConnection>, INamedDocumentObject, IElement, IIdentifiable, IRenameableObject
     {
         public const string DEFAULT_NAME = "";
         public const string DEFAULT_QUERY = "";

@@ -14,11 +14,15 @@ namespace Zenranix.Modeler.ExcelDataImporter.Model
     public class CSVSheetIdentifier : IdentifierWithParent<CSVSheetIdentifier, CSVSheet, Template>, IMappingSourceIdentifier
     {
         private TemplateIdentifier _template;
+
+        public CSVSheetIdentifier(TemplateIdentifier templateId, string name) : base(templateId, name)
+        {
+            _template = templateId;
+        }
+
         public INamedDocumentIdentifier DocumentId {
           get
           {
-              // This field is never assigned in the code shown here, so DocumentId returns
-              // whatever default it holds.
               return _template;
           }
         }

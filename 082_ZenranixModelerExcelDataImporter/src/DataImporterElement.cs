@@ -46,7 +46,7 @@ namespace Zenranix.Modeler.ExcelDataImporter.Model
         /// </summary>
         public override IElementPath? GetPath(ContentType contentType)
         {
-            if (contentType != ContentType.JSON)
+            if (contentType != ContentType.Json)
             {
                 return null;
             }

@@ -14,11 +14,15 @@ namespace Zenranix.Modeler.ExcelDataImporter.Model
     public class ExcelSheetIdentifier : IdentifierWithParent<ExcelSheetIdentifier, ExcelSheet, Template>, IMappingSourceIdentifier
     {
         private TemplateIdentifier _template;
+
+        public ExcelSheetIdentifier(TemplateIdentifier templateId, string name) : base(templateId, name)
+        {
+            _template = templateId;
+        }
+
         public INamedDocumentIdentifier DocumentId {
           get
           {
-              // This field is never assigned in the code shown here, so DocumentId returns its
-              // default.
               return _template;
           }
         }

@@ -24,6 +24,9 @@ namespace Zenranix.Modeler.Integration.DataContract
 
 namespace Zenranix.Modeler.Integration.DataContract.Parsers
 {
+    // inside the namespace, so that these OData types come before the like-named ones of Zenranix.Modeler.Integration
+    using Zenranix.Modeler.Integration.DataContract.Parsers.OData;
+
     internal class ContractWithNamespaces
     {
         private readonly string contract;

@@ -308,6 +308,19 @@ namespace Aga.Controls.Tree
 
 		public void ExpandAll() => _root.ExpandAll();
 
+		/// <summary>
+		/// Expands or collapses the node (a null node is ignored); ignoreChildren is passed on to Expand/Collapse.
+		/// </summary>
+		public void SetIsExpanded(TreeNodeAdv node, bool value, bool ignoreChildren)
+		{
+			if (node == null)
+				return;
+			if (value)
+				node.Expand(ignoreChildren);
+			else
+				node.Collapse(ignoreChildren);
+		}
+
 		public void CollapseAll()
 		{
 			foreach (var child in _root.Children)

@@ -21,7 +21,7 @@ namespace Zenranix.Modeler.DataHub.Catalog
         public DataHubServiceCacheRefreshConfig(IOptionProvider optionProvider)
         {
             this.refreshIntervalSeconds =
-                OptionUtil.ValueOrElse(GetRefreshIntervalFromFeatureFlag(optionProvider), DEFAULT_INTERVAL_SECONDS);
+                OptionUtil.ValueOrElse(GetRefreshIntervalFromFeatureFlag(optionProvider), () => DEFAULT_INTERVAL_SECONDS);
         }
 
         public TimeSpan TimeSpanBetweenExecutions => TimeSpan.FromSeconds(this.refreshIntervalSeconds);

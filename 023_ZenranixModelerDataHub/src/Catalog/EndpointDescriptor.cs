@@ -23,7 +23,7 @@ namespace Zenranix.Modeler.DataHub.Catalog {
 		}
 
 		public bool IsEqualTo(EndpointDescriptor other) {
-			return ServiceDescriptor.IsEqualTo(other.ServiceDescriptor) && StringUtil.EqualsIgnoreCase(version, other.version) && StringUtil.EqualsIgnoreCase(endpointId, other.endpointId) && metadataHash == other.metadataHash;
+			return ServiceDescriptor.IsEqualTo(other.ServiceDescriptor) && StringUtil.EqualsIgnoreCase(version, other.version) && StringUtil.EqualsIgnoreCase(endpointId, other.endpointId) && metadataHash.Equals(other.metadataHash);
 		}
 
 		public bool MatchesEndpoint(string endpointIdToMatch) {

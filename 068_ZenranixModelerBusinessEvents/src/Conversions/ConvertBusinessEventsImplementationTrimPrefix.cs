@@ -38,7 +38,7 @@ namespace Zenranix.Modeler.BusinessEvents.Conversions
 			// For example, "Orders.OrderCreated" becomes "OrderCreated". A name with no dot is
 			// left unchanged.
 			if (!serviceOperation.MessageName.Contains(".")) return;
-			serviceOperation.MessageName = serviceOperation.MessageName.Split(".", StringSplitOptions.None).Last();
+			serviceOperation.MessageName = serviceOperation.MessageName.Split(new[] { "." }, StringSplitOptions.None).Last();
 		}
 	}
 }

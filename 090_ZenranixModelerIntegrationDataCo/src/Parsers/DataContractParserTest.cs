@@ -15,6 +15,9 @@ using Action = Zenranix.Modeler.Integration.DataContract.Schema.Action;
 using Attribute = Zenranix.Modeler.Integration.DataContract.Schema.Attribute;
 
 namespace Zenranix.Modeler.Integration.DataContract.Parsers {
+	// inside the namespace, so that these OData types come before the like-named ones of Zenranix.Modeler.Integration
+	using Zenranix.Modeler.Integration.DataContract.Parsers.OData;
+
 	public class ODataContractParser : IDataContractParser {
 	    public IReadOnlyList<Uri> GetReferences(string metadata)
 	    {

@@ -30,7 +30,7 @@ public class ApiUpdater : IApiUpdater
             {
                 EnumerableUtil.ForEach(consumedApisProvider.GetApiConsumers(project), api =>
                 {
-                    apiConsumersBySource.AddOrInitialize(api.ApiSourceIdentifier, api);
+                    apiConsumersBySource.GetOrCreate(api.ApiSourceIdentifier, () => new List<IApiConsumer>()).Add(api);
                 });
             }
 
@@ -39,7 +39,7 @@ public class ApiUpdater : IApiUpdater
                 .Select(apiSource => new
                 {
                     apiSource,
-                    apiConsumers = apiConsumersBySource.GetValueOrDefault(apiSource.ApiSourceIdentifier, new List<IApiConsumer>())
+                    apiConsumers = apiConsumersBySource.GetOrDefault(apiSource.ApiSourceIdentifier, new List<IApiConsumer>())
                 })
                 .SelectMany(a => a.apiConsumers, (a, api) => new { a.apiSource, api })
                 .Select(a => new { a.api, loaded = a.apiSource.LoadApi(a.api.ApiIdentifier, context.CancellationToken) })

@@ -1,5 +1,6 @@
 using System.Net;
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Analytics.Events;
 
 namespace Zenranix.Modeler.IntegrationOverview.Catalog;

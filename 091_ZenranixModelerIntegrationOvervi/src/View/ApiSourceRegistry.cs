@@ -20,7 +20,7 @@ namespace Zenranix.Modeler.IntegrationOverview.View
             this.apiSources = apiSources.ToList();
             // Creating the lookup from a list means the sources are enumerated only once, and the
             // same list backs GetAll.
-            apiSourcesByName = this.apiSources.Create(a => a.ApiSourceIdentifier.Name, $"{nameof(IApiSource)}.ApiSource");
+            apiSourcesByName = this.apiSources.ToDictionary(a => a.ApiSourceIdentifier.Name);
         }
 
         public IEnumerable<IApiSource> GetAll() => apiSources;

@@ -19,6 +19,7 @@ using Zenranix.Modeler.UserManagement;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Network;
 using Zenranix.Modeler.Utility.Network.Rest;
+using Zenranix.Modeler.Utility.Rest;
 using CatalogNew = Zenranix.Modeler.DataHubConnector.CatalogNew;
 using Contract = Zenranix.Modeler.IntegrationOverview.ApiSearchResults.Contract;
 using Document = Zenranix.Modeler.IntegrationOverview.ApiSearchResults.Document;

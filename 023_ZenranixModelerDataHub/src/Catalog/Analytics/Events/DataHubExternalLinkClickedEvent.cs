@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Zenranix.Common;
 using Zenranix.Modeler.Analytics.Events;
+using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.DataHub.Catalog.Analytics.Events
 {
