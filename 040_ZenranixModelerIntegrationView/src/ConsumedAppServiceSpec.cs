@@ -92,13 +92,13 @@ namespace Zenranix.Modeler.Integration.View
             }
 
             GroupBoxSpec authenticationGroup = settings.AddGroupBox("Authentication");
-            List<HeaderAuthentication> headerAuthentications = EnumUtil.GetValues<HeaderAuthentication>();
+            List<HeaderAuthentication> headerAuthentications = Utility.EnumUtil.GetValues<HeaderAuthentication>();
 
             // User authentication is taken out of the choices, so it is never offered here; the
             // setting is shown read-only.
             headerAuthentications.Remove(HeaderAuthentication.UserAuthentication);
 
-            authenticationGroup.AddRadioButtons("Authentication", headerAuthentications, EnumUtil.GetCaption, true)
+            authenticationGroup.AddRadioButtons("Authentication", headerAuthentications, Utility.EnumUtil.GetCaption, true)
                 .Get(() => consumedAppService.HeaderAuthentication)
                 .Editable(false);
 

@@ -39,12 +39,12 @@ namespace Zenranix.Modeler.Integration.View
 			generalGroup.AddTextBox("Application ID", isReadOnly: true).Get(() => document.ApplicationId);
 			generalGroup.AddTextBox("Endpoint ID", isReadOnly: true).Get(() => document.EndpointId);
 			generalGroup.AddTextBox("Environment type", isReadOnly: true)
-				.Get(() => EnumUtil.GetCaption(document.EnvironmentType));
+				.Get(() => Utility.EnumUtil.GetCaption(document.EnvironmentType));
 			generalGroup.AddTextBox("Metadata", isReadOnly: true)
 				.Get(() => document.Metadata)
 				.SetEditorType(typeof (ReadOnlyStringEditor));
 			generalGroup.AddTextBox("OData version", isReadOnly: true)
-				.Get(() => EnumUtil.GetCaption(document.ODataVersion));
+				.Get(() => Utility.EnumUtil.GetCaption(document.ODataVersion));
 			// Hash and service state are only for diagnostics, so they appear only with dev mode
 			// on.
 			if (devSettingsProvider.IsDevModeEnabled)
@@ -52,7 +52,7 @@ namespace Zenranix.Modeler.Integration.View
 				generalGroup.AddTextBox("Metadata hash", isReadOnly: true).Get(() => document.MetadataHash);
 				generalGroup.AddTextBox("Service state", isReadOnly: true)
 					.Get(() => document.ServiceState.Successful
-						? EnumUtil.GetCaption(document.ServiceState.Value)
+						? Utility.EnumUtil.GetCaption(document.ServiceState.Value)
 						: document.ServiceState.ErrorMessage);
 			}
 
@@ -108,7 +108,7 @@ namespace Zenranix.Modeler.Integration.View
 		private void CollectProxySettings(IGroup grp)
 		{
 			var grpProxy = grp.AddGroupBox("Proxy configuration");
-			grpProxy.AddTextBox("Proxy", isReadOnly: true).Get(() => EnumUtil.GetCaption(document.ProxyType));
+			grpProxy.AddTextBox("Proxy", isReadOnly: true).Get(() => Utility.EnumUtil.GetCaption(document.ProxyType));
 
 
 			// The four custom proxy fields are shown only for a Custom proxy type, and each unset

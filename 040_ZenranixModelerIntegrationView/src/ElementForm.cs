@@ -167,7 +167,7 @@ namespace Zenranix.Modeler.Integration.View
                 .AddRadioButtons(
                     $"rad{schemaSourceType}",
                     new[] { true },
-                    _ => EnumUtil.GetCaption(forSchemaSourceType))
+                    _ => Utility.EnumUtil.GetCaption(forSchemaSourceType))
                 .ShowLabel(false)
                 .Get(() => schemaSourceType == forSchemaSourceType)
                 .Set(v =>

@@ -52,7 +52,7 @@ namespace Zenranix.Modeler.Integration.View
 			ImportMapping mapping = importMappingCall.Mapping;
 			if (mapping?.RootObjectHandlingBackupAllowOverride == true)
 			{
-				grp.AddRadioButtons("If no object was found", mapping.AllowedRootObjectHandlingBackupEnums, EnumUtil.GetCaption).Get(() => importMappingCall.ObjectHandlingBackup)
+				grp.AddRadioButtons("If no object was found", mapping.AllowedRootObjectHandlingBackupEnums, Utility.EnumUtil.GetCaption).Get(() => importMappingCall.ObjectHandlingBackup)
 					.Set(delegate (ObjectHandlingBackupEnum v)
 					{
 						importMappingCall.ObjectHandlingBackup = v;

@@ -36,7 +36,7 @@ namespace Zenranix.Modeler.Integration.View
 			{
 				var g = grp.AddGroupBox("Obtain Zenranix Object");
 
-				var panelObjectHandling = g.AddRadioButtons("Method", mappingElement.GetAllowedObjectHandlingEnums(), EnumUtil.GetCaption)
+				var panelObjectHandling = g.AddRadioButtons("Method", mappingElement.GetAllowedObjectHandlingEnums(), Utility.EnumUtil.GetCaption)
 					.Get(() => mappingElement.ObjectHandling);
 				if (!forEditing) panelObjectHandling.Set(v => mappingElement.ObjectHandling = v);
 
@@ -54,7 +54,7 @@ namespace Zenranix.Modeler.Integration.View
 					}
 				}
 
-				var panelObjectHandlingBackup = g.AddRadioButtons("If no object was found", mappingElement.GetAllowedObjectHandlingBackupEnums(), EnumUtil.GetCaption)
+				var panelObjectHandlingBackup = g.AddRadioButtons("If no object was found", mappingElement.GetAllowedObjectHandlingBackupEnums(), Utility.EnumUtil.GetCaption)
 					.Get(() => mappingElement.ObjectHandlingBackup);
 				// With Exists handling the backup choice is shown but cannot be changed.
 				if (mappingElement.ObjectHandling != ObjectHandlingEnum.Exists && !forEditing) panelObjectHandlingBackup.Set(v => mappingElement.ObjectHandlingBackup = v);

@@ -80,7 +80,7 @@ namespace Zenranix.Modeler.Integration.View
             var locationGroup = form.AddGroupBox("Location");
 
             locationGroup.AddTextBoxAndButton("Location", "Edit...", EditCustomLocation).Get(GetLocation);
-            locationGroup.AddComboBox<HttpMethod>("HTTP method", EnumUtil.GetValues<HttpMethod>(),
+            locationGroup.AddComboBox<HttpMethod>("HTTP method", Utility.EnumUtil.GetValues<HttpMethod>(),
                     method => method.ToUpperString()).Get(() => Element.HttpConfiguration.HttpMethod)
                     .Set(v => Element.HttpConfiguration.HttpMethod = v).Width(DpiUtil.DpiAware(100));
         }
@@ -226,7 +226,7 @@ namespace Zenranix.Modeler.Integration.View
             }
 
             requestTab.AddComboBox("Request handling",
-                    action.AllowedRequestHandlingTypes, EnumUtil.GetCaption)
+                    action.AllowedRequestHandlingTypes, Utility.EnumUtil.GetCaption)
                 .ShowLabel(false).Width(DpiUtil.DpiAware(300))
                 .Get(() => action.RequestHandlingType).Set(SetRequestHandlingType);
 
@@ -330,7 +330,7 @@ namespace Zenranix.Modeler.Integration.View
         {
             var responseTab = tabControl.AddTabPage("Response");
             responseTab.AddComboBox("Response handling",
-                action.AllowedResultHandlingTypes, EnumUtil.GetCaption).Width(DpiUtil.DpiAware(300))
+                action.AllowedResultHandlingTypes, Utility.EnumUtil.GetCaption).Width(DpiUtil.DpiAware(300))
                 .Get(() => action.ResultHandlingType).Set(v => action.ResultHandlingType = v);
 
             switch (action.ResultHandlingType)

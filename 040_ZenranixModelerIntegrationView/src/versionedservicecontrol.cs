@@ -58,8 +58,8 @@ namespace Zenranix.Modeler.Integration.View
                 .Set(v => versionedService.Validate = v);
 
             IGroupBoxSpec pnlAuthHeader = pagSettings.AddGroupBox("Authentication");
-            List<HeaderAuthentication> hdrAuthenticationValues = EnumUtil.GetValues<HeaderAuthentication>();
-            pnlAuthHeader.AddRadioButtons(" ", hdrAuthenticationValues, EnumUtil.GetCaption, true)
+            List<HeaderAuthentication> hdrAuthenticationValues = Utility.EnumUtil.GetValues<HeaderAuthentication>();
+            pnlAuthHeader.AddRadioButtons(" ", hdrAuthenticationValues, Utility.EnumUtil.GetCaption, true)
                 .Get(() => versionedService.HeaderAuthentication)
                 .Set(v => versionedService.HeaderAuthentication = v)
                 .ShowLabel(false);
@@ -84,7 +84,7 @@ namespace Zenranix.Modeler.Integration.View
                 // here.
                 if (importMapping != null && importMapping.RootObjectHandlingBackupAllowOverride)
                 {
-                    col1AuthHeader.AddRadioButtons("If no object was found", importMapping.AllowedRootObjectHandlingBackupEnums, EnumUtil.GetCaption)
+                    col1AuthHeader.AddRadioButtons("If no object was found", importMapping.AllowedRootObjectHandlingBackupEnums, Utility.EnumUtil.GetCaption)
                         .Get(() => versionedService.ObjectHandlingBackup)
                         .Set(v => versionedService.ObjectHandlingBackup = v);
                 }

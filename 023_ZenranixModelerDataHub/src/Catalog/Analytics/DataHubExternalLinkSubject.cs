@@ -9,14 +9,14 @@ namespace Zenranix.Modeler.DataHub.Catalog.Analytics
 		/// reported data.
 		/// </summary>
 		[Description("app_store")]
-		AppStore,
+		StudioProDownload,
 		[Description("data_catalog")]
-		DataCatalog,
+		DataHubCatalog,
 		[Description("entity_detail")]
-		EntityDetail,
+		Entity,
 		[Description("service_detail")]
-		ServiceDetail,
+		ServiceCatalog,
 		[Description("technical_help")]
-		TechnicalHelp,
+		DataHubGuide,
 	}
 }

@@ -15,10 +15,10 @@ namespace Zenranix.Modeler.Integration.View.DataHub.Analytics
     public enum DataHubSearchResultStatus
     {
         [Description("empty")]
-        Empty,
+        NoResultsFound,
 
         [Description("non_empty")]
-        NonEmpty,
+        Success,
 
         [Description("failure")]
         Failure
@@ -39,7 +39,7 @@ namespace Zenranix.Modeler.Integration.View.DataHub.Analytics
         public DataHubSearchedEvent(DataHubSearchResultStatus dataHubSearchResultStatus,
                                     CatalogResponseDurations responseDurations,
                                     long fullServiceRequestDuration,
-                                    HttpStatusCode? errorHttpStatusCode,
+                                    HttpStatusCode? errorHttpStatusCode = null,
                                     string errorMessage = "")
         {
             this.dataHubSearchResultStatus = dataHubSearchResultStatus;
@@ -59,7 +59,7 @@ namespace Zenranix.Modeler.Integration.View.DataHub.Analytics
         /// </summary>
         public Dictionary<string, string> ToDictionary() => new Dictionary<string, string>()
         {
-            { "result", EnumUtil.GetCaption(dataHubSearchResultStatus)},
+            { "result", Utility.EnumUtil.GetCaption(dataHubSearchResultStatus)},
             { "catalog_api_response_duration", this.responseDurations.CatalogApiResponseDuration.ToString()},
             { "images_download_response_duration", this.responseDurations.ImagesDownloadResponseDuration.ToString()},
             { "duration", this.fullServiceRequestDuration.ToString()},

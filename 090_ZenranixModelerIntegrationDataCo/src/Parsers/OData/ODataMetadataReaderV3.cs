@@ -1,10 +1,12 @@
 using System.IO;
 using System.Linq;
-using Zenranix.Modeler.Integration.DataContract.Parsers.OData.V3;
 using Microsoft.Data.Edm.Csdl;
 
 namespace Zenranix.Modeler.Integration.DataContract.Parsers.OData
 {
+	// inside the namespace, so that these V3 types come before the like-named ones of Zenranix.Modeler.Integration
+	using Zenranix.Modeler.Integration.DataContract.Parsers.OData.V3;
+
 	internal static class ODataMetadataReaderV3
 	{
 		public static EddravoVioV3 Read(string content)

@@ -4,10 +4,12 @@ using System.Linq;
 using System.Xml;
 using Microsoft.OData.Edm;
 using Microsoft.OData.Edm.Csdl;
-using Zenranix.Modeler.Integration.DataContract.Parsers.OData.V4;
 
 namespace Zenranix.Modeler.Integration.DataContract.Parsers.OData
 {
+	// inside the namespace, so that these V4 types come before the like-named ones of Zenranix.Modeler.Integration
+	using Zenranix.Modeler.Integration.DataContract.Parsers.OData.V4;
+
 	internal static class ODataMetadataReaderV4
 	{
 		/// <summary>

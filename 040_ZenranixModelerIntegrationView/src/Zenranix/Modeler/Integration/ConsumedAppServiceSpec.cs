@@ -81,12 +81,12 @@ namespace Zenranix.Modeler.Integration
 			var authentication = configPage.AddGroupBox("Authentication");
 			// Basic is taken out of the choices, and the radio buttons are read-only, so they only
 			// show the authentication the service uses.
-			var options = EnumUtil.GetValues<HeaderAuthentication>();
+			var options = Utility.EnumUtil.GetValues<HeaderAuthentication>();
 			options.Remove(HeaderAuthentication.Basic);
 			authentication.AddRadioButtons(
 				"Authentication",
 				options,
-				EnumUtil.GetCaption)
+				Utility.EnumUtil.GetCaption)
 				.Get(() => consumedAppService.HeaderAuthentication)
 				.Editable(false);
 
