@@ -115,7 +115,7 @@ namespace Zenranix.Modeler.Integration.View
                         .Margin(12, 0, 0, 12)
                         .BackColor(ColorScheme.Background.ActionActivity.Gray)
                         .BorderWidth(0)
-                        .AddIcon(Resources.NextGray.ToEtoImage().DefaultSize());
+                        .AddIcon(Properties.Resources.NextGray.ToEtoImage().DefaultSize());
             CollectSelectorControls(rightColumn, form);
 
             if (showDiffResults)

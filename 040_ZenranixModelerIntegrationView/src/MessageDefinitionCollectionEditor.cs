@@ -107,7 +107,7 @@ namespace Zenranix.Modeler.Integration.View
             config.DragOverItem += OnEntityOver;
             config.DragDropOnItem += OnEntityDrop;
             // The background image marks the grid as a place to drop entities.
-            config.BackgroundImage = Theming.ImageConverter.ToEtoImage(Resources.DropEntityTarget);
+            config.BackgroundImage = Theming.ImageConverter.ToEtoImage(Properties.Resources.DropEntityTarget);
 
             config.AddToolAddButton(Add);
             // Edit, delete, find usages and mapping generation are enabled only while exactly one

@@ -45,7 +45,7 @@ namespace Zenranix.Modeler.Integration.View
             config.RowHeadersVisible = false;
             config.ShowToolbar = true;
             config.EditOnEnter = true;
-            config.BackgroundImage = ImageConverter.ToEtoImage(Resources.DropMicroflowTarget);
+            config.BackgroundImage = ImageConverter.ToEtoImage(Properties.Resources.DropMicroflowTarget);
             config.DragDropOnItem += OnDrop;
             config.DragOverItem += SetEffectOnDragOverItem;
             // Nothing is selected on open, so toolbar actions act only on a row the user picks.

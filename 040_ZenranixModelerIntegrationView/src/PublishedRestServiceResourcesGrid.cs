@@ -48,7 +48,7 @@ namespace Zenranix.Modeler.Integration.View
 
             var microflowWarningImage = EtoIcons.PagingNext;
 
-            config.BackgroundImage = ImageConverter.ToEtoImage(Resources.DropItemTarget);
+            config.BackgroundImage = ImageConverter.ToEtoImage(Properties.Resources.DropItemTarget);
             config.DragDropOnItem += this.OnDrop;
             config.DragOverItem += SetEffectOnDragOverItem;
             config.AutoSelectFirstRow = false;

@@ -26,8 +26,9 @@ namespace Zenranix.Modeler.Integration.View.DataHub
 			};
 
 			var header = new StackLayout { Orientation = Orientation.Horizontal, Spacing = 8, VerticalContentAlignment = VerticalAlignment.Center };
-			if (viewModel.ServiceIcon != null)
-				header.Items.Add(new ImageView { Image = viewModel.ServiceIcon });
+			var icon = new ImageView();
+			icon.BindDataContext(i => i.Image, (ServiceInfoPopupViewModel vm) => vm.Icon, DualBindingMode.OneWay);
+			header.Items.Add(icon);
 			header.Items.Add(new StackLayoutItem(new StackLayout
 			{
 				Items =

@@ -20,7 +20,7 @@ namespace Zenranix.Modeler.Integration.View.DataHub
 			ApplicationId = applicationId;
 			Name = name;
 			Version = version;
-			ServiceIcon = serviceIcon;
+			icon = serviceIcon;
 			Description = description;
 			ServiceCatalogUrl = serviceCatalogUrl;
 			EnvironmentName = environmentName;
@@ -29,12 +29,22 @@ namespace Zenranix.Modeler.Integration.View.DataHub
 			ServiceSupport = serviceSupport;
 		}
 
+		private Image icon;
+
 		public override int Width => 320;
 
 		public string ApplicationId { get; }
 		public string Name { get; }
 		public string Version { get; }
-		public Image ServiceIcon { get; }
+		/// <summary>
+		/// Follows the service's icon while the popup is open.
+		/// </summary>
+		public Image Icon
+		{
+			get => icon;
+			set => SetField(ref icon, value);
+		}
+
 		public string Description { get; }
 		public Uri ServiceCatalogUrl { get; }
 		public string EnvironmentName { get; }
