@@ -16,6 +16,7 @@ using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Logging;
 using Attribute = Zenranix.Modeler.Integration.DataContract.Schema.Attribute;
+using Environment = System.Environment;
 using IEntity = Zenranix.Modeler.Integration.DataContract.Schema.IEntity;
 using IAssociation = Zenranix.Modeler.Integration.DataContract.Schema.IAssociation;
 
