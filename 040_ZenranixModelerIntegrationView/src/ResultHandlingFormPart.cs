@@ -98,7 +98,7 @@ namespace Zenranix.Modeler.Integration.View
 			return allowedVariableNames;
 		}
 
-		private Option<ImportMapping> SelectResultMapping(ImportMapping currentSelection)
+		private SelectorResult<ImportMapping> SelectResultMapping(ImportMapping currentSelection)
 		{
 			return CommonSelectors.SelectDocument<ImportMapping>(resultHandling, currentSelection, true, null, resultHandling.Config.GetInitMapping());
 		}

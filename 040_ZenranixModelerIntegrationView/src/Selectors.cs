@@ -19,7 +19,7 @@ namespace Zenranix.Modeler.Integration.View
         /// Only persistable entities are listed. current and defaultLocation are passed through to
         /// the generic document selector.
         /// </summary>
-        public static SelectorResult<IEntity> SelectPersistableEntity(IHasContext context, IModule defaultLocation, IEntity current)
+        public static SelectorResult<IEntity> SelectPersistableEntity(IHasContext context, IModule defaultLocation, IEntity current = null)
         {
             var treeList = Trees.Entities(context, false, false, e => e.Persistable);
             return CommonSelectors.SelectDocumentObject("Persistable Entity", treeList, current, defaultLocation);

@@ -1,4 +1,5 @@
 using System;
+using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.UIFramework.Wizards;
 
 namespace Zenranix.Modeler.Integration.View

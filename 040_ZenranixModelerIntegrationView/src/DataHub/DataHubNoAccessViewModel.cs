@@ -6,6 +6,7 @@ using Zenranix.Modeler.DataHub.Catalog.Analytics;
 using System;
 using System.Reflection;
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 using GuiControls = Eto;
 using EtoDrawing = global::Eto.Drawing;
 
