@@ -28,12 +28,20 @@ using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Texts;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Utility.Settings;
 using Zenranix.Modeler.Utility.Trees;
 using Node = Zenranix.Modeler.Controls.Tree.Node;
 
 namespace Zenranix.Modeler.Integration.View.DataHub
 {
-    public class DataHubServiceViewModel : ViewModel, IContextMenuItemsProvider, IDisposable
+    /// <summary>
+    /// One Data Hub service with its entity tree, over the consumed documents of type TDocument
+    /// that use its endpoint. Subclasses for a document type (OData, Kafka) start their own
+    /// update; this class opens the document. This generation shows no association nodes, so
+    /// initiallySortAssociations is not used, nor are the market restrictions.
+    /// </summary>
+    public class DataHubServiceViewModel<TDocument> : ViewModel, IDataHubServiceViewModel, IContextMenuItemsProvider, IDisposable
+        where TDocument : RemoteEntitySourceDocument
     {
         private readonly IProject project;
         private readonly IDataHubDataManager dataHubDataManager;
@@ -50,29 +58,29 @@ namespace Zenranix.Modeler.Integration.View.DataHub
         private readonly System.Timers.Timer loadingEntitiesTimer;
 
         private bool expanded;
-        private IList<ConsumedODataService> consumedODataServices;
+        private IList<RemoteEntitySourceDocument> consumedServiceDocuments;
         private bool showAllIsVisible;
         private bool loadingAllEntities;
         private int loadingTextEllipsisCount;
         private string showAllErrorMessage;
         private bool sortAttributes;
-        private IEnumerable<ConsumedODataService> allConsumedODataServices;
+        private IEnumerable<TDocument> allConsumedServiceDocuments;
 
         public string Name => serviceData.Name;
         public string Version => serviceData.Version;
         public string ApplicationId => serviceData.ApplicationId;
 
         [NotNull]
-        public IList<ConsumedODataService> ConsumedODataServices
+        public IList<RemoteEntitySourceDocument> ConsumedServiceDocuments
         {
             // Never returns null. Before the first assignment it returns a fresh empty list, so
             // changes to that list are not kept.
-            get { return consumedODataServices ?? new List<ConsumedODataService>(); }
+            get { return consumedServiceDocuments ?? new List<RemoteEntitySourceDocument>(); }
             set
             {
                 // The indicators and summary refresh only when the list reference changes. Update
                 // assigns a new list each time, so every Update refreshes them.
-                if (SetField(ref consumedODataServices, value))
+                if (SetField(ref consumedServiceDocuments, value))
                 {
                     ServiceUpdateIndicator.Visible = IsUpdateAvailable;
                     ServiceUsedIndicator.Visible = IsUsedInProject;
@@ -122,7 +130,7 @@ namespace Zenranix.Modeler.Integration.View.DataHub
             }
         }
 
-        public bool IsUsedInProject => ConsumedODataServices.Any();
+        public bool IsUsedInProject => ConsumedServiceDocuments.Any();
 
         public string ConnectionInfo
         {
@@ -151,11 +159,13 @@ namespace Zenranix.Modeler.Integration.View.DataHub
             IUrlOpener urlOpener,
             IEnumerable<IDataHubEntitySourceServiceHandler> entitySourceServiceHandlers,
             IModelerVersionProvider modelerVersionProvider,
+            IMarketRestrictions marketRestrictions,
             DataHubServiceData serviceData,
             string showAllCaption,
             bool initiallyExpandEntityNodes,
             bool initiallySortAttributes,
             bool visualizeExcludedAttributes,
+            bool initiallySortAssociations,
             bool useLocalNames)
         {
             this.project = project;
@@ -193,7 +203,7 @@ namespace Zenranix.Modeler.Integration.View.DataHub
 
             // Filled before the tree is built because IsServiceEnabled reads it for every node.
             // Update refreshes it.
-            allConsumedODataServices = Zenranix.Modeler.Projects.ProjectUtil.GetDocuments<ConsumedODataService>(project).ToList();
+            allConsumedServiceDocuments = Zenranix.Modeler.Projects.ProjectUtil.GetDocuments<TDocument>(project).ToList();
 
             // The tree must exist before Update, because UpdateTreeNodes rebuilds from
             // TreeViewModel.Nodes.
@@ -212,14 +222,14 @@ namespace Zenranix.Modeler.Integration.View.DataHub
         private ClickableIconViewModel ServiceUpdateIndicator { get; }
         private ClickableIconViewModel ServiceUsedIndicator { get; }
 
-        private void UpdateConsumedService()
+        /// <summary>
+        /// Called from the update icon, which is only shown when IsUpdateAvailable holds. A
+        /// consumed document therefore exists, but the first one is used even if a different one
+        /// is updatable.
+        /// </summary>
+        protected virtual void UpdateConsumedService()
         {
-            // Called from the update icon, which is only shown when IsUpdateAvailable holds. A
-            // consumed service therefore exists, but the first one is used even if a different one
-            // is updatable.
-            var consumedODataService = ConsumedODataServices.First();
-            consumedODataService.Edit();
-            RestServiceViews.ShowConsumedODataVersionSwitchSpec(consumedODataService, ContractSwitchType.Update);
+            ConsumedServiceDocuments.First().Edit();
         }
 
         /// <summary>
@@ -233,10 +243,10 @@ namespace Zenranix.Modeler.Integration.View.DataHub
                 return serviceData.ApplicationIcon;
             }
 
-            var consumedODataService = ConsumedODataServices.FirstOrDefault();
-            if (consumedODataService != null)
+            var consumedServiceDocument = ConsumedServiceDocuments.FirstOrDefault();
+            if (consumedServiceDocument != null)
             {
-                return iconManager.GetIcon(consumedODataService);
+                return iconManager.GetIcon(consumedServiceDocument);
             }
 
             return EtoIcons.ServiceIconPlaceholder;
@@ -265,9 +275,9 @@ namespace Zenranix.Modeler.Integration.View.DataHub
                 // When the project already consumes this service, entities are fetched for the
                 // first consumed document. Otherwise they come from the catalog by the service
                 // details URL, which may be null.
-                if (ConsumedODataServices.Any())
+                if (ConsumedServiceDocuments.Any())
                 {
-                    result = dataHubDataManager.GetAllEntities(ConsumedODataServices.First());
+                    result = dataHubDataManager.GetAllEntities(ConsumedServiceDocuments.First());
                 }
                 else
                 {
@@ -308,13 +318,13 @@ namespace Zenranix.Modeler.Integration.View.DataHub
 
         /// <summary>
         /// Re-reads consumed documents from the project and rebuilds the tree. The order matters:
-        /// ConsumedODataServices must be set before the tree is rebuilt, because consuming entities
+        /// ConsumedServiceDocuments must be set before the tree is rebuilt, because consuming entities
         /// and the enabled state depend on it.
         /// </summary>
         public void Update()
         {
-            allConsumedODataServices = Zenranix.Modeler.Projects.ProjectUtil.GetDocuments<ConsumedODataService>(project).ToList();
-            ConsumedODataServices = allConsumedODataServices.Where(consumedODataService => consumedODataService.EndpointId == serviceData.EndpointId).ToList();
+            allConsumedServiceDocuments = Zenranix.Modeler.Projects.ProjectUtil.GetDocuments<TDocument>(project).ToList();
+            ConsumedServiceDocuments = allConsumedServiceDocuments.Where(document => document.EndpointId == serviceData.EndpointId).ToList<RemoteEntitySourceDocument>();
             ServiceSummaryViewModel.UpdateConnectionInfo();
             
             ConnectionInfo = ServiceSummaryViewModel.ConnectionInfo;
@@ -388,14 +398,14 @@ namespace Zenranix.Modeler.Integration.View.DataHub
 
             // A single consumed document gets a plain menu entry. Several get one entry each,
             // qualified by module and document name.
-            if (ConsumedODataServices.Count == 1)
+            if (ConsumedServiceDocuments.Count == 1)
             {
-                items.Add(new ActionMenuItemModel("Go to connection settings", () => OpenConnectionSettings(ConsumedODataServices.First())));
+                items.Add(new ActionMenuItemModel("Go to connection settings", () => OpenConnectionSettings(ConsumedServiceDocuments.First())));
 
                 return;
             }
 
-            foreach (var service in ConsumedODataServices)
+            foreach (var service in ConsumedServiceDocuments)
             {
                 items.Add(new ActionMenuItemModel(string.Format("Go to connection settings ({0}.{1})", service.GetModule().Name, service.Name), () => OpenConnectionSettings(service)));
             }
@@ -407,7 +417,7 @@ namespace Zenranix.Modeler.Integration.View.DataHub
             // one of this service's consumed documents, and its remote name matches.
             var consumingEntities = allConsumingEntities.Where(consumingEntity =>
                 consumingEntity.Source is RemoteEntitySource entitySource &&
-                ConsumedODataServices.Any(s => s.Identifier.Equals(entitySource.DocumentId)) &&
+                ConsumedServiceDocuments.Any(s => s.Identifier.Equals(entitySource.DocumentId)) &&
                 entitySource.GetRemoteName() == entitySourceInfo.EntityName).ToList();
 
             // Sorting is case-insensitive by the displayed label. For example, "age" and "Name"
@@ -454,7 +464,7 @@ namespace Zenranix.Modeler.Integration.View.DataHub
         public DataHubServiceSupport ServiceSupport { get; }
         public string SecondaryInfo => ServiceSummaryViewModel.SecondaryInfo;
 
-        public bool IsUpdateAvailable => ConsumedODataServices.Any(s => s.CanUpdate());
+        public bool IsUpdateAvailable => ConsumedServiceDocuments.Any(s => s.CanUpdate());
 
         private string GetNodeLabel(DataHubEntityData entityData)
         {
@@ -468,12 +478,12 @@ namespace Zenranix.Modeler.Integration.View.DataHub
             return useLocalNames && !string.IsNullOrEmpty(attributeData.LocalName) ? attributeData.LocalName : attributeData.RemoteName;
         }
 
-        internal void ToggleInfoPopup(ImageView imageView)
+        public void ToggleInfoPopup(ImageView imageView)
         {
             ServiceSummaryViewModel.ToggleInfoPopup(imageView);
         }
 
-        internal void OpenCatalog()
+        public void OpenCatalog()
         {
             if (ServiceCatalogUrl == null)
             {
@@ -509,12 +519,12 @@ namespace Zenranix.Modeler.Integration.View.DataHub
         /// Another consumed document points at the same application and service name through a
         /// different endpoint.
         /// </summary>
-        private bool IsDifferentEndpointAvailable => allConsumedODataServices.Any(service => service.EndpointId != serviceData.EndpointId && service.ApplicationId == serviceData.ApplicationId && service.ServiceName == serviceData.Name);
+        private bool IsDifferentEndpointAvailable => allConsumedServiceDocuments.Any(service => service.EndpointId != serviceData.EndpointId && service.ApplicationId == serviceData.ApplicationId && service.ServiceName == serviceData.Name);
 
         /// <summary>
         /// The same endpoint is consumed at a version other than the one shown here.
         /// </summary>
-        private bool IsDifferentVersionAvailable => allConsumedODataServices.Any(service => service.EndpointId == serviceData.EndpointId && service.Version != serviceData.Version);
+        private bool IsDifferentVersionAvailable => allConsumedServiceDocuments.Any(service => service.EndpointId == serviceData.EndpointId && service.Version != serviceData.Version);
 
         /// <summary>
         /// Entities and attributes are disabled when support is Error, or when the project consumes
