@@ -96,10 +96,10 @@ namespace Zenranix.Modeler.DataBroker.View
 			// only.
 			versionPanel.AddColumn(ColumnWidth.SizeToContent).AddButton("Update", () =>
 			{
-				brokerServiceViews.ShowSwitchDialog(service, ContractSwitchType.Full);
+				brokerServiceViews.ShowSwitchDialog(service, ContractSwitchType.Update);
 			}).WithMenuItems(new ActionMenuItemModel("Switch", () =>
 				{
-					brokerServiceViews.ShowSwitchDialog(service, ContractSwitchType.MetadataOnly);
+					brokerServiceViews.ShowSwitchDialog(service, ContractSwitchType.Switch);
 				}));
 		}
 
