@@ -13,8 +13,8 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Deployment;
 using Zenranix.Modeler.DomainModels;
-using Zenranix.Modeler.Integration.Analytics;
-using Zenranix.Modeler.Integration.Analytics.Events;
+using Zenranix.Modeler.DataHub.Catalog.Analytics;
+using Zenranix.Modeler.DataHub.Catalog.Analytics.Events;
 using Zenranix.Modeler.Integration.DataContract.Schema;
 using Zenranix.Modeler.Integration.DataHub;
 using Zenranix.Modeler.DataHub.Catalog;
@@ -142,7 +142,7 @@ namespace Zenranix.Modeler.Integration.View.DataHub
             }
         }
 
-        internal DataHubServiceSummaryViewModel ServiceSummaryViewModel { get; }
+        public DataHubServiceSummaryViewModel ServiceSummaryViewModel { get; }
 
         public Controls.Tree.TreeViewModel<EntitySourceInfo> TreeViewModel { get; } = new Controls.Tree.TreeViewModel<EntitySourceInfo>(null)
         {
