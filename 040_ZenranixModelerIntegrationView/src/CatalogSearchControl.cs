@@ -4,6 +4,7 @@ using Zenranix.Modeler.Controls.Tree;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Trees;
+using SearchBox = Zenranix.Modeler.Controls.Search.SearchBox;
 
 namespace Zenranix.Modeler.Integration.View
 {

@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
+using OpenFileDialog = System.Windows.Forms.OpenFileDialog;
 
 namespace Zenranix.Modeler.Integration.View
 {

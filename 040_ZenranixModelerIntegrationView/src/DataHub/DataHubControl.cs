@@ -8,6 +8,8 @@ using Zenranix.Modeler.Controls.Search;
 using Zenranix.Modeler.Controls.ToolBar;
 using Zenranix.Modeler.Core.View.ToolWindows;
 using Zenranix.Modeler.Theming;
+using SearchBox = Zenranix.Modeler.Controls.Search.SearchBox;
+using ToolBar = Zenranix.Modeler.Controls.ToolBar.ToolBar;
 
 namespace Zenranix.Modeler.Integration.View.DataHub
 {
