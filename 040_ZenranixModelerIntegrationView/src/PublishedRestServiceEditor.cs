@@ -23,6 +23,7 @@ using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.UIFramework.PropertyGrid;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Trees;
+using Node = Zenranix.Modeler.Controls.Tree.Node;
 using MoreLinq;
 
 namespace Zenranix.Modeler.Integration.View
