@@ -38,7 +38,8 @@ namespace Zenranix.Modeler.Integration.View.DataHub
     /// One Data Hub service with its entity tree, over the consumed documents of type TDocument
     /// that use its endpoint. Subclasses for a document type (OData, Kafka) start their own
     /// update; this class opens the document. This generation shows no association nodes, so
-    /// initiallySortAssociations is not used, nor are the market restrictions.
+    /// initiallySortAssociations is not used. Catalog links of entities follow the market's
+    /// Data Hub Catalog restriction.
     /// </summary>
     public class DataHubServiceViewModel<TDocument> : ViewModel, IDataHubServiceViewModel, IContextMenuItemsProvider, IDisposable
         where TDocument : RemoteEntitySourceDocument
@@ -48,6 +49,7 @@ namespace Zenranix.Modeler.Integration.View.DataHub
         private readonly IIconManager iconManager;
         private readonly IUrlOpener urlOpener;
         private readonly IModelerVersionProvider modelerVersionProvider;
+        private readonly IMarketRestrictions marketRestrictions;
 
         private readonly DataHubServiceData serviceData;
         private readonly string showAllCaption;
@@ -173,6 +175,7 @@ namespace Zenranix.Modeler.Integration.View.DataHub
             this.iconManager = iconManager;
             this.urlOpener = urlOpener;
             this.modelerVersionProvider = modelerVersionProvider;
+            this.marketRestrictions = marketRestrictions;
             this.showAllCaption = showAllCaption;
             this.initiallyExpandEntityNodes = initiallyExpandEntityNodes;
             this.sortAttributes = initiallySortAttributes;
@@ -182,9 +185,9 @@ namespace Zenranix.Modeler.Integration.View.DataHub
             this.serviceData = serviceData;
 
             ServiceSupport = new DataHubServiceSupport(modelerVersionProvider, entitySourceServiceHandlers, serviceData);
-            // An Error support level makes both indicators disabled and leaves the service
+            // A None support level makes both indicators disabled and leaves the service
             // collapsed at first.
-            var isValidSupportLevel = !(ServiceSupport.SupportLevel == SupportLevel.Error);
+            var isValidSupportLevel = !(ServiceSupport.SupportLevel == SupportLevel.None);
 
             var serviceSummaryModel = new DataHubServiceSummaryModel(serviceData.Name, serviceData.Version, serviceData.ApplicationId, serviceData.ApplicationIcon, serviceData.EnvironmentType, serviceData.EnvironmentName, serviceData.Description, serviceData.CatalogUrl, serviceData.Contact, serviceData.Tags);
             ServiceSummaryViewModel = new DataHubServiceSummaryViewModel(popupManager, serviceSummaryModel, false, ServiceSupport) { ServiceInfoButtonVisible = true };
@@ -309,11 +312,11 @@ namespace Zenranix.Modeler.Integration.View.DataHub
 
         private EntitySourceInfo CreateEntitySourceInfo(DataHubEntityData entityData)
         {
-            if (entityData.Service != null)
+            if (entityData.SourceDocument != null)
             {
-                return new EntitySourceInfo(entityData.RemoteName, serviceData.Description, entityData.ServiceName, entityData.ServiceVersion, serviceData.ApplicationId, Icon, entityData.Service.Identifier, serviceData.EndpointId, serviceData.EnvironmentType, ServiceSupport);
+                return new EntitySourceInfo(entityData.RemoteName, entityData.RemoteId, serviceData.Description, entityData.ServiceName, entityData.ServiceVersion, serviceData.ApplicationId, Icon, entityData.SourceDocument.Identifier, serviceData.EndpointId, serviceData.EnvironmentType, ServiceSupport);
             }
-            return new EntitySourceInfo(entityData.RemoteName, serviceData.Description, entityData.ServiceName, entityData.ServiceVersion, serviceData.ApplicationId, Icon, serviceData.ServiceDetailsUrl, serviceData.EndpointId, serviceData.EnvironmentType, ServiceSupport);
+            return new EntitySourceInfo(entityData.RemoteName, entityData.RemoteId, serviceData.Description, entityData.ServiceName, entityData.ServiceVersion, serviceData.ApplicationId, Icon, serviceData.ServiceDetailsUrl, serviceData.EndpointId, serviceData.EnvironmentType, ServiceSupport);
         }
 
         /// <summary>
@@ -424,7 +427,7 @@ namespace Zenranix.Modeler.Integration.View.DataHub
             // sort as age, Name.
             var sortedAttributes = (sortAttributes ? attributes?.OrderBy(GetNodeLabel, StringComparer.OrdinalIgnoreCase) : attributes)?.ToList();
             // An entity node is only marked expanded when it has attributes to show.
-            var entityNode = new DataHubEntityNode(entitySourceInfo, GetNodeLabel(entityData), entityData, IsServiceEnabled, consumingEntities, entityData.CatalogUrl, urlOpener) { InitiallyExpanded = initiallyExpanded && sortedAttributes != null && sortedAttributes.Any() };
+            var entityNode = new DataHubEntityNode(entitySourceInfo, GetNodeLabel(entityData), entityData, IsServiceEnabled, consumingEntities, entityData.CatalogUrl, urlOpener, !marketRestrictions.DataHubCatalogDisabled) { InitiallyExpanded = initiallyExpanded && sortedAttributes != null && sortedAttributes.Any() };
             if (sortedAttributes != null && sortedAttributes.Any())
             {
                 entityNode.AddRange(sortedAttributes.Select(attributeData =>
@@ -527,10 +530,10 @@ namespace Zenranix.Modeler.Integration.View.DataHub
         private bool IsDifferentVersionAvailable => allConsumedServiceDocuments.Any(service => service.EndpointId == serviceData.EndpointId && service.Version != serviceData.Version);
 
         /// <summary>
-        /// Entities and attributes are disabled when support is Error, or when the project consumes
+        /// Entities and attributes are disabled when support is None, or when the project consumes
         /// this service through another endpoint or version.
         /// </summary>
-        private bool IsServiceEnabled => ServiceSupport.SupportLevel != SupportLevel.Error && !IsDifferentEndpointAvailable && !IsDifferentVersionAvailable;
+        private bool IsServiceEnabled => ServiceSupport.SupportLevel != SupportLevel.None && !IsDifferentEndpointAvailable && !IsDifferentVersionAvailable;
 
         public void Dispose()
         {
