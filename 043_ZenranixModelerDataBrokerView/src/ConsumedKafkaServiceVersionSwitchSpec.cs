@@ -181,10 +181,10 @@ namespace Zenranix.Modeler.DataBroker.View
                 .AddColumn(width: ColumnWidth.AutoExpand);
 
             var model = new DataHubServiceSummaryModel(
-                serviceName: serviceName, 
-                serviceVersion: serviceVersion, 
+                name: serviceName, 
+                version: serviceVersion, 
                 applicationId: applicationId, 
-                icon: serviceIcon, 
+                applicationIcon: serviceIcon, 
                 environmentType: service.EnvironmentType, 
                 environmentName: environmentName);
 
@@ -304,9 +304,9 @@ namespace Zenranix.Modeler.DataBroker.View
                 var versionAndEnvironmentText = endpoint.Version + " • " + endpoint.EnvironmentName;
 
                 return new DataHubServiceDropDownModel(
-                    title: endpoint.ServiceName,
+                    name: endpoint.ServiceName,
                     icon: serviceIcon,
-                    description: versionAndEnvironmentText
+                    secondaryInfo: versionAndEnvironmentText
                 );
             }
         }
