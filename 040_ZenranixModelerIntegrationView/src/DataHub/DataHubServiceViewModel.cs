@@ -13,8 +13,8 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Deployment;
 using Zenranix.Modeler.DomainModels;
-using Zenranix.Modeler.Integration.Analytics;
-using Zenranix.Modeler.Integration.Analytics.Events;
+using Zenranix.Modeler.DataHub.Catalog.Analytics;
+using Zenranix.Modeler.DataHub.Catalog.Analytics.Events;
 using Zenranix.Modeler.Integration.DataContract.Schema;
 using Zenranix.Modeler.Integration.DataHub;
 using Zenranix.Modeler.DataHub.Catalog;
@@ -28,18 +28,28 @@ using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Texts;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Utility.Settings;
 using Zenranix.Modeler.Utility.Trees;
 using Node = Zenranix.Modeler.Controls.Tree.Node;
 
 namespace Zenranix.Modeler.Integration.View.DataHub
 {
-    public class DataHubServiceViewModel : ViewModel, IContextMenuItemsProvider, IDisposable
+    /// <summary>
+    /// One Data Hub service with its entity tree, over the consumed documents of type TDocument
+    /// that use its endpoint. Subclasses for a document type (OData, Kafka) start their own
+    /// update; this class opens the document. This generation shows no association nodes, so
+    /// initiallySortAssociations is not used. Catalog links of entities follow the market's
+    /// Data Hub Catalog restriction.
+    /// </summary>
+    public class DataHubServiceViewModel<TDocument> : ViewModel, IDataHubServiceViewModel, IContextMenuItemsProvider, IDisposable
+        where TDocument : RemoteEntitySourceDocument
     {
         private readonly IProject project;
         private readonly IDataHubDataManager dataHubDataManager;
         private readonly IIconManager iconManager;
         private readonly IUrlOpener urlOpener;
         private readonly IModelerVersionProvider modelerVersionProvider;
+        private readonly IMarketRestrictions marketRestrictions;
 
         private readonly DataHubServiceData serviceData;
         private readonly string showAllCaption;
@@ -50,29 +60,29 @@ namespace Zenranix.Modeler.Integration.View.DataHub
         private readonly System.Timers.Timer loadingEntitiesTimer;
 
         private bool expanded;
-        private IList<ConsumedODataService> consumedODataServices;
+        private IList<RemoteEntitySourceDocument> consumedServiceDocuments;
         private bool showAllIsVisible;
         private bool loadingAllEntities;
         private int loadingTextEllipsisCount;
         private string showAllErrorMessage;
         private bool sortAttributes;
-        private IEnumerable<ConsumedODataService> allConsumedODataServices;
+        private IEnumerable<TDocument> allConsumedServiceDocuments;
 
         public string Name => serviceData.Name;
         public string Version => serviceData.Version;
         public string ApplicationId => serviceData.ApplicationId;
 
         [NotNull]
-        public IList<ConsumedODataService> ConsumedODataServices
+        public IList<RemoteEntitySourceDocument> ConsumedServiceDocuments
         {
             // Never returns null. Before the first assignment it returns a fresh empty list, so
             // changes to that list are not kept.
-            get { return consumedODataServices ?? new List<ConsumedODataService>(); }
+            get { return consumedServiceDocuments ?? new List<RemoteEntitySourceDocument>(); }
             set
             {
                 // The indicators and summary refresh only when the list reference changes. Update
                 // assigns a new list each time, so every Update refreshes them.
-                if (SetField(ref consumedODataServices, value))
+                if (SetField(ref consumedServiceDocuments, value))
                 {
                     ServiceUpdateIndicator.Visible = IsUpdateAvailable;
                     ServiceUsedIndicator.Visible = IsUsedInProject;
@@ -122,7 +132,7 @@ namespace Zenranix.Modeler.Integration.View.DataHub
             }
         }
 
-        public bool IsUsedInProject => ConsumedODataServices.Any();
+        public bool IsUsedInProject => ConsumedServiceDocuments.Any();
 
         public string ConnectionInfo
         {
@@ -134,7 +144,7 @@ namespace Zenranix.Modeler.Integration.View.DataHub
             }
         }
 
-        internal DataHubServiceSummaryViewModel ServiceSummaryViewModel { get; }
+        public DataHubServiceSummaryViewModel ServiceSummaryViewModel { get; }
 
         public Controls.Tree.TreeViewModel<EntitySourceInfo> TreeViewModel { get; } = new Controls.Tree.TreeViewModel<EntitySourceInfo>(null)
         {
@@ -151,11 +161,13 @@ namespace Zenranix.Modeler.Integration.View.DataHub
             IUrlOpener urlOpener,
             IEnumerable<IDataHubEntitySourceServiceHandler> entitySourceServiceHandlers,
             IModelerVersionProvider modelerVersionProvider,
+            IMarketRestrictions marketRestrictions,
             DataHubServiceData serviceData,
             string showAllCaption,
             bool initiallyExpandEntityNodes,
             bool initiallySortAttributes,
             bool visualizeExcludedAttributes,
+            bool initiallySortAssociations,
             bool useLocalNames)
         {
             this.project = project;
@@ -163,6 +175,7 @@ namespace Zenranix.Modeler.Integration.View.DataHub
             this.iconManager = iconManager;
             this.urlOpener = urlOpener;
             this.modelerVersionProvider = modelerVersionProvider;
+            this.marketRestrictions = marketRestrictions;
             this.showAllCaption = showAllCaption;
             this.initiallyExpandEntityNodes = initiallyExpandEntityNodes;
             this.sortAttributes = initiallySortAttributes;
@@ -172,9 +185,9 @@ namespace Zenranix.Modeler.Integration.View.DataHub
             this.serviceData = serviceData;
 
             ServiceSupport = new DataHubServiceSupport(modelerVersionProvider, entitySourceServiceHandlers, serviceData);
-            // An Error support level makes both indicators disabled and leaves the service
+            // A None support level makes both indicators disabled and leaves the service
             // collapsed at first.
-            var isValidSupportLevel = !(ServiceSupport.SupportLevel == SupportLevel.Error);
+            var isValidSupportLevel = !(ServiceSupport.SupportLevel == SupportLevel.None);
 
             var serviceSummaryModel = new DataHubServiceSummaryModel(serviceData.Name, serviceData.Version, serviceData.ApplicationId, serviceData.ApplicationIcon, serviceData.EnvironmentType, serviceData.EnvironmentName, serviceData.Description, serviceData.CatalogUrl, serviceData.Contact, serviceData.Tags);
             ServiceSummaryViewModel = new DataHubServiceSummaryViewModel(popupManager, serviceSummaryModel, false, ServiceSupport) { ServiceInfoButtonVisible = true };
@@ -193,7 +206,7 @@ namespace Zenranix.Modeler.Integration.View.DataHub
 
             // Filled before the tree is built because IsServiceEnabled reads it for every node.
             // Update refreshes it.
-            allConsumedODataServices = Zenranix.Modeler.Projects.ProjectUtil.GetDocuments<ConsumedODataService>(project).ToList();
+            allConsumedServiceDocuments = Zenranix.Modeler.Projects.ProjectUtil.GetDocuments<TDocument>(project).ToList();
 
             // The tree must exist before Update, because UpdateTreeNodes rebuilds from
             // TreeViewModel.Nodes.
@@ -212,14 +225,14 @@ namespace Zenranix.Modeler.Integration.View.DataHub
         private ClickableIconViewModel ServiceUpdateIndicator { get; }
         private ClickableIconViewModel ServiceUsedIndicator { get; }
 
-        private void UpdateConsumedService()
+        /// <summary>
+        /// Called from the update icon, which is only shown when IsUpdateAvailable holds. A
+        /// consumed document therefore exists, but the first one is used even if a different one
+        /// is updatable.
+        /// </summary>
+        protected virtual void UpdateConsumedService()
         {
-            // Called from the update icon, which is only shown when IsUpdateAvailable holds. A
-            // consumed service therefore exists, but the first one is used even if a different one
-            // is updatable.
-            var consumedODataService = ConsumedODataServices.First();
-            consumedODataService.Edit();
-            RestServiceViews.ShowConsumedODataVersionSwitchSpec(consumedODataService, ContractSwitchType.Update);
+            ConsumedServiceDocuments.First().Edit();
         }
 
         /// <summary>
@@ -233,10 +246,10 @@ namespace Zenranix.Modeler.Integration.View.DataHub
                 return serviceData.ApplicationIcon;
             }
 
-            var consumedODataService = ConsumedODataServices.FirstOrDefault();
-            if (consumedODataService != null)
+            var consumedServiceDocument = ConsumedServiceDocuments.FirstOrDefault();
+            if (consumedServiceDocument != null)
             {
-                return iconManager.GetIcon(consumedODataService);
+                return iconManager.GetIcon(consumedServiceDocument);
             }
 
             return EtoIcons.ServiceIconPlaceholder;
@@ -265,9 +278,9 @@ namespace Zenranix.Modeler.Integration.View.DataHub
                 // When the project already consumes this service, entities are fetched for the
                 // first consumed document. Otherwise they come from the catalog by the service
                 // details URL, which may be null.
-                if (ConsumedODataServices.Any())
+                if (ConsumedServiceDocuments.Any())
                 {
-                    result = dataHubDataManager.GetAllEntities(ConsumedODataServices.First());
+                    result = dataHubDataManager.GetAllEntities(ConsumedServiceDocuments.First());
                 }
                 else
                 {
@@ -299,22 +312,22 @@ namespace Zenranix.Modeler.Integration.View.DataHub
 
         private EntitySourceInfo CreateEntitySourceInfo(DataHubEntityData entityData)
         {
-            if (entityData.Service != null)
+            if (entityData.SourceDocument != null)
             {
-                return new EntitySourceInfo(entityData.RemoteName, serviceData.Description, entityData.ServiceName, entityData.ServiceVersion, serviceData.ApplicationId, Icon, entityData.Service.Identifier, serviceData.EndpointId, serviceData.EnvironmentType, ServiceSupport);
+                return new EntitySourceInfo(entityData.RemoteName, entityData.RemoteId, serviceData.Description, entityData.ServiceName, entityData.ServiceVersion, serviceData.ApplicationId, Icon, entityData.SourceDocument.Identifier, serviceData.EndpointId, serviceData.EnvironmentType, ServiceSupport);
             }
-            return new EntitySourceInfo(entityData.RemoteName, serviceData.Description, entityData.ServiceName, entityData.ServiceVersion, serviceData.ApplicationId, Icon, serviceData.ServiceDetailsUrl, serviceData.EndpointId, serviceData.EnvironmentType, ServiceSupport);
+            return new EntitySourceInfo(entityData.RemoteName, entityData.RemoteId, serviceData.Description, entityData.ServiceName, entityData.ServiceVersion, serviceData.ApplicationId, Icon, serviceData.ServiceDetailsUrl, serviceData.EndpointId, serviceData.EnvironmentType, ServiceSupport);
         }
 
         /// <summary>
         /// Re-reads consumed documents from the project and rebuilds the tree. The order matters:
-        /// ConsumedODataServices must be set before the tree is rebuilt, because consuming entities
+        /// ConsumedServiceDocuments must be set before the tree is rebuilt, because consuming entities
         /// and the enabled state depend on it.
         /// </summary>
         public void Update()
         {
-            allConsumedODataServices = Zenranix.Modeler.Projects.ProjectUtil.GetDocuments<ConsumedODataService>(project).ToList();
-            ConsumedODataServices = allConsumedODataServices.Where(consumedODataService => consumedODataService.EndpointId == serviceData.EndpointId).ToList();
+            allConsumedServiceDocuments = Zenranix.Modeler.Projects.ProjectUtil.GetDocuments<TDocument>(project).ToList();
+            ConsumedServiceDocuments = allConsumedServiceDocuments.Where(document => document.EndpointId == serviceData.EndpointId).ToList<RemoteEntitySourceDocument>();
             ServiceSummaryViewModel.UpdateConnectionInfo();
             
             ConnectionInfo = ServiceSummaryViewModel.ConnectionInfo;
@@ -388,14 +401,14 @@ namespace Zenranix.Modeler.Integration.View.DataHub
 
             // A single consumed document gets a plain menu entry. Several get one entry each,
             // qualified by module and document name.
-            if (ConsumedODataServices.Count == 1)
+            if (ConsumedServiceDocuments.Count == 1)
             {
-                items.Add(new ActionMenuItemModel("Go to connection settings", () => OpenConnectionSettings(ConsumedODataServices.First())));
+                items.Add(new ActionMenuItemModel("Go to connection settings", () => OpenConnectionSettings(ConsumedServiceDocuments.First())));
 
                 return;
             }
 
-            foreach (var service in ConsumedODataServices)
+            foreach (var service in ConsumedServiceDocuments)
             {
                 items.Add(new ActionMenuItemModel(string.Format("Go to connection settings ({0}.{1})", service.GetModule().Name, service.Name), () => OpenConnectionSettings(service)));
             }
@@ -407,14 +420,14 @@ namespace Zenranix.Modeler.Integration.View.DataHub
             // one of this service's consumed documents, and its remote name matches.
             var consumingEntities = allConsumingEntities.Where(consumingEntity =>
                 consumingEntity.Source is RemoteEntitySource entitySource &&
-                ConsumedODataServices.Any(s => s.Identifier.Equals(entitySource.DocumentId)) &&
+                ConsumedServiceDocuments.Any(s => s.Identifier.Equals(entitySource.DocumentId)) &&
                 entitySource.GetRemoteName() == entitySourceInfo.EntityName).ToList();
 
             // Sorting is case-insensitive by the displayed label. For example, "age" and "Name"
             // sort as age, Name.
             var sortedAttributes = (sortAttributes ? attributes?.OrderBy(GetNodeLabel, StringComparer.OrdinalIgnoreCase) : attributes)?.ToList();
             // An entity node is only marked expanded when it has attributes to show.
-            var entityNode = new DataHubEntityNode(entitySourceInfo, GetNodeLabel(entityData), entityData, IsServiceEnabled, consumingEntities, entityData.CatalogUrl, urlOpener) { InitiallyExpanded = initiallyExpanded && sortedAttributes != null && sortedAttributes.Any() };
+            var entityNode = new DataHubEntityNode(entitySourceInfo, GetNodeLabel(entityData), entityData, IsServiceEnabled, consumingEntities, entityData.CatalogUrl, urlOpener, !marketRestrictions.DataHubCatalogDisabled) { InitiallyExpanded = initiallyExpanded && sortedAttributes != null && sortedAttributes.Any() };
             if (sortedAttributes != null && sortedAttributes.Any())
             {
                 entityNode.AddRange(sortedAttributes.Select(attributeData =>
@@ -454,7 +467,7 @@ namespace Zenranix.Modeler.Integration.View.DataHub
         public DataHubServiceSupport ServiceSupport { get; }
         public string SecondaryInfo => ServiceSummaryViewModel.SecondaryInfo;
 
-        public bool IsUpdateAvailable => ConsumedODataServices.Any(s => s.CanUpdate());
+        public bool IsUpdateAvailable => ConsumedServiceDocuments.Any(s => s.CanUpdate());
 
         private string GetNodeLabel(DataHubEntityData entityData)
         {
@@ -468,12 +481,12 @@ namespace Zenranix.Modeler.Integration.View.DataHub
             return useLocalNames && !string.IsNullOrEmpty(attributeData.LocalName) ? attributeData.LocalName : attributeData.RemoteName;
         }
 
-        internal void ToggleInfoPopup(ImageView imageView)
+        public void ToggleInfoPopup(ImageView imageView)
         {
             ServiceSummaryViewModel.ToggleInfoPopup(imageView);
         }
 
-        internal void OpenCatalog()
+        public void OpenCatalog()
         {
             if (ServiceCatalogUrl == null)
             {
@@ -509,18 +522,18 @@ namespace Zenranix.Modeler.Integration.View.DataHub
         /// Another consumed document points at the same application and service name through a
         /// different endpoint.
         /// </summary>
-        private bool IsDifferentEndpointAvailable => allConsumedODataServices.Any(service => service.EndpointId != serviceData.EndpointId && service.ApplicationId == serviceData.ApplicationId && service.ServiceName == serviceData.Name);
+        private bool IsDifferentEndpointAvailable => allConsumedServiceDocuments.Any(service => service.EndpointId != serviceData.EndpointId && service.ApplicationId == serviceData.ApplicationId && service.ServiceName == serviceData.Name);
 
         /// <summary>
         /// The same endpoint is consumed at a version other than the one shown here.
         /// </summary>
-        private bool IsDifferentVersionAvailable => allConsumedODataServices.Any(service => service.EndpointId == serviceData.EndpointId && service.Version != serviceData.Version);
+        private bool IsDifferentVersionAvailable => allConsumedServiceDocuments.Any(service => service.EndpointId == serviceData.EndpointId && service.Version != serviceData.Version);
 
         /// <summary>
-        /// Entities and attributes are disabled when support is Error, or when the project consumes
+        /// Entities and attributes are disabled when support is None, or when the project consumes
         /// this service through another endpoint or version.
         /// </summary>
-        private bool IsServiceEnabled => ServiceSupport.SupportLevel != SupportLevel.Error && !IsDifferentEndpointAvailable && !IsDifferentVersionAvailable;
+        private bool IsServiceEnabled => ServiceSupport.SupportLevel != SupportLevel.None && !IsDifferentEndpointAvailable && !IsDifferentVersionAvailable;
 
         public void Dispose()
         {
