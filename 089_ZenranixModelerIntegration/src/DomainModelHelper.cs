@@ -5,6 +5,7 @@ using Zenranix.Modeler.Core.View.DomainModels;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.Utility;
+using StyleSheet = Zenranix.Modeler.Core.View.DomainModels.StyleSheet;
 
 namespace Zenranix.Modeler.Integration
 {

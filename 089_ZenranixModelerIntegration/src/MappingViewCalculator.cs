@@ -6,6 +6,7 @@ using Zenranix.Modeler.Core.View.DomainModels;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.Utility;
+using StyleSheet = Zenranix.Modeler.Core.View.DomainModels.StyleSheet;
 using Point = Eto.Drawing.Point;
 using DrawingColor = System.Drawing.Color;
 

@@ -5,6 +5,8 @@ using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.Integration.ODataServices.Consume;
 
+using JsonElement = System.Text.Json.JsonElement;
+
 /// <summary>
 /// Wraps a remote action description in JSON; elements with no name never get wrapped.
 /// </summary>

@@ -5,6 +5,8 @@ using Zenranix.Modeler.IntegrationOverview;
 
 namespace Zenranix.Modeler.Integration.ODataServices.Consume;
 
+using JsonElement = System.Text.Json.JsonElement;
+
 /// <summary>
 /// Shared type mapping for action parameters and return values, read from one catalogue JSON
 /// element.

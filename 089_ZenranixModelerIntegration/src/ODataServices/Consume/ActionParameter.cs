@@ -4,6 +4,8 @@ using Zenranix.Modeler.IntegrationOverview;
 
 namespace Zenranix.Modeler.Integration.ODataServices.Consume;
 
+using JsonElement = System.Text.Json.JsonElement;
+
 public class ActionParameter : ActionInputOutput
 {
     private ActionParameter(JsonElement element)

@@ -3,6 +3,8 @@ using Zenranix.Modeler.Integration.DataContract.Schema;
 
 namespace Zenranix.Modeler.Integration.ODataServices.Consume;
 
+using JsonElement = System.Text.Json.JsonElement;
+
 public class ActionReturnType : ActionInputOutput
 {
     private ActionReturnType(JsonElement element) : base(element)

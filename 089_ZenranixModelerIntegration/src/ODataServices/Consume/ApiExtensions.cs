@@ -8,6 +8,8 @@ using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.Integration.ODataServices.Consume;
 
+using JsonElement = System.Text.Json.JsonElement;
+
 public static class ApiExtensions
 {
     public static string? Contact(this Api @this)

@@ -6,6 +6,8 @@ using Zenranix.Modeler.IntegrationOverview;
 
 namespace Zenranix.Modeler.Integration.ODataServices.Consume
 {
+    using JsonElement = System.Text.Json.JsonElement;
+
     /// <summary>
     /// Wraps one entity entry from the catalog's JSON; every accessor reads the element lazily and
     /// yields null or false when a property is missing.
