@@ -9,6 +9,7 @@ using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Utility.Collections;
 using Zenranix.Modeler.Utility.DIContainer;
 
 namespace Zenranix.Modeler.Integration

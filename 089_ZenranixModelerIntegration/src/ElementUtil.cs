@@ -50,7 +50,7 @@ namespace Zenranix.Modeler.Integration
             return null;
         }
 
-        public static IElement GetMultipleAncestorElement(this IElement element, IElement parentElement)
+        public static IElement GetMultipleAncestorElement(this IElement element, IElement parentElement = null)
         {
             IElement parent = element.ParentElement;
             // Compares references, so parentElement must be the same instance found in the tree.

@@ -8,7 +8,6 @@ using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
-using ModelSdk;
 using Zenranix.Common;
 
 namespace Zenranix.Modeler.Integration
@@ -116,7 +115,7 @@ namespace Zenranix.Modeler.Integration
         /// </summary>
         public bool CanBeUsedFor(IOperationInfo operationInfo, bool isHeader)
         {
-            if (operationInfo.Container.Container.Container.Identifier != ImportedWebServiceId)
+            if ((operationInfo.Container.Container.Container as IIdentifiable)?.Identifier != ImportedWebServiceId)
                 return false;
             if (operationInfo.Container.Name != ServiceName)
                 return false;
@@ -138,7 +137,7 @@ namespace Zenranix.Modeler.Integration
         {
             var operationInfo = parameterInfo.OperationInfo;
             var serviceInfo = operationInfo.Container;
-            if (serviceInfo.Container.Container.Identifier != ImportedWebServiceId)
+            if ((serviceInfo.Container.Container as IIdentifiable)?.Identifier != ImportedWebServiceId)
                 return false;
             if (serviceInfo.Name != ServiceName)
                 return false;
@@ -161,7 +160,7 @@ namespace Zenranix.Modeler.Integration
             var elementsWithParameterOptionMoreThanOnce = RootMappingElements
                 .SelectMany(element => element.Select(m =>
                 {
-                    if (!(m is IObjectMappingElement objectMappingElement) || objectMappingElement.ObjectHandling != ObjectHandling.Create || objectMappingElement.EntityId == null)
+                    if (!(m is IObjectMappingElement objectMappingElement) || objectMappingElement.ObjectHandling != ObjectHandlingEnum.Create || objectMappingElement.EntityId == null)
                         return null;
                     return objectMappingElement;
                 }))

@@ -11,7 +11,7 @@ namespace Zenranix.Modeler.Integration
 {
     [UIName("Object mapping element")]
     [ModelClass("ExportMappings", "ObjectMappingElement", SdkName = "ExportMappings$ExportObjectMappingElement")]
-    public sealed class ExportObjectMappingElement : ObjectMappingElement
+    public class ExportObjectMappingElement : ObjectMappingElement
     {
         public override bool IsOptional
         {

@@ -7,6 +7,7 @@ namespace Zenranix.Modeler.Integration
 	{
 		Xml,
 		Json,
-		Entity
+		Entity,
+		RestMessageTemplate
 	}
 }

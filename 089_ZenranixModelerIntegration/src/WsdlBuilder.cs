@@ -6,6 +6,8 @@ using Zenranix.Modeler.Integration.DataContract;
 using Zenranix.Modeler.Utility;
 namespace Zenranix.Modeler.Integration
 {
+	using XmlElement = System.Xml.XmlElement;
+
 
 	/// <summary>
 	/// Utility class to build a wsdl file that describes the publish parameters.

@@ -35,6 +35,30 @@ namespace Zenranix.Modeler.Integration
         }
 
         /// <summary>
+        /// The element name with its namespace in front, "namespace:name", as QName.From reads it;
+        /// just the name when there is no namespace.
+        /// </summary>
+        public static string GetQualifiedElementName(this IElementPathStep step)
+        {
+            return ToQualifiedName(step.QualifiedElementName);
+        }
+
+        public static string GetQualifiedTypeName(this IElementPathStep step)
+        {
+            return ToQualifiedName(step.QualifiedTypeName);
+        }
+
+        private static string ToQualifiedName(QName name)
+        {
+            return string.IsNullOrEmpty(name.Namespace) ? name.Name : name.Namespace + ":" + name.Name;
+        }
+
+        public static IElementPathStep Create(string qualifiedElementName, string qualifiedTypeName)
+        {
+            return new ElementPathStep(QName.From(qualifiedElementName), QName.From(qualifiedTypeName));
+        }
+
+        /// <summary>
         /// Only steps that match a real XML element or attribute count as runtime steps; the
         /// choice, inheritance and content pseudo-steps do not.
         /// </summary>

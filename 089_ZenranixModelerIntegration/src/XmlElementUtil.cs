@@ -6,6 +6,8 @@ using System.Xml.Linq;
 using Zenranix.Modeler.Integration.DataContract;
 namespace Zenranix.Modeler.Integration
 {
+	using XmlElement = System.Xml.XmlElement;
+
 	public static class XmlElementUtil
 	{
 		public static XmlElement Create(this XmlNode parent, PrefixedNamespace ns, string localName)

@@ -6,6 +6,8 @@ using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Integration.DataContract;
 namespace Zenranix.Modeler.Integration
 {
+	using XmlElement = System.Xml.XmlElement;
+
 	/// <summary>
 	///   SOAP 1.1 asserts that:
 	///

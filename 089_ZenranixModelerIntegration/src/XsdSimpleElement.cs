@@ -7,6 +7,8 @@ using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Utility;
 namespace Zenranix.Modeler.Integration
 {
+	using XmlElement = System.Xml.XmlElement;
+
 	public class XsdSimpleElement
 	{
 		public void BuildXsd(IHasContext context, XmlNode parentElement, string elementName, bool isOptional, bool isNillable, DataType dataType, int length = 0)

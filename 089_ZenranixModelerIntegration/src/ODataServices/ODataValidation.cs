@@ -7,6 +7,8 @@ using Zenranix.Modeler.Common;
 
 namespace Zenranix.Modeler.Integration.ODataServices
 {
+    using PublishedODataVersion = Zenranix.Modeler.Integration.ODataServices.Publish.PublishedODataVersion;
+
     public static class ODataValidation
     {
         /// <summary>

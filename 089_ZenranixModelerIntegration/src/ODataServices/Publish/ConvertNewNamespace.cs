@@ -49,7 +49,7 @@ namespace Zenranix.Modeler.Integration.ODataServices.Publish
                 Description = old.OldDescription,
                 ReplaceIllegalChars = old.OldReplaceIllegalChars,
                 UseGeneralization = old.OldUseGeneralization,
-                ODataVersion = old.OldODataVersion
+                ODataVersion = (PublishedODataVersion)old.OldODataVersion
             };
 
             // Entity sets and microflows are built with the new service as their container before
