@@ -26,7 +26,7 @@ namespace Zenranix.Modeler.Integration
         /// unchanged.
         /// </summary>
         public Annotated<T> Append(IEdmVocabularyAnnotation annotation) =>
-            new Annotated<T>(Value, Annotations.Append(annotation));
+            new Annotated<T>(Value, MoreEnumerable.Append(Annotations, annotation));
 
         public static Annotated<TDoc> WithDescription<TDoc>(TDoc value, IHasPublicDocumentation hasPublicDocumentation) where TDoc : IEdmVocabularyAnnotatable =>
             new Annotated<TDoc>(value, hasPublicDocumentation.CreateDescriptionAnnotations(value));

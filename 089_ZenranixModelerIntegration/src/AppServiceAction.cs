@@ -200,7 +200,7 @@ namespace Zenranix.Modeler.Integration
         public Image Image
         {
             // An empty or undecodable image string falls back to the hammer icon.
-            get { return ImageUtil.FromBase64String(ImageString) ?? Icons.Hammer; }
+            get { return Zenranix.Modeler.Images.ImageUtil.FromBase64String(ImageString) ?? Icons.Hammer; }
         }
 
         public IList<AppServiceActionParameter> Parameters

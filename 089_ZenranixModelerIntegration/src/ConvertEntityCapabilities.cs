@@ -3,6 +3,7 @@ using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Projects.Conversions;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Integration.DataContract.Schema;
+using Entity = Zenranix.Modeler.DomainModels.Entity;
 
 namespace Zenranix.Modeler.Integration
 {

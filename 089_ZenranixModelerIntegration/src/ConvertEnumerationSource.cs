@@ -9,6 +9,7 @@ using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Projects.Conversions;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Core;
+using Enumeration = Zenranix.Modeler.Enumerations.Enumeration;
 
 namespace Zenranix.Modeler.Integration
 {

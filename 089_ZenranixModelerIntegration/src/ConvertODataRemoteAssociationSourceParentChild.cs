@@ -4,6 +4,9 @@ using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Projects.Conversions;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Integration.DataContract.Schema;
+using IAssociation = Zenranix.Modeler.Integration.DataContract.Schema.IAssociation;
+using Association = Zenranix.Modeler.DomainModels.Association;
+using Entity = Zenranix.Modeler.DomainModels.Entity;
 
 namespace Zenranix.Modeler.Integration
 {

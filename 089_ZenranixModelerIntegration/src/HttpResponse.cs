@@ -12,7 +12,7 @@ namespace Zenranix.Modeler.Integration
         {
             // Only content that parses as JSON is beautified; anything else passes through
             // unchanged.
-            var content = JsonElementFactory.TryReadJsonString(response.Content, out _)
+            var content = JsonElementFactory.TryReadJsonString(response.Content, out JsonElement _)
                 ? JsonFormatter.Beautify(response.Content)
                 : response.Content;
 

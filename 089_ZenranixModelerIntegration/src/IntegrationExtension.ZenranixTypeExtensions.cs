@@ -5,6 +5,7 @@ using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Enumerations;
 using Zenranix.Modeler.Integration.DataContract.Schema;
 using Zenranix.Modeler.Projects;
+using DataTypeKind = Zenranix.Modeler.Common.DataTypeKind;
 
 namespace Zenranix.Modeler.Integration;
 

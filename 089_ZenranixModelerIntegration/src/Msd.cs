@@ -127,7 +127,7 @@ namespace Zenranix.Modeler.Integration
     {
       get
       {
-        var image = ImageUtil.FromBase64String(Metadata.ImageBase64);
+        var image = Zenranix.Modeler.Images.ImageUtil.FromBase64String(Metadata.ImageBase64);
         if (image == null)
         {
           image = Icons.ConsumedAppService;

@@ -10,6 +10,8 @@ namespace Zenranix.Modeler.Integration
 	using Zenranix.Modeler.Storage;
 	using Zenranix.Modeler.Undo;
 	using Zenranix.Modeler.Utility;
+	using Entity = Zenranix.Modeler.DomainModels.Entity;
+	using Enumeration = Zenranix.Modeler.Enumerations.Enumeration;
 
 	/// <summary>
 	/// Maps a local attribute onto an attribute of a consumed OData entity. The remote name, type

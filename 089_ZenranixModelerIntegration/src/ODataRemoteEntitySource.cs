@@ -9,6 +9,7 @@ using Zenranix.Modeler.Undo;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using IEntity = Zenranix.Modeler.Integration.DataContract.Schema.IEntity;
 
 namespace Zenranix.Modeler.Integration
 {

@@ -19,7 +19,7 @@ public static class ResponseHandlingFactory
     {
         // Unreadable JSON yields two empty handlings instead of an exception, so callers always
         // receive a pair.
-        if (!JsonElementFactory.TryReadJsonString(jsonContent, out var jsonElement))
+        if (!JsonElementFactory.TryReadJsonString(jsonContent, out JsonElement jsonElement))
         {
             return CreateNoResponseHandling();
         }

@@ -11,6 +11,7 @@ using Zenranix.Modeler.Utility.Network.Rest;
 using Zenranix.Modeler.Utility.Security;
 using Zenranix.Modeler.Utility.Versioning;
 using RestSharp;
+using IModelerVersionProvider = Zenranix.Modeler.Utility.IModelerVersionProvider;
 
 namespace Zenranix.Modeler.Integration
 {

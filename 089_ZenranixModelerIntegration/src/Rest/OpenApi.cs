@@ -5,6 +5,7 @@ using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Projects.Security;
 using Zenranix.Modeler.Utility;
 using Microsoft.OpenApi.Models;
+using SecuritySchemeType = Microsoft.OpenApi.Models.SecuritySchemeType;
 
 namespace Zenranix.Modeler.Integration.Rest
 {
