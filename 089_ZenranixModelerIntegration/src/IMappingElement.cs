@@ -75,6 +75,8 @@ namespace Zenranix.Modeler.Integration
 
         IElementPath XmlPath { get; set; }
 
+        IElementPath OldPath { get; set; }
+
         /// <summary>
         /// Occurrence bounds from the schema; GetIsMany tells whether the element can occur more
         /// than once.

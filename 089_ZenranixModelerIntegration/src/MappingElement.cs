@@ -315,6 +315,13 @@ namespace Zenranix.Modeler.Integration
         }
 
         /// <summary>
+        /// The single path of models stored before the XML and JSON paths were split; only the
+        /// conversions read it, and they copy it into XmlPath or JsonPath.
+        /// </summary>
+        [ModelProperty("Path", RetentionType.AlwaysDefault)]
+        public IElementPath OldPath { get; set; }
+
+        /// <summary>
         /// Import-only runtime paths, stored under the same property names as the editable paths
         /// but with different SDK names.
         /// </summary>

@@ -194,6 +194,13 @@ namespace Zenranix.Modeler.Integration
 		}
 
 		/// <summary>
+		/// The value element path of models stored before the XML and JSON paths were split; only
+		/// the conversions read it.
+		/// </summary>
+		[ModelProperty("ValueElementPath", RetentionType.AlwaysDefault)]
+		public IElementPath OldValueElementPath { get; set; }
+
+		/// <summary>
 		/// Transient, so derived on each read from the stored JSON path and never saved itself.
 		/// </summary>
 		[ModelProperty("JsonValueElementPathRuntime", RetentionType.Transient, SdkName = "jsonValueElementPathRuntime")]

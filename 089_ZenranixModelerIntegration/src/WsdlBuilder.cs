@@ -6,8 +6,6 @@ using Zenranix.Modeler.Integration.DataContract;
 using Zenranix.Modeler.Utility;
 namespace Zenranix.Modeler.Integration
 {
-	using XmlElement = System.Xml.XmlElement;
-
 
 	/// <summary>
 	/// Utility class to build a wsdl file that describes the publish parameters.
@@ -24,9 +22,9 @@ namespace Zenranix.Modeler.Integration
 		private readonly string webserviceHandlerUrl;
 		private readonly VersionedService versionedService;
 		private readonly XmlDocument document;
-		private XmlElement definitions;
+		private System.Xml.XmlElement definitions;
 		private readonly XmlNamespaces namespaces;
-		private XmlElement mainSchemaElement;
+		private System.Xml.XmlElement mainSchemaElement;
 		/// <summary>
 		/// Set only by Initialize and only for custom header authentication; stays null otherwise,
 		/// which GetHeaderSchema relies on.
@@ -120,7 +118,7 @@ namespace Zenranix.Modeler.Integration
 
 		#endregion Public Methods
 
-		private void WriteXsd(XmlElement parentElement)
+		private void WriteXsd(System.Xml.XmlElement parentElement)
 		{
 			if (parentElement == null)
 			{

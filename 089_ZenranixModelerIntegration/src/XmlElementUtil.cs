@@ -6,39 +6,37 @@ using System.Xml.Linq;
 using Zenranix.Modeler.Integration.DataContract;
 namespace Zenranix.Modeler.Integration
 {
-	using XmlElement = System.Xml.XmlElement;
-
 	public static class XmlElementUtil
 	{
-		public static XmlElement Create(this XmlNode parent, PrefixedNamespace ns, string localName)
+		public static System.Xml.XmlElement Create(this XmlNode parent, PrefixedNamespace ns, string localName)
 		{
 			// Works for both a document and an element parent; the new element is always appended
 			// last, so call order sets element order.
 			XmlDocument document = parent as XmlDocument ?? parent.OwnerDocument;
-			XmlElement element = document.CreateElement(ns.Prefix, localName, ns.NamespaceURI);
+			System.Xml.XmlElement element = document.CreateElement(ns.Prefix, localName, ns.NamespaceURI);
 			parent.AppendChild(element);
 			return element;
 		}
 
-		public static XmlElement CreateSequence(this XmlNode parent)
+		public static System.Xml.XmlElement CreateSequence(this XmlNode parent)
 		{
 			return parent.Create(WsdlNamespaces.Xsd, "complexType")
 				.Create(WsdlNamespaces.Xsd, "sequence");
 		}
 
-		public static XmlElement Attribute(this XmlElement element, string name, string value)
+		public static System.Xml.XmlElement Attribute(this System.Xml.XmlElement element, string name, string value)
 		{
 			element.SetAttribute(name, value);
 			return element;
 		}
 
-		public static XmlElement DeclareNamespace(this XmlElement element, PrefixedNamespace ns)
+		public static System.Xml.XmlElement DeclareNamespace(this System.Xml.XmlElement element, PrefixedNamespace ns)
 		{
 			element.Attribute("xmlns:" + ns.Prefix, ns.NamespaceURI);
 			return element;
 		}
 
-		public static XmlElement DeclareTargetNamespace(this XmlElement element, string targetNamespace)
+		public static System.Xml.XmlElement DeclareTargetNamespace(this System.Xml.XmlElement element, string targetNamespace)
 		{
 			element.Attribute(@"targetNamespace", targetNamespace);
 			return element;

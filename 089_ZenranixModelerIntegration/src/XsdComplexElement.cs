@@ -6,8 +6,6 @@ using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Integration.DataContract;
 namespace Zenranix.Modeler.Integration
 {
-	using XmlElement = System.Xml.XmlElement;
-
 	/// <summary>
 	///   SOAP 1.1 asserts that:
 	///
@@ -34,7 +32,7 @@ namespace Zenranix.Modeler.Integration
 			IEnumerable<IDataMember> members,
 			bool optimizedXml)
 		{
-			XmlElement element = parentElement.Create(WsdlNamespaces.Xsd, "element")
+			System.Xml.XmlElement element = parentElement.Create(WsdlNamespaces.Xsd, "element")
 				.Attribute("name", elementName);
 			// Lists always get minOccurs 0 so an empty list can be sent with no items.
 			if (isOptional || isList)
@@ -104,7 +102,7 @@ namespace Zenranix.Modeler.Integration
 			// so unless the XML is optimized the association gets its own wrapping element.
 
 			XmlNode assocationParent = optimizedXml ? parentElement : this.CreateAssociationElement(parentElement, dataAssociation);
-			XmlElement element = assocationParent.Create(WsdlNamespaces.Xsd, "element")
+			System.Xml.XmlElement element = assocationParent.Create(WsdlNamespaces.Xsd, "element")
 				.Attribute("name", elementName)
 				.Attribute("minOccurs", "0");
 
@@ -128,7 +126,7 @@ namespace Zenranix.Modeler.Integration
 			IDataAssociation dataAssociation)
 		{
 			string elementName = ((IDataMember)dataAssociation).GetExposedName();
-			XmlElement element = parentElement.Create(WsdlNamespaces.Xsd, "element")
+			System.Xml.XmlElement element = parentElement.Create(WsdlNamespaces.Xsd, "element")
 				.Attribute("name", elementName);
 			if (((IDataMember)dataAssociation).IsOptional)
 			{

@@ -7,8 +7,6 @@ using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Utility;
 namespace Zenranix.Modeler.Integration
 {
-	using XmlElement = System.Xml.XmlElement;
-
 	public class XsdSimpleElement
 	{
 		public void BuildXsd(IHasContext context, XmlNode parentElement, string elementName, bool isOptional, bool isNillable, DataType dataType, int length = 0)
@@ -30,7 +28,7 @@ namespace Zenranix.Modeler.Integration
 
 		private void BuildEnum(IHasContext context, XmlNode parentElement, string elementName, DataType dataType, bool isOptional, bool isNillable)
 		{
-			XmlElement element = parentElement.Create(WsdlNamespaces.Xsd, "element")
+			System.Xml.XmlElement element = parentElement.Create(WsdlNamespaces.Xsd, "element")
 				.Attribute("name", elementName);
 			if (isOptional)
 			{
@@ -61,7 +59,7 @@ namespace Zenranix.Modeler.Integration
 				BuildOtherDataType(parentElement, elementName, dataType, isOptional, isNillable);
 				return;
 			}
-			XmlElement element = parentElement.Create(WsdlNamespaces.Xsd, "element")
+			System.Xml.XmlElement element = parentElement.Create(WsdlNamespaces.Xsd, "element")
 				.Attribute("name", elementName);
 			if (isOptional)
 			{
@@ -73,15 +71,15 @@ namespace Zenranix.Modeler.Integration
 			}
 			string xsdType = ConvertToXSDType(dataType);
 			XmlNode simpleTypeString = element.Create(WsdlNamespaces.Xsd, "simpleType");
-			XmlElement restriction = simpleTypeString.Create(WsdlNamespaces.Xsd, "restriction");
+			System.Xml.XmlElement restriction = simpleTypeString.Create(WsdlNamespaces.Xsd, "restriction");
 			restriction.SetAttribute("base", xsdType);
-			XmlElement lengthElement = restriction.Create(WsdlNamespaces.Xsd, "maxLength");
+			System.Xml.XmlElement lengthElement = restriction.Create(WsdlNamespaces.Xsd, "maxLength");
 			lengthElement.SetAttribute("value", length.ToString());
 		}
 
 		private void BuildOtherDataType(XmlNode parentElement, string elementName, DataType dataType, bool isOptional, bool isNillable)
 		{
-			XmlElement element = parentElement.Create(WsdlNamespaces.Xsd, "element")
+			System.Xml.XmlElement element = parentElement.Create(WsdlNamespaces.Xsd, "element")
 				.Attribute("name", elementName);
 			if (isOptional)
 			{

@@ -3,7 +3,7 @@ namespace Zenranix.Modeler.Integration {
 	
 	[Zenranix.Modeler.Common.SelectableElement]
 	[Zenranix.Modeler.Storage.ModelClass("WebServices", "SystemIdDataAttribute", SdkName = "WebServices$SystemIdDataAttribute")]
-	public sealed class SystemIdDataAttribute : DataMember, IDataMember, IHasPublicDocumentation, Zenranix.Modeler.Common.IHasUsages {
+	public sealed class SystemIdDataAttribute : DataMember, IDataMember, ISystemIdDataAttribute, IHasPublicDocumentation, Zenranix.Modeler.Common.IHasUsages {
 		
 		public const string DEFAULT_SUMMARY = "";
 		
