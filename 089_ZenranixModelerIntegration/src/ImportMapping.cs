@@ -109,6 +109,16 @@ namespace Zenranix.Modeler.Integration
             }
         }
 
+        /// <summary>
+        /// The parameter entity under the name the result handling of microflow actions reads.
+        /// </summary>
+        public EntityIdentifier ParameterId => ParameterEntityId;
+
+        /// <summary>
+        /// The root mapping elements under the name the result handling of microflow actions reads.
+        /// </summary>
+        public IList<IObjectMappingElement> Elements => RootMappingElements;
+
         public override DataTypesList ParameterDataTypes
         {
             get
