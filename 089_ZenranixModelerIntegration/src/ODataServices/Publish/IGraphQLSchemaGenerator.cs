@@ -1,5 +1,6 @@
 using HotChocolate;
 using Zenranix.Modeler.Integration.DataContract.Schema;
+using ISchema = HotChocolate.ISchema;
 
 namespace Zenranix.Modeler.Integration.ODataServices.Publish
 {
