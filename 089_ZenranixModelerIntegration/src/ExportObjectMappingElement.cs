@@ -285,6 +285,13 @@ namespace Zenranix.Modeler.Integration
             ObjectHandlingBackup = ObjectHandlingBackupEnum.Error;
         }
 
+        /// <summary>
+        /// The entity source of models stored before entity, association and microflow moved onto
+        /// the element itself; only the conversions read it.
+        /// </summary>
+        [ModelProperty("EntitySource", RetentionType.AlwaysDefault)]
+        public OldExportEntitySource OldExportEntitySource { get; set; }
+
         public ExportObjectMappingElement(IDocumentObject container)
             : base(container)
         {
