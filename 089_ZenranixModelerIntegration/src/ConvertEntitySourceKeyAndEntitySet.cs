@@ -19,7 +19,7 @@ namespace Zenranix.Modeler.Integration
         {
             foreach (var source in project.GetAllStorageObjects<ODataRemoteEntitySource>())
             {
-                var schemaEntity = source.ConsumedODataService?.Schema?.Entities.FirstOrDefault(ent => ent.Name == source.RemoteName);
+                var schemaEntity = source.ConsumedODataService?.Schema?.Entities.FirstOrDefault(ent => ent.Name == source.GetRemoteName());
                 // Sources without a matching schema entity keep their current values.
                 if (schemaEntity != null)
                 {

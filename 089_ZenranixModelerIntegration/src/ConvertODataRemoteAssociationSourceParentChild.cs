@@ -31,13 +31,13 @@ namespace Zenranix.Modeler.Integration
                     if (associations != null)
                     {
                         IAssociation isCorrectDirectinon = associations.FirstOrDefault(association =>
-                            association.Child.Name == childSource.RemoteName &&
-                            association.Parent.Name == parentSource.RemoteName &&
+                            association.Child.Name == childSource.GetRemoteName() &&
+                            association.Parent.Name == parentSource.GetRemoteName() &&
                             association.ChildNavigationProperty == source.RemoteChildNavigationProperty &&
                             association.ParentNavigationProperty == source.RemoteParentNavigationProperty);
                         IAssociation isReverseDirectinon = associations.FirstOrDefault(association =>
-                            association.Child.Name == parentSource.RemoteName &&
-                            association.Parent.Name == childSource.RemoteName &&
+                            association.Child.Name == parentSource.GetRemoteName() &&
+                            association.Parent.Name == childSource.GetRemoteName() &&
                             association.ChildNavigationProperty == source.RemoteParentNavigationProperty &&
                             association.ParentNavigationProperty == source.RemoteChildNavigationProperty);
                         // A swap happens only when the reverse direction matches the schema and
