@@ -12,7 +12,7 @@ namespace Zenranix.Modeler.Integration
 	/// Name.
 	/// </summary>
 	[ModelClass( "AppServices", "AppServiceActionParameter", SdkName = "AppServices$AppServiceActionParameter")]
-	public sealed class AppServiceActionParameter : DocumentObject<IAppServiceAction>, INamedDocumentObject, IHasContext
+	public sealed class AppServiceActionParameter : DocumentObject<IAppServiceAction>, INamedDocumentObject, IIdentifiable, IHasContext
 	{
 		public const string DEFAULT_NAME = "";
 		public const bool DEFAULT_CAN_BE_EMPTY = false;

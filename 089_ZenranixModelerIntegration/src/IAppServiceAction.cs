@@ -15,7 +15,7 @@ namespace Zenranix.Modeler.Integration
     /// by its parameters and return type.
     /// </summary>
     [ModelInterface("AppServices", "AppServiceAction")]
-    public interface IAppServiceAction : INamedDocumentObject, IHasUsages
+    public interface IAppServiceAction : INamedDocumentObject, IIdentifiable, IHasUsages
     {
         string Name { get; set; }
 
