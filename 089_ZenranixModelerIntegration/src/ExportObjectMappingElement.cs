@@ -11,7 +11,7 @@ namespace Zenranix.Modeler.Integration
 {
     [UIName("Object mapping element")]
     [ModelClass("ExportMappings", "ObjectMappingElement", SdkName = "ExportMappings$ExportObjectMappingElement")]
-    public sealed class ExportObjectMappingElement : ObjectMappingElement
+    public class ExportObjectMappingElement : ObjectMappingElement
     {
         public override bool IsOptional
         {
@@ -284,6 +284,13 @@ namespace Zenranix.Modeler.Integration
             ObjectHandling = ObjectHandlingEnum.Find;
             ObjectHandlingBackup = ObjectHandlingBackupEnum.Error;
         }
+
+        /// <summary>
+        /// The entity source of models stored before entity, association and microflow moved onto
+        /// the element itself; only the conversions read it.
+        /// </summary>
+        [ModelProperty("EntitySource", RetentionType.AlwaysDefault)]
+        public OldExportEntitySource OldExportEntitySource { get; set; }
 
         public ExportObjectMappingElement(IDocumentObject container)
             : base(container)

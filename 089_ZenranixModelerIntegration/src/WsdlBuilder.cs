@@ -22,9 +22,9 @@ namespace Zenranix.Modeler.Integration
 		private readonly string webserviceHandlerUrl;
 		private readonly VersionedService versionedService;
 		private readonly XmlDocument document;
-		private XmlElement definitions;
+		private System.Xml.XmlElement definitions;
 		private readonly XmlNamespaces namespaces;
-		private XmlElement mainSchemaElement;
+		private System.Xml.XmlElement mainSchemaElement;
 		/// <summary>
 		/// Set only by Initialize and only for custom header authentication; stays null otherwise,
 		/// which GetHeaderSchema relies on.
@@ -118,7 +118,7 @@ namespace Zenranix.Modeler.Integration
 
 		#endregion Public Methods
 
-		private void WriteXsd(XmlElement parentElement)
+		private void WriteXsd(System.Xml.XmlElement parentElement)
 		{
 			if (parentElement == null)
 			{

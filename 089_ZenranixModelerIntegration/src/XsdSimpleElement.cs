@@ -28,7 +28,7 @@ namespace Zenranix.Modeler.Integration
 
 		private void BuildEnum(IHasContext context, XmlNode parentElement, string elementName, DataType dataType, bool isOptional, bool isNillable)
 		{
-			XmlElement element = parentElement.Create(WsdlNamespaces.Xsd, "element")
+			System.Xml.XmlElement element = parentElement.Create(WsdlNamespaces.Xsd, "element")
 				.Attribute("name", elementName);
 			if (isOptional)
 			{
@@ -59,7 +59,7 @@ namespace Zenranix.Modeler.Integration
 				BuildOtherDataType(parentElement, elementName, dataType, isOptional, isNillable);
 				return;
 			}
-			XmlElement element = parentElement.Create(WsdlNamespaces.Xsd, "element")
+			System.Xml.XmlElement element = parentElement.Create(WsdlNamespaces.Xsd, "element")
 				.Attribute("name", elementName);
 			if (isOptional)
 			{
@@ -71,15 +71,15 @@ namespace Zenranix.Modeler.Integration
 			}
 			string xsdType = ConvertToXSDType(dataType);
 			XmlNode simpleTypeString = element.Create(WsdlNamespaces.Xsd, "simpleType");
-			XmlElement restriction = simpleTypeString.Create(WsdlNamespaces.Xsd, "restriction");
+			System.Xml.XmlElement restriction = simpleTypeString.Create(WsdlNamespaces.Xsd, "restriction");
 			restriction.SetAttribute("base", xsdType);
-			XmlElement lengthElement = restriction.Create(WsdlNamespaces.Xsd, "maxLength");
+			System.Xml.XmlElement lengthElement = restriction.Create(WsdlNamespaces.Xsd, "maxLength");
 			lengthElement.SetAttribute("value", length.ToString());
 		}
 
 		private void BuildOtherDataType(XmlNode parentElement, string elementName, DataType dataType, bool isOptional, bool isNillable)
 		{
-			XmlElement element = parentElement.Create(WsdlNamespaces.Xsd, "element")
+			System.Xml.XmlElement element = parentElement.Create(WsdlNamespaces.Xsd, "element")
 				.Attribute("name", elementName);
 			if (isOptional)
 			{
