@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 
 using Zenranix.Modeler.Common;
 
@@ -7,6 +8,35 @@ namespace Zenranix.Modeler.Microflows
 	public class Util
 	{
 		public const int GRID_SIZE = 5;
+
+		/// <summary>
+		///   The grid size under the name the drawing code of the microflow objects reads it by
+		/// </summary>
+		public const int GridSize = GRID_SIZE;
+
+		/// <summary>
+		///   The rectangle of the given size centred on the middle point
+		/// </summary>
+		public static Rectangle GetRectangle(Location middlePoint, Size size)
+		{
+			return new Rectangle(middlePoint.X - size.Width / 2, middlePoint.Y - size.Height / 2, size.Width, size.Height);
+		}
+
+		/// <summary>
+		///   The rectangle spanned by two corner points, in either order
+		/// </summary>
+		public static Rectangle GetRectangle(Location first, Location second)
+		{
+			return Rectangle.FromLTRB(Math.Min(first.X, second.X), Math.Min(first.Y, second.Y), Math.Max(first.X, second.X), Math.Max(first.Y, second.Y));
+		}
+
+		/// <summary>
+		///   The middle point of a rectangle
+		/// </summary>
+		public static Point GetMiddlePoint(Rectangle rectangle)
+		{
+			return new Point(rectangle.X + rectangle.Width / 2, rectangle.Y + rectangle.Height / 2);
+		}
 
 		/// <summary>
 		///   Calculates the grid location of a point, by rounding the point coordinates to the grid size

@@ -18,6 +18,7 @@ using Zenranix.Modeler.XPathConstraints;
 using Zenranix.Common;
 using Zenranix.Common.Util;
 using Zenranix.Modeler.Projects;
+using Zenranix.Modeler.Core.View.XPathConstraints;
 using DIContainer = Zenranix.Modeler.Utility.DIContainer;
 
 #endregion
@@ -138,7 +139,7 @@ namespace Zenranix.Modeler.DomainModels
             // A missing Capabilities object counts as allowed, so the boxes stay editable unless a
             // capability check has actually failed.
             createDeleteTable.AddColumn(160, true).AddCheckBox("Allow creating new objects").Get(() => Element.AllowCreate).Set(v => Element.AllowCreate = v).Editable(editable && (Entity.Capabilities?.CanCreate.Successful ?? true));
-            createDeleteTable.AddColumn(10).AddCheckBox("Allow deleting existing objects").Get(() => Element.AllowDelete).Set(v => Element.AllowDelete = v).Editable(editable && (Entity.Capabilities?.CanDelete.Successful ?? true));
+            createDeleteTable.AddColumn(10).AddCheckBox("Allow deleting existing objects").Get(() => Element.AllowDelete).Set(v => Element.AllowDelete = v).Editable(editable && (Entity.Capabilities?.CanBeDeleted.Successful ?? true));
         }
 
         private void CollectReadWriteRightsControls(IGroup page)
@@ -151,7 +152,7 @@ namespace Zenranix.Modeler.DomainModels
                 readWriteRights.Add("Read", MemberAccessRights.ReadOnly);
                 // Write rights are offered only when attributes can be written; a null entity or a
                 // successful check keeps the "Read, Write" choice.
-                if (Entity?.Capabilities.CanWriteAttributes.Successful ?? true)
+                if (Entity?.Capabilities.CanWrite.Successful ?? true)
                 {
                     readWriteRights.Add("Read, Write", MemberAccessRights.ReadWrite);
                 }
@@ -173,7 +174,7 @@ namespace Zenranix.Modeler.DomainModels
             allRightsTable.AddColumn(52, true).AddLabel("Set all to", 4, false);
             allRightsTable.AddColumn(79, true).AddButton("None", () => SetAllMemberAccess(MemberAccessRights.None)).Width(75);
             allRightsTable.AddColumn(79, true).AddButton("Read", () => SetAllMemberAccess(MemberAccessRights.ReadOnly)).Width(75);
-            if (Entity?.Capabilities.CanWriteAttributes.Successful ?? true)
+            if (Entity?.Capabilities.CanWrite.Successful ?? true)
             {
                 allRightsTable.AddColumn(75, true).AddButton("Read, Write", () => SetAllMemberAccess(MemberAccessRights.ReadWrite));
             }
@@ -186,7 +187,7 @@ namespace Zenranix.Modeler.DomainModels
             var accessRightsKeyValues = KeyValueList.FromEnum<MemberAccessRights>();
             // Keeps the drop-down in line with the radio buttons and the bulk buttons, so a
             // non-writable entity never offers ReadWrite per member.
-            if (Entity.Capabilities.CanWriteAttributes.Failed)
+            if (Entity.Capabilities.CanWrite.Failed)
             {
                 accessRightsKeyValues.Remove(accessRightsKeyValues.KeyValuePairs.Single(kvp => kvp.Value == MemberAccessRights.ReadWrite));
             }

@@ -31,6 +31,10 @@ namespace Zenranix.Modeler.DomainModels
         public override bool Equals(object obj) => obj is BinaryAttributeType;
         public override int GetHashCode() => HashCode.Combine(nameof(BinaryAttributeType));
 
+        public BinaryAttributeType() : this(null)
+        {
+        }
+
         public BinaryAttributeType(IDocumentObject container) : base(container)
         {
         }

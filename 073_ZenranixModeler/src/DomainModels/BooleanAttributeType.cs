@@ -35,6 +35,10 @@ namespace Zenranix.Modeler.DomainModels
         public override bool Equals(object obj) => obj is BooleanAttributeType;
         public override int GetHashCode() => HashCode.Combine(nameof(BinaryAttributeType));
 
+        public BooleanAttributeType() : this(null)
+        {
+        }
+
         public BooleanAttributeType(IDocumentObject container) : base(container)
         {
         }

@@ -76,6 +76,10 @@ namespace Zenranix.Modeler.DomainModels
         }
         public override int GetHashCode() => HashCode.Combine(nameof(DateTimeAttributeType), LocalizeDate);
 
+        public DateTimeAttributeType() : this(null)
+        {
+        }
+
         public DateTimeAttributeType(IDocumentObject container) : base(container)
         {
             // Starts from DEFAULT_LOCALIZE_DATE, which is true.

@@ -52,6 +52,10 @@ namespace Zenranix.Modeler.DomainModels
         public override bool Equals(object obj) => obj is DecimalAttributeType;
         public override int GetHashCode() => HashCode.Combine(nameof(DecimalAttributeType));
 
+        public DecimalAttributeType() : this(null)
+        {
+        }
+
         public DecimalAttributeType(IDocumentObject container) : base(container)
         {
         }

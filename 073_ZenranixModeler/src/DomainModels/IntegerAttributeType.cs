@@ -48,6 +48,10 @@ namespace Zenranix.Modeler.DomainModels
         public override bool Equals(object obj) => obj is IntegerAttributeType;
         public override int GetHashCode() => HashCode.Combine(nameof(IntegerAttributeType));
 
+        public IntegerAttributeType() : this(null)
+        {
+        }
+
         public IntegerAttributeType(IDocumentObject container) : base(container)
         {
         }

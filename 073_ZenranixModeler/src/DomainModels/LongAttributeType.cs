@@ -54,6 +54,10 @@ namespace Zenranix.Modeler.DomainModels
         public override bool Equals(object obj) => obj is LongAttributeType;
         public override int GetHashCode() => HashCode.Combine(nameof(LongAttributeType));
 
+        public LongAttributeType() : this(null)
+        {
+        }
+
         public LongAttributeType(IDocumentObject container) : base(container)
         {
         }

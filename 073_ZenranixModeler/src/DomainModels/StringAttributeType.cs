@@ -116,6 +116,10 @@ namespace Zenranix.Modeler.DomainModels
             _length = new UndoAware<int>(this, length);
         }
 
+        public StringAttributeType() : this(null)
+        {
+        }
+
         /// <summary>
         /// Starts at DEFAULT_LENGTH (200), not unlimited.
         /// </summary>

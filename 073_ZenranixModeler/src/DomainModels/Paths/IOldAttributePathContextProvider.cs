@@ -4,6 +4,7 @@ namespace Zenranix.Modeler.DomainModels.Paths
 	using Zenranix.Modeler.Utility;
 	using Utility.Trees;
 	using Zenranix.Modeler.Controls.Tree;
+	using Node = Zenranix.Modeler.Utility.Trees.Node;
 
 	/// <summary>
 	/// Interface IOldAttributePathContextProvider

@@ -232,7 +232,7 @@ namespace Zenranix.Modeler.Microflows.Actions {
 				if (entity != null && !entity.IsOwnerOf(association))
 					return ProblemDescriptions.CE0854__DESCRIPTION_NOT_REACHABLE_FROM_DESCRIPTION(Description.TypeAndName(association), Description.TypeAndName(entity, appendUuid: true));
 
-				var associationCanWrite = association.Capabilities.CanWrite;
+				var associationCanWrite = association.Capabilities.CanWriteFromTheSideOf(entity);
 				if (!associationCanWrite.Successful)
 					return ProblemDescriptions.CE1060__ASSOCIATION_CANNOT_BE_CHANGED(Description.TypeAndName(association), associationCanWrite.ErrorMessage);
 			}

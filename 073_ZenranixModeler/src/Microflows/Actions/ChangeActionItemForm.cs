@@ -52,7 +52,7 @@ namespace Zenranix.Modeler.Microflows.Actions
 				}
 				foreach (IAssociation ass in entity.GetAssociations(true, AssociationDirection.Normal, AllowedAssociationType.All, false))
 				{
-					if (!ass.Capabilities.CanWrite.Successful)
+					if (!ass.Capabilities.CanWriteFromTheSideOf(entity).Successful)
 						continue;
 					var member = new ChangeItemMember { Caption = ass.NameAndType(entity), Obj = ass };
 					cmbMember.Items.Add(member);

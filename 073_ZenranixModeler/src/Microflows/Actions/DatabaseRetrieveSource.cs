@@ -16,6 +16,7 @@ using Zenranix.Modeler.Utility.Trees;
 using Zenranix.Modeler.XPathConstraints;
 using Eto.Drawing;
 using Zenranix.Modeler.Projects.Postprocessing;
+using Zenranix.Modeler.Core.View.XPathConstraints;
 using Image = System.Drawing.Image;
 using LightIcons = Zenranix.Modeler.Theming.EtoIcons;
 using Node = Zenranix.Modeler.Controls.Tree.Node;

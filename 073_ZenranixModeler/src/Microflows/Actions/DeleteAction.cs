@@ -91,9 +91,9 @@ namespace Zenranix.Modeler.Microflows.Actions
 					deleteVariable.DataType.ToString());
 			}
 
-			// An unresolved entity is not reported here; only a resolved entity whose CanDelete
+			// An unresolved entity is not reported here; only a resolved entity whose CanUseDeleteAction
 			// fails yields CE5118.
-			var result = deleteVariable.DataType.EntityId?.Resolve<IEntity>(this)?.Capabilities.CanDelete ??
+			var result = deleteVariable.DataType.EntityId?.Resolve<IEntity>(this)?.Capabilities.CanUseDeleteAction ??
 						 Result.Success();
 			if (result.Failed)
 			{

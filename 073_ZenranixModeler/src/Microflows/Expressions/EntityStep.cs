@@ -2,6 +2,7 @@ using Antlr.Runtime;
 using Zenranix.Common;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.DomainModels;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Expressions;
 using System;
 using System.Collections.Generic;

@@ -71,9 +71,8 @@ namespace Zenranix.Modeler.Oql.Ast
                 // join types skip this check.
                 var isValidJoinType = type switch
                 {
-                    JoinType.LEFT => true,
-                    JoinType.LEFT_OUTER => true,
-                    JoinType.RIGHT => true,
+                    JoinType.Left => true,
+                    JoinType.Right => true,
                     _ => false
                 };
 
