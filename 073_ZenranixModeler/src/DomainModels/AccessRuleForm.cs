@@ -18,7 +18,6 @@ using Zenranix.Modeler.XPathConstraints;
 using Zenranix.Common;
 using Zenranix.Common.Util;
 using Zenranix.Modeler.Projects;
-using Zenranix.Modeler.Core.View.XPathConstraints;
 using DIContainer = Zenranix.Modeler.Utility.DIContainer;
 
 #endregion

@@ -508,9 +508,9 @@ namespace Zenranix.Modeler.DomainModels
             beenThere.Add(this);
             foreach (var assoc in GetAllAssociations())
             {
-                // A Reference association needs the ReferenceOnly flag and any other type needs
-                // ReferenceSetOnly, so allowedTypes must carry the matching flag.
-                if (allowedTypes.HasFlag(assoc.Type == AssociationType.Reference ? AllowedAssociationType.ReferenceOnly : AllowedAssociationType.ReferenceSetOnly))
+                // A Reference association needs the Reference flag and any other type needs
+                // ReferenceSet, so allowedTypes must carry the matching flag.
+                if (allowedTypes.HasFlag(assoc.Type == AssociationType.Reference ? AllowedAssociationType.Reference : AllowedAssociationType.ReferenceSet))
                 {
                     // In Normal direction an association counts when this entity is its parent or
                     // when both ends own it. Otherwise, Reversed requires this entity to be the

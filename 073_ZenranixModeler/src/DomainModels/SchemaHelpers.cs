@@ -19,7 +19,7 @@ namespace Zenranix.Modeler.DomainModels
 		/// A Reference owned by Default is OneToMany, and a Reference owned by Both is OneToOne.
 		/// Every other combination, including any ReferenceSet, is ManyToMany.
 		/// </summary>
-		public static MultiplicityType GetMultiplicityType(this IAssociation schemaAssociation)
+		public static MultiplicityType GetMultiplicityType(this Zenranix.Modeler.Integration.DataContract.Schema.IAssociation schemaAssociation)
 		{
 			if (schemaAssociation.Type == Zenranix.Modeler.Integration.DataContract.Schema.AssociationType.Reference && schemaAssociation.Owner == Zenranix.Modeler.Integration.DataContract.Schema.AssociationOwner.Default)
 				return MultiplicityType.OneToMany;

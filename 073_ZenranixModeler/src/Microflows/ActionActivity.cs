@@ -581,7 +581,7 @@ namespace Zenranix.Modeler.Microflows
 
 		public ErrorHandlingType DefaultErrorHandlingType {
 			get {
-				return this.GetDefaultErrorHandlingType();
+				return MicroflowUtil.GetDefaultErrorHandlingType(this);
 			}
 		}
 

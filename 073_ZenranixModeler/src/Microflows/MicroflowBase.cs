@@ -231,14 +231,14 @@ namespace Zenranix.Modeler.Microflows
 				// The flow's Container is set before the flow joins the list, all inside one undo
 				// step.
 				flow.Container = this;
-				((DefaultList<Flow>)this.flows).Add(flow);
+				this.flows.Add(flow);
 			});
 		}
 
 		public void RemoveFlow(Flow flow)
 		{
 			UndoManager.Do(this, string.Concat("remove ", Description.Type(flow, true)), () => {
-				((DefaultList<Flow>)this.flows).Remove(flow);
+				this.flows.Remove(flow);
 			});
 		}
 
@@ -524,7 +524,7 @@ namespace Zenranix.Modeler.Microflows
 		/// </summary>
 		public void UnsafeAddFlow(Flow flow)
 		{
-			((DefaultList<Flow>)this.flows).Add(flow);
+			this.flows.Add(flow);
 		}
 
 		/// <summary>
@@ -905,7 +905,7 @@ namespace Zenranix.Modeler.Microflows
 		{
 			// Flows and objects are cleared in one undo step.
 			UndoManager.Do(this, string.Concat("clear ", Description.Type(this, true)), () => {
-				((DefaultList<Flow>)this.flows).Clear();
+				this.flows.Clear();
 				this.ObjectCollectionStorage.Clear();
 			});
 		}

@@ -6,7 +6,6 @@ using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.TextEditor;
-using Zenranix.Modeler.Core.View.XPathConstraints;
 
 namespace Zenranix.Modeler.XPathConstraints
 {

@@ -202,7 +202,7 @@ namespace Zenranix.Modeler.DomainModels.Paths
                         () => CheckForbidMoreThanOneStep(entityPath))
                     .And(() => Result
                         .CheckIf(
-                            config.AssociationDirection == AssociationDirection.Original &&
+                            config.AssociationDirection == AssociationDirection.Normal &&
                             !entity.IsSpecializationOf(association.Parent) && association.Owner != AssociationOwner.Both,
                             () => EntityDoesNotHaveAssociation(association, entity)))
                     .And(() => Result

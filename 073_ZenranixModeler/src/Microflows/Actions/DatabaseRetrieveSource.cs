@@ -16,7 +16,6 @@ using Zenranix.Modeler.Utility.Trees;
 using Zenranix.Modeler.XPathConstraints;
 using Eto.Drawing;
 using Zenranix.Modeler.Projects.Postprocessing;
-using Zenranix.Modeler.Core.View.XPathConstraints;
 using Image = System.Drawing.Image;
 using LightIcons = Zenranix.Modeler.Theming.EtoIcons;
 using Node = Zenranix.Modeler.Controls.Tree.Node;
@@ -84,7 +83,7 @@ namespace Zenranix.Modeler.Microflows.Actions
 				return new MemberTreeConfig()
 				{
 					IncludeAttributes = true,
-					AllowedAssociationTypes = InsideNanoflow ? AllowedAssociationType.Value : AllowedAssociationType.ValueOrReference,
+					AllowedAssociationTypes = InsideNanoflow ? AllowedAssociationType.None : AllowedAssociationType.Reference,
 					AssociatedConfig = new MemberTreeConfig()
 					{
 						IncludeAttributes = true,

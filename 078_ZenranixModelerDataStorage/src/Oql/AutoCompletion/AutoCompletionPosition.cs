@@ -65,7 +65,7 @@ namespace Zenranix.Modeler.DataStorage.Oql.AutoCompletion
 			{
 				// Associations from both directions are listed, and each is shown and inserted by
 				// its full name.
-				IEnumerable<AutoCompleteViewModel> associationItems = from association in contextObject.GetAssociations(true, AssociationDirection.Both, AllowedAssociationType.AllAssociations, false)
+				IEnumerable<AutoCompleteViewModel> associationItems = from association in contextObject.GetAssociations(true, AssociationDirection.Both, AllowedAssociationType.All, false)
 				                                                      select new AutoCompleteViewModel(PathIdentifier.ValidName(association.Identifier.FullName), association.Identifier.FullName, associationIcon);
 				items.AddRange(associationItems);
 			}
