@@ -43,11 +43,11 @@ namespace Zenranix.Modeler.DomainModels
               var domainModel = module.DomainModel;
               foreach (IEntity entity in domainModel.Entities)
               {
-                  Register(entity.Guid, entity, table, duplicates);
+                  Register(entity.ID, entity, table, duplicates);
 
                   foreach (IAttr attr in entity.Attributes)
                   {
-                      Register(attr.Guid, attr, table, duplicates);
+                      Register(attr.ID, attr, table, duplicates);
                   }
 
                   foreach (Index index in entity.Indexes)
@@ -59,11 +59,11 @@ namespace Zenranix.Modeler.DomainModels
               // attributes, so a clash between them is also reported.
               foreach (IAssociation assocation in domainModel.Associations)
               {
-                  Register(assocation.Guid, assocation, table, duplicates);
+                  Register(assocation.ID, assocation, table, duplicates);
               }
               foreach (IAssociation assocation in domainModel.CrossAssociations)
               {
-                  Register(assocation.Guid, assocation, table, duplicates);
+                  Register(assocation.ID, assocation, table, duplicates);
               }
           }
           // Each duplicate lists every element registered under its GUID, including the first one

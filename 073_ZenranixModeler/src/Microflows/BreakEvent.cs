@@ -49,7 +49,7 @@ namespace Zenranix.Modeler.Microflows
 			{
 				return false;
 			}
-			MicroflowObject origin = sequenceFlow.Origin;
+			IMicroflowObject origin = sequenceFlow.Origin;
 			return origin.Container == base.Container;
 		}
 

@@ -87,7 +87,7 @@ namespace Zenranix.Modeler.Microflows
 			{
 				return false;
 			}
-			MicroflowObject origin = sequenceFlow.Origin;
+			IMicroflowObject origin = sequenceFlow.Origin;
 			if (origin.Container != base.Container)
 			{
 				return false;

@@ -292,7 +292,7 @@ namespace Zenranix.Modeler.Microflows
           flowObj.Container = this;
           var allVariableDefinitions = new List<VariableDefinition>();
 
-          VariableDefinition def = flowObj.GetVariableDefinition();
+          VariableDefinition def = VariableSourceUtil.GetVariableDefinition(flowObj);
           if (def != null)
             allVariableDefinitions.Add(def);
 
@@ -303,7 +303,7 @@ namespace Zenranix.Modeler.Microflows
             var containedObjects = loop.MicroflowObjectCollectionStorage.GetAllMicroflowObjects(true);
             foreach (IMicroflowObject containedObj in containedObjects)
             {
-              def = containedObj.GetVariableDefinition();
+              def = VariableSourceUtil.GetVariableDefinition(containedObj);
               if (def != null)
               {
                 allVariableDefinitions.Add(def);

@@ -147,7 +147,7 @@ public partial class OqlParser : Parser {
                     
                     state._fsp--;
 
-                    retval.result.Arguments.Add(((e1 != null)?e1.result:default(ArithmeticOperation)));
+                    retval.result.Arguments.Add(((e1 != null)?e1.result:default));
                     while (true)
                     {
                         int alt6 = 2;
@@ -165,7 +165,7 @@ public partial class OqlParser : Parser {
                         e2 = this.arithmeticExpr(scope);
                         state._fsp--;
 
-                        retval.result.Arguments.Add(((e2 != null)?e2.result:default(ArithmeticOperation)));
+                        retval.result.Arguments.Add(((e2 != null)?e2.result:default));
                     }
 
                     break;
@@ -291,7 +291,7 @@ public partial class OqlParser : Parser {
                             
                             state._fsp--;
                             
-                            retval.result.Condition = ((expr12 != null)?expr12.result:default(Expression));
+                            retval.result.Condition = ((expr12 != null)?expr12.result:default);
                             
                             if (autoCompletionEnabled) {
                               // The condition's state is popped only when the cursor lies after
@@ -498,7 +498,7 @@ public partial class OqlParser : Parser {
             
             state._fsp--;
 
-            retval.result = new WhereClause(((expr13 != null)?expr13.result:default(Expression)));
+            retval.result = new WhereClause(((expr13 != null)?expr13.result:default));
 
             retval.Stop = input.LT(-1);
 
@@ -549,7 +549,7 @@ public partial class OqlParser : Parser {
 
             // retval.result is not assigned in this method, so it must already hold a group-by
             // node by the time this line runs; otherwise Expressions throws.
-            retval.result.Expressions.Add(((e1 != null)?e1.result:default(ArithmeticOperation)));
+            retval.result.Expressions.Add(((e1 != null)?e1.result:default));
             
             while (true)
             {
@@ -568,7 +568,7 @@ public partial class OqlParser : Parser {
             	e2 = this.arithmeticExpr(scope);
             	state._fsp--;
 
-            	retval.result.Expressions.Add(((e2 != null)?e2.result:default(ArithmeticOperation)));
+            	retval.result.Expressions.Add(((e2 != null)?e2.result:default));
             }
 
             int alt16 = 2;
@@ -633,7 +633,7 @@ public partial class OqlParser : Parser {
             
             state._fsp--;
 
-            retval.result = new HavingClause(((expr15 != null)?expr15.result:default(Expression)));
+            retval.result = new HavingClause(((expr15 != null)?expr15.result:default));
 
             retval.Stop = input.LT(-1);
 

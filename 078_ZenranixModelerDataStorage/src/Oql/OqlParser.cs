@@ -339,7 +339,7 @@ namespace Zenranix.Modeler.DataStorage.Oql
 
                                 state._fsp--;
 
-                                retval.result.OrderBy = orderByClause4 != null ? orderByClause4.result : default(OrderBy);
+                                retval.result.OrderBy = orderByClause4 != null ? orderByClause4.result : default;
 
                             }
                             break;
@@ -827,14 +827,14 @@ namespace Zenranix.Modeler.DataStorage.Oql
 
                     state._fsp--;
 
-                    retval.result = new FromClause(fromElement14 != null ? fromElement14.result : default(IFromElement));
+                    retval.result = new FromClause(fromElement14 != null ? fromElement14.result : default);
                     if (autoCompletionEnabled)
                     {
                         // Currently, we only have column aliases in the select clause, which introduces
                         // new tokens, which are shown for auto completion. So we need to create AST
                         // objects for those tokens to make sure we offer them as completion entity.
-                        (fromElement14 != null ? fromElement14.result : default(IFromElement)).PostProcess(context, scope);
-                        (fromElement14 != null ? fromElement14.result : default(IFromElement)).AddToScope(context, scopeForJoin);
+                        (fromElement14 != null ? fromElement14.result : default).PostProcess(context, scope);
+                        (fromElement14 != null ? fromElement14.result : default).AddToScope(context, scopeForJoin);
                     }
                     scopeForJoinElement = scopeForJoin.GetCopy();
                     // Oql.g:227:3: ( join[scopeForJoinElement] )*

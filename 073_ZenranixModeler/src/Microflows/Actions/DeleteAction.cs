@@ -223,7 +223,7 @@ namespace Zenranix.Modeler.Microflows.Actions
 			// Only variables that pass GetVariableProblem are offered, so the combo box never
 			// lists a predefined or undeletable variable.
 			foreach (Variable variable in Element.Container.ScopeVariables.Except(Element.GetMicroflow().PredefinedVariables)
-				.Where(var => Element.GetVariableProblem(var).IsNone))
+				.Where(var => Element.GetVariableProblem(var).IsNone()))
 			{
 				inputItems.Add(variable);
 				// If the stored name is no longer among the valid choices, nothing is preselected

@@ -41,7 +41,7 @@ namespace Zenranix.Modeler.Microflows.Actions
             // shows the stale mappings.
             if (!FlowCallUtil.CheckParameters(Element.FlowCall))
             {
-                actionParameterMappingUpdater.Update(Element.FlowCall);
+                actionParameterMappingUpdater.Update<TFlowCall, TFlowType>(Element.FlowCall);
                 form.RebuildContents();
 
                 Dialogs.Info($"The parameter mappings have been updated because the {Description.Type(Element.FlowCall.TargetFlow, true)} was changed.");
@@ -71,7 +71,7 @@ namespace Zenranix.Modeler.Microflows.Actions
                             nanoflowAction.FlowCall.NanoflowId = v;
                             // Changing the target flow invalidates the existing mappings, so they
                             // are updated immediately within the setter.
-                            actionParameterMappingUpdater.Update(Element.FlowCall);
+                            actionParameterMappingUpdater.Update<TFlowCall, TFlowType>(Element.FlowCall);
                         });
                     break;
                 case IFlowCallAction<MicroflowCall, IMicroflow> microflowAction:
@@ -81,7 +81,7 @@ namespace Zenranix.Modeler.Microflows.Actions
                         .Set(v =>
                         {
                             microflowAction.FlowCall.MicroflowId = v;
-                            actionParameterMappingUpdater.Update(Element.FlowCall);
+                            actionParameterMappingUpdater.Update<TFlowCall, TFlowType>(Element.FlowCall);
                         });
                     break;
             }

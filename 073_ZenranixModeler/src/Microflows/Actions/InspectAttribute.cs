@@ -145,7 +145,7 @@ namespace Zenranix.Modeler.Microflows.Actions
 		private static IEnumerable<IAttr> GetAttributes(IEntity entity)
 		{
 			// Calculated attributes are offered even when the filterable capability is not set.
-			return entity.GetAttributes(true, true, true).Where((IAttr a) => a.Capabilities.IsFilterable || a.IsCalculated);
+			return entity.GetAttributes(true, true, true).Where((IAttr a) => a.Capabilities.IsFilterable.Successful || a.IsCalculated);
 		}
 
 		private static IEnumerable<IAssociation> GetAssociations(IEntity entity)

@@ -21,7 +21,7 @@ namespace Zenranix.Modeler.Microflows.Actions {
             action.MicroflowCall.MicroflowId = microflow.Identifier;
             // Mappings are updated after MicroflowId is set, since they are built from the
             // target's parameters.
-            this.flowCallActionParameterMappingUpdater.Update(action.MicroflowCall);
+            this.flowCallActionParameterMappingUpdater.Update<MicroflowCall, IMicroflow>(action.MicroflowCall);
             if (microflow.ReturnType.IsValue) {
                 // Only value-returning targets get a name; the generator keeps it unique within
                 // the containing microflow.

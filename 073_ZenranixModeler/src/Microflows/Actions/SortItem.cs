@@ -115,7 +115,7 @@ namespace Zenranix.Modeler.Microflows.Actions
 		    }
 		    // A calculated attribute that is not sortable is still accepted, but only when the
 		    // container allows sorting on calculated attributes.
-		    if (!attr.Capabilities.IsSortable && !(isSortingSupportedForCalculatedAttributes && attr.IsCalculated))
+		    if (!attr.Capabilities.IsSortable.Successful && !(isSortingSupportedForCalculatedAttributes && attr.IsCalculated))
 		    {
 			    return Result.Failure("Cannot sort on attribute '" + attr.Name + "' because it does not support sorting.");
 		    }
