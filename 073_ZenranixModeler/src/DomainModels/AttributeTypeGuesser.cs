@@ -74,9 +74,9 @@ namespace Zenranix.Modeler.DomainModels
             // Name comparison is exact and case-sensitive.
             var existingAttributes = project.GetAllStorageObjects<Attr>().Where(attr => attr.Name == attributeName);
             var groupedAttributes = existingAttributes.GroupBy(attr => attr.Type.GetDataType());
-            // MaxBy yields null when nothing matched. On a tie, it keeps the type that appeared
+            // The largest group, null when nothing matched. On a tie, it keeps the type that appeared
             // first in the storage enumeration.
-            var maxSameTypesGroup = groupedAttributes.MaxBy(g => g.Count());
+            var maxSameTypesGroup = groupedAttributes.OrderByDescending(g => g.Count()).FirstOrDefault();
             if (maxSameTypesGroup != null)
             {
                 var attr = maxSameTypesGroup.First();

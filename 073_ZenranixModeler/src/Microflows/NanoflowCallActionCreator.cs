@@ -33,7 +33,7 @@ namespace Zenranix.Modeler.Microflows
 			// parameters.
 			action.NanoflowCall.NanoflowId = targetNanoflow.Identifier;
 
-			nanoflowCallActionParameterMappingUpdater.Update(action.NanoflowCall);
+			nanoflowCallActionParameterMappingUpdater.Update<NanoflowCall, Nanoflow>(action.NanoflowCall);
 
 			// Void targets get no name, leaving VariableName empty.
 			if (targetNanoflow.ReturnType.IsValue)

@@ -56,7 +56,7 @@ namespace Zenranix.Modeler.Microflows.Debugger
 		public IEnumerable<DebuggerValue> GetVariables()
 		{
 			// Variables are returned sorted by name, whatever order the JSON used.
-			return Variables.Select(pair => DebuggerClient.ConvertValue(pair.Key, pair.Value))
+			return Variables.Select(pair => DebuggerClient.ConvertValue(pair.Key, pair.Value, false))
 				.OrderBy(v => v.Name);
 		}
 	}

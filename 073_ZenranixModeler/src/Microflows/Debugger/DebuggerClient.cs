@@ -189,7 +189,7 @@ namespace Zenranix.Modeler.Microflows.Debugger
             String actionName = request.ActionName;
             // The action name is read before the call so a parse error in the response can name
             // the request that produced it.
-            WebResponse webResponse = DoHttpRequest(this.url, this.password, this.userAgent, request.ToJson(), timeout);
+            HttpWebResponse webResponse = DoHttpRequest(this.url, this.password, this.userAgent, request.ToJson(), timeout);
             String responseText = HttpUtil.GetResponseText(webResponse);
             return new DebuggerResponse(actionName, responseText);
         }

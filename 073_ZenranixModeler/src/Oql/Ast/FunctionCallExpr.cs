@@ -141,7 +141,7 @@ namespace Zenranix.Modeler.Oql.Ast
                     // Each later argument is compared with the first one, not with each other. For
                     // example, coalesce(a, b, c) checks (a, b) and (a, c). With a single argument
                     // the slice is empty and nothing is compared.
-                    foreach (var expr in exprs.Slice(1, exprs.Count-1))
+                    foreach (var expr in exprs.GetRange(1, exprs.Count-1))
                     {
                         bool isIncompatible = !CheckCompatibleTypes(context, exprs[0], expr);
                         if (isIncompatible)
