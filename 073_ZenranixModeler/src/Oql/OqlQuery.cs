@@ -236,7 +236,7 @@ namespace Zenranix.Modeler.Oql
 			}
 
 			var parseResult = OqlParser.ParseOqlQuery(text);
-			var tokenStream = Stream.From(parseResult.Tokens);
+			var tokenStream = AntlrToken.Stream.From(parseResult.Tokens);
 			// A failed parse still returns an instance with a null tree, so IsValid is false and
 			// its parse errors surface through CheckForErrors.
 			return new OqlQuery(parseResult.IsSuccess ? parseResult.Value : null!, tokenStream, parseResult.ParseErrors);

@@ -118,7 +118,7 @@ namespace Zenranix.Modeler.XPathConstraints
           case SupportedAggregationDataTypes.All:
             return SignaturesForInput(returnType, DataType.Integer, DataType.Float, DataType.Decimal, DataType.String, DataType.DateTime, DataType.Boolean, DataType.AnyObject);
           default:
-            throw new SwitchExpressionException(supportedAggregationDataTypes);
+            throw new System.InvalidOperationException($"Unmatched value: {supportedAggregationDataTypes}"); // net48 has no SwitchExpressionException
         }
       }
     }
@@ -145,7 +145,7 @@ namespace Zenranix.Modeler.XPathConstraints
             returnDataType = DataType.Decimal;
             break;
           default:
-            throw new SwitchExpressionException(returnType);
+            throw new System.InvalidOperationException($"Unmatched value: {returnType}"); // net48 has no SwitchExpressionException
         }
 
         yield return new AutoCompleteSignature { ParameterTypes = new[] { dataType }, ReturnType = returnDataType };

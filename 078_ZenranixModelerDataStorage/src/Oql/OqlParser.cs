@@ -858,9 +858,9 @@ namespace Zenranix.Modeler.DataStorage.Oql
 
                         state._fsp--;
 
-                        retval.result.Joins.Add(join15 != null ? join15.result : default(JoinedElement));
+                        retval.result.Joins.Add(join15 != null ? join15.result : default);
 
-                        (join15 != null ? join15.result : default(JoinedElement)).FromElement.AddToScope(context, scopeForJoin);
+                        (join15 != null ? join15.result : default).FromElement.AddToScope(context, scopeForJoin);
                         // To include the previous joined element in the scope of the next join.
                         scopeForJoinElement = scopeForJoin.GetCopy();
 

@@ -101,7 +101,7 @@ namespace Zenranix.Modeler.Microflows.Expressions {
         private static AutoCompleteOption CreateFunctionOption(KeyValuePair<string, IFunctionDefinition<Expr>> keyValuePair) {
             return new AutoCompleteOption {
                 TextToMatch = keyValuePair.Key,
-                OptionType = IsPrefixFunction(keyValuePair.Key) ? AutoCompleteOptionType.PrefixFunction : AutoCompleteOptionType.InfixFunction
+                OptionType = IsPrefixFunction(keyValuePair.Key) ? AutoCompleteOptionType.Function : AutoCompleteOptionType.Operator
             };
         }
 

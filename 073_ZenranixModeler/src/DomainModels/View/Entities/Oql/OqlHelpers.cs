@@ -9,6 +9,7 @@ using Zenranix.Modeler.DomainModels.Oql;
 using Zenranix.Modeler.Oql;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Utility;
+using static MoreLinq.Extensions.PartitionExtension;
 
 namespace Zenranix.Modeler.DomainModels.View.Entities.Oql {
 
