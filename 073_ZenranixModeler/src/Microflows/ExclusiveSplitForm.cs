@@ -135,7 +135,7 @@ namespace Zenranix.Modeler.Microflows
 					AllowAnyEnum = true,
 					OldExpression = expressionSplitCondition.Expression
 				};
-				grp.AddGroupBox("Expression").AddFormControl("Expression", new MicroflowExpressionEditController(allowBooleanExpressions: false, Element.CreateExpressionContext(), cfg).Height(360)).Get(() => expressionSplitCondition.Expression)
+				grp.AddGroupBox("Expression").AddFormControl("Expression", new MicroflowExpressionEditController(showLabel: false, Element.CreateExpressionContext(), cfg).Height(360)).Get(() => expressionSplitCondition.Expression)
 					.Set(delegate(MicroflowExpression expr)
 					{
 						expressionSplitCondition.Expression = expr;

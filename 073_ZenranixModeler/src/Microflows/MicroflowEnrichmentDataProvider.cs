@@ -98,7 +98,7 @@ namespace Zenranix.Modeler.Microflows
         private static void HandleMicroflowFlow(JsonWriter writer, IFlow flow)
         {
             // Only invalid flows are listed; valid flows write nothing.
-            if (!flow.IsValid().Successful)
+            if (flow.GetFlowProblem().HasValue)
             {
                 writer.WritePropertyName(Convert.ToBase64String(flow.ID.ToByteArray()));
                 writer.WriteStartObject();

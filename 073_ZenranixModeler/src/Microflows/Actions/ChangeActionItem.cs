@@ -102,7 +102,7 @@ namespace Zenranix.Modeler.Microflows.Actions {
 		/// </summary>
 		public Image MemberTypeImage {
 			get {
-				new Postprocessor().Postprocess(this);
+				Postprocessor.PostprocessElementTreeStatic(this);
 
 				// The context is built from the attribute when AttributeId is set and from the
 				// association otherwise, matching the rule that exactly one of the two is set.

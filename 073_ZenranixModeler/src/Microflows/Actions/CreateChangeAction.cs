@@ -161,8 +161,7 @@ namespace Zenranix.Modeler.Microflows.Actions
 				() => true,
 				() => action.VariableDataType,
 				() => action.VariableDataType.IsUnknown ? "ObjectName" : "New",
-				false,
-				"Object name");
+				false);
 		}
 
 		protected override void CollectActionContentControls(IGroup actionGroup)

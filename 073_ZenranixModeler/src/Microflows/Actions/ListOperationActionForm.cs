@@ -31,8 +31,7 @@ namespace Zenranix.Modeler.Microflows.Actions
                                         () => true,
                                         () => Element.VariableDataTypeForVariableName,
                                         () => (Element.VariableDataType.IsUnknown || Element.VariableDataType.IsBoolean) ? "ReturnValueName" : "New",
-                                        false,
-                                        null);
+                                        false);
         }
 
         protected override void CollectActionControls(IGroup form)
