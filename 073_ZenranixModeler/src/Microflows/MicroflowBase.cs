@@ -638,7 +638,7 @@ namespace Zenranix.Modeler.Microflows
 		/// </summary>
 		protected void CheckSecuritySettings(IProblems problems, ISecuredDocument securedDocument, IList<ModuleRoleIdentifier> allowedRoleIds, IIdentifier identifier)
 		{
-			if (this.GetProject().Security.SecurityLevel >= Zenranix.Modeler.Projects.Security.SecurityLevel.Low)
+			if (this.GetProject().Security.SecurityLevel >= Zenranix.Modeler.Projects.Security.SecurityLevel.CheckFormsAndMicroflows)
 			{
 				bool flag = problems.Usages.IdsThatNeedModuleRoles.Contains(identifier);
 				bool flag1 = allowedRoleIds.Any<ModuleRoleIdentifier>();

@@ -56,10 +56,10 @@ namespace Zenranix.Modeler.DataStorage.DataSets
 		{
 			switch (this.Modifier)
 			{
-				// Weekday-based modifiers have a fixed span, so length is left out of the text.
-				case DateTimeIntervalModifier.LastWeekday:
-				case DateTimeIntervalModifier.LastWeekDayWorkingHours:
-				case DateTimeIntervalModifier.LastWeekdayBusinessHours:
+				// Open-ended modifiers ignore the length, so it is left out of the text.
+				case DateTimeIntervalModifier.Always:
+				case DateTimeIntervalModifier.Past:
+				case DateTimeIntervalModifier.Future:
 					return this.Modifier.ToString();
 				default:
 					return String.Format(

@@ -179,14 +179,13 @@ namespace Zenranix.Modeler.DataStorage.DataSets
 				case DataTypeKind.Decimal:
 				case DataTypeKind.Float:
 				case DataTypeKind.Integer:
-				case DataTypeKind.Long:
-					result = new Constraints.DataSetNumericConstraint(this);
+					result = new DataSetNumericConstraint(this);
 					break;
 				case DataTypeKind.DateTime:
-					result = new Constraints.DataSetDateTimeConstraint(this);
+					result = new DataSetDateTimeConstraint(this);
 					break;
 				case DataTypeKind.Object:
-					result = new Constraints.DataSetObjectConstraint(this);
+					result = new DataSetObjectConstraint(this);
 					break;
 				default: throw new InvalidOperationException("Unsupported type " + dataType.Kind);
 			}

@@ -30,7 +30,7 @@ namespace Zenranix.Modeler.DataStorage.DataSets.Security
 					var parameterAccess = access.FindParameterAccess(parameter.Name);
 					if (parameterAccess != null)
 					{
-						FixLegacyConstraintTexts(parameterAccess, parameter);
+						FixLegacyConstraintTexts(parameterAccess, (DataSetParameter)parameter);
 
 						DataType type = parameter.Type;
 						if (type.IsObject)

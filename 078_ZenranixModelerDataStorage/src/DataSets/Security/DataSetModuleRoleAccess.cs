@@ -95,7 +95,7 @@ namespace Zenranix.Modeler.DataStorage.DataSets.Security
 		/// <summary>
 		/// Looks up by parameter name and returns the first match, or null.
 		/// </summary>
-		private DataSetParameterAccess FindParameterAccess(string parameterName)
+		internal DataSetParameterAccess FindParameterAccess(string parameterName)
 		{
 			return parameterAccessList.FirstOrDefault(a => a.ParameterName == parameterName);
 		}
