@@ -66,7 +66,7 @@ namespace Zenranix.Modeler.DomainModels
 			// here.
 			if (includeInherited)
 			{
-				generalization.CollectAttributes(includeInherited: true, includeSystem: true, includeNonPersistable: includeSystem, beenThere, result);
+				generalization.CollectAttributes(includeInherited: true, includeSelf: true, includeSystem: includeSystem, beenThere, result);
 				return;
 			}
 
