@@ -26,7 +26,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Trees;
 using Zenranix.ModelSDK.Structures;
 using Zenranix.Modeler.Projects.Postprocessing;
-using Node = Zenranix.Modeler.Controls.Tree.Node;
+using Node = Zenranix.Modeler.Utility.Trees.Node;
 
 namespace Zenranix.Modeler.Microflows
 {
@@ -581,7 +581,7 @@ namespace Zenranix.Modeler.Microflows
 
 		public ErrorHandlingType DefaultErrorHandlingType {
 			get {
-				return this.GetDefaultErrorHandlingType();
+				return MicroflowUtil.GetDefaultErrorHandlingType(this);
 			}
 		}
 

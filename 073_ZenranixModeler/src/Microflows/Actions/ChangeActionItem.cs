@@ -102,7 +102,7 @@ namespace Zenranix.Modeler.Microflows.Actions {
 		/// </summary>
 		public Image MemberTypeImage {
 			get {
-				new Postprocessor().Postprocess(this);
+				Postprocessor.PostprocessElementTreeStatic(this);
 
 				// The context is built from the attribute when AttributeId is set and from the
 				// association otherwise, matching the rule that exactly one of the two is set.
@@ -232,7 +232,7 @@ namespace Zenranix.Modeler.Microflows.Actions {
 				if (entity != null && !entity.IsOwnerOf(association))
 					return ProblemDescriptions.CE0854__DESCRIPTION_NOT_REACHABLE_FROM_DESCRIPTION(Description.TypeAndName(association), Description.TypeAndName(entity, appendUuid: true));
 
-				var associationCanWrite = association.Capabilities.CanWrite;
+				var associationCanWrite = association.Capabilities.CanWriteFromTheSideOf(entity);
 				if (!associationCanWrite.Successful)
 					return ProblemDescriptions.CE1060__ASSOCIATION_CANNOT_BE_CHANGED(Description.TypeAndName(association), associationCanWrite.ErrorMessage);
 			}

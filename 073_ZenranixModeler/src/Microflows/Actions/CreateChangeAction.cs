@@ -131,7 +131,7 @@ namespace Zenranix.Modeler.Microflows.Actions
 			UndoManager.PropDo(this, "entity", () => EntityId = ((IEntity)obj).Identifier);
 		}
 
-		public override List<Zenranix.Modeler.Controls.Tree.Node> GetConnectorNodes()
+		public override List<Utility.Trees.Node> GetConnectorNodes()
 		{
 			return Trees.Entities(this, true, false);
 		}
@@ -161,8 +161,7 @@ namespace Zenranix.Modeler.Microflows.Actions
 				() => true,
 				() => action.VariableDataType,
 				() => action.VariableDataType.IsUnknown ? "ObjectName" : "New",
-				false,
-				"Object name");
+				false);
 		}
 
 		protected override void CollectActionContentControls(IGroup actionGroup)

@@ -83,7 +83,7 @@ namespace Zenranix.Modeler.Microflows.Actions
 				return new MemberTreeConfig()
 				{
 					IncludeAttributes = true,
-					AllowedAssociationTypes = InsideNanoflow ? AllowedAssociationType.Value : AllowedAssociationType.ValueOrReference,
+					AllowedAssociationTypes = InsideNanoflow ? AllowedAssociationType.None : AllowedAssociationType.Reference,
 					AssociatedConfig = new MemberTreeConfig()
 					{
 						IncludeAttributes = true,

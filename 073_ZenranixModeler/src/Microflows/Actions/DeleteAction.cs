@@ -91,9 +91,9 @@ namespace Zenranix.Modeler.Microflows.Actions
 					deleteVariable.DataType.ToString());
 			}
 
-			// An unresolved entity is not reported here; only a resolved entity whose CanDelete
+			// An unresolved entity is not reported here; only a resolved entity whose CanUseDeleteAction
 			// fails yields CE5118.
-			var result = deleteVariable.DataType.EntityId?.Resolve<IEntity>(this)?.Capabilities.CanDelete ??
+			var result = deleteVariable.DataType.EntityId?.Resolve<IEntity>(this)?.Capabilities.CanUseDeleteAction ??
 						 Result.Success();
 			if (result.Failed)
 			{
@@ -223,7 +223,7 @@ namespace Zenranix.Modeler.Microflows.Actions
 			// Only variables that pass GetVariableProblem are offered, so the combo box never
 			// lists a predefined or undeletable variable.
 			foreach (Variable variable in Element.Container.ScopeVariables.Except(Element.GetMicroflow().PredefinedVariables)
-				.Where(var => Element.GetVariableProblem(var).IsNone))
+				.Where(var => Element.GetVariableProblem(var).IsNone()))
 			{
 				inputItems.Add(variable);
 				// If the stored name is no longer among the valid choices, nothing is preselected
