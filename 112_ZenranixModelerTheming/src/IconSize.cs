@@ -13,5 +13,8 @@ namespace Zenranix.Modeler.Theming
         OneAndAHalf,
         Double,
         Quadruple,
+
+        /// <summary>The small (16 pixel) icon size: the same as Normal.</summary>
+        Small = Normal,
     }
 }

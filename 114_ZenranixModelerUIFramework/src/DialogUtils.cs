@@ -1,4 +1,5 @@
 using Eto.Forms;
+using Zenranix.Modeler.Controls.Dialogs;
 using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Utility;
 using DIContainer = Zenranix.Modeler.Utility.DIContainer;
@@ -22,4 +23,19 @@ public static class DialogUtils
     {
         return DialogManager.ShowEtoDialog(formSpec);
     }
+
+    /// <summary>
+    /// Displays the form spec as a modal dialog; true when it was closed with OK.
+    /// </summary>
+    public static bool ShowEtoDialog(this IFormSpec formSpec) => DialogManager.ShowEtoDialog(formSpec);
+
+    /// <summary>
+    /// Displays the form spec as a modal dialog; true when it was closed with OK.
+    /// </summary>
+    public static bool ShowDialog(IFormSpec formSpec) => DialogManager.ShowEtoDialog(formSpec);
+
+    /// <summary>
+    /// Displays the dialog modally.
+    /// </summary>
+    public static void ShowEtoDialog(DialogBase dialog) => DialogManager.ShowEtoDialog(dialog);
 }

@@ -1,3 +1,4 @@
+using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
 using DIContainer = Zenranix.Modeler.Utility.DIContainer;
@@ -15,6 +16,18 @@ namespace Zenranix.Modeler.UIFramework
         {
             return DIContainer.ServiceLocator.ObsoleteResolve<IDialogManager>().ShowEtoDialogInTransaction(formSpec, provider, actionDescription);
         }
+
+        /// <summary>Displays the form spec as a modal dialog; OK commits the undo transaction.</summary>
+        public static bool ShowEtoDialogInTransaction(this IFormSpec formSpec, IUndoManagerProvider provider, LocalizableString actionDescription)
+            => DIContainer.ServiceLocator.ObsoleteResolve<IDialogManager>().ShowEtoDialogInTransaction(formSpec, provider, actionDescription);
+
+        /// <summary>Displays the form spec as a modal dialog; OK commits the undo transaction.</summary>
+        public static bool ShowDialogInTransaction(this IFormSpec formSpec, IUndoManagerProvider provider, LocalizableString actionDescription)
+            => ShowEtoDialogInTransaction(formSpec, provider, actionDescription);
+
+        /// <summary>Displays the form spec as a modal dialog; true when it was closed with OK.</summary>
+        public static bool ShowDialog(IFormSpec formSpec)
+            => DIContainer.ServiceLocator.ObsoleteResolve<IDialogManager>().ShowEtoDialog(formSpec);
 
     }
 }

@@ -23,12 +23,20 @@ namespace Zenranix.Modeler.UIFramework
 
         private int MinimumHeight { get; }
 
-        public ColumnSpec AddColumn(ColumnWidth columnWidth)
+        public ColumnSpec AddColumn(ColumnWidth width)
         {
-            Validate.ArgumentNotNull(columnWidth, "columnWidth");
-            var column = new ColumnSpec(columns.Count, columnWidth);
+            Validate.ArgumentNotNull(width, "width");
+            var column = new ColumnSpec(columns.Count, width);
             columns.Add(column);
             return column;
+        }
+
+        /// <summary>
+        /// A column of the given fixed width; with autoWidth false the column takes the remaining space instead.
+        /// </summary>
+        public ColumnSpec AddColumn(int width = 0, bool autoWidth = true)
+        {
+            return AddColumn(autoWidth ? ColumnWidth.Absolute(width) : ColumnWidth.AutoExpand);
         }
 
         public void AddSpacing()
