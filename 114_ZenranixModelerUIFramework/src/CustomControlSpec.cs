@@ -39,7 +39,7 @@ namespace Zenranix.Modeler.UIFramework
 			return this;
 		}
 
-		public CustomControlSpec<TControl> Resizable(bool resizable)
+		public CustomControlSpec<TControl> Resizable(bool resizable = true)
 		{
 			isResizable = resizable;
 			return this;

@@ -80,7 +80,7 @@ namespace Zenranix.Modeler.UIFramework
 		/// Defaults to true.
 		/// </summary>
 		[PublicAPI]
-		public TSpec ShowLabel(bool show)
+		public TSpec ShowLabel(bool show = true)
 		{
 			// base is needed because this method hides the inherited ShowLabel member.
 			base.ShowLabel = show;
@@ -97,14 +97,14 @@ namespace Zenranix.Modeler.UIFramework
 		///
 		/// Defaults to true.
 		/// </summary>
-		public TSpec Editable(bool _editable)
+		public TSpec Editable(bool _editable = true)
 		{
 			IsEditable = _editable;
 			return (TSpec) this;
 		}
 
 		[PublicAPI]
-		public TSpec Resizable(bool resizable)
+		public TSpec Resizable(bool resizable = true)
 		{
 			SetResizable(resizable);
 			return (TSpec) this;
@@ -171,7 +171,7 @@ namespace Zenranix.Modeler.UIFramework
 		}
 
 		[PublicAPI]
-		public TSpec Focused(bool focused)
+		public TSpec Focused(bool focused = true)
 		{
 			base.Focused = focused;
 			return (TSpec) this;

@@ -373,11 +373,15 @@ namespace Zenranix.Modeler.UIFramework {
 		/// Adds a textbox to the UI.
 		/// </summary>
 		/// <param name="name">The caption of the textbox.</param>
-		public static TextBoxSpec AddTextBox(this IGroup grp, string name, int? maxLength = null, bool rebuildContentsOnTextChange = true) {
+		/// <param name="readOnly">If true, the text is shown but cannot be edited.</param>
+		public static TextBoxSpec AddTextBox(this IGroup grp, string name, int? maxLength = null, bool rebuildContentsOnTextChange = true, bool readOnly = false) {
 			Validate.StringArgument(name, nameof(name));
 			// A single-line text box is always built with 10 passed as the row count and a
 			// proportional font. Only AddMultilineTextBox lets callers choose these.
-			return grp.AddSpec(new TextBoxSpec(name, maxLength, rebuildContentsOnTextChange));
+			var spec = grp.AddSpec(new TextBoxSpec(name, maxLength, rebuildContentsOnTextChange));
+			if (readOnly)
+				spec.Editable(false);
+			return spec;
 		}
 
 		/// <summary>

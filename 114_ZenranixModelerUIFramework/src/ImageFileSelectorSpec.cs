@@ -104,7 +104,7 @@ namespace Zenranix.Modeler.UIFramework
 			return this;
 		}
 
-		public ImageFileSelectorSpec Editable(bool _editable)
+		public ImageFileSelectorSpec Editable(bool _editable = true)
 		{
 			isEditable = _editable;
 			return this;

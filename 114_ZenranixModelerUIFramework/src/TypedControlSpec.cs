@@ -59,7 +59,7 @@ namespace Zenranix.Modeler.UIFramework
 			return this;
 		}
 
-		public TypedControlSpec<T> ShowLabel(bool showLabel)
+		public TypedControlSpec<T> ShowLabel(bool showLabel = true)
 		{
 			property.ShowLabel = showLabel;
 			return this;
@@ -79,7 +79,7 @@ namespace Zenranix.Modeler.UIFramework
 			return this;
 		}
 
-		public TypedControlSpec<T> Editable(bool editable)
+		public TypedControlSpec<T> Editable(bool editable = true)
 		{
 			property.IsEditable = editable;
 			return this;
@@ -118,7 +118,7 @@ namespace Zenranix.Modeler.UIFramework
 			return this;
 		}
 
-		public TypedControlSpec<T> Resizable(bool resizable)
+		public TypedControlSpec<T> Resizable(bool resizable = true)
 		{
 			property.SetResizable(resizable);
 			return this;
@@ -130,7 +130,7 @@ namespace Zenranix.Modeler.UIFramework
 			return this;
 		}
 
-		public TypedControlSpec<T> Focused(bool focused)
+		public TypedControlSpec<T> Focused(bool focused = true)
 		{
 			property.Focused = focused;
 			return this;

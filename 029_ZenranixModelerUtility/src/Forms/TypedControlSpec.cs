@@ -48,13 +48,13 @@ namespace Zenranix.Modeler.Utility.Forms
             return this;
         }
 
-        public TypedControlSpec<T> ShowLabel(bool showLabel)
+        public TypedControlSpec<T> ShowLabel(bool showLabel = true)
         {
             property.ShowLabel = showLabel;
             return this;
         }
 
-        public TypedControlSpec<T> Editable(bool editable)
+        public TypedControlSpec<T> Editable(bool editable = true)
         {
             property.IsEditable = editable;
             return this;
@@ -84,7 +84,7 @@ namespace Zenranix.Modeler.Utility.Forms
             return this;
         }
 
-        public TypedControlSpec<T> Resizable(bool resizable)
+        public TypedControlSpec<T> Resizable(bool resizable = true)
         {
             property.SetResizable(resizable);
             return this;
@@ -100,7 +100,7 @@ namespace Zenranix.Modeler.Utility.Forms
             return this;
         }
 
-        public TypedControlSpec<T> Focused(bool focused)
+        public TypedControlSpec<T> Focused(bool focused = true)
         {
             property.Focused = focused;
             return this;

@@ -590,7 +590,7 @@ namespace Zenranix.Modeler.Utility.Grids
             return Visible(_ => visible);
         }
         [PublicAPI]
-        public GridToolButton<TObj> DefaultButton(bool _isDefaultButton)
+        public GridToolButton<TObj> DefaultButton(bool _isDefaultButton = true)
         {
             isDefaultButton = _isDefaultButton;
             // Turning default off also clears any shortcut set before, so set ShortcutKey after

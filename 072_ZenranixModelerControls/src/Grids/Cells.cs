@@ -19,7 +19,7 @@ class ButtonCell<TObj> : CustomCell
 			Command = new RelayCommand<TObj>(Action)
 		};
 		control.BindDataContext(b => b.CommandParameter, (TObj o) => o);
-		control.TextBinding.BindDataContext(GetLabel);
+		control.TextBinding.BindDataContext(Binding.Delegate(GetLabel));
 		return control;
 	}
 }
@@ -53,7 +53,7 @@ public class LinkCell<TObj> : CustomCell
 		{
 			Style = "LinkCellTextBoxStyle"
         };
-        control.TextBinding.BindDataContext(GetLabel);
+        control.TextBinding.BindDataContext(Binding.Delegate(GetLabel));
 		return control;
     }
 
@@ -65,7 +65,7 @@ public class LinkCell<TObj> : CustomCell
             Style = "LinkCellLinktyle"
         };
         control.BindDataContext(b => b.CommandParameter, (TObj o) => o);
-        control.TextBinding.BindDataContext(GetLabel);
+        control.TextBinding.BindDataContext(Binding.Delegate(GetLabel));
         return control;
 	}
 }

@@ -76,7 +76,7 @@ public class EtoGridToolButton<TObj> : IEtoGridToolBarItem<TObj> where TObj : cl
     public EtoGridToolButton<TObj> Visible(bool visible) => Visible(_ => visible);
 
     [PublicAPI]
-    public EtoGridToolButton<TObj> DefaultButton(bool _isDefaultButton)
+    public EtoGridToolButton<TObj> DefaultButton(bool _isDefaultButton = true)
     {
         isDefaultButton = _isDefaultButton;
         // Turning the default button on binds Enter as its shortcut; turning it off clears any

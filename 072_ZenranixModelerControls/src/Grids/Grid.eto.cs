@@ -16,6 +16,7 @@ using Zenranix.Modeler.Controls.ToolBar;
 using Zenranix.Modeler.Controls.ToolBar.ViewModels;
 using Zenranix.Modeler.Controls.Tree;
 using Zenranix.Modeler.Theming;
+using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.Controls.Grids
@@ -141,7 +142,7 @@ namespace Zenranix.Modeler.Controls.Grids
 
 			// ToolBar stays null when no toolbar is configured; the item is still added with a
 			// null control.
-			Items.Add(new StackLayoutItem(ToolBar, HorizontalAlignment.Stretch, false));
+			Items.Add(new StackLayoutItem(ToolBar as Control, HorizontalAlignment.Stretch, false));
 			Items.Add(new StackLayoutItem(gridControl, HorizontalAlignment.Stretch, true));
 			RefreshToolBar();
 		}

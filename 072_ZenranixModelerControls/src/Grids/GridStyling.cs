@@ -55,7 +55,7 @@ public static class GridStyling
         Style.Add<TrimmingLabel>(TEXT_AND_ICON_BUTTON_CELL_STYLE, label =>
         {
             label.Wrap = WrapMode.None;
-            label.TextTrimming = TextTrimming.CharacterEllipsis;
+            label.TextTrimming = Labels.TextTrimming.CharacterEllipsis;
         });
         // Button width is the icon size plus PADDING on both sides, so with PADDING 2 the button
         // is four pixels wider than the icon.

@@ -38,7 +38,7 @@ namespace Zenranix.Modeler.Controls.Grids
             return this;
         }
         
-        public TextBoxEtoGridColumn<TObj> WrapContents(bool wrapContents)
+        public TextBoxEtoGridColumn<TObj> WrapContents(bool wrapContents = true)
         {
             this.wrap = wrapContents;
             return this;

@@ -20,7 +20,7 @@ namespace Zenranix.Modeler.Controls.Progress
             BorderColor = ColorScheme.Controls.ProgressBar.Border;
             // The high-contrast light theme draws no border; all other themes draw a 1-pixel
             // border.
-            BorderThickness = ThemeManager.CurrentTheme == Theme.HighContrastLight ? 0 : 1;
+            BorderThickness = ThemeManager.CurrentTheme == Theming.Theme.HighContrastLight ? 0 : 1;
         }
     }
 }

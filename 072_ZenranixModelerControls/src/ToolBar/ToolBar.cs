@@ -1,5 +1,6 @@
 using Eto.Drawing;
 using Eto.Forms;
+using SearchBox = Zenranix.Modeler.Controls.Search.SearchBox;
 
 using System.Windows.Input;
 

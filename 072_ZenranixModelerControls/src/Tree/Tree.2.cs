@@ -157,7 +157,7 @@ namespace Zenranix.Modeler.Controls.Tree
 			// action.
 			ToolBar.AddButton(EtoIcons.ExpandAll, () => ViewModel.ExpandAll(), ViewModel.ShowToolbarLabels ? "Expand All" : string.Empty, "Expand All");
 			ToolBar.AddButton(EtoIcons.CollapseAll, () => ViewModel.CollapseAll(), ViewModel.ShowToolbarLabels ? "Collapse All" : string.Empty, "Collapse All");
-			stackLayout.Items.Add(new Eto.Forms.StackLayoutItem(ToolBar, Eto.Forms.HorizontalAlignment.Stretch, false));
+			stackLayout.Items.Add(new Eto.Forms.StackLayoutItem(ToolBar as Eto.Forms.Control, Eto.Forms.HorizontalAlignment.Stretch, false));
 		}
 	}
 }

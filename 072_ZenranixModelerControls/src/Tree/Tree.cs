@@ -1,5 +1,6 @@
 using System;
 using Eto.Forms;
+using SearchBox = Zenranix.Modeler.Controls.Search.SearchBox;
 using Zenranix.Common;
 using Zenranix.Common.Util;
 using Zenranix.Modeler.Utility;

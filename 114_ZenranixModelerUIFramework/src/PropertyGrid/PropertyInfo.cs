@@ -104,7 +104,7 @@ namespace Zenranix.Modeler.UIFramework.PropertyGrid
         }
 
         [PublicAPI]
-        public PropertyInfo<T> Editable(bool _editable)
+        public PropertyInfo<T> Editable(bool _editable = true)
         {
             editable = _editable;
             return this;

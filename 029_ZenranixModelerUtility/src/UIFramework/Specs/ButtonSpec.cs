@@ -93,7 +93,7 @@ namespace Zenranix.Modeler.Utility.UIFramework.Specs
 		{
 		}
 
-		public ButtonSpec Editable(bool editable)
+		public ButtonSpec Editable(bool editable = true)
 		{
 			this.editable = editable;
 			return this;

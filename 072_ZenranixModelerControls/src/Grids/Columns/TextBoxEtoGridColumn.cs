@@ -51,7 +51,7 @@ namespace Zenranix.Modeler.Controls.Grids.Columns
         internal bool IsSearchEnabled { get; private set; }
 
         [PublicAPI]
-        public TextBoxEtoGridColumn<TObj> Searchable(bool searchable)
+        public TextBoxEtoGridColumn<TObj> Searchable(bool searchable = true)
         {
             IsSearchEnabled = searchable;
             return this;
@@ -62,7 +62,7 @@ namespace Zenranix.Modeler.Controls.Grids.Columns
         /// These fluent setters only take effect if they are called before CreateColumn, because
         /// the values are read only there.
         /// </summary>
-        public TextBoxEtoGridColumn<TObj> Sortable(bool _sortable)
+        public TextBoxEtoGridColumn<TObj> Sortable(bool _sortable = true)
         {
             sortable = _sortable;
             return this;
@@ -74,7 +74,7 @@ namespace Zenranix.Modeler.Controls.Grids.Columns
             return this;
         }
 
-        public TextBoxEtoGridColumn<TObj> WrapContents(bool wrapContents)
+        public TextBoxEtoGridColumn<TObj> WrapContents(bool wrapContents = true)
         {
             Wrap = wrapContents;
             return this;

@@ -3,6 +3,7 @@ using System.Linq;
 using Eto.Forms;
 using Zenranix.Common;
 using Zenranix.Modeler.Controls.ToolBar.ViewModels;
+using Zenranix.Modeler.Controls.ViewModels;
 using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.Utility;

@@ -31,7 +31,7 @@ namespace Zenranix.Modeler.Utility.UIFramework.Specs.GridSpecs
         /// <summary>
         /// Also needs a setter to take effect; see IsEditable.
         /// </summary>
-        public This Editable(bool _editable)
+        public This Editable(bool _editable = true)
         {
             base.IsEditable = _editable;
             return (This)this;
@@ -44,7 +44,7 @@ namespace Zenranix.Modeler.Utility.UIFramework.Specs.GridSpecs
         }
 
         [PublicAPI]
-        public This Resizable(bool resizable)
+        public This Resizable(bool resizable = true)
         {
             this.SetResizable(resizable);
             return (This)this;
@@ -85,7 +85,7 @@ namespace Zenranix.Modeler.Utility.UIFramework.Specs.GridSpecs
             return (This)this;
         }
 
-        public This Focused(bool focused)
+        public This Focused(bool focused = true)
         {
             base.Focused = focused;
             return (This)this;
@@ -109,7 +109,7 @@ namespace Zenranix.Modeler.Utility.UIFramework.Specs.GridSpecs
         }
 
         [PublicAPI]
-        public This ShowLabel(bool show)
+        public This ShowLabel(bool show = true)
         {
             base.ShowLabel = show;
             return (This)this;

@@ -52,7 +52,7 @@ namespace Zenranix.Modeler.Utility.UIFramework.Specs.ControlSpecs.EditController
       return this;
     }
 
-    public CustomControlSpec<TControl> Resizable(bool isResizable)
+    public CustomControlSpec<TControl> Resizable(bool isResizable = true)
     {
       this.isResizable = isResizable;
       return this;
