@@ -67,7 +67,7 @@ namespace Zenranix.Modeler.UIFramework
             }
             else
             {
-                linkButton = new ExternalLinkButton((string) text, url: linkUrl);
+                linkButton = new ExternalLinkButton((string) text, uri: linkUrl);
             }
 
             // Height 24 with 4 pixels of vertical padding matches other single-line controls.

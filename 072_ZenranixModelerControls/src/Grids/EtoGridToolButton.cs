@@ -62,7 +62,7 @@ public class EtoGridToolButton<TObj> : IEtoGridToolBarItem<TObj> where TObj : cl
     /// path.
     /// </summary>
     [PublicAPI]
-    public EtoGridToolButton<TObj> Enabled(bool enabled) => Enabled(_ => Result.Conditional(enabled));
+    public EtoGridToolButton<TObj> Enabled(bool enabled) => Enabled(_ => Result.Conditional(enabled, LocalizableString.Empty));
 
     [PublicAPI]
     public EtoGridToolButton<TObj> Visible(Func<IList<TObj>, bool> _getVisible)

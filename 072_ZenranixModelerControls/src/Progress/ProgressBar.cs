@@ -18,9 +18,8 @@ namespace Zenranix.Modeler.Controls.Progress
             BackgroundColor = ColorScheme.Controls.ProgressBar.Background;
             BarColor = ColorScheme.Controls.ProgressBar.Bar;
             BorderColor = ColorScheme.Controls.ProgressBar.Border;
-            // The high-contrast light theme draws no border; all other themes draw a 1-pixel
-            // border.
-            BorderThickness = ThemeManager.CurrentTheme == Theming.Theme.HighContrastLight ? 0 : 1;
+            // A 1-pixel border in both themes (this version has no high-contrast theme, which drew none).
+            BorderThickness = 1;
         }
     }
 }

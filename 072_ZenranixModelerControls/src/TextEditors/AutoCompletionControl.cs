@@ -66,6 +66,7 @@ namespace Zenranix.Modeler.Controls.TextEditors
         private const int ITEM_PADDING = 2;
         private const int ITEM_SPACE_BETWEEN_CAPTION_AND_TYPE_INFO = 20;
         private const int ITEM_TRAILING_SPACE = 17;
+        private const int MAX_CLIENT_CONTENT_HEIGHT = TextEditorStyling.AUTO_COMPLETION_POPUP_HEIGHT;
         private const string TYPE_INFO_TEXT_TO_EMPHASIZE = "[optional]";
         private static readonly Font autoCompletionItemNormalFont = new Font(TextEditorStyling.AutoCompletionItemFontFamily, TextEditorStyling.AutoCompletionItemFontSize, FontStyle.None);
         private static readonly Font autoCompletionItemBoldFont = new Font(TextEditorStyling.AutoCompletionItemFontFamily, TextEditorStyling.AutoCompletionItemFontSize, FontStyle.Bold);
@@ -594,7 +595,7 @@ namespace Zenranix.Modeler.Controls.TextEditors
         private static void DrawTypeInfoText(string text, Point rightAlignLocation, Graphics graphics)
         {
             var location = rightAlignLocation;
-            foreach (var textPart in text.SplitKeepDelimiter(TYPE_INFO_TEXT_TO_EMPHASIZE).Reverse())
+            foreach (var textPart in Enumerable.Reverse(text.SplitKeepDelimiter(TYPE_INFO_TEXT_TO_EMPHASIZE)))
             {
                 var color = textPart == TYPE_INFO_TEXT_TO_EMPHASIZE ? TextEditorStyling.AutoCompletionListTypeInfoEmphasizedText : TextEditorStyling.AutoCompletionListTypeInfoText;
 

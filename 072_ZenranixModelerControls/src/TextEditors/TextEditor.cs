@@ -37,7 +37,7 @@ public class TextEditor : Panel
 
         // The choice is read only here, so toggling the setting affects editors created
         // afterwards, not existing ones.
-        if (settingsProvider.GetSettingValue(ExperimentalFeature.EnhancedTextEditor))
+        if (settingsProvider.GetSettingValue(ExperimentalFeature.ModernTextEditor))
         {
             textArea = new RicherEtoTextArea() { UpdateErrors = UpdateErrors };
             textArea.TextChanged += OnTextChanged;
