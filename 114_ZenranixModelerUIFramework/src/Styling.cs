@@ -21,7 +21,7 @@ namespace Zenranix.Modeler.UIFramework
         public static void Init()
         {
             // Panels given this style cannot shrink below 600 pixels wide.
-            Style.Add<UIFrameworkEtoControl>(UIFRAMEWORK_TABBED_EDITOR_STYLE, (UIFrameworkEtoControl panel) => { panel.MinimumSize = minimumViewportSize; });
+            Style.Add<UIFrameworkControl>(UIFRAMEWORK_TABBED_EDITOR_STYLE, (UIFrameworkControl panel) => { panel.MinimumSize = minimumViewportSize; });
         }
     }
 }

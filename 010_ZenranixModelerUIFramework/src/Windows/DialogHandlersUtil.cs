@@ -5,7 +5,7 @@ using Zenranix.Modeler.Utility;
 namespace Zenranix.Modeler.UIFramework.Windows
 {
 	/// <summary>
-	/// Bindings for DialogBase and UIFrameworkEtoFormBase defined in UIFramework
+	/// Bindings for DialogBase and UIFrameworkDialogBase defined in UIFramework
 	/// </summary>
 	public static class DialogHandlersUtil
 	{
@@ -15,7 +15,7 @@ namespace Zenranix.Modeler.UIFramework.Windows
 			// Each registration maps a handler interface to a factory on the detected platform, so
 			// later instances of these dialog types use these WPF handlers.
 			platform.Add<DialogBase.IDialogBaseHandler>(() => new DialogBaseHandler());
-			platform.Add<UIFrameworkEtoFormBase.IUIFrameworkEtoFormBaseHandler>(() => new UIFrameworkEtoEtoFormBaseHandler());
+			platform.Add<UIFrameworkDialogBase.IUIFrameworkDialogBaseHandler>(() => new UIFrameworkDialogBaseHandler());
 			platform.Add<DialogIcon.IDialogIconHandler>(() => new DialogIconHandler());
 			platform.Add<TransparentDialog.ITransparentDialogHandler>(() => new TransparentDialogHandler());
 		}

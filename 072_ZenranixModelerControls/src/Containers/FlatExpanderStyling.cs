@@ -44,7 +44,7 @@ namespace Zenranix.Modeler.Controls.Containers
                 label.VerticalAlignment = VerticalAlignment.Top;
                 label.Font = FontScheme.Semibold12px;
                 label.TextColor = ColorScheme.Text.Default;
-                label.TextTrimming = TextTrimming.CharacterEllipsis;
+                label.TextTrimming = Labels.TextTrimming.CharacterEllipsis;
             });
         }
     }

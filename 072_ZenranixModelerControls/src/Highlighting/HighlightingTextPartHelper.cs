@@ -71,7 +71,7 @@ public static class HighlightingTextPartHelper
         void AddTextPart(int partEndIndex)
         {
             var newTextPartIsHighligtting = highlightBitMask[partStartIndex];
-            textParts.Add(new HighlightingTextPart(text.Substring(partStartIndex, partEndIndex - partStartIndex), newTextPartIsHighligtting ? HighlightingTextPartMode.Highlighted : HighlightingTextPartMode.Default));
+            textParts.Add(new HighlightingTextPart(text.Substring(partStartIndex, partEndIndex - partStartIndex), newTextPartIsHighligtting ? HighlightingTextPartMode.Highlight : HighlightingTextPartMode.Normal));
         }
 
         // Example: for "abcab" with "ab", the mask is 11011 and the parts are "ab", "c", "ab".

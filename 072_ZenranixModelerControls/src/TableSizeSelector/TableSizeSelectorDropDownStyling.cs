@@ -1,3 +1,4 @@
+using Eto;
 using Eto.Drawing;
 using Eto.Forms;
 using Zenranix.Modeler.Theming;

@@ -113,7 +113,7 @@ public static class TreeColumnUIBuilder
             text = new TrimmingLabel
             {
                 Wrap = WrapMode.None,
-                TextTrimming = TextTrimming.CharacterEllipsis,
+                TextTrimming = Labels.TextTrimming.CharacterEllipsis,
             };
         }
         else

@@ -43,7 +43,7 @@ internal class ComboBox : Eto.Forms.ComboBox
             cb => cb.Text,
             (ComboBoxViewModel vm) => vm.SelectedValue,
             localizableString => (string)localizableString,
-            (string _) => null as LocalizableString,
+            (string _) => default(LocalizableString),
             DualBindingMode.TwoWay
         );
 
