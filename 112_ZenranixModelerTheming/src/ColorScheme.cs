@@ -42,6 +42,7 @@ public static class ColorScheme
 	/// </summary>
 	public static class Background
 	{
+		public static ColorSchemeColor Banner { get; } = new ColorSchemeColor();
 		public static ColorSchemeColor Default { get; } = new ColorSchemeColor();
 		public static ColorSchemeColor DropShadow { get; } = new ColorSchemeColor();
 		public static ColorSchemeColor Popup { get; } = new ColorSchemeColor();

@@ -40,6 +40,7 @@ internal class ColorThemeCommon : ColorThemeBase
         this[ColorScheme.Background.ToolbarButtonHighlight] = new ColorSchemeValue("#C7E4FE");
         this[ColorScheme.Background.ToolWindow] = zenranixGray;
         this[ColorScheme.Background.Transparent] = new ColorSchemeValue("#000000").WithOpacity(0);
+        this[ColorScheme.Background.Banner] = new ColorSchemeValue("#0A1325");
 
         this[ColorScheme.Border.Button] = new ColorSchemeValue("#ADADAD");
         this[ColorScheme.Border.Default] = new ColorSchemeValue("#E1E1E1");

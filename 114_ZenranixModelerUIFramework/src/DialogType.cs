@@ -24,6 +24,9 @@ namespace Zenranix.Modeler.UIFramework
     {
         Body,
         Heading,
-        Title
+        Title,
+
+        /// <summary>One step larger than the body text: the same as Heading.</summary>
+        Larger = Heading
     }
 }

@@ -315,6 +315,24 @@ namespace Zenranix.Modeler.UIFramework {
 		}
 
 		/// <summary>
+		/// Adds a link that runs the action when clicked (the same as AddLinkLabel).
+		/// </summary>
+		public static LinkLabelSpec AddLink(this IGroup grp, string text, Action onClick) {
+			return grp.AddLinkLabel(text, onClick);
+		}
+
+		/// <summary>
+		/// Adds a link that opens the address in the browser; onUrlOpened runs after it was opened.
+		/// </summary>
+		public static LinkLabelSpec AddLink(this IGroup grp, string text, Uri url, Action onUrlOpened = null) {
+			Validate.StringArgument(text, nameof(text));
+			Validate.ArgumentNotNull(url, nameof(url));
+			var result = new LinkLabelSpec(text, url, onUrlOpened);
+			grp.Elements.Add(result);
+			return result;
+		}
+
+		/// <summary>
 		/// Adds a link (clickable) label, and a button next to it. Clicking the button does the same thing as clicking the link label.
 		/// The label and the button should have essentially the same action, but the button can be disabled while the label shows different text.</summary>
 		/// <param name="grp">The group to which the control should be added.</param>
