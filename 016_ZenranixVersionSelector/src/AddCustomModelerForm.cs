@@ -66,7 +66,7 @@ namespace Zenranix.VersionSelector
 
 			// Picks the third-from-last path segment as a version guess. For
 			// "C:\Tools\7.1.0\modeler\x.exe" that gives "7.1.0".
-			var splitted = ModelerExePath.Split('\\').Reverse().ToList();
+			var splitted = Enumerable.Reverse(ModelerExePath.Split('\\')).ToList();
 
 			// Shorter paths keep the version typed so far.
 			if (splitted.Count() >= 3)
