@@ -62,7 +62,7 @@ public class EtoGridToolButton<TObj> : IEtoGridToolBarItem<TObj> where TObj : cl
     /// path.
     /// </summary>
     [PublicAPI]
-    public EtoGridToolButton<TObj> Enabled(bool enabled) => Enabled(_ => Result.Conditional(enabled));
+    public EtoGridToolButton<TObj> Enabled(bool enabled) => Enabled(_ => Result.Conditional(enabled, LocalizableString.Empty));
 
     [PublicAPI]
     public EtoGridToolButton<TObj> Visible(Func<IList<TObj>, bool> _getVisible)
@@ -76,7 +76,7 @@ public class EtoGridToolButton<TObj> : IEtoGridToolBarItem<TObj> where TObj : cl
     public EtoGridToolButton<TObj> Visible(bool visible) => Visible(_ => visible);
 
     [PublicAPI]
-    public EtoGridToolButton<TObj> DefaultButton(bool _isDefaultButton)
+    public EtoGridToolButton<TObj> DefaultButton(bool _isDefaultButton = true)
     {
         isDefaultButton = _isDefaultButton;
         // Turning the default button on binds Enter as its shortcut; turning it off clears any
