@@ -9,6 +9,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.Titles
     using Zenranix.Modeler.WebUI.Forms.Documents.Pages;
     using Zenranix.Modeler.WebUI.Forms.Elements;
     using Zenranix.Modeler.WebUI.Forms.Common;
+    using StyleSheet = Zenranix.Modeler.Theming.StyleSheet;
 
     internal class TitleView : ConditionallyVisibleWidgetView<Title>, IViewWithCaption
     {

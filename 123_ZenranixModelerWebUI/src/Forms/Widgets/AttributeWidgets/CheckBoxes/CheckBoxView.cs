@@ -11,6 +11,7 @@ using System.Drawing.Drawing2D;
 using Zenranix.Modeler.WebUI.Forms.ConditionSettings;
 using Zenranix.Modeler.DomainModels.Paths;
 using Zenranix.Modeler.Projects;
+using StyleSheet = Zenranix.Modeler.Theming.StyleSheet;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets.CheckBoxes
 {

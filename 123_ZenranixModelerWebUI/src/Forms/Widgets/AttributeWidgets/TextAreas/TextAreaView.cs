@@ -6,6 +6,7 @@ using Zenranix.Modeler.WebUI.Forms.Common;
 using Zenranix.Modeler.WebUI.Forms.Elements;
 using Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets.TextWidgets;
 using Zenranix.Modeler.Utility;
+using StyleSheet = Zenranix.Modeler.Theming.StyleSheet;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets.TextAreas
 {

@@ -21,6 +21,7 @@ using Zenranix.Modeler.Utility.Mutating;
 using Zenranix.Modeler.DomainModels.Operations;
 using Zenranix.Modeler.DomainModels.Paths;
 using Zenranix.Modeler.Undo;
+using StyleSheet = Zenranix.Modeler.Theming.StyleSheet;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.ImageViewers
 {

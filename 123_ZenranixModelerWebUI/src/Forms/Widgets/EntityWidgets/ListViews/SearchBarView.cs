@@ -18,6 +18,7 @@ using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources;
 using Zenranix.Modeler.WebUI.ModelSign;
 using Zenranix.Modeler.Undo;
+using StyleSheet = Zenranix.Modeler.Theming.StyleSheet;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.ListViews
 {

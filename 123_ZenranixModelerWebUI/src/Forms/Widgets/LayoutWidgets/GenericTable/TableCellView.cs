@@ -21,6 +21,7 @@ using Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.Tables;
 using IWidget = Zenranix.Modeler.WebUI.Forms.Elements.IWidget;
 using Zenranix.Modeler.Plugins;
 using Zenranix.Modeler.Undo;
+using StyleSheet = Zenranix.Modeler.Theming.StyleSheet;
 #pragma warning disable 660,661 // == or GetHashCode missing
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.GenericTable
