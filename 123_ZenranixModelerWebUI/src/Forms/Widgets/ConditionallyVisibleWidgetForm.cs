@@ -13,6 +13,11 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets
     {
     }
 
+    protected ConditionallyVisibleWidgetForm(TWidget element)
+      : base(element)
+    {
+    }
+
     /// <summary>
     /// Sealed so every conditionally visible widget shares the same visibility controls.
     /// </summary>

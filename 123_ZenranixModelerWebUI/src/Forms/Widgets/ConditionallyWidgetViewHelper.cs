@@ -21,7 +21,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets
 				return;
 			}
 
-			using (var pen = new Pen(ColorScheme.PageEditor.Border.ConditionalVisibility, 1f))
+			using (var pen = new Pen(((Eto.Drawing.Color)ColorScheme.PageEditor.Border.ConditionalVisibility).ToLegacy(), 1f))
 			{
 				var rectangle = view.Rectangle;
 				graphics.DrawRectangle(pen, rectangle.X, rectangle.Y, rectangle.Width - 1, rectangle.Height - 1);
@@ -30,7 +30,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets
 
 		public static void FillConditionRectangle(Graphics graphics, Rectangle rectangle)
 		{
-			using (var brush = new SolidBrush(ColorScheme.PageEditor.Background.ConditionalVisibility))
+			using (var brush = new SolidBrush(((Eto.Drawing.Color)ColorScheme.PageEditor.Background.ConditionalVisibility).ToLegacy()))
 			{
 				graphics.FillRectangle(brush, rectangle);
 			}

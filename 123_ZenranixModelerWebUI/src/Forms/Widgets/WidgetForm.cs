@@ -19,6 +19,15 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets
     }
 
     /// <summary>
+    /// For the forms the form registry makes from the element alone; such a form has no view.
+    /// </summary>
+    protected WidgetForm(TWidget element)
+      : base(element)
+    {
+      namedElementFormPart = new NamedElementFormPart(element);
+    }
+
+    /// <summary>
     /// The tab index control appears only for widgets that report HasTabIndex; class and style
     /// always appear.
     /// </summary>
