@@ -98,7 +98,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets
         {
             base.Check(problems);
             if (Editable == EditableEnum.Conditional && ConditionalEditabilitySettings == null)
-                problems.AddError("The editability of this widget depends on a condition, but no condition is set.").AtProperty(this, "Editable");
+                problems.LegacyAddError("The editability of this widget depends on a condition, but no condition is set.").AtProperty(this, "Editable");
         }
     }
 }

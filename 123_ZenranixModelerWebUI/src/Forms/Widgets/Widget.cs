@@ -108,7 +108,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets
         public virtual void Check(IProblems problems)
         {
             if (string.IsNullOrEmpty(Name))
-                problems.AddError("The name of this widget is empty.").At(this);
+                problems.LegacyAddError("The name of this widget is empty.").At(this);
         }
 
         /// <summary>

@@ -72,7 +72,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets
             if (AttributePath == null)
             {
                 // Stops here so AcceptsAttributePath is never given a null path.
-                problems.AddError("No attribute is connected to this {0}. Right-click the widget and click 'Select attribute'.", Description.Type(this, true)).AtProperty(this, "Attribute (path)");
+                problems.LegacyAddError("No attribute is connected to this {0}. Right-click the widget and click 'Select attribute'.", Description.Type(this, true)).AtProperty(this, "Attribute (path)");
                 return false;
             }
 

@@ -150,14 +150,14 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets
             base.Check(problems);
             if (Type == null || Object == null)
             {
-                problems.AddError("The widget definition of '{0}' is missing.", Name).At(this);
+                problems.LegacyAddError("The widget definition of '{0}' is missing.", Name).At(this);
                 return;
             }
             var declaredWidgetType = FindDeclaredWidgetType();
             if (declaredWidgetType == null)
-                problems.AddError("The widget '{0}' ({1}) is not available in the app's widgets.", Type.Name, Type.WidgetId).At(this);
+                problems.LegacyAddError("The widget '{0}' ({1}) is not available in the app's widgets.", Type.Name, Type.WidgetId).At(this);
             else if (!IsWidgetTypeUpToDate(declaredWidgetType))
-                problems.AddError("The definition of widget '{0}' has changed. Update this widget to its latest definition.", Type.Name).At(this);
+                problems.LegacyAddError("The definition of widget '{0}' has changed. Update this widget to its latest definition.", Type.Name).At(this);
         }
 
         public override string GetHelpPageName() => "pluggable-widgets";

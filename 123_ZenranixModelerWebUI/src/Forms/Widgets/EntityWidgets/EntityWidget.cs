@@ -97,7 +97,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets
         {
             base.Check(problems);
             if (DataSource == null)
-                problems.AddError("No data source is selected for {0}.", Description.TypeAndName(this)).At(this);
+                problems.LegacyAddError("No data source is selected for {0}.", Description.TypeAndName(this)).At(this);
             else
                 DataSource.Check(problems);
         }

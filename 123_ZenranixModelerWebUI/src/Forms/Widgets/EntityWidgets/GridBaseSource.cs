@@ -137,7 +137,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets
             // Waiting for a search needs a search bar that is open at first; only FoldableOpen and
             // AlwaysOpen count.
             if (WaitForSearch && SearchBarType != SearchBarTypeEnum.FoldableOpen && SearchBarType != SearchBarTypeEnum.AlwaysOpen) {
-                problems.AddError("If the grid waits for a search request, the search bar must be (initially) shown (see property 'Show search bar').").At(this);
+                problems.LegacyAddError("If the grid waits for a search request, the search bar must be (initially) shown (see property 'Show search bar').").At(this);
             }
 
             // Search bar settings are checked only while a bar is shown, so a hidden but leftover

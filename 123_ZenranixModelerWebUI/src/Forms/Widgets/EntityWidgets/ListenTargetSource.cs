@@ -68,21 +68,21 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets {
 			// An empty string means no target; ListenTargetWidget also returns null for it.
 			if (ListenTarget =="")
 			{
-				problems.AddError("No listen target specified.").At(this);
+				problems.LegacyAddError("No listen target specified.").At(this);
 				return false;
 			}
 
 			var w = ListenTargetWidget;
 			if (w == null)
 			{
-				problems.AddError("Listen target '{0}' is not a grid, a reference set selector or a list view.", ListenTarget).AtProperty(this, "Listen target");
+				problems.LegacyAddError("Listen target '{0}' is not a grid, a reference set selector or a list view.", ListenTarget).AtProperty(this, "Listen target");
 				return false;
 			}
 
 			// Listening to a widget nested inside this data view's own container is rejected.
 			if (Container.Contains(w, true))
 			{
-				problems.AddError("Data view cannot listen to a control inside itself.").AtProperty(this, "Listen target");
+				problems.LegacyAddError("Data view cannot listen to a control inside itself.").AtProperty(this, "Listen target");
 				return false;
 			}
 

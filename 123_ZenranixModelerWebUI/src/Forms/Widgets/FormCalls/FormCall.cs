@@ -100,14 +100,14 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.FormCalls
     {
       if (FormId == null)
       {
-        problems.AddError("No {0} specified.", Description.Type(typeof(TForm), true)).At(this);
+        problems.LegacyAddError("No {0} specified.", Description.Type(typeof(TForm), true)).At(this);
         // Without a target there is no cycle or argument to check.
         return;
       }
 
       IList<IFormBase> path = FindRecursionPath();
       if (path != null)
-        problems.AddError("A cycle was found: {0}.", path.Separated(" > ")).At(this);
+        problems.LegacyAddError("A cycle was found: {0}.", path.Separated(" > ")).At(this);
 
       foreach (FormCallArgument arg in arguments)
         arg.Check(problems);

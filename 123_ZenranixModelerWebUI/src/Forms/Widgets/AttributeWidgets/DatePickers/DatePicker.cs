@@ -51,7 +51,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets.DatePickers
 			// effective editability is Never, for example inside a read-only container.
 			if (formattingInfo.DateFormat == DateFormat.Custom && EditableInherited != ConditionSettings.EditableEnum.Never)
 			{
-				problems.AddError("A date picker with a custom date format cannot be editable.").At(this);
+				problems.LegacyAddError("A date picker with a custom date format cannot be editable.").At(this);
 			}
 			// Formatting errors are reported as well as the editability error above.
 			FormattingInfo.Check(problems);

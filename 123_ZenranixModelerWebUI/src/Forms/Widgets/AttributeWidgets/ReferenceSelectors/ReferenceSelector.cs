@@ -178,7 +178,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets.ReferenceSelecto
             // A microflow source is only supported with the drop-down, so Form mode combined with
             // a microflow source is an error.
             if (SelectorSource is SelectorMicroflowSource && RenderMode != ReferenceSelectorRenderModeType.DropDown)
-                problems.AddError("Microflow can only be used if the selection is made using a drop-down.")
+                problems.LegacyAddError("Microflow can only be used if the selection is made using a drop-down.")
                     .AtProperty(this, "Microflow");
 
             this.formattingInfo.Check(problems);

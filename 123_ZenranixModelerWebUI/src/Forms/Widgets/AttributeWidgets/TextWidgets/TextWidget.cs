@@ -81,13 +81,13 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets.TextWidgets
                     // Unlimited input would accept text longer than the attribute can hold.
                     if (MaxLengthCode == 0)
                     {
-                        problems.AddError("Maximum length of " + typeDescription + " is 'unlimited' but the attribute is limited to {0} characters.", type.Length).At(this);
+                        problems.LegacyAddError("Maximum length of " + typeDescription + " is 'unlimited' but the attribute is limited to {0} characters.", type.Length).At(this);
                     }
                     // With an attribute length of 100, a maximum of 150 is an error, while 100 or
                     // 50 is allowed.
                     if (MaxLengthCode > type.Length)
                     {
-                        problems.AddError("Maximum length of " + typeDescription + " is {0} but the attribute is limited to {1} characters.", MaxLengthCode, type.Length).At(this);
+                        problems.LegacyAddError("Maximum length of " + typeDescription + " is {0} but the attribute is limited to {1} characters.", MaxLengthCode, type.Length).At(this);
                     }
                 }
             }

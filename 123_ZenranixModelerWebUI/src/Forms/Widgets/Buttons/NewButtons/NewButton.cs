@@ -220,14 +220,14 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.Buttons.NewButtons
 				// failure.
 				if (EntityPath == null)
 				{
-					problems.AddError("Select the entity of which this button should create an object.").AtProperty(this, "Entity (path)");
+					problems.LegacyAddError("Select the entity of which this button should create an object.").AtProperty(this, "Entity (path)");
 				}
 				else
 				{
 					var enclosingEntity = this.GetContextEntity();
 					if (EntityPath.HasSteps && enclosingEntity == null)
 					{
-						problems.AddError("The entity path cannot contain an association because there is no entity available to start from.").AtProperty(this, "Entity (path)");
+						problems.LegacyAddError("The entity path cannot contain an association because there is no entity available to start from.").AtProperty(this, "Entity (path)");
 					}
 					else
 					{

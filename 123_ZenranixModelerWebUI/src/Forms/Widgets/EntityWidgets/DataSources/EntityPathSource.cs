@@ -98,7 +98,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources
                 return false;
             if (EntityPath == null)
             {
-                problems.AddError("No entity is selected for the data source of this widget.").At(this);
+                problems.LegacyAddError("No entity is selected for the data source of this widget.").At(this);
                 return false;
             }
             var result = GetEntityPathConfig().IsValidPath(this, this.FindEnclosingEntity(), EntityPath);

@@ -154,11 +154,11 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources
                 // error even if it is also calculated.
                 if (!AllowedSearchTypes.Contains(attr.Type.GetType()))
                 {
-                    problems.AddError("Attribute '{0}' of type '{1}' is not allowed as search attribute.", attr.Name, Description.Type(attr.Type)).AtProperty(this, "Search attributes");
+                    problems.LegacyAddError("Attribute '{0}' of type '{1}' is not allowed as search attribute.", attr.Name, Description.Type(attr.Type)).AtProperty(this, "Search attributes");
                 }
                 else if (attr.MicroflowId != null)
                 {
-                    problems.AddError("Calculated attribute '{0}' is not allowed as search attribute.", attr.Name).AtProperty(this, "Search attributes");
+                    problems.LegacyAddError("Calculated attribute '{0}' is not allowed as search attribute.", attr.Name).AtProperty(this, "Search attributes");
                 }
             }
 

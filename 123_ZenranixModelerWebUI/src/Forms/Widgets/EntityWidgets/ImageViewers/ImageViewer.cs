@@ -128,7 +128,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.ImageViewers
             var container = this.FindContaining<IEntityContext>();
             if (container == null)
             {
-                problems.AddError("Widget must be placed inside the context of an entity, for example in a data view.").At(this);
+                problems.LegacyAddError("Widget must be placed inside the context of an entity, for example in a data view.").At(this);
                 return;
             }
 
@@ -143,17 +143,17 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.ImageViewers
                 var entity = EntityContainerUtil.GetEntity(container);
                 if (entity != null && !entity.Equals(Entity))
                 {
-                    problems.AddError("An image viewer only accepts (a path from) the enclosing entity.").At(this);
+                    problems.LegacyAddError("An image viewer only accepts (a path from) the enclosing entity.").At(this);
                 }
             }
             // Width and height must each be in 0..10000 inclusive; 0 is the default.
             if (Width < 0 || Width > 10000)
             {
-                problems.AddError("Width must be a number between 0 and 10000.").AtProperty(this, "Width");
+                problems.LegacyAddError("Width must be a number between 0 and 10000.").AtProperty(this, "Width");
             }
             if (Height < 0 || Height > 10000)
             {
-                problems.AddError("Height must be a number between 0 and 10000.").AtProperty(this, "Height");
+                problems.LegacyAddError("Height must be a number between 0 and 10000.").AtProperty(this, "Height");
             }
             OnClickBehavior.Check(container, problems);
         }

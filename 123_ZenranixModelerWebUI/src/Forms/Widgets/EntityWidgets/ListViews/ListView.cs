@@ -126,7 +126,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.ListViews
             base.Check(problems);
             ClickAction?.Check(problems);
             if (Editable && Entity != null && !Entity.Capabilities.CanWrite.Successful)
-                problems.AddError("The list view is editable, but objects of entity '{0}' cannot be changed.", Entity.Name).AtProperty(this, "Editable");
+                problems.LegacyAddError("The list view is editable, but objects of entity '{0}' cannot be changed.", Entity.Name).AtProperty(this, "Editable");
         }
 
         public override string GetHelpPageName() => "list-view";

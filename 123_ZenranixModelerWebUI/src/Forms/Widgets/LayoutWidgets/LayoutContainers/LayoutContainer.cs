@@ -352,7 +352,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.LayoutContainers
             // container reports a single error.
             if (!IsContainedByLayoutOrLayoutContainer(this))
             {
-                problems.AddError("A layout container can only be used directly in a layout or in another layout container.")
+                problems.LegacyAddError("A layout container can only be used directly in a layout or in another layout container.")
                     .At(this);
             }
             else

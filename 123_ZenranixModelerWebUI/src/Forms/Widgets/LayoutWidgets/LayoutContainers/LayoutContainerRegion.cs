@@ -173,7 +173,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.LayoutContainers
 			if (SizeMode == SizeMode.Percentage && Size > 100)
 			{
 				problems
-					.AddError(string.Format("{0} of {1} cannot be more than 100 percent.", sizeName, regionName))
+					.LegacyAddError(string.Format("{0} of {1} cannot be more than 100 percent.", sizeName, regionName))
 					.At(this);
 			}
 		}

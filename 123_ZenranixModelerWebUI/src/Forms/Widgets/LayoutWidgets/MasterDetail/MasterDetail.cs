@@ -37,9 +37,9 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.MasterDetail
       this.Detail.Check(problems);
       // Weights follow a twelve-column grid; the defaults 3 and 9 give 3 + 9 = 12.
       if (this.Master.ResponsiveWeight + this.Detail.ResponsiveWeight != 12)
-        problems.AddError("Master responsive weight and detail responsive weight must add up to 12.", new object[0]).At((IDocumentObject) this);
+        problems.LegacyAddError("Master responsive weight and detail responsive weight must add up to 12.", new object[0]).At((IDocumentObject) this);
       if (this.Master.TabletWeight + this.Detail.TabletWeight != 12)
-        problems.AddError("Master tablet weight and detail tablet weight must add up to 12.", new object[0]).At((IDocumentObject) this);
+        problems.LegacyAddError("Master tablet weight and detail tablet weight must add up to 12.", new object[0]).At((IDocumentObject) this);
       // The listen check needs a data view in the detail and a named master widget, so it is
       // skipped while either region is invalid.
       if (!this.Master.HasValidWidget || !this.Detail.HasValidWidget)
@@ -48,7 +48,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.MasterDetail
       // The detail counts as listening only when its source is a listen target naming the master
       // widget, so renaming the master breaks the link until the source is updated.
       if (listenTargetSource == null || listenTargetSource.ListenTarget != this.Master.Widget.Name)
-        problems.AddError("{0} must listen to {1}.", new object[2]{ (object) Description.TypeAndName((object) this.Detail.Widget, false, true), (object) Description.TypeAndName((object) this.Master.Widget, false, true) }).At((IDocumentObject) this.Detail.Widget);
+        problems.LegacyAddError("{0} must listen to {1}.", new object[2]{ (object) Description.TypeAndName((object) this.Detail.Widget, false, true), (object) Description.TypeAndName((object) this.Master.Widget, false, true) }).At((IDocumentObject) this.Detail.Widget);
     }
 
     public override bool IsLayoutWidget

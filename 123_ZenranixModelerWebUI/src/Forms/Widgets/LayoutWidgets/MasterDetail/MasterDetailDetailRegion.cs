@@ -70,7 +70,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.MasterDetail
       base.Check(problems);
       if (this.HasValidWidget)
         return;
-      problems.AddError("Detail view must contain a listening data view.", new object[0]).At((IDocumentObject) this);
+      problems.LegacyAddError("Detail view must contain a listening data view.", new object[0]).At((IDocumentObject) this);
     }
 
     /// <summary>

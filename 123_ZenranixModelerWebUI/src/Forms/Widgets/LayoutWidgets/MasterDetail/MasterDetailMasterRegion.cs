@@ -27,7 +27,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.MasterDetail
       base.Check(problems);
       if (this.HasValidWidget)
         return;
-      problems.AddError("Master view must contain a data grid, list view or template grid.", new object[0]).At((IDocumentObject) this);
+      problems.LegacyAddError("Master view must contain a data grid, list view or template grid.", new object[0]).At((IDocumentObject) this);
     }
 
     /// <summary>

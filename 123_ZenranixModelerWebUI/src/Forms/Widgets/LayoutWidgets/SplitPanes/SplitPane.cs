@@ -150,7 +150,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.SplitPanes
         /// </summary>
         public override void Check(IProblems problems)
         {
-            problems.AddError("{0} widget is not supported in Zenranix 7. You can right-click on this error message to convert it to Layout Grid.", Zenranix.Modeler.Utility.Description.Type(this, false))
+            problems.LegacyAddError("{0} widget is not supported in Zenranix 7. You can right-click on this error message to convert it to Layout Grid.", Zenranix.Modeler.Utility.Description.Type(this, false))
                .At(this)
                .AddTasks(registry =>
                {

@@ -213,7 +213,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.Reporting.ReportPanes
 			{
 				foreach (var unifyParametersProblem in unifyParametersProblems)
 				{
-					problems.AddError(
+					problems.LegacyAddError(
 						"One report declares parameter '{0}' to be of type '{1}' and another report declares it to be of type '{2}'.",
 						unifyParametersProblem.ParameterName, unifyParametersProblem.Type1, unifyParametersProblem.Type2).At(this);
 				}
@@ -250,15 +250,15 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.Reporting.ReportPanes
 			// case.
 			if (nrOfReportButtons > 1)
 			{
-				problems.AddError("There can be only one report button.").At(this);
+				problems.LegacyAddError("There can be only one report button.").At(this);
 			}
 			else if (nrOfReportButtons == 0 && parameterWidgets.Count > 0)
 			{
-				problems.AddError("There must be a report button if there are parameters.").At(this);
+				problems.LegacyAddError("There must be a report button if there are parameters.").At(this);
             }
             else if (nrOfReportButtons == 0 && !GenerateOnLoad)
             {
-                problems.AddError("There must be a report button if generate on load is 'False'.").At(this);
+                problems.LegacyAddError("There must be a report button if generate on load is 'False'.").At(this);
             }
         }
 

@@ -51,9 +51,9 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources.Databas
         public void Check(IProblems problems)
         {
             if (AttributeId == null)
-                problems.AddError("No attribute is selected for the constraint.").At(this);
+                problems.LegacyAddError("No attribute is selected for the constraint.").At(this);
             else if (AttributeId.ApplyResolve(this) == null)
-                problems.AddError("The attribute '{0}' of the constraint does not exist.", AttributeId.Name).At(this);
+                problems.LegacyAddError("The attribute '{0}' of the constraint does not exist.", AttributeId.Name).At(this);
         }
     }
 }

@@ -106,7 +106,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources.Offline
 			string propertyName = string.Format("Property 'Filter' (item {0})", this.Container.FilterOptions.IndexOf(this) + 1);
 			if (this.AttributeId == null)
 			{
-				problems.AddError("No attribute specified.", new object[0]).At(this, propertyName);
+				problems.LegacyAddError("No attribute specified.", new object[0]).At(this, propertyName);
 				// Later checks need the attribute, so stop here.
 				return;
 			}
@@ -114,7 +114,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources.Offline
 			OfflineFilterOperator[] operatorsFor = OfflineFilterOperatorsByType.GetOperatorsFor(attr.Type).ToArray<OfflineFilterOperator>();
 			if (!operatorsFor.Any<OfflineFilterOperator>())
 			{
-				problems.AddError("Attributes of type '{0}' cannot be used for filtering.", new object[]
+				problems.LegacyAddError("Attributes of type '{0}' cannot be used for filtering.", new object[]
 				{
 					attr.Type
 				}).At(this, propertyName);
@@ -123,7 +123,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources.Offline
 			}
 			if (!operatorsFor.Contains(this.Operator))
 			{
-				problems.AddError("Operator '{0}' is not valid for {1} of type '{2}'", new object[]
+				problems.LegacyAddError("Operator '{0}' is not valid for {1} of type '{2}'", new object[]
 				{
 					this.Operator,
 					Description.TypeAndName(attr, true, true),
@@ -134,7 +134,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources.Offline
 			Result result = attr.Type.CheckValue(this.Value);
 			if (result.Failed)
 			{
-				problems.AddError("The filter value '{0}' is not valid for {1} of type '{2}'. {3}", new object[]
+				problems.LegacyAddError("The filter value '{0}' is not valid for {1} of type '{2}'. {3}", new object[]
 				{
 					this.Value,
 					Description.TypeAndName(attr, true, true),

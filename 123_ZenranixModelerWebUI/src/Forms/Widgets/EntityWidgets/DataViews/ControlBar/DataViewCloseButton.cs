@@ -48,7 +48,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataViews.ControlBa
 			// close button.
 			if (this.IsInEditableContext())
 			{
-				problems.AddError("Close buttons can only be placed on the control bar of a data view that is not editable.").At(this);
+				problems.LegacyAddError("Close buttons can only be placed on the control bar of a data view that is not editable.").At(this);
 			}
 		}
 

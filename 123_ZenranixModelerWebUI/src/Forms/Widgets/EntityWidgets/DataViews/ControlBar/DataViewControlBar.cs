@@ -44,7 +44,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataViews.ControlBa
 			// An empty bar needs no close button. Any buttons without one is an error.
 			if (buttons.Count > 0 && CloseButton == null)
 			{
-				problems.AddError("There should be exactly one button with property 'Close button' set to 'Yes'.").At(this);
+				problems.LegacyAddError("There should be exactly one button with property 'Close button' set to 'Yes'.").At(this);
 			}
 			base.Check(problems);
 		}

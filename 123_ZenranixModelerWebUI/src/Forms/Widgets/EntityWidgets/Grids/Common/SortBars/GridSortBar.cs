@@ -159,11 +159,11 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.SortBa
             var attribute = AttributePath?.Resolve(this);
             if (attribute == null)
             {
-                problems.AddError("The attribute to sort on does not exist.").At(this);
+                problems.LegacyAddError("The attribute to sort on does not exist.").At(this);
                 return;
             }
             if (forbidCalculatedAttributes && attribute.IsCalculated)
-                problems.AddError("Sorting on calculated attribute '{0}' is not supported.", attribute.Name).At(this);
+                problems.LegacyAddError("Sorting on calculated attribute '{0}' is not supported.", attribute.Name).At(this);
         }
 
         public override string ToString()

@@ -132,7 +132,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.Contro
 				// Each entity may have only one specialization page; every duplicated entity id is
 				// reported once.
 				foreach (EntityIdentifier entityId in pagesForSpecializations.Duplicates(f => f.EntityId)) {
-					problems.AddError("Duplicate page for specialization '{0}'.", entityId).At(this);
+					problems.LegacyAddError("Duplicate page for specialization '{0}'.", entityId).At(this);
 				}
 				foreach (FormForSpecialization pageIdForSpecialization in pagesForSpecializations) {
 					pageIdForSpecialization.Check(problems, entity);

@@ -33,7 +33,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.Contro
             // there are; its tasks let the user find them or fix them all.
             if (project.GetAllStorageObjects<GridNewButton>().Any(b => b.IsPersistent))
             {
-                IProblem problem = problems.AddError("Persistent 'New' buttons are not supported anymore. Right-click this message to find all persistent 'New' buttons and to fix this error.");
+                IProblem problem = problems.LegacyAddError("Persistent 'New' buttons are not supported anymore. Right-click this message to find all persistent 'New' buttons and to fix this error.");
 
                 problem.AddTasks(registry =>
                 {
