@@ -6,6 +6,7 @@ using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.WebUI.Forms.Common;
 using Zenranix.Modeler.WebUI.Forms.Widgets.MemberWidgets.ReferenceSelectors;
 using Zenranix.Modeler.WebUI.Pages;
+using PageVariable = Zenranix.Modeler.WebUI.Forms.Actions.PageVariable;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.MemberWidgets.Variables;
 
