@@ -3,24 +3,15 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets
   using Zenranix.Modeler.UIFramework;
   using Zenranix.Modeler.WebUI.Forms.Common;
 
-  public abstract class WidgetForm<TWidget, TWidgetView> : CommonForm<TWidget>
+  /// <summary>
+  /// The widget form made from the element alone (the forms the form registry makes); the form
+  /// opened from a widget view is WidgetForm&lt;TWidget, TWidgetView&gt; below.
+  /// </summary>
+  public abstract class WidgetForm<TWidget> : CommonForm<TWidget>
     where TWidget : Widget
-    where TWidgetView : WidgetView<TWidget>
   {
     readonly NamedElementFormPart namedElementFormPart;
-    protected readonly TWidgetView view;
 
-    protected WidgetForm(TWidgetView view)
-      : base(view.Element)
-    {
-      this.view = view;
-
-      namedElementFormPart = new NamedElementFormPart(this.view.Element);
-    }
-
-    /// <summary>
-    /// For the forms the form registry makes from the element alone; such a form has no view.
-    /// </summary>
     protected WidgetForm(TWidget element)
       : base(element)
     {
@@ -66,6 +57,27 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets
         return false;
       }
       return namedElementFormPart.OnOKPressed();
+    }
+  }
+
+  public abstract class WidgetForm<TWidget, TWidgetView> : WidgetForm<TWidget>
+    where TWidget : Widget
+    where TWidgetView : WidgetView<TWidget>
+  {
+    protected readonly TWidgetView view;
+
+    protected WidgetForm(TWidgetView view)
+      : base(view.Element)
+    {
+      this.view = view;
+    }
+
+    /// <summary>
+    /// For the forms the form registry makes from the element alone; such a form has no view.
+    /// </summary>
+    protected WidgetForm(TWidget element)
+      : base(element)
+    {
     }
   }
 }
