@@ -131,7 +131,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets
             // The entity is looked up three times for the error; each lookup goes through the same
             // utility call.
             if (!EntityContainerUtil.GetEntity(this).Persistable) {
-                problems.AddError("A database data source cannot be based on entity {0} because it is not persistable.", EntityContainerUtil.GetEntity(this)).At(this).At(EntityContainerUtil.GetEntity(this));
+                problems.LegacyAddError("A database data source cannot be based on entity {0} because it is not persistable.", EntityContainerUtil.GetEntity(this)).At(this).At(EntityContainerUtil.GetEntity(this));
             }
 
             // Waiting for a search needs a search bar that is open at first; only FoldableOpen and

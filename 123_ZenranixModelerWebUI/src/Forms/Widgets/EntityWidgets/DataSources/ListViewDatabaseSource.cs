@@ -140,7 +140,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources
 
             if (!EntityContainerUtil.GetEntity(this).Persistable)
             {
-                problems.AddError("A database data source cannot be based on entity {0} because it is not persistable.", EntityContainerUtil.GetEntity(this)).At(this).At(EntityContainerUtil.GetEntity(this));
+                problems.LegacyAddError("A database data source cannot be based on entity {0} because it is not persistable.", EntityContainerUtil.GetEntity(this)).At(this).At(EntityContainerUtil.GetEntity(this));
             }
 
             foreach (AttributePath path in SearchPaths)

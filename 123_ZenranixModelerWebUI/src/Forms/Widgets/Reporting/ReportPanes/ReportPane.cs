@@ -228,7 +228,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.Reporting.ReportPanes
 					if (childParameterWidget.ParameterName == "") continue;
 					if (parameterNames.Contains(childParameterWidget.ParameterName))
 					{
-						problems.AddError("There is already a parameter widget for parameter '{0}'.", childParameterWidget.ParameterName).At(childParameterWidget);
+						problems.LegacyAddError("There is already a parameter widget for parameter '{0}'.", childParameterWidget.ParameterName).At(childParameterWidget);
 					}
 					else
 					{
@@ -240,7 +240,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.Reporting.ReportPanes
 					var taken = parameters.Any(parameter => parameter.Name == childParameterWidget.ParameterName);
 					if (!taken)
 					{
-						problems.AddError("Parameter widget with parameter '{0}' is not used by any report.", childParameterWidget.ParameterName).At(childParameterWidget);
+						problems.LegacyAddError("Parameter widget with parameter '{0}' is not used by any report.", childParameterWidget.ParameterName).At(childParameterWidget);
 					}
 				}
 			}
