@@ -3,6 +3,7 @@ using Zenranix.Modeler.DataStorage.DataSets;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Forms.Elements;
 using Zenranix.Modeler.WebUI.Forms.Widgets.Reporting.ReportPanes;
 

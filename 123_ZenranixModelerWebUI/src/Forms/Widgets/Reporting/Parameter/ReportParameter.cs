@@ -1,6 +1,8 @@
+using Zenranix.Modeler.Common;
 using Zenranix.Modeler.DataStorage.DataSets;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Forms.Elements;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.Reporting.Parameter
