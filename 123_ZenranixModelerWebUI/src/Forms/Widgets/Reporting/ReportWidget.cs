@@ -47,7 +47,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.Reporting
         public IList<DataSetParameter> CollectParameters()
         {
             var dataSet = DataSetId?.Resolve(this);
-            return dataSet == null ? new List<DataSetParameter>() : dataSet.Parameters.ToList();
+            return dataSet == null ? new List<DataSetParameter>() : dataSet.Parameters.OfType<DataSetParameter>().ToList();
         }
     }
 }
