@@ -48,17 +48,17 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets
 		/// </summary>
 		private void SetDataSource(Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources.DataSource newDataSource)
 		{
-			Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources.Database.GridDatabaseSource gridDatabaseSource = (from ds in this.dataSources
-			where ds is Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources.Database.GridDatabaseSource
-			select ds).Cast<Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources.Database.GridDatabaseSource>().FirstOrDefault<Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources.Database.GridDatabaseSource>();
+			Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources.GridDatabaseSource gridDatabaseSource = (from ds in this.dataSources
+			where ds is Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources.GridDatabaseSource
+			select ds).Cast<Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources.GridDatabaseSource>().FirstOrDefault<Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources.GridDatabaseSource>();
 			GridXPathSource gridXPathSource = newDataSource as GridXPathSource;
 			if (gridDatabaseSource != null && gridDatabaseSource.EntityId != null && gridXPathSource != null && newDataSource.EntityId == null)
 			{
 				this.dataSourceCopier.CopyGridDatabaseToXPath(gridDatabaseSource, gridXPathSource);
 			}
-			Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources.Database.ListViewDatabaseSource listViewDatabaseSource = (from ds in this.dataSources
-			where ds is Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources.Database.ListViewDatabaseSource
-			select ds).Cast<Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources.Database.ListViewDatabaseSource>().FirstOrDefault<Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources.Database.ListViewDatabaseSource>();
+			Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources.ListViewDatabaseSource listViewDatabaseSource = (from ds in this.dataSources
+			where ds is Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources.ListViewDatabaseSource
+			select ds).Cast<Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources.ListViewDatabaseSource>().FirstOrDefault<Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources.ListViewDatabaseSource>();
 			ListViewXPathSource listViewXPathSource = newDataSource as ListViewXPathSource;
 			if (listViewDatabaseSource != null && listViewDatabaseSource.EntityId != null && listViewXPathSource != null && newDataSource.EntityId == null)
 			{
@@ -67,7 +67,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets
 			GridXPathSource gridXPathSource2 = (from ds in this.dataSources
 			where ds is GridXPathSource
 			select ds).Cast<GridXPathSource>().FirstOrDefault<GridXPathSource>();
-			Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources.Database.GridDatabaseSource gridDatabaseSource2 = newDataSource as Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources.Database.GridDatabaseSource;
+			Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources.GridDatabaseSource gridDatabaseSource2 = newDataSource as Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources.GridDatabaseSource;
 			if (gridXPathSource2 != null && gridXPathSource2.EntityId != null && gridDatabaseSource2 != null && newDataSource.EntityId == null)
 			{
 				this.dataSourceCopier.CopyGridXPathToDatabase(gridXPathSource2, gridDatabaseSource2);
@@ -75,7 +75,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets
 			ListViewXPathSource listViewXPathSource2 = (from ds in this.dataSources
 			where ds is ListViewXPathSource
 			select ds).Cast<ListViewXPathSource>().FirstOrDefault<ListViewXPathSource>();
-			Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources.Database.ListViewDatabaseSource listViewDatabaseSource2 = newDataSource as Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources.Database.ListViewDatabaseSource;
+			Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources.ListViewDatabaseSource listViewDatabaseSource2 = newDataSource as Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources.ListViewDatabaseSource;
 			if (listViewXPathSource2 != null && listViewXPathSource2.EntityId != null && listViewDatabaseSource2 != null && newDataSource.EntityId == null)
 			{
 				this.dataSourceCopier.CopyListViewXPathToDatabase(listViewXPathSource2, listViewDatabaseSource2);
