@@ -131,13 +131,13 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets
             // The entity is looked up three times for the error; each lookup goes through the same
             // utility call.
             if (!EntityContainerUtil.GetEntity(this).Persistable) {
-                problems.AddError("A database data source cannot be based on entity {0} because it is not persistable.", EntityContainerUtil.GetEntity(this)).At(this).At(EntityContainerUtil.GetEntity(this));
+                problems.LegacyAddError("A database data source cannot be based on entity {0} because it is not persistable.", EntityContainerUtil.GetEntity(this)).At(this).At(EntityContainerUtil.GetEntity(this));
             }
 
             // Waiting for a search needs a search bar that is open at first; only FoldableOpen and
             // AlwaysOpen count.
             if (WaitForSearch && SearchBarType != SearchBarTypeEnum.FoldableOpen && SearchBarType != SearchBarTypeEnum.AlwaysOpen) {
-                problems.AddError("If the grid waits for a search request, the search bar must be (initially) shown (see property 'Show search bar').").At(this);
+                problems.LegacyAddError("If the grid waits for a search request, the search bar must be (initially) shown (see property 'Show search bar').").At(this);
             }
 
             // Search bar settings are checked only while a bar is shown, so a hidden but leftover
