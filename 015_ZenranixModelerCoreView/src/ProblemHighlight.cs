@@ -7,6 +7,7 @@ using Zenranix.Modeler.Controls.Menus;
 using Zenranix.Modeler.Core.View.Drawing;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.Utility.DIContainer;
+using StyleSheet = Zenranix.Modeler.Core.View.DomainModels.StyleSheet;
 
 namespace Zenranix.Modeler.Core.View
 {

@@ -5,6 +5,7 @@ using Zenranix.Modeler.Common.Recommendations;
 using Zenranix.Modeler.Core.View.Drawing;
 using Zenranix.Modeler.Core.View.DomainModels;
 using Zenranix.Modeler.Theming;
+using StyleSheet = Zenranix.Modeler.Core.View.DomainModels.StyleSheet;
 
 namespace Zenranix.Modeler.Core.View
 {

@@ -2,6 +2,7 @@ using System.Windows.Forms;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.ProjectHandling.Openers;
+using OpenFileDialog = System.Windows.Forms.OpenFileDialog;
 
 namespace Zenranix.Modeler.ProjectHandling.View.Openers
 {

@@ -267,7 +267,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
 			UndoManager.Do(Element, "add validation rule", delegate
 			{
 				ValidationRule validationRule3 = new ValidationRule(Element);
-				if (!DialogUtils.ShowEtoDialog(new ValidationRuleEditor(validationRule3)))
+				if (!DialogUtils.ObsoleteShowEtoDialog(new ValidationRuleEditor(validationRule3)))
 				{
 					return;
 				}
@@ -282,7 +282,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
 		{
 			UndoManager.Do(Element, "edit validation rule", delegate
 			{
-				DialogUtils.ShowEtoDialog(new ValidationRuleEditor(rule));
+				DialogUtils.ObsoleteShowEtoDialog(new ValidationRuleEditor(rule));
 			});
 		}
 
@@ -333,7 +333,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
 
 		private bool ShowIndexEditForm(Index index, bool isNew)
 		{
-			return FormSpecUtil.ShowEtoDialogInTransaction(new IndexForm(index, isNew), index, isNew ? "add index" : "edit index");
+			return FormSpecUtil.ObsoleteShowEtoDialogInTransaction(new IndexForm(index, isNew), index, isNew ? "add index" : "edit index");
 		}
 
 		private void CollectDocumentationGroup(ColumnSpec docColumn)

@@ -30,6 +30,7 @@ using Zenranix.Modeler.UserManagement;
 using Zenranix.Common;
 using Application = Eto.Forms.Application;
 using Zenranix.Modeler.Undo;
+using HorizontalAlignment = Eto.Forms.HorizontalAlignment;
 
 namespace Zenranix.Modeler.Core.View.MainWindow
 {

@@ -153,39 +153,39 @@ namespace Zenranix.Modeler.Core.View.MainWindow
                 // The icon is set before running the action so the button shows the chosen target
                 // even if the action takes a while.
                 ViewAppButtonIcon = EtoIcons.DesktopWhite;
-                GetMenuItem(ResponsiveWeb).Action();
+                GetMenuItem(ResponsiveWeb).Command.Execute();
             });
             TabletBrowserCommand = new MxDockCommand(() =>
             {
                 ViewAppButtonIcon = EtoIcons.TabletWhite;
-                GetMenuItem(TabletWeb).Action();
+                GetMenuItem(TabletWeb).Command.Execute();
             });
             PhoneBrowserCommand = new MxDockCommand(() =>
             {
                 ViewAppButtonIcon = EtoIcons.PhoneWhite;
-                GetMenuItem(PhoneWeb).Action();
+                GetMenuItem(PhoneWeb).Command.Execute();
             });
 
             ResponsiveWebOfflineCommand = new MxDockCommand(() =>
             {
                 ViewAppButtonIcon = EtoIcons.DesktopOffline;
-                GetMenuItem(ResponsiveWebOffline).Action();
+                GetMenuItem(ResponsiveWebOffline).Command.Execute();
             });
             TabletWebOfflineCommand = new MxDockCommand(() =>
             {
                 ViewAppButtonIcon = EtoIcons.TabletOffline;
-                GetMenuItem(TabletWebOffline).Action();
+                GetMenuItem(TabletWebOffline).Command.Execute();
             });
             PhoneWebOfflineCommand = new MxDockCommand(() =>
             {
                 ViewAppButtonIcon = EtoIcons.PhoneOffline;
-                GetMenuItem(PhoneWebOffline).Action();
+                GetMenuItem(PhoneWebOffline).Command.Execute();
             });
 
             ViewInZenranixAppCommand = new MxDockCommand(() =>
             {
                 ViewAppButtonIcon = EtoIcons.HybridMobileWhite;
-                GetMenuItem(ViewOnYourDevice).Action();
+                GetMenuItem(ViewOnYourDevice).Command.Execute();
             });
         }
 

@@ -76,7 +76,7 @@ namespace Zenranix.Modeler.Core.View.Menus
         /// </summary>
         private static void CreateChildMenuItem(IMenuItemViewModel menuItemViewModel, ISubmenu submenu)
         {
-            foreach (var vmItem in menuItemViewModel.ChildMenuItems)
+            foreach (var vmItem in menuItemViewModel.MenuItems)
             {
                 submenu.Items.Add(CreateMenuItem(vmItem));
             }
@@ -117,9 +117,9 @@ namespace Zenranix.Modeler.Core.View.Menus
                 /* source */ checkMenuItemViewModel,
                 /* sourceProperty */ vm => vm.IsChecked);
 
-            if (checkMenuItemViewModel.Image != null)
+            if (checkMenuItemViewModel.Icon != null)
             {
-                checkCommand.Image = checkMenuItemViewModel.Image.Value;
+                checkCommand.Image = checkMenuItemViewModel.Icon;
             }
 
             var checkMenuItem = new CheckMenuItem(checkCommand);
@@ -153,18 +153,8 @@ namespace Zenranix.Modeler.Core.View.Menus
 
         private static MenuItem CreateButtonMenuItem(IMenuItemViewModel menuItemViewModel)
         {
-            // A delegated command carries its own enabled state, so IsEnabled is bound only when
-            // the item runs its own Action.
-            var command = menuItemViewModel.DelegatedCommand == null
-                ? new Command((s, e) => menuItemViewModel.Action())
-                : new Command { DelegatedCommand = menuItemViewModel.DelegatedCommand };
-            if (menuItemViewModel.DelegatedCommand == null)
-            {
-                command.Bind(
-                    /* target */ item => item.Enabled,
-                    /* source */ menuItemViewModel,
-                    /* sourceProperty */ vm => vm.IsEnabled);
-            }
+            // The view model's command carries its enabled state (bound to IsEnabled).
+            var command = new Command { DelegatedCommand = menuItemViewModel.Command };
             command.MenuText = menuItemViewModel.Text;
             command.Shortcut = menuItemViewModel.ShortcutKey;
 
@@ -181,9 +171,9 @@ namespace Zenranix.Modeler.Core.View.Menus
 
             if (menuItemViewModel is MenuItemViewModel viewModel)
             {
-                if (viewModel.Image != null)
+                if (viewModel.Icon != null)
                 {
-                    menuItem.Image = viewModel.Image.Value;
+                    menuItem.Image = viewModel.Icon;
                 }
             }
 
@@ -195,14 +185,14 @@ namespace Zenranix.Modeler.Core.View.Menus
                 menuItem.MouseLeave += (sender, args) => menuItemVM.OnMouseLeave(sender, args);
             }
 
-            if (menuItemViewModel.ChildMenuItems != null && menuItemViewModel.ChildMenuItems.Any())
+            if (menuItemViewModel.MenuItems != null && menuItemViewModel.MenuItems.Any())
             {
                 CreateChildMenuItem(menuItemViewModel, menuItem);
             }
 
             // Subscribed even when there are no children yet, so children added later still
             // appear. The subscription captures the control and is never removed.
-            menuItemViewModel.OnChildMenuItemsChanged += (_1, _2) => OnChildMenuItemsChanged(menuItemViewModel, menuItem);
+            menuItemViewModel.RegisterMenuItemsChangedHandler(() => OnChildMenuItemsChanged(menuItemViewModel, menuItem));
             return menuItem;
         }
 

@@ -7,6 +7,7 @@ using Zenranix.Common;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
+using OpenFileDialog = Eto.Forms.OpenFileDialog;
 
 namespace Zenranix.Modeler.Core.View.Notifications
 {

@@ -9,6 +9,7 @@ using Zenranix.Modeler.Security;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.Utility;
 using Icons = Zenranix.Modeler.Theming.Icons;
+using DpiUtil = Zenranix.Modeler.Theming.DpiUtil;
 
 namespace Zenranix.Modeler.Core.View.Security
 {

@@ -15,6 +15,8 @@ using Zenranix.Modeler.Operations;
 using Zenranix.Modeler.Sharing.Import;
 using Zenranix.Modeler.Core.View.VersionControl;
 using Zenranix.Modeler.Main;
+using HorizontalAlignment = Eto.Forms.HorizontalAlignment;
+using ToolBar = Zenranix.Modeler.Controls.ToolBar.ToolBar;
 
 namespace Zenranix.Modeler.Core.View.TabbedEditors
 {

@@ -8,6 +8,7 @@ using Zenranix.Modeler.Operations;
 using Zenranix.Modeler.Sharing.Import;
 using Zenranix.Modeler.UIFramework;
 using Eto.Forms;
+using HorizontalAlignment = Eto.Forms.HorizontalAlignment;
 
 namespace Zenranix.Modeler.Core.View.TabbedEditors
 {

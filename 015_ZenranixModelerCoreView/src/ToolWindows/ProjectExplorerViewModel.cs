@@ -16,6 +16,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Trees;
 using Zenranix.Modeler.VersionControl.Status;
 using IProject = Zenranix.Modeler.Core.IProject;
+using Node = Zenranix.Modeler.Utility.Trees.Node;
 
 namespace Zenranix.Modeler.Core.View.ToolWindows
 {

@@ -9,6 +9,7 @@ using Zenranix.Modeler.Core.View.Analytics;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.Utility;
 using Microsoft.VisualBasic.Devices;
+using DpiUtil = Zenranix.Modeler.Theming.DpiUtil;
 
 namespace Zenranix.Modeler.Core.View.Windows.Analytics
 {

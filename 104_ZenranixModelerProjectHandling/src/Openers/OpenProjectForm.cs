@@ -1,4 +1,5 @@
 using Zenranix.Modeler.VersionControl.Api;
+using OpenFileDialog = System.Windows.Forms.OpenFileDialog;
 namespace Zenranix.Modeler.ProjectHandling.Openers
 {
     using Main;
