@@ -140,7 +140,7 @@ namespace Zenranix.Modeler.ProjectHandling.Checkout
 
                 // Any answer other than Cancel proceeds with checkout despite the failed
                 // retrieval.
-                info.Cancelled = response == Resources.CancelButtonText;
+                if (response == Resources.CancelButtonText) info.RequestCancellation();
             });
         }
 

@@ -89,7 +89,7 @@ namespace Zenranix.Modeler.ProjectHandling.Creators
 				// A null result cancels the process, so no local app is created without its server
 				// counterpart.
 				if (initializationInfo.SprintrProject == null)
-					info.Cancelled = true;
+					info.RequestCancellation();
 			});
 		}
 
@@ -104,7 +104,7 @@ namespace Zenranix.Modeler.ProjectHandling.Creators
 				info.ReportMessage("Checking app version...");
 
 				if (!projectFileOpenerUI.CheckProjectVersion()) {
-					info.Cancelled = true;
+					info.RequestCancellation();
 					return;
 				}
 
@@ -112,7 +112,7 @@ namespace Zenranix.Modeler.ProjectHandling.Creators
 
 				if (!projectFileOpenerUI.LoadProject(info))
 				{
-					info.Cancelled = true;
+					info.RequestCancellation();
 					return;
 				}
 
@@ -121,7 +121,7 @@ namespace Zenranix.Modeler.ProjectHandling.Creators
 				info.ReportMessage("Saving app...");
 
 				if (!projectFileOpenerUI.ConvertProject(info, true))
-					info.Cancelled = true;
+					info.RequestCancellation();
 			});
 		}
 
@@ -132,7 +132,7 @@ namespace Zenranix.Modeler.ProjectHandling.Creators
 				info.ReportMessage("Uploading app...");
 
 				if (!projectUploaderUI.UploadNewProject(projectFileOpenerUI.LoadResult.Project, uploadProjectInfo))
-					info.Cancelled = true;
+					info.RequestCancellation();
 			});
 		}
 

@@ -247,7 +247,7 @@ namespace Zenranix.Modeler.ProjectHandling.Openers
 					dialogs.Error(ex.Message, ex.Details);
 					// A conversion error is shown to the user and then cancels the whole open
 					// process.
-					info.Cancelled = true;
+					info.RequestCancellation();
 				}
 			});
 		}
@@ -277,11 +277,11 @@ namespace Zenranix.Modeler.ProjectHandling.Openers
 					// An unknown state cancels without changing openStatus, so it is reported as
 					// OtherError; only FailedOrCancelled is reported as a user cancel.
 					case UpgradeWorkingCopyResult.UnknownState:
-						info.Cancelled = true;
+						info.RequestCancellation();
 						break;
 					case UpgradeWorkingCopyResult.FailedOrCancelled:
 						openStatus = OpenProjectStatus.Cancelled;
-						info.Cancelled = true;
+						info.RequestCancellation();
 						break;
 				}
 			});
@@ -292,7 +292,7 @@ namespace Zenranix.Modeler.ProjectHandling.Openers
 			process.AddStep("Check app version", false, (info) =>
 			{
 				info.ReportMessage("Checking app version...");
-				if (!CheckProjectVersion()) info.Cancelled = true;
+				if (!CheckProjectVersion()) info.RequestCancellation();
 			});
 		}
 		
@@ -311,7 +311,7 @@ namespace Zenranix.Modeler.ProjectHandling.Openers
 			process.AddStep("Load app", true, (info) =>
 			{
 				info.ReportMessage("Loading app...");
-				if (!LoadProject(info)) info.Cancelled = true;
+				if (!LoadProject(info)) info.RequestCancellation();
 			});
 		}
 		
@@ -331,7 +331,7 @@ namespace Zenranix.Modeler.ProjectHandling.Openers
 			process.AddStep("Convert app", true, (info) =>
 			{
 				info.ReportMessage("Converting app...");
-				if (!ConvertProject(info)) info.Cancelled = true;
+				if (!ConvertProject(info)) info.RequestCancellation();
 			});
 		}
 		
