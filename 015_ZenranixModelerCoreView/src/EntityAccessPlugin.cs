@@ -25,7 +25,7 @@ namespace Zenranix.Modeler.Core.View
         /// </summary>
         public bool Show(IModule module, SecurityLevel securityLevel)
         {
-            return securityLevel == SecurityLevel.ProductionSecurity;
+            return securityLevel == SecurityLevel.CheckEverything;
         }
 
         public IModuleSecurityFormTabPage CreateTabPage(ModuleSecurity moduleSecurity)

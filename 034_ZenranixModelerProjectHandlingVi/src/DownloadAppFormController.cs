@@ -62,7 +62,7 @@ namespace Zenranix.Modeler.ProjectHandling.View.Openers
         private Zenranix.Modeler.Utility.Option<OpenAppData.Checkout> ShowDialog(AppLocationFormTab[] availableTabs)
         {
             var downloadAppForm = new DownloadAppForm(availableTabs, openAppFormTabsFactory);
-            if (!DialogUtils.ObsoleteShowEtoDialog(downloadAppForm))
+            if (!DialogUtils.ShowEtoDialog(downloadAppForm))
             {
                 return Option.None;
             }
@@ -87,7 +87,7 @@ namespace Zenranix.Modeler.ProjectHandling.View.Openers
                 downloadBranchForm.ConnectToPrivateServerProjectBranch(remoteRepository, branchToCheckout);
             }
 
-            if (!DialogUtils.ObsoleteShowEtoDialog(downloadBranchForm))
+            if (!DialogUtils.ShowEtoDialog(downloadBranchForm))
             {
                 return Option.None;
             }

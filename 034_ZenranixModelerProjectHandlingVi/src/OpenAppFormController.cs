@@ -25,7 +25,7 @@ namespace Zenranix.Modeler.ProjectHandling.View.Openers
         public Option<OpenAppData> ShowDialog()
         {
             var openAppForm = new OpenAppForm(versionControlManager, openAppFormTabsFactory);
-            if (!DialogUtils.ObsoleteShowEtoDialog(openAppForm))
+            if (!DialogUtils.ShowEtoDialog(openAppForm))
             {
                 return Option.None;
             }
@@ -41,7 +41,7 @@ namespace Zenranix.Modeler.ProjectHandling.View.Openers
             {
                 return openAppForm.GetOpenAppData();
             }
-            if (!DialogUtils.ObsoleteShowEtoDialog(openAppForm))
+            if (!DialogUtils.ShowEtoDialog(openAppForm))
             {
                 return Option.None;
             }

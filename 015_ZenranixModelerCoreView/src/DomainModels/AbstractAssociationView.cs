@@ -15,7 +15,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
 		{
 			string text = "edit " + Description.TypeAndName(association, true, true);
 			AssociationForm form = new AssociationForm(association, false, nameOverride);
-			return FormSpecUtil.ObsoleteShowEtoDialogInTransaction(form, association, text);
+			return FormSpecUtil.ShowEtoDialogInTransaction(form, association, text);
 		}
 	}
 }

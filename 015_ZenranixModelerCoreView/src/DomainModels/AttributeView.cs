@@ -174,7 +174,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
         public static bool Edit(Attr attribute, bool isNew)
         {
             // The dialog runs in a transaction, so cancelling leaves the attribute unchanged.
-            return FormSpecUtil.ObsoleteShowEtoDialogInTransaction(new AttributeForm(attribute, isNew), attribute,
+            return FormSpecUtil.ShowEtoDialogInTransaction(new AttributeForm(attribute, isNew), attribute,
                 "edit " + Description.TypeAndName(attribute));
         }
 
@@ -227,7 +227,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
 
             UndoManager.Do(Element, "add validation rule", () =>
             {
-                if (DialogUtils.ObsoleteShowEtoDialog(new ValidationRuleEditor(rule)))
+                if (DialogUtils.ShowEtoDialog(new ValidationRuleEditor(rule)))
                 {
                     Element.Container.AddValidationRule(rule);
                 }

@@ -84,7 +84,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
             // caller gets no attribute to select.
             if (entity.IsRemote)
             {
-                DialogUtils.ObsoleteShowEtoDialog(new AddRemoteAttributeForm(entity, this.modelerVersionProvider));
+                DialogUtils.ShowEtoDialog(new AddRemoteAttributeForm(entity, this.modelerVersionProvider));
                 return null;
             }
 

@@ -358,7 +358,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
 
         public override void Edit()
         {
-            FormSpecUtil.ObsoleteShowEtoDialogInTransaction(new DomainModelForm(Element), Element, "edit domain model");
+            FormSpecUtil.ShowEtoDialogInTransaction(new DomainModelForm(Element), Element, "edit domain model");
         }
 
         public bool CanBeDeleted()

@@ -96,7 +96,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
 				CollectIndexesTabPage(tabControl);
 			}
 			// Access rules are only shown when project security is at Production level.
-			if (Element.GetProject().Security.SecurityLevel == SecurityLevel.Production)
+			if (Element.GetProject().Security.SecurityLevel == SecurityLevel.CheckEverything)
 			{
 				CollectAccessRulesTabPage(tabControl);
 			}
@@ -267,7 +267,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
 			UndoManager.Do(Element, "add validation rule", delegate
 			{
 				ValidationRule validationRule3 = new ValidationRule(Element);
-				if (!DialogUtils.ObsoleteShowEtoDialog(new ValidationRuleEditor(validationRule3)))
+				if (!DialogUtils.ShowEtoDialog(new ValidationRuleEditor(validationRule3)))
 				{
 					return;
 				}
@@ -282,7 +282,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
 		{
 			UndoManager.Do(Element, "edit validation rule", delegate
 			{
-				DialogUtils.ObsoleteShowEtoDialog(new ValidationRuleEditor(rule));
+				DialogUtils.ShowEtoDialog(new ValidationRuleEditor(rule));
 			});
 		}
 
@@ -333,7 +333,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
 
 		private bool ShowIndexEditForm(Index index, bool isNew)
 		{
-			return FormSpecUtil.ObsoleteShowEtoDialogInTransaction(new IndexForm(index, isNew), index, isNew ? "add index" : "edit index");
+			return FormSpecUtil.ShowEtoDialogInTransaction(new IndexForm(index, isNew), index, isNew ? "add index" : "edit index");
 		}
 
 		private void CollectDocumentationGroup(ColumnSpec docColumn)

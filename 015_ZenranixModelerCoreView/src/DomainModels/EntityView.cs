@@ -707,7 +707,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
 					// wrapper used for local attributes.
 					if (Element.IsRemote)
 					{
-						DialogUtils.ObsoleteShowEtoDialog(new AddRemoteAttributeForm(Element, this.modelerVersionProvider));
+						DialogUtils.ShowEtoDialog(new AddRemoteAttributeForm(Element, this.modelerVersionProvider));
 						return;
 					}
 
@@ -748,7 +748,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
 						var rule = new ValidationRule(Element);
 							UndoManager.Do(Element, "add validation rule", () =>
 							{
-								if (DialogUtils.ObsoleteShowEtoDialog(new ValidationRuleEditor(rule)))
+								if (DialogUtils.ShowEtoDialog(new ValidationRuleEditor(rule)))
 									Element.ValidationRules.Add(rule);
 							});
 					}, EtoIcons.Check));

@@ -14,7 +14,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
         public Option<IList<RemoteAssociationInfo>> SelectSchemaAssociations(IEnumerable<RemoteAssociationInfo> associations)
         {
             var form = new AddRemoteAssociationForm(associations);
-            DialogUtils.ObsoleteShowEtoDialog(form);
+            DialogUtils.ShowEtoDialog(form);
             // A cancelled dialog gives no value, so callers can tell that apart from confirming with
             // no rows chosen.
             return form.Canceled ? Option.Empty<IList<RemoteAssociationInfo>>() : Option.New<IList<RemoteAssociationInfo>>(form.Selected);

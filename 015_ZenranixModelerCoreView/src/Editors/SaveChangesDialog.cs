@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Zenranix.Modeler.UIFramework;
+using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.Core.View.Editors
 {

@@ -5,6 +5,7 @@ using System.Reflection;
 using Zenranix.Common.Util;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Plugins.Gui;
+using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.DIContainer;
 using Zenranix.Modeler.Utility.Logging;
@@ -31,7 +32,7 @@ namespace Zenranix.Modeler.Core.View.FormRegistry
         {
             // Due to heavy costs of reflection on startup, scan Database.TypeCache for types with an arbitrary predicate first and then, only from these types,
             // scan via reflection for eligible form types.
-            IEnumerable<Type> candidateTypes = TypeCache.Types.Where(ShouldHaveForm).ToList();
+            IEnumerable<Type> candidateTypes = Database.TypeCache.Types.Where(ShouldHaveForm).ToList();
 
             IList<Type> assemblyTypes = this.typesProvider.GetTypes();
             List<Type> allFormTypes = assemblyTypes.Where(t => t.HasAttribute<FormAttribute>(false) && typeof(IDocumentObjectForm).IsAssignableFrom(t)).ToList();
@@ -101,7 +102,7 @@ namespace Zenranix.Modeler.Core.View.FormRegistry
                     // The constructor must take the element type as its first parameter; if there
                     // are none or several such constructors, the result is null.
                     ConstructorInfo constructor =
-                        formType.GetConstructors().Where(c => c.GetParameters().FirstOrDefault()?.ParameterType == elementType).SingleOrDefaultSafe();
+                        formType.GetConstructors().SingleOrDefaultSafe(c => c.GetParameters().FirstOrDefault()?.ParameterType == elementType);
                     if (constructor == null)
                     {
                         LoggerUtil.Error(logger, "No valid constructor found in form " + formType.FullName);

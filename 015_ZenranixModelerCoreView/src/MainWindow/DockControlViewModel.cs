@@ -15,8 +15,8 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Platform;
 using Zenranix.Modeler.VersionControl;
 using IToolWindowContentViewModel = Zenranix.Modeler.Core.View.ToolWindows.IToolWindowContentViewModel;
-using SaveChangesDialog = Zenranix.Modeler.Common.SaveChangesDialog;
-using SaveChangesResult = Zenranix.Modeler.Common.SaveChangesResult;
+using SaveChangesDialog = Zenranix.Modeler.Core.View.Editors.SaveChangesDialog;
+using SaveChangesResult = Zenranix.Modeler.Core.View.Editors.SaveChangesResult;
 
 namespace Zenranix.Modeler.Core.View.MainWindow
 {

@@ -201,7 +201,7 @@ namespace Zenranix.Modeler.Core.View.TabbedEditors
 						ZoomTo(ZoomFactor - ZOOM_INCREMENT);
 						break;
 					case Keys.D0:
-					case Keys.NumberPad0:
+					case Keys.Keypad0:
 						ZoomTo(DEFAULT_ZOOM_FACTOR);
 						break;
 				}

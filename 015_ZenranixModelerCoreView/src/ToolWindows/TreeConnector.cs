@@ -74,7 +74,7 @@ namespace Zenranix.Modeler.Core.View.ToolWindows
                 if (dragItem != null)
                 {
                     if (dragItem.Accepts(o).Successful)
-                        dragItem.Drop(o, Point.Empty);
+                        dragItem.Drop(o, Eto.Drawing.PointF.Empty);
                 }
             }
         }

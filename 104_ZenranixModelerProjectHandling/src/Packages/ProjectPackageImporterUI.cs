@@ -59,7 +59,7 @@ namespace Zenranix.Modeler.ProjectHandling.Packages
 		public ImportPackageStatus Import(string packageFilePath, string suggestedNewProjectName, bool isAppStoreDownload, string processTitle)
 		{
 			ImportProjectForm form = importProjectFormFactory.CreateImportProjectForm(suggestedNewProjectName, isAppStoreDownload, !devSettingsProvider.IsDevModeEnabled || !modelerSettingsManager.Settings.NewProjectsLocal);
-			if (!DialogUtils.ObsoleteShowEtoDialog(form))
+			if (!DialogUtils.ShowEtoDialog(form))
 			{
 				return ImportPackageStatus.Cancelled;
 			}

@@ -127,7 +127,7 @@ namespace Zenranix.Modeler.Core.View.Menus.DevMenu
 
         public void FindElementById()
         {
-            DialogUtils.ObsoleteShowEtoDialog(new FindByIdDialog(projectManager.Project));
+            DialogUtils.ShowEtoDialog(new FindByIdDialog(projectManager.Project));
         }
 
         private static void WriteType(JsonWriter writer, ICachedType type)

@@ -29,7 +29,7 @@ namespace Zenranix.Modeler.Core.View.ToolWindows.Nodes.ModuleNode
 			// security is not off. Otherwise nothing is yielded and the node has no security
 			// child.
 			if (info.ForProjectExplorer
-				&& module.GetProject().Security.SecurityLevel != SecurityLevel.Off)
+				&& module.GetProject().Security.SecurityLevel != SecurityLevel.CheckNothing)
 			{
 				yield return DocumentNode.NewSingleton(explorerOperations, dynamicContextMenuProvider, module.ModuleSecurity, info);
 			}
