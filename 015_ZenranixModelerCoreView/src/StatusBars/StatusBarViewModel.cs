@@ -44,7 +44,7 @@ namespace Zenranix.Modeler.Core.View.StatusBars
 			// holds.
 			projectManager.ProjectOpened += (p, b) => OnProjectOpened();
 			projectManager.ProjectClosed += (p, b) => OnProjectClosed();
-			projectManager.ProjectDocumentContentsChanged += OnDocumentContentsChanged;
+			projectManager.ProjectDocumentContentsChanged += args => OnDocumentContentsChanged(args.Document);
 		}
 
 		public string StatusText
@@ -120,7 +120,7 @@ namespace Zenranix.Modeler.Core.View.StatusBars
 			LanguagesVisible = false;
 		}
 
-		private void OnDocumentContentsChanged(IDocument document, bool onlyVisualChanges)
+		private void OnDocumentContentsChanged(IDocumentBase document)
 		{
 			// Only changes to the project settings document can change the language list.
 			if (document is IProjectSettings)

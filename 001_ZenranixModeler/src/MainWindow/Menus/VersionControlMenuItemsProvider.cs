@@ -16,7 +16,6 @@ using Zenranix.Modeler.Settings;
 using Zenranix.Modeler.Sprintr;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.VersionControl;
-using MoreLinq;
 
 namespace Zenranix.Modeler.MainWindow.Menus
 {
@@ -116,7 +115,7 @@ namespace Zenranix.Modeler.MainWindow.Menus
 			sprintrProjectUpdater.SprintrProjectUpdated += s => DisableProjectItems();
 			projectManager.ProjectOpened += OnProjectOpened;
 			projectManager.ProjectClosed += OnProjectClosed;
-			projectManager.ProjectDocumentContentsChanged += OnProjectDocumentContentsChanged;
+			projectManager.ProjectDocumentContentsChanged += args => OnProjectDocumentContentsChanged(args.Document);
 
 			// Sets the initial state before any event fires, so with no project open only Download
 			// stays enabled.
@@ -128,7 +127,7 @@ namespace Zenranix.Modeler.MainWindow.Menus
 			DisableProjectItems();
 		}
 
-		private void OnProjectDocumentContentsChanged(IDocument document, bool onlyVisualChanges)
+		private void OnProjectDocumentContentsChanged(IDocumentBase document)
 		{
 			// Only project settings changes trigger a refresh; other document edits leave the menu
 			// as it is.

@@ -37,7 +37,7 @@ namespace Zenranix.Modeler.Core.View.ToolWindows.Nodes.ModuleNode
 		internal static bool GetIsDraggable(ProjectExplorerTreeInfo info, IFolder folder)
 		{
 			// Dragging is allowed only in the project explorer tree and only inside user modules.
-			return info.ForProjectExplorer && folder.GetModule().Type == ModuleType.UserModule;
+			return info.ForProjectExplorer && folder.GetModule().Type == ModuleType.Source;
 		}
 
 		private FolderNode(IExplorerOperations explorerOperations, IConcreteFolder folder, string label, bool isDraggable, IList<IProjectExplorerNode> children, ProjectExplorerTreeInfo info)
@@ -50,7 +50,7 @@ namespace Zenranix.Modeler.Core.View.ToolWindows.Nodes.ModuleNode
 		{
 			// Rename may be called directly, so it checks the module type again and does nothing
 			// outside user modules.
-			if (folder.GetModule().Type == ModuleType.UserModule)
+			if (folder.GetModule().Type == ModuleType.Source)
 			{
 				ShowRenameDialog(folder, (string newName) => explorerOperations.RenameFolder(folder, newName));
 			}
@@ -64,7 +64,7 @@ namespace Zenranix.Modeler.Core.View.ToolWindows.Nodes.ModuleNode
 
 		public override void CollectContextMenuItems(IList<MenuItemModel> items)
 		{
-			if (folder.GetModule().Type == ModuleType.UserModule)
+			if (folder.GetModule().Type == ModuleType.Source)
 			{
 				CollectAddAndImportItems(items);
 				items.EnsureSeparator();
@@ -106,7 +106,7 @@ namespace Zenranix.Modeler.Core.View.ToolWindows.Nodes.ModuleNode
 
 		public override bool CanDelete()
 		{
-			return folder.GetModule().Type == ModuleType.UserModule;
+			return folder.GetModule().Type == ModuleType.Source;
 		}
 
 		public IConcreteFolder GetConcreteFolder()

@@ -68,7 +68,7 @@ namespace Zenranix.Modeler.Core.View.ToolWindows.Nodes.ModuleNode
 			// is distributable and it is a user module.
 			if (!isVisible &&
 				(!module.GetProject().Settings.DistributionSettings.IsDistributable
-				|| module.Type != ModuleType.User))
+				|| module.Type != ModuleType.Source))
 			{
 				return string.Empty;
 			}
@@ -89,7 +89,7 @@ namespace Zenranix.Modeler.Core.View.ToolWindows.Nodes.ModuleNode
 		/// </summary>
 		public override void Rename()
 		{
-			if (module.Type == ModuleType.User)
+			if (module.Type == ModuleType.Source)
 			{
 				ShowRenameDialog(module, newName => module.Rename(ActionMode.User, newName, true));
 			}
@@ -102,7 +102,7 @@ namespace Zenranix.Modeler.Core.View.ToolWindows.Nodes.ModuleNode
 
 		public override void CollectContextMenuItems(IList<MenuItemModel> items)
 		{
-			bool isUserModule = module.Type == ModuleType.User;
+			bool isUserModule = module.Type == ModuleType.Source;
 			// True for every module type except System; it gates the separator, delete item and
 			// CanDelete alike.
 			bool isSystemModule = module.Type != ModuleType.System;

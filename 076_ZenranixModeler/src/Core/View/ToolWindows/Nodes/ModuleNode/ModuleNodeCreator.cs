@@ -26,7 +26,7 @@ namespace Zenranix.Modeler.Core.View.ToolWindows.Nodes.ModuleNode
             var items = this.itemProviders.SelectMany(p => p.GetItems(module, info, explorerOperations)).ToList();
             // Dragging is allowed only in the project explorer and only for user modules that did
             // not come from the app store.
-            var modulesAreDraggable = info.ForProjectExplorer && module.Type == ModuleType.User && !module.FromAppStore;
+            var modulesAreDraggable = info.ForProjectExplorer && module.Type == ModuleType.Source && !module.FromAppStore;
             return new ModuleNode(explorerOperations, module, modulesAreDraggable, items, info);
         }
     }
