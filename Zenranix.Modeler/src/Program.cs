@@ -18,7 +18,7 @@ namespace Zenranix.Modeler
     /// platform, the container over the IDE's assemblies, the project's Eto handlers, colours and
     /// styles, then the main window and the project named on the command line.
     /// </summary>
-    public static class Program
+    public static partial class Program
     {
         private static readonly ILogger logger = LogManager.GetCurrentClassLogger();
 
@@ -51,13 +51,22 @@ namespace Zenranix.Modeler
             var splashScreen = InfoWindowProvider.Create(new SplashScreenViewModel());
             splashScreen.Show();
 
-            // Still to join once their classes compile: IModelerGui, the main window with its menu and
-            // the WPF message loop, and 104's ICommandLineHandler opening the .mpr given on the command line.
             logger.Info("Zenranix Modeler started.");
+
+            // The core, the main window and the command line, then the WPF message loop until the main
+            // window closes (Program.MainWindow.cs, which comes in with 015's main window).
+            var mainWindowRan = false;
+            RunMainWindow(container, wpfApplication, splashScreen, ref mainWindowRan);
+            if (mainWindowRan)
+            {
+                return;
+            }
 
             splashScreen.Close();
             wpfApplication.Shutdown();
         }
+
+        static partial void RunMainWindow(IContainer container, System.Windows.Application wpfApplication, Eto.Forms.Form splashScreen, ref bool mainWindowRan);
 
         /// <summary>
         /// Eto on the WPF platform, attached to the running WPF application instead of starting a

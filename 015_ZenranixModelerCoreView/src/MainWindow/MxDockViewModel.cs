@@ -48,8 +48,8 @@ namespace Zenranix.Modeler.Core.View.MainWindow
             this.ButtonViewModels.AddRange(
                 buttonProviders
                     .SelectMany(p => p.GetDockButtons())
-                    .OrderBy(x => x.Order)
-                    .Select(x => x.ButtonViewModel));
+                    .OrderBy(x => x.Index)
+                    .Select(x => x.dockButtonViewModel));
             projectManager.ProjectOpened += (p, b) => this.OnProjectOpened();
             projectManager.ProjectClosed += (p, b) => this.OnProjectClosed();
 

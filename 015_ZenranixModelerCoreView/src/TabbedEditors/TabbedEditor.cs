@@ -13,6 +13,7 @@ using Zenranix.Modeler.Sharing.Import;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Undo;
+using NoConnectorData = Zenranix.Modeler.Common.NoConnectorData;
 
 namespace Zenranix.Modeler.Core.View.TabbedEditors
 {
@@ -398,8 +399,9 @@ namespace Zenranix.Modeler.Core.View.TabbedEditors
             }
         }
 
-        private void OnUndoManagerAfterCommit(bool onlyVisualChanges)
+        private void OnUndoManagerAfterCommit(AfterCommitEventArgs e)
         {
+            var onlyVisualChanges = e.OnlyVisualChanges;
             // Objects removed by the commit are purged from the selection before listeners and the
             // rebuild see it.
             PurgeSelection();

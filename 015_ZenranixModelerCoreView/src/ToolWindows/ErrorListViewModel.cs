@@ -71,7 +71,7 @@ namespace Zenranix.Modeler.Core.View.ToolWindows
             {
                 errorCount = value;
                 // Only errors raise the badge; warnings and deprecations never change it.
-                var severity = errorCount > 0 ? ToolWindowBadgeSeverity.Alert : ToolWindowBadgeSeverity.None;
+                var severity = errorCount > 0 ? ToolWindowBadgeSeverity.High : ToolWindowBadgeSeverity.Normal;
                 UpdateBadge(true, errorCount, severity);
                 OnPropertyChanged(nameof(ErrorCount));
             }

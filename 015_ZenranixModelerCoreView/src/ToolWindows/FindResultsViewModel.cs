@@ -37,7 +37,7 @@ namespace Zenranix.Modeler.Core.View.ToolWindows
         private ReadOnlyList<string> additionalColumns = ReadOnlyList<string>.Empty();
         private bool findUsagesVisible = false;
         private string shortSearchText;
-        private IDocument activeDocumentFilter;
+        private IDocumentBase activeDocumentFilter;
         #endregion
 
         #region Constructor and ResultsProvider
@@ -262,7 +262,7 @@ namespace Zenranix.Modeler.Core.View.ToolWindows
             return results;
         }
 
-        private void ActiveDocumentChanged(IDocument document)
+        private void ActiveDocumentChanged(IDocumentBase document)
         {
             if (LimitToCurrentTab && document != activeDocumentFilter)
             {

@@ -86,7 +86,7 @@ namespace Zenranix.Modeler.Core.View.ToolWindows
             ProjectExplorerDragDropHandler.Init(this, viewModel, explorerOperations, projectManager, dragDropHelper);
         }
         #endregion
-        private void OnActiveDocumentChanged(IDocument document)
+        private void OnActiveDocumentChanged(IDocumentBase document)
         {
             if (modelerSettingsManager.Settings.KeepActiveDocumentSelected)
                 ShowDocument(document);
@@ -101,7 +101,7 @@ namespace Zenranix.Modeler.Core.View.ToolWindows
         /// A null document leaves the current selection as it is, but the selection is still
         /// scrolled into view.
         /// </summary>
-        private void ShowDocument(IDocument document)
+        private void ShowDocument(IDocumentBase document)
         {
             if (document != null)
                 viewModel.SelectedElement = document;
