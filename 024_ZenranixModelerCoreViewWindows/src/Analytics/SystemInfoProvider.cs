@@ -21,12 +21,12 @@ namespace Zenranix.Modeler.Core.View.Windows.Analytics
             var computerInfo = new Computer().Info;
 
             return new SystemInfo(
-                os: RetrieveValue(() => computerInfo.OSFullName),
-                osVersion: RetrieveValue(() => Environment.OSVersion.VersionString),
-                memory: RetrieveValue(() => ToMegabytes(computerInfo.TotalPhysicalMemory)),
-                locale: CultureInfo.InstalledUICulture.Name,
-                screenCount: System.Windows.Forms.Screen.AllScreens.Length.ToString(),
-                processorCount: Environment.ProcessorCount.ToString());
+                operatingSystemName: RetrieveValue(() => computerInfo.OSFullName),
+                operatingSystemVersion: RetrieveValue(() => Environment.OSVersion.VersionString),
+                physicalMemory: RetrieveValue(() => ToMegabytes(computerInfo.TotalPhysicalMemory)),
+                uiCulture: CultureInfo.InstalledUICulture.Name,
+                numberOfScreens: System.Windows.Forms.Screen.AllScreens.Length.ToString(),
+                numberOfCpus: Environment.ProcessorCount.ToString());
         }
 
         public ScreenInfo GetScreenInfo()

@@ -17,7 +17,7 @@ namespace Zenranix.Modeler.Core.View.Windows.MainWindow
 		public FocusTrackingWindowsFormsHost()
         {
             InitializeComponent();
-            Background = ColorScheme.Background.TabbedEditor.ToWpfBrush();
+            Background = ((Eto.Drawing.Color)ColorScheme.Background.TabbedEditor).ToWpfBrush();
         }
 
 		protected override IntPtr WndProc(IntPtr hWnd, int msg, IntPtr wParam, IntPtr lParam, ref bool handled)

@@ -106,7 +106,7 @@ namespace Zenranix.Modeler.ProjectHandling.Checkout
             }
             else if (modelerSettingsManager.Settings.EnablePrivateVersionControl)
             {
-                versionControlType = VersionControlType.Private;
+                versionControlType = VersionControlType.PrivateServer;
                 repositoryAddress = githubRepository.GetRemoteUrl();
                 var exception = RetrieveBranches();
                 if (exception != null)
@@ -129,11 +129,11 @@ namespace Zenranix.Modeler.ProjectHandling.Checkout
             {
                 if (!offlineFirstExperience.Enabled)
                 {
-                    yield return VersionControlType.Sprintr;
+                    yield return VersionControlType.TeamServer;
                 }
                 if (modelerSettingsManager.Settings.EnablePrivateVersionControl)
                 {
-                    yield return VersionControlType.Private;
+                    yield return VersionControlType.PrivateServer;
                 }
             }
         }

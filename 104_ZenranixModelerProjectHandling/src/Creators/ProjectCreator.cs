@@ -96,7 +96,7 @@ namespace Zenranix.Modeler.ProjectHandling.Creators
 		private void InitNewProject(IProject project, Language language)
 		{
 			// A blank app starts with no security check and an empty admin password.
-			project.Security.SecurityLevel = SecurityLevel.CheckNoSecurity;
+			project.Security.SecurityLevel = SecurityLevel.CheckNothing;
 			project.Security.AdminPassword = "";
 
 			InitProject(project, language);

@@ -1,5 +1,4 @@
 using Zenranix.Modeler.VersionControl.Api;
-using OpenFileDialog = System.Windows.Forms.OpenFileDialog;
 namespace Zenranix.Modeler.ProjectHandling.Openers
 {
     using Main;
@@ -17,6 +16,7 @@ namespace Zenranix.Modeler.ProjectHandling.Openers
     using VersionControl.Branches;
     using VersionControl.Extensions;
     using ICollaborationProvider = Collaboration.ICollaborationProvider;
+    using OpenFileDialog = System.Windows.Forms.OpenFileDialog;
 
     /// <summary>
     /// Open dialog for a local project file or a server app. An existing local copy of the chosen
@@ -51,7 +51,7 @@ namespace Zenranix.Modeler.ProjectHandling.Openers
             this.localCheckoutFactory = localCheckoutFactory;
             this.offlineFirstExperience = offlineFirstExperience;
             knownWorkingCopyInfos = new Lazy<List<WorkingCopyInfo>>(GetKnownWorkingCopyInfos);
-            versionControlType = VersionControlType.Sprintr;
+            versionControlType = VersionControlType.TeamServer;
             localProjectFilePath = "";
             workingCopyInfos = new List<WorkingCopyInfo>();
         }
@@ -86,11 +86,11 @@ namespace Zenranix.Modeler.ProjectHandling.Openers
             {
                 if (!offlineFirstExperience.Enabled)
                 {
-                    yield return VersionControlType.Sprintr;
+                    yield return VersionControlType.TeamServer;
                 }
                 if (modelerSettingsManager.Settings.EnablePrivateVersionControl)
                 {
-                    yield return VersionControlType.Private;
+                    yield return VersionControlType.PrivateServer;
                 }
                 yield return VersionControlType.None;
             }
@@ -212,8 +212,8 @@ namespace Zenranix.Modeler.ProjectHandling.Openers
             // types. Example: project "Shop" on branch "main" gives "Shop-main".
             var projectName = versionControlType switch
             {
-                VersionControlType.Sprintr => SprintrProject.Name,
-                VersionControlType.Private => GetRepository().GetProjectName(),
+                VersionControlType.TeamServer => SprintrProject.Name,
+                VersionControlType.PrivateServer => GetRepository().GetProjectName(),
                 _ => throw new InvalidOperationException(),
             };
             return projectName + "-" + selectedBranch.Name;
