@@ -51,7 +51,7 @@ namespace Zenranix.Modeler.Core.View.ExceptionHandling {
 		}
 
 		internal virtual IFeedback CreateFeedback() =>
-			new Feedback(signInManager.RetrieveUserName().ValueOrDefault(), modelerVersionProvider.GetModelerUserAgent());
+			new Zenranix.Modeler.Main.Feedback(signInManager.RetrieveUserName().ValueOrDefault(), modelerVersionProvider.GetModelerUserAgent());
 
 		private static string BuildDetails(string description, Exception exception, Guid oopsId) {
 			var new_line = Environment.NewLine;

@@ -76,16 +76,16 @@ namespace Zenranix.Modeler.Core.View.Security
 
             // The description follows the level that was current when the controls were built; it
             // changes only when the controls are collected again.
-            var securityLevelDescription = Element.SecurityLevel == SecurityLevel.None
+            var securityLevelDescription = Element.SecurityLevel == SecurityLevel.CheckNothing
                 ? "No security is applied; users do not have to sign in and can access everything."
-                : Element.SecurityLevel == SecurityLevel.Basic
+                : Element.SecurityLevel == SecurityLevel.CheckFormsAndMicroflows
                     ? "Security is applied to signing in, forms, and microflows. " +
                       "Configure administrator and anonymous access and define user roles and security for forms and microflows."
                     : "Full security is applied. Configure administrator and anonymous access and define user roles and security for forms, microflows, entities, and reports.";
 
             group.AddLabel(securityLevelDescription).IndentControlMargin();
 
-            if (Element.SecurityLevel == SecurityLevel.Full)
+            if (Element.SecurityLevel == SecurityLevel.CheckEverything)
             {
                 group.AddRadioButtonsBool("Check security", "Yes", "No")
                     .Get(() => Element.CheckSecurity)
@@ -95,7 +95,7 @@ namespace Zenranix.Modeler.Core.View.Security
                     .IndentControlMargin();
             }
 
-            if (Element.SecurityLevel != SecurityLevel.None)
+            if (Element.SecurityLevel != SecurityLevel.CheckNothing)
             {
                 var table = group.AddTable();
 
@@ -128,7 +128,7 @@ namespace Zenranix.Modeler.Core.View.Security
 
             // The file access tab appears only at Full level and only for projects that already
             // had rules when the form opened.
-            if (Element.SecurityLevel == SecurityLevel.Full && _hasAccessRules)
+            if (Element.SecurityLevel == SecurityLevel.CheckEverything && _hasAccessRules)
             {
                 var accessTabPage = tabControl.AddTabPage("File access (deprecated)");
 

@@ -38,7 +38,7 @@ namespace Zenranix.Modeler.Core.View.Microflows.Debugger
 		/// GUI thread executor.
 		/// </summary>
 		private PausedMicroflow selectedPausedMicroflow;
-		private IDocument activeDocument;
+		private IDocumentBase activeDocument;
 
 		public DebuggerUI(IDebuggerController controller, IGuiThreadExecutor guiThreadExecutor, IDialogs dialogs, IDocumentManager documentManager, IDocumentViewManager documentViewManager, ILocalRunner localRunner, IModelerVersionProvider modelerVersionProvider, IProjectManager projectManager)
 		{
@@ -251,7 +251,7 @@ namespace Zenranix.Modeler.Core.View.Microflows.Debugger
 			}, onException: HandleException);
 		}
 
-		private void OnActiveDocumentChanged(IDocument document)
+		private void OnActiveDocumentChanged(IDocumentBase document)
 		{
 			activeDocument = document;
 			RaiseCanExecuteActiveDocumentChanged();

@@ -3,8 +3,6 @@ using System.Security;
 using Zenranix.Common;
 using Zenranix.Modeler.Core.Gui;
 using Zenranix.Modeler.UIFramework;
-using Zenranix.Modeler.UIFramework.Extensions;
-using Zenranix.Modeler.UIFramework.Properties.Tuplet;
 using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Utility.Profiling;
 
@@ -28,7 +26,7 @@ namespace Zenranix.Modeler.Utility.Forms
 			SelectedName = initialName;
 		}
 
-		public override LocalizableString Title { get; }
+		public override string Title { get; }
 
 		public override int Width => 450;
 
@@ -38,7 +36,7 @@ namespace Zenranix.Modeler.Utility.Forms
 		[PublicAPI]
 		public bool UsePasswordChar { get; set; }
 
-		public override void CollectControls(IGroup grp, IUIFrameworkForm uiForm)
+		public override void CollectControls(Zenranix.Modeler.UIFramework.IGroup grp, Zenranix.Modeler.UIFramework.IUIFrameworkForm uiForm)
 		{
 			// In password mode the value goes through a SecureString only for the control, and
 			// SelectedName still stores the plain string.
