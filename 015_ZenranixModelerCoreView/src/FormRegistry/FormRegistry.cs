@@ -102,7 +102,7 @@ namespace Zenranix.Modeler.Core.View.FormRegistry
                     // The constructor must take the element type as its first parameter; if there
                     // are none or several such constructors, the result is null.
                     ConstructorInfo constructor =
-                        formType.GetConstructors().SingleOrDefaultSafe(c => c.GetParameters().FirstOrDefault()?.ParameterType == elementType);
+                        formType.GetConstructors().Where(c => c.GetParameters().FirstOrDefault()?.ParameterType == elementType).SingleOrDefaultSafe();
                     if (constructor == null)
                     {
                         LoggerUtil.Error(logger, "No valid constructor found in form " + formType.FullName);

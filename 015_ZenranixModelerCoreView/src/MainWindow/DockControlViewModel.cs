@@ -17,6 +17,7 @@ using Zenranix.Modeler.VersionControl;
 using IToolWindowContentViewModel = Zenranix.Modeler.Core.View.ToolWindows.IToolWindowContentViewModel;
 using SaveChangesDialog = Zenranix.Modeler.Core.View.Editors.SaveChangesDialog;
 using SaveChangesResult = Zenranix.Modeler.Core.View.Editors.SaveChangesResult;
+using static MoreLinq.Extensions.PartitionExtension;
 
 namespace Zenranix.Modeler.Core.View.MainWindow
 {

@@ -234,6 +234,15 @@ namespace Zenranix.Modeler.Utility
         }
 
         /// <summary>
+        /// The one item; the default value when there is none or more than one (never throws,
+        /// unlike SingleOrDefault).
+        /// </summary>
+        public static T SingleOrDefaultSafe<T>(this IEnumerable<T> items)
+        {
+            return items.SingleOrDefaultSafe(_ => true);
+        }
+
+        /// <summary>
         /// The one item that matches; the default value when none or more than one does (never
         /// throws, unlike SingleOrDefault).
         /// </summary>
