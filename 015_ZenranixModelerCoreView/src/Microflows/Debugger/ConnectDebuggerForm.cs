@@ -55,7 +55,7 @@ namespace Zenranix.Modeler.Core.View.Microflows.Debugger
 					grp.AddLabel("Connecting to a local server will use the settings of the currently opened project.")
 						.IndentControlMargin();
 					break;
-				case ConnectionMode.Debugger:
+				case ConnectionMode.Remote:
 					grp.AddLabel("NOTE: All breakpoints will be disabled when connecting to a remote server. You can enable or add breakpoints after connecting.")
 						.IndentControlMargin();
 
