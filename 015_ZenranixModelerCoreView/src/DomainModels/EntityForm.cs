@@ -96,7 +96,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
 				CollectIndexesTabPage(tabControl);
 			}
 			// Access rules are only shown when project security is at Production level.
-			if (Element.GetProject().Security.SecurityLevel == SecurityLevel.Production)
+			if (Element.GetProject().Security.SecurityLevel == SecurityLevel.CheckEverything)
 			{
 				CollectAccessRulesTabPage(tabControl);
 			}

@@ -5,6 +5,7 @@ using System.Reflection;
 using Zenranix.Common.Util;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Plugins.Gui;
+using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.DIContainer;
 using Zenranix.Modeler.Utility.Logging;
@@ -31,7 +32,7 @@ namespace Zenranix.Modeler.Core.View.FormRegistry
         {
             // Due to heavy costs of reflection on startup, scan Database.TypeCache for types with an arbitrary predicate first and then, only from these types,
             // scan via reflection for eligible form types.
-            IEnumerable<Type> candidateTypes = TypeCache.Types.Where(ShouldHaveForm).ToList();
+            IEnumerable<Type> candidateTypes = Database.TypeCache.Types.Where(ShouldHaveForm).ToList();
 
             IList<Type> assemblyTypes = this.typesProvider.GetTypes();
             List<Type> allFormTypes = assemblyTypes.Where(t => t.HasAttribute<FormAttribute>(false) && typeof(IDocumentObjectForm).IsAssignableFrom(t)).ToList();
