@@ -25,6 +25,26 @@ public static class IdentifierUtil
         return identifier == null ? default : context.GetProject()?.Resolve(identifier);
     }
 
+    /// <summary>
+    /// The form of Resolve the older callers use: the identifiable the identifier names in the
+    /// context's project, or null.
+    /// </summary>
+    [CanBeNull]
+    public static T ApplyResolve<T>([CanBeNull] this IIdentifier<T> identifier, [NotNull] IHasContext context) where T : class, IIdentifiable
+    {
+        return identifier.Resolve(context);
+    }
+
+    /// <summary>
+    /// ApplyResolve for callers that name the class they expect (e.g. Entity for an EntityIdentifier):
+    /// null when the identifiable is missing or is not of that class.
+    /// </summary>
+    [CanBeNull]
+    public static TResult ApplyResolve<TResult>([CanBeNull] this IIdentifier identifier, [NotNull] IHasContext context) where TResult : class
+    {
+        return identifier == null ? null : identifier.ResolveUntyped(context) as TResult;
+    }
+
     public static Result ValidateName<T>(string name, IEnumerable<string> existingNames, NameConfig nameConfig)
     {
         // The naming rules are checked first, so an invalid name is reported even if it is also a

@@ -33,6 +33,17 @@ namespace Zenranix.Modeler.Projects
             return project.GetModules(moduleTypeFilter, appStoreModuleFilter).SelectMany(m => m.GetDocuments<T>(includeExcludedDocuments));
         }
 
+        /// <summary>
+        /// The older form its callers use: the documents of the App Store and user modules, and of the
+        /// system modules when includeSystem is set.
+        /// </summary>
+        public static IEnumerable<T> GetDocuments<T>(this IProject project, bool includeSystem = false, bool includeExcludedDocuments = false)
+            where T : INamedDocument
+        {
+            var options = includeSystem ? ModuleCategory.SystemAndAppStoreAndUser : ModuleCategory.AppStoreAndUser;
+            return project.GetModules(options).SelectMany(m => m.GetDocuments<T>(includeExcludedDocuments));
+        }
+
         public static TextOccurrences CollectTexts(this IProject project, bool includeNonEditableModules)
         {
             // False limits collection to source modules; true adds protected and system modules.

@@ -50,7 +50,7 @@ namespace Zenranix.Modeler.Runners
             var result = new StartupInfo(RuntimeDir, configuration.RuntimePortNumber, runtimePortOnlyLocal ? "*" : "", project.DeploymentDir)
             {
                 AskToSyncDatabase = configuration.DatabaseType != DatabaseType.Memory,
-                AdminPassword = security.SecurityLevel != SecurityLevel.Off ? security.AdminPassword.ToSecureString() : null,
+                AdminPassword = security.SecurityLevel != SecurityLevel.CheckNothing ? security.AdminPassword.ToSecureString() : null,
             };
             // These fixed keys use Add on a fresh dictionary. Any key added later with Add throws
             // ArgumentException if a custom setting already used that name.

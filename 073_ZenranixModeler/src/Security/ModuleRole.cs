@@ -60,7 +60,7 @@ namespace Zenranix.Modeler.Security
             problems.CheckName(nameConfig, this, Name);
             var security = GetProject().Security;
             // With security Off, an unused role raises no warning.
-            if (security.SecurityLevel != Projects.Security.SecurityLevel.Off &&
+            if (security.SecurityLevel != Projects.Security.SecurityLevel.CheckNothing &&
                 !security.UserRoles.Any(r => r.ModuleRoleIds.Contains(this.Identifier)))
             {
                 problems.AddWarning(ProblemDescriptions.CW0029__MODULE_ROLE_NOT_PART_USER_ROLE).At(this);

@@ -148,7 +148,7 @@ namespace Zenranix.Modeler.Security
 			ProblemsUtil.CheckName(problems, nameConfig, this, Name);
 			// These checks run only when security is on. An empty module role list triggers both
 			// errors, because All is true on an empty sequence.
-			if (Container.SecurityLevel != SecurityLevel.Off)
+			if (Container.SecurityLevel != SecurityLevel.CheckNothing)
 			{
 				if (!ModuleRoleIds.Any(m => m.ParentId.Equals(SystemModule.ModuleId)))
 				{

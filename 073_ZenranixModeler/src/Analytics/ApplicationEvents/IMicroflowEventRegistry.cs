@@ -21,6 +21,6 @@ namespace Zenranix.Modeler.Analytics.ApplicationEvents
 	public enum OperationResult
 	{
 		Success,
-		Fail
+		Failure
 	}
 }

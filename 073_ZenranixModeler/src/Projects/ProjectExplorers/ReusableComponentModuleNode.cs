@@ -55,7 +55,7 @@ namespace Zenranix.Modeler.Projects.ProjectExplorers
 				children.Add(DocumentNode.NewNonNamed(explorerOperations, module.DomainModel, info));
 
 				// The module security document is listed only when project security is not off.
-				if (module.GetProject().Security.SecurityLevel != SecurityLevel.Off)
+				if (module.GetProject().Security.SecurityLevel != SecurityLevel.CheckNothing)
 					children.Add(DocumentNode.NewNonNamed(explorerOperations, module.ModuleSecurity, info));
 			}
 
