@@ -5,11 +5,13 @@ using System.Linq;
 using System.Reflection;
 using System.Threading;
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 
-namespace Zenranix.Modeler.Utility
+namespace Zenranix.Modeler
 {
 	/// <summary>
-	/// Class Profiling.
+	/// Class Profiling. It stands in namespace Zenranix.Modeler: Zenranix.Modeler.Utility.Profiling is the
+	/// namespace of the performance logs, and a class can't share its full name with a namespace.
 	/// </summary>
 	public static class Profiling
 	{
