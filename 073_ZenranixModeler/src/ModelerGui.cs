@@ -269,7 +269,7 @@ namespace Zenranix.Modeler
 			if (tabbedEditor != null)
 			{
 				mainForm.ActivateTab(tabbedEditor);
-				if (focusInfor.HasValue)
+				if (focusInfor.HasFocusElement)
 				{
 					tabbedEditor.FocusElement(focusInfor);
 				}
@@ -341,7 +341,7 @@ namespace Zenranix.Modeler
 			{
 				var selectedObject = tce.Selection.GetSingle();
 				bool wordWrap = tce.CanEditProperties(selectedObject);
-				if (updatePropertyGrid && !GeneralSelector.ProjectUpdateHeks.DoNotUpdate)
+				if (updatePropertyGrid && !UIFramework.GeneralSelector.ProjectUpdateHeks.DoNotUpdate)
 				{
 					mainForm.PropertiesControl.SetSelectedObject(tce.Selection, wordWrap);
 				}
@@ -484,7 +484,7 @@ namespace Zenranix.Modeler
 		private void InitStorage()
 		{
 			var storageAssemblies = PluginManager.GetStorageAssemblies();
-		    Database.Init(storageAssemblies, typeof(Project), storageTypeConvertersProviders.SelectMany(p => p.Converters),
+		    Zenranix.Modeler.Utility.DIContainer.ServiceLocator.ObsoleteResolve<IDatabaseManager>().Init(storageAssemblies, typeof(Project), storageTypeConvertersProviders.SelectMany(p => p.Converters),
 		        ModelerVersion.GetVersionText(), ModelerVersion.GetBuildVersion().ToString());
 		}
 
@@ -655,7 +655,7 @@ namespace Zenranix.Modeler
             {
                 IDocument doc = editor.Document;
                 string name = (doc is NamedDocument) ? ((NamedDocument)doc).Name : doc.GetModule().Name;
-                string filename = UIFramework.Dialogs.SaveFile("Export to image", "Image file (*.png)|*.png", name);
+                string filename = Utility.Dialogs.SaveFile("Export to image", "Image file (*.png)|*.png", name);
                 if (filename != null)
                 {
                     Image image = ((ICreateImage)editor).CreateImage();

@@ -75,7 +75,7 @@ namespace Zenranix.Modeler.Common {
 			this.editorControl.Shown();
 			// Focus is applied only after Shown, when the editor's controls are visible and can
 			// take focus.
-			if (this.focusInfo.HasValue)
+			if (this.focusInfo.HasFocusElement)
 				this.editorControl.FocusElement(this.focusInfo);
 		}
 

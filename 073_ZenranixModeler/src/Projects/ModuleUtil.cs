@@ -24,5 +24,18 @@ namespace Zenranix.Modeler.Projects
 			IFolder folder = unit as IFolder;
 			return ((document != null) ? document.GetModule() : null) ?? ((folder != null) ? folder.GetModule() : null);
 		}
+
+		/// <summary>
+		/// Whether unit lies in container: it is the container itself or one of the storage
+		/// containers above it is.
+		/// </summary>
+		public static bool ContainsUnit(this IStorageUnit container, IStorageUnit unit)
+		{
+			for (var current = unit; current != null; current = current.StorageContainer)
+			{
+				if (current == container) return true;
+			}
+			return false;
+		}
 	}
 }

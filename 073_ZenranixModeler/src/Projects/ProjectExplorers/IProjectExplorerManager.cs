@@ -23,5 +23,10 @@ namespace Zenranix.Modeler.Projects.ProjectExplorers
         void HandleEditAction(EditAction editAction);
         
         void Focus();
+
+        /// <summary>
+        /// Marks the document whose editor is shown as the active one in the explorer.
+        /// </summary>
+        void SetActiveDocument(IDocument document);
     }
 }
