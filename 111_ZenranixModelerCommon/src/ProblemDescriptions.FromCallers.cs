@@ -2126,5 +2126,89 @@ namespace Zenranix.Modeler.Common
 
         public static ProblemDescription CE9810__PROJECT_LEVEL_ACCESS_RULE_DEPRECATION(string type_and_name) =>
             Filled("CE9810", "CE9810__PROJECT_LEVEL_ACCESS_RULE_DEPRECATION", "Project level access rule deprecation: {TYPE_AND_NAME}.", new Dictionary<string, string> { { "TYPE_AND_NAME", type_and_name } });
+
+        public static ProblemDescription CW0029__MODULE_ROLE_NOT_PART_USER_ROLE =>
+            FixedText("CW0029", "CW0029__MODULE_ROLE_NOT_PART_USER_ROLE", "Module role not part user role.");
+
+        public static ProblemDescription CW0046__CERTIFICATE_EXPIRED =>
+            FixedText("CW0046", "CW0046__CERTIFICATE_EXPIRED", "Certificate expired.");
+
+        public static ProblemDescription CW0134__STRICT_PAGE_URL_CHECKING_DISABLED =>
+            FixedText("CW0134", "CW0134__STRICT_PAGE_URL_CHECKING_DISABLED", "Strict page url checking disabled.");
+
+        public static ProblemDescription CW0158__EMPTY_MAPPING_SCHEMA_ELEMENTS_SELECTED =>
+            FixedText("CW0158", "CW0158__EMPTY_MAPPING_SCHEMA_ELEMENTS_SELECTED", "Empty mapping schema elements selected.");
+
+        public static ProblemDescription CW0193__CERTIFICATE_NOT_VALID =>
+            FixedText("CW0193", "CW0193__CERTIFICATE_NOT_VALID", "Certificate not valid.");
+
+        public static ProblemDescription CW0212__TYPE_PARAMETER_NOT_USED =>
+            FixedText("CW0212", "CW0212__TYPE_PARAMETER_NOT_USED", "Type parameter not used.");
+
+        public static ProblemDescription CW9501__FEEDBACK_WIDGET_WITH_APP_ID_IN_APP_WITHOUT_ID =>
+            FixedText("CW9501", "CW9501__FEEDBACK_WIDGET_WITH_APP_ID_IN_APP_WITHOUT_ID", "Feedback widget with app id in app without id.");
+
+        public static ProblemDescription CW9502__DIFFERENT_APP_ID_IN_FEEDBACK_WIDGET =>
+            FixedText("CW9502", "CW9502__DIFFERENT_APP_ID_IN_FEEDBACK_WIDGET", "Different app id in feedback widget.");
+
+        public static ProblemDescription CW9513__DOJO_CLIENT_IS_DEPRECATED =>
+            FixedText("CW9513", "CW9513__DOJO_CLIENT_IS_DEPRECATED", "Dojo client is deprecated.");
+
+        public static ProblemDescription CW9514__DOCUMENT_TEMPLATES_ARE_DEPRECATED =>
+            FixedText("CW9514", "CW9514__DOCUMENT_TEMPLATES_ARE_DEPRECATED", "Document templates are deprecated.");
+
+        public static ProblemDescription CW0010__MICROFLOW_DOES_NOT_DO_ANYTHING(string type) =>
+            Filled("CW0010", "CW0010__MICROFLOW_DOES_NOT_DO_ANYTHING", "Microflow does not do anything: {TYPE}.", new Dictionary<string, string> { { "TYPE", type } });
+
+        public static ProblemDescription CW0040__ACTION_ACTIVITY_HAS_SIDE_EFFECT(string type_and_name) =>
+            Filled("CW0040", "CW0040__ACTION_ACTIVITY_HAS_SIDE_EFFECT", "Action activity has side effect: {TYPE_AND_NAME}.", new Dictionary<string, string> { { "TYPE_AND_NAME", type_and_name } });
+
+        public static ProblemDescription CW0060__ELEMENT_MAXIMUM_OCCURRENCE_GREATER_THAN_100(string xml_qualified_name) =>
+            Filled("CW0060", "CW0060__ELEMENT_MAXIMUM_OCCURRENCE_GREATER_THAN_100", "Element maximum occurrence greater than 100: {XML_QUALIFIED_NAME}.", new Dictionary<string, string> { { "XML_QUALIFIED_NAME", xml_qualified_name } });
+
+        public static ProblemDescription CW0094__VARIABLE_NEVER_USED(string variable_name) =>
+            Filled("CW0094", "CW0094__VARIABLE_NEVER_USED", "Variable never used: {VARIABLE_NAME}.", new Dictionary<string, string> { { "VARIABLE_NAME", variable_name } });
+
+        public static ProblemDescription CW0098__NAME_COMMON_JAVA_PACKAGE_PREFIX(string to_lower_invariant) =>
+            Filled("CW0098", "CW0098__NAME_COMMON_JAVA_PACKAGE_PREFIX", "Name common java package prefix: {TO_LOWER_INVARIANT}.", new Dictionary<string, string> { { "TO_LOWER_INVARIANT", to_lower_invariant } });
+
+        public static ProblemDescription CW0114__ACCESSIBLE_THROUGH_SERVER_NOT_NECESSARY(string type, string identifier) =>
+            Filled("CW0114", "CW0114__ACCESSIBLE_THROUGH_SERVER_NOT_NECESSARY", "Accessible through server not necessary: {TYPE}, {IDENTIFIER}.", new Dictionary<string, string> { { "TYPE", type }, { "IDENTIFIER", identifier } });
+
+        public static ProblemDescription CW0149__ACCESS_RULES_EXIST_WITH_MODULE_ROLE_SYSTEMUSER(string type_and_name) =>
+            Filled("CW0149", "CW0149__ACCESS_RULES_EXIST_WITH_MODULE_ROLE_SYSTEMUSER", "Access rules exist with module role systemuser: {TYPE_AND_NAME}.", new Dictionary<string, string> { { "TYPE_AND_NAME", type_and_name } });
+
+        public static ProblemDescription CW0188__TARGET_NAMESPACE_IS_DEFAULT(string default_target_namespace) =>
+            Filled("CW0188", "CW0188__TARGET_NAMESPACE_IS_DEFAULT", "Target namespace is default: {DEFAULT_TARGET_NAMESPACE}.", new Dictionary<string, string> { { "DEFAULT_TARGET_NAMESPACE", default_target_namespace } });
+
+        public static ProblemDescription CW0207__COMMITTING_ENTITY_COULD_RESULT_IN_INFINITE_LOOP(string identifier) =>
+            Filled("CW0207", "CW0207__COMMITTING_ENTITY_COULD_RESULT_IN_INFINITE_LOOP", "Committing entity could result in infinite loop: {IDENTIFIER}.", new Dictionary<string, string> { { "IDENTIFIER", identifier } });
+
+        public static ProblemDescription CW0250__SELECTED_HASH_ALGORITHM_NOT_RECOMMENDED(string hash_algorithm) =>
+            Filled("CW0250", "CW0250__SELECTED_HASH_ALGORITHM_NOT_RECOMMENDED", "Selected hash algorithm not recommended: {HASH_ALGORITHM}.", new Dictionary<string, string> { { "HASH_ALGORITHM", hash_algorithm } });
+
+        public static ProblemDescription CW0261__ELEMENT_WARNING_MESSAGE__MAPPING_ELEMENT(string warning_message) =>
+            Filled("CW0261", "CW0261__ELEMENT_WARNING_MESSAGE__MAPPING_ELEMENT", "Element warning message mapping element: {WARNING_MESSAGE}.", new Dictionary<string, string> { { "WARNING_MESSAGE", warning_message } });
+
+        public static ProblemDescription CW0263__TEXT_WARNING__TEXT(string message) =>
+            Filled("CW0263", "CW0263__TEXT_WARNING__TEXT", "Text warning text: {MESSAGE}.", new Dictionary<string, string> { { "MESSAGE", message } });
+
+        public static ProblemDescription CW6301__EXPOSING_OBJECT_ID_IS_NOT_RECOMMENDED(string get_qualified_name) =>
+            Filled("CW6301", "CW6301__EXPOSING_OBJECT_ID_IS_NOT_RECOMMENDED", "Exposing object id is not recommended: {GET_QUALIFIED_NAME}.", new Dictionary<string, string> { { "GET_QUALIFIED_NAME", get_qualified_name } });
+
+        public static ProblemDescription CW7239__ENTITY_TYPE_NOT_USED(string entity_id) =>
+            Filled("CW7239", "CW7239__ENTITY_TYPE_NOT_USED", "Entity type not used: {ENTITY_ID}.", new Dictionary<string, string> { { "ENTITY_ID", entity_id } });
+
+        public static ProblemDescription CW7446___DESIGN_PROPERTY_USE_OF_RESERVED_CATEGORY(string x_name) =>
+            Filled("CW7446", "CW7446___DESIGN_PROPERTY_USE_OF_RESERVED_CATEGORY", "Design property use of reserved category: {X_NAME}.", new Dictionary<string, string> { { "X_NAME", x_name } });
+
+        public static ProblemDescription CW9504__CUSTOM_IMAGE_IDENTIFIER(string name) =>
+            Filled("CW9504", "CW9504__CUSTOM_IMAGE_IDENTIFIER", "Custom image identifier: {NAME}.", new Dictionary<string, string> { { "NAME", name } });
+
+        public static ProblemDescription CW9508__MIN_ATLAS_CORE_VERSION_REQUIRED(string atlas_core_min_version_for_mx10) =>
+            Filled("CW9508", "CW9508__MIN_ATLAS_CORE_VERSION_REQUIRED", "Min atlas core version required: {ATLAS_CORE_MIN_VERSION_FOR_MX10}.", new Dictionary<string, string> { { "ATLAS_CORE_MIN_VERSION_FOR_MX10", atlas_core_min_version_for_mx10 } });
+
+        public static ProblemDescription CW9510__CONSUMED_REST_OPERATION_PARAMETER_IS_UNUSED(string unused_parameter_name) =>
+            Filled("CW9510", "CW9510__CONSUMED_REST_OPERATION_PARAMETER_IS_UNUSED", "Consumed rest operation parameter is unused: {UNUSED_PARAMETER_NAME}.", new Dictionary<string, string> { { "UNUSED_PARAMETER_NAME", unused_parameter_name } });
     }
 }

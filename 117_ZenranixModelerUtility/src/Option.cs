@@ -55,6 +55,11 @@ namespace Zenranix.Modeler.Utility
 
         public bool HasValue { get; }
 
+        /// <summary>
+        /// The absent option, for callers that name the type: Option&lt;string&gt;.None.
+        /// </summary>
+        public static Option<T> None => default;
+
         [NotNull]
         public T Value
         {

@@ -272,7 +272,7 @@ namespace Zenranix.Modeler.Packages
                 {
                     continue;
                 }
-                newEntity.Guid = oldEntity.Guid;
+                newEntity.ID = oldEntity.ID;
                 foreach (var newAttribute in newEntity.Attributes) {
                     // Attributes are looked up among the old entity's full attribute set, not just
                     // its own list, so an attribute found through the wider lookup still keeps its
@@ -282,32 +282,32 @@ namespace Zenranix.Modeler.Packages
                     {
                         continue;
                     }
-                    newAttribute.Guid = oldAttribute.Guid;
+                    newAttribute.ID = oldAttribute.ID;
                 }
             }
             foreach (var newAssociation in newModule.DomainModel.Associations) {
                 // An association keeps its guid only if its parent and child entities match after
                 // the entity guids were copied above; this is why entities are processed first.
                 var oldAssociation = oldModule.DomainModel.AssociationsByName(newAssociation.Name).FirstOrDefault();
-                if (oldAssociation == null || oldAssociation.Parent.Guid != newAssociation.Parent.Guid || oldAssociation.ChildEntity.Guid != newAssociation.ChildEntity.Guid)
+                if (oldAssociation == null || oldAssociation.Parent.ID != newAssociation.Parent.ID || oldAssociation.ChildEntity.ID != newAssociation.ChildEntity.ID)
                 {
                     continue;
                 }
-                newAssociation.Guid = oldAssociation.Guid;
+                newAssociation.ID = oldAssociation.ID;
             }
             foreach (var newAssociation in newModule.DomainModel.CrossAssociations) {
                 var oldAssociation = oldModule.DomainModel.AssociationsByName(newAssociation.Name).FirstOrDefault();
-                if (oldAssociation == null || oldAssociation.Parent.Guid != newAssociation.Parent.Guid) {
+                if (oldAssociation == null || oldAssociation.Parent.ID != newAssociation.Parent.ID) {
                     continue;
                 }
                 var oldEntity = oldAssociation.ChildEntity;
                 var newEntity = newAssociation.ChildEntity;
                 // A missing child entity on either side does not block the match; only two present
                 // but different children do.
-                if (oldEntity != null && newEntity != null && oldEntity.Guid != newEntity.Guid) {
+                if (oldEntity != null && newEntity != null && oldEntity.ID != newEntity.ID) {
                     continue;
                 }
-                newAssociation.Guid = oldAssociation.Guid;
+                newAssociation.ID = oldAssociation.ID;
             }
             // Collected once for the old module; with many indexes each new index scans the whole
             // list.
@@ -337,7 +337,7 @@ namespace Zenranix.Modeler.Packages
                 }
                 switch (attribute1.Type) {
                     case IndexedAttributeType.Attribute:
-                        if (attribute1.Attribute.Guid != attribute2.Attribute.Guid)
+                        if (attribute1.Attribute.ID != attribute2.Attribute.ID)
                         {
                             return false;
                         }

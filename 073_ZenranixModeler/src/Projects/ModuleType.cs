@@ -35,5 +35,6 @@ public enum ModuleTypeFilter
     System = 1,
     Source = 2,
     Protected = 4,
+    SourceOrProtected = Source | Protected,
     All = System | Source | Protected,
 }

@@ -5,6 +5,7 @@ using Zenranix.Modeler.Analytics.Events;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Utility;
 using Zenranix.Common;
+using static MoreLinq.Extensions.BatchExtension;
 
 namespace Zenranix.Modeler.Analytics.ApplicationEvents.Creators
 {
