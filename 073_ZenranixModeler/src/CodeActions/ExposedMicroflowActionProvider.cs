@@ -31,9 +31,9 @@ namespace Zenranix.Modeler.CodeActions {
 			projectManager.ProjectClosed += (p, b) => Clear();
 		}
 
-		private void OnProjectDocumentContentsChanged(IDocument document, bool onlyVisualChanges) {
+		private void OnProjectDocumentContentsChanged(DocumentContentsChangedEventArgs e) {
 			// Visual-only edits cannot change exposed actions, so they keep the cached list.
-			if (document is TAction && !onlyVisualChanges) {
+			if (e.Document is TAction && !e.OnlyVisualChanges) {
 				Clear();
 			}
 		}

@@ -104,7 +104,7 @@ namespace Zenranix.Modeler.Common
             {
                 try
                 {
-                    problems = projectChecker.Check(project);
+                    problems = projectChecker.Check(project, CancellationToken.None);
                 }
                 // Retry if an error occurs when the project is changing
                 catch

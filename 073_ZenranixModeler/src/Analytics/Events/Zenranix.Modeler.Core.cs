@@ -563,7 +563,8 @@ namespace Zenranix.Modeler.Common
         [Description("Decimal [optional]")]
         OptionalDecimal,
         [Description("Float [optional]")]
-        OptionalFloat
+        OptionalFloat,
+        AnyObjectList
     }
 }
 namespace Zenranix.Modeler.Common

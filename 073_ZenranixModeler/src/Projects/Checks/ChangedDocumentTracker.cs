@@ -67,14 +67,14 @@ namespace Zenranix.Modeler.Projects.Checks
             changes = ProjectChanges.Unknown;
         }
 
-        void OnDocumentContentsChanged(IDocument document)
+        void OnDocumentContentsChanged(DocumentContentsChangedEventArgs e)
         {
             // Compare-and-swap loop: it retries if another thread replaced the changes between the
             // read and the write.
             while (true)
             {
                 var curChanges = changes;
-                var newChanges = curChanges.With(document);
+                var newChanges = curChanges.With(e.Document);
                 if (Interlocked.CompareExchange(ref changes, newChanges, curChanges) == curChanges)
                 {
                     break;
