@@ -59,6 +59,11 @@ namespace Zenranix.Modeler.Utility
 
         public static bool IsNone<T>(this Option<T> option) => !option.HasValue;
 
+        /// <summary>
+        /// Whether the option has a value that satisfies the predicate.
+        /// </summary>
+        public static bool Exists<T>(this Option<T> option, [InstantHandle] Func<T, bool> predicate) => option.HasValue && predicate(option.Value);
+
         public static bool TryGetValue<T>(this Option<T> option, out T value)
         {
             value = option.HasValue ? option.Value : default;

@@ -25,6 +25,22 @@ namespace Zenranix.Modeler.Utility
 			return new Validation(type, message);
 		}
 
+		/// <summary>
+		/// A validation with a message that is shown as it is given, not translated.
+		/// </summary>
+		public static Validation LegacyFromString(ValidationType type, string message)
+		{
+			return new Validation(type, new LocalizableString(message, message));
+		}
+
+		/// <summary>
+		/// A blocking error with a message that is shown as it is given, not translated.
+		/// </summary>
+		public static Validation LegacyBlockingError(string message)
+		{
+			return LegacyFromString(ValidationType.BlockingError, message);
+		}
+
 		public static Validation FromResult(ValidationType validationType, Result result)
 		{
 			return new Validation(validationType, result.ErrorMessage);

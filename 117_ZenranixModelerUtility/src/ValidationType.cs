@@ -20,7 +20,9 @@ namespace Zenranix.Modeler.Utility
 		/// </summary>
 		BlockingError,
 
-		// the name other callers give a blocking error
-		Error = BlockingError
+		// the names other callers give a blocking error
+		Error = BlockingError,
+		Blocking = BlockingError,
+		Critical = BlockingError
 	}
 }

@@ -18,7 +18,7 @@ using Zenranix.Modeler.Common;
 
 namespace Zenranix.Modeler.Projects
 {
-    public static class ProjectUtil
+    public static partial class ProjectUtil
     {
         /// <summary>
         /// Post process the project model after it has been updated with new data (an imported mpr,
