@@ -42,7 +42,7 @@ namespace Zenranix.Modeler.Common
 			if (ModelerGui.Instance.MainForm.GetActiveTabbedEditorControl() == null) {
 				ModelerGui.Instance.RaiseActiveEditorTabChanged(null);
 			}
-			ModelerGui.Instance.UpdateForActiveTab();
+			ModelerGui.Instance.UpdateForActiveTab(true);
 			this.editorControl.OnTabClosed();
 		}
 

@@ -181,6 +181,18 @@ namespace Zenranix.Modeler.Images
         [ModelProperty("QualifiedName", RetentionType.Derived, SdkName="qualifiedName")]
         private string QualifiedName => GetQualifiedName();
 
+        /// <summary>
+        /// The picture of the image data, for the callers that draw it with System.Drawing: parsed
+        /// once per project by the legacy image cache.
+        /// </summary>
+        public System.Drawing.Image Image => DIContainer.ServiceLocator.ObsoleteResolve<ILegacyMxImageCache>().GetLegacyImage(this);
+
+        /// <summary>
+        /// The picture of the image data for the Eto controls: parsed once per project by the image
+        /// cache.
+        /// </summary>
+        public Eto.Drawing.Image EtoImage => DIContainer.ServiceLocator.ObsoleteResolve<IMxImageCache>().GetImage(this);
+
         public override string GetHelpPageName() => "images";
     }
 }

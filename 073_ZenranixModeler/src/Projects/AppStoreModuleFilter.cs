@@ -11,4 +11,8 @@ public enum AppStoreModuleFilter
     FromAppStore = 1,
     NotFromAppStore = 2,
     Both = FromAppStore | NotFromAppStore,
+    // the names other callers give these filters
+    All = Both,
+    Exclude = NotFromAppStore,
+    ExcludeAppStoreModules = NotFromAppStore,
 }

@@ -11,6 +11,7 @@ using Zenranix.Modeler.Enumerations;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Projects;
 
 namespace Zenranix.Modeler.Url;
 
