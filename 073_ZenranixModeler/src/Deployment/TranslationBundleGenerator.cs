@@ -57,7 +57,7 @@ namespace Zenranix.Modeler.Deployment
 			IModule module = occurrence.Document.GetModule();
 
 			// Zenranix system module should show English translations for all languages other than Dutch as they do not have this translation.
-			if (module != null && module == module.Container.MySystemModule && 
+			if (module != null && module == module.Container.GetSystemModule() && 
 				languageCode != "en_US" && languageCode != "nl_NL")
 			{
 				// Codes are compared exactly, so any other spelling of these two codes also falls

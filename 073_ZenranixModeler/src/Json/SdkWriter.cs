@@ -101,7 +101,7 @@ namespace Zenranix.Modeler.Json
                 writer.WritePropertyName("containmentName");
                 // The system module of a project is reported under "modules" without asking the
                 // type cache for a containment property.
-                if (unit.StorageContainer is Projects.Project project && project.MySystemModule == unit)
+                if (unit.StorageContainer is Projects.Project project && project.GetSystemModule() == unit)
                 {
                     writer.WriteValue("modules");
                 }

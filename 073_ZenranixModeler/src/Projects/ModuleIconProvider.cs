@@ -28,7 +28,7 @@ namespace Zenranix.Modeler.Projects
       }
       // Compared by reference, so only the project's own system module instance gets the system
       // icon, not a clone of it.
-      if (module == module.Container.MySystemModule)
+      if (module == module.Container.GetSystemModule())
         return EtoIcons.ModuleSystem;
       return module.FromAppStore ? EtoIcons.ModuleImported : EtoIcons.Module;
     }
@@ -40,7 +40,7 @@ namespace Zenranix.Modeler.Projects
         return module.CustomIcon;
       }
 
-      if (module == module.Container.MySystemModule)
+      if (module == module.Container.GetSystemModule())
       {
         return SystemModuleIcon;
       }

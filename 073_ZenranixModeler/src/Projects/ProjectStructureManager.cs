@@ -199,7 +199,7 @@ namespace Zenranix.Modeler.Projects
         {
             // Depth-first walk over composite relations; a unit reachable from two containers
             // keeps the last one visited.
-            foreach (var child in GetDirectChildUnits(TypeCache.GetCachedType(currentContainer.GetType()), currentContainer))
+            foreach (var child in GetDirectChildUnits(Database.TypeCache.GetCachedType(currentContainer.GetType()), currentContainer))
             {
                 unitToContainer[child] = currentContainer;
                 CollectUnitContainersRecursive(child, unitToContainer);
@@ -283,7 +283,7 @@ namespace Zenranix.Modeler.Projects
             unitToContainer[replacement] = container;
             // Only direct children are remapped to the replacement; deeper descendants keep their
             // existing entries.
-            foreach (var child in GetDirectChildUnits(TypeCache.GetCachedType(replacement.GetType()), replacement))
+            foreach (var child in GetDirectChildUnits(Database.TypeCache.GetCachedType(replacement.GetType()), replacement))
             {
                 unitToContainer[child] = replacement;
             }
@@ -306,7 +306,7 @@ namespace Zenranix.Modeler.Projects
 
         private static void ReplaceUnitInContainer(IStorageUnit container, IStorageUnit unit, IStorageUnit replacement, Func<Guid, bool> checkDetachedContainer)
         {
-            var containerType = TypeCache.GetCachedType(container.GetType());
+            var containerType = Database.TypeCache.GetCachedType(container.GetType());
 
             var replaced = false;
             foreach (var unitProp in containerType.GetProperties(StoragePropertyType.Relation, StorageMoment.Composite, true))
@@ -350,7 +350,7 @@ namespace Zenranix.Modeler.Projects
             if (projectOverride == null)
                 throw new InvalidOperationException("Cannot make shallow clones when project structure is not overridden");
             // A new Cloner is created for each call.
-            return (T)new Cloner(TypeCache).ShallowClone(src, dstContainer, dstContainerType);
+            return (T)new Cloner(Database.TypeCache).ShallowClone(src, dstContainer, dstContainerType);
         }
     }
 }

@@ -155,7 +155,7 @@ namespace Zenranix.Modeler.Settings
             if (descriptionType >= DescriptionType.Verbose)
             {
                 // ActionActivityType must name a type TypeCache can resolve.
-                var type = TypeCache.GetCachedType(ActionActivityType).Type;
+                var type = Database.TypeCache.GetCachedType(ActionActivityType).Type;
                 return localizableString.Concat(Localizations.I18n(" for '{0}'", LocalizableDescription.Type(type)));
             }
             return localizableString;

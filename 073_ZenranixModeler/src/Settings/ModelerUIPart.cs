@@ -66,7 +66,7 @@ namespace Zenranix.Modeler.Settings
         {
             // Abstract and obsolete action types are excluded so the grid and the cleanup above
             // work from the same set.
-            return TypeCache.GetAllTypes().Where((type) => typeof(MicroflowAction).IsAssignableFrom(type.Type) && !type.Type.IsObsolete() && !type.Type.IsAbstract);
+            return Database.TypeCache.GetAllTypes().Where((type) => typeof(MicroflowAction).IsAssignableFrom(type.Type) && !type.Type.IsObsolete() && !type.Type.IsAbstract);
         }
 
         public void CollectTabs(ITabCollection tabs)

@@ -57,7 +57,7 @@ namespace Zenranix.Modeler.VersionControl
 			{
 				Status = i.Status.ToString(),
 				UnitID = i.UnitID,
-				UnitType = TypeCache.FindCachedType(i.UnitType).Attribute.QualifiedName,
+				UnitType = Zenranix.Modeler.Storage.Database.TypeCache.FindCachedType(i.UnitType).Attribute.QualifiedName,
 				UnitName = i.UnitName,
 				Module = i.ModuleName,
 			}));

@@ -18,9 +18,9 @@ namespace Zenranix.Modeler.VersionControl
 		public static string GetUnitDescription(this ModelChange modelChange)
 		{
 			string typeDescription, name;
-			if (TypeCache.HasType(modelChange.UnitType))
+			if (Database.TypeCache.HasType(modelChange.UnitType))
 			{
-				typeDescription = Utility.Description.Type(TypeCache.GetCachedType(modelChange.UnitType).Type);
+				typeDescription = Utility.Description.Type(Database.TypeCache.GetCachedType(modelChange.UnitType).Type);
 			}
 			else
 			{

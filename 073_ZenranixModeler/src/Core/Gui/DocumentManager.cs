@@ -171,7 +171,7 @@ namespace Zenranix.Modeler.Core.Gui
 		{
 			var project = document.GetProject();
 			if (project.ContainsUnit(document)) return true;
-			if (project.MySystemModule.ContainsUnit(document)) return true;
+			if (project.GetSystemModule().ContainsUnit(document)) return true;
 			if (mergingDocumentsManager.IsDocumentMerging(document.ID)) return true;
 
 			return false;

@@ -47,7 +47,7 @@ namespace Zenranix.Modeler.Projects.ProjectExplorers
 		internal static bool GetIsDraggable(ProjectExplorerTreeInfo info, IFolder folder)
 		{
 			var module = folder.GetModule();
-			var systemModule = folder.GetProject().MySystemModule;
+			var systemModule = folder.GetProject().GetSystemModule();
 			return info.ForProjectExplorer && module != systemModule;
 		}
 

@@ -236,7 +236,7 @@ namespace Zenranix.Modeler.Projects.ProjectExplorers
         private bool NodeDragOver(Node targetNode, NodePosition position, IDataObject data, bool copy)
         {
             var target = ((ProjectExplorerNode)targetNode).GetDropTarget();
-            if (target != null && target.GetModule() == target.GetProject().MySystemModule)
+            if (target != null && target.GetModule() == target.GetProject().GetSystemModule())
             {
                 return false;
             }

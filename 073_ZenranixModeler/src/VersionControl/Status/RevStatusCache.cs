@@ -251,7 +251,7 @@ public class RevStatusCache {
     }
 
     private static void ExtractUnitInfo(MprUnit mprUnit, out Type unitType, out string unitName, out Guid containerID) {
-        unitType = TypeCache.GetCachedType(mprUnit.Contents.Type).Type;
+        unitType = Database.TypeCache.GetCachedType(mprUnit.Contents.Type).Type;
         // Units without a Name get an empty string.
         unitName = (string?)mprUnit.Contents["Name"] ?? "";
         containerID = mprUnit.ContainerID;

@@ -441,7 +441,7 @@ namespace Zenranix.Modeler.VersionControl.Status
 
 		private static bool IsSelectableElement(MprObject obj)
 		{
-			return TypeCache.GetCachedType(obj.Type).CustomAttributes.Any(a => a is SelectableElementAttribute);
+			return Database.TypeCache.GetCachedType(obj.Type).CustomAttributes.Any(a => a is SelectableElementAttribute);
 		}
 
 		/// <summary>
@@ -482,7 +482,7 @@ namespace Zenranix.Modeler.VersionControl.Status
 		private static void CreateDefaultActionActivityColorStatusItem(MprObject newOrBaseObj, string baseValue, string newValue, LegacyDocumentStatusItem item)
 		{
 			var type = (string)newOrBaseObj.GetProperty("ActionActivityType").Value;
-			var cachedType = TypeCache.GetCachedType(type);
+			var cachedType = Database.TypeCache.GetCachedType(type);
 			Type legacyType = cachedType.Type;
 
 			item.ObjectStatusItems.Add(new ObjectStatusItem()
