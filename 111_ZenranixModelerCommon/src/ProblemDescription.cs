@@ -1,18 +1,24 @@
+using System.Collections.Generic;
 using Zenranix.Modeler.Internationalization;
 
 namespace Zenranix.Modeler.Common
 {
     public class ProblemDescription
     {
-        public ProblemDescription(string errorCode, LocalizableString message, string docsUrl = "")
+        public ProblemDescription(string errorCode, LocalizableString message, string docsUrl = "", Dictionary<string, string> arguments = null)
         {
             ErrorCode = errorCode;
             Message = message;
             DocsUrl = docsUrl;
+            Arguments = arguments ?? new Dictionary<string, string>();
         }
         public string ErrorCode { get;  }
         public LocalizableString Message { get; }
         public string DocsUrl { get; }
+        /// <summary>
+        /// The named values filled into the message (e.g. "NAME"), where the problem takes any.
+        /// </summary>
+        public Dictionary<string, string> Arguments { get; }
         public override string ToString()
         {
             return $"{ErrorCode} - {Message}";

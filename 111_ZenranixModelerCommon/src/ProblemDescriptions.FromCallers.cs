@@ -18,7 +18,7 @@ namespace Zenranix.Modeler.Common
         {
             var text = Interpolate(template, values);
             var translation = translationCatalog.Value?.GetTranslation(key);
-            return new ProblemDescription(code, string.IsNullOrEmpty(translation) ? CreateLocalizableString(text) : CreateLocalizableString(text, CleanTemplate(Interpolate(CleanTemplate(translation), values))), "");
+            return new ProblemDescription(code, string.IsNullOrEmpty(translation) ? CreateLocalizableString(text) : CreateLocalizableString(text, CleanTemplate(Interpolate(CleanTemplate(translation), values))), "", values);
         }
 
         public static ProblemDescription CE0001__ASSOCIATION_BETWEEN_PERSISTABLE_ENTITY_AND_NONPERSISTABLE_ENTITY_MUST_START_IN_NONPERSISTABLE_ENTITY_AND_HAVE_OWNER_DEFAULT =>

@@ -4,7 +4,6 @@ using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 
-using MoreLinq.Extensions;
 
 namespace Zenranix.Modeler.Common
 {

@@ -36,6 +36,37 @@ namespace Zenranix.Modeler.Common
         };
     }
 
+    /// <summary>
+    /// The keywords and literals of the Java language, which generated Java code can't use as names.
+    /// </summary>
+    public static class JavaReservedWords
+    {
+        public static readonly IReadOnlyList<string> Words = new[]
+        {
+            "abstract", "assert", "boolean", "break", "byte", "case", "catch", "char", "class", "const",
+            "continue", "default", "do", "double", "else", "enum", "extends", "final", "finally", "float",
+            "for", "goto", "if", "implements", "import", "instanceof", "int", "interface", "long", "native",
+            "new", "package", "private", "protected", "public", "return", "short", "static", "strictfp", "super",
+            "switch", "synchronized", "this", "throw", "throws", "transient", "try", "void", "volatile", "while",
+            "true", "false", "null"
+        };
+    }
+
+    /// <summary>
+    /// The reserved words of JavaScript, which names used in generated client code can't be.
+    /// </summary>
+    public static class JavaScriptReservedWords
+    {
+        public static readonly IReadOnlyList<string> Words = new[]
+        {
+            "await", "break", "case", "catch", "class", "const", "continue", "debugger", "default", "delete",
+            "do", "else", "enum", "export", "extends", "false", "finally", "for", "function", "if",
+            "implements", "import", "in", "instanceof", "interface", "let", "new", "null", "package", "private",
+            "protected", "public", "return", "static", "super", "switch", "this", "throw", "true", "try",
+            "typeof", "var", "void", "while", "with", "yield"
+        };
+    }
+
     // This is both used by Core and Desktop to check names of Elements
     // Since we need to be extra careful, it should be independent of "imports" from the model in the future.
 
@@ -196,7 +227,7 @@ namespace Zenranix.Modeler.Common
             Result result = ValidateNewName(newName, config, existingNames);
             if (!result.Successful)
             {
-                UIFramework.Dialogs.Info(result.ErrorMessage);
+                Utility.Dialogs.Info(result.ErrorMessage);
                 return false;
             }
 

@@ -1,5 +1,6 @@
 using System;
 using Zenranix.Modeler.UIFramework;
+using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.Common
 {

@@ -14,7 +14,6 @@ using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.DIContainer;
 
-using MoreLinq.Extensions;
 
 using Wintellect.PowerCollections;
 using Zenranix.Common;
