@@ -4,6 +4,8 @@ using Zenranix.Modeler.Core.Gui;
 using Zenranix.Modeler.Main;
 using Zenranix.Modeler.ProjectUserSettings;
 using Zenranix.Modeler.Suppressions;
+using SuppressionRules = Zenranix.Modeler.Suppressions.SuppressionRules;
+using SuppressionChecker = Zenranix.Modeler.Suppressions.SuppressionChecker;
 using Zenranix.Modeler.Utility;
 using System;
 using System.Collections.Generic;

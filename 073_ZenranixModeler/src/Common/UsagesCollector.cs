@@ -18,7 +18,7 @@ namespace Zenranix.Modeler.Common
             // cached project usages.
             projectManager.ProjectStructureChanged += ClearCache;
             projectManager.ProjectClosed += (_, __) => ClearCache();
-            projectManager.ProjectDocumentContentsChanged += (_, __) => ClearCache();
+            projectManager.ProjectDocumentContentsChanged += _ => ClearCache();
         }
 
         public Usages Collect(IStorageObject storageObject)

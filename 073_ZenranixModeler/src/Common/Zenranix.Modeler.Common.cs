@@ -79,18 +79,9 @@ namespace Zenranix.Modeler.Common
 
         public Zenranix.Modeler.Common.FindResultSet GetFindResults()
         {
-            try
-            {
-                // The resolve cache is switched on only while the query runs. The finally block
-                // turns it off again even when PerformQuery throws, so it never stays on after a
-                // search.
-                ResolveCache.Instance.Enable(null);
-                return query.PerformQuery();
-            }
-            finally
-            {
-                ResolveCache.Instance.Disable();
-            }
+            // The resolve cache is switched on only while the query runs; it is dropped again
+            // even when PerformQuery throws, so it never stays on after a search.
+            return ResolveCache.Instance.WithCache(null, () => query.PerformQuery());
         }
 
         // Properties

@@ -121,7 +121,7 @@ namespace Zenranix.Modeler.Common.Tasks
 		public void RegisterShowAction<T>(IHasContext context, Identifier<T>? identifier, string categoryName)
 			where T : class, IIdentifiable
 		{
-			var label = identifier is null ? "Show" : "Show ({0})".I18n(identifier);
+			var label = identifier is null ? (LocalizableString)"Show" : "Show ({0})".I18n(identifier);
 			// The identifier is resolved at registration, and the click handler uses that resolved
 			// value.
 			var namedElement = identifier == null ? Result.Failure<IIdentifiable>("Nothing has been selected") : identifier.ResolveUntypedUncached(context);
@@ -135,7 +135,7 @@ namespace Zenranix.Modeler.Common.Tasks
 			RegisterAction(label, () =>
 			{
 				var doc = (IDocumentObject) namedElement.Value!;
-				DocumentUtil.ObsoleteEdit(doc.GetDocument(), new FocusInfo(doc));
+				DocumentUtil.Edit(doc.GetDocument(), new FocusInfo(doc));
 			}, categoryName,
 			isEnabled: namedElement.WithoutValue(),
 			image: iconManager.GetIcon(typeof(T)));

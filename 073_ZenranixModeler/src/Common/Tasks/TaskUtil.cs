@@ -17,7 +17,7 @@ namespace Zenranix.Modeler.Common.Tasks
 			// The entity is resolved once at registration, and the action edits that same
 			// instance.
 			var mbEntity = entityIdentifier.Resolve(context) as IEntity;
-			var title = entityIdentifier is null ? "Go to entity" : "Go to entity ({0})".I18n(entityIdentifier);
+			var title = entityIdentifier is null ? (LocalizableString)"Go to entity" : "Go to entity ({0})".I18n(entityIdentifier);
 			// A missing or non-entity result registers a disabled action with this message.
 			var namedElement = mbEntity is null ? Result.Failure<Action>("No valid entity selected") : Result.Success<Action>(() => EditEntity(mbEntity));
 
@@ -41,7 +41,7 @@ namespace Zenranix.Modeler.Common.Tasks
 				return;
 			}
 
-			DocumentUtil.ObsoleteEdit(document, new FocusInfo(entity));
+			DocumentUtil.Edit(document, new FocusInfo(entity));
 		}
 	}
 }

@@ -48,7 +48,7 @@ namespace Zenranix.Modeler.Core.Problems
         public void GoTo()
         {
             #pragma warning disable CS0618
-            Document.ObsoleteEdit(new FocusInfo(Object, true, false));
+            Document.Edit(new FocusInfo(Object, true, false));
             #pragma warning restore CS0618
         }
 

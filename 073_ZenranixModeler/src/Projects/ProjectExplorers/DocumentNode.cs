@@ -75,7 +75,7 @@ namespace Zenranix.Modeler.Projects.ProjectExplorers
         {
             base.ActivateNode();
             // Base activation runs before the editor opens.
-            document.ObsoleteEdit();
+            document.Edit();
         }
 
         public override void Rename()
@@ -99,7 +99,7 @@ namespace Zenranix.Modeler.Projects.ProjectExplorers
             {
                 // Opens every selected document, not just this node's. The selection is copied
                 // before opening.
-                explorerOperations.ProjectExplorerManager.SelectedDocuments.ToList().ForEach(doc => doc.ObsoleteEdit());
+                explorerOperations.ProjectExplorerManager.SelectedDocuments.ToList().ForEach(doc => doc.Edit());
             }));
         }
 

@@ -81,7 +81,7 @@ namespace Zenranix.Modeler.VersionControl.Status
 		{
 			// Only documents without a modal editor open as a tab; false lets the caller navigate
 			// another way.
-			if (!(unit is IDocument document) || DocumentUtil.ObsoleteHasModalEditor(document))
+			if (!(unit is IDocument document) || DocumentUtil.HasModalEditor(document))
 			{
 				return false;
 			}

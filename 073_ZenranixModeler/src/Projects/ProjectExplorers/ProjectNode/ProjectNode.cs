@@ -126,7 +126,7 @@ namespace Zenranix.Modeler.Projects.ProjectExplorers.ProjectNode
                 name => new ModuleIdentifier(name));
             var name = explorerOperations.EditName("Add module", defaultName, false, null, project.ValidateModuleName);
 
-            if (name.Successful) DocumentUtil.ObsoleteEdit(explorerOperations.AddModule(project, name.Value).DomainModel, FocusInfo.ForNewDocument());
+            if (name.Successful) DocumentUtil.Edit(explorerOperations.AddModule(project, name.Value).DomainModel, FocusInfo.ForNewDocument());
         }
 
         void ImportModule()
