@@ -410,10 +410,10 @@ namespace Zenranix.Modeler.Main
 		{
 			// Themes are kept only on Windows. Elsewhere the getter always returns null and the
 			// setter does nothing.
-			get => OperatingSystem.IsWindows() ? themeName : null;
+			get => System.Runtime.InteropServices.RuntimeInformation.IsOSPlatform(System.Runtime.InteropServices.OSPlatform.Windows) ? themeName : null;
 			set
 			{
-				if (OperatingSystem.IsWindows()) themeName = value;
+				if (System.Runtime.InteropServices.RuntimeInformation.IsOSPlatform(System.Runtime.InteropServices.OSPlatform.Windows)) themeName = value;
 			}
 		}
 
@@ -515,7 +515,7 @@ namespace Zenranix.Modeler.Main
 			DefaultPullMode = PullMode.Merge;
 			NoWarningAboutGitVersion = false;
 			// The modernized expression editor is on by default only on macOS.
-			UseModernizedExpressionEditor = OperatingSystem.IsMacOS();
+			UseModernizedExpressionEditor = System.Runtime.InteropServices.RuntimeInformation.IsOSPlatform(System.Runtime.InteropServices.OSPlatform.OSX);
 			EnableAutoSave = false;
 			GenerateFullJavaDebugInfo = false;
 			EnableTabLimit = true;

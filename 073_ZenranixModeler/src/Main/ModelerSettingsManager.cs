@@ -145,7 +145,7 @@ class ModelerSettingsManager : IModelerSettingsManager
     public static Theme? GetThemeName()
     {
         // On macOS the theme is never read from the settings file.
-        if (OperatingSystem.IsMacOS())
+        if (System.Runtime.InteropServices.RuntimeInformation.IsOSPlatform(System.Runtime.InteropServices.OSPlatform.OSX))
             return null;
 
         try
@@ -384,7 +384,7 @@ class ModelerSettingsManager : IModelerSettingsManager
             logger.Info("Using default settings because no earlier version was found.");
         }
 
-        if (OperatingSystem.IsWindows())
+        if (System.Runtime.InteropServices.RuntimeInformation.IsOSPlatform(System.Runtime.InteropServices.OSPlatform.Windows))
         {
             // Overrule the UI Language only for Windows OS
             // Mac OS wil use the Language configured in .app bundle for the localizations to avoid two different languages within the app.

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.UIFramework;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Progress;
 
 namespace Zenranix.Modeler.Operations

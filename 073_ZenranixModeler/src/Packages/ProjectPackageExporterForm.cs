@@ -4,6 +4,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.IO;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.UIFramework;
+using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.Packages
 {

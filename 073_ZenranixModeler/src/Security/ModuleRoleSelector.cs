@@ -186,7 +186,7 @@ namespace Zenranix.Modeler.Security
                     infoMessage += Environment.NewLine + missingModuleRole;
                 }
                 
-                UIFramework.Dialogs.Info(infoMessage);
+                Utility.Dialogs.Info(infoMessage);
             }
         }
     }

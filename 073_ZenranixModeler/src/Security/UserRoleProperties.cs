@@ -10,6 +10,7 @@ using Zenranix.Modeler.Operations;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Projects.Security;
 using Zenranix.Modeler.UIFramework;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.UIFramework.Progress;
 using Zenranix.Modeler.Utility.Grids;
 

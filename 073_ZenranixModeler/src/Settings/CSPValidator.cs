@@ -144,7 +144,7 @@ public static partial class CSPValidator
 
     private static bool IsValidSchemeSource(string source)
     {
-        if (source.EndsWith(':'))
+        if (source.EndsWith(":"))
         {
             // For example, "https:" is checked as the scheme name "https".
             var scheme = source[..^1];

@@ -180,7 +180,7 @@ namespace Zenranix.Modeler.Settings
 			{
 				// HSQLDB configurations keep no URL, user name or password; they are reset to
 				// empty strings.
-				if (config.DatabaseType == DatabaseType.HSQLDB)
+				if (config.DatabaseType == DatabaseType.Hsqldb)
 					config.DatabaseUrl = config.DatabaseUserName = config.DatabasePassword = "";
 				// Integrated security is kept only for SQL Server.
 				if (config.DatabaseType != DatabaseType.SqlServer)

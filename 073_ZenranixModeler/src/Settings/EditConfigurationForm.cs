@@ -71,7 +71,7 @@ namespace Zenranix.Modeler.Settings
 			group.AddTextBox("URL", null, true)
 				.Get(() => Element.DatabaseUrl)
 				.Set(v => Element.DatabaseUrl = v)
-				.Editable(Element.DatabaseType != DatabaseType.HSQLDB);
+				.Editable(Element.DatabaseType != DatabaseType.Hsqldb);
 
 			string dbText = Element.DatabaseType == DatabaseType.Oracle ? "Database SID" : "Database name";
 			group.AddTextBox(dbText, null, true)
@@ -81,7 +81,7 @@ namespace Zenranix.Modeler.Settings
 				{
 					// Only HSQLDB database names are checked against the naming rules. For other
 					// types any name passes.
-					if (Element.DatabaseType == DatabaseType.HSQLDB)
+					if (Element.DatabaseType == DatabaseType.Hsqldb)
 					{
 						Result test = NameUtil.IsValidName(Configuration.DatabaseNameConfig, Element.DatabaseName);
 						if (!test.Successful)
@@ -101,7 +101,7 @@ namespace Zenranix.Modeler.Settings
 				.Width(150);
 			// Credentials are not used for HSQLDB or for SQL Server with integrated security, so
 			// their inputs are disabled.
-			var disableCredentials = Element.DatabaseType == DatabaseType.HSQLDB ||
+			var disableCredentials = Element.DatabaseType == DatabaseType.Hsqldb ||
 				(securityOnDbs && Element.DatabaseUseIntegratedSecurity);
 
 			group.AddTextBox("User name", null, true)

@@ -193,7 +193,7 @@ public abstract class ParsedUrlContainer
             return;
         }
 
-        if (url.StartsWith('/'))
+        if (url.StartsWith("/"))
         {
             problems.AddError(ProblemDescriptions.CE0899__URL_MUST_NOT_START_WITH_SLASH).AtProperty(this.UrlContainer, "URL");
         }

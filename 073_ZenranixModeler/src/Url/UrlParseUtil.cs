@@ -166,8 +166,9 @@ internal partial class UrlChecker : Projects.Checks.IProjectCheck
     {
         var doubleMatches = new HashSet<(string match1, string match2)>();
         var docsWithUrls = project
-            .GetDocuments<IHasUrl>(Projects.ModuleTypeFilter.All, Projects.AppStoreModuleFilter.Both, false)
-            .Where(p => !string.IsNullOrEmpty(p.Url) && !p.Url.StartsWith('/'))
+            .GetDocuments<INamedDocument>(Projects.ModuleTypeFilter.All, Projects.AppStoreModuleFilter.Both, false)
+            .OfType<IHasUrl>()
+            .Where(p => !string.IsNullOrEmpty(p.Url) && !p.Url.StartsWith("/"))
             .ToList();
         foreach (var iHasUrl in docsWithUrls)
         {

@@ -56,7 +56,7 @@ public class ModelerWebServer : IModelerWebServer
 
 		// The query carries the theme, UI culture and common modifier key ("meta" on macOS,
 		// "control" elsewhere), so pages can read them from the query string.
-		builder.Query = $"theme={ThemeManager.CurrentTheme}&lng={Localizations.CurrentUICulture.Name}&commonModifier={(OperatingSystem.IsMacOS() ? "meta" : "control")}";
+		builder.Query = $"theme={ThemeManager.CurrentTheme}&lng={Localizations.CurrentUICulture.Name}&commonModifier={(System.Runtime.InteropServices.RuntimeInformation.IsOSPlatform(System.Runtime.InteropServices.OSPlatform.OSX) ? "meta" : "control")}";
 
 		// Initial data becomes one JSON object, base64-encoded into the fragment. Browsers never
 		// send the fragment in the HTTP request, so this data stays on the page side.
@@ -65,7 +65,7 @@ public class ModelerWebServer : IModelerWebServer
 
 		dataPayload.WriteStartObject();
 		dataPayload.WriteString("theme", ThemeManager.CurrentTheme.ToLowerString());
-		dataPayload.WriteString("commonModifier", OperatingSystem.IsMacOS() ? "meta" : "control");
+		dataPayload.WriteString("commonModifier", System.Runtime.InteropServices.RuntimeInformation.IsOSPlatform(System.Runtime.InteropServices.OSPlatform.OSX) ? "meta" : "control");
 
 		if (initialData != null) {
 			foreach (var (key, value) in initialData)
