@@ -128,6 +128,17 @@ public class UndoAwareList<T> : ListWrapper<T>
     }));
   }
 
+  /// <summary>
+  /// Removes every item that matches, each removal recorded like Remove; returns how many went.
+  /// </summary>
+  public int RemoveAll(Predicate<T> match)
+  {
+    var removed = this.Where(item => match(item)).ToList();
+    foreach (T item in removed)
+      this.Remove(item);
+    return removed.Count;
+  }
+
   public override void Clear()
   {
     // The snapshot is taken only when the clear is being recorded, because it is needed only for

@@ -19,6 +19,11 @@ namespace Zenranix.Modeler.Core
 	{
 		event Action<IModule> ModuleAdded;
 		/// <summary>
+		/// The current sprint of the app on the Developer Portal; SprintChanged fires when it is set.
+		/// </summary>
+		event Action<Zenranix.Modeler.SprintrConnector.Sprint> SprintChanged;
+		Zenranix.Modeler.SprintrConnector.Sprint Sprint { get; set; }
+		/// <summary>
 		/// Arguments match RaiseDocumentAdded: the document, whether the user added it, and an
 		/// optional source.
 		/// </summary>

@@ -166,6 +166,24 @@ namespace Zenranix.Modeler.Projects
 
         public event Action<IModule> ModuleAdded;
 
+        /// <summary>
+        /// The current sprint of the app on the Developer Portal (NO_SPRINT when there is none); set
+        /// when the project is opened. SprintChanged fires on every assignment.
+        /// </summary>
+        public event Action<SprintrConnector.Sprint> SprintChanged;
+
+        private SprintrConnector.Sprint sprint = SprintrConnector.Sprint.NO_SPRINT;
+
+        public SprintrConnector.Sprint Sprint
+        {
+            get => sprint;
+            set
+            {
+                sprint = value;
+                SprintChanged?.Invoke(sprint);
+            }
+        }
+
         public event Action<Modeler.Common.IDocumentBase, bool, Option<DocumentCreatedAnalyticsEvent.Source>> DocumentAdded;
 
         public event Action<IEnumerable<Common.IDocumentBase>, bool, ChangeSource> DocumentContentsChanged;
