@@ -14,6 +14,13 @@ namespace Zenranix.Modeler.Common
 	[Service]
 	public class DocumentTypeRegistry : PluginBase<DocumentTypeRegistry>, IDocumentTypeRegistry
 	{
+		/// <summary>
+		/// The shared categories of Categories, under the names the older callers use.
+		/// </summary>
+		public static readonly INamedDocumentCategory CommonCategory = Categories.CommonCategory;
+		public static readonly INamedDocumentCategory PageResourcesCategory = Categories.PageResourcesCategory;
+		public static readonly INamedDocumentCategory ResourcesCategory = Categories.ResourcesCategory;
+
 		private readonly List<IDocumentType> documentTypes;
 		private readonly ConcurrentDictionary<Type, IDocumentType> documentTypesByType;
 		/// <summary>
