@@ -20,6 +20,8 @@ namespace Zenranix.Modeler.VersionControl.Status
         [LocalizableDescription("Modified", "Document status")]
         Modified,
         [LocalizableDescription("Used", "Document status")]
-        Used
+        Used,
+        // the name other callers give a modified document
+        Changed = Modified
     }
 }

@@ -31,5 +31,10 @@ namespace Zenranix.Modeler.VersionControl.Status
         /// info is marked CanBeNull, so callers may refresh without progress display.
         /// </summary>
         void RefreshFileSystem([CanBeNull] IProgressInfo info);
+
+        /// <summary>
+        /// Adds the step that refreshes the status information to the process.
+        /// </summary>
+        void AddRefreshStep(IProcess process);
     }    
 }
