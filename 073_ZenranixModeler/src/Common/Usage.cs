@@ -31,6 +31,10 @@ namespace Zenranix.Modeler.Common
         public bool IsPublicUse { get; private set; }
         public IList<IIdentifier> Identifiers => identifiers ?? (identifiers = Identifier.GetAllIdentifiers().ToList());
         public IList<IIdentifier> TopLevelIdentifiers => topLevelIdentifiers ?? (topLevelIdentifiers = Identifier.Singleton().ToList());
+        /// <summary>
+        /// TopLevelIdentifiers under the name the older callers use.
+        /// </summary>
+        public IList<IIdentifier> ToplevelIdentifiers => TopLevelIdentifiers;
         public bool IsRelevantToUser { get; private set; } = true;
         /// <summary>
         /// Computed on first read and cached. A null result is not cached and is recomputed on the

@@ -169,6 +169,17 @@ namespace Zenranix.Modeler.Texts
         }
 
         /// <summary>
+        /// Sets the text for English and for the project's default language; returns this text, so
+        /// that calls chain.
+        /// </summary>
+        public Text SetEnglishAndDefault(string text)
+        {
+            Set("en_US", text);
+            Set(((IHasContext)Container).GetProject().Settings.LanguageSettings.DefaultLanguageCode, text);
+            return this;
+        }
+
+        /// <summary>
         /// Copy then delete. If the source is missing, the destination is removed as well.
         /// </summary>
         public void Move(string srcCode, string dstCode)
