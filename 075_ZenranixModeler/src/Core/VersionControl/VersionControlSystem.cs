@@ -7,6 +7,8 @@ namespace Zenranix.Modeler.Core.VersionControl
     {
         None,
         Git,
-        Subversion
+        Subversion,
+        // the name other callers give Subversion
+        Svn = Subversion
     }
 }
