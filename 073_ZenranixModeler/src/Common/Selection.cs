@@ -42,6 +42,20 @@ namespace Zenranix.Modeler.Common
         }
 
         /// <summary>
+        /// Whether the selection stands for one object, as GetSingle gives it: one object
+        /// selected, or none (root).
+        /// </summary>
+        public bool IsSingle => _objects.Count <= 1;
+
+        /// <summary>
+        /// The first selected object; like GetMultiple, root when nothing is selected.
+        /// </summary>
+        public object GetFirst()
+        {
+            return GetMultiple().First();
+        }
+
+        /// <summary>
         /// With nothing selected this returns a list holding only root. Otherwise it returns a new
         /// list, so changing it does not affect the selection.
         /// </summary>
