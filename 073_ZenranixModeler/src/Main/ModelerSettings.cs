@@ -283,6 +283,24 @@ namespace Zenranix.Modeler.Main
 
 		public bool GenerateFullJavaDebugInfo { get; set; }
 
+		public bool ShowZenranixAssistPredefinedVariablesSuggestions { get; set; }
+
+		public int ZenranixAssistSuggestionThreshold { get; set; }
+
+		public bool ShowZenranixAssistPerformanceBotRecommendationsInEditor { get; set; }
+
+		public bool ZenranixAssistSignInNotificationDisplayed { get; set; }
+
+		public bool ZenranixAssistImprovementsNotificationDisplayed { get; set; }
+
+		public bool EnableZenranixAssistNotificationDisplayed { get; set; }
+
+		public bool EnableNewProjectExplorer { get; set; }
+
+		public bool EnableNewToolbox { get; set; }
+
+		public bool EnableFineGrainedConflictResolution { get; set; }
+
 		public event Action RecommenderStatusInLogicEditorsChanged;
 		public bool EnableRecommenderInLogicEditors
 		{
@@ -486,6 +504,12 @@ namespace Zenranix.Modeler.Main
 			EnableZenranixAssist = true;
 			ShowZenranixAssistBestPracticeBotRecommendationsInEditor = true;
 			RunZenranixAssistBestPracticeBotOnAppOpen = true;
+			ShowZenranixAssistPredefinedVariablesSuggestions = false;
+			ZenranixAssistSuggestionThreshold = 0;
+			ShowZenranixAssistPerformanceBotRecommendationsInEditor = true;
+			EnableNewProjectExplorer = true;
+			EnableNewToolbox = true;
+			EnableFineGrainedConflictResolution = true;
 			enableRecommenderInLogicEditors = true;
 			enableRecommenderInWorkflowEditors = true;
 			EnableRecommenderInPageEditors = true;
