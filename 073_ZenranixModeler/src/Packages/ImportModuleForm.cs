@@ -28,7 +28,7 @@ namespace Zenranix.Modeler.Packages
 
             // When the name is taken, Replace is proposed by default; otherwise New.
             var existing = project.GetModules().FirstOrDefault(m => m.Name == nameOfModuleToImport);
-            this.action = existing is null ? ImportModuleAction.New : ImportModuleAction.Replace;
+            this.action = existing is null ? ImportModuleAction.Add : ImportModuleAction.Replace;
             // A free name is computed up front so switching to New needs no typing.
             this.newModuleName = GetNewModuleName(project, nameOfModuleToImport);
             this.moduleToReplace = existing ?? NO_MODULE;
@@ -37,7 +37,7 @@ namespace Zenranix.Modeler.Packages
         /// <summary>
         /// In Replace mode this is the name of the replaced module, not the typed name.
         /// </summary>
-        public string NewModuleName => this.action == ImportModuleAction.New ? this.newModuleName : this.moduleToReplace.Name;
+        public string NewModuleName => this.action == ImportModuleAction.Add ? this.newModuleName : this.moduleToReplace.Name;
 
         public IModule ModuleToReplace => this.action == ImportModuleAction.Replace ? this.moduleToReplace : null;
 
@@ -72,7 +72,7 @@ namespace Zenranix.Modeler.Packages
             where.AddLabel("IMPORTANT: If you replace a module with a new version, existing user data will be retained based on the names of entities, attributes and associations. If you delete a module and then add a newer version of it, all user data will be lost.");
             where.AddRadioButtonsEnum<ImportModuleAction>("Action").Get(() => this.action).Set(v => this.action = v);
             // The rename box appears only when the imported name clashes.
-            if (this.action == ImportModuleAction.New && project.GetModules().Any(m => m.Name == nameOfModuleToImport))
+            if (this.action == ImportModuleAction.Add && project.GetModules().Any(m => m.Name == nameOfModuleToImport))
             {
                 where.AddLabel("A module with this name already exists in the project. Please enter a new name for the module.");
                 where.AddTextBox("New name").Get(() => this.newModuleName).Set(v => this.newModuleName = v);

@@ -31,14 +31,14 @@ namespace Zenranix.Modeler.Packages
 
 			// A same-named reusable component makes Replace the default action; otherwise the
 			// component is imported as new.
-			action = moduleWithSameName != null ? ImportModuleAction.Replace : ImportModuleAction.New;
+			action = moduleWithSameName != null ? ImportModuleAction.Replace : ImportModuleAction.Add;
 			// Computed in both cases, so NewModuleName has a value if the action is New.
 			newModuleName = GetNewModuleName(project, nameOfModuleToImport);
 			moduleToReplace = moduleWithSameName ?? NO_MODULE;
 		}
 
-		public string NewModuleName { get { return action == ImportModuleAction.New ? newModuleName : moduleToReplace.Name; } }
-		public IModule ModuleToReplace { get { return action == ImportModuleAction.New ? null : moduleToReplace; } }
+		public string NewModuleName { get { return action == ImportModuleAction.Add ? newModuleName : moduleToReplace.Name; } }
+		public IModule ModuleToReplace { get { return action == ImportModuleAction.Add ? null : moduleToReplace; } }
 
 		public override string Title { get { return "Import Reusable Component"; } }
 		public override int Width { get { return 512; } }

@@ -8,6 +8,10 @@ namespace Zenranix.Modeler.VersionControl.Status
         None,
         Conflicts,
         Head,
-        Mine
+        Mine,
+        // the names the status control of another generation gives these modes
+        ConflictsAndHeadChanges = Conflicts,
+        OnlyHeadChanges = Head,
+        OnlyMyChanges = Mine
     }
 }
