@@ -50,6 +50,11 @@ namespace Zenranix.Modeler.Core
         ModuleType Type { get; }
 
         /// <summary>
+        /// Whether this is the project's system module (its type is System).
+        /// </summary>
+        bool IsSystemModule { get; }
+
+        /// <summary>
         /// Only source modules can be edited; the system module and protected modules cannot.
         /// </summary>
         bool IsEditable { get; }

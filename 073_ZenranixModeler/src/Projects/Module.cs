@@ -107,6 +107,8 @@ namespace Zenranix.Modeler.Projects
 
 		public bool IsEditable => Type == ModuleType.Source;
 
+		public bool IsSystemModule => Type == ModuleType.System;
+
 		[ModelProperty(
 			"DomainModel",
 			RetentionType.Yes, 
