@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.UIFramework;
-using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Progress;
 
 namespace Zenranix.Modeler.Operations
@@ -59,7 +58,7 @@ namespace Zenranix.Modeler.Operations
 			// An empty log means there was nothing to report, so no dialog appears.
 			if (logBook != "")
 			{
-				Dialogs.Info("There were problems while reading the database. The most likely reason for this is that the database has been created with a different version of Zenranix Studio Pro.", logBook);
+				Utility.Dialogs.Info("There were problems while reading the database. The most likely reason for this is that the database has been created with a different version of Zenranix Studio Pro.", logBook);
 			}
 		}
 	}

@@ -175,7 +175,7 @@ namespace Zenranix.Modeler.Texts
         public Text SetEnglishAndDefault(string text)
         {
             Set("en_US", text);
-            Set(((IHasContext)Container).GetProject().Settings.LanguageSettings.DefaultLanguageCode, text);
+            Set(((Projects.IHasContext)Container).GetProject().Settings.LanguageSettings.DefaultLanguageCode, text);
             return this;
         }
 

@@ -229,8 +229,8 @@ internal partial class UrlChecker : Projects.Checks.IProjectCheck
 
                         doubleMatches.Add((ordered[0], ordered[1]));
 
-                        var t1 = ((iHasUrl is IMicroflow) ? "microflow" : "page") + $" '{iHasUrl.Name}'";
-                        var t2 = ((otherIHasUrl is IMicroflow) ? "microflow" : "page") + $" '{otherIHasUrl.Name}'";
+                        var t1 = ((iHasUrl is IMicroflow) ? "microflow" : "page") + $" '{((INamedDocument)iHasUrl).Name}'";
+                        var t2 = ((otherIHasUrl is IMicroflow) ? "microflow" : "page") + $" '{((INamedDocument)otherIHasUrl).Name}'";
                         problems.AddError(ProblemDescriptions.CE0570__URL_NOT_UNIQUE(iHasUrl.Url, t1, otherIHasUrl.Url, t2))
                             .AtProperty(iHasUrl, "URL")
                             .AtProperty(otherIHasUrl, "URL");
@@ -293,7 +293,7 @@ internal partial class UrlChecker : Projects.Checks.IProjectCheck
             .Replace(splitBySegment, idReducedSection);
         var result = AttributeRegex()
             .Replace(splitByIdParameterRemoval, reducedParameterSection)
-            .Split("/");
+            .Split('/');
 
         return result.ToList();
     }

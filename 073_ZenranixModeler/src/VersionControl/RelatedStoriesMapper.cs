@@ -13,6 +13,6 @@ namespace Zenranix.Modeler.VersionControl
 		/// Only stories marked as checked in the project's sprint are mapped, with ID and title
 		/// copied.
 		/// </summary>
-		public IEnumerable<RelatedStory> GetRelatedStories(IProject project) => project.Sprint.GetAllStories().FindAll(s=>s.NodeChecked).ConvertAll(s => new RelatedStory() { ID = s.ID, Title = s.Title });
+		public IEnumerable<RelatedStory> GetRelatedStories(IProject project) => project.Sprint.GetAllStories().FindAll(s=>s.NodeChecked).ConvertAll(s => new RelatedStory() { ID = s.ID.ToString(), Title = s.Title });
 	}
 }
