@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using MoreLinq;
 using Zenranix.Modeler.Controls;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Utility;

@@ -136,7 +136,7 @@ namespace Zenranix.Modeler.ProjectUserSettings {
 
 		private static void ConvertSuppressionRules(ProjectUserSettings projectUserSettings, string json) {
 			try {
-				SuppressionRules suppressionRules;
+				Suppressions.SuppressionRules suppressionRules;
 				using (var reader = new JsonTextReader(new StringReader(json))) {
 					// When the old top-level key is absent there is nothing to move and the
 					// settings are left as they are.
@@ -144,13 +144,13 @@ namespace Zenranix.Modeler.ProjectUserSettings {
 					if (suppressionRulesToken == null) {
 						return;
 					}
-					suppressionRules = suppressionRulesToken.ToObject<SuppressionRules>();
+					suppressionRules = suppressionRulesToken.ToObject<Suppressions.SuppressionRules>();
 				}
 
 				// Any SuppressionRules part already present is removed first so the list never
 				// holds two, which would make GetPart's SingleOrDefault throw.
 				projectUserSettings.SettingsParts = projectUserSettings.SettingsParts
-						?.Except(projectUserSettings.SettingsParts.OfType<SuppressionRules>())
+						?.Except(projectUserSettings.SettingsParts.OfType<Suppressions.SuppressionRules>())
 						.ToList()
 					?? new List<IProjectUserSettingsPart>();
 				projectUserSettings.SettingsParts.Add(suppressionRules);

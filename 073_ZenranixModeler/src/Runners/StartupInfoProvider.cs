@@ -118,7 +118,7 @@ namespace Zenranix.Modeler.Runners
         /// </summary>
         private void AddConstants(IProject project, IConfiguration configuration, StartupInfo result)
         {
-            foreach (var module in project.GetOrderedModules())
+            foreach (var module in project.GetOrderedModules(ModuleTypeFilter.All))
             {
                 foreach (var constant in module.GetDocuments<IConstant>())
                 {

@@ -46,7 +46,7 @@ namespace Zenranix.Modeler.Analytics.Events
 
         public static DeploymentCompletedApplicationEvent ForFailure(ProjectRunMode projectRunMode, string message, DeploymentIdentifier deploymentId)
         {
-            return new DeploymentCompletedApplicationEvent(projectRunMode, OperationResult.Failure, deploymentId.ID, message);
+            return new DeploymentCompletedApplicationEvent(projectRunMode, OperationResult.Fail, deploymentId.ID, message);
         }
 
     }

@@ -110,7 +110,7 @@ namespace Zenranix.Modeler.Analytics.Events
         public static DeploymentCompletedAnalyticsEvent ForSuccess(ProjectRunMode projectRunMode, Deployment.DeploymentIdentifier deploymentId) => 
             new DeploymentCompletedAnalyticsEvent(projectRunMode, OperationResult.Success, deploymentId.ID, string.Empty);
         public static DeploymentCompletedAnalyticsEvent ForFailure(ProjectRunMode projectRunMode, string message, Deployment.DeploymentIdentifier deploymentId) => 
-            new DeploymentCompletedAnalyticsEvent(projectRunMode, OperationResult.Failure, deploymentId.ID, message);
+            new DeploymentCompletedAnalyticsEvent(projectRunMode, OperationResult.Fail, deploymentId.ID, message);
     }
     
     public class DeploymentStartAnalyticsEvent : IAnalyticsEvent

@@ -70,7 +70,7 @@ namespace Zenranix.Modeler.Analytics.Events
         {
             // The bool is reported as the OperationResult name so it matches the deployment result
             // values.
-            this.result = System.Enum.GetName(typeof(OperationResult), stoppedSuccessfully ? OperationResult.Success : OperationResult.Failure);
+            this.result = System.Enum.GetName(typeof(OperationResult), stoppedSuccessfully ? OperationResult.Success : OperationResult.Fail);
 
         }
         public Dictionary<string, string> ToDictionary()
