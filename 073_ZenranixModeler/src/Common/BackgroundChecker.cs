@@ -74,7 +74,7 @@ namespace Zenranix.Modeler.Common
 			currentProject = null;
 		}
 
-		void OnDocumentContentsChanged(IDocument document, bool onlyVisualChanges)
+		void OnDocumentContentsChanged(System.Collections.Generic.IEnumerable<IDocumentBase> documents, bool onlyVisualChanges, Undo.ChangeSource source)
 		{
 			if (!onlyVisualChanges)
 				RestartTimer();

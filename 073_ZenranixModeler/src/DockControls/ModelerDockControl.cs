@@ -66,7 +66,7 @@ namespace Zenranix.Modeler.DockControls
         /// </summary>
         private void OnProjectChanged(IProject project)
         {
-            project.DocumentContentsChanged += DocumentContentsChanged;
+            project.DocumentContentsChanged += OnDocumentContentsChanged;
             ProjectOpened(project);
         }
 
@@ -76,7 +76,7 @@ namespace Zenranix.Modeler.DockControls
         /// </summary>
         private void OnProjectClosed(IProject project, bool modelerIsClosing)
         {
-            project.DocumentContentsChanged -= DocumentContentsChanged;
+            project.DocumentContentsChanged -= OnDocumentContentsChanged;
             if (!modelerIsClosing)
             {
                 ProjectClosed(project);
@@ -96,6 +96,16 @@ namespace Zenranix.Modeler.DockControls
 
         protected virtual void ProjectStructureChanged()
         {
+        }
+
+        /// <summary>
+        /// The project reports the changed documents together; each is handed to
+        /// DocumentContentsChanged.
+        /// </summary>
+        private void OnDocumentContentsChanged(System.Collections.Generic.IEnumerable<IDocumentBase> documents, bool onlyVisualChanges, Undo.ChangeSource source)
+        {
+            foreach (var document in System.Linq.Enumerable.OfType<IDocument>(documents))
+                DocumentContentsChanged(document, onlyVisualChanges);
         }
 
         protected virtual void DocumentContentsChanged(IDocument document, bool onlyVisualChanges)
