@@ -21,7 +21,7 @@ namespace Zenranix.Modeler.Core.Problems
         /// An object without a document stands in as its own document.
         /// </summary>
         public DocumentLocation(IDocumentObject obj, string locationDetails)
-            : this(new Lazy<IDocumentObject>(() => obj), new Lazy<IDocument>(() => obj.GetDocument() ?? obj), locationDetails, obj)
+            : this(new Lazy<IDocumentObject>(() => obj), new Lazy<IDocument>(() => obj.GetDocument() ?? (obj as IDocument)), locationDetails, obj)
         {
         }
 
