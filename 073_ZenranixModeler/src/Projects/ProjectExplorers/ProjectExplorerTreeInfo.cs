@@ -5,6 +5,7 @@ namespace Zenranix.Modeler.Projects.ProjectExplorers;
 using System;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.VersionControl.Status;
+using Zenranix.Modeler.Utility;
 using Wintellect.PowerCollections;
 
 public class ProjectExplorerTreeInfo
