@@ -283,6 +283,24 @@ namespace Zenranix.Modeler.Main
 
 		public bool GenerateFullJavaDebugInfo { get; set; }
 
+		public bool ShowZenranixAssistPredefinedVariablesSuggestions { get; set; }
+
+		public int ZenranixAssistSuggestionThreshold { get; set; }
+
+		public bool ShowZenranixAssistPerformanceBotRecommendationsInEditor { get; set; }
+
+		public bool ZenranixAssistSignInNotificationDisplayed { get; set; }
+
+		public bool ZenranixAssistImprovementsNotificationDisplayed { get; set; }
+
+		public bool EnableZenranixAssistNotificationDisplayed { get; set; }
+
+		public bool EnableNewProjectExplorer { get; set; }
+
+		public bool EnableNewToolbox { get; set; }
+
+		public bool EnableFineGrainedConflictResolution { get; set; }
+
 		public event Action RecommenderStatusInLogicEditorsChanged;
 		public bool EnableRecommenderInLogicEditors
 		{
@@ -410,10 +428,10 @@ namespace Zenranix.Modeler.Main
 		{
 			// Themes are kept only on Windows. Elsewhere the getter always returns null and the
 			// setter does nothing.
-			get => OperatingSystem.IsWindows() ? themeName : null;
+			get => System.Runtime.InteropServices.RuntimeInformation.IsOSPlatform(System.Runtime.InteropServices.OSPlatform.Windows) ? themeName : null;
 			set
 			{
-				if (OperatingSystem.IsWindows()) themeName = value;
+				if (System.Runtime.InteropServices.RuntimeInformation.IsOSPlatform(System.Runtime.InteropServices.OSPlatform.Windows)) themeName = value;
 			}
 		}
 
@@ -486,6 +504,12 @@ namespace Zenranix.Modeler.Main
 			EnableZenranixAssist = true;
 			ShowZenranixAssistBestPracticeBotRecommendationsInEditor = true;
 			RunZenranixAssistBestPracticeBotOnAppOpen = true;
+			ShowZenranixAssistPredefinedVariablesSuggestions = false;
+			ZenranixAssistSuggestionThreshold = 0;
+			ShowZenranixAssistPerformanceBotRecommendationsInEditor = true;
+			EnableNewProjectExplorer = true;
+			EnableNewToolbox = true;
+			EnableFineGrainedConflictResolution = true;
 			enableRecommenderInLogicEditors = true;
 			enableRecommenderInWorkflowEditors = true;
 			EnableRecommenderInPageEditors = true;
@@ -515,7 +539,7 @@ namespace Zenranix.Modeler.Main
 			DefaultPullMode = PullMode.Merge;
 			NoWarningAboutGitVersion = false;
 			// The modernized expression editor is on by default only on macOS.
-			UseModernizedExpressionEditor = OperatingSystem.IsMacOS();
+			UseModernizedExpressionEditor = System.Runtime.InteropServices.RuntimeInformation.IsOSPlatform(System.Runtime.InteropServices.OSPlatform.OSX);
 			EnableAutoSave = false;
 			GenerateFullJavaDebugInfo = false;
 			EnableTabLimit = true;

@@ -18,7 +18,7 @@ using Zenranix.Modeler.Common;
 
 namespace Zenranix.Modeler.Projects
 {
-    public static class ProjectUtil
+    public static partial class ProjectUtil
     {
         /// <summary>
         /// Post process the project model after it has been updated with new data (an imported mpr,
@@ -31,6 +31,17 @@ namespace Zenranix.Modeler.Projects
             bool includeExcludedDocuments = false) where T : INamedDocument
         {
             return project.GetModules(moduleTypeFilter, appStoreModuleFilter).SelectMany(m => m.GetDocuments<T>(includeExcludedDocuments));
+        }
+
+        /// <summary>
+        /// The older form its callers use: the documents of the App Store and user modules, and of the
+        /// system modules when includeSystem is set.
+        /// </summary>
+        public static IEnumerable<T> GetDocuments<T>(this IProject project, bool includeSystem = false, bool includeExcludedDocuments = false)
+            where T : INamedDocument
+        {
+            var options = includeSystem ? ModuleCategory.SystemAndAppStoreAndUser : ModuleCategory.AppStoreAndUser;
+            return project.GetModules(options).SelectMany(m => m.GetDocuments<T>(includeExcludedDocuments));
         }
 
         public static TextOccurrences CollectTexts(this IProject project, bool includeNonEditableModules)

@@ -50,7 +50,7 @@ namespace Zenranix.Modeler.Runners
             var result = new StartupInfo(RuntimeDir, configuration.RuntimePortNumber, runtimePortOnlyLocal ? "*" : "", project.DeploymentDir)
             {
                 AskToSyncDatabase = configuration.DatabaseType != DatabaseType.Memory,
-                AdminPassword = security.SecurityLevel != SecurityLevel.Off ? security.AdminPassword.ToSecureString() : null,
+                AdminPassword = security.SecurityLevel != SecurityLevel.CheckNothing ? security.AdminPassword.ToSecureString() : null,
             };
             // These fixed keys use Add on a fresh dictionary. Any key added later with Add throws
             // ArgumentException if a custom setting already used that name.
@@ -118,7 +118,7 @@ namespace Zenranix.Modeler.Runners
         /// </summary>
         private void AddConstants(IProject project, IConfiguration configuration, StartupInfo result)
         {
-            foreach (var module in project.GetOrderedModules())
+            foreach (var module in project.GetOrderedModules(ModuleTypeFilter.All))
             {
                 foreach (var constant in module.GetDocuments<IConstant>())
                 {

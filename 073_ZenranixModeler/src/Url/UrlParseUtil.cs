@@ -11,6 +11,7 @@ using Zenranix.Modeler.Enumerations;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Projects;
 
 namespace Zenranix.Modeler.Url;
 
@@ -165,8 +166,9 @@ internal partial class UrlChecker : Projects.Checks.IProjectCheck
     {
         var doubleMatches = new HashSet<(string match1, string match2)>();
         var docsWithUrls = project
-            .GetDocuments<IHasUrl>(Projects.ModuleTypeFilter.All, Projects.AppStoreModuleFilter.Both, false)
-            .Where(p => !string.IsNullOrEmpty(p.Url) && !p.Url.StartsWith('/'))
+            .GetDocuments<INamedDocument>(Projects.ModuleTypeFilter.All, Projects.AppStoreModuleFilter.Both, false)
+            .OfType<IHasUrl>()
+            .Where(p => !string.IsNullOrEmpty(p.Url) && !p.Url.StartsWith("/"))
             .ToList();
         foreach (var iHasUrl in docsWithUrls)
         {
@@ -227,8 +229,8 @@ internal partial class UrlChecker : Projects.Checks.IProjectCheck
 
                         doubleMatches.Add((ordered[0], ordered[1]));
 
-                        var t1 = ((iHasUrl is IMicroflow) ? "microflow" : "page") + $" '{iHasUrl.Name}'";
-                        var t2 = ((otherIHasUrl is IMicroflow) ? "microflow" : "page") + $" '{otherIHasUrl.Name}'";
+                        var t1 = ((iHasUrl is IMicroflow) ? "microflow" : "page") + $" '{((INamedDocument)iHasUrl).Name}'";
+                        var t2 = ((otherIHasUrl is IMicroflow) ? "microflow" : "page") + $" '{((INamedDocument)otherIHasUrl).Name}'";
                         problems.AddError(ProblemDescriptions.CE0570__URL_NOT_UNIQUE(iHasUrl.Url, t1, otherIHasUrl.Url, t2))
                             .AtProperty(iHasUrl, "URL")
                             .AtProperty(otherIHasUrl, "URL");
@@ -291,7 +293,7 @@ internal partial class UrlChecker : Projects.Checks.IProjectCheck
             .Replace(splitBySegment, idReducedSection);
         var result = AttributeRegex()
             .Replace(splitByIdParameterRemoval, reducedParameterSection)
-            .Split("/");
+            .Split('/');
 
         return result.ToList();
     }

@@ -21,7 +21,7 @@ namespace Zenranix.Modeler.Core.Problems
         /// An object without a document stands in as its own document.
         /// </summary>
         public DocumentLocation(IDocumentObject obj, string locationDetails)
-            : this(new Lazy<IDocumentObject>(() => obj), new Lazy<IDocument>(() => obj.GetDocument() ?? obj), locationDetails, obj)
+            : this(new Lazy<IDocumentObject>(() => obj), new Lazy<IDocument>(() => obj.GetDocument() ?? (obj as IDocument)), locationDetails, obj)
         {
         }
 
@@ -48,7 +48,7 @@ namespace Zenranix.Modeler.Core.Problems
         public void GoTo()
         {
             #pragma warning disable CS0618
-            Document.ObsoleteEdit(new FocusInfo(Object, true, false));
+            Document.Edit(new FocusInfo(Object, true, false));
             #pragma warning restore CS0618
         }
 
