@@ -82,6 +82,15 @@ namespace Zenranix.Modeler.Utility
         }
 
         /// <summary>
+        /// The objects that a dropped Eto data object names; null when it is no drag of the modeler's.
+        /// </summary>
+        public static object GetModelerData(Eto.Forms.DataObject dataObject)
+        {
+            var text = dataObject?.GetString(MODELER_DATA_FORMAT) ?? dataObject?.GetString(DataFormats.UnicodeText);
+            return Guid.TryParse(text, out var guid) && IsModelerDragDrop(guid) ? GetLastModelerData() : null;
+        }
+
+        /// <summary>
         /// The dropped object of type T: the dragged object itself, or the only one of that type
         /// among several dragged objects; null otherwise.
         /// </summary>
