@@ -31,7 +31,7 @@ namespace Zenranix.Modeler.CodeGeneration
 		{
 			// Modules run concurrently, so each generator may be called for several modules at
 			// once.
-			Parallel.ForEach(project.GetModules(ModuleCategory.ALL_WITH_SYSTEM), Generate);
+			Parallel.ForEach(project.GetModules(ModuleCategory.All), Generate);
 		}
 
 		private void Generate(IModule module)

@@ -30,7 +30,7 @@ namespace Zenranix.Modeler.Workflows.View.MicroflowActions
 
             workflowCallActionGroupControl.AddSelector("Workflow", workflow => CommonSelectors.SelectDocument(Element, Element.Workflow, true, null, null, ModuleCategory.WORKFLOWS)).Get(() => Element.Workflow).Set(v => Element.Workflow = v);
 
-            var expectedEntity = Element.Workflow?.ContextEntity;
+            var expectedEntity = Element.Workflow?.ParameterEntity.ValueOrDefault();
             // With no workflow selected, or a workflow without a context entity, there is no type
             // to match, so the context object field is left out entirely.
             if (expectedEntity == null) return;

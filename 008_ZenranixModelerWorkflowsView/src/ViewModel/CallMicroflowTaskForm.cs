@@ -78,7 +78,7 @@ namespace Zenranix.Modeler.Workflows.View.ViewModel
         private static bool InitializeNewMicroflow(Microflow microflow, CallMicroflowTask task)
         {
             List<NameAndType> parameters = new List<NameAndType>();
-            IEntity entity = task.GetWorkflow().ContextEntity;
+            IEntity entity = task.GetWorkflow().ParameterEntity.ValueOrDefault();
             if (entity != null)
             {
                 parameters.Add(new NameAndType(entity.Name, DataType.Object(entity)));

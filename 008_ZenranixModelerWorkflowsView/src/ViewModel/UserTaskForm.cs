@@ -268,7 +268,7 @@ namespace Zenranix.Modeler.Workflows.View.ViewModel
 					MicroflowActions.WorkflowDataTypes.Workflow)
 			};
 
-			var entity = task.GetWorkflow().ContextEntity;
+			var entity = task.GetWorkflow().ParameterEntity.ValueOrDefault();
 			if (entity != null)
 				parameters.Add(new NameAndType(entity.Name, DataType.Object(entity)));
 
@@ -285,7 +285,7 @@ namespace Zenranix.Modeler.Workflows.View.ViewModel
 				new NameAndType("UserTask", MicroflowActions.WorkflowDataTypes.UserTask)
 			};
 
-			var entity = task.GetWorkflow().ContextEntity;
+			var entity = task.GetWorkflow().ParameterEntity.ValueOrDefault();
 			if (entity != null)
 				parameters.Add(new NameAndType(entity.Name, DataType.Object(entity)));
 

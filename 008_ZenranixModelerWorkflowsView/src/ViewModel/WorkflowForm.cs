@@ -70,8 +70,8 @@ namespace Zenranix.Modeler.Workflows.View.ViewModel
 
             grp
                 .AddIdentifierSelector<EntityIdentifier, IEntity>(Element, "Workflow entity", entity => SelectContextEntity(Element, entity))
-                .Get(() => Element.ContextEntityId)
-                .Set(v => Element.ContextEntityId = v);
+                .Get(() => Element.Parameter.EntityId)
+                .Set(v => Element.Parameter.EntityId = v);
 
             grp.AddLabel("The workflow context entity (e.g. request) that travels through the workflow")
                 .IndentControlMargin();
@@ -93,8 +93,8 @@ namespace Zenranix.Modeler.Workflows.View.ViewModel
             base.CollectAdminPageControls(grp);
 
             grp.AddIdentifierSelector<PageIdentifier, Page>(Element, "Override admin page", page => SelectPage(Element, page, pageDocumentType))
-                .Get(() => Element.OverviewPageId)
-                .Set(v => Element.OverviewPageId = v);
+                .Get(() => Element.AdminPageId)
+                .Set(v => Element.AdminPageId = v);
             grp.AddLabel("Optional page used for displaying an instance of this workflow to the admin. This overrides a generic page used for all workflows in this app").IndentControlMargin();
         }
 
@@ -166,7 +166,7 @@ namespace Zenranix.Modeler.Workflows.View.ViewModel
                 SupportedPlatform.Native, // NOTE: We know native will be supported
                 new[] {typeof(WorkflowOverviewTemplateType)},
                 "",
-                page => WorkflowOverviewPageGenerator.DecoratePage(page, Option.From(workflow.ContextEntity)));
+                page => WorkflowOverviewPageGenerator.DecoratePage(page, workflow.ParameterEntity));
         }
 
         /// <summary>

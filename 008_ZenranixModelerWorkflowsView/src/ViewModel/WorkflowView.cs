@@ -46,34 +46,35 @@ namespace Zenranix.Modeler.Workflows.View.ViewModel
 
             // The target name is added to the label only when one is set; otherwise the plain
             // label is shown.
-            if (Element.ContextEntity != null)
-                contextEntityLabel += $" ({Element.ContextEntity.FullName})";
+            var contextEntity = Element.ParameterEntity.ValueOrDefault();
+            if (contextEntity != null)
+                contextEntityLabel += $" ({contextEntity.FullName})";
 
             var overviewPageLabel = "Go to admin page";
 
-            if (Element.OverviewPageId != null)
-                overviewPageLabel += $" ({Element.OverviewPageId.FullName})";
+            if (Element.AdminPageId != null)
+                overviewPageLabel += $" ({Element.AdminPageId.FullName})";
 
             return new List<MenuItemModel>
             {
                 new ActionMenuItemModel(contextEntityLabel,
-                    () => Element.ContextEntity.Container.Edit(new FocusInfo(Element.ContextEntity, true)),
-                    iconManager.GetIcon(typeof(Entity)), null, Keys.None, Element.ContextEntity != null),
+                    () => contextEntity.Container.Edit(new FocusInfo(contextEntity, true)),
+                    iconManager.GetIcon(typeof(Entity)), null, Keys.None, contextEntity != null),
                 new ActionMenuItemModel("Select context entity…", () =>
                 {
-                    var result = WorkflowForm.SelectContextEntity(Element, Element.ContextEntity);
+                    var result = WorkflowForm.SelectContextEntity(Element, contextEntity);
                     // A cancelled selection has no value and leaves the entity unchanged; a chosen
                     // one is set through PropDo so it can be undone.
                     if (result.HasValue)
-                        UndoManager.PropDo(Element, "context entity", () => Element.ContextEntity = result.Value);
+                        UndoManager.PropDo(Element, "context entity", () => Element.Parameter.EntityId = result.Value.Identifier);
                 }, null, null, Keys.None, true),
-                new ActionMenuItemModel(overviewPageLabel, () => Element.OverviewPage.Edit(),
-                    iconManager.GetIcon(typeof(Page)), null, Keys.None, Element.OverviewPage != null),
+                new ActionMenuItemModel(overviewPageLabel, () => Element.AdminPage.Value.Edit(),
+                    iconManager.GetIcon(typeof(Page)), null, Keys.None, Element.AdminPage.HasValue),
                 new ActionMenuItemModel("Select admin page…", () =>
                 {
-                    var result = WorkflowForm.SelectPage(Element, Element.OverviewPage, pageDocumentType);
+                    var result = WorkflowForm.SelectPage(Element, Element.AdminPage.ValueOrDefault(), pageDocumentType);
                     if (result.HasValue)
-                        UndoManager.PropDo(Element, "admin page", () => Element.OverviewPage = result.Value);
+                        UndoManager.PropDo(Element, "admin page", () => Element.AdminPage = result.Value);
                 }, null, null, Keys.None, true),
                 new ActionMenuItemModel("Generate admin page…", () =>
                 {
@@ -81,7 +82,7 @@ namespace Zenranix.Modeler.Workflows.View.ViewModel
                     // admin page only if creation returned a page.
                     var createdPage = WorkflowForm.CreateNewPage(Element.GetFolderBase(), Element, pageDocumentType);
                     if (createdPage != null)
-                        UndoManager.PropDo(Element, "Admin page", () => Element.OverviewPage = createdPage);
+                        UndoManager.PropDo(Element, "Admin page", () => Element.AdminPage = createdPage);
                 }, null, null, Keys.None, true)
             };
         }

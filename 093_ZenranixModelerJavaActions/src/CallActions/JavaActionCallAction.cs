@@ -281,6 +281,24 @@ namespace Zenranix.Modeler.JavaActions.CallActions
         public QueueIdentifier OldQueueId { get; set; }
 
         /// <summary>
+        /// The queue of the action's queue settings; setting a queue creates the settings, and
+        /// clearing it removes them.
+        /// </summary>
+        public QueueIdentifier QueueId
+        {
+            get => QueueSettings?.QueueId;
+            set
+            {
+                if (value == null)
+                    QueueSettings = null;
+                else if (QueueSettings == null)
+                    QueueSettings = new QueueSettings(this) { QueueId = value };
+                else
+                    QueueSettings.QueueId = value;
+            }
+        }
+
+        /// <summary>
         /// The runtime copy has missing optional values filled in; the stored mappings stay
         /// unchanged.
         /// </summary>

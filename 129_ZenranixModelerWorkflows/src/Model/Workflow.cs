@@ -12,6 +12,7 @@ using Zenranix.Modeler.Rescue;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Utility.Collections;
 using Zenranix.Modeler.Workflows.Expressions;
 using Zenranix.Modeler.Workflows.MicroflowActions;
 using Zenranix.Modeler.WebUI.Forms.Actions;
@@ -288,7 +289,7 @@ namespace Zenranix.Modeler.Workflows.Model
         {
             // Parallel split outcomes are paired by position; Zip stops at the shorter list, so
             // extra outcomes on either side are left untouched.
-            foreach (var (newOutcome, oldOutcome) in newActivity.Outcomes.Zip(oldActivity.Outcomes))
+            foreach (var (newOutcome, oldOutcome) in newActivity.Outcomes.Zip(oldActivity.Outcomes, (n, o) => (n, o)))
             {
                 newOutcome.PersistentId = oldOutcome.PersistentId;
             }
@@ -321,7 +322,7 @@ namespace Zenranix.Modeler.Workflows.Model
         private static void RescueVoidOutcomes(List<VoidConditionOutcome> newOutcomes, List<VoidConditionOutcome> oldOutcomes)
         {
             // Void outcomes carry no value and are paired by position.
-            foreach (var (newOutcome, oldOutcome) in newOutcomes.Zip(oldOutcomes))
+            foreach (var (newOutcome, oldOutcome) in newOutcomes.Zip(oldOutcomes, (n, o) => (n, o)))
             {
                 newOutcome.PersistentId = oldOutcome.PersistentId;
             }
@@ -358,7 +359,7 @@ namespace Zenranix.Modeler.Workflows.Model
             var oldBoundaryEvents = oldActivity.GetAllStorageObjects<BoundaryEvent>();
             // Boundary events are paired by position in storage order; Zip drops any surplus on
             // either side.
-            foreach (var (newBoundaryEvent, oldBoundaryEvent) in newActivity.GetAllStorageObjects<BoundaryEvent>().Zip(oldBoundaryEvents))
+            foreach (var (newBoundaryEvent, oldBoundaryEvent) in newActivity.GetAllStorageObjects<BoundaryEvent>().Zip(oldBoundaryEvents, (n, o) => (n, o)))
             {
                 newBoundaryEvent.PersistentId = oldBoundaryEvent.PersistentId;
             }

@@ -21,7 +21,7 @@ namespace Zenranix.Modeler.Workflows.Model
         /// </summary>
         protected override IEnumerable<WorkflowActivity> GetObjectsInSameScope(Workflow parent)
         {
-            return parent.Activities;
+            return parent.GetAllStorageObjects<WorkflowActivity>();
         }
 
         [FromStorage]

@@ -17,7 +17,7 @@ namespace Zenranix.Modeler.Workflows.Model
         {
             // Names are scoped to the WorkflowTask activities of the parent workflow; other
             // activity kinds are not considered.
-            return parent.Activities.OfType<WorkflowTask>();
+            return parent.GetAllStorageObjects<WorkflowTask>();
         }
 
         [FromStorage]
