@@ -133,7 +133,7 @@ namespace Zenranix.Modeler.JavaActions
             // below runs outside it.
             protectedModulesUnlocker.Do(false, () => javaActionCodeGenerator.GenerateAll(project, cancellationToken));
 
-            proxiesCodeGenerator.Generate(project, cancellationToken);
+            proxiesCodeGenerator.Generate(project);
         }
 
         #endregion

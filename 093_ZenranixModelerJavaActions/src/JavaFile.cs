@@ -3,6 +3,7 @@ using System.IO;
 using Zenranix.Modeler.CodeActions;
 using Zenranix.Modeler.Core;
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.JavaActions
 {

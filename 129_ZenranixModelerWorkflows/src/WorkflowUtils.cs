@@ -592,7 +592,7 @@ namespace Zenranix.Modeler.Workflows
 			// The only scope variable is WorkflowContext, typed as the workflow's parameter
 			// entity. There is none when the task is not inside a workflow.
 			Zenranix.Modeler.Microflows.Variable[] scopeVariables = (from workflow in Option.From<Zenranix.Modeler.Workflows.Model.Workflow>(task.GetWorkflow())
-				select workflow.ParameterEntity into entity
+				select workflow.ParameterEntity.Select(e => e.Identifier).ValueOrDefault() into entity
 				select new Zenranix.Modeler.Microflows.Variable("WorkflowContext", Zenranix.Modeler.Common.DataType.Object(entity), true, null) into variable
 				select new Zenranix.Modeler.Microflows.Variable[]
 				{
@@ -641,7 +641,7 @@ namespace Zenranix.Modeler.Workflows
 				return;
 			}
 			Zenranix.Modeler.Microflows.Variable[] scopeVariables = (from w in Option.From<Zenranix.Modeler.Workflows.Model.Workflow>(activity.GetWorkflow())
-				select w.ParameterEntity into entity
+				select w.ParameterEntity.Select(e => e.Identifier).ValueOrDefault() into entity
 				select new Zenranix.Modeler.Microflows.Variable("WorkflowContext", Zenranix.Modeler.Common.DataType.Object(entity), true, null) into variable
 				select new Zenranix.Modeler.Microflows.Variable[]
 				{

@@ -6,6 +6,7 @@ using Zenranix.Modeler.Constants;
 using Zenranix.Modeler.CodeGeneration;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Core;
+using Zenranix.Modeler.Projects;
 
 namespace Zenranix.Modeler.JavaActions.CodeGeneration
 {

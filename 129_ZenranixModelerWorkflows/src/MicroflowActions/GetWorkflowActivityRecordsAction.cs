@@ -191,7 +191,7 @@ namespace Zenranix.Modeler.Workflows.MicroflowActions
 				{
 					// The output type is Unknown when there is no workflow or the workflow has no
 					// parameter entity; otherwise it is an object of that entity.
-					return Workflow.ParameterEntity.Select(DataType.Object).ValueOrElse(DataType.Unknown);
+					return Workflow.ParameterEntity.Select(DataType.Object).ValueOrElse(() => DataType.Unknown);
 				}
 				return DataType.Unknown;
 			}
@@ -332,7 +332,7 @@ namespace Zenranix.Modeler.Workflows.MicroflowActions
 		{
 			// The result is empty when the named variable is not in scope or its data type has no
 			// entity.
-			return Option.From(Container.FindScopeVariable(WorkflowContextVariableName)).Select(workflowContextVariable => Option.From(workflowContextVariable.DataType.EntityId));
+			return Option.From(Container.FindScopeVariable(WorkflowContextVariableName)).Select(workflowContextVariable => workflowContextVariable.DataType.EntityId);
 		}
 
 		public GetWorkflowsAction(ActionActivity container) : base(container)

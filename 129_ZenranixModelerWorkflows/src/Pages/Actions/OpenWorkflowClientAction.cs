@@ -71,7 +71,7 @@ public sealed class OpenWorkflowClientAction : ClientAction, IIndirectNavigation
 		}
 		else
 		{
-			Workflow.CheckWorkflowAdminPage(problems, this, DefaultPageId, "Admin page");
+			Workflow.CheckWorkflowAdminPage(problems, this, DefaultPageId, "Admin page", Option.None);
 		}
 	}
 
