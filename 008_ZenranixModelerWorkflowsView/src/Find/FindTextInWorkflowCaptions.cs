@@ -27,7 +27,7 @@ namespace Zenranix.Modeler.Workflows.View.Find
                 match(workflow, workflow.WorkflowDescription.Text);
 
                 foreach (var outcome in workflow.GetAllStorageObjects<UserTaskOutcome>())
-                    match(outcome, outcome.Caption);
+                    match(outcome, outcome.Value);
 
                 foreach (var element in workflow.GetAllStorageObjects<WorkflowActivity>())
                     match(element, element.Caption);

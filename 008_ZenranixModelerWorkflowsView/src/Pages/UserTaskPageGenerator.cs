@@ -77,7 +77,7 @@ namespace Zenranix.Modeler.Workflows.View.Pages
         private static ActionButton CreateOutcomeButton(IWidgetContainer container, UserTaskOutcome outcome, string caption = null)
         {
             // The caption argument overrides the outcome caption for both button texts.
-            return new ActionButton(container, caption ?? outcome.Caption, caption ?? outcome.Caption) { Action = new SetTaskOutcomeClientAction((IActionContainer)null) { Outcome = outcome } };
+            return new ActionButton(container, caption ?? outcome.Value, caption ?? outcome.Value) { Action = new SetTaskOutcomeClientAction((IActionContainer)null) { OutcomeValue = outcome.Value } };
         }
     }
 }

@@ -215,7 +215,7 @@ namespace Zenranix.Modeler.Workflows.View.ViewModel
 			obj.AddToolSeparator();
 			obj.AddToolMoveUpButton(Element.MoveOutcomeLeft);
 			obj.AddToolMoveDownButton(Element.MoveOutcomeRight);
-			obj.AddTextColumn("Name", 10, o => o.Caption).FixedWidth(false);
+			obj.AddTextColumn("Name", 10, o => o.Value).FixedWidth(false);
 			// Double-activating a row opens the editor. The grid is rebuilt only when the dialog
 			// was confirmed, so the caption column picks up the change.
 			obj.GetUnderlyingGrid().ActivateRow += (_, outcome) =>

@@ -15,11 +15,11 @@ namespace Zenranix.Modeler.Workflows.View.ViewModel
 		{
 			base.CollectGeneralControls(grp);
 			grp.AddTextBox("Caption")
-				.Get(() => Element.Caption).Set(v =>
+				.Get(() => Element.Value).Set(v =>
 				{
 					// The setter writes straight to the model and has no side effects on other
 					// fields.
-					Element.Caption = v;
+					Element.Value = v;
 				});
 		}
 	}
