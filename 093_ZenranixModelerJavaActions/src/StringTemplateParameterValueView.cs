@@ -42,10 +42,10 @@ namespace Zenranix.Modeler.JavaActions
             ITemplateLanguage language;
             switch (grammar)
             {
-                case StringTemplateParameterGrammar.ParameterPlaceholders:
+                case StringTemplateParameterGrammar.Text:
                     language = new ParameterPlaceholdersTemplateLanguage();
                     break;
-                case StringTemplateParameterGrammar.CombinedSqlAndParameterPlaceholders:
+                case StringTemplateParameterGrammar.Sql:
                     language = new CombinedSqlAndParameterPlaceholdersTemplateLanguage();
                     break;
                 default:

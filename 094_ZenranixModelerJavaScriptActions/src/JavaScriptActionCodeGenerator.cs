@@ -78,7 +78,7 @@ namespace Zenranix.Modeler.JavaScriptActions
 		/// </summary>
 		private object BuildData(IJavaScriptAction action, IManualCode manualCode, bool includeMxGlobal)
 		{
-			var docComments = CodeGenerationUtil.GetDocumentationLines(action);
+			var docComments = CodeGenerationUtil.GetDocumentationLines(action).ToArray();
 			var paramDocLines = GenerateJsDocsForParameters(action);
 			var returnDocLine = GenerateJsDocForReturnType(action);
 			// Argument names use the same lower-cased first letter as the JSDoc names, so both

@@ -35,7 +35,7 @@ namespace Zenranix.Modeler.JavaScriptActions
 
 		public override ICodeActionParameterValue CreateValue()
 		{
-			return new MicroflowParameterValue();
+			return new MicroflowParameterValue(null);
 		}
 
 		public override string ToString()

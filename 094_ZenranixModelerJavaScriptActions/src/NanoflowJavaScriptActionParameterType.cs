@@ -35,7 +35,7 @@ namespace Zenranix.Modeler.JavaScriptActions
 
 		public override ICodeActionParameterValue CreateValue()
 		{
-			return new NanoflowParameterValue();
+			return new NanoflowParameterValue(null);
 		}
 
 		public override string ToString()

@@ -15,18 +15,19 @@ namespace Zenranix.Modeler.JavaScriptActions.Conversions
         public override string Name => "RegenerateJavaScriptActionsConversion";
 
         /// <summary>
-        /// Only actual execution writes files, so other modes make no changes on disk.
+        /// Files are written only in a conversion that may change files on disk; a model-only
+        /// conversion makes no changes on disk.
         /// </summary>
         public override void Convert(IProject project)
         {
-            if (Mode != ConversionMode.Execute)
+            if (Mode != ConversionMode.ModelAndFileSystem)
             {
                 return;
             }
 
             // Writes the JavaScript files for every action in the project through a provider made
             // for that project.
-            javaScriptFilesProviderFactory.CreateCodeFilesProvider(project).WriteFiles();
+            javaScriptFilesProviderFactory.CreateCodeFilesProvider(project).WriteFiles(CancellationToken.None);
         }
     }
 }
