@@ -77,7 +77,7 @@ public sealed class CallWorkflowActivity : WorkflowActivity, IPostprocess, IBoun
         // The expression context is built on the object type of the called workflow's parameter
         // entity. It is Unknown when no workflow resolves.
         DataType leftType =
-            Option.From(this.Workflow).Select(x => x.ParameterEntity).Select(DataType.Object).ValueOrElse(() => DataType.Unknown);
+            Option.From(this.Workflow).Select(x => x.ParameterEntity.ValueOrDefault()).Select(DataType.Object).ValueOrElse(() => DataType.Unknown);
         return WorkflowExpressionContext.CreateFullExpressionContext(this, leftType);
     }
 

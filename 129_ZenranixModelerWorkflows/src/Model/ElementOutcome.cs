@@ -237,7 +237,7 @@ namespace Zenranix.Modeler.Workflows.Model
 				{
 					result.Add(new PageParameterMapping(this)
 					{
-						ParameterId = userTaskParameter.Identifier,
+						ParameterId = (PageParameterIdentifier)userTaskParameter.Identifier,
 						Expression = MicroflowExpression.FromString("$CurrentTask")
 					});
 				}
@@ -245,7 +245,7 @@ namespace Zenranix.Modeler.Workflows.Model
 				{
 					result.Add(new PageParameterMapping(this)
 					{
-						ParameterId = parameterEntityParameter.Identifier,
+						ParameterId = (PageParameterIdentifier)parameterEntityParameter.Identifier,
 						Expression = MicroflowExpression.FromString("$WorkflowContext")
 					});
 				}
@@ -253,7 +253,7 @@ namespace Zenranix.Modeler.Workflows.Model
 				{
 					result.Add(new PageParameterMapping(this)
 					{
-						ParameterId = workflowParameter.Identifier,
+						ParameterId = (PageParameterIdentifier)workflowParameter.Identifier,
 						Expression = MicroflowExpression.FromString("$WorkflowInstance")
 					});
 				}

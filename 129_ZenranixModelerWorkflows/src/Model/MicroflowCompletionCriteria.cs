@@ -98,7 +98,7 @@ namespace Zenranix.Modeler.Workflows.Model
 
             // The context object is accepted only when the workflow defines a parameter entity;
             // without one, such a parameter counts as invalid.
-            if (workflow.HasValue && workflow.Exists(w => w.ParameterEntity.HasValue))
+            if (workflow.HasValue && workflow.Value.ParameterEntity.HasValue)
             {
                 allParameterTypes.Add(DataType.Object(workflow.Value.ParameterEntity.Value));
             }
@@ -145,7 +145,7 @@ namespace Zenranix.Modeler.Workflows.Model
                 Option<MicroflowCallParameterMapping> workflow = GetParameter(MicroflowActions.WorkflowDataTypes.Workflow)
                    .Select(p => ToParameterMapping(p, "WorkflowInstance"));
                 Option<MicroflowCallParameterMapping> workflowContext = GetWorkflow()
-                   .Select(workflow => workflow.ParameterEntity)
+                   .Select(workflow => workflow.ParameterEntity.ValueOrDefault())
                    .Select(e => GetParameter(DataType.Object(e))
                        .Select(p => ToParameterMapping(p, "WorkflowContext"))
                    );
@@ -171,7 +171,7 @@ namespace Zenranix.Modeler.Workflows.Model
         {
             return new MicroflowCallParameterMapping(this)
             {
-                ParameterId = parameter.Identifier,
+                ParameterId = (MicroflowParameterIdentifier)parameter.Identifier,
                 Expression = MicroflowExpression.FromString("$" + variableName)
             };
         }
