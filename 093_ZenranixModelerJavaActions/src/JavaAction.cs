@@ -8,6 +8,7 @@ using Zenranix.Modeler.JavaActions.CodeGeneration;
 using Zenranix.Modeler.ProtectedModules;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
+using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility.DIContainer;
 
 namespace Zenranix.Modeler.JavaActions
@@ -66,7 +67,7 @@ namespace Zenranix.Modeler.JavaActions
         private void CheckProtectedModuleRequirements(IProblems problems)
         {
             // Only API-exported actions need public parameter and return types.
-            if (this.ExportLevel == ExportLevel.Api)
+            if (this.ExportLevel == ExportLevel.API)
             {
                 foreach (var dataType in Parameters.Select(p => p.Type.GetMxType().ToDataType()))
                 {
@@ -111,7 +112,22 @@ namespace Zenranix.Modeler.JavaActions
             return type.ToDataType().ToStorage();
         }
 
-        public JavaAction(IFolder container, string name) : base(container, name) {}
+        private readonly UndoAware<ExportLevel> _exportLevel;
+
+        public JavaAction(IFolder container, string name) : base(container, name)
+        {
+            _exportLevel = new UndoAware<ExportLevel>(this, ExportLevel.Hidden);
+        }
+
+        /// <summary>
+        /// Whether the action can be used from outside its protected module (API) or not (Hidden).
+        /// </summary>
+        [ModelProperty("ExportLevel", RetentionType.Default, SdkName = "exportLevel", IsPublic = true)]
+        public ExportLevel ExportLevel
+        {
+            get => _exportLevel.Value;
+            set => _exportLevel.Value = value;
+        }
 
         [UsedImplicitly]
         private JavaAction(IFolder container) : this(container, "") {}
