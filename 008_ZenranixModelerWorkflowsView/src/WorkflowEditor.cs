@@ -377,7 +377,7 @@ namespace Zenranix.Modeler.Workflows.View
 
     private IEnumerable<ToolboxTool> GetUserTaskTools()
     {
-      yield return CreateTool(() => WorkflowUtils.CreateUserTask());
+      yield return CreateTool(() => WorkflowUtils.CreateSingleUserTask());
     }
 
     private IEnumerable<ToolboxTool> GetSystemTools()
