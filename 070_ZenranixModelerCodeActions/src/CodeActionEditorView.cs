@@ -5,6 +5,7 @@ using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.WebServer;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Projects;
+using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.CodeActions
 {
@@ -33,11 +34,11 @@ namespace Zenranix.Modeler.CodeActions
             project.DocumentContentsChanged += RegenerateOnDocumentContentsChanged;
         }
 
-        private void RegenerateOnDocumentContentsChanged(IDocument document, bool onlyVisualChanges)
+        private void RegenerateOnDocumentContentsChanged(IEnumerable<IDocumentBase> documents, bool onlyVisualChanges, ChangeSource source)
         {
-            // The event fires for any document in the project; only changes to this code action
+            // The event fires for any documents in the project; only changes to this code action
             // are handled.
-            if (document != codeAction)
+            if (!documents.Contains(codeAction))
                 return;
 
             // Regenerates the code editor content from the model while keeping user-written code,
