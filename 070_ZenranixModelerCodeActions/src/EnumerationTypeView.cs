@@ -30,7 +30,7 @@ namespace Zenranix.Modeler.CodeActions
 
         public override void CollectControls(ICodeAction codeAction, IGroup grp)
         {
-            grp.AddIdentifierSelector(codeAction, "Enumeration", enumeration => SelectEnumeration(codeAction, enumeration))
+            grp.AddIdentifierSelector<EnumerationIdentifier, IEnumeration>(codeAction, "Enumeration", enumeration => SelectEnumeration(codeAction, enumeration))
                .Get(() =>
                {
                    var id = enumIdPointer.Get();

@@ -19,7 +19,7 @@ namespace Zenranix.Modeler.JavaActions
         public override void CollectControls(IGroup grp, IMicroflowAction action)
         {
             // The stored value is the microflow's identifier, not the microflow object.
-            GroupBaseUtil.AddIdentifierSelector(grp, action, DefaultParameterName, microflow => SelectMicroflow(action, microflow))
+            GroupBaseUtil.AddIdentifierSelector<MicroflowIdentifier, IMicroflow>(grp, action, DefaultParameterName, microflow => SelectMicroflow(action, microflow))
                 .Get(() => ParameterValue.MicroflowId)
                 .Set(v => ParameterValue.MicroflowId = v);
         }

@@ -265,7 +265,7 @@ namespace Zenranix.Modeler.Workflows.View.ViewModel
 			var parameters = new List<NameAndType>
 			{
 				new NameAndType("Workflow",
-					MicroflowActions.WorkflowDataTypes.Workflow)
+					Workflows.MicroflowActions.WorkflowDataTypes.Workflow)
 			};
 
 			var entity = task.GetWorkflow().ParameterEntity.ValueOrDefault();
@@ -282,7 +282,7 @@ namespace Zenranix.Modeler.Workflows.View.ViewModel
 		{
 			var parameters = new List<NameAndType>
 			{
-				new NameAndType("UserTask", MicroflowActions.WorkflowDataTypes.UserTask)
+				new NameAndType("UserTask", Workflows.MicroflowActions.WorkflowDataTypes.UserTask)
 			};
 
 			var entity = task.GetWorkflow().ParameterEntity.ValueOrDefault();
