@@ -27,7 +27,7 @@ namespace Zenranix.Modeler.CodeActions
 
         public override void CollectControls(ICodeAction codeAction, IGroup grp)
         {
-            grp.AddSelector("Entity", entityType => SelectEntityType(codeAction, entityType), null)
+            grp.AddSelector<EntityType>("Entity", entityType => SelectEntityType(codeAction, entityType), null)
                .Get(() =>
                {
                    var value = entityTypePointer.Get();

@@ -28,7 +28,7 @@ namespace Zenranix.Modeler.Workflows.View.MicroflowActions
         {
             var workflowCallActionGroupControl = form.AddGroupBox("Action");
 
-            workflowCallActionGroupControl.AddSelector("Workflow", workflow => CommonSelectors.SelectDocument(Element, Element.Workflow, true, null, null, ModuleCategory.WORKFLOWS)).Get(() => Element.Workflow).Set(v => Element.Workflow = v);
+            workflowCallActionGroupControl.AddSelector<Workflow>("Workflow", workflow => CommonSelectors.SelectDocument(Element, Element.Workflow, true, null, null, ModuleCategory.WORKFLOWS)).Get(() => Element.Workflow).Set(v => Element.Workflow = v);
 
             var expectedEntity = Element.Workflow?.ParameterEntity.ValueOrDefault();
             // With no workflow selected, or a workflow without a context entity, there is no type

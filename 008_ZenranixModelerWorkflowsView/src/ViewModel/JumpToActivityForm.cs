@@ -7,6 +7,7 @@ using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Trees;
+using Node = Zenranix.Modeler.Utility.Trees.Node;
 using Zenranix.Modeler.Workflows.Model;
 using Zenranix.Modeler.Controls.Tree;
 
@@ -35,7 +36,7 @@ namespace Zenranix.Modeler.Workflows.View.ViewModel
             base.CollectGeneralControls(grp);
             // The selector writes the chosen activity straight into the element's target; the
             // getter supplies the current target as the initial selection.
-            grp.AddSelector("Target", selection => SelectTargetActivity(Element, selection, iconManager))
+            grp.AddSelector<WorkflowActivity>("Target", selection => SelectTargetActivity(Element, selection, iconManager))
                 .Get(() => Element.TargetActivity)
                 .Set(v => Element.TargetActivity = v);
         }
