@@ -10,6 +10,7 @@ using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Workflows.Model;
+using MicroflowCallParameterMapping = Zenranix.Modeler.Workflows.Model.MicroflowCallParameterMapping;
 using Zenranix.Modeler.Workflows.View.Analytics;
 
 namespace Zenranix.Modeler.Workflows.View.ViewModel
