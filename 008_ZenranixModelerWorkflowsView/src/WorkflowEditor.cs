@@ -30,6 +30,10 @@ using Zenranix.Modeler.Workflows.Model;
 using Zenranix.Modeler.Workflows.View.Analytics;
 using Zenranix.Modeler.Workflows.View.Sdk;
 using Zenranix.Modeler.Workflows.View.ViewModel;
+using Flow = Zenranix.Modeler.Workflows.Model.Flow;
+using HorizontalAlignment = Eto.Forms.HorizontalAlignment;
+using IMoveLeftRight = Zenranix.Modeler.Workflows.View.ViewModel.IMoveLeftRight;
+using ToolBar = Zenranix.Modeler.Controls.ToolBar.ToolBar;
 
 namespace Zenranix.Modeler.Workflows.View
 {
@@ -125,9 +129,9 @@ namespace Zenranix.Modeler.Workflows.View
       this.workflowEditor.PostMessage("openWorkflow", this.workflow.ID.ToString(), GetActiveProblemsJson());
     }
 
-    private void OnDocumentContentsChanged(IDocument document, bool onlyVisualChanges)
+    private void OnDocumentContentsChanged(IEnumerable<IDocumentBase> documents, bool onlyVisualChanges, ChangeSource source)
     {
-      if (document == workflow)
+      if (documents.Contains(workflow))
       {
         // Only edits to this workflow's document recollect dependencies and push them to the
         // browser. Changes to other documents are ignored.

@@ -148,6 +148,7 @@ namespace Zenranix.Modeler.Workflows.Model
                    .Select(workflow => workflow.ParameterEntity.ValueOrDefault())
                    .Select(e => GetParameter(DataType.Object(e))
                        .Select(p => ToParameterMapping(p, "WorkflowContext"))
+                       .ValueOrDefault()
                    );
                 return new List<Option<MicroflowCallParameterMapping>>
                     {

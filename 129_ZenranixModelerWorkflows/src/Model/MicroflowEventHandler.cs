@@ -93,7 +93,7 @@ namespace Zenranix.Modeler.Workflows.Model
                     GetParameter(WorkflowDataTypes.WorkflowEvent).Select(p => ToParameterMapping(p, "WorkflowEvent")),
                     GetParameter(WorkflowDataTypes.Workflow).Select(p => ToParameterMapping(p, "WorkflowInstance")),
                     GetParameter(WorkflowDataTypes.UserTask).Select(p => ToParameterMapping(p, "CurrentTask")),
-                    GetWorkflow().Select(w => w.ParameterEntity.ValueOrDefault()).Select(e => GetParameter(DataType.Object(e)).Select(p => ToParameterMapping(p, "WorkflowContext")))
+                    GetWorkflow().Select(w => w.ParameterEntity.ValueOrDefault()).Select(e => GetParameter(DataType.Object(e)).Select(p => ToParameterMapping(p, "WorkflowContext")).ValueOrDefault())
                 }.Values().ToList());
         }
 
