@@ -5,7 +5,7 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Utility;
-using Zenranix.Modeler.Utility.Trees;
+using Zenranix.Modeler.Controls.Tree;
 
 namespace Zenranix.Modeler.CodeActions
 {
@@ -51,7 +51,7 @@ namespace Zenranix.Modeler.CodeActions
 
             // Only entities and type parameters can be confirmed. The other tree nodes only group
             // them.
-            var newType = CommonSelectors.Select("Select Type", nodes, defaultSelection, false, o => o is Entity || o is TypeParameter);
+            var newType = CommonSelectors.Select<object>("Select Type", nodes, defaultSelection, false, o => o is Entity || o is TypeParameter);
             if (!newType.HasValue)
             {
                 return SelectorResult.Cancel<EntityType>();
@@ -76,14 +76,13 @@ namespace Zenranix.Modeler.CodeActions
         private static List<Node> GetTypeParameterNodes(ICodeAction codeAction)
         {
             var nodes = new List<Node>();
-            var typeParamNode = new Node(codeAction, "Type parameters", Modeler.Utility.ImageRegistry.Get(codeAction), false,
-                true, null, false, Modeler.Utility.ImageRegistry.GetEto(codeAction));
+            var typeParamNode = new Node(codeAction, "Type parameters", Modeler.Utility.ImageRegistry.GetEto(codeAction), false,
+                true, false, null);
             typeParamNode.InitiallyExpanded = true;
             foreach (var typeParam in codeAction.TypeParameters)
             {
                 typeParamNode.Add(
-                    new Node(typeParam, typeParam.Name, Theming.Icons.TypeParameter, false, true, null, false, Theming.EtoIcons.TypeParameter,
-                        null));
+                    new Node(typeParam, typeParam.Name, Theming.EtoIcons.TypeParameter, false, true, false, null));
             }
 
             nodes.Add(typeParamNode);
