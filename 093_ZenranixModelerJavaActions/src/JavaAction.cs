@@ -8,7 +8,7 @@ using Zenranix.Modeler.JavaActions.CodeGeneration;
 using Zenranix.Modeler.ProtectedModules;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
-using Zenranix.Modeler.Undo;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.DIContainer;
 
 namespace Zenranix.Modeler.JavaActions

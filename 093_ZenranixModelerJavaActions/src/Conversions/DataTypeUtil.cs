@@ -11,16 +11,16 @@ namespace Zenranix.Modeler.JavaActions.Conversions
 		/// </summary>
 		public static MxType ToMxType(this DataType dataType) => dataType.Kind switch
 		{
-			DataTypeKind.Boolean => new BooleanType(),
-			DataTypeKind.Decimal => new DecimalType(),
-			DataTypeKind.Integer => new IntegerType(),
-			DataTypeKind.Float => new FloatType(),
-			DataTypeKind.DateTime => new DateTimeType(),
+			DataTypeKind.Boolean => new BooleanType(null),
+			DataTypeKind.Decimal => new DecimalType(null),
+			DataTypeKind.Integer => new IntegerType(null),
+			DataTypeKind.Float => new FloatType(null),
+			DataTypeKind.DateTime => new DateTimeType(null),
 			DataTypeKind.String => new StringType(),
 			DataTypeKind.Enumeration => new EnumerationType(null, dataType.EnumerationId),
 			DataTypeKind.Object => new ConcreteEntityType(null, dataType.EntityId),
 			DataTypeKind.List => new ListType(null, new ConcreteEntityType(null, dataType.EntityId)),
-			_ => new BooleanType(),
+			_ => new BooleanType(null),
 		};
 	}
 }
