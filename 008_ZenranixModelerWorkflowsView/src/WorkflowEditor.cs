@@ -162,7 +162,7 @@ namespace Zenranix.Modeler.Workflows.View
 
     private Option<IWorkflowElementView> GetView(Guid elementId)
     {
-      return GetElement(elementId).Select(this.viewRegistry.CreateView);
+      return GetElement(elementId).Select(element => this.viewRegistry.CreateView(element).ValueOrDefault());
     }
 
     private void OnEditorMessage(string message, dynamic data)

@@ -46,7 +46,7 @@ namespace Zenranix.Modeler.JavaActions.CodeGeneration
 			// workflows/Workflows.java under proxiesDir.
 			var filename = Path.Combine(directory, $"{WORKFLOWS_PROXIES_CLASS_NAME}.java");
 
-			templateWriter.WriteTemplate(filename, moduleData, Templates.Workflows);
+			templateWriter.WriteTemplate(filename, moduleData, Workflows.JavaProxy.Templates.Workflows);
 			generatedFiles.Add(filename);
 		}
 
