@@ -12,7 +12,7 @@ namespace Zenranix.Modeler.Workflows.View.ViewModel
     /// </summary>
     internal class CallWorkflowActivityForm : WorkflowActivityForm<CallWorkflowActivity>
     {
-        public CallWorkflowActivityForm([NotNull] CallWorkflowActivity element) : base(element, withOutcomes: true)
+        public CallWorkflowActivityForm([NotNull] CallWorkflowActivity element) : base(element)
         {
         }
 

@@ -35,7 +35,7 @@ namespace Zenranix.Modeler.Workflows.View.ViewModel
         /// </summary>
         protected abstract string OutcomesGridHash { get; }
 
-        protected ConditionOutcomeActivityForm([NotNull] T element, IAnalyticsEventManager analyticsEventManager) : base(element, withOutcomes: true)
+        protected ConditionOutcomeActivityForm([NotNull] T element, IAnalyticsEventManager analyticsEventManager) : base(element)
         {
             this.analyticsEventManager = analyticsEventManager;
         }

@@ -13,7 +13,7 @@ namespace Zenranix.Modeler.Workflows.View.ViewModel
     /// </summary>
     public class EndWorkflowActivityForm : WorkflowActivityForm<EndWorkflowActivity>
     {
-        public EndWorkflowActivityForm([NotNull] EndWorkflowActivity element) : base(element, withOutcomes: false)
+        public EndWorkflowActivityForm([NotNull] EndWorkflowActivity element) : base(element)
         {
         }
     }
