@@ -109,7 +109,7 @@ namespace Zenranix.Modeler.Workflows.Model
 				{
 					// The page must take exactly one user task instance object, which is what the
 					// running task hands it.
-					var expectedPageParameter = DataType.Object(WorkflowModuleIdentifiers.WorkflowUserTaskInstance);
+					var expectedPageParameter = DataType.Object(WorkflowModuleIdentifiers.WorkflowUserTask);
 					if (!page.GetFormParameter().Equals(expectedPageParameter))
 					{
 						problems.AddError(ProblemDescriptions.CE0569__SELECTED_PAGE_EXPECTS_OBJECT_OF_TYPE__PAGE_SETTINGS(page.Name, expectedPageParameter.ToString()))
