@@ -78,7 +78,7 @@ namespace Zenranix.Modeler.CodeActions.CallActions
         /// <summary>
         /// An action exposed as a microflow action takes its caption as the dialog title.
         /// </summary>
-        public override LocalizableString Title => IsExposedAsMicroflowAction()
+        public override string Title => IsExposedAsMicroflowAction()
             ? Element.Action.MicroflowActionInfo.Caption.TitleCase()
             : base.Title;
 
