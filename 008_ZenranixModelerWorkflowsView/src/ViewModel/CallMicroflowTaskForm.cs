@@ -10,6 +10,7 @@ using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Workflows.Model;
+using MicroflowCallParameterMapping = Zenranix.Modeler.Workflows.Model.MicroflowCallParameterMapping;
 using Zenranix.Modeler.Workflows.View.Analytics;
 
 namespace Zenranix.Modeler.Workflows.View.ViewModel
@@ -78,7 +79,7 @@ namespace Zenranix.Modeler.Workflows.View.ViewModel
         private static bool InitializeNewMicroflow(Microflow microflow, CallMicroflowTask task)
         {
             List<NameAndType> parameters = new List<NameAndType>();
-            IEntity entity = task.GetWorkflow().ContextEntity;
+            IEntity entity = task.GetWorkflow().ParameterEntity.ValueOrDefault();
             if (entity != null)
             {
                 parameters.Add(new NameAndType(entity.Name, DataType.Object(entity)));

@@ -215,7 +215,7 @@ namespace Zenranix.Modeler.Workflows.View.ViewModel
 			obj.AddToolSeparator();
 			obj.AddToolMoveUpButton(Element.MoveOutcomeLeft);
 			obj.AddToolMoveDownButton(Element.MoveOutcomeRight);
-			obj.AddTextColumn("Name", 10, o => o.Caption).FixedWidth(false);
+			obj.AddTextColumn("Name", 10, o => o.Value).FixedWidth(false);
 			// Double-activating a row opens the editor. The grid is rebuilt only when the dialog
 			// was confirmed, so the caption column picks up the change.
 			obj.GetUnderlyingGrid().ActivateRow += (_, outcome) =>
@@ -265,10 +265,10 @@ namespace Zenranix.Modeler.Workflows.View.ViewModel
 			var parameters = new List<NameAndType>
 			{
 				new NameAndType("Workflow",
-					MicroflowActions.WorkflowDataTypes.Workflow)
+					Workflows.MicroflowActions.WorkflowDataTypes.Workflow)
 			};
 
-			var entity = task.GetWorkflow().ContextEntity;
+			var entity = task.GetWorkflow().ParameterEntity.ValueOrDefault();
 			if (entity != null)
 				parameters.Add(new NameAndType(entity.Name, DataType.Object(entity)));
 
@@ -282,10 +282,10 @@ namespace Zenranix.Modeler.Workflows.View.ViewModel
 		{
 			var parameters = new List<NameAndType>
 			{
-				new NameAndType("UserTask", MicroflowActions.WorkflowDataTypes.UserTask)
+				new NameAndType("UserTask", Workflows.MicroflowActions.WorkflowDataTypes.UserTask)
 			};
 
-			var entity = task.GetWorkflow().ContextEntity;
+			var entity = task.GetWorkflow().ParameterEntity.ValueOrDefault();
 			if (entity != null)
 				parameters.Add(new NameAndType(entity.Name, DataType.Object(entity)));
 
