@@ -259,6 +259,10 @@ namespace Zenranix.Modeler.Deployment
 
 			public bool IsCancellationRequested => false;
 
+			public bool CancellationPending => false;
+
+			public bool Cancelled { get; set; }
+
 			public void ReportMessage(LocalizableString message)
 			{
 				this.mainProgressInfo.ReportMessage(message);

@@ -23,6 +23,8 @@ namespace Zenranix.Modeler.Core.View.MainWindow
 
 		private readonly IModelerSettingsManager modelerSettingsManager;
 		private readonly IContainer container;
+		private readonly IApplicationManager applicationManager;
+		private readonly IModelerVersionProvider modelerVersionProvider;
 
 		private Form mainWindow;
 		private int left;
@@ -34,6 +36,15 @@ namespace Zenranix.Modeler.Core.View.MainWindow
 		private LocalizableString statusText = LocalizableString.Empty;
 
 		public event Action Activated;
+
+		/// <summary>
+		/// The title is the application manager's, which rebuilds it when a project opens or closes.
+		/// </summary>
+		public event Action<string> TitleChanged
+		{
+			add => applicationManager.TitleChanged += value;
+			remove => applicationManager.TitleChanged -= value;
+		}
 		public event Action<Image> AppIconChanged;
 		public event Action StatusChanged;
 		public event Action RequestFlashWindow;
@@ -48,10 +59,13 @@ namespace Zenranix.Modeler.Core.View.MainWindow
 		/// The dock control's view model is taken from the container when the layout is used: its
 		/// tool windows take this manager themselves.
 		/// </summary>
-		public MainWindowManager(IModelerSettingsManager modelerSettingsManager, IContainer container)
+		public MainWindowManager(IModelerSettingsManager modelerSettingsManager, IContainer container,
+			IApplicationManager applicationManager, IModelerVersionProvider modelerVersionProvider)
 		{
 			this.modelerSettingsManager = modelerSettingsManager;
 			this.container = container;
+			this.applicationManager = applicationManager;
+			this.modelerVersionProvider = modelerVersionProvider;
 
 			var layout = modelerSettingsManager.Settings.MainWindowLayout;
 			left = layout.Left;
@@ -62,6 +76,10 @@ namespace Zenranix.Modeler.Core.View.MainWindow
 		}
 
 		public Image AppIcon => mainWindow?.Icon;
+
+		public string Title => applicationManager.Title;
+
+		public string Version => modelerVersionProvider.GetDisplayVersion();
 
 		public int Left
 		{

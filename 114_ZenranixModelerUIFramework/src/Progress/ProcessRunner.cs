@@ -41,6 +41,10 @@ public class ProcessRunner : IProcessRunner, IProcessProgressInfo, IProgressInfo
 
     public bool IsCancellationRequested => CancellationToken.IsCancellationRequested;
 
+    public bool CancellationPending => IsCancellationRequested;
+
+    public bool Cancelled { get => IsCancellationRequested; set { if (value) RequestCancellation(); } }
+
     public bool ReportsProgress => currentStep?.ReportsProgress == true;
 
     public LocalizableString Title => Process?.Title ?? LocalizableString.Empty;

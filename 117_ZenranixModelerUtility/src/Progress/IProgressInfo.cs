@@ -11,6 +11,11 @@ namespace Zenranix.Modeler.Utility.Progress {
 		bool IsCancellationRequested { get; }
 		void RequestCancellation();
 		void ThrowIfCancellationRequested();
+		/// <summary>
+		/// The older names: CancellationPending reads IsCancellationRequested; a step sets Cancelled to stop the process.
+		/// </summary>
+		bool CancellationPending { get; }
+		bool Cancelled { get; set; }
 	}
 
 }

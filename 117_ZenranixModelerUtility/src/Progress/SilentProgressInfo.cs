@@ -15,6 +15,10 @@ public class SilentProgressInfo : IProgressInfo
 
     public bool IsCancellationRequested => this.CancellationToken.IsCancellationRequested;
 
+    public bool CancellationPending => this.IsCancellationRequested;
+
+    public bool Cancelled { get => this.IsCancellationRequested; set { if (value) this.RequestCancellation(); } }
+
     /// <summary>
     /// The token is taken once from the owned source, so RequestCancellation is seen by every copy
     /// of the token.

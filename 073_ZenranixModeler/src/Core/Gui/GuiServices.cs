@@ -57,6 +57,7 @@ namespace Zenranix.Modeler.Core.Gui
 	public interface IMainWindowManager
 	{
 		event Action Activated;
+		event Action<string> TitleChanged;
 		event Action<Eto.Drawing.Image> AppIconChanged;
 		event Action StatusChanged;
 		event Action RequestFlashWindow;
@@ -67,6 +68,8 @@ namespace Zenranix.Modeler.Core.Gui
 		event Action SizeChanged;
 		event Action Shown;
 		Eto.Drawing.Image AppIcon { get; }
+		string Title { get; }
+		string Version { get; }
 		int Left { get; set; }
 		int Top { get; set; }
 		int Width { get; set; }
@@ -79,6 +82,10 @@ namespace Zenranix.Modeler.Core.Gui
 		Eto.Drawing.Size ClientSize { get; }
 		LocalizableString StatusText { get; set; }
 		bool StatusShowProgress { get; }
+		/// <summary>
+		/// This will cause the mouse pointer to be set to busy
+		/// </summary>
+		bool IsBusy { get; set; }
 		bool StatusShowCancelButton { get; set; }
 		void Init(Eto.Forms.Form mainWindow);
 		void SaveWindowCoordinates();
