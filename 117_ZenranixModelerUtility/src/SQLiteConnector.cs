@@ -71,6 +71,39 @@ namespace Zenranix.Modeler.Utility
             }
         }
 
+        /// <summary>
+        /// The form the settings manager uses: the action gets the storage's IDbConnector over one
+        /// connection to the file. readOnly stands where the form above has useTransaction (its
+        /// callers update and insert under readOnly: true), so true runs the action in one
+        /// transaction that commits when it returns.
+        /// </summary>
+        public static void Do(string filePath, bool readOnly, Action<Zenranix.Modeler.Storage.DbConnectors.IDbConnector> action)
+        {
+            Do<bool>(filePath, readOnly, (Zenranix.Modeler.Storage.DbConnectors.IDbConnector db) => {
+                action(db);
+                return true;
+            });
+        }
+
+        public static TResult Do<TResult>(string filePath, bool readOnly, Func<Zenranix.Modeler.Storage.DbConnectors.IDbConnector, TResult> action)
+        {
+            using (SqliteConnection sqliteConnection = Zenranix.Modeler.Storage.Mpr.Storage.SQLiteConnector.OpenConnection(filePath))
+            {
+                var connector = new Zenranix.Modeler.Storage.Mpr.Storage.DbConnector(sqliteConnection);
+                if (!readOnly)
+                {
+                    return action(connector);
+                }
+                using (SqliteTransaction sqliteTransaction = sqliteConnection.BeginTransaction())
+                {
+                    connector.Transaction = sqliteTransaction;
+                    TResult result = action(connector);
+                    sqliteTransaction.Commit();
+                    return result;
+                }
+            }
+        }
+
         private TResult TransactionDo<TResult>([InstantHandle] Func<TResult> action)
         {
             // A nested call joins the outer transaction, which commits or rolls back only when the

@@ -24,6 +24,7 @@ namespace Zenranix.Modeler.Core.View.MainWindow
     {
         private readonly IMainWindowManager mainWindowManager;
         private readonly IDeploymentManager deploymentManager;
+        private readonly IProjectManager projectManager;
         private readonly ILocalRunner localRunner;
         private readonly IAnalyticsEventManager analyticsEventManager;
 
@@ -37,6 +38,7 @@ namespace Zenranix.Modeler.Core.View.MainWindow
         {
             this.mainWindowManager = mainWindowManager;
             this.deploymentManager = deploymentManager;
+            this.projectManager = projectManager;
             this.localRunner = localRunner;
             this.analyticsEventManager = analyticsEventManager;
 
@@ -188,7 +190,7 @@ namespace Zenranix.Modeler.Core.View.MainWindow
                     this.IsStarting = true;
                     this.IsStarted = false;
                     this.StartButtonToolTip = null;
-                    this.deploymentManager.RunLocally();
+                    this.deploymentManager.RunLocally(this.projectManager.Project.Settings.ConfigurationSettings.ActiveConfiguration);
                     this.UpdateUI();
                 },
                 () => this.IsProjectOpen && !this.IsStarting && !this.IsPublishing);
@@ -247,7 +249,7 @@ namespace Zenranix.Modeler.Core.View.MainWindow
                 this.StartButtonToolTip = null;
                 this.ViewAppViewModel.IsViewAppEnabled = false;
             }
-            else if (this.localRunner.RuntimeStatus == ServiceStatus.Running)
+            else if (this.localRunner.RuntimeStatus == ServiceStatus.Started)
             {
                 this.IsStarting = false;
                 this.IsStarted = true;

@@ -261,7 +261,7 @@ namespace Zenranix.Modeler.Core.View.ToolWindows
         private void GoToFirstProblemFor(IDocumentObject element)
         {
             var problem = ShownProblems
-                .Where(pvm => pvm.Severity != ProblemSeverity.Hint)
+                .Where(pvm => pvm.Severity != ProblemSeverity.Deprecation)
                 .Where(pvm => pvm.FilteredLocations.Any(loc => loc.Object.Equals(element)))
                 .OrderBy(pvm => pvm.Severity == ProblemSeverity.Error ? 0 : 1)// Give priority to errors
                 .FirstOrDefault();

@@ -116,10 +116,10 @@ namespace Zenranix.Modeler.Core.View.ToolWindows
                     return errorIcon;
                 case ProblemSeverity.Warning:
                     return warningIcon;
-                case ProblemSeverity.Hint:
+                case ProblemSeverity.Deprecation:
                     return deprecationIcon;
             }
-            // Any severity outside Error, Warning and Hint throws here.
+            // Any severity outside Error, Warning and Deprecation throws here.
             throw new ArgumentOutOfRangeException(nameof(severity));
         }
     }

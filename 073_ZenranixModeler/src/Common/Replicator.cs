@@ -19,7 +19,7 @@ namespace Zenranix.Modeler.Common
     /// </summary>
     /// <param name="src">The source object to copy</param>
     /// <param name="dstContainer">The destination container.</param>
-    public static T MakeCopy<T>([NotNull] T src, [NotNull] IStorageObject dstContainer) where T : IStorageObject
+    public static T MakeCopy<T>([NotNull] this T src, [NotNull] IStorageObject dstContainer) where T : IStorageObject
     {
       Validate.ArgumentNotNull(src, nameof(src));
       Validate.ArgumentNotNull(dstContainer, nameof(dstContainer));
@@ -35,7 +35,7 @@ namespace Zenranix.Modeler.Common
     /// <param name="src">The source object to copy</param>
     /// <param name="dstContainer">The destination container, can be null.</param>
     /// <param name="dstContainerType">The destination container type.</param>
-    public static T MakeCopy<T>([NotNull] T src, [CanBeNullAttribute] IStorageObject dstContainer, [NotNull] Type dstContainerType) where T : IStorageObject
+    public static T MakeCopy<T>([NotNull] this T src, [CanBeNullAttribute] IStorageObject dstContainer, [NotNull] Type dstContainerType) where T : IStorageObject
     {
       Validate.ArgumentNotNull(src, nameof(src));
 

@@ -45,7 +45,7 @@ class ModelerSettingsManager : IModelerSettingsManager
     /// This is the key of the running version's row. Rows are looked up by exact string match on
     /// it.
     /// </summary>
-    static string ModelerVersionForSettings => ModelerVersion.GetRealVersion();
+    static string ModelerVersionForSettings => Utility.Versioning.ModelerVersion.GetRealVersion();
     internal static string SettingsFilePath => Path.Combine(LocalAppDataFolder, PRODUCT_NAME, SETTINGS_FILE_NAME);
     static string LocalAppDataFolder => Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.DoNotVerify);
 
@@ -416,7 +416,7 @@ class ModelerSettingsManager : IModelerSettingsManager
 
     static int CompareVersions(string versionA, string versionB)
     {
-        return VersionUtil.CompareParts(VersionUtil.GetParts(versionA), VersionUtil.GetParts(versionB));
+        return Utility.Versioning.VersionUtil.CompareParts(Utility.Versioning.VersionUtil.GetParts(versionA), Utility.Versioning.VersionUtil.GetParts(versionB));
     }
 
     static List<string> RetrieveVersions(IDbConnector db)
