@@ -10,6 +10,7 @@ using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Gui;
+using DpiUtil = Zenranix.Modeler.Theming.DpiUtil;
 
 namespace Zenranix.Modeler.Common
 {

@@ -8,6 +8,7 @@ using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.VersionControl;
+using DpiUtil = Zenranix.Modeler.Theming.DpiUtil;
 namespace Zenranix.Modeler.Common {
 	public sealed partial class ModalEditorForm : ModelerForm {
 		private readonly ModalEditorControl editorControl;

@@ -12,6 +12,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Collections;
 using Zenranix.Modeler.Utility.Trees;
 using Zenranix.Modeler.VersionControl.Status;
+using DpiUtil = Zenranix.Modeler.Theming.DpiUtil;
 
 namespace Zenranix.Modeler.Main
 {

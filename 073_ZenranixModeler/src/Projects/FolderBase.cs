@@ -201,7 +201,7 @@ namespace Zenranix.Modeler.Projects
 		/// <summary docname='IFolder.AddDocument(IConcreteFolder)'>
 		/// Added in version 3.0
 		/// </summary>
-		public void AddDocument(INamedDocument document, bool save, bool raiseStructureChanged = false, bool raiseSaveEvents = true, bool raiseDocumentAdded = true, bool addedByUser = true, IProgressInfo info = null, Option<DocumentCreatedAnalyticsEvent.Source> source = new Option<DocumentCreatedAnalyticsEvent.Source>())
+		public void AddDocument(INamedDocument document, bool save = false, bool raiseStructureChanged = false, bool raiseSaveEvents = true, bool raiseDocumentAdded = true, bool addedByUser = true, IProgressInfo info = null, Option<DocumentCreatedAnalyticsEvent.Source> source = new Option<DocumentCreatedAnalyticsEvent.Source>())
 		{
 			// The document joins the folder before it is saved and before events are raised, so
 			// the save and any handlers already see it in place.

@@ -47,9 +47,10 @@ public interface IFolder : IStorageUnit, IHasContext, INamedObject
 
     /// <summary>
     /// By default this raises save events and the added notification, counts the document as added
-    /// by the user, and does not raise structure-changed.
+    /// by the user, and does not raise structure-changed. Without save the document is only added
+    /// (callers such as the copy-paster save it themselves afterwards).
     /// </summary>
-    void AddDocument(INamedDocument document, bool save, bool raiseStructureChanged = false, bool raiseSaveEvents = true, bool raiseDocumentAdded = true, bool addedByUser = true, IProgressInfo info = null, Option<DocumentCreatedAnalyticsEvent.Source> source = default);
+    void AddDocument(INamedDocument document, bool save = false, bool raiseStructureChanged = false, bool raiseSaveEvents = true, bool raiseDocumentAdded = true, bool addedByUser = true, IProgressInfo info = null, Option<DocumentCreatedAnalyticsEvent.Source> source = default);
     void AddDocumentInTransaction(INamedDocument document);
 
     void RemoveDocument(INamedDocument document);

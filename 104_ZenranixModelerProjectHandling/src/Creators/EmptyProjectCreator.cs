@@ -33,7 +33,7 @@ namespace Zenranix.Modeler.ProjectHandling.Creators
 		{
 			using MemoryStream stream = new MemoryStream(MainResources.NewProject);
 			using var zipFile = packageImporter.ReadZipFile(stream);
-			ModelerPackage package = modelerPackageImporter.ReadPackageXml(zipFile);
+			ModelerPackage package = modelerPackageImporter.ReadPackageXml(zipFile, PackageType.Project);
 			try
 			{
 				return projectPackageImporter.Import(config, zipFile, package, "Create New App", isNewProject: true);

@@ -151,7 +151,7 @@ namespace Zenranix.Modeler.ProjectHandling.Openers
 			{
 				// Just a sanity check
 				const string warningMessage = "It seems that the app located at '{0}' is already open in another instance of Zenranix Studio Pro. Opening a app more than once is not supported.\r\n\r\nDo you want to open the app anyway?";
-				var warningResult = this.dialogs.AskWarning(string.Format(warningMessage, projectFilePath), new[] {"Open anyway", "Cancel"}, "Cancel");
+				var warningResult = this.dialogs.AskWarning(string.Format(warningMessage, projectFilePath), new Internationalization.LocalizableString[] {"Open anyway", "Cancel"}, "Cancel");
 				if (warningResult == "Cancel")
 				{
 					return new OpenProjectResult(OpenProjectStatus.Cancelled, null);
@@ -353,7 +353,7 @@ namespace Zenranix.Modeler.ProjectHandling.Openers
 				return ConvertAndSave(info, true);
 			}
 
-			var options = new List<string> { "Convert in-place" };
+			var options = new List<Internationalization.LocalizableString> { "Convert in-place" };
 			// Save as is not offered for version controlled files, so their path stays under
 			// source control.
 			if (!this.onlineServicesManager.IsVersionControlled(projectFilePath))

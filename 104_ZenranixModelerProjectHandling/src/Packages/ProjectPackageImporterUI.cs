@@ -78,7 +78,7 @@ namespace Zenranix.Modeler.ProjectHandling.Packages
 			try
 			{
 				using ZipFile zipFile = packageImporter.ReadZipFile(packageFilePath);
-				ModelerPackage package = modelerPackageImporter.ReadPackageXml(zipFile);
+				ModelerPackage package = modelerPackageImporter.ReadPackageXml(zipFile, PackageType.Project);
 				// Declining to overwrite counts as cancellation; failing to close the current
 				// project counts as failure.
 				if (!CheckExistingFiles(package, config.ProjectDirectory))
@@ -87,7 +87,7 @@ namespace Zenranix.Modeler.ProjectHandling.Packages
 				}
 				// The current project is closed only after the overwrite check, so declining
 				// leaves it open.
-				if (!projectCloser.CloseProject())
+				if (!projectCloser.CloseProject(false))
 				{
 					return ImportPackageStatus.Failure;
 				}

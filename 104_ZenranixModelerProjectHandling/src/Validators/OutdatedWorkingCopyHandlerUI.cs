@@ -137,7 +137,7 @@ namespace Zenranix.Modeler.ProjectHandling.Validators
 		/// </summary>
 		private string AskUserIntervention(bool isCollaborationWorkingCopy)
 		{
-			string[] buttonLabels = new string[2]
+			Internationalization.LocalizableString[] buttonLabels = new Internationalization.LocalizableString[2]
 			{
 				Resources.MergeButtonText,
 				Resources.ResolveLaterButtonText

@@ -12,6 +12,7 @@ using Zenranix.Modeler.Texts;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.DIContainer;
+using DpiUtil = Zenranix.Modeler.Theming.DpiUtil;
 
 namespace Zenranix.Modeler.Common.GUI {
 
