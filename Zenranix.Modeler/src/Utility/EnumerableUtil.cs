@@ -10,6 +10,21 @@ namespace Zenranix.Modeler.Utility
     public static class EnumerableUtil
     {
         /// <summary>
+        /// Splits the items in one pass: those that match the predicate, and the rest, each in
+        /// their original order.
+        /// </summary>
+        public static (List<T> Matching, List<T> Remainder) WhereWithRemainder<T>(this IEnumerable<T> items, Func<T, bool> predicate)
+        {
+            var matching = new List<T>();
+            var remainder = new List<T>();
+            foreach (var item in items)
+            {
+                (predicate(item) ? matching : remainder).Add(item);
+            }
+            return (matching, remainder);
+        }
+
+        /// <summary>
         /// The items' texts joined with ", ".
         /// </summary>
         public static string CommaSeparated<T>(this IEnumerable<T> items)

@@ -62,18 +62,18 @@ public class ProjectBackupService : IProjectBackupService
 
         if (result.IsError)
         {
-            return result.ErrorValue;
+            return NewResult.Error(result.ErrorValue);
         }
 
         // Handler exceptions become error results, so callers of the Result-returning methods only
         // ever get a Result.
         try
         {
-            return result.OkValue.Backup(projectFilePath);
+            return NewResult.Ok(result.OkValue.Backup(projectFilePath));
         }
         catch (Exception e)
         {
-            return new ProjectBackupError(e);
+            return NewResult.Error(new ProjectBackupError(e));
         }
     }
 
@@ -82,16 +82,16 @@ public class ProjectBackupService : IProjectBackupService
         Result<IVersionedProjectBackup, ProjectBackupError> result = FindRestorer(projectFilePath);
         if (result.IsError)
         {
-            return result.ErrorValue;
+            return NewResult.Error(result.ErrorValue);
         }
 
         try
         {
-            return result.OkValue.Restore(projectFilePath);
+            return NewResult.Ok(result.OkValue.Restore(projectFilePath));
         }
         catch (Exception e)
         {
-            return new ProjectBackupError(e);
+            return NewResult.Error(new ProjectBackupError(e));
         }
     }
 
@@ -117,7 +117,7 @@ public class ProjectBackupService : IProjectBackupService
             Result<DatabaseFormat, ProjectBackupError> databaseFormatResult = GetDatabaseFormat(projectFilePath);
             if (databaseFormatResult.IsError)
             {
-                return databaseFormatResult.ErrorValue;
+                return NewResult.Error(databaseFormatResult.ErrorValue);
             }
 
             DatabaseFormat databaseFormat = databaseFormatResult.OkValue;
@@ -128,15 +128,15 @@ public class ProjectBackupService : IProjectBackupService
                 p.SupportedStorageVersion == databaseFormat);
             if (backupService == null)
             {
-                return new ProjectBackupError(
-                    string.Format(unableToFindServiceForDatabaseFormat, databaseFormat, projectFilePath));
+                return NewResult.Error(new ProjectBackupError(
+                    string.Format(unableToFindServiceForDatabaseFormat, databaseFormat, projectFilePath)));
             }
 
-            return backupService;
+            return NewResult.Ok(backupService);
         }
         catch (Exception e)
         {
-            return new ProjectBackupError(e);
+            return NewResult.Error(new ProjectBackupError(e));
         }
     }
 
@@ -149,14 +149,14 @@ public class ProjectBackupService : IProjectBackupService
             IVersionedProjectBackup backupService = projectBackupers.SingleOrDefault(p => p.CanRestore(projectFilePath));
             if (backupService == null)
             {
-                return new ProjectBackupError(string.Format(unableToFindServiceForProject, projectFilePath));
+                return NewResult.Error(new ProjectBackupError(string.Format(unableToFindServiceForProject, projectFilePath)));
             }
 
-            return backupService;
+            return NewResult.Ok(backupService);
         }
         catch (Exception e)
         {
-            return new ProjectBackupError(e);
+            return NewResult.Error(new ProjectBackupError(e));
         }
     }
 
@@ -169,9 +169,9 @@ public class ProjectBackupService : IProjectBackupService
         Result<Metadata> metadataResult = metadataRetriever.RetrieveMetadata(projectFilePath);
         if (metadataResult.Failed)
         {
-            return new ProjectBackupError(metadataResult.Exception);
+            return NewResult.Error(new ProjectBackupError(metadataResult.Exception));
         }
 
-        return metadataResult.Value.DatabaseFormat;
+        return NewResult.Ok(metadataResult.Value.DatabaseFormat);
     }
 }

@@ -9,6 +9,8 @@ using System.Collections.Immutable;
 using System.Linq;
 using Eto.Forms;
 using Zenranix.Modeler.Internationalization;
+using Zenranix.Modeler.Controls.Menus;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Operations;
 using Zenranix.Modeler.Utility.Profiling;
 using Zenranix.Modeler.ProtectedModules;
@@ -61,7 +63,7 @@ public class NamedDocumentNode : DocumentNode, INamedDocumentNode
 
         items.EnsureSeparator();
 
-        var exportLevel = NamedDocument is IHasExportLevel { ExportLevel: ExportLevel.API } ? ExportLevel.Private : ExportLevel.API;
+        var exportLevel = NamedDocument is IHasExportLevel { ExportLevel: ExportLevel.API } ? ExportLevel.Hidden : ExportLevel.API;
         var exportLevelString = $"Set export level to '{exportLevel.GetCaption()}'";
         items.Add(new ActionMenuItemModel(exportLevelString, () => DIContainer.ServiceLocator.ObsoleteResolve<IUpdaterFactory>()
             .Create(NamedDocument.GetProject()).UpdateDocuments("Set export level", documents, exportLevelString.LowerCaseFirst(), doc =>
