@@ -127,7 +127,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
 
             // DeleteIfNoReferences on either side wins over DeleteMeAndReferences when both are
             // present; with neither, no outline is drawn.
-            if (Element.DeleteBehavior.ParentDeleteBehavior == DeletingBehavior.DeleteIfNoReferences || Element.DeleteBehavior.ChildDeleteBehavior == DeletingBehavior.DeleteIfNoReferences)
+            if (Element.DeleteBehavior.ParentDeleteBehavior == DeletingBehavior.DeleteMeIfNoReferences || Element.DeleteBehavior.ChildDeleteBehavior == DeletingBehavior.DeleteMeIfNoReferences)
             {
                 graphics.FillRectangle(StyleSheet.AssociationOutlineDeleteNoReferencesBrush, rect);
             }

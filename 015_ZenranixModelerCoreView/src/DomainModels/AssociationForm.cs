@@ -138,7 +138,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
 			AssociationDeleteBehavior deleteBehavior = base.Element.DeleteBehavior;
 			// "Not set" means both sides still keep references, which is the state with no delete
 			// rule configured.
-			if (deleteBehavior.ChildDeleteBehavior == DeletingBehavior.KeepReferences && deleteBehavior.ParentDeleteBehavior == DeletingBehavior.KeepReferences)
+			if (deleteBehavior.ChildDeleteBehavior == DeletingBehavior.DeleteMeButKeepReferences && deleteBehavior.ParentDeleteBehavior == DeletingBehavior.DeleteMeButKeepReferences)
 			{
 				return "Not set";
 			}
@@ -153,7 +153,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
 				.AddComboBoxEnum<AssociationType>("Type")
 				.Get(() => Element.Type)
 				.Set(v => Element.Type = v)
-				.DefaultValue(AssociationType.OneToOne)
+				.DefaultValue(AssociationType.Reference)
 				.Editable(Element.Capabilities.CanEditOwnerAndType);
 			c
 				.AddComboBoxEnum<AssociationOwner>("Owner")
@@ -248,9 +248,9 @@ namespace Zenranix.Modeler.Core.View.DomainModels
 			multiplicity = v;
 			// Many-to-many cannot cascade deletes to the child side, so a DeleteBoth choice is
 			// reset to KeepReferences as soon as that multiplicity is picked.
-			if (multiplicity == MultiplicityType.ManyToMany && base.Element.DeleteBehavior.ChildDeleteBehavior == DeletingBehavior.DeleteBoth)
+			if (multiplicity == MultiplicityType.ManyToMany && base.Element.DeleteBehavior.ChildDeleteBehavior == DeletingBehavior.DeleteMeAndReferences)
 			{
-				base.Element.DeleteBehavior.ChildDeleteBehavior = DeletingBehavior.KeepReferences;
+				base.Element.DeleteBehavior.ChildDeleteBehavior = DeletingBehavior.DeleteMeButKeepReferences;
 			}
 		}
 
@@ -296,16 +296,16 @@ namespace Zenranix.Modeler.Core.View.DomainModels
 			{
 				{
 					keepLabel,
-					DeletingBehavior.KeepReferences
+					DeletingBehavior.DeleteMeButKeepReferences
 				}
 			};
 			// Cascading is offered only when the opposite side can itself be deleted; otherwise
 			// just keep and refuse-if-referenced are listed.
 			if (isChild ? base.Element.Parent.Capabilities.CanDelete.Successful : base.Element.ChildEntity.Capabilities?.CanDelete.Successful == true)
 			{
-				source.Add(deleteBothLabel, DeletingBehavior.DeleteBoth);
+				source.Add(deleteBothLabel, DeletingBehavior.DeleteMeAndReferences);
 			}
-			source.Add(deleteOnlyLabel, DeletingBehavior.ErorIfReferenced);
+			source.Add(deleteOnlyLabel, DeletingBehavior.DeleteMeIfNoReferences);
 			// Inverting the list keys captions by behavior, which assumes each behavior appears
 			// once and each caption is unique.
 			var allowedValueCaptions = source.ToDictionary(p => p.Value, p => p.Key);
@@ -316,7 +316,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
 				.Editable(base.Element.Capabilities.CanEditDeleteBehavior);
 			// The error-message box is added only if refuse-if-referenced is the value at build
 			// time, so it does not appear on a later switch until the form is rebuilt.
-			if (deleteBehaviorPointer.Get() == DeletingBehavior.ErorIfReferenced)
+			if (deleteBehaviorPointer.Get() == DeletingBehavior.DeleteMeIfNoReferences)
 			{
 				groupBoxSpec.AddLabel("Error message if " + tt + " object cannot be deleted");
 				groupBoxSpec.AddMultilineTextBox("Error message", height: 3)
@@ -348,20 +348,20 @@ namespace Zenranix.Modeler.Core.View.DomainModels
 				switch (multiplicity)
 				{
 					case MultiplicityType.OneToOne:
-						base.Element.Type = AssociationType.OneToOne;
+						base.Element.Type = AssociationType.Reference;
 						base.Element.Owner = AssociationOwner.Both;
 						break;
-					// One-to-many is stored as Type OneToOne with Owner Default, while one-to-one
+					// One-to-many is stored as Type Reference with Owner Default, while one-to-one
 					// is the same Type with Owner Both; the pair, not Type alone, encodes the
 					// multiplicity.
 					case MultiplicityType.OneToMany:
-						base.Element.Type = AssociationType.OneToOne;
+						base.Element.Type = AssociationType.Reference;
 						base.Element.Owner = AssociationOwner.Default;
 						break;
 					// Only many-to-many takes the direction chosen in the Navigability group; the
 					// other cases overwrite Owner regardless of what was held in the owner field.
 					case MultiplicityType.ManyToMany:
-						base.Element.Type = AssociationType.ManyToMany;
+						base.Element.Type = AssociationType.ReferenceSet;
 						base.Element.Owner = owner;
 						break;
 				}

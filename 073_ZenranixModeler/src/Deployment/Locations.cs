@@ -67,7 +67,7 @@ namespace Zenranix.Modeler.Deployment
         /// When relativeToProjectDir is true, the result is just the directory name, for example
         /// "javasource".
         /// </summary>
-        public static string GetJavaSourceDirectory([NotNull] IProject project, bool relativeToProjectDir)
+        public static string GetJavaSourceDirectory([NotNull] IProject project, bool relativeToProjectDir = false)
         {
             return Path.Combine(relativeToProjectDir ? "" : project.ProjectDir, JAVA_SOURCE_DIRECTORY_NAME);
         }
@@ -101,12 +101,12 @@ namespace Zenranix.Modeler.Deployment
                 module.Name.ToLowerInvariant());
         }
 
-        public static string GetResourcesDirectory([NotNull] IProject project, bool relativeToProjectDir)
+        public static string GetResourcesDirectory([NotNull] IProject project, bool relativeToProjectDir = false)
         {
             return Path.Combine(relativeToProjectDir ? "" : project.ProjectDir, RESOURCES_DIRECTORY_NAME);
         }
 
-        public static string GetUserLibDirectory([NotNull] IProject project, bool relativeToProjectDir)
+        public static string GetUserLibDirectory([NotNull] IProject project, bool relativeToProjectDir = false)
         {
             return Path.Combine(relativeToProjectDir ? "" : project.ProjectDir, USER_LIB_DIRECTORY_NAME);
         }

@@ -160,7 +160,7 @@ class ModelerSettingsManager : IModelerSettingsManager
                     // Major and Minor are parsed in SQL from the text before the first dot and
                     // between the first two dots, so "5.2.1" gives Major 5 and Minor 2.
                     command.CommandText = $"SELECT json_extract(Settings, '$.{nameof(ModelerSettings.ThemeName)}'),\r\n                        CAST(SUBSTR(Version, 1, INSTR(Version, '.')-1) AS INTEGER) AS Major,\r\n                        CAST(SUBSTR(SUBSTR(Version, INSTR(Version, '.')+1), 1, INSTR(SUBSTR(Version, INSTR(Version, '.')+1), '.')-1) AS INTEGER) AS Minor\r\n                    FROM {SETTINGS_TABLE_NAME}\r\n                    WHERE Version = $DisplayVersion OR Major < $Major OR (Major = $Major AND Minor < $Minor)\r\n                    ORDER BY Major DESC, Minor DESC\r\n                    LIMIT 1;";
-                    command.AddParameter("DisplayVersion", ModelerVersion.GetVersion());
+                    command.AddParameter("DisplayVersion", Utility.Versioning.ModelerVersion.GetVersion());
                     command.AddParameter("Major", version.Major);
                     command.AddParameter("Minor", version.Minor);
 

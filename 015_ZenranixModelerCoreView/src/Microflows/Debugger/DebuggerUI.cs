@@ -296,7 +296,7 @@ namespace Zenranix.Modeler.Core.View.Microflows.Debugger
 				StartDebugging(url, password, ConnectionMode.Local);
 			}, exception =>
 			{
-				RaiseDebuggerStateChanged(DebuggerUIState.Offline);
+				RaiseDebuggerStateChanged(DebuggerUIState.Disconnected);
 				// A connection failure comes back wrapped; the inner web error carries the more
 				// useful message.
 				if (exception is RALMETIXException && exception.InnerException is System.Net.WebException)
@@ -334,13 +334,13 @@ namespace Zenranix.Modeler.Core.View.Microflows.Debugger
 				},
 			exception =>
 			{
-				RaiseDebuggerStateChanged(DebuggerUIState.Offline);
+				RaiseDebuggerStateChanged(DebuggerUIState.Disconnected);
 				HandleException(exception);
 			});
 		}
 		private void ControllerOnIsConnectedChanged()
 		{
-			RaiseDebuggerStateChanged(controller.IsConnected ? DebuggerUIState.Online : DebuggerUIState.Offline);
+			RaiseDebuggerStateChanged(controller.IsConnected ? DebuggerUIState.Connected : DebuggerUIState.Disconnected);
 			RaiseCanExecuteActiveDocumentChanged();
 		}
 		private void ControllerOnPausedMicroflowsChanged()

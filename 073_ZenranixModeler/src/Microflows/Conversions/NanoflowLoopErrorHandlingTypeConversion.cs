@@ -13,7 +13,7 @@ namespace Zenranix.Modeler.Microflows.Conversions
 		
 		public override void Convert(IProject project)
 		{
-			project.GetDocuments<Nanoflow>(includeSubFolders: true)
+			project.GetDocuments<Nanoflow>()
 				.ForEach(nanoflow =>
 				{
 					// Only loops whose handling type the nanoflow does not allow are reset, so

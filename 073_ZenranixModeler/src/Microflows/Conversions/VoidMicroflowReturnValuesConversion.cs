@@ -13,7 +13,7 @@ namespace Zenranix.Modeler.Microflows.Conversions
 		public override void Convert(IProject project)
 		{
 			// Void flows have no return value, so any stored return values are removed.
-			project.GetDocuments<MicroflowBase>(includeSubFolders: true)
+			project.GetDocuments<MicroflowBase>()
 				.Where(x => x.ReturnType.IsVoid)
 				.ForEach(flow =>
 				{

@@ -31,7 +31,7 @@ namespace Zenranix.Modeler.Microflows.Security
 		public IModuleSecurityFormTabPage CreateTabPage(ModuleSecurity moduleSecurity)
 		{
 			// Only nanoflows directly in the module folder are listed.
-			var nanoflows = moduleSecurity.Container.GetDocuments<Nanoflow>(includeSubFolders: false);
+			var nanoflows = moduleSecurity.Container.GetDocuments(recursive: false).OfType<Nanoflow>();
 
 			return new GenericAccessFormPart(moduleSecurity, nanoflows, "Nanoflow");
 		}
@@ -42,7 +42,7 @@ namespace Zenranix.Modeler.Microflows.Security
 		/// </summary>
 		public bool IsConfigured(Core.IModule module, HashSet<Common.IIdentifier> publicIds)
 		{
-			var publicDocuments = module.GetDocuments<Nanoflow>(includeSubFolders: false)
+			var publicDocuments = module.GetDocuments(recursive: false).OfType<Nanoflow>()
 				.Where(m => publicIds.Contains(m.Identifier));
 
 			return publicDocuments.All(n => n.AllowedRoleIds.Any());
@@ -66,7 +66,7 @@ namespace Zenranix.Modeler.Microflows.Security
 
 		public IModuleSecurityFormTabPage CreateTabPage(ModuleSecurity moduleSecurity)
 		{
-			var microflows = moduleSecurity.Container.GetDocuments<Microflow>(includeSubFolders: false);
+			var microflows = moduleSecurity.Container.GetDocuments(recursive: false).OfType<Microflow>();
 
 			return new GenericAccessFormPart(moduleSecurity, microflows, "Microflow");
 		}
@@ -77,7 +77,7 @@ namespace Zenranix.Modeler.Microflows.Security
 		/// </summary>
 		public bool IsConfigured(Core.IModule module, HashSet<Common.IIdentifier> publicIds)
 		{
-			var publicDocuments = module.GetDocuments<Microflow>(includeSubFolders: false)
+			var publicDocuments = module.GetDocuments(recursive: false).OfType<Microflow>()
 				.Where(m => publicIds.Contains(m.Identifier));
 
 			return publicDocuments.All(m => m.AllowedRoleIds.Any());
