@@ -41,6 +41,8 @@ namespace Zenranix.Modeler.Projects.ProjectExplorers
         private readonly Core.IDynamicContextMenuProvider dynamicContextMenuProvider;
         private readonly IDocument document;
 
+        public IDocument Document => document;
+
         /// <summary>
         /// When no icon is given, the explorer's icon for the document is used. The node starts
         /// with an empty child list and is not a parent.
