@@ -11,6 +11,15 @@ namespace Zenranix.Modeler.Projects
 {
 	public static class FolderUtil
 	{
+		/// <summary>
+		/// Collects documents of every module in system, app store and user categories, not only
+		/// the current folder tree.
+		/// </summary>
+		public static IEnumerable<TDocument> GetVisibleDocuments<TDocument>(this IHasContext context) where TDocument : INamedDocument
+		{
+			return context.GetProject().GetModules(ModuleCategory.SystemAndAppStoreAndUser).SelectMany(module => module.GetDocuments<TDocument>());
+		}
+
 		public static IEnumerable<TDocument> GetDocuments<TDocument>(this IFolder folder, bool includeExcludedDocuments = false)
 			where TDocument : INamedDocument
 		{
