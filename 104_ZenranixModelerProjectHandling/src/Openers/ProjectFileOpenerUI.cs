@@ -274,12 +274,12 @@ namespace Zenranix.Modeler.ProjectHandling.Openers
 
 				switch (operationOption.Value.Execute(projectFilePath))
 				{
-					// An unknown state cancels without changing openStatus, so it is reported as
-					// OtherError; only FailedOrCancelled is reported as a user cancel.
-					case UpgradeWorkingCopyResult.UnknownState:
+					// A failure cancels without changing openStatus, so it is reported as
+					// OtherError; only UserCancelled is reported as a user cancel.
+					case UpgradeWorkingCopyResult.Failed:
 						info.RequestCancellation();
 						break;
-					case UpgradeWorkingCopyResult.FailedOrCancelled:
+					case UpgradeWorkingCopyResult.UserCancelled:
 						openStatus = OpenProjectStatus.Cancelled;
 						info.RequestCancellation();
 						break;
