@@ -163,7 +163,7 @@ namespace Zenranix.Modeler.Core.View.Microflows.Debugger
 				// A protocol error here means the location is not accepted, which is reported as
 				// information; any other failure takes the general error path.
 				var debuggerException = exception.InnerException as DebuggerException;
-				if (debuggerException != null && debuggerException.Type == DebuggerExceptionType.ProtocolException)
+				if (debuggerException != null && debuggerException.Type == DebuggerExceptionType.Client)
 				{
 					dialogs.Info("You cannot add a breakpoint here to the running application. The breakpoint will be disabled.", "Error message: " + exception.InnerException.Message + ".");
 				}
@@ -367,13 +367,13 @@ namespace Zenranix.Modeler.Core.View.Microflows.Debugger
 			{
 				switch (type)
 				{
-					case DisconnectedType.Error:
+					case DisconnectedType.Exception:
 						logger.ErrorException("Debugging was disconnected.", exception);
 						break;
-					case DisconnectedType.DisconnectedByOthers:
+					case DisconnectedType.SessionTakeover:
 						dialogs.InfoTopLevel("Debugging was disconnected, because someone else connected to the debugger.");
 						break;
-					case DisconnectedType.RequestedByUser:
+					case DisconnectedType.Silent:
 						break;
 					default:
 						throw new ArgumentOutOfRangeException("type");
@@ -408,16 +408,16 @@ namespace Zenranix.Modeler.Core.View.Microflows.Debugger
 					case DebuggerExceptionType.NotConnected:
 						dialogs.InfoTopLevel("The debugger is not connected.");
 						break;
-					case DebuggerExceptionType.CannotConnect:
+					case DebuggerExceptionType.NotFound:
 						dialogs.InfoTopLevel("Unable to connect to a debugger at the specified location.");
 						break;
-					case DebuggerExceptionType.IncorrectPassword:
+					case DebuggerExceptionType.Unauthorized:
 						dialogs.InfoTopLevel("Incorrect debugger password specified.");
 						break;
-					case DebuggerExceptionType.ProtocolException:
+					case DebuggerExceptionType.Client:
 						dialogs.ErrorTopLevel("A protocol error occurred while communicating with the debugger.\r\n\r\nError message: " + exception.Message, exception.ToString());
 						break;
-					case DebuggerExceptionType.ServerError:
+					case DebuggerExceptionType.Server:
 						dialogs.ErrorTopLevel("A server error occurred while communicating with the debugger.\r\n\r\nError message: " + exception.Message, exception.ToString());
 						break;
 					default:
