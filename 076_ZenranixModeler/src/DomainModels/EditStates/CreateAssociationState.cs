@@ -54,7 +54,7 @@ namespace Zenranix.Modeler.DomainModels.EditStates {
 		}
 
 		void AddAssociation(string associationName, EntityView destinationView, Point connectionPoint) {
-			var association = new Association(DomainModel, Guid.NewGuid(), associationName, sourceView.Element, destinationView.Element, AssociationType.Reference, AssociationOwner.Default, DeletingBehavior.DeleteMeIfNoReferences, DeletingBehavior.DeleteMeIfNoReferences, sourcePercentages, connectionPoint, "");
+			var association = new Association(DomainModel, Guid.NewGuid(), associationName, sourceView.Element, destinationView.Element, AssociationType.Reference, AssociationOwner.Default, DeletingBehavior.Restrict, DeletingBehavior.Restrict, sourcePercentages, connectionPoint, "");
 			DomainModel.AddAssociation(association);
 			// The new association is selected through a dummy view, since its real view is not
 			// shown here.
