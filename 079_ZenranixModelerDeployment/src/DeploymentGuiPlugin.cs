@@ -94,11 +94,11 @@ namespace Zenranix.Modeler.Deployment
             projectManager.ProjectOpened += OnProjectManagerOnProjectOpened;
             projectManager.ProjectClosed += OnProjectManagerOnProjectClosed;
             projectManager.ProjectStructureChanged += UpdateLocalRunConfigurations;
-            projectManager.ProjectDocumentContentsChanged += delegate (IDocument document, bool _)
+            projectManager.ProjectDocumentContentsChanged += delegate (DocumentContentsChangedEventArgs args)
             {
                 // Only changes to the project settings document can alter the configuration list.
                 // Other document edits are ignored.
-                if (document is IProjectSettings)
+                if (args.Document is IProjectSettings)
                 {
                     UpdateLocalRunConfigurations();
                 }
@@ -174,7 +174,7 @@ namespace Zenranix.Modeler.Deployment
 
         private void InitMenuStrip(ToolStrip menuStrip)
         {
-            ToolStripMenuItem runMenu = MenuUtil.GetMenuWithPath(menuStrip, "Run");
+            ToolStripMenuItem runMenu = Zenranix.Modeler.Utility.Menus.MenuUtil.GetMenuWithPath(menuStrip, "Run");
             List<ToolStripItem> menuItems = new List<ToolStripItem>();
             AddLocalMenuItems(menuItems);
             AddSandboxMenuItems(menuItems);
@@ -629,6 +629,11 @@ namespace Zenranix.Modeler.Deployment
             this.UpdateUI();
         }
 
+        private void OnRuntimeStartFailed(string reason)
+        {
+            this.UpdateUI();
+        }
+
         private void OnNativePackagerStatusChange()
         {
             this.UpdateUI();
@@ -680,11 +685,13 @@ namespace Zenranix.Modeler.Deployment
             }
         }
 
+        private IConfiguration ActiveConfiguration => projectManager.Project == null ? null : GetActiveConfiguration(projectManager.Project);
+
         private void RunButtonButtonClick(object sender, EventArgs e)
         {
             // The split button's main part runs whatever mode is currently active without changing
             // it.
-            runProfileManager.RunProject();
+            runProfileManager.RunProject(ActiveConfiguration);
         }
 
         private void RunInSandbox(object sender, EventArgs e)
@@ -692,7 +699,7 @@ namespace Zenranix.Modeler.Deployment
             // The mode is set before RunProject so the run uses it, and the button caption follows
             // through RunModeChanged.
             runProfileManager.ActiveRunMode = ProjectRunMode.Sandbox;
-            runProfileManager.RunProject();
+            runProfileManager.RunProject(ActiveConfiguration);
         }
 
         private void RunOnCloudFoundry(object sender, EventArgs e)
@@ -704,14 +711,14 @@ namespace Zenranix.Modeler.Deployment
                 return;
             }
             runProfileManager.ActiveRunMode = ProjectRunMode.CloudFoundry;
-            runProfileManager.RunProject();
+            runProfileManager.RunProject(ActiveConfiguration);
 
         }
 
         private void RunLocally(object sender, EventArgs e)
         {
             runProfileManager.ActiveRunMode = ProjectRunMode.Local;
-            runProfileManager.RunProject();
+            runProfileManager.RunProject(ActiveConfiguration);
         }
 
         private void CenterButtonsOnMenuStrip(ToolStrip menuStrip)

@@ -11,6 +11,7 @@ namespace Zenranix.Modeler.Deployment
         Deploy,
         Run,
         UpdateRunningProject,
-        Package
+        Package,
+        ExportModel
     }
 }

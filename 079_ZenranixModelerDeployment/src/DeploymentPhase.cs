@@ -39,6 +39,9 @@ namespace Zenranix.Modeler.Deployment
         [Description("Compress deployment package")]
         CreateMda,
 
+        /// <summary>The earlier name of <see cref="CreateMda"/>, which workers still switch on.</summary>
+        Package = CreateMda,
+
         [Description("Clean up")]
         Finalize
     }

@@ -6,7 +6,6 @@ using Zenranix.Modeler.Main;
 using Zenranix.Modeler.Settings;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Processes;
-using MoreLinq;
 
 namespace Zenranix.Modeler.Deployment
 {
@@ -43,6 +42,17 @@ namespace Zenranix.Modeler.Deployment
 		{
 			var javaHome = JavaHomeDir(javaVersion);
 			return string.IsNullOrEmpty(javaHome) ? javaHome : jdkLocationProvider.GetJavaExePath(javaHome);
+		}
+
+		private void OnModelerSettingsChanged()
+		{
+			foreach (var dir in currentJavaHomeDirs)
+			{
+				processRunner.RemoveAllowedPath(dir);
+			}
+
+			currentJavaHomeDirs.Clear();
+			InitializeProcessRunner();
 		}
 
 		private void InitializeProcessRunner()

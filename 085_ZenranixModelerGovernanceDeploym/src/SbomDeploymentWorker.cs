@@ -36,7 +36,7 @@ internal class SbomDeploymentWorker : IDeploymentWorker
             case DeploymentPhase.Clean:
                 // The clean always targets the default file in the deployment directory, even when
                 // a forced output path is configured.
-                fileSystem.DeleteFile(Path.Join(project.DeploymentDir, SbomPackageFileSource.SbomFileName));
+                fileSystem.DeleteFile(Path.Combine(project.DeploymentDir, SbomPackageFileSource.SbomFileName));
                 break;
             // Other phases are ignored; generation happens only after the build and only when the
             // option is on.
@@ -54,7 +54,7 @@ internal class SbomDeploymentWorker : IDeploymentWorker
         // A forced path replaces the default location in the deployment directory.
         var outPath = options.ForceOutputPath.HasValue
             ? options.ForceOutputPath.Value
-            : Path.Join(project.DeploymentDir, SbomPackageFileSource.SbomFileName);
+            : Path.Combine(project.DeploymentDir, SbomPackageFileSource.SbomFileName);
 
         var result = generator.GenerateAndExport(project, outPath);
         

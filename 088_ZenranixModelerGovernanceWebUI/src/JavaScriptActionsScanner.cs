@@ -119,7 +119,7 @@ namespace Zenranix.Modeler.Governance.WebUI
             var components = new List<CycloneDxComponent>();
             var dependencies = new List<Dependency>();
 
-            var packageJsonPath = Path.Join(path, "package.json");
+            var packageJsonPath = Path.Combine(path, "package.json");
             if (fileSystem.FileExists(packageJsonPath))
             {
                 var packageJson = ReadPackageJson(packageJsonPath);
@@ -130,7 +130,7 @@ namespace Zenranix.Modeler.Governance.WebUI
                     var packageComponent = CreateModuleComponent(packageJson);
                     var npmPackageDependency = CreateDependency(packageComponent);
 
-                    var nodeModulesFolder = Path.Join(path, "node_modules");
+                    var nodeModulesFolder = Path.Combine(path, "node_modules");
                     if (fileSystem.DirectoryExists(nodeModulesFolder))
                     {
                         var (dependencyComponents, dependencyDependencies) = ScanForModulesRecursively(nodeModulesFolder);

@@ -44,7 +44,7 @@ namespace Zenranix.Modeler.Packages
 
                 // Splits at the first space only, so the argument may contain spaces. For example,
                 // "delete old lib.jar" gives the command "delete" and the file "old lib.jar".
-                var splittedLine = line.Split(' ', 2);
+                var splittedLine = line.Split(new[] { ' ' }, 2);
                 if (splittedLine.Length != 2)
                 {
                     throw new Exception("Syntax error in module migration file " + migrationFile);

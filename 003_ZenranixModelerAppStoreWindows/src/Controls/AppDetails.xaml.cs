@@ -22,6 +22,7 @@ using Zenranix.Modeler.Utility.Progress;
 using Zenranix.Modeler.WebServer;
 using static System.String;
 using RequestNavigateEventArgs = System.Windows.Navigation.RequestNavigateEventArgs;
+using WpfDialogUtils = Zenranix.Modeler.Core.View.Windows.MainWindow.WpfDialogUtils;
 
 namespace Zenranix.Modeler.AppStore.Windows.Controls
 {

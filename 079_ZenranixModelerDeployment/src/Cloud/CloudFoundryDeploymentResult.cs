@@ -12,6 +12,8 @@ namespace Zenranix.Modeler.Deployment.Cloud
 
     public bool Successful => this.deploymentResult.Successful;
 
+    public string ErrorMessage => this.deploymentResult.ErrorMessage;
+
     public DeploymentIdentifier DeploymentIdentifier { get; }
 
     public CloudFoundryDeploymentResult(DeploymentIdentifier deploymentId, Result deploymentResult)

@@ -286,7 +286,7 @@ namespace Zenranix.Modeler.Deployment.Jdm
             // Example error message: Could not get resource 'https://golang.org/golang.org/x/xerrors/@v/list'.
 
             var unknownHosts = couldNotGetResourceRegex
-                .Matches(errorOutput)
+                .Matches(errorOutput).Cast<Match>()
                 .Select(match => new Uri(match.Groups[1].Value).Host)
                 .Distinct()
                 .ToList();
@@ -300,7 +300,7 @@ namespace Zenranix.Modeler.Deployment.Jdm
             // The greedy groups split on the last two colons, so the captured group keeps any
             // extra colons.
             var couldNotFindDependencies = dependencyResolutionFailureRegex
-                .Matches(errorOutput)
+                .Matches(errorOutput).Cast<Match>()
                 .Select(match => Tuple.Create(match.Groups[1].Value, match.Groups[2].Value, match.Groups[3].Value))
                 .ToList();
 

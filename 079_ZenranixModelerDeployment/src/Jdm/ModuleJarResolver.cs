@@ -84,7 +84,7 @@ public class ModuleJarResolver : IModuleJarResolver
             return NewResult.Ok(
                 fileSystem.EnumerateFilesInDirectory(Path.Combine(gradleWorkDir, DEPS_DIR), "*.jar",
                         SearchOption.TopDirectoryOnly)
-                    .Select(path => Path.GetRelativePath(project.ProjectDir, path))
+                    .Select(path => path.ToRelativePath(project.ProjectDir))
                     .ToList()
             );
         }

@@ -44,9 +44,9 @@ public class MdaPackageBuilder : IMdaPackageBuilder
         // This runs before DistinctBy. A package path listed twice with the same source collapses
         // to one entry, while different sources throw.
         GuardAgainstMultipleSourcesForPackagePathEntries(entries);
-        foreach (PackageEntry entry in entries.DistinctBy(e => e.PackagePath))
+        foreach (PackageEntry entry in MoreLinq.MoreEnumerable.DistinctBy(entries, e => e.PackagePath))
         {
-            string sourcePath = Path.Join(project.DeploymentDir, entry.RelativeSourcePath);
+            string sourcePath = Path.Combine(project.DeploymentDir, entry.RelativeSourcePath);
             if (entry.IsDirectory)
             {
                 // Missing source directories or files are skipped without error.

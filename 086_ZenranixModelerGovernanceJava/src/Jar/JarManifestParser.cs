@@ -34,7 +34,7 @@ public class JarManifestParser
     {
         ManifestSection? currentSection = null;
         // CRLF line endings are turned into LF first, so that "\r" never ends up in values.
-        foreach (var manifestLine in manifestData.Replace("\r", "").Split("\n"))
+        foreach (var manifestLine in manifestData.Replace("\r", "").Split('\n'))
         {
             var match = manifestHeaderRegex.Match(manifestLine);
             if (match.Success)

@@ -62,6 +62,6 @@ public class Manifest
     /// directives are not removed.
     /// </summary>
     public Option<string> ExportPackageName => Sections.FirstOrDefault(s => s.Name == "Export-Package")
-        ?.Value.Split(";")
+        ?.Value.Split(';')
         .FirstOrDefault();
 }

@@ -30,7 +30,7 @@ namespace Zenranix.Modeler.Governance.Java.UserLib
         /// <summary>
         /// Built anew on each access, so every call lists the folder again.
         /// </summary>
-        private DirectoryInfo Path => new DirectoryInfo(System.IO.Path.Join(projectDir, Locations.GetUserLibDirectory()));
+        private DirectoryInfo Path => new DirectoryInfo(System.IO.Path.Combine(projectDir, Locations.GetUserLibDirectory()));
 
         public UserLibRepository(IJarManifestFileReader manifestFileReader, string projectDir)
         {

@@ -27,7 +27,18 @@ namespace Zenranix.Modeler.Deployment.Build.Scripts.Gradle
 
         public void Kill(bool entireProcessTree)
         {
-            gp.Kill(entireProcessTree);
+            // net48's Process.Kill stops only the process itself; on Windows taskkill /T stops its children too.
+            if (entireProcessTree && Environment.OSVersion.Platform == PlatformID.Win32NT)
+            {
+                using (var taskKill = Process.Start(new ProcessStartInfo("taskkill", $"/PID {gp.Id} /T /F") { CreateNoWindow = true, UseShellExecute = false }))
+                {
+                    taskKill.WaitForExit();
+                }
+            }
+            else
+            {
+                gp.Kill();
+            }
         }
 
         public Process GetProcess()
