@@ -46,8 +46,8 @@ namespace Zenranix.Modeler.Analytics.DPA
                 ["session_start"] = metadata.SessionStartTimeStamp * MILLISECONDS_PER_SECOND,
                 ["application_version"] = metadata.ModelerVersion,
                 ["session_sequence"] = metadata.SessionSequence,
-                ["project_id"] = metadata.ProjectId ?? "empty",
-                ["isLocal"] = metadata.LocalProject, 
+                ["project_id"] = metadata.SprintrProjectId ?? "empty",
+                ["isLocal"] = metadata.IsLocalProject,
                 ["event_timestamp"] = metadata.EventTimeStamp * MILLISECONDS_PER_SECOND
             };
         }

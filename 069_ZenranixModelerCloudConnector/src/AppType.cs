@@ -7,6 +7,7 @@ namespace Zenranix.Modeler.CloudConnector
     {
         Licensed,
         Unlicensed,
-        Sandbox
+        Sandbox,
+        Mobile2
     }
 }

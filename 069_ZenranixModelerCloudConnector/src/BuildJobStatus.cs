@@ -11,6 +11,7 @@ namespace Zenranix.Modeler.CloudConnector
         Failed,
         Uploading,
         Deployed,
-        DeployFailed
+        DeployFailed,
+        Timeout
     }
 }

@@ -31,7 +31,7 @@ internal class ProjectPackageExporter : IProjectPackageExporter
 
     public Result Export(IProject project, string packageFilePath, DataSnapshotType dataSnapshotType, IProgressInfo? info = null)
     {
-        var snapshotFilePath = Option<string>.None;
+        var snapshotFilePath = Option.Empty<string>();
         // Throws when the package path has no directory part, such as a root path.
         var directoryToWhiteList = Path.GetDirectoryName(packageFilePath).ThrowIfNull();
 

@@ -26,7 +26,7 @@ namespace Zenranix.Modeler.Packages
             var moduleDirectories = fileSysteevdaRenRegistry.Plugins.SelectNotNull(p => p.GetModuleDirectory(module.Name).ValueOrDefault()).ToSet();
             // Only dependency candidates under one of those directories are kept, so a module with
             // no directories gets no additional files.
-            var moduleFiles = dependencyCandidateFinder.GetDependencyCandidates(module).Where(f => moduleDirectories.Any(m => f.IsInRootPath(m))).ToSet();
+            var moduleFiles = dependencyCandidateFinder.GetDependencyCandidates(module).Where(f => moduleDirectories.Any(m => PathUtil.IsInRootPath(f, m))).ToSet();
             return new ProtectedModuleExportItem(module, relativeExportBasePath, moduleDirectories, moduleFiles);
         }
 

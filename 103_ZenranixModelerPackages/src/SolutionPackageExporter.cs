@@ -195,7 +195,7 @@ namespace Zenranix.Modeler.Packages
             var protectedModulePaths = exportItems.SelectMany(m => m.ModuleDirectories).ToArray();
             // With no protected modules, All over an empty array is true, so every project file is
             // kept.
-            return fileSysteevdaRenRegistry.Plugins.SelectMany(p => p.GetProjectFiles(project)).Where(f => protectedModulePaths.All(p => !f.IsInRootPath(p)));
+            return fileSysteevdaRenRegistry.Plugins.SelectMany(p => p.GetProjectFiles(project)).Where(f => protectedModulePaths.All(p => !PathUtil.IsInRootPath(f, p)));
         }
 
         private Option<string> IncludeDataSnapshot(PackageManifest packageManifest, DataSnapshotType dataSnapshotType, IProject project, IProgressInfo info)

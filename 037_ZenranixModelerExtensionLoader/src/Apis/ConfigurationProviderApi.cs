@@ -34,14 +34,14 @@ namespace Zenranix.Modeler.Extension.Loader.Apis
                 {
                     // Each environment points to the services one stage later: Development uses
                     // Test and Test uses Staging.
-                    case DtapEnvironment.Development:
+                    case DtapEnvironment.D:
                         return ServicesEnvironment.Test;
-                    case DtapEnvironment.Test:
+                    case DtapEnvironment.T:
                         return ServicesEnvironment.Staging;
                     
                     // Acceptance and Production both use the production services.
-                    case DtapEnvironment.Acceptance:
-                    case DtapEnvironment.Production:
+                    case DtapEnvironment.A:
+                    case DtapEnvironment.P:
                         return ServicesEnvironment.Production;
 
                     default:

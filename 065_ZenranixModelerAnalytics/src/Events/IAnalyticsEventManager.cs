@@ -44,5 +44,7 @@ namespace Zenranix.Modeler.Analytics.Events
 	{
 		Success = 0,
 		Fail = 1,
+		/// <summary>The name most callers use for <see cref="Fail"/>.</summary>
+		Failure = Fail,
 	}
 }

@@ -69,7 +69,10 @@ namespace Zenranix.Modeler.Analytics.Scoped
 		public void AcceptFailure(Exception error)
 		{
 			// The full exception text is used, including its stack trace.
-			AcceptFailure(error.ToString());
+			ValidateTheScopeHasNotBeenClosedYet();
+			Result = ScopeResult.UncaughtFailure;
+			Reason = error.ToString();
+			Close();
 		}
 
 		protected void SendEvent(IAnalyticsEvent evt)
@@ -84,5 +87,7 @@ namespace Zenranix.Modeler.Analytics.Scoped
 		Undefined,
 		Success,
 		Failure,
+		/// <summary>An exception ended the operation (<see cref="AnalyticsScope.AcceptFailure(Exception)"/>).</summary>
+		UncaughtFailure,
 	}
 }

@@ -24,6 +24,8 @@ namespace Zenranix.Modeler.AppStoreConnector.Proxies
         StarterApp,
         TemplateProject,
         UI,
-        Unsupported
+        Unsupported,
+        Connector,
+        SalesforceConnector
     }
 }

@@ -6,5 +6,9 @@ namespace Zenranix.Modeler.AppStoreConnector.Proxies
         /// Ask covers apps whose price is given on request.
         /// </summary>
         Free, Paid, Ask,
+        /// <summary>
+        /// The name callers use for the same price-on-request apps.
+        /// </summary>
+        Inquiry = Ask,
     }
 }

@@ -32,6 +32,7 @@ namespace Zenranix.Modeler.AppStoreConnector
         /// <summary>
         /// The name callers use for the same private (company) apps.
         /// </summary>
-        Private = Company
+        Private = Company,
+        Corporate = Company
     }
 }

@@ -17,7 +17,7 @@ public class PackagesAnalyticsScopeFactory(Modeler.Analytics.Events.IAnalyticsEv
 	{
 		// Document manifests are reported as Solution; every other package type is reported as
 		// Mpk.
-		var packageType = packageManifest.PackageType == Packages.PackageType.Document
+		var packageType = packageManifest.PackageType == PackageManifest.PackageTypeEnum.Document
 							  ? Events.PackageType.Solution
 							  : Events.PackageType.Mpk;
 		var solutionVersion = project.Settings.DistributionSettings.Version;

@@ -10,7 +10,7 @@ namespace Zenranix.Modeler.Packages.Analytics.Scopes;
 public class ExportSolutionOperationAnalyticsScope : AnalyticsScope, IExportSolutionOperationAnalyticsScope
 {
 	private readonly string packageFileName;
-	private readonly PackageType packageType;
+	private readonly Events.PackageType packageType;
 	private readonly string solutionVersion;
 	private readonly string basedOnVersion;
 
@@ -22,7 +22,7 @@ public class ExportSolutionOperationAnalyticsScope : AnalyticsScope, IExportSolu
 	public ExportSolutionOperationAnalyticsScope(
 		IAnalyticsEventManager eventManager,
 		string packageFileName,
-		PackageType packageType,
+		Events.PackageType packageType,
 		string solutionVersion,
 		string basedOnVersion) :
 		base(eventManager)
