@@ -57,7 +57,7 @@ namespace Zenranix.Modeler.Deployment
 		public void AddCleanSteps(IProcess process, IProject project)
 		{
 			var originalProject = project;
-			AddBuildSteps(process, originalProject, project.GetDefaultConfiguration(), DeploymentMode.Clean);
+			AddBuildSteps(process, originalProject, Configuration.GetDefaultConfiguration(project), DeploymentMode.Clean);
 		}
 
 		public void AddDeploySteps(IProcess process, IProject project, IConfiguration configuration, bool generateFullJavaDebugInfo)
@@ -79,13 +79,13 @@ namespace Zenranix.Modeler.Deployment
 		public void AddPackageSteps(IProcess process, IProject project, string mdaFilePath, bool generateFullJavaDebugInfo)
 		{
 			var originalProject = project;
-			AddBuildSteps(process, originalProject, project.GetDefaultConfiguration(), DeploymentMode.Package, mdaFilePath: mdaFilePath, generateFullJavaDebugInfo: generateFullJavaDebugInfo);
+			AddBuildSteps(process, originalProject, Configuration.GetDefaultConfiguration(project), DeploymentMode.Package, mdaFilePath: mdaFilePath, generateFullJavaDebugInfo: generateFullJavaDebugInfo);
 		}
 
 		public void AddVersionedPackageSteps(IProcess process, IProject project, string mdaFilePath)
 		{
 			var originalProject = project;
-			AddBuildSteps(process, originalProject, project.GetDefaultConfiguration(), DeploymentMode.Package, mdaFilePath: mdaFilePath, isVersionedDeploymentPackage: true);
+			AddBuildSteps(process, originalProject, Configuration.GetDefaultConfiguration(project), DeploymentMode.Package, mdaFilePath: mdaFilePath, isVersionedDeploymentPackage: true);
 		}
 
 		private void AddBuildSteps(IProcess process, IProject originalProject, IConfiguration configuration, DeploymentMode mode, string mdaFilePath = "", bool generateFullJavaDebugInfo = false, bool isVersionedDeploymentPackage = false)

@@ -173,14 +173,12 @@ namespace Zenranix.Modeler.Deployment
 
 		private static SmartFormatter GetSmartFormatter()
 		{
-			var formatter = new SmartFormatter();
-			// An unknown placeholder fails generation instead of writing half-filled text.
-			formatter.Settings.FormatErrorAction = ErrorAction.ThrowError;
-			formatter.AddExtensions(new ListFormatter(), new PluralLocalizationFormatter("en"), new ConditionalFormatter(), new TimeFormatter("en"), new HtmlEncodeFormatter(),
-				new DefaultFormatter());
+			// An unknown placeholder fails generation instead of writing half-filled text. Templates
+			// escape braces as \{ and \}, which is what StringFormatCompatibility = false parses.
+			var formatter = new SmartFormatter(new SmartSettings { Formatter = { ErrorAction = FormatErrorAction.ThrowError }, StringFormatCompatibility = false });
+			formatter.AddExtensions(new ListFormatter(), new PluralLocalizationFormatter { DefaultTwoLetterISOLanguageName = "en" }, new ConditionalFormatter(),
+				new TimeFormatter { DefaultTwoLetterISOLanguageName = "en" }, new HtmlEncodeFormatter(), new DefaultFormatter());
 			formatter.AddExtensions(new ReflectionSource(), new DictionarySource(), new DefaultSource());
-			// Templates escape braces as \{ and \}.
-			formatter.Parser.UseAlternativeEscapeChar('\\');
 			return formatter;
 		}
 

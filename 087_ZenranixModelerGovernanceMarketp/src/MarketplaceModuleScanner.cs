@@ -20,7 +20,7 @@ namespace Zenranix.Modeler.Governance.Marketplace
 
 		public void Execute(Bom bom, IProject project)
 		{
-			IEnumerable<IModule> appStoreModules = project.GetModules(ModuleTypeFilter.Normal, AppStoreModuleFilter.Yes);
+			IEnumerable<IModule> appStoreModules = project.GetModules(ModuleTypeFilter.Source, AppStoreModuleFilter.FromAppStore);
 			foreach (IModule module in appStoreModules)
 			{
 				AddAppStoreModuleComponent(bom, module);

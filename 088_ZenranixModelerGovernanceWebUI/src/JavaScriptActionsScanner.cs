@@ -37,7 +37,7 @@ namespace Zenranix.Modeler.Governance.WebUI
 
         private void ScanAppStoreModules(Bom bom, IProject project)
         {
-            var appStoreModules = project.GetModules(ModuleTypeFilter.Modules, AppStoreModuleFilter.AppStore);
+            var appStoreModules = project.GetModules(ModuleTypeFilter.Source, AppStoreModuleFilter.FromAppStore);
             foreach (var appStoreModule in appStoreModules)
             {
                 var jsPath = GetJavaScriptActionsPath(appStoreModule);
@@ -71,7 +71,7 @@ namespace Zenranix.Modeler.Governance.WebUI
 
         private void ScanNonAppStoreModules(Bom bom, IProject project)
         {
-            var nonAppStoreModules = project.GetModules(ModuleTypeFilter.Modules, AppStoreModuleFilter.NonAppStore);
+            var nonAppStoreModules = project.GetModules(ModuleTypeFilter.Source, AppStoreModuleFilter.NotFromAppStore);
 
             // Without a main component reference there is nothing to attach the dependencies to,
             // so no non-app-store packages are recorded.

@@ -97,8 +97,8 @@ namespace Zenranix.Modeler.Packages
             // The module name must match exactly one custom module, App Store modules included;
             // zero or several matches both throw.
             var modules = packageProject.GetModules(
-                    ModuleTypeFilter.Custom,
-                    AppStoreModuleFilter.IncludingAppStoreModules)
+                    ModuleTypeFilter.Source,
+                    AppStoreModuleFilter.Both)
                 .Where(m => m.Name == packageModuleName)
                 .ToList();
             if (modules.Count != 1)

@@ -65,11 +65,11 @@ namespace Zenranix.Modeler.ProtectedModules
             {
                 using (var zipFile = _packageImporter.ReadZipFile(protectedModulePath))
                 {
-                    var package = _modelerPackageImporter.ReadPackageXml(zipFile, PackageType.ProtectedModule);
+                    var package = _modelerPackageImporter.ReadPackageXml(zipFile, PackageType.Module);
                     var project1 = LoadProject(zipFile, package.ProjectFilePath);
                     // Only custom and regular modules from community or marketplace sources are
                     // searched; modules of other types in the package are ignored.
-                    var modules = project1.GetModules(ModuleTypeFilter.Custom | ModuleTypeFilter.Module, AppStoreModuleFilter.CommunityModules | AppStoreModuleFilter.Marketplace);
+                    var modules = project1.GetModules(ModuleTypeFilter.Source, AppStoreModuleFilter.Both);
                     #pragma warning disable 612
                     // Yields null both when no module has the package's module name and when
                     // several do, so either case is reported as not uniquely found.

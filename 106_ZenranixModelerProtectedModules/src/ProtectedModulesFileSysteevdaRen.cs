@@ -60,7 +60,7 @@ namespace Zenranix.Modeler.ProtectedModules
             var additionFiles = new List<PackageFileBase>();
             // Only custom modules exported at API level get an api.json. A generation failure is
             // logged and shown to the user, and the export goes on without the file.
-            if (module.ModuleSettings.ExportLevel == ModuleExportLevel.API && module.Type == ModuleType.Custom)
+            if (module.ModuleSettings.ExportLevel == ModuleExportLevel.Protected && module.Type == ModuleType.Source)
             {
                 try
                 {

@@ -48,9 +48,9 @@ namespace Zenranix.Modeler.ProtectedModules
 				files.AddRange(fileSystem.GetFilesInDirectory(moduleDirectory, "*.mxmodule", SearchOption.TopDirectoryOnly));
 			}
 
-			// Only unloaded modules are compared against the files on disk, and this snapshot is
-			// taken before any deletions so ImportModule can still find existing entries.
-			var existingModules = targetProject.GetProtectedModules(onlyUnloaded: true).ToList();
+			// Every protected module, also one that failed to load, is compared against the files
+			// on disk, and this snapshot is taken before any deletions so ImportModule can still find existing entries.
+			var existingModules = targetProject.GetProtectedModules(includeFailedModules: true).ToList();
 			// Paths are compared with exact, case-sensitive string equality, so a package path
 			// that differs only in case counts as removed and then re-added.
 			var modulesToRemove = existingModules.Where(p => !files.Contains(p.ProtectedModulePath)).ToList();
@@ -79,7 +79,7 @@ namespace Zenranix.Modeler.ProtectedModules
 
 			// Re-read after importing so the cleanup below keeps the folders of modules added in
 			// this run.
-			var importedProtectedModules = targetProject.GetProtectedModules(onlyUnloaded: false).ToList();
+			var importedProtectedModules = targetProject.GetProtectedModules(includeFailedModules: true).ToList();
 			RemoveObsoleteGeneratedApiFiles(targetProject, importedProtectedModules);
 			RemoveObsoleteImplementationFiles(targetProject, importedProtectedModules);
 			// Raised once with the final added, updated and removed lists, even when all of them
@@ -206,19 +206,19 @@ namespace Zenranix.Modeler.ProtectedModules
 			Guid protectedModuleId = protectedModule.ImplementationModule.Value.ID;
 			string protectedModuleName = protectedModule.ImplementationModule.Value.Name;
 
-			IProtectedModule duplicate = targetProject.GetProtectedModules(onlyUnloaded: false).FirstOrDefault(pm => pm.ImplementationModule.Value.ID == protectedModuleId);
+			IProtectedModule duplicate = targetProject.GetProtectedModules().FirstOrDefault(pm => pm.ImplementationModule.Value.ID == protectedModuleId);
 			if (duplicate != null)
 			{
 				return Result.Failure("The module '{0}' is a duplicate of this module. You cannot load both at the same time.", protectedModuleName);
 			}
 
-			IModule conflictingModule = targetProject.GetModules(ModuleTypeFilter.Regular, AppStoreModuleFilter.Disclosed).FirstOrDefault(m => m.ID == protectedModuleId);
+			IModule conflictingModule = targetProject.GetModules(ModuleTypeFilter.Source, AppStoreModuleFilter.Both).FirstOrDefault(m => m.ID == protectedModuleId);
 			if (conflictingModule != null)
 			{
 				return Result.Failure("It was created from the module '{0}', they have the same technical identification. You cannot load both at the same time.", conflictingModule.Name);
 			}
 
-			if (targetProject.GetModules(ModuleTypeFilter.Regular | ModuleTypeFilter.SolutionModules | ModuleTypeFilter.Protected, AppStoreModuleFilter.Disclosed)
+			if (targetProject.GetModules(ModuleTypeFilter.Source | ModuleTypeFilter.Protected, AppStoreModuleFilter.Both)
 				.Where(m => m.Name == protectedModuleName).Any())
 			{
 				return Result.Failure("It has the same name '{0}' as a module that is in your project. You cannot load both at the same time.", protectedModuleName);
@@ -233,7 +233,7 @@ namespace Zenranix.Modeler.ProtectedModules
 			// only to carry the error message.
 			Module module = new Module(null, $"Could not load '{Path.GetFileName(file)}'") // The name is irrelevant because the module is not added to the project container.
 			{
-				Type = ModuleType.ProtectedModule
+				Type = ModuleType.Protected
 			};
 			if (implementationModule.HasValue)
 			{

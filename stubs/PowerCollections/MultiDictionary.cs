@@ -28,6 +28,12 @@ namespace Wintellect.PowerCollections
             get { return values.Keys; }
         }
 
+        /// <summary>Whether <paramref name="key"/> has at least one value.</summary>
+        public bool ContainsKey(TKey key)
+        {
+            return values.ContainsKey(key);
+        }
+
         /// <summary>Every value under every key.</summary>
         public ICollection<TValue> Values
         {

@@ -14,7 +14,7 @@ public static class ProjectExtensionMethods
     /// </summary>
     public static IList<string> ModuleDependencies(this IProject project)
     {
-        var dependencyList = project.GetModules(ModuleTypeFilter.All, AppStoreModuleFilter.Admitted)
+        var dependencyList = project.GetModules(ModuleTypeFilter.All, AppStoreModuleFilter.Both)
             .SelectMany(m => m.ModuleSettings.JarDependencies)
             .Where(d => d.IsIncluded)
             .Select(d => d.FormatForGradle())

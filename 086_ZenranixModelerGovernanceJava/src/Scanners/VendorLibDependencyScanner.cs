@@ -50,7 +50,7 @@ public class VendorLibDependencyScanner : IDependencyScanner
         {
             // Without a vendorlib SBOM nothing is added, so only modules that actually list JAR
             // dependencies are worth a warning.
-            var modulesWithoutDependencies = project.GetModules(ModuleTypeFilter.All, AppStoreModuleFilter.All)
+            var modulesWithoutDependencies = project.GetModules(ModuleTypeFilter.All, AppStoreModuleFilter.Both)
                 .Where(m => m.ModuleSettings.JarDependencies.Count > 0)
                 .Select(m => m.Name)
                 .ToArray();
@@ -76,7 +76,7 @@ public class VendorLibDependencyScanner : IDependencyScanner
         // Components are added before module links are built, and those links use the renamed
         // refs.
         bom.Components.AddRange(vendorlibBom.Components);
-        AddModuleDependencies(project.GetModules(ModuleTypeFilter.All, AppStoreModuleFilter.All), vendorlibBom, bom);
+        AddModuleDependencies(project.GetModules(ModuleTypeFilter.All, AppStoreModuleFilter.Both), vendorlibBom, bom);
         bom.Dependencies.AddRange(FilterRootDependency(vendorlibBom));
     }
 

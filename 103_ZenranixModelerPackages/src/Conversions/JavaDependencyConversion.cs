@@ -46,7 +46,7 @@ public class JavaDependencyConversion : OneTimeConversionBase
 			// The marker's file name without extension must equal a module name exactly, case
 			// included; markers with no matching module are skipped.
 			var moduleName = Path.GetFileNameWithoutExtension(migrationFile);
-			var module = project.GetModules(ModuleTypeFilter.All, AppStoreModuleFilter.All)
+			var module = project.GetModules(ModuleTypeFilter.All, AppStoreModuleFilter.Both)
 				.FirstOrDefault(m => m.Name == moduleName);
 			if (module is null)
 				continue;

@@ -124,7 +124,7 @@ namespace Zenranix.Modeler.Deployment.Local.Optimizations
                 var files = new Dictionary<string, FileSystemSnapshotInfo>();
                 foreach (var path in monitor.GetPathsToInclude(project))
                 {
-                    if (progressInfo != null && progressInfo.CancellationPending)
+                    if (progressInfo != null && progressInfo.IsCancellationRequested)
                     {
                         return null;
                     }

@@ -134,7 +134,7 @@ namespace Zenranix.Modeler.Deployment.Local.Optimizations
                 .Where(type =>
                 {
                     // A type that only has deletions is asked with an empty id list.
-                    var changedTypeIds = changesByType.GetOrDefault(type) ?? new Guid[0];
+                    var changedTypeIds = changesByType[type];
                     var someDocumentsDeleted = deletesByType.ContainsKey(type);
                     return !type.AllowUpdatingRunningProject(project, changedTypeIds, someDocumentsDeleted);
                 })
