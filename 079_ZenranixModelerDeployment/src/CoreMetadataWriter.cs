@@ -6,6 +6,7 @@ using System.Linq;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Constants;
 using Zenranix.Modeler.Core;
+using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.ScheduledEvents;
 using Zenranix.Modeler.Security;
 using Zenranix.Modeler.Settings;
@@ -126,7 +127,7 @@ class CoreMetadataWriter : IMetadataWriter
 		// Modules are taken in GetOrderedModules order, and constants are sorted by Name within
 		// each module, so the same model gives the same output order.
 		var constants = project
-			.GetOrderedModules()
+			.GetOrderedModules(ModuleTypeFilter.Source | ModuleTypeFilter.Protected)
 			.SelectMany(module => module.GetDocuments<IConstant>().OrderBy(c => c.Name));
 		foreach (var constant in constants)
 		{
@@ -154,7 +155,7 @@ class CoreMetadataWriter : IMetadataWriter
 	{
 		writer.WriteStartArray();
 		var events = project
-			.GetOrderedModules()
+			.GetOrderedModules(ModuleTypeFilter.Source | ModuleTypeFilter.Protected)
 			.SelectMany(module => module.GetDocuments<IScheduledEvent>().OrderBy(s => s.Name));
 		foreach (var scheduledEvent in events)
 		{

@@ -273,7 +273,7 @@ namespace Zenranix.Modeler.Deployment
 		/// </summary>
 		private bool CheckAskSecurity(IProject project)
 		{
-			if (project.Security.SecurityLevel != SecurityLevel.Production)
+			if (project.Security.SecurityLevel != SecurityLevel.CheckEverything)
 			{
 				return this.dialogs.AskWarning("The security level of your app is not set to 'Production'. This will prevent your app from running in production mode. Are you sure you want to continue?");
 			}

@@ -285,9 +285,9 @@ namespace Zenranix.Modeler.Deployment
                 editCloudFoundrySettingsMenuItem.Enabled = projectLoaded;
             }
             
-            // Stop stays enabled in every state except Unstarted, including Starting and Stopping,
+            // Stop stays enabled in every state except Stopped, including Launched and Starting,
             // so a launch can be aborted.
-            this.stopItem.Enabled = this.btnStop.Enabled = this.localRunner.RuntimeStatus != ServiceStatus.Unstarted;
+            this.stopItem.Enabled = this.btnStop.Enabled = this.localRunner.RuntimeStatus != ServiceStatus.Stopped;
             this.btnStop.BackColor = this.btnStop.Enabled ? stopButtonBackColorEnabled : buttonBackColorDisabled;
             this.configurationsItem.Enabled = projectLoaded;
             this.defaultLogLevelItem.Enabled = projectLoaded;
@@ -327,10 +327,10 @@ namespace Zenranix.Modeler.Deployment
         private void UpdateRunButtonAppearanceForLocalRun(string caption)
         {
             Image image = runLocallyImage;
-            // The throbber appears while the runtime is starting or stopping, or while the native
+            // The throbber appears while the runtime is starting, or while the native
             // packager is starting. This is checked before Started, so a running runtime with a
             // starting packager still shows the throbber.
-            if (localRunner.RuntimeStatus == ServiceStatus.Starting || localRunner.RuntimeStatus == ServiceStatus.Stopping || localRunner.NativePackagerStatus == ServiceStatus.Starting)
+            if (localRunner.RuntimeStatus == ServiceStatus.Starting || localRunner.NativePackagerStatus == ServiceStatus.Starting)
             {
                 image = throbberImage;
             }
@@ -650,7 +650,8 @@ namespace Zenranix.Modeler.Deployment
 
         private void ShowStartingNotification(string message, Image icon)
         {
-            notificationWindowManager.ShowNotification(runButton, new Notification(message, icon), autoDismiss: false, keepOpenOnMouseHover: false);
+            // A timeout of 0 keeps the notification open until it is dismissed.
+            notificationWindowManager.ShowNotification(runButton, new Notification(message, icon, 0, "", null));
         }
 
         private void ShowFailureNotification(string message, string linkMessage = "", Action linkAction = null)

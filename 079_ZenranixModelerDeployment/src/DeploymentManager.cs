@@ -48,7 +48,7 @@ namespace Zenranix.Modeler.Deployment
 		public void RunLocally(IConfiguration configuration)
 		{
 			using var _ = PerformanceLogger.Measure(DeploymentPerformanceLogDefinition.DeployProjectForRunning);
-			this.runProfileManager.ActiveRunMode = ProjectRunMode.Normal;
+			this.runProfileManager.ActiveRunMode = ProjectRunMode.Local;
 			this.runProfileManager.RunProject(configuration);
 		}
 

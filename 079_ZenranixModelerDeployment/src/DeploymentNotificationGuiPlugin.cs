@@ -48,7 +48,7 @@ namespace Zenranix.Modeler.Deployment
 				"Your app is starting",
 				"Almost there! We will let you know once your app is ready to be viewed.",
 				EtoIcons.AppStarting,
-				timeoutInSeconds: DEFAULT_TIMEOUT );
+				timeout: DEFAULT_TIMEOUT );
 		}
 
 		private void OnRuntimeStarted()
@@ -61,7 +61,7 @@ namespace Zenranix.Modeler.Deployment
 					"Your app is running!",
 					"You can now open the app in the browser.",
 					EtoIcons.AppRunningLocally,
-					timeoutInSeconds: DEFAULT_TIMEOUT );
+					timeout: DEFAULT_TIMEOUT );
 			}
 		}
 
@@ -81,7 +81,7 @@ namespace Zenranix.Modeler.Deployment
 				"Your app is being published",
 				"We will notify you once your app is up and running.",
 				EtoIcons.AppBeingDeployed,
-				timeoutInSeconds: DEFAULT_TIMEOUT );
+				timeout: DEFAULT_TIMEOUT );
 		}
 
 		private void OnCloudFoundryDeploymentFinished( Cloud.CloudFoundryDeploymentResult result )
@@ -92,7 +92,7 @@ namespace Zenranix.Modeler.Deployment
 					"Your app is published!",
 					"You can now check out your app online.",
 					EtoIcons.DeploymentSucceeded,
-					timeoutInSeconds: DEFAULT_TIMEOUT );
+					timeout: DEFAULT_TIMEOUT );
 				return;
 			}
 
@@ -102,8 +102,9 @@ namespace Zenranix.Modeler.Deployment
 				"Something went wrong",
 				"An error occurred while publishing your app to the cloud.",
 				EtoIcons.DeploymentFailed,
-				linkText: "Visit Developer Portal",
-				url: cloudDeployer.CloudPortalUri );
+				urlTitle: "Visit Developer Portal",
+				urlAddress: cloudDeployer.CloudPortalUri,
+				subject: NotificationExternalLinkSubject.DeploymentFailed );
 		}
 
 		private void OnCloudDeploymentStarted( DeploymentIdentifier deploymentIdentifier )
@@ -112,7 +113,7 @@ namespace Zenranix.Modeler.Deployment
 				"Your app is being published",
 				"We will notify you once your app is up and running.",
 				EtoIcons.AppBeingDeployed,
-				timeoutInSeconds: DEFAULT_TIMEOUT );
+				timeout: DEFAULT_TIMEOUT );
 		}
 
 		private void OnCloudDeploymentFinished( CloudDeploymentResult result )
@@ -131,9 +132,9 @@ namespace Zenranix.Modeler.Deployment
 						"Your app is published!",
 						message,
 						EtoIcons.DeploymentSucceeded,
-						linkText: result.LinkText,
-						url: linkUri,
-						NotificationExternalLinkSubject.Default );
+						urlTitle: result.LinkText,
+						urlAddress: linkUri,
+						subject: NotificationExternalLinkSubject.DeploymentSucceeded );
 				}
 				else
 				{
@@ -141,7 +142,7 @@ namespace Zenranix.Modeler.Deployment
 						"Your app is published!",
 						message,
 						EtoIcons.DeploymentSucceeded,
-						timeoutInSeconds: DEFAULT_TIMEOUT );
+						timeout: DEFAULT_TIMEOUT );
 				}
 				return;
 			}
@@ -160,8 +161,9 @@ namespace Zenranix.Modeler.Deployment
 				"Something went wrong",
 				errorMessage,
 				EtoIcons.DeploymentFailed,
-				linkText: "Visit Developer Portal",
-				url: cloudPortalUri );
+				urlTitle: "Visit Developer Portal",
+				urlAddress: cloudPortalUri,
+				subject: NotificationExternalLinkSubject.DeploymentFailed );
 		}
 	}
 }

@@ -103,9 +103,9 @@ namespace Zenranix.Modeler.Deployment
 				// The file name is itself a template. It is converted to forward slashes first
 				// because backslash is the escape character, and a Windows path would otherwise be
 				// read as escapes.
-				var formattedFileName = formatter.Format(PathUtil.ToUnixStyle(fileName), data);
+				var formattedFileName = formatter.Format(English, PathUtil.ToUnixStyle(fileName), data);
 				var template = File.ReadAllText(templateFilePath, Encoding.UTF8);
-				var formattedText = formatter.Format(template, data);
+				var formattedText = formatter.Format(English, template, data);
 				var targetFilePath = Path.Combine(outputDirectory, formattedFileName);
 
 				WriteOutputFile(targetFilePath, formattedText);
@@ -171,13 +171,16 @@ namespace Zenranix.Modeler.Deployment
 			fileSystem.WriteAllText(targetFilePath, text);
 		}
 
+		// Plural and time formatting follow English whatever the machine's culture.
+		private static readonly System.Globalization.CultureInfo English = System.Globalization.CultureInfo.GetCultureInfo("en");
+
 		private static SmartFormatter GetSmartFormatter()
 		{
 			// An unknown placeholder fails generation instead of writing half-filled text. Templates
 			// escape braces as \{ and \}, which is what StringFormatCompatibility = false parses.
 			var formatter = new SmartFormatter(new SmartSettings { Formatter = { ErrorAction = FormatErrorAction.ThrowError }, StringFormatCompatibility = false });
-			formatter.AddExtensions(new ListFormatter(), new PluralLocalizationFormatter { DefaultTwoLetterISOLanguageName = "en" }, new ConditionalFormatter(),
-				new TimeFormatter { DefaultTwoLetterISOLanguageName = "en" }, new HtmlEncodeFormatter(), new DefaultFormatter());
+			formatter.AddExtensions(new ListFormatter(), new PluralLocalizationFormatter(), new ConditionalFormatter(),
+				new TimeFormatter(), new HtmlEncodeFormatter(), new DefaultFormatter());
 			formatter.AddExtensions(new ReflectionSource(), new DictionarySource(), new DefaultSource());
 			return formatter;
 		}

@@ -131,7 +131,7 @@ namespace Zenranix.Modeler.Deployment.Cloud
         return false;
       // Mobile2 apps skip the Production security check and instead must have no model errors.
       bool flag = app.AppType == AppType.Mobile2;
-      if (!flag && project.Security.SecurityLevel != SecurityLevel.Production)
+      if (!flag && project.Security.SecurityLevel != SecurityLevel.CheckEverything)
       {
         this.dialogs.Info(CloudDeployer.GetSecurityLevelErrorMessage(project.Security.SecurityLevel));
         return false;

@@ -55,6 +55,6 @@ public class DeploymentStartAnalyticsEvent : IAnalyticsEvent
     /// </summary>
     public static DeploymentStartAnalyticsEvent ForCloudFoundry(DeploymentIdentifier deploymentId)
     {
-        return new DeploymentStartAnalyticsEvent(ProjectRunMode.SelfHostedTestCloud, deploymentId, null);
+        return new DeploymentStartAnalyticsEvent(ProjectRunMode.CloudFoundry, deploymentId, null);
     }
 }

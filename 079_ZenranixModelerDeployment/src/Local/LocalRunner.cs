@@ -442,7 +442,7 @@ namespace Zenranix.Modeler.Deployment.Local
                     var runtimeConfig = new RuntimeConfig();
                     runtimeConfig.SetAdminConfig(launchConfig.ServerPort, launchConfig.ServerPassword);
                     runtimeConfig.SetContainerConfig(config.RuntimePortNumber, config.RuntimePortOnlyLocal);
-                    runtimeConfig.SetDatabaseConfig(config.DatabaseType == DatabaseType.HSQLDB, startupInfo.DdlCommandsLogDirectory);
+                    runtimeConfig.SetDatabaseConfig(config.DatabaseType == DatabaseType.Hsqldb, startupInfo.DdlCommandsLogDirectory);
                     // The cast requires GetParameters to return a Dictionary<string, object> at
                     // runtime; any other type throws InvalidCastException here, on the background
                     // thread.

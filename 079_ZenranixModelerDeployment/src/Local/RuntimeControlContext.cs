@@ -56,7 +56,7 @@ namespace Zenranix.Modeler.Deployment.Local
 				return false;
 			}
 
-			return project.Settings.ConfigurationSettings.ActiveConfiguration.DatabaseType == DatabaseType.BuiltIn;
+			return project.Settings.ConfigurationSettings.ActiveConfiguration.DatabaseType == DatabaseType.Hsqldb;
 		}
 
 		#region interface IRuntimeControlContext
@@ -68,11 +68,11 @@ namespace Zenranix.Modeler.Deployment.Local
 
 		public void StartServer()
 		{
-			// Switches the run mode before running, so starting from here always uses the modeler
+			// Switches the run mode before running, so starting from here always uses the local
 			// run mode.
-			runProfileManager.ActiveRunMode = ProjectRunMode.RunModeler;
+			runProfileManager.ActiveRunMode = ProjectRunMode.Local;
 
-			runProfileManager.RunProject();
+			runProfileManager.RunProject(projectManager.Project?.Settings.ConfigurationSettings.ActiveConfiguration);
 		}
 
 		public void StopServer()

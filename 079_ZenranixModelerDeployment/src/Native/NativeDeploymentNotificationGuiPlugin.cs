@@ -71,7 +71,7 @@ namespace Zenranix.Modeler.Deployment.Native
 				"Failed to load the native application",
 				"Please check the native logs in the deployment folder for more info.",
 				EtoIcons.DeploymentFailed,
-				timeoutInSeconds: DEFAULT_TIMEOUT );
+				timeout: DEFAULT_TIMEOUT );
 			timeOfLastNativePackagerFailure = DateTime.Now;
 		}
 
@@ -81,7 +81,7 @@ namespace Zenranix.Modeler.Deployment.Native
 				"Your app is running!",
 				"You can now open it in the Make It Native app.",
 				EtoIcons.PhoneReady,
-				timeoutInSeconds: DEFAULT_TIMEOUT );
+				timeout: DEFAULT_TIMEOUT );
 		}
 	}
 }

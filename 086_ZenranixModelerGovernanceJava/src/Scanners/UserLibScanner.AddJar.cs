@@ -4,6 +4,7 @@ using CycloneDX.Models;
 using Zenranix.Governance.CycloneDX;
 using Zenranix.Modeler.Governance.Java.Jar;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Utility.Logging;
 
 namespace Zenranix.Modeler.Governance.Java.Scanners
 {

@@ -129,7 +129,7 @@ public class VendorLibDependencyScanner : IDependencyScanner
     private void ValidateSuperfluousArtifacts(string baseDir, Bom bom)
     {
         var vendorLibDir = Path.Combine(baseDir, "vendorlib");
-        var artifacts = fileSystem.GetFilesInDirectory(vendorLibDir, "*")
+        var artifacts = fileSystem.GetFilesInDirectory(vendorLibDir, "*", SearchOption.TopDirectoryOnly)
             .Select(Path.GetFileName)
             .Where(fn => fn != VENDOR_LIB_SBOM_FILE);
         // Artifacts are matched by file name without extension against "name-version", so

@@ -10,6 +10,7 @@ using Zenranix.Modeler.Projects.Postprocessing;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Storage.Mpr;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Utility.Collections;
 using Zenranix.Modeler.Utility.Logging;
 using Zenranix.Modeler.Utility.Versioning;
 using Result = Zenranix.Modeler.Utility.Result;
