@@ -23,6 +23,8 @@ using Zenranix.Modeler.Plugins.Gui;
 using Zenranix.Modeler.UserManagement;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Logging;
+using MenuUtil = Zenranix.Modeler.Extension.Loader.Menus.MenuUtil;
+using IModelerGui = Zenranix.Modeler.Extension.Interactive.IModelerGui;
 
 namespace Zenranix.Modeler.Extension.Loader
 {

@@ -15,7 +15,7 @@ namespace Zenranix.Modeler.Extension.Loader
         /// Returns the simple assembly name, without version or culture, which is used in error
         /// dialogs and proxy names.
         /// </summary>
-        public static string GetExtensionName(object @extension)
+        public static string GetExtensionName(this object @extension)
         {
             var assembly = @extension.GetType().Assembly;
             var assemblyName = assembly.GetName();
@@ -61,7 +61,7 @@ namespace Zenranix.Modeler.Extension.Loader
         /// <summary>
         /// Catch errors to wrap the exception with extension name for better UX and to avoid bubbling it to upstream.
         /// </summary>
-        public static void CatchErrors(Action action, object @extension)
+        public static void CatchErrors(this Action action, object @extension)
         {
             try
             {

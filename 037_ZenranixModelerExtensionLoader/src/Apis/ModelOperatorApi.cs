@@ -40,7 +40,7 @@ namespace Zenranix.Modeler.Extension.Loader.Apis
             {
                 // Import failures are caught and logged, never rethrown; an import that yields no
                 // value also returns false, with module set to null.
-                var m = this._modulePackageImporter.ImportModule(modelProxy.Project, new AppStoreConnector.HandlerInfo {  FilePath = moduleMpkPath });
+                var m = this._modulePackageImporter.ImportModule(modelProxy.Project, moduleMpkPath);
                 if (m.HasValue)
                 {
                     // The imported module is wrapped through the model's proxy cache so the

@@ -55,7 +55,7 @@ namespace Zenranix.Modeler.Extension.Loader.Menus
                 return newTopLevelMenus;
             }
 
-            var topLevelMenuItems = menuItems.Where(i => i.MenuItemType == MenuItemType.Menu).ToArray();
+            var topLevelMenuItems = menuItems.Where(i => i.MenuItemType == MenuItemType.Root).ToArray();
 
             // Iterate the existing top level menu items.
             topLevelMenuItems.ForEach(item =>
@@ -103,7 +103,7 @@ namespace Zenranix.Modeler.Extension.Loader.Menus
             {
                 switch (item.MenuItemType)
                 {
-                    case MenuItemType.MenuItem:
+                    case MenuItemType.Child:
                         if (menuId == null)
                         {
                             throw new System.ArgumentException("menuId cannot be null for an existing child menu item.");
@@ -125,7 +125,7 @@ namespace Zenranix.Modeler.Extension.Loader.Menus
                         break;
                     
                     // Add the item under the Tools menu
-                    case MenuItemType.MenuItemToolsMenu:
+                    case MenuItemType.Tools:
 
                         if (toolsMenuItemViewModel != null)
                         {
@@ -141,7 +141,7 @@ namespace Zenranix.Modeler.Extension.Loader.Menus
 
                             // The child list is copied, added to and then assigned back, so the
                             // Tools menu gets a new list and is not changed in place.
-                            var orderedMenuItemViewModels = toolsMenuItemViewModel.ChildMenuItems.ToList();
+                            var orderedMenuItemViewModels = toolsMenuItemViewModel.MenuItems.ToList();
                             // The separator takes the item's position and is added just before the
                             // item.
                             if (item.UseSeparator)
@@ -151,7 +151,7 @@ namespace Zenranix.Modeler.Extension.Loader.Menus
                             }
 
                             orderedMenuItemViewModels.Add(newToolsMenuItemViewModel);
-                            toolsMenuItemViewModel.ChildMenuItems = orderedMenuItemViewModels;
+                            toolsMenuItemViewModel.MenuItems = orderedMenuItemViewModels;
                         }
                         break;
                 }
@@ -166,7 +166,7 @@ namespace Zenranix.Modeler.Extension.Loader.Menus
             switch (propertyName)
             {
                 case nameof(MenuItemViewModel.Text):
-                    viewModel.Text = menuItem.Text;
+                    viewModel.LocalizableText = menuItem.Text;
                     break;
                 case nameof(MenuItemViewModel.IsEnabled):
                     viewModel.IsEnabled = menuItem.IsEnabled;

@@ -11,7 +11,6 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Storage.Caches;
 using Zenranix.Modeler.Utility;
-using MoreLinq;
 
 namespace Zenranix.Modeler.Extension.Loader.ModelProxies
 {
@@ -108,7 +107,7 @@ namespace Zenranix.Modeler.Extension.Loader.ModelProxies
 						.FirstOrDefault(i => i.IsGenericType && i.GetGenericTypeDefinition() == typeof(IDocumentObject<>))
 						?.GetGenericArguments()[0];
 
-					var cachedType = TypeCache.GetCachedType(modelType);
+					var cachedType = Database.TypeCache.GetCachedType(modelType);
 					return Option.Some<Func<IStorageObject>>(() => cachedType.CreateInstance(null, containerType));
 				})
 				.Select(instanceCreator => instanceCreator());

@@ -25,8 +25,8 @@ namespace Zenranix.Modeler.Extension.Loader.ToolWindow
             {
                 this.ToolWindowViewModel.Title = viewModel.Title;
             }
-            // Any priority other than None is shown with Attention severity.
-            this.UpdateBadge(viewModel.IsBadgeVisible, viewModel.BadgeValue, viewModel.BadgePriority == ToolWindowBadgePriority.None ? ToolWindowBadgeSeverity.None : ToolWindowBadgeSeverity.Attention);
+            // A High priority badge is shown with High severity, any other with Normal.
+            this.UpdateBadge(viewModel.IsBadgeVisible, viewModel.BadgeValue, viewModel.BadgePriority == ToolWindowBadgePriority.High ? ToolWindowBadgeSeverity.High : ToolWindowBadgeSeverity.Normal);
         }
     }
 }

@@ -43,11 +43,11 @@ namespace Zenranix.Modeler.Extension.Loader.ModelProxies.Microflows
                 proxyCache.GetRunningTransaction().RunAction(original,
                     () =>
                     {
-                        Validate.Argument(original.Rename(ActionMode.Redo, value, false),
+                        Validate.Argument(original.Rename(ActionMode.CheckAndDo, value, false),
                             "Name is not valid or is not unique");
                     }, () =>
                     {
-                        original.Rename(ActionMode.Undo, originalValue, false);
+                        original.Rename(ActionMode.Do, originalValue, false);
                     });
             }
         }

@@ -36,11 +36,11 @@ namespace Zenranix.Modeler.Extension.Loader.ModelProxies.Projects
                     {
                         // Throws when Rename rejects the name, so the invalid name is never
                         // recorded as a change.
-                        Validate.Argument(original.Rename(ActionMode.Redo, value, false),
+                        Validate.Argument(original.Rename(ActionMode.CheckAndDo, value, false),
                             "Name is not valid or is not unique");
                     }, () =>
                     {
-                        original.Rename(ActionMode.Undo, originalValue, false);
+                        original.Rename(ActionMode.Do, originalValue, false);
                     });
             }
         }

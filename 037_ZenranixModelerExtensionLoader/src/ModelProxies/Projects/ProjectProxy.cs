@@ -33,7 +33,7 @@ namespace Zenranix.Modeler.Extension.Loader.ModelProxies.Projects
         public IEnumerable<IModule> GetModules()
         {
             // Every module is proxied through the shared cache.
-            return original.GetModules().Select(m => m.ProxyAs<IModule>(proxyCache));
+            return original.GetModules(Zenranix.Modeler.Projects.ModuleTypeFilter.All).Select(m => m.ProxyAs<IModule>(proxyCache));
         }
     }
 }
