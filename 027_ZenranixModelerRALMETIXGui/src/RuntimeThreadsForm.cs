@@ -34,7 +34,7 @@ namespace Zenranix.Modeler.RALMETIXGui
 
         public override IEnumerable<ButtonSpec> GetButtons(IUIFrameworkForm form)
         {
-            yield return new CloseButton("Close");
+            yield return new CloseButton();
         }
 
         public override void OnShown(IUIFrameworkForm form)
@@ -85,13 +85,13 @@ namespace Zenranix.Modeler.RALMETIXGui
         private void InitStacktraceGrid(IEtoGridConfig<string> config)
         {
             config.AddTextColumn("Method", 100, t => t)
-                .Sortable();
+                .Sortable(true);
         }
 
         private void InitThreadsGrid(IEtoGridConfig<RuntimeThreadInfo> config, IUIFrameworkForm form)
         {
             config.AddTextColumn("Name", 100, t => t.Name)
-                .Sortable();
+                .Sortable(true);
             config.SelectionChanged += infos => this.SelectionChanged(infos, form);
         }
 

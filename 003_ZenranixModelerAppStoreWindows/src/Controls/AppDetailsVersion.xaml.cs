@@ -97,7 +97,7 @@ namespace Zenranix.Modeler.AppStore.Windows.Controls
                     () => guiManager.DataManager.GetPackageVersionInfoAsync(handlerInfo.AppId).GetAwaiter().GetResult());
                 if (infoResult.Successful)
                 {
-                    handlerInfo.PackageId = infoResult.Value.App.AppNumber;
+                    handlerInfo.PackageId = infoResult.Value.App.AppNumber.ToString();
                 }
                 else
                 {

@@ -12,7 +12,7 @@ namespace Zenranix.Modeler.AppStore.Windows.Controls
     public class AppStoreWebServerHandler : AssemblyResourceWebServerHandler
 #pragma warning restore 612
     {
-        public AppStoreWebServerHandler(IResourceManager resourceManager) : base(resourceManager)
+        public AppStoreWebServerHandler(Zenranix.Modeler.Utility.Resources.IResourceManager resourceManager) : base(resourceManager)
         {
         }
 

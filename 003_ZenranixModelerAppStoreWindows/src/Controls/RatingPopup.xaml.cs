@@ -1,6 +1,7 @@
 using System.Windows;
 using System.Windows.Input;
 using Zenranix.Modeler.UIFramework;
+using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.AppStore.Windows.Controls
 {

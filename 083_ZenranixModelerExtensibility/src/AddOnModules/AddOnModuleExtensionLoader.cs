@@ -97,7 +97,7 @@ namespace Zenranix.Modeler.Extensibility.AddOnModules
         {
             // Extension is a (folder name, extension key) pair; removed modules without an
             // extension contribute nothing.
-            var removedModuleExtensionKeys = protectedModulesChange.RemovedModules.Select(module => module.Extension.ValueOrNullable()?.Item2).WhereNotNull(); // removedModule.Extension -> Item2 extension key
+            var removedModuleExtensionKeys = protectedModulesChange.RemovedModules.Select(module => module.Extension.ValueOrDefault().Item2).WhereNotNull(); // removedModule.Extension -> Item2 extension key
             var extensionKeys = unloaded.Select(e => e.ExtensionKey);
             string[] moduleExtensionIds = removedModuleExtensionKeys.Concat(extensionKeys).ToArray();
             extensionStatusHandler.Delete(protectedModulesChange.Project.FilePath, moduleExtensionIds);

@@ -77,7 +77,7 @@ namespace Zenranix.Modeler.Extensibility.Analytics
                     isDevelopmentFlagOn,
                     LoadedExtensionMode.AddOnModule,
                     extensionType,
-                    module.ImplementationModule.Value.FromAppStore ? Source.AppStore : Source.MxPackage,
+                    module.ImplementationModule.Value.FromAppStore ? Source.Marketplace : Source.Local,
                     loadTrigger);
             }
         }
