@@ -171,7 +171,7 @@ namespace Zenranix.Modeler.ProtectedModules
                 var value = prop.Property.GetValue(obj, null);
                 if (prop.IsList)
                 {
-                    var list = value.ThrowIfNull<IList>();
+                    var list = ((IList)value).ThrowIfNull();
                     writer.WritePropertyName(prop.Attribute.SdkName);
                     writer.WriteStartArray();
                     foreach (object elem in list)
@@ -194,7 +194,7 @@ namespace Zenranix.Modeler.ProtectedModules
                 var value = prop.Property.GetValue(obj, null);
                 if (prop.IsList)
                 {
-                    var list = value.ThrowIfNull<IList>();
+                    var list = ((IList)value).ThrowIfNull();
                     foreach (IStorageUnit elem in list)
                         WriteJsonObjectAndNestedUnits(writer, elem, prop.Attribute.SdkName);
                 }

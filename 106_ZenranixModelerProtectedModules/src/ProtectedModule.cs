@@ -90,7 +90,7 @@ public class ProtectedModule : IProtectedModule
     private void OpenProtectedModulesFolder(ITaskRegistry taskRegistry, IUpdaterFactory _)
     {
         // The label names Explorer on Windows and Finder everywhere else.
-        LocalizableString explorerName = Localizations.I18n("Show modules folder in {0}.", OperatingSystem.IsWindows() ? "Explorer" : "Finder");
+        LocalizableString explorerName = Localizations.I18n("Show modules folder in {0}.", Environment.OSVersion.Platform == PlatformID.Win32NT ? "Explorer" : "Finder");
         taskRegistry.RegisterBasicAction(explorerName, () =>
         {
             try

@@ -85,7 +85,7 @@ namespace Zenranix.Modeler.ProtectedModules
                     // still sees the module with its type as loaded.
                     var apiModule = _protectedModuleApiGenerator.GenerateApi(module);
                     module.Type = ModuleType.Protected;
-                    var protectedModule = new ProtectedModule(protectedModulePath, _fileSystem.GetLastWriteTimeUtc(protectedModulePath), module, apiModule, package.FilePaths, package.Extensions.SingleOrDefaultSafe());
+                    var protectedModule = new ProtectedModule(protectedModulePath, _fileSystem.GetLastWriteTimeUtc(protectedModulePath), module, apiModule, package.FilePaths, package.Extensions.SingleOrDefaultSafe(_ => true));
                     // The protected module is linked from both the API module and the
                     // implementation module, so either one can reach the package path and file
                     // list.

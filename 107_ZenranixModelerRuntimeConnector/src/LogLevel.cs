@@ -12,5 +12,6 @@ public enum LogLevel
 	[LocalizableDescription("&Info", "Log level")] Info,
 	[LocalizableDescription("&Warning", "Log level")] Warning,
 	[LocalizableDescription("&Error", "Log level")] Error,
-	[LocalizableDescription("&Critical", "Log level")] Critical
+	[LocalizableDescription("&Critical", "Log level")] Critical,
+	[LocalizableDescription("&No logging", "Log level")] NoLogging
 }
