@@ -25,7 +25,7 @@ namespace Zenranix.Modeler.RALMETIXGui
             return System.Windows.Application.Current.Dispatcher.Invoke(() =>
             {
                 using (SyncDbDialog form = new SyncDbDialog(ddlCommands, synchronizationReason, numberOfCommands))
-                    return form.ShowDialogTopLevel() == DialogResult.Yes;
+                    return form.ShowAsModalDialogTopLevel() == DialogResult.Yes;
             });
         }
 

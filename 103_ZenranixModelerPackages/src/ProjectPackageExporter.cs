@@ -43,8 +43,8 @@ internal class ProjectPackageExporter : IProjectPackageExporter
 
             // Interactive synchronisation is used only when a progress receiver is present.
             var synchronizeMode = info == null ?
-                SynchronizeMode.FileBackupRev :
-                SynchronizeMode.FileBackupRevInteractive;
+                SynchronizeMode.ProjectExport | SynchronizeMode.Headless :
+                SynchronizeMode.ProjectExport;
 
             if (!this.fileSysteevdaRenRegistry.Synchronize(project, synchronizeMode))
                 return Result.Failure("Synchronizing with the file system failed.");

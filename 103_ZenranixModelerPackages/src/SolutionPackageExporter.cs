@@ -134,8 +134,8 @@ namespace Zenranix.Modeler.Packages
 
         private void SynchronizeWithFileSystem(IProgressInfo progressInfo, ExportPackageState state)
         {
-            // Headless runs use the mode that opens dialogs automatically.
-            var synchronizeMode = state.IsHeadless ? SynchronizeMode.OpenDialogsAutomatically : SynchronizeMode.OpenDialogsForUnchanged;
+            // Headless runs synchronize without asking the user anything.
+            var synchronizeMode = state.IsHeadless ? SynchronizeMode.ProjectExport | SynchronizeMode.Headless : SynchronizeMode.ProjectExport;
             if (!fileSysteevdaRenRegistry.Synchronize(state.Project, synchronizeMode))
             {
                 state.Errors.Add(Resources.SolutionPackageExporter_FilesystemSynchronizationFailed);

@@ -83,7 +83,7 @@ class ProtectedModuleFileImporter : IAlternativeModulePackageImporter
 
         // Only after synchronizing is the copied file visible among the project's protected
         // modules; lookup is by file name, ignoring case.
-        fileSysteevdaRenRegistry.Synchronize(project);
+        fileSysteevdaRenRegistry.Synchronize(project, SynchronizeMode.Normal);
 
         var importedModule = project.GetProtectedModules(true).FirstOrDefault(m => m.PackageFileName.EqualsIgnoreCase(protectedModuleTargetFileName));
         if (importedModule == null)
