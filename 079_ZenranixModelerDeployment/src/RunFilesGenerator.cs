@@ -44,7 +44,7 @@ namespace Zenranix.Modeler.Deployment
 
 			// The userlib directory must exist, because Directory.GetFiles throws when it is
 			// missing; vendorlib is optional and yields an empty list.
-			var _userLibRelativeJarFilePaths = Directory.GetFiles(project.ToAbsolutePath(Locations.GetUserLibDirectory()), "*.jar")
+			var _userLibRelativeJarFilePaths = Directory.GetFiles(project.ToAbsolutePath(Zenranix.Modeler.Projects.Locations.GetUserLibDirectory()), "*.jar")
 				.Select(path => new { name = PathUtil.ToUnixStyle(path.ToRelativePath(project.ProjectDir)) }).ToList();
 
 			var vendorLibDir = project.ToAbsolutePath("vendorlib");
@@ -73,14 +73,14 @@ namespace Zenranix.Modeler.Deployment
 				compileLibPaths = config.CompileLibs.Select(lib => new { path = lib, absolutePath = installDir }),
 				projectBundleDir = config.ProjectBundlesDir,
 				javaArgs = RunUtil.GetJavaArgsList(configuration, settings.JavaExePath).Select(a => new { name = a }),
-				javaFilesDir = Locations.GetJavaSourceDirectory(),
+				javaFilesDir = Zenranix.Modeler.Projects.Locations.GetJavaSourceDirectory(),
 				javaFiles = javaFilesManager.GetQualifiedNames(project).Select(name => new { name = name }),
 				modelerBuildNumber = ModelerVersion.GetBuildNumber(),
 				isWatchmanSupported = NativePackagerUtil.IsWatchmanSupported(Environment.UserName, project.ProjectDir, Locations.ZenranixInstallDir),
 				isProtectedModuleAPIAvailable = new
 				{
 					exists = project.GetProtectedModules(false).Any(),
-					directory = Locations.GetProtectedModuleApiJavaSourceDirectory()
+					directory = Zenranix.Modeler.Projects.Locations.GetProtectedModuleApiJavaSourceDirectory()
 				}
 			};
 			// A missing templates directory writes nothing.
@@ -131,7 +131,7 @@ namespace Zenranix.Modeler.Deployment
 		{
 			// "system" always comes first, whatever the source directory holds.
 			var reservedPackageNames = new[] { "system" };
-			var javaSourceDirectory = project.ToAbsolutePath(Locations.GetJavaSourceDirectory());
+			var javaSourceDirectory = project.ToAbsolutePath(Zenranix.Modeler.Projects.Locations.GetJavaSourceDirectory());
 			var privatePackageNames = Directory.GetDirectories(javaSourceDirectory).SelectMany(packageDir => CollectPrivatePackageNames("", packageDir));
 
 			return reservedPackageNames.Concat(privatePackageNames);

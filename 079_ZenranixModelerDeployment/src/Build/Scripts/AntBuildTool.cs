@@ -231,10 +231,10 @@ namespace Zenranix.Modeler.Deployment.Build.Scripts
 			GenerateCopyTasksForProtectedModules(writer, project);
 
 			// copy userlib files to model directory
-			GenerateCopyTask(writer, Locations.GetUserLibDirectory().ToUnixStyle(), DeploymentUserLibDirectory, GetUserLibJarExclusions(project));
+			GenerateCopyTask(writer, Zenranix.Modeler.Projects.Locations.GetUserLibDirectory().ToUnixStyle(), DeploymentUserLibDirectory, GetUserLibJarExclusions(project));
 
 			// copy resources to model directory
-			GenerateCopyTask(writer, Locations.GetResourcesDirectory().ToUnixStyle(), "${model}/resources");
+			GenerateCopyTask(writer, Zenranix.Modeler.Projects.Locations.GetResourcesDirectory().ToUnixStyle(), "${model}/resources");
 			writer.WriteEndElement();
 		}
 
@@ -248,7 +248,7 @@ namespace Zenranix.Modeler.Deployment.Build.Scripts
 			foreach (var protectedModule in relevantModules)
 			{
 				var exclusions = GetProtectedModuleJarExclusions(project, protectedModule);
-				var basePath = Path.Combine(Locations.GetProtectedModuleDirectory(protectedModule), "userlib");
+				var basePath = Path.Combine(Zenranix.Modeler.Projects.Locations.GetProtectedModuleDirectory(protectedModule), "userlib");
 				GenerateCopyTask(writer, basePath.ToUnixStyle(), DeploymentUserLibDirectory, exclusions);
 			}
 		}
@@ -294,10 +294,10 @@ namespace Zenranix.Modeler.Deployment.Build.Scripts
 			writer.WriteStartElement("src"); // <src>
 
 			// add java sources from project
-			writer.WriteAttributeString("path", Locations.GetJavaSourceDirectory().ToUnixStyle());
+			writer.WriteAttributeString("path", Zenranix.Modeler.Projects.Locations.GetJavaSourceDirectory().ToUnixStyle());
 			writer.WriteEndElement();
 			// Every protected module adds its source folder, whether or not it ships userlib jars.
-			var protectedSourcePaths = project.GetProtectedModules(false).Select(p => Locations.GetProtectedModuleJavaSourceDirectory(p).ToUnixStyle());
+			var protectedSourcePaths = project.GetProtectedModules(false).Select(p => Zenranix.Modeler.Projects.Locations.GetProtectedModuleJavaSourceDirectory(p).ToUnixStyle());
 
 			// add java sources from protected modules
 			foreach (var path in protectedSourcePaths)
@@ -325,7 +325,7 @@ namespace Zenranix.Modeler.Deployment.Build.Scripts
 			// userlib jars
 			string[] exclusions = GetUserLibJarExclusions(project);
 			// The pattern "*.jar" matches only jars directly in userlib, not jars in subfolders.
-			GenerateFileSet(writer, Locations.GetUserLibDirectory().ToUnixStyle(), "*.jar", exclusions);
+			GenerateFileSet(writer, Zenranix.Modeler.Projects.Locations.GetUserLibDirectory().ToUnixStyle(), "*.jar", exclusions);
 
 			// protected modules
 			var protectedModules = project.GetProtectedModules(false);
@@ -339,7 +339,7 @@ namespace Zenranix.Modeler.Deployment.Build.Scripts
 		private static void GenerateProtectedModuleClasspath(XmlWriter writer, IProtectedModule protectedModule, string[] exclusions)
 		{
 			var userLibPath = Zenranix.Modeler.Projects.Locations.GetUserLibDirectory();
-			var protectedModuleFolder = Locations.GetProtectedModuleDirectory(protectedModule);
+			var protectedModuleFolder = Zenranix.Modeler.Projects.Locations.GetProtectedModuleDirectory(protectedModule);
 			var filepaths = protectedModule.PackageFiles.Where(f => f.StartsWith(userLibPath));
 			foreach (var path in filepaths)
 			{
@@ -374,7 +374,7 @@ namespace Zenranix.Modeler.Deployment.Build.Scripts
 			writer.WriteEndElement(); // </fileset>
 			// exclude generated jars from project's userlib folder
 			writer.WriteStartElement("fileset"); // <fileset>
-			writer.WriteAttributeString("dir", Locations.GetUserLibDirectory().ToUnixStyle());
+			writer.WriteAttributeString("dir", Zenranix.Modeler.Projects.Locations.GetUserLibDirectory().ToUnixStyle());
 			writer.WriteAttributeString("excludes", "**/*.jar");
 			// Case-insensitive matching also keeps out jars whose extension is written ".JAR". All
 			// other userlib files go into the bundle.

@@ -99,7 +99,7 @@ namespace Zenranix.Modeler.Deployment.Build.Scripts.Gradle
 		}
 		private static IEnumerable<(string baseDirectory, IEnumerable<string> allJars, IEnumerable<string> exclusions)> GetProtectedModules(IProject project)
 		{
-			return project.GetProtectedModules(false).Select(module => (Locations.GetProtectedModuleDirectory(module), AllJars(module), GetExclusions(module)));
+			return project.GetProtectedModules(false).Select(module => (Zenranix.Modeler.Projects.Locations.GetProtectedModuleDirectory(module), AllJars(module), GetExclusions(module)));
 
 			IEnumerable<string> GetExclusions(IProtectedModule module)
 				=> project.Settings.JarDeploymentSettings.Exclusions
@@ -115,7 +115,7 @@ namespace Zenranix.Modeler.Deployment.Build.Scripts.Gradle
 
 				// A module with no package files yields no jars.
 				return (module.PackageFiles ?? [])
-					.Where(f => f.StartsWith(Locations.GetUserLibDirectory()))
+					.Where(f => f.StartsWith(Zenranix.Modeler.Projects.Locations.GetUserLibDirectory()))
 					.Select(f => Path.GetFileName(f.ToUnixStyle()))
 					.Where(f => !exclusions.Contains(f));
 			}
