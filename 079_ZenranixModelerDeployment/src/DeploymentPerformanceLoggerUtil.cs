@@ -13,17 +13,17 @@ namespace Zenranix.Modeler.Deployment
 			DeploymentPhase phase) =>
 			phase switch
 			{
-				DeploymentPhase.Init => DeploymentPhasePerformanceLogDefinition.DeploymentPhaseInit,
-				DeploymentPhase.CheckPrerequisites => DeploymentPhasePerformanceLogDefinition.DeploymentPhaseCheckPrerequisites,
-				DeploymentPhase.Clean => DeploymentPhasePerformanceLogDefinition.DeploymentPhaseClean,
-				DeploymentPhase.TransformModel => DeploymentPhasePerformanceLogDefinition.DeploymentPhaseTransformModel,
-				DeploymentPhase.GenerateFiles => DeploymentPhasePerformanceLogDefinition.DeploymentPhaseGenerateFiles,
-				DeploymentPhase.BeforeBuild => DeploymentPhasePerformanceLogDefinition.DeploymentPhaseBeforeBuild,
-				DeploymentPhase.Build => DeploymentPhasePerformanceLogDefinition.DeploymentPhaseBuild,
-				DeploymentPhase.AfterBuild => DeploymentPhasePerformanceLogDefinition.DeploymentPhaseAfterBuild,
-				DeploymentPhase.Bundle => DeploymentPhasePerformanceLogDefinition.DeploymentPhaseBundle,
-				DeploymentPhase.CreateMda => DeploymentPhasePerformanceLogDefinition.DeploymentPhaseCreateMda,
-				DeploymentPhase.Finalize => DeploymentPhasePerformanceLogDefinition.DeploymentPhaseFinalize,
+				DeploymentPhase.Init => DeploymentPhasePerformanceLogDefinition.Init,
+				DeploymentPhase.CheckPrerequisites => DeploymentPhasePerformanceLogDefinition.CheckPrerequisites,
+				DeploymentPhase.Clean => DeploymentPhasePerformanceLogDefinition.Clean,
+				DeploymentPhase.TransformModel => DeploymentPhasePerformanceLogDefinition.TransformModel,
+				DeploymentPhase.GenerateFiles => DeploymentPhasePerformanceLogDefinition.GenerateFiles,
+				DeploymentPhase.BeforeBuild => DeploymentPhasePerformanceLogDefinition.BeforeBuild,
+				DeploymentPhase.Build => DeploymentPhasePerformanceLogDefinition.Build,
+				DeploymentPhase.AfterBuild => DeploymentPhasePerformanceLogDefinition.AfterBuild,
+				DeploymentPhase.Bundle => DeploymentPhasePerformanceLogDefinition.Bundle,
+				DeploymentPhase.CreateMda => DeploymentPhasePerformanceLogDefinition.CreateMda,
+				DeploymentPhase.Finalize => DeploymentPhasePerformanceLogDefinition.Finalize,
 				_ => default
 			};
 	}

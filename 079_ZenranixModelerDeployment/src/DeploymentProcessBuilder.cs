@@ -148,7 +148,7 @@ namespace Zenranix.Modeler.Deployment
 
 			process.AddStep(SAVE_MODEL_TO_DEPLOYMENT_DIR, true, info =>
 			{
-				using (PerformanceLogger.Measure((int) PerformanceLogDefinitions.DeploymentSaveModelToDeploymentDirectory, "Deployment Phase - " + SAVE_MODEL_TO_DEPLOYMENT_DIR))
+				using (PerformanceLogger.Measure((int) DeploymentPhasePerformanceLogDefinition.SaveModelToDeploymentDirectory, "Deployment Phase - " + SAVE_MODEL_TO_DEPLOYMENT_DIR))
 				{
 					ExportModel(deploymentProject, info);
 				}
@@ -204,7 +204,7 @@ namespace Zenranix.Modeler.Deployment
 		{
 			process.AddFinalizeStep(Localizations.NotI18n(EnumUtil.GetCaption(DeploymentPhase.Finalize)), false, info =>
 			{
-				using (PerformanceLogger.Measure((int) PerformanceLogDefinitions.DeploymentFinalize, "Deployment Phase - " + EnumUtil.GetCaption(DeploymentPhase.Finalize)))
+				using (PerformanceLogger.Measure((int) DeploymentPhasePerformanceLogDefinition.Finalize, "Deployment Phase - " + EnumUtil.GetCaption(DeploymentPhase.Finalize)))
 				{
 					info.ReportMessage("Cleaning up...");
 					protectedModulesUnlocker.Do(true, () =>
