@@ -118,8 +118,8 @@ namespace Zenranix.Modeler.Deployment
 			{
 				fileSysteevdaRenRegistry.AddSynchronizeStep(process,
 					() => originalProject,
-					SynchronizeMode.NotifyPluginsAfter | (workingSettings.IsConsoleMode ? SynchronizeMode.SilentForConsole : 0)
-					| (isVersionedDeploymentPackage? SynchronizeMode.IsVersionedDeploymentPackage : 0));
+					SynchronizeMode.Deploy | (workingSettings.IsConsoleMode ? SynchronizeMode.Headless : 0)
+					| (isVersionedDeploymentPackage? SynchronizeMode.BuildVersionedDeploymentPackage : 0));
 			}
 
 			var combinedDeploymentSettings = workingSettings;
