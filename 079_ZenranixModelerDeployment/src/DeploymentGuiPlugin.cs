@@ -94,11 +94,11 @@ namespace Zenranix.Modeler.Deployment
             projectManager.ProjectOpened += OnProjectManagerOnProjectOpened;
             projectManager.ProjectClosed += OnProjectManagerOnProjectClosed;
             projectManager.ProjectStructureChanged += UpdateLocalRunConfigurations;
-            projectManager.ProjectDocumentContentsChanged += delegate (IDocument document, bool _)
+            projectManager.ProjectDocumentContentsChanged += delegate (DocumentContentsChangedEventArgs args)
             {
                 // Only changes to the project settings document can alter the configuration list.
                 // Other document edits are ignored.
-                if (document is IProjectSettings)
+                if (args.Document is IProjectSettings)
                 {
                     UpdateLocalRunConfigurations();
                 }
@@ -174,7 +174,7 @@ namespace Zenranix.Modeler.Deployment
 
         private void InitMenuStrip(ToolStrip menuStrip)
         {
-            ToolStripMenuItem runMenu = MenuUtil.GetMenuWithPath(menuStrip, "Run");
+            ToolStripMenuItem runMenu = Zenranix.Modeler.Utility.Menus.MenuUtil.GetMenuWithPath(menuStrip, "Run");
             List<ToolStripItem> menuItems = new List<ToolStripItem>();
             AddLocalMenuItems(menuItems);
             AddSandboxMenuItems(menuItems);
@@ -285,9 +285,9 @@ namespace Zenranix.Modeler.Deployment
                 editCloudFoundrySettingsMenuItem.Enabled = projectLoaded;
             }
             
-            // Stop stays enabled in every state except Unstarted, including Starting and Stopping,
+            // Stop stays enabled in every state except Stopped, including Launched and Starting,
             // so a launch can be aborted.
-            this.stopItem.Enabled = this.btnStop.Enabled = this.localRunner.RuntimeStatus != ServiceStatus.Unstarted;
+            this.stopItem.Enabled = this.btnStop.Enabled = this.localRunner.RuntimeStatus != ServiceStatus.Stopped;
             this.btnStop.BackColor = this.btnStop.Enabled ? stopButtonBackColorEnabled : buttonBackColorDisabled;
             this.configurationsItem.Enabled = projectLoaded;
             this.defaultLogLevelItem.Enabled = projectLoaded;
@@ -327,10 +327,10 @@ namespace Zenranix.Modeler.Deployment
         private void UpdateRunButtonAppearanceForLocalRun(string caption)
         {
             Image image = runLocallyImage;
-            // The throbber appears while the runtime is starting or stopping, or while the native
+            // The throbber appears while the runtime is starting, or while the native
             // packager is starting. This is checked before Started, so a running runtime with a
             // starting packager still shows the throbber.
-            if (localRunner.RuntimeStatus == ServiceStatus.Starting || localRunner.RuntimeStatus == ServiceStatus.Stopping || localRunner.NativePackagerStatus == ServiceStatus.Starting)
+            if (localRunner.RuntimeStatus == ServiceStatus.Starting || localRunner.NativePackagerStatus == ServiceStatus.Starting)
             {
                 image = throbberImage;
             }
@@ -629,6 +629,11 @@ namespace Zenranix.Modeler.Deployment
             this.UpdateUI();
         }
 
+        private void OnRuntimeStartFailed(string reason)
+        {
+            this.UpdateUI();
+        }
+
         private void OnNativePackagerStatusChange()
         {
             this.UpdateUI();
@@ -645,7 +650,8 @@ namespace Zenranix.Modeler.Deployment
 
         private void ShowStartingNotification(string message, Image icon)
         {
-            notificationWindowManager.ShowNotification(runButton, new Notification(message, icon), autoDismiss: false, keepOpenOnMouseHover: false);
+            // A timeout of 0 keeps the notification open until it is dismissed.
+            notificationWindowManager.ShowNotification(runButton, new Notification(message, icon, 0, "", null));
         }
 
         private void ShowFailureNotification(string message, string linkMessage = "", Action linkAction = null)
@@ -680,11 +686,13 @@ namespace Zenranix.Modeler.Deployment
             }
         }
 
+        private IConfiguration ActiveConfiguration => projectManager.Project == null ? null : GetActiveConfiguration(projectManager.Project);
+
         private void RunButtonButtonClick(object sender, EventArgs e)
         {
             // The split button's main part runs whatever mode is currently active without changing
             // it.
-            runProfileManager.RunProject();
+            runProfileManager.RunProject(ActiveConfiguration);
         }
 
         private void RunInSandbox(object sender, EventArgs e)
@@ -692,7 +700,7 @@ namespace Zenranix.Modeler.Deployment
             // The mode is set before RunProject so the run uses it, and the button caption follows
             // through RunModeChanged.
             runProfileManager.ActiveRunMode = ProjectRunMode.Sandbox;
-            runProfileManager.RunProject();
+            runProfileManager.RunProject(ActiveConfiguration);
         }
 
         private void RunOnCloudFoundry(object sender, EventArgs e)
@@ -704,14 +712,14 @@ namespace Zenranix.Modeler.Deployment
                 return;
             }
             runProfileManager.ActiveRunMode = ProjectRunMode.CloudFoundry;
-            runProfileManager.RunProject();
+            runProfileManager.RunProject(ActiveConfiguration);
 
         }
 
         private void RunLocally(object sender, EventArgs e)
         {
             runProfileManager.ActiveRunMode = ProjectRunMode.Local;
-            runProfileManager.RunProject();
+            runProfileManager.RunProject(ActiveConfiguration);
         }
 
         private void CenterButtonsOnMenuStrip(ToolStrip menuStrip)

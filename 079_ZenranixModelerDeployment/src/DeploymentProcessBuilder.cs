@@ -57,7 +57,7 @@ namespace Zenranix.Modeler.Deployment
 		public void AddCleanSteps(IProcess process, IProject project)
 		{
 			var originalProject = project;
-			AddBuildSteps(process, originalProject, project.GetDefaultConfiguration(), DeploymentMode.Clean);
+			AddBuildSteps(process, originalProject, Configuration.GetDefaultConfiguration(project), DeploymentMode.Clean);
 		}
 
 		public void AddDeploySteps(IProcess process, IProject project, IConfiguration configuration, bool generateFullJavaDebugInfo)
@@ -79,13 +79,13 @@ namespace Zenranix.Modeler.Deployment
 		public void AddPackageSteps(IProcess process, IProject project, string mdaFilePath, bool generateFullJavaDebugInfo)
 		{
 			var originalProject = project;
-			AddBuildSteps(process, originalProject, project.GetDefaultConfiguration(), DeploymentMode.Package, mdaFilePath: mdaFilePath, generateFullJavaDebugInfo: generateFullJavaDebugInfo);
+			AddBuildSteps(process, originalProject, Configuration.GetDefaultConfiguration(project), DeploymentMode.Package, mdaFilePath: mdaFilePath, generateFullJavaDebugInfo: generateFullJavaDebugInfo);
 		}
 
 		public void AddVersionedPackageSteps(IProcess process, IProject project, string mdaFilePath)
 		{
 			var originalProject = project;
-			AddBuildSteps(process, originalProject, project.GetDefaultConfiguration(), DeploymentMode.Package, mdaFilePath: mdaFilePath, isVersionedDeploymentPackage: true);
+			AddBuildSteps(process, originalProject, Configuration.GetDefaultConfiguration(project), DeploymentMode.Package, mdaFilePath: mdaFilePath, isVersionedDeploymentPackage: true);
 		}
 
 		private void AddBuildSteps(IProcess process, IProject originalProject, IConfiguration configuration, DeploymentMode mode, string mdaFilePath = "", bool generateFullJavaDebugInfo = false, bool isVersionedDeploymentPackage = false)
@@ -118,8 +118,8 @@ namespace Zenranix.Modeler.Deployment
 			{
 				fileSysteevdaRenRegistry.AddSynchronizeStep(process,
 					() => originalProject,
-					SynchronizeMode.NotifyPluginsAfter | (workingSettings.IsConsoleMode ? SynchronizeMode.SilentForConsole : 0)
-					| (isVersionedDeploymentPackage? SynchronizeMode.IsVersionedDeploymentPackage : 0));
+					SynchronizeMode.Deploy | (workingSettings.IsConsoleMode ? SynchronizeMode.Headless : 0)
+					| (isVersionedDeploymentPackage? SynchronizeMode.BuildVersionedDeploymentPackage : 0));
 			}
 
 			var combinedDeploymentSettings = workingSettings;
@@ -148,7 +148,7 @@ namespace Zenranix.Modeler.Deployment
 
 			process.AddStep(SAVE_MODEL_TO_DEPLOYMENT_DIR, true, info =>
 			{
-				using (PerformanceLogger.Measure((int) PerformanceLogDefinitions.DeploymentSaveModelToDeploymentDirectory, "Deployment Phase - " + SAVE_MODEL_TO_DEPLOYMENT_DIR))
+				using (PerformanceLogger.Measure((int) DeploymentPhasePerformanceLogDefinition.SaveModelToDeploymentDirectory, "Deployment Phase - " + SAVE_MODEL_TO_DEPLOYMENT_DIR))
 				{
 					ExportModel(deploymentProject, info);
 				}
@@ -204,7 +204,7 @@ namespace Zenranix.Modeler.Deployment
 		{
 			process.AddFinalizeStep(Localizations.NotI18n(EnumUtil.GetCaption(DeploymentPhase.Finalize)), false, info =>
 			{
-				using (PerformanceLogger.Measure((int) PerformanceLogDefinitions.DeploymentFinalize, "Deployment Phase - " + EnumUtil.GetCaption(DeploymentPhase.Finalize)))
+				using (PerformanceLogger.Measure((int) DeploymentPhasePerformanceLogDefinition.Finalize, "Deployment Phase - " + EnumUtil.GetCaption(DeploymentPhase.Finalize)))
 				{
 					info.ReportMessage("Cleaning up...");
 					protectedModulesUnlocker.Do(true, () =>

@@ -44,7 +44,7 @@ namespace Zenranix.Modeler.Deployment
 
 			// The userlib directory must exist, because Directory.GetFiles throws when it is
 			// missing; vendorlib is optional and yields an empty list.
-			var _userLibRelativeJarFilePaths = Directory.GetFiles(project.ToAbsolutePath(Locations.GetUserLibDirectory()), "*.jar")
+			var _userLibRelativeJarFilePaths = Directory.GetFiles(project.ToAbsolutePath(Zenranix.Modeler.Projects.Locations.GetUserLibDirectory()), "*.jar")
 				.Select(path => new { name = PathUtil.ToUnixStyle(path.ToRelativePath(project.ProjectDir)) }).ToList();
 
 			var vendorLibDir = project.ToAbsolutePath("vendorlib");
@@ -73,14 +73,14 @@ namespace Zenranix.Modeler.Deployment
 				compileLibPaths = config.CompileLibs.Select(lib => new { path = lib, absolutePath = installDir }),
 				projectBundleDir = config.ProjectBundlesDir,
 				javaArgs = RunUtil.GetJavaArgsList(configuration, settings.JavaExePath).Select(a => new { name = a }),
-				javaFilesDir = Locations.GetJavaSourceDirectory(),
+				javaFilesDir = Zenranix.Modeler.Projects.Locations.GetJavaSourceDirectory(),
 				javaFiles = javaFilesManager.GetQualifiedNames(project).Select(name => new { name = name }),
 				modelerBuildNumber = ModelerVersion.GetBuildNumber(),
 				isWatchmanSupported = NativePackagerUtil.IsWatchmanSupported(Environment.UserName, project.ProjectDir, Locations.ZenranixInstallDir),
 				isProtectedModuleAPIAvailable = new
 				{
 					exists = project.GetProtectedModules(false).Any(),
-					directory = Locations.GetProtectedModuleApiJavaSourceDirectory()
+					directory = Zenranix.Modeler.Projects.Locations.GetProtectedModuleApiJavaSourceDirectory()
 				}
 			};
 			// A missing templates directory writes nothing.
@@ -103,9 +103,9 @@ namespace Zenranix.Modeler.Deployment
 				// The file name is itself a template. It is converted to forward slashes first
 				// because backslash is the escape character, and a Windows path would otherwise be
 				// read as escapes.
-				var formattedFileName = formatter.Format(PathUtil.ToUnixStyle(fileName), data);
+				var formattedFileName = formatter.Format(English, PathUtil.ToUnixStyle(fileName), data);
 				var template = File.ReadAllText(templateFilePath, Encoding.UTF8);
-				var formattedText = formatter.Format(template, data);
+				var formattedText = formatter.Format(English, template, data);
 				var targetFilePath = Path.Combine(outputDirectory, formattedFileName);
 
 				WriteOutputFile(targetFilePath, formattedText);
@@ -131,7 +131,7 @@ namespace Zenranix.Modeler.Deployment
 		{
 			// "system" always comes first, whatever the source directory holds.
 			var reservedPackageNames = new[] { "system" };
-			var javaSourceDirectory = project.ToAbsolutePath(Locations.GetJavaSourceDirectory());
+			var javaSourceDirectory = project.ToAbsolutePath(Zenranix.Modeler.Projects.Locations.GetJavaSourceDirectory());
 			var privatePackageNames = Directory.GetDirectories(javaSourceDirectory).SelectMany(packageDir => CollectPrivatePackageNames("", packageDir));
 
 			return reservedPackageNames.Concat(privatePackageNames);
@@ -171,16 +171,17 @@ namespace Zenranix.Modeler.Deployment
 			fileSystem.WriteAllText(targetFilePath, text);
 		}
 
+		// Plural and time formatting follow English whatever the machine's culture.
+		private static readonly System.Globalization.CultureInfo English = System.Globalization.CultureInfo.GetCultureInfo("en");
+
 		private static SmartFormatter GetSmartFormatter()
 		{
-			var formatter = new SmartFormatter();
-			// An unknown placeholder fails generation instead of writing half-filled text.
-			formatter.Settings.FormatErrorAction = ErrorAction.ThrowError;
-			formatter.AddExtensions(new ListFormatter(), new PluralLocalizationFormatter("en"), new ConditionalFormatter(), new TimeFormatter("en"), new HtmlEncodeFormatter(),
-				new DefaultFormatter());
+			// An unknown placeholder fails generation instead of writing half-filled text. Templates
+			// escape braces as \{ and \}, which is what StringFormatCompatibility = false parses.
+			var formatter = new SmartFormatter(new SmartSettings { Formatter = { ErrorAction = FormatErrorAction.ThrowError }, StringFormatCompatibility = false });
+			formatter.AddExtensions(new ListFormatter(), new PluralLocalizationFormatter(), new ConditionalFormatter(),
+				new TimeFormatter(), new HtmlEncodeFormatter(), new DefaultFormatter());
 			formatter.AddExtensions(new ReflectionSource(), new DictionarySource(), new DefaultSource());
-			// Templates escape braces as \{ and \}.
-			formatter.Parser.UseAlternativeEscapeChar('\\');
 			return formatter;
 		}
 

@@ -37,7 +37,7 @@ namespace Zenranix.Modeler.Governance.WebUI
 
         private void ScanAppStoreModules(Bom bom, IProject project)
         {
-            var appStoreModules = project.GetModules(ModuleTypeFilter.Modules, AppStoreModuleFilter.AppStore);
+            var appStoreModules = project.GetModules(ModuleTypeFilter.Source, AppStoreModuleFilter.FromAppStore);
             foreach (var appStoreModule in appStoreModules)
             {
                 var jsPath = GetJavaScriptActionsPath(appStoreModule);
@@ -71,7 +71,7 @@ namespace Zenranix.Modeler.Governance.WebUI
 
         private void ScanNonAppStoreModules(Bom bom, IProject project)
         {
-            var nonAppStoreModules = project.GetModules(ModuleTypeFilter.Modules, AppStoreModuleFilter.NonAppStore);
+            var nonAppStoreModules = project.GetModules(ModuleTypeFilter.Source, AppStoreModuleFilter.NotFromAppStore);
 
             // Without a main component reference there is nothing to attach the dependencies to,
             // so no non-app-store packages are recorded.
@@ -119,7 +119,7 @@ namespace Zenranix.Modeler.Governance.WebUI
             var components = new List<CycloneDxComponent>();
             var dependencies = new List<Dependency>();
 
-            var packageJsonPath = Path.Join(path, "package.json");
+            var packageJsonPath = Path.Combine(path, "package.json");
             if (fileSystem.FileExists(packageJsonPath))
             {
                 var packageJson = ReadPackageJson(packageJsonPath);
@@ -130,7 +130,7 @@ namespace Zenranix.Modeler.Governance.WebUI
                     var packageComponent = CreateModuleComponent(packageJson);
                     var npmPackageDependency = CreateDependency(packageComponent);
 
-                    var nodeModulesFolder = Path.Join(path, "node_modules");
+                    var nodeModulesFolder = Path.Combine(path, "node_modules");
                     if (fileSystem.DirectoryExists(nodeModulesFolder))
                     {
                         var (dependencyComponents, dependencyDependencies) = ScanForModulesRecursively(nodeModulesFolder);

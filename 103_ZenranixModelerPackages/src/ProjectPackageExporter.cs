@@ -31,7 +31,7 @@ internal class ProjectPackageExporter : IProjectPackageExporter
 
     public Result Export(IProject project, string packageFilePath, DataSnapshotType dataSnapshotType, IProgressInfo? info = null)
     {
-        var snapshotFilePath = Option<string>.None;
+        var snapshotFilePath = Option.Empty<string>();
         // Throws when the package path has no directory part, such as a root path.
         var directoryToWhiteList = Path.GetDirectoryName(packageFilePath).ThrowIfNull();
 
@@ -43,8 +43,8 @@ internal class ProjectPackageExporter : IProjectPackageExporter
 
             // Interactive synchronisation is used only when a progress receiver is present.
             var synchronizeMode = info == null ?
-                SynchronizeMode.FileBackupRev :
-                SynchronizeMode.FileBackupRevInteractive;
+                SynchronizeMode.ProjectExport | SynchronizeMode.Headless :
+                SynchronizeMode.ProjectExport;
 
             if (!this.fileSysteevdaRenRegistry.Synchronize(project, synchronizeMode))
                 return Result.Failure("Synchronizing with the file system failed.");

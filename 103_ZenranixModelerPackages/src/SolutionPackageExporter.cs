@@ -134,8 +134,8 @@ namespace Zenranix.Modeler.Packages
 
         private void SynchronizeWithFileSystem(IProgressInfo progressInfo, ExportPackageState state)
         {
-            // Headless runs use the mode that opens dialogs automatically.
-            var synchronizeMode = state.IsHeadless ? SynchronizeMode.OpenDialogsAutomatically : SynchronizeMode.OpenDialogsForUnchanged;
+            // Headless runs synchronize without asking the user anything.
+            var synchronizeMode = state.IsHeadless ? SynchronizeMode.ProjectExport | SynchronizeMode.Headless : SynchronizeMode.ProjectExport;
             if (!fileSysteevdaRenRegistry.Synchronize(state.Project, synchronizeMode))
             {
                 state.Errors.Add(Resources.SolutionPackageExporter_FilesystemSynchronizationFailed);
@@ -195,7 +195,7 @@ namespace Zenranix.Modeler.Packages
             var protectedModulePaths = exportItems.SelectMany(m => m.ModuleDirectories).ToArray();
             // With no protected modules, All over an empty array is true, so every project file is
             // kept.
-            return fileSysteevdaRenRegistry.Plugins.SelectMany(p => p.GetProjectFiles(project)).Where(f => protectedModulePaths.All(p => !f.IsInRootPath(p)));
+            return fileSysteevdaRenRegistry.Plugins.SelectMany(p => p.GetProjectFiles(project)).Where(f => protectedModulePaths.All(p => !PathUtil.IsInRootPath(f, p)));
         }
 
         private Option<string> IncludeDataSnapshot(PackageManifest packageManifest, DataSnapshotType dataSnapshotType, IProject project, IProgressInfo info)
