@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Zenranix.Modeler.Controls.Tree;
-using Zenranix.Modeler.Utility.Trees;
 
 namespace Zenranix.Modeler.VersionControl.Diffing
 {

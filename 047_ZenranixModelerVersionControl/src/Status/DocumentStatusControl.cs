@@ -12,6 +12,7 @@ using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Storage.Mpr;
 using Zenranix.Modeler.UIFramework.Progress;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.VersionControl.Api.Status;
 using Zenranix.Modeler.Utility.DIContainer;
 using Zenranix.Modeler.Utility.Grids;
 using Zenranix.Modeler.Utility.Progress;

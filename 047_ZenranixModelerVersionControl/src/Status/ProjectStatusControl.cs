@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using Zenranix.Common;
 using Zenranix.Modeler.Properties;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.VersionControl.Api.Status;
 using Zenranix.Modeler.Utility.Grids;
 using Zenranix.Modeler.VersionControl;
 using DIContainer = Zenranix.Modeler.Utility.DIContainer; // DIContainer.ServiceLocator

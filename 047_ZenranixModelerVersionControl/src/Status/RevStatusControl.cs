@@ -11,6 +11,7 @@ using Zenranix.Modeler.DockControls;
 using Zenranix.Modeler.SprintrConnector;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.VersionControl.Api.Status;
 using Zenranix.Modeler.Utility.DIContainer;
 
 namespace Zenranix.Modeler.VersionControl.Status

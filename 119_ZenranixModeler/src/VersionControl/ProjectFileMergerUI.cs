@@ -2,6 +2,7 @@ using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Core.VersionControl;
 using Zenranix.Modeler.Core.VersionControl.Operations;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.VersionControl.Api.Status;
 using Zenranix.Modeler.UIFramework.Progress;
 using Zenranix.Modeler.Utility.Progress;
 using Zenranix.Modeler.VersionControl.Status;

@@ -2,6 +2,7 @@ using Eto.Drawing;
 using Eto.Forms;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Core.Gui;
+using IToolWindowContentViewModel = Zenranix.Modeler.Core.View.ToolWindows.IToolWindowContentViewModel;
 using Zenranix.Modeler.Core.View.MainWindow;
 using Zenranix.Modeler.Core.View.ToolWindows;
 using Zenranix.Modeler.OnlineServices;

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using Zenranix.Modeler.Core.VersionControl;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.VersionControl.Api.Status;
 using Zenranix.Modeler.VersionControl.Actions;
 using Zenranix.Modeler.VersionControl.Status;
 using Zenranix.Modeler.VersionControl.Svn;

@@ -3,6 +3,7 @@ using System.Linq;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Core.VersionControl.Status;
 using Zenranix.Modeler.Storage;
+using Zenranix.Modeler.VersionControl.Api.Status;
 using Zenranix.Modeler.VersionControl.Status;
 using Zenranix.Modeler.VersionControl.Status.Conflicts;
 using Zenranix.Modeler.VersionControl.Status.States;
@@ -63,7 +64,7 @@ namespace Zenranix.Modeler.VersionControl.View.Status.Conflicts
 			// A document with no entry in the status cache counts the same as one that is not
 			// conflicted.
 			var thisStatusItem = statusCacheManager.Cache.Value.Items.FirstOrDefault(i => i.UnitID == document.ID);
-			if  (thisStatusItem == null || thisStatusItem.Status != ProjectStatusKind.Conflicted)
+			if  (thisStatusItem == null || thisStatusItem.Status is not (ProjectStatusKind.TreeConflicted or ProjectStatusKind.ContentsConflicted))
 			{
 				return ConflictBarState.NoEffect;
 			}

@@ -142,17 +142,17 @@ internal partial class BranchHistoryReader : GitResponseReader<BranchHistoryResu
 
     /// <summary>
     /// Renames carry a similarity score such as "R100", hence the prefix test; unlisted codes map
-    /// to Conflicted.
+    /// to ContentsConflicted.
     /// </summary>
     private ProjectStatusKind GetItemStatus(string status) =>
         status.StartsWith("R")
-            ? ProjectStatusKind.Renamed
+            ? ProjectStatusKind.Moved
             : status switch
             {
                 "M" => ProjectStatusKind.Modified,
-                "D" => ProjectStatusKind.Removed,
+                "D" => ProjectStatusKind.Deleted,
                 "A" => ProjectStatusKind.Added,
-                _ => ProjectStatusKind.Conflicted
+                _ => ProjectStatusKind.ContentsConflicted
             };
     
     /// <summary>
