@@ -72,7 +72,7 @@ namespace Zenranix.Modeler.VersionControl
 				config.AddToolEditButton(statusItem => ShowFileChanges(fileCompareTool, statusItem, projectDirectory), "Edit")
 					.Caption("Compare with original")
 					.Image(Theming.Icons.ZoomIn)
-					.Enabled(items => Result.Conditional(items.Count == 1 && !items[0].RelativePath.EndsWith(".mpr", StringComparison.InvariantCultureIgnoreCase) && items[0].Status == Status.ProjectStatusKind.Modified, "Select a modified text file."))
+					.Enabled(items => Result.Conditional(items.Count == 1 && !items[0].RelativePath.EndsWith(".mpr", StringComparison.InvariantCultureIgnoreCase) && items[0].Status == ProjectStatusKind.Modified, "Select a modified text file."))
 					.DefaultButton(true);
 				config.AddToolEditButton(statusItem => OpenContainingFolder(processRunner, statusItem, projectDirectory), "Edit")
 					.Caption("Open containing folder")
@@ -105,18 +105,18 @@ namespace Zenranix.Modeler.VersionControl
 				if (change.IsAdded)
 				{
 					if (!FileSystemUtil.IsDirectory(fullPath)) // file
-						changesOnDisk.Add(new RevFileStatusItem(Status.ProjectStatusKind.Unversioned, relativePath));
+						changesOnDisk.Add(new RevFileStatusItem(ProjectStatusKind.Unversioned, relativePath));
 					else
 						AddUnversionedFiles(changesOnDisk, fullPath, project);
 				}
 				else if (change.IsDeleted)
 				{
 					if (!change.IsDirectory)
-						changesOnDisk.Add(new RevFileStatusItem(Status.ProjectStatusKind.Missing, relativePath));
+						changesOnDisk.Add(new RevFileStatusItem(ProjectStatusKind.Missing, relativePath));
 				}
 				else if (!change.IsDirectory)
 				{
-					changesOnDisk.Add(new RevFileStatusItem(Status.ProjectStatusKind.Modified, relativePath));
+					changesOnDisk.Add(new RevFileStatusItem(ProjectStatusKind.Modified, relativePath));
 				}
 			}
 			// A file can arrive both directly and through an added parent directory, so duplicates
@@ -141,7 +141,7 @@ namespace Zenranix.Modeler.VersionControl
 				if (FileSystemUtil.IsDirectory(filePath))
 					AddUnversionedFiles(items, filePath, project);
 				else
-					items.Add(new RevFileStatusItem(Status.ProjectStatusKind.Unversioned, PathUtil.ToRelativePath(filePath, project.ProjectDir)));
+					items.Add(new RevFileStatusItem(ProjectStatusKind.Unversioned, PathUtil.ToRelativePath(filePath, project.ProjectDir)));
 			}
 		}
 

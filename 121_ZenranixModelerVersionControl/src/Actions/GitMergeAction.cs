@@ -1,5 +1,6 @@
 using Zenranix.Common;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Core.VersionControl.Extensions;
 using Zenranix.Modeler.VersionControl.Actions.Git.Requests;
 using Zenranix.Modeler.VersionControl.Api;
 using Zenranix.Modeler.VersionControl.Api.Merge;

@@ -20,8 +20,8 @@ namespace Zenranix.Modeler.VersionControl.Git
 
         public Result<IMergeState> PrepareRevMergeState(IProject project, IRemoteRepository repository, ILocalGitBranch branch)
         {
-            // Always succeeds, with an Initial merge of the given branch.
-            return Result.Success(CreateMergeState(project, MergeType.Initial, repository, Zenranix.Modeler.Utility.Option.Some(branch)));
+            // Always succeeds, with a Normal merge of the given branch.
+            return Result.Success(CreateMergeState(project, MergeType.Normal, repository, Zenranix.Modeler.Utility.Option.Some(branch)));
         }
 
         public IMergeState CreateMergeState(IProject project, MergeType mergeType, IRemoteRepository repository, Zenranix.Modeler.Utility.Option<ILocalGitBranch> mergeBranch)

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using LibGit2Sharp;
 using LibGit2Sharp.Handlers;
 using Zenranix.Common;
@@ -33,7 +34,7 @@ namespace Zenranix.Modeler.VersionControl.Git
             {
                 // Credentials, certificate checks and proxy settings are supplied on every call. A
                 // null proxy option means a direct connection.
-                return NewResult.Ok(Repository.ListRemoteReferences(remoteUrl, gitAuthenticationManager.CreateCredentialsProvider(GitAuthorizedScope.Read), gitNetworkUtils.CertificateCheckHandler, gitNetworkUtils.CreateProxyOptions(remoteUrl)));
+                return NewResult.Ok(Repository.ListRemoteReferences(remoteUrl, gitAuthenticationManager.CreateCredentialsProvider(), gitNetworkUtils.CreateProxyOptions(remoteUrl)));
             }
             catch(LibGit2SharpException ex)
             {
@@ -47,7 +48,15 @@ namespace Zenranix.Modeler.VersionControl.Git
         {
             try
             {
-                return NewResult.Ok(Repository.GetRemoteDefaultBranch(remoteUrl, gitAuthenticationManager.CreateCredentialsProvider(GitAuthorizedScope.Read), gitNetworkUtils.CertificateCheckHandler, gitNetworkUtils.CreateProxyOptions(remoteUrl)));
+                // The remote's HEAD names its default branch, e.g. refs/heads/main.
+                var head = Repository.ListRemoteReferences(remoteUrl, gitAuthenticationManager.CreateCredentialsProvider(), gitNetworkUtils.CreateProxyOptions(remoteUrl))
+                    .OfType<SymbolicReference>()
+                    .FirstOrDefault(reference => reference.CanonicalName == "HEAD");
+                if (head == null)
+                {
+                    return NewResult.Error<VersionControlError>(new VersionControlError("The remote repository names no default branch."));
+                }
+                return NewResult.Ok(head.TargetIdentifier);
             }
             catch(LibGit2SharpException ex)
             {

@@ -32,7 +32,7 @@ namespace Zenranix.Modeler.VersionControl.Git
 
         private void OnProjectOpened(Core.IProject project)
         {
-            var vcState = rootContext.GetPropertyBag("version-control");
+            var vcState = rootContext.GetPropertyBag("version-control", PropertyMissingAction.None);
             // Projects without a "version-control" property bag get no context, so Open fails its
             // precondition for them.
             if (vcState is null)

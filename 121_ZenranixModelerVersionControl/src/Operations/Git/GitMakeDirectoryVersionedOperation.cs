@@ -123,9 +123,7 @@ namespace Zenranix.Modeler.VersionControl.Operations.Git
                 return signatureResult.Map();
             }
 
-            // fastForwardOnly is false because local files in the new repository may have diverged
-            // from the remote history.
-            var fetchOpResult = gitFetchAction.Execute(workingDirectory, fastForwardOnly: false);
+            var fetchOpResult = gitFetchAction.Execute(workingDirectory);
             if (fetchOpResult.IsError)
             {
                 return fetchOpResult.Map();
@@ -163,7 +161,7 @@ namespace Zenranix.Modeler.VersionControl.Operations.Git
             }
             else if (mergeResult.IsOk && mergeResult.OkValue == GitMergeStatus.Conflicts)
             {
-                return NewResult.Error(
+                return NewResult.Error<VersionControlError>(
                     new ConflictedError(string.Format(
                         Zenranix.Modeler.VersionControl.Api.Properties.Resources.RemoteDirNonEmptyMergingError,
                         Zenranix.Modeler.VersionControl.Api.Properties.Resources.RemoteNonEmptyConflictReasonAddition)));

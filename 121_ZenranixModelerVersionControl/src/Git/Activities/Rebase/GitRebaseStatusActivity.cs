@@ -52,7 +52,7 @@ internal class GitRebaseStatusActivity : Activity<GitRebaseStatusActivityArgumen
 
     protected override Task Execute(GitRebaseStatusActivityArguments arguments, IJobExecutionContext context)
     {
-        var currentProject = rootContext.Get<IProject>("project.instance");
+        var currentProject = rootContext.Get<Core.IProject>("project.instance");
 
         var rebaseState = this.gitUpdateRebaseStateAction.Execute(currentProject);
 
@@ -76,7 +76,7 @@ internal class GitRebaseStatusActivity : Activity<GitRebaseStatusActivityArgumen
             .RunSilently()
             .ForVersionControlAppsOnly()
             .ExecuteOnAppOpened(() => activityArguments)
-            .MakeRecurrent(interval, () => activityArguments, JobTime.Second)
+            .MakeRecurrent(interval, () => activityArguments, JobTime.Start)
             .DisablePanicNotification();
     }
 }

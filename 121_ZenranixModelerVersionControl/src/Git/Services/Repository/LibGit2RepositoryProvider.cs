@@ -104,7 +104,7 @@ namespace Zenranix.Modeler.VersionControl.Git.Services.Repository
                 {
                     var fetchOptions = new FetchOptions
                     {
-                        CredentialsProvider = gitAuthenticationManager.CreateCredentialsProvider(AuthenticationType.Git, isAutoFetch),
+                        CredentialsProvider = gitAuthenticationManager.CreateCredentialsProvider(isAutoTriggeredMode: isAutoFetch),
                         CertificateCheck = gitNetworkUtils.CertificateCheckHandler,
                         Prune = true
                     };
@@ -748,15 +748,12 @@ namespace Zenranix.Modeler.VersionControl.Git.Services.Repository
         {
             try
             {
-                var options = new InitOptions
-                {
-                    InitialHead = branchName
-                };
-
-                // Required to have the correct mainline upstream.
-                var localWorkingDirectory = LibGit2Sharp.Repository.Init(workingDirectory, options);
+                var localWorkingDirectory = LibGit2Sharp.Repository.Init(workingDirectory);
 
                 using var repo = new LibGit2Sharp.Repository(localWorkingDirectory);
+
+                // Required to have the correct mainline upstream: the unborn HEAD names the branch.
+                repo.Refs.Add("HEAD", "refs/heads/" + branchName, true);
 
                 // Make the origin of the repo the remote
 
@@ -1013,7 +1010,7 @@ namespace Zenranix.Modeler.VersionControl.Git.Services.Repository
                         revTags.Add(new RevTag(
                             version: new MdaVersion(tag.FriendlyName),
                             branch: (ILocalGitBranch)this.gitBranchFactory.CreateWorkingBranch(branch.CanonicalName, isDefaultBranch).OkValue,
-                            commitInfo: new GitCommitInfo((Commit)tag.PeeledTarget, RevisionMetadataManager.FromJson(note), Array.Empty<TreeEntryChanges>())));
+                            commit: new GitCommitInfo((Commit)tag.PeeledTarget, RevisionMetadataManager.FromJson(note), Array.Empty<TreeEntryChanges>())));
                     }
 
                     return NewResult.Ok(revTags.AsEnumerable());
@@ -1252,7 +1249,7 @@ namespace Zenranix.Modeler.VersionControl.Git.Services.Repository
                 {
                     var pushOptions = new PushOptions
                     {
-                        CredentialsProvider = gitAuthenticationManager.CreateCredentialsProvider(AuthenticationType.Git, false),
+                        CredentialsProvider = gitAuthenticationManager.CreateCredentialsProvider(),
                         CertificateCheck = gitNetworkUtils.CertificateCheckHandler,
                         OnPushStatusError = error => result = NewResult.Error((VersionControlError)new PushError("Pushing to remote has failed.", $"{error.Message}{Environment.NewLine}Reference: {error.Reference}")),
                     };

@@ -55,7 +55,7 @@ namespace Zenranix.Modeler.VersionControl.Actions.Git.Requests.Fetch
             {
                 var fetchOptions = new FetchOptions
                 {
-                    CredentialsProvider = gitAuthenticationManager.CreateCredentialsProvider(ErrorHandlingContext.Fetch, isAutoFetch),
+                    CredentialsProvider = gitAuthenticationManager.CreateCredentialsProvider(isAutoTriggeredMode: isAutoFetch),
                     CertificateCheck = gitNetworkUtils.CertificateCheckHandler,
                     Prune = true
                 };
