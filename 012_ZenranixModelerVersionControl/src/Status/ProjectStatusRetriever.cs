@@ -65,7 +65,7 @@ namespace Zenranix.Modeler.VersionControl.Status
 			// listed. This removes from the cached list itself.
 			if (items.Count > 1)
 			{
-				items.RemoveAll(psi => psi.UnitType == typeof(ProjectConversion));
+				ListUtil.RemoveAll(items, psi => psi.UnitType == typeof(ProjectConversion));
 			}
 
 			return items;

@@ -43,7 +43,7 @@ namespace Zenranix.Modeler.VersionControl
         private void OnInvalidated(IProject project)
         {
             var option = this.TryCreate(project.FilePath);
-            if (option.HasNoValue)
+            if (!option.HasValue)
             {
                 return;
             }

@@ -235,11 +235,11 @@ internal class UpdateWorker : IUpdateWorker
             versionControlManager.TryGetOperation<ICheckUpdatePrerequisitesOperation>(projectDirectory);
         
         // When the version control system offers no prerequisites check, the project is treated as
-        // clean and conflict-free.
+        // clean, with changes to update to.
         if (!operationOption.HasValue)
         {
-            return NewResult.Ok(new UpdatePrerequisitesCheckResult(hasCleanWorkingTree: true,
-                                                                   hasNoConflicts: true));
+            return NewResult.Ok(new UpdatePrerequisitesCheckResult(hasIncomingChanges: true,
+                                                                   hasUncommitedChanges: false));
         }
 
         return operationOption.Value.Execute(projectDirectory);

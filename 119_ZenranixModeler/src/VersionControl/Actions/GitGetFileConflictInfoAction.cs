@@ -23,7 +23,7 @@ namespace Zenranix.Modeler.VersionControl.Actions
 
             if (projectFileConflict != null)
             {
-                var (oursFilePath, theirsFilePath) = GitUtils.GetConflictedMprsFilePaths(projectFilePath);
+                var (_, oursFilePath, theirsFilePath) = GitUtils.GetConflictedMprsFilePaths(projectFilePath);
                 var conflictType = GetConflictType(repository.Info.CurrentOperation);
 
                 return new FileConflictInfo(oursFilePath, theirsFilePath, conflictType);

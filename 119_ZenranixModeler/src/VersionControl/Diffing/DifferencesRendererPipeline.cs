@@ -338,8 +338,7 @@ namespace Zenranix.Modeler.VersionControl.Diffing
             Option<int> listIndex = default(Option<int>))
         {
             return
-                pathSoFar
-                    .Append(new PropertyPathStep(obj, storagePropertyName, listIndex))
+                Enumerable.Append(pathSoFar, new PropertyPathStep(obj, storagePropertyName, listIndex))
                     .ToList();
         }
     }
