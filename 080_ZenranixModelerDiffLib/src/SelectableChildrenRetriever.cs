@@ -18,7 +18,7 @@ namespace Zenranix.Modeler.DiffLib
 		public IReadOnlyList<IStorageObject> CollectImmediateSelectableChildren(IStorageObject changedObject)
 		{
 			var children = new List<IStorageObject>();
-			var cachedType = TypeCache.GetCachedType(changedObject.GetType());
+			var cachedType = Database.TypeCache.GetCachedType(changedObject.GetType());
 			foreach (var cachedProperty in cachedType.GetProperties(StoragePropertyType.Composition, StorageMoment.Stored, true))
 			{
 				IEnumerable<IStorageObject> compositions = Enumerable.Empty<IStorageObject>();

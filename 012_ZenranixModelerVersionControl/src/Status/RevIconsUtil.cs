@@ -15,7 +15,7 @@ namespace Zenranix.Modeler.VersionControl.Status {
         public static Image GetElementEtoIcon(this DocumentStatusItem documentStatusItem) {
             var iconManager = ServiceLocator.Resolve<IIconManager>();
             // Resolves the runtime type from the cached type name stored on the object.
-            Type elementType = TypeCache.GetCachedType(documentStatusItem.Object.Type).Type;
+            Type elementType = Database.TypeCache.GetCachedType(documentStatusItem.Object.Type).Type;
             return iconManager.GetIcon(elementType)?? EtoIcons.GenericObject;
         }
         

@@ -20,7 +20,7 @@ namespace Zenranix.Modeler.MergeLib.ContentsAlgorithmNewStyle
 		{
 			var property = obj.GetProperty(propertyName);
 			// ThrowIfNull fails fast when the type cache has no entry for the property.
-			var propertyType = TypeCache.GetCachedType(obj.Type)[property.Name].ThrowIfNull().ElementType;
+			var propertyType = Database.TypeCache.GetCachedType(obj.Type)[property.Name].ThrowIfNull().ElementType;
 			
 			if (property.IsList)
 			{

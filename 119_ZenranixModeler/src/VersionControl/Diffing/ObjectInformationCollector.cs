@@ -112,7 +112,7 @@ namespace Zenranix.Modeler.VersionControl.Diffing
 
         private static bool IsSelectableElement(MprObject obj)
         {
-            var cachedType = TypeCache.GetCachedType(obj.Type);
+            var cachedType = Database.TypeCache.GetCachedType(obj.Type);
             return cachedType.CustomAttributes.Any(a => a is SelectableElementAttribute);
         }
     }

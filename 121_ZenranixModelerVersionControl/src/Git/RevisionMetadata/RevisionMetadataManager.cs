@@ -122,7 +122,7 @@ namespace Zenranix.Modeler.VersionControl.Git.RevisionMetadata
             {
                 Status = i.Status.ToString(),
                 UnitID = i.UnitID,
-                UnitType = TypeCache.FindCachedType(i.UnitType).Attribute.QualifiedName,
+                UnitType = Database.TypeCache.FindCachedType(i.UnitType).Attribute.QualifiedName,
                 UnitName = i.UnitName,
                 Module = i.ModuleName,
             });
