@@ -14,7 +14,7 @@ namespace Zenranix.Modeler.VersionControl.Status
         private ConflictGroupRow(
             NewStyleConflictGrouping origin,
             ConflictRowType rowType,
-            Option<ModificationItem> item,
+            Option<ModificationRow> item,
             string headerText)
         {
             this.Origin = origin;
@@ -26,7 +26,7 @@ namespace Zenranix.Modeler.VersionControl.Status
         public NewStyleConflictGrouping Origin { get; }
         public ConflictRowType RowType { get; }
 
-        public Option<ModificationItem> Item { get; }
+        public Option<ModificationRow> Item { get; }
         public string HeaderText { get; }
 
         /// <summary>

@@ -11,8 +11,8 @@ namespace Zenranix.Modeler.VersionControl.Status
     {
         public NewStyleConflictGrouping(
             Conflict conflict,
-            IReadOnlyList<ModificationItem> headDiffs,
-            IReadOnlyList<ModificationItem> mineDiffs)
+            IReadOnlyList<ModificationRow> headDiffs,
+            IReadOnlyList<ModificationRow> mineDiffs)
         {
             this.Conflict = conflict;
             this.HeadDiffs = headDiffs;
@@ -20,8 +20,8 @@ namespace Zenranix.Modeler.VersionControl.Status
         }
 
         public Conflict Conflict { get; }
-        public IReadOnlyList<ModificationItem> HeadDiffs { get; }
-        public IReadOnlyList<ModificationItem> MineDiffs { get; }
+        public IReadOnlyList<ModificationRow> HeadDiffs { get; }
+        public IReadOnlyList<ModificationRow> MineDiffs { get; }
     }
 
     /// <summary>
@@ -32,16 +32,16 @@ namespace Zenranix.Modeler.VersionControl.Status
     {
         public NewStyleConflictSummary(
             IReadOnlyList<NewStyleConflictGrouping> conflictGroups,
-            IReadOnlyList<ModificationItem> acceptedHead,
-            IReadOnlyList<ModificationItem> acceptedMine)
+            IReadOnlyList<ModificationRow> acceptedHead,
+            IReadOnlyList<ModificationRow> acceptedMine)
         {
             this.ConflictGroups = conflictGroups;
             this.AcceptedHead = acceptedHead;
             this.AcceptedMine = acceptedMine;
         }
 
-        public IReadOnlyList<ModificationItem> AcceptedHead { get; }
-        public IReadOnlyList<ModificationItem> AcceptedMine { get; }
+        public IReadOnlyList<ModificationRow> AcceptedHead { get; }
+        public IReadOnlyList<ModificationRow> AcceptedMine { get; }
         public IReadOnlyList<NewStyleConflictGrouping> ConflictGroups { get; }
     }
 }

@@ -6,9 +6,12 @@ namespace Zenranix.Modeler.VersionControl
     /// <summary>
     /// Reported when a commit starts, recording where it was started from.
     /// </summary>
-    internal class CommitInitiatedEvent : IApplicationEvent
+    internal class CommitInitiatedEvent : IApplicationEvent, IAnalyticsEvent
     {
         public string ApplicationEventType => "COMMIT_INITIATED";
+
+        // the same name when it is sent as an analytics event
+        public string EventType => ApplicationEventType;
 
         public CommitInitiatedEvent(RevOperationSource source)
         {

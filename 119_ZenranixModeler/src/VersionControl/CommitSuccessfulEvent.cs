@@ -6,9 +6,12 @@ namespace Zenranix.Modeler.VersionControl
     /// <summary>
     /// Reported after a commit succeeds; it carries no fields, so the event name alone is sent.
     /// </summary>
-    internal class CommitSuccessfulEvent : IApplicationEvent
+    internal class CommitSuccessfulEvent : IApplicationEvent, IAnalyticsEvent
     {
         public string ApplicationEventType => "COMMIT_SUCCESSFUL";
+
+        // the same name when it is sent as an analytics event
+        public string EventType => ApplicationEventType;
 
         public Dictionary<string, string> ToDictionary()
         {

@@ -8,7 +8,7 @@ namespace Zenranix.Modeler.VersionControl
     /// <summary>
     /// Reported when a merge succeeds, with model and file conflict counts.
     /// </summary>
-    public class MergeSuccessfulEvent : IApplicationEvent
+    public class MergeSuccessfulEvent : IApplicationEvent, IAnalyticsEvent
     {
         private readonly int modelConflicts;
         private readonly int fileConflicts;
@@ -21,6 +21,9 @@ namespace Zenranix.Modeler.VersionControl
         }
 
         public string ApplicationEventType { get; }
+
+        // the same name when it is sent as an analytics event
+        public string EventType => ApplicationEventType;
 
         public Dictionary<string, string> ToDictionary()
         {

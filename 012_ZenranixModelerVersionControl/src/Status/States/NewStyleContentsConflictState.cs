@@ -83,16 +83,16 @@ namespace Zenranix.Modeler.VersionControl.Status.States {
        
         private void InitHeadGrid(IEtoGridConfig<DocumentStatusItem> config) {
             AddCommonColumns(config);
-            // The cast assumes every row in this grid is a ModificationItem; any other item type
+            // The cast assumes every row in this grid is a ModificationRow; any other item type
             // throws here.
-            config.AddIconColumn(r => RevUtil.GetEtoIcon(((ModificationItem) r).NewStatus));
-            config.AddTextColumn(ConflictType.GetHeadCaption(), 100, r => ((ModificationItem) r).NewStatus.GetCaption()).FixedWidth();
+            config.AddIconColumn(r => RevUtil.GetEtoIcon(((ModificationRow) r).NewStatus));
+            config.AddTextColumn(ConflictType.GetHeadCaption(), 100, r => ((ModificationRow) r).NewStatus.GetCaption()).FixedWidth();
         }
 
         private static void InitMineGrid(IEtoGridConfig<DocumentStatusItem> config) {
             AddCommonColumns(config);
-            config.AddIconColumn(r => RevUtil.GetEtoIcon(((ModificationItem) r).NewStatus));
-            config.AddTextColumn("Mine", 100, r => ((ModificationItem) r).NewStatus.GetCaption()).FixedWidth();
+            config.AddIconColumn(r => RevUtil.GetEtoIcon(((ModificationRow) r).NewStatus));
+            config.AddTextColumn("Mine", 100, r => ((ModificationRow) r).NewStatus.GetCaption()).FixedWidth();
         }
 
         private static void AddCommonColumns(IEtoGridConfig<DocumentStatusItem> config) {
@@ -109,7 +109,7 @@ namespace Zenranix.Modeler.VersionControl.Status.States {
                 return Option.None;
             }
           
-            if (item is ModificationItem modificationItem && modificationItem.NewStatus == DocumentStatusKind.Conflict) {
+            if (item is ModificationRow modificationItem && modificationItem.NewStatus == DocumentStatusKind.Conflict) {
                 IReadOnlyList<NewStyleConflictGrouping> conflictGroups = ConflictsSummary.ConflictGroups;
                 // Head mode always opens the head view; Conflicts mode does so only if some conflict group
                 // lists the item among its head diffs, and head is checked first, so an item on

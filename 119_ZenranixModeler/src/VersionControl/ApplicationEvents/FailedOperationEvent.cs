@@ -7,7 +7,7 @@ namespace Zenranix.Modeler.VersionControl.ApplicationEvents
     /// Base for failure events: the subclass gives the event name and the reason is the only field
     /// sent.
     /// </summary>
-    public class FailedOperationEvent : IApplicationEvent
+    public class FailedOperationEvent : IApplicationEvent, IAnalyticsEvent
     {
         protected FailedOperationEvent(string reason, string eventType)
         {
@@ -16,6 +16,9 @@ namespace Zenranix.Modeler.VersionControl.ApplicationEvents
         }
 
         public string ApplicationEventType { get; }
+
+        // the same name when it is sent as an analytics event
+        public string EventType => ApplicationEventType;
 
         public string Reason { get; }
 
