@@ -24,6 +24,7 @@ using Zenranix.Modeler.Utility.Processes;
 using Zenranix.Modeler.Utility.Settings;
 using Zenranix.Modeler.VersionControl.Api.RevisionMetadata;
 using Zenranix.Modeler.VersionControl.Api;
+using DpiUtil = Zenranix.Modeler.Theming.DpiUtil;
 
 namespace Zenranix.Modeler.VersionControl
 {

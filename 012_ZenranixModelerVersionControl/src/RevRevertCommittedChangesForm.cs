@@ -38,13 +38,13 @@ namespace Zenranix.Modeler.VersionControl
 			groupBox.AddLabel("Please select the revision(s) containing the changes you want to revert. If you want to revert the changes from one revision, start and end revision should be the same.").IndentControlMargin();
 			// Picking a start first also fills an empty end, so one selection covers the
 			// single-revision case.
-			groupBox.AddSelector("Start revision", SelectCommit, null).Get(() => StartCommit).Set(v =>
+			groupBox.AddSelector<ICommitInfo>("Start revision", SelectCommit, null).Get(() => StartCommit).Set(v =>
 			{
 				StartCommit = v;
 				if (EndCommit == null)
 					EndCommit = v;
 			}).Validate(() => StartCommit == null ? Validation.FromString(ValidationType.Error, "Please choose the start revision.") : null);
-			groupBox.AddSelector("End revision", SelectCommit, null).Get(() => EndCommit).Set(v => EndCommit = v).Validate(ValidateEndRevision);
+			groupBox.AddSelector<ICommitInfo>("End revision", SelectCommit, null).Get(() => EndCommit).Set(v => EndCommit = v).Validate(ValidateEndRevision);
 		}
 
 		Validation ValidateEndRevision()

@@ -192,7 +192,7 @@ namespace Zenranix.Modeler.VersionControl.Branches
 							});
 					break;
 				case BranchSource.Trunk:
-					leftGrp.AddSelector(
+					leftGrp.AddSelector<ICommitInfo>(
 							"Revision",
 							o => SelectCommit(branchLineManager.GetMainLine(remoteRepository.VersionControlSystem)),
 							null
@@ -222,7 +222,7 @@ namespace Zenranix.Modeler.VersionControl.Branches
 									return Validation.LegacyBlockingError("Please select a branch line.");
 								return null;
 							});
-					leftGrp.AddSelector(
+					leftGrp.AddSelector<ICommitInfo>(
 							"Revision",
 							o => SelectCommit(branch),
 							null

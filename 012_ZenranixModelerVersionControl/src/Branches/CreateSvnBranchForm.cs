@@ -203,7 +203,7 @@ namespace Zenranix.Modeler.VersionControl.Branches
                 // The main-line revision check uses ValidationType.Error, while the other sources
                 // use BlockingError.
                 case BranchSource.Trunk:
-                    sourceGb.AddSelector(
+                    sourceGb.AddSelector<ICommitInfo>(
                             "Revision",
                             _ => SelectCommit(branchLineManager.GetMainLine(remoteRepository.VersionControlSystem)))
                         .Get(() => trunkCommit)
@@ -225,7 +225,7 @@ namespace Zenranix.Modeler.VersionControl.Branches
                             branchCommit = null;
                         })
                         .Validate(() => branch == null ? Validation.BlockingError("Please select a branch line.") : null);
-                    sourceGb.AddSelector(
+                    sourceGb.AddSelector<ICommitInfo>(
                             "Revision",
                             _ => SelectCommit(branch))
                         .Get(() => branchCommit)

@@ -7,7 +7,6 @@ using Zenranix.Modeler.Controls.Tree;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.Utility;
-using Zenranix.Modeler.Utility.Trees;
 using Zenranix.Modeler.VersionControl;
 using Zenranix.Modeler.VersionControl.Status;
 using Zenranix.Common;

@@ -49,7 +49,7 @@ namespace Zenranix.Modeler.VersionControl.View
             var revertGroupBox = grp.AddGroupBox("Revert committed changes");
             revertGroupBox.AddLabel("Please select the revision containing the changes you want to revert.").IndentControlMargin();
 
-            revertGroupBox.AddSelector("Revision", SelectCommit)
+            revertGroupBox.AddSelector<ICommitInfo>("Revision", SelectCommit)
                 .Get(() => Commit)
                 .Set(v => Commit = v)
                 .Validate(() => Commit != null ? null : Validation.BlockingError("Please select the revision to revert."));

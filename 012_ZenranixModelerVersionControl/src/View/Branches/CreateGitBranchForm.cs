@@ -28,7 +28,7 @@ namespace Zenranix.Modeler.VersionControl.View.Branches
         {
             grp.AddLabel(Resources.CreateGitBranchInfoMsg);
             // Refresh reloads the list and keeps the current base if it still exists by name.
-            grp.AddChoiceControl(Resources.BaseBranchLineSelectionLabel, presenter.GetBranchLines(), b => b.Branch.Name,
+            grp.AddChoiceControl<BranchLineInfo>(Resources.BaseBranchLineSelectionLabel, presenter.GetBranchLines(), b => b.Branch.Name,
                 new ComboBoxAndButtonEditController<BranchLineInfo>("Refresh", presenter.RefreshBranches))
                 .Get(() => presenter.SourceBranch)
                 .Set(v => presenter.SourceBranch = v)
