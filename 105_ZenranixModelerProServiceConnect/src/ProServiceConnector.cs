@@ -6,6 +6,7 @@ using Zenranix.Modeler.Sprintr.Api;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Logging;
 using Zenranix.Modeler.Utility.Network.Rest;
+using Zenranix.Modeler.VersionControl;
 using Newtonsoft.Json;
 using RestSharp;
 using System;

@@ -1,6 +1,7 @@
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Logging;
 using Zenranix.Modeler.Utility.Network.Rest;
+using Zenranix.Modeler.VersionControl;
 using Newtonsoft.Json;
 using RestSharp;
 
