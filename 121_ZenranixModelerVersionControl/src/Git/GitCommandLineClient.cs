@@ -223,7 +223,7 @@ namespace Zenranix.Modeler.VersionControl.Git
 			var commandResult = AddSignature(signature, commandText, workingDirectory, withNoLock: true);
 			if (commandResult.IsError)
 			{
-				return commandResult.ErrorValue;
+				return NewResult.Error(commandResult.ErrorValue);
 			}
 
 			var mergeResult = CallAndRead<GitMergeStatus, GitMergeReader>(commandResult.OkValue, config: c => c
@@ -232,10 +232,10 @@ namespace Zenranix.Modeler.VersionControl.Git
 				.WithAdditionalAcceptedErrorCode((int)GitCommandLineExitCode.UnexpectedMergeError));
 			if (mergeResult.IsError)
 			{
-				return mergeResult.ErrorValue;
+				return NewResult.Error(mergeResult.ErrorValue);
 			}
 
-			return mergeResult.OkValue;
+			return NewResult.Ok(mergeResult.OkValue);
 		}
 
 		public Result<Nothing, GitCommandLineClientError> Fetch(string remoteName, string remoteUrl, IReadOnlyList<string> refSpecs, string workingDirectory, bool isAutoFetch)
@@ -299,7 +299,7 @@ namespace Zenranix.Modeler.VersionControl.Git
 				var commandTextResult = AddSignature(signature, commandText, workingDirectory, withNoLock: true);
 				if (commandTextResult.IsError)
 				{
-					return commandTextResult.ErrorValue;
+					return NewResult.Error(commandTextResult.ErrorValue);
 				}
 
 				commandText = commandTextResult.OkValue;
@@ -330,7 +330,7 @@ namespace Zenranix.Modeler.VersionControl.Git
 			}
 			else
 			{
-				return commandTextResult.ErrorValue;
+				return NewResult.Error(commandTextResult.ErrorValue);
 			}
 		}
 
@@ -344,7 +344,7 @@ namespace Zenranix.Modeler.VersionControl.Git
 			}
 			else
 			{
-				return commandTextResult.ErrorValue;
+				return NewResult.Error(commandTextResult.ErrorValue);
 			}
 		}
 
@@ -466,11 +466,11 @@ namespace Zenranix.Modeler.VersionControl.Git
 			var text = new StringBuilder(withNoLock? NO_OPTIONAL_LOCKS : string.Empty);
 			if (string.IsNullOrWhiteSpace(signatureArgs))
 			{
-				return new GitCommandLineClientError("Could not retrieve user signature");
+				return NewResult.Error(new GitCommandLineClientError("Could not retrieve user signature"));
 			}
 
 			text.Append(signatureArgs).Append(' ').Append(commandText);
-			return text.ToString();
+			return NewResult.Ok(text.ToString());
 		}
 
 		private string AddNoLock(string commandText)
@@ -538,7 +538,7 @@ namespace Zenranix.Modeler.VersionControl.Git
 			}
 			catch (Exception e)
 			{
-				return new GitCommandLineClientError(e);
+				return NewResult.Error(new GitCommandLineClientError(e));
 			}
 		}
 	}
