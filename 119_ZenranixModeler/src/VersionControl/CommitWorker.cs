@@ -231,7 +231,7 @@ namespace Zenranix.Modeler.VersionControl
     /// </summary>
     public bool CommitToRepositorySilent(IProject project, CommitState state)
     {
-      var result = DoCommit(project, state.Message, state.Metadata);
+      var result = DoCommit(project, state.Message, state.Metadata, silent: true);
       if (result.IsError(out var err))
       {
         state.ProcessError = err;
@@ -243,7 +243,7 @@ namespace Zenranix.Modeler.VersionControl
 
     public Option<Revision> CommitToRepository(IProject project, string message, RevisionMetadata metadata)
     {
-      var result = DoCommit(project, message, metadata);
+      var result = DoCommit(project, message, metadata, silent: false);
       if (result.IsError(out var err))
       {
         _versionControlErrorManager.HandleInteractive(err, ErrorSeverity.Info);
@@ -310,11 +310,11 @@ namespace Zenranix.Modeler.VersionControl
       return new VersionControlError(errorString, details);
     }
 
-    private Result<Revision, VersionControlError> DoCommit(IProject project, string message, IRevisionMetadata metadata)
+    private Result<Revision, VersionControlError> DoCommit(IProject project, string message, IRevisionMetadata metadata, bool silent)
     {
       var dir = Path.GetDirectoryName(project.FilePath);
       var operation = _versionControlManager.GetOperation<ICommitOperation>(dir);
-      return operation.Execute(new CommitRequest(dir, message, metadata));
+      return operation.Execute(new CommitRequest(dir, message, metadata), silent);
     }
   }
 

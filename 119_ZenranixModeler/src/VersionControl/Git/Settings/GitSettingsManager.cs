@@ -35,9 +35,12 @@ namespace Zenranix.Modeler.VersionControl.Git.Settings
         /// </summary>
         public Result<GitPrivateVersionControlSettings, VersionControlError> LoadInteractive(IRepository repository)
         {
-            var credentials = this.configurationWrapper.ReadCredentialsFromRepository(repository);
-            var username = credentials.Item1;
-            var email = credentials.Item2;
+            var credentials = this.configurationWrapper.ReadCredentialsFromRepository(repository.Info.WorkingDirectory);
+            if (credentials.IsError(out VersionControlError readError))
+            {
+                return NewResult.Error(readError);
+            }
+            var (username, email) = credentials.OkValue;
 
             // If either value is missing or empty, both are taken from the dialog, even when one
             // was already set.
@@ -72,8 +75,11 @@ namespace Zenranix.Modeler.VersionControl.Git.Settings
             try
             {
                 var credentials = this.configurationWrapper.ReadCredentials();
-                var username = credentials.Item1;
-                var email = credentials.Item2;
+                if (credentials.IsError(out VersionControlError readError))
+                {
+                    return NewResult.Error(readError);
+                }
+                var (username, email) = credentials.OkValue;
                 return NewResult.Ok(new GitPrivateVersionControlSettings { Username = username, Email = email });
             }
             catch (LibGit2SharpException e)
@@ -94,8 +100,7 @@ namespace Zenranix.Modeler.VersionControl.Git.Settings
 
             try
             {
-                this.configurationWrapper.WriteGlobalUserInfo(username, email);
-                return NewResult.Ok();
+                return this.configurationWrapper.WriteGlobalUserInfo(username, email);
             }
             catch (LibGit2SharpException e)
             {
