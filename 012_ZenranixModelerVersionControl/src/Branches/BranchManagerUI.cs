@@ -104,7 +104,7 @@ namespace Zenranix.Modeler.VersionControl.Branches
             // Git is only chosen when a project is open. With no project, or any system other than
             // Git, the Subversion dialog opens instead.
             if (projectOption.TryGetValue(out var project)
-                && versionControlManager.GetProjectVersioningInfo(project.FilePath).VersionControlSystem == Core.VersionControl.VersionControlSystem.Git)
+                && versionControlManager.GetProjectVersioningInfo(project.FilePath).VersionControlSystem is IGitVersionControlSystem)
                 return OpenGitBranchManager(project);
 
             // The project may be null here. The Subversion form then lets the user pick a

@@ -85,9 +85,9 @@ namespace Zenranix.Modeler.VersionControl
             };
             // On failure the editors are not reloaded and the structure-changed event is not
             // raised.
-            if (updater.Update(state) is Error<VersionControlErrorContainer> error)
+            if (updater.Update(state).IsError(out var error))
             {
-                versionControlErrorManager.HandleInteractive(error.Reason.Error, error.Reason.Severity);
+                versionControlErrorManager.HandleInteractive(error.Error, error.Severity);
                 return;
             }
 
