@@ -19,7 +19,7 @@ namespace Zenranix.Modeler.DiffLib
 		{
 			var children = new List<IStorageObject>();
 			var cachedType = Database.TypeCache.GetCachedType(changedObject.GetType());
-			foreach (var cachedProperty in cachedType.GetProperties(StoragePropertyType.Composition, StorageMoment.Stored, true))
+			foreach (var cachedProperty in cachedType.GetProperties(StoragePropertyType.Objects, StorageMoment.Load, true))
 			{
 				IEnumerable<IStorageObject> compositions = Enumerable.Empty<IStorageObject>();
 				var property = cachedProperty.Property.GetValue(changedObject, null);

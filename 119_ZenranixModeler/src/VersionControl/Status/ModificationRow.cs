@@ -53,7 +53,7 @@ namespace Zenranix.Modeler.VersionControl.Status
 			this.ObjectStatusItems = objectStatusItems.ToList<ObjectStatusItem>();
 			// The description text is taken once at construction, so the row does not follow later
 			// renames.
-			this.ElementText = obj.GetDescription(DescriptionType.Full, false);
+			this.ElementText = obj.GetDescription(DescriptionType.Detailed, false);
 		}
 	}
 }
