@@ -48,7 +48,7 @@ namespace Zenranix.Modeler.DiffLib
 					// A list step gets a second segment naming the element inside the list, taken
 					// from the next step's container; if there is no next step, nothing is
 					// appended.
-					AddValueToPath(result, nextStep?.GetContainer<IDocumentObject>()?.GetDescription(DescriptionType.Name, false).OriginalValue);
+					AddValueToPath(result, nextStep?.GetContainer<IDocumentObject>()?.GetDescription(DescriptionType.Instance, false).OriginalValue);
 				}
 			}
 

@@ -32,7 +32,7 @@ namespace Zenranix.Modeler.VersionControl.View.Status.Conflicts
 			var s = documents.Count > 1 ? "s" : "";
 			var q = (
 				"Are you sure you want to cancel the conflict resolution for the following document" + s + "?" + Environment.NewLine + Environment.NewLine
-				+ documents.Select(d => "• " + d.GetDescription(DescriptionType.CurrentDescription)).NewlineSeparated()
+				+ documents.Select(d => "• " + d.GetDescription(DescriptionType.Instance)).NewlineSeparated()
 			);
 			return dialogs.AskQuestion(q);
 		}
