@@ -47,7 +47,7 @@ namespace Zenranix.Modeler.VersionControl.View
             // check has passed. An eager check would throw for zero or several selections.
             return Result.Conditional(selectedBranches.Count == 1, Properties.Resources.SelectSingleBranchTooltipMessage)
                 // Can't delete main line
-                .And(() => Result.Conditional(!branchLineManager.IsMainLine(selectedBranches.Single().Branch), Resources.SelectNonMainLineTooltipMessage));
+                .And(() => Result.Conditional(!branchLineManager.IsMainLine(selectedBranches.Single().Branch), Properties.Resources.SelectNonMainLineTooltipMessage));
         }
     }
 }

@@ -7,6 +7,9 @@ using static Zenranix.Modeler.Utility.Validation;
 
 namespace Zenranix.Modeler.VersionControl.View.Branches
 {
+    // the part's own strings, not the View.Resources of the enclosing namespace
+    using Resources = Zenranix.Modeler.VersionControl.View.Properties.Resources;
+
     internal class CreateGitBranchForm : DefaultFormSpec
     {
         private readonly ICreateBranchPresenter presenter;

@@ -19,6 +19,9 @@ using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
 
 namespace Zenranix.Modeler.VersionControl.View.Branches
 {
+    // the part's own strings, not the View.Resources of the enclosing namespace
+    using Resources = Zenranix.Modeler.VersionControl.View.Properties.Resources;
+
     /// <summary>
     /// Holds the state for the create branch dialog: the new name and the base line it starts from.
     /// </summary>

@@ -9,6 +9,9 @@ using Zenranix.Modeler.VersionControl.View.Properties;
 
 namespace Zenranix.Modeler.VersionControl.View.MergeForm
 {
+    // the part's own strings, not the View.Resources of the enclosing namespace
+    using Resources = Zenranix.Modeler.VersionControl.View.Properties.Resources;
+
 		internal class GitMergeBranchWizard : WizardFormSpec
 		{
 				private const int OPTIMIZED_FORM_WIDTH = 480;
