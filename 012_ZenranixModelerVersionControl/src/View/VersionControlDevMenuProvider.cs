@@ -6,6 +6,7 @@ using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Core.VersionControl;
 using Zenranix.Modeler.Core.VersionControl.Operations;
 using Zenranix.Modeler.Core.VersionControl.Operations.Errors;
+using Zenranix.Modeler.Core.VersionControl.Operations.Requests;
 using Zenranix.Modeler.Core.VersionControl.Operations.Results;
 using Zenranix.Modeler.Main;
 using Zenranix.Modeler.UIFramework;
@@ -60,7 +61,7 @@ namespace Zenranix.Modeler.VersionControl.View
 				// flows through Map unchanged.
 				return versionControlManager
 					.GetOperation<IGetBranchesOperation>(remote.VersionControlSystem)
-					.Execute(remote)
+					.Execute(new GetBranchesRequest(remote, Option.Some(projectManager.Project.ProjectDir)))
 					.Map(r => r.Branches.Select(t => t.Item1));
 			});
 
