@@ -50,11 +50,11 @@ namespace Zenranix.Modeler.VersionControl.Status.States
             config.AddTextColumn("Element", 30, r => DocumentObjectUtil.GetDescription(r.Object, DescriptionType.Details, false));
 
             // Mine
-            config.AddIconColumn(r => r.MineStatus.GetEtoIcon());
+            config.AddIconColumn(r => RevUtil.GetEtoIcon(r.MineStatus));
             config.AddTextColumn(Resources.DiffSource_Mine, 100, r => r.MineStatus.GetCaption()).FixedWidth();
 
             // Head
-            config.AddIconColumn(r => r.HeadStatus.GetEtoIcon());
+            config.AddIconColumn(r => RevUtil.GetEtoIcon(r.HeadStatus));
             config.AddTextColumn(Resources.DiffSource_Head, 100, r => r.HeadStatus.GetCaption()).FixedWidth();
         }
 
@@ -63,7 +63,7 @@ namespace Zenranix.Modeler.VersionControl.Status.States
             config.AddIconColumn(r => r.Icon);
 
             config.AddTextColumn("Element", 30, r => r.ElementText);
-            config.AddIconColumn(r => r.NewStatus.GetEtoIcon());
+            config.AddIconColumn(r => RevUtil.GetEtoIcon(r.NewStatus));
             config.AddTextColumn(Resources.DiffSource_Head, 100, r => r.NewStatus.GetCaption()).FixedWidth();
         }
 
@@ -72,7 +72,7 @@ namespace Zenranix.Modeler.VersionControl.Status.States
             config.AddIconColumn(r => r.Icon);
 
             config.AddTextColumn("Element", 30, r => r.ElementText);
-            config.AddIconColumn(r => r.NewStatus.GetEtoIcon());
+            config.AddIconColumn(r => RevUtil.GetEtoIcon(r.NewStatus));
             config.AddTextColumn(Resources.DiffSource_Mine, 100, r => r.NewStatus.GetCaption()).FixedWidth();
         }
 
@@ -210,7 +210,7 @@ namespace Zenranix.Modeler.VersionControl.Status.States
             config.AddIconColumn(r => r.Icon);
 
             config.AddTextColumn("Element", 30, r => r.ElementText);
-            config.AddIconColumn(r => r.NewStatus.GetEtoIcon());
+            config.AddIconColumn(r => RevUtil.GetEtoIcon(r.NewStatus));
             config.AddTextColumn(Resources.DiffSource_Mine, 100, r => r.NewStatus.GetCaption()).FixedWidth();
         }
 
@@ -304,7 +304,7 @@ namespace Zenranix.Modeler.VersionControl.Status.States
 			config.AddIconColumn(r => r.Icon);
 
 			config.AddTextColumn("Element", 30, r => r.ElementText);
-			config.AddIconColumn(r => r.NewStatus.GetEtoIcon());
+			config.AddIconColumn(r => RevUtil.GetEtoIcon(r.NewStatus));
 			config.AddTextColumn(tabName, 100, r => r.NewStatus.GetCaption()).FixedWidth();
 		}
 
