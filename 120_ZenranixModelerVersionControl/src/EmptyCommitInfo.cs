@@ -27,5 +27,6 @@ namespace Zenranix.Modeler.VersionControl
         /// Local clock time, taken when the instance is created.
         /// </summary>
         public DateTime Time { get; } = DateTime.Now;
+        public bool VersionChanged { get; set; }
     }
 }

@@ -48,6 +48,8 @@ namespace Zenranix.Modeler.VersionControl
 
         public DateTime Time { get; }
 
+        public bool VersionChanged { get; set; }
+
         /// <summary>
         /// This is an exact, case-sensitive string comparison with the hash given to the
         /// constructor.

@@ -92,6 +92,8 @@ namespace Zenranix.Modeler.VersionControl
 
         public DateTime Time { get; }
 
+        public bool VersionChanged { get; set; }
+
         public override string ToString()
         {
             return Revision.ToString();

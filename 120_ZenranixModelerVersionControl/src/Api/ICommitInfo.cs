@@ -17,5 +17,11 @@ namespace Zenranix.Modeler.VersionControl.Api
         IList<Revision> ParentsRevisions { get; }
         IEnumerable<RevFileStatusItem> ChangesOnDisk { get; }
         DateTime Time { get; }
+
+        /// <summary>
+        /// Set by the history view when the commit's Modeler version differs from the older commit
+        /// before it; not known when the commit is read.
+        /// </summary>
+        bool VersionChanged { get; set; }
     }
 }
