@@ -26,6 +26,12 @@ namespace Zenranix.Modeler.VersionControl.Api.RevisionMetadata
         [JsonProperty(JsonNames.MPR_FORMAT_VERSION)]
         string MprFormatVersion { get; }
 
+        /// <summary>
+        /// True for a commit made by the web modeler, which records no model changes of its own.
+        /// </summary>
+        [JsonProperty(JsonNames.IS_WEB_MODELER_COMMIT)]
+        bool IsWebModelerCommit { get; }
+
         bool HasModelerVersion { get; }
     }
 
@@ -68,6 +74,8 @@ namespace Zenranix.Modeler.VersionControl.Api.RevisionMetadata
             public string SolutionVersion => string.Empty;
 
             public string MprFormatVersion => string.Empty;
+
+            public bool IsWebModelerCommit => false;
         }
     }
 
@@ -91,5 +99,7 @@ namespace Zenranix.Modeler.VersionControl.Api.RevisionMetadata
         /// The key spells MPR in upper case, unlike the property name.
         /// </summary>
         public const string MPR_FORMAT_VERSION = "MPRFormatVersion";
+
+        public const string IS_WEB_MODELER_COMMIT = "isWebModelerCommit";
     }
 }

@@ -27,7 +27,8 @@ namespace Zenranix.Modeler.VersionControl.Git.RevisionMetadata
             [JsonProperty("ModelChanges")]List<ModelChange> modelChanges,
             [JsonProperty("RelatedStories")]List<RelatedStory> relatedStories,
             [JsonProperty("SolutionVersion")]string solutionVersion,
-            [JsonProperty("MPRFormatVersion")]string mprFormatVersion)
+            [JsonProperty("MPRFormatVersion")]string mprFormatVersion,
+            [JsonProperty(JsonNames.IS_WEB_MODELER_COMMIT)]bool isWebModelerCommit = false)
         {
             BranchName = branchName ?? string.Empty;
             ModelerVersion = modelerVersion ?? string.Empty;
@@ -36,6 +37,7 @@ namespace Zenranix.Modeler.VersionControl.Git.RevisionMetadata
 
             ModelChanges = modelChanges;
             RelatedStories = relatedStories;
+            IsWebModelerCommit = isWebModelerCommit;
         }
 
         public string BranchName { get; }
@@ -44,6 +46,7 @@ namespace Zenranix.Modeler.VersionControl.Git.RevisionMetadata
         public List<RelatedStory> RelatedStories { get; }
         public string SolutionVersion { get; }
         public string MprFormatVersion { get; }
+        public bool IsWebModelerCommit { get; }
 
         /// <summary>
         /// The literal "(unknown)", in any case, counts as no version.
