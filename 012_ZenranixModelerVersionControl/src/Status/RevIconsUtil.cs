@@ -14,8 +14,8 @@ namespace Zenranix.Modeler.VersionControl.Status {
         /// </summary>
         public static Image GetElementEtoIcon(this DocumentStatusItem documentStatusItem) {
             var iconManager = ServiceLocator.Resolve<IIconManager>();
-            // Resolves the runtime type from the cached type name stored on the object.
-            Type elementType = Database.TypeCache.GetCachedType(documentStatusItem.Object.Type).Type;
+            // The icon follows the element's runtime type.
+            Type elementType = documentStatusItem.ObjectOption.Value.GetType();
             return iconManager.GetIcon(elementType)?? EtoIcons.GenericObject;
         }
         
