@@ -3,6 +3,7 @@ using Zenranix.Common;
 using Zenranix.Modeler.Controls.ToolBar;
 using Zenranix.Modeler.Controls.ToolBar.ViewModels;
 using Zenranix.Modeler.Theming;
+using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.VersionControl.Status
 {
