@@ -59,9 +59,9 @@ namespace Zenranix.Modeler.VersionControl.ProcessRunners
                 throw new System.InvalidOperationException("Expected Git merge state.");
             }
 
-            // Syncing with the web modeler and fetching happen only for a conflict check with
+            // Syncing with the web modeler and fetching happen only for a normal merge with
             // collaboration enabled, so the later merge sees remote changes.
-            if (state.MergeType == MergeType.CheckForConflicts
+            if (state.MergeType == MergeType.Normal
                 && this.collaborationProvider.IsCollaborationEnabled())
             {
                 new SyncWithWebModelerStep(collaborationProvider, sprintrConnector, helpPageOpener, dialogs, logManager).Add(process, gitMergeState);
@@ -74,9 +74,9 @@ namespace Zenranix.Modeler.VersionControl.ProcessRunners
             // can be restored.
             new BackupProjectStep().Add(process, gitMergeState, this.updateWorker);
             new LoadMprInfoStep().Add(process, gitMergeState, this.projectRefresher);
-            // The actual Git merge runs only for conflict checks; other merge types go straight to
+            // The actual Git merge runs only for a normal merge; a reversed merge goes straight to
             // converting the conflict files.
-            if (gitMergeState.MergeType == MergeType.CheckForConflicts)
+            if (gitMergeState.MergeType == MergeType.Normal)
             {
                 new GitMergeStep(this.versionControlManager).Add(process, gitMergeState);
             }
