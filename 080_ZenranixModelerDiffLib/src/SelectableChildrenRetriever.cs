@@ -18,8 +18,8 @@ namespace Zenranix.Modeler.DiffLib
 		public IReadOnlyList<IStorageObject> CollectImmediateSelectableChildren(IStorageObject changedObject)
 		{
 			var children = new List<IStorageObject>();
-			var cachedType = TypeCache.GetCachedType(changedObject.GetType());
-			foreach (var cachedProperty in cachedType.GetProperties(StoragePropertyType.Composition, StorageMoment.Stored, true))
+			var cachedType = Database.TypeCache.GetCachedType(changedObject.GetType());
+			foreach (var cachedProperty in cachedType.GetProperties(StoragePropertyType.Objects, StorageMoment.Load, true))
 			{
 				IEnumerable<IStorageObject> compositions = Enumerable.Empty<IStorageObject>();
 				var property = cachedProperty.Property.GetValue(changedObject, null);

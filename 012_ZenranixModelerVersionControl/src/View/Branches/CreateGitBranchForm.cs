@@ -7,6 +7,9 @@ using static Zenranix.Modeler.Utility.Validation;
 
 namespace Zenranix.Modeler.VersionControl.View.Branches
 {
+    // the part's own strings, not the View.Resources of the enclosing namespace
+    using Resources = Zenranix.Modeler.VersionControl.View.Properties.Resources;
+
     internal class CreateGitBranchForm : DefaultFormSpec
     {
         private readonly ICreateBranchPresenter presenter;
@@ -28,7 +31,7 @@ namespace Zenranix.Modeler.VersionControl.View.Branches
         {
             grp.AddLabel(Resources.CreateGitBranchInfoMsg);
             // Refresh reloads the list and keeps the current base if it still exists by name.
-            grp.AddChoiceControl(Resources.BaseBranchLineSelectionLabel, presenter.GetBranchLines(), b => b.Branch.Name,
+            grp.AddChoiceControl<BranchLineInfo>(Resources.BaseBranchLineSelectionLabel, presenter.GetBranchLines(), b => b.Branch.Name,
                 new ComboBoxAndButtonEditController<BranchLineInfo>("Refresh", presenter.RefreshBranches))
                 .Get(() => presenter.SourceBranch)
                 .Set(v => presenter.SourceBranch = v)
