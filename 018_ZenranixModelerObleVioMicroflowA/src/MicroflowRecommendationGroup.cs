@@ -50,9 +50,9 @@ namespace Zenranix.Modeler.ObleVio.MicroflowAssist.View
         }
 
         /// <summary>
-        /// Groups built directly default to moderate truncation with a value of 5.
+        /// Groups built directly default to folding into a single generic entry past 5.
         /// </summary>
-        public MicroflowRecommendationGroup(string? description, List<RecommendationBundle> recommendations) : this(description, recommendations, new RecommendationGroupProperties(RecommendationTruncationMode.Moderate, 5))
+        public MicroflowRecommendationGroup(string? description, List<RecommendationBundle> recommendations) : this(description, recommendations, new RecommendationGroupProperties(RecommendationTruncationMode.ToSingleGeneric, 5))
         {
         }
 

@@ -195,14 +195,15 @@ namespace Zenranix.Modeler.ObleVio.MicroflowAssist.View
             {
                 switch (groupProperties.TruncationMode)
                 {
-                    case RecommendationTruncationMode.CombineActions:
+                    case RecommendationTruncationMode.ToSingleGeneric:
                         var foldedBundle = CreateFoldedBundle(representative);
 
                         return  new ActionMenuItemModel(
                                     text: foldedBundle.Recommendation.Description,
                                     action: GetRecommendationApplyAction(foldedBundle, suggestionPointView),
                                     icon: icon);
-                    case RecommendationTruncationMode.DontShowAll:
+                    case RecommendationTruncationMode.ToTopNWithGeneric:
+                    case RecommendationTruncationMode.ToTopNUserAndSystemWithGeneric:
                         groupActions = group.Recommendations.Take(groupProperties.MaximumSize).ToList();
                         break;
                     default:

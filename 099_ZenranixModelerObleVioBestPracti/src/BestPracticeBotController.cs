@@ -29,11 +29,11 @@ namespace Zenranix.Modeler.ObleVio.BestPracticeBot
         private IReadOnlyCollection<BestPracticeBotRecommendation> allRecommendations = ImmutableArray<BestPracticeBotRecommendation>.Empty;
         private readonly object activeRecommendationsLock = new object();
         private IReadOnlyCollection<BestPracticeBotRecommendation> activeRecommendations = ImmutableArray<BestPracticeBotRecommendation>.Empty;
-        private IReadOnlyDictionary<IDocument, ImmutableArray<BestPracticeBotRecommendation>> activeRecommendationsByDocument = ImmutableDictionary<IDocument, ImmutableArray<BestPracticeBotRecommendation>>.Empty;
-        private IReadOnlyDictionary<IDocumentObject, ImmutableArray<BestPracticeBotRecommendation>> activeRecommendationsByDocumentObject = ImmutableDictionary<IDocumentObject, ImmutableArray<BestPracticeBotRecommendation>>.Empty;
+        private ImmutableDictionary<IDocument, ImmutableArray<BestPracticeBotRecommendation>> activeRecommendationsByDocument = ImmutableDictionary<IDocument, ImmutableArray<BestPracticeBotRecommendation>>.Empty;
+        private ImmutableDictionary<IDocumentObject, ImmutableArray<BestPracticeBotRecommendation>> activeRecommendationsByDocumentObject = ImmutableDictionary<IDocumentObject, ImmutableArray<BestPracticeBotRecommendation>>.Empty;
         private IReadOnlyCollection<BestPracticeBotRecommendation> suppressedRecommendations = ImmutableArray<BestPracticeBotRecommendation>.Empty;
-        private IReadOnlyDictionary<IDocument, ImmutableArray<BestPracticeBotRecommendation>> suppressedRecommendationsByDocument = ImmutableDictionary<IDocument, ImmutableArray<BestPracticeBotRecommendation>>.Empty;
-        private IReadOnlyDictionary<IDocumentObject, ImmutableArray<BestPracticeBotRecommendation>> suppressedRecommendationsByDocumentObject = ImmutableDictionary<IDocumentObject, ImmutableArray<BestPracticeBotRecommendation>>.Empty;
+        private ImmutableDictionary<IDocument, ImmutableArray<BestPracticeBotRecommendation>> suppressedRecommendationsByDocument = ImmutableDictionary<IDocument, ImmutableArray<BestPracticeBotRecommendation>>.Empty;
+        private ImmutableDictionary<IDocumentObject, ImmutableArray<BestPracticeBotRecommendation>> suppressedRecommendationsByDocumentObject = ImmutableDictionary<IDocumentObject, ImmutableArray<BestPracticeBotRecommendation>>.Empty;
         private readonly ITimestampProvider timestampProvider;
         private readonly IProjectManager projectManager;
         private readonly IEnumerable<IBestPracticeGarbageCollector> garbageCollectors;
@@ -286,7 +286,7 @@ namespace Zenranix.Modeler.ObleVio.BestPracticeBot
         /// A recommendation appears under every key its selector yields. A recommendation whose
         /// selector yields no keys appears in no group.
         /// </summary>
-        private static IReadOnlyDictionary<TElement, ImmutableArray<BestPracticeBotRecommendation>> CreateLookup<TElement>(IReadOnlyCollection<BestPracticeBotRecommendation> allRecommendations,
+        private static ImmutableDictionary<TElement, ImmutableArray<BestPracticeBotRecommendation>> CreateLookup<TElement>(IReadOnlyCollection<BestPracticeBotRecommendation> allRecommendations,
             Func<BestPracticeBotRecommendation, IEnumerable<TElement>> keySelector)
         {
             return allRecommendations

@@ -27,15 +27,15 @@ public class SuppressedRecommendationsFilter : IActiveRecommendationsFilter
     public RecommendationFilterState GetRecommendationState(BestPracticeBotRecommendation recommendation)
     {
         // Disabled is checked first, so a recommendation that is both disabled and suppressed
-        // reports Disabled.
+        // reports Hidden.
         if (suppressionController.IsDisabled(recommendation))
         {
-            return RecommendationFilterState.Disabled;
+            return RecommendationFilterState.Hidden;
         }
 
         if (suppressionController.IsSuppressed(recommendation))
         {
-            return RecommendationFilterState.Suppressed;
+            return RecommendationFilterState.UserSuppressed;
         }
 
         return RecommendationFilterState.Active;

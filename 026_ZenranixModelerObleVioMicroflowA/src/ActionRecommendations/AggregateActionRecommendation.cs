@@ -87,7 +87,7 @@ namespace Zenranix.Modeler.ObleVio.MicroflowAssist.ActionRecommendations
             var aggregateFunction = listAction.AggregateFunction.GetAggregateFunctionEnum();
             action.AggregateFunction = aggregateFunction;
 
-            var shouldHaveAttributeDefined = aggregateFunction.ShouldHaveAnAttributeDefined();
+            var shouldHaveAttributeDefined = AggregateActionExtensions.ShouldHaveAnAttributeDefined(aggregateFunction);
             // The attribute is set only when the function uses one, so a Count never gets a stray
             // attribute.
             if (attributeIdentifier != null && shouldHaveAttributeDefined)
@@ -95,7 +95,7 @@ namespace Zenranix.Modeler.ObleVio.MicroflowAssist.ActionRecommendations
                 action.AttributeId = attributeIdentifier;
             }
 
-            var suggestedVariableName = aggregateFunction.SuggestVariableName(attributeIdentifier);
+            var suggestedVariableName = AggregateActionExtensions.SuggestVariableName(aggregateFunction, attributeIdentifier);
             // The generated name is made unique within the containing microflow, starting from a
             // suggestion built from the function and attribute.
             action.VariableName = nameGenerator.GenerateVariableName(action.Container.GetMicroflow(), suggestedVariableName);

@@ -240,6 +240,33 @@ namespace Zenranix.Modeler.ObleVio.MicroflowAssist.MarsService
 		}
 
 		/// <summary>
+		/// The data type kinds that map to a service type (the reverse of GetMxType): a number
+		/// stands for decimal, integer and float alike. Object and list types have none here.
+		/// </summary>
+		private static IEnumerable<DataTypeKind> GetDataTypeKinds(this MxType mxType)
+		{
+			switch (mxType)
+			{
+				case MxType.Binary:
+					return new[] { DataTypeKind.Binary };
+				case MxType.Boolean:
+					return new[] { DataTypeKind.Boolean };
+				case MxType.DateTime:
+					return new[] { DataTypeKind.DateTime };
+				case MxType.Enumeration:
+					return new[] { DataTypeKind.Enumeration };
+				case MxType.Number:
+					return new[] { DataTypeKind.Decimal, DataTypeKind.Integer, DataTypeKind.Float };
+				case MxType.String:
+					return new[] { DataTypeKind.String };
+				case MxType.Void:
+					return new[] { DataTypeKind.Void };
+				default:
+					return new DataTypeKind[0];
+			}
+		}
+
+		/// <summary>
 		/// The reverse mapping loses detail: persistable and non-persistable objects both become
 		/// any object, and lists become any list, so entity and persistability are not restored.
 		/// </summary>

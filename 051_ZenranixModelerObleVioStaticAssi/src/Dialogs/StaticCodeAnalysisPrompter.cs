@@ -63,10 +63,10 @@ namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.View.Dialogs
             PerformanceBotRecommendation problem, bool hasErrors
         )
         {
-            var fixButtonLabel = Option<string>.None;
+            var fixButtonLabel = Option.Empty<string>();
             var fixers = problem.GetFixersThatCanFix().ToList();
 
-            var fixer = Option<IStaticCodeAnalysisFixer>.None;
+            var fixer = Option.Empty<IStaticCodeAnalysisFixer>();
             if (fixers.Any())
             {
                 // Only the first fixer that reports it can fix the problem is used, both for the
@@ -162,7 +162,7 @@ namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.View.Dialogs
         private Option<IStaticCodeAnalysisFixer> GetFixerFor(PerformanceBotRecommendation recommendation, bool hasErrors)
         {
             if(hasErrors) {
-                return Option<IStaticCodeAnalysisFixer>.None;
+                return Option.Empty<IStaticCodeAnalysisFixer>();
             }
 
             if (recommendation.GetFixersThatCanFix().Any())
@@ -170,7 +170,7 @@ namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.View.Dialogs
                 return Option.Some(recommendation.GetFixersThatCanFix().First());
             }
 
-            return Option<IStaticCodeAnalysisFixer>.None;
+            return Option.Empty<IStaticCodeAnalysisFixer>();
         }
 
         private IEnumerable<CarouselMessage> ConvertRecommendationsToCarouselMessages(
@@ -197,7 +197,7 @@ namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.View.Dialogs
             var fixer = GetFixerFor(recommendation, hasErrors);
             if (!fixer.HasValue)
             {
-                return Option<string>.None;
+                return Option.Empty<string>();
             }
 
             return fixer.Value.ShortDescription;
@@ -210,7 +210,7 @@ namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.View.Dialogs
                 "ObleVio Performance Bot has made changes to resolve the issue.",
                 fixSummary
             };
-            return dialogs.Ask(message, Option<string>.None, "Show the fix");
+            return dialogs.Ask(message, Option.Empty<string>(), "Show the fix");
         }
         
         public bool ShowPerformanceBotConfigurationDialog(IProject project)

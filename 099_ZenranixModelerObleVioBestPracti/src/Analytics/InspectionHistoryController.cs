@@ -50,9 +50,9 @@ public class InspectionHistoryController(IModelerSettingsManager modelerSettings
         else
         {
             (addedRecommendations, removedHistoricalRecommendations) = IdentifyAddedAndRemovedFromHistory(unfilteredRecommendations, newHistoricalUnfilteredRecommendations, history);
-            // Restored marks a history that was never loaded, so all recommendations count as
+            // Initialising marks a history that was never loaded, so all recommendations count as
             // added against an empty previous list.
-            addedReason = history.IsDefaultUnloadedState ? RecommendationAnalyticsAddedReason.Restored : RecommendationAnalyticsAddedReason.Changed;
+            addedReason = history.IsDefaultUnloadedState ? RecommendationAnalyticsAddedReason.Initialising : RecommendationAnalyticsAddedReason.New;
         }
 
         // Always runs last: the comparison above needs the previous inspection's list before it is

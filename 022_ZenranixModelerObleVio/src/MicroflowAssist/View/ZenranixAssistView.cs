@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Linq;
 using Zenranix.Common;
 using Zenranix.Modeler.Microflows.ZenranixAssist;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.ObleVio.MicroflowAssist.View.Analytics;
 
 namespace Zenranix.Modeler.ObleVio.MicroflowAssist.View

@@ -42,7 +42,7 @@ namespace Zenranix.Modeler.ObleVio.MicroflowAssist.ActionRecommendations.Recomme
                 {
                     // A list with no valid attributes adds nothing, so a non-Count function can
                     // return fewer items than there are lists.
-                    var attributes = origin.GetAttributesValidForAggregateAction(variable);
+                    var attributes = AggregateActionExtensions.GetAttributesValidForAggregateAction(origin, variable);
                     foreach (var attribute in attributes)
                     {
                         yield return new AggregateActionRecommendation(recommendedAction, variable, microflowVariableNameGenerator, attribute);

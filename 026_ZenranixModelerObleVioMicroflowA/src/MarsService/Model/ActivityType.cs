@@ -48,6 +48,7 @@ namespace Zenranix.Modeler.ObleVio.MicroflowAssist.MarsService.Model
         /// <summary>
         /// Stands for a step the service has not yet filled in.
         /// </summary>
-        PlaceholderActivity
+        PlaceholderActivity,
+        AppServiceCallAction
     }
 }

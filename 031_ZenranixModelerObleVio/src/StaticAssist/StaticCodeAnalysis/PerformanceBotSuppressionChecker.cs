@@ -84,25 +84,25 @@ namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis
 
             // The module and domain model checks come before the document-type branches, so they
             // take effect for every document type.
-            if (suppression.TypeOfElement == TypeOfElement.ModuleSuppression)
+            if (suppression.TypeOfElement == TypeOfElement.Module)
             {
                 suppressed = documentLocation?.Document?.GetModule()?.ID == suppression.Uuid;
             }
-            else if (suppression.TypeOfElement == TypeOfElement.DomainModelSuppression && documentLocation?.Document is DomainModel dm)
+            else if (suppression.TypeOfElement == TypeOfElement.DomainModel && documentLocation?.Document is DomainModel dm)
             {
                 suppressed = dm.Container?.DomainModel?.ID == suppression.Uuid;
             }
             else if (documentLocation?.Document is Page page)
             {
-                suppressed = suppression.TypeOfElement == TypeOfElement.PageSuppression && page.ID == suppression.Uuid;
+                suppressed = suppression.TypeOfElement == TypeOfElement.Page && page.ID == suppression.Uuid;
             }
             else if (documentLocation?.Document is Microflow microflow)
             {
-                suppressed = suppression.TypeOfElement == TypeOfElement.MicroflowSuppression && microflow.ID == suppression.Uuid;
+                suppressed = suppression.TypeOfElement == TypeOfElement.Microflow && microflow.ID == suppression.Uuid;
             }
             else if (documentLocation?.Document is Rule rule)
             {
-                suppressed = suppression.TypeOfElement == TypeOfElement.RuleSuppression && rule.ID == suppression.Uuid;
+                suppressed = suppression.TypeOfElement == TypeOfElement.Rule && rule.ID == suppression.Uuid;
             }
 
             return suppressed;

@@ -83,7 +83,7 @@ namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis {
 			
 			// When a domain model is not matched here, control still falls through to the switch,
 			// which returns false for a domain model.
-			if (suppression.TypeOfElement == TypeOfElement.Domainmodel) {
+			if (suppression.TypeOfElement == TypeOfElement.DomainModel) {
 				if (documentLocation?.Document is DomainModel domainModel) {
 					return domainModel.Container?.DomainModel?.ID == suppression.Uuid;
 				}

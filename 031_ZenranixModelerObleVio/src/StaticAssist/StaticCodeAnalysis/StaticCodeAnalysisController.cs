@@ -102,7 +102,7 @@ namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis
             }
             else
             {
-                return Option<IEnumerable<PerformanceBotRecommendation>>.None;
+                return Option.Empty<IEnumerable<PerformanceBotRecommendation>>();
             }
         }
 
@@ -119,10 +119,10 @@ namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis
         {
             StaticCodeAnalysisFixResult result;
             var intendedDocs = fixer.DocumentsToUndo(recommendation).ToList();
-            // A single document with a sequential fixer is wrapped in one updater transaction so
-            // the fix becomes a single undo step. Every other case must be a gathering fixer,
+            // A single document with an auto single-document fixer is wrapped in one updater transaction so
+            // the fix becomes a single undo step. Every other case must be a multi-document fixer,
             // which handles its own undo; anything else throws.
-            if (intendedDocs.Count() == 1 && fixer.UndoMode == FixerUndoMode.Sequential)
+            if (intendedDocs.Count() == 1 && fixer.UndoMode == FixerUndoMode.AutoSingleDocument)
             {
                 // Placeholder result in case the updater does not run the callback; the real
                 // result is assigned inside it.
@@ -131,13 +131,13 @@ namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis
                 {
                     result = fixer.Fix(recommendation);
                 },
-                    updateLinkedDocumentsByDefault: true,
-                    progressInfo: null);
+                    save: true,
+                    info: null);
                 return Task.FromResult(result);
             }
             else
             {
-                AssertUndoMode(FixerUndoMode.Gather, fixer.UndoMode);
+                AssertUndoMode(FixerUndoMode.MultiDocument, fixer.UndoMode);
             }
             // The fix runs synchronously; the Task only wraps the finished result.
             return Task.FromResult(fixer.Fix(recommendation));
@@ -145,8 +145,8 @@ namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis
         
         private static void AssertUndoMode(FixerUndoMode expected, FixerUndoMode fixerUndoMode)
         {
-            // Thrown when a sequential fixer would touch zero or several documents, or a
-            // non-gathering fixer reaches this path.
+            // Thrown when a single-document fixer would touch zero or several documents, or a
+            // non-multi-document fixer reaches this path.
             if (expected != fixerUndoMode)
                 throw new System.InvalidOperationException($"The fixer is built for undo mode {fixerUndoMode} but is being used with {expected}");
         }
@@ -258,7 +258,7 @@ namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis
             }
             else
             {
-                return Option<IEnumerable<PerformanceBotRecommendation>>.None;
+                return Option.Empty<IEnumerable<PerformanceBotRecommendation>>();
             }
         }
 

@@ -73,7 +73,7 @@ namespace Zenranix.Modeler.ObleVio.LogicBot.View.Notifications
         private void DisableLogicBotUntilNextLaunch()
         {
             // Turns the assist off for this session only, unlike Off, which is a lasting choice.
-            assistSwitch.CurrentStatus = SwitchStatus.UntilNextReload;
+            assistSwitch.CurrentStatus = SwitchStatus.OffUntilNextLaunch;
         }
 
         private void DisableLogicBotCompletely()

@@ -48,7 +48,7 @@ namespace Zenranix.Modeler.ObleVio.LogicBot.View.Preferences
 
             var modelerSettings = modelerSettingsManager.Settings;
 
-            // The checkbox reflects the live switch, so an UntilNextReload status shows as
+            // The checkbox reflects the live switch, so an OffUntilNextLaunch status shows as
             // unchecked.
             this.EnableZenranixAssist = assistSwitch.CurrentStatus == SwitchStatus.On;
             this.SuggestPredefinedVariables = modelerSettings.ShowZenranixAssistPredefinedVariablesSuggestions;

@@ -108,7 +108,7 @@ namespace Zenranix.Modeler.ObleVio.LogicBot.View.Toolbar
         protected override void OnClick(EventArgs e)
         {
             base.OnClick(e);
-            // An UntilNextReload state is inverted by SwitchStatus.Invert, whose result is not
+            // An OffUntilNextLaunch state is inverted by SwitchStatus.Invert, whose result is not
             // shown here.
             State = State.Invert();
         }

@@ -26,6 +26,6 @@ namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.Fixers
         public IEnumerable<IDocument> DocumentsToUndo(PerformanceBotRecommendation problem) =>
             FixableLocations(problem).OfType<DocumentLocation>().Select(dl => dl.Document);
 
-        public virtual FixerUndoMode UndoMode => FixerUndoMode.Original;
+        public virtual FixerUndoMode UndoMode => FixerUndoMode.AutoSingleDocument;
     }
 }

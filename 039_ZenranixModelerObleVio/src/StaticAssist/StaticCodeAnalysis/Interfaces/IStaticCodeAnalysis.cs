@@ -45,9 +45,9 @@ namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.Interfaces
 
     public enum PerformanceBotCodeGroup
     {
-        Pages,
-        Microflows,
-        DomainModels
+        Page,
+        Microflow,
+        DomainModel
     }
 
     /// <summary>
@@ -60,7 +60,9 @@ namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.Interfaces
         Microflow,
         Rule,
         Module,
-        MicroflowRoot,
-        PageRoot
+        MicroflowsRoot,
+        PagesRoot,
+        Nanoflow,
+        Snippet
     }
 }

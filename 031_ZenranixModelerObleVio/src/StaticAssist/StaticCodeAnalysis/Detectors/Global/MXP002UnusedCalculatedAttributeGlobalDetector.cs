@@ -35,7 +35,7 @@ namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.Detectors.Glo
 
         public string DocumentationUrl { get { return PerformanceBotDocCategoryToUrl.Mxp002; } }
 
-        public PerformanceBotCodeGroup CodeGroup { get { return PerformanceBotCodeGroup.Performance; } }
+        public PerformanceBotCodeGroup CodeGroup { get { return PerformanceBotCodeGroup.DomainModel; } }
 
         private static string ShortDescription(string attributeName)
         {

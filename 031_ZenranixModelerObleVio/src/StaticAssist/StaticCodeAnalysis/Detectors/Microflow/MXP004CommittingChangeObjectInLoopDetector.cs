@@ -31,7 +31,7 @@ namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.Detectors.Mic
         public string                       Code                { get { return MXP004; } }
         public string                       CodeDescription     { get { return "Committing Change Object inside Loop"; } }
         public string                       DocumentationUrl    { get { return PerformanceBotDocCategoryToUrl.Mxp004; } }
-        public PerformanceBotCodeGroup      CodeGroup           { get { return PerformanceBotCodeGroup.Minor; } }
+        public PerformanceBotCodeGroup      CodeGroup           { get { return PerformanceBotCodeGroup.Microflow; } }
 
         private static string ShortDescription  => "Committing Change Object activity inside a loop";
         private static string L2Identified      => $"{MXP004}: A committing Change Object activity is used inside a loop.";
@@ -113,7 +113,7 @@ namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.Detectors.Mic
         public string                       CodeDescription     { get { return "Commit inside Loop"; } }
         public string                       DocumentationUrl    { get { return PerformanceBotDocCategoryToUrl.Mxp005; } }
 
-        public PerformanceBotCodeGroup      CodeGroup           { get { return PerformanceBotCodeGroup.Minor; } }
+        public PerformanceBotCodeGroup      CodeGroup           { get { return PerformanceBotCodeGroup.Microflow; } }
 
         public IEnumerable<PerformanceBotRecommendation> DetectProblems(StaticCodeAnalysisContext context)
         {

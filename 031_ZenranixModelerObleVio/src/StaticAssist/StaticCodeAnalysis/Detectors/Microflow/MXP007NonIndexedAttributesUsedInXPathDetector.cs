@@ -24,7 +24,7 @@ namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.Detectors.Mic
         public string CodeDescription => "Non-indexed attribute is used in an XPath";
 
         public string DocumentationUrl => PerformanceBotDocCategoryToUrl.Mxp007;
-        public PerformanceBotCodeGroup CodeGroup => PerformanceBotCodeGroup.Design;
+        public PerformanceBotCodeGroup CodeGroup => PerformanceBotCodeGroup.Microflow;
 
         private string ShortDescription(string attributeName) =>
             $"Non-indexed attribute '{attributeName}' is used in an XPath expression";

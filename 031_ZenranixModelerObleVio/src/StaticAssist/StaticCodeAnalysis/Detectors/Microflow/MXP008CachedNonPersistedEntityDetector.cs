@@ -19,7 +19,7 @@ namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.Detectors.Mic
         public string CodeDescription => "Cached non persistable entity";
 
         public string DocumentationUrl => PerformanceBotDocCategoryToUrl.Mxp008;
-        public PerformanceBotCodeGroup CodeGroup => PerformanceBotCodeGroup.Design;
+        public PerformanceBotCodeGroup CodeGroup => PerformanceBotCodeGroup.Microflow;
 
         public IEnumerable<PerformanceBotRecommendation> DetectProblems(StaticCodeAnalysisContext context)
         {

@@ -28,7 +28,7 @@ namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.Detectors.Pag
         public string                                Code                    { get { return MXP003;                                          } }
         public string                                CodeDescription         { get { return "Index missing in sorting a data grid";          } }
         public string                                DocumentationUrl        { get { return PerformanceBotDocCategoryToUrl.Mxp003;  } }
-        public PerformanceBotCodeGroup CodeGroup               { get { return PerformanceBotCodeGroup.Major;         } }
+        public PerformanceBotCodeGroup CodeGroup               { get { return PerformanceBotCodeGroup.Page;         } }
 
         private static string ShortDescription(string attributeName)    => $"Non-indexed attribute '{attributeName}' is used in sorting";
         private static string L2Identified(string attributeName)        => $"{MXP003}: Non-indexed attribute '{attributeName}' is used in a Sort bar.";

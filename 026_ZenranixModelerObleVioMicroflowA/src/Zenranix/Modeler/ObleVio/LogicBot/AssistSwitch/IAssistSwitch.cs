@@ -19,6 +19,7 @@ namespace Zenranix.Modeler.ObleVio.LogicBot.AssistSwitch
     {
         On,
         Off,
-        OffUntilNextLaunch
+        OffUntilNextLaunch,
+        Pending
     }
 }

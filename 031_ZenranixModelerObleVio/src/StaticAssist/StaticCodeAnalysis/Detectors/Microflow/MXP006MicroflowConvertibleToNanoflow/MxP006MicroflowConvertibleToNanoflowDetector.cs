@@ -31,7 +31,7 @@ namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.Detectors.Mic
         public String Code => MXP006;
         public String CodeDescription => "Microflow convertible to nanoflow";
         public string DocumentationUrl => PerformanceBotDocCategoryToUrl.Mxp006;
-        public PerformanceBotCodeGroup CodeGroup => PerformanceBotCodeGroup.Design;
+        public PerformanceBotCodeGroup CodeGroup => PerformanceBotCodeGroup.Microflow;
 
         private string ShortDescription(string microflowName) => $"The microflow '{microflowName}' could be converted to a nanoflow";
         private string L2Identified(string microflowName) => $"{Code}: The microflow '{microflowName}' contains actions that can run directly in a browser or on a device.";
