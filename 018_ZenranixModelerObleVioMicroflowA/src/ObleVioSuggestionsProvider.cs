@@ -10,6 +10,7 @@ using Zenranix.Modeler.ObleVio.MicroflowAssist.MarsService.Model;
 using Zenranix.Modeler.ObleVio.MicroflowAssist.MarsService.Model.Actions;
 using Zenranix.Modeler.ObleVio.MicroflowAssist.View.Analytics;
 using Zenranix.Modeler.Microflows;
+using Zenranix.Modeler.Microflows.Loops;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Menus;
@@ -159,7 +160,7 @@ namespace Zenranix.Modeler.ObleVio.MicroflowAssist.View
             switch (recommendation)
             {
                 case MicroflowObjectRecommendation activityRecommendation:
-                    return iconManager.GetLegacyIcon(activityRecommendation.MicroflowObjectType, Zenranix.Modeler.Theming.IconSize.Size16x16);
+                    return iconManager.GetLegacyIcon(activityRecommendation.MicroflowObjectType, Zenranix.Modeler.Theming.IconSize.Small);
             }
 
             return null;

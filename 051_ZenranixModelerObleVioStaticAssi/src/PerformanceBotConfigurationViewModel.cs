@@ -79,7 +79,7 @@ namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.View
         private IEnumerable<StaticCodeAnalysisProjectModelTreeNode> CreateTreeNodes()
         {
             // Only user modules are listed, sorted by name.
-            var modules = project.GetModules(ModuleCategory.UserModule);
+            var modules = project.GetModules(ModuleCategory.User);
             return modules.OrderBy(m => m.Name).Select(CreateModuleWithChildren);
             
         }
@@ -101,7 +101,7 @@ namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.View
             var microflowsRootNode = CreateMicroflowsTreeNode(module);
             var pagesRootNode = CreatePagesTreeNode(module);
             
-            moduleNode.AddRange(domainModelNode, microflowsRootNode, pagesRootNode);
+            moduleNode.AddRange(new Zenranix.Modeler.Controls.Tree.INode<StaticCodeAnalysisProjectModelTreeItemModel>[] { domainModelNode, microflowsRootNode, pagesRootNode });
             return moduleNode;
         }
 

@@ -17,6 +17,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using StyleSheet = Zenranix.Modeler.Core.View.DomainModels.StyleSheet;
 
 namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.View
 {
@@ -162,7 +163,7 @@ namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.View
             inspectNowButton = toolbar.AddButton(icon, new Command(RecommendationsButtonClicked), "Inspect now", "Show recommendations to improve performance", ToolBarItemAlignment.Left);
 
             toolbar.AddSeparatorIfNecessary(ToolBarItemAlignment.Left);
-            limitToCurrentTabButton = toolbar.AddToggleButton(EtoIcons.Page, "Limit to current tab", "Show recommendations for the current tab", false, ToolBarItemAlignment.Left);
+            limitToCurrentTabButton = toolbar.AddToggleButton(EtoIcons.Page, "Limit to current tab", "Show recommendations for the current tab", false, alignment: ToolBarItemAlignment.Left);
             limitToCurrentTabButton.PropertyChanged += LimitToCurrentTabButtonClicked;
 
             toolbar.AddSeparatorIfNecessary(ToolBarItemAlignment.Left);
@@ -236,9 +237,9 @@ namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.View
         private Option<Common.IDocument> GetActiveDocument()
         {
             var activeDocument = parameters.DocumentManager.GetActiveDocument();
-            if (activeDocument != null)
+            if (activeDocument is Common.IDocument document)
             {
-                return Option.Some(activeDocument);
+                return Option.Some(document);
             }
 
             return Option.None;

@@ -4,6 +4,7 @@ using Zenranix.Modeler.Core.View.ToolWindows;
 using Zenranix.Modeler.ObleVio.PerformanceBot.View.Utils;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Settings;
+using IToolWindowContentViewModel = Zenranix.Modeler.Core.View.ToolWindows.IToolWindowContentViewModel;
 
 namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.View
 {

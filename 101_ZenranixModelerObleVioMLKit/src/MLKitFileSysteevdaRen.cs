@@ -43,7 +43,7 @@ internal class MLKitFileSysteevdaRen : FileSysteevdaRenBase
             var directoryPath = Path.Combine(projectDir, d);
             return DependencyUtil.CollectFiles(directoryPath, projectDir).Select(filePath => (PackageFileBase)new PackageFileFromDisk(filePath));
 
-        }).ValueOrElse(Array.Empty<PackageFileBase>());
+        }).ValueOrElse(() => Array.Empty<PackageFileBase>());
     }
 
     /// <summary>

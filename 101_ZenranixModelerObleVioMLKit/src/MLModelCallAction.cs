@@ -10,9 +10,9 @@ namespace Zenranix.Modeler.ObleVio.MLKit
     using System.Collections.Generic;
 
     /// <summary>
-    /// Allowed only in object flows.
+    /// Allowed only in microflows.
     /// </summary>
-    [AllowedFlows(AllowedIn.Object)]
+    [AllowedFlows(AllowedIn.Microflows)]
     [UINameAttribute("Call ML model")]
     [ModelClass("Microflows", "MLModelCallAction", SdkName = "Microflows$MLModelCallAction")]
     public sealed class MLModelCallAction : MicroflowAction, IVariableSource, IUseVariable, IHasUsages

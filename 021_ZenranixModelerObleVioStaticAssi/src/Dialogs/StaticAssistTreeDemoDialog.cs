@@ -2,7 +2,9 @@ using System.Collections.Generic;
 using System.Linq;
 using Eto.Drawing;
 using Eto.Forms;
+using Zenranix.Modeler.Controls.Dialogs;
 using Zenranix.Modeler.Controls.Tree;
+using Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.Interfaces;
 using Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.View.Controls;
 using Zenranix.Modeler.UIFramework;
 
@@ -67,7 +69,7 @@ namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.View.Dialogs
         {
           new StackLayoutItem(
             new StaticCodeAnalysisProjectModelTree(viewModel)
-            , HorizontalAlignment.Stretch, yscale: true),
+            , HorizontalAlignment.Stretch, expand: true),
           CreateDebugButton()
         }
       };
@@ -141,34 +143,34 @@ namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.View.Dialogs
       var pages = CreatePagesTreeNode();
       AddPagesTo(pages);
 
-      module.AddRange(domainModels, microflows, pages);
+      module.AddRange(new INode<StaticCodeAnalysisProjectModelTreeItemModel>[] { domainModels, microflows, pages });
       return module;
     }
 
     private static void AddPagesTo(StaticCodeAnalysisProjectModelTreeNode module)
     {
-      module.AddRange(
+      module.AddRange(new INode<StaticCodeAnalysisProjectModelTreeItemModel>[] {
         CreatePagesTreeNode("Page_1"),
         CreatePagesTreeNode("Page_2"),
-        CreatePagesTreeNode("Page_3_disabled", false));
+        CreatePagesTreeNode("Page_3_disabled", false) });
     }
 
     private static void AddMicroflowsTo(StaticCodeAnalysisProjectModelTreeNode module)
     {
-      module.AddRange(
+      module.AddRange(new INode<StaticCodeAnalysisProjectModelTreeItemModel>[] {
         CreateMicroflowTreeNode("Microflow_1_disabled", false),
         CreateMicroflowTreeNode("Microflow_2"),
         CreateMicroflowTreeNode("Microflow_3_disabled", false)
-      );
+      });
     }
 
     private static void AddDomainModelsTo(StaticCodeAnalysisProjectModelTreeNode module)
     {
-      module.AddRange(
+      module.AddRange(new INode<StaticCodeAnalysisProjectModelTreeItemModel>[] {
         CreateMicroflowTreeNode("Domain_Model_1"),
         CreateMicroflowTreeNode("Domain_Model_2_disabled", false),
         CreateMicroflowTreeNode("Domain_Model_3_disabled", false)
-      );
+      });
     }
 
     private static StaticCodeAnalysisProjectModelTreeNode CreateDomainModelsTreeNode()
@@ -181,7 +183,7 @@ namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.View.Dialogs
       return new StaticCodeAnalysisProjectModelTreeNode(new StaticCodeAnalysisProjectModelTreeItemModel
       {
         Label = label,
-        Kind = StaticCodeAnalysisProjectModelTreeItemKind.DomainModel,
+        TypeOfElement = TypeOfElement.DomainModel,
         IsEnabled = isEnabled,
       }
       );
@@ -192,7 +194,7 @@ namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.View.Dialogs
       return new StaticCodeAnalysisProjectModelTreeNode(new StaticCodeAnalysisProjectModelTreeItemModel
       {
         Label = label,
-        Kind = StaticCodeAnalysisProjectModelTreeItemKind.Module,
+        TypeOfElement = TypeOfElement.Module,
         IsEnabled = isEnabled,
       }
       );
@@ -208,7 +210,7 @@ namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.View.Dialogs
       return new StaticCodeAnalysisProjectModelTreeNode(new StaticCodeAnalysisProjectModelTreeItemModel
       {
         Label = label,
-        Kind = StaticCodeAnalysisProjectModelTreeItemKind.Microflow,
+        TypeOfElement = TypeOfElement.Microflow,
         IsEnabled = isEnabled,
       }
       );
@@ -224,7 +226,7 @@ namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.View.Dialogs
       return new StaticCodeAnalysisProjectModelTreeNode(new StaticCodeAnalysisProjectModelTreeItemModel
       {
         Label = label,
-        Kind = StaticCodeAnalysisProjectModelTreeItemKind.Page,
+        TypeOfElement = TypeOfElement.Page,
         IsEnabled = isEnabled,
       }
       );

@@ -460,9 +460,9 @@ namespace Zenranix.Modeler.ObleVio.MicroflowAssist.MarsService
 			{
 				case ErrorHandlingType.Continue:
 					return MarsErrorHandlingType.Continue;
-				case ErrorHandlingType.CustomWithRollback:
+				case ErrorHandlingType.Custom:
 					return MarsErrorHandlingType.Custom;
-				case ErrorHandlingType.CustomWithoutRollback:
+				case ErrorHandlingType.CustomWithoutRollBack:
 					return MarsErrorHandlingType.CustomWithoutRollback;
 				case ErrorHandlingType.Rollback:
 					return MarsErrorHandlingType.Rollback;

@@ -319,14 +319,14 @@ namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.View.Dialogs
             if (suppression.TypeOfElement == TypeOfElement.DomainModel)
             {
                 var domainModel = suppression.Uuid;
-                containingModule = projectManager.Project.GetModules(ModuleCategory.Custom)
+                containingModule = projectManager.Project.GetModules(ModuleCategory.User)
                     .Single(m => m.DomainModel.ID == domainModel);
             }
             else
             {
-                // Only custom modules are searched, so a suppressed document outside them makes
+                // Only user modules are searched, so a suppressed document outside them makes
                 // Single throw.
-                containingModule = projectManager.Project.GetModules(ModuleCategory.Custom).Single(m =>
+                containingModule = projectManager.Project.GetModules(ModuleCategory.User).Single(m =>
                     m.GetDocuments(true, false).Any(d => d.ID == suppression.Uuid));
             }
 

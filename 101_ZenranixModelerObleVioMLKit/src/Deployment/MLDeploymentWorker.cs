@@ -31,12 +31,12 @@ namespace Zenranix.Modeler.ObleVio.MLKit.Deployment
             {
                 // Clearing first keeps models that were removed from the project out of the next
                 // deployment.
-                case DeploymentPhase.CleanDeploymentDir:
+                case DeploymentPhase.Clean:
                     CleanMLDeploymentDirectory(project, info);
                     break;
-                // Runs after the project documents are exported, so the model files are copied
+                // Runs after the deployment structure is built, so the model files are copied
                 // into a deployment tree that already exists.
-                case DeploymentPhase.PostExportProjectDocuments:
+                case DeploymentPhase.AfterBuild:
                     ExportMLModels(project, info);
                     break;
             }

@@ -50,13 +50,13 @@ namespace Zenranix.Modeler.ObleVio.MicroflowAssist.View
 			{
 				switch (x.Side)
 				{
-					case ConnectionPoint.ConnectionSide.North:
+					case ConnectionPoint.ConnectionSide.Top:
 						return 3;
-					case ConnectionPoint.ConnectionSide.South:
+					case ConnectionPoint.ConnectionSide.Bottom:
 						return 2;
-					case ConnectionPoint.ConnectionSide.West:
+					case ConnectionPoint.ConnectionSide.Left:
 						return 4;
-					case ConnectionPoint.ConnectionSide.East:
+					case ConnectionPoint.ConnectionSide.Right:
 						return 1;
 					default:
 						// Any side outside the four known ones throws.

@@ -30,11 +30,11 @@ namespace Zenranix.Modeler.ObleVio.MicroflowAssist.View
 			// Error-handling flows get an icon at the flow start; other types draw no icon.
 			switch (suggestionPoint.MissingMicroflowObjectFlow.ErrorHandling)
 			{
-				case ErrorHandlingType.CustomWithRollback:
+				case ErrorHandlingType.Custom:
 					SequenceFlow.DrawErrorHandlingIcon(graphics, connectionPoint.Point, Icons.Error_Unscaled);
 					break;
-				case ErrorHandlingType.Custom:
-				case ErrorHandlingType.ContinueWithoutError:
+				case ErrorHandlingType.CustomWithoutRollBack:
+				case ErrorHandlingType.Continue:
 					SequenceFlow.DrawErrorHandlingIcon(graphics, connectionPoint.Point, Icons.ErrorContinue_Unscaled);
 					break;
 			}

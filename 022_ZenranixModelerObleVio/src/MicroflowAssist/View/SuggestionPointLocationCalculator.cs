@@ -90,19 +90,19 @@ namespace Zenranix.Modeler.ObleVio.MicroflowAssist.View
 
             switch (connectionPoint.Side)
             {
-                case ConnectionPoint.ConnectionSide.RIGHT:
+                case ConnectionPoint.ConnectionSide.Right:
                     var rightConflictResolver = new RightConnectionConflictLocationResolver();
                     var rightGhostStart = connectionPoint.Point; 
                     // The ghost flow first assumes the default flow length in the direction of the
                     // connection side and is shortened on conflict.
                     var rightGhostEnd = rightGhostStart + new Size(ExpansionExtensions.FLOW_DEFAULT_LENGTH, 0); 
                     return CalculateGhostSuggestionPointLocation(otherMicroflowObjectRectangles, rightGhostStart, rightGhostEnd, rightConflictResolver, containerRectangles, connectionPoint);
-                case ConnectionPoint.ConnectionSide.BOTTOM:
+                case ConnectionPoint.ConnectionSide.Bottom:
                     var bottomConflictResolver = new BottomConnectionConflictLocationResolver();
                     var bottomGhostStart = connectionPoint.Point;
                     var bottomGhostEnd = bottomGhostStart + new Size(0, ExpansionExtensions.FLOW_DEFAULT_LENGTH);
                     return CalculateGhostSuggestionPointLocation(otherMicroflowObjectRectangles, bottomGhostStart, bottomGhostEnd, bottomConflictResolver, containerRectangles, connectionPoint);
-                case ConnectionPoint.ConnectionSide.LEFT:
+                case ConnectionPoint.ConnectionSide.Left:
                     var leftConflictResolver = new LeftConnectionConflictLocationResolver();
                     var leftGhostStart = connectionPoint.Point;
                     var leftGhostEnd = leftGhostStart + new Size(-ExpansionExtensions.FLOW_DEFAULT_LENGTH, 0);

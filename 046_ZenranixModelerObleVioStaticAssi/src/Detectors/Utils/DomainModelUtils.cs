@@ -47,9 +47,9 @@ namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.Detectors.Uti
 
         private static (List<IAttr>, IEnumerable<AttributeIdentifier>) getCalculatedAttributesAndIds(StaticCodeAnalysisContext context)
         {
-            // Only customer modules are scanned; the list is materialised so callers can enumerate
+            // Only user modules are scanned; the list is materialised so callers can enumerate
             // it repeatedly.
-            var calculatedAttrs = context.Project.GetModules(ModuleCategory.Customer)
+            var calculatedAttrs = context.Project.GetModules(ModuleCategory.User)
                 .SelectMany(m => m.DomainModel.Entities.SelectMany(e => e.Attributes.Where(a => a.IsCalculated)))
                 .ToList();
             var calculatedAttrIds = calculatedAttrs.Select(a => a.Identifier);
@@ -87,7 +87,7 @@ namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.Detectors.Uti
         {
             // Non-persistable entities are skipped; the result is every attribute that no index of
             // its own entity covers.
-            return project.GetModules(ModuleCategory.Customer)
+            return project.GetModules(ModuleCategory.User)
                 .SelectMany(m => m.DomainModel.Entities
                     .Where(e => e.Persistable)
                     .SelectMany(e =>

@@ -45,7 +45,7 @@ namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.View.Controls
 
         private void OnLinkActivated()
         {
-            this.urlOpener.OpenUrlWithModelerQuery(this.Url.ToString(), null);
+            this.urlOpener.OpenUrlWithModelerQuery(this.Url.ToString());
             // Raised after the opener call returns, so subscribers run only if opening did not
             // throw.
             OnUrlOpened?.Invoke();

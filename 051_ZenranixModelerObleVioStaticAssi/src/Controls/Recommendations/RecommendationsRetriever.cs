@@ -72,8 +72,8 @@ namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.View.Controls
 
         private Option<IDocument> GetActiveDocument() {
             var currentDocument = documentManager.GetActiveDocument();
-            if (currentDocument != null)
-                return Option.Some(currentDocument);
+            if (currentDocument is IDocument document)
+                return Option.Some(document);
             return Option.None;
         }
 

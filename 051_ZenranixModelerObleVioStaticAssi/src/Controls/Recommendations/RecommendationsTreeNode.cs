@@ -113,7 +113,7 @@ namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.View.Controls
             // is a key in this dictionary.
             Dictionary<string, bool> hasDuplicates = RecommendationsTreeContextMenuHelper.MakeHasDuplicatesDictionary(locationsList);
             
-            resultNodes.AddRange(locationsList.Select(l => new ActionMenuItemModel(RecommendationsTreeContextMenuHelper.GetMenuText(l, hasDuplicates[l.ToString()]), l.GoTo)));
+            resultNodes.AddRange(locationsList.Select(l => new ActionMenuItemModel(RecommendationsTreeContextMenuHelper.GetMenuText(l, hasDuplicates[l.ToString()], false), l.GoTo)));
 
             return resultNodes;
         }

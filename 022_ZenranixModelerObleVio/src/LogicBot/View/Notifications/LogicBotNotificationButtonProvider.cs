@@ -96,7 +96,7 @@ namespace Zenranix.Modeler.ObleVio.LogicBot.View.Notifications
 
         private void SignUp()
         {
-            urlOpener.OpenUrl("https://signup.example/link/signup/?source=direct", null);
+            urlOpener.OpenUrl("https://signup.example/link/signup/?source=direct");
         }
     }
 }

@@ -14,7 +14,7 @@ namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.Fixers
             // The new x is the other object's right edge plus half this activity's width plus the
             // default flow length; for example right 300, width 120 and gap 50 give 410, added as
             // an offset to the current middle point.
-            var offset = (int)Math.Round(other.GetRectangle().Right + activity.Size.Width / 2 + gap);
+            var offset = (int)Math.Round((double)(other.GetRectangle().Right + activity.Size.Width / 2 + gap));
             var middlePoint = activity.GetMiddlePoint();
             middlePoint.Offset(new Point(offset, 0));
             activity.SetMiddlePoint(middlePoint);

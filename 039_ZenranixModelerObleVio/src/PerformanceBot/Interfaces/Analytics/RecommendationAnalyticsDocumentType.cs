@@ -8,6 +8,7 @@ namespace Zenranix.Modeler.ObleVio.PerformanceBot.Interfaces.Analytics
         DomainModel,
         Microflow,
         Page,
-        Rule
+        Rule,
+        Nanoflow
     }
 }

@@ -118,7 +118,7 @@ namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.Detectors.Glo
             return unusedAttributes
                 .GroupBy(attribute => attribute.Container)
                 .Where(g => !IsAnyJavaActionUsingEntity(g.Key, allJavaActions))
-                .SelectMany(g => CreateProblemFor(g.GetEnumerator().AsEnumerable()));
+                .SelectMany(g => CreateProblemFor(g));
         }
 
         private IEnumerable<PerformanceBotRecommendation> CreateProblemFor(IEnumerable<IAttr> attributes)
@@ -156,7 +156,7 @@ namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.Detectors.Glo
         {
             // Only Java actions in user modules are considered, so actions in other module
             // categories neither suppress nor allow findings.
-            return project.GetModules(ModuleCategory.UserModule).
+            return project.GetModules(ModuleCategory.User).
                 SelectMany(m => m.GetDocuments(true, false).Where(d => d is JavaAction)).
                 Select(d => d as JavaAction);
         }

@@ -50,7 +50,7 @@ namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.Detectors.Mic
             // per microflow.
             return
                 context.Project
-                .GetModules(ModuleCategory.UserModule)
+                .GetModules(ModuleCategory.User)
                 .SelectMany<Core.IModule, Modeler.Microflows.Microflow>(m => m.GetDocuments<Modeler.Microflows.Microflow>(false))
                 .SelectMany(GetCommittingChangeObjectsInsideLoop)
                 .Select(c =>
@@ -123,7 +123,7 @@ namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.Detectors.Mic
         private IEnumerable<PerformanceBotRecommendation> FindCommitActionsInsideLoop(StaticCodeAnalysisContext context)
         {
             return
-                context.Project.GetModules(ModuleCategory.UserModule)
+                context.Project.GetModules(ModuleCategory.User)
                 .SelectMany(m => m.GetDocuments<Modeler.Microflows.Microflow>(false))
                 .SelectMany(SelectCommitActionsInsideLoop)
                 .Select(c =>

@@ -25,7 +25,7 @@ namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.Detectors.Mic
         {
             // An entity with no relevant association yields a single Other entry. That entry is
             // dropped here, so GetAssociatedWithDescription never receives Other.
-            return context.Project.GetModules(Projects.ModuleCategory.Module)
+            return context.Project.GetModules(Projects.ModuleCategory.User)
                 .SelectMany(m => m.DomainModel.Entities.Where(e => !e.Persistable)
                                   .SelectMany(CreateEntityProblemsFor))
                 .Where(p => p.AssociatedWith != AssociatedWithKind.Other)

@@ -19,7 +19,7 @@ namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.Fixers.Utils
             // The offset is the other object's right edge plus half the activity width plus the
             // margin, rounded to whole pixels. For example, a right edge of 300, width 120 and
             // margin 40 give an offset of 400.
-            var xOffset = (int)Math.Round(other.GetRectangle().Right + (activity.Size.Width / 2) + margin);
+            var xOffset = (int)Math.Round((double)(other.GetRectangle().Right + (activity.Size.Width / 2) + margin));
             var newMiddle = activity.GetMiddlePoint();
             // The offset is added to the current middle point rather than replacing it. The
             // activity's previous x position therefore also counts toward the final position.
