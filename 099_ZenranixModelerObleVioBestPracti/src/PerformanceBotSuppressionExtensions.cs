@@ -2,6 +2,7 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.ObleVio.PerformanceBot.Interfaces;
+using Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.Interfaces;
 using Zenranix.Modeler.WebUI.Forms.Documents.Pages;
 using PerformanceBotSuppression = Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.Interfaces.StaticAssistSuppression;
 

@@ -18,6 +18,10 @@ namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.View.Dialogs
   {
     private TreeViewModel<StaticCodeAnalysisProjectModelTreeItemModel> projectModelViewModel;
 
+    public override bool CanBeOwner => true;
+
+    public override bool SendAnalyticsEventOnOpen => false;
+
     public StaticAssistTreeDemoDialog()
     {
       Title = "Static Assist Configuration [Demo]";

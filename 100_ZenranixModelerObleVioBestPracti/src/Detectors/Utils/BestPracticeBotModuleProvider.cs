@@ -19,14 +19,14 @@ namespace Zenranix.Modeler.ObleVio.BestPracticeBot.BestPractices.Detectors.Utils
         /// empty list rather than null.
         /// </summary>
         public IReadOnlyList<IModule> GetModules() =>
-            projectManager.Project?.GetModules(ModuleTypeFilter.All, ignoredNodeTypelFilter: AppStoreModuleFilter.Include)
+            projectManager.Project?.GetModules(ModuleTypeFilter.All, appStoreModuleFilter: AppStoreModuleFilter.Both)
             ?? ImmutableArray<IModule>.Empty;
 
         public bool IsUserModule(IModule module)
         {
             // The cast assumes every module implements IFromAppStore; if one does not, it throws
             // InvalidCastException.
-            return module.Type == ModuleType.UserModule && !((IFromAppStore)module).FromAppStore;
+            return module.Type == ModuleType.Source && !((IFromAppStore)module).FromAppStore;
         }
     }
 }

@@ -117,7 +117,7 @@ namespace Zenranix.Modeler.ObleVio.BestPracticeBot.BestPractices.Detectors.Utils
             // direction and all association types, associated on the parent side but not the child
             // side.
             var memberIsInherited = true;
-            var allowedDirection = AssociationDirection.Child;
+            var allowedDirection = AssociationDirection.Normal;
             var allowedAssociationType = AllowedAssociationType.All;
             var isAssociatedOnParent = true;
             var isAssociatedOnChild = false;

@@ -29,7 +29,8 @@ namespace Zenranix.Modeler.ObleVio.BestPracticeBot.BestPractices.Detectors.Perfo
             BestPracticeCategory.Performance,
             MXP015,
             "Elements in an XPath constraint are not optimally ordered",
-            BestPracticeBotDocCategoryToUrl.Mxp015
+            BestPracticeBotDocCategoryToUrl.Mxp015,
+            BestPracticeBotCodeGroup.DomainModel
         );
         /// <summary>
         /// Findings from retrieve actions and access rules are merged and then ordered with the
@@ -121,7 +122,7 @@ namespace Zenranix.Modeler.ObleVio.BestPracticeBot.BestPractices.Detectors.Perfo
                     typeof(DataView),
                     typeof(DataGrid),
                 }.ToSet();
-            return pagesUsages.Where(u => u.Origin.CheckContainerType(possibleTypes));
+            return pagesUsages.Where(u => DomainModelUtils.CheckContainerType(u.Origin, possibleTypes));
         }
 
         /// <summary>

@@ -12,5 +12,5 @@ internal class BestPracticeBotPublishedODataServiceProvider : IBestPracticeBotPu
     /// <summary>
     /// Only user modules are searched, so services in other modules are never listed.
     /// </summary>
-    public IEnumerable<PublishedODataService> GetODataServices(BestPracticeBotContext context) => context.Project.GetDocuments<PublishedODataService>(ModuleTypeFilter.UserModules);
+    public IEnumerable<PublishedODataService> GetODataServices(BestPracticeBotContext context) => context.Project.GetDocuments<PublishedODataService>(ModuleTypeFilter.Source);
 }

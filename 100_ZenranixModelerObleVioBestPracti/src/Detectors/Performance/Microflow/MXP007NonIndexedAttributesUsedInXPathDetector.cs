@@ -53,7 +53,7 @@ namespace Zenranix.Modeler.ObleVio.BestPracticeBot.BestPractices.Detectors.Perfo
         {
             // Attributes are kept only while the inspection is not cancelled and only when their
             // type is one that can be indexed, so a cancelled run yields an empty list.
-            var nonIndexedAttributes = context.ModuleProvider.FindNonIndexedAttributes()
+            var nonIndexedAttributes = DomainModelUtils.FindNonIndexedAttributes(context.ModuleProvider)
                 .Where(a => !context.Progress.IsInspectionCancelled && a.Type.HasAttributeTypeSuitableForIndexing())
                 .ToList();
 

@@ -85,7 +85,7 @@ namespace Zenranix.Modeler.ObleVio.BestPracticeBot.BestPractices.Fixers.Performa
 
         private Option<Microflow> GetMicroflowViaCallLocation(MicroflowIdentifier microflowId, IProject project)
         {
-            IEnumerable<Microflow> microflows = project.GetDocuments<Microflow>(ModuleTypeFilter.AllAvailable, AppStoreModuleFilter.IncludingFromAppStore, false).Where(m => m.Identifier == microflowId);
+            IEnumerable<Microflow> microflows = project.GetDocuments<Microflow>(ModuleTypeFilter.All, AppStoreModuleFilter.Both, false).Where(m => m.Identifier == microflowId);
             // If several documents share the identifier, the first one found is used; none yields
             // an empty option.
             return microflows.Any() ? microflows.First() : Option.None;

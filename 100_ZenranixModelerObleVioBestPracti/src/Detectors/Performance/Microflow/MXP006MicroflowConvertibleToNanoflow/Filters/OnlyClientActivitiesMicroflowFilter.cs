@@ -53,7 +53,7 @@ internal class OnlyClientActivitiesMicroflowFilter : IMXP006MicroflowConvertible
     /// A change action passes only when it does not commit.
     /// </summary>
     private static bool IsNotCommittingChangeActivity(MicroflowAction actionActivity) =>
-        actionActivity is ChangeItemsAction { Commit: CommitEnum.NO };
+        actionActivity is ChangeItemsAction { Commit: CommitEnum.No };
 
     public MXP006FilterCost Cost => MXP006FilterCost.Low;
 }
