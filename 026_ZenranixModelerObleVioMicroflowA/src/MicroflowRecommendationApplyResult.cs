@@ -34,7 +34,7 @@ namespace Zenranix.Modeler.ObleVio.MicroflowAssist
         public IMicroflowObject CreatedMicroflowObject { get; }
 
         public ObjectCreatedRecommendationApplyResult(bool needsConfigurationByUser, IMicroflowObject createdMicroflowObject)
-            : base(needsConfigurationByUser, createdMicroflowObject)
+            : base(needsConfigurationByUser, (IConfigurableByUser)createdMicroflowObject)
         {
             CreatedMicroflowObject = createdMicroflowObject;
         }

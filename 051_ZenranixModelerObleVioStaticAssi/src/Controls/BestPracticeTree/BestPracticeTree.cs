@@ -19,15 +19,15 @@ namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.View.Controls
         {
             yield return new BestPracticeCodeTreeColumn
             {
-                Width = Option.Some(110)
+                Width = TreeColumnWidth.Absolute(110)
             };
             yield return new BestPracticeTreeColumn
             {
-                Width = Option.Some(450)
+                Width = TreeColumnWidth.Absolute(450)
             };
             yield return new BestPracticeIsEnabledTreeColumn
             {
-                Width = Option.Some(35)
+                Width = TreeColumnWidth.Absolute(35)
             };
         }
     }
