@@ -54,7 +54,7 @@ namespace Zenranix.Modeler.ObleVio.BestPracticeBot.BestPractices.Detectors.Perfo
             // Attributes are kept only while the inspection is not cancelled and only when their
             // type is one that can be indexed, so a cancelled run yields an empty list.
             var nonIndexedAttributes = DomainModelUtils.FindNonIndexedAttributes(context.ModuleProvider)
-                .Where(a => !context.Progress.IsInspectionCancelled && a.Type.HasAttributeTypeSuitableForIndexing())
+                .Where(a => !context.Progress.IsInspectionCancelled && DomainModelUtils.HasAttributeTypeSuitableForIndexing(a.Type))
                 .ToList();
 
             // A set gives constant-time membership checks in the usage filter below and holds each

@@ -99,7 +99,7 @@ namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.Detectors.Mic
         private static bool IsUserModule(IModule module)
         {
             // A null module counts as a user module.
-            return module == null || !module.FromAppStore && !module.IsSystemModule;
+            return module == null || !module.FromAppStore && module.Type != ModuleType.System;
         }
     }
 }
