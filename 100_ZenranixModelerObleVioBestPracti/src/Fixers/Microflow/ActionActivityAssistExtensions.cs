@@ -9,7 +9,7 @@ namespace Zenranix.Modeler.ObleVio.BestPracticeBot.BestPractices.Fixers.Microflo
         public static void MoveToRightOf(this ActionActivity activity, IMicroflowObject other)
         {
             const double offset = 70;
-            int x = (int) System.Math.Round(other.GetBounds().Right + activity.Size.Width / 2 + offset);
+            int x = (int) System.Math.Round(other.GetRectangle().Right + activity.Size.Width / 2 + offset);
             var activityLocation = activity.GetMiddlePoint();
             activity.SetMiddlePoint(activityLocation + new Common.Location(x, 0));
         }

@@ -122,7 +122,7 @@ internal class MXP009ExcessiveInheritanceDetector : SingleBestPracticeDetectorBa
         // Keeps only page usages whose identifier is a flagged entity. Key membership is scanned
         // linearly for each usage.
         var pageUsages = allUsages.Where(u =>
-            u.Document is Page &&
+            u.Document is Zenranix.Modeler.WebUI.Forms.Documents.Pages.Page &&
             entities.Select(e => e.Key).Contains(u.Identifier)
         );
 

@@ -138,7 +138,7 @@ internal class MXP013NegatingXPathDetector : SingleBestPracticeDetectorBase
         IEnumerable<Usage> allUsages)
     {
         var entityUsages = allUsages
-            .Where(u => u.Document is Page &&
+            .Where(u => u.Document is Zenranix.Modeler.WebUI.Forms.Documents.Pages.Page &&
                    u.Identifier is EntityIdentifier entityReference &&
                    entities.ContainsKey(entityReference));
 

@@ -113,7 +113,7 @@ namespace Zenranix.Modeler.ObleVio.BestPracticeBot.BestPractices.Detectors.Perfo
 
         private static IEnumerable<Usage> GetPageUsages(Dictionary<EntityIdentifier, IEntity> entities, IEnumerable<Usage> allUsages)
         {
-            IEnumerable<Usage> pagesUsages = allUsages.Where(u => u.Document is Page && u.Identifier is EntityIdentifier ei && entities.ContainsKey(ei));
+            IEnumerable<Usage> pagesUsages = allUsages.Where(u => u.Document is Zenranix.Modeler.WebUI.Forms.Documents.Pages.Page && u.Identifier is EntityIdentifier ei && entities.ContainsKey(ei));
             // Only page usages whose origin sits in a list view, data view or data grid count as
             // locations.
             HashSet<Type> possibleTypes = new []
