@@ -157,10 +157,10 @@ namespace Zenranix.Modeler.ObleVio.BestPracticeBot.BestPractices.Detectors.Perfo
 
         private static IEnumerable<JavaAction> AllJavaActions(IBestPracticeBotModuleProvider moduleProvider)
         {
-            // includeNested is false, so only top-level documents are searched for Java actions;
+            // includeExcluded is false, so documents excluded from the project are left out;
             // recursive takes in documents in subfolders.
             var allJavaActionsAsDocuments = moduleProvider.GetModules()
-                .SelectMany(m => m.GetDocuments(recursive: true, includeNested: false)
+                .SelectMany(m => m.GetDocuments(recursive: true, includeExcluded: false)
                 .Where(d => d is JavaAction));
             // The preceding type filter guarantees the cast never yields null.
             return allJavaActionsAsDocuments.Select(d => d as JavaAction);

@@ -59,7 +59,7 @@ internal class MXP006MicroflowConvertibleToNanoflowDetector : SingleBestPractice
     private IEnumerable<IMicroflow> FilterMicroflows(BestPracticeBotContext context) {
         // PLINQ evaluation, so filters may run concurrently on several microflows and result order
         // is not guaranteed.
-        var microflows = context.ModuleProvider.GetModules().SelectMany(m => m.GetDocuments<Microflow>(false))
+        var microflows = context.ModuleProvider.GetModules().SelectMany(m => Zenranix.Modeler.Projects.FolderUtil.GetDocuments<Microflow>(m, false))
             .AsParallel();
 
         // Cheaper filters run first; All stops at the first rejection, so costly filters run only
