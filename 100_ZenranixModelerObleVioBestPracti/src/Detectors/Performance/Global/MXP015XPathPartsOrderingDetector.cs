@@ -29,7 +29,8 @@ namespace Zenranix.Modeler.ObleVio.BestPracticeBot.BestPractices.Detectors.Perfo
             BestPracticeCategory.Performance,
             MXP015,
             "Elements in an XPath constraint are not optimally ordered",
-            BestPracticeBotDocCategoryToUrl.Mxp015
+            BestPracticeBotDocCategoryToUrl.Mxp015,
+            BestPracticeBotCodeGroup.DomainModel
         );
         /// <summary>
         /// Findings from retrieve actions and access rules are merged and then ordered with the
@@ -112,7 +113,7 @@ namespace Zenranix.Modeler.ObleVio.BestPracticeBot.BestPractices.Detectors.Perfo
 
         private static IEnumerable<Usage> GetPageUsages(Dictionary<EntityIdentifier, IEntity> entities, IEnumerable<Usage> allUsages)
         {
-            IEnumerable<Usage> pagesUsages = allUsages.Where(u => u.Document is Page && u.Identifier is EntityIdentifier ei && entities.ContainsKey(ei));
+            IEnumerable<Usage> pagesUsages = allUsages.Where(u => u.Document is Zenranix.Modeler.WebUI.Forms.Documents.Pages.Page && u.Identifier is EntityIdentifier ei && entities.ContainsKey(ei));
             // Only page usages whose origin sits in a list view, data view or data grid count as
             // locations.
             HashSet<Type> possibleTypes = new []
@@ -121,7 +122,7 @@ namespace Zenranix.Modeler.ObleVio.BestPracticeBot.BestPractices.Detectors.Perfo
                     typeof(DataView),
                     typeof(DataGrid),
                 }.ToSet();
-            return pagesUsages.Where(u => u.Origin.CheckContainerType(possibleTypes));
+            return pagesUsages.Where(u => DomainModelUtils.CheckContainerType(u.Origin, possibleTypes));
         }
 
         /// <summary>

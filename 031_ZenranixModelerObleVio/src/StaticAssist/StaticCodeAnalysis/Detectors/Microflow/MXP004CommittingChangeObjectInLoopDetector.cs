@@ -31,7 +31,7 @@ namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.Detectors.Mic
         public string                       Code                { get { return MXP004; } }
         public string                       CodeDescription     { get { return "Committing Change Object inside Loop"; } }
         public string                       DocumentationUrl    { get { return PerformanceBotDocCategoryToUrl.Mxp004; } }
-        public PerformanceBotCodeGroup      CodeGroup           { get { return PerformanceBotCodeGroup.Minor; } }
+        public PerformanceBotCodeGroup      CodeGroup           { get { return PerformanceBotCodeGroup.Microflow; } }
 
         private static string ShortDescription  => "Committing Change Object activity inside a loop";
         private static string L2Identified      => $"{MXP004}: A committing Change Object activity is used inside a loop.";
@@ -50,7 +50,7 @@ namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.Detectors.Mic
             // per microflow.
             return
                 context.Project
-                .GetModules(ModuleCategory.UserModule)
+                .GetModules(ModuleCategory.User)
                 .SelectMany<Core.IModule, Modeler.Microflows.Microflow>(m => m.GetDocuments<Modeler.Microflows.Microflow>(false))
                 .SelectMany(GetCommittingChangeObjectsInsideLoop)
                 .Select(c =>
@@ -113,7 +113,7 @@ namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.Detectors.Mic
         public string                       CodeDescription     { get { return "Commit inside Loop"; } }
         public string                       DocumentationUrl    { get { return PerformanceBotDocCategoryToUrl.Mxp005; } }
 
-        public PerformanceBotCodeGroup      CodeGroup           { get { return PerformanceBotCodeGroup.Minor; } }
+        public PerformanceBotCodeGroup      CodeGroup           { get { return PerformanceBotCodeGroup.Microflow; } }
 
         public IEnumerable<PerformanceBotRecommendation> DetectProblems(StaticCodeAnalysisContext context)
         {
@@ -123,7 +123,7 @@ namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.Detectors.Mic
         private IEnumerable<PerformanceBotRecommendation> FindCommitActionsInsideLoop(StaticCodeAnalysisContext context)
         {
             return
-                context.Project.GetModules(ModuleCategory.UserModule)
+                context.Project.GetModules(ModuleCategory.User)
                 .SelectMany(m => m.GetDocuments<Modeler.Microflows.Microflow>(false))
                 .SelectMany(SelectCommitActionsInsideLoop)
                 .Select(c =>

@@ -19,13 +19,13 @@ namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.Detectors.Mic
         public string CodeDescription => "Cached non persistable entity";
 
         public string DocumentationUrl => PerformanceBotDocCategoryToUrl.Mxp008;
-        public PerformanceBotCodeGroup CodeGroup => PerformanceBotCodeGroup.Design;
+        public PerformanceBotCodeGroup CodeGroup => PerformanceBotCodeGroup.Microflow;
 
         public IEnumerable<PerformanceBotRecommendation> DetectProblems(StaticCodeAnalysisContext context)
         {
             // An entity with no relevant association yields a single Other entry. That entry is
             // dropped here, so GetAssociatedWithDescription never receives Other.
-            return context.Project.GetModules(Projects.ModuleCategory.Module)
+            return context.Project.GetModules(Projects.ModuleCategory.User)
                 .SelectMany(m => m.DomainModel.Entities.Where(e => !e.Persistable)
                                   .SelectMany(CreateEntityProblemsFor))
                 .Where(p => p.AssociatedWith != AssociatedWithKind.Other)
