@@ -5,6 +5,7 @@ using Eto.Forms;
 
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.UIFramework.Windows;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.DIContainer;
 
 namespace Zenranix.VersionSelector

@@ -178,10 +178,10 @@ public class ImageFileSelectorViewModel : ViewModel
                 var imageSize = imageParser.GetPngImageSize(imageBytes);
                 // A file whose pixel size differs from BitmapSize leaves processedImage unset, so
                 // loading fails and the requirements text is shown.
-                if (BitmapSize.Equals(new Size(imageSize.width, imageSize.height)))
+                if (BitmapSize.Equals(new Size(imageSize.Width, imageSize.Height)))
                 {
                     using var inMemoryStream = new MemoryStream(imageBytes);
-                    var icon = new Icon(inMemoryStream);
+                    var icon = new Eto.Drawing.Icon(inMemoryStream);
                     processedImage = icon;
 
                     if (!ShrinkImageToFit)

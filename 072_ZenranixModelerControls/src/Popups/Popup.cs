@@ -27,7 +27,7 @@ public abstract class Popup : TransparentDialog
     /// </summary>
     protected abstract Control GetContent();
 
-    private PopupViewModel ViewModel
+    protected PopupViewModel ViewModel
     {
         get
         {

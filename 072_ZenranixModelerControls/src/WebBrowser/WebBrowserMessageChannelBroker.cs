@@ -51,8 +51,10 @@ namespace Zenranix.Modeler.Controls.WebBrowser
 
             if(messageQueuePerChannel.TryGetValue(channelName, out DatedQueue<MessageInformation>? queue))
             {
-                while (queue.queue.TryDequeue(out MessageInformation message))
+                // net48's Queue<T> has no TryDequeue.
+                while (queue.queue.Count > 0)
                 {
+                    var message = queue.queue.Dequeue();
                     messageSender(message);
                 }
             }
