@@ -32,7 +32,7 @@ namespace Zenranix.VersionSelector
 				.Margin(MARGIN * 2);
 			
 			table.AddColumn(50)
-				.AddImage(SystemIcons.Information.ToBitmap(), DpiUtil.DpiAware(1f));
+				.AddImage(SystemIcons.Information.ToBitmap().ToEtoImage(), DpiUtil.DpiAware(1f));
 			
 			table.AddColumn(MARGIN);
 			

@@ -63,29 +63,29 @@ namespace Zenranix.VersionSelector
 				.Resizable();
 		}
 
-		private void InitAssociationsGrid(IGridConfig<IModelerInfo> config, IUIFrameworkForm uiForm)
+		private void InitAssociationsGrid(Zenranix.Modeler.Controls.Grids.IEtoGridConfig<IModelerInfo> config, IUIFrameworkForm uiForm)
 		{
 			// With multi-select on, only the first selected row becomes SelectedItem, and that is
 			// what gets launched.
 			config.SelectionChanged += selection => SelectedItem = selection.FirstOrDefault();
 			config.MultiSelect = true;
-			config.GetUnderlyingGrid().RowsActivated += () => OnRowsActivated(uiForm);
+			config.RowsActivated += _ => OnRowsActivated(uiForm);
 
 			config.AddTextColumn("Version", 20, item => item.DisplayVersion);
 			config.AddTextColumn("Type", 10, item => item.Type.GetCaption());
 			config.AddTextColumn("Executable", 70, item => item.ModelerExePath);
-			config.AddToolCustomManyButton("Refresh", RefreshModelers, Icons.Sync)
-				.ShortcutKey(Keys.F5, "F5");
+			config.AddToolCustomManyButton("Refresh", RefreshModelers, EtoIcons.Sync)
+				.ShortcutKey(Eto.Forms.Keys.F5, "F5");
 			config.AddToolSeparator();
 			config.AddToolDeleteManyButton(UninstallModelers)
 				.Caption("Uninstall");
 			config.AddToolSeparator();
 			config.AddToolAddButton(AddCustomModeler)
 				.Caption("Add custom version")
-				.ShortcutKey(Keys.None, "");
+				.ShortcutKey(Eto.Forms.Keys.None, "");
 			config.AddToolRemoveButton(RemoveCustomModeler)
 				.Caption("Remove custom version")
-				.ShortcutKey(Keys.None, "");
+				.ShortcutKey(Eto.Forms.Keys.None, "");
 		}
 
 		private void OnRowsActivated(IUIFrameworkForm uiForm)
