@@ -98,7 +98,7 @@ namespace Zenranix.VersionSelector
 			}
 		}
 
-		private void RefreshModelers(List<IModelerInfo> items)
+		private void RefreshModelers(IList<IModelerInfo> items)
 		{
 			modelers.RefreshModelers();
 		}
@@ -138,7 +138,7 @@ namespace Zenranix.VersionSelector
 			modelers.RemoveCustomModeler(modelerInfo);
 		}
 
-		private void UninstallModelers(List<IModelerInfo> items)
+		private void UninstallModelers(IList<IModelerInfo> items)
 		{
 			// Rows that cannot be uninstalled are reported once and then left out, so a mixed
 			// selection still goes on.

@@ -6,6 +6,7 @@ using Eto.Wpf.Forms.Controls;
 using Eto.Wpf.Forms.Menu;
 using Zenranix.Modeler.Controls.Containers;
 using Zenranix.Modeler.Controls.Grids;
+using Zenranix.Modeler.Controls.Grids.Columns;
 using Zenranix.Modeler.Controls.Windows;
 using Zenranix.Modeler.Controls.Windows.DropDowns;
 using Zenranix.Modeler.Theming;
@@ -37,6 +38,7 @@ using GroupBox = Eto.Forms.GroupBox;
 using Image = System.Windows.Controls.Image;
 using Label = Eto.Forms.Label;
 using Panel = Eto.Forms.Panel;
+using TextTrimming = System.Windows.TextTrimming;
 using PasswordBox = Eto.Forms.PasswordBox;
 using RadioButton = Eto.Forms.RadioButton;
 using TextAlignment = Eto.Forms.TextAlignment;
@@ -1003,10 +1005,10 @@ namespace Zenranix.Modeler.UIFramework.Windows {
                     case EtoSortDirection.None:
                         wpfColumn.SortDirection = null;
                         break;
-                    case EtoSortDirection.Desc:
+                    case EtoSortDirection.Descending:
                         wpfColumn.SortDirection = ListSortDirection.Descending;
                         break;
-                    case EtoSortDirection.Asc:
+                    case EtoSortDirection.Ascending:
                         wpfColumn.SortDirection = ListSortDirection.Ascending;
                         break;
                 }
