@@ -16,5 +16,8 @@ namespace Zenranix.Modeler.Theming
 
         /// <summary>The small (16 pixel) icon size: the same as Normal.</summary>
         Small = Normal,
+
+        /// <summary>The 16 pixel icon size, as the older callers name it: the same as Normal.</summary>
+        Size16 = Normal,
     }
 }
