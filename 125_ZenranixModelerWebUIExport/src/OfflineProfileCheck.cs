@@ -43,6 +43,7 @@ using Zenranix.Modeler.WebUI.Projects;
 using Zenranix.Modeler.WebUI.Visitors;
 using Zenranix.Modeler.XPathConstraints;
 using MoreLinq.Experimental;
+using ProjectUtil = Zenranix.Modeler.WebUI.Projects.ProjectUtil;
 
 namespace Zenranix.Modeler.WebUI.Export
 {

@@ -31,6 +31,7 @@ using Zenranix.Modeler.WebUI.Forms.Widgets.MemberWidgets.ReferenceSelectors;
 using Zenranix.Modeler.WebUI.Navigation;
 using Zenranix.Modeler.WebUI.Projects;
 using Zenranix.Modeler.WebUI.Util;
+using ProjectUtil = Zenranix.Modeler.WebUI.Projects.ProjectUtil;
 
 namespace Zenranix.Modeler.WebUI.Export
 {

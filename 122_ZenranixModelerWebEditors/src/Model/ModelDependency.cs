@@ -1,3 +1,4 @@
+using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Settings;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Storage.Caches;

@@ -6,7 +6,7 @@ using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.WebEditors.Model;
 
-internal record PartialModelUnitDependency(IStorageUnit Unit, bool OnlyPublic, IReadOnlySet<IStorageObject> IncludedObjects) : ModelDependency(Unit, OnlyPublic)
+internal record PartialModelUnitDependency(IStorageUnit Unit, bool OnlyPublic, HashSet<IStorageObject> IncludedObjects) : ModelDependency(Unit, OnlyPublic)
 {
     public override bool MatchObject(IStorageObject storageObject) => IncludedObjects.Contains(storageObject);
 

@@ -29,7 +29,7 @@ public class WebEditorEditStateHandler : IDisposable
     private bool didMarkAsDirty;
     private bool supportsFlushing;
 
-    private TaskCompletionSource? changesFlushed;
+    private TaskCompletionSource<bool>? changesFlushed;
 
     public WebEditorEditStateHandler(IWebEditorControl control, IUndoManagerProvider undoManagerProvider, IGuiThreadExecutor guiThreadExecutor)
     {
@@ -69,7 +69,7 @@ public class WebEditorEditStateHandler : IDisposable
                 supportsFlushing = true;
                 break;
             case "changesFlushed":
-                changesFlushed?.TrySetResult();
+                changesFlushed?.TrySetResult(true);
                 break;
             case "markDirty":
                 // Already modified documents are left alone; marking them here would let markSaved
@@ -122,7 +122,7 @@ public class WebEditorEditStateHandler : IDisposable
     {
         // A fresh completion source per flush keeps an earlier changesFlushed from completing this
         // wait.
-        changesFlushed = new TaskCompletionSource();
+        changesFlushed = new TaskCompletionSource<bool>();
         guiThreadExecutor.Execute(() => control.PostMessage("flushChanges", null));
         // Waits at most 10 seconds; on timeout it returns without error even if the editor never
         // confirmed the flush.

@@ -23,6 +23,7 @@ using Zenranix.Modeler.WebUI.Projects;
 using Zenranix.Modeler.WebUI.Util;
 using Zenranix.Modeler.WebUI.WidgetPackages;
 using Zenranix.ModelSDK.Client;
+using ProjectUtil = Zenranix.Modeler.WebUI.Projects.ProjectUtil;
 
 namespace Zenranix.Modeler.WebUI.Export.Web
 {
