@@ -23,7 +23,7 @@ namespace Zenranix.Modeler.WebUI.JSEngine
             // Recursion is capped at 100 nested calls so runaway script recursion surfaces as
             // RecursionDepthOverflowException instead of exhausting the host stack.
             var engine = new Engine(opt => { opt.LimitRecursion(100); }).SetValue("console", console);
-            return TryCatchJavascript(() =>
+            return TryCatchJavascript<Func<string[]>>(() =>
             {
                 var exports = new Dictionary<string, object>();
                 // The script registers functions by assigning them onto this dictionary, so it
@@ -66,14 +66,14 @@ namespace Zenranix.Modeler.WebUI.JSEngine
             }
             catch (JavaScriptException ex)
             {
-                var errorMessage = $"Javascript threw error: {ex.Message} at {jsFile} line {ex.LineNumber}:{ex.Column}";
-                console.Error(errorMessage, ex.CallStack);
+                var errorMessage = $"Javascript threw error: {ex.Message} at {jsFile} line {ex.Location.Start.Line}:{ex.Location.Start.Column}";
+                console.Error(errorMessage, ex.JavaScriptStackTrace);
             }
             catch (RecursionDepthOverflowException ex)
             {
                 // Keeps only the last 10 entries of the chain; a chain of 25 calls reports entries
                 // 16 through 25 in their original order.
-                var callChain = ex.CallChain.Split(new[] { "->" }, StringSplitOptions.None).Reverse().Take(10).Reverse().Separated("->");
+                var callChain = Enumerable.Reverse(ex.CallChain.Split(new[] { "->" }, StringSplitOptions.None)).Take(10).Reverse().Separated("->");
                 console.Error($"A recursion depth overflow occurred in {jsFile}", $"Call chain (last 10): {callChain}");
             }
             // Reached only after a caught script error, giving null for reference types.

@@ -76,7 +76,7 @@ namespace Zenranix.Modeler.WebUI.JSEngine.Execution
             {
                 // Arrays are flattened element by element with ", ", so nested strings stay
                 // unquoted, e.g. ["a", 2] logs as a, 2.
-                return data.AsArray().GetEnumerator().AsEnumerable().Select(ParseData).Separated(", ");
+                return data.AsArray().Select(ParseData).Separated(", ");
             }
 
             return new JsonSerializer(this.engine).Serialize(data, JsValue.Undefined, JsValue.Undefined).AsString();

@@ -3,6 +3,7 @@ using Jint;
 using Jint.Native;
 using Jint.Native.Object;
 using Jint.Runtime;
+using Jint.Runtime.Descriptors;
 using Zenranix.Common.Util;
 using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Microflows;
@@ -88,16 +89,16 @@ namespace Zenranix.Modeler.WebUI.JSEngine.Execution
                 // Dictionary keys become writable, enumerable, configurable properties of a fresh
                 // object.
                 case IDictionary<string, object> o2:
-                    var jsObj = new ObjectInstance(engine);
-                    o2.ForEach(p => jsObj.FastAddProperty(p.Key, this.ToJsValue(p.Value), true, true, true));
+                    var jsObj = new JsObject(engine);
+                    o2.ForEach(p => jsObj.FastSetProperty(p.Key, new PropertyDescriptor(this.ToJsValue(p.Value), true, true, true)));
                     return jsObj;
             }
 
             {
                 // Any other object is copied by its public properties, recursively; a cycle
                 // between objects would recurse without end.
-                var jsObj = new ObjectInstance(engine);
-                o.GetType().GetProperties().ForEach(p => jsObj.FastAddProperty(p.Name, this.ToJsValue(p.GetValue(o)), true, true, true));
+                var jsObj = new JsObject(engine);
+                o.GetType().GetProperties().ForEach(p => jsObj.FastSetProperty(p.Name, new PropertyDescriptor(this.ToJsValue(p.GetValue(o)), true, true, true)));
                 return jsObj;
             }
         }
@@ -159,17 +160,17 @@ namespace Zenranix.Modeler.WebUI.JSEngine.Execution
                     {
                         // Limits are reset before every call so the timeout and recursion budget
                         // apply per call, not to the engine's lifetime.
-                        engine.ResetCallStack();
-                        engine.ResetConstraints();
+                        engine.Advanced.ResetCallStack();
+                        engine.Constraints.Reset();
                         return jsFunction();
                     }
-                    catch (ParserException ex)
+                    catch (ParseErrorException ex)
                     {
                         return Result.Failure<T>("JavaScript compilation error: {0} at line {1}", ex.Description, ex.LineNumber);
                     }
                     catch (JavaScriptException ex)
                     {
-                        return Result.Failure<T>(ex, "JavaScript threw error: {0} at line {1}", ex.Message, ex.LineNumber);
+                        return Result.Failure<T>(ex, "JavaScript threw error: {0} at line {1}", ex.Message, ex.Location.Start.Line);
                     }
                     catch (RecursionDepthOverflowException ex)
                     {
@@ -198,7 +199,7 @@ namespace Zenranix.Modeler.WebUI.JSEngine.Execution
                 case RecursionDepthOverflowException recursionDepthOverflowException:
                     // Keeps only the last 10 frames of the "->" chain, e.g. a 100-deep chain is
                     // cut to its final 10.
-                    var callChain = recursionDepthOverflowException.CallChain.Split(new[] { "->" }, StringSplitOptions.None).TakeLast(10).Separated("->");
+                    var callChain = Enumerable.Reverse(recursionDepthOverflowException.CallChain.Split(new[] { "->" }, StringSplitOptions.None)).Take(10).Reverse().Separated("->");
                     return "Call chain (last 10): " + callChain;
 
                 // Any other exception gives its .NET stack trace; only a null exception falls

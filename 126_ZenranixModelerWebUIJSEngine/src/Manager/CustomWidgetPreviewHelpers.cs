@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Jint;
 using Jint.Native;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.JSEngine;

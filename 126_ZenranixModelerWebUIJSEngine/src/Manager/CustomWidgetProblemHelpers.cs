@@ -1,4 +1,5 @@
 using System.Linq;
+using Jint;
 using Jint.Native;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Utility;

@@ -1,4 +1,5 @@
 using System.Linq;
+using Jint;
 using Jint.Native;
 using Jint.Native.Object;
 using Zenranix.Modeler.Common;
@@ -26,7 +27,7 @@ namespace Zenranix.Modeler.WebUI.JSEngine.Manager
         /// </summary>
         internal static Result<string> ValidateStringValue(ObjectInstance jsObject, string valueKey, bool optional = false)
         {
-            var value = jsObject.GetProperty(valueKey)?.Value;
+            var value = jsObject.Get(valueKey);
             if (value == null || value.IsNull() || value.IsUndefined())
             {
                 if (!optional)

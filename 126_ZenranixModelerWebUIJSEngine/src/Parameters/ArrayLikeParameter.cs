@@ -34,9 +34,7 @@ namespace Zenranix.Modeler.WebUI.JSEngine.Parameters
         public override JsValue Convert(Engine engine)
         {
             // Builds a new JS array on every call and pushes the converted elements in order.
-            var arrayParameter = engine.Array.Construct(new JsValue[0]);
-            
-            engine.Array.PrototypeObject.Push(arrayParameter, values.Select(value => value.Convert(engine)).ToArray());
+            var arrayParameter = new JsArray(engine, values.Select(value => value.Convert(engine)).ToArray());
             
             return arrayParameter;
         }

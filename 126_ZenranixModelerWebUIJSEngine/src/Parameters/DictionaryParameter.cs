@@ -32,11 +32,11 @@ namespace Zenranix.Modeler.WebUI.JSEngine.Parameters
 
         private ObjectInstance CreateJsObject(Jint.Engine engine, IDictionary<string, JsParameter> dict)
         {
-            var function = engine.Object.Construct();
+            ObjectInstance function = new Jint.Native.JsObject(engine);
             dict.ForEach(tuple =>
             {
                 var (key, value) = tuple;
-                function.Put(key, value.Convert(engine), true);
+                function.Set(key, value.Convert(engine), true);
             });
             return function;
         }
@@ -48,7 +48,7 @@ namespace Zenranix.Modeler.WebUI.JSEngine.Parameters
             // converts to a plain object.
             if (metadata.Any())
             {
-                function.Put("$$metadata", CreateJsObject(engine, metadata), true);
+                function.Set("$$metadata", CreateJsObject(engine, metadata), true);
             }
 
             return function;
