@@ -129,13 +129,13 @@ namespace Zenranix.Modeler.WebUI.Export.Security
             // Only module roles from the entity's own module are listed, since those are the ones
             // its rules can grant.
             var moduleRoleNames = GetModuleRoleNames(userRole, module);
-            return Result.Failure(I18n(GetMessageFormat(),
+            return Result.Failure(Localizations.I18n(GetMessageFormat(),
                                          memberId.Name,
                                          enclosingEntity.TypeAndName(mayQuote: true, shortType: true),
                                          userRole.TypeAndName(mayQuote: true, shortType: true))
                                    .Concat(
                                         moduleRoleNames.Length == 0
-                                            ? I18n(@"(with no roles defined in {0}).", module.TypeAndName(mayQuote: true, shortType: true))
+                                            ? Localizations.I18n(@"(with no roles defined in {0}).", module.TypeAndName(mayQuote: true, shortType: true))
                                             : I18nPlural(@"(with role {1} in {0}).", @"(with roles {1} in {0}).",  moduleRoleNames.Length,
                                                           module.TypeAndName(mayQuote: true, shortType: true),
                                                           moduleRoleNames.CommasAnd(" and ")
@@ -150,7 +150,7 @@ namespace Zenranix.Modeler.WebUI.Export.Security
             var moduleRoleNames = GetModuleRoleNames(userRole, module);
 
             return Result.Failure(moduleRoleNames.Length == 0
-                                      ? I18n(@"No access to {0} for {1} (with no roles defined in {2}).",
+                                      ? Localizations.I18n(@"No access to {0} for {1} (with no roles defined in {2}).",
                                              obj.TypeAndName(mayQuote: true, shortType: true),
                                              userRole.TypeAndName(mayQuote: true, shortType: true),
                                              module.TypeAndName(mayQuote: true, shortType: true)

@@ -1,10 +1,7 @@
 using Zenranix.Common;
 using Zenranix.Common.Util;
 using Zenranix.Modeler.DomainModels;
-using Zenranix.Modeler.Types;
 using Zenranix.Modeler.Utility;
-using Zenranix.Modeler.WebUI.Libraries.CompletionProposals.XPath;
-using Zenranix.Modeler.WebUI.Mpr.DomainModels;
 
 namespace Zenranix.Modeler.WebUI.Export.Util
 {
@@ -13,7 +10,11 @@ namespace Zenranix.Modeler.WebUI.Export.Util
      /// </summary>
      public interface QueryConstraint
     {
-        public const string ID = "id";
-        public const string OBJECT_REFERENCE = "ObjectReference";
+        // The net48 runtime holds no constants in an interface itself; they stand in a nested class.
+        public static class Names
+        {
+            public const string ID = "id";
+            public const string OBJECT_REFERENCE = "ObjectReference";
+        }
     }
 }

@@ -42,7 +42,7 @@ internal static class PropertiesViewPreviewValue
             // stays the position in the original script array.
             return Result.Failure<CustomWidgetPropertiesView>(propertyGroupResults
                 .Select((x, index) => x.Failed
-                    ? I18n(
+                    ? Localizations.I18n(
                         "- The property group at index {0} is not valid:\n{1}",
                         index,
                         PreviewValueHelpers.IndentLines(x.ErrorMessage))
@@ -60,7 +60,7 @@ internal static class PropertiesViewPreviewValue
     {
         if (jsValue is not IDictionary<string, object> objectProperties)
         {
-            return Result.Failure<CustomWidgetPropertyGroupView>(I18n("- expected an object, but got {0}",
+            return Result.Failure<CustomWidgetPropertyGroupView>(Localizations.I18n("- expected an object, but got {0}",
                 jsValue?.GetType().Name));
         }
 
@@ -98,7 +98,7 @@ internal static class PropertiesViewPreviewValue
                         }
                         else
                         {
-                            errorMessages.Add(I18n(
+                            errorMessages.Add(Localizations.I18n(
                                 "- property at index {0} is not valid:\n{1}",
                                 index,
                                 PreviewValueHelpers.IndentLines(result.ErrorMessage)));
@@ -107,7 +107,7 @@ internal static class PropertiesViewPreviewValue
             }
             else
             {
-                errorMessages.Add(I18n("- property '{0}' must be an array", PROPERTIES));
+                errorMessages.Add(Localizations.I18n("- property '{0}' must be an array", PROPERTIES));
             }
         }
         
@@ -129,7 +129,7 @@ internal static class PropertiesViewPreviewValue
                             }
                             else
                             {
-                                errorMessages.Add(I18n(
+                                errorMessages.Add(Localizations.I18n(
                                     "- property group at index {0} is not valid:\n{1}",
                                     index,
                                     PreviewValueHelpers.IndentLines(result.ErrorMessage)));
@@ -142,13 +142,13 @@ internal static class PropertiesViewPreviewValue
                     // one is reported.
                     if (propertyGroups.Length != 0)
                     {
-                        errorMessages.Add(I18n("- property groups are not allowed here"));
+                        errorMessages.Add(Localizations.I18n("- property groups are not allowed here"));
                     }
                 }
             }
             else
             {
-                errorMessages.Add(I18n("- property '{0}' must be an array", PROPERTY_GROUPS));
+                errorMessages.Add(Localizations.I18n("- property '{0}' must be an array", PROPERTY_GROUPS));
             }
         }
 
@@ -164,7 +164,7 @@ internal static class PropertiesViewPreviewValue
     {
         if (jsValue is not IDictionary<string, object> objectProperties)
         {
-            return Result.Failure<CustomWidgetPropertyView>(I18n("- expected an object, but got {0}", jsValue?.GetType().Name));
+            return Result.Failure<CustomWidgetPropertyView>(Localizations.I18n("- expected an object, but got {0}", jsValue?.GetType().Name));
         }
 
         var errorMessages = new List<LocalizableString>();
@@ -216,12 +216,12 @@ internal static class PropertiesViewPreviewValue
                     }
                     else
                     {
-                        errorMessages.Add(I18n("- object headers need to be an array of strings"));
+                        errorMessages.Add(Localizations.I18n("- object headers need to be an array of strings"));
                     }
                 }
                 else
                 {
-                    errorMessages.Add(I18n("- object headers need to be an array of strings"));
+                    errorMessages.Add(Localizations.I18n("- object headers need to be an array of strings"));
                 }
             }
             
@@ -237,7 +237,7 @@ internal static class PropertiesViewPreviewValue
                         }
                         else
                         {
-                            errorMessages.Add(I18n(
+                            errorMessages.Add(Localizations.I18n(
                                 "- object at index {0} is not valid:\n{1}",
                                 index,
                                 PreviewValueHelpers.IndentLines(result.ErrorMessage)));
@@ -246,7 +246,7 @@ internal static class PropertiesViewPreviewValue
             }
             else if (objectValue != null)
             {
-                errorMessages.Add(I18n("- property '{0}' must be an array.", OBJECTS));
+                errorMessages.Add(Localizations.I18n("- property '{0}' must be an array.", OBJECTS));
             }
         }
 
@@ -271,7 +271,7 @@ internal static class PropertiesViewPreviewValue
     {
         if (jsValue is not IDictionary<string, object> objectProperties)
         {
-            return Result.Failure<CustomWidgetObjectPropertiesView>(I18n(
+            return Result.Failure<CustomWidgetObjectPropertiesView>(Localizations.I18n(
                 "- expected an object with '{0}' and '{1}' (optional), but got {2}",
                 PROPERTIES,
                 CAPTIONS,
@@ -280,12 +280,12 @@ internal static class PropertiesViewPreviewValue
 
         if (!objectProperties.TryGetValue(PROPERTIES, out var propertiesValue))
         {
-            return Result.Failure<CustomWidgetObjectPropertiesView>(I18n("- missing object properties"));
+            return Result.Failure<CustomWidgetObjectPropertiesView>(Localizations.I18n("- missing object properties"));
         }
 
         if (propertiesValue is not object[] properties)
         {
-            return Result.Failure<CustomWidgetObjectPropertiesView>(I18n(
+            return Result.Failure<CustomWidgetObjectPropertiesView>(Localizations.I18n(
                 "- expected object properties to be an array, but got {0}",
                 propertiesValue?.GetType().Name));
         }
@@ -307,7 +307,7 @@ internal static class PropertiesViewPreviewValue
         {
             if (captionsValue is not object[] captionsArray)
             {
-                return Result.Failure<CustomWidgetObjectPropertiesView>(I18n(
+                return Result.Failure<CustomWidgetObjectPropertiesView>(Localizations.I18n(
                     "- expected object captions to be an array, but got {0}",
                     captionsValue?.GetType().Name));
             }
@@ -315,7 +315,7 @@ internal static class PropertiesViewPreviewValue
             if (!captionsArray.All(c => c is string))
             {
                 return Result.Failure<CustomWidgetObjectPropertiesView>(
-                    I18n("- object captions need to be of type string"));
+                    Localizations.I18n("- object captions need to be of type string"));
             }
 
             captions = captionsArray.Cast<string>().ToArray();

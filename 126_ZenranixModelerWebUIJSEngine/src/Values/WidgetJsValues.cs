@@ -12,6 +12,7 @@ using Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources;
 using Zenranix.Modeler.WebUI.Forms.Widgets.XPathNodes;
 using Zenranix.Modeler.WebUI.JSEngine.Parameters;
+using Types = Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets.Types;
 
 namespace Zenranix.Modeler.WebUI.JSEngine.Values
 {
