@@ -81,7 +81,7 @@ namespace Zenranix.Modeler.WebUI.Export.Util
         /// subtrees for which skip is true are left untouched.
         /// </summary>
         private static (T, Option<T2>) ReplaceIn<T, T2>(T qc, QueryConstraint replacement, Func<T2, bool> predicate, Func<QueryConstraint, bool> skip)
-            where T : QueryConstraint
+            where T : class, QueryConstraint
             where T2 : QueryConstraint
         {
             switch (qc)
