@@ -72,7 +72,7 @@ namespace Zenranix.Modeler.WebUI.Navigation
         public void Check(IProblems problems)
         {
             if (DocumentId != null && Document == null)
-                problems.AddError("The home page '{0}' does not exist.", DocumentId.ToString()).AtProperty(this, LocationDetails);
+                problems.LegacyAddError("The home page '{0}' does not exist.", DocumentId.ToString()).AtProperty(this, LocationDetails);
             else if (Document != null)
                 CheckDocument(problems);
         }

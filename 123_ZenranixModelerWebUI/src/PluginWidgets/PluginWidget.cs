@@ -115,7 +115,7 @@ namespace Zenranix.Modeler.WebUI.PluginWidgets
             base.Check(problems);
             var type = PluginBase<PluginWidgetTypeRegistry>.Instance.Get(PluginWidgetName, PluginWidgetVersion);
             if (!type.Successful)
-                problems.AddError("The widget '{0}' (version {1}) is not available.", PluginWidgetName, PluginWidgetVersion).At(this);
+                problems.LegacyAddError("The widget '{0}' (version {1}) is not available.", PluginWidgetName, PluginWidgetVersion).At(this);
         }
     }
 }

@@ -64,14 +64,14 @@ namespace Zenranix.Modeler.WebUI.Forms.Actions
             base.Check(problems);
             if (NanoflowId == null)
             {
-                problems.AddError("No nanoflow is selected for this action.").At(this);
+                problems.LegacyAddError("No nanoflow is selected for this action.").At(this);
                 return;
             }
             var nanoflow = Nanoflow;
             if (nanoflow == null)
-                problems.AddError("The nanoflow '{0}' does not exist.", NanoflowId.ToString()).At(this);
+                problems.LegacyAddError("The nanoflow '{0}' does not exist.", NanoflowId.ToString()).At(this);
             else if (!nanoflow.GetParameters().Select(p => p.Name).ToSet().SetEquals(parameterMappings.Select(mapping => mapping.ParameterId.Name)))
-                problems.AddError("The parameters of nanoflow '{0}' have changed. Update the parameters of the call.", nanoflow.Name).At(this);
+                problems.LegacyAddError("The parameters of nanoflow '{0}' have changed. Update the parameters of the call.", nanoflow.Name).At(this);
         }
 
         protected override void WriteActionConfig(JsonWriter writer, IExportContext context)

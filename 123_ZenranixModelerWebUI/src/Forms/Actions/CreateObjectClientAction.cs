@@ -94,7 +94,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Actions
             var path = EntityRef?.ToPath();
             if (path == null)
             {
-                problems.AddError("No entity is selected to create an object of.").AtProperty(this, "Entity (path)");
+                problems.LegacyAddError("No entity is selected to create an object of.").AtProperty(this, "Entity (path)");
                 return;
             }
             var result = PathConfig.IsValidPath(this, this.FindEnclosingEntity(), path);

@@ -66,7 +66,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Actions
         {
             base.Check(problems);
             if (!CheckEnclosingEntity())
-                problems.AddError("The address of this link comes from an attribute, but there is no object to take it from.").AtProperty(this, "Address");
+                problems.LegacyAddError("The address of this link comes from an attribute, but there is no object to take it from.").AtProperty(this, "Address");
             else
                 Address.Check(problems);
         }

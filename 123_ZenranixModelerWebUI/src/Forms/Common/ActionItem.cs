@@ -91,7 +91,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Common
 		public virtual void Check(IProblems problems)
 		{
 			if (Action is NoAction && !AllowNoAction)
-				problems.AddError("No action selected.").At(this);
+				problems.LegacyAddError("No action selected.").At(this);
 			Action.Check(problems, MicroflowConfig, PageConfig, page => CheckPage(problems, page));
 		}
 

@@ -82,9 +82,9 @@ namespace Zenranix.Modeler.WebUI.Forms.Common
         public void Check(IProblems problems)
         {
             if (DecimalPrecision < 0 || DecimalPrecision > 10)
-                problems.AddError("The decimal precision must be between 0 and 10.").AtProperty(this, "Decimal precision");
+                problems.LegacyAddError("The decimal precision must be between 0 and 10.").AtProperty(this, "Decimal precision");
             if (DateFormat == DateFormat.Custom && CustomDateFormat != null && string.IsNullOrWhiteSpace(CustomDateFormat.CurrentText))
-                problems.AddError("A custom date format is selected, but no pattern is given.").AtProperty(this, "Custom date format");
+                problems.LegacyAddError("A custom date format is selected, but no pattern is given.").AtProperty(this, "Custom date format");
         }
 
         /// <summary>

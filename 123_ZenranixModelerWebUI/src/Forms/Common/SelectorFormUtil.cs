@@ -34,7 +34,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Common
 					if (widgets.Length != 1)
 					{
 						var expected = allowedWidgetTypes.Select(t => t.Type(capitalize: true)).CommasAnd(" or ");
-						problems.AddError("Select page should contain exactly one {0}.", expected).At(page).At(origin);
+						problems.LegacyAddError("Select page should contain exactly one {0}.", expected).At(page).At(origin);
 						return;
 					}
 					ListenTargetWidget listenTargetWidget = widgets.Single();
@@ -68,7 +68,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Common
 			// an error.
 			if (!(listView.ClickAction is NoAction))
 			{
-				problems.AddError("Click action must be set to 'None' when the page is used for selecting.")
+				problems.LegacyAddError("Click action must be set to 'None' when the page is used for selecting.")
 					.At(listView).At(origin);
 			}
 		}
@@ -77,7 +77,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Common
 		{
 			if (!grid.ControlBar.Buttons.Any(b => b is SelectButton))
 			{
-				problems.AddError("The grid of the select page should contain a 'Select' button.")
+				problems.LegacyAddError("The grid of the select page should contain a 'Select' button.")
 					.At(grid).At(origin);
 			}
 
@@ -85,7 +85,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Common
 			// object.
 			if ((origin is WebUI.Forms.Widgets.AttributeWidgets.ReferenceSelectors.ReferenceSelector) && grid.MultiSelect)
 			{
-				problems.AddError("The selection mode of the grid should be 'single selection', because it is used on the select page of a reference selector.")
+				problems.LegacyAddError("The selection mode of the grid should be 'single selection', because it is used on the select page of a reference selector.")
 					.At(grid).At(origin);
 			}
 			// Constraint warnings apply only to database sources; other sources are not checked.

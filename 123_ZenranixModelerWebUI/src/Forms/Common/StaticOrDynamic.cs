@@ -98,7 +98,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Common
         {
             if (IsDynamic && AttributePath == null)
             {
-                problems.AddError("{0} attribute is not set.", PropertyName).AtProperty(this, PropertyName + " attribute");
+                problems.LegacyAddError("{0} attribute is not set.", PropertyName).AtProperty(this, PropertyName + " attribute");
             }
             if (AttributePath != null)
             {

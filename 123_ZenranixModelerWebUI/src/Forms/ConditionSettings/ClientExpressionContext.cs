@@ -158,7 +158,7 @@ namespace Zenranix.Modeler.WebUI.Forms.ConditionSettings
 						return DataType.Boolean;
 					}
 				}
-				errors.AddError("The argument of function 'isSynced' must be an object variable reference without a member.", range);
+				errors.LegacyAddError("The argument of function 'isSynced' must be an object variable reference without a member.", range);
 				// Unknown is returned after the error so checking can continue.
 				return DataType.Unknown;
 			}

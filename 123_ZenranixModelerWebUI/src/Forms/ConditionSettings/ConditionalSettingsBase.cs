@@ -102,7 +102,7 @@ namespace Zenranix.Modeler.WebUI.Forms.ConditionSettings
         public virtual void Check(IProblems problems)
         {
             if (AttributeId != null && Attribute == null)
-                problems.AddError("The attribute '{0}' of the condition does not exist.", AttributeId.Name).At(this);
+                problems.LegacyAddError("The attribute '{0}' of the condition does not exist.", AttributeId.Name).At(this);
         }
     }
 

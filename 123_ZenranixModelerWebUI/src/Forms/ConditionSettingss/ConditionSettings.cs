@@ -203,7 +203,7 @@ namespace Zenranix.Modeler.WebUI.Forms.ConditionSettingss
             }
             else if (!AreConditionsUpToDate())
             {
-                problems.AddError("{0} needs to be updated.", description.UpperCaseFirst()).AtProperty(this, description);
+                problems.LegacyAddError("{0} needs to be updated.", description.UpperCaseFirst()).AtProperty(this, description);
             }
         }
 

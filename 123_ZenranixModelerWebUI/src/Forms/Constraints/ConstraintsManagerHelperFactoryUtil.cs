@@ -44,7 +44,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Constraints
                         // An empty error message ends the sentence with a period; otherwise the
                         // message follows after a colon.
                         var reasonPostfix = result.ErrorMessage == "" ? "." : ": " + result.ErrorMessage;
-                        problems.AddError("Invalid path selected for the 'Constrained by' property{0} Please reselect the path(s) for this widget.", reasonPostfix).At(selector);
+                        problems.LegacyAddError("Invalid path selected for the 'Constrained by' property{0} Please reselect the path(s) for this widget.", reasonPostfix).At(selector);
                     }
                 }
             }

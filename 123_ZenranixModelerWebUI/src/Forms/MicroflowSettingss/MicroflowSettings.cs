@@ -134,18 +134,18 @@ namespace Zenranix.Modeler.WebUI.Forms.MicroflowSettingss
             if (MicroflowId == null)
             {
                 if (!string.IsNullOrEmpty(requiredMessage))
-                    problems.AddError(requiredMessage).At(this);
+                    problems.LegacyAddError("{0}", requiredMessage).At(this);
                 return;
             }
             var microflow = Microflow;
             if (microflow == null)
             {
-                problems.AddError("The microflow '{0}' does not exist.", MicroflowId.ToString()).AtProperty(this, propertyName);
+                problems.LegacyAddError("The microflow '{0}' does not exist.", MicroflowId.ToString()).AtProperty(this, propertyName);
                 return;
             }
             var parameterNames = microflow.GetParameters().Select(p => p.Name).ToSet();
             if (!parameterNames.SetEquals(parameterMappings.Select(mapping => mapping.ParameterId.Name)))
-                problems.AddError("The parameters of microflow '{0}' have changed. Update the parameters of the call.", microflow.Name).AtProperty(this, propertyName);
+                problems.LegacyAddError("The parameters of microflow '{0}' have changed. Update the parameters of the call.", microflow.Name).AtProperty(this, propertyName);
         }
 
         /// <summary>

@@ -106,19 +106,19 @@ namespace Zenranix.Modeler.WebUI.Forms.PageSettingss
             if (PageId == null)
             {
                 if (config.IsFormRequired)
-                    problems.AddError("No page is selected for {0}.", config.PropertyName).At(this);
+                    problems.LegacyAddError("No page is selected for {0}.", config.PropertyName).At(this);
                 return;
             }
 
             var page = Page;
             if (page == null)
             {
-                problems.AddError("The page '{0}' does not exist.", PageId.ToString()).AtProperty(this, config.PropertyName);
+                problems.LegacyAddError("The page '{0}' does not exist.", PageId.ToString()).AtProperty(this, config.PropertyName);
                 return;
             }
 
             if (config.MustAcceptArgument && config.ContextEntity != null && !page.Parameters.Any(p => p.Type.EntityId == config.ContextEntity.Identifier))
-                problems.AddError("The page '{0}' must have a parameter of entity '{1}'.", page.Name, config.ContextEntity.Name).AtProperty(this, config.PropertyName);
+                problems.LegacyAddError("The page '{0}' must have a parameter of entity '{1}'.", page.Name, config.ContextEntity.Name).AtProperty(this, config.PropertyName);
 
             checkPage?.Invoke(page);
         }

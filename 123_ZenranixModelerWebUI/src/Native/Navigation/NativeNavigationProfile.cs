@@ -156,7 +156,7 @@ namespace Zenranix.Modeler.WebUI.Native.Navigation
         public void Check(IProblems problems)
         {
             if (DocumentId != null && Document == null)
-                problems.AddError("The home page '{0}' does not exist.", DocumentId.ToString()).At(this);
+                problems.LegacyAddError("The home page '{0}' does not exist.", DocumentId.ToString()).At(this);
         }
 
         public void CollectUsages(AddUsageCallback addUsage)

@@ -186,7 +186,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Documents.Layouts
         {
             base.Check(problems);
             if (MainPlaceholderId != null && GetPlaceholder(MainPlaceholderId.Name) == null)
-                problems.AddError("The main placeholder '{0}' does not exist in this layout.", MainPlaceholderId.Name).At(this);
+                problems.LegacyAddError("The main placeholder '{0}' does not exist in this layout.", MainPlaceholderId.Name).At(this);
             LayoutCall?.Check(problems);
         }
 

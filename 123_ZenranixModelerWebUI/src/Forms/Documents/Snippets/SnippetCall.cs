@@ -53,9 +53,9 @@ namespace Zenranix.Modeler.WebUI.Forms.Documents.Snippets
         public void Check(IProblems problems)
         {
             if (SnippetId == null)
-                problems.AddError("No snippet is selected.").At(this);
+                problems.LegacyAddError("No snippet is selected.").At(this);
             else if (Snippet == null)
-                problems.AddError("The snippet '{0}' does not exist.", SnippetId.ToString()).At(this);
+                problems.LegacyAddError("The snippet '{0}' does not exist.", SnippetId.ToString()).At(this);
         }
 
         public void CollectUsages(AddUsageCallback addUsage)
