@@ -17,7 +17,7 @@ namespace Zenranix.Modeler.WebUI.Conversions {
         public override string Name => "RemoveUnusedProfilesConversion";
 
         public override void Convert(IProject project) {
-            ProjectUtil.GetNavigation(project).Profiles.RemoveAll(p => !IsUsed(p));
+            ListUtil.RemoveAll(ProjectUtil.GetNavigation(project).Profiles, p => !IsUsed(p));
         }
 
         private static bool IsUsed(NavigationProfile profile) {

@@ -54,7 +54,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Actions
             NanoflowId = nanoflowId;
             var parameters = Nanoflow?.GetParameters() ?? new List<IMicroflowParameter>();
             var names = parameters.Select(p => p.Name).ToSet();
-            parameterMappings.RemoveAll(mapping => !names.Contains(mapping.ParameterId.Name));
+            ListUtil.RemoveAll(parameterMappings, mapping => !names.Contains(mapping.ParameterId.Name));
             foreach (var parameter in parameters.Where(p => parameterMappings.All(mapping => mapping.ParameterId.Name != p.Name)))
                 parameterMappings.Add(new NanoflowParameterMapping(this, new NanoflowParameterIdentifier(nanoflowId, parameter.Name)));
         }

@@ -9,7 +9,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Common
 	/// Base for page widgets that can be moved, copied and deleted; Origin records how the view
 	/// came to exist and drives insert and description behaviour.
 	/// </summary>
-	public abstract class MoveableView<TElement> : FormsElementView<TElement>, IMoveableView
+	public abstract class MoveableView<TElement> : FormsElementView<TElement>, IMoveableView, ICopyable
 		where TElement : class, IFormsElement
 	{
 		public abstract IMoveableView GetCopy();

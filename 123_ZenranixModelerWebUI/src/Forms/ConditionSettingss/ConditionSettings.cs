@@ -321,7 +321,7 @@ namespace Zenranix.Modeler.WebUI.Forms.ConditionSettingss
             var invalidRoleIds = moduleRoleIds.Where(r => !r.IsValid(this)).ToList();
             if (invalidRoleIds.Count > 0)
             {
-                moduleRoleIds.RemoveAll(invalidRoleIds.Contains);
+                ListUtil.RemoveAll(moduleRoleIds, invalidRoleIds.Contains);
                 update = true;
             }
             return update;

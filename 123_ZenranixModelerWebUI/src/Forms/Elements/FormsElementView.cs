@@ -10,6 +10,7 @@ using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.WebUI.Forms;
 using Zenranix.Modeler.WebUI.Forms.Common;
 using Zenranix.Modeler.WebUI.Forms.Widgets;
 
@@ -21,8 +22,8 @@ namespace Zenranix.Modeler.WebUI.Forms.Elements
 	/// form, and describes itself through the element.
 	/// </summary>
 	public abstract class FormsElementView<TElement> : View<FormsElementView<TElement>>, IFormsView, IDescribable,
-		IHelpPageNameProvider, IHasTasks, ICustomPropertiesProvider, IDocumentObjectView
-		where TElement : class, IFormsElement
+		IHelpPageNameProvider, IHasElement, IHasTasks, ICustomPropertiesProvider, IDocumentObjectView
+		where TElement : class, IDocumentObject
 	{
 		protected FormsElementView(IFormsContainerView container, TElement element)
 			: base(container)
@@ -38,6 +39,14 @@ namespace Zenranix.Modeler.WebUI.Forms.Elements
 		public IFormsContainerView Container
 		{
 			get { return (IFormsContainerView)ContainerView; }
+		}
+
+		/// <summary>
+		/// Null for the views of objects that are no forms element (custom widget objects).
+		/// </summary>
+		IFormsElement IHasElement.Element
+		{
+			get { return Element as IFormsElement; }
 		}
 
 		IDocumentObject IDocumentObjectView.UntypedElement

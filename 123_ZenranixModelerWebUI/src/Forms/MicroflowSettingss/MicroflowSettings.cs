@@ -109,7 +109,7 @@ namespace Zenranix.Modeler.WebUI.Forms.MicroflowSettingss
         {
             var parameters = Microflow?.GetParameters() ?? new List<IMicroflowParameter>();
             var names = parameters.Select(p => p.Name).ToSet();
-            parameterMappings.RemoveAll(mapping => !names.Contains(mapping.ParameterId.Name));
+            ListUtil.RemoveAll(parameterMappings, mapping => !names.Contains(mapping.ParameterId.Name));
             foreach (var parameter in parameters.Where(p => parameterMappings.All(mapping => mapping.ParameterId.Name != p.Name)))
                 parameterMappings.Add(new MicroflowParameterMapping(this, new MicroflowParameterIdentifier(MicroflowId, parameter.Name)));
         }

@@ -121,7 +121,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets
 
         private void RemoveDesignPropertyValue(string key)
         {
-            designProperties.RemoveAll(v => v.Key == key);
+            ListUtil.RemoveAll(designProperties, v => v.Key == key);
         }
 
         /// <summary>

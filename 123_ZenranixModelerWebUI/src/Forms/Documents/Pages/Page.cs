@@ -261,7 +261,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Documents.Pages
 
         public void RemoveParameters(Func<IFormParameter, bool> predicate)
         {
-            parameters.RemoveAll(p => predicate(p));
+            ListUtil.RemoveAll(parameters, p => predicate(p));
             OnParameterChanged();
         }
 

@@ -100,7 +100,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Documents.Snippets
 
         public void RemoveParameters(Func<IFormParameter, bool> predicate)
         {
-            parameters.RemoveAll(p => predicate(p));
+            ListUtil.RemoveAll(parameters, p => predicate(p));
         }
 
         public override void RemoveChild(IFormsElement child)

@@ -45,7 +45,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Documents.Snippets
         {
             var parameters = Snippet?.Parameters ?? new List<SnippetParameter>();
             var names = parameters.Select(p => p.Name).ToSet();
-            parameterMappings.RemoveAll(mapping => !names.Contains(mapping.ParameterId.Name));
+            ListUtil.RemoveAll(parameterMappings, mapping => !names.Contains(mapping.ParameterId.Name));
             foreach (var parameter in parameters.Where(p => parameterMappings.All(mapping => mapping.ParameterId.Name != p.Name)))
                 parameterMappings.Add(new SnippetParameterMapping(this, new SnippetParameterIdentifier(SnippetId, parameter.Name)));
         }

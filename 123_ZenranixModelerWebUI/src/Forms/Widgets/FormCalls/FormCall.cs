@@ -180,7 +180,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.FormCalls
     public void RemoveArgument(string placeholderName)
     {
       // Removes every argument with that name.
-      arguments.RemoveAll(a => a.ParameterName == placeholderName);
+      ListUtil.RemoveAll(arguments, a => a.ParameterName == placeholderName);
     }
 
     public void RemoveArgument(FormCallArgument argument)
