@@ -33,7 +33,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Common
 		{
 			// Only freshly created views are parameterized; copies and building blocks keep their
 			// existing settings.
-			if (Origin != ViewOrigin.New)
+			if (Origin != ViewOrigin.Toolbox)
 			{
 				return true;
 			}
@@ -77,8 +77,8 @@ namespace Zenranix.Modeler.WebUI.Forms.Common
 			// Every copy made through ICopyable is marked Copied, so PostInsert skips
 			// parameterizing it.
 			IMoveableView copy = GetCopy();
-			copy.Origin = ViewOrigin.Copied;
-			return copy;
+			copy.Origin = ViewOrigin.Copy;
+			return (ICopyable)copy;
 		}
 
 		#endregion

@@ -75,7 +75,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Common.WidgetToolbar
 			// InvalidCastException here.
 			IMoveableView widget = (IMoveableView)PlatformWidgetRegistry.CreateView(this.CreateInstance(container.Form), container);
 			// Marking the view New makes its PostInsert run parameterization.
-			widget.Origin = ViewOrigin.New;
+			widget.Origin = ViewOrigin.Toolbox;
 			return widget;
 		}
 

@@ -5,7 +5,6 @@ using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Forms.Elements;
 using Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets.TextWidgets;
-using Zenranix.Modeler.WebUI.Forms.Export;
 using Newtonsoft.Json;
 using Zenranix.Modeler.WebUI.Forms.Exporter;
 using Zenranix.Modeler.Utility.Gui;

@@ -7,9 +7,7 @@ using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Projects;
-using Zenranix.Modeler.WebUI.Forms.Properties;
 using Zenranix.Modeler.WebUI.Forms.Common;
-using Zenranix.Modeler.UIFramework.Controls;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.WebUI.Forms.Elements;
 

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
-using Zenranix.Modeler.WebUI.Forms.Properties;
 using Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets.TextBoxes;
 using Zenranix.Modeler.Undo;
 

@@ -144,7 +144,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.Reporting.BasicReports
 		/// A column from the palette lands right of this one; a column moved from the grid takes
 		/// this column's index.
 		/// </summary>
-		public void InsertElement(IMoveableView view) => ContainerView.Element.AddMoveColumn(view.Origin == ViewOrigin.Palette ? Element.Index + 1 : Element.Index, ((BasicReportColumnView) view).Element);
+		public void InsertElement(IMoveableView view) => ContainerView.Element.AddMoveColumn(view.Origin == ViewOrigin.Toolbox ? Element.Index + 1 : Element.Index, ((BasicReportColumnView) view).Element);
 
 		/// <summary>
 		/// Together with CanMoveRight this keeps the target index between 0 and Count - 1 for

@@ -9,7 +9,6 @@ using Zenranix.Modeler.Texts;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Forms.Common;
 using Zenranix.Modeler.WebUI.Forms.Elements;
-using Zenranix.Modeler.WebUI.Forms.Properties;
 using Zenranix.Modeler.WebUI.Forms.Widgets.Reporting.BasicReports;
 using Zenranix.Modeler.WebUI.Forms.Widgets.Reporting.BasicReports.Filter;
 using Zenranix.Modeler.Undo;
