@@ -4,7 +4,6 @@ using Zenranix.Modeler.Core;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.DomainModels.Paths;
 using Zenranix.Modeler.Utility;
-using Zenranix.Modeler.Documents.DomainModels;
 using Zenranix.Modeler.Microflows.Expressions;
 using Zenranix.Modeler.WebUI.Forms.Widgets;
 using System;

@@ -8,7 +8,6 @@ using Zenranix.Modeler.WebUI.Common.Expressions.Validation;
 using Zenranix.Modeler.WebUI.Forms.Common.Expressions;
 using Zenranix.Modeler.WebUI.Forms.Widgets;
 using Zenranix.Modeler.WebUI.Forms.Widgets.MemberWidgets.Datasets;
-using Zenranix.Modeler.Documents.DomainModels;
 
 namespace Zenranix.Modeler.WebUI.Forms.Common {
     /// <summary>

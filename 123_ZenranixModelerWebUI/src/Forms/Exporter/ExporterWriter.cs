@@ -40,7 +40,6 @@ using Zenranix.Modeler.Microflows.Actions;
 using Zenranix.Modeler.WebUI.Forms.Widgets.MemberWidgets;
 using Zenranix.Modeler.WebUI.Forms.Widgets.MemberWidgets.Variables;
 using Zenranix.Modeler.WebUI.Forms.Widgets.Controls;
-using Zenranix.Modeler.Documents.Microflows.Enums;
 
 namespace Zenranix.Modeler.WebUI.Forms.Exporter {
     /// <summary>

@@ -13,7 +13,6 @@ using Zenranix.Modeler.WebUI.Forms.Widgets.MemberWidgets.Buttons;
 using Zenranix.Modeler.WebUI.Forms.Widgets.MemberWidgets.Databindings;
 using Zenranix.Modeler.WebUI.Forms.Widgets.MemberWidgets.DynamicText;
 using Zenranix.Modeler.WebUI.Forms.Widgets.MemberWidgets.Variables;
-using Zenranix.Modeler.Documents.Microflows;
 using Zenranix.Modeler.Microflows.Actions;
 using Zenranix.Modeler.Security;
 using Zenranix.Modeler.WebUI.Forms.Widgets.Buttons;

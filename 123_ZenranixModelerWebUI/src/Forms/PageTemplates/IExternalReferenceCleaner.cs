@@ -13,7 +13,6 @@ using Zenranix.Modeler.Locations.Microflows;
 using Zenranix.Modeler.Locations.DomainModels;
 using Zenranix.Modeler.Security;
 using Zenranix.Modeler.WebUI.Forms.Widgets.MemberWidgets.Actions;
-using Zenranix.Modeler.Documents.Microflows;
 
 namespace Zenranix.Modeler.WebUI.Forms.PageTemplates {
     internal interface IExternalReferenceCleaner {

@@ -1,10 +1,8 @@
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.DomainModels;
-using Zenranix.Modeler.Documents.DomainModels;
 using Zenranix.Modeler.Locations.Microflows;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Microflows.Expressions;
-using Zenranix.Modeler.Documents.Enumerations;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Internationalization;
 using Zenranix.Modeler.WebUI.Forms.Common;

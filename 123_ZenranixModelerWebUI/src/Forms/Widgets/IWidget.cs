@@ -49,9 +49,6 @@ using Zenranix.Modeler.WebUI.Forms.Widgets.Snippets;
 using Zenranix.Modeler.WebUI.Pages;
 using Zenranix.Modeler.WebUI.Pages.Selectors;
 
-using Zenranix.Modeler.Documents.DomainModels;
-using Zenranix.Modeler.Documents.Enumerations;
-using Zenranix.Modeler.Documents.Microflows;
 using Zenranix.Modeler.Enumerations;
 using Zenranix.Modeler.Export.Widgets.Custom;
 using Zenranix.Modeler.ModelProcessors;

@@ -3,8 +3,6 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Forms.Widgets;
 using Zenranix.Modeler.WebUI.Forms.Widgets.BaseWidgets;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets;
-using Zenranix.Modeler.Documents.DomainModels;
-using Zenranix.Modeler.Documents.Microflows;
 using Zenranix.Modeler.WebUI.Forms.Documents.Pages;
 using Zenranix.Modeler.WebUI.Pages.Selectors;
 

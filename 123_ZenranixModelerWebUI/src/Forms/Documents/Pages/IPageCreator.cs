@@ -4,7 +4,6 @@ using Zenranix.Common;
 using Zenranix.Modeler.Utility;
 using Zenranix.ModelSDK.Client;
 using Zenranix.Modeler.Core;
-using Zenranix.Modeler.Documents.DomainModels;
 using Zenranix.Modeler.Enumerations;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Microflows.Expressions;

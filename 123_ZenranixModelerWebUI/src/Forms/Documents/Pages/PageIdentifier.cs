@@ -1,5 +1,4 @@
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.Documents;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Utility;
 

@@ -11,14 +11,12 @@ using Zenranix.Modeler.Images;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.DataTypes;
-using Zenranix.Modeler.Documents.Operations;
 using Zenranix.Modeler.Utility.Collections;
 using Zenranix.Modeler.DomainModels.Operations;
 using Zenranix.Modeler.Utility.Precondition;
 using Zenranix.Modeler.Utility.BulkScanner;
 using Zenranix.Modeler.Utility.Mutating;
 using Zenranix.Modeler.DomainModels.Paths;
-using Zenranix.Modeler.Documents.Projections.Regions;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.ImageViewers
 {

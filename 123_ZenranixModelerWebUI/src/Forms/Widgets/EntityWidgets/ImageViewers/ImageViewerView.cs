@@ -2,8 +2,6 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Common.Tasks;
 using Zenranix.Modeler.DataTypes;
 using Zenranix.Modeler.DomainModels;
-using Zenranix.Modeler.Documents.Operations;
-using Zenranix.Modeler.Documents.Projections.Regions;
 using Zenranix.Modeler.Images;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Properties;
