@@ -54,7 +54,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Actions
             NanoflowId = nanoflowId;
             var parameters = Nanoflow?.GetParameters() ?? new List<IMicroflowParameter>();
             var names = parameters.Select(p => p.Name).ToSet();
-            parameterMappings.RemoveAll(mapping => !names.Contains(mapping.ParameterId.Name));
+            ListUtil.RemoveAll(parameterMappings, mapping => !names.Contains(mapping.ParameterId.Name));
             foreach (var parameter in parameters.Where(p => parameterMappings.All(mapping => mapping.ParameterId.Name != p.Name)))
                 parameterMappings.Add(new NanoflowParameterMapping(this, new NanoflowParameterIdentifier(nanoflowId, parameter.Name)));
         }
@@ -64,14 +64,14 @@ namespace Zenranix.Modeler.WebUI.Forms.Actions
             base.Check(problems);
             if (NanoflowId == null)
             {
-                problems.AddError("No nanoflow is selected for this action.").At(this);
+                problems.LegacyAddError("No nanoflow is selected for this action.").At(this);
                 return;
             }
             var nanoflow = Nanoflow;
             if (nanoflow == null)
-                problems.AddError("The nanoflow '{0}' does not exist.", NanoflowId.ToString()).At(this);
+                problems.LegacyAddError("The nanoflow '{0}' does not exist.", NanoflowId.ToString()).At(this);
             else if (!nanoflow.GetParameters().Select(p => p.Name).ToSet().SetEquals(parameterMappings.Select(mapping => mapping.ParameterId.Name)))
-                problems.AddError("The parameters of nanoflow '{0}' have changed. Update the parameters of the call.", nanoflow.Name).At(this);
+                problems.LegacyAddError("The parameters of nanoflow '{0}' have changed. Update the parameters of the call.", nanoflow.Name).At(this);
         }
 
         protected override void WriteActionConfig(JsonWriter writer, IExportContext context)

@@ -9,7 +9,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Common
 	/// Base for page widgets that can be moved, copied and deleted; Origin records how the view
 	/// came to exist and drives insert and description behaviour.
 	/// </summary>
-	public abstract class MoveableView<TElement> : FormsElementView<TElement>, IMoveableView
+	public abstract class MoveableView<TElement> : FormsElementView<TElement>, IMoveableView, ICopyable
 		where TElement : class, IFormsElement
 	{
 		public abstract IMoveableView GetCopy();
@@ -33,7 +33,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Common
 		{
 			// Only freshly created views are parameterized; copies and building blocks keep their
 			// existing settings.
-			if (Origin != ViewOrigin.New)
+			if (Origin != ViewOrigin.Toolbox)
 			{
 				return true;
 			}
@@ -77,8 +77,8 @@ namespace Zenranix.Modeler.WebUI.Forms.Common
 			// Every copy made through ICopyable is marked Copied, so PostInsert skips
 			// parameterizing it.
 			IMoveableView copy = GetCopy();
-			copy.Origin = ViewOrigin.Copied;
-			return copy;
+			copy.Origin = ViewOrigin.Copy;
+			return (ICopyable)copy;
 		}
 
 		#endregion

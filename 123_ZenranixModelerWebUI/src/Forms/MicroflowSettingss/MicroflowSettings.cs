@@ -109,7 +109,7 @@ namespace Zenranix.Modeler.WebUI.Forms.MicroflowSettingss
         {
             var parameters = Microflow?.GetParameters() ?? new List<IMicroflowParameter>();
             var names = parameters.Select(p => p.Name).ToSet();
-            parameterMappings.RemoveAll(mapping => !names.Contains(mapping.ParameterId.Name));
+            ListUtil.RemoveAll(parameterMappings, mapping => !names.Contains(mapping.ParameterId.Name));
             foreach (var parameter in parameters.Where(p => parameterMappings.All(mapping => mapping.ParameterId.Name != p.Name)))
                 parameterMappings.Add(new MicroflowParameterMapping(this, new MicroflowParameterIdentifier(MicroflowId, parameter.Name)));
         }
@@ -134,18 +134,18 @@ namespace Zenranix.Modeler.WebUI.Forms.MicroflowSettingss
             if (MicroflowId == null)
             {
                 if (!string.IsNullOrEmpty(requiredMessage))
-                    problems.AddError(requiredMessage).At(this);
+                    problems.LegacyAddError("{0}", requiredMessage).At(this);
                 return;
             }
             var microflow = Microflow;
             if (microflow == null)
             {
-                problems.AddError("The microflow '{0}' does not exist.", MicroflowId.ToString()).AtProperty(this, propertyName);
+                problems.LegacyAddError("The microflow '{0}' does not exist.", MicroflowId.ToString()).AtProperty(this, propertyName);
                 return;
             }
             var parameterNames = microflow.GetParameters().Select(p => p.Name).ToSet();
             if (!parameterNames.SetEquals(parameterMappings.Select(mapping => mapping.ParameterId.Name)))
-                problems.AddError("The parameters of microflow '{0}' have changed. Update the parameters of the call.", microflow.Name).AtProperty(this, propertyName);
+                problems.LegacyAddError("The parameters of microflow '{0}' have changed. Update the parameters of the call.", microflow.Name).AtProperty(this, propertyName);
         }
 
         /// <summary>

@@ -45,7 +45,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Documents.Snippets
         {
             var parameters = Snippet?.Parameters ?? new List<SnippetParameter>();
             var names = parameters.Select(p => p.Name).ToSet();
-            parameterMappings.RemoveAll(mapping => !names.Contains(mapping.ParameterId.Name));
+            ListUtil.RemoveAll(parameterMappings, mapping => !names.Contains(mapping.ParameterId.Name));
             foreach (var parameter in parameters.Where(p => parameterMappings.All(mapping => mapping.ParameterId.Name != p.Name)))
                 parameterMappings.Add(new SnippetParameterMapping(this, new SnippetParameterIdentifier(SnippetId, parameter.Name)));
         }
@@ -53,9 +53,9 @@ namespace Zenranix.Modeler.WebUI.Forms.Documents.Snippets
         public void Check(IProblems problems)
         {
             if (SnippetId == null)
-                problems.AddError("No snippet is selected.").At(this);
+                problems.LegacyAddError("No snippet is selected.").At(this);
             else if (Snippet == null)
-                problems.AddError("The snippet '{0}' does not exist.", SnippetId.ToString()).At(this);
+                problems.LegacyAddError("The snippet '{0}' does not exist.", SnippetId.ToString()).At(this);
         }
 
         public void CollectUsages(AddUsageCallback addUsage)
