@@ -24,6 +24,7 @@ namespace Eto.Wpf.Forms.Controls
         public virtual global::System.Single MinimumZoom { get; set; }
         public virtual global::System.Single MaximumZoom { get; set; }
         public virtual global::System.Single Zoom { get; set; }
+        public virtual System.Windows.Controls.ContentControl ContentControl { get; set; } = new System.Windows.Controls.ScrollViewer();
     }
 }
 
@@ -105,8 +106,9 @@ namespace Eto.Wpf.Forms.Controls
 // values set on it and draws nothing; members follow the Eto.Forms handler interfaces.
 namespace Eto.Wpf.Forms.Controls
 {
-    public class LinkButtonHandler : WpfControl<System.Windows.Controls.Label, Eto.Forms.LinkButton, Eto.Forms.LinkButton.ICallback>, Eto.Forms.LinkButton.IHandler
+    public class LinkButtonHandler : WpfFrameworkElement<System.Windows.Controls.TextBlock, Eto.Forms.LinkButton, Eto.Forms.LinkButton.ICallback>, Eto.Forms.LinkButton.IHandler
     {
+        public virtual System.Windows.Documents.Hyperlink Hyperlink { get; set; } = new System.Windows.Documents.Hyperlink();
         public virtual global::Eto.Drawing.Color DisabledTextColor { get; set; }
         public virtual global::Eto.Forms.WrapMode Wrap { get; set; }
         public virtual global::Eto.Forms.TextTrimming Trimming { get; set; }

@@ -21,6 +21,11 @@ namespace Eto.Wpf
             return Eto.Drawing.Color.FromArgb(value.R, value.G, value.B, value.A);
         }
 
+        public static Eto.Drawing.Color ToEtoColor(this Brush brush)
+        {
+            return brush is SolidColorBrush solid ? solid.Color.ToEtoColor() : Eto.Drawing.Colors.Transparent;
+        }
+
         public static Point ToWpf(this Eto.Drawing.PointF value)
         {
             return new Point(value.X, value.Y);
