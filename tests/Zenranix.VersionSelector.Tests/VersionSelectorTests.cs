@@ -32,7 +32,7 @@ namespace Zenranix.VersionSelector.Tests
     public class VersionSelectorTests : IDisposable
     {
         private readonly string directory = Path.Combine(Path.GetTempPath(), "zx-versionselector-" + Guid.NewGuid().ToString("N"));
-        private readonly IContainer container = Program.CreateContainer(new LoadableTypesProvider(typeof(Program).Assembly));
+        private readonly IContainer container = Zenranix.Modeler.Program.CreateContainer(new LoadableTypesProvider(typeof(Zenranix.Modeler.Program).Assembly));
 
         public VersionSelectorTests()
         {
