@@ -62,6 +62,7 @@ namespace Eto.Wpf.Forms
 {
     public abstract class WpfContainer<TControl, TWidget, TCallback> : WpfFrameworkElement<TControl, TWidget, TCallback>, Eto.Forms.Container.IHandler where TControl : System.Windows.FrameworkElement where TWidget : Eto.Forms.Container where TCallback : Eto.Forms.Control.ICallback
     {
+        public virtual void Remove(System.Windows.FrameworkElement @child) { }
         public virtual global::Eto.Drawing.Size ClientSize { get; set; }
         public virtual global::System.Boolean RecurseToChildren { get; set; }
     }
