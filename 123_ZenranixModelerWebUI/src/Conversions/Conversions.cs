@@ -35,6 +35,7 @@ using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.ColumnGrids;
 using Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.ScrollContainers;
 using Zenranix.Modeler.WebUI.Forms.Widgets.MemberWidgets;
 using Zenranix.Modeler.WebUI.Forms.Widgets.MemberWidgets.ReferenceSelectors;
+using Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets.ReferenceSelectors;
 using Zenranix.Modeler.WebUI.Forms.Widgets.Reporting;
 using Zenranix.Modeler.WebUI.Forms.Widgets.Reporting.Parameter;
 using Zenranix.Modeler.WebUI.Forms.Widgets.Texts;

@@ -1,8 +1,9 @@
 using Zenranix.Modeler.Projects.Conversions;
-using Zenranix.Modeler.WebUI.Forms.Widgets.MemberWidgets.DropDowns;
+using Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets.DropDowns;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.WebUI.Forms.Widgets.MemberWidgets.ReferenceSelectors;
+using Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets.ReferenceSelectors;
 using Zenranix.Modeler.WebUI.Forms.Widgets;
 
 namespace Zenranix.Modeler.WebUI.Conversions

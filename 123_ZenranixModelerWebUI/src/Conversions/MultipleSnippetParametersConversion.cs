@@ -23,6 +23,7 @@ using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources.XPath;
 using Zenranix.Modeler.WebUI.Forms.Widgets.MemberWidgets;
 using Zenranix.Modeler.WebUI.Forms.Widgets.MemberWidgets.ReferenceSelectors;
+using Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets.ReferenceSelectors;
 using Zenranix.Modeler.WebUI.Pages;
 using Zenranix.Modeler.WebUI.Util;
 using Zenranix.Modeler.XPathConstraints;

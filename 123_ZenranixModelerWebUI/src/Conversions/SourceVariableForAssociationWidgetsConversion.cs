@@ -9,6 +9,7 @@ using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.WebUI.Forms.Common;
 using Zenranix.Modeler.WebUI.Forms.Documents.Snippets;
 using Zenranix.Modeler.WebUI.Forms.Widgets.MemberWidgets.ReferenceSelectors;
+using Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets.ReferenceSelectors;
 using Zenranix.Modeler.WebUI.Pages;
 
 namespace Zenranix.Modeler.WebUI.Conversions

@@ -8,6 +8,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Visitors;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.ColumnGrids;
 using Zenranix.Modeler.WebUI.Forms.Widgets.MemberWidgets.ReferenceSelectors;
+using Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets.ReferenceSelectors;
 using Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources;
 using Zenranix.Modeler.DomainModels;

@@ -22,6 +22,7 @@ using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.ListViews;
 using Zenranix.Modeler.WebUI.Forms.Widgets.FileManagers;
 using Zenranix.Modeler.WebUI.Forms.Widgets.ImageUploaders;
 using Zenranix.Modeler.WebUI.Forms.Widgets.MemberWidgets.ReferenceSelectors;
+using Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets.ReferenceSelectors;
 using Zenranix.Modeler.WebUI.Navigation;
 using Zenranix.Modeler.WebUI.Visitors;
 using System.Linq;

@@ -58,6 +58,11 @@ namespace Zenranix.Modeler.WebUI.Forms.Exporter {
         ExportPlatform Platform { get; }
 
         /// <summary>
+        /// The language whose texts a single-language writer puts out (as FormWriter.LanguageCode).
+        /// </summary>
+        string LanguageCode { get; }
+
+        /// <summary>
         /// Push a frame on entering a snippet call and pop it on leaving, so ids include the call
         /// chain.
         /// </summary>

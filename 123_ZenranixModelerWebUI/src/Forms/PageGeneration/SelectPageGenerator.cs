@@ -26,7 +26,7 @@ using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.SortBars;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.DataGrids;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.TemplateGrids;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.ListViews;
-using Zenranix.Modeler.WebUI.Forms.Widgets.MemberWidgets.TextBoxes;
+using Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets.TextBoxes;
 using Zenranix.ModelSDK.Client;
 
 namespace Zenranix.Modeler.WebUI.Forms.PageGeneration;

@@ -7,6 +7,7 @@ using Zenranix.Modeler.WebUI.Conversions.ConversionHelpers;
 using Zenranix.Modeler.WebUI.Forms.Exporter;
 using Zenranix.Modeler.WebUI.Forms.PageSettingss;
 using Zenranix.Modeler.WebUI.Forms.Widgets.MemberWidgets.ReferenceSelectors;
+using Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets.ReferenceSelectors;
 using Zenranix.Modeler.WebUI.PluginWidgets.Export;
 using Newtonsoft.Json;
 

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Zenranix.Modeler.WebUI.Forms.Widgets.MemberWidgets.DropDowns;
+using Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets.DropDowns;
 using Zenranix.Modeler.WebUI.WidgetPackages;
 using Zenranix.Modeler.Utility;
 

@@ -8,6 +8,7 @@ using Zenranix.Modeler.WebUI.Forms.Actions;
 using Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.ImageViewers;
 using Zenranix.Modeler.WebUI.Forms.Widgets.MemberWidgets.ReferenceSelectors;
+using Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets.ReferenceSelectors;
 using Zenranix.Modeler.WebUI.Forms.Widgets.MemberWidgets.Variables;
 using Zenranix.Modeler.WebUI.WidgetPackages;
 using Zenranix.ModelSDK.Client;

@@ -5,6 +5,7 @@ using Zenranix.Modeler.DomainModels.Paths;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.WebUI.Forms.Common;
 using Zenranix.Modeler.WebUI.Forms.Widgets.MemberWidgets.ReferenceSelectors;
+using Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets.ReferenceSelectors;
 using Zenranix.Modeler.WebUI.Pages;
 using PageVariable = Zenranix.Modeler.WebUI.Forms.Actions.PageVariable;
 
