@@ -1,4 +1,3 @@
-using Zenranix.Modeler.Core.Persistency;
 using Zenranix.Modeler.Security;
 
 namespace Zenranix.Modeler.WebUI.Menus

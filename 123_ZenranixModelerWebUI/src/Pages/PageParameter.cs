@@ -5,8 +5,6 @@ using Zenranix.Common.Util;
 using Zenranix.Modeler.CallableDocument;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.DataTypes;
-using Zenranix.Modeler.Forms;
-using Zenranix.Modeler.Forms.Widgets;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;

@@ -1,5 +1,3 @@
-using Zenranix.Modeler.Core.StyleSheet;
-using Zenranix.Modeler.Diagnostics;
 using Zenranix.Modeler.Utility.DIContainer;
 using Zenranix.Modeler.WebUI.Forms.Elements;
 using Zenranix.Modeler.WebUI.Forms.Widgets;

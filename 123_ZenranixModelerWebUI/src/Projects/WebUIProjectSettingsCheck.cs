@@ -11,8 +11,6 @@ namespace Zenranix.Modeler.WebUI.Projects
 	using Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets;
 	using Zenranix.Modeler.WebUI.Util;
 	using Zenranix.Modeler.Security;
-	using Zenranix.Modeler.Core.Localization;
-	using Zenranix.Modeler.Core.Settings;
 
 	/// <summary>
 	/// Runs with weight 2, compared with weight 1 for the feedback widget check.

@@ -1,29 +1,18 @@
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Core;
-using Zenranix.Modeler.Core.Actions;
-using Zenranix.Modeler.Core.Domain;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Forms;
-using Zenranix.Modeler.WebUI.Forms.ActionBindings;
-using Zenranix.Modeler.WebUI.Forms.Behaviors;
 using Zenranix.Modeler.WebUI.Forms.Constraints;
 using Zenranix.Modeler.WebUI.Forms.Elements;
 using Zenranix.Modeler.WebUI.Forms.Widgets;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets;
-using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataGrids;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources.XPath;
-using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Forms;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.ControlBars;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.ColumnGrids;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.TemplateGrids;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.ListViews;
-using Zenranix.Modeler.WebUI.Forms.Widgets.Forms;
-using Zenranix.Modeler.WebUI.Forms.Widgets.Forms.TextProperties;
 using Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets;
-using Zenranix.Modeler.WebUI.Forms.Widgets.Misc;
-using Zenranix.Modeler.WebUI.Forms.Widgets.StaticActions;
-using Zenranix.Modeler.WebUI.Forms.Widgets.Templates;
 
 namespace Zenranix.Modeler.WebUI.React
 {

@@ -1,7 +1,6 @@
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Forms.Widgets;
-using Zenranix.Modeler.WebUI.Theme.Settings;
 
 namespace Zenranix.Modeler.WebUI.Theme
 {

@@ -9,15 +9,11 @@ using System.Threading.Tasks;
 using Zenranix.Common.Util;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Deployment;
-using Zenranix.Modeler.Deployment.AZTools;
 using Zenranix.Modeler.Deployment.Native;
-using Zenranix.Modeler.Deployment.Native.Extensions;
-using Zenranix.Modeler.Deployment.Native.Npm;
 using Zenranix.Modeler.Main;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.CommandLine;
 using Zenranix.Modeler.Utility.Processes;
-using Zenranix.Modeler.WebUI.Deployment.Management;
 using Zenranix.Modeler.WebUI.Deployment.Native.Options;
 using Zenranix.Modeler.WebUI.Projects;
 

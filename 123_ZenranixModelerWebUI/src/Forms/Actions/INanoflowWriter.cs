@@ -1,6 +1,5 @@
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.WebUI.Forms.Exporter;
-using Zenranix.Modeler.WebUI.Resources;
 using Newtonsoft.Json;
 
 namespace Zenranix.Modeler.WebUI.Forms.Actions {

@@ -1,7 +1,6 @@
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.WebUI.Forms.Common.Expressions;
-using Zenranix.Modeler.WebUI.Forms.Common.Settings;
 using Zenranix.Modeler.WebUI.Forms.ConditionSettings;
 using Zenranix.Modeler.WebUI.Forms.Documents.Pages;
 

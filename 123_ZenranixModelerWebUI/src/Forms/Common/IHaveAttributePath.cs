@@ -3,11 +3,8 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.DomainModels.Paths;
 using Zenranix.Modeler.Microflows.Expressions;
-using Zenranix.Modeler.Microflows.Expressions.Resolvers;
-using Zenranix.Modeler.WebUI.Common.Expressions.Validation;
 using Zenranix.Modeler.WebUI.Forms.Common.Expressions;
 using Zenranix.Modeler.WebUI.Forms.Widgets;
-using Zenranix.Modeler.WebUI.Forms.Widgets.MemberWidgets.Datasets;
 
 namespace Zenranix.Modeler.WebUI.Forms.Common {
     /// <summary>

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Zenranix.Modeler.Models.FormModel;
 using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.WebUI.Forms.Exporter

@@ -4,20 +4,12 @@ using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.WebUI.Forms.Documents.Layouts;
 using Zenranix.Modeler.WebUI.Forms.Documents.Pages;
 using Zenranix.Modeler.WebUI.Forms.Widgets;
-using Zenranix.Modeler.WebUI.Forms.Widgets.Containers;
-using Zenranix.Modeler.WebUI.Forms.Widgets.Controls;
-using Zenranix.Modeler.WebUI.Forms.Widgets.DataWidgets;
 using Zenranix.Modeler.Projects;
-using Zenranix.Modeler.WebUI.Forms.Widgets.MemberWidgets.Actions;
-using Zenranix.Modeler.WebUI.Forms.Widgets.MemberWidgets.Buttons;
-using Zenranix.Modeler.WebUI.Forms.Widgets.MemberWidgets.Databindings;
-using Zenranix.Modeler.WebUI.Forms.Widgets.MemberWidgets.DynamicText;
 using Zenranix.Modeler.WebUI.Forms.Widgets.MemberWidgets.Variables;
 using Zenranix.Modeler.Microflows.Actions;
 using Zenranix.Modeler.Security;
 using Zenranix.Modeler.WebUI.Forms.Widgets.Buttons;
 using Zenranix.Modeler.WebUI.Forms.Widgets.MemberWidgets;
-using Zenranix.Modeler.WebUI.Forms.Widgets.MemberWidgets.Datasets;
 
 namespace Zenranix.Modeler.WebUI.Forms.PageGeneration {
     public interface INavigationGenerationService {

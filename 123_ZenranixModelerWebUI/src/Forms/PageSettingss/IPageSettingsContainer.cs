@@ -1,5 +1,4 @@
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.WebUI.Forms.Common.Settings;
 
 namespace Zenranix.Modeler.WebUI.Forms.PageSettingss {
     public interface IPageSettingsContainer

@@ -2,12 +2,7 @@ using Zenranix.Modeler.Microflows.Actions;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.WebUI.Forms.Common;
 using Zenranix.Modeler.WebUI.Forms.PageSettingss;
-using Zenranix.Modeler.WebUI.Forms.Templates;
 using Zenranix.Modeler.WebUI.Forms.Widgets;
-using Zenranix.Modeler.WebUI.Forms.Widgets.Buttons.Menu;
-using Zenranix.Modeler.WebUI.Forms.Widgets.Containers;
-using Zenranix.Modeler.WebUI.Forms.Widgets.DataWidgets;
-using Zenranix.Modeler.WebUI.Forms.Widgets.MemberWidgets.Actions;
 using Zenranix.Modeler.WebUI.Forms.Widgets.MemberWidgets.Variables;
 
 namespace Zenranix.Modeler.WebUI.Forms.PageTemplates {

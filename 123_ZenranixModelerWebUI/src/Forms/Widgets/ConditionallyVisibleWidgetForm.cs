@@ -2,7 +2,6 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets
 {
   using Zenranix.Modeler.WebUI.Forms.ConditionSettings;
   using Zenranix.Modeler.UIFramework;
-  using Zenranix.Modeler.Utility.Templates;
 
   public abstract class ConditionallyVisibleWidgetForm<TWidget, TWidgetView> : WidgetForm<TWidget, TWidgetView>
     where TWidget : ConditionallyVisibleWidget

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Zenranix.Modeler.Underscore;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Forms.PageTemplates;
 

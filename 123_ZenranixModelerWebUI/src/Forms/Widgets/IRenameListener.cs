@@ -4,10 +4,6 @@ using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Forms.Documents.Bases;
 using Zenranix.Modeler.WebUI.Forms.Elements;
-using Zenranix.Modeler.WebUI.Forms.Widgets.MemberWidgets.Selectors;
-using Zenranix.Modeler.WebUI.Forms.Widgets.Navigation;
-using Zenranix.Modeler.WebUI.Forms.Widgets.StylingSettingss;
-using Zenranix.Modeler.WebUI.Migrations;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets {
     internal interface IRenameListener : IDocumentObject {

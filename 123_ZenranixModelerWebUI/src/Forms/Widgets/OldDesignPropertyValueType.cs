@@ -1,9 +1,7 @@
 using System;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Storage;
-using Zenranix.Modeler.Underscore;
 using Zenranix.Modeler.WebUI.Forms.PageTemplates;
-using Zenranix.Modeler.WebUI.Forms.WebExporter;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets {
     /// <summary>

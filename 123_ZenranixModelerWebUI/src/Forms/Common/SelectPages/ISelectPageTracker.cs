@@ -1,10 +1,8 @@
 using Zenranix.Common;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Forms.Widgets;
-using Zenranix.Modeler.WebUI.Forms.Widgets.BaseWidgets;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets;
 using Zenranix.Modeler.WebUI.Forms.Documents.Pages;
-using Zenranix.Modeler.WebUI.Pages.Selectors;
 
 namespace Zenranix.Modeler.WebUI.Forms.Common.SelectPages
 {

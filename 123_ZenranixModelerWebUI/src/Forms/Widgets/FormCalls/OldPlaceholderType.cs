@@ -1,8 +1,5 @@
 using Zenranix.Modeler.Core;
-using Zenranix.Modeler.WebUI.Forms.ActionBindings;
 using Zenranix.Modeler.WebUI.Forms.Elements;
-using Zenranix.Modeler.WebUI.Forms.Widgets.Forms;
-using Zenranix.Modeler.WebUI.ModelClasses;
 using Zenranix.Modeler.Security;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;

@@ -1,7 +1,6 @@
 using Zenranix.Common;
 using Zenranix.Modeler.Core.View;
 using Zenranix.Modeler.WebUI.Forms.Elements;
-using Zenranix.Modeler.WebUI.Forms.StaticResources;
 using Zenranix.Modeler.WebUI.Forms.Widgets.Buttons;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.Login

@@ -1,5 +1,4 @@
 using Zenranix.Common;
-using Zenranix.Modeler.Extensibility.Utilities.Forms;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Texts;
 using Zenranix.Modeler.Undo;

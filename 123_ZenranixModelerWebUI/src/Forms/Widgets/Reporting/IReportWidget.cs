@@ -1,10 +1,7 @@
 using System.Collections.Generic; 
 
 using Zenranix.Modeler.Core; 
-using Zenranix.Modeler.Core.Persistency; 
-using Zenranix.Modeler.Core.Domain;
 using Zenranix.Modeler.Security;
-using Zenranix.Modeler.Core.RuleConfigurations;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.DataStorage.DataSets;
 

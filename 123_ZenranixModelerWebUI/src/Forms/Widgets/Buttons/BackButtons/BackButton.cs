@@ -1,15 +1,10 @@
 using System.ComponentModel.Composition;
 using System.Windows.Forms;
-using Zenranix.Modeler.Base.Elements;
-using Zenranix.Modeler.Base.Models;
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.Resources;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Storage.Caches;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
-using Zenranix.Modeler.WebUI.CapabilityFilters;
-using Zenranix.Modeler.WebUI.Core.Controls;
 using Zenranix.Modeler.WebUI.Forms.Elements;
 using Zenranix.Modeler.WebUI.Forms.Exporter;
 using Newtonsoft.Json;

@@ -1,7 +1,6 @@
 using System.Diagnostics.CodeAnalysis;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Storage;
-using Zenranix.Modeler.WebUI.CapabilityFilters;
 using Zenranix.Modeler.WebUI.Forms.Elements;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.Buttons.BackButtons

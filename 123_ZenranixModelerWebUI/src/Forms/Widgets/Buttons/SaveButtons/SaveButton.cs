@@ -1,21 +1,15 @@
 using System.ComponentModel.Composition;
 using System.Windows.Forms;
-using Zenranix.Modeler.Base.Elements;
-using Zenranix.Modeler.Base.Models;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Storage.Caches;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
-using Zenranix.Modeler.WebUI.CapabilityFilters;
-using Zenranix.Modeler.WebUI.Core.Controls;
 using Zenranix.Modeler.WebUI.Forms.Elements;
 using Zenranix.Modeler.WebUI.Forms.Exporter;
-using Zenranix.Modeler.WebUI.Forms.Widgets.Actions;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataViews;
 using Newtonsoft.Json;
-using Zenranix.Modeler.UIFramework.Model;
 using Zenranix.Common;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.Buttons.SaveButtons

@@ -3,11 +3,8 @@ using System.Windows.Forms;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
-using Zenranix.Modeler.WebUI.CapabilityFilters;
 using Zenranix.Modeler.WebUI.Forms.Elements;
-using Zenranix.Modeler.WebUI.Forms.Widgets.Actions;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataViews;
-using Zenranix.Modeler.WebUI.Storage;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.Buttons.SaveButtons
 {

@@ -2,7 +2,6 @@ using System;
 using Zenranix.Modeler.WebUI.Pages;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Projects;
-using Zenranix.Modeler.Projects.DataSources;
 using System.Collections.Generic;
 using Zenranix.ModelSDK.Structures;
 

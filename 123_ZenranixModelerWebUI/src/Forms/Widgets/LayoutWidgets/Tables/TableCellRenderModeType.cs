@@ -1,11 +1,5 @@
 using Zenranix.Modeler.Core;
-using Zenranix.Modeler.Core.IModel;
-using Zenranix.Modeler.Core.Persistency;
 using Zenranix.Modeler.Utility;
-using Zenranix.Modeler.WebUI.Forms.ActionBindings;
-using Zenranix.Modeler.WebUI.Forms.Widgets.Forms;
-using Zenranix.Modeler.WebUI.ModelClasses;
-using Zenranix.Modeler.WebUI.Verification;
 using Zenranix.Modeler.Storage;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.Tables

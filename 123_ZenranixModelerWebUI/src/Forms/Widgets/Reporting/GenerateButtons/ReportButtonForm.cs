@@ -1,13 +1,9 @@
 using Zenranix.Common;
 using Zenranix.Modeler.UIFramework;
-using Zenranix.Modeler.WebUI.Forms.Core.UIBase;
-using Zenranix.Modeler.WebUI.Forms.DefaultValueSettings.Element;
 using Zenranix.Modeler.Core.View.FormRegistry;
 using Zenranix.Modeler.WebUI.Forms.Elements;
 using Zenranix.Modeler.WebUI.Forms.Common;
-using Zenranix.Modeler.WebUI.Forms.ConditionSettings.Element;
 using Zenranix.Modeler.WebUI.Forms.ConditionSettings;
-using Zenranix.Modeler.WebUI.Forms.Widgets.Reporting.Common;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.Reporting.GenerateButtons
 {

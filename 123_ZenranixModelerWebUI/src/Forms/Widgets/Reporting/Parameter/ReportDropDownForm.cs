@@ -1,11 +1,8 @@
 using System.Linq;
 using Zenranix.Modeler.UIFramework;
-using Zenranix.Modeler.WebUI.Forms.Core.UIBase;
-using Zenranix.Modeler.WebUI.Forms.DefaultValueSettings.Element;
 using Zenranix.Modeler.Core.View.FormRegistry;
 using Zenranix.Modeler.WebUI.Forms.Elements;
 using Zenranix.Modeler.WebUI.Forms.Common;
-using Zenranix.Modeler.WebUI.Forms.ConditionSettings.Element;
 using Zenranix.Common;
 using Zenranix.Modeler.WebUI.Forms.ConditionSettings;
 using Zenranix.Modeler.Common;
