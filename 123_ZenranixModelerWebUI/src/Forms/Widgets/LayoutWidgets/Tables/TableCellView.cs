@@ -17,6 +17,7 @@ using Zenranix.Modeler.WebUI.Forms.ViewHelpers;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.GenericTable;
 using Zenranix.Modeler.Undo;
+using DpiUtil = Zenranix.Modeler.Theming.DpiUtil;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.Tables
 {

@@ -11,6 +11,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using Zenranix.Modeler.Undo;
+using DpiUtil = Zenranix.Modeler.Theming.DpiUtil;
 using WPoint = System.Drawing.Point;
 using WRectangle = System.Drawing.Rectangle;
 

@@ -6,6 +6,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Forms.Elements;
 using Zenranix.Modeler.WebUI.Forms.ViewHelpers;
 using Zenranix.Modeler.WebUI.Forms.Widgets.FormCalls;
+using DpiUtil = Zenranix.Modeler.Theming.DpiUtil;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.TemplateGrids
 {
