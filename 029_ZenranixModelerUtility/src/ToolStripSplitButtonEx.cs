@@ -1,5 +1,6 @@
 using System.Drawing;
 using System.Windows.Forms;
+using Zenranix.Modeler.Theming;
 
 namespace Zenranix.Modeler.Utility
 {

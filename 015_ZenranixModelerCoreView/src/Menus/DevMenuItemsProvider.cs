@@ -3,6 +3,7 @@ using Zenranix.Modeler.Core.Gui;
 using Zenranix.Modeler.Main;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.Utility.Processes;
 using Timer = System.Timers.Timer;
 

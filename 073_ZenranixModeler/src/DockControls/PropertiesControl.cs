@@ -11,6 +11,7 @@ using Zenranix.Modeler.Core.Gui;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.UIFramework.PropertyGrid;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Theming;
 using DIContainer = Zenranix.Modeler.Utility.DIContainer;
 using Zenranix.Modeler.Undo;
 

@@ -6,6 +6,7 @@ using Zenranix.Modeler.DockControls;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Properties;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.Utility.ArrowRenderer;
 using Zenranix.Common;
 

@@ -6,6 +6,7 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.DockControls;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Theming;
 using Zenranix.Common;
 using Zenranix.Modeler.Undo;
 

@@ -16,6 +16,7 @@ namespace Zenranix.Modeler.DomainModels
 	using Zenranix.Modeler.Properties;
 	using Zenranix.Modeler.UIFramework;
 	using Zenranix.Modeler.Utility;
+	using Zenranix.Modeler.Theming;
 
     class AttributeView : DomainView<Attr>, ICopyable, IDeletable, IContextMenu, ICustomPropertiesProvider, IIdentifiableView
 	{

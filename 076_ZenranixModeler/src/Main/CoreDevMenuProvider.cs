@@ -4,6 +4,7 @@ using System.IO;
 using System.Windows.Forms;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.UserManagement;
 using Newtonsoft.Json;
 using Zenranix.Modeler.Common;

@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Windows;
 using Zenranix.Modeler.Main;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Theming;
 using System.Linq;
 using Zenranix.Common;
 

@@ -5,6 +5,7 @@ using Zenranix.Modeler.Common.Editors;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Properties;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Theming;
 
 namespace Zenranix.Modeler.Projects.Security
 {

@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Theming;
 
 namespace Zenranix.Modeler.Common
 {
