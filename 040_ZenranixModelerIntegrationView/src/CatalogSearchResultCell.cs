@@ -3,6 +3,7 @@ using Eto.Forms;
 using Zenranix.Modeler.Controls.Tree;
 using Zenranix.Modeler.Integration.Catalog;
 using Zenranix.Modeler.Utility.Trees;
+using Node = Zenranix.Modeler.Utility.Trees.Node;
 
 namespace Zenranix.Modeler.Integration.View
 {

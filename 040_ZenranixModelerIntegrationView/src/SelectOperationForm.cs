@@ -11,6 +11,7 @@ using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.DIContainer;
 using Zenranix.Modeler.Utility.Trees;
+using Node = Zenranix.Modeler.Utility.Trees.Node;
 using IContainer = System.ComponentModel.IContainer;
 
 namespace Zenranix.Modeler.Integration.View

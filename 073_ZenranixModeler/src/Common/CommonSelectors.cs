@@ -18,6 +18,7 @@ using Zenranix.Modeler.UIFramework.GeneralSelector;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Gui;
 using Zenranix.Modeler.Utility.Trees;
+using Node = Zenranix.Modeler.Utility.Trees.Node;
 
 namespace Zenranix.Modeler.Common
 {

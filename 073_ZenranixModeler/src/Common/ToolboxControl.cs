@@ -9,6 +9,7 @@ using Zenranix.Modeler.Core.Gui;
 using Zenranix.Modeler.DockControls;
 using Zenranix.Modeler.Utility.DIContainer;
 using Zenranix.Modeler.Utility.Trees;
+using Node = Zenranix.Modeler.Utility.Trees.Node;
 using IContainer = System.ComponentModel.IContainer;
 using Zenranix.Modeler.Controls.Tree;
 

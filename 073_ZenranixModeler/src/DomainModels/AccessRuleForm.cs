@@ -14,6 +14,7 @@ using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Grids;
 using Zenranix.Modeler.Utility.Trees;
+using Node = Zenranix.Modeler.Utility.Trees.Node;
 using Zenranix.Modeler.XPathConstraints;
 using Zenranix.Common;
 using Zenranix.Common.Util;

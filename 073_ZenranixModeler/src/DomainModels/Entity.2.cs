@@ -17,6 +17,7 @@ namespace Zenranix.Modeler.DomainModels
 	using Zenranix.Modeler.Utility.DIContainer;
 	using Zenranix.Modeler.Utility.Undo;
 	using Zenranix.Modeler.Utility.Trees;
+	using Node = Zenranix.Modeler.Utility.Trees.Node;
 	using System;
 	using System.Collections.Generic;
 	using System.Drawing;

@@ -7,6 +7,7 @@ using Zenranix.Modeler.Controls.Tree;
 using Zenranix.Modeler.DomainModels.Paths;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.Utility.Trees;
+using Node = Zenranix.Modeler.Utility.Trees.Node;
 
 namespace Zenranix.Modeler.DomainModels
 {

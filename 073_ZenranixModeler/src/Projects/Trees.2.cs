@@ -10,6 +10,7 @@ using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.DomainModels.Paths;
 using Zenranix.Modeler.Utility.DIContainer;
 using Zenranix.Modeler.Utility.Trees;
+using Node = Zenranix.Modeler.Utility.Trees.Node;
 using Zenranix.Modeler.Texts.Resources;
 using Zenranix.Modeler.Storage.Microflows;
 using Zenranix.Modeler.Projects.ProjectDocumentTypes;

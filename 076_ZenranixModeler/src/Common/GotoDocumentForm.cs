@@ -18,6 +18,7 @@ using Zenranix.Modeler.Security;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Trees;
+using Node = Zenranix.Modeler.Utility.Trees.Node;
 using Image = System.Drawing.Image;
 using DIContainer = Zenranix.Modeler.Utility.DIContainer;
 

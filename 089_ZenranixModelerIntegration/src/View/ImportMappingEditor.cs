@@ -17,6 +17,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Collections;
 using Zenranix.Modeler.Utility.Forms;
 using Zenranix.Modeler.Utility.Trees;
+using Node = Zenranix.Modeler.Utility.Trees.Node;
 using Zenranix.Modeler.Utility.UIFramework.Forms;
 using Zenranix.Modeler.Controls.Tree;
 using Zenranix.Modeler.Undo;

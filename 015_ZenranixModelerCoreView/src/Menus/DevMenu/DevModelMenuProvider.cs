@@ -11,6 +11,7 @@ using Zenranix.Modeler.Storage.Caches;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Trees;
+using Node = Zenranix.Modeler.Utility.Trees.Node;
 using Newtonsoft.Json;
 
 namespace Zenranix.Modeler.Core.View.Menus.DevMenu

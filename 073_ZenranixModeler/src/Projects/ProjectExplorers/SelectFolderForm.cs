@@ -4,6 +4,7 @@ using Zenranix.Modeler.Controls.Tree;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Trees;
+using Node = Zenranix.Modeler.Utility.Trees.Node;
 using Zenranix.Modeler.VersionControl.Status;
 using Zenranix.Modeler.OnlineServices;
 using Zenranix.Modeler.UIFramework;

@@ -6,6 +6,7 @@ using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Trees;
+using Node = Zenranix.Modeler.Utility.Trees.Node;
 using Zenranix.Modeler.WebUI.Forms.Common;
 using Zenranix.Modeler.WebUI.Forms.PageSettingss;
 using Zenranix.Modeler.WebUI.Forms.Widgets;

@@ -8,6 +8,7 @@ using Zenranix.Modeler.DomainModels.Refs;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Trees;
+using Node = Zenranix.Modeler.Utility.Trees.Node;
 using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.DocumentTemplates.Documents.Widgets.Grids
