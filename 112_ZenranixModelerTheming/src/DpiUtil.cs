@@ -71,6 +71,14 @@ namespace Zenranix.Modeler.Theming
             return Convert.ToInt32(dimension / scalingFactor.Value);
         }
 
+        /// <summary>
+        /// The scaling factor itself (1 at 96 DPI, 2 at 192 DPI).
+        /// </summary>
+        public static float DpiAware()
+        {
+            return scalingFactor.Value;
+        }
+
         public static int DpiAware(this int dimension)
         {
             try

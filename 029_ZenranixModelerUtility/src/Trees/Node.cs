@@ -67,7 +67,9 @@ namespace Zenranix.Modeler.Utility.Trees
 		public Boolean IsHeader { get; private set; }
 		[UsedImplicitly]
 		public Image Icon { get; private set; }
-		public Eto.Drawing.Image EtoIcon { get; }
+		public Eto.Drawing.Image EtoIcon { get; private set; }
+		// Callers set the Eto icon after construction under this name.
+		public Eto.Drawing.Image NewIcon { get => this.EtoIcon; set => this.EtoIcon = value; }
 
 		public Eto.Drawing.Image EtoPreIcon { get; protected set;  }
 		// The Eto tree (Controls.Tree.INode) shows the Eto icons; this node has no post icon or post label.
