@@ -15,6 +15,7 @@ using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.Utility.DIContainer;
 using Zenranix.Modeler.Utility.Menus;
 using Zenranix.Modeler.Utility.Trees.Selection;
+using SingleSelectionStrategy = Zenranix.Modeler.Utility.Trees.Selection.SingleSelectionStrategy;
 
 namespace Zenranix.Modeler.Utility.Trees
 {
