@@ -39,7 +39,7 @@ namespace Zenranix.Modeler.Integration.View
         /// True when either the local runtime is running or a cloud deployment has succeeded since
         /// the last local stop.
         /// </summary>
-        public bool RuntimeActive => localRunner.RuntimeStatus == ServiceStatus.Running || cloudDeploymentFinishedSuccesfully;
+        public bool RuntimeActive => localRunner.RuntimeStatus == ServiceStatus.Started || cloudDeploymentFinishedSuccesfully;
 
         ///<summary>
         /// returns the application base URL based on the provided project 
@@ -50,7 +50,7 @@ namespace Zenranix.Modeler.Integration.View
         {
             // Local and Cloud Foundry runs take the URL from the run profile; every other mode
             // uses the project's active configuration.
-            if (runProfileManager.ActiveRunMode == ProjectRunMode.CloudNetFoundry || runProfileManager.ActiveRunMode == ProjectRunMode.Local)
+            if (runProfileManager.ActiveRunMode == ProjectRunMode.CloudFoundry || runProfileManager.ActiveRunMode == ProjectRunMode.Local)
             {
                 return runProfileManager.AppUrl;
             }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 namespace Zenranix.Modeler.Integration
 {
@@ -12,5 +13,12 @@ namespace Zenranix.Modeler.Integration
         {
             return (T) Enum.Parse(typeof (T), value);
         }
+
+        // The Utility part's helpers, for the callers in this namespace that reach them through this class's name.
+        public static string GetCaption<TEnum>(TEnum enumValue) => Zenranix.Modeler.Utility.EnumUtil.GetCaption(enumValue);
+
+        public static IEnumerable<string> GetCaptions<TEnum>() => Zenranix.Modeler.Utility.EnumUtil.GetCaptions<TEnum>();
+
+        public static List<TEnum> GetValues<TEnum>() => Zenranix.Modeler.Utility.EnumUtil.GetValues<TEnum>();
     }
 }

@@ -119,5 +119,18 @@ namespace Zenranix.Modeler.Integration
         {
             return text.RemovePrefix("{").RemoveSuffix("}");
         }
+
+        // The Utility part's helpers, for the callers in this namespace that reach them through this class's name.
+        public static string GetUniqueNameIgnoreCase(this string suggestedName, IEnumerable<string> scopeNames) => Zenranix.Modeler.Utility.StringUtil.GetUniqueNameIgnoreCase(suggestedName, scopeNames);
+
+        public static string GetUniqueName(string suggestedName, IEnumerable<string> scopeNames) => Zenranix.Modeler.Utility.StringUtil.GetUniqueName(suggestedName, scopeNames);
+
+        public static string DeCamelCase(string text, bool firstCharToLower = false) => Zenranix.Modeler.Utility.StringUtil.DeCamelCase(text, firstCharToLower);
+
+        public static string TitleCase(string text, params string[] exceptions) => Zenranix.Modeler.Utility.StringUtil.TitleCase(text, exceptions);
+
+        public static string StripTrailing(string text, string suffix) => Zenranix.Modeler.Utility.StringUtil.StripTrailing(text, suffix);
+
+        public static string Plural(string name) => Zenranix.Modeler.Utility.StringUtil.Plural(name);
     }
 }
