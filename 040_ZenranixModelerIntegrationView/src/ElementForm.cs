@@ -103,7 +103,7 @@ namespace Zenranix.Modeler.Integration.View
         {
             var schemaSourceGroupBox = grp.AddGroupBox("&Schema source");
             var xsdSchemaColumn = AddSource(schemaSourceGroupBox, SchemaSourceType.XmlSchema, SelectXmlSchema, () => mappingDocument.XmlSchemaId?.ToString() ?? "");
-            var wsdlColumn = AddSource(schemaSourceGroupBox, SchemaSourceType.Wsdl, SelectWsdlFile, () => WsdlDescription);
+            var wsdlColumn = AddSource(schemaSourceGroupBox, SchemaSourceType.WebServiceOperation, SelectWsdlFile, () => WsdlDescription);
             AddSource(schemaSourceGroupBox, SchemaSourceType.JsonStructure, SelectJsonStructure, () => mappingDocument.JsonStructureId?.ToString() ?? "");
             AddSource(schemaSourceGroupBox, SchemaSourceType.MessageDefinition, SelectMessageDefinition, () => mappingDocument.MessageDefinition?.DisplayName ?? "");
 
@@ -124,7 +124,7 @@ namespace Zenranix.Modeler.Integration.View
 
                 wsdlColumn
                     .AddComboBox("Request pa&rt", requestParts, r => r.ToString())
-                    .Editable(schemaSourceType == SchemaSourceType.Wsdl)
+                    .Editable(schemaSourceType == SchemaSourceType.WebServiceOperation)
                     .Indent(10)
                     .Get(() => RequestPart)
                     .Set(v =>
@@ -226,7 +226,7 @@ namespace Zenranix.Modeler.Integration.View
             // ServiceName is not stashed or cleared here; only the operation name and web service
             // id are, so on restore OperationInfo is looked up with whatever ServiceName the
             // document still holds.
-            if (value == SchemaSourceType.Wsdl)
+            if (value == SchemaSourceType.WebServiceOperation)
             {
                 mappingDocument.OperationName = previousCurrentOperationName;
                 mappingDocument.ImportedWebServiceId = previousImportedWebServiceId;
@@ -318,7 +318,7 @@ namespace Zenranix.Modeler.Integration.View
                 var structureNodeTree = new CheckedTree<ElementNode>(rootElementNode);
                 elementTreeControl.CreateTreeView(structureNodeTree, schemaSourceType == SchemaSourceType.JsonStructure ? MappingType.Json : MappingType.Xml);
             }
-            else if (schemaSourceType == SchemaSourceType.Wsdl && !string.IsNullOrEmpty(CurrentOperationName))
+            else if (schemaSourceType == SchemaSourceType.WebServiceOperation && !string.IsNullOrEmpty(CurrentOperationName))
             {
                 mappingDocument.OperationName = null;
 
@@ -520,7 +520,7 @@ namespace Zenranix.Modeler.Integration.View
                     }
                     break;
 
-                case SchemaSourceType.Wsdl:
+                case SchemaSourceType.WebServiceOperation:
                     // The request part is not checked separately; an unresolved operation is the
                     // only WSDL failure, even though the export message mentions the request part.
                     if (OperationInfo == null)

@@ -51,11 +51,11 @@ namespace Zenranix.Modeler.Integration.View
 					}
 				}
 
-				if (mappingElement.ObjectHandling == ObjectHandlingEnum.Microflow)
+				if (mappingElement.ObjectHandling == ObjectHandlingEnum.Custom)
 				{
 					if (!forEditing)
 					{
-						g.AddTextBoxAndButton("Microflow", "Select...", SelectHandlerMicroflow, mappingElement.ObjectHandling == ObjectHandlingEnum.Microflow)
+						g.AddTextBoxAndButton("Microflow", "Select...", SelectHandlerMicroflow, mappingElement.ObjectHandling == ObjectHandlingEnum.Custom)
 							.Get(() => mappingMicroflowCall.MicroflowId?.ToString() ?? "");
 					}
 					else
@@ -103,7 +103,7 @@ namespace Zenranix.Modeler.Integration.View
 				mappingElement.AssociationId = null;
 			}
 
-			if (mappingElement.ObjectHandling != ObjectHandlingEnum.Microflow)
+			if (mappingElement.ObjectHandling != ObjectHandlingEnum.Custom)
 			{
 				mappingElement.MappingMicroflowCall = null;
 			}
@@ -115,11 +115,11 @@ namespace Zenranix.Modeler.Integration.View
 
 			// The edited microflow call is written back only for Microflow handling; every other
 			// method drops it.
-			mappingElement.MappingMicroflowCall = mappingElement.ObjectHandling == ObjectHandlingEnum.Microflow ? mappingMicroflowCall : null;
+			mappingElement.MappingMicroflowCall = mappingElement.ObjectHandling == ObjectHandlingEnum.Custom ? mappingMicroflowCall : null;
 
 			if (mappingElement.CanSetObjectHandling)
 			{
-				if (mappingElement.ObjectHandling == ObjectHandlingEnum.Microflow && mappingMicroflowCall.MicroflowId == null)
+				if (mappingElement.ObjectHandling == ObjectHandlingEnum.Custom && mappingMicroflowCall.MicroflowId == null)
 				{
 					Dialogs.Error("Please select a microflow.");
 					return false;

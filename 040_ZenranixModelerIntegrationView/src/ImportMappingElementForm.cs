@@ -40,11 +40,11 @@ namespace Zenranix.Modeler.Integration.View
 					.Get(() => mappingElement.ObjectHandling);
 				if (!forEditing) panelObjectHandling.Set(v => mappingElement.ObjectHandling = v);
 
-				if (mappingElement.ObjectHandling == ObjectHandlingEnum.Microflow)
+				if (mappingElement.ObjectHandling == ObjectHandlingEnum.Custom)
 				{
 					if (!forEditing)
 					{
-						g.AddTextBoxAndButton("Microflow", "Select...", SelectHandlerMicroflow, mappingElement.ObjectHandling == ObjectHandlingEnum.Microflow)
+						g.AddTextBoxAndButton("Microflow", "Select...", SelectHandlerMicroflow, mappingElement.ObjectHandling == ObjectHandlingEnum.Custom)
 							.Get(() => mappingMicroflowCall.MicroflowId?.ToString() ?? "");
 					}
 					else
@@ -131,9 +131,9 @@ namespace Zenranix.Modeler.Integration.View
 				setAssociation = false;
 			}
 
-			mappingElement.MappingMicroflowCall = mappingElement.ObjectHandling == ObjectHandlingEnum.Microflow ? mappingMicroflowCall : null;
+			mappingElement.MappingMicroflowCall = mappingElement.ObjectHandling == ObjectHandlingEnum.Custom ? mappingMicroflowCall : null;
 
-			if (mappingElement.CanSetObjectHandling && mappingElement.ObjectHandling == ObjectHandlingEnum.Microflow && mappingMicroflowCall.MicroflowId == null)
+			if (mappingElement.CanSetObjectHandling && mappingElement.ObjectHandling == ObjectHandlingEnum.Custom && mappingMicroflowCall.MicroflowId == null)
 			{
 				Dialogs.Error("Please select a microflow.");
 				return false;

@@ -202,7 +202,7 @@ namespace Zenranix.Modeler.Integration.View
 					if (handling != null)
 					{
 						IObjectMappingElement mapping = handling.objectMappingElement;
-						if (mapping.ObjectHandling == ObjectHandlingEnum.Microflow)
+						if (mapping.ObjectHandling == ObjectHandlingEnum.Custom)
 						{
 							if (mapping.MappingMicroflowCall.ParameterMappings.Any(mapping1 => mapping1.ValueElementPath.IsParameterPath))
 							{
@@ -268,7 +268,7 @@ namespace Zenranix.Modeler.Integration.View
 						
 						// An item not selected directly is highlighted when the selected microflow
 						// handling of this object maps a parameter from that item's exact path.
-						if (!item.IsSelected && mappingObject.ObjectHandling == ObjectHandlingEnum.Microflow)
+						if (!item.IsSelected && mappingObject.ObjectHandling == ObjectHandlingEnum.Custom)
 						{
 							var handling = selectedObject as ObjectHandling;
 							if (handling != null)
@@ -469,7 +469,7 @@ namespace Zenranix.Modeler.Integration.View
 								foreach (ImportObjectMappingElement associationMapping in asImport.ObjectChildren.OfType<ImportObjectMappingElement>())
 								{
 									var mappingHandling = new ObjectHandling(associationMapping);
-									if (associationMapping.ObjectHandling == ObjectHandlingEnum.Microflow &&
+									if (associationMapping.ObjectHandling == ObjectHandlingEnum.Custom &&
 										selection != null && selection.Contains(mappingHandling))
 									{
 										bool matchesMicroflowParameter = associationMapping.MappingMicroflowCall.ParameterMappings.Any(mapping => mapping.ValueElementPath.IsParentPath);
@@ -655,7 +655,7 @@ namespace Zenranix.Modeler.Integration.View
 			if (!isImport && mappingViewGroup.Parent != null && mapping.Entity != null)
 			{
 				int superGroupX = mappingViewGroup.Parent.EntityRect.X + 10;
-				if (mapping.ObjectHandling == ObjectHandlingEnum.Microflow && mapping.MappingMicroflowCall != null)
+				if (mapping.ObjectHandling == ObjectHandlingEnum.Custom && mapping.MappingMicroflowCall != null)
 				{
 					MicroflowIdentifier microflowId = mapping.MappingMicroflowCall.MicroflowId;
 					if (microflowId != null)

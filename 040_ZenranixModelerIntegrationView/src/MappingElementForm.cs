@@ -125,7 +125,7 @@ namespace Zenranix.Modeler.Integration.View
                 // microflow is set afterwards.
                 if (mappingMicroflowCall.MicroflowId != null)
                 {
-                    mappingElement.ObjectHandling = ObjectHandlingEnum.Customized;
+                    mappingElement.ObjectHandling = ObjectHandlingEnum.Custom;
                 }
             }
         }

@@ -208,12 +208,12 @@ namespace Zenranix.Modeler.Integration.View
                 .Get(() => HasAuthenticationType(RestAuthenticationType.Session))
                 .Set(v => SetAuthenticationType(RestAuthenticationType.Session, v));
             methods.AddColumn(ColumnWidth.Absolute(100)).AddCheckBox("C&ustom")
-                .Get(() => HasAuthenticationType(RestAuthenticationType.Custom))
+                .Get(() => HasAuthenticationType(RestAuthenticationType.Microflow))
                 .Set(v => UndoManager.Do(service, "set custom authentication", () => SetCustomAuthentication(v)));
             
             // The selector also appears when a microflow is set without the Custom method, so that
             // reference stays visible and can be changed.
-            if (service.AuthenticationTypes.Contains(RestAuthenticationType.Custom) ||
+            if (service.AuthenticationTypes.Contains(RestAuthenticationType.Microflow) ||
                 service.AuthenticationMicroflowId != null)
             {
                 var customBox = security.AddTable().AddColumn(ColumnWidth.AutoExpand);
@@ -241,9 +241,9 @@ namespace Zenranix.Modeler.Integration.View
         {
             if (enabled)
             {
-                if (!service.AuthenticationTypes.Contains(RestAuthenticationType.Custom))
+                if (!service.AuthenticationTypes.Contains(RestAuthenticationType.Microflow))
                 {
-                    service.AuthenticationTypes.Add(RestAuthenticationType.Custom);
+                    service.AuthenticationTypes.Add(RestAuthenticationType.Microflow);
                 }
 
                 if (previousAuthenticationMicroflowId != null)
@@ -254,7 +254,7 @@ namespace Zenranix.Modeler.Integration.View
             }
             else
             {
-                service.AuthenticationTypes.Remove(RestAuthenticationType.Custom);
+                service.AuthenticationTypes.Remove(RestAuthenticationType.Microflow);
 
                 if (service.AuthenticationMicroflowId != null)
                 {
