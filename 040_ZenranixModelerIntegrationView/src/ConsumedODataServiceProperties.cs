@@ -111,9 +111,9 @@ namespace Zenranix.Modeler.Integration.View
 			grpProxy.AddTextBox("Proxy", isReadOnly: true).Get(() => Utility.EnumUtil.GetCaption(document.ProxyType));
 
 
-			// The four custom proxy fields are shown only for a Custom proxy type, and each unset
+			// The four custom proxy fields are shown only for an Override proxy type, and each unset
 			// one shows "(none)".
-			if (document.ProxyType == RequestProxyType.Custom)
+			if (document.ProxyType == RequestProxyType.Override)
 			{
 				grpProxy.AddTextBox("Host", isReadOnly: true).Get(() => document.ProxyHostId?.ToString() ?? "(none)");
 				grpProxy.AddTextBox("Port", isReadOnly: true).Get(() => document.ProxyPortId?.ToString() ?? "(none)");

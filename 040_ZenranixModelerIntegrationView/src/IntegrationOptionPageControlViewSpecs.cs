@@ -251,9 +251,9 @@ namespace Zenranix.Modeler.Integration.View
                 .Get(() => service.ProxyType)
                 .Set(SetProxyType);
 
-            // Host, port, username and password selectors exist only for the Manual proxy type.
+            // Host, port, username and password selectors exist only for the Override proxy type.
             // Other types rely on SetProxyType having cleared these references.
-            if (service.ProxyType == RequestProxyType.Manual)
+            if (service.ProxyType == RequestProxyType.Override)
             {
                 //For some reason generic arguments inference fails if the following parameters are passed directly, assigning them to a variable fixes it
                 var proxyHostSelectorFunc = new Func<Constant, SelectorResult<Constant>>(v => SelectConstant(v, nameof(service.ProxyHost)));
@@ -314,7 +314,7 @@ namespace Zenranix.Modeler.Integration.View
         /// </summary>
         private void SetProxyType(RequestProxyType value)
         {
-            if(value != RequestProxyType.Manual && 
+            if(value != RequestProxyType.Override && 
                (service.ProxyHostId != null || 
                 service.ProxyPortId != null || 
                 service.ProxyUsernameId != null || 

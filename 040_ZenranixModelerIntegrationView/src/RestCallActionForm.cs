@@ -104,10 +104,10 @@ namespace Zenranix.Modeler.Integration.View
             proxySettingsGroup.AddRadioButtonsEnum<RequestProxyType>(" ", false, null)
                 .Get(() => Element.RequestProxyType).Set(v => Element.RequestProxyType = v);
 
-            // The action holds a proxy configuration only while the type is ConfigurationSettings;
+            // The action holds a proxy configuration only while the type is Override;
             // any other type clears it below, so the model never keeps stale proxy expressions.
             // The values stay in the cached proxyConfiguration field.
-            if (Element.RequestProxyType == RequestProxyType.ConfigurationSettings)
+            if (Element.RequestProxyType == RequestProxyType.Override)
             {
                 Element.ProxyConfiguration = proxyConfiguration;
                 proxySettingsGroup.AddExpressionEditor("Use proxy",

@@ -200,10 +200,10 @@ namespace Zenranix.Modeler.Integration.View
                 .Set(v => this.action.RequestProxyType = v);
 
             // The proxy group is built from the proxy type at build time, so choosing
-            // ProxyConfiguration keeps the cached instance on the action and any other type clears
+            // Override keeps the cached instance on the action and any other type clears
             // it; the cached object is still held here, so values typed earlier come back when the
             // user switches back.
-            if (this.action.RequestProxyType == RequestProxyType.ProxyConfiguration)
+            if (this.action.RequestProxyType == RequestProxyType.Override)
             {
                 this.action.ProxyConfiguration = this.proxyConfiguration;
 

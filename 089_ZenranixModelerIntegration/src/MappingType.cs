@@ -8,6 +8,16 @@ namespace Zenranix.Modeler.Integration
 		Xml,
 		Json,
 		Entity,
-		RestMessageTemplate
+		RestMessageTemplate,
+
+		// The kinds the element tree control (040) is shown for, which its editors pass under this name.
+		EntityToElement,
+		ElementToEntity,
+		Operation,
+		XmlSchema,
+		ExportMappingToJson,
+		Import,
+		InternalMessageDefinition,
+		DomainModel
 	}
 }
