@@ -140,23 +140,23 @@ namespace Zenranix.Modeler.Integration.View
 
 		private void nodeIsOptional_IsEditEnabledValueNeeded(object sender, NodeControlValueEventArgs e)
 		{
-			e.Value = e.Node.Tag is DataMemberNodeView node && node.Node.CanSetIsOptional(null);
+			e.Value = e.Node.Tag is DataMemberNodeView node && node.Node.CanSetIsOptional.Successful;
 		}
 
 		private void nodeIsNillable_IsEditEnabledValueNeeded(object sender, NodeControlValueEventArgs e)
 		{
-			e.Value = e.Node.Tag is DataMemberNodeView node && node.Node.CanSetIsNillable(null);
+			e.Value = e.Node.Tag is DataMemberNodeView node && node.Node.CanSetIsNillable.Successful;
 		}
 
 		private void nodeExposedName_IsEditEnabledValueNeeded(object sender, NodeControlValueEventArgs e)
 		{
-			e.Value = e.Node.Tag is DataMemberNodeView node && node.Node.CanSetExposedName(null);
+			e.Value = e.Node.Tag is DataMemberNodeView node && node.Node.CanSetExposedName.Successful;
 		}
 
 
         private void nodeExposedItemName_IsEditEnabledValueNeeded(object sender, NodeControlValueEventArgs e)
         {
-            e.Value = e.Node.Tag is DataMemberNodeView node && node.Node.CanSetExposedItemName(null);
+            e.Value = e.Node.Tag is DataMemberNodeView node && node.Node.CanSetExposedItemName.Successful;
         }
 
 

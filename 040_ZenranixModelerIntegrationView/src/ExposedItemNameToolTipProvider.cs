@@ -14,11 +14,10 @@ namespace Zenranix.Modeler.Integration.View
 		{
 			if (node.Tag is DataMemberNodeView treeNodeView)
 			{
-				var info = new System.Collections.Generic.List<string>();
-				if (!treeNodeView.Node.CanSetExposedItemName(info))
+				var canSet = treeNodeView.Node.CanSetExposedItemName;
+				if (canSet.Failed)
 				{
-					// FirstOrDefault yields null when the check fails without adding a reason.
-					return info.FirstOrDefault();
+					return canSet.ErrorMessage;
 				}
 			}
 			return string.Empty;

@@ -14,10 +14,10 @@ namespace Zenranix.Modeler.Integration.View
 		{
 			if (node.Tag is DataMemberNodeView treeNodeView)
 			{
-				var info = new System.Collections.Generic.List<string>();
-				if (!treeNodeView.Node.CanSetExposedName(info))
+				var canSet = treeNodeView.Node.CanSetExposedName;
+				if (canSet.Failed)
 				{
-					return info.FirstOrDefault();
+					return canSet.ErrorMessage;
 				}
 			}
 			return string.Empty;

@@ -14,10 +14,9 @@ namespace Zenranix.Modeler.Integration.View
         public string GetToolTip(TreeNodeAdv node, NodeControl nodeControl)
         {
             DataMemberNodeView dataMemberNodeView = node.Tag as DataMemberNodeView;
-            var errorReasons = new List<string>();
-            if (dataMemberNodeView != null && !dataMemberNodeView.Node.CanSetIsNillable(errorReasons))
+            if (dataMemberNodeView != null && dataMemberNodeView.Node.CanSetIsNillable is { Failed: true } canSet)
             {
-                return errorReasons.FirstOrDefault();
+                return canSet.ErrorMessage;
             }
 
             return string.Empty;

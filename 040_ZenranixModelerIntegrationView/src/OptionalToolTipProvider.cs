@@ -14,10 +14,9 @@ namespace Zenranix.Modeler.Integration.View
         public string GetToolTip(TreeNodeAdv node, NodeControl nodeControl)
         {
             DataMemberNodeView dataMemberNodeView = node.Tag as DataMemberNodeView;
-            var errorReasons = new List<string>();
-            if (dataMemberNodeView != null && !dataMemberNodeView.Node.CanSetIsOptional(errorReasons))
+            if (dataMemberNodeView != null && dataMemberNodeView.Node.CanSetIsOptional is { Failed: true } canSet)
             {
-                return errorReasons.FirstOrDefault();
+                return canSet.ErrorMessage;
             }
 
             return string.Empty;
