@@ -94,7 +94,7 @@ namespace Zenranix.Modeler.Integration.View
 				// Mode is found by reference identity against the four held objects; anything not
 				// matching simple, complex or custom counts as Mapping.
 				if (ActionRequestHandling == simpleHandling) return RequestHandlingEnum.Simple;
-				if (ActionRequestHandling == complexHandling) return RequestHandlingEnum.Complex;
+				if (ActionRequestHandling == complexHandling) return RequestHandlingEnum.Advanced;
 				if (ActionRequestHandling == customHandling) return RequestHandlingEnum.Custom;
 				return RequestHandlingEnum.Mapping;
 			}
@@ -104,7 +104,7 @@ namespace Zenranix.Modeler.Integration.View
 				{
 					case RequestHandlingEnum.Mapping: ActionRequestHandling = mappingHandling; break;
 					case RequestHandlingEnum.Simple: ActionRequestHandling = simpleHandling; break;
-					case RequestHandlingEnum.Complex: ActionRequestHandling = complexHandling; break;
+					case RequestHandlingEnum.Advanced: ActionRequestHandling = complexHandling; break;
 					case RequestHandlingEnum.Custom: ActionRequestHandling = customHandling; break;
 					default: throw new InvalidOperationException();
 				}
@@ -175,7 +175,7 @@ namespace Zenranix.Modeler.Integration.View
 			// With no request element for this part, only Custom remains selectable.
 			if (operation != null && operation.GetRequestElement(isHeader) == null)
 			{
-				excluded.Add(RequestHandlingEnum.Complex);
+				excluded.Add(RequestHandlingEnum.Advanced);
 				excluded.Add(RequestHandlingEnum.Simple);
 				excluded.Add(RequestHandlingEnum.Mapping);
 			}
@@ -207,7 +207,7 @@ namespace Zenranix.Modeler.Integration.View
 						.Resizable(true);
 					break;
 
-				case RequestHandlingEnum.Complex: // Complex
+				case RequestHandlingEnum.Advanced: // Complex (per parameter)
                     tab.AddLabel("Build the request by filling in values or domain-to-XML mappings for each of the parameters.");
 					tab.AddGrid(tabCaption + " complex parameters", () => this.complexItems, this.InitComplexParametersGrid, PARAMETER_GRID_HEIGHT)
 						.ShowLabel(false)
@@ -273,7 +273,7 @@ namespace Zenranix.Modeler.Integration.View
 					this.SaveSimpleItems();
 					break;
 
-				case RequestHandlingEnum.Complex:
+				case RequestHandlingEnum.Advanced:
 					this.SaveComplexItems();
 					break;
 
@@ -467,7 +467,7 @@ namespace Zenranix.Modeler.Integration.View
 
 			// Same rule as for simple items: rebuild only in Complex mode when the stored mappings
 			// no longer fit the operation.
-			if (this.Handling == RequestHandlingEnum.Complex && operation != null && !complexHandling.CheckParameters(operation, isHeader))
+			if (this.Handling == RequestHandlingEnum.Advanced && operation != null && !complexHandling.CheckParameters(operation, isHeader))
 			{
 				RefreshComplexItems();
 				this.parametersUpdated = true;
