@@ -5,6 +5,7 @@ using System.Net;
 using Zenranix.Modeler.Integration;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.UIFramework;
+using Zenranix.Modeler.UIFramework.Progress;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WindowsShell;
 using Zenranix.Modeler.WindowsShell.AppStoreService;

@@ -2,6 +2,7 @@ using System.Linq;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.DataHub;
 using Zenranix.Modeler.UIFramework;
+using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.Integration.View
 {

@@ -1,3 +1,4 @@
+using Zenranix.Modeler.UIFramework.Progress;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Core;

@@ -6,6 +6,7 @@ using Zenranix.Modeler.Integration.View.Properties;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Gui;
 using Zenranix.Modeler.UIFramework;
+using Zenranix.Modeler.UIFramework.Progress;
 using Zenranix.Modeler.Integration;
 using System.Linq;
 using Zenranix.Modeler.Integration.WebServices;

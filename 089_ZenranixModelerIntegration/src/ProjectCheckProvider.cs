@@ -2,6 +2,7 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Utility.Progress;
+using Zenranix.Modeler.UIFramework.Progress;
 
 namespace Zenranix.Modeler.Integration
 {
