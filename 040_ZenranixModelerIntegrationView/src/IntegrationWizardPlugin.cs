@@ -9,6 +9,7 @@ namespace Zenranix.Modeler.Integration.View
 	using Zenranix.Modeler.Operations;
 	using Zenranix.Modeler.Plugins;
 	using Zenranix.Modeler.Projects;
+	using Zenranix.Modeler.Undo;
 	using Zenranix.Modeler.Utility;
 	using Zenranix.Modeler.Utility.Progress;
 

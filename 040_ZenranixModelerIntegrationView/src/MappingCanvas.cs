@@ -314,7 +314,7 @@ namespace Zenranix.Modeler.Integration.View
 					menuItems = new List<ToolStripItem>();
 					// Microflow items are offered only when the handling calls a microflow. Other
 					// handling modes get an empty menu.
-					if (objectMappingElement.ObjectHandling == ObjectHandlingEnum.CallMicroflow)
+					if (objectMappingElement.ObjectHandling == ObjectHandlingEnum.Custom)
 					{
 						menuItems = new List<ToolStripItem>();
 						var selectMicroflowMenuItem = new ToolStripMenuItem("Select microflow…", iconManager.GetLegacyIcon(typeof(Microflow), IconSize.Small),
@@ -387,7 +387,7 @@ namespace Zenranix.Modeler.Integration.View
 
 			var objectHandlingElement = mappingViewCalculator.FindObjectHandlingElementAt(e.Location);
 			var handlingObjectMappingElement = objectHandlingElement?.objectMappingElement;
-			if (handlingObjectMappingElement != null && handlingObjectMappingElement.ObjectHandling == ObjectHandlingEnum.CallMicroflow)
+			if (handlingObjectMappingElement != null && handlingObjectMappingElement.ObjectHandling == ObjectHandlingEnum.Custom)
 			{
 				SelectMicroflow(handlingObjectMappingElement);
 			}

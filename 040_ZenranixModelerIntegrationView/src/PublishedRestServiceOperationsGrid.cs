@@ -10,6 +10,7 @@ namespace Zenranix.Modeler.Integration.View
     using Zenranix.Modeler.Texts;
     using Zenranix.Modeler.Theming;
     using Zenranix.Modeler.UIFramework;
+    using Zenranix.Modeler.Undo;
     using Zenranix.Modeler.Utility;
 
     /// <summary>
