@@ -9,6 +9,7 @@ using Zenranix.Modeler.Operations;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
+using DpiUtil = Zenranix.Modeler.Theming.DpiUtil;
 namespace Zenranix.Modeler.Integration.View
 {
     /// <summary>
