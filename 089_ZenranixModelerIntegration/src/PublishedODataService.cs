@@ -73,9 +73,9 @@ namespace Zenranix.Modeler.Integration
 			_publishAssociations = new UndoAware<bool>(this, true, false);
 			_version = new UndoAware<string>(this, PublishedODataService.DEFAULT_VERSION, false);
 			_authenticationMicroflowId = new UndoAware<MicroflowIdentifier>(this, null, false);
-			// Unlike the other lists, this one starts with one entry, UsernameAndPassword, so a
+			// Unlike the other lists, this one starts with one entry, Basic (username and password), so a
 			// new service asks for authentication by default.
-			authenticationTypes = new UndoAwareList<RestAuthenticationType>(this, RestAuthenticationType.UsernameAndPassword);
+			authenticationTypes = new UndoAwareList<RestAuthenticationType>(this, RestAuthenticationType.Basic);
 			_summary = new UndoAware<string>(this, PublishedODataService.DEFAULT_SUMMARY, false);
 			_description = new UndoAware<string>(this, PublishedODataService.DEFAULT_DESCRIPTION, false);
 			_replaceIllegalChars = new UndoAware<bool>(this, false, false);
