@@ -5,7 +5,7 @@ namespace Zenranix.Modeler.Utility
     /// <summary>
     /// Version text and checks for comparing the running tool with a project's stored version.
     /// </summary>
-    public interface IModelerVersionProvider
+    public interface IModelerVersionProvider : Versioning.IModelerVersionProvider
     {
         string GetVersionText();
         string GetModelerUserAgent();
@@ -24,13 +24,5 @@ namespace Zenranix.Modeler.Utility
         Version GetBuildVersion();
         bool IsDevelopmentVersion();
         bool IsDevelopmentVersion(string version);
-
-        // the members that callers of the Versioning generation's interface call
-        string GetVersion();
-        string GetVersion(string version);
-        string GetVersionWithBuildNumber();
-        string GetRealVersionWithBuildNumber();
-        string GetDisplayVersion(bool includePreReleaseVersionSuffix, bool includeBuildNumber = false);
-        string GetBuildNumber();
     }
 }

@@ -12,8 +12,23 @@ namespace Zenranix.Modeler.Common {
         readonly Lazy<IDocumentObject> selectableElement;
         readonly Lazy<IDocument> document;
 
+        /// <summary>
+        /// An object without a document stands in as its own document.
+        /// </summary>
+        public DocumentLocation(IDocumentObject obj, string locationDetails = "")
+            : this(new Lazy<IDocumentObject>(() => obj), new Lazy<IDocument>(() => obj.GetDocument() ?? (obj as IDocument)), locationDetails, obj) {
+        }
+
+        public DocumentLocation(Lazy<IDocumentObject> element, Lazy<IDocument> document, string locationDetails, IDocumentObject originalElement) {
+            selectableElement = element;
+            this.document = document;
+            LocationDetails = locationDetails;
+            OriginalObject = originalElement;
+        }
+
         public IDocument Document => document.Value;
         public IDocumentObject Object => selectableElement.Value;
+        public IDocumentObject OriginalObject { get; }
         public string LocationDetails { get; }
 
         public override string ToString() => Description.TypeAndName(Object, false, true);
@@ -24,9 +39,12 @@ namespace Zenranix.Modeler.Common {
         }
 
         public string GetModuleText() {
-            var module = Document.GetModule();
+            var module = GetModule();
             return module != null ? module.Name : "-";
         }
+
+        [CanBeNull]
+        public IModule GetModule() => Document.GetModule();
 
         public string GetDocumentText() {
             var sb = new StringBuilder(Description.Type(Document, false));

@@ -13,7 +13,7 @@ using Zenranix.Modeler.Storage.Mpr;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Progress;
 using Zenranix.Modeler.Utility.Versioning;
-using IModelerVersionProvider = Zenranix.Modeler.Utility.IModelerVersionProvider;
+using IModelerVersionProvider = Zenranix.Modeler.Utility.Versioning.IModelerVersionProvider;
 using Zenranix.Modeler.VersionControl;
 using Zenranix.Modeler.VersionControl.Api;
 using Zenranix.Modeler.VersionControl.Api.Status;
