@@ -1040,7 +1040,7 @@ namespace Zenranix.Modeler.Common
 		/// </param>
 		/// <param name="onlyRelevantReferences">if set, don't report references that aren't so relevant, like design properties.</param>
 		[PureAttribute]
-		IList<Usage> FindUsagesOf(IStorageObject obj, IIdentifier identifier, bool skipContainedReferences, bool onlyRelevantReferences);
+		IList<Usage> FindUsagesOf(IStorageObject obj, IIdentifier identifier, bool skipContainedReferences = false, bool onlyRelevantReferences = false);
 
 		/// <summary>
 		///     Get a unique name, given a prefix and a collection of existing names.

@@ -92,7 +92,7 @@ namespace Zenranix.Modeler.Common
 			return collection.ReadOnly();
 		}
 
-		public IList<Usage> FindUsagesOf(IStorageObject obj, IIdentifier identifier, bool skipContainedReferences, bool onlyRelevantReferences)
+		public IList<Usage> FindUsagesOf(IStorageObject obj, IIdentifier identifier, bool skipContainedReferences = false, bool onlyRelevantReferences = false)
 		{
 			var result = new List<Usage>();
 

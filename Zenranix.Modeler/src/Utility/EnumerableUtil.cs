@@ -25,6 +25,14 @@ namespace Zenranix.Modeler.Utility
         }
 
         /// <summary>
+        /// The items, or no items when there are none at all (null).
+        /// </summary>
+        public static IEnumerable<T> EmptyIfNull<T>(this IEnumerable<T> items)
+        {
+            return items ?? Enumerable.Empty<T>();
+        }
+
+        /// <summary>
         /// The items' texts joined with ", ".
         /// </summary>
         public static string CommaSeparated<T>(this IEnumerable<T> items)

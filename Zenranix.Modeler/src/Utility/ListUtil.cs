@@ -35,7 +35,7 @@ namespace Zenranix.Modeler.Utility
         /// <summary>
         /// Removes every item that matches; returns how many were removed.
         /// </summary>
-        public static int RemoveAll<T>(IList<T> list, Predicate<T> match)
+        public static int RemoveAll<T>(this IList<T> list, Predicate<T> match)
         {
             var removed = 0;
             for (var i = list.Count - 1; i >= 0; i--)
