@@ -1,6 +1,7 @@
 using System;
 using System.Text;
 using Zenranix.Common;
+using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.Common {
