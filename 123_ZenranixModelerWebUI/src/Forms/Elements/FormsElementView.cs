@@ -42,6 +42,11 @@ namespace Zenranix.Modeler.WebUI.Forms.Elements
 		}
 
 		/// <summary>
+		/// The form that holds this view's element: the one its container view is in.
+		/// </summary>
+		public Documents.Bases.IFormBase Form => Container.Form;
+
+		/// <summary>
 		/// Null for the views of objects that are no forms element (custom widget objects).
 		/// </summary>
 		IFormsElement IHasElement.Element

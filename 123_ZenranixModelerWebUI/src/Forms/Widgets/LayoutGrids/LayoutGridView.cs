@@ -18,7 +18,7 @@ using DpiUtil = Zenranix.Modeler.Theming.DpiUtil;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutGrids
 {
-	class LayoutGridView : ConditionallyVisibleWidgetView<LayoutGrid>, IParameterizedView
+	class LayoutGridView : ConditionallyVisibleWidgetView<LayoutGrid>, IParameterizedView, IFormsContainerView
 	{
 		public static readonly int HEADER_SIZE = DpiUtil.DpiAware(12);
 
