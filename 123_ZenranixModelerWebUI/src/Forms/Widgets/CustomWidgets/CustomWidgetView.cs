@@ -28,7 +28,6 @@ using Zenranix.Modeler.WebUI.Forms.ConditionSettings;
 using Zenranix.Modeler.WebUI.Forms.Converters;
 using Zenranix.Modeler.WebUI.Forms.ControlPropertyPanel;
 using Zenranix.Modeler.WebUI.Forms.Elements;
-using Zenranix.Modeler.WebUI.Forms.LayoutGrid.Elements;
 using Zenranix.Modeler.WebUI.Forms.MicroflowSettingss;
 using Zenranix.Modeler.WebUI.Forms.ObleVioant.Tasks;
 using Zenranix.Modeler.WebUI.Forms.NanoflowSettings;
