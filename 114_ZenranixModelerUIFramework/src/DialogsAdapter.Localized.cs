@@ -56,6 +56,13 @@ namespace Zenranix.Modeler.UIFramework
 			return AskWithLink(Dialogs.AskInfo, text, linkText, linkUrl, captions, okButtonText) == okButtonText;
 		}
 
+		/// <summary>
+		/// The shared helpers already show every dialog over the application's active form.
+		/// </summary>
+		public void InfoTopLevel(LocalizableString text) => Info(text);
+
+		public void InfoTopLevel(LocalizableString text, LocalizableString details) => Info(text, details);
+
 		#endregion
 
 		#region Warnings
@@ -66,6 +73,8 @@ namespace Zenranix.Modeler.UIFramework
 
 		public void Warning(LocalizableString text, LocalizableString details, LocalizableString linkText, Uri linkUrl) =>
 			ShowWithLink(Dialogs.AskWarning, WithDetails(text, details), linkText, linkUrl);
+
+		public void WarningTopLevel(LocalizableString text) => Warning(text);
 
 		#endregion
 
@@ -109,6 +118,8 @@ namespace Zenranix.Modeler.UIFramework
 				Error(result.ErrorMessage, result.Exception);
 			}
 		}
+
+		public void ErrorTopLevel(LocalizableString text, LocalizableString details) => Error(text, details);
 
 		#endregion
 

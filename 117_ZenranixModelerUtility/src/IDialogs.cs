@@ -69,6 +69,16 @@ namespace Zenranix.Modeler.Utility
         /// <param name="cancelButtonText">Cancel answer text.</param>
 		bool InfoDontShowAgain(LocalizableString text, LocalizableString linkText, Uri linkUrl, Pointer<bool> shouldShowAgainPointer, LocalizableString okButtonText, LocalizableString cancelButtonText);
 
+		/// <summary>
+		/// Shows an information dialog on top of the application, for messages not raised by the user's own action.
+		/// </summary>
+		void InfoTopLevel(LocalizableString text);
+
+		/// <summary>
+		/// Shows an information dialog with details on top of the application.
+		/// </summary>
+		void InfoTopLevel(LocalizableString text, LocalizableString details);
+
 		#endregion
 
 
@@ -95,6 +105,11 @@ namespace Zenranix.Modeler.Utility
 		/// <param name="linkText">Text for the link to be shown.</param>
 		/// <param name="linkUrl">Url that should be retrieved when users clicks linkText.</param>
 		void Warning(LocalizableString text, LocalizableString details, LocalizableString linkText, Uri linkUrl);
+
+		/// <summary>
+		/// Shows a warning dialog on top of the application.
+		/// </summary>
+		void WarningTopLevel(LocalizableString text);
 		#endregion
 		
 
@@ -158,6 +173,11 @@ namespace Zenranix.Modeler.Utility
 		/// </summary>
 		/// <param name="result">Result based on which dialog has to be shown.</param>
 		void Error(Result result);
+
+		/// <summary>
+		/// Shows an error dialog with details on top of the application.
+		/// </summary>
+		void ErrorTopLevel(LocalizableString text, LocalizableString details);
 		#endregion
 
 
