@@ -18,6 +18,7 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Zenranix.Modeler.Utility.Versioning;
 using ZenranixModeler = Zenranix.Modeler;
+using VersionUtil = Zenranix.Modeler.Utility.Versioning.VersionUtil;
 
 namespace Zenranix.Modeler.Main
 {
@@ -495,7 +496,7 @@ namespace Zenranix.Modeler.Main
 			NewProjectsLocal = true;
 
 			OverrideDtapEnvironment = false;
-			DtapEnvironment = DtapEnvironment.Sandbox;
+			DtapEnvironment = DtapEnvironment.D;
 			Impersonate = false;
 			ImpersonateVersion = "";
 			StartInDevMode = false;
