@@ -7,7 +7,7 @@ namespace Zenranix.Modeler.Main
 	/// Lists and nested settings start non-null, so callers can add to them without checks. Members
 	/// without setters are never replaced, only changed in place.
 	/// </summary>
-	internal class ModelerProjectSettings
+	internal partial class ModelerProjectSettings
 	{
 		public string ActiveConfigurationID { get; set; } = "";
 		public string CurrentLanguageCode { get; set; } = "";

@@ -708,6 +708,12 @@ namespace Zenranix.Modeler.Main
 				?? new ModelerProjectSettings();
 		}
 
+		/// <summary>
+		/// The stored list, so changes made by the caller are saved with the settings.
+		/// </summary>
+		internal List<Microflows.Debugger.Breakpoint> GetBreakpoints(string projectFilePath) =>
+			GetOrCreateProjectSettings(projectFilePath).Breakpoints;
+
 		private ModelerProjectSettings GetProjectSettings(string projectFilePath)
 		{
 			// Unlike GetOrCreateProjectSettings, this never creates an entry. It returns null for
