@@ -18,6 +18,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.DIContainer;
 using Zenranix.Modeler.Utility.Grids;
 using Newtonsoft.Json;
+using ReadOnlyCellMarkMode = Zenranix.Modeler.Utility.Grids.ReadOnlyCellMarkMode;
 
 namespace Zenranix.Modeler.DockControls
 {
