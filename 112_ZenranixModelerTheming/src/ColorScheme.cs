@@ -59,6 +59,29 @@ public static class ColorScheme
 		public static ColorSchemeColor ToolbarButtonHighlight { get; } = new ColorSchemeColor();
 		public static ColorSchemeColor ToolWindow { get; } = new ColorSchemeColor();
 		public static ColorSchemeColor Transparent { get; } = new ColorSchemeColor();
+		public static ColorSchemeColor DockControl { get; } = new ColorSchemeColor();
+		public static ColorSchemeColor ProgressBar { get; } = new ColorSchemeColor();
+		public static ColorSchemeColor StatusBar { get; } = new ColorSchemeColor();
+		public static ColorSchemeColor StatusBarMouseDown { get; } = new ColorSchemeColor();
+		public static ColorSchemeColor StatusBarMouseOver { get; } = new ColorSchemeColor();
+		public static ColorSchemeColor ToolWindowBadge { get; } = new ColorSchemeColor();
+		public static ColorSchemeColor ToolWindowBadgeHighlight { get; } = new ColorSchemeColor();
+
+		/// <summary>
+		/// Fill colours for activity shapes, each paired with the border of the same name under
+		/// Border.ActionActivity.
+		/// </summary>
+		public static class ActionActivity
+		{
+			public static ColorSchemeColor Blue { get; } = new ColorSchemeColor();
+			public static ColorSchemeColor Gray { get; } = new ColorSchemeColor();
+			public static ColorSchemeColor Green { get; } = new ColorSchemeColor();
+			public static ColorSchemeColor LightBlue { get; } = new ColorSchemeColor();
+			public static ColorSchemeColor Orange { get; } = new ColorSchemeColor();
+			public static ColorSchemeColor Purple { get; } = new ColorSchemeColor();
+			public static ColorSchemeColor Red { get; } = new ColorSchemeColor();
+			public static ColorSchemeColor Yellow { get; } = new ColorSchemeColor();
+		}
 	}
 
 	/// <summary>
@@ -70,6 +93,22 @@ public static class ColorScheme
 		public static ColorSchemeColor Default { get; } = new ColorSchemeColor();
 		public static ColorSchemeColor ToolbarButtonHighlight { get; } = new ColorSchemeColor();
 		public static ColorSchemeColor ToolbarSeparator { get; } = new ColorSchemeColor();
+		public static ColorSchemeColor Selection { get; } = new ColorSchemeColor();
+
+		/// <summary>
+		/// Outlines matching the fills of the same name under Background.ActionActivity.
+		/// </summary>
+		public static class ActionActivity
+		{
+			public static ColorSchemeColor Blue { get; } = new ColorSchemeColor();
+			public static ColorSchemeColor Gray { get; } = new ColorSchemeColor();
+			public static ColorSchemeColor Green { get; } = new ColorSchemeColor();
+			public static ColorSchemeColor LightBlue { get; } = new ColorSchemeColor();
+			public static ColorSchemeColor Orange { get; } = new ColorSchemeColor();
+			public static ColorSchemeColor Purple { get; } = new ColorSchemeColor();
+			public static ColorSchemeColor Red { get; } = new ColorSchemeColor();
+			public static ColorSchemeColor Yellow { get; } = new ColorSchemeColor();
+		}
 	}
 
 	/// <summary>
@@ -119,6 +158,7 @@ public static class ColorScheme
 		public static ColorSchemeColor Primary { get; } = new ColorSchemeColor();
 		public static ColorSchemeColor Secondary { get; } = new ColorSchemeColor();
 		public static ColorSchemeColor SuppressedPerformanceBotRecommendation { get; } = new ColorSchemeColor();
+		public static ColorSchemeColor StatusBar { get; } = new ColorSchemeColor();
 	}
 
 	public static class ToolTip

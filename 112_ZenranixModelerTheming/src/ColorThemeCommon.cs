@@ -41,16 +41,44 @@ internal class ColorThemeCommon : ColorThemeBase
         this[ColorScheme.Background.ToolWindow] = zenranixGray;
         this[ColorScheme.Background.Transparent] = new ColorSchemeValue("#000000").WithOpacity(0);
         this[ColorScheme.Background.Banner] = new ColorSchemeValue("#0A1325");
+        var midnight15 = new ColorSchemeValue("#DADCDE");
+        this[ColorScheme.Background.DockControl] = midnight15;
+        this[ColorScheme.Background.ProgressBar] = new ColorSchemeValue("#F1FCF1");
+        this[ColorScheme.Background.StatusBar] = midnight15;
+        this[ColorScheme.Background.StatusBarMouseDown] = new ColorSchemeValue("#C2C4C9");
+        this[ColorScheme.Background.StatusBarMouseOver] = Styling.UseLegacyStyles ? white : new ColorSchemeValue("#CED0D3");
+        this[ColorScheme.Background.ToolWindowBadge] = new ColorSchemeValue("#6C717C");
+        this[ColorScheme.Background.ToolWindowBadgeHighlight] = new ColorSchemeValue("#D53047");
+
+        this[ColorScheme.Background.ActionActivity.Blue] = new ColorSchemeValue("#DBE7F3");
+        this[ColorScheme.Background.ActionActivity.Gray] = new ColorSchemeValue("#D7D7D7");
+        this[ColorScheme.Background.ActionActivity.Green] = new ColorSchemeValue("#EAF7D9");
+        this[ColorScheme.Background.ActionActivity.LightBlue] = new ColorSchemeValue("#DAEFFA");
+        this[ColorScheme.Background.ActionActivity.Orange] = new ColorSchemeValue("#FEF0DD");
+        this[ColorScheme.Background.ActionActivity.Purple] = new ColorSchemeValue("#EEDCFF");
+        this[ColorScheme.Background.ActionActivity.Red] = new ColorSchemeValue("#FEE6E5");
+        this[ColorScheme.Background.ActionActivity.Yellow] = new ColorSchemeValue("#FEFBD9");
+
+        this[ColorScheme.Border.ActionActivity.Blue] = new ColorSchemeValue("#87B0D7");
+        this[ColorScheme.Border.ActionActivity.Gray] = new ColorSchemeValue("#888888");
+        this[ColorScheme.Border.ActionActivity.Green] = new ColorSchemeValue("#BBE581");
+        this[ColorScheme.Border.ActionActivity.LightBlue] = new ColorSchemeValue("#82CAED");
+        this[ColorScheme.Border.ActionActivity.Orange] = new ColorSchemeValue("#FCCD8E");
+        this[ColorScheme.Border.ActionActivity.Purple] = new ColorSchemeValue("#C789FF");
+        this[ColorScheme.Border.ActionActivity.Red] = new ColorSchemeValue("#FAABA9");
+        this[ColorScheme.Border.ActionActivity.Yellow] = new ColorSchemeValue("#F7E403");
 
         this[ColorScheme.Border.Button] = new ColorSchemeValue("#ADADAD");
         this[ColorScheme.Border.Default] = new ColorSchemeValue("#E1E1E1");
         this[ColorScheme.Border.ToolbarButtonHighlight] = new ColorSchemeValue("#6593CF");
         this[ColorScheme.Border.ToolbarSeparator] = new ColorSchemeValue("#ECEBEC");
+        this[ColorScheme.Border.Selection] = new ColorSchemeValue("#0098EC");
 
         this[ColorScheme.Text.Accent] = midnight90;
         this[ColorScheme.Text.Light] = white;
         this[ColorScheme.Text.Primary] = new ColorSchemeValue("#000000");
         this[ColorScheme.Text.Secondary] = new ColorSchemeValue("#767676");
         this[ColorScheme.Text.SuppressedPerformanceBotRecommendation] = new ColorSchemeValue("#979797");
+        this[ColorScheme.Text.StatusBar] = midnight90;
     }
 }
