@@ -825,6 +825,11 @@ namespace Zenranix.Modeler.Controls.Grids
 			RefreshToolBar();
 		}
 
+		/// <summary>
+		/// Fetches the objects again and reloads the rows; the name the grid's owners call Refresh by.
+		/// </summary>
+		public void ReloadObjects() => Refresh();
+
 		[PublicAPI]
 		public void RefreshItems()
 		{

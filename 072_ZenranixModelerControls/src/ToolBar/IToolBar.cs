@@ -12,6 +12,7 @@ using Zenranix.Modeler.Utility;
 using System.Windows.Input;
 using Eto.Forms;
 using KeyEventArgs = Eto.Forms.KeyEventArgs;
+using RadioButtonViewModel = Zenranix.Modeler.Controls.ToolBar.ViewModels.RadioButtonViewModel;
 
 namespace Zenranix.Modeler.Controls.ToolBar
 {
@@ -111,6 +112,35 @@ namespace Zenranix.Modeler.Controls.ToolBar
             LocalizableString placeholderText,
             ToolBarItemAlignment alignment = ToolBarItemAlignment.Left,
             ThrottlingTimeout throttlingTimeout = ThrottlingTimeout.Default
+        );
+
+        /// <summary>
+        /// Buttons added under the same group name act as one radio group: checking one unchecks
+        /// the others. A click checks the button, then runs the action.
+        /// </summary>
+        [NotNull]
+        RadioButtonViewModel AddRadioButton(
+            string groupName,
+            Image image,
+            Action action,
+            LocalizableString? label = null,
+            LocalizableString? toolTip = null,
+            bool radioChecked = false,
+            ToolBarItemAlignment alignment = ToolBarItemAlignment.Left
+        );
+
+        /// <summary>
+        /// Same as above, with plain-text label and tool tip.
+        /// </summary>
+        [NotNull]
+        RadioButtonViewModel AddRadioButton(
+            string groupName,
+            Image image,
+            Action action,
+            string label = null,
+            string toolTip = null,
+            bool isInitiallySelected = false,
+            ToolBarItemAlignment alignment = ToolBarItemAlignment.Left
         );
 
         [NotNull]

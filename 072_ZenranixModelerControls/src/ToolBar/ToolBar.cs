@@ -15,6 +15,7 @@ using Zenranix.Modeler.Controls.ViewModels;
 using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Utility;
 using KeyEventArgs = Eto.Forms.KeyEventArgs;
+using RadioButtonViewModel = Zenranix.Modeler.Controls.ToolBar.ViewModels.RadioButtonViewModel;
 
 namespace Zenranix.Modeler.Controls.ToolBar {
     public class ToolBar : Panel, IToolBar {
@@ -22,6 +23,7 @@ namespace Zenranix.Modeler.Controls.ToolBar {
         private int leftIndex;
         private int centerIndex;
         private bool hasRightSideSpaceFiller;
+        private readonly Dictionary<string, List<RadioButtonViewModel>> radioButtonGroups = new();
 
         /// <inheritdoc cref="SearchBox.KeyDown"/>
         public event EventHandler<KeyEventArgs> SearchBoxKeyDown;
@@ -85,6 +87,44 @@ namespace Zenranix.Modeler.Controls.ToolBar {
             RadioButtonGroupViewModel viewModel = new RadioButtonGroupViewModel(radioButtonKind);
             ToolBarRadioButtonGroup control = new ToolBarRadioButtonGroup(viewModel) { Style = "ToolbarRadioButtonGroupStyle" };
             AddControl(control, alignment);
+            return viewModel;
+        }
+
+        public RadioButtonViewModel AddRadioButton(
+            string groupName,
+            Image image,
+            Action action,
+            LocalizableString? label = null,
+            LocalizableString? toolTip = null,
+            bool radioChecked = false,
+            ToolBarItemAlignment alignment = ToolBarItemAlignment.Left) =>
+            AddRadioButton(groupName, image, action, label?.ToString(), toolTip?.ToString(), radioChecked, alignment);
+
+        public RadioButtonViewModel AddRadioButton(
+            string groupName,
+            Image image,
+            Action action,
+            string label = null,
+            string toolTip = null,
+            bool isInitiallySelected = false,
+            ToolBarItemAlignment alignment = ToolBarItemAlignment.Left) {
+            RadioButtonViewModel viewModel = new RadioButtonViewModel(image, label, toolTip, isInitiallySelected, action);
+            if (!radioButtonGroups.TryGetValue(groupName, out List<RadioButtonViewModel> group)) {
+                group = new List<RadioButtonViewModel>();
+                radioButtonGroups[groupName] = group;
+            }
+            group.Add(viewModel);
+            // Checking one button of a group unchecks the others in it.
+            viewModel.PropertyChanged += (sender, e) => {
+                if (e.PropertyName == nameof(RadioButtonViewModel.Checked) && viewModel.Checked) {
+                    foreach (RadioButtonViewModel other in group.Where(other => other != viewModel)) {
+                        other.Checked = false;
+                    }
+                }
+            };
+            CheckButton button = new CheckButton(viewModel);
+            AddControl(button, alignment);
+
             return viewModel;
         }
 
@@ -318,6 +358,7 @@ namespace Zenranix.Modeler.Controls.ToolBar {
                 .ToList();
 
             toolBar.Items.Clear();
+            radioButtonGroups.Clear();
 
             // ToolBarItemPanel are never added to the control tree, so Dispose doesn't cascade to them.
             controls.ForEach(control => control.Dispose());

@@ -141,7 +141,7 @@ namespace Zenranix.Modeler.Controls.Grids.Columns
             return this;
         }
 
-        public EtoGridColumn<TObj, TCol> FixedWidth(bool fixedWidth)
+        public EtoGridColumn<TObj, TCol> FixedWidth(bool fixedWidth = true)
         {
             _fixedWidth = fixedWidth;
             return this;
