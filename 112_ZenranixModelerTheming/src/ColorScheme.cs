@@ -60,6 +60,7 @@ public static class ColorScheme
 		public static ColorSchemeColor ToolWindow { get; } = new ColorSchemeColor();
 		public static ColorSchemeColor Transparent { get; } = new ColorSchemeColor();
 		public static ColorSchemeColor DockControl { get; } = new ColorSchemeColor();
+		public static ColorSchemeColor Notification { get; } = new ColorSchemeColor();
 		public static ColorSchemeColor ProgressBar { get; } = new ColorSchemeColor();
 		public static ColorSchemeColor StatusBar { get; } = new ColorSchemeColor();
 		public static ColorSchemeColor StatusBarMouseDown { get; } = new ColorSchemeColor();
@@ -159,6 +160,8 @@ public static class ColorScheme
 		public static ColorSchemeColor Secondary { get; } = new ColorSchemeColor();
 		public static ColorSchemeColor SuppressedPerformanceBotRecommendation { get; } = new ColorSchemeColor();
 		public static ColorSchemeColor StatusBar { get; } = new ColorSchemeColor();
+		public static ColorSchemeColor NotificationHeader { get; } = new ColorSchemeColor();
+		public static ColorSchemeColor NotificationMessage { get; } = new ColorSchemeColor();
 	}
 
 	public static class ToolTip

@@ -1,7 +1,8 @@
 namespace Zenranix.Modeler.Theming;
 
 /// <summary>
-/// The colours the WPF/WinForms styles (Styling) use: fixed values, mapped alike for each theme.
+/// The colours the WPF/WinForms styles (Styling) and the main window, status bar and notification
+/// stylings use: fixed values, mapped alike for each theme.
 /// </summary>
 internal class ColorThemeCommon : ColorThemeBase
 {
@@ -43,6 +44,7 @@ internal class ColorThemeCommon : ColorThemeBase
         this[ColorScheme.Background.Banner] = new ColorSchemeValue("#0A1325");
         var midnight15 = new ColorSchemeValue("#DADCDE");
         this[ColorScheme.Background.DockControl] = midnight15;
+        this[ColorScheme.Background.Notification] = new ColorSchemeValue("#111A2C");
         this[ColorScheme.Background.ProgressBar] = new ColorSchemeValue("#F1FCF1");
         this[ColorScheme.Background.StatusBar] = midnight15;
         this[ColorScheme.Background.StatusBarMouseDown] = new ColorSchemeValue("#C2C4C9");
@@ -80,5 +82,7 @@ internal class ColorThemeCommon : ColorThemeBase
         this[ColorScheme.Text.Secondary] = new ColorSchemeValue("#767676");
         this[ColorScheme.Text.SuppressedPerformanceBotRecommendation] = new ColorSchemeValue("#979797");
         this[ColorScheme.Text.StatusBar] = midnight90;
+        this[ColorScheme.Text.NotificationHeader] = midnight15;
+        this[ColorScheme.Text.NotificationMessage] = new ColorSchemeValue("#CED0D3");
     }
 }
