@@ -71,8 +71,8 @@ namespace Zenranix.Modeler.Controls.UrlOpeners
             catch (Exception e)
             {
                 dialogs.Error(
-                    I18n("Unable to open the following URL in your default browser:\r\n\r\n{0}", url),
-                    NotI18n(e.Message));
+                    "Unable to open the following URL in your default browser:\r\n\r\n{0}".I18n(url),
+                    e.Message.NotI18n());
             }
         }
 

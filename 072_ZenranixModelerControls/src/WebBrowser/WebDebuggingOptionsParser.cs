@@ -88,13 +88,13 @@ namespace Zenranix.Modeler.Controls.WebBrowser
                 if (string.IsNullOrEmpty(configFile))
                 {
                     return NewResult.Error(new ParseError(
-                        I18n("Please provide a path to a configuration file when using the command line flag '{0}'", WebDebuggingFeature.FeatureName), ErrorType.PATH_NOT_PROVIDED));
+                        "Please provide a path to a configuration file when using the command line flag '{0}'".I18n(WebDebuggingFeature.FeatureName), ErrorType.PATH_NOT_PROVIDED));
                 }
 
                 if (!_fileSystem.FileExists(configFile))
                 {
                     return NewResult.Error(new ParseError(
-                        I18n("Web debugging config file was not found at '{0}'", configFile), ErrorType.FILE_NOT_FOUND));
+                        "Web debugging config file was not found at '{0}'".I18n(configFile), ErrorType.FILE_NOT_FOUND));
                 }
 
                 ((IHasWhitelist)_fileSystem).AddAllowedPath(configFile);
