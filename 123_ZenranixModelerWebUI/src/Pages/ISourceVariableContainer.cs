@@ -2,7 +2,6 @@ using Zenranix.Common;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.DomainModels.Paths;
 using Zenranix.Modeler.Microflows;
-using Zenranix.Modeler.Microflows.Conventions;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Projects.Postprocessing;
 using Zenranix.Modeler.Storage;

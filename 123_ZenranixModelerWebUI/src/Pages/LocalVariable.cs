@@ -1,7 +1,6 @@
 using System;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.DataTypes;
-using Zenranix.Modeler.Forms.Widgets;
 using Zenranix.Modeler.Microflows.Expressions;
 using Zenranix.Modeler.Projects.Postprocessing;
 using Zenranix.Modeler.Storage;
@@ -21,7 +20,7 @@ namespace Zenranix.Modeler.WebUI.Pages {
 	/// </summary>
 	[UIName("Variable")]
 	[ModelClass("Forms", "LocalVariable", SdkName = "Pages$LocalVariable")]
-	public sealed class LocalVariable : DocumentObject<IDocumentObject>, INamedElement, IPostprocess, ICheckable, IRenameListener, IHasUsages {
+	public sealed class LocalVariable : DocumentObject<IDocumentObject>, INamedElement, INamedDocumentObject, IPostprocess, ICheckable, IRenameListener, IHasUsages {
 		public const string DEFAULT_NAME = "";
 
 		private readonly UndoAware<string> _name;

@@ -18,7 +18,7 @@ using Page = Zenranix.Modeler.WebUI.Forms.Documents.Pages.Page;
 namespace Zenranix.Modeler.WebUI.Pages {
 	[SelectableElement]
 	[ModelClass("Forms", "PageParameter", SdkName = "Pages$PageParameter")]
-	public sealed class PageParameter : DocumentObject<Page>, IFormParameter, ICallableDocumentParameter, INamedElement, IIdentifiable, ICheckable {
+	public sealed class PageParameter : DocumentObject<Page>, IFormParameter, ICallableDocumentParameter, INamedElement, INamedDocumentObject, IIdentifiable, ICheckable {
 		private static readonly NameConfig nameConfig = NameConfig.Strict;
 
 		public const string DEFAULT_NAME = "";

@@ -16,6 +16,23 @@ namespace Zenranix.Modeler.WebUI.Pages
 		NewObject,
 		DataSource,
 		LocalVariable,
-		ActionVariable
+		ActionVariable,
+
+		// the sources the stored page variables and their checks name
+		Widget,
+		Source,
+		Page,
+		Snippet,
+		Parameter,
+		PrimitiveParameter,
+		MultiSelection,
+		ContextSelection,
+		RowIndex,
+		ColumnIndex,
+		Action,
+		ActionDefault,
+		CreateObjectAction,
+		GetMany,
+		Import
 	}
 }

@@ -22,7 +22,7 @@ namespace Zenranix.Modeler.WebUI.Pages;
 /// Parameter of a snippet, identified by its name within that snippet.
 /// </summary>
 [ModelClass("Forms", "SnippetParameter", SdkName = "Pages$SnippetParameter")]
-public sealed class SnippetParameter : DocumentObject<Snippet>, ICheckable, IFormParameter, ICallableDocumentParameter, INamedElement, IFormsElement
+public sealed class SnippetParameter : DocumentObject<Snippet>, ICheckable, IFormParameter, ICallableDocumentParameter, INamedElement, INamedDocumentObject, IFormsElement
 {
     public const string DEFAULT_NAME = "";
 

@@ -2,15 +2,12 @@ using System;
 using Zenranix.Common.Util;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.Common.ModelSDK;
 using Zenranix.Modeler.Common.Model;
 using Zenranix.Modeler.Projects;
 using System.Linq;
 
 using Zenranix.Modeler.CallableDocument;
-using Zenranix.Modeler.Exits;
 using Zenranix.Modeler.Microflows;
-using Zenranix.Modeler.ModelExtensions;
 using Zenranix.Modeler.Projects.Postprocessing;
 using Zenranix.Modeler.WebUI.Forms.Common.Expressions;
 using Zenranix.Modeler.WebUI.Forms.MicroflowSettingss;

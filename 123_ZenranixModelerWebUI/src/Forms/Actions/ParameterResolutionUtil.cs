@@ -2,7 +2,6 @@ using Zenranix.Common;
 using Zenranix.Common.Util;
 using Zenranix.Modeler.CallableDocument;
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.HostedServices;
 using Zenranix.Modeler.Microflows.Expressions;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Utility;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.DomainModels.Paths;
-using Zenranix.Modeler.Models.FormModel;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Trees;
 using Zenranix.Modeler.WebUI.Forms.Documents.Bases;

@@ -4,6 +4,7 @@ using System.Drawing.Drawing2D;
 using Zenranix.Modeler.DomainModels.Paths;
 using Zenranix.Modeler.WebUI.Forms.Actions;
 using Zenranix.Modeler.WebUI.Forms.ConditionSettings;
+using Zenranix.Modeler.WebUI.Pages;
 
 namespace Zenranix.Modeler.WebUI.Forms.Common
 {

@@ -1,6 +1,5 @@
 using System.ComponentModel.Composition;
 using System.Diagnostics.CodeAnalysis;
-using Zenranix.Modeler.Base.Elements;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.DomainModels.Paths;

@@ -1,14 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using Zenranix.Modeler.Core.IModel;
 using Zenranix.Modeler.FormEditorControls;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Forms.Elements;
 using Zenranix.Modeler.WebUI.Forms.Widgets;
-using Zenranix.Modeler.WebUI.Runtime;
 using Zenranix.Modeler.Undo;
-using Operations = Zenranix.Modeler.Core.IModel.Operations;
 
 namespace Zenranix.Modeler.WebUI.Forms.Common
 {

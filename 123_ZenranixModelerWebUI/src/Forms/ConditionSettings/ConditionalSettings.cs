@@ -7,22 +7,14 @@ using Zenranix.Modeler.Utility;
 using System.Collections.Generic;
 using System.ComponentModel;
 using Zenranix.Modeler.DomainModels;
-using Zenranix.Modeler.Enumerations.Model;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Microflows.Expressions;
 using Zenranix.Modeler.Projects.Postprocessing;
 using Zenranix.Modeler.Security;
-using Zenranix.Modeler.WebUI.Common.Expressions.Validation;
 using Zenranix.Modeler.WebUI.Forms.Common.Expressions;
-using Zenranix.Modeler.WebUI.Forms.Common.Settings;
 using Zenranix.Modeler.WebUI.Forms.Widgets;
 using Zenranix.Modeler.WebUI.Pages;
-using Zenranix.Modeler.Common.Attributes;
-using Zenranix.Modeler.Embedded;
-using Zenranix.Modeler.Microflows.Expressions.Resolvers;
-using Zenranix.Modeler.Microflows.Expressions.Resolvers.Helpers;
 using Zenranix.Modeler.Internationalization;
-using ExpressionIdentifier = Zenranix.Modeler.Microflows.Expressions.ExpressionIdentifier;
 using MicroflowExpression = Zenranix.Modeler.Microflows.Expressions.MicroflowExpression;
 
 namespace Zenranix.Modeler.WebUI.Forms.ConditionSettings {

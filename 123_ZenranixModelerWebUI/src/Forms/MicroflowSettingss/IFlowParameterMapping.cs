@@ -7,7 +7,6 @@ using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.WebUI.Pages;
 
-using PageVariable = Zenranix.Modeler.WebUI.Forms.Actions.PageVariable;
 
 namespace Zenranix.Modeler.WebUI.Forms.MicroflowSettingss
 {

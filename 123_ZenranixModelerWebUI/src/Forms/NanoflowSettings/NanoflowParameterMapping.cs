@@ -12,7 +12,6 @@ using Zenranix.Modeler.WebUI.Forms.Widgets;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets;
 using Zenranix.Modeler.WebUI.Pages;
 using Zenranix.Modeler.Utility;
-using PageVariable = Zenranix.Modeler.WebUI.Forms.Actions.PageVariable;
 
 namespace Zenranix.Modeler.WebUI.Forms.NanoflowSettings
 {
@@ -49,7 +48,7 @@ namespace Zenranix.Modeler.WebUI.Forms.NanoflowSettings
 			}
 		}
 
-		Common.Identifier<IMicroflowParameter> IPageVariableMapping<IMicroflowParameter>.ParameterId => ParameterId;
+		Zenranix.Modeler.Common.Identifier<IMicroflowParameter> IPageVariableMapping<IMicroflowParameter>.ParameterId => ParameterId;
 
 		IIdentifier IPageVariableMapping.ParameterId => ParameterId;
 

@@ -4,7 +4,6 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.WebUI.Forms.Documents.Layouts;
 using Zenranix.Modeler.WebUI.Forms.Elements;
 using Zenranix.Modeler.WebUI.Forms.Exporter;
-using Zenranix.Modeler.WebUI.ModelSign;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 
