@@ -21,8 +21,9 @@ namespace Zenranix.Modeler.WebUI.Pages
         [CanBeNull]
         IPath? SelectedPath { get; }
         /// <summary>
-        /// By default implementers require a path; an implementer may override this.
+        /// Whether the container needs a selected path before a default variable applies (most
+        /// do; the delete action does not).
         /// </summary>
-        bool RequiresPath => true;
+        bool RequiresPath { get; }
     }
 }

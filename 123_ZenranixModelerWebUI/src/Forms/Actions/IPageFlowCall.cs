@@ -19,24 +19,34 @@ public interface IPageFlowCall<out TFlow, TMapping> : IPageDocumentCall<TFlow, I
     where TFlow: class, IMicroflowBase
     where TMapping: class, IFlowParameterMapping
 {
+}
+
+/// <summary>
+/// The flow calls' postprocessing (an extension: the net48 runtime has no interface method
+/// bodies); the implementers' IPostprocess.Postprocess calls it.
+/// </summary>
+public static class PageFlowCallExtensions
+{
     /// <summary>
     /// Refreshes each mapped parameter expression against the callee's current parameter types
     /// after loading.
     /// </summary>
-    void IPostprocess.Postprocess()
+    public static void PostprocessFlowCall<TFlow, TMapping>(this IPageFlowCall<TFlow, TMapping> call)
+        where TFlow: class, IMicroflowBase
+        where TMapping: class, IFlowParameterMapping
     {
-        var flow = CalleeId.Resolve(this);
+        var flow = call.CalleeId.Resolve(call);
         var parameters = flow?.GetParameters();
         // Unresolvable flows leave expressions untouched.
         if (parameters == null) return;
-        ParameterMappings.ForEach(mapping =>
+        call.ParameterMappings.ForEach(mapping =>
         {
             if (mapping.Expression == null) return;
 
             // A mapping whose parameter no longer exists is processed with the type Unknown rather
             // than skipped.
             var dataType = parameters.FirstOrDefault(p => p.Identifier.Equals(mapping.ParameterId))?.Type ?? DataType.Unknown;
-            var expressionContext = PageExpressionContext.ForCallFlowExpression(this, dataType);
+            var expressionContext = PageExpressionContext.ForCallFlowExpression(call, dataType);
             mapping.Expression.PostProcess(expressionContext);
         });
     }

@@ -47,7 +47,12 @@ namespace Zenranix.Modeler.WebUI.Forms.Actions
 
         #endregion
 
-        void IHasUsages.CollectUsages(UsagesInfo usages)
+        void IHasUsages.CollectUsages(AddUsageCallback addUsage)
+        {
+            CollectUsages(new UsagesInfo(addUsage));
+        }
+
+        private void CollectUsages(UsagesInfo usages)
         {
             // Every operation reads the page config from the container's action config, so the
             // same action can behave differently in different containers.

@@ -2,6 +2,7 @@ using Zenranix.Common;
 using Zenranix.Common.Util;
 using Zenranix.Modeler.CallableDocument;
 using Zenranix.Modeler.Common;
+using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Microflows.Expressions;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Utility;

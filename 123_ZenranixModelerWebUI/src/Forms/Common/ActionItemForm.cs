@@ -1,3 +1,4 @@
+using Zenranix.Modeler.WebUI.Forms.Actions;
 using System.Collections.Generic;
 using System.Linq;
 using Zenranix.Modeler.UIFramework;

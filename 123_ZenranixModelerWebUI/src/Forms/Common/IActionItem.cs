@@ -1,3 +1,4 @@
+using Zenranix.Modeler.WebUI.Forms.Actions;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Storage;
 

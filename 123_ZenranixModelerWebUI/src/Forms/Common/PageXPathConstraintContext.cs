@@ -42,16 +42,16 @@ namespace Zenranix.Modeler.WebUI.Forms.Common
             return new(dataSource, dataSource.GetEntity(), clientSideHandling ? XPathHandlingType.HtmlEvaluation : XPathHandlingType.Default, namedVariables, variables.FirstOrDefault(pv => pv.IsDefault)?.Type);
         }
 
-        public override PageXPathConstraintContext WithHandlingType(XPathHandlingType newHandlingType)
+        public override IXPathConstraintContext WithHandlingType(XPathHandlingType newHandlingType)
         {
             // Both copies keep the deduplicated page variables, so XPath variables are rebuilt
             // from the same set.
-            return new(container, Entity, newHandlingType, PageVariables, CurrentObjectDataType);
+            return new PageXPathConstraintContext(container, Entity, newHandlingType, PageVariables, CurrentObjectDataType);
         }
 
-        public override PageXPathConstraintContext WithEntity(IEntity? newEntity)
+        public override IXPathConstraintContext WithEntity(IEntity? newEntity)
         {
-            return new(container, newEntity, handlingType, PageVariables, CurrentObjectDataType);
+            return new PageXPathConstraintContext(container, newEntity, handlingType, PageVariables, CurrentObjectDataType);
         }
     }
 }

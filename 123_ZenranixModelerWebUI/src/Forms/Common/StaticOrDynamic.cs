@@ -84,6 +84,11 @@ namespace Zenranix.Modeler.WebUI.Forms.Common
             return Container.ContextEntity;
         }
 
+        /// <summary>
+        /// A dynamic value's path starts at the container's context entity (GetSourceEntity).
+        /// </summary>
+        bool IHaveAttributePath.UsesContextEntity => IsDynamic && AttributePath != null;
+
         public void CollectUsages(UsagesInfo usages)
         {
             usages.AddUsage(this, AttributePath, PropertyName + " attribute");

@@ -13,6 +13,11 @@ namespace Zenranix.Modeler.WebUI.Forms.Common.Expressions
 	public class ExpressionWriter : IExpressionWriter
 	{
 		/// <summary>
+		/// The interface's form: variable names are written unchanged.
+		/// </summary>
+		void IExpressionWriter.Write(MicroflowExpression expression, JsonWriter writer) => Write(expression, writer, null);
+
+		/// <summary>
 		/// A null expression, or one with nothing parsed, is written as an empty object {}.
 		/// Variable names pass through variableTranslator when it is given and are kept unchanged
 		/// otherwise.

@@ -21,7 +21,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.FormCalls
   /// A widget setting that opens another form, with arguments matched to that form's parameters by
   /// name.
   /// </summary>
-  public abstract class FormCall<TForm, TFormIdentifier> : DocumentObject<IFormsElementContainer>, IFormCall
+  public abstract class FormCall<TForm, TFormIdentifier> : DocumentObject<IFormsElementContainer>, IFormCall, IHasUsages
     where TForm : class, IFormBase, IIdentifiable
     where TFormIdentifier : Identifier<TForm>
   {
@@ -48,6 +48,8 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.FormCalls
         return FormId.ApplyResolve(this);
       }
     }
+
+    IFormBase IFormCall.Form => Form;
 
     public virtual TFormIdentifier FormId
     {
@@ -141,7 +143,12 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.FormCalls
       return foundCycle;
     }
 
-    void IHasUsages.CollectUsages(UsagesInfo usages)
+    void IHasUsages.CollectUsages(AddUsageCallback addUsage)
+    {
+        CollectUsages(new UsagesInfo(addUsage));
+    }
+
+    private void CollectUsages(UsagesInfo usages)
     {
       usages.AddUsage(this, FormId, "");
     }

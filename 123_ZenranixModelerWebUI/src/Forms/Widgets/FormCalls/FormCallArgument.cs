@@ -70,7 +70,12 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.FormCalls
 			set { maybeWidget.Widget = value; }
 		}
 
-        void IHasUsages.CollectUsages(UsagesInfo usages)
+        void IHasUsages.CollectUsages(AddUsageCallback addUsage)
+        {
+            CollectUsages(new UsagesInfo(addUsage));
+        }
+
+        private void CollectUsages(UsagesInfo usages)
         {
             // The usage is only registered when the call targets a page. Renaming the placeholder
             // then renames this argument through the checked setter, so a rename that clashes will

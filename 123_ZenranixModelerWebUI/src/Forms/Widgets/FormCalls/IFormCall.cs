@@ -3,6 +3,7 @@ using Zenranix.Modeler.WebUI.Forms.Documents.Bases;
 using Zenranix.Common;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Projects;
+using Zenranix.Modeler.WebUI.Forms.Elements;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.FormCalls
 {
@@ -12,7 +13,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.FormCalls
 	/// A widget that opens another form. FindRecursionPath returns the first chain of forms found
 	/// that leads back to this one. Form may be null, for example when FormId no longer resolves.
 	/// </summary>
-	public interface IFormCall : IDocumentObject
+	public interface IFormCall : IFormsElementContainer
 	{
 		/// <summary>
 		/// Finds the recursion path (the first found chain of forms that ends at this one).

@@ -14,7 +14,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.FormCalls
     /// A named place in a layout that a page calling the layout fills with a widget.
     /// </summary>
     [ModelClass("Forms", "Placeholder", SdkName = "Pages$Placeholder")]
-    public sealed class Placeholder : Widget
+    public sealed class Placeholder : Widget, IIdentifiable
     {
         private readonly UndoAware<OldPlaceholderType> _oldType;
 
@@ -38,6 +38,8 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.FormCalls
                 return layout == null ? null : new PlaceholderIdentifier(layout.Identifier, Name);
             }
         }
+
+        Identifier IIdentifiable.Identifier => Identifier;
 
         public override bool HasTabIndex => false;
 
