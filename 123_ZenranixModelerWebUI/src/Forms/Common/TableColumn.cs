@@ -11,7 +11,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Common
     /// load.
     /// </summary>
     [ModelClass("Forms", "TableColumn", OldQualifiedNames = new[] { "Forms$ColumnWidth" }),FocusObject]
-    public class TableColumn : DocumentObject<IFormsElementContainer>, IColumn
+    public class TableColumn : DocumentObject<IFormsElementContainer>, IColumn, IFormsElement
     {
         private readonly UndoAware<int> _width;
 

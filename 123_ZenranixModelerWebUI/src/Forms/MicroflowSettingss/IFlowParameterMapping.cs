@@ -17,15 +17,22 @@ namespace Zenranix.Modeler.WebUI.Forms.MicroflowSettingss
 	public interface IFlowParameterMapping : IPageVariableMapping<IMicroflowParameter>
 	{
 		MicroflowExpression Expression { get; set; }
+	}
 
+	/// <summary>
+	/// What the flow parameter mappings share (an extension: the net48 runtime has no interface
+	/// method bodies); their IPageVariableContainer.CanUseVariable calls it.
+	/// </summary>
+	public static class FlowParameterMappingExtensions
+	{
 		/// <summary>
 		/// Variables from a data source are never offered, even when their type matches the
 		/// parameter.
 		/// </summary>
-		bool IPageVariableContainer.CanUseVariable(PageVariable variable)
+		public static bool CanUseFlowVariable(this IFlowParameterMapping mapping, PageVariable variable)
 		{
 			return variable.Source != PageVariableSource.DataSource
-			       && PageVariableMappingUtil.MatchesVariableType<IMicroflowParameter>(this, variable);
+			       && PageVariableMappingUtil.MatchesVariableType<IMicroflowParameter>(mapping, variable);
 		}
 	}
 }

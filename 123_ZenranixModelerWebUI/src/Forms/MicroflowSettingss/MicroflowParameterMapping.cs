@@ -43,6 +43,8 @@ namespace Zenranix.Modeler.WebUI.Forms.MicroflowSettingss
 
 		bool IPageVariableContainer.ContainsPageVariable => true;
 
+		bool IPageVariableContainer.CanUseVariable(PageVariable variable) => this.CanUseFlowVariable(variable);
+
 		public void OnRename(string oldName, string newName) => Expression = Expression?.RenameVariable(oldName, newName);
 
 		private MicroflowParameterMapping(MicroflowSettings container, [NotNull] MicroflowParameterIdentifier parameterId) : base(container)

@@ -18,6 +18,11 @@ namespace Zenranix.Modeler.WebUI.Forms.MicroflowSettingss
       get { return "FixValidationSettingsOfEvents"; }
     }
 
+    public void Convert(IProject project, ConversionMode mode)
+    {
+        Convert(project);
+    }
+
     /// <summary>
     /// Pages are read with the same flags as the layout conversion: false, true.
     /// </summary>

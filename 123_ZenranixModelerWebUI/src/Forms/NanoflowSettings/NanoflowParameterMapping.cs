@@ -54,6 +54,8 @@ namespace Zenranix.Modeler.WebUI.Forms.NanoflowSettings
 
 		bool IPageVariableContainer.ContainsPageVariable => true;
 
+		bool IPageVariableContainer.CanUseVariable(PageVariable variable) => this.CanUseFlowVariable(variable);
+
 		public void OnRename(string oldName, string newName) => Expression = Expression?.RenameVariable(oldName, newName);
 
 		/// <summary>

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.WebUI.Forms.Documents.Layouts;
+using Zenranix.Modeler.WebUI.Forms.Common;
 using Zenranix.Modeler.WebUI.Forms.Elements;
 using Zenranix.Modeler.WebUI.Forms.Exporter;
 using Zenranix.Modeler.Storage;

@@ -13,6 +13,11 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.FormCalls
             get { return "PlaceholderTypeConversion"; }
         }
 
+        public void Convert(IProject project, ConversionMode mode)
+        {
+            Convert(project);
+        }
+
         public void Convert(IProject project)
         {
             // Every placeholder of the old Content type marks its layout's main placeholder; if
