@@ -90,8 +90,8 @@ namespace Zenranix.Modeler.WebUI.Pages
             this.parameterId = parameterId;
             // Starts with an empty PageVariable so Variable is never null, because its setter
             // rejects null.
-            this._variable = new UndoAware<PageVariable>(this, new PageVariable(this, null, null, null, null, false), log: false);
-            this._argument = new UndoAware<MicroflowExpression>(this, null, log: false);
+            this._variable = new UndoAware<PageVariable>(this, new PageVariable(this, null, null, null, null, false));
+            this._argument = new UndoAware<MicroflowExpression>(this, null);
         }
 
         /// <summary>

@@ -16,13 +16,11 @@ using Zenranix.Modeler.WebUI.Forms.Documents.Pages;
 using Zenranix.Modeler.WebUI.Forms.Documents.Snippets;
 using Zenranix.Modeler.WebUI.Forms.Exporter;
 using Zenranix.Modeler.WebUI.Forms.Widgets;
-using Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common;
-using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.TemplateGrids;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.ListViews;
-using Zenranix.Modeler.WebUI.PluginWidgets;
+using Zenranix.Modeler.WebUI.PluginWidgets.PropertyValues.Native;
 
 namespace Zenranix.Modeler.WebUI.Pages
 {
@@ -59,11 +57,11 @@ namespace Zenranix.Modeler.WebUI.Pages
             [CanBeNull] LocalIdentifier<PageParameter> pageParameterId, [CanBeNull] LocalIdentifier<SnippetParameter> snippetParameterId,
             [CanBeNull] LocalIdentifier<LocalVariable> localVariableId, bool noReference) : base(container)
         {
-            _widgetId = new UndoAware<LocalIdentifier<Widget>>(this, widgetId, log: false);
-            _useAllPages = new UndoAware<bool>(this, false, log: false);
-            _pageParameterId = new UndoAware<LocalIdentifier<PageParameter>>(this, pageParameterId, log: false);
-            _snippetParameterId = new UndoAware<LocalIdentifier<SnippetParameter>>(this, snippetParameterId, log: false);
-            _localVariableId = new UndoAware<LocalIdentifier<LocalVariable>>(this, localVariableId, log: false);
+            _widgetId = new UndoAware<LocalIdentifier<Widget>>(this, widgetId);
+            _useAllPages = new UndoAware<bool>(this, false);
+            _pageParameterId = new UndoAware<LocalIdentifier<PageParameter>>(this, pageParameterId);
+            _snippetParameterId = new UndoAware<LocalIdentifier<SnippetParameter>>(this, snippetParameterId);
+            _localVariableId = new UndoAware<LocalIdentifier<LocalVariable>>(this, localVariableId);
             NoReference = noReference;
             Source = SourceFromReferences();
             Type = DataType.Unknown;
@@ -120,6 +118,12 @@ namespace Zenranix.Modeler.WebUI.Pages
         /// True for the placeholder variable that names nothing on purpose.
         /// </summary>
         public bool NoReference { get; }
+
+        /// <summary>
+        /// True for the placeholder a new mapping starts with: it names no widget, parameter or
+        /// local variable, and is not meant to name none.
+        /// </summary>
+        public bool IsUninitialized => WidgetId == null && PageParameterId == null && SnippetParameterId == null && LocalVariableId == null && !NoReference;
 
         /// <summary>
         /// Where the variable comes from: found again among the variables in scope at Postprocess.
@@ -298,47 +302,38 @@ namespace Zenranix.Modeler.WebUI.Pages
                 yield return new PageVariable(element, definition);
             }
 
-            for (var context = element.FindContaining<IEntityContext>(); context != null; context = context.FindContaining<IEntityContext>())
+            foreach (var container in element.FindAllContaining<IDocumentObject>())
             {
-                if (context.EntityId == null)
+                switch (container)
                 {
-                    continue;
-                }
-
-                switch (context)
-                {
-                    case TemplatedWidgetValue templatedWidgetValue:
-                        yield return FromDefinition(element, templatedWidgetValue.EntityWidget as Widget, PageVariableSource.Widget, DataType.Object(templatedWidgetValue.EntityId));
+                    case TemplatedWidgetValue templatedWidgetValue when templatedWidgetValue.EntityId != null:
+                        // a list template in a pluggable widget's property: the object of the widget
+                        yield return FromDefinition(element, templatedWidgetValue.FindContaining<Widget>(), PageVariableSource.Widget, DataType.Object(templatedWidgetValue.EntityId));
                         break;
-                    case NestedWidgetValue nestedWidgetValue:
-                        yield return FromDefinition(element, nestedWidgetValue.FindContaining<PluginWidget>() as Widget, PageVariableSource.Widget, DataType.Object(nestedWidgetValue.EntityId));
+                    case ListViewTemplate listViewTemplate when listViewTemplate.Container.EntityId != null:
+                        yield return FromDefinition(element, listViewTemplate.Container, PageVariableSource.Widget, DataType.Object(listViewTemplate.Container.EntityId));
                         break;
-                    case ListViewTemplate listViewTemplate:
-                        yield return FromDefinition(element, listViewTemplate.Container, PageVariableSource.Widget, DataType.Object(listViewTemplate.EntityId));
+                    case ListView _:
+                        // its object is there inside its template only
                         break;
-                    case TemplateGridContents templateGridContents:
-                        yield return FromDefinition(element, templateGridContents.Container, PageVariableSource.Widget, DataType.Object(templateGridContents.Container.EntityId));
-                        break;
-                    case Snippet _:
-                        break;
-                    case IGrid grid when grid is Widget gridWidget:
-                        if (grid is EntityWidget gridEntityWidget && IsInsideDataSource(element, gridEntityWidget))
-                        {
-                            continue;
-                        }
-                        if (grid.SelectionMode != GridSelectionMode.None)
-                        {
-                            yield return FromDefinition(element, gridWidget, PageVariableSource.Selection,
-                                grid.SelectionMode == GridSelectionMode.Multiple ? DataType.List(grid.EntityId) : DataType.Object(grid.EntityId));
-                        }
-                        yield return new PageVariable(element, new PageVariableDef(gridWidget, null, true, PageVariableSource.AllPages, DataType.List(grid.EntityId), gridWidget));
-                        break;
-                    case EntityWidget entityWidget:
+                    case EntityWidget entityWidget when entityWidget.EntityId != null:
                         if (IsInsideDataSource(element, entityWidget))
                         {
                             continue;
                         }
-                        yield return FromDefinition(element, entityWidget, PageVariableSource.Widget, DataType.Object(entityWidget.EntityId));
+                        if (entityWidget is IGrid grid)
+                        {
+                            var selection = GetSelectionType(grid);
+                            if (selection.IsKnown)
+                            {
+                                yield return FromDefinition(element, entityWidget, PageVariableSource.Selection, selection);
+                            }
+                            yield return new PageVariable(element, new PageVariableDef(entityWidget, null, true, PageVariableSource.AllPages, DataType.List(entityWidget.EntityId), entityWidget));
+                        }
+                        else
+                        {
+                            yield return FromDefinition(element, entityWidget, PageVariableSource.Widget, DataType.Object(entityWidget.EntityId));
+                        }
                         break;
                 }
             }
@@ -375,6 +370,25 @@ namespace Zenranix.Modeler.WebUI.Pages
         private static bool IsInsideDataSource(IDocumentObject element, EntityWidget widget)
         {
             return element == widget.DataSource || element.FindAllContaining<DataSource>().Contains(widget.DataSource);
+        }
+
+        /// <summary>
+        /// A grid's selection: one object for single selection, a list for multi-selection,
+        /// unknown without selection.
+        /// </summary>
+        private static DataType GetSelectionType(IGrid grid)
+        {
+            switch (grid.SelectionMode)
+            {
+                case GridSelectionMode.Single:
+                case GridSelectionMode.SingleAndMaintain:
+                    return DataType.Object(grid.EntityId);
+                case GridSelectionMode.Multi:
+                case GridSelectionMode.SimpleMulti:
+                    return DataType.List(grid.EntityId);
+                default:
+                    return DataType.Unknown;
+            }
         }
 
         private static PageVariable FromDefinition(IDocumentObject element, [CanBeNull] Widget widget, PageVariableSource source, DataType type)

@@ -39,7 +39,7 @@ public class PageVariableCollector : IPageVariableCollector
         }
 
         variablesByScope.Clear();
-        ((IDocumentBase)form).UndoManager.BeforeChange -= Clear;
+        ((IDocumentObject)form).GetUndoManager().BeforeChange -= Clear;
         form = null;
     }
 
@@ -50,7 +50,7 @@ public class PageVariableCollector : IPageVariableCollector
         if (form == null)
         {
             form = formBase;
-            ((IDocumentBase)form).UndoManager.BeforeChange += Clear;
+            ((IDocumentObject)form).GetUndoManager().BeforeChange += Clear;
             ((IStorageObject)form).GetAllStorageObjects<IPageVariableProvider>().ForEach(Collect);
         }
     }
@@ -71,7 +71,7 @@ public class PageVariableCollector : IPageVariableCollector
 
     public IEnumerable<PageVariableDef> ResolveFor(IDocumentObject element)
     {
-        EnsureCache(element.GetForm());
+        EnsureCache(ElementUtil.GetForm(element));
         // Only variables scoped to exactly this element are returned. An element with none gives
         // an empty collection.
         return variablesByScope[element];
