@@ -6,6 +6,9 @@ using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Projects.Security;
 using Zenranix.Modeler.Security;
+using Zenranix.Modeler.UIFramework;
+using Zenranix.Modeler.Undo;
+using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.DIContainer;
 using Zenranix.Modeler.WebUI.Forms.Actions;
@@ -49,6 +52,40 @@ namespace Zenranix.Modeler.WebUI.Forms.NanoflowSettings
 				project.ComputeAllowedUserRoles(nanoflow.AllowedRoleIds).ForEach(r => writer.WriteValue(r.ToString()));
 				writer.WriteEndArray();
 			}
+		}
+
+		/// <summary>
+		/// The nanoflow an action calls: a selector that offers to create one with the page's
+		/// variables as parameters; its parameters follow the choice.
+		/// </summary>
+		public static void CollectControlsForNanoflowSettings(CallNanoflowClientAction action, IGroup grp)
+		{
+			grp.AddSelector<Nanoflow>("Nanoflow", current => SelectNanoflow(action, current))
+				.Get(() => action.Nanoflow)
+				.Set(nanoflow => action.SetNanoflowAndFixParameters(nanoflow?.Identifier as NanoflowIdentifier));
+		}
+
+		/// <summary>
+		/// Asks for the nanoflow and sets it; false when the choice is cancelled or none is
+		/// chosen.
+		/// </summary>
+		public static bool SelectAndSetNanoflow(CallNanoflowClientAction action, Nanoflow current)
+		{
+			var result = SelectNanoflow(action, current);
+			if (!result.HasValue || result.Value == null)
+			{
+				return false;
+			}
+
+			UndoManager.Do(action, Localizations.I18n("select nanoflow"), () => action.SetNanoflowAndFixParameters(result.Value.Identifier as NanoflowIdentifier));
+			return true;
+		}
+
+		private static SelectorResult<Nanoflow> SelectNanoflow(CallNanoflowClientAction action, Nanoflow current)
+		{
+			// A new nanoflow gets a parameter per page variable the action can pass.
+			var parameters = ParameterResolutionUtil.GetNewFlowParameters(action).Select(p => new NameAndType(p.Name, p.Type)).ToList();
+			return CommonSelectors.SelectNanoflow(action, current, parameters, DataType.Void);
 		}
 
 		public static void WriteNanoflow(this Nanoflow nanoflow, JsonWriter writer, IExportContext context)
