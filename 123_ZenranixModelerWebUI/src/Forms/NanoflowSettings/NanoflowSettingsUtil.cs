@@ -22,7 +22,7 @@ namespace Zenranix.Modeler.WebUI.Forms.NanoflowSettings
 	public static class NanoflowSettingsUtil
 	{
 		public static void CheckNanoflow(this IHasNanoflowSettings nanoflowSettings, IProblems problems) =>
-			nanoflowSettings.CheckSignature<Nanoflow, NanoflowParameterMapping>(nanoflowSettings.GetConfig(), problems);
+			ParameterResolutionUtil.CheckSignature<Nanoflow, NanoflowParameterMapping>(nanoflowSettings, nanoflowSettings.GetConfig(), problems);
 
 		/// <summary>
 		/// Writes the "nanoflow" reference, then "paramsSpec" if requested, then "allowedRoles"
