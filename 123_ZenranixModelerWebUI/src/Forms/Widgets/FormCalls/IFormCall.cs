@@ -30,5 +30,12 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.FormCalls
 		/// Gets the form id.
 		/// </summary>
 		Identifier FormId { get; }
+
+		/// <summary>
+		/// The widgets given for the called form's placeholders, one per placeholder name.
+		/// </summary>
+		IEnumerable<FormCallArgument> Arguments { get; }
+
+		void RemoveArgument(FormCallArgument argument);
 	}
 }
