@@ -61,6 +61,20 @@ public abstract class StorageObject : IStorageObject
 		}
 	}
 
+	/// <summary>
+	/// Brings an object stored by an older version up to date once it and its whole unit are loaded;
+	/// returns whether it changed anything.
+	/// </summary>
+	protected virtual bool Convert()
+	{
+		return false;
+	}
+
+	internal bool ConvertAfterLoad()
+	{
+		return Convert();
+	}
+
 	public override int GetHashCode()
 	{
 		// Hashes on ID, which is mutable, so changing ID while the object is in a hashed set loses

@@ -23,6 +23,7 @@ namespace Zenranix.Modeler.Storage.Operations
         /// </summary>
         private readonly Dictionary<Guid, IStorageObject> idToObject = new Dictionary<Guid, IStorageObject>();
         private readonly IList<StorageValueError> valueErrors = new List<StorageValueError>();
+        private readonly List<IStorageObject> constructedObjects = new List<IStorageObject>();
 
         public UnitContentsLoader(IDatabaseLog databaseLog, ITypeCache typeCache, bool loadContainedUnits = false)
         {
@@ -38,12 +39,29 @@ namespace Zenranix.Modeler.Storage.Operations
         public IStorageUnit ConstructUnitFromContents(IStorageUnit container, byte[] contents)
         {
             var jsonObject = ContentsUtil.ParseBson(contents);
-            return (IStorageUnit) ConstructObjectInternal(null, container, jsonObject);
+            var unit = (IStorageUnit) ConstructObjectInternal(null, container, jsonObject);
+            ConvertConstructedObjects();
+            return unit;
         }
 
         public IStorageObject ConstructObject(IStorageObject container, JObject jObject)
         {
-            return ConstructObjectInternal(null, container, jObject);
+            var obj = ConstructObjectInternal(null, container, jObject);
+            ConvertConstructedObjects();
+            return obj;
+        }
+
+        /// <summary>
+        /// Runs each built object's conversion once everything of this load is filled in, so a
+        /// conversion may read its container and children.
+        /// </summary>
+        private void ConvertConstructedObjects()
+        {
+            foreach (var obj in constructedObjects)
+            {
+                (obj as StorageObject)?.ConvertAfterLoad();
+            }
+            constructedObjects.Clear();
         }
 
         private IStorageObject ConstructObjectInternal(IStorageUnit containingUnit, IStorageObject container, JObject jObject)
@@ -55,6 +73,7 @@ namespace Zenranix.Modeler.Storage.Operations
             var cachedType = typeCache.GetCachedType(typeName);
             var obj = cachedType.CreateInstance(container, container?.GetType());
             obj.ID = ContentsUtil.GetGuidFromBson(jObject["$ID"]);
+            constructedObjects.Add(obj);
 
             // Units are left out of the map, so primitive references can only point at non-unit
             // objects.

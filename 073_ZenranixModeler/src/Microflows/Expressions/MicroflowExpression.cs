@@ -140,6 +140,20 @@ namespace Zenranix.Modeler.Microflows.Expressions
 			}
 		}
 
+		public void CollectUsages(AddUsageCallback addUsage, IDocumentObject origin, string propertyName = "", Func<string> getPropertyName = null)
+		{
+			if (expr != null)
+			{
+				var identifiers = new List<Identifier>();
+				expr.ForEachExpr(e => e.CollectIdentifiers(identifiers));
+
+				foreach (var identifier in identifiers)
+				{
+					addUsage(origin, identifier, propertyName, getPropertyName);
+				}
+			}
+		}
+
 		public void Check(IDocumentObject origin, IProblems problems, string propertyName = "")
 		{
 			Check(origin, problems, () => propertyName);
