@@ -2,19 +2,20 @@ namespace Zenranix.Modeler.Microflows
 {
 	using System.Collections.Generic;
 	using Common;
+	using CallableDocument;
 
 	/// <summary>
 	/// Flows and ObjectCollection hold the microflow's flows and its objects.
 	/// </summary>
-	public interface IMicroflowBase : INamedDocument
+	public interface IMicroflowBase : INamedDocument, ICallableDocument<IMicroflowParameter>
 	{
 		IMicroflowObjectCollection ObjectCollection { get; }
 		IList<IFlow> Flows { get; }
 
 		IEnumerable<Variable> GetInputVariables();
-		IList<IMicroflowParameter> GetParameters();
+		new IList<IMicroflowParameter> GetParameters();
 
-		DataType ReturnType { get; }
+		new DataType ReturnType { get; }
 		/// <summary>
 		/// GetAll is constrained to IMicroflowObject types, so only microflow objects can be
 		/// requested.

@@ -4,6 +4,7 @@ using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Core;
+using Zenranix.Modeler.CallableDocument;
 
 namespace Zenranix.Modeler.Microflows
 {
@@ -11,7 +12,7 @@ namespace Zenranix.Modeler.Microflows
 	/// UIName sets "Parameter" as the name shown for this interface.
 	/// </summary>
 	[UIName("Parameter")]
-	public interface IMicroflowParameter : IMicroflowObject, IIdentifiable
+	public interface IMicroflowParameter : IMicroflowObject, IIdentifiable, ICallableDocumentParameter
 	{
 		DataType Type { get; }
 	}

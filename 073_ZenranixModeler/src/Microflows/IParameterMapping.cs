@@ -7,7 +7,7 @@ namespace Zenranix.Modeler.Microflows
 		/// <summary>
 		/// The parameter is referred to by an Identifier rather than by a direct reference.
 		/// </summary>
-		Identifier<IMicroflowParameter> ParameterId { get; }
+		IIdentifier<CallableDocument.ICallableDocumentParameter> ParameterId { get; }
 		Expressions.MicroflowExpression Argument { get; set; }
 	}
 }

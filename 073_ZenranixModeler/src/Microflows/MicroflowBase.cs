@@ -892,6 +892,11 @@ namespace Zenranix.Modeler.Microflows
 				select p).ToList<IMicroflowParameter>();
 		}
 
+		System.Collections.Generic.IEnumerable<Zenranix.Modeler.CallableDocument.ICallableDocumentParameter> Zenranix.Modeler.CallableDocument.ICallableDocument.GetParameters()
+		{
+			return GetParameters();
+		}
+
 		public ICopyable GetCopy()
 		{
 			return (MicroflowBase)Replicator.MakeCopy<MicroflowBase>(this, (IStorageObject)this.Container, typeof(FolderBase));

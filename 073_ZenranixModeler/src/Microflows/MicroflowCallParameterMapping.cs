@@ -18,7 +18,7 @@ namespace Zenranix.Modeler.Microflows
         /// Exposes the microflow-specific identifier through the general identifier type that the
         /// interface expects.
         /// </summary>
-        Identifier<IMicroflowParameter> IParameterMapping.ParameterId { get { return ParameterId; } }
+        IIdentifier<CallableDocument.ICallableDocumentParameter> IParameterMapping.ParameterId { get { return ParameterId; } }
         public void Postprocess()
         {
             // The container's container is the call action, and its scope variables are the ones

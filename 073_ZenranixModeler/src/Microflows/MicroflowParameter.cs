@@ -31,6 +31,7 @@ namespace Zenranix.Modeler.Microflows
         public static readonly Size DEFAULT_SIZE = new Size(DEFAULT_WIDTH, DEFAULT_HEIGHT);
         public const string DEFAULT_NAME = "";
         public const string DEFAULT_DOCUMENTATION = "";
+        public const bool DEFAULT_IS_REQUIRED = true;
 
         private readonly Lazy<IIconManager> iconManager = new Lazy<IIconManager>(() => Utility.DIContainer.ServiceLocator.Resolve<IIconManager>());
 
@@ -65,6 +66,7 @@ namespace Zenranix.Modeler.Microflows
             variableName = name;
             _variableType = new UndoAware<DataTypeStorage>(this, variableType);
             _documentation = new UndoAware<string>(this, DEFAULT_DOCUMENTATION);
+            _isRequired = new UndoAware<bool>(this, DEFAULT_IS_REQUIRED);
 
             // The undo-aware field is assigned directly above, so the owner link and the size are
             // set through JustDo rather than through the property setters.
@@ -117,6 +119,7 @@ namespace Zenranix.Modeler.Microflows
         #endregion
 
         private readonly UndoAware<string> _documentation;
+        private readonly UndoAware<bool> _isRequired;
 
         #region Properties
 
@@ -164,6 +167,13 @@ namespace Zenranix.Modeler.Microflows
         {
             get { return _documentation.Value; }
             set { _documentation.Value = value; }
+        }
+
+        [ModelProperty("IsRequired", RetentionType.Full, SdkName = "isRequired")]
+        public bool IsRequired
+        {
+            get { return _isRequired.Value; }
+            set { _isRequired.Value = value; }
         }
         #endregion
 

@@ -16,7 +16,7 @@ namespace Zenranix.Modeler.Microflows
 		private readonly UndoAware<MicroflowExpression> _argument;
 		private readonly UndoAware<Expression> _argumentModel;
 
-		Identifier<IMicroflowParameter> IParameterMapping.ParameterId => ParameterId;
+		IIdentifier<CallableDocument.ICallableDocumentParameter> IParameterMapping.ParameterId => ParameterId;
 		
 		public void Postprocess()
 		{

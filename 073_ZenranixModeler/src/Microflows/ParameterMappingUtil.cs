@@ -13,7 +13,7 @@ namespace Zenranix.Modeler.Microflows
             {
                 // The owning document must be a MicroflowBase; otherwise the cast throws.
                 var context = ((MicroflowBase) parameterMapping.GetDocument()).CreateExpressionContext(scopeVariables);
-                var parameter = IdentifierUtil.Resolve<IMicroflowParameter>(parameterMapping.ParameterId, parameterMapping);
+                var parameter = IdentifierUtil.Resolve<CallableDocument.ICallableDocumentParameter>(parameterMapping.ParameterId, parameterMapping);
                 // An unresolved parameter adds no expected type, but the argument is still
                 // postprocessed.
                 if (parameter != null)

@@ -27,7 +27,7 @@ namespace Zenranix.Modeler.Microflows
         /// </summary>
         private readonly UndoAware<Expression> _argumentModel;
 
-        Identifier<IMicroflowParameter> IParameterMapping.ParameterId
+        IIdentifier<CallableDocument.ICallableDocumentParameter> IParameterMapping.ParameterId
         {
             get { return ParameterId; }
         }

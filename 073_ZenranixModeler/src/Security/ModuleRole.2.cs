@@ -112,7 +112,7 @@ namespace Zenranix.Modeler.Security
 
 			// The user-role check only applies while security is on; with it off, an unassigned
 			// module role raises no warning.
-			if (security.SecurityLevel != SecurityLevel.Off)
+			if (security.SecurityLevel != SecurityLevel.CheckNothing)
 			{
 				// Warns when no user role includes this module role.
 				bool occursInUserRole = security.UserRoles.Any(r => r.ModuleRoleIds.Contains(Identifier));

@@ -70,7 +70,7 @@ namespace Zenranix.Modeler.WebUI.Visitors
       {
         var microflow = microflowAction.MicroflowSettings.MicroflowId.ApplyResolve(obj);
         // An unresolved microflow prunes the action; with security off every role may call it.
-        return microflow != null && (microflow.GetProject().Security.SecurityLevel == SecurityLevel.Off || microflow.GetAllowedUserRoleIds().Contains(userRoleId));
+        return microflow != null && (microflow.GetProject().Security.SecurityLevel == SecurityLevel.CheckNothing || microflow.GetAllowedUserRoleIds().Contains(userRoleId));
       }
 
       var pageSettings = obj as PageSettings;
@@ -80,7 +80,7 @@ namespace Zenranix.Modeler.WebUI.Visitors
       if (pageSettings != null && !(pageSettings.Container is ShowPageAction))
       {
         var page = pageSettings.PageId.ApplyResolve(obj);
-        return page != null && (page.GetProject().Security.SecurityLevel == SecurityLevel.Off || page.GetAllowedUserRoleIds().Contains(userRoleId));
+        return page != null && (page.GetProject().Security.SecurityLevel == SecurityLevel.CheckNothing || page.GetAllowedUserRoleIds().Contains(userRoleId));
       }
 
       return true;

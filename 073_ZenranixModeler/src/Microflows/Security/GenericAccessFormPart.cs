@@ -25,7 +25,7 @@ namespace Zenranix.Modeler.Microflows.Security
 		/// </summary>
 		public bool Show(Core.IModule module, Projects.Security.SecurityLevel securityLevel)
 		{
-			return securityLevel != Projects.Security.SecurityLevel.Off;
+			return securityLevel != Projects.Security.SecurityLevel.CheckNothing;
 		}
 
 		public IModuleSecurityFormTabPage CreateTabPage(ModuleSecurity moduleSecurity)
@@ -61,7 +61,7 @@ namespace Zenranix.Modeler.Microflows.Security
 		/// </summary>
 		public bool Show(Core.IModule module, Projects.Security.SecurityLevel securityLevel)
 		{
-			return securityLevel != Projects.Security.SecurityLevel.Off;
+			return securityLevel != Projects.Security.SecurityLevel.CheckNothing;
 		}
 
 		public IModuleSecurityFormTabPage CreateTabPage(ModuleSecurity moduleSecurity)

@@ -135,7 +135,7 @@ namespace Zenranix.Modeler.Projects.Security {
 		/// not Off; with level Off and the flag true this returns false.
 		/// </summary>
 		internal Boolean GetEnableDemoUsersRuntime() {
-			Boolean enableDemoUsers = EnableDemoUsers && SecurityLevel != SecurityLevel.Off;
+			Boolean enableDemoUsers = EnableDemoUsers && SecurityLevel != SecurityLevel.CheckNothing;
 			return enableDemoUsers;
 		}
 
@@ -231,7 +231,7 @@ namespace Zenranix.Modeler.Projects.Security {
 		/// guest checks run at every level.
 		/// </summary>
 		public void Check(IProblems problems) {
-			if (SecurityLevel != SecurityLevel.Off) {
+			if (SecurityLevel != SecurityLevel.CheckNothing) {
 				Result nameCheckResult = NameUtil.IsValidName(AdminNameConfig, AdminUserName);
 				problems.AddErrorIfFailed(nameCheckResult)
 					.AtProperty(this, "Administrator user name");
@@ -326,7 +326,7 @@ namespace Zenranix.Modeler.Projects.Security {
 		/// marketplace or user module but not configured makes it incomplete.
 		/// </summary>
 		public Boolean IsComplete() {
-			if (SecurityLevel == SecurityLevel.Off) {
+			if (SecurityLevel == SecurityLevel.CheckNothing) {
 				return true;
 			}
 

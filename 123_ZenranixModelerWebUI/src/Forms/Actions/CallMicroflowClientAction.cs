@@ -66,7 +66,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Actions
         public override IEnumerable<UserRoleIdentifier> GetAllowedRoles()
         {
             var microflow = MicroflowSettings.Microflow;
-            if (microflow == null || GetProject().Security.SecurityLevel == SecurityLevel.Off)
+            if (microflow == null || GetProject().Security.SecurityLevel == SecurityLevel.CheckNothing)
                 return null;
             return microflow.GetAllowedUserRoleIds();
         }

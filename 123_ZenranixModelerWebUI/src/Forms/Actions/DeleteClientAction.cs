@@ -201,7 +201,7 @@ public sealed class DeleteClientAction : ClientAction, ISourceVariableContainer,
     public override IEnumerable<UserRoleIdentifier>? GetAllowedRoles()
     {
         // Null means no role restriction; it only applies at production security level.
-        if (GetProject().Security.SecurityLevel != SecurityLevel.Production) return null;
+        if (GetProject().Security.SecurityLevel != SecurityLevel.CheckEverything) return null;
         var roles = new HashSet<UserRoleIdentifier>();
         var entity = GetSourceEntity();
         // An empty set, unlike null, means no role is allowed.

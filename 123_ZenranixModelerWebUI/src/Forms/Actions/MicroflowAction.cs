@@ -83,7 +83,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Actions
         {
             // Returns null, meaning no restriction, when security is off or no microflow is
             // chosen.
-            if (this.GetProject().Security.SecurityLevel == Zenranix.Modeler.Projects.Security.SecurityLevel.Off ||
+            if (this.GetProject().Security.SecurityLevel == Zenranix.Modeler.Projects.Security.SecurityLevel.CheckNothing ||
                 MicroflowSettings.MicroflowId == null)
                 return null;
 

@@ -60,7 +60,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Actions
         public override IEnumerable<UserRoleIdentifier> GetAllowedRoles()
         {
             var page = PageSettings.Page;
-            if (page == null || GetProject().Security.SecurityLevel == SecurityLevel.Off)
+            if (page == null || GetProject().Security.SecurityLevel == SecurityLevel.CheckNothing)
                 return null;
             return page.GetAllowedUserRoleIds();
         }

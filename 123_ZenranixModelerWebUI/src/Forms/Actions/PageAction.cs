@@ -88,7 +88,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Actions
         {
             // Returns null, meaning no role restriction, when security is off or no page is
             // chosen.
-            if (this.GetProject().Security.SecurityLevel == Zenranix.Modeler.Projects.Security.SecurityLevel.Off ||
+            if (this.GetProject().Security.SecurityLevel == Zenranix.Modeler.Projects.Security.SecurityLevel.CheckNothing ||
                 PageSettings.PageId == null)
                 return null;
 

@@ -60,7 +60,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Common
 		{
 			// Null when security is off or no page is chosen; otherwise the opened page's allowed
 			// roles.
-			return GetProject().Security.SecurityLevel == SecurityLevel.Off || PageSettings.PageId == null ? null : PageSettings.Page.AllowedUserRoleIds;
+			return GetProject().Security.SecurityLevel == SecurityLevel.CheckNothing || PageSettings.PageId == null ? null : PageSettings.Page.AllowedUserRoleIds;
 		}
 	}
 }

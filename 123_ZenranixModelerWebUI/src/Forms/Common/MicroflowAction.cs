@@ -66,7 +66,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Common
 		{
 			// Null when security is off or no microflow is set; otherwise the resolved microflow's
 			// roles.
-			return GetProject().Security.SecurityLevel == SecurityLevel.Off || MicroflowSettings.MicroflowId == null
+			return GetProject().Security.SecurityLevel == SecurityLevel.CheckNothing || MicroflowSettings.MicroflowId == null
 				? null
 				: MicroflowSettings.MicroflowId.Resolve(this).GetAllowedUserRoleIds();
 		}

@@ -47,7 +47,7 @@ namespace Zenranix.Modeler.WebUI.Forms.NanoflowSettings
 			var project = nanoflow.GetProject();
 			// Roles are written only when security is on, so with security off the "allowedRoles"
 			// key is absent rather than an empty array.
-			if (project.Security.SecurityLevel != SecurityLevel.Off) {
+			if (project.Security.SecurityLevel != SecurityLevel.CheckNothing) {
 				writer.WriteStartArrayProperty("allowedRoles");
 				project.ComputeAllowedUserRoles(nanoflow.AllowedRoleIds).ForEach(r => writer.WriteValue(r.ToString()));
 				writer.WriteEndArray();

@@ -12,6 +12,7 @@ using Zenranix.Modeler.WebUI.Forms.Documents.Layouts;
 using Zenranix.Modeler.WebUI.Forms.Documents.Pages;
 using Zenranix.Modeler.WebUI.Forms.Exporter;
 using Zenranix.Modeler.WebUI.Forms.Widgets;
+using Zenranix.Modeler.WebUI.Pages;
 using Zenranix.Modeler.WebUI.RuntimeOperationSchemas;
 using Zenranix.Modeler.Workflows.Model;
 using Newtonsoft.Json;

@@ -10,6 +10,7 @@ using Zenranix.Modeler.Utility.DIContainer;
 using Zenranix.Modeler.WebUI.Forms.Actions;
 using Zenranix.Modeler.WebUI.Forms.Exporter;
 using Zenranix.Modeler.WebUI.Forms.Widgets;
+using Zenranix.Modeler.WebUI.Pages;
 using Zenranix.Modeler.WebUI.RuntimeOperationSchemas;
 using Zenranix.Modeler.Workflows.Model;
 using Newtonsoft.Json;
