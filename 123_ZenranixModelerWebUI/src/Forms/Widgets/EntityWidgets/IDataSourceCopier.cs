@@ -1,3 +1,4 @@
+using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources.Database;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources.XPath;
 
