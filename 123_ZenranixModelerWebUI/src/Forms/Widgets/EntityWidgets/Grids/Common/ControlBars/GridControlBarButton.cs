@@ -1,6 +1,7 @@
 using Zenranix.Common.Util;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Storage;
+using Zenranix.Modeler.Storage.Caches;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Forms.Common;
 using Zenranix.Modeler.WebUI.Forms.Common.Expressions;
@@ -45,7 +46,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.Contro
 
             // When the grid allows no selection, a button that acts on the selection is allowed
             // only if it is the default button.
-            if (Container.Container.SelectionMode == SelectionModeEnum.NoSelection && ButtonOperatesOnSelection() && !IsDefaultButton)
+            if (Container.Container.SelectionMode == GridSelectionMode.None && ButtonOperatesOnSelection() && !IsDefaultButton)
                 problems.AddError(ProblemDescriptions.CE0520__NONDEFAULT_BUTTON_THAT_OPERATES_ON_SELECTION_CANNOT_BE_USED_IF_SELECTION_MODE_OF_GRID_NO_SELECTION).At(this);
         }
 
@@ -106,6 +107,28 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.Contro
 
         protected GridControlBarButton(IControlBar container) : base(container) { }
 
+        /// <summary>
+        /// The caption a new button starts with, in English and Dutch.
+        /// </summary>
+        protected void InitCaption(string englishCaption, string dutchCaption) {
+            Caption.Set("en_US", englishCaption);
+            Caption.Set("nl_NL", dutchCaption);
+        }
+
         public override string GetHelpPageName() => "control-bar";
+
+        #region SDK
+
+        protected virtual string GetSdkTypeName() {
+            return "Pages$" + GetType().Name;
+        }
+
+        protected virtual void WriteSdkProperties(ITypeCache typeCache, JsonWriter writer, bool onlyPublic) {
+            writer.WriteProperty("name", Name);
+            writer.WriteProperty("class", Class);
+            writer.WriteProperty("style", Style);
+        }
+
+        #endregion
     }
 }
