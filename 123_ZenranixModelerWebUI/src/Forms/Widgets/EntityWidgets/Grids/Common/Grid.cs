@@ -19,7 +19,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common
 	/// reference set selector), with a control bar of buttons that act on the selected rows.
 	/// </summary>
 	[ModelClass("Forms", "Grid", SdkName = "Pages$Grid")]
-	public abstract class Grid : EntityWidget, IGrid
+	public abstract class Grid : EntityWidget, IGrid, IGridBaseSourceContainer
 	{
 		private readonly UndoAware<GridControlBar> _controlBar;
 		private readonly UndoAware<bool> _isControlBarVisible;
@@ -146,6 +146,15 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common
 		public EditableEnum Editable
 		{
 			get { return EditableEnum.Never; }
+		}
+
+		/// <summary>
+		/// The search bar a new database source of the grid starts with: folded, behind a search
+		/// button.
+		/// </summary>
+		public virtual SearchBarTypeEnum DefaultSearchBarType
+		{
+			get { return SearchBarTypeEnum.FoldableClosed; }
 		}
 
 		public override bool DataSourceIsList
