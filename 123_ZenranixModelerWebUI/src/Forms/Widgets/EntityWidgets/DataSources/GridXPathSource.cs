@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Zenranix.Modeler.Authorization;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.DomainModels.Paths;

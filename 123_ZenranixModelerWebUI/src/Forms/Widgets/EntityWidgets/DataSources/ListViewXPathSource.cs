@@ -1,5 +1,4 @@
 using System;
-using Zenranix.Modeler.Authorization;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.DomainModels.Paths;
@@ -12,7 +11,6 @@ using Zenranix.Modeler.WebUI.Forms.Common;
 using Zenranix.Modeler.WebUI.Forms.Exporter;
 using Zenranix.Modeler.WebUI.RetrievalSchemas;
 using Zenranix.Modeler.XPathConstraints;
-using Zenranix.Modeler.XPath.Parse;
 using Newtonsoft.Json;
 using Zenranix.Common;
 

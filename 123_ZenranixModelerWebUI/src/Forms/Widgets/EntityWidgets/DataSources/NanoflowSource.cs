@@ -16,8 +16,6 @@ using Zenranix.Modeler.WebUI.Forms.NanoflowSettings;
 using Zenranix.Modeler.WebUI.Forms.MicroflowSettingss;
 using Zenranix.Modeler.Undo;
 using Newtonsoft.Json;
-using Zenranix.Modeler.Microflows.CaptionParsing;
-using Zenranix.Modeler.Common.ConnectorObjects;
 using Zenranix.Modeler.Microflows.Actions;
 using System.Linq;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets;

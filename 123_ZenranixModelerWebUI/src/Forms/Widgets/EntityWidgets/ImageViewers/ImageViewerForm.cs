@@ -12,10 +12,6 @@ using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.DataTypes;
 using Zenranix.Modeler.Utility.Collections;
-using Zenranix.Modeler.DomainModels.Operations;
-using Zenranix.Modeler.Utility.Precondition;
-using Zenranix.Modeler.Utility.BulkScanner;
-using Zenranix.Modeler.Utility.Mutating;
 using Zenranix.Modeler.DomainModels.Paths;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.ImageViewers
@@ -24,9 +20,9 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.ImageViewers
     /// Property panel for an image viewer widget, reading and writing the widget's default image,
     /// size, display mode and click behavior.
     /// </summary>
-    internal class ImageViewerForm : EntityWidgetForm<DynamicImageViewer, ImageViewerView>
+    internal class ImageViewerForm : EntityWidgetForm<DynamicImageViewer, DynamicImageViewerView>
     {
-        public ImageViewerForm(ImageViewerView view) : base(view) { }
+        public ImageViewerForm(DynamicImageViewerView view) : base(view) { }
 
         protected override void CollectGeneralControls(IGroup group)
         {
