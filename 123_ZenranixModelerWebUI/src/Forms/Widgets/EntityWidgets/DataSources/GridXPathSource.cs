@@ -93,6 +93,11 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources
             }
         }
 
+        void IHasUsages.CollectUsages(AddUsageCallback addUsage)
+        {
+            CollectUsages(new UsagesInfo(addUsage));
+        }
+
         public void CollectUsages(UsagesInfo usages)
         {
             if (XPathConstraint != null)

@@ -1,5 +1,6 @@
 using System;
 using Zenranix.Modeler.Common;
+using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.DomainModels.Paths;
 using Zenranix.Modeler.DomainModels.Refs;
@@ -120,6 +121,11 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources
             }
         }
 
+        void IHasUsages.CollectUsages(AddUsageCallback addUsage)
+        {
+            CollectUsages(new UsagesInfo(addUsage));
+        }
+
         public void CollectUsages(UsagesInfo usages)
         {
             if (XPathConstraint != null)
@@ -147,13 +153,13 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources
                 x => XPathConstraint = x);
         }
 
-        protected override string GetDescriptionDetails()
+        protected override LocalizableString GetDescriptionDetails()
         {
             // For example, a path over association "Orders" gives ", by XPath over association
             // 'Orders'"; only the first step is named.
-            return EntityPath != null
+            return Localizations.NotI18n(EntityPath != null
                 ? (EntityPath.HasSteps ? ", by XPath over association '" + EntityPath.Steps[0].AssociationId.Name + "'" : ", by XPath")
-                : "";
+                : "");
         }
 
         public override void WriteProperties(IExportContext context, JsonWriter writer)

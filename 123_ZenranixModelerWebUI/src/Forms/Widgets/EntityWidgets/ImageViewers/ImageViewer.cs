@@ -112,7 +112,12 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.ImageViewers
             get { return false; }
         }
 
-        void IHasUsages.CollectUsages(UsagesInfo usages)
+        void IHasUsages.CollectUsages(AddUsageCallback addUsage)
+        {
+            CollectUsages(new UsagesInfo(addUsage));
+        }
+
+        private void CollectUsages(UsagesInfo usages)
         {
             usages.AddUsage(this, DefaultImageId);
         }

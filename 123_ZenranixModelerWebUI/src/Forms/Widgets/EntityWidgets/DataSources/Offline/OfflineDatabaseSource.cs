@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Zenranix.Modeler.Common;
+using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.DomainModels.Paths;
 using Zenranix.Modeler.Projects;
@@ -79,18 +80,18 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources.Offline
 		{
 			return AvailableButtonTypes.GetAllowedButtonTypesFor<OfflineDatabaseSource>();
 		}
-		protected override string GetDescriptionDetails()
+		protected override LocalizableString GetDescriptionDetails()
 		{
 			if (base.EntityPath == null)
 			{
-				return "";
+				return LocalizableString.Empty;
 			}
 			if (base.EntityPath.HasSteps)
 			{
 				// At most one step is allowed, so the first step names the whole association.
-				return string.Format(", from offline database over association '{0}'", base.EntityPath.Steps[0].AssociationId.Name);
+				return Localizations.NotI18n(string.Format(", from offline database over association '{0}'", base.EntityPath.Steps[0].AssociationId.Name));
 			}
-			return ", from offline database";
+			return Localizations.NotI18n(", from offline database");
 		}
 		/// <summary>
 		/// Exports "offlineReference" with the path when an association is followed, otherwise

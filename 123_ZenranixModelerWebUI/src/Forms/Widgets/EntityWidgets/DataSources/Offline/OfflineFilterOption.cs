@@ -143,6 +143,11 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources.Offline
 				}).At(this, propertyName);
 			}
 		}
+		void IHasUsages.CollectUsages(AddUsageCallback addUsage)
+		{
+		    CollectUsages(new UsagesInfo(addUsage));
+		}
+
 		public void CollectUsages(UsagesInfo usages)
 		{
 			usages.AddUsage(this, this.AttributeId, "Filter");

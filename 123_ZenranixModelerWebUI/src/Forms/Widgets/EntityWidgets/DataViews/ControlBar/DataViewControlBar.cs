@@ -84,7 +84,12 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataViews.ControlBa
 		/// <summary>
 		/// Usages found inside the bar are skipped when the data view does not allow a control bar.
 		/// </summary>
-		void IHasUsages.CollectUsages(UsagesInfo usages)
+		void IHasUsages.CollectUsages(AddUsageCallback addUsage)
+		{
+		    CollectUsages(new UsagesInfo(addUsage));
+		}
+
+		private void CollectUsages(UsagesInfo usages)
 		{
 			if (!Container.IsControlBarAllowed)
 				usages.SkipChildren = true;

@@ -3,6 +3,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.WebUI.Forms.Actions;
 using Zenranix.Modeler.WebUI.Forms.ButtonBars;
+using Zenranix.Modeler.WebUI.Forms.ControlBars;
 using Zenranix.Modeler.WebUI.Forms.Common;
 using Zenranix.Modeler.WebUI.Forms.ConditionSettings;
 using Zenranix.Modeler.WebUI.Forms.Icons;
