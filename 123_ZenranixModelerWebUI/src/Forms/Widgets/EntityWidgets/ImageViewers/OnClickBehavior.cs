@@ -25,9 +25,13 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.ImageViewers
 
 		public abstract void CollectControls(IGroup grp);
 
-		protected override void WriteSdkProperties(ITypeCache typeCache, JsonWriter writer, bool onlyPublic)
+		protected virtual string GetSdkTypeName()
 		{
-			base.WriteSdkProperties(typeCache, writer, onlyPublic);
+			return "Pages$" + GetType().Name;
+		}
+
+		protected virtual void WriteSdkProperties(ITypeCache typeCache, JsonWriter writer, bool onlyPublic)
+		{
 		}
 
 		/// <summary>

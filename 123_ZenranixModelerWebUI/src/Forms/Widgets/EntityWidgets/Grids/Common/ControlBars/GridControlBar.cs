@@ -7,7 +7,6 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Forms.Common;
 using Zenranix.Modeler.WebUI.Forms.ControlBars;
 using Zenranix.Modeler.WebUI.Forms.Elements;
-using Zenranix.Modeler.WebUI.Forms.Elements.Exporting;
 using Zenranix.Modeler.WebUI.Forms.Exporter;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.ControlBars.NewButtons;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.ControlBars.SearchButtons;
