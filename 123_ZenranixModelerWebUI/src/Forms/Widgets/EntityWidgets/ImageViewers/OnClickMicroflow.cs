@@ -69,6 +69,23 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.ImageViewers
 			return "Pages$OnClickMicroflow";
 		}
 
+		/// <summary>
+		/// The same settings as MicroflowSettingsConfig, in the form the microflow settings of the
+		/// page model take.
+		/// </summary>
+		public FlowSettingsConfig FlowSettingsConfig
+		{
+			get
+			{
+				return new FlowSettingsConfig("On click")
+				{
+					SupportsValidation = true,
+					SupportsProgress = true,
+					SupportsAsynchronous = true
+				};
+			}
+		}
+
 		public MicroflowSettingsConfig MicroflowSettingsConfig
 		{
 			get
