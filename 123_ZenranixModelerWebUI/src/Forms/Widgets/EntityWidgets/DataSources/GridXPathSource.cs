@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Zenranix.Modeler.Authorization;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.DomainModels.Paths;
@@ -92,6 +91,11 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources
             {
                 _xPathConstraint.Value = value;
             }
+        }
+
+        void IHasUsages.CollectUsages(AddUsageCallback addUsage)
+        {
+            CollectUsages(new UsagesInfo(addUsage));
         }
 
         public void CollectUsages(UsagesInfo usages)
