@@ -11,7 +11,7 @@ using Zenranix.Modeler.WebUI.Forms.Exporter;
 using Zenranix.Modeler.WebUI.Forms.Widgets;
 using Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.Tables;
 using Zenranix.Modeler.WebUI.Security;
-using IWidget = Zenranix.Modeler.WebUI.Forms.Elements.IWidget;
+using IWidget = Zenranix.Modeler.WebUI.Forms.Widgets.IWidget;
 using Zenranix.Modeler.Plugins;
 
 #pragma warning disable 660,661 // == or GetHashCode missing
@@ -24,7 +24,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.GenericTable
     /// </summary>
     [FocusObject]
     [ModelClass("Forms", "DbTableCell")]
-    public class TableCell : DocumentObject<Table>, IWidgetContainer, ICheckSecurity, IThemable
+    public class TableCell : DocumentObject<Table>, IFormsElement, IWidgetContainer, ICheckSecurity, IThemable
     {
         /// <summary>
         /// Every editable field goes through UndoAware so property changes are recorded for undo.
@@ -33,6 +33,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.GenericTable
         private readonly UndoAware<string> _style;
         private readonly UndoAware<TableCellRenderModeType> _renderMode;
         private readonly MaybeWidget maybeWidget;
+        private readonly UndoAware<Appearance> _appearance;
 
         public TableCell(Table container)
             : base(container)
@@ -43,6 +44,20 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.GenericTable
             // Widget, StorageWidget, RemoveChild and ReplaceChild all delegate to this holder, so
             // the cell has no widget state of its own.
             maybeWidget = new MaybeWidget(this);
+            _appearance = new UndoAware<Appearance>(this, null);
+            Appearance = new Appearance(this);
+        }
+
+        [ModelProperty("Appearance", RetentionType.Owned)]
+        public Appearance Appearance
+        {
+            get { return _appearance.Value; }
+            set
+            {
+                _appearance.Value = value;
+                if (value != null)
+                    value.Container = this;
+            }
         }
 
         [ModelProperty("Class", RetentionType.Value)]
@@ -193,7 +208,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.GenericTable
             get { return TableUtil.Width(this); }
         }
 
-        internal void WriteTemplate(FormWriter formWriter, ExportContext context)
+        internal void WriteTemplate(FormWriter formWriter, IWebExportContext context)
         {
             System.Xml.XmlTextWriter writer = formWriter.Writer;
             writer.WriteStartElement(RenderMode == TableCellRenderModeType.Header ? "th" : "td");
@@ -257,7 +272,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.GenericTable
             return TableUtil.CanUnmerge(this);
         }
 
-        public bool CheckSecurity(SecurityCheckInfo info)
+        public bool CheckSecurity(ISecurityCheckInfo info)
         {
             // Security checking is decided by the row at the cell's top edge, so a cell spanning
             // several rows follows only its first row.

@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
-using Zenranix.Modeler.Client;
 using System.Linq;
 using System.Drawing;
 using Zenranix.Modeler.FormEditorControls;
-using Zenranix.Modeler.WebUI.Forms.Tools.Elements;
 using Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.GenericTable;
 using Zenranix.Modeler.Utility.TableSizeSelector;
 using Zenranix.Modeler.Properties;
@@ -13,7 +11,6 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Common.Tasks;
 using Zenranix.Modeler.Plugins;
 using Zenranix.Modeler.WebUI.Forms.Common;
-using Zenranix.Modeler.Plugins.StandardPlugin;
 using Zenranix.Modeler.WebUI.Forms.Actions;
 using Zenranix.Modeler.WebUI.Forms.Elements;
 using Zenranix.Modeler.Undo;

@@ -1,7 +1,5 @@
 using Zenranix.Modeler.Core.View.FormRegistry;
 using Zenranix.Modeler.WebUI.Forms.Common;
-using Zenranix.Modeler.WebUI.Forms.Widgets.Microflows;
-using Zenranix.Modeler.WebUI.Forms.Widgets.Navigations;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.GenericTable;
 
