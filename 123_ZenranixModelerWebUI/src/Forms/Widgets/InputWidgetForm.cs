@@ -2,10 +2,9 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets
 {
   using Zenranix.Modeler.Utility;
   using Zenranix.Modeler.WebUI.Forms.ConditionSettings;
-  using Zenranix.Modeler.WebUI.Forms.Main;
+  using Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets;
   using Zenranix.Modeler.UIFramework;
   using System.Diagnostics.CodeAnalysis;
-  using Zenranix.Modeler.Utility.Templates;
 
 
   /// <summary>

@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
-using Zenranix.Modeler.Dialogs;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Texts;
 using Zenranix.Modeler.Utility;

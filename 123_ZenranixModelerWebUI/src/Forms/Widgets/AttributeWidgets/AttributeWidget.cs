@@ -64,6 +64,11 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets
         }
 
         /// <summary>
+        /// The path of an attribute widget starts from the entity of its enclosing data container.
+        /// </summary>
+        bool IHaveAttributePath.UsesContextEntity => true;
+
+        /// <summary>
         /// Adds at most one error, tied to the "Attribute (path)" property, and returns false when
         /// the binding is missing or rejected.
         /// </summary>

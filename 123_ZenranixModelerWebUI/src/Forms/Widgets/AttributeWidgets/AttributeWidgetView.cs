@@ -9,7 +9,6 @@ using Zenranix.Modeler.DomainModels.Paths;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Trees;
-using Zenranix.Modeler.WebUI.Forms.Bases.Dom;
 using Zenranix.Modeler.WebUI.Forms.Elements;
 using Zenranix.Modeler.Undo;
 

@@ -1,8 +1,6 @@
 using System.Drawing;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Common.Tasks;
-using Zenranix.Modeler.WebUI.Forms.Dom;
-using Zenranix.Modeler.WebUI.Forms.Documents.Bases.Widgets;
 using Zenranix.Modeler.WebUI.Forms.Elements;
 using Zenranix.Modeler.WebUI.Forms.MicroflowSettingss;
 

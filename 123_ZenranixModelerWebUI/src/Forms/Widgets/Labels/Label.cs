@@ -8,8 +8,6 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.WebUI.Forms.Elements;
 using Zenranix.Modeler.Security;
-using Zenranix.Modeler.WebUI.Forms.Widgets.Dials;
-using Zenranix.Modeler.Types;
 using Zenranix.Modeler.WebUI.Forms.Exporter;
 using Zenranix.Modeler.Texts;
 using Zenranix.Modeler.Undo;

@@ -1,7 +1,6 @@
 using System.Linq;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Forms.Elements;
-using Zenranix.Modeler.Extensibility.Utilities.Forms;
 using Zenranix.Modeler.WebUI.Forms.Documents.Bases;
 using Zenranix.Modeler.WebUI.Forms.Widgets.Buttons;
 using Zenranix.Modeler.WebUI.Forms.Widgets.Texts;

@@ -5,8 +5,6 @@ using Zenranix.Common;
 using Zenranix.Modeler.WebUI.Forms.Elements;
 using Zenranix.Modeler.WebUI.Forms.Events;
 using Zenranix.Modeler.WebUI.Forms.Widgets.Buttons;
-using Zenranix.Modeler.WebUI.Forms.Widgets.Microflows;
-using Zenranix.Modeler.WebUI.Forms.Widgets.Navigations;
 using Zenranix.Modeler.WebUI.Forms.Widgets.Texts;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.Login

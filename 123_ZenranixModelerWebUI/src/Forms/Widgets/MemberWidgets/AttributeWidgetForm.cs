@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Zenranix.Common;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Common.Tasks;
-using Zenranix.Modeler.Controls.PropertyGrid.Input;
 using Zenranix.Modeler.DomainModels.Paths;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;

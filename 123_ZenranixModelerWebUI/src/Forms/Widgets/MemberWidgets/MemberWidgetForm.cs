@@ -4,7 +4,6 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataViews;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.TestingElements;
-using Zenranix.Modeler.WebUI.Forms.Widgets.MemberWidgets.FilterWidgets;
 using Zenranix.Modeler.WebUI.Util;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.MemberWidgets

@@ -10,8 +10,6 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.VerticalFlows
   using Zenranix.Modeler.WebUI.Forms.Exporter;
   using Zenranix.Modeler.Utility.Collections;
   using Zenranix.Modeler.WebUI.Forms.Common;
-  using Zenranix.Modeler.Utility.Exceptions;
-  using Zenranix.Modeler.Utility.Templates;
   using System.Linq;
   using Zenranix.Modeler.WebUI.PluginWidgets;
   using Zenranix.Modeler.WebUI.PluginWidgets.Export;

@@ -8,7 +8,6 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.VerticalFlows
   using Zenranix.Modeler.FormEditorControls;
   using Zenranix.Modeler.WebUI.Forms.Common;
   using System.Diagnostics.CodeAnalysis;
-  using Zenranix.Modeler.Utility.Templates;
 
   /// <summary>
   /// Canvas view of a VerticalFlow; child layout and rendering are handled by the view helper.

@@ -4,8 +4,6 @@ using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Forms.Common;
 using Zenranix.Modeler.WebUI.Forms.Elements;
-using Zenranix.Modeler.WebUI.ForceOptimizations;
-using Zenranix.Modeler.WebUI.PlatformSupport;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using Zenranix.Modeler.WebUI.Forms.ConditionSettings;

@@ -5,7 +5,6 @@ using Zenranix.Modeler.WebUI.Forms.Elements;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common;
 using Zenranix.Modeler.XPathConstraints;
 using Newtonsoft.Json;
-using Zenranix.Modeler.WebUI.Forms.Widgets.ClientWidgets;
 using Zenranix.Modeler.WebUI.Forms.Widgets;
 using Zenranix.Modeler.WebUI.Forms.Exporter;
 using Zenranix.Modeler.Projects;

@@ -1,7 +1,6 @@
 using System.Drawing;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Properties;
-using Zenranix.Modeler.WebUI.Forms.Widgets.ClientWidgets;
 using Zenranix.Modeler.WebUI.Forms.Elements;
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets.ReferenceSelectors
 {

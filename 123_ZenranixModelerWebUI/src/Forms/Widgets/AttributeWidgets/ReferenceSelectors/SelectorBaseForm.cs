@@ -1,5 +1,4 @@
 using Zenranix.Modeler.UIFramework;
-using Zenranix.Modeler.UIFramework.TextSpecs;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Forms.Common;
 using Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets.ReferenceSelectors;

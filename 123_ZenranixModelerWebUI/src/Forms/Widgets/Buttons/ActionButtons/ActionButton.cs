@@ -15,7 +15,6 @@ using Zenranix.Modeler.WebUI.Forms.Exporter;
 using Zenranix.Modeler.WebUI.Forms.Export.Builder;
 using Zenranix.Modeler.WebUI.Forms.WidgetSetup;
 using Zenranix.Modeler.WebUI.Forms.Widgets.FormCalls;
-using Zenranix.Modeler.WebUI.Forms.Widgets.Icons;
 using Zenranix.Modeler.WebUI.Pages;
 using Zenranix.Modeler.WebUI.PluginWidgets;
 using Zenranix.Modeler.WebUI.PluginWidgets.Builder;

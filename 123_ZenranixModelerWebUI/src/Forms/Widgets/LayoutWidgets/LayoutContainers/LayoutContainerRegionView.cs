@@ -111,7 +111,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.LayoutContainers
 			contentsView.SetLocation(graphics, location);
 		}
 
-		public bool CanInsertElement(object elementView)
+		public bool CanInsertElement(IMoveableView elementView)
 		{
 			var formsView = elementView as IFormsView;
 			// A drop is accepted only into an empty region, and only for an element type that has
@@ -121,7 +121,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.LayoutContainers
 				       GetWidgetType(formsView.ElementType) != null;
 		}
 
-		public void InsertElement(object elementView)
+		public void InsertElement(IMoveableView elementView)
 		{
 			var widgetView = (IWidgetView) elementView;
 			// The widget is set through the undo-aware helper so the drop can be undone.
@@ -133,7 +133,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.LayoutContainers
 			return this.GetFormView().GetToolbarCategories();
 		}
 
-		public IContainerView GetElementContainerView()
+		public IFormsContainerView GetElementContainerView()
 		{
 			return this;
 		}
@@ -143,7 +143,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.LayoutContainers
 			return contentsView.GetChildren();
 		}
 
-		public IView RemoveChild(IMoveableView childView)
+		public IView DeleteChild(IMoveableView childView)
 		{
 			return contentsView.RemoveChild(childView);
 		}

@@ -169,7 +169,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.LayoutContainers
 			return viewHelper.GetChildren();
 		}
 
-		public IView RemoveChild(IMoveableView childView)
+		public IView DeleteChild(IMoveableView childView)
 		{
 			return viewHelper.RemoveChild(childView);
 		}

@@ -22,6 +22,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.MasterDetail
     private readonly UndoAware<Widget> _widget;
     private readonly UndoAware<string> _class;
     private readonly UndoAware<string> _style;
+    private readonly UndoAware<Appearance> _appearance;
 
     public Widget Widget
     {
@@ -152,6 +153,23 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.MasterDetail
       this._widget = new UndoAware<Widget>((IUndoManagerProvider) this, (Widget) null);
       this._class = new UndoAware<string>((IUndoManagerProvider) this, "");
       this._style = new UndoAware<string>((IUndoManagerProvider) this, "");
+      this._appearance = new UndoAware<Appearance>((IUndoManagerProvider) this, (Appearance) null);
+      this.Appearance = new Appearance(this);
+    }
+
+    [ModelProperty("Appearance", RetentionType.Owned)]
+    public Appearance Appearance
+    {
+      get
+      {
+        return this._appearance.Value;
+      }
+      set
+      {
+        this._appearance.Value = value;
+        if (value != null)
+          value.Container = this;
+      }
     }
 
     protected virtual void PostSetWidget()

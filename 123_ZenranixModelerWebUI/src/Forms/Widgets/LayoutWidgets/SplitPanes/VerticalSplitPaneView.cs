@@ -1,6 +1,5 @@
 using System.Drawing;
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.Theming.Properties;
 using Zenranix.Modeler.WebUI.Forms.Common;
 using Zenranix.Modeler.WebUI.Forms.Elements;
 using Zenranix.Modeler.WebUI.Forms.ViewHelpers;
