@@ -10,10 +10,10 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.LayoutContainers
     /// One-time project upgrade: left and right layout regions set to fill are switched to pixel
     /// sizing; top, bottom and other positions are left as they are.
     /// </summary>
-    internal class HorizontalRegionSizeModeConversion : IOneTimeConversion
+    internal class HorizontalRegionSizeModeConversion : OneTimeConversionBase
     {
-        public string Name { get { return "HorizontalRegionSizeModeConversion"; } }
-        public void Convert(IProject project)
+        public override string Name { get { return "HorizontalRegionSizeModeConversion"; } }
+        public override void Convert(IProject project)
         {
             foreach (FormBase doc in project.GetDocuments<FormBase>(false, true))
                 foreach (LayoutContainerRegion region in doc.GetAllStorageObjects<LayoutContainerRegion>())
