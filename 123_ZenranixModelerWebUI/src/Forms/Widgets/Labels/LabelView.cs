@@ -6,7 +6,6 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.Labels
     using Zenranix.Modeler.FormEditorControls.Captions;
     using Zenranix.Modeler.Utility;
     using Zenranix.Modeler.WebUI.Forms.Elements;
-    using StyleSheet = Zenranix.Modeler.Theming.StyleSheet;
 
     /// <summary>
     /// View of a label: its caption, edited in place, in the width the text needs.
@@ -54,7 +53,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.Labels
 
             public override Font CaptionFont
             {
-                get { return StyleSheet.normalFont; }
+                get { return SystemFonts.DefaultFont; }
             }
         }
 

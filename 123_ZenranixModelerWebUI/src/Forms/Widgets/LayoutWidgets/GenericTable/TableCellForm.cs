@@ -1,6 +1,7 @@
 using Zenranix.Modeler.Utility;
-using Zenranix.Modeler.Utility.Forms;
+using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.WebUI.Forms.Common;
+using Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.Tables;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.GenericTable
 {

@@ -10,7 +10,6 @@ using Zenranix.Modeler.FormEditorControls.ActionButtons;
 using Zenranix.Modeler.FormEditorControls.Columns;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Trees;
-using Zenranix.Modeler.WebUI.Forms.Collide;
 using Zenranix.Modeler.WebUI.Forms.Common;
 using Zenranix.Modeler.WebUI.Forms.DropZones;
 using Zenranix.Modeler.WebUI.Forms.Elements;
@@ -18,7 +17,7 @@ using Zenranix.Modeler.WebUI.Forms.Tasks;
 using Zenranix.Modeler.WebUI.Forms.Widgets;
 using Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets;
 using Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.Tables;
-using IWidget = Zenranix.Modeler.WebUI.Forms.Elements.IWidget;
+using IWidget = Zenranix.Modeler.WebUI.Forms.Widgets.IWidget;
 using Zenranix.Modeler.Plugins;
 using Zenranix.Modeler.Undo;
 using StyleSheet = Zenranix.Modeler.Theming.StyleSheet;
@@ -48,7 +47,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.GenericTable
             // The minimum height scales with the rows spanned: a cell spanning 3 rows gets at
             // least 24 * 3 = 72 pixels. RowHeight reads the table view's cached areas, so these
             // must already hold this cell.
-            contentsView = new MaybeWidgetViewHelper(this, tableCell.MaybeWidget, ref y, tableView.IsIncognito, MARGIN, MINIMUM_HEIGHT * RowHeight);
+            contentsView = new MaybeWidgetViewHelper(this, tableCell.MaybeWidget, ref y, tableView.RenderCompact, MARGIN, MINIMUM_HEIGHT * RowHeight);
         }
 
         internal new TableView ContainerView
@@ -94,7 +93,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.GenericTable
             return contentsView.GetChildren();
         }
 
-        public IView RemoveChild(IMoveableView childView)
+        public IView DeleteChild(IMoveableView childView)
         {
             return contentsView.RemoveChild(childView);
         }
@@ -212,7 +211,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.GenericTable
             contentsView.SetPreferredHeight(Height);
         }
 
-        public bool CanInsertElement(object moveableElementView)
+        public bool CanInsertElement(IMoveableView moveableElementView)
         {
             var view = moveableElementView as IFormsView;
             // A widget view may be inserted only into an empty cell and only if its element type
@@ -220,7 +219,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.GenericTable
             return view != null && Element.Widget == null && Plugins.PluginBase<WidgetTypeRegistry>.Instance.GetWidgetType(view.ElementType) != null;
         }
 
-        public void InsertElement(object elementView)
+        public void InsertElement(IMoveableView elementView)
         {
             var widgetView = (IWidgetView)elementView;
             DropZoneUtil.UndoAwareSetElement(this, widgetView, () => tableCell.Widget = widgetView.Widget);
@@ -231,7 +230,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.GenericTable
             return this.GetFormView().GetToolbarCategories();
         }
 
-        public IContainerView GetElementContainerView()
+        public IFormsContainerView GetElementContainerView()
         {
             return this;
         }

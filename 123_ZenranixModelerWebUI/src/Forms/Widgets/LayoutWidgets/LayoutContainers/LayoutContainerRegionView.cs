@@ -28,7 +28,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.LayoutContainers
 		public LayoutContainerRegionView(LayoutContainerView container, LayoutContainerRegion element)
 			: base(container, element)
 		{
-			isIncognito = container.IsIncognito;
+			isIncognito = container.RenderCompact;
 			// The helper takes this offset by ref; a local zero is passed so no field is changed.
 			int zero = 0;
 			contentsView = new MaybeWidgetViewHelper(this, Element.MaybeWidget, ref zero, isIncognito, Margin, 32);
@@ -71,7 +71,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.LayoutContainers
 						                             ViewState.Get(placeholder, "PlaceHolderActualViewHelper")
 						                    as MaybeWidgetViewHelper;
 						if (actualWidget.Apply(mwv => (mwv.GetChildren().FirstOrDefault() as LayoutContainerView).Apply(
-							lcv => lcv.IsIncognito)))
+							lcv => lcv.RenderCompact)))
 						{
 							return 0;
 						}

@@ -87,7 +87,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.LayoutContainers
 
 			// Overlay painting reads layoutViewHelper directly, so it must keep pointing at the
 			// bare grid even when it is wrapped here.
-			viewHelper = IsIncognito
+			viewHelper = RenderCompact
 							? layoutViewHelper
 							: new TopBottomViewHelper(new HeaderView(this), new TopBottomViewHelper(layoutViewHelper, new WidthView(Element), true), true);
 		}
@@ -199,7 +199,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.LayoutContainers
 			base.PaintOverlay(graphics);
 
 			// Incognito views have no title bar, caption or divider lines.
-			if (IsIncognito)
+			if (RenderCompact)
 			{
 				return;
 			}

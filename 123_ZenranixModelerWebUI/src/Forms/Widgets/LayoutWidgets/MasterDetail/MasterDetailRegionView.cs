@@ -24,6 +24,14 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.MasterDetail
 
     protected abstract string HeaderTitle { get; }
 
+    /// <summary>
+    /// Changes made through the region's view are recorded in its region's undo history.
+    /// </summary>
+    public UndoManager GetUndoManager()
+    {
+      return this.Element.GetUndoManager();
+    }
+
     int IFormsView.Width
     {
       get

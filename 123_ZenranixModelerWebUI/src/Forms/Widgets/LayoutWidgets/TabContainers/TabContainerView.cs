@@ -5,7 +5,6 @@ using Zenranix.Modeler.FormEditorControls;
 using Zenranix.Modeler.WebUI.Forms.Common;
 using Zenranix.Modeler.WebUI.Forms.Elements;
 using Zenranix.Modeler.WebUI.Forms.ViewHelpers;
-using StyleSheet = Zenranix.Modeler.Theming.StyleSheet;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.TabContainers
 {
@@ -71,14 +70,14 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.TabContainers
 			for (var i = 0; i < Element.TabPages.Count; i++)
 			{
 				var caption = Element.TabPages[i].Caption;
-				var width = (int) graphics.MeasureString(caption, StyleSheet.normalFont).Width + 2 * HEADER_PADDING;
+				var width = (int) graphics.MeasureString(caption, SystemFonts.DefaultFont).Width + 2 * HEADER_PADDING;
 				var tab = new Rectangle(x, headerRectangle.Y, width, HEADER_HEIGHT);
 				if (i == ActivePageIndex)
 				{
 					graphics.FillRectangle(Brushes.White, tab);
 				}
 				graphics.DrawRectangle(FormsDraw.LinePen, tab);
-				graphics.DrawString(caption, StyleSheet.normalFont, Brushes.Black, tab.X + HEADER_PADDING, tab.Y + 3);
+				graphics.DrawString(caption, SystemFonts.DefaultFont, Brushes.Black, tab.X + HEADER_PADDING, tab.Y + 3);
 				x += width;
 			}
 			graphics.DrawLine(FormsDraw.LinePen, headerRectangle.Left, headerRectangle.Bottom, headerRectangle.Right, headerRectangle.Bottom);

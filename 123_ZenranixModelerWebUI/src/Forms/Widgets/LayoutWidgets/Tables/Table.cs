@@ -168,7 +168,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.Tables
 			this.InsertMoveColumn(index, column, cells);
 		}
 
-		public void DeleteColumn(int columnIndex, bool adjustWidths)
+		public void DeleteColumn(int columnIndex, bool adjustWidths = true)
 		{
 			if (ColumnCount == 1)
 				throw new InvalidOperationException("Cannot delete last column");

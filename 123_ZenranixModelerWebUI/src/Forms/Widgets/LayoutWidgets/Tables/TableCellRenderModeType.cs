@@ -7,6 +7,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.Tables
     /// <summary>
     /// How a table cell is rendered. Default is the zero value, so it is what an unset field holds.
     /// </summary>
+    [ModelEnum("Forms", "TableCellRenderModeType")]
     public enum TableCellRenderModeType
     {
         Default,

@@ -122,7 +122,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.Tables
 
 		public void MoveUp()
 		{
-			UndoManager.Do(this, "move row", () => Table.MoveRow(RowIndex, RowIndex - 1));
+			UndoManager.Do(Table, "move row", () => Table.MoveRow(RowIndex, RowIndex - 1));
 		}
 
 		public bool CanMoveDown()
@@ -132,7 +132,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.Tables
 
 		public void MoveDown()
 		{
-			UndoManager.Do(this, "move row", () => Table.MoveRow(RowIndex, RowIndex + 1));
+			UndoManager.Do(Table, "move row", () => Table.MoveRow(RowIndex, RowIndex + 1));
 		}
 	}
 }
