@@ -14,7 +14,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.Labels
         /// </summary>
         protected override void CollectGeneralControls(IGroup group)
         {
-            GroupUtil.AddMultilineTextBox(group, "Caption")
+            GroupUtil.AddMultilineTextBox(group, "Caption", 3)
                  .Get(() => Element.Caption)
                  .Set(v => Element.Caption = v);
             GroupUtil.AddRadioButtonsEnum<LabelRenderMode>(group, "Render mode")

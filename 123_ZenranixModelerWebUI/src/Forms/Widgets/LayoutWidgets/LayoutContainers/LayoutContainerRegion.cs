@@ -17,7 +17,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.LayoutContainers
 	/// loadable.
 	/// </summary>
 	[ModelClass("Forms", "LayoutContainerRegion", OldQualifiedNames = new[] {"Forms$BorderContainerRegion"})]
-	public class LayoutContainerRegion : FormsElement<LayoutContainer>, IWidgetContainer, IHasContext
+	public class LayoutContainerRegion : FormsElement<LayoutContainer>, IWidgetContainer, IHasContext, IThemable
 	{
 		public const SizeMode DEFAULT_SIZE_MODE = SizeMode.Auto;
 		public const int DEFAULT_PIXEL_SIZE = 200;
@@ -29,6 +29,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.LayoutContainers
 		private readonly UndoAware<int> _size;
 		private readonly UndoAware<string> _class;
 		private readonly UndoAware<string> _style;
+		private readonly UndoAware<Appearance> _appearance;
 
 		[UsedImplicitly]
 		public LayoutContainerRegion(LayoutContainer container) : base(container)
@@ -40,6 +41,20 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.LayoutContainers
 			_size = new UndoAware<int>(this, DEFAULT_PIXEL_SIZE);
 			_class = new UndoAware<string>(this, "");
 			_style = new UndoAware<string>(this, "");
+			_appearance = new UndoAware<Appearance>(this, null);
+			Appearance = new Appearance(this);
+		}
+
+		[ModelProperty("Appearance", RetentionType.Owned)]
+		public Appearance Appearance
+		{
+			get { return _appearance.Value; }
+			set
+			{
+				_appearance.Value = value;
+				if (value != null)
+					value.Container = this;
+			}
 		}
 
 		[ModelProperty("Widget", RetentionType.HardcodedStorageOnly)]
