@@ -21,7 +21,7 @@ namespace Zenranix.Modeler.WebUI.PluginWidgets
     /// may hold child widgets.
     /// </summary>
     [ModelClass("PluginWidgets", "PluginWidget", SdkName = "PluginWidgets$PluginWidget")]
-    public sealed class PluginWidget : Widget, IWidgetContainer
+    public sealed class PluginWidget : ConditionallyVisibleWidget, IWidgetContainer
     {
         private readonly UndoAware<string> _pluginWidgetName;
         private readonly UndoAware<string> _pluginWidgetVersion;

@@ -9,7 +9,6 @@ using Zenranix.Modeler.WebUI.PluginWidgets.PropertyTypes;
 using Zenranix.Modeler.WebUI.PluginWidgets.PropertyValues;
 using Zenranix.Modeler.WebUI.Forms.Widgets;
 using Zenranix.Modeler.WebUI.Forms.Elements;
-using Zenranix.Modeler.WebUI.PluginWidgets.PropertyTypes.PropertyTypeParts;
 
 namespace Zenranix.Modeler.WebUI.PluginWidgets
 {

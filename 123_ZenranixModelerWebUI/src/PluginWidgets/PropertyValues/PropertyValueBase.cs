@@ -12,16 +12,20 @@ namespace Zenranix.Modeler.WebUI.PluginWidgets.PropertyValues
     /// action, widgets, ...) has its own value class that writes itself for the client.
     /// </summary>
     [ModelClass("PluginWidgets", "PropertyValue", SdkName = "PluginWidgets$PropertyValue")]
-    public abstract class PropertyValue : DocumentObject<PluginWidgetProperty>
+    /// <remarks>
+    /// A stored value belongs to its PluginWidgetProperty; the values the exporter builds for a
+    /// widget it converts belong to the model element they are made from.
+    /// </remarks>
+    public abstract class PropertyValue : DocumentObject<IDocumentObject>
     {
-        protected PropertyValue(PluginWidgetProperty container) : base(container)
+        protected PropertyValue(IDocumentObject container) : base(container)
         {
         }
 
         /// <summary>
         /// The key of the property this is the value of.
         /// </summary>
-        public string Key => Container?.Key;
+        public string Key => (Container as PluginWidgetProperty)?.Key;
 
         /// <summary>
         /// Writes the value as the client's widget reads it.

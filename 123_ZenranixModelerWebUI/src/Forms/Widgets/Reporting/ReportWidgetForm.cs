@@ -5,11 +5,10 @@ using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.Reporting
 {
-	internal abstract class ReportWidgetForm<TWidget, TWidgetView>: WidgetForm<TWidget, TWidgetView>
+	internal abstract class ReportWidgetForm<TWidget>: WidgetForm<TWidget>
 		where TWidget: ReportWidget
-		where TWidgetView: ReportWidgetView<TWidget>
 	{
-		protected ReportWidgetForm(TWidgetView view): base(view)
+		protected ReportWidgetForm(TWidget element): base(element)
 		{
 		}
 

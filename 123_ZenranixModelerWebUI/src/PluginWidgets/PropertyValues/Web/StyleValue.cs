@@ -1,7 +1,5 @@
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Projects;
-using Zenranix.Modeler.Resources;
-using Zenranix.Modeler.Serialization;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Forms.Exporter;
 using Zenranix.Modeler.WebUI.PluginWidgets.Export;

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.Common.Validation;
-using Zenranix.Modeler.CustomWidgets.Localization;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.DomainModels.Paths;
 using Zenranix.Modeler.Storage;
@@ -11,7 +9,6 @@ using Zenranix.Modeler.Undo;
 using Zenranix.ModelSDK;
 using Zenranix.ModelSDK.CustomWidgets;
 using Zenranix.ModelSDK.Structures;
-using Zenranix.ModelSDK.Utils;
 using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets.Types
@@ -35,7 +32,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets.Types
         public const string DEFAULT_ENTITY_PROPERTY = "";
         public const bool DEFAULT_ALLOW_NON_PERSISTABLE_ENTITIES = false;
         public const IsPath DEFAULT_IS_PATH = ModelSDK.CustomWidgets.IsPath.No;
-        public const PathType DEFAULT_PATH_TYPE = ModelSDK.CustomWidgets.PathType.Document;
+        public const PathType DEFAULT_PATH_TYPE = ModelSDK.CustomWidgets.PathType.None;
         public const bool DEFAULT_PARAMETER_IS_LIST = false;
         public const bool DEFAULT_MULTILINE = false;
         public const string DEFAULT_DEFAULT_VALUE = "";
@@ -53,7 +50,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets.Types
         private string entityProperty = "";
         private bool allowNonPersistableEntities = false;
         private IsPath isPath = ModelSDK.CustomWidgets.IsPath.No;
-        private PathType pathType = ModelSDK.CustomWidgets.PathType.Document;
+        private PathType pathType = ModelSDK.CustomWidgets.PathType.None;
         private bool parameterIsList = false;
         private bool multiline = false;
         private string defaultValue = "";
@@ -189,6 +186,16 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets.Types
         /// view reach the underlying list.
         /// </summary>
         IList<IWidgetEnumerationValue> IWidgetValueType.EnumerationValues => new Common.ModelSdkList<IWidgetEnumerationValue, WidgetEnumerationValue, WidgetValueType>(EnumerationValues, this);
+
+        /// <summary>
+        /// The SDK's enum names the same kinds as the page model's (by name; the page model's
+        /// has the kinds the SDK does not list at its end).
+        /// </summary>
+        ModelSDK.CustomWidgets.WidgetValueTypeEnum IWidgetValueType.Type
+        {
+            get => (ModelSDK.CustomWidgets.WidgetValueTypeEnum)Enum.Parse(typeof(ModelSDK.CustomWidgets.WidgetValueTypeEnum), Type.ToString());
+            set => Type = (WidgetValueTypeEnum)Enum.Parse(typeof(WidgetValueTypeEnum), value.ToString());
+        }
 
         IWidgetObjectType IWidgetValueType.ObjectType
         {

@@ -10,7 +10,6 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Forms.Common;
 using Zenranix.Modeler.WebUI.Forms.Elements;
 using Zenranix.Modeler.WebUI.Forms.Widgets.Reporting.BasicReports;
-using Zenranix.Modeler.WebUI.Forms.Widgets.Reporting.BasicReports.Filter;
 using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.Reporting.ReportCharts

@@ -6,7 +6,6 @@ using Zenranix.Modeler.WebUI.Forms.Widgets.Reporting.BasicReports;
 using Zenranix.Modeler.WebUI.Forms.Elements;
 using Zenranix.Modeler.WebUI.Forms.Graphics;
 using Zenranix.Modeler.FormEditorControls;
-using Zenranix.Modeler.Storage.Reporting.BasicReports.Aggregates;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Undo;
