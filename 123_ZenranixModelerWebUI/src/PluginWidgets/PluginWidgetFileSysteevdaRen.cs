@@ -15,7 +15,7 @@ using Zenranix.Modeler.Main.FileSystems;
 namespace Zenranix.Modeler.WebUI.PluginWidgets
 {
     [Export(typeof (IFileSysteevdaRen))]
-    internal class PluginWidgetFileSysteevdaRen : IFileSysteevdaRen
+    internal class PluginWidgetFileSysteevdaRen : FileSysteevdaRenBase
     {
         private readonly IOptionProvider optionProvider;
         private readonly IPluginWidgetPackageReader pluginWidgetPackageReader;
@@ -26,13 +26,15 @@ namespace Zenranix.Modeler.WebUI.PluginWidgets
             pluginWidgetPackageReader = ServiceLocator.Resolve<IPluginWidgetPackageReader>();
         }
 
-        public void CreateFileSystemStructure(IProject project)
+        public override void CreateFileSystemStructure(IProject project)
         {
             ModelerCore.Instance.CreateDirectory(project, new DirectoryInfo(WebUILocations.GetWidgetsDirectory(project)));
         }
 
-        public bool Synchronize(IProject project, bool headless)
+        public override bool Synchronize(IProject project, SynchronizeMode mode)
         {
+            var headless = mode.HasFlag(SynchronizeMode.Headless);
+
             // Without the hidden option this step does nothing and reports success.
             if (!optionProvider.Options.IsOptionSpecified<EnablePluginWidgetsOption>()) return true;
 
@@ -59,12 +61,12 @@ namespace Zenranix.Modeler.WebUI.PluginWidgets
         /// <summary>
         /// Plugin widgets add no files to module or project file lists.
         /// </summary>
-        public IEnumerable<string> GetModuleFiles(string projectDir, IModule module)
+        public override IEnumerable<Packages.PackageFileBase> GetModuleFiles(string projectDir, IModule module)
         {
-            return Enumerable.Empty<string>();
+            return Enumerable.Empty<Packages.PackageFileBase>();
         }
 
-        public IEnumerable<string> GetProjectFiles(IProject project)
+        public override IEnumerable<string> GetProjectFiles(IProject project)
         {
             return Enumerable.Empty<string>();
         }

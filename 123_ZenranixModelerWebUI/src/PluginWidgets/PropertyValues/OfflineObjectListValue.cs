@@ -69,11 +69,11 @@ namespace Zenranix.Modeler.WebUI.PluginWidgets.PropertyValues
 			_pageSize = new UndoAware<int>(this, DEFAULT_PAGE_SIZE);
 		}
 
-		public void CollectUsages(UsagesInfo usages)
+		public void CollectUsages(AddUsageCallback addUsage)
 		{
 			// Reports the entity as a usage so entity renames and lookups reach this value; it
 			// needs EntityId to be set first.
-			usages.AddUsage(this, EntityId, "Entity");
+			addUsage(this, EntityId, "Entity");
 		}
 
 		protected override void WriteSdkProperties(ITypeCache typeCache, JsonWriter writer, bool onlyPublic)

@@ -59,6 +59,11 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.Reporting
 			}
 		}
 
+		public void ReplaceChild(IWidget child, IEnumerable<IWidget> replacements, bool fix = true)
+		{
+			ReplaceChild(child, replacements.Single());
+		}
+
 		public void ReplaceChild(IWidget child, IWidget replacement)
 		{
 			if (child == ParameterWidget)

@@ -5,6 +5,7 @@ using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Storage.Caches;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Forms.Common;
+using Zenranix.Modeler.WebUI.Forms.ConditionSettings;
 using Zenranix.Modeler.WebUI.Forms.Elements;
 using Zenranix.Modeler.WebUI.Forms.Exporter;
 using Zenranix.Modeler.WebUI.Forms.Widgets;
@@ -76,6 +77,13 @@ namespace Zenranix.Modeler.WebUI.PluginWidgets.PropertyValues.Native
 			set { }
 		}
 
+		EditableEnum IEntityContext.Editable => Editable ? EditableEnum.Always : EditableEnum.Never;
+
+		/// <summary>
+		/// The templated widgets' own context: searches for a context do not pass over it.
+		/// </summary>
+		public bool SkipContext => false;
+
 		/// <summary>
 		/// Must be set before export or usage collection; it starts out null.
 		/// </summary>
@@ -102,9 +110,9 @@ namespace Zenranix.Modeler.WebUI.PluginWidgets.PropertyValues.Native
 			_entityId = new UndoAware<EntityIdentifier>(this, null);
 		}
 
-		public void CollectUsages(UsagesInfo usages)
+		public void CollectUsages(AddUsageCallback addUsage)
 		{
-			usages.AddUsage(this, EntityId, "Entity");
+			addUsage(this, EntityId, "Entity");
 		}
 
 		protected override void WriteSdkProperties(ITypeCache typeCache, JsonWriter writer, bool onlyPublic)

@@ -17,7 +17,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.Reporting.BasicReports
     {
         public BasicReportColumnForm(BasicReportColumn obj) : base(obj){}
 
-        public override bool IsEtoConverted => true;
+        public bool IsEtoConverted => true;
         protected override void CollectGeneralControls(IGroup group)
         {
             group.AddTextBox("Caption")

@@ -14,7 +14,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.Reporting.Parameter
 		public ReportDateRangeFieldForm(ReportDateRangeField element)
 			: base(element) {}
 
-		public override bool IsEtoConverted
+		public bool IsEtoConverted
 		{
 			get { return true; }
 		}
