@@ -145,6 +145,41 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets
             }
         }
 
+        /// <summary>
+        /// Whether a property that neither editor shows holds more than the type's default (its
+        /// value is then to be cleared), or, of the nullable properties given, a hidden one holds
+        /// no value at all (its hidden default is then to be set).
+        /// </summary>
+        public bool HasInvalidPropertyValues(Option<CustomWidgetPropertyVisibility> visibleProperties, System.Func<IEnumerable<WidgetProperty>> nullableProperties = null)
+        {
+            if (GetAllWidgetProperties().Any(p => p.Value != null && p.IsHiddenProperty(visibleProperties) && !p.Value.IsValidHiddenValue()))
+                return true;
+            return nullableProperties != null && nullableProperties().Any(p =>
+                p.Value != null && p.IsHiddenProperty(visibleProperties)
+                && string.IsNullOrEmpty(p.Value.PrimitiveValue) && p.Value.Icon == null && p.Value.ImageId == null);
+        }
+
+        /// <summary>
+        /// The widget has a label while its type declares the Label system property and an editor
+        /// shows it: a widget that gets one starts with the type's name (in languageCode) as its
+        /// label, a widget that loses it drops its label.
+        /// </summary>
+        public void UpdateLabels(Option<CustomWidgetPropertyVisibility> visibleProperties, string languageCode)
+        {
+            var labelProperty = Object?.ResolveProperty(SystemPropertyEnum.Label.ToString());
+            var hasLabel = HasSystemProperty(SystemPropertyEnum.Label) && (labelProperty == null || !labelProperty.IsHiddenProperty(visibleProperties));
+            if (!hasLabel)
+            {
+                LabelTemplate = null;
+            }
+            else if (LabelTemplate == null)
+            {
+                var labelTemplate = new ClientTemplate(this);
+                labelTemplate.TemplateText.Set(languageCode, Type?.Name ?? "");
+                LabelTemplate = labelTemplate;
+            }
+        }
+
         public override void Check(IProblems problems)
         {
             base.Check(problems);

@@ -4,6 +4,7 @@ using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Forms.Elements;
 using Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets.Types;
+using Zenranix.Modeler.WebUI.Util.WidgetPropertyConverter;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets
 {
@@ -45,11 +46,28 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets
         /// object: properties that remain (same key, same kind of value) keep their values, new
         /// ones get their defaults.
         /// </summary>
+        /// <summary>
+        /// As UpdateWidget, after the converters registered for the widget and the declared type
+        /// have moved the values whose form changed between the two versions; the copies are
+        /// made by copier.
+        /// </summary>
+        public static void UpdateWidget(CustomWidget widget, CustomWidgetType declaredWidgetType, ICopier copier, IWidgetPropertyConverterRegistry converterRegistry)
+        {
+            foreach (var converter in converterRegistry.GetConvertersFor(widget, declaredWidgetType).ToList())
+                converter.Convert(widget, declaredWidgetType);
+            UpdateWidget(widget, declaredWidgetType, copier);
+        }
+
         public static void UpdateWidget(CustomWidget widget, CustomWidgetType declaredWidgetType)
+        {
+            UpdateWidget(widget, declaredWidgetType, null);
+        }
+
+        private static void UpdateWidget(CustomWidget widget, CustomWidgetType declaredWidgetType, ICopier copier)
         {
             var oldObject = widget.Object;
             var oldTypes = oldObject?.Properties.ToDictionary(p => p.ID, p => p.Type) ?? new System.Collections.Generic.Dictionary<System.Guid, WidgetPropertyType>();
-            widget.Type = Replicator.MakeCopy(declaredWidgetType, widget);
+            widget.Type = copier != null ? copier.MakeCopy(declaredWidgetType, widget) : Replicator.MakeCopy(declaredWidgetType, widget);
             var newObject = InstantiateObject(widget, widget.Type.ObjectType);
             if (oldObject != null)
             {
@@ -59,7 +77,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets
                     var oldType = oldProperty == null ? null : oldTypes[oldProperty.ID];
                     if (oldProperty?.Value == null || oldType?.ValueType == null || !oldType.ValueType.ValueTypeEquals(newProperty.Type.ValueType))
                         continue;
-                    var keptValue = Replicator.MakeCopy(oldProperty.Value, newProperty);
+                    var keptValue = copier != null ? copier.MakeCopy(oldProperty.Value, newProperty) : Replicator.MakeCopy(oldProperty.Value, newProperty);
                     keptValue.TypePointer = newProperty.Type.ValueType.ID;
                     newProperty.Value = keptValue;
                 }

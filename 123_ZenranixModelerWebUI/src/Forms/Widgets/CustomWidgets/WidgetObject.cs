@@ -7,6 +7,7 @@ using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets.Types;
+using Zenranix.Modeler.WebUI.WidgetPackages;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets
 {
@@ -120,6 +121,16 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets
         public bool IsHiddenProperty(IEnumerable<string> visibleProperties)
         {
             return Type != null && !visibleProperties.Contains(Type.Key);
+        }
+
+        /// <summary>
+        /// A property is hidden when neither editor shows it; without visibility information
+        /// (no visibility script, or an outdated widget) nothing counts as hidden.
+        /// </summary>
+        public bool IsHiddenProperty(Option<CustomWidgetPropertyVisibility> visibleProperties)
+        {
+            return visibleProperties.HasValue
+                && IsHiddenProperty(visibleProperties.Value.VisiblePropertyKeys(GetContainingWidget()?.Object, Container));
         }
     }
 

@@ -249,6 +249,66 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets
         public CustomWidget GetContainingWidget() => this.FindContaining<CustomWidget>();
 
         /// <summary>
+        /// Empties the value: no text, reference, expression, action, data source, widgets or
+        /// objects. The texts it owns (translatable value, text template) stay.
+        /// </summary>
+        public void Reset()
+        {
+            PrimitiveValue = "";
+            AttributePath = null;
+            EntityPath = null;
+            Expression = null;
+            Action = null;
+            DataSource = null;
+            PageId = null;
+            MicroflowId = null;
+            NanoflowId = null;
+            ImageId = null;
+            Icon = null;
+            XPathConstraint = "";
+            Selection = default(CustomWidgetSelectionType);
+            widgets.Clear();
+            objects.Clear();
+        }
+
+        /// <summary>
+        /// Gives the value the default its type declares: the default text of a primitive value
+        /// and the default selection kind.
+        /// </summary>
+        public void SetToDefault()
+        {
+            if (Type == null)
+                return;
+            PrimitiveValue = Type.DefaultValue ?? "";
+            if (Type.Type == WidgetValueTypeEnum.Selection)
+                Selection = Type.GetDefaultSelectionType();
+        }
+
+        /// <summary>
+        /// A hidden property may keep its value when that value sets nothing beyond the type's
+        /// default: the default (or no) text, and no reference, expression, action, data source,
+        /// widgets or objects.
+        /// </summary>
+        public bool IsValidHiddenValue()
+        {
+            var defaultText = Type?.DefaultValue ?? "";
+            return (PrimitiveValue == "" || PrimitiveValue == defaultText)
+                && AttributePath == null
+                && EntityPath == null
+                && Expression == null
+                && (Action == null || Action is DoNothingClientAction)
+                && DataSource == null
+                && PageId == null
+                && MicroflowId == null
+                && NanoflowId == null
+                && ImageId == null
+                && Icon == null
+                && string.IsNullOrEmpty(XPathConstraint)
+                && !widgets.Any()
+                && !objects.Any();
+        }
+
+        /// <summary>
         /// A value that holds widgets that are repeated per object of a data source (the content of
         /// a list or a column).
         /// </summary>
