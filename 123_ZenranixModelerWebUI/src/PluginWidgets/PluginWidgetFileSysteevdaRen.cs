@@ -4,6 +4,7 @@ using System.ComponentModel.Composition;
 using System.IO;
 using System.Linq;
 using Zenranix.Modeler.UIFramework;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.CommandLine;
 using Zenranix.Modeler.Utility.DIContainer;
 using Zenranix.Modeler.WebUI.Deployment;

@@ -32,6 +32,11 @@ namespace Zenranix.Modeler.WebUI.WidgetPackages
             return AllProperties().Select(property => property.Key);
         }
 
+        public bool HasProperty(string key)
+        {
+            return AllProperties().Any(property => property.Key == key);
+        }
+
         public Option<CustomWidgetPropertyView> FindProperty(string key)
         {
             return Option.From(AllProperties().FirstOrDefault(property => property.Key == key));

@@ -126,7 +126,7 @@ namespace Zenranix.Modeler.WebUI.WidgetPackages
         private Dictionary<FormBase, List<IOutdatedEntry>> GatherOutOfDateWidgets(IProject project)
         {
             var outOfDateWidgetsPerForm = new Dictionary<FormBase, List<IOutdatedEntry>>();
-            foreach (var form in project.GetOrderedModules(ModuleTypeFilter.All, AppStoreModuleFilter.IncludeMarketplace).SelectMany(m => m.GetDocuments<FormBase>()))
+            foreach (var form in project.GetOrderedModules(ModuleTypeFilter.All, AppStoreModuleFilter.Both).SelectMany(m => m.GetDocuments<FormBase>()))
             {
                 var widgets = form.GetAllStorageObjects<CustomWidget>();
                 foreach (CustomWidget widget in widgets)

@@ -11,6 +11,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets.Types;
 using Zenranix.Modeler.WebUI.Forms.Widgets.Texts;
 using Zenranix.Modeler.WebUI.WidgetPackages;
+using Zenranix.ModelSDK.CustomWidgets;
 using WidgetValueTypeEnum = Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets.Types.WidgetValueTypeEnum;
 using DIContainer = Zenranix.Modeler.Utility.DIContainer;
 

@@ -40,6 +40,8 @@ using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets
 {
+    // the icon images (Theming's Icons), not the namespace Forms.Icons of the page model's icons
+    using Icons = Zenranix.Modeler.Theming.Icons;
 	public class CustomWidgetView : OutlinedWidgetView<CustomWidget>, IHelpTextProvider, IFormsContainerView
 	{
 		/// <summary>

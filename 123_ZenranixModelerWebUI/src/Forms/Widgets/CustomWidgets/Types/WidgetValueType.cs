@@ -98,7 +98,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets.Types
                     return typeof(DecimalAttributeType);
                 case CustomWidgetAttributeType.DateTime:
                     return typeof(DateTimeAttributeType);
-                case CustomWidgetAttributeType.Enumeration:
+                case CustomWidgetAttributeType.Enum:
                     return typeof(EnumerationAttributeType);
                 case CustomWidgetAttributeType.HashString:
                     return typeof(HashedStringAttributeType);
@@ -242,7 +242,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets.Types
             // Only a value with exactly one dot is kept as the default action value: "Page.Home"
             // splits into 2 parts and is returned as is, while "Home" (1 part) or "A.B.C" (3
             // parts) yields an empty string. The DefaultType is returned in both cases.
-            var values = defaultValue.Split(".").Length != 2 ?
+            var values = defaultValue.Split('.').Length != 2 ?
                 (DefaultType, string.Empty) : (DefaultType, defaultValue);
 
             return (values.DefaultType, values.Item2);

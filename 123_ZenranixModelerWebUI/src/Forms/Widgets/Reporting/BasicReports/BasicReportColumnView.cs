@@ -17,6 +17,8 @@ using WRectangle = System.Drawing.Rectangle;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.Reporting.BasicReports
 {
+    // the icon images (Theming's Icons), not the namespace Forms.Icons of the page model's icons
+    using Icons = Zenranix.Modeler.Theming.Icons;
 	/// <summary>
 	/// Editor view for one report column: a caption band on top and the bound query column name on
 	/// the line below it, each band ContainerView.LineHeight tall.

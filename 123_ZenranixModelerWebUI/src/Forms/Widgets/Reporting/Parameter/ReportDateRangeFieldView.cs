@@ -6,6 +6,7 @@ using Zenranix.Modeler.FormEditorControls;
 using Zenranix.Modeler.FormEditorControls.Captions;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Forms.Common;
+using Zenranix.Modeler.WebUI.Forms.ConditionSettings;
 using Zenranix.Modeler.WebUI.Forms.Elements;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.Reporting.Parameter

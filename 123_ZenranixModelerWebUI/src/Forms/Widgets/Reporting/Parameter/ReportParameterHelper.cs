@@ -8,6 +8,8 @@ using Zenranix.Modeler.Theming;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.Reporting.Parameter
 {
+    // the icon images (Theming's Icons), not the namespace Forms.Icons of the page model's icons
+    using Icons = Zenranix.Modeler.Theming.Icons;
     internal static class ReportParameterHelper
     {
         /// <summary>

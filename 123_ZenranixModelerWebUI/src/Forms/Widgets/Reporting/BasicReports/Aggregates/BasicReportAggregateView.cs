@@ -11,6 +11,8 @@ using DpiUtil = Zenranix.Modeler.Theming.DpiUtil;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.Reporting.BasicReports.Aggregates
 {
+    // the icon images (Theming's Icons), not the namespace Forms.Icons of the page model's icons
+    using Icons = Zenranix.Modeler.Theming.Icons;
     /// <summary>
     /// One line under the report grid's columns: per column a check box that tells whether the
     /// aggregate is shown there.

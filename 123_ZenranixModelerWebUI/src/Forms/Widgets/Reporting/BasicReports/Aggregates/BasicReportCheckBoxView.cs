@@ -12,6 +12,8 @@ using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.Reporting.BasicReports.Aggregates
 {
+    // the icon images (Theming's Icons), not the namespace Forms.Icons of the page model's icons
+    using Icons = Zenranix.Modeler.Theming.Icons;
     /// <summary>
     /// Views with the same column index compare equal, since equality and hashing use only
     /// columnIndex.
