@@ -33,5 +33,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets.Types
 		Association,
 		EntityList,
 		ObjectList,
+		Page,
+		RenderMode,
 	}
 }
