@@ -203,7 +203,7 @@ public sealed class ReportDateRangeSelector : ReportParameter, IFormsElementCont
 	{
 		// Only date-time dataset parameters can bind to this selector, and a null param or
 		// param.Type throws.
-		return param.Type.Kind == DataTypeKind.DATE_TIME;
+		return param.Type.Kind == DataTypeKind.DateTime;
 	}
 
 	public override string GetHelpPageName()

@@ -16,7 +16,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.Reporting.ReportCharts
 {
     [ModelClass("Reports", "ReportChart", SdkName = "Reports$ReportChart")]
     [SupportedOn(FeatureContext.WithDataWeb)]
-    public sealed class ReportChart : ReportWidget, IHasTexts
+    public sealed class ReportChart : ReportWidget, IFormsElementContainer, IHasTexts
     {
         /// <summary>
         /// Every DEFAULT_ constant seeds the matching UndoAware field in the private constructor,

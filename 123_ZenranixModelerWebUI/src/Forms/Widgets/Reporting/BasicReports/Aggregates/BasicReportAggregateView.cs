@@ -64,7 +64,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.Reporting.BasicReports.Aggregates
 
         public override IMoveableView GetCopy() => new BasicReportAggregateView(ContainerView, Replicator.MakeCopy(Element, null, typeof(BasicReport)));
 
-        public IEnumerable<IView> GetChildren(bool onlyVisible) => checkBoxViews;
+        public IEnumerable<IView> GetChildren(bool onlyVisible) => checkBoxViews.Cast<IView>();
 
         public IView DeleteChild(IMoveableView childView) => null;
     }
