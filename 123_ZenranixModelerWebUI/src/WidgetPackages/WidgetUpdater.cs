@@ -48,12 +48,12 @@ namespace Zenranix.Modeler.WebUI.WidgetPackages
                 return;
             }
 
-            widget.Do("update widget", () => UpdateDefinition(widget, declaredWidgetType));
+            UndoManager.Do(widget, "update widget", () => UpdateDefinition(widget, declaredWidgetType));
         }
 
         public void ClearUnusedProperties(CustomWidget widget, CustomWidgetPropertyVisibility customWidgetPropertyVisibility = null)
         {
-            widget.Do("update widget", () => ClearUnusedProperties(widget, customWidgetPropertyVisibility != null ? (Option<CustomWidgetPropertyVisibility>)customWidgetPropertyVisibility : this.extensionManager.GetAllVisibleProperties(widget)));
+            UndoManager.Do(widget, "update widget", () => ClearUnusedProperties(widget, customWidgetPropertyVisibility != null ? (Option<CustomWidgetPropertyVisibility>)customWidgetPropertyVisibility : this.extensionManager.GetAllVisibleProperties(widget)));
         }
 
         public void UpdateAllWidgets(IProject project)
