@@ -1,7 +1,7 @@
 namespace Zenranix.Modeler.WebUI.PluginWidgets {
 	using Forms.ConditionSettings;
 	using Forms.Exporter;
-	using Forms.Widgets.MemberWidgets.ReferenceSelectors;
+	using Forms.Widgets.AttributeWidgets.ReferenceSelectors;
 	using Zenranix.Modeler.Utility;
 	using Zenranix.Modeler.WebUI.Forms.Widgets;
 	using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.ListViews;
@@ -12,7 +12,7 @@ namespace Zenranix.Modeler.WebUI.PluginWidgets {
 		public static PluginWidget ToPluginWidget(IExportContext context, Forms.Elements.IWidgetContainer widgetContainer, IWidget widget) {
 			// A widget that exports itself is used as is, unless its condition is Never. Every
 			// other widget becomes an UnsupportedWidget placeholder.
-			if (widget is IExportAsPluginWidget customExport && customExport.ExportCondition != ExportCondition.Never) {
+			if (widget is IExportAsPluginWidget customExport && customExport.ExportCondition != PluginWidgetCondition.Never) {
 				return customExport.CreatePluginWidget(context, widgetContainer);
 			}
 			
@@ -21,7 +21,7 @@ namespace Zenranix.Modeler.WebUI.PluginWidgets {
 			// in page mode reads "(with select page)".
 			if (widget is ListView) {
 				unsupportedName += " (with search or on the select page)";
-			} else if (widget is ReferenceSelector {RenderMode: ReferenceSelectorMode.Page}) {
+			} else if (widget is ReferenceSelector {RenderMode: ReferenceSelectorRenderModeType.Form}) {
 				unsupportedName += " (with select page)";
 			}
 			var message = $"Widget {unsupportedName} '{widget.Name}' is not supported in React client";
