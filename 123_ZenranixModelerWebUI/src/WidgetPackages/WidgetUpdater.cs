@@ -4,7 +4,6 @@ using System.Linq;
 using Zenranix.Common;
 using Zenranix.Common.Util;
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.Common.Task;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Operations;
 using Zenranix.Modeler.Projects;
@@ -49,12 +48,12 @@ namespace Zenranix.Modeler.WebUI.WidgetPackages
                 return;
             }
 
-            widget.Do("update widget", () => UpdateDefinition(widget, declaredWidgetType));
+            UndoManager.Do(widget, "update widget", () => UpdateDefinition(widget, declaredWidgetType));
         }
 
         public void ClearUnusedProperties(CustomWidget widget, CustomWidgetPropertyVisibility customWidgetPropertyVisibility = null)
         {
-            widget.Do("update widget", () => ClearUnusedProperties(widget, customWidgetPropertyVisibility != null ? (Option<CustomWidgetPropertyVisibility>)customWidgetPropertyVisibility : this.extensionManager.GetAllVisibleProperties(widget)));
+            UndoManager.Do(widget, "update widget", () => ClearUnusedProperties(widget, customWidgetPropertyVisibility != null ? (Option<CustomWidgetPropertyVisibility>)customWidgetPropertyVisibility : this.extensionManager.GetAllVisibleProperties(widget)));
         }
 
         public void UpdateAllWidgets(IProject project)
@@ -127,7 +126,7 @@ namespace Zenranix.Modeler.WebUI.WidgetPackages
         private Dictionary<FormBase, List<IOutdatedEntry>> GatherOutOfDateWidgets(IProject project)
         {
             var outOfDateWidgetsPerForm = new Dictionary<FormBase, List<IOutdatedEntry>>();
-            foreach (var form in project.GetOrderedModules(ModuleTypeFilter.All, AppStoreModuleFilter.IncludeMarketplace).SelectMany(m => m.GetDocuments<FormBase>()))
+            foreach (var form in project.GetOrderedModules(ModuleTypeFilter.All, AppStoreModuleFilter.Both).SelectMany(m => m.GetDocuments<FormBase>()))
             {
                 var widgets = form.GetAllStorageObjects<CustomWidget>();
                 foreach (CustomWidget widget in widgets)

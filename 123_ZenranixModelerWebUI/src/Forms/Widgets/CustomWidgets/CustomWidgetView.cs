@@ -16,7 +16,6 @@ using Zenranix.Modeler.FormEditorControls;
 using Zenranix.Modeler.FormEditorControls.Captions;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Projects;
-using Zenranix.Modeler.Reports.ItemConstructors;
 using Zenranix.Modeler.Texts;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.UIFramework;
@@ -25,28 +24,25 @@ using Zenranix.Modeler.Utility.DIContainer;
 using Zenranix.Modeler.WebUI.Forms.Actions;
 using Zenranix.Modeler.WebUI.Forms.Common;
 using Zenranix.Modeler.WebUI.Forms.ConditionSettings;
-using Zenranix.Modeler.WebUI.Forms.Converters;
-using Zenranix.Modeler.WebUI.Forms.ControlPropertyPanel;
 using Zenranix.Modeler.WebUI.Forms.Elements;
 using Zenranix.Modeler.WebUI.Forms.MicroflowSettingss;
-using Zenranix.Modeler.WebUI.Forms.ObleVioant.Tasks;
 using Zenranix.Modeler.WebUI.Forms.NanoflowSettings;
-using Zenranix.Modeler.WebUI.Forms.Resources;
 using Zenranix.Modeler.WebUI.Forms.ViewHelpers;
 using Zenranix.Modeler.WebUI.Forms.ViewHelpers.CustomViewHelpers;
-using Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets.Properties;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources;
 using Zenranix.Modeler.WebUI.Forms.Widgets.MemberWidgets;
 using Zenranix.Modeler.WebUI.WidgetPackages;
 using Zenranix.ModelSDK.CustomWidgets;
-using Zenranix.Shared.CustomWidgets.Util;
+using WidgetValueTypeEnum = Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets.Types.WidgetValueTypeEnum;
 using Pens = System.Drawing.Pens;
 using Zenranix.Common;
 using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets
 {
+    // the icon images (Theming's Icons), not the namespace Forms.Icons of the page model's icons
+    using Icons = Zenranix.Modeler.Theming.Icons;
 	public class CustomWidgetView : OutlinedWidgetView<CustomWidget>, IHelpTextProvider, IFormsContainerView
 	{
 		/// <summary>

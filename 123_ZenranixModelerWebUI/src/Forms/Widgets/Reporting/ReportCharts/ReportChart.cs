@@ -10,14 +10,13 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Forms.Common;
 using Zenranix.Modeler.WebUI.Forms.Elements;
 using Zenranix.Modeler.WebUI.Forms.Widgets.Reporting.BasicReports;
-using Zenranix.Modeler.WebUI.Forms.Widgets.Reporting.BasicReports.Filter;
 using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.Reporting.ReportCharts
 {
     [ModelClass("Reports", "ReportChart", SdkName = "Reports$ReportChart")]
     [SupportedOn(FeatureContext.WithDataWeb)]
-    public sealed class ReportChart : ReportWidget, IHasTexts
+    public sealed class ReportChart : ReportWidget, IFormsElementContainer, IHasTexts
     {
         /// <summary>
         /// Every DEFAULT_ constant seeds the matching UndoAware field in the private constructor,

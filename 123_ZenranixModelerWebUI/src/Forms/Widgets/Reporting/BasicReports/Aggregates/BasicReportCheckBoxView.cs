@@ -6,13 +6,14 @@ using Zenranix.Modeler.WebUI.Forms.Widgets.Reporting.BasicReports;
 using Zenranix.Modeler.WebUI.Forms.Elements;
 using Zenranix.Modeler.WebUI.Forms.Graphics;
 using Zenranix.Modeler.FormEditorControls;
-using Zenranix.Modeler.Storage.Reporting.BasicReports.Aggregates;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.Reporting.BasicReports.Aggregates
 {
+    // the icon images (Theming's Icons), not the namespace Forms.Icons of the page model's icons
+    using Icons = Zenranix.Modeler.Theming.Icons;
     /// <summary>
     /// Views with the same column index compare equal, since equality and hashing use only
     /// columnIndex.
