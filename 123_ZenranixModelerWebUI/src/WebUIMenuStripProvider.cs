@@ -1,6 +1,5 @@
 using System.ComponentModel.Composition;
 using System.Windows.Forms;
-using Zenranix.Modeler.MainForms;
 using Zenranix.Modeler.WebUI.Browsers;
 using Zenranix.Modeler.WebUI.Navigation;
 

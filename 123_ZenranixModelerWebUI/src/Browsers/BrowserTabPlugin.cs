@@ -1,7 +1,6 @@
 using System.ComponentModel.Composition;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Core;
-using Zenranix.Modeler.Core.CustomUrlScheme;
 using Zenranix.Modeler.Plugins;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;

@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Core;
-using Zenranix.Modeler.Core.OQL;
 using Zenranix.Modeler.DataStorage.DataSets;
-using Zenranix.Modeler.DataStorage.DataSets.StaticDataSets;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Projects.Conversions;
@@ -43,7 +41,6 @@ using Zenranix.Modeler.WebUI.Forms.Widgets.VerticalFlows;
 using Zenranix.Modeler.WebUI.Menus;
 using Zenranix.Modeler.WebUI.Projects;
 using Zenranix.Modeler.WebUI.Util;
-using Zenranix.Modeler.WebUI.Utility;
 using EntityPathSource = Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources.EntityPathSource;
 using Zenranix.Common;
 

@@ -5,7 +5,6 @@ using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Projects.Conversions;
 using Zenranix.Modeler.Storage;
-using Zenranix.Modeler.Storage.Util;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.DIContainer;
 using Zenranix.Modeler.WebUI.Forms.Common;

@@ -3,7 +3,6 @@ using Zenranix.Common.Util;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Core;
-using Zenranix.Modeler.Core.Checks;
 using Zenranix.Modeler.Microflows.Expressions;
 using Zenranix.Modeler.Projects.Conversions;
 using Zenranix.Modeler.WebUI.Forms.Common;

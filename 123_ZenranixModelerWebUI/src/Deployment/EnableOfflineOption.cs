@@ -1,6 +1,5 @@
 using System;
 using System.ComponentModel.Composition;
-using Zenranix.Modeler.Core.CommandLine;
 using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.WebUI.Deployment

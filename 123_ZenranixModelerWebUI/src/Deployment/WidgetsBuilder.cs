@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Zenranix.Modeler.Core;
-using Zenranix.Modeler.Core.ModelSDKIntegration;
 using Zenranix.Common.Util;
 using Zenranix.Modeler.Utility;
 using Newtonsoft.Json;

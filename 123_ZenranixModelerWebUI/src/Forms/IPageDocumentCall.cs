@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.CallableDocument;
-using Zenranix.Modeler.Actions;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.WebUI.Pages;
 

@@ -6,7 +6,6 @@ using System.Linq;
 using System.ComponentModel.Composition;
 using System.Windows.Forms;
 using Zenranix.Modeler.Main;
-using Zenranix.Modeler.Main.NewProject;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Utility.Forms;
 using Zenranix.Modeler.WebUI.Deployment;

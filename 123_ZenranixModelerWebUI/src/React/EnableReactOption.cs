@@ -1,4 +1,3 @@
-using Zenranix.Modeler.Core.CommandLine;
 using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.WebUI.React

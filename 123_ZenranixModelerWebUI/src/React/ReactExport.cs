@@ -1,4 +1,3 @@
-using Zenranix.Modeler.Core.CommandLine;
 using Zenranix.Modeler.Plugins.Gui;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;

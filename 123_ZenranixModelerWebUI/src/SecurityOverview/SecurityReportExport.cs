@@ -1,19 +1,12 @@
 using Zenranix.Modeler.Core;
-using Zenranix.Modeler.Core.IModel;
-using Zenranix.Modeler.Core.Sprintr;
-using Zenranix.Modeler.Core.Transaction;
 using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Microflows;
-using Zenranix.Modeler.Microflows.ActivityActions;
-using Zenranix.Modeler.Microflows.DataServices;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Security;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Progress;
-using Zenranix.Modeler.Widgets;
 using Zenranix.Common.Util;
 using Zenranix.Modeler.WebUI.Forms.Documents.Pages;
-using Zenranix.Modeler.Logging;
 using Zenranix.Common;
 using System.Buffers;
 

@@ -8,7 +8,6 @@ using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Projects.ProjectExplorers;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Security;
-using Zenranix.ModelSDK.Services;
 
 namespace Zenranix.Modeler.WebUI.SecurityOverview
 {

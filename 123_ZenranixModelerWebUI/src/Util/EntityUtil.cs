@@ -1,16 +1,12 @@
 using System.Linq;
 using Zenranix.Common.Util;
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.Common.Task;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Security;
 using Zenranix.Modeler.WebUI.Forms.Documents;
 using Zenranix.Modeler.Microflows;
-using Zenranix.Modeler.Datawidgets.Common.Exceptions;
-using Zenranix.Modeler.WebUI.Persistables;
 using Zenranix.Modeler.WebUI.Security;
-using Zenranix.Modeler.Core.Versions;
 using System.Collections.Immutable;
 using System.Collections.Concurrent;
 

@@ -4,7 +4,6 @@ using System.Linq;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Core.Gui;
 using Zenranix.Modeler.Deployment;
-using Zenranix.Modeler.Guidance;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Storage.Caches;
 using Zenranix.Modeler.UIFramework;

@@ -1,5 +1,4 @@
 using Zenranix.Modeler.Core;
-using Zenranix.Modeler.WebUI.CustomIcons;
 
 namespace Zenranix.Modeler.WebUI.Atlas.CustomIcons
 {

@@ -1,5 +1,4 @@
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.Common.Extensions;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Forms.Actions;
 using Zenranix.Modeler.WebUI.MicroflowActions.CloseFormActions;

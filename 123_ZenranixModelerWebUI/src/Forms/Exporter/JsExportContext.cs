@@ -13,7 +13,6 @@ using Zenranix.Modeler.WebUI.Forms.Documents.Bases;
 using Zenranix.Modeler.WebUI.Forms.Documents.Snippets;
 using Zenranix.Modeler.WebUI.Forms.Pages;
 using Zenranix.Modeler.WebUI.Forms.Widgets;
-using Zenranix.Modeler.WebUI.Variables;
 using Zenranix.Modeler.WebUI.PluginWidgets.Export;
 using Newtonsoft.Json;
 

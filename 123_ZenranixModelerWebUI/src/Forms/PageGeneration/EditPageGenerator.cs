@@ -7,7 +7,6 @@ using Zenranix.Modeler.Core;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Utility.DIContainer;
-using Zenranix.Modeler.WebUI.Errors;
 using Zenranix.Modeler.WebUI.Forms.Documents.Pages;
 using Zenranix.Modeler.WebUI.Forms.Documents.PageTemplates;
 using Zenranix.ModelSDK.Client;

@@ -22,7 +22,6 @@ using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.ReferenceSetSelec
 using Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.Tables;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.Common.FormsDocumentTemplates;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Collections;

@@ -1,6 +1,5 @@
 using Zenranix.Common;
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.ContainedModule;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Internationalization;

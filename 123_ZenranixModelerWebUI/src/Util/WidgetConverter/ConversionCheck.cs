@@ -7,7 +7,6 @@ using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Projects.Changes;
 using Zenranix.Modeler.Projects.Checks;
-using Zenranix.Modeler.Projects.Paths;
 using Zenranix.Modeler.WebUI.Forms.Common;
 using Zenranix.Modeler.WebUI.Forms.Widgets;
 using Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Zenranix.Common.Util;
-using Zenranix.Model.SharedDataTypes.Expressions;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.CodeActions.CallActions;
 using Zenranix.Modeler.DomainModels;

@@ -12,7 +12,6 @@ using Zenranix.Modeler.Texts;
 using Zenranix.Modeler.WebUI.Forms.Actions;
 using Zenranix.Modeler.WebUI.Forms.PageTemplates;
 using Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets.Types;
-using Zenranix.Modeler.WebUI.CustomIcons;
 using Zenranix.Modeler.WebUI.Forms.Elements;
 using Zenranix.Modeler.WebUI.Forms.Widgets;
 using Zenranix.Modeler.WebUI.Forms.Widgets.Buttons;

@@ -1,6 +1,5 @@
 namespace Zenranix.Modeler.WebUI.Util.WidgetPropertyConverter;
 
-using Common.Util;
 using DomainModels.Paths;
 using Forms.Widgets.CustomWidgets;
 using Projects;

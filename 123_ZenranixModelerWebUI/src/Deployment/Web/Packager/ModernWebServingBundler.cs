@@ -12,7 +12,6 @@ using System.Linq;
 using System.Reactive;
 using System.Reactive.Linq;
 using Zenranix.Modeler.Deployment;
-using Zenranix.Modeler.WebUI.Deployment.Web.ErrorParsers;
 using Zenranix.Modeler.WebUI.Util;
 using IProject = Zenranix.Modeler.Core.IProject;
 

@@ -1,9 +1,7 @@
 using Eto.Drawing;
 
-using Zenranix.Modeler.Controls.DocumentContainer;
 using Zenranix.Modeler.Core.View.VersionControl;
 using Zenranix.Modeler.Core.VersionControl;
-using Zenranix.Modeler.Models;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.Utility;
 

@@ -13,7 +13,6 @@ using System.Collections.Generic;
 using Zenranix.Modeler.WebUI.Forms.Elements;
 using Zenranix.Modeler.WebUI.Forms.Widgets;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids;
-using Zenranix.Modeler.WebUI.ForceOptimizations;
 using Zenranix.Modeler.WebUI.Forms.Widgets.Buttons;
 using Zenranix.Modeler.Security;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataViews;

@@ -15,7 +15,6 @@ using Zenranix.Modeler.WebUI.Forms.Documents.Layouts;
 using Zenranix.Modeler.WebUI.Forms.Documents.PageTemplates;
 using Zenranix.Modeler.WebUI.Forms.Widgets;
 using Zenranix.Modeler.WebUI.Forms.Widgets.MemberWidgets.Variables;
-using Zenranix.Modeler.WebUI.MetaModel;
 using Zenranix.Modeler.WebUI.Pages;
 
 namespace Zenranix.Modeler.WebUI.Forms.Documents.Pages {

@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Linq;
 using Zenranix.Common.Util;
 using Zenranix.Modeler.Utility;
-using Zenranix.Modeler.WebUI.Forms.ViewHelpers.CustomViewHelpers.Context;
 using Zenranix.Modeler.WebUI.WidgetPackages;
 using static Zenranix.Modeler.WebUI.WidgetPackages.RowLayoutPreviewDefinition;
 
