@@ -48,5 +48,16 @@ namespace Zenranix.Modeler.WebUI.MicroflowActions.CloseFormActions
         {
             get { return true; }
         }
+
+        public AllowedIn AllowedIn => AllowedFlowsAttribute.GetAllowedFlows(typeof(CloseFormAction));
+
+        public System.Type ActionType => typeof(CloseFormAction);
+
+        public Image CustomIcon => icon;
+
+        /// <summary>
+        /// None of its own: the icon manager gives the icon of the action type.
+        /// </summary>
+        public Eto.Drawing.Image CustomEtoIcon => null;
     }
 }

@@ -19,7 +19,7 @@ namespace Zenranix.Modeler.WebUI.MicroflowActions.DownloadFile
 	/// </summary>
 	[ModelClass("Microflows", "DownloadFileAction", SdkName = "Microflows$DownloadFileAction")]
 	[UIName("Download file")]
-	[AllowedFlows(AllowedIn.Microflow)]
+	[AllowedFlows(AllowedIn.Microflows)]
 	public sealed class DownloadFileAction : MicroflowAction, IUseVariable
 	{
 		public const string DEFAULT_FILE_DOCUMENT_VARIABLE_NAME = "";

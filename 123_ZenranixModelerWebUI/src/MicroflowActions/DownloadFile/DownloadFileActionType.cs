@@ -48,5 +48,16 @@ namespace Zenranix.Modeler.WebUI.MicroflowActions.DownloadFile
         {
             get { return true; }
         }
+
+        public AllowedIn AllowedIn => AllowedFlowsAttribute.GetAllowedFlows(typeof(DownloadFileAction));
+
+        public System.Type ActionType => typeof(DownloadFileAction);
+
+        public Image CustomIcon => downloadFileIcon;
+
+        /// <summary>
+        /// None of its own: the icon manager gives the icon of the action type.
+        /// </summary>
+        public Eto.Drawing.Image CustomEtoIcon => null;
     }
 }

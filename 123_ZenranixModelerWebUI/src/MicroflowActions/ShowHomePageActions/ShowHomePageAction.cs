@@ -10,7 +10,7 @@ namespace Zenranix.Modeler.WebUI.MicroflowActions.ShowHomePageActions
 	/// Represents a page action which shows configured home page.
 	/// </summary>
 	[ModelClass("Microflows", "ShowHomePageAction", SdkName = "Microflows$ShowHomePageAction")]
-	[AllowedFlows(AllowedIn.Microflow)]
+	[AllowedFlows(AllowedIn.Microflows)]
 	public sealed class ShowHomePageAction : MicroflowAction, IShowPageAction
 	{
 		/// <summary>

@@ -48,5 +48,16 @@ namespace Zenranix.Modeler.WebUI.MicroflowActions.ShowHomePageActions
         {
             get { return true; }
         }
+
+        public AllowedIn AllowedIn => AllowedFlowsAttribute.GetAllowedFlows(typeof(ShowHomePageAction));
+
+        public System.Type ActionType => typeof(ShowHomePageAction);
+
+        public Image CustomIcon => icon;
+
+        /// <summary>
+        /// None of its own: the icon manager gives the icon of the action type.
+        /// </summary>
+        public Eto.Drawing.Image CustomEtoIcon => null;
     }
 }

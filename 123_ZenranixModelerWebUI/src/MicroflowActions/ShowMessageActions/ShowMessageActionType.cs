@@ -48,5 +48,16 @@ namespace Zenranix.Modeler.WebUI.MicroflowActions.ShowMessageActions
         {
             get { return true; }
         }
+
+        public AllowedIn AllowedIn => AllowedFlowsAttribute.GetAllowedFlows(typeof(ShowMessageAction));
+
+        public System.Type ActionType => typeof(ShowMessageAction);
+
+        public Image CustomIcon => showMessageIcon;
+
+        /// <summary>
+        /// None of its own: the icon manager gives the icon of the action type.
+        /// </summary>
+        public Eto.Drawing.Image CustomEtoIcon => null;
     }
 }

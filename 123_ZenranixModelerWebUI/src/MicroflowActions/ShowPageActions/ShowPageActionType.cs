@@ -48,5 +48,16 @@ namespace Zenranix.Modeler.WebUI.MicroflowActions.ShowPageActions
         {
             get { return true; }
         }
+
+        public AllowedIn AllowedIn => AllowedFlowsAttribute.GetAllowedFlows(typeof(ShowPageAction));
+
+        public System.Type ActionType => typeof(ShowPageAction);
+
+        public Image CustomIcon => showPageIcon;
+
+        /// <summary>
+        /// None of its own: the icon manager gives the icon of the action type.
+        /// </summary>
+        public Eto.Drawing.Image CustomEtoIcon => null;
     }
 }

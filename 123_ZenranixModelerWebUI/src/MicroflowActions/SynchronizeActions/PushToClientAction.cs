@@ -19,7 +19,7 @@ namespace Zenranix.Modeler.WebUI.MicroflowActions.SynchronizeActions
   /// only.
   /// </summary>
   [UINameAttribute("Synchronize to device")]
-  [AllowedFlows(AllowedIn.Microflow)]
+  [AllowedFlows(AllowedIn.Microflows)]
   [ModelClass("Microflows", "PushToClientAction", SdkName = "Microflows$PushToClientAction")]
   public sealed class PushToClientAction : MicroflowAction, IUseVariables, IUseVariableBase
   {

@@ -18,7 +18,7 @@ namespace Zenranix.Modeler.WebUI.MicroflowActions.ValidationFeedbackActions
   /// variable; allowed in microflows and nanoflows.
   /// </summary>
   [UINameAttribute("Validation feedback")]
-  [AllowedFlows(AllowedIn.Microflow | AllowedIn.Nanoflow)]
+  [AllowedFlows(AllowedIn.Microflows | AllowedIn.Nanoflows)]
   [ModelClass("Microflows", "ValidationFeedbackAction", SdkName = "Microflows$ValidationFeedbackAction")]
   public sealed class ValidationFeedbackAction : MicroflowAction, IUseVariable, IUseVariableBase, ITemplateContainer, IDocumentObject, IUndoManagerProvider, IStorageObject, IHelpPageNameProvider, IHasContext, ModelSDK.Structures.IElement, IHasUsages
   {

@@ -48,5 +48,16 @@ namespace Zenranix.Modeler.WebUI.MicroflowActions.ValidationFeedbackActions
         {
             get { return true; }
         }
+
+        public AllowedIn AllowedIn => AllowedFlowsAttribute.GetAllowedFlows(typeof(ValidationFeedbackAction));
+
+        public System.Type ActionType => typeof(ValidationFeedbackAction);
+
+        public Image CustomIcon => validationFeedbackIcon;
+
+        /// <summary>
+        /// None of its own: the icon manager gives the icon of the action type.
+        /// </summary>
+        public Eto.Drawing.Image CustomEtoIcon => null;
     }
 }

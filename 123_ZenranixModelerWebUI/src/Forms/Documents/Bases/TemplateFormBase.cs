@@ -1,6 +1,7 @@
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.WebUI.Forms.Documents.Bases

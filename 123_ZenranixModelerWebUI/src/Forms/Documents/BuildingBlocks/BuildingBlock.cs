@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.WebUI.Forms.Common;
 using Zenranix.Modeler.WebUI.Forms.Documents.Bases;

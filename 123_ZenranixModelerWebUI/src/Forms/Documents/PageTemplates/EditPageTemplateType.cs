@@ -1,4 +1,4 @@
-using Zenranix.Modeler.Common;
+using Zenranix.Modeler.Storage;
 
 namespace Zenranix.Modeler.WebUI.Forms.Documents.PageTemplates
 {

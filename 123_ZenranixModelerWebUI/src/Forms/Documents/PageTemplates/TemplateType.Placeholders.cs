@@ -1,3 +1,4 @@
+using Zenranix.Modeler.Utility;
 using Zenranix.Common;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.WebUI.Forms.Widgets;
