@@ -13,14 +13,14 @@ namespace Zenranix.Modeler.WebUI.Conversions
 	/// <summary>
 	/// Replaces a vertical flow that holds exactly one widget with that widget.
 	/// </summary>
-	internal class EliminateVerticalFlowsThatContainOnlyOneWidgetConversion : IOneTimeConversion
+	internal class EliminateVerticalFlowsThatContainOnlyOneWidgetConversion : OneTimeConversionBase
 	{
-		public string Name
+		public override string Name
 		{
 			get { return "EliminateVerticalFlowsThatContainOnlyOneWidgetConversion"; }
 		}
 
-		public void Convert(IProject project)
+		public override void Convert(IProject project)
 		{
 			foreach (var form in project.GetDocuments<FormBase>(false, true))
 			{

@@ -10,14 +10,14 @@ namespace Zenranix.Modeler.WebUI.Conversions
 	/// <summary>
 	/// Clears the search bar of grid sources whose search bar type is Empty.
 	/// </summary>
-	internal class EmptySearchBarConversion : IOneTimeConversion
+	internal class EmptySearchBarConversion : OneTimeConversionBase
 	{
-		public string Name
+		public override string Name
 		{
 			get { return "ConvertGridEmptySearchBar"; }
 		}
 
-		public void Convert(IProject project)
+		public override void Convert(IProject project)
 		{
 			foreach (var source in project
 				.GetDocuments<FormBase>(false, true)

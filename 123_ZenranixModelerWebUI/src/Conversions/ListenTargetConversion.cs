@@ -8,14 +8,14 @@ namespace Zenranix.Modeler.WebUI.Conversions
 	/// <summary>
 	/// Shortens each old listen target reference to the text after its last dot.
 	/// </summary>
-	internal class ListenTargetConversion : IOneTimeConversion
+	internal class ListenTargetConversion : OneTimeConversionBase
 	{
-		public string Name
+		public override string Name
 		{
 			get { return "ListenTargetConversion"; }
 		}
 
-		public void Convert(IProject project)
+		public override void Convert(IProject project)
 		{
 			foreach (var listenTargetSource in project.GetAllStorageObjects<ListenTargetSource>())
 			{

@@ -14,14 +14,14 @@ namespace Zenranix.Modeler.WebUI.Conversions
     /// One-time conversion that strips properties with reserved keys from custom widgets and keeps
     /// a top-level tab index.
     /// </summary>
-    internal class RemoveReservedWidgetPropertiesConversion : IOneTimeConversion
+    internal class RemoveReservedWidgetPropertiesConversion : OneTimeConversionBase
     {
-        public string Name
+        public override string Name
         {
             get { return "RemoveReservedWidgetProperties"; }
         }
 
-        public void Convert(IProject project)
+        public override void Convert(IProject project)
         {
             // Each form's custom widgets are visited, and their nested objects are handled by
             // RemoveReservedProperties.

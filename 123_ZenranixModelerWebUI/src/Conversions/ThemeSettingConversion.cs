@@ -8,14 +8,14 @@ namespace Zenranix.Modeler.WebUI.Conversions
     /// One-time conversion that copies the old project-level theme setting into the WebUI settings
     /// part.
     /// </summary>
-    internal class ThemeSettingConversion : IOneTimeConversion
+    internal class ThemeSettingConversion : OneTimeConversionBase
     {
-        public string Name
+        public override string Name
         {
             get { return "ThemeSettingConversion"; }
         }
 
-        public void Convert(IProject project)
+        public override void Convert(IProject project)
         {
             var webUIpart = project.Settings.GetWebUIPart();
             // The old setting is read but not cleared here.

@@ -10,14 +10,14 @@ namespace Zenranix.Modeler.WebUI.Conversions
     /// Marks the feedback widget as updated only when no custom widget of the listed widget id
     /// exists.
     /// </summary>
-    internal class UpdateFeedbackWidgetConversion : IOneTimeConversion
+    internal class UpdateFeedbackWidgetConversion : OneTimeConversionBase
     {
-        public string Name
+        public override string Name
         {
             get { return "UpdateFeedbackWidgetConversion"; }
         }
 
-        public void Convert(IProject project)
+        public override void Convert(IProject project)
         {
             // All() is true for a project with no custom widgets, so such projects are marked as
             // updated too.

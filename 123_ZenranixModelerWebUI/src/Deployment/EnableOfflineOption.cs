@@ -1,3 +1,4 @@
+using Zenranix.Modeler.Utility.CommandLine;
 using System;
 using System.ComponentModel.Composition;
 using Zenranix.Modeler.Utility;

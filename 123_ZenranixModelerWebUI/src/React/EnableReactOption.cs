@@ -1,3 +1,4 @@
+using Zenranix.Modeler.Utility.CommandLine;
 using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.WebUI.React

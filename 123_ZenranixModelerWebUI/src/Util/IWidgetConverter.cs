@@ -62,7 +62,7 @@ namespace Zenranix.Modeler.WebUI.Util
         string TargetWidgetId { get; }
         string ModuleName { get; }
 
-        (CustomWidget, IList<IWidgetConversionWarning>) Convert(Widget widget);
+        (CustomWidget widget, IList<IWidgetConversionWarning> warnings) Convert(Widget widget);
         bool IsGenerationOnly { get; }
         /// <summary>
         /// Runs after Convert and receives both the source widget and the converted one.

@@ -20,7 +20,7 @@ namespace Zenranix.Modeler.WebUI.Deployment.Native
 
 		public override string Title => "React Native Settings";
 
-		public override IEnumerable<FormButtonSpec> GetButtons(IUIFrameworkForm form)
+		public override IEnumerable<ButtonSpec> GetButtons(IUIFrameworkForm form)
 		{
 			yield return new CancelButton("Cancel", isCancelButton: true);
 			yield return new OkButton("OK", isCancelButton: true, isDefault: true);

@@ -1,4 +1,4 @@
-using Zenranix.Modeler.Analytics.ApplicationEvents;
+using Zenranix.Modeler.Analytics.Events;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Main;
 using Zenranix.Modeler.Core.View.Experimental;
@@ -18,7 +18,7 @@ namespace Zenranix.Modeler.WebUI.Deployment.Native
 		public override string Group => "Native mobile";
 		public override string Name => "Faster native deployment";
 		public override string CheckBoxText => "Faster local deployment of native mobile apps.";
-		public override ExperimentalFeature ExperimentalFeature => ExperimentalFeature.WatchmanExperimentalOption;
+		public override ExperimentalFeature ExperimentalFeature => ExperimentalFeature.Watchman;
 
 		/// <summary>
 		/// Reads and writes go straight to the modeler settings, so the checkbox and the stored

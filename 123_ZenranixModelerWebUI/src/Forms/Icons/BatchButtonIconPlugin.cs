@@ -50,7 +50,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Icons
         {
         }
 
-        public override void InitUI(MenuStrip menuStrip, ToolStrip toolStrip)
+        public override void InitUI(MenuStrip menuStrip)
         {
             // First throws if no item has the exact text "&Tools", so the menu must already exist.
             var toolsMenu = menuStrip.Items.OfType<ToolStripMenuItem>().First(i => i.Text == "&Tools");

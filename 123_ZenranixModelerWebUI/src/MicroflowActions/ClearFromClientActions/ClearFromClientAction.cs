@@ -29,7 +29,7 @@ namespace Zenranix.Modeler.WebUI.MicroflowActions.ClearFromClientActions
 		/// </summary>
 		public IEntity Entity => EntityId?.Resolve(Container);
 
-		public override LocalizableString GetCaption()
+		public override string GetCaption()
 		{
 			// The caption shows the full entity name once one is set, and otherwise falls back to
 			// the base caption.

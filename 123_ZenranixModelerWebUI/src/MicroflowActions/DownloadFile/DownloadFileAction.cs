@@ -73,7 +73,7 @@ namespace Zenranix.Modeler.WebUI.MicroflowActions.DownloadFile
 			return result;
 		}
 
-		public override LocalizableString GetCaption()
+		public override string GetCaption()
 		{
 			// Without a variable the base caption is used; with variable "Doc" the caption becomes
 			// "Download file Doc".

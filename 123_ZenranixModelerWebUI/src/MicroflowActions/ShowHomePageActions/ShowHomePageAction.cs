@@ -19,7 +19,7 @@ namespace Zenranix.Modeler.WebUI.MicroflowActions.ShowHomePageActions
 		/// </summary>
 		public override bool HasClientSideEffect => true;
 
-		public override LocalizableString GetCaption()
+		public override string GetCaption()
 		{
 			return Localizations.I18nWithContext("Show home page", "Microflow activity");
 		}

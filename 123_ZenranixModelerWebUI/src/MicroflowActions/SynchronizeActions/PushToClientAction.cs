@@ -29,7 +29,7 @@ namespace Zenranix.Modeler.WebUI.MicroflowActions.SynchronizeActions
     /// <summary>
     /// Without a variable name the base caption is shown instead of quoting an empty name.
     /// </summary>
-    public override LocalizableString GetCaption() => string.IsNullOrEmpty(this.DataVariableName) ? base.GetCaption() : Localizations.I18nWithContext("Synchronize '{0}' to device", "Microflow activity", this.DataVariableName);
+    public override string GetCaption() => string.IsNullOrEmpty(this.DataVariableName) ? base.GetCaption() : Localizations.I18nWithContext("Synchronize '{0}' to device", "Microflow activity", this.DataVariableName);
 
     public override void Check(IProblems problems)
     {

@@ -98,7 +98,7 @@ namespace Zenranix.Modeler.WebUI.MicroflowActions.ValidationFeedbackActions
     /// Falls back from attribute to association to a generic caption, matching the precedence used
     /// by Member.
     /// </summary>
-    public override LocalizableString GetCaption()
+    public override string GetCaption()
     {
       if (this.AttributeId != null)
       {

@@ -7,16 +7,16 @@ namespace Zenranix.Modeler.WebUI.Forms.Documents.Layouts
   /// <summary>
   /// This conversion makes all layouts use their main placeholder for popups.
   /// </summary>
-  internal class PopupsHaveLayoutsConversion : IOneTimeConversion
+  internal class PopupsHaveLayoutsConversion : OneTimeConversionBase
   {
     #region IOneTimeConversion Members
 
-    public string Name
+    public override string Name
     {
       get { return "PopupsHaveLayoutsConversion"; }
     }
 
-    public void Convert(IProject project)
+    public override void Convert(IProject project)
     {
       // When Skip is set, the run makes no change to the layouts.
       if (Skip)
