@@ -1,3 +1,4 @@
+using Zenranix.Modeler.Utility.CommandLine;
 using Zenranix.Modeler.Plugins.Gui;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;

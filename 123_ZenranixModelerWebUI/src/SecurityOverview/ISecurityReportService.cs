@@ -26,6 +26,6 @@ namespace Zenranix.Modeler.WebUI.SecurityOverview
         IEnumerable<string> GetAccessibleDocuments<TDocument>(IModule selectedModule, UserRoleIdentifier userRoleId) where TDocument : ISecuredDocument;
         IEnumerable<DocumentData> GetAccessibleDocuments(IModule selectedModule, System.Predicate<ISecuredDocument> predicate);
         IEnumerable<ModuleRoleData> GetModuleRolesData(IModule selectedModule, IUserRole selectedUserRole);
-        (string AnonymousUserRole, HashSet<string> AdminUserRoles) GetAnonymousAndAdminUserRoles();
+        (string anonymousUserRole, HashSet<string> administratorUserRoles) GetAnonymousAndAdminUserRoles();
     }
 }

@@ -1,3 +1,4 @@
+using Zenranix.Common;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -42,11 +43,11 @@ namespace Zenranix.Modeler.WebUI.Themes
         /// The package is treated as a theme package when any zip entry is the "theme" folder
         /// itself or lies below it.
         /// </summary>
-        public bool CanImportModule(HandlerInfo info)
+        public bool CanImportModule(string moduleFilePath)
         {
             try
             {
-                using (var zip = packageImporter.ReadZipFile(info.FilePath))
+                using (var zip = packageImporter.ReadZipFile(moduleFilePath))
                 {
                     return zip.Entries.Any(e => e.FileName == "theme" || e.FileName.StartsWith("theme/"));
                 }
@@ -63,7 +64,7 @@ namespace Zenranix.Modeler.WebUI.Themes
         /// theme folder is moved to the backup before the default importer runs, so the package can
         /// write a fresh theme folder.
         /// </summary>
-        public void ImportModule(IProject project, HandlerInfo info)
+        public Option<IModule> ImportModule(IProject project, string moduleFilePath, Option<AppStoreInfo> appStoreInfo)
         {
             var oldTheme = Path.Combine(project.ProjectDir, THEME_OLD_DIRECTORY_NAME);
             var currentTheme = WebUILocations.GetThemeDirectory(project);
@@ -78,7 +79,7 @@ namespace Zenranix.Modeler.WebUI.Themes
             {
                 if (Dialogs.AskQuestion(msg, new List<string>{"Continue", "Cancel"}, "Cancel") == "Cancel")
                 {
-                    return;
+                    return Option.None;
                 }
                 else
                 {
@@ -94,7 +95,7 @@ namespace Zenranix.Modeler.WebUI.Themes
                         $"Your application must be stopped before importing this module. Do you want to stop your app now?",
                         new List<string> { "Continue", "Cancel" }, "Cancel") == "Cancel")
                 {
-                    return;
+                    return Option.None;
                 }
                 else
                 {
@@ -103,18 +104,19 @@ namespace Zenranix.Modeler.WebUI.Themes
             }
             fileSystem.MoveDirectory(currentTheme, oldTheme);
 
-            var defaultModuleName = defaultModulePackageImporter.ImportModule(project, info);
-            // A non-null name means the package was imported as a module, so it becomes the theme
-            // module and the theme zip choice resets to the default.
-            if (defaultModuleName != null)
+            var importedModule = defaultModulePackageImporter.ImportModule(project, moduleFilePath, appStoreInfo);
+            // An imported module becomes the theme module and the theme zip choice resets to the
+            // default.
+            if (importedModule.HasValue)
             {
+                var defaultModuleName = importedModule.Value.Name;
                 updaterFactory.Create(project).UpdateDocument(project.Settings, "update theme settings", () =>
                 {
                     var webUiSettings = project.Settings.GetWebUIPart();
                     webUiSettings.ThemeModuleName = defaultModuleName;
                     webUiSettings.ThemeZipFile = "(Default)";
                 });
-                return;
+                return importedModule;
             }
             // The backup is restored only when the import left no theme folder; if one exists, the
             // backup stays in place.
@@ -123,6 +125,7 @@ namespace Zenranix.Modeler.WebUI.Themes
                 // in case the resources package didn't contain a theme folder, we fall back to the current theme directory and rename it back.
                 fileSystem.MoveDirectory(oldTheme, currentTheme);
             }
+            return importedModule;
         }
     }
 }
