@@ -2,6 +2,8 @@ using System;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Common.Tasks;
 using Zenranix.Modeler.Core;
+using Zenranix.Modeler.Projects.Changes;
+using Zenranix.Modeler.Projects.Checks;
 using Zenranix.Modeler.Settings;
 using Zenranix.Modeler.Utility;
 
