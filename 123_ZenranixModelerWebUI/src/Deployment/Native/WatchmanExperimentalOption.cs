@@ -1,4 +1,5 @@
-using Zenranix.Modeler.Analytics.Events;
+using Zenranix.Modeler.Analytics.ApplicationEvents;
+using ExperimentalFeature = Zenranix.Modeler.Analytics.ExperimentalFeature;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Main;
 using Zenranix.Modeler.Core.View.Experimental;

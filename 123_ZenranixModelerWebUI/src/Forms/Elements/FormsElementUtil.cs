@@ -4,7 +4,6 @@ using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Forms.Documents.Bases;
 using Zenranix.Modeler.WebUI.Forms.PageTemplates;
-using Zenranix.Modeler.WebUI.Forms.Pages;
 using Zenranix.Modeler.WebUI.Forms.Widgets;
 using DIContainer = Zenranix.Modeler.Utility.DIContainer;
 

@@ -4,7 +4,6 @@ using Zenranix.Modeler.WebUI.Forms.Documents.Bases;
 using Zenranix.Modeler.WebUI.Forms.Documents.Layouts;
 using Zenranix.Modeler.WebUI.Forms.Documents.Pages;
 using Zenranix.Modeler.WebUI.Forms.Documents.Snippets;
-using Zenranix.Modeler.WebUI.Forms.Pages;
 using Zenranix.Modeler.WebUI.Forms.Widgets;
 using Newtonsoft.Json;
 

@@ -8,8 +8,6 @@ using Zenranix.Modeler.WebUI.Forms.Common.Expressions;
 using Zenranix.Modeler.WebUI.Forms.Common.SelectPages;
 using Zenranix.Modeler.WebUI.Forms.Documents.Layouts;
 using Zenranix.Modeler.WebUI.Forms.Documents.Pages;
-using Zenranix.Modeler.WebUI.Forms.Widgets.Containers;
-using Zenranix.Modeler.WebUI.Forms.Widgets.Controls;
 using Zenranix.Modeler.WebUI.Forms.Widgets.MemberWidgets.Variables;
 using Zenranix.Modeler.WebUI.Forms.Widgets.MemberWidgets;
 

@@ -4,12 +4,10 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Forms.PageSettingss;
-using Zenranix.Modeler.WebUI.Forms.WebExporter;
 using Zenranix.Modeler.WebUI.Forms.Widgets;
 using Zenranix.ModelSDK.Client;
 using Zenranix.Modeler.Analytics.Extensions;
 using Zenranix.Modeler.Analytics;
-using StylingClasses = Zenranix.Modeler.WebUI.Forms.Widgets.StylingClasses;
 using Zenranix.Modeler.WebUI.Forms.Common;
 
 namespace Zenranix.Modeler.WebUI.Forms.PageTemplates {
