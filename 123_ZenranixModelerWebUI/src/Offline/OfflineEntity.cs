@@ -17,5 +17,18 @@ namespace Zenranix.Modeler.WebUI.Offline
         public EntityIdentifier EntityId { get; }
 
         public OfflineEntitySyncMode SyncMode { get; }
+
+        /// <summary>
+        /// Equal when entity and sync mode are, so an entity reached twice is listed once.
+        /// </summary>
+        public override bool Equals(object obj)
+        {
+            return obj is OfflineEntity other && Equals(EntityId, other.EntityId) && SyncMode == other.SyncMode;
+        }
+
+        public override int GetHashCode()
+        {
+            return (EntityId?.GetHashCode() ?? 0) * 31 + SyncMode.GetHashCode();
+        }
     }
 }
