@@ -29,6 +29,11 @@ namespace Zenranix.Modeler.WebUI.Forms.Conversion
         {
         }
 
+        public void ReplaceChild(IWidget child, IEnumerable<IWidget> replacements, bool fix = true)
+        {
+            ReplaceChild(child, replacements.Single());
+        }
+
         public void ReplaceChild(IWidget child, IWidget replacement)
         {
         }

@@ -69,6 +69,11 @@ namespace Zenranix.Modeler.WebUI.Forms.Documents.Conversion
     {
     }
 
+    public void ReplaceChild(IWidget child, IEnumerable<IWidget> replacements, bool fix = true)
+    {
+        ReplaceChild(child, replacements.Single());
+    }
+
     public void ReplaceChild(IWidget child, IWidget replacement)
     {
     }
@@ -157,6 +162,11 @@ namespace Zenranix.Modeler.WebUI.Forms.Documents.Conversion
     {
     }
 
+    public void ReplaceChild(IWidget child, IEnumerable<IWidget> replacements, bool fix = true)
+    {
+        ReplaceChild(child, replacements.Single());
+    }
+
     public void ReplaceChild(IWidget child, IWidget replacement)
     {
     }
@@ -189,6 +199,11 @@ namespace Zenranix.Modeler.WebUI.Forms.Documents.Conversion
     /// </summary>
     public void RemoveChild(IFormsElement child)
     {
+    }
+
+    public void ReplaceChild(IWidget child, IEnumerable<IWidget> replacements, bool fix = true)
+    {
+        ReplaceChild(child, replacements.Single());
     }
 
     public void ReplaceChild(IWidget child, IWidget replacement)
