@@ -15,7 +15,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Documents.BuildingBlocks
     internal class BuildingBlockViewProvider : FormBaseViewProvider<BuildingBlock>
     {
         public override Image EtoIcon => EtoIcons.BuildingBlock;
-        public override System.Drawing.Image Icon => Icons.BuildingBlock;
+        public override System.Drawing.Image Icon => Zenranix.Modeler.Theming.Icons.BuildingBlock;
 
         /// <summary>
         /// Arguments pass straight to the base, which builds editors, yes/no prompts and conflict

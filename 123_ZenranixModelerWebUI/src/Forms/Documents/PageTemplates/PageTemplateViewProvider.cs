@@ -19,7 +19,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Documents.PageTemplates
         /// Windows Forms counterpart of EtoIcon; both must stay set so each toolkit shows the same
         /// icon.
         /// </summary>
-        public override System.Drawing.Image Icon => Icons.PageTemplate;
+        public override System.Drawing.Image Icon => Zenranix.Modeler.Theming.Icons.PageTemplate;
 
         public PageTemplateViewProvider(
             IFormEditorFactory formEditorFactory,
