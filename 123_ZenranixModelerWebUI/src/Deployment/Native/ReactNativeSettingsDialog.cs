@@ -22,8 +22,8 @@ namespace Zenranix.Modeler.WebUI.Deployment.Native
 
 		public override IEnumerable<ButtonSpec> GetButtons(IUIFrameworkForm form)
 		{
-			yield return new CancelButton("Cancel", isCancelButton: true);
-			yield return new OkButton("OK", isCancelButton: true, isDefault: true);
+			yield return new CancelButton("Cancel");
+			yield return new OkButton("OK", isDefault: true);
 		}
 
 		public override void CollectControls(IGroup grp, IUIFrameworkForm _uiForm)
