@@ -20,10 +20,10 @@ namespace Zenranix.Modeler.WebUI.Deployment.Native
 
 		public override string Title => "React Native Settings";
 
-		public override IEnumerable<FormButtonSpec> GetButtons(IUIFrameworkForm form)
+		public override IEnumerable<ButtonSpec> GetButtons(IUIFrameworkForm form)
 		{
-			yield return new CancelButton("Cancel", isCancelButton: true);
-			yield return new OkButton("OK", isCancelButton: true, isDefault: true);
+			yield return new CancelButton("Cancel");
+			yield return new OkButton("OK", isDefault: true);
 		}
 
 		public override void CollectControls(IGroup grp, IUIFrameworkForm _uiForm)

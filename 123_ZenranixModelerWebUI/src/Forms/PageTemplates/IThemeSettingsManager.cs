@@ -3,16 +3,11 @@ using System.Collections.Generic;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Utility;
-using Zenranix.Modeler.WebUI.Core;
 using Zenranix.Modeler.WebUI.Forms.PageSettingss;
-using Zenranix.Modeler.WebUI.Forms.WebExporter;
 using Zenranix.Modeler.WebUI.Forms.Widgets;
 using Zenranix.ModelSDK.Client;
-using Zenranix.Modeler.Theming.Translation;
-using Zenranix.Modeler.WebUI.Settings;
 using Zenranix.Modeler.Analytics.Extensions;
 using Zenranix.Modeler.Analytics;
-using StylingClasses = Zenranix.Modeler.WebUI.Forms.Widgets.StylingClasses;
 using Zenranix.Modeler.WebUI.Forms.Common;
 
 namespace Zenranix.Modeler.WebUI.Forms.PageTemplates {

@@ -10,7 +10,7 @@ namespace Zenranix.Modeler.WebUI.MicroflowActions.ShowHomePageActions
 	/// Represents a page action which shows configured home page.
 	/// </summary>
 	[ModelClass("Microflows", "ShowHomePageAction", SdkName = "Microflows$ShowHomePageAction")]
-	[AllowedFlows(AllowedIn.Microflow)]
+	[AllowedFlows(AllowedIn.Microflows)]
 	public sealed class ShowHomePageAction : MicroflowAction, IShowPageAction
 	{
 		/// <summary>
@@ -19,7 +19,7 @@ namespace Zenranix.Modeler.WebUI.MicroflowActions.ShowHomePageActions
 		/// </summary>
 		public override bool HasClientSideEffect => true;
 
-		public override LocalizableString GetCaption()
+		public override string GetCaption()
 		{
 			return Localizations.I18nWithContext("Show home page", "Microflow activity");
 		}

@@ -1,9 +1,7 @@
 using Eto.Drawing;
 
-using Zenranix.Modeler.Controls.DocumentContainer;
 using Zenranix.Modeler.Core.View.VersionControl;
 using Zenranix.Modeler.Core.VersionControl;
-using Zenranix.Modeler.Models;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.Utility;
 
@@ -17,7 +15,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Documents.BuildingBlocks
     internal class BuildingBlockViewProvider : FormBaseViewProvider<BuildingBlock>
     {
         public override Image EtoIcon => EtoIcons.BuildingBlock;
-        public override System.Drawing.Image Icon => Icons.BuildingBlock;
+        public override System.Drawing.Image Icon => Zenranix.Modeler.Theming.Icons.BuildingBlock;
 
         /// <summary>
         /// Arguments pass straight to the base, which builds editors, yes/no prompts and conflict

@@ -13,7 +13,6 @@ using System.Collections.Generic;
 using Zenranix.Modeler.WebUI.Forms.Elements;
 using Zenranix.Modeler.WebUI.Forms.Widgets;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids;
-using Zenranix.Modeler.WebUI.ForceOptimizations;
 using Zenranix.Modeler.WebUI.Forms.Widgets.Buttons;
 using Zenranix.Modeler.Security;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataViews;
@@ -68,6 +67,11 @@ namespace Zenranix.Modeler.WebUI.Forms.Documents.Conversion
     /// </summary>
     public void RemoveChild(IFormsElement child)
     {
+    }
+
+    public void ReplaceChild(IWidget child, IEnumerable<IWidget> replacements, bool fix = true)
+    {
+        ReplaceChild(child, replacements.Single());
     }
 
     public void ReplaceChild(IWidget child, IWidget replacement)
@@ -158,6 +162,11 @@ namespace Zenranix.Modeler.WebUI.Forms.Documents.Conversion
     {
     }
 
+    public void ReplaceChild(IWidget child, IEnumerable<IWidget> replacements, bool fix = true)
+    {
+        ReplaceChild(child, replacements.Single());
+    }
+
     public void ReplaceChild(IWidget child, IWidget replacement)
     {
     }
@@ -190,6 +199,11 @@ namespace Zenranix.Modeler.WebUI.Forms.Documents.Conversion
     /// </summary>
     public void RemoveChild(IFormsElement child)
     {
+    }
+
+    public void ReplaceChild(IWidget child, IEnumerable<IWidget> replacements, bool fix = true)
+    {
+        ReplaceChild(child, replacements.Single());
     }
 
     public void ReplaceChild(IWidget child, IWidget replacement)
