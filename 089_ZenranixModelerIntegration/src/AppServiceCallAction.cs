@@ -21,7 +21,7 @@ namespace Zenranix.Modeler.Integration
   /// an argument and optionally storing the result in a variable.
   /// </summary>
   [ModelClass("Microflows", "AppServiceCallAction")]
-  public class AppServiceCallAction : MicroflowAction, ILegacyEditableMicroflowAction, IAppServiceCallAction
+  public class AppServiceCallAction : MicroflowAction, ILegacyEditableMicroflowAction, IAppServiceCallAction, IHasUsages
   {
     private readonly UndoAware<AppServiceActionIdentifier> _appServiceActionId;
     private readonly UndoAware<bool> _useVariable;

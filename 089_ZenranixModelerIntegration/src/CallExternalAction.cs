@@ -24,14 +24,14 @@ namespace Zenranix.Modeler.Integration
 	/// </summary>
 	[ModelClass("Microflows", "CallExternalAction", SdkName = "Microflows$CallExternalAction", IndependentProperties = true)]
 	[UIName("Call external action")]
-	[AllowedFlows(AllowedIn.ActionActivities)]
+	[AllowedFlows(AllowedIn.Microflows)]
 	public sealed class CallExternalAction : MicroflowAction, IMaybeVariableSource, IHasIncludedAssociations, IDocumentObject, IUndoManagerProvider
 	{
 		public const string DEFAULT_NAME = "";
 		public const string DEFAULT_VARIABLE_NAME = "";
 
 		internal static LocalizableString CAPTION = LocalizableDescription.Type(typeof(CallExternalAction));
-		public override LocalizableString GetCaption()
+		public override string GetCaption()
 		{
 			// With no action chosen yet, the generic type caption is shown instead of "Call " with
 			// an empty name.

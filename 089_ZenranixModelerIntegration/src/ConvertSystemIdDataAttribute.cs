@@ -21,7 +21,7 @@ namespace Zenranix.Modeler.Integration
 
 		public override void Convert(IProject project)
 		{
-			var publishedOdataServicesList = project.GetDocuments<IPublishedOdataServiceBase>(false, true).ToList();
+			var publishedOdataServicesList = project.GetDocuments<IPublishedODataServiceBase>(false, true).ToList();
 			foreach (var publisedOdataService in publishedOdataServicesList)
 			{
 				PerformConvert(publisedOdataService);
@@ -29,7 +29,7 @@ namespace Zenranix.Modeler.Integration
 			}
 		}
 
-		private void PerformConvert(IPublishedOdataServiceBase publishedOdataService)
+		private void PerformConvert(IPublishedODataServiceBase publishedOdataService)
 		{
 			foreach (var resource in publishedOdataService.Resources)
 			{

@@ -12,7 +12,7 @@ using System.Collections.Generic;
 namespace Zenranix.Modeler.Integration
 {
     [UINameAttribute("Delete external object")]
-    [AllowedFlows(AllowedIn.Basic)]
+    [AllowedFlows(AllowedIn.Microflows)]
     [ModelClass("Microflows", "DeleteExternalObject", SdkName = "Microflows$DeleteExternalObject", IndependentProperties = true)]
     public sealed class DeleteExternalObject //DeleteExternalObject
         : MicroflowAction, IUseVariable, IRemovesFromScope, IAssignsVariableName, IRefreshInClient
@@ -70,7 +70,7 @@ namespace Zenranix.Modeler.Integration
             return Option.None;
         }
 
-        public override LocalizableString GetCaption()
+        public override string GetCaption()
         {
             if (string.IsNullOrEmpty(VariableName)) return Localizations.I18nWithContext("Delete", "Microflow activity");
             return Localizations.I18nWithContext("Delete '{0}'", "Microflow activity", VariableName);

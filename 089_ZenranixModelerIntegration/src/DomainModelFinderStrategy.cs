@@ -106,10 +106,10 @@ namespace Zenranix.Modeler.Integration
 		/// </summary>
 		private IObjectMappingElement GetMappedObjectElement(bool hasParent, IObjectMappingElement mappingElement)
 		{
-			if (mappingElement is ImportMappingObjectElement)
+			if (mappingElement is ImportObjectMappingElement)
 				return mappingElement;
 
-			ExportMappingObjectElement exportMappingObjectElement = mappingElement as ExportMappingObjectElement;
+			ExportObjectMappingElement exportMappingObjectElement = mappingElement as ExportObjectMappingElement;
 			
 			if (MayNotBeInlined(hasParent, exportMappingObjectElement))
 				return mappingElement;
@@ -121,12 +121,12 @@ namespace Zenranix.Modeler.Integration
 			return firstMapping;
 		}
 
-		private bool MayNotBeInlined(bool hasParent, ExportMappingObjectElement mappingElement)
+		private bool MayNotBeInlined(bool hasParent, ExportObjectMappingElement mappingElement)
 		{
 			// An element may be inlined only when not flagged MustBeMapped and it has exactly one
 			// object child; at the top level that child must also have MaxOccurs of 1.
-			return mappingElement.MustBeMapped || (mappingElement.GetChildren<ExportMappingObjectElement>().Count != 1
-			       || (hasParent == false && mappingElement.GetChildren<ExportMappingObjectElement>().Any(c => c.MaxOccurs != 1)));
+			return mappingElement.MustBeMapped || (mappingElement.GetChildren<ExportObjectMappingElement>().Count != 1
+			       || (hasParent == false && mappingElement.GetChildren<ExportObjectMappingElement>().Any(c => c.MaxOccurs != 1)));
 		}
 	}
 }

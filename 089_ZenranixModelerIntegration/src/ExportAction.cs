@@ -79,7 +79,7 @@ namespace Zenranix.Modeler.Integration
         /// Without a mapped content type the caption is just "Export"; otherwise the content type's
         /// localized name is added.
         /// </summary>
-        public override LocalizableString GetCaption()
+        public override string GetCaption()
         {
             var contentType = ResultHandling.MappedContentType;
             if (!contentType.HasValue)

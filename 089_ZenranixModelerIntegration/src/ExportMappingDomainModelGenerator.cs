@@ -18,7 +18,7 @@ namespace Zenranix.Modeler.Integration
     {
         public ExportMappingDomainModelGenerator(Element rootElement, IDomainModel domainModel) : base(rootElement, domainModel) { }
 
-        public void Generate(ExportMappingObjectElement moe, SystemEntityType systemEntityType)
+        public void Generate(ExportObjectMappingElement moe, SystemEntityType systemEntityType)
         {
             // Single-child wrapper elements are skipped so the entity is made for the element that
             // carries the data.
@@ -34,7 +34,7 @@ namespace Zenranix.Modeler.Integration
             get { return rootEntities.FirstOrDefault(); }
         }
 
-        private IEntity FillEntity(IEntity newEntity, ExportMappingObjectElement moe, SystemEntityType systemEntityType)
+        private IEntity FillEntity(IEntity newEntity, ExportObjectMappingElement moe, SystemEntityType systemEntityType)
         {
             moe.ExportEntitySource.Entity = newEntity;
             AddAttributes(newEntity, moe, systemEntityType);
@@ -42,9 +42,9 @@ namespace Zenranix.Modeler.Integration
             return newEntity;
         }
 
-        private void AddAttributes(IEntity newEntity, ExportMappingObjectElement moe, SystemEntityType systemEntityType)
+        private void AddAttributes(IEntity newEntity, ExportObjectMappingElement moe, SystemEntityType systemEntityType)
         {
-            foreach (var child in moe.GetChildren<ExportMappingValueElement>())
+            foreach (var child in moe.GetChildren<ExportValueMappingElement>())
             {
                 var attr = GetAttribute(newEntity, systemEntityType, child);
                 if (attr != null)
@@ -62,7 +62,7 @@ namespace Zenranix.Modeler.Integration
             }
         }
 
-        private IAttr GetAttribute(IEntity newEntity, SystemEntityType systemEntityType, ExportMappingValueElement child)
+        private IAttr GetAttribute(IEntity newEntity, SystemEntityType systemEntityType, ExportValueMappingElement child)
         {
             // If attribute already exists get it
             var existingAttribute = newEntity.GetAttributes().FirstOrDefault(a => a.Name == child.QualifiedName.Name);
@@ -88,10 +88,10 @@ namespace Zenranix.Modeler.Integration
             return attr;
         }
 
-        private void AddAssociations(IEntity parentEntity, ExportMappingObjectElement moe, SystemEntityType systemEntityType)
+        private void AddAssociations(IEntity parentEntity, ExportObjectMappingElement moe, SystemEntityType systemEntityType)
         {
             // Child object elements are unwrapped like the root, with hasParent true.
-            IEnumerable<ExportMappingObjectElement> moeChildren = moe.GetChildren<ExportMappingObjectElement>().Select(c => GetMappedObjectElement(true, c));
+            IEnumerable<ExportObjectMappingElement> moeChildren = moe.GetChildren<ExportObjectMappingElement>().Select(c => GetMappedObjectElement(true, c));
             foreach (var c in moeChildren)
             {
                 var xsdAssociation = new XsdAssociation(parentEntity, c.QualifiedName);
@@ -130,7 +130,7 @@ namespace Zenranix.Modeler.Integration
             }
         }
 
-        private IEntity GetEntity(ExportMappingObjectElement moe, SystemEntityType systemEntityType)
+        private IEntity GetEntity(ExportObjectMappingElement moe, SystemEntityType systemEntityType)
         {
             string elementName = moe.Name;
             if (!string.IsNullOrEmpty(moe.TypeName))
@@ -160,7 +160,7 @@ namespace Zenranix.Modeler.Integration
             return newEntity;
         }
 
-        private ExportMappingObjectElement GetMappedObjectElement(bool hasParent, ExportMappingObjectElement mappingElement)
+        private ExportObjectMappingElement GetMappedObjectElement(bool hasParent, ExportObjectMappingElement mappingElement)
         {
             if (MayNotBeInlined(hasParent, mappingElement))
             {
@@ -168,19 +168,19 @@ namespace Zenranix.Modeler.Integration
             }
             // Follows the first unwrapped child; an element that may be inlined is assumed to have
             // exactly one child object.
-            return mappingElement.GetChildren<ExportMappingObjectElement>().Select(childMappingElement => GetMappedObjectElement(hasParent, childMappingElement)).First();
+            return mappingElement.GetChildren<ExportObjectMappingElement>().Select(childMappingElement => GetMappedObjectElement(hasParent, childMappingElement)).First();
         }
         /// <summary>
         /// True when the element must stay; an optional element with one child may be inlined,
         /// except at the root when that child repeats.
         /// </summary>
-        private bool MayNotBeInlined(bool hasParent, ExportMappingObjectElement mappingElement)
+        private bool MayNotBeInlined(bool hasParent, ExportObjectMappingElement mappingElement)
         {
-            if (!mappingElement.MustBeMapped && mappingElement.GetChildren<ExportMappingObjectElement>().Count == 1)
+            if (!mappingElement.MustBeMapped && mappingElement.GetChildren<ExportObjectMappingElement>().Count == 1)
             {
                 if (!hasParent)
                 {
-                    return mappingElement.GetChildren<ExportMappingObjectElement>().Any(c => c.MaxOccurs != 1);
+                    return mappingElement.GetChildren<ExportObjectMappingElement>().Any(c => c.MaxOccurs != 1);
                 }
                 return false;
             }

@@ -15,7 +15,7 @@ using Zenranix.Modeler.Integration.MicroflowActions;
 namespace Zenranix.Modeler.Integration
 {
     [UIName("Import with mapping")]
-    [AllowedFlows(AllowedIn.MicroflowsOnly)]
+    [AllowedFlows(AllowedIn.Microflows)]
     [ModelClass("Microflows", "ImportXmlAction", SdkName = "Microflows$ImportXmlAction")]
     public sealed class ImportAction : MicroflowAction, IUseVariable, IHandlesMicroflowResult
     {
@@ -125,7 +125,7 @@ namespace Zenranix.Modeler.Integration
         }
 
         internal static LocalizableString CAPTION = LocalizableDescription.Type(typeof(ImportAction));
-        public override LocalizableString GetCaption()
+        public override string GetCaption()
         {
             // Without a mapping call the caption cannot name a content type and falls back to a
             // plain one.

@@ -21,14 +21,14 @@ namespace Zenranix.Modeler.Integration
 		/// Produces the entity for the mapping root, fills it recursively and records it as a root
 		/// entity.
 		/// </summary>
-		public void Generate(ImportMappingObjectElement moe, SystemEntityType systemEntityType)
+		public void Generate(ImportObjectMappingElement moe, SystemEntityType systemEntityType)
 		{
 			var emptyEntity = GetEntity(moe, systemEntityType);
             var filledEntity = FillEntity(emptyEntity, moe, systemEntityType);
             rootEntities.Add(filledEntity);
 		}
 
-	    private IEntity FillEntity(IEntity newEntity, ImportMappingObjectElement moe, SystemEntityType systemEntityType)
+	    private IEntity FillEntity(IEntity newEntity, ImportObjectMappingElement moe, SystemEntityType systemEntityType)
 	    {
             // The entity is linked to the element before children are processed so nested elements
             // and later checks can reach it.
@@ -42,9 +42,9 @@ namespace Zenranix.Modeler.Integration
 	    /// Maps each value child to an attribute, adding it to the entity only when no attribute of
 	    /// that name exists, so a shared schema type reached twice gets no duplicate attributes.
 	    /// </summary>
-	    private void AddAttributes(IEntity newEntity, ImportMappingObjectElement moe, SystemEntityType systemEntityType)
+	    private void AddAttributes(IEntity newEntity, ImportObjectMappingElement moe, SystemEntityType systemEntityType)
 	    {
-            foreach (var child in moe.GetChildren<ImportMappingValueElement>())
+            foreach (var child in moe.GetChildren<ImportValueMappingElement>())
             {
                 var attr = this.GetAttribute(newEntity, systemEntityType, child);
                 if (attr != null)
@@ -61,7 +61,7 @@ namespace Zenranix.Modeler.Integration
             }
         }
 
-	    private IAttr GetAttribute(IEntity newEntity, SystemEntityType systemEntityType, ImportMappingValueElement child)
+	    private IAttr GetAttribute(IEntity newEntity, SystemEntityType systemEntityType, ImportValueMappingElement child)
 	    {
 	        // An existing attribute with the raw XML name is reused, so a second visit to a shared
 	        // entity returns the same attribute.
@@ -92,9 +92,9 @@ namespace Zenranix.Modeler.Integration
 	    /// Creates or reuses one association per parent entity and child name, then recurses into
 	    /// the child element.
 	    /// </summary>
-	    private void AddAssociations(IEntity parentEntity, ImportMappingObjectElement moe, SystemEntityType systemEntityType)
+	    private void AddAssociations(IEntity parentEntity, ImportObjectMappingElement moe, SystemEntityType systemEntityType)
 	    {
-	        var children = moe.GetChildren<ImportMappingObjectElement>();
+	        var children = moe.GetChildren<ImportObjectMappingElement>();
 
 	        foreach (var child in children)
 	        {
@@ -149,7 +149,7 @@ namespace Zenranix.Modeler.Integration
 		/// <param name="moe">The Import mapping object element.</param>
 		/// <param name="systemEntityType">Type of the system entity.</param>
 		/// <returns>IEntity describing the element</returns>
-		private IEntity GetEntity(ImportMappingObjectElement moe, SystemEntityType systemEntityType)
+		private IEntity GetEntity(ImportObjectMappingElement moe, SystemEntityType systemEntityType)
 		{
 			var name = moe.Name;
 			// Without a named schema type the entity name is the element name plus its type name,

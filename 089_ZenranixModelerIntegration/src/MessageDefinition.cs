@@ -21,7 +21,7 @@ namespace Zenranix.Modeler.Integration;
 /// </summary>
 [SelectableElement]
 [ModelClass("MessageDefinitions", "MessageDefinition", SdkName = "MessageDefinitions$MessageDefinition")]
-public abstract class MessageDefinition : DocumentObject<MessageDefinitionCollection>, ICheckable
+public abstract class MessageDefinition : DocumentObject<MessageDefinitionCollection>, ICheckable, IIdentifiable
 {
     public const string DEFAULT_NAME = "";
     public const string DEFAULT_DOCUMENTATION = "";

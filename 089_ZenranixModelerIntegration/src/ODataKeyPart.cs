@@ -121,7 +121,7 @@ namespace Zenranix.Modeler.Integration
 		/// <summary>
 		/// Gets the name of this object.
 		/// </summary>
-		[ModelProperty("Name", PropertyGenerationSource.Constructor, RetentionType.Db, SdkName="name")]
+		[ModelProperty("Name", RetentionType.Db, SdkName="name")]
 		public string Name
 		{
 			get
@@ -134,7 +134,7 @@ namespace Zenranix.Modeler.Integration
 			}
 		}
 
-		[ModelProperty("EntityKeyPartName", PropertyGenerationSource.Constructor, RetentionType.Db, SdkName="entityKeyPartName")]
+		[ModelProperty("EntityKeyPartName", RetentionType.Db, SdkName="entityKeyPartName")]
 		public string EntityKeyPartName
 		{
 			get
@@ -147,7 +147,7 @@ namespace Zenranix.Modeler.Integration
 			}
 		}
 
-		[ModelProperty("Type", PropertyGenerationSource.Constructor, RetentionType.Public | RetentionType.Container, SdkName="type", IsPublic=true)]
+		[ModelProperty("Type", RetentionType.Public | RetentionType.Container, SdkName="type", IsPublic=true)]
 		private IAttributeType TypeStorage
 		{
 			get
@@ -169,7 +169,7 @@ namespace Zenranix.Modeler.Integration
 			}
 		}
 
-		[ModelProperty("RemoteType", PropertyGenerationSource.Constructor, RetentionType.Db, SdkName="remoteType")]
+		[ModelProperty("RemoteType", RetentionType.Db, SdkName="remoteType")]
 		public string RemoteType
 		{
 			get
@@ -182,7 +182,7 @@ namespace Zenranix.Modeler.Integration
 			}
 		}
 
-		[ModelProperty("Filterable", PropertyGenerationSource.Constructor, RetentionType.Container, SdkName="filterable")]
+		[ModelProperty("Filterable", RetentionType.Container, SdkName="filterable")]
 		public bool Filterable
 		{
 			get

@@ -20,7 +20,7 @@ namespace Zenranix.Modeler.Integration
 	{
 		public const string DEFAULT_REMOTE_PARENT_NAVIGATION_PROPERTY = "";
 		public const string DEFAULT_REMOTE_CHILD_NAVIGATION_PROPERTY = "";
-		public const Zenranix.Modeler.DomainModels.Navigability DEFAULT_NAVIGABILITY2 = Zenranix.Modeler.DomainModels.Navigability.Reference;
+		public const Zenranix.Modeler.DomainModels.Navigability DEFAULT_NAVIGABILITY2 = Zenranix.Modeler.DomainModels.Navigability.BothDirections;
 		public const Boolean DEFAULT_UPDATABLE_FROM_CHILD = false;
 		public const Boolean DEFAULT_UPDATABLE_FROM_PARENT = false;
 		public const Boolean DEFAULT_CREATABLE_FROM_CHILD = false;
@@ -59,7 +59,7 @@ namespace Zenranix.Modeler.Integration
 		}
 
 		/// <summary>
-		/// Every value starts from its DEFAULT_ constant: empty navigation properties, Reference
+		/// Every value starts from its DEFAULT_ constant: empty navigation properties, BothDirections
 		/// navigability and all capabilities false.
 		/// </summary>
 		public ODataRemoteAssociationSource(Zenranix.Modeler.DomainModels.AbstractAssociation container) : base(container)
@@ -151,16 +151,16 @@ namespace Zenranix.Modeler.Integration
 			}
 			else
 			{
-				// Bidirectional and Reference navigability both need the parent navigation
-				// property; only Reference also needs the child one.
-				if ((AssociationNavigability == Zenranix.Modeler.DomainModels.Navigability.Bidirectional || AssociationNavigability == Zenranix.Modeler.DomainModels.Navigability.Reference) &&
+				// ParentToChild and BothDirections navigability both need the parent navigation
+				// property; only BothDirections also needs the child one.
+				if ((AssociationNavigability == Zenranix.Modeler.DomainModels.Navigability.ParentToChild || AssociationNavigability == Zenranix.Modeler.DomainModels.Navigability.BothDirections) &&
 					String.IsNullOrEmpty(RemoteParentNavigationProperty))
 				{
 					problems.AddError(ProblemDescriptions.CE6096__PARENT_NAVIGATION_PROPERTY_CANNOT_BE_EMPTY(Parent.Name, ChildName))
 						.At(this);
 				}
 
-				if (AssociationNavigability == Zenranix.Modeler.DomainModels.Navigability.Reference && String.IsNullOrEmpty(RemoteChildNavigationProperty))
+				if (AssociationNavigability == Zenranix.Modeler.DomainModels.Navigability.BothDirections && String.IsNullOrEmpty(RemoteChildNavigationProperty))
 				{
 					problems.AddError(ProblemDescriptions.CE6097__CHILD_NAVIGATION_PROPERTY_CANNOT_BE_EMPTY(ChildName, Parent.Name))
 						.At(this);

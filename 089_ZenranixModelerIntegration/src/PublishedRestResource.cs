@@ -14,7 +14,7 @@ namespace Zenranix.Modeler.Integration
     /// </summary>
     [UINameAttribute("Published Rest Resource")]
     [ModelClass("Rest", "PublishedRestResourceImpl")]
-    public class PublishedRestResource : DocumentObject<IPublishedRestServiceBase>, IPublishedRestResource
+    public class PublishedRestResource : DocumentObject<IPublishedRestServiceBase>, IPublishedRestResource, IHasUsages
     {
         private readonly UndoAware<string> _path;
         private readonly UndoAware<bool> _usePaging;

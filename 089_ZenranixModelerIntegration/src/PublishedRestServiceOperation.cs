@@ -22,7 +22,7 @@ namespace Zenranix.Modeler.Integration
     /// </summary>
     [SelectableElement]
     [ModelClass("Rest", "PublishedRestServiceOperation", SdkName = "Rest$PublishedRestServiceOperation")]
-    public sealed class PublishedRestServiceOperation : DocumentObject<PublishedRestServiceResource>, IRestParameterContainer
+    public sealed class PublishedRestServiceOperation : DocumentObject<PublishedRestServiceResource>, IRestParameterContainer, IDescribable
     {
         public const string DEFAULT_SUMMARY = "";
         public const string DEFAULT_DOCUMENTATION = "";

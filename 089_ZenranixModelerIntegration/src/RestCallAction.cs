@@ -20,7 +20,7 @@ namespace Zenranix.Modeler.Integration
     /// UndoAware field, so a change goes through the undo system.
     /// </summary>
     [ModelClass("Microflows", "RestCallAction", SdkName = "Microflows$RestCallAction")]
-    [AllowedFlows(AllowedIn.Microflow)]
+    [AllowedFlows(AllowedIn.Microflows)]
     [UIName("Call REST service")]
     public sealed class RestCallAction : MicroflowAction, IUseVariable, IHandlesMicroflowResult, IVariableSource, IHasTimeOut, IHasUsages
     {
@@ -290,7 +290,7 @@ namespace Zenranix.Modeler.Integration
             return TimeOutExpression;
         }
 
-        public override LocalizableString GetCaption()
+        public override string GetCaption()
         {
             return Localizations.I18nWithContext("Call REST ({0})", "Microflow activity", this.HttpConfiguration.HttpMethod.ToUpperString());
         }

@@ -23,7 +23,7 @@ namespace Zenranix.Modeler.Integration
 	/// and query parameter mappings, an optional body variable and an optional output variable.
 	/// </summary>
 	[UINameAttribute("Send REST request")]
-	[AllowedFlowsAttribute(AllowedIn.MicroflowAndNanoflow)]
+	[AllowedFlowsAttribute(AllowedIn.Microflows | AllowedIn.Nanoflows)]
 	[ModelClassAttribute("Microflows", "RestOperationCallAction", SdkName = "Microflows$RestOperationCallAction", IndependentProperties = true)]
 	public sealed class RestOperationCallAction : MicroflowAction, IHasOutputVariable, IUseVariables, IHasUsages
 	{
@@ -103,7 +103,7 @@ namespace Zenranix.Modeler.Integration
 			get { return this.Operation.Select(o => o.Name).ValueOrElse(""); }
 		}
 
-		public override LocalizableString GetCaption()
+		public override string GetCaption()
 		{
 			return this.Operation.Select(o => o.GetCaption()).ValueOrElse(base.GetCaption());
 		}

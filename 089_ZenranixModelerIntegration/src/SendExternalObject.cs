@@ -16,7 +16,7 @@ namespace Zenranix.Modeler.Integration
     /// </summary>
     [UIName("Send external object")]
     [ModelClass("Microflows", "SendExternalObject", SdkName = "Microflows$SendExternalObject", IndependentProperties = true)]
-    [AllowedFlows(AllowedIn.NORMAL)]
+    [AllowedFlows(AllowedIn.Microflows)]
     public sealed class SendExternalObject : MicroflowAction, IUseVariable, IStorageObject, IAssignsVariableName, IRefreshInClient
     {
         public const string DEFAULT_VARIABLE_NAME_TO_BE_SENT = "";
@@ -65,7 +65,7 @@ namespace Zenranix.Modeler.Integration
 
         public static LocalizableString CAPTION = LocalizableDescription.Type(typeof (SendExternalObject));
 
-        public override LocalizableString GetCaption() {
+        public override string GetCaption() {
             return string.IsNullOrEmpty(this.VariableName)
                 ? Localizations.I18nWithContext("Send", "Microflow activity")
                 : Localizations.I18nWithContext("Send '{0}'", "Microflow activity", this.VariableName);

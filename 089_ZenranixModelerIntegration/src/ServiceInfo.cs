@@ -16,7 +16,7 @@ namespace Zenranix.Modeler.Integration
     [UINameAttribute("Service")]
     [SelectableElement]
     [ModelClass("WebServices", "ServiceInfoImpl", SdkName = "WebServices$ServiceInfo")]
-	public sealed class ServiceInfo : DocumentObject<IWsdlDescription>, IServiceInfo
+	public sealed class ServiceInfo : DocumentObject<IWsdlDescription>, IServiceInfo, IHasUsages
 	{
 		public const string DEFAULT_NAME = "";
 		public const string DEFAULT_DOCUMENTATION = "";

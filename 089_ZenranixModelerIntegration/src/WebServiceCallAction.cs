@@ -31,7 +31,7 @@ namespace Zenranix.Modeler.Integration;
 /// A step that calls a webservice.
 /// </summary>
 [UIName("Call web service")]
-[AllowedFlows(AllowedIn.CurrentFlow)]
+[AllowedFlows(AllowedIn.Microflows)]
 [ModelClass("Microflows", "CallWebServiceAction", SdkName = "Microflows$WebServiceCallAction")]
 public sealed class WebServiceCallAction : MicroflowAction, IUseVariable, IHandlesMicroflowResult, IHasTimeOut
 {
@@ -290,7 +290,7 @@ public sealed class WebServiceCallAction : MicroflowAction, IUseVariable, IHandl
         return ImportedWebService?.FindOperation(ServiceName, OperationName);
     }
 
-    public override LocalizableString GetCaption()
+    public override string GetCaption()
     {
         if (string.IsNullOrEmpty(OperationName))
         {

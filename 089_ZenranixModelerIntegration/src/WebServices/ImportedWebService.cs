@@ -94,7 +94,7 @@ namespace Zenranix.Modeler.Integration.WebServices
 			return description == null ? null : description.FindComplexParameter(serviceName, operationName, parameterName, parameterTypeName, isHeaderParameter);
 		}
 
-		public override void Check(Problems problems)
+		public override void Check(IProblems problems)
 		{
 			base.Check(problems);
 
