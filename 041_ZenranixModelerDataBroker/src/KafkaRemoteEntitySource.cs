@@ -56,7 +56,7 @@ namespace Zenranix.Modeler.DataBroker
     /// Returns an empty sequence instead of null when the schema entity cannot be found, so callers
     /// can enumerate without checks.
     /// </summary>
-    public override IEnumerable<Attribute> SchemaAttributes => this.SchemaEntity?.Attributes ?? Enumerable.Empty<Attribute>();
+    public override IEnumerable<IAttribute> SchemaAttributes => this.SchemaEntity?.Attributes ?? Enumerable.Empty<IAttribute>();
 
     public override string DisplayName => this.RemoteName;
 
@@ -83,7 +83,7 @@ namespace Zenranix.Modeler.DataBroker
     /// <param name="schemaAttribute">The attribute from the schema that this mapped value is for.</param>
     /// <param name="attribute">The entity attribute.</param>
     /// <returns>The mapped value.</returns>
-    public override MappedValue AttributeValue(Attribute schemaAttribute, Attr attribute)
+    public override MappedValue AttributeValue(IAttribute schemaAttribute, Attr attribute)
     {
       // The mapped value stores only the schema attribute's name; the schema is looked up by name
       // again each time it is needed.
@@ -108,8 +108,8 @@ namespace Zenranix.Modeler.DataBroker
     /// <summary>
     /// Gets an identifier for this object in the external service.
     /// </summary>
-    /// <value>The identifier in the external service.</value>
-    public override string RemoteId => this.RemoteName;
+    /// <value>The identifier in the external service: the remote name, with no entity set.</value>
+    public override RemoteId RemoteId => RemoteId.Create(Option.None, this.RemoteName);
 
     /// <summary>
     /// Null when no source document is set.
@@ -134,9 +134,9 @@ namespace Zenranix.Modeler.DataBroker
     /// The first schema attribute that SchemaHelpers.IsZenranixId accepts, or null when there is
     /// none.
     /// </summary>
-    public Attribute? RemoteZenranixIdAttribute => ((RemoteEntitySource) this).SchemaAttributes.Where<Attribute>(new Func<Attribute, bool>(SchemaHelpers.IsZenranixId)).FirstOrDefault<Attribute>();
+    public IAttribute? RemoteZenranixIdAttribute => ((RemoteEntitySource) this).SchemaAttributes.Where<IAttribute>(new Func<IAttribute, bool>(SchemaHelpers.IsZenranixId)).FirstOrDefault<IAttribute>();
 
-    public bool HasRemoteZenranixIdAttribute => ((RemoteEntitySource) this).SchemaAttributes.Any<Attribute>(new Func<Attribute, bool>(SchemaHelpers.IsZenranixId));
+    public bool HasRemoteZenranixIdAttribute => ((RemoteEntitySource) this).SchemaAttributes.Any<IAttribute>(new Func<IAttribute, bool>(SchemaHelpers.IsZenranixId));
 
     /// <summary>
     /// Whether any local attribute already maps to the remote Zenranix ID attribute.
@@ -147,12 +147,14 @@ namespace Zenranix.Modeler.DataBroker
     /// <returns>The source type.</returns>
     protected override string GetSourceType() => "kafka";
 
+    public override string AnalyticsDescription => GetSourceType();
+
     /// <summary>
     /// Determines whether this source is the same as the parameter, semantically. Any mapped attributes or GUIDs are not part of this semantic equality. Primarily use to determine compatibility with integration apis.
     /// </summary>
     /// <param name="other">The other instance to compare to.</param>
     /// <returns>True if the sources are semantically equal.</returns>
-    public override bool IsEqualTo(RemoteEntitySource other)
+    public bool IsEqualTo(RemoteEntitySource other)
     {
       // Two sources are equal when both are Kafka sources with the same service document and
       // remote name; the topic name is ignored.

@@ -24,7 +24,7 @@ namespace Zenranix.Modeler.Integration
 			this.consumedAppServiceBuilder = consumedAppServiceBuilder;
 		}
 
-		public override string Name => "Consumed app service (deprecated)";
+		public override Internationalization.LocalizableString Name => "Consumed app service (deprecated)";
 
 		public override Image Icon => Theming.Icons.ConsumedAppService;
 

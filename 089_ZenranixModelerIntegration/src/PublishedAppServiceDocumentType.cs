@@ -15,7 +15,7 @@ namespace Zenranix.Modeler.Integration
 	[Service]
 	public class PublishedAppServiceDocumentType : NamedDocumentTypeWithView<PublishedAppService>
 	{
-		public override string Name => "Published app service (deprecated)";
+		public override Internationalization.LocalizableString Name => "Published app service (deprecated)";
 
 		public override Image Icon => Theming.Icons.PublishedAppService;
 

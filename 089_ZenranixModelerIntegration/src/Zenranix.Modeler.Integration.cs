@@ -150,7 +150,7 @@ namespace Zenranix.Modeler.Integration {
 	[Zenranix.Modeler.Common.SelectableElement]
 	[Zenranix.Modeler.Utility.UIName("Published web service")]
 	[Zenranix.Modeler.Storage.ModelClass("WebServices", "VersionedServiceImpl", SdkName = "WebServices$VersionedService")]
-	public sealed class VersionedService : Zenranix.Modeler.Common.DocumentObject<IPublishedServiceBase>, Zenranix.Modeler.Common.ICheckable, Zenranix.Modeler.Storage.IStorageObject, Zenranix.Modeler.Common.IHasUsages {
+	public class VersionedService : Zenranix.Modeler.Common.DocumentObject<IPublishedServiceBase>, Zenranix.Modeler.Common.ICheckable, Zenranix.Modeler.Storage.IStorageObject, Zenranix.Modeler.Common.IHasUsages {
 		
 		public const string DEFAULT_DOCUMENTATION = "";
 		

@@ -22,7 +22,7 @@ namespace Zenranix.Modeler.Integration.WebServices
 	/// both are serialized.
 	/// </summary>
 	[ModelClass("WebServices", "ImportedService")]
-	public class ImportedWebService : NamedDocument
+	public class ImportedWebService : NamedDocument, IImportedWebService
 	{
 		private WsdlDescription description;
 
@@ -40,7 +40,7 @@ namespace Zenranix.Modeler.Integration.WebServices
 		private ImportedWebService(IFolder container) : this(container, "") {}
 
 		[ModelProperty("WsdlUrl", RetentionType.ApplicationSpecific)]
-		public string WsdlUrl { get; internal set; }
+		public string WsdlUrl { get; set; }
 
 		[ModelProperty("Description", RetentionType.ApplicationSpecific)]
 		public WsdlDescription Description
@@ -57,6 +57,29 @@ namespace Zenranix.Modeler.Integration.WebServices
 				}
 			}
 		}
+
+		/// <summary>
+		/// The imported description (the stored Description) under the name IImportedWebService
+		/// gives it.
+		/// </summary>
+		[Browsable(false)]
+		public WsdlDescription WsdlDescription
+		{
+			get { return Description; }
+			set { Description = value; }
+		}
+
+		IWsdlDescription IImportedWebService.WsdlDescription
+		{
+			get { return Description; }
+			set { Description = (WsdlDescription)value; }
+		}
+
+		/// <summary>
+		/// Whether messages to this service use MTOM encoding.
+		/// </summary>
+		[ModelProperty("UseMtom", RetentionType.ApplicationSpecific)]
+		public bool UseMtom { get; set; }
 
 		[UsedImplicitly]
 		public Image Image
@@ -79,19 +102,27 @@ namespace Zenranix.Modeler.Integration.WebServices
 		/// <summary>
 		/// Returns null when nothing has been imported, so callers must handle null.
 		/// </summary>
-		public OperationInfo FindOperation(string serviceName, string operationName)
+		public IOperationInfo FindOperation(string serviceName, string operationName)
 		{
 			return description == null ? null : description.FindOperation(serviceName, operationName);
 		}
 
-		public SimpleParameterInfo FindSimpleParameter(string serviceName, string operationName, ElementPath parameterPath, bool isHeaderParameter)
+		/// <summary>
+		/// Looks the operation up by name alone; null when nothing has been imported.
+		/// </summary>
+		public IOperationInfo FindOperation(string operationName)
+		{
+			return description == null ? null : description.FindOperation(operationName);
+		}
+
+		public IParameterInfo FindSimpleParameter(string serviceName, string operationName, IElementPath parameterPath, bool isHeaderParameter)
 		{
 			return description == null ? null : description.FindSimpleParameter(serviceName, operationName, parameterPath, isHeaderParameter);
 		}
 
-		public ComplexParameterInfo FindComplexParameter(string serviceName, string operationName, XmlQualifiedName parameterName, XmlQualifiedName parameterTypeName, bool isHeaderParameter)
+		public IParameterInfo FindComplexParameter(string serviceName, string operationName, string parameterName, bool isHeaderParameter)
 		{
-			return description == null ? null : description.FindComplexParameter(serviceName, operationName, parameterName, parameterTypeName, isHeaderParameter);
+			return description == null ? null : description.FindComplexParameter(serviceName, operationName, parameterName, isHeaderParameter);
 		}
 
 		public override void Check(IProblems problems)

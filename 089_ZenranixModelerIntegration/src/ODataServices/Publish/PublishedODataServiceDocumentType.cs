@@ -11,7 +11,7 @@ namespace Zenranix.Modeler.Integration.ODataServices.Publish;
 /// The display name follows the GraphQL experimental setting, so it is read on every access rather
 /// than fixed at construction.
 /// </summary>
-[Service(typeof(IDocumentType<PublishedODataService>))]
+[Service]
 public class PublishedODataServiceDocumentType : NamedDocumentType<PublishedODataService>
 {
     private IExperimentalSettingsProvider _experimentalSettingsProvider;
