@@ -5,22 +5,23 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Properties;
+using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.Integration
 {
     /// <summary>
-    /// Exported through MEF as an IDocumentType, so the host finds it without any explicit
+    /// Registered as a service (an IDocumentType), so the host finds it without any explicit
     /// registration.
     /// </summary>
-    [Export(typeof (IDocumentType))]
-    public class EntityStructureDocumentType : NamedDocumentType<EntityStructure>
+    [Service]
+    public class EntityStructureDocumentType : NamedDocumentTypeWithView<EntityStructure>
     {
-        public override string Name
+        public override Internationalization.LocalizableString Name
         {
             get { return "Entity structure"; }
         }
 
-        public override string LowerName
+        public string LowerName
         {
             get { return "Entity structure"; }
         }
@@ -37,14 +38,19 @@ namespace Zenranix.Modeler.Integration
             get { return Resources.entity; }
         }
 
+        public override Eto.Drawing.Image EtoIcon
+        {
+            get { return Theming.EtoIcons.Entity; }
+        }
+
         public override float Weight
         {
             get { return 7; }
         }
 
-        public override string Category
+        public override INamedDocumentCategory Category
         {
-            get { return "Published services"; }
+            get { return IntegrationPlugin.SERVICES; }
         }
 
         /// <summary>
