@@ -9,7 +9,7 @@ namespace Zenranix.Modeler.Integration.View
 {
 	public class ConsumedODataServiceMetadataSpec : DefaultFormSpec
 	{
-		private static readonly ILogger logger = LogManager.GetCurrentClassLogger();
+		private static readonly Utility.Logging.ILogger logger = LogManager.GetCurrentClassLogger();
 
 		private readonly ConsumedODataService service;
 		private readonly IODataMetadataReader metadataReader;

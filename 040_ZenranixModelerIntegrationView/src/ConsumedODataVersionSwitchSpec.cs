@@ -25,7 +25,7 @@ namespace Zenranix.Modeler.Integration.View
     /// </summary>
     public class ConsumedODataVersionSwitchSpec : DefaultFormSpec
     {
-        private static readonly ILogger logger = LogManager.GetCurrentClassLogger();
+        private static readonly Utility.Logging.ILogger logger = LogManager.GetCurrentClassLogger();
 
         private readonly ConsumedODataService service;
         private readonly List<ServiceEndpoint> endpoints;

@@ -148,7 +148,7 @@ namespace Zenranix.Modeler.Integration.View
             // With app security off the security box is hidden completely. A leftover custom
             // microflow is cleared and the user is told, so the service cannot keep custom
             // authentication settings that are no longer visible.
-            if (service.GetProject().Security.SecurityLevel == SecurityLevel.Off)
+            if (service.GetProject().Security.SecurityLevel == SecurityLevel.CheckNothing)
             {
                 ClearAuthentication();
                 return;

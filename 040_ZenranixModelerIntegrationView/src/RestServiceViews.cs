@@ -26,7 +26,7 @@ namespace Zenranix.Modeler.Integration.View
             return PropertiesControl.GetCustomTypeDescriptor(new PublishedODataServiceProperties(service), service);
         }
 
-        private static readonly ILogger logger = LogManager.GetCurrentClassLogger();
+        private static readonly Utility.Logging.ILogger logger = LogManager.GetCurrentClassLogger();
         public static object GetPublishedRestServiceCustomProperties(ViewParameters viewParameters)
         {
             var publishedRestService = viewParameters.GetParameter<PublishedRestService>("PublishedRestService");

@@ -190,7 +190,7 @@ namespace Zenranix.Modeler.Integration
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
         }
 
-        private static readonly ILogger logger = LogManager.GetCurrentClassLogger();
+        private static readonly Utility.Logging.ILogger logger = LogManager.GetCurrentClassLogger();
     }
     
     public class CatalogConnectorData : IConnectorData

@@ -195,7 +195,7 @@ namespace Zenranix.Modeler.Integration
 		private void CheckSecurity(IProblems problems)
 		{
 			// With security off, no role checks apply.
-			if (this.GetProject().Security.SecurityLevel == SecurityLevel.Off)
+			if (this.GetProject().Security.SecurityLevel == SecurityLevel.CheckNothing)
 			{
 				return;
 			}
@@ -241,7 +241,7 @@ namespace Zenranix.Modeler.Integration
 		{
 			// With security off, a chosen authentication microflow gives an error, because custom
 			// authentication conflicts with that setting.
-			if (this.GetProject().Security.SecurityLevel == SecurityLevel.Off)
+			if (this.GetProject().Security.SecurityLevel == SecurityLevel.CheckNothing)
 			{
 				if (AuthenticationMicroflowId != null)
 				{

@@ -204,7 +204,7 @@ namespace Zenranix.Modeler.Integration
         {
             // With security off, only a linked authentication microflow is reported; the type list
             // is not inspected.
-            if (this.GetProject().Security.SecurityLevel == SecurityLevel.Off)
+            if (this.GetProject().Security.SecurityLevel == SecurityLevel.CheckNothing)
             {
                 if (this.AuthenticationMicroflowId != null)
                 {

@@ -222,7 +222,7 @@ namespace Zenranix.Modeler.Integration {
 
 
         private void CheckSecurity(IProblems problems) {
-            if (this.GetProject().Security.SecurityLevel == SecurityLevel.Off) {
+            if (this.GetProject().Security.SecurityLevel == SecurityLevel.CheckNothing) {
                 // With security off no authentication runs, so any configured microflow or
                 // parameters are reported as an error.
                 if (AuthenticationMicroflowId != null || Parameters.Any()) {
@@ -247,7 +247,7 @@ namespace Zenranix.Modeler.Integration {
             }
         }
 
-        public bool BasicSecurityEnabled => this.GetProject().Security.SecurityLevel != SecurityLevel.Off && AuthenticationTypes.Contains(RestAuthenticationType.Basic);
+        public bool BasicSecurityEnabled => this.GetProject().Security.SecurityLevel != SecurityLevel.CheckNothing && AuthenticationTypes.Contains(RestAuthenticationType.Basic);
 
         private void CheckServiceName(IProblems problems) {
             if (string.IsNullOrEmpty(ServiceName)) {

@@ -11,7 +11,7 @@ namespace Zenranix.Modeler.Integration
         {
             // When project security is off, no authentication is used at runtime, whatever is
             // configured.
-            if (security.SecurityLevel == SecurityLevel.Off)
+            if (security.SecurityLevel == SecurityLevel.CheckNothing)
             {
                 return new List<RestAuthenticationType>();
             }

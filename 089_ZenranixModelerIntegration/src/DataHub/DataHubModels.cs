@@ -156,7 +156,7 @@ namespace Zenranix.Modeler.Integration.DataHub
         private readonly CancellationToken cancellationToken;
         private CancellationTokenSource CancellationTokenSource { get; } = new CancellationTokenSource();
         internal Func<CancellationToken, Task> IntervalTask { get; set; }
-        private ILogger Logger { get; }
+        private Utility.Logging.ILogger Logger { get; }
         private Task BackgroundRefreshTask { get; set; }
 
         public IntervalTaskRunner(Func<CancellationToken, Task> intervalTask, TimeSpan timeSpanBetweenExecutions,

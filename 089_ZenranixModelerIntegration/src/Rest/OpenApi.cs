@@ -101,7 +101,7 @@ namespace Zenranix.Modeler.Integration.Rest
 			// Basic security counts only when project security is not off and the service lists
 			// basic authentication.
 			var collection = new OpenApiComponentCollection(
-				service.GetProject().Security.SecurityLevel != SecurityLevel.Off && service.AuthenticationTypes.Contains(RestAuthenticationType.Basic));
+				service.GetProject().Security.SecurityLevel != SecurityLevel.CheckNothing && service.AuthenticationTypes.Contains(RestAuthenticationType.Basic));
 			collection.CreateSchemas(service);
 			return collection;
 		}

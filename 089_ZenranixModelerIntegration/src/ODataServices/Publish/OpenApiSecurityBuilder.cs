@@ -68,7 +68,7 @@ namespace Zenranix.Modeler.Integration.ODataServices.Publish
             // Basic authentication only counts when project security is not Off, even if Basic is
             // listed among the authentication types.
             return service.GetProject().Security.SecurityLevel != Zenranix.Modeler.Projects.Security
-                .SecurityLevel.Off && service.AuthenticationTypes.Contains(RestAuthenticationType.Basic);
+                .SecurityLevel.CheckNothing && service.AuthenticationTypes.Contains(RestAuthenticationType.Basic);
         }
     }
 }

@@ -446,7 +446,7 @@ namespace Zenranix.Modeler.Integration.ODataServices.Publish
         /// </summary>
         private void CheckSecurity(IProblems problems)
         {
-            if (this.GetProject()!.Security.SecurityLevel == SecurityLevel.Off)
+            if (this.GetProject()!.Security.SecurityLevel == SecurityLevel.CheckNothing)
             {
                 return;
             }
@@ -529,7 +529,7 @@ namespace Zenranix.Modeler.Integration.ODataServices.Publish
         /// </summary>
         private void CheckWithMicroflow(IProblems problems)
         {
-            if (GetProject()!.Security.SecurityLevel == SecurityLevel.Off)
+            if (GetProject()!.Security.SecurityLevel == SecurityLevel.CheckNothing)
             {
                 if (AuthenticationMicroflowId != null)
                 {
