@@ -1,10 +1,11 @@
 using System.Collections.Generic;
-using Eto.Drawing;
+using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Core.View.DomainModels;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Integration.Catalog;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Utility.Progress;
 
 using Environment = Zenranix.Modeler.Integration.Catalog.Environment;
 
@@ -27,7 +28,7 @@ namespace Zenranix.Modeler.Integration.View
             this.dialogs = dialogs;
         }
 
-        public void Apply(IDomainModel domainModel, PointF dropLocation)
+        public void Apply(IDomainModel domainModel, Location dropLocation, IProgressInfo info)
         {
             // ChooseEnvironment is passed as a callback, so the dialog is shown only if the source
             // asks for it.

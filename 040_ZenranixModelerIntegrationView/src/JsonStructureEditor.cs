@@ -99,7 +99,7 @@ namespace Zenranix.Modeler.Integration.View
 		private static void AddValidationMessage(TableSpec table, ProblemDescription message)
 		{
 			table.AddColumn(20, true)
-				.AddIcon(Icons.Critical);
+				.AddIcon(EtoIcons.Critical);
 			table.AddColumn(150, false)
 				.AddLabel(message.Message);
 		}

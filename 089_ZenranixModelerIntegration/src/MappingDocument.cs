@@ -25,7 +25,7 @@ using Zenranix.Modeler.Utility.Network;
 namespace Zenranix.Modeler.Integration
 {
 	[ModelClass("Mappings", "MappingDocument", SdkName = "Mappings$MappingDocument")]
-	public abstract class MappingDocument : NamedDocument, IMappingDocument, INamedDocument, IDocument, IDocumentBase, IHasContext, IUndoManagerProvider, IStorageUnit, IStorageObject, IDocumentObject, IHelpPageNameProvider, Zenranix.ModelSDK.Structures.IElement, INamedDocumentObject, INamedObject, IDocumentedObject, IIdentifiable, ICopyable, IDeletable, IRenameableObject, IRootMappingElementContainer, IMappingElementContainer, ICheckable, IHasUsages, UIFramework.Properties.ICustomPropertiesProvider
+	public abstract class MappingDocument : NamedDocument, IMappingDocument, INamedDocument, IDocument, IDocumentBase, IHasContext, IUndoManagerProvider, IStorageUnit, IStorageObject, IDocumentObject, IHelpPageNameProvider, Zenranix.ModelSDK.Structures.IElement, INamedDocumentObject, INamedObject, IDocumentedObject, IIdentifiable, ICopyable, IDeletable, IRootMappingElementContainer, IMappingElementContainer, ICheckable, IHasUsages, UIFramework.Properties.ICustomPropertiesProvider
 	{
 		public const string DEFAULT_ROOT_ELEMENT_NAME = "";
 

@@ -29,8 +29,7 @@ namespace Zenranix.Modeler.Integration
     IDocumentedObject,
     IIdentifiable,
     ICopyable,
-    IDeletable,
-    IRenameableObject
+    IDeletable
   {
     public PublishedWebService(IFolder container, string name) : base(container, name)
     {
