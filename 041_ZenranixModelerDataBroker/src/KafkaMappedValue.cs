@@ -70,7 +70,7 @@ namespace Zenranix.Modeler.DataBroker
         return;
       // Matching on RemoteName is exact and case-sensitive, so renaming the attribute in the
       // schema counts as a removal.
-      var schemaAttribute = source.SchemaAttributes?.FirstOrDefault<Zenranix.Modeler.Integration.DataContract.Schema.Attribute>((Func<Zenranix.Modeler.Integration.DataContract.Schema.Attribute, bool>) (a => a.Name == this.RemoteName));
+      var schemaAttribute = source.SchemaAttributes?.FirstOrDefault<Zenranix.Modeler.Integration.DataContract.Schema.IAttribute>((Func<Zenranix.Modeler.Integration.DataContract.Schema.IAttribute, bool>) (a => a.RemoteName == this.RemoteName));
       if (schemaAttribute != null)
         return;
       // The quick fix removes the stale attribute from the local entity.

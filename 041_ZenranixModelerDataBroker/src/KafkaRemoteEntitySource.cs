@@ -89,7 +89,7 @@ namespace Zenranix.Modeler.DataBroker
       // again each time it is needed.
       return (MappedValue) new KafkaMappedValue(attribute)
       {
-        RemoteName = schemaAttribute.Name
+        RemoteName = schemaAttribute.RemoteName
       };
     }
 
@@ -127,7 +127,7 @@ namespace Zenranix.Modeler.DataBroker
     internal bool RepresentsRemoteZenranixIdAttribute(IAttr attributeInModel)
     {
       MappedValue? mappedValue = attributeInModel.Value as MappedValue;
-      return mappedValue != null && mappedValue.GetRemoteName() == this.RemoteZenranixIdAttribute?.Name;
+      return mappedValue != null && mappedValue.GetRemoteName() == this.RemoteZenranixIdAttribute?.RemoteName;
     }
 
     /// <summary>
@@ -188,7 +188,7 @@ namespace Zenranix.Modeler.DataBroker
       // maps to it.
       if (!this.HasRemoteZenranixIdAttribute || this.HasLocalZenranixIdAttribute)
         return;
-      problems.AddError(ProblemDescriptions.CE9433__MANDATORY_REMOTE_ATTRIBUTE_MISSING(this.RemoteZenranixIdAttribute.Name)).At((IDocumentObject) this.Container).AddTasks(new Action<TaskRegistry>(this.AddZenranixIdToEntity));
+      problems.AddError(ProblemDescriptions.CE9433__MANDATORY_REMOTE_ATTRIBUTE_MISSING(this.RemoteZenranixIdAttribute.RemoteName)).At((IDocumentObject) this.Container).AddTasks(new Action<TaskRegistry>(this.AddZenranixIdToEntity));
     }
 
     private void DeleteEntity(TaskRegistry registry)

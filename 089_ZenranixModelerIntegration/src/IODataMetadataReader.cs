@@ -12,9 +12,9 @@ namespace Zenranix.Modeler.Integration
     public interface IODataMetadataReader
     {
         /// <summary>
-        /// Parses metadata already fetched, along with its references and hash.
+        /// Parses metadata already fetched, along with its references and, when known, its hash.
         /// </summary>
-        ODataMetadata Read(string content, IList<MetadataReference> metadataReferences, string metadataHash);
+        ODataMetadata Read(string content, IList<MetadataReference> metadataReferences, string metadataHash = null);
         /// <summary>
         /// Fetches and parses metadata, asking for credentials when needed; empty when nothing was
         /// read.

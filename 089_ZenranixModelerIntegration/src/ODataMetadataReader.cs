@@ -60,7 +60,7 @@ namespace Zenranix.Modeler.Integration
 		}
 
 		public ODataMetadata Read(string content,
-			IList<MetadataReference> references, string metadataHash)
+			IList<MetadataReference> references, string metadataHash = null)
 		{
 			var contractParseResult = parser.Parse(
 				new SchemaMetadataReference(content, references.ToList()),

@@ -113,7 +113,7 @@ namespace Zenranix.Modeler.DataBroker.Utils
             var parentEntity = (IEdmEntityType)edmProperty.DeclaringType;
             var attr = oDataMetadata.Schema.Entities
                 .FirstOrDefault(e => e.Name == parentEntity.Name)
-                ?.Attributes.FirstOrDefault(a => a.Name == edmProperty.Name);
+                ?.Attributes.FirstOrDefault(a => a.RemoteName == edmProperty.Name);
 
             if (attr == null) return;
 
@@ -133,6 +133,22 @@ namespace Zenranix.Modeler.DataBroker.Utils
                     return;
             }
         }
+        /// <summary>
+        /// A Description annotation with the summary already known; a missing summary is empty.
+        /// </summary>
+        private static ElementDocumentation CreateDocumentationObject(string summary, IEdmVocabularyAnnotation descriptionAnnotation)
+        {
+            return new ElementDocumentation(summary ?? "", GetExpressionValue(descriptionAnnotation.Value as IEdmStringValue));
+        }
+
+        /// <summary>
+        /// A Summary annotation with the description already known; a missing description is empty.
+        /// </summary>
+        private static ElementDocumentation CreateDocumentationObject(IEdmVocabularyAnnotation summaryAnnotation, string description)
+        {
+            return new ElementDocumentation(GetExpressionValue(summaryAnnotation.Value as IEdmStringValue), description ?? "");
+        }
+
         private static string GetExpressionValue(IEdmStringValue expression)
         {
             return expression?.Value ?? "";
