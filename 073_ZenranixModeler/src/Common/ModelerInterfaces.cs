@@ -528,6 +528,11 @@ namespace Zenranix.Modeler.Common
 		IProblem AddTasks(Action<TaskRegistry> action);
 
 		/// <summary>
+		///     Add tasks that also need an updater factory to change the model.
+		/// </summary>
+		IProblem AddTasks(Action<ITaskRegistry, Zenranix.Modeler.Operations.IUpdaterFactory> action);
+
+		/// <summary>
 		///     Include some details for this problem. Detailed text has a different color, is only shown once and usually starts
 		///     with a "Details: " prefix. It's useful to provide a concise message summary with the main 'Add' and additional
 		///     details with this method.

@@ -54,6 +54,15 @@ namespace Zenranix.Modeler.Common {
             return this;
         }
 
+        /// <summary>
+        /// The form whose tasks also change the model: the updater factory is resolved when the
+        /// tasks are collected. Like the other form, it replaces any earlier action.
+        /// </summary>
+        public IProblem AddTasks(Action<ITaskRegistry, Zenranix.Modeler.Operations.IUpdaterFactory> action) {
+            addTasks = r => action(r, Zenranix.Modeler.Utility.DIContainer.ServiceLocator.ObsoleteResolve<Zenranix.Modeler.Operations.IUpdaterFactory>());
+            return this;
+        }
+
         public IProblem Named(string name) {
             Name = name;
             return this;

@@ -29,6 +29,8 @@ namespace Zenranix.Modeler.Common {
 
         public IProblem AddTasks(Action<TaskRegistry> action) => this;
 
+        public IProblem AddTasks(Action<ITaskRegistry, Zenranix.Modeler.Operations.IUpdaterFactory> action) => this;
+
         public IProblem Details(string detailsText) => this;
 
         public IProblem StudioInformation(string message, string docsUrl) => this;
