@@ -3,6 +3,7 @@ namespace Zenranix.Modeler.Integration
     using System;
     using System.Collections.Generic;
     using Zenranix.Modeler.Core;
+    using Zenranix.Modeler.Projects;
     using Zenranix.Modeler.Projects.Conversions;
     using Zenranix.Modeler.Settings;
     using Zenranix.Modeler.Utility.Collections;

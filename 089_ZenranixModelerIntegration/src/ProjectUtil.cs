@@ -1,8 +1,9 @@
 using System.Linq;
+using Zenranix.Modeler.Integration;
 using Zenranix.Modeler.Settings;
-namespace Zenranix.Modeler.Integration
+namespace Zenranix.Modeler.Projects
 {
-	public static class ProjectUtil
+	public static partial class ProjectUtil
 	{
 		/// <summary>
 		/// Returns null when the settings hold no integration part; the first part wins if there
