@@ -56,7 +56,7 @@ namespace Zenranix.Modeler.DataBroker
     /// Returns an empty sequence instead of null when the schema entity cannot be found, so callers
     /// can enumerate without checks.
     /// </summary>
-    public override IEnumerable<Attribute> SchemaAttributes => this.SchemaEntity?.Attributes ?? Enumerable.Empty<Attribute>();
+    public override IEnumerable<IAttribute> SchemaAttributes => this.SchemaEntity?.Attributes ?? Enumerable.Empty<IAttribute>();
 
     public override string DisplayName => this.RemoteName;
 
@@ -83,13 +83,13 @@ namespace Zenranix.Modeler.DataBroker
     /// <param name="schemaAttribute">The attribute from the schema that this mapped value is for.</param>
     /// <param name="attribute">The entity attribute.</param>
     /// <returns>The mapped value.</returns>
-    public override MappedValue AttributeValue(Attribute schemaAttribute, Attr attribute)
+    public override MappedValue AttributeValue(IAttribute schemaAttribute, Attr attribute)
     {
       // The mapped value stores only the schema attribute's name; the schema is looked up by name
       // again each time it is needed.
       return (MappedValue) new KafkaMappedValue(attribute)
       {
-        RemoteName = schemaAttribute.Name
+        RemoteName = schemaAttribute.RemoteName
       };
     }
 
@@ -108,8 +108,8 @@ namespace Zenranix.Modeler.DataBroker
     /// <summary>
     /// Gets an identifier for this object in the external service.
     /// </summary>
-    /// <value>The identifier in the external service.</value>
-    public override string RemoteId => this.RemoteName;
+    /// <value>The identifier in the external service: the remote name, with no entity set.</value>
+    public override RemoteId RemoteId => RemoteId.Create(Option.None, this.RemoteName);
 
     /// <summary>
     /// Null when no source document is set.
@@ -127,16 +127,16 @@ namespace Zenranix.Modeler.DataBroker
     internal bool RepresentsRemoteZenranixIdAttribute(IAttr attributeInModel)
     {
       MappedValue? mappedValue = attributeInModel.Value as MappedValue;
-      return mappedValue != null && mappedValue.GetRemoteName() == this.RemoteZenranixIdAttribute?.Name;
+      return mappedValue != null && mappedValue.GetRemoteName() == this.RemoteZenranixIdAttribute?.RemoteName;
     }
 
     /// <summary>
     /// The first schema attribute that SchemaHelpers.IsZenranixId accepts, or null when there is
     /// none.
     /// </summary>
-    public Attribute? RemoteZenranixIdAttribute => ((RemoteEntitySource) this).SchemaAttributes.Where<Attribute>(new Func<Attribute, bool>(SchemaHelpers.IsZenranixId)).FirstOrDefault<Attribute>();
+    public IAttribute? RemoteZenranixIdAttribute => ((RemoteEntitySource) this).SchemaAttributes.Where<IAttribute>(new Func<IAttribute, bool>(SchemaHelpers.IsZenranixId)).FirstOrDefault<IAttribute>();
 
-    public bool HasRemoteZenranixIdAttribute => ((RemoteEntitySource) this).SchemaAttributes.Any<Attribute>(new Func<Attribute, bool>(SchemaHelpers.IsZenranixId));
+    public bool HasRemoteZenranixIdAttribute => ((RemoteEntitySource) this).SchemaAttributes.Any<IAttribute>(new Func<IAttribute, bool>(SchemaHelpers.IsZenranixId));
 
     /// <summary>
     /// Whether any local attribute already maps to the remote Zenranix ID attribute.
@@ -147,12 +147,14 @@ namespace Zenranix.Modeler.DataBroker
     /// <returns>The source type.</returns>
     protected override string GetSourceType() => "kafka";
 
+    public override string AnalyticsDescription => GetSourceType();
+
     /// <summary>
     /// Determines whether this source is the same as the parameter, semantically. Any mapped attributes or GUIDs are not part of this semantic equality. Primarily use to determine compatibility with integration apis.
     /// </summary>
     /// <param name="other">The other instance to compare to.</param>
     /// <returns>True if the sources are semantically equal.</returns>
-    public override bool IsEqualTo(RemoteEntitySource other)
+    public bool IsEqualTo(RemoteEntitySource other)
     {
       // Two sources are equal when both are Kafka sources with the same service document and
       // remote name; the topic name is ignored.
@@ -186,7 +188,7 @@ namespace Zenranix.Modeler.DataBroker
       // maps to it.
       if (!this.HasRemoteZenranixIdAttribute || this.HasLocalZenranixIdAttribute)
         return;
-      problems.AddError(ProblemDescriptions.CE9433__MANDATORY_REMOTE_ATTRIBUTE_MISSING(this.RemoteZenranixIdAttribute.Name)).At((IDocumentObject) this.Container).AddTasks(new Action<TaskRegistry>(this.AddZenranixIdToEntity));
+      problems.AddError(ProblemDescriptions.CE9433__MANDATORY_REMOTE_ATTRIBUTE_MISSING(this.RemoteZenranixIdAttribute.RemoteName)).At((IDocumentObject) this.Container).AddTasks(new Action<TaskRegistry>(this.AddZenranixIdToEntity));
     }
 
     private void DeleteEntity(TaskRegistry registry)
