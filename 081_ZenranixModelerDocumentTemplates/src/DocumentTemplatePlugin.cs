@@ -1,8 +1,5 @@
-using Zenranix.Modeler.Logic;
 using Zenranix.Modeler.Microflows;
-using Zenranix.Modeler.Microflows.Commands;
 using Zenranix.Modeler.Plugins;
-using Zenranix.Modeler.Projects.LogicPosts;
 using Zenranix.Modeler.Texts;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Application;

@@ -10,25 +10,19 @@ namespace Zenranix.Modeler.WebEditors;
 public interface IWebEditor
 {
     event Action                                           OnReload;
-    event Action<string, JsonObject>                       OnMessage;
+    event Action<string, object>                           OnMessage;
     event Action<KeyEventArgs>                             OnKeyDown;
     event Action                                           BrowserClosed;
-    event Action<MouseEventArgs>                           OnMouseWheel;
-    event EventHandler<EventArgs>                          GotFocus;
-    event EventHandler<ResolveDragDataEventArgs>           ResolveDragData;
 
     bool                    AllowDevTools   { get; set; }
-    /// <summary>
-    /// Set-only, so the current colour cannot be read back through this interface.
-    /// </summary>
-    ColorSchemeColor        BackgroundColor { set; }
     /// <summary>
     /// Reading and clearing happen in one call, so each drop's data should be fetched once and
     /// kept.
     /// </summary>
-    IReadOnlyList<object>   GetAndClearDragData();
-    void                    PostMessage(string message, object data = null);
-    void                    PushUnitsToBrowser(ICollection<ModelDependency> units);
+    object                  GetAndClearDragData();
+    void                    PostMessage(string message, params object[] arguments);
+    void                    PushUnitToBrowser(Zenranix.Modeler.Storage.IStorageUnit unit, bool onlyPublic);
+    void                    PushUnitsToBrowser(ISet<(Zenranix.Modeler.Storage.IStorageUnit unit, bool onlyPublic)> units);
     /// <summary>
     /// Declared here rather than inherited from IDisposable, so a using statement cannot be applied
     /// to a variable of this type.
@@ -37,8 +31,5 @@ public interface IWebEditor
     void                    ShowDevTools();
     void                    ReloadBrowser();
     void                    SetVisible(bool visible);
-    /// <param name="zoomFactor">A decimal where a value of 1 indicates 100% (no zoom).</param>
-    void                    ZoomTo(double zoomFactor);
     Control                 GetControl();
-    void                    Focus();
 }

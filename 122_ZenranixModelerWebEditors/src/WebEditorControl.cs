@@ -8,7 +8,6 @@ using Eto.Forms;
 using Zenranix.Modeler.Controls.DragDrop;
 using Zenranix.Modeler.Controls.Menus;
 using Zenranix.Modeler.Controls.WebBrowser;
-using Zenranix.Modeler.Core.View.Common.Tasks;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.WebEditors.Common;
 

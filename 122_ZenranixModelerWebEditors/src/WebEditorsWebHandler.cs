@@ -33,6 +33,12 @@ namespace Zenranix.Modeler.WebEditors
             get { return "/webEditors/"; }
         }
 
+        public System.Threading.Tasks.Task HandleAsync(HttpListenerRequest request, HttpListenerResponse response, System.Threading.CancellationToken ct = default)
+        {
+            Handle(request, response);
+            return System.Threading.Tasks.Task.CompletedTask;
+        }
+
         public void Handle(HttpListenerRequest request, HttpListenerResponse response)
         {
             var file = request.Url.AbsolutePath.Substring(Prefix.Length);

@@ -6,7 +6,6 @@ using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Projects.Changes;
 using Zenranix.Modeler.Projects.Checks;
 using Zenranix.Modeler.Storage;
-using Zenranix.Modeler.Tracker;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Forms.Documents.BuildingBlocks;
 using Zenranix.Modeler.WebUI.Forms.Documents.Bases;

@@ -1,7 +1,6 @@
 using System.IO;
 using System.Xml;
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.Core.Extensibility;
 using Zenranix.Modeler.Storage.Caches;
 using Zenranix.Modeler.WebUI.Forms.Widgets;
 using Newtonsoft.Json;

@@ -17,8 +17,24 @@ namespace Zenranix.Modeler.WebUI.Gui.WebPageEditors
 	/// <summary>
 	/// Serves custom widget package data to the browser-based page editor as serialized objects.
 	/// </summary>
-	internal static class CustomWidgetsApi
+	internal class CustomWidgetsApi
 	{
+		private readonly IProject project;
+
+		/// <summary>
+		/// The page editor's browser and ModelServer hold one instance per project and ask it
+		/// for that project's packages.
+		/// </summary>
+		public CustomWidgetsApi(IProject project)
+		{
+			this.project = project;
+		}
+
+		public string GetCustomWidgetPackages()
+		{
+			return GetCustomWidgetPackages(project);
+		}
+
 		public static string GetCustomWidgetPackages(IProject project)
 		{
 			// Packages with no widgets left after filtering are dropped, so the editor never lists

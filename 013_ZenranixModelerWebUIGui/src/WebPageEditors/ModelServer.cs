@@ -1,5 +1,4 @@
 using System;
-using Zenranix.Modeler.Common.Extensibility.Widgets;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;

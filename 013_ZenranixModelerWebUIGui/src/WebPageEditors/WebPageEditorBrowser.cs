@@ -47,7 +47,7 @@ namespace Zenranix.Modeler.WebUI.Gui.WebPageEditors
         private readonly WebPageEditorPool pool;
         private readonly IModelerSettingsManager settingsManager;
         private readonly IThemeSettingsManager themeSettingsManager;
-        private readonly Zenranix.Modeler.WebUI.WidgetPackages.WidgetPackageManager widgetPackageManager;
+        private readonly Zenranix.Modeler.WebUI.WidgetPackages.IWidgetPackageManager widgetPackageManager;
         private readonly IProject project;
         private readonly ChromiumWebBrowser webBrowser;
         private readonly ModelerApiForPageEditor modelerApi;

@@ -8,6 +8,7 @@ namespace Zenranix.Modeler.WebUI.Gui.WebPageEditors
     using Utility;
     using WebEditors.Pool;
     using WebUI.WebPageEditors;
+    using IKeysPressedProvider = Zenranix.Modeler.Controls.IKeysPressedProvider;
 
     /// <summary>
     /// Handles Web Page Editor

@@ -2,10 +2,8 @@ using System.Collections.Generic;
 
 using Zenranix.Common;
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.Logic.ModelManagement.Documents;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Microflows.Expressions;
-using Zenranix.Modeler.DocumentTemplates.Documents.Parameters;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Projects.Postprocessing;
 using Zenranix.Modeler.Storage;

@@ -12,7 +12,6 @@ using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Collections;
 using Zenranix.Modeler.Utility.Grids;
-using Zenranix.Modeler.Utility.Grids.Columns;
 using Zenranix.Modeler.Undo;
 using TextBox = System.Windows.Forms.TextBox;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.Common.Document;
 using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.WebEditors.Model;

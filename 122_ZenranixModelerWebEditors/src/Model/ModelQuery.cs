@@ -1,6 +1,5 @@
 using Zenranix.Common.Util;
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.Common.Element;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Storage.Caches;

@@ -8,7 +8,6 @@ using MimeTypes;
 using Zenranix.Common;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Core;
-using Zenranix.Modeler.Core.Packages;
 using Zenranix.Modeler.Json;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
@@ -47,6 +46,12 @@ namespace Zenranix.Modeler.WebEditors.ModelServer
         }
 
         public string Prefix { get { return "/api/v1/wc"; } }
+
+        public System.Threading.Tasks.Task HandleAsync(HttpListenerRequest request, HttpListenerResponse response, System.Threading.CancellationToken ct = default)
+        {
+            Handle(request, response);
+            return System.Threading.Tasks.Task.CompletedTask;
+        }
 
         public void Handle(HttpListenerRequest request, HttpListenerResponse response)
         {

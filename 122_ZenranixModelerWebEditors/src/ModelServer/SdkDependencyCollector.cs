@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Core;
-using Zenranix.Modeler.Core.Packages;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;

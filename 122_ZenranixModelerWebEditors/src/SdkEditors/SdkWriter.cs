@@ -7,7 +7,6 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Storage.Caches;
-using Zenranix.Modeler.Storage.Helper;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Web;
 using Zenranix.Modeler.WebEditors.Model;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Zenranix.Modeler.Common.Document;
 using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.WebEditors.Texts;

@@ -10,7 +10,6 @@ using Zenranix.Modeler.Settings;
 using Zenranix.Modeler.Texts;
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
-using Zenranix.Modeler.Utility.ChangeManagement;
 
 namespace Zenranix.Modeler.WebEditors.Texts;
 

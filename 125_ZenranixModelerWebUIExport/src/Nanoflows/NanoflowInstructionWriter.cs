@@ -1,4 +1,5 @@
 using ActionLogLevel = Zenranix.Modeler.Microflows.Actions.LogLevel;
+using SynchronizationType = Zenranix.Modeler.WebUI.MicroflowActions.SynchronizeActions.SynchronizationType;
 
 namespace Zenranix.Modeler.WebUI.Export.Nanoflows
 {
@@ -380,11 +381,11 @@ namespace Zenranix.Modeler.WebUI.Export.Nanoflows
         public void WriteSynchronizeOffline(SynchronizationType syncType, IEnumerable<string> variableNames, JsonWriter writer, Guid? label)
         {
             Start("synchronize", writer, label);
-            // The enum name is lowercased. For example, SpecificObjects becomes "specificobjects".
+            // The enum name is lowercased. For example, Specific becomes "specific".
             writer.WriteProperty("syncType", Enum.GetName(syncType.GetType(), syncType)!.ToLower());
-            // Variable names are sent only for the SpecificObjects sync type. With other types the
+            // Variable names are sent only for the Specific sync type. With other types the
             // enumerable is ignored.
-            if (syncType == SynchronizationType.SpecificObjects)
+            if (syncType == SynchronizationType.Specific)
             {
                 writer.WriteStartArrayProperty("variableNames");
                 variableNames.ForEach(writer.WriteValue);

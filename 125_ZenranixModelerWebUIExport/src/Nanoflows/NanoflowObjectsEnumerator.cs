@@ -17,6 +17,7 @@ using Zenranix.Modeler.WebUI.Export.Util;
 using Zenranix.Modeler.WebUI.RuntimeOperationSchemas;
 using Zenranix.Modeler.WebUI.Util;
 using Zenranix.Modeler.XPathConstraints;
+using VariableExpr = Zenranix.Modeler.XPathConstraints.VariableExpr;
 using Newtonsoft.Json;
 
 namespace Zenranix.Modeler.WebUI.Export.Nanoflows

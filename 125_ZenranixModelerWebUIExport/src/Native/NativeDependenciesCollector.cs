@@ -8,6 +8,7 @@ using Zenranix.Modeler.WebUI.Native.Navigation;
 using Zenranix.Modeler.WebUI.Projects;
 using Zenranix.Modeler.WebUI.Visitors;
 using JetBrains.Annotations;
+using Zenranix.Common;
 using MoreLinq.Extensions;
 using System;
 using System.Collections.Generic;

@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using Zenranix.Common.Util;
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.Microflows.Common;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Deployment.Native;

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources.Database;
-using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources.Database.OfflineSchema;
+using static Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources.Database.OfflineSchema;
 
 namespace Zenranix.Modeler.WebUI.Export.OfflineSchemas
 {

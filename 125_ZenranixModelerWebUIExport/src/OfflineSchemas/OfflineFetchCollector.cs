@@ -6,7 +6,7 @@ using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.DomainModels.Paths;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources.Database;
-using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources.Database.OfflineSchema;
+using static Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources.Database.OfflineSchema;
 using Zenranix.Modeler.WebUI.Util;
 using Zenranix.Modeler.Utility;
 

@@ -9,7 +9,7 @@ using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources.Offline;
-using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources.Offline.OfflineSchema;
+using static Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources.Offline.OfflineSchema;
 using Zenranix.Modeler.WebUI.Forms.Documents.Pages;
 
 namespace Zenranix.Modeler.WebUI.Export.OfflineSchemas

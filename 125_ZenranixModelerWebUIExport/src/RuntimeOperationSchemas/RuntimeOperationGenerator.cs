@@ -2,7 +2,6 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using Zenranix.Common.Util;
 using Zenranix.Modeler.Core;
-using Zenranix.Modeler.Rules;
 using Zenranix.Modeler.Security;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.RuntimeOperationSchemas;

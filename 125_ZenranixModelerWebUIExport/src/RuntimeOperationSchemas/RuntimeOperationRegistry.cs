@@ -13,7 +13,6 @@ using Zenranix.Modeler.Projects.Security;
 using Zenranix.Modeler.Security;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
-using Zenranix.Modeler.WebUI.Export.RuntimeOperationSchemas.Util;
 using Zenranix.Modeler.WebUI.Export.Util;
 using Zenranix.Modeler.WebUI.Forms.Actions;
 using MicroflowAction = Zenranix.Modeler.Microflows.Actions.MicroflowAction;

@@ -9,7 +9,6 @@ using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Microflows.Expressions;
 using Zenranix.Modeler.Projects;
-using Zenranix.Modeler.Rules;
 using Zenranix.Modeler.Security;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Forms.Common;

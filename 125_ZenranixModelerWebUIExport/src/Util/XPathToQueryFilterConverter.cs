@@ -4,7 +4,6 @@ using System.Linq;
 using Zenranix.Common;
 using Zenranix.Common.Util;
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.DataSource;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Expressions;
 using Zenranix.Modeler.Utility;

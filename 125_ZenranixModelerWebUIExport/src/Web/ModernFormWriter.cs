@@ -13,6 +13,7 @@ using Zenranix.Modeler.WebUI.PluginWidgets.Builder;
 using Zenranix.Modeler.WebUI.PluginWidgets.PropertyValues;
 using Zenranix.Modeler.WebUI.Pages;
 using JetBrains.Annotations;
+using Zenranix.Common;
 using Zenranix.Common.Util;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.WebUI.Forms.Common;

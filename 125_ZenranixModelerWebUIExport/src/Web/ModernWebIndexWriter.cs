@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using JetBrains.Annotations;
+using Zenranix.Common;
 using Zenranix.Common.Util;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Deployment;

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using JetBrains.Annotations;
+using Zenranix.Common;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Texts;
 using Zenranix.Modeler.WebUI.Forms.Exporter;

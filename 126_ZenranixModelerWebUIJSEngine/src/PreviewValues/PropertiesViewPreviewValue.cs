@@ -4,7 +4,6 @@ using System.Linq;
 using Zenranix.Common.Util;
 using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Utility;
-using Zenranix.Modeler.Utility.Boxed;
 using Zenranix.Modeler.WebUI.WidgetPackages;
 using static Zenranix.Modeler.Internationalization.Localizations;
 

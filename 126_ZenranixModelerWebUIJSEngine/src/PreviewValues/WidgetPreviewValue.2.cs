@@ -6,7 +6,6 @@ using System.Globalization;
 using System.Linq;
 using Zenranix.Common;
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.Common.Extensions;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.DomainModels.Paths;
 using Zenranix.Modeler.Images;
@@ -20,7 +19,6 @@ using Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets;
 using Zenranix.Modeler.WebUI.Forms.Widgets.Texts;
 using Zenranix.Modeler.WebUI.Pages;
 using Zenranix.ModelSDK.CustomWidgets;
-using Zenranix.ModelSDK.Enumerations;
 
 namespace Zenranix.Modeler.WebUI.JSEngine.PreviewValues
 {

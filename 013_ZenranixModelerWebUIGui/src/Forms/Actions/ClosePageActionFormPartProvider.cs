@@ -69,7 +69,7 @@ namespace Zenranix.Modeler.WebUI.Gui.Forms.Actions
 	}
 
 	[Service]
-	public class ClientActionIconProvider : Zenranix.Modeler.Common.TypeIconProvider
+	public class ClientActionIconProvider : Zenranix.Modeler.TypeIconProvider
 	{
 		/// <summary>
 		/// Fixed icons for action types whose icon does not depend on their settings; microflow

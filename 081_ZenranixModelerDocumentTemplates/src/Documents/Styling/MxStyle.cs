@@ -5,7 +5,6 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;
-using Zenranix.Modeler.Storage.Util;
 using System.Drawing;
 
 namespace Zenranix.Modeler.DocumentTemplates.Documents.Styling

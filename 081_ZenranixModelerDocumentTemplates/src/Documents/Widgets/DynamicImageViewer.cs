@@ -10,7 +10,6 @@ using Zenranix.Modeler.DocumentTemplates.Properties;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.DomainModels.Paths;
 using Zenranix.Modeler.DomainModels.Refs;
-using Zenranix.Modeler.GlobalData;
 using Zenranix.Modeler.Images;
 using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Microflows;

@@ -13,8 +13,6 @@ using Zenranix.Modeler.Utility;
 using Zenranix.ModelSDK.Structures;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.DomainModels.Paths;
-using Zenranix.Modeler.GlobalData;
-using Zenranix.ModelSDK.Storage.BSON;
 
 namespace Zenranix.Modeler.DocumentTemplates.Documents.Widgets
 {

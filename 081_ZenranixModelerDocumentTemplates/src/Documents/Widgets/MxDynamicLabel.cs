@@ -3,17 +3,14 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.Documents;
 using Zenranix.Modeler.DocumentTemplates.Documents.Styling;
 using Zenranix.Modeler.DocumentTemplates.Properties;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.DomainModels.Paths;
-using Zenranix.Modeler.GlobalData;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Forms.Common;
-using Zenranix.ModelSDK.Storage.BSON;
 
 namespace Zenranix.Modeler.DocumentTemplates.Documents.Widgets
 {

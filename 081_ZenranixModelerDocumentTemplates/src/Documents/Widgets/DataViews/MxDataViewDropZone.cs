@@ -5,7 +5,7 @@ using Zenranix.Modeler.DocumentTemplates.Documents.Widgets.Grids;
 using Zenranix.Modeler.DocumentTemplates.Documents.Widgets.Tables;
 using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Undo;
-using Texts = Zenranix.Modeler.Texts.Texts;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Storage;
 
 namespace Zenranix.Modeler.DocumentTemplates.Documents.Widgets.DataViews

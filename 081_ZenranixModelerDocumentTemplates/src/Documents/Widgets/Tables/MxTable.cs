@@ -7,7 +7,6 @@ using System.Linq;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Controls;
 using Zenranix.Modeler.DocumentTemplates.Documents.Styling;
-using Zenranix.Modeler.DocumentTemplates.Documents.Widgets.Binding;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Theming;

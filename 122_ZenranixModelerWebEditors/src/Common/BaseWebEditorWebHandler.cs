@@ -1,0 +1,39 @@
+using System.Net;
+using System.Threading;
+using System.Threading.Tasks;
+using Zenranix.Modeler.Core;
+using Zenranix.Modeler.Projects;
+using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.VersionControl.Status;
+using Zenranix.Modeler.WebServer;
+
+namespace Zenranix.Modeler.WebEditors.Common;
+
+/// <summary>
+/// Base of the web editors' REST handlers (written from its caller, ModelWebHandler): it splits the
+/// path below Prefix into segments and hands them, with the open project, to HandleRequest.
+/// Without an open project there is nothing to serve and the answer is 503.
+/// </summary>
+public abstract class BaseWebEditorWebHandler(
+    IProjectManager projectManager,
+    IMergingDocumentsManager mergingDocumentsManager,
+    IFileSystem fileSystem) : BaseModelerWebServerHandler
+{
+    protected IProjectManager ProjectManager { get; } = projectManager;
+    protected IMergingDocumentsManager MergingDocumentsManager { get; } = mergingDocumentsManager;
+    protected IFileSystem FileSystem { get; } = fileSystem;
+
+    protected abstract Task HandleRequest(IProject project, WebEditorRequest request);
+
+    public override Task HandleAsync(HttpListenerRequest request, HttpListenerResponse response, CancellationToken ct = default)
+    {
+        var project = ProjectManager.Project;
+        if (project == null)
+        {
+            response.StatusCode = (int)HttpStatusCode.ServiceUnavailable;
+            return Task.CompletedTask;
+        }
+
+        return HandleRequest(project, new WebEditorRequest(GetSegments(request), request, response, ct));
+    }
+}
