@@ -57,7 +57,7 @@ namespace Zenranix.Modeler.DocumentTemplates
 			return result;
 		}
 
-		public void Convert(IProject project)
+		public void Convert(IProject project, ConversionMode mode)
 		{
 			// Only grids that still hold an old sort bar are converted; others keep their current
 			// sort bar.

@@ -25,7 +25,7 @@ namespace Zenranix.Modeler.DocumentTemplates.Documents
         /// <summary>
         /// Prefix used when generating default names for new document templates.
         /// </summary>
-        public override string DefaultNamePrefix
+        public override string NamePrefix
         {
             get { return "Document_template"; }
         }

@@ -98,6 +98,14 @@ namespace Zenranix.Modeler.DocumentTemplates.Documents
             }
         }
 
+        /// <summary>
+        /// The drop location is ignored, as for Paste: an area holds a single widget.
+        /// </summary>
+        public void Drop(object obj, Point location)
+        {
+            Drop(obj);
+        }
+
         public Result CanPaste(object obj)
         {
             return Accepts(obj);

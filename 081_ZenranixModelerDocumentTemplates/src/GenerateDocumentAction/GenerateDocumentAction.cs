@@ -21,7 +21,7 @@ namespace Zenranix.Modeler.DocumentTemplates.GenerateDocumentAction {
     /// mappings.
     /// </summary>
     [ModelClass("Microflows", "GenerateDocumentAction", SdkName = "Microflows$GenerateDocumentAction")]
-    [AllowedFlowsAttribute(AllowedIn.ALL)]
+    [AllowedFlowsAttribute(AllowedIn.Microflows | AllowedIn.Rules | AllowedIn.Nanoflows)]
     public sealed class GenerateDocumentAction : MicroflowAction, IUseVariable, IHasUsages
     {
         private static readonly Lazy<IIconManager> iconManager = new Lazy<IIconManager>(DIContainer.ServiceLocator.ObsoleteResolve<IIconManager>);
@@ -359,7 +359,7 @@ namespace Zenranix.Modeler.DocumentTemplates.GenerateDocumentAction {
 			return usedVariables;
 		}
 		
-		public override LocalizableString GetCaption()
+		public override string GetCaption()
 		{
 			// The caption names the template only when one is set. Both forms show the localized
 			// document type.

@@ -20,6 +20,17 @@ namespace Zenranix.Modeler.DocumentTemplates.GenerateDocumentAction
     public string Name => "Generate document";
     public Image Icon => generateDocumentIcon;
 
+    public AllowedIn AllowedIn => AllowedFlowsAttribute.GetAllowedFlows(typeof(GenerateDocumentAction));
+
+    public System.Type ActionType => typeof(GenerateDocumentAction);
+
+    public Image CustomIcon => generateDocumentIcon;
+
+    /// <summary>
+    /// Never set here, so it stays null and the toolbox shows CustomIcon.
+    /// </summary>
+    public Eto.Drawing.Image CustomEtoIcon { get; }
+
     public string Category
     {
       get { return "Integration activities"; }

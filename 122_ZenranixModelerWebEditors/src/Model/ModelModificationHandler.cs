@@ -13,6 +13,7 @@ using Zenranix.Modeler.WebEditors.Common;
 using Zenranix.Modeler.WebEditors.Utility;
 using Zenranix.Modeler.Operations;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Utility.Collections;
 using Zenranix.Modeler.Utility.Progress;
 
 namespace Zenranix.Modeler.WebEditors.Model;

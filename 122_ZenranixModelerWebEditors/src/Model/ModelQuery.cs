@@ -4,6 +4,7 @@ using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Storage.Caches;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Utility.Collections;
 using Zenranix.Modeler.WebEditors.Common;
 using Zenranix.Modeler.WebEditors.Utility;
 using System;

@@ -14,9 +14,11 @@ using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Storage.Caches;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Utility.Collections;
 using Zenranix.Modeler.VersionControl.Status;
 using Zenranix.Modeler.WebEditors.Common;
 using Zenranix.Modeler.WebServer;
+using ApiUtil = Zenranix.Modeler.WebUI.Gui.WebPageEditors.ApiUtil;
 
 namespace Zenranix.Modeler.WebEditors.Model;
 
@@ -218,7 +220,7 @@ public class ModelWebHandler(
     {
         IStorageUnit? FindUnitInProject()
         {
-            var components = qualifiedName.Split(".");
+            var components = qualifiedName.Split('.');
             var module = IdentifierUtil.Resolve(ModuleIdentifier.FromString(components[0]), project);
             if (module == null)
             {
@@ -363,7 +365,7 @@ public class ModelWebHandler(
         // and split on either separator. Several segments are joined as they are. The project
         // directory always comes first, so the result starts out relative to it before the
         // containment check.
-        var path = Path.Join([project.ProjectDir, ..(segments.Length == 1 ? PathUtil.PlatformIndependentSplit(Uri.UnescapeDataString(segments[0])) : segments)]);
+        var path = Path.Combine([project.ProjectDir, ..(segments.Length == 1 ? PathUtil.PlatformIndependentSplit(Uri.UnescapeDataString(segments[0])) : segments)]);
         // Any failure, whether an unreadable path, a missing file or an invalid path, answers 404
         // rather than an error. The containment check sits inside the try for the same reason.
         try
@@ -395,11 +397,28 @@ public class ModelWebHandler(
         // An empty project directory is treated as the current working directory, because
         // GetFullPath rejects an empty string.
         var fullBase = Path.GetFullPath(string.IsNullOrEmpty(baseDir) ? "." : baseDir);
-        var relative = Path.GetRelativePath(fullBase, Path.GetFullPath(path));
+        var relative = GetRelativePath(fullBase, Path.GetFullPath(path));
         return relative != ".."
                && !relative.StartsWith(".." + Path.DirectorySeparatorChar)
                && !relative.StartsWith(".." + Path.AltDirectorySeparatorChar)
                && !Path.IsPathRooted(relative);
+    }
+
+    /// <summary>
+    /// Path.GetRelativePath, which net48 lacks: the path from the directory relativeTo to path,
+    /// both full; when no relative path exists (another drive) the full path itself, which is rooted.
+    /// </summary>
+    private static string GetRelativePath(string relativeTo, string path)
+    {
+        var baseUri = new Uri(relativeTo.EndsWith(Path.DirectorySeparatorChar.ToString()) ? relativeTo : relativeTo + Path.DirectorySeparatorChar);
+        var pathUri = new Uri(path);
+        var relativeUri = baseUri.MakeRelativeUri(pathUri);
+        if (relativeUri.IsAbsoluteUri)
+        {
+            return path;
+        }
+        var relative = Uri.UnescapeDataString(relativeUri.ToString()).Replace('/', Path.DirectorySeparatorChar);
+        return relative.Length == 0 ? "." : relative.TrimEnd(Path.DirectorySeparatorChar);
     }
 
     private Task GetBlob(Guid unitId, Guid elementId, string propertyName, IProject project, WebEditorRequest request)
@@ -430,7 +449,7 @@ public class ModelWebHandler(
         }
 
         // The content type is derived from the bytes, not from the property.
-        request.WebResponse.ContentType = ApiUtil.GetImageContentType(bytes);
+        request.WebResponse.ContentType = ApiUtil.DetectContentType(bytes);
         request.WebResponse.OutputStream.Write(bytes, 0, bytes.Length);
 
         return Task.CompletedTask;

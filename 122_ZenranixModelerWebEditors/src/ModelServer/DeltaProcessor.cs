@@ -13,6 +13,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebEditors.Common;
 using Newtonsoft.Json.Linq;
 using Zenranix.Modeler.Undo;
+using ApiUtil = Zenranix.Modeler.WebUI.Gui.WebPageEditors.ApiUtil;
 
 namespace Zenranix.Modeler.WebEditors.ModelServer
 {

@@ -18,6 +18,7 @@ using Zenranix.Modeler.WebEditors.Common;
 using Zenranix.Modeler.WebServer;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
+using ApiUtil = Zenranix.Modeler.WebUI.Gui.WebPageEditors.ApiUtil;
 
 namespace Zenranix.Modeler.WebEditors.ModelServer
 {

@@ -4,6 +4,7 @@ using Zenranix.Modeler.Json;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.WebEditors.Common;
 using Newtonsoft.Json;
+using ApiUtil = Zenranix.Modeler.WebUI.Gui.WebPageEditors.ApiUtil;
 
 namespace Zenranix.Modeler.WebEditors.ModelServer
 {

@@ -10,6 +10,7 @@ using Zenranix.Modeler.Storage.Caches;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Web;
 using Zenranix.Modeler.WebEditors.Model;
+using Module = Zenranix.Modeler.Projects.Module;
 
 namespace Zenranix.Modeler.WebEditors.SdkEditors;
 

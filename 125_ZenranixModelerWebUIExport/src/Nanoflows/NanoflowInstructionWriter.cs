@@ -1,5 +1,4 @@
 using ActionLogLevel = Zenranix.Modeler.Microflows.Actions.LogLevel;
-using SynchronizationType = Zenranix.Modeler.WebUI.MicroflowActions.SynchronizeActions.SynchronizationType;
 
 namespace Zenranix.Modeler.WebUI.Export.Nanoflows
 {
@@ -27,6 +26,7 @@ namespace Zenranix.Modeler.WebUI.Export.Nanoflows
     using Zenranix.Modeler.WebUI.MicroflowActions.ShowPageActions;
     using Zenranix.Modeler.WebUI.MicroflowActions.CloseFormActions;
     using Zenranix.Modeler.WebUI.MicroflowActions.SynchronizeActions;
+    using SynchronizationType = Zenranix.Modeler.WebUI.MicroflowActions.SynchronizeActions.SynchronizationType;
     using Zenranix.Modeler.WebUI.Pages;
     using Zenranix.Modeler.XPathConstraints;
     using Newtonsoft.Json;

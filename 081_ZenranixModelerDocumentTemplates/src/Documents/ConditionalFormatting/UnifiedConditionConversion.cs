@@ -15,7 +15,7 @@ namespace Zenranix.Modeler.DocumentTemplates.Documents.ConditionalFormatting
     /// Runs as a named one-time conversion; each OldCondition becomes a new Condition carrying the
     /// same container, attribute value and visibility.
     /// </summary>
-    public void Convert(IProject project)
+    public void Convert(IProject project, ConversionMode mode)
     {
       foreach (var conditionSettings in project.GetAllStorageObjects<ConditionSettings>())
       {

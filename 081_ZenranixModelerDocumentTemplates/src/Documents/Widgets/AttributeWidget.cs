@@ -7,6 +7,7 @@ using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.DomainModels.Paths;
 using Zenranix.Modeler.DomainModels.Refs;
 using Zenranix.Modeler.Internationalization;
+using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
@@ -119,10 +120,33 @@ namespace Zenranix.Modeler.DocumentTemplates.Documents.Widgets
             }
         }
 
+        /// <summary>
+        /// The drop location plays no part: the dropped path is the widget's attribute.
+        /// </summary>
+        public void Drop(object obj, System.Drawing.Point location)
+        {
+            Drop(obj);
+        }
+
         public Result<IReadOnlyList<INode>> GetConnectorNodes()
         {
             var node = GetAttributePathsNode(AttributePath);
             return node.Then<IReadOnlyList<INode>>(x => new[] { x });
+        }
+
+        /// <summary>
+        /// The connector form the editor calls: the nodes on success; on failure null, with the
+        /// reason in disableReason.
+        /// </summary>
+        public List<Zenranix.Modeler.Utility.Trees.Node> GetConnectorNodes(ref string disableReason)
+        {
+            var nodes = GetConnectorNodes();
+            if (nodes.Successful)
+            {
+                return System.Linq.Enumerable.ToList(System.Linq.Enumerable.OfType<Zenranix.Modeler.Utility.Trees.Node>(nodes.Value));
+            }
+            disableReason = nodes.ErrorMessage;
+            return null;
         }
 
         protected override IEnumerable<IDropZone> GetContainedDropZones()

@@ -103,7 +103,7 @@ namespace Zenranix.Modeler.DocumentTemplates.Documents.Widgets
         /// Any object that is not an EntityPath is silently ignored, and an accepted path is
         /// assigned through the undoable setter.
         /// </summary>
-        void IDragDropTarget.Drop(object obj)
+        void IDragDropTarget.Drop(object obj, System.Drawing.Point location)
         {
             EntityPath path = obj as EntityPath;
             if (path != null)
@@ -111,6 +111,21 @@ namespace Zenranix.Modeler.DocumentTemplates.Documents.Widgets
         }
 
         public abstract Result<IReadOnlyList<INode>> GetConnectorNodes();
+
+        /// <summary>
+        /// The connector form the editor calls: the nodes on success; on failure null, with the
+        /// reason in disableReason.
+        /// </summary>
+        public List<Zenranix.Modeler.Utility.Trees.Node> GetConnectorNodes(ref string disableReason)
+        {
+            var nodes = GetConnectorNodes();
+            if (nodes.Successful)
+            {
+                return System.Linq.Enumerable.ToList(System.Linq.Enumerable.OfType<Zenranix.Modeler.Utility.Trees.Node>(nodes.Value));
+            }
+            disableReason = nodes.ErrorMessage;
+            return null;
+        }
 
         [Browsable(false)]
         public IEntityPathContainer Element

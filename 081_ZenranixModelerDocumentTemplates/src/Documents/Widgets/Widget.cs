@@ -114,6 +114,16 @@ namespace Zenranix.Modeler.DocumentTemplates.Documents.Widgets
             return null;
         }
 
+        /// <summary>
+        /// The type of the template parameter this widget asks for (DocumentTemplate.GetParameters
+        /// keeps only known ones). A widget takes none of its own; top-level data views and grids
+        /// override this with their entity.
+        /// </summary>
+        public virtual DataType GetParameterType()
+        {
+            return DataType.Unknown;
+        }
+
         internal virtual void Check(IProblems problems)
         {
             if (string.IsNullOrEmpty(Name))
