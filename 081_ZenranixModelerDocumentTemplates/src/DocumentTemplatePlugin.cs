@@ -2,7 +2,6 @@ using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Plugins;
 using Zenranix.Modeler.Texts;
 using Zenranix.Modeler.Utility;
-using Zenranix.Modeler.WebUI.Application;
 
 using Microsoft.Extensions.DependencyInjection;
 

@@ -12,7 +12,7 @@ namespace Zenranix.Modeler.WebEditors;
 /// </summary>
 public static class JsonNodeUtils
 {
-    public static bool TryParseGuid(JsonNode? node, out Guid guid)
+    public static bool TryParseGuid(this JsonNode? node, out Guid guid)
     {
         guid = Guid.Empty;
         return node is JsonValue value
@@ -43,6 +43,43 @@ public static class JsonNodeUtils
 
         guids = builder.MoveToImmutable();
         return true;
+    }
+
+    /// <summary>
+    /// The value of a node that is a JSON value of type T (the form the model handlers read "$Type"
+    /// and other plain properties in); false for a missing node or one of another shape.
+    /// </summary>
+    public static bool TryGetValue<T>(this JsonNode? node, out T value)
+    {
+        if (node is JsonValue jsonValue)
+        {
+            return jsonValue.TryGetValue(out value);
+        }
+        value = default!;
+        return false;
+    }
+
+    /// <summary>
+    /// A location sent as {"x", "y"}; Location.Empty when the node has another shape.
+    /// </summary>
+    public static Location ToLocation(this JsonNode node)
+    {
+        return TryParseLocation(node, out var location) ? location : Location.Empty;
+    }
+
+    /// <summary>
+    /// Dimensions sent as {"width", "height"}, truncated to whole numbers like locations;
+    /// 0 by 0 when the node has another shape.
+    /// </summary>
+    public static Dimensions ToDimensions(this JsonNode node)
+    {
+        if (node is JsonObject obj
+            && obj["width"] is JsonValue width && width.TryGetValue<double>(out var widthValue)
+            && obj["height"] is JsonValue height && height.TryGetValue<double>(out var heightValue))
+        {
+            return new Dimensions((int)widthValue, (int)heightValue);
+        }
+        return new Dimensions(0, 0);
     }
 
     /// <summary>

@@ -381,7 +381,7 @@ public class ModelModificationHandler
         foreach (var (propertyName, node) in elementJson)
         {
             // Keys that start with '$' are metadata such as $ID and $Type, not model properties.
-            if (propertyName.StartsWith('$'))
+            if (propertyName.StartsWith("$"))
             {
                 continue;
             }

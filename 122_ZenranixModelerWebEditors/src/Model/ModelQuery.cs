@@ -79,7 +79,7 @@ namespace Zenranix.Modeler.WebEditors.Model
         private List<IDocumentObject> GetAllDocumentObjectsOfType(IProject project, ICachedType cachedType)
         {
             var typeWalk = _typeCache.GetTypeEqualsTypeWalk(cachedType.Type);
-            return project.GetModules().Concat(project.ProjectDocuments)
+            return project.GetModules().Cast<IStorageObject>().Concat(project.ProjectDocuments)
                 .SelectMany(s => typeWalk.CollectObjects(s))
                 .OfType<IDocumentObject>()
                 .ToList();

@@ -58,7 +58,7 @@ public class ModelWebHandler(
                 request),
             ["modules"] => GetModules(project, request),
             ["files"] => GetFiles(project, request),
-            ["file", .. var path] => GetFile(path, project, request),
+            ["file", ..] => GetFile(request.Segments.Skip(1).ToArray(), project, request),
             ["blob", var blobUnitId, var blobElementId, var propertyName] =>
                 Guid.TryParse(blobUnitId, out var parsedUnitId) && Guid.TryParse(blobElementId, out var elementId)
                     ? GetBlob(parsedUnitId, elementId, propertyName, project, request)

@@ -47,6 +47,16 @@ namespace Zenranix.Modeler.DocumentTemplates.Documents.Widgets.Grids
             return Container.GetConnectorNodes();
         }
 
+        public void Drop(object obj, Point location)
+        {
+            Container.Drop(obj, location);
+        }
+
+        public List<Zenranix.Modeler.Utility.Trees.Node> GetConnectorNodes(ref string disableReason)
+        {
+            return Container.GetConnectorNodes(ref disableReason);
+        }
+
         public bool IsRoot
         {
             get { return false; }
