@@ -26,6 +26,7 @@ using Zenranix.Modeler.WebUI.Forms.MicroflowSettingss;
 using Zenranix.Modeler.WebUI.Forms.Widgets;
 using Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources;
+using AssociationSource = Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources.AssociationSource;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources.XPath;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataViews;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets;

@@ -228,7 +228,7 @@ namespace Zenranix.Modeler.WebUI.Export.Native
 				// With security off no role list is written, so the tab shows for everyone. With
 				// security on, a tab without a page also gets no list, while a page with no
 				// allowed roles gets an empty list.
-				var visibleForRoles = item.GetProject().Security.SecurityLevel == SecurityLevel.Off
+				var visibleForRoles = item.GetProject().Security.SecurityLevel == SecurityLevel.CheckNothing
 					? null
 					: item.Page?.GetAllowedUserRoleIds().Select(x => x.Name).ToList();
 				if (visibleForRoles != null)

@@ -21,6 +21,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Security.Cryptography;
+using Locations = Zenranix.Modeler.Projects.Locations;
 
 namespace Zenranix.Modeler.WebUI.Export.Packaging
 {

@@ -14,6 +14,7 @@ using Zenranix.Modeler.WebUI.Forms.ConditionSettings;
 using Zenranix.Modeler.WebUI.Forms.Exporter;
 using Zenranix.Modeler.WebUI.Forms.Widgets;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources;
+using AssociationSource = Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources.AssociationSource;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources.Database;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources.XPath;
 using Zenranix.Modeler.WebUI.RetrievalSchemas;
@@ -62,7 +63,7 @@ namespace Zenranix.Modeler.WebUI.Export.RetrievalSchemas
             var projectSecurity = source.GetProject().Security;
             // With security off, allowed roles are left as they are, so a query already registered
             // keeps its earlier roles.
-            if (projectSecurity.SecurityLevel != SecurityLevel.Off)
+            if (projectSecurity.SecurityLevel != SecurityLevel.CheckNothing)
             {
                 // Each enclosing conditionally visible widget can narrow the roles that may run
                 // the query.

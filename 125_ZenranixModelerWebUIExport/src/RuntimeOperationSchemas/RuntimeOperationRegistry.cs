@@ -20,6 +20,7 @@ using Zenranix.Modeler.WebUI.Forms.Common;
 using Zenranix.Modeler.WebUI.Forms.Exporter;
 using Zenranix.Modeler.WebUI.Forms.Widgets;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources;
+using AssociationSource = Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources.AssociationSource;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources.XPath;
 using Zenranix.Modeler.WebUI.Projects;
 using Zenranix.Modeler.WebUI.RetrievalSchemas;
@@ -50,7 +51,7 @@ public class RuntimeOperationRegistry(
             var callMicroflow = microflowCallAction.MicroflowCall.Microflow;
             var stableId = callMicroflow.StableId;
             operation = GetOrCreateOperation(stableId.ToString(), action.GetProject().ID);
-            if (securityLevel.SecurityLevel != SecurityLevel.Off)
+            if (securityLevel.SecurityLevel != SecurityLevel.CheckNothing)
             {
                 // Create one security role set for each individual level and intersect the results, meaning that if the
                 // external action has two role sets of two roles each the intersection will be calculated using four role sets containing
@@ -66,7 +67,7 @@ public class RuntimeOperationRegistry(
             operation = GetOrCreateOperation(stableId.ToString(), action.GetProject().ID);
 
             // Set user role sets if security is on
-            if (securityLevel.SecurityLevel != SecurityLevel.Off)
+            if (securityLevel.SecurityLevel != SecurityLevel.CheckNothing)
             {
                 allowedUserRoleSets = UserRoleSetsUtil.AllUserRolesAllowed(action);
             }
@@ -185,7 +186,7 @@ public class RuntimeOperationRegistry(
             { "UsedAttributes", usedAttributes.ToList() }
         };
 
-        if (source.GetProject().Security.SecurityLevel != SecurityLevel.Off)
+        if (source.GetProject().Security.SecurityLevel != SecurityLevel.CheckNothing)
         {
             // Role sets are only computed with security on; otherwise the operation keeps whatever
             // it already had.
@@ -262,7 +263,7 @@ public class RuntimeOperationRegistry(
             { "UsedAttributes", new List<string>() }
         };
 
-        if (source.GetProject().Security.SecurityLevel != SecurityLevel.Off)
+        if (source.GetProject().Security.SecurityLevel != SecurityLevel.CheckNothing)
         {
             operation.AllowedUserRoleSets = UserRoleSetsUtil.AllUserRolesAllowed(source);
         }

@@ -35,7 +35,7 @@ namespace Zenranix.Modeler.WebUI.Export.Security
         {
             // Skipped when errors already exist, outside productive security, or when checking is
             // turned off.
-            if (problems.HasErrors || project.Security.SecurityLevel != SecurityLevel.Productive || !project.Security.CheckSecurity)
+            if (problems.HasErrors || project.Security.SecurityLevel != SecurityLevel.CheckEverything || !project.Security.CheckSecurity)
             {
                 return;
             }

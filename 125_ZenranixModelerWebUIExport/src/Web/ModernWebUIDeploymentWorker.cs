@@ -24,6 +24,7 @@ using Zenranix.Modeler.WebUI.Util;
 using Zenranix.Modeler.WebUI.WidgetPackages;
 using Zenranix.ModelSDK.Client;
 using ProjectUtil = Zenranix.Modeler.WebUI.Projects.ProjectUtil;
+using Locations = Zenranix.Modeler.Projects.Locations;
 
 namespace Zenranix.Modeler.WebUI.Export.Web
 {

@@ -131,7 +131,7 @@ namespace Zenranix.Modeler.DocumentTemplates.Documents.Widgets
         public Result<IReadOnlyList<INode>> GetConnectorNodes()
         {
             var node = GetAttributePathsNode(AttributePath);
-            return node.Then<IReadOnlyList<INode>>(x => new[] { x });
+            return node.Then(x => (IReadOnlyList<INode>)new INode[] { x });
         }
 
         /// <summary>

@@ -147,7 +147,8 @@ namespace Zenranix.Modeler.DocumentTemplates.Documents.Widgets.Grids
         /// </summary>
         public Result<IReadOnlyList<INode>> GetConnectorNodes()
         {
-            return GetAttributePathsNode(AttributePath).Then<IReadOnlyList<INode>>(node => new INode[] { node });
+            var node = GetAttributePathsNode(AttributePath);
+            return node.Then(x => (IReadOnlyList<INode>)new INode[] { x });
         }
 
         internal void Check(IProblems problems)
