@@ -121,3 +121,16 @@ public abstract class AbstractModelJsonWriter
         writer.WriteValue(value);
     }
 }
+
+/// <summary>
+/// Utf8JsonWriter has no WriteValue for a value of any type, which the writer above calls for
+/// converted and plain property values: the value is written as the web editors' serializer
+/// writes it (a string, number, boolean or null for the primitive values that reach it).
+/// </summary>
+internal static class Utf8JsonWriterValueExtensions
+{
+    public static void WriteValue(this Utf8JsonWriter writer, object? value)
+    {
+        Zenranix.Modeler.Utility.Web.WebJsonSerializer.Serialize(writer, value);
+    }
+}

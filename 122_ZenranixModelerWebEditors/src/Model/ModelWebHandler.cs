@@ -548,7 +548,7 @@ public class ModelWebHandler(
         request.WebResponse.ContentType = "application/json";
         
         // App store modules are excluded, while local and extension modules are kept.
-        var localAndExtensionModules = project.GetModules(ModuleTypeFilter.All, AppStoreModuleFilter.NoAppstoreModules);
+        var localAndExtensionModules = project.GetModules(ModuleTypeFilter.All, AppStoreModuleFilter.NotFromAppStore);
         var writer = new WebEditorWriter(typeCache);
         using var jsonTextWriter = new Utf8JsonWriter(request.WebResponse.OutputStream);
         
