@@ -92,7 +92,7 @@ namespace Zenranix.Modeler.WebUI.Gui.GuiPlugins
 		public override void InitUI(MenuStrip menuStrip)
 		{
 			// The command goes under App > Tools, behind a separator so it forms its own group.
-			var appMenu = menuStrip.GetMenuWithPath("App", "Tools");
+			var appMenu = Zenranix.Modeler.Utility.Menus.MenuUtil.GetMenuWithPath(menuStrip, "App", "Tools");
 			appMenu.DropDownItems.Add(new ToolStripSeparator());
 			appMenu.DropDownItems.Add(conversionMenuItem);
 		}

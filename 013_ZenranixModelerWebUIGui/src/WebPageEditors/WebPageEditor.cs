@@ -190,6 +190,17 @@ namespace Zenranix.Modeler.WebUI.Gui.WebPageEditors
             webEditor?.PostMessage("themeChanged");
         }
 
+        /// <summary>
+        /// The project reports the changed documents together; each is handled as below.
+        /// </summary>
+        void OnDocumentContentsChanged(IEnumerable<IDocumentBase> changedDocuments, bool onlyVisualChanges, ChangeSource source)
+        {
+            foreach (var changedDocument in changedDocuments.OfType<IDocument>())
+            {
+                OnDocumentContentsChanged(changedDocument, onlyVisualChanges);
+            }
+        }
+
         void OnDocumentContentsChanged(IDocument changedDocument, bool onlyVisualChanges)
         {
             // A page switched to the native platform can no longer be shown on the web canvas, so

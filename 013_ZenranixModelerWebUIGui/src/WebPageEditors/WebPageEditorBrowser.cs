@@ -25,6 +25,7 @@ using System.Windows.Controls;
 using System.Windows.Forms;
 using System.Windows.Forms.Integration;
 using System.Windows.Media;
+using Page = Zenranix.Modeler.WebUI.Forms.Documents.Pages.Page;
 
 namespace Zenranix.Modeler.WebUI.Gui.WebPageEditors
 {
@@ -203,15 +204,21 @@ namespace Zenranix.Modeler.WebUI.Gui.WebPageEditors
             ReloadModel();
         }
 
-        private void OnDocumentAdded(IDocument document, bool _addedByUser)
+        private void OnDocumentAdded(IDocumentBase document, bool _addedByUser, Zenranix.Modeler.Utility.Option<Zenranix.Modeler.Analytics.Events.DocumentCreatedAnalyticsEvent.Source> _source)
         {
             if (pageEditorDocumentTypes.Contains(document.GetType()))
                 ReloadModel();
         }
 
-        private void OnDocumentContentsChanged(IDocument document)
+        /// <summary>
+        /// The project reports the changed documents together; each is reloaded in the editor.
+        /// </summary>
+        private void OnDocumentContentsChanged(System.Collections.Generic.IEnumerable<IDocumentBase> documents, bool _onlyVisualChanges, Zenranix.Modeler.Undo.ChangeSource _source)
         {
-            ReloadUnit(document);
+            foreach (var document in documents.OfType<IStorageUnit>())
+            {
+                ReloadUnit(document);
+            }
         }
 
         private void OnPackagesChanged()
