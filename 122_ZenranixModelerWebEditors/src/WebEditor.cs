@@ -108,7 +108,7 @@ namespace Zenranix.Modeler.WebEditors
 
         private void OnDragOver(object sender, DragEventArgs e)
         {
-            CacheDragData(e.Data.GetModelerData());
+            CacheDragData(DragDropUtil.GetModelerData(e.Data));
         }
 
         private void OnDragLeave(object sender, DragEventArgs e)
@@ -140,7 +140,7 @@ namespace Zenranix.Modeler.WebEditors
                 string[] exceptionMessage =
                 {
                     "Exception reported from web editor:",
-                    (string) args.Data.error ?? "No details specified"
+                    (string?) args.Data?["error"] ?? "No details specified"
                 };
 
                 ExceptionHandler.HandleUnhandledException(
