@@ -1,11 +1,7 @@
-using Zenranix.Modeler.Logic;
 using Zenranix.Modeler.Microflows;
-using Zenranix.Modeler.Microflows.Commands;
 using Zenranix.Modeler.Plugins;
-using Zenranix.Modeler.Projects.LogicPosts;
 using Zenranix.Modeler.Texts;
 using Zenranix.Modeler.Utility;
-using Zenranix.Modeler.WebUI.Application;
 
 using Microsoft.Extensions.DependencyInjection;
 

@@ -8,7 +8,6 @@ using Zenranix.Modeler.Controls;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Core.Gui;
 using Zenranix.Modeler.DomainModels;
-using Zenranix.Modeler.DomainModels.Enumerations;
 using Zenranix.Modeler.FormEditorControls;
 using Zenranix.Modeler.FormEditorControls.Captions;
 using Zenranix.Modeler.Main;
@@ -16,7 +15,8 @@ using Zenranix.Modeler.Main.FileSystems;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Storage.Caches;
-using Zenranix.Modeler.Storage.Database;
+using IKeysPressedProvider = Zenranix.Modeler.Controls.IKeysPressedProvider;
+using IGuiThreadExecutor = Zenranix.Modeler.Core.Gui.IGuiThreadExecutor;
 using Zenranix.Modeler.Texts;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.Utility;
@@ -42,8 +42,6 @@ using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.ColumnGrids;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.TreeNodes;
 using Zenranix.Modeler.WebUI.Forms.Widgets.MemberWidgets.RadioButtonGroups;
 using Zenranix.Modeler.WebUI.Forms.Widgets.Texts;
-using Zenranix.Modeler.WebUI.Gui.Forms.Widgets.Texts;
-using Zenranix.Modeler.WebUI.Gui.Snippets;
 using Zenranix.Modeler.WebUI.Projects;
 using Zenranix.Modeler.WebUI.Util;
 using Zenranix.Modeler.WebUI.WebPageEditors;
@@ -190,6 +188,17 @@ namespace Zenranix.Modeler.WebUI.Gui.WebPageEditors
         {
             AddOrRemoveThemeSettingsWarning();
             webEditor?.PostMessage("themeChanged");
+        }
+
+        /// <summary>
+        /// The project reports the changed documents together; each is handled as below.
+        /// </summary>
+        void OnDocumentContentsChanged(IEnumerable<IDocumentBase> changedDocuments, bool onlyVisualChanges, ChangeSource source)
+        {
+            foreach (var changedDocument in changedDocuments.OfType<IDocument>())
+            {
+                OnDocumentContentsChanged(changedDocument, onlyVisualChanges);
+            }
         }
 
         void OnDocumentContentsChanged(IDocument changedDocument, bool onlyVisualChanges)

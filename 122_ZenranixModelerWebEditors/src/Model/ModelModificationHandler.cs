@@ -3,19 +3,17 @@ using System.Text.Json.Nodes;
 using System.Collections.Immutable;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Core;
-using Zenranix.Modeler.DataStorage.DataModel;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Storage.Caches;
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility.Logging;
-using Zenranix.Modeler.VersionControl.ProjectRepositories.GitHistory;
 using Zenranix.Modeler.VersionControl.Status;
 using Zenranix.Modeler.WebEditors.Common;
-using Zenranix.Modeler.WebEditors.Model.Interfaces;
 using Zenranix.Modeler.WebEditors.Utility;
 using Zenranix.Modeler.Operations;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Utility.Collections;
 using Zenranix.Modeler.Utility.Progress;
 
 namespace Zenranix.Modeler.WebEditors.Model;
@@ -383,7 +381,7 @@ public class ModelModificationHandler
         foreach (var (propertyName, node) in elementJson)
         {
             // Keys that start with '$' are metadata such as $ID and $Type, not model properties.
-            if (propertyName.StartsWith('$'))
+            if (propertyName.StartsWith("$"))
             {
                 continue;
             }

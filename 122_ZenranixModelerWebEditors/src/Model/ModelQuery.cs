@@ -1,10 +1,10 @@
 using Zenranix.Common.Util;
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.Common.Element;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Storage.Caches;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Utility.Collections;
 using Zenranix.Modeler.WebEditors.Common;
 using Zenranix.Modeler.WebEditors.Utility;
 using System;
@@ -79,7 +79,7 @@ namespace Zenranix.Modeler.WebEditors.Model
         private List<IDocumentObject> GetAllDocumentObjectsOfType(IProject project, ICachedType cachedType)
         {
             var typeWalk = _typeCache.GetTypeEqualsTypeWalk(cachedType.Type);
-            return project.GetModules().Concat(project.ProjectDocuments)
+            return project.GetModules().Cast<IStorageObject>().Concat(project.ProjectDocuments)
                 .SelectMany(s => typeWalk.CollectObjects(s))
                 .OfType<IDocumentObject>()
                 .ToList();

@@ -7,10 +7,10 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Storage.Caches;
-using Zenranix.Modeler.Storage.Helper;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Web;
 using Zenranix.Modeler.WebEditors.Model;
+using Module = Zenranix.Modeler.Projects.Module;
 
 namespace Zenranix.Modeler.WebEditors.SdkEditors;
 

@@ -26,6 +26,7 @@ namespace Zenranix.Modeler.WebUI.Export.Nanoflows
     using Zenranix.Modeler.WebUI.MicroflowActions.ShowPageActions;
     using Zenranix.Modeler.WebUI.MicroflowActions.CloseFormActions;
     using Zenranix.Modeler.WebUI.MicroflowActions.SynchronizeActions;
+    using SynchronizationType = Zenranix.Modeler.WebUI.MicroflowActions.SynchronizeActions.SynchronizationType;
     using Zenranix.Modeler.WebUI.Pages;
     using Zenranix.Modeler.XPathConstraints;
     using Newtonsoft.Json;
@@ -380,11 +381,11 @@ namespace Zenranix.Modeler.WebUI.Export.Nanoflows
         public void WriteSynchronizeOffline(SynchronizationType syncType, IEnumerable<string> variableNames, JsonWriter writer, Guid? label)
         {
             Start("synchronize", writer, label);
-            // The enum name is lowercased. For example, SpecificObjects becomes "specificobjects".
+            // The enum name is lowercased. For example, Specific becomes "specific".
             writer.WriteProperty("syncType", Enum.GetName(syncType.GetType(), syncType)!.ToLower());
-            // Variable names are sent only for the SpecificObjects sync type. With other types the
+            // Variable names are sent only for the Specific sync type. With other types the
             // enumerable is ignored.
-            if (syncType == SynchronizationType.SpecificObjects)
+            if (syncType == SynchronizationType.Specific)
             {
                 writer.WriteStartArrayProperty("variableNames");
                 variableNames.ForEach(writer.WriteValue);

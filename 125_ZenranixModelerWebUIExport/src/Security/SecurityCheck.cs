@@ -4,7 +4,6 @@ using System.Threading;
 using Zenranix.Common;
 using Zenranix.Common.Util;
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.Deployment.Client;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Projects.Changes;
@@ -36,7 +35,7 @@ namespace Zenranix.Modeler.WebUI.Export.Security
         {
             // Skipped when errors already exist, outside productive security, or when checking is
             // turned off.
-            if (problems.HasErrors || project.Security.SecurityLevel != SecurityLevel.Productive || !project.Security.CheckSecurity)
+            if (problems.HasErrors || project.Security.SecurityLevel != SecurityLevel.CheckEverything || !project.Security.CheckSecurity)
             {
                 return;
             }
