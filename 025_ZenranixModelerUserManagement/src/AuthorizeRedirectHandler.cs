@@ -15,7 +15,7 @@ namespace Zenranix.Modeler.UserManagement
     /// Handles the browser redirect back to the custom scheme and maps the sign-on state onto local
     /// page URLs.
     /// </summary>
-    public class AuthorizeRedirectHandler : IRedirectHandler
+    public class AuthorizeRedirectHandler : IRedirectHandler, UIFramework.WebView.IRedirectHandler
     {
         private static readonly ILogger logger = LogManager.GetCurrentClassLogger();
 
@@ -142,6 +142,20 @@ namespace Zenranix.Modeler.UserManagement
 
             HandleSuccess(queryDictionary);
             return SsoRedirectSuccessUrl;
+        }
+
+        /// <summary>
+        /// The web view's form of <see cref="Handle(string)"/>: a returned URL replaces the redirect,
+        /// null leaves it as it is.
+        /// </summary>
+        void UIFramework.WebView.IRedirectHandler.Handle(ref string url)
+        {
+            var proceedWithRedirectionUrl = Handle(url);
+
+            if (!string.IsNullOrEmpty(proceedWithRedirectionUrl))
+            {
+                url = proceedWithRedirectionUrl;
+            }
         }
 
         private void HandleSuccess(NameValueCollection queryDictionary)

@@ -91,6 +91,39 @@ namespace Zenranix.Modeler.Utility {
     }
     #endregion
 
+    #region Top-level dialogs
+    // These are parented to the main window rather than to whichever form is active, for messages
+    // raised by background work (the debugger) that no open popup should own.
+
+    public static void InfoTopLevel(string text) {
+      ShowDialog(DialogType.Information, text, new[] { "OK" }, 0, MainForm);
+    }
+
+    public static void InfoTopLevel(string text, string details) {
+      if (string.IsNullOrEmpty(details)) {
+        InfoTopLevel(text);
+      } else {
+        ShowDetailsForm(DialogType.Information, text, details, MainForm);
+      }
+    }
+
+    public static void WarningTopLevel(string text) {
+      ShowDialog(DialogType.Warning, text, new[] { "OK" }, 0, MainForm);
+    }
+
+    public static void ErrorTopLevel(string text) {
+      ShowDialog(DialogType.Error, text, new[] { "OK" }, 0, MainForm);
+    }
+
+    public static void ErrorTopLevel(string text, string details) {
+      if (string.IsNullOrEmpty(details)) {
+        ErrorTopLevel(text);
+      } else {
+        ShowDetailsForm(DialogType.Error, text, details, MainForm);
+      }
+    }
+    #endregion
+
     #region Question dialogs
     /// <summary>
     /// Ask a yes/no question.
@@ -205,7 +238,7 @@ namespace Zenranix.Modeler.Utility {
     /// <param name="type">Type of msg box</param>
     /// <param name="message">Message that is always shown</param>
     /// <param name="details">Details, only shown if preferred</param>
-    private static void ShowDetailsForm(DialogType type, string message, string details) {
+    private static void ShowDetailsForm(DialogType type, string message, string details, Form owner = null) {
       // Every DialogType value has a case here; a value without one would leave an empty title and
       // a null icon.
       var title = "";
@@ -233,7 +266,7 @@ namespace Zenranix.Modeler.Utility {
       // call returns only after the details form is closed.
       var action = new Action(() => {
         using (var detailsForm = new DetailsForm(title, message, details, icon)) {
-          detailsForm.ShowDialog(FindActiveForm());
+          detailsForm.ShowDialog(owner ?? FindActiveForm());
         }
       });
 
@@ -282,7 +315,7 @@ namespace Zenranix.Modeler.Utility {
     /// Show a dialog with defined buttons and icon
     /// </summary>
     /// <returns>Returns the integer index of the expected result.</returns>
-    private static int ShowDialog(DialogType type, string message, IList<string> buttons, int defaultButtonIndex) {
+    private static int ShowDialog(DialogType type, string message, IList<string> buttons, int defaultButtonIndex, Form owner = null) {
       var msgBox = new MessageBoxEx {
         Name = "DialogUtil",
         Text = message,
@@ -331,7 +364,7 @@ namespace Zenranix.Modeler.Utility {
       // returned.
       int result = -1;
       var action = new Action(() => {
-        result = int.Parse(msgBox.Show(FindActiveForm()));
+        result = int.Parse(msgBox.Show(owner ?? FindActiveForm()));
       });
 
       if (MainForm != null) {

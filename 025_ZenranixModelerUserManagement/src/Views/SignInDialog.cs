@@ -8,6 +8,8 @@ using Zenranix.Modeler.Core.Gui;
 using Zenranix.Modeler.Main;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.UIFramework.WebView;
+using IRedirectHandler = Zenranix.Modeler.UIFramework.WebView.IRedirectHandler;
+using WebViewSpec = Zenranix.Modeler.UIFramework.WebView.WebViewSpec;
 using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.UserManagement.Views

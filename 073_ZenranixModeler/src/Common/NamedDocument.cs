@@ -129,12 +129,23 @@ namespace Zenranix.Modeler.Common
         /// Checks the new name against every name in the module scope for this document type, then
         /// on success sets the field and moves the backing file to match.
         /// </summary>
-        public virtual bool Rename(ActionMode mode, string newName, bool confirm = true)
+        public bool Rename(IRenamer renamer, ActionMode mode, string newName, bool confirm = true)
         {
             var existingNames = GetModule().GetNamesInScope(DocumentType);
+            var oldName = name;
 
-            return new Renamer(GetProject()).Rename(mode, this, DocumentType.NameConfig, name, newName, existingNames, delegate { name = newName; }, confirm: confirm,
-                updateFileName: () => MoveFile(ActionMode.CheckAndDo, GetModule(), newName));
+            return renamer.Rename(GetProject(), mode, this, DocumentType.NameConfig, name, newName, existingNames, delegate { name = newName; }, delegate { name = oldName; },
+                updateFileSystem: () => MoveFile(ActionMode.CheckAndDo, GetModule(), newName), confirm: confirm);
+        }
+
+        public virtual bool ObsoleteRename(ActionMode mode, string newName, bool confirm = true)
+        {
+            return Rename(DIContainer.ServiceLocator.ObsoleteResolve<IRenamer>(), mode, newName, confirm);
+        }
+
+        public virtual bool Rename(ActionMode mode, string newName, bool confirm = true)
+        {
+            return ObsoleteRename(mode, newName, confirm);
         }
 
         public virtual Option<string> GetRelativeFilePath()

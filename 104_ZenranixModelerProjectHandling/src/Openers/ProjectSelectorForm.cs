@@ -6,6 +6,7 @@ using Eto.Forms;
 using Zenranix.Common.Util;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Controls.Search;
+using SearchBox = Zenranix.Modeler.Controls.Search.SearchBox;
 using Zenranix.Modeler.Core.View;
 using Zenranix.Modeler.Theming;
 
