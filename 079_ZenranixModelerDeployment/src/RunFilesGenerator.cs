@@ -7,6 +7,7 @@ using System.Text;
 using Zenranix.Modeler.CodeActions;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Core;
+using Zenranix.Modeler.JavaActions;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Runners;
 using Zenranix.Modeler.Settings;

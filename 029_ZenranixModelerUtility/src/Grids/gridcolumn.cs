@@ -28,7 +28,7 @@ namespace Zenranix.Modeler.Utility.Grids
 
         #region Additional customizings
 
-        public GridColumn<TObj, TCol> FixedWidth(bool fixedWidth)
+        public GridColumn<TObj, TCol> FixedWidth(bool fixedWidth = true)
         {
             _fixedWidth = fixedWidth;
             return this;

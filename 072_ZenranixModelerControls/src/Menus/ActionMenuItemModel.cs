@@ -24,6 +24,19 @@ public class ActionMenuItemModel : MenuItemModel
         Action = action;
     }
 
+    /// <summary>
+    /// The form that also takes the WinForms-era icon; the menu shows the Eto icon only.
+    /// </summary>
+    public ActionMenuItemModel(LocalizableString text, Action action, Image icon, System.Drawing.Image legacyIcon, Keys shortcut, bool enabled)
+        : this(text, action, icon, shortcut, enabled)
+    {
+    }
+
+    public ActionMenuItemModel(LocalizableString text, Action action, Image icon, System.Drawing.Image legacyIcon, System.Windows.Forms.Keys shortcut, bool enabled)
+        : this(text, action, icon, KeysUtil.ConvertKeys(shortcut), enabled)
+    {
+    }
+
     [CanBeNull]
     public Action Action
     {

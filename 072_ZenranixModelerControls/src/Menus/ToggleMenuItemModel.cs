@@ -24,6 +24,15 @@ namespace Zenranix.Modeler.Controls.Menus
 			Action = action;
 			Checked = @checked;
 		}
+
+		/// <summary>
+		/// The form that also takes the WinForms-era icon; the menu shows the Eto icon only.
+		/// </summary>
+		public ToggleMenuItemModel(LocalizableString text, Action<bool> action, Image icon, System.Drawing.Image legacyIcon,
+			System.Windows.Forms.Keys shortcut, bool enabled, bool @checked)
+			: this(text, action, icon, KeysUtil.ConvertKeys(shortcut), enabled, @checked)
+		{
+		}
 		
 		public new Action<bool> Action
 		{

@@ -6,6 +6,7 @@ using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Projects.Security;
 using Zenranix.Modeler.Projects.Changes;
+using Zenranix.Modeler.Projects.Checks;
 using Zenranix.Modeler.Security;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Export.Security;
@@ -22,7 +23,12 @@ namespace Zenranix.Modeler.Workflows.Security
             get { return 999; }
         }
 
-        public void Check(IProject project, ProjectChanges changes, IProblems problems)
+        // The check keeps no state between runs, so a closed project leaves nothing to clear.
+        public void OnProjectClosed()
+        {
+        }
+
+        public void Check(IProject project, ProjectChanges changes, IProblems problems, CancellationToken cancellationToken)
         {
             // Skipped once earlier checks have found errors, and unless the project checks
             // everything with security checking on, so page security is only judged on an
