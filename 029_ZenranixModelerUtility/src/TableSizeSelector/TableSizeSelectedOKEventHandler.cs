@@ -1,4 +1,4 @@
-using Zenranix.Modeler.Controls.TableSizeSelector;
+using TableSizeEventArgs = Zenranix.Modeler.Controls.TableSizeSelector.TableSizeSelector.TableSizeEventArgs;
 
 namespace Zenranix.Modeler.Utility.TableSizeSelector
 {
@@ -7,5 +7,5 @@ namespace Zenranix.Modeler.Utility.TableSizeSelector
     /// </summary>
     /// <param name="sender">The source object</param>
     /// <param name="e">The event data</param>
-    public delegate void TableSizeSelectedOKEventHandler(object sender, TableSizeEventArgs e);
+    internal delegate void TableSizeSelectedOKEventHandler(object sender, TableSizeEventArgs e);
 }
