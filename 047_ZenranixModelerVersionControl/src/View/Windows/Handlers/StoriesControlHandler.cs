@@ -39,6 +39,19 @@ namespace Zenranix.Modeler.VersionControl.View.Windows.Handlers
         public Control Content { get; set; }
         public Padding Padding { get; set; }
 
+        /// <summary>
+        /// Kept on the WPF host element, which the layout asks for its minimum size.
+        /// </summary>
+        public Size MinimumSize
+        {
+            get => new Size((int)Control.MinWidth, (int)Control.MinHeight);
+            set
+            {
+                Control.MinWidth = value.Width;
+                Control.MinHeight = value.Height;
+            }
+        }
+
         public StoriesControlHandler()
         {
             // The presenter is resolved from the service locator here, so it must be registered
