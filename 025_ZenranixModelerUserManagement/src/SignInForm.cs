@@ -10,7 +10,7 @@ using Zenranix.Modeler.Main;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.CommandLine;
-using Zenranix.Modeler.Utility.GUI;
+using Zenranix.Modeler.Utility.Gui;
 using Zenranix.Modeler.Theming;
 
 namespace Zenranix.Modeler.UserManagement

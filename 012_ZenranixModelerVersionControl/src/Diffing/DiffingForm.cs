@@ -12,6 +12,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.VersionControl;
 using Zenranix.Modeler.VersionControl.Status;
 using Zenranix.Common;
+using Zenranix.Modeler.Controls.Dialogs;
 
 namespace Zenranix.Modeler.VersionControl.Diffing
 {

@@ -1,4 +1,5 @@
 using System;
+using Zenranix.Modeler.Controls.Dialogs;
 using Zenranix.Modeler.UIFramework;
 
 namespace Zenranix.Modeler.UserManagement.Views
@@ -32,6 +33,14 @@ namespace Zenranix.Modeler.UserManagement.Views
             dialogManager.ShowEtoDialog(this);
             // Always true; outcome is reported through onClosed and the control's events.
             return true;
+        }
+
+        /// <summary>
+        /// The dialog gives no result back, so cancelling closes it like any other close.
+        /// </summary>
+        public void Cancel()
+        {
+            Close();
         }
     }
 }

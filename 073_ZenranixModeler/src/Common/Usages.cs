@@ -15,6 +15,28 @@ namespace Zenranix.Modeler.Common
 			// property.
 			return usages.Where(usage => usage.Identifiers.Contains(identifier) && usage.IsRelevantToUser && usage.ToplevelIdentifiers.Contains(identifier)).Distinct();
 		}
+
+		/// <summary>
+		/// Points every identifier of the usages that equals the old identifier of a rename at its
+		/// new identifier. Renames are checked in order, so with chained renames such as A to B and
+		/// B to C an identifier can be rewritten twice.
+		/// </summary>
+		public static void ApplyRenames(this IEnumerable<Usage> usages, IList<IdentifierRename> renames)
+		{
+			foreach (Usage usage in usages)
+			{
+				foreach (IIdentifier identifier in usage.Identifiers)
+				{
+					foreach (IdentifierRename rename in renames)
+					{
+						if (identifier.Equals(rename.OldIdentifier))
+						{
+							identifier.MakeIdenticalTo(rename.NewIdentifier);
+						}
+					}
+				}
+			}
+		}
 	}
 
 	public class Usages : IUsages

@@ -1,10 +1,8 @@
 using System.Collections.Generic;
 using System.Drawing;
-using Zenranix.Modeler.AppServerCommunication;
 using Zenranix.Modeler.CodeActions;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.UIFramework;
-using Zenranix.Modeler.Utility.JobChanging;
 
 namespace Zenranix.Modeler.Deployment
 {

@@ -183,6 +183,14 @@ namespace Zenranix.Modeler.Operations
                 project.RaiseStructureChanged();
         }
 
+        /// <summary>
+        /// The static form that conversions and importers call on usages they collected themselves.
+        /// </summary>
+        public static void ApplyRenames(IList<IdentifierRename> renames, IEnumerable<Usage> usages)
+        {
+            UsagesUtil.ApplyRenames(usages, renames);
+        }
+
         private IEnumerable<Usage> CollectUsagesOfOldNames(IProject project, IEnumerable<IdentifierRename> renames)
         {
             var result = new List<Usage>();

@@ -4,7 +4,6 @@ using System.Drawing;
 using Zenranix.Modeler.Main;
 using Zenranix.Modeler.Settings;
 using Zenranix.Modeler.UIFramework;
-using Zenranix.Modeler.UIFramework.Specs;
 using Zenranix.Modeler.Utility;
 using Zenranix.Common;
 using Zenranix.Modeler.Utility.Help;

@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using Zenranix.Modeler.Core.Base;
 using Zenranix.Modeler.Microflows.Loops;
 using Zenranix.Modeler.Theming;
 

@@ -7,7 +7,6 @@ using Zenranix.Modeler.Controls.Menus;
 using Zenranix.Modeler.Core.View.ToolWindows.Nodes;
 using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Projects;
-using Zenranix.Modeler.Projects.DocumentTypes;
 using Zenranix.Modeler.Projects.ProjectExplorers;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
