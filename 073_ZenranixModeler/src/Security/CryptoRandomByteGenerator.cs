@@ -10,7 +10,10 @@ namespace Zenranix.Modeler.Security
         public void GetBytes([NotNull] byte[] data)
         {
             // Fills the whole array; an empty array is left unchanged.
-            RandomNumberGenerator.Fill(data);
+            using (var generator = RandomNumberGenerator.Create())
+            {
+                generator.GetBytes(data);
+            }
         }
     }
 }

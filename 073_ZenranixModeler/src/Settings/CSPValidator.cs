@@ -136,10 +136,16 @@ public static partial class CSPValidator
 
     private static bool IsBase64String(string base64)
     {
-        // A buffer as long as the input always holds the decoded bytes, so the check fails only on
-        // malformed base64.
-        Span<byte> buffer = new(new byte[base64.Length]);
-        return System.Convert.TryFromBase64String(base64, buffer, out _);
+        // Only malformed base64 fails to decode.
+        try
+        {
+            System.Convert.FromBase64String(base64);
+            return true;
+        }
+        catch (FormatException)
+        {
+            return false;
+        }
     }
 
     private static bool IsValidSchemeSource(string source)

@@ -68,7 +68,7 @@ public class ModelerWebServer : IModelerWebServer
 		dataPayload.WriteString("commonModifier", System.Runtime.InteropServices.RuntimeInformation.IsOSPlatform(System.Runtime.InteropServices.OSPlatform.OSX) ? "meta" : "control");
 
 		if (initialData != null) {
-			foreach (var (key, value) in initialData)
+			foreach (var (key, value) in initialData.Select(p => (p.Key, p.Value)))
 			{
 				dataPayload.WritePropertyName(key);
 				// The value is serialized on its own and inserted raw. Passing false keeps

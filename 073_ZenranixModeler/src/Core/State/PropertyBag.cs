@@ -108,7 +108,7 @@ internal class PropertyBag : IPropertyBag, IPropertyBagOwner
         try
         {
             rwl.AcquireReaderLock(timeout);
-            foreach (var (key, value) in _properties)
+            foreach (var (key, value) in _properties.Select(p => (p.Key, p.Value)))
             {
                 if (value is PropertyBag bag)
                 {
