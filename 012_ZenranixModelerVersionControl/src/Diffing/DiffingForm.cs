@@ -22,6 +22,10 @@ namespace Zenranix.Modeler.VersionControl.Diffing
     /// </summary>
     public class DiffingForm : DialogBase
     {
+        public override bool CanBeOwner => true;
+
+        public override bool SendAnalyticsEventOnOpen => false;
+
         [NotNull]
         private readonly IFormRegistry formRegistry;
 

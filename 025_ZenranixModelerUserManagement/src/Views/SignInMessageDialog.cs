@@ -11,6 +11,10 @@ namespace Zenranix.Modeler.UserManagement.Views
     {
         private readonly IDialogManager dialogManager;
 
+        public override bool CanBeOwner => true;
+
+        public override bool SendAnalyticsEventOnOpen => false;
+
         public SignInMessageDialog(IDialogManager dialogManager, ISignInControl content, Action onClosed)
         {
             this.dialogManager = dialogManager;

@@ -65,7 +65,7 @@ namespace Zenranix.Modeler.Packages
         private static INamedDocument GetDocumentCopyWrappedInNewProject(INamedDocument sourceDocument)
         {
             var dummyProject = new Project();
-            var documentModule = new Module(dummyProject, sourceDocument.GetModule().Name, true);
+            var documentModule = new Module(dummyProject, sourceDocument.GetModule().Name);
             var documentCopy = Replicator.MakeCopy(sourceDocument, documentModule);
             documentModule.AddDocument(documentCopy, false, false, false);
             dummyProject.UnsafeAddModule(documentModule);

@@ -15,7 +15,7 @@ namespace Zenranix.Modeler.Packages
         /// <summary>
         /// Shared placeholder entry that the Replace validation compares by reference.
         /// </summary>
-        private static readonly Module NO_MODULE = new Module(null, "(Select a module to replace)", true);
+        private static readonly Module NO_MODULE = new Module(null, "(Select a module to replace)");
 
         private ImportModuleAction action;
         private string newModuleName;

@@ -424,7 +424,7 @@ namespace Zenranix.Modeler.Projects.ProjectExplorers
 
         public IModule AddModule(IProject project, string name)
         {
-            Module module = new Module(project, name, true);            
+            Module module = new Module(project, name);            
             moduleHandler.AddUserModule(project, module);
             return module;
         }

@@ -50,7 +50,7 @@ namespace Zenranix.Modeler.Sharing.Import
 					bson.WritePropertyName("module");
 					// Each entry carries its own copy of the origin module's name so it can be
 					// rebuilt against the target project.
-					var boxedModule = new Projects.Module(module.GetProject(), module.Name, true);
+					var boxedModule = new Projects.Module(module.GetProject(), module.Name);
 					bsonSaveManager.WriteBsonObject(bson, boxedModule);
 					// Views store their whole document plus the element id and view type; other
 					// copyables store just the element.
