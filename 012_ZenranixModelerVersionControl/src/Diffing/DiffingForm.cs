@@ -13,6 +13,8 @@ using Zenranix.Modeler.VersionControl;
 using Zenranix.Modeler.VersionControl.Status;
 using Zenranix.Common;
 using Zenranix.Modeler.Controls.Dialogs;
+using HorizontalAlignment = Eto.Forms.HorizontalAlignment;
+using VerticalAlignment = Eto.Forms.VerticalAlignment;
 
 namespace Zenranix.Modeler.VersionControl.Diffing
 {

@@ -6,6 +6,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using Zenranix.Modeler.Theming;
+using Timer = System.Windows.Forms.Timer;
 
 namespace Zenranix.Modeler.Utility.NotificationWindows
 {
