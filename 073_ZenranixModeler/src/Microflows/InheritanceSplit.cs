@@ -107,9 +107,9 @@ namespace Zenranix.Modeler.Microflows
                     if (null != foundFlow)
                         foundFlow.InsertExistingMicroflowObject(this);
                 });
-            }, isEnabled: foundFlow != null && !GetOutgoingFlows().Contains(foundFlow) && !GetIncomingFlows().Contains(foundFlow));
+            }, enabled: foundFlow != null && !GetOutgoingFlows().Contains(foundFlow) && !GetIncomingFlows().Contains(foundFlow));
             items.Add(insertItem);
-            var detachItem = new ActionMenuItemModel("Detach from flow", DetachFromFlow, isEnabled: CanDetachFromFlow());
+            var detachItem = new ActionMenuItemModel("Detach from flow", DetachFromFlow, enabled: CanDetachFromFlow());
             items.Add(detachItem);
 
             return items;
