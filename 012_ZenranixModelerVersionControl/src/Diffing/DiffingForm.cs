@@ -12,6 +12,9 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.VersionControl;
 using Zenranix.Modeler.VersionControl.Status;
 using Zenranix.Common;
+using Zenranix.Modeler.Controls.Dialogs;
+using HorizontalAlignment = Eto.Forms.HorizontalAlignment;
+using VerticalAlignment = Eto.Forms.VerticalAlignment;
 
 namespace Zenranix.Modeler.VersionControl.Diffing
 {
@@ -21,6 +24,10 @@ namespace Zenranix.Modeler.VersionControl.Diffing
     /// </summary>
     public class DiffingForm : DialogBase
     {
+        public override bool CanBeOwner => true;
+
+        public override bool SendAnalyticsEventOnOpen => false;
+
         [NotNull]
         private readonly IFormRegistry formRegistry;
 
