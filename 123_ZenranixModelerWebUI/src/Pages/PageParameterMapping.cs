@@ -16,7 +16,7 @@ using Zenranix.Modeler.Utility;
 namespace Zenranix.Modeler.WebUI.Pages
 {
     [ModelClass("Forms", "PageParameterMapping", SdkName = "Pages$PageParameterMapping")]
-    public sealed class PageParameterMapping : DocumentObject<PageSettings>, IPageVariableMapping<PageParameter>
+    public sealed class PageParameterMapping : DocumentObject<PageSettings>, IPageVariableMapping<PageParameter>, IParameterMapping
     {
         /// <summary>
         /// Public constructor used when a new mapping is created for a known parameter; the cast
