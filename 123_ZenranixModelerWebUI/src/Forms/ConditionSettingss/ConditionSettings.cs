@@ -137,7 +137,7 @@ namespace Zenranix.Modeler.WebUI.Forms.ConditionSettingss
         private List<Condition> CreateConditions(IAttr attribute, IList<Condition> oldConditions, bool defaultEnabledVisible)
         {
             var newConditions = new List<Condition>();
-            if (attribute.Type == AttributeType.Enumeration)
+            if (attribute.Type is EnumerationAttributeType)
             {
                 foreach (var value in attribute.GetEnumerationValues())
                 {
@@ -147,7 +147,7 @@ namespace Zenranix.Modeler.WebUI.Forms.ConditionSettingss
                 // defaultEnabledVisible says, and always comes last.
                 newConditions.Add(CreateCondition("(empty)", oldConditions, false));
             }
-            else if (attribute.Type == AttributeType.Boolean)
+            else if (attribute.Type is BooleanAttributeType)
             {
                 // Both Boolean entries default to enabled/visible regardless of
                 // defaultEnabledVisible.
@@ -165,7 +165,7 @@ namespace Zenranix.Modeler.WebUI.Forms.ConditionSettingss
         /// </summary>
         private Condition CreateCondition(string attributeValue, IEnumerable<Condition> _conditions, bool defaultEnabledVisible)
         {
-            var existingCondition = _conditions.FirstOrDefault(c => c.Value == attributeValue);
+            var existingCondition = _conditions.FirstOrDefault(c => c.AttributeValue == attributeValue);
             return existingCondition ?? new Condition(this, attributeValue, defaultEnabledVisible);
         }
 
@@ -223,7 +223,7 @@ namespace Zenranix.Modeler.WebUI.Forms.ConditionSettingss
             {
                 return Result.Failure("The selected attribute '{0}' is not a member of enclosing entity '{1}'.", attribute.Name, entity.Name);
             }
-            if (!(attribute.Type == AttributeType.Enumeration || attribute.Type == AttributeType.Boolean))
+            if (!(attribute.Type is EnumerationAttributeType || attribute.Type is BooleanAttributeType))
             {
                 return Result.Failure("The selected attribute '{0}' is not of type Boolean or Enumeration.", attribute.Name);
             }
@@ -240,8 +240,8 @@ namespace Zenranix.Modeler.WebUI.Forms.ConditionSettingss
             // Callers must have confirmed AttributeId is set and valid; a null resolve would fail
             // inside CreateConditions.
             IAttr attribute = AttributeId.Resolve(this);
-            List<string> requiredValues = CreateConditions(attribute, new List<Condition>(), false).ConvertAll(c => c.Value);
-            return requiredValues.Count == conditions.Count && conditions.All(c => requiredValues.Contains(c.Value));
+            List<string> requiredValues = CreateConditions(attribute, new List<Condition>(), false).ConvertAll(c => c.AttributeValue);
+            return requiredValues.Count == conditions.Count && conditions.All(c => requiredValues.Contains(c.AttributeValue));
         }
 
         private void UpdateConditions(bool defaultEnabledVisible)

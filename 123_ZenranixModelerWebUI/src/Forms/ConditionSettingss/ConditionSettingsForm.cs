@@ -120,7 +120,7 @@ namespace Zenranix.Modeler.WebUI.Forms.ConditionSettingss
                 // Only boolean and enumeration attributes are listed, which matches the label
                 // below and gives a fixed set of values for the conditions grid.
                 var enumOrBooleanAttrs = entity.GetAttributes(true, true).FindAll(
-                    a => a.Type == AttributeType.Boolean || a.Type == AttributeType.Enumeration);
+                    a => a.Type is BooleanAttributeType || a.Type is EnumerationAttributeType);
                 enumOrBooleanAttrs.ForEach(a => attributes.Add(a.NameAndType, a));
             }
             grp.AddComboBox("Attribute", attributes.Values,
@@ -149,7 +149,7 @@ namespace Zenranix.Modeler.WebUI.Forms.ConditionSettingss
                 {
                     // An empty Conditions list also passes All, so it is reported as "never" just
                     // like a list with every box cleared.
-                    if (!useAttribute || !Settings.Conditions.All(c => !c.Ticked)) return null;
+                    if (!useAttribute || !Settings.Conditions.All(c => !c.EditableVisible)) return null;
 
                     return new Validation(ValidationType.Error,
                         typeLower + " is never " + editableOrVisible + ". Please check at least one box.");
@@ -157,7 +157,7 @@ namespace Zenranix.Modeler.WebUI.Forms.ConditionSettingss
 
             // The getter is true for an empty list, so the box shows checked when there are no
             // values.
-            grp.AddCheckBox("Check/uncheck all").Get(() => Settings.Conditions.All(c => c.Ticked))
+            grp.AddCheckBox("Check/uncheck all").Get(() => Settings.Conditions.All(c => c.EditableVisible))
                 .Set(UpdateTicked).Editable(useAttribute);
         }
 
@@ -165,18 +165,18 @@ namespace Zenranix.Modeler.WebUI.Forms.ConditionSettingss
         {
             foreach (var condition in Settings.Conditions)
             {
-                condition.Ticked = ticked;
+                condition.EditableVisible = ticked;
             }
         }
 
         private void InitAttributeConditionsGrid(GridConfig<Condition> config)
         {
-            config.AddTextColumn("Attribute value", 2, c => c.Value);
+            config.AddTextColumn("Attribute value", 2, c => c.AttributeValue);
             config.AddCheckBoxColumn(
                 container.ConditionType.ToString(),
                 1,
-                c => c.Ticked
-                ).Set((c, v) => c.Ticked = v);
+                c => c.EditableVisible
+                ).Set((c, v) => c.EditableVisible = v);
 
             config.MultiSelect = true;
         }
