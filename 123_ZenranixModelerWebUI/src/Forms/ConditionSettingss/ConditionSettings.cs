@@ -173,7 +173,12 @@ namespace Zenranix.Modeler.WebUI.Forms.ConditionSettingss
 
         #region IUsers Members
 
-        void IHasUsages.CollectUsages(UsagesInfo usages)
+        void IHasUsages.CollectUsages(AddUsageCallback addUsage)
+        {
+            CollectUsages(new UsagesInfo(addUsage));
+        }
+
+        private void CollectUsages(UsagesInfo usages)
         {
             usages.AddUsage(this, AttributeId, "Condition");
             foreach (ModuleRoleIdentifier id in moduleRoleIds)
