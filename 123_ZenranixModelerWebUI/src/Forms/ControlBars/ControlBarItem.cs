@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Zenranix.Common;
 using Zenranix.Modeler.Common;
+using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Images;
 using Zenranix.Modeler.Microflows.Expressions;
 using Zenranix.Modeler.Security;
@@ -101,6 +102,12 @@ namespace Zenranix.Modeler.WebUI.Forms.ControlBars
         public virtual string GetNamePrefix() => "controlBarItem";
 
         public virtual IDocumentObject GetVariableScope() => Container;
+
+        /// <summary>
+        /// The entity a visibility condition of this item is about; the buttons of a bar that
+        /// stands in an entity widget (a data view's) give that widget's entity.
+        /// </summary>
+        public virtual IEntity FindConditionEntity() => null;
 
         public virtual void Check(IProblems problems)
         {
