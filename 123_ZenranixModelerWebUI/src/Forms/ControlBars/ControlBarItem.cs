@@ -109,6 +109,12 @@ namespace Zenranix.Modeler.WebUI.Forms.ControlBars
         /// </summary>
         public virtual IEntity FindConditionEntity() => null;
 
+        /// <summary>
+        /// Whether the role of the check may use the item; the items that call a microflow also
+        /// check its allowed roles.
+        /// </summary>
+        public virtual bool CheckSecurity(ISecurityCheckInfo info) => true;
+
         public virtual void Check(IProblems problems)
         {
             ConditionalVisibilitySettings?.Check(problems);

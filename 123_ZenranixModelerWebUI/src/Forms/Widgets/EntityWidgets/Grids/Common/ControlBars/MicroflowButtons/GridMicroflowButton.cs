@@ -128,14 +128,14 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.Contro
         /// Client-side grid action name; its parameters are written by WriteActionElements.
         /// </summary>
         protected override string GridFunction { get { return "InvokeMicroflow"; } }
-        protected override void WriteActionElements(Newtonsoft.Json.JsonWriter writer, string languageCode)
+        protected override void WriteActionElements(Newtonsoft.Json.JsonWriter writer, Zenranix.Modeler.WebUI.Forms.Exporter.IExportContext context)
         {
             // Output shape: params → { entityId → { microflow…, applyTo, maintainSelection } }.
             writer.WriteStartObjectProperty("params");
             {
                 writer.WriteStartObjectProperty(Container.Container.EntityId.ToString());
                 {
-                    OnClickMicroflowSettings.WritePropertiesObject(writer, languageCode, "microflow");
+                    OnClickMicroflowSettings.WritePropertiesObject(writer, context.LanguageCode, "microflow");
                     writer.WriteProperty("applyTo", GetApplyToValue(OnClickMicroflowSettings.PassEntity));
                     writer.WriteProperty("maintainSelection", MaintainSelectionAfterMicroflow);
                     // Closes the entity-id object; the following WriteEndObject closes "params".
