@@ -23,7 +23,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources.Databas
 			public string XPath { get; private set; }
 		}
 
-		public OfflineSchema(Security.UserRoleIdentifier roleId, IEnumerable<OfflineSchemaFetchInstruction> fetchInstructions, IEnumerable<string> tables) {
+		public OfflineSchema(Zenranix.Modeler.Security.UserRoleIdentifier roleId, IEnumerable<OfflineSchemaFetchInstruction> fetchInstructions, IEnumerable<string> tables) {
 			RoleId = roleId;
 			// The inputs are copied into read-only lists, so later changes to the passed sequences
 			// do not reach the schema.
@@ -32,7 +32,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources.Databas
 		}
 
 		[ModelProperty("Role", RetentionType.Model)]		
-		public Security.UserRoleIdentifier RoleId { get; private set; }
+		public Zenranix.Modeler.Security.UserRoleIdentifier RoleId { get; private set; }
 
 		[ModelProperty("Tables", RetentionType.Model)]		
 		public IList<string> Tables { get; private set; }

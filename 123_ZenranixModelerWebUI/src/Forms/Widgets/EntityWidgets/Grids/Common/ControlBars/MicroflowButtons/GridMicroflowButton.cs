@@ -12,7 +12,6 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Trees;
 using Zenranix.Modeler.WebUI.Forms.Common;
 using Zenranix.Modeler.WebUI.Forms.ConditionSettings;
-using Zenranix.Modeler.WebUI.Forms.PropertyGrid;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataViews;
 using Zenranix.Modeler.WebUI.Forms.MicroflowSettingss;
 using GridWidgets = Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids;
