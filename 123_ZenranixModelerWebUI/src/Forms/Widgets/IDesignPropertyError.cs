@@ -10,7 +10,8 @@ public interface IDesignPropertyError
     ProblemDescription ToProblem();
 
     /// <summary>
-    /// Errors are reported as errors unless an implementation overrides this.
+    /// Errors are reported as errors unless an implementation answers true (no default body: the
+    /// net48 runtime has no default interface implementations).
     /// </summary>
-    public bool IsWarning => false;
+    bool IsWarning { get; }
 }

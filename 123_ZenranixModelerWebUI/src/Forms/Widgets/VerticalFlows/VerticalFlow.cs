@@ -166,11 +166,11 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.VerticalFlows
 
     /// <summary>
     /// Every child must implement IExportAsNativeWidget, or the cast throws; the results are
-    /// flattened in child order.
+    /// flattened in child order. The children are exported with this flow as their container.
     /// </summary>
-    public IEnumerable<PluginWidget> CreateNativeWidget()
+    public IEnumerable<PluginWidget> CreateNativeWidget(IExportContext context, IWidgetContainer container)
     {
-      return this.Widgets.Cast<IExportAsNativeWidget>().SelectMany(w => w.CreateNativeWidget());
+      return this.Widgets.Cast<IExportAsNativeWidget>().SelectMany(w => w.CreateNativeWidget(context, this));
     }
   }
 }
