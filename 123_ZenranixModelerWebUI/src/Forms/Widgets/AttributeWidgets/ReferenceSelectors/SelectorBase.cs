@@ -202,6 +202,16 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets.ReferenceSelecto
 			return null;
 		}
 
+		/// <summary>
+		/// The entity the selector's path starts from: that of its enclosing data container.
+		/// </summary>
+		public IEntity GetSourceEntity()
+		{
+			return FindEnclosingEntity();
+		}
+
+		GridSortBar IGridSortBarContainer.SortBar => oldSortBar;
+
 		public XPathConstraintContext GetXPathConstraintContext()
 		{
 			// A missing path gives a context with a null entity rather than an error.
