@@ -140,11 +140,12 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets.ReferenceSelecto
             ConstraintsUtil.CheckContextConstraints(this, problems, ApplyContext, RemoveFromContextIds.Any() || RemoveAllFromContext);
         }
 
-        void IHasUsages.CollectUsages(UsagesInfo usages)
+        void IHasUsages.CollectUsages(AddUsageCallback addUsage)
         {
+            var usages = new UsagesInfo(addUsage);
             if (XPathConstraint != null)
             {
-                XPathConstraint.CollectUsages(this, usages, "XPath constraint");
+                XPathConstraint.CollectUsages(addUsage, this, "XPath constraint");
             }
             foreach (EntityPath constrainedByPath in ConstrainedBy)
             {
