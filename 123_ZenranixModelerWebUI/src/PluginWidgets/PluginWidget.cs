@@ -92,6 +92,19 @@ namespace Zenranix.Modeler.WebUI.PluginWidgets
             return properties.FirstOrDefault(p => p.Key == key)?.Value as T;
         }
 
+        /// <summary>
+        /// The widget reads as its type's display name ("Text" for the core text widget), else as its kind of
+        /// element; includeContainer is not used, as in the views that ask for it.
+        /// </summary>
+        public string GetDescription(bool includeName, bool lower, bool includeContainer)
+        {
+            var displayName = Type.DisplayName;
+            var typeName = string.IsNullOrEmpty(displayName)
+                ? Description.Type(this, lower)
+                : lower ? displayName.ToLowerInvariant() : displayName;
+            return includeName && !string.IsNullOrEmpty(Name) ? typeName + " '" + Name + "'" : typeName;
+        }
+
         public override string GetNamePrefix()
         {
             var lastDot = PluginWidgetName.LastIndexOf('.');

@@ -60,7 +60,10 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets
 		[UsedImplicitly]
 		public CustomWidgetView(IFormsContainerView container, CustomWidget widget) : base(container, widget)
 		{
-			var previewDefinition = extensionManager.GetPreviewProperties(widget);
+			// The widget's preview is asked for with the current theme and the Studio Pro version (major, minor, patch).
+			var modelerVersion = Zenranix.Modeler.Utility.Versioning.ModelerVersion.GetNumericVersion();
+			var previewDefinition = extensionManager.GetPreviewProperties(widget, ThemeManager.CurrentTheme == Zenranix.Modeler.Theming.Theme.Dark,
+				new[] { modelerVersion.Major, modelerVersion.Minor, modelerVersion.Build });
 			// Whether a preview definition exists decides both the layout built here and whether
 			// Paint draws the content border.
 			this.renderCustomPreview = previewDefinition.HasValue;

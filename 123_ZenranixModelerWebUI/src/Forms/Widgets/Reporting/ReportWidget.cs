@@ -51,3 +51,22 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.Reporting
         }
     }
 }
+
+namespace Zenranix.Modeler.WebUI.Forms.Widgets.Reporting
+{
+    public static class ReportWidgetExtensions
+    {
+        /// <summary>
+        /// The data sets the report widgets of the form show, each once, in the order of the widgets; a data set
+        /// that cannot be resolved is left out. Written from the report parameter's picker, which lists them.
+        /// </summary>
+        public static IEnumerable<IDataSet> GetDataSets(this IFormsElementContainer form)
+        {
+            return StorageUtil.GetAllStorageObjects<ReportWidget>(form)
+                .Select(widget => (IDataSet)widget.DataSetId?.Resolve(widget))
+                .Where(dataSet => dataSet != null)
+                .Distinct()
+                .ToList();
+        }
+    }
+}
