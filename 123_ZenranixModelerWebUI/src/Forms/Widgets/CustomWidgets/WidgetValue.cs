@@ -368,7 +368,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets
 
         public IEnumerable<Type> GetAllowedDataSources()
         {
-            return new[] { typeof(CustomWidgetXPathSource), typeof(MicroflowSource), typeof(NanoflowSource), typeof(AssociationSource) };
+            return new[] { typeof(CustomWidgetXPathSource), typeof(MicroflowSource), typeof(NanoflowSource), typeof(EntityWidgets.DataSources.AssociationSource) };
         }
 
         public bool DataSourceIsList => Type?.IsList ?? true;
