@@ -9,6 +9,7 @@ using Zenranix.Modeler.FormEditorControls;
 using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.UIFramework;
+using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Forms;
 using Zenranix.Modeler.WebUI.Forms.Common;
@@ -22,7 +23,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Elements
 	/// form, and describes itself through the element.
 	/// </summary>
 	public abstract class FormsElementView<TElement> : View<FormsElementView<TElement>>, IFormsView, IDescribable,
-		IHelpPageNameProvider, IHasElement, IHasTasks, ICustomPropertiesProvider, IDocumentObjectView
+		IHelpPageNameProvider, IHasElement, IHasTasks, ICustomPropertiesProvider, IDocumentObjectView, IUndoManagerProvider
 		where TElement : class, IDocumentObject
 	{
 		protected FormsElementView(IFormsContainerView container, TElement element)
@@ -114,6 +115,14 @@ namespace Zenranix.Modeler.WebUI.Forms.Elements
 		{
 			string description = GetCustomDescription(descriptionType);
 			return description == null ? null : (LocalizableString)description;
+		}
+
+		/// <summary>
+		/// Changes made through the view are recorded in the undo manager of its element.
+		/// </summary>
+		public UndoManager GetUndoManager()
+		{
+			return Element.GetUndoManager();
 		}
 
 		public string GetHelpPageName()
