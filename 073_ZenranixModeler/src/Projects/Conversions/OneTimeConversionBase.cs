@@ -27,7 +27,7 @@ namespace Zenranix.Modeler.Projects.Conversions
 
         public abstract void Convert(IProject project);
 
-        protected void FixIDs(IStorageObject root)
+        protected internal void FixIDs(IStorageObject root)
         {
             this.idFixer.FixIDs(Name, root);
         }
