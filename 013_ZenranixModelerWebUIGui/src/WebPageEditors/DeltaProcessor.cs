@@ -238,7 +238,7 @@ namespace Zenranix.Modeler.WebUI.Gui.WebPageEditors
                         continue;
                 }
 
-                var prop = cachedType.GetProperties(StoragePropertyType.Serialized, StorageMoment.Both, all: true)
+                var prop = cachedType.GetProperties(StoragePropertyType.All, StorageMoment.All, includeInherited: true)
                     .Single(p => p.Attribute.SdkName == pair.Key);
 
                 if (prop.IsList)
@@ -320,7 +320,7 @@ namespace Zenranix.Modeler.WebUI.Gui.WebPageEditors
         {
             // Types with a simple storage conversion go through the type cache first, ahead of the
             // enum and int cases.
-            if (this.typeCache.CanConvertType(prop.ElementType) && this.typeCache.GetConversionType(prop.ElementType) == ConversionType.Simple)
+            if (this.typeCache.CanConvertType(prop.ElementType) && this.typeCache.GetConversionType(prop.ElementType) == ConversionType.String)
             {
                 return this.typeCache.ConvertFromStorage(obj, prop.ElementType, ((JValue)token).Value);
             }
@@ -339,7 +339,7 @@ namespace Zenranix.Modeler.WebUI.Gui.WebPageEditors
         private void InsertElement(IStorageObject element, IStorageObject parent, string propertyName, int? insertIndex)
         {
             var parentType = parent.GetType();
-            var prop = this.typeCache.GetCachedType(parentType).GetProperties(StoragePropertyType.Serialized, StorageMoment.Both, all: true)
+            var prop = this.typeCache.GetCachedType(parentType).GetProperties(StoragePropertyType.All, StorageMoment.All, includeInherited: true)
                 .Single(p => p.Attribute.SdkName == propertyName);
 
             if (prop.IsList)
@@ -373,7 +373,7 @@ namespace Zenranix.Modeler.WebUI.Gui.WebPageEditors
             var mutator = delta["mutator"];
             var mutatorType = (string)mutator["mutatorType"];
 
-            var prop = this.typeCache.GetCachedType(element.GetType()).GetProperties(StoragePropertyType.Serialized, StorageMoment.Both, all: true)
+            var prop = this.typeCache.GetCachedType(element.GetType()).GetProperties(StoragePropertyType.All, StorageMoment.All, includeInherited: true)
                 .Single(p => p.Attribute.SdkName == propertyName);
 
             switch (mutatorType)

@@ -145,7 +145,7 @@ namespace Zenranix.Modeler.WebUI.Gui.WebPageEditors
                         var cachedType = Zenranix.Modeler.Storage.Database.TypeCache.FindCachedType(o.GetType());
                         // Only primitive draft properties are searched, by name in any letter
                         // case; a property that isn't a byte array also ends in 404 below.
-                        var cachedProperty = cachedType.GetProperties(StoragePropertyType.Primitive, StorageMoment.Draft, true).FirstOrDefault(cachedProp => cachedProp.Property.Name.ToLowerInvariant() == propertyName);
+                        var cachedProperty = cachedType.GetProperties(StoragePropertyType.Primitives, StorageMoment.Load, true).FirstOrDefault(cachedProp => cachedProp.Property.Name.ToLowerInvariant() == propertyName);
                         if (cachedProperty == null)
                         {
                             response.StatusCode = 404;

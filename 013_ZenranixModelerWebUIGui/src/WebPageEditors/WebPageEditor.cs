@@ -489,7 +489,7 @@ namespace Zenranix.Modeler.WebUI.Gui.WebPageEditors
                 throw new ArgumentException($"Adding widgets to form of type {Description.Type(Form, false)} is not yet supported");
             }
             var type = TypeCache.GetCachedType(container.GetType());
-            var property = type.GetProperties(StoragePropertyType.Composite, StorageMoment.Recent).FirstOrDefault(p => p.IsList && p.Attribute.SdkName == propertyName);
+            var property = type.GetProperties(StoragePropertyType.Objects, StorageMoment.Load).FirstOrDefault(p => p.IsList && p.Attribute.SdkName == propertyName);
             // The property name comes from the browser, so a name that does not match a list
             // property throws here.
             if (property == null)

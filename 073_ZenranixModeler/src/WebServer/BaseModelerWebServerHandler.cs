@@ -21,7 +21,7 @@ namespace Zenranix.Modeler.WebServer
             // A null Url yields no segments. Empty segments are dropped and the rest are trimmed.
             // For example, prefix "/files/" and path "/files/a//b /" give ["a", "b"].
             var path = request.Url?.AbsolutePath[Prefix.Length..] ?? "";
-            return path.Split([ '/' ], StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);
+            return path.Split([ '/' ]).Select(segment => segment.Trim()).Where(segment => segment.Length > 0).ToArray();
         }
 
         // success responses

@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Runtime.CompilerServices;
 using Zenranix.Modeler.Utility.Logging;
 
 namespace Zenranix.Modeler.Utility.Profiling
@@ -26,6 +27,9 @@ namespace Zenranix.Modeler.Utility.Profiling
 
             return new Measurement(id, description, threadId, depth);
         }
+
+        /// <summary>Measures a block without an id, described by the calling member's name.</summary>
+        public static IDisposable Measure([CallerMemberName] string description = null) => Measure(0, description);
 
         private sealed class Measurement : IDisposable
         {

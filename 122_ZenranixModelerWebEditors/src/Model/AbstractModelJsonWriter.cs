@@ -27,7 +27,7 @@ public abstract class AbstractModelJsonWriter
     /// </summary>
     protected void WriteProperties(IStorageObject obj, ICachedType cachedType, ModelDependency dependency, Utf8JsonWriter writer)
     {
-        foreach (var property in cachedType.GetProperties(StoragePropertyType.Regular, StorageMoment.Stored, true))
+        foreach (var property in cachedType.GetProperties(StoragePropertyType.Contents, StorageMoment.Save, true))
         {
             if (!dependency.MatchProperty(property))
             {
@@ -103,7 +103,7 @@ public abstract class AbstractModelJsonWriter
             return;
         }
 
-        if (typeCache.CanConvertType(property.ElementType) && typeCache.GetConversionType(property.ElementType) == ConversionType.Direct)
+        if (typeCache.CanConvertType(property.ElementType) && typeCache.GetConversionType(property.ElementType) == ConversionType.String)
         {
             // Property is String-backed: convert to string value and write to stream
             var convertedValue = typeCache.ConvertToStorage(property.ElementType, value);

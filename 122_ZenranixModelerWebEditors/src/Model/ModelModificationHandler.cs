@@ -152,7 +152,7 @@ public class ModelModificationHandler
         // Finds the element among the newly created, detached or existing elements for the target
         // container.
         var element = state.GetElementForInsertion(insertElement.ElementId, container);
-        var containmentProperty = typeCache.GetCachedType(container.GetType()).GetProperties(StoragePropertyType.All, StorageMoment.Current, true).SingleOrDefaultSafe(p => p.Attribute.SdkName == insertElement.PropertyName);
+        var containmentProperty = typeCache.GetCachedType(container.GetType()).GetProperties(StoragePropertyType.All, StorageMoment.All, true).SingleOrDefaultSafe(p => p.Attribute.SdkName == insertElement.PropertyName);
 
         // Insert works only on list containment properties. A single-valued slot is set through
         // SetProperty instead.
@@ -192,7 +192,7 @@ public class ModelModificationHandler
     private bool SetPropertyValue(ModelModification.SetProperty setProperty, ModificationState state)
     {
         var instance = state.GetExistingStorageObject(setProperty.ContainerId);
-        var property = instance is not null ? typeCache.GetCachedType(instance.GetType()).GetProperties(StoragePropertyType.All, StorageMoment.Current, true).SingleOrDefaultSafe(p => p.Attribute.SdkName == setProperty.PropertyName) : null;
+        var property = instance is not null ? typeCache.GetCachedType(instance.GetType()).GetProperties(StoragePropertyType.All, StorageMoment.All, true).SingleOrDefaultSafe(p => p.Attribute.SdkName == setProperty.PropertyName) : null;
 
         if (instance is null || property is null)
         {
@@ -386,7 +386,7 @@ public class ModelModificationHandler
                 continue;
             }
 
-            var cachedProperty = cachedType.GetProperties(StoragePropertyType.All, StorageMoment.Current, true).SingleOrDefaultSafe(p => p.Attribute.SdkName == propertyName);
+            var cachedProperty = cachedType.GetProperties(StoragePropertyType.All, StorageMoment.All, true).SingleOrDefaultSafe(p => p.Attribute.SdkName == propertyName);
 
             if (cachedProperty is null)
             {

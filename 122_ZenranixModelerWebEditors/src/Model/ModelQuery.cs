@@ -121,8 +121,8 @@ namespace Zenranix.Modeler.WebEditors.Model
         private bool FilterByProperty(string propertyName, JsonNode? value, ICachedType cachedType, IDocumentObject storageObject)
         {
             var property =
-                cachedType.GetProperties(StoragePropertyType.Regular, StorageMoment.InTime,
-                    ignoreDynamicInstancePropertyParticipation: true).SingleOrDefaultSafe(p => p.Attribute.SdkName == propertyName);
+                cachedType.GetProperties(StoragePropertyType.Contents, StorageMoment.Load,
+                    includeInherited: true).SingleOrDefaultSafe(p => p.Attribute.SdkName == propertyName);
 
             // A filter key that names no regular property of the type fails the whole object, so a
             // misspelled key returns no matches.

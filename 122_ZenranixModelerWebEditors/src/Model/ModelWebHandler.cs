@@ -434,7 +434,7 @@ public class ModelWebHandler(
         // matched case-insensitively, against the SDK name when one is declared and otherwise the
         // CLR property name.
         var property = typeCache.FindCachedType(obj.GetType())
-                         ?.GetProperties(StoragePropertyType.BinaryData, StorageMoment.Instance, true)
+                         ?.GetProperties(StoragePropertyType.Primitives, StorageMoment.Load, true)
                          .FirstOrDefault(prop => StringUtil.EqualsIgnoreCase(prop.Attribute?.SdkName ?? prop.Property.Name, propertyName));
 
         if (property is null)

@@ -274,7 +274,7 @@ namespace Zenranix.Modeler.WebEditors.ModelServer
 				// one property or Single throws.
 				if (!(key == "$ID") && !(key == "$Type"))
 				{
-					ICachedProperty prop = cachedType.GetProperties(StoragePropertyType.Any, StorageMoment.Both, true).Single((ICachedProperty p) => p.Attribute.SdkName == key);
+					ICachedProperty prop = cachedType.GetProperties(StoragePropertyType.All, StorageMoment.All, true).Single((ICachedProperty p) => p.Attribute.SdkName == key);
 					if (prop.IsList)
 					{
 						JArray jarray = (JArray)keyValuePair.Value;
@@ -371,7 +371,7 @@ namespace Zenranix.Modeler.WebEditors.ModelServer
 			{
 				return new Dimensions(Convert.ToInt32(token["width"]), Convert.ToInt32(token["height"]));
 			}
-			if (this.typeCache.CanConvertType(prop.ElementType) && this.typeCache.GetConversionType(prop.ElementType) == ConversionType.Converted)
+			if (this.typeCache.CanConvertType(prop.ElementType) && this.typeCache.GetConversionType(prop.ElementType) == ConversionType.String)
 			{
 				return this.typeCache.ConvertFromStorage(obj, prop.ElementType, ((JValue)token).Value);
 			}
@@ -388,7 +388,7 @@ namespace Zenranix.Modeler.WebEditors.ModelServer
 
 		private void InsertElement(IStorageObject element, IStorageObject parent, string propertyName, int? insertIndex)
 		{
-			ICachedProperty prop = (from p in this.typeCache.GetCachedType(parent.GetType()).GetProperties(StoragePropertyType.Any, StorageMoment.Both, true)
+			ICachedProperty prop = (from p in this.typeCache.GetCachedType(parent.GetType()).GetProperties(StoragePropertyType.All, StorageMoment.All, true)
 									where p.Attribute.SdkName == propertyName
 									select p).Single<ICachedProperty>();
 			if (prop.IsList)
@@ -423,7 +423,7 @@ namespace Zenranix.Modeler.WebEditors.ModelServer
 			string propertyName = (string)delta["propertyName"];
 			JToken mutator = delta["mutator"];
 			string text = (string)mutator["mutatorType"];
-			ICachedProperty prop = (from p in this.typeCache.GetCachedType(element.GetType()).GetProperties(StoragePropertyType.Any, StorageMoment.Both, true)
+			ICachedProperty prop = (from p in this.typeCache.GetCachedType(element.GetType()).GetProperties(StoragePropertyType.All, StorageMoment.All, true)
 									where p.Attribute.SdkName == propertyName
 									select p).Single<ICachedProperty>();
 			switch (text)

@@ -184,7 +184,7 @@ namespace Zenranix.Modeler.WebEditors.ModelServer
                     var property = pathParts[4].ToLowerInvariant();
                     var cachedProperty = Storage.Database.TypeCache
                         .FindCachedType(storageObject.GetType())
-                        .GetProperties(StoragePropertyType.CustomSerialize, StorageMoment.BeforeUpdate, true)
+                        .GetProperties(StoragePropertyType.Primitives, StorageMoment.Load, true)
                         .FirstOrDefault(cachedProp => cachedProp.Property.Name.ToLowerInvariant() == property);
                     if (cachedProperty == null)
                     {

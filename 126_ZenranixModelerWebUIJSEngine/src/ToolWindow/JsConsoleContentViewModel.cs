@@ -49,7 +49,7 @@ namespace Zenranix.Modeler.WebUI.JSEngine.ToolWindow
 			// An empty widget set passes every line; otherwise only lines whose Source is in the
 			// set pass.
 			return logStore.GetLogLines()
-				.Where(line => logLevels.Contains(line.Level))
+				.Where(line => logLevels.Contains(ViewLevel(line.Level)))
 				.Where(line => !widgetTypes.Any() || widgetTypes.Contains(line.Source));
 		}
 
@@ -151,7 +151,7 @@ namespace Zenranix.Modeler.WebUI.JSEngine.ToolWindow
 				details.AddRange(callStackLines.Select(stackLine => $"\t{stackLine}"));
 			}
 
-			switch (line.Level)
+			switch (ViewLevel(line.Level))
 			{
 				case Zenranix.Modeler.Utility.Logging.LogLevel.Warning:
 					dialogs.Warning(caption, details.Separated());
@@ -168,6 +168,23 @@ namespace Zenranix.Modeler.WebUI.JSEngine.ToolWindow
 		}
 
 		/// <summary>
+		/// The level of the console's filter buttons for the engine's level of a log line; the
+		/// engine's own (internal) lines show as information.
+		/// </summary>
+		private static Zenranix.Modeler.Utility.Logging.LogLevel ViewLevel(JSEngine.Logging.LogLevel level)
+		{
+			switch (level)
+			{
+				case JSEngine.Logging.LogLevel.Warn:
+					return Zenranix.Modeler.Utility.Logging.LogLevel.Warning;
+				case JSEngine.Logging.LogLevel.Error:
+					return Zenranix.Modeler.Utility.Logging.LogLevel.Error;
+				default:
+					return Zenranix.Modeler.Utility.Logging.LogLevel.Info;
+			}
+		}
+
+		/// <summary>
 		/// Counts honour the widget filter but deliberately ignore the level filter, so hidden
 		/// levels still show their totals.
 		/// </summary>
@@ -176,9 +193,9 @@ namespace Zenranix.Modeler.WebUI.JSEngine.ToolWindow
 			var logLines = logStore.GetLogLines()
 				.Where(line => !widgetTypes.Any() || widgetTypes.Contains(line.Source))
 				.ToList();
-			var numInfo = logLines.Count(line => line.Level == Zenranix.Modeler.Utility.Logging.LogLevel.Info);
-			var numWarning = logLines.Count(line => line.Level == Zenranix.Modeler.Utility.Logging.LogLevel.Warning);
-			var numError = logLines.Count(line => line.Level == Zenranix.Modeler.Utility.Logging.LogLevel.Error);
+			var numInfo = logLines.Count(line => ViewLevel(line.Level) == Zenranix.Modeler.Utility.Logging.LogLevel.Info);
+			var numWarning = logLines.Count(line => ViewLevel(line.Level) == Zenranix.Modeler.Utility.Logging.LogLevel.Warning);
+			var numError = logLines.Count(line => ViewLevel(line.Level) == Zenranix.Modeler.Utility.Logging.LogLevel.Error);
 			return (numInfo, numWarning, numError);
 		}
 	}

@@ -13,6 +13,9 @@ namespace Zenranix.Modeler.Undo
 
         public static ChangeSource UndoRedo { get; } = new ChangeSource(nameof(UndoRedo));
 
+        /// <summary>A change made by a web editor, named with the editor context that sent it.</summary>
+        public static ChangeSource WebModel(Guid contextId) => new ChangeSource(nameof(WebModel) + " " + contextId);
+
         public ChangeSource(string name)
         {
             Name = name ?? throw new ArgumentNullException(nameof(name));
