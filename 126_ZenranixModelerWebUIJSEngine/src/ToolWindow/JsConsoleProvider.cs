@@ -1,7 +1,7 @@
 using Zenranix.Modeler.Core.Gui;
 using Zenranix.Modeler.Core.View.MainWindow;
 using Zenranix.Modeler.Core.View.ToolWindows;
-using IToolWindowContentViewModel = Zenranix.Modeler.Core.Gui.IToolWindowContentViewModel;
+using IToolWindowContentViewModel = Zenranix.Modeler.Core.View.ToolWindows.IToolWindowContentViewModel;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.CommandLine;
 using Zenranix.Modeler.WebUI.JSEngine.Logging;
