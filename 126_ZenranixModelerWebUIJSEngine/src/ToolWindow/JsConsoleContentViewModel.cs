@@ -171,7 +171,7 @@ namespace Zenranix.Modeler.WebUI.JSEngine.ToolWindow
 		/// The level of the console's filter buttons for the engine's level of a log line; the
 		/// engine's own (internal) lines show as information.
 		/// </summary>
-		private static Zenranix.Modeler.Utility.Logging.LogLevel ViewLevel(JSEngine.Logging.LogLevel level)
+		internal static Zenranix.Modeler.Utility.Logging.LogLevel ViewLevel(JSEngine.Logging.LogLevel level)
 		{
 			switch (level)
 			{

@@ -65,7 +65,7 @@ namespace Zenranix.Modeler.WebUI.JSEngine.ToolWindow
 			initializer.FullRowSelect = true;
 			initializer.MultiSelect = false;
 
-			initializer.AddIconColumn(line => GetLogLevelImage(line.Level), null);
+			initializer.AddIconColumn(line => GetLogLevelImage(JsConsoleContentViewModel.ViewLevel(line.Level)), null);
 
 			initializer.AddDateColumn("Date/time", 120, line => line.TimeStamp)
 				.FixedWidth().Sortable();
