@@ -2,7 +2,9 @@ using System.ComponentModel;
 using System.Diagnostics;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Projects;
+using Newtonsoft.Json;
 using Zenranix.Modeler.Storage;
+using Zenranix.Modeler.Storage.Caches;
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
 using Zenranix.ModelSDK.Structures;
@@ -95,6 +97,42 @@ namespace Zenranix.Modeler.Common
 				// < parent < grandparent".
 				return $"{base.DebuggerDisplay} < {Container.DebuggerDisplay}";
 			}
+		}
+
+		/// <summary>
+		/// Writes this object for the SDK as one JSON object: its ID, its SDK type name and then the
+		/// properties each class writes for itself.
+		/// </summary>
+		public void WriteSdkObject(ITypeCache typeCache, JsonWriter writer, bool onlyPublic = false)
+		{
+			writer.WriteStartObject();
+			writer.WritePropertyName("$ID");
+			writer.WriteValue(ID.ToString());
+			writer.WritePropertyName("$Type");
+			writer.WriteValue(GetSdkTypeName());
+			WriteSdkProperties(typeCache, writer, onlyPublic);
+			writer.WriteEndObject();
+		}
+
+		/// <summary>
+		/// The SDK name of the class's model attribute, unless a class names itself.
+		/// </summary>
+		protected virtual string GetSdkTypeName()
+		{
+			var attribute = (ModelClassAttribute)System.Attribute.GetCustomAttribute(GetType(), typeof(ModelClassAttribute), false);
+			return attribute?.SdkName;
+		}
+
+		/// <summary>
+		/// Writes the properties of this class; each class calls its base first.
+		/// </summary>
+		protected virtual void WriteSdkProperties(ITypeCache typeCache, JsonWriter writer, bool onlyPublic)
+		{
+			WriteSdkProperties(typeCache, writer);
+		}
+
+		protected virtual void WriteSdkProperties(ITypeCache typeCache, JsonWriter writer)
+		{
 		}
 	}
 }

@@ -1,0 +1,45 @@
+using System;
+using System.Collections.Generic;
+
+namespace Zenranix.Modeler.Utility
+{
+    /// <summary>
+    /// Sequence helpers the parts call as extension methods: all items but the last, and items with a
+    /// fresh separator between each two.
+    /// </summary>
+    public static class SequenceExtensions
+    {
+        /// <summary>
+        /// All items except the last one (nothing for an empty sequence).
+        /// </summary>
+        public static IEnumerable<T> SkipLast<T>(this IEnumerable<T> items)
+        {
+            using (var enumerator = items.GetEnumerator())
+            {
+                if (!enumerator.MoveNext())
+                    yield break;
+                var previous = enumerator.Current;
+                while (enumerator.MoveNext())
+                {
+                    yield return previous;
+                    previous = enumerator.Current;
+                }
+            }
+        }
+
+        /// <summary>
+        /// The items with a separator made by <paramref name="createSeparator"/> between each two.
+        /// </summary>
+        public static IEnumerable<T> Separated<T>(this IEnumerable<T> items, Func<T> createSeparator)
+        {
+            var first = true;
+            foreach (var item in items)
+            {
+                if (!first)
+                    yield return createSeparator();
+                first = false;
+                yield return item;
+            }
+        }
+    }
+}
