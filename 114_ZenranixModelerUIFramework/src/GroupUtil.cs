@@ -94,13 +94,14 @@ namespace Zenranix.Modeler.UIFramework {
 		/// The action to be performed when the button is clicked.
 		/// </param>
 		/// <param name="isButtonEnabled">Whether the button will be enabled when the form is first displayed. By default, it is enabled.</param>
-		public static TypedControlSpec<string> AddTextBoxAndButton(this IGroup grp, string name, string buttonCaption, Action buttonAction, bool isButtonEnabled = true) {
+		/// <param name="readOnly">Whether the textbox stays read-only even when the value has a setter.</param>
+		public static TypedControlSpec<string> AddTextBoxAndButton(this IGroup grp, string name, string buttonCaption, Action buttonAction, bool isButtonEnabled = true, bool readOnly = false) {
 			// Both strings are checked before anything is built. A bad argument fails here, at the
 			// call site, and no half-configured element is left in the group.
 			Validate.StringArgument(name, nameof(name));
 			Validate.StringArgument(buttonCaption, nameof(buttonCaption));
 			Validate.ArgumentNotNull(buttonAction, nameof(buttonAction));
-			return grp.AddControlSpec(new TextBoxAndButtonSpec(name, buttonCaption, buttonAction, isButtonEnabled, true));
+			return grp.AddControlSpec(new TextBoxAndButtonSpec(name, buttonCaption, buttonAction, isButtonEnabled, true, readOnly));
 		}
 
 		/// <summary>

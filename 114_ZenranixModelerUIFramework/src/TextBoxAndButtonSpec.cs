@@ -34,12 +34,14 @@ namespace Zenranix.Modeler.UIFramework
 	{
 		private readonly LocalizableString buttonCaption;
 		private readonly bool isButtonEnabled;
+		private readonly bool readOnly;
 
-		public TextBoxAndButtonSpec(LocalizableString name, LocalizableString buttonCaption, [NotNull] Action buttonAction, bool isButtonEnabled, bool rebuildContentsOnTextChange) : base(name,
+		public TextBoxAndButtonSpec(LocalizableString name, LocalizableString buttonCaption, [NotNull] Action buttonAction, bool isButtonEnabled, bool rebuildContentsOnTextChange, bool readOnly = false) : base(name,
 			rebuildContentsOnTextChange)
 		{
 			this.buttonCaption = buttonCaption;
 			this.isButtonEnabled = isButtonEnabled;
+			this.readOnly = readOnly;
 			ButtonAction = buttonAction;
 		}
 
@@ -53,6 +55,11 @@ namespace Zenranix.Modeler.UIFramework
 			var button = new TextBoxAndButton();
 			InitTextControl(button.TextBox);
 			return button;
+		}
+
+		protected override void SetEditability(TextControl textControl, bool isEditable)
+		{
+			base.SetEditability(textControl, isEditable && !readOnly);
 		}
 
 		[CanBeNull]
