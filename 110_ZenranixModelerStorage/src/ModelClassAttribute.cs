@@ -34,6 +34,12 @@ public sealed class ModelClassAttribute : ModelEntityAttribute
 	public override string SdkName { get; set; }
 
 	/// <summary>
+	/// Set on the older model classes that are kept only for conversion: no Java model class is
+	/// generated for them.
+	/// </summary>
+	public bool DoNotGenerateJavaModelClass { get; set; }
+
+	/// <summary>
 	/// The stored qualified name becomes ns$name, for example "A" and "B" give "A$B".
 	/// </summary>
 	public ModelClassAttribute(string ns, string name) : base(ns, name)

@@ -122,6 +122,8 @@ namespace Zenranix.Modeler.Main
 
 		public bool EnableGradleSync { get; set; }
 
+		public bool EnableWatchman { get; set; }
+
 		public bool UseCustomReposForGradle { get; set; }
 
 		public string CustomReposForGradle { get; set; }
