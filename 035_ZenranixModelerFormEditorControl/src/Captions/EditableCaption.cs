@@ -51,6 +51,14 @@ namespace Zenranix.Modeler.FormEditorControls.Captions
 			return true;
 		}
 
+		public virtual void OnStartEditing()
+		{
+		}
+
+		public virtual void OnStopEditing()
+		{
+		}
+
 		public abstract string CaptionText { get; }
 		public abstract Rectangle CaptionRectangle { get; }
 		public abstract string EditableCaptionText { get; set; }

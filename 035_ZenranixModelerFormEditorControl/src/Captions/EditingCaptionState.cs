@@ -77,6 +77,7 @@ namespace Zenranix.Modeler.FormEditorControls.Captions
 
 		internal override void Enter()
 		{
+			View.Caption.OnStartEditing();
 			InitTextBox();
 			formEditorControl.Canvas.ViewPort.Controls.Add(textBox);
 			textBox.EnterOrF2Pressed += textBox_EnterOrF2Pressed;
@@ -150,6 +151,7 @@ namespace Zenranix.Modeler.FormEditorControls.Captions
 			textBox = null;
 			formEditorControl.Canvas.ViewPort.Controls.Remove(tb);
 			tb.Dispose();
+			View.Caption.OnStopEditing();
 			return true;
 		}
 

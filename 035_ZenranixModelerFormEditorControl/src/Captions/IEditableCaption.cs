@@ -20,5 +20,10 @@ namespace Zenranix.Modeler.FormEditorControls.Captions
         bool ValidateCaption(string newCaption);
         Color CaptionColor { get; }
         Color CaptionBackColor { get; }
+        /// <summary>
+        /// Told when the in-place text box opens and when it closes.
+        /// </summary>
+        void OnStartEditing();
+        void OnStopEditing();
     }
 }
