@@ -2,6 +2,7 @@ using Zenranix.Common.Util;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.UIFramework;
+using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Utility;
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,5 @@
 using Zenranix.Modeler.Enumerations;
+using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Projects.Conversions;
 using System.Linq;
 
