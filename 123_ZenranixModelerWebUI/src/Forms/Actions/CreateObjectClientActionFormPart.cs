@@ -6,7 +6,7 @@ using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Trees;
-using Node = Zenranix.Modeler.Utility.Trees.Node;
+using Node = Zenranix.Modeler.Controls.Tree.Node;
 using Zenranix.Modeler.WebUI.Forms.Common;
 using Zenranix.Modeler.WebUI.Forms.PageSettingss;
 using Zenranix.Modeler.WebUI.Forms.Widgets;
@@ -37,7 +37,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Actions
 
 		public override void CollectControls(IGroup grp)
 		{
-			grp.AddSelector("Entity (path)", path => SelectEntityPath(this.Element, path))
+			grp.AddSelector<EntityPath>("Entity (path)", path => SelectEntityPath(this.Element, path))
 				.Get(() => this.Element.EntityRef?.ToPath())
 				.Set(v => this.Element.EntityRef = v?.ToRef(null));
 
@@ -92,7 +92,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Actions
 		{
 			List<Node> selectorNodes = GetSelectorNodes(action, currentValue);
 			return CommonSelectors.Select("Select Entity", selectorNodes, currentValue, true,
-				(EntityPath path) => CreateObjectClientAction.PathConfig.Check(action, (action.Container as Widget)?.GetContextEntity(), path).Successful);
+				(EntityPath path) => CreateObjectClientAction.PathConfig.Check(action, action.FindEnclosingEntity(), path).Successful);
 		}
 
 		/// <summary>
@@ -103,7 +103,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Actions
 		{
 			List<Node> result = new List<Node>();
 
-			var contextEntity = (action.Container as Widget)?.GetContextEntity();
+			var contextEntity = action.FindEnclosingEntity();
 			// Without a context entity, for example when the container is not a widget, only root
 			// entities are offered.
 			if (contextEntity != null)
@@ -112,7 +112,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Actions
 				result.Add(CreateObjectClientAction.PathConfig.BuildTree(contextEntity, true, selectedPath ?? action.EntityRef?.ToPath()));
 			}
 
-			result.AddRange(action.Entities(true, true, (IEntity entity) => CreateObjectClientAction.PathConfig.IsValidPath(action, contextEntity, new RootEntityPath(entity)).Successful));
+			result.AddRange(Trees.Entities(action, true, true, (IEntity entity) => CreateObjectClientAction.PathConfig.IsValidPath(action, contextEntity, new RootEntityPath(entity)).Successful));
 			return result;
 		}
 	}

@@ -35,7 +35,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Actions
             // Only one of the two address controls is shown; the other part of the address keeps
             // its stored value.
             if (this.Element.Address.IsDynamic) {
-                grp.AddSelector("Address attribute", this.SelectAttributePath)
+                grp.AddSelector<AttributePath>("Address attribute", this.SelectAttributePath)
 					.Get(() => this.Element.Address.AttributePath)
 					.Set(v => this.Element.Address.AttributePath = v)
 					.ShowLabel(false)
@@ -56,7 +56,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Actions
 		/// </summary>
 		private SelectorResult<AttributePath> SelectAttributePath(AttributePath attributePath)
 		{
-            Result<IEntity> enclosingEntity = this.Element.CheckEnclosingEntity();
+            Result<IEntity> enclosingEntity = FormsExtensions.CheckEnclosingEntity(this.Element);
 			// Without an enclosing entity there is nothing to select from, so the error is shown
 			// and the selection cancelled.
 			if (enclosingEntity.Failed)
@@ -73,15 +73,15 @@ namespace Zenranix.Modeler.WebUI.Forms.Actions
 			{
 				IncludeAttributes = true,
 				AllowedAttributeTypes = stringAttributeTypes,
-				AllowedAssociationTypes = AllowedAssociationType.Outgoing,
+				AllowedAssociationTypes = AllowedAssociationType.Reference,
 				AssociatedConfig = new MemberTreeConfig
 				{
 					IncludeAttributes = true,
 					AllowedAttributeTypes = stringAttributeTypes,
-					AllowedAssociationTypes = AllowedAssociationType.Outgoing,
+					AllowedAssociationTypes = AllowedAssociationType.Reference,
 				},
 			});
-			return CommonSelectors.Select("Select Address Attribute", new List<Node> { tree }, attributePath);
+			return CommonSelectors.Select<AttributePath>("Select Address Attribute", new[] { tree }, attributePath);
 		}
 	}
 }

@@ -1,7 +1,9 @@
 using System.Collections.Generic;
+using System.Linq;
 using Newtonsoft.Json;
 using Zenranix.Common;
 using Zenranix.Modeler.Common;
+using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Security;
 using Zenranix.Modeler.Projects.Security;
 using Zenranix.Modeler.Storage;
@@ -10,6 +12,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Forms.Documents.Pages;
 using Zenranix.Modeler.WebUI.Forms.Exporter;
 using Zenranix.Modeler.WebUI.Forms.PageSettingss;
+using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.ControlBars;
 
 namespace Zenranix.Modeler.WebUI.Forms.Actions
 {
@@ -21,11 +24,62 @@ namespace Zenranix.Modeler.WebUI.Forms.Actions
     public sealed class OpenPageClientAction : ClientAction, IPageSettingsContainer
     {
         private readonly UndoAware<PageSettings> _pageSettings;
+        private readonly UndoAwareList<FormForSpecialization> pagesForSpecializations;
+        private readonly UndoAware<int> _numberOfPagesToClose;
 
         public OpenPageClientAction(IActionContainer container, PageIdentifier pageId = null) : base(container)
         {
             _pageSettings = new UndoAware<PageSettings>(this, null);
+            pagesForSpecializations = new UndoAwareList<FormForSpecialization>(this);
+            _numberOfPagesToClose = new UndoAware<int>(this, 0);
             PageSettings = new PageSettings(this, pageId);
+        }
+
+        /// <summary>
+        /// The pages opened instead of the page for objects of a specialization of the entity.
+        /// </summary>
+        [ModelProperty("PagesForSpecializations", RetentionType.Owned, SdkName = "pagesForSpecializations", IsPublic = true)]
+        public IList<FormForSpecialization> PagesForSpecializations => pagesForSpecializations;
+
+        /// <summary>
+        /// The pages closed before the new page opens; 0 closes none.
+        /// </summary>
+        [ModelProperty("NumberOfPagesToClose", RetentionType.Document, SdkName = "numberOfPagesToClose")]
+        public int NumberOfPagesToClose
+        {
+            get { return _numberOfPagesToClose.Value; }
+            set { _numberOfPagesToClose.Value = value; }
+        }
+
+        /// <summary>
+        /// The entity of the objects the action's container shows (null when it shows none): the
+        /// pages for specializations are for specializations of this entity.
+        /// </summary>
+        public EntityIdentifier EntityId => Container?.GetActionConfig(this).Entity?.Identifier;
+
+        /// <summary>
+        /// The pages for specializations as shown in the properties: "Specialization: Page, ...".
+        /// </summary>
+        public string FormsForSpecializationsString =>
+            string.Join(", ", pagesForSpecializations.Select(f => f.EntityId + ": " + f.PageSettings.PageId));
+
+        public void AddFormForSpecialization(FormForSpecialization formForSpecialization)
+        {
+            pagesForSpecializations.Add(formForSpecialization);
+        }
+
+        public void ClearSpecializations()
+        {
+            pagesForSpecializations.Clear();
+        }
+
+        /// <summary>
+        /// Whether every page for specialization is still for a specialization of the entity.
+        /// </summary>
+        public bool CheckSpecializations()
+        {
+            var entity = EntityId.ApplyResolve(this);
+            return pagesForSpecializations.All(f => entity != null && f.Entity != null && f.Entity != entity && f.Entity.IsSpecializationOf(entity));
         }
 
         [ModelProperty("PageSettings", RetentionType.Owned, SdkName = "pageSettings", IsPublic = true)]
@@ -53,6 +107,10 @@ namespace Zenranix.Modeler.WebUI.Forms.Actions
         {
             base.Check(problems);
             PageSettings.Check(problems, GetPageSettingsConfig(PageSettings));
+            var entity = EntityId.ApplyResolve(this);
+            if (entity != null)
+                foreach (var formForSpecialization in pagesForSpecializations)
+                    formForSpecialization.Check(problems, entity);
         }
 
         /// <summary>

@@ -1,6 +1,7 @@
 using Zenranix.Modeler.Controls.Tree;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.UIFramework;
+using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Forms.Common;
 using Zenranix.Modeler.WebUI.Forms.Documents.Pages;
@@ -92,7 +93,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Actions
 		/// </summary>
 		internal static void EditFormBindings(OpenPageClientAction action)
 		{
-			action.TransactionDo("edit pages for specializations", () =>
+			UndoManager.TransactionDo(action, "edit pages for specializations", () =>
 			{
 				// Specializations that no longer fit the entity are cleared before editing, and
 				// the user is told why.

@@ -12,6 +12,10 @@ namespace Zenranix.Modeler.WebUI.Forms.Common
         /// When true, this element does not provide its own entity context.
         /// </summary>
         bool SkipContext { get; }
-        EditableEnum Editable { get; }
+        /// <summary>
+        /// Whether the objects of this context can be edited; the elements inside it are editable
+        /// only while every enclosing context is (EditableUtil.IsInEditableContext).
+        /// </summary>
+        bool Editable { get; set; }
     }
 }

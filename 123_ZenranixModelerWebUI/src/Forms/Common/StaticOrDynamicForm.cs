@@ -34,8 +34,8 @@ namespace Zenranix.Modeler.WebUI.Forms.Common
             // built.
             if (isDynamic)
             {
-                group.AddSelector(propertyName + " attribute",
-                        v => view.SelectAttribute(v))
+                group.AddSelector<AttributePath>(propertyName + " attribute",
+                        v => CommonSelectors.SelectAttribute(view, v))
                     .Get(() => staticOrDynamic.AttributePath)
                     .Set(v => staticOrDynamic.AttributePath = v)
                     .ShowLabel(false)

@@ -46,7 +46,7 @@ namespace Zenranix.Modeler.WebUI.Forms.ConditionSettings
         [ModelProperty("Conditions", RetentionType.Owned, SdkName = "conditions")]
         public IList<Condition> Conditions => conditions;
 
-        public Identifier<IEnumeration> EnumId => Attribute.Apply(a => a.EnumerationId);
+        public Identifier<IEnumeration> EnumId => (Attribute?.Type as EnumerationAttributeType)?.EnumerationId;
 
         [ModelProperty("Expression", RetentionType.Persistent, SdkName = "expression", Optional = true)]
         public MicroflowExpression Expression

@@ -110,6 +110,17 @@ namespace Zenranix.Modeler.WebUI.Forms.ConditionSettings
 			writer.WriteEndObject();
 		}
 
+		private static void WriteVariable(JsonWriter writer, VariableExpr expression)
+		{
+			writer.WriteStartObject();
+			JsonWriterUtil.WriteProperty(writer, "type", "variable");
+			JsonWriterUtil.WriteProperty(writer, "variable", expression.VariableName);
+			// The member path is written only when the variable is followed by one.
+			if (expression.Member != null)
+				JsonWriterUtil.WriteProperty(writer, "path", expression.Member.ToString());
+			writer.WriteEndObject();
+		}
+
 		private static void WriteToken(JsonWriter writer, RuntimeTokenExpr expression)
 		{
 			writer.WriteStartObject();

@@ -36,9 +36,7 @@ namespace Zenranix.Modeler.WebUI.Forms.MicroflowSettingss
 			this.PropertyName = propertyName;
 			// Only one trailing "nanoflow" or "microflow" is removed, then trailing spaces. For
 			// example, "On click microflow" becomes "on click".
-			this.PropertyDescription = StringUtil.LowerCaseFirst(propertyName)
-				.RemoveSuffix("nanoflow")
-				.RemoveSuffix("microflow")
+			this.PropertyDescription = StringUtil.RemoveSuffix(StringUtil.RemoveSuffix(StringUtil.LowerCaseFirst(propertyName), "nanoflow"), "microflow")
 				.TrimEnd();
 		}
 
