@@ -149,13 +149,11 @@ public sealed class DeleteClientAction : ClientAction, ISourceVariableContainer,
 
         // Source variable checks run only when the entity check found no error, so one action
         // reports at most one of these problems.
-        CheckEntity().Do(
-            error => problems.AddError(error).AtProperty(this, () => Container.GetActionConfig(this).ActionName),
-            () =>
-        {
-            if (ContainsPageVariable)
-                this.CheckSourceVariable(error => problems.AddError(error).AtProperty(this, () => Container.GetActionConfig(this).ActionName));
-        });
+        var entityError = CheckEntity();
+        if (entityError.HasValue)
+            problems.AddError(entityError.Value).AtProperty(this, () => Container.GetActionConfig(this).ActionName);
+        else if (ContainsPageVariable)
+            this.CheckSourceVariable(error => problems.AddError(error).AtProperty(this, () => Container.GetActionConfig(this).ActionName));
     }
 
     private Option<ProblemDescription> CheckEntity()

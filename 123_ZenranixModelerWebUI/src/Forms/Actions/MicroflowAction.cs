@@ -49,7 +49,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Actions
         /// </summary>
         private MicroflowSettingsConfig MicroflowConfig
         {
-            get { return Container.GetActionConfig().MicroflowConfig; }
+            get { return Container.GetActionConfig(null).MicroflowConfig; }
         }
 
         public override void Check(IProblems problems)

@@ -25,7 +25,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Actions
 
         public override void Check(IProblems problems)
         {
-            var actionConfig = this.Container.GetActionConfig();
+            var actionConfig = this.Container.GetActionConfig(null);
             // Whether a missing action is a warning depends on the container's config; the warning
             // is attached to the container, not to the action.
             if (actionConfig.WarnAboutNoAction)

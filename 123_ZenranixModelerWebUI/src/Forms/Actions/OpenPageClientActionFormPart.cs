@@ -102,7 +102,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Actions
 					action.ClearSpecializations();
 					Dialogs.Info("The specializations have been cleared because the entity was changed.");
 				}
-				using (FormsForSpecializationsForm form = new FormsForSpecializationsForm(action.EntityId.Resolve<IEntity>(action), action))
+				using (FormsForSpecializationsForm form = new FormsForSpecializationsForm(action.EntityId.ApplyResolve(action), action))
 				{
 					return form.ShowDialog() == System.Windows.Forms.DialogResult.OK;
 				}

@@ -19,7 +19,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Actions
     /// </summary>
     [ModelClass("Forms", "FormAction")]
     [UINameAttribute("Show a page")]
-    public class PageAction : ActionBase, IHasUsages
+    public class PageAction : ActionBase, IHasUsages, IPageSettingsContainer
     {
         public PageAction(IActionContainer container, PageIdentifier pageId)
             : base(container)
@@ -47,6 +47,15 @@ namespace Zenranix.Modeler.WebUI.Forms.Actions
 
         #endregion
 
+        /// <summary>
+        /// The page config of the container's action config (an old action is no client action:
+        /// the container's config does not depend on it).
+        /// </summary>
+        public PageSettingsConfig GetPageSettingsConfig(PageSettings settings)
+        {
+            return Container.GetActionConfig(null).PageConfig;
+        }
+
         void IHasUsages.CollectUsages(AddUsageCallback addUsage)
         {
             CollectUsages(new UsagesInfo(addUsage));
@@ -56,12 +65,12 @@ namespace Zenranix.Modeler.WebUI.Forms.Actions
         {
             // Every operation reads the page config from the container's action config, so the
             // same action can behave differently in different containers.
-            PageSettings.CollectUsages(usages, this.Container.GetActionConfig().PageConfig);
+            PageSettings.CollectUsages(usages, this.Container.GetActionConfig(null).PageConfig);
         }
 
         public override void Check(IProblems problems)
         {
-            var actionConfig = this.Container.GetActionConfig();
+            var actionConfig = this.Container.GetActionConfig(null);
             PageSettings.Check(problems, actionConfig.PageConfig);
         }
 
@@ -69,19 +78,19 @@ namespace Zenranix.Modeler.WebUI.Forms.Actions
         {
             // Output is an object named propertyName, with the page settings nested under "form".
             writer.WriteStartObjectProperty(propertyName);
-            PageSettings.WritePropertiesObject(writer, languageCode, "form", this.Container.GetActionConfig().PageConfig);
+            PageSettings.WritePropertiesObject(writer, languageCode, "form", this.Container.GetActionConfig(null).PageConfig);
             writer.WriteEndObject();
         }
 
         public override void CollectControls(IGroup group)
         {
-            PageSettingsUtil.CollectControls(PageSettings, group, Container.GetActionConfig().PageConfig);
+            PageSettingsUtil.CollectControls(PageSettings, group, Container.GetActionConfig(null).PageConfig);
         }
 
         public override void RegisterTasks(TaskRegistry registry)
         {
             base.RegisterTasks(registry);
-            PageSettingsUtil.RegisterTasks(PageSettings, registry, Container.GetActionConfig().PageConfig);
+            PageSettingsUtil.RegisterTasks(PageSettings, registry, Container.GetActionConfig(null).PageConfig);
         }
 
         public override IEnumerable<UserRoleIdentifier> GetExportRoles()

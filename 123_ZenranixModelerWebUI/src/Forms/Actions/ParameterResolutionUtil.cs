@@ -23,7 +23,7 @@ public static class ParameterResolutionUtil
     {
         // The lower-cased type name of the allowed callee is placed into the wording of the
         // messages below.
-        var calleeDescription = flowCall.AllowedCalleeType.Name.ToLower();
+        var calleeDescription = flowCall.AllowedCalleeType.Name.ToString().ToLower();
 
         // Check expressions
         flowCall.ParameterMappings.ForEach(m => m.Expression?.Check(flowCall, problems));
@@ -120,7 +120,7 @@ public static class ParameterResolutionUtil
         where TParameter : class, ICallableDocumentParameter
         where TMapping : class, IPageVariableMapping<TParameter>
     {
-        var callee = IdentifierUtil.Resolve(call.CalleeId, call);
+        var callee = ((IIdentifier)call.CalleeId).ApplyResolve<TCallee>(call);
 
         if (callee is null)
         {
@@ -342,7 +342,7 @@ public static class ParameterResolutionUtil
         where TParameter : class, ICallableDocumentParameter
         where TMapping : class, IPageVariableMapping<TParameter>
     {
-        var callee = IdentifierUtil.Resolve(call.CalleeId, call);
+        var callee = ((IIdentifier)call.CalleeId).ApplyResolve<TCallee>(call);
 
         // Compared as a set of identifiers. Mappings whose parameter has since been removed from
         // the callee count as invalid.
@@ -485,7 +485,7 @@ public static class ParameterResolutionUtil
         where TParameter : class, ICallableDocumentParameter
         where TMapping : class, IPageVariableMapping<TParameter>
     {
-        var callee = call.CalleeId.Resolve(call);
+        var callee = ((IIdentifier)call.CalleeId).ApplyResolve<TCallee>(call);
         if (callee is null)
         {
             return false;
@@ -498,8 +498,8 @@ public static class ParameterResolutionUtil
             .SelectMany(p =>
                 call.ParameterMappings
                     .Where(pm => pm.ParameterId.Equals(p))
-                    .ToArray()
-                    .SkipLast(1))
+                    .Reverse()
+                    .Skip(1))
             .ToArray();
         call.ParameterMappings.RemoveMany(duplicates);
 

@@ -78,6 +78,17 @@ namespace Zenranix.Modeler.WebUI.Forms.Common
 				action(widget);
 			}
 		}
+		/// <summary>
+		/// Runs the action for the widget and for every widget nested in it.
+		/// </summary>
+		public static void ForEachWidgetDo(this Widgets.Widget widget, Action<Widgets.Widget> action)
+		{
+			action(widget);
+			foreach (var nested in widget.GetAllStorageObjects<Widgets.Widget>().Where(w => w != widget).ToList())
+			{
+				action(nested);
+			}
+		}
 		public static bool InsideWebDocument(this IDocumentObject documentObject)
 		{
 			return documentObject.GetPlatform() == Zenranix.ModelSDK.Client.SupportedPlatform.Web;

@@ -93,8 +93,8 @@ namespace Zenranix.Modeler.WebUI.Forms.Common
             // from it; index 0 puts the new widget above the old one.
             var verticalFlow = new VerticalFlow(oldWidget.Container);
             oldWidget.Container = verticalFlow;
-            verticalFlow.InsertWidget(0, oldWidget, renderCompact: false);
-            verticalFlow.InsertWidget(index, newWidget, renderCompact: true);
+            verticalFlow.InsertWidget(0, oldWidget);
+            verticalFlow.InsertWidget(index, newWidget);
             widgetPointer.Set(verticalFlow);
         }
 

@@ -39,7 +39,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Common
 
             // The default variable's type becomes the current object type, taken from the full
             // list before duplicates are dropped; null when no variable is marked default.
-            return new(dataSource, dataSource.GetEntity(), clientSideHandling ? XPathHandlingType.HtmlEvaluation : XPathHandlingType.Default, namedVariables, variables.FirstOrDefault(pv => pv.IsDefault)?.Type);
+            return new(dataSource, dataSource.GetEntity(), clientSideHandling ? XPathHandlingType.ClientOnly : XPathHandlingType.ClientToServer, namedVariables, variables.FirstOrDefault(pv => pv.IsDefault)?.Type);
         }
 
         public override IXPathConstraintContext WithHandlingType(XPathHandlingType newHandlingType)

@@ -1,3 +1,4 @@
+using System.Linq;
 using Zenranix.Common;
 using Zenranix.Modeler.Undo;
 
@@ -46,7 +47,9 @@ namespace Zenranix.Modeler.WebUI.Forms.Common
 
         protected override void ClearValue()
         {
-            this.Value.Clear();
+            // Every translation goes.
+            foreach (var languageCode in this.Value.Items.Select(t => t.LanguageCode).Distinct().ToList())
+                this.Value.Delete(languageCode);
         }
     }
 

@@ -1,11 +1,13 @@
 using System.Collections.Generic;
+using Zenranix.Modeler.Common;
 
 namespace Zenranix.Modeler.WebUI.Forms.ConditionSettings
 {
     /// <summary>
-    /// An element whose visibility or editability can depend on a condition.
+    /// An element whose visibility or editability can depend on a condition (a page element: its
+    /// dialogs edit it in its transaction, its conversions and checks address it).
     /// </summary>
-    public interface ICanBeConditional
+    public interface ICanBeConditional : IDocumentObject
     {
     }
 

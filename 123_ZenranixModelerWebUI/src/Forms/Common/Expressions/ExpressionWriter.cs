@@ -95,7 +95,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Common.Expressions
 						{
 							Validate.Argument(exprContext != null, "Expression has no context");
 							var argument = expr.Arguments.Single();
-							var type = argument.Check(exprContext);
+							var type = argument.Check(exprContext, new Zenranix.Modeler.Utility.Expressions.ErrorCollection());
 							WriteExpression(argument);
 							WriteLiteral(type.EnumerationId.FullName, writer);
 						}
