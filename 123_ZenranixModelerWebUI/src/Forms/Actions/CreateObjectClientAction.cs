@@ -100,7 +100,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Actions
             }
             var result = PathConfig.IsValidPath(this, this.FindEnclosingEntity(), path);
             if (result.Failed)
-                problems.AddError(result).AtProperty(this, "Entity (path)");
+                problems.AddErrorIfFailed(result).AtProperty(this, "Entity (path)");
             PageSettings.Check(problems, GetPageSettingsConfig(PageSettings));
         }
 

@@ -49,7 +49,25 @@ namespace Zenranix.Modeler.WebUI.Forms.Actions
         /// </summary>
         private MicroflowSettingsConfig MicroflowConfig
         {
-            get { return Container.GetActionConfig(null).MicroflowConfig; }
+            get
+            {
+                // The container's action config, in the settings config the old microflow
+                // settings take.
+                var actionConfig = Container.GetActionConfig(null);
+                var flowConfig = actionConfig.MicroflowConfig;
+                return new MicroflowSettingsConfig(flowConfig.PropertyName.ToString())
+                {
+                    RequiredMessage = flowConfig.RequiredMessage,
+                    SupportsValidation = flowConfig.SupportsValidation,
+                    SupportsProgress = flowConfig.SupportsProgress,
+                    SupportsAsynchronous = flowConfig.SupportsAsynchronous,
+                    SupportsConfirmation = flowConfig.SupportsConfirmation,
+                    ReturnType = flowConfig.ReturnType,
+                    GridActionButton = flowConfig.GridActionButton,
+                    Entity = actionConfig.Entity,
+                    EnclosingEntity = actionConfig.EnclosingEntity,
+                };
+            }
         }
 
         public override void Check(IProblems problems)

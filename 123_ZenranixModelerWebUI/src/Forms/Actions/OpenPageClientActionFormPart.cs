@@ -1,3 +1,4 @@
+using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Controls.Tree;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.UIFramework;

@@ -109,7 +109,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Common
                 Result attributeCheckResult = AttributePathConfigUtil.CheckAttribute(Container.AttributePathConfig, this, AttributePath, Container.ContextEntity);
                 if (attributeCheckResult.Failed)
                 {
-                    problems.AddError(attributeCheckResult).AtProperty(this, PropertyName + " attribute");
+                    problems.AddErrorIfFailed(attributeCheckResult).AtProperty(this, PropertyName + " attribute");
                 }
             }
         }
