@@ -67,7 +67,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Actions
         /// Writes the action as the client reads it: its type, its configuration, the arguments it
         /// passes and whether the container is disabled while it runs.
         /// </summary>
-        public void Write(JsonWriter writer, IExportContext context)
+        public void WriteProperties(JsonWriter writer, IExportContext context)
         {
             writer.WriteStartObject();
             writer.WriteProperty("type", ActionType);

@@ -68,6 +68,11 @@ namespace Zenranix.Modeler.WebUI.Forms.Actions
             pagesForSpecializations.Add(formForSpecialization);
         }
 
+        public void RemoveFormForSpecialization(FormForSpecialization formForSpecialization)
+        {
+            pagesForSpecializations.Remove(formForSpecialization);
+        }
+
         public void ClearSpecializations()
         {
             pagesForSpecializations.Clear();

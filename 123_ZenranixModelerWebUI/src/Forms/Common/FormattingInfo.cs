@@ -1,10 +1,12 @@
 using System.Collections.Generic;
+using System.Linq;
 using Newtonsoft.Json;
 using Zenranix.Common;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Texts;
+using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
 
@@ -76,6 +78,47 @@ namespace Zenranix.Modeler.WebUI.Forms.Common
                 _customDateFormat.Value = value;
                 if (value != null)
                     value.Container = this;
+            }
+        }
+
+        /// <summary>
+        /// The formatting controls of a widget's properties: the number format (decimal precision,
+        /// digit grouping), the enumeration format and the date format (with the custom pattern,
+        /// where the widget allows it), each where the widget shows such values.
+        /// </summary>
+        public void CollectControls(IGroup grp, bool showNumberFormat, bool showEnumFormat = false, bool showDateFormat = false, bool allowCustomDateFormat = false)
+        {
+            if (showNumberFormat)
+            {
+                grp.AddNumericUpDown("Decimal precision", 0, 10)
+                    .Get(() => DecimalPrecision)
+                    .Set(v => DecimalPrecision = v)
+                    .DefaultValue(DEFAULT_DECIMAL_PRECISION);
+                grp.AddRadioButtonsBool("Group digits", "Yes", "No")
+                    .Get(() => GroupDigits)
+                    .Set(v => GroupDigits = v)
+                    .DefaultValue(DEFAULT_GROUP_DIGITS);
+            }
+
+            if (showEnumFormat)
+            {
+                grp.AddRadioButtonsEnum<EnumFormat>("Enumeration format")
+                    .Get(() => EnumFormat)
+                    .Set(v => EnumFormat = v);
+            }
+
+            if (showDateFormat)
+            {
+                var dateFormats = EnumUtil.GetValues<DateFormat>().Where(f => allowCustomDateFormat || f != DateFormat.Custom).ToList();
+                grp.AddComboBoxEnum<DateFormat>("Date format", dateFormats)
+                    .Get(() => DateFormat)
+                    .Set(v => DateFormat = v);
+                if (allowCustomDateFormat && DateFormat == DateFormat.Custom)
+                {
+                    grp.AddTextBox("Custom date format")
+                        .Get(() => CustomDateFormat.CurrentText)
+                        .Set(v => CustomDateFormat.CurrentText = v);
+                }
             }
         }
 

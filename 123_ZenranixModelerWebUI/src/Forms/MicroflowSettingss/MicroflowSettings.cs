@@ -126,7 +126,7 @@ namespace Zenranix.Modeler.WebUI.Forms.MicroflowSettingss
 
         public void Check(IProblems problems, IDocumentObject owner, MicroflowSettingsConfig config)
         {
-            CheckMicroflow(problems, config?.RequiredMessage, config?.PropertyName ?? "Microflow");
+            CheckMicroflow(problems, config?.EffectiveRequiredMessage, config?.PropertyName ?? "Microflow");
         }
 
         private void CheckMicroflow(IProblems problems, string requiredMessage, string propertyName)

@@ -48,8 +48,48 @@ namespace Zenranix.Modeler.WebUI.Forms.MicroflowSettingss
 		{
 			set
 			{
-				this.ContextType = (value != null) ? DataType.Object(value) : DataType.Unknown;
+				this.entity = value;
+				UpdateContextType();
 			}
+		}
+
+		/// <summary>
+		/// The context is a list of the entity's objects (a grid with multiple selection) rather
+		/// than one object.
+		/// </summary>
+		public bool EntityIsList
+		{
+			get { return this.entityIsList; }
+			set
+			{
+				this.entityIsList = value;
+				UpdateContextType();
+			}
+		}
+
+		/// <summary>
+		/// The call may be applied to all pages of a grid's objects, not just the selection.
+		/// </summary>
+		public bool AllowAllPages { get; set; }
+
+		/// <summary>
+		/// A call without a microflow is an error: RequiredMessage, or else that no microflow is
+		/// selected for the property.
+		/// </summary>
+		public bool IsMicroflowRequired { get; set; }
+
+		public string EffectiveRequiredMessage =>
+			this.RequiredMessage ?? (this.IsMicroflowRequired ? "No microflow selected for " + this.PropertyDescription + "." : null);
+
+		private IEntity entity;
+		private bool entityIsList;
+
+		private void UpdateContextType()
+		{
+			if (this.entity == null)
+				this.ContextType = DataType.Unknown;
+			else
+				this.ContextType = this.entityIsList ? DataType.List(this.entity) : DataType.Object(this.entity);
 		}
 
 		public IEntity AllPagesEntity
