@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Drawing;
 using Zenranix.Modeler.FormEditorControls;
 using Zenranix.Modeler.WebUI.Forms.Elements;
 using Zenranix.Modeler.WebUI.Forms.Widgets;
@@ -12,6 +13,12 @@ namespace Zenranix.Modeler.WebUI.Forms.DropZones
     public interface IFormsDropZone : IDropZone, IDeterminesHeight
     {
         void SetSize(int width, int height);
+
+        /// <summary>
+        /// Lays the drop zone out within the width the container's view helper gives it, as the
+        /// helper does its widget views.
+        /// </summary>
+        void CalculateSize(Graphics graphics, int maxWidth);
 
         /// <summary>
         /// Grows the drop zone to fill the height the container offers; it never gets smaller

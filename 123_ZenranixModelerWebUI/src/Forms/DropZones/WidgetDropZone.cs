@@ -72,6 +72,11 @@ namespace Zenranix.Modeler.WebUI.Forms.DropZones
             Height = Math.Max(minimumHeight, preferredHeight);
         }
 
+        public void CalculateSize(Graphics graphics, int maxWidth)
+        {
+            CalculateSizeInner(graphics, maxWidth);
+        }
+
         public Size CalculateSizeInner(Graphics graphics, int maxWidth)
         {
             Width = maxWidth;

@@ -26,6 +26,16 @@ namespace Zenranix.Modeler.WebUI.Forms.MicroflowSettingss
 		private readonly UndoAware<PageVariable> _variable;
 
 		/// <summary>
+		/// Read-only legacy properties: they are loaded but never saved, so any value set here is
+		/// dropped on the next save.
+		/// </summary>
+		[ModelProperty("Widget", RetentionType.NeverSaved)]
+		public LocalIdentifier<EntityWidget> OldWidgetId { get; set; }
+
+		[ModelProperty("UseAllPages", RetentionType.NeverSaved)]
+		public bool OldUseAllPages { get; set; }
+
+		/// <summary>
 		/// The cast throws if the identifier is not a MicroflowParameterIdentifier; a default page
 		/// variable, if available, is assigned without recording an undo step.
 		/// </summary>
