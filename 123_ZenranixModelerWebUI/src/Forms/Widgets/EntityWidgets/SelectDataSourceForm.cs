@@ -1,10 +1,8 @@
 using System;
 using Zenranix.Modeler.UIFramework;
-using Zenranix.Modeler.WebUI.Forms.Widgets.Gallery;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.ListViews;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataViews;
-using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.ReferenceSelectors;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets
 {

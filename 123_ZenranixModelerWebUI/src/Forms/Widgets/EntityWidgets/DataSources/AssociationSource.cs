@@ -101,7 +101,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources
         /// reflection, so it must be kept.
         /// </summary>
         [UsedImplicitly]
-        private AssociationSource(IDataSourceContainer container) : this(container, null)
+        private AssociationSource(IDataSourceContainer container) : this(container, (EntityRef)null)
         {
         }
 

@@ -130,7 +130,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources
         {
             // The type must have a constructor that takes only an IDataSourceContainer; subclasses
             // supply one for this purpose.
-            return (DataSource)TypeUtil.InvokeConstructor(type, new[] { typeof(IDataSourceContainer) }, container);
+            return (DataSource)TypeUtil.InvokeConstructor(type, new[] { typeof(IDataSourceContainer) }, new object[] { container });
         }
 
         /// <summary>

@@ -47,7 +47,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources
                     Localizations.I18n(
                         "The association should be a reference that starts in {0}.",
                         otherEntity.Identifier))
-                .And(AssociationUtil.IsValidOneWayNavigability(association, entity, otherEntity));
+                .And(Zenranix.Modeler.WebUI.Util.AssociationUtil.IsValidOneWayNavigability(association, entity, otherEntity));
         }
     }
 }

@@ -250,7 +250,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources
         }
 
         [UsedImplicitly]
-        private DataViewSource(IDataSourceContainer container) : this(container, null)
+        private DataViewSource(IDataSourceContainer container) : this(container, (EntityRef)null)
         {
         }
 

@@ -8,6 +8,7 @@ using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.WebUI.Forms.Common;
 using Zenranix.Modeler.WebUI.Forms.Exporter;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources

@@ -66,7 +66,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources
             base.CollectUsages(usages);
             if (XPathConstraint != null)
             {
-                XPathConstraint.CollectUsages(this, usages, "XPath constraint");
+                XPathConstraint.CollectUsages(usages.Add, this, "XPath constraint");
             }
 
             // Every entity removed from context counts as a usage, so renaming or deleting that

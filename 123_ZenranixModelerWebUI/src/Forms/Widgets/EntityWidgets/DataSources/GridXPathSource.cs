@@ -102,7 +102,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources
         {
             if (XPathConstraint != null)
             {
-                XPathConstraint.CollectUsages(this, usages, "XPath constraint");
+                XPathConstraint.CollectUsages(usages.Add, this, "XPath constraint");
             }
         }
 

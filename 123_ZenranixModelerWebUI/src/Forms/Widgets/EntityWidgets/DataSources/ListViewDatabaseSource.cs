@@ -91,7 +91,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources
                 usages.AddUsage(this, searchPath);
             }
             if (XPathConstraint != null)
-                XPathConstraint.CollectUsages(this, usages, "XPath constraint");
+                XPathConstraint.CollectUsages(usages.Add, this, "XPath constraint");
 
         }
 

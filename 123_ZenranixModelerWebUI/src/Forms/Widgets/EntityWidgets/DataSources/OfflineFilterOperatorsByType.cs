@@ -34,7 +34,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources
 		{
 			// Duplicate type/operator pairs are not stored twice, because the dictionary is built
 			// with duplicate values disallowed.
-			operators.ForEach(filterOperator => operatorsPerType.Add(type, filterOperator));
+			Array.ForEach(operators, filterOperator => operatorsPerType.Add(type, filterOperator));
 		}
 
 		public static IEnumerable<OfflineFilterOperator> GetOperatorsFor(IAttributeType attributeType)

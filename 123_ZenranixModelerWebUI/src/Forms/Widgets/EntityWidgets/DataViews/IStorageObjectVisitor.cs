@@ -8,6 +8,6 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataViews
 	/// </summary>
 	interface IStorageObjectVisitor
 	{
-		void ForEachStorageObjectDo<T>(IStorageObject obj, Func<T, bool> action);
+		void ForEachStorageObjectDo<T>(IStorageObject obj, Func<T, bool> action) where T : class, IStorageObject;
 	}
 }

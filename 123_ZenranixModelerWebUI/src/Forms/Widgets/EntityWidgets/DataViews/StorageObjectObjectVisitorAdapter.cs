@@ -10,7 +10,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataViews
 	class StorageObjectObjectVisitorAdapter
 		: IStorageObjectVisitor
 	{
-		public void ForEachStorageObjectDo<T>(IStorageObject obj, Func<T, bool> action)
+		public void ForEachStorageObjectDo<T>(IStorageObject obj, Func<T, bool> action) where T : class, IStorageObject
 		{
 			StorageUtil.ForEachStorageObjectDo(obj, action, false);
 		}

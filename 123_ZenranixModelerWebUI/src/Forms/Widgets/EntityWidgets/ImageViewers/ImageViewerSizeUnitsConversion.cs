@@ -21,9 +21,9 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.ImageViewers
 			foreach (IImageWidget imageWidget in project.GetAllStorageObjects<IImageWidget>())
 			{
 				// A width of zero becomes automatic sizing, and any other value is read as pixels;
-				// for example Width 0 gives Automatic and Width 120 gives Pixels.
-				imageWidget.WidthUnit = (imageWidget.Width == 0) ? ImageSizeUnit.Automatic : ImageSizeUnit.Pixels;
-				imageWidget.HeightUnit = (imageWidget.Height == 0) ? ImageSizeUnit.Automatic : ImageSizeUnit.Pixels;
+				// for example Width 0 gives Auto and Width 120 gives Pixels.
+				imageWidget.WidthUnit = (imageWidget.Width == 0) ? ImageSizeUnit.Auto : ImageSizeUnit.Pixels;
+				imageWidget.HeightUnit = (imageWidget.Height == 0) ? ImageSizeUnit.Auto : ImageSizeUnit.Pixels;
 				// Converted images start as non-responsive.
 				imageWidget.Responsive = false;
 			}

@@ -93,7 +93,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.ListViews
             set { _pageSize.Value = value; }
         }
 
-        public override IList<Type> AllowedDataSources => new[] { typeof(ListViewDatabaseSource), typeof(ListViewXPathSource), typeof(MicroflowSource), typeof(NanoflowSource), typeof(AssociationSource) };
+        public override IList<Type> AllowedDataSources => new[] { typeof(ListViewDatabaseSource), typeof(ListViewXPathSource), typeof(MicroflowSource), typeof(NanoflowSource), typeof(DataSources.AssociationSource) };
 
         public override bool DataSourceIsList => true;
 

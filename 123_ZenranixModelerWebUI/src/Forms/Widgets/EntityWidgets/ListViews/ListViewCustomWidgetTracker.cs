@@ -217,7 +217,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.ListViews
         private static IEnumerable<IDocumentObject> GetAllAncestors((Widget, IFormCall[]) widgetTrace)
         {
             // When a list view is embedded inside a callback (even multiple callbacks deep), it is supported by the listview custom widget.
-            return widgetTrace.Item2.Append<IDocumentObject>(widgetTrace.Item1).Reverse().SelectMany(obj => obj.FindAllContaining());
+            return widgetTrace.Item2.Append<IDocumentObject>(widgetTrace.Item1).Reverse().SelectMany(obj => obj.FindAllContaining<IDocumentObject>());
         }
 
         private static bool IsControllingCustomWidget(Widget w)
@@ -231,7 +231,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.ListViews
         {
             // The last dot-separated segment of the widget id chooses the behavior. For example,
             // "com.zenranix.widget.custom.listviewcontrols.Pagination" gives "Pagination".
-            switch (customWidget.Type.WidgetId.Split('.').Reverse().First())
+            switch (customWidget.Type.WidgetId.Split('.').Last())
             {
                 case "CheckBoxFilter":
                     // Take(1) ties each filter or sort widget to the first matching list view in

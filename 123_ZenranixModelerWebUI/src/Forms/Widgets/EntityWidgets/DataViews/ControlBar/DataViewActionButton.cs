@@ -93,7 +93,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataViews.ControlBa
 
 		public override Button ToNormalButton()
 		{
-			var button = new ActionButton(Container, false);
+			var button = new ActionButton(UIContainer, false);
 			CopyCommonProperties(button);
 			// The action is cloned with the new button as owner, so the two buttons do not share
 			// one action object.

@@ -63,7 +63,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataViews.ControlBa
 		/// </summary>
 		public override Button ToNormalButton()
 		{
-			var button = new BackButton(Container, false);
+			var button = new BackButton(UIContainer, false);
 			CopyCommonProperties(button);
 			return button;
 		}

@@ -141,7 +141,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataViews.ControlBa
 
 		public override Button ToNormalButton()
 		{
-			var button = new CancelButton(Container, false);
+			var button = new Buttons.CancelButtons.CancelButton(UIContainer, false);
 			CopyCommonProperties(button);
 			return button;
 		}

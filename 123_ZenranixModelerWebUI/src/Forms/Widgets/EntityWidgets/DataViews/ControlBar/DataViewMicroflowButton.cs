@@ -108,7 +108,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataViews.ControlBa
         /// </summary>
         public override Forms.Widgets.Buttons.Button ToNormalButton()
         {
-            MicroflowButton button = new MicroflowButton(Container, false);
+            MicroflowButton button = new MicroflowButton(UIContainer, false);
             CopyCommonProperties(button);
             // Set after the common properties are copied, so this value takes precedence over
             // whatever was copied.

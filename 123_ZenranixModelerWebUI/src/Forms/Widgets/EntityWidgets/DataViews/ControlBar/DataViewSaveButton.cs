@@ -43,7 +43,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataViews.ControlBa
 		/// </summary>
 		public override Button ToNormalButton()
 		{
-			var button = new SaveButton(Container, false);
+			var button = new SaveButton(UIContainer, false);
 			CopyCommonProperties(button);
 			return button;
 		}

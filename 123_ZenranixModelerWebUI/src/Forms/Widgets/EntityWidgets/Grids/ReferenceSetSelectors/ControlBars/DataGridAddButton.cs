@@ -30,7 +30,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.ReferenceSetS
 
 		public DataGridAddButton(GridControlBar container, string languageCode) : this((IControlBar)container)
 		{
-			UndoManager.JustDo(this, () => Caption.SetText(languageCode, "Add"));
+			UndoManager.JustDo(this, () => Caption.Set(languageCode, "Add"));
 		}
 
 		/// <summary>

@@ -24,7 +24,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.ReferenceSetS
 
 		public DataGridRemoveButton(GridControlBar container, string languageCode) : this((IControlBar)container)
 		{
-			UndoManager.JustDo(this, () => Caption.SetText(languageCode, "Remove"));
+			UndoManager.JustDo(this, () => Caption.Set(languageCode, "Remove"));
 		}
 
 		protected override string GridFunction => "RemoveSelection";

@@ -36,7 +36,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.Contro
 		{
 			// Sets the caption through JustDo, so creating the button does not leave a separate
 			// undo step for the default text.
-			UndoManager.JustDo(this, () => Caption.SetText(languageCode, text));
+			UndoManager.JustDo(this, () => Caption.Set(languageCode, text));
 		}
 
 		private GridActionButton(IControlBar container) : base(container)

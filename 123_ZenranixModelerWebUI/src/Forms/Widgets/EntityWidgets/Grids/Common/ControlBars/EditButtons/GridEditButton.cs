@@ -188,7 +188,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.Contro
 			// generalization with a page wins, walking from the entity upward. Example: with pages
 			// for A and its child B, grandchild C of B uses B's page.
 			foreach (var entity in Container.Container.GetEntity().SpecializationsIncludingSelf()) {
-				var formBinding = entity.GeneralizationsIncludingSelf().Select(e => formBindings.GetOrDefault(e)).FirstNotNull();
+				var formBinding = entity.GeneralizationsIncludingSelf().Select(e => formBindings.GetOrDefault(e)).FirstOrDefault(binding => binding != null);
 				writer.WriteStartObjectProperty(entity.Identifier.ToString());
 				formBinding.WriteProperties(writer, context.LanguageCode);
 				writer.WriteEndObject();

@@ -42,7 +42,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.Contro
 
 		public GridNewButton(GridControlBar container, string languageCode) : this((IControlBar)container)
 		{
-			UndoManager.JustDo(this, () => Caption.SetText(languageCode, "New"));
+			UndoManager.JustDo(this, () => Caption.Set(languageCode, "New"));
 		}
 
 		/// <summary>

@@ -23,7 +23,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.Contro
 
 		public GridSearchButton(GridControlBar container, string languageCode) : this((IControlBar)container)
 		{
-			UndoManager.JustDo(this, () => Caption.SetText(languageCode, "Search"));
+			UndoManager.JustDo(this, () => Caption.Set(languageCode, "Search"));
 		}
 
 		protected override string GridFunction => "ToggleSearch";

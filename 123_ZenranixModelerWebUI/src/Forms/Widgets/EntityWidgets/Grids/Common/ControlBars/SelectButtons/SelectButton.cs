@@ -23,7 +23,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.Contro
 
 		public SelectButton(GridControlBar container, string languageCode) : this((IControlBar)container)
 		{
-			UndoManager.JustDo(this, () => Caption.SetText(languageCode, "Select"));
+			UndoManager.JustDo(this, () => Caption.Set(languageCode, "Select"));
 		}
 
 		protected override string GridFunction => "Select";
