@@ -18,7 +18,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets
     /// its data source says which objects.
     /// </summary>
     [ModelClass("Forms", "EntityWidget", SdkName = "Pages$EntityWidget")]
-    public abstract class EntityWidget : ConditionallyVisibleWidget, IDataSourceContainer
+    public abstract class EntityWidget : ConditionallyVisibleWidget, IDataSourceContainer, IEntityContainer
     {
         private readonly UndoAware<DataSources.DataSource> _dataSource;
 

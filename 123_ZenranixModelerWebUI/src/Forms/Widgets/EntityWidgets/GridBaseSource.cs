@@ -24,7 +24,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets
     /// wait-for-search and sort bar settings, all undoable apart from the sort bar.
     /// </summary>
     [ModelClass("Forms", "GridBaseSource")]
-    public abstract class GridBaseSource : EntityPathSource, IGridSortBarContainer, IGridSource
+    public abstract class GridBaseSource : EntityPathSource, IGridSortBarContainer, IGridSource, Elements.IFormsElementContainer
     {
         private readonly UndoAware<SearchBarTypeEnum> _searchBarType;
         private readonly UndoAware<bool> _waitForSearch;
@@ -78,10 +78,10 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets
                 DbSearchBarType = value; 
                 // An existing search bar is kept when switching between two visible types, so its
                 // configuration survives.
-                if (value == SearchBarTypeEnum.NoSearchBar && SearchBar != null) {
+                if (value == SearchBarTypeEnum.None && SearchBar != null) {
                     SearchBar = null;
                 }
-                else if (value != SearchBarTypeEnum.NoSearchBar && SearchBar == null) {
+                else if (value != SearchBarTypeEnum.None && SearchBar == null) {
                     SearchBar = new Grids.Common.SearchBars.SearchBar(this);
                 }
             }); }
@@ -142,7 +142,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets
 
             // Search bar settings are checked only while a bar is shown, so a hidden but leftover
             // bar raises no errors.
-            if (SearchBarType != SearchBarTypeEnum.NoSearchBar && SearchBar != null) {
+            if (SearchBarType != SearchBarTypeEnum.None && SearchBar != null) {
                 SearchBar.Check(problems);
             }
             SortBar.Check(problems);
@@ -182,7 +182,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets
                 .DefaultValue(Container.DefaultSearchBarType);
 
             // The wait option is offered only while a search bar type other than none is chosen.
-            if (SearchBarType != SearchBarTypeEnum.NoSearchBar) {
+            if (SearchBarType != SearchBarTypeEnum.None) {
                 grp.AddRadioButtonsBool("Wait for search")
                     .Get(() => WaitForSearch)
                     .Set(v => WaitForSearch = v)

@@ -13,7 +13,6 @@ using Zenranix.Modeler.WebUI.Forms.Exporter;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.ListViews;
-using Zenranix.Modeler.WebUI.Forms.Widgets.Inputs;
 using Zenranix.Common;
 using Newtonsoft.Json;
 

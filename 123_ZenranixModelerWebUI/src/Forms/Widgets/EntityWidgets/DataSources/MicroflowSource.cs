@@ -146,7 +146,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources
 
 			// Walks every called microflow and warns once per action whose effect would be visible
 			// to the user while data is loaded.
-			foreach (MicroflowAction action in microflow.GetCalledMicroflows().Cast<Microflow>().SelectMany(sourceMicroflow => sourceMicroflow.GetAll<ActionActivity>().Where(activity => activity.Action != null).Select(actionActivity => actionActivity.Action).Where(action => action.HasClientSideEffect)))
+			foreach (Zenranix.Modeler.Microflows.Actions.MicroflowAction action in microflow.GetCalledMicroflows().Cast<Microflow>().SelectMany(sourceMicroflow => sourceMicroflow.GetAll<ActionActivity>().Where(activity => activity.Action != null).Select(actionActivity => actionActivity.Action).Where(action => action.HasClientSideEffect)))
 			{
 				problems.AddWarning(
 					ProblemDescriptions.CW0040__ACTION_ACTIVITY_HAS_SIDE_EFFECT(Container.TypeAndName(descriptiveType: true, descriptiveName: true)))

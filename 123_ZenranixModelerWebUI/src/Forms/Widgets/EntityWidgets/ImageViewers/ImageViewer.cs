@@ -8,6 +8,7 @@ using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Trees;
 using Zenranix.Modeler.WebUI.Forms.Common;
+using Zenranix.Modeler.WebUI.Forms.ConditionSettings;
 using Zenranix.Modeler.WebUI.Forms.Elements;
 using Zenranix.Modeler.WebUI.Forms.Exporter;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.ControlBars.MicroflowButtons;
@@ -44,7 +45,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.ImageViewers
         /// </summary>
         public static OnClickBehavior FromType(DynamicImageViewer container, Type type)
 	    {
-            return (OnClickBehavior)TypeUtil.InvokeConstructor(type, new[] { typeof(DynamicImageViewer) }, container);
+            return (OnClickBehavior)TypeUtil.InvokeConstructor(type, new[] { typeof(DynamicImageViewer) }, new object[] { container });
 	    }
 
         [ModelProperty("OnClickBehavior", RetentionType.Required)]
@@ -247,5 +248,12 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.ImageViewers
             get { return false; }
             set { throw new InvalidOperationException(); }
         }
+
+        /// <summary>
+        /// The image viewer's object is the entity context of what it contains, which never edits it.
+        /// </summary>
+        bool IEntityContext.SkipContext => false;
+
+        EditableEnum IEntityContext.Editable => EditableEnum.Never;
     }
 }

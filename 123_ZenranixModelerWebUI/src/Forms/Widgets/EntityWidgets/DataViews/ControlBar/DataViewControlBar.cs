@@ -34,7 +34,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataViews.ControlBa
 		{
 			// When the control bar is hidden, the close button is still checked on its own, while
 			// the general bar checks are skipped.
-			if (!Container.ShowControlBar)
+			if (!Container.OldShowControlBar)
 			{
 				if (CloseButton != null)
 					CloseButton.Check(problems);
@@ -91,7 +91,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataViews.ControlBa
 
 		private void CollectUsages(UsagesInfo usages)
 		{
-			if (!Container.IsControlBarAllowed)
+			if (!Container.IsFooterAllowed)
 				usages.SkipChildren = true;
 		}
 	}

@@ -42,7 +42,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataViews.ControlBa
 		public override void Paint(System.Drawing.Graphics graphics)
 		{
 			graphics.DrawRectangle(FormsDraw.LinePen, Rectangle);
-			if (!Element.Container.ShowControlBar)
+			if (!Element.Container.OldShowControlBar)
 			{
 				graphics.FillRectangle(new SolidBrush(Color.FromArgb(50, Color.Gray)), Rectangle);
 			}

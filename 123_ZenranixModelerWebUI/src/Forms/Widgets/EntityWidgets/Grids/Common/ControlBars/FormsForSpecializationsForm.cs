@@ -39,7 +39,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.Contro
 		private void InitGrid(IGridConfig<FormForSpecialization> config)
 		{
 			config.AddToolNewButton(this.AddFormBinding);
-			config.AddToolEditButton(this.EditFormBinding);
+			config.AddToolEditButton(EditFormBinding);
 			config.AddToolDeleteButton(this.DeleteFormBinding);
 			// Appending "" turns the identifier into text; a null identifier shows as an empty
 			// cell.
