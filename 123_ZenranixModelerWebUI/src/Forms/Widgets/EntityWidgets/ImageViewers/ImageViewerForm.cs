@@ -67,7 +67,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.ImageViewers
             var list = new List<Type> { typeof( OnClickNothing ), typeof( OnClickMicroflow ), typeof( OnClickEnlarge ) };
             // Choosing a type replaces the behavior with a fresh instance built by
             // DynamicImageViewer.FromType.
-            grp.AddRadioButtons( "On click", list, Description.Type, false )
+            grp.AddRadioButtons( "On click", list, type => Description.Type(type), false )
                 .Get( () => Element.OnClickBehavior.GetType() )
                 .Set( v => Element.OnClickBehavior = DynamicImageViewer.FromType( Element, v ) )
                 .DefaultValue( DynamicImageViewer.DEFAULT_CLICK_BEHAVIOR_TYPE )

@@ -31,7 +31,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.ImageViewers
 			
 			// Rejects null and re-parents the assigned settings so their container always points
 			// back to this action.
-			private set
+			internal set
 			{
 				if (value == null)
 				{

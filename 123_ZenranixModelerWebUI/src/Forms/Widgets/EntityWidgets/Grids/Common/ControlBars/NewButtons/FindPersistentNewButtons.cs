@@ -41,7 +41,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.Contro
             foreach (FormBase form in forms)
             {
                 // Only buttons on Grid storage objects in each form's control bar are considered.
-                foreach (GridNewButton button in form.GetAllStorageObjects<Grid>().SelectMany(grid => grid.ControlBar.Buttons.OfType<GridNewButton>()).Where(button => button.IsPersistent))
+                foreach (GridNewButton button in form.GetAllStorageObjects<Grid>().SelectMany(grid => grid.ControlBar.Items.OfType<GridNewButton>()).Where(button => button.IsPersistent))
                 {
                     set.Add(new FindResult(form, button, Description.TypeAndName(button)));
                 }
