@@ -108,6 +108,12 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.Contro
         protected GridControlBarButton(IControlBar container) : base(container) { }
 
         /// <summary>
+        /// With init, the caption starts with the given English and Dutch texts.
+        /// </summary>
+        protected GridControlBarButton(IControlBar container, string englishCaption, string dutchCaption, bool init)
+            : base(container, englishCaption, dutchCaption, init) { }
+
+        /// <summary>
         /// The caption a new button starts with, in English and Dutch.
         /// </summary>
         protected void InitCaption(string englishCaption, string dutchCaption) {

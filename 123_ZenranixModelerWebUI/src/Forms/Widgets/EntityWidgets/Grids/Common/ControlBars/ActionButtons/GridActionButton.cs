@@ -39,6 +39,16 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.Contro
 			UndoManager.JustDo(this, () => Caption.Set(languageCode, text));
 		}
 
+		/// <summary>
+		/// With init the button starts with its default caption, as a button added from the control
+		/// bar's menu does.
+		/// </summary>
+		public GridActionButton(GridControlBar container, bool init) : this((IControlBar)container)
+		{
+			if (init)
+				UndoManager.JustDo(this, () => InitCaption("Action", "Actie"));
+		}
+
 		private GridActionButton(IControlBar container) : base(container)
 		{
 			_action = new UndoAware<ClientAction>(this, new DoNothingClientAction(this), false);
