@@ -36,7 +36,17 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.Contro
 		{
 			// Sets the caption through JustDo, so creating the button does not leave a separate
 			// undo step for the default text.
-			UndoManager.JustDo(this, () => Caption.SetText(languageCode, text));
+			UndoManager.JustDo(this, () => Caption.Set(languageCode, text));
+		}
+
+		/// <summary>
+		/// With init the button starts with its default caption, as a button added from the control
+		/// bar's menu does.
+		/// </summary>
+		public GridActionButton(GridControlBar container, bool init) : this((IControlBar)container)
+		{
+			if (init)
+				UndoManager.JustDo(this, () => InitCaption("Action", "Actie"));
 		}
 
 		private GridActionButton(IControlBar container) : base(container)
