@@ -10,6 +10,7 @@ using Zenranix.Modeler.WebUI.Forms.Elements;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.WebUI.Forms.Common;
+using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataViews;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets
 {
@@ -93,6 +94,27 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets
         }
 
         public virtual bool CanBeEditable => true;
+
+        /// <summary>
+        /// The editability the widget has on the page: Never when it is never editable itself or
+        /// sits in a data view that is not editable, else its own.
+        /// </summary>
+        public EditableEnum EditableInherited
+        {
+            get
+            {
+                if (Editable == EditableEnum.Never)
+                    return EditableEnum.Never;
+
+                for (var container = GetUntypedContainer(); container != null; container = container.GetUntypedContainer())
+                {
+                    if (container is DataView dataView && !dataView.Editable)
+                        return EditableEnum.Never;
+                }
+
+                return Editable;
+            }
+        }
 
         public override void Check(IProblems problems)
         {

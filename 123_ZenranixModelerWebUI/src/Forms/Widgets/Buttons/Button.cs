@@ -145,6 +145,14 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.Buttons
 
         public override string GetNamePrefix() => "button";
 
+        /// <summary>
+        /// Whether the role of the check may use what the button calls; the problems go to info.
+        /// </summary>
+        public virtual bool CheckSecurity(ISecurityCheckInfo info)
+        {
+            return true;
+        }
+
         public virtual void CollectTexts(TextOccurrences occurrences)
         {
             Caption?.CollectTexts(occurrences);

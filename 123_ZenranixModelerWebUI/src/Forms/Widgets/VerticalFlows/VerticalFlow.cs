@@ -153,7 +153,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.VerticalFlows
       // Writes each child directly, with no output for the flow itself.
       foreach (var widget in widgets)
       {
-        formWriter.WriteWidget(widget, context);
+        widget.WriteWidget(formWriter, context);
       }
     }
 

@@ -93,23 +93,23 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.VerticalFlows
 			// Rows depend on the widths just calculated, so they must be rebuilt after every child
 			// is sized.
 			rows = DetermineRows(blocks, maxWidth).ToArray();
-			asi = 0;
+			height = 0;
 			int i = 0;
 			// The height counts the top drop zone, then each row's tallest view and the drop zone
 			// below it; zones between inline views add width, not height.
-			asi += dropZones[i].Height;
+			height += dropZones[i].Height;
 			dropZones[i++].Width = maxWidth;
 			foreach (var row in rows)
 			{
 				var rowHeight = row.Select(w => w.Height).Max();
-				asi += rowHeight;
+				height += rowHeight;
 				for (var j = 0; j < row.Length - 1; j++)
 				{
 					// The zones between inline views stretch to the row height so a drop anywhere
 					// beside a widget lands between the two.
 					dropZones[i++].SetSize(8, rowHeight);
 				}
-				asi += dropZones[i].Height;
+				height += dropZones[i].Height;
 				dropZones[i++].Width = maxWidth;
 			}
 		}
@@ -221,7 +221,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.VerticalFlows
 				dropZone.SetPreferredHeight(space - deltaHeight + dropZone.Height);
 				deltaHeight += dropZone.Height - oldHeight;
 			}
-			asi += deltaHeight;
+			height += deltaHeight;
 		}
 
 		public override void SetLocation(Graphics graphics, Point newLocation)

@@ -32,7 +32,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets.ReferenceSelecto
             group.AddRadioButtonsEnum<ReferenceSelectorRenderModeType>("Select using").Get(() => Element.RenderMode).Set(v => Element.RenderMode = v).DefaultValue(ReferenceSelectorRenderModeType.DropDown);
             // The select page controls are collected only in Page mode, so they appear only when
             // the render mode is Page.
-            if (Element.RenderMode == ReferenceSelectorRenderModeType.Page)
+            if (Element.RenderMode == ReferenceSelectorRenderModeType.Form)
             {
                 CollectSelectPageControls(group);
             }

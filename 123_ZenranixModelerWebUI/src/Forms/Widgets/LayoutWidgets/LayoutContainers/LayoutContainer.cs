@@ -747,7 +747,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.LayoutContainers
         {
             if (region.Widget != null)
             {
-                formWriter.WriteWidget(region.Widget, context);
+                region.Widget.WriteWidget(formWriter, context);
             }
         }
 

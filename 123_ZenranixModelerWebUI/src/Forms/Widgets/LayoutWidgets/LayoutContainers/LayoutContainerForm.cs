@@ -14,7 +14,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.LayoutContainers
 		{
 			base.CollectGeneralControls(grp);
 
-			grp.AddRadioButtonsEnum(
+			grp.AddRadioButtonsEnum<LayoutModeType>(
 				"Layout mode")
 				.Get(() => Element.LayoutMode)
 				.Set(v => Element.LayoutMode = v)
@@ -24,7 +24,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.LayoutContainers
 			grp.AddLabel("In layout mode 'Headline' the header and footer regions span the total width " +
 			             "of the layout container widget. In layout mode 'Sidebar' the left and right sidebar regions " +
 			             "span the total height.");
-			grp.AddRadioButtonsEnum(
+			grp.AddRadioButtonsEnum<ScrollBehavior>(
 				"Scroll behavior")
 				.Get(() => Element.ScrollBehavior)
 				.Set(v => Element.ScrollBehavior = v)
@@ -42,7 +42,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.LayoutContainers
 				   .Get(() => Element.Width)
 				   .Set(v => Element.Width = v)
 				   .DefaultValue(Element.WidthMode == SizeMode.Pixels ? 960 : 90);
-				grp.AddRadioButtonsEnum("Alignment")
+				grp.AddRadioButtonsEnum<AlignmentEnum>("Alignment")
 				   .Get(() => Element.Alignment)
 				   .Set(v => Element.Alignment = v)
 				   .DefaultValue(AlignmentEnum.Center);

@@ -142,7 +142,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.MasterDetail
       XmlWriterUtil.WriteAttributeIfNotEmpty(writer, "class", StringUtil.Minify(region.Class));
       // Style is trimmed after minifying so a whitespace-only style writes no attribute at all.
       XmlWriterUtil.WriteAttributeIfNotEmpty(writer, "style", StringUtil.Minify(region.Style).Trim());
-      formWriter.WriteWidget(region.Widget, context);
+      region.Widget.WriteWidget(formWriter, context);
       writer.WriteEndElement();
     }
 

@@ -7,7 +7,7 @@ using Zenranix.Modeler.WebUI.Forms.Common;
 using Zenranix.Modeler.WebUI.Forms.Widgets.MemberWidgets.ReferenceSelectors;
 using Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets.ReferenceSelectors;
 using Zenranix.Modeler.WebUI.Pages;
-using PageVariable = Zenranix.Modeler.WebUI.Forms.Actions.PageVariable;
+using PageVariable = Zenranix.Modeler.WebUI.Pages.PageVariable;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.MemberWidgets.Variables;
 
@@ -65,7 +65,7 @@ public class AttributeOfVariable : TargetOfVariable, IPathOfVariable<AttributePa
     public override string GetName(IHasContext context)
         => context switch
         {
-            AssociationWidget _ => Path?.EntityPath
+            SelectorBase _ => Path?.EntityPath
                 ?.EndPointId
                 .Resolve(context)
                 ?.Name,
@@ -76,7 +76,7 @@ public class AttributeOfVariable : TargetOfVariable, IPathOfVariable<AttributePa
         };
 
     public override DataType GetValueDataType(IHasContext context)
-        => AttributePathUtil.GetValueDataType(Path, context);
+        => context == null ? DataType.Unknown : DataType.FromAttribute(Path.ResolveNullable(context));
 
     /// <summary>
     /// Resolves the path in the given context, so the type follows the current model rather than

@@ -1,7 +1,7 @@
 using Zenranix.Common;
 using Zenranix.Modeler.DomainModels.Paths;
 using Zenranix.Modeler.WebUI.Pages;
-using PageVariable = Zenranix.Modeler.WebUI.Forms.Actions.PageVariable;
+using PageVariable = Zenranix.Modeler.WebUI.Pages.PageVariable;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.MemberWidgets.Variables
 {

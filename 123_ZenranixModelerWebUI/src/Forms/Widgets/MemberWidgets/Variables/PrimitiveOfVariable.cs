@@ -3,7 +3,7 @@ using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.DomainModels.Paths;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.WebUI.Pages;
-using PageVariable = Zenranix.Modeler.WebUI.Forms.Actions.PageVariable;
+using PageVariable = Zenranix.Modeler.WebUI.Pages.PageVariable;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.MemberWidgets.Variables;
 
