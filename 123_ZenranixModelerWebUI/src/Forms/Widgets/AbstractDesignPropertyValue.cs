@@ -3,7 +3,7 @@ using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Utility;
 
-namespace Zenranix.Modeler.WebUI.Forms.Widgets;
+namespace Zenranix.Modeler.WebUI.Forms;
 
 /// <summary>
 /// Base for stored design property values, owned by a DesignPropertyValue container passed to the

@@ -37,7 +37,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets
 
 		private void CollectLabelControls(IGroup grp)
 		{
-			grp.AddRadioButtonsBool("Show label", "Yes", "No", false, 0, null).Get(() => base.Element.ShowLabel).Set(delegate(bool v)
+			grp.AddRadioButtonsBool("Show label", "Yes", "No", false, extraVerticalSpace: 0, disabledValues: null).Get(() => base.Element.ShowLabel).Set(delegate(bool v)
 			{
 				base.Element.ShowLabel = v;
 			});

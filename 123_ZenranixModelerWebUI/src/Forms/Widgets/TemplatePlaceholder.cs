@@ -1,4 +1,5 @@
 using Zenranix.Modeler.Storage;
+using Zenranix.Modeler.WebUI.Forms.Elements;
 using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets

@@ -84,7 +84,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets
             var result = AcceptsAttributePath(AttributePath);
             if (result.Failed)
             {
-                problems.AddError(result).AtProperty(this, "Attribute (path)");
+                problems.AddErrorIfFailed(result).AtProperty(this, "Attribute (path)");
                 return false;
             }
 
@@ -100,7 +100,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets
         {
             // With the modern UI enabled, binding an attribute always turns the label on; a widget
             // without a project leaves ShowLabel as it is.
-            if (GetProject().Apply(p => ProjectUtil.GetWebUIPart(p.Settings).UseModernUI, false))
+            if (GetProject().Apply(p => p.Settings.GetWebUIPart().UseModernUI, false))
                 ShowLabel = true;
         }
 

@@ -45,7 +45,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets
 			onChangeMicroflowSettings = new MicroflowSettings(this, null);
 			onEnterMicroflowSettings = new MicroflowSettings(this, null);
 			_required = new UndoAware<bool>(this, false);
-			requiredMessageText = new Text(this, "");
+			requiredMessageText = new Text(this, "en_US", "");
 		}
 
 		[ModelProperty("Required", RetentionType.Normal)]
@@ -182,7 +182,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets
 			// not already been set to never editable.
 			if (EditableUtil.IsInEditableContext(this) && result.Failed && this.Editable != EditableEnum.Never)
 			{
-				problems.AddError(result).At(this);
+				problems.AddErrorIfFailed(result).At(this);
 			}
 		}
 

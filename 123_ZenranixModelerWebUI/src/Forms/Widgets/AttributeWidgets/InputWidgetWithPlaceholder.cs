@@ -20,7 +20,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets
 			: base(container)
 		{
 			// A new widget starts with an empty text, so Placeholder never reads through a null.
-			placeholderText = new Text(this, "");
+			placeholderText = new Text(this, "en_US", "");
 		}
 
 		public string Placeholder

@@ -29,7 +29,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.Labels
         public Label(IWidgetContainer container)
             : base(container)
         {
-            this.captionText = new Text(this, DEFAULT_CAPTION_TEXT);
+            this.captionText = new Text(this, "en_US", DEFAULT_CAPTION_TEXT);
             _renderMode = new UndoAware<LabelRenderMode>(this, LabelRenderMode.Normal);
         }
 

@@ -21,7 +21,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.Login
 		{
 			grp.AddRadioButtonsBool("Show label", "Yes", "No", false)
 				.Get(() => Element.ShowLabel)
-				.Set(v => Element.ShowLabel = v);
+				.Set(v => Element.SetShowLabel(v, Element.GetProject().Settings.LanguageSettings.DefaultLanguageCode));
 
 			// Caption, orientation and width appear only while the label is shown, so hiding it
 			// leaves their stored values untouched.

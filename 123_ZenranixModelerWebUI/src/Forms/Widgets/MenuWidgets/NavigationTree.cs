@@ -1,4 +1,5 @@
 using Zenranix.Modeler.Storage;
+using Zenranix.Modeler.WebUI.Forms.Elements;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.MenuWidgets
 {

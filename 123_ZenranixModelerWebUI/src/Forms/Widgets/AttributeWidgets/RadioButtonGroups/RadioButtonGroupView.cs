@@ -5,6 +5,7 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.WebUI.Forms.Common;
 using Zenranix.Modeler.WebUI.Forms.Elements;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Util;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets.RadioButtonGroups

@@ -38,8 +38,8 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets.TextAreas
 		{
 			_numberOfLines = new UndoAware<int> (this, DEFAULT_NUMBER_OF_LINES);
 			// Both messages start as empty text.
-			counterMessageText = new Zenranix.Modeler.Texts.Text(this, "");
-			textTooLongMessageText = new Zenranix.Modeler.Texts.Text(this, "");
+			counterMessageText = new Zenranix.Modeler.Texts.Text(this, "en_US", "");
+			textTooLongMessageText = new Zenranix.Modeler.Texts.Text(this, "en_US", "");
 		}
 
 		[ModelProperty("NumberOfLines")]

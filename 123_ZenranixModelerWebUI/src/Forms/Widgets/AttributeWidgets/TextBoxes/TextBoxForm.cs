@@ -30,7 +30,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets.TextBoxes
 			IAttr attr = AttributePathUtil.ResolveNullable(Element.AttributePath, Element);
 			if (attr == null || attr.Type is StringAttributeType || attr.Type is HashedStringAttributeType)
 			{
-				GroupUtil.AddRadioButtonsBool(group, "Show as password", "Yes", "No", false, 0).Get(() =>
+				GroupUtil.AddRadioButtonsBool(group, "Show as password", "Yes", "No", false, extraVerticalSpace: 0).Get(() =>
 				{
 					return Element.IsPasswordBox;
 				}).Set(v => Element.IsPasswordBox = v).DefaultValue(TextBox.DEFAULT_IS_PASSWORD_BOX);

@@ -20,8 +20,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.Buttons.CancelButtons
             group.AddRadioButtonsBool(
                     "Close page",
                     "Yes",
-                    "No",
-                    required: false)
+                    "No")
                 .Get(() => Element.ClosePage)
                 .Set(v => Element.ClosePage = v)
                 .DefaultValue(CancelButton.DEFAULT_CLOSE_PAGE);

@@ -21,8 +21,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.Buttons.SaveButtons
             group.AddRadioButtonsBool(
                     "Close page",
                     "Yes",
-                    "No",
-                    required: false)
+                    "No")
                 .Get(() => Element.ClosePage)
                 .Set(v => Element.ClosePage = v)
                 .DefaultValue(SaveButton.DEFAULT_CLOSE_PAGE);
@@ -38,8 +37,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.Buttons.SaveButtons
             grp.AddRadioButtonsBool(
                     "Sync automatically",
                     "Yes",
-                    "No",
-                    required: false)
+                    "No")
                 .Get(() => Element.SyncAutomatically)
                 .Set(v => Element.SyncAutomatically = v)
                 .DefaultValue(SaveButton.DEFAULT_SYNC_AUTOMATICALLY);

@@ -22,7 +22,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.LayoutContainers
                     if (position == RegionPosition.Left || position == RegionPosition.Right)
                     {
                         // Regions already in pixel or another non-fill mode keep their mode.
-                        if (region.SizeMode == SizeMode.Fill)
+                        if (region.SizeMode == SizeMode.Auto)
                         {
                             region.SizeMode = SizeMode.Pixels;
                         }

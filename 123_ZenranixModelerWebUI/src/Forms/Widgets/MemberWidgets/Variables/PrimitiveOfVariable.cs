@@ -60,6 +60,6 @@ public class PrimitiveOfVariable : TargetOfVariable
             return null;
         return Source.Type
             .GetMatchingAttributeTypeKind()
-            .ToAttributeType(Source.Type.EnumerationId, Source.Container);
+            .ToAttributeType(Source.Type.EnumerationId);
     }
 }
