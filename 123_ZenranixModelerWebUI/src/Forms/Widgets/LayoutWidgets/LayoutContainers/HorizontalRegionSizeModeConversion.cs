@@ -4,7 +4,7 @@ using Zenranix.Modeler.Projects.Conversions;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Storage;
 
-namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.LayoutContainers
+namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.ScrollContainers
 {
     /// <summary>
     /// One-time project upgrade: left and right layout regions set to fill are switched to pixel
@@ -16,7 +16,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.LayoutContainers
         public override void Convert(IProject project)
         {
             foreach (FormBase doc in project.GetDocuments<FormBase>(false, true))
-                foreach (LayoutContainerRegion region in doc.GetAllStorageObjects<LayoutContainerRegion>())
+                foreach (ScrollContainerRegion region in doc.GetAllStorageObjects<ScrollContainerRegion>())
                 {
                     var position = region.Position;
                     if (position == RegionPosition.Left || position == RegionPosition.Right)

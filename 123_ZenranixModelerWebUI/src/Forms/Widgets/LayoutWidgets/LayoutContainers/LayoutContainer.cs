@@ -14,11 +14,11 @@ using Newtonsoft.Json;
 using Zenranix.Common;
 using Zenranix.Modeler.Undo;
 
-namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.LayoutContainers
+namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.ScrollContainers
 {
-    [ModelClass("Forms", "LayoutContainer", OldQualifiedNames = new[] { "Forms$BorderContainer" })]
+    [ModelClass("Forms", "ScrollContainer", OldQualifiedNames = new[] { "Forms$BorderContainer", "Forms$LayoutContainer" })]
     [UINameAttribute("Layout container")]
-    public class LayoutContainer : Widget, IFormsElementContainer
+    public class ScrollContainer : Widget, IFormsElementContainer
     {
         public const LayoutModeType DEFAULT_LAYOUT_MODE = LayoutModeType.Headline;
         private const SizeMode DEFAULT_SIZE_MODE = SizeMode.Auto;
@@ -26,11 +26,11 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.LayoutContainers
         public const int DEFAULT_PERCENTAGE_WIDTH = 90;
         public const AlignmentEnum DEFAULT_ALIGNMENT = AlignmentEnum.Center;
         public const ScrollBehavior DEFAULT_SCROLL_BEHAVIOR = ScrollBehavior.PerRegion;
-        private readonly UndoAware<LayoutContainerRegion> _left;
-        private readonly UndoAware<LayoutContainerRegion> _right;
-        private readonly UndoAware<LayoutContainerRegion> _top;
-        private readonly UndoAware<LayoutContainerRegion> _bottom;
-        private LayoutContainerRegion center;
+        private readonly UndoAware<ScrollContainerRegion> _left;
+        private readonly UndoAware<ScrollContainerRegion> _right;
+        private readonly UndoAware<ScrollContainerRegion> _top;
+        private readonly UndoAware<ScrollContainerRegion> _bottom;
+        private ScrollContainerRegion center;
         private readonly UndoAware<LayoutModeType> _layoutMode;
         private readonly UndoAware<SizeMode> _widthMode;
         private readonly UndoAware<int> _width;
@@ -40,22 +40,22 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.LayoutContainers
         // The protected constructor skips the center placeholder, presumably because the region
         // contents come from stored data.
         [UsedImplicitly]
-        protected LayoutContainer(IWidgetContainer container)
+        protected ScrollContainer(IWidgetContainer container)
             : this(container, false)
         {
         }
 
-        public LayoutContainer(IWidgetContainer container, bool addCenterPlaceholder = true)
+        public ScrollContainer(IWidgetContainer container, bool addCenterPlaceholder = true)
             : base(container)
         {
             // Center is always created and is not undo-tracked like the other regions, so it is
             // never null; GetEnabled and SetEnabled reject the Center position.
-            center = new LayoutContainerRegion(this);
+            center = new ScrollContainerRegion(this);
 
-            _left = new UndoAware<LayoutContainerRegion>(this, null);
-            _right = new UndoAware<LayoutContainerRegion>(this, null);
-            _top = new UndoAware<LayoutContainerRegion>(this, null);
-            _bottom = new UndoAware<LayoutContainerRegion>(this, null);
+            _left = new UndoAware<ScrollContainerRegion>(this, null);
+            _right = new UndoAware<ScrollContainerRegion>(this, null);
+            _top = new UndoAware<ScrollContainerRegion>(this, null);
+            _bottom = new UndoAware<ScrollContainerRegion>(this, null);
             _layoutMode = new UndoAware<LayoutModeType>(this, DEFAULT_LAYOUT_MODE);
             _widthMode = new UndoAware<SizeMode>(this, DEFAULT_SIZE_MODE);
             _width = new UndoAware<int>(this, DEFAULT_PIXEL_WIDTH);
@@ -70,7 +70,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.LayoutContainers
             }
         }
 
-        private Pointer<LayoutContainerRegion> GetRegionPointer(RegionPosition position)
+        private Pointer<ScrollContainerRegion> GetRegionPointer(RegionPosition position)
         {
             switch (position)
             {
@@ -90,13 +90,13 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.LayoutContainers
         }
 
         [ModelProperty("Left", RetentionType.Inline)]
-        protected LayoutContainerRegion DbLeft
+        protected ScrollContainerRegion DbLeft
         {
             get { return _left.Value; }
             set { _left.Value = value; }
         }
 
-        public LayoutContainerRegion Left
+        public ScrollContainerRegion Left
         {
             get { return DbLeft; }
             set
@@ -113,13 +113,13 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.LayoutContainers
         }
 
         [ModelProperty("Right", RetentionType.Inline)]
-        protected LayoutContainerRegion DbRight
+        protected ScrollContainerRegion DbRight
         {
             get { return _right.Value; }
             set { _right.Value = value; }
         }
 
-        public LayoutContainerRegion Right
+        public ScrollContainerRegion Right
         {
             get { return DbRight; }
             set
@@ -133,21 +133,21 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.LayoutContainers
         }
 
         [ModelProperty("Top", RetentionType.Inline)]
-        public LayoutContainerRegion Top
+        public ScrollContainerRegion Top
         {
             get { return _top.Value; }
             set { _top.Value = value; }
         }
 
         [ModelProperty("Bottom", RetentionType.Inline)]
-        public LayoutContainerRegion Bottom
+        public ScrollContainerRegion Bottom
         {
             get { return _bottom.Value; }
             set { _bottom.Value = value; }
         }
 
         [ModelProperty("CenterRegion", RetentionType.Inline)]
-        public LayoutContainerRegion Center
+        public ScrollContainerRegion Center
         {
             get { return center; }
             protected set { center = value; }
@@ -264,7 +264,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.LayoutContainers
 
             if (enabled)
             {
-                var region = new LayoutContainerRegion(this);
+                var region = new ScrollContainerRegion(this);
                 // The region is attached before its placeholder is set, so the placeholder is
                 // created inside a region that already belongs to this container.
                 pointer.Set(region);
@@ -294,18 +294,18 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.LayoutContainers
             get { return Regions.Select(v => v.MaybeWidget); }
         }
 
-        private IEnumerable<LayoutContainerRegion> Regions
+        private IEnumerable<ScrollContainerRegion> Regions
         {
             get
             {
                 // Returned in Left, Right, Top, Bottom, Center order, with disabled (null) side
                 // regions left out.
-                var lcrs = new List<LayoutContainerRegion> { Left, Right, Top, Bottom, center };
+                var lcrs = new List<ScrollContainerRegion> { Left, Right, Top, Bottom, center };
                 return lcrs.Where(r => r != null);
             }
         }
 
-        public RegionPosition GetRegionPosition(LayoutContainerRegion region)
+        public RegionPosition GetRegionPosition(ScrollContainerRegion region)
         {
             if (region == Top)
             {
@@ -425,9 +425,9 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.LayoutContainers
         // When the element is passed as a layout-call argument, the search continues from the
         // matching placeholder in the called layout, recursively. It returns null when that chain
         // ends without reaching a region.
-        private static LayoutContainerRegion GetContainingLayoutContainerRegion(IFormsElement element)
+        private static ScrollContainerRegion GetContainingLayoutContainerRegion(IFormsElement element)
         {
-            var parentRegion = element.Container as LayoutContainerRegion;
+            var parentRegion = element.Container as ScrollContainerRegion;
             if (parentRegion != null)
             {
                 return parentRegion;
@@ -460,7 +460,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.LayoutContainers
         // also accepts a Layout as the direct container.
         private static bool IsContainedByLayoutOrLayoutContainer(IFormsElement element)
         {
-            if (element.Container is Layout || element.Container is LayoutContainerRegion)
+            if (element.Container is Layout || element.Container is ScrollContainerRegion)
             {
                 return true;
             }
@@ -504,8 +504,8 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.LayoutContainers
         }
 
         private void WriteExport(FormWriter formWriter, IExportContext context,
-            LayoutContainerRegion outerFirst, LayoutContainerRegion outerLast,
-            LayoutContainerRegion innerFirst, LayoutContainerRegion innerLast)
+            ScrollContainerRegion outerFirst, ScrollContainerRegion outerLast,
+            ScrollContainerRegion innerFirst, ScrollContainerRegion innerLast)
         {
             // The outer direction follows the layout mode and the inner direction is always the
             // opposite, so Headline nests a horizontal container inside a vertical one.
@@ -591,7 +591,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.LayoutContainers
             return string.Format("width:{0};{1}{2}{3}", GetSize(WidthMode, Width), marginLeft, marginRight, Style);
         }
 
-        private void WriteInnerRegions(FormWriter formWriter, IExportContext context, bool vertical, LayoutContainerRegion innerFirst, LayoutContainerRegion innerLast)
+        private void WriteInnerRegions(FormWriter formWriter, IExportContext context, bool vertical, ScrollContainerRegion innerFirst, ScrollContainerRegion innerLast)
         {
             if (innerFirst != null)
             {
@@ -606,7 +606,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.LayoutContainers
             }
         }
 
-        private static string GetSize(LayoutContainerRegion region)
+        private static string GetSize(ScrollContainerRegion region)
         {
             return GetSize(region.SizeMode, region.Size);
         }
@@ -729,7 +729,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.LayoutContainers
             return position.ToLowerString();
         }
 
-        private static void WriteRegion(FormWriter formWriter, IExportContext context, bool vertical, LayoutContainerRegion region)
+        private static void WriteRegion(FormWriter formWriter, IExportContext context, bool vertical, ScrollContainerRegion region)
         {
             var regionName = GetRegionName(region.Position, vertical);
             // A region's size applies to width in a horizontal container and to height in a
@@ -740,10 +740,10 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.LayoutContainers
                 writeRegionContents: () => WriteRegionWidget(formWriter, context, region), 
                 cellWidth: cellWidth, 
                 cellHeight: cellHeight, 
-                nested: region.Widget is LayoutContainer);
+                nested: region.Widget is ScrollContainer);
         }
 
-        private static void WriteRegionWidget(FormWriter formWriter, IExportContext context, LayoutContainerRegion region)
+        private static void WriteRegionWidget(FormWriter formWriter, IExportContext context, ScrollContainerRegion region)
         {
             if (region.Widget != null)
             {

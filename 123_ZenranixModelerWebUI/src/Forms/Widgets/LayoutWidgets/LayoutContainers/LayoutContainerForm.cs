@@ -2,11 +2,11 @@ using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Forms.Common;
 
-namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.LayoutContainers
+namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.ScrollContainers
 {
-	internal class LayoutContainerForm : WidgetForm<LayoutContainer, LayoutContainerView>
+	internal class ScrollContainerForm : WidgetForm<ScrollContainer, ScrollContainerView>
 	{
-		public LayoutContainerForm(LayoutContainerView layoutContainer) : base(layoutContainer)
+		public ScrollContainerForm(ScrollContainerView layoutContainer) : base(layoutContainer)
 		{
 		}
 

@@ -10,14 +10,14 @@ using Zenranix.Modeler.WebUI.Forms.Widgets.Buttons.SidebarToggleButtons;
 using Zenranix.Modeler.WebUI.Forms.Widgets.FormCalls;
 using Zenranix.Common;
 
-namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.LayoutContainers
+namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.ScrollContainers
 {
 	/// <summary>
 	/// The old qualified name keeps models saved under the earlier BorderContainerRegion type
 	/// loadable.
 	/// </summary>
-	[ModelClass("Forms", "LayoutContainerRegion", OldQualifiedNames = new[] {"Forms$BorderContainerRegion"})]
-	public class LayoutContainerRegion : FormsElement<LayoutContainer>, IWidgetContainer, IHasContext, IThemable
+	[ModelClass("Forms", "ScrollContainerRegion", OldQualifiedNames = new[] {"Forms$BorderContainerRegion", "Forms$LayoutContainerRegion"})]
+	public class ScrollContainerRegion : FormsElement<ScrollContainer>, IWidgetContainer, IHasContext, IThemable
 	{
 		public const SizeMode DEFAULT_SIZE_MODE = SizeMode.Auto;
 		public const int DEFAULT_PIXEL_SIZE = 200;
@@ -27,18 +27,20 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.LayoutContainers
 
 		private readonly UndoAware<SizeMode> _sizeMode;
 		private readonly UndoAware<int> _size;
+		private readonly UndoAware<ToggleMode> _toggleMode;
 		private readonly UndoAware<string> _class;
 		private readonly UndoAware<string> _style;
 		private readonly UndoAware<Appearance> _appearance;
 
 		[UsedImplicitly]
-		public LayoutContainerRegion(LayoutContainer container) : base(container)
+		public ScrollContainerRegion(ScrollContainer container) : base(container)
 		{
 			maybeWidget = new MaybeWidget(this);
 			_sizeMode = new UndoAware<SizeMode>(this, DEFAULT_SIZE_MODE);
 			// The size starts at the pixel default even though the mode is Auto; it matters only
 			// once a fixed mode is chosen.
 			_size = new UndoAware<int>(this, DEFAULT_PIXEL_SIZE);
+			_toggleMode = new UndoAware<ToggleMode>(this, ToggleMode.None);
 			_class = new UndoAware<string>(this, "");
 			_style = new UndoAware<string>(this, "");
 			_appearance = new UndoAware<Appearance>(this, null);
@@ -107,6 +109,17 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.LayoutContainers
 		{
 			get { return _size.Value; }
 			set { _size.Value = value; }
+		}
+
+		/// <summary>
+		/// How a sidebar region is toggled (a sidebar toggle button sets it for the sidebar it
+		/// opens and closes); None for a region that is always shown.
+		/// </summary>
+		[ModelProperty("ToggleMode", RetentionType.Persistent)]
+		public ToggleMode ToggleMode
+		{
+			get { return _toggleMode.Value; }
+			set { _toggleMode.Value = value; }
 		}
 
 		[ModelProperty("Class", RetentionType.DefaultStorageAndProjection)]

@@ -2,11 +2,11 @@ using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Forms.Common;
 
-namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.LayoutContainers
+namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.ScrollContainers
 {
-	internal class LayoutContainerRegionForm : CommonForm<LayoutContainerRegion>
+	internal class ScrollContainerRegionForm : CommonForm<ScrollContainerRegion>
 	{
-		public LayoutContainerRegionForm(LayoutContainerRegion element) : base(element)
+		public ScrollContainerRegionForm(ScrollContainerRegion element) : base(element)
 		{ }
 
 		protected override void CollectCommonControls(IGroup grp)
@@ -37,7 +37,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.LayoutContainers
 				unit, controlList.Values, controlList.FindKey)
 			   .Get(() => Element.SizeMode)
 			   .Set(v => Element.SizeMode = v)
-			   .DefaultValue(LayoutContainerRegion.DEFAULT_SIZE_MODE);
+			   .DefaultValue(ScrollContainerRegion.DEFAULT_SIZE_MODE);
 
 			if (Element.SizeMode != SizeMode.Auto)
 			{
@@ -47,8 +47,8 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.LayoutContainers
 				   .Get(() => Element.Size)
 				   .Set(v => Element.Size = v)
 				   .DefaultValue(Element.SizeMode == SizeMode.Pixels
-					   ? LayoutContainerRegion.DEFAULT_PIXEL_SIZE
-					   : LayoutContainerRegion.DEFAULT_PERCENTAGE_SIZE);
+					   ? ScrollContainerRegion.DEFAULT_PIXEL_SIZE
+					   : ScrollContainerRegion.DEFAULT_PERCENTAGE_SIZE);
 			}
 		}
 	}

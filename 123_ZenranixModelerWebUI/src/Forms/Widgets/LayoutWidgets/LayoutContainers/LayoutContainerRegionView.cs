@@ -12,9 +12,9 @@ using Zenranix.Modeler.WebUI.Forms.Tasks;
 using Zenranix.Modeler.WebUI.Forms.Widgets.FormCalls;
 using Zenranix.Modeler.Undo;
 
-namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.LayoutContainers
+namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.ScrollContainers
 {
-	internal class LayoutContainerRegionView : FormsElementView<LayoutContainerRegion>, IFormsContainerView,
+	internal class ScrollContainerRegionView : FormsElementView<ScrollContainerRegion>, IFormsContainerView,
 	                                           IDropZoneWithAdd, ICanGrowVertically, IDeterminesHeight
 	{
 		private static readonly Brush collapsibleBrush = new HatchBrush(
@@ -25,7 +25,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.LayoutContainers
 		private readonly MaybeWidgetViewHelper contentsView;
 		private readonly bool isIncognito;
 
-		public LayoutContainerRegionView(LayoutContainerView container, LayoutContainerRegion element)
+		public ScrollContainerRegionView(ScrollContainerView container, ScrollContainerRegion element)
 			: base(container, element)
 		{
 			isIncognito = container.RenderCompact;
@@ -48,7 +48,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.LayoutContainers
 				return
 					Element.Container.ScrollBehavior == ScrollBehavior.PerRegion &&
 					(!Element.IsTopOrBottom || Element.SizeMode != SizeMode.Auto) &&
-					!(Element.Widget as LayoutContainer).Apply(lc => lc.ScrollBehavior == ScrollBehavior.PerRegion);
+					!(Element.Widget as ScrollContainer).Apply(lc => lc.ScrollBehavior == ScrollBehavior.PerRegion);
 			}
 		}
 
@@ -63,14 +63,14 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.LayoutContainers
 			{
 				if (isIncognito)
 				{
-					if (Element.Widget is LayoutContainer) return 0;
+					if (Element.Widget is ScrollContainer) return 0;
 					var placeholder = Element.Widget as Placeholder;
 					if (placeholder != null)
 					{
 						var actualWidget = Container.GetFormView().
 						                             ViewState.Get(placeholder, "PlaceHolderActualViewHelper")
 						                    as MaybeWidgetViewHelper;
-						if (actualWidget.Apply(mwv => (mwv.GetChildren().FirstOrDefault() as LayoutContainerView).Apply(
+						if (actualWidget.Apply(mwv => (mwv.GetChildren().FirstOrDefault() as ScrollContainerView).Apply(
 							lcv => lcv.RenderCompact)))
 						{
 							return 0;
@@ -84,7 +84,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.LayoutContainers
 
 		protected override IDocumentObjectForm GetPropertiesFormObject()
 		{
-			return new LayoutContainerRegionForm(Element);
+			return new ScrollContainerRegionForm(Element);
 		}
 
 		/// <summary>

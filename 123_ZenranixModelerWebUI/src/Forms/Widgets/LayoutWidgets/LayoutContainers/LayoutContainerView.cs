@@ -15,13 +15,13 @@ using Zenranix.Modeler.WebUI.Forms.ViewHelpers;
 using Zenranix.Modeler.WebUI.Properties;
 using Zenranix.Modeler.Undo;
 
-namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.LayoutContainers
+namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.ScrollContainers
 {
 	/// <summary>
 	/// Page-editor view of a layout container; every layout step goes through viewHelper, which
 	/// wraps the region grid in a title bar and width caption unless the view is incognito.
 	/// </summary>
-	public class LayoutContainerView : WidgetView<LayoutContainer>, IFormsContainerView
+	public class ScrollContainerView : WidgetView<ScrollContainer>, IFormsContainerView
 	{
 		readonly IViewHelper viewHelper;
 		readonly IViewHelper layoutViewHelper;
@@ -40,7 +40,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.LayoutContainers
 		static readonly Image removeLeftSidebarIcon = Resources.LayoutRemoveLeftSidebar;
 		static readonly Image removeRightSidebarIcon = Resources.LayoutRemoveRightSidebar;
 
-		public LayoutContainerView(IFormsContainerView container, LayoutContainer widget)
+		public ScrollContainerView(IFormsContainerView container, ScrollContainer widget)
 			: base(container, widget)
 		{
 			var center = CreateViewHelper(Element.Center);
@@ -92,7 +92,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.LayoutContainers
 							: new TopBottomViewHelper(new HeaderView(this), new TopBottomViewHelper(layoutViewHelper, new WidthView(Element), true), true);
 		}
 
-		ViewHelperAndWeight CreateWeightedViewHelper(LayoutContainerRegion region, bool vertical)
+		ViewHelperAndWeight CreateWeightedViewHelper(ScrollContainerRegion region, bool vertical)
 		{
 			return new ViewHelperAndWeight(ConvertRegionSize(region, vertical), CreateViewHelper(region));
 		}
@@ -101,18 +101,18 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.LayoutContainers
 		/// A missing region still gets a helper, so the column and row arithmetic never meets a
 		/// null.
 		/// </summary>
-		IViewHelper CreateViewHelper(LayoutContainerRegion region)
+		IViewHelper CreateViewHelper(ScrollContainerRegion region)
 		{
 			return region == null
 						? new EmptyViewHelper()
-						: new ViewHelperFromDeterminesHeight(new LayoutContainerRegionView(this, region));
+						: new ViewHelperFromDeterminesHeight(new ScrollContainerRegionView(this, region));
 		}
 
 		/// <summary>
 		/// Vertical regions (top, bottom) always get a fixed 40-pixel height; horizontal ones
 		/// follow their size mode.
 		/// </summary>
-		static QualifiedLength ConvertRegionSize(LayoutContainerRegion region, bool vertical)
+		static QualifiedLength ConvertRegionSize(ScrollContainerRegion region, bool vertical)
 		{
 			if (region == null)
 			{
@@ -146,7 +146,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.LayoutContainers
 
 		protected override IDocumentObjectForm GetPropertiesFormObject()
 		{
-			return new LayoutContainerForm(this);
+			return new ScrollContainerForm(this);
 		}
 
 		public override Size CalculateSizeInner(Graphics graphics, int maxWidth)
@@ -251,9 +251,9 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.LayoutContainers
 		/// </summary>
 		class HeaderView : EmptyViewHelper
 		{
-			readonly LayoutContainerView layoutContainerView;
+			readonly ScrollContainerView layoutContainerView;
 
-			public HeaderView(LayoutContainerView containerView)
+			public HeaderView(ScrollContainerView containerView)
 			{
 				layoutContainerView = containerView;
 			}
@@ -292,12 +292,12 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.LayoutContainers
 			const int PADDING = 2;
 
 			static readonly Font font = new Font("Verdana", 8);
-			readonly LayoutContainer layoutContainer;
+			readonly ScrollContainer layoutContainer;
 
 			int height;
 			int textWidth;
 
-			public WidthView(LayoutContainer layoutContainer)
+			public WidthView(ScrollContainer layoutContainer)
 			{
 				this.layoutContainer = layoutContainer;
 			}

@@ -2,7 +2,7 @@ using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using Zenranix.Common;
 
-namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.LayoutContainers
+namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.ScrollContainers
 {
 	/// <summary>
 	/// Stored under the name "LayoutType". Declaration order fixes the values, so Headline is 0.

@@ -1,4 +1,4 @@
-namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.LayoutContainers
+namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.ScrollContainers
 {
 	/// <summary>
 	/// Center and Unknown have no add or remove button.

@@ -1,6 +1,6 @@
 using Zenranix.Modeler.Storage;
 
-namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.LayoutContainers
+namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.ScrollContainers
 {
 	/// <summary>
 	/// Values come from declaration order. Auto is not accepted for sidebar sizes in the layout

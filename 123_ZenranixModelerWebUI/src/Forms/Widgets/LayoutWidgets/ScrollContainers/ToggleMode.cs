@@ -1,4 +1,5 @@
 using System.ComponentModel;
+using Zenranix.Modeler.Storage;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.ScrollContainers
 {
@@ -6,6 +7,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.ScrollContainers
 	/// How a toggled sidebar region interacts with the main content; only the shrink modes carry an
 	/// initial open or closed state.
 	/// </summary>
+	[ModelEnum(Namespaces.Forms, "ToggleMode")]
 	public enum ToggleMode
 	{
 		None,
