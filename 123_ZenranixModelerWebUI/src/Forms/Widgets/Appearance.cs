@@ -114,6 +114,34 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets
             designProperties.Add(value);
         }
 
+        public bool HasDesignProperty(DesignPropertyDefinition property)
+        {
+            return GetDesignPropertyValue(property) != null;
+        }
+
+        public void AddDesignProperty(DesignPropertyValue value)
+        {
+            designProperties.Add(value);
+        }
+
+        /// <summary>
+        /// Sets a compound property (a toggle button group, spacing) to the given values; an empty
+        /// list removes it. The values are read before the old value is removed, so the list may
+        /// be the old value's own.
+        /// </summary>
+        public void SetCompoundDesignPropertyValue(DesignPropertyDefinition property, IList<DesignPropertyValue> values)
+        {
+            var properties = values.ToList();
+            RemoveDesignPropertyValue(property.Name);
+            if (properties.Count == 0)
+                return;
+            var value = new DesignPropertyValue(this) { Key = property.Name };
+            var compound = new CompoundDesignPropertyValue(value);
+            compound.SetProperties(properties);
+            value.Value = compound;
+            designProperties.Add(value);
+        }
+
         public void RemoveDesignProperty(DesignPropertyValue value)
         {
             designProperties.Remove(value);

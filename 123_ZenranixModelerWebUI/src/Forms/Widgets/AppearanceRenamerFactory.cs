@@ -179,7 +179,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets
 			{
 				// Takes the last dotted segment of the argument text, e.g.
 				// "propertyDefinition.Padding" gives "Padding".
-				string text = (spacingType ?? "").Split(".")[^1];
+				string text = (spacingType ?? "").Split('.')[^1];
 				// Old names for spacing are written as key and option joined by "::", e.g. key
 				// "gap" with option "large" gives "gap::large".
 				string oldOption = designPropertyValue.Key + "::" + optionDesignPropertyValue.Option;
@@ -275,7 +275,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets
 			public void Rename()
 			{
 				// A matched old choice is stored as the toggle being on.
-				appearance.SetToggleDesignPropertyValue(propertyDefinition, newValue: true);
+				appearance.SetToggleDesignPropertyValue(propertyDefinition, true);
 				appearance.RemoveDesignProperty(missingOptionDesignProperty);
 			}
 		}

@@ -133,10 +133,11 @@ public class DesignPropertiesCheck(
         // rename target, instead of its own key.
         var propertyDefinition = applicableProperties.FirstOrDefault(p => p.Name == (targetKey ?? property.Key));
 
-        return
-            CheckForUnsupportedProperty(property, propertyDefinition, reportWarnings)
-                .OrElse(() => CheckPropertyType(property, propertyDefinition))
-                .OrElse(() => CheckPropertyOptionValue(property, propertyDefinition));
+        var unsupported = CheckForUnsupportedProperty(property, propertyDefinition, reportWarnings);
+        if (unsupported.HasValue)
+            return unsupported;
+        var typeMismatch = CheckPropertyType(property, propertyDefinition);
+        return typeMismatch.HasValue ? typeMismatch : CheckPropertyOptionValue(property, propertyDefinition);
     }
 
     private static Option<IDesignPropertyError>

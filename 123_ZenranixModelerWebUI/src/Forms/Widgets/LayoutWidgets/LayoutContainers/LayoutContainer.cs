@@ -235,11 +235,11 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.ScrollContainers
             }
         }
 
-        private static readonly HashSet<RegionPosition> allowedEnablePositions = EnumerableUtil.ToSet(
+        private static readonly HashSet<RegionPosition> allowedEnablePositions = EnumerableUtil.ToSet(new[] {
             RegionPosition.Top,
             RegionPosition.Bottom,
             RegionPosition.Left,
-            RegionPosition.Right);
+            RegionPosition.Right});
 
         public bool GetEnabled(RegionPosition position)
         {
@@ -341,7 +341,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.ScrollContainers
 
         public void SwitchLayoutMode()
         {
-            LayoutMode = LayoutMode == LayoutModeType.Headline ? LayoutModeType.Canvas : LayoutModeType.Headline;
+            LayoutMode = LayoutMode == LayoutModeType.Headline ? LayoutModeType.Sidebar : LayoutModeType.Headline;
         }
 
         public override void Check(IProblems problems)
@@ -361,7 +361,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.ScrollContainers
 
                 if (result.Failed)
                 {
-                    problems.AddError(result.ErrorMessage).At(this);
+                    problems.AddErrorIfFailed(result).At(this);
                 }
             }
 
@@ -549,7 +549,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.ScrollContainers
                             // outer one; the wrapper is named "middle" in a vertical outer
                             // container and "center" in a horizontal one.
                             WriteRegionDiv(formWriter.Writer,
-                                region: outerVertical ? "middle" : "center",
+                                regionName: outerVertical ? "middle" : "center",
                                 clazz: "",
                                 style: "",
                                 writeRegionContents: () =>
