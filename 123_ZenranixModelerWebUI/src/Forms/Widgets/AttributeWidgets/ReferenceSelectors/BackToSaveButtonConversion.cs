@@ -43,7 +43,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets.ReferenceSelecto
 						TabIndex = button.TabIndex
 					};
 					// The button is swapped into the tree before FixIDs runs on the replacement.
-					button.Container.ReplaceChild(button, replacement);
+					button.Container.ReplaceChild(button, new[] { replacement });
 					FixIDs(replacement);
 				}
 			}

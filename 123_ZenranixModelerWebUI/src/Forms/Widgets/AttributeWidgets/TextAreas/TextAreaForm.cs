@@ -27,7 +27,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets.TextAreas
 
 		protected override void CollectGeneralControls(IGroup group)
 		{
-			GroupUtil.AddRadioButtonsBool(group, "Grow automatically", "Yes", "No", false, 0).Get(() =>
+			GroupUtil.AddRadioButtonsBool(group, "Grow automatically", "Yes", "No", false, extraVerticalSpace: 0).Get(() =>
 			{
 				return autoGrow;
 			}).Set(v => autoGrow = v);

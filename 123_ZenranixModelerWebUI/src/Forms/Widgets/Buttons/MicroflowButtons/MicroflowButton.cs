@@ -90,7 +90,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.Buttons.MicroflowButtons
 			}
 			var page = ElementUtil.GetForm(this) as Page;
 			if (page != null && !this.IsContainedBy(page.MainWidget)) {
-				return page.FindFormParameter();
+				return page.FindFormParameter().Select(parameter => parameter.Type.EntityId?.Resolve(this)).ValueOrDefault();
 			}
 			return null;
 		}
