@@ -77,7 +77,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets
             {
                 var writer = formWriter.Writer;
                 writer.WriteStartElement("div");
-                writer.WriteAttributeString("data-zenranix-id", context.GetExportID(ID));
+                writer.WriteAttributeString("data-zenranix-id", context.GetExportID(this));
                 writer.WriteAttributeString("class", StringUtil.Minify("form-group " + GetExportClass()));
                 writer.WriteAttributeIfNotEmpty("style", StringUtil.Minify(Style));
 
@@ -96,9 +96,10 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets
                 writer.WriteValue(LabelText.Get(context.LanguageCode));
                 writer.WriteEndElement();
 
-                // The control gets its own ID derived from the widget ID, because the wrapping div
-                // already carries the widget's export ID. -100 is passed when no tab index is set.
-                formWriter.WriteWidgetStartElement(context, GuidUtil.Create(base.ID, "control"), GetClientWidgetType(), FormWriter.GetWidgetProperties(w => WriteWidgetProperties(w, context)), labelInEnclosingDataView.HasValue ? "col-sm-" + (12 - labelInEnclosingDataView) : "", "", this.HasTabIndex ? this.TabIndex : -100, null, ExportTag);
+                // The control gets its own ID (the widget's, for the subcomponent "control"), because
+                // the wrapping div already carries the widget's export ID. -100 is passed when no tab
+                // index is set.
+                formWriter.WriteWidgetStartElement(context, this, GetClientWidgetType(), FormWriter.GetWidgetProperties(w => WriteWidgetProperties(w, context)), labelInEnclosingDataView.HasValue ? "col-sm-" + (12 - labelInEnclosingDataView) : "", "", this.HasTabIndex ? this.TabIndex : -100, null, tag: ExportTag, subcomponentName: "control");
 
                 WriteWidgetContents(formWriter, context);
 

@@ -93,14 +93,14 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.Labels
             xtw.WriteStartElement(GetElementName());
             xtw.WriteAttributeIfNotEmpty("class", GetExportClass().Minify());
             xtw.WriteAttributeIfNotEmpty("style", Style.Minify());
-            xtw.WriteAttributeString("data-zenranix-id", formWriter.GetExportID(context, ID));
+            xtw.WriteAttributeString("data-zenranix-id", context.GetExportID(this));
             var roles = GetExportRoles();
             // The roles attribute is left out entirely when there are no export roles.
             if (roles != null)
                 xtw.WriteAttributeString("data-zenranix-roles", StringUtil.Join(",", roles.Select(r => r.ToString())));
 
             // The caption text is taken in the writer's language.
-            var caption = CaptionText.Get(formWriter.LanguageCode);
+            var caption = CaptionText.Get(context.LanguageCode);
             // Both Windows and Unix line endings split the caption; an empty caption gives one
             // empty line and no br.
             var lines = caption.Split(new[] {"\r\n", "\n"}, StringSplitOptions.None);
