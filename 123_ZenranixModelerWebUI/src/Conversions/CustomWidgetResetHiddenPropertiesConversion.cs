@@ -78,10 +78,10 @@ namespace Zenranix.Modeler.WebUI.Conversions
         public IEnumerable<WidgetProperty> GetAllNullableWidgetProperties(CustomWidget widget)
         {
             return widget.GetAllWidgetProperties().Where(p =>
-                      p.Type.ValueType.Type == Zenranix.ModelSDK.CustomWidgets.WidgetValueTypeEnum.Icon ||
+                      p.Type.ValueType.Type == Forms.Widgets.CustomWidgets.Types.WidgetValueTypeEnum.Icon ||
                       (
-                        (p.Type.ValueType.Type == Zenranix.ModelSDK.CustomWidgets.WidgetValueTypeEnum.String ||
-                        p.Type.ValueType.Type == Zenranix.ModelSDK.CustomWidgets.WidgetValueTypeEnum.Image)
+                        (p.Type.ValueType.Type == Forms.Widgets.CustomWidgets.Types.WidgetValueTypeEnum.String ||
+                        p.Type.ValueType.Type == Forms.Widgets.CustomWidgets.Types.WidgetValueTypeEnum.Image)
                         && p.Value.Type.DefaultType != Zenranix.ModelSDK.CustomWidgets.WidgetValueDefaultTypeEnum.None
                       )
                     );

@@ -50,7 +50,7 @@ namespace Zenranix.Modeler.WebUI.Navigation
         }
 
         [UsedImplicitly]
-        private NavigationProfile(NavigationDocument container) : this(container, "", ProfileKind.Responsive)
+        internal NavigationProfile(NavigationDocument container) : this(container, "", ProfileKind.Responsive)
         {
         }
 
