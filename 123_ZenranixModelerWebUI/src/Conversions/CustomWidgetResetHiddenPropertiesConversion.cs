@@ -82,7 +82,7 @@ namespace Zenranix.Modeler.WebUI.Conversions
                       (
                         (p.Type.ValueType.Type == Forms.Widgets.CustomWidgets.Types.WidgetValueTypeEnum.String ||
                         p.Type.ValueType.Type == Forms.Widgets.CustomWidgets.Types.WidgetValueTypeEnum.Image)
-                        && p.Value.Type.DefaultType != Zenranix.ModelSDK.CustomWidgets.WidgetValueDefaultTypeEnum.None
+                        && p.Value.Type.DefaultType != Zenranix.ModelSDK.CustomWidgets.DefaultTypeEnum.None
                       )
                     );
         }

@@ -4,6 +4,7 @@ using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.WebUI.Forms.Widgets;
 
 namespace Zenranix.Modeler.WebUI.Forms
 {

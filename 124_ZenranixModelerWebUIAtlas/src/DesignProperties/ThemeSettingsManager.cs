@@ -14,6 +14,7 @@ using Zenranix.Modeler.Utility.Logging;
 using Zenranix.Modeler.WebUI.Atlas.Bundling;
 using Zenranix.Modeler.WebUI.Forms.PageTemplates;
 using Zenranix.Modeler.WebUI.Theme;
+using static MoreLinq.Extensions.PartitionExtension;
 using Zenranix.ModelSDK.Client;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;

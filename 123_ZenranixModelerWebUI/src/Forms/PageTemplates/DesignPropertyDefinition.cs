@@ -69,6 +69,17 @@ namespace Zenranix.Modeler.WebUI.Forms.PageTemplates
         public bool IsExcluded => ExcludedBy != null;
 
         /// <summary>
+        /// The platform whose theme settings define the property.
+        /// </summary>
+        public Zenranix.ModelSDK.Client.SupportedPlatform Platform { get; set; }
+
+        /// <summary>
+        /// What the property is defined for: the last part of a model type's SDK name ("Widget",
+        /// "DivContainer"), which takes in its subtypes, or the id of a pluggable widget.
+        /// </summary>
+        public string DefinedFor { get; set; }
+
+        /// <summary>
         /// The options of the property, those of the spacing sides included.
         /// </summary>
         public IEnumerable<DesignPropertyOptionDefinition> AllOptions => Options.Concat(Margin.Concat(Padding).Select(spacing => (DesignPropertyOptionDefinition)spacing));

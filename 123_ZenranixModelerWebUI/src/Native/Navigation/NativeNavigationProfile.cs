@@ -21,6 +21,7 @@ namespace Zenranix.Modeler.WebUI.Native.Navigation
     {
         private readonly UndoAware<NativeHomePage> _nativeHomePage;
         private readonly UndoAwareList<RoleBasedNativeHomePage> roleBasedNativeHomePages;
+        private readonly UndoAwareList<BottomBarItem> bottomBarItems;
         private readonly UndoAware<PageIdentifier> _oldHomePage;
         private readonly UndoAware<bool> _encryptionDbEnabled;
         private readonly UndoAware<bool> _enableLocalFileEncryption;
@@ -30,6 +31,7 @@ namespace Zenranix.Modeler.WebUI.Native.Navigation
         {
             _nativeHomePage = new UndoAware<NativeHomePage>(this, null);
             roleBasedNativeHomePages = new UndoAwareList<RoleBasedNativeHomePage>(this);
+            bottomBarItems = new UndoAwareList<BottomBarItem>(this);
             _oldHomePage = new UndoAware<PageIdentifier>(this, null);
             _encryptionDbEnabled = new UndoAware<bool>(this, false);
             _enableLocalFileEncryption = new UndoAware<bool>(this, false);
@@ -56,6 +58,12 @@ namespace Zenranix.Modeler.WebUI.Native.Navigation
 
         [ModelProperty("RoleBasedNativeHomePages", RetentionType.Owned, SdkName = "roleBasedNativeHomePages", IsPublic = true)]
         public IList<RoleBasedNativeHomePage> RoleBasedNativeHomePages => roleBasedNativeHomePages;
+
+        /// <summary>
+        /// The tabs of the app's bottom bar, in order.
+        /// </summary>
+        [ModelProperty("BottomBarItems", RetentionType.Owned, SdkName = "bottomBarItems", IsPublic = true)]
+        public IList<BottomBarItem> BottomBarItems => bottomBarItems;
 
         /// <summary>
         /// The home page before native home pages could be nanoflows; the conversion moves it.
@@ -103,6 +111,8 @@ namespace Zenranix.Modeler.WebUI.Native.Navigation
             NativeHomePage?.Check(problems);
             foreach (var homePage in roleBasedNativeHomePages)
                 homePage.Check(problems);
+            foreach (var item in bottomBarItems)
+                item.Check(problems);
         }
 
         public override string GetHelpPageName() => "native-navigation";
