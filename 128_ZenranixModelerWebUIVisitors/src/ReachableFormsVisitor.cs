@@ -72,8 +72,8 @@ namespace Zenranix.Modeler.WebUI.Visitors
         {
             /* Do not visit objects of the incorrect platform. */
             var platform = obj.GetPlatform();
-            // Objects with an unknown platform are treated as platform-neutral and kept.
-            if ((platform != SupportedPlatform.Unknown) && (platform != this.platform))
+            // Objects of all platforms (SupportedPlatform.All) are treated as platform-neutral and kept.
+            if ((platform != SupportedPlatform.All) && (platform != this.platform))
             {
                 return false;
             }

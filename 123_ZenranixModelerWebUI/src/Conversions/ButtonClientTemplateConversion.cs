@@ -8,6 +8,7 @@ using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataViews;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataViews.ControlBar;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.ControlBars;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Util;
 using System.Linq;
 

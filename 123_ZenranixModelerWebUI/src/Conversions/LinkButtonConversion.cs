@@ -20,7 +20,7 @@ namespace Zenranix.Modeler.WebUI.Conversions
         protected override ClientAction GetAction(Button button)
         {
             if (button is OldLinkButton originalButton)
-                return new OpenLinkClientAction(null) { LinkType = originalButton.LinkType, Address = originalButton.Address };
+                return new OpenLinkClientAction(null) { LinkType = (Forms.Actions.LinkType)originalButton.LinkType, Address = originalButton.Address };
 
             return null;
         }

@@ -6,7 +6,6 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Forms.Widgets.MenuWidgets;
 using Zenranix.Modeler.WebUI.Navigation;
 using Zenranix.Modeler.WebUI.Projects;
-using ProfileKind = Zenranix.Modeler.Navigation.ProfileKind;
 
 namespace Zenranix.Modeler.WebUI.Conversions {
     /// <summary>

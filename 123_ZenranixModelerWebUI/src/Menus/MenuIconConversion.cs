@@ -2,6 +2,7 @@ using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Projects.Conversions;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.WebUI.Forms.Icons;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Util;
 
 namespace Zenranix.Modeler.WebUI.Menus

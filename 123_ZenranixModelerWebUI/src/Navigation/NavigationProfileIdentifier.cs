@@ -25,7 +25,7 @@ namespace Zenranix.Modeler.WebUI.Navigation
 
         public override Result<IDocument> GetDocument(IHasContext context)
         {
-            return GetNavigation(context).Then<IDocument>(navigation => navigation);
+            return GetNavigation(context).Then<IDocument>(navigation => Result.Success<IDocument>(navigation));
         }
 
         private static Result<NavigationDocument> GetNavigation(IHasContext context)

@@ -74,7 +74,7 @@ namespace Zenranix.Modeler.WebUI.WebPageEditors
 
         private void ApplyAtlasThemeSettingsConversions()
         {
-            themeSettingsManager.ApplyCssFilesConversion(ATLAS_CSS_FILES);
+            themeSettingsManager.ApplyCssFilesConversion(project, ATLAS_CSS_FILES);
         }
 
         /// <summary>

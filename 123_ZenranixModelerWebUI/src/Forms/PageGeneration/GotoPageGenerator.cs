@@ -30,7 +30,7 @@ namespace Zenranix.Modeler.WebUI.Forms.PageGeneration
 			IEntity entity = referenceSelector.AttributePath.AttributeId.ApplyResolve(referenceSelector).Container;
 			// The "_NewEdit" suffix matches the edit-page identifier that OverviewPageGenerator
 			// gives its New and Edit buttons.
-			Documents.Pages.Page page = EditPageGenerator.GenerateNewEditPage(form.Container, entity, true, "_NewEdit");
+			Documents.Pages.Page page = OldEditPageGenerator.GenerateNewEditPage(form.Container, entity, true, "_NewEdit");
 			// If no page was created, the selector keeps its previous go-to page.
 			if (page != null) {
 				referenceSelector.GotoPageSettings.PageId = page.Identifier;
