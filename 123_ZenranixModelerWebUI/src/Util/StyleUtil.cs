@@ -12,7 +12,7 @@ namespace Zenranix.Modeler.WebUI.Util
         /// two parts and are dropped. A repeated property name makes ToDictionary throw. Null input
         /// throws too.
         /// </summary>
-        public static Dictionary<string, string> ConvertInlineCssToReactStyle(string inlineCss)
+        public static Dictionary<string, string> ConvertInlineCssToReactStyle(this string inlineCss)
         {
             // Example: "background-color: red; -webkit-transition: none" gives backgroundColor =
             // red and WebkitTransition = none.

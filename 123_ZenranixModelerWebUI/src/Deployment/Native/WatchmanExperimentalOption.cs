@@ -1,4 +1,4 @@
-using Zenranix.Modeler.Analytics.ApplicationEvents;
+using Zenranix.Modeler.Analytics.Events;
 using ExperimentalFeature = Zenranix.Modeler.Analytics.ExperimentalFeature;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Main;
@@ -12,7 +12,7 @@ namespace Zenranix.Modeler.WebUI.Deployment.Native
 	[Service]
 	public class WatchmanExperimentalOption : ExperimentalOptionBase
 	{
-		public WatchmanExperimentalOption(IModelerSettingsManager modelerSettingsManager, IExperimentalOptionApplicationEventManager experimentalOptionEventManager) : base(modelerSettingsManager, experimentalOptionEventManager)
+		public WatchmanExperimentalOption(IModelerSettingsManager modelerSettingsManager, IAnalyticsEventManager analyticsEventManager) : base(modelerSettingsManager, analyticsEventManager)
 		{
 		}
 

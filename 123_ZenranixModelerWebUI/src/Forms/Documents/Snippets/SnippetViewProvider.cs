@@ -6,6 +6,8 @@ using Zenranix.Modeler.WebUI.Forms.Documents.Bases;
 
 namespace Zenranix.Modeler.WebUI.Forms.Documents.Snippets
 {
+    // the icon images (Theming's Icons), not the namespace Forms.Icons of the page model's icons
+    using Icons = Zenranix.Modeler.Theming.Icons;
     /// <summary>
     /// The Service attribute registers this provider, and the base constructor receives the same
     /// three services.

@@ -27,6 +27,24 @@ namespace Zenranix.Modeler.WebUI.Forms.ViewHelpers.CustomViewHelpers {
         private readonly int padding;
 
         protected abstract int? GetPreferredContentWidth(Graphics graphics);
+        /// <summary>
+        /// The preview gives the background as a CSS color ("#f5f5f5", "white"); none, or one this
+        /// cannot read, paints no background.
+        /// </summary>
+        private static Color ParseColor(string cssColor)
+        {
+            if (string.IsNullOrWhiteSpace(cssColor))
+                return Color.Empty;
+            try
+            {
+                return ColorTranslator.FromHtml(cssColor.Trim());
+            }
+            catch (Exception)
+            {
+                return Color.Empty;
+            }
+        }
+
         protected abstract int GetMinimumContentWidth(Graphics graphics);
         protected abstract void CalculateContentSize(Graphics graphics, int maxWidth);
         protected abstract void SetPreferredContentHeight(int preferredContentHeight);
@@ -35,7 +53,7 @@ namespace Zenranix.Modeler.WebUI.Forms.ViewHelpers.CustomViewHelpers {
         protected PreviewContainerViewHelperBase(ContainerPreviewDefinitionBase props, IReadOnlyList<IDynamicViewHelper> children) : base(props) {
             hasBorders = props.Borders;
             borderRadius = DpiUtil.DpiAware(props.BorderRadius);
-            backgroundColor = props.BackgroundColor;
+            backgroundColor = ParseColor(props.BackgroundColor);
             padding = DpiUtil.DpiAware(props.Padding);
             var borderWidth = props.BorderWidth;
             borderPen = new Pen(FormsDraw.LinePen.Brush, borderWidth)

@@ -3,6 +3,7 @@ using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Forms.Exporter;
 using Zenranix.Modeler.WebUI.PluginWidgets.Export;
+using Zenranix.Modeler.WebUI.Util;
 
 namespace Zenranix.Modeler.WebUI.PluginWidgets.PropertyValues.Web
 {
