@@ -33,7 +33,7 @@ namespace Zenranix.Modeler.WebUI
 		/// </summary>
 		private static void RegisterMergeableOrderedLists()
 		{
-			foreach (var type in TypeCache.GetAllTypes())
+			foreach (var type in Database.TypeCache.GetAllTypes())
 			{
 				foreach (var prop in type.GetProperties(StoragePropertyType.ScalarListProperty, StorageMoment.NonVolatile, true))
 				{

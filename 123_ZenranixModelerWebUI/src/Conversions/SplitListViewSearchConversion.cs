@@ -1,6 +1,7 @@
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Projects.Conversions;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Util;
 
 namespace Zenranix.Modeler.WebUI.Conversions

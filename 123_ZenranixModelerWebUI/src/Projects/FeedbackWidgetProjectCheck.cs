@@ -1,7 +1,6 @@
 namespace Zenranix.Modeler.WebUI.Projects
 {
 	using System.Threading;
-	using MoreLinq;
 	using Zenranix.Modeler.Core.Gui;
 	using Zenranix.Modeler.Common;
 	using Zenranix.Modeler.Core;
@@ -41,7 +40,7 @@ namespace Zenranix.Modeler.WebUI.Projects
 				return;
 			}
 
-			var sprintrProjectId = DIContainer.ServiceLocator.ObsoleteResolve<ISprintrProjectManager>().GetSprintrProjectID(project.FilePath);
+			var sprintrProjectId = Utility.DIContainer.ServiceLocator.ObsoleteResolve<ISprintrProjectManager>().GetSprintrProjectID(project.FilePath);
 			if (sprintrProjectId != null)
 			{
 				// With a linked project, a widget still on the default ID is an error; without

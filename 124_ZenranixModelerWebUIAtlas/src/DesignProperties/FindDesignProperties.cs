@@ -191,7 +191,7 @@ namespace Zenranix.Modeler.WebUI.Atlas.DesignProperties
             if (widgetType != null)
                 return widgetType.Name;
 
-            var typeCaption = TypeCache
+            var typeCaption = Database.TypeCache
                 .GetAllTypes()
                 .Select(t => t.Type)
                 .Where(t => GetSdkName(t) == key)

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Drawing2D;
@@ -27,24 +26,6 @@ namespace Zenranix.Modeler.WebUI.Forms.ViewHelpers.CustomViewHelpers {
         private readonly int padding;
 
         protected abstract int? GetPreferredContentWidth(Graphics graphics);
-        /// <summary>
-        /// The preview gives the background as a CSS color ("#f5f5f5", "white"); none, or one this
-        /// cannot read, paints no background.
-        /// </summary>
-        private static Color ParseColor(string cssColor)
-        {
-            if (string.IsNullOrWhiteSpace(cssColor))
-                return Color.Empty;
-            try
-            {
-                return ColorTranslator.FromHtml(cssColor.Trim());
-            }
-            catch (Exception)
-            {
-                return Color.Empty;
-            }
-        }
-
         protected abstract int GetMinimumContentWidth(Graphics graphics);
         protected abstract void CalculateContentSize(Graphics graphics, int maxWidth);
         protected abstract void SetPreferredContentHeight(int preferredContentHeight);

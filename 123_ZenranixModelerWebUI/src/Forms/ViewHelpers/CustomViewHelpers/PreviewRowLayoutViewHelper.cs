@@ -5,9 +5,12 @@ using Zenranix.Common.Util;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.WidgetPackages;
 using static Zenranix.Modeler.WebUI.WidgetPackages.RowLayoutPreviewDefinition;
+using static MoreLinq.Extensions.PartitionExtension;
 
 namespace Zenranix.Modeler.WebUI.Forms.ViewHelpers.CustomViewHelpers
 {
+    // the column size the preview definition gives (WidgetPackages), not this namespace's copy of it
+    using ColumnSize = Zenranix.Modeler.WebUI.WidgetPackages.ColumnSize;
 
     /// <summary>
     /// Lays out child previews side by side in one row, giving each a column width that adds up to

@@ -29,8 +29,9 @@ namespace Zenranix.Modeler.WebUI.Forms.ViewHelpers.CustomViewHelpers
                 fontStyle |= FontStyle.Italic;
             }
 
-            font = new Font("Segoe UI", props.FontSize, fontStyle);
-            fontColor = props.FontColor;
+            // Without a font size the text takes the size of the default font.
+            font = new Font("Segoe UI", props.FontSize ?? SystemFonts.DefaultFont.Size, fontStyle);
+            fontColor = ParseColor(props.FontColor);
             content = props.Content;
         }
 

@@ -11,6 +11,24 @@ namespace Zenranix.Modeler.WebUI.Forms.ViewHelpers.CustomViewHelpers
 	{
 		public double Grow { get; }
 
+		/// <summary>
+		/// The preview gives colors as CSS colors ("#f5f5f5", "white"); none, or one this cannot
+		/// read, gives Color.Empty, which paints the default.
+		/// </summary>
+		protected static Color ParseColor(string cssColor)
+		{
+			if (string.IsNullOrWhiteSpace(cssColor))
+				return Color.Empty;
+			try
+			{
+				return ColorTranslator.FromHtml(cssColor.Trim());
+			}
+			catch (Exception)
+			{
+				return Color.Empty;
+			}
+		}
+
 		protected PreviewViewHelper(PreviewDefinition props) {
 			this.Grow = props.Grow;
 		}
