@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Drawing2D;
@@ -35,7 +34,7 @@ namespace Zenranix.Modeler.WebUI.Forms.ViewHelpers.CustomViewHelpers {
         protected PreviewContainerViewHelperBase(ContainerPreviewDefinitionBase props, IReadOnlyList<IDynamicViewHelper> children) : base(props) {
             hasBorders = props.Borders;
             borderRadius = DpiUtil.DpiAware(props.BorderRadius);
-            backgroundColor = props.BackgroundColor;
+            backgroundColor = ParseColor(props.BackgroundColor);
             padding = DpiUtil.DpiAware(props.Padding);
             var borderWidth = props.BorderWidth;
             borderPen = new Pen(FormsDraw.LinePen.Brush, borderWidth)
