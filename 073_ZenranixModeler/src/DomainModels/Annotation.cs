@@ -30,8 +30,8 @@ public sealed class Annotation : DocumentObject<IDomainModel>, IAnnotation
     {
         _caption = new UndoAware<string>(this, DEFAULT_CAPTION);
         // Location and width are both flagged as position-dependent.
-        _location = new UndoAware<Location>(this, location, dependsOnPosition: true);
-        _width = new UndoAware<int>(this, DEFAULT_WIDTH, dependsOnPosition: true);
+        _location = new UndoAware<Location>(this, location, purelyVisual: true);
+        _width = new UndoAware<int>(this, DEFAULT_WIDTH, purelyVisual: true);
         _exportLevel = new UndoAware<ExportLevel>(this, ExportLevel.Hidden);
     }
 

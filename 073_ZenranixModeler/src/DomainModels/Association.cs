@@ -39,8 +39,8 @@ namespace Zenranix.Modeler.DomainModels
 			if (child == null) throw new ArgumentNullException("child");
 			this.child = child;
 			// merge: true matches Mergeable = true on the connection properties below.
-			_parentConnection = new UndoAware<Location>(this, parentConnection, merge: true);
-			_childConnection = new UndoAware<Location>(this, childConnection, merge: true);
+			_parentConnection = new UndoAware<Location>(this, parentConnection, purelyVisual: true);
+			_childConnection = new UndoAware<Location>(this, childConnection, purelyVisual: true);
 		}
 
 		/// <summary>

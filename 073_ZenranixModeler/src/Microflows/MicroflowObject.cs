@@ -53,8 +53,8 @@ namespace Zenranix.Modeler.Microflows
 			: base(container)
 		{
 			// Position and size go through UndoAware, so every change to them can be undone.
-			this._relativeMiddlePoint = new UndoAware<Location>(this, relativeMiddlePoint, autoReset: true);
-			this._size = new UndoAware<Dimensions>(this, Dimensions.Empty, autoReset: true);
+			this._relativeMiddlePoint = new UndoAware<Location>(this, relativeMiddlePoint, purelyVisual: true);
+			this._size = new UndoAware<Dimensions>(this, Dimensions.Empty, purelyVisual: true);
 		}
 
 		internal MicroflowObject(IMicroflowObjectCollection container, Location relativeMiddlePoint, Size size)

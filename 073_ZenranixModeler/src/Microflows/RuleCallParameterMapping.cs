@@ -47,11 +47,11 @@ namespace Zenranix.Modeler.Microflows
                 throw new ArgumentNullException("parameterId");
             }
 
-            _parameterId = new UndoAware<RuleParameterIdentifier>(this, parameterId, readOnly: false);
-            _argument = new UndoAware<MicroflowExpression>(this, argument, readOnly: false);
+            _parameterId = new UndoAware<RuleParameterIdentifier>(this, parameterId, purelyVisual: false);
+            _argument = new UndoAware<MicroflowExpression>(this, argument, purelyVisual: false);
             // Seeded with NoExpression so ArgumentModel never returns null, matching the setter's
             // null check.
-            _argumentModel = new UndoAware<Expression>(this, new NoExpression(this), readOnly:  false);
+            _argumentModel = new UndoAware<Expression>(this, new NoExpression(this), purelyVisual: false);
         }
 
         /// <summary>

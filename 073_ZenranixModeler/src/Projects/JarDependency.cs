@@ -65,10 +65,10 @@ namespace Zenranix.Modeler.Projects
 		public JarDependency(ModuleSettings container) : base(container)
 		{
 			// No field here is undoable. All strings start empty and IsIncluded starts true.
-			_groupId = new UndoAware<string>(this, DEFAULT_GROUP_ID, undoable: false);
-			_artifactId = new UndoAware<string>(this, DEFAULT_ARTIFACT_ID, undoable: false);
-			_version = new UndoAware<string>(this, DEFAULT_VERSION, undoable: false);
-			_isIncluded = new UndoAware<bool>(this, DEFAULT_IS_INCLUDED, undoable: false);
+			_groupId = new UndoAware<string>(this, DEFAULT_GROUP_ID, purelyVisual: false);
+			_artifactId = new UndoAware<string>(this, DEFAULT_ARTIFACT_ID, purelyVisual: false);
+			_version = new UndoAware<string>(this, DEFAULT_VERSION, purelyVisual: false);
+			_isIncluded = new UndoAware<bool>(this, DEFAULT_IS_INCLUDED, purelyVisual: false);
 			exclusions = new UndoAwareList<JarDependencyExclusion>(this);
 		}
 

@@ -29,8 +29,8 @@ namespace Zenranix.Modeler.Projects
 		public JarDependencyExclusion(JarDependency container) : base(container)
 		{
 			// Neither field is undoable, and both start as empty strings.
-			_groupId = new UndoAware<string>(this, DEFAULT_GROUP_ID, undoable: false);
-			_artifactId = new UndoAware<string>(this, DEFAULT_ARTIFACT_ID, undoable: false);
+			_groupId = new UndoAware<string>(this, DEFAULT_GROUP_ID, purelyVisual: false);
+			_artifactId = new UndoAware<string>(this, DEFAULT_ARTIFACT_ID, purelyVisual: false);
 		}
 
 		[ModelProperty(

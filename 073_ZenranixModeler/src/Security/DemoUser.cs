@@ -104,10 +104,10 @@ namespace Zenranix.Modeler.Security
         public DemoUser(IProjectSecurity container)
             : base(container)
         {
-            _userName = new UndoAware<string>(this, DEFAULT_USER_NAME, saveDefault: false);
-            _password = new UndoAware<string>(this, DEFAULT_PASSWORD, saveDefault: false);
+            _userName = new UndoAware<string>(this, DEFAULT_USER_NAME, purelyVisual: false);
+            _password = new UndoAware<string>(this, DEFAULT_PASSWORD, purelyVisual: false);
             // No entity by default, which Check reports as an error.
-            _entityId = new UndoAware<EntityIdentifier>(this, null, saveDefault: false);
+            _entityId = new UndoAware<EntityIdentifier>(this, null, purelyVisual: false);
             userRoleIds = new UndoAwareList<UserRoleIdentifier>(this);
         }
 

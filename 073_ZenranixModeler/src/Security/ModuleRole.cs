@@ -72,7 +72,7 @@ namespace Zenranix.Modeler.Security
         {
             this.name = name;
             // With saveDefault false, an empty description is not written out.
-            _description = new UndoAware<string>(this, DEFAULT_DESCRIPTION, saveDefault: false);
+            _description = new UndoAware<string>(this, DEFAULT_DESCRIPTION, purelyVisual: false);
         }
 
         /// <summary>
