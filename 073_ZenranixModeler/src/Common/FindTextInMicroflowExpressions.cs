@@ -22,7 +22,7 @@ namespace Zenranix.Modeler.Common
             var modules = project.GetModules(ModuleCategory.AppStoreAndUser);
             foreach (var module in modules)
             {
-                var microflows = module.GetDocuments<NamedDocument>(includeSubfolders: false).ToList();
+                var microflows = module.GetDocuments(recursive: false).OfType<NamedDocument>().ToList();
                 foreach (var microflow in microflows)
                 {
                     HandleMicroflow(match, microflow);

@@ -25,7 +25,7 @@ namespace Zenranix.Modeler.Common
                 // The domain model is searched separately because it is not among the module's
                 // documents.
                 HandleDocument(match, module.DomainModel);
-                IEnumerable<NamedDocument> documents = module.GetDocuments<NamedDocument>(includeSubfolders: false);
+                IEnumerable<NamedDocument> documents = module.GetDocuments(recursive: false).OfType<NamedDocument>();
                 foreach (var document in documents)
                 {
                     HandleDocument(match, document);

@@ -133,6 +133,11 @@ namespace Zenranix.Modeler.Common
 		Result<IIdentifiable> ResolveUntypedUncached(IHasContext context);
 
 		/// <summary>
+		///     The document that holds the object this identifier refers to.
+		/// </summary>
+		Result<IDocument> GetDocument(IHasContext context);
+
+		/// <summary>
 		///     The text that is shown for this identifier in the debugger.
 		/// </summary>
 		string DebuggerDisplay { get; }

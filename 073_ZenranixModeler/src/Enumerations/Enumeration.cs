@@ -63,6 +63,7 @@ public sealed class Enumeration : NamedDocument, IEnumeration
     {
         values = new List<EnumerationValue>();
         _remoteSource = new UndoAware<RemoteEnumerationSource?>(this, null);
+        _exportLevel = new UndoAware<ExportLevel>(this, ExportLevel.Hidden);
     }
 
     [UsedImplicitly]
@@ -87,6 +88,19 @@ public sealed class Enumeration : NamedDocument, IEnumeration
             // touching the old source's container.
             if (value != null) value.Container = this;
         }
+    }
+
+    private readonly UndoAware<ExportLevel> _exportLevel;
+
+    /// <summary>
+    /// Whether the enumeration is visible outside a protected module; hidden by default. Its values
+    /// take theirs from here.
+    /// </summary>
+    [ModelProperty("ExportLevel", RetentionType.Normal, SdkName = "exportLevel")]
+    public ExportLevel ExportLevel
+    {
+        get => _exportLevel.Value;
+        set => _exportLevel.Value = value;
     }
 
     public string ValuesString

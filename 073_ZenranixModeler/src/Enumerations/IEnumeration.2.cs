@@ -17,7 +17,8 @@ namespace Zenranix.Modeler.Enumerations
 			IDocumentedObject,
 			ICopyable,
 			IDeletable,
-			Zenranix.Modeler.DomainModels.IDomainElement
+			Zenranix.Modeler.DomainModels.IDomainElement,
+			IHasExportLevel
 
 	{
 		/// <summary>
@@ -34,6 +35,14 @@ namespace Zenranix.Modeler.Enumerations
 		/// Gets the values.
 		/// </summary>
 		/// <value>The values.</value>
+		/// <summary>
+		/// The remote service the enumeration comes from; null for an enumeration of the app itself.
+		/// </summary>
+		RemoteEnumerationSource RemoteSource
+		{
+			get;
+		}
+
 		IEnumerable<IEnumerationValue> Values
 		{
 			// The values of this enumeration.

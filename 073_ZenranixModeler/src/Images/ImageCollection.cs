@@ -20,7 +20,7 @@ namespace Zenranix.Modeler.Images
     /// case, which Check reports on.
     /// </summary>
     [ModelClass("Images", "ImageCollection", SdkName = "Images$ImageCollection")]
-    public sealed class MxImageCollection : NamedDocument, IImageCollection
+    public sealed class MxImageCollection : NamedDocument, IImageCollection, IHasExportLevel
     {
         /// <summary>
         /// Storage sees the live list, while callers get a read-only view through Images, so
@@ -81,6 +81,21 @@ namespace Zenranix.Modeler.Images
             : base(container, name)
         {
             images = new UndoAwareList<MxImage>(this);
+            _exportLevel = new UndoAware<ExportLevel>(this, ExportLevel.Hidden);
+        }
+
+        private readonly UndoAware<ExportLevel> _exportLevel;
+
+        /// <summary>
+        /// Whether the collection is visible outside a protected module; hidden by default. Its
+        /// images take theirs from here.
+        /// </summary>
+        [Browsable(false)]
+        [ModelProperty("ExportLevel", RetentionType.Normal, SdkName = "exportLevel")]
+        public ExportLevel ExportLevel
+        {
+            get => _exportLevel.Value;
+            set => _exportLevel.Value = value;
         }
 
         /// <summary>

@@ -133,8 +133,8 @@ namespace Zenranix.Modeler.Json
         private void WriteProperties(IStorageObject obj, ICachedType cachedType, bool onlyPublic, JsonTextWriter writer)
         {
             // With onlyPublic set, only properties marked IsPublic are written; otherwise all
-            // stable storage properties are.
-            foreach (var cachedProperty in cachedType.GetProperties(StoragePropertyType.Both, StorageMoment.Stable, true))
+            // saved contents properties are.
+            foreach (var cachedProperty in cachedType.GetProperties(StoragePropertyType.Contents, StorageMoment.Save, true))
             {
                 if (!onlyPublic || cachedProperty.Attribute.IsPublic)
                 {
@@ -196,7 +196,7 @@ namespace Zenranix.Modeler.Json
                 writer.WriteProperty("height", dimensions.Height);
                 writer.WriteEndObject();
             }
-            else if (typeCache.CanConvertType(property.ElementType) && typeCache.GetConversionType(property.ElementType) == ConversionType.Standard)
+            else if (typeCache.CanConvertType(property.ElementType) && typeCache.GetConversionType(property.ElementType) == ConversionType.String)
             {
                 writer.WriteValue(typeCache.ConvertToStorage(property.ElementType, value));
             }

@@ -1,5 +1,6 @@
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Projects;
+using Zenranix.Modeler.Projects.Postprocessing;
 using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.Operations
@@ -10,7 +11,7 @@ namespace Zenranix.Modeler.Operations
 		public void UpdateInternalDocumentUsages(INamedDocument document, Identifier oldIdentifier)
 		{
 			// Postprocessing runs first so usages are collected from the document's final state.
-			new Postprocessor().Postprocess(document);
+			Postprocessor.PostprocessElementTreeStatic(document);
 			// The identifier after renaming; every reference to the old identifier is rewritten to
 			// this one.
 			Identifier identifier = ((IIdentifiable)document).Identifier;

@@ -38,7 +38,7 @@ namespace Zenranix.Modeler.Operations
 
 		private void UpdateInternalDocumentUsages(INamedDocument document, Identifier oldIdentifier)
 		{
-			postprocessor.Postprocess(document);
+			postprocessor.PostprocessElementTree(document);
 
 			Identifier newIdentifier = document.Identifier;
 			Usages usages = Usages.Collect(document);

@@ -11,6 +11,7 @@ using Zenranix.Modeler.MergeLib;
 using Zenranix.Modeler.Operations;
 using Zenranix.Modeler.Packages.Exceptions;
 using Zenranix.Modeler.Projects;
+using Zenranix.Modeler.Projects.Postprocessing;
 using Zenranix.Modeler.Projects.ProjectExplorers;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.UIFramework.Progress;
@@ -246,7 +247,7 @@ namespace Zenranix.Modeler.Packages
                 // The rename is applied to the package module's own usages before it is copied
                 // into the project, so references inside the module follow the new name.
                 var rename = new IdentifierRename(state.PackageModule.Identifier, new ModuleIdentifier(state.NewModuleName));
-                new Postprocessor().Postprocess(state.PackageModule);
+                Postprocessor.PostprocessElementTreeStatic(state.PackageModule);
                 var usages = Usages.Collect(state.PackageModule);
                 Renamer.ApplyRenames(ObjectUtil.Singleton(rename), usages.GetAllUsages());
                 state.PackageModule.UnsafeRename(state.NewModuleName);

@@ -208,7 +208,7 @@ namespace Zenranix.Modeler.Projects
 
         private static IEnumerable<IStorageUnit> GetDirectChildUnits(ICachedType containerType, IStorageUnit container)
         {
-            return containerType.GetProperties(StoragePropertyType.Relation, StorageMoment.Composite, true)
+            return containerType.GetProperties(StoragePropertyType.Units, StorageMoment.All, true)
                                 .SelectMany(unitProp => unitProp.GetChildren(container))
                                 .Cast<IStorageUnit>();
         }
@@ -228,7 +228,7 @@ namespace Zenranix.Modeler.Projects
                     ((IProjectInternal)projectClone).SetSystemModule((Module)project.GetSystemModule());
                     // Wrapping lets ReplaceUnit later attach a cloned implementation module to the
                     // wrapper alone. Solution modules are left out.
-                    foreach (var protectedModule in project.GetProtectedModules(includeSolutionModules: false))
+                    foreach (var protectedModule in project.GetProtectedModules().Where(pm => !pm.ApiModule.IsSolutionModule))
                     {
                         projectClone.AddProtectedModule(new ProtectedModuleWrapper(protectedModule));
                     }
@@ -309,7 +309,7 @@ namespace Zenranix.Modeler.Projects
             var containerType = Database.TypeCache.GetCachedType(container.GetType());
 
             var replaced = false;
-            foreach (var unitProp in containerType.GetProperties(StoragePropertyType.Relation, StorageMoment.Composite, true))
+            foreach (var unitProp in containerType.GetProperties(StoragePropertyType.Units, StorageMoment.All, true))
             {
                 if (unitProp.IsList)
                 {

@@ -19,9 +19,8 @@ namespace Zenranix.Modeler.Projects.Postprocessing
         public Postprocessor(ProtectedModules.IProtectedModulesUnlocker protectedModulesUnlocker)
         {
             this.protectedModulesUnlocker = protectedModulesUnlocker;
-            // Documents are processed in parallel without scanning dependencies, so only the
-            // documents named in the changes are visited.
-            this.processor = new ChangedDocumentsProcessor<bool>(enableDependencyScanning: false, enableParallelProcessing: true);
+            // Documents are processed in parallel.
+            this.processor = new ChangedDocumentsProcessor<bool>(parallel: true);
         }
 
         /// <summary>
@@ -53,7 +52,7 @@ namespace Zenranix.Modeler.Projects.Postprocessing
         void PostprocessWithChanges(IProject project, ProjectChanges changes)
         {
             // Protected modules are unlocked for the whole run, and resolves share one cache.
-            protectedModulesUnlocker.Do(unlockProtectedModules: true, delegate
+            protectedModulesUnlocker.Do(unlockImplementation: true, delegate
             {
                 ResolveCache.Instance.WithCache(null, () => this.processor.ProcessChangedDocuments(project, changes, PostprocessDocument));
             });
@@ -65,7 +64,7 @@ namespace Zenranix.Modeler.Projects.Postprocessing
         /// </summary>
         public static void PostprocessProjectStatic(IProject project)
         {
-            new ProtectedModules.ProtectedModulesUnlocker().Do(unlockProtectedModules: true, delegate
+            new ProtectedModules.ProtectedModulesUnlocker().Do(unlockImplementation: true, delegate
             {
                 ResolveCache.Instance.WithCache(null, delegate
                 {

@@ -38,7 +38,7 @@ namespace Zenranix.Modeler.Projects.ProjectExplorers
 
         public void CopyFolder([NotNull] IConcreteFolder folder)
         {
-            var allDocuments = folder.GetDocuments(includeNested: true).ToList();
+            var allDocuments = folder.GetDocuments(recursive: true).ToList();
 
             clipboard.SetClipboardWithFiles(CLIPBOARD_TYPE, folder.GetModule(), new[] { folder }, CreateFileMapping(allDocuments));
         }
@@ -91,7 +91,7 @@ namespace Zenranix.Modeler.Projects.ProjectExplorers
             folder.Name = target.GetModule().GetUniqueFolderName(target, folder.Name);
             // Old identifiers are captured for every nested document before the folder is
             // attached, since the rename step needs each one.
-            var ids = folder.GetDocuments(includeNested: true).ToDictionary(doc => doc, doc => doc.Identifier);
+            var ids = folder.GetDocuments(recursive: true).ToDictionary(doc => doc, doc => doc.Identifier);
             target.AddFolder(folder);
 
             foreach (var (document, oldId) in ids)

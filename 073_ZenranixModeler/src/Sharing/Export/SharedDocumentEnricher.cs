@@ -36,7 +36,7 @@ namespace Zenranix.Modeler.Sharing.Export
         {
             // Postprocessing runs first and changes the document, so providers see its
             // postprocessed state.
-            postprocessor.Postprocess(document);
+            postprocessor.PostprocessElementTree(document);
 
             var defaultLanguageCode = document.GetProject().Settings.LanguageSettings.DefaultLanguageCode;
 
