@@ -95,6 +95,7 @@ public static class ColorScheme
 		public static ColorSchemeColor ToolbarButtonHighlight { get; } = new ColorSchemeColor();
 		public static ColorSchemeColor ToolbarSeparator { get; } = new ColorSchemeColor();
 		public static ColorSchemeColor Selection { get; } = new ColorSchemeColor();
+		public static ColorSchemeColor Hover { get; } = new ColorSchemeColor();
 
 		/// <summary>
 		/// Outlines matching the fills of the same name under Background.ActionActivity.

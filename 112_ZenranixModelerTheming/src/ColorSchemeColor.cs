@@ -33,6 +33,14 @@ public class ColorSchemeColor
         return color.FromTheme(ThemeManager.CurrentTheme);
     }
 
+    /// <summary>
+    /// The same colour for GDI+ and WinForms drawing, resolved with the theme active when converted.
+    /// </summary>
+    public static implicit operator System.Drawing.Color(ColorSchemeColor color)
+    {
+        return ((Color)color).ToLegacy();
+    }
+
     internal ColorSchemeValue ValueForTheme(Theme theme)
     {
         // Throws if no value was mapped for this theme.

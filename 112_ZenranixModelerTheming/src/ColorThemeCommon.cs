@@ -75,6 +75,8 @@ internal class ColorThemeCommon : ColorThemeBase
         this[ColorScheme.Border.ToolbarButtonHighlight] = new ColorSchemeValue("#6593CF");
         this[ColorScheme.Border.ToolbarSeparator] = new ColorSchemeValue("#ECEBEC");
         this[ColorScheme.Border.Selection] = new ColorSchemeValue("#0098EC");
+        // The outline of what the mouse is over in the microflow editor, the same blue as a highlighted toolbar button.
+        this[ColorScheme.Border.Hover] = new ColorSchemeValue("#6593CF");
 
         this[ColorScheme.Text.Accent] = midnight90;
         this[ColorScheme.Text.Light] = white;

@@ -53,7 +53,7 @@ namespace Zenranix.Modeler.Microflows
       // The origin is read before the undo step begins, so the connection index is computed
       // against the flow's starting object.
       var origin = flow.Origin;
-      UndoManager.Do(this, "add " + flow.Type(capitalize: true) + " and " + flowObj.Type(capitalize: true), 
+      UndoManager.Do(this, "add " + flow.Type() + " and " + flowObj.Type(), 
         delegate
         {
           var rect = Util.GetRectangle(location, flowObj.DefaultSize);
@@ -71,7 +71,7 @@ namespace Zenranix.Modeler.Microflows
 
     public void AddMicroflowObject(IMicroflowObject flowObj, Rectangle rect)
     {
-      UndoManager.Do(GetDocument(), "add " + flowObj.Type(capitalize: true), 
+      UndoManager.Do(GetDocument(), "add " + flowObj.Type(), 
         delegate
         {
           flowObj.Container = this;
@@ -83,7 +83,7 @@ namespace Zenranix.Modeler.Microflows
 
     public void AddMicroflowObject(IMicroflowObject flowObj, Point location)
     {
-      UndoManager.Do(GetDocument(), "add " + flowObj.Type(capitalize: true), 
+      UndoManager.Do(GetDocument(), "add " + flowObj.Type(), 
         delegate
         {
           flowObj.Container = this;
@@ -95,7 +95,7 @@ namespace Zenranix.Modeler.Microflows
 
     public void AddMicroflowObject(IMicroflowObject flowObj)
     {
-      UndoManager.Do(GetDocument(), "add " + flowObj.Type(capitalize: true), 
+      UndoManager.Do(GetDocument(), "add " + flowObj.Type(), 
         delegate
         {
           flowObj.Container = this;
@@ -114,7 +114,7 @@ namespace Zenranix.Modeler.Microflows
 
     private void MoveToFront(MicroflowObject flowObj, Point middlePoint)
     {
-      UndoManager.Do(GetDocument(), "move " + flowObj.Type(capitalize: true), 
+      UndoManager.Do(GetDocument(), "move " + flowObj.Type(), 
         delegate
         {
           // The last index is drawn last, so moving an object there puts it on top.
