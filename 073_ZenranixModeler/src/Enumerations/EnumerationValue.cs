@@ -26,6 +26,11 @@ public sealed class EnumerationValue : DocumentObject<Enumeration>, IEnumeration
     private static readonly NameConfig nameConfig = NameConfig.AllowEmptyConfig;
     public const string DEFAULT_NAME = "";
 
+    private string name;
+    private Text captionText;
+    private readonly UndoAware<ImageIdentifier?> _imageId;
+    private readonly UndoAware<RemoteEnumerationValue?> _remoteValue;
+
     public EnumerationValue(Enumeration container, string name, string caption, string languageCode)
         : this(container, name)
     {

@@ -4,6 +4,7 @@ using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.VersionControl.Status;
 using Zenranix.Modeler.VersionControl.Api.RevisionMetadata;
+using Zenranix.Modeler.VersionControl.Api.Status;
 
 namespace Zenranix.Modeler.VersionControl
 {

@@ -16,24 +16,24 @@ namespace Zenranix.Modeler.VersionControl
     public static class RevStatusUtil
     {
         /// <summary>
-        /// Precedence is contents conflict, conflict, modified, used, deleted, added, then normal.
+        /// Precedence is contents conflict, tree conflict, modified, moved, deleted, added, then normal.
         /// Reordering the checks changes the status shown. Conflicts are read from the unit itself,
         /// so they win even without a matching status item.
         /// </summary>
         public static ProjectStatusKind GetMaxStatus(IStorageUnit unit, MultiDictionary<System.Guid, ProjectStatusItem> statusItems)
         {
-            if (ConflictUtil.IsConflicted(unit, ProjectStatusKind.ContentsConflict))
-                return ProjectStatusKind.ContentsConflict;
-            if (ConflictUtil.IsConflicted(unit, ProjectStatusKind.Conflict))
-                return ProjectStatusKind.Conflict;
+            if (ConflictUtil.IsConflicted(unit, ProjectStatusKind.ContentsConflicted))
+                return ProjectStatusKind.ContentsConflicted;
+            if (ConflictUtil.IsConflicted(unit, ProjectStatusKind.TreeConflicted))
+                return ProjectStatusKind.TreeConflicted;
 
             // A unit with no recorded items gets an empty collection and ends as Normal.
             var items = statusItems[unit.ID];
 
             if (items.Any(i => i.Status == ProjectStatusKind.Modified))
                 return ProjectStatusKind.Modified;
-            if (items.Any(i => i.Status == ProjectStatusKind.Used))
-                return ProjectStatusKind.Used;
+            if (items.Any(i => i.Status == ProjectStatusKind.Moved))
+                return ProjectStatusKind.Moved;
 
             if (items.Any(i => i.Status == ProjectStatusKind.Deleted))
                 return ProjectStatusKind.Deleted;
@@ -63,12 +63,12 @@ namespace Zenranix.Modeler.VersionControl
                     return EtoIcons.AddSmall;
                 case ProjectStatusKind.Deleted:
                     return EtoIcons.DeletedSmall;
-                case ProjectStatusKind.Used:
+                case ProjectStatusKind.Moved:
                     return EtoIcons.ArrowSmallRight;
                 case ProjectStatusKind.Modified:
                     return EtoIcons.BulletOrange;
-                case ProjectStatusKind.Conflict:
-                case ProjectStatusKind.ContentsConflict:
+                case ProjectStatusKind.TreeConflicted:
+                case ProjectStatusKind.ContentsConflicted:
                     return EtoIcons.ConflictedSmall;
                 default:// Usually ProjectStatusKind.Normal
                     return EtoIcons.RevNormalSmall;

@@ -129,13 +129,13 @@ namespace Zenranix.Modeler.VersionControl
             {
                 return ProjectStatusKind.Modified;
             }
-            if (items.Any(i => i.Status == ProjectStatusKind.Missing))
+            if (items.Any(i => i.Status == ProjectStatusKind.Moved))
             {
-                return ProjectStatusKind.Missing;
+                return ProjectStatusKind.Moved;
             }
-            if (items.Any(i => i.Status == ProjectStatusKind.Removed))
+            if (items.Any(i => i.Status == ProjectStatusKind.Deleted))
             {
-                return ProjectStatusKind.Removed;
+                return ProjectStatusKind.Deleted;
             }
             if (items.Any(i => i.Status == ProjectStatusKind.Added))
             {
@@ -150,9 +150,9 @@ namespace Zenranix.Modeler.VersionControl
             {
                 case ProjectStatusKind.Added:
                     return Icons.AddSmall;
-                case ProjectStatusKind.Removed:
+                case ProjectStatusKind.Deleted:
                     return Icons.DeletedSmall;
-                case ProjectStatusKind.Missing:
+                case ProjectStatusKind.Moved:
                     return Icons.ArrowSmallRight;
                 case ProjectStatusKind.Modified:
                     return Icons.BulletOrange;
@@ -179,9 +179,9 @@ namespace Zenranix.Modeler.VersionControl
             switch (status) {
                 case ProjectStatusKind.Added:
                     return EtoIcons.AddSmall;
-                case ProjectStatusKind.Removed:
+                case ProjectStatusKind.Deleted:
                     return EtoIcons.DeletedSmall;
-                case ProjectStatusKind.Missing:
+                case ProjectStatusKind.Moved:
                     return EtoIcons.ArrowSmallRight;
                 case ProjectStatusKind.Modified:
                     return EtoIcons.BulletOrange;

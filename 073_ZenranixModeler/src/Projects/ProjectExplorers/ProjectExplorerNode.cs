@@ -80,11 +80,11 @@ public abstract class ProjectExplorerNode : Node, IProjectExplorerNode
 
     private static ProjectStatusKind GetProjectStatusKind(IStorageUnit unit, ProjectExplorerTreeInfo info)
     {
-        // Unversioned projects report Unversioned without looking at status items, which are empty
-        // in that case anyway.
+        // Unversioned projects report Normal without looking at status items, which are empty in
+        // that case anyway; no status icon is shown for them.
         if (!info.IsVersioned)
         {
-            return ProjectStatusKind.Unversioned;
+            return ProjectStatusKind.Normal;
         }
 
         return RevStatusUtil.GetMaxStatus(unit, info.StatusItems);
@@ -115,7 +115,7 @@ public abstract class ProjectExplorerNode : Node, IProjectExplorerNode
     private void UpdatePreIcon(ProjectExplorerTreeInfo treeInfo, bool allowPreIcon)
     {
         var showStatus = allowPreIcon && treeInfo.IsVersioned;
-        PreIcon = showStatus ? Status.GetEtoIcon(InheritedStatus) : null;
+        PreIcon = showStatus ? RevStatusUtil.GetEtoIcon(Status, InheritedStatus) : null;
 
         // Excluded documents show a faded version of their status icon.
         if (Object is INamedDocument document && document.Excluded)

@@ -2,6 +2,7 @@ namespace Zenranix.Modeler.Projects.ProjectExplorers;
 
 using System.Collections.Generic;
 using System.Linq;
+using Zenranix.Modeler.VersionControl.Api.Status;
 
 public static class ProjectExplorerNodeExtensions
 {
@@ -17,13 +18,13 @@ public static class ProjectExplorerNodeExtensions
     {
         // Conflict wins over Change. A single conflicting child, whether the conflict is its own
         // or inherited, marks the parent as Conflict.
-        if (children.Any(c => c.Status >= ProjectStatusKind.Conflict || c.InheritedStatus >= InheritedStatus.Conflict))
+        if (children.Any(c => c.Status >= ProjectStatusKind.TreeConflicted || c.InheritedStatus >= InheritedStatus.Conflict))
         {
             return InheritedStatus.Conflict;
         }
 
-        // Any status above Unversioned counts as a change. An empty child list yields Normal.
-        if (children.Any(c => c.Status > ProjectStatusKind.Unversioned || c.InheritedStatus > InheritedStatus.Normal))
+        // Any status above Normal counts as a change. An empty child list yields Normal.
+        if (children.Any(c => c.Status > ProjectStatusKind.Normal || c.InheritedStatus > InheritedStatus.Normal))
         {
             return InheritedStatus.Change;
         }

@@ -13,7 +13,7 @@ namespace Zenranix.Modeler.VersionControl.Status
 
         public override ProjectStatusKind Status
         {
-            get { return ProjectStatusKind.ContentsConflict; }
+            get { return ProjectStatusKind.ContentsConflicted; }
         }
 
         /// <summary>

@@ -21,7 +21,7 @@ namespace Zenranix.Modeler.VersionControl.Status {
 	
 	public class FileContentConflictStatusItem : FileConflictStatusItem {
 		public FileContentConflictStatusItem([NotNull] FileChange fileChange, [NotNull] string projectDir) : base(fileChange, projectDir) { }
-		public override ProjectStatusKind Status => ProjectStatusKind.DataConflict;
+		public override ProjectStatusKind Status => ProjectStatusKind.ContentsConflicted;
 		public override bool CanCompareFile => true;
 	}
 }

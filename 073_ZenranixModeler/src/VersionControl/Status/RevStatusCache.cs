@@ -181,10 +181,10 @@ public class RevStatusCache {
                 continue;
             }
             // Conflicts will always be reported separately.
-            if (diff.Type == DiffItemType.Modified && items.Exists(i => i.UnitID == diff.UnitID && i.Status == ProjectStatusKind.Conflicted)) {
+            if (diff.Type == DiffItemType.Modified && items.Exists(i => i.UnitID == diff.UnitID && i.Status == ProjectStatusKind.ContentsConflicted)) {
                 continue;
             }
-            if ((diff.Type == DiffItemType.Added || diff.Type == DiffItemType.Moved) && items.Exists(i => i.UnitID == diff.UnitID && i.Status == ProjectStatusKind.TreeConflict)) {
+            if ((diff.Type == DiffItemType.Added || diff.Type == DiffItemType.Moved) && items.Exists(i => i.UnitID == diff.UnitID && i.Status == ProjectStatusKind.TreeConflicted)) {
                 continue;
             }
 
@@ -258,10 +258,10 @@ public class RevStatusCache {
     }
 
     private static void CheckConflicts(List<ProjectStatusItem> result, IStorageUnit unit) {
-        if (unit.IsConflicted(ProjectStatusKind.Conflicted)) {
+        if (unit.IsConflicted(ProjectStatusKind.ContentsConflicted)) {
             result.Add(new ContentsConflictStatusItem(unit));
         }
-        if (unit.IsConflicted(ProjectStatusKind.TreeConflict)) {
+        if (unit.IsConflicted(ProjectStatusKind.TreeConflicted)) {
             result.Add(new TreeConflictStatusItem(unit));
         }
     }

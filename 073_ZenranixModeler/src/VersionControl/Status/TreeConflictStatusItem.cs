@@ -15,9 +15,9 @@ namespace Zenranix.Modeler.VersionControl.Status
 		}
 
 		/// <summary>
-		/// A tree conflict always reports its project status as Conflicted.
+		/// A tree conflict always reports its project status as TreeConflicted.
 		/// </summary>
-		public override ProjectStatusKind Status => ProjectStatusKind.Conflicted;
+		public override ProjectStatusKind Status => ProjectStatusKind.TreeConflicted;
 
 		/// <summary>
 		/// The message names the unit as a module, a folder or, for any other unit, a document. A
