@@ -150,9 +150,9 @@ namespace Zenranix.Modeler.DomainModels
         LocalizableString IDescribable.GetCustomDescription(DescriptionType descriptionType)
         {
             var description = LocalizableDescription.Type(GetType());
-            // Levels below ElementExplorer get only the type description. Higher levels append the
+            // Levels below Instance get only the type description. Higher levels append the
             // member name taken from the stored id.
-            if (descriptionType < DescriptionType.ElementExplorer)
+            if (descriptionType < DescriptionType.Instance)
             {
                 return description;
             }

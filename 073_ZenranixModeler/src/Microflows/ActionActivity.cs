@@ -763,11 +763,11 @@ namespace Zenranix.Modeler.Microflows
 			if (Action == null)
 				s.Append("Action");
 			else
-				s.Append(DocumentObjectUtil.GetDescription(Action, DescriptionType.UnspecifiedDescription));
+				s.Append(DocumentObjectUtil.GetDescription(Action, DescriptionType.Type));
 			s.Append(" activity");
 			// Only instance-level descriptions (or higher) add the quoted caption, for example
 			// "Retrieve activity 'Get order'".
-			if (descriptionType >= DescriptionType.InstanceDescription)
+			if (descriptionType >= DescriptionType.Instance)
 				s.Append(" '" + Caption + "'");
 			return s.ToString();
 		}

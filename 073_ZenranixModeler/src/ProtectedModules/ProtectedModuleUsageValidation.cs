@@ -70,7 +70,7 @@ namespace Zenranix.Modeler.ProtectedModules
                 }
                 else
                 {
-                    LocalizableString destinationDescription = destinationDocumentObject.GetDescription(DescriptionType.TypeOnly, terminateWithDot: true);
+                    LocalizableString destinationDescription = destinationDocumentObject.GetDescription(DescriptionType.Type, terminateWithDot: true);
                     problem = new Problem(ProblemSeverity.Error, ProblemDescriptions.CE1613__SELECTED__USAGE_CHECK(destinationDescription, destination.Identifier.ToString(), "no longer exists."));
                     problem.AtProperty(originDocumentObject, propertyName);
                 }

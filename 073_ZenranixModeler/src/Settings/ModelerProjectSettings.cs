@@ -151,8 +151,8 @@ namespace Zenranix.Modeler.Settings
                 localizableString.Concat($" '{BackgroundColor.GetLocalizedCaption().DeCamelCase(false)}'");
             }
 
-            // Uses enum order, so every level above Verbose also gets the type suffix.
-            if (descriptionType >= DescriptionType.Verbose)
+            // Uses enum order, so the Detailed level also gets the type suffix.
+            if (descriptionType >= DescriptionType.Detailed)
             {
                 // ActionActivityType must name a type TypeCache can resolve.
                 var type = Database.TypeCache.GetCachedType(ActionActivityType).Type;

@@ -29,9 +29,9 @@ namespace Zenranix.Modeler.DomainModels.Refs
 		LocalizableString IDescribable.GetCustomDescription(DescriptionType descriptionType)
 		{
 			LocalizableString baseDescription = LocalizableDescription.Type(GetType());
-			// Levels below InList show only the type name. InList and above append the path
+			// Levels below Instance show only the type name. Instance and above append the path
 			// description in brackets.
-			if (descriptionType < DescriptionType.InList)
+			if (descriptionType < DescriptionType.Instance)
 			{
 				return baseDescription;
 			}

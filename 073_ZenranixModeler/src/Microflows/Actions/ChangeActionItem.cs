@@ -305,9 +305,9 @@ namespace Zenranix.Modeler.Microflows.Actions {
 			StringBuilder sb = new StringBuilder();
 			sb.Append(Description.Type(GetType()));
 
-			// Member names are appended only at the Custom level or higher, so lower levels give
+			// Member names are appended only at the Instance level or higher, so lower levels give
 			// just the type name.
-			if (descriptionType >= DescriptionType.Custom) {
+			if (descriptionType >= DescriptionType.Instance) {
 				if (AttributeId != null)
 					sb.Append(" attribute '" + AttributeId.Name + "'");
 				else if (AssociationId != null)
