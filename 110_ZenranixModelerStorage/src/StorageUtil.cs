@@ -150,6 +150,31 @@ namespace Zenranix.Modeler.Storage
             }
         }
 
+        /// <summary>
+        /// Calls work with the object, the property and the value of every primitive property of
+        /// type TProperty of root and the objects under it.
+        /// </summary>
+        public static void ForEachPrimitivePropertyDo<TProperty>(this IStorageObject root, Action<IStorageObject, ICachedProperty, TProperty> work) {
+            Validate.ArgumentNotNull(work, "work");
+
+            foreach (CachedPropertyPointer<TProperty> pointer in GetPrimitiveProperties<TProperty>(root)) {
+                work(pointer.StorageObject, pointer.CachedProperty, pointer.Get());
+            }
+        }
+
+        /// <summary>
+        /// Calls work with the object and a pointer to every primitive property of type TProperty of
+        /// root and the objects under it; the value is read and written through the pointer. The
+        /// properties are collected first, so work may change them.
+        /// </summary>
+        public static void ForEachPropertyDo<TProperty>(this IStorageObject root, Action<IStorageObject, CachedPropertyPointer<TProperty>> work) {
+            Validate.ArgumentNotNull(work, "work");
+
+            foreach (CachedPropertyPointer<TProperty> pointer in GetPrimitiveProperties<TProperty>(root).ToList()) {
+                work(pointer.StorageObject, pointer);
+            }
+        }
+
         public static IEnumerable<CachedPropertyPointer<TProperty>> GetOwnPrimitiveProperties<TProperty>(IStorageObject parent)
         {
             Validate.ArgumentNotNull(parent, "parent");

@@ -169,7 +169,7 @@ namespace Zenranix.Modeler.Microflows
         /// </summary>
         public static Option<(IMicroflowObject, Variable)> FindVariableSource(this MicroflowBase flow, string name)
         {
-            if (name.IsNullOrWhitespace())
+            if (string.IsNullOrWhiteSpace(name))
                 return Option.None;
 
             // A predefined variable such as latestError in nanoflows has no declaring object, so

@@ -208,7 +208,8 @@ public class ModelerWebServer : IModelerWebServer
 			// beats one on "/component".
 			var handler = this.handlers
 				.Where(h => CanHandle(h, context.Request.Url!.AbsolutePath))
-				.MaxBy(h => h.Prefix.Length);
+				.OrderByDescending(h => h.Prefix.Length)
+				.FirstOrDefault();
 
 			if (handler == null)
 			{

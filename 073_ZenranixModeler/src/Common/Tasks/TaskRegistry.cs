@@ -97,6 +97,59 @@ namespace Zenranix.Modeler.Common.Tasks
 			RegisterAction(name, (isEnabled ?? Result.Success()).WithValue(action), categoryName, image, shortcutKeys);
 		}
 
+		/// <summary>
+		/// The form the WinForms editors call, with a System.Drawing image, WinForms shortcut keys
+		/// and a check mark; the image and keys become the Eto ones the task shows, and a check
+		/// mark makes it a toggle.
+		/// </summary>
+		public void RegisterAction(
+			LocalizableString name,
+			Result<Action> actionResult,
+			string categoryName,
+			System.Drawing.Image? image,
+			System.Windows.Forms.Keys shortcutKeys = System.Windows.Forms.Keys.None,
+			bool checkMark = false)
+		{
+			var etoImage = image == null ? null : Theming.ImageConverter.ToEtoImage(image);
+			var etoKeys = Controls.KeysUtil.ConvertKeys(shortcutKeys);
+			if (!actionResult.Successful)
+			{
+				RegisterTask(categoryName, new DisabledTask(name, etoImage, etoKeys, actionResult.ErrorMessage));
+			}
+			else if (checkMark)
+			{
+				RegisterTask(categoryName, new ToggleActionTask(name, etoImage, etoKeys, actionResult.Value!, true));
+			}
+			else
+			{
+				RegisterTask(categoryName, new ActionTask(name, etoImage, etoKeys, actionResult.Value!));
+			}
+		}
+
+		/// <summary>
+		/// The WinForms form of RegisterAction with an action and whether it is enabled.
+		/// </summary>
+		public void RegisterAction(
+			LocalizableString name,
+			Action action,
+			string categoryName,
+			Result? isEnabled,
+			System.Drawing.Image? image,
+			System.Windows.Forms.Keys shortcutKeys = System.Windows.Forms.Keys.None,
+			bool checkMark = false)
+		{
+			RegisterAction(name, (isEnabled ?? Result.Success()).WithValue(action), categoryName, image, shortcutKeys, checkMark);
+		}
+
+		/// <summary>
+		/// An action that opens the given page of the documentation.
+		/// </summary>
+		public void RegisterHelpPageAction(string caption, string helpPageName)
+		{
+			var helpPageOpener = ServiceLocator.ObsoleteResolve<Utility.Help.IHelpPageOpener>();
+			RegisterAction(caption, () => helpPageOpener.OpenHelpPage(helpPageName));
+		}
+
 		public void RegisterToggleAction(
 			LocalizableString name,
 			Action action,
