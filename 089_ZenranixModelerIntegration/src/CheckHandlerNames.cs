@@ -9,6 +9,7 @@ using Zenranix.Modeler.Projects.Changes;
 using Zenranix.Modeler.Projects.Checks;
 using IProjectCheck = Zenranix.Modeler.Projects.Checks.IProjectCheck;
 using Zenranix.Modeler.Utility;
+using static MoreLinq.Extensions.DistinctByExtension;
 
 namespace Zenranix.Modeler.Integration
 {

@@ -46,7 +46,7 @@ namespace Zenranix.Modeler.Integration
       return Localizations.I18n("Published association {0} from entity {1}", AssociationId, ((IDataEntityBase)Container).EntityId);
     }
 
-    private IEntity ContainerEntity => ((IDataEntityBase)Container).Entity;
+    internal IEntity ContainerEntity => ((IDataEntityBase)Container).Entity;
 
     [CanBeNull]
     public IAssociation Association => AssociationId.Resolve(this);

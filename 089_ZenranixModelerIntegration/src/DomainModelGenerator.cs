@@ -71,7 +71,7 @@ namespace Zenranix.Modeler.Integration
 			{
 				var entityName = mappingElement.DisplayMapAutomaticallyName;
 				var entityIdentifier = domainModel.GetUniqueEntityName(entityName, true);
-				var newEntity = new Entity(domainModel, entityIdentifier) { ImageData = mapAutomaticallySettings.ImageData.AsEmptyIfNull() };
+				var newEntity = new Entity(domainModel, entityIdentifier) { ImageData = mapAutomaticallySettings.ImageData ?? new byte[0] };
 				newEntity.SetPersistable(false);
 				domainModel.AddEntity(newEntity);
 				generatedEntities.Add(newEntity);
@@ -285,9 +285,9 @@ namespace Zenranix.Modeler.Integration
 				var owner = !objectMappingElement.GetIsMany() && entity != ancestorEntity ? AssociationOwner.Both : AssociationOwner.Default;
 				if (entity.CanAddAssociation(ancestorEntity, owner))
 				{
-					// The name is made unique; with join "{0}_{1}" an entity Order and ancestor
+					// The name is made unique; with pattern "{0}_{1}" an entity Order and ancestor
 					// Customer give a name like Order_Customer.
-					var name = domainModel.GetUniqueAssociationName(entity.Name, ancestorEntity.Name, anonymous: true, join: "{0}_{1}");
+					var name = domainModel.GetUniqueAssociationName(entity.Name, ancestorEntity.Name, allowNameCapture: true, namePattern: "{0}_{1}");
 					var assoc = entity.AddAssociation(ancestorEntity, name);
 					assoc.Type = AssociationType.Reference;
 					assoc.Owner = owner;

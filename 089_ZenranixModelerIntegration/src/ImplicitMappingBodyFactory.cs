@@ -23,7 +23,7 @@ namespace Zenranix.Modeler.Integration
 				// Items of an array take the singular of the array's name; other elements keep
 				// their own name.
 				childElement.ExposedName = childElement.Container is JsonElement jsonElement && jsonElement.IsArray
-					? jsonElement.ExposedName.Singularize()
+					? Zenranix.Modeler.Utility.StringUtil.Singularize(jsonElement.ExposedName)
 					: childElement.ExposedName;
 			}
 

@@ -104,7 +104,7 @@ namespace Zenranix.Modeler.Integration
             var baseValueMappingElements = baseElement.FlattenOrderByPath().OfType<ValueMappingElement>();
             var valueMappingElements = referenceElement.FlattenOrderByPath().OfType<ValueMappingElement>();
 
-            baseValueMappingElements.Zip(valueMappingElements).ForEach(elements =>
+            baseValueMappingElements.Zip(valueMappingElements, (baseValue, referenceValue) => (baseValue, referenceValue)).ForEach(elements =>
             {
                 elements.Item1.OriginalValue = elements.Item2.OriginalValue;
             });

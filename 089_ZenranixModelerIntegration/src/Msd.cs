@@ -230,7 +230,7 @@ namespace Zenranix.Modeler.Integration
       return actions;
     }
 
-    private IEnumerable<AppServiceActionParameter> GetAppServiceActionParameters(AppServiceAction appServiceAction)
+    internal IEnumerable<AppServiceActionParameter> GetAppServiceActionParameters(AppServiceAction appServiceAction)
     {
       var parameters = new List<AppServiceActionParameter>();
 

@@ -34,7 +34,7 @@ internal static class OpenApiSerializer
         {
             OpenApiFormat.Json => new OpenApiJsonWriter(streamWriter, settings, terseOutput),
             OpenApiFormat.Yaml => new OpenApiYamlWriter(streamWriter, settings),
-            _ => throw new SwitchExpressionException(format),
+            _ => throw new ArgumentOutOfRangeException(nameof(format), format, null),
         };
 
         // The stream writer is left unflushed and undisposed, so its buffered output must reach

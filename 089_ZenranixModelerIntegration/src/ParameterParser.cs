@@ -17,6 +17,7 @@ namespace Zenranix.Modeler.Integration
         /// yield nothing valid.
         /// </summary>
         public static IEnumerable<string> Parse(string input) => Regex.Matches(input, "\\{([^{}]*)\\}")
+            .Cast<Match>()
             .Select(match => match.Value)
             .Select(s => s[1..^1])
             .Where(s => ValidateName(s).Successful);

@@ -42,7 +42,7 @@ public static class ResponseHandlingFactory
         {
             child.ExposedName =
                     child.Container is JsonElement { IsArray: true } parent
-                        ? parent.ExposedName.Singularize()
+                        ? Zenranix.Modeler.Utility.StringUtil.Singularize(parent.ExposedName)
                         : child.ExposedName;
         }
 

@@ -11,12 +11,13 @@ namespace Zenranix.Modeler.Integration
 {
     public static class StringUtil
     {
-        public static void AppendTabs(this StringBuilder stringBuilder, int count = 1)
+        public static StringBuilder AppendTabs(this StringBuilder stringBuilder, int count = 1)
         {
             for (var i = 0; i < count; i++)
             {
                 stringBuilder.Append("\t");
             }
+            return stringBuilder;
         }
 
         /// <summary>

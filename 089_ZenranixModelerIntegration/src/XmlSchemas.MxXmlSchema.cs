@@ -149,7 +149,7 @@ namespace Zenranix.Modeler.Integration
 		/// </summary>
 		private void CheckMaxOccurs(IProblems problems, Schema? newSchema)
 		{
-			IList<ISchemaElement> collection = newSchema.CollectSchemaElements();
+			IEnumerable<ISchemaElement> collection = newSchema.CollectSchemaElements();
 			foreach (ISchemaElement item in collection)
 			{
 				if (item != null && item.ElementType == ElementType.Value && item.MaxOccurs > 100)

@@ -138,7 +138,7 @@ namespace Zenranix.Modeler.Integration.JsonSchema
         {
             var list = existingValue as IList<JSchema> ?? new List<JSchema>();
             var token = JToken.Load(reader);
-            foreach (var item in token.Type == JTokenType.Array ? token.Children() : new[] { token })
+            foreach (var item in token.Type == JTokenType.Array ? (IEnumerable<JToken>)token.Children() : new[] { token })
             {
                 var schema = new JSchema();
                 serializer.Populate(item.CreateReader(), schema);

@@ -40,7 +40,7 @@ namespace Zenranix.Modeler.Integration.ODataServices.Publish
         private void Save(string content, string path)
         {
             // A null or empty path saves nothing and reports no error.
-            if (path.IsNullOrEmpty())
+            if (string.IsNullOrEmpty(path))
             {
                 return;
             }
