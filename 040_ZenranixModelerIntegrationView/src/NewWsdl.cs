@@ -3,6 +3,7 @@ using System.Linq;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.UIFramework.Wizards;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Integration.WebServices;
 
 namespace Zenranix.Modeler.Integration.View
 {

@@ -9,6 +9,7 @@ using Zenranix.Modeler.Controls.Tree;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Integration.WebServices;
 using Zenranix.Modeler.Utility.DIContainer;
 using Zenranix.Modeler.Utility.Trees;
 using Node = Zenranix.Modeler.Utility.Trees.Node;

@@ -4,6 +4,7 @@ using Zenranix.Modeler.DockControls;
 using Zenranix.Modeler.Operations;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Integration.WebServices;
 using DIContainer = Zenranix.Modeler.Utility.DIContainer;
 
 namespace Zenranix.Modeler.Integration.View

@@ -24,8 +24,8 @@ namespace Zenranix.Modeler.Integration
         public DeleteExternalObject(ActionActivity container)
             : base(container)
         {
-            _variableName = new UndoAware<string>(this, DEFAULT_DELETE_VARIABLE_NAME, isUClass: false);
-            _refreshInClient = new UndoAware<bool>(this, DEFAULT_REFRESH_IN_CLIENT, isUClass: false);
+            _variableName = new UndoAware<string>(this, DEFAULT_DELETE_VARIABLE_NAME, false);
+            _refreshInClient = new UndoAware<bool>(this, DEFAULT_REFRESH_IN_CLIENT, false);
         }
 
         public override void Check(IProblems problems)

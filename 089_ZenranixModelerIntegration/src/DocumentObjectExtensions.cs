@@ -3,6 +3,7 @@ using System;
 using Zenranix.Common.Util;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Common.Tasks;
+using Zenranix.Modeler.Core;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Enumerations;
 using Zenranix.Modeler.Internationalization;

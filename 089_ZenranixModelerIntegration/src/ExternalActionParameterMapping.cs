@@ -27,11 +27,11 @@ namespace Zenranix.Modeler.Integration
         public ExternalActionParameterMapping(CallExternalAction container)
             : base(container)
         {
-            _parameterName = new UndoAware<string>(this, DEFAULT_PARAMETER_NAME, isUClass: false);
+            _parameterName = new UndoAware<string>(this, DEFAULT_PARAMETER_NAME, false);
             // Starts as an unknown type, so the type storage is never null.
-            _parameterType = new UndoAware<DataTypeStorage>(this, new UnknownType(this), isUClass: false);
-            _canBeEmpty = new UndoAware<bool>(this, DEFAULT_CAN_BE_EMPTY, isUClass: false);
-            _argument = new UndoAware<MicroflowExpression>(this, null, isUClass: false);
+            _parameterType = new UndoAware<DataTypeStorage>(this, new UnknownType(this), false);
+            _canBeEmpty = new UndoAware<bool>(this, DEFAULT_CAN_BE_EMPTY, false);
+            _argument = new UndoAware<MicroflowExpression>(this, null, false);
             includedAssociations = new UndoAwareList<IncludedAssociation>(this);
         }
 

@@ -319,15 +319,15 @@ namespace Zenranix.Modeler.Integration
 			// Every field is undo-aware, so setting any property is recorded by the undo manager;
 			// strings start empty and identifiers null.
 			rootMappingElements = new UndoAwareList<IObjectMappingElement>(this);
-			_xmlSchemaId = new UndoAware<XmlSchemaIdentifier>(this, null, dependsOnDocument: false);
-			_jsonStructureId = new UndoAware<JsonStructureIdentifier>(this, null, dependsOnDocument: false);
-			_rootElementName = new UndoAware<string>(this, "", dependsOnDocument: false);
-			_importedWebServiceId = new UndoAware<ImportedWebServiceIdentifier>(this, null, dependsOnDocument: false);
-			_serviceName = new UndoAware<string>(this, "", dependsOnDocument: false);
-			_operationName = new UndoAware<string>(this, "", dependsOnDocument: false);
-			_messageDefinitionId = new UndoAware<MessageDefinitionIdentifier>(this, null, dependsOnDocument: false);
-			_mappingSourceReference = new UndoAware<MappingSourceReference>(this, null, dependsOnDocument: false);
-			_publicName = new UndoAware<string>(this, "", dependsOnDocument: false);
+			_xmlSchemaId = new UndoAware<XmlSchemaIdentifier>(this, null, false);
+			_jsonStructureId = new UndoAware<JsonStructureIdentifier>(this, null, false);
+			_rootElementName = new UndoAware<string>(this, "", false);
+			_importedWebServiceId = new UndoAware<ImportedWebServiceIdentifier>(this, null, false);
+			_serviceName = new UndoAware<string>(this, "", false);
+			_operationName = new UndoAware<string>(this, "", false);
+			_messageDefinitionId = new UndoAware<MessageDefinitionIdentifier>(this, null, false);
+			_mappingSourceReference = new UndoAware<MappingSourceReference>(this, null, false);
+			_publicName = new UndoAware<string>(this, "", false);
 		}
 
 		public IList<IMappingElement> GetChildren()

@@ -195,7 +195,7 @@ namespace Zenranix.Modeler.Integration
                 // error.
                 if (string.IsNullOrEmpty(EntitySetName))
                 {
-                    yield return new Problem(ProblemSeverity.Error, ProblemDescriptions.CE6659__ENTITY_SET_CANNOT_BE_EMPTY(Container.Name)).At(Container);
+                    yield return (Problem)new Problem(ProblemSeverity.Error, ProblemDescriptions.CE6659__ENTITY_SET_CANNOT_BE_EMPTY(Container.Name)).At(Container);
                 }
 
                 if (SchemaEntity is null)
@@ -212,12 +212,12 @@ namespace Zenranix.Modeler.Integration
                     if (schemaEntities.Count == 1)
                     {
                         var newSchemaEntity = schemaEntities.First();
-                        yield return new Problem(ProblemSeverity.Error, ProblemDescriptions.CE6662__ENTITY_SET_NOT_FOUND(EntitySetName)).At(Container).At(ConsumedODataService).AddTasks(
+                        yield return (Problem)new Problem(ProblemSeverity.Error, ProblemDescriptions.CE6662__ENTITY_SET_NOT_FOUND(EntitySetName)).At(Container).At(ConsumedODataService).AddTasks(
                             this.UpdateAction("capability 'Readable'", () => Container.MakeNonReadable(SourceDocumentId, newSchemaEntity)));
                     }
                     else
                     {
-                        yield return new Problem(ProblemSeverity.Error, ProblemDescriptions.CE6611__CONSUMED_SERVICE_DOES_NOT_CONTAIN_SPECIFIED_VIRTUAL_ENTITY(Container.Name, SourceDocumentId?.Name)).At(Container).At(ConsumedODataService);
+                        yield return (Problem)new Problem(ProblemSeverity.Error, ProblemDescriptions.CE6611__CONSUMED_SERVICE_DOES_NOT_CONTAIN_SPECIFIED_VIRTUAL_ENTITY(Container.Name, SourceDocumentId?.Name)).At(Container).At(ConsumedODataService);
                     }
                 }
             }
@@ -259,8 +259,8 @@ namespace Zenranix.Modeler.Integration
 
         private void CheckForUnsupportedAssociations(IProblems problems)
         {
-            // Bound associations are included, in both directions.
-            foreach (var association in Container.GetAssociations(true, AssociationDirection.Both, AllowedAssociationType.All, includeBoundAssociations: true).Where(HasUnsupportedSource))
+            // Every association, in both directions.
+            foreach (var association in Container.GetAssociations(true, AssociationDirection.Both, AllowedAssociationType.All).Where(HasUnsupportedSource))
             {
                 problems.AddError(ProblemDescriptions.CE6613__ASSOCIATION_OF_VIRTUAL_ENTITY_HAS_NO_MAPPED_NAVIGATION(association.Name, EntityTypeName)).At(association);
             }
@@ -496,16 +496,16 @@ namespace Zenranix.Modeler.Integration
         public ODataRemoteEntitySource(DomainModels.IEntity container)
             : base(container)
         {
-            _sourceDocumentId = new UndoAware<ConsumedODataServiceIdentifier>(this, null, outer: false);
-            _entityTypeName = new UndoAware<string>(this, DEFAULT_ENTITY_TYPE_NAME, outer: false);
-            _entitySetName = new UndoAware<string>(this, DEFAULT_ENTITY_SET_NAME, outer: false);
-            _key = new UndoAware<ODataKey>(this, null, outer: false);
-            _countable = new UndoAware<bool>(this, DEFAULT_COUNTABLE, outer: false);
-            _creatable = new UndoAware<bool>(this, DEFAULT_CREATABLE, outer: false);
-            _deletable = new UndoAware<bool>(this, DEFAULT_DELETABLE, outer: false);
-            _topSupported = new UndoAware<bool>(this, DEFAULT_TOP_SUPPORTED, outer: false);
-            _skipSupported = new UndoAware<bool>(this, DEFAULT_SKIP_SUPPORTED, outer: false);
-            _createChangeLocally = new UndoAware<bool>(this, DEFAULT_CREATE_CHANGE_LOCALLY, outer: false);
+            _sourceDocumentId = new UndoAware<ConsumedODataServiceIdentifier>(this, null, false);
+            _entityTypeName = new UndoAware<string>(this, DEFAULT_ENTITY_TYPE_NAME, false);
+            _entitySetName = new UndoAware<string>(this, DEFAULT_ENTITY_SET_NAME, false);
+            _key = new UndoAware<ODataKey>(this, null, false);
+            _countable = new UndoAware<bool>(this, DEFAULT_COUNTABLE, false);
+            _creatable = new UndoAware<bool>(this, DEFAULT_CREATABLE, false);
+            _deletable = new UndoAware<bool>(this, DEFAULT_DELETABLE, false);
+            _topSupported = new UndoAware<bool>(this, DEFAULT_TOP_SUPPORTED, false);
+            _skipSupported = new UndoAware<bool>(this, DEFAULT_SKIP_SUPPORTED, false);
+            _createChangeLocally = new UndoAware<bool>(this, DEFAULT_CREATE_CHANGE_LOCALLY, false);
         }
 
         public void CollectUsages(AddUsageCallback addUsage)

@@ -9,7 +9,7 @@ namespace Zenranix.Modeler.Integration
 {
     [ModelClass("Rest", "PublishedRestResourceImpl", SdkName = "Rest$PublishedRestResource")]
     [SelectableElement, UIName("OData resource")]
-    public sealed class PublishedODataResource : PublishedResource, IPublishedResource
+    public sealed class PublishedODataResource : PublishedResource, IPublishedResource, IHasPublicDocumentation
     {
         #region Constants
 

@@ -131,7 +131,7 @@ namespace Zenranix.Modeler.Integration.WebServices
 
 			if (description == null)
 			{
-				problems.AddError("No service description imported.").At(this);
+				problems.AddError(ProblemDescriptions.CE0240__NO_SERVICE_DESCRIPTION_IMPORTED).At(this);
 			}
 			else
 			{
