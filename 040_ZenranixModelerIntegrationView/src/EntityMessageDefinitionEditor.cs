@@ -98,7 +98,7 @@ namespace Zenranix.Modeler.Integration.View
                 .Set(v => messageDefinitionName = v)
                 .Validate(() => this.ValidateName());
 
-            generalGroupBox.AddIdentifierSelector(messageDefinition, "&Entity", SelectEntity)
+            generalGroupBox.AddIdentifierSelector<EntityIdentifier, IEntity>(messageDefinition, "&Entity", SelectEntity)
                 .Get(() => messageDefinition.ExposedEntity != null ? messageDefinition.ExposedEntity.EntityId : null)
                 .Set(v =>
                      {

@@ -21,7 +21,7 @@ namespace Zenranix.Modeler.Integration.View
 		/// </summary>
 		public override void CollectControls(IGroup grp, IMicroflowAction action)
 		{
-			grp.AddIdentifierSelector(action, DefaultParameterName, exportMapping => SelectExportMapping(action, exportMapping))
+			grp.AddIdentifierSelector<ExportMappingIdentifier, ExportMapping>(action, DefaultParameterName, exportMapping => SelectExportMapping(action, exportMapping))
 				.Get(() => ParameterValue.ExportMappingId)
 				.Set(v => ParameterValue.ExportMappingId = v);
 		}

@@ -40,7 +40,7 @@ namespace Zenranix.Modeler.Integration.View
 		public void CollectControls(IGroup group)
 		{
 			GroupBoxSpec grp = group.AddGroupBox("Import mapping");
-			grp.AddIdentifierSelector(importMappingCall, "Mapping", SelectImportMapping).Get(() => importMappingCall.MappingId)
+			grp.AddIdentifierSelector<ImportMappingIdentifier, ImportMapping>(importMappingCall, "Mapping", SelectImportMapping).Get(() => importMappingCall.MappingId)
 				.Set(delegate (ImportMappingIdentifier v)
 				{
 					importMappingCall.SetMappingId(v);

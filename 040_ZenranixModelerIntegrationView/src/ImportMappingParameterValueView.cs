@@ -21,7 +21,7 @@ namespace Zenranix.Modeler.Integration.View
 		/// </summary>
 		public override void CollectControls(IGroup grp, IMicroflowAction action)
 		{
-			grp.AddIdentifierSelector(action, DefaultParameterName, importMapping => SelectImportMapping(action, importMapping))
+			grp.AddIdentifierSelector<ImportMappingIdentifier, ImportMapping>(action, DefaultParameterName, importMapping => SelectImportMapping(action, importMapping))
 				.Get(() => ParameterValue.ImportMappingId)
 				.Set(v => ParameterValue.ImportMappingId = v);
 		}

@@ -1,4 +1,5 @@
 using Zenranix.Modeler.Common;
+using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Grids;
@@ -25,7 +26,7 @@ namespace Zenranix.Modeler.Integration.View
 
 			var behaviorGroup = GroupUtil.AddGroupBox(grp, "Behavior");
 			// The entity selector is built with the true flag, as for the service constant.
-			behaviorGroup.AddIdentifierSelector(mapping, "Entity parameter",
+			behaviorGroup.AddIdentifierSelector<EntityIdentifier, IEntity>(mapping, "Entity parameter",
 						entity => CommonSelectors.SelectEntity(mapping, entity, true))
 						.Get(() => mapping.ParameterEntityId)
 						.Set(v => mapping.ParameterEntityId = v);

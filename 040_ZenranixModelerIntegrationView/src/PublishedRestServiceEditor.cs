@@ -267,7 +267,7 @@ namespace Zenranix.Modeler.Integration.View
             operationPg.AddTextBox("&Example location")
                 .Get(() => operation.Location(applicationRootUrlProvider.ApplicationRootUrl(operation.GetProject())));
 
-            operationPg.AddIdentifierSelector(operation, "M&icroflow", SelectMicroflow)
+            operationPg.AddIdentifierSelector<MicroflowIdentifier, IMicroflow>(operation, "M&icroflow", SelectMicroflow)
                 .Get(() => operation.MicroflowId)
                 .Set(v => operation.MicroflowId = v);
 
@@ -308,7 +308,7 @@ namespace Zenranix.Modeler.Integration.View
                 operation.Microflow.ReturnType.IsObjectOrList ||
                 operation.ExportMappingId != null)
             {
-                responseGrp.AddIdentifierSelector(operation, "E&xport mapping", SelectExportMapping)
+                responseGrp.AddIdentifierSelector<ExportMappingIdentifier, ExportMapping>(operation, "E&xport mapping", SelectExportMapping)
                     .Get(() => operation.ExportMappingId)
                     .Set(v => operation.ExportMappingId = currentExportMappingId = v);
             }

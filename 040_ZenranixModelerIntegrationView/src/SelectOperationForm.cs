@@ -129,9 +129,10 @@ namespace Zenranix.Modeler.Integration.View
                 return;
             }
 
-            var importedWebService = FolderUtil.CreateAndSaveDocument<ImportedWebService>(module);
-            if (importedWebService != null)
+            var createdWebService = FolderUtil.CreateAndSaveDocument<ImportedWebService>(module);
+            if (createdWebService.HasValue)
             {
+                var importedWebService = createdWebService.Value;
                 DocumentUtil.Edit(importedWebService);
                 // The tree is rebuilt and the first operation of the new import's root service is
                 // preselected. If the description has no service or no operation, null is passed

@@ -78,17 +78,17 @@ namespace Zenranix.Modeler.DataBroker.View
             var connectionGroup = grp.AddGroupBox("Connection");
             // Url, username and password each refer to a Constant document rather than holding the
             // value; each change is an undoable step.
-            connectionGroup.AddIdentifierSelector(service, "Broker Url",
+            connectionGroup.AddIdentifierSelector<ConstantIdentifier, Constant>(service, "Broker Url",
                 v => SelectConstant(v, "Url"))
                 .Get(() => service.BrokerUrlId)
                 .Set(v => UndoManager.PropDo(service, "broker Url", () => service.BrokerUrlId = v));
 
-            connectionGroup.AddIdentifierSelector(service, "Username",
+            connectionGroup.AddIdentifierSelector<ConstantIdentifier, Constant>(service, "Username",
                 v => SelectConstant(v, "Username"))
                 .Get(() => service.BrokerUsernameId)
                 .Set(v => UndoManager.PropDo(service, "username", () => service.BrokerUsernameId = v));
 
-            connectionGroup.AddIdentifierSelector(service, "Password",
+            connectionGroup.AddIdentifierSelector<ConstantIdentifier, Constant>(service, "Password",
                     v => SelectConstant(v, "Password"))
                     .Get(() => service.BrokerPasswordId)
                     .Set(v => UndoManager.PropDo(service, "password", () => service.BrokerPasswordId = v));

@@ -162,7 +162,7 @@ namespace Zenranix.Modeler.Integration.View.Rest
             if (parameter.ParameterType == RestOperationParameterType.Body)
             {
                 var tab1 = grp.AddGroupBox("Mapping");
-                tab1.AddIdentifierSelector(parameter, "&Import mapping", SelectImportMapping)
+                tab1.AddIdentifierSelector<ImportMappingIdentifier, ImportMapping>(parameter, "&Import mapping", SelectImportMapping)
                     .Get(() => importMappingId)
                     .Set(v =>
                     {

@@ -31,7 +31,7 @@ namespace Zenranix.Modeler.Integration
 				case AppServiceLocationEnum.Constant:
 					// A new constant is proposed under the service name plus "Location" and is
 					// seeded by InitConstant.
-					configuration.AddIdentifierSelector(document, "Constant", constant => CommonSelectors.SelectDocument(document, constant, true, document.Name + "Location", InitConstant, ModuleCategory.ExecutionEnvironment))
+					configuration.AddIdentifierSelector<ConstantIdentifier, Constant>(document, "Constant", constant => CommonSelectors.SelectDocument(document, constant, true, document.Name + "Location", InitConstant, ModuleCategory.ExecutionEnvironment))
 						.Get(() => document.LocationConstantId).Set(v => document.LocationConstantId = v);
 					break;
 

@@ -66,7 +66,7 @@ namespace Zenranix.Modeler.Integration
 			switch (consumedAppService.AppServiceLocation)
 			{
 				case AppServiceLocationEnum.Constant:
-					configuration.AddIdentifierSelector(consumedAppService, "Constant", constant => CommonSelectors.SelectDocument(consumedAppService, constant, true, consumedAppService.Name + "Location", InitConstant, ModuleCategory.ExecutionEnvironment))
+					configuration.AddIdentifierSelector<ConstantIdentifier, Constant>(consumedAppService, "Constant", constant => CommonSelectors.SelectDocument(consumedAppService, constant, true, consumedAppService.Name + "Location", InitConstant, ModuleCategory.ExecutionEnvironment))
 						.Get(() => consumedAppService.LocationConstantId).Set(v => consumedAppService.LocationConstantId = v);
 					break;
 
