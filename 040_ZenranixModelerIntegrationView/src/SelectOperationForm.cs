@@ -9,6 +9,7 @@ using Zenranix.Modeler.Controls.Tree;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Integration.WebServices;
 using Zenranix.Modeler.Utility.DIContainer;
 using Zenranix.Modeler.Utility.Trees;
 using Node = Zenranix.Modeler.Utility.Trees.Node;
@@ -128,9 +129,10 @@ namespace Zenranix.Modeler.Integration.View
                 return;
             }
 
-            var importedWebService = FolderUtil.CreateAndSaveDocument<ImportedWebService>(module);
-            if (importedWebService != null)
+            var createdWebService = FolderUtil.CreateAndSaveDocument<ImportedWebService>(module);
+            if (createdWebService.HasValue)
             {
+                var importedWebService = createdWebService.Value;
                 DocumentUtil.Edit(importedWebService);
                 // The tree is rebuilt and the first operation of the new import's root service is
                 // preselected. If the description has no service or no operation, null is passed
