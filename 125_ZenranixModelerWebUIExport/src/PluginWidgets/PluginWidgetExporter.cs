@@ -22,7 +22,7 @@ namespace Zenranix.Modeler.WebUI.Export.PluginWidgets
         private static void WriteWidgetJson(PluginWidget widget, IJsObjectWriter writer, IWebExportContext context)
         {
             writer.Property("$widgetId").WriteValue(context.GetExportID(widget, null));
-            writer.Property("widget").WriteValue(widget.Type);
+            writer.Property("widget").WriteValue(widget.PluginWidgetName);
             writer.Property("props").WriteObject(propsWriter =>
             {
                 // Each property writes its own members into the "props" object.

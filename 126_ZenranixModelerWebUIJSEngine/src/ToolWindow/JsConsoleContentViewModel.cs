@@ -44,6 +44,24 @@ namespace Zenranix.Modeler.WebUI.JSEngine.ToolWindow
 		public event Action WidgetFilterChanged;
 		public bool ScrollLock { get; set; }
 
+		/// <summary>
+		/// Every level is shown and no widget filter is set at first; the store's changes reload
+		/// the grid.
+		/// </summary>
+		public JsConsoleContentViewModel(ILogStore logStore, IDialogs dialogs)
+		{
+			this.logStore = logStore;
+			this.dialogs = dialogs;
+			logLevels = new HashSet<Zenranix.Modeler.Utility.Logging.LogLevel>
+			{
+				Zenranix.Modeler.Utility.Logging.LogLevel.Info,
+				Zenranix.Modeler.Utility.Logging.LogLevel.Warning,
+				Zenranix.Modeler.Utility.Logging.LogLevel.Error,
+			};
+			widgetTypes = new HashSet<string>();
+			logStore.LogLinesChanged += () => LogLinesChanged?.Invoke();
+		}
+
 		public IEnumerable<LogLine> GetLogLines()
 		{
 			// An empty widget set passes every line; otherwise only lines whose Source is in the

@@ -40,7 +40,7 @@ namespace Zenranix.Modeler.WebUI.JSEngine.ToolWindow
 			scrollLockButton = this.AddToggleButton(EtoIcons.Lock, "Scroll Lock");
 			scrollLockButton.PropertyChanged += OnScrollLockChanged;
 
-			filterMenu = this.AddMenu(null, "", new List<MenuItemModel>(), "", ToolBarItemAlignment.Right);
+			filterMenu = this.AddMenu(new List<MenuItemModel>(), null, "", "", ToolBarItemAlignment.Right);
 
 			// View model events can fire off the UI thread, so each update is invoked on the
 			// application thread.

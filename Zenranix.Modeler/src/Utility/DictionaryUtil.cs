@@ -34,5 +34,19 @@ namespace Zenranix.Modeler.Utility
         {
             return dictionary.TryGetValue(key, out var value) ? value : defaultValue;
         }
+
+        /// <summary>
+        /// Adds the value under the key when the key is absent and tells whether it did
+        /// (Dictionary.TryAdd of newer frameworks).
+        /// </summary>
+        public static bool TryAdd<TKey, TValue>(this IDictionary<TKey, TValue> dictionary, TKey key, TValue value)
+        {
+            if (dictionary.ContainsKey(key))
+            {
+                return false;
+            }
+            dictionary.Add(key, value);
+            return true;
+        }
     }
 }

@@ -83,6 +83,22 @@ namespace Zenranix.Modeler.Utility
         }
 
         /// <summary>
+        /// The items' texts, one per line.
+        /// </summary>
+        public static string Separated<T>(this IEnumerable<T> items)
+        {
+            return items.Separated(Environment.NewLine);
+        }
+
+        /// <summary>
+        /// The first item that is not null, or null when there is none.
+        /// </summary>
+        public static T FirstNotNull<T>(this IEnumerable<T> items) where T : class
+        {
+            return items.FirstOrDefault(item => item != null);
+        }
+
+        /// <summary>
         /// The top item of the stack, when there is one (Stack.TryPeek of newer frameworks).
         /// </summary>
         public static bool TryPeek<T>(this Stack<T> stack, out T result)

@@ -109,8 +109,8 @@ namespace Zenranix.Modeler.WebUI.Export.Native.Jsx
 					// The cast holds because Element returns parent.Indented, and parent is this
 					// JsxWriter.
 					var widgetWriter = (JsxWriter)arrWriter.Element();
-					dependencyTracker.AddWidgetDependency(w.Type);
-					var widgetName = dependencyTracker.GetInstantiatedWidgetName(w.Type);
+					dependencyTracker.AddWidgetDependency(w.PluginWidgetName);
+					var widgetName = dependencyTracker.GetInstantiatedWidgetName(w.PluginWidgetName);
 					using (var elWriter = new JsxElementWriter(widgetWriter.writer, widgetWriter.indent, widgetWriter, widgetName))
 					{
 						writeWidget(w, context, dependencyTracker, elWriter);
