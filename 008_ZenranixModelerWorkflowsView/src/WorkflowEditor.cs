@@ -26,6 +26,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebEditors;
 using Zenranix.Modeler.WebEditors.Common;
 using Zenranix.Modeler.WebEditors.Pool;
+using Zenranix.Modeler.WebUI.Gui.WebPageEditors;
 using Zenranix.Modeler.Workflows.Model;
 using Zenranix.Modeler.Workflows.View.Analytics;
 using Zenranix.Modeler.Workflows.View.Sdk;
@@ -301,7 +302,7 @@ namespace Zenranix.Modeler.Workflows.View
     private void ShowContextMenu(IWorkflowElementView view)
     {
       var problemHighlightItems = ProblemHighlight.GetContextMenuItems(view.UntypedElement).ToList();
-      var contextMenuItems = ContextMenuGenerator.GetMenuItems(view, this);
+      var contextMenuItems = ContextMenuGenerator.GetMenuItems(view, this, 0, 0);
 
       if (!problemHighlightItems.Any() && !contextMenuItems.Any())
       {
@@ -350,7 +351,7 @@ namespace Zenranix.Modeler.Workflows.View
 
     public override IEnumerable<ToolboxTab> GetTools()
     {
-      yield return new ToolboxTab("Workflow elements", GetWorkflowElements());
+      yield return new ToolboxTab(ToolboxEditorType.Workflow, "Workflow elements", GetWorkflowElements());
     }
 
     private IEnumerable<ToolboxCategory> GetWorkflowElements()

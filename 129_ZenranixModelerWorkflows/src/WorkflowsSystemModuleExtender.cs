@@ -23,7 +23,7 @@ namespace Zenranix.Modeler.Workflows
         /// </summary>
         public static void Extend(IProject project)
         {
-            IModule systemModule = project.MySystemModule;
+            IModule systemModule = project.GetSystemModule();
 
             UndoManager.JustDo(systemModule, () =>
             {

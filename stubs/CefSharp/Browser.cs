@@ -182,8 +182,11 @@ namespace CefSharp.Wpf
 
 		public void RegisterAsyncJsObject(string name, object objectToBind, object options = null) => JavascriptObjectRepository.Register(name, objectToBind, true, options);
 
+		public bool IsDisposed { get; private set; }
+
 		public void Dispose()
 		{
+			IsDisposed = true;
 		}
 	}
 }

@@ -90,6 +90,11 @@ namespace Zenranix.Modeler.Controls.WebBrowser
             }
         }
 
+        /// <summary>
+        /// Creates the native browser now, so it loads its address before it is first shown.
+        /// </summary>
+        public void CreateBrowser() => Handler.CreateBrowser();
+
 		public event EventHandler<EventArgs> Reload
 		{
 			add => Properties.AddEvent(RELOAD_EVENT, value);

@@ -8,6 +8,7 @@ namespace Zenranix.Modeler.Controls.WebBrowser
 		{
 			bool SuspendEnabled { get; set; }
 			string Address { get; set; }
+			void CreateBrowser();
 			bool AllowReload { get; set; }
 			void Reload(bool ignoreCache);
 			bool AllowDevTools { get; set; }

@@ -90,7 +90,7 @@ public class ModelModificationHandler
 
             // Units without an undo manager give a null transaction. Those edits are then neither
             // grouped nor rolled back, which is why every call below uses ?. on it.
-            using var transaction = (unit as IUndoManagerProvider)?.GetUndoManager()?.BeginTransaction("canvas modifications", ChangeSource.WebModel(contextId));
+            var transaction = (unit as IUndoManagerProvider)?.GetUndoManager()?.BeginTransaction("canvas modifications", ChangeSource.WebModel(contextId));
 
             try
             {
@@ -299,12 +299,7 @@ public class ModelModificationHandler
                     var state = new ModificationState(document);
                     FillProperties(document, unitJson, cachedType, state);
 
-                    container.AddDocument(document,
-                        createFolderIfNotExist: false,
-                        openFolder: false,
-                        focus: true,
-                        markFolderAsDirty: true,
-                        openAfterCreation: false);
+                    container.AddDocument(document, raiseStructureChanged: true);
                     break;
                 case IConcreteFolder folder:
                     if (unitJson.TryGetPropertyValue("name", out var name))
@@ -320,7 +315,7 @@ public class ModelModificationHandler
                     throw new InvalidOperationException($"Couldn't create instance of unit '{cachedType.Type.Name}' for container '{container.GetType().Name}'");
             }
 
-            this.storageUI.SaveUnit(project, unit, new SilentProgressInfo(), markToUpdateAffectedDocuments: true);
+            this.storageUI.SaveUnit(project, unit, new SilentProgressInfo());
 
             return unit;
         }

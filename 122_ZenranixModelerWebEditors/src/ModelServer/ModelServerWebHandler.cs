@@ -171,7 +171,7 @@ namespace Zenranix.Modeler.WebEditors.ModelServer
                     if (pathParts[0] != "units" || pathParts[2] != "blobs") { break; }
                     var storageUnit = ((IStorageObject)project).GetAllStorageObjects<IStorageUnit>()
                         .FirstOrDefault(su => ((IStorageObject)su).ID.ToLowerString() == pathParts[1].ToLowerInvariant()) ??
-                        project.MySystemModule.GetAllStorageObjects<IStorageUnit>()
+                        project.GetSystemModule().GetAllStorageObjects<IStorageUnit>()
                         .FirstOrDefault(su => ((IStorageObject)su).ID.ToLowerString() == pathParts[1].ToLowerInvariant());
                     var storageObject = storageUnit?.GetAllStorageObjects<IStorageObject>()
                         .FirstOrDefault(obj => obj.ID.ToLowerString() == pathParts[3].ToLowerInvariant());
