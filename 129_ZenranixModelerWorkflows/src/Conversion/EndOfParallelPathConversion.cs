@@ -26,7 +26,7 @@ namespace Zenranix.Modeler.Workflows.Conversion {
 			parallelSplit.Outcomes.ForEach(outcome => {
 				// ID and PersistentId both take this value, which is derived from the outcome's
 				// persistent id.
-				var activityId = outcome.PersistentId.DeriveId("Stopper");
+				var activityId = GuidUtil.Create(outcome.PersistentId, "Stopper");
 					
 				var endOfParallelSplitActivity = new EndOfParallelSplitPathActivity(outcome.Flow) {
 					ID = activityId,

@@ -80,6 +80,19 @@ namespace Zenranix.Modeler.Utility
         /// Puts the items in a random order, in place (cryptographic randomness, as passwords are
         /// shuffled with it).
         /// </summary>
+        /// <summary>
+        /// Puts the new item in the place of the first occurrence of the old one; the list stays
+        /// as it is when the old item is not in it.
+        /// </summary>
+        public static void ReplaceFirst<T>(this IList<T> list, T oldItem, T newItem)
+        {
+            var index = list.IndexOf(oldItem);
+            if (index >= 0)
+            {
+                list[index] = newItem;
+            }
+        }
+
         public static void Shuffle<T>(IList<T> list)
         {
             using (var random = RandomNumberGenerator.Create())
