@@ -46,11 +46,11 @@ namespace Zenranix.Modeler.WebUI.Export.OfflineSchemas
 					return $"not(contains({attr.Name},{value}))";
 				case DatabaseConstraintOperator.LessThan:
 					return $"{attr.Name}<{value}";
-				case DatabaseConstraintOperator.LessThanOrEqualsTo:
+				case DatabaseConstraintOperator.LessThanOrEquals:
 					return $"{attr.Name}<={value}";
 				case DatabaseConstraintOperator.GreaterThan:
 					return $"{attr.Name}>{value}";
-				case DatabaseConstraintOperator.GreaterThanOrEqualsTo:
+				case DatabaseConstraintOperator.GreaterThanOrEquals:
 					return $"{attr.Name}>={value}";
 				default:
 					throw new ArgumentOutOfRangeException();

@@ -71,11 +71,11 @@ namespace Zenranix.Modeler.WebUI.Export.Util
                     return $"not(contains({attribute.Name},{value}))";
                 case DatabaseConstraintOperator.LessThan:
                     return $"{attribute.Name}<{value}";
-                case DatabaseConstraintOperator.LessThanOrEqual:
+                case DatabaseConstraintOperator.LessThanOrEquals:
                     return $"{attribute.Name}<={value}";
                 case DatabaseConstraintOperator.GreaterThan:
                     return $"{attribute.Name}>{value}";
-                case DatabaseConstraintOperator.GreaterThanOrEqual:
+                case DatabaseConstraintOperator.GreaterThanOrEquals:
                     return $"{attribute.Name}>={value}";
                 default:
                     throw new ArgumentOutOfRangeException();

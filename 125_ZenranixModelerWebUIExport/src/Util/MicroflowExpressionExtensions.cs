@@ -24,17 +24,35 @@ namespace Zenranix.Modeler.WebUI.Export.Util
 
             // The cast assumes every document object passed here is also a storage object;
             // otherwise it throws.
-            StorageUtil.ForEachPrimitivePropertyDo<MicroflowExpression>((IStorageObject)obj, (_, me) =>
+            foreach (var pointer in StorageUtil.GetPrimitiveProperties<MicroflowExpression>((IStorageObject)obj))
             {
                 // Primitive properties of this type may be unset; those are skipped rather than
                 // walked.
+                var me = pointer.Get();
                 if (me == null)
                 {
-                    return;
+                    continue;
                 }
                 result.AddRange(me.GetAllExpressions<TExpr>());
-            });
+            }
 
+            return result;
+        }
+
+        /// <summary>
+        /// All the expressions of the given type in the expression's tree, the root included, in
+        /// pre-order.
+        /// </summary>
+        public static IEnumerable<TExpr> GetAllExpressions<TExpr>(this MicroflowExpression me) where TExpr : Expr
+        {
+            var result = new List<TExpr>();
+            me.Expr?.ForEachExpr(expr =>
+            {
+                if (expr is TExpr typed)
+                {
+                    result.Add(typed);
+                }
+            });
             return result;
         }
 
