@@ -66,9 +66,9 @@ internal static class PropertiesViewPreviewValue
         var errorMessages = new List<LocalizableString>();
 
         var captionResult = PreviewValueHelpers.ValidateStringValue(
-            dictionary: objectProperties,
-            key: CAPTION,
-            allowNull: false);
+            jsObject: objectProperties,
+            valueKey: CAPTION,
+            optional: false);
         if (captionResult.Failed)
         {
             errorMessages.Add(captionResult.ErrorMessage);
@@ -169,18 +169,18 @@ internal static class PropertiesViewPreviewValue
         var errorMessages = new List<LocalizableString>();
 
         var keyResult = PreviewValueHelpers.ValidateStringValue(
-            dictionary: objectProperties,
-            key: KEY,
-            allowNull: false);
+            jsObject: objectProperties,
+            valueKey: KEY,
+            optional: false);
         if (keyResult.Failed)
         {
             errorMessages.Add(keyResult.ErrorMessage);
         }
 
         var captionResult = PreviewValueHelpers.ValidateStringValue(
-            dictionary: objectProperties,
-            key: CAPTION,
-            allowNull: false);
+            jsObject: objectProperties,
+            valueKey: CAPTION,
+            optional: false);
         if (captionResult.Failed)
         {
             errorMessages.Add(captionResult.ErrorMessage);
@@ -189,9 +189,9 @@ internal static class PropertiesViewPreviewValue
         // The description is optional. Null or absent becomes "" in the result, while key and
         // caption must be non-null strings.
         var descriptionResult = PreviewValueHelpers.ValidateStringValue(
-            dictionary: objectProperties,
-            key: DESCRIPTION,
-            allowNull: true);
+            jsObject: objectProperties,
+            valueKey: DESCRIPTION,
+            optional: true);
         if (descriptionResult.Failed)
         {
             errorMessages.Add(descriptionResult.ErrorMessage);

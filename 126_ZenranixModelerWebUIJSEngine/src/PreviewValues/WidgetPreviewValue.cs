@@ -209,7 +209,7 @@ internal static class PreviewDefinitionPreviewValue
 
 internal static class PreviewValueHelpers
 {
-	public static string IndentLines(string text)
+	public static string IndentLines(this string text)
 	{
 		// Each line of a nested message gets two more spaces, so deeper errors appear further
 		// indented under their parent property.

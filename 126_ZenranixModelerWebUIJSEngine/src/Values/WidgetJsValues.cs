@@ -21,7 +21,7 @@ namespace Zenranix.Modeler.WebUI.JSEngine.Values
     /// </summary>
     public static class WidgetJsValues
     {
-        public static JsParameter ToJsParameter(WidgetObject widgetObject)
+        public static JsParameter ToJsParameter(this WidgetObject widgetObject)
         {
             // Keys are property type keys. ToDictionary throws on a duplicate key. Attribute
             // properties add a second key, so "value" also yields "value$$metadata".
