@@ -53,7 +53,7 @@ namespace Zenranix.Modeler.Workflows.View.ViewModel
                 new ActionMenuItemModel(text, delegate
                 {
                     DocumentUtil.Edit(Element.Microflow);
-                }, iconManager.GetIcon<Zenranix.Modeler.Microflows.Microflow>(), null, Keys.None, Element.Microflow != null),
+                }, iconManager.GetIcon(typeof(Zenranix.Modeler.Microflows.Microflow)), null, Keys.None, Element.Microflow != null),
                 new ActionMenuItemModel("Select microflow…", delegate
                 {
                     // Passing null as the current selection means the selector opens with nothing
@@ -79,7 +79,7 @@ namespace Zenranix.Modeler.Workflows.View.ViewModel
                 {
                     // Regeneration and its analytics event share one undo step, so undoing
                     // restores the previous outcomes.
-                    UndoManager.Do("regenerate outcomes", delegate
+                    UndoManager.Do(Element, "regenerate outcomes", delegate
                     {
                         WorkflowUtils.GenerateOutcomes(Element);
 

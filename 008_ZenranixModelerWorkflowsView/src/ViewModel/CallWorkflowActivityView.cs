@@ -54,7 +54,7 @@ namespace Zenranix.Modeler.Workflows.View.ViewModel
                         // the element's own project context.
                         DocumentUtil.Edit(workflowId.Resolve(Element));
                     }
-                }, iconManager.GetIcon<Workflow>(), null, Keys.None, Element.WorkflowId != null),
+                }, iconManager.GetIcon(typeof(Workflow)), null, Keys.None, Element.WorkflowId != null),
                 new ActionMenuItemModel("Select workflow…", delegate
                 {
                     // The current workflow is passed so the selector opens with it preselected.

@@ -166,7 +166,7 @@ namespace Zenranix.Modeler.Workflows.View.ViewModel
             {
                 new ActionMenuItemModel("Regenerate outcomes", delegate
                 {
-                    UndoManager.Do("regenerate outcomes", delegate
+                    UndoManager.Do(Element, "regenerate outcomes", delegate
                     {
                         WorkflowUtils.GenerateOutcomes(Element);
 

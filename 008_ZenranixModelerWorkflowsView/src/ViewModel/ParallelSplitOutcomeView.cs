@@ -47,11 +47,11 @@ namespace Zenranix.Modeler.Workflows.View.ViewModel
 
             // With no branches left, selection falls back to the split itself.
             if (!Element.Split.Outcomes.Any())
-                return (IWorkflowElement) Element.Split;
+                return Option.From((IWorkflowElement) Element.Split);
             
             // Picks the next branch, or the last when the removed one was at the end.
             var deselectElement = Element.Split.Outcomes.ElementAtOrDefault(indexBeforeRemoval) ?? Element.Split.Outcomes.Last();
-            return (IWorkflowElement) deselectElement;
+            return Option.From((IWorkflowElement) deselectElement);
         }
 
         public override List<MenuItemModel> GetExtraContextMenuItems(ITabbedEditor editor, int locationX, int locationY)
