@@ -23,7 +23,7 @@ namespace Zenranix.Modeler.Workflows.View
             ICachedType cachedType = Storage.Database.TypeCache.GetCachedType(typeof(Flow));
             // First throws if no part property named Activities exists, so renaming that property
             // breaks plugin startup.
-            ICachedProperty cachedProperty = cachedType.GetProperties( StoragePropertyType.Part, StorageMoment.OnlyOld, recursive: true).First(p => p.Property.Name == "Activities");
+            ICachedProperty cachedProperty = cachedType.GetProperties(StoragePropertyType.Objects, StorageMoment.Load, true).First(p => p.Property.Name == "Activities");
             MergeableOrderedListsRegistry.Register(cachedType.Attribute.QualifiedName, cachedProperty.Attribute.Name);
         }
     }
