@@ -202,25 +202,25 @@ namespace Zenranix.Modeler.WebUI.Export.Native
 			using (var writer = fileSystem.OpenNewTextFileForWriting(indexfile))
 			{
 				new NativeIndexPageWriter(
-					defaultProfile: defaultProfile,
-					reachablePages: reachablePages,
+					profile: defaultProfile,
+					pages: reachablePages,
 					bottomBarItems: bottomBarItems,
-					pageDirectory: pagesDirectory,
+					pagesDirectory: pagesDirectory,
 					imagesDirectory: imageDirectory,
 					systemTexts: systemTextCollection,
-					nativeProject: nativeProject,
+					context: nativeProject,
 					writer: writer,
-					animationsEnabled: animationsEnabled,
-					deploymentId: project.DeploymentID,
-					otaEnabled: defaultProfile.OTAEnabled,
+					animationEnabled: animationsEnabled,
+					deploymentID: project.DeploymentID,
+					checkForOTAUpdates: defaultProfile.OTAEnabled,
 					loggingEnabled: defaultProfile.LoggingEnabled,
-					encryptionDb: defaultProfile.EncryptionDbEnabled,
-					encryptionLocalFile: defaultProfile.EnableLocalFileEncryption,
-					sessionCookieEncryption: defaultProfile.SessionCookieEncryptionEnabled,
-					navigationTransformationScreens: defaultProfile.ScreenNavigationTransition,
-					navigationTransformationPopupScreens: defaultProfile.PopupNavigationTransition,
+					encryptionDbEnabled: defaultProfile.EncryptionDbEnabled,
+					encryptLocalFiles: defaultProfile.EnableLocalFileEncryption,
+					encryptSessionCookie: defaultProfile.SessionCookieEncryptionEnabled,
+					screenNavigationTransition: defaultProfile.ScreenNavigationTransition,
+					popupNavigationTransition: defaultProfile.PopupNavigationTransition,
 					applyScreenTransition: defaultProfile.ApplyScreenTransition,
-					showPoweredByZenranix: ShowPoweredByZenranix,
+					rootNavigatorWithoutStackEnabled: ShowPoweredByZenranix,
 					networkTimeoutMs: defaultProfile.NetworkTimeoutMs
 					).Write();
 			}

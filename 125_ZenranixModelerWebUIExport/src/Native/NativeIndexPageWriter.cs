@@ -244,6 +244,16 @@ namespace Zenranix.Modeler.WebUI.Export.Native
 			jsonWriter.WriteEndArray();
 		}
 
+		/// <summary>
+		/// The export's language codes, in the order of the t([...]) arrays that hold the translations.
+		/// </summary>
+		private void WriteLanguages()
+		{
+			jsonWriter.WriteStartArray();
+			context.LanguageCodes.ForEach(code => jsonWriter.WriteValue(code));
+			jsonWriter.WriteEndArray();
+		}
+
 		private void WriteSystemTexts()
 		{
 			jsonWriter.WriteStartObject();

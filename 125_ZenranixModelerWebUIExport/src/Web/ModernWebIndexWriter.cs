@@ -71,11 +71,21 @@ public partial class ModernWebIndexWriter
         writer.Write(");");
     }
 
+    /// <summary>
+    /// The export's language codes, in the order of the t([...]) arrays that hold the translations.
+    /// </summary>
+    private void WriteLanguages()
+    {
+        jsonWriter.WriteStartArray();
+        context.LanguageCodes.ForEach(code => jsonWriter.WriteValue(code));
+        jsonWriter.WriteEndArray();
+    }
+
     private void WriteSystemTexts()
     {
         jsonWriter.WriteStartObject();
         // Each system text becomes a code key whose value holds the text for each language code.
-        systemTexts.ForEach(systemText => jsonWriter.WriteProperty(systemText.Code, code => systemText.TextText.Get(code)));
+        systemTexts.ForEach(systemText => jsonWriter.WriteProperty(systemText.Identifier.FullName, code => systemText.TextText.Get(code)));
         jsonWriter.WriteEndObject();
     }
     
