@@ -62,6 +62,11 @@ namespace Zenranix.Modeler.Core.View.DomainModels
 		public static readonly SolidBrush RemoteSourceTextBrush = EntityTextBrush;
 		public static readonly SizeF RemoteSourceIconSize = new SizeF(16, 16);
 
+		/// <summary>
+		/// The size of the icons drawn on association lines (cardinality and owner marks).
+		/// </summary>
+		public static readonly SizeF DefaultIconSize = new SizeF(16, 16);
+
 		//Association
 		public static readonly Font AssociationFont = ExtraSmallFont;
 		public static readonly Brush AssociationNameBackgroundBrush = Brushes.White;

@@ -40,6 +40,11 @@ namespace Zenranix.Modeler.Controls.Menus
         /// Plain Description, not localized, unlike the others.
         /// </summary>
         [Description("&DEV")]
-        DEV = 11
+        DEV = 11,
+        /// <summary>
+        /// The menu of the main window's added tools (the debug windows).
+        /// </summary>
+        [LocalizableDescription("&Tools", null)]
+        Tools = 12
     }
 }

@@ -34,6 +34,8 @@ namespace Zenranix.Modeler.Controls.Tree
 
         bool InitiallyExpanded { get; set; }
 
+        INodeViewState ViewState { get; set; }
+
         bool IsHeader { get; }
         bool IsDraggable { get; }
 

@@ -95,6 +95,15 @@ namespace Zenranix.Modeler.Controls.Tree
 
 		public bool InitiallyExpanded { get; set; }
 
+		private INodeViewState nodeViewState;
+
+		public INodeViewState ViewState
+		{
+			// Created on first read from InitiallyExpanded.
+			get => nodeViewState ?? (nodeViewState = new Utility.Trees.NodeViewState(InitiallyExpanded));
+			set => nodeViewState = value;
+		}
+
 		public bool IsLazy => _getChildrenOfLazyNode != null;
 
 		public bool ExpandCollapseOnActivate { get; }
