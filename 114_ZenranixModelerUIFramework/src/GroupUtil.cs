@@ -323,6 +323,14 @@ namespace Zenranix.Modeler.UIFramework {
 		}
 
 		/// <summary>
+		/// Adds a link that opens a help page (a page name or a full URL) in the browser.
+		/// </summary>
+		public static LinkLabelSpec AddHelpPageLink(this IGroup grp, string text, string helpPageNameOrUrl) {
+			Validate.StringArgument(helpPageNameOrUrl, nameof(helpPageNameOrUrl));
+			return grp.AddLinkLabel(text, () => Utility.DIContainer.ServiceLocator.ObsoleteResolve<Utility.Help.IHelpPageOpener>().OpenHelpPage(helpPageNameOrUrl));
+		}
+
+		/// <summary>
 		/// Adds a link that opens the address in the browser; onUrlOpened runs after it was opened.
 		/// </summary>
 		public static LinkLabelSpec AddLink(this IGroup grp, string text, Uri url, Action onUrlOpened = null) {

@@ -186,6 +186,14 @@ namespace Zenranix.Modeler.UIFramework
             return this;
         }
 
+        /// <summary>
+        /// Turns scrolling on with the given height (as Scrollable does), or leaves it off.
+        /// </summary>
+        public PanelSpec AutoScroll(bool autoScroll, int height)
+        {
+            return autoScroll ? Scrollable(height) : this;
+        }
+
         public PanelSpec BackColor([CanBeNull] ColorSchemeColor color)
         {
             backColor = color;
