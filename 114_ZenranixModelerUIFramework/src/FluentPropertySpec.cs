@@ -103,6 +103,15 @@ namespace Zenranix.Modeler.UIFramework
 			return (TSpec) this;
 		}
 
+		/// <summary>
+		/// The property grid edits the value with this editor type.
+		/// </summary>
+		public TSpec SetEditorType(Type type)
+		{
+			EditorType = type;
+			return (TSpec) this;
+		}
+
 		[PublicAPI]
 		public TSpec Resizable(bool resizable = true)
 		{

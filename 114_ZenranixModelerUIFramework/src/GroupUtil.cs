@@ -412,6 +412,13 @@ namespace Zenranix.Modeler.UIFramework {
 		}
 
 		/// <summary>
+		/// Adds a textbox that is read-only when isReadOnly is true (the form callers use with a named isReadOnly).
+		/// </summary>
+		public static TextBoxSpec AddTextBox(this IGroup grp, string name, bool isReadOnly, int? maxLength = null) {
+			return grp.AddTextBox(name, maxLength, readOnly: isReadOnly);
+		}
+
+		/// <summary>
 		/// Adds a multi-line textbox control to the UI.
 		/// </summary>
 		/// <param name="name">The caption of the textbox.</param>
@@ -420,6 +427,16 @@ namespace Zenranix.Modeler.UIFramework {
 		public static TextBoxSpec AddMultilineTextBox(this IGroup grp, string name, int numberOfRows, int? maxLength = null, bool monospaceFont = false, bool rebuildContentsOnTextChange = true) {
 			Validate.StringArgument(name, nameof(name));
 			return grp.AddSpec(new MultilineTextBoxSpec(name, numberOfRows, maxLength, monospaceFont, rebuildContentsOnTextChange));
+		}
+
+		/// <summary>
+		/// Adds a multi-line textbox that is read-only when isReadOnly is true.
+		/// </summary>
+		public static TextBoxSpec AddMultilineTextBox(this IGroup grp, string name, int numberOfRows, bool isReadOnly) {
+			var spec = grp.AddMultilineTextBox(name, numberOfRows);
+			if (isReadOnly)
+				spec.Editable(false);
+			return spec;
 		}
 
 		/// <summary>

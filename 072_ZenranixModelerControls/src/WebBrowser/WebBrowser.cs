@@ -131,6 +131,8 @@ namespace Zenranix.Modeler.Controls.WebBrowser
 
 		public void ShowDevTools() => Handler.ShowDevTools();
 
+		public void CreateBrowser() => Handler.CreateBrowser();
+
 		public bool IsPinchZoomEnabled
 		{
 			get => Handler.IsPinchZoomEnabled;

@@ -10,6 +10,10 @@ namespace Zenranix.Modeler.Controls.WebBrowser
 			string Address { get; set; }
 			bool AllowReload { get; set; }
 			void Reload(bool ignoreCache);
+			/// <summary>
+			/// Creates the underlying browser, so it starts loading before the control is shown.
+			/// </summary>
+			void CreateBrowser();
 			bool AllowDevTools { get; set; }
 			void ShowDevTools();
 			bool IsPinchZoomEnabled { get; set; }
