@@ -7,9 +7,10 @@ using Zenranix.Modeler.VersionControl.Api;
 namespace Zenranix.Modeler.VersionControl
 {
     /// <summary>
-    /// Merge state, containing the information pertaining to active and past merge operations
+    /// Merge state, containing the information pertaining to active and past merge operations.
+    /// Its branches are Subversion lines (IRevLine), so it is not an IMergeState of the Git API.
     /// </summary>
-    public class SvnMergeState : RevCheckConflictState, IMergeState
+    public class SvnMergeState : RevCheckConflictState
     {
         /// <summary>
         /// Branches and UnsafeFilePaths start empty. Unsafe paths are combined with
