@@ -9,7 +9,6 @@ namespace Zenranix.Modeler.ObleVio.MLKit
     using Zenranix.Modeler.Storage;
     using Zenranix.Modeler.Undo;
     using Zenranix.Modeler.Utility;
-    using MoreLinq;
     using System.Collections.Generic;
     using System.IO;
     using System.Linq;

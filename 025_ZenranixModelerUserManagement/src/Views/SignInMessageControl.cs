@@ -39,7 +39,7 @@ namespace Zenranix.Modeler.UserManagement.Views
         /// </summary>
         private static readonly SemaphoreSlim semaphore = new SemaphoreSlim(1);
         private CancellationTokenSource cancellationTokenSource = new CancellationTokenSource();
-        private readonly Image signInBanner = ImageConverter.ToEtoImage(Resources.SignInBanner);
+        private readonly Image signInBanner = Theming.ImageConverter.ToEtoImage(Resources.SignInBanner);
         private readonly Dictionary<SignInErrorState, Tuple<string, string>> signInErrorsMessagesDictionary = new Dictionary<SignInErrorState, Tuple<string, string>>
         {
             { SignInErrorState.Offline, new Tuple<string, string>("You are offline", "We can't log you in because you are not connected to the internet.") },
