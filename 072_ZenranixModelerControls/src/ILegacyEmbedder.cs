@@ -5,7 +5,7 @@ namespace Zenranix.Modeler.Controls;
 public interface ILegacyEmbedder
 {
     /// <summary>
-    /// TControl has no constraint, so the caller picks the result type.
+    /// Hosts the Eto control in a WinForms control, for older WinForms forms.
     /// </summary>
-    TControl ToWinForms<TControl>(Control control);
+    System.Windows.Forms.Control ToWinForms(Control control);
 }

@@ -72,8 +72,8 @@ namespace Zenranix.Modeler.Controls.Tree
         var multiImageTreeItem = (MultiImageTreeItemViewModel)existingItem;
         multiImageTreeItem.Node = newNodeWithUpdatedProperties;
         multiImageTreeItem.Expanded = newNodeWithUpdatedProperties.ViewState.Expanded;
-        multiImageTreeItem.PreIcon = newNodeWithUpdatedProperties.EtoPreIcon;
-        multiImageTreeItem.Icon = newNodeWithUpdatedProperties.EtoIcon;
+        multiImageTreeItem.PreIcon = newNodeWithUpdatedProperties.PreIcon;
+        multiImageTreeItem.Icon = newNodeWithUpdatedProperties.Icon;
         multiImageTreeItem.Excluded = newNodeWithUpdatedProperties.Excluded;
         multiImageTreeItem.FilterText = filterText;
 
@@ -89,8 +89,8 @@ namespace Zenranix.Modeler.Controls.Tree
       foreach (var newVisibleNode in newVisibleNodes.Where(newNode => existingItems.All(existingItem => !existingItem.GetNode<TElement>().IsEquivalent(newNode))))
       {
         var treeItem = newVisibleNode.IsLazy
-          ? new LazyMultiImageTreeItemViewModel(newVisibleNode.EtoPreIcon, newVisibleNode.EtoIcon, newVisibleNode.Label, newVisibleNode.Excluded, newVisibleNode.HasChildren(false), filterText)
-          : new MultiImageTreeItemViewModel(newVisibleNode.EtoPreIcon, newVisibleNode.EtoIcon, newVisibleNode.Label, newVisibleNode.Excluded, filterText);
+          ? new LazyMultiImageTreeItemViewModel(newVisibleNode.PreIcon, newVisibleNode.Icon, newVisibleNode.Label, newVisibleNode.Excluded, newVisibleNode.HasChildren(false), filterText)
+          : new MultiImageTreeItemViewModel(newVisibleNode.PreIcon, newVisibleNode.Icon, newVisibleNode.Label, newVisibleNode.Excluded, filterText);
         treeItem.Node = newVisibleNode;
 
         if (newVisibleNode.IsLazy && newVisibleNode.InitiallyExpanded)
