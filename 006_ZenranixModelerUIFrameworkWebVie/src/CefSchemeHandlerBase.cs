@@ -13,9 +13,26 @@ namespace Zenranix.Modeler.UIFramework.WebView
     {
         public abstract string SchemeName { get; }
 
+        private readonly Utility.IResourceManager resourceManager;
+
+        protected CefSchemeHandlerBase()
+        {
+        }
+
+        /// <summary>
+        /// Handlers given the resource manager read their embedded resources through it.
+        /// </summary>
+        protected CefSchemeHandlerBase(Utility.IResourceManager resourceManager)
+        {
+            this.resourceManager = resourceManager;
+        }
+
         public Stream GetResourceByName(string name)
         {
             var assembly = GetType().Assembly;
+
+            if (resourceManager != null)
+                return resourceManager.GetResourceStreamByName(name, assembly);
 
             var embeddedResources = assembly.GetManifestResourceNames();
 

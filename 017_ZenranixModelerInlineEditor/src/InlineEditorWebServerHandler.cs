@@ -6,7 +6,7 @@ namespace Zenranix.Modeler.InlineEditor
     [Service]
     internal class InlineEditorWebServerHandler : AssemblyResourceWebServerHandler
     {
-        public InlineEditorWebServerHandler(IResourceManager resourceManager) :
+        public InlineEditorWebServerHandler(Utility.Resources.IResourceManager resourceManager) :
             base(resourceManager)
         {
         }

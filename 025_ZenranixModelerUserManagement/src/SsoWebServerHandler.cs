@@ -9,7 +9,7 @@ namespace Zenranix.Modeler.UserManagement
     [Service]
     public class SsoWebServerHandler : AssemblyResourceWebServerHandler
     {
-        public SsoWebServerHandler(IResourceManager resourceManager) : base(resourceManager)
+        public SsoWebServerHandler(Utility.Resources.IResourceManager resourceManager) : base(resourceManager)
         {
         }
 
