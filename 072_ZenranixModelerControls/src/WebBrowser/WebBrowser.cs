@@ -136,8 +136,6 @@ namespace Zenranix.Modeler.Controls.WebBrowser
 
 		public void ShowDevTools() => Handler.ShowDevTools();
 
-		public void CreateBrowser() => Handler.CreateBrowser();
-
 		public bool IsPinchZoomEnabled
 		{
 			get => Handler.IsPinchZoomEnabled;

@@ -8,7 +8,6 @@ namespace Zenranix.Modeler.Controls.WebBrowser
 		{
 			bool SuspendEnabled { get; set; }
 			string Address { get; set; }
-			void CreateBrowser();
 			bool AllowReload { get; set; }
 			void Reload(bool ignoreCache);
 			/// <summary>
