@@ -3,10 +3,12 @@ using System.Linq;
 using Newtonsoft.Json;
 using Zenranix.Common;
 using Zenranix.Modeler.Common;
+using Zenranix.Modeler.Common.Tasks;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Security;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Texts;
+using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
 
@@ -157,7 +159,28 @@ namespace Zenranix.Modeler.WebUI.Forms.MicroflowSettingss
             return microflow == null || microflow.OverlapsWithUserRole(info.UserRole);
         }
 
-        public void WritePropertiesObject(JsonWriter writer, string languageCode, string propertyName, MicroflowSettingsConfig config)
+        /// <summary>
+        /// The call's controls in a properties form (MicroflowSettingsUtil.CollectControls).
+        /// </summary>
+        public void CollectControls(IGroup grp, string caption = "Microflow", MicroflowSettingsConfig config = null)
+        {
+            MicroflowSettingsUtil.CollectControls(this, grp, caption, config);
+        }
+
+        /// <summary>
+        /// The call's tasks in the given category (MicroflowSettingsUtil.RegisterTasks).
+        /// </summary>
+        public void RegisterTasks(TaskRegistry registry, MicroflowSettingsConfig config, string categoryName = "")
+        {
+            MicroflowSettingsUtil.RegisterTasks(this, registry, config, categoryName);
+        }
+
+        public void RegisterTasks(TaskRegistry registry, bool omitActionName = false)
+        {
+            MicroflowSettingsUtil.RegisterTasks(this, registry, omitActionName);
+        }
+
+        public void WritePropertiesObject(JsonWriter writer, string languageCode, string propertyName, MicroflowSettingsConfig config = null)
         {
             writer.WritePropertyName(propertyName);
             writer.WriteStartObject();

@@ -18,7 +18,7 @@ namespace Zenranix.Modeler.WebUI.Forms.MicroflowSettingss
         /// <param name="grp">The group the controls go in.</param>
         /// <param name="caption">The caption of the microflow selector.</param>
         /// <param name="config">Which options the call has (validation, progress, asynchronous); none without it.</param>
-        public static void CollectControls(this MicroflowSettings settings, IGroup grp, string caption = "Microflow", MicroflowSettingsConfig config = null)
+        public static void CollectControls(MicroflowSettings settings, IGroup grp, string caption = "Microflow", MicroflowSettingsConfig config = null)
         {
             grp.AddSelector<IMicroflow>(caption, current => CommonSelectors.SelectMicroflow(settings, current))
                 .Get(() => settings.Microflow)
@@ -54,7 +54,7 @@ namespace Zenranix.Modeler.WebUI.Forms.MicroflowSettingss
         /// <summary>
         /// The tasks of the call, in the given category: select the microflow, go to it.
         /// </summary>
-        public static void RegisterTasks(this MicroflowSettings settings, TaskRegistry registry, MicroflowSettingsConfig config, string categoryName = "")
+        public static void RegisterTasks(MicroflowSettings settings, TaskRegistry registry, MicroflowSettingsConfig config, string categoryName = "")
         {
             registry.RegisterAction(Localizations.I18n("Select microflow..."), () => SelectAndSetMicroflow(settings), categoryName);
             RegisterGotoTask(settings, registry, config, categoryName);
@@ -64,7 +64,7 @@ namespace Zenranix.Modeler.WebUI.Forms.MicroflowSettingss
         /// The tasks of an action's call; omitActionName leaves the action's name out of the
         /// task names (they then stand in a menu named after it).
         /// </summary>
-        public static void RegisterTasks(this MicroflowSettings settings, TaskRegistry registry, bool omitActionName = false)
+        public static void RegisterTasks(MicroflowSettings settings, TaskRegistry registry, bool omitActionName = false)
         {
             registry.RegisterAction(omitActionName ? Localizations.I18n("Select microflow...") : Localizations.I18n("Select on click microflow..."),
                 () => SelectAndSetMicroflow(settings));
