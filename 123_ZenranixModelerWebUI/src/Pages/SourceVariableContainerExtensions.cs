@@ -160,10 +160,10 @@ namespace Zenranix.Modeler.WebUI.Pages {
 		}
 
 		private static IEntity ResolveEndpointEntity(StepsEntityPath entityPath, IEntity rootEntity) {
-			// Each step is followed in the Parent direction. Once a step gives null, the rest stay
-			// null, so a broken chain yields null.
+			// Each step follows its association either way, as the entity path check does. Once a
+			// step gives null, the rest stay null, so a broken chain yields null.
 			return entityPath.Steps.Aggregate(rootEntity,
-				(entity, step) => entity == null ? null : step.Resolve(entity, entity, AssociationDirection.Parent, true).Value);
+				(entity, step) => entity == null ? null : step.Resolve(entity, entity, AssociationDirection.Both, true).Value);
 		}
 
 		/// <summary>
