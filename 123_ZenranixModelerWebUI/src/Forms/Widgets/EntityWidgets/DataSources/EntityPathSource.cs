@@ -105,7 +105,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources
             var result = GetEntityPathConfig().IsValidPath(this, this.FindEnclosingEntity(), EntityPath);
             if (CheckStepsForSources && result.Failed)
             {
-                problems.AddError(result).At(this);
+                problems.AddErrorIfFailed(result).At(this);
                 return false;
             }
             return true;

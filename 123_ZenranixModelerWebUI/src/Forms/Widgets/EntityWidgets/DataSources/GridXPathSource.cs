@@ -167,7 +167,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources
             // A missing entity path gives a null entity in the context rather than an exception.
             var entity = EntityPath?.EndPointId.Resolve(this);
 
-            return new XPathConstraintContext(this, entity, true, null, false);
+            return new XPathConstraintContext(this, entity, true, null, XPathHandlingType.ServerOnly);
         }
 
         public override IEntityPathConfig GetEntityPathConfig()

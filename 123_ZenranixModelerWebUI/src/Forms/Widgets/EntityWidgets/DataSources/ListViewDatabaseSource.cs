@@ -3,24 +3,19 @@ using Newtonsoft.Json;
 using System.Collections.Generic;
 using System.Linq;
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.DocumentObserver;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.DomainModels.Paths;
 using Zenranix.Modeler.Internationalization;
-using Zenranix.Modeler.MicroflowEditor;
 using Zenranix.Modeler.Projects;
+using Zenranix.Modeler.Projects.Postprocessing;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Grids;
 using Zenranix.Modeler.WebUI.Forms.Common;
 using Zenranix.Modeler.WebUI.Forms.Exporter;
-using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.Columns;
-using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.Columns.NewImages;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.SortBars;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.ListViews;
-using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.ListViews.Filters.Dialogs;
-using Zenranix.Modeler.WebUI.Forms.Widgets.Modals;
 using Zenranix.Modeler.XPathConstraints;
 using Zenranix.Modeler.Undo;
 
@@ -177,7 +172,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources
         }
 
         // The enclosing entity is the end point of the entity path, or null when there is no path.
-        public XPathConstraintContext GetXPathConstraintContext()
+        public IXPathConstraintContext GetXPathConstraintContext()
         {
             IEntity enclosingEntity = EntityPath.Apply(ep => ep.EndPointId.ApplyResolve(this));
             return new XPathConstraintContext(this, enclosingEntity, true);

@@ -215,7 +215,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources
             // Apply maps the path to its end entity.
             var entity = EntityPath.Apply(path => path.EndPointId.Resolve(this));
 
-            return new XPathConstraintContext(this, entity, true, null, false);
+            return new XPathConstraintContext(this, entity, true, null, XPathHandlingType.ServerOnly);
         }
 
         public override IEntityPathConfig GetEntityPathConfig()
