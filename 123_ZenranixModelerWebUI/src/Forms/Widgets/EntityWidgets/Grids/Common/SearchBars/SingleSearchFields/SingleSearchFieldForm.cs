@@ -29,7 +29,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.Search
 				.Get(() => Element.Caption == null ? "" : Element.Caption.CurrentText)
 				.Set(v => Element.Caption.CurrentText = v)
 				.DefaultValue("");
-			grp.AddSelector("Attribute", SelectAttributePath)
+			grp.AddSelector<AttributePath>("Attribute", SelectAttributePath)
 				.Get(() => Element.AttributePath)
 				.Set(v => Element.AttributePath = v);
 			grp.AddComboBoxEnum<SearchFieldOperator>("Comparison")
