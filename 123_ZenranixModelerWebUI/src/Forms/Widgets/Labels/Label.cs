@@ -33,6 +33,15 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.Labels
             _renderMode = new UndoAware<LabelRenderMode>(this, LabelRenderMode.Normal);
         }
 
+        /// <summary>
+        /// The form the toolbox calls for a new widget (init); a label starts with the caption
+        /// "Label" either way.
+        /// </summary>
+        public Label(IWidgetContainer container, bool init)
+            : this(container)
+        {
+        }
+
         #endregion
 
         #region Properties

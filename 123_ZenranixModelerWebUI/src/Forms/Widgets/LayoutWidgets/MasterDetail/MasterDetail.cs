@@ -119,7 +119,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.MasterDetail
     /// Each region is written as its own named template, "master" and "detail", matching what the
     /// client widget looks up.
     /// </summary>
-    public void WriteTemplates(FormWriter formWriter, IExportContext context)
+    public void WriteTemplates(FormWriter formWriter, IWebExportContext context)
     {
       formWriter.WriteTemplate(context, (Widget) this, "master", (Action) (() => MasterDetail.ExportMasterDetailRegion(formWriter, context, (MasterDetailRegion) this.Master)));
       formWriter.WriteTemplate(context, (Widget) this, "detail", (Action) (() => MasterDetail.ExportMasterDetailRegion(formWriter, context, (MasterDetailRegion) this.Detail)));
