@@ -163,6 +163,16 @@ namespace Zenranix.Modeler.Storage
         }
 
         /// <summary>
+        /// Calls work with the object and the value of every primitive property of type TProperty of
+        /// root and the objects under it.
+        /// </summary>
+        public static void ForEachPrimitivePropertyDo<TProperty>(this IStorageObject root, Action<IStorageObject, TProperty> work) {
+            Validate.ArgumentNotNull(work, "work");
+
+            ForEachPrimitivePropertyDo<TProperty>(root, (obj, _, value) => work(obj, value));
+        }
+
+        /// <summary>
         /// Calls work with the object and a pointer to every primitive property of type TProperty of
         /// root and the objects under it; the value is read and written through the pointer. The
         /// properties are collected first, so work may change them.

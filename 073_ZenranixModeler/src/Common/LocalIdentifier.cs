@@ -59,7 +59,7 @@ namespace Zenranix.Modeler.Common
 		public T ResolveUncached()
 		{
 			// Without a document there is nothing to resolve, so the result is null.
-			var doc = container.GetDocument()?.IfNotNull<IDocument, IStorageObject>((d) => d);
+			var doc = container.GetDocument()?.Apply<IDocument, IStorageObject>((d) => d);
 			if (doc == null)
 				return null;
 			// Searches every T in the whole document by name, not only the objects inside the

@@ -11,7 +11,7 @@ namespace Zenranix.Modeler.Common
 		/// Prefers the document object behind a PropertiesDescriptor. Otherwise the grid's instance
 		/// is cast directly, which throws if it is not a TObj.
 		/// </summary>
-		public static TObj ExtractDocumentObject<TObj>(ITypeDescriptorContext context) where TObj : class
+		public static TObj ExtractDocumentObject<TObj>(this ITypeDescriptorContext context) where TObj : class
 		{
 			TObj result = GetDocumentObjectFromPropertiesDescriptor<TObj>(context);
 			

@@ -137,7 +137,7 @@ namespace Zenranix.Modeler.DomainModels
         {
             if (attributeCount == -1)
             {
-                attributeCount = entity.GetAttributes(inherited: true, nonpersistable: true, localOrder: false).Count;
+                attributeCount = entity.GetAttributes(includeInherited: true).Count;
             }
 
             attributeCount = Math.Max(MinimalAttributes, attributeCount); // entities require at least 4 attributes

@@ -1,4 +1,5 @@
 using Zenranix.Common;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Integration.DataContract.Schema;
 using Schema = Zenranix.Modeler.Integration.DataContract.Schema;
 

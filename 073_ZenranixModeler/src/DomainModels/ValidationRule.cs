@@ -60,7 +60,7 @@ namespace Zenranix.Modeler.DomainModels
 			var localAttribute = this.AttributeId.Resolve<IAttr>(this);
 			// The attribute may come from the entity or from its generalization chain, not only
 			// from the entity itself.
-			if (Container.GetAttributes(includeGenSpec: true, includeGenGen: true).All(a => a != localAttribute))
+			if (Container.GetAttributes(includeInherited: true).All(a => a != localAttribute))
 				problems.AddError(ProblemDescriptions.CE0158__ATTRIBUTE_NOT_ATTRIBUTE_OF_ENTITY_OR_GENERALIZATION(AttributeId.Name, Container.Name)).At(this);
 			if (localAttribute.IsCalculated)
 				problems.AddError(ProblemDescriptions.CE0159__CALCULATED_ATTRIBUTES_CANNOT_HAVE_VALIDATION_RULES).At(this);

@@ -4,6 +4,7 @@ using System.Drawing.Imaging;
 using System.IO;
 using Zenranix.Common;
 using Zenranix.Common.Util;
+using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Logging;

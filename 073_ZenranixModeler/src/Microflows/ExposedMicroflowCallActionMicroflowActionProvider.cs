@@ -3,6 +3,7 @@ using Zenranix.Modeler.Microflows.Actions;
 using Zenranix.Modeler.Projects;
 using Zenranix.Common;
 using Zenranix.Modeler.CodeActions;
+using Zenranix.Modeler.Images;
 using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.Microflows

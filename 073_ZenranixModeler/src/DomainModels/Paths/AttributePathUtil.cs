@@ -48,7 +48,7 @@ public static class AttributePathUtil
 		// An attribute without a document is not opened, and the action then does nothing.
 		if (document != null)
 		{
-			document.ObsoleteEdit(new FocusInfo(attribute, true, false));
+			document.Edit(new FocusInfo(attribute, true, false));
 		}
 	}
 

@@ -223,7 +223,7 @@ namespace Zenranix.Modeler.Microflows.Actions
 				if (AttributeId != null && variable.DataType.IsList)
 				{
 					IEntity entity = variable.DataType.EntityId.Resolve<IEntity>(this);
-					if (entity != null && entity.GetAttributes(includePartAttributes: true, includeInheritedAttributes: true).All((IAttr a) => a != Attribute))
+					if (entity != null && entity.GetAttributes(includeInherited: true, includeSelf: true).All((IAttr a) => a != Attribute))
 					{
 						problems.AddError(ProblemDescriptions.CE0226__DOES_NOT_CONTAIN(Description.TypeAndName(entity, false, true), Description.TypeAndName(Attribute, true, true))).At(this);
 					}

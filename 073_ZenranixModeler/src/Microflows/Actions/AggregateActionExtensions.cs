@@ -32,7 +32,7 @@ namespace Zenranix.Modeler.Microflows.Actions
 			{
 				yield break;
 			}
-			foreach (IAttr attribute in entity.GetAttributes(includePartAttributes: true, includeInheritedAttributes: true))
+			foreach (IAttr attribute in entity.GetAttributes(includeInherited: true, includeSelf: true))
 			{
 				if (attribute.Type is NumericAttributeTypeBase)
 				{

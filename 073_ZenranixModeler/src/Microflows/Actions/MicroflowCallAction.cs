@@ -152,7 +152,8 @@ namespace Zenranix.Modeler.Microflows.Actions {
         public override void Drop(object obj, Point location) {
             var builderFlowActionModel = obj as Microflow;
             // Goes through the undo manager so dropping a different microflow can be undone.
-            builderFlowActionModel.IfNotNull(flowActionModel => UndoManager.PropDo(this, "microflow", () => MicroflowCall.MicroflowId = flowActionModel.Identifier));
+            if (builderFlowActionModel != null)
+                UndoManager.PropDo(this, "microflow", () => MicroflowCall.MicroflowId = builderFlowActionModel.Identifier);
         }
         
         public override List<Node> GetConnectorNodes() {

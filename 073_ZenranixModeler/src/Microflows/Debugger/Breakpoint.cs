@@ -161,17 +161,17 @@ namespace Zenranix.Modeler.Microflows.Debugger
 			var project = GetProject();
 			if (breakpoint == null)
 			{
-				registry.RegisterAction("Add breakpoint", Result.Success<Action>(() => Add(obj, project)), "breakpoint", null);
+				registry.RegisterAction("Add breakpoint", Result.Success<Action>(() => Add(obj, project)), "breakpoint");
 			}
 			else
 			{
-				registry.RegisterAction("Remove breakpoint", Result.Success<Action>(breakpoint.Remove), "breakpoint", null);
-				registry.RegisterAction(breakpoint.Enabled ? "Disable breakpoint" : "Enable breakpoint", Result.Success<Action>(() => breakpoint.SetEnabled(!breakpoint.Enabled)), "breakpoint", null);
-				registry.RegisterAction("Edit breakpoint condition…", Result.Success<Action>(() => breakpoint.EditCondition(obj)), "breakpoint", null);
+				registry.RegisterAction("Remove breakpoint", Result.Success<Action>(breakpoint.Remove), "breakpoint");
+				registry.RegisterAction(breakpoint.Enabled ? "Disable breakpoint" : "Enable breakpoint", Result.Success<Action>(() => breakpoint.SetEnabled(!breakpoint.Enabled)), "breakpoint");
+				registry.RegisterAction("Edit breakpoint condition…", Result.Success<Action>(() => breakpoint.EditCondition(obj)), "breakpoint");
 			}
 			if (Utility.DIContainer.ServiceLocator.Resolve<IDevSettingsProvider>().IsDevModeEnabled)
 			{
-				registry.RegisterAction("Copy ID to clipboard (" + obj.ID + ")", Result.Success<Action>(() => Clipboard.SetText(obj.ID.ToString())), "breakpoint", null);
+				registry.RegisterAction("Copy ID to clipboard (" + obj.ID + ")", Result.Success<Action>(() => Clipboard.SetText(obj.ID.ToString())), "breakpoint");
 			}
 		}
 
