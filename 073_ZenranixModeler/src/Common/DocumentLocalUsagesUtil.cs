@@ -17,6 +17,17 @@ namespace Zenranix.Modeler.Common
 			}
 		}
 
+		/// <summary>
+		/// The object of the document that the local identifier names, found by name among the
+		/// document's objects of type T; null when there is none or more than one.
+		/// </summary>
+		public static T Resolve<T>(IDocument document, LocalIdentifier<T> localIdentifier) where T : class, INamedDocumentObject
+		{
+			return document.GetAllStorageObjects<T>()
+				.Where(o => o.Name == localIdentifier.Name)
+				.SingleOrDefaultSafe();
+		}
+
 		public static bool CheckLocalUsages(this IDocument document, IProblems problems)
 		{
 			// Groups all named objects by name once. The count below keeps only objects of the

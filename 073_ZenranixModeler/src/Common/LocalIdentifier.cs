@@ -66,7 +66,7 @@ namespace Zenranix.Modeler.Common
 			// container.
 			return doc.GetAllStorageObjects<T>()
 				.Where(o => o.Name == this.Name)
-				.SingleOrDefaultSafe(null);
+				.SingleOrDefaultSafe();
 		}
 
 		public IDocument GetDocument()
