@@ -44,10 +44,10 @@ namespace Zenranix.Modeler.Collaboration
                 // told apart from a finished task. taskStatus is read only when the request
                 // succeeded.
                 while ((getStatusResult = repositoryServiceConnector.GetTaskStatus(taskId, out taskStatus)) &&
-                       taskStatus.Status == TaskStatus.Scheduled)
+                       taskStatus.Status == TaskStatus.Running)
                 {
                     // Each pass uses the next wait time. When none are left, the task counts as
-                    // timed out even though it may still be scheduled.
+                    // timed out even though it may still be running.
                     if (delayEnumerator.MoveNext())
                     {
                         // Waits synchronously, because this method is not async.

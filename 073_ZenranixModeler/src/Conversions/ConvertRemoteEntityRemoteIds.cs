@@ -31,7 +31,7 @@ namespace Zenranix.Modeler.Conversions
                 // Convert the result (*) to None (or, actually, convert the entie RemoteId data contract object to one that does not include and entity set id).
                 // (*) Not only incorrect, but also incorrect when filtering since entity set name was expecting to get exact entity set names.
                 var remoteIds = remoteEntitySource.ValidatedEntityIds
-                                .Select(remoteId => Exists(remoteId.EntitySetName, name => name == UNKNOWN_ENTITY_SET_NAME) ? RemoteId.CreateWithTypeNameOnly(remoteId.EntityTypeName) : remoteId)
+                                .Select(remoteId => remoteId.EntitySetName.Exists(name => name == UNKNOWN_ENTITY_SET_NAME) ? RemoteId.CreateWithTypeNameOnly(remoteId.EntityTypeName) : remoteId)
                                 .ToList();
 
                 // The ids were already copied into a list above, so clearing does not empty the
