@@ -109,7 +109,7 @@ namespace Zenranix.Modeler.Storage
             return CollectObjects<TChild>(obj, null, false);
         }
 
-        internal static IEnumerable<TChild> CollectObjects<TChild>(IStorageObject obj, Func<TChild, bool> shouldVisitChildren, bool skipExcludedObjects) where TChild : class, IStorageObject {
+        internal static IEnumerable<TChild> CollectObjects<TChild>(IStorageObject obj, Func<TChild, bool> shouldVisitChildren, bool skipExcludedObjects) where TChild : class {
             var cachedType = Database.TypeCache.GetTypeEqualsTypeWalk(typeof(TChild));
             // The typed callback is wrapped for the untyped walk; a null callback stays null so
             // every child is visited.
@@ -125,7 +125,7 @@ namespace Zenranix.Modeler.Storage
             return GetAllStorageObjects<T>(haystack).Contains(needle);
         }
 
-        public static void ForEachStorageObjectDo<T>(this IStorageObject root, Func<T, bool> work, bool skipExcludedObjects = false) where T : class, IStorageObject {
+        public static void ForEachStorageObjectDo<T>(this IStorageObject root, Func<T, bool> work, bool skipExcludedObjects = false) where T : class {
             // CollectObjects is lazy, so the loop must run for work to be called. work is the
             // visit-children predicate: returning false stops the descent below that object.
             Validate.ArgumentNotNull(root, "root");

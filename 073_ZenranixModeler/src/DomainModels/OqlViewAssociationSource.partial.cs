@@ -28,7 +28,7 @@ namespace Zenranix.Modeler.DomainModels
 
 		public OqlViewAssociationSource(AbstractAssociation container): base(container)
 		{
-			_reference = new Zenranix.Modeler.Undo.UndoAware<string>(this, DEFAULT_REFERENCE, false);
+			_reference = new Zenranix.Modeler.Utility.UndoAware<string>(this, DEFAULT_REFERENCE, false);
 		}
 
 		[ModelProperty("Reference", RetentionType.Always, SdkName = "reference")]
