@@ -52,7 +52,7 @@ namespace Zenranix.Modeler.DataBroker.View
 
             var general = tabgrp.AddTabPage("Published resource");
 
-            general.AddIdentifierSelector(publishedKafkaResourceViewModel.Service, "Entity", e => Selectors.SelectPersistableEntity(publishedKafkaResourceViewModel.Service,
+            general.AddIdentifierSelector<EntityIdentifier, IEntity>(publishedKafkaResourceViewModel.Service, "Entity", e => Selectors.SelectPersistableEntity(publishedKafkaResourceViewModel.Service,
                     publishedKafkaResourceViewModel.GetModule(), e))
                 .Get(() => publishedKafkaResourceViewModel.EntityId)
                 .Set(SetEntityIdentifier);

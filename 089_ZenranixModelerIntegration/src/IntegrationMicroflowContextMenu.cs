@@ -57,11 +57,11 @@ namespace Zenranix.Modeler.Integration
 				string publishedName;
 				if (hasVersions)
 				{
-					publishedName = "'{0}' (version {1} of '{2}')".FormatWith(publishedOperation.Name, publishedOperation.Container.Version, publishedService.Name);
+					publishedName = string.Format("'{0}' (version {1} of '{2}')", publishedOperation.Name, publishedOperation.Container.Version, publishedService.Name);
 				}
 				else
 				{
-					publishedName = "'{0}' ('{1}')".FormatWith(publishedOperation.Name, publishedService.Name);
+					publishedName = string.Format("'{0}' ('{1}')", publishedOperation.Name, publishedService.Name);
 				}
 				// Opening the document with the operation as the target selects that operation in
 				// the editor instead of only opening the service.
@@ -91,7 +91,7 @@ namespace Zenranix.Modeler.Integration
 			// Publishing twice is allowed, but only after the user confirms it.
 			if (publishedOperations.Any())
 			{
-				var question = "{0} is already published as an {1}. Do you wish to publish it as a different {1} as well?".FormatWith(microflow.TypeAndName(), operationName);
+				var question = string.Format("{0} is already published as an {1}. Do you wish to publish it as a different {1} as well?", microflow.TypeAndName(), operationName);
 				if (!Dialogs.AskQuestion(question))
 				{
 					return;

@@ -135,7 +135,7 @@ namespace Zenranix.Modeler.Integration {
         /// Walks the tree recursively. Each storage child that has a "Container" property gets it
         /// set to its immediate parent, since deserialized objects come back without one.
         /// </summary>
-        private static void SetContainers([NotNull] IStorageObject root) {
+        internal static void SetContainers([NotNull] IStorageObject root) {
             foreach (var child in new Zenranix.Modeler.Storage.Operations.TypeWalk(typeof(IStorageObject).IsAssignableFrom).GetImmediateChildren(root)) {
                 child.GetType().GetProperty("Container")?.SetValue(child, root);
 
