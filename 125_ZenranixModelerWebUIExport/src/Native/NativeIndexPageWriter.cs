@@ -259,7 +259,7 @@ namespace Zenranix.Modeler.WebUI.Export.Native
 			jsonWriter.WriteStartObject();
 			systemTexts.ForEach(systemText =>
 			{
-				jsonWriter.WritePropertyName(systemText.Identifier.FullName);
+				jsonWriter.WritePropertyName(systemText.InternalKey);
 				jsonWriter.WriteStartObject();
 				// Languages are written in sorted order so the output stays stable between
 				// exports.

@@ -84,8 +84,8 @@ public partial class ModernWebIndexWriter
     private void WriteSystemTexts()
     {
         jsonWriter.WriteStartObject();
-        // Each system text becomes a code key whose value holds the text for each language code.
-        systemTexts.ForEach(systemText => jsonWriter.WriteProperty(systemText.Identifier.FullName, code => systemText.TextText.Get(code)));
+        // Each system text becomes a key (its internal key) whose value holds the text for each language code.
+        systemTexts.ForEach(systemText => jsonWriter.WriteProperty(systemText.InternalKey, code => systemText.TextText.Get(code)));
         jsonWriter.WriteEndObject();
     }
     
