@@ -84,8 +84,13 @@ public partial class ModernWebIndexWriter
     private void WriteSystemTexts()
     {
         jsonWriter.WriteStartObject();
-        // Each system text becomes a key (its internal key) whose value holds the text for each language code.
-        systemTexts.ForEach(systemText => jsonWriter.WriteProperty(systemText.InternalKey, code => systemText.TextText.Get(code)));
+        // Each system text becomes a key (its internal key) whose value holds the text for each
+        // language code, as a t([...]) call in the order of the languages written above.
+        systemTexts.ForEach(systemText =>
+        {
+            jsonWriter.WritePropertyName(systemText.InternalKey);
+            context.WriteTranslatable(jsonWriter, code => jsonWriter.WriteValue(systemText.TextText.Get(code)));
+        });
         jsonWriter.WriteEndObject();
     }
     
