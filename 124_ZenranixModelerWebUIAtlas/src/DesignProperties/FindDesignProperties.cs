@@ -195,7 +195,7 @@ namespace Zenranix.Modeler.WebUI.Atlas.DesignProperties
                 .GetAllTypes()
                 .Select(t => t.Type)
                 .Where(t => GetSdkName(t) == key)
-                .Select(Description.Type)
+                .Select(t => Description.Type(t))
                 .FirstOrDefault();
             if (typeCaption != null)
                 return typeCaption;

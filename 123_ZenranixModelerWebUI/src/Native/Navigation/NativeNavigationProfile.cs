@@ -26,6 +26,7 @@ namespace Zenranix.Modeler.WebUI.Native.Navigation
         private readonly UndoAware<bool> _encryptionDbEnabled;
         private readonly UndoAware<bool> _enableLocalFileEncryption;
         private readonly UndoAware<bool> _sessionCookieEncryptionEnabled;
+        private readonly UndoAware<bool> _otaEnabled;
 
         public NativeNavigationProfile(NavigationDocument container, string name) : base(container, name)
         {
@@ -36,6 +37,7 @@ namespace Zenranix.Modeler.WebUI.Native.Navigation
             _encryptionDbEnabled = new UndoAware<bool>(this, false);
             _enableLocalFileEncryption = new UndoAware<bool>(this, false);
             _sessionCookieEncryptionEnabled = new UndoAware<bool>(this, false);
+            _otaEnabled = new UndoAware<bool>(this, false);
             NativeHomePage = new NativeHomePage(this);
         }
 
@@ -94,6 +96,16 @@ namespace Zenranix.Modeler.WebUI.Native.Navigation
         {
             get { return _sessionCookieEncryptionEnabled.Value; }
             set { _sessionCookieEncryptionEnabled.Value = value; }
+        }
+
+        /// <summary>
+        /// Whether the app takes over-the-air updates of its bundle.
+        /// </summary>
+        [ModelProperty("OtaEnabled", RetentionType.Persistent, SdkName = "otaEnabled")]
+        public bool OTAEnabled
+        {
+            get { return _otaEnabled.Value; }
+            set { _otaEnabled.Value = value; }
         }
 
         public override string DisplayName => "Native mobile";

@@ -9,8 +9,6 @@ using static MoreLinq.Extensions.PartitionExtension;
 
 namespace Zenranix.Modeler.WebUI.Forms.ViewHelpers.CustomViewHelpers
 {
-    // the column size the preview definition gives (WidgetPackages), not this namespace's copy of it
-    using ColumnSize = Zenranix.Modeler.WebUI.WidgetPackages.ColumnSize;
 
     /// <summary>
     /// Lays out child previews side by side in one row, giving each a column width that adds up to
@@ -21,7 +19,8 @@ namespace Zenranix.Modeler.WebUI.Forms.ViewHelpers.CustomViewHelpers
         private readonly ColumnSize columnSize;
 
         internal PreviewRowLayoutViewHelper(RowLayoutPreviewDefinition props, IReadOnlyList<IDynamicViewHelper> children) : base(props, children) =>
-            columnSize = props.ColumnSize;
+            // The definition's ColumnSize (WidgetPackages) has the members of this namespace's, in order.
+            columnSize = (ColumnSize)props.ColumnSize;
 
         protected override int? GetPreferredContentWidth(Graphics graphics)
         {
@@ -155,7 +154,7 @@ namespace Zenranix.Modeler.WebUI.Forms.ViewHelpers.CustomViewHelpers
 
             if (fixedColumnSizes.Item1.Any())
             {
-                leftOverSpace2 = DistributeLeftOverSpaceToFixedColumns(leftOverSpace2, newChildSizes, fixedColumnSizes.Item1);
+                leftOverSpace2 = DistributeLeftOverSpaceToFixedColumns(leftOverSpace2, newChildSizes, fixedColumnSizes.Item1.ToList());
             }
 
             // If the fixed columns used up all the space, the flexible columns stay at width 0.
