@@ -16,7 +16,7 @@ namespace Zenranix.Modeler.WebUI {
         public override void Init() {
             base.Init();
             var rnPackager = ServiceLocator.Resolve<IRNPackager>();
-            ModelerCore.ProjectChanged += _ => rnPackager.Stop();
+            ModelerCore.Instance.ProjectChanged += _ => rnPackager.Stop();
             AppDomain.CurrentDomain.ProcessExit += (_, __) => rnPackager.Stop();
         }
     }

@@ -24,7 +24,7 @@ namespace Zenranix.Modeler.WebUI.Projects
             IProjectSettings settings = project.Settings;
 
             // Remove any old-existing part
-            ProjectSettingsPart part = settings.SettingsParts.FirstOrDefault(p => p is WebUIProjectSettingsPart);
+            IProjectSettingsPart part = settings.SettingsParts.FirstOrDefault(p => p is WebUIProjectSettingsPart);
             // Only the first matching part is removed before the replacement is added.
             if (part != null)
                 settings.SettingsParts.Remove(part);

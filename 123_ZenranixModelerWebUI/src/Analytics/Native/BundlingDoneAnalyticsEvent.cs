@@ -5,7 +5,7 @@ namespace Zenranix.Modeler.WebUI.Analytics.Native
 {
     /// <summary>
     /// Native packager bundling completion event. The factory used fixes the result as Success or
-    /// Error.
+    /// Failure.
     /// </summary>
     internal class BundlingDoneAnalyticsEvent : NativePackagerAnalyticsEventBase
     {
@@ -43,7 +43,7 @@ namespace Zenranix.Modeler.WebUI.Analytics.Native
         
         public static BundlingDoneAnalyticsEvent ForFailure(string deploymentId, bool isServing, string errorName, string errorMessage, long duration, bool usesWatchman, string platform = "both")
         {
-            return new BundlingDoneAnalyticsEvent(deploymentId, isServing, errorName, errorMessage, duration, OperationResult.Error, platform, usesWatchman);
+            return new BundlingDoneAnalyticsEvent(deploymentId, isServing, errorName, errorMessage, duration, OperationResult.Failure, platform, usesWatchman);
         }
     }
 }

@@ -47,7 +47,7 @@ namespace Zenranix.Modeler.WebUI.Analytics.Web
             bool updateRunningProject,
             long bundleSize, 
             ModernWebBundlerMemoryUsage peakMemoryUsage,
-            OperationResult operationResult)
+            OperationResult operationResult = OperationResult.Success)
         {
             // A success carries an empty error message rather than null, so "error_message" still
             // appears with an empty value.

@@ -7,6 +7,7 @@ using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Texts;
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.WebUI.Forms.Common;
 using Zenranix.Modeler.WebUI.Forms.Documents.Pages;
 using Zenranix.Modeler.WebUI.Forms.Exporter;
 using Zenranix.Modeler.WebUI.Pages;

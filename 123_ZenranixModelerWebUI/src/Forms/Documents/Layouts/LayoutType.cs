@@ -11,6 +11,10 @@ namespace Zenranix.Modeler.WebUI.Forms.Documents.Layouts {
         ModalPopup,
         [Description("Pop-up")]
         Popup,
+        /// <summary>
+        /// The type of the layouts made before layouts had a type (LayoutTypeConversion).
+        /// </summary>
+        Legacy,
     }
 
     /// <summary>
