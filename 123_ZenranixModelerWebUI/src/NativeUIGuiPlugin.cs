@@ -58,7 +58,7 @@ namespace Zenranix.Modeler.WebUI {
                 var toolbarButton = menuStrip.Items
                     .OfType<ToolStripSplitButton>()
                     .First(m => m.Text == "View");
-                notificationWindowManager.ShowNotification(toolbarButton, message, "", null, image, 8);
+                notificationWindowManager.ShowNotification(toolbarButton, message, image, "", null, 8);
             });
     }
 }

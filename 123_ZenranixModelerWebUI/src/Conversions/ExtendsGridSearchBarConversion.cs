@@ -2,6 +2,7 @@ using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Projects.Conversions;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.SearchBars;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Util;
 using System.Linq;
 
