@@ -138,7 +138,7 @@ namespace Zenranix.Modeler.Integration.View
 
             // The selector's getter and setter work on the constant reference, not on the resolved
             // URL string.
-            connection.AddIdentifierSelector(service, "&Service URL", selectorFunc)
+            connection.AddIdentifierSelector<ConstantIdentifier, Constant>(service, "&Service URL", selectorFunc)
                 .Get(() => service.LocationConstant)
                 .Set(v => UndoManager.PropDo(service, "service url", () => service.LocationConstant = v));
         }
@@ -258,14 +258,14 @@ namespace Zenranix.Modeler.Integration.View
                 //For some reason generic arguments inference fails if the following parameters are passed directly, assigning them to a variable fixes it
                 var proxyHostSelectorFunc = new Func<Constant, SelectorResult<Constant>>(v => SelectConstant(v, nameof(service.ProxyHost)));
 
-                proxyConfig.AddIdentifierSelector(service, "&Host", proxyHostSelectorFunc)
+                proxyConfig.AddIdentifierSelector<ConstantIdentifier, Constant>(service, "&Host", proxyHostSelectorFunc)
                     .Get(() => service.ProxyHostId)
                     .Set(v => UndoManager.PropDo(service, "proxy host", () => service.ProxyHostId = v));
 
                 //For some reason generic arguments inference fails if the following parameters are passed directly, assigning them to a variable fixes it
                 var proxyPortSelectorFunc = new Func<Constant, SelectorResult<Constant>>(v => SelectConstant(v, nameof(service.ProxyPort)));
 
-                proxyConfig.AddIdentifierSelector(service, "&Port", proxyPortSelectorFunc)
+                proxyConfig.AddIdentifierSelector<ConstantIdentifier, Constant>(service, "&Port", proxyPortSelectorFunc)
                     .Get(() => service.ProxyPortId)
                     .Set(v => UndoManager.PropDo(service, "proxy port", () => service.ProxyPortId = v));
 
@@ -273,14 +273,14 @@ namespace Zenranix.Modeler.Integration.View
                 //For some reason generic arguments inference fails if the following parameters are passed directly, assigning them to a variable fixes it
                 var proxyUsernameSelectorFunc = new Func<Constant, SelectorResult<Constant>>(v => SelectConstant(v, nameof(service.ProxyUsername)));
 
-                proxyConfig.AddIdentifierSelector(service, "&Username", proxyUsernameSelectorFunc)
+                proxyConfig.AddIdentifierSelector<ConstantIdentifier, Constant>(service, "&Username", proxyUsernameSelectorFunc)
                     .Get(() => service.ProxyUsernameId)
                     .Set(v => UndoManager.PropDo(service, "proxy username", () => service.ProxyUsernameId = v));
 
                 //For some reason generic arguments inference fails if the following parameters are passed directly, assigning them to a variable fixes it
                 var proxyPasswordSelectorFunc = new Func<Constant, SelectorResult<Constant>>(v => SelectConstant(v, nameof(service.ProxyPassword)));
 
-                proxyConfig.AddIdentifierSelector(service, "Pass&word", proxyPasswordSelectorFunc)
+                proxyConfig.AddIdentifierSelector<ConstantIdentifier, Constant>(service, "Pass&word", proxyPasswordSelectorFunc)
                     .Get(() => service.ProxyPasswordId)
                     .Set(v => UndoManager.PropDo(service, "proxy password", () => service.ProxyPasswordId = v));
             }
@@ -301,7 +301,7 @@ namespace Zenranix.Modeler.Integration.View
 
             // The cast fixes the delegate type so the generic selector can infer its type
             // argument.
-            headers.AddIdentifierSelector(service, "Headers from microflow", (Func<IMicroflow, SelectorResult<IMicroflow>>)SelectHeadersMicroflow)
+            headers.AddIdentifierSelector<MicroflowIdentifier, IMicroflow>(service, "Headers from microflow", (Func<IMicroflow, SelectorResult<IMicroflow>>)SelectHeadersMicroflow)
                 .Get(() => service.HeadersMicroflowId)
                 .Set(SetHeadersMicroflow);
         }

@@ -44,7 +44,7 @@ namespace Zenranix.Modeler.Integration.View
 
             imageSelector.AddLabel("Optionally choose an image to attach to the generated entities. An image allows you to more easily identify those entities.");
 
-            imageSelector.AddIdentifierSelector(Wizard.ImportMapping, "Image", x => CommonSelectors.SelectImage(module, x))
+            imageSelector.AddIdentifierSelector<ImageIdentifier, MxImage>(Wizard.ImportMapping, "Image", x => CommonSelectors.SelectImage(module, x))
                 .Get(() => imageId)
                 .Set(v => imageId = v);
 

@@ -57,7 +57,7 @@ namespace Zenranix.Modeler.Integration
             var (parent, child) = thisIsParent ? (sourceEntity, targetEntity) : (targetEntity, sourceEntity);  //create associations with the parent on the left to avoid confusion for the user
 
             var domainModel = parent.Container;
-            var associationName = domainModel.UniqueAssociationName(NameUtil.ReplaceInvalidChars(name, true));
+            var associationName = domainModel.GetUniqueAssociationName(NameUtil.ReplaceInvalidChars(name, true));
             // The identifier is built from the parent's module and the de-duplicated name, so both
             // navigation records below refer to the association just added.
             var associationId = new AssociationIdentifier(domainModel.GetModule().Identifier, associationName);

@@ -48,7 +48,7 @@ namespace Zenranix.Modeler.Integration
 
             // The name is made unique before invalid characters are replaced, so the replaced name
             // is not checked again.
-            var attributeName = NameUtil.ReplaceInvalidChars(entity.UniqueAttributeName(property.Name, true), true);
+            var attributeName = NameUtil.ReplaceInvalidChars(entity.GetUniqueAttributeName(property.Name, true), true);
 
             var attrTypeFunc = property.Type.ToAttributeType();
 

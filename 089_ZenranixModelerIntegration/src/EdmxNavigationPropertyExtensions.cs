@@ -47,7 +47,7 @@ namespace Zenranix.Modeler.Integration
             var (parent, child) = parentIsSource ? (sourceEntity, targetEntity) : (targetEntity, sourceEntity);
 
             var domainModel = parent.Container;
-            var associationName = domainModel.UniqueAssociationName(
+            var associationName = domainModel.GetUniqueAssociationName(
                 edmxAssociationName.ReplaceInvalidChars(true),
                 false);
 

@@ -114,8 +114,8 @@ namespace Zenranix.Modeler.Integration
 					// parent-plus-child-name form is used so several links to that type get
 					// distinct names.
 					string associationName = beenThere.ContainsValue(emptyEntity)
-						? emptyEntity.Container.UniqueAssociationName(parentEntity.Name + "_" + child.QualifiedName.Name)
-						: emptyEntity.Container.UniqueAssociationName(emptyEntity.Name,parentEntity.Name);
+						? emptyEntity.Container.GetUniqueAssociationName(parentEntity.Name + "_" + child.QualifiedName.Name)
+						: emptyEntity.Container.GetUniqueAssociationName(emptyEntity.Name,parentEntity.Name);
 
 					var newAssociation = (Association) emptyEntity.AddAssociation(parentEntity, associationName);
 

@@ -120,10 +120,10 @@ namespace Zenranix.Modeler.Integration
                     // appears under several parents.
                     if (objectMappingElement is ImportObjectMappingElement && beenThere.ContainsValue(childEntity))
                     {
-                        associationName = childEntity.Container.UniqueAssociationName(parentEntity.Name + "_" + childElement.QualifiedName.Name, true);
+                        associationName = childEntity.Container.GetUniqueAssociationName(parentEntity.Name + "_" + childElement.QualifiedName.Name, true);
                     }
                     else
-                        associationName = childEntity.Container.UniqueAssociationName(childEntity.Name, parentEntity.Name, true);
+                        associationName = childEntity.Container.GetUniqueAssociationName(childEntity.Name, parentEntity.Name, true);
 					var iAssociation = (Zenranix.Modeler.DomainModels.Association) childEntity.AddAssociation(parentEntity, associationName);
 					// Guid and ID are derived from guidBase and the association name, so
 					// regenerating the same service gives the same identifiers.

@@ -87,7 +87,7 @@ namespace Zenranix.Modeler.Workflows.View.ViewModel
 		protected override void CollectTaskPageControls(IGroup grp)
 		{
 			base.CollectTaskPageControls(grp);
-			grp.AddIdentifierSelector(Element, "Page",
+			grp.AddIdentifierSelector<PageIdentifier, Page>(Element, "Page",
 				page => SelectPage(Element, page, pageDocumentType)).
 				Get(() => Element.PageId).
 				Set(v => Element.PageId = v);
@@ -171,7 +171,7 @@ namespace Zenranix.Modeler.Workflows.View.ViewModel
 		
 		private void AddMicroflowEvent(IGroup grp, string caption, MicroflowBasedEvent microflowBasedEvent)
 		{
-			grp.AddIdentifierSelector(Element, caption, 
+			grp.AddIdentifierSelector<MicroflowIdentifier, IMicroflow>(Element, caption, 
 				microflow => SelectMicroflow(microflowBasedEvent, microflowBasedEvent.Microflow, microflow, 
 					selectedMicroflow => InitializeNewOnCreatedMicroflow(microflowBasedEvent.Container, selectedMicroflow))).
 				Get(() => microflowBasedEvent.MicroflowId).
@@ -180,7 +180,7 @@ namespace Zenranix.Modeler.Workflows.View.ViewModel
 
 		private void AddMicroflowSource(IGroup grp, string caption, MicroflowBasedUserSource microflowSource)
 		{
-			grp.AddIdentifierSelector(Element, caption, 
+			grp.AddIdentifierSelector<MicroflowIdentifier, IMicroflow>(Element, caption, 
 				microflow => SelectMicroflow(microflowSource, microflowSource.Microflow, microflow, 
 					selectedMicroflow => InitializeNewUserSourceMicroflow(microflowSource.Container, selectedMicroflow))).
 				Get(() => microflowSource.MicroflowId).

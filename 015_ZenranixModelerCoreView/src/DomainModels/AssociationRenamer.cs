@@ -54,7 +54,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
 
             // Forced mode with a name made unique within the container, so this rename is never
             // blocked by a clash.
-            string uniqueName = association.Container.UniqueAssociationName(NewName);
+            string uniqueName = association.Container.GetUniqueAssociationName(NewName);
             association.Rename(ActionMode.Forced, uniqueName);
         }
 

@@ -308,7 +308,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
 
             if (isPropertyGrid)
             {
-                properties.AddIdentifierSelector(
+                properties.AddIdentifierSelector<MicroflowIdentifier, IMicroflow>(
                         Element,
                         "Microflow",
                         SelectMicroflow
@@ -323,7 +323,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
                 return;
             }
 
-            properties.AddIdentifierSelector(
+            properties.AddIdentifierSelector<MicroflowIdentifier, IMicroflow>(
                     Element,
                     "Microflow",
                     SelectMicroflow

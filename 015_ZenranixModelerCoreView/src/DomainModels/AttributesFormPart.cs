@@ -90,7 +90,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
 
             var attr = new Attr(
                 entity,
-                entity.UniqueAttributeName("Attribute")
+                entity.GetUniqueAttributeName("Attribute")
             );
             // The attribute is only added to the entity if the dialog is confirmed. A cancelled
             // one is discarded.
@@ -114,7 +114,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
 
             var attr = new Attr(
                 entity,
-                entity.UniqueAttributeName("Attribute")
+                entity.GetUniqueAttributeName("Attribute")
             );
             var result = AttributeView.Edit(attr, true);
             if (result)

@@ -566,7 +566,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
 			var av = (AttributeView) obj;
 			Attr attribute = av.Element;
 			attribute.Container = Element;
-			attribute.Name = Element.UniqueAttributeName(attribute.Name);
+			attribute.Name = Element.GetUniqueAttributeName(attribute.Name);
 			this.Element.AddAttribute(attribute);
 		}
 
@@ -713,7 +713,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
 
 					UndoManager.Do(Element, "add attribute", () =>
 					{
-						var attribute = new Attr(Element, Element.UniqueAttributeName("Attribute"));
+						var attribute = new Attr(Element, Element.GetUniqueAttributeName("Attribute"));
 						// The attribute is only added if the edit dialog is confirmed; cancelling
 						// adds nothing.
 						if (AttributeView.Edit(attribute, true))

@@ -70,7 +70,7 @@ namespace Zenranix.Modeler.CodeActions.CallActions
 			: base(container)
 		{
 			// Starts as empty text, so a new template counts as IsEmpty.
-			_text = new UndoAware<string>(this, "", isDocumentProperty: false);
+			_text = new UndoAware<string>(this, "", purelyVisual: false);
 			// Undo-aware so argument edits can be undone together with the text.
 			arguments = new UndoAwareList<TypedTemplateArgument>(this);
 		}

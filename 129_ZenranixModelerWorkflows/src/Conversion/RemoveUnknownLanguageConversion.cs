@@ -46,7 +46,7 @@ namespace Zenranix.Modeler.Workflows.Conversion
                         {
                             // The caption becomes the outcome value, so a button for outcome
                             // "Approve" reads "Approve". The filter guarantees the cast succeeds.
-                            actionButton.Caption.SetText(activeLanguageCode, (actionButton.Action as SetTaskOutcomeClientAction)?.OutcomeValue);
+                            actionButton.Caption.TemplateText.Set(activeLanguageCode, (actionButton.Action as SetTaskOutcomeClientAction)?.OutcomeValue);
                         }
                     }
                 }

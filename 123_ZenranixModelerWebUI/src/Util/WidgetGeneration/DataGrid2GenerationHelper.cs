@@ -254,7 +254,7 @@ namespace Zenranix.Modeler.WebUI.Util.WidgetGeneration
             {
                 // Inline buttons show only the icon, so the caption is cleared. This happens only
                 // once an icon is set, so the button never ends up with neither.
-                button.Caption.SetText(languageCode, "");
+                button.Caption.TemplateText.Set(languageCode, "");
 
                 // Only the delete button gets left spacing, which separates it from the edit icon
                 // placed before it in the same column.

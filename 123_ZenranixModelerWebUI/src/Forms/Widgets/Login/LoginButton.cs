@@ -28,7 +28,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.Login
 		{
 			// Done through the undo manager as a plain action, so setting the default caption adds
 			// no step the user could undo.
-			UndoManager.JustDo(this, () => Caption.SetText(languageCode, "Sign in"));
+			UndoManager.JustDo(this, () => Caption.TemplateText.Set(languageCode, "Sign in"));
 		}
 
 		public const string DEFAULT_VALIDATION_MESSAGE_WIDGET = "";

@@ -48,7 +48,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.Buttons.ActionButtons
             // history and creating the button leaves nothing to undo for it.
             UndoManager.JustDo(this, () =>
             {
-                Caption.SetText(languageCode, caption);
+                Caption.TemplateText.Set(languageCode, caption);
             });
         }
 
