@@ -74,7 +74,7 @@ namespace Zenranix.Modeler.Integration
 
             if (this.RootElement == null)
             {
-                problems.AddError("No entity selected.").At(this);
+                problems.LegacyAddError("No entity selected.").At(this);
                 // Returns early because the consistency check below needs a root.
                 return;
             }
@@ -97,7 +97,7 @@ namespace Zenranix.Modeler.Integration
 
                 // The action's caption is the same text as the one quoted in the message, so the
                 // user sees the right menu entry.
-                problems.AddError(message).At(this).AddTasks(
+                problems.LegacyAddError(message).At(this).AddTasks(
                     t => t.RegisterAction(RESOLVE_MESSAGE, resolveAction, "", null, Keys.None, false)
                     );
             }

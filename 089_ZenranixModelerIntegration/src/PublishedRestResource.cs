@@ -142,7 +142,7 @@ namespace Zenranix.Modeler.Integration
             // Entity is dereferenced without a null check, so this assumes an entity has been set.
             if (!Entity.Persistable)
             {
-                problems.AddError("Non-persistent entity '{0}' cannot be exposed through a REST resource.", Entity.FullName)
+                problems.LegacyAddError("Non-persistent entity '{0}' cannot be exposed through a REST resource.", Entity.FullName)
                     .At(this)
                     .At(Entity);
             }
@@ -150,7 +150,7 @@ namespace Zenranix.Modeler.Integration
             if (!RestValidation.IsValidSimpleIdentifier(Path))
             {
                 // Keep this text in step with RestValidation.IsValidSimpleIdentifier.
-                problems.AddError("An exposed entity name should start with a letter followed by letters or digits and have a maximum length of 480.")
+                problems.LegacyAddError("An exposed entity name should start with a letter followed by letters or digits and have a maximum length of 480.")
                     .At(this);
             }
 

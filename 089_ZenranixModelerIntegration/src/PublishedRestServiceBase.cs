@@ -110,14 +110,14 @@ namespace Zenranix.Modeler.Integration
             // problems.
             if (!RestValidation.IsValidUriPath(Path))
             {
-                problems.AddError("The service name should be a well-formed uri string.")
+                problems.LegacyAddError("The service name should be a well-formed uri string.")
                     .At(this);
             }
 
             if (!RestValidation.IsValidNamespaceName(NamespaceName))
             {
                 // Keep this text in step with RestValidation.IsValidNamespaceName.
-                problems.AddError(
+                problems.LegacyAddError(
                     "The namespace name should start with a letter followed by letters, digits, or dots with a maximum length of 512 characters.")
                     .At(this);
             }

@@ -74,7 +74,7 @@ namespace Zenranix.Modeler.Integration
 				    operation.Method is RestOperationMethodWithBody {Body: StringBody body} &&
 				    body.ValueTemplate.Value.Contains(parameterPattern))
 				{
-					problems.AddErrorResult(result);
+					ProblemsUtil.AddErrorResult(problems, result);
 				}
 			}
 		}

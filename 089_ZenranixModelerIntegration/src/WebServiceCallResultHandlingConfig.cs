@@ -27,7 +27,7 @@ namespace Zenranix.Modeler.Integration
                 mapping.ServiceName != action.ServiceName ||
                 mapping.OperationName != action.OperationName)
             {
-                problems.AddError("{0} for the output should map the return value of the web service operation.", Description.TypeAndName(mapping))
+                problems.LegacyAddError("{0} for the output should map the return value of the web service operation.", Description.TypeAndName(mapping))
                     .At(importMappingCall)
                     .At(mapping);
             }

@@ -47,6 +47,18 @@ public class Database : IDatabase
 		internal set => staticTypeCache = value;
 	}
 
+	/// <summary>
+	/// The product and build versions the studio writes into new files, and the schema hash of its
+	/// model types: the values the metadata store holds since IDatabaseManager.Init.
+	/// </summary>
+	public static string ProductVersion => MetadataStore.ProductVersion;
+
+	public static string BuildVersion => MetadataStore.BuildVersion;
+
+	public static string SchemaHash => MetadataStore.SchemaHash;
+
+	private static IMetadataStore MetadataStore => Utility.DIContainer.ServiceLocator.ObsoleteResolve<IMetadataStore>();
+
 	public T Load<T>(IProgressInfo info, bool throwOnUnknownObjects = true) where T : IStorageUnit
 	{
 		// Loads with no units known in advance.

@@ -63,6 +63,18 @@ namespace Zenranix.Modeler.Common
             return problems.AddError(ProblemDescriptions.CE7247__ADD_ERROR_RESULT_ERROR__PROBLEMS_UTILS(result.ErrorMessage));
         }
 
+        /// <summary>
+        /// String-format form of AddWarning, as LegacyAddError is of AddError: the warning holds the
+        /// formatted text and no problem code.
+        /// </summary>
+        [StringFormatMethod("messageFormat")]
+        public static IProblem AddWarning(this IProblems problems, string messageFormat, params object[] args)
+        {
+            var warning = new Problem(ProblemSeverity.Warning, messageFormat, args);
+            problems.AddProblem(warning);
+            return warning;
+        }
+
         public static IProblem AddProblem(this IProblems problems, ProblemDescription problemDescription, ProblemSeverity severity)
         {
             // The switch has no default arm, so a severity outside these three throws at runtime.

@@ -127,7 +127,7 @@ namespace Zenranix.Modeler.DocumentTemplates.Documents.Widgets
         internal virtual void Check(IProblems problems)
         {
             if (string.IsNullOrEmpty(Name))
-                problems.AddError("The name of this widget is empty.").At(this);
+                problems.LegacyAddError("The name of this widget is empty.").At(this);
         }
 
         public override string ToString() => Name;

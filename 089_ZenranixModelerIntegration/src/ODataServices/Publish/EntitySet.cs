@@ -234,7 +234,7 @@ namespace Zenranix.Modeler.Integration.ODataServices.Publish
 
             if (!EntityType.Entity.Persistable)
             {
-                ValidateMicroflowResolverWhenEntityIsNonPersistable().AddErrorIfHasValue(problems).At(this).At(EntityType.Entity);
+                problems.AddErrorIfHasValue(ValidateMicroflowResolverWhenEntityIsNonPersistable()).At(this).At(EntityType.Entity);
             }
 
             // Under OData 3, only a read from the source with no insert, update or delete passes.
@@ -254,13 +254,13 @@ namespace Zenranix.Modeler.Integration.ODataServices.Publish
                     problems.AddError(ProblemDescriptions.CE7234__ONLY_ODATA_4_CAN_CALL_MICROFLOW_READABLE_ENTITIES).At(this);
             }
 
-            ValidateUsePaging().AddErrorIfHasValue(problems).At(this);
+            problems.AddErrorIfHasValue(ValidateUsePaging()).At(this);
 
-            ValidateExposedName().AddErrorIfHasValue(problems).At(this);
+            problems.AddErrorIfHasValue(ValidateExposedName()).At(this);
 
             // The alternative name is validated against ExposedName, and the error is attached to
             // the property as the user sees it, "Alternative name".
-            ODataValidation.ValidateAlternativeExposedName(AlternativeExposedName, ExposedName).AddErrorIfHasValue(problems).AtProperty(this, "Alternative name");
+            problems.AddErrorIfHasValue(ODataValidation.ValidateAlternativeExposedName(AlternativeExposedName, ExposedName)).AtProperty(this, "Alternative name");
 
             // The mode checks run after the set-level checks and add their own problems. The
             // capability tells the shared ChangeMode check which operation it is validating.

@@ -204,7 +204,7 @@ namespace Zenranix.Modeler.WebUI.Forms.ConditionSettingss
             var attrResult = IsAttributeValid();
             if (attrResult.Failed)
             {
-                problems.AddError(attrResult).AtProperty(this, description);
+                problems.AddErrorIfFailed(attrResult).AtProperty(this, description);
             }
             else if (!AreConditionsUpToDate())
             {

@@ -56,7 +56,7 @@ namespace Zenranix.Modeler.DocumentTemplates.Documents.Widgets.Grids
         {
             // The sort bar decides whether the path is acceptable at all; the attribute checks
             // below only run when a path exists.
-            Container.Accepts(AttributePath).AddErrorIfFailed(problems).At(this);
+            problems.AddErrorIfFailed(Container.Accepts(AttributePath)).At(this);
 
             if (AttributePath != null)
             {

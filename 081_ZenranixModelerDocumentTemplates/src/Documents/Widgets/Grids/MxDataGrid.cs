@@ -118,7 +118,7 @@ namespace Zenranix.Modeler.DocumentTemplates.Documents.Widgets.Grids
 
             if (acceptsResult.Failed)
             {
-                acceptsResult.AddErrorIfFailed(problems).AtProperty(this, "Entity (path)");
+                problems.AddErrorIfFailed(acceptsResult).AtProperty(this, "Entity (path)");
                 return; // no need to continue checking, its an invalid configuration!
             }
 
