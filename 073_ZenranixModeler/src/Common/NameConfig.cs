@@ -23,6 +23,7 @@ namespace Zenranix.Modeler.Common
 		internal bool AllowJavaAndZenranixReservedWords { get; private set; }
 		internal bool AllowEmpty { get; private set; }
 		internal bool AllowEverything { get; private set; }
+		internal bool AllowSpaces { get; private set; }
 		/// <summary>
 		/// Both flags default to true, so every preset allows these unless it turns them off, as
 		/// JavaScriptStrict and AllowReservedWordsNoReservedVariableNamesConfig do.

@@ -95,7 +95,7 @@ namespace Zenranix.Modeler.Common
             return new {
                 name = problem.Name,
                 severity = problem.Severity.GetCaption(),
-                message = problem.Message.LocalizedValue,
+                message = problem.Message,
                 locations = problem.Locations.Select(LocationToObject),
                 errorCode = problem.ErrorCode,
                 docsUrl = problem.DocsUrl,

@@ -235,7 +235,7 @@ namespace Zenranix.Modeler.Common
             {
                 var identifier = createIdentifier(newName);
                 
-                if (!(new Renamer(context.GetProject()).CheckNameCaptureConfirm(identifier)))
+                if (!Utility.DIContainer.ServiceLocator.ObsoleteResolve<IRenamer>().CheckNameCaptureConfirm(context.GetProject(), identifier))
                     return false;
             }
 
