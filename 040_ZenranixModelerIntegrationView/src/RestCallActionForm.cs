@@ -362,7 +362,7 @@ namespace Zenranix.Modeler.Integration.View
         {
             // Entities from the system module are excluded, so only specializations of
             // FileDocument defined in the project's own modules can be picked.
-            var forbiddenEntities = action.GetProject().MySystemModule.DomainModel.Entities;
+            var forbiddenEntities = action.GetProject().GetSystemModule().DomainModel.Entities;
             var fileDocument = Projects.SystemModule.FileDocumentId.Resolve<Zenranix.Modeler.DomainModels.IEntity>(action);
             // EntityId may be null when no entity has been chosen yet; the selector then opens
             // with no current type.

@@ -6,6 +6,8 @@ namespace Zenranix.Modeler.Packages
     /// </summary>
     public abstract class Package
     {
+        public const string PACKAGE_XML_FILE_NAME = "package.xml";
+
         protected Package(string packageFilePath, PackageMetadata metadata)
         {
             PackageFilePath = packageFilePath;
