@@ -81,6 +81,7 @@ namespace Zenranix.Modeler.TabbedEditors
 			}
 		}
 		public void OnSizeChanged() => legacyEditor.OnSizeChanged();
+		public void OnTabClosed() => legacyEditor.OnTabClosed();
 
 		public bool CanHandleEditAction(EditAction action) => legacyEditor.CanHandleEditAction(action);
 		public void HandleEditAction(EditAction editAction) => legacyEditor.HandleEditAction(editAction);
