@@ -32,6 +32,7 @@ namespace Zenranix.Modeler.Controls.Grids.Columns
         private bool _fixedWidth;
         private bool _expand;
         private bool _frozen;
+        private bool? _sortable;
         private string _sortMemberPath;
         private Func<TObj, object> _sortKeyGetter;
         private readonly Func<TObj, TCol> unsafeGetter;
@@ -165,6 +166,16 @@ namespace Zenranix.Modeler.Controls.Grids.Columns
         {
             // Sorts straight away through the grid config rather than storing a preference.
             container.Sort(this, ascending);
+            return this;
+        }
+
+        /// <summary>
+        /// Lets the user sort by this column through its header; without a call the column type
+        /// decides.
+        /// </summary>
+        public EtoGridColumn<TObj, TCol> Sortable(bool sortable = true)
+        {
+            _sortable = sortable;
             return this;
         }
 
@@ -343,7 +354,7 @@ namespace Zenranix.Modeler.Controls.Grids.Columns
             }
 
             // A sort key makes the column sortable even when its cell type turned sorting off.
-            Column.Sortable = Column.Sortable || _sortKeyGetter != null;
+            Column.Sortable = (_sortable ?? Column.Sortable) || _sortKeyGetter != null;
             Column.SortMemberPath = _sortMemberPath;
 
             return Column;

@@ -62,7 +62,7 @@ namespace Zenranix.Modeler.Controls.Grids.Columns
         /// These fluent setters only take effect if they are called before CreateColumn, because
         /// the values are read only there.
         /// </summary>
-        public TextBoxEtoGridColumn<TObj> Sortable(bool _sortable = true)
+        public new TextBoxEtoGridColumn<TObj> Sortable(bool _sortable = true)
         {
             sortable = _sortable;
             return this;
