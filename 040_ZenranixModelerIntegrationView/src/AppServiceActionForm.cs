@@ -2,6 +2,7 @@ using Zenranix.Common.Util;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility.Grids;
+using Zenranix.Modeler.Controls.Grids;
 
 namespace Zenranix.Modeler.Integration.View
 {
@@ -45,7 +46,7 @@ namespace Zenranix.Modeler.Integration.View
                 .Get(() => appServiceAction.Microflow.Documentation);
         }
 
-        private void InitGrid(IGridConfig<AppServiceActionParameter> config)
+        private void InitGrid(IEtoGridConfig<AppServiceActionParameter> config)
         {
             config.AddTextColumn("Name", 25, p => p.Name);
             config.AddCheckBoxColumn("Can be empty", 15, p => p.CanBeEmpty);

@@ -7,6 +7,7 @@ using Zenranix.Modeler.Microflows.Expressions;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Grids;
+using Zenranix.Modeler.Controls.Grids;
 
 namespace Zenranix.Modeler.Integration.View
 {
@@ -55,7 +56,7 @@ namespace Zenranix.Modeler.Integration.View
             variableSourceFormPart.CollectControls(gb2);
         }
 
-        private void InitParametersGrid(IGridConfig<AppServiceActionParameterMapping> config)
+        private void InitParametersGrid(IEtoGridConfig<AppServiceActionParameterMapping> config)
         {
             config.FullRowSelect = true;
 

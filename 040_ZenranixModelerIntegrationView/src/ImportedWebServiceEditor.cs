@@ -13,6 +13,7 @@ using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Grids;
 using Zenranix.Modeler.Utility.Trees;
+using Zenranix.Modeler.Controls.Grids;
 
 namespace Zenranix.Modeler.Integration.View
 {
@@ -123,7 +124,7 @@ namespace Zenranix.Modeler.Integration.View
 			return this.CurrentWsdlDescription.Services;
 		}
 
-		private void InitServicesGrid(IGridConfig<IServiceInfo> config)
+		private void InitServicesGrid(IEtoGridConfig<IServiceInfo> config)
 		{
 			config.AddTextColumn("Name", 10, p => p.Name);
 			config.AddTextColumn("Port", 10, p => p.PortName);

@@ -139,7 +139,7 @@ namespace Zenranix.Modeler.Integration.View
       return true;
     }
 
-    private void InitGrid(IGridConfig<IPublishedParameter> config)
+    private void InitGrid(IEtoGridConfig<IPublishedParameter> config)
     {
       config.FullRowSelect = false;
       config.ReadOnlyCellMarkMode = ReadOnlyCellMarkMode.EmptyCells;

@@ -8,6 +8,7 @@ using Zenranix.Modeler.CodeActions;
 using Zenranix.Modeler.CodeActions.CallActions;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Grids;
+using Zenranix.Modeler.Controls.Grids;
 
 namespace Zenranix.Modeler.JavaActions {
     internal class TypedTemplateForm : DefaultFormSpec {
@@ -32,7 +33,7 @@ namespace Zenranix.Modeler.JavaActions {
                 .ShowLabel(true);
         }
 
-        private void InitArgumentsGrid(IGridConfig<TypedTemplateArgument> config) {
+        private void InitArgumentsGrid(IEtoGridConfig<TypedTemplateArgument> config) {
 
             config.AddToolNewButton(AddArgument);
             config.AddToolEditButton(EditArgument);

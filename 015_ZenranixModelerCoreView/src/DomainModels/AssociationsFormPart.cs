@@ -6,6 +6,7 @@ using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Grids;
+using Zenranix.Modeler.Controls.Grids;
 
 namespace Zenranix.Modeler.Core.View.DomainModels
 {
@@ -44,7 +45,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
         public void CollectControls(IGroup grp) => 
             grp.AddGrid<AssociationViewModel>("Associations", () => associationViewModels, InitGrid, gridHeight).Resizable().Target();
 
-        private void InitGrid(IGridConfig<AssociationViewModel> config)
+        private void InitGrid(IEtoGridConfig<AssociationViewModel> config)
         {
             if (entity.Capabilities.CanEdit)
             {

@@ -14,6 +14,7 @@ using Zenranix.Modeler.Security;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility.Grids;
+using Zenranix.Modeler.Controls.Grids;
 
 namespace Zenranix.Modeler.Core.View.Security
 {
@@ -175,7 +176,7 @@ namespace Zenranix.Modeler.Core.View.Security
             }
         }
 
-        private void InitGrid(IGridConfig<ModuleStatusReport> config)
+        private void InitGrid(IEtoGridConfig<ModuleStatusReport> config)
         {
             config.FullRowSelect = false;
 

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility.Grids;
+using Zenranix.Modeler.Controls.Grids;
 
 namespace Zenranix.Modeler.Dependencies
 {
@@ -47,7 +48,7 @@ namespace Zenranix.Modeler.Dependencies
 			return INFO_TEXT;
 		}
 
-		private static void InitGrid(IGridConfig<DependencyItem> config)
+		private static void InitGrid(IEtoGridConfig<DependencyItem> config)
 		{
 			config.MultiSelect = true;
 			// The grid checkbox and the select-all box both write the same Finked flag.

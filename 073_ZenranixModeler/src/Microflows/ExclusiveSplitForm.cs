@@ -7,6 +7,7 @@ using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Grids;
+using Zenranix.Modeler.Controls.Grids;
 
 namespace Zenranix.Modeler.Microflows
 {
@@ -183,7 +184,7 @@ namespace Zenranix.Modeler.Microflows
 			RefreshParameterMappings(rule);
 		}
 
-		private void InitGrid(IGridConfig<RuleCallParameterMapping> config)
+		private void InitGrid(IEtoGridConfig<RuleCallParameterMapping> config)
 		{
 			config.AddTextColumn("Name", 50, (RuleCallParameterMapping p) => p.ParameterId.Name).Editable((RuleCallParameterMapping p) => false);
 			config.AddTextColumn("Type", 50, delegate(RuleCallParameterMapping p)

@@ -162,7 +162,7 @@ namespace Zenranix.Modeler.Controls.Grids.Columns
             return this;
         }
 
-        public EtoGridColumn<TObj, TCol> Sort(bool ascending)
+        public EtoGridColumn<TObj, TCol> Sort(bool ascending = true)
         {
             // Sorts straight away through the grid config rather than storing a preference.
             container.Sort(this, ascending);

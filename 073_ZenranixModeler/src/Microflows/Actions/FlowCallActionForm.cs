@@ -8,6 +8,7 @@ using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.DIContainer;
 using Zenranix.Modeler.Utility.Grids;
+using Zenranix.Modeler.Controls.Grids;
 
 namespace Zenranix.Modeler.Microflows.Actions
 {
@@ -125,7 +126,7 @@ namespace Zenranix.Modeler.Microflows.Actions
             }
         }
 
-        private void InitGrid(IGridConfig<IParameterMapping> config)
+        private void InitGrid(IEtoGridConfig<IParameterMapping> config)
         {
             config.AddTextColumn("Name", 50, p => p.ParameterId.Name)
                 .Editable(p => false);
