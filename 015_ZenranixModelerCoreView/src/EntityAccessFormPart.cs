@@ -4,6 +4,7 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Security;
 using Zenranix.Modeler.UIFramework;
+using Zenranix.Modeler.Controls.Grids;
 
 namespace Zenranix.Modeler.Core.View
 {
@@ -53,7 +54,7 @@ namespace Zenranix.Modeler.Core.View
             }
         }
 
-        private void InitGrid(Utility.Grids.IGridConfig<AccessRule> config, bool editable)
+        private void InitGrid(IEtoGridConfig<AccessRule> config, bool editable)
         {
             EntityForm.InitAccessRulesGrid(config, true, AddAccessRule, EditAccessRule, DeleteAccessRules, DuplicateAccessRule, editable);
         }

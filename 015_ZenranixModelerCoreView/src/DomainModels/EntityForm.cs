@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Linq;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Controls;
+using Zenranix.Modeler.Controls.Grids;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Images;
 using Zenranix.Modeler.Microflows;
@@ -133,7 +134,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
 			GridSpec<AccessRule> gridAccessRules = tabAccessRuleControls.AddGrid("Access rules", () => Element.AccessRules, OnInitAccessRulesGrid, TAB_CONTROL_PAGES_HEIGHT).TrackSelection(focusObject as AccessRule).Resizable();
 		}
 
-		private void OnInitAccessRulesGrid(IGridConfig<AccessRule> config)
+		private void OnInitAccessRulesGrid(IEtoGridConfig<AccessRule> config)
 		{
 			InitAccessRulesGrid(config, false,
 			                    AddAccessRule,
@@ -148,7 +149,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
 		/// addDocumentObjectColumn adds a sortable entity column for lists that span several
 		/// entities. When editing is not allowed, only a View button is added.
 		/// </summary>
-		internal static void InitAccessRulesGrid(IGridConfig<AccessRule> config, bool addDocumentObjectColumn, Func<AccessRule> addAccessRule, Action<AccessRule> editAccessRule, Action<List<AccessRule>> deleteAccessRules, Action<AccessRule> duplicateAccessRule, bool editable)
+		internal static void InitAccessRulesGrid(IEtoGridConfig<AccessRule> config, bool addDocumentObjectColumn, Func<AccessRule> addAccessRule, Action<AccessRule> editAccessRule, Action<List<AccessRule>> deleteAccessRules, Action<AccessRule> duplicateAccessRule, bool editable)
 		{
 			config.MultiSelect = true;
 			if (addDocumentObjectColumn)
@@ -166,17 +167,17 @@ namespace Zenranix.Modeler.Core.View.DomainModels
 			{
 				config.AddToolNewButton(addAccessRule);
 				config.AddToolEditButton(editAccessRule);
-				config.AddToolDeleteManyButton(deleteAccessRules);
+				config.AddToolDeleteManyButton(rules => deleteAccessRules(rules.ToList()));
 				config.AddToolSeparator();
 				// Duplicate works on exactly one rule, and the Enabled check guarantees rules[0]
 				// exists.
 				config.AddToolCustomManyButton("Duplicate", rules => duplicateAccessRule(rules[0]))
-				      .Image(Icons.Duplicate)
+				      .Image(EtoIcons.Duplicate)
 				      .Enabled(list => Result.Conditional(list.Count == 1, "please select a single access rule"));
 			}
 			else
 			{
-				config.AddToolEditButton(editAccessRule, "View", Icons.PageView);
+				config.AddToolEditButton(editAccessRule, "View", EtoIcons.PageView);
 			}
 		}
 
@@ -346,14 +347,14 @@ namespace Zenranix.Modeler.Core.View.DomainModels
 			         .ShowLabel(false);
 		}
 
-		private void InitEventHandlersGrid(IGridConfig<EventHandler> config)
+		private void InitEventHandlersGrid(IEtoGridConfig<EventHandler> config)
 		{
 			if (Element.Capabilities.CanEditEventHandlers)
 			{
 				config.AddToolNewButton(NewEventHandler);
 				config.AddToolEditButton(EditEventHandler);
 				config.AddToolDeleteButton(DeleteEventHandler);
-				config.AddToolEditButton(GoToMicroflow, "Edit").Caption("Go to microflow").Image(Icons.Microflow);
+				config.AddToolEditButton(GoToMicroflow, "Edit").Caption("Go to microflow").Image(EtoIcons.Microflow);
 			}
 			else
 			{
@@ -364,7 +365,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
 			config.AddTextColumn("Microflow", 76, (EventHandler e) => e.MicroflowId?.ToString() ?? "");
 			// The check mark only appears for Before handlers, because only those can raise an
 			// error when they return false.
-			config.AddImageColumn("Raises error", 88, (EventHandler e) => e.Moment != ActionMoment.Before || !e.RaiseErrorOnFalse ? null : Icons.Check).FixedWidth();
+			config.AddIconColumn("Raises error", 88, (EventHandler e) => e.Moment != ActionMoment.Before || !e.RaiseErrorOnFalse ? null : EtoIcons.Check).FixedWidth();
 		}
 
 		/// <summary>

@@ -7,6 +7,7 @@ using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility.Grids;
+using Zenranix.Modeler.Controls.Grids;
 
 namespace Zenranix.Modeler.Core.View.Security
 {
@@ -28,7 +29,7 @@ namespace Zenranix.Modeler.Core.View.Security
 			tabPage.AddGrid(name, () => accessRuleContainer.AccessRules, OnInitGrid, 174);
 		}
 
-		private void OnInitGrid(IGridConfig<AccessRule> config)
+		private void OnInitGrid(IEtoGridConfig<AccessRule> config)
 		{
 			EntityForm.InitAccessRulesGrid(config, false, AddAccessRule, EditAccessRule, DeleteAccessRules, DuplicateAccessRule);
 		}

@@ -187,7 +187,7 @@ namespace Zenranix.Modeler.Core.View.Security
             foreach (var plugin in ModuleSecurityPluginRegistry.Instance.Plugins.ToList())
             {
                 config.AddTextColumn(plugin.Name, 20, r => r.GetStatus(plugin))
-                    .BackColor(r => r.GetColor(plugin));
+                    .BackColor(r => Eto.Drawing.Color.FromArgb(r.GetColor(plugin).ToArgb()));
             }
 
             config.AddToolEditButton(EditModuleSecurity).DefaultButton(true).Caption("Edit module security");

@@ -13,7 +13,7 @@ namespace Zenranix.Modeler.Microflows
 {
 	public class ExclusiveSplitForm : DocumentObjectForm<ExclusiveSplit>
 	{
-		private static readonly Image editIcon = Icons.Edit;
+		private static readonly Eto.Drawing.Image editIcon = EtoIcons.Edit;
 
 		private readonly ExpressionSplitCondition expressionSplitCondition;
 

@@ -20,7 +20,7 @@ namespace Zenranix.Modeler.Microflows.Actions
         private readonly VariableSourceFormPart variableSourceFormPart;
         private readonly Dictionary<string, DataType> parameterTypes = new Dictionary<string, DataType>();
         private readonly IFlowCallActionParameterMappingUpdater actionParameterMappingUpdater;
-        private readonly Image editIcon = Theming.Icons.Edit;
+        private readonly Eto.Drawing.Image editIcon = Theming.EtoIcons.Edit;
 
         public FlowCallActionForm(IFlowCallAction<TFlowCall, TFlowType> action, IList<Variable> scopeVariables) : base(action)
         {
