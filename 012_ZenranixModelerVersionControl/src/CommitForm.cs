@@ -11,6 +11,7 @@ using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.UserManagement;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Grids;
+using Zenranix.Modeler.Controls.Grids;
 using Zenranix.Modeler.Utility.Settings;
 using Zenranix.Modeler.VersionControl.Branches;
 using Zenranix.Common;
@@ -171,10 +172,10 @@ namespace Zenranix.Modeler.VersionControl
 			AddRecentMessage(Message);
 		}
 
-		internal static void InitModelChangesGrid(IProject project, IGridConfig<ModelChange> config, bool showGotoButton)
+		internal static void InitModelChangesGrid(IProject project, IEtoGridConfig<ModelChange> config, bool showGotoButton)
 		{
 			// The status icon column's width also comes from MAXIMUM_RECENT_COMMIT_MESSAGES (20).
-			config.AddImageColumn("", MAXIMUM_RECENT_COMMIT_MESSAGES, mc => mc.GetStatusIcon())
+			config.AddIconColumn("", MAXIMUM_RECENT_COMMIT_MESSAGES, mc => mc.GetStatusIcon())
 				.FixedWidth(true);
 
 			config.AddTextColumn("Status", 80, mc => mc.Status)
@@ -188,7 +189,7 @@ namespace Zenranix.Modeler.VersionControl
 			{
 				config.AddToolEditButton(change => GoToUnit(project, change), "Edit")
 					.Caption("Go to")
-					.Image(Icons.ShowFormAction);
+					.Image(EtoIcons.ShowFormAction);
 			}
 		}
 

@@ -8,6 +8,7 @@ using Zenranix.Modeler.Controls;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Grids;
+using Zenranix.Modeler.Controls.Grids;
 using Zenranix.Modeler.Utility.Processes;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Core.VersionControl;
@@ -61,9 +62,9 @@ namespace Zenranix.Modeler.VersionControl
 		/// Also reused without buttons; with showButtons true the project must be non-null, since
 		/// its directory anchors every relative path.
 		/// </summary>
-		internal static void InitDiskChangesGrid(IFileCompareTool fileCompareTool, IProcessRunner processRunner, IProject project, IGridConfig<RevFileStatusItem> config, bool showButtons)
+		internal static void InitDiskChangesGrid(IFileCompareTool fileCompareTool, IProcessRunner processRunner, IProject project, IEtoGridConfig<RevFileStatusItem> config, bool showButtons)
 		{
-			config.AddImageColumn("", 20, s => RevUtil.GetIcon(s.Status)).FixedWidth(true);
+			config.AddIconColumn("", 20, s => RevUtil.GetIcon(s.Status)).FixedWidth(true);
 			config.AddTextColumn("Status", 80, s => s.Status.ToString()).FixedWidth(true);
 			config.AddTextColumn("File name", 10, s => s.RelativePath);
 			if (showButtons)
@@ -71,12 +72,12 @@ namespace Zenranix.Modeler.VersionControl
 				var projectDirectory = ObjectUtil.ThrowIfNull(project).ProjectDir;
 				config.AddToolEditButton(statusItem => ShowFileChanges(fileCompareTool, statusItem, projectDirectory), "Edit")
 					.Caption("Compare with original")
-					.Image(Theming.Icons.ZoomIn)
+					.Image(Theming.EtoIcons.ZoomIn)
 					.Enabled(items => Result.Conditional(items.Count == 1 && !items[0].RelativePath.EndsWith(".mpr", StringComparison.InvariantCultureIgnoreCase) && items[0].Status == ProjectStatusKind.Modified, "Select a modified text file."))
 					.DefaultButton(true);
 				config.AddToolEditButton(statusItem => OpenContainingFolder(processRunner, statusItem, projectDirectory), "Edit")
 					.Caption("Open containing folder")
-					.Image(Theming.Icons.FolderExplore);
+					.Image(Theming.EtoIcons.FolderExplore);
 			}
 		}
 

@@ -2,6 +2,7 @@ using Zenranix.Modeler.Microflows.Expressions;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Grids;
+using Zenranix.Modeler.Controls.Grids;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Zenranix.Modeler.Undo;
@@ -26,14 +27,14 @@ namespace Zenranix.Modeler.Integration.View
             grp.AddGrid("Parts", () => requestHandling.Parts, InitGrid, 274);
         }
 
-        private void InitGrid(IGridConfig<FormDataPart> config)
+        private void InitGrid(IEtoGridConfig<FormDataPart> config)
         {
             config.MultiSelect = true;
             config.AddToolAddButton(Add);
             config.AddToolEditButton(p => Edit(p), "Edit", null);
-            config.AddToolCustomManyButton("Delete", Delete, Zenranix.Modeler.Theming.Icons.Clear)
+            config.AddToolCustomManyButton("Delete", parts => Delete(parts.ToList()), Zenranix.Modeler.Theming.EtoIcons.Clear)
                 .Enabled(selection => Result.Conditional(selection.Count > 0, "please select at least one part to delete"))
-                .ShortcutKey(Keys.Delete, "Del");
+                .ShortcutKey(Eto.Forms.Keys.Delete, "Del");
             config.AddToolMoveUpButton(MoveUp);
             config.AddToolMoveDownButton(MoveDown);
 

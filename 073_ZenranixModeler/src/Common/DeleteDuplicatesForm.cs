@@ -5,6 +5,7 @@ using Zenranix.Modeler.Operations;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Grids;
+using Zenranix.Modeler.Controls.Grids;
 using Zenranix.Modeler.Undo;
 using DIContainer = Zenranix.Modeler.Utility.DIContainer;
 
@@ -34,7 +35,7 @@ namespace Zenranix.Modeler.Common {
 
         IReadOnlyList<TDocumentObject> ObjectsToBeDeleted => objectsToBeDeleted;
 
-        private void InitGrid(IGridConfig<TDocumentObject> config) {
+        private void InitGrid(IEtoGridConfig<TDocumentObject> config) {
             config.ShowToolbar = true;
             config.MultiSelect = true;
             config.AddToolDeleteManyButton(objectsToBeDeleted.AddRange).Enabled(CanDeleteSelection);
