@@ -8,6 +8,7 @@ using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Grids;
+using Zenranix.Modeler.Controls.Grids;
 using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Settings
@@ -91,7 +92,7 @@ namespace Zenranix.Modeler.Settings
                 .Resizable();
         }
 
-        private void InitCertificatesGrid(IGridConfig<ICertificate> config)
+        private void InitCertificatesGrid(IEtoGridConfig<ICertificate> config)
         {
             config.AddToolAddManyButton(ImportCertificates)
                 .Caption("Import...");

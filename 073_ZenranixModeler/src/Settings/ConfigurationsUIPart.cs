@@ -10,6 +10,7 @@ using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Grids;
+using Zenranix.Modeler.Controls.Grids;
 using Zenranix.Common.Util;
 using Zenranix.ModelSDK.Structures;
 using static Zenranix.Modeler.Utility.EnumUtil;
@@ -37,8 +38,8 @@ namespace Zenranix.Modeler.Settings
 
 	public class ConfigurationsUIPart : IProjectSettingsUIPart
 	{
-		private static readonly Image activeIcon = Icons.Check;
-		private static readonly Image duplicateIcon = Icons.Duplicate;
+		private static readonly Eto.Drawing.Image activeIcon = EtoIcons.Check;
+		private static readonly Eto.Drawing.Image duplicateIcon = EtoIcons.Duplicate;
 		private const string TAB_NAME = "Configurations";
 		readonly IConfigurationSettings settings;
 		/// <summary>
@@ -71,9 +72,9 @@ namespace Zenranix.Modeler.Settings
 			group.AddGrid(TAB_NAME, () => settings.Configurations, InitGrid, 160).Resizable();
 		}
 
-		private void InitGrid(IGridConfig<IConfiguration> config)
+		private void InitGrid(IEtoGridConfig<IConfiguration> config)
 		{
-			config.AddImageColumn("Active", 60, c => c == activeConfiguration ? activeIcon : null).FixedWidth();
+			config.AddIconColumn("Active", 60, c => c == activeConfiguration ? activeIcon : null).FixedWidth();
 			config.AddTextColumn("Configuration name", 10, c => c.Name).Sort();
 			config.AddTextColumn("Database type", 10, c => c.DatabaseType.GetCaption());
 			config.AddTextColumn("Application root URL", 10, c => c.ApplicationRootUrl);

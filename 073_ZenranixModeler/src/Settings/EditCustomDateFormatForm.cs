@@ -140,11 +140,11 @@ namespace Zenranix.Modeler.Settings
                 .Target(Target.Web);
         }
 
-        private void ConfigureGrid(Utility.Grids.IGridConfig<SymbolInfo> config)
+        private void ConfigureGrid(Controls.Grids.IEtoGridConfig<SymbolInfo> config)
         {
             // The button stays disabled until a row is selected, so the action normally receives
             // at least one symbol.
-            config.AddToolCustomManyButton("Add selected symbol", OnAppendSymbolAction, Icons.Add)
+            config.AddToolCustomManyButton("Add selected symbol", symbols => OnAppendSymbolAction(symbols.ToList()), EtoIcons.Add)
                 .DefaultButton()
                 .Enabled(symbols => Result.Conditional(symbols.Any(), "please select a symbol"));
 

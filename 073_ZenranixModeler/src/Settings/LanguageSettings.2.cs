@@ -17,6 +17,7 @@ using Zenranix.Modeler.UIFramework.Progress;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.DIContainer;
 using Zenranix.Modeler.Utility.Grids;
+using Zenranix.Modeler.Controls.Grids;
 using Zenranix.Modeler.Utility.Progress;
 using Zenranix.ModelSDK.Structures;
 using EnumerableUtil = Zenranix.Modeler.Utility.EnumerableUtil;
@@ -176,7 +177,7 @@ namespace Zenranix.Modeler.Settings
 				.Resizable().Tag(languageSettings);
 		}
 
-		private void InitLanguagesGrid(IGridConfig<Language> config)
+		private void InitLanguagesGrid(IEtoGridConfig<Language> config)
 		{
 			config.AddTextColumn("Description", 100, l => l.DescriptionAndDefault);
 			// The default language always shows "Yes", whatever its own flag says.
