@@ -13,6 +13,7 @@ using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Grids;
+using Zenranix.Modeler.Controls.Grids;
 using Zenranix.Modeler.Utility.Trees;
 using Node = Zenranix.Modeler.Utility.Trees.Node;
 using Zenranix.Modeler.XPathConstraints;
@@ -180,9 +181,9 @@ namespace Zenranix.Modeler.DomainModels
             }
         }
 
-        private void InitMemberAccessesGrid(IGridConfig<MemberAccess> config)
+        private void InitMemberAccessesGrid(IEtoGridConfig<MemberAccess> config)
         {
-            config.AddImageColumn("", 24, memberAccess => GetMemberIcon(memberAccess)).FixedWidth(true);
+            config.AddIconColumn("", 24, memberAccess => GetMemberIcon(memberAccess).ToEtoImage()).FixedWidth(true);
             config.AddTextColumn("Member", 100, m => GetMemberCaption(m.MemberId));
             var accessRightsKeyValues = KeyValueList.FromEnum<MemberAccessRights>();
             // Keeps the drop-down in line with the radio buttons and the bulk buttons, so a

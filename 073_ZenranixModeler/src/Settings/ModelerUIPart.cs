@@ -15,6 +15,7 @@ using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Grids;
+using Zenranix.Modeler.Controls.Grids;
 
 namespace Zenranix.Modeler.Settings
 {
@@ -99,9 +100,9 @@ namespace Zenranix.Modeler.Settings
             grp2.AddGrid(string.Empty, () => actionTypeColorItems, InitActionTypeColorsGrid, 500);
         }
 
-        private void InitActionTypeColorsGrid(IGridConfig<ActionTypeColorItem> gridConfig)
+        private void InitActionTypeColorsGrid(IEtoGridConfig<ActionTypeColorItem> gridConfig)
         {
-            gridConfig.AddImageColumn(string.Empty, 24, (ActionTypeColorItem item) => item.Icon).FixedWidth(true);
+            gridConfig.AddIconColumn(string.Empty, 24, (ActionTypeColorItem item) => item.Icon.ToEtoImage()).FixedWidth(true);
             // Bold marks rows whose chosen colour differs from the colour the provider currently
             // reports for that type.
             gridConfig.AddTextColumn("Activity", 50, (ActionTypeColorItem item) => item.Label).Bold((ActionTypeColorItem item) => item.Color != colorProvider.GetColor(item.ActionTypeQualifiedName));
