@@ -277,7 +277,7 @@ namespace Zenranix.Modeler.VersionControl
                 .Resizable(true);
         }
 
-        private static void InitStoriesGrid(IGridConfig<RelatedStory> config)
+        private static void InitStoriesGrid(Controls.Grids.IEtoGridConfig<RelatedStory> config)
         {
             config.ReadOnlyCellMarkMode = Controls.Grids.ReadOnlyCellMarkMode.None;
 
