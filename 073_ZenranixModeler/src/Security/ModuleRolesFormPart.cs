@@ -31,7 +31,7 @@ namespace Zenranix.Modeler.Security
                     .AddGrid("Module roles", () => document.ModuleRoles, InitModuleRoleGrid, 400).Editable(editable).Resizable();
         }
 
-        private void InitModuleRoleGrid(Utility.Grids.IGridConfig<ModuleRole> config)
+        private void InitModuleRoleGrid(Controls.Grids.IEtoGridConfig<ModuleRole> config)
         {
             config.AddTextColumn("Name", 20, u => u.Name).Sort(true);
             config.AddTextColumn("Documentation", 40, u => u.Description);
@@ -40,7 +40,7 @@ namespace Zenranix.Modeler.Security
             config.AddToolDeleteButton(DeleteModuleRole);
             // Enabled only for exactly one selected role, so DuplicateModuleRole can take the
             // first element.
-            config.AddToolCustomManyButton("Duplicate", DuplicateModuleRole).Image(Icons.Duplicate).Enabled(rs => Result.Conditional(rs.Count == 1, "Please select a single module role."));
+            config.AddToolCustomManyButton("Duplicate", rs => DuplicateModuleRole(rs.ToList())).Image(EtoIcons.Duplicate).Enabled(rs => Result.Conditional(rs.Count == 1, "Please select a single module role."));
         }
 
         private void DuplicateModuleRole(List<ModuleRole> moduleRoles)

@@ -40,7 +40,7 @@ namespace Zenranix.Modeler.Security
             grp.AddGrid("User roles", () => security.UserRolesInternal, InitUserRolesGrid, 400).Resizable();
         }
 
-        private void InitUserRolesGrid(IGridConfig<IUserRoleInternal> config)
+        private void InitUserRolesGrid(IEtoGridConfig<IUserRoleInternal> config)
         {
             config.AddTextColumn("Name", 20, unit => unit.Name).Sort();
             config.AddTextColumn("Module roles", 80, unit => EnumerableUtil.CommaSeparated(unit.DbModuleRoleIds.Select(m => m.ToString()))).WrapContents();

@@ -6,6 +6,7 @@
     using Zenranix.Modeler.UIFramework;
     using Zenranix.Modeler.Utility;
     using Zenranix.Modeler.Utility.Grids;
+using Zenranix.Modeler.Controls.Grids;
     using Zenranix.Modeler.Utility.Trees;
 using Zenranix.Modeler.Undo;
 namespace Zenranix.Modeler.Microflows.Actions
@@ -60,12 +61,12 @@ namespace Zenranix.Modeler.Microflows.Actions
             return grp.AddGrid("Sorting", () => Items, InitSortingGrid, 128).ShowLabel(false);            
         }
 
-        private void InitSortingGrid(IGridConfig<SortItem> config)
+        private void InitSortingGrid(IEtoGridConfig<SortItem> config)
  		{
  			config.AddTextColumn("Attribute", 50, r => r.AttributeAsString);
  			config.AddDropDownEnumColumn<SortOrderEnum>("Sort order", 50, r => r.SortOrder).Set((retrieveSorting, sortOrder) => retrieveSorting.SortOrder = sortOrder);
  			config.AddToolNewButton(this.CreateSortingRule);
- 			config.AddToolDeleteManyButton(this.DeleteSortingRules);
+ 			config.AddToolDeleteManyButton(rules => this.DeleteSortingRules(rules.ToList()));
  		    config.AddToolSeparator();
  		    config.AddToolMoveUpButton(Items.MoveUp);
  		    config.AddToolMoveDownButton(Items.MoveDown);
