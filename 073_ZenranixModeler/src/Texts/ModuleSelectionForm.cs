@@ -48,14 +48,14 @@ namespace Zenranix.Modeler.Texts
                 ;
         }
 
-        private static void InitGrid(IGridConfig<SelectionRecord<TextContainerInfo>> config)
+        private static void InitGrid(Controls.Grids.IEtoGridConfig<SelectionRecord<TextContainerInfo>> config)
         {
             // The grid never marks cells as read-only, so the image and name columns look like the
             // check box column.
             config.ReadOnlyCellMarkMode = Controls.Grids.ReadOnlyCellMarkMode.Never;
             config.MultiSelect = true;
             config.AddCheckBoxColumn("", 24, r => r.Checked).Set((r, v) => r.Checked = v).FixedWidth(true);
-            config.AddImageColumn("", 24, r => r.Image).FixedWidth(true);
+            config.AddIconColumn("", 24, r => Theming.ImageConverter.ToEtoImage(r.Image)).FixedWidth(true);
             config.AddTextColumn("Name", 10, r => r.Name);
         }
     }
