@@ -14,6 +14,7 @@ using Zenranix.Modeler.Security;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility.Grids;
+using Zenranix.Modeler.Controls.Grids;
 
 namespace Zenranix.Modeler.Core.View.Security
 {
@@ -175,7 +176,7 @@ namespace Zenranix.Modeler.Core.View.Security
             }
         }
 
-        private void InitGrid(IGridConfig<ModuleStatusReport> config)
+        private void InitGrid(IEtoGridConfig<ModuleStatusReport> config)
         {
             config.FullRowSelect = false;
 
@@ -186,7 +187,7 @@ namespace Zenranix.Modeler.Core.View.Security
             foreach (var plugin in ModuleSecurityPluginRegistry.Instance.Plugins.ToList())
             {
                 config.AddTextColumn(plugin.Name, 20, r => r.GetStatus(plugin))
-                    .BackColor(r => r.GetColor(plugin));
+                    .BackColor(r => Eto.Drawing.Color.FromArgb(r.GetColor(plugin).ToArgb()));
             }
 
             config.AddToolEditButton(EditModuleSecurity).DefaultButton(true).Caption("Edit module security");

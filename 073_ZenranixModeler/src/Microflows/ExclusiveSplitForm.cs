@@ -7,12 +7,13 @@ using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Grids;
+using Zenranix.Modeler.Controls.Grids;
 
 namespace Zenranix.Modeler.Microflows
 {
 	public class ExclusiveSplitForm : DocumentObjectForm<ExclusiveSplit>
 	{
-		private static readonly Image editIcon = Icons.Edit;
+		private static readonly Eto.Drawing.Image editIcon = EtoIcons.Edit;
 
 		private readonly ExpressionSplitCondition expressionSplitCondition;
 
@@ -183,7 +184,7 @@ namespace Zenranix.Modeler.Microflows
 			RefreshParameterMappings(rule);
 		}
 
-		private void InitGrid(IGridConfig<RuleCallParameterMapping> config)
+		private void InitGrid(IEtoGridConfig<RuleCallParameterMapping> config)
 		{
 			config.AddTextColumn("Name", 50, (RuleCallParameterMapping p) => p.ParameterId.Name).Editable((RuleCallParameterMapping p) => false);
 			config.AddTextColumn("Type", 50, delegate(RuleCallParameterMapping p)
