@@ -29,6 +29,23 @@ public static class PathUtil
         return path.Substring(rootPath.Length);
     }
 
+    /// <summary>
+    /// Path.GetRelativePath, which net48 lacks: the path from the directory relativeTo to path
+    /// (both made full first), or path itself when none exists (another drive).
+    /// </summary>
+    public static string GetRelativePath(string relativeTo, string path)
+    {
+        var fullBase = Path.GetFullPath(relativeTo);
+        var baseUri = new Uri(fullBase.EndsWith(Path.DirectorySeparatorChar.ToString()) ? fullBase : fullBase + Path.DirectorySeparatorChar);
+        var relativeUri = baseUri.MakeRelativeUri(new Uri(Path.GetFullPath(path)));
+        if (relativeUri.IsAbsoluteUri)
+        {
+            return path;
+        }
+        var relative = Uri.UnescapeDataString(relativeUri.ToString()).Replace('/', Path.DirectorySeparatorChar);
+        return relative.Length == 0 ? "." : relative.TrimEnd(Path.DirectorySeparatorChar);
+    }
+
     public static bool IsInRootPath(string path, string rootPath)
     {
         rootPath = Path.GetFullPath(rootPath.EnsurePrivateVarFolder()).EnsureEndsWith(Path.DirectorySeparatorChar.ToString());

@@ -397,28 +397,11 @@ public class ModelWebHandler(
         // An empty project directory is treated as the current working directory, because
         // GetFullPath rejects an empty string.
         var fullBase = Path.GetFullPath(string.IsNullOrEmpty(baseDir) ? "." : baseDir);
-        var relative = GetRelativePath(fullBase, Path.GetFullPath(path));
+        var relative = PathUtil.GetRelativePath(fullBase, Path.GetFullPath(path));
         return relative != ".."
                && !relative.StartsWith(".." + Path.DirectorySeparatorChar)
                && !relative.StartsWith(".." + Path.AltDirectorySeparatorChar)
                && !Path.IsPathRooted(relative);
-    }
-
-    /// <summary>
-    /// Path.GetRelativePath, which net48 lacks: the path from the directory relativeTo to path,
-    /// both full; when no relative path exists (another drive) the full path itself, which is rooted.
-    /// </summary>
-    private static string GetRelativePath(string relativeTo, string path)
-    {
-        var baseUri = new Uri(relativeTo.EndsWith(Path.DirectorySeparatorChar.ToString()) ? relativeTo : relativeTo + Path.DirectorySeparatorChar);
-        var pathUri = new Uri(path);
-        var relativeUri = baseUri.MakeRelativeUri(pathUri);
-        if (relativeUri.IsAbsoluteUri)
-        {
-            return path;
-        }
-        var relative = Uri.UnescapeDataString(relativeUri.ToString()).Replace('/', Path.DirectorySeparatorChar);
-        return relative.Length == 0 ? "." : relative.TrimEnd(Path.DirectorySeparatorChar);
     }
 
     private Task GetBlob(Guid unitId, Guid elementId, string propertyName, IProject project, WebEditorRequest request)

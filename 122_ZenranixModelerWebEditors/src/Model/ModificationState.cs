@@ -101,21 +101,11 @@ internal record ModificationState(IStorageUnit Unit)
 };
 
 /// <summary>
-/// The two Dictionary methods ModificationState calls that net48 lacks (TryAdd and Remove with the
-/// removed value), with the same meaning as on newer frameworks.
+/// The Dictionary method ModificationState calls that net48 lacks (Remove with the removed value),
+/// with the same meaning as on newer frameworks (TryAdd is DictionaryUtil's).
 /// </summary>
 internal static class ModificationStateDictionaryExtensions
 {
-    public static bool TryAdd<TKey, TValue>(this Dictionary<TKey, TValue> dictionary, TKey key, TValue value)
-    {
-        if (dictionary.ContainsKey(key))
-        {
-            return false;
-        }
-        dictionary.Add(key, value);
-        return true;
-    }
-
     public static bool Remove<TKey, TValue>(this Dictionary<TKey, TValue> dictionary, TKey key, out TValue value)
     {
         return dictionary.TryGetValue(key, out value) && dictionary.Remove(key);

@@ -151,25 +151,8 @@ public abstract class ModernFormWriter<T> where T : FormBase
             WebUILocations.GetLayoutsDeploymentDirectory(form.GetProject()).Replace("\\", "/");
         // The parent layout is imported by a path relative to this file's own folder, with
         // separators normalised to "/" for the browser.
-        var relative = GetRelativePath(Path.GetDirectoryName(formPath).ThrowIfNull(), layoutsDirectory).Replace("\\", "/");
+        var relative = PathUtil.GetRelativePath(Path.GetDirectoryName(formPath).ThrowIfNull(), layoutsDirectory).Replace("\\", "/");
         writer.WriteLine($"import {{ content as parentContent }} from \"{relative}/{parentLayoutName}.js\";");
-    }
-
-    /// <summary>
-    /// Path.GetRelativePath, which net48 lacks: the path from the directory relativeTo to path
-    /// (both made full first), or path itself when none exists (another drive).
-    /// </summary>
-    private static string GetRelativePath(string relativeTo, string path)
-    {
-        var fullBase = Path.GetFullPath(relativeTo);
-        var baseUri = new Uri(fullBase.EndsWith(Path.DirectorySeparatorChar.ToString()) ? fullBase : fullBase + Path.DirectorySeparatorChar);
-        var relativeUri = baseUri.MakeRelativeUri(new Uri(Path.GetFullPath(path)));
-        if (relativeUri.IsAbsoluteUri)
-        {
-            return path;
-        }
-        var relative = Uri.UnescapeDataString(relativeUri.ToString()).Replace('/', Path.DirectorySeparatorChar);
-        return relative.Length == 0 ? "." : relative.TrimEnd(Path.DirectorySeparatorChar);
     }
 
     protected void WriteNanoflowImports()
@@ -177,7 +160,7 @@ public abstract class ModernFormWriter<T> where T : FormBase
         var nanoflowDir = WebUILocations.GetNanoflowsDirectory(form.GetProject());
         var exportDir = Path.GetDirectoryName(formPath).ThrowIfNull();
         var relativeImport =
-            GetRelativePath(exportDir, nanoflowDir).Replace("\\", "/");
+            PathUtil.GetRelativePath(exportDir, nanoflowDir).Replace("\\", "/");
 
         // Only nanoflows that were resolved while the widgets were written get imported, so this
         // must run after WriteWidgetsToString.
