@@ -36,20 +36,33 @@ namespace Zenranix.Modeler.WebUI.Forms.Common
 		{
 			TabControlSpec tabControl = grp.AddTabControl();
 			TabPageSpec generalTab = tabControl.AddTabPage(GENERAL_LABEL);
-			TabPageSpec commonTab = tabControl.AddTabPage(COMMON_LABEL);
+			TabPageSpec commonTab = TabPagePerCategory ? null : tabControl.AddTabPage(COMMON_LABEL);
+			Func<string, IGroup> category = label => TabPagePerCategory && label != GENERAL_LABEL
+				? tabControl.AddTabPage(label).AddGroupBox(label)
+				: generalTab.AddGroupBox(label);
 
-			CollectGeneralControls(generalTab.AddGroupBox(GENERAL_LABEL));
-			CollectDataSourceControls(generalTab.AddGroupBox(DATASOURCE_LABEL));
-			CollectLabelControls(generalTab.AddGroupBox(LABEL_LABEL));
-			CollectFormattingControls(generalTab.AddGroupBox(FORMATTING_LABEL));
-			CollectEditabilityControls(generalTab.AddGroupBox(EDITABILITY_LABEL));
-			CollectVisibilityControls(generalTab.AddGroupBox(VISIBILITY_LABEL));
-			CollectValidationControls(generalTab.AddGroupBox(VALIDATION_LABEL));
-			CollectEventsControls(generalTab.AddGroupBox(EVENTS_LABEL));
-			CollectAccessibilityControls(generalTab.AddGroupBox(ACCESSIBILITY_LABEL));
+			CollectGeneralControls(category(GENERAL_LABEL));
+			CollectDataSourceControls(category(DATASOURCE_LABEL));
+			CollectSelectableObjectsControls(category(SELECTABLE_OBJECTS_LABEL));
+			CollectLabelControls(category(LABEL_LABEL));
+			CollectFormattingControls(category(FORMATTING_LABEL));
+			CollectEditabilityControls(category(EDITABILITY_LABEL));
+			CollectVisibilityControls(category(VISIBILITY_LABEL));
+			CollectValidationControls(category(VALIDATION_LABEL));
+			CollectEventsControls(category(EVENTS_LABEL));
+			CollectAccessibilityControls(category(ACCESSIBILITY_LABEL));
 			CollectAdditionalControls(generalTab);
 
-			CollectCommonControls(commonTab.AddGroupBox(COMMON_LABEL));
+			CollectCommonControls((commonTab ?? tabControl.AddTabPage(COMMON_LABEL)).AddGroupBox(COMMON_LABEL));
+		}
+
+		/// <summary>
+		/// When true, each group box after General gets a tab page of its own (before Common)
+		/// instead of standing on the General tab.
+		/// </summary>
+		protected virtual bool TabPagePerCategory
+		{
+			get { return false; }
 		}
 
 		protected virtual void CollectGeneralControls(IGroup grp)
@@ -57,6 +70,10 @@ namespace Zenranix.Modeler.WebUI.Forms.Common
 		}
 
 		protected virtual void CollectDataSourceControls(IGroup grp)
+		{
+		}
+
+		protected virtual void CollectSelectableObjectsControls(IGroup grp)
 		{
 		}
 

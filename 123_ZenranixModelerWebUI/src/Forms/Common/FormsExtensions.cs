@@ -32,6 +32,14 @@ namespace Zenranix.Modeler.WebUI.Forms.Common
 		{
 			return widget.CheckEnclosingEntity().Value;
 		}
+		/// <summary>
+		/// The entity of the context the element stands in (the nearest enclosing entity context);
+		/// null when there is none or it has no entity.
+		/// </summary>
+		public static IEntity? GetContextEntity(this IDocumentObject element)
+		{
+			return element.FindEnclosingEntity();
+		}
 		public static Result<IEntity?> CheckEnclosingEntity(this IDocumentObject widget)
 		{
 			var entityContextResult = widget.CheckEnclosingEntityContext();

@@ -124,6 +124,15 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets
             return FormsExtensions.FindEnclosingEntity(this);
         }
 
+        /// <summary>
+        /// The nearest widget of the type that contains this one (this one itself is not checked);
+        /// null when there is none.
+        /// </summary>
+        public T FindEnclosingWidget<T>() where T : Widget
+        {
+            return this.FindAllContaining<T>().FirstOrDefault();
+        }
+
         #region Export
 
         /// <summary>

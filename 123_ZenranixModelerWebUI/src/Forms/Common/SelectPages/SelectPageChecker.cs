@@ -99,7 +99,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Common.SelectPages
 				{
 					problems.AddError(ProblemDescriptions.CE0624__SELECTION_MODE_OF_GRID_CANNOT_BE_MULTI_SELECTION_OR_SIMPLE_MULTI_SELECTION_BECAUSE_GRID_USED_ON_SELECT_PAGE_OF_REFERENCE_SELECTOR).At(grid).At(origin);
 				}
-				else if (grid.SelectionMode == GridSelectionMode.NoSelection && selectButton != grid.ControlBar.DefaultButton)
+				else if (grid.SelectionMode == GridSelectionMode.None && selectButton != grid.ControlBar.DefaultButton)
 				{
 					problems.AddError(ProblemDescriptions.CE0625__SELECT_BUTTON_SHOULD_BE_DEFAULT_BUTTON_IF_SELECTION_MODE_OF_GRID_NO_SELECTION_BECAUSE_GRID_USED_ON_SELECT_PAGE_OF_REFERENCE_SELECTOR).At(grid).At(origin);
 				}
@@ -110,7 +110,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Common.SelectPages
 			{
 				problems.AddError(ProblemDescriptions.CE0626__SELECTION_MODE_OF_GRID_SHOULD_BE_MULTI_SELECTION_OR_SIMPLE_MULTISELECTION_BECAUSE_IT_USED_ON_SELECT_PAGE_OF_INPUT_REFERENCE_SET_SELECTOR).At(grid).At(origin);
 			}
-			if (origin is Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.ReferenceSetSelectors.ControlBars.DataGridAddButton && grid.SelectionMode == GridSelectionMode.NoSelection && selectButton != grid.ControlBar.DefaultButton)
+			if (origin is Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.ReferenceSetSelectors.ControlBars.DataGridAddButton && grid.SelectionMode == GridSelectionMode.None && selectButton != grid.ControlBar.DefaultButton)
 			{
 				problems.AddError(ProblemDescriptions.CE0627__SELECT_BUTTON_SHOULD_BE_DEFAULT_BUTTON_IF_SELECTION_MODE_OF_GRID_NO_SELECTION_BECAUSE_GRID_USED_ON_SELECT_PAGE_OF_REFERENCE_SET_SELECTOR_ADD_BUTTO).At(grid).At(origin);
 			}

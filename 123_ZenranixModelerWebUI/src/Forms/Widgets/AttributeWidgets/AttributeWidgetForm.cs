@@ -25,5 +25,14 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets
 				base.Element.AttributePath = v;
 			});
 		}
+
+		/// <summary>
+		/// Whether a value is required, and the message shown when it is not given.
+		/// </summary>
+		protected void CollectRequiredControls(IGroup grp, Pointer<bool> required, Pointer<string> requiredMessage)
+		{
+			grp.AddRadioButtonsBool("Required", "Yes", "No", false, null, 0).Get(required.Get).Set(required.Set).DefaultValue(false);
+			grp.AddTextBox("Required message").Get(requiredMessage.Get).Set(requiredMessage.Set);
+		}
 	}
 }

@@ -8,9 +8,9 @@ using Zenranix.Modeler.WebUI.Forms.Documents.Layouts;
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.FormCalls
 {
     [UINameAttribute("Placeholder")]
-    public class PlaceholderIdentifier : IdentifierWithParent<PlaceholderIdentifier, Placeholder, ILayout>
+    public class PlaceholderIdentifier : IdentifierWithParent<PlaceholderIdentifier, Placeholder, Layout>
     {
-        public PlaceholderIdentifier(Identifier<ILayout> parentId, string name) : base(parentId, name)
+        public PlaceholderIdentifier(Identifier<Layout> parentId, string name) : base(parentId, name)
         {
         }
 
@@ -18,7 +18,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.FormCalls
         /// Names only need to be unique among the placeholders stored under the same layout, so the
         /// scope is every placeholder reachable from that layout's storage tree.
         /// </summary>
-        protected override IEnumerable<Placeholder> GetObjectsInSameScope(ILayout parent)
+        protected override IEnumerable<Placeholder> GetObjectsInSameScope(Layout parent)
         {
             return ((IStorageObject)parent).GetAllStorageObjects<Placeholder>();
         }

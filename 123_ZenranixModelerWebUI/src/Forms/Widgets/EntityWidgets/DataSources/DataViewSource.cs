@@ -18,7 +18,6 @@ using Zenranix.Modeler.WebUI.Pages;
 using Zenranix.Modeler.WebUI.RuntimeOperationSchemas;
 using Zenranix.Modeler.WebUI.Util;
 using Newtonsoft.Json;
-using PageVariable = Zenranix.Modeler.WebUI.Forms.Actions.PageVariable;
 using DIContainer = Zenranix.Modeler.Utility.DIContainer;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources

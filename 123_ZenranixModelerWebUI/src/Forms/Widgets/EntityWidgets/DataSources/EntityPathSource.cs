@@ -1,15 +1,18 @@
 using Newtonsoft.Json;
 using Zenranix.Common;
 using Zenranix.Modeler.Common;
+using Zenranix.Modeler.DataTypes;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.DomainModels.Paths;
 using Zenranix.Modeler.DomainModels.Refs;
 using Zenranix.Modeler.Internationalization;
+using Zenranix.Modeler.Projects.Postprocessing;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Forms.Common;
 using Zenranix.Modeler.WebUI.Forms.Exporter;
+using Zenranix.Modeler.WebUI.Pages;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources
 {
@@ -18,13 +21,22 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources
     /// (database, direct) or the objects over associations from the context object.
     /// </summary>
     [ModelClass("Forms", "EntityPathSource", SdkName = "Pages$EntityPathSource")]
-    public abstract class EntityPathSource : DataSource
+    public abstract class EntityPathSource : DataSource, ISourceVariableContainer
     {
         private readonly UndoAware<EntityRef> _entityRef;
+        private readonly UndoAware<PageVariable> _sourceVariable;
+
+        /// <summary>
+        /// Derived cache of the variable the path starts from; rebuilt on postprocess and insert,
+        /// unlike the undo-tracked storage below.
+        /// </summary>
+        [CanBeNull]
+        private PageVariable sourceVariable;
 
         protected EntityPathSource(IDataSourceContainer container, EntityRef entityRef) : base(container)
         {
             _entityRef = new UndoAware<EntityRef>(this, null);
+            _sourceVariable = new UndoAware<PageVariable>(this, null, false);
             if (entityRef != null)
                 UndoManager.JustDo(this, () => EntityRef = entityRef);
         }
@@ -74,6 +86,62 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources
         public virtual bool SupportsSourceVariables => false;
 
         public virtual bool ContainsPageVariable => false;
+
+        /// <summary>
+        /// The page variable (a parameter, or the object of an enclosing widget) the path starts
+        /// from, for the sources that support one; null when there is none or it is ambiguous.
+        /// </summary>
+        [CanBeNull]
+        public PageVariable SourceVariable
+        {
+            get { return sourceVariable; }
+            set { this.SetSourceVariable(value, v => sourceVariable = v); }
+        }
+
+        /// <summary>
+        /// The chosen variable as stored; a default variable is not stored.
+        /// </summary>
+        [ModelProperty("SourceVariable", RetentionType.ContainerElement, SdkName = "sourceVariable", Optional = true)]
+        private PageVariable SourceVariableStorage
+        {
+            get { return _sourceVariable.Value; }
+            set
+            {
+                _sourceVariable.Value = value;
+                if (value != null)
+                    value.Container = this;
+            }
+        }
+
+        PageVariable ISourceVariableContainer.SourceVariableStorage
+        {
+            get { return SourceVariableStorage; }
+            set { SourceVariableStorage = value; }
+        }
+
+        bool ISourceVariableContainer.RequiresPath => true;
+
+        IPath ISourceVariableContainer.SelectedPath => EntityPath;
+
+        /// <summary>
+        /// The path starts at one object, so only a variable that holds one object can be its
+        /// start, and only for the sources that support variables.
+        /// </summary>
+        bool IPageVariableContainer.CanUseVariable(PageVariable variable)
+        {
+            return SupportsSourceVariables && variable.Type is ObjectType;
+        }
+
+        void IPostprocess.Postprocess()
+        {
+            // Only the storage is persisted; the variable in use is derived from it after loading.
+            sourceVariable = this.DeriveSourceVariable();
+        }
+
+        void IPostInsert.OnPostInsert()
+        {
+            this.UpdateVariableStorage();
+        }
 
         /// <summary>
         /// Whether the steps of the path are checked against the allowed association types.

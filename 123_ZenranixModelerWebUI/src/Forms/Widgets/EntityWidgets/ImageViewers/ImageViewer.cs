@@ -254,6 +254,5 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.ImageViewers
         /// </summary>
         bool IEntityContext.SkipContext => false;
 
-        EditableEnum IEntityContext.Editable => EditableEnum.Never;
     }
 }

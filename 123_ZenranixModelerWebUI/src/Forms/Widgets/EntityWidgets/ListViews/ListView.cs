@@ -20,7 +20,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.ListViews
     /// template); clicking an item runs the click action.
     /// </summary>
     [ModelClass("Forms", "ListView", SdkName = "Pages$ListView")]
-    public sealed class ListView : EntityWidget, IWidgetContainer, IActionContainer
+    public sealed class ListView : EntityWidget, IWidgetContainer, IActionContainer, IListWidget
     {
         public const string ACTIVE_TEMPLATE_STATE_KEY = "ListView.ActiveTemplate";
         public const int DEFAULT_PAGE_SIZE = 10;

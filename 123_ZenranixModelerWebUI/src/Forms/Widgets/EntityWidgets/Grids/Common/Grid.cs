@@ -19,7 +19,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common
 	/// reference set selector), with a control bar of buttons that act on the selected rows.
 	/// </summary>
 	[ModelClass("Forms", "Grid", SdkName = "Pages$Grid")]
-	public abstract class Grid : EntityWidget, IGrid, IGridBaseSourceContainer
+	public abstract class Grid : EntityWidget, IGrid, IGridBaseSourceContainer, IListWidget
 	{
 		private readonly UndoAware<GridControlBar> _controlBar;
 		private readonly UndoAware<bool> _isControlBarVisible;
@@ -141,11 +141,12 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common
 		}
 
 		/// <summary>
-		/// A grid shows its objects; it does not edit them.
+		/// A grid shows its objects; it does not edit them, and assigning this property throws.
 		/// </summary>
-		public EditableEnum Editable
+		public bool Editable
 		{
-			get { return EditableEnum.Never; }
+			get { return false; }
+			set { throw new System.InvalidOperationException(); }
 		}
 
 		/// <summary>
