@@ -107,6 +107,15 @@ namespace Zenranix.Modeler.WebUI.Forms.MicroflowSettingss
             FixParameters();
         }
 
+        /// <summary>
+        /// The form the buttons call with their microflow config: the config's entities do not
+        /// change which mappings the microflow's parameters get.
+        /// </summary>
+        public void SetMicroflowAndFixParameters(MicroflowSettingsConfig config, IMicroflowBase microflow)
+        {
+            SetMicroflowAndFixParameters(microflow);
+        }
+
         public void FixParameters()
         {
             var parameters = Microflow?.GetParameters() ?? new List<IMicroflowParameter>();

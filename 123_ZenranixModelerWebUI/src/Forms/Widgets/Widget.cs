@@ -27,6 +27,11 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets
         public const string DEFAULT_STYLE = "";
         public const int DEFAULT_TAB_INDEX = 0;
 
+        /// <summary>
+        /// The rules the names of widgets (and of the other named elements of a page) follow.
+        /// </summary>
+        public static readonly NameConfig NameConfig = NameConfig.Strict;
+
         private readonly UndoAware<string> _name;
         private readonly UndoAware<string> _class;
         private readonly UndoAware<string> _style;

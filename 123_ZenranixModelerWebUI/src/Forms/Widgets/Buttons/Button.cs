@@ -1,6 +1,8 @@
 using Newtonsoft.Json;
 using Zenranix.Common;
 using Zenranix.Modeler.Common;
+using Zenranix.Modeler.DomainModels;
+using Zenranix.Modeler.DomainModels.Paths;
 using Zenranix.Modeler.Images;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Texts;
@@ -19,7 +21,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.Buttons
     /// style, and whether it shows as a button or a link.
     /// </summary>
     [ModelClass("Forms", "Button", SdkName = "Pages$Button")]
-    public abstract class Button : ConditionallyVisibleWidget, IIconProvider, IHasTexts
+    public abstract class Button : ConditionallyVisibleWidget, IIconProvider, IHasTexts, IAttributePathContextProvider
     {
         private readonly UndoAware<ClientTemplate> _caption;
         private readonly UndoAware<Text> _tooltipText;
@@ -167,5 +169,23 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.Buttons
             context.WriteTranslatable(writer, languageCode => writer.WriteValue(Caption?.TemplateText?.Get(languageCode) ?? ""));
             writer.WriteProperty("renderType", RenderType == RenderType.Link ? "link" : "button");
         }
+
+        /// <summary>
+        /// The texts of a button (the old caption, a link button's address) can come from a string
+        /// attribute of the object around the button, over references.
+        /// </summary>
+        /// <summary>
+        /// Gives the caption its English and Dutch texts, as a new button gets them.
+        /// </summary>
+        protected void InitCaption(string englishCaption, string dutchCaption)
+        {
+            Caption.TemplateText.Set("en_US", englishCaption);
+            Caption.TemplateText.Set("nl_NL", dutchCaption);
+        }
+
+        IEntity IAttributePathContextProvider.ContextEntity => this.FindEnclosingEntity();
+
+        IAttributePathConfig IAttributePathContextProvider.AttributePathConfig =>
+            new AttributePathConfigFromLegacy(new LegacyAttributePathConfig { PathType = PathAssociationType.Ref, AllowedTypes = new[] { typeof(StringAttributeType) } });
     }
 }

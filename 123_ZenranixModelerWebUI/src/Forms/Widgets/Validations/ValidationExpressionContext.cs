@@ -12,10 +12,10 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.Validations
 		/// Validation expressions can use currentObject, typed by the context entity or Unknown
 		/// when there is none, and value, typed by the container's value type.
 		/// </summary>
-		public ValidationExpressionContext(IHasValueDataType validationsContainer):base(validationsContainer, true, new List<Variable>
+		public ValidationExpressionContext(IHasValueDataType validationsContainer):base(validationsContainer, new List<Variable>
 			 {
-				 new Variable(null, "currentObject", validationsContainer.GetContextEntity() != null ? DataType.Object(validationsContainer.GetContextEntity()) : DataType.Unknown, true),
-				 new Variable(null, "value", validationsContainer.GetValueDataType(), true)
+				 new Variable("currentObject", validationsContainer.GetContextEntity() != null ? DataType.Object(validationsContainer.GetContextEntity()) : DataType.Unknown),
+				 new Variable("value", validationsContainer.GetValueDataType())
 			 })
 		{
 		}

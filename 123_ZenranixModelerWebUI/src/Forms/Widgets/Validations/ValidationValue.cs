@@ -34,6 +34,12 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.Validations
 		{
 		}
 
+		private ValidationValue(string caption, MicroflowExpression expression)
+		{
+			Caption = caption;
+			Expression = expression;
+		}
+
 		public string Caption
 		{
 			get;

@@ -55,11 +55,11 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets.ReferenceSelecto
                 return base.IsValidAssociation(context, path, association)
                     .And(() => Result.Conditional(
                         association.Type == AssociationType.ReferenceSet,
-                        "{0} must be a reference set (not a reference).".FormatIt(Description.TypeAndName(association, false, true))))
+                        string.Format("{0} must be a reference set (not a reference).", Description.TypeAndName(association, false, true))))
                     .And(() =>
                     {
                         var entity = association.OtherSide(path.EndPointId.ApplyResolve(context));
-                        return Result.Conditional(entity.Persistable, "Cannot use {0} here because it is not persistable.".FormatIt(Description.TypeAndName(entity, true, true)));
+                        return Result.Conditional(entity.Persistable, string.Format("Cannot use {0} here because it is not persistable.", Description.TypeAndName(entity, true, true)));
                     });
             }
         }

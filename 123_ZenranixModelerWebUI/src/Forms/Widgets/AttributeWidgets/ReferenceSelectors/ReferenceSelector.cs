@@ -203,7 +203,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets.ReferenceSelecto
                 return base.IsValidAssociation(context, path, association)
                     .And(() => Result.Conditional(
                         association.Type == AssociationType.Reference,
-                        "{0} must be a reference (not a reference set).".FormatIt(Description.TypeAndName(association, false, true))))
+                        string.Format("{0} must be a reference (not a reference set).", Description.TypeAndName(association, false, true))))
                     .And(() =>
                     {
                         // The end point is resolved against the context first, so the entity
@@ -212,7 +212,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets.ReferenceSelecto
                         var entity = association.OtherSide(path.EndPointId.ApplyResolve(context));
                         return Result.Conditional(
                             entity.Persistable || (container.SelectorSource is SelectorMicroflowSource),
-                            "Cannot use {0} here because it is not persistable. Use a microflow data source for the selectable objects to use a non-persistable entity here.".FormatIt(Description.TypeAndName(entity, true, true)));
+                            string.Format("Cannot use {0} here because it is not persistable. Use a microflow data source for the selectable objects to use a non-persistable entity here.", Description.TypeAndName(entity, true, true)));
                     });
             }
         }

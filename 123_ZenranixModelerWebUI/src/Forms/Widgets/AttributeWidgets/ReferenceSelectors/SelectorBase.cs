@@ -218,6 +218,8 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets.ReferenceSelecto
 			return new XPathConstraintContext(this, AttributePath == null ? null : AttributePath.GetLastStepEntity(this), true);
 		}
 
+		IXPathConstraintContext IXPathConstraintContextProvider.GetXPathConstraintContext() => GetXPathConstraintContext();
+
 		public virtual PageSettingsConfig SelectPageConfig
 		{
 			get

@@ -13,7 +13,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.XPathConstraints;
 using Zenranix.Modeler.WebUI.Forms.Common;
 using Zenranix.Modeler.WebUI.Forms.Constraints;
-using Zenranix.Modeler.WebUI.Forms.DataSources;
+using Zenranix.Modeler.Projects.Postprocessing;
 using Zenranix.Modeler.WebUI.Forms.Elements;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.SortBars;
@@ -207,6 +207,8 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets.ReferenceSelecto
         {
             return Container.GetXPathConstraintContext();
         }
+
+        IXPathConstraintContext IXPathConstraintContextProvider.GetXPathConstraintContext() => GetXPathConstraintContext();
     }
 
     /// <summary>

@@ -6,7 +6,6 @@ using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Collections;
 using Zenranix.Modeler.WebUI.Forms.Common;
-using Zenranix.Modeler.WebUI.Forms.DataSources;
 using Zenranix.Modeler.WebUI.Forms.Elements;
 using Zenranix.Modeler.Undo;
 
@@ -48,7 +47,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets.TextWidgets
         {
             get
             {
-                if (maxLength.MaxLengthType == MaxLength.Type.AttributeLimits)
+                if (maxLength.MaxLengthType == MaxLength.MaxLengthTypeEnum.Attribute)
                 {
                     var type = AttributePath.Resolve(this).Apply(a => a.Type) as StringAttributeType;
                     return type.Apply(t => t.Length, 200);

@@ -52,7 +52,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.Buttons.MicroflowButtons
 
 		public List<Node> GetConnectorNodes(ref string disableReason)
 		{
-			return Trees.GetDocumentNodes<Microflow>(Element);
+			return Trees.GetDocumentNodes<Microflow>(Element, true);
 		}
 
 		public Result Accepts(object obj)

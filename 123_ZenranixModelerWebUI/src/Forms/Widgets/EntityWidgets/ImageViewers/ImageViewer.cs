@@ -163,7 +163,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.ImageViewers
             {
                 problems.LegacyAddError("Height must be a number between 0 and 10000.").AtProperty(this, "Height");
             }
-            OnClickBehavior.Check(container, problems);
+            OnClickBehavior.Check(problems);
         }
 
         protected override DataSource GetDefaultDataSource()

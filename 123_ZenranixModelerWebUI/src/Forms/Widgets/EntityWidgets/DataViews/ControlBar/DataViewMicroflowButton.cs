@@ -143,7 +143,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataViews.ControlBa
 
 		public List<Node> GetConnectorNodes(ref string disableReason)
 		{
-			return Trees.GetDocumentNodes<Microflow>(Element);
+			return Trees.GetDocumentNodes<Microflow>(Element, true);
 		}
 
 		public Result Accepts(object obj)

@@ -195,7 +195,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.Contro
 
         public List<Node> GetConnectorNodes(ref string disableReason)
 		{
-			return Trees.GetDocumentNodes<Microflow>(Element);
+			return Trees.GetDocumentNodes<Microflow>(Element, true);
 		}
 
         public Result Accepts(object obj)
