@@ -79,7 +79,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets {
 			}
 
 			// Listening to a widget nested inside this data view's own container is rejected.
-			if (Container.Contains(w, true))
+			if (w.IsContainedBy(Container))
 			{
 				problems.LegacyAddError("Data view cannot listen to a control inside itself.").AtProperty(this, "Listen target");
 				return false;
@@ -137,7 +137,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets {
 			// Widgets inside the container are excluded from the candidates, in line with the
 			// nesting rule in Check.
 			var containedWidgets = ((StorageObject)Container).GetAllStorageObjects<EntityWidget>();
-			var candidates = Container.GetForm().GetAllStorageObjects<EntityWidget>()
+			var candidates = ((StorageObject)Container.GetDocument()).GetAllStorageObjects<EntityWidget>()
 				.Where(e => e is ListView || e is Grids.Common.Grid)
 				.Where(e => !containedWidgets.Contains(e));
 			// The appended null is the "(none)" entry; choosing it stores "" as the target.

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Zenranix.Modeler.Common;
+using Zenranix.Modeler.WebUI.Forms.Common;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Microflows.Expressions;
 using Zenranix.Modeler.WebUI.Forms.Widgets.MemberWidgets;

@@ -272,6 +272,11 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets.ReferenceSelecto
         /// enforced, and the page must accept the selected object, whose entity is the last step of
         /// the attribute path.
         /// </summary>
+        public override PageSettingsConfig GetPageSettingsConfig(PageSettings settings)
+        {
+            return settings == GotoPageSettings ? GotoPageConfig : base.GetPageSettingsConfig(settings);
+        }
+
         public PageSettingsConfig GotoPageConfig
         {
             get

@@ -20,7 +20,6 @@ using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.SortBars;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.TemplateGrids;
-using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.TemplateGrids.MainGrids;
 using Zenranix.Modeler.XPathConstraints;
 using Newtonsoft.Json;
 using System;
@@ -34,7 +33,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets.ReferenceSelecto
 	/// on-change microflow and load-only older settings.
 	/// </summary>
 	[ModelClass("Forms", "SelectorBase")]
-	public abstract class SelectorBase : AttributeWidget, ISelectorWidget, IXPathConstraintContextProvider, IGridSortBarContainer
+	public abstract class SelectorBase : AttributeWidget, ISelectorWidget, IXPathConstraintContextProvider, IGridSortBarContainer, IPageSettingsContainer
 	{
 		private readonly UndoAware<SelectorSource> _selectorSource;
 		private PageSettings selectPageSettings;
@@ -219,6 +218,12 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets.ReferenceSelecto
 		}
 
 		IXPathConstraintContext IXPathConstraintContextProvider.GetXPathConstraintContext() => GetXPathConstraintContext();
+
+		/// <summary>
+		/// The config of the page the settings open: the select page here; a reference selector
+		/// also has its go-to page.
+		/// </summary>
+		public virtual PageSettingsConfig GetPageSettingsConfig(PageSettings settings) => SelectPageConfig;
 
 		public virtual PageSettingsConfig SelectPageConfig
 		{

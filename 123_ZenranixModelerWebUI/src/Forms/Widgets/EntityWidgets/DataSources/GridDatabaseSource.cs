@@ -11,7 +11,6 @@ using Zenranix.Modeler.WebUI.Forms.Constraints;
 using Zenranix.Modeler.WebUI.Forms.ControlBars;
 using Zenranix.Modeler.WebUI.Forms.Documents;
 using Zenranix.Modeler.WebUI.Forms.Exporter;
-using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources.Conversion;
 using Zenranix.Modeler.XPathConstraints;
 using Newtonsoft.Json;
 using Zenranix.Common;
@@ -24,7 +23,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources
     /// </summary>
     [ModelClassAttribute("Forms", "GridDatabaseSource", OldQualifiedNames = new[] { "Forms$QuerySource" })]
     [UINameAttribute("Database")]
-    public class GridDatabaseSource : GridBaseSource, ICanRemoveFromContext
+    public class GridDatabaseSource : GridBaseSource, ICanRemoveFromContext, IXPathConstraintContextProvider
     {
         // Each field is wrapped in UndoAware so that changes made through the property setters can
         // be undone.
@@ -155,8 +154,11 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources
             // With no entity path there is no enclosing entity, so the constraint context gets
             // null.
             var enclosingEntity = EntityPath == null ? null : EntityPath.EndPointId.ApplyResolve(this);
-            return new XPathConstraintContext(this, enclosingEntity, includeZenranixSystem: true);
+            return new XPathConstraintContext(this, enclosingEntity);
         }
+
+
+        IXPathConstraintContext IXPathConstraintContextProvider.GetXPathConstraintContext() => GetXPathConstraintContext();
 
         public override IEntityPathConfig GetEntityPathConfig()
         {

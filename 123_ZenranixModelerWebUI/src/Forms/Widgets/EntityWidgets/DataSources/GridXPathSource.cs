@@ -23,7 +23,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources
     /// </summary>
     [ModelClass("Forms", "GridXPathSource", SdkName = "Pages$GridXPathSource")]
     [UIName("XPath")]
-    public sealed class GridXPathSource : GridBaseSource, IHasUsages
+    public sealed class GridXPathSource : GridBaseSource, IHasUsages, IXPathConstraintContextProvider
     {
         private readonly UndoAware<XPathConstraint> _xPathConstraint;
 
@@ -169,6 +169,9 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources
 
             return new XPathConstraintContext(this, entity, true, null, XPathHandlingType.ServerOnly);
         }
+
+
+        IXPathConstraintContext IXPathConstraintContextProvider.GetXPathConstraintContext() => GetXPathConstraintContext();
 
         public override IEntityPathConfig GetEntityPathConfig()
         {

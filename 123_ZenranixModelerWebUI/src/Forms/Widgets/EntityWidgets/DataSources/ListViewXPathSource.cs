@@ -23,7 +23,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources
     /// </summary>
     [ModelClass("Forms", "ListViewXPathSource", SdkName = "Pages$ListViewXPathSource")]
     [UIName("XPath")]
-    public sealed class ListViewXPathSource : SortableEntityPathSource, IHasUsages, IHaveListViewSearch
+    public sealed class ListViewXPathSource : SortableEntityPathSource, IHasUsages, IHaveListViewSearch, IXPathConstraintContextProvider
     {
         /// <summary>
         /// Resolved once for the type through the service locator and shared by every instance.
@@ -217,6 +217,9 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources
 
             return new XPathConstraintContext(this, entity, true, null, XPathHandlingType.ServerOnly);
         }
+
+
+        IXPathConstraintContext IXPathConstraintContextProvider.GetXPathConstraintContext() => GetXPathConstraintContext();
 
         public override IEntityPathConfig GetEntityPathConfig()
         {
