@@ -193,6 +193,21 @@ namespace Zenranix.Modeler.WebUI.Forms.MicroflowSettingss
         {
             writer.WritePropertyName(propertyName);
             writer.WriteStartObject();
+            WriteProperties(writer, languageCode, config);
+            writer.WriteEndObject();
+        }
+
+        /// <summary>
+        /// Writes the microflow's properties into the object being written, e.g. the parameters of
+        /// an on-click action.
+        /// </summary>
+        public void WriteProperties(JsonWriter writer, Zenranix.Modeler.WebUI.Forms.Exporter.IExportContext context)
+        {
+            WriteProperties(writer, context.LanguageCode, null);
+        }
+
+        private void WriteProperties(JsonWriter writer, string languageCode, MicroflowSettingsConfig config)
+        {
             if (MicroflowId != null)
             {
                 writer.WriteProperty("microflow", MicroflowId.FullName);
@@ -207,7 +222,6 @@ namespace Zenranix.Modeler.WebUI.Forms.MicroflowSettingss
                 if (config == null || config.SupportsAsynchronous)
                     writer.WriteProperty("async", Asynchronous);
             }
-            writer.WriteEndObject();
         }
     }
 }

@@ -83,7 +83,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources
         /// A page parameter takes precedence; a snippet parameter is used only when no page
         /// parameter is set.
         /// </summary>
-        public ILocalIdentifier FormParameterId => SourceVariable?.PageParameterId ?? SourceVariable?.SnippetParameterId;
+        public ILocalIdentifier FormParameterId => (ILocalIdentifier)SourceVariable?.PageParameterId ?? SourceVariable?.SnippetParameterId;
 
         /// <summary>
         /// Checks this instance.

@@ -79,5 +79,21 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources
 		{
 			return "data-sources";
 		}
+
+		/// <summary>
+		/// Paths of a reference set source: one step, over a reference set of the object around
+		/// the widget.
+		/// </summary>
+		private class ReferenceSetPathConfig : RequiresStepsConfig
+		{
+			public override Result IsValidAssociation(IHasContext context, EntityPath path, IAssociation association)
+			{
+				if (path.HasSteps)
+				{
+					return Result.Failure("Following multiple associations is not allowed for this data source.");
+				}
+				return Result.Conditional(association.Type == AssociationType.ReferenceSet, "The association of this data source must be a reference set.");
+			}
+		}
 	}
 }

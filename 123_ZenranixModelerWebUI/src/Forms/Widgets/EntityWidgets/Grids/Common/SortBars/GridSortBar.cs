@@ -67,6 +67,16 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.SortBa
         }
 
         /// <summary>
+        /// The same, with the problems shown at the given location (e.g. the sort order property
+        /// of the element that holds the bar).
+        /// </summary>
+        public void Check(IProblems problems, bool forbidCalculatedAttributes, ILocation location)
+        {
+            foreach (var item in sortItems)
+                item.Check(problems, forbidCalculatedAttributes, location);
+        }
+
+        /// <summary>
         /// Writes the sort order as the client reads it: [["Attribute", "asc"], ...].
         /// </summary>
         public void WriteSortArrayProperty(JsonWriter writer)
@@ -154,16 +164,24 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.SortBa
 
         public SortDirection SortOrder => SortDirection;
 
-        internal void Check(IProblems problems, bool forbidCalculatedAttributes)
+        internal void Check(IProblems problems, bool forbidCalculatedAttributes, ILocation location = null)
         {
             var attribute = AttributePath?.Resolve(this);
             if (attribute == null)
             {
-                problems.LegacyAddError("The attribute to sort on does not exist.").At(this);
+                At(problems.LegacyAddError("The attribute to sort on does not exist."), location);
                 return;
             }
             if (forbidCalculatedAttributes && attribute.IsCalculated)
-                problems.LegacyAddError("Sorting on calculated attribute '{0}' is not supported.", attribute.Name).At(this);
+                At(problems.LegacyAddError("Sorting on calculated attribute '{0}' is not supported.", attribute.Name), location);
+        }
+
+        /// <summary>
+        /// A problem stands at the given location, else at this item.
+        /// </summary>
+        private IProblem At(IProblem problem, ILocation location)
+        {
+            return location == null ? problem.At(this) : problem.At(location);
         }
 
         public override string ToString()

@@ -6,7 +6,6 @@ using Zenranix.Modeler.WebUI.Forms.Common;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.SearchBars.SingleSearchFields;
 using Zenranix.Modeler.WebUI.Pages;
 using Zenranix.Modeler.XPathConstraints;
-using PageVariable = Zenranix.Modeler.WebUI.Forms.Actions.PageVariable;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.SearchBars.DropDownSearchFields
 {
