@@ -50,7 +50,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Common.SelectPages
 			// The whole set is replaced, not merged.
 			this.knownSelectPages = (from u in problems.GetAllUsages()
 									 where u.Identifier is PageIdentifier select u into u 
-									 where (u.Origin is PageSettings pageSettings && pageSettings.Container is AssociationWidget associationWidget && associationWidget.GetPageSettingsConfig(pageSettings).IsSelectPage) || (u.Origin is PageSettings pageSettings2 && (pageSettings2.Container is GridControlBarButton gridControlBarButton) && gridControlBarButton.Container.Container is ReferenceSetSelector) select u).Select((Usage u) => (PageIdentifier)u.Identifier).ToSet<PageIdentifier>();
+									 where (u.Origin is PageSettings pageSettings && pageSettings.Container is SelectorBase associationWidget && associationWidget.GetPageSettingsConfig(pageSettings).IsSelectPage) || (u.Origin is PageSettings pageSettings2 && (pageSettings2.Container is GridControlBarButton gridControlBarButton) && gridControlBarButton.Container.Container is ReferenceSetSelector) select u).Select((Usage u) => (PageIdentifier)u.Identifier).ToSet<PageIdentifier>();
 		}
 
 		public void OnProjectClosed()

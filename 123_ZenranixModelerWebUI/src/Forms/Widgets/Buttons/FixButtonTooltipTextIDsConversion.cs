@@ -2,6 +2,7 @@ using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Projects.Conversions;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.WebUI.Forms.ButtonBars;
+using Zenranix.Modeler.WebUI.Forms.ControlBars;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.Buttons
 {

@@ -24,7 +24,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets
     /// wait-for-search and sort bar settings, all undoable apart from the sort bar.
     /// </summary>
     [ModelClass("Forms", "GridBaseSource")]
-    public abstract class GridBaseSource : EntityPathSource, IGridSortBarContainer, IGridSource, Elements.IFormsElementContainer
+    public abstract class GridBaseSource : EntityPathSource, IGridSortBarContainer, IGridSource, Elements.IFormsElementContainer, IHaveGridSearch
     {
         private readonly UndoAware<SearchBarTypeEnum> _searchBarType;
         private readonly UndoAware<bool> _waitForSearch;
@@ -105,6 +105,20 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets
             get { return _searchBar.Value; }
             set { UndoManager.PropDo(this, "search bar", () => { _searchBar.Value = value; }); }
         }
+
+        /// <summary>
+        /// The search bar, as the grid features that search (the search button, the generated
+        /// search fields) ask for it.
+        /// </summary>
+        public Grids.Common.SearchBars.SearchBar Search => SearchBar;
+
+        EntityWidget IDocumentObject<EntityWidget>.Container
+        {
+            get { return (EntityWidget)Container; }
+            set { Container = value; }
+        }
+
+        EntityWidget Zenranix.ModelSDK.Structures.IElement<EntityWidget>.Container => (EntityWidget)Container;
 
         [ModelProperty("WaitForSearch", RetentionType.Small)]
         public bool WaitForSearch {

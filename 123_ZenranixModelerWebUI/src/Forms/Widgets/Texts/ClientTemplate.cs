@@ -81,6 +81,18 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.Texts
             TemplateText = template == null ? new Text(this) : Replicator.MakeCopy(template, this);
         }
 
+        /// <summary>
+        /// Makes the template's text equal to the given text (all its languages), e.g. a caption
+        /// that was a plain text before.
+        /// </summary>
+        public void MakeEqualTo(Text text)
+        {
+            if (TemplateText == null)
+                SetTemplate(text);
+            else
+                TemplateText.MakeEqualTo(text);
+        }
+
         public bool TemplateEquals(Text template)
         {
             return template != null && TemplateText != null && TemplateText.CurrentText == template.CurrentText;

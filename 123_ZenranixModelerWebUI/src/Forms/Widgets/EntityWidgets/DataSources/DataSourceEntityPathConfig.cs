@@ -17,7 +17,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources
             EntityPath entityPath)
         {
             return
-                EntityPathConfigUtil.CheckPersistability(context, enclosingEntity, entityPath, requireContext: true);
+                EntityPathConfigUtil.CheckPersistability(context, enclosingEntity, entityPath, true);
         }
 
         public Result IsValidAssociation(IHasContext context, EntityPath path, IAssociation association)
