@@ -17,9 +17,9 @@ namespace Zenranix.Modeler.WebUI.Forms.Common
         /// </summary>
         public static List<Node> GetEntityConnectorNode([CanBeNull] IDocumentObject element)
         {
-            // The member tree is filtered by the attributes the element allows, not the entity's
-            // full member set.
-            Node node = MemberWidgetGenerator.GetContextEntity(element)?.GetMemberTree(allowedAttributesConfig: MemberWidgetGenerator.GetAllowedAttributesConfig(element));
+            // The member tree is filtered by the attributes a widget can be generated for, not the
+            // entity's full member set.
+            Node node = element?.GetContextEntity()?.GetMemberTree(null, AttributeWidgetGenerator.AllowedAttributesConfig);
             return node != null ? ListUtil.New(node) : null;
         }
     }

@@ -114,11 +114,11 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets
 
         EntityWidget IDocumentObject<EntityWidget>.Container
         {
-            get { return (EntityWidget)Container; }
-            set { Container = value; }
+            get { return (EntityWidget)base.Container; }
+            set { base.Container = value; }
         }
 
-        EntityWidget Zenranix.ModelSDK.Structures.IElement<EntityWidget>.Container => (EntityWidget)Container;
+        EntityWidget Zenranix.ModelSDK.Structures.IElement<EntityWidget>.Container => (EntityWidget)base.Container;
 
         [ModelProperty("WaitForSearch", RetentionType.Small)]
         public bool WaitForSearch {

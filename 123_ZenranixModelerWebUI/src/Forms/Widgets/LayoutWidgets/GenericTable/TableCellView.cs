@@ -13,6 +13,7 @@ using Zenranix.Modeler.Utility.Trees;
 using Zenranix.Modeler.WebUI.Forms.Common;
 using Zenranix.Modeler.WebUI.Forms.DropZones;
 using Zenranix.Modeler.WebUI.Forms.Elements;
+using Zenranix.Modeler.WebUI.Forms.PageGeneration;
 using Zenranix.Modeler.WebUI.Forms.Tasks;
 using Zenranix.Modeler.WebUI.Forms.Widgets;
 using Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets;
@@ -243,15 +244,15 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.GenericTable
             if (entity == null) return null;
             // Attributes reached through a reference set may be any of these types; String is only
             // allowed on the entity's own attributes.
-            var attributeTypes = ListUtil.New(AttributeType.Boolean, AttributeType.DateTime, AttributeType.Enumeration,
-                                              AttributeType.HashString, AttributeType.Currency, AttributeType.Integer,
-                                              AttributeType.Long, AttributeType.Float, AttributeType.Decimal);
-            var allowedAttributeTypes = new List<AttributeType>(attributeTypes);
-            allowedAttributeTypes.Add(AttributeType.String);
+            var attributeTypes = ListUtil.New(typeof(BooleanAttributeType), typeof(DateTimeAttributeType), typeof(EnumerationAttributeType),
+                                              typeof(HashedStringAttributeType), typeof(CurrencyAttributeType), typeof(IntegerAttributeType),
+                                              typeof(LongAttributeType), typeof(FloatAttributeType), typeof(DecimalAttributeType));
+            var allowedAttributeTypes = new List<System.Type>(attributeTypes);
+            allowedAttributeTypes.Add(typeof(StringAttributeType));
             var config = new MemberTreeConfig
             {
                 IncludeAttributes = true,
-                AllowedAssociationTypes = AssociationType.ReferenceSet,
+                AllowedAssociationTypes = AllowedAssociationType.ReferenceSet,
                 AllowedAttributeTypes = allowedAttributeTypes,
                     AssociatedConfig = new MemberTreeConfig
                     {
@@ -284,7 +285,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.GenericTable
             if (attributePath == null) return;
             UndoManager.Do(this, "add widget", () =>
             {
-                var widget = InputWidget.CreateWidget(Element, attributePath);
+                var widget = AttributeWidgetGenerator.GenerateFor(attributePath, Element);
                 // If no widget can be made for the path, the cell is left unchanged.
                 if (widget != null) Element.Widget = widget;
             });

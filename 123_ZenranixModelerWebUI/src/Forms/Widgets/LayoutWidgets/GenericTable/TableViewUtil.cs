@@ -339,7 +339,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.GenericTable
 				if (tableRowView != null)
 				{
 					registry.RegisterAction("Edit condition for visible for this row.. ", tableRowView.EditCondition, VISIBILITY_CATEGORY,
-						icon: conditionIcon);
+						image: conditionIcon);
 				}
 			});
 		}

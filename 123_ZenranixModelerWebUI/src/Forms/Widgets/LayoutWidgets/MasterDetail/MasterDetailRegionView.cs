@@ -3,6 +3,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Forms.Common;
 using Zenranix.Modeler.WebUI.Forms.Elements;
 using Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.Tables;
+using Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.GenericTable;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

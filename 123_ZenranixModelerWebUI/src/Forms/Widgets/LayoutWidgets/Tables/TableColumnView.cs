@@ -11,6 +11,7 @@ using Zenranix.Modeler.WebUI.Forms.Tasks;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.GenericTable;
+using Zenranix.Modeler.WebUI.Forms.DropZones;
 using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.Tables
