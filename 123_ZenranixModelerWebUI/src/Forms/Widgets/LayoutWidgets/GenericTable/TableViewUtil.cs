@@ -19,6 +19,12 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.GenericTable
 {
 	public static class TableViewUtil
 	{
+		/// <summary>
+		/// The colour the headers of a table (and of a master-detail region) fade to from white, as
+		/// the column headers are drawn.
+		/// </summary>
+		public static readonly Color HEADER_COLOR = Color.FromArgb(224, 224, 224);
+
 		internal static bool InitializeView(this TableView view)
 		{
 			var formView = view.GetFormView();
@@ -339,7 +345,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.GenericTable
 				if (tableRowView != null)
 				{
 					registry.RegisterAction("Edit condition for visible for this row.. ", tableRowView.EditCondition, VISIBILITY_CATEGORY,
-						image: conditionIcon);
+						Result.Success(), conditionIcon);
 				}
 			});
 		}
