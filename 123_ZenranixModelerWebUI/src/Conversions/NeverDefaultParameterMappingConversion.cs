@@ -46,8 +46,8 @@ public class NeverDefaultParameterMappingConversion : OneTimeConversionBase
 					// Parameters are matched by name, so a parameter that is already mapped is
 					// never mapped again.
 					var mappedParameters = call.ParameterMappings.Select(m => m.ParameterId.Name).ToArray();
-					var implicitlyMappableParameters = call
-						.ParametersWithVariable()
+					var implicitlyMappableParameters = ParameterResolutionUtil
+						.ParametersWithVariable(call)
 						.Where(t => !mappedParameters.Contains(t.Item1.Name))
 						.ToArray();
 					if (!implicitlyMappableParameters.Any()) return;

@@ -29,15 +29,12 @@ namespace Zenranix.Modeler.WebUI.Forms
         void RemoveMapping(IPageVariableMapping mapping);
 
         /// <summary>
-        /// Implementations return false unless they override this; the default here is always
-        /// false.
+        /// Implementations answer false unless they allow it (no default body: the net48 runtime
+        /// has no default interface implementations).
         /// </summary>
         bool AllowImplicitNonDefaultMapping
         {
-            get
-            {
-                return false;
-            }
+            get;
         }
     }
 

@@ -34,8 +34,9 @@ namespace Zenranix.Modeler.WebUI.Forms.ViewHelpers
 			// Space left over after the rows' natural heights; it may be negative.
 			int num = rows.Sum((ViewHelperAndWeight row) => row.ViewHelper.Rectangle.Height);
 			int num2 = preferredHeight - num;
-			// A length value of -1 is treated the same as the AutoFill unit.
-			foreach (ViewHelperAndWeight item in rows.Where((ViewHelperAndWeight r) => r.Length.Unit == QualifiedUnit.AutoFill || r.Length.Value == -1))
+			// A length value of -1 marks an auto-fill row (the length units have no auto-fill unit
+			// of their own).
+			foreach (ViewHelperAndWeight item in rows.Where((ViewHelperAndWeight r) => r.Length.Value == -1))
 			{
 				int height = item.ViewHelper.Rectangle.Height;
 				// Each auto-fill row is offered its own height plus whatever space is still left.

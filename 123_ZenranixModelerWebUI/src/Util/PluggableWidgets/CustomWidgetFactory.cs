@@ -9,6 +9,7 @@ using Zenranix.Modeler.DomainModels.Refs;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Texts;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Utility.Collections;
 using Zenranix.Modeler.WebUI.Forms.Documents.Bases;
 using Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources;
@@ -17,6 +18,7 @@ using Zenranix.Modeler.WebUI.Forms.Widgets.Texts;
 using Zenranix.Modeler.WebUI.Util.WidgetGeneration;
 using Zenranix.Modeler.WebUI.WidgetPackages;
 using Zenranix.ModelSDK.CustomWidgets;
+using WidgetValueTypeEnum = Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets.Types.WidgetValueTypeEnum;
 
 namespace Zenranix.Modeler.WebUI.Util.PluggableWidgets
 {
@@ -61,7 +63,7 @@ namespace Zenranix.Modeler.WebUI.Util.PluggableWidgets
         public void SetProperties(string definition, CustomWidget widget, WidgetObject widgetObject, string languageCode, bool shouldAddFilter = false)
         {
             this.SetProperties(
-                definition: JsonSerializer.Deserialize<Dictionary<string, JsonNode>>(definition),
+                jsonDefinition: JsonSerializer.Deserialize<Dictionary<string, JsonNode>>(definition),
                 widget: widget,
                 widgetObject: widgetObject,
                 languageCode: languageCode,
@@ -71,7 +73,7 @@ namespace Zenranix.Modeler.WebUI.Util.PluggableWidgets
         public void SetProperties(JsonNode definition, CustomWidget widget, WidgetObject widgetObject, string languageCode, bool shouldAddFilter = false)
         {
             this.SetProperties(
-                definition: JsonSerializer.Deserialize<Dictionary<string, JsonNode>>(definition),
+                jsonDefinition: JsonSerializer.Deserialize<Dictionary<string, JsonNode>>(definition),
                 widget: widget,
                 widgetObject: widgetObject,
                 languageCode: languageCode,
@@ -191,14 +193,14 @@ namespace Zenranix.Modeler.WebUI.Util.PluggableWidgets
                             break;
                         }
 
-                        case WidgetValueTypeEnum.Datasource:
+                        case WidgetValueTypeEnum.DataSource:
                         {
                             if (this.IsNonEmptyString(jsonNode, out string entityString))
                             {
                                 // The string is read as an entity identifier and becomes a direct
                                 // XPath source on this property.
                                 property.Value.DataSource = new CustomWidgetXPathSource(
-                                    dataSourceContainer: property.Value,
+                                    container: property.Value,
                                     entityRef: new DirectEntityRef(property.Value, EntityIdentifier.FromString(entityString)));
                             }
 
@@ -264,7 +266,7 @@ namespace Zenranix.Modeler.WebUI.Util.PluggableWidgets
 
                 CustomWidget filterWidget = generationHelper.GenerateColumnFilter(
                     attr.Type,
-                    filterParent: configuredColumnObject.filter);
+                    container: configuredColumnObject.filter);
 
                 if (filterWidget is not null)
                 {

@@ -18,7 +18,7 @@ internal static class DynamicImageViewerExtensions
     {
         // True when an argument of the call takes its value from this widget and the widget
         // reaches its object through an entity path with steps.
-        bool overAssignAssociationParameter = pageDocumentCall.ParametersWithVariable()
+        bool overAssignAssociationParameter = ParameterResolutionUtil.ParametersWithVariable(pageDocumentCall)
                 .Select(param => param.Item2)
                 .Where(item => item.VariableProvider.Equals(sourceWidget)
                                && sourceWidget.EntityPath != null

@@ -122,6 +122,34 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets
             }
         }
 
+        /// <summary>
+        /// The version of the widget as its package declares it (e.g. "2.4.1"); read with the
+        /// package, not stored in the model.
+        /// </summary>
+        public string Version { get; set; }
+
+        /// <summary>
+        /// The widget's icon in the toolbox and on its header in the page editor; from its package,
+        /// null when it has none.
+        /// </summary>
+        public System.Drawing.Image Icon { get; set; }
+
+        /// <summary>
+        /// The picture of the widget shown under its header when it has no preview; from its
+        /// package, null when it has none.
+        /// </summary>
+        public System.Drawing.Image Image { get; set; }
+
+        /// <summary>
+        /// Whether the widget runs in a hybrid (PhoneGap) mobile app; from its package.
+        /// </summary>
+        public bool PhoneGapEnabled { get; set; }
+
+        /// <summary>
+        /// The widget's own translations, by key; they take precedence over those of its package.
+        /// </summary>
+        public IReadOnlyDictionary<string, string> WidgetTranslations { get; set; } = new Dictionary<string, string>();
+
         IWidgetObjectType ICustomWidgetType.ObjectType
         {
             get { return ObjectType; }

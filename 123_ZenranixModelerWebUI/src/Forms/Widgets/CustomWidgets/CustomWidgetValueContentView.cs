@@ -1,8 +1,11 @@
+using System;
 using System.Drawing;
 using System.Linq;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.WebUI.Forms.Common;
+using Zenranix.Modeler.WebUI.Forms.Elements;
 using Zenranix.Modeler.WebUI.Forms.ViewHelpers;
 using DpiUtil = Zenranix.Modeler.Theming.DpiUtil;
 
@@ -15,6 +18,22 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets
     {
         private readonly WidgetValue widgetValue;
         private readonly bool renderCompact;
+        private readonly Func<LocalizableString> caption;
+
+        /// <summary>
+        /// Lays out the widgets of the value; the caption, when given, is the text shown in the
+        /// area instead of the property's own caption.
+        /// </summary>
+        public CustomWidgetValueContentView(IFormsContainerView containerView, WidgetValue widgetValue, ref int index, bool renderCompact, Func<LocalizableString> caption = null)
+            : base(containerView, widgetValue.Widgets, ref index,
+                (i, w) => ElementUtil.InsertChild(widgetValue, widgetValue.Widgets, i, w),
+                w => widgetValue.Widgets.Remove(w),
+                renderCompact, containerWidget: widgetValue)
+        {
+            this.widgetValue = widgetValue;
+            this.renderCompact = renderCompact;
+            this.caption = caption;
+        }
 
         public override void Paint(Graphics graphics)
         {
@@ -25,7 +44,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets
                 // Three containers up is checked for being a nested widget value; if so, its
                 // caption and 1-based object position prefix the text, e.g. "Items/2/Title".
                 var parentWidgetValue = widgetValue.Container.Container.Container as WidgetValue;
-                var text = (parentWidgetValue != null
+                var text = caption != null ? caption().LocalizedValue : (parentWidgetValue != null
                         ? string.Format("{0}/{1}/", parentWidgetValue.Container.Type.Caption,
                             parentWidgetValue.Objects.IndexOf(widgetValue.Container.Container) + 1)
                         : "") + widgetValue.Container.Type.Caption;

@@ -35,5 +35,11 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets.Types
 		ObjectList,
 		Page,
 		RenderMode,
+		// The image kinds of the newer widget definitions (the widget factory leaves them unset).
+		StaticImage,
+		DynamicImage,
+		ImageCollection,
+		StaticImageCollection,
+		DynamicImageCollection,
 	}
 }
