@@ -23,7 +23,7 @@ namespace Zenranix.Modeler.WebUI
       base.Init();
 
       RegisterFromString<MenuDocumentIdentifier>();
-      RegisterFromString<LayoutParameterIdentifier>();
+      RegisterFromString<PlaceholderIdentifier>();
       RegisterFromString<PageIdentifier>();
       RegisterFromString<SnippetIdentifier>();
       RegisterFromString<LayoutIdentifier>();

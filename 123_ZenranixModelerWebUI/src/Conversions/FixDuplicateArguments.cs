@@ -16,13 +16,13 @@ namespace Zenranix.Modeler.WebUI.Conversions
       {
         var alreadyUsedArguments = new HashSet<string>();
 
-        List<LayoutCallArgument> dublicateArguments = new List<LayoutCallArgument>();
+        List<FormCallArgument> dublicateArguments = new List<FormCallArgument>();
 
-        foreach (LayoutCallArgument argument in layoutCall.Arguments)
+        foreach (FormCallArgument argument in layoutCall.Arguments)
         {
           // HashSet.Add returns false when the name was already seen, so the first argument per
           // parameter name is kept and later ones are dropped.
-          if (!alreadyUsedArguments.Add(argument.OldParameterName))
+          if (!alreadyUsedArguments.Add(argument.ParameterName))
             dublicateArguments.Add(argument);
         }
 

@@ -45,7 +45,7 @@ namespace Zenranix.Modeler.WebUI.Conversions
             if (existing != null)
             {
                 var existingNames = layout.GetAllStorageObjects<INamedElement>().Select(e => e.Name);
-                var newNameForExisting = project.CollectUsages().GetUniqueName(newName + "_Converted", existingNames, name => new LayoutParameterIdentifier(layout.Identifier, name));
+                var newNameForExisting = project.CollectUsages().GetUniqueName(newName + "_Converted", existingNames, name => new PlaceholderIdentifier(layout.Identifier, name));
                 RenameElement(project, existing, newNameForExisting);
 
                 if (layout.OldMainPlaceholderName == newName)
@@ -69,7 +69,7 @@ namespace Zenranix.Modeler.WebUI.Conversions
             if (element is Placeholder placeholder)
             {
                 var oldPlaceholderId = placeholder.Identifier;
-                var newPlaceholderId = new LayoutParameterIdentifier(((Layout)(object)placeholder.GetForm()).Identifier, newName);
+                var newPlaceholderId = new PlaceholderIdentifier(((Layout)(object)placeholder.GetForm()).Identifier, newName);
 
                 // Every usage of the old placeholder identifier is repointed before the name
                 // changes. Otherwise usages would keep the stale identifier.

@@ -30,7 +30,7 @@ public class PlaceholderValue : PropertyValue
 		{
 			writer.WriteProperty("PlaceholderProperty", delegate(IJsObjectWriter paramsWriter)
 			{
-				paramsWriter.Property("id").WriteValue(value.LayoutParameterIdentifier.FullName);
+				paramsWriter.Property("id").WriteValue(value.Identifier.FullName);
 			});
 		}
 	}
