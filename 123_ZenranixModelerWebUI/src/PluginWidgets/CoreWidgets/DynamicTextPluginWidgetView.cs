@@ -7,6 +7,7 @@ using Zenranix.Modeler.WebUI.Forms.Elements;
 using Zenranix.Modeler.WebUI.Forms.Widgets;
 using Zenranix.Modeler.WebUI.Forms.Widgets.Texts;
 using Zenranix.Modeler.WebUI.PluginWidgets.PropertyValues;
+using StyleSheet = Zenranix.Modeler.Theming.StyleSheet;
 
 namespace Zenranix.Modeler.WebUI.PluginWidgets.CoreWidgets
 {
