@@ -277,7 +277,7 @@ namespace Zenranix.Modeler.WebUI.Forms.ViewHelpers {
             // With hideDropZone and no widgets, nothing is shown, not even the single empty drop
             // zone.
             if (!hideDropZone || widgetViews.Any()) {
-                return dropZones.Intertwine<IFormsView>(widgetViews);
+                return EnumerableUtil.Intertwine<IFormsView>(dropZones, widgetViews);
             }
             return Enumerable.Empty<IView>();
         }
