@@ -30,5 +30,24 @@ namespace Zenranix.Modeler.WebUI.Navigation
 
             return index + ".html?profile=" + deviceType.GetCaption().ToLowerInvariant();
         }
+
+        /// <summary>
+        /// The web profile kind of a device: Desktop is the responsive profile, Tablet and Phone
+        /// their browser profiles.
+        /// </summary>
+        public static ProfileKind ToProfileKind(this DeviceType deviceType)
+        {
+            switch (deviceType)
+            {
+                case DeviceType.Desktop:
+                    return ProfileKind.Responsive;
+                case DeviceType.Tablet:
+                    return ProfileKind.Tablet;
+                case DeviceType.Phone:
+                    return ProfileKind.Phone;
+                default:
+                    throw new ArgumentOutOfRangeException(nameof(deviceType));
+            }
+        }
     }
 }

@@ -70,6 +70,32 @@ namespace Zenranix.Modeler.WebUI.Navigation
             return profiles.FirstOrDefault(profile => profile.Kind == kind);
         }
 
+        /// <summary>
+        /// The web profile of a device (Desktop: the responsive one); null when the navigation has
+        /// none.
+        /// </summary>
+        public NavigationProfile GetProfile(DeviceType deviceType) => GetProfile(deviceType.ToProfileKind());
+
+        /// <summary>
+        /// The web profile of an older profile type: Desktop, Tablet and Phone name the responsive,
+        /// tablet and phone profiles; the hybrid and offline device types have no web profile
+        /// (null).
+        /// </summary>
+        public NavigationProfile GetProfile(ProfileType profileType)
+        {
+            switch (profileType)
+            {
+                case ProfileType.Desktop:
+                    return GetProfile(DeviceType.Desktop);
+                case ProfileType.Tablet:
+                    return GetProfile(DeviceType.Tablet);
+                case ProfileType.Phone:
+                    return GetProfile(DeviceType.Phone);
+                default:
+                    return null;
+            }
+        }
+
         public NavigationProfileBase GetProfile(string name)
         {
             return AllProfiles.FirstOrDefault(profile => profile.Name == name);
