@@ -41,7 +41,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Documents.Pages
 		private static LayoutIdentifier InitialLayoutId {
 			get {
 				string value = ModelerGui.Instance.GetProjectSpecificPluginSettings().GetOrDefault(LAYOUT_SETTING_KEY, "");
-				return NamedDocumentIdentifier<LayoutIdentifier, ILayout>.FromString(value);
+				return NamedDocumentIdentifier<LayoutIdentifier, Layout>.FromString(value);
 			}
 			set {
 				ModelerGui.Instance.GetProjectSpecificPluginSettings()[LAYOUT_SETTING_KEY] = "" + value;

@@ -38,7 +38,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Documents.Pages.Creation
 
       // An empty or unresolvable stored identifier leaves layout null, so the user must pick one
       // before OK succeeds.
-      layout = IdentifierUtil.ApplyResolve(NamedDocumentIdentifier<LayoutIdentifier, ILayout>.FromString(lastSettings.GetOrDefault("WebUI.CreatePageWizard.Layout", "")), context);
+      layout = IdentifierUtil.ApplyResolve(NamedDocumentIdentifier<LayoutIdentifier, Layout>.FromString(lastSettings.GetOrDefault("WebUI.CreatePageWizard.Layout", "")), context);
     }
 
     public override void CollectControls(IGroup grp, IUIFrameworkForm form)
