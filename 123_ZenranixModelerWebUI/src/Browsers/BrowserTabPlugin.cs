@@ -100,8 +100,7 @@ namespace Zenranix.Modeler.WebUI.Browsers
 		private static string GetAppUrl(IProject project, DeviceType deviceType)
 		{
 			var url = StringUtil.EnsureEndsWith(project.Settings.ActiveConfiguration.ApplicationRootUrl, "/");
-			var profile = project.GetNavigation().GetProfile(deviceType);
-			url += profile.GetPreviewIndex();
+			url += deviceType.GetPreviewIndex();
 			return url;
 		}
 	}

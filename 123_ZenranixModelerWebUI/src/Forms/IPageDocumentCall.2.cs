@@ -10,7 +10,7 @@ namespace Zenranix.Modeler.WebUI.Forms
     /// </summary>
     public interface IPageDocumentCall<out TCallee, TParameter, TMapping>
         : IPageDocumentCall
-        where TCallee : class, ICallableDocument<TParameter>, IIdentifiable
+        where TCallee : class, ICallableDocument<TParameter>
         where TParameter : class, ICallableDocumentParameter
         where TMapping : class, IPageVariableMapping<TParameter>
     {
