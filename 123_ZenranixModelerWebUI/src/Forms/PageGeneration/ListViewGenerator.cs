@@ -33,7 +33,7 @@ namespace Zenranix.Modeler.WebUI.Forms.PageGeneration
 				// documents, and only for attribute types the list view search allows.
 				if (!listView.Editable && !listView.InsideNativeDocument())
 					PageGeneratorUtil.GetAttributesToGenerate(entity, listView)
-						.Where(a => ListViewSearch.AllowedSearchTypes.Contains(a.Type.GetType()))
+						.Where(a => ListViewDatabaseSource.AllowedSearchTypes.Contains(a.Type.GetType()))
 						.ForEach(a => sourceWithSearch.Search.AddSearchPath(new AttributePath(a)));
 			}
 		}

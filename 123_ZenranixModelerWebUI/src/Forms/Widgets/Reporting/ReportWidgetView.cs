@@ -66,7 +66,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.Reporting
                    null,null,
                    Keys.None,
                    Element.DataSetId != null && IdentifierUtil.Resolve(Element.DataSetId,Element)!=null));
-         rs.Add(new ActionMenuItemModel("Select data set…",SelectDataSet,null,null));
+         rs.Add(new ActionMenuItemModel("Select data set…", SelectDataSet));
 
          return rs;
       }

@@ -1,6 +1,5 @@
 using Zenranix.Modeler.WebUI.Forms.Common;
 using Zenranix.Modeler.UIFramework;
-using Zenranix.Modeler.Core.View.ErrorProviding;
 using Zenranix.Modeler.WebUI.Forms.Widgets.Reporting;
 using Zenranix.Modeler.Core.View.FormRegistry;
 using Zenranix.Modeler.Projects;

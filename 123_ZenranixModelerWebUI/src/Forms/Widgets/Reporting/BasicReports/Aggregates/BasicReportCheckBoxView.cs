@@ -4,7 +4,6 @@ using System.Drawing;
 using Zenranix.Modeler.WebUI.Forms.Common;
 using Zenranix.Modeler.WebUI.Forms.Widgets.Reporting.BasicReports;
 using Zenranix.Modeler.WebUI.Forms.Elements;
-using Zenranix.Modeler.WebUI.Forms.Graphics;
 using Zenranix.Modeler.FormEditorControls;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.Utility;
