@@ -17,7 +17,7 @@ public class AddDefaultContentTypeHeaderConversion : OneTimeConversionBase
 
     public override void Convert(IProject project)
     {
-        project.GetModules(ModuleTypeFilter.UserModules, AppStoreModuleFilter.ExcludeAppStoreModules)
+        project.GetModules(ModuleTypeFilter.Source, AppStoreModuleFilter.ExcludeAppStoreModules)
             .SelectMany(m => m.GetDocuments<ConsumedRestService>(recursive: true))
             .SelectMany(service => service.Operations)
             .Where(operation => operation.Method is RestOperationMethodWithBody && !operation.HasContentTypeHeader)

@@ -27,7 +27,7 @@ namespace Zenranix.Modeler.Integration
       // Only developed modules are offered; the folder filter excludes every folder, so a module
       // itself must be chosen.
       List<Controls.Tree.Node> list = Projects.Trees.GetModuleNodes(project, false, folder => false,
-        ModuleCategory.Developed).ToList();
+        ModuleCategory.User).ToList();
 
       SelectorResult<FolderBase> selectorResult = CommonSelectors.Select<FolderBase>("Select Module", list, null, false);
 

@@ -26,7 +26,7 @@ public class CheckDuplicateSources : IProjectCheck
 	public void Check(IProject project, ProjectChanges changes, IProblems problems, CancellationToken cancellationToken)
 	{
 		// OfType drops null and non-OData sources. The key is the document and remote id together.
-		var duplicates = project.GetOrderedModules().Select(module => module.DomainModel)
+		var duplicates = project.GetOrderedModules(ModuleTypeFilter.All).Select(module => module.DomainModel)
                                                     .SelectMany(model => model.Entities).Select(entity => entity.Source)
                                                     .OfType<IODataEntitySource>()
                                                     .DuplicatesAsDictionary(source => (source.SourceDocumentId, source.RemoteId));

@@ -67,7 +67,7 @@ namespace Zenranix.Modeler.Integration
 				return false;
 			}
 			var project = folder.GetProject();
-			var nameClashes = project.GetModules(ModuleCategory.UserModule | ModuleCategory.App | ModuleCategory.System).Select(m => m.Name);
+			var nameClashes = project.GetModules(ModuleCategory.User | ModuleCategory.AppStore | ModuleCategory.System).Select(m => m.Name);
 			return NameUtil.CheckNewName(project, NameConfig, nameClashes, newName);
 		}
 

@@ -16,7 +16,7 @@ namespace Zenranix.Modeler.Integration
 		/// </summary>
 		public IEnumerable<ConsumedDependency> Build(IProject project)
 		{
-			return project.GetDocuments<ConsumedODataService>(ModuleTypeFilter.All, AppStoreModuleFilter.Specific)
+			return project.GetDocuments<ConsumedODataService>(ModuleTypeFilter.All, AppStoreModuleFilter.Both)
 				.Select(service =>
 				{
 					// Null when the service has no location constant.

@@ -12,7 +12,7 @@ namespace Zenranix.Modeler.Integration
 
 		public override void Convert(IProject project)
 		{
-			project.GetDocuments<ConsumedODataService>(ModuleTypeFilter.All, AppStoreModuleFilter.Specific).ForEach(Convert);
+			project.GetDocuments<ConsumedODataService>(ModuleTypeFilter.All, AppStoreModuleFilter.Both).ForEach(Convert);
 		}
 		
 		/// <summary>

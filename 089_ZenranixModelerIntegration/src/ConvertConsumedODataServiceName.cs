@@ -15,7 +15,7 @@ namespace Zenranix.Modeler.Integration
 		/// </summary>
 		public override void Convert(IProject project)
 		{
-			var allODataServices = project.GetModules(ModuleTypeFilter.AllModules, AppStoreModuleFilter.Specific)
+			var allODataServices = project.GetModules(ModuleTypeFilter.All, AppStoreModuleFilter.Both)
 				.SelectMany(m => m.GetDocuments<ConsumedODataService>(withRecursion: true));
 			foreach (var service in allODataServices)
 			{

@@ -23,7 +23,7 @@ namespace Zenranix.Modeler.Integration
 			// needed because an enumeration shared by several attributes or entities is yielded
 			// once per use, and should get FixIDs only once.
 			project
-				.GetModules(ModuleTypeFilter.All, AppStoreModuleFilter.Specific)
+				.GetModules(ModuleTypeFilter.All, AppStoreModuleFilter.Both)
 				.SelectMany(m => m.DomainModel.Entities)
 				.Select(e => e.Source)
 				.OfType<ODataRemoteEntitySource>()

@@ -15,7 +15,7 @@ namespace Zenranix.Modeler.Integration
         public override void Convert( Core.IProject project )
         {
             // Only user and default modules are searched for consumed services.
-            foreach ( var consumedOData in project.GetModules( ModuleTypeFilter.UserAndDefaultModules ).SelectMany( ( IModule m ) => m.GetDocuments<ConsumedODataService>() ) )
+            foreach ( var consumedOData in project.GetModules( ModuleTypeFilter.All ).SelectMany( ( IModule m ) => m.GetDocuments<ConsumedODataService>() ) )
             {
                 // The stored metadata is read again with its references and hash only to pick up
                 // the OData version.

@@ -54,7 +54,7 @@ namespace Zenranix.Modeler.Integration
 
         private void RetrieveObject(RetrieveAction retrieveAction)
         {
-            retrieveAction.OutputVariableName = RetrievedObjectParameterName;
+            retrieveAction.VariableName = RetrievedObjectParameterName;
             var databaseRetrieveSource = new DatabaseRetrieveSource(retrieveAction)
             {
                 EntityId = Entity.Identifier,
@@ -86,8 +86,8 @@ namespace Zenranix.Modeler.Integration
             {
                 // Gives the new branch the first case value of the split not yet used by another
                 // outgoing flow; if every value is taken it gets the default.
-                var unusedCaseValues = split.GenerateCaseValues().ToSet().Except(split.GetOutgoingSequenceFlows().SelectMany(s => s.CaseValues));
-                flow.SetCaseValueAndSync(unusedCaseValues.FirstOrDefault());
+                var unusedCaseValues = split.FindCasesNotCovered();
+                flow.CaseValue = unusedCaseValues.FirstOrDefault();
             }
         }
     }

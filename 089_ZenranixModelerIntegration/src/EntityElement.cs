@@ -105,7 +105,7 @@ public sealed class EntityElement : Element
         // an object inside an anonymous array, with the fixed path "(Array)/(Object)".
         return contentType switch
         {
-            ContentType.Input => Path,
+            ContentType.Xml => Path,
             _ => new ElementPath().AddNameStep("(Array)").AddNameStep("(Object)")
         };
     }

@@ -198,7 +198,7 @@ namespace Zenranix.Modeler.Integration
             // inside the exposed attribute itself, since it does not have any reference to the
             // outside scope. That is why we need to combine it with the parent's path.
 
-            return contentType != ContentType.Input ? ParentElement.GetPath(contentType).AddStep(Path.LastStep) : Path;
+            return contentType != ContentType.Xml ? ParentElement.GetPath(contentType).AddStep(Path.LastStep) : Path;
         }
 
         /// <summary>

@@ -80,7 +80,7 @@ namespace Zenranix.Modeler.Integration {
 		/// </summary>
 		public override IElementPath GetPath(ContentType contentType) => contentType switch
 		{
-			ContentType._jsonStructure => new ElementPath().AddNameStep("(Object)"),
+			ContentType.Json => new ElementPath().AddNameStep("(Object)"),
 			_ => Path,
 		};
 		public override IList<IElement> CachedChildren {

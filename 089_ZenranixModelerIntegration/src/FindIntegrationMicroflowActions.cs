@@ -121,7 +121,7 @@ namespace Zenranix.Modeler.Integration
         {
             findResults.AddRange(
                 project
-                    .GetModules(ModuleCategory.UserModule)
+                    .GetModules(ModuleCategory.User)
                     .SelectMany(module => module.GetDocuments<MicroflowBase>(tryCloneGraph: false), (module, microflow) => new {module, microflow})
                     .SelectMany(
                         a => a.microflow.GetAll<ActionActivity>(),

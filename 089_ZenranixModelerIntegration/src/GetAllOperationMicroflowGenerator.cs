@@ -44,7 +44,7 @@ namespace Zenranix.Modeler.Integration
 
         private void RetrieveAll(RetrieveAction retrieveAction)
         {
-            retrieveAction.OutputVariableName = VariableName;
+            retrieveAction.VariableName = VariableName;
             var databaseRetrieveSource = new DatabaseRetrieveSource(retrieveAction)
             {
                 EntityId = entity.Identifier,

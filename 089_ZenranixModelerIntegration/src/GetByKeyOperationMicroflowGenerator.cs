@@ -57,7 +57,7 @@ namespace Zenranix.Modeler.Integration
 
         private void RetrieveByKey(RetrieveAction retrieveAction)
         {
-           retrieveAction.OutputVariableName = this.RetrievedObjectParameterName;
+           retrieveAction.VariableName = this.RetrievedObjectParameterName;
            var databaseSource = new DatabaseRetrieveSource(retrieveAction)
            {
                EntityId = Entity.Identifier
@@ -84,12 +84,9 @@ namespace Zenranix.Modeler.Integration
             {
                 // The case left over is whichever split value no outgoing flow uses yet;
                 // FirstOrDefault yields the default when every value is already taken.
-                var casesToResolve = exclusiveSplit.GenerateCaseValues()
-                        .ToSet()
-                        .Except(exclusiveSplit.GetOutgoingSequenceFlows()
-                        .SelectMany(s => s.CaseValues));
+                var casesToResolve = exclusiveSplit.FindCasesNotCovered();
                 
-                flowToEnd.SetCaseValueAndSync(casesToResolve.FirstOrDefault());
+                flowToEnd.CaseValue = casesToResolve.FirstOrDefault();
             }
         }
     }

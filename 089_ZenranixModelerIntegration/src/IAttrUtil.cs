@@ -98,7 +98,7 @@ namespace Zenranix.Modeler.Integration
 					return new DateTimeAttributeType(null);
 				case DataTypeKind.Decimal:
 					return new FloatAttributeType(null);
-				case DataTypeKind.Enum:
+				case DataTypeKind.Enumeration:
 					return new EnumerationAttributeType(null, type.EnumerationId);
 				case DataTypeKind.Integer:
 					return new IntegerAttributeType(null);

@@ -35,7 +35,7 @@ namespace Zenranix.Modeler.Integration
                 case DataTypeKind.Decimal:
                     return EdmPrimitiveTypeKind.Decimal;
 
-                case DataTypeKind.Datetime:
+                case DataTypeKind.DateTime:
                     return EdmPrimitiveTypeKind.DateTimeOffset;
 
                 case DataTypeKind.Binary:

@@ -68,10 +68,10 @@ namespace Zenranix.Modeler.Integration
             
             var falseFlow = exclusiveSplit.GetOutgoingSequenceFlows().First();
 
-            var casesToResolve = exclusiveSplit.GenerateCaseValues().ToSet();
+            var casesToResolve = exclusiveSplit.GetCaseValues();
             // The first generated case value is given to the only outgoing flow the split has at
             // this point, which leads to the found path.
-            falseFlow.SetCaseValueAndSync(casesToResolve.First());
+            falseFlow.CaseValue = casesToResolve.First();
         }
     }
 }

@@ -573,7 +573,7 @@ namespace Zenranix.Modeler.Integration
         {
             switch (descriptionType)
             {
-                case DescriptionType.ExplorerTree:
+                case DescriptionType.Type:
                     return "Operation";
                 default:
                     return Localizations.I18n("Operation {0}", LocationDescription);

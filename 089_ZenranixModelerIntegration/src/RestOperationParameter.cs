@@ -157,7 +157,6 @@ namespace Zenranix.Modeler.Integration
 					yield return DataTypeKind.DateTime;
 					yield return DataTypeKind.Float;
 					yield return DataTypeKind.Integer;
-					yield return DataTypeKind.Long;
 				}
 			}
 		}

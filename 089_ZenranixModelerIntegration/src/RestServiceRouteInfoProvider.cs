@@ -17,7 +17,7 @@ namespace Zenranix.Modeler.Integration
         public IEnumerable<RouteInfo> GetRoutesInfo(IProject project)
         {
             var restServices = project
-                .GetDocuments<PublishedRestService>(ModuleTypeFilter.AllModules)
+                .GetDocuments<PublishedRestService>(ModuleTypeFilter.All)
                 .ToList();
 
             // The list is materialised first so that the count check and the loop do not query the

@@ -56,7 +56,7 @@ namespace Zenranix.Modeler.Integration
 
             // The kind is tested after the capabilities. A non-entity kind over a sendable entity
             // therefore passes the capability checks and fails here.
-            if (variable.DataType.Kind != DataTypeKind.Entity) {
+            if (variable.DataType.Kind != DataTypeKind.Object) {
                 return ProblemDescriptions.CE0029__OBJECT_PROPERTY_REQUIRED;
             }
       

@@ -133,5 +133,15 @@ namespace Zenranix.Modeler.Integration
         public static string StripTrailing(string text, string suffix) => Zenranix.Modeler.Utility.StringUtil.StripTrailing(text, suffix);
 
         public static string Plural(string name) => Zenranix.Modeler.Utility.StringUtil.Plural(name);
+
+        public static string Pluralize(string text) => Zenranix.Modeler.Utility.StringUtil.Pluralize(text);
+
+        public static bool EqualsIgnoreCase(string a, string b) => Zenranix.Modeler.Utility.StringUtil.EqualsIgnoreCase(a, b);
+
+        public static string UpperCaseFirst(string text) => Zenranix.Modeler.Utility.StringUtil.UpperCaseFirst(text);
+
+        public static string LowerCaseFirst(string text) => Zenranix.Modeler.Utility.StringUtil.LowerCaseFirst(text);
+
+        public static string EnsureEndsWith(string text, string postfix) => Zenranix.Modeler.Utility.StringUtil.EnsureEndsWith(text, postfix);
     }
 }

@@ -21,7 +21,7 @@ namespace Zenranix.Modeler.Integration
             if (!Directory.Exists(wsdlsDir))
                 Directory.CreateDirectory(wsdlsDir);
 
-            foreach (var module in project.GetModules(ModuleCategory.Consume))
+            foreach (var module in project.GetModules(ModuleCategory.All))
             {
                 foreach (var importedWebService in module.GetDocuments<IImportedWebService>(false))
                 {

@@ -164,7 +164,7 @@ namespace Zenranix.Modeler.Integration
         {
             return contentType switch
             {
-                ContentType.Runtime => this.Path,
+                ContentType.Xml => this.Path,
                 _ => null,
             };
         }

@@ -48,7 +48,7 @@ namespace Zenranix.Modeler.Integration.JsonSchema
                 return typeKind switch
                 {
                     DataTypeKind.DateTime => Result.Success<JToken>(new JValue(DateTimeAttributeType.ParseDateTime(value))),
-                    DataTypeKind.Binary or DataTypeKind.String or DataTypeKind.Enum => Result.Success<JToken>(new JValue(value)),
+                    DataTypeKind.Binary or DataTypeKind.String or DataTypeKind.Enumeration => Result.Success<JToken>(new JValue(value)),
                     _ => Result.Success<JToken>(JToken.Parse(value))
                 };
             }

@@ -30,7 +30,7 @@ namespace Zenranix.Modeler.Integration.JsonSchema
                     return new JSchema { Type = JSchemaType.String };
                 case DataTypeKind.DateTime:
                     return new JSchema { Type = JSchemaType.String, Format = JSchemaFormat.DateTime.Format};
-                case DataTypeKind.Enum:
+                case DataTypeKind.Enumeration:
                     // If the enumeration cannot be resolved, the schema is a plain string with no
                     // allowed values.
                     var enumeration = dataType.EnumerationId.Resolve(context);

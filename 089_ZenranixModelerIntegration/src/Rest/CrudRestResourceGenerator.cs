@@ -70,7 +70,7 @@ namespace Zenranix.Modeler.Integration.Rest
 			var localMessageDefinition =
 				FindInCollections(publishedRestService.GetModule().GetDocuments<MessageDefinitionCollection>(false));
 			return localMessageDefinition ?? FindInCollections(publishedRestService.GetProject()
-				.GetDocuments<MessageDefinitionCollection>(ModuleTypeFilter.ModuleModuleLibrary, AppStoreModuleFilter.IncludeAppStoreRootModules, false));
+				.GetDocuments<MessageDefinitionCollection>(ModuleTypeFilter.All, AppStoreModuleFilter.Both, false));
 		}
 
 		/// <summary>
@@ -180,7 +180,7 @@ namespace Zenranix.Modeler.Integration.Rest
 			var parameterDataType = keyAttribute?.Type.GetDataType() ?? DataType.Unknown;
 
 			var existing = publishedRestService.GetProject()
-				.GetDocuments<IImportMapping>(ModuleTypeFilter.ModuleModuleLibrary, AppStoreModuleFilter.IncludeAppStoreRootModules, false)
+				.GetDocuments<IImportMapping>(ModuleTypeFilter.All, AppStoreModuleFilter.Both, false)
 				.FirstOrDefault(d
 					=> d.MessageDefinitionId == entityMessageDefinition.Identifier
 					   && d.ParameterDataType == parameterDataType
@@ -212,7 +212,7 @@ namespace Zenranix.Modeler.Integration.Rest
 			}
 
 			var existing = publishedRestService.GetProject()
-				.GetDocuments<IExportMapping>(ModuleTypeFilter.ModuleModuleLibrary, AppStoreModuleFilter.IncludeAppStoreRootModules, false)
+				.GetDocuments<IExportMapping>(ModuleTypeFilter.All, AppStoreModuleFilter.Both, false)
 				.FirstOrDefault(d => d.MessageDefinitionId == entityMessageDefinition.Identifier);
 			if (existing != null)
 			{

@@ -20,7 +20,7 @@ namespace Zenranix.Modeler.Integration.ODataServices.Publish
 
         public override void Convert(IProject project)
         {
-            EnumerableUtil.ForEach(project.GetModules(ModuleTypeFilter.Custom)
+            EnumerableUtil.ForEach(project.GetModules(ModuleTypeFilter.Source)
                     .SelectMany(module => module.GetDocuments<OldPublishedODataService>(true), (module, service) => new { module, service })
                     .SelectMany(a => a.service.OldResourcesStorage, (a, resource) => new { a, resource })
                     .Where(a => a.resource.DataEntity.Entity?.Persistable ?? false)

@@ -13,7 +13,7 @@ namespace Zenranix.Modeler.Integration.ODataServices.Publish
 
         public override void Convert(IProject project)
         {
-            EnumerableUtil.ForEach(project.GetModules(ModuleTypeFilter.Custom)
+            EnumerableUtil.ForEach(project.GetModules(ModuleTypeFilter.Source)
                     .SelectMany(m => m.GetDocuments<OldPublishedODataService>(true))
                     .SelectMany(service => service.OldResourcesStorage.Where(r => r.OldUpdateMode is not OldChangeNotSupported)),
                 Convert);

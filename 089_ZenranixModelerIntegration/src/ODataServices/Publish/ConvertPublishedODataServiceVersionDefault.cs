@@ -11,7 +11,7 @@ namespace Zenranix.Modeler.Integration.ODataServices.Publish
 
         public override void Convert(IProject project)
         {
-            foreach (var service in project.GetModules(ModuleTypeFilter.Custom)
+            foreach (var service in project.GetModules(ModuleTypeFilter.Source)
                          .SelectMany(m => m.GetDocuments<OldPublishedODataService>(true)))
             {
                 // Only services with a null or empty version get the default, so existing versions

@@ -11,7 +11,7 @@ namespace Zenranix.Modeler.Integration.ODataServices.Publish
 
         public override void Convert(IProject project)
         {
-            foreach (var service in project.GetModules(ModuleTypeFilter.Custom)
+            foreach (var service in project.GetModules(ModuleTypeFilter.Source)
                          .SelectMany(m => m.GetDocuments<OldPublishedODataService>(true)))
             {
                 // Every old service in a custom module is set to OData3, whatever its earlier

@@ -27,7 +27,7 @@ namespace Zenranix.Modeler.Integration.ODataServices.Publish
                 // DateTime maps to DateTimeOffset, the Edm type that carries an offset with the
                 // time.
                 case DataTypeKind.DateTime: return EdmPrimitiveTypeKind.DateTimeOffset;
-                case DataTypeKind.Long: return EdmPrimitiveTypeKind.Int64;
+                case DataTypeKind.Integer: return EdmPrimitiveTypeKind.Int64;
                 // Any kind not listed here, for example a newly added one, throws rather than
                 // falling back to a default type.
                 default: throw new Exception($"Type {type} is not supported");

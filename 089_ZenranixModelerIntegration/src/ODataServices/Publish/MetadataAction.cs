@@ -144,14 +144,14 @@ namespace Zenranix.Modeler.Integration.ODataServices.Publish
 			switch (dataType.Kind) {
 				// An entity list becomes a collection of entity references, and canBeEmpty applies
 				// to the element type.
-				case Common.DataTypeKind.EntityList:
+				case Common.DataTypeKind.List:
 					odataType = new EdmCollectionTypeReference (
 						new EdmCollectionType (
 							EntityTypeReference(dataType.EntityId)
 						)
 					);
 					break;
-				case Common.DataTypeKind.Entity:
+				case Common.DataTypeKind.Object:
 					odataType = EntityTypeReference(dataType.EntityId);
 					break;
 				case Common.DataTypeKind.Enumeration:

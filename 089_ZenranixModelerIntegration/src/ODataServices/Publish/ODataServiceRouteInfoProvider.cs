@@ -19,8 +19,8 @@ namespace Zenranix.Modeler.Integration.ODataServices.Publish
         /// </summary>
         public IEnumerable<RouteInfo> GetRoutesInfo(IProject project)
         {
-            bool containsODataServices = project.GetDocuments<PublishedODataService>(ModuleTypeFilter.AllModules,
-                AppStoreModuleFilter.IncludeMarketplaceModules, includeRoot: false).Any();
+            bool containsODataServices = project.GetDocuments<PublishedODataService>(ModuleTypeFilter.All,
+                AppStoreModuleFilter.Both).Any();
 
             if (containsODataServices)
             {

@@ -367,7 +367,7 @@ namespace Zenranix.Modeler.Integration.ODataServices.Publish
 
 		public LocalizableString GetCustomDescription(DescriptionType descriptionType)
 		{
-			return descriptionType == DescriptionType.Synopsis
+			return descriptionType == DescriptionType.Type
 				? "Published attribute"
 				: Localizations.I18n("Published attribute {0} from entity {1}", AttributeId.Name, Container.EntityId);
 		}

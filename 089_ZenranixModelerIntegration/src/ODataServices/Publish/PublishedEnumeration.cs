@@ -191,7 +191,7 @@ namespace Zenranix.Modeler.Integration.ODataServices.Publish
 
         public LocalizableString GetCustomDescription(DescriptionType descriptionType)
         {
-            return descriptionType == DescriptionType.Default
+            return descriptionType == DescriptionType.Instance
                 ? Localizations.I18n("Published enumeration '{0}'", ExposedName)
                 : "Published enumeration";
         }

@@ -114,7 +114,7 @@ namespace Zenranix.Modeler.Integration.ODataServices.Publish
         public LocalizableString GetCustomDescription(DescriptionType descriptionType)
         {
             // Qualified with the enumeration's exposed name, giving for example "Color.Red".
-            return descriptionType == DescriptionType.Default
+            return descriptionType == DescriptionType.Instance
                 ? Localizations.I18n("Published enumeration value '{0}'", $"{Container.ExposedName}.{ExposedName}")
                 : "Published enumeration value";
         }

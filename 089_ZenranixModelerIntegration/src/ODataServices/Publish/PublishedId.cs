@@ -88,7 +88,7 @@ namespace Zenranix.Modeler.Integration.ODataServices.Publish
 
         public LocalizableString GetCustomDescription(DescriptionType descriptionType)
         {
-            return descriptionType == DescriptionType.Default
+            return descriptionType == DescriptionType.Instance
                 ? Localizations.I18n("System ID of entity {0}", Container.EntityId)
                 : "System ID";
         }

@@ -26,7 +26,7 @@ public class PublishedODataServicesDependencyBuilder : IPublishedDependencyBuild
     public IEnumerable<PublishedDependency> Build(IProject project)
     {
         return project.GetDocuments<PublishedODataService>(
-            ModuleTypeFilter.AllExceptProjectModules, AppStoreModuleFilter.All).Select(service =>
+            ModuleTypeFilter.All, AppStoreModuleFilter.All).Select(service =>
         {
             var publishedDependency = new PublishedDependency
             {
