@@ -18,7 +18,7 @@ namespace Zenranix.Modeler.Integration
 		public override void Convert(Zenranix.Modeler.Core.IProject project)
 		{
 			project
-				.GetModules(ModuleTypeFilter.Both, AppStoreModuleFilter.ExcludeAppStoreContent)
+				.GetModules(ModuleTypeFilter.SourceOrProtected, AppStoreModuleFilter.NotFromAppStore)
 				.SelectMany(m => m.GetDocuments<ConsumedRestService>(true))
 				.SelectMany(service => service.Operations)
 				.Where(operation => operation.Method.HttpMethod == HttpMethod.Get && !operation.HasAcceptHeader)

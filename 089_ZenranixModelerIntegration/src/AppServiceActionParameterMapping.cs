@@ -120,7 +120,7 @@ namespace Zenranix.Modeler.Integration
             string propertyCaption = $"Parameter '{this.ParameterId.Name}'";
             if(this.Argument == null)
             {
-                problems.AddError(ProblemDescriptions.CE0126__MISSING_VALUE).At(this, propertyCaption);
+                problems.AddError(ProblemDescriptions.CE0126__MISSING_VALUE(propertyCaption)).At(this, propertyCaption);
                 // Returns early: with no argument there is nothing to check further.
                 return;
             }

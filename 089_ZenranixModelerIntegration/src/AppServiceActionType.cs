@@ -33,7 +33,7 @@ namespace Zenranix.Modeler.Integration
 
         public string Category { get; }
 
-        public AllowedIn AllowedIn => AllowedIn.Microflow;
+        public AllowedIn AllowedIn => AllowedIn.Microflows;
 
         public Type ActionType => typeof(AppServiceCallAction);
 

@@ -9,7 +9,6 @@ using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Logging;
-using Environment = Zenranix.Modeler.Deployment.Environment;
 using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Integration

@@ -27,7 +27,7 @@ namespace Zenranix.Modeler.Integration
 			// Any structure change, closing the project, or a content change to a consumed app
 			// service drops the cached lists so they are rebuilt.
 			projectManager.ProjectStructureChanged += Clear;
-			projectManager.ProjectDocumentContentsChanged += OnProjectDocumentContentsChanged;
+			projectManager.ProjectDocumentContentsChanged += e => OnProjectDocumentContentsChanged(e.Document as Common.IDocument, e.OnlyVisualChanges);
 			projectManager.ProjectClosed += (p, b) => Clear();
 		}
 

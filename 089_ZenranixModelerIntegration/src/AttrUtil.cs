@@ -33,6 +33,20 @@ namespace Zenranix.Modeler.Integration
         }
 
         /// <summary>
+        /// Whether a validation rule of the given kind targets the attribute, read like IsUnique.
+        /// </summary>
+        public static bool HasRuleInfo<TRuleInfo>(IAttr attribute) where TRuleInfo : RuleInfo
+        {
+            return attribute.Container.ValidationRules != null
+                   && attribute.Container.ValidationRules.Any(r => r.RuleInfo is TRuleInfo && r.AttributeId == attribute.Identifier);
+        }
+
+        /// <summary>
+        /// An attribute may be empty unless a required rule targets it.
+        /// </summary>
+        public static bool CanBeEmpty(IAttr attribute) => !HasRuleInfo<RequiredRuleInfo>(attribute);
+
+        /// <summary>
         /// Only string attributes carry a length; every other type yields 0.
         /// </summary>
         public static int GetLength(this IAttr attribute)

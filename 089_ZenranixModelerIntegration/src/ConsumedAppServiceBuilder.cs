@@ -46,7 +46,7 @@ namespace Zenranix.Modeler.Integration
                 return null;
 
             // Renaming before SetMsd means the connector module is generated under the final name.
-            consumedAppService.Rename(ActionMode.Normal, name.Value);
+            consumedAppService.Rename(ActionMode.CheckAndDo, name.Value);
             consumedAppService.SetMsd(msd);
             return consumedAppService;
         }

@@ -58,7 +58,7 @@ namespace Zenranix.Modeler.Integration
 			var schemaEntity = associationSource.SchemaAssociation;
 			if (schemaEntity != null)
 			{
-				associationSource.AssociationNavigability = schemaEntity.Navigability;
+				associationSource.AssociationNavigability = (Zenranix.Modeler.DomainModels.Navigability)schemaEntity.Navigability;
 				FixIDs(associationSource);
 			}
 		}

@@ -28,7 +28,7 @@ namespace Zenranix.Modeler.Integration
             // passed to FixIDs.
             if ( schemaAssociation != null )
             {
-                associationSource.AssociationNavigability = schemaAssociation.Navigability;
+                associationSource.AssociationNavigability = (Zenranix.Modeler.DomainModels.Navigability)schemaAssociation.Navigability;
                 FixIDs( associationSource );
             }
         }

@@ -37,7 +37,7 @@ namespace Zenranix.Modeler.Integration
 
     public LocalizableString GetCustomDescription(DescriptionType descriptionType)
     {
-      if (descriptionType == DescriptionType.Short)
+      if (descriptionType == DescriptionType.Type)
       {
         return "Published association";
       }

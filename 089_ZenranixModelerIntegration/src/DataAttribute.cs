@@ -122,7 +122,7 @@ namespace Zenranix.Modeler.Integration
             if (!topLevelMemberResult.Successful)
             {
                 problems
-                    .AddError(ProblemDescriptions.CE0216__CANNOT_BE_PUBLISHED_AS_PART_OF_PARAMETER_AS_IT(Zenranix.Modeler.Utility.Description.TypeAndName(Attribute, withContext: false),(string)topLevelMemberResult.ErrorMessage))
+                    .AddError(ProblemDescriptions.CE0216__CANNOT_BE_PUBLISHED_AS_PART_OF_PARAMETER_AS_IT(Zenranix.Modeler.Utility.Description.TypeAndName(Attribute),(string)topLevelMemberResult.ErrorMessage))
                     .At(Container)
                     .At(Attribute);
             }

@@ -173,7 +173,7 @@ namespace Zenranix.Modeler.Integration {
 			=> entityBase.Entity is not { } entity
 				? Enumerable.Empty<ExposedMember>()
 				: entity.GetAttributes(true, true, true).Select(attr => new ExposedAttribute(entityBase, attr))
-					.Concat(entity.GetAssociations(true, AssociationDirection.Both, AllowedAssociationType.Both, false, false)
+					.Concat(entity.GetAssociations(true, AssociationDirection.Both, AllowedAssociationType.All, false, false)
 						.Select(association => new ExposedAssociation(entityBase, association))
 					);
 	}

@@ -18,7 +18,7 @@ namespace Zenranix.Modeler.Integration
             var entity = exposedElementNode.Entity;
             // A null entity leaves both lists empty, so only stored children produce nodes.
             var localAttributes = (entity?.GetAttributes(true, true, true))?.ToList() ?? new List<IAttr>();
-            var localAssociations = entity?.GetAssociations(true, AssociationDirection.Both, AllowedAssociationType.Both, false, false) ?? new List<IAssociation>();
+            var localAssociations = entity?.GetAssociations(true, AssociationDirection.Both, AllowedAssociationType.All, false, false) ?? new List<IAssociation>();
 
             foreach (var child in exposedElementNode.ExposedEntityBase.Children)
             {

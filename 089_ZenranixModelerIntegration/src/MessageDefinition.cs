@@ -65,7 +65,7 @@ public abstract class MessageDefinition : DocumentObject<MessageDefinitionCollec
         if (oldName != newName)
             renamer.Rename(
                 GetProject(),
-                ActionMode.Execute, this, NameConfig.Strict, Name, newName,
+                ActionMode.CheckAndDo, this, NameConfig.Strict, Name, newName,
                 Container.MessageDefinitions.Select(m => m.Name),
                 () => Name = newName,
                 () => Name = oldName);

@@ -43,7 +43,7 @@ namespace Zenranix.Modeler.Integration
             // ToList runs the search once, so the result does not change later if the project
             // changes.
             return microflow.GetProject()
-                .GetOrderedModules(ModuleTypeFilter.WithoutMarketplaceDependencies, AppStoreModuleFilter.ExcludeAppStore)
+                .GetOrderedModules(ModuleTypeFilter.All, AppStoreModuleFilter.NotFromAppStore)
                 .SelectMany(module => module.GetDocuments<PublishedRestService>(false), 
                     (module, service) => new { module, service })
                 .SelectMany(a => a.service.Resources, (a, resource) => new { a.module, a.service, resource })

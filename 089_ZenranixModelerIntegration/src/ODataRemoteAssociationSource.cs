@@ -49,7 +49,7 @@ namespace Zenranix.Modeler.Integration
 		{
 			RemoteParentNavigationProperty = remoteAssociation.ParentNavigationProperty;
 			RemoteChildNavigationProperty = remoteAssociation.ChildNavigationProperty;
-			AssociationNavigability = remoteAssociation.Navigability;
+			AssociationNavigability = (Zenranix.Modeler.DomainModels.Navigability)remoteAssociation.Navigability;
 
 			AssociationUpdatableFromParent = remoteAssociation.UpdatableFromParent;
 			AssociationUpdatableFromChild = remoteAssociation.UpdatableFromChild;
@@ -143,11 +143,11 @@ namespace Zenranix.Modeler.Integration
 			var schemaAssociation = SchemaAssociation;
 			// When the schema disagrees, only the mismatch is reported; the empty-property rules
 			// below apply only when the schema agrees or no schema association is found.
-			if (schemaAssociation != null && schemaAssociation.Navigability != AssociationNavigability)
+			if (schemaAssociation != null && (Zenranix.Modeler.DomainModels.Navigability)schemaAssociation.Navigability != AssociationNavigability)
 			{
 				problems.AddError(ProblemDescriptions.CE6630__CAPABILITY_MISMATCH(Container.Name, "Navigability", schemaAssociation.Navigability.ToString(), ((AssociationSource) this).Navigability.ToString()))
 					.At(Container)
-					.AddTasks(this.UpdateAction("association navigability", () => AssociationNavigability = schemaAssociation.Navigability));
+					.AddTasks(this.UpdateAction("association navigability", () => AssociationNavigability = (Zenranix.Modeler.DomainModels.Navigability)schemaAssociation.Navigability));
 			}
 			else
 			{

@@ -358,7 +358,7 @@ namespace Zenranix.Modeler.Integration
                 return allowedAssociations;
             }
 
-            foreach (var association in Entity.GetAssociations(true, AssociationDirection.Undefined, AllowedAssociationType.Both, false, false))
+            foreach (var association in Entity.GetAssociations(true, AssociationDirection.Undefined, AllowedAssociationType.All, false, false))
             {
                 var other = association.OtherSide(Entity);
                 if (context.IsSpecializationOf(other) && CanSetReference(association))

@@ -20,7 +20,7 @@ public class OldStringBodyToValueTemplateConversion : OneTimeConversionBase
         // Unlike the Content-Type upgrade, this covers all module types, still excluding app store
         // modules.
         project.GetModules(ModuleTypeFilter.All, AppStoreModuleFilter.ExcludeAppStoreModules)
-            .SelectMany(m => m.GetDocuments<ConsumedRestService>(recursive: true))
+            .SelectMany(m => m.GetDocuments<ConsumedRestService>())
             .SelectMany(service => service.Operations)
             .ForEach(ConvertOperation);
     }

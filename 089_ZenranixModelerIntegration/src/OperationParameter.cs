@@ -85,7 +85,7 @@ namespace Zenranix.Modeler.Integration
             var oldName = Name;
             var parameterUsages = Container.GetAllStorageObjects<IHasParameters>().ToList();
             renamer.Rename(GetProject(),
-                ActionMode.Update,
+                ActionMode.CheckAndDo,
                 this,
                 NameConfig.Strict,
                 Name,

@@ -88,7 +88,7 @@ namespace Zenranix.Modeler.Integration
             var alreadyPublished = dataEntity.ChildMembers.OfType<DataAssociation>().ToList();
 
             var associations = entity.GetAssociations(true, AssociationDirection.Both,
-                AllowedAssociationType.ReferenceSetAndMemberRefSet, true);
+                AllowedAssociationType.All, true);
             // Linked publishing pairs the association with each published resource on the other
             // side; otherwise only a single object id reference is produced.
             return publishedService.PublishAssociations

@@ -250,7 +250,7 @@ namespace Zenranix.Modeler.Integration
         {
             switch (descriptionType)
             {
-                case DescriptionType.TypeOnly:
+                case DescriptionType.Type:
                     return "OData resource";
                 default:
                     return "OData resource '" + ExposedName + "'";

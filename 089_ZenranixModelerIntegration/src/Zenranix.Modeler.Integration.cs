@@ -45,7 +45,7 @@ namespace Zenranix.Modeler.Integration {
 		}
 		
 		public Zenranix.Modeler.Internationalization.LocalizableString GetCustomDescription(Zenranix.Modeler.Utility.DescriptionType descriptionType) {
-			if ((descriptionType != Zenranix.Modeler.Utility.DescriptionType.DisplayName)) {
+			if ((descriptionType != Zenranix.Modeler.Utility.DescriptionType.Type)) {
 				// Every description type except DisplayName gets the localized text that includes
 				// the container's entity. This cast assumes the container is an IDataEntityBase.
 				return Zenranix.Modeler.Internationalization.Localizations.I18n("System ID of entity {0}", ((IDataEntityBase)(this.Container)).EntityId);

@@ -72,6 +72,8 @@ namespace Zenranix.Modeler.Integration.AppServices
 			get { return new AppServiceActionParameterIdentifier(Container.TypedIdentifier, Name); }
 		}
 
+		Identifier IIdentifiable.Identifier => TypedIdentifier;
+
 		#endregion
 
 		public override string ToString()

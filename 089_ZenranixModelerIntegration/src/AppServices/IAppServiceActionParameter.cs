@@ -12,7 +12,7 @@ namespace Zenranix.Modeler.Integration.AppServices
 	/// A parameter of an app-service action. It also acts as an action parameter, so callers can
 	/// treat it like other action parameters.
 	/// </summary>
-	public interface IAppServiceActionParameter : IActionParameter, IDocumentObject, IUndoManagerProvider, IStorageObject, IHelpPageNameProvider, IHasContext, INamedObject
+	public interface IAppServiceActionParameter : IActionParameter, IDocumentObject, IUndoManagerProvider, IStorageObject, IHelpPageNameProvider, IHasContext, INamedObject, IIdentifiable
 	{
 		Identifier<IAppServiceActionParameter> TypedIdentifier { get; }
 		string TypeAsString { get; }

@@ -14,6 +14,6 @@ namespace Zenranix.Modeler.Integration.ODataServices.Consume
         /// Only consumed services with a non-empty catalog URL count as consumers; app store
         /// modules are included.
         /// </summary>
-        public IEnumerable<IApiConsumer> GetApiConsumers(IProject project) => project.GetDocuments<ConsumedODataService>(ModuleTypeFilter.OwnModule, AppStoreModuleFilter.IncludeAppStoreModules).Where(s => !string.IsNullOrEmpty(s.CatalogUrl)).Select(s => s.ToApiConsumer());
+        public IEnumerable<IApiConsumer> GetApiConsumers(IProject project) => project.GetDocuments<ConsumedODataService>(ModuleTypeFilter.Source, AppStoreModuleFilter.Both).Where(s => !string.IsNullOrEmpty(s.CatalogUrl)).Select(s => s.ToApiConsumer());
     }
 }

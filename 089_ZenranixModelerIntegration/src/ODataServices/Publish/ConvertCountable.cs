@@ -17,7 +17,7 @@ public class ConvertCountable : OneTimeConversionBase
     public override void Convert(IProject project)
     {
         // Runs over the old storage form of services in all modules, nested folders included.
-        project.GetModules().SelectMany(m => m.GetDocuments<OldPublishedODataService>(recursive: true)).SelectMany(service => service.OldResourcesStorage).ForEach(Convert);
+        project.GetModules().SelectMany(m => m.GetDocuments<OldPublishedODataService>()).SelectMany(service => service.OldResourcesStorage).ForEach(Convert);
     }
 
     private void Convert(OldPublishedODataResource resource)

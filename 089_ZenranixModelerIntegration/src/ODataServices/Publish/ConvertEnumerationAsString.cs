@@ -15,7 +15,7 @@ internal class ConvertEnumerationAsString : OneTimeConversionBase
     {
         // Visits every data attribute of every resource in every old service; the intermediate
         // pairs only carry the data along.
-        project.GetModules().SelectMany(module => module.GetDocuments<OldPublishedODataService>(recursive: true), (module, service) => new
+        project.GetModules().SelectMany(module => module.GetDocuments<OldPublishedODataService>(), (module, service) => new
         {
             module,
             service

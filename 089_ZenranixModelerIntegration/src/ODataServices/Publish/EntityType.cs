@@ -305,12 +305,12 @@ namespace Zenranix.Modeler.Integration.ODataServices.Publish
         {
             switch (descriptionType)
             {
-                case DescriptionType.TypeName:
+                case DescriptionType.Type:
                     return "Published entity";
-                case DescriptionType.ElementName:
+                case DescriptionType.Instance:
                     return Localizations.I18n("Published entity '{0}'", ExposedName);
-                case DescriptionType.AbsoluteDescription:
-                    return Localizations.I18n("Published entity '{0}' of {1}", ExposedName, Container.GetDescription(DescriptionType.ElementName, true));
+                case DescriptionType.Detailed:
+                    return Localizations.I18n("Published entity '{0}' of {1}", ExposedName, Container.GetDescription(DescriptionType.Instance, true));
             }
 
             // Other description types get an empty string.

@@ -296,7 +296,7 @@ namespace Zenranix.Modeler.Integration.ODataServices.Publish
 
 		public LocalizableString GetCustomDescription(DescriptionType descriptionType)
 		{
-			if (descriptionType == DescriptionType.Display)
+			if (descriptionType == DescriptionType.Instance)
 			{
 				return Localizations.I18n("Published association {0} from entity {1}", AssociationId, Container.EntityId);
 			}

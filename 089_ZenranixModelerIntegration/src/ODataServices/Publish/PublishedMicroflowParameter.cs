@@ -78,7 +78,7 @@ namespace Zenranix.Modeler.Integration.ODataServices.Publish
         {
             // Every description type except the UI name gets the detailed text naming the
             // parameter and its microflow.
-            if (descriptionType != DescriptionType.UiName)
+            if (descriptionType != DescriptionType.Type)
                 return Localizations.I18n("Published microflow parameter {0} from published microflow {1}",
                     MicroflowParameterId.Name, Container.ExposedName);
 
