@@ -18,7 +18,7 @@ public class AddDefaultContentTypeHeaderConversion : OneTimeConversionBase
     public override void Convert(IProject project)
     {
         project.GetModules(ModuleTypeFilter.Source, AppStoreModuleFilter.ExcludeAppStoreModules)
-            .SelectMany(m => m.GetDocuments<ConsumedRestService>(recursive: true))
+            .SelectMany(m => m.GetDocuments<ConsumedRestService>())
             .SelectMany(service => service.Operations)
             .Where(operation => operation.Method is RestOperationMethodWithBody && !operation.HasContentTypeHeader)
             .ForEach(AddDefaultContentTypeHeader);

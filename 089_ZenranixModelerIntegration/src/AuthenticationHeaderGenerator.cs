@@ -48,7 +48,7 @@ namespace Zenranix.Modeler.Integration
 
             return GetConfigurationValue(configuration, constant)
                 .Select(c => c.GetStringValue(secretManager))
-                .ValueOrElse(constant?.DefaultValue);
+                .ValueOrElse(() => constant?.DefaultValue);
         }
     }
 }

@@ -20,8 +20,8 @@ namespace Zenranix.Modeler.Integration
         {
             // Both the parameter and the return-type problem get the same fix, since one
             // re-initialization realigns both.
-            yield return (ProblemDescriptions.CE7252__ACTION_PARAMETERS_UNALIGNED(), AlignParameters);
-            yield return (ProblemDescriptions.CE7269__ACTION_RETURN_TYPE_UNALIGNED(), AlignParameters);
+            yield return (ProblemDescriptions.CE7252__ACTION_PARAMETERS_UNALIGNED(""), AlignParameters);
+            yield return (ProblemDescriptions.CE7269__ACTION_RETURN_TYPE_UNALIGNED(""), AlignParameters);
         }
 
         private void AlignParameters(IProblemInfo problem, ITaskRegistry registry)

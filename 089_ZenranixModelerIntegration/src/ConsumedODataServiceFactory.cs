@@ -60,8 +60,8 @@ namespace Zenranix.Modeler.Integration
 			var locationConstantName = GetValidUniqueName<ConstantDocumentType>($"{api.Name}_Location", module, false);
 			var locationConstant = new Constant(folder, locationConstantName) { DefaultValue = api.Location() };
 			var locationConstantIdentifier = locationConstant.Identifier;
-			// Collision checks are off because the name was already made unique above.
-			folder.AddDocument(locationConstant, checkForNameCollision: false, throwOnNameCollision: false, notify: true, notifyStorageUnit: true, info: null);
+			// No collision check is needed because the name was already made unique above.
+			folder.AddDocument(locationConstant, raiseStructureChanged: true);
 			storageUI.SaveUnit(module.GetProject(), locationConstant, info, true);
 
 			info.ReportMessage($"Creating consumed OData service...");
@@ -88,9 +88,8 @@ namespace Zenranix.Modeler.Integration
 			oDataService.UpdateContractWithEndpoint(api.Id, EnvironmentTypeParser.FromString(api.EnvironmentType()), metadata);
 			oDataService.UpdateServiceState();
 			oDataService.MetadataUrl       = oDataService.MetadataUrlFromLocation;
-			// Added only after every property is set. Unlike the constant, a name clash here
-			// throws.
-			folder.AddDocument(oDataService, checkForNameCollision: false, throwOnNameCollision: true, notify: true, notifyStorageUnit: true, info: null);
+			// Added, and saved, only after every property is set.
+			folder.AddDocument(oDataService, save: true, raiseStructureChanged: true);
 
 			return oDataService;
 		}
@@ -106,9 +105,9 @@ namespace Zenranix.Modeler.Integration
 				info.ReportMessage($"Reading metadata...");
 
 				// The hash covers both the main metadata and its references.
-				var hash = MetadataHasher.From(contract.metadata, contract.references);
-				var references = metadataReader.ReadReferences(contract.metadata, contract.references).ToList();
-				var metadata = metadataReader.Read(contract.metadata, references, hash);
+				var hash = MetadataHasher.From(contract.ExpandMetadata, contract.Includes);
+				var references = metadataReader.ReadReferences(contract.ExpandMetadata, contract.Includes).ToList();
+				var metadata = metadataReader.Read(contract.ExpandMetadata, references, hash);
 
 				// Yields the metadata only if the schema check succeeded; otherwise the check's
 				// failure is passed on.

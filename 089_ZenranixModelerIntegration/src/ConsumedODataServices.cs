@@ -9,6 +9,7 @@ using Zenranix.Modeler.Common.Tasks;
 using Zenranix.Modeler.Constants;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.IntegrationOverview.ApiSearchResults;
+using Zenranix.Modeler.Integration.ODataServices.Consume;
 using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Microflows.Expressions;
@@ -115,9 +116,9 @@ namespace Zenranix.Modeler.Integration {
         public override RemoteEntitySource GetRemoteEntitySource(DataContract.Schema.IEntity schemaEntity) =>
             schemaEntity.EntitySet.HasValue ? new ODataRemoteEntitySource(null, schemaEntity, Identifier) : new ODataEntityTypeSource(null, schemaEntity, Identifier);
 
-        public override RemoteAssociationSource GetRemoteAssociationSource(DataContract.Schema.IAssociation schemaAssociation) => new ODataRemoteAssociationSource(schemaAssociation);
+        public override RemoteAssociationSource GetRemoteAssociationSource(DataContract.Schema.IAssociation schemaAssociation) => new ODataRemoteAssociationSource(schemaAssociation, null);
 
-        public override Enumerations.RemoteEnumerationSource GetRemoteEnumerationSource(DataContract.Schema.IEnumeration schemaEnumeration) => new ODataRemoteEnumerationSource(schemaEnumeration, Identifier);
+        public override Enumerations.RemoteEnumerationSource GetRemoteEnumerationSource(DataContract.Schema.IEnumeration schemaEnumeration) => new ODataRemoteEnumerationSource(schemaEnumeration, Identifier, null);
 
         public override Enumerations.RemoteEnumerationValue GetRemoteEnumerationValue(string value) {
             return new ODataRemoteEnumerationValue(null) {
@@ -265,7 +266,7 @@ namespace Zenranix.Modeler.Integration {
                 from catalogApi in loadApiResult
                 let version = catalogApi.Api?.Version
                 from metadata in catalogApi.Contracts.GetMetadata()
-                let hash = MetadataHasher.From(metadata.metadata, metadata.files)
+                let hash = MetadataHasher.From(metadata.ExpandMetadata, metadata.Includes)
                 select (version, hash);
 
             UpdateServiceState(result);
@@ -274,8 +275,8 @@ namespace Zenranix.Modeler.Integration {
         /// <summary>
         /// This throws when the API is missing or its metadata cannot be read. References are read
         /// first because Read needs them. The contract is applied before the service details,
-        /// because UpdateContract sets the state to Offline and UpdateServiceDetails then sets it
-        /// to Connected.
+        /// because UpdateContract sets the state to NotAvailable and UpdateServiceDetails then sets it
+        /// to Available.
         /// </summary>
         public void UpdateFrom(LoadApiResult loadApiResult) {
             if (loadApiResult.Api is null) {
@@ -302,7 +303,7 @@ namespace Zenranix.Modeler.Integration {
         }
 
         /// <summary>
-        /// This clears the catalog fields, has no endpoint, and leaves the service Offline.
+        /// This clears the catalog fields, has no endpoint, and leaves the service NotAvailable.
         /// </summary>
         public void UpdateContractWithoutEndpoint([NotNull] ODataMetadata metadata) {
             ApplicationId = "";
@@ -311,8 +312,8 @@ namespace Zenranix.Modeler.Integration {
             RecommendedMxVersion = "";
             Validated = false;
             ValidatedEntities.Clear();
-            ServiceState = Result.Success(RemoteServiceState.Offline);
-            UpdateContract(null, DomainModels.EnvironmentType.None, metadata);
+            ServiceState = Result.Success(RemoteServiceState.NotAvailable);
+            UpdateContract(null, DomainModels.EnvironmentType.Unknown, metadata);
         }
 
         /// <summary>
@@ -328,7 +329,7 @@ namespace Zenranix.Modeler.Integration {
         /// This is false when ServiceState holds a failure.
         /// </summary>
         public override bool CanUpdate() =>
-            ServiceState.Exists(s => s is RemoteServiceState.Update or RemoteServiceState.DownloadMetadataUpdate or RemoteServiceState.DownloadUpdate);
+            ServiceState.Exists(s => s is RemoteServiceState.VersionChanged or RemoteServiceState.ContractChanged or RemoteServiceState.VersionAndContractChanged);
 
         /// <summary>
         /// This drops the cached parse so that the next access reads the stored metadata again.
@@ -393,7 +394,7 @@ namespace Zenranix.Modeler.Integration {
             api.ValidatedEntities()?.ForEach(entity => ValidatedEntities.Add(entity));
             CatalogUrl = api.ViewInCatalogUrl();
 
-            ServiceState = Result.Success(RemoteServiceState.Connected);
+            ServiceState = Result.Success(RemoteServiceState.Available);
 
             var iconBytes = api.IconBytes();
             if (iconBytes != null) {
@@ -417,13 +418,13 @@ namespace Zenranix.Modeler.Integration {
             MetadataHash = metadata.Hash;
             ODataVersion = metadata.ODataVersion;
             UseQuerySegment = metadata.SupportsQuerySegment ?? false;
-            ServiceState = Result.Success(RemoteServiceState.Offline);
+            ServiceState = Result.Success(RemoteServiceState.NotAvailable);
             ResetParsedMetadata();
         }
 
         /// <summary>
-        /// Both version and hash differ: DownloadUpdate. Only the version differs: Update. Only the
-        /// hash differs: DownloadMetadataUpdate. Neither differs: Connected.
+        /// Both version and hash differ: VersionAndContractChanged. Only the version differs: VersionChanged.
+        /// Only the hash differs: ContractChanged. Neither differs: Available.
         /// </summary>
         private void UpdateServiceState(Result<(string version, string hash)> update) {
             if (update.Failed) {
@@ -435,13 +436,13 @@ namespace Zenranix.Modeler.Integration {
             Result<RemoteServiceState> serviceState;
 
             if (version != Version && hash != MetadataHash) {
-                serviceState = RemoteServiceState.DownloadUpdate;
+                serviceState = RemoteServiceState.VersionAndContractChanged;
             } else if (version != Version) {
-                serviceState = RemoteServiceState.Update;
+                serviceState = RemoteServiceState.VersionChanged;
             } else if (hash != MetadataHash) {
-                serviceState = RemoteServiceState.DownloadMetadataUpdate;
+                serviceState = RemoteServiceState.ContractChanged;
             } else {
-                serviceState = RemoteServiceState.Connected;
+                serviceState = RemoteServiceState.Available;
             }
 
             ServiceState = serviceState;

@@ -16,7 +16,7 @@ namespace Zenranix.Modeler.Integration
 		public override void Convert(IProject project)
 		{
 			var allODataServices = project.GetModules(ModuleTypeFilter.All, AppStoreModuleFilter.Both)
-				.SelectMany(m => m.GetDocuments<ConsumedODataService>(withRecursion: true));
+				.SelectMany(m => m.GetDocuments<ConsumedODataService>());
 			foreach (var service in allODataServices)
 			{
 				service.UpdateServiceName();

@@ -1,3 +1,4 @@
+using static MoreLinq.Extensions.DistinctByExtension; // DistinctBy on net48
 using System.Collections.Generic;
 using Zenranix.Common.Util;
 using Zenranix.Modeler.Utility;

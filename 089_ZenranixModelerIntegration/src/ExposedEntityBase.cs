@@ -172,7 +172,7 @@ namespace Zenranix.Modeler.Integration {
 		public static IEnumerable<ExposedMember> CreateChildren(ExposedEntityBase entityBase)
 			=> entityBase.Entity is not { } entity
 				? Enumerable.Empty<ExposedMember>()
-				: entity.GetAttributes(true, true, true).Select(attr => new ExposedAttribute(entityBase, attr))
+				: entity.GetAttributes(true, true, true).Select(attr => (ExposedMember)new ExposedAttribute(entityBase, attr))
 					.Concat(entity.GetAssociations(true, AssociationDirection.Both, AllowedAssociationType.All, false, false)
 						.Select(association => new ExposedAssociation(entityBase, association))
 					);

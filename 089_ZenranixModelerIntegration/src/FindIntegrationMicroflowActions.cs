@@ -122,7 +122,7 @@ namespace Zenranix.Modeler.Integration
             findResults.AddRange(
                 project
                     .GetModules(ModuleCategory.User)
-                    .SelectMany(module => module.GetDocuments<MicroflowBase>(tryCloneGraph: false), (module, microflow) => new {module, microflow})
+                    .SelectMany(module => module.GetDocuments<MicroflowBase>(), (module, microflow) => new {module, microflow})
                     .SelectMany(
                         a => a.microflow.GetAll<ActionActivity>(),
                         (a, actionActivity) => new {a, actionActivity})

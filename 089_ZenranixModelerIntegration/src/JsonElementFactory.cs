@@ -543,11 +543,11 @@ namespace Zenranix.Modeler.Integration
 				ElementType.Undefined =>
 					string.IsNullOrWhiteSpace(name) ? "Unknown" : name,
 				ElementType.Object =>
-					string.IsNullOrWhiteSpace(name) ? SingularizeFromParentName().ValueOrElse("JsonObject") : name,
+					string.IsNullOrWhiteSpace(name) ? SingularizeFromParentName().ValueOrElse(() => "JsonObject") : name,
 				ElementType.Wrapper => // singular wrapper for arrays uses singular of array name
-					SingularizeFromParentName().ValueOrElse("Wrapper"),
+					SingularizeFromParentName().ValueOrElse(() => "Wrapper"),
 				ElementType.Array =>
-					string.IsNullOrWhiteSpace(name) ? SingularizeFromParentName().ValueOrElse("JsonArray") : name,
+					string.IsNullOrWhiteSpace(name) ? SingularizeFromParentName().ValueOrElse(() => "JsonArray") : name,
 				ElementType.Value =>
 					string.IsNullOrWhiteSpace(name)
 						? container is { ElementType: ElementType.Wrapper }

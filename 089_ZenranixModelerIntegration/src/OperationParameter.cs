@@ -102,8 +102,7 @@ namespace Zenranix.Modeler.Integration
                     parameterUsages.ForEach(pu => pu.RenameParameter(newName, oldName));
                 },
                 null,
-                true,
-                updateReferencesToSelf: true);
+                true);
         }
 
         public const string DEFAULT_NAME = "";

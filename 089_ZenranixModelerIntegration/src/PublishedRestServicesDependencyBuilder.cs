@@ -52,7 +52,7 @@ namespace Zenranix.Modeler.Integration
             yield return new DependencyContract
             {
                 Type = ContractType.OpenAPI3,
-                Value = service.GetOpenApi3Schema(_openApiBuilder),
+                Value = service.GetOpenApi3Schema(_openApiBuilder, terseOutput: false),
             };
             yield return new DependencyContract
             {

@@ -100,12 +100,12 @@ namespace Zenranix.Modeler.Integration
 
 		public string OperationName
 		{
-			get { return this.Operation.Select(o => o.Name).ValueOrElse(""); }
+			get { return this.Operation.Select(o => o.Name).ValueOrElse(() => ""); }
 		}
 
 		public override string GetCaption()
 		{
-			return this.Operation.Select(o => o.GetCaption()).ValueOrElse(base.GetCaption());
+			return this.Operation.Select(o => o.GetCaption()).ValueOrElse(() => base.GetCaption());
 		}
 
 		public Option<RestOperation> Operation
@@ -366,7 +366,7 @@ namespace Zenranix.Modeler.Integration
 			{
 				return this.Operation
 					.Select(operation => operation.ResponseHandling.DataType)
-					.ValueOrElse(DataType.Unknown);
+					.ValueOrElse(() => DataType.Unknown);
 			}
 		}
 

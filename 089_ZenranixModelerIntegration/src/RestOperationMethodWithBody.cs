@@ -27,7 +27,7 @@ namespace Zenranix.Modeler.Integration
 		{
 			this.HttpMethod = httpMethod;
 			// With no body given, a string body is used; the Body setter never accepts null.
-			this.Body = body.ValueOrElse(new StringBody(this));
+			this.Body = body.ValueOrElse(() => new StringBody(this));
 		}
 
 		public void Check(IProblems problems)

@@ -35,7 +35,7 @@ namespace Zenranix.Modeler.Integration
 			}
 		}
 
-		public DataType ParameterType => Parameter.Select(p => p.DataType.ToDataType()).ValueOrElse(DataType.Unknown);
+		public DataType ParameterType => Parameter.Select(p => p.DataType.ToDataType()).ValueOrElse(() => DataType.Unknown);
 		public string ParameterName => ParameterId.Name;
 
 		/// <summary>

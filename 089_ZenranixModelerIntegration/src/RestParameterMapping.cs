@@ -36,7 +36,7 @@ namespace Zenranix.Modeler.Integration
 		}
 
 		public string ParameterName => ParameterId.Name;
-		public DataType ParameterType => Parameter.Select(p => p.DataType.ToDataType()).ValueOrElse(DataType.Unknown);
+		public DataType ParameterType => Parameter.Select(p => p.DataType.ToDataType()).ValueOrElse(() => DataType.Unknown);
 		/// <summary>
 		/// Never null: trimmed expression text or an empty string.
 		/// </summary>

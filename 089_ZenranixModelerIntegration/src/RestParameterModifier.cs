@@ -22,7 +22,7 @@ namespace Zenranix.Modeler.Integration
 		/// </summary>
 		public static void MergeDuplicateParametersTask(this RestOperation operation, ITaskRegistry taskRegistry, IUpdaterFactory updaterFactory, KeyValuePair<string, IEnumerable<IRestParameter>> duplicates)
 		{
-			taskRegistry.RegisterAction(I18n("Merge duplicate parameter(s) to '{0}'", duplicates.Key), delegate () {
+			taskRegistry.RegisterAction(Zenranix.Modeler.Internationalization.Localizations.I18n("Merge duplicate parameter(s) to '{0}'", duplicates.Key), delegate () {
 				updaterFactory.Create(operation.GetProject()).UpdateDocument(operation.GetDocument(), "merge duplicate parameter(s)", delegate () {
 					MergeDuplicateParameters(operation, duplicates, operation.Parameters);
 				}, null);
@@ -35,7 +35,7 @@ namespace Zenranix.Modeler.Integration
 			// ignoring case. The new name takes that parameter's spelling: usage "UserID" becomes
 			// "userId".
 			string newName = operation.Parameters.First(p => p.Name.EqualsIgnoreCase(oldName)).Name;
-			taskRegistry.RegisterAction(I18n("Rename parameter with '{0}'", newName), delegate () {
+			taskRegistry.RegisterAction(Zenranix.Modeler.Internationalization.Localizations.I18n("Rename parameter with '{0}'", newName), delegate () {
 				updaterFactory.Create(operation.GetProject()).UpdateDocument(operation.GetDocument(), "rename parameter", delegate () {
 					parameterUsage.RenameParameter(oldName, newName);
 				}, null);
@@ -60,7 +60,7 @@ namespace Zenranix.Modeler.Integration
 
 		public static void AddParameterTask(this RestOperation operation, ITaskRegistry taskRegistry, IUpdaterFactory updaterFactory, string parameterName)
 		{
-			taskRegistry.RegisterAction(I18n("Add parameter '{0}'", parameterName), delegate () {
+			taskRegistry.RegisterAction(Zenranix.Modeler.Internationalization.Localizations.I18n("Add parameter '{0}'", parameterName), delegate () {
 				// Runs as one undo step named "Add parameter".
 				UndoManager.Do(operation, "Add parameter", () => {
 					operation.AddParameters(new[] { parameterName });

@@ -51,18 +51,18 @@ namespace Zenranix.Modeler.Integration
 		public Schema ImportSchemas(MxXmlSchemaMap schemaMap)
 		{
 			// If there's no root location return default schema.
-			if (!schemaMap.ContainsLocation(SchemaSource.RootLocation))
+			if (!schemaMap.ContainsLocation(MxXmlSchemaMap.ROOT_KEY))
 			{
 				// With no root location nothing is parsed, and the result is an empty Schema with
 				// no messages.
 				return this.ImportSchemas(new List<XmlSchema>());
 			}
 
-			string rootContents = schemaMap.GetContents(SchemaSource.RootLocation);
+			string rootContents = schemaMap.GetContents(MxXmlSchemaMap.ROOT_KEY);
 			// The resolver serves xs:import and xs:include locations from the same map, so
 			// referenced schemas must already be stored in it.
 			XmlSchemaSet newSchemaSet = new XmlSchemaSet { XmlResolver = new XmlSchemaMapResolver(schemaMap) };
-			newSchemaSet.AddIgnoreDtd(null, rootContents, SchemaSource.RootLocation);
+			newSchemaSet.AddIgnoreDtd(null, rootContents, MxXmlSchemaMap.ROOT_KEY);
 			// The standard namespaces are added before Compile so that references to the xml and
 			// XML Schema namespaces resolve; ImportSchema later skips those schemas by id.
 			newSchemaSet.AddStandardXmlNamespaces();

@@ -21,7 +21,7 @@ namespace Zenranix.Modeler.Integration
 
 		public override IList<IEntity> GetEntities()
 		{
-			return domainModel.Entities;
+			return domainModel.Entities.ToList();
 		}
 
 		public override IList<IAttr> GetAttributes(IEntity entity)
@@ -45,7 +45,7 @@ namespace Zenranix.Modeler.Integration
 		/// </summary>
 		public override IList<IEntity> GetEntities(IDomainModel domainModel)
 		{
-			return domainModel.Entities;
+			return domainModel.Entities.ToList();
 		}
 	}
 }

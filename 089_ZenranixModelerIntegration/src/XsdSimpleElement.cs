@@ -42,7 +42,7 @@ namespace Zenranix.Modeler.Integration
 			XmlNode restriction = simpleTypeEnum.Create(WsdlNamespaces.Xsd, "restriction")
 				.Attribute("base", WsdlNamespaces.Xsd.Prefix + ":string");
 			IEnumeration enumeration = dataType.EnumerationId.Resolve(context);
-			IReadOnlyList<IEnumerationValue> values = enumeration.Values;
+			IReadOnlyList<IEnumerationValue> values = enumeration.Values.ToList();
 			foreach (var value in values)
 			{
 				// The enumeration's value names become the allowed strings; an enumeration with no

@@ -10,11 +10,11 @@ namespace Zenranix.Modeler.Integration.Dependencies {
         public static ServiceSecurityType ToServiceSecurityType(this RestAuthenticationType auth) {
             switch (auth) {
                 case RestAuthenticationType.Basic:
-                    return new ServiceSecurityType { Type = "Basic" };
+                    return new ServiceSecurityType { Type = SecurityType.Basic };
                 case RestAuthenticationType.Session:
-                    return new ServiceSecurityType { Type = "Session" };
+                    return new ServiceSecurityType { Type = SecurityType.Session };
                 case RestAuthenticationType.Microflow:
-                    return new ServiceSecurityType { Type = "Custom" };
+                    return new ServiceSecurityType { Type = SecurityType.Custom };
                 default:
                     throw new Exception("Invalid RestAuthenticationType");
             }

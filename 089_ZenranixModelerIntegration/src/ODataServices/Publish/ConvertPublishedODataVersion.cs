@@ -16,7 +16,7 @@ namespace Zenranix.Modeler.Integration.ODataServices.Publish
             {
                 // Every old service in a custom module is set to OData3, whatever its earlier
                 // value.
-                service.OldODataVersion = PublishedODataVersion.OData3;
+                service.OldODataVersion = Zenranix.Modeler.Integration.PublishedODataVersion.OData3;
                 FixIDs(service);
             }
         }

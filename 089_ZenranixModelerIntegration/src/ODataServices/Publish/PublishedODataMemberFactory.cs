@@ -65,7 +65,7 @@ namespace Zenranix.Modeler.Integration.ODataServices.Publish
 			var service = entityType.FindContaining<PublishedODataService>();
 			var alreadyPublished = entityType.ChildMembers.OfType<PublishedAssociationEnd>().ToList();
 
-			var possibleAssociations = entity.GetAssociations(true, direction: AssociationDirection.Both, isOfType: AllowedAssociationType.All).Where(assoc => !(assoc.Source is OqlViewAssociationSource));
+			var possibleAssociations = entity.GetAssociations(true, direction: AssociationDirection.Both, allowedTypes: AllowedAssociationType.All).Where(assoc => !(assoc.Source is OqlViewAssociationSource));
 
 			// Without published associations, ends are exposed as object ids, so only the side
 			// holding a single reference is offered; with them, navigation links are offered per
