@@ -78,7 +78,9 @@ namespace Zenranix.Modeler.Integration {
     }
 
     public enum AttributeTypeKind {
-        AutoNumber, Binary, Boolean, Decimal, DateTime, Enum, HashString, Integer, Long, String
+        AutoNumber, Binary, Boolean, Decimal, DateTime, Enum, HashString, Integer, Long, String,
+        // the older attribute types IAttrUtil maps to and from
+        Currency, Float
     }
 
     /// <summary>

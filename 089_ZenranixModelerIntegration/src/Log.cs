@@ -12,11 +12,11 @@ namespace Zenranix.Modeler.Integration
         {
             if (details != null)
             {
-                Dialogs.Info(message, details);
+                Zenranix.Modeler.Utility.Dialogs.Info(message, details);
             }
             else
             {
-                Dialogs.Info(message);
+                Zenranix.Modeler.Utility.Dialogs.Info(message);
             }
         }
 
@@ -24,11 +24,11 @@ namespace Zenranix.Modeler.Integration
         {
             if (details != null)
             {
-                Dialogs.Error(message, details);
+                Zenranix.Modeler.Utility.Dialogs.Error(message, details);
             }
             else
             {
-                Dialogs.Error(message);
+                Zenranix.Modeler.Utility.Dialogs.Error(message);
             }
         }
     }

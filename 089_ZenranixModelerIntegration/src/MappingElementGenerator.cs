@@ -133,7 +133,7 @@ namespace Zenranix.Modeler.Integration
         {
             var importMapping = container as IImportMapping;
             var parameterType = importMapping?.ParameterDataType;
-            var wantsParameter = parameterType != null && parameterType.IsKnown && parameterType.IsPrimitive;
+            var wantsParameter = parameterType.HasValue && parameterType.Value.IsKnown && parameterType.Value.IsPrimitive;
 
             foreach (var rootElement in container.GetChildren().OfType<IObjectMappingElement>().ToList())
             {
@@ -154,14 +154,14 @@ namespace Zenranix.Modeler.Integration
                         JsonPath = ElementPath.MappingParameterPath,
                         XmlPath = ElementPath.MappingParameterPath
                     };
-                    parameterElement.DataType = parameterType;
+                    parameterElement.DataType = parameterType.Value;
                     rootElement.AddChild(parameterElement);
                 }
                 else
                 {
                     foreach (var parameterElement in parameterElements.OfType<ValueMappingElement>())
                     {
-                        parameterElement.DataType = parameterType;
+                        parameterElement.DataType = parameterType.Value;
                     }
                 }
             }

@@ -12,6 +12,7 @@ namespace Zenranix.Modeler.Integration
 	using Zenranix.Modeler.Utility;
 	using Entity = Zenranix.Modeler.DomainModels.Entity;
 	using Enumeration = Zenranix.Modeler.Enumerations.Enumeration;
+	using DIContainer = Zenranix.Modeler.Utility.DIContainer;
 
 	/// <summary>
 	/// Maps a local attribute onto an attribute of a consumed OData entity. The remote name, type
@@ -121,7 +122,7 @@ namespace Zenranix.Modeler.Integration
 			}
 
 			Attr attribute = Container;
-			Entity entity = attribute.Container;
+			Entity entity = (Entity)attribute.Container;
 
 			// An attribute whose entity is not backed by an OData source cannot be mapped at all.
 			if (!(attribute.Container.Source is IODataEntitySource entitySource))

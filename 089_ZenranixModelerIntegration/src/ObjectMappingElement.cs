@@ -358,7 +358,7 @@ namespace Zenranix.Modeler.Integration
                 return allowedAssociations;
             }
 
-            foreach (var association in Entity.GetAssociations(true, AssociationDirection.Undefined, AllowedAssociationType.All, false, false))
+            foreach (var association in Entity.GetAssociations(true, AssociationDirection.Both, AllowedAssociationType.All, false, false))
             {
                 var other = association.OtherSide(Entity);
                 if (context.IsSpecializationOf(other) && CanSetReference(association))
@@ -600,7 +600,7 @@ namespace Zenranix.Modeler.Integration
         {
             var viewParameters = new ViewParameters();
             viewParameters.AddParameter("ObjectMappingElement", this);
-            return ViewFactory.CreateView(ViewType.ObjectMappingElementProperties,
+            return (IPropertyCollection)ViewFactory.CreateView(ViewType.ObjectMappingElementProperties,
                 viewParameters);
         }
 
@@ -669,8 +669,8 @@ namespace Zenranix.Modeler.Integration
         
         public virtual void CollectUsages(AddUsageCallback addUsage)
         {
-            addUsage(this, EntityId, "Entity", relationOptional: true);
-            addUsage(this, AssociationId, "Association", relationOptional: true);
+            addUsage(this, EntityId, "Entity");
+            addUsage(this, AssociationId, "Association");
 
             if (this.MappingMicroflowCall != null)
             {

@@ -120,11 +120,11 @@ namespace Zenranix.Modeler.Integration
         }
         void IHasUsages.CollectUsages(AddUsageCallback addUsage)
         {
-            addUsage.Invoke(this, ImageId, "Image", hasChanges: true);
+            addUsage.Invoke(this, ImageId, "Image");
             // The microflow reference gets a predicate that depends on the service's header
             // authentication setting being other than None. Callers that go through IHasUsages
             // reach this method rather than the public CollectUsages.
-            addUsage.Invoke(this, MicroflowId, "", null, () => VersionedService.HeaderAuthentication != HeaderAuthenticationOption.None, hasChanges: true);
+            addUsage.Invoke(this, MicroflowId, "", null, () => VersionedService.HeaderAuthentication != HeaderAuthenticationOption.None);
         }
 
         public void Check(IProblems problems)
@@ -578,8 +578,8 @@ namespace Zenranix.Modeler.Integration
         }
         public void CollectUsages(AddUsageCallback addUsage)
         {
-            addUsage.Invoke(this, this.ImageId, "Image", hasChanges: true);
-            addUsage.Invoke(this, this.MicroflowId, "Microflow", hasChanges: true);
+            addUsage.Invoke(this, this.ImageId, "Image");
+            addUsage.Invoke(this, this.MicroflowId, "Microflow");
         }
     }
 }

@@ -168,7 +168,7 @@ namespace Zenranix.Modeler.Integration {
             // A fresh problem list keeps this test apart from the project-wide problems; only
             // service name and resource and operation errors count, so security and
             // authentication-microflow errors do not block OpenAPI generation.
-            var problems = new Problems();
+            var problems = new Problems(null);
             CheckServiceName(problems);
             foreach (var resource in Resources) {
                 resource.Check(problems);

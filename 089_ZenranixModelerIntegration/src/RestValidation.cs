@@ -45,6 +45,20 @@ namespace Zenranix.Modeler.Integration
             return Uri.IsWellFormedUriString(path, UriKind.Relative) && path.IndexOfAny(invalidCharacters) == -1;
         }
 
+        private const int NAMESPACE_NAME_MAX_LENGTH = 512;
+
+        /// <summary>
+        /// Written from the message PublishedRestServiceBase reports: a letter first, then letters,
+        /// digits or dots, at most 512 characters.
+        /// </summary>
+        public static bool IsValidNamespaceName(string namespaceName)
+        {
+            return !String.IsNullOrEmpty(namespaceName)
+                && namespaceName.Length <= NAMESPACE_NAME_MAX_LENGTH
+                && Char.IsLetter(namespaceName[0])
+                && namespaceName.All(c => Char.IsLetterOrDigit(c) || c == '.');
+        }
+
         /// <summary>
         /// Returns null when the path is acceptable, otherwise a problem and an optional location.
         /// Reserved prefixes are checked before the project URL prefix.

@@ -48,13 +48,13 @@ namespace Zenranix.Modeler.Integration
 		public static List<Problem> CheckRequestForProblems(RequestToBeChecked request, AuthenticationScheme authenticationScheme)
 		{
 			var operation = CreateRestOperation(request, authenticationScheme);
-			var problems = new Problems();
+			var problems = new Problems(null);
 			foreach (var storageObject in operation.GetAllStorageObjects<ISendChecker>())
 			{
 				storageObject.CheckForSend(problems);
 			}
 			CheckInvalidParameterNameUsage(operation, problems);
-			return problems.GetAllProblems().ToList();
+			return problems.GetAllProblems().OfType<Problem>().ToList();
 		}
 
 		/// <summary>
@@ -123,7 +123,7 @@ namespace Zenranix.Modeler.Integration
 			operation.Path = new ValueTemplate(null, request.Url);
 			// The verb is parsed without regard to case, and an unknown verb throws
 			// ArgumentException.
-			var verb = Enum.Parse<HttpMethod>(request.Method, true);
+			var verb = (HttpMethod)Enum.Parse(typeof(HttpMethod), request.Method, true);
 			operation.SetMethod(verb);
 			if (operation.Method is RestOperationMethodWithBody bodyMethod)
 			{
