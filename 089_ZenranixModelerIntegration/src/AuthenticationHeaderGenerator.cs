@@ -23,10 +23,9 @@ namespace Zenranix.Modeler.Integration
                 var username = GetConstantValue(usernameConstantValue, configuration, secretManager);
                 var password = GetConstantValue(passwordConstantValue, configuration, secretManager);
 
-                // Builds the Basic scheme value as "username:password" encoded with the
-                // ToBase64String extension; for example, user "a" and password "b" gives "Basic "
-                // plus the encoding of "a:b".
-                return (Option<(string, string)>)(AUTHORIZATION_HEADER, "Basic " + $"{username}:{password}".ToBase64String());
+                // Builds the Basic scheme value as "username:password" in Base64 (UTF-8 bytes); for
+                // example, user "a" and password "b" gives "Basic " plus the encoding of "a:b".
+                return (Option<(string, string)>)(AUTHORIZATION_HEADER, "Basic " + System.Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes($"{username}:{password}")));
             }
             return Option.None;
         }

@@ -56,8 +56,8 @@ public class DataMemberNodeFactory
   private List<IAssociation> GetAssociations(DataEntityNode dataEntityNode, bool includeInherited)
   {
     var entity = dataEntityNode.DataEntity.Entity;
-    var direction = AssociationDirection.IncomingAndOutgoing;
-    var allowedAssociationType = AllowedAssociationType.Indirect;
+    var direction = AssociationDirection.Both;
+    var allowedAssociationType = AllowedAssociationType.All;
 
     return entity?.GetAssociations(includeInherited, direction, allowedAssociationType) ?? new List<IAssociation>();
   }

@@ -27,7 +27,7 @@ public static class EntityMessageDefinitionGenerator
     {
         var exposedEntity = entityElement.ExposedEntity;
         // Attributes of the entity itself and its base types, without the parent.
-        var attributeData = entity.GetAttributes(includeSelf: true, includeBase: true, includeParent: false)
+        var attributeData = entity.GetAttributes(includeInherited: true, includeSelf: true)
             .Select(x => new ExposedAttribute(exposedEntity, x));
         exposedEntity.Children.AddRange(attributeData);
     }

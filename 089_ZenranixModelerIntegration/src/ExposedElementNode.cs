@@ -20,8 +20,8 @@ namespace Zenranix.Modeler.Integration
             IEntity entity = exposedElementNode.Entity;
             // Inherited, non-persistent and calculated attributes all count; a null entity gives
             // no candidates, so only already-exposed members appear.
-            List<IAttr> allAttributes = entity?.GetAttributes(includeInherited: true, includeNonPersistent: true, includeCalculated: true).ToList() ?? new List<IAttr>();
-            List<IAssociation> allAssociations = entity?.GetAssociations(includeInherited: true, direction: AssociationDirection.Both, allowedType: AllowedAssociationType.PersistentAndCrossModule) ?? new List<IAssociation>();
+            List<IAttr> allAttributes = entity?.GetAttributes(includeInherited: true).ToList() ?? new List<IAttr>();
+            List<IAssociation> allAssociations = entity?.GetAssociations(includeInherited: true, direction: AssociationDirection.Both, allowedTypes: AllowedAssociationType.All) ?? new List<IAssociation>();
 
             var children = exposedElementNode.ExposedEntityBase.Children;
             foreach (IElement child in children)

@@ -61,9 +61,9 @@ namespace Zenranix.Modeler.Integration
 		{
 			// With no scheme this yields no headers.
 			return authentication
-				.Select(scheme => AuthenticationHeaderGenerator.From(scheme, configuration, secretManager))
-				.Select(header => new KeyValuePair<string, string>(header.Item1, header.Item2))
-				.AsEnumerable();
+				.AsEnumerable()
+				.SelectMany(scheme => AuthenticationHeaderGenerator.From(scheme, configuration, secretManager).AsEnumerable())
+				.Select(header => new KeyValuePair<string, string>(header.Item1, header.Item2));
 		}
 
 		private static HttpRequest ConstructHttpRequest(string baseUrl, string expandedPath, int timeOut,

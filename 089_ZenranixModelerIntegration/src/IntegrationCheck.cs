@@ -77,7 +77,7 @@ namespace Zenranix.Modeler.Integration
                 );
             }
 
-            registry.RegisterAction("Merge services", canMerge, keyboardShortcut: System.Windows.Forms.Keys.None);
+            registry.RegisterAction("Merge services", canMerge, shortcutKeys: System.Windows.Forms.Keys.None);
         }
 
         private static void ShowMergeServicesForm(IList<PublishedWebService> services)

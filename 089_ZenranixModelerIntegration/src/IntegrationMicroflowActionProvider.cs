@@ -16,7 +16,7 @@ namespace Zenranix.Modeler.Integration
 		/// </summary>
 		protected override IList<IMicroflowActionCategory> CreateCategories() {
 			return new IMicroflowActionCategory[] {
-				new MicroflowActionCategory(CATEGORY_NAME, orderHint: 5.0f),
+				new MicroflowActionCategory(CATEGORY_NAME, weight: 5.0f),
 			};
 		}
 	}

@@ -124,7 +124,7 @@ namespace Zenranix.Modeler.Integration
             // The microflow reference gets a predicate that depends on the service's header
             // authentication setting being other than None. Callers that go through IHasUsages
             // reach this method rather than the public CollectUsages.
-            addUsage.Invoke(this, MicroflowId, "", null, () => VersionedService.HeaderAuthentication != HeaderAuthenticationOption.None);
+            addUsage.Invoke(this, MicroflowId, "", null, () => VersionedService.HeaderAuthentication != Zenranix.Modeler.Integration.HeaderAuthentication.None);
         }
 
         public void Check(IProblems problems)

@@ -13,22 +13,22 @@ namespace Zenranix.Modeler.Integration
 		public static SystemEntityType ToSystemEntityType(this DataType dataType)
 		{
 			// Each comparison uses the input's own context.
-			if (dataType.Equals(DataType.Object(SystemModule.ImageId, dataType.Context)))
+			if (dataType.Equals(DataType.Object(SystemModule.ImageId)))
 			{
 				return SystemEntityType.Image;
 			}
 
-			if (dataType.Equals(DataType.Object(SystemModule.FileDocumentId, dataType.Context)))
+			if (dataType.Equals(DataType.Object(SystemModule.FileDocumentId)))
 			{
 				return SystemEntityType.FileDocument;
 			}
 
-			if (dataType.CanBeUsedAs(DataType.Object(SystemModule.ImageId, dataType.Context)))
+			if (dataType.CanBeUsedAs(DataType.Object(SystemModule.ImageId)))
 			{
 				return SystemEntityType.DerivedFromImage;
 			}
 
-			if (dataType.CanBeUsedAs(DataType.Object(SystemModule.FileDocumentId, dataType.Context)))
+			if (dataType.CanBeUsedAs(DataType.Object(SystemModule.FileDocumentId)))
 			{
 				return SystemEntityType.DerivedFromFileDocument;
 			}

@@ -160,7 +160,7 @@ namespace Zenranix.Modeler.Integration.AppServices
             var actionLocation = new Point(start.GetMiddlePoint().X / 2 + end.GetMiddlePoint().X / 2,
                                            start.GetMiddlePoint().Y / 2 + end.GetMiddlePoint().Y / 2);
             var actionActivity = new ActionActivity(microflow.ObjectCollection, actionLocation, "");
-            microflow.ObjectCollection.AddMicroFlowObject(actionActivity, actionLocation);
+            microflow.ObjectCollection.AddMicroflowObject(actionActivity, actionLocation);
 
             // reset flows
             microflow.RemoveFlow(microflow.Flows[0]);
@@ -207,7 +207,7 @@ namespace Zenranix.Modeler.Integration.AppServices
                 var param = new MicroflowParameter(microflow.ObjectCollection,
                                                             new Point(y, 0),
                                                             tokenName, DataType.String);
-                microflow.ObjectCollection.AddMicroFlowObject(param);
+                microflow.ObjectCollection.AddMicroflowObject(param);
 
                 var expression = MicroflowExpression.FromString(string.Format("${0}", tokenName));
 
@@ -267,7 +267,7 @@ namespace Zenranix.Modeler.Integration.AppServices
                 var entityDataType = DataType.Object(entity);
                 var mappingWebServiceParameterMapping = new WebServiceOperationComplexParameterMapping(bodyHandling, true, root.LocalName, (MicroflowExpression)null, mapping.Identifier, root.LocalName);
                 bodyHandling.AddParameterMapping(mappingWebServiceParameterMapping);
-                microflow.ObjectCollection.AddMicroFlowObject(new MicroflowParameter(microflow.ObjectCollection, new Point(0, y), root.LocalName, entityDataType));
+                microflow.ObjectCollection.AddMicroflowObject(new MicroflowParameter(microflow.ObjectCollection, new Point(0, y), root.LocalName, entityDataType));
                 y += 100;
             }
 
@@ -280,7 +280,7 @@ namespace Zenranix.Modeler.Integration.AppServices
                 // name.
                 var name = parameter.LocalName.GetUniqueNameIgnoreCase(microflow.GetParameters().Select(p => p.Name));
                 bodyHandling.AddParameterMapping(new WebServiceOperationComplexParameterMapping(bodyHandling, true, parameter.LocalName, MicroflowExpression.FromString(string.Format("${0}", name)), (ExportMappingIdentifier)null, null));
-                microflow.ObjectCollection.AddMicroFlowObject(new MicroflowParameter(microflow.ObjectCollection, new Point(0, y), name, dataType));
+                microflow.ObjectCollection.AddMicroflowObject(new MicroflowParameter(microflow.ObjectCollection, new Point(0, y), name, dataType));
                 y += 100;
             }
         }

@@ -168,7 +168,7 @@ namespace Zenranix.Modeler.Integration.MicroflowActions
 			// A list result under a range that is not a list (e.g. first object), or with a forced
 			// single occurrence, becomes a single
 			// object of the same entity.
-			return (ForceSingleOccurrence || !Range.IsList) && result.IsList ? DataType.Object(result.EntityId, result.Context) : result;
+			return (ForceSingleOccurrence || !Range.IsList) && result.IsList ? DataType.Object(result.EntityId) : result;
 		}
 
 		// Only a mapping with exactly one root element with an entity gives a typed result; zero
@@ -180,7 +180,7 @@ namespace Zenranix.Modeler.Integration.MicroflowActions
 			{
 				var entity = map.Elements[0].Entity;
 				if (entity != null) {
-					if (!map.Elements[0].IsMany)
+					if (!map.Elements[0].GetIsMany())
 						return DataType.Object(entity);
 					else
 						return DataType.List(entity);
@@ -211,7 +211,7 @@ namespace Zenranix.Modeler.Integration.MicroflowActions
 				else
 				{
 					Variable variable = Container.ScopeVariables.FirstOrDefault(v => v.Name == ParameterVariableName);
-					if (!variable.DataType.CanBeUsedAs(DataType.Object(mapping.ParameterId, this)))
+					if (!variable.DataType.CanBeUsedAs(this, DataType.Object(mapping.ParameterId)))
 					{
 						problems.LegacyAddError("Parameter for response mapping should be of type {0} but is of type {1}.", mapping.ParameterId, variable.DataType).At(this);
 					}

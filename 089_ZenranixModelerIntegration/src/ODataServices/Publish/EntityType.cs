@@ -243,7 +243,7 @@ namespace Zenranix.Modeler.Integration.ODataServices.Publish
             // per duplicated name, listing the display names of all members that share it.
             return this.ChildMembers.DuplicatesAsDictionary(m => m.ExposedName, StringComparer.InvariantCultureIgnoreCase).Select
             (
-                duplicate => new Problem(ProblemSeverity.Error, ProblemDescriptions.CE6581__DUPLICATE_EXPOSED_NAME(duplicate.Key))
+                duplicate => (Problem)new Problem(ProblemSeverity.Error, ProblemDescriptions.CE6581__DUPLICATE_EXPOSED_NAME(duplicate.Key))
                     .At(new DocumentLocation(this, duplicate.Value.Select(v => "'" + v.DisplayName +    "'").CommasAnd()))
             );
         }
