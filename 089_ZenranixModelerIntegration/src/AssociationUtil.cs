@@ -14,10 +14,10 @@ namespace Zenranix.Modeler.Integration
         {
             if (fromSide.IsSpecializationOf(association.Parent))
             {
-                return association.Type == AssociationType.MANY_TO_MANY;
+                return association.Type == AssociationType.ReferenceSet;
             }
 
-            return association.Type == AssociationType.MANY_TO_MANY || association.Owner != AssociationOwner.DEFAULT;
+            return association.Type == AssociationType.ReferenceSet || association.Owner != AssociationOwner.Default;
         }
     }
 }

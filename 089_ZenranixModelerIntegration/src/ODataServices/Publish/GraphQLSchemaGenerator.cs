@@ -254,7 +254,7 @@ internal class GraphQLSchemaGenerator : IGraphQLSchemaGenerator {
 		NamedTypeNode NamedType = new NamedTypeNode(associationEnd.FindContaining<PublishedODataService>().EntityTypes.First(
 			entityType => entityType.EntityId == associationEnd.EntityId).ExposedName);
 
-		bool isMany = AssociationUtil.IsMany(associationEnd.Association, associationEnd.Container.Entity);
+		bool isMany = Zenranix.Modeler.Integration.AssociationUtil.IsMany(associationEnd.Association, associationEnd.Container.Entity);
 
 		descriptor.Description(associationEnd.Description).Type(
 				isMany

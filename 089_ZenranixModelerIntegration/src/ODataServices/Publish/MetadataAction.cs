@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Microsoft.OData.Edm;
+using Microsoft.OData.Edm.Vocabularies;
 using Zenranix.Modeler.DomainModels;
 
 namespace Zenranix.Modeler.Integration.ODataServices.Publish

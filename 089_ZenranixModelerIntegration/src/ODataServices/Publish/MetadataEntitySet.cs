@@ -88,7 +88,7 @@ namespace Zenranix.Modeler.Integration.ODataServices.Publish
 				.Append(
 					CapabilitiesVocabulary.Searchable(
 						edmEntitySet,
-						searchable: false
+						value: false
 					)
 				);
 

@@ -44,7 +44,7 @@ namespace Zenranix.Modeler.Integration.ODataServices.Publish
             // The description annotation travels with the property; the false flag marks this as
             // an ordinary attribute, not the id property.
             IEdmStructuralProperty property = new EdmStructuralProperty(declaringType, publishedAttribute.ExposedName, CreateEdmTypeReference(lookupEnumType));
-            return (property.WithDescription(publishedAttribute), false);
+            return (Annotated<IEdmStructuralProperty>.WithDescription(property, publishedAttribute), false);
         }
 
         private IEdmTypeReference CreateEdmTypeReference(Func<EnumerationIdentifier, IEdmEnumType> lookupEnumType)

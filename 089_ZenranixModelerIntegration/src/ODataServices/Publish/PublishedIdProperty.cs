@@ -26,7 +26,7 @@ namespace Zenranix.Modeler.Integration.ODataServices.Publish
 
             // The extra annotation marks the id as not an attribute, and the true flag tells the
             // model builder to declare the annotation term.
-            return (property.WithDescription(publishedId).Append(new IsAttributeAnnotation(property, false)), true);
+            return (Annotated<IEdmStructuralProperty>.WithDescription(property, publishedId).Append(new IsAttributeAnnotation(property, false)), true);
         }
     }
 }

@@ -51,7 +51,7 @@ namespace Zenranix.Modeler.Integration.ODataServices.Publish
 
             // Fills the exposed name from the parameter only when it is null or empty, so a name
             // the user already set survives a re-link.
-            if (ExposedName.IsNullOrEmpty())
+            if (string.IsNullOrEmpty(ExposedName))
                 ExposedName = microflowParameterId.Name;
 
             if (!DataType.IsKnown)
@@ -95,7 +95,7 @@ namespace Zenranix.Modeler.Integration.ODataServices.Publish
         {
             // An HttpResponse parameter is reported on its own and skips the type and emptiness
             // checks. Those checks only run once the stored type matches the parameter's type.
-            if (MicroflowParameter?.Type == Zenranix.Modeler.Common.SystemModuleDataTypes.HttpResponseType)
+            if (MicroflowParameter?.Type == Zenranix.Modeler.Integration.SystemModuleDataTypes.HttpResponseType)
             {
                 problems.AddError(Zenranix.Modeler.Common.ProblemDescriptions.CE6579__HTTP_RESPONSE_PARAMETER_DOES_NOT_GET_EXPOSED).At(this);
             }
@@ -139,7 +139,7 @@ namespace Zenranix.Modeler.Integration.ODataServices.Publish
             {
                 if (!Service.IsPublished(DataType.EntityId))
                 {
-                    return new Problem( 
+                    return (Problem)new Problem( 
                         ProblemSeverity.Error,
                         Zenranix.Modeler.Common.ProblemDescriptions.CE7240__PARAMETER_ENTITY_NOT_PUBLISHED(ExposedName, DataType.EntityId.FullName, Container.MicroflowId.FullName)).At(this);
                 }
@@ -149,7 +149,7 @@ namespace Zenranix.Modeler.Integration.ODataServices.Publish
             {
                 if (!Service.IsPublished(DataType.EnumerationId))
                 {
-                    return new Problem(
+                    return (Problem)new Problem(
                         ProblemSeverity.Error,
                         Zenranix.Modeler.Common.ProblemDescriptions.CE4583__ENUMERATION_NOT_PUBLISHED(DataType.EnumerationId.FullName))
                         .At(this)

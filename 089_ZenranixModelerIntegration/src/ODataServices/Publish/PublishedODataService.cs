@@ -456,7 +456,7 @@ namespace Zenranix.Modeler.Integration.ODataServices.Publish
                 problems.AddError(ProblemDescriptions.CE0307__AT_LEAST_ONE_ALLOWED_ROLE_MUST_BE_SELECTED_FOR_ODATA_SERVICE_TO_BE_ACCESSIBLE(DocumentTypeName.LowerCaseFirst()))
                     .At(this);
             }
-            this.CheckAllowedRolesValid(problems);
+            SecuredDocumentUtil.CheckAllowedRolesValid(this, problems);
         }
 
         /// <summary>
@@ -607,20 +607,20 @@ namespace Zenranix.Modeler.Integration.ODataServices.Publish
 
             if (RestValidation.ValidateUriPrefix(path, project) is var (message, location))
             {
-                return (message, location.ToOption());
+                return (message, Option.From(location));
             }
-            if (!RestValidation.IsValidUriPath(path, allowUriTemplates: false, testUriServiceUrl: true))
+            if (!RestValidation.IsValidUriPath(path, allowSlash: true))
             {
                 return (ProblemDescriptions.CE6527__LOCATION_SHOULD_BE_WELLFORMED_URI_STRING, Option.None);
             }
             // The path is combined after the application root, so a leading slash is rejected.
-            if (path.StartsWith('/'))
+            if (path.StartsWith("/"))
             {
                 return (ProblemDescriptions.CE6550__PATH_SHOULD_NOT_START_WITH_A_SLASH, Option.None);
             }
             // The path must end in exactly one slash: "odata/orders/v1/" passes, while
             // "odata/orders/v1" and "odata/orders/v1//" fail.
-            if (path.EndsWith('/') is false || path.EndsWith("//"))
+            if (path.EndsWith("/") is false || path.EndsWith("//"))
             {
                 return (ProblemDescriptions.CE6552__LOCATION_SHOULD_END_WITH_A_SLASH, Option.None);
             }

@@ -19,7 +19,7 @@ namespace Zenranix.Modeler.Integration.ODataServices.Publish
     {
         public static EdmModel CreateEdmModel(this PublishedODataServiceMetadata metadata)
         {
-            EdmModel model = new EdmModel(includeBuiltInTypes: true);
+            EdmModel model = new EdmModel();
             // The namespace alias lets inline annotations use the short prefix instead of the full
             // term namespace.
             model.SetNamespaceAlias(IsAttributeAnnotation.NamespaceName, "Zenranix");
@@ -78,7 +78,7 @@ namespace Zenranix.Modeler.Integration.ODataServices.Publish
 
                 foreach (Annotated<IEdmNavigationProperty> navigationProperty in navigationProperties)
                 {
-                    AddNavigationProperty(navigationProperty.Value, entityType => entitySets.FirstOrNone(set => set.EntityType == entityType));
+                    AddNavigationProperty(navigationProperty.Value, entityType => entitySets.FirstOrNone(set => set.EntityType() == entityType));
                     vocabularyAnnotations.AddRange(navigationProperty.Annotations);
                 }
             }
