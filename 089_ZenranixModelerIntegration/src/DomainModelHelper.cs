@@ -45,7 +45,7 @@ namespace Zenranix.Modeler.Integration
                 }
 
                 item.IsSelected = selection != null && selection.Contains(attribute);
-                if (attribute.MicroflowId != null)
+                if (attribute.IsCalculated)
                 {
                     item.RightImages = new List<Image>() {microflowIcon};
                 }

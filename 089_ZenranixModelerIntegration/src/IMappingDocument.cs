@@ -70,6 +70,12 @@ namespace Zenranix.Modeler.Integration
         /// </summary>
         LegacyElementNode LegacyGetRootElementNode(bool initializeFromMappingElements, IElement rootElement = null);
 
+        /// <summary>
+        /// Builds the element tree the mapping generator and the element selectors take, optionally
+        /// filled from the existing mapping elements.
+        /// </summary>
+        ElementNode GetRootElementNode(bool initializeFromMappingElements = false, IElement rootElement = null);
+
         IList<IMappingElement> Children { get; }
         /// <summary>
         /// Generates entities and associations from the mapping structure using the given settings.

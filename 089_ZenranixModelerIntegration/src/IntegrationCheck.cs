@@ -77,7 +77,7 @@ namespace Zenranix.Modeler.Integration
                 );
             }
 
-            registry.RegisterAction("Merge services", canMerge, shortcutKeys: System.Windows.Forms.Keys.None);
+            registry.RegisterAction("Merge services", canMerge);
         }
 
         private static void ShowMergeServicesForm(IList<PublishedWebService> services)

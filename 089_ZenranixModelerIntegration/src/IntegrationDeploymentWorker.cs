@@ -28,7 +28,7 @@ namespace Zenranix.Modeler.Integration
     public void DoWork(DeploymentPhase phase, IProject project, DeploymentSettings settings, IProgressInfo info)
     {
       // Runs only in the model file generation phase and is skipped when exporting for upload.
-      if (phase != DeploymentPhase.GenerateModelFiles || settings.Mode == DeploymentMode.SvnExportForUpload)
+      if (phase != DeploymentPhase.GenerateFiles || settings.Mode == DeploymentMode.ExportModel)
         return;
 
       info.ReportMessage("Generating integration files...");

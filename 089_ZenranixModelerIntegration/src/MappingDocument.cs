@@ -603,6 +603,35 @@ namespace Zenranix.Modeler.Integration
 			return legacyElementNode;
 		}
 
+		/// <summary>
+		/// The same tree as LegacyGetRootElementNode, built from ElementNode (JSON elements give
+		/// JSON nodes, every other element an XML node) and initialized by ElementNodeInitializer.
+		/// </summary>
+		public ElementNode GetRootElementNode(bool initializeFromMappingElements = false, IElement rootElement = null)
+		{
+			if (rootElement == null)
+			{
+				rootElement = GetRootElement();
+			}
+			if (rootElement == null)
+			{
+				return null;
+			}
+			ElementNode elementNode = rootElement is IJsonElement
+				? new JsonElementNode(rootElement, IsImport)
+				: new XmlElementNode(rootElement, IsImport);
+			if (initializeFromMappingElements)
+			{
+				new ElementNodeInitializer(this).InitChecks(elementNode);
+			}
+			else
+			{
+				elementNode.SetIsExpanded(true);
+				elementNode.Check();
+			}
+			return elementNode;
+		}
+
 		public virtual void ClearMappingElements()
 		{
 			foreach (IObjectMappingElement rootMappingElement in rootMappingElements)

@@ -38,7 +38,7 @@ namespace Zenranix.Modeler.Integration
 				// handle null.
 				if (!Parts.Any())
 					return null;
-				var entityKey = new EntityKey();
+				var entityKey = new EntityKey(null);
 				// Each part builds its domain key part with this new key as its container, so the
 				// parts belong to the key being returned.
 				entityKey.Parts.AddRange(Parts.Select(part => part.EntityKeyPart(entityKey)));

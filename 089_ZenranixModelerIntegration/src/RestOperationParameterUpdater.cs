@@ -57,7 +57,7 @@ namespace Zenranix.Modeler.Integration
             // untouched.
             if (operationParamWithoutMicroflowParameter.DataType == microflowParamWithoutRestParameter.Type)
             {
-                operationParamWithoutMicroflowParameter.MicroflowParameterId = microflowParamWithoutRestParameter.Identifier;
+                operationParamWithoutMicroflowParameter.MicroflowParameterId = (MicroflowParameterIdentifier)microflowParamWithoutRestParameter.Identifier;
             }
         }
     }

@@ -103,7 +103,6 @@ namespace Zenranix.Modeler.Integration
 			switch (type.Kind)
 			{
 				case DataTypeKind.String:
-				case DataTypeKind.HashString:
 					return WsdlNamespaces.Xsd.Prefix + ":string";
 				case DataTypeKind.Integer:
 					// Integers are written as xsd:long, so 64-bit values fit.

@@ -39,7 +39,7 @@ namespace Zenranix.Modeler.Integration.Dependencies
         public void DoWork(DeploymentPhase phase, IProject project, DeploymentSettings settings, IProgressInfo info)
         {
             // Every other phase is ignored, so the file only appears once deployment has finished.
-            if (phase == DeploymentPhase.AfterDeployment)
+            if (phase == DeploymentPhase.Finalize)
                 GenerateDependenciesJson(project);
         }
 
