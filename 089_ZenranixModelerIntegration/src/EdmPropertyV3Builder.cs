@@ -60,10 +60,9 @@ namespace Zenranix.Modeler.Integration
             switch (type.Kind)
             {
                 case DataTypeKind.String:
-                case DataTypeKind.HashString:
                     return "Edm.String";
 
-                case DataTypeKind.Long:
+                case DataTypeKind.Integer:
                     return "Edm.Int64";
 
                 case DataTypeKind.Decimal:

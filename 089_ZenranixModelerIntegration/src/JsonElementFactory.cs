@@ -580,16 +580,17 @@ namespace Zenranix.Modeler.Integration
 				// Do not compare paths, but rather the structure of the element to avoid naming conflicts.
 				if (!container.CachedChildren.Any() || !newElement.IsWrapperWithUnknownValueTypeChild())
 				{
-					container.CachedChildren.Where(child => child.ElementType == ElementType.Wrapper)
+					if (container.CachedChildren.Where(child => child.ElementType == ElementType.Wrapper)
 						.FirstOrNone(child => HasSameStructure(child) || child.IsWrapperWithUnknownValueTypeChild())
-						.Do(
-							currentElement =>
-							{
-								if (IsUnknownValueType(currentElement) || currentElement.IsWrapperWithUnknownValueTypeChild() || newElement.HasBiggerTypeThan(currentElement))
-									container.CachedChildren[container.CachedChildren.IndexOf(currentElement)] = newElement;
-							},
-							() => container.CachedChildren.Add(newElement)
-						);
+						.TryGetValue(out var currentElement))
+					{
+						if (IsUnknownValueType(currentElement) || currentElement.IsWrapperWithUnknownValueTypeChild() || newElement.HasBiggerTypeThan(currentElement))
+							container.CachedChildren[container.CachedChildren.IndexOf(currentElement)] = newElement;
+					}
+					else
+					{
+						container.CachedChildren.Add(newElement);
+					}
 				}
 			}
 			else
@@ -597,15 +598,16 @@ namespace Zenranix.Modeler.Integration
 				var fullPath = newElement.Path.FullPath;
 				// An existing unknown wrapper also matches here, so a later concrete element can
 				// take its place.
-				container.CachedChildren.FirstOrNone(child => child.Path.FullPath == fullPath || child.IsWrapperWithUnknownValueTypeChild())
-					.Do(
-						currentElement =>
-						{
-							if (IsUnknownValueType(currentElement) || currentElement.IsWrapperWithUnknownValueTypeChild() || newElement.HasBiggerTypeThan(currentElement))
-								container.CachedChildren[container.CachedChildren.IndexOf(currentElement)] = newElement;
-						},
-						() => container.CachedChildren.Add(newElement)
-					);
+				if (container.CachedChildren.FirstOrNone(child => child.Path.FullPath == fullPath || child.IsWrapperWithUnknownValueTypeChild())
+					.TryGetValue(out var currentElement))
+				{
+					if (IsUnknownValueType(currentElement) || currentElement.IsWrapperWithUnknownValueTypeChild() || newElement.HasBiggerTypeThan(currentElement))
+						container.CachedChildren[container.CachedChildren.IndexOf(currentElement)] = newElement;
+				}
+				else
+				{
+					container.CachedChildren.Add(newElement);
+				}
 			}
 
 			return;

@@ -1,5 +1,7 @@
 using System.Collections.Generic;
+using System.Linq;
 using Zenranix.Modeler.Common;
+using Zenranix.Modeler.Integration.DataContract.Parsers;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
@@ -12,7 +14,7 @@ namespace Zenranix.Modeler.Integration
     /// in turn.
     /// </summary>
     [ModelClass("Rest", "MetadataReference", SdkName = "Rest$MetadataReference")]
-    public sealed class MetadataReference : DocumentObject<IDocumentObject>
+    public sealed class MetadataReference : DocumentObject<IDocumentObject>, IMetadataReference
     {
         private readonly UndoAware<string> _uri;
         private readonly UndoAware<string> _metadata;
@@ -44,5 +46,23 @@ namespace Zenranix.Modeler.Integration
 
         [ModelProperty("MetadataReferences", RetentionType.Persistent, SdkName = "metadataReferences", Mergeable = true)]
         public IList<MetadataReference> MetadataReferences => metadataReferences;
+
+        string IMetadataReference.Content => Metadata;
+
+        IReadOnlyCollection<IMetadataReference> IMetadataReference.References => MetadataReferences.Cast<IMetadataReference>().ToList();
+
+        /// <summary>
+        /// The stored form of a reference the contract parser restructured: its content, and the
+        /// references under it in the same tree shape.
+        /// </summary>
+        public static MetadataReference Create(IMetadataReference reference, IDocumentObject container)
+        {
+            var metadataReference = new MetadataReference(container) { Metadata = reference.Content };
+            foreach (var child in reference.References ?? (IReadOnlyCollection<IMetadataReference>)new IMetadataReference[0])
+            {
+                metadataReference.MetadataReferences.Add(Create(child, metadataReference));
+            }
+            return metadataReference;
+        }
     }
 }

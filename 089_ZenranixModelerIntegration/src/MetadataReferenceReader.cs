@@ -60,7 +60,7 @@ namespace Zenranix.Modeler.Integration
                         Read(referencedUri, null, uri, visited, askForCredentials).AsEnumerable())
                     .ToList();
                 // Include references whose URIs are already on the path are dropped, not returned.
-                return Option.From((content, references.ToList<MetadataReference>()));
+                return Option.From<(string content, IList<MetadataReference> references)>((content, references.ToList<MetadataReference>()));
             }
             catch (UserPressedCancelException)
             {
@@ -118,7 +118,7 @@ namespace Zenranix.Modeler.Integration
             {
                 if (askForCredentials.HasValue)
                 {
-                    var response = network.Request(uri, askForCredentials.Value, untrustedCertificate: null, additionalHeaders: null);
+                    var response = network.Request(uri, askForCredentials.Value);
                     if (response.HasValue)
                     {
                         return response.Value.Item2;
@@ -129,7 +129,7 @@ namespace Zenranix.Modeler.Integration
                     throw new UserPressedCancelException();
                 }
 
-                return network.Request(uri, content: null, additionalHeaders: null).Item2;
+                return network.Request(uri).Item2;
             }
             catch (WebException exception)
             {

@@ -41,7 +41,6 @@ public class EdmPropertyV3Builder : IEdmPropertyV3Builder {
 	private string ConvertToEdmType(DataType type) {
 		switch (type.Kind) {
 			case DataTypeKind.String:
-			case DataTypeKind.HashedString:
 				return "Edm.String";
 
 			case DataTypeKind.Integer:
@@ -55,7 +54,7 @@ public class EdmPropertyV3Builder : IEdmPropertyV3Builder {
 			case DataTypeKind.DateTime:
 				return "Edm.DateTimeOffset";
 
-			case DataTypeKind.BinaryData:
+			case DataTypeKind.Binary:
 				return "Edm.Binary";
 
 			case DataTypeKind.Boolean:

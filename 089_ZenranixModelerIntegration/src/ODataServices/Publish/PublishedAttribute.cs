@@ -262,7 +262,7 @@ namespace Zenranix.Modeler.Integration.ODataServices.Publish
 
 		private void CheckPublishedGuid(IProblems problems, PublishedODataService service)
 		{
-			if (DataType.Kind == DataTypeKind.Guid && StringAsGuid)
+			if (DataType.Kind == DataTypeKind.String && StringAsGuid)
 			{
 				if (service.ODataVersion == PublishedODataVersion.OData3)
 				{
