@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using static MoreLinq.Extensions.PartitionExtension;
 
 using Zenranix.Common;
 using Zenranix.Common.Util;
@@ -28,7 +29,7 @@ public static class ResponseHandlingFactory
     }
 
     private static (NoResponseHandling, NoResponseHandling) CreateNoResponseHandling() =>
-        (new NoResponseHandling(), new NoResponseHandling());
+        (new NoResponseHandling(null), new NoResponseHandling(null));
 
     private static JsonElement UpdateNaming(JsonElement rootElement)
     {
@@ -72,7 +73,7 @@ public static class ResponseHandlingFactory
 
     private static ImplicitMappingResponseHandling ToImplicitMapping(MappingElementGenerator.TreeElement structure, IEnumerable<IElement> skippedElements)
     {
-        ImplicitMappingResponseHandling responseHandling = new();
+        ImplicitMappingResponseHandling responseHandling = new(null);
         responseHandling.SkippedElements.AddRange(skippedElements);
         MappingElementGenerator generator = new(responseHandling);
         generator.CreateMappingElements(structure);
@@ -109,8 +110,9 @@ public static class ResponseHandlingFactory
 
     private static void RemoveChildrenWithErrors(MappingElementGenerator.TreeElement treeElem, List<MappingElementGenerator.TreeElement> removedElems)
     {
-        (IReadOnlyList<MappingElementGenerator.TreeElement> erroneousChildren, IReadOnlyList<MappingElementGenerator.TreeElement> goodChildren) =
-            treeElem.Children.Partition(HasError);
+        var (erroneous, good) = treeElem.Children.Partition(HasError);
+        IReadOnlyList<MappingElementGenerator.TreeElement> erroneousChildren = erroneous.ToList();
+        IReadOnlyList<MappingElementGenerator.TreeElement> goodChildren = good.ToList();
 
         removedElems.AddRange(erroneousChildren);
 
@@ -319,4 +321,16 @@ public static class ResponseHandlingFactory
     private static bool HasAttribute(MappingElementGenerator.TreeElement elem) => elem.Element.ElementType is ElementType.Value or ElementType.Array;
 
     private static bool HasError(MappingElementGenerator.TreeElement treeElem) => !string.IsNullOrEmpty(treeElem.Element.ErrorMessage);
+
+    /// <summary>
+    /// Equality by reference (net48 has no public ReferenceEqualityComparer).
+    /// </summary>
+    private sealed class ReferenceEqualityComparer : IEqualityComparer<IElement>
+    {
+        public static readonly ReferenceEqualityComparer Instance = new();
+
+        public bool Equals(IElement x, IElement y) => ReferenceEquals(x, y);
+
+        public int GetHashCode(IElement obj) => System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(obj);
+    }
 }

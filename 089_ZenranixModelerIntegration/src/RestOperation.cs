@@ -27,7 +27,8 @@ namespace Zenranix.Modeler.Integration {
 		private Option<ImplicitMappingBody> bodyForPreview;
 
 		private Option<ImplicitMappingResponseHandling> ImplicitMappingResponseHandlingFromHttpResponse =>
-			HttpResponse.OfType<CompletedResponse>().Select(response => response.ResponseHandling).OfType<ImplicitMappingResponseHandling>();
+			HttpResponse.Where(response => response is CompletedResponse).Select(response => ((CompletedResponse)response).ResponseHandling)
+				.Where(handling => handling is ImplicitMappingResponseHandling).Select(handling => (ImplicitMappingResponseHandling)handling);
 
 		public const string DEFAULT_NAME = "Operation";
 		public const int DEFAULT_TIMEOUT = 300;
@@ -183,7 +184,7 @@ namespace Zenranix.Modeler.Integration {
 				// Setting a preview body copies the original values from the current body into it
 				// when both have the same structure.
 				bodyForPreview = value;
-				UpdateOriginalValues(BodyRootMappingElement.OfType<IMappingElement>(), bodyForPreview.Select(body => body.RootMappingElement).OfType<IMappingElement>(),
+				UpdateOriginalValues(BodyRootMappingElement.Select(element => (IMappingElement)element), bodyForPreview.Select(body => (IMappingElement)body.RootMappingElement),
 					"request body");
 			}
 		}
@@ -515,17 +516,17 @@ namespace Zenranix.Modeler.Integration {
 			}
 
 			var oldName = this.Name;
-			renamer.Rename(GetProject(), ActionMode.NoAdvisor, this, NameConfig.Strict, this.Name, newName, Array.Empty<string>(), () => this.Name = newName,
+			renamer.Rename(GetProject(), ActionMode.Do, this, NameConfig.Strict, this.Name, newName, Array.Empty<string>(), () => this.Name = newName,
 				() => this.Name = oldName, null);
 		}
 
 		public void SetHttpResponse(HttpResponse newHttpResponse) {
 			HttpResponse = newHttpResponse;
-			UpdateOriginalValues(ResponseRootMappingElement.OfType<IMappingElement>(), ResponseRootMappingElementFromHttpResponse.OfType<IMappingElement>(),
+			UpdateOriginalValues(ResponseRootMappingElement.Select(element => (IMappingElement)element), ResponseRootMappingElementFromHttpResponse.Select(element => (IMappingElement)element),
 				"response handling");
 			// The container is assigned only after the original values have been reconciled with
 			// the current response handling.
-			HttpResponse.OfType<CompletedResponse>().Do(response => response.ResponseHandling.Container = this);
+			HttpResponse.Where(response => response is CompletedResponse).Do(response => ((CompletedResponse)response).ResponseHandling.Container = this);
 		}
 
 		/// <summary>
