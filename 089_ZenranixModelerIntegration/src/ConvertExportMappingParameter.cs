@@ -45,7 +45,7 @@ namespace Zenranix.Modeler.Integration
 
             // IsHeader selects whether header or body parameters are searched, so the mapping is
             // matched only against its own part.
-            IEnumerable<ParameterInfo> cmplexParams = operationInfo.GetComplexParameters(exportMapping.IsHeader).Where(p => !p.IsPrimitive);
+            IEnumerable<IParameterInfo> cmplexParams = operationInfo.GetComplexParameters(exportMapping.IsHeader).Where(p => !p.IsPrimitive);
             foreach (var partParameter in cmplexParams)
             {
                 IElementPath path = partParameter.Element.Path;

@@ -12,6 +12,16 @@ namespace Zenranix.Modeler.Integration
     public static class MicroflowUtil
     {
         /// <summary>
+        /// The type of the microflow's parameter with the given name, or Unknown when it has no
+        /// parameter by that name.
+        /// </summary>
+        public static Zenranix.Modeler.Common.DataType GetParameterType(IMicroflow microflow, string parameterName)
+        {
+            var parameter = microflow.GetParameters().FirstOrDefault(p => p.Name == parameterName);
+            return parameter != null ? parameter.Type : Zenranix.Modeler.Common.DataType.Unknown;
+        }
+
+        /// <summary>
         /// Picks a resource name from the first object or list parameter's entity, falling back to
         /// the return type's entity, then to "resource".
         /// </summary>

@@ -44,7 +44,7 @@ namespace Zenranix.Modeler.Integration.AppServices
             config.AddTextColumn("Type", 25, p => string.Format("{0}", p.Type));
 
             // Every cell is marked read-only, so the parameter grid cannot be edited.
-            config.ReadOnlyCellMarkMode = ReadOnlyCellMarkMode.AllReadOnly;
+            config.ReadOnlyCellMarkMode = ReadOnlyCellMarkMode.Gray;
         }
     }
 }
