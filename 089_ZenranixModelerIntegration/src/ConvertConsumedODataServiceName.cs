@@ -15,8 +15,8 @@ namespace Zenranix.Modeler.Integration
 		/// </summary>
 		public override void Convert(IProject project)
 		{
-			var allODataServices = project.GetModules(ModuleTypeFilter.AllModules, AppStoreModuleFilter.Specific)
-				.SelectMany(m => m.GetDocuments<ConsumedODataService>(withRecursion: true));
+			var allODataServices = project.GetModules(ModuleTypeFilter.All, AppStoreModuleFilter.Both)
+				.SelectMany(m => m.GetDocuments<ConsumedODataService>());
 			foreach (var service in allODataServices)
 			{
 				service.UpdateServiceName();

@@ -1,3 +1,4 @@
+using static MoreLinq.Extensions.DistinctByExtension; // DistinctBy on net48
 using System.Collections.Generic;
 using Zenranix.Common.Util;
 using Zenranix.Modeler.Utility;
@@ -23,7 +24,7 @@ namespace Zenranix.Modeler.Integration
 			// needed because an enumeration shared by several attributes or entities is yielded
 			// once per use, and should get FixIDs only once.
 			project
-				.GetModules(ModuleTypeFilter.All, AppStoreModuleFilter.Specific)
+				.GetModules(ModuleTypeFilter.All, AppStoreModuleFilter.Both)
 				.SelectMany(m => m.DomainModel.Entities)
 				.Select(e => e.Source)
 				.OfType<ODataRemoteEntitySource>()

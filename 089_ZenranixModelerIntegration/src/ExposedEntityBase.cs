@@ -80,7 +80,7 @@ namespace Zenranix.Modeler.Integration {
 		/// </summary>
 		public override IElementPath GetPath(ContentType contentType) => contentType switch
 		{
-			ContentType._jsonStructure => new ElementPath().AddNameStep("(Object)"),
+			ContentType.Json => new ElementPath().AddNameStep("(Object)"),
 			_ => Path,
 		};
 		public override IList<IElement> CachedChildren {
@@ -172,8 +172,8 @@ namespace Zenranix.Modeler.Integration {
 		public static IEnumerable<ExposedMember> CreateChildren(ExposedEntityBase entityBase)
 			=> entityBase.Entity is not { } entity
 				? Enumerable.Empty<ExposedMember>()
-				: entity.GetAttributes(true, true, true).Select(attr => new ExposedAttribute(entityBase, attr))
-					.Concat(entity.GetAssociations(true, AssociationDirection.Both, AllowedAssociationType.Both, false, false)
+				: entity.GetAttributes(true, true, true).Select(attr => (ExposedMember)new ExposedAttribute(entityBase, attr))
+					.Concat(entity.GetAssociations(true, AssociationDirection.Both, AllowedAssociationType.All, false, false)
 						.Select(association => new ExposedAssociation(entityBase, association))
 					);
 	}

@@ -85,7 +85,7 @@ namespace Zenranix.Modeler.Integration
             var oldName = Name;
             var parameterUsages = Container.GetAllStorageObjects<IHasParameters>().ToList();
             renamer.Rename(GetProject(),
-                ActionMode.Update,
+                ActionMode.CheckAndDo,
                 this,
                 NameConfig.Strict,
                 Name,
@@ -102,8 +102,7 @@ namespace Zenranix.Modeler.Integration
                     parameterUsages.ForEach(pu => pu.RenameParameter(newName, oldName));
                 },
                 null,
-                true,
-                updateReferencesToSelf: true);
+                true);
         }
 
         public const string DEFAULT_NAME = "";

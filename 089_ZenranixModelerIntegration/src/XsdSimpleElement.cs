@@ -42,7 +42,7 @@ namespace Zenranix.Modeler.Integration
 			XmlNode restriction = simpleTypeEnum.Create(WsdlNamespaces.Xsd, "restriction")
 				.Attribute("base", WsdlNamespaces.Xsd.Prefix + ":string");
 			IEnumeration enumeration = dataType.EnumerationId.Resolve(context);
-			IReadOnlyList<IEnumerationValue> values = enumeration.Values;
+			IReadOnlyList<IEnumerationValue> values = enumeration.Values.ToList();
 			foreach (var value in values)
 			{
 				// The enumeration's value names become the allowed strings; an enumeration with no
@@ -103,7 +103,6 @@ namespace Zenranix.Modeler.Integration
 			switch (type.Kind)
 			{
 				case DataTypeKind.String:
-				case DataTypeKind.HashString:
 					return WsdlNamespaces.Xsd.Prefix + ":string";
 				case DataTypeKind.Integer:
 					// Integers are written as xsd:long, so 64-bit values fit.

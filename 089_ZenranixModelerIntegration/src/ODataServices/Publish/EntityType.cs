@@ -243,7 +243,7 @@ namespace Zenranix.Modeler.Integration.ODataServices.Publish
             // per duplicated name, listing the display names of all members that share it.
             return this.ChildMembers.DuplicatesAsDictionary(m => m.ExposedName, StringComparer.InvariantCultureIgnoreCase).Select
             (
-                duplicate => new Problem(ProblemSeverity.Error, ProblemDescriptions.CE6581__DUPLICATE_EXPOSED_NAME(duplicate.Key))
+                duplicate => (Problem)new Problem(ProblemSeverity.Error, ProblemDescriptions.CE6581__DUPLICATE_EXPOSED_NAME(duplicate.Key))
                     .At(new DocumentLocation(this, duplicate.Value.Select(v => "'" + v.DisplayName +    "'").CommasAnd()))
             );
         }
@@ -305,12 +305,12 @@ namespace Zenranix.Modeler.Integration.ODataServices.Publish
         {
             switch (descriptionType)
             {
-                case DescriptionType.TypeName:
+                case DescriptionType.Type:
                     return "Published entity";
-                case DescriptionType.ElementName:
+                case DescriptionType.Instance:
                     return Localizations.I18n("Published entity '{0}'", ExposedName);
-                case DescriptionType.AbsoluteDescription:
-                    return Localizations.I18n("Published entity '{0}' of {1}", ExposedName, Container.GetDescription(DescriptionType.ElementName, true));
+                case DescriptionType.Detailed:
+                    return Localizations.I18n("Published entity '{0}' of {1}", ExposedName, Container.GetDescription(DescriptionType.Instance, true));
             }
 
             // Other description types get an empty string.
