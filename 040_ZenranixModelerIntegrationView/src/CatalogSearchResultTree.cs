@@ -46,7 +46,7 @@ namespace Zenranix.Modeler.Integration.View
             if (node != null)
             {
                 var source = new CatalogDomainModelOperation(viewModel.CatalogEntitiesSource(node.Entity), dialogManager, dialogs);
-                dragDropHelper.StartDragDrop(this, source);
+                dragDropHelper.StartDragDrop(this, source, DragEffects.Copy);
             }
         }
 

@@ -32,7 +32,7 @@ namespace Zenranix.Modeler.Integration.View
             // The radio buttons write straight into Choice, which the caller reads after the
             // dialog is confirmed.
             grp.AddChoiceControl(
-                "environment", choices, ShowEnvironment, new RadioButtonsEditController<Environment>())
+                "environment", choices, ShowEnvironment, new RadioButtonsEditController<Environment>(true, false, null))
                .Get(() => Choice)
                .Set(v => Choice = v)
                .ShowLabel(false);

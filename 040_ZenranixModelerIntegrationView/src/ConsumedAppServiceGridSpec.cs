@@ -35,7 +35,7 @@ namespace Zenranix.Modeler.Integration.View
                     // constant be created and then filled in by InitConstant.
                     configGroup.AddIdentifierSelector<ConstantIdentifier, Constant>(document, "Constant",
                         constant => CommonSelectors.SelectDocument(document, constant, true, document.Name + "Location",
-                            InitConstant, ModuleCategory.Constant))
+                            InitConstant))
                         .Get(() => document.LocationConstantId)
                         .Set(v => document.SetLocationConstantId(v));
                     break;

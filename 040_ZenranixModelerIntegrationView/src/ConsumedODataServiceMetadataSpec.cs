@@ -141,7 +141,7 @@ namespace Zenranix.Modeler.Integration.View
 				return;
 			}
 
-			var uriResult = UriUtil.FromFile(fileName);
+			var uriResult = UriUtil.FromString(fileName);
 			var metadataResult = uriResult.Then(ImportMetadata);
 
 			if (metadataResult.Failed)

@@ -6,6 +6,7 @@ using Zenranix.Modeler.DataHub.Catalog;
 using Zenranix.Modeler.Integration.View.DataHub;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Settings;
+using IUrlOpener = Zenranix.Modeler.Controls.UrlOpeners.IUrlOpener;
 
 namespace Zenranix.Modeler.Integration.View
 {

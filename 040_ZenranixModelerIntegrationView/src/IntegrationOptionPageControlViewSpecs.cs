@@ -11,6 +11,7 @@ using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Undo;
+using IUrlOpener = Zenranix.Modeler.Controls.UrlOpeners.IUrlOpener;
 
 namespace Zenranix.Modeler.Integration.View
 {

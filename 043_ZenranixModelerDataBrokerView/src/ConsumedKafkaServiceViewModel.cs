@@ -9,6 +9,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Settings;
 using System.Linq;
 using IDataHubDataManager = Zenranix.Modeler.DataHub.Catalog.IDataHubDataManager;
+using IUrlOpener = Zenranix.Modeler.Controls.UrlOpeners.IUrlOpener;
 
 namespace Zenranix.Modeler.DataBroker.View
 {

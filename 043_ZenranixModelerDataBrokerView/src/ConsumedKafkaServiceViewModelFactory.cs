@@ -8,6 +8,7 @@ using Zenranix.Modeler.Integration.View.DataHub;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Settings;
 using IDataHubDataManager = Zenranix.Modeler.DataHub.Catalog.IDataHubDataManager;
+using IUrlOpener = Zenranix.Modeler.Controls.UrlOpeners.IUrlOpener;
 
 namespace Zenranix.Modeler.DataBroker.View
 {

@@ -1,10 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Net;
 using System.Security;
 using System.Text.Json;
 using System.Threading;
 using System.Threading.Tasks;
+using Zenranix.Modeler.DataHubConnector.Catalog;
 using Zenranix.Modeler.DataHubConnector.CatalogNew;
 using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Utility;
@@ -24,6 +26,14 @@ public interface ICatalogClient
     Task<Result<ServiceVersionsResponse>> GetServiceVersionsAsync(string appUuid, string serviceName, CancellationToken cancellationToken = default);
     Task<Result<EndpointResponse>> GetEndpointByUriAsync(Uri uri, CancellationToken cancellationToken = default);
     Task<Result<byte[]>> GetApplicationIconAsync(Uri iconUri);
+
+    // The calls of the Data Hub pane (023 DataHubDataManager, DataHubAuthorizationManager), over the
+    // catalog's Data Hub records.
+    Task<Result<SearchResults>> SearchAsync(string query, bool productionEndpointsOnly);
+    Task<Result<ServiceDetails>> GetServiceDetailsAsync(string serviceDetailsUrl);
+    Task<Result<GetEndpointsResponse>> GetAllEndpointsAsync(string applicationId, string serviceName);
+    Task<bool> CheckAccessAsync();
+    Task<Result<Stream>> DownloadApplicationIconAsync(string iconUrl);
 }
 
 
@@ -108,5 +118,57 @@ public class CatalogClient : SystemTextJsonRestClientBase, ICatalogClient
                 streamResult.Value.Dispose();
             }
         });
+    }
+
+    public Task<Result<SearchResults>> SearchAsync(string query, bool productionEndpointsOnly)
+    {
+        if (string.IsNullOrEmpty(query))
+            return Task.FromResult(Result.Success(SearchResults.Empty));
+
+        var parameters = new[]
+        {
+            ("query", WebUtility.UrlEncode(query)),
+            ("productionEndpointsOnly", productionEndpointsOnly.ToLowerString())
+        };
+        return RequestAsync<SearchResults>(CreateEndpointUri("data", parameters));
+    }
+
+    /// <summary>
+    /// The url is the absolute catalog address of the service's details (its "Self" or "Catalog" link).
+    /// </summary>
+    public Task<Result<ServiceDetails>> GetServiceDetailsAsync(string serviceDetailsUrl)
+    {
+        if (!Uri.TryCreate(serviceDetailsUrl, UriKind.Absolute, out var uri))
+            return Task.FromResult(Result.Failure<ServiceDetails>((LocalizableString)"The service details location is not a valid URL."));
+
+        return RequestAsync<ServiceDetails>(uri);
+    }
+
+    public Task<Result<GetEndpointsResponse>> GetAllEndpointsAsync(string applicationId, string serviceName)
+    {
+        if (string.IsNullOrEmpty(applicationId) || string.IsNullOrEmpty(serviceName))
+            return Task.FromResult(Result.Failure<GetEndpointsResponse>((LocalizableString)"App UUID or Service Name is empty."));
+
+        return RequestAsync<GetEndpointsResponse>(CreateEndpointUri($"applications/{applicationId}/services/{serviceName}"));
+    }
+
+    /// <summary>
+    /// The signed-in user has access when the catalog answers a request made with the user's token.
+    /// </summary>
+    public async Task<bool> CheckAccessAsync()
+    {
+        var result = await RequestAsync<SearchResults>(CreateEndpointUri("data", new[] { ("limit", "1") })).ConfigureAwait(false);
+        return result.Successful;
+    }
+
+    /// <summary>
+    /// The caller owns the returned stream and must close it.
+    /// </summary>
+    public Task<Result<Stream>> DownloadApplicationIconAsync(string iconUrl)
+    {
+        if (!Uri.TryCreate(iconUrl, UriKind.Absolute, out var uri))
+            return Task.FromResult(Result.Failure<Stream>((LocalizableString)"The icon location is not a valid URL."));
+
+        return RequestFileAsync(uri, GetHeaders());
     }
 }

@@ -8,6 +8,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.CommandLine;
 using Zenranix.Modeler.IntegrationOverview.ApiSources.Catalog;
 using Zenranix.Modeler.Utility.Rest;
+using IHttpClientFactory = Zenranix.Modeler.Utility.Network.IHttpClientFactory;
 using System.Security;
 using System.Runtime.ExceptionServices;
 
@@ -20,7 +21,8 @@ namespace Zenranix.Modeler.DataHub.Catalog
         private readonly IModelerSettingsManager modelerSettingsManager;
         private readonly IOptionProvider optionProvider;
         private readonly ISignInManager signInManager;
-        private readonly IProxyAwareHttpClientFactory proxyAwareHttpClientFactory;
+        private readonly IHttpClientFactory httpClientFactory;
+        private readonly IWebProxyManager webProxyManager;
         private readonly IConfigurationProvider configurationProvider;
 
         public CatalogClientFactory(
@@ -28,14 +30,16 @@ namespace Zenranix.Modeler.DataHub.Catalog
             IModelerSettingsManager modelerSettingsManager,
             IOptionProvider optionProvider,
             ISignInManager signInManager,
-            IProxyAwareHttpClientFactory proxyAwareHttpClientFactory,
+            IHttpClientFactory httpClientFactory,
+            IWebProxyManager webProxyManager,
             IConfigurationProvider configurationProvider)
         {
             this.modelerVersionProvider = modelerVersionProvider;
             this.modelerSettingsManager = modelerSettingsManager;
             this.optionProvider = optionProvider;
             this.signInManager = signInManager;
-            this.proxyAwareHttpClientFactory = proxyAwareHttpClientFactory;
+            this.httpClientFactory = httpClientFactory;
+            this.webProxyManager = webProxyManager;
             this.configurationProvider = configurationProvider;
         }
 
@@ -67,9 +71,10 @@ namespace Zenranix.Modeler.DataHub.Catalog
 
             return new CatalogClient(endpoint,
                 modelerVersionProvider.GetModelerUserAgent(),
+                token,
                 proxySettings,
-                proxyAwareHttpClientFactory,
-                token);
+                httpClientFactory,
+                webProxyManager);
         }
     }
 }

@@ -33,7 +33,7 @@ namespace Zenranix.Modeler.DataHub.Catalog
         /// <summary>
         /// The platform support given here makes IsSupported depend on its IsSupported.
         /// </summary>
-        public DataHubAssociationData(string remoteName, [NotNull] string associatedEntityName, [CanBeNull] string localName, [NotNull] PlatformSupport platformSupport)
+        public DataHubAssociationData(string remoteName, [NotNull] string associatedEntityName, [CanBeNull] string localName, PlatformSupport platformSupport = null)
             : this(remoteName, associatedEntityName)
         {
             LocalName = localName;

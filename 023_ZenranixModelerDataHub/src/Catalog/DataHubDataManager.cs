@@ -18,6 +18,7 @@ using Zenranix.Modeler.Utility.Logging;
 using Attribute = Zenranix.Modeler.Integration.DataContract.Schema.Attribute;
 using Environment = System.Environment;
 using IEntity = Zenranix.Modeler.Integration.DataContract.Schema.IEntity;
+using IAttribute = Zenranix.Modeler.Integration.DataContract.Schema.IAttribute;
 using IAssociation = Zenranix.Modeler.Integration.DataContract.Schema.IAssociation;
 
 namespace Zenranix.Modeler.DataHub.Catalog
@@ -190,9 +191,9 @@ namespace Zenranix.Modeler.DataHub.Catalog
 			switch (environmentType?.ToLower())
 			{
 				case "production":
-					return EnvironmentType.Prd;
+					return EnvironmentType.Production;
 				case "non-production":
-					return EnvironmentType.Acc;
+					return EnvironmentType.NonProduction;
 				case "sandbox":
 					return EnvironmentType.Sandbox;
 				default:
@@ -267,7 +268,7 @@ namespace Zenranix.Modeler.DataHub.Catalog
 					}
 				}
 
-				return await memoryStream.ToEtoImageAsync().ConfigureAwait(false);
+				return new Bitmap(memoryStream.ToArray());
 			}
 			catch
 			{
@@ -288,7 +289,7 @@ namespace Zenranix.Modeler.DataHub.Catalog
 				// Only app modules count, and only remote entities whose source points at this
 				// document.
 				var consumingEntities = project
-					.GetModules(ModuleCategory.App)
+					.GetModules(ModuleCategory.User)
 					.SelectMany(m => m.DomainModel.Entities)
 					.Where(e =>
 							e.IsRemote &&
@@ -302,16 +303,16 @@ namespace Zenranix.Modeler.DataHub.Catalog
 						// Schema entities the app does not consume are still listed, with a null
 						// model name.
 						var consumingEntity = consumingEntities
-							.FirstOrDefault(e => e.Source is RemoteEntitySource source && source.RemoteId == schemaEntity.Id);
+							.FirstOrDefault(e => e.Source is RemoteEntitySource source && source.RemoteId == schemaEntity.RemoteIdentifier);
 						var consumingAttributes = consumingEntity?.Attributes.Cast<Attr>();
 						var attributes = schemaEntity.Attributes
 							.Select(schemaAttr =>
 							{
-								var consumingAttr = consumingAttributes?.FirstOrDefault(attr => attr.RemoteName == schemaAttr.Name);
+								var consumingAttr = consumingAttributes?.FirstOrDefault(attr => attr.RemoteName == schemaAttr.RemoteName);
 
-								var name = schemaAttr.Name;
+								var name = schemaAttr.RemoteName;
 								var modelAttributeName = consumingAttr?.Name;
-								var attributeType = schemaAttr.ZenranixAttributeType?.ToAttributeType();
+								var attributeType = ExternalEntityCreator.CreateAttributeTypeWithoutEnums(schemaAttr.ZenranixType);
 								var type = attributeType.Type(false);
 
 								return new DataHubAttributeData(name, modelAttributeName, type, schemaAttr.PlatformSupport);
@@ -337,7 +338,7 @@ namespace Zenranix.Modeler.DataHub.Catalog
 							associations,
 							entityCatalogUri,
 							sourceDocument,
-							schemaEntity.Id);
+							schemaEntity.RemoteIdentifier.GetRemoteIdAsString());
 					}).ToList());
 			}
 			catch (Exception exception)
@@ -378,7 +379,7 @@ namespace Zenranix.Modeler.DataHub.Catalog
 								entityCatalogUri,
 								data.Name,
 								data.Version,
-								entity.Id);
+								entity.RemoteIdentifier.GetRemoteIdAsString());
 						}));
 					});
 			}
@@ -390,10 +391,10 @@ namespace Zenranix.Modeler.DataHub.Catalog
 			}
 		}
 
-		internal static DataHubAttributeData GetAttributeData(Attribute attribute)
+		internal static DataHubAttributeData GetAttributeData(IAttribute attribute)
 		{
-			var name = attribute.Name;
-			var type = (attribute.ZenranixAttributeType?.ToAttributeType()).Type(false);
+			var name = attribute.RemoteName;
+			var type = ExternalEntityCreator.CreateAttributeTypeWithoutEnums(attribute.ZenranixType).Type(false);
 			return new DataHubAttributeData(name, type, attribute.PlatformSupport);
 		}
 
@@ -418,7 +419,7 @@ namespace Zenranix.Modeler.DataHub.Catalog
 				// The cast requires every consumed entity's source to be a RemoteEntitySource.
 				// Otherwise it throws InvalidCastException. Schema entities the app does not
 				// consume are skipped.
-				var consumedEntity = consumedEntities.FirstOrDefault(e => ((RemoteEntitySource)e.Source).RemoteId == schemaEntity.Id);
+				var consumedEntity = consumedEntities.FirstOrDefault(e => ((RemoteEntitySource)e.Source).RemoteId == schemaEntity.RemoteIdentifier);
 				if (consumedEntity == null) continue;
 
 				var attributes = new List<DataHubAttributeData>();
@@ -426,7 +427,7 @@ namespace Zenranix.Modeler.DataHub.Catalog
 
 				foreach (var schemaAttribute in schemaEntity.Attributes)
 				{
-					var consumedAttribute = consumedAttributes.FirstOrDefault(a => a.RemoteName == schemaAttribute.Name);
+					var consumedAttribute = consumedAttributes.FirstOrDefault(a => a.RemoteName == schemaAttribute.RemoteName);
 					// Only attributes the app actually consumes are listed, matched by remote
 					// name.
 					if (consumedAttribute == null)
@@ -435,9 +436,9 @@ namespace Zenranix.Modeler.DataHub.Catalog
 					}
 
 					attributes.Add(new DataHubAttributeData(
-						schemaAttribute.Name,
+						schemaAttribute.RemoteName,
 						consumedAttribute.Name,
-						(schemaAttribute.ZenranixAttributeType?.ToAttributeType()).Type(false),
+						ExternalEntityCreator.CreateAttributeTypeWithoutEnums(schemaAttribute.ZenranixType).Type(false),
 						schemaAttribute.PlatformSupport));
 				}
 
@@ -453,7 +454,7 @@ namespace Zenranix.Modeler.DataHub.Catalog
 						// The referenced data source is the association's other end. If this
 						// entity is the parent, the child's remote name is used; otherwise the
 						// parent's.
-						var referencedDataSource = ((RemoteEntitySource)consumedEntity.Source).IsEqualTo(consumedAssociation.Parent.Source as RemoteEntitySource) ?
+						var referencedDataSource = consumedAssociation.Parent == consumedEntity ?
 							(consumedAssociation.ChildEntity?.Source as RemoteEntitySource)?.GetRemoteName() :
 							(consumedAssociation.Parent.Source as RemoteEntitySource)?.GetRemoteName();
 						return new DataHubAssociationData(
@@ -466,7 +467,7 @@ namespace Zenranix.Modeler.DataHub.Catalog
 				Uri catalogUri = null;
 
 				entities.Add(new DataHubEntityData(schemaEntity.Name, consumedEntity.Name, attributes, associations,
-					catalogUri, sourceDocument, schemaEntity.Id));
+					catalogUri, sourceDocument, schemaEntity.RemoteIdentifier.GetRemoteIdAsString()));
 			}
 
 			// One is counted per schema entity plus one per attribute. For example, two entities

@@ -27,7 +27,7 @@ namespace Zenranix.Modeler.Integration.View.DataHub
         {
             grp.AddLabel("This entity is available from different places. Which one would you like to use during development?");
 
-            var controller = new RadioButtonsEditController<Environment>();
+            var controller = new RadioButtonsEditController<Environment>(true, false, null);
             // The radio buttons read and write Choice directly, so Choice holds the user's pick
             // once the form closes.
             grp.AddChoiceControl("environment", choices, ShowEnvironment, controller)

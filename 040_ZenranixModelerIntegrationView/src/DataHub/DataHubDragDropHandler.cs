@@ -39,7 +39,7 @@ namespace Zenranix.Modeler.Integration.View.DataHub
                 // The event is marked handled before the drag starts, so the tree does not process
                 // this mouse event further, even if the drag throws.
                 e.Handled = true;
-                dragDropHelper.StartDragDrop(tree, operation);
+                dragDropHelper.StartDragDrop(tree, operation, Eto.Forms.DragEffects.Copy);
             }
             catch (ProgressException ex) when (ex.InnerException is System.AggregateException aggregateException)
             {

@@ -12,6 +12,7 @@ using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Progress;
 using Zenranix.Modeler.DomainModels;
+using IUrlOpener = Zenranix.Modeler.Controls.UrlOpeners.IUrlOpener;
 
 // ReSharper disable InconsistentNaming
 

@@ -100,7 +100,7 @@ namespace Zenranix.Modeler.Integration.View.DataHub {
 		/// <summary>
 		/// Null or empty names are hidden as well, so SecondaryInfo never ends in a bare separator.
 		/// </summary>
-		private bool HideEnvironmentName => string.IsNullOrEmpty(environmentName) || (EnvironmentType == EnvironmentType.PRODUCTION && environmentName.EqualsIgnoreCase("Production"));
+		private bool HideEnvironmentName => string.IsNullOrEmpty(environmentName) || (EnvironmentType == EnvironmentType.Production && environmentName.EqualsIgnoreCase("Production"));
 
 		public string EnvironmentName {
 			get => environmentName;

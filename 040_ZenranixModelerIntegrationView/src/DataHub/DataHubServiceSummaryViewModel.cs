@@ -204,7 +204,7 @@ namespace Zenranix.Modeler.Integration.View.DataHub
 		private bool HideEnvironmentName => 
 			string.IsNullOrEmpty(environmentName)
 			|| (!alwaysShowEnvironmentName
-			&& StringUtil.EqualsIgnoreCase(environmentName, "Production")
+			&& environmentName.EqualsIgnoreCase("Production")
 			&& EnvironmentType == EnvironmentType.Production);
 
 		internal void ToggleInfoPopup(Control serviceInfoIcon)

@@ -31,6 +31,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Settings;
 using Zenranix.Modeler.Utility.Trees;
 using Node = Zenranix.Modeler.Controls.Tree.Node;
+using IUrlOpener = Zenranix.Modeler.Controls.UrlOpeners.IUrlOpener;
 
 namespace Zenranix.Modeler.Integration.View.DataHub
 {
@@ -336,7 +337,7 @@ namespace Zenranix.Modeler.Integration.View.DataHub
 
         private void InitializeTreeNodes([NotNull] IEnumerable<DataHubEntityData> entitiesData)
         {
-            var allConsumingEntities = project.GetModules(ModuleCategory.CustomModules)
+            var allConsumingEntities = project.GetModules(ModuleCategory.User)
                 .SelectMany(m => m.DomainModel.Entities)
                 .Where(e => e.IsRemote)
                 .ToList();
@@ -345,7 +346,7 @@ namespace Zenranix.Modeler.Integration.View.DataHub
 
         private void UpdateTreeNodes(IList<DataHubEntityData> entitiesData)
         {
-            var allConsumingEntities = project.GetModules(ModuleCategory.CustomModules)
+            var allConsumingEntities = project.GetModules(ModuleCategory.User)
                 .SelectMany(m => m.DomainModel.Entities)
                 .Where(e => e.IsRemote)
                 .ToList();
@@ -371,7 +372,7 @@ namespace Zenranix.Modeler.Integration.View.DataHub
         /// </summary>
         public void UpdateTreeNodes()
         {
-            var allConsumingEntities = project.GetModules(ModuleCategory.CustomModules)
+            var allConsumingEntities = project.GetModules(ModuleCategory.User)
                 .SelectMany(m => m.DomainModel.Entities)
                 .Where(e => e.IsRemote)
                 .ToList();
@@ -455,7 +456,7 @@ namespace Zenranix.Modeler.Integration.View.DataHub
                     // Reached only when PlatformSupport is non-null and unsupported, so Reasons
                     // can be read here. Each reason gets a trailing period and goes on its own
                     // line.
-                    attributeNode.Tooltip = "The attribute " + label + " is not supported in Zenranix " + modelerVersionProvider.GetDisplayVersion() + "." + Environment.NewLine + attributeData.PlatformSupport.Reasons.Select(reason => StringUtil.EnsureEndsWith(reason.Description, ".")).NewlineSeparated();
+                    attributeNode.Tooltip = "The attribute " + label + " is not supported in Zenranix " + modelerVersionProvider.GetDisplayVersion() + "." + Environment.NewLine + attributeData.PlatformSupport.Reasons.Select(reason => reason.Description.EnsureEndsWith(".")).NewlineSeparated();
 
                     return attributeNode;
                 }));

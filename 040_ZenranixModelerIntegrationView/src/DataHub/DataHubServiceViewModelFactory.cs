@@ -8,6 +8,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Settings;
 using System.Collections.Generic;
 using System.Linq;
+using IUrlOpener = Zenranix.Modeler.Controls.UrlOpeners.IUrlOpener;
 
 namespace Zenranix.Modeler.Integration.View.DataHub
 {

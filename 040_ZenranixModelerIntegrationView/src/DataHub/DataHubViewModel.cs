@@ -138,10 +138,10 @@ namespace Zenranix.Modeler.Integration.View.DataHub
         public bool DataHubEnabled => !marketRestrictions.DataHubDisabled;
 
         /// <summary>
-        /// The EnableDataHub option overrides a missing access right, so the no-access view never
+        /// The DataHubOption switch ("enable-data-hub") overrides a missing access right, so the no-access view never
         /// shows while that option is specified.
         /// </summary>
-        public bool IsNoAccessViewActive => !dataHubAuthorizationManager.HasAccess && !optionProvider.Options.IsOptionSpecified<EnableDataHub>();
+        public bool IsNoAccessViewActive => !dataHubAuthorizationManager.HasAccess && !optionProvider.Options.IsOptionSpecified<DataHubOption>();
 
         /// <summary>
         /// These three flags are mutually exclusive. The project view is active exactly when there
@@ -168,10 +168,12 @@ namespace Zenranix.Modeler.Integration.View.DataHub
             ProjectViewModel.CleanUp();
         }
 
-        private void OnProjectDocumentContentsChanged(IDocument document, bool onlyVisualChanges)
+        private void OnProjectDocumentContentsChanged(DocumentContentsChangedEventArgs e)
         {
+            var document = e.Document;
+            var onlyVisualChanges = e.OnlyVisualChanges;
             //Update services when a domain model or data provider is changed. Don't update when only a view is changed.
-            if (document is DomainModels.DomainModel || document is DomainModels.RemoteEntitySourceDocument)
+            if (document is global::Zenranix.Modeler.DomainModels.DomainModel || document is global::Zenranix.Modeler.DomainModels.RemoteEntitySourceDocument)
             {
                 if (!onlyVisualChanges)
                     UpdateServices();

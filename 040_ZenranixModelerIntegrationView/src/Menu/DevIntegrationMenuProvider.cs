@@ -4,6 +4,7 @@ using Zenranix.Modeler.Core;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.UIFramework.Test;
 using Zenranix.Modeler.Utility;
+using IUrlOpener = Zenranix.Modeler.Controls.UrlOpeners.IUrlOpener;
 
 namespace Zenranix.Modeler.Integration.View.Menu
 {

@@ -11,6 +11,7 @@ using Zenranix.Modeler.DataHub.Catalog.Analytics.Events;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Settings;
+using IUrlOpener = Zenranix.Modeler.Controls.UrlOpeners.IUrlOpener;
 
 namespace Zenranix.Modeler.Integration.View.DomainModels.Entities
 {
@@ -76,7 +77,7 @@ namespace Zenranix.Modeler.Integration.View.DomainModels.Entities
               remoteEntitySourceDocument.ApplicationId);
           }
 
-          urlOpener.OpenUrlWithModelerQuery(default, analyticsEvent);
+          urlOpener.OpenUrlWithModelerQuery(default(string), analyticsEvent);
         },
         enabled: false);
     }
