@@ -106,7 +106,7 @@ namespace Zenranix.Modeler.Integration.View
                     arguments.Add(new NameAndType(attr.Name, DataType.FromAttribute(attr)));
                 targetType = valueElement.DataType;
             }
-            var result = CommonSelectors.SelectMicroflow(mappingElement, selectedMicreoflow, arguments, targetType, ModuleCategory.Services);
+            var result = CommonSelectors.SelectMicroflow(mappingElement, selectedMicreoflow, arguments, targetType);
             // No value means the selection was cancelled; the current converter stays.
             if (!result.HasValue)
                 return;

@@ -12,7 +12,11 @@ namespace Zenranix.Modeler.Integration.View
 		{
 			IProblems problems = null;
 			// Returns null if ProgressUtil.Do returns without running the check.
-			ProgressUtil.Do("Check for errors", () => problems = project.Check());
+			ProgressUtil.Do("Check for errors", () =>
+			{
+				problems = new Problems(project.CollectUsages());
+				project.Check(problems);
+			});
 			return problems;
 		}
 	}

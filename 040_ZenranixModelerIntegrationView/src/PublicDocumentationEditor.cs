@@ -44,7 +44,7 @@ namespace Zenranix.Modeler.Integration.View
 			// 120-character limit set on the text box.
 			if (publicDocumentation.Summary != null && publicDocumentation.Summary.Length > 120)
 			{
-				return Validation.BlockingError(ProblemDescriptions.CE6525__FOR_MAXIMUM_READABILITY_SUMMARY_SHOULD_NOT_BE_LONGER_THAN(120.ToString()));
+				return Validation.BlockingError(ProblemDescriptions.CE6525__FOR_MAXIMUM_READABILITY_SUMMARY_SHOULD_NOT_BE_LONGER_THAN(120.ToString()).Message);
 			}
 
 			return null;

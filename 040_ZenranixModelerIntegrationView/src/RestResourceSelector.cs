@@ -31,7 +31,7 @@ namespace Zenranix.Modeler.Integration.View
         {
             // Document nodes list services only. Each service node gets its resources as children
             // so they can be picked directly.
-            var treeList = Trees.GetDocumentNodes<PublishedRestService>(context, false, ModuleCategory.WebServicesPublished);
+            var treeList = Trees.GetDocumentNodes<PublishedRestService>(context, false);
             foreach (var node in treeList.Collect<PublishedRestService>())
                 node.AddRange(OpenCollectionNode(node));
             return CommonSelectors.Select<PublishedRestServiceResource>("Select REST Resource", treeList, null, false, null, ns => Create(ns, suggestedResourceName));

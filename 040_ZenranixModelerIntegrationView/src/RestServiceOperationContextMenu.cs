@@ -37,7 +37,7 @@ namespace Zenranix.Modeler.Integration.View
 		/// </summary>
 		protected override IEnumerable<PublishedRestServiceOperation> FindOperations(IMicroflow microflow)
 		{
-			return (from module in microflow.GetProject().GetModules(ModuleCategory.PublishedRestServices)
+			return (from module in microflow.GetProject().GetModules(ModuleCategory.All)
 					from service in module.GetDocuments<PublishedRestService>(recursive: false)
 					from resource in service.Resources
 					from operation in resource.Operations

@@ -62,8 +62,8 @@ namespace Zenranix.Modeler.Integration.View
             // UpToDate fetches only the most recent endpoint; other switch types fetch all
             // endpoints in order.
             var endpointsTask = contractSwitchType == ContractSwitchType.UpToDate
-                ? dataManager.GetMostRecentServiceEndpointAsync(service.ApplicationId, service.ServiceName, service.EndpointId).Then(SingleToList)
-                : dataManager.GetAllEndpointsOrderedAsync(service.ApplicationId, service.ServiceName).Then(ToListResult);
+                ? ResultOfTUtil.Then(dataManager.GetMostRecentServiceEndpointAsync(service.ApplicationId, service.ServiceName, service.EndpointId), SingleToList)
+                : ResultOfTUtil.Then(dataManager.GetAllEndpointsOrderedAsync(service.ApplicationId, service.ServiceName), ToListResult);
 
             // Blocks on the task inside a progress dialog until the catalog answers.
             var fetchEndpoints = ProgressUtil.Do("Loading service information from catalog...", () => endpointsTask.Result);

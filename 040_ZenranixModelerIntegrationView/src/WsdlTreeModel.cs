@@ -82,10 +82,9 @@ namespace Zenranix.Modeler.Integration.View
 
         switch (item.Object)
         {
-          // The marketplace folder lists modules of the imported web service category, not
-          // marketplace modules.
+          // The marketplace folder lists the marketplace modules.
           case AppStoreModulesFolder _:
-            subnodes.AddRange(project.GetModules(ModuleCategory.ImportedWebservice).Select(m => new Node(m, m.Name, iconManager.GetLegacyIcon(m))));
+            subnodes.AddRange(project.GetModules(ModuleCategory.AppStore).Select(m => new Node(m, m.Name, iconManager.GetLegacyIcon(m))));
             break;
 
           case IFolder f:

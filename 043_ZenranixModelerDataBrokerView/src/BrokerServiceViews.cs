@@ -58,8 +58,8 @@ namespace Zenranix.Modeler.DataBroker.View
             // switch types load every endpoint in catalog order.
             Task<Result<List<ServiceEndpoint>>> endpointsTask =
                 contractSwitchType == ContractSwitchType.Update
-                    ? dataHubDataManager.GetMostRecentServiceEndpointAsync(service.ApplicationId, service.ServiceName,
-                        service.EndpointId).Then(x => SingleToList(x))
+                    ? ResultOfTUtil.Then(dataHubDataManager.GetMostRecentServiceEndpointAsync(service.ApplicationId, service.ServiceName,
+                        service.EndpointId), x => SingleToList(x))
                     : dataHubDataManager.GetAllEndpointsOrderedAsync(service.ApplicationId, service.ServiceName)
                         .Then<IOrderedEnumerable<ServiceEndpoint>, List<ServiceEndpoint>>(serviceEndpoints => serviceEndpoints.ToList());
 

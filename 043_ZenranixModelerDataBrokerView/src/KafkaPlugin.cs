@@ -62,7 +62,7 @@ namespace Zenranix.Modeler.DataBroker.View
             // Three Container steps up from the entity is where the service picker starts looking;
             // a different nesting depth would search another folder.
             var selectedService = CommonSelectors
-                .SelectDocument<PublishedKafkaService>(entity.Container.Container.Container);
+                .SelectDocument<PublishedKafkaService>(entity.Container.Container.Container, null);
             // No service chosen (cancelled or none exist) ends the action with no change.
             if (!selectedService.HasValue)
             {

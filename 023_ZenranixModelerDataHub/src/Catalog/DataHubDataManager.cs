@@ -355,8 +355,7 @@ namespace Zenranix.Modeler.DataHub.Catalog
 			{
 				// Passing true makes a missing url report the entity-retrieval message instead of
 				// the service-details message.
-				return await DoGetServiceDetailsAsync(serviceDetailsUrl, true)
-					.Then<DataHubServiceDetailsData, IEnumerable<DataHubEntityData>>(data =>
+				return await ResultOfTUtil.Then<DataHubServiceDetailsData, IEnumerable<DataHubEntityData>>(DoGetServiceDetailsAsync(serviceDetailsUrl, true), data =>
 					{
 						var schema = oDataReader.Read(data.MetadataContract, data.MetadataContractIncludes, data.MetadataHash);
 
@@ -560,7 +559,7 @@ namespace Zenranix.Modeler.DataHub.Catalog
 		{
 			var catalogClient = await catalogClientFactory.CreateAsync().ConfigureAwait(false);
 			var getEndpointsResponseTask = catalogClient.GetAllEndpointsAsync(applicationId, serviceName);
-			return await getEndpointsResponseTask.Then(ToServiceEndpoints).ConfigureAwait(false);
+			return await ResultOfTUtil.Then(getEndpointsResponseTask, ToServiceEndpoints).ConfigureAwait(false);
 		}
 
 		public Task<Result<IOrderedEnumerable<ServiceEndpoint>>> GetAllEndpointsOrderedAsync(string applicationId, string serviceName)
@@ -571,8 +570,7 @@ namespace Zenranix.Modeler.DataHub.Catalog
 				return Result.Success(endpoints.OrderByDescending(endpoint => endpoint));
 			}
 
-			return GetAllEndpointsAsync(applicationId, serviceName)
-				.Then(Sort);
+			return ResultOfTUtil.Then(GetAllEndpointsAsync(applicationId, serviceName), Sort);
 		}
 
 		public Task<Result<ServiceEndpoint>> GetMostRecentServiceEndpointAsync(string applicationId, string serviceName, string endpointIdToMatch)
@@ -591,8 +589,7 @@ namespace Zenranix.Modeler.DataHub.Catalog
 				return endpoint;
 			}
 
-			return GetAllEndpointsAsync(applicationId, serviceName)
-				.Then<List<ServiceEndpoint>, ServiceEndpoint>(MatchServiceEndpoint);
+			return ResultOfTUtil.Then<List<ServiceEndpoint>, ServiceEndpoint>(GetAllEndpointsAsync(applicationId, serviceName), MatchServiceEndpoint);
 		}
 		
 		private static Result<List<ServiceEndpoint>> ToServiceEndpoints(GetEndpointsResponse getEndpointsResponse)

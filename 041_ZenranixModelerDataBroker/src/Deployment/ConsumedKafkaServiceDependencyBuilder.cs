@@ -41,7 +41,7 @@ namespace Zenranix.Modeler.DataBroker.Deployment {
 		/// source document is this service.
 		/// </summary>
 		private static IEnumerable<PublishedItem> CreateUsageInformationFromConsumedEntities(ConsumedKafkaService consumedKafkaService) {
-			return consumedKafkaService.GetProject().GetModules(ModuleCategory.UserModule)
+			return consumedKafkaService.GetProject().GetModules(ModuleCategory.User)
 				.SelectMany(module => module.DomainModel.Entities)
 				.Where(entity => {
 					if(entity.IsRemote == false) return false;

@@ -3,6 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 using Zenranix.Modeler.AppStoreConnector.Proxies;
 using Zenranix.Modeler.Utility;
+using ImageConversions = Zenranix.Modeler.WindowsShell.ImageUrlUtil;
 
 namespace Zenranix.Modeler.Integration.View.Windows.ViewPlugins {
 	/// <summary>

@@ -75,7 +75,7 @@ public class ApiConsumersUpdateActivity : Activity<ApiConsumersUpdateArguments>
         config
             .RunSilently()
             .ExecuteOnAppOpened(() => options)
-            .MakeRecurrent(refreshInterval, () => options, JobTime.AfterInterval);
+            .MakeRecurrent(refreshInterval, () => options, JobTime.Finish);
     }
 
     /// <summary>
