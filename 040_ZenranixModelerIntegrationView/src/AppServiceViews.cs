@@ -30,15 +30,15 @@ namespace Zenranix.Modeler.Integration.View
 			{
 				return null;
 			}
-			if (dialog.AppServiceSource == AppServiceSource.FromAppStore)
+			if (dialog.AppServiceSource == AppServiceSource.AppStore)
 			{
 				return Tuple.Create(dialog.AppServiceSource, dialog.SelectedAppServiceId);
 			}
-			else if (dialog.AppServiceSource == AppServiceSource.FromFile)
+			else if (dialog.AppServiceSource == AppServiceSource.File)
 			{
 				return Tuple.Create(dialog.AppServiceSource, dialog.FilePath);
 			}
-			else if (dialog.AppServiceSource == AppServiceSource.FromUrl)
+			else if (dialog.AppServiceSource == AppServiceSource.Url)
 			{
 				return Tuple.Create(dialog.AppServiceSource, dialog.AppUrl);
 			}

@@ -78,7 +78,7 @@ namespace Zenranix.Modeler.Integration.View
                 case AppServiceLocationEnum.Constant:
                     configGroup.AddIdentifierSelector<ConstantIdentifier, Constant>(consumedAppService, "Constant",
                         constant => CommonSelectors.SelectDocument(consumedAppService, constant, true,
-                            consumedAppService.Name + "Location", InitConstant, ModuleCategory.Constant))
+                            consumedAppService.Name + "Location", InitConstant))
                         .Get(() => consumedAppService.LocationConstantId)
                         .Set(v => consumedAppService.SetLocationConstantId(v));
                     break;

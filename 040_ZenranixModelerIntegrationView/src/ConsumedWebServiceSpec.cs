@@ -149,7 +149,7 @@ namespace Zenranix.Modeler.Integration.View
 				constant.DataType = DataType.String;
 				constant.DefaultValue = serviceInfo.Location;
 				return true;
-			}, ModuleCategory.ExternalInterface);
+			});
 
 			if (constantResult.HasValue)
 			{

@@ -186,7 +186,7 @@ namespace Zenranix.Modeler.Integration.View
 
 		private SelectorResult<ImportMapping> SelectImportMapping(ImportMapping importMapping)
 		{
-			return CommonSelectors.SelectDocument(importMappingCall, importMapping, allowEmpty: false, null, InitMapping, ModuleCategory.ImportMappings);
+			return CommonSelectors.SelectDocument(importMappingCall, importMapping, allowNone: false, null, InitMapping);
 		}
 
 		/// <summary>

@@ -33,7 +33,7 @@ namespace Zenranix.Modeler.Integration.View
         /// and test logic modules.
         /// </summary>
         public Func<IDocumentObject, IMicroflow, IEnumerable<NameAndType>, DataType, SelectorResult<IMicroflow>> SelectMicroflow { get; set; } =
-            (context, initialMicroflow, parameters, returnType) => CommonSelectors.SelectMicroflow(context, initialMicroflow, parameters, returnType, ModuleCategory.LogicReusableAndTest);
+            (context, initialMicroflow, parameters, returnType) => CommonSelectors.SelectMicroflow(context, initialMicroflow, parameters, returnType);
 
         public ConsumedODataServiceSpec(ConsumedODataService service, IDialogs dialogs, IIconManager iconManager,
             Controls.Popups.IPopupManager popupManager, Action editMetadata)
@@ -344,7 +344,7 @@ namespace Zenranix.Modeler.Integration.View
         private SelectorResult<Constant> SelectConstant(Constant currentValue, string name)
         {
             var suggestedName = service.Name + "_" + name;
-            return CommonSelectors.SelectDocument(service, currentValue, true, suggestedName, null, ModuleCategory.LogicReusableAndTest);
+            return CommonSelectors.SelectDocument(service, currentValue, true, suggestedName, null);
         }
     }
 

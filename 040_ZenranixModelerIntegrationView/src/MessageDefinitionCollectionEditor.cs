@@ -196,7 +196,7 @@ namespace Zenranix.Modeler.Integration.View
             var initialSelection = Common.CommonSelectors.GetInitialSelection(current, folder);
 
             const string text = "Select Message Definition";
-            var nodes = Projects.Trees.GetDocumentNodes<MessageDefinitionCollection>(context, false, ModuleCategory.Integration);
+            var nodes = Projects.Trees.GetDocumentNodes<MessageDefinitionCollection>(context, false);
 
             // Each collection node gets its definitions as child nodes so that single definitions
             // can be picked.

@@ -21,7 +21,7 @@ namespace Zenranix.Modeler.Integration.View
         public bool Show(IModule module, SecurityLevel securityLevel)
         {
             // With security off no tab is shown, even if the module publishes OData services.
-            if (securityLevel == SecurityLevel.OFF) return false;
+            if (securityLevel == SecurityLevel.CheckNothing) return false;
             return module.GetDocuments<PublishedODataService>().Any();
         }
 

@@ -275,7 +275,7 @@ namespace Zenranix.Modeler.Integration.View
             // The HttpRequest parameter is skipped when matching microflow signatures, so a
             // microflow taking it still qualifies. The microflow must return a User.
             var argumentsToSkip = new List<NameAndType> { new NameAndType("HttpRequest", SystemModuleDataTypes.HttpRequestType) };
-            return CommonSelectors.SelectMicroflow(service, currentMicroflow, argumentsToSkip, SystemModuleDataTypes.UserType, ModuleCategory.Logic);
+            return CommonSelectors.SelectMicroflow(service, currentMicroflow, argumentsToSkip, SystemModuleDataTypes.UserType);
         }
 
         private void EditServiceName()

@@ -20,7 +20,7 @@ namespace Zenranix.Modeler.Integration.View
             // Only services with at least one authentication type count; without any, the tab is
             // hidden.
             bool showForm = module.GetDocuments<PublishedRestService>().SelectMany(x => x.AuthenticationTypes).Any();
-            return securityLevel != SecurityLevel.OFF && showForm;
+            return securityLevel != SecurityLevel.CheckNothing && showForm;
         }
 
         public IModuleSecurityFormTabPage CreateTabPage(ModuleSecurity moduleSecurity)

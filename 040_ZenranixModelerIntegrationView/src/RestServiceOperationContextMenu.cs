@@ -38,7 +38,7 @@ namespace Zenranix.Modeler.Integration.View
 		protected override IEnumerable<PublishedRestServiceOperation> FindOperations(IMicroflow microflow)
 		{
 			return (from module in microflow.GetProject().GetModules(ModuleCategory.All)
-					from service in module.GetDocuments<PublishedRestService>(recursive: false)
+					from service in module.GetDocuments(recursive: false).OfType<PublishedRestService>()
 					from resource in service.Resources
 					from operation in resource.Operations
 					where operation.Microflow == microflow

@@ -96,7 +96,7 @@ namespace Zenranix.Modeler.Integration.View
         {
             // Everything is generated inside one global transaction, so the import counts as a
             // single undoable step.
-            GlobalTransactionManager.Do("import web service/XML file", () =>
+            ModelerCore.GlobalTransactionManager.Do("import web service/XML file", () =>
                                                                        {
                                                                            ProgressUtil.Do("Generating documents", GenerateDocuments);
                                                                        });

@@ -20,7 +20,7 @@ namespace Zenranix.Modeler.Integration.View
 		protected override IEnumerable<IPublishedOperation> FindOperations(IMicroflow microflow) =>
 			microflow
 			.GetProject()
-			.GetModules(ModuleCategory.Exchange)
+			.GetModules(ModuleCategory.All)
 			.SelectMany(module => module
 				.GetDocuments<T>()
 				.SelectMany(providedService => providedService

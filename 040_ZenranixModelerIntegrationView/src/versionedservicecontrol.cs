@@ -74,7 +74,7 @@ namespace Zenranix.Modeler.Integration.View
                 tblAuthHeader.AddColumn(40, false);
                 col1AuthHeader.AddButton("Schema import wizard...", ImportCustomAuthenticationSchema);
                 col1AuthHeader.AddIdentifierSelector<ImportMappingIdentifier, ImportMapping>(versionedService, "Import mapping",
-                    m => CommonSelectors.SelectDocument(versionedService, m, true, null, null, ModuleCategory.IntegrationExport))
+                    m => CommonSelectors.SelectDocument(versionedService, m, true, null, null))
                     .Get(() => versionedService.HeaderImportMappingId)
                     .Set(v => versionedService.HeaderImportMappingId = v);
 
@@ -90,7 +90,7 @@ namespace Zenranix.Modeler.Integration.View
                 }
 
                 col1AuthHeader.AddIdentifierSelector<MicroflowIdentifier, Microflow>(versionedService, "Microflow",
-                    m => CommonSelectors.SelectDocument(versionedService, m, true, null, null, ModuleCategory.IntegrationExport))
+                    m => CommonSelectors.SelectDocument(versionedService, m, true, null, null))
                     .Get(() => versionedService.HeaderMicroflowId)
                     .Set(v => versionedService.HeaderMicroflowId = v);
             }

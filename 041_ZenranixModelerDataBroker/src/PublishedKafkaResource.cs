@@ -135,7 +135,7 @@ namespace Zenranix.Modeler.DataBroker
     {
       this._entityId = new UndoAware<EntityIdentifier>((IUndoManagerProvider) this, (EntityIdentifier) null, false);
       this._exposedName = new UndoAware<string>((IUndoManagerProvider) this, "", false);
-      this.attributes = new UndoAwareList<PublishedKafkaResourceAttribute>((IUndoManagerProvider) this, false);
+      this.attributes = new UndoAwareList<PublishedKafkaResourceAttribute>((IUndoManagerProvider) this);
       this._summary = new UndoAware<string>((IUndoManagerProvider) this, "", false);
       this._description = new UndoAware<string>((IUndoManagerProvider) this, "", false);
     }

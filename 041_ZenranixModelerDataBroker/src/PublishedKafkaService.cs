@@ -146,7 +146,7 @@ namespace Zenranix.Modeler.DataBroker
             _serviceFeed = new UndoAware<string>(this, "", false);
             _metadata = new UndoAware<string>(this, "", false);
             _serviceName = new UndoAware<string>(this, "", false);
-            resources = new UndoAwareList<PublishedKafkaResource>(this, false);
+            resources = new UndoAwareList<PublishedKafkaResource>(this);
             _version = new UndoAware<string>(this, "1.0.0", false);
             _summary = new UndoAware<string>(this, "", false);
             _description = new UndoAware<string>(this, "", false);

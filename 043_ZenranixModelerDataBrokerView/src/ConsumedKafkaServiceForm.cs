@@ -97,10 +97,10 @@ namespace Zenranix.Modeler.DataBroker.View
 			versionPanel.AddColumn(ColumnWidth.SizeToContent).AddButton("Update", () =>
 			{
 				brokerServiceViews.ShowSwitchDialog(service, ContractSwitchType.Update);
-			}).WithMenuItems(new ActionMenuItemModel("Switch", () =>
+			}).WithMenuItems(new List<MenuItemModel> { new ActionMenuItemModel("Switch", () =>
 				{
 					brokerServiceViews.ShowSwitchDialog(service, ContractSwitchType.Switch);
-				}));
+				}) });
 		}
 
 		/// <summary>

@@ -155,7 +155,7 @@ namespace Zenranix.Modeler.Integration.View.DataHub {
 			// pixels above the icon's bottom edge; Width is read from the popup model, so it must
 			// be known before Show.
 			infoPopupViewModel.Location = new Point(screenLocation.X + serviceInfoIcon.Width - infoPopupViewModel.Width - 8, screenLocation.Y + serviceInfoIcon.Height - 4);
-			popupManager.Show<ServiceInfoPopup>(infoPopupViewModel);
+			popupManager.Show<ServiceInfoPopup>(infoPopupViewModel, serviceInfoIcon);
 		}
 	}
 }

@@ -99,8 +99,7 @@ namespace Zenranix.Modeler.Integration.View.Rest
             // The proposed name for a new mapping is built from the data type text, for example
             // "Import_" followed by it, with invalid characters replaced.
             string defaultName = NameUtil.ReplaceInvalidChars(string.Format("Import_{0}", parameter.DataType), false);
-            return CommonSelectors.SelectDocument(parameter, importMapping, true, defaultName, null,
-                ModuleCategory.Services);
+            return CommonSelectors.SelectDocument(parameter, importMapping, true, defaultName, null);
         }
 
         private Validation ValidateName()

@@ -82,7 +82,7 @@ namespace Zenranix.Modeler.DataBroker.View {
 			}
 			Result result = CreateEntity(domainModel, dropLocation, consumedKafkaService, entitySourceInfo, info);
 			if (result.Successful == false) return result;
-			storageUI.SaveUnit(consumedKafkaService, domainModel.GetProject(), info);
+			storageUI.SaveUnit(domainModel.GetProject(), consumedKafkaService, info);
 
 			return Result.Success();
 		}

@@ -1,4 +1,5 @@
 using System.Diagnostics.CodeAnalysis;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.DIContainer;
 using Zenranix.Modeler.Integration.View.Windows.ViewPlugins;
 using Zenranix.Modeler.UIFramework;
@@ -16,7 +17,7 @@ namespace Zenranix.Modeler.Integration.View.Windows.AppServices
 		{
 			// Starts on the recent list so that list is built when the controls are first
 			// collected.
-			AppServiceSource = AppServiceSource.MOST_RECENT;
+			AppServiceSource = AppServiceSource.AppStore;
 		}
 
 		public override string Title
@@ -64,7 +65,7 @@ namespace Zenranix.Modeler.Integration.View.Windows.AppServices
 				.Get(() => AppServiceSource)
 				.Set(v => AppServiceSource = v);
 
-			if (AppServiceSource == AppServiceSource.MOST_RECENT)
+			if (AppServiceSource == AppServiceSource.AppStore)
 			{
 				group.AddLabel("Most recent app services");
 				appServiceContainer = new AppServiceContainer();
@@ -73,15 +74,15 @@ namespace Zenranix.Modeler.Integration.View.Windows.AppServices
 				var control = new System.Windows.Forms.Integration.ElementHost { Child = appServiceContainer, Height = CONTROL_HEIGHT };
 
 				group.AddUserControl(() => control);
-				control.Enabled = AppServiceSource == AppServiceSource.MOST_RECENT;
+				control.Enabled = AppServiceSource == AppServiceSource.AppStore;
 			}
 
-			if (AppServiceSource == AppServiceSource.FILE)
+			if (AppServiceSource == AppServiceSource.File)
 				group.AddTextBoxAndButton("Select a file from disk", "Select...", SelectFile, true)
 					.Get(() => FilePath);
 
 
-			if (AppServiceSource == AppServiceSource.URL)
+			if (AppServiceSource == AppServiceSource.Url)
 			{
 				group.AddTextBox("Enter a URL")
 					.Get(() => AppUrl)
