@@ -66,7 +66,7 @@ namespace Zenranix.Modeler.Integration.View
                 var emptyArgumentPath = new ElementPath().AddNameStep("-");
                 // The placeholder always sits at index 0 and stands for "no argument". So two
                 // items in a combo means exactly one argument type fits the parameter.
-                args.Add(new MappingArgumentItem(0, emptyArgumentPath, emptyArgumentPath, DataType.Void));
+                args.Add(new MappingArgumentItem("-", 0, emptyArgumentPath, emptyArgumentPath, DataType.Void));
                 foreach (var argument in arguments)
                 {
                     if (argument.Type.CanBeUsedAs(microflowCall, parameterType))

@@ -107,11 +107,11 @@ namespace Zenranix.Modeler.Integration.View
         private Validation ValidateResource()
         {
             if (publishedODataResource.Entity == null)
-                return Validation.FromString(ValidationType.Invalid,
+                return Validation.FromString(ValidationType.BlockingError,
                     "Please select a valid entity");
 
             if (!publishedODataResource.Entity.Persistable)
-                return Validation.FromString(ValidationType.Invalid,
+                return Validation.FromString(ValidationType.BlockingError,
                     "Please select a persistable entity");
 
             return null;
