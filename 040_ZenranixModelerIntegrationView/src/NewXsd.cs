@@ -67,7 +67,7 @@ namespace Zenranix.Modeler.Integration.View
         public override void CollectControls(IGroup formSpec, WizardFormSpec controller)
         {
             formSpec.AddLabel("Choose the XML schema that you want to define a mapping for.");
-            formSpec.AddSelector("Original path", SelectFilePath).Get(() => FilePath).Set(v => FilePath = v);
+            formSpec.AddSelector<string>("Original path", SelectFilePath).Get(() => FilePath).Set(v => FilePath = v);
             formSpec.AddTextBox("Name", isTabStartControl: true).Get(() => Name).Set(v => Name = v);
         }
 

@@ -135,7 +135,7 @@ namespace Zenranix.Modeler.Integration.View
             // connector data.
             if (projectNodes == null)
                 return null;
-            var messageDefinitionMessageNodes = Projects.Trees.GetDocumentNodes<MessageDefinitionCollection>(publishedRestService);
+            var messageDefinitionMessageNodes = Projects.Trees.GetDocumentNodes<MessageDefinitionCollection>(publishedRestService, true);
             // Each message definition collection node is filled with its definitions before the
             // merge, so single definitions can be picked.
             foreach (var collectionNode in messageDefinitionMessageNodes.Collect<MessageDefinitionCollection>())

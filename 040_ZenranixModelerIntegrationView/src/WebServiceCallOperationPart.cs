@@ -60,7 +60,7 @@ namespace Zenranix.Modeler.Integration.View
         private void CollectOperationProperties(IGroup operationGroup)
         {
             GroupBoxSpec operationGroupBox = operationGroup.AddGroupBox("Operation");
-            operationGroupBox.AddSelector("Operation", SelectOperation)
+            operationGroupBox.AddSelector<ImportedOperationInfo>("Operation", SelectOperation)
                 .Get(
                     () =>
                     {

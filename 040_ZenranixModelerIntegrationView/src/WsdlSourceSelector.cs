@@ -89,7 +89,7 @@ namespace Zenranix.Modeler.Integration.View
 
         public void AddFileSelector(IGroup grp)
         {
-            grp.AddSelector("File", OnSelectObject).Get(() => FileName).Set(v => FileName = v).ShowLabel(false);
+            grp.AddSelector<string>("File", OnSelectObject).Get(() => FileName).Set(v => FileName = v).ShowLabel(false);
         }
 
         /// <summary>

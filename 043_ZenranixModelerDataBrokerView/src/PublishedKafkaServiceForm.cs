@@ -121,10 +121,9 @@ namespace Zenranix.Modeler.DataBroker.View
         private SelectorResult<Constant> SelectConstant(Constant currentValue, string name)
         {
             // The suggested constant name joins the service name and field, for example
-            // "Orders_Url"; selection is limited to workflow modules.
+            // "Orders_Url".
             var suggestion = service.Name + "_" + name;
-            return CommonSelectors.SelectDocument(service, currentValue, suggestedName: suggestion,
-                moduleCategories: ModuleCategory.Workflows);
+            return CommonSelectors.SelectDocument(service, currentValue, suggestedName: suggestion);
         }
     }
 }

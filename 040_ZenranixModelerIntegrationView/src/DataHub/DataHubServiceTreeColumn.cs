@@ -28,7 +28,7 @@ namespace Zenranix.Modeler.Integration.View.DataHub
 							? "DefaultIconSizeStyle DefaultIconTransparentStyle"
 							: "DefaultIconSizeStyle DefaultIconOpaqueStyle";
 
-			var icon = WrapIcon(node.EtoIcon, iconClass, node.Tooltip);
+			var icon = WrapIcon(node.Icon, iconClass, node.Tooltip);
 			var label = new SelectableTreeColumnPanel { Size = new Size(-1, Styling.DATA_HUB_SERVICE_TREE_ITEM_HEIGHT), Content = new Label { Text = node.Label }, ToolTip = node.Tooltip };
 
 			// Only entity nodes provide a tooltip (their modules); for every other node it is

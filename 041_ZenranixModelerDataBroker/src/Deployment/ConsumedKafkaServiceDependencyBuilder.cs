@@ -26,7 +26,7 @@ namespace Zenranix.Modeler.DataBroker.Deployment {
 		private static ConsumedDependency CreateConsumedDependency(ConsumedKafkaService consumedKafkaService) {
 			var dependency = new ConsumedDependency {
 				Name = consumedKafkaService.Name,
-				ServiceType = ServiceType.Kafka_1_0,
+				ServiceType = ServiceType.Kafka,
 				Version = consumedKafkaService.Version,
 				Constant = consumedKafkaService.BrokerUrlId.FullName,
 			};

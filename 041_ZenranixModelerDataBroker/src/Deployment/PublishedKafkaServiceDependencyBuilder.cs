@@ -27,7 +27,7 @@ namespace Zenranix.Modeler.DataBroker.Deployment
                 Name = publishedKafkaService.ServiceName,
                 Version = publishedKafkaService.Version,
                 Path = publishedKafkaService.Path,
-                ServiceType = ServiceType.PublishedKafkaService,
+                ServiceType = ServiceType.Kafka,
                 Summary = publishedKafkaService.Summary.NullWhenEmpty(),
                 Description = publishedKafkaService.Description.NullWhenEmpty(),
                 Security =
@@ -40,7 +40,7 @@ namespace Zenranix.Modeler.DataBroker.Deployment
         }
 
         private static ServiceSecurityType BasicServiceSecurity() {
-            return ServiceSecurityType.Create(SecurityType.BasicAuthentication);
+            return ServiceSecurityType.Create(SecurityType.Basic);
         }
 
         /// <summary>
@@ -50,11 +50,11 @@ namespace Zenranix.Modeler.DataBroker.Deployment
         private static IEnumerable<DependencyContract> CreateDependencyContracts(PublishedKafkaService publishedKafkaService) {
             return new[] {
                 new DependencyContract {
-                    Type = "serviceFeed",
+                    Type = ContractType.ServiceFeed,
                     Value = publishedKafkaService.GetServiceFeedData(),
                 },
                 new DependencyContract {
-                    Type = "metadata",
+                    Type = ContractType.Metadata,
                     Value = publishedKafkaService.GetMetadataData()
                 }
             };
