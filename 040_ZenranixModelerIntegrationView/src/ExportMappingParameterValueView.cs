@@ -27,12 +27,12 @@ namespace Zenranix.Modeler.Integration.View
 		}
 
 		/// <summary>
-		/// Force true makes a mapping selection required; the picker starts from the current
+		/// A mapping selection is required (no "none" choice); the picker starts from the current
 		/// mapping.
 		/// </summary>
 		private static SelectorResult<ExportMapping> SelectExportMapping(IHasContext context, ExportMapping current)
 		{
-			return context.SelectDocument(current, force: true, category: ModuleCategory.UserInterface);
+			return CommonSelectors.SelectDocument(context, current, allowNone: false);
 		}
 	}
 }

@@ -42,7 +42,7 @@ namespace Zenranix.Modeler.Integration.View
 
             // New mappings created from this selector are pre-filled for the current operation and
             // parameter by InitNewMapping.
-            group.AddIdentifierSelector<ExportMappingIdentifier, ExportMapping>(Element, "Mapping", current => Element.SelectDocument(current, true, null, InitNewMapping, ModuleCategory.ImportAndExportMappings))
+            group.AddIdentifierSelector<ExportMappingIdentifier, ExportMapping>(Element, "Mapping", current => CommonSelectors.SelectDocument(Element, current, true, null, InitNewMapping))
                  .Get(() => Element.MappingId)
                  .Set(v => Element.MappingId = v);
             // Read-only; shows the accepted data types, or Unknown when no mapping is selected.

@@ -411,7 +411,7 @@ namespace Zenranix.Modeler.Integration.View
             var outputGroup = responseGroup.AddGroupBox("Output");
             storeInVariablePart.CollectControls(outputGroup, group =>
             {
-                group.AddIdentifierSelector<DomainModels.EntityIdentifier, Zenranix.Modeler.DomainModels.IEntity>(action, "Type",
+                group.AddIdentifierSelector<Zenranix.Modeler.DomainModels.EntityIdentifier, Zenranix.Modeler.DomainModels.IEntity>(action, "Type",
                         e => SelectFileDocumentSpecialization())
                     .Get(() => action.ResultHandling.VariableDataType.EntityId)
                     .Set(v => action.ResultHandling.VariableDataType = DataType.Object(v));
