@@ -88,7 +88,7 @@ namespace Zenranix.Modeler.Integration.View
 		/// </summary>
 		public override bool OnOKPressed()
 		{
-			IResult result = this.storeInVariablePart.OnOKPressed();
+			Result result = this.storeInVariablePart.OnOKPressed();
 			return !ResultUtil.ShowErrorDialog(result);
 		}
 	}

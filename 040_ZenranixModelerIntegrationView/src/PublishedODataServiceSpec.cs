@@ -58,7 +58,7 @@ namespace Zenranix.Modeler.Integration.View
             // Both options are read once at construction, so changing them later has no effect on
             // an open editor.
             publishBaseTypeFlagSpecified = optionProvider.Options.IsOptionSpecified<EnableODataBaseTypePublish>();
-            enableOData4 = optionProvider.Options.IsOptionSpecified<PublishOData4>();
+            enableOData4 = optionProvider.Options.IsOptionSpecified<EnableOData4>();
         }
 
         public override void CollectControls(IGroup grp, IUIFrameworkControl control)

@@ -49,12 +49,12 @@ namespace Zenranix.Modeler.Integration.View.DataHub
 			this.alwaysShowEnvironmentName = alwaysShowEnvironmentName;
 
 			ServiceSupport = serviceSupport;
-			// The entry is disabled only when support says NeedsUpdate; no support info or any
-			// other level keeps it enabled.
-			Enabled = serviceSupport == null || serviceSupport.SupportLevel != SupportLevel.NeedsUpdate;
-			// Gray info icon when there is no support info or the level is NoSupport; every other
-			// level, NeedsUpdate included, gets the orange critical icon.
-			InfoIcon = serviceSupport == null || serviceSupport.SupportLevel == SupportLevel.NoSupport ? EtoIcons.InformationGray : EtoIcons.CriticalOrange;
+			// The entry is disabled only when the service is not supported (level None); no support
+			// info or any other level keeps it enabled.
+			Enabled = serviceSupport == null || serviceSupport.SupportLevel != SupportLevel.None;
+			// Gray info icon when there is no support info or the service is not supported; a
+			// partly supported service gets the orange critical icon.
+			InfoIcon = serviceSupport == null || serviceSupport.SupportLevel == SupportLevel.None ? EtoIcons.InformationGray : EtoIcons.CriticalOrange;
 
 			// Created after InfoIcon is set so the button gets the final icon; visibility starts
 			// from ServiceInfoButtonVisible, which is still false here.
