@@ -58,7 +58,7 @@ namespace Zenranix.Modeler.Integration.View
             // Both options are read once at construction, so changing them later has no effect on
             // an open editor.
             publishBaseTypeFlagSpecified = optionProvider.Options.IsOptionSpecified<EnableODataBaseTypePublish>();
-            enableOData4 = optionProvider.Options.IsOptionSpecified<PublishOData4>();
+            enableOData4 = optionProvider.Options.IsOptionSpecified<EnableOData4>();
         }
 
         public override void CollectControls(IGroup grp, IUIFrameworkControl control)
@@ -275,7 +275,7 @@ namespace Zenranix.Modeler.Integration.View
             // The HttpRequest parameter is skipped when matching microflow signatures, so a
             // microflow taking it still qualifies. The microflow must return a User.
             var argumentsToSkip = new List<NameAndType> { new NameAndType("HttpRequest", SystemModuleDataTypes.HttpRequestType) };
-            return CommonSelectors.SelectMicroflow(service, currentMicroflow, argumentsToSkip, SystemModuleDataTypes.UserType, ModuleCategory.Logic);
+            return CommonSelectors.SelectMicroflow(service, currentMicroflow, argumentsToSkip, SystemModuleDataTypes.UserType);
         }
 
         private void EditServiceName()

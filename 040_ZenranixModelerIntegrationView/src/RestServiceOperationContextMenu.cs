@@ -37,8 +37,8 @@ namespace Zenranix.Modeler.Integration.View
 		/// </summary>
 		protected override IEnumerable<PublishedRestServiceOperation> FindOperations(IMicroflow microflow)
 		{
-			return (from module in microflow.GetProject().GetModules(ModuleCategory.PublishedRestServices)
-					from service in module.GetDocuments<PublishedRestService>(recursive: false)
+			return (from module in microflow.GetProject().GetModules(ModuleCategory.All)
+					from service in module.GetDocuments(recursive: false).OfType<PublishedRestService>()
 					from resource in service.Resources
 					from operation in resource.Operations
 					where operation.Microflow == microflow

@@ -26,7 +26,7 @@ namespace Zenranix.Modeler.DataBroker.Deployment {
 		private static ConsumedDependency CreateConsumedDependency(ConsumedKafkaService consumedKafkaService) {
 			var dependency = new ConsumedDependency {
 				Name = consumedKafkaService.Name,
-				ServiceType = ServiceType.Kafka_1_0,
+				ServiceType = ServiceType.Kafka,
 				Version = consumedKafkaService.Version,
 				Constant = consumedKafkaService.BrokerUrlId.FullName,
 			};
@@ -41,7 +41,7 @@ namespace Zenranix.Modeler.DataBroker.Deployment {
 		/// source document is this service.
 		/// </summary>
 		private static IEnumerable<PublishedItem> CreateUsageInformationFromConsumedEntities(ConsumedKafkaService consumedKafkaService) {
-			return consumedKafkaService.GetProject().GetModules(ModuleCategory.UserModule)
+			return consumedKafkaService.GetProject().GetModules(ModuleCategory.User)
 				.SelectMany(module => module.DomainModel.Entities)
 				.Where(entity => {
 					if(entity.IsRemote == false) return false;
