@@ -10,6 +10,7 @@ using Zenranix.Modeler.EditActions;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.Utility;
 using Size = System.Drawing.Size;
+using HorizontalAlignment = Eto.Forms.HorizontalAlignment;
 
 namespace Zenranix.Modeler.TabbedEditors
 {

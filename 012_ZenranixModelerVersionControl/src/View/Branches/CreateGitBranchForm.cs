@@ -2,6 +2,7 @@ using Zenranix.Common;
 using Zenranix.Modeler.Core.VersionControl.Operations.Results;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.VersionControl.Branches;
 using Zenranix.Modeler.VersionControl.View.Properties;
 using static Zenranix.Modeler.Utility.Validation;
 

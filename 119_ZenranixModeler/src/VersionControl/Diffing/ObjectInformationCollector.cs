@@ -45,7 +45,7 @@ namespace Zenranix.Modeler.VersionControl.Diffing
                             containerPropertyName,
                             containerPropertyIndex,
                             IsSelectableElement(obj),
-                            baseDictionary.ContainsKey(obj.ID) ? ObjectInfoState.StillThere : ObjectInfoState.New);
+                            baseDictionary.ContainsKey(obj.ID) ? ObjectInfoState.StillThere : ObjectInfoState.Created);
                 });
 
             // The base version is visited second and only adds missing IDs, so an object in both

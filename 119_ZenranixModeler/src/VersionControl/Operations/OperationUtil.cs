@@ -79,7 +79,7 @@ namespace Zenranix.Modeler.VersionControl.Operations
         case SvnNodeKind.None:
           return ChangeKind.None;
         case SvnNodeKind.Unknown:
-          return ChangeKind.Unknown;
+          return ChangeKind.Other;
         default:
           throw new ArgumentOutOfRangeException(nameof (svnNodeKind), (object) svnNodeKind, (string) null);
       }
