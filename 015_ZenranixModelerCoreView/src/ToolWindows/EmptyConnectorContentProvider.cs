@@ -2,6 +2,7 @@ using System;
 using Eto.Forms;
 using Zenranix.Modeler.Common.Editors;
 using Zenranix.Modeler.Utility;
+using NoConnectorData = Zenranix.Modeler.Common.NoConnectorData;
 
 namespace Zenranix.Modeler.Core.View.ToolWindows
 {

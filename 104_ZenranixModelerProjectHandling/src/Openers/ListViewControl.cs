@@ -11,6 +11,9 @@ using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.ProjectHandling.Openers
 {
+    // the theming bitmaps, not the namespace Zenranix.Modeler.Images of the enclosing namespace
+    using Images = Zenranix.Modeler.Theming.Images;
+
 	/// <summary>
 	/// Each data item is wrapped in a styled Panel whose DataContext is the item. Clicking selects
 	/// it and clicking the selected one again clears the selection.

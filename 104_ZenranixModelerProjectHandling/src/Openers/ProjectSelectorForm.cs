@@ -12,6 +12,9 @@ using Zenranix.Modeler.Theming;
 
 namespace Zenranix.Modeler.ProjectHandling.Openers
 {
+    // the theming bitmaps, not the namespace Zenranix.Modeler.Images of the enclosing namespace
+    using Images = Zenranix.Modeler.Theming.Images;
+
 	/// <summary>
 	/// Start window that lists the user's apps and offers the app actions. It performs no action
 	/// itself: each button raises one of the On... callbacks, and an unset callback makes that
@@ -207,7 +210,7 @@ namespace Zenranix.Modeler.ProjectHandling.Openers
 		{
 			// Centers the window on the working area of the current screen, which excludes areas
 			// such as the taskbar.
-			Location = Rectangle.FromCenter(Screen.WorkingArea.Center, ClientSize).Location;
+			Location = Rectangle.FromCenter(Point.Round(Screen.WorkingArea.Center), ClientSize).Location;
 		}
 
 		/// <summary>
