@@ -357,5 +357,53 @@ namespace Zenranix.Modeler.VersionControl.Properties
 				return ResourceManager.GetString("UpdateStepTitle", resourceCulture);
 			}
 		}
+		
+		internal static string FetchAfterStudioReadDescription {
+			get {
+				return ResourceManager.GetString("FetchAfterStudioReadDescription", resourceCulture);
+			}
+		}
+		
+		internal static string FetchAfterStudioReadTitle {
+			get {
+				return ResourceManager.GetString("FetchAfterStudioReadTitle", resourceCulture);
+			}
+		}
+		
+		internal static string FinishStudioSyncStepDescription {
+			get {
+				return ResourceManager.GetString("FinishStudioSyncStepDescription", resourceCulture);
+			}
+		}
+		
+		internal static string FinishStudioSyncStepTitle {
+			get {
+				return ResourceManager.GetString("FinishStudioSyncStepTitle", resourceCulture);
+			}
+		}
+		
+		internal static string RetrieveWebModelerChangesDuringMergeFailed {
+			get {
+				return ResourceManager.GetString("RetrieveWebModelerChangesDuringMergeFailed", resourceCulture);
+			}
+		}
+		
+		internal static string RetrieveWebModelerChangesDuringMergeOperationInProgressFailed {
+			get {
+				return ResourceManager.GetString("RetrieveWebModelerChangesDuringMergeOperationInProgressFailed", resourceCulture);
+			}
+		}
+		
+		internal static string RetrieveWebModelerChangesStepDescription {
+			get {
+				return ResourceManager.GetString("RetrieveWebModelerChangesStepDescription", resourceCulture);
+			}
+		}
+		
+		internal static string RetrieveWebModelerChangesStepTitle {
+			get {
+				return ResourceManager.GetString("RetrieveWebModelerChangesStepTitle", resourceCulture);
+			}
+		}
 	}
 }
