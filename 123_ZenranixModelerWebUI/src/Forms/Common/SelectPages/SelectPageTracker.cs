@@ -40,7 +40,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Common.SelectPages
 			{
 				return false;
 			}
-			return pageIdentifiers.Contains(widget.GetForm().Identifier);
+			return widget.GetDocument() is Page page && pageIdentifiers.Contains(page.Identifier);
 		}
 
 		public void Check(IProject project, ProjectChanges changes, IProblems problems, CancellationToken cancellationToken)
