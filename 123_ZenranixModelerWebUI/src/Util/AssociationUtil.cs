@@ -28,7 +28,7 @@ namespace Zenranix.Modeler.WebUI.Util
         public static Result IsValidOneWayNavigability(this IAssociation association, IEntity parent, IEntity child)
         {
             // Only one-way associations are restricted; any other navigability always succeeds.
-            if (association.Capabilities.Navigability == Navigability.OneWay)
+            if (association.Capabilities.Navigability == Navigability.ParentToChild)
             {
                 // The parent and child must match the association's own parent and child exactly,
                 // so a one-way association cannot be traversed in reverse.

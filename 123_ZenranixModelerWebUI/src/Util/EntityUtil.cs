@@ -21,7 +21,7 @@ namespace Zenranix.Modeler.WebUI.Util
         public static bool CanCreateLocally(this IEntity entity)
         {
             return !entity.Persistable &&
-                entity.EventHandlers.All(evtHandler => evtHandler.Event != EventHandlerEvent.Create) &&
+                entity.EventHandlers.All(evtHandler => evtHandler.Event != EventType.Create) &&
                 !entity.Attributes.Any(attr => attr.IsCalculated) &&
                 !entity.GeneralizationBase.HasChangedDate &&
                 !entity.GeneralizationBase.HasOwner &&
