@@ -117,7 +117,7 @@ namespace Zenranix.Modeler.Integration
 				return Result.Failure("URL '{0}' is invalid. Make sure that you have added the http:// or https:// prefix.", baseUrl);
 			}
 
-			if (!ServiceLocator.ObsoleteResolve<IUriValidator>().IsAllowed(baseUrl, requireAbsolute: true))
+			if (!ServiceLocator.ObsoleteResolve<IUriValidator>().IsAllowed(baseUrl, allowHttp: true, allowHttps: true, allowFile: false))
 			{
 				return Result.Failure("URL '{0}' is invalid. Example 'https://www.example.com'", baseUrl);
 			}

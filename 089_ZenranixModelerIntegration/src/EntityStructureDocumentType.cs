@@ -79,7 +79,7 @@ namespace Zenranix.Modeler.Integration
         protected override Control CreateEditor(EntityStructure entityStructure)
         {
             var parameters = new ViewParameters();
-            parameters.AddParameter<EntityStructure>("EntityStructure", entityStructure);
+            parameters.AddParameter("EntityStructure", entityStructure);
             return (Control) ViewFactory.CreateView(ViewType.EntityStructureEditor, parameters);
         }
     }

@@ -239,7 +239,7 @@ namespace Zenranix.Modeler.Integration
             // the schema to be there after the compilation.
             if (!schemaSet.Contains("http://schemas.xmlsoap.org/soap/encoding/"))
             {
-                schemaSet.AddIgnoreDtd(null, Resources.Soap_encoding_xsd);
+                schemaSet.AddIgnoreDtd(null, Resources.Soap_encoding_xsd, "http://schemas.xmlsoap.org/soap/encoding/");
             }
 
             schemaSet.AddStandardXmlNamespaces();
@@ -262,7 +262,7 @@ namespace Zenranix.Modeler.Integration
                 yield return cert;
             }
 
-            foreach (var cert in projectCertificates.Where(c => c.Type == CertificateType.File))
+            foreach (var cert in projectCertificates.Where(c => c.Type == CertificateType.Client))
             {
                 yield return cert.GetCertificate();
             }

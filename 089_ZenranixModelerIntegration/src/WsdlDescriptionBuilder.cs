@@ -77,7 +77,7 @@ namespace Zenranix.Modeler.Integration
 
         // Every style other than Rpc, including an unset style, is treated as Document.
         var style = soapBinding.Style == SoapBindingStyle.Rpc
-          ? SoapStyle.RpcEncoded
+          ? SoapStyle.Rpc
           : SoapStyle.Document;
 
         // An empty transport gets its own message. Both this check and the next one skip the
