@@ -32,7 +32,7 @@ namespace Zenranix.Modeler.Integration
                     {
                         // With no schema entity or no matching attribute, the remote type is set
                         // to null, overwriting any value already stored.
-                        ISchemaAttribute schemaAttribute = (schemaEntity != null) ? schemaEntity.Attributes.FirstOrDefault( ( ISchemaAttribute attr ) => attr.RemoteName == part.Name ) : null;
+                        var schemaAttribute = (schemaEntity != null) ? schemaEntity.Attributes.FirstOrDefault( attr => attr.RemoteName == part.Name ) : null;
                         part.RemoteType = schemaAttribute == null ? (string)null : schemaAttribute.OriginalType;
                         // Each part is passed to FixIDs after it changes.
                         FixIDs( part );
