@@ -140,7 +140,7 @@ namespace Zenranix.Modeler.Integration
             // is resolved in its module context.
             module.AddDocument(microflow, true, true);
 
-            new Postprocessor().Postprocess(microflow);
+            Zenranix.Modeler.Projects.Postprocessing.Postprocessor.PostprocessElementTreeStatic(microflow);
             return microflow;
         }
 

@@ -35,7 +35,7 @@ namespace Zenranix.Modeler.Integration
                     // The first translation supplies the fallback caption; with no translations
                     // the value name is used.
                     string caption = enumerationValue.Translations.FirstOrDefault()?.Caption ?? enumerationValue.Name;
-                    EnumerationValue mpEnumerationValue = new EnumerationValue(enumeration, enumerationValue.Name, caption);
+                    EnumerationValue mpEnumerationValue = new EnumerationValue(enumeration, enumerationValue.Name, caption, defaultLanguageCode);
                     foreach (MsdText msdText in enumerationValue.Translations)
                     {
                         mpEnumerationValue.CaptionText.Set(msdText.LanguageCode, msdText.Caption);
@@ -86,7 +86,7 @@ namespace Zenranix.Modeler.Integration
             if (array.Length == 0) return null;
 
             Image image = Image.FromStream(new MemoryStream(array));
-            MxImage mxImage = new MxImage(collection, name, image);
+            MxImage mxImage = new MxImage(collection, name, array, Zenranix.Modeler.Images.MxImageFormatProvider.GetImageFormat(array));
             collection.AddImage(mxImage);
             return mxImage.Identifier;
         }
@@ -122,7 +122,7 @@ namespace Zenranix.Modeler.Integration
             expressionBuilder.Append("empty");
             // The end event comes from Init, so Init must run before the return value is set.
             microflow.ObjectCollection.Objects.OfType<EndEvent>().First().ReturnValue = MicroflowExpression.FromString(expressionBuilder.ToString());
-            new Postprocessor().Postprocess(microflow);
+            Zenranix.Modeler.Projects.Postprocessing.Postprocessor.PostprocessElementTreeStatic(microflow);
         }
 
         /// <summary>
@@ -147,7 +147,7 @@ namespace Zenranix.Modeler.Integration
             }
             expressionBuilder.Append("empty");
             microflow.ObjectCollection.Objects.OfType<EndEvent>().First().ReturnValue = MicroflowExpression.FromString(expressionBuilder.ToString());
-            new Postprocessor().Postprocess(microflow);
+            Zenranix.Modeler.Projects.Postprocessing.Postprocessor.PostprocessElementTreeStatic(microflow);
         }
     }
 }

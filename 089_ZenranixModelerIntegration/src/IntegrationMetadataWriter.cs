@@ -27,9 +27,9 @@ namespace Zenranix.Modeler.Integration
             // documentation endpoints always start disabled.
             WriteRequestHandler(writer, "/ws/", project.GetDocuments<IPublishedServiceBase>(false, false).Any(), false);
             WriteRequestHandler(writer, "/ws-doc/", false, false);
-            WriteRequestHandler(writer, "/rest/", project.GetDocuments<IPublishedRestService>(false, false).Any(), false);
+            WriteRequestHandler(writer, "/rest/", project.GetDocuments<PublishedRestService>(false, false).Any(), false);
             WriteRequestHandler(writer, "/rest-doc/", false, false);
-            WriteRequestHandler(writer, "/odata/", project.GetDocuments<IPublishedOdataService>(false, false).Any(), false);
+            WriteRequestHandler(writer, "/odata/", project.GetDocuments<IPublishedODataService>(false, false).Any(), false);
             WriteRequestHandler(writer, "/odata-doc/", false, false);
             // These three take the default isEnabled of true, so they start enabled whatever the
             // project holds. Every handler here is written with MatchExactly false.
