@@ -16,7 +16,8 @@ namespace Zenranix.Modeler.DataBroker
 				&& source.HasRemoteZenranixIdAttribute
 				&& !source.HasLocalZenranixIdAttribute)
 			{
-				SchemaHelpers.CreateAttribute(source.RemoteZenranixIdAttribute, entity, source, ZENRANIX_ID_NAME_IN_CONSUMED_ENTITY);
+				Zenranix.Modeler.Utility.DIContainer.ServiceLocator.Resolve<IExternalEntityCreatorFactory>().Create(entity)
+					?.CreateAttribute(source.RemoteZenranixIdAttribute, entity, source, ZENRANIX_ID_NAME_IN_CONSUMED_ENTITY);
 			}
 		}
 	}

@@ -128,7 +128,9 @@ namespace Zenranix.Modeler.DataBroker.View {
 			info.ReportMessage("Creating entity…");
 
 			// Returns success without adding anything when the schema has no entity of this name.
-			DomainModels.IEntity entity = consumedService.Schema.Entities.FirstOrDefault(se => se.Name == entitySourceInfo.EntityName)?.CreateEntity(domainModel, consumedService);
+			var schemaEntity = consumedService.Schema.Entities.FirstOrDefault(se => se.Name == entitySourceInfo.EntityName);
+			DomainModels.IEntity entity = schemaEntity == null ? null
+				: Zenranix.Modeler.Utility.DIContainer.ServiceLocator.Resolve<IExternalEntityCreatorFactory>().Create(consumedService).CreateEntity(schemaEntity, domainModel);
 			if (entity == null) return Result.Success();
 
 			// Adds the ID attribute before the entity is placed and added to the model.
