@@ -245,7 +245,7 @@ namespace Zenranix.Modeler.Core.View.TabbedEditors
             var highlighted = "";
             // Passes the highlighted text out only when the single selected object is an
             // IConnectorTarget; otherwise it stays empty.
-            var  highlightNodes = (Selection.GetSingle() as IConnectorTarget)?.GetConnectorNodes(out highlighted);
+            var  highlightNodes = (Selection.GetSingle() as IConnectorTarget)?.GetConnectorNodes(ref highlighted);
             if (highlightNodes != null)
             {
                 return new TreeConnectorData(highlightNodes);

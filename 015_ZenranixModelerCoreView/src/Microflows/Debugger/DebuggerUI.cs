@@ -8,6 +8,7 @@ using Zenranix.Modeler.Main;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Microflows.Debugger;
 using Zenranix.Modeler.Runners;
+using Zenranix.Modeler.RuntimeConnector;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.UIFramework.Progress;
 using Zenranix.Modeler.Utility;

@@ -4,6 +4,7 @@ using Eto.Drawing;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Common.Editors;
 using Zenranix.Modeler.Properties;
+using Zenranix.Modeler.Core.View;
 using Zenranix.Modeler.Core.View.DomainModels;
 
 namespace Zenranix.Modeler.DomainModels
