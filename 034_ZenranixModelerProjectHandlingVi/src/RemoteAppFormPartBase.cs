@@ -11,6 +11,7 @@ using Zenranix.Modeler.Utility.Logging;
 using Zenranix.Modeler.VersionControl;
 using Zenranix.Modeler.VersionControl.Branches;
 using Zenranix.Modeler.VersionControl.Api;
+using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
 
 namespace Zenranix.Modeler.ProjectHandling.View.Openers
 {
