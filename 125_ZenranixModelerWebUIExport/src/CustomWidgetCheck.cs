@@ -34,9 +34,9 @@ public class CustomWidgetCheck : IProjectCheck
 
 	public void Check(IProject project, ProjectChanges changes, IProblems problems, CancellationToken cancellationToken)
 	{
-		IEnumerable<Page> pages = ProjectUtil.GetDocuments<Page>(project, ModuleTypeFilter.MyModule | ModuleTypeFilter.RegularModule, AppStoreModuleFilter.AppStoreModule | AppStoreModuleFilter.NonAppStoreModule, false);
-		IEnumerable<PageTemplate> pageTemplates = ProjectUtil.GetDocuments<PageTemplate>(project, ModuleTypeFilter.MyModule | ModuleTypeFilter.RegularModule, AppStoreModuleFilter.AppStoreModule | AppStoreModuleFilter.NonAppStoreModule, false);
-		IEnumerable<BuildingBlock> buildingBlocks = ProjectUtil.GetDocuments<BuildingBlock>(project, ModuleTypeFilter.MyModule | ModuleTypeFilter.RegularModule, AppStoreModuleFilter.AppStoreModule | AppStoreModuleFilter.NonAppStoreModule, false);
+		IEnumerable<Page> pages = ProjectUtil.GetDocuments<Page>(project, ModuleTypeFilter.SourceOrProtected, AppStoreModuleFilter.Both, false);
+		IEnumerable<PageTemplate> pageTemplates = ProjectUtil.GetDocuments<PageTemplate>(project, ModuleTypeFilter.SourceOrProtected, AppStoreModuleFilter.Both, false);
+		IEnumerable<BuildingBlock> buildingBlocks = ProjectUtil.GetDocuments<BuildingBlock>(project, ModuleTypeFilter.SourceOrProtected, AppStoreModuleFilter.Both, false);
 		HashSet<FormBase> visited = new HashSet<FormBase>();
 		// The ToSet call runs the page walk now, so every layout and snippet reached from a page
 		// is in visited before templates and building blocks are walked. Those are then skipped

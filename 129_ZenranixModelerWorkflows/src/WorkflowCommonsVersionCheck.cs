@@ -22,7 +22,7 @@ namespace Zenranix.Modeler.Workflows
 			// Only an installed content module named exactly "WorkflowCommons" is checked; without
 			// one there is nothing to report.
 			var workflowCommons = project
-				.GetModules(ModuleTypeFilter.ContentModules, AppStoreModuleFilter.Installed)
+				.GetModules(ModuleTypeFilter.All, AppStoreModuleFilter.Both)
 				.FirstOrDefault(m => m.Name == "WorkflowCommons");
 
 			if (workflowCommons == null)

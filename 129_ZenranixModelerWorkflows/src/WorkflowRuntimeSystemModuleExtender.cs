@@ -142,7 +142,7 @@ public class WorkflowRuntimeSystemModuleExtender : SystemModuleExtender, IRuntim
 		AddAttribute(entity, "OutcomeModelGUID", new StringAttributeType(null, 36), "c39dca31-4f4a-4e52-a633-aa7840fd0894");
 		// Only this link to the workflow instance gets an explicit delete behaviour. The other
 		// associations keep what AddAssociation gives them.
-		AddAssociation(domainModel, "WorkflowActivity_Workflow", "ef863cc9-2d20-4a74-af65-0320a76b6a10", entity, workflowInstanceEntity, AssociationType.Reference, AssociationOwner.Default).DeleteBehavior = new AssociationDeleteBehavior(null, DeletingBehavior.DeleteMeButKeepReferences, DeletingBehavior.Default, true);
+		AddAssociation(domainModel, "WorkflowActivity_Workflow", "ef863cc9-2d20-4a74-af65-0320a76b6a10", entity, workflowInstanceEntity, AssociationType.Reference, AssociationOwner.Default).DeleteBehavior = new AssociationDeleteBehavior(null, DeletingBehavior.DeleteMeButKeepReferences, DeletingBehavior.DeleteMeButKeepReferences, true);
 		AddAssociation(domainModel, "WorkflowActivity_WorkflowUserTask", "aaebf783-447c-4386-ba25-969132aa6f7c", entity, workflowUserTaskEntity, AssociationType.Reference, AssociationOwner.Default);
 		// This is a self reference set: one activity can point at several earlier activities of
 		// the same entity.
@@ -169,7 +169,7 @@ public class WorkflowRuntimeSystemModuleExtender : SystemModuleExtender, IRuntim
 		AddAttribute(entity, "Time", new DateTimeAttributeType(null), "9c9b1db9-e8ff-4192-b11d-4127162aa51a");
 		// This changes only the child side of the delete behaviour AddAssociation returned,
 		// leaving the rest of it as created.
-		AddAssociation(domainModel, WorkflowModuleIdentifiers.WorkflowActivityUserTaskOutcomeToWorkflowActivity.Name, "9ce50251-ec5a-46d0-ba7e-cb91876078f0", entity, workflowActivityInstanceEntity, AssociationType.Reference, AssociationOwner.Default).DeleteBehavior.ChildDeleteBehavior = DeletingBehavior.Default;
+		AddAssociation(domainModel, WorkflowModuleIdentifiers.WorkflowActivityUserTaskOutcomeToWorkflowActivity.Name, "9ce50251-ec5a-46d0-ba7e-cb91876078f0", entity, workflowActivityInstanceEntity, AssociationType.Reference, AssociationOwner.Default).DeleteBehavior.ChildDeleteBehavior = DeletingBehavior.DeleteMeButKeepReferences;
 		AddAssociation(domainModel, WorkflowModuleIdentifiers.WorkflowActivityUserTaskOutcomeToUser.Name, "69f85619-f30b-427c-adb1-7be7ce8cc3dd", entity, userEntity, AssociationType.Reference, AssociationOwner.Default);
 	}
 
@@ -196,18 +196,17 @@ public class WorkflowRuntimeSystemModuleExtender : SystemModuleExtender, IRuntim
 
 	private static void CreateQueues(IModule systemModule, WorkflowsProjectSettingsPart workflowProjectSettings)
 	{
-		// The parallelism setting becomes the text of an expression. For example, a setting of 4
-		// yields the expression "4".
+		// The queues take the parallelism settings of the workflow project settings.
 		Queue workflowQueue = new Queue(systemModule, WorkflowModuleIdentifiers.WorkflowQueue.Name);
 		workflowQueue.Config = new BasicQueueConfig(workflowQueue)
 		{
-			ParallelismExpression = MicroflowExpression.FromString(workflowProjectSettings.WorkflowEngineParallelism.ToString())
+			Parallelism = workflowProjectSettings.WorkflowEngineParallelism
 		};
 
 		Queue defaultTaskQueue = new Queue(systemModule, WorkflowModuleIdentifiers.DefaultTaskQueue.Name);
 		defaultTaskQueue.Config = new BasicQueueConfig(defaultTaskQueue)
 		{
-			ParallelismExpression = MicroflowExpression.FromString(workflowProjectSettings.DefaultTaskParallelism.ToString())
+			Parallelism = workflowProjectSettings.DefaultTaskParallelism
 		};
 
 		// The ids are set to fixed values after construction and before AddDocument, so both

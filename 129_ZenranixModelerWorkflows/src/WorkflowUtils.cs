@@ -283,7 +283,12 @@ namespace Zenranix.Modeler.Workflows
 		{
 			var existingValues = task.Outcomes.Select((Zenranix.Modeler.Workflows.Model.UserTaskOutcome o) => o.Value).ToList();
 			// The base name is "Outcome", with a space as the separator before any number.
-			return Zenranix.Modeler.Common.NameUtil.GetUniqueName("Outcome", null, existingValues.ToSet(), " ");
+			var value = "Outcome";
+			for (var number = 1; existingValues.Contains(value); number++)
+			{
+				value = "Outcome " + number;
+			}
+			return value;
 		}
 
 		internal static void GenerateOutcomes(this Zenranix.Modeler.Workflows.Model.ConditionOutcomeActivity activity)
@@ -704,7 +709,7 @@ namespace Zenranix.Modeler.Workflows
 			// Outside a workflow, no names are taken.
 			HashSet<string> takenNames = (workflow?.GetAllStorageObjects<Zenranix.Modeler.Common.INamedDocumentObject>().Where((Zenranix.Modeler.Common.INamedDocumentObject e) => e != activity).Select((Zenranix.Modeler.Common.INamedDocumentObject o) => o.Name).ToSet<string>()) ?? new HashSet<string>();
 			string oldName = activity.Name;
-			string newName = Zenranix.Modeler.Common.NameUtil.GetUniqueName(activity, activity.GetNamePrefix(), takenNames, "");
+			string newName = Zenranix.Modeler.Common.NameUtil.GetUniqueName(activity, activity.GetNamePrefix(), takenNames);
 			// References are rewritten only when the name actually changed.
 			if (oldName == newName)
 			{
@@ -739,9 +744,9 @@ namespace Zenranix.Modeler.Workflows
 		{
 			// Picks the first page variable that can be used as a user task. If there is none, the
 			// result is empty.
-			string variable = (from pair in new Zenranix.Modeler.WebUI.Forms.ConditionSettings.ConditionalVisibilitySettings(subject).GetExpressionContext().Variables
-				where pair.Value.Value.Type.CanBeUsedAs(subject, Zenranix.Modeler.Workflows.MicroflowActions.WorkflowDataTypes.UserTask)
-				select pair).FirstOrDefault<System.Collections.Generic.KeyValuePair<string, Zenranix.Modeler.Utility.Option<Zenranix.Modeler.WebUI.Pages.PageVariable>>>().Key;
+			string variable = (from pageVariable in Zenranix.Modeler.WebUI.Pages.PageVariable.GetAllAvailable(subject, null)
+				where pageVariable.Type.CanBeUsedAs(subject, Zenranix.Modeler.Workflows.MicroflowActions.WorkflowDataTypes.UserTask)
+				select pageVariable.Name).FirstOrDefault();
 			return Option.From<string>(variable);
 		}
 

@@ -459,10 +459,10 @@ namespace Zenranix.Modeler.WebUI.Gui.WebPageEditors
                 // NamedDocument is tested first, so documents take the document rename path even
                 // if they are also named elements.
                 case NamedDocument namedElement:
-                    return namedElement.Rename(ActionMode.UserAction, newName);
+                    return namedElement.Rename(ActionMode.CheckAndDo, newName);
 
                 case INamedElement namedStorageObject:
-                    return NamedElementUtil.RefactorRename(namedStorageObject, ActionMode.UserAction, newName);
+                    return NamedElementUtil.RefactorRename(namedStorageObject, ActionMode.CheckAndDo, newName);
 
                 default:
                     throw new ArgumentException("Renaming of " + Description.Type(element) + " is not yet supported");

@@ -13,7 +13,7 @@ namespace Zenranix.Modeler.WebUI.Gui.WebPageEditors
 	{
 		protected override bool Rename(INamedElement element, string newName)
 		{
-			return element.RefactorRename(ActionMode.Full, newName);
+			return NamedElementUtil.RefactorRename(element, ActionMode.CheckAndDo, newName);
 		}
 	}
 }

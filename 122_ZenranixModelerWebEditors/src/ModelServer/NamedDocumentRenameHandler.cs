@@ -9,7 +9,7 @@ namespace Zenranix.Modeler.WebEditors.ModelServer
     {
         protected override bool Rename(NamedDocument element, string newName)
         {
-            return element.Rename(ActionMode.CreateConflictIfRenamingCreatedDocument, newName, true);
+            return element.Rename(ActionMode.CheckAndDo, newName, true);
         }
     }
 }

@@ -195,7 +195,7 @@ namespace Zenranix.Modeler.WebUI.Export.Native
 			string indexfile = Path.Combine(NativeUILocations.GetDeploymentDirectory(project), "index.js");
 			var defaultProfile = project.GetNavigation().NativeProfiles.First();
 			// True when any app-store module has a constant whose name contains "WithoutStack".
-			bool ShowPoweredByZenranix = project.GetModules(ModuleTypeFilter.UserAndCompatibleStoreModules, AppStoreModuleFilter.AppStoreModulesOnly)
+			bool ShowPoweredByZenranix = project.GetModules(ModuleTypeFilter.SourceOrProtected, AppStoreModuleFilter.FromAppStore)
 								 .Select(module => module.GetDocuments<IConstant>(false).Any(constant => constant.Name.Contains("WithoutStack")))
 								 .Any(hasConstant => hasConstant);
 

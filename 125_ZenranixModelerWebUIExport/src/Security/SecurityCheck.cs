@@ -43,8 +43,8 @@ namespace Zenranix.Modeler.WebUI.Export.Security
             var navigation = project.GetNavigation();
             // Only pages and microflows with a URL are reachable by address, so only those are
             // visited.
-            var pages = project.GetDocuments<Page>(ModuleTypeFilter.WithoutSystem, AppStoreModuleFilter.IncludeFromAppStore).Where(page => page.Url.Length > 0).ToList();
-            var microflows = project.GetDocuments<Microflow>(ModuleTypeFilter.WithoutSystem, AppStoreModuleFilter.IncludeFromAppStore).Where(microflow => microflow.Url.Length > 0).ToList();
+            var pages = project.GetDocuments<Page>(ModuleTypeFilter.SourceOrProtected, AppStoreModuleFilter.Both).Where(page => page.Url.Length > 0).ToList();
+            var microflows = project.GetDocuments<Microflow>(ModuleTypeFilter.SourceOrProtected, AppStoreModuleFilter.Both).Where(microflow => microflow.Url.Length > 0).ToList();
 
             foreach (var userRole in project.Security.UserRoles.Where(u => u.CheckSecurity))
             {

@@ -262,7 +262,7 @@ namespace Zenranix.Modeler.WebUI.Export.Web
         /// </summary>
         private bool ShouldEnableScopedSeleniumClasses(IProject project)
         {
-            return project.GetDocuments<Constant>(filter: ModuleTypeFilter.OnlySystem)
+            return project.GetDocuments<Constant>(ModuleTypeFilter.System)
                               .FirstOrDefault(c => c.Name == "EnableScopedSeleniumClasses" && c.DataType == DataType.Boolean)?.DefaultValue.ToLowerInvariant() == "true";
         }
 

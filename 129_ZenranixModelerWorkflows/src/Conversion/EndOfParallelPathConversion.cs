@@ -16,7 +16,7 @@ namespace Zenranix.Modeler.Workflows.Conversion {
 
 		public override void Convert(IProject project) {
 			// Same document scope as PersistentIdConversion, including system documents.
-			foreach (Workflow wf in project.GetDocuments<Workflow>(ModuleTypeFilter.UserModulesAndOthers, AppStoreModuleFilter.All, showSystemDocuments: true)) {
+			foreach (Workflow wf in project.GetDocuments<Workflow>(ModuleTypeFilter.All, AppStoreModuleFilter.All)) {
 				wf.GetAllStorageObjects<ParallelSplitActivity>().ForEach(AddEndOfParallelSplitPathActivity);
 				FixIDs(wf);
 			}

@@ -15,9 +15,9 @@ namespace Zenranix.Modeler.Workflows.Conversion {
 		public override string Name => "MicroflowLockAndUnlockWorkflowSelectionConversion";
 
 		public override void Convert(IProject project) {
-			// Uses the UserModules filter, which is narrower than the UserModulesAndOthers filter
-			// used by the workflow conversions.
-			foreach (Microflow mf in project.GetDocuments<Microflow>(ModuleTypeFilter.UserModules, AppStoreModuleFilter.All)) {
+			// Uses the user modules, which is narrower than the filter used by the workflow
+			// conversions.
+			foreach (Microflow mf in project.GetDocuments<Microflow>(ModuleTypeFilter.SourceOrProtected, AppStoreModuleFilter.All)) {
 				// The old identifier becomes a name selection. When no old identifier exists, the
 				// selection is set to null. OldWorkflowIdentifier itself is left as it is.
 				mf.GetAllStorageObjects<LockWorkflowAction>().ForEach(op => op.WorkflowSelection = (op.OldWorkflowIdentifier != null ? new WorkflowDefinitionNameSelection(op) { WorkflowId = op.OldWorkflowIdentifier } : null));

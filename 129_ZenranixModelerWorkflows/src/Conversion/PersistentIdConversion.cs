@@ -16,7 +16,7 @@ namespace Zenranix.Modeler.Workflows.Conversion {
 
 		public override void Convert(IProject project) {
 			// Covers all App Store modules and system documents as well as user modules.
-			foreach (Workflow wf in project.GetDocuments<Workflow>(ModuleTypeFilter.UserModulesAndOthers, AppStoreModuleFilter.All, showSystemDocuments: true)) {
+			foreach (Workflow wf in project.GetDocuments<Workflow>(ModuleTypeFilter.All, AppStoreModuleFilter.All)) {
 				UpdateId(wf);
 				// Nested objects get the same treatment as the workflow: PersistentId becomes
 				// equal to the current ID.

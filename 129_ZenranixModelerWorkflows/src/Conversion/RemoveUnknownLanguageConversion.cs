@@ -41,8 +41,8 @@ namespace Zenranix.Modeler.Workflows.Conversion
                     {
                         // Postprocess runs before the widget scan so the page's widget tree can be
                         // walked.
-                        ut.TaskPage.Value.Postprocess();
-                        foreach (ActionButton actionButton in ut.TaskPage.Value.GetAllWidgets<ActionButton>().Where(a => a.Action is SetTaskOutcomeClientAction && a.Caption.IsEmpty(activeLanguageCode)))
+                        Zenranix.Modeler.Projects.Postprocessing.Postprocessor.PostprocessElementTreeStatic(ut.TaskPage.Value);
+                        foreach (ActionButton actionButton in ut.TaskPage.Value.GetAllStorageObjects<ActionButton>().Where(a => a.Action is SetTaskOutcomeClientAction && a.Caption.IsEmpty(activeLanguageCode)))
                         {
                             // The caption becomes the outcome value, so a button for outcome
                             // "Approve" reads "Approve". The filter guarantees the cast succeeds.
@@ -65,7 +65,7 @@ namespace Zenranix.Modeler.Workflows.Conversion
                                                                 // fixes the full set before any translation is
                                                                 // deleted.
                                                                 TextOccurrences collection = new TextOccurrences(null);
-                                                                unit.CollectTexts(collection);
+                                                                Zenranix.Modeler.Texts.TextProviderUtil.CollectTexts(unit, collection);
                                                                 return collection.Occurrences;
                                                             })
                                                 .ToList();

@@ -61,7 +61,7 @@ namespace Zenranix.Modeler.Workflows.Conversion
 
             // Unlike the settings step, this covers every module type and passes true as the third
             // argument.
-            foreach (Model.Workflow wf in project.GetDocuments<Model.Workflow>(ModuleTypeFilter.Everything, AppStoreModuleFilter.Exclude, true))
+            foreach (Model.Workflow wf in project.GetDocuments<Model.Workflow>(ModuleTypeFilter.All, AppStoreModuleFilter.Exclude, true))
             {
                 if (wf.OldWorkflowOnStateChangeEvent != null)
                 {
@@ -174,9 +174,10 @@ For more information refer to the Zenranix 11 migration guide for workflows ({1}
             if (microflow is Microflow mf)
             {
                 // The note is placed at (0, -150) with a size of 500 by 250.
-                Zenranix.Modeler.Microflows.Annotation note = new Zenranix.Modeler.Microflows.Annotation(mf.ObjectCollection, new Location(0, -150), documentation)
+                Zenranix.Modeler.Microflows.Annotation note = new Zenranix.Modeler.Microflows.Annotation(mf.ObjectCollection, new Location(0, -150))
                 {
-                    Size = new Dimensions(500, 250)
+                    Caption = documentation,
+                    Size = new System.Drawing.Size(500, 250)
                 };
 
                 mf.ObjectCollection.AddMicroflowObject(note);

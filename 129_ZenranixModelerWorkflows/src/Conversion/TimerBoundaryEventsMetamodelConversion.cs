@@ -19,7 +19,7 @@ namespace Zenranix.Modeler.Workflows.Conversion
         public override void Convert(IProject project)
         {
             foreach (Model.Workflow workflow in project.GetDocuments<Model.Workflow>(
-                    ModuleTypeFilter.Everything,
+                    ModuleTypeFilter.All,
                     AppStoreModuleFilter.Exclude, true))
             {
                 // ToArray takes a snapshot, because replacing events changes the BoundaryEvents

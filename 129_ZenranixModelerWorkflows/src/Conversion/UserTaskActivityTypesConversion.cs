@@ -19,7 +19,7 @@ namespace Zenranix.Modeler.Workflows.Conversion
         public override void Convert(IProject project)
         {
             foreach (Model.Workflow workflow in project.GetDocuments<Model.Workflow>(
-                ModuleTypeFilter.Everything,
+                ModuleTypeFilter.All,
                 AppStoreModuleFilter.Exclude, true))
             {
                 // The snapshot is processed in reverse order; ToArray keeps the loop valid while

@@ -25,7 +25,7 @@ namespace Zenranix.Modeler.Workflows.Conversion
             // Only documents matching the SystemModule filter are visited, and app store modules
             // are excluded.
             foreach (Model.Workflow workflow in project.GetDocuments<Model.Workflow>(
-                ModuleTypeFilter.Nothing | ModuleTypeFilter.SystemModule,
+                ModuleTypeFilter.System,
                 AppStoreModuleFilter.Exclude, false))
             {
                 foreach (OldUserTask oldUserTask in workflow.GetAllStorageObjects<OldUserTask>())
@@ -37,7 +37,7 @@ namespace Zenranix.Modeler.Workflows.Conversion
                     {
                         // GetUniqueName is given the names already used, so two outcomes with the
                         // same caption get distinct values.
-                        var name = NameUtil.GetUniqueName(outcome.OldCaption, null, savedOutcomes);
+                        var name = Zenranix.Modeler.Utility.StringUtil.GetUniqueName(outcome.OldCaption, savedOutcomes);
                         savedOutcomes.Add(name);
                         outcome.Value = name;
                     }
@@ -45,7 +45,7 @@ namespace Zenranix.Modeler.Workflows.Conversion
             }
 
             foreach (Page page in project.GetDocuments<Page>(
-                ModuleTypeFilter.Nothing | ModuleTypeFilter.SystemModule,
+                ModuleTypeFilter.System,
                 AppStoreModuleFilter.Exclude, false))
             {
                 foreach (SetTaskOutcomeClientAction setTaskOutcomeClientAction in page.GetAllStorageObjects<SetTaskOutcomeClientAction>())
@@ -59,7 +59,7 @@ namespace Zenranix.Modeler.Workflows.Conversion
             }
             
             foreach (Microflow microflow in project.GetDocuments<Microflow>(
-                ModuleTypeFilter.Nothing | ModuleTypeFilter.SystemModule,
+                ModuleTypeFilter.System,
                 AppStoreModuleFilter.Exclude, false))
             {
                 foreach (SetTaskOutcomeAction setTaskOutcomeAction in microflow.GetAllStorageObjects<SetTaskOutcomeAction>())

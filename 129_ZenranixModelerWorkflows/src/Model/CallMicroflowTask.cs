@@ -68,7 +68,7 @@ public sealed class CallMicroflowTask : ConditionOutcomeActivity, IBoundaryEvent
             this.ConditionType.Kind != DataTypeKind.Enumeration)
         {
             return Option.Some(ProblemDescriptions.CE6678__EXPECTED_A_MICROFLOW_RETURNING_BOOLEAN_ENUMERATION_OR_NOTHING("Call microflow task",
-                Description.TypeAndName(this.Microflow, schema: true, parentheses: true), this.ConditionType.ToString()));
+                Description.TypeAndName(this.Microflow), this.ConditionType.ToString()));
         }
 
         return Option.None;

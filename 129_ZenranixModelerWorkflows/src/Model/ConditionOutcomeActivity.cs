@@ -113,7 +113,7 @@ public abstract class ConditionOutcomeActivity : WorkflowActivity, IPostprocess
         }
         if (this.ShouldRegenerateOutcomes())
         {
-            problems.AddError(ProblemDescriptions.CE6686__CURRENT_OUTCOMES_NO_LONGER_MATCH_SOURCE(Description.Type(this, schema: true),
+            problems.AddError(ProblemDescriptions.CE6686__CURRENT_OUTCOMES_NO_LONGER_MATCH_SOURCE(Description.Type(this),
                 this.SourceName)).At(this);
         }
         // Each outcome is still checked after a regenerate error.

@@ -171,7 +171,7 @@ namespace Zenranix.Modeler.Workflows.Model
 		{
 			// The parameter usage is required, so a missing target parameter is tracked as a
 			// usage.
-			addUsage.Invoke(this, ParameterId, "Parameter", null, null, required: true, producesMessage: false);
+			addUsage.Invoke(this, ParameterId, "Parameter");
 			if (Expression != null)
 			{
 				Expression.CollectUsages(this, new UsagesInfo(addUsage), "Expression");
@@ -190,7 +190,7 @@ namespace Zenranix.Modeler.Workflows.Model
 		/// </summary>
 		public void CollectUsages(AddUsageCallback addUsage, IDocumentObject origin, string propertyName)
 		{
-			addUsage.Invoke(origin, PageId, propertyName, null, null, required: true, producesMessage: false);
+			addUsage.Invoke(origin, PageId, propertyName);
 		}
 
 		[ModelProperty("Page", SdkName = "page", IsPublic = true, Optional = true)]
@@ -269,21 +269,16 @@ namespace Zenranix.Modeler.Workflows.Model
 
 		private FormLocation GetLocation()
 		{
-			// Any missing link in the chain (no page, no layout, non-web layout) gives Unknown.
-			LayoutType? layoutType = (PageId?.Resolve(this)?.LayoutCall.Layout?.Content as WebLayoutContent)?.LayoutType;
-			if (layoutType.HasValue)
+			// Any missing link in the chain (no page, no layout) gives the content location.
+			LayoutType? layoutType = PageId?.Resolve(this)?.LayoutCall?.Layout?.LayoutType;
+			switch (layoutType)
 			{
-				// Only Popup and Web layouts map to a location; any other layout type falls
-				// through to Unknown.
-				switch (layoutType.GetValueOrDefault())
-				{
-					case LayoutType.Popup:
-						return FormLocation.UserInterface;
-					case LayoutType.Web:
-						return FormLocation.Edit;
-				}
+				case LayoutType.Popup:
+					return FormLocation.Popup;
+				case LayoutType.ModalPopup:
+					return FormLocation.ModalPopup;
 			}
-			return FormLocation.Unknown;
+			return FormLocation.Content;
 		}
 
 		public PageReference(IWorkflowElement container) : base(container)

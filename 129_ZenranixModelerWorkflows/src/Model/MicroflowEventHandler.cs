@@ -304,7 +304,7 @@ namespace Zenranix.Modeler.Workflows.Model
         #endregion
         public void CollectUsages(AddUsageCallback addUsage)
         {
-            addUsage(this, MicroflowId, "Microflow", autoHANoDialog: true);
+            addUsage(this, MicroflowId, "Microflow");
         }
     }
 }

@@ -139,11 +139,11 @@ public sealed class Parameter : DocumentObject<Workflow>, IWorkflowElement, IIde
 	public LocalizableString GetCustomDescription(DescriptionType descriptionType)
 	{
 		switch (descriptionType) {
-			case DescriptionType.Default:
+			case DescriptionType.Type:
 				return "Parameter";
-			case DescriptionType.Inline:
-			case DescriptionType.Summary:
-				// Summary and inline text use the default name, not the current Name.
+			case DescriptionType.Instance:
+			case DescriptionType.Detailed:
+				// Instance and detailed text use the default name, not the current Name.
 				return Localizations.I18n("Parameter '{0}'", DEFAULT_NAME);
 			default:
 				throw new ArgumentOutOfRangeException("descriptionType", descriptionType, null);

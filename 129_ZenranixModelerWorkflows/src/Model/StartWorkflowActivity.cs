@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Storage;
@@ -29,7 +30,15 @@ namespace Zenranix.Modeler.Workflows.Model
                 problems.AddError(ProblemDescriptions.CE6670__START_ACTIVITY_MUST_HAVE_EXACTLY_ONE_OUTGOING_FLOW).At(this);
         }
 
-        public StartWorkflowActivity(Workflow container)
+        /// <summary>
+        /// The activities of the flow follow each other: those before the start step stand for its
+        /// incoming flows, the one after it for its outgoing flow.
+        /// </summary>
+        private IEnumerable<WorkflowActivity> IncomingFlows => Container.Activities.TakeWhile(activity => activity != this);
+
+        private IEnumerable<WorkflowActivity> OutgoingFlows => Container.Activities.SkipWhile(activity => activity != this).Skip(1).Take(1);
+
+        public StartWorkflowActivity(Flow container)
             : base(container)
         {
         }

@@ -133,10 +133,10 @@ namespace Zenranix.Modeler.Workflows.Model
         {
             var oldName    = Name;
             // Title and WorkflowName are touched only after the base rename succeeds, and never
-            // while undoing, where the undo stack restores them itself.
+            // when the rename is only checked.
             var renameDone = base.ObsoleteRename(mode, newName, confirm);
 
-            if (renameDone && mode != ActionMode.Undo)
+            if (renameDone && mode != ActionMode.Check)
             {
                 var oldDeCamelName = StringUtil.DeCamelCase(oldName, false);
                 var newDeCamelName = StringUtil.DeCamelCase(Name, false);

@@ -65,13 +65,13 @@ namespace Zenranix.Modeler.Workflows.Model
 
 		internal bool RefactorRename(string newName, ActionMode actionMode)
 		{
-			var renamer = new Renamer(GetProject(), null);
+			var renamer = Zenranix.Modeler.Utility.DIContainer.ServiceLocator.ObsoleteResolve<IRenamer>();
 			// Names are collected across the whole workflow, not just this task, since outcome
 			// identifiers are scoped to the workflow.
 			var usedNames = GetWorkflow().GetAllStorageObjects<WorkflowTaskOutcome>().Select(o => o.Name);
 			
 			return renamer.Rename(
-				actionMode, this, NameConfig, Name, newName, usedNames,
+				GetProject(), actionMode, this, NameConfig, Name, newName, usedNames,
 				() => { Name = newName; },
 				null, null, true);
 		}

@@ -36,7 +36,7 @@ namespace Zenranix.Modeler.Workflows.Model
             WorkflowsProjectSettingsPart workflowsProjectSettingsPart = GetProject().Settings.GetPart<WorkflowsProjectSettingsPart>();
             System.Collections.Generic.IEnumerable<XPathVariable> variables = from v in WorkflowExpressionContext.CreateFullExpressionContext(this, Array.Empty<DataType>()).ScopeVariables
                                                                               select new XPathVariable(v.Name, v.DataType);
-            return new XPathConstraintContext(this, workflowsProjectSettingsPart.UserEntity.ValueOrDefault(), false, variables, XPathHandlingType.AsSelected, null);
+            return new XPathConstraintContext(this, workflowsProjectSettingsPart.UserEntity.ValueOrDefault(), false, variables, XPathHandlingType.ServerOnly, null);
         }
 
         public void Postprocess()

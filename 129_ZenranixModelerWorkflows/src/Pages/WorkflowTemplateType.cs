@@ -24,8 +24,8 @@ namespace Zenranix.Modeler.Workflows.Pages
         /// </summary>
         public override Option<ProblemDescription> ValidateRequirements()
         {
-            return HasTwoNestedDataViews()
-                   .Else(() => HasAllPlaceholders());
+            var nestedDataViewsProblem = HasTwoNestedDataViews();
+            return nestedDataViewsProblem.HasValue ? nestedDataViewsProblem : HasAllPlaceholders();
         }
 
         protected override Option<ProblemDescription> ValidatePlaceholder(TemplatePlaceholder placeholder)
@@ -33,8 +33,9 @@ namespace Zenranix.Modeler.Workflows.Pages
             // A placeholder needs two entity contexts above it, which means it must sit inside the
             // inner one of two nested data views. This runs only when base validation finds
             // nothing.
-            return base.ValidatePlaceholder(placeholder)
-                   .Else(()=>   placeholder.FindEntityContext()?  .FindEntityContext() == null
+            var problem = base.ValidatePlaceholder(placeholder);
+            return problem.HasValue ? problem
+                   : (placeholder.FindEntityContext()?  .FindEntityContext() == null
                                     ? Option.Some(ProblemDescriptions.CE1841__A_PLACEHOLDER_FOR_CAN_ONLY_BE_USED_IN_A_NESTED_DATA_VIEW(GetPlaceholderCaption(placeholder.Type).ToLower())) // the second-level data-view as a datasource
                                     : Option.None);
         }

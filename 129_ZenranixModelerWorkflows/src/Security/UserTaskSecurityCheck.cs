@@ -42,14 +42,14 @@ namespace Zenranix.Modeler.Workflows.Security
             foreach (IUserRole userRole in project.Security.UserRoles.Where(u => u.CheckSecurity))
             {
                 // One visitor per user role, so each problem it raises is about that role.
-                var visitor = new SecurityCheckVisitor(userRole, problems);
+                var visitor = new SecurityCheckVisitor(userRole, problems, cancellationToken);
                 userTasks.ForEach(userTask =>
                 {
                     Page page = userTask.Page;
                     // A page is only visited for roles allowed to run the task; the trace marks
                     // the task's Page property as where the problem lies.
                     if (userTask.GetAllowedUserRoleIds().Contains(userRole.Identifier))
-                        visitor.Visit(page, new Zenranix.Modeler.WebUI.Export.Visitors.ObjectVisitor.Trace().With(new Zenranix.Modeler.WebUI.Export.Visitors.ObjectVisitor.Trace.ImportantLocationMarker(userTask, "Page")));
+                        visitor.Visit(page, new Zenranix.Modeler.WebUI.Visitors.ObjectVisitor.Trace().With(new Zenranix.Modeler.WebUI.Visitors.ObjectVisitor.Trace.ImportantLocationMarker(userTask, "Page")));
                 });
             }
         }

@@ -78,14 +78,17 @@ namespace Zenranix.Modeler.Workflows.Settings
         {
             // An unset or unresolvable user entity gives CE1823. An entity that is not a
             // specialization of the system user gives CE1824.
-            this.UserEntity.Do(userEntity =>
+            if (this.UserEntity.TryGetValue(out var userEntity))
+            {
+                if (!userEntity.IsSpecializationOf(SystemModule.UserId.Resolve(this)))
                 {
-                    if (!userEntity.IsSpecializationOf(SystemModule.UserId.Resolve(this)))
-                    {
-                        problems.AddError(ProblemDescriptions.CE1824__USER_ENTITY_PROPERTY_SHOULD_BE_SYSTEM_USER).At(this);
-                    }
-                },
-                () => problems.AddError(ProblemDescriptions.CE1823__USER_ENTITY_PROPERTY_REQUIRED).At(this));
+                    problems.AddError(ProblemDescriptions.CE1824__USER_ENTITY_PROPERTY_SHOULD_BE_SYSTEM_USER).At(this);
+                }
+            }
+            else
+            {
+                problems.AddError(ProblemDescriptions.CE1823__USER_ENTITY_PROPERTY_REQUIRED).At(this);
+            }
 
             foreach (var handler in this.OnWorkflowEvent)
             {

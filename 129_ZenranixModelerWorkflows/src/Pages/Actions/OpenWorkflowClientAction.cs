@@ -62,7 +62,7 @@ public sealed class OpenWorkflowClientAction : ClientAction, IIndirectNavigation
 		// The action must sit in a data container whose variable can be used as a Workflow object.
 		if (!this.FindVariableOfType(DataType.Object(WorkflowModuleIdentifiers.Workflow)).HasValue)
 		{
-			problems.AddError(ProblemDescriptions.CE1843__A_WORKFLOW_ACTION_MUST_BE_PLACED_IN_DATA_CONTAINER_CONNECTED_TO(this.Type(noArticle: false), WorkflowModuleIdentifiers.Workflow.FullName)).At(this);
+			problems.AddError(ProblemDescriptions.CE1843__A_WORKFLOW_ACTION_MUST_BE_PLACED_IN_DATA_CONTAINER_CONNECTED_TO(this.Type(), WorkflowModuleIdentifiers.Workflow.FullName)).At(this);
 		}
 		// A missing admin page is reported here, and only a set page is validated further as a
 		// workflow admin page.
@@ -99,18 +99,18 @@ public sealed class OpenWorkflowClientAction : ClientAction, IIndirectNavigation
 	}
 
 	/// <summary>
-	/// Maps the page layout to a runtime location; pages without a web layout, and layout types
+	/// Maps the page layout to a runtime location; pages without a layout, and layout types
 	/// other than modal or popup, open as "content".
 	/// </summary>
 	private static string GetLayoutType(Page page)
 	{
-		if (!(page.LayoutCall.Layout?.Content is WebLayoutContent webLayoutContent))
+		if (!(page.LayoutCall.Layout is Layout layout))
 		{
 			return "content";
 		}
-		return webLayoutContent.LayoutType switch
+		return layout.LayoutType switch
 		{
-			LayoutType.Modal => "modal-popup", 
+			LayoutType.ModalPopup => "modal-popup", 
 			LayoutType.Popup => "popup", 
 			_ => "content", 
 		};
@@ -130,7 +130,7 @@ public sealed class OpenWorkflowClientAction : ClientAction, IIndirectNavigation
 	/// </summary>
 	IEnumerable<IDocument> IIndirectNavigationsProvider.GetIndirectNavigations()
 	{
-		List<Workflow> list = base.GetProject().GetDocuments<Workflow>(ModuleTypeFilter.Public, AppStoreModuleFilter.WriteableLocalModules).ToList();
+		List<Workflow> list = base.GetProject().GetDocuments<Workflow>(ModuleTypeFilter.SourceOrProtected, AppStoreModuleFilter.NotFromAppStore).ToList();
 		foreach (Workflow item in list)
 		{
 			yield return item;

@@ -64,7 +64,7 @@ public sealed class SetTaskOutcomeClientAction : ClientAction
 		}
 		if (!this.FindVariableOfType(DataType.Object(WorkflowModuleIdentifiers.WorkflowUserTask)).HasValue)
 		{
-			problems.AddError(ProblemDescriptions.CE1843__A_WORKFLOW_ACTION_MUST_BE_PLACED_IN_DATA_CONTAINER_CONNECTED_TO(this.Type(noArticle: false), WorkflowModuleIdentifiers.WorkflowUserTask.FullName)).At(this);
+			problems.AddError(ProblemDescriptions.CE1843__A_WORKFLOW_ACTION_MUST_BE_PLACED_IN_DATA_CONTAINER_CONNECTED_TO(this.Type(), WorkflowModuleIdentifiers.WorkflowUserTask.FullName)).At(this);
 		}
 	}
 
