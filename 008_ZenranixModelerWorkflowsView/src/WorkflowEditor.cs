@@ -402,7 +402,7 @@ namespace Zenranix.Modeler.Workflows.View
     /// </summary>
     private ToolboxTool CreateTool<T>(Func<T> decision) where T : class
     {
-      return new ToolboxTool(Description.Type(typeof(T)), iconManager.GetIcon(typeof(T)), iconManager.GetLegacyIcon(typeof(T), IconSize.SmallManualColor), decision);
+      return new ToolboxTool(Description.Type(typeof(T)), iconManager.GetIcon(typeof(T)), null, iconManager.GetLegacyIcon(typeof(T), IconSize.Small), decision);
     }
 
     private static ToolboxTool CreateCustomTool(Microflow action)
@@ -410,7 +410,7 @@ namespace Zenranix.Modeler.Workflows.View
       // A missing IconId, or one that resolves to null, falls back to the standard call-microflow
       // icons.
       var icon = action.WorkflowActionInfo.IconId?.Resolve(action);
-      return new ToolboxTool(action.WorkflowActionInfo.Caption, icon?.EtoImage ?? EtoIcons.WorkflowCallMicroflow,
+      return new ToolboxTool(action.WorkflowActionInfo.Caption, icon?.EtoImage ?? EtoIcons.WorkflowCallMicroflow, null,
         icon?.Image ?? Icons.WorkflowCallMicroflow, () =>
         {
           // The factory builds a new task on each call, so every drop gets its own activity. The

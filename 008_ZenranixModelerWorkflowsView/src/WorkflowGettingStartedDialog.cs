@@ -23,11 +23,15 @@ namespace Zenranix.Modeler.Workflows.View
         private bool dontShowAgain;
 
         public WorkflowGettingStartedDialog(ModelerSettings settings, IUrlResolver urlResolver)
-            : base(DialogType.None, String.Empty)
+            : base(DialogType.Information, String.Empty)
         {
             this.settings = settings;
             this.urlResolver = urlResolver;
-            AddDefaultButton("OK");
+        }
+
+        public override IEnumerable<ButtonSpec> GetButtons(IUIFrameworkForm form)
+        {
+            yield return new OkButton("OK");
         }
 
         protected override void CollectMessageControls(IGroup grp)

@@ -12,13 +12,14 @@ namespace Zenranix.Modeler.WebUI.Export.Packaging
 		/// <summary>
 		/// Runs a script under the bundled node directory; the script path is quoted so spaces
 		/// survive, and that directory is appended to PATH using the separator for the current
-		/// runtime.
+		/// runtime. Without a working directory the script runs in the node directory; node
+		/// options (e.g. a memory limit) go before the script.
 		/// </summary>
-		public static ProcessInfo NodeScriptProcess(string path, string arguments = "") => new ProcessInfo
+		public static ProcessInfo NodeScriptProcess(string path, string arguments = "", string workingDirectory = null, string nodeOptions = "") => new ProcessInfo
 		{
-			WorkingDirectory = NodeDirectory,
+			WorkingDirectory = workingDirectory ?? NodeDirectory,
 			FileName = Path.Combine(NodeDirectory, ProcessHelper.IsRunningOnMono ? "node" : "node.exe"),
-			Arguments = "\"" + Path.Combine(NodeDirectory, path) + "\" " + arguments,
+			Arguments = (string.IsNullOrEmpty(nodeOptions) ? "" : nodeOptions + " ") + "\"" + Path.Combine(NodeDirectory, path) + "\" " + arguments,
 			EnvironmentVariables =
 			{
 				{"PATH", Environment.GetEnvironmentVariable("PATH") + (ProcessHelper.IsRunningOnMono ? ":" : ";") + NodeDirectory}

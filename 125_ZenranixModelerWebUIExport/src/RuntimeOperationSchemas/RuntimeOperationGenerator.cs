@@ -4,6 +4,7 @@ using Zenranix.Common.Util;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Security;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Utility.Collections;
 using Zenranix.Modeler.WebUI.RuntimeOperationSchemas;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;

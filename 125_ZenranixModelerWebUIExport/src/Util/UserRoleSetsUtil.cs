@@ -14,6 +14,15 @@ namespace Zenranix.Modeler.WebUI.Export.Util
     public static class UserRoleSetsUtil
     {
         /// <summary>
+        /// Every combination that takes one item of each sequence, in the order of the sequences.
+        /// </summary>
+        private static IEnumerable<IEnumerable<T>> CartesianProduct<T>(this IEnumerable<IEnumerable<T>> sequences)
+        {
+            IEnumerable<IEnumerable<T>> combinations = new[] { Enumerable.Empty<T>() };
+            return sequences.Aggregate(combinations, (partial, sequence) => partial.SelectMany(_ => sequence, (prefix, item) => prefix.Concat(new[] { item })));
+        }
+
+        /// <summary>
         /// Each conditionally visible container contributes a set of roles. One role is picked from
         /// each, and each resulting set is a combination that can see the element. Example: {R1,R2}
         /// and {R1} give {R1} and {R1,R2}. {R1,R2} contains {R1}, so the result is [[R1]].

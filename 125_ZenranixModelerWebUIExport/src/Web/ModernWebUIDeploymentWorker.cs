@@ -88,12 +88,12 @@ namespace Zenranix.Modeler.WebUI.Export.Web
                 return;
             }
 
-            bool updateRunningProject = settings.Mode == DeploymentMode.UpdateWhileRunning;
+            bool updateRunningProject = settings.Mode == DeploymentMode.UpdateRunningProject;
             switch (phase)
             {
                 // Clears the output folder and the source folder that TransformModel later moves
                 // into place, so nothing stale from an earlier deployment remains.
-                case DeploymentPhase.PreExport:
+                case DeploymentPhase.Clean:
                     imageExporter.Clean();
                     CleanWebDeploymentDirectory(project, info);
                     CleanSourceWebDeploymentDirectory(project, info);
@@ -114,13 +114,13 @@ namespace Zenranix.Modeler.WebUI.Export.Web
                     // Runs after the move so images land in the rebuilt deployment directory.
                     ExportImages(project);
                     break;
-                case DeploymentPhase.Export:
+                case DeploymentPhase.GenerateFiles:
                     Export(project, info, webUISettings, settings, updateRunningProject);
                     break;
-                case DeploymentPhase.PostExport:
+                case DeploymentPhase.Bundle:
                     // Only local runs bundle the client. Cleanup runs after bundling because it
                     // deletes the pages, widgets and config files in the deployment directory.
-                    if (settings.Mode == DeploymentMode.RunLocal)
+                    if (settings.Mode == DeploymentMode.Run)
                     {
                         Bundle(project, info, settings);
                         CleanUpDeploymentDirectory(project, info);
@@ -359,7 +359,7 @@ namespace Zenranix.Modeler.WebUI.Export.Web
         {
             using (PerformanceLogger.Measure())
             {
-                bool updateRunningProject = settings.Mode == DeploymentMode.UpdateWhileRunning;
+                bool updateRunningProject = settings.Mode == DeploymentMode.UpdateRunningProject;
                 // Materialized once so the comparison and the stored snapshot see the same
                 // packages.
                 var usedWidgetPackages = ProjectUtil.GetUsedWidgetPackages(project, SupportedPlatform.Native).ToArray();

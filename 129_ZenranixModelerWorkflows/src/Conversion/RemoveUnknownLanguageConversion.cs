@@ -42,7 +42,7 @@ namespace Zenranix.Modeler.Workflows.Conversion
                         // Postprocess runs before the widget scan so the page's widget tree can be
                         // walked.
                         Zenranix.Modeler.Projects.Postprocessing.Postprocessor.PostprocessElementTreeStatic(ut.TaskPage.Value);
-                        foreach (ActionButton actionButton in ut.TaskPage.Value.GetAllStorageObjects<ActionButton>().Where(a => a.Action is SetTaskOutcomeClientAction && a.Caption.IsEmpty(activeLanguageCode)))
+                        foreach (ActionButton actionButton in ut.TaskPage.Value.GetAllStorageObjects<ActionButton>().Where(a => a.Action is SetTaskOutcomeClientAction && a.Caption.TemplateText.IsEmpty(activeLanguageCode)))
                         {
                             // The caption becomes the outcome value, so a button for outcome
                             // "Approve" reads "Approve". The filter guarantees the cast succeeds.

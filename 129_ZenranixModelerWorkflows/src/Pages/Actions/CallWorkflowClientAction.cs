@@ -35,7 +35,7 @@ namespace Zenranix.Modeler.Workflows.Pages.Actions
         /// <summary>
         /// Resolved once from the service locator when the type loads, and shared by all instances.
         /// </summary>
-        private static readonly IRuntimeOperationRegistry runtimeOperationRegistry = DIContainer.ServiceLocator.ObsoleteResolve<IRuntimeOperationRegistry>();
+        private static readonly IRuntimeOperationRegistry runtimeOperationRegistry = Zenranix.Modeler.Utility.DIContainer.ServiceLocator.ObsoleteResolve<IRuntimeOperationRegistry>();
 
         /// <summary>
         /// Exported under the generic external action type. The workflow details travel in the
@@ -113,7 +113,7 @@ namespace Zenranix.Modeler.Workflows.Pages.Actions
             this.ConfirmationInfo?.Check(problems, () => "Confirmation");
         }
 
-        public override IIdentifier GetTargetId()
+        public IIdentifier GetTargetId()
         {
             return this.WorkflowId;
         }
