@@ -130,13 +130,13 @@ namespace Zenranix.Modeler.WebUI.Export.Security
             var moduleRoleNames = GetModuleRoleNames(userRole, module);
             return Result.Failure(Localizations.I18n(GetMessageFormat(),
                                          memberId.Name,
-                                         enclosingEntity.TypeAndName(mayQuote: true, shortType: true),
-                                         userRole.TypeAndName(mayQuote: true, shortType: true))
+                                         enclosingEntity.TypeAndName(verbose: true),
+                                         userRole.TypeAndName(verbose: true))
                                    .Concat(
                                         moduleRoleNames.Length == 0
-                                            ? Localizations.I18n(@"(with no roles defined in {0}).", module.TypeAndName(mayQuote: true, shortType: true))
-                                            : I18nPlural(@"(with role {1} in {0}).", @"(with roles {1} in {0}).",  moduleRoleNames.Length,
-                                                          module.TypeAndName(mayQuote: true, shortType: true),
+                                            ? Localizations.I18n(@"(with no roles defined in {0}).", module.TypeAndName(verbose: true))
+                                            : Localizations.I18nPlural(@"(with role {1} in {0}).", @"(with roles {1} in {0}).",  moduleRoleNames.Length,
+                                                          module.TypeAndName(verbose: true),
                                                           moduleRoleNames.CommasAnd(" and ")
                                                          )),
                                    Array.Empty<object>()
@@ -150,17 +150,17 @@ namespace Zenranix.Modeler.WebUI.Export.Security
 
             return Result.Failure(moduleRoleNames.Length == 0
                                       ? Localizations.I18n(@"No access to {0} for {1} (with no roles defined in {2}).",
-                                             obj.TypeAndName(mayQuote: true, shortType: true),
-                                             userRole.TypeAndName(mayQuote: true, shortType: true),
-                                             module.TypeAndName(mayQuote: true, shortType: true)
+                                             obj.TypeAndName(verbose: true),
+                                             userRole.TypeAndName(verbose: true),
+                                             module.TypeAndName(verbose: true)
                                             )
-                                      : I18nPlural(@"No access to {0} for {1} (with role {2} in {3}).",
+                                      : Localizations.I18nPlural(@"No access to {0} for {1} (with role {2} in {3}).",
                                                    @"No access to {0} for {1} (with roles {2} in {3}).",
                                                    moduleRoleNames.Length,
-                                                   obj.TypeAndName(mayQuote: true, shortType: true),
-                                                   userRole.TypeAndName(mayQuote: true, shortType: true),
+                                                   obj.TypeAndName(verbose: true),
+                                                   userRole.TypeAndName(verbose: true),
                                                    moduleRoleNames.CommasAnd(" and "),
-                                                   module.TypeAndName(mayQuote: true, shortType: true)
+                                                   module.TypeAndName(verbose: true)
                                                   ),
                                  Array.Empty<object>()
                                 );

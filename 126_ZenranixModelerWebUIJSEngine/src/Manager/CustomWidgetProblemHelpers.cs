@@ -42,7 +42,7 @@ namespace Zenranix.Modeler.WebUI.JSEngine.Manager
 
             // ToArray converts each element once, so the success check and the error listing read
             // the same results.
-            var results = jsResult.AsArray().GetEnumerator().AsEnumerable().Select(ToWidgetProblem).ToArray();
+            var results = jsResult.AsArray().Select(ToWidgetProblem).ToArray();
 
             if (results.All(x => x.Successful))
             {
@@ -91,10 +91,10 @@ namespace Zenranix.Modeler.WebUI.JSEngine.Manager
             // A missing severity means Error. A non-string severity is already reported by the
             // string validation above.
             var severity = ProblemSeverity.Error;
-            if (jsObject.HasProperty(SEVERITY) && jsObject.GetProperty(SEVERITY).Value.IsString())
+            if (jsObject.HasProperty(SEVERITY) && jsObject.GetOwnProperty(SEVERITY).Value.IsString())
             {
                 // Matching ignores case, so "Warning" and "WARNING" are both accepted.
-                switch (jsObject.GetProperty(SEVERITY).Value.AsString().ToLower())
+                switch (jsObject.GetOwnProperty(SEVERITY).Value.AsString().ToLower())
                 {
                     case SEVERITY_ERROR:
                         severity = ProblemSeverity.Error;

@@ -292,8 +292,8 @@ namespace Zenranix.Modeler.WebUI.JSEngine.Manager
                     // If the view has no entry at this index, or no such property, the visible set
                     // is empty. Every default key of that object then counts as hidden in this
                     // mode.
-                    var propertiesInDesktop = subPropsInDesktop.Select(p => p.ElementAtOrDefault(i)?.Properties.AllPropertyKeys()).ValueOrElse(Array.Empty<string>());
-                    var propertiesInWeb = subPropsInWeb.Select(p => p.ElementAtOrDefault(i)?.Properties.AllPropertyKeys()).ValueOrElse(Array.Empty<string>());
+                    var propertiesInDesktop = subPropsInDesktop.Select(p => p.ElementAtOrDefault(i)?.Properties.AllPropertyKeys()).ValueOrElse(() => Array.Empty<string>());
+                    var propertiesInWeb = subPropsInWeb.Select(p => p.ElementAtOrDefault(i)?.Properties.AllPropertyKeys()).ValueOrElse(() => Array.Empty<string>());
 
                     ClearHiddenObjectProperties(obj, propertiesInDesktop, propertiesInWeb);
                 });

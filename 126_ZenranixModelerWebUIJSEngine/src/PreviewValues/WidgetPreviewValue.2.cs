@@ -19,6 +19,7 @@ using Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets;
 using Zenranix.Modeler.WebUI.Forms.Widgets.Texts;
 using Zenranix.Modeler.WebUI.Pages;
 using Zenranix.ModelSDK.CustomWidgets;
+using WidgetValueTypeEnum = Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets.Types.WidgetValueTypeEnum;
 
 namespace Zenranix.Modeler.WebUI.JSEngine.PreviewValues
 {
@@ -30,7 +31,7 @@ namespace Zenranix.Modeler.WebUI.JSEngine.PreviewValues
         /// </summary>
         private static readonly string PROPERTY_PATH_FIELD = $"$$metadata${new Random().Next(1000)}$propertyPath";
 
-        public static IDictionary<string, object> ToJsValue(WidgetObject widgetObject)
+        public static IDictionary<string, object> ToJsValue(this WidgetObject widgetObject)
         {
             IDictionary<string, object> result = new ExpandoObject();
             foreach (WidgetProperty widgetProperty in widgetObject.Properties)
@@ -65,14 +66,14 @@ namespace Zenranix.Modeler.WebUI.JSEngine.PreviewValues
                     // Scripts only need to know whether an action is set, so any real action
                     // becomes an empty object and "do nothing" becomes null.
                     return value.Action is DoNothingClientAction ? null : new { };
-                case WidgetValueTypeEnum.AssociationSource:
+                case WidgetValueTypeEnum.Association:
                     return value.EntityPath?.ToString() ?? "";
                 case WidgetValueTypeEnum.Attribute:
-                    return value.AttributePath?.GetClientPath() ?? "";
+                    return value.AttributePath?.GetClientPath(null) ?? "";
                 case WidgetValueTypeEnum.Boolean:
                     // Any text other than exactly "true", including null or "True", yields false.
                     return value.PrimitiveValue == "true";
-                case WidgetValueTypeEnum.Datasource:
+                case WidgetValueTypeEnum.DataSource:
                     return DataSourceToJsValue(value, propertyPath);
                 case WidgetValueTypeEnum.Entity:
                     return value.EntityPath?.ToString() ?? "";
@@ -84,7 +85,7 @@ namespace Zenranix.Modeler.WebUI.JSEngine.PreviewValues
                     return value.Expression?.ToString() ?? "";
                 case WidgetValueTypeEnum.Form:
                     return value.EntityPath?.ToString() ?? "";
-                case WidgetValueTypeEnum.Form2:
+                case WidgetValueTypeEnum.Page:
                     return value.PageId?.ToString() ?? "";
                 case WidgetValueTypeEnum.Icon:
                     return ToJsValue(value.Icon);
@@ -110,9 +111,9 @@ namespace Zenranix.Modeler.WebUI.JSEngine.PreviewValues
                     return value.Selection.ToString();
                 case WidgetValueTypeEnum.String:
                     return value.PrimitiveValue;
+                case WidgetValueTypeEnum.TranslatableString:
+                    return value.TranslatableValue?.CurrentText ?? "";
                 case WidgetValueTypeEnum.TextTemplate:
-                    return value.TranslatableValue ?? "";
-                case WidgetValueTypeEnum.ClientTemplate:
                     return ClientTemplatePreviewHelper.FormatClientTemplateForPreview(value.TextTemplate);
                 case WidgetValueTypeEnum.Widgets:
                     return ToJsValue(value.Widgets, propertyPath);

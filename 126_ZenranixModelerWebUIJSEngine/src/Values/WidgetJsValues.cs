@@ -10,7 +10,6 @@ using Zenranix.Modeler.WebUI.Forms.Icons;
 using Zenranix.Modeler.WebUI.Forms.Widgets;
 using Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources;
-using Zenranix.Modeler.WebUI.Forms.Widgets.XPathNodes;
 using Zenranix.Modeler.WebUI.JSEngine.Parameters;
 using Types = Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets.Types;
 
@@ -52,7 +51,7 @@ namespace Zenranix.Modeler.WebUI.JSEngine.Values
                 case Types.WidgetValueTypeEnum.Attribute:
                     // Missing references become "" rather than null, so scripts always receive a
                     // string for these types.
-                    return PrimitiveParameter.String(value.AttributePath?.GetClientPath() ?? "");
+                    return PrimitiveParameter.String(value.AttributePath?.GetClientPath(null) ?? "");
                 case Types.WidgetValueTypeEnum.Boolean:
                     // Only the exact lowercase text "true" counts as true. "True", empty and null
                     // all give false.
@@ -65,7 +64,7 @@ namespace Zenranix.Modeler.WebUI.JSEngine.Values
                     return PrimitiveParameter.String(value.Expression?.ToString() ?? "");
                 case Types.WidgetValueTypeEnum.ObjectList:
                     return PrimitiveParameter.String(value.EntityPath?.ToString() ?? "");
-                case Types.WidgetValueTypeEnum.EnumQualifiedName:
+                case Types.WidgetValueTypeEnum.EntityConstraint:
                     return PrimitiveParameter.String(value.XPathConstraint?.ToString() ?? "");
                 case Types.WidgetValueTypeEnum.Enumeration:
                     return PrimitiveParameter.String(value.PrimitiveValue);
@@ -90,13 +89,13 @@ namespace Zenranix.Modeler.WebUI.JSEngine.Values
                     return PrimitiveParameter.String(value.MicroflowId?.ToString() ?? "");
                 case Types.WidgetValueTypeEnum.Nanoflow:
                     return PrimitiveParameter.String(value.NanoflowId?.ToString() ?? "");
-                case Types.WidgetValueTypeEnum.WidgetObjectList:
+                case Types.WidgetValueTypeEnum.Object:
                     // Nested objects are converted recursively with the same rules.
                     return new ArrayLikeParameter(value.Objects.Select(ToJsParameter));
                 case Types.WidgetValueTypeEnum.Selection:
                     return PrimitiveParameter.String(value.PrimitiveValue);
                 case Types.WidgetValueTypeEnum.String:
-                    return PrimitiveParameter.String(value.TranslatableValue ?? "");
+                    return PrimitiveParameter.String(value.TranslatableValue?.CurrentText ?? "");
                 case Types.WidgetValueTypeEnum.TextTemplate:
                     return PrimitiveParameter.String(value.TextTemplate?.Template ?? "");
                 case Types.WidgetValueTypeEnum.Widgets:
@@ -185,8 +184,8 @@ namespace Zenranix.Modeler.WebUI.JSEngine.Values
 
                 metaParameter = new DictionaryParameter
                 {
-                    ["canSort"] = PrimitiveParameter.Boolean(attribute?.Capabilities.IsSortable ?? false),
-                    ["canFilter"] = PrimitiveParameter.Boolean(attribute?.Capabilities.IsFilterable ?? false),
+                    ["canSort"] = PrimitiveParameter.Boolean(attribute?.Capabilities.IsSortable.Successful ?? false),
+                    ["canFilter"] = PrimitiveParameter.Boolean(attribute?.Capabilities.IsFilterable.Successful ?? false),
                     ["attributeType"] = PrimitiveParameter.String(attribute?.Type.GetType().Name ?? "")
                 };
                 return true;

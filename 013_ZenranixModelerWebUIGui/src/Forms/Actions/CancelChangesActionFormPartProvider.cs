@@ -1,6 +1,7 @@
 #region
 
 using System.Diagnostics.CodeAnalysis;
+using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Forms.Actions;
 using IActionContainer = Zenranix.Modeler.WebUI.Forms.Actions.IActionContainer;

@@ -3,7 +3,6 @@ using Zenranix.Modeler.Controls;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Forms.Actions;
-using Zenranix.Modeler.WebUI.Forms.Actions.Grid;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets;
 using Zenranix.Modeler.WebUI.Gui.Forms.Actions;
 

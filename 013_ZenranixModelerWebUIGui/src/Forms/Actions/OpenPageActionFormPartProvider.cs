@@ -6,7 +6,6 @@ using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Forms.Actions;
-using Zenranix.Modeler.WebUI.Forms.Actions.Grid;
 using Zenranix.Modeler.WebUI.Forms.Common;
 using Zenranix.Modeler.WebUI.Forms.PageSettingss;
 using Zenranix.Modeler.WebUI.Gui.Forms.Actions;
