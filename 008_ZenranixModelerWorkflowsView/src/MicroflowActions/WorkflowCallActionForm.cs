@@ -6,6 +6,7 @@ using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Workflows.MicroflowActions;
+using Zenranix.Modeler.Workflows.Model;
 
 namespace Zenranix.Modeler.Workflows.View.MicroflowActions
 {
@@ -28,7 +29,7 @@ namespace Zenranix.Modeler.Workflows.View.MicroflowActions
         {
             var workflowCallActionGroupControl = form.AddGroupBox("Action");
 
-            workflowCallActionGroupControl.AddSelector<Workflow>("Workflow", workflow => CommonSelectors.SelectDocument(Element, Element.Workflow, true, null, null, ModuleCategory.WORKFLOWS)).Get(() => Element.Workflow).Set(v => Element.Workflow = v);
+            workflowCallActionGroupControl.AddSelector<Workflow>("Workflow", workflow => CommonSelectors.SelectDocument(Element, Element.Workflow, true, null, null, ModuleCategory.All)).Get(() => Element.Workflow).Set(v => Element.Workflow = v);
 
             var expectedEntity = Element.Workflow?.ParameterEntity.ValueOrDefault();
             // With no workflow selected, or a workflow without a context entity, there is no type

@@ -93,7 +93,7 @@ namespace Zenranix.Modeler.Workflows.View.ViewModel
         {
             // When no value is passed, the task's current microflow is the preselected item. The
             // cast gives null if that microflow is not a Microflow.
-            return task.SelectDocument<Microflow>(currentValue ?? task.Microflow as Microflow, true, null, m => InitializeNewMicroflow(m, task), ModuleCategory.Documents);
+            return CommonSelectors.SelectDocument<Microflow>(task, currentValue ?? task.Microflow as Microflow, true, null, m => InitializeNewMicroflow(m, task), ModuleCategory.All);
         }
     }
 }

@@ -93,7 +93,7 @@ namespace Zenranix.Modeler.Workflows.View.ViewModel
             return billableTaskActivityTypes
                 .SelectMany(type => allActivities.Where(type.IsInstanceOfType).Select(
                     act => new Node(act, act.Caption,
-                        iconManager.GetLegacyIcon(act, IconSize.Medium), false, true,
+                        iconManager.GetLegacyIcon(act, IconSize.OneAndAHalf), false, true,
                         null, false, iconManager.GetIcon(act), null)))
                 .ToList();
         }

@@ -191,7 +191,7 @@ namespace Zenranix.Modeler.Workflows.View.ViewModel
 			Func<IMicroflow, bool> initializeNewMicroflow)
 		{
 			// A microflow picked in the selector takes precedence over the one currently stored.
-			return CommonSelectors.SelectDocument(context, selectedValue ?? initialValue, true, null, initializeNewMicroflow, ModuleCategory.Microflows);
+			return CommonSelectors.SelectDocument(context, selectedValue ?? initialValue, true, null, initializeNewMicroflow, ModuleCategory.All);
 		}
 
 		private void InitOutcomesGrid(IEtoGridConfig<UserTaskOutcome> obj)

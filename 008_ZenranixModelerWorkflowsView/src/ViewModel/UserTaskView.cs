@@ -40,15 +40,15 @@ namespace Zenranix.Modeler.Workflows.View.ViewModel
                 editPageLabel += $" ({Element.PageId.FullName})";
             return new List<MenuItemModel>
             {
-                new ActionMenuItemModel(label: editPageLabel,
-                    handler: () =>
+                Element.Page == null ? null : new ActionMenuItemModel(editPageLabel,
+                    () =>
                     {
-                        // The menu item is hidden when Page is null, so this handler only runs
+                        // The menu item is left out when Page is null, so this handler only runs
                         // with a page to open.
                         DocumentUtil.Edit(Element.Page, default(FocusInfo));
-                    }, image: iconManager.GetIcon(typeof(Page)), imageModel: null, shortcutKey: System.Windows.Forms.Keys.None, visible: Element.Page != null),
-                new ActionMenuItemModel(label: "Select page…",
-                    handler: () =>
+                    }, iconManager.GetIcon(typeof(Page))),
+                new ActionMenuItemModel("Select page…",
+                    () =>
                     {
                         SelectorResult<Page> result = UserTaskForm.SelectPage(Element, Element.Page, pageDocumentType);
                         // A cancelled selector has no value and leaves the page untouched, with no
@@ -62,9 +62,9 @@ namespace Zenranix.Modeler.Workflows.View.ViewModel
                                 Element.Page = result.Value;
                             });
                         }
-                    }, image: null, imageModel: null, shortcutKey: System.Windows.Forms.Keys.None, visible: true),
-                new ActionMenuItemModel(label: "Generate page…",
-                    handler: () =>
+                    }),
+                new ActionMenuItemModel("Generate page…",
+                    () =>
                     {
                         // The new page is created under the task's folder base; a null result
                         // means creation was cancelled and nothing is assigned.
@@ -76,10 +76,10 @@ namespace Zenranix.Modeler.Workflows.View.ViewModel
                                 Element.Page = result;
                             });
                         }
-                    }, image: null, imageModel: null, shortcutKey: System.Windows.Forms.Keys.None, visible: true),
+                    }),
                 new SeparatorMenuItemModel(),
-                new ActionMenuItemModel(label: "Add outcome",
-                    handler: () =>
+                new ActionMenuItemModel("Add outcome",
+                    () =>
                     {
                         // Adding from the menu appends at the end because no index is passed,
                         // unlike the outcome menu's left and right variants.
@@ -88,7 +88,7 @@ namespace Zenranix.Modeler.Workflows.View.ViewModel
                             UserTaskForm.AddOutcome(Element, EditLocation.ContextMenu, analyticsEventManager);
                         });
                     })
-            };
+            }.Where(item => item != null).ToList();
         }
     }
 

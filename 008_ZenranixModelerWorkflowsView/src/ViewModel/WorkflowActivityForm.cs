@@ -59,7 +59,7 @@ namespace Zenranix.Modeler.Workflows.View.ViewModel
                 return false;
             // Renaming goes through WorkflowUtils rather than setting the property, and its result
             // decides whether the form may close.
-            return WorkflowUtils.Rename(Element, ActionMode.None, newName);
+            return WorkflowUtils.Rename(Element, ActionMode.CheckAndDo, newName);
         }
     }
 }

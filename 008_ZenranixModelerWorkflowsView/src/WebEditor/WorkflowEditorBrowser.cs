@@ -12,7 +12,7 @@ namespace Zenranix.Modeler.Workflows.View.WebEditor {
 		private readonly WebEditorBrowser browser;
 		private Model.Workflow document;
 		public WorkflowEditorBrowser(IWebEditorBrowserPool pool) {
-			browser = pool.GetBrowser();
+			browser = (WebEditorBrowser) pool.GetBrowser();
 			// A reload drops the editor's open document, so the handler posts the open message
 			// again.
 			browser.OnReload += OnBrowserReload;
@@ -39,7 +39,7 @@ namespace Zenranix.Modeler.Workflows.View.WebEditor {
 		/// once.
 		/// </summary>
 		public Control Control => new ElementHost {
-			Child = browser,
+			Child = browser.GetControl(),
 			Dock = DockStyle.Fill
 		};
 	}

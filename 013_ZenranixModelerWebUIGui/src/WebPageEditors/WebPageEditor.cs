@@ -134,7 +134,7 @@ namespace Zenranix.Modeler.WebUI.Gui.WebPageEditors
         /// Selection falls back from the browser's selection to the element of the single model
         /// selection, then to the form itself, so it never yields null.
         /// </summary>
-        IDocumentObject Selection => browserSelection ?? (formEditor.Selection.GetSingle() as IHasElement)?.Element ?? Form;
+        IDocumentObject Selection => browserSelection ?? (formEditor.Selection.GetSingle() as IHasElement)?.Element ?? (IDocumentObject)Form;
 
         string SelectionId => Selection.ID.ToString();
 
@@ -267,10 +267,10 @@ namespace Zenranix.Modeler.WebUI.Gui.WebPageEditors
         }
 
         /// <summary>
-        /// Only the Phone and Tablet layouts of a page's web layout are taken as they are; every
+        /// Only the Phone and Tablet layouts of a page's layout are taken as they are; every
         /// other form, or a missing layout, counts as Responsive.
         /// </summary>
-        LayoutType GetLayoutType() => (Form as Page)?.LayoutCall.Layout?.Content is WebLayoutContent layoutContent && (layoutContent.LayoutType == LayoutType.Phone || layoutContent.LayoutType == LayoutType.Tablet) ? layoutContent.LayoutType : LayoutType.Responsive;
+        LayoutType GetLayoutType() => (Form as Page)?.LayoutCall.Layout is Layout layout && (layout.LayoutType == LayoutType.Phone || layout.LayoutType == LayoutType.Tablet) ? layout.LayoutType : LayoutType.Responsive;
 
         DeviceType GetDeviceTypeFromLayout()
         {
@@ -488,7 +488,7 @@ namespace Zenranix.Modeler.WebUI.Gui.WebPageEditors
                 // web layout content.
                 throw new ArgumentException($"Adding widgets to form of type {Description.Type(Form, false)} is not yet supported");
             }
-            var type = TypeCache.GetCachedType(container.GetType());
+            var type = Database.TypeCache.GetCachedType(container.GetType());
             var property = type.GetProperties(StoragePropertyType.Objects, StorageMoment.Load).FirstOrDefault(p => p.IsList && p.Attribute.SdkName == propertyName);
             // The property name comes from the browser, so a name that does not match a list
             // property throws here.
@@ -753,7 +753,7 @@ namespace Zenranix.Modeler.WebUI.Gui.WebPageEditors
                     else
                         PushAllDependencies();
 
-                    fileSysteevdaRenRegistry.Synchronize(Form.GetProject(), SynchronizeMode.Sync);
+                    fileSysteevdaRenRegistry.Synchronize(Form.GetProject(), SynchronizeMode.Normal);
                 }) { Alignment = ToolStripItemAlignment.Right });
                 toolStrip.Items.Add(new ToolStripButton("Developer tools", Icons.Wrench, (s,e)=> webEditor.ShowDevTools()) { Alignment = ToolStripItemAlignment.Right});                
             }

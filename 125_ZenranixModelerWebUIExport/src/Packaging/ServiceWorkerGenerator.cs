@@ -48,7 +48,7 @@ namespace Zenranix.Modeler.WebUI.Export.Packaging
 				return false;
 			}
 
-			return settings.Mode == DeploymentMode.Packaging || modelerSettingsManager.Settings.EnableServiceWorker;
+			return settings.Mode == DeploymentMode.Package || modelerSettingsManager.Settings.EnableServiceWorker;
 		}
 
 		public void Generate(IProject project, string inputFilePath, string outputFilePath)

@@ -5,6 +5,7 @@ using System.Linq;
 using Zenranix.Common;
 using Zenranix.Common.Util;
 using Zenranix.ModelSDK.CustomWidgets;
+using WidgetValueTypeEnum = Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets.Types.WidgetValueTypeEnum;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.DomainModels.Paths;

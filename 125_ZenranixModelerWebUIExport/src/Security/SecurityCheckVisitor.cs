@@ -25,6 +25,7 @@ using Zenranix.Modeler.WebUI.Forms.Widgets.ImageUploaders;
 using Zenranix.Modeler.WebUI.Pages;
 using Zenranix.Modeler.WebUI.Visitors;
 using Zenranix.ModelSDK.CustomWidgets;
+using WidgetValueTypeEnum = Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets.Types.WidgetValueTypeEnum;
 using DataSource = Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources.DataSource;
 
 namespace Zenranix.Modeler.WebUI.Export.Security;

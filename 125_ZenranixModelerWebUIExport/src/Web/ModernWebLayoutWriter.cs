@@ -33,7 +33,7 @@ public class ModernWebLayoutWriter : ModernFormWriter<Zenranix.Modeler.WebUI.For
 
     public override void Write()
     {
-        var content = (WebLayoutContent) form.Content;
+        var content = form;
         var regions = new List<(string variable, string name, string widgets)>();
         // When a layout sits inside a parent layout, it fills the parent's placeholders instead of
         // writing its own "Main" region.
@@ -50,14 +50,14 @@ public class ModernWebLayoutWriter : ModernFormWriter<Zenranix.Modeler.WebUI.For
             layoutPlaceHolders.Where(argument => argument.Value != null)
                 .ForEach(argument =>
                 {
-                    // An argument with a null widget list becomes an empty region.
-                    var widgets = argument.Value!.Widgets ?? Array.Empty<Widget>();
-                    regions.Add((argument.Key, argument.Value.ParameterId.FullName, WriteWidgetsToString(ToPluginWidgets(widgets))));
+                    // An argument without a widget becomes an empty region.
+                    var widgets = argument.Value!.Widget == null ? Array.Empty<Widget>() : new[] { argument.Value.Widget };
+                    regions.Add((argument.Key, parentLayout.FullName + "." + argument.Value.ParameterName, WriteWidgetsToString(ToPluginWidgets(widgets))));
                 });
         }
         else
         {
-            regions.Add(("Main", "Main", WriteWidgetsToString(ToPluginWidgets(content.Widgets))));
+            regions.Add(("Main", "Main", WriteWidgetsToString(ToPluginWidgets(content.GetTopLevelWidgets()))));
         }
 
         // Imports are written only after every region is built, because building the regions is

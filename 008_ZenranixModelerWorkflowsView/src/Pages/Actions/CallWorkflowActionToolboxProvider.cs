@@ -68,7 +68,7 @@ namespace Zenranix.Modeler.Workflows.View.Pages.Actions
                 // The caption is replaced only when the chosen workflow gives a name.
                 if (caption != null)
                 {
-                    button.Caption.SetTemplate(new Text(null, caption));
+                    button.Caption.SetTemplate(new Text(null, button.GetProject().Settings.LanguageSettings.DefaultLanguageCode, caption));
                 }
                 return true;
             });

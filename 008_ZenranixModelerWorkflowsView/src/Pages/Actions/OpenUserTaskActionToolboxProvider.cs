@@ -26,12 +26,13 @@ namespace Zenranix.Modeler.Workflows.View.Pages.Actions
         /// </summary>
         public override ActionButton CreateButton(IWidgetContainer container, IDocumentObject documentObject)
         {
-            var button = new ActionButton(container, true);
+            var languageCode = container.GetProject().Settings.LanguageSettings.DefaultLanguageCode;
+            var button = new ActionButton(container, languageCode);
             // Caption and action are set through JustDo, so they are recorded with the undo
             // manager rather than left as raw edits on the new button.
             UndoManager.JustDo(button, () =>
             {
-                button.Caption.SetTemplate(new Text(null, "Show user task"));
+                button.Caption.SetTemplate(new Text(null, languageCode, "Show user task"));
                 // The action is owned by the button it is attached to.
                 button.Action = new OpenUserTaskClientAction(button);
             });

@@ -48,8 +48,8 @@ namespace Zenranix.Modeler.Workflows.View.Pages.Actions
             // with a message while DefaultPage is null.
             registry.RegisterAction("Go to admin page" + (action.DefaultPage == null ? "" : " (" + action.DefaultPage.Name + ")"), () => DocumentUtil.Edit(action.DefaultPage), "workflowSettings",
                         Result.Conditional(action.DefaultPage != null, "No valid admin page selected"),
-                        icon: iconManager.GetLegacyIcon(typeof(Page), IconSize.Small),
-                        shortcut: Keys.None);
+                        image: iconManager.GetLegacyIcon(typeof(Page), IconSize.Small),
+                        shortcutKeys: Keys.None);
 
 
             registry.RegisterAction("Select admin page…", () =>

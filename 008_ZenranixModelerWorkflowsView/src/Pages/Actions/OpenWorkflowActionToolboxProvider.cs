@@ -26,12 +26,13 @@ namespace Zenranix.Modeler.Workflows.View.Pages.Actions
         /// </summary>
         public override ActionButton CreateButton(IWidgetContainer container, IDocumentObject documentObject)
         {
-            var button = new ActionButton(container, true);
+            var languageCode = container.GetProject().Settings.LanguageSettings.DefaultLanguageCode;
+            var button = new ActionButton(container, languageCode);
             // Caption and action are set through JustDo, keeping the initial setup inside undo
             // tracking.
             UndoManager.JustDo(button, () =>
             {
-                button.Caption.SetTemplate(new Text(null, "Show admin page"));
+                button.Caption.SetTemplate(new Text(null, languageCode, "Show admin page"));
                 button.Action = new OpenWorkflowClientAction(button);
             });
             return button;

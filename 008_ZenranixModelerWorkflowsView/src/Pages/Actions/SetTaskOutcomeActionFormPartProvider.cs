@@ -50,8 +50,8 @@ namespace Zenranix.Modeler.Workflows.View.Pages.Actions
                     }
                     , "userTaskSettings",
                     Result.Conditional(action.Outcome != null, "No valid outcome is selected"),
-                    icon: iconManager.GetLegacyIcon(typeof(UserTask), IconSize.Small),
-                    shortcut: Keys.None);
+                    image: iconManager.GetLegacyIcon(typeof(UserTask), IconSize.Small),
+                    shortcutKeys: Keys.None);
         }
     }
 }

@@ -26,12 +26,13 @@ namespace Zenranix.Modeler.Workflows.View.Pages.Actions
         /// </summary>
         public override ActionButton CreateButton(IWidgetContainer container, IDocumentObject documentObject)
         {
-            var button = new ActionButton(container, true);
+            var languageCode = container.GetProject().Settings.LanguageSettings.DefaultLanguageCode;
+            var button = new ActionButton(container, languageCode);
             // Setup runs through JustDo so the initial caption and action are tracked by the undo
             // manager.
             UndoManager.JustDo(button, () =>
             {
-                button.Caption.SetTemplate(new Text(null, "Complete task"));
+                button.Caption.SetTemplate(new Text(null, languageCode, "Complete task"));
                 button.Action = new SetTaskOutcomeClientAction(button);
             });
             return button;
