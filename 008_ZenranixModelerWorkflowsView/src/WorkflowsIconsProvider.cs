@@ -32,7 +32,8 @@ namespace Zenranix.Modeler.Workflows.View
                     { typeof(EndWorkflowActivity), EtoIcons.WorkflowEventEnd },
                     { typeof(ExclusiveSplitActivity), EtoIcons.WorkflowDecision },
                     { typeof(ParallelSplitActivity), EtoIcons.WorkflowParallelSplit },
-                    { typeof(UserTask), EtoIcons.WorkflowUserTask },
+                    { typeof(SingleUserTaskActivity), EtoIcons.WorkflowUserTask },
+                    { typeof(MultiUserTaskActivity), EtoIcons.WorkflowUserTask },
                     { typeof(CallMicroflowTask), EtoIcons.WorkflowCallMicroflow },
                     { typeof(JumpToActivity), EtoIcons.WorkflowJumpTo }
                 };
@@ -52,7 +53,8 @@ namespace Zenranix.Modeler.Workflows.View
             { typeof(EndWorkflowActivity), Zenranix.Modeler.Theming.Icons.WorkflowEventEndWithSize },
             { typeof(ExclusiveSplitActivity), Zenranix.Modeler.Theming.Icons.WorkflowDecisionWithSize },
             { typeof(ParallelSplitActivity), Zenranix.Modeler.Theming.Icons.WorkflowParallelSplitWithSize },
-            { typeof(UserTask), Zenranix.Modeler.Theming.Icons.WorkflowUserTaskWithSize },
+            { typeof(SingleUserTaskActivity), Zenranix.Modeler.Theming.Icons.WorkflowUserTaskWithSize },
+            { typeof(MultiUserTaskActivity), Zenranix.Modeler.Theming.Icons.WorkflowUserTaskWithSize },
             { typeof(CallMicroflowTask), Zenranix.Modeler.Theming.Icons.WorkflowCallMicroflowWithSize },
             { typeof(JumpToActivity), Zenranix.Modeler.Theming.Icons.WorkflowJumpToWithSize }
         };

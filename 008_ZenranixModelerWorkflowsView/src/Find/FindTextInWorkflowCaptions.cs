@@ -34,7 +34,7 @@ namespace Zenranix.Modeler.Workflows.View.Find
 
                 // User tasks are visited twice: once above as activities for their caption, and
                 // here for name and description.
-                foreach (var task in workflow.GetAllStorageObjects<UserTask>())
+                foreach (var task in workflow.GetAllStorageObjects<UserTaskActivity>())
                 {
                     match(task, task.TaskName.Text);
                     match(task, task.TaskDescription.Text);

@@ -53,7 +53,7 @@ namespace Zenranix.Modeler.Workflows.View.MicroflowActions
                 registry.RegisterAction("Go to outcome" + (action.Outcome == null ? "" : " (" + action.Outcome.Caption + ")"),
                     () => DocumentUtil.Edit(action.Outcome.GetWorkflow(), new FocusInfo(action.Outcome, true)), "",
                     Result.Conditional(action.Outcome != null, "No valid outcome is selected"),
-                    iconManager.GetLegacyIcon(typeof(UserTask), IconSize.Small),
+                    iconManager.GetLegacyIcon(typeof(SingleUserTaskActivity), IconSize.Small),
                     Keys.None);
             });
         }

@@ -83,7 +83,7 @@ namespace Zenranix.Modeler.Workflows.View.ViewModel
             {
                 typeof(ExclusiveSplitActivity),
                 typeof(ParallelSplitActivity),
-                typeof(UserTask),
+                typeof(UserTaskActivity),
                 typeof(CallMicroflowTask)
             };
 

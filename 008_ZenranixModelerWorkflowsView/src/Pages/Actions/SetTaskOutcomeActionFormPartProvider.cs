@@ -50,7 +50,7 @@ namespace Zenranix.Modeler.Workflows.View.Pages.Actions
                     }
                     , "userTaskSettings",
                     Result.Conditional(action.Outcome != null, "No valid outcome is selected"),
-                    image: iconManager.GetLegacyIcon(typeof(UserTask), IconSize.Small),
+                    image: iconManager.GetLegacyIcon(typeof(SingleUserTaskActivity), IconSize.Small),
                     shortcutKeys: Keys.None);
         }
     }
