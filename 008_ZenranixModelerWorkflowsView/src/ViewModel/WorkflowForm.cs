@@ -135,14 +135,13 @@ namespace Zenranix.Modeler.Workflows.View.ViewModel
         }
 
         /// <summary>
-        /// Only entities that specialize the workflow context entity can be chosen; the same rule
-        /// applies from the form and from the context menu.
+        /// Only entities the workflow parameter accepts (persistable ones) can be chosen; the same
+        /// rule applies from the form and from the context menu.
         /// </summary>
         internal static SelectorResult<IEntity> SelectContextEntity(IHasContext context, IEntity currentEntity)
         {
-            var workflowContext = WorkflowModuleIdentifiers.WorkflowContextInstance.Resolve(context);
             return CommonSelectors.SelectEntity(context, currentEntity, true, entity =>
-                entity.IsSpecializationOf(workflowContext));
+                !Parameter.CheckEntity(entity).HasValue);
         }
 
         internal static SelectorResult<Page> SelectPage(Workflow workflow, Page current, IPageDocumentType pageDocumentType)

@@ -17,7 +17,7 @@ namespace Zenranix.Modeler.WebUI.Export.Jsx
     /// Writes "[" on construction and "]" on Dispose, so it must be disposed exactly once. Elements
     /// go one per line, one TAB_SIZE deeper than the array.
     /// </summary>
-    internal class JsArrayWriter : IJsArrayWriter
+    internal class JsArrayWriter : IJsArrayWriter, IDisposable
     {
         private readonly TextWriter writer;
         private readonly int indent;
@@ -119,7 +119,7 @@ namespace Zenranix.Modeler.WebUI.Export.Jsx
                 if (packageName == "externalWidgets")
                 {
                     packageName = "../widgets/" + intentNameParts.Last().Replace("_", "/");
-                    widgetName = widgetName.Split("_").Last();
+                    widgetName = widgetName.Split('_').Last();
                 }
 
                 return (widgetName, aliasedWidgetName, packageName);
@@ -135,7 +135,7 @@ namespace Zenranix.Modeler.WebUI.Export.Jsx
     /// <summary>
     /// Writes "{" on construction and "}" on Dispose. An empty object comes out as "{ }".
     /// </summary>
-    internal class JsObjectWriter : IJsObjectWriter
+    internal class JsObjectWriter : IJsObjectWriter, IDisposable
     {
         private readonly TextWriter writer;
         private readonly int indent;
@@ -338,8 +338,8 @@ namespace Zenranix.Modeler.WebUI.Export.Jsx
 
                     // The widget must be registered before the lookup, or
                     // GetInstantiatedWidgetName throws.
-                    dependencyTracker.AddWidgetDependency(w.Type);
-                    var instantiatedWidgetName = dependencyTracker.GetInstantiatedWidgetName(w.Type);
+                    dependencyTracker.AddWidgetDependency(w.Type.Name);
+                    var instantiatedWidgetName = dependencyTracker.GetInstantiatedWidgetName(w.Type.Name);
 
                     // Disposing after writeWidget puts " />" after all attributes the callback
                     // wrote.

@@ -57,7 +57,7 @@ namespace Zenranix.Modeler.WebUI.Export.Native {
         /// </summary>
         protected string WriteWidgetsToString(IEnumerable<PluginWidget> widgets) {
             using var innerWriter = new StringWriter();
-            var jsxWriter = new JsxWriter(innerWriter, dependencyTracker, (widget, context, _writer) => WriteWidgetJsx(widget, _writer, context), indentLevel: 0);
+            var jsxWriter = new JsxWriter(innerWriter, dependencyTracker, (widget, context, _writer) => WriteWidgetJsx(widget, _writer, context), indent: 0);
 
             // Every object resolved while writing JSX is recorded, so WriteImages and
             // WriteEnumerationsRegistration only see images and enumerations after this has run
