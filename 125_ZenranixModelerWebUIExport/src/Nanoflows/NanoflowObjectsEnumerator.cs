@@ -18,6 +18,8 @@ using Zenranix.Modeler.WebUI.RuntimeOperationSchemas;
 using Zenranix.Modeler.WebUI.Util;
 using Zenranix.Modeler.XPathConstraints;
 using VariableExpr = Zenranix.Modeler.XPathConstraints.VariableExpr;
+using AssociationStep = Zenranix.Modeler.XPathConstraints.AssociationStep;
+using AttributeStep = Zenranix.Modeler.XPathConstraints.AttributeStep;
 using Newtonsoft.Json;
 
 namespace Zenranix.Modeler.WebUI.Export.Nanoflows
@@ -245,7 +247,7 @@ namespace Zenranix.Modeler.WebUI.Export.Nanoflows
                         nanoflowInstructionWriter.WriteReturn(CreateTempExpression("false", new ClientExpressionContext(microflowObject, new Variable[0])), DataType.Boolean, writer, labels.Next());
                         break;
                     case ActionActivity actionActivity:
-                        if (actionActivity.ErrorHandlingType == ErrorHandlingType.CustomWithoutRollback)
+                        if (actionActivity.ErrorHandlingType == ErrorHandlingType.CustomWithoutRollBack)
                         {
                             var next1 = microflowObject
                                 .GetOutgoingSequenceFlows()
@@ -256,7 +258,7 @@ namespace Zenranix.Modeler.WebUI.Export.Nanoflows
                                     HandleActionActivity(writer, context, actionActivity, labels);
                                     // The try block ends with returning true so that success can
                                     // be told apart from the catch path, which jumps to next1.
-                                    nanoflowInstructionWriter.WriteReturn(CreateTempExpression("true", actionActivity.Action.CreateExpressionContext()), DataType.Boolean, writer);
+                                    nanoflowInstructionWriter.WriteReturn(CreateTempExpression("true", actionActivity.Action.CreateExpressionContext()), DataType.Boolean, writer, null);
                                 },
                                 next1.ID, writer, labels.Next());
                         }
@@ -292,7 +294,7 @@ namespace Zenranix.Modeler.WebUI.Export.Nanoflows
         {
             switch (changeItem.Type)
             {
-                case ChangeActionItemType.ItemSetValue:
+                case ChangeActionItemType.Set:
                     // Reference sets take lists, so the new value is wrapped with _toList.
                     if (changeItem.Association?.Type == Zenranix.Modeler.DomainModels.AssociationType.ReferenceSet)
                     {
@@ -306,7 +308,7 @@ namespace Zenranix.Modeler.WebUI.Export.Nanoflows
                         return changeItem.Value;
                     }
 
-                case ChangeActionItemType.ItemAdd:
+                case ChangeActionItemType.Add:
                     // Add and remove rebuild the whole member list from its current value and the
                     // given value, both passed through _toList.
                     var addapLambdaChange = $"_addToList(_toList(${variable}/{changeItem.MemberAsString}), _toList({changeItem.Value.Expr}))";
@@ -314,7 +316,7 @@ namespace Zenranix.Modeler.WebUI.Export.Nanoflows
                         changeItem.Association, true);
                     return CreateTempExpression(addapLambdaChange, context1);
 
-                case ChangeActionItemType.ItemRemove:
+                case ChangeActionItemType.Remove:
                     var removeFromLambdaChange = $"_removeFromList(_toList(${variable}/{changeItem.MemberAsString}), _toList({changeItem.Value.Expr}))";
                     IMicroflowExpressionContext context2 = changeItem.GetMicroflowExpressionContext(changeItem.Attribute,
                         changeItem.Association, true);
