@@ -1,6 +1,7 @@
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets;
 using Zenranix.Modeler.WebUI.JSEngine.Parameters;
+using Zenranix.Modeler.WebUI.JSEngine.PreviewValues;
 using Zenranix.Modeler.WebUI.JSEngine.Values;
 using Zenranix.Modeler.WebUI.WidgetPackages;
 using System;
@@ -41,7 +42,7 @@ namespace Zenranix.Modeler.WebUI.JSEngine.Manager
             previousValues = widgetJsParameter;
 
             var result = visibilityFunction(new[] { widgetJsParameter, properties.ToJsParameter() })
-                .ToPropertyGroupViews();
+                .ToObject().ToPropertyGroupViews();
 
             previousResult = result;
 

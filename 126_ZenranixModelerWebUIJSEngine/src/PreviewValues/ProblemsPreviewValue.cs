@@ -30,7 +30,7 @@ namespace Zenranix.Modeler.WebUI.JSEngine.PreviewValues
             allProps = new[] { PROPERTY_KEY, SEVERITY, MESSAGE, DOCUMENTATION_URL, STUDIO_MESSAGE, STUDIO_DOCUMENTATION_URL };
 
         internal static Result<Problem[]> ToProblemCollection(
-            object jsResult, CustomWidget widget, IPluggableContentTranslator pluggableContentTranslator)
+            this object jsResult, CustomWidget widget, IPluggableContentTranslator pluggableContentTranslator)
         {
             if (jsResult is not object[] array)
                 return Result.Failure<Problem[]>("Returned value must be an array of consistency errors.");

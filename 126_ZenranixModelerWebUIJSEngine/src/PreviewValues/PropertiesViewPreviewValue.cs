@@ -20,7 +20,7 @@ internal static class PropertiesViewPreviewValue
     private const string DESCRIPTION = "description";
     private const string OBJECT_HEADERS = "objectHeaders";
 
-    public static Result<CustomWidgetPropertiesView> ToPropertyGroupViews(object jsValue)
+    public static Result<CustomWidgetPropertiesView> ToPropertyGroupViews(this object jsValue)
     {
         if (jsValue is not object[] propertyGroups)
         {
@@ -327,7 +327,7 @@ internal static class PropertiesViewPreviewValue
     /// This is the reverse of ToPropertyGroupViews. It emits plain arrays and ExpandoObjects using
     /// the same key names the parser reads, so the output can be handed back to the script side.
     /// </summary>
-    public static object ToJsValue(CustomWidgetPropertiesView properties)
+    public static object ToJsValue(this CustomWidgetPropertiesView properties)
     {
         return properties.PropertyGroups.Select(ToJsValue).ToArray();
     }

@@ -14,7 +14,7 @@ namespace Zenranix.Modeler.WebUI.JSEngine.PreviewValues;
 
 internal static class PreviewDefinitionPreviewValue
 {
-	public static Result<PreviewDefinition> ToPreviewDefinition(object jsResult, CustomWidget widget, IPluggableContentTranslator pluggableContentTranslator)
+	public static Result<PreviewDefinition> ToPreviewDefinition(this object jsResult, CustomWidget widget, IPluggableContentTranslator pluggableContentTranslator)
 	{
 		if (!(jsResult is IDictionary<string, object> jsResultDict))
 		{

@@ -11,6 +11,7 @@ using Zenranix.Modeler.WebUI.Forms.Widgets;
 using Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources;
 using Zenranix.Modeler.WebUI.JSEngine.Parameters;
+using Zenranix.Modeler.WebUI.WidgetPackages;
 using Types = Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets.Types;
 
 namespace Zenranix.Modeler.WebUI.JSEngine.Values
@@ -192,6 +193,46 @@ namespace Zenranix.Modeler.WebUI.JSEngine.Values
             }
 
             return false;
+        }
+
+        /// <summary>
+        /// The properties view in the shape the scripts return it (and ToPropertyGroupViews reads
+        /// back): an array of groups with their caption, properties and subgroups; each property with
+        /// its caption, description, key and objects.
+        /// </summary>
+        public static JsParameter ToJsParameter(this CustomWidgetPropertiesView properties)
+        {
+            return new ArrayLikeParameter(properties.PropertyGroups.Select(ToJsParameter));
+        }
+
+        private static JsParameter ToJsParameter(CustomWidgetPropertyGroupView propertyGroup)
+        {
+            return new DictionaryParameter
+            {
+                ["caption"] = PrimitiveParameter.String(propertyGroup.Caption),
+                ["properties"] = new ArrayLikeParameter(propertyGroup.Properties.Select(ToJsParameter)),
+                ["propertyGroups"] = new ArrayLikeParameter(propertyGroup.PropertyGroups.Select(ToJsParameter))
+            };
+        }
+
+        private static JsParameter ToJsParameter(CustomWidgetPropertyView propertyView)
+        {
+            return new DictionaryParameter
+            {
+                ["caption"] = PrimitiveParameter.String(propertyView.Caption),
+                ["description"] = PrimitiveParameter.String(propertyView.Description),
+                ["key"] = PrimitiveParameter.String(propertyView.Key),
+                ["objects"] = new ArrayLikeParameter(propertyView.ObjectProperties.Select(ToJsParameter))
+            };
+        }
+
+        private static JsParameter ToJsParameter(CustomWidgetObjectPropertiesView objectPropertiesView)
+        {
+            return new DictionaryParameter
+            {
+                ["captions"] = new ArrayLikeParameter((objectPropertiesView.Captions ?? new List<string>()).Select(PrimitiveParameter.String)),
+                ["properties"] = objectPropertiesView.Properties.ToJsParameter()
+            };
         }
     }
 }
