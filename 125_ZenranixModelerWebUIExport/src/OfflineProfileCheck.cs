@@ -429,7 +429,7 @@ namespace Zenranix.Modeler.WebUI.Export
                 // Default means DeleteMeButKeepReferences, taken from the side this entity plays.
                 // Its parent behaviour applies when it owns the association, and the child
                 // behaviour applies otherwise.
-                return entity.GetAssociations(true, AssociationDirection.Both, AllowedAssociationType.Both, false).Where(assoc =>
+                return entity.GetAssociations(true, AssociationDirection.Both, AllowedAssociationType.All, false).Where(assoc =>
                     entity.IsOwnerOf(assoc, true) ? assoc.DeleteBehavior.ParentDeleteBehavior != DeletingBehavior.DeleteMeButKeepReferences : assoc.DeleteBehavior.ChildDeleteBehavior != DeletingBehavior.DeleteMeButKeepReferences).ToList();
             }
 
@@ -681,7 +681,7 @@ namespace Zenranix.Modeler.WebUI.Export
                     (IEntity currentEntity, Trace trace) = queue.Dequeue();
                     visitedEntities.Add(currentEntity);
                     currentEntity
-                        .GetAssociations(ignoreSpecializations: true, direction, AllowedAssociationType.Both, true)
+                        .GetAssociations(ignoreSpecializations: true, direction, AllowedAssociationType.All, true)
                         .ForEach(assoc =>
                         {
                             IEntity? otherSide = assoc.OtherSide(currentEntity);

@@ -38,7 +38,7 @@ namespace Zenranix.Modeler.DocumentTemplates.Documents
             var enumeration = IdentifierUtil.Resolve(enumerationAttributeType.EnumerationId, origin);
             // One SVG value image is enough to raise the error. Images that cannot be resolved do
             // not count.
-            if (enumeration != null && enumeration.Values.Any(v => IdentifierUtil.Resolve(v.ImageId, origin)?.ImageFormat == Images.MxImageFormat.SVG))
+            if (enumeration != null && enumeration.Values.Any(v => IdentifierUtil.Resolve(v.ImageId, origin)?.ImageFormat == Images.MxImageFormat.Svg))
             {
                 problems.AddError(ProblemDescriptions.CE6006__ENUMERATIONS_WITH_SVG_IMAGES_ARE_NOT_SUPPORTED_IN_DOCUMENT_TEMPLATES).At(origin);
             }

@@ -87,12 +87,12 @@ namespace Zenranix.Modeler.WebUI.Gui.Forms.Actions
       {
         IncludeAttributes = true,
         AllowedAttributeTypes = allowedAttributeTypes,
-        AllowedAssociationTypes = AllowedAssociationType.ManyToOne,
+        AllowedAssociationTypes = AllowedAssociationType.Reference,
         AssociatedConfig = new MemberTreeConfig()
         {
           IncludeAttributes = true,
           AllowedAttributeTypes = allowedAttributeTypes,
-          AllowedAssociationTypes = AllowedAssociationType.ManyToOne
+          AllowedAssociationTypes = AllowedAssociationType.Reference
         }
       });
       return CommonSelectors.Select<AttributePath>("Select Address Attribute", ListUtil.New(tree), attributePath);

@@ -42,7 +42,13 @@ namespace Zenranix.Modeler.DocumentTemplates.Documents.Styling
     {
         Courier,
         Times,
-        Helvetica
+        Helvetica,
+        /// <summary>
+        /// Fonts of older templates that documents no longer support: FontConversion replaces them
+        /// and the style form does not offer them.
+        /// </summary>
+        Arial,
+        Tahoma
     }
 
     /// <summary>

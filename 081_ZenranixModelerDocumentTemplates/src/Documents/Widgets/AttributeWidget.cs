@@ -170,7 +170,7 @@ namespace Zenranix.Modeler.DocumentTemplates.Documents.Widgets
             var config = new MemberTreeConfig
             {
                 IncludeAttributes = true,
-                AllowedAssociationTypes = AllowedAssociationType.FromSource
+                AllowedAssociationTypes = AllowedAssociationType.Reference
 
             };
             var node = enclosingEntity.GetMemberTree(targetPath, config);
@@ -179,9 +179,9 @@ namespace Zenranix.Modeler.DocumentTemplates.Documents.Widgets
 
         LocalizableString IDescribable.GetCustomDescription(DescriptionType descriptionType)
         {
-            // Descriptions up to Full show only the type. More detailed ones add the name and,
+            // The type description shows only the type. More detailed ones add the name and,
             // when set, the attribute path.
-            if (descriptionType <= DescriptionType.Full) return LocalizableDescription.Type(GetType());
+            if (descriptionType <= DescriptionType.Type) return LocalizableDescription.Type(GetType());
             var baseDescription = LocalizableDescription.Type(GetType()).Concat(" '" + Name + "'");
             if (AttributePath == null) return baseDescription;
             return baseDescription.Concat(" [" + AttributePath.GetDescription() + "]");

@@ -217,7 +217,7 @@ namespace Zenranix.Modeler.DocumentTemplates.Documents.Widgets
             var memberTreeConfig =
                 new MemberTreeConfig
                 {
-                    AllowedAssociationTypes = AllowedAssociationType.MxReference,
+                    AllowedAssociationTypes = AllowedAssociationType.Reference,
                     AllowDraggingEntities = true,
                     ExpectedEntity = fileDocumentEntity
                 };

@@ -197,7 +197,7 @@ namespace Zenranix.Modeler.DocumentTemplates.Documents.Widgets.DataViews
 				}
 				MemberTreeConfig config = new MemberTreeConfig
 				{
-					AllowedAssociationTypes = AllowedAssociationType.ReferenceAll,
+					AllowedAssociationTypes = AllowedAssociationType.Reference,
 					AllowDraggingEntities = true
 				};
 				results = ListUtil.New<Zenranix.Modeler.Controls.Tree.Node>(new Zenranix.Modeler.Controls.Tree.Node[]
