@@ -14,7 +14,7 @@ namespace Zenranix.Modeler.DocumentTemplates.GenerateDocumentAction
     /// </summary>
     public MicroflowAction Create(ActionActivity container)
     {
-      return new GenerateDocumentAction(container);
+      return new GenerateDocumentAction(container, null);
     }
 
     public string Name => "Generate document";

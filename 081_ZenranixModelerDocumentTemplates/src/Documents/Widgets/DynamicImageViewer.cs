@@ -18,7 +18,6 @@ using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
-using Zenranix.Modeler.WebUI.Common;
 using Zenranix.Modeler.WebUI.Forms.Common;
 using DIContainer = Zenranix.Modeler.Utility.DIContainer;
 

@@ -5,6 +5,7 @@ using System.Linq;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.DocumentTemplates.Documents.Styling;
 using Zenranix.Modeler.DomainModels;
+using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
@@ -110,6 +111,35 @@ namespace Zenranix.Modeler.DocumentTemplates.Documents.Widgets
             {
                 if (container is IEntityContainer entityContainer)
                     return entityContainer.EntityId.ApplyResolve(this);
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// As FindEnclosingEntity; when there is no such entity, reason tells why.
+        /// </summary>
+        public IEntity FindEnclosingEntity(ref LocalizableString reason)
+        {
+            var entity = FindEnclosingEntity();
+            if (entity == null)
+                reason = Localizations.I18n("The containing widget does not refer to a valid entity.");
+            return entity;
+        }
+
+        /// <summary>
+        /// The nearest entity widget around this one (data view or grid), or null.
+        /// </summary>
+        public EntityWidget FindEnclosingEntityWidget() => FindEnclosingWidget<EntityWidget>();
+
+        /// <summary>
+        /// The nearest widget of type T around this one (this one not included), or null.
+        /// </summary>
+        public T FindEnclosingWidget<T>() where T : Widget
+        {
+            for (var container = GetUntypedContainer(); container != null; container = container.GetUntypedContainer())
+            {
+                if (container is T widget)
+                    return widget;
             }
             return null;
         }

@@ -7,6 +7,7 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Controls.Tree;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.DomainModels.Paths;
+using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.Undo;

@@ -108,12 +108,12 @@ namespace Zenranix.Modeler.DocumentTemplates.Documents.Widgets.Tables
             EntityWidget entityWidget = this.Container.Container.FindEnclosingEntityWidget();
             if (entityWidget == null || entityWidget.EntityPath == null)
             {
-                return (IReadOnlyList<INode>)null;
+                return Result.Success<IReadOnlyList<INode>>(null);
             }
             IEntity entity = IdentifierUtil.Resolve(entityWidget.EntityPath.EndPointId, this);
             if (entity == null)
             {
-                return (IReadOnlyList<INode>)null;
+                return Result.Success<IReadOnlyList<INode>>(null);
             }
             List<Type> editableTypes = ListUtil.New(typeof (AutoNumberAttributeType),
                 typeof (DateTimeAttributeType),
@@ -154,7 +154,7 @@ namespace Zenranix.Modeler.DocumentTemplates.Documents.Widgets.Tables
             {
                 containingWidgetPath = null;
             }
-            return (IReadOnlyList<INode>)ListUtil.New(entity.GetMemberTree(containingWidgetPath, config));
+            return Result.Success<IReadOnlyList<INode>>(ListUtil.New(entity.GetMemberTree(containingWidgetPath, config)));
         }
 
         public bool IsRoot
