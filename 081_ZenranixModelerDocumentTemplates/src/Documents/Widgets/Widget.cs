@@ -37,6 +37,12 @@ namespace Zenranix.Modeler.DocumentTemplates.Documents.Widgets
             UndoManager.JustDo(this, () => Style = new MxStyle(this));
         }
 
+        /// <summary>
+        /// Whether the widget was made as a toolbox item rather than placed in a template; not
+        /// stored, and not significant in document templates.
+        /// </summary>
+        public bool IsToolboxWidget { get; set; }
+
         [ModelProperty("Name", RetentionType.Persistent, SdkName = "name")]
         public string Name
         {
