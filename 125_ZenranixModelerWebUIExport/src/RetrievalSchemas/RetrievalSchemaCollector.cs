@@ -368,7 +368,7 @@ public class RetrievalSchemaCollector : IRetrievalSchemaCollector
           break;
         case FileManager or ImageUploader:
           // File managers and image uploaders always depend on the system file document entity.
-          Record( new RootEntityPath( Projects.SystemModule.FileDocumentId ), trace );
+          Record( new RootEntityPath( Zenranix.Modeler.Projects.SystemModule.FileDocumentId ), trace );
           break;
         case IConditionalSettingsImpl conditionalSettings when conditionalSettings.AttributeId != null:
           var sourceVariable1 = ( conditionalSettings as ISourceVariableContainer )?.SourceVariable;

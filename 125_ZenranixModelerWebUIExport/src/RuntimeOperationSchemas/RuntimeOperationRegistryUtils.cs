@@ -145,7 +145,7 @@ namespace Zenranix.Modeler.WebUI.Export.RuntimeOperationSchemas
         {
             // With security set to check nothing, AllowedUserRoleSets is left as it was rather
             // than cleared.
-            if (element.GetProject().Security.SecurityLevel == Projects.Security.SecurityLevel.CheckNothing)
+            if (element.GetProject().Security.SecurityLevel == Zenranix.Modeler.Projects.Security.SecurityLevel.CheckNothing)
             {
                 return;
             }
