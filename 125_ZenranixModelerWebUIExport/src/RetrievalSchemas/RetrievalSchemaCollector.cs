@@ -5,6 +5,7 @@ using System.Linq;
 using Zenranix.Common;
 using Zenranix.Common.Util;
 using Zenranix.ModelSDK.CustomWidgets;
+using WidgetValueTypeEnum = Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets.Types.WidgetValueTypeEnum;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.DomainModels.Paths;
@@ -367,7 +368,7 @@ public class RetrievalSchemaCollector : IRetrievalSchemaCollector
           break;
         case FileManager or ImageUploader:
           // File managers and image uploaders always depend on the system file document entity.
-          Record( new RootEntityPath( Projects.SystemModule.FileDocumentId ), trace );
+          Record( new RootEntityPath( Zenranix.Modeler.Projects.SystemModule.FileDocumentId ), trace );
           break;
         case IConditionalSettingsImpl conditionalSettings when conditionalSettings.AttributeId != null:
           var sourceVariable1 = ( conditionalSettings as ISourceVariableContainer )?.SourceVariable;
