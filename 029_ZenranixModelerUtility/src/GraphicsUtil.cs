@@ -11,6 +11,11 @@ namespace Zenranix.Modeler.Utility
 	/// </summary>
 	public static class GraphicsUtil
 	{
+		/// <summary>
+		/// A pixel size laid out for 96 dpi, scaled to the screen's dpi.
+		/// </summary>
+		public static int FixForDpi(int dimension) => dimension.DpiAware();
+
 		private const float PEN_WIDTH = 2.0f;
 
 		public static void FillRectangleGradient(

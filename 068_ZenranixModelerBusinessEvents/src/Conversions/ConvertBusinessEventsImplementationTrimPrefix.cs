@@ -21,7 +21,7 @@ namespace Zenranix.Modeler.BusinessEvents.Conversions
 
 		public override void Convert(IProject project)
 		{
-			project.GetModules(ModuleTypeFilter.OnlyUserModules, AppStoreModuleFilter.None).ToList()
+			project.GetModules(ModuleTypeFilter.Source, AppStoreModuleFilter.Both).ToList()
 					.SelectMany(m => m.GetDocuments<BusinessEventService>(true))
 					.ForEach(Convert);
 		}

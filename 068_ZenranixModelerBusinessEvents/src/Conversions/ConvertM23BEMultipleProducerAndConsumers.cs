@@ -22,7 +22,7 @@ namespace Zenranix.Modeler.BusinessEvents.Conversions
 		/// </summary>
 		public override void Convert(IProject project)
 		{
-			var modules = project.GetModules(ModuleTypeFilter.OnlyUserModules, AppStoreModuleFilter.None).ToList();
+			var modules = project.GetModules(ModuleTypeFilter.Source, AppStoreModuleFilter.Both).ToList();
 
 			// The list is materialised with ToList before documents are replaced, so the
 			// enumeration does not run over a container that is changing.

@@ -21,7 +21,7 @@ namespace Zenranix.Modeler.Microflows.Conversions
 
         public override void Convert(IProject project)
         {
-            foreach (Queue queue in project.GetDocuments<Queue>(Projects.ModuleTypeFilter.ExcludeSystemModules, Projects.AppStoreModuleFilter.ExcludeAppStoreModules, false))
+            foreach (Queue queue in project.GetDocuments<Queue>(Projects.ModuleTypeFilter.SourceOrProtected, Projects.AppStoreModuleFilter.ExcludeAppStoreModules, false))
             {
                 if (queue.Config is BasicQueueConfig config)
                 {

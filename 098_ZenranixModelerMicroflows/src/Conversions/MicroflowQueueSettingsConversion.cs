@@ -16,7 +16,7 @@ namespace Zenranix.Modeler.Microflows.Conversions
 
         public override void Convert(IProject project)
         {
-            foreach (Microflow microflow in project.GetDocuments<Microflow>(Projects.ModuleTypeFilter.ExcludeSystemModules, Projects.AppStoreModuleFilter.ExcludeAppStoreModules, false))
+            foreach (Microflow microflow in project.GetDocuments<Microflow>(Projects.ModuleTypeFilter.SourceOrProtected, Projects.AppStoreModuleFilter.ExcludeAppStoreModules, false))
             {
                 foreach (Actions.MicroflowCallAction action in microflow.GetAllStorageObjects<Actions.MicroflowCallAction>())
                 {

@@ -20,7 +20,7 @@ namespace Zenranix.Modeler.Microflows.Conversions
             // Any queue in a user module turns background tasks on to the system context for the
             // whole project. With no such queue, the setting is left as it is.
             if (project
-                .GetModules(Projects.ModuleTypeFilter.ExcludeSystemModules,
+                .GetModules(Projects.ModuleTypeFilter.SourceOrProtected,
                 Projects.AppStoreModuleFilter.ExcludeAppStoreModules)
                 .SelectMany(module => module.GetDocuments(true, false))
                 .OfType<Queue>()

@@ -19,9 +19,9 @@ namespace Zenranix.Modeler.DataStorage.Oql.AutoCompletion
 	/// </remarks>
 	internal abstract class AutoCompletionPosition
 	{
-		internal static readonly Image tableIcon = Icons.Table;
-		internal static readonly Image columnIcon = Icons.Attribute;
-		internal static readonly Image associationIcon = Icons.Association;
+		internal static readonly Eto.Drawing.Image tableIcon = EtoIcons.Table;
+		internal static readonly Eto.Drawing.Image columnIcon = EtoIcons.Attribute;
+		internal static readonly Eto.Drawing.Image associationIcon = EtoIcons.Association;
 
 		protected AutoCompletionPosition()
 		{			

@@ -17,10 +17,10 @@ namespace Zenranix.Modeler.DataStorage.Oql.AutoCompletion
 	{
 		private readonly OqlQueryContext context;
 
-		private static readonly Image tableIcon = Icons.Table;
-		private static readonly Image columnIcon = Icons.Attribute;
-		private static readonly Image associationIcon = Icons.Association;
-		private static readonly Image parameterIcon = Icons.Parameter;
+		private static readonly Eto.Drawing.Image tableIcon = EtoIcons.Table;
+		private static readonly Eto.Drawing.Image columnIcon = EtoIcons.Attribute;
+		private static readonly Eto.Drawing.Image associationIcon = EtoIcons.Association;
+		private static readonly Eto.Drawing.Image parameterIcon = EtoIcons.Parameter;
 
 		internal abstract List<AutoCompleteViewModel> GetItems();
 
@@ -174,13 +174,13 @@ namespace Zenranix.Modeler.DataStorage.Oql.AutoCompletion
 
 		private void AddEntityItems(List<AutoCompleteViewModel> items)
 		{
-			foreach (var module in Context.GetProject().GetModules(ModuleCategory.Unrestricted))
+			foreach (var module in Context.GetProject().GetModules(ModuleCategory.All))
 			{
 				foreach (var entity in module.DomainModel.Entities)
 				{
 					string toAppend = entity.Identifier.ToString();
 					string toInsert = PathIdentifier.ValidName(toAppend);
-					items.Add(new AutoCompleteViewModel(toInsert, toAppend, Utility.ImageRegistry.Get(entity)));
+					items.Add(new AutoCompleteViewModel(toInsert, toAppend, Utility.ImageRegistry.GetEto(entity)));
 				}
 			}
 		}

@@ -69,7 +69,7 @@ internal class AssociationMemberPosition : AutoCompletionPosition {
       foreach (var sub in endContextObject.SortedSpecializationsIncludingSelf()) {
         string text = sub.Identifier.ToString();
         string equalsShortname = PathIdentifier.ValidName(text);
-        items.Add(new AutoCompleteViewModel(equalsShortname, text, ImageRegistry.Get(sub)));
+        items.Add(new AutoCompleteViewModel(equalsShortname, text, ImageRegistry.GetEto(sub)));
       }
     }
   }
@@ -102,7 +102,7 @@ internal class ScopeModulePosition : AutoCompletionPosition {
         if (definition.Value is Table) {
           items.Add(new AutoCompleteViewModel(equalsShortname, text, tableIcon));
         } else if (definition.Value is IEntity) {
-          items.Add(new AutoCompleteViewModel(equalsShortname, text, ImageRegistry.Get(definition.Value)));
+          items.Add(new AutoCompleteViewModel(equalsShortname, text, ImageRegistry.GetEto(definition.Value)));
         } else if (definition.Value is MetaObjectAssociation) {
           items.Add(new AutoCompleteViewModel(equalsShortname, text, associationIcon));
         }
@@ -116,7 +116,7 @@ internal class ScopeModulePosition : AutoCompletionPosition {
       IModule module = IdentifierUtil.Resolve<IModule>(identifier, context);
       if (module != null) {
         foreach (IEntity e in module.DomainModel.Entities) {
-          items.Add(new AutoCompleteViewModel(PathIdentifier.ValidName(e.Name), e.Identifier.ToString(), ImageRegistry.Get(e)));
+          items.Add(new AutoCompleteViewModel(PathIdentifier.ValidName(e.Name), e.Identifier.ToString(), ImageRegistry.GetEto(e)));
         }
       }
     }
@@ -166,7 +166,7 @@ internal class AssociationMemberModulePosition : AutoCompletionPosition {
     if (endContextObject != null) {
       foreach (IEntity s in endContextObject.SortedSpecializationsIncludingSelf()) {
         if (s.Identifier.ToString().StartsWith(moduleName + ".")) {
-          items.Add(new AutoCompleteViewModel(PathIdentifier.ValidName(s.Name), s.Identifier.ToString(), ImageRegistry.Get(s)));
+          items.Add(new AutoCompleteViewModel(PathIdentifier.ValidName(s.Name), s.Identifier.ToString(), ImageRegistry.GetEto(s)));
         }
       }
     }
