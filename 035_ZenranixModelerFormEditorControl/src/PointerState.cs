@@ -9,6 +9,7 @@ using Zenranix.Modeler.FormEditorControls.Captions;
 using Zenranix.Modeler.FormEditorControls.Columns;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Theming;
+using IKeysPressedProvider = Zenranix.Modeler.Utility.IKeysPressedProvider;
 
 namespace Zenranix.Modeler.FormEditorControls
 {
