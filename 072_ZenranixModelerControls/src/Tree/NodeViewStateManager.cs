@@ -74,7 +74,7 @@ namespace Zenranix.Modeler.Controls.Tree
 					// Picks the first visible leaf in depth-first order, or null if none matches.
 					Selection.SelectFirstLeafNode(newNodesArray, firstLeaf);
 				}
-				Expansion.ExpandNodesAfterFiltering(newNodesArray, filteredNodes);
+				Expansion.ExpandRequiredNodes(newNodesArray, filteredNodes);
 			}
 		}
 

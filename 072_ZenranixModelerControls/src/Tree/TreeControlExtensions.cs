@@ -88,6 +88,13 @@ namespace Zenranix.Modeler.Controls.Tree
             }
         }
 
+        /// <summary>
+        /// The object as a one-element sequence when it is a TElement, otherwise null.
+        /// </summary>
+        [CanBeNull]
+        public static IEnumerable<TElement> ObjectAsEnumerableOrDefault<TElement>([CanBeNull] this object obj)
+            => obj is TElement element ? new[] { element } : null;
+
         public static void SetExpanded(this ITreeItemViewModel item, bool expanded)
         {
             item.UserExpanded = expanded;

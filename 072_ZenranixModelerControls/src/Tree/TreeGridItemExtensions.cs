@@ -17,5 +17,18 @@ namespace Zenranix.Modeler.Controls.Tree
 		{
 			return (item as TreeGridItem)?.Tag as INode<TElement>;
 		}
+
+		/// <summary>
+		/// Expands or collapses the item and keeps its node's view state in step.
+		/// </summary>
+		public static void SetExpanded<TElement>(this ITreeGridItem item, bool expanded) where TElement : class
+		{
+			item.Expanded = expanded;
+			var node = item.GetNode<TElement>();
+			if (node != null)
+			{
+				node.ViewState.UserExpanded = expanded;
+			}
+		}
 	}
 }

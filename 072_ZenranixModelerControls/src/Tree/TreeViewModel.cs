@@ -262,7 +262,7 @@ namespace Zenranix.Modeler.Controls.Tree
 
     public void ExpandCollapse(ITreeItemViewModel item, bool expand)
     {
-      TreeControlExtensions.SetExpanded<TElement>(item, expand);
+      item.SetExpanded(expand);
 
       // A full rebuild is needed only when this expand triggered a first lazy load.
       if (expand && this.treeGridItemHandler.LazyLoadChildren(item))
@@ -299,7 +299,7 @@ namespace Zenranix.Modeler.Controls.Tree
 
     private void ExpandCollapseAll(bool expand)
     {
-      this.nodeViewStateManager.Expansion.ExpandCollapseRecursively(this.Items, expand, this.ExpandSingleRootNode);
+      ExpansionHandler.ExpandCollapseRecursively<TElement>(this.Items, expand, this.ExpandSingleRootNode);
       this.RefreshRequested?.Invoke();
     }
 

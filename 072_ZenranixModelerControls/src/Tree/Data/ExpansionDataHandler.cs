@@ -74,7 +74,7 @@ namespace Zenranix.Modeler.Controls.Tree.Data
             ExpandCollapseAll(items);
         }
 
-        private static void ExpandSingleRootNode(IEnumerable<INode<TElement>> nodes)
+        internal void ExpandSingleRootNode(IEnumerable<INode<TElement>> nodes)
         {
             // Only visible roots count. Hidden roots do not prevent a single visible root from
             // being expanded.
@@ -92,7 +92,7 @@ namespace Zenranix.Modeler.Controls.Tree.Data
                 }
 
                 // If the tree has a single root node without children, do not expand it
-                rootNode.ViewState.LogicExpanded = rootNode.HasChildren();
+                rootNode.ViewState.UserExpanded = rootNode.HasChildren();
             }
         }
         
@@ -112,7 +112,7 @@ namespace Zenranix.Modeler.Controls.Tree.Data
             SetExpandedRecursively(nodes, true);
         }
 
-        private static void ExpandAllParentsOfSelectedNodes(IEnumerable<INode<TElement>> nodes)
+        internal void ExpandAllParentsOfSelectedNodes(IEnumerable<INode<TElement>> nodes)
         {
             foreach (var node in nodes.Where(n => n.ViewState.Visible))
             {
@@ -127,9 +127,9 @@ namespace Zenranix.Modeler.Controls.Tree.Data
                 ExpandAllParentsOfSelectedNodes(node.GetChildNodes());
                 // An existing expansion is kept. A node expands if any visible child is selected
                 // or expanded.
-                node.ViewState.LogicExpanded = node.ViewState.LogicExpanded
+                node.ViewState.UserExpanded = node.ViewState.UserExpanded
                                                || node.GetChildNodes().Where(child => child.ViewState.Visible)
-                                                   .Any(child => child.ViewState.Selected || child.ViewState.LogicExpanded);
+                                                   .Any(child => child.ViewState.Selected || child.ViewState.UserExpanded);
             }
         }
 
@@ -140,13 +140,13 @@ namespace Zenranix.Modeler.Controls.Tree.Data
                 // A lazy node is either expanded or not, but never expanded without having any childnodes.
                 if (node.IsUnexpandedLazyNode())
                 {
-                    node.ViewState.LogicExpanded = false;
+                    node.ViewState.UserExpanded = false;
                     return;
                 }
 
                 // A node without children is never marked expanded, even when expanding.
                 bool logicExpanded = expanded && node.HasChildren();
-                node.ViewState.LogicExpanded = logicExpanded;
+                node.ViewState.UserExpanded = logicExpanded;
                 // Hidden children and their subtrees keep their previous state.
                 node.GetChildNodes().Where(n => n.ViewState.Visible).ForEach(SetNodeExpanded);
             }

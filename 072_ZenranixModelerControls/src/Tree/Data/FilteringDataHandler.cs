@@ -18,6 +18,16 @@ namespace Zenranix.Modeler.Controls.Tree.Data
             return !String.IsNullOrWhiteSpace(text);
         }
 
+        /// <summary>
+        /// Whether the filter really changed; blank texts all count as no filter.
+        /// </summary>
+        public bool FilterTextChanged([CanBeNull] string oldText, [CanBeNull] string newText)
+        {
+            var oldFilter = HasFilterText(oldText) ? oldText : string.Empty;
+            var newFilter = HasFilterText(newText) ? newText : string.Empty;
+            return oldFilter != newFilter;
+        }
+
         public void FilterNodes([CanBeNull] IEnumerable<INode<TElement>> _nodes, [CanBeNull] string text)
         {
             // Trimming first means a text of only spaces counts as no filter, so every node is
