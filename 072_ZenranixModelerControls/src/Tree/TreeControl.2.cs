@@ -23,6 +23,34 @@ namespace Zenranix.Modeler.Controls.Tree
 
 		public event EventHandler<Eto.Forms.MouseEventArgs> BeginDragDrop;
 
+		/// <summary>
+		/// Joins the control to its view model: the items, the columns, the mouse and keyboard
+		/// handlers, and the two-way binding of the selected items.
+		/// </summary>
+		public void Init(TreeViewModel<TElement> treeViewModel, IEnumerable<ITreeColumn> columns)
+		{
+			viewModel = treeViewModel;
+			DataContext = viewModel;
+			mouseHandler = new TreeControlMouseHandler<TElement>(this, viewModel);
+			keyboardHandler = new TreeControlKeyboardHandler(this, viewModel, new KeysPressedProvider());
+			InitColumns(columns);
+			DataStore = viewModel.Items;
+
+			viewModel.RefreshRequested += OnRefreshRequested;
+			viewModel.ScrollToSelectionRequested += ScrollToSelection;
+			viewModel.FocusRequested += () => Focus();
+			viewModel.RestoreSelectionRequested += RestoreSelectedItemsCache;
+			viewModel.PropertyChanged += OnViewModelPropertyChanged;
+			viewModel.SelectionChanged += OnSelectedNodesChanged;
+			SelectionChanged += OnSelectionChanged;
+			Collapsed += OnCollapsed;
+			Expanded += OnExpanded;
+			Activated += OnActivated;
+			selectedItemsBinding = this.BindDataContext<TreeControl<TElement>, TreeViewModel<TElement>, IEnumerable<object>>(
+				t => t.SelectedItems,
+				vm => vm.SelectedItems);
+		}
+
 		public override void ClearSelection()
 		{
 			SelectedItem = null;
@@ -45,13 +73,13 @@ namespace Zenranix.Modeler.Controls.Tree
 				column.Init(mouseHandler);
 				var gridColumn = new GridColumn
 				{
-					DataCell = column,
+					DataCell = (Cell)column,
 					HeaderText = column.HeaderText
 				};
 				if (column.Width != null)
 				{
 					gridColumn.AutoSize = false;
-					gridColumn.Width = column.Width.Value;
+					gridColumn.Width = (int)column.Width.Value;
 				}
 
 				gridColumn.Resizable = column.Resizable;
