@@ -30,11 +30,11 @@ namespace Zenranix.Modeler.Controls.Tree
 
             // Each handler transforms the event location before raising it on the tree-level mouse
             // handler.
-            panel.MouseMove += (s, e) => InvokeMouseAction(s, e, treeControlMouseHandler.RaiseCellMouseMove);
-            panel.MouseLeave += (s, e) => InvokeMouseAction(s, e, treeControlMouseHandler.RaiseCellMouseLeave);
-            panel.MouseDown += (s, e) => InvokeMouseAction(s, e, treeControlMouseHandler.RaiseCellMouseDown);
-            panel.MouseUp += (s, e) => InvokeMouseAction(s, e, treeControlMouseHandler.RaiseCellMouseUp);
-            panel.MouseDoubleClick += (s, e) => InvokeMouseAction(s, e, treeControlMouseHandler.RaiseCellMouseDoubleClick);
+            panel.MouseMove += (s, e) => InvokeMouseAction(s, e, treeControlMouseHandler.OnTreeItemMouseMove);
+            panel.MouseLeave += (s, e) => InvokeMouseAction(s, e, treeControlMouseHandler.OnTreeItemMouseLeave);
+            panel.MouseDown += (s, e) => InvokeMouseAction(s, e, treeControlMouseHandler.OnTreeItemMouseDown);
+            panel.MouseUp += (s, e) => InvokeMouseAction(s, e, treeControlMouseHandler.OnTreeItemMouseUp);
+            panel.MouseDoubleClick += (s, e) => InvokeMouseAction(s, e, treeControlMouseHandler.OnTreeItemMouseDoubleClick);
 
             // Content is built after the mouse handlers are attached, and the panel rather than
             // its content is what gets wrapped.

@@ -1,5 +1,6 @@
 using Eto.Drawing;
 using Eto.Forms;
+using Zenranix.Modeler.Controls.Highlighting;
 using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.Controls.Tree
@@ -41,9 +42,9 @@ namespace Zenranix.Modeler.Controls.Tree
         {
             var wrapper = new MultiImageTextCellContentWrapper {Items = {panel}};
             wrapper.MouseDown += (s, e) =>
-                InvokeMouseAction(s, e, treeControlMouseHandler.RaiseWhitespaceMouseDown);
+                InvokeMouseAction(s, e, _ => treeControlMouseHandler.OnWhitespaceMouseDown());
             wrapper.MouseUp += (s, e) =>
-                InvokeMouseAction(s, e, treeControlMouseHandler.RaiseWhitespaceMouseUp);
+                InvokeMouseAction(s, e, treeControlMouseHandler.OnWhitespaceMouseUp);
 
             return wrapper;
         }

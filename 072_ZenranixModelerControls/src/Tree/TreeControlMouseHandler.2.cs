@@ -130,12 +130,12 @@ namespace Zenranix.Modeler.Controls.Tree
 			}
 		}
 
-		private void OnWhitespaceMouseDown()
+		internal void OnWhitespaceMouseDown()
 		{
 			treeControl.ClearSelection();
 		}
 
-		private void OnWhitespaceMouseUp(Eto.Forms.MouseEventArgs e)
+		internal void OnWhitespaceMouseUp(Eto.Forms.MouseEventArgs e)
 		{
 			if (e.Buttons == MouseButtons.Alternate)
 				// Show context menu when the right mouse button is pressed
