@@ -122,6 +122,13 @@ namespace Zenranix.Modeler.Utility {
         ShowDetailsForm(DialogType.Error, text, details, MainForm);
       }
     }
+
+    /// <summary>
+    /// Ask a yes/no question parented to the main window; Yes is the default answer.
+    /// </summary>
+    public static bool AskQuestionTopLevel(string question) {
+      return ShowDialog(DialogType.Question, question, new[] { "&Yes", "&No" }, 0, MainForm) == 0;
+    }
     #endregion
 
     #region Question dialogs

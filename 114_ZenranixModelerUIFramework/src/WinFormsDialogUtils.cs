@@ -33,15 +33,10 @@ namespace Zenranix.Modeler.UIFramework
 			return Application.Instance.Invoke(() => dialog.ShowDialog((IWin32Window)strategy.GetOwnerWindow()));
 		}
 
+		/// <summary>
+		/// Shows the spec as a modal dialog through the dialog manager; only OK counts as true.
+		/// </summary>
 		public static bool ShowDialog(this IFormSpec formSpec)
-			 => Application.Instance.Invoke(() =>
-			 {
-				 // The form is disposed as soon as the modal loop ends; only OK counts as true,
-				 // and closing by any other means returns false.
-				 using (var form = new UIFrameworkForm(formSpec))
-				 {
-					 return form.ShowAsModalDialog() == DialogResult.OK;
-				 }
-			 });
+			 => Application.Instance.Invoke(() => Utility.DIContainer.ServiceLocator.ObsoleteResolve<IDialogManager>().ShowEtoDialog(formSpec));
 	}
 }
