@@ -43,7 +43,7 @@ namespace Zenranix.Modeler.Controls.Search
 			if (menuViewModel is not null)
 				throw new InvalidOperationException("The SearchBar menu can only be added once.");
 
-			menuViewModel = toolBar.AddMenu(EtoIcons.ThreeDotsMenu, null, menuItems, menuToolTip, ToolBarItemAlignment.Right);
+			menuViewModel = toolBar.AddMenu(menuItems, EtoIcons.ThreeDotsMenu, null, menuToolTip, ToolBarItemAlignment.Right);
 			// The menu is hidden whenever it is disabled, and each visibility change refreshes the
 			// toolbar group visibility.
 			Binding.AddPropertyEvent(menuViewModel, vm => vm.Enabled,

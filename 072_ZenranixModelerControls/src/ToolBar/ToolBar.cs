@@ -30,6 +30,11 @@ namespace Zenranix.Modeler.Controls.ToolBar {
 
         public bool HasControls => toolBar.Items.Any();
 
+        /// <summary>
+        /// The groups and controls laid out in the bar, in order.
+        /// </summary>
+        internal IEnumerable<StackLayoutItem> Items => toolBar.Items;
+
         public ToolBar() {
             ID = "ToolBar";
             toolBar = new StackLayout { Style = "ToolBarStyle" };
