@@ -21,7 +21,14 @@ public class UndoAwareList<T> : ListWrapper<T>
 
   public IUndoManagerProvider Provider => this.provider;
 
+  private readonly bool orderIsPurelyVisual;
+
   public UndoAwareList(IUndoManagerProvider provider) : base(new List<T>()) => this.provider = provider ?? throw new ArgumentNullException(nameof (provider));
+
+  /// <summary>
+  /// With orderIsPurelyVisual, a move is recorded as a change that only affects presentation.
+  /// </summary>
+  public UndoAwareList(IUndoManagerProvider provider, bool orderIsPurelyVisual) : this(provider) => this.orderIsPurelyVisual = orderIsPurelyVisual;
 
   public UndoAwareList(IUndoManagerProvider provider, params T[] initialValue) : this(provider, (IEnumerable<T>) initialValue)
   {
@@ -115,7 +122,7 @@ public class UndoAwareList<T> : ListWrapper<T>
     this.internalList.Insert(newIndex, theItem);
     // Example: for the list a,b,c, moving c to index 0 records index 2 and newIndex 0. Redo moves
     // index 2 to 0, and undo moves index 0 back to 2.
-    this.GetUndoManager()?.AddAction((Action) (() =>
+    this.GetUndoManager()?.AddAction(new UndoAction((Action) (() =>
     {
       T obj = this.internalList[index];
       this.internalList.RemoveAt(index);
@@ -125,7 +132,7 @@ public class UndoAwareList<T> : ListWrapper<T>
       T obj = this.internalList[newIndex];
       this.internalList.RemoveAt(newIndex);
       this.internalList.Insert(index, obj);
-    }));
+    }), this.orderIsPurelyVisual));
   }
 
   /// <summary>

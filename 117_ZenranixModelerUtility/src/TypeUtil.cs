@@ -15,7 +15,7 @@ namespace Zenranix.Modeler.Utility
 		/// Both arrays must have the same length; the constructor is chosen by exact parameter
 		/// types, including non-public ones.
 		/// </summary>
-		public static object InvokeConstructor(this Type type, Type[] parameterTypes, object[] parameterValues)
+		public static object InvokeConstructor(this Type type, Type[] parameterTypes, params object[] parameterValues)
 		{
 			if (parameterTypes.Length != parameterValues.Length)
 			{

@@ -197,6 +197,11 @@ namespace Zenranix.Modeler.Common
 		void GoTo();
 
 		/// <summary>
+		///     The module (folder model) that this location is in.
+		/// </summary>
+		IModule GetModule();
+
+		/// <summary>
 		///     Get the text describing the module of this location.
 		/// </summary>
 		string GetModuleText();

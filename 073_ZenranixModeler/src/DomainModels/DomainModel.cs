@@ -377,7 +377,7 @@ namespace Zenranix.Modeler.DomainModels
 			// Entities, associations, cross associations and the module's enumerations share one
 			// namespace, compared ignoring case. "Order" and "order" are reported together.
 			foreach (var (name, elements) in GetDomainElements().DuplicatesAsDictionary(o => o.Name, StringComparer.InvariantCultureIgnoreCase))
-				problems.AddError(ProblemDescriptions.CE0065__DUPLICATE_NAME_IN_MODULE(name, Container.Name)).AtMany(elements);
+				problems.AddError(ProblemDescriptions.CE0065__DUPLICATE_NAME_IN_MODULE(name, Container.Name)).AtMany(elements.Cast<IDocumentObject>());
 
 			// One error for the whole model, however many entities are out of date.
 			if (entities.Any(m => !m.AreAccessRulesUpToDate()))

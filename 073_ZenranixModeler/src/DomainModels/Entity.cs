@@ -447,12 +447,12 @@ namespace Zenranix.Modeler.DomainModels
                     deleteBehavior: new AssociationDeleteBehavior(null, DeletingBehavior.DeleteMeButKeepReferences,
                         DeletingBehavior.DeleteMeButKeepReferences, true),
                     parent: this,
-                    parentUIName: "",
+                    documentation: "",
                     source: null,
                     exportLevel: ExportLevel.Hidden,
                     child: (Entity)child,
-                    location: Location.Empty,
-                    parentPointer: Location.Empty);
+                    parentConnection: Location.Empty,
+                    childConnection: Location.Empty);
                 this.Container.AddAssociation(newAssociation);
                 association = newAssociation;
             }
@@ -467,7 +467,7 @@ namespace Zenranix.Modeler.DomainModels
                     deleteBehavior: new AssociationDeleteBehavior(null, DeletingBehavior.DeleteMeButKeepReferences,
                         DeletingBehavior.DeleteMeButKeepReferences, true),
                     parent: this,
-                    parentUIName: "",
+                    documentation: "",
                     source: null,
                     exportLevel: ExportLevel.Hidden,
                     childId: child.Identifier);
@@ -771,11 +771,9 @@ namespace Zenranix.Modeler.DomainModels
                 Name,
                 newName,
                 Container.GetExistingNames(),
-                nameModifier: () => name = newName,
-                nameOriginalSetter: () => { name = oldName; },
-                unqualifiedName: null,
-                confirm: confirm,
-                sortedMemberNames: true);
+                doRename: () => name = newName,
+                undoRename: () => { name = oldName; },
+                confirm: confirm);
         }
 
         public bool ObsoleteRename(ActionMode mode, [DoNotLocalize] string newName, bool confirm = true)

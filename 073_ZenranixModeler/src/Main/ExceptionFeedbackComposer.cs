@@ -32,9 +32,9 @@ namespace Zenranix.Modeler.Main
                 return false;
             }
 
-            // With an empty description the user is asked first; choosing Cancel lets them go back
+            // With an empty description the user is asked first; answering Yes lets them go back
             // and write one before anything is sent.
-            if (string.IsNullOrWhiteSpace(description) && dialogs.AskQuestion("Before submitting this error report, would you like to describe what you did just before this error occurred? This will help us solve the error faster.", SubmitWithoutDescriptionResponses.Yes) == SubmitWithoutDescriptionResponses.Cancel)
+            if (string.IsNullOrWhiteSpace(description) && dialogs.AskQuestion("Before submitting this error report, would you like to describe what you did just before this error occurred? This will help us solve the error faster.", SubmitWithoutDescriptionResponses.Yes) == SubmitWithoutDescriptionResponses.Yes)
             {
                 return false;
             }
@@ -57,7 +57,7 @@ namespace Zenranix.Modeler.Main
         /// </summary>
         public virtual IFeedback CreateFeedback()
         {
-            return new Feedback(signInManager.RetrieveUserName(), modelerVersionProvider.GetModelerUserAgent());
+            return new Feedback(signInManager.RetrieveUserName().ValueOrDefault(), modelerVersionProvider.GetModelerUserAgent());
         }
 
         private static string BuildDetails(string description, Exception exception)

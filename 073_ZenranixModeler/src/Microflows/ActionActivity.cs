@@ -319,10 +319,10 @@ namespace Zenranix.Modeler.Microflows
 			{
 				// Category captions lose the " activities" suffix in the picker, so "Object
 				// activities" is shown as "Object".
-				var node = new Node(category, category.Caption.Replace(" activities", ""), null, false, true, null, true, null, null)
+				var node = new Node(category, category.Caption.LocalizedValue.Replace(" activities", ""), null, false, true, null, true, null, null)
 				{ InitiallyExpanded = true };
 				foreach (var tool in category.Tools)
-					node.Add(new Node(tool.CreateObjectFunc, tool.Caption, tool.LegacyImage, false, false, null, false, tool.Image, null));
+					node.Add(new Node(tool.CreateObjectFunc, tool.Caption, tool.LegacyIcon, false, false, null, false, tool.Icon, null));
 				nodes.Add(node);
 			}
 			var selectorResult = CommonSelectors.Select<Func<object>>("Select Type of Action", nodes, null, true, null);
@@ -557,7 +557,7 @@ namespace Zenranix.Modeler.Microflows
 		{
 			var icon = microflowActionType.CustomIcon ?? iconManager.GetLegacyIcon(microflowActionType.ActionType, IconSize.Size16);
 			var etoIcon = microflowActionType.CustomEtoIcon ?? iconManager.GetIcon(microflowActionType.ActionType);
-			return new ToolboxTool(microflowActionType.Name, etoIcon, icon, () => CreateActivity(microflow, microflowActionType));
+			return new ToolboxTool(microflowActionType.Name, etoIcon, null, icon, () => CreateActivity(microflow, microflowActionType));
 		}
 
 		private static ActionActivity CreateActivity(MicroflowBase microflow, IMicroflowActionType actionType)
@@ -621,7 +621,7 @@ namespace Zenranix.Modeler.Microflows
 
 		public IEnumerable<Pointer<string>> Variables {
 			get {
-				return (Action as IUseVariableBase).MaybeEnumerable(a => UseVariablesUtil.GetVariables(a)).Concat(
+				return EnumerableUtil.MaybeEnumerable(Action as IUseVariableBase, a => UseVariablesUtil.GetVariables(a)).Concat(
 					Breakpoint.GetVariables(this));
 			}
 		}

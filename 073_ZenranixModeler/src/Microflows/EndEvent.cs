@@ -65,7 +65,7 @@ namespace Zenranix.Modeler.Microflows
 		/// </summary>
 		public IMicroflowExpressionContext GetMicroflowExpressionContext()
 		{
-			Microflow microflow = this.GetMicroflow();
+			MicroflowBase microflow = this.GetMicroflow();
 			IEnumerable<Variable> scopeVariables = this.ScopeVariables;
 			DataType[] returnType = new DataType[] { microflow.ReturnType };
 			return microflow.CreateExpressionContext(scopeVariables, returnType);
@@ -151,7 +151,7 @@ namespace Zenranix.Modeler.Microflows
 			if (this.ReturnValue != null)
 			{
 				MicroflowExpression microflowExpression = this.ReturnValue;
-				Microflow microflow = this.GetMicroflow();
+				MicroflowBase microflow = this.GetMicroflow();
 				IEnumerable<Variable> scopeVariables = this.ScopeVariables;
 				DataType[] returnType = new DataType[] { microflow.ReturnType };
 				// Post-processing uses the same context as GetMicroflowExpressionContext.

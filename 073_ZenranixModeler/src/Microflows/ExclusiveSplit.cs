@@ -122,7 +122,7 @@ namespace Zenranix.Modeler.Microflows
                 ActionMenuItemModel item = new ActionMenuItemModel("Go to rule", null);
                 Rule ruleMicroflow = splitCondition.RuleCall.Microflow;
                 if (ruleMicroflow != null) {
-                    item = new ActionMenuItemModel("Go to rule", () => DocumentUtil.Edit(ruleMicroflow), null, ImageRegistry.Get(ruleMicroflow));
+                    item = new ActionMenuItemModel("Go to rule", () => DocumentUtil.Edit(ruleMicroflow));
                 } else {
                     // The enabled state cannot be set in the constructor, because it depends on
                     // whether the rule is still there.

@@ -1,10 +1,14 @@
 using Zenranix.Modeler.Common;
+using Zenranix.Modeler.CodeActions;
+using Zenranix.Modeler.Security;
 
 namespace Zenranix.Modeler.Microflows
 {
-	public interface IMicroflow : IServerSideMicroflow
+	public interface IMicroflow : IServerSideMicroflow, IModuleRoleSelectorDocument
 	{
 		MicroflowIdentifier Identifier { get; }
+
+		MicroflowActionInfo MicroflowActionInfo { get; }
 
 		/// <summary>
 		/// new hides the getter inherited from IMicroflowBase and adds a setter for the return

@@ -61,7 +61,7 @@ namespace Zenranix.Modeler.Microflows
             _allowConcurrentExecution = new UndoAware<bool>(this, DEFAULT_ALLOW_CONCURRENT_EXECUTION);
             // The concurrency message starts empty, so Check reports an error while concurrency is
             // disallowed and no error microflow is set.
-            concurrencyErrorMessageText = new Text(this, "");
+            concurrencyErrorMessageText = new Text(this);
             _concurrencyErrorMicroflowId = new UndoAware<MicroflowIdentifier>(this);
             _microflowActionInfo = new UndoAware<MicroflowActionInfo>(this);
             _workflowActionInfo = new UndoAware<MicroflowActionInfo>(this);

@@ -793,11 +793,11 @@ namespace Zenranix.Modeler.Microflows
 					}
 					if (definedVariables.ContainsKey(str))
 					{
-						problems.AddError(ProblemDescriptions.CE0108__VARIABLE_DEFINED_BUT_NOT_IN_SCOPE_AT_THIS_LOCATION(str)).At(item);
+						problems.AddError(ProblemDescriptions.CE0108__VARIABLE_DEFINED_BUT_NOT_IN_SCOPE_AT_THIS_LOCATION(str)).At(allMicroflowObject);
 					}
 					else
 					{
-						problems.AddError(ProblemDescriptions.CE0109__UNDEFINED_VARIABLE(str)).At(item);
+						problems.AddError(ProblemDescriptions.CE0109__UNDEFINED_VARIABLE(str)).At(allMicroflowObject);
 					}
 					success = false;
 				}

@@ -402,7 +402,7 @@ namespace Zenranix.Modeler.Microflows
 
             foreach (IConnectionPoint cp in newFlowObj.GetConnectionPoints(rect))
 			{
-				double dist = pointOfOrigin.ToPoint(cp.Point);
+				double dist = Distance.ToPoint(pointOfOrigin, cp.Point);
 				if (dist < minDist)
 				{
 					connIndex = cp.Index;

@@ -285,7 +285,6 @@ namespace Zenranix.Modeler.Microflows
                 "Go to enumeration",
                 () => DocumentUtil.Edit(enumeration),
                 iconManager.Value.GetIcon(typeof(Zenranix.Modeler.Enumerations.Enumeration)),
-                iconManager.Value.GetLegacyIcon(typeof(Zenranix.Modeler.Enumerations.Enumeration)),
                 enabled: enumeration != null
             );
             if (enumeration != null)

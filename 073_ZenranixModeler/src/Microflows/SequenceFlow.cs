@@ -434,7 +434,7 @@ namespace Zenranix.Modeler.Microflows
             {
                 if (IsErrorHandler())
                 {
-                    items.Add(new MenuItemModel ("Condition value", null, null, Keys.None, true)
+                    items.Add(new MenuItemModel ("Condition value")
                     {
                         Enabled = false,
                         ToolTip = "An error handling sequence flow has no condition value."
@@ -447,7 +447,7 @@ namespace Zenranix.Modeler.Microflows
                     var values = split.GetCaseValues().Select(value => new ActionMenuItemModel(value.ToString(), () => CaseValue = value)).ToList();
                     items.Add(values.Count != 0
                         ? (MenuItemModel)new SubMenuItemModel("Condition value", values)
-                        : new MenuItemModel("Condition value", null, null, Keys.None, true) { Enabled = false, ToolTip = "Please set the split condition first." });
+                        : new MenuItemModel("Condition value") { Enabled = false, ToolTip = "Please set the split condition first." });
                 }
             }
 
@@ -506,19 +506,19 @@ namespace Zenranix.Modeler.Microflows
         {
             yield return new ActionMenuItemModel ("Activity", () => UndoManager.Do(this.Container, "insert activity",
                 CreateContextMenuInsertAction(() => InsertNewMicroflowObject<ActionActivity>(newItemLocation), selectionHandler)),
-                null, Icons.Activity);
+                null);
             yield return new ActionMenuItemModel ("Loop", () => UndoManager.Do(this.Container, "insert loop",
                  CreateContextMenuInsertAction(() => InsertNewMicroflowObject<Loops.LoopedActivity>(newItemLocation), selectionHandler)),
-                null, Icons.LoopedActivity);
+                EtoIcons.LoopedActivity);
             yield return new ActionMenuItemModel ("Decision", () => UndoManager.Do(this.Container, "insert decision",
                  CreateContextMenuInsertAction(() => InsertNewMicroflowObject<ExclusiveSplit>(newItemLocation), selectionHandler)),
-                null, Icons.Decision);
+                EtoIcons.Decision);
             yield return new ActionMenuItemModel ("Merge", () => UndoManager.Do(this.Container, "insert merge",
                  CreateContextMenuInsertAction(() => InsertNewMicroflowObject<ExclusiveMerge>(newItemLocation), selectionHandler)),
-                null, Icons.DecisionMerge);
+                EtoIcons.DecisionMerge);
             yield return new ActionMenuItemModel ("Object type decision", () => UndoManager.Do(this.Container, "insert object type decision",
                  CreateContextMenuInsertAction(() => InsertNewMicroflowObject<InheritanceSplit>(newItemLocation), selectionHandler)),
-                null, Icons.DecisionObjectType);
+                EtoIcons.DecisionObjectType);
         }
         #endregion
 

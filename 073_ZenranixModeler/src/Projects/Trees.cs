@@ -84,8 +84,12 @@ namespace Zenranix.Modeler.Projects
 
             // Prepending add-ons first and marketplace second puts marketplace at the top. A group
             // is omitted when it has no modules.
-            return otherModules.SelectNotNull(createModuleNode).PrependIf(protectedAddOnModules.Any(), () => addOnModulesNode)
-                .PrependIf(marketplaceSourceModules.Any(), () => appStoreNode).ToList();
+            var nodes = otherModules.SelectNotNull(createModuleNode);
+            if (protectedAddOnModules.Any())
+                nodes = nodes.Prepend(addOnModulesNode);
+            if (marketplaceSourceModules.Any())
+                nodes = nodes.Prepend(appStoreNode);
+            return nodes.ToList();
         }
 
         private static Node GetFolderBaseNode(IFolder folder, bool draggable, Func<INamedDocument, bool> predicate)

@@ -11,7 +11,6 @@ using Zenranix.Modeler.Projects.Security;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
-using Zenranix.Modeler.WebServices;
 
 namespace Zenranix.Modeler.Security
 {

@@ -103,8 +103,7 @@ namespace Zenranix.Modeler.Common.GUI {
 			// exists.
 			yield return new SubMenuItemModel("Found " + EnumerableUtil.Separated(GetProblemsMenuTitleElements(errorCount, warningCount), " and "),
 				new[] { new ActionMenuItemModel("Go to Error List", () => activeProblemsManager.GoToProblemsFor(element)) },
-				errorCount > 0 ? EtoIcons.Error : EtoIcons.Warning,
-				errorCount > 0 ? Icons.Error : Icons.Warning);
+				errorCount > 0 ? EtoIcons.Error : EtoIcons.Warning);
 			// Trailing separator sets this entry apart from the menu items that follow it.
 			yield return new SeparatorMenuItemModel("");
 		}

@@ -109,7 +109,7 @@ internal static class MicroflowActionUtil
 
 		// The separator and the submenu are always added; an empty submenu is shown disabled.
 		menuItems.Add(new SeparatorMenuItemModel(""));
-		menuItems.Add(new SubMenuItemModel("Go to event microflow", submenuItems, null, null,
-			Keys.None, submenuItems.Any()));
+		menuItems.Add(new SubMenuItemModel("Go to event microflow", submenuItems,
+			enabled: submenuItems.Any()));
 	}
 }

@@ -40,7 +40,7 @@ namespace Zenranix.Modeler.Projects.Checks
                 var allProblems = protectedModulesUnlocker.Do(true, () => RunProjectChecks(project, cancellationToken));
             
                 // Sanitizing also covers runs that were cut short by an interrupt.
-                return new Problems(problemSanitizer.SanitizeProblems(project, allProblems.GetAllProblems()));
+                return new Problems(allProblems.Usages, problemSanitizer.SanitizeProblems(project, allProblems.GetAllProblems().Cast<Problem>()));
             }
         }
 
