@@ -39,14 +39,14 @@ namespace Zenranix.Modeler.Common
 		public static SelectorResult<IMicroflow> SelectMicroflow(IHasContext context, IMicroflow current, bool allowNone = true, string namePrefix = null, Func<Microflow, bool> initDocument = null)
 		{
 			return SelectDocument<IMicroflow>(context, current, container =>
-				FolderUtil.CreateAndSaveDocument<Microflow>(container, namePrefix, initDocument), allowNone);
+				FolderUtil.CreateAndSaveDocument<Microflow>(container, namePrefix, initDocument).ValueOrDefault(), allowNone);
 		}
 
 		public static SelectorResult<TDocument> SelectDocument<TDocument>(IHasContext context, TDocument current, bool allowNone = true, string suggestedName = null,
 			Func<TDocument, bool> initDocument = null, ModuleCategory moduleCategory = ModuleCategory.SystemAndAppStoreAndUser)
 			where TDocument : class, INamedDocument
 		{
-			return SelectDocument(context, current, container => FolderUtil.CreateAndSaveDocument<TDocument>(container, suggestedName, initDocument), allowNone,
+			return SelectDocument(context, current, container => FolderUtil.CreateAndSaveDocument<TDocument>(container, suggestedName, initDocument).ValueOrDefault(), allowNone,
 				moduleCategory);
 		}
 
@@ -56,7 +56,7 @@ namespace Zenranix.Modeler.Common
 			// Only a document-object context yields a fallback folder; other contexts give null.
 			IFolder fallbackFolder = (context as IDocumentObject)?.GetFolderBase();
 			object initialSelection = GetInitialSelection(currentSelection, fallbackFolder);
-			INamedDocumentTypeView documentTypeView = Plugins.PluginBase<DocumentTypeRegistry>.Instance.GetView<TDocument>();
+			INamedDocumentTypeView documentTypeView = Utility.DIContainer.ServiceLocator.ObsoleteResolve<IDocumentViewManager>().GetView<TDocument>();
 
 			// Documents created from the dialog go to the folder derived from the selected path.
 			// They open for editing only when the document type's view asks for it.
@@ -68,12 +68,13 @@ namespace Zenranix.Modeler.Common
 			Func<TElement, bool> selectable = null, Func<IReadOnlyList<INode<object>>, TElement> createElement = null) where TElement : class
 		{
 			GeneralSelectorForm<TElement, object> explorer =
-				new GeneralSelectorForm<TElement, object>(title, (IEnumerable<INode<object>>)nodes, createElement, allowNone, initialSelection, selectable);
+				new GeneralSelectorForm<TElement, object>(title, (IEnumerable<INode<object>>)nodes,
+					createElement == null ? null : pathNodes => Option.From(createElement(pathNodes)), allowNone, null, null, initialSelection, selectable);
 			DialogUtils.ShowEtoDialog(explorer);
 
 			// Canceled is checked first, so a cancelled dialog and a "None" choice (a null
 			// SelectedElement) stay distinguishable.
-			return explorer.Canceled ? SelectorResult.Cancel<TElement>() : SelectorResult.New(explorer.SelectedElement);
+			return explorer.Canceled ? SelectorResult.Cancel<TElement>() : SelectorResult.From(explorer.SelectedElement);
 		}
 
 		public static SelectorResult<AttributePath> SelectAttribute(IOldAttributePathContextProvider contextProvider, AttributePath targetPath)
@@ -123,7 +124,7 @@ namespace Zenranix.Modeler.Common
 			{
 				Dialogs.Info("Please select a location for the new document.");
 			}
-			else if (!ModuleUtil.CheckEditable(newFolder.GetModule()))
+			else if (!ModuleUtil.CheckEditable(newFolder.GetModule()).Successful)
 			{
 				// Nulled here so an uneditable module never receives a new document.
 				newFolder = null;
@@ -155,7 +156,7 @@ namespace Zenranix.Modeler.Common
 			});
 		}
 
-		public static SelectorResult<TObject> SelectDocumentObject<TObject>(string typeName, IReadOnlyList<Node> nodes, TObject identifier, IFolder defaultLocation, bool hasNoneButton = true) where TObject : class, IIdentifiable
+		public static SelectorResult<TObject> SelectDocumentObject<TObject>(string typeName, IReadOnlyList<INode> nodes, TObject identifier, IFolder defaultLocation, bool hasNoneButton = true) where TObject : class, IIdentifiable
 		{
 			object defaultSelection = GetInitialSelection(identifier, defaultLocation);
 
@@ -219,7 +220,7 @@ namespace Zenranix.Modeler.Common
 
 		private static SelectorResult<IEntity> SelectEntity(IHasContext context, IEntity currentEntity, IFolder folder, bool hasNoneButton, Func<IEntity, bool> predicate)
 		{
-			List<Node> nodes = Trees.Entities(context, false, false, predicate ?? (e => true));
+			var nodes = Trees.Entities(context, false, false, predicate ?? (e => true));
 
 			return SelectDocumentObject("Entity", nodes, currentEntity, folder.Apply(f => f.GetModule()), hasNoneButton);
 		}
@@ -230,7 +231,7 @@ namespace Zenranix.Modeler.Common
 		/// </summary>
 		private static T CreateFlow<T>(IEnumerable<INode<object>> pathNodes, IEnumerable<NameAndType> parameters, DataType returnType) where T : MicroflowBase
 		{
-			INamedDocumentTypeView documentType = Plugins.PluginBase<DocumentTypeRegistry>.Instance.GetView<T>();
+			INamedDocumentTypeView documentType = Utility.DIContainer.ServiceLocator.ObsoleteResolve<IDocumentViewManager>().GetView<T>();
 
 			FolderBase targetFolder = GetTargetFromNodePath(pathNodes);
 			if (targetFolder == null)
@@ -243,7 +244,7 @@ namespace Zenranix.Modeler.Common
 				flow.InitParametersAndReturnType(parameters, returnType);
 
 				return true;
-			});
+			}).ValueOrDefault();
 			// The null check covers an initialiser or save that yields no document.
 			if (newDocument != null && documentType.EditNewDocument)
 			{

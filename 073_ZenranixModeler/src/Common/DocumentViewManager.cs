@@ -33,6 +33,7 @@ namespace Zenranix.Modeler.Common
 	{
 		private readonly IDocumentTypeRegistry documentTypeRegistry;
 		private readonly IEnumerable<IDocumentViewProvider> documentViewProviders;
+		private readonly IEnumerable<INamedDocumentTypeView> namedDocumentTypeViews;
 		private readonly IDocumentManager documentManager;
 		private readonly ITabbedEditorManager tabbedEditorManager;
 		private readonly IMergingDocumentsManager mergingDocumentsManager;
@@ -43,8 +44,10 @@ namespace Zenranix.Modeler.Common
 
 		public DocumentViewManager(IDocumentTypeRegistry documentTypeRegistry, IEnumerable<IDocumentViewProvider> documentViewProviders,
 			IDocumentManager documentManager, ITabbedEditorManager tabbedEditorManager, IMergingDocumentsManager mergingDocumentsManager,
-			IConflictStatusBarControlFactory conflictStatusBarControlFactory, ICrossPlatformYesNo crossPlatformYesNo, IGlobalTransactionManager globalTransactionManager, IStorageUI storageUI)
+			IConflictStatusBarControlFactory conflictStatusBarControlFactory, ICrossPlatformYesNo crossPlatformYesNo, IGlobalTransactionManager globalTransactionManager, IStorageUI storageUI,
+			IEnumerable<INamedDocumentTypeView> namedDocumentTypeViews)
 		{
+			this.namedDocumentTypeViews = namedDocumentTypeViews;
 			this.documentTypeRegistry = documentTypeRegistry;
 			this.documentViewProviders = documentViewProviders;
 			this.documentManager = documentManager;
@@ -126,6 +129,34 @@ namespace Zenranix.Modeler.Common
 			using (ModalEditorForm form = new ModalEditorForm(provider.CreateModalEditor(document, focusInfo), focusInfo, storageUI, conflictStatusBarControlFactory)) {
 				return form.ShowDialog() == System.Windows.Forms.DialogResult.OK;
 			}
+		}
+
+		public INamedDocumentTypeView GetView<TDocument>() where TDocument : INamedDocument
+		{
+			return GetView(typeof(TDocument));
+		}
+
+		public INamedDocumentTypeView GetView(INamedDocument document)
+		{
+			return GetView(document.GetType());
+		}
+
+		/// <summary>
+		/// A view registered for the type itself wins; for an interface, the one view whose
+		/// document class implements it is taken.
+		/// </summary>
+		public INamedDocumentTypeView GetView(Type type)
+		{
+			var view = namedDocumentTypeViews.FirstOrDefault(v => v.Type == type);
+			if (view == null && type.IsInterface)
+			{
+				view = namedDocumentTypeViews.SingleOrDefault(v => type.IsAssignableFrom(v.Type));
+			}
+			if (view == null)
+			{
+				throw new InvalidOperationException($"There is no document type view for '{type}'.");
+			}
+			return view;
 		}
 
 		private IDocumentViewProvider GetProvider(IDocument document) {

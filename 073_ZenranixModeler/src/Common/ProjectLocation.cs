@@ -46,7 +46,7 @@ public class ProjectLocation : ILocation
 
     public IStorageUnit Unit { get; }
 
-    public override string ToString() => Unit.TypeAndName(showId: false, showContainer: true);
+    public override string ToString() => Unit.TypeAndName(includeIdentifier: true);
 
     public void GoTo()
     {
@@ -73,7 +73,7 @@ public class ProjectLocation : ILocation
         // falls through to "-".
         if (Unit is Folder)
         {
-            builder.Append(Unit.TypeAndName(showId: false, showContainer: true));
+            builder.Append(Unit.TypeAndName(includeIdentifier: true));
         }
         else if (Unit is IDocument)
         {

@@ -50,6 +50,21 @@ namespace Zenranix.Modeler.Common
             this.Identifier = identifier;
             this.getPropertyName = getPropertyName;
         }
+
+        /// <summary>
+        /// A usage through a path: the identifiers are those of all steps with their ancestors, the
+        /// top-level identifiers the steps themselves.
+        /// </summary>
+        public Usage([NotNull]IDocumentObject origin, [NotNull]Zenranix.Modeler.DomainModels.Paths.IPath path, [NotNull]Func<string> getPropertyName)
+        {
+            this.Origin = origin;
+            this.Path = path;
+            this.getPropertyName = getPropertyName;
+            identifiers = path.Identifiers.SelectMany(id => id.GetAllIdentifiers()).ToList();
+            topLevelIdentifiers = path.Identifiers.ToList();
+        }
+
+        public Zenranix.Modeler.DomainModels.Paths.IPath Path { get; }
         
         /// <summary>
         /// Returns this so the flag setters can be chained.

@@ -41,7 +41,7 @@ namespace Zenranix.Modeler.ExceptionHandling
             defaultStackLayout.Size = new Size(650, 500);
 
             StackLayout defaultLayout = defaultStackLayout;
-            var icon = new Icon(EtoIcons.Error, IconSize.Big);
+            var icon = new Icon(EtoIcons.Error, IconSize.Double);
             // Two newlines put the exception message below the fixed header sentence.
             string extraHeaderText = Environment.NewLine + Environment.NewLine + exception.Message;
             defaultLayout.Items.Add(CreateHeader(icon, extraHeaderText));

@@ -130,7 +130,7 @@ namespace Zenranix.Modeler.Microflows
 
     public void RemoveMicroflowObject(IMicroflowObject flowObj)
     {
-      UndoManager.Do(this, "delete " + flowObj.TypeAndName(capitalize: true), 
+      UndoManager.Do(this, "delete " + flowObj.TypeAndName(), 
         () => objects.Remove(flowObj));
     }
 
@@ -140,7 +140,7 @@ namespace Zenranix.Modeler.Microflows
     /// </summary>
     public void RemoveIncludingFlows(MicroflowObject flowObj)
     {
-      UndoManager.Do(this, "delete " + flowObj.TypeAndName(capitalize: true), 
+      UndoManager.Do(this, "delete " + flowObj.TypeAndName(), 
         delegate
         {
           foreach (Flow obj2 in flowObj.GetInvolvingFlows())

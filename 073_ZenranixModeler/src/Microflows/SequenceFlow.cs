@@ -532,7 +532,7 @@ namespace Zenranix.Modeler.Microflows
         public MicroflowObject InsertNewMicroflowObject(System.Type microflowObjectType, Location location)
         {
             var newLocation = GetAlignedLocation(location);
-            var microflowObjectCollection = this.Container.FindCollectionAt(newLocation);
+            var microflowObjectCollection = this.Container.FindCollectionAt(newLocation, null);
             var microflowObject = (MicroflowObject) microflowObjectType.InvokeConstructor(new[] {typeof(MicroflowObjectCollection), typeof(Location)}, new object[] {microflowObjectCollection, location});
             var rectangle = MicroflowBase.ComputeOutline(newLocation, microflowObject.DefaultSize);
             microflowObjectCollection.AddMicroflowObject(microflowObject, rectangle);

@@ -72,7 +72,7 @@ namespace Zenranix.Modeler.Packages
             List<string> messages = new List<string>();
             ZipEntry zipEntry = GetZipEntry(zipFile, pathInZip);
             XmlReaderSettings xmlReaderSettings = new XmlReaderSettings();
-            xmlReaderSettings.ValidationType = ValidationType.Schema;
+            xmlReaderSettings.ValidationType = System.Xml.ValidationType.Schema;
             foreach (string content in xsds)
             {
                 xmlReaderSettings.Schemas.Add(XmlSchema.Read(new StringReader(content), null));

@@ -50,6 +50,23 @@ namespace Zenranix.Modeler.Projects
             return GetDocumentNodes(context, draggable, d => d is TDocument);
         }
 
+        /// <summary>
+        /// Only the modules of the given categories (system, user, marketplace) are shown.
+        /// </summary>
+        public static List<Node> GetDocumentNodes<TDocument>(IHasContext context, bool draggable, ModuleCategory moduleCategory)
+        {
+            return GetModuleNodes(context.GetProject(),
+                module => IsInCategory(module, moduleCategory) ? GetFolderBaseNode(module, draggable, d => d is TDocument) : null);
+        }
+
+        private static bool IsInCategory(IModule module, ModuleCategory moduleCategory)
+        {
+            var category = module.IsSystemModule ? ModuleCategory.System
+                : module.FromAppStore ? ModuleCategory.AppStore
+                : ModuleCategory.User;
+            return (moduleCategory & category) != 0;
+        }
+
         public static List<Node> GetDocumentNodes(IHasContext context, bool draggable, Func<INamedDocument, bool> predicate)
         {
             return GetModuleNodes(context.GetProject(), draggable, predicate).ToList();

@@ -147,7 +147,7 @@ namespace Zenranix.Modeler.Settings
 
         private static string ShowOpenFileDialog()
         {
-            using (var dialog = new OpenFileDialog
+            using (var dialog = new System.Windows.Forms.OpenFileDialog
             {
                 Title = "Open Certificate File",
                 Filter = "Certificate Files (*.cer;*.crt;*.p12;*.pfx)|*.cer;*.crt;*.p12;*.pfx|All Files (*.*)|*.*",

@@ -43,7 +43,7 @@ namespace Zenranix.Modeler.VersionControl
         /// </summary>
         public bool HasChanged(IRebaseState newRebaseState)
         {
-            return Status != newRebaseState.Status ||
+            return !Status.Equals(newRebaseState.Status) ||
                    CurrentStepIndex != newRebaseState.CurrentStepIndex ||
                    CurrentCommitMessage != newRebaseState.CurrentCommitMessage ||
                    TotalStepCount != newRebaseState.TotalStepCount ||

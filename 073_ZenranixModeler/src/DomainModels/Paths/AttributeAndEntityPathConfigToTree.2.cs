@@ -35,7 +35,7 @@ namespace Zenranix.Modeler.DomainModels.Paths
 			bool entityDraggable = draggable && config.IsValidPath(rootEntity, rootEntity, pathSoFar).Successful;
 			IEntity entity = Zenranix.Modeler.Common.IdentifierUtil.Resolve<IEntity>(pathSoFar.EndPointId, rootEntity);
 			string entityName = entity.Name;
-			var entityIcon = iconManager.GetLegacyIcon(entity, IconSize.Icon16X16);
+			var entityIcon = iconManager.GetLegacyIcon(entity, IconSize.Normal);
 			var iconog = iconManager.GetIcon(entity);
 			Node retval = new Node(pathSoFar, entityName, entityIcon, entityDraggable, false, icon2: iconog);
 			// The closure captures this node's path, so each expansion builds the children for
@@ -106,7 +106,7 @@ namespace Zenranix.Modeler.DomainModels.Paths
 					// types in AllowedTypes pass and subclasses do not.
 					if (attributePathConfig.AllowedTypes.Contains(attribute.Type.GetType()))
 					{
-						Image icon = iconManager.GetLegacyIcon(attribute, IconSize.Icon16X16);
+						Image icon = iconManager.GetLegacyIcon(attribute, IconSize.Normal);
 						var icon2og = iconManager.GetIcon(attribute);
 						Node node = new Node(new AttributePath(pathSoFar, attribute), attribute.NameAndType,
 							icon, true, true, icon2: icon2og);

@@ -40,7 +40,7 @@ namespace Zenranix.Modeler.Microflows.Actions
 
 		public override Image Image => GetImageWithSize(IconSize.Size16);
 
-		public override Image ImageForEditor => GetImageWithSize(IconSize.Size24);
+		public override Image ImageForEditor => GetImageWithSize(IconSize.OneAndAHalf);
 
 		private Image GetImageWithSize(IconSize iconSize)
 		{

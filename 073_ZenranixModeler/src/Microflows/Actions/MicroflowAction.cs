@@ -64,12 +64,12 @@ public abstract class MicroflowAction : DocumentObject<ActionActivity>, IMicrofl
 	/// <summary>
 	/// Returns the icon to use in the treeview, in the new actions flyout, ...
 	/// </summary>
-	public virtual Image Image => iconManager.Value.GetLegacyIcon(GetType(), IconSize.IconSize16);
+	public virtual Image Image => iconManager.Value.GetLegacyIcon(GetType(), IconSize.Normal);
 
 	/// <summary>
 	/// Returns the icon to use in the microflow editor
 	/// </summary>
-	public virtual Image ImageForEditor => iconManager.Value.GetLegacyIcon(GetType(), IconSize.IconSize32);
+	public virtual Image ImageForEditor => iconManager.Value.GetLegacyIcon(GetType(), IconSize.Double);
 
 	public IList<Variable> ScopeVariables => Container.ScopeVariables;
 
@@ -269,7 +269,7 @@ public abstract class MicroflowAction : DocumentObject<ActionActivity>, IMicrofl
 		// the action can still be invoked.
 		var item = new ActionMenuItemModel("Go to entity", () => GoToEntity(entity),
 			iconManager.Value.GetIcon(typeof(Entity)),
-			iconManager.Value.GetLegacyIcon(typeof(Entity), IconSize.IconSize16),
+			iconManager.Value.GetLegacyIcon(typeof(Entity), IconSize.Normal),
 			System.Windows.Forms.Keys.None, entity != null);
 
 		if (entity != null)

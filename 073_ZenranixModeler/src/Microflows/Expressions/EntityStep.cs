@@ -86,7 +86,7 @@ namespace Zenranix.Modeler.Microflows.Expressions
             // specialization of it.
             if (!entity.IsSpecializationOf(otherEntity))
             {
-                errors.AddError(ProblemDescriptions.CE6804__ASSOCIATION_DOES_NOT_LEAD_TO_ENTITY(AssociationId.TypeAndName(asAssociation: false), EntityId.TypeAndName()), Range);
+                errors.AddError(ProblemDescriptions.CE6804__ASSOCIATION_DOES_NOT_LEAD_TO_ENTITY(AssociationId.TypeAndName(), EntityId.TypeAndName()), Range);
                 return DataType.Unknown;
             }
             // The result type holds the named entity, not the entity at the association's other
