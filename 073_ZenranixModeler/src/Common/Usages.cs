@@ -42,8 +42,8 @@ namespace Zenranix.Modeler.Common
 	public class Usages : IUsages
 	{
 		/// <summary>
-		/// Walks only loaded storage objects; a provider can set SkipChildren to stop descent below
-		/// it.
+		/// Walks the storage objects under obj; a provider can set SkipChildren to stop descent
+		/// below it.
 		/// </summary>
 		public static Usages Collect(IStorageObject obj)
 		{
@@ -54,8 +54,7 @@ namespace Zenranix.Modeler.Common
 						var usagesInfo = new UsagesInfo(usages);
 						usageProvider.CollectUsages(usagesInfo.Add);
 						return !usagesInfo.SkipChildren;
-					},
-				onlyLoadedStorageObjects: true);
+					});
 			return usages;
 		}
 

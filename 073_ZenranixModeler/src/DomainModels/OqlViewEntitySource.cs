@@ -82,8 +82,7 @@ namespace Zenranix.Modeler.DomainModels
         void IHasUsages.CollectUsages(AddUsageCallback addUsage)
         {
             this.ViewEntitySourceDocument?.Oql?.CollectUsages(addUsage, this, "OQL Query");
-            addUsage(this, this.SourceDocumentId, "Source document", null, null,
-            isForwardNavigable: true, isReverseNavigable: false);
+            addUsage(this, this.SourceDocumentId, "Source document", null, null);
         }
 
         public void Postprocess()
@@ -194,8 +193,7 @@ namespace Zenranix.Modeler.DomainModels
 
         public void CollectUsages(AddUsageCallback addUsage)
         {
-            addUsage(this, this.SourceDocumentId, "Source document", null, null,
-            isForwardNavigable: true, isReverseNavigable: false);
+            addUsage(this, this.SourceDocumentId, "Source document", null, null);
         }
     }
 

@@ -161,16 +161,16 @@ namespace Zenranix.Modeler.Microflows
         }
 
         /// <summary>
-        /// Returns the native/web type of the nanoflow, or type Unknown if indeterminate.
+        /// Returns the native/web type of the nanoflow, or All if indeterminate.
         /// </summary>
         public SupportedPlatform GetSupportedPlatform()
         {
-            // Unknown actions are ignored; one distinct platform gives that platform, while none
-            // or a mix of both gives Unknown.
+            // Actions that run on all platforms are ignored; one distinct platform gives that
+            // platform, while none or a mix of both gives All.
             return GetAllActions().Select(action => action.SupportedPlatform)
-                .Where(type => type != SupportedPlatform.Unknown)
+                .Where(type => type != SupportedPlatform.All)
                 .Distinct()
-                .SingleOrDefaultSafe(SupportedPlatform.Unknown);
+                .SingleOrDefaultSafe(_ => true, SupportedPlatform.All);
         }
 
         private IEnumerable<MicroflowAction> GetAllActions()

@@ -96,7 +96,7 @@ namespace Zenranix.Modeler.XPathConstraints
             var identifiers = new List<Identifier>();
             CollectIdentifiers(identifiers);
             foreach (var node in identifiers)
-                addUsage(origin, node, "", getPropertyName, includeSubtypes: true);
+                addUsage(origin, node, "", getPropertyName);
         }
 
         /// <summary>

@@ -74,12 +74,12 @@ namespace Zenranix.Modeler.Microflows.Actions
 
 		public override Image Image
 		{
-			get { return GetImageWithSize(IconSize.Svg); }
+			get { return GetImageWithSize(IconSize.Normal); }
 		}
 
 		public override Image ImageForEditor
 		{
-			get { return GetImageWithSize(IconSize.Svg24); }
+			get { return GetImageWithSize(IconSize.OneAndAHalf); }
 		}
 
 	    private Image GetImageWithSize(IconSize iconSize)

@@ -65,7 +65,7 @@ namespace Zenranix.Modeler.Microflows.Actions
         {
             get
             {
-                return GetImageWithSize(IconSize.Regular_ForDefaultScaledDisplay);
+                return GetImageWithSize(IconSize.Normal);
             }
         }
 
@@ -73,7 +73,7 @@ namespace Zenranix.Modeler.Microflows.Actions
         {
             get
             {
-                return GetImageWithSize(IconSize.Forms_FullScaledDisplay);
+                return GetImageWithSize(IconSize.OneAndAHalf);
             }
         }
 

@@ -51,7 +51,7 @@ namespace Zenranix.Modeler.Projects.ProjectExplorers
             string label, bool isDraggable, ProjectExplorerTreeInfo info, Image icon = null,
             Image postIcon = null, bool isSorted = false, bool expandCollapseOnActivate = true)
             : base(explorerOperations, document, label, icon ?? explorerOperations.GetEtoIcon(document),
-            isDraggable, ListUtil.New<IProjectExplorerNode>(), info, isParent: false, isSorted: isSorted,
+            isDraggable, ListUtil.New<IProjectExplorerNode>(), info, isSorted: isSorted,
             postIcon: postIcon, expandCollapseOnActivate: expandCollapseOnActivate)
         {
             this.dynamicContextMenuProvider = dynamicContextMenuProvider;

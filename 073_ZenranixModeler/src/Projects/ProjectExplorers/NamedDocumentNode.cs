@@ -34,6 +34,15 @@ public class NamedDocumentNode : DocumentNode, INamedDocumentNode
         Excluded = namedDocument.Excluded;
     }
 
+    /// <summary>
+    /// The form the document types and their own nodes call: the context menu provider is the
+    /// one of the container.
+    /// </summary>
+    public NamedDocumentNode(IExplorerOperations explorerOperations, INamedDocument namedDocument, ProjectExplorerTreeInfo info)
+        : this(explorerOperations, DIContainer.ServiceLocator.ObsoleteResolve<IDynamicContextMenuProvider>(), namedDocument, info)
+    {
+    }
+
     [NotNull]
     public INamedDocument NamedDocument { get; }
 
