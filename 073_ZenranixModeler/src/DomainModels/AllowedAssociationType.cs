@@ -28,6 +28,11 @@ namespace Zenranix.Modeler.DomainModels
         /// Both singe and multi reference allowed
         /// </summary>
         All = Reference | ReferenceSet,
+
+        /// <summary>
+        /// All, as the other callers name it
+        /// </summary>
+        Both = All,
     }
 #pragma warning restore CA1714
 }

@@ -255,7 +255,7 @@ namespace Zenranix.Modeler.DomainModels
         public override IEnumerable<FormButtonSpec> GetButtons(PropertiesFormConfig config)
         {
             if (!eventHandler.Container.Capabilities.CanEditEventHandlers)
-                return ObjectUtil.Singleton(new CloseButton("Close"));
+                return ObjectUtil.Singleton(new CloseButton());
             return base.GetButtons(config);
         }
 
@@ -278,7 +278,7 @@ namespace Zenranix.Modeler.DomainModels
                 .Set(v => { eventHandler.PassEventObject = v;})
                 .DefaultValue(EventHandler.DEFAULT_PASS_EVENT_OBJECT);
 
-            whatGroup.AddIdentifierSelector(eventHandler, "Microflow", SelectMicroflow)
+            whatGroup.AddIdentifierSelector<MicroflowIdentifier, IMicroflow>(eventHandler, "Microflow", SelectMicroflow)
                 .Get(() => eventHandler.MicroflowId)
                 .Set(v => { eventHandler.MicroflowId = v; })
                 .Validate(ValidateMicroflow);

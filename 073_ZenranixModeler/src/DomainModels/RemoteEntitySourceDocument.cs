@@ -197,7 +197,7 @@ namespace Zenranix.Modeler.DomainModels
         {
             // Looks at entities across all modules in GetOrderedModules order; subclasses decide
             // which belong to this document.
-            return FilterEntities(GetProject().GetOrderedModules().SelectMany(m => m.DomainModel.Entities));
+            return FilterEntities(GetProject().GetOrderedModules(ModuleTypeFilter.All).SelectMany(m => m.DomainModel.Entities));
         }
 
         public virtual Option<IEntity> GetEntity(Integration.DataContract.Schema.IEntity schemaEntity)
@@ -216,7 +216,7 @@ namespace Zenranix.Modeler.DomainModels
         {
             // An enumeration belongs here when its remote source's DocumentId equals this
             // document's Identifier.
-            return GetProject().GetOrderedModules().SelectMany(m => FolderUtil.GetDocuments<IEnumeration>(m, false))
+            return GetProject().GetOrderedModules(ModuleTypeFilter.All).SelectMany(m => FolderUtil.GetDocuments<IEnumeration>(m, false))
                 .Where(e => e.RemoteSource != null && Equals(e.RemoteSource.DocumentId, Identifier));
         }
 

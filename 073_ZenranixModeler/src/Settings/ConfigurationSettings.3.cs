@@ -68,7 +68,7 @@ namespace Zenranix.Modeler.Settings
 			if (configurations.Count == 0)
 				problems.AddError(ProblemDescriptions.CE0045__THERE_MUST_BE_AT_LEAST_ONE_CONFIGURATION).At(this);
 			else
-				ActiveConfiguration.Check(problems);
+				ActiveConfiguration.Check(problems, Utility.DIContainer.ServiceLocator.ObsoleteResolve<ISecretManager>());
 		}
 	}
 	[Service]

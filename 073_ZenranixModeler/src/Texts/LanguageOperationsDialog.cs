@@ -141,19 +141,19 @@ namespace Zenranix.Modeler.Texts
             CollectOperationProperties(properties.AddGroupBox("Operation"));
         }
 
-        private void InitGrid(IGridConfig<Row> config)
+        private void InitGrid(Controls.Grids.IEtoGridConfig<Row> config)
         {
             config.MultiSelect = true;
             config.AddCheckBoxColumn("", 24, r => r.Checked).Set((r, v) => r.Checked = v).FixedWidth(true).Frozen(true);
-            config.AddImageColumn("", 24, r => r.Image).BackColor(r => Color.White).FixedWidth(true).Frozen(true);
-            config.AddTextColumn("Name", 160, r => r.Name).BackColor(r => Color.White).FixedWidth(true).Frozen(true);
+            config.AddIconColumn("", 24, r => r.Image).BackColor(r => Eto.Drawing.Colors.White).FixedWidth(true).Frozen(true);
+            config.AddTextColumn("Name", 160, r => r.Name).BackColor(r => Eto.Drawing.Colors.White).FixedWidth(true).Frozen(true);
             IList<string> projectLanguageCodes = GetProjectLanguageCodes();
             foreach (string languageCode in allLanguageCodes)
             {
                 // The column header is the language description, and cells show the number of
                 // items in that language or "-" when there are none.
                 config.AddTextColumn(GetLanguageDescription(languageCode), 160, r => GetCount(r, languageCode))
-                    .BackColor(r => GetBackColor(projectLanguageCodes, languageCode))
+                    .BackColor(r => Eto.Drawing.Color.FromArgb(GetBackColor(projectLanguageCodes, languageCode).ToArgb()))
                     .FixedWidth(true)
                     ;
             }

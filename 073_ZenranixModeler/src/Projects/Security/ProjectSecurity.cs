@@ -394,7 +394,7 @@ namespace Zenranix.Modeler.Projects.Security
         public IList<UserRoleIdentifier> ComputeAllowedUserRoles(IEnumerable<ModuleRoleIdentifier> moduleRoleIds)
         {
             return UserRoles.Where(userRole =>
-                userRole.ModuleRoles.Any(role => moduleRoleIds.Contains(role.RoleName))
+                userRole.ModuleRoleIds.Any(roleId => moduleRoleIds.Contains(roleId))
             ).Select(userRole => userRole.Identifier).ToList();
         }
 

@@ -41,7 +41,7 @@ namespace Zenranix.Modeler.VersionControl.Status
         /// </summary>
         public Image EtoStatusIcon { get { return RevStatusUtil.GetEtoIcon(Status, InheritedStatus.Normal); } }
 
-        public virtual Image UnitEtoIcon { get { return IconManager.GetIcon(UnitType, false); } }
+        public virtual Image UnitEtoIcon { get { return IconManager.GetIcon(UnitType); } }
 
         /// <summary>
         /// Resolved on the first icon request rather than when the type loads, then shared by all
