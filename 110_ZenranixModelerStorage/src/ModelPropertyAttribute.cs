@@ -49,15 +49,21 @@ public sealed class ModelPropertyAttribute : Attribute
 	public bool Optional { get; set; }
 
 	/// <summary>
+	/// Marks a property that is only kept so that models of older versions can still be read.
+	/// </summary>
+	public bool LegacyModelCompat { get; set; }
+
+	/// <summary>
 	/// Defaults are not mergeable, containment storage and not an identifier.
 	/// </summary>
-	public ModelPropertyAttribute(string name, RetentionType retention = RetentionType.Normal)
+	public ModelPropertyAttribute(string name, RetentionType retention = RetentionType.Normal, bool legacyModelCompat = false)
 	{
 		Name = name;
 		Mergeable = false;
 		StorageType = StorageType.Containment;
 		Retention = retention;
 		IsIdentifier = false;
+		LegacyModelCompat = legacyModelCompat;
 	}
 
 	// The name may also be given by name (Name = or Container =)

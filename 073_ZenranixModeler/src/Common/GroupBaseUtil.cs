@@ -30,7 +30,7 @@ namespace Zenranix.Modeler.Common {
         public static TypedControlSpec<TIdentifier> AddIdentifierSelector<TIdentifier, TObject>(this IGroup groupBase, IHasContext context, string name, Func<TObject, SelectorResult<TObject>> select) where TIdentifier : class, IIdentifier where TObject: class, IIdentifiable, IDocumentObject {
             // A null or unresolved identifier is passed to the selector as null. Results are
             // mapped back to the identifier, and a null object gives a null identifier.
-            return groupBase.AddSelector(name, (TIdentifier id) => select((TObject)id?.ResolveUntypedUncached(context).Value).Map((TObject d) => (TIdentifier)(object)d?.Identifier), (TIdentifier id) => {
+            return groupBase.AddSelector(name, (TIdentifier id) => select((TObject)id?.ResolveUntypedUncached(context).Value).Select((TObject d) => (TIdentifier)(object)d?.Identifier), (TIdentifier id) => {
                 if (id != null) {
                     // The identifier is resolved again at click time, since it may point to
                     // something that no longer resolves; in that case the resolve error is shown

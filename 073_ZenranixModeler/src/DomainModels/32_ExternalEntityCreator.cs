@@ -26,7 +26,7 @@ namespace Zenranix.Modeler.DomainModels
 		{
 			// The entity set name wins over the schema name when it is present. Its presence also
 			// marks the new entity as persistable.
-			var name = schemaEntity.EntitySet.ValueOrElse(schemaEntity.Name);
+			var name = schemaEntity.EntitySet.ValueOrElse(() => schemaEntity.Name);
 			var entity = new Entity(domainModel, domainModel.GetUniqueEntityName(Zenranix.Modeler.Common.NameUtil.ReplaceInvalidChars(name), false));
 			((NoGeneralization)entity.GeneralizationBase).PersistableStorage = schemaEntity.EntitySet.HasValue;
 			var remoteEntitySource = remoteEntitySourceDocument.GetRemoteEntitySource(schemaEntity);

@@ -46,7 +46,7 @@ namespace Zenranix.Modeler.DomainModels
 		{
 			var types = allowedTypes.ToList();
 
-			var typeSpec = grp.AddComboBox("Type", types, Description.Type)
+			var typeSpec = grp.AddComboBox("Type", types, t => Description.Type(t))
 				.Get(() => attribute.Type.GetType())
 				.Set(ChangeType)
 				.Editable(attribute.Capabilities.CanEdit)

@@ -46,7 +46,7 @@ namespace Zenranix.Modeler.Microflows {
 				.Set(v => activity.BackgroundColor = colors.Single(c => c.Value == v).Key)
 				.DefaultValue(colors[ActionActivityColor.Default]);
 
-			commonGrp.AddComboBoxEnum<ErrorHandlingType>("Error handling type", activity.GetAllowedErrorHandlingTypes())
+			commonGrp.AddComboBoxEnum<ErrorHandlingType>("Error handling type", activity.GetAllowedErrorHandlingTypes().ToList())
 				.Get(() => activity.ErrorHandlingType)
 				.Set(v => activity.ErrorHandlingType = v);
 		}

@@ -33,7 +33,7 @@ namespace Zenranix.Modeler.Microflows
             // A missing argument produces a single error, and the expression check is skipped.
             if (parameterMapping.Argument == null)
             {
-                problems.AddError(ProblemDescriptions.CE0126__MISSING_VALUE).At(origin, location);
+                problems.AddError(ProblemDescriptions.CE0126__MISSING_VALUE(parameterMapping.ParameterId.Name)).At(origin, location);
                 return;
             }
 

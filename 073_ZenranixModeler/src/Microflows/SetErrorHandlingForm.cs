@@ -16,7 +16,7 @@ public class SetErrorHandlingForm : DefaultFormSpec
     public override void CollectControls(IGroup grp, IUIFrameworkForm uiForm)
     {
         // Only the error handling types the element itself allows are offered.
-        grp.AddComboBoxEnum("Type", iCanThrowErr.GetAllowedErrorHandlingTypes())
+        grp.AddComboBoxEnum("Type", iCanThrowErr.GetAllowedErrorHandlingTypes().ToList())
             .Get(() => iCanThrowErr.ErrorHandlingType)
             .Set(v => iCanThrowErr.ErrorHandlingType = v);
     }

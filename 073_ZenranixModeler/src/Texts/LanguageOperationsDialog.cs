@@ -145,7 +145,7 @@ namespace Zenranix.Modeler.Texts
         {
             config.MultiSelect = true;
             config.AddCheckBoxColumn("", 24, r => r.Checked).Set((r, v) => r.Checked = v).FixedWidth(true).Frozen(true);
-            config.AddIconColumn("", 24, r => r.Image).BackColor(r => Eto.Drawing.Colors.White).FixedWidth(true).Frozen(true);
+            config.AddIconColumn("", 24, r => Theming.ImageConverter.ToEtoImage(r.Image)).BackColor(r => Eto.Drawing.Colors.White).FixedWidth(true).Frozen(true);
             config.AddTextColumn("Name", 160, r => r.Name).BackColor(r => Eto.Drawing.Colors.White).FixedWidth(true).Frozen(true);
             IList<string> projectLanguageCodes = GetProjectLanguageCodes();
             foreach (string languageCode in allLanguageCodes)

@@ -10,7 +10,7 @@ namespace Zenranix.Modeler.Core.State
     /// any depth raises PropertyChanged here.
     /// </summary>
     [Service]
-    public class RootContext : IRootContext
+    public class RootContext : IRootContext, IPropertyBagOwner
     {
         public event Action<IProject> ProjectOpened;
 

@@ -40,7 +40,7 @@ namespace Zenranix.Modeler.Microflows.Actions
             // The order of this list is the order shown in the combo box.
             var options = ListUtil.New(typeof(Union), typeof(Intersect), typeof(Subtract), typeof(Contains), typeof(Equals), typeof(Sort), typeof(Filter), typeof(FilterByExpression), typeof(Find), typeof(FindByExpression), typeof(Head), typeof(Tail));
 
-            action.AddComboBox("Operation", options, Description.Type)
+            action.AddComboBox("Operation", options, t => Description.Type(t))
                 .Get(() => Element.Operation.GetType())
                 .Set(
                     v =>

@@ -105,8 +105,8 @@ namespace Zenranix.Modeler.Sharing.Export
             // A multipart POST to "models"; the access token is sent in the "password" field.
             var request = new RestRequest("models", Method.POST);
             request.AddFile("model", packageFile, "document.mpk");
-            request.AddParameter("username", signInManager.RetrieveUserName().ValueOrDefault);
-            request.AddParameter("password", signInManager.RetrieveAccessToken().ValueOrDefault.ToUnsecuredString());
+            request.AddParameter("username", signInManager.RetrieveUserName().ValueOrDefault());
+            request.AddParameter("password", signInManager.RetrieveAccessToken().ValueOrDefault().ToUnsecuredString());
             request.AddParameter("title", title);
             request.AddParameter("description", description);
             return request;
