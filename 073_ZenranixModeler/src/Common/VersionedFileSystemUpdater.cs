@@ -36,7 +36,7 @@ namespace Zenranix.Modeler.Common
         public bool MoveFile(ActionMode mode, string resourceName, string srcFilePath, string dstFilePath)
         {
             //Check dirs
-            if (mode != ActionMode.CommitChanges)
+            if (mode != ActionMode.Do)
             {
                 // GetDirectoryName returns null for a root path; the empty string then fails the
                 // existence check and the error is shown.
@@ -68,7 +68,7 @@ namespace Zenranix.Modeler.Common
             }
 
             //Move
-            if (mode != ActionMode.CheckUpToDate)
+            if (mode != ActionMode.Check)
             {
                 try
                 {

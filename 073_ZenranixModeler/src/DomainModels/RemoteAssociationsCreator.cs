@@ -130,7 +130,7 @@ namespace Zenranix.Modeler.DomainModels
 				List<IEntity> list3 = (from e in list2
 				where e.Source is RemoteEntitySource && sourceDocumentId.Equals(((RemoteEntitySource)e.Source).DocumentId) && e.SchemaEntity?.RemoteIdentifier == otherSchemaEntity?.RemoteIdentifier
 				select e).ToList<IEntity>();
-				IEntity? item = list3.SingleOrDefaultSafe((IEntity?)null);
+				IEntity? item = list3.SingleOrDefaultSafe();
 				// An entity is created only when no local candidate exists and the schema entity
 				// is supported.
 				bool flag3 = item == null && list3.Count == 0 && otherSchemaEntity != null && otherSchemaEntity.PlatformSupport.IsSupported;

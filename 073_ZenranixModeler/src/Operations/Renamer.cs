@@ -32,7 +32,7 @@ namespace Zenranix.Modeler.Operations
         }
 
         /// <summary>
-        /// Execute skips validation and Check only validates; any other mode does both. Equal names
+        /// Do skips validation and Check only validates; any other mode does both. Equal names
         /// return true and do nothing. A failing updateFileSystem returns false before any rename.
         /// </summary>
         public bool Rename(IProject project, ActionMode mode, IStorageObject obj, NameConfig nameConfig, string oldName, string newName, IEnumerable<string> existingNames, Action doRename, Action undoRename = null, Func<bool> updateFileSystem = null, bool confirm = true, bool raiseStructureChanged = true)
@@ -42,7 +42,7 @@ namespace Zenranix.Modeler.Operations
 
             var ok = true;
 
-            if (mode != ActionMode.Execute)
+            if (mode != ActionMode.Do)
                 ok = CheckRename(project, obj, nameConfig, oldName, newName, existingNames, confirm);
 
             if (ok && mode != ActionMode.Check)
@@ -133,7 +133,7 @@ namespace Zenranix.Modeler.Operations
 
         private bool CheckNameCapture(IProject project, IIdentifier newIdentifier, bool confirm)
         {
-            var allCaptures = usagesProvider.GetUsagesOf(newIdentifier, project).ToList();
+            var allCaptures = usagesProvider.GetUsagesOf(newIdentifier, project, false).ToList();
             if (allCaptures.Count == 0)
                 return true;
 
@@ -196,7 +196,7 @@ namespace Zenranix.Modeler.Operations
             var result = new List<Usage>();
             foreach (var rename in renames)
             {
-                result.AddRange(usagesProvider.GetUsagesOf(rename.OldIdentifier, project));
+                result.AddRange(usagesProvider.GetUsagesOf(rename.OldIdentifier, project, false));
             }
 
             return result;
