@@ -242,6 +242,30 @@ namespace Zenranix.Modeler.Common
             return true;
         }
 
+        /// <summary>
+        /// The name with its invalid characters replaced, made unique among existingNames with a
+        /// number the way GetUniqueName counts: "Name" with "Name" taken gives "Name1", "Item2"
+        /// with "Item2" taken gives "Item3".
+        /// </summary>
+        public static string GetValidUniqueName(this string name, IEnumerable<string> existingNames)
+        {
+            var validName = ReplaceInvalidChars(name);
+            var names = new HashSet<string>(existingNames);
+            if (!names.Contains(validName))
+            {
+                return validName;
+            }
+
+            var match = System.Text.RegularExpressions.Regex.Match(validName, @"^(.+\D)(\d+)$");
+            var prefix = match.Success ? match.Groups[1].Value : validName;
+            var number = match.Success && int.TryParse(match.Groups[2].Value, out var parsed) ? parsed : 1;
+            while (names.Contains(prefix + number))
+            {
+                number++;
+            }
+            return prefix + number;
+        }
+
         // returns a name that is not in use. Names look like namePrefix + number
         public static string GetUniqueName(this INamedObject element, string namePrefix, System.Collections.Generic.ISet<string> existingNames)
         {

@@ -8,10 +8,12 @@ namespace Zenranix.Modeler.Deployment
     public class ProcessFactory : IProcessFactory
     {
         private readonly IDevSettingsProvider devSettingsProvider;
+        private readonly IDialogs dialogs;
 
-        public ProcessFactory(IDevSettingsProvider devSettingsProvider)
+        public ProcessFactory(IDevSettingsProvider devSettingsProvider, IDialogs dialogs)
         {
             this.devSettingsProvider = devSettingsProvider;
+            this.dialogs = dialogs;
         }
 
         public IProcess Create(string title, bool allowCancel = true)
@@ -28,7 +30,7 @@ namespace Zenranix.Modeler.Deployment
             var process = new Process(title, allowCancel);
             return devSettingsProvider.IsDevModeEnabled
                 ? (IProcess)process
-                : new FileIOExceptionHandlingProcess(process);
+                : new FileIOExceptionHandlingProcess(process, dialogs);
         }
     }
 }
