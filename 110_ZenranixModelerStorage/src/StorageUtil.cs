@@ -109,6 +109,17 @@ namespace Zenranix.Modeler.Storage
             return CollectObjects<TChild>(obj, null, false);
         }
 
+        /// <summary>
+        /// The first object of type T under root (root included) that matches; null when none does.
+        /// </summary>
+        public static T Find<T>(this IStorageObject root, Func<T, bool> predicate) where T : class, IStorageObject {
+            return GetAllStorageObjects<T>(root).FirstOrDefault(predicate);
+        }
+
+        public static IStorageObject Find(this IStorageObject root, Func<IStorageObject, bool> predicate) {
+            return Find<IStorageObject>(root, predicate);
+        }
+
         internal static IEnumerable<TChild> CollectObjects<TChild>(IStorageObject obj, Func<TChild, bool> shouldVisitChildren, bool skipExcludedObjects) where TChild : class {
             var cachedType = Database.TypeCache.GetTypeEqualsTypeWalk(typeof(TChild));
             // The typed callback is wrapped for the untyped walk; a null callback stays null so
