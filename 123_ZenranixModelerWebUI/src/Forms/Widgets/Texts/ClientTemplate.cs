@@ -8,6 +8,7 @@ using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Texts;
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.WebUI.Pages;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.Texts
 {
@@ -115,6 +116,17 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.Texts
                 occurrences.AddOccurrence(this, Fallback);
         }
 
+        /// <summary>
+        /// Checks that the placeholders of the template, in every language, stay within its
+        /// parameters; an empty template is warned about only where a text is expected.
+        /// </summary>
+        public void Check(IProblems problems, bool warnIfEmpty)
+        {
+            if (warnIfEmpty)
+                TemplateText.WarningIfEmpty(problems, this, "", "Empty template");
+            TextTemplateUtil.CheckPlaceHolders(GetProject(), problems, this, TemplateText, Parameters.Count);
+        }
+
         public override string ToString() => Template;
     }
 
@@ -127,11 +139,13 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.Texts
     {
         private readonly UndoAware<AttributePath> _attributePath;
         private readonly UndoAware<MicroflowExpression> _expression;
+        private readonly UndoAware<PageVariable> _sourceVariable;
 
         public ClientTemplateParameter(ClientTemplate container) : base(container)
         {
             _attributePath = new UndoAware<AttributePath>(this, null);
             _expression = new UndoAware<MicroflowExpression>(this, null);
+            _sourceVariable = new UndoAware<PageVariable>(this, null);
         }
 
         [ModelProperty("AttributeRef", RetentionType.Model, SdkName = "attributeRef", Optional = true)]
@@ -146,6 +160,22 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.Texts
         {
             get { return _expression.Value; }
             set { _expression.Value = value; }
+        }
+
+        /// <summary>
+        /// The page variable (a parameter, or the object of an enclosing widget) the attribute
+        /// path starts from; null for the enclosing object.
+        /// </summary>
+        [ModelProperty("SourceVariable", RetentionType.ContainerElement, SdkName = "sourceVariable", Optional = true)]
+        public PageVariable SourceVariable
+        {
+            get { return _sourceVariable.Value; }
+            set
+            {
+                _sourceVariable.Value = value;
+                if (value != null)
+                    value.Container = this;
+            }
         }
 
         /// <summary>

@@ -130,6 +130,31 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.ListViews
         }
 
         public override string GetHelpPageName() => "list-view";
+
+        /// <summary>
+        /// Whether the list view's XPath constraint (of its database or XPath source) refers to
+        /// variables, such as a page parameter or the enclosing object.
+        /// </summary>
+        public bool UsesXPathVariables()
+        {
+            var constraint = DataSource switch
+            {
+                ListViewXPathSource xpathSource => xpathSource.XPathConstraint,
+                ListViewDatabaseSource databaseSource => databaseSource.XPathConstraint,
+                _ => null
+            };
+            return constraint != null && constraint.GetReferredVariables().Any();
+        }
+
+        /// <summary>
+        /// Reports the custom widgets that control this list view, which may not be combined with
+        /// a list view whose constraint uses XPath variables.
+        /// </summary>
+        public void ReportXPathVariablesNotAllowed(IEnumerable<CustomWidgets.CustomWidget> controllingWidgets, IProblems problems)
+        {
+            var widgetTypes = string.Join(", ", controllingWidgets.Select(w => w.Type?.Name).Where(n => n != null).Distinct());
+            problems.AddError(ProblemDescriptions.CE6728__THE_FOLLOWING_WIDGETS_ARE_NOT_ALLOWED_IN_COMBINATION_WITH_LIST_VIEW_WITH_XPATH_VARIABLE(widgetTypes)).At(this);
+        }
     }
 
     /// <summary>
