@@ -55,11 +55,11 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.SortBa
             var config = new MemberTreeConfig
             {
                 IncludeAttributes = true,
-                AllowedAssociationTypes = AssociationType.Reference,
+                AllowedAssociationTypes = AllowedAssociationType.Reference,
                 AssociatedConfig = new MemberTreeConfig { IncludeAttributes = true }
             };
             var selection = CommonSelectors.Select<AttributePath>("Select attribute", ListUtil.New(entity.GetMemberTree(null, config)), null, false);
-            if (!selection.Successful || selection.Value == null)
+            if (!selection.HasValue || selection.Value == null)
             {
                 return null;
             }
