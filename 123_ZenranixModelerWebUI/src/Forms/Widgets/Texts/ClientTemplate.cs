@@ -2,8 +2,10 @@ using System.Collections.Generic;
 using System.Linq;
 using Zenranix.Common;
 using Zenranix.Modeler.Common;
+using Zenranix.Modeler.DataTypes;
 using Zenranix.Modeler.DomainModels.Paths;
 using Zenranix.Modeler.Microflows.Expressions;
+using Zenranix.Modeler.Projects.Postprocessing;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Texts;
 using Zenranix.Modeler.Undo;
@@ -135,8 +137,10 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.Texts
     /// object) or of an expression. Its index is its position in the template's list, from 1.
     /// </summary>
     [ModelClass("Forms", "ClientTemplateParameter", SdkName = "Pages$ClientTemplateParameter")]
-    public sealed class ClientTemplateParameter : DocumentObject<ClientTemplate>
+    public sealed class ClientTemplateParameter : DocumentObject<ClientTemplate>, ISourceVariableContainer
     {
+        [CanBeNull]
+        private PageVariable sourceVariable;
         private readonly UndoAware<AttributePath> _attributePath;
         private readonly UndoAware<MicroflowExpression> _expression;
         private readonly UndoAware<PageVariable> _sourceVariable;
@@ -145,7 +149,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.Texts
         {
             _attributePath = new UndoAware<AttributePath>(this, null);
             _expression = new UndoAware<MicroflowExpression>(this, null);
-            _sourceVariable = new UndoAware<PageVariable>(this, null);
+            _sourceVariable = new UndoAware<PageVariable>(this, null, false);
         }
 
         [ModelProperty("AttributeRef", RetentionType.Model, SdkName = "attributeRef", Optional = true)]
@@ -164,10 +168,20 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.Texts
 
         /// <summary>
         /// The page variable (a parameter, or the object of an enclosing widget) the attribute
-        /// path starts from; null for the enclosing object.
+        /// path starts from; null when there is none or it is ambiguous.
+        /// </summary>
+        [CanBeNull]
+        public PageVariable SourceVariable
+        {
+            get { return sourceVariable; }
+            set { this.SetSourceVariable(value, v => sourceVariable = v); }
+        }
+
+        /// <summary>
+        /// The chosen variable as stored; a default variable is not stored.
         /// </summary>
         [ModelProperty("SourceVariable", RetentionType.ContainerElement, SdkName = "sourceVariable", Optional = true)]
-        public PageVariable SourceVariable
+        private PageVariable SourceVariableStorage
         {
             get { return _sourceVariable.Value; }
             set
@@ -176,6 +190,41 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.Texts
                 if (value != null)
                     value.Container = this;
             }
+        }
+
+        PageVariable ISourceVariableContainer.SourceVariableStorage
+        {
+            get { return SourceVariableStorage; }
+            set { SourceVariableStorage = value; }
+        }
+
+        /// <summary>
+        /// Only a parameter that shows an attribute starts from a variable.
+        /// </summary>
+        public bool ContainsPageVariable => AttributePath != null;
+
+        bool ISourceVariableContainer.RequiresPath => true;
+
+        IPath ISourceVariableContainer.SelectedPath => AttributePath;
+
+        /// <summary>
+        /// The attribute is read from one object, so only a variable that holds one object can be
+        /// its start.
+        /// </summary>
+        bool IPageVariableContainer.CanUseVariable(PageVariable variable)
+        {
+            return variable.Type is ObjectType;
+        }
+
+        void IPostprocess.Postprocess()
+        {
+            // Only the storage is persisted; the variable in use is derived from it after loading.
+            sourceVariable = this.DeriveSourceVariable();
+        }
+
+        void IPostInsert.OnPostInsert()
+        {
+            this.UpdateVariableStorage();
         }
 
         /// <summary>
