@@ -2,6 +2,7 @@ using Zenranix.Common;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Forms.Elements;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.Texts
