@@ -2,12 +2,15 @@ using System.Collections.Generic;
 using System.Linq;
 using Zenranix.Common;
 using Zenranix.Modeler.Common;
+using Zenranix.Modeler.DataTypes;
 using Zenranix.Modeler.DomainModels.Paths;
 using Zenranix.Modeler.Microflows.Expressions;
+using Zenranix.Modeler.Projects.Postprocessing;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Texts;
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.WebUI.Pages;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.Texts
 {
@@ -115,6 +118,17 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.Texts
                 occurrences.AddOccurrence(this, Fallback);
         }
 
+        /// <summary>
+        /// Checks that the placeholders of the template, in every language, stay within its
+        /// parameters; an empty template is warned about only where a text is expected.
+        /// </summary>
+        public void Check(IProblems problems, bool warnIfEmpty)
+        {
+            if (warnIfEmpty)
+                TemplateText.WarningIfEmpty(problems, this, "", "Empty template");
+            TextTemplateUtil.CheckPlaceHolders(GetProject(), problems, this, TemplateText, Parameters.Count);
+        }
+
         public override string ToString() => Template;
     }
 
@@ -123,15 +137,19 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.Texts
     /// object) or of an expression. Its index is its position in the template's list, from 1.
     /// </summary>
     [ModelClass("Forms", "ClientTemplateParameter", SdkName = "Pages$ClientTemplateParameter")]
-    public sealed class ClientTemplateParameter : DocumentObject<ClientTemplate>
+    public sealed class ClientTemplateParameter : DocumentObject<ClientTemplate>, ISourceVariableContainer
     {
+        [CanBeNull]
+        private PageVariable sourceVariable;
         private readonly UndoAware<AttributePath> _attributePath;
         private readonly UndoAware<MicroflowExpression> _expression;
+        private readonly UndoAware<PageVariable> _sourceVariable;
 
         public ClientTemplateParameter(ClientTemplate container) : base(container)
         {
             _attributePath = new UndoAware<AttributePath>(this, null);
             _expression = new UndoAware<MicroflowExpression>(this, null);
+            _sourceVariable = new UndoAware<PageVariable>(this, null, false);
         }
 
         [ModelProperty("AttributeRef", RetentionType.Model, SdkName = "attributeRef", Optional = true)]
@@ -146,6 +164,67 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.Texts
         {
             get { return _expression.Value; }
             set { _expression.Value = value; }
+        }
+
+        /// <summary>
+        /// The page variable (a parameter, or the object of an enclosing widget) the attribute
+        /// path starts from; null when there is none or it is ambiguous.
+        /// </summary>
+        [CanBeNull]
+        public PageVariable SourceVariable
+        {
+            get { return sourceVariable; }
+            set { this.SetSourceVariable(value, v => sourceVariable = v); }
+        }
+
+        /// <summary>
+        /// The chosen variable as stored; a default variable is not stored.
+        /// </summary>
+        [ModelProperty("SourceVariable", RetentionType.ContainerElement, SdkName = "sourceVariable", Optional = true)]
+        private PageVariable SourceVariableStorage
+        {
+            get { return _sourceVariable.Value; }
+            set
+            {
+                _sourceVariable.Value = value;
+                if (value != null)
+                    value.Container = this;
+            }
+        }
+
+        PageVariable ISourceVariableContainer.SourceVariableStorage
+        {
+            get { return SourceVariableStorage; }
+            set { SourceVariableStorage = value; }
+        }
+
+        /// <summary>
+        /// Only a parameter that shows an attribute starts from a variable.
+        /// </summary>
+        public bool ContainsPageVariable => AttributePath != null;
+
+        bool ISourceVariableContainer.RequiresPath => true;
+
+        IPath ISourceVariableContainer.SelectedPath => AttributePath;
+
+        /// <summary>
+        /// The attribute is read from one object, so only a variable that holds one object can be
+        /// its start.
+        /// </summary>
+        bool IPageVariableContainer.CanUseVariable(PageVariable variable)
+        {
+            return variable.Type is ObjectType;
+        }
+
+        void IPostprocess.Postprocess()
+        {
+            // Only the storage is persisted; the variable in use is derived from it after loading.
+            sourceVariable = this.DeriveSourceVariable();
+        }
+
+        void IPostInsert.OnPostInsert()
+        {
+            this.UpdateVariableStorage();
         }
 
         /// <summary>
