@@ -16,7 +16,7 @@ namespace Zenranix.Modeler.Integration
         public static Result ValidateEntityName(this IModule module, string newName)
         {
             var existingNames = module.DomainModel.GetExistingNames();
-            return newName.ValidateNewName(Entity.NameConfig, existingNames);
+            return NameUtil.ValidateNewName(newName, Entity.NameConfig, existingNames);
         }
     }
 }
