@@ -4,6 +4,7 @@ using Zenranix.Common;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Enumerations;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Collections;
 using Zenranix.Modeler.Integration.DataContract.Schema;
 using IEntity = Zenranix.Modeler.Integration.DataContract.Schema.IEntity;
