@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Linq;
 using Zenranix.Modeler.Common;
+using Zenranix.Modeler.Controls.Grids;
 using Zenranix.Modeler.Images;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Theming;
@@ -54,6 +55,26 @@ namespace Zenranix.Modeler.Integration.View
 				.AddGroupBox("Available versions")
 				.AddGrid("Versions", () => publishedAppService.VersionedServices.OrderByDescending(v => v.VersionNumber), InitGrid, 200)
 				.Resizable(true);
+		}
+
+		/// <summary>
+		/// Versions, newest first; a new version is created from the latest one and appears at the
+		/// top after the rebuild.
+		/// </summary>
+		private void InitGrid(IEtoGridConfig<IVersionedService> config)
+		{
+			config.FullRowSelect = true;
+			config.MultiSelect = false;
+			config.RowHeadersVisible = false;
+			config.ShowToolbar = true;
+			config.EditOnEnter = true;
+
+			config.AddToolCustomButton("New version", _ => CreateNewVersion());
+			config.AddToolEditButton(EditVersion);
+
+			config.AddTextColumn("Version", 60, v => v.VersionNumber.ToString());
+			config.AddTextColumn("Caption", 200, v => v.Caption);
+			config.AddTextColumn("Description", 300, v => v.Description);
 		}
 
 		private void CreateNewVersion()

@@ -400,5 +400,21 @@ namespace Zenranix.Modeler.Integration.View
         }
 
         private IEnumerable<RestOperationParameter> GetParameters() => operation.Parameters;
+
+        /// <summary>
+        /// The operation's parameters of every kind; FocusElement opens one of them through this
+        /// grid once the form is shown.
+        /// </summary>
+        private void AddParametersGridControl(IGroup grp)
+        {
+            parametersGrid = new PublishedRestServiceOperationParametersGrid(operation)
+            {
+                HelpPage = HelpPageName
+            };
+            parametersGrid.ParameterTypes.AddRange(EnumUtil.GetValues<RestOperationParameterType>());
+            grp.AddGroupBox("Parameters")
+                .AddGrid("Parameters", GetParameters, parametersGrid.Init, 150)
+                .Resizable();
+        }
     }
 }

@@ -4,6 +4,7 @@ using System.Linq;
 using Zenranix.Common;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Common.Editors;
+using Zenranix.Modeler.Controls.Grids;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.UIFramework;
@@ -230,6 +231,38 @@ namespace Zenranix.Modeler.Integration.View
         }
 
         #endregion
+
+        /// <summary>
+        /// Operations of the service: a picked microflow is added as an operation, and edits and
+        /// removals go through the service so it keeps its operation names in step.
+        /// </summary>
+        private void InitGrid(IEtoGridConfig<IPublishedOperation> config)
+        {
+            config.FullRowSelect = true;
+            config.MultiSelect = false;
+            config.RowHeadersVisible = false;
+            config.ShowToolbar = true;
+            config.EditOnEnter = true;
+
+            config.AddToolAddButton(AddOperation);
+            config.AddToolEditButton(operation => versionedService.EditEntry(operation));
+            config.AddToolDeleteButton(versionedService.RemoveEntry);
+
+            config.AddTextColumn("Name", 200, operation => operation.Name);
+            config.AddTextColumn("Microflow", 200, operation => operation.MicroflowId?.ToString() ?? "");
+            config.AddTextColumn("Description", 300, operation => operation.Description);
+        }
+
+        /// <summary>
+        /// Returns the new operation, or null when no microflow is picked.
+        /// </summary>
+        private IPublishedOperation AddOperation()
+        {
+            var result = CommonSelectors.SelectMicroflow(versionedService, null, false);
+            return result.HasValue && result.Value is Microflow microflow
+                ? versionedService.AddEntry(microflow, true)
+                : null;
+        }
 
         private string GetSuggestedName()
         {

@@ -28,8 +28,8 @@ namespace Zenranix.Modeler.Integration.View.Menu
 
         private IEnumerable<ToolStripItem> CreateSubItems()
         {
-            yield return CreateItem("Show web services documentation page", Keys.None, devIntegrationMenuProvider.OpenWebServicesDocumentation);
-            yield return CreateItem("DataHubServiceDropDown with UIFramework", Keys.None, devIntegrationMenuProvider.OpenDataHubServiceDropDown);
+            yield return DevMenuPlugin.CreateItem("Show web services documentation page", Keys.None, devIntegrationMenuProvider.OpenWebServicesDocumentation);
+            yield return DevMenuPlugin.CreateItem("DataHubServiceDropDown with UIFramework", Keys.None, devIntegrationMenuProvider.OpenDataHubServiceDropDown);
         }
     }
 }
