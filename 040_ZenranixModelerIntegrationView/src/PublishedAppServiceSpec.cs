@@ -61,7 +61,7 @@ namespace Zenranix.Modeler.Integration.View
 		/// Versions, newest first; a new version is created from the latest one and appears at the
 		/// top after the rebuild.
 		/// </summary>
-		private void InitGrid(IEtoGridConfig<IVersionedService> config)
+		private void InitGrid(IEtoGridConfig<VersionedService> config)
 		{
 			config.FullRowSelect = true;
 			config.MultiSelect = false;

@@ -58,7 +58,7 @@ namespace Zenranix.Modeler.Integration.View
                 .Get(() => versionedService.Validate)
                 .Set(v => versionedService.Validate = v);
 
-            IGroupBoxSpec pnlAuthHeader = pagSettings.AddGroupBox("Authentication");
+            GroupBoxSpec pnlAuthHeader = pagSettings.AddGroupBox("Authentication");
             List<HeaderAuthentication> hdrAuthenticationValues = Utility.EnumUtil.GetValues<HeaderAuthentication>();
             pnlAuthHeader.AddRadioButtons(" ", hdrAuthenticationValues, Utility.EnumUtil.GetCaption, true)
                 .Get(() => versionedService.HeaderAuthentication)
@@ -96,7 +96,7 @@ namespace Zenranix.Modeler.Integration.View
                     .Set(v => versionedService.HeaderMicroflowId = v);
             }
 
-            IGroupBoxSpec pnlConfig = pagSettings.AddGroupBox("Configuration");
+            GroupBoxSpec pnlConfig = pagSettings.AddGroupBox("Configuration");
             pnlConfig.AddTextBox("Target namespace", null, true)
                 .Get(() => this.targetNamespace)
                 .Set(v => this.targetNamespace = v);
