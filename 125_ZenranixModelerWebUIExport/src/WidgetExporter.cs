@@ -6,6 +6,7 @@ using Zenranix.Modeler.WebUI.Forms.Widgets;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources;
 using Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.DivContainers;
 using Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.Tables;
+using Zenranix.Modeler.WebUI.Forms.Widgets.Labels;
 using Zenranix.Modeler.WebUI.Forms.Widgets.Texts;
 using Zenranix.Modeler.WebUI.Forms.Widgets.VerticalFlows;
 using Zenranix.Modeler.WebUI.React;
@@ -25,7 +26,7 @@ namespace Zenranix.Modeler.WebUI.Export
         {
             // Only a plain read-only list with no templates, no click action and a parameterless
             // flow source can be exported.
-            if(!listView.Templates.Any() && !listView.Editable && listView.Action is NoAction
+            if(!listView.Templates.Any() && !listView.Editable && listView.ClickAction is DoNothingClientAction
                 && listView.DataSource is MicroflowSource && CanBeExported(((MicroflowSource) listView.DataSource).MicroflowSettings))
             {
                 // Skip(1) drops the list view itself, which the storage walk returns first; every

@@ -5,7 +5,6 @@ using Newtonsoft.Json;
 using Zenranix.Common;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.WebUI.Forms.Actions;
-using Zenranix.Modeler.WebUI.Libraries.CompletionProposals.XPath;
 using Zenranix.Modeler.WebUI.Util;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.XPathConstraints;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Utility;
-using Zenranix.Modeler.WebUI.DocumentsManagement;
 using Zenranix.Modeler.WebUI.Forms.Documents.Pages;
 using Zenranix.Modeler.WebUI.RetrievalSchemas;
 
