@@ -1,4 +1,5 @@
 using System.Linq;
+using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Images;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebEditors.ModelServer;
@@ -13,9 +14,9 @@ namespace Zenranix.Modeler.Workflows.View.Sdk
         {
             // Only microflow calls that resolve to a microflow are kept; SelectNotNull drops calls
             // whose target is missing or of another type.
-            foreach (var microflow in unit.GetAllStorageObjects<CallMicroflowTask>().SelectNotNull(t => t.Microflow as Microflows.Microflow).Where(m => m != null))
+            foreach (var microflow in unit.GetAllStorageObjects<CallMicroflowTask>().SelectNotNull(t => t.Microflow as Zenranix.Modeler.Microflows.Microflow).Where(m => m != null))
             {
-                var icon = microflow.WorkflowActionInfo.IconId?.ResolveParent(unit);
+                var icon = microflow.WorkflowActionInfo.IconId?.ParentId.Resolve(unit);
                 // A microflow is recorded only when its workflow action icon resolves, and then it
                 // is recorded together with that icon.
                 if (icon != null)
