@@ -99,7 +99,7 @@ namespace Zenranix.Modeler.WebUI.Export.Jsx
         /// Select is deferred, so the result reflects the registered widgets at the moment it is
         /// enumerated.
         /// </summary>
-        public IEnumerable<(string, string, string)> GetWidgetDependencies(string rootPackageName, IExportContext exportContext)
+        public IEnumerable<(string name, string identifier, string moduleName)> GetWidgetDependencies(string rootPackageName, IExportContext exportContext)
         {
             return pluginWidgetNameToAlias.Select(kv =>
             {
