@@ -7,7 +7,7 @@ using Zenranix.Modeler.WebEditors.ModelServer;
 using Zenranix.Modeler.WebUI.Forms.Documents.Layouts;
 using Zenranix.Modeler.WebUI.Forms.Documents.Snippets;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.ImageViewers;
-using Zenranix.Modeler.WebUI.Forms.Widgets.MemberWidgets.RadioButtonGroups;
+using Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets.RadioButtonGroups;
 using Zenranix.Modeler.WebUI.Forms.Widgets.MenuWidgets;
 using Zenranix.Modeler.WebUI.Forms.Widgets.StaticImageViewers;
 using Zenranix.Modeler.WebUI.Forms.Icons;

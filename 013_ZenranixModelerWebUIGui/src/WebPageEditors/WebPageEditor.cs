@@ -40,7 +40,7 @@ using Zenranix.Modeler.WebUI.Forms.PageTemplates;
 using Zenranix.Modeler.WebUI.Forms.Widgets;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.ColumnGrids;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.TreeNodes;
-using Zenranix.Modeler.WebUI.Forms.Widgets.MemberWidgets.RadioButtonGroups;
+using Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets.RadioButtonGroups;
 using Zenranix.Modeler.WebUI.Forms.Widgets.Texts;
 using Zenranix.Modeler.WebUI.Projects;
 using Zenranix.Modeler.WebUI.Util;

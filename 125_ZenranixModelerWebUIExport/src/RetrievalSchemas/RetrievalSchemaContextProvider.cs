@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Zenranix.Modeler.DomainModels.Paths;
 using Zenranix.Modeler.Utility;
-using Zenranix.Modeler.WebUI.DocumentsManagement;
 using Zenranix.Modeler.WebUI.Export.Util;
 using Zenranix.Modeler.WebUI.Forms.Widgets;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets;
