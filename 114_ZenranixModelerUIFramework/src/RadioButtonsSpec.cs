@@ -112,12 +112,12 @@ namespace Zenranix.Modeler.UIFramework
             var choiceViewState = new ChoicePropertyViewState(
                 allowedValues.Cast<object>(),
                 v => getCaption((T)v),
-                supportsCtrlSpace: false);
+                AllowTyping: false);
 
             return new RadioButtonPropertyViewState(
                 choiceViewState,
                 disabledValues?.Cast<object>(),
-                renderVertically: renderVertically);
+                RenderVertically: renderVertically);
         }
 
         protected override bool InnerEquals(PropertySpec<T> other)
