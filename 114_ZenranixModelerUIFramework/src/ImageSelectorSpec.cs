@@ -53,7 +53,7 @@ namespace Zenranix.Modeler.UIFramework
         {
             var textBox = (TextBox)textControl;
             textBox.ReadOnly = !isEditable;
-            textBox.SetReadOnlyBackgroundColor(isEditable);
+            TextBoxStyling.SetReadOnlyBackgroundColor(textBox, isEditable);
         }
 
 		protected override bool ValueEquals(ImageInfo first, ImageInfo second)
