@@ -204,7 +204,7 @@ namespace Zenranix.Modeler.UIFramework
 		/// </summary>
 		public IEnumerable<string> OpenFiles(LocalizableString title, string filters)
 		{
-			using (var dialog = new OpenFileDialog { Title = title, Filter = filters, Multiselect = true, RestoreDirectory = true })
+			using (var dialog = new System.Windows.Forms.OpenFileDialog { Title = title, Filter = filters, Multiselect = true, RestoreDirectory = true })
 			{
 				return WinFormsDialogUtils.InvokeShowDialog(dialog) == DialogResult.OK ? dialog.FileNames.ToList() : new List<string>();
 			}
