@@ -430,6 +430,14 @@ namespace Zenranix.Modeler.UIFramework {
 		}
 
 		/// <summary>
+		/// Adds a multi-line textbox of at least minLines rows; with no row count it fills the available height.
+		/// </summary>
+		public static TextBoxSpec AddMultilineTextBox(this IGroup grp, string name, int? minLines = null, bool monospaced = false, int? maxLength = null) {
+			Validate.StringArgument(name, nameof(name));
+			return grp.AddSpec(new MultilineTextBoxSpec(name, minLines, maxLength, monospaced, true));
+		}
+
+		/// <summary>
 		/// Adds a multi-line textbox that is read-only when isReadOnly is true.
 		/// </summary>
 		public static TextBoxSpec AddMultilineTextBox(this IGroup grp, string name, int numberOfRows, bool isReadOnly) {
