@@ -480,6 +480,13 @@ namespace Zenranix.Modeler.UIFramework {
 		}
 
 		/// <summary>
+		/// Yes/No radio buttons laid out vertically when vertical is true (the form callers use with a named vertical).
+		/// </summary>
+		public static TypedControlSpec<bool> AddRadioButtonsBool(this IGroup grp, string name, bool vertical, int extraVerticalSpace = 0) {
+			return grp.AddRadioButtonsBool(name, renderVertically: vertical, extraVerticalSpace: extraVerticalSpace);
+		}
+
+		/// <summary>
 		/// Adds UI controls (radio buttons) for all the values of an enum type.
 		/// </summary>
 		public static TypedControlSpec<TEnum> AddRadioButtonsEnum<TEnum>(this IGroup grp, string name, bool renderVertically = false, IEnumerable<TEnum> disabledValues = null, int extraVerticalSpace = 0) {
@@ -497,6 +504,13 @@ namespace Zenranix.Modeler.UIFramework {
 			Validate.ArgumentNotNull(allowedValues, nameof(allowedValues));
 			Validate.ArgumentNotNull(getCaption, nameof(getCaption));
 			return grp.AddControlSpec(NewChoicePropertySpec(name, new RadioButtonsEditController<T>(true, renderVertically, disabledValues, extraVerticalSpace), allowedValues, getCaption, false));
+		}
+
+		/// <summary>
+		/// Radio buttons for the options, laid out vertically when vertical is true (the form callers use with a named vertical).
+		/// </summary>
+		public static TypedControlSpec<T> AddRadioButtons<T>(this IGroup grp, string name, IEnumerable<T> allowedValues, Func<T, string> getCaption, bool vertical) {
+			return grp.AddRadioButtons(name, allowedValues, getCaption, renderVertically: vertical);
 		}
 
 		/// <summary>
