@@ -307,6 +307,8 @@ namespace Zenranix.Modeler.Projects
 
 		public Image CustomIcon { get; set; }
 
+		public Eto.Drawing.Image CustomEtoIcon { get; set; }
+
 		public override string ToString() => Name;
 
 		public bool Rename(ActionMode mode, string newName, bool confirm = true)
