@@ -45,7 +45,7 @@ namespace Zenranix.Modeler.Projects
             return new Node(tag, entity.Name, iconManager.Value.GetIcon(entity), draggable, true, false, null, badge, "", false, true);
         }
 
-        public static List<Node> GetDocumentNodes<TDocument>(IHasContext context, bool draggable)
+        public static List<Node> GetDocumentNodes<TDocument>(this IHasContext context, bool draggable = false)
         {
             return GetDocumentNodes(context, draggable, d => d is TDocument);
         }
@@ -53,7 +53,7 @@ namespace Zenranix.Modeler.Projects
         /// <summary>
         /// Only the modules of the given categories (system, user, marketplace) are shown.
         /// </summary>
-        public static List<Node> GetDocumentNodes<TDocument>(IHasContext context, bool draggable, ModuleCategory moduleCategory)
+        public static List<Node> GetDocumentNodes<TDocument>(this IHasContext context, bool draggable, ModuleCategory moduleCategory)
         {
             return GetModuleNodes(context.GetProject(),
                 module => IsInCategory(module, moduleCategory) ? GetFolderBaseNode(module, draggable, d => d is TDocument) : null);
