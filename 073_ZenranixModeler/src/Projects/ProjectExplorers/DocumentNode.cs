@@ -117,7 +117,9 @@ namespace Zenranix.Modeler.Projects.ProjectExplorers
 
         public IList<MenuItemModel> GetDynamicContextMenus(IList<MenuItemModel> currentMenus)
         {
-            return dynamicContextMenuProvider.GetAllMenusIncludingContextMenus(Unit, currentMenus);
+            // Nodes made without a provider (the three-argument NamedDocumentNode) keep their menus (a copy:
+            // the caller clears the list before adding the result).
+            return dynamicContextMenuProvider?.GetAllMenusIncludingContextMenus(Unit, currentMenus) ?? new List<MenuItemModel>(currentMenus);
         }
 
         protected void AddDynamicContextMenusToContextMenus(IList<MenuItemModel> currentMenus)

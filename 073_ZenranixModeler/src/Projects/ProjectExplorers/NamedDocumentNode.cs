@@ -35,11 +35,11 @@ public class NamedDocumentNode : DocumentNode, INamedDocumentNode
     }
 
     /// <summary>
-    /// The form the document types and their own nodes call: the context menu provider is the
-    /// one of the container.
+    /// The form the document types and their own nodes call: they hand on no context menu
+    /// provider, so the node keeps the menus it collects.
     /// </summary>
     public NamedDocumentNode(IExplorerOperations explorerOperations, INamedDocument namedDocument, ProjectExplorerTreeInfo info)
-        : this(explorerOperations, DIContainer.ServiceLocator.ObsoleteResolve<IDynamicContextMenuProvider>(), namedDocument, info)
+        : this(explorerOperations, null, namedDocument, info)
     {
     }
 
