@@ -69,6 +69,14 @@ namespace Zenranix.Modeler.Microflows
             this._isErrorHandler = new UndoAware<bool>(this, DEFAULT_IS_ERROR_HANDLER, false);
         }
 
+        /// <summary>
+        /// A flow from the first connection slot of origin to the first of destination (the fixers
+        /// that add flows of their own).
+        /// </summary>
+        public SequenceFlow(MicroflowBase container, IMicroflowObject origin, IMicroflowObject destination) : this(container, origin, destination, 0, 0)
+        {
+        }
+
         [UsedImplicitly]
         private SequenceFlow(MicroflowBase container) : this (container, null, null, 0, 0)
         {
