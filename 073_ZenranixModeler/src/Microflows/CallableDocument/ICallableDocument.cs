@@ -6,7 +6,7 @@ namespace Zenranix.Modeler.CallableDocument
 	/// <summary>
 	/// A document that other documents call with arguments for its parameters.
 	/// </summary>
-	public interface ICallableDocument : IDocument
+	public interface ICallableDocument : IDocument, IIdentifiable
 	{
 		IEnumerable<ICallableDocumentParameter> GetParameters();
 
