@@ -34,7 +34,7 @@ namespace Zenranix.Modeler.Conversions
                     // The bytes are copied, so the action info does not share the image's array.
                     byte[] imageData = new byte[iconData.Length];
                     iconData.CopyTo(imageData, 0);
-                    actionInfo.JustDoSetBitmapData(imageData, CodeActionBitmapType.Icon, Theme.LightTheme);
+                    actionInfo.JustDoSetBitmapData(imageData, CodeActionBitmapType.Icon, Theme.Light);
                 }
             }
         }

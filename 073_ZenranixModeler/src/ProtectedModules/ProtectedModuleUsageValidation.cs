@@ -50,17 +50,17 @@ namespace Zenranix.Modeler.ProtectedModules
                 {
                     return Option.None;
                 }
-                // A main module exported as a protected solution may likewise use hidden elements
-                // of a main module whose protected type is Solution.
-                if (originModule != null && originModule.Type == ModuleType.Main && originModule.ModuleSettings.ExportLevel == ModuleExportLevel.Protected && originModule.ModuleSettings.ProtectedModuleType == ProtectedModuleType.Solution
-                    && destinationModule != null && destinationModule.Type == ModuleType.Main && destinationModule.ModuleSettings.ProtectedModuleType == ProtectedModuleType.Solution)
+                // A source (app) module exported as a protected solution may likewise use hidden elements
+                // of a source module whose protected type is Solution.
+                if (originModule != null && originModule.Type == ModuleType.Source && originModule.ModuleSettings.ExportLevel == ModuleExportLevel.Protected && originModule.ModuleSettings.ProtectedModuleType == ProtectedModuleType.Solution
+                    && destinationModule != null && destinationModule.Type == ModuleType.Source && destinationModule.ModuleSettings.ProtectedModuleType == ProtectedModuleType.Solution)
                 {
                     return Option.None;
                 }
                 Problem problem;
-                // A main-module destination gets CE1406, which names the module kinds on both
+                // A source-module destination gets CE1406, which names the module kinds on both
                 // sides. Any other destination gets the usage-check error CE1613.
-                if (destinationModule != null && destinationModule.Type == ModuleType.Main)
+                if (destinationModule != null && destinationModule.Type == ModuleType.Source)
                 {
                     LocalizableString originDescription = originDocumentObject.GetSelectableElement().GetDescription(terminateWithDot: false);
                     LocalizableString destinationDescription = destinationDocumentObject.GetDescription();

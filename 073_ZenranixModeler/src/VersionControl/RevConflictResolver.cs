@@ -103,7 +103,7 @@ namespace Zenranix.Modeler.VersionControl
         {
             if (revStatusKind == ProjectStatusKind.TreeConflicted)
             {
-                unit.TreeConflict = TreeConflictType.Unchanged;
+                unit.TreeConflict = TreeConflictType.None;
             }
             else
             {

@@ -177,14 +177,14 @@ public class RevStatusCache {
     private void AddStatusItems(IEnumerable<DiffItem> diffs, Dictionary<Guid, IStorageUnit> unitDict, string baseFilePath) {
         foreach (DiffItem diff in diffs) {
             // Nested delete diffs are no longer in the unitDict.
-            if (diff.Type == DiffItemType.Deleted && !unitDict.ContainsKey(baseMpr!.Units[diff.UnitID].ContainerID)) {
+            if (diff.Type == DiffItemType.Delete && !unitDict.ContainsKey(baseMpr!.Units[diff.UnitID].ContainerID)) {
                 continue;
             }
             // Conflicts will always be reported separately.
-            if (diff.Type == DiffItemType.Modified && items.Exists(i => i.UnitID == diff.UnitID && i.Status == ProjectStatusKind.ContentsConflicted)) {
+            if (diff.Type == DiffItemType.Change && items.Exists(i => i.UnitID == diff.UnitID && i.Status == ProjectStatusKind.ContentsConflicted)) {
                 continue;
             }
-            if ((diff.Type == DiffItemType.Added || diff.Type == DiffItemType.Moved) && items.Exists(i => i.UnitID == diff.UnitID && i.Status == ProjectStatusKind.TreeConflicted)) {
+            if ((diff.Type == DiffItemType.Add || diff.Type == DiffItemType.Move) && items.Exists(i => i.UnitID == diff.UnitID && i.Status == ProjectStatusKind.TreeConflicted)) {
                 continue;
             }
 
@@ -194,16 +194,16 @@ public class RevStatusCache {
 
     private ProjectStatusItem CreateStatusItem(DiffItem diff, Dictionary<Guid, IStorageUnit> unitDict, string baseFilePath, string mineFilePath) {
         switch (diff.Type) {
-            case DiffItemType.Added:
+            case DiffItemType.Add:
                 CheckUnitID(diff, unitDict, mineFilePath);
                 return new AddedStatusItem(unitDict[diff.UnitID]);
-            case DiffItemType.Moved:
+            case DiffItemType.Move:
                 CheckUnitID(diff, unitDict, mineFilePath);
                 return new MovedStatusItem(unitDict[diff.UnitID]);
-            case DiffItemType.Modified:
+            case DiffItemType.Change:
                 CheckUnitID(diff, unitDict, mineFilePath);
                 return new ModifiedStatusItem(unitDict[diff.UnitID]);
-            case DiffItemType.Deleted:
+            case DiffItemType.Delete:
                 return CreateDeleteStatusItem(diff.UnitID, baseFilePath);
             default:
                 throw new InvalidOperationException("Unknown diff item type: " + diff.Type.ToString());
