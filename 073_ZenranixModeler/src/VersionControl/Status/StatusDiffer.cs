@@ -15,6 +15,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Wintellect.PowerCollections;
+using Resources = Zenranix.Modeler.VersionControl.Api.Properties.Resources;
 
 namespace Zenranix.Modeler.VersionControl.Status
 {
