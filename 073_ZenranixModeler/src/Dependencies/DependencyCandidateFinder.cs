@@ -43,7 +43,7 @@ namespace Zenranix.Modeler.Dependencies
             // directories, and file-system plugin dependencies, all relative to the project
             // directory. The resources and user library lists are collected when this chain is
             // built. Action and plugin files are collected only when the result is enumerated.
-            IEnumerable<string> pluginfiles = actionFileInfos.SelectMany(fileInfo => filesCollector.CollectFiles(ProjectUtil.ToAbsolutePath(project, fileInfo.GetModuleActionDirectory(module)), projectDir))
+            IEnumerable<string> pluginfiles = actionFileInfos.SelectMany(fileInfo => filesCollector.CollectFiles(ProjectUtil.ToAbsolutePath(project, fileInfo.GetModuleActionDirectory(module, true)), projectDir))
                 .Concat(filesCollector.CollectFiles(ProjectUtil.ToAbsolutePath(project, Locations.GetResourcesDirectory()), projectDir))
                 .Concat(filesCollector.CollectFiles(ProjectUtil.ToAbsolutePath(project, Locations.GetUserLibDirectory()), projectDir))
                 .Concat(fileSysteevdaRens.SelectMany(fileSysteevdaRen => fileSysteevdaRen.GetModuleDependencies(projectDir, module)));

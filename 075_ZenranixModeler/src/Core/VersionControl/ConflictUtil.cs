@@ -15,7 +15,7 @@ namespace Zenranix.Modeler.Core.VersionControl
         /// </summary>
         /// <param name="unit">Storage unit to check for conflicts.</param>
         /// <returns>Returns <c>true</c> if the storage unit is considered to be conflicted.</returns>
-        public static bool IsConflicted(IStorageUnit unit)
+        public static bool IsConflicted(this IStorageUnit unit)
         {
             // Either kind counts as conflicted. The || skips the contents check once a tree
             // conflict is found.
@@ -33,7 +33,7 @@ namespace Zenranix.Modeler.Core.VersionControl
         /// If the <paramref name="revStatusKind"/> is not <see cref="ProjectStatusKind.TreeConflicted"/>
         /// or not <see cref="ProjectStatusKind.ContentsConflicted"/>.
         /// </exception>
-        public static bool IsConflicted(IStorageUnit unit, ProjectStatusKind revStatusKind)
+        public static bool IsConflicted(this IStorageUnit unit, ProjectStatusKind revStatusKind)
         {
             // Only these two kinds map to a field on the unit. Any other kind throws instead of
             // returning false.
