@@ -75,6 +75,14 @@ namespace Zenranix.Modeler.Projects
             return project.GetAllStorageObjects<IStorageUnit>().ToDictionary(unit => unit.ID);
         }
 
+        /// <summary>
+        /// False when the project has no BiDi feature; a feature at its end of life still counts.
+        /// </summary>
+        public static bool IsBiDiEnabled(this SprintrConnector.ISprintrProject sprintrProject)
+        {
+            return sprintrProject.GetFeature<SprintrConnector.Features.BiDiFeature>()?.IsEnabled ?? false;
+        }
+
         public static string ToAbsolutePath(this IProject project, string relativePath)
         {
             // Path.Combine returns relativePath unchanged when it is already rooted.
