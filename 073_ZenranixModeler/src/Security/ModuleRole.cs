@@ -68,11 +68,18 @@ namespace Zenranix.Modeler.Security
             }
         }
 
-        public ModuleRole(ModuleSecurity container, string name) : base(container)
+        public ModuleRole(ModuleSecurity container, string name) : this(container, name, DEFAULT_DESCRIPTION)
+        {
+        }
+
+        /// <summary>
+        /// The form the security forms call: the new role starts with the given description.
+        /// </summary>
+        public ModuleRole(ModuleSecurity container, string name, string description) : base(container)
         {
             this.name = name;
             // With saveDefault false, an empty description is not written out.
-            _description = new UndoAware<string>(this, DEFAULT_DESCRIPTION, purelyVisual: false);
+            _description = new UndoAware<string>(this, description, purelyVisual: false);
         }
 
         /// <summary>
