@@ -26,7 +26,6 @@ namespace Zenranix.Modeler.WebUI.Navigation
         private readonly UndoAwareList<RoleBasedHomePage> roleBasedHomePages;
         private readonly UndoAware<NotFoundHomePage> _notFoundHomePage;
         private readonly UndoAware<MenuItemCollection> _menuItemCollection;
-        private readonly UndoAwareList<OfflineEntityConfig> offlineEntityConfigs;
         private readonly UndoAware<ProgressiveWebAppSettings> _progressiveWebAppSettings;
         private readonly UndoAware<bool> _oldEnabled;
         private readonly UndoAware<bool> _oldOfflineEnabled;
@@ -40,7 +39,6 @@ namespace Zenranix.Modeler.WebUI.Navigation
             roleBasedHomePages = new UndoAwareList<RoleBasedHomePage>(this);
             _notFoundHomePage = new UndoAware<NotFoundHomePage>(this, null);
             _menuItemCollection = new UndoAware<MenuItemCollection>(this, null);
-            offlineEntityConfigs = new UndoAwareList<OfflineEntityConfig>(this);
             _progressiveWebAppSettings = new UndoAware<ProgressiveWebAppSettings>(this, null);
             _oldEnabled = new UndoAware<bool>(this, true);
             _oldOfflineEnabled = new UndoAware<bool>(this, false);
@@ -119,9 +117,6 @@ namespace Zenranix.Modeler.WebUI.Navigation
 
         public void DeleteItem(MenuItem item) => MenuItemCollection.DeleteItem(item);
 
-        [ModelProperty("OfflineEntityConfigs", RetentionType.Owned, SdkName = "offlineEntityConfigs")]
-        public IList<OfflineEntityConfig> OfflineEntityConfigs => offlineEntityConfigs;
-
         [ModelProperty("ProgressiveWebAppSettings", RetentionType.Owned, SdkName = "progressiveWebAppSettings", Optional = true)]
         public ProgressiveWebAppSettings ProgressiveWebAppSettings
         {
@@ -198,6 +193,8 @@ namespace Zenranix.Modeler.WebUI.Navigation
         {
             return (HomePageBase)roleBasedHomePages.FirstOrDefault(homePage => homePage.UserRoleId == role && homePage.DocumentId != null) ?? HomePage;
         }
+
+        public override ISecuredDocument GetEntryPoint(IUserRole role) => GetHomePage(role.Identifier).Document;
 
         public RoleBasedHomePage CreateNewRoleBasedHomePage(UserRoleIdentifier identifier)
         {

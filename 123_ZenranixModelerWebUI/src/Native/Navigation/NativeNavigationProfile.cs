@@ -117,6 +117,15 @@ namespace Zenranix.Modeler.WebUI.Native.Navigation
         /// </summary>
         public override bool GetIsOffline() => true;
 
+        /// <summary>
+        /// The role's native home page when there is one, else the default native home page.
+        /// </summary>
+        public override ISecuredDocument GetEntryPoint(IUserRole role)
+        {
+            var homePage = (NativeHomePageBase)roleBasedNativeHomePages.FirstOrDefault(page => page.UserRoleId == role.Identifier && page.DocumentId != null) ?? NativeHomePage;
+            return homePage.Document as ISecuredDocument;
+        }
+
         public override void Check(IProblems problems)
         {
             base.Check(problems);

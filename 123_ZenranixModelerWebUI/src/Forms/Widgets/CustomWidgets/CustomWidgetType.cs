@@ -141,6 +141,18 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets
         public System.Drawing.Image Image { get; set; }
 
         /// <summary>
+        /// The Eto form of Icon, shown beside the widget's log lines; from its package, null when it
+        /// has none.
+        /// </summary>
+        public Eto.Drawing.Image EtoIcon { get; set; }
+
+        /// <summary>
+        /// The widget's configuration script (the JavaScript module that tells its visible
+        /// properties, problems, preview and caption); from its package, empty when it has none.
+        /// </summary>
+        public string Configuration { get; set; }
+
+        /// <summary>
         /// Whether the widget runs in a hybrid (PhoneGap) mobile app; from its package.
         /// </summary>
         public bool PhoneGapEnabled { get; set; }

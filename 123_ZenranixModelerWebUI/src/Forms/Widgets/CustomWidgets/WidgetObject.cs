@@ -116,6 +116,21 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets
         public CustomWidget GetContainingWidget() => this.FindContaining<CustomWidget>();
 
         /// <summary>
+        /// The caption of the property, prefixed by those of the object list properties it is in,
+        /// e.g. "Columns / Caption".
+        /// </summary>
+        public string GetFullCaption()
+        {
+            var captions = new List<string>();
+            for (IDocumentObject element = this; element != null && !(element is CustomWidget); element = element.GetUntypedContainer())
+            {
+                if (element is WidgetProperty property && property.Type != null)
+                    captions.Insert(0, property.Type.Caption);
+            }
+            return string.Join(" / ", captions);
+        }
+
+        /// <summary>
         /// A property is hidden when the widget's visible properties leave it out.
         /// </summary>
         public bool IsHiddenProperty(IEnumerable<string> visibleProperties)
