@@ -153,12 +153,22 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets
             set { _pageId.Value = value; }
         }
 
+        /// <summary>
+        /// The page the value names, null when it names none or it can't be found.
+        /// </summary>
+        public Page Page => PageId.ApplyResolve(this);
+
         [ModelProperty("Microflow", RetentionType.Model, SdkName = "microflow", Optional = true)]
         public MicroflowIdentifier MicroflowId
         {
             get { return _microflowId.Value; }
             set { _microflowId.Value = value; }
         }
+
+        /// <summary>
+        /// The microflow the value names, null when it names none or it can't be found.
+        /// </summary>
+        public Microflow Microflow => MicroflowId.ApplyResolve(this) as Microflow;
 
         [ModelProperty("Nanoflow", RetentionType.Model, SdkName = "nanoflow", Optional = true)]
         public NanoflowIdentifier NanoflowId
@@ -173,6 +183,11 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets
             get { return _imageId.Value; }
             set { _imageId.Value = value; }
         }
+
+        /// <summary>
+        /// The static image the value names, null when it names none or it can't be found.
+        /// </summary>
+        public MxImage Image => ImageId.ApplyResolve(this);
 
         [ModelProperty("Icon", RetentionType.Owned, SdkName = "icon", Optional = true)]
         public Icon Icon
