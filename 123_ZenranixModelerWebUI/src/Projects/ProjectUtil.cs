@@ -1,5 +1,13 @@
+using System.Collections.Generic;
 using System.Linq;
+using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Settings;
+using Zenranix.Modeler.Storage;
+using Zenranix.Modeler.WebUI.Forms.Common;
+using Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets;
+using Zenranix.Modeler.WebUI.WidgetPackages;
+using Zenranix.ModelSDK.Client;
+using DIContainer = Zenranix.Modeler.Utility.DIContainer;
 
 namespace Zenranix.Modeler.WebUI.Projects
 {
@@ -12,6 +20,28 @@ namespace Zenranix.Modeler.WebUI.Projects
         public static WebUIProjectSettingsPart GetWebUIPart(this IProjectSettings projectSettings)
         {
             return projectSettings.SettingsParts.OfType<WebUIProjectSettingsPart>().First();
+        }
+
+        /// <summary>
+        /// The widget packages of the widgets the project's documents use.
+        /// </summary>
+        public static IEnumerable<WidgetPackage> GetUsedWidgetPackages(this IProject project)
+        {
+            return GetPackagesOf(((IStorageObject)project).GetAllStorageObjects<CustomWidget>());
+        }
+
+        /// <summary>
+        /// The widget packages of the widgets the project's documents for the platform use.
+        /// </summary>
+        public static IEnumerable<WidgetPackage> GetUsedWidgetPackages(this IProject project, SupportedPlatform platform)
+        {
+            return GetPackagesOf(((IStorageObject)project).GetAllStorageObjects<CustomWidget>().Where(widget => widget.GetPlatform() == platform));
+        }
+
+        private static IEnumerable<WidgetPackage> GetPackagesOf(IEnumerable<CustomWidget> widgets)
+        {
+            var widgetIds = widgets.Select(widget => widget.Type?.WidgetId).Where(widgetId => widgetId != null).Distinct().ToList();
+            return DIContainer.ServiceLocator.ObsoleteResolve<IWidgetPackageManager>().GetPackages(widgetIds);
         }
     }
 }
