@@ -77,8 +77,6 @@ namespace Zenranix.Modeler.WebUI.PluginWidgets.PropertyValues.Native
 			set { }
 		}
 
-		EditableEnum IEntityContext.Editable => Editable ? EditableEnum.Always : EditableEnum.Never;
-
 		/// <summary>
 		/// The templated widgets' own context: searches for a context do not pass over it.
 		/// </summary>
