@@ -263,6 +263,18 @@ namespace Zenranix.Modeler.Properties {
             }
         }
         
+        public static string CouldNotCreateConflictingMprFile {
+            get {
+                return ResourceManager.GetString("CouldNotCreateConflictingMprFile", resourceCulture);
+            }
+        }
+        
+        public static string CouldNotRetrieveMetadata {
+            get {
+                return ResourceManager.GetString("CouldNotRetrieveMetadata", resourceCulture);
+            }
+        }
+        
         public static string CustomSettingExistingNameErrorMessage {
             get {
                 return ResourceManager.GetString("CustomSettingExistingNameErrorMessage", resourceCulture);

@@ -10,5 +10,17 @@ public enum CommitRevertResult
     /// <summary>
     /// Only files on disk conflict; the project file is unaffected.
     /// </summary>
-    FileSystemOnlyConflicts
+    FileSystemOnlyConflicts,
+    /// <summary>
+    /// The revert ended without completing; there is nothing to read again.
+    /// </summary>
+    Success,
+    /// <summary>
+    /// The revert completed and left the project file conflicted.
+    /// </summary>
+    Conflicted,
+    /// <summary>
+    /// The revert completed without a project file conflict; the project is read again.
+    /// </summary>
+    SuccessWithMpkUpdate
 }
