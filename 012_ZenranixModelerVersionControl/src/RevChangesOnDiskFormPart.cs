@@ -153,7 +153,7 @@ namespace Zenranix.Modeler.VersionControl
 			var folder = Path.GetDirectoryName(Path.Combine(projectDirectory, statusItem.RelativePath)) ?? projectDirectory;
 			try
 			{
-				processRunner.OpenFolderInWindowsExplorer(folder);
+				processRunner.OpenFolderInFileManager(folder);
 			}
 			catch (Exception e)
 			{

@@ -4,14 +4,14 @@ namespace Zenranix.Modeler.VersionControl.Status
     static class ConflictTypeExtensions
     {
         /// <summary>
-        /// Only UseMergeMethod gets merge-specific captions; every other type falls back to
+        /// Only Merge gets merge-specific captions; every other type falls back to
         /// "Original" here and "Theirs" below.
         /// </summary>
         public static string GetBaseCaption(this ConflictType conflictType)
         {
             switch (conflictType)
             {
-                case ConflictType.UseMergeMethod: return "Merge start";
+                case ConflictType.Merge:          return "Merge start";
                 default:                          return "Original";
             }
         }
@@ -19,7 +19,7 @@ namespace Zenranix.Modeler.VersionControl.Status
         {
             switch (conflictType)
             {
-                case ConflictType.UseMergeMethod: return "Merge end";
+                case ConflictType.Merge:          return "Merge end";
                 default:                          return "Theirs";
             }
         }

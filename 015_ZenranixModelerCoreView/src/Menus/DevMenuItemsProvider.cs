@@ -14,7 +14,7 @@ namespace Zenranix.Modeler.Core.View.Menus
 		public static void ShowSettingsDir(IProcessRunner processRunner)
 		{
 			var zenranixFolder = Path.GetDirectoryName(ModelerSettingsManager.SettingsFilePath);
-			processRunner.OpenFolderInWindowsExplorer(zenranixFolder);
+			processRunner.OpenFolderInFileManager(zenranixFolder);
 		}
 
 		public static void ShowProfilingReport()

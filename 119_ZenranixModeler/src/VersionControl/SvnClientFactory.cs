@@ -106,7 +106,7 @@ namespace Zenranix.Modeler.VersionControl
 		/// </summary>
 		private void ConfigureServers(Uri repositoryUri, IProxyConfigurer serversConfigurer)
 		{
-			var proxyUri = this.webProxyManager.GetDefaultProxy(repositoryUri);
+			var proxyUri = this.webProxyManager.GetProxyForUrl(repositoryUri);
 
 			// No proxy is configured
 			if (proxyUri.Host == repositoryUri.Host)

@@ -45,8 +45,8 @@ namespace Zenranix.Modeler.VersionControl.Actions
 			}
 
 			// The conflict type is inferred from the ".merge-left." marker in the old file's name;
-			// anything else is treated as Rebase.
-			var conflictType = workingCopyFilePath.Contains(".merge-left.") ? ConflictType.Merge : ConflictType.Rebase;
+			// anything else is an update conflict.
+			var conflictType = workingCopyFilePath.Contains(".merge-left.") ? ConflictType.Merge : ConflictType.Update;
 			return new MprConflictInfo(workingCopyFilePath, mergingFilePath, conflictType);
 		}
 	}

@@ -23,7 +23,7 @@ namespace Zenranix.Modeler.VersionControl.ProcessRunners
                     // process, so later steps do not run.
                     if (IsError(updateWorker.CheckFileConflicts(state), out VersionControlError error))
                     {
-                        state.ProcessError = new VersionControlErrorContainer(error, ErrorSeverity.Fatal);
+                        state.ProcessError = new VersionControlErrorContainer(error, ErrorSeverity.Error);
                         info.Cancelled = true;
                     }
                 });

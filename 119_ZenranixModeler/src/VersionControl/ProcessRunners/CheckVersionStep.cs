@@ -33,7 +33,7 @@ namespace Zenranix.Modeler.VersionControl.ProcessRunners
                     {
                         // A version mismatch stops the run with a fatal error stored on the state,
                         // rather than merging against an unsupported revision.
-                        state.ProcessError = new VersionControlErrorContainer(error, ErrorSeverity.Fatal);
+                        state.ProcessError = new VersionControlErrorContainer(error, ErrorSeverity.Error);
                         info.Cancelled = true;
                     }
                 });
