@@ -415,7 +415,7 @@ namespace Zenranix.Modeler.Core.View.TabbedEditors
         {
             var module = Document.GetModule();
             // Commits to modules that cannot be made editable are cancelled.
-            if (module != null && !ModuleUtil.CheckEditable(module))
+            if (module != null && ModuleUtil.CheckEditable(module).ShowErrorDialog())
             {
                 e.Cancel = true;
                 return;

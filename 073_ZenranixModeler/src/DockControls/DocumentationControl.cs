@@ -65,7 +65,7 @@ namespace Zenranix.Modeler.DockControls
 			if (this.selection == null)
 				return;
             IModule module = ((IDocumentObject)this.selection).GetModule();
-            if (module != null && !ModuleUtil.CheckEditable(module))
+            if (module != null && ModuleUtil.CheckEditable(module).ShowErrorDialog())
                 return;
 
             StringEditorForm form = new StringEditorForm("Edit documentation", txtComments.Text);
