@@ -21,7 +21,7 @@ namespace Zenranix.Modeler.VersionControl.ProcessRunners
                 {
                     // A conflict check error is fatal: it is stored on the state and cancels the
                     // process, so later steps do not run.
-                    if (IsError(updateWorker.CheckFileConflicts(state), out VersionControlError error))
+                    if (updateWorker.CheckFileConflicts(state).IsError(out VersionControlError error))
                     {
                         state.ProcessError = new VersionControlErrorContainer(error, ErrorSeverity.Error);
                         info.Cancelled = true;

@@ -22,14 +22,14 @@ namespace Zenranix.Modeler.VersionControl.ProcessRunners
                 false,
                 info =>
                 {
-                    if (IsError(updateWorker.CheckVersion(
+                    if (updateWorker.CheckVersion(
                                 state,
                                 state.Repository,
                                 state.Branch,
                                 revision,
                                 oneRevisionEarlier,
-                                revisionDescription),
-                            out VersionControlError error))
+                                revisionDescription)
+                            .IsError(out VersionControlError error))
                     {
                         // A version mismatch stops the run with a fatal error stored on the state,
                         // rather than merging against an unsupported revision.
