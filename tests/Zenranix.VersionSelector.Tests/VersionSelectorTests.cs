@@ -98,6 +98,35 @@ namespace Zenranix.VersionSelector.Tests
         }
 
         [Fact]
+        public void AProjectOfAnUnknownVersionOffersTheKnownVersionsNewestFirst()
+        {
+            // As App joins them: the selector's own services from the container.
+            var selector = Zenranix.Modeler.Program.CreateContainer(new LoadableTypesProvider(typeof(Zenranix.Modeler.Program).Assembly, typeof(FormFactory).Assembly));
+            var modelers = selector.Resolve<IModelerCollection>();
+            var exe = CreateRecordingProgram(Path.Combine(directory, "unused.txt"));
+            var older = new CustomModeler("95.9.0", exe);
+            var newer = new CustomModeler("95.10.0", exe);
+            modelers.AddCustomModeler(older);
+            modelers.AddCustomModeler(newer);
+            try
+            {
+                Assert.False(modelers.HasModeler("95.5.0"));
+                var form = selector.Resolve<IFormFactory>().CreateVersionNotFoundForm(modelers, Path.Combine(directory, "Old.mpr"), "95.5.0");
+
+                // The newest known version is offered first; OK opens it, Exit opens nothing.
+                Assert.Equal("95.10.0", form.ModelerVersion);
+                Assert.True(form.OnOKPressed());
+                form.OnCancelPressed();
+                Assert.Equal("", form.ModelerVersion);
+            }
+            finally
+            {
+                modelers.RemoveCustomModeler(older);
+                modelers.RemoveCustomModeler(newer);
+            }
+        }
+
+        [Fact]
         public void ACustomVersionIsAddedListedAndRemoved()
         {
             var exe = CreateRecordingProgram(Path.Combine(directory, "unused.txt"));
