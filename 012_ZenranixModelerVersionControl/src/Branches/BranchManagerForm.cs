@@ -34,6 +34,7 @@ using Resources = Zenranix.Modeler.VersionControl.View.Properties.Resources;
 using Zenranix.Modeler.VersionControl.View;
 using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
 using Zenranix.Modeler.VersionControl.Api;
+using Zenranix.Modeler.VersionControl.Api.Branches;
 
 namespace Zenranix.Modeler.VersionControl.Branches
 {
@@ -84,7 +85,7 @@ namespace Zenranix.Modeler.VersionControl.Branches
 			{
 				return;
 			}
-			Option<ValueTuple<IRemoteRepository, IRevLine>> option = this.localCheckoutFactory.TryCreate(project.FilePath);
+			Option<ValueTuple<IRemoteRepository, ILocalGitBranch>> option = this.localCheckoutFactory.TryCreate(project.FilePath);
 			if (!option.HasValue)
 			{
 				return;

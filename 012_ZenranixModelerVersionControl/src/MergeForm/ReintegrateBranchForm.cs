@@ -54,7 +54,7 @@ namespace Zenranix.Modeler.VersionControl.MergeForm
 			var localCheckout = localCheckoutFactory.TryCreate(mergeParameters.Project.FilePath);
 			// Reads Value without checking, so this assumes the project file lies in a working
 			// copy that TryCreate recognises.
-			return localCheckout.Value;
+			return (localCheckout.Value.Item1, localCheckout.Value.Item2);
 		}
 
 		public virtual RevMergeFormType MergeFormType{ get{ return RevMergeFormType.Default; } }

@@ -95,7 +95,7 @@ namespace Zenranix.Modeler.VersionControl.MergeForm
 				analyticsEventManager.SendEvent(() => new ReverseMergeInitiatedEvent(form.StartCommit.Revision, form.EndCommit.Revision));
 				// A revert works on the line the project is checked out from, so the branch comes
 				// from the local checkout rather than from the dialog.
-				state.Branch = localCheckoutFactory.TryCreate(state.Project.FilePath).Value.revLine;
+				state.Branch = localCheckoutFactory.TryCreate(state.Project.FilePath).Value.Item2;
 				// Reverting always works on an explicit range, never on a whole branch.
 				state.MergeEntireBranch = false;
 				state.StartRevision = form.StartCommit.Revision.AsNum();
@@ -117,7 +117,8 @@ namespace Zenranix.Modeler.VersionControl.MergeForm
 					return false;
 				}
 
-				state.Branch = res.Value.SelectedBranch;
+				// the wizard lists the state's own Git branches, so the selection is one of them
+				state.Branch = (Api.Branches.ILocalGitBranch)res.Value.SelectedBranch;
 			}
 			else if (state.MergeType == MergeType.ReverseMerge)
 			{

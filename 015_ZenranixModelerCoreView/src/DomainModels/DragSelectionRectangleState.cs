@@ -2,6 +2,7 @@ using System.Linq;
 using Eto.Drawing;
 using Eto.Forms;
 using Zenranix.Modeler.Core.View.Drawing;
+using DrawUtil = Zenranix.Modeler.Core.View.Drawing.DrawUtil; // 029 Utility.DrawUtil has the same name
 using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.Core.View.DomainModels

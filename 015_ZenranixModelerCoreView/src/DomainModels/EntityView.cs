@@ -9,6 +9,7 @@ using Zenranix.Modeler.Common.Recommendations;
 using Zenranix.Modeler.Controls.Menus;
 using Zenranix.Modeler.Core.Gui;
 using Zenranix.Modeler.Core.View.Drawing;
+using DrawUtil = Zenranix.Modeler.Core.View.Drawing.DrawUtil; // 029 Utility.DrawUtil has the same name
 using Zenranix.Modeler.Core.View.DomainModels.Entities;
 using Zenranix.Modeler.DockControls;
 using Zenranix.Modeler.DomainModels;

@@ -10,6 +10,7 @@ using Zenranix.Modeler.Utility.Help;
 using Zenranix.Modeler.VersionControl;
 using Zenranix.Modeler.VersionControl.Branches;
 using Zenranix.Modeler.VersionControl.Api;
+using Zenranix.Modeler.VersionControl.Api.Branches;
 
 namespace Zenranix.Modeler.ProjectHandling.Validators
 {
@@ -53,10 +54,10 @@ namespace Zenranix.Modeler.ProjectHandling.Validators
 		{
 			string filePath = project.FilePath;
 			string sprintrProjectID = sprintrConnector.GetSprintrProjectID(filePath);
-			Option<(IRemoteRepository, IRevLine)> checkout = localCheckoutFactory.TryCreate(filePath);
+			Option<(IRemoteRepository, ILocalGitBranch)> checkout = localCheckoutFactory.TryCreate(filePath);
 			if (checkout.HasValue)
 			{
-				(IRemoteRepository, IRevLine) value = checkout.Value;
+				(IRemoteRepository, ILocalGitBranch) value = checkout.Value;
 				IRemoteRepository repository = value.Item1;
 				IRevLine revLine = value.Item2;
 				ParkAndMergeWorkingCopy(project, sprintrProjectID, repository, revLine.FullName, true);

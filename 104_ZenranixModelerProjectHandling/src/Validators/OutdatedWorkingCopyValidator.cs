@@ -8,6 +8,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.VersionControl;
 using Zenranix.Modeler.VersionControl.Branches;
 using Zenranix.Modeler.VersionControl.Svn;
+using Zenranix.Modeler.VersionControl.Api.Branches;
 
 namespace Zenranix.Modeler.ProjectHandling.Validators
 {
@@ -67,7 +68,7 @@ namespace Zenranix.Modeler.ProjectHandling.Validators
 			{
 				return;
 			}
-			Option<(IRemoteRepository, IRevLine)> checkout = localCheckoutFactory.TryCreate(filePath);
+			Option<(IRemoteRepository, ILocalGitBranch)> checkout = localCheckoutFactory.TryCreate(filePath);
 			if (!checkout.HasValue)
 			{
 				return;

@@ -14,6 +14,7 @@ using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Zenranix.Modeler.VersionControl.Api.Branches;
 
 namespace Zenranix.Modeler.Collaboration
 {
@@ -288,7 +289,7 @@ namespace Zenranix.Modeler.Collaboration
 
             // Returns false without contacting the service when the project folder has no usable
             // checkout.
-            Option<(IRemoteRepository, IRevLine)> tempRepoResult = localCheckoutFactory.TryCreate(project.FilePath);
+            Option<(IRemoteRepository, ILocalGitBranch)> tempRepoResult = localCheckoutFactory.TryCreate(project.FilePath);
             if (!tempRepoResult.HasValue)
             {
                 return false;
@@ -311,7 +312,7 @@ namespace Zenranix.Modeler.Collaboration
         private void RaiseCollaborationStatusChanged(string sprintrProjectID)
         {
             bool isCollaborationBranch;
-            Option<(IRemoteRepository, IRevLine)> tempRepoResult = localCheckoutFactory.TryCreate(projectManager.Project?.FilePath);
+            Option<(IRemoteRepository, ILocalGitBranch)> tempRepoResult = localCheckoutFactory.TryCreate(projectManager.Project?.FilePath);
             // Without a checkout, the empty branch name never matches a listed branch, so
             // listeners receive false.
             string activeBranch = tempRepoResult.HasValue ? tempRepoResult.Value.Item2.FullName : string.Empty;

@@ -17,6 +17,7 @@ using Zenranix.Modeler.VersionControl.Status;
 using IProcessFactory = Zenranix.Modeler.Deployment.IProcessFactory;
 using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
 using Zenranix.Modeler.VersionControl.Api;
+using Zenranix.Modeler.VersionControl.Api.Branches;
 
 namespace Zenranix.Modeler.VersionControl
 {
@@ -219,7 +220,7 @@ namespace Zenranix.Modeler.VersionControl
                             // The checkout is looked up again from the project file path. Its
                             // CurrentBranch is used to exclude the branch that is already checked
                             // out.
-                            Option<(IRemoteRepository Repository, IRevLine CurrentBranch)> localCheckoutOption = localCheckoutFactory.TryCreate(state.ProjectFilePath);
+                            Option<(IRemoteRepository Repository, ILocalGitBranch CurrentBranch)> localCheckoutOption = localCheckoutFactory.TryCreate(state.ProjectFilePath);
                             var repository = localCheckoutOption.Value.Repository;
                             var getBranchesOperation = versionControlManager.GetOperation<IGetBranchesOperation>(
                                 repository.VersionControlSystem);

@@ -24,7 +24,7 @@ public class WorkingCopyInfo
     /// <summary>
     /// Returns a value indicating whether it matches the info about the other repository and branch.
     /// </summary>
-    public bool IsInfoOf(IRemoteRepository otherRepository, IGitBranch otherBranch)
+    public bool IsInfoOf(IRemoteRepository otherRepository, Branches.IRevLine otherBranch)
     {
         // The static Equals handles nulls on either side before calling the instance Equals.
         var isSameRepository = Equals(otherRepository, RemoteRepository);

@@ -33,6 +33,11 @@ namespace Zenranix.Modeler.VersionControl.Status
         void RefreshFileSystem([CanBeNull] IProgressInfo info);
 
         /// <summary>
+        /// Refreshes the revision status cache; does nothing when the project is not versioned.
+        /// </summary>
+        void RefreshAll([CanBeNull] IProgressInfo info);
+
+        /// <summary>
         /// Adds the step that refreshes the status information to the process.
         /// </summary>
         void AddRefreshStep(IProcess process);

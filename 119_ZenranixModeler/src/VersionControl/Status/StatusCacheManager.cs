@@ -98,7 +98,7 @@ internal class StatusCacheManager : IStatusCacheManagerInternal, IStatusCacheMan
     /// <summary>
     /// Does nothing when the project is not versioned, so callers need not check first.
     /// </summary>
-    internal void RefreshAll(IProgressInfo info)
+    public void RefreshAll(IProgressInfo info)
     {
         if (!Cache.HasValue)
         {

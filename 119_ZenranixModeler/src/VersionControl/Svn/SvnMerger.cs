@@ -22,6 +22,7 @@ using System.Runtime.ExceptionServices;
 using IProcessFactory = Zenranix.Modeler.Deployment.IProcessFactory;
 using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
 using Zenranix.Modeler.VersionControl.Api;
+using Zenranix.Modeler.VersionControl.Api.Branches;
 
 namespace Zenranix.Modeler.VersionControl.Svn
 {
@@ -147,7 +148,7 @@ namespace Zenranix.Modeler.VersionControl.Svn
 				// This assumes the project path resolves to a local checkout, because .Value is
 				// read without checking it. The diff is taken at full depth against state.Branch.
 				IProject project = state.Project;
-				ValueTuple<IRemoteRepository, IRevLine> valueTuple = this.localCheckoutFactory.TryCreate(project.FilePath).Value;
+				ValueTuple<IRemoteRepository, ILocalGitBranch> valueTuple = this.localCheckoutFactory.TryCreate(project.FilePath).Value;
 				IRemoteRepository item = valueTuple.Item1;
 				IRevLine item2 = valueTuple.Item2;
 				SvnDiffSummaryArgs svnDiffSummaryArgs = new SvnDiffSummaryArgs();

@@ -1,13 +1,15 @@
 using System;
 using Zenranix.Common;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.VersionControl.Branches;
 
 namespace Zenranix.Modeler.VersionControl.Api.Branches
 {
     /// <summary>
-    /// Name, FriendlyName and CanonicalName are different forms of the branch reference.
+    /// Name, FriendlyName and CanonicalName are different forms of the branch reference. A Git
+    /// branch is also a branch line (IRevLine), which the forms and the checkout factory hand on.
     /// </summary>
-    public interface IGitBranch
+    public interface IGitBranch : IRevLine
     {
         string Name { get; }
 

@@ -32,6 +32,10 @@ namespace Zenranix.Modeler.VersionControl.Git.Branches
 
 		public virtual string ShortCaption => IsMainBranch ? Caption : Name;
 
+		public string FullName => Name;
+
+		public string WebSafeName => Name;
+
 		public override bool Equals(object other)
 		{
 			if (other is null)

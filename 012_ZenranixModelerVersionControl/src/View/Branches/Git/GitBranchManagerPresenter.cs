@@ -19,6 +19,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
 using Zenranix.Modeler.VersionControl.Api;
+using Zenranix.Modeler.VersionControl.Api.Branches;
 
 namespace Zenranix.Modeler.VersionControl.View.Branches.Git
 {
@@ -100,7 +101,7 @@ namespace Zenranix.Modeler.VersionControl.View.Branches.Git
         /// </summary>
         public Result Initialize()
         {
-            Option<(IRemoteRepository RemoteRepository, IRevLine OpenedRevLine)> localCheckout = localCheckoutFactory.TryCreate(project.FilePath);
+            Option<(IRemoteRepository RemoteRepository, ILocalGitBranch OpenedRevLine)> localCheckout = localCheckoutFactory.TryCreate(project.FilePath);
 
             if (!localCheckout.HasValue)
             {
