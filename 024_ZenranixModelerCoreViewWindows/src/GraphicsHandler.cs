@@ -72,7 +72,7 @@ namespace Zenranix.Modeler.Core.View.Windows
                 result.Trimming = format.Trimming switch
                 {
                     StringTrimming.None => WpfTextTrimming.None,
-                    StringTrimming.Character => WpfTextTrimming.CharacterEllipsis,
+                    StringTrimming.EllipsisCharacter => WpfTextTrimming.CharacterEllipsis,
                     _ => throw new ArgumentOutOfRangeException(nameof(StringFormat.Trimming))
                 };
                 return result;

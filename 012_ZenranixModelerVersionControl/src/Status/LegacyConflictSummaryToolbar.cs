@@ -37,13 +37,13 @@ namespace Zenranix.Modeler.VersionControl.Status
 
             // One handler per concern subscribes to this property: the outside callback here and
             // one per button below keep each Checked flag in sync.
-            this.AddPropertyEvent(tb => tb.ConflictsDisplayMode, 
+            Binding.AddPropertyEvent(this, tb => tb.ConflictsDisplayMode, 
                 (sender, args) =>
                 {
                     conflictModeChangedAction.Invoke(ConflictsDisplayMode);
                 });
             
-            this.AddPropertyEvent(tb => tb.ShowPurelyVisualChanges, 
+            Binding.AddPropertyEvent(this, tb => tb.ShowPurelyVisualChanges, 
                 (sender, args) =>
                 {
                     showPurelyVisualChangesChangedAction.Invoke();
@@ -87,7 +87,7 @@ namespace Zenranix.Modeler.VersionControl.Status
                 false, 
                 ToolBarItemAlignment.Right);
 
-            this.AddPropertyEvent(tb => tb.ConflictsDisplayMode, 
+            Binding.AddPropertyEvent(this, tb => tb.ConflictsDisplayMode, 
                 (sender, args) =>
                 {
                     this.showConflictsButtonViewModel.Checked = ConflictsDisplayMode == ConflictsDisplayMode.Conflicts;
@@ -105,7 +105,7 @@ namespace Zenranix.Modeler.VersionControl.Status
                 false, 
                 ToolBarItemAlignment.Right);
 
-            this.AddPropertyEvent(tb => tb.ConflictsDisplayMode, 
+            Binding.AddPropertyEvent(this, tb => tb.ConflictsDisplayMode, 
                 (sender, args) =>
                 {
                     this.showMyChangesButtonViewModel.Checked = ConflictsDisplayMode == ConflictsDisplayMode.Mine;
@@ -123,7 +123,7 @@ namespace Zenranix.Modeler.VersionControl.Status
                 false, 
                 ToolBarItemAlignment.Right);
 
-            this.AddPropertyEvent(tb => tb.ConflictsDisplayMode, 
+            Binding.AddPropertyEvent(this, tb => tb.ConflictsDisplayMode, 
                 (sender, args) =>
                 {
                     this.showTheirChangesButtonViewModel.Checked = ConflictsDisplayMode == ConflictsDisplayMode.Head;

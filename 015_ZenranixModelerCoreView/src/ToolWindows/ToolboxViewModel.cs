@@ -106,9 +106,9 @@ namespace Zenranix.Modeler.Core.View.ToolWindows
 			TabViewModels.AddRange(toolboxTabs.Select(
 				tab => new ToolboxTabViewModel(tab.Caption, GetNodes(tab.Categories))));
 
-			// One tab gives Simple and two or more give Tabbed; zero was already turned into Empty
-			// above.
-			Mode = toolboxTabs.Count == 1 ? ToolboxMode.Simple : ToolboxMode.Tabbed;
+			// One tab gives Tree and two or more give Tabs (the modes the Toolbox view reads); zero
+			// was already turned into Empty above.
+			Mode = toolboxTabs.Count == 1 ? ToolboxMode.Tree : ToolboxMode.Tabs;
 		}
 
 		/// <summary>
