@@ -154,7 +154,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
 			if (DialogUtils.ShowDialog(stringEditorForm))
 			{
 				// The caption is changed inside an undo step. A cancelled dialog records nothing.
-				global::Zenranix.Modeler.Utility.UndoManager.Do(base.Element, "edit annotation", delegate
+				global::Zenranix.Modeler.Undo.UndoManager.Do(base.Element, "edit annotation", delegate
 				{
 					base.Element.Caption = stringEditorForm.Text;
 				});

@@ -11,9 +11,16 @@ namespace Zenranix.Modeler.Core.View.DomainModels
     [Service]
     internal class AssociationRenamerCreator : IAssociationRenamerCreator
     {
+        private readonly IRenamer renamer;
+
+        // the renamer service works on the open project, the one the entity belongs to
+        public AssociationRenamerCreator(IRenamer renamer)
+        {
+            this.renamer = renamer;
+        }
+
         public IEnumerable<AssociationRenamer> CreateAssociationRenamers(IEntity unrenamedEntity)
         {
-            Renamer renamer = new Renamer(unrenamedEntity.GetProject());
             // Keeps plain associations plus others whose parent lives in the same domain model.
             // Associations with no detectable name pattern are dropped.
             return

@@ -76,7 +76,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
             // A read-only index gets a single Close button instead of the base buttons, so it can
             // never be confirmed.
             if (!Element.Editable)
-                return new CloseButton("Close").Singleton();
+                return new CloseButton().Singleton(); // its caption is "Close"
 
             return base.GetButtons(form);
         }
