@@ -92,7 +92,7 @@ namespace Zenranix.Modeler.Integration.View
 			// Going through the undo manager makes a headers microflow change one undoable step.
 			UndoManager.PropDo(document, "set headers microflow", delegate
 			{
-				document.HeadersMicroflowId = microflowIdentifier;
+				document.ConfigurationMicroflowId = microflowIdentifier;
 			});
 		}
 
@@ -100,7 +100,7 @@ namespace Zenranix.Modeler.Integration.View
 		{
 			var grtHttpHeaders = grp.AddGroupBox("HTTP Headers");
 			grtHttpHeaders.AddIdentifierSelector<MicroflowIdentifier, IMicroflow>(document, "Headers from microflow", SelectMicroflow)
-				.Get(() => document.HeadersMicroflowId)
+				.Get(() => document.ConfigurationMicroflowId)
 				.Set(this.SetHeadersMicroflow);
 
 		}

@@ -216,7 +216,7 @@ namespace Zenranix.Modeler.Integration.View
         private void SetHeadersMicroflow(MicroflowIdentifier microflowIdentifier)
         {
             UndoManager.PropDo(service, "set headers microflow", () =>
-                service.HeadersMicroflowId = microflowIdentifier);
+                service.ConfigurationMicroflowId = microflowIdentifier);
         }
 
         /// <summary>
@@ -303,7 +303,7 @@ namespace Zenranix.Modeler.Integration.View
             // The cast fixes the delegate type so the generic selector can infer its type
             // argument.
             headers.AddIdentifierSelector<MicroflowIdentifier, IMicroflow>(service, "Headers from microflow", (Func<IMicroflow, SelectorResult<IMicroflow>>)SelectHeadersMicroflow)
-                .Get(() => service.HeadersMicroflowId)
+                .Get(() => service.ConfigurationMicroflowId)
                 .Set(SetHeadersMicroflow);
         }
 

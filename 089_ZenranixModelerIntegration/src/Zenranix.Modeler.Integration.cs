@@ -569,7 +569,7 @@ namespace Zenranix.Modeler.Integration {
 			// The routes are exposed once for any number of published services and not at all when
 			// there are none. "/ws/" is registered with its first flag true, while "/ws-doc/" is
 			// not.
-			if (System.Linq.Enumerable.Any(Zenranix.Modeler.Projects.ProjectUtil.GetDocuments<IPublishedServiceBase>(project, (Zenranix.Modeler.Projects.ModuleTypeFilter.DatabaseAvailable | Zenranix.Modeler.Projects.ModuleTypeFilter.ContainsUserAugmentations), (Zenranix.Modeler.Projects.AppStoreModuleFilter.IncludeNonModified | Zenranix.Modeler.Projects.AppStoreModuleFilter.IncludeAugmentations), false))) {
+			if (System.Linq.Enumerable.Any(Zenranix.Modeler.Projects.ProjectUtil.GetDocuments<IPublishedServiceBase>(project, Zenranix.Modeler.Projects.ModuleTypeFilter.All, Zenranix.Modeler.Projects.AppStoreModuleFilter.Both, false))) {
 				yield return new Zenranix.Modeler.Deployment.Build.RouteInfo("/ws/", true, false);
 				yield return new Zenranix.Modeler.Deployment.Build.RouteInfo("/ws-doc/", false, false);
 			}
