@@ -17,7 +17,7 @@ namespace Zenranix.Modeler.Integration.View
 		{
 			this.httpConfiguration = httpConfiguration;
 			grid = new HttpHeadersGrid(httpConfiguration, rebuildContents);
-			clientCertificateType = httpConfiguration.ClientCertificate == null ? ClientCertificateType.None : ClientCertificateType.CertificateExpression;
+			clientCertificateType = httpConfiguration.ClientCertificate == null ? ClientCertificateType.Default : ClientCertificateType.Override;
 		}
 
 		public void CollectControls(TabControlSpec tabControl)
@@ -40,10 +40,10 @@ namespace Zenranix.Modeler.Integration.View
 				.Set(v =>
 				{
 					clientCertificateType = v;
-					if (v != ClientCertificateType.CertificateExpression)
+					if (v != ClientCertificateType.Override)
 						httpConfiguration.ClientCertificate = null;
 				});
-			if (clientCertificateType == ClientCertificateType.CertificateExpression)
+			if (clientCertificateType == ClientCertificateType.Override)
 			{
 				clientCertificateGroup.AddExpressionEditor("Client certificate identifier", PointerUtil.New(() => httpConfiguration.ClientCertificate, v => httpConfiguration.ClientCertificate = v),
 					() => httpConfiguration.CreateExpressionContext(DataType.String));

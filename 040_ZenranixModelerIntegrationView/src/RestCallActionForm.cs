@@ -211,7 +211,7 @@ namespace Zenranix.Modeler.Integration.View
             {
                 requestTab.AddLabel(
                     "Request body is always empty when the HTTP method is set to '" + method.ToUpperString() + "'.");
-                action.RequestHandlingType = RequestHandlingType.Template;
+                action.RequestHandlingType = RequestHandlingType.Custom;
                 action.RequestHandling = new CustomRequestHandling(action);
                 return;          
             }
@@ -241,7 +241,7 @@ namespace Zenranix.Modeler.Integration.View
                     requestTab.AddLabel("Build the request using a binary content.");
                     requestTab.AddTextBoxAndButton("Content", "Edit...", EditExpression, true).Get(() => binaryRequestHandling.Expression?.ToString() ?? string.Empty);
                     break;
-                case RequestHandlingType.Template:
+                case RequestHandlingType.Custom:
                     requestTab.AddLabel("Build the request using a text template. You have to supply the complete text for the request part yourself.");
                     templateFormPart.CollectControls(requestTab, false);
                     break;
@@ -281,7 +281,7 @@ namespace Zenranix.Modeler.Integration.View
                 case RequestHandlingType.Binary:
                     action.RequestHandling = binaryRequestHandling;
                     break;
-                case RequestHandlingType.Template:
+                case RequestHandlingType.Custom:
                     action.RequestHandling = customRequestHandling;
                     break;
                 case RequestHandlingType.FormData:
@@ -433,12 +433,12 @@ namespace Zenranix.Modeler.Integration.View
         private void CollectControlsForErrorHandling(IGroup responseGroup)
         {
             var errorHandlingGroup = responseGroup.AddGroupBox("Error handling");
-            // Unchecking always selects ThrowError, so any other ErrorResultHandlingType value
+            // Unchecking always selects None, so any other ErrorResultHandlingType value
             // shows as unchecked and is replaced if the box is toggled.
             errorHandlingGroup.AddCheckBox("Store message body in $latestHttpResponse variable.")
                 .Get(
-                    () => action.ErrorResultHandlingType == ErrorResultHandlingType.StoreHttpResponse).Set(
-                    v => action.ErrorResultHandlingType = v ? ErrorResultHandlingType.StoreHttpResponse : ErrorResultHandlingType.ThrowError);
+                    () => action.ErrorResultHandlingType == ErrorResultHandlingType.HttpResponse).Set(
+                    v => action.ErrorResultHandlingType = v ? ErrorResultHandlingType.HttpResponse : ErrorResultHandlingType.None);
         }
 
         /// <summary>

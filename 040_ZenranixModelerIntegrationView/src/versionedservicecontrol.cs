@@ -65,9 +65,9 @@ namespace Zenranix.Modeler.Integration.View
                 .Set(v => versionedService.HeaderAuthentication = v)
                 .ShowLabel(false);
             // The schema, import mapping and microflow controls are added only when the mode is
-            // already CustomSchema as the dialog is built; switching the radio button does not add
+            // already Custom as the dialog is built; switching the radio button does not add
             // them by itself.
-            if (versionedService.HeaderAuthentication == HeaderAuthentication.CustomSchema)
+            if (versionedService.HeaderAuthentication == HeaderAuthentication.Custom)
             {
                 pnlAuthHeader.AddLabel("Use a predefined schema from Zenranix Studio Pro, an imported XML schema document or a schema document from your local machine.");
                 TableSpec tblAuthHeader = pnlAuthHeader.AddTable();

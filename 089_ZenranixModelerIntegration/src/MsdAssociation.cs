@@ -197,7 +197,7 @@ namespace Zenranix.Modeler.Integration {
             Name = association.Name;
             // The Guid is kept as a string, so its format follows Guid.ToString, which gives
             // lowercase hex with dashes.
-            Guid = association.Guid.ToString();
+            Guid = association.DataStorageGuid.ToString();
             // Owner, type and the delete behaviors are stored as the enum names from ToString, so
             // the reader must parse those names back.
             AssociationOwner = association.Owner.ToString();

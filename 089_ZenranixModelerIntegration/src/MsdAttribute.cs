@@ -104,7 +104,7 @@ namespace Zenranix.Modeler.Integration {
         /// </summary>
         public MsdAttribute(IDocumentObject msdEntity, IAttr attribute) : this(msdEntity) {
             Name = attribute.Name;
-            Guid = attribute.Guid.ToString();
+            Guid = attribute.DataStorageGuid.ToString();
             AttributeType = AttrUtil.GetTypeAsString(attribute);
             EnumerationName = AttrUtil.GetEnumerationName(attribute);
             // The default value is stored as a string whatever the attribute type, so the reader

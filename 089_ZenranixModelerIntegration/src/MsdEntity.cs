@@ -125,7 +125,7 @@ namespace Zenranix.Modeler.Integration {
             GeneralizationName = entity.HasGeneralization ? EntityUtil.GetMsdName(entity.Generalization) : string.Empty;
             Persistable = entity.Persistable;
             // The Guid is kept as a string, so its format follows Guid.ToString.
-            Guid = entity.Guid.ToString();
+            Guid = entity.DataStorageGuid.ToString();
             // The canvas location is copied so the diagram can be laid out the same way again on
             // import.
             LocationX = entity.Location.X;

@@ -115,7 +115,7 @@ namespace Zenranix.Modeler.Integration
 
 		public Option<ImplicitMappingBody> OperationBody
 		{
-			get { return Operation.Select(operation => operation.ImplicitMappingBody); }
+			get { return Operation.Select(operation => operation.ImplicitMappingBody).ValueOrDefault(); }
 		}
 
 		private bool IsBodyVariableRequired

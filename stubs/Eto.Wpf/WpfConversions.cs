@@ -11,8 +11,14 @@ namespace Eto.Wpf
             return Color.FromArgb((byte)value.Ab, (byte)value.Rb, (byte)value.Gb, (byte)value.Bb);
         }
 
-        public static Brush ToWpfBrush(this Eto.Drawing.Color value)
+        public static Brush ToWpfBrush(this Eto.Drawing.Color value, Brush brush = null)
         {
+            // a given solid brush that is not frozen is reused with the new color
+            if (brush is SolidColorBrush solid && !solid.IsFrozen)
+            {
+                solid.Color = value.ToWpf();
+                return solid;
+            }
             return new SolidColorBrush(value.ToWpf());
         }
 
