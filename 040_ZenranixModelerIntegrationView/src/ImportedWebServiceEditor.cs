@@ -191,7 +191,7 @@ namespace Zenranix.Modeler.Integration.View
 			{
                 var model = new WsdlTreeModel(this.iconManager, this.importedWebService.GetProject(),
                     this.CurrentWsdlDescription);
-				nodes = model.GetNodes();
+				nodes = model.GetNodes().ToList<Node>();
 			}
 			tree.BuildTree(nodes);
 			tree.ExpandAll();

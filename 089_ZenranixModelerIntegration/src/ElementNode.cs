@@ -40,6 +40,18 @@ namespace Zenranix.Modeler.Integration
 
         public string Occurrence => Element?.Occurrence;
 
+        public string ExposedName
+        {
+            get { return Element.ExposedName; }
+            set { Element.ExposedName = value; }
+        }
+
+        public string ExposedItemName
+        {
+            get { return Element.ExposedItemName; }
+            set { Element.ExposedItemName = value; }
+        }
+
         public bool Nillable
         {
             get { return Element.Nillable; }

@@ -102,9 +102,9 @@ namespace Zenranix.Modeler.Integration
         public static ODataVersion ToODataVersion(this DataContractType dataContractType) =>
             dataContractType switch
             {
-                DataContractType.OData4 => ODataVersion.OData4,
-                DataContractType.OData3 => ODataVersion.OData3,
-                DataContractType.OData2 => ODataVersion.OData2,
+                DataContractType.ODataV4 => ODataVersion.OData4,
+                DataContractType.ODataV3 => ODataVersion.OData3,
+                DataContractType.ODataV2 => ODataVersion.OData2,
                 _ => throw new System.ArgumentOutOfRangeException(nameof(dataContractType), dataContractType, null),
             };
     }

@@ -102,7 +102,7 @@ namespace Zenranix.Modeler.Integration
             // Guid and ID both come from the same source guid and are kept apart by different
             // suffixes. Mixing in guidBase gives distinct ids when the same file is imported under
             // different bases. An invalid guid string throws a FormatException.
-            entity.Guid = GuidUtil.Create(guid, guidBase.ToString() + "EntityGuid");
+            entity.DataStorageGuid = GuidUtil.Create(guid, guidBase.ToString() + "EntityGuid");
             entity.ID = GuidUtil.Create(guid, guidBase.ToString() + "EntityID");
 
             entity.SetPersistable(msdEntity.Persistable);
@@ -124,7 +124,7 @@ namespace Zenranix.Modeler.Integration
         {
             var attribute = CreateTypedAttribute(entity, msdAttribute);
             var guid = string.IsNullOrEmpty(msdAttribute.Guid) ? Guid.NewGuid() : new Guid(msdAttribute.Guid);
-            attribute.Guid = GuidUtil.Create(guid, guidBase.ToString() + "AttributeGuid");
+            attribute.DataStorageGuid = GuidUtil.Create(guid, guidBase.ToString() + "AttributeGuid");
             attribute.ID = GuidUtil.Create(guid, guidBase.ToString() + "AttributeID");
 
             // Length only applies to string attributes and is ignored for other types.

@@ -104,7 +104,7 @@ namespace Zenranix.Modeler.Integration
                         // A fresh copy is created because the incoming node keeps its own
                         // children; only children that lead to T are re-added by the recursion
                         // below.
-                        parentNode = new Node(node.Object, node.Label, node.Icon, node.IsDraggable, true, node.PreIcon, node.IsHeader);
+                        parentNode = new Node(node.Object, node.Label, node.Icon, node.IsDraggable, true, isHeader: node.IsHeader, preIcon: node.PreIcon);
                         Controls.Tree.INode foundNode = null;
 
                         var folder = parentNode.Object as Folder;
@@ -184,7 +184,7 @@ namespace Zenranix.Modeler.Integration
 
             foreach (var node in nodes)
             {
-                var nodeCopy = new Node(node.Object, node.Label, node.Icon, node.IsDraggable, true, node.PreIcon, node.IsHeader);
+                var nodeCopy = new Node(node.Object, node.Label, node.Icon, node.IsDraggable, true, isHeader: node.IsHeader, preIcon: node.PreIcon);
                 // Only leaves are tested against match. Inner nodes are kept only when some leaf
                 // below them matches.
                 if (!node.HasChildren(false) && match(node))

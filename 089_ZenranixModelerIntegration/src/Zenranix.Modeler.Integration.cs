@@ -170,6 +170,8 @@ namespace Zenranix.Modeler.Integration {
 		
 		public const bool DEFAULT_VALIDATE = false;
 		
+		public const Zenranix.Modeler.Integration.AppServiceState DEFAULT_APP_SERVICE_STATE = Zenranix.Modeler.Integration.AppServiceState.Draft;
+		
 		private readonly Zenranix.Modeler.Utility.UndoAware<string> _documentation;
 		
 		private readonly Zenranix.Modeler.Utility.UndoAware<string> _targetNamespace;
@@ -195,6 +197,8 @@ namespace Zenranix.Modeler.Integration {
 		private readonly Zenranix.Modeler.Utility.UndoAware<Zenranix.Modeler.Images.ImageIdentifier> _imageId;
 		
 		private readonly Zenranix.Modeler.Utility.UndoAware<bool> _validate;
+		
+		private readonly Zenranix.Modeler.Utility.UndoAware<Zenranix.Modeler.Integration.AppServiceState> _appServiceState;
 		
 		public VersionedService(Zenranix.Modeler.Integration.IPublishedServiceBase container, bool optimizedXml = true) : 
 				this(container) {
@@ -228,6 +232,7 @@ namespace Zenranix.Modeler.Integration {
 			this._description = new Zenranix.Modeler.Utility.UndoAware<string>(this, DEFAULT_DESCRIPTION, false);
 			this._imageId = new Zenranix.Modeler.Utility.UndoAware<Zenranix.Modeler.Images.ImageIdentifier>(this, null, false);
 			this._validate = new Zenranix.Modeler.Utility.UndoAware<bool>(this, DEFAULT_VALIDATE, false);
+			this._appServiceState = new Zenranix.Modeler.Utility.UndoAware<Zenranix.Modeler.Integration.AppServiceState>(this, DEFAULT_APP_SERVICE_STATE, false);
 		}
 		
 		public string Name {
@@ -395,6 +400,52 @@ namespace Zenranix.Modeler.Integration {
 			set {
 				this._validate.Value = value;
 			}
+		}
+		
+		/// <summary>
+		/// The state of a version of a published app service: a draft can still change, a consumable
+		/// or deprecated version is what its consumers were given (the deployment writes metadata for
+		/// consumable versions only). Set it through SetAppServiceState.
+		/// </summary>
+		[Zenranix.Modeler.Storage.ModelProperty("AppServiceState", Zenranix.Modeler.Storage.RetentionType.Runtime, SdkName = "appServiceState")]
+		public Zenranix.Modeler.Integration.AppServiceState AppServiceState {
+			get {
+				return this._appServiceState.Value;
+			}
+			protected set {
+				this._appServiceState.Value = value;
+			}
+		}
+		
+		public bool IsDraft {
+			get {
+				return (this.AppServiceState == Zenranix.Modeler.Integration.AppServiceState.Draft);
+			}
+		}
+		
+		public void SetAppServiceState(Zenranix.Modeler.Integration.AppServiceState newState) {
+			if ((this.AppServiceState == newState)) {
+				return;
+			}
+			this.AppServiceState = newState;
+		}
+		
+		/// <summary>
+		/// Version number 0 means no version was given; it reads "(unversioned)".
+		/// </summary>
+		public string Version {
+			get {
+				return ((this.VersionNumber == 0) ? "(unversioned)" : this.VersionNumber.ToString());
+			}
+		}
+		
+		/// <summary>
+		/// The operation is moved to this service before it joins the list, so it belongs here once
+		/// it is in it.
+		/// </summary>
+		public void AddOperation(PublishedOperation operation) {
+			operation.Container = this;
+			this.operations.Add(operation);
 		}
 		
 		/// <summary>
