@@ -57,6 +57,17 @@ public static class SelectPageGenerator
     }
 
     /// <summary>
+    /// The select page of a reference selector: a web page, its texts in the project's default
+    /// language; null when no page was made.
+    /// </summary>
+    public static Page GenerateSelectPage(IFolder container, [NotNull] IEntity entity, [CanBeNull] IAttr? attribute, GridSelectionMode selectionMode)
+    {
+        var languageCode = container.GetProject().Settings.LanguageSettings.DefaultLanguageCode;
+        var page = GenerateSelectPage(container, entity, attribute, selectionMode, true, SupportedPlatform.Web, languageCode);
+        return page.HasValue ? page.Value : null;
+    }
+
+    /// <summary>
     /// Order matters: names are fixed last, after the select widget has added its columns, buttons
     /// and text boxes.
     /// </summary>

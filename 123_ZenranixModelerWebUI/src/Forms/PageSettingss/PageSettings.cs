@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Windows.Forms;
 using Newtonsoft.Json;
 using Zenranix.Common;
 using Zenranix.Modeler.Common;
@@ -7,7 +8,10 @@ using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Texts;
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.WebUI.Forms.Common;
+using Zenranix.Modeler.WebUI.Forms.Documents.Bases;
+using Zenranix.Modeler.WebUI.Forms.PageGeneration;
 using Zenranix.Modeler.WebUI.Forms.Documents.Pages;
 using Zenranix.Modeler.WebUI.Forms.Exporter;
 using Zenranix.Modeler.WebUI.Pages;
@@ -122,6 +126,49 @@ namespace Zenranix.Modeler.WebUI.Forms.PageSettingss
                 problems.LegacyAddError("The page '{0}' must have a parameter of entity '{1}'.", page.Name, config.ContextEntity.Name).AtProperty(this, config.PropertyName);
 
             checkPage?.Invoke(page);
+            config.CustomCheckPage?.Invoke(problems, page);
+        }
+
+        /// <summary>
+        /// The page selector of these settings in a property form (see PageSettingsUtil.CollectControls).
+        /// </summary>
+        public void CollectControls(IGroup group, PageSettingsConfig config = null)
+        {
+            PageSettingsUtil.CollectControls(this, group, config);
+        }
+
+        /// <summary>
+        /// "Go to page" of a context menu: opens the chosen page; disabled while no page is set.
+        /// </summary>
+        public ToolStripItem GetGotoFormItem()
+        {
+            var page = Page;
+            return new ToolStripMenuItem("Go to page", null, (sender, args) => DocumentUtil.Edit(page)) { Enabled = page != null };
+        }
+
+        /// <summary>
+        /// "Select page..." and "Generate page..." of a context menu. A page is generated the way
+        /// the config's caller makes one, else as an edit page of the object passed on; the new
+        /// page is set.
+        /// </summary>
+        public IEnumerable<ToolStripItem> GetSelectAndGeneratePageItems()
+        {
+            var config = Container.GetPageSettingsConfig(this);
+            yield return new ToolStripMenuItem("Select page...", null,
+                (sender, args) => UndoManager.TransactionDo(this, "select page", () => PageSettingsUtil.SelectAndSetPage(this, config)));
+            var folder = (this.GetDocument() as FormBase)?.Container;
+            var canGenerate = folder != null && (config.CustomCreatePage.Successful || config.ContextEntity != null);
+            yield return new ToolStripMenuItem("Generate page...", null, (sender, args) => UndoManager.Do(this, "generate page", () =>
+            {
+                var page = config.CustomCreatePage.Successful
+                    ? config.CustomCreatePage.Value(folder)
+                    : EditPageGenerator.Generate(folder, config.ContextEntity, PagePlatform, this.GetProject().Settings.LanguageSettings.DefaultLanguageCode).ValueOrDefault();
+                if (page != null)
+                {
+                    PageId = page.Identifier;
+                    config.OnPageSet?.Invoke(page);
+                }
+            })) { Enabled = canGenerate };
         }
 
         public void CollectUsages(UsagesInfo usages, PageSettingsConfig config)

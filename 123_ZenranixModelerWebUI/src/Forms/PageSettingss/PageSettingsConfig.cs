@@ -1,4 +1,7 @@
 using System;
+using Zenranix.Modeler.Common;
+using Zenranix.Modeler.Projects;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.WebUI.Forms.Documents.Pages;
@@ -20,6 +23,35 @@ namespace Zenranix.Modeler.WebUI.Forms.PageSettingss
         public LocalizableString PropertyName { get; }
 
         public bool IsFormRequired { get; set; }
+
+        /// <summary>
+        /// The same as IsFormRequired, under the name the selectors set it by.
+        /// </summary>
+        public bool IsPageRequired
+        {
+            get { return IsFormRequired; }
+            set { IsFormRequired = value; }
+        }
+
+        /// <summary>
+        /// Whether the page is one to select objects from (the select page of a reference selector).
+        /// </summary>
+        public bool IsSelectPage { get; set; }
+
+        /// <summary>
+        /// The type of what the caller passes on (an object, a list, nothing).
+        /// </summary>
+        public DataType ContextType { get; set; }
+
+        /// <summary>
+        /// How the caller makes a page of its own for this setting (into the given folder), or why it can't.
+        /// </summary>
+        public Result<Func<IFolder, Page>> CustomCreatePage { get; set; }
+
+        /// <summary>
+        /// The caller's own checks of the chosen page, run after the common ones.
+        /// </summary>
+        public Action<IProblems, Page> CustomCheckPage { get; set; }
 
         /// <summary>
         /// Whether the page's allowed roles must include those that can reach the caller.

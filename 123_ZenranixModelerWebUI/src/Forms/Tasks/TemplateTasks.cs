@@ -14,9 +14,13 @@ using Zenranix.Modeler.WebUI.Forms.Documents.Pages;
 using Zenranix.Modeler.WebUI.Forms.Widgets;
 using Zenranix.Modeler.Undo;
 
-namespace Zenranix.Modeler.WebUI.Forms.Tasks
+namespace Zenranix.Modeler.WebUI.Forms.PageTemplates
 {
-    static class TemplateTasks
+    /// <summary>
+    /// The UI-resources tasks of a view (clear references, add as building block or page template);
+    /// the layout grid row view registers them under this name.
+    /// </summary>
+    static class TemplateHelper
     {
         public static void RegisterTasks(IView view, TaskRegistry registry)
         {

@@ -92,6 +92,16 @@ namespace Zenranix.Modeler.WebUI.Forms.ViewHelpers {
             }
         }
 
+        /// <summary>
+        /// The helper of a container's own widget list: widgets are inserted into and removed from
+        /// that list.
+        /// </summary>
+        public WidgetContainerViewHelper(IFormsContainerView containerView, IWidgetContainer container, IList<Widget> widgets,
+            ref int index, bool renderCompact, int? emptyHeight = null, int margin = 0, bool hideDropZone = false)
+            : this(containerView, widgets, ref index, WidgetContainerInsertWidgetAction(container, widgets),
+                WidgetContainerRemoveWidgetAction(widgets), renderCompact, emptyHeight, margin, hideDropZone, container) {
+        }
+
         private IFormsDropZone CreateDropZone(int indexForInserting, int indexForDropZoneEquality, int dropZoneHeight) {
             return new WidgetDropZone(containerView, indexForDropZoneEquality, v => InsertWidget(indexForInserting, v), dropZoneHeight, containerWidget: containerWidget);
         }
