@@ -116,15 +116,15 @@ namespace Zenranix.Modeler.WebUI.Atlas
 
         private void GenerateStyling()
         {
-            stylesGenerator.StartDevGenerate(projectManager.Project, true);
+            stylesGenerator.CompileDevScss(projectManager.Project, true);
 
             // A failed generation leaves the exported theme and the running model untouched.
-            if (!stylesGenerator.DevGenerationResult.Result.Successful)
+            if (!stylesGenerator.LastDevCompileResult.Result.Successful)
                 return;
 
             // The current tick count is passed to the export, so each export gets a fresh value.
             stylesExporter.ExportTheme(projectManager.Project, true, DateTime.Now.Ticks.ToString());
-            runtimeController.ReloadModel();
+            runtimeController.ReloadModel(projectManager.Project.DeploymentID);
         }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Threading;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Common.Tasks;
 using Zenranix.Modeler.Core;
@@ -15,7 +16,9 @@ namespace Zenranix.Modeler.WebUI.Projects
         private const string ATLAS_UI_UPDATE_GUIDE_PAGE = "migration-atlas";
         private const string GENERIC_THEME_UPDATE_GUIDE_PAGE = "migration-dom-issues";
 
-        public void Check(IProject project, ProjectChanges changes, IProblems problems)
+        public int Weight => 0;
+
+        public void Check(IProject project, ProjectChanges changes, IProblems problems, CancellationToken cancellationToken)
         {
             // Done, and any status not listed here, adds no problem.
             switch (project.Settings.GetWebUIPart().ThemeConversionStatus)
@@ -37,6 +40,10 @@ namespace Zenranix.Modeler.WebUI.Projects
                 case ThemeConversionStatusEnum.Done:
                     break;
             }
+        }
+
+        public void OnProjectClosed()
+        {
         }
 
         /// <summary>

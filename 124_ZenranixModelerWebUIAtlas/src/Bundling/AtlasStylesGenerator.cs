@@ -102,6 +102,29 @@ namespace Zenranix.Modeler.WebUI.Atlas.Bundling
                 PathUtil.ToUnixStyle(PathUtil.ToRelativePath(scssPath, project.ProjectDir));
         }
 
+        /// <summary>
+        /// The SCSS files the main file imports, in order: the custom icons, the styles of each
+        /// module that is not excluded from styling (in export order), then the global styles;
+        /// files that do not exist are left out.
+        /// </summary>
+        private IEnumerable<string> GetFilesToCompile(IProject project)
+        {
+            var customIconScss = AtlasLocations.GetCustomIconScss(project);
+            if (fileSystem.FileExists(customIconScss))
+                yield return customIconScss;
+
+            foreach (var module in AtlasDeploymentUtils.GetOrderedModulesForExport(project).Where(IsNotExcludedFromGeneration))
+            {
+                var moduleStylesFile = AtlasLocations.GetStylesFile(module, SupportedPlatform.All);
+                if (fileSystem.FileExists(moduleStylesFile))
+                    yield return moduleStylesFile;
+            }
+
+            var globalStyles = AtlasLocations.GetGlobalStylesFile(project, SupportedPlatform.All);
+            if (fileSystem.FileExists(globalStyles))
+                yield return globalStyles;
+        }
+
         private string CreateMainContent(IProject project)
         {
             // Each import gets a distinct namespace (module0, module1, ...) because @use rejects

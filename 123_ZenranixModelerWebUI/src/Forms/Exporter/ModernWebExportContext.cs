@@ -71,6 +71,15 @@ namespace Zenranix.Modeler.WebUI.Forms.Exporter
 
         public override ExportPlatform Platform { get; } = ExportPlatform.Web;
 
+        /// <summary>
+        /// The modern client is exported as JavaScript; no page XML is written in this context.
+        /// </summary>
+        public void WriteTranslatable(System.Xml.XmlWriter writer, Action<string> writeForLanguage)
+        {
+            throw new NotSupportedException();
+        }
+
+
         public override string GetRawReference(IIdentifiable obj, IDocumentObject caller)
         {
             switch (obj)
@@ -106,7 +115,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Exporter
 
             // Scoped: the snippet call chain becomes part of the class, so with a layout, calls in
             // snippets "A" then "B" and widget "save", the result is "mx-name-layout-A-B-save".
-            var snippets = string.Join("", snippetCalls.Select(call => $"-{call.Container.Name}"));
+            var snippets = string.Join("", snippetCalls.Select(call => $"-{(call.Container as Widget)?.Name}"));
             var keyword = exportingFormIsLayout ? "-layout" : "";
             return $"mx-name{keyword}{snippets}-{widgetName}";
         }

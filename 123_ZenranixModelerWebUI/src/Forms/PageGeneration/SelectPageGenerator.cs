@@ -16,6 +16,7 @@ using Zenranix.Modeler.WebUI.Forms.Documents.PageTemplates;
 using Zenranix.Modeler.WebUI.Forms.Elements;
 using Zenranix.Modeler.WebUI.Forms.Widgets;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets;
+using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources.XPath;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.ControlBars;

@@ -37,19 +37,19 @@ namespace Zenranix.Modeler.WebUI.Forms.PageTemplates
             {
                 // Run through the undo manager so clearing the references can be undone as one
                 // step.
-                registry.RegisterAction("Clear references", () => UndoManager.Do(templateFormView.TemplateForm, "clear references", templateFormView.TemplateForm.ClearExternalReferences), categoryName, icon: Properties.Resources.CleanReferences);
+                registry.RegisterAction("Clear references", () => UndoManager.Do(templateFormView.TemplateForm, "clear references", templateFormView.TemplateForm.ClearExternalReferences), categoryName, image: Properties.Resources.CleanReferences);
             }
             var widgetView = view as IWidgetView;
             if (widgetView != null)
             {
-                registry.RegisterAction("Add as building block", () => BuildingBlockDocumentType.Instance.CreateFromWidget(widgetView.Widget), categoryName, icon: Properties.Resources.BuildingBlock);
+                registry.RegisterAction("Add as building block", () => BuildingBlockDocumentType.Instance.CreateFromWidget(widgetView.Widget), categoryName, image: Properties.Resources.BuildingBlock);
             }
             // This checks the concrete PageView type, so other page-like views get no page
             // template action.
             var pageView = view as PageView;
             if (pageView != null)
             {
-                registry.RegisterAction("Add as page template", () => PageTemplateDocumentType.Instance.CreateFromPage(pageView.Page), categoryName, icon: Properties.Resources.PageTemplate);
+                registry.RegisterAction("Add as page template", () => PageTemplateDocumentType.Instance.CreateFromPage(pageView.Page), categoryName, image: Properties.Resources.PageTemplate);
             }
         }
 

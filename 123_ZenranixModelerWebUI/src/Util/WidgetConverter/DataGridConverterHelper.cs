@@ -313,7 +313,7 @@ public class DataGridConverterHelper
                 inlineButtonsColumn ??= dgGenerationHelper.CreateCustomColumnObject(sourceGrid.Columns.First().AttributePath);
                 inlineButtonsColumn.content.Widgets.Add(ConvertGridButton(controlBarButton, action, inlineButtonsColumn));
 
-                if (sourceGrid.WidthUnit == DataGridWidthSizeUnit.Auto)
+                if (sourceGrid.WidthUnit == Forms.Common.UnitEnum.Weight)
                 {
                     inlineButtonsColumn.columnWidth.PrimitiveValue = "manual";
                     // The column width grows by 10 per inline button; for example, 3 buttons give
@@ -487,7 +487,7 @@ public class DataGridConverterHelper
                 columnWarnings.Add(Result.Failure("Aggregate caption is not supported"));
             }
 
-            if (column.AggregateFunction != DataGridAggregateFunc.None)
+            if (column.AggregateFunction != AggregateFunction.None)
             {
                 columnWarnings.Add(Result.Failure("Aggregate function is not supported"));
             }
@@ -530,7 +530,7 @@ public class DataGridConverterHelper
 
             dgColumn.header.TextTemplate = new ClientTemplate(dgGenerationHelper.grid).WithTemplate(column.CaptionText);
 
-            if (sourceGrid.WidthUnit == DataGridWidthSizeUnit.Auto)
+            if (sourceGrid.WidthUnit == Forms.Common.UnitEnum.Weight)
             {
                 dgColumn.columnWidth.PrimitiveValue = "manual";
                 dgColumn.columnSize.PrimitiveValue = column.Width.ToString();
