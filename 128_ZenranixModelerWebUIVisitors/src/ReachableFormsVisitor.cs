@@ -9,6 +9,7 @@ namespace Zenranix.Modeler.WebUI.Visitors
     using Zenranix.Modeler.WebUI.Navigation;
     using Zenranix.Modeler.WebUI.Native.Navigation;
     using Zenranix.Modeler.Common;
+    using Zenranix.Modeler.Core;
     using Zenranix.Modeler.Microflows;
     using Zenranix.Modeler.WebUI.Forms.Documents.Bases;
     using Zenranix.Modeler.Security;
@@ -44,6 +45,15 @@ namespace Zenranix.Modeler.WebUI.Visitors
                 .Concat(this.Layouts)
                 .Concat(this.Snippets)
                 .ToSet();
+
+        /// <summary>
+        /// Collects what a navigation profile of the project reaches: its home pages, menus and
+        /// bottom bar items, and all they open.
+        /// </summary>
+        public void VisitNavigationProfile(IProject project, NavigationProfileBase profile)
+        {
+            Visit(profile);
+        }
 
         protected override void Process(IDocumentObject documentObject, Trace trace)
         {

@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using Newtonsoft.Json;
 using Zenranix.Common;
 using Zenranix.Modeler.Common;
+using Zenranix.Modeler.Common.Tasks;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Texts;
 using Zenranix.Modeler.Undo;
@@ -138,6 +139,14 @@ namespace Zenranix.Modeler.WebUI.Forms.PageSettingss
         }
 
         /// <summary>
+        /// The tasks of these settings (see PageSettingsUtil.RegisterTasks) under the given category.
+        /// </summary>
+        public void RegisterTasks(TaskRegistry registry, PageSettingsConfig config, string category)
+        {
+            PageSettingsUtil.RegisterTasks(this, registry, config ?? Container.GetPageSettingsConfig(this), category);
+        }
+
+        /// <summary>
         /// "Go to page" of a context menu: opens the chosen page; disabled while no page is set.
         /// </summary>
         public ToolStripItem GetGotoFormItem()
@@ -216,6 +225,16 @@ namespace Zenranix.Modeler.WebUI.Forms.PageSettingss
         {
             writer.WritePropertyName(propertyName);
             writer.WriteStartObject();
+            WriteProperties(writer, context);
+            writer.WriteEndObject();
+        }
+
+        /// <summary>
+        /// The same properties without the object around them, for callers that write more into
+        /// that object.
+        /// </summary>
+        public void WriteProperties(JsonWriter writer, IExportContext context)
+        {
             var page = Page;
             if (page != null)
             {
@@ -225,7 +244,15 @@ namespace Zenranix.Modeler.WebUI.Forms.PageSettingss
                 context.WriteTranslatable(writer, languageCode => writer.WriteValue(title?.Get(languageCode) ?? ""));
                 writer.WriteProperty("location", page.IsPopup ? (page.LayoutCall.Layout.LayoutType == Documents.Layouts.LayoutType.ModalPopup ? "modal" : "popup") : "content");
             }
-            writer.WriteEndObject();
+        }
+
+        /// <summary>
+        /// The name of the page's only parameter; null when there is no page or it has not exactly one.
+        /// </summary>
+        public string GetSingleParameter()
+        {
+            var parameters = Page?.Parameters;
+            return parameters != null && parameters.Count() == 1 ? parameters.Single().Name : null;
         }
 
         /// <summary>
@@ -233,8 +260,17 @@ namespace Zenranix.Modeler.WebUI.Forms.PageSettingss
         /// </summary>
         public string GetPageFilePath()
         {
-            var page = Page;
+            return GetPageFilePath(Page);
+        }
+
+        public static string GetPageFilePath(Page page)
+        {
             return page == null ? null : page.GetModule().Name + "/" + page.Name + ".page.xml";
         }
+
+        /// <summary>
+        /// The title that replaces the page's own; null while the title is not overridden.
+        /// </summary>
+        public Text TitleOverride => OverrideFormTitle ? FormTitle : null;
     }
 }

@@ -76,11 +76,28 @@ namespace Zenranix.Modeler.WebUI.Forms.PageSettingss
         public static void RegisterTasks(PageSettings settings, TaskRegistry registry, PageSettingsConfig config = null)
         {
             config = config ?? GetConfig(settings);
-            string category = config.PropertyName;
+            RegisterTasks(settings, registry, config, config.PropertyName);
+        }
+
+        /// <summary>
+        /// The same under the given category.
+        /// </summary>
+        public static void RegisterTasks(PageSettings settings, TaskRegistry registry, PageSettingsConfig config, string category)
+        {
             registry.RegisterCategory(category, 20);
 
             registry.RegisterShowAction<Page>(settings, settings.PageId, category);
             registry.RegisterAction("Select page...", () => UndoManager.TransactionDo(settings, "select page", () => SelectAndSetPage(settings, config)), category);
+        }
+
+        /// <summary>
+        /// The same tasks for the page of an action; with omitActionName they stand under "Page"
+        /// instead of under the action's name.
+        /// </summary>
+        public static void RegisterTasks(PageSettings settings, TaskRegistry registry, bool omitActionName)
+        {
+            var config = GetConfig(settings);
+            RegisterTasks(settings, registry, config, omitActionName ? "Page" : (string)config.PropertyName);
         }
 
         private static void SetPage(PageSettings settings, Page page, PageSettingsConfig config)
