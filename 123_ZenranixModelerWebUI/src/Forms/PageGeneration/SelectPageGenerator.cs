@@ -16,6 +16,7 @@ using Zenranix.Modeler.WebUI.Forms.Documents.PageTemplates;
 using Zenranix.Modeler.WebUI.Forms.Elements;
 using Zenranix.Modeler.WebUI.Forms.Widgets;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets;
+using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources.XPath;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.ControlBars;
@@ -54,6 +55,17 @@ public static class SelectPageGenerator
         );
 
         return result;
+    }
+
+    /// <summary>
+    /// The select page of a reference selector: a web page, its texts in the project's default
+    /// language; null when no page was made.
+    /// </summary>
+    public static Page GenerateSelectPage(IFolder container, [NotNull] IEntity entity, [CanBeNull] IAttr? attribute, GridSelectionMode selectionMode)
+    {
+        var languageCode = container.GetProject().Settings.LanguageSettings.DefaultLanguageCode;
+        var page = GenerateSelectPage(container, entity, attribute, selectionMode, true, SupportedPlatform.Web, languageCode);
+        return page.HasValue ? page.Value : null;
     }
 
     /// <summary>

@@ -1,13 +1,18 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Windows.Forms;
 using Newtonsoft.Json;
 using Zenranix.Common;
 using Zenranix.Modeler.Common;
+using Zenranix.Modeler.Common.Tasks;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Texts;
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.WebUI.Forms.Common;
+using Zenranix.Modeler.WebUI.Forms.Documents.Bases;
+using Zenranix.Modeler.WebUI.Forms.PageGeneration;
 using Zenranix.Modeler.WebUI.Forms.Documents.Pages;
 using Zenranix.Modeler.WebUI.Forms.Exporter;
 using Zenranix.Modeler.WebUI.Pages;
@@ -122,6 +127,57 @@ namespace Zenranix.Modeler.WebUI.Forms.PageSettingss
                 problems.LegacyAddError("The page '{0}' must have a parameter of entity '{1}'.", page.Name, config.ContextEntity.Name).AtProperty(this, config.PropertyName);
 
             checkPage?.Invoke(page);
+            config.CustomCheckPage?.Invoke(problems, page);
+        }
+
+        /// <summary>
+        /// The page selector of these settings in a property form (see PageSettingsUtil.CollectControls).
+        /// </summary>
+        public void CollectControls(IGroup group, PageSettingsConfig config = null)
+        {
+            PageSettingsUtil.CollectControls(this, group, config);
+        }
+
+        /// <summary>
+        /// The tasks of these settings (see PageSettingsUtil.RegisterTasks) under the given category.
+        /// </summary>
+        public void RegisterTasks(TaskRegistry registry, PageSettingsConfig config, string category)
+        {
+            PageSettingsUtil.RegisterTasks(this, registry, config ?? Container.GetPageSettingsConfig(this), category);
+        }
+
+        /// <summary>
+        /// "Go to page" of a context menu: opens the chosen page; disabled while no page is set.
+        /// </summary>
+        public ToolStripItem GetGotoFormItem()
+        {
+            var page = Page;
+            return new ToolStripMenuItem("Go to page", null, (sender, args) => DocumentUtil.Edit(page)) { Enabled = page != null };
+        }
+
+        /// <summary>
+        /// "Select page..." and "Generate page..." of a context menu. A page is generated the way
+        /// the config's caller makes one, else as an edit page of the object passed on; the new
+        /// page is set.
+        /// </summary>
+        public IEnumerable<ToolStripItem> GetSelectAndGeneratePageItems()
+        {
+            var config = Container.GetPageSettingsConfig(this);
+            yield return new ToolStripMenuItem("Select page...", null,
+                (sender, args) => UndoManager.TransactionDo(this, "select page", () => PageSettingsUtil.SelectAndSetPage(this, config)));
+            var folder = (this.GetDocument() as FormBase)?.Container;
+            var canGenerate = folder != null && (config.CustomCreatePage.Successful || config.ContextEntity != null);
+            yield return new ToolStripMenuItem("Generate page...", null, (sender, args) => UndoManager.Do(this, "generate page", () =>
+            {
+                var page = config.CustomCreatePage.Successful
+                    ? config.CustomCreatePage.Value(folder)
+                    : EditPageGenerator.Generate(folder, config.ContextEntity, PagePlatform, this.GetProject().Settings.LanguageSettings.DefaultLanguageCode).ValueOrDefault();
+                if (page != null)
+                {
+                    PageId = page.Identifier;
+                    config.OnPageSet?.Invoke(page);
+                }
+            })) { Enabled = canGenerate };
         }
 
         public void CollectUsages(UsagesInfo usages, PageSettingsConfig config)
@@ -169,6 +225,16 @@ namespace Zenranix.Modeler.WebUI.Forms.PageSettingss
         {
             writer.WritePropertyName(propertyName);
             writer.WriteStartObject();
+            WriteProperties(writer, context);
+            writer.WriteEndObject();
+        }
+
+        /// <summary>
+        /// The same properties without the object around them, for callers that write more into
+        /// that object.
+        /// </summary>
+        public void WriteProperties(JsonWriter writer, IExportContext context)
+        {
             var page = Page;
             if (page != null)
             {
@@ -178,7 +244,15 @@ namespace Zenranix.Modeler.WebUI.Forms.PageSettingss
                 context.WriteTranslatable(writer, languageCode => writer.WriteValue(title?.Get(languageCode) ?? ""));
                 writer.WriteProperty("location", page.IsPopup ? (page.LayoutCall.Layout.LayoutType == Documents.Layouts.LayoutType.ModalPopup ? "modal" : "popup") : "content");
             }
-            writer.WriteEndObject();
+        }
+
+        /// <summary>
+        /// The name of the page's only parameter; null when there is no page or it has not exactly one.
+        /// </summary>
+        public string GetSingleParameter()
+        {
+            var parameters = Page?.Parameters;
+            return parameters != null && parameters.Count() == 1 ? parameters.Single().Name : null;
         }
 
         /// <summary>
@@ -186,8 +260,17 @@ namespace Zenranix.Modeler.WebUI.Forms.PageSettingss
         /// </summary>
         public string GetPageFilePath()
         {
-            var page = Page;
+            return GetPageFilePath(Page);
+        }
+
+        public static string GetPageFilePath(Page page)
+        {
             return page == null ? null : page.GetModule().Name + "/" + page.Name + ".page.xml";
         }
+
+        /// <summary>
+        /// The title that replaces the page's own; null while the title is not overridden.
+        /// </summary>
+        public Text TitleOverride => OverrideFormTitle ? FormTitle : null;
     }
 }

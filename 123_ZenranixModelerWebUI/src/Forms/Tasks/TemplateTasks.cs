@@ -14,9 +14,13 @@ using Zenranix.Modeler.WebUI.Forms.Documents.Pages;
 using Zenranix.Modeler.WebUI.Forms.Widgets;
 using Zenranix.Modeler.Undo;
 
-namespace Zenranix.Modeler.WebUI.Forms.Tasks
+namespace Zenranix.Modeler.WebUI.Forms.PageTemplates
 {
-    static class TemplateTasks
+    /// <summary>
+    /// The UI-resources tasks of a view (clear references, add as building block or page template);
+    /// the layout grid row view registers them under this name.
+    /// </summary>
+    static class TemplateHelper
     {
         public static void RegisterTasks(IView view, TaskRegistry registry)
         {
@@ -33,19 +37,19 @@ namespace Zenranix.Modeler.WebUI.Forms.Tasks
             {
                 // Run through the undo manager so clearing the references can be undone as one
                 // step.
-                registry.RegisterAction("Clear references", () => UndoManager.Do(templateFormView.TemplateForm, "clear references", templateFormView.TemplateForm.ClearExternalReferences), categoryName, icon: Properties.Resources.CleanReferences);
+                registry.RegisterAction("Clear references", () => UndoManager.Do(templateFormView.TemplateForm, "clear references", templateFormView.TemplateForm.ClearExternalReferences), categoryName, image: Properties.Resources.CleanReferences);
             }
             var widgetView = view as IWidgetView;
             if (widgetView != null)
             {
-                registry.RegisterAction("Add as building block", () => BuildingBlockDocumentType.Instance.CreateFromWidget(widgetView.Widget), categoryName, icon: Properties.Resources.BuildingBlock);
+                registry.RegisterAction("Add as building block", () => BuildingBlockDocumentType.Instance.CreateFromWidget(widgetView.Widget), categoryName, image: Properties.Resources.BuildingBlock);
             }
             // This checks the concrete PageView type, so other page-like views get no page
             // template action.
             var pageView = view as PageView;
             if (pageView != null)
             {
-                registry.RegisterAction("Add as page template", () => PageTemplateDocumentType.Instance.CreateFromPage(pageView.Page), categoryName, icon: Properties.Resources.PageTemplate);
+                registry.RegisterAction("Add as page template", () => PageTemplateDocumentType.Instance.CreateFromPage(pageView.Page), categoryName, image: Properties.Resources.PageTemplate);
             }
         }
 
