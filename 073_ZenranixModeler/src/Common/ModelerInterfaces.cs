@@ -650,6 +650,11 @@ namespace Zenranix.Modeler.Common
 		IUsages Usages { get; }
 
 		/// <summary>
+		///     Every usage of the usages collection used during checking.
+		/// </summary>
+		IEnumerable<Usage> GetAllUsages();
+
+		/// <summary>
 		///     Get all problems as an iterator.
 		/// </summary>
 		IEnumerable<IProblemInfo> GetAllProblems();

@@ -23,6 +23,7 @@ namespace Zenranix.Modeler.Common {
         public int ErrorCount { get; private set; }
         public bool HasErrors => ErrorCount > 0;
         public IUsages Usages { get; }
+        public IEnumerable<Usage> GetAllUsages() => Usages.GetAllUsages();
 
         public IEnumerable<IProblemInfo> GetAllProblems() => problems;
 

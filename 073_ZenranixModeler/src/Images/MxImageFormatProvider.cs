@@ -10,27 +10,27 @@ namespace Zenranix.Modeler.Images
         /// </summary>
         public static MxImageFormat GetImageFormat(byte[] data)
         {
-            if (data.IsPngImage())
+            if (ImageFormatUtil.IsPngImage(data))
             {
                 return MxImageFormat.Png;
             }
-            if (data.IsJpgImage())
+            if (ImageFormatUtil.IsJpgImage(data))
             {
                 return MxImageFormat.Jpg;
             }
-            if (data.IsBmpImage())
+            if (ImageFormatUtil.IsBmpImage(data))
             {
                 return MxImageFormat.Bmp;
             }
-            if (data.IsGifImage())
+            if (ImageFormatUtil.IsGifImage(data))
             {
                 return MxImageFormat.Gif;
             }
-            if (data.IsSvgImage())
+            if (ImageFormatUtil.IsSvgImage(data))
             {
                 return MxImageFormat.Svg;
             }
-            if (data.IsWebpImage())
+            if (ImageFormatUtil.IsWebpImage(data))
             {
                 return MxImageFormat.Webp;
             }

@@ -573,7 +573,7 @@ namespace Zenranix.Modeler.Microflows
 
 		#region Connector management
 		
-		public List<Node> GetConnectorNodes(ref string disableReason)
+		public List<Zenranix.Modeler.Controls.Tree.Node> GetConnectorNodes(ref string disableReason)
 		{
 			// Returns null when there is no action.
 			return Action?.GetConnectorNodes();

@@ -10,6 +10,8 @@ namespace Zenranix.Modeler.Microflows
 
 		MicroflowActionInfo MicroflowActionInfo { get; }
 
+		System.Guid StableId { get; }
+
 		/// <summary>
 		/// new hides the getter inherited from IMicroflowBase and adds a setter for the return
 		/// type.

@@ -47,6 +47,7 @@ namespace Zenranix.Modeler.Microflows
         private readonly UndoAwareList<ModuleRoleIdentifier> allowedModuleRoleIds;
         private readonly UndoAware<MicroflowActionInfo> _microflowActionInfo;
         private readonly UndoAware<MicroflowActionInfo> _workflowActionInfo;
+        private readonly UndoAware<Guid> _stableId;
 
         /// <summary>
         /// Initializes a new instance of the <see cref="Microflow"/> class.
@@ -65,6 +66,7 @@ namespace Zenranix.Modeler.Microflows
             _concurrencyErrorMicroflowId = new UndoAware<MicroflowIdentifier>(this);
             _microflowActionInfo = new UndoAware<MicroflowActionInfo>(this);
             _workflowActionInfo = new UndoAware<MicroflowActionInfo>(this);
+            _stableId = new UndoAware<Guid>(this, Guid.NewGuid());
         }
 
         /// <summary>
@@ -118,6 +120,16 @@ namespace Zenranix.Modeler.Microflows
 
         [ModelProperty("AllowedModuleRoles", RetentionType.Storage, SdkName = "allowedModuleRoles", IsPublic = true)]
         private IList<ModuleRoleIdentifier> AllowedModuleRoleIdsStorage => allowedModuleRoleIds;
+
+        /// <summary>
+        /// Stays the same across sessions and renames; each new microflow gets a fresh Guid.
+        /// </summary>
+        [ModelProperty("StableId", RetentionType.Document, SdkName = "stableId", IsIdentifier = true)]
+        public Guid StableId
+        {
+            get { return _stableId.Value; }
+            set { _stableId.Value = value; }
+        }
 
         /// <summary>
         /// Optional: a null value means the microflow is not exposed as an action (see

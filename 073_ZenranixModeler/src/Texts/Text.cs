@@ -283,6 +283,11 @@ namespace Zenranix.Modeler.Texts
             MessageIf(true, false, problems, obj, getPropertyName, messageFormat, getArgs);
         }
 
+        public void WarningIfNotEmpty(IProblems problems, IDocumentObject obj, string propertyName, string messageFormat, params object[] args)
+        {
+            MessageIf(false, false, problems, obj, () => propertyName, messageFormat, () => args);
+        }
+
         /// <summary>
         /// The default language is always checked; other languages only when CheckCompleteness is
         /// set. With empty true it reports missing or empty translations, and otherwise present

@@ -647,7 +647,7 @@ namespace Zenranix.Modeler.Common
     using System.Collections.Generic;
     using Zenranix.Modeler.Utility.Trees;
     using Zenranix.Modeler.Controls.Tree;
-    using Node = Zenranix.Modeler.Utility.Trees.Node;
+    using Node = Zenranix.Modeler.Controls.Tree.Node;
     
     public interface IConnectorTarget : IDragDropTarget
     {

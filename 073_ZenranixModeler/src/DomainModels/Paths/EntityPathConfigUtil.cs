@@ -123,7 +123,7 @@ namespace Zenranix.Modeler.DomainModels.Paths
                     : Result.Success());
         }
 
-        public static Result CheckRequireSteps(EntityPath entityPath)
+        public static Result CheckRequireSteps(this EntityPath entityPath)
         {
             return entityPath.HasSteps
                 ? Result.Success()
@@ -213,7 +213,7 @@ namespace Zenranix.Modeler.DomainModels.Paths
                             () => EntityDoesNotHaveAssociation(association, entity)));
         }
 
-        public static Result CheckForbidMoreThanOneStep(EntityPath entityPath)
+        public static Result CheckForbidMoreThanOneStep(this EntityPath entityPath)
         {
             return entityPath.HasSteps
                 ? Result.Failure("The path should contain at most one step.")

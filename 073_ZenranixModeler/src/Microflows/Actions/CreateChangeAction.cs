@@ -131,7 +131,7 @@ namespace Zenranix.Modeler.Microflows.Actions
 			UndoManager.PropDo(this, "entity", () => EntityId = ((IEntity)obj).Identifier);
 		}
 
-		public override List<Utility.Trees.Node> GetConnectorNodes()
+		public override List<Zenranix.Modeler.Controls.Tree.Node> GetConnectorNodes()
 		{
 			return Trees.Entities(this, true, false);
 		}

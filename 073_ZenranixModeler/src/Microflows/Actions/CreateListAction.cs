@@ -10,7 +10,7 @@ using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Trees;
 using Zenranix.Modeler.Controls.Tree;
-using Node = Zenranix.Modeler.Utility.Trees.Node;
+using Node = Zenranix.Modeler.Controls.Tree.Node;
 
 namespace Zenranix.Modeler.Microflows.Actions
 {

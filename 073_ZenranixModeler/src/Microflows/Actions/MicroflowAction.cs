@@ -16,7 +16,7 @@ using Zenranix.Modeler.Utility.Trees;
 using Zenranix.ModelSDK.Client;
 using EventHandler = Zenranix.Modeler.DomainModels.EventHandler;
 using Zenranix.Modeler.Controls.Tree;
-using Node = Zenranix.Modeler.Utility.Trees.Node;
+using Node = Zenranix.Modeler.Controls.Tree.Node;
 
 namespace Zenranix.Modeler.Microflows.Actions;
 

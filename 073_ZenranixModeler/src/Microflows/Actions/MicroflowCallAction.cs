@@ -15,7 +15,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Trees;
 using Image = System.Drawing.Image;
 using Zenranix.Modeler.Controls.Tree;
-using Node = Zenranix.Modeler.Utility.Trees.Node;
+using Node = Zenranix.Modeler.Controls.Tree.Node;
 using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Microflows.Actions {

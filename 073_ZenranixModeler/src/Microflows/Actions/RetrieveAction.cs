@@ -132,7 +132,7 @@ namespace Zenranix.Modeler.Microflows.Actions
 		{
 			List<Zenranix.Modeler.Controls.Tree.Node> nodes =
 				GetNodesForSelectAssociationDialog();
-			return CommonSelectors.Select("Select Association", nodes, selection);
+			return CommonSelectors.Select<VariableAndAssociation>("Select Association", nodes, selection);
 		}
 
 		private List<Zenranix.Modeler.Controls.Tree.Node> GetNodesForSelectAssociationDialog()
@@ -141,12 +141,10 @@ namespace Zenranix.Modeler.Microflows.Actions
 			Zenranix.Modeler.Controls.Tree.Node node = new Zenranix.Modeler.Controls.Tree.Node(
 				RetrieveAction.ObjectForVariablesNode,
 				"Variables",
-				Icons.Entities,
+				EtoIcons.Entities,
 				false,
 				true,
-				null,
-				false,
-				EtoIcons.Entities);
+				false);
 			// Only object-typed variables appear as parents; list and unknown variables are
 			// skipped, matching the object-only rule in Check.
 			foreach (Variable scopeVariable in Container.ScopeVariables)
@@ -156,12 +154,10 @@ namespace Zenranix.Modeler.Microflows.Actions
 						Zenranix.Modeler.Controls.Tree.Node node1 = new Zenranix.Modeler.Controls.Tree.Node(
 							scopeVariable,
 							scopeVariable.DisplayMember,
-							Icons.Parameter,
+							EtoIcons.Parameter,
 							false,
 							true,
-							null,
-							false,
-							EtoIcons.Parameter);
+							false);
 						node.Add(node1);
 						// An unresolved entity still shows its variable node, just with no
 						// associations beneath it.
@@ -182,12 +178,10 @@ namespace Zenranix.Modeler.Microflows.Actions
 											scopeVariable.Name,
 											association.Identifier),
 										text,
-										Icons.Association,
+										EtoIcons.Association,
 										false,
 										true,
-										null,
-										false,
-										EtoIcons.Association);
+										false);
 								node1.Add(node2);
 							}
 						}

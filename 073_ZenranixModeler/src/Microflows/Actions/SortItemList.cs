@@ -90,7 +90,7 @@ namespace Zenranix.Modeler.Microflows.Actions
                 return null;
             }
             var config = Container.MemberTreeConfig;
-            var tree = ListUtil.New<Node>(entity.GetMemberTree(null, config));
+            var tree = ListUtil.New<Zenranix.Modeler.Controls.Tree.Node>(entity.GetMemberTree(null, config));
             var attribute = CommonSelectors.Select<AttributePath>("Select Attribute To Sort On", tree);
             if (attribute.HasValue)
             {

@@ -154,9 +154,41 @@ namespace Zenranix.Modeler.Microflows.Expressions
 			}
 		}
 
+		public IEnumerable<Identifier> GetReferredIdentifiers()
+		{
+			var identifiers = new List<Identifier>();
+			expr?.ForEachExpr(e => e.CollectIdentifiers(identifiers));
+			return identifiers;
+		}
+
 		public void Check(IDocumentObject origin, IProblems problems, string propertyName = "")
 		{
 			Check(origin, problems, () => propertyName);
+		}
+
+		/// <summary>
+		/// Like Check, but the problems are placed at the origin with the given location details
+		/// instead of at one of its properties.
+		/// </summary>
+		public void CheckLocation(IDocumentObject origin, IProblems problems, Func<string> getLocationDetails)
+		{
+			if (Context == null)
+			{
+				problems.AddError(ProblemDescriptions.CE0116__COULD_NOT_CHECK_EXPRESSION).At(origin, getLocationDetails());
+				return;
+			}
+
+			var collection = CheckForErrors(Context);
+
+			if (collection.HasErrors)
+			{
+				problems.AddError(ProblemDescriptions.CE0117__ERRORS_IN_MICROFLOW_EXPRESSION).At(origin, getLocationDetails());
+			}
+
+			if (collection.HasDeprecations)
+			{
+				problems.LegacyAddDeprecation("Deprecation(s) in microflow expression.").At(origin, getLocationDetails());
+			}
 		}
 
 		/// <summary>
@@ -270,6 +302,17 @@ namespace Zenranix.Modeler.Microflows.Expressions
 					errors.AddError(opError.Value, this.expr.Range);
 				}
 			}
+		}
+
+		/// <summary>
+		/// The expression of a string literal holding the text (single quotes doubled); null text
+		/// gives the expression empty.
+		/// </summary>
+		public static MicroflowExpression FromLiteralString(string text)
+		{
+			if (text == null)
+				return FromString("empty");
+			return FromString(text.Replace("'", "''").Quote());
 		}
 
 		[FromStorage]
