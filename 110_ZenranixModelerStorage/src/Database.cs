@@ -59,6 +59,17 @@ public class Database : IDatabase
 
 	private static IMetadataStore MetadataStore => Utility.DIContainer.ServiceLocator.ObsoleteResolve<IMetadataStore>();
 
+	/// <summary>
+	/// Runs the action on the project file through the database manager. Callers pass true for
+	/// forWriting when the action saves or deletes units; the manager opens the file the same way
+	/// for reading and for writing.
+	/// </summary>
+	public static void Do(string filePath, bool forWriting, Action<IDatabase> action)
+		=> Utility.DIContainer.ServiceLocator.ObsoleteResolve<IDatabaseManager>().Do(filePath, action);
+
+	public static TResult Do<TResult>(string filePath, bool forWriting, Func<IDatabase, TResult> action)
+		=> Utility.DIContainer.ServiceLocator.ObsoleteResolve<IDatabaseManager>().Do(filePath, action);
+
 	public T Load<T>(IProgressInfo info, bool throwOnUnknownObjects = true) where T : IStorageUnit
 	{
 		// Loads with no units known in advance.

@@ -65,7 +65,7 @@ namespace Zenranix.Modeler.EditActions
 			base.InitUI(menuStrip);
 
 			// insert menus at the top of Edit
-			var edit = MenuUtil.GetMenuWithPath(menuStrip, "Edit");
+			var edit = Zenranix.Modeler.Utility.Menus.MenuUtil.GetMenuWithPath(menuStrip, "Edit");
 			IEnumerable<ToolStripItem> menuItems = GetMenuItems();
 			int i = 0;
 			foreach (var item in menuItems)
@@ -114,7 +114,7 @@ namespace Zenranix.Modeler.EditActions
 			project.DocumentContentsChanged -= OnDocumentContentsChanged;
 		}
 
-		private void OnDocumentContentsChanged(IDocument document, bool onlyVisualChanges)
+		private void OnDocumentContentsChanged(IEnumerable<IDocumentBase> documents, bool onlyVisualChanges, Zenranix.Modeler.Undo.ChangeSource source)
 		{
 			UpdateItems();
 		}

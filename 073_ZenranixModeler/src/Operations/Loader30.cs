@@ -17,7 +17,7 @@ namespace Zenranix.Modeler.Operations
 			LoadResult result;
 			try
 			{
-				result = Database.Do<LoadResult>(filePath, false, delegate(Database database)
+				result = Database.Do<LoadResult>(filePath, false, delegate(IDatabase database)
 				{
 					// The database log records problems only when diagnostics were requested.
 					database.Log.Enabled = debugLogEnabled;
