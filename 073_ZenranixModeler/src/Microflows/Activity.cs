@@ -40,8 +40,8 @@ namespace Zenranix.Modeler.Microflows {
 		protected void RegisterInsertDetachFlow(TaskRegistry registry) {
 			registry.RegisterCategory("insertDetach", 4f);
 			(var isEnabled, var foundFlow) = FindFlow();
-			registry.RegisterAction("Insert in flow", () => InsertFlowObject(foundFlow), "insertDetach", Result.Conditional(isEnabled));
-			registry.RegisterAction("Detach from flow", DetachFromFlow, "insertDetach", Result.Conditional(CanDetachFromFlow()));
+			registry.RegisterAction("Insert in flow", () => InsertFlowObject(foundFlow), "insertDetach", Result.Conditional(isEnabled, ""));
+			registry.RegisterAction("Detach from flow", DetachFromFlow, "insertDetach", Result.Conditional(CanDetachFromFlow(), ""));
 		}
 
 		protected void RegisterExtractFlowRefactoring(TaskRegistry registry, ITabbedEditor editor) {

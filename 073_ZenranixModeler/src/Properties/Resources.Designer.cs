@@ -780,5 +780,29 @@ namespace Zenranix.Modeler.Properties {
                 return ResourceManager.GetString("WorkingCopyUnlockFailMessage", resourceCulture);
             }
         }
+        
+        public static string DateTimeCheckNonEmptyValueForValidationFailedMessage {
+            get {
+                return ResourceManager.GetString("DateTimeCheckNonEmptyValueForValidationFailedMessage", resourceCulture);
+            }
+        }
+        
+        public static string DistributionService_UnableToChangeSolutionToApp {
+            get {
+                return ResourceManager.GetString("DistributionService_UnableToChangeSolutionToApp", resourceCulture);
+            }
+        }
+        
+        public static string DistributionService_UnableToSetModulesVersion {
+            get {
+                return ResourceManager.GetString("DistributionService_UnableToSetModulesVersion", resourceCulture);
+            }
+        }
+        
+        public static string FloatUnsupportedMessageWithFixHint {
+            get {
+                return ResourceManager.GetString("FloatUnsupportedMessageWithFixHint", resourceCulture);
+            }
+        }
     }
 }
