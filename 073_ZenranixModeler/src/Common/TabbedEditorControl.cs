@@ -118,11 +118,11 @@ namespace Zenranix.Modeler.Common {
 		private void UndoManager_BeforeCommit(BeforeCommitEventArgs e) {
 			var module = this.Document.GetModule();
 			// A read-only module cancels the commit before the duplicate check runs.
-			if (module != null && !module.CheckEditable()) {
+			if (module != null && module.CheckEditable().Failed) {
 				e.Cancel = true;
 				return;
 			}
-			Result duplicateGuidResult = this.Document.CheckForDuplicateGuids();
+			Result duplicateGuidResult = StorageUtil.CheckForDuplicateGuids(this.Document);
 			if (duplicateGuidResult.Failed) {
 				e.Cancel = true;
 				//We never expect this to happen, so we give the user a crash report
@@ -135,12 +135,12 @@ namespace Zenranix.Modeler.Common {
 		/// <summary>
 		/// Syncs the undo manager AFTER commit (and change raised) event to the gui thread.
 		/// </summary>
-		private void UndoManager_AfterCommit(bool onlyVisualChanges) {
+		private void UndoManager_AfterCommit(AfterCommitEventArgs e) {
 			// Selection is purged before listeners hear of the change so they never see removed
 			// objects. Contents are rebuilt last.
 			this.guiThreadExecutor.Execute(() => {
 				this.PurgeSelection();
-				this.Document.RaiseContentsChanged(onlyVisualChanges);
+				this.Document.RaiseContentsChanged(e.OnlyVisualChanges);
 				this.RaiseTabsUpdateRequested();
 				this.RebuildContents();
 			});

@@ -26,7 +26,7 @@ namespace Zenranix.Modeler.Common {
 
 		protected void Init(IUIFrameworkControlSpec controlSpec) {
 			uiFrameworkControl = ServiceLocator.Resolve<IUIFrameworkControlFactory>().Create(controlSpec);
-			control = ServiceLocator.Resolve<ILegacyEmbedder>().ToWinForms<Control>((Eto.Forms.Control)uiFrameworkControl);
+			control = ServiceLocator.Resolve<ILegacyEmbedder>().ToWinForms((Eto.Forms.Control)uiFrameworkControl);
 			control.Dock = DockStyle.Fill;
 			Controls.Add(control);
 		}
