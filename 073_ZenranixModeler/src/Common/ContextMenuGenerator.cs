@@ -181,7 +181,7 @@ namespace Zenranix.Modeler.Common
                 // separators in a row.
                 result.EnsureSeparator();
 
-                foreach (Task task in category.Tasks)
+                foreach (Zenranix.Modeler.Common.Tasks.Task task in category.Tasks)
                 {
                     // DisabledTask is checked before the other task kinds. The item is shown
                     // disabled, and the reason it is unavailable is shown as its tooltip.

@@ -202,7 +202,7 @@ namespace Zenranix.Modeler.Images
 			// instead of null.
 			IEnumerable<MxImage> newImages = new MxImage[0];
 			string[] fileNames;
-			using (var openFileDialog = new OpenFileDialog())
+			using (var openFileDialog = new System.Windows.Forms.OpenFileDialog())
 			{
 				openFileDialog.Filter = "Image Files (*.gif;*.jpg;*.jpeg;*.png;*.svg)|*.gif;*.jpg;*.jpeg;*.png;*.svg|All Files (*.*)|*.*";
 				openFileDialog.Multiselect = true;

@@ -56,7 +56,7 @@ namespace Zenranix.Modeler.Microflows
 		public override void CollectControls(IGroup form)
 		{
 			form
-				.AddSelector("Entity", e => CommonSelectors.SelectEntity(project, e))
+				.AddSelector<IEntity>("Entity", e => CommonSelectors.SelectEntity(project, e))
 				.Get(() => Entity)
 				.Set(v => Entity = v);
 

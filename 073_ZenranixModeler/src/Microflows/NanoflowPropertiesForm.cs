@@ -26,7 +26,7 @@ namespace Zenranix.Modeler.Microflows
 
 			var securityGrp = grp.AddGroupBox("Security");
 			// Roles are wrapped in ModuleRoleList so the selector shows them joined by commas.
-			securityGrp.AddSelector("Allowed roles", SelectModuleRoles, null).Get(() => new ModuleRoleList(nanoflow.AllowedRoleIds)).Set(v => nanoflow.SetAllowedRoles(v.ModuleRoles));
+			securityGrp.AddSelector<ModuleRoleList>("Allowed roles", SelectModuleRoles, null).Get(() => new ModuleRoleList(nanoflow.AllowedRoleIds)).Set(v => nanoflow.SetAllowedRoles(v.ModuleRoles));
 		}
 
 		SelectorResult<ModuleRoleList> SelectModuleRoles(ModuleRoleList selection)

@@ -166,7 +166,7 @@ namespace Zenranix.Modeler.Microflows.Actions
 
 		protected override void CollectActionContentControls(IGroup actionGroup)
 		{
-			actionGroup.AddIdentifierSelector(Element, "Entity", this.SelectEntity)
+			actionGroup.AddIdentifierSelector<EntityIdentifier, IEntity>(Element, "Entity", this.SelectEntity)
 				.Get(() => Element.EntityId)
 				.Set(v => Element.EntityId = v);
 

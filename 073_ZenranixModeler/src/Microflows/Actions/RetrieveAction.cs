@@ -93,7 +93,7 @@ namespace Zenranix.Modeler.Microflows.Actions
 
 		public override void CollectControls(IGroup form, GroupBoxSpec retrieveGrp)
 		{
-			retrieveGrp.AddSelector("Association",
+			retrieveGrp.AddSelector<VariableAndAssociation>("Association",
 					SelectAssociation)
 				.Get(() =>
 				{
