@@ -131,7 +131,7 @@ namespace Zenranix.Modeler.Microflows.Actions
 			UndoManager.PropDo(this, "entity", () => EntityId = ((IEntity)obj).Identifier);
 		}
 
-		public override List<Utility.Trees.Node> GetConnectorNodes()
+		public override List<Zenranix.Modeler.Controls.Tree.Node> GetConnectorNodes()
 		{
 			return Trees.Entities(this, true, false);
 		}
@@ -166,7 +166,7 @@ namespace Zenranix.Modeler.Microflows.Actions
 
 		protected override void CollectActionContentControls(IGroup actionGroup)
 		{
-			actionGroup.AddIdentifierSelector(Element, "Entity", this.SelectEntity)
+			actionGroup.AddIdentifierSelector<EntityIdentifier, IEntity>(Element, "Entity", this.SelectEntity)
 				.Get(() => Element.EntityId)
 				.Set(v => Element.EntityId = v);
 
