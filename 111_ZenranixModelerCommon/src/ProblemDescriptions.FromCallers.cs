@@ -342,6 +342,12 @@ namespace Zenranix.Modeler.Common
         public static ProblemDescription CE0333__PLEASE_SELECT_MICROFLOW_TO_USE_FOR_AUTHENTICATION =>
             FixedText("CE0333", "CE0333__PLEASE_SELECT_MICROFLOW_TO_USE_FOR_AUTHENTICATION", "Please select microflow to use for authentication.");
 
+        public static ProblemDescription CE0335__AUTHENTICATION_MICROFLOW_CAN_ONLY_TAKE_SYSTEM =>
+            FixedText("CE0335", "CE0335__AUTHENTICATION_MICROFLOW_CAN_ONLY_TAKE_SYSTEM", "Authentication microflow can only take system.");
+
+        public static ProblemDescription CE0338__AT_LEAST_ONE_ALLOWED_ROLE_MUST_BE_SELECTED_FOR_REST_SERVICE_TO_BE_ACCESSIBLE =>
+            FixedText("CE0338", "CE0338__AT_LEAST_ONE_ALLOWED_ROLE_MUST_BE_SELECTED_FOR_REST_SERVICE_TO_BE_ACCESSIBLE", "At least one allowed role must be selected for rest service to be accessible.");
+
         public static ProblemDescription CE0339__SERVICE_NAME_CANNOT_BE_EMPTY =>
             FixedText("CE0339", "CE0339__SERVICE_NAME_CANNOT_BE_EMPTY", "Service name cannot be empty.");
 
@@ -720,6 +726,12 @@ namespace Zenranix.Modeler.Common
         public static ProblemDescription CE3033__ASSOCIATIONS_RELATED_VIEW_ENTITIES_CANNOT_PUBLISHED =>
             FixedText("CE3033", "CE3033__ASSOCIATIONS_RELATED_VIEW_ENTITIES_CANNOT_PUBLISHED", "Associations related view entities cannot published.");
 
+        public static ProblemDescription CE3469__INVALID_PATH =>
+            FixedText("CE3469", "CE3469__INVALID_PATH", "Invalid path.");
+
+        public static ProblemDescription CE3471__PATH_STARTS_WITH_SLASH =>
+            FixedText("CE3471", "CE3471__PATH_STARTS_WITH_SLASH", "Path starts with slash.");
+
         public static ProblemDescription CE3596__PUBLISHING_OBJECT_VIEW_ENTITY_NOT_POSSIBLE =>
             FixedText("CE3596", "CE3596__PUBLISHING_OBJECT_VIEW_ENTITY_NOT_POSSIBLE", "Publishing object view entity not possible.");
 
@@ -911,6 +923,12 @@ namespace Zenranix.Modeler.Common
 
         public static ProblemDescription CE6600__CUSTOM_AUTHENTICATION_IS_ENABLED =>
             FixedText("CE6600", "CE6600__CUSTOM_AUTHENTICATION_IS_ENABLED", "Custom authentication is enabled.");
+
+        public static ProblemDescription CE6601__AUTHENTICATION_MICROFLOW_WITH_CUSTOM_AUTHENTICATION_DISABLED =>
+            FixedText("CE6601", "CE6601__AUTHENTICATION_MICROFLOW_WITH_CUSTOM_AUTHENTICATION_DISABLED", "Authentication microflow with custom authentication disabled.");
+
+        public static ProblemDescription CE6602__AUTHENTICATION_MICROFLOW_PARAMETERS_WITH_CUSTOM_AUTHENTICATION_DISABLED =>
+            FixedText("CE6602", "CE6602__AUTHENTICATION_MICROFLOW_PARAMETERS_WITH_CUSTOM_AUTHENTICATION_DISABLED", "Authentication microflow parameters with custom authentication disabled.");
 
         public static ProblemDescription CE6603__CANNOT_READ_FROM_SOURCE =>
             FixedText("CE6603", "CE6603__CANNOT_READ_FROM_SOURCE", "Cannot read from source.");
@@ -1287,8 +1305,14 @@ namespace Zenranix.Modeler.Common
         public static ProblemDescription CE0323__TYPE_OF_PARAMETER_MISSING_OR_RENAMED(string type) =>
             Filled("CE0323", "CE0323__TYPE_OF_PARAMETER_MISSING_OR_RENAMED", "Type of parameter missing or renamed: {TYPE}.", new Dictionary<string, string> { { "TYPE", type } });
 
+        public static ProblemDescription CE0331__DUPLICATE_RESOURCE_NAME(string name) =>
+            Filled("CE0331", "CE0331__DUPLICATE_RESOURCE_NAME", "Duplicate resource name: {NAME}.", new Dictionary<string, string> { { "NAME", name } });
+
         public static ProblemDescription CE0334__AUTHENTICATION_MICROFLOW_SHOULD_RETURN_USER(string authentication_microflow_name) =>
             Filled("CE0334", "CE0334__AUTHENTICATION_MICROFLOW_SHOULD_RETURN_USER", "Authentication microflow should return user: {AUTHENTICATION_MICROFLOW_NAME}.", new Dictionary<string, string> { { "AUTHENTICATION_MICROFLOW_NAME", authentication_microflow_name } });
+
+        public static ProblemDescription CE0336__MICROFLOW_NOT_PRESENT_IN_CUSTOM_AUTHENTICATION_PARAMETER_LIST(string article) =>
+            Filled("CE0336", "CE0336__MICROFLOW_NOT_PRESENT_IN_CUSTOM_AUTHENTICATION_PARAMETER_LIST", "Microflow not present in custom authentication parameter list: {ARTICLE}.", new Dictionary<string, string> { { "ARTICLE", article } });
 
         public static ProblemDescription CE0337__PUBLISHED_REST_SERVICES_AND_HAVE_SAME_NAME_AND_VERSION(string name, string version, string show) =>
             Filled("CE0337", "CE0337__PUBLISHED_REST_SERVICES_AND_HAVE_SAME_NAME_AND_VERSION", "Published rest services and have same name and version: {NAME}, {VERSION}, {SHOW}.", new Dictionary<string, string> { { "NAME", name }, { "VERSION", version }, { "SHOW", show } });

@@ -163,6 +163,9 @@ public static class ColorScheme
 		public static ColorSchemeColor StatusBar { get; } = new ColorSchemeColor();
 		public static ColorSchemeColor NotificationHeader { get; } = new ColorSchemeColor();
 		public static ColorSchemeColor NotificationMessage { get; } = new ColorSchemeColor();
+		public static ColorSchemeColor Deprecation { get; } = new ColorSchemeColor();
+		public static ColorSchemeColor Highlight { get; } = new ColorSchemeColor();
+		public static ColorSchemeColor Note { get; } = new ColorSchemeColor();
 	}
 
 	public static class ToolTip

@@ -86,5 +86,8 @@ internal class ColorThemeCommon : ColorThemeBase
         this[ColorScheme.Text.StatusBar] = midnight90;
         this[ColorScheme.Text.NotificationHeader] = midnight15;
         this[ColorScheme.Text.NotificationMessage] = new ColorSchemeValue("#CED0D3");
+        this[ColorScheme.Text.Deprecation] = new ColorSchemeValue("#FF778899");
+        this[ColorScheme.Text.Highlight] = new ColorSchemeValue("#FFE35D");
+        this[ColorScheme.Text.Note] = new ColorSchemeValue("#9A9A9A");
     }
 }

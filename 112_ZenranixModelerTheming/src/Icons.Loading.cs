@@ -2725,5 +2725,14 @@ namespace Zenranix.Modeler.Theming
         private static Lazy<Image> lazy_ZoomOut_Half = new Lazy<Image>(() => ImageLoader.LoadImage("dark_zoom_out", 12));
         private static Lazy<Image> lazy_ZoomOut_OneAndAHalf = new Lazy<Image>(() => ImageLoader.LoadImage("dark_zoom_out", 36));
         private static Lazy<Image> lazy_ZoomOut_Double = new Lazy<Image>(() => ImageLoader.LoadImage("dark_zoom_out", 48));
+
+        // Icons that callers name and the table above does not list (EtoIcons has them), in the
+        // same form: by name through ImageLoader at the Normal size.
+        private static Lazy<Image> lazy_ConsumedAppService = new Lazy<Image>(() => ImageLoader.LoadImage("dark_consumed_app_service", 24));
+        public static Image ConsumedAppService { get { return lazy_ConsumedAppService.Value; } }
+        private static Lazy<Image> lazy_PublishedAppService = new Lazy<Image>(() => ImageLoader.LoadImage("dark_published_app_service", 24));
+        public static Image PublishedAppService { get { return lazy_PublishedAppService.Value; } }
+        private static Lazy<Image> lazy_ModuleResource = new Lazy<Image>(() => ImageLoader.LoadImage("dark_module_resource", 24));
+        public static Image ModuleResource { get { return lazy_ModuleResource.Value; } }
     }
 }

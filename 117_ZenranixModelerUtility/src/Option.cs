@@ -74,6 +74,12 @@ namespace Zenranix.Modeler.Utility
             }
         }
 
+        /// <summary>
+        /// The value as a U when it is one, else the empty option: OfType of a sequence for one
+        /// value.
+        /// </summary>
+        public Option<U> OfType<U>() => HasValue && value is U typed ? new Option<U>(typed) : default;
+
         public override string ToString()
         {
             return !HasValue 

@@ -81,6 +81,18 @@ namespace Zenranix.Modeler.Utility
 
         public static Option<T> Where<T>(this Option<T> option, [InstantHandle] Func<T, bool> predicate) => option.HasValue && predicate(option.Value) ? option : new Option<T>();
 
+        /// <summary>
+        /// The present value mapped through the function, else default(U).
+        /// </summary>
+        public static U SelectOrDefault<T, U>(this Option<T> option, [InstantHandle] Func<T, U> select) => option.HasValue ? select(option.Value) : default;
+
+        /// <summary>
+        /// The present value, else default(T) (null for reference types).
+        /// </summary>
+        public static T SomeOrEmpty<T>(this Option<T> option) => option.ValueOrDefault();
+
+        public static U IfSomeOtherwise<T, U>(this Option<T> option, [InstantHandle] Func<T, U> some, [InstantHandle] Func<U> otherwise) => option.Fold(some, otherwise);
+
         public static U Fold<T, U>(this Option<T> option, [InstantHandle] Func<T, U> some, [InstantHandle] Func<U> none) => option.HasValue ? some(option.Value) : none();
     }
 }

@@ -68,7 +68,9 @@ namespace Zenranix.Modeler.Utility
         /// Awaits the provided result and continues it with <paramref name="nextFunction"/>.
         /// </summary>
         /// <returns>The continued result.</returns>
-        public static async Task<Result<U>> Then<T, U>(this Task<Result<T>> resultTask, Func<T, Result<U>> nextFunction)
+        /// <remarks>Not an extension: ResultOfTUtil.Then, which callers name, is the one extension of
+        /// this signature, so a fluent .Then on a task is not ambiguous.</remarks>
+        public static async Task<Result<U>> Then<T, U>(Task<Result<T>> resultTask, Func<T, Result<U>> nextFunction)
         {
             var result = await resultTask;
             return result.Then(nextFunction);

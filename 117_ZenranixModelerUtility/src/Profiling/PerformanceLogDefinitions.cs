@@ -14,6 +14,12 @@ public static class PerformanceLogDefinitions
     private static readonly ILogger logger = LogManager.GetCurrentClassLogger();
 
     /// <summary>
+    /// The deployment measurements callers name: 500 "Running the app locally" and 504 "Deployment Workers".
+    /// </summary>
+    public const int DeploymentRun = 500;
+    public const int DeploymentWork = 504;
+
+    /// <summary>
     /// Category ids must be unique, because lookups use Single.
     /// </summary>
     private static readonly List<PerformanceLogCategory> categories =

@@ -8,8 +8,8 @@ namespace Zenranix.Modeler.Utility.Network.Rest
 
         /// <summary>
         /// isSilentTokenRetrieval defaults to false; the request is built from a URI and an HTTP
-        /// method.
+        /// method, GET when none is given (as RestSharp's own RestRequest defaults).
         /// </summary>
-        RestRequest CreateRequest(string uri, Method method, bool isSilentTokenRetrieval = false);
+        RestRequest CreateRequest(string uri, Method method = Method.GET, bool isSilentTokenRetrieval = false);
     }
 }
