@@ -18,5 +18,9 @@ namespace Zenranix.Modeler.Undo
         void JustDo(Action action);
         T JustDo<T>(Func<T> action);
         void HandleChange(UndoManager undoManager);
+        /// <summary>
+        /// Whether a global transaction is open.
+        /// </summary>
+        bool InTransaction { get; }
     }
 }

@@ -19,7 +19,11 @@ namespace Zenranix.Modeler.Utility
 		/// <summary>
 		/// Used in places where more details on the element are allowed, like the progress window
 		/// </summary>
-		Detailed
+		Detailed,
+		/// <summary>
+		/// The name callers give <see cref="Detailed"/>.
+		/// </summary>
+		Details = Detailed
 	}
 
 

@@ -10,6 +10,10 @@ namespace Zenranix.Modeler.Utility
         /// </summary>
         Ethernet,
         /// <summary>
+        /// The name callers give <see cref="Ethernet"/>.
+        /// </summary>
+        Wired = Ethernet,
+        /// <summary>
         /// WiFi network
         /// </summary>
         Wireless

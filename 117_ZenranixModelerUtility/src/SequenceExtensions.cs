@@ -4,8 +4,8 @@ using System.Collections.Generic;
 namespace Zenranix.Modeler.Utility
 {
     /// <summary>
-    /// Sequence helpers the parts call as extension methods: all items but the last, and items with a
-    /// fresh separator between each two.
+    /// Sequence helpers the parts call as extension methods: all items but the last, items with a
+    /// fresh separator between each two, and a list's items replaced in place.
     /// </summary>
     public static class SequenceExtensions
     {
@@ -39,6 +39,18 @@ namespace Zenranix.Modeler.Utility
                     yield return createSeparator();
                 first = false;
                 yield return item;
+            }
+        }
+
+        /// <summary>
+        /// Replaces each item of the list, in place, by what <paramref name="select"/> makes of it, so
+        /// an undo-aware list records the change.
+        /// </summary>
+        public static void DestructiveSelect<T>(this IList<T> list, Func<T, T> select)
+        {
+            for (var i = 0; i < list.Count; i++)
+            {
+                list[i] = select(list[i]);
             }
         }
     }

@@ -9,6 +9,7 @@ namespace Zenranix.Modeler.Core.VersionControl
         Git,
         Subversion,
         // the name other callers give Subversion
-        Svn = Subversion
+        Svn = Subversion,
+        SubVersion = Subversion
     }
 }
