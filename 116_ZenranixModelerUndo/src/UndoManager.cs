@@ -222,6 +222,55 @@ public class UndoManager
   public static bool TransactionDo(IUndoManagerProvider provider, LocalizableString actionDescription, [InstantHandle] Func<bool> action) => UndoManager.DoConditionally(provider, actionDescription, action);
 
   /// <summary>
+  /// Opens a transaction on the provider's undo manager, to be ended later through the provider with
+  /// CommitTransaction or RollbackTransaction (the older undo manager's form, which the editors'
+  /// drag states still use). While the manager is not tracking changes no transaction is opened,
+  /// and the commit and rollback skip it alike.
+  /// </summary>
+  public static void BeginTransaction(IUndoManagerProvider provider, LocalizableString transactionDescription)
+  {
+    Validate.ArgumentNotNull((object) provider, nameof (provider));
+    UndoManager undoManager = provider.GetUndoManager();
+    if (undoManager == null || !undoManager.IsTrackingChanges)
+      return;
+    undoManager.BeginTransaction(transactionDescription);
+  }
+
+  /// <summary>
+  /// Commits the current transaction of the provider's undo manager; false when a BeforeCommit
+  /// handler refuses it.
+  /// </summary>
+  public static bool CommitTransaction(IUndoManagerProvider provider)
+  {
+    Validate.ArgumentNotNull((object) provider, nameof (provider));
+    UndoManager undoManager = provider.GetUndoManager();
+    if (undoManager == null || !undoManager.IsTrackingChanges)
+      return true;
+    return undoManager.CurrentTransaction("commit").Commit();
+  }
+
+  /// <summary>
+  /// Rolls back the current transaction of the provider's undo manager.
+  /// </summary>
+  public static void RollbackTransaction(IUndoManagerProvider provider)
+  {
+    Validate.ArgumentNotNull((object) provider, nameof (provider));
+    UndoManager undoManager = provider.GetUndoManager();
+    if (undoManager == null || !undoManager.IsTrackingChanges)
+      return;
+    undoManager.CurrentTransaction("rollback").Rollback();
+  }
+
+  private UndoTransaction CurrentTransaction(string purpose)
+  {
+    lock (this.changeLock)
+    {
+      Validate.Precondition(this.InTransaction, "no transaction to " + purpose);
+      return this.transactions.Peek();
+    }
+  }
+
+  /// <summary>
   /// Runs the code with the undo manager disabled (neither adding actions nor throwing exceptions if actions are added).
   /// </summary>
   public static void JustDo(IUndoManagerProvider provider, [InstantHandle] Action action)
