@@ -39,6 +39,7 @@ using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.ListViews;
 using Zenranix.Modeler.WebUI.Forms.Widgets.FileManagers;
 using Zenranix.Modeler.WebUI.Forms.Widgets.MemberWidgets.ReferenceSelectors;
+using Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets.ReferenceSelectors;
 using Zenranix.Modeler.WebUI.Offline;
 using Zenranix.Modeler.WebUI.Projects;
 using Zenranix.Modeler.WebUI.Visitors;
@@ -68,6 +69,20 @@ namespace Zenranix.Modeler.WebUI.Export
 
         public void OnProjectClosed()
         {
+        }
+
+        /// <summary>
+        /// Walks every page reachable from the profile's entry points (one per user role, each
+        /// document once), then checks the sync modes of the specializations.
+        /// </summary>
+        private static void CheckProfile(IProject project, IProblems problems, NavigationProfileBase profile)
+        {
+            var visitor = new OfflinePageVisitor(problems, profile);
+            project.Security.UserRoles
+                .SelectNotNull(role => profile.GetEntryPoint(role))
+                .Distinct()
+                .ForEach(entryPoint => visitor.Visit(entryPoint, new ObjectVisitor.Trace().With(profile)));
+            visitor.VerifySpecializationsOfOfflineGeneralizationsAreOfflineToo();
         }
 
         private class OfflinePageVisitor : ProjectVisitor
@@ -145,7 +160,7 @@ namespace Zenranix.Modeler.WebUI.Export
                 {
                     return;
                 }
-                if (obj is SelectorXPathSource selectorXPathSource && !CheckReferenceSelector(selectorXPathSource, trace))
+                if (obj is SelectorDatabaseSource selectorXPathSource && !CheckReferenceSelector(selectorXPathSource, trace))
                 {
                     return;
                 }
@@ -489,7 +504,7 @@ namespace Zenranix.Modeler.WebUI.Export
                 return CheckDataSource(listView.DataSource, trace);
             }
 
-            private bool CheckReferenceSelector(SelectorXPathSource selectorXPathSource, Trace trace)
+            private bool CheckReferenceSelector(SelectorDatabaseSource selectorXPathSource, Trace trace)
             {
                 if (selectorXPathSource.ConstrainedBy.Any())
                 {

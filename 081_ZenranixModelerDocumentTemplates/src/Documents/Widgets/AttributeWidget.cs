@@ -19,7 +19,7 @@ namespace Zenranix.Modeler.DocumentTemplates.Documents.Widgets
     /// enclosing entity.
     /// </summary>
     [ModelClass("DocumentTemplates", "AttributeWidget", SdkName = "DocumentTemplates$AttributeWidget")]
-    public abstract class AttributeWidget : Widget, IAttributePathContainerView, IDescribable
+    public abstract class AttributeWidget : Widget, IAttributePathContainerView, IAttributePathContainer, IDescribable
     {
         private readonly UndoAware<AttributeRef> _attributeRef;
 

@@ -8,7 +8,7 @@ using Zenranix.Modeler.DomainModels.Refs;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Trees;
-using Node = Zenranix.Modeler.Utility.Trees.Node;
+using Node = Zenranix.Modeler.Controls.Tree.Node;
 using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.DocumentTemplates.Documents.Widgets.Grids
@@ -17,7 +17,7 @@ namespace Zenranix.Modeler.DocumentTemplates.Documents.Widgets.Grids
     /// Grid element bound to an attribute path, resolved against the entity of the widget found by
     /// FindMetaObjectWidget.
     /// </summary>
-    public abstract class GridAttributeElement<TContainer> :Box<TContainer>, IAttributePathContainerView where TContainer : class, IDocumentObject
+    public abstract class GridAttributeElement<TContainer> :Box<TContainer>, IAttributePathContainerView, IAttributePathContainer where TContainer : class, IDocumentObject
     {
         private readonly UndoAware<AttributeRef> _attributeRef;
 
@@ -45,13 +45,13 @@ namespace Zenranix.Modeler.DocumentTemplates.Documents.Widgets.Grids
         /// Returns a single root node on success; on failure returns null with disableReason set,
         /// so callers must test for null.
         /// </summary>
-        public List<Node> GetConnectorNodes(ref string disableReason)
+        public List<Zenranix.Modeler.Utility.Trees.Node> GetConnectorNodes(ref string disableReason)
         {
             var node = GetAttributePathsNode(AttributePath);
 
             if (node.Successful)
             {
-                return new List<Node>{ node.Value };
+                return System.Linq.Enumerable.ToList(System.Linq.Enumerable.OfType<Zenranix.Modeler.Utility.Trees.Node>(new INode[] { node.Value }));
             }
             disableReason = node.ErrorMessage;
             return null;
