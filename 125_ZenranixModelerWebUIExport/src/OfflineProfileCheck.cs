@@ -168,7 +168,7 @@ namespace Zenranix.Modeler.WebUI.Export
                 {
                     // A path with zero or one step is accepted. Only a path of two or more steps
                     // is reported, and the error is attached to the path's container.
-                    if (entityPathSource.EntityPath.Apply(path => path.Steps.Count > 1, defaultValue: false))
+                    if (entityPathSource.EntityPath.Apply(path => path.Steps.Count > 1, false))
                     {
                         RecordError(trace, ProblemDescriptions.CE4777__ENTITY_PATHS_WITH_MULTIPLE_STEPS_CANNOT_USED_PAGES_THAT_ACCESSIBLE_THROUGH_OFFLINEBASED_NAVIGATION_PROFILE).At(entityPathSource.Container);
                     }

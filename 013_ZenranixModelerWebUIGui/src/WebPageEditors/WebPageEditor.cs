@@ -147,6 +147,29 @@ namespace Zenranix.Modeler.WebUI.Gui.WebPageEditors
 
         void OnViewStateChanged() => webEditor?.PostMessage("updateViewState", CreateViewState());
 
+        /// <summary>
+        /// The state of the page that is not in the page itself: for each list view the active
+        /// template id ("" when none), for each tab container that has a view its active tab id.
+        /// </summary>
+        WebViewState CreateViewState()
+        {
+            var listView = Form.GetAllStorageObjects<Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.ListViews.ListView>()
+                .Select(l => new { id = l.ID.ToString(), activeTemplateId = (formEditor.ViewState.Get(l, Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.ListViews.ListView.ACTIVE_TEMPLATE_STATE_KEY) as Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.ListViews.ListViewTemplate)?.ID.ToString() ?? "" })
+                .ToArray();
+            var tabContainers = Form.GetAllStorageObjects<Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.TabContainers.TabContainer>().SelectNotNull(tabContainer =>
+            {
+                var index = (formEditor.FindView(tabContainer) as Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.TabContainers.TabContainerView)?.ActivePageIndex;
+                if (index == null) return null;
+                return new { id = tabContainer.ID.ToString(), activeTabId = tabContainer.TabPages[index.Value].ID.ToString() };
+            }).ToArray();
+
+            return new WebViewState
+            {
+                listView = listView,
+                tabContainer = tabContainers
+            };
+        }
+
         Dictionary<string, Dictionary<string, string>> CreateDependencyState()
         {
             var states = new Dictionary<string, Dictionary<string, string>>();

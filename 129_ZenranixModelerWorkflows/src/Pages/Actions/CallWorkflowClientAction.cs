@@ -32,6 +32,8 @@ namespace Zenranix.Modeler.Workflows.Pages.Actions
         /// </summary>
         public const bool DEFAULT_CLOSE_PAGE = true;
 
+        public const bool DEFAULT_COMMIT = true;
+
         /// <summary>
         /// Resolved once from the service locator when the type loads, and shared by all instances.
         /// </summary>
@@ -66,6 +68,16 @@ namespace Zenranix.Modeler.Workflows.Pages.Actions
         {
             get => _closePage.Value;
             set => _closePage.Value = value;
+        }
+
+        /// <summary>
+        /// Whether to commit the workflow context object before the workflow is called. Defaults to <code>true</code>.
+        /// </summary>
+        [ModelProperty("Commit", RetentionType.Reference, SdkName = "commit")]
+        public bool Commit
+        {
+            get => _commit.Value;
+            set => _commit.Value = value;
         }
 
         [ModelProperty("ConfirmationInfo", RetentionType.Value, SdkName = "confirmationInfo", Optional = true)]
@@ -136,8 +148,7 @@ namespace Zenranix.Modeler.Workflows.Pages.Actions
                 context);
 
             writer.WriteProperty("operationId", nameToken);
-            // The commit flag is always written as true.
-            writer.WriteProperty("commit", true);
+            writer.WriteProperty("commit", Commit);
             // Written only when true, so an absent property is read as false.
             writer.WritePropertyIfTrue("closePage", ClosePage);
             ConfirmationInfo?.WritePropertiesObject(writer, context);
@@ -159,12 +170,14 @@ namespace Zenranix.Modeler.Workflows.Pages.Actions
         }
 
         private readonly UndoAware<bool> _closePage;
+        private readonly UndoAware<bool> _commit;
         private readonly UndoAware<ConfirmationInfo> _confirmationInfo;
 
         public CallWorkflowClientAction(IActionContainer container) : base(container)
         {
             _workflowId = new UndoAware<WorkflowIdentifier>(this, null);
             _closePage = new UndoAware<bool>(this, DEFAULT_CLOSE_PAGE);
+            _commit = new UndoAware<bool>(this, DEFAULT_COMMIT);
             _confirmationInfo = new UndoAware<ConfirmationInfo>(this, null);
         }
 
