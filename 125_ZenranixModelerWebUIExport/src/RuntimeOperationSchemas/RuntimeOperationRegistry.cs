@@ -43,7 +43,7 @@ public class RuntimeOperationRegistry(
 
     public string Register(MicroflowAction action, string operationType, Dictionary<string, IEnumerable<string>> parameters, Dictionary<string, object> constants)
     {
-        var securityLevel = action.GetContainerOfType<Nanoflow>().GetProject().Security;
+        var securityLevel = action.FindContaining<Nanoflow>().GetProject().Security;
         RuntimeOperation operation;
         List<List<UserRoleIdentifier>> allowedUserRoleSets = [];
         if (action is MicroflowCallAction microflowCallAction)
@@ -247,7 +247,7 @@ public class RuntimeOperationRegistry(
 
     public string Register(RetrieveAction source)
     {
-        var nanoflow = source.GetContainerOfType<Nanoflow>();
+        var nanoflow = source.FindContaining<Nanoflow>();
         // Keyed by the retrieve source's ID, so re-registering the same action updates one
         // operation.
         var stableID = source.RetrieveSource.ID.ToString();

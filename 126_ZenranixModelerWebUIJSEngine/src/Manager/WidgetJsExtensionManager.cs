@@ -7,6 +7,7 @@ using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Collections;
+using Zenranix.Modeler.WebUI.Forms.ConditionSettings;
 using Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets;
 using Zenranix.Modeler.WebUI.JSEngine.Execution;
 using Zenranix.Modeler.WebUI.JSEngine.Logging;
@@ -190,7 +191,7 @@ namespace Zenranix.Modeler.WebUI.JSEngine.Manager
             // The read-only flag and render mode are added to the value that is also the cache
             // key. A change in inherited editability therefore gives a fresh preview. TryAdd keeps
             // any existing property with the same name.
-            previewValue.TryAdd(READ_ONLY_FLAG, customWidget.GetEditableInherited() == EditableEnum.No);
+            previewValue.TryAdd(READ_ONLY_FLAG, customWidget.EditableInherited == EditableEnum.Never);
             previewValue.TryAdd(RENDER_MODE, "structure");
 
             return caches[GET_PREVIEW_FUNCTION_NAME].GetOrSet(customWidget, previewValue, () =>
