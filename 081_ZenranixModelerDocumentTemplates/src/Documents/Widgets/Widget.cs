@@ -78,6 +78,21 @@ namespace Zenranix.Modeler.DocumentTemplates.Documents.Widgets
         internal string NamePrefix => GetNamePrefix();
 
         /// <summary>
+        /// The name prefix followed by the first number no other widget of the document has.
+        /// </summary>
+        public string GetUniqueName()
+        {
+            var document = GetDocument();
+            var names = document == null
+                ? new HashSet<string>()
+                : new HashSet<string>(document.GetAllStorageObjects<Widget>().Where(other => other != this).Select(other => other.Name));
+            var number = 1;
+            while (names.Contains(NamePrefix + number))
+                number++;
+            return NamePrefix + number;
+        }
+
+        /// <summary>
         /// The height the widget takes on the canvas for the given width; kept for GetHeight.
         /// </summary>
         internal abstract int ComputeHeight(Graphics graphics, int width);

@@ -55,7 +55,7 @@ namespace Zenranix.Modeler.DocumentTemplates.Documents.Widgets.DataViews
 			if (entityId != null)
 			{
 				DataType type = DataType.Object(entityId);
-				mf.ObjectCollection.AddMicroflowObject(new Zenranix.Modeler.Microflows.MicroflowParameter(mf.ObjectCollection, new Location(0, -50), type.ToParameterName(), type), new Location?());
+				mf.ObjectCollection.AddMicroflowObject(new Zenranix.Modeler.Microflows.MicroflowParameter(mf.ObjectCollection, new Location(0, -50), type.ToParameterName(), type));
 			}
 			if (EntityPath != null && EntityPath.EndPointId.Resolve(this) != null)
 			{

@@ -25,7 +25,7 @@ namespace Zenranix.Modeler.DocumentTemplates.Documents.Widgets.Grids
             // A single reverse step, or a path without reverse steps, succeeds without the
             // persistability check.
             return Result.CheckIf(containsReversePaths && entityPath.Steps.Count > 1, () => {
-                return EntityPathConfigUtil.CheckPersistability(context, enclosingEntity, entityPath);
+                return EntityPathConfigUtil.CheckPersistability(context, enclosingEntity, entityPath, true);
             });
         }
 
