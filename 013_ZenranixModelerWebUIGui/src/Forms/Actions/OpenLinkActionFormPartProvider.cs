@@ -19,8 +19,8 @@ namespace Zenranix.Modeler.WebUI.Gui.Forms.Actions
 
     protected override OpenLinkClientAction CreateAction(IActionContainer container)
     {
-      // The second argument is passed as true for every open-link action this provider creates.
-      return new OpenLinkClientAction(container, true);
+      // A new open-link action starts with an empty address.
+      return new OpenLinkClientAction(container);
     }
 
     protected override IClientActionFormPart CreateFormPart(OpenLinkClientAction action)
