@@ -91,7 +91,7 @@ namespace Zenranix.Modeler.WebUI.Export.OfflineSchemas
 				var selectorDS = obj as SelectorDatabaseSource;
 				// Selectors on widgets that are never editable are skipped, since no lookup will
 				// be made on them.
-				if (selectorDS != null && selectorDS.AssociationWidget.EditableInherited != EditableEnum.NotEditable)
+				if (selectorDS != null && selectorDS.AssociationWidget.EditableInherited != EditableEnum.Never)
 				{
 					this.dataSourceInfos.Add(new DataSourceInfo(
 						new RootEntityPath(selectorDS.EntityId),
