@@ -144,7 +144,7 @@ public class SecurityCheckVisitor : UserScopedProjectVisitor
             case FileManager fileManager:
                 // Every file manager type except pure upload needs write access; the upload-only
                 // type is checked for read.
-                CheckFileDocument(fileManager, fileManager.FindEnclosingEntity(), trace, fileManager.Type != FileManagerType.FileUpload);
+                CheckFileDocument(fileManager, fileManager.FindEnclosingEntity(), trace, fileManager.Type != FileManagerType.Upload);
                 break;
 
             case ImageUploader imageUploader:
