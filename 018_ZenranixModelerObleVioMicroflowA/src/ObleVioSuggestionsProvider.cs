@@ -186,8 +186,7 @@ namespace Zenranix.Modeler.ObleVio.MicroflowAssist.View
             {
                 return new ActionMenuItemModel(
                     text: group.Description,
-                    action: GetRecommendationApplyAction(representative, suggestionPointView),
-                    icon: icon);
+                    action: GetRecommendationApplyAction(representative, suggestionPointView)) { LegacyIcon = icon };
             }
 
             IList<RecommendationBundle> groupActions = new List<RecommendationBundle>(group.Recommendations);
@@ -201,8 +200,7 @@ namespace Zenranix.Modeler.ObleVio.MicroflowAssist.View
 
                         return  new ActionMenuItemModel(
                                     text: foldedBundle.Recommendation.Description,
-                                    action: GetRecommendationApplyAction(foldedBundle, suggestionPointView),
-                                    icon: icon);
+                                    action: GetRecommendationApplyAction(foldedBundle, suggestionPointView)) { LegacyIcon = icon };
                     case RecommendationTruncationMode.ToTopNWithGeneric:
                     case RecommendationTruncationMode.ToTopNUserAndSystemWithGeneric:
                         groupActions = group.Recommendations.Take(groupProperties.MaximumSize).ToList();
@@ -235,8 +233,7 @@ namespace Zenranix.Modeler.ObleVio.MicroflowAssist.View
 
             return new SubMenuItemModel(
                 text: group.Description,
-                subItems: subGroupMenuItems,
-                icon: icon);
+                children: subGroupMenuItems) { LegacyIcon = icon };
         }
 
         /// <summary>
@@ -256,12 +253,11 @@ namespace Zenranix.Modeler.ObleVio.MicroflowAssist.View
                 .Concat(GetMenuItemsForSuggestionPoint(suggestionPointView.SuggestionPoint))
                 .Select((rec) => new ActionMenuItemModel(
                     text: rec.subText,
-                    action: GetRecommendationApplyAction(rec.recommendation, suggestionPointView),
-                    icon: rec.icon));
+                    action: GetRecommendationApplyAction(rec.recommendation, suggestionPointView)) { LegacyIcon = rec.icon });
 
             return new SubMenuItemModel(
                 text: "Add other element",
-                subItems: menuItems);
+                children: menuItems);
         }
 
         /// <summary>

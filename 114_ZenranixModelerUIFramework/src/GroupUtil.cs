@@ -9,7 +9,7 @@ namespace Zenranix.Modeler.UIFramework {
 	/// <summary>
 	/// Provides extension methods for creating UI specs.
 	/// </summary>
-	public static class GroupUtil {
+	public static partial class GroupUtil {
 		/// <summary>
 		/// Sets the editable state of all the children of the <see cref="IGroup">group</see> to the value provided.
 		/// </summary>
@@ -623,6 +623,20 @@ namespace Zenranix.Modeler.UIFramework {
 			where TElement : class
 			where TItemViewModel : Controls.Tree.ITreeItemViewModel, new() {
 			return grp.AddSpec(new TreeSpec<TElement, TItemViewModel>(name, getColumns, getNodes));
+		}
+
+		/// <summary>
+		/// Adds a web view showing the given address.
+		/// </summary>
+		public static WebViewSpec AddWebView(this IGroup grp, string url, bool allowReload = false, bool allowDevTools = false) {
+			return grp.AddSpec(new WebViewSpec(url, allowReload, allowDevTools));
+		}
+
+		/// <summary>
+		/// Adds a note under a documentation text that GitHub-flavored Markdown syntax is supported, linking to the syntax.
+		/// </summary>
+		public static LinkLabelSpec AddGfmSyntaxNote(this IGroup grp) {
+			return grp.AddLink("GitHub-flavored Markdown syntax is supported", new Uri("https://github.github.com/gfm/"));
 		}
 
 		/// <summary>

@@ -147,4 +147,17 @@ namespace Zenranix.Modeler.UIFramework
 			public override string Title => "Upload Image";
 		}
 	}
+
+	public static partial class GroupUtil
+	{
+		/// <summary>
+		/// Adds an image selector with a preview of the given size and an upload button; uploaded images are limited to imageMaxSize.
+		/// </summary>
+		public static ImageFileSelectorSpec AddImageFileSelector(this IGroup grp, LocalizableString name, Size previewSize, Size imageMaxSize)
+		{
+			var spec = new ImageFileSelectorSpec(name, previewSize, imageMaxSize);
+			grp.Elements.Add(spec);
+			return spec;
+		}
+	}
 }

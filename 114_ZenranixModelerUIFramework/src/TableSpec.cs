@@ -39,6 +39,14 @@ namespace Zenranix.Modeler.UIFramework
             return AddColumn(autoWidth ? ColumnWidth.Absolute(width) : ColumnWidth.AutoExpand);
         }
 
+        /// <summary>
+        /// A column as wide as the labels' margin, so what it holds lines up with the labels of the controls beside it.
+        /// </summary>
+        public ColumnSpec AddColumnMarginColumn()
+        {
+            return AddColumn(ColumnWidth.ControlMargin);
+        }
+
         public void AddSpacing()
         {
             // Spacing columns get an index too, so indexes of later columns count them.

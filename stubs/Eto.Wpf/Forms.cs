@@ -43,6 +43,8 @@ namespace Eto.Wpf.Forms
         public virtual global::System.Boolean AllowDrop { get; set; }
         public virtual global::System.Boolean IsMouseCaptured { get; set; }
         public virtual global::Eto.Forms.ContextMenu ContextMenu { get; set; }
+        /// <summary>The outermost WPF element of the control (the control itself here).</summary>
+        public virtual global::System.Windows.FrameworkElement ContainerControl => Control;
     }
 }
 

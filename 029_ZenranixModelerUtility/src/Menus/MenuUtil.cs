@@ -79,7 +79,7 @@ namespace Zenranix.Modeler.Utility.Menus
         /// Separators with text become labelled separators. Every other model becomes a menu item
         /// whose behaviour is set by its subtype; unknown subtypes get no click handler.
         /// </summary>
-        public static ToolStripItem CreateToolStripItem(MenuItemModel menuItemModel)
+        public static ToolStripItem CreateToolStripItem(this MenuItemModel menuItemModel)
         {
             if (menuItemModel is SeparatorMenuItemModel separatorMenuItem)
             {

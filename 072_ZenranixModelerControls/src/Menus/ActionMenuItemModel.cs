@@ -25,16 +25,19 @@ public class ActionMenuItemModel : MenuItemModel
     }
 
     /// <summary>
-    /// The form that also takes the WinForms-era icon; the menu shows the Eto icon only.
+    /// The form that also takes the WinForms-era icon, which a WinForms menu shows (LegacyIcon).
     /// </summary>
     public ActionMenuItemModel(LocalizableString text, Action action, Image icon, System.Drawing.Image legacyIcon, Keys shortcut, bool enabled)
         : this(text, action, icon, shortcut, enabled)
     {
+        LegacyIcon = legacyIcon;
     }
 
     public ActionMenuItemModel(LocalizableString text, Action action, Image icon, System.Drawing.Image legacyIcon, System.Windows.Forms.Keys shortcut, bool enabled)
         : this(text, action, icon, KeysUtil.ConvertKeys(shortcut), enabled)
     {
+        LegacyIcon = legacyIcon;
+        LegacyShortcut = shortcut;
     }
 
     [CanBeNull]

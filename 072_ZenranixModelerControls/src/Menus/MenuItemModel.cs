@@ -18,6 +18,12 @@ public class MenuItemModel
     public Keys Shortcut { get; }
     public bool Enabled { get; set; }
     public string ToolTip { get; set; }
+    /// <summary>
+    /// The icon and shortcut a WinForms menu shows for this item (MenuUtil.CreateToolStripItem).
+    /// </summary>
+    [CanBeNull]
+    public System.Drawing.Image LegacyIcon { get; set; }
+    public System.Windows.Forms.Keys LegacyShortcut { get; set; }
 
     public event EventHandler<MenuItemExecutedEventArgs> Executed;
 
