@@ -44,7 +44,7 @@ namespace Zenranix.Modeler.JavaActions
             // the entry.
             if (JavaActionFileExists())
             {
-                processRunner.ShowFileInWindowsExplorer(javaActionFileName);
+                processRunner.ShowFileInFileManager(javaActionFileName);
             }
         }
 

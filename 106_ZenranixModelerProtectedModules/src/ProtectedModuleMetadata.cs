@@ -58,7 +58,7 @@ namespace Zenranix.Modeler.ProtectedModules
                     try
                     {
                         // Opens the directory containing the module file, not the file itself.
-                        ServiceLocator.Resolve<IProcessRunner>().OpenFolderInWindowsExplorer(Path.GetDirectoryName(ProtectedModulePath));
+                        ServiceLocator.Resolve<IProcessRunner>().OpenFolderInFileManager(Path.GetDirectoryName(ProtectedModulePath));
                     }
                     catch (Exception e)
                     {

@@ -40,7 +40,7 @@ namespace Zenranix.Modeler.Controls.Menus
         /// Plain Description, not localized, unlike the others.
         /// </summary>
         [Description("&DEV")]
-        DEV = 11,
+        Dev = 11,
         /// <summary>
         /// The menu of the main window's added tools (the debug windows).
         /// </summary>

@@ -3,7 +3,7 @@ namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.View.Controls
     using Eto.Forms;
     using Zenranix.Modeler.Controls.Tree;
 
-    internal class BestPracticeTreeColumn : CustomTreeColumn
+    internal partial class BestPracticeTreeColumn : CustomTreeColumn
     {
         protected override Control CreateTreeItem(ITreeItemViewModel treeItemViewModel)
         {
