@@ -9,7 +9,7 @@ namespace Zenranix.Modeler.Controls
 		/// Both the Apps key and Shift+F10 open a context menu, so either one counts as the menu
 		/// key.
 		/// </summary>
-		public static bool IsContextMenuKey(Keys keyData)
+		public static bool IsContextMenuKey(this Keys keyData)
 		{
 			return keyData == Keys.Apps || keyData == (Keys.F10 | Keys.Shift);
 		}

@@ -287,6 +287,11 @@ namespace Aga.Controls.Tree.NodeControls
 
 		public HorizontalAlignment HorizontalAlign { get; set; } = HorizontalAlignment.Left;
 
+		/// <summary>
+		/// The size the icon is drawn at whatever the image's own size (empty: the image's size).
+		/// </summary>
+		public Size FixedSize { get; set; } = Size.Empty;
+
 		protected virtual Image GetIcon(TreeNodeAdv node) => GetValue(node) as Image;
 	}
 

@@ -180,6 +180,11 @@ namespace Aga.Controls.Tree
 			}
 		}
 
+		/// <summary>
+		/// The anchor of a multiple selection: the node selected first (null with nothing selected).
+		/// </summary>
+		public TreeNodeAdv SelectionStart => SelectedNode;
+
 		public TreeNodeAdv SelectedNode
 		{
 			get => _selection.Count > 0 ? _selection[0] : null;

@@ -511,7 +511,7 @@ namespace Zenranix.Modeler.Utility.Trees
 				// The modifier turns the move into a copy, and NodeDragDrop gets the same choice
 				// through e.Effect.
 				bool copy = keysPressedProvider.CommonModifierPressed;
-				if (NodeDragOver(GetCustomNode(treeView.DropPosition.Node), treeView.DropPosition.Position, e.Data, copy))
+				if (NodeDragOver(GetCustomNode(treeView.DropPosition.Node), (NodePosition)treeView.DropPosition.Position, e.Data, copy))
 				{
 					e.Effect = (copy ? DragDropEffects.Copy : DragDropEffects.Move);
 				}
@@ -525,7 +525,7 @@ namespace Zenranix.Modeler.Utility.Trees
 			if (NodeDragDrop != null && treeView.DropPosition.Node != null)
 			{
 				Node target = GetCustomNode(treeView.DropPosition.Node);
-				NodeDragDrop(target, treeView.DropPosition.Position, e.Data, e.Effect == DragDropEffects.Copy);
+				NodeDragDrop(target, (NodePosition)treeView.DropPosition.Position, e.Data, e.Effect == DragDropEffects.Copy);
 				// Selects the node whose object equals the dropped data. If no node matches, the
 				// selection is cleared.
 				SelectedObject = DragDropUtil.GetModelerData(e.Data);
@@ -777,7 +777,7 @@ namespace Zenranix.Modeler.Utility.Trees
 		{
 			this.searchPanel = new System.Windows.Forms.Panel();
 			this.filterLabel = new System.Windows.Forms.Label();
-			this.searchTextBox = new Zenranix.Modeler.Utility.Trees.BetterTextBox();
+			this.searchTextBox = new Zenranix.Modeler.Utility.BetterTextBox();
 			this.treeView = new Aga.Controls.Tree.TreeViewAdv();
 			this.nodePreIcon = new Aga.Controls.Tree.NodeControls.NodeIcon();
 			this.nodeIcon = new Aga.Controls.Tree.NodeControls.NodeIcon();
