@@ -389,7 +389,7 @@ namespace Zenranix.Modeler.Utility.TextEditor {
 			var drawLocation = rightAlignLocation;
 			// Parts are drawn in reverse, each shifted left by its own width, so the text ends at
 			// the given point. "[optional]" gets its own colour.
-			var parts = StringUtil.SplitKeepDelimiter(text, "[optional]").Reverse();
+			var parts = Enumerable.Reverse(StringUtil.SplitKeepDelimiter(text, "[optional]"));
 			graphics.TextRenderingHint = TextRenderingHint.AntiAlias;
 			foreach(var part in parts) {
 				var color = (part == "[optional]") ? Color.FromArgb(72, 176, 247) : Color.FromArgb(13, 52, 71);

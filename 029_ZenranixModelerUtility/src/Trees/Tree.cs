@@ -582,7 +582,7 @@ namespace Zenranix.Modeler.Utility.Trees
 			List<MenuItemModel> items = new List<MenuItemModel>();
 			ContextMenuOpening(nodes, items);
 			// Nothing is shown when no menu is created.
-			MenuUtil.CreateContextMenu(items)?.Show(treeView, location);
+			Menus.MenuUtil.CreateContextMenu(items)?.Show(treeView, location);
 		}
 
 		private void UpdateTree()

@@ -3,6 +3,7 @@ using Zenranix.Common;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.UIFramework;
 using System;
+using System.Collections.Generic;
 
 
 namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.View.Dialogs
@@ -63,5 +64,26 @@ namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.View.Dialogs
         }
 
         public override string Title => title;
+
+        public override void CollectControls(IGroup grp, IUIFrameworkForm uiForm)
+        {
+            grp.ApplyControlSchema(identifiedIssue, l2Identified, potentialImpact, l2PotentialImpact, howToFix, l2HowToFix,
+                note, linkText, linkUrl, fixButtonCaption.HasValue, likeToFix);
+        }
+
+        /// <summary>
+        /// The fix button (OK, captioned with the fix) only when the recommendation has a fix, and
+        /// always a Close button.
+        /// </summary>
+        public override IEnumerable<ButtonSpec> GetButtons(IUIFrameworkForm form)
+        {
+            var result = new List<ButtonSpec>();
+            if (fixButtonCaption.HasValue)
+            {
+                result.Add(new OkButton(fixButtonCaption.Value));
+            }
+            result.Add(new CancelButton("Close"));
+            return result;
+        }
     }
 }

@@ -10,10 +10,7 @@ namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.View.Controls
         /// </summary>
         protected virtual Control CreateContent() {
             var label = new Label();
-            label.TextBinding.BindDataContext<ITreeItemViewModel>(vm => {
-                var model = GetModel(vm);
-                return model == null ? string.Empty : GetPropertyValue(model) ?? string.Empty;
-            });
+            label.TextBinding.BindDataContext(Binding.Delegate<ITreeItemViewModel, string>(GetText), DualBindingMode.OneWay);
             label.DataContextChanged += (sender, args) => {
                 var model = GetModel(label.DataContext as ITreeItemViewModel);
                 label.Style = model == null ? null
@@ -31,6 +28,11 @@ namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.View.Controls
             var icon = new ImageView();
             icon.BindDataContext(i => i.Image, Binding.Delegate<ITreeItemViewModel, Eto.Drawing.Image>(vm => GetModel(vm)?.IsToReadImage), DualBindingMode.OneWay);
             return new Panel { Content = icon, Style = Styling.OBLEVIO_STATIC_ASSIST_TREE_STYLE_ICON_PANEL };
+        }
+
+        private string GetText(ITreeItemViewModel vm) {
+            var model = GetModel(vm);
+            return model == null ? string.Empty : GetPropertyValue(model) ?? string.Empty;
         }
 
         private static RecommendationsTreeItemModel GetModel(ITreeItemViewModel vm) {
