@@ -26,9 +26,9 @@ namespace Zenranix.Modeler.Integration.View.Menu
             // The parent entry does nothing itself; it only holds the children.
             yield return BuildMenu("Integration", () => { }, new[]
                 {
-                    new MenuItemViewModel(TopLevelMenu.DEV, 1,
+                    new MenuItemViewModel(TopLevelMenu.Dev, 1,
                         "Show web services documentation page", devIntegrationMenuProvider.OpenWebServicesDocumentation),
-                    new MenuItemViewModel(TopLevelMenu.DEV, 2,
+                    new MenuItemViewModel(TopLevelMenu.Dev, 2,
                         "DataHubServiceDropDown with UIFramework", devIntegrationMenuProvider.OpenDataHubServiceDropDown)
                 }
             );
@@ -37,7 +37,7 @@ namespace Zenranix.Modeler.Integration.View.Menu
         internal static MenuItemViewModel BuildMenu(string text, Action action, IEnumerable<MenuItemViewModel> childMenuItems)
         {
             // Every menu built here is placed under the Dev menu with order value 2.
-            return new MenuItemViewModel(TopLevelMenu.DEV, 2, text, action, childMenuItems);
+            return new MenuItemViewModel(TopLevelMenu.Dev, 2, text, action, childMenuItems);
         }
     }
 }
