@@ -3,6 +3,7 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.DomainModels.Paths;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Trees;
+using Node = Zenranix.Modeler.Controls.Tree.Node;
 using Zenranix.Modeler.WebUI.Forms.Documents.Bases;
 using Zenranix.Modeler.WebUI.Forms.PageGeneration;
 using Zenranix.Common;

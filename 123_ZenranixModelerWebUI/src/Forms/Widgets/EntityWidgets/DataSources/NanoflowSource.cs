@@ -203,6 +203,12 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources
 		ICallableDocument IPageDocumentCall.Callee => CalleeId?.Resolve(this);
 
 		/// <summary>
+		/// A data source nanoflow gets no parameter mapped implicitly to a variable other than the
+		/// default one.
+		/// </summary>
+		bool IPageDocumentCall.AllowImplicitNonDefaultMapping => false;
+
+		/// <summary>
 		/// After insertion the parameter mappings are brought in line with the callee's parameters.
 		/// </summary>
 		void IPostInsert.OnPostInsert()
