@@ -32,6 +32,17 @@ namespace Zenranix.Modeler.WebUI.Forms.Common
 		{
 			return widget.CheckEnclosingEntity().Value;
 		}
+
+		/// <summary>
+		/// The enclosing entity; when there is none, null, with the reason in reason.
+		/// </summary>
+		public static IEntity? FindEnclosingEntity(this IDocumentObject widget, ref string reason)
+		{
+			var result = widget.CheckEnclosingEntity();
+			if (!result.Successful)
+				reason = result.ErrorMessage;
+			return result.Successful ? result.Value : null;
+		}
 		/// <summary>
 		/// The entity of the context the element stands in (the nearest enclosing entity context);
 		/// null when there is none or it has no entity.

@@ -2,6 +2,7 @@ using System.Linq;
 
 using Zenranix.Common.Util;
 using Zenranix.Modeler.Common;
+using Zenranix.Modeler.Common.Tasks;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Projects.Security;
@@ -79,6 +80,52 @@ namespace Zenranix.Modeler.WebUI.Forms.NanoflowSettings
 
 			UndoManager.Do(action, Localizations.I18n("select nanoflow"), () => action.SetNanoflowAndFixParameters(result.Value.Identifier as NanoflowIdentifier));
 			return true;
+		}
+
+		/// <summary>
+		/// The tasks of an action's nanoflow call: select the nanoflow and, when there is one, go
+		/// to it; omitActionName leaves the action's name out of the task names (they then stand in
+		/// a menu named after it).
+		/// </summary>
+		public static void RegisterNanoflowTasks(CallNanoflowClientAction action, TaskRegistry registry, bool omitActionName = false)
+		{
+			registry.RegisterAction(omitActionName ? Localizations.I18n("Select nanoflow...") : Localizations.I18n("Select on click nanoflow..."),
+				() => SelectAndSetNanoflow(action, action.Nanoflow));
+			if (action.NanoflowId != null)
+			{
+				registry.RegisterShowAction(action, action.NanoflowId, "");
+			}
+		}
+
+		/// <summary>
+		/// The same tasks for a call that holds its nanoflow itself (a nanoflow data source); the
+		/// parameter mappings follow the chosen nanoflow.
+		/// </summary>
+		public static void RegisterNanoflowTasks(this IHasNanoflowSettings call, TaskRegistry registry, bool omitActionName = false)
+		{
+			registry.RegisterAction(omitActionName ? Localizations.I18n("Select nanoflow...") : Localizations.I18n("Select on click nanoflow..."),
+				() => SelectAndSetNanoflow(call));
+			if (call.NanoflowId != null)
+			{
+				registry.RegisterShowAction(call, call.NanoflowId, "");
+			}
+		}
+
+		private static void SelectAndSetNanoflow(IHasNanoflowSettings call)
+		{
+			var current = call.NanoflowId?.Resolve(call);
+			var returnType = call.GetConfig()?.ReturnType ?? DataType.Void;
+			var result = CommonSelectors.SelectNanoflow(call, current, Enumerable.Empty<NameAndType>(), returnType);
+			if (!result.HasValue || result.Value == null)
+			{
+				return;
+			}
+
+			UndoManager.Do(call, Localizations.I18n("select nanoflow"), () =>
+			{
+				call.NanoflowId = result.Value.Identifier as NanoflowIdentifier;
+				ParameterResolutionUtil.RefreshMappings(call);
+			});
 		}
 
 		private static SelectorResult<Nanoflow> SelectNanoflow(CallNanoflowClientAction action, Nanoflow current)

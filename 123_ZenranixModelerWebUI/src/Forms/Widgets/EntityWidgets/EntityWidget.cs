@@ -75,6 +75,14 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets
         protected abstract DataSources.DataSource GetDefaultDataSource();
 
         /// <summary>
+        /// Fills the widget from the entity with the page generators (EntityWidgetHelper asks
+        /// first); a widget without generated contents keeps what it has.
+        /// </summary>
+        public virtual void GenerateContents(IEntity entity)
+        {
+        }
+
+        /// <summary>
         /// Gives the widget its default data source when it has none.
         /// </summary>
         public void InitializeDataSource()

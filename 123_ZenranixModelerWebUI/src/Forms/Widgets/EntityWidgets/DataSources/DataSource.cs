@@ -9,6 +9,7 @@ using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.WebUI.Forms.Documents.Bases;
 using Zenranix.Modeler.WebUI.Forms.Exporter;
 using Zenranix.Modeler.WebUI.Offline;
 using Zenranix.Modeler.WebUI.PluginWidgets.Export;
@@ -126,6 +127,14 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources
         /// <summary>
         /// Creates the data source from type.
         /// </summary>
+        /// <summary>
+        /// The page, layout or snippet the source stands in.
+        /// </summary>
+        public FormBase GetForm()
+        {
+            return GetDocument() as FormBase;
+        }
+
         public static DataSource FromType(IDataSourceContainer container, Type type)
         {
             // The type must have a constructor that takes only an IDataSourceContainer; subclasses

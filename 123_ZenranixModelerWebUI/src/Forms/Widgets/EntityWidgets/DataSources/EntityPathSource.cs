@@ -75,6 +75,18 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources
 
         public override EntityIdentifier EntityId => EntityPath?.EndPointId;
 
+        /// <summary>
+        /// The entity the path starts from: that of the source variable when there is one, else
+        /// that of the nearest enclosing data container.
+        /// </summary>
+        [CanBeNull]
+        public IEntity GetSourceEntity()
+        {
+            if (SourceVariable != null)
+                return SourceVariable.Type.EntityId?.Resolve(this);
+            return Container.FindEnclosingEntity();
+        }
+
         public override bool IsEmpty => EntityRef == null;
 
         public override object GetConnectorObject() => EntityPath;

@@ -11,6 +11,7 @@ using Zenranix.Modeler.WebUI.Forms.Common;
 using Zenranix.Modeler.WebUI.Forms.Elements;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataViews.ControlBar;
+using Zenranix.Modeler.WebUI.Forms.PageGeneration;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataViews
 {
@@ -170,6 +171,11 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataViews
         public override IList<Type> AllowedDataSources => new[] { typeof(DataViewSource), typeof(MicroflowSource), typeof(NanoflowSource) };
 
         public override bool DataSourceIsList => false;
+
+        public override void GenerateContents(Zenranix.Modeler.DomainModels.IEntity entity)
+        {
+            DataViewGenerator.GenerateContentOf(this, entity, this.GetProject().Settings.LanguageSettings.DefaultLanguageCode);
+        }
 
         protected override DataSource GetDefaultDataSource() => new DataViewSource(this, (Zenranix.Modeler.DomainModels.Paths.EntityPath)null);
 

@@ -11,6 +11,7 @@ using Zenranix.Modeler.WebUI.Forms.Actions;
 using Zenranix.Modeler.WebUI.Forms.Common;
 using Zenranix.Modeler.WebUI.Forms.Elements;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources;
+using Zenranix.Modeler.WebUI.Forms.PageGeneration;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.ListViews
 {
@@ -96,6 +97,11 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.ListViews
         public override IList<Type> AllowedDataSources => new[] { typeof(ListViewDatabaseSource), typeof(ListViewXPathSource), typeof(MicroflowSource), typeof(NanoflowSource), typeof(DataSources.AssociationSource) };
 
         public override bool DataSourceIsList => true;
+
+        public override void GenerateContents(IEntity entity)
+        {
+            ListViewGenerator.GenerateContentOf(this, entity, this.GetProject().Settings.LanguageSettings.DefaultLanguageCode);
+        }
 
         protected override DataSource GetDefaultDataSource() => new ListViewDatabaseSource(this);
 

@@ -5,6 +5,7 @@ using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Forms.ConditionSettings;
 using Zenranix.Modeler.WebUI.Forms.Elements;
+using Zenranix.Modeler.WebUI.Forms.PageGeneration;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.ColumnGrids;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.ControlBars;
@@ -161,6 +162,14 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common
 		public override bool DataSourceIsList
 		{
 			get { return true; }
+		}
+
+		/// <summary>
+		/// The control bar, the search fields and the columns or contents generated for the entity.
+		/// </summary>
+		public override void GenerateContents(Zenranix.Modeler.DomainModels.IEntity entity)
+		{
+			GridGenerator.GenerateContents(this, entity, this.GetProject().Settings.LanguageSettings.DefaultLanguageCode);
 		}
 
 		public virtual void RemoveChild(IFormsElement child)

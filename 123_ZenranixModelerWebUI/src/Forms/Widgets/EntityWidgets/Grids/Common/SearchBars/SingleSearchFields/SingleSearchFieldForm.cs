@@ -72,7 +72,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.Search
 					AllowedAssociationTypes = AllowedAssociationType.Outgoing,
 				},
 			});
-			return CommonSelectors.Select("Select Attribute", new List<Node> { tree }, attributePath);
+			return CommonSelectors.Select<AttributePath>("Select Attribute", new List<Node> { tree }, attributePath);
 		}
 	}
 }
