@@ -7,6 +7,7 @@ using Zenranix.Modeler.Security;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Forms.Exporter;
+using Zenranix.Modeler.WebUI.Forms.Widgets;
 
 namespace Zenranix.Modeler.WebUI.Forms.Actions
 {
@@ -56,6 +57,11 @@ namespace Zenranix.Modeler.WebUI.Forms.Actions
         }
 
         public virtual bool NeedsNamedUser => false;
+
+        /// <summary>
+        /// Whether the action's class is marked ForbiddenOffline (it cannot run in an offline app).
+        /// </summary>
+        public bool IsForbiddenOffline() => ForbiddenOfflineAttribute.IsForbiddenOffline(this);
 
         /// <summary>
         /// A condition under which the container is shown only, on top of the user roles; none by

@@ -267,7 +267,7 @@ public static class ParameterResolutionUtil
             });
     }
 
-    public static IEnumerable<(TParameter, PageVariable?)> ParametersWithVariable<TCallee, TParameter, TMapping>(
+    public static IEnumerable<(TParameter Parameter, PageVariable? PageVariable)> ParametersWithVariable<TCallee, TParameter, TMapping>(
         this IPageDocumentCall<TCallee, TParameter, TMapping> call)
         where TCallee : class, ICallableDocument<TParameter>
         where TParameter : class, ICallableDocumentParameter
@@ -276,7 +276,7 @@ public static class ParameterResolutionUtil
         return ParametersWithVariable((IPageDocumentCall)call).Select(t => ((TParameter)t.Item1, t.Item2));
     }
 
-    public static IEnumerable<(ICallableDocumentParameter, PageVariable?)> ParametersWithVariable(this IPageDocumentCall call)
+    public static IEnumerable<(ICallableDocumentParameter Parameter, PageVariable? PageVariable)> ParametersWithVariable(this IPageDocumentCall call)
     {
         return call.Callee.GetParameters().Select(parameter =>
         {

@@ -146,6 +146,16 @@ namespace Zenranix.Modeler.WebUI.Forms.ConditionSettings
         }
 
         /// <summary>
+        /// The user roles a widget with these settings is visible for; null when the settings do not
+        /// narrow it (security ignored or no module roles), as ConditionallyVisibleWidget reads them.
+        /// </summary>
+        [CanBeNull]
+        public IEnumerable<UserRoleIdentifier> GetWidgetAllowedRoles()
+        {
+            return !IgnoreSecurity && moduleRoleIds.Any() ? GetAllowedRoles() : null;
+        }
+
+        /// <summary>
         /// What the settings show in a property grid; "Default" when there are none.
         /// </summary>
         public static string GetDescription([CanBeNull] ConditionalVisibilitySettings settings)

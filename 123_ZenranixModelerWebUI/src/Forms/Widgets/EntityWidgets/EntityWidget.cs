@@ -8,6 +8,7 @@ using Zenranix.Modeler.DomainModels.Paths;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.WebUI.Forms.Documents.Bases;
 using Zenranix.Modeler.WebUI.Forms.Elements;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources;
 
@@ -73,6 +74,16 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets
         /// The data source a new widget starts with.
         /// </summary>
         protected abstract DataSources.DataSource GetDefaultDataSource();
+
+        /// <summary>
+        /// The widget's name qualified by the page, layout or snippet it stands in (as the
+        /// retrieval queries name widgets); the name alone outside a document.
+        /// </summary>
+        public string GetFriendlyId()
+        {
+            var form = GetDocument() as FormBase;
+            return form == null ? Name : form.Identifier.FullName + "." + Name;
+        }
 
         /// <summary>
         /// Fills the widget from the entity with the page generators (EntityWidgetHelper asks

@@ -71,6 +71,12 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.FormCalls
 			set { maybeWidget.Widget = value; }
 		}
 
+		/// <summary>
+		/// The argument's contents as a list (its one widget), for the writers that walk the
+		/// arguments of a layout call.
+		/// </summary>
+		public IEnumerable<Widget> Widgets => new[] { Widget };
+
         void IHasUsages.CollectUsages(AddUsageCallback addUsage)
         {
             CollectUsages(new UsagesInfo(addUsage));
