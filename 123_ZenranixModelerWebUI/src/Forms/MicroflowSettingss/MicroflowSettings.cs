@@ -11,6 +11,11 @@ using Zenranix.Modeler.Texts;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.CallableDocument;
+using Zenranix.Modeler.Projects;
+using Zenranix.Modeler.Projects.Postprocessing;
+using Zenranix.Modeler.WebUI.Forms.Actions;
+using DIContainer = Zenranix.Modeler.Utility.DIContainer;
 
 namespace Zenranix.Modeler.WebUI.Forms.MicroflowSettingss
 {
@@ -20,7 +25,7 @@ namespace Zenranix.Modeler.WebUI.Forms.MicroflowSettingss
     /// asynchronously, and the confirmation asked first.
     /// </summary>
     [ModelClass("Forms", "MicroflowSettings", SdkName = "Pages$MicroflowSettings")]
-    public sealed class MicroflowSettings : DocumentObject<IDocumentObject>
+    public sealed class MicroflowSettings : DocumentObject<IDocumentObject>, IPageDocumentCall<IMicroflowBase, IMicroflowParameter, MicroflowParameterMapping>
     {
         private readonly UndoAware<MicroflowIdentifier> _microflowId;
         private readonly UndoAwareList<MicroflowParameterMapping> parameterMappings;
@@ -114,6 +119,44 @@ namespace Zenranix.Modeler.WebUI.Forms.MicroflowSettingss
         public void SetMicroflowAndFixParameters(MicroflowSettingsConfig config, IMicroflowBase microflow)
         {
             SetMicroflowAndFixParameters(microflow);
+        }
+
+        public IIdentifier<IMicroflowBase> CalleeId => MicroflowId;
+
+        public IDocumentType AllowedCalleeType => DIContainer.ServiceLocator.ObsoleteResolve<DocumentTypeRegistry>().Get<Microflow>();
+
+        IPageVariableMapping IPageDocumentCall.CreateMapping(IIdentifier parameterId)
+        {
+            return new MicroflowParameterMapping(this, parameterId);
+        }
+
+        void IPageDocumentCall.AddMapping(IPageVariableMapping mapping)
+        {
+            parameterMappings.Add((MicroflowParameterMapping)mapping);
+        }
+
+        void IPageDocumentCall.RemoveMapping(IPageVariableMapping mapping)
+        {
+            parameterMappings.Remove((MicroflowParameterMapping)mapping);
+        }
+
+        IEnumerable<IPageVariableMapping> IPageDocumentCall.ParameterMappings => parameterMappings;
+
+        ICallableDocument IPageDocumentCall.Callee => Microflow;
+
+        /// <summary>
+        /// A microflow call gets no parameter mapped implicitly to a variable other than the
+        /// default one.
+        /// </summary>
+        bool IPageDocumentCall.AllowImplicitNonDefaultMapping => false;
+
+        /// <summary>
+        /// After insertion the parameter mappings are brought in line with the microflow's
+        /// parameters.
+        /// </summary>
+        void IPostInsert.OnPostInsert()
+        {
+            ParameterResolutionUtil.OnPostInsert<IMicroflowParameter, IMicroflowBase, MicroflowParameterMapping>(this);
         }
 
         public void FixParameters()

@@ -139,11 +139,11 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources
 				// Keeps actions with client side effects plus calls to a nanoflow with a set
 				// callee, then splits them: calls are followed, the rest are collected. A call
 				// action is followed even if it has a side effect itself, so it is never reported.
-				var (nanoflowCallActions, actionsWithSideEffect) = nanoflow.GetAllStorageObjects<ActionActivity>().Where(actionActivity => actionActivity.Action?.HasClientSideEffect == true || (actionActivity.Action is NanoflowCallAction campc && campc.DocumentCall.Callee != null)).Partition(actionActivity => actionActivity.Action is NanoflowCallAction);
+				var (nanoflowCallActions, actionsWithSideEffect) = nanoflow.GetAllStorageObjects<ActionActivity>().Where(actionActivity => actionActivity.Action?.HasClientSideEffect == true || (actionActivity.Action is NanoflowCallAction campc && campc.NanoflowCall.TargetFlow != null)).Partition(actionActivity => actionActivity.Action is NanoflowCallAction);
 				actions.AddRange(actionsWithSideEffect);
 				foreach (ActionActivity nanoflowCallActivity in nanoflowCallActions)
 				{
-					CollectActionsWithClientSideEffect((nanoflowCallActivity.Action as NanoflowCallAction).DocumentCall.Callee, visitedNanoflows, actions);
+					CollectActionsWithClientSideEffect((nanoflowCallActivity.Action as NanoflowCallAction).NanoflowCall.TargetFlow, visitedNanoflows, actions);
 				}
 			}
 			return actions;
