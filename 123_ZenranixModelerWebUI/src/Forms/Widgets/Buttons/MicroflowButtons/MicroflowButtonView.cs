@@ -6,6 +6,7 @@ using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Trees;
+using Node = Zenranix.Modeler.Controls.Tree.Node;
 using Zenranix.Modeler.WebUI.Forms.Elements;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.Buttons.MicroflowButtons

@@ -11,6 +11,7 @@ using Zenranix.Modeler.FormsCommon.FormInfo;
 using Zenranix.Modeler.Graphics;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Trees;
+using Node = Zenranix.Modeler.Controls.Tree.Node;
 using Zenranix.Modeler.WebUI.Forms.Common;
 using Zenranix.Modeler.WebUI.Forms.Elements;
 using Zenranix.Modeler.WebUI.Forms.Exporter;

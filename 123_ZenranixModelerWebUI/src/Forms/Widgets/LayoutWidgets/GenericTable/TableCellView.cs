@@ -10,6 +10,7 @@ using Zenranix.Modeler.FormEditorControls.ActionButtons;
 using Zenranix.Modeler.FormEditorControls.Columns;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Trees;
+using Node = Zenranix.Modeler.Controls.Tree.Node;
 using Zenranix.Modeler.WebUI.Forms.Common;
 using Zenranix.Modeler.WebUI.Forms.DropZones;
 using Zenranix.Modeler.WebUI.Forms.Elements;

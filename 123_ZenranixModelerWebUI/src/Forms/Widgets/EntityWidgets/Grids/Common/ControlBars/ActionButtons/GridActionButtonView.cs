@@ -8,6 +8,7 @@ using Zenranix.Modeler.Common.Tasks;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Resources;
 using Zenranix.Modeler.Utility.Trees;
+using Node = Zenranix.Modeler.Controls.Tree.Node;
 using Zenranix.Modeler.WebUI.Forms.Actions;
 using Zenranix.Modeler.WebUI.Util;
 using Zenranix.Modeler.Undo;
