@@ -15,7 +15,7 @@ using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets
 {
-    public abstract class AttributeWidgetView<TWidget> : LabeledWidgetView<TWidget>, IAttributePathContainerView
+    public abstract class AttributeWidgetView<TWidget> : LabeledWidgetView<TWidget>, IAttributePathContainerView, IOldAttributePathContextProvider
         where TWidget : AttributeWidget
     {
         const string ATTRIBUTE_CATEGORY = "attribute widget attribute";
@@ -83,6 +83,11 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets
                 return Result.Failure<Node>(reason);
             // The tree is built from the enclosing entity with the current path marked as target.
             return Result.Success(Element.GetAttributePathConfig().BuildTree(entity, targetPath: targetPath));
+        }
+
+        public Zenranix.Modeler.Core.IProject GetProject()
+        {
+            return Element.GetProject();
         }
 
         IAttributePathContainer IAttributePathContainerView.Element

@@ -18,7 +18,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.Search
 	/// constraint and ordered by the sort bar).
 	/// </summary>
 	[ModelClass("Forms", "DropDownSearchField", SdkName = "Pages$DropDownSearchField")]
-	public sealed class DropDownSearchField : SingleSearchField, IGridSortBarContainer
+	public sealed class DropDownSearchField : SingleSearchField, IGridSortBarContainer, IXPathConstraintContextProvider
 	{
 		private static readonly Type[] allowedTypes = new[]
 		{
@@ -75,6 +75,14 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.Search
 		public EntityIdentifier EntityId
 		{
 			get { return AttributePath.Apply(p => p.EntityPath.EndPointId); }
+		}
+
+		/// <summary>
+		/// The constraint narrows the objects the drop-down lists, those of EntityId.
+		/// </summary>
+		public IXPathConstraintContext GetXPathConstraintContext()
+		{
+			return new XPathConstraintContext(this, EntityId.ApplyResolve(this));
 		}
 
 		/// <summary>
