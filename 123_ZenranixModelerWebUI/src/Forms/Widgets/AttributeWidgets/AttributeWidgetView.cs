@@ -9,12 +9,14 @@ using Zenranix.Modeler.DomainModels.Paths;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Trees;
+using Node = Zenranix.Modeler.Controls.Tree.Node;
+using Zenranix.Modeler.WebUI.Forms.Common;
 using Zenranix.Modeler.WebUI.Forms.Elements;
 using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets
 {
-    public abstract class AttributeWidgetView<TWidget> : LabeledWidgetView<TWidget>, IAttributePathContainerView
+    public abstract class AttributeWidgetView<TWidget> : LabeledWidgetView<TWidget>, IAttributePathContainerView, IOldAttributePathContextProvider
         where TWidget : AttributeWidget
     {
         const string ATTRIBUTE_CATEGORY = "attribute widget attribute";
@@ -82,6 +84,11 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets
                 return Result.Failure<Node>(reason);
             // The tree is built from the enclosing entity with the current path marked as target.
             return Result.Success(Element.GetAttributePathConfig().BuildTree(entity, targetPath: targetPath));
+        }
+
+        public Zenranix.Modeler.Core.IProject GetProject()
+        {
+            return Element.GetProject();
         }
 
         IAttributePathContainer IAttributePathContainerView.Element

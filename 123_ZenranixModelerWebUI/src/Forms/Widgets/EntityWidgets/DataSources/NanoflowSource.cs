@@ -139,11 +139,11 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources
 				// Keeps actions with client side effects plus calls to a nanoflow with a set
 				// callee, then splits them: calls are followed, the rest are collected. A call
 				// action is followed even if it has a side effect itself, so it is never reported.
-				var (nanoflowCallActions, actionsWithSideEffect) = nanoflow.GetAllStorageObjects<ActionActivity>().Where(actionActivity => actionActivity.Action?.HasClientSideEffect == true || (actionActivity.Action is NanoflowCallAction campc && campc.DocumentCall.Callee != null)).Partition(actionActivity => actionActivity.Action is NanoflowCallAction);
+				var (nanoflowCallActions, actionsWithSideEffect) = nanoflow.GetAllStorageObjects<ActionActivity>().Where(actionActivity => actionActivity.Action?.HasClientSideEffect == true || (actionActivity.Action is NanoflowCallAction campc && campc.NanoflowCall.TargetFlow != null)).Partition(actionActivity => actionActivity.Action is NanoflowCallAction);
 				actions.AddRange(actionsWithSideEffect);
 				foreach (ActionActivity nanoflowCallActivity in nanoflowCallActions)
 				{
-					CollectActionsWithClientSideEffect((nanoflowCallActivity.Action as NanoflowCallAction).DocumentCall.Callee, visitedNanoflows, actions);
+					CollectActionsWithClientSideEffect((nanoflowCallActivity.Action as NanoflowCallAction).NanoflowCall.TargetFlow, visitedNanoflows, actions);
 				}
 			}
 			return actions;
@@ -201,6 +201,12 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources
 		IEnumerable<IPageVariableMapping> IPageDocumentCall.ParameterMappings => ParameterMappings;
 
 		ICallableDocument IPageDocumentCall.Callee => CalleeId?.Resolve(this);
+
+		/// <summary>
+		/// A data source nanoflow gets no parameter mapped implicitly to a variable other than the
+		/// default one.
+		/// </summary>
+		bool IPageDocumentCall.AllowImplicitNonDefaultMapping => false;
 
 		/// <summary>
 		/// After insertion the parameter mappings are brought in line with the callee's parameters.
