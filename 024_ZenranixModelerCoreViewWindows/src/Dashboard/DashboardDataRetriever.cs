@@ -100,7 +100,10 @@ namespace Zenranix.Modeler.Core.View.Windows.Dashboard
                 return null;
             }
 
-            var templates = GetAppTemplateProvider().GetApps(templateCategoryName);
+            // The templates of a category come with the categories.
+            var templates = GetAppTemplateProvider().GetCategoriesAsync().GetAwaiter().GetResult()
+                .Where(category => category.Name == templateCategoryName)
+                .SelectMany(category => category.AppTemplateOverviewDataSources);
             
             // ToList forces enumeration on the background thread, so lazy provider work does not
             // run later on the caller's thread.
@@ -117,7 +120,7 @@ namespace Zenranix.Modeler.Core.View.Windows.Dashboard
                 return null;
             }
 
-            var categories = GetAppTemplateProvider().GetCategories();
+            var categories = GetAppTemplateProvider().GetCategoriesAsync().GetAwaiter().GetResult();
 
             return categories == null
                 ? null

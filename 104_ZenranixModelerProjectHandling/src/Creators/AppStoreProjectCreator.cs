@@ -87,7 +87,7 @@ namespace Zenranix.Modeler.ProjectHandling.Creators
 			MxApp mxApp;
 			try
 			{
-				mxApp = ProgressUtil.Do("Connecting to Marketplace…", () => appTemplateProviderFactory.Create().GetApp(appId));
+				mxApp = ProgressUtil.Do("Connecting to Marketplace…", () => appTemplateProviderFactory.Create().GetAppAsync(appId).GetAwaiter().GetResult());
 			}
 			catch (Exception innerException)
 			{
