@@ -14,6 +14,7 @@ using Eto.Drawing;
 using Zenranix.Modeler.Core.Gui;
 using Zenranix.Modeler.Main;
 using Zenranix.Modeler.Theming;
+using Zenranix.Modeler.Core.View.ToolWindows.Nodes.ModuleNode;
 
 
 namespace Zenranix.Modeler.Core.View.ToolWindows
@@ -52,7 +53,7 @@ namespace Zenranix.Modeler.Core.View.ToolWindows
             var tree = new Tree<object>(viewModel);
             // The toolbar can be missing, in which case the select-active-document button is not
             // added.
-            tree.ToolBar?.AddButton(EtoIcons.FindTab, ShowActiveDocument, tooltip: "Select Active Document");
+            tree.ToolBar?.AddButton(EtoIcons.FindTab, ShowActiveDocument, toolTip: "Select Active Document");
 
             viewModel.Activated += OnActivated;
 
@@ -112,7 +113,7 @@ namespace Zenranix.Modeler.Core.View.ToolWindows
         {
             // ToList is taken before notifying the nodes, so activating a node cannot disturb the
             // enumeration of the node sequence.
-            nodes.OfType<ProjectExplorerNode>().ToList().ForEach(node => node.NodeActivated());
+            nodes.OfType<ProjectExplorerNode>().ToList().ForEach(node => node.ActivateNode());
         }
         #region IEditActionHandler
 

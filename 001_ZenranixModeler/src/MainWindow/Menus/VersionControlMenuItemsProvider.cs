@@ -204,7 +204,7 @@ namespace Zenranix.Modeler.MainWindow.Menus
 
 		private void ManageBranchLines()
 		{
-			branchUIDispatcher.ShowBranchManager(projectManager.Project.From());
+			branchUIDispatcher.ShowBranchManager(Option.From(projectManager.Project));
 		}
 
 		private void MergeChanges()
