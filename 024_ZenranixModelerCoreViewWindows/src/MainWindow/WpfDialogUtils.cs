@@ -42,7 +42,7 @@ namespace Zenranix.Modeler.Core.View.Windows.MainWindow
             // Prefers the modeler main form once the core is initialized; otherwise falls back to
             // the Eto application's main form.
             var reference = ModelerCore.IsInitialized && ModelerGui.Instance?.MainForm != null
-                ? ModelerGui.Instance.MainForm.Bounds.GetMiddlePoint().ToEto()
+                ? ToEto(ModelerGui.Instance.MainForm.Bounds.GetMiddlePoint())
                 : Eto.Forms.Application.Instance.MainForm.Bounds.Center;
 
             // Top-left corner so the window's centre lands on the reference point, e.g. centre
@@ -50,6 +50,9 @@ namespace Zenranix.Modeler.Core.View.Windows.MainWindow
             window.Left = reference.X - width / 2;
             window.Top = reference.Y - height / 2;
         }
+
+        // The main form's bounds are in System.Drawing values; Eto points have the same integer pixels.
+        static Eto.Drawing.Point ToEto(System.Drawing.Point point) => new Eto.Drawing.Point(point.X, point.Y);
 
         public static System.IntPtr SetOwnerWindow(this Window window)
         {
