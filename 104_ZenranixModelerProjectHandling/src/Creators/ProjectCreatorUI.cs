@@ -80,7 +80,7 @@ namespace Zenranix.Modeler.ProjectHandling.Creators
     {
       // Only app store templates are checked against the running Modeler version; a too-new one
       // stops here with a download offer and no settings dialog.
-      if (template.IsAppStoreTemplate && modelerVersionProvider.IsTooNew(template.AppZenranixVersion))
+      if (template.TemplateSource == TemplateSource.AppStore && modelerVersionProvider.IsTooNew(template.AppZenranixVersion))
       {
         ShowDownloadLatestModelerDialog(template);
         return;
