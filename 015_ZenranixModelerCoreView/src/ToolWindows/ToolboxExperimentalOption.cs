@@ -16,7 +16,7 @@ namespace Zenranix.Modeler.Core.View.ToolWindows {
 
 		public override string Name => "Toolbox";
 
-		public override ExperimentalFeature ExperimentalFeature => ExperimentalFeature.NewToolbox;
+		public override ExperimentalFeature ExperimentalFeature => ExperimentalFeature.Toolbox;
 
 		public ToolboxExperimentalOption(IModelerSettingsManager modelerSettingsManager, IAnalyticsEventManager analyticsEventManager)
 		: base(modelerSettingsManager, analyticsEventManager) { }
