@@ -88,7 +88,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
             {
                 var arrowRenderer = new ArrowRenderer();
                 arrowRenderer.SetThetaInDegrees(ARROW_DEGREES);
-                arrowRenderer.DrawArrow(graphics, parentPoint, childPoint, linePen);
+                arrowRenderer.DrawArrow(graphics, parentPoint, childPoint, linePen, linePen);
             }                       
 
             // The parent end always gets a 6x6 dot centred on the point, in both branches.

@@ -115,7 +115,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
         {
           // The lambda captures the loop variable tool; C# foreach gives each iteration its own
           // variable, so each button creates its own tool's object.
-          this.AddToolBoxButton(tool.Image, () => this.OnToolBoxButtonClicked(tool), tool.Caption).Enabled = this.editable;
+          this.AddToolBoxButton(tool.Icon, () => this.OnToolBoxButtonClicked(tool), tool.Caption).Enabled = this.editable;
         }
         this.ToolBar.AddSeparatorIfNecessary();
       }

@@ -127,7 +127,7 @@ namespace Zenranix.Modeler.Core.View.ToolWindows
 				foreach (var tool in category.Tools)
 				{
 					categoryNode.Add(new Node<IToolboxElement>(tool, tool.Caption, canCollapse: true,
-						selectable: false, image: tool.Image ?? EtoIcons.Wrench));
+						selectable: false, image: tool.Icon ?? EtoIcons.Wrench));
 				}
 
 				nodes.Add(categoryNode);
