@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Zenranix.Modeler.Common;
+using Zenranix.Modeler.Core.View.DomainModels;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Security;
 using Zenranix.Modeler.UIFramework;

@@ -174,7 +174,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
         public static bool Edit(Attr attribute, bool isNew)
         {
             // The dialog runs in a transaction, so cancelling leaves the attribute unchanged.
-            return FormSpecUtil.ShowEtoDialogInTransaction(new AttributeForm(attribute, isNew), attribute,
+            return FormSpecUtil.ShowEtoDialogInTransaction(new AttributeForm(attribute, isNew, false), attribute,
                 "edit " + Description.TypeAndName(attribute));
         }
 

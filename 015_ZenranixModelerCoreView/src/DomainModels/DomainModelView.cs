@@ -346,7 +346,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
             // right-click happened.
             extraMenuItems.Add(new ActionMenuItemModel("Add entity", () => { editor.AddEntity(new Entity(Element, Element.UniqueEntityName("Entity", false)), location); }, iconManager.GetIcon(typeof(Entity)), null));
 
-            extraMenuItems.Add(new ActionMenuItemModel("Add annotation", () => { editor.AddAnnotation(new Annotation(Element), location); }, iconManager.GetIcon(typeof(Annotation)), null));
+            extraMenuItems.Add(new ActionMenuItemModel("Add annotation", () => { editor.AddAnnotation(new Annotation(Element), location); }, iconManager.GetIcon(typeof(Annotation))));
 
             return extraMenuItems;
         }
