@@ -12,11 +12,11 @@ namespace Zenranix.Modeler.SprintrConnector
         /// </summary>
         public static readonly Sprint NO_SPRINT = new Sprint(0, string.Empty, DateTime.MinValue);
 
-        public Sprint(long id, string title, DateTime endDate) : base(id, title)
+        public Sprint(long id, string title, DateTime dueDate) : base(id, title)
         {
-            EndDate = endDate;
+            DueDate = dueDate;
         }
 
-        public DateTime EndDate { get; }
+        public DateTime DueDate { get; }
     }
 }

@@ -10,7 +10,7 @@ using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.VersionControl;
 using Zenranix.Modeler.VersionControl.Branches;
 using Zenranix.Modeler.VersionControl.Api;
-using WorkingCopyInfo = Zenranix.Modeler.ProjectHandling.Openers.WorkingCopyInfo;
+using WorkingCopyInfo = Zenranix.Modeler.VersionControl.WorkingCopyInfo;
 
 namespace Zenranix.Modeler.ProjectHandling.View.Openers
 {

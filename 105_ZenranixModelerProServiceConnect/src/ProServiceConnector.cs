@@ -2,6 +2,7 @@ using Zenranix.Modeler.ProServiceConnector.Branches;
 using Zenranix.Modeler.ProServiceConnector.Projects;
 using Zenranix.Modeler.ProServiceConnector.Stories;
 using Zenranix.Modeler.ProServiceConnector.Translator;
+using Zenranix.Modeler.RepositoryService;
 using Zenranix.Modeler.Sprintr.Api;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Logging;
@@ -112,7 +113,7 @@ namespace Zenranix.Modeler.ProServiceConnector
         public async Task<IEnumerable<IStory>> GetStoriesAsync(string projectId)
         {
             List<GetStoriesResponse.StoryResponse> stories = new();
-            IRestClient client = this.restServiceFactory.CreateClient(PRO_SERVICE_CONFIG_KEY);
+            Utility.Network.Rest.IRestClient client = this.restServiceFactory.CreateClient(PRO_SERVICE_CONFIG_KEY);
             RestRequest request = this.restServiceFactory.CreateRequest("/v1/stories");
             request.AddQueryParameter(nameof(projectId), projectId);
 

@@ -86,17 +86,6 @@ namespace Zenranix.Modeler.Utility
         /// </summary>
         public static U SelectOrDefault<T, U>(this Option<T> option, [InstantHandle] Func<T, U> select) => option.HasValue ? select(option.Value) : default;
 
-        /// <summary>
-        /// The present value, else default(T) (null for reference types).
-        /// </summary>
-        public static T SomeOrEmpty<T>(this Option<T> option) => option.ValueOrDefault();
-
-        public static void IfSome<T>(this Option<T> option, [NotNull][InstantHandle] Action<T> action) => option.Do(action);
-
-        public static U Match<T, U>(this Option<T> option, [InstantHandle] Func<T, U> some, [InstantHandle] Func<U> none) => option.Fold(some, none);
-
-        public static U IfSomeOtherwise<T, U>(this Option<T> option, [InstantHandle] Func<T, U> some, [InstantHandle] Func<U> otherwise) => option.Fold(some, otherwise);
-
         public static U Fold<T, U>(this Option<T> option, [InstantHandle] Func<T, U> some, [InstantHandle] Func<U> none) => option.HasValue ? some(option.Value) : none();
     }
 }

@@ -317,7 +317,7 @@ namespace Zenranix.Modeler.VersionControl.Status {
 
             var option = PrepareDocumentLevelState(item);
 
-            option.IfSome(state => {
+            option.Do(state => {
                 ShowDocumentStatusGrid(projectStatusGrid, state);
             });
 
@@ -535,7 +535,7 @@ namespace Zenranix.Modeler.VersionControl.Status {
         private Option<IDocumentLevelState> PrepareDocumentLevelState(ProjectStatusItem item) {
             var option = documentLevelStateSelector.GetState(item);
 
-            option.IfSome(
+            option.Do(
                 state => {
                     if (state is ContentsConflictState contentsConflictState) {
                         var summary = contentsConflictState.ConflictsSummary;

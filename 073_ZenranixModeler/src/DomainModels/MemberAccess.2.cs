@@ -74,7 +74,7 @@ namespace Zenranix.Modeler.DomainModels
 
         internal void Check(IProblems problems)
         {
-            CheckWrite().IfSome(p => problems.AddError(p).At(this));
+            CheckWrite().Do(p => problems.AddError(p).At(this));
         }
 
         /// <summary>

@@ -90,7 +90,7 @@ namespace Zenranix.Modeler.VersionControl
 
       // When the cache is absent the fallback returns false without a dialog, so the caller gets
       // no message for that case.
-      var isSuccess = _statusCacheManager.Cache.IfSomeOtherwise(revStatusCache =>
+      var isSuccess = _statusCacheManager.Cache.Fold(revStatusCache =>
       {
         if (revStatusCache.HasConflicts())
         {

@@ -8,7 +8,7 @@ namespace Zenranix.Modeler.VersionControl
     /// <summary>
     /// Reported when a reverse merge starts, with the revision range.
     /// </summary>
-    public class ReverseMergeInitiatedEvent : IApplicationEvent
+    public class ReverseMergeInitiatedEvent : IApplicationEvent, IAnalyticsEvent
     {
         private readonly Revision startRevision;
         private readonly Revision endRevision;
@@ -20,6 +20,8 @@ namespace Zenranix.Modeler.VersionControl
         }
 
         public string ApplicationEventType => "REVERSE_MERGE_INITIATED";
+
+        public string EventType => ApplicationEventType;
 
         public Dictionary<string, string> ToDictionary()
         {

@@ -32,7 +32,7 @@ namespace Zenranix.Modeler.VersionControl.Status.States
         private void AddResolvedColumn(IEtoGridConfig<ConflictsGridRow> config)
         {
             // Without a predicate every row counts as unresolved.
-            config.AddIconColumn(row => GetResolveIcon(conflictResolvedPredicate.Match(predicate => predicate(row.ID, row.Conflict), () => false)));
+            config.AddIconColumn(row => GetResolveIcon(conflictResolvedPredicate.Fold(predicate => predicate(row.ID, row.Conflict), () => false)));
         }
 
         public Option<IDocumentStatusGrid> CreateGrid(Func<DocumentStatusItem, bool> filter = null)

@@ -38,8 +38,8 @@ namespace Zenranix.Modeler.Integration.ODataServices.Publish
                     DataModel.GetRoleAnnotation(side1.Association)
                 )
             );
-            // SomeOrEmpty returns null when no second end exists, which the null check relies on.
-            var other = side2.SomeOrEmpty();
+            // ValueOrDefault returns null when no second end exists, which the null check relies on.
+            var other = side2.ValueOrDefault();
             if (other != null)
             {
                 yield return new Annotated<IEdmNavigationProperty>(

@@ -66,7 +66,7 @@ namespace Zenranix.Modeler.VersionControl.View.Status.Conflicts
 			var thisStatusItem = statusCacheManager.Cache.Value.Items.FirstOrDefault(i => i.UnitID == document.ID);
 			if  (thisStatusItem == null || thisStatusItem.Status is not (ProjectStatusKind.TreeConflicted or ProjectStatusKind.ContentsConflicted))
 			{
-				return ConflictBarState.NoEffect;
+				return ConflictBarState.None;
 			}
 
 			ConflictResolutionState resolutionState;
@@ -74,9 +74,9 @@ namespace Zenranix.Modeler.VersionControl.View.Status.Conflicts
 			// NotResolved.
 			if (!conflictResolutionManager.TryGetConflictResolutionState(document.ID, out resolutionState))
 			{
-				return ConflictBarState.Uninitialized;
+				return ConflictBarState.Conflicted;
 			}
-			return conflictResolutionManager.GetUnresolvedConflicts(document.ID).Any() ? ConflictBarState.NotResolved : ConflictBarState.Resolved;
+			return conflictResolutionManager.GetUnresolvedConflicts(document.ID).Any() ? ConflictBarState.ResolvingConflicts : ConflictBarState.AllConflictsResolved;
 		}
 
 		/// <summary>

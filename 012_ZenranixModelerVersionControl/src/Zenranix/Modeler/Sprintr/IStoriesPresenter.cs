@@ -1,6 +1,7 @@
 using System;
 using Zenranix.Modeler.SprintrConnector;
 using Zenranix.Modeler.Main;
+using Zenranix.Modeler.Core;
 
 namespace Zenranix.Modeler.Sprintr
 {
@@ -13,6 +14,8 @@ namespace Zenranix.Modeler.Sprintr
         event EventHandler<StoriesControlStateEventArgs> ControlStateChangeRequested;
         ModelerSettings ModelerSettings { get; }
         SprintrTreeModel TreeModel { get; }
+        void ExecuteInGuiThread(Action action);
+        bool IsSprintrProject(IProject project);
         void OpenDocument(Story story);
         void UpdateStatus(Story story);
         void RefreshStories();

@@ -17,6 +17,11 @@ namespace Zenranix.Modeler.Sprintr
 	public class StoriesControl : ModelerDockControl
 	{
 		private readonly IStoriesPresenter presenter;
+
+		/// <summary>
+		/// The stories tree, for the plugins that add their own columns and buttons to it.
+		/// </summary>
+		public TreeViewAdv TrvStories => this.trvStories;
 		
 		public StoriesControl()
 		{

@@ -40,6 +40,10 @@ namespace Zenranix.Modeler.Sprintr
 
 		public SprintrTreeModel TreeModel { get; }
 
+		public void ExecuteInGuiThread(Action action) => Eto.Forms.Application.Instance.Invoke(action);
+
+		public bool IsSprintrProject(IProject project) => this.onlineServicesManager.IsSprintrProject(project);
+
 		public void OpenDocument(Story story)
 		{
 			// A story with neither an ID nor a name has no linked document, so nothing opens.

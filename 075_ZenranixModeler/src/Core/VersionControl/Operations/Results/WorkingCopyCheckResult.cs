@@ -20,5 +20,10 @@ namespace Zenranix.Modeler.Core.VersionControl.Operations.Results
         public bool IsUpdateNecessary { get; }
         public LocalCommitSupport LocalCommitSupport { get; }
         public bool IsOffline { get; }
+
+        /// <summary>
+        /// The older commit workflow asks only whether a commit can be made locally, without an update first.
+        /// </summary>
+        public bool CanCommitLocally => LocalCommitSupport is LocalCommitSupport.ChoiceAvailable or LocalCommitSupport.LocalCommitOnly;
     }
 }

@@ -36,17 +36,17 @@ namespace Zenranix.Modeler.Core.View.VersionControl
 		/// <summary>
 		/// In the Hidden state the bar is not shown, and the description is empty.
 		/// </summary>
-		public bool ShowStatusBar => listener.State != ConflictBarState.Hidden;
+		public bool ShowStatusBar => listener.State != ConflictBarState.None;
 
 		/// <summary>
 		/// An unrecognised state value throws rather than showing blank text.
 		/// </summary>
 		public string StateDescription => listener.State switch
 		{
-			ConflictBarState.Hidden => "",
+			ConflictBarState.None => "",
 			ConflictBarState.Conflicted => "My version (conflicts with repository) → Merge the two versions through the Changes pane",
-			ConflictBarState.Partial => "Partially merged version → Resolve remaining conflicts",
-			ConflictBarState.Merged => "Merged version → Accept and exit to save the merged version",
+			ConflictBarState.ResolvingConflicts => "Partially merged version → Resolve remaining conflicts",
+			ConflictBarState.AllConflictsResolved => "Merged version → Accept and exit to save the merged version",
 			_ => throw new ArgumentOutOfRangeException()
 		};
 		
@@ -61,13 +61,13 @@ namespace Zenranix.Modeler.Core.View.VersionControl
 		/// </summary>
 		public Color ActiveBorderColor => listener.State switch
 		{
-			ConflictBarState.Merged => MergedBorderColor,
+			ConflictBarState.AllConflictsResolved => MergedBorderColor,
 			_ => ConflictedBorderColor
 		};
 
 		public Color ActiveBackgroundColor => listener.State switch
 		{
-			ConflictBarState.Merged => MergedColor,
+			ConflictBarState.AllConflictsResolved => MergedColor,
 			_ => ConflictedColor
 		};
 
