@@ -29,7 +29,7 @@ namespace Zenranix.Modeler.VersionControl.View
         /// guard shown here.
         /// </summary>
         public override Option<string> LabelText => "Only switch between the old and new merge algorithm in a clean state, i.e. no outstanding changes.";
-        public override ExperimentalFeature ExperimentalFeature => ExperimentalFeature.NewDifferenceMergeAlgorithm;
+        public override ExperimentalFeature ExperimentalFeature => ExperimentalFeature.NewMergeAlgorithm;
         public override string Group { get; } = "Version Control";
 
         /// <summary>

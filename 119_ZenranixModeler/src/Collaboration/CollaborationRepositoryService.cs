@@ -19,12 +19,12 @@ namespace Zenranix.Modeler.Collaboration
     internal class CollaborationRepositoryService : ICollaborationRepositoryService
     {
         private readonly IRepositoryServiceFactory repositoryServiceFactory;
-        private readonly IRepositoryServiceErrorHandler errorHandler;
+        private readonly Zenranix.Modeler.RepositoryService.IRepositoryServiceErrorHandler errorHandler;
         private readonly Utility.Logging.ILogger logger;
 
         public CollaborationRepositoryService(
             IRepositoryServiceFactory repositoryServiceFactory,
-            IRepositoryServiceErrorHandler errorHandler)
+            Zenranix.Modeler.RepositoryService.IRepositoryServiceErrorHandler errorHandler)
         {
             this.repositoryServiceFactory = repositoryServiceFactory;
             this.errorHandler = errorHandler;

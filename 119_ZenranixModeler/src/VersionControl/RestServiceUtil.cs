@@ -8,7 +8,7 @@ namespace Zenranix.Modeler.VersionControl;
 
 internal static class RestServiceUtil
 {
-	public static bool IsOk(HttpStatusCode code)
+	public static bool IsOk(this HttpStatusCode code)
 	{
 		if (code != HttpStatusCode.OK && code != HttpStatusCode.Created)
 		{
@@ -17,7 +17,7 @@ internal static class RestServiceUtil
 		return true;
 	}
 
-	public static bool IsUnavailable(IRestResponse response)
+	public static bool IsUnavailable(this IRestResponse response)
 	{
 		HttpStatusCode statusCode = response.StatusCode;
 		// The unsigned subtraction covers 500 to 504 in a single comparison, e.g. 503 gives 3 and
