@@ -62,7 +62,7 @@ namespace Zenranix.Modeler.VersionControl.MergeForm
 
 		private bool FillSvnData(SvnMergeState state, bool isSprintrProject)
 		{
-			if (state.MergeType == MergeType.Merge)
+			if (state.MergeType == MergeType.Normal)
 			{
 				var wizard = new RevMergeForm(state.Project, localCheckoutFactory, svnConnector, svnExceptionHandler, optionProvider, analyticsEventManager, branchLineManager, state.Branches, isSprintrProject);
 				var res = wizard.ShowDialog();
@@ -107,7 +107,7 @@ namespace Zenranix.Modeler.VersionControl.MergeForm
 
 		private bool FillGitData(GitMergeState state)
 		{
-			if (state.MergeType == MergeType.Merge)
+			if (state.MergeType == MergeType.Normal)
 			{
 				var wizard = new GitMergeBranchWizard(state.Branches);
 				var res = wizard.ShowDialog();
@@ -120,7 +120,7 @@ namespace Zenranix.Modeler.VersionControl.MergeForm
 				// the wizard lists the state's own Git branches, so the selection is one of them
 				state.Branch = (Api.Branches.ILocalGitBranch)res.Value.SelectedBranch;
 			}
-			else if (state.MergeType == MergeType.ReverseMerge)
+			else if (state.MergeType == MergeType.Reversed)
 			{
 				var form = new GitRevertCommitForm(versionControlForms, localCheckoutFactory, state.Project);
 				if (!DialogUtils.ShowDialog(form))
@@ -128,7 +128,7 @@ namespace Zenranix.Modeler.VersionControl.MergeForm
 					return false;
 				}
 
-				state.RevisionToRevert = form.Commit.Revision;
+				state.Revision = form.Commit.Revision;
 			}
 
 			return true;

@@ -61,12 +61,12 @@ namespace Zenranix.Modeler.VersionControl
 
         public void MergeInteractively(IProject project)
         {
-            DoMergeWithTypeInteractively(project, MergeType.MergeChanges);
+            DoMergeWithTypeInteractively(project, MergeType.Normal);
         }
 
         public void ReverseMergeInteractively(IProject project)
         {
-            DoMergeWithTypeInteractively(project, MergeType.ReverseMerge);
+            DoMergeWithTypeInteractively(project, MergeType.Reversed);
         }
 
         /// <summary>
@@ -170,9 +170,9 @@ namespace Zenranix.Modeler.VersionControl
                             ? $"revisions {svnMergeState.StartRevision} to {svnMergeState.EndRevision}"
                             : $"revision {svnMergeState.StartRevision}";
                     case GitMergeState gitMergeState:
-                        if (gitMergeState.MergeType == MergeType.ReverseMerge)
+                        if (gitMergeState.MergeType == MergeType.Reversed)
                         {
-                            return $"revision {gitMergeState.RevisionToRevert.Value}";
+                            return $"revision {gitMergeState.Revision.Value}";
                         }
                         break;
                 }
@@ -214,7 +214,7 @@ namespace Zenranix.Modeler.VersionControl
 
             analyticsEventManager.SendEvent(() => new MergeSuccessfulEvent(state.MergeType, modelConflicts, fileConflicts));
 
-            if (state.MergeType == MergeType.MergeChanges)
+            if (state.MergeType == MergeType.Normal)
             {
                 dialogs.Info($"Successfully merged {revisions} of {state.Branch.Caption.LowerCaseFirst()} to {state.ProjectDirectory}.{errorString}");
             }

@@ -36,7 +36,7 @@ namespace Zenranix.Modeler.VersionControl.ProcessRunners
 
 		private bool GitMerge(GitMergeState state, System.Action<long, long> reportProgress)
 		{
-			IMergeOperation mergeOperation = versionControlManager.GetOperation<IMergeOperation>(VersionControlSystem.Git);
+			IMergeOperation mergeOperation = versionControlManager.GetOperation<IMergeOperation>(state.Repository.VersionControlSystem);
 			// The false argument means no reintegration, which only the Svn merge uses.
 			MergeRequest request = new MergeRequest(state, false, reportProgress);
 			if (mergeOperation.Execute(request).IsError(out VersionControlError error))

@@ -38,6 +38,11 @@ namespace Zenranix.Modeler.VersionControl.View.Status.Conflicts
 			UpdateState(false);
 		}
 
+		private void UpdateState(Zenranix.Modeler.Undo.AfterCommitEventArgs args)
+		{
+			UpdateState(args.OnlyVisualChanges);
+		}
+
 		/// <summary>
 		/// The flag is never true from the parameterless overload; a true value skips recomputation
 		/// entirely.

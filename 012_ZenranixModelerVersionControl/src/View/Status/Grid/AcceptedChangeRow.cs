@@ -49,10 +49,10 @@ namespace Zenranix.Modeler.VersionControl.View.Status.Grid
     internal class AcceptedHeadChangeRow : AcceptedChangeRow
     {
         /// <summary>
-        /// Change came from head; mine is NoChange.
+        /// Change came from head; mine is None.
         /// </summary>
         public AcceptedHeadChangeRow(IDocumentObject obj, DocumentStatusKind newStatus, IEnumerable<ObjectStatusItem> objectStatusItems)
-            : base(obj, newStatus, DocumentStatusKind.NoChange, objectStatusItems)
+            : base(obj, newStatus, DocumentStatusKind.None, objectStatusItems)
         {
         }
     }
@@ -60,10 +60,10 @@ namespace Zenranix.Modeler.VersionControl.View.Status.Grid
     internal class AcceptedMineChangeRow : AcceptedChangeRow
     {
         /// <summary>
-        /// Change came from mine; head is NoChange.
+        /// Change came from mine; head is None.
         /// </summary>
         public AcceptedMineChangeRow(IDocumentObject obj, DocumentStatusKind newStatus, IEnumerable<ObjectStatusItem> objectStatusItems)
-            : base(obj, DocumentStatusKind.NoChange, newStatus, objectStatusItems)
+            : base(obj, DocumentStatusKind.None, newStatus, objectStatusItems)
         {
         }
     }
