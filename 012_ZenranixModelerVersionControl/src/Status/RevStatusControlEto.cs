@@ -808,7 +808,7 @@ namespace Zenranix.Modeler.VersionControl.Status
             // Taking a side (any action other than MarkAsResolved) needs a conflict of type
             // Applicable. Marking as resolved works for any conflict, and no action is offered
             // once the conflict is resolved.
-            if (action != ConflictResolutionAction.MarkAsResolved && !(conflictRow.Conflict is Applicable))
+            if (action != ConflictResolutionAction.MarkAsResolved && !(conflictRow.Conflict is Conflict.Applicable))
             {
                 return false;
             }
@@ -825,7 +825,7 @@ namespace Zenranix.Modeler.VersionControl.Status
             if (currentLevel is RevStatusPanelLevel.ZoomedInLevel zoomedInLevel)
             {
                 documentLevel = zoomedInLevel;
-                document = documentLevel.DocumentStatusGrid.Unit;
+                document = (IDocument)documentLevel.DocumentStatusGrid.Unit;
                 return true;
             }
             

@@ -3,6 +3,7 @@ using Zenranix.Modeler.MergeLib.ContentsAlgorithmNewStyle;
 using Zenranix.Modeler.Storage.Mpr;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.CommandLine;
+using Zenranix.Modeler.VersionControl.Diffing;
 
 namespace Zenranix.Modeler.VersionControl.Status.Conflicts;
 
@@ -21,23 +22,25 @@ internal class ConflictSummarizerFactory : IConflictSummarizerFactory
     private readonly IOptionProvider optionProvider;
     private readonly IMergeAlgorithm mergeAlgorithm;
     private readonly IConflictedUnitsRetriever conflictedUnitsRetriever;
+    private readonly IDifferencesRendererPipeline pipeline;
 
-    public ConflictSummarizerFactory(IOptionProvider optionProvider, IConflictedUnitsRetriever conflictedUnitsRetriever, IMergeAlgorithm mergeAlgorithm)
+    public ConflictSummarizerFactory(IOptionProvider optionProvider, IConflictedUnitsRetriever conflictedUnitsRetriever, IMergeAlgorithm mergeAlgorithm, IDifferencesRendererPipeline pipeline)
     {
         this.optionProvider = optionProvider;
         this.conflictedUnitsRetriever = conflictedUnitsRetriever;
         this.mergeAlgorithm = mergeAlgorithm;
+        this.pipeline = pipeline;
     }
 
     public IConflictsSummarizer Create()
     {
         // The new-style summarizer is chosen only when the command-line option is present;
-        // otherwise the classic summarizer is used, and it never gets the merge algorithm.
+        // otherwise the classic summarizer is used.
         if (optionProvider.Options.IsOptionSpecified<ShowNewStyleDifferencesOption>())
         {
-            return new NewStyleConflictsSummarizer(mergeAlgorithm, conflictedUnitsRetriever);
+            return new NewStyleConflictsSummarizer(mergeAlgorithm, conflictedUnitsRetriever, pipeline);
         }
 
-        return new ConflictsSummarizer(conflictedUnitsRetriever);
+        return new ConflictsSummarizer(mergeAlgorithm, conflictedUnitsRetriever, pipeline);
     }
 }
