@@ -18,7 +18,7 @@ namespace Zenranix.Modeler.VersionControl.Status.Conflicts
     /// Builds the conflict summary for one conflicted unit by merging its base, head and mine
     /// contents, then rendering both the conflicts and each side's accepted changes as rows.
     /// </summary>
-    internal class ConflictsSummarizer
+    internal class ConflictsSummarizer : IConflictsSummarizer
     {
         private readonly IMergeAlgorithm mergeAlgorithm;
         private readonly IConflictedUnitsRetriever conflictedUnitsRetriever;

@@ -73,12 +73,12 @@ namespace Zenranix.Modeler.VersionControl.Git
 
             // Exactly one of the merge or revert steps is added, depending on MergeType. Any other
             // type adds neither, and the later steps still run.
-            if (state.MergeType == MergeType.GetRevision)
+            if (state.MergeType == MergeType.Normal)
             {
                 AddGitMergeStep(process, gitMergeState);
             }
 
-            if (state.MergeType == MergeType.RevertRevision)
+            if (state.MergeType == MergeType.Reversed)
             {
                 AddReverseGitMergeStep(process, gitMergeState);
             }
@@ -120,7 +120,7 @@ namespace Zenranix.Modeler.VersionControl.Git
 
         private bool GitMerge(GitMergeState state, [NotNull] System.Action<long, long> reportProgress)
         {
-            if (versionControlManager.GetOperation<IMergeOperation>(VersionControlSystem.Git)
+            if (versionControlManager.GetOperation<IMergeOperation>(state.Repository.VersionControlSystem)
                                      .Execute(new MergeRequest(state, false, reportProgress))
                                      .IsError(out var mergeError)
             )
@@ -147,12 +147,12 @@ namespace Zenranix.Modeler.VersionControl.Git
         {
             // A revert needs a target commit, so a state without one is a programming error rather
             // than a user-facing failure.
-            if (!state.RevisionToRevert.TryGetValue(out var commitHash))
+            if (!state.Revision.TryGetValue(out var commitHash))
             {
                 throw new System.ArgumentException("Revision should have a value.");
             }
 
-            var revertResult = versionControlManager.GetOperation<IRevertCommitOperation>(VersionControlSystem.Git)
+            var revertResult = versionControlManager.GetOperation<IRevertCommitOperation>(state.Repository.VersionControlSystem)
                                                     .Execute(new RevertCommitRequest(state.ProjectDirectory, commitHash));
             if(revertResult.IsError(out var revertError))
             {
@@ -165,7 +165,7 @@ namespace Zenranix.Modeler.VersionControl.Git
             if (revertResult.OkValue == CommitRevertResult.Conflicted)
             {
                 state.SetIsProjectFileConflicted(true);
-                var fileConflictInfoResult = versionControlManager.GetOperation<IGetFileConflictInfoOperation>(VersionControlSystem.Git)
+                var fileConflictInfoResult = versionControlManager.GetOperation<IGetFileConflictInfoOperation>(state.Repository.VersionControlSystem)
                                                                   .Execute(state.ProjectFilePath);
                 if (fileConflictInfoResult.Successful)
                 {
