@@ -38,6 +38,11 @@ namespace Zenranix.Modeler.VersionControl.View.Status.Conflicts
 			UpdateState(false);
 		}
 
+		private void UpdateState(Zenranix.Modeler.Undo.AfterCommitEventArgs args)
+		{
+			UpdateState(args.OnlyVisualChanges);
+		}
+
 		/// <summary>
 		/// The flag is never true from the parameterless overload; a true value skips recomputation
 		/// entirely.
@@ -66,7 +71,7 @@ namespace Zenranix.Modeler.VersionControl.View.Status.Conflicts
 			var thisStatusItem = statusCacheManager.Cache.Value.Items.FirstOrDefault(i => i.UnitID == document.ID);
 			if  (thisStatusItem == null || thisStatusItem.Status is not (ProjectStatusKind.TreeConflicted or ProjectStatusKind.ContentsConflicted))
 			{
-				return ConflictBarState.NoEffect;
+				return ConflictBarState.None;
 			}
 
 			ConflictResolutionState resolutionState;
@@ -74,9 +79,9 @@ namespace Zenranix.Modeler.VersionControl.View.Status.Conflicts
 			// NotResolved.
 			if (!conflictResolutionManager.TryGetConflictResolutionState(document.ID, out resolutionState))
 			{
-				return ConflictBarState.Uninitialized;
+				return ConflictBarState.Conflicted;
 			}
-			return conflictResolutionManager.GetUnresolvedConflicts(document.ID).Any() ? ConflictBarState.NotResolved : ConflictBarState.Resolved;
+			return conflictResolutionManager.GetUnresolvedConflicts(document.ID).Any() ? ConflictBarState.ResolvingConflicts : ConflictBarState.AllConflictsResolved;
 		}
 
 		/// <summary>
