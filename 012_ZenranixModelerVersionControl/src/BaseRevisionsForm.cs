@@ -279,7 +279,7 @@ namespace Zenranix.Modeler.VersionControl
 
         private static void InitStoriesGrid(Controls.Grids.IEtoGridConfig<RelatedStory> config)
         {
-            config.ReadOnlyCellMarkMode = Controls.Grids.ReadOnlyCellMarkMode.None;
+            config.ReadOnlyCellMarkMode = Controls.Grids.ReadOnlyCellMarkMode.Never;
 
             config.AddNumberColumn("ID", 50, story => story.ID).FixedWidth();
             config.AddTextColumn("Title", 10, story => story.Title);

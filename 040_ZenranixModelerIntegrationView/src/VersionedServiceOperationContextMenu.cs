@@ -40,7 +40,7 @@ namespace Zenranix.Modeler.Integration.View
 			// If the microflow is already published, the user must confirm publishing it again;
 			// declining returns before any document is chosen.
 			if (FindOperations(microflow).Any())
-				if (Zenranix.Modeler.UIFramework.Dialogs.AskQuestion(string.Format("{0} is already published as {1}. Do you wish to publish it as a different {2} as well?", Description.TypeAndName(microflow), AnOperationTypeDescription, OperationTypeDescription))) { }
+				if (Zenranix.Modeler.Utility.Dialogs.AskQuestion(string.Format("{0} is already published as {1}. Do you wish to publish it as a different {2} as well?", Description.TypeAndName(microflow), AnOperationTypeDescription, OperationTypeDescription))) { }
 				else return;
 
 			// Starting with no current selection and force false lets the user cancel; the service

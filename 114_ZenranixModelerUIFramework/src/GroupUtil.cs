@@ -376,6 +376,14 @@ namespace Zenranix.Modeler.UIFramework {
 		}
 
 		/// <summary>
+		/// Adds a label as above. The Eto label holds plain text only, so a text marked as rich text
+		/// (its callers pass text that is already decoded to plain text) is shown as it is.
+		/// </summary>
+		public static LabelSpec AddLabel(this IGroup grp, string text, int topPadding, bool richText) {
+			return grp.AddLabel(text, topPadding);
+		}
+
+		/// <summary>
 		/// Adds a <see href="https://i-msdn.sec.s-msft.com/dynimg/IC144248.PNG">NumericUpDown</see> field to the UI.
 		/// </summary>
 		/// <param name="grp">The group to which the control will be added.</param>

@@ -130,13 +130,13 @@ public class TreeSpec<TElement, TItemViewModel> : FluentPropertySpec<TElement, T
         return this;
     }
 
-    public TreeSpec<TElement, TItemViewModel> AlternateRootNodeBackgroundColor(bool value)
+    public TreeSpec<TElement, TItemViewModel> AlternateRootNodeBackgroundColor(bool value = true)
     {
         alternateRootNodeBackgroundColor = value;
         return this;
     }
 
-    public TreeSpec<TElement, TItemViewModel> ReduceFirstLevelIndentation(bool value)
+    public TreeSpec<TElement, TItemViewModel> ReduceFirstLevelIndentation(bool value = true)
     {
         reduceFirstLevelIndentation = value;
         return this;
@@ -194,7 +194,7 @@ public class TreeSpec<TElement, TItemViewModel> : FluentPropertySpec<TElement, T
         return this;
     }
 
-    public TreeSpec<TElement, TItemViewModel> PreloadLazyNodes(bool preload)
+    public TreeSpec<TElement, TItemViewModel> PreloadLazyNodes(bool preload = true)
     {
         preloadLazyNodes = preload;
         return this;

@@ -159,7 +159,7 @@ namespace Zenranix.Modeler.VersionControl.View
                 {
                     // A failed save is reported but does not undo the settings already assigned
                     // above.
-                    Dialogs.Error(error.ErrorMessage, error.ErrorDetails);
+                    Zenranix.Modeler.Utility.Dialogs.Error(error.ErrorMessage, error.ErrorDetails);
                 }
             }
         }

@@ -44,7 +44,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
         {
             if (!attribute.Capabilities.CanDeleteFromModel)
             {
-                Zenranix.Modeler.UIFramework.Dialogs.Info(Zenranix.Modeler.Common.ProblemDescriptions.CE9432__ATTRIBUTE_CANNOT_BE_REMOVED(attribute.Name).Message);
+                Zenranix.Modeler.Utility.Dialogs.Info(Zenranix.Modeler.Common.ProblemDescriptions.CE9432__ATTRIBUTE_CANNOT_BE_REMOVED(attribute.Name).Message);
                 return;
             }
 

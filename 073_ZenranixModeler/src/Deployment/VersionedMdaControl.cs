@@ -3,7 +3,6 @@ using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Core.VersionControl;
 using Zenranix.Modeler.OnlineServices;
 using Zenranix.Modeler.UIFramework;
-using Zenranix.Modeler.UIFramework.Dialogs;
 using Zenranix.Modeler.UserManagement;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.VersionControl;

@@ -83,6 +83,8 @@ namespace Zenranix.Modeler.UIFramework.GeneralSelector
 
         public override string Title { get; }
 
+        private static IEnumerable<ITreeColumn> ColumnProperties => new[] { new IconsAndLabelTreeColumn() };
+
         public override void CollectControls(IGroup grp, IUIFrameworkForm form)
         {
             uiFrameworkForm = form;
@@ -114,18 +116,16 @@ namespace Zenranix.Modeler.UIFramework.GeneralSelector
         {
             if (allowNone)
             {
-                yield return Button
-                    .OtherStyled("Button_None", "None")
-                    .OnClick(OnNoneClicked);
+                yield return new ButtonSpec("None", OnNoneClicked)
+                    .AutomationId("Button_None");
             }
 
             // Edit appears only when canOpenDocument was given and accepts the current selection.
             // That selection is null when nothing valid is selected.
             if (canOpenDocument.SelectOrDefault(f => f(SelectedElement.ValueOrDefault())))
             {
-                yield return Button
-                    .OtherStyled("Button_Edit", "Edit...")
-                    .OnClick(() => openDocument.Do(f => f(SelectedElement.ValueOrDefault())));
+                yield return new ButtonSpec("Edit...", () => openDocument.Do(f => f(SelectedElement.ValueOrDefault())))
+                    .AutomationId("Button_Edit");
             }
 
             var selectedElement = SelectedElement;
@@ -133,9 +133,8 @@ namespace Zenranix.Modeler.UIFramework.GeneralSelector
             // valid selection that the predicate accepts, so an empty selection hides the button.
             if (createElement != null && (canCreateElement == null || selectedElement.SelectOrDefault(canCreateElement)))
             {
-                yield return Button
-                    .OtherStyled("Button_New", getNewButtonCaption != null ? getNewButtonCaption(selectedElement.ValueOrDefault()) : "New...")
-                    .OnClick(() => OnNewClicked());
+                yield return new ButtonSpec(getNewButtonCaption != null ? getNewButtonCaption(selectedElement.ValueOrDefault()) : "New...", () => OnNewClicked())
+                    .AutomationId("Button_New");
             }
         }
 

@@ -1,3 +1,4 @@
+using Zenranix.Modeler.Utility;
 using System.Collections.Generic;
 
 namespace Zenranix.Modeler.UIFramework.Test

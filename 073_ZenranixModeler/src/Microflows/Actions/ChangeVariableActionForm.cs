@@ -60,7 +60,7 @@ namespace Zenranix.Modeler.Microflows.Actions
         {
             if (this.cmbInput.SelectedItem == null)
             {
-                UIFramework.Dialogs.Error("Please select a variable first.");
+                Zenranix.Modeler.Utility.Dialogs.Error("Please select a variable first.");
                 return;
             }
 
@@ -80,7 +80,7 @@ namespace Zenranix.Modeler.Microflows.Actions
         {
             if (this.cmbInput.SelectedItem == null)
             {
-                UIFramework.Dialogs.Error("Please select a variable first.");
+                Zenranix.Modeler.Utility.Dialogs.Error("Please select a variable first.");
                 return;
             }
 
