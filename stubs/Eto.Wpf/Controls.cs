@@ -81,6 +81,11 @@ namespace Eto.Wpf.Forms.Controls
         public virtual global::Eto.Drawing.Font Font { get; set; }
         public virtual global::System.Boolean UseMnemonic { get; set; }
         public virtual global::System.Boolean AlwaysShowMnemonic { get; set; }
+        private System.Windows.Controls.Label labelPart;
+        private System.Windows.Controls.Image imagePart;
+        // the WPF parts of the button's content (its text and its image), made when first asked for
+        public System.Windows.Controls.Label LabelPart => labelPart ??= new System.Windows.Controls.Label();
+        public System.Windows.Controls.Image ImagePart => imagePart ??= new System.Windows.Controls.Image();
     }
 }
 

@@ -2,8 +2,6 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
-using Zenranix.Modeler.Utility.Commands;
-using Zenranix.Modeler.Utility.Forms.Commands;
 
 namespace Zenranix.Modeler.Utility.Forms {
 	/// <summary>

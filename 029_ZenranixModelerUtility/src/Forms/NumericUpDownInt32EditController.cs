@@ -1,6 +1,4 @@
 using System;
-using Zenranix.Modeler.Utility.Commands;
-using Zenranix.Modeler.Utility.Forms.Commands;
 
 namespace Zenranix.Modeler.Utility.Forms {
 	/// <summary>

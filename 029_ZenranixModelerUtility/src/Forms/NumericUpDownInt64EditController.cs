@@ -1,5 +1,3 @@
-using Zenranix.Modeler.Utility.Commands;
-using Zenranix.Modeler.Utility.Forms.Commands;
 using System;
 
 namespace Zenranix.Modeler.Utility.Forms {

@@ -1,6 +1,7 @@
 using Zenranix.Common.Util;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Projects.Conversions;
+using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.Microflows.Conversions
