@@ -615,12 +615,12 @@ namespace Zenranix.Modeler.Controls.Demo
             var toolBar = new Controls.ToolBar.ToolBar();
 
             var buttonCommand = new Command((_, _) => dialogs.Info(Localizations.NotI18n("Toolbar button clicked.")));
-            toolBarViewModel.ToolBarViewModel.ButtonViewModel = toolBar.AddButton(EtoIcons.Action, buttonCommand, tooltip: Localizations.NotI18n("Search field tooltip"));
+            toolBarViewModel.ToolBarViewModel.ButtonViewModel = toolBar.AddButton(EtoIcons.Action, buttonCommand, toolTip: Localizations.NotI18n("Search field tooltip"));
 
             toolBarViewModel.ToolBarViewModel.SearchBoxViewModel = toolBar.AddSearchBox(Localizations.NotI18n("Enter to search"), ToolBarItemAlignment.Left, ThrottlingTimeout.Default).WithAutomationId("DemoSearchBox");
             // The handler is attached after MenuViewModel is assigned, and Dispose removes it from
             // the same instance.
-            toolBarViewModel.ToolBarViewModel.MenuViewModel = toolBar.AddMenu(toolBarViewModel.ToolBarViewModel.MenuItems, EtoIcons.ThreeDotsMenu, tooltip: Localizations.NotI18n("SearchBox Menu"));
+            toolBarViewModel.ToolBarViewModel.MenuViewModel = toolBar.AddMenu(toolBarViewModel.ToolBarViewModel.MenuItems, EtoIcons.ThreeDotsMenu, toolTip: Localizations.NotI18n("SearchBox Menu"));
             toolBarViewModel.ToolBarViewModel.MenuViewModel.PropertyChanged += OnMenuViewModelPropertyChanged;
 
             // Called once after building so the menu button's initial visibility matches the view
@@ -1003,7 +1003,7 @@ namespace Zenranix.Modeler.Controls.Demo
                 // The dialog is shown modal to the application's main form and accepts only PNG
                 // files.
                 var (icon, text) = fileDialog.ShowDialog(Application.Instance.MainForm) == DialogResult.Ok
-                    ? (new Icon(fileDialog.FileName), System.IO.Path.GetFileName(fileDialog.FileName))
+                    ? (new Eto.Drawing.Icon(fileDialog.FileName), System.IO.Path.GetFileName(fileDialog.FileName))
                     : (null, "Select image");
 
                 return (icon, text);
