@@ -17,8 +17,8 @@ namespace Zenranix.Modeler.Utility.Forms
         /// <summary>
         /// Created once and shared by all instances.
         /// </summary>
-        private static readonly Icon errorProviderIcon = Icon.FromHandle(Resources.Error.GetHicon());
-        private static readonly Icon warningProviderIcon = Icon.FromHandle(Resources.Warning.GetHicon());
+        private static readonly Icon errorProviderIcon = Icon.FromHandle(Properties.Resources.Error.GetHicon());
+        private static readonly Icon warningProviderIcon = Icon.FromHandle(Properties.Resources.Warning.GetHicon());
         private  IFormsControlSpec formObject;
         private RootGroup currentForm;
         private ControlValidations currentValidations;
@@ -64,7 +64,7 @@ namespace Zenranix.Modeler.Utility.Forms
 
         public void Init(IFormsControlSpec formObj)
         {
-            Validate.ArgumentNotNull(formObj, "formObj");
+            Zenranix.Modeler.Utility.Validate.ArgumentNotNull(formObj, "formObj");
 
             formObject = formObj;
             showValidations = formObj.AlwaysShowValidationIcons;

@@ -6,7 +6,7 @@ namespace Zenranix.Modeler.Utility.NotificationWindows {
   /// The images are loaded from resources once, when this class is first used.
   /// </summary>
   public static class NotificationIcons {
-    public static readonly Image Failure = Resources.NotificationFailure;
-    public static readonly Image Success = Resources.NotificationSuccess;
+    public static readonly Image Failure = Properties.Resources.NotificationFailure;
+    public static readonly Image Success = Properties.Resources.NotificationSuccess;
   }
 }
