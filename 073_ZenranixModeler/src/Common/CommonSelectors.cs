@@ -79,7 +79,7 @@ namespace Zenranix.Modeler.Common
 
 		public static SelectorResult<AttributePath> SelectAttribute(IOldAttributePathContextProvider contextProvider, AttributePath targetPath)
 		{
-			Result<Node> attributeNodeResult = contextProvider.GetAttributePathsNode(targetPath);
+			var attributeNodeResult = contextProvider.GetAttributePathsNode(targetPath);
 			if (!attributeNodeResult.Successful)
 			{
 				Dialogs.Error(attributeNodeResult.ErrorMessage);

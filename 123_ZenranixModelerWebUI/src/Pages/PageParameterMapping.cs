@@ -148,7 +148,7 @@ namespace Zenranix.Modeler.WebUI.Pages
         {
             // The parameter usage is reported even when no argument is set; the expression's
             // usages are added only when Argument is present.
-            addUsage(this, ParameterId, "Parameter", mayCreateFromThis: true);
+            addUsage(this, ParameterId, "Parameter");
             if (Argument != null)
             {
                 Argument.CollectUsages(addUsage, this, "Argument");

@@ -103,7 +103,7 @@ public sealed class SnippetParameter : DocumentObject<Snippet>, ICheckable, IFor
     string INamedElement.GetNamePrefix()
     {
         // Hyphens in the type description become spaces before camel-casing.
-        return Description.Type(this, includeParent: true).Replace("-", " ").CamelCase();
+        return Description.Type(this).Replace("-", " ").CamelCase();
     }
 
     /// <summary>

@@ -4,7 +4,7 @@ namespace Zenranix.Modeler.DomainModels.Paths
 	using Zenranix.Modeler.Utility;
 	using Utility.Trees;
 	using Zenranix.Modeler.Controls.Tree;
-	using Node = Zenranix.Modeler.Utility.Trees.Node;
+	using Node = Zenranix.Modeler.Controls.Tree.Node;
 
 	/// <summary>
 	/// Interface IOldAttributePathContextProvider

@@ -143,14 +143,12 @@ namespace Zenranix.Modeler.WebUI.Forms.Common
 		public static Zenranix.ModelSDK.Client.SupportedPlatform GetPlatform(this IDocumentObject documentObject)
 		{
 			// Pages and page templates follow their layout and fall back to Web when no layout is
-			// set. A layout is Web only when its content is WebLayoutContent; any other content
-			// counts as Native.
+			// set.
 			return documentObject.GetDocument() switch
 			{
 				Page page => page.LayoutCall.Layout?.GetPlatform() ?? Zenranix.ModelSDK.Client.SupportedPlatform.Web,
-				Layout layout => layout.Content is WebLayoutContent
-					? Zenranix.ModelSDK.Client.SupportedPlatform.Web
-					: Zenranix.ModelSDK.Client.SupportedPlatform.Native,
+				// The layouts built have no native kind (LayoutType holds web layouts only).
+				Layout _ => Zenranix.ModelSDK.Client.SupportedPlatform.Web,
                 PageTemplate pageTemplate => pageTemplate.LayoutCall.Layout?.GetPlatform() ?? Zenranix.ModelSDK.Client.SupportedPlatform.Web,
                 BuildingBlock buildingBlock => buildingBlock.Platform == Pages.SnippetType.Native
 					? Zenranix.ModelSDK.Client.SupportedPlatform.Native : Zenranix.ModelSDK.Client.SupportedPlatform.Web,
@@ -194,6 +192,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Common
 				formBase
 					?.GetAllStorageObjects<SnippetCall>()
 					.Select(sc => sc.Snippet)
+					.OfType<Pages.IHasLocalVariables>()
 					.SelectMany(hlv => hlv.Variables)
 					.Where(s => s.Type.IsEnumeration)
 					.Distinct()

@@ -1,11 +1,15 @@
 using System.Collections.Generic;
 using System.Linq;
 using Zenranix.Common;
+using Zenranix.Modeler.CallableDocument;
 using Zenranix.Modeler.Common;
+using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.WebUI.Forms.Actions;
 using Zenranix.Modeler.WebUI.Pages;
+using DIContainer = Zenranix.Modeler.Utility.DIContainer;
 
 namespace Zenranix.Modeler.WebUI.Forms.Documents.Snippets
 {
@@ -13,7 +17,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Documents.Snippets
     /// The call of a snippet where it is placed: the snippet and the values of its parameters.
     /// </summary>
     [ModelClass("Forms", "SnippetCall", SdkName = "Pages$SnippetCall")]
-    public sealed class SnippetCall : DocumentObject<IDocumentObject>, IHasUsages
+    public sealed class SnippetCall : DocumentObject<IDocumentObject>, IHasUsages, IPageDocumentCall<Snippet, SnippetParameter, SnippetParameterMapping>
     {
         private readonly UndoAware<SnippetIdentifier> _snippetId;
         private readonly UndoAwareList<SnippetParameterMapping> parameterMappings;
@@ -48,6 +52,40 @@ namespace Zenranix.Modeler.WebUI.Forms.Documents.Snippets
             ListUtil.RemoveAll(parameterMappings, mapping => !names.Contains(mapping.ParameterId.Name));
             foreach (var parameter in parameters.Where(p => parameterMappings.All(mapping => mapping.ParameterId.Name != p.Name)))
                 parameterMappings.Add(new SnippetParameterMapping(this, new SnippetParameterIdentifier(SnippetId, parameter.Name)));
+        }
+
+        public IIdentifier<Snippet> CalleeId => SnippetId;
+
+        public IDocumentType AllowedCalleeType => DIContainer.ServiceLocator.ObsoleteResolve<DocumentTypeRegistry>().Get<Snippet>();
+
+        IPageVariableMapping IPageDocumentCall.CreateMapping(IIdentifier parameterId)
+        {
+            return new SnippetParameterMapping(this, parameterId);
+        }
+
+        void IPageDocumentCall.AddMapping(IPageVariableMapping mapping)
+        {
+            parameterMappings.Add((SnippetParameterMapping)mapping);
+        }
+
+        void IPageDocumentCall.RemoveMapping(IPageVariableMapping mapping)
+        {
+            parameterMappings.Remove((SnippetParameterMapping)mapping);
+        }
+
+        IEnumerable<IPageVariableMapping> IPageDocumentCall.ParameterMappings => parameterMappings;
+
+        ICallableDocument IPageDocumentCall.Callee => Snippet;
+
+        bool IPageDocumentCall.AllowImplicitNonDefaultMapping => false;
+
+        /// <summary>
+        /// After insertion the parameter mappings are brought in line with the snippet's
+        /// parameters.
+        /// </summary>
+        void IPostInsert.OnPostInsert()
+        {
+            ParameterResolutionUtil.OnPostInsert<SnippetParameter, Snippet, SnippetParameterMapping>(this);
         }
 
         public void Check(IProblems problems)

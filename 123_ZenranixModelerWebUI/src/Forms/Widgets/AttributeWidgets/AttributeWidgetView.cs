@@ -31,15 +31,15 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets
             base.RegisterTasks(registry, tabbedEditor, location);
 
             // Attribute tasks get their own category, registered after the base tasks.
-            registry.RegisterCategory(ATTRIBUTE_CATEGORY);
-            ((IHasContext)Element).RegisterGotoAttributeMenuItem("Go to attribute", ATTRIBUTE_CATEGORY, Element.AttributePath, registry);
+            registry.RegisterCategory(ATTRIBUTE_CATEGORY, 20f);
+            AttributePathUtil.RegisterGotoAttributeMenuItem((IHasContext)Element, "Go to attribute", ATTRIBUTE_CATEGORY, Element.AttributePath, registry);
             registry.RegisterAction("Select attribute...", SelectAttribute, ATTRIBUTE_CATEGORY, null, null, Keys.None, false);
         }
 
         private void SelectAttribute()
         {
             // A cancelled selection yields no value and leaves the path unchanged.
-            var attributeOption = this.SelectAttribute(Element.AttributePath);
+            var attributeOption = CommonSelectors.SelectAttribute(this, Element.AttributePath);
             if (attributeOption.HasValue)
                 UndoManager.PropDo(this, "attribute path", () => Element.AttributePath = attributeOption.Value);
         }
@@ -83,7 +83,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets
             if (entity == null)
                 return Result.Failure<Node>(reason);
             // The tree is built from the enclosing entity with the current path marked as target.
-            return Result.Success(Element.GetAttributePathConfig().BuildTree(entity, targetPath: targetPath));
+            return Result.Success(Element.GetAttributePathConfig().BuildTree(entity, true, targetPath));
         }
 
         public Zenranix.Modeler.Core.IProject GetProject()

@@ -22,7 +22,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.Buttons.LinkButtons
                 .Get(() => Element.LinkType)
                 .Set(v => Element.LinkType = v)
                 .DefaultValue(LinkButton.DEFAULT_LINK_TYPE);
-            captionForm.CollectControls(View, group, "Address");
+            captionForm.CollectControls((LinkButtonView)View, group, "Address");
             base.CollectGeneralControls(group);
         }
 

@@ -84,7 +84,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources
 		/// Return type follows the container: a list container expects List(Entity), otherwise
 		/// Object(Entity); with no resolvable entity it is Unknown.
 		/// </summary>
-		public FlowSettingsConfig FlowSettingsConfig => new FlowSettingsConfig("Data source microflow") { ReturnType = Entity.Apply(e => Container.DataSourceIsList ? DataType.List(Entity) : DataType.Object(Entity), DataType.Unknown), RequiredMessage = "No microflow configured for the data source of this " + Container.Type(descriptive: true) + ". Select a microflow or change the data source." };
+		public FlowSettingsConfig FlowSettingsConfig => new FlowSettingsConfig("Data source microflow") { ReturnType = Entity.Apply(e => Container.DataSourceIsList ? DataType.List(Entity) : DataType.Object(Entity), DataType.Unknown), RequiredMessage = "No microflow configured for the data source of this " + Container.Type(true) + ". Select a microflow or change the data source." };
 
 		private IEntity Entity => EntityId.Resolve(this);
 
@@ -149,7 +149,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources
 			foreach (Zenranix.Modeler.Microflows.Actions.MicroflowAction action in microflow.GetCalledMicroflows().Cast<Microflow>().SelectMany(sourceMicroflow => sourceMicroflow.GetAll<ActionActivity>().Where(activity => activity.Action != null).Select(actionActivity => actionActivity.Action).Where(action => action.HasClientSideEffect)))
 			{
 				problems.AddWarning(
-					ProblemDescriptions.CW0040__ACTION_ACTIVITY_HAS_SIDE_EFFECT(Container.TypeAndName(descriptiveType: true, descriptiveName: true)))
+					ProblemDescriptions.CW0040__ACTION_ACTIVITY_HAS_SIDE_EFFECT(Container.TypeAndName(true)))
 					.At(action)
 					.At(this);
 			}

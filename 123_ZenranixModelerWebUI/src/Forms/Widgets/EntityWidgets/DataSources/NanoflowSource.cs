@@ -115,7 +115,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources
 
 				problems.AddWarning(
 						ProblemDescriptions.CE0555__USING_NANOFLOW_CONTAINING_ACTION_ACTIVITY_WITH_SIDE_EFFECT_AS_DATA_SOURCE(description,
-							this.Container.TypeAndName(descriptiveType: true, descriptiveName: true)))
+							this.Container.TypeAndName(true)))
 					.At(actionActivity)
 					.At(this);
 			}
@@ -158,7 +158,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources
 			return LocalizableString.Empty;
 		}
 		
-		private FlowSettingsConfig DataSourceFlowConfig => new FlowSettingsConfig("Data source nanoflow") { ReturnType = Entity.Apply(e => this.Container.DataSourceIsList ? DataType.List(Entity) : DataType.Object(Entity), DataType.Unknown), RequiredMessage = "No nanoflow configured for the data source of this " + this.Container.Type(descriptive: true) + ". Select a nanoflow or change the data source." };
+		private FlowSettingsConfig DataSourceFlowConfig => new FlowSettingsConfig("Data source nanoflow") { ReturnType = Entity.Apply(e => this.Container.DataSourceIsList ? DataType.List(Entity) : DataType.Object(Entity), DataType.Unknown), RequiredMessage = "No nanoflow configured for the data source of this " + this.Container.Type(true) + ". Select a nanoflow or change the data source." };
 		
 		public override object GetConnectorObject() => null;
 
