@@ -133,6 +133,13 @@ namespace Zenranix.Modeler.WebUI.Forms.ControlBars
         private readonly UndoAware<ImageIdentifier> _oldImageId;
         private readonly UndoAware<ButtonStyle> _buttonStyle;
 
+        /// <summary>
+        /// The condition settings of models saved before conditional visibility settings; read
+        /// once by the conversion that turns them into ConditionalVisibilitySettings.
+        /// </summary>
+        [ModelProperty("ConditionSettings", RetentionType.StoreInDatabase)]
+        public OldConditionSettings OldConditionSettings { get; set; }
+
         protected ControlBarButton(IControlBar container) : this(container, "", "", false)
         {
         }

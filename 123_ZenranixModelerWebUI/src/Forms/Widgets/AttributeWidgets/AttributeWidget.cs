@@ -26,6 +26,13 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets
             _attributePath = new UndoAware<AttributePath>(this, null);
         }
 
+        /// <summary>
+        /// The condition settings of models saved before conditional editability settings; read
+        /// once by the conversion that turns them into ConditionalEditabilitySettings.
+        /// </summary>
+        [ModelProperty("ConditionSettings", RetentionType.StoreInDatabase)]
+        public ConditionSettings.OldConditionSettings OldConditionSettings { get; set; }
+
         #region AttributePath
 
         [ModelProperty("AttributePath", RetentionType.Model)]

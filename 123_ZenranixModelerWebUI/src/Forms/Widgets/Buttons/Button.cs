@@ -58,6 +58,13 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.Buttons
             TooltipText = new Text(this);
         }
 
+        /// <summary>
+        /// The condition settings of models saved before conditional visibility settings; read
+        /// once by the conversion that turns them into ConditionalVisibilitySettings.
+        /// </summary>
+        [ModelProperty("ConditionSettings", RetentionType.StoreInDatabase)]
+        public ConditionSettings.OldConditionSettings OldConditionSettings { get; set; }
+
         [ModelProperty("CaptionTemplate", RetentionType.Owned, SdkName = "caption", IsPublic = true)]
         public ClientTemplate Caption
         {

@@ -32,6 +32,13 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.Conversion
         #endregion
 
         /// <summary>
+        /// The condition settings of models saved before conditional visibility settings; read
+        /// once by the conversion that turns them into ConditionalVisibilitySettings.
+        /// </summary>
+        [ModelProperty("ConditionSettings", RetentionType.Form)]
+        public OldConditionSettings OldConditionSettings { get; set; }
+
+        /// <summary>
         /// Write-only, so the value is never read back. Always replaces
         /// ConditionalVisibilitySettings with new settings owned by this trigger that ignore
         /// security; any other value leaves the current settings as they are.

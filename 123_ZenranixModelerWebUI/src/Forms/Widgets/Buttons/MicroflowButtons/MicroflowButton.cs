@@ -10,6 +10,7 @@ using Zenranix.Modeler.Utility.Collections;
 using Zenranix.Modeler.WebUI.Forms.Common;
 using Zenranix.Modeler.WebUI.Forms.Documents.Pages;
 using Zenranix.Modeler.WebUI.Forms.Elements;
+using Zenranix.Modeler.WebUI.Forms.Exporter;
 using Zenranix.Modeler.WebUI.Forms.MicroflowSettingss;
 using Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets.TextBoxes;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets;
@@ -112,9 +113,9 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.Buttons.MicroflowButtons
 			return "mxui.widget.MicroflowButton";
 		}
 
-		protected override void WriteWidgetProperties(JsonWriter writer, string languageCode) {
-			base.WriteWidgetProperties(writer, languageCode);
-			OnClickMicroflowSettings.WritePropertiesObject(writer, languageCode, "microflow");
+		protected override void WriteWidgetProperties(JsonWriter writer, IExportContext context) {
+			base.WriteWidgetProperties(writer, context);
+			OnClickMicroflowSettings.WritePropertiesObject(writer, context.LanguageCode, "microflow");
 			// The direction is written as the enum's integer value, so reordering
 			// TransitionDirection changes the output.
 			writer.WriteProperty("direction", (int) Transition);

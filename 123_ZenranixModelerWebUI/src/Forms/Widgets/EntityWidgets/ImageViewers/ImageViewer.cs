@@ -219,9 +219,9 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.ImageViewers
             return "mxui.widget.Image";
         }
 
-        protected override void WriteWidgetProperties(JsonWriter writer, string languageCode)
+        protected override void WriteWidgetProperties(JsonWriter writer, IExportContext context)
         {
-            base.WriteWidgetProperties(writer, languageCode);
+            base.WriteWidgetProperties(writer, context);
             // The client resolves the image from this path relative to the context object.
             writer.WriteProperty("path", EntityPath.ToString());
 
@@ -237,7 +237,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.ImageViewers
             writer.WriteProperty("height", Height);
 
             // The click behaviour writes its own properties into the same widget object.
-            OnClickBehavior.WriteProperties(writer, languageCode);
+            OnClickBehavior.WriteProperties(writer, context);
         }
 
         /// <summary>
