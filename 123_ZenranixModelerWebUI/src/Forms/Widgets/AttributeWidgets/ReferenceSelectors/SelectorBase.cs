@@ -8,6 +8,7 @@ using Zenranix.Modeler.Texts;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Forms.Common;
+using Zenranix.Modeler.WebUI.Forms.Common.SelectPages;
 using Zenranix.Modeler.WebUI.Forms.Documents.Pages;
 using Zenranix.Modeler.WebUI.Forms.Elements;
 using Zenranix.Modeler.WebUI.Forms.Exporter;
@@ -289,7 +290,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets.ReferenceSelecto
 				// The association is checked against the entity only when the entity neither
 				// specializes the parent nor has an association owned by both sides.
 				var valid2 = Result.CheckIf(!(entity.IsSpecializationOf(association.Parent) || association.Owner == Zenranix.Modeler.DomainModels.AssociationOwner.Both), 
-					() => association.EntityDoesNotHaveAssociation(entity));
+					() => EntityPathConfigUtil.EntityDoesNotHaveAssociation(association, entity));
 				return valid1.And(valid2);
 			}
 

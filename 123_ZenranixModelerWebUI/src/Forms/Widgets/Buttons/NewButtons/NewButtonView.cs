@@ -41,7 +41,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.Buttons.NewButtons {
 		public override void RegisterTasks( TaskRegistry registry, TabbedEditorControl tabbedEditor, Point location ) {
 			base.RegisterTasks(registry, tabbedEditor, location);
 
-			registry.RegisterCategory(ENTITY_CATEGORY);
+			registry.RegisterCategory(ENTITY_CATEGORY, 25f);
 			var data = "Go to entity";
 			// The entity name is shown only when a path is set.
 			if (Element.EntityPath != null) {
@@ -62,7 +62,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.Buttons.NewButtons {
 			if (doc == null) {
 				return;
 			}
-			DocumentUtil.Edit(doc, Element.Entity);
+			DocumentUtil.Edit(doc, new FocusInfo(Element.Entity));
 		}
 
 		private void SelectAndSetEntity(EntityPath initialSelection) {

@@ -88,7 +88,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources
             }
 
             // EntityId could be undefined
-            if (Entity?.IsEntityWithSyncMode(OfflineEntitySyncMode.Online) == true)
+            if (Entity != null && OfflineUtil.IsEntityWithSyncMode(Entity, OfflineEntitySyncMode.Online))
             {
                 var widget = this.FindContaining<Widget>();
                 var exportable = widget as IExportAsPluginWidget;

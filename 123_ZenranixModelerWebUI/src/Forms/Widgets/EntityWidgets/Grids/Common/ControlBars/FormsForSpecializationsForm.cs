@@ -46,7 +46,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.Contro
 			config.AddTextColumn("Specialization", 45, f => f.EntityId + "");
 			config.AddTextColumn("Page", 45, f => f.PageSettings.PageId + "");
 			// Shows "(default)" unless the title override is on.
-			config.AddTextColumn("Popup title", 45, f => f.PageSettings.OverrideFormTitle ? f.PageSettings.FormTitle : "(default)");
+			config.AddTextColumn("Popup title", 45, f => f.PageSettings.OverrideFormTitle ? f.PageSettings.FormTitle.CurrentText : "(default)");
 		}
 
 		private FormForSpecialization AddFormBinding()
