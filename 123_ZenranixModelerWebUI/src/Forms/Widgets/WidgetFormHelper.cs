@@ -3,11 +3,15 @@ using Zenranix.Common;
 namespace Zenranix.Modeler.WebUI.Forms.Widgets
 {
   using System;
+  using System.Collections.Generic;
   using System.Linq;
+  using Zenranix.Modeler.DomainModels;
+  using Zenranix.Modeler.DomainModels.Paths;
   using Zenranix.Modeler.UIFramework;
   using Zenranix.Modeler.Utility;
   using Zenranix.Modeler.WebUI.Forms.Common;
   using Zenranix.Modeler.WebUI.Forms.Constraints;
+  using Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets.ReferenceSelectors;
   using Zenranix.Modeler.XPathConstraints;
 
   public static class WidgetFormHelper
@@ -38,6 +42,34 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets
         grp.AddTextBoxAndButton("Remove from context", "Edit...", () => EditRemoveFromContext(provider), readOnly: true)
           .Get(() => GetRemoveFromContextValue(provider));
       }
+    }
+
+    /// <summary>
+    /// The 'Constrained by' paths of a selector: each path from the entity of the enclosing data
+    /// view to the selector's entity (ConstraintsManagerHelperFactoryUtil.GetConstrainingPaths),
+    /// ticked when the selector is constrained by it. Stored paths that are no longer possible stay
+    /// listed, so they can be unticked.
+    /// </summary>
+    public static void CollectConstrainedByControls(SelectorBase selector, IGroup grp)
+    {
+      var reason = "";
+      var paths = ConstraintsManagerHelperFactoryUtil.FindObjects(selector, out IEntity dataViewEntity, out IEntity selectorEntity, ref reason)
+        ? ConstraintsManagerHelperFactoryUtil.GetConstrainingPaths(dataViewEntity, selectorEntity)
+        : new List<EntityPath>();
+      paths.AddRange(selector.ConstrainedBy.Where(path => !paths.Contains(path)).ToList());
+
+      grp.AddGrid("Constrained by", () => paths, config =>
+      {
+        config.AddTextColumn("Path", 3, path => path.ToString());
+        config.AddCheckBoxColumn("Constrained", 1, path => selector.ConstrainedBy.Contains(path))
+          .Set((path, constrained) =>
+          {
+            if (constrained)
+              selector.ConstrainedBy.Add(path);
+            else
+              selector.ConstrainedBy.Remove(path);
+          });
+      });
     }
 
     /// <summary>

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.DomainModels;
+using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Projects.Security;
 using Zenranix.Modeler.Security;
 using Zenranix.Modeler.Storage;
