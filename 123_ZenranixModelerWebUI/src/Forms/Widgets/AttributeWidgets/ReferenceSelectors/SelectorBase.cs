@@ -57,13 +57,6 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets.ReferenceSelecto
 		}
 
 		/// <summary>
-		/// The condition settings of models saved before conditional editability settings; read
-		/// once by the conversion that turns them into ConditionalEditabilitySettings.
-		/// </summary>
-		[ModelProperty("ConditionSettings", RetentionType.LoadOnly)]
-		public ConditionSettings.OldConditionSettings OldConditionSettings { get; set; }
-
-		/// <summary>
 		/// Load-only values are read from stored models but never written back.
 		/// </summary>
 		[ModelProperty("ConstrainedBy", RetentionType.LoadOnly)]
