@@ -50,7 +50,7 @@ namespace Zenranix.Modeler.Workflows.View.MicroflowActions
                 // The caption is read only when an outcome exists; the navigate lambda
                 // dereferences Outcome unguarded and relies on the Conditional result to keep it
                 // from running when null.
-                registry.RegisterAction("Go to outcome" + (action.Outcome == null ? "" : " (" + action.Outcome.Caption + ")"),
+                registry.RegisterAction("Go to outcome" + (action.Outcome == null ? "" : " (" + action.Outcome.Value + ")"),
                     () => DocumentUtil.Edit(action.Outcome.GetWorkflow(), new FocusInfo(action.Outcome, true)), "",
                     Result.Conditional(action.Outcome != null, "No valid outcome is selected"),
                     iconManager.GetLegacyIcon(typeof(SingleUserTaskActivity), IconSize.Small),

@@ -17,7 +17,7 @@ namespace Zenranix.Modeler.DocumentTemplates.Documents
     /// GetAcceptedTypes.
     /// </summary>
     [SelectableElement]
-    public abstract class DropZone<TContainer> : DocumentObject<TContainer>, IDropZone
+    public abstract class DropZone<TContainer> : DocumentObject<TContainer>, IDropZone, IBox
         where TContainer : class, IDocumentObject
     {
         private readonly UndoAware<Widget> _widget;

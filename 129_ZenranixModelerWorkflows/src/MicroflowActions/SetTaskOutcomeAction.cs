@@ -116,6 +116,24 @@ namespace Zenranix.Modeler.Workflows.MicroflowActions
 			set { _outcomeValue.Value = value; }
 		}
 
+		/// <summary>
+		/// The user task outcome with the value <see cref="OutcomeValue"/>: the first one in the
+		/// app's workflows, or null when none has it. Setting it stores the outcome's value.
+		/// </summary>
+		public UserTaskOutcome Outcome
+		{
+			get
+			{
+				var value = OutcomeValue;
+				return string.IsNullOrEmpty(value)
+					? null
+					: Container.GetProject().GetDocuments<Workflow>(ModuleTypeFilter.All, AppStoreModuleFilter.All, false)
+						.SelectMany(workflow => workflow.GetAllStorageObjects<UserTaskOutcome>())
+						.FirstOrDefault(outcome => outcome.Value == value);
+			}
+			set { OutcomeValue = value?.Value ?? DEFAULT_OUTCOME_VALUE; }
+		}
+
 		#region IHelpPageNameProvider implementation
 
 		/// <summary>

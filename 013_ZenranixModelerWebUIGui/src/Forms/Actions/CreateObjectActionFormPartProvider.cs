@@ -40,7 +40,7 @@ namespace Zenranix.Modeler.WebUI.Gui.Forms.Actions
 
     protected override IClientActionFormPart CreateFormPart(CreateObjectClientAction action)
     {
-      return new CreateObjectClientActionFormPart(action);
+      return new CreateObjectClientActionFormPart(action) { CanClosePagesBeforeOpening = action.InsideNativeDocument() };
     }
 
     protected override void RegisterTasks(TaskRegistry registry, CreateObjectClientAction action, bool omitActionName)

@@ -49,7 +49,7 @@ namespace Zenranix.Modeler.WebUI.Gui.Forms.Actions
 
     protected override IClientActionFormPart CreateFormPart(OpenPageClientAction action)
     {
-      return new OpenPageClientActionFormPart(action);
+      return new OpenPageClientActionFormPart(action) { CanClosePagesBeforeOpening = action.InsideNativeDocument() };
     }
 
     protected override void RegisterTasks(TaskRegistry registry, OpenPageClientAction action, bool omitActionName)
@@ -73,60 +73,6 @@ namespace Zenranix.Modeler.WebUI.Gui.Forms.Actions
           "specializations"));
       registry.RegisterAction("Edit pages for specializations", () => OpenPageClientActionFormPart.EditFormBindings(action),
         "specializations");
-    }
-  }
-
-  internal class OpenPageClientActionFormPart : IClientActionFormPart
-  {
-    private readonly OpenPageClientAction action;
-    private readonly CanClosePagesFormPart canClosePagesFormPart;
-
-    public OpenPageClientActionFormPart(OpenPageClientAction action)
-    {
-      this.action = action;
-      this.canClosePagesFormPart = new CanClosePagesFormPart(action);
-    }
-
-    public void CollectControls(IGroup group)
-    {
-      PageSettingsUtil.CollectControls(this.action.PageSettings, group, "Page", true);
-
-      if (this.action.EntityId != null)
-      {
-        group.AddTextBoxAndButton("Pages for specialization", "Edit...", () => EditFormBindings(this.action), true, false)
-          .Get(() => this.action.FormsForSpecializationsString);
-      }
-      else
-      {
-        // Without an entity, specialization pages have no meaning, so they are cleared; JustDo
-        // makes this change while controls are being collected.
-        UndoManager.JustDo(this.action, this.action.ClearSpecializations);
-      }
-
-      if (this.action.InsideNativeDocument())
-      {
-        this.canClosePagesFormPart.CollectCloseBeforeOpenControls(group);
-      }
-    }
-
-    internal static void EditFormBindings(OpenPageClientAction action)
-    {
-      // The transaction returns whether the dialog ended with OK, which decides if the edit is
-      // kept.
-      action.TransactionDo("edit pages for specializations", () =>
-      {
-        // If the stored specializations no longer fit the current entity, they are cleared before
-        // the dialog opens and the user is told why.
-        if (!action.CheckSpecializations())
-        {
-          action.ClearSpecializations();
-          Dialogs.Info("The specializations have been cleared because the entity was changed.");
-        }
-        using (var formsForSpecializationsForm = new Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.ControlBars.FormsForSpecializationsForm(action.EntityId.Resolve(action), action))
-        {
-          return formsForSpecializationsForm.ShowDialog() == System.Windows.Forms.DialogResult.OK;
-        }
-      });
     }
   }
 }

@@ -138,12 +138,12 @@ namespace Zenranix.Modeler.DocumentTemplates.Documents.Widgets
         /// The connector form the editor calls: the nodes on success; on failure null, with the
         /// reason in disableReason.
         /// </summary>
-        public List<Zenranix.Modeler.Utility.Trees.Node> GetConnectorNodes(ref string disableReason)
+        public List<Zenranix.Modeler.Controls.Tree.Node> GetConnectorNodes(ref string disableReason)
         {
             var nodes = GetConnectorNodes();
             if (nodes.Successful)
             {
-                return System.Linq.Enumerable.ToList(System.Linq.Enumerable.OfType<Zenranix.Modeler.Utility.Trees.Node>(nodes.Value));
+                return System.Linq.Enumerable.ToList(System.Linq.Enumerable.OfType<Zenranix.Modeler.Controls.Tree.Node>(nodes.Value));
             }
             disableReason = nodes.ErrorMessage;
             return null;

@@ -52,7 +52,7 @@ namespace Zenranix.Modeler.DocumentTemplates.Documents.Widgets.Grids
             Container.Drop(obj, location);
         }
 
-        public List<Zenranix.Modeler.Utility.Trees.Node> GetConnectorNodes(ref string disableReason)
+        public List<Zenranix.Modeler.Controls.Tree.Node> GetConnectorNodes(ref string disableReason)
         {
             return Container.GetConnectorNodes(ref disableReason);
         }

@@ -45,13 +45,13 @@ namespace Zenranix.Modeler.DocumentTemplates.Documents.Widgets.Grids
         /// Returns a single root node on success; on failure returns null with disableReason set,
         /// so callers must test for null.
         /// </summary>
-        public List<Zenranix.Modeler.Utility.Trees.Node> GetConnectorNodes(ref string disableReason)
+        public List<Zenranix.Modeler.Controls.Tree.Node> GetConnectorNodes(ref string disableReason)
         {
             var node = GetAttributePathsNode(AttributePath);
 
             if (node.Successful)
             {
-                return System.Linq.Enumerable.ToList(System.Linq.Enumerable.OfType<Zenranix.Modeler.Utility.Trees.Node>(new INode[] { node.Value }));
+                return System.Linq.Enumerable.ToList(System.Linq.Enumerable.OfType<Zenranix.Modeler.Controls.Tree.Node>(new INode[] { node.Value }));
             }
             disableReason = node.ErrorMessage;
             return null;
