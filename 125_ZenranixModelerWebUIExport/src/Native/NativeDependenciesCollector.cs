@@ -148,7 +148,7 @@ public static class NativeDependenciesCollector
         var visitor = new NativeFormsVisitor();
         // Only native navigation profiles are visited, so forms and nanoflows reachable from other
         // profiles are not scanned.
-        project.GetNavigation().NativeProfiles.ForEach((NativeNavigationProfile profile) =>
+        EnumerableUtil.ForEach(project.GetNavigation().NativeProfiles, (NativeNavigationProfile profile) =>
         {
             visitor.VisitNavigationProfile(project, profile);
         });

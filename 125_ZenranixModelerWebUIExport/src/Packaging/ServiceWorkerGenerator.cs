@@ -64,9 +64,9 @@ namespace Zenranix.Modeler.WebUI.Export.Packaging
 				// The modern client only needs the image list; precaching profiles all share one
 				// visitor, so their reachable forms are merged.
 				var visitor = new ReachableFormsVisitor(SupportedPlatform.Web);
-				project.GetNavigation().WebProfiles
-					.Where(profile => profile.ProgressiveWebAppSettings?.Precaching == true)
-					.ForEach(profile => visitor.VisitNavigationProfile(project, profile));
+				EnumerableUtil.ForEach(project.GetNavigation().WebProfiles
+					.Where(profile => profile.ProgressiveWebAppSettings?.Precaching == true),
+					profile => visitor.VisitNavigationProfile(project, profile));
 
 				var allUsedImages = FindUsedImages(project, visitor).Concat(FindStaticImageFiles(project));
 				serviceWorkerTemplate = serviceWorkerTemplate.Replace("ALL_USED_IMAGES", JsonConvert.SerializeObject(allUsedImages));

@@ -8,6 +8,7 @@ using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Forms.Actions;
+using Zenranix.Modeler.WebUI.Forms.Common;
 using Zenranix.Modeler.WebUI.Forms.PageSettingss;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets;
 using Zenranix.Modeler.WebUI.Gui.Forms.Actions;

@@ -40,5 +40,13 @@ namespace Zenranix.Modeler.DocumentTemplates.Documents.Widgets.Grids
             // The microflow selector follows the entity path set up by base.
             dataSourceGrp.AddIdentifierSelector<MicroflowIdentifier, IMicroflow>(widget, "Microflow", SelectMicroflow).Get(() => widget.MicroflowId).Set(v => widget.MicroflowId = v);
         }
+
+        /// <summary>
+        /// A new microflow made from the selector is seeded by the grid (parameter and list return type).
+        /// </summary>
+        private SelectorResult<IMicroflow> SelectMicroflow(IMicroflow current)
+        {
+            return CommonSelectors.SelectMicroflow(widget, current, initDocument: widget.InitMicroflow);
+        }
     }
 }
