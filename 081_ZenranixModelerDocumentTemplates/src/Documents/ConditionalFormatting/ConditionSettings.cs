@@ -27,6 +27,7 @@ namespace Zenranix.Modeler.DocumentTemplates.Documents.ConditionalFormatting
             : base(container)
         {
             conditions = new UndoAwareList<Condition>(this);
+            oldConditions = new UndoAwareList<OldCondition>(this);
             _attributeId = new UndoAware<AttributeIdentifier>(this, (AttributeIdentifier)null, false);
         }
 
@@ -37,6 +38,18 @@ namespace Zenranix.Modeler.DocumentTemplates.Documents.ConditionalFormatting
         private IList<Condition> ConditionsStorage
         {
             get { return conditions; }
+        }
+
+        private readonly UndoAwareList<OldCondition> oldConditions;
+
+        /// <summary>
+        /// The conditions of older models, stored as Conditions; UnifiedConditionConversion turns
+        /// them into <see cref="Conditions"/>.
+        /// </summary>
+        [ModelProperty("Conditions", RetentionType.DefaultOrFalse)]
+        internal IList<OldCondition> OldConditions
+        {
+            get { return oldConditions; }
         }
 
         [ModelProperty("Attribute", RetentionType.DefaultOrFalse, SdkName = "attribute", Optional = true)]
