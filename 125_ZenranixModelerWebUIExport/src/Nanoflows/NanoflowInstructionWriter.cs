@@ -374,7 +374,7 @@ namespace Zenranix.Modeler.WebUI.Export.Nanoflows
             writer.WritePropertyName("message");
             // The template is turned into an expression from its own text, so placeholders are
             // resolved by the client at run time.
-            expressionWriter.Write(message.CreateMicroflowExpression(message.Text), writer);
+            expressionWriter.Write(TemplateUtil.CreateMicroflowExpression(message, message.Text), writer);
             writer.WriteEndObject();
         }
 

@@ -103,7 +103,7 @@ namespace Zenranix.Modeler.WebUI.Export.RuntimeOperationSchemas
         public static Dictionary<string, IEnumerable<string>> ExtractQueryParameters(Option<XPathConstraint> xPathConstraint)
         {
             // ToDictionary throws if two gathered parameters share a name.
-            return xPathConstraint.GatherQueryParametersFor()
+            return XPathUtils.GatherQueryParametersFor(xPathConstraint)
                 .ToDictionary(
                     x => x.Item1,
                     x =>

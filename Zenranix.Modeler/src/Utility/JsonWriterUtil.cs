@@ -29,6 +29,17 @@ namespace Zenranix.Modeler.Utility
         }
 
         /// <summary>
+        /// Writes "name": value only when the value has text, so an object has no empty property.
+        /// </summary>
+        public static void WritePropertyIfNotEmpty(this JsonWriter writer, string name, string value)
+        {
+            if (!string.IsNullOrEmpty(value))
+            {
+                WriteProperty(writer, name, value);
+            }
+        }
+
+        /// <summary>
         /// Writes "name": { and leaves the object open.
         /// </summary>
         public static void WriteStartObjectProperty(this JsonWriter writer, string name)
