@@ -31,7 +31,6 @@ namespace Zenranix.Modeler.Integration.View
 			DataTypeKind.Integer,
 			DataTypeKind.String,
 			DataTypeKind.Boolean,
-			DataTypeKind.Long,
 			DataTypeKind.Decimal,
 			DataTypeKind.DateTime
 		};

@@ -35,7 +35,7 @@ namespace Zenranix.Modeler.Integration.View
         /// Update and delete both need a key attribute plus the matching entity capability.
         /// </summary>
         private bool CanPatch => SelectedKeyAttribute != null && entity.Capabilities.CanCommit.Successful;
-        private bool CanDelete => SelectedKeyAttribute != null && entity.Capabilities.CanDelete.Successful;
+        private bool CanDelete => SelectedKeyAttribute != null && entity.Capabilities.CanBeDeleted.Successful;
 
         public GenerateCrudOperationsForm(PublishedRestService publishedRestService, IEntity entity)
         {

@@ -14,10 +14,7 @@ namespace Zenranix.Modeler.Integration.View
         {
             DataTypeKind.String,
             DataTypeKind.Integer,
-            DataTypeKind.HashString,
-            DataTypeKind.Long,
             DataTypeKind.Object,
-            DataTypeKind.AutoNumber,
             DataTypeKind.Boolean
         };
 

@@ -42,7 +42,7 @@ namespace Zenranix.Modeler.Integration
             var domainModel = service.GetModule().DomainModel;
             // The domain-model name is made valid and unique, while the OData record keeps the
             // original type name and entity set name for talking to the service.
-            var entityName = domainModel.UniqueEntityName(entitySet.ValidName());
+            var entityName = domainModel.GetUniqueEntityName(entitySet.ValidName());
 
             var entity = new Entity(domainModel, entityName)
             {

@@ -17,7 +17,7 @@ namespace Zenranix.Modeler.Integration
             var domainModel = service.GetModule().DomainModel;
             // The entity name is cleaned and made unique, while the ODataEntity below keeps the
             // original type name to map back.
-            var name = domainModel.UniqueEntityName(entitySet.ElementType.ValidName(), false);
+            var name = domainModel.GetUniqueEntityName(entitySet.ElementType.ValidName(), false);
 
             var domainEntity = new DomainModels.Entity(domainModel, name)
             {

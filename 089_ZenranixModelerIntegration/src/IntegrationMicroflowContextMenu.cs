@@ -77,7 +77,7 @@ namespace Zenranix.Modeler.Integration
 		private static IEnumerable<PublishedOperation> FindPublishedOperations<T>(Microflow microflow) where T : PublishedServiceBase
 		{
 			// Deferred query: each enumeration searches the project again.
-			return from module in microflow.GetProject().UserModules
+			return from module in microflow.GetProject().GetModules(ModuleCategory.User)
 					from providedService in module.GetDocuments<T>()
 					from versions in providedService.GetAllStorageObjects<VersionedService>()
 					from publishedOperation in versions.Operations

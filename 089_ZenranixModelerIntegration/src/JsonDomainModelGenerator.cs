@@ -106,7 +106,7 @@ namespace Zenranix.Modeler.Integration
         {
             // The name is made unique so that repeated generation never clashes with existing
             // entities.
-            string entitynameToUse = domainModel.UniqueEntityName(entityName, true);
+            string entitynameToUse = domainModel.GetUniqueEntityName(entityName, true);
             var entityToCreate = new Entity(domainModel, entitynameToUse);
             entityToCreate.SetPersistable(false);
             domainModel.AddEntity(entityToCreate);

@@ -208,7 +208,7 @@ namespace Zenranix.Modeler.Integration
 				case SystemEntityType.Image:
 					return SystemModule.ImageId.Resolve(domainModel);
 			}
-			var entity = new Entity(domainModel, domainModel.UniqueEntityName(suggestedName, true));
+			var entity = new Entity(domainModel, domainModel.GetUniqueEntityName(suggestedName, true));
 			// Identifiers come from the suggested name, not the unique name, so they stay stable
 			// when the unique name gets a suffix.
 			entity.Guid = GuidUtil.Create(guidBase, suggestedName + "-EntityGuid");

@@ -82,7 +82,7 @@ namespace Zenranix.Modeler.Integration
             }
             else
             {
-                string entitynameToUse = domainModel.UniqueEntityName(entityName, true);
+                string entitynameToUse = domainModel.GetUniqueEntityName(entityName, true);
                 entity = new Entity(domainModel, entitynameToUse);
                 entity.ImageId = imageId;
                 ((Entity)entity).SetPersistable(false);

@@ -31,7 +31,6 @@ namespace Zenranix.Modeler.Microflows {
 			DataTypeKind.Decimal, 
 			DataTypeKind.Enumeration,
 			DataTypeKind.Float, 
-			DataTypeKind.Long, 
 			DataTypeKind.String, 
 			DataTypeKind.Integer
 		};

@@ -259,7 +259,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
 			AssociationDeleteBehavior deleteBehavior = base.Element.DeleteBehavior;
 			// ChildEntity may be null, so the null check treats a missing child as not deletable
 			// and skips its group.
-			if (base.Element.ChildEntity?.Capabilities.CanDelete.Successful == true)
+			if (base.Element.ChildEntity?.Capabilities.CanBeDeleted.Successful == true)
 			{
 				CollectDeleteBehavior(form, PointerUtil.New<DeletingBehavior>(() => deleteBehavior.ChildDeleteBehavior, delegate(DeletingBehavior v)
 				{
@@ -269,7 +269,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
 					deleteBehavior.ChildErrorMessage = v;
 				}), child, parent, true);
 			}
-			if (base.Element.Parent.Capabilities.CanDelete.Successful)
+			if (base.Element.Parent.Capabilities.CanBeDeleted.Successful)
 			{
 				CollectDeleteBehavior(form, PointerUtil.New<DeletingBehavior>(() => deleteBehavior.ParentDeleteBehavior, delegate(DeletingBehavior v)
 				{
@@ -301,7 +301,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
 			};
 			// Cascading is offered only when the opposite side can itself be deleted; otherwise
 			// just keep and refuse-if-referenced are listed.
-			if (isChild ? base.Element.Parent.Capabilities.CanDelete.Successful : base.Element.ChildEntity.Capabilities?.CanDelete.Successful == true)
+			if (isChild ? base.Element.Parent.Capabilities.CanBeDeleted.Successful : base.Element.ChildEntity.Capabilities?.CanBeDeleted.Successful == true)
 			{
 				source.Add(deleteBothLabel, DeletingBehavior.DeleteMeAndReferences);
 			}

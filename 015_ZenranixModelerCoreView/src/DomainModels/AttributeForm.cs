@@ -398,7 +398,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
             // The name is trimmed before the check, so a name that only differs by surrounding
             // spaces is treated as unchanged.
             string newName = uiName.Trim();
-            if (!Element.Rename(ActionMode.Checking, newName))
+            if (!Element.Rename(ActionMode.Check, newName))
             {
                 return false;
             }
@@ -411,7 +411,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
             }
             else
             {
-                Element.Rename(ActionMode.Doing, newName);
+                Element.Rename(ActionMode.Do, newName);
             }
             return base.OnOKPressed();
         }

@@ -548,7 +548,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
     {
       yield return new ToolboxCategory("Domain model", new List<ToolboxTool>
       {
-        new("Entity", EtoIcons.EntityTransparent, Icons.EntityTransparent, () => new Entity(this.DomainModel, this.DomainModel.UniqueEntityName("Entity"), Zenranix.Modeler.Common.Location.Empty)),
+        new("Entity", EtoIcons.EntityTransparent, Icons.EntityTransparent, () => new Entity(this.DomainModel, this.DomainModel.GetUniqueEntityName("Entity"), Zenranix.Modeler.Common.Location.Empty)),
         new("Annotation", this.iconManager.GetIcon(typeof(Annotation)), Icons.Annotate, () => new Annotation(this.DomainModel, Zenranix.Modeler.Common.Location.Empty)),
       });
     }
@@ -581,7 +581,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
         var copy = entity.MakeCopy(this.DomainModel);
         // The rename runs through JustDo before AddEntity's undoable step, giving the copy a name
         // not yet used in this model.
-        UndoManager.JustDo(this.DomainModel, () => copy.UnsafeRename(this.DomainModel.UniqueEntityName("Entity")));
+        UndoManager.JustDo(this.DomainModel, () => copy.UnsafeRename(this.DomainModel.GetUniqueEntityName("Entity")));
         this.AddEntity(copy, e.Location);
       }
 

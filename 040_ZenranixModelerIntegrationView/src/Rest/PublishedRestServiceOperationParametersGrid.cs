@@ -37,7 +37,6 @@ namespace Zenranix.Modeler.Integration.View.Rest
                                                {
                                                  DataTypeKind.String,
                                                  DataTypeKind.Integer,
-                                                 DataTypeKind.Long,
                                                  DataTypeKind.Boolean,
                                                  DataTypeKind.DateTime,
                                                  DataTypeKind.Decimal,

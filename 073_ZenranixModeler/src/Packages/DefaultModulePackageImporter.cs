@@ -179,7 +179,7 @@ namespace Zenranix.Modeler.Packages
                 return;
             }
             process.AddStep("Removing old files", false, info => {
-                fileSysteevdaRenRegistry.Plugins.SelectNotNull(p => p.GetModuleDirectory(state.Project.ProjectDir, state.ModuleToReplace.Name).ValueOrDefault()).ForEach(dir => {
+                fileSysteevdaRenRegistry.Plugins.SelectNotNull(p => p.GetModuleDirectory(state.ModuleToReplace.Name).ValueOrDefault()).Select(relativeDir => Path.Combine(state.Project.ProjectDir, relativeDir)).ForEach(dir => {
                     fileSystem.DeleteDirectory(dir);
                     fileSystem.CreateDirectory(dir);
                 });
@@ -422,7 +422,7 @@ namespace Zenranix.Modeler.Packages
             // Files inside a plugin-managed module directory are skipped, since those directories
             // are emptied and rewritten anyway; only other files can overwrite something and need
             // confirmation.
-            var managedDirectories = fileSysteevdaRenRegistry.Plugins.SelectNotNull(p => p.GetModuleDirectory("", state.NewModuleName).ValueOrDefault()).ToArray();
+            var managedDirectories = fileSysteevdaRenRegistry.Plugins.SelectNotNull(p => p.GetModuleDirectory(state.NewModuleName).ValueOrDefault()).ToArray();
             var conflictingFilePaths = state.Package.FilePaths
                 .Where(fp => managedDirectories.All(dir => !PathUtil.IsInRootPath(fp, dir)))
                 .Select(fp => GetFinalFilePath(state.Project, fp, state.Package.ModuleName, state.NewModuleName)).Where(File.Exists).ToList();
@@ -436,11 +436,11 @@ namespace Zenranix.Modeler.Packages
             // Example: with a directory of "x/OldMod", "x/OldMod/a.txt" becomes "x/NewMod/a.txt"
             // under the project directory.
             foreach (var plugin in fileSysteevdaRenRegistry.Plugins) {
-                var oldDir = plugin.GetModuleDirectory("", oldModuleName);
+                var oldDir = plugin.GetModuleDirectory(oldModuleName);
                 if (!oldDir.HasValue || !PathUtil.IsInRootPath(relativeFilePath, oldDir.Value)) {
                     continue;
                 }
-                relativeFilePath = Path.Combine(plugin.GetModuleDirectory("", newModuleName).Value, relativeFilePath.ToRelativePath(oldDir.Value));
+                relativeFilePath = Path.Combine(plugin.GetModuleDirectory(newModuleName).Value, relativeFilePath.ToRelativePath(oldDir.Value));
                 break;
             }
             return Path.Combine(project.ProjectDir, relativeFilePath);

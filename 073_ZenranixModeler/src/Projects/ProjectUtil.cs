@@ -83,6 +83,14 @@ namespace Zenranix.Modeler.Projects
             return sprintrProject.GetFeature<SprintrConnector.Features.BiDiFeature>()?.IsEnabled ?? false;
         }
 
+        /// <summary>
+        /// False both when the project has no collaboration feature and when it is turned off.
+        /// </summary>
+        public static bool IsCollaborationEnabled(this SprintrConnector.ISprintrProject sprintrProject)
+        {
+            return sprintrProject.GetFeature<SprintrConnector.Features.CollaborationFeature>()?.IsEnabled ?? false;
+        }
+
         public static string ToAbsolutePath(this IProject project, string relativePath)
         {
             // Path.Combine returns relativePath unchanged when it is already rooted.

@@ -97,13 +97,13 @@ namespace Zenranix.Modeler.VersionControl
             var operation = versionControlManager.GetOperation<IMarkConflictAsResolvedOperation>(project.ProjectDir);
             // Any failure in the mark-resolved operation throws here, before the merge marker file
             // is touched.
-            operation.Execute(project.FilePath).ThrowIfFailed();
+            operation.Execute(project.ProjectDir, Path.GetFileName(project.FilePath)).ThrowIfFailed();
 
             // Deleting the merge marker is best effort. Any exception is swallowed once the
             // project file has been marked resolved.
             try
             {
-                fileSystem.DeleteFile(project.MergeMarkerFilePath);
+                fileSystem.DeleteFile(Path.Combine(project.ProjectDir, MergeMarkerService.MERGE_MARKER_FILE_NAME));
             }
             catch
             {
@@ -484,7 +484,7 @@ namespace Zenranix.Modeler.VersionControl
         {
 			// The replacement is loaded and applied first. Renames are then detected on the
 			// replaced unit and applied.
-			var replacer = new UnitReplacer(project, oldUnit, null);
+			var replacer = new UnitReplacer(project, oldUnit, null, Utility.DIContainer.ServiceLocator.ObsoleteResolve<IMprRepository>(), Utility.DIContainer.ServiceLocator.ObsoleteResolve<IDatabaseManager>());
 			var replacement = replacer.LoadReplacement(replacementFilePath);
 			replacer.ApplyReplacement(replacement);
 

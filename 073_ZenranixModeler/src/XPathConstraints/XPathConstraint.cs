@@ -210,5 +210,21 @@ namespace Zenranix.Modeler.XPathConstraints
         {
             Predicates.ForEach(p => p.ForEachExpr(action));
         }
+
+        /// <summary>
+        /// Every node of the given kind in the predicates, in pre-order; none when the constraint
+        /// did not parse.
+        /// </summary>
+        public IEnumerable<T> GetAllExprs<T>() where T : Expr
+        {
+            var found = new List<T>();
+            if (Predicates != null)
+                ForEachExpr(e =>
+                {
+                    if (e is T match)
+                        found.Add(match);
+                });
+            return found;
+        }
     }
 }

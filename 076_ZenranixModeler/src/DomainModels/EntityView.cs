@@ -449,7 +449,7 @@ namespace Zenranix.Modeler.DomainModels
 			}
 			else
 			{
-				foreach (IModule module in project.UserModules)
+				foreach (IModule module in project.GetModules(ModuleCategory.User))
 				{
 					// The current module is not offered as a target.
 					if (module != Element.Container.Container)

@@ -98,9 +98,8 @@ namespace Zenranix.Modeler.Integration.WebServices
 			switch (type.Kind)
 			{
 				case DataTypeKind.String:
-				case DataTypeKind.HashString:
 					return "xsd:string";
-				case DataTypeKind.Long:
+				case DataTypeKind.Integer:
 					return "xsd:long";
 				case DataTypeKind.Decimal:
 					// Decimal maps to xsd:double, so precision past a double's range is not part

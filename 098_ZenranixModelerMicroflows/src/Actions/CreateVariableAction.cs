@@ -21,7 +21,7 @@ namespace Zenranix.Modeler.Microflows.Actions
         /// <summary>
         /// The only data type kinds Check accepts for a new variable.
         /// </summary>
-        static readonly DataTypeKind[] ALLOWED_VARIABLE_TYPES = { DataTypeKind.Object, DataTypeKind.List, DataTypeKind.String, DataTypeKind.Boolean, DataTypeKind.Enumeration, DataTypeKind.Datetime, DataTypeKind.Integer, DataTypeKind.AutoNumber, DataTypeKind.Decimal};
+        static readonly DataTypeKind[] ALLOWED_VARIABLE_TYPES = { DataTypeKind.Object, DataTypeKind.List, DataTypeKind.String, DataTypeKind.Boolean, DataTypeKind.Enumeration, DataTypeKind.Datetime, DataTypeKind.Integer, DataTypeKind.Decimal};
 
         public const string DEFAULT_VARIABLE_NAME = "";
 

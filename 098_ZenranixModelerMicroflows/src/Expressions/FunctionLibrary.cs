@@ -99,7 +99,6 @@ namespace Zenranix.Modeler.Microflows.Expressions
 				new FunctionSignature(new[] { DataTypeKind.Integer, DataTypeKind.Integer }, (name == ":" || name == "div") ? DataTypeKind.Decimal : DataTypeKind.Integer),
 				new FunctionSignature(new[] { DataTypeKind.Integer, DataTypeKind.Decimal }, DataTypeKind.Decimal),
 				new FunctionSignature(new[] { DataTypeKind.Decimal, DataTypeKind.Integer }, DataTypeKind.Decimal),
-				new FunctionSignature(new[] { DataTypeKind.Decimal, DataTypeKind.Long }, DataTypeKind.Decimal),
 				new FunctionSignature(new[] { DataTypeKind.Decimal, DataTypeKind.Decimal }, DataTypeKind.Decimal)
 			};
 			// Only "-" gets one-operand forms, for negation, and they keep the operand's kind.
@@ -114,12 +113,11 @@ namespace Zenranix.Modeler.Microflows.Expressions
 			else if (name == "+")
 			{
 				// Only "+" accepts strings, for concatenation; any mix of a string and a number
-				// yields a string, but a long may only follow a string.
+				// yields a string.
 				list.AddRange(new FunctionSignature[]
 				{
 					new FunctionSignature(new[] { DataTypeKind.String, DataTypeKind.String }, DataTypeKind.String),
 					new FunctionSignature(new[] { DataTypeKind.String, DataTypeKind.Integer }, DataTypeKind.String),
-					new FunctionSignature(new[] { DataTypeKind.String, DataTypeKind.Long }, DataTypeKind.String),
 					new FunctionSignature(new[] { DataTypeKind.String, DataTypeKind.Decimal }, DataTypeKind.String),
 					new FunctionSignature(new[] { DataTypeKind.Integer, DataTypeKind.String }, DataTypeKind.String),
 					new FunctionSignature(new[] { DataTypeKind.Decimal, DataTypeKind.String }, DataTypeKind.String)

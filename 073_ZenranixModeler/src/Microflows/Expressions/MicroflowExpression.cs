@@ -257,6 +257,23 @@ namespace Zenranix.Modeler.Microflows.Expressions
 		}
 
 		/// <summary>
+		/// Every node of the given kind in the expression tree, in pre-order; none when the text
+		/// did not parse.
+		/// </summary>
+		public IEnumerable<T> GetAllExprs<T>() where T : Expr
+		{
+			var found = new List<T>();
+			this.expr?.ForEachExpr(e =>
+			{
+				if (e is T match)
+				{
+					found.Add(match);
+				}
+			});
+			return found;
+		}
+
+		/// <summary>
 		/// Returns names without the '$'. A variable used twice appears twice.
 		/// </summary>
 		public List<string> GetReferredVariables()

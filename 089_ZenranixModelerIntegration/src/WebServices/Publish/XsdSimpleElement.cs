@@ -83,7 +83,6 @@ namespace Zenranix.Modeler.Integration.WebServices.Publish
             switch (type.Kind)
             {
                 case DataTypeKind.String:
-                case DataTypeKind.HashString:
                     return "xsd:string";
                 case DataTypeKind.Integer:
                     return "xsd:long";

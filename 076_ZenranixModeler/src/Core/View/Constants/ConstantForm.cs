@@ -86,7 +86,7 @@ namespace Zenranix.Modeler.Core.View.Constants
                     // An unparseable value becomes the current time. "s" gives the sortable
                     // pattern yyyy-MM-ddTHH:mm:ss.
                     return val.ToString("s");
-                case DataTypeKind.Long:
+                case DataTypeKind.Integer:
                     return Constant.ValidateLong(value).Value.ToString();
                 case DataTypeKind.Float:
                     // Invariant culture always writes a dot as the decimal separator, whatever the

@@ -85,7 +85,7 @@ namespace Zenranix.Modeler.Core.View.Constants
             Exception exception = null;
             switch (dataType.Kind)
             {
-                case DataTypeKind.Long:
+                case DataTypeKind.Integer:
                     var longResult = Constant.ValidateLong(value);
                     successful = longResult.Successful;
                     exception = longResult.Exception;

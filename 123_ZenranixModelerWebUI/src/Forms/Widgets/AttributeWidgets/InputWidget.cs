@@ -225,7 +225,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets
 			{
 				return Result.Success();
 			}
-			Result result = attr.CanWrite();
+			Result result = attr.Capabilities.CanWrite;
 			if (!result.Successful)
 			{
 				// The first placeholder gets the attribute's type and name, and the second gets

@@ -151,7 +151,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources
                 {
                     problems.LegacyAddError("Attribute '{0}' of type '{1}' is not allowed as search attribute.", attr.Name, Description.Type(attr.Type)).AtProperty(this, "Search attributes");
                 }
-                else if (attr.MicroflowId != null)
+                else if (attr.IsCalculated)
                 {
                     problems.LegacyAddError("Calculated attribute '{0}' is not allowed as search attribute.", attr.Name).AtProperty(this, "Search attributes");
                 }

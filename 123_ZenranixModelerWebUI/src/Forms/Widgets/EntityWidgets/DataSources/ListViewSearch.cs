@@ -54,7 +54,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources
 
 				if (!ListViewDatabaseSource.AllowedSearchTypes.Contains(attr.Type.GetType()))
 					problems.LegacyAddError("Attribute '{0}' of type '{1}' is not allowed as search attribute.", attr.Name, Description.Type(attr.Type)).AtProperty(Container, "Search attributes");
-				else if (attr.MicroflowId != null)
+				else if (attr.IsCalculated)
 					problems.LegacyAddError("Calculated attribute '{0}' is not allowed as search attribute.", attr.Name).AtProperty(Container, "Search attributes");
 			}
 		}

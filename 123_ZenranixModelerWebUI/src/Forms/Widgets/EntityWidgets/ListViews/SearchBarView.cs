@@ -139,7 +139,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.ListViews
                     {
                         IncludeAttributes = true,
                         AllowedAttributeTypes = ListViewDatabaseSource.AllowedSearchTypes,
-                        AllowedAssociationTypes = AssociationType.IsOne | AssociationType.IsMany,
+                        AllowedAssociationTypes = AllowedAssociationType.All,
                         AllowArbitraryAssociations = true,
                         
                         // Include the second entity's attributes and subsequent associations
@@ -147,7 +147,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.ListViews
                         {
                             IncludeAttributes = true,
                             AllowedAttributeTypes = ListViewDatabaseSource.AllowedSearchTypes,
-                            AllowedAssociationTypes = AssociationType.IsOne | AssociationType.IsMany,
+                            AllowedAssociationTypes = AllowedAssociationType.All,
                             AllowArbitraryAssociations = true
                         }
                     }));

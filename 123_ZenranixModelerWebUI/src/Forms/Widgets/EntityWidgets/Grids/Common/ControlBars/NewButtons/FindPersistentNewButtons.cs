@@ -36,7 +36,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.Contro
             FindResultSet set = new FindResultSet("Element");
 
             // Passing false to GetDocuments is kept as is; only user modules are scanned.
-            IEnumerable<FormBase> forms = project.UserModules.SelectMany(module => FolderUtil.GetDocuments<FormBase>(module, false));
+            IEnumerable<FormBase> forms = project.GetModules(ModuleCategory.User).SelectMany(module => FolderUtil.GetDocuments<FormBase>(module, false));
 
             foreach (FormBase form in forms)
             {
