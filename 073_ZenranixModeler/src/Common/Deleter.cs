@@ -174,8 +174,8 @@ namespace Zenranix.Modeler.Common
 		/// </summary>
 		private int CountUsages(IIdentifiable subject)
 		{
-			var usageCount = usagesProvider.GetUsagesOf(subject, project, findStrongIncoming: true, findWeakIncoming: true).Count();
-			var protectedModuleUsageCount = protectedModuleUsageCollector.CollectUsages(project, subject, includeImplicitUsages:true).Count();
+			var usageCount = usagesProvider.GetUsagesOf(subject, project, true, true).Count();
+			var protectedModuleUsageCount = protectedModuleUsageCollector.CollectUsages(project, subject, true).Count();
 
 			return usageCount + protectedModuleUsageCount;
 		}
@@ -248,7 +248,7 @@ namespace Zenranix.Modeler.Common
 					// that is shown immediately.
 					if (info is null)
 					{
-						progressDialog.Do(showOnlyIfDelayed: false, useProgressReporter: false, projectManager.RaiseProjectFileChanged);
+						progressDialog.Do(reportsProgress: false, supportsCancellation: false, projectManager.RaiseProjectFileChanged);
 					}
 					else
 					{

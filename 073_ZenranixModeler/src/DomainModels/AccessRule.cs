@@ -181,9 +181,10 @@ namespace Zenranix.Modeler.DomainModels
 		private IEnumerable<Identifier> GetMembersForWhichToDefineAccess()
 		{
 			var systemUser = SystemModule.UserId.Resolve(this);
-			return Container.GetEntity().GetAttributes(inherited: true, withSystemAttributes: true, includeCalculatedAttributes: false)
+			return Container.GetEntity().GetAttributes(includeInherited: true, includeSystem: true)
+				.Where(attr => !attr.IsCalculated)
 				.Where(attr => Container == systemUser || attr.Container != systemUser)
-				.Select(a => a.Identifier).Concat<Identifier>(Container.GetEntity().GetAssociations(inherited: true, AssociationDirection.Normal, AllowedAssociationType.All, includeMarkedAsDeprecated: false, initializeMembers: false)
+				.Select(a => a.Identifier).Concat<Identifier>(Container.GetEntity().GetAssociations(includeInherited: true, AssociationDirection.Normal, AllowedAssociationType.All)
 				.Where(assoc => (Container == systemUser) || assoc.Parent != systemUser)
 				.Select(a => a.Identifier)).Distinct();
 		}
@@ -312,7 +313,7 @@ namespace Zenranix.Modeler.DomainModels
 		{
 			taskRegistry.RegisterAction
 			(
-				new LocalizableString("Clear the access rule's XPath constraint."),
+				"Clear the access rule's XPath constraint.",
 				() =>
 				{
 					updaterFactory.Create(GetProject()).UpdateDocument(GetDocument(), "clear the access rule's XPath constraint.", () =>

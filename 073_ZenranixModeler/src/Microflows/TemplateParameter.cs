@@ -58,9 +58,8 @@ public sealed class TemplateParameter : DocumentObject<Template>, IPostprocess, 
         get
         {
             // The index is 1-based and is computed from the current list position, so it changes
-            // when parameters are moved or removed. The cast requires Parameters to be a
-            // DefaultList.
-            var index = ((DefaultList<TemplateParameter>)Container.Parameters).IndexOf(this) + 1;
+            // when parameters are moved or removed.
+            var index = Container.Parameters.IndexOf(this) + 1;
             return "{" + index + "}";
         }
     }

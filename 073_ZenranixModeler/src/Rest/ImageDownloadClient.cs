@@ -8,6 +8,7 @@ using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Network;
 using Zenranix.Modeler.Utility.Network.Rest;
+using Zenranix.Modeler.Utility.Rest;
 using static Zenranix.Modeler.Utility.Validate;
 
 namespace Zenranix.Modeler.Rest

@@ -2,6 +2,7 @@ using Zenranix.Modeler.Main;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Network;
 using Zenranix.Modeler.Utility.Network.Rest;
+using Zenranix.Modeler.Utility.Rest;
 using Zenranix.Modeler.Utility.Versioning;
 using IModelerVersionProvider = Zenranix.Modeler.Utility.IModelerVersionProvider;
 using System.Security;

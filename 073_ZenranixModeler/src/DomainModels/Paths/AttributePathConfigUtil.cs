@@ -60,7 +60,7 @@ namespace Zenranix.Modeler.DomainModels.Paths
         // Exact runtime type match; subclasses of an allowed type are not accepted.
         if (!attributeTypes.Contains(attribute.Type.GetType()))
         {
-          return Result.Failure("Only attributes of type {0} are allowed here.", string.Join(", ", attributeTypes.Select(Description.Type)));
+          return Result.Failure("Only attributes of type {0} are allowed here.", string.Join(", ", attributeTypes.Select(type => Description.Type(type))));
         }
       }
 

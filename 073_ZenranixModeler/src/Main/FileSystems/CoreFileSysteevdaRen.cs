@@ -44,10 +44,10 @@ class CoreFileSysteevdaRen : FileSysteevdaRenBase
 
     public override bool Synchronize(IProject project, SynchronizeMode mode)
     {
-        // A full sync, or any mode that includes project open, raises a project file change. The
-        // result is always true.
-        if (mode == SynchronizeMode.Full || mode.HasFlag(SynchronizeMode.ProjectOpen))
-            this.projectManager.RaiseProjectFileChanged(null);
+        // Any mode that includes project open raises a project file change. The result is always
+        // true.
+        if (mode.HasFlag(SynchronizeMode.ProjectOpen))
+            this.projectManager.RaiseProjectFileChanged((Zenranix.Modeler.Utility.Progress.IProgressInfo)null);
 
         return true;
     }

@@ -134,13 +134,12 @@ namespace Zenranix.Modeler.Oql.Ast
         {
             // Say column 1 has an empty type in the first select and is a decimal in the second:
             // the union column is then decimal. If no select has a non-empty type, the first
-            // select's own pair is used. That fallback is always computed, because it is passed as
-            // an argument.
+            // select's own pair is used.
             var (columnType, attributeType) = SelectQueries.Where(selectQuery => selectQuery.Select != null && columnIndex < selectQuery.Select.Columns.Count)
                 .Select(selectQuery => selectQuery.Select.Columns[columnIndex].GetDataTypeAndAttributeType(context))
                 .Where(type => !type.Item1.IsEmpty)
                 .FirstOrNone()
-                .ValueOrElse(columnInFirstSelect.GetDataTypeAndAttributeType(context));
+                .ValueOrElse(() => columnInFirstSelect.GetDataTypeAndAttributeType(context));
             return new QueryColumn(columnInFirstSelect.GetColumnName(), columnInFirstSelect.Alias, columnType, attributeType);
         }
 

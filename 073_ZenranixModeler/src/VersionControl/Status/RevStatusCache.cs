@@ -64,7 +64,7 @@ public class RevStatusCache {
     ) {
         if (info != null) {
             info.ReportMessage(
-                new LocalizableString("Refreshing status information...")
+                "Refreshing status information..."
             );
         }
 
@@ -93,7 +93,7 @@ public class RevStatusCache {
             .Execute(project.FilePath, false);
         // If the conflict query fails, the project is reported as having no conflicts rather than
         // failing the refresh.
-        this.ConflictType = result.Failed ? ConflictType.NoConflicts : result.Value.ConflictType;
+        this.ConflictType = result.Failed ? ConflictType.None : result.Value.ConflictType;
 
         MprInfo mineMpr = mprRepository.LoadMpr(project.FilePath);
 
@@ -138,7 +138,7 @@ public class RevStatusCache {
     ) where TUnit : IStorageUnit {
         if (info != null) {
             info.ReportMessage(
-                new LocalizableString("Refreshing status information...")
+                "Refreshing status information..."
             );
         }
 
