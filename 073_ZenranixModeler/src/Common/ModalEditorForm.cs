@@ -96,7 +96,7 @@ namespace Zenranix.Modeler.Common {
 			if (ModelerCore.GlobalTransactionManager.InTransaction)
 				ModelerCore.GlobalTransactionManager.HandleChange(document.UndoManager);
 			else
-				this.storageUI.SaveUnit(document, document.GetProject(), null);
+				this.storageUI.SaveUnit(document.GetProject(), document, null);
 			// DialogResult is set only after the save or record step succeeded without throwing.
 			this.DialogResult = DialogResult.OK;
 			this.Close();

@@ -227,7 +227,7 @@ namespace Zenranix.Modeler.Packages
                 state.Project.AddModule(newModule);
                 var success = false;
                 try {
-                    storageUI.ReplaceUnit(module, newModule, state.Project, info);
+                    storageUI.ReplaceUnit(state.Project, module, newModule, info);
                     success = true;
                 } catch (StorageException e) {
                     dialogs.Info("An error occurred while replacing the module.", e.ToString());

@@ -75,7 +75,7 @@ namespace Zenranix.Modeler.VersionControl
                     else
                     {
                         DoMarkAsResolved(storageUnit, revStatusKind);
-                        storageUI.SaveUnit(storageUnit, project, info);
+                        storageUI.SaveUnit(project, storageUnit, info);
                     }
 
                     // Progress counts units handled, from 1 up to the list size; for 3 items it

@@ -81,7 +81,7 @@ namespace Zenranix.Modeler.Projects.ProjectExplorers
                 WriteDocumentFile(target, document.GetRelativeFilePath().Value, fileMapping[document]);
             }
 
-            storageUI.SaveUnit(document, target.GetProject());
+            storageUI.SaveUnit(target.GetProject(), document);
         }
 
         private void PasteFolder(IConcreteFolder folder, IFolder target, IReadOnlyDictionary<INamedDocument, byte[]> fileMapping)
@@ -105,7 +105,7 @@ namespace Zenranix.Modeler.Projects.ProjectExplorers
 
             // The whole folder is saved as one unit, after every nested document has been renamed
             // and has had its file written.
-            storageUI.SaveUnit(folder, folder.GetProject());
+            storageUI.SaveUnit(folder.GetProject(), folder);
         }
 
         private void WriteDocumentFile(IFolder target, string relativeFilePath, byte[] fileContents)

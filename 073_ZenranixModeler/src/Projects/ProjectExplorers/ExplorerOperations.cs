@@ -414,7 +414,7 @@ namespace Zenranix.Modeler.Projects.ProjectExplorers
         private void AddAndSaveFolder(IFolder targetFolder, IConcreteFolder folder)
         {
             targetFolder.AddFolder(folder);
-            storageUI.SaveUnit(folder, targetFolder.GetProject(), null);
+            storageUI.SaveUnit(targetFolder.GetProject(), folder, null);
         }
 
         public void SelectAndImportDocument(IFolder targetFolder)
