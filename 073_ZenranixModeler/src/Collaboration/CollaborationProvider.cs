@@ -274,15 +274,15 @@ namespace Zenranix.Modeler.Collaboration
 			}
 
 			var (remoteRepository, revLine) = localCheckout.Value;
-			var sprintrProject = remoteRepository.GetSprintrProject();
-			if (!sprintrProject.HasValue || !this.IsCollaborationEnabled(sprintrProject.Value))
+			var sprintrProject = this.sprintrConnector.GetSprintrProject(remoteRepository.RemoteUri);
+			if (sprintrProject == null || !this.IsCollaborationEnabled(sprintrProject))
 			{
 				return false;
 			}
 
 			// The branch is matched by full name against the names the service lists for this
 			// project.
-			return this.TryRetrieveWebModelerEnabledBranches(sprintrProject.Value.ProjectID, out var webModelerBranches) &&
+			return this.TryRetrieveWebModelerEnabledBranches(sprintrProject.ProjectID, out var webModelerBranches) &&
 				webModelerBranches.Contains(revLine.FullName);
 		}
 
