@@ -110,7 +110,7 @@ namespace Zenranix.Modeler.Sharing.Import
 					IStorageObject unconnectedCopy = loader.ConstructObject(module, (JObject)o["element"]);
 					var cloner = new Cloner(Database.TypeCache);
 					var clonedObjects = new PointerEqualDictionary();
-					IStorageObject result = cloner.Clone(unconnectedCopy, module, module.GetType(), clonedObjects);
+					IStorageObject result = cloner.Clone(unconnectedCopy, module, module.GetType(), clonedObjects, false);
 					// Maps each original to its clone, so attached files are keyed by the cloned
 					// document in the target project.
 					clonedObjects.ForEach(pair =>
@@ -158,7 +158,7 @@ namespace Zenranix.Modeler.Sharing.Import
 					Document document = (Document) loader.ConstructObject(module, (JObject) o["document"]);
 					var cloner = new Cloner(Database.TypeCache);
 					var clonedObjects = new PointerEqualDictionary();
-					IStorageObject newUnit = cloner.Clone(document, module, module.GetType(), clonedObjects);
+					IStorageObject newUnit = cloner.Clone(document, module, module.GetType(), clonedObjects, false);
 					// The copied element's id is used to find its clone; Single throws if the
 					// clone map lacks it or holds it twice.
 					Guid id = Guid.Parse(o["elementID"].ToString());
