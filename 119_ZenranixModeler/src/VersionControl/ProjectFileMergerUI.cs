@@ -47,12 +47,12 @@ public class ProjectFileMergerUI : IProjectFileMergerUI
 		// as is.
 		if (val.Failed)
 		{
-			fileSystem.DeleteFile(project.MergeMarkerFilePath);
+			fileSystem.DeleteFile(Path.Combine(project.ProjectDir, MergeMarkerService.MERGE_MARKER_FILE_NAME));
 			return true;
 		}
 		// An existing merge marker means the merge is already being handled, so the user is not
 		// asked again.
-		if (fileSystem.FileExists(project.MergeMarkerFilePath))
+		if (fileSystem.FileExists(Path.Combine(project.ProjectDir, MergeMarkerService.MERGE_MARKER_FILE_NAME)))
 		{
 			return true;
 		}
