@@ -38,7 +38,7 @@ namespace Zenranix.Modeler.Dependencies
             string projectDir = project.ProjectDir;
             // Files managed by code-file managers across all modules. They are removed from the
             // candidates.
-            HashSet<string> automaticallyIncludedFiles = codeFilesManagers.SelectMany(codeFilesManager => codeFilesManager.GetRelativeFilePaths(project, ModuleTypeFilter.All)).ToSet();
+            HashSet<string> automaticallyIncludedFiles = codeFilesManagers.SelectMany(codeFilesManager => codeFilesManager.GetRelativeFilePaths(project)).ToSet();
             // Candidates come from the module's action directories, the resources and user library
             // directories, and file-system plugin dependencies, all relative to the project
             // directory. The resources and user library lists are collected when this chain is
@@ -50,7 +50,7 @@ namespace Zenranix.Modeler.Dependencies
 
             // Duplicates are not removed. ShouldInclude also drops version-control folders,
             // Thumbs.db and paths that are directories.
-            return pluginfiles.Where(f => DependencyUtil.ShouldInclude(f, projectDir, automaticallyIncludedFiles));
+            return pluginfiles.Where(f => DependencyUtil.ShouldInclude(f, automaticallyIncludedFiles, projectDir));
         }
     }
 }

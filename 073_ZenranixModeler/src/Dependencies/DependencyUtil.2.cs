@@ -39,8 +39,8 @@ namespace Zenranix.Modeler.Dependencies
 			var ignoreFiles = codeFilesManagers.SelectMany(codeFilesManager => codeFilesManager.GetRelativeFilePaths(project)).ToSet();
 			
 			actionFileInfos.ForEach(fileInfo => CollectFiles(fileInfo.GetModuleActionDirectory(module, false), result, projectDir));
-			CollectFiles(project.GetResourcesDirectory(false), result, projectDir);
-			CollectFiles(project.GetUserLibDirectory(false), result, projectDir);
+			CollectFiles(project.ToAbsolutePath(Projects.Locations.GetResourcesDirectory()), result, projectDir);
+			CollectFiles(project.ToAbsolutePath(Projects.Locations.GetUserLibDirectory()), result, projectDir);
 			return result.FindAll(f => ShouldInclude(f, ignoreFiles, projectDir));
 		}
 

@@ -98,7 +98,7 @@ namespace Zenranix.Modeler.Main
             {
                 // With no attachment, UploadFilePath is "", and the file part is skipped later on.
                 var fileExt = Path.GetExtension(UploadFilePath);
-                var fileMime = fileExt.ToMimeType();
+                var fileMime = Zenranix.Modeler.MimeTypes.GetMimeType(fileExt);
                 string formDataBoundary = WriteUploadFileData(postDataStream, "fileupload", UploadFilePath, fileMime, GetParameterMap());
                 contentType = $"multipart/form-data; boundary={formDataBoundary}";
                 return postDataStream.ToArray();

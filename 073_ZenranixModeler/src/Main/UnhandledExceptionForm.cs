@@ -156,7 +156,7 @@ namespace Zenranix.Modeler.Main
 
             // macOS puts the buttons in the opposite order, so the default button ends up on the
             // right there.
-            var orderedButtons = EtoEnvironment.Platform.IsMac ? buttons.Reverse() : buttons;
+            var orderedButtons = EtoEnvironment.Platform.IsMac ? Enumerable.Reverse(buttons) : buttons;
             var layout = new StackLayout
             {
                 Orientation = Orientation.Horizontal,
