@@ -68,7 +68,7 @@ namespace Zenranix.Modeler.WebServer
             var combinedPath = Path.GetFullPath(Path.Combine(rootDir, NormalizeDirectorySeparator(filePath)));
             // The trailing separator is required for the prefix test. Without it, root
             // "/data/root" would also accept "/data/root2/x".
-            var rootDirWithSeparator = Path.EndsInDirectorySeparator(rootDir) ? rootDir : rootDir + Path.DirectorySeparatorChar;
+            var rootDirWithSeparator = rootDir.EndsWith(Path.DirectorySeparatorChar.ToString()) || rootDir.EndsWith(Path.AltDirectorySeparatorChar.ToString()) ? rootDir : rootDir + Path.DirectorySeparatorChar;
 
             // Only combinedPath went through GetFullPath, so rootDir must already be a full,
             // normalized path for this comparison to hold.
@@ -99,8 +99,8 @@ namespace Zenranix.Modeler.WebServer
             {
                 // Only a missing file or directory maps to 404. Other I/O exceptions propagate to
                 // the caller.
-                await using var fileStream = fileSystem.OpenFileForReading(filePath);
-                await fileStream.CopyToAsync(response.OutputStream, ct);
+                using var fileStream = fileSystem.OpenFileForReading(filePath);
+                await fileStream.CopyToAsync(response.OutputStream, 81920, ct);
             }
             catch (DirectoryNotFoundException)
             {
@@ -120,8 +120,8 @@ namespace Zenranix.Modeler.WebServer
         {
             // Missing parent directories are created before the file is opened.
             fileSystem.CreateDirectory(Path.GetDirectoryName(filePath));
-            await using var fileStream = fileSystem.OpenNewFileForWriting(filePath);
-            await request.InputStream.CopyToAsync(fileStream, ct);
+            using var fileStream = fileSystem.OpenNewFileForWriting(filePath);
+            await request.InputStream.CopyToAsync(fileStream, 81920, ct);
             // Returns 204 only after the whole request body has been written.
             await NoContent(response);
         }
