@@ -37,5 +37,12 @@ namespace Zenranix.Modeler.Projects
 			}
 			return false;
 		}
+
+		public static bool ShouldExportAsProtectedModule(this IModule module)
+		{
+			// Case-sensitive prefix test; the marker must open the domain model documentation
+			// exactly.
+			return module.DomainModel.Documentation.StartsWith("[PROTECTED]");
+		}
 	}
 }
