@@ -96,7 +96,7 @@ namespace Zenranix.Modeler.Integration.View {
             this.requestBody.CollectControls(tabControl) ;
             // operationInfo is used here without a null check, while other places in this form do
             // check FindOperation for null.
-            this.CollectResponseControls(tabControl, operationInfo, operationInfo.GetResultKind() );
+            this.CollectResponseControls(tabControl, operationInfo, OperationInfo.GetResultKind(operationInfo));
 
             this.CollectTimeoutControls(form);
             this.CollectNullValueChoiceControls(form);

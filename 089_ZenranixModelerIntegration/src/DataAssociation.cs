@@ -80,7 +80,7 @@ namespace Zenranix.Modeler.Integration
           return DataType.Object(SystemModule.UserId);
         }
 
-        if (Association != null && ContainerEntity.IsOwnerOf(Association, includeSpecializations: true) && Association.Type == AssociationType.ReferenceSet)
+        if (Association != null && ContainerEntity.IsOwnerOf(Association, includeGeneralizations: true) && Association.Type == AssociationType.ReferenceSet)
         {
           return DataType.Object(EntityId);
         }

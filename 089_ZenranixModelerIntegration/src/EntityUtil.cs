@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using Zenranix.Modeler.Common;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Projects;
 

@@ -80,7 +80,7 @@ namespace Zenranix.Modeler.Integration
         public RestOperationResponseHandling ResponseHandling { get; } =
             Content
                 .Select(ResponseHandlingFactory.From)
-                .Select(result => result.ResponseHandling)
-                .ValueOrElse(() => new NoResponseHandling());
+                .Select(result => result.StoreAndRunHandling)
+                .ValueOrElse(() => new NoResponseHandling(null));
     }
 }

@@ -83,6 +83,16 @@ namespace Zenranix.Modeler.Integration
             CreateMappingElements(root, null);
         }
 
+        /// <summary>
+        /// Maps only the given root element, with none of the elements below it.
+        /// </summary>
+        public void CreateWithOnlyRootSelected(IElement rootElement)
+        {
+            if (rootElement == null)
+                return;
+            CreateMappingElements(new TreeElement(rootElement, new List<TreeElement>()));
+        }
+
         private void CreateMappingElements(TreeElement root, List<TreeElement> roots)
         {
             var topLevel = root != null ? new List<TreeElement> { root } : roots ?? new List<TreeElement>();

@@ -97,7 +97,7 @@ namespace Zenranix.Modeler.Integration
             _exposedName = new UndoAware<string>(this, exposedName);
             // The path defaults to the plural of the exposed name, as SetEntity does for a chosen
             // entity.
-            _path = new UndoAware<string>(this, exposedName.Plural());
+            _path = new UndoAware<string>(this, exposedName.Pluralize());
             DataEntity = new DataEntity(this, entityId);
             // Must run after DataEntity is assigned, since member creation reads from it.
             CreateDataMembers(entityId);
@@ -152,7 +152,7 @@ namespace Zenranix.Modeler.Integration
             }
             // Changing the entity overwrites any custom exposed name and path.
             ExposedName = entity.Name;
-            Path = entity.Name.Plural();
+            Path = entity.Name.Pluralize();
             CreateDataMembers(entity.Identifier);
         }
 

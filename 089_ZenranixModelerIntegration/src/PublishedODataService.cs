@@ -203,7 +203,7 @@ namespace Zenranix.Modeler.Integration
 			// authentication the service can be reached without a role.
 			if (AllowedRoleIds.Count == 0 && AuthenticationTypes.Any())
 			{
-				problems.AddError(ProblemDescriptions.CE0307__AT_LEAST_ONE_ALLOWED_ROLE_MUST_BE_SELECTED_FOR_ODATA_SERVICE_TO_BE_ACCESSIBLE).At(this);
+				problems.AddError(ProblemDescriptions.CE0307__AT_LEAST_ONE_ALLOWED_ROLE_MUST_BE_SELECTED_FOR_ODATA_SERVICE_TO_BE_ACCESSIBLE("published OData service")).At(this);
 			}
 			SecuredElementUtil.CheckAllowedRolesValid(this, problems);
 		}

@@ -356,7 +356,7 @@ public sealed class WebServiceCallAction : MicroflowAction, IUseVariable, IHandl
 
         // A complex result must be handled by an import mapping; primitive or void results are
         // compared directly with the output variable type.
-        var hasResult = operationInfo.GetResultKind() == ResultKindEnum.Complex;
+        var hasResult = OperationInfo.GetResultKind(operationInfo) == ResultKindEnum.Complex;
         var hasOutput = ResultHandling.StoreInVariable && hasResult;
         ResultHandling.Check(problems, hasResult, hasOutput);
 
@@ -547,7 +547,7 @@ public sealed class WebServiceCallAction : MicroflowAction, IUseVariable, IHandl
         if (operation == null)
             return DataType.Unknown;
 
-        switch (operation.GetResultKind())
+        switch (OperationInfo.GetResultKind(operation))
         {
             case ResultKindEnum.Primitive:
                 return operation.GetPrimitiveReturnType();
