@@ -30,7 +30,7 @@ namespace Zenranix.Modeler.Integration.View
 			authGroup.AddTextBoxAndButton("Password", "Edit...", EditPassword, httpConfiguration.UseAuthentication, false).Get(() => (httpConfiguration.AuthenticationPassword?.ToString() ?? "").Compactify()).Indent(32);
 
 			var headersGroup = tabPage.AddGroupBox("Custom HTTP Headers");
-			headersGroup.AddGrid("Custom HTTP Headers", () => httpConfiguration.HeaderEntries, grid.InitLegacy, 200).ShowLabel(false);
+			headersGroup.AddGrid("Custom HTTP Headers", () => httpConfiguration.HeaderEntries, grid.Init, 200).ShowLabel(false);
 		}
 
 		public void CollectClientCertificateControls(IGroup form)

@@ -261,7 +261,7 @@ namespace Zenranix.Modeler.Integration
       if (this.AppServiceActionId != null)
         usages.AddUsage(this, this.AppServiceActionId.ParentId);
 
-      VariableDataType.CollectUsages(this, usages);
+      VariableDataType.CollectUsages(usages.Add, this);
     }
 
     /// <inheritdoc/>

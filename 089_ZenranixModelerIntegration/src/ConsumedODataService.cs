@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Constants;
@@ -25,13 +24,5 @@ namespace Zenranix.Modeler.Integration {
         }
 
         public override string GetHelpPageName() => "consumed-odata-service-properties";
-
-        /// <summary>
-        /// The entities this service created, each linked to its domain-model entity through EntityId.
-        /// </summary>
-        [ModelProperty("Entities", RetentionType.Persistent, SdkName = "entities", Mergeable = true)]
-        public IList<ODataEntity> Entities => entities ?? (entities = new UndoAwareList<ODataEntity>(this));
-
-        private UndoAwareList<ODataEntity> entities;
     }
 }

@@ -14,6 +14,7 @@ namespace Zenranix.Modeler.Integration.WebServices
 	using Zenranix.Modeler.Projects;
 	using Zenranix.Modeler.Storage;
 	using Zenranix.Modeler.Utility;
+	using Zenranix.Modeler.Utility.DIContainer;
 
     using NLog;
 
@@ -159,7 +160,19 @@ namespace Zenranix.Modeler.Integration.WebServices
             WsdlDescription wsdlDescription;
 		    try
 		    {
-                wsdlDescription = WsdlDescription.FromUrl(new Uri(url), messages, this);
+                // The WSDL and its imports are compiled by the WSDL compiler service, then turned
+                // into the stored description of this document.
+                var compiledWsdl = ServiceLocator.ObsoleteResolve<IWsdlCompiler>().FromUrl(this.GetProject(), url);
+                if (compiledWsdl.Failed)
+                {
+                    return Result.Failure<WsdlDescription>(compiledWsdl.Exception, compiledWsdl.ErrorMessage);
+                }
+                var builtDescription = WsdlDescriptionBuilder.BuildDescription(this, compiledWsdl.Value, compiledWsdl.Value.GetServicePortInfos(), null, messages);
+                if (builtDescription.Failed)
+                {
+                    return Result.Failure<WsdlDescription>(builtDescription.Exception, builtDescription.ErrorMessage);
+                }
+                wsdlDescription = (WsdlDescription)builtDescription.Value;
 		    }
 		    catch (Exception ex)
 		    {
