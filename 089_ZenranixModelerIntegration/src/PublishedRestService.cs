@@ -142,8 +142,7 @@ namespace Zenranix.Modeler.Integration {
             var pathValidation = ValidatePath(Path);
             // Only the problem description is turned into an error here; the optional location is
             // kept in pathValidation for the next step.
-            var pathProblem = pathValidation.Map(p => p.Item1)
-                                            .AddErrorIfHasValue(problems).At(this, "Location");
+            var pathProblem = problems.AddErrorIfHasValue(pathValidation.Select(p => p.Item1)).At(this, "Location");
             // The path error is always placed on the "Location" property first; when the prefix
             // check also reports a conflicting document, that location is attached to the same
             // problem as well.
@@ -243,7 +242,7 @@ namespace Zenranix.Modeler.Integration {
                         problems.AddError(CE6602__AUTHENTICATION_MICROFLOW_PARAMETERS_WITH_CUSTOM_AUTHENTICATION_DISABLED).At(this);
                     }
                 }
-                this.CheckAllowedRolesValid(problems);
+                SecuredElementUtil.CheckAllowedRolesValid(this, problems);
             }
         }
 

@@ -138,6 +138,22 @@ public sealed class WebServiceOperationComplexParameterMapping : WebServiceOpera
     }
 
     /// <summary>
+    /// Creates an instance with its values given; they are set without undo steps of their own.
+    /// </summary>
+    public WebServiceOperationComplexParameterMapping(ComplexRequestHandling container, bool isChecked, string parameterName, MicroflowExpression? argument, ExportMappingIdentifier? mappingId, string mappingVariableName)
+        : this(container)
+    {
+        UndoManager.JustDo(this, () =>
+        {
+            IsChecked = isChecked;
+            ParameterName = parameterName;
+            Argument = argument;
+            MappingId = mappingId;
+            MappingVariableName = mappingVariableName;
+        });
+    }
+
+    /// <summary>
     /// Gets or sets the mapping identifier.
     /// </summary>
     [ModelProperty("Mapping", RetentionType.Stored, SdkName = "mapping", Optional = true)]
