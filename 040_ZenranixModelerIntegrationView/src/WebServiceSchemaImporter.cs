@@ -167,10 +167,11 @@ namespace Zenranix.Modeler.Integration.View
             // domain model.
             if (importMapping.RootMappingElements.Any())
             {
+                // No log is shown (ShowLog stays false), so no dialogs are needed.
                 importMapping.GenerateDomainModel(new MapAutomaticallySettings
                 {
-                    AllowDomainModelModifications = true
-                });
+                    AllowOverwrite = true
+                }, null);
             }
 
             return importMapping;

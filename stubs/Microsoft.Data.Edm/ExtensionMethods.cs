@@ -136,6 +136,9 @@ namespace Microsoft.Data.Edm
 
         public static bool IsInt64(this IEdmTypeReference type) => PrimitiveKind(type) == EdmPrimitiveTypeKind.Int64;
 
+        public static bool IsIntegral(this IEdmTypeReference type) =>
+            PrimitiveKind(type) is EdmPrimitiveTypeKind.Byte or EdmPrimitiveTypeKind.SByte or EdmPrimitiveTypeKind.Int16 or EdmPrimitiveTypeKind.Int32 or EdmPrimitiveTypeKind.Int64;
+
         public static bool IsBoolean(this IEdmTypeReference type) => PrimitiveKind(type) == EdmPrimitiveTypeKind.Boolean;
 
         public static bool IsDecimal(this IEdmTypeReference type) => PrimitiveKind(type) == EdmPrimitiveTypeKind.Decimal;
