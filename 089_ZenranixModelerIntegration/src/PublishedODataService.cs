@@ -283,10 +283,10 @@ namespace Zenranix.Modeler.Integration
 
 		public static Option<ProblemDescription> ValidateNamespaceName(string namespaceName)
 		{
-			if (!ODataValidation.IsValidNamespaceName(namespaceName))
+			if (!RestValidation.IsValidNamespaceName(namespaceName))
 			{
-				// The 512 passed in is only used in the message text; the real length rule sits in
-				// ODataValidation.
+				// The 512 in the message is the length rule RestValidation.IsValidNamespaceName
+				// applies.
 				return Option.Some(ProblemDescriptions.CE6526__NAMESPACE_NAME_SHOULD_START_WITH_LETTER_FOLLOWED_BY_LETTERS_DIGITS_OR_DOTS_WITH_MAXIMUM_LENGTH(512.ToString()));
 			}
 			return Option.None;
