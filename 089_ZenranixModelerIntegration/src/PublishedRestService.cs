@@ -90,10 +90,10 @@ namespace Zenranix.Modeler.Integration {
         public IList<UserRoleIdentifier> GetAllowedUserRoleIds() => SecuredElementUtil.GetAllowedUserRoleIds(this);
 
         /// <summary>
-        /// The name is turned into a single non-empty path segment with no trailing dash, then
-        /// wrapped as "rest/&lt;segment&gt;/v1".
+        /// The name is turned into a single path segment (lower case, without illegal characters
+        /// or underscores), then wrapped as "rest/&lt;segment&gt;/v1".
         /// </summary>
-        private static string DefaultPath(string name) => $"rest/{RestValidation.ToPathPart(name, allowEmpty: false, allowTrailingDash: false)}/v1";
+        private static string DefaultPath(string name) => $"rest/{RestValidation.ToPathPart(name)}/v1";
 
         #endregion
 
@@ -350,7 +350,7 @@ namespace Zenranix.Modeler.Integration {
                 return Option.From((conflict.Value.Item1, Option.From(conflict.Value.Item2)));
             }
 
-            if (!RestValidation.IsValidUriPath(path, allowEmpty, trailingSlashMandatory: true)) {
+            if (!RestValidation.IsValidUriPath(path, allowEmpty, allowSlash: true)) {
                 return (CE3469__INVALID_PATH, Option.None);
             }
 
