@@ -19,5 +19,22 @@ namespace Zenranix.Modeler.Integration
 
             return association.Type == AssociationType.ReferenceSet || association.Owner != AssociationOwner.Default;
         }
+
+        /// <summary>
+        /// The role name of one published side of an association: its exposed name, with "_2"
+        /// added for the side built with isSecond when both sides share that name.
+        /// </summary>
+        public static string UniqueExposedName(DataAssociation thisSide, DataAssociation otherSide, bool isSecond)
+        {
+            if (thisSide == null)
+            {
+                return null;
+            }
+            if (otherSide == null || thisSide.ExposedName != otherSide.ExposedName || !isSecond)
+            {
+                return thisSide.ExposedName;
+            }
+            return thisSide.ExposedName + "_2";
+        }
     }
 }
