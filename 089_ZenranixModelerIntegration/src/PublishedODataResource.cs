@@ -209,7 +209,7 @@ namespace Zenranix.Modeler.Integration
         public Option<ProblemDescription> ValidatePath()
         {
             // Path and exposed name share the same identifier rule.
-            if (!ODataValidation.IsValidSimpleIdentifier(Path))
+            if (!RestValidation.IsValidSimpleIdentifier(Path))
             {
                 return Option.Some(ProblemDescriptions.CE6522__EXPOSED_SET_NAME_SHOULD_START_WITH_LETTER_FOLLOWED_BY_LETTERS_OR_DIGITS_AND_HAVE_MAXIMUM_LENGTH);
             }
@@ -220,7 +220,7 @@ namespace Zenranix.Modeler.Integration
         [Pure]
         public Option<ProblemDescription> ValidateExposedName()
         {
-            if (!ODataValidation.IsValidSimpleIdentifier(ExposedName))
+            if (!RestValidation.IsValidSimpleIdentifier(ExposedName))
             {
                 // The reported maximum is PATH_MAX_LENGTH; it has the same value, 480, as
                 // EXPOSED_NAME_MAX_LENGTH.

@@ -45,6 +45,20 @@ namespace Zenranix.Modeler.Integration
             return Uri.IsWellFormedUriString(path, UriKind.Relative) && path.IndexOfAny(invalidCharacters) == -1;
         }
 
+        private const int SIMPLE_IDENTIFIER_MAX_LENGTH = 480;
+
+        /// <summary>
+        /// Written from the message its callers report: a letter first, then letters or digits, at
+        /// most 480 characters.
+        /// </summary>
+        public static bool IsValidSimpleIdentifier(string identifier)
+        {
+            return !String.IsNullOrEmpty(identifier)
+                && identifier.Length <= SIMPLE_IDENTIFIER_MAX_LENGTH
+                && Char.IsLetter(identifier[0])
+                && identifier.All(Char.IsLetterOrDigit);
+        }
+
         private const int NAMESPACE_NAME_MAX_LENGTH = 512;
 
         /// <summary>
