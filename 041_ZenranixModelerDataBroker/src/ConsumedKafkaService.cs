@@ -255,7 +255,7 @@ namespace Zenranix.Modeler.DataBroker
             ServiceFeed = serviceDetails.ServiceFeed;
             // Clears the cache so that the next read parses the new feed.
             _parsedServiceFeed = null;
-            ServiceState = RemoteServiceState.LatestVersionUsed;
+            ServiceState = RemoteServiceState.Available;
         }
 
         public void UpdateContractWithEndpoint([NotNull]string endpointId, EnvironmentType environmentType, [NotNull]ODataMetadata metadata)
@@ -268,7 +268,7 @@ namespace Zenranix.Modeler.DataBroker
         {
             EndpointId = endpointId;
             EnvironmentType = environmentType;
-            ServiceState = RemoteServiceState.LatestVersionUsed;
+            ServiceState = RemoteServiceState.Available;
             // Assigned through the new Metadata setter, which also clears the cached schema.
             Metadata = metadata.Content;
             MetadataReferences.Clear();
@@ -276,8 +276,8 @@ namespace Zenranix.Modeler.DataBroker
             // The copied references are re-parented to this document.
             MetadataReferences.ForEach(reference => reference.Container = this);
             MetadataHash = metadata.Hash;
-            // Called with no values, this leaves ServiceState as VersionUnknown, overriding the
-            // LatestVersionUsed set above.
+            // Called with no values, this sets ServiceState to Available again, as no change is
+            // known.
             ResetServiceState();
         }
 
@@ -288,7 +288,7 @@ namespace Zenranix.Modeler.DataBroker
 
         /// <summary>
         /// Only values that are present and differ count as changes; e.g. version "2" against
-        /// stored "1" with no hash gives NewServiceVersionUpdateAvailable.
+        /// stored "1" with no hash gives VersionChanged; no known change gives Available.
         /// </summary>
         public void UpdateServiceState(Option<string> version, Option<string> metadataHash)
         {
@@ -297,11 +297,11 @@ namespace Zenranix.Modeler.DataBroker
 
             if (versionIsDifferent && metadataHashIsDifferent)
             {
-                ServiceState = RemoteServiceState.BothVersionAndContractChanges;
+                ServiceState = RemoteServiceState.VersionAndContractChanged;
             }
             else if (versionIsDifferent)
             {
-                ServiceState = RemoteServiceState.NewServiceVersionUpdateAvailable;
+                ServiceState = RemoteServiceState.VersionChanged;
             }
             else if (metadataHashIsDifferent)
             {
@@ -309,11 +309,11 @@ namespace Zenranix.Modeler.DataBroker
             }
             else if (version.HasValue)
             {
-                ServiceState = RemoteServiceState.LatestVersionUsed;
+                ServiceState = RemoteServiceState.Available;
             }
             else
             {
-                ServiceState = RemoteServiceState.VersionUnknown;
+                ServiceState = RemoteServiceState.Available;
             }
         }
 
@@ -323,9 +323,9 @@ namespace Zenranix.Modeler.DataBroker
         public override bool CanUpdate()
         {
             return ServiceState.Exists(s =>
-                s == RemoteServiceState.NewServiceVersionUpdateAvailable
+                s == RemoteServiceState.VersionChanged
                 || s == RemoteServiceState.ContractChanged
-                || s == RemoteServiceState.BothVersionAndContractChanges);
+                || s == RemoteServiceState.VersionAndContractChanged);
         }
 
         public void CollectUsages(AddUsageCallback usages)
