@@ -61,7 +61,7 @@ namespace Zenranix.Modeler.DataBroker
 			}
 			
 			// Added only after every property is set, including the broker URL.
-			module.AddDocument(entityService, assignUuid: true, addUnitToProject: true, performUnregister: true);
+			module.AddDocument(entityService, save: true, raiseStructureChanged: true);
 			return entityService;
 		}
 
