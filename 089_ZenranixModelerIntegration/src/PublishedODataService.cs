@@ -203,7 +203,7 @@ namespace Zenranix.Modeler.Integration
 			// authentication the service can be reached without a role.
 			if (AllowedRoleIds.Count == 0 && AuthenticationTypes.Any())
 			{
-				problems.AddError(ProblemDescriptions.CE0307__AT_LEAST_ONE_ALLOWED_ROLE_MUST_BE_SELECTED_FOR_ODATA_SERVICE_TO_BE_ACCESSIBLE).At(this);
+				problems.AddError(ProblemDescriptions.CE0307__AT_LEAST_ONE_ALLOWED_ROLE_MUST_BE_SELECTED_FOR_ODATA_SERVICE_TO_BE_ACCESSIBLE("published OData service")).At(this);
 			}
 			SecuredElementUtil.CheckAllowedRolesValid(this, problems);
 		}
@@ -283,10 +283,10 @@ namespace Zenranix.Modeler.Integration
 
 		public static Option<ProblemDescription> ValidateNamespaceName(string namespaceName)
 		{
-			if (!ODataValidation.IsValidNamespaceName(namespaceName))
+			if (!RestValidation.IsValidNamespaceName(namespaceName))
 			{
-				// The 512 passed in is only used in the message text; the real length rule sits in
-				// ODataValidation.
+				// The 512 in the message is the length rule RestValidation.IsValidNamespaceName
+				// applies.
 				return Option.Some(ProblemDescriptions.CE6526__NAMESPACE_NAME_SHOULD_START_WITH_LETTER_FOLLOWED_BY_LETTERS_DIGITS_OR_DOTS_WITH_MAXIMUM_LENGTH(512.ToString()));
 			}
 			return Option.None;

@@ -90,10 +90,10 @@ namespace Zenranix.Modeler.Integration {
         public IList<UserRoleIdentifier> GetAllowedUserRoleIds() => SecuredElementUtil.GetAllowedUserRoleIds(this);
 
         /// <summary>
-        /// The name is turned into a single non-empty path segment with no trailing dash, then
-        /// wrapped as "rest/&lt;segment&gt;/v1".
+        /// The name is turned into a single path segment (lower case, without illegal characters
+        /// or underscores), then wrapped as "rest/&lt;segment&gt;/v1".
         /// </summary>
-        private static string DefaultPath(string name) => $"rest/{RestValidation.ToPathPart(name, allowEmpty: false, allowTrailingDash: false)}/v1";
+        private static string DefaultPath(string name) => $"rest/{RestValidation.ToPathPart(name)}/v1";
 
         #endregion
 
@@ -142,8 +142,7 @@ namespace Zenranix.Modeler.Integration {
             var pathValidation = ValidatePath(Path);
             // Only the problem description is turned into an error here; the optional location is
             // kept in pathValidation for the next step.
-            var pathProblem = pathValidation.Map(p => p.Item1)
-                                            .AddErrorIfHasValue(problems).At(this, "Location");
+            var pathProblem = problems.AddErrorIfHasValue(pathValidation.Select(p => p.Item1)).At(this, "Location");
             // The path error is always placed on the "Location" property first; when the prefix
             // check also reports a conflicting document, that location is attached to the same
             // problem as well.
@@ -243,7 +242,7 @@ namespace Zenranix.Modeler.Integration {
                         problems.AddError(CE6602__AUTHENTICATION_MICROFLOW_PARAMETERS_WITH_CUSTOM_AUTHENTICATION_DISABLED).At(this);
                     }
                 }
-                this.CheckAllowedRolesValid(problems);
+                SecuredElementUtil.CheckAllowedRolesValid(this, problems);
             }
         }
 
@@ -351,7 +350,7 @@ namespace Zenranix.Modeler.Integration {
                 return Option.From((conflict.Value.Item1, Option.From(conflict.Value.Item2)));
             }
 
-            if (!RestValidation.IsValidUriPath(path, allowEmpty, trailingSlashMandatory: true)) {
+            if (!RestValidation.IsValidUriPath(path, allowEmpty, allowSlash: true)) {
                 return (CE3469__INVALID_PATH, Option.None);
             }
 
