@@ -47,7 +47,7 @@ namespace Zenranix.Modeler.CodeActions
             // Actions can have unsaved documents in their BCs, so to avoid Collection modified issues we need to run
             // the code generation on different threads.
             Parallel.ForEach(
-                project.GetModules(ModuleCategory.UserDefined).SelectMany(
+                project.GetModules(ModuleCategory.User).SelectMany(
                     module => module.GetDocuments<TAction>(includeSystem: false)),
                 this.Generate);
         }

@@ -185,7 +185,7 @@ namespace Zenranix.Modeler.CodeActions
 
         private void InitTypeParameterGrid(IEtoGridConfig<TypeParameter> config)
         {
-            config.AddTextColumn("Name", width: 50, getValue: p => p.Name).Sortable();
+            config.AddTextColumn("Name", width: 50, getter: p => p.Name).Sortable();
             // Read-only grids get columns but no tool buttons, so nothing can add, edit or delete
             // rows.
             if (!editable)
@@ -197,10 +197,10 @@ namespace Zenranix.Modeler.CodeActions
 
         private void InitParameterGrid(IEtoGridConfig<ICodeActionParameter> config)
         {
-            config.AddTextColumn("Name", width: 50, getValue: p => p.Name);
-            config.AddTextColumn("Type", width: 50, getValue: p => p.TypeAsString);
-            config.AddTextColumn("Category", width: 50, getValue: p => p.Category);
-            config.AddTextColumn("Description", width: 50, getValue: p => p.Description);
+            config.AddTextColumn("Name", width: 50, getter: p => p.Name);
+            config.AddTextColumn("Type", width: 50, getter: p => p.TypeAsString);
+            config.AddTextColumn("Category", width: 50, getter: p => p.Category);
+            config.AddTextColumn("Description", width: 50, getter: p => p.Description);
             if (!editable)
                 return;
             config.AddToolAddButton(AddParameter);

@@ -104,7 +104,7 @@ namespace Zenranix.Modeler.Deployment
 		/// </summary>
 		private bool RunProcess(IProcess process, DeploymentStep deploymentStep, bool isPackage)
 		{
-			using var _ = PerformanceLogger.Measure(DeploymentPerformanceLogDefinition.DeploymentProcessRun,
+			using var _ = PerformanceLogger.Measure(PerformanceLogDefinitions.DeploymentWork,
 				"Running process: " + deploymentStep.GetCaption());
 
 			try
@@ -195,7 +195,7 @@ namespace Zenranix.Modeler.Deployment
 
 		public bool DeployForRunning(IProject project, IConfiguration configuration, bool updateRunningProject)
 		{
-			using var _ = PerformanceLogger.Measure(DeploymentPerformanceLogDefinition.DeployProjectForRunning);
+			using var _ = PerformanceLogger.Measure(PerformanceLogDefinitions.DeploymentRun);
 			var process = this.CreateProcessWithExceptionHandling(
 				updateRunningProject ? "Update Running Project" : "Run Project");
 			this.deploymentProcessBuilder.AddRunSteps(process, project, configuration, updateRunningProject,

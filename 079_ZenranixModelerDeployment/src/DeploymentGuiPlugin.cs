@@ -59,7 +59,7 @@ namespace Zenranix.Modeler.Deployment
         private static readonly Color stopButtonBackColorEnabled = Color.FromArgb(248, 248, 248);
         private static readonly Color buttonBackColorDisabled = Color.FromArgb(231, 231, 231);
 
-        private static readonly Image startingCloudIcon = Theming.Icons.StartingCloud_Double;
+        private static readonly Image startingCloudIcon = Theming.Icons.CloudRunSolid_Double;
         private static readonly Image startingLocallyIcon = Theming.Icons.RunSolid_Double;
         private static readonly Image failureIcon = Theming.Icons.Critical_Double;
         private static readonly Image successIcon = Theming.Icons.Check_Double;

@@ -47,7 +47,7 @@ namespace Zenranix.Modeler.Deployment
 
 		public void RunLocally(IConfiguration configuration)
 		{
-			using var _ = PerformanceLogger.Measure(DeploymentPerformanceLogDefinition.DeployProjectForRunning);
+			using var _ = PerformanceLogger.Measure(PerformanceLogDefinitions.DeploymentRun);
 			this.runProfileManager.ActiveRunMode = ProjectRunMode.Local;
 			this.runProfileManager.RunProject(configuration);
 		}

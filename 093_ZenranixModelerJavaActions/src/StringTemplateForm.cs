@@ -53,8 +53,8 @@ namespace Zenranix.Modeler.JavaActions
             // Indices are 1-based to match the numbered placeholders: the first argument shows as
             // "1".
             config.AddTextColumn("Index", 15, GetArgumentIndex);
-            config.AddTextColumn("Type", percentageWidth: 50, getText: p => p.GetTypeDisplayString());
-            config.AddTextColumn("Value", percentageWidth: 100, getText: p => p.GetValueDisplayString());
+            config.AddTextColumn("Type", 50, getter: p => p.GetTypeDisplayString());
+            config.AddTextColumn("Value", 100, getter: p => p.GetValueDisplayString());
         }
 
         private string GetArgumentIndex(TypedTemplateArgument arg)

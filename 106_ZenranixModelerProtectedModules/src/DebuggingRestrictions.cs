@@ -52,7 +52,7 @@ public class DebuggingRestrictions : IDebuggingRestrictions
     {
         if (microflowObject is ActionActivity { Action: NanoflowCallAction action })
         {
-            return action.NanoflowCall.Callee
+            return action.NanoflowCall.TargetFlow
                 .GetModule()
                 .ProtectedModule
                 .HasValue;

@@ -23,7 +23,7 @@ namespace Zenranix.Modeler.ProtectedModules
         /// </summary>
         public Module GenerateApi(Module implementationModule)
         {
-            Module apiModule = new Module(implementationModule.Container, implementationModule.Name) { Type = ModuleType.ProtectedApi };
+            Module apiModule = new Module(implementationModule.Container, implementationModule.Name) { Type = ModuleType.Protected };
             foreach (IModelElementApiGenerator apiGenerator in modelElementApiGenerators)
             {
                 apiGenerator.Generate(implementationModule, apiModule);

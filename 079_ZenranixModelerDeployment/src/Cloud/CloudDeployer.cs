@@ -188,7 +188,7 @@ namespace Zenranix.Modeler.Deployment.Cloud
     private bool CheckGradleSync()
     {
       // If the wait fails, deployment stops without a prompt.
-      if (!this.jarDependencyManager.WaitForSync())
+      if (!this.jarDependencyManager.WaitForSync(() => false))
         return false;
       if (!this.jarDependencyManager.IsDisabled)
         return true;

@@ -15,7 +15,7 @@ namespace Zenranix.Modeler.Deployment.CloudFoundry
     /// <summary>
     /// Loaded once and shared by every step instance.
     /// </summary>
-    private static readonly Image bannerImage = Resources.CloudFoundryBanner_1x;
+    private static readonly Eto.Drawing.Image bannerImage = EtoIcons.CloudFoundryBanner;
 
     public string Title => "Edit Cloud Foundry Settings";
 

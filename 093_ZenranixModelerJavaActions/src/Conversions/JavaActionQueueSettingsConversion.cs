@@ -24,7 +24,7 @@ namespace Zenranix.Modeler.JavaActions.Conversions
 		public override void Convert(IProject project)
 		{
 			// Only user modules are upgraded.
-			var microflows = project.GetDocuments<Microflow>(ModuleTypeFilter.User);
+			var microflows = project.GetDocuments<Microflow>(ModuleTypeFilter.SourceOrProtected);
 			foreach (var microflow in microflows)
 			{
 				foreach (var jac in microflow.GetAllStorageObjects<JavaActionCallAction>())

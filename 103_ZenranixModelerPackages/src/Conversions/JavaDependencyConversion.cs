@@ -31,8 +31,8 @@ public class JavaDependencyConversion : OneTimeConversionBase
 
 	public override void Convert(IProject project)
 	{
-		// Does nothing when skipped on build or when the application runs headless.
-		if (Mode == ConversionMode.SkipOnBuild || this.applicationRunModeProvider.IsHeadless())
+		// Does nothing when only the model is converted (userlib stays untouched) or when the application runs headless.
+		if (Mode == ConversionMode.ModelOnly || this.applicationRunModeProvider.IsHeadless())
 			return;
 
 		var userlibFolder = Path.Combine(project.ProjectDir, "userlib");

@@ -17,7 +17,6 @@ using Zenranix.Modeler.Utility.CommandLine;
 using Zenranix.Modeler.Utility.Profiling;
 using Zenranix.Modeler.WebUI.Forms.Documents.Pages;
 using Zenranix.Modeler.WebUI.Projects;
-using MoreLinq;
 
 /// <summary>
 /// Produces security recommendations only when the security recommendations option is set;

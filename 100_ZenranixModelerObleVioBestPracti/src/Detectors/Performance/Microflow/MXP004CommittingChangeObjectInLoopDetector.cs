@@ -58,7 +58,7 @@ namespace Zenranix.Modeler.ObleVio.BestPracticeBot.BestPractices.Detectors.Perfo
 
         private IEnumerable<IMicroflowObject> GetCommittingChangeObjectsInsideLoop(Zenranix.Modeler.Microflows.Microflow microflow) {
             // Skips disabled loops entirely, so nothing inside them is reported.
-            return (from l in microflow.GetAllNestedLoopedActivities(true)
+            return (from l in microflow.GetAllNestedActivities(true)
                     where l.IsDisabled() == false
                     from o in l.Objects
                     where IsCommittingChangeObject(o)

@@ -60,7 +60,7 @@ namespace Zenranix.Modeler.ObleVio.BestPracticeBot.BestPractices.Detectors.Perfo
         /// Only actions of type CommitAction match.
         /// </summary>
         private static IEnumerable<IMicroflowObject> SelectCommitActionsInsideLoop(Zenranix.Modeler.Microflows.Microflow microflow) {
-            return from l in microflow.GetAllNestedLoopedActivities(true)
+            return from l in microflow.GetAllNestedActivities(true)
                    where l.IsDisabled() == false
                    from o in l.Objects
                    where o.IsDisabled() == false && o is ActionActivity actionActivity && actionActivity.Action is CommitAction

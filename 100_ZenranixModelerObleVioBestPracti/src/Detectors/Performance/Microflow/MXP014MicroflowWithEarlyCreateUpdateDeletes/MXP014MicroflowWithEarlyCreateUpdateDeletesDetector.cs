@@ -311,7 +311,7 @@ public class MXP014MicroflowWithEarlyCreateUpdateDeletesDetector : SingleBestPra
         // Objects with no outgoing flow, ignoring annotations, are the loop body's last steps and
         // are the starting points of the backward walk.
         IEnumerable<IMicroflowObject> endObjects = loop.Objects
-            .Where(o => !(o is Zenranix.Modeler.Microflows.Annotation) && o.GetOutgoingSequenceFlows(false, false).Count == 0);
+            .Where(o => !(o is Zenranix.Modeler.Microflows.Annotation) && o.GetOutgoingSequenceFlows(false).Count == 0);
 
         bool loopHasFollowingNonCUDs = true;
         IEnumerable<CUDActivityAndStepsFromEndEvent> atLoop = Enumerable.Empty<CUDActivityAndStepsFromEndEvent>();

@@ -39,7 +39,7 @@ namespace Zenranix.Modeler.ObleVio.BestPracticeBot.BestPractices.Fixers.Performa
             // the note sits next to the rebuilt flow.
             var annotation = new Annotation(null, new Location(150, 0))
             {
-                Size = new Dimensions(250, 150),
+                Size = new System.Drawing.Size(250, 150),
                 Caption = $"This microflow was converted to a nanoflow '{nanoflowName}' in order to improve performance.",
             };
             microflow.ObjectCollection.AddMicroflowObject(annotation);
