@@ -34,11 +34,11 @@ namespace Zenranix.Modeler.Extension.Loader.ModelProxies.Projects
                     {
                         // A rejected rename throws an argument error, and since the action is
                         // recorded only after it succeeds, nothing is added to undo.
-                        Validate.Argument(original.Rename(ActionMode.CheckAndDo, value, false),
+                        Validate.Argument(original.ObsoleteRename(ActionMode.CheckAndDo, value, false),
                             "Name is not valid or is not unique");
                     }, () =>
                     {
-                        original.Rename(ActionMode.Do, originalValue, false);
+                        original.ObsoleteRename(ActionMode.Do, originalValue, false);
                     });
             }
         }

@@ -77,10 +77,12 @@ namespace Zenranix.Modeler.Extension.Loader.ModelProxies.Projects
 
         public int AppStorePackageId
         {
-            get => original.AppStorePackageId;
+            // The model keeps the package id as text; this API hands it out as a number (0 when
+            // it is empty or not a number).
+            get => int.TryParse(original.AppStorePackageId, out var packageId) ? packageId : 0;
             // Values are compared with Equals, so setting the same package id leaves the
             // transaction untouched.
-            set => proxyCache.GetRunningTransaction().Change(original, original.AppStorePackageId, value,
+            set => proxyCache.GetRunningTransaction().Change(original, original.AppStorePackageId, value.ToString(),
                 x => original.AppStorePackageId = x);
         }
     }

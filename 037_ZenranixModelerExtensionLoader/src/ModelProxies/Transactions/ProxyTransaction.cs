@@ -48,7 +48,7 @@ namespace Zenranix.Modeler.Extension.Loader.ModelProxies.Transactions
             // Only units changed without undo support are saved here; documents with undo support
             // go through the undo manager instead.
             saveContainers.ForEach(c => unitSaver.SaveUnit(c, project));
-            undoContainers.ForEach(UndoManager.CommitTransaction);
+            undoContainers.ForEach(c => UndoManager.CommitTransaction(c));
         }
 
         /// <inheritdoc />
@@ -109,7 +109,7 @@ namespace Zenranix.Modeler.Extension.Loader.ModelProxies.Transactions
                 doAction.Invoke();
                 // The action is recorded only after doAction succeeds, so a change that throws
                 // never enters the undo history.
-                UndoManager.AddAction(doc, doAction, undoAction);
+                doc.UndoManager.AddAction(doAction, undoAction);
             }
             else
             {
@@ -174,12 +174,12 @@ namespace Zenranix.Modeler.Extension.Loader.ModelProxies.Transactions
             if (ModelerCore.Instance.IsHeadless)
             {
                 Database.Do(project.FilePath, true,
-                    db => db.Save(unit, null, out _));
+                    db => db.Save(unit, null));
             }
             else
             {
                 container.Resolve<Zenranix.Modeler.Operations.IStorageUI>()
-                    .SaveUnit(unit, project, new HiddenProgressInfo());
+                    .SaveUnit(project, unit, new HiddenProgressInfo());
             }
         }
 
