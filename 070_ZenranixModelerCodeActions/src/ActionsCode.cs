@@ -48,7 +48,7 @@ namespace Zenranix.Modeler.CodeActions
             // the code generation on different threads.
             Parallel.ForEach(
                 project.GetModules(ModuleCategory.User).SelectMany(
-                    module => module.GetDocuments<TAction>(includeSystem: false)),
+                    module => module.GetDocuments<TAction>()),
                 this.Generate);
         }
 

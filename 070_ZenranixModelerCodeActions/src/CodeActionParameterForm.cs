@@ -80,7 +80,7 @@ namespace Zenranix.Modeler.CodeActions
             var name = uiName.Trim();
             // The rename can reject the trimmed name; if it does, description and category are
             // left unchanged and the dialog stays open.
-            if (!Element.Rename(ActionMode.CheckAndDo, name))
+            if (!Element.ObsoleteRename(ActionMode.CheckAndDo, name))
                 return false;
 
             Element.Description = uiDescription.Trim();

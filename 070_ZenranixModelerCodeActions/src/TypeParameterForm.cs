@@ -48,7 +48,7 @@ namespace Zenranix.Modeler.CodeActions
             // dialog open and the base OK handling is skipped.
             var newName = uiName.Trim();
 
-            if (!Element.Rename(ActionMode.CheckAndDo, newName))
+            if (!Element.ObsoleteRename(ActionMode.CheckAndDo, newName))
             {
                 return false;
             }
