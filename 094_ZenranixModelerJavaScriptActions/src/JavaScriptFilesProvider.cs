@@ -62,7 +62,7 @@ namespace Zenranix.Modeler.JavaScriptActions
 		/// </summary>
 		public void CreateDirectories(ModuleTypeFilter moduleTypeFilter)
 		{
-			foreach (var module in project.GetModules(ModuleTypeFilter.Client, AppStoreModuleFilter.NotAppStoreModule))
+			foreach (var module in project.GetModules(ModuleTypeFilter.Client, AppStoreModuleFilter.NotFromAppStore))
 			{
 				fileSystem.CreateDirectory(project.ToAbsolutePath(javaScriptActionFileInfo.GetActionDirectory(module)));
 			}

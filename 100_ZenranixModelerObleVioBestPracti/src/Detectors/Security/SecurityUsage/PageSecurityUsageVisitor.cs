@@ -22,6 +22,7 @@ using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.ImageViewers;
 using Zenranix.Modeler.WebUI.Forms.Widgets.FileManagers;
 using Zenranix.Modeler.WebUI.Forms.Widgets.FormCalls;
 using Zenranix.Modeler.WebUI.Forms.Widgets.MemberWidgets.ReferenceSelectors;
+using Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets.ReferenceSelectors;
 using Zenranix.Modeler.WebUI.Forms.Widgets.Texts;
 using Zenranix.Modeler.WebUI.Navigation;
 using Zenranix.Modeler.WebUI.Pages;

@@ -96,7 +96,7 @@ namespace Zenranix.Modeler.ObleVio.BestPracticeBot.BestPractices.Fixers.Performa
             IList<Usage> usages = BestPracticeBotContext.Usages.FindUsagesOf(microflow, microflow.Identifier);
             int callSiteCount = usages
                 .Select(usage => usage.Origin)
-                .Select(origin => new DocumentLocation(origin, origin.GetDescription(DescriptionType.Name)))
+                .Select(origin => new DocumentLocation(origin, origin.GetDescription(DescriptionType.Instance)))
                 .Select(GetMicroflowCallAction)
                 .Where(c => c.HasValue && c.Value.Container is ActionButton)
                 .Select(c => (callSite: c.Value, button: c.Value.Container as ActionButton))
