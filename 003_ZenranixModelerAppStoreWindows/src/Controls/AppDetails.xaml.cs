@@ -442,7 +442,7 @@ namespace Zenranix.Modeler.AppStore.Windows.Controls
 
         private void txtWebsite_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            urlOpener.OpenUrl(txtWebsite.Text, null);
+            urlOpener.OpenUrl(txtWebsite.Text);
         }
 
         private void rateButton_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
@@ -458,7 +458,7 @@ namespace Zenranix.Modeler.AppStore.Windows.Controls
 
         private void OnRequestNavigate(object sender, RequestNavigateEventArgs e)
         {
-            urlOpener.OpenUrl(e.Uri.ToString(), null);
+            urlOpener.OpenUrl(e.Uri.ToString());
         }
 
         private void RequestInformation(MxApp mxApp)
@@ -539,7 +539,7 @@ namespace Zenranix.Modeler.AppStore.Windows.Controls
             }
 
             var link = app.ContentSupportType.Link;
-            urlOpener.OpenUrlWithModelerQuery(link, null);
+            urlOpener.OpenUrlWithModelerQuery(link);
         }
     }
 }

@@ -47,7 +47,7 @@ namespace Zenranix.Modeler.AppStore.Windows.Controls
             {
                 // Other links open in the external browser, and the embedded frame stays where it
                 // was.
-                urlOpener.OpenUrl(request.Url, (ExternalLinkClickedEvent)null);
+                urlOpener.OpenUrl(request.Url);
 
                 return CANCEL_BROWSING;
             }

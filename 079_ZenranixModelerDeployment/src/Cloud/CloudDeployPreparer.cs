@@ -7,6 +7,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Core.VersionControl.Operations.Errors;
 using Zenranix.Common;
 using Zenranix.Modeler.Core.VersionControl.Operations.Results;
+using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
 
 namespace Zenranix.Modeler.Deployment.Cloud
 {
@@ -60,7 +61,7 @@ namespace Zenranix.Modeler.Deployment.Cloud
 
 			if ( prerequisitesResult.UncommittedChanges )
 			{
-				return revCommitter.SilentCommit( project, AUTO_COMMIT_MESSAGE ).State == CommitResultState.Committed;
+				return revCommitter.SilentCommit( project, AUTO_COMMIT_MESSAGE ).State == CommitResultState.Success;
 			}
 
 			if ( prerequisitesResult.HasOutgoingCommits &&
@@ -95,7 +96,7 @@ namespace Zenranix.Modeler.Deployment.Cloud
 					case CheckUncommittedChangesEnum.Cancel:
 						return false;
 					case CheckUncommittedChangesEnum.Commit:
-						return revCommitter.Commit( project, string.Empty ).State == CommitResultState.Committed;
+						return revCommitter.Commit( project, string.Empty ).State == CommitResultState.Success;
 				}
 			}
 
