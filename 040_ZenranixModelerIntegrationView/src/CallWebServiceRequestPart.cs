@@ -199,7 +199,7 @@ namespace Zenranix.Modeler.Integration.View
 
 				case RequestHandlingEnum.Simple: // Simple
                     valuesColumn.AddButton("Convert to custom " + (isHeader ? "header" : "body"), this.ConvertSimpleItemsToCustomTemplate)
-                        .Editable(this.simpleItems.Any());
+                        .Enabled(this.simpleItems.Any());
 
 					tab.AddLabel("Build the request by simply filling in values for each of the primitive parameters.");
 					tab.AddGrid(tabCaption + " simple parameters", () => this.simpleItems, this.InitSimpleParametersGrid, PARAMETER_GRID_HEIGHT)
@@ -561,12 +561,9 @@ namespace Zenranix.Modeler.Integration.View
 				var form = new SelectXmlExportMappingForm(action, item.MappingId, item.MappingVariableName, () => action.FindOperation(), item.IsHeaderParameter, item.ParameterName);
 				var propsFormConfig = new PropertiesFormConfig();
 				propsFormConfig.HelpPageName = action.GetHelpPageName();
-				var f = new UIFrameworkForm("Select Domain-to-XML Mapping", form, propsFormConfig);
-				using (f)
 				{
-					f.Width = 480;
 					// On cancel the item is left unchanged.
-					if (f.ShowDialog() != System.Windows.Forms.DialogResult.OK)
+					if (!new FormSpecFromFormObjectAndConfig(form, "Select Domain-to-XML Mapping", propsFormConfig, 480).ShowDialog())
 					{
 						return;
 					}

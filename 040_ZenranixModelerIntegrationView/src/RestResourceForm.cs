@@ -49,7 +49,7 @@ namespace Zenranix.Modeler.Integration.View
             leftColumn.AddLabel("Exposed attributes and associations");
 
             buttonColumn.AddButton("Select...", EditReturnType).Width(60)
-				.Editable(publishedRestResource.Entity != null);
+				.Enabled(publishedRestResource.Entity != null);
 
             resource.AddTextBox("Exposed entity name")
                 .Get(() => publishedRestResource.Path)

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using Zenranix.Modeler.Internationalization;
 
 namespace Zenranix.Modeler.UIFramework
@@ -11,6 +13,10 @@ namespace Zenranix.Modeler.UIFramework
     public class DialogFormSpec : DefaultFormSpec
     {
         private const int DETAILS_ROWS = 6;
+
+        private readonly List<LocalizableString> customButtonCaptions = new List<LocalizableString>();
+
+        private string pressedButtonCaption;
 
         public DialogFormSpec(DialogType dialogType, LocalizableString text, LocalizableString details = default, bool isDetailsSectionCollapsible = true)
         {
@@ -31,6 +37,40 @@ namespace Zenranix.Modeler.UIFramework
         public override string Title => DialogType.GetLocalizedCaption();
 
         public override bool AllowMaximize => false;
+
+        /// <summary>
+        /// Adds a button with this caption that closes the dialog; once any is added, these buttons
+        /// replace OK and Cancel, in the order they were added.
+        /// </summary>
+        protected void AddCustomButton(LocalizableString caption)
+        {
+            customButtonCaptions.Add(caption);
+        }
+
+        public override IEnumerable<ButtonSpec> GetButtons(IUIFrameworkForm form)
+        {
+            if (!customButtonCaptions.Any())
+            {
+                return base.GetButtons(form);
+            }
+
+            return customButtonCaptions.Select(caption => (ButtonSpec)new DialogButtonSpec(caption, () =>
+            {
+                pressedButtonCaption = (string)caption;
+                form.Cancel();
+            }, false, false, false)).ToList();
+        }
+
+        /// <summary>
+        /// Shows the dialog and returns the caption of the custom button that closed it, or null when
+        /// it was closed otherwise (OK when there are no custom buttons gives its caption too).
+        /// </summary>
+        public string ShowDialog()
+        {
+            pressedButtonCaption = null;
+            bool ok = WinFormsDialogUtils.ShowDialog(this);
+            return pressedButtonCaption ?? (ok ? (string)OkButtonCaption : null);
+        }
 
         public override void CollectControls(IGroup grp, IUIFrameworkForm uiForm)
         {

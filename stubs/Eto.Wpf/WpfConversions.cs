@@ -11,6 +11,16 @@ namespace Eto.Wpf
             return Color.FromArgb((byte)value.Ab, (byte)value.Rb, (byte)value.Gb, (byte)value.Bb);
         }
 
+        public static Brush ToWpf(this Eto.Drawing.Brush brush)
+        {
+            // the WPF brush the Eto brush wraps; a solid brush without one gets a brush of its color
+            if (brush?.ControlObject is Brush wpfBrush)
+            {
+                return wpfBrush;
+            }
+            return brush is Eto.Drawing.SolidBrush solid ? solid.Color.ToWpfBrush() : null;
+        }
+
         public static Brush ToWpfBrush(this Eto.Drawing.Color value, Brush brush = null)
         {
             // a given solid brush that is not frozen is reused with the new color

@@ -44,10 +44,10 @@ namespace Zenranix.Modeler.Controls.Windows.Tree
 		{
 			public DefaultTreeColumnHandler Handler { get; set; }
 
-			private static readonly Brush transparentColorBrush = ColorScheme.Background.Transparent.ToWpfBrush();
-			private static readonly Brush highlightBrush = ColorScheme.Background.Highlight.ToWpfBrush();
-			private static readonly Brush inactiveHighlightBrush = ColorScheme.Background.InactiveHighlight.ToWpfBrush();
-			private static readonly Brush highlightTextBrush = ColorScheme.Text.Light.ToWpfBrush();
+			private static readonly Brush transparentColorBrush = ((Eto.Drawing.Color) ColorScheme.Background.Transparent).ToWpfBrush();
+			private static readonly Brush highlightBrush = ((Eto.Drawing.Color) ColorScheme.Background.Highlight).ToWpfBrush();
+			private static readonly Brush inactiveHighlightBrush = ((Eto.Drawing.Color) ColorScheme.Background.InactiveHighlight).ToWpfBrush();
+			private static readonly Brush highlightTextBrush = ((Eto.Drawing.Color) ColorScheme.Text.Light).ToWpfBrush();
 
 			private DataGrid dataGrid;
 
@@ -340,8 +340,8 @@ namespace Zenranix.Modeler.Controls.Windows.Tree
 
 		class HighlightingInlinesConverter : IMultiValueConverter
 		{
-			private static readonly Brush highlightBrush = ColorScheme.Text.Highlight.ToWpfBrush();
-			private static readonly Brush primaryTextColorBrush = ColorScheme.Text.Primary.ToWpfBrush();
+			private static readonly Brush highlightBrush = ((Eto.Drawing.Color) ColorScheme.Text.Highlight).ToWpfBrush();
+			private static readonly Brush primaryTextColorBrush = ((Eto.Drawing.Color) ColorScheme.Text.Primary).ToWpfBrush();
 
 			/// <summary>
 			/// values are Label then FilterText, in the order the MultiBinding adds them;

@@ -761,6 +761,29 @@ namespace Zenranix.Modeler.Controls.Grids
 			ContextMenu = ContextMenuUtils.BuildContextMenu(menuItemModels, target);
 		}
 
+		/// <summary>
+		/// Context menu from button definitions: a menu item per command button (its text, enabled
+		/// state and action), a separator per ButtonSeparator.
+		/// </summary>
+		public void SetContextMenu(IEnumerable<Buttons.ButtonDefinition> buttonDefinitions)
+		{
+			var contextMenu = new ContextMenu();
+			foreach (var buttonDefinition in buttonDefinitions)
+			{
+				if (buttonDefinition is Buttons.ButtonSeparator)
+				{
+					contextMenu.Items.Add(new SeparatorMenuItem());
+				}
+				else if (buttonDefinition is Buttons.CommandButtonDefinition commandButton)
+				{
+					var menuItem = new ButtonMenuItem { Text = commandButton.Text, Enabled = commandButton.Enabled };
+					menuItem.Click += (_, _) => commandButton.Action();
+					contextMenu.Items.Add(menuItem);
+				}
+			}
+			ContextMenu = contextMenu;
+		}
+
 		public void SetSelection(TObj selectedObject)
 		{
 			if (!gridControl.FullRowSelect)

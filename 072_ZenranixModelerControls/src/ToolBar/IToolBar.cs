@@ -95,6 +95,18 @@ namespace Zenranix.Modeler.Controls.ToolBar
         );
 
         /// <summary>
+        /// The same menu button, for the callers that give the icon and label first.
+        /// </summary>
+        [NotNull]
+        MenuViewModel AddMenu(
+            Image icon,
+            LocalizableString? label,
+            System.Collections.Generic.ICollection<MenuItemModel> menuItems,
+            LocalizableString? toolTip = null,
+            ToolBarItemAlignment alignment = ToolBarItemAlignment.Left
+        );
+
+        /// <summary>
         /// Buttons are added later through the returned group view model; the kind sets how each
         /// one is drawn.
         /// </summary>

@@ -222,6 +222,15 @@ namespace Zenranix.Modeler.Controls.ToolBar {
             return viewModel;
         }
 
+        public MenuViewModel AddMenu(
+            Image icon,
+            LocalizableString? label,
+            ICollection<MenuItemModel> menuItems,
+            LocalizableString? toolTip = null,
+            ToolBarItemAlignment alignment = ToolBarItemAlignment.Left) {
+            return AddMenu(menuItems, icon, label, toolTip, alignment);
+        }
+
         /// <summary>
         /// <inheritdoc cref="SearchBox" path="/summary"/>
         /// </summary>

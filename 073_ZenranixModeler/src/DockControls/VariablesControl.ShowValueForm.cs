@@ -18,14 +18,7 @@ namespace Zenranix.Modeler.DockControls
             public void ShowDialog()
             {
                 // Only a Close button is shown, because nothing here can be edited.
-                using (var modal = new UIFrameworkForm("Value", this, new PropertiesFormConfig { ShowOKButton = false, CancelCaption = "Close" }, 640)
-                {
-                    Width = 800,
-                    Height = 600,
-                })
-                {
-                    modal.ShowDialog();
-                }
+                new FormSpecFromFormObjectAndConfig(this, "Value", new PropertiesFormConfig { ShowOKButton = false, CancelCaption = "Close" }, 800).ShowDialog();
             }
 
             private string Value { get; set; }

@@ -207,10 +207,7 @@ namespace Zenranix.Modeler.Settings
 
 		private static void EditLanguage(Language language)
 		{
-			using (var form = new UIFrameworkForm("Edit Language", new EditLanguageForm(language), formWidth: 640))
-			{
-				form.ShowDialog();
-			}
+			new FormSpecFromFormObjectAndConfig(new EditLanguageForm(language), "Edit Language", width: 640).ShowDialog();
 		}
 
 		private void RemoveLanguage(Language language)

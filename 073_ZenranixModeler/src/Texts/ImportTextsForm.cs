@@ -29,10 +29,7 @@ namespace Zenranix.Modeler.Texts
 				ShowOKButton = false,
 				CancelCaption = "Close"
 			};
-			using (UIFrameworkForm form = new UIFrameworkForm("Import Results", this, config, 640))
-			{
-				form.ShowDialog();
-			}
+			new FormSpecFromFormObjectAndConfig(this, "Import Results", config, 640).ShowDialog();
 		}
 
 		public override void CollectControls(FormSpec form)

@@ -44,6 +44,10 @@ namespace Zenranix.Modeler.UIFramework.Wizards
 
         protected virtual string FinishCaption => "Finish";
 
+        protected virtual string BackCaption => "< Back";
+
+        protected virtual string NextCaption => "Next >";
+
         public bool IsNextButtonEnabled => (CurrentWizardForm as IHasNextWizardForm)?.IsNextButtonEnabled() ?? false;
 
         public bool IsFinishButtonEnabled => CurrentWizardForm is IFinalWizardForm finalForm && finalForm.IsFinishButtonEnabled();
@@ -78,11 +82,11 @@ namespace Zenranix.Modeler.UIFramework.Wizards
         {
             if (HasBackButton)
             {
-                yield return new ActionButton("< Back", Back, isDismissingDialog: false);
+                yield return new ActionButton(BackCaption, Back, isDismissingDialog: false);
             }
             if (HasNextButton)
             {
-                var next = new ActionButton("Next >", () => Next(false), isDefault: !HasFinishButton, isDismissingDialog: false);
+                var next = new ActionButton(NextCaption, () => Next(false), isDefault: !HasFinishButton, isDismissingDialog: false);
                 next.Enabled(IsNextButtonEnabled);
                 yield return next;
             }

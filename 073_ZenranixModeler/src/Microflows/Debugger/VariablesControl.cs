@@ -187,12 +187,7 @@ namespace Zenranix.Modeler.Microflows.Debugger
 				var config = new PropertiesFormConfig();
 				config.ShowOKButton = false;
 				config.CancelCaption = "Close";
-				using (var form = new UIFrameworkForm("Value", this, config, 640))
-				{
-					form.Width = 800;
-					form.Height = 600;
-					form.ShowDialog();
-				}
+				new FormSpecFromFormObjectAndConfig(this, "Value", config, 800).ShowDialog();
 			}
 
 			private string Value { get; set; }

@@ -298,9 +298,8 @@ namespace Zenranix.Modeler.WebUI.Forms.ConditionSettingss
             // Repair runs before the dialog opens; the form is told whether anything changed so it
             // can report it.
             bool needToUpdate = container.ConditionSettings.Update();
-            using (var form = new UIFrameworkForm(new ConditionSettingsForm(container, needToUpdate)))
             {
-                bool ok = form.ShowDialog() == System.Windows.Forms.DialogResult.OK;
+                bool ok = new ConditionSettingsForm(container, needToUpdate).ShowDialog();
                 // Cancel keeps whatever Update changed and does not discard a newly created empty
                 // settings object.
                 if (ok && container.ConditionSettings.IsEmpty)
