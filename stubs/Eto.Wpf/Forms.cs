@@ -2,7 +2,13 @@
 // values set on it and draws nothing; members follow the Eto.Forms handler interfaces.
 namespace Eto.Wpf.Forms
 {
-    public abstract class WpfFrameworkElement<TControl, TWidget, TCallback> : Eto.WidgetHandler<TControl, TWidget, TCallback>, Eto.Forms.Control.IHandler where TControl : System.Windows.FrameworkElement where TWidget : Eto.Forms.Control where TCallback : Eto.Forms.Control.ICallback
+    /// <summary>The WPF side of an Eto control's handler.</summary>
+    public interface IWpfFrameworkElement
+    {
+        System.Windows.FrameworkElement ContainerControl { get; }
+    }
+
+    public abstract class WpfFrameworkElement<TControl, TWidget, TCallback> : Eto.WidgetHandler<TControl, TWidget, TCallback>, Eto.Forms.Control.IHandler, IWpfFrameworkElement where TControl : System.Windows.FrameworkElement where TWidget : Eto.Forms.Control where TCallback : Eto.Forms.Control.ICallback
     {
         public virtual void Invalidate(global::System.Boolean @invalidateChildren) { }
         public virtual void Invalidate(global::Eto.Drawing.Rectangle @rect, global::System.Boolean @invalidateChildren) { }
@@ -184,5 +190,11 @@ namespace Eto.Wpf.Forms
     {
         /// <summary>Whether a mouse press on an element takes the mouse capture.</summary>
         public static bool ShouldCaptureMouse { get; set; }
+
+        /// <summary>The WPF handler of the control, or null when it has none.</summary>
+        public static IWpfFrameworkElement GetWpfFrameworkElement(this Eto.Forms.Control control)
+        {
+            return control?.Handler as IWpfFrameworkElement;
+        }
     }
 }

@@ -44,9 +44,38 @@ namespace Zenranix.Modeler.Controls.Windows.Buttons
             return new StackLayout();
         }
 
-        protected override void Initialize()
+        private bool isDefault;
+
+        /// <summary>
+        /// Kept here and put on the native button of the action part.
+        /// </summary>
+        public bool IsDefault
         {
-            base.Initialize();
+            get { return isDefault; }
+            set
+            {
+                isDefault = value;
+                if (actionButton?.ControlObject is System.Windows.Controls.Button wpfButton)
+                {
+                    wpfButton.IsDefault = value;
+                }
+            }
+        }
+
+        /// <summary>
+        /// The action part and the menu part, where the menu is placed against.
+        /// </summary>
+        public IEnumerable<BindableWidget> Segments
+        {
+            get { return new BindableWidget[] { actionButton, menuButton }; }
+        }
+
+        /// <summary>
+        /// The parts are built when the widget asks for it (after its MenuCommand exists), not in
+        /// Initialize, which runs while the widget is still being constructed.
+        /// </summary>
+        public void ManuallyInitialize()
+        {
             actionButton = new Button();
             // The menu part runs the widget's menu command, so its click opens the dropdown rather
             // than the action command.

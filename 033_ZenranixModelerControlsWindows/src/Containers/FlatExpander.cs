@@ -24,6 +24,29 @@ namespace Zenranix.Modeler.Controls.Windows.Containers
             new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.AffectsRender |
                                                 FrameworkPropertyMetadataOptions
                                                     .SubPropertiesDoNotAffectRender));
+
+        public static readonly DependencyProperty HeaderBorderColorProperty = DependencyProperty.Register(
+            nameof(HeaderBorderColor), typeof(Brush), typeof(FlatExpander),
+            new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.AffectsRender |
+                                                FrameworkPropertyMetadataOptions
+                                                    .SubPropertiesDoNotAffectRender));
+
+        public static readonly DependencyProperty HeaderHoverBorderColorProperty = DependencyProperty.Register(
+            nameof(HeaderHoverBorderColor), typeof(Brush), typeof(FlatExpander),
+            new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.AffectsRender |
+                                                FrameworkPropertyMetadataOptions
+                                                    .SubPropertiesDoNotAffectRender));
+
+        public static readonly DependencyProperty HeaderActiveBorderColorProperty = DependencyProperty.Register(
+            nameof(HeaderActiveBorderColor), typeof(Brush), typeof(FlatExpander),
+            new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.AffectsRender |
+                                                FrameworkPropertyMetadataOptions
+                                                    .SubPropertiesDoNotAffectRender));
+
+        public static readonly DependencyProperty HeaderBorderThicknessProperty = DependencyProperty.Register(
+            nameof(HeaderBorderThickness), typeof(Thickness), typeof(FlatExpander),
+            new FrameworkPropertyMetadata(new Thickness(0), FrameworkPropertyMetadataOptions.AffectsMeasure));
+
         public Brush HeaderBackgroundColor
         {
             get => (Brush)GetValue(HeaderBackgroundColorProperty);
@@ -34,6 +57,30 @@ namespace Zenranix.Modeler.Controls.Windows.Containers
         {
             get => (Brush)GetValue(ContentBackgroundColorProperty);
             set => SetValue(ContentBackgroundColorProperty, value);
+        }
+
+        public Brush HeaderBorderColor
+        {
+            get => (Brush)GetValue(HeaderBorderColorProperty);
+            set => SetValue(HeaderBorderColorProperty, value);
+        }
+
+        public Brush HeaderHoverBorderColor
+        {
+            get => (Brush)GetValue(HeaderHoverBorderColorProperty);
+            set => SetValue(HeaderHoverBorderColorProperty, value);
+        }
+
+        public Brush HeaderActiveBorderColor
+        {
+            get => (Brush)GetValue(HeaderActiveBorderColorProperty);
+            set => SetValue(HeaderActiveBorderColorProperty, value);
+        }
+
+        public Thickness HeaderBorderThickness
+        {
+            get => (Thickness)GetValue(HeaderBorderThicknessProperty);
+            set => SetValue(HeaderBorderThicknessProperty, value);
         }
     }
 }

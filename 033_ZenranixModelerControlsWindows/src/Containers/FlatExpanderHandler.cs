@@ -33,5 +33,33 @@ namespace Zenranix.Modeler.Controls.Windows.Containers
             get => WpfExpander.ContentBackgroundColor.ToEtoColor();
             set => WpfExpander.ContentBackgroundColor = value.ToWpfBrush();
         }
+
+        public global::Eto.Drawing.Color HeaderBorderColor
+        {
+            get => WpfExpander.HeaderBorderColor.ToEtoColor();
+            set => WpfExpander.HeaderBorderColor = value.ToWpfBrush();
+        }
+
+        public global::Eto.Drawing.Color HeaderHoverBorderColor
+        {
+            get => WpfExpander.HeaderHoverBorderColor.ToEtoColor();
+            set => WpfExpander.HeaderHoverBorderColor = value.ToWpfBrush();
+        }
+
+        public global::Eto.Drawing.Color HeaderActiveBorderColor
+        {
+            get => WpfExpander.HeaderActiveBorderColor.ToEtoColor();
+            set => WpfExpander.HeaderActiveBorderColor = value.ToWpfBrush();
+        }
+
+        public global::Eto.Drawing.Padding HeaderBorderThickness
+        {
+            get
+            {
+                var thickness = WpfExpander.HeaderBorderThickness;
+                return new global::Eto.Drawing.Padding((int)thickness.Left, (int)thickness.Top, (int)thickness.Right, (int)thickness.Bottom);
+            }
+            set => WpfExpander.HeaderBorderThickness = new System.Windows.Thickness(value.Left, value.Top, value.Right, value.Bottom);
+        }
     }
 }

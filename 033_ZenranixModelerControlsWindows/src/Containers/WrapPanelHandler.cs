@@ -11,6 +11,7 @@ using Eto.Wpf.Forms;
 using static Zenranix.Modeler.Controls.Containers.WrapPanel;
 using Zenranix.Modeler.Utility.Gui;
 using Control = Eto.Forms.Control;
+using Orientation = Eto.Forms.Orientation;
 
 namespace Zenranix.Modeler.Controls.Windows.Containers
 {
@@ -19,7 +20,17 @@ namespace Zenranix.Modeler.Controls.Windows.Containers
     {
         private readonly System.Windows.Controls.WrapPanel wrapPanel;
 
-        public ICollection<Control> Items { get; }
+        public IList<Control> Items { get; }
+
+        public Orientation Orientation
+        {
+            set
+            {
+                wrapPanel.Orientation = value == Orientation.Vertical
+                    ? System.Windows.Controls.Orientation.Vertical
+                    : System.Windows.Controls.Orientation.Horizontal;
+            }
+        }
 
         private int spacing;
         public int Spacing
