@@ -358,10 +358,10 @@ namespace Zenranix.Modeler.Controls.Windows.Tree
 				{
 					switch (textPart.Mode)
 					{
-						case HighlightingTextPartMode.Plain:
+						case HighlightingTextPartMode.Normal:
 							inlines.Add(new Run(textPart.Text));
 							break;
-						case HighlightingTextPartMode.Highlighted:
+						case HighlightingTextPartMode.Highlight:
 							inlines.Add(new Run(textPart.Text)
 							{
 								Background = highlightBrush,
