@@ -102,7 +102,7 @@ namespace Zenranix.Modeler.WebUI.Export
 					return;
 				}
 
-				if (obj is SelectorMicroflowSource || obj is SelectorXPathSource)
+				if (obj is SelectorMicroflowSource || obj is SelectorDatabaseSource)
 				{
 					RecordError(trace, "Only the database source is allowed {0}.", OFFLINE_PAGE_TEXT).At(obj);
 					return;

@@ -60,7 +60,7 @@ namespace Zenranix.Modeler.WebUI.Conversions
 			Call_Back_Pattern<NewButton>(newButton => newButton.ConvertEntityPath());
 			Call_Back_Pattern<ReferenceSetSelector>(referenceSetSelector => referenceSetSelector.ConvertConstrainedBy());
 
-			Call_Back_Pattern<SelectorXPathSource>(selectorXPathSource => selectorXPathSource.ConvertConstrainedBy());
+			Call_Back_Pattern<SelectorDatabaseSource>(selectorXPathSource => selectorXPathSource.ConvertConstrainedBy());
 
 			Call_Back_Pattern<MemberWidget>(memberWidget => memberWidget.ConvertAttributePath());
 

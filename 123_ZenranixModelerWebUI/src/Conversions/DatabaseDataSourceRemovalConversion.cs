@@ -60,7 +60,7 @@ namespace Zenranix.Modeler.WebUI.Conversions
                     source.Container.DataSource = dataSource;
                     break;
                 case OldSelectorDatabaseSource source:
-                    source.Container.SelectorSource = new SelectorXPathSource(source.Container) { XPathConstraint = constraint, SortBar = source.SortBar };
+                    source.Container.SelectorSource = new SelectorDatabaseSource(source.Container) { XPathConstraint = constraint, SortBar = source.SortBar };
                     break;
             }
 

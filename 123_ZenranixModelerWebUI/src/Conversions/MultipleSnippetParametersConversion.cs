@@ -89,7 +89,7 @@ namespace Zenranix.Modeler.WebUI.Conversions
 		/// </summary>
 		private static IEntityContext FindXPathContext(IDocumentObject parent)
 		{
-			if (!(parent is XPathSourceBase) && !(parent is SelectorXPathSource))
+			if (!(parent is XPathSourceBase) && !(parent is SelectorDatabaseSource))
 			{
 				return null;
 			}

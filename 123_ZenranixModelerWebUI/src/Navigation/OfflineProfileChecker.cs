@@ -112,7 +112,7 @@ namespace Zenranix.Modeler.WebUI.Navigation
                 }
 
                 // Selectors must use a database source. Microflow and XPath sources are rejected.
-                if (obj is SelectorMicroflowSource || obj is SelectorXPathSource)
+                if (obj is SelectorMicroflowSource || obj is SelectorDatabaseSource)
                 {
                     RecordError(trace, "Only the database source is allowed {0}.", OFFLINE_PAGE_TEXT).At(obj);
                     return;

@@ -12,7 +12,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Actions
 	/// <summary>
 	/// Base for client action editors; each holds one action and exposes it as Element.
 	/// </summary>
-	public abstract class ClientActionFormPartBase<TAction> : IClientActionFormPartBase where TAction : ClientAction
+	public abstract class ClientActionFormPartBase<TAction> : IClientActionFormPartBase, IClientActionFormPart where TAction : ClientAction
 	{
 		private readonly TAction action;
 

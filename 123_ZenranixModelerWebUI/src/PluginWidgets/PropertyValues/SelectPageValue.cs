@@ -41,7 +41,7 @@ internal class SelectPageValue : PropertyValue
 				jsonWriter.WriteStartObject();
 				selectPage.WriteProperties(jsonWriter, context);
 				jsonWriter.WriteEndObject();
-				if (selectorSource is SelectorXPathSource selectorXPathSource)
+				if (selectorSource is SelectorDatabaseSource selectorXPathSource)
 				{
 					// Each constraining path becomes a runtime string that starts from the
 					// selector's source entity.

@@ -153,7 +153,7 @@ namespace Zenranix.Modeler.WebUI.Util.WidgetConverter
             }
 
             SelectorSource source = w.SelectorSource;
-            if (source is SelectorXPathSource xPathSource)
+            if (source is SelectorDatabaseSource xPathSource)
             {
                 // Without a select page the selector's own source is used. The entity path is set
                 // only when the widget has an attribute path; otherwise it stays null.
@@ -213,7 +213,7 @@ namespace Zenranix.Modeler.WebUI.Util.WidgetConverter
                 combinedXPath += $"{referenceSetSelectorWidget.XPathConstraint}";
             }
 
-            if (w is AssociationWidget { SelectorSource: SelectorXPathSource source } assoc)
+            if (w is AssociationWidget { SelectorSource: SelectorDatabaseSource source } assoc)
             {
                 combinedXPath += $"{source.XPathConstraint}";
                 // Constrained-by filters are translated only for selectors that are not input

@@ -93,7 +93,7 @@ namespace Zenranix.Modeler.WebUI.Util.WidgetConverter
             var warnings = new List<Result>();
             // The warning is only raised for an XPath source with at least one constraint; any
             // other selector source, or an empty constraint list, converts without this warning.
-            if (w.SelectorSource is SelectorXPathSource xpathSource && xpathSource.ConstrainedBy.Any())
+            if (w.SelectorSource is SelectorDatabaseSource xpathSource && xpathSource.ConstrainedBy.Any())
                 warnings.Add(Result.Failure((LocalizableString) "Constrained by is not supported"));
 
             // The warnings list is built before the map is returned, so the warning item always

@@ -26,13 +26,13 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataViews.ControlBa
 	[ModelClass("Forms", "DataViewActionButton", OldQualifiedNames = new[] { "Forms$DataViewMicroflowButton" }), UIName("Action button")]
 	public class DataViewActionButton : DataViewControlBarButton, IActionContainer
 	{
-		private readonly UndoAware<ActionBase> _action;
+		private readonly UndoAware<ClientAction> _action;
 
 		[ModelProperty("OnClickMicroflowSettings", RetentionType.Remove)]
 		public MicroflowSettings OldOnClickMicroflowSettings { get; set; }
 
 		[ModelProperty("Action", RetentionType.Store)]
-		public ActionBase Action { get { return _action.Value; } set { _action.Value = value; } }
+		public ClientAction Action { get { return _action.Value; } set { _action.Value = value; } }
 
 		// Migration for the removed Visible property. Never becomes visibility settings that
 		// ignore security. Other values leave the settings unchanged.
@@ -41,8 +41,8 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataViews.ControlBa
 
 		public DataViewActionButton(DataViewControlBar container, bool init) : base(container, "Action", "Actie", init)
 		{
-			// Starts with NoAction, so Action is non-null from construction onward.
-			_action = new UndoAware<ActionBase>(this, new NoAction(this));
+			// Starts with DoNothingClientAction, so Action is non-null from construction onward.
+			_action = new UndoAware<ClientAction>(this, new DoNothingClientAction(this));
 		}
 
 		[StorageConstructor]
@@ -64,7 +64,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataViews.ControlBa
 
 		// Action config uses the data view's entity and its enclosing entity. Microflow calls from
 		// here may use validation, progress, asynchronous runs and confirmation.
-		public ActionConfig GetActionConfig()
+		public ActionConfig GetActionConfig(ClientAction clientAction)
 		{
 			IEntity entity = Container.Container.GetEntity();
 			IEntity enclosingEntity = Container.Container.FindEnclosingEntity();
@@ -88,12 +88,12 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataViews.ControlBa
 
 		public override IEnumerable<UserRoleIdentifier> GetAllowedRoles()
 		{
-			return Action.GetExportRoles();
+			return Action.GetAllowedRoles();
 		}
 
 		public override Button ToNormalButton()
 		{
-			var button = new ActionButton(UIContainer, false);
+			var button = new ActionButton(UIContainer, this.GetProject().Settings.LanguageSettings.DefaultLanguageCode);
 			CopyCommonProperties(button);
 			// The action is cloned with the new button as owner, so the two buttons do not share
 			// one action object.
@@ -108,7 +108,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataViews.ControlBa
 
 		public DataViewActionButtonForm(DataViewActionButtonView view) : base(view)
 		{
-			actionFormPart = new ActionFormPart(Element);
+			actionFormPart = new ActionFormPart(PointerUtil.New(() => Element.Action, v => Element.Action = v));
 		}
 
 		/// <summary>

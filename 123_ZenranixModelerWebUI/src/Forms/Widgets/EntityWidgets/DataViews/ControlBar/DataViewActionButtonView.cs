@@ -27,7 +27,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataViews.ControlBa
 		public void Drop(object obj, Point location)
 		{
 			// The drop is wrapped in one undo step, labelled with the dropped object's type.
-			UndoManager.Do(Element, "drop " + Description.Type(obj, true), () => Element.DropPageOrMicroflow(obj));
+			UndoManager.Do(Element, "drop " + Description.Type(obj, true), () => ClientActionUtil.CreateActionFrom(Element, obj).Apply(v => Element.Action = v, null));
 		}
 
 		protected override IDocumentObjectForm GetPropertiesFormObject()
@@ -38,7 +38,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataViews.ControlBa
 		public override void RegisterTasks(TaskRegistry registry, TabbedEditorControl tabbedEditor, Point location)
 		{
 			// Action tasks are registered before the base tasks, including the close-button one.
-			Element.Action.RegisterTasks(registry);
+			ClientActionUtil.RegisterTasks(registry, PointerUtil.New<ClientAction>(() => Element.Action, v => Element.Action = v), false);
 			base.RegisterTasks(registry, tabbedEditor, location);
 		}
 
@@ -46,7 +46,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataViews.ControlBa
 		{
 			// Connector targets are limited to pages and microflows in user-interface modules, the
 			// same kinds Accepts allows.
-			return Element.GetDocumentNodes(true, d => d is Page || d is Microflow, ModuleCategory.UserInterface);
+			return SelectorUtil.GetActionTargetNodes(Element, true);
 		}
 	}
 }

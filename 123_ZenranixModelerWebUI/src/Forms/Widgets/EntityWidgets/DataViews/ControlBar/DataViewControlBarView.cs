@@ -26,7 +26,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataViews.ControlBa
 			ItemType.Create<DataViewCloseButton, DataViewCloseButtonView, DataViewControlBar, DataViewControlBarView>("Close", c => new DataViewCloseButton(c, true), (c, b) => new DataViewCloseButtonView(c, b)),
 			ItemType.Create<DataViewActionButton, DataViewActionButtonView, DataViewControlBar, DataViewControlBarView>("Action", c => new DataViewActionButton(c, true), (c, b) => new DataViewActionButtonView(c, b)));
 
-		public DataViewControlBarView(DataViewView container) : base(container, container.Element.ControlBar)
+		public DataViewControlBarView(DataViewView container) : base(container, container.Element.OldControlBar)
 		{
 		}
 

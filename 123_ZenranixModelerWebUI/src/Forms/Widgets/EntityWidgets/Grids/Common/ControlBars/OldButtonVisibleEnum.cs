@@ -19,6 +19,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.Contro
         /// Reached only implicitly, so no direct references appear in code.
         /// </summary>
         [UsedImplicitly]
-        OnlyIfAllowed
+        OnlyIfAllowed,
+        Never
     }
 }
