@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Core;
+using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Forms.Documents.Bases;
@@ -14,9 +15,9 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.Contro
     /// Finds every grid "new" button marked persistent across the project's user modules, one
     /// result per button, reported against its form.
     /// </summary>
-    internal class FindPersistentNewButtons : FindQueryBase
+    internal class FindPersistentNewButtons : Core.View.Find.FindQueryBase
     {
-        public override string SearchText
+        public override LocalizableString SearchText
         {
             get { return "persistent new buttons"; }
         }
@@ -36,7 +37,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.Contro
             FindResultSet set = new FindResultSet("Element");
 
             // Passing false to GetDocuments is kept as is; only user modules are scanned.
-            IEnumerable<FormBase> forms = project.UserModules.SelectMany(module => FolderUtil.GetDocuments<FormBase>(module, false));
+            IEnumerable<FormBase> forms = project.GetModules(ModuleCategory.User).SelectMany(module => FolderUtil.GetDocuments<FormBase>(module, false));
 
             foreach (FormBase form in forms)
             {

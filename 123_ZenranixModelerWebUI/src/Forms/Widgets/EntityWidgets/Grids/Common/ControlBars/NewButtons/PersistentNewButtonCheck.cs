@@ -1,5 +1,4 @@
 using System;
-using System.ComponentModel.Composition;
 using System.Linq;
 using Zenranix.Modeler.Common.Tasks;
 using Zenranix.Modeler.Core;
@@ -7,27 +6,32 @@ using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Utility.Gui;
+using Zenranix.Modeler.Core.View.Find;
+using Zenranix.Modeler.Projects.Changes;
+using Zenranix.Modeler.Projects.Checks;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.ControlBars.NewButtons
 {
     /// <summary>
-    /// Exported through MEF, so the project checker picks it up without being registered anywhere.
+    /// A service of the project check registry, so the project checker picks it up without being registered anywhere.
     /// </summary>
-    [Export(typeof(IProjectCheck))]
+    [Service]
     internal class PersistentNewButtonCheck: IProjectCheck
     {
-        public CheckOrder CheckOrder
+        private readonly IFindAdvancedDialogManager findAdvancedDialogManager;
+
+        public PersistentNewButtonCheck(IFindAdvancedDialogManager findAdvancedDialogManager)
         {
-            get { return CheckOrder.High; }
+            this.findAdvancedDialogManager = findAdvancedDialogManager;
         }
 
-        public float Weight
+        public int Weight
         {
-            // A weight of 0 combined with a high order.
+            // A weight of 0: checked before the heavier checks.
             get { return 0; }
         }
 
-        public void Check(IProject project, IProblems problems)
+        public void Check(IProject project, ProjectChanges changes, IProblems problems, CancellationToken cancellationToken)
         {
             // Only one error is raised for the whole project, however many persistent buttons
             // there are; its tasks let the user find them or fix them all.
@@ -37,10 +41,14 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.Contro
 
                 problem.AddTasks(registry =>
                 {
-                    registry.RegisterAction("Find persistent new buttons", Result.Success<Action>(delegate { FindAdvancedDialogManager.Instance.PerformSearch(new FindPersistentNewButtons(project)); }));
+                    registry.RegisterAction("Find persistent new buttons", Result.Success<Action>(delegate { findAdvancedDialogManager.PerformSearch(new FindPersistentNewButtons(project)); }));
                     registry.RegisterAction("Convert all persistent new buttons...", Result.Success<Action>(delegate { AskConvertPersistentNewButtons(project); }));
                 });
             }
+        }
+
+        public void OnProjectClosed()
+        {
         }
 
         private static void AskConvertPersistentNewButtons(IProject project)
