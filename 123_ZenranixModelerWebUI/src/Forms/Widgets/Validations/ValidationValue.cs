@@ -64,7 +64,6 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.Validations
                     break;
                 case DataTypeKind.Decimal:
                 case DataTypeKind.Integer:
-                case DataTypeKind.Long:
                     yield return requiredLength;
                     yield return positiveNumber;
                     break;

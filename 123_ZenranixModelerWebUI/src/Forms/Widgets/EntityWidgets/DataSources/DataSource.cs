@@ -94,7 +94,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources
                 var exportable = widget as IExportAsPluginWidget;
                 // A widget that cannot be exported as a plugin widget, or is not exportable at
                 // all, cannot use an online-sync entity.
-                var widgetCanHaveOnlineDataSource = exportable?.CanExportAsPluginWidget() == true;
+                var widgetCanHaveOnlineDataSource = exportable != null && exportable.ExportCondition != PluginWidgetCondition.Never;
                 if (!widgetCanHaveOnlineDataSource)
                 {
                     var widgetDescription = Description.TypeAndName(widget);

@@ -134,7 +134,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.ListViews
                     {
                         IncludeAttributes = true,
                         AllowedAttributeTypes = ListViewDatabaseSource.AllowedSearchTypes,
-                        AllowedAssociationTypes = AssociationType.IsOne | AssociationType.IsMany,
+                        AllowedAssociationTypes = AllowedAssociationType.Reference | AllowedAssociationType.ReferenceSet,
                         AllowArbitraryAssociations = true,
                         
                         // Include the second entity's attributes and subsequent associations
@@ -142,7 +142,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.ListViews
                         {
                             IncludeAttributes = true,
                             AllowedAttributeTypes = ListViewDatabaseSource.AllowedSearchTypes,
-                            AllowedAssociationTypes = AssociationType.IsOne | AssociationType.IsMany,
+                            AllowedAssociationTypes = AllowedAssociationType.Reference | AllowedAssociationType.ReferenceSet,
                             AllowArbitraryAssociations = true
                         }
                     }));

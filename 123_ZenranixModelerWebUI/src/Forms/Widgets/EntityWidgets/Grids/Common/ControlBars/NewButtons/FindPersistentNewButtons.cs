@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Core;
-using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Forms.Documents.Bases;
@@ -15,9 +14,9 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.Contro
     /// Finds every grid "new" button marked persistent across the project's user modules, one
     /// result per button, reported against its form.
     /// </summary>
-    internal class FindPersistentNewButtons : Core.View.Find.FindQueryBase
+    internal class FindPersistentNewButtons : FindQueryBase
     {
-        public override LocalizableString SearchText
+        public override string SearchText
         {
             get { return "persistent new buttons"; }
         }

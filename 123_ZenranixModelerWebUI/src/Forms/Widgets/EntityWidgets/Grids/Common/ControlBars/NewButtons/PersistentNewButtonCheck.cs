@@ -6,7 +6,6 @@ using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Utility.Gui;
-using Zenranix.Modeler.Core.View.Find;
 using Zenranix.Modeler.Projects.Changes;
 using Zenranix.Modeler.Projects.Checks;
 
