@@ -9,6 +9,7 @@ using Zenranix.Modeler.WebUI.MicroflowActions.ShowHomePageActions;
 using Zenranix.Modeler.WebUI.MicroflowAnalyzer.Util;
 using Zenranix.Modeler.WebUI.Projects;
 using Zenranix.Modeler.WebUI.Util;
+using Zenranix.Modeler.WebUI.Export.Util;
 using Zenranix.Common.Util;
 
 namespace Zenranix.Modeler.WebUI.MicroflowAnalyzer
@@ -86,7 +87,7 @@ namespace Zenranix.Modeler.WebUI.MicroflowAnalyzer
 			// The output variable is marked only when the action stores the result and the
 			// callee's result is stateful.
 			if (microflowCallAction.UseReturnVariable && submicroflowContext.ResultIsStateful) {
-				context.MarkStateful(microflowCallAction.OutputVariableName);
+				context.MarkStateful(microflowCallAction.VariableName);
 			}
 		}
 

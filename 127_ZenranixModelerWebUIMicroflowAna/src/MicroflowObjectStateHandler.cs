@@ -14,6 +14,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.MicroflowAnalysis;
 using Zenranix.Modeler.WebUI.MicroflowAnalyzer.Util;
 using Zenranix.Modeler.WebUI.Util;
+using Zenranix.Modeler.WebUI.Export.Util;
 using Zenranix.Modeler.XPathConstraints;
 using Zenranix.Modeler.JavaActions.CallActions;
 using MicroflowVariableExpr = Zenranix.Modeler.Microflows.Expressions.VariableExpr;
@@ -119,7 +120,7 @@ namespace Zenranix.Modeler.WebUI.MicroflowAnalyzer {
         private static void HandleRetrieveAction(RetrieveAction retrieveAction, StatefulMicroflowContext context) {
             if (retrieveAction.RetrieveSource is AssociationRetrieveSource associationRetrieveSource) {
                 if (context.IsStateful(associationRetrieveSource.StartVariableName)) {
-                    context.MarkStateful(retrieveAction.OutputVariableName);
+                    context.MarkStateful(retrieveAction.VariableName);
                     var association = associationRetrieveSource.AssociationId.Resolve(associationRetrieveSource);
                     var entity = associationRetrieveSource.Container.VariableDataType.EntityId.Resolve(associationRetrieveSource);
                     // The direction is keyed by the entity at the far end from the retrieve's
@@ -145,7 +146,7 @@ namespace Zenranix.Modeler.WebUI.MicroflowAnalyzer {
             // origin is another object.
             var inheritanceSplit = castAction.Container.GetIncomingSequenceFlows().Single().Origin.Cast<InheritanceSplit>();
             if (context.IsStateful(inheritanceSplit.SplitVariableName)) {
-                context.MarkStateful(castAction.OutputVariableName);
+                context.MarkStateful(castAction.VariableName);
             }
             // By stateful semantics, if split variable itself is stateful. The output variable should also be stateful.
         }
@@ -163,11 +164,11 @@ namespace Zenranix.Modeler.WebUI.MicroflowAnalyzer {
         }
 
         private static void HandleListOperationAction(ListOperationAction listOperationAction, StatefulMicroflowContext context) {
-            if (context.IsStateful(listOperationAction.Operation.ListVariableName)) {
+            if (context.IsStateful(listOperationAction.Operation.ListName)) {
                 // operation on stateful list
                 // mark output variable stateful if the result is an object
                 if (listOperationAction.VariableDataType.IsObjectOrList) {
-                    context.MarkStateful(listOperationAction.OutputVariableName);
+                    context.MarkStateful(listOperationAction.VariableName);
                 }
             }
         }
@@ -177,7 +178,7 @@ namespace Zenranix.Modeler.WebUI.MicroflowAnalyzer {
             // CreateChangeAction, and the Cast throws for any other type, which then uses its
             // output variable.
             var closingVariableName = (changeOrCreateAction as ChangeAction)?.ChangeVariableName ??
-                changeOrCreateAction.Cast<CreateChangeAction>().OutputVariableName;
+                changeOrCreateAction.Cast<CreateChangeAction>().VariableName;
             // Evaluate the new value on the action item
             var hasPartialStateFul = changeOrCreateAction.Items.Where(i => i.AssociationId != null)
                 .Any(i => i.Value.FindVariablesReturned().Any(context.IsStateful));

@@ -7,6 +7,7 @@ using Zenranix.Modeler.Microflows.Actions;
 using Zenranix.Modeler.Microflows.Expressions;
 using Zenranix.Modeler.WebUI.MicroflowAnalyzer.Util;
 using Zenranix.Modeler.WebUI.MicroflowActions.ShowPageActions;
+using Zenranix.Modeler.WebUI.Export.Util;
 using IMicroflowObject = Zenranix.Modeler.Microflows.IMicroflowObject;
 
 namespace Zenranix.Modeler.WebUI.MicroflowAnalyzer
@@ -46,21 +47,21 @@ namespace Zenranix.Modeler.WebUI.MicroflowAnalyzer
 				// Commits without events set off no handlers here, though
 				// FindVirtualAttributeMicroflowsTriggeredOnStateReturn still covers them.
 				case CommitAction { WithEvents: true } committed:
-					return GetEventMicroflows(committed.CommitVariableName, EventType.Committed, context);
+					return GetEventMicroflows(committed.CommitVariableName, EventType.Commit, context);
 				case RollbackAction rolledBack:
-					return GetEventMicroflows(rolledBack.RollbackVariableName, EventType.RolledBack, context);
+					return GetEventMicroflows(rolledBack.RollbackVariableName, EventType.RollBack, context);
 				case DeleteAction deleted:
-					return GetEventMicroflows(deleted.DeleteVariableName, EventType.Deleted, context);
+					return GetEventMicroflows(deleted.DeleteVariableName, EventType.Delete, context);
 				case CreateChangeAction changed:
-					// A create always sets off Creating handlers; Committed handlers are added
+					// A create always sets off Create handlers; Commit handlers are added
 					// only when Commit is Yes.
-					return GetEventMicroflows(changed.OutputVariableName, EventType.Creating, context)
+					return GetEventMicroflows(changed.VariableName, EventType.Create, context)
 						.Concat(changed.Commit == CommitEnum.Yes
-							? GetEventMicroflows(changed.OutputVariableName, EventType.Committed, context)
+							? GetEventMicroflows(changed.VariableName, EventType.Commit, context)
 							: new StatefulMicroflowCall[] { });
 				// CreateChangeAction is matched first, so this case only sees plain changes.
 				case ChangeAction { Commit: CommitEnum.Yes } changed:
-					return GetEventMicroflows(changed.ChangeVariableName, EventType.Committed, context);
+					return GetEventMicroflows(changed.ChangeVariableName, EventType.Commit, context);
 			}
 
 			return Enumerable.Empty<StatefulMicroflowCall>();
@@ -103,7 +104,7 @@ namespace Zenranix.Modeler.WebUI.MicroflowAnalyzer
 				case RollbackAction rollback when rollback.RefreshInClient:
 					return FindAllVirtualAttributeMicroflows(rollback.RollbackVariableName, context);
 				case CreateChangeAction change:
-					return FindAllVirtualAttributeMicroflows(change.OutputVariableName, context);
+					return FindAllVirtualAttributeMicroflows(change.VariableName, context);
 				// A change reaches calculated attributes if it refreshes the client, commits in
 				// any way other than No, or works on a persistable entity.
 				case ChangeAction change when change.RefreshInClient ||
@@ -164,7 +165,7 @@ namespace Zenranix.Modeler.WebUI.MicroflowAnalyzer
 				.SelectMany(potentialEntity => potentialEntity.EventHandlers, (potentialEntity, eventHandler) => (potentialEntity, eventHandler))
 				.Where(i => i.eventHandler.Event == eventType)
 				.Select(i => (i.potentialEntity, eventMicroflow: (MicroflowBase)i.eventHandler.MicroflowId.Resolve(entity).Cast<MicroflowBase>()))
-				.Select(i => context.IsStateful(variableName) && eventType != EventType.Creating
+				.Select(i => context.IsStateful(variableName) && eventType != EventType.Create
 					? context.Call.ForMicroflowWithStatefulParams(i.eventMicroflow) 
 					: context.Call.ForMicroflowWithoutStatefulParams(i.eventMicroflow))
 				.Distinct();

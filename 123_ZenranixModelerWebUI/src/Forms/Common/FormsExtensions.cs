@@ -19,7 +19,7 @@ using Zenranix.Modeler.WebUI.Projects;
 #endregion
 namespace Zenranix.Modeler.WebUI.Forms.Common
 {
-	public static class FormsExtensions
+	public static partial class FormsExtensions
 	{
 		public static IEntity? FindEnclosingEntityIncludingSelf(this IDocumentObject widget)
 		{
@@ -143,14 +143,11 @@ namespace Zenranix.Modeler.WebUI.Forms.Common
 		public static Zenranix.ModelSDK.Client.SupportedPlatform GetPlatform(this IDocumentObject documentObject)
 		{
 			// Pages and page templates follow their layout and fall back to Web when no layout is
-			// set. A layout is Web only when its content is WebLayoutContent; any other content
-			// counts as Native.
+			// set. A layout is Web: the built layout document has no native content.
 			return documentObject.GetDocument() switch
 			{
 				Page page => page.LayoutCall.Layout?.GetPlatform() ?? Zenranix.ModelSDK.Client.SupportedPlatform.Web,
-				Layout layout => layout.Content is WebLayoutContent
-					? Zenranix.ModelSDK.Client.SupportedPlatform.Web
-					: Zenranix.ModelSDK.Client.SupportedPlatform.Native,
+				Layout _ => Zenranix.ModelSDK.Client.SupportedPlatform.Web,
                 PageTemplate pageTemplate => pageTemplate.LayoutCall.Layout?.GetPlatform() ?? Zenranix.ModelSDK.Client.SupportedPlatform.Web,
                 BuildingBlock buildingBlock => buildingBlock.Platform == Pages.SnippetType.Native
 					? Zenranix.ModelSDK.Client.SupportedPlatform.Native : Zenranix.ModelSDK.Client.SupportedPlatform.Web,
