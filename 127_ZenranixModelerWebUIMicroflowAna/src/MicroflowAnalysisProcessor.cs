@@ -9,7 +9,8 @@ using Zenranix.Modeler.WebUI.MicroflowActions.ShowHomePageActions;
 using Zenranix.Modeler.WebUI.MicroflowAnalyzer.Util;
 using Zenranix.Modeler.WebUI.Projects;
 using Zenranix.Modeler.WebUI.Util;
-using Zenranix.Modeler.WebUI.Export.Util;
+using static Zenranix.Modeler.WebUI.Export.Util.MicroflowExtensions;
+using static Zenranix.Modeler.WebUI.Export.Util.MicroflowExpressionExtensions;
 using Zenranix.Common.Util;
 
 namespace Zenranix.Modeler.WebUI.MicroflowAnalyzer

@@ -14,7 +14,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.MicroflowAnalysis;
 using Zenranix.Modeler.WebUI.MicroflowAnalyzer.Util;
 using Zenranix.Modeler.WebUI.Util;
-using Zenranix.Modeler.WebUI.Export.Util;
+using static Zenranix.Modeler.WebUI.Export.Util.MicroflowExpressionExtensions;
 using Zenranix.Modeler.XPathConstraints;
 using Zenranix.Modeler.JavaActions.CallActions;
 using MicroflowVariableExpr = Zenranix.Modeler.Microflows.Expressions.VariableExpr;

@@ -7,7 +7,7 @@ using Zenranix.Modeler.Microflows.Actions;
 using Zenranix.Modeler.Microflows.Expressions;
 using Zenranix.Modeler.WebUI.MicroflowAnalyzer.Util;
 using Zenranix.Modeler.WebUI.MicroflowActions.ShowPageActions;
-using Zenranix.Modeler.WebUI.Export.Util;
+using static Zenranix.Modeler.WebUI.Export.Util.MicroflowExpressionExtensions;
 using IMicroflowObject = Zenranix.Modeler.Microflows.IMicroflowObject;
 
 namespace Zenranix.Modeler.WebUI.MicroflowAnalyzer

@@ -4,7 +4,7 @@ using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Microflows.Loops;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Util;
-using Zenranix.Modeler.WebUI.Export.Util;
+using static Zenranix.Modeler.WebUI.Export.Util.MicroflowExtensions;
 using Zenranix.Common.Util;
 
 namespace Zenranix.Modeler.WebUI.MicroflowAnalyzer

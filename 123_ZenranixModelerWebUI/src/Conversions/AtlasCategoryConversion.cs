@@ -22,7 +22,7 @@ public class AtlasCategoryConversion : OneTimeConversionBase
     public override void Convert(IProject project)
     {
         string? themeModuleName = project.Settings.SettingsParts.OfType<WebUIProjectSettingsPart>().First().OldThemeModuleName;
-        IModule? atlasModule = project.GetModules(ModuleTypeFilter.NonSystemModule, AppStoreModuleFilter.Excluded).FirstOrDefault(m => m.Name == themeModuleName);
+        IModule? atlasModule = project.GetModules(ModuleTypeFilter.SourceOrProtected, AppStoreModuleFilter.Exclude).FirstOrDefault(m => m.Name == themeModuleName);
         
         // Projects without the old theme module have nothing to categorize.
         if (atlasModule == null) {

@@ -31,7 +31,7 @@ public class CustomWidgetClearHiddenPropertiesConversion : OneTimeConversionBase
         }
         
         // Group all custom widgets by their containing form, looking only at non-system modules
-        var widgetsByForm = project.GetModules(ModuleTypeFilter.NonSystemModule, AppStoreModuleFilter.Excluded)
+        var widgetsByForm = project.GetModules(ModuleTypeFilter.SourceOrProtected, AppStoreModuleFilter.Exclude)
             .SelectMany(m => m.GetDocuments<FormBase>(false)).SelectMany(fb => fb.GetAllStorageObjects<CustomWidget>())
             // Select all widgets that have invalid/defaulted properties
             .Where(cw => cw.HasInvalidPropertyValues(widgetJsExtensionManager.GetAllVisibleProperties(cw), null))

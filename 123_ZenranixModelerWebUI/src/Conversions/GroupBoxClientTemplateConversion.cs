@@ -3,6 +3,7 @@ using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Projects.Conversions;
 using Zenranix.Modeler.WebUI.Forms.Documents.Bases;
 using Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.GroupBoxes;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Util;
 
 namespace Zenranix.Modeler.WebUI.Conversions

@@ -18,7 +18,7 @@ namespace Zenranix.Modeler.WebUI.Conversions
             // Entities that specialize the system Image entity, found in every module including
             // extension and App Store ones, get their access rules regenerated.
             var imageEntity = IdentifierUtil.Resolve(SystemModule.ImageId, project);
-            project.GetModules(ModuleTypeFilter.IncludeExtensionModules, AppStoreModuleFilter.IncludeFromAppStoreModules)
+            project.GetModules(ModuleTypeFilter.All, AppStoreModuleFilter.Both)
                 .ForEach(m => m.DomainModel.Entities
                     .Where(e => e.IsSpecializationOf(imageEntity))
                     .ForEach(e =>

@@ -132,7 +132,16 @@ namespace Zenranix.Modeler.WebUI.Deployment
             // Builds an AMD module whose dependencies are widget ids with dots turned into
             // slashes, e.g. "a.b.C" becomes "a/b/C"; it defines an empty object.
             var formatted = $"define([{packages.SelectMany(p => p.WidgetTypes).Where(cw => cw.IsLegacyCustomWidget()).Select(w => $"\"{w.WidgetId.Replace('.', '/')}\"").CommaSeparated()}], {{}});";
-            fileSystem.WriteAllText(Path.Combine(widgetsDir, "widgets.js"), formatted);
+            fileSystem.WriteAllText(Path.Combine(widgetsDir, GetWidgetsFileName("js")), formatted);
+        }
+
+        /// <summary>
+        /// The name of the bundled widgets file with the given extension in the widgets folder,
+        /// e.g. "widgets.js".
+        /// </summary>
+        public static string GetWidgetsFileName(string extension)
+        {
+            return "widgets." + extension;
         }
     }
 }

@@ -94,7 +94,7 @@ public class SecurityReportExport
             securityReport.Add(new ModuleRoleExportEntry
             {
                 UserRole = userRole.Name,
-                ModuleRoles = userRole.ModuleRoleIds.Select((mr) => (mr.FullName.Split(".").FirstOrDefault(), mr.Name)),
+                ModuleRoles = userRole.ModuleRoleIds.Select((mr) => (mr.FullName.Split('.').FirstOrDefault(), mr.Name)),
                 IsAnonymousRole = anonymousUserRole == userRole.Name,
                 IsAdminRole = adminUserRoles.Contains(userRole.Name)
             });
@@ -174,7 +174,7 @@ public class SecurityReportExport
                             {
                                 Kind = member.Kind.UpperCaseFirst(),
                                 Type = member.Type,
-                                MemberName = member.Name.Split(" ").First(),
+                                MemberName = member.Name.Split(' ').First(),
                                 Access = m.HasWrite ? readWriteLabel : (m.HasRead ? readOnlyLabel : noneLabel),
                             };
                         }),

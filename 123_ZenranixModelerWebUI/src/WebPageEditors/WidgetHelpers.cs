@@ -25,7 +25,9 @@ using Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets.ReferenceSelectors;
 using Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets.TextAreas;
 using Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets.TextBoxes;
 using Zenranix.Modeler.WebUI.Forms.Widgets.MenuWidgets;
+using Zenranix.Modeler.WebUI.Forms.Widgets.Labels;
 using Zenranix.Modeler.WebUI.Forms.Widgets.Texts;
+using Zenranix.Modeler.WebUI.Forms.Widgets.Titles;
 using Zenranix.Modeler.WebUI.Forms.Widgets.VerticalFlows;
 
 namespace Zenranix.Modeler.WebUI.WebPageEditors

@@ -59,7 +59,7 @@ namespace Zenranix.Modeler.WebUI.Util.WidgetConverter
         /// </summary>
         public IEnumerable<Widget> GetAllConvertibleWidgets(IWidgetConverter converter, IProject project)
         {
-            return project.GetModules(includeSystemModule: Projects.ModuleTypeFilter.IncludeBuiltinSystemAppstoreAndSolutionModules, includeOnlyAppStore: Projects.AppStoreModuleFilter.IncludeSolutionModules)
+            return project.GetModules(Zenranix.Modeler.Projects.ModuleTypeFilter.All, Zenranix.Modeler.Projects.AppStoreModuleFilter.Both)
                 .SelectMany(m => m.GetAllStorageObjects<Widget>())
                 .Where(w => !(w.GetDocument() is Forms.Documents.PageTemplates.PageTemplate pageTemplate && pageTemplate.TemplateType is Forms.Documents.PageTemplates.SelectPageTemplateType))
                 .Where(w => converter.IsConverterForType(w) && converter.Platform == w.GetPlatform());
