@@ -9,6 +9,7 @@ using Zenranix.Modeler.FormEditorControls;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Trees;
+using Node = Zenranix.Modeler.Controls.Tree.Node;
 using Zenranix.Modeler.WebUI.Forms.Elements;
 using Zenranix.Modeler.Undo;
 

@@ -6,6 +6,7 @@ using Zenranix.Modeler.FormEditorControls.Captions;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Trees;
+using Node = Zenranix.Modeler.Controls.Tree.Node;
 using Zenranix.Modeler.WebUI.Forms.Common;
 using System.Collections.Generic;
 using System.Drawing;
@@ -71,7 +72,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.Reporting.BasicReports
 			}
 
 			return dataSet.GetColumnNames().Select(columnName =>
-				new Node(columnName, columnName, ImageRegistry.Get(dataSet), true, true)).ToList();
+				new Node(columnName, columnName, ImageRegistry.GetEto(dataSet), true, true)).ToList();
 		}
 
 		private new BasicReportView ContainerView => (BasicReportView) base.ContainerView;
