@@ -42,14 +42,14 @@ namespace Zenranix.Modeler.WebUI.Forms.PageTemplates
             var widgetView = view as IWidgetView;
             if (widgetView != null)
             {
-                registry.RegisterAction("Add as building block", () => BuildingBlockDocumentType.Instance.CreateFromWidget(widgetView.Widget), categoryName, image: Properties.Resources.BuildingBlock);
+                registry.RegisterAction("Add as building block", () => ServiceLocator.Resolve<IBuildingBlockDocumentType>().CreateFromWidget(widgetView.Widget), categoryName, image: Properties.Resources.BuildingBlock);
             }
             // This checks the concrete PageView type, so other page-like views get no page
             // template action.
             var pageView = view as PageView;
             if (pageView != null)
             {
-                registry.RegisterAction("Add as page template", () => PageTemplateDocumentType.Instance.CreateFromPage(pageView.Page), categoryName, image: Properties.Resources.PageTemplate);
+                registry.RegisterAction("Add as page template", () => ServiceLocator.Resolve<IPageTemplateDocumentType>().CreateFromPage(pageView.Page), categoryName, image: Properties.Resources.PageTemplate);
             }
         }
 
@@ -61,7 +61,7 @@ namespace Zenranix.Modeler.WebUI.Forms.PageTemplates
                 return;
 
             items.Add(new ToolStripSeparator());
-            items.Add(new ToolStripMenuItem("Add as page template", Properties.Resources.PageTemplate, (sender, args) => PageTemplateDocumentType.Instance.CreateFromPage(page)));
+            items.Add(new ToolStripMenuItem("Add as page template", Properties.Resources.PageTemplate, (sender, args) => ServiceLocator.Resolve<IPageTemplateDocumentType>().CreateFromPage(page)));
         }
     }
 }
