@@ -97,7 +97,7 @@ namespace Zenranix.Modeler.WebUI.MicroflowAnalyzer
 			// Each web profile's default home page is appended to its role-based ones; only pages
 			// whose document is a microflow are processed.
 			showHomePageAction.GetProject().GetNavigation().WebProfiles
-				.SelectMany(profile => profile.RoleBasedHomePages.Append(
+				.SelectMany(profile => profile.RoleBasedHomePages.Append<Zenranix.Modeler.WebUI.Navigation.HomePageBase>(
 					profile.HomePage)
 				)
 				.Select(page => page.Document)

@@ -43,7 +43,8 @@ namespace Zenranix.Modeler.WebUI.MicroflowAnalyzer
 					yield return todoHead;
 				}
 
-				todoHead.GetOutgoingSequenceFlows(false, true)
+				todoHead.GetOutgoingSequenceFlows(false)
+					.Where(flow => flow.Destination.HasEnabledDestination())
 					.Select(flow => flow.Destination.FindEnabledDestination())
 						.Cast<MicroflowObject>()
 					.ForEach(todo.Push);

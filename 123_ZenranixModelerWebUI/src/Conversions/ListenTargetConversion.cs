@@ -1,6 +1,7 @@
 using System.Linq;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Projects.Conversions;
+using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources;
 
 namespace Zenranix.Modeler.WebUI.Conversions

@@ -12,6 +12,7 @@ using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.WebUI.Forms.PageTemplates;
 using Zenranix.Modeler.WebUI.Projects;
 using Zenranix.Modeler.Packages;
+using Zenranix.Modeler.Packages.Exceptions;
 using Zenranix.Modeler.Utility;
 using DIContainer = Zenranix.Modeler.Utility.DIContainer;
 

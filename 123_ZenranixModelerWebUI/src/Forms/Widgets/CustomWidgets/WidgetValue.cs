@@ -21,7 +21,11 @@ using Zenranix.Modeler.WebUI.Forms.Icons;
 using Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets.Types;
 using Zenranix.Modeler.WebUI.Forms.Widgets.Texts;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources;
+using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources.XPath;
 using Zenranix.Modeler.WebUI.Forms.Widgets.MemberWidgets.Variables;
+using Zenranix.Modeler.WebUI.Pages;
+using Zenranix.Modeler.Projects.Postprocessing;
+using Zenranix.Modeler.DataTypes;
 using Zenranix.ModelSDK.CustomWidgets;
 using WidgetValueTypeEnum = Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets.Types.WidgetValueTypeEnum;
 
@@ -34,7 +38,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets
     /// translatable text, a text template, child widgets, or a list of objects.
     /// </summary>
     [ModelClass("CustomWidgets", "WidgetValue", SdkName = "CustomWidgets$WidgetValue")]
-    public sealed class WidgetValue : DocumentObject<WidgetProperty>, IWidgetContainer, IActionContainer, IDataSourceContainer, IIconProvider
+    public sealed class WidgetValue : DocumentObject<WidgetProperty>, IWidgetContainer, IActionContainer, IDataSourceContainer, IIconProvider, ISourceVariableContainer
     {
         private readonly UndoAware<Guid> _typePointer;
         private readonly UndoAware<string> _primitiveValue;
@@ -54,6 +58,14 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets
         private readonly UndoAware<CustomWidgetSelectionType> _selection;
         private readonly UndoAwareList<Widget> widgets;
         private readonly UndoAwareList<WidgetObject> objects;
+        private readonly UndoAware<PageVariable> _sourceVariable;
+
+        /// <summary>
+        /// Derived cache of the variable the path starts from; rebuilt on postprocess and insert,
+        /// unlike the undo-tracked storage.
+        /// </summary>
+        [CanBeNull]
+        private PageVariable sourceVariable;
 
         public WidgetValue(WidgetProperty container, WidgetValueType type) : base(container)
         {
@@ -75,6 +87,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets
             _selection = new UndoAware<CustomWidgetSelectionType>(this, default(CustomWidgetSelectionType));
             widgets = new UndoAwareList<Widget>(this);
             objects = new UndoAwareList<WidgetObject>(this);
+            _sourceVariable = new UndoAware<PageVariable>(this, null, false);
         }
 
         [UsedImplicitly]
@@ -113,6 +126,66 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets
         {
             get { return _entityPath.Value; }
             set { _entityPath.Value = value; }
+        }
+
+        /// <summary>
+        /// The page variable (a parameter, or the object of an enclosing widget) the attribute or
+        /// entity path starts from; null when there is none or it is ambiguous.
+        /// </summary>
+        [CanBeNull]
+        public PageVariable SourceVariable
+        {
+            get { return sourceVariable; }
+            set { this.SetSourceVariable(value, v => sourceVariable = v); }
+        }
+
+        /// <summary>
+        /// The chosen variable as stored; a default variable is not stored.
+        /// </summary>
+        [ModelProperty("SourceVariable", RetentionType.ContainerElement, SdkName = "sourceVariable", Optional = true)]
+        private PageVariable SourceVariableStorage
+        {
+            get { return _sourceVariable.Value; }
+            set
+            {
+                _sourceVariable.Value = value;
+                if (value != null)
+                    value.Container = this;
+            }
+        }
+
+        PageVariable ISourceVariableContainer.SourceVariableStorage
+        {
+            get { return SourceVariableStorage; }
+            set { SourceVariableStorage = value; }
+        }
+
+        /// <summary>
+        /// Only a value that holds an attribute or entity path starts from a variable.
+        /// </summary>
+        public bool ContainsPageVariable => AttributePath != null || EntityPath != null;
+
+        bool ISourceVariableContainer.RequiresPath => true;
+
+        IPath ISourceVariableContainer.SelectedPath => (IPath)AttributePath ?? EntityPath;
+
+        /// <summary>
+        /// The path starts at one object, so only a variable that holds one object can be its start.
+        /// </summary>
+        bool IPageVariableContainer.CanUseVariable(PageVariable variable)
+        {
+            return variable.Type is ObjectType;
+        }
+
+        void IPostprocess.Postprocess()
+        {
+            // Only the storage is persisted; the variable in use is derived from it after loading.
+            sourceVariable = this.DeriveSourceVariable();
+        }
+
+        void Zenranix.Modeler.Common.IPostInsert.OnPostInsert()
+        {
+            this.UpdateVariableStorage();
         }
 
         [ModelProperty("Expression", RetentionType.Persistent, SdkName = "expression", Optional = true)]
@@ -349,6 +422,18 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets
         }
 
         /// <summary>
+        /// The data source of the property the value's type links to (its DataSourceProperty);
+        /// null when it links to none.
+        /// </summary>
+        public DataSource ResolveLinkedDataSource()
+        {
+            var type = Type;
+            if (type == null || string.IsNullOrEmpty(type.DataSourceProperty))
+                return null;
+            return ContainingObject?.ResolveProperty(type.DataSourceProperty)?.Value?.DataSource;
+        }
+
+        /// <summary>
         /// The entity the value's paths start from: that of the data source the value is linked to,
         /// else the enclosing entity of the widget.
         /// </summary>
@@ -378,6 +463,20 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets
         }
 
         #endregion
+
+        /// <summary>
+        /// The path of this value's property in its widget: "prop" at top level, or "list/2/prop"
+        /// when the object holding it sits at index 2 of the object list property "list".
+        /// </summary>
+        public string GetPropertyPath()
+        {
+            var propertyPath = Container.Type.Key;
+            if (Container.Container.Container is WidgetValue parentValue)
+            {
+                propertyPath = $"{parentValue.Container.Type.Key}/{parentValue.Objects.IndexOf(Container.Container)}/{propertyPath}";
+            }
+            return propertyPath;
+        }
 
         #region IDataSourceContainer
 
