@@ -49,8 +49,8 @@ namespace Zenranix.Modeler.WebUI.Tools
 		public override void CollectControls(IGroup grp, IUIFrameworkForm uiForm)
 		{
 			grp.AddGroupBox("Information").AddLabel(
-				"With this feature, you can update the layouts of many pages at once. This is especially useful for updating pages that still use a layout that has the property 'Use mainplaceholder for pop-ups' set to 'Yes'.",
-				wrap: false);
+				"With this feature, you can update the layouts of many pages at once. This is especially useful for updating pages that still use a layout that has the property 'Use mainplaceholder for pop-ups' set to 'Yes'.")
+				.WrapText(false);
 
 			var selection = grp.AddGroupBox("Layouts");
 			// Both selectors share SelectLayout, so source and destination offer the same document

@@ -36,11 +36,11 @@ public static class TooltipPageGenerator
 
     private static void DecoratePage(Page page, IEntity entity, string languageCode)
     {
-        // Editing is set to never and the footer is hidden and emptied, so the tooltip shows data
+        // Editing is turned off and the footer is hidden and emptied, so the tooltip shows data
         // with no footer buttons.
         DataViewGenerator.DecoratePage(page, entity, languageCode, false, dataView =>
         {
-            dataView.Editability = EditableEnum.Never;
+            dataView.Editable = false;
             dataView.ShowFooter = false;
             dataView.FooterWidgets.Clear();
         });
