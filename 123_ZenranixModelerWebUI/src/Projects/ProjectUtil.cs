@@ -38,6 +38,14 @@ namespace Zenranix.Modeler.WebUI.Projects
             return GetPackagesOf(((IStorageObject)project).GetAllStorageObjects<CustomWidget>().Where(widget => widget.GetPlatform() == platform));
         }
 
+        /// <summary>
+        /// The widget package manager, which holds the packages of the open project.
+        /// </summary>
+        public static IWidgetPackageManager GetWidgetPackageManager(this IProject project)
+        {
+            return DIContainer.ServiceLocator.ObsoleteResolve<IWidgetPackageManager>();
+        }
+
         private static IEnumerable<WidgetPackage> GetPackagesOf(IEnumerable<CustomWidget> widgets)
         {
             var widgetIds = widgets.Select(widget => widget.Type?.WidgetId).Where(widgetId => widgetId != null).Distinct().ToList();
