@@ -9,6 +9,8 @@ using Zenranix.Modeler.WebUI.MicroflowActions.ShowHomePageActions;
 using Zenranix.Modeler.WebUI.MicroflowAnalyzer.Util;
 using Zenranix.Modeler.WebUI.Projects;
 using Zenranix.Modeler.WebUI.Util;
+using static Zenranix.Modeler.WebUI.Export.Util.MicroflowExtensions;
+using static Zenranix.Modeler.WebUI.Export.Util.MicroflowExpressionExtensions;
 using Zenranix.Common.Util;
 
 namespace Zenranix.Modeler.WebUI.MicroflowAnalyzer
@@ -86,7 +88,7 @@ namespace Zenranix.Modeler.WebUI.MicroflowAnalyzer
 			// The output variable is marked only when the action stores the result and the
 			// callee's result is stateful.
 			if (microflowCallAction.UseReturnVariable && submicroflowContext.ResultIsStateful) {
-				context.MarkStateful(microflowCallAction.OutputVariableName);
+				context.MarkStateful(microflowCallAction.VariableName);
 			}
 		}
 
@@ -95,7 +97,7 @@ namespace Zenranix.Modeler.WebUI.MicroflowAnalyzer
 			// Each web profile's default home page is appended to its role-based ones; only pages
 			// whose document is a microflow are processed.
 			showHomePageAction.GetProject().GetNavigation().WebProfiles
-				.SelectMany(profile => profile.RoleBasedHomePages.Append(
+				.SelectMany(profile => profile.RoleBasedHomePages.Append<Zenranix.Modeler.WebUI.Navigation.HomePageBase>(
 					profile.HomePage)
 				)
 				.Select(page => page.Document)

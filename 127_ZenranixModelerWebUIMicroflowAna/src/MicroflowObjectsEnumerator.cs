@@ -4,6 +4,7 @@ using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Microflows.Loops;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Util;
+using static Zenranix.Modeler.WebUI.Export.Util.MicroflowExtensions;
 using Zenranix.Common.Util;
 
 namespace Zenranix.Modeler.WebUI.MicroflowAnalyzer
@@ -42,7 +43,8 @@ namespace Zenranix.Modeler.WebUI.MicroflowAnalyzer
 					yield return todoHead;
 				}
 
-				todoHead.GetOutgoingSequenceFlows(false, true)
+				todoHead.GetOutgoingSequenceFlows(false)
+					.Where(flow => flow.Destination.HasEnabledDestination())
 					.Select(flow => flow.Destination.FindEnabledDestination())
 						.Cast<MicroflowObject>()
 					.ForEach(todo.Push);
