@@ -37,6 +37,13 @@ namespace Zenranix.Modeler.DocumentTemplates.Documents.Widgets
         readonly UndoAware<DomainModels.Refs.EntityRef> _entityRef;
 
         /// <summary>
+        /// Legacy stored path kept for loading. The public EntityPath reads and writes
+        /// EntityRefStorage instead.
+        /// </summary>
+        [ModelProperty("EntityPath", RetentionType.Mandatory)]
+        internal EntityPath OldEntityPath { get; set; }
+
+        /// <summary>
         /// Gets or sets the reference to the entity this widget is bound to.
         /// </summary>
         /// <value>The entity reference.</value>

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Zenranix.Common;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Microflows.Expressions;
+using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
@@ -131,6 +132,24 @@ public sealed class SetTaskOutcomeClientAction : ClientAction
 		{
 			_outcomeValue.Value = value;
 		}
+	}
+
+	/// <summary>
+	/// The user task outcome with the value <see cref="OutcomeValue"/>: the first one in the app's
+	/// workflows, or null when none has it. Setting it stores the outcome's value.
+	/// </summary>
+	public UserTaskOutcome Outcome
+	{
+		get
+		{
+			var value = OutcomeValue;
+			return string.IsNullOrEmpty(value)
+				? null
+				: GetProject().GetDocuments<Workflow>(ModuleTypeFilter.All, AppStoreModuleFilter.All, false)
+					.SelectMany(workflow => workflow.GetAllStorageObjects<UserTaskOutcome>())
+					.FirstOrDefault(outcome => outcome.Value == value);
+		}
+		set { OutcomeValue = value?.Value ?? DEFAULT_OUTCOME_VALUE; }
 	}
 
 	/// <summary>

@@ -33,6 +33,13 @@ namespace Zenranix.Modeler.DocumentTemplates.Documents.Widgets.Grids
         {
         }
 
+        /// <summary>
+        /// Legacy stored path kept for loading. The public AttributePath reads and writes
+        /// AttributeRefStorage instead.
+        /// </summary>
+        [ModelProperty("AttributePath", RetentionType.Mandatory)]
+        internal AttributePath OldAttributePath { get; set; }
+
         public AttributePath AttributePath
         {
             get { return AttributeRefStorage?.ToPath(); }
