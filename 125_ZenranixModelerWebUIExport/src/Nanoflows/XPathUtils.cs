@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Zenranix.Common;
 using Zenranix.Common.Util;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.XPathConstraints;
 using VariableExpr = Zenranix.Modeler.XPathConstraints.VariableExpr;
 using AssociationStep = Zenranix.Modeler.XPathConstraints.AssociationStep;

@@ -277,9 +277,8 @@ public class RuntimeOperationRegistry(
                 operation.Parameters = RuntimeOperationRegistryUtils.ExtractQueryParameters(databaseSource.XPathConstraint);
                 break;
             case AssociationRetrieveSource associationSource:
-                // The start variable must hold an object type; the cast is forced, so any other
-                // data type fails here with a null dereference.
-                var startEntity = IdentifierUtil.Resolve((nanoflow.FindVariable(associationSource.StartVariableName).DataType as IObjectType)!.EntityId, nanoflow);
+                // The start variable must hold an object type: its data type names the start entity.
+                var startEntity = IdentifierUtil.Resolve(nanoflow.FindVariable(associationSource.StartVariableName).DataType.EntityId, nanoflow);
                 var association = IdentifierUtil.Resolve(associationSource.AssociationId, nanoflow);
                 // The end entity is the association's side opposite the start entity, giving a
                 // path like Module.Assoc/Module.Other.
@@ -290,7 +289,7 @@ public class RuntimeOperationRegistry(
                     {
                         "CurrentObject",
                         RuntimeOperationRegistryUtils.GetCurrentObjectParameterTypes(
-                            (nanoflow.FindVariable(associationSource.StartVariableName).DataType as IObjectType)!.EntityId)
+                            nanoflow.FindVariable(associationSource.StartVariableName).DataType.EntityId)
                     }
                 };
                 break;

@@ -41,7 +41,7 @@ namespace Zenranix.Modeler.Workflows.View.Pages.Actions
             registry.RegisterCategory("userTaskSettings", 10);
 
             // The caption includes the outcome caption only when an outcome is set.
-            registry.RegisterAction("Go to outcome" + (action.Outcome == null ? "" : " (" + action.Outcome.Caption + ")"), () =>
+            registry.RegisterAction("Go to outcome" + (action.Outcome == null ? "" : " (" + action.Outcome.Value + ")"), () =>
                     {
                         // Opens the workflow that owns the outcome and focuses the outcome in it;
                         // this only runs when Outcome is non-null, because of the condition below.
