@@ -19,6 +19,7 @@ using MicroflowAction = Zenranix.Modeler.Microflows.Actions.MicroflowAction;
 using Zenranix.Modeler.WebUI.Forms.Common;
 using Zenranix.Modeler.WebUI.Forms.Exporter;
 using Zenranix.Modeler.WebUI.Forms.Widgets;
+using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources;
 using AssociationSource = Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources.AssociationSource;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources.XPath;
