@@ -19,7 +19,7 @@ using Zenranix.Modeler.WebUI.Projects;
 #endregion
 namespace Zenranix.Modeler.WebUI.Forms.Common
 {
-	public static class FormsExtensions
+	public static partial class FormsExtensions
 	{
 		public static IEntity? FindEnclosingEntityIncludingSelf(this IDocumentObject widget)
 		{
