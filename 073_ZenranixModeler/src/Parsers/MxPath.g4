@@ -13,6 +13,12 @@ grammar MxPath;
 // BRACKET_CLOSE for square brackets, and qualified names as QUALIFIED_NAME.
 tokens { LSQBR, RSQBR, QUALIFIED_NAME_CALLABLE }
 
+@parser::members {
+    // The end-of-input token type under the name the token describer of XPathParser uses (the
+    // C# runtime calls it Eof).
+    public const int EOF = Eof;
+}
+
 mxPathConstraint
     : predicate+ EOF
     ;

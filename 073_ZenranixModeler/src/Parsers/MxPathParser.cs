@@ -98,6 +98,11 @@ public partial class MxPathParser : Parser {
 		}
 	}
 
+
+	    // The end-of-input token type under the name the token describer of XPathParser uses (the
+	    // C# runtime calls it Eof).
+	    public const int EOF = Eof;
+
 		public MxPathParser(ITokenStream input) : this(input, Console.Out, Console.Error) { }
 
 		public MxPathParser(ITokenStream input, TextWriter output, TextWriter errorOutput)

@@ -217,7 +217,7 @@ namespace Zenranix.Modeler.XPathConstraints
                     // Each operator is paired with the operand on its right: for "a or b or c",
                     // ops ["or","or"] zip with [b, c]. Zip stops at the shorter list, so missing
                     // operands from error recovery drop trailing operators.
-                    var wraps = ops.Select(op => op.GetText()).Zip(arguments.Skip(1)).ToList();
+                    var wraps = ops.Select(op => op.GetText()).Zip(arguments.Skip(1), (op, argument) => (op, argument)).ToList();
 
                     // With operators but no operand children, a call with the first operator's
                     // name and no arguments is still produced, so the parent always gets one node.
