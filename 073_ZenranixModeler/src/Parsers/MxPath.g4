@@ -9,9 +9,8 @@
  */
 grammar MxPath;
 
-// Named by the token describer and autocompletion; the lexer below emits BRACKET_OPEN and
-// BRACKET_CLOSE for square brackets, and qualified names as QUALIFIED_NAME.
-tokens { LSQBR, RSQBR, QUALIFIED_NAME_CALLABLE }
+// Named by the token describer (number 36); the lexer emits qualified names as QUALIFIED_NAME.
+tokens { QUALIFIED_NAME_CALLABLE }
 
 @parser::members {
     // The end-of-input token type under the name the token describer of XPathParser uses (the
@@ -156,44 +155,49 @@ member
     : PATH_SEPARATOR pathPart
     ;
 
-// Token types 9 and 10 (INTEGER, FLOAT) are read by number in the autocompletion listener.
-BRACKET_OPEN  : '[' ;
-BRACKET_CLOSE : ']' ;
-OR            : 'or' ;
-AND           : 'and' ;
-EQUALS        : '=' ;
-NOT_EQUALS    : '!=' ;
-LESS_EQUAL    : '<=' ;
-GREATER_EQUAL : '>=' ;
-INTEGER       : DIGIT+ ;
-FLOAT         : DIGIT+ '.' DIGIT* | '.' DIGIT+ ;
-LESS          : '<' ;
-GREATER       : '>' ;
-PLUS          : '+' ;
-MINUS         : '-' ;
-MULTIPLY      : '*' ;
-DIV           : 'div' ;
-MOD           : 'mod' ;
-BOOLEAN       : 'true' | 'false' ;
-EMPTY_TERM    : 'empty' ;
-NULL          : 'NULL' ;
-ID_IDENTIFIER : 'id' ;
-PATH_SEPARATOR : '/' ;
-LPAREN        : '(' ;
-R_PAREN       : ')' ;
-COMMA         : ',' ;
-
+// The token types are numbered in the order of the rules below. Tree code reads some by number:
+// the autocompletion listener 9 and 10 (INTEGER, FLOAT), the constraint editor's colouring and
+// completion 1 (id), 6-8, 12, 13, 23, 24 (keywords), 9-11, 21, 35 (literals), 31, 34, 36
+// (names) and 32 (variables); so new rules go at the end.
+ID_IDENTIFIER  : 'id' ;
+BRACKET_OPEN   : '[' ;
+BRACKET_CLOSE  : ']' ;
+// Same characters as BRACKET_OPEN and BRACKET_CLOSE, which come first: never produced.
+LSQBR          : '[' ;
+RSQBR          : ']' ;
+OR             : 'or' ;
+AND            : 'and' ;
+EMPTY_TERM     : 'empty' ;
+INTEGER        : DIGIT+ ;
+FLOAT          : DIGIT+ '.' DIGIT* | '.' DIGIT+ ;
 // '' inside a string stands for one quote, "" inside a double-quoted one for one double quote.
-STRING               : '\'' ( ~'\'' | '\'\'' )* '\'' ;
-DOUBLE_QUOTED_STRING : '"' ( ~'"' | '""' )* '"' ;
-
+STRING         : '\'' ( ~'\'' | '\'\'' )* '\'' ;
+NULL           : 'NULL' ;
+BOOLEAN        : 'true' | 'false' ;
+EQUALS         : '=' ;
+NOT_EQUALS     : '!=' ;
+LESS_EQUAL     : '<=' ;
+GREATER_EQUAL  : '>=' ;
+LESS           : '<' ;
+GREATER        : '>' ;
+PLUS           : '+' ;
+// A string not closed yet (while typing): shown as a literal, refused by the parser.
+INCOMPLETE_STRING : '\'' ( ~'\'' | '\'\'' )* ;
+MINUS          : '-' ;
+DIV            : 'div' ;
+MOD            : 'mod' ;
+MULTIPLY       : '*' ;
+PATH_SEPARATOR : '/' ;
+LPAREN         : '(' ;
+R_PAREN        : ')' ;
+COMMA          : ',' ;
+WHITESPACE     : [ \t\r\n]+ -> channel(HIDDEN) ;
+IDENTIFIER     : NAME ;
 VARIABLE       : '$' NAME ;
-QUALIFIED_NAME : NAME '.' NAME ;
 // Library functions with hyphens: starts-with, string-length, year-from-dateTime, ...
 FUNCTION_NAME  : NAME ( '-' [a-zA-Z]+ )+ ;
-IDENTIFIER     : NAME ;
-
-WHITESPACE : [ \t\r\n]+ -> channel(HIDDEN) ;
+QUALIFIED_NAME : NAME '.' NAME ;
+DOUBLE_QUOTED_STRING : '"' ( ~'"' | '""' )* '"' ;
 
 fragment NAME  : [a-zA-Z_] [a-zA-Z0-9_]* ;
 fragment DIGIT : [0-9] ;
