@@ -23,7 +23,7 @@ public class PathIdentifier : OqlAstNode {
     /// Compared only against tokens wrapped as Antlr4TokenWrapper in RenameIdentifier, so other
     /// token kinds never count as already quoted.
     /// </summary>
-    private const int QuotedIdentifierTokenType = 117;
+    private const int QuotedIdentifierTokenType = Zenranix.Modeler.Parsers.OQLGrammarLexer.QUOTED_IDENTIFIER;
 
     /// <summary>
     /// Matched case-insensitively through IsOqlKeyword, so "order" and "Order" both count as

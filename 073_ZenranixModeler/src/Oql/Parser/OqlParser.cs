@@ -57,7 +57,7 @@ namespace Zenranix.Modeler.Oql.Parser
 
                 // This is set after the loop, so it overrides any entry the loop made for this
                 // type.
-                map[83] = (Fixed("FLOAT"), TokenCategory.Hidden);
+                map[OQLGrammarLexer.FLOAT] = (Fixed("FLOAT"), TokenCategory.Hidden);
                 return map;
             }
         }

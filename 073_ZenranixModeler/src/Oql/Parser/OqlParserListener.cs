@@ -196,9 +196,9 @@ namespace Zenranix.Modeler.Oql.Parser
                 }
 
                 var expressions = result.GetChildren<SelectColumn>();
-                // Only when the clause's last token has token type 101 does an empty placeholder
-                // column get appended after the parsed columns.
-                if (context.Stop?.Type != 101)
+                // Only when the clause's last token is a comma (SELECT a, ) does an empty
+                // placeholder column get appended after the parsed columns.
+                if (context.Stop?.Type != OQLGrammarLexer.COMMA)
                 {
                     return new SelectClause(isDistinct, expressions);
                 }
