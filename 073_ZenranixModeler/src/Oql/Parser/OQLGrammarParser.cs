@@ -731,6 +731,7 @@ public partial class OQLGrammarParser : Parser {
 		EnterRule(_localctx, 18, RULE_selectClause);
 		int _la;
 		try {
+			int _alt;
 			EnterOuterAlt(_localctx, 1);
 			{
 			State = 176;
@@ -745,7 +746,7 @@ public partial class OQLGrammarParser : Parser {
 				}
 			}
 
-			State = 189;
+			State = 192;
 			ErrorHandler.Sync(this);
 			switch (TokenStream.LA(1)) {
 			case ASTERISK:
@@ -787,20 +788,32 @@ public partial class OQLGrammarParser : Parser {
 				selectColumn();
 				State = 186;
 				ErrorHandler.Sync(this);
-				_la = TokenStream.LA(1);
-				while (_la==COMMA) {
-					{
-					{
-					State = 182;
-					Match(COMMA);
-					State = 183;
-					selectColumn();
-					}
+				_alt = Interpreter.AdaptivePredict(TokenStream,10,Context);
+				while ( _alt!=2 && _alt!=global::Antlr4.Runtime.Atn.ATN.INVALID_ALT_NUMBER ) {
+					if ( _alt==1 ) {
+						{
+						{
+						State = 182;
+						Match(COMMA);
+						State = 183;
+						selectColumn();
+						}
+						} 
 					}
 					State = 188;
 					ErrorHandler.Sync(this);
-					_la = TokenStream.LA(1);
+					_alt = Interpreter.AdaptivePredict(TokenStream,10,Context);
 				}
+				State = 190;
+				ErrorHandler.Sync(this);
+				_la = TokenStream.LA(1);
+				if (_la==COMMA) {
+					{
+					State = 189;
+					Match(COMMA);
+					}
+				}
+
 				}
 				break;
 			default:
@@ -852,24 +865,24 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 191;
+			State = 194;
 			expr();
-			State = 196;
+			State = 199;
 			ErrorHandler.Sync(this);
 			_la = TokenStream.LA(1);
 			if (_la==AS || _la==IDENTIFIER) {
 				{
-				State = 193;
+				State = 196;
 				ErrorHandler.Sync(this);
 				_la = TokenStream.LA(1);
 				if (_la==AS) {
 					{
-					State = 192;
+					State = 195;
 					Match(AS);
 					}
 				}
 
-				State = 195;
+				State = 198;
 				aliasSpec();
 				}
 			}
@@ -913,7 +926,7 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 198;
+			State = 201;
 			Match(IDENTIFIER);
 			}
 		}
@@ -964,21 +977,21 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 200;
+			State = 203;
 			Match(FROM);
-			State = 201;
+			State = 204;
 			fromElement();
-			State = 205;
+			State = 208;
 			ErrorHandler.Sync(this);
 			_la = TokenStream.LA(1);
 			while ((((_la) & ~0x3f) == 0 && ((1L << _la) & 2031616L) != 0) || _la==COMMA) {
 				{
 				{
-				State = 202;
+				State = 205;
 				join();
 				}
 				}
-				State = 207;
+				State = 210;
 				ErrorHandler.Sync(this);
 				_la = TokenStream.LA(1);
 			}
@@ -1031,42 +1044,42 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 210;
+			State = 213;
 			ErrorHandler.Sync(this);
 			switch (TokenStream.LA(1)) {
 			case IDENTIFIER:
 			case QUOTED_IDENTIFIER:
 			case DOUBLE_QUOTE:
 				{
-				State = 208;
+				State = 211;
 				pathIdentifier();
 				}
 				break;
 			case LPAREN:
 				{
-				State = 209;
+				State = 212;
 				subQuery();
 				}
 				break;
 			default:
 				throw new NoViableAltException(this);
 			}
-			State = 216;
+			State = 219;
 			ErrorHandler.Sync(this);
 			_la = TokenStream.LA(1);
 			if (_la==AS || _la==IDENTIFIER) {
 				{
-				State = 213;
+				State = 216;
 				ErrorHandler.Sync(this);
 				_la = TokenStream.LA(1);
 				if (_la==AS) {
 					{
-					State = 212;
+					State = 215;
 					Match(AS);
 					}
 				}
 
-				State = 215;
+				State = 218;
 				aliasSpec();
 				}
 			}
@@ -1114,11 +1127,11 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 218;
+			State = 221;
 			Match(LPAREN);
-			State = 219;
+			State = 222;
 			unionQuery();
-			State = 220;
+			State = 223;
 			Match(RPAREN);
 			}
 		}
@@ -1167,15 +1180,15 @@ public partial class OQLGrammarParser : Parser {
 		EnterRule(_localctx, 30, RULE_join);
 		int _la;
 		try {
-			State = 229;
+			State = 232;
 			ErrorHandler.Sync(this);
 			switch (TokenStream.LA(1)) {
 			case COMMA:
 				EnterOuterAlt(_localctx, 1);
 				{
-				State = 222;
+				State = 225;
 				Match(COMMA);
-				State = 223;
+				State = 226;
 				fromElement();
 				}
 				break;
@@ -1186,16 +1199,16 @@ public partial class OQLGrammarParser : Parser {
 			case FULL:
 				EnterOuterAlt(_localctx, 2);
 				{
-				State = 224;
-				joinType();
-				State = 225;
-				fromElement();
 				State = 227;
+				joinType();
+				State = 228;
+				fromElement();
+				State = 230;
 				ErrorHandler.Sync(this);
 				_la = TokenStream.LA(1);
 				if (_la==ON) {
 					{
-					State = 226;
+					State = 229;
 					joinOnCondition();
 					}
 				}
@@ -1246,9 +1259,9 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 231;
+			State = 234;
 			Match(ON);
-			State = 232;
+			State = 235;
 			expr();
 			}
 		}
@@ -1295,25 +1308,25 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 247;
+			State = 250;
 			ErrorHandler.Sync(this);
 			switch (TokenStream.LA(1)) {
 			case INNER:
 				{
-				State = 234;
+				State = 237;
 				Match(INNER);
 				}
 				break;
 			case LEFT:
 				{
-				State = 235;
+				State = 238;
 				Match(LEFT);
-				State = 237;
+				State = 240;
 				ErrorHandler.Sync(this);
 				_la = TokenStream.LA(1);
 				if (_la==OUTER) {
 					{
-					State = 236;
+					State = 239;
 					Match(OUTER);
 					}
 				}
@@ -1322,14 +1335,14 @@ public partial class OQLGrammarParser : Parser {
 				break;
 			case RIGHT:
 				{
-				State = 239;
+				State = 242;
 				Match(RIGHT);
-				State = 241;
+				State = 244;
 				ErrorHandler.Sync(this);
 				_la = TokenStream.LA(1);
 				if (_la==OUTER) {
 					{
-					State = 240;
+					State = 243;
 					Match(OUTER);
 					}
 				}
@@ -1338,14 +1351,14 @@ public partial class OQLGrammarParser : Parser {
 				break;
 			case FULL:
 				{
-				State = 243;
+				State = 246;
 				Match(FULL);
-				State = 245;
+				State = 248;
 				ErrorHandler.Sync(this);
 				_la = TokenStream.LA(1);
 				if (_la==OUTER) {
 					{
-					State = 244;
+					State = 247;
 					Match(OUTER);
 					}
 				}
@@ -1357,7 +1370,7 @@ public partial class OQLGrammarParser : Parser {
 			default:
 				break;
 			}
-			State = 249;
+			State = 252;
 			Match(JOIN);
 			}
 		}
@@ -1410,25 +1423,25 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 251;
+			State = 254;
 			Match(ORDER);
-			State = 252;
+			State = 255;
 			Match(BY);
-			State = 253;
+			State = 256;
 			orderByElement();
-			State = 258;
+			State = 261;
 			ErrorHandler.Sync(this);
 			_la = TokenStream.LA(1);
 			while (_la==COMMA) {
 				{
 				{
-				State = 254;
+				State = 257;
 				Match(COMMA);
-				State = 255;
+				State = 258;
 				orderByElement();
 				}
 				}
-				State = 260;
+				State = 263;
 				ErrorHandler.Sync(this);
 				_la = TokenStream.LA(1);
 			}
@@ -1476,14 +1489,14 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 261;
+			State = 264;
 			pathIdentifier();
-			State = 263;
+			State = 266;
 			ErrorHandler.Sync(this);
 			_la = TokenStream.LA(1);
 			if (_la==ASC || _la==DESC) {
 				{
-				State = 262;
+				State = 265;
 				_la = TokenStream.LA(1);
 				if ( !(_la==ASC || _la==DESC) ) {
 				ErrorHandler.RecoverInline(this);
@@ -1535,9 +1548,9 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 265;
+			State = 268;
 			Match(LIMIT);
-			State = 266;
+			State = 269;
 			Match(NATURAL);
 			}
 		}
@@ -1579,9 +1592,9 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 268;
+			State = 271;
 			Match(OFFSET);
-			State = 269;
+			State = 272;
 			Match(NATURAL);
 			}
 		}
@@ -1632,21 +1645,21 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 271;
+			State = 274;
 			andExpr();
-			State = 276;
+			State = 279;
 			ErrorHandler.Sync(this);
 			_la = TokenStream.LA(1);
 			while (_la==OR) {
 				{
 				{
-				State = 272;
+				State = 275;
 				Match(OR);
-				State = 273;
+				State = 276;
 				andExpr();
 				}
 				}
-				State = 278;
+				State = 281;
 				ErrorHandler.Sync(this);
 				_la = TokenStream.LA(1);
 			}
@@ -1699,21 +1712,21 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 279;
+			State = 282;
 			notExpr();
-			State = 284;
+			State = 287;
 			ErrorHandler.Sync(this);
 			_la = TokenStream.LA(1);
 			while (_la==AND) {
 				{
 				{
-				State = 280;
+				State = 283;
 				Match(AND);
-				State = 281;
+				State = 284;
 				notExpr();
 				}
 				}
-				State = 286;
+				State = 289;
 				ErrorHandler.Sync(this);
 				_la = TokenStream.LA(1);
 			}
@@ -1760,17 +1773,17 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 288;
+			State = 291;
 			ErrorHandler.Sync(this);
 			_la = TokenStream.LA(1);
 			if (_la==NOT) {
 				{
-				State = 287;
+				State = 290;
 				Match(NOT);
 				}
 			}
 
-			State = 290;
+			State = 293;
 			predicateExpr();
 			}
 		}
@@ -1823,13 +1836,13 @@ public partial class OQLGrammarParser : Parser {
 		PredicateExprContext _localctx = new PredicateExprContext(Context, State);
 		EnterRule(_localctx, 50, RULE_predicateExpr);
 		try {
-			State = 299;
+			State = 302;
 			ErrorHandler.Sync(this);
 			switch (TokenStream.LA(1)) {
 			case EXISTS:
 				EnterOuterAlt(_localctx, 1);
 				{
-				State = 292;
+				State = 295;
 				existsExpr();
 				}
 				break;
@@ -1861,26 +1874,26 @@ public partial class OQLGrammarParser : Parser {
 			case DOUBLE_QUOTE:
 				EnterOuterAlt(_localctx, 2);
 				{
-				State = 293;
+				State = 296;
 				comparisonExpr();
-				State = 297;
+				State = 300;
 				ErrorHandler.Sync(this);
-				switch ( Interpreter.AdaptivePredict(TokenStream,29,Context) ) {
+				switch ( Interpreter.AdaptivePredict(TokenStream,30,Context) ) {
 				case 1:
 					{
-					State = 294;
+					State = 297;
 					likeClause();
 					}
 					break;
 				case 2:
 					{
-					State = 295;
+					State = 298;
 					inClause();
 					}
 					break;
 				case 3:
 					{
-					State = 296;
+					State = 299;
 					isNullClause();
 					}
 					break;
@@ -1933,19 +1946,19 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 302;
+			State = 305;
 			ErrorHandler.Sync(this);
 			_la = TokenStream.LA(1);
 			if (_la==NOT) {
 				{
-				State = 301;
+				State = 304;
 				Match(NOT);
 				}
 			}
 
-			State = 304;
+			State = 307;
 			Match(LIKE);
-			State = 305;
+			State = 308;
 			likeExpr();
 			}
 		}
@@ -1996,21 +2009,21 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 307;
+			State = 310;
 			literalOrVariableExpr();
-			State = 312;
+			State = 315;
 			ErrorHandler.Sync(this);
 			_la = TokenStream.LA(1);
 			while (_la==PLUS) {
 				{
 				{
-				State = 308;
+				State = 311;
 				Match(PLUS);
-				State = 309;
+				State = 312;
 				literalOrVariableExpr();
 				}
 				}
-				State = 314;
+				State = 317;
 				ErrorHandler.Sync(this);
 				_la = TokenStream.LA(1);
 			}
@@ -2073,56 +2086,56 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 316;
+			State = 319;
 			ErrorHandler.Sync(this);
 			_la = TokenStream.LA(1);
 			if (_la==NOT) {
 				{
-				State = 315;
+				State = 318;
 				Match(NOT);
 				}
 			}
 
-			State = 318;
+			State = 321;
 			Match(IN);
-			State = 332;
+			State = 335;
 			ErrorHandler.Sync(this);
-			switch ( Interpreter.AdaptivePredict(TokenStream,35,Context) ) {
+			switch ( Interpreter.AdaptivePredict(TokenStream,36,Context) ) {
 			case 1:
 				{
-				State = 319;
+				State = 322;
 				subQuery();
 				}
 				break;
 			case 2:
 				{
-				State = 320;
+				State = 323;
 				Match(LPAREN);
-				State = 321;
+				State = 324;
 				expr();
-				State = 326;
+				State = 329;
 				ErrorHandler.Sync(this);
 				_la = TokenStream.LA(1);
 				while (_la==COMMA) {
 					{
 					{
-					State = 322;
+					State = 325;
 					Match(COMMA);
-					State = 323;
+					State = 326;
 					expr();
 					}
 					}
-					State = 328;
+					State = 331;
 					ErrorHandler.Sync(this);
 					_la = TokenStream.LA(1);
 				}
-				State = 329;
+				State = 332;
 				Match(RPAREN);
 				}
 				break;
 			case 3:
 				{
-				State = 331;
+				State = 334;
 				variableExpr();
 				}
 				break;
@@ -2169,19 +2182,19 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 334;
+			State = 337;
 			Match(IS);
-			State = 336;
+			State = 339;
 			ErrorHandler.Sync(this);
 			_la = TokenStream.LA(1);
 			if (_la==NOT) {
 				{
-				State = 335;
+				State = 338;
 				Match(NOT);
 				}
 			}
 
-			State = 338;
+			State = 341;
 			Match(NULL);
 			}
 		}
@@ -2225,9 +2238,9 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 340;
+			State = 343;
 			Match(EXISTS);
-			State = 341;
+			State = 344;
 			subQuery();
 			}
 		}
@@ -2277,16 +2290,16 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 343;
+			State = 346;
 			lhsArithmeticExpr();
-			State = 347;
+			State = 350;
 			ErrorHandler.Sync(this);
 			_la = TokenStream.LA(1);
 			if (((((_la - 68)) & ~0x3f) == 0 && ((1L << (_la - 68)) & 63L) != 0)) {
 				{
-				State = 344;
+				State = 347;
 				comparisonOperator();
-				State = 345;
+				State = 348;
 				arithmeticExpr();
 				}
 			}
@@ -2332,7 +2345,7 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 349;
+			State = 352;
 			arithmeticExpr();
 			}
 		}
@@ -2380,7 +2393,7 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 351;
+			State = 354;
 			_localctx.op = TokenStream.LT(1);
 			_la = TokenStream.LA(1);
 			if ( !(((((_la - 68)) & ~0x3f) == 0 && ((1L << (_la - 68)) & 63L) != 0)) ) {
@@ -2441,21 +2454,21 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 353;
+			State = 356;
 			multiplyExpr();
-			State = 359;
+			State = 362;
 			ErrorHandler.Sync(this);
 			_la = TokenStream.LA(1);
 			while (_la==PLUS || _la==MINUS) {
 				{
 				{
-				State = 354;
+				State = 357;
 				additiveOperator();
-				State = 355;
+				State = 358;
 				multiplyExpr();
 				}
 				}
-				State = 361;
+				State = 364;
 				ErrorHandler.Sync(this);
 				_la = TokenStream.LA(1);
 			}
@@ -2500,7 +2513,7 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 362;
+			State = 365;
 			_la = TokenStream.LA(1);
 			if ( !(_la==PLUS || _la==MINUS) ) {
 			ErrorHandler.RecoverInline(this);
@@ -2560,21 +2573,21 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 364;
+			State = 367;
 			powerExpr();
-			State = 370;
+			State = 373;
 			ErrorHandler.Sync(this);
 			_la = TokenStream.LA(1);
 			while (((((_la - 76)) & ~0x3f) == 0 && ((1L << (_la - 76)) & 7L) != 0)) {
 				{
 				{
-				State = 365;
+				State = 368;
 				multiplyOperator();
-				State = 366;
+				State = 369;
 				powerExpr();
 				}
 				}
-				State = 372;
+				State = 375;
 				ErrorHandler.Sync(this);
 				_la = TokenStream.LA(1);
 			}
@@ -2620,7 +2633,7 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 373;
+			State = 376;
 			_la = TokenStream.LA(1);
 			if ( !(((((_la - 76)) & ~0x3f) == 0 && ((1L << (_la - 76)) & 7L) != 0)) ) {
 			ErrorHandler.RecoverInline(this);
@@ -2678,21 +2691,21 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 375;
+			State = 378;
 			unaryExpr();
-			State = 380;
+			State = 383;
 			ErrorHandler.Sync(this);
 			_la = TokenStream.LA(1);
 			while (_la==EXP) {
 				{
 				{
-				State = 376;
+				State = 379;
 				Match(EXP);
-				State = 377;
+				State = 380;
 				unaryExpr();
 				}
 				}
-				State = 382;
+				State = 385;
 				ErrorHandler.Sync(this);
 				_la = TokenStream.LA(1);
 			}
@@ -2741,12 +2754,12 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 384;
+			State = 387;
 			ErrorHandler.Sync(this);
 			_la = TokenStream.LA(1);
 			if (_la==PLUS || _la==MINUS) {
 				{
-				State = 383;
+				State = 386;
 				_localctx.op = TokenStream.LT(1);
 				_la = TokenStream.LA(1);
 				if ( !(_la==PLUS || _la==MINUS) ) {
@@ -2759,7 +2772,7 @@ public partial class OQLGrammarParser : Parser {
 				}
 			}
 
-			State = 386;
+			State = 389;
 			primaryExpr();
 			}
 		}
@@ -2820,59 +2833,59 @@ public partial class OQLGrammarParser : Parser {
 		PrimaryExprContext _localctx = new PrimaryExprContext(Context, State);
 		EnterRule(_localctx, 80, RULE_primaryExpr);
 		try {
-			State = 398;
+			State = 401;
 			ErrorHandler.Sync(this);
-			switch ( Interpreter.AdaptivePredict(TokenStream,42,Context) ) {
+			switch ( Interpreter.AdaptivePredict(TokenStream,43,Context) ) {
 			case 1:
 				EnterOuterAlt(_localctx, 1);
 				{
-				State = 388;
+				State = 391;
 				literalOrVariableExpr();
 				}
 				break;
 			case 2:
 				EnterOuterAlt(_localctx, 2);
 				{
-				State = 389;
+				State = 392;
 				aggregateColumn();
 				}
 				break;
 			case 3:
 				EnterOuterAlt(_localctx, 3);
 				{
-				State = 390;
+				State = 393;
 				functionCall();
 				}
 				break;
 			case 4:
 				EnterOuterAlt(_localctx, 4);
 				{
-				State = 391;
+				State = 394;
 				caseExpr();
 				}
 				break;
 			case 5:
 				EnterOuterAlt(_localctx, 5);
 				{
-				State = 392;
+				State = 395;
 				subQuery();
 				}
 				break;
 			case 6:
 				EnterOuterAlt(_localctx, 6);
 				{
-				State = 393;
+				State = 396;
 				Match(LPAREN);
-				State = 394;
+				State = 397;
 				expr();
-				State = 395;
+				State = 398;
 				Match(RPAREN);
 				}
 				break;
 			case 7:
 				EnterOuterAlt(_localctx, 7);
 				{
-				State = 397;
+				State = 400;
 				pathIdentifier();
 				}
 				break;
@@ -2921,7 +2934,7 @@ public partial class OQLGrammarParser : Parser {
 		LiteralOrVariableExprContext _localctx = new LiteralOrVariableExprContext(Context, State);
 		EnterRule(_localctx, 82, RULE_literalOrVariableExpr);
 		try {
-			State = 403;
+			State = 406;
 			ErrorHandler.Sync(this);
 			switch (TokenStream.LA(1)) {
 			case NULL:
@@ -2930,14 +2943,14 @@ public partial class OQLGrammarParser : Parser {
 			case STRING_LITERAL:
 				EnterOuterAlt(_localctx, 1);
 				{
-				State = 400;
+				State = 403;
 				literalExpr();
 				}
 				break;
 			case VARIABLE:
 				EnterOuterAlt(_localctx, 2);
 				{
-				State = 401;
+				State = 404;
 				variableExpr();
 				}
 				break;
@@ -2945,7 +2958,7 @@ public partial class OQLGrammarParser : Parser {
 			case FALSE:
 				EnterOuterAlt(_localctx, 3);
 				{
-				State = 402;
+				State = 405;
 				booleanExpr();
 				}
 				break;
@@ -2994,7 +3007,7 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 405;
+			State = 408;
 			_la = TokenStream.LA(1);
 			if ( !(((((_la - 30)) & ~0x3f) == 0 && ((1L << (_la - 30)) & 252201579132747777L) != 0)) ) {
 			ErrorHandler.RecoverInline(this);
@@ -3042,7 +3055,7 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 407;
+			State = 410;
 			Match(VARIABLE);
 			}
 		}
@@ -3085,7 +3098,7 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 409;
+			State = 412;
 			_la = TokenStream.LA(1);
 			if ( !(_la==TRUE || _la==FALSE) ) {
 			ErrorHandler.RecoverInline(this);
@@ -3140,32 +3153,32 @@ public partial class OQLGrammarParser : Parser {
 		AggregateColumnContext _localctx = new AggregateColumnContext(Context, State);
 		EnterRule(_localctx, 90, RULE_aggregateColumn);
 		try {
-			State = 420;
+			State = 423;
 			ErrorHandler.Sync(this);
-			switch ( Interpreter.AdaptivePredict(TokenStream,44,Context) ) {
+			switch ( Interpreter.AdaptivePredict(TokenStream,45,Context) ) {
 			case 1:
 				EnterOuterAlt(_localctx, 1);
 				{
-				State = 411;
-				Match(COUNT);
-				State = 412;
-				Match(LPAREN);
-				State = 413;
-				Match(ASTERISK);
 				State = 414;
+				Match(COUNT);
+				State = 415;
+				Match(LPAREN);
+				State = 416;
+				Match(ASTERISK);
+				State = 417;
 				Match(RPAREN);
 				}
 				break;
 			case 2:
 				EnterOuterAlt(_localctx, 2);
 				{
-				State = 415;
-				aggregateFunction();
-				State = 416;
-				Match(LPAREN);
-				State = 417;
-				expr();
 				State = 418;
+				aggregateFunction();
+				State = 419;
+				Match(LPAREN);
+				State = 420;
+				expr();
+				State = 421;
 				Match(RPAREN);
 				}
 				break;
@@ -3213,7 +3226,7 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 422;
+			State = 425;
 			_la = TokenStream.LA(1);
 			if ( !((((_la) & ~0x3f) == 0 && ((1L << _la) & 8521215115264L) != 0)) ) {
 			ErrorHandler.RecoverInline(this);
@@ -3270,27 +3283,27 @@ public partial class OQLGrammarParser : Parser {
 		FunctionCallContext _localctx = new FunctionCallContext(Context, State);
 		EnterRule(_localctx, 94, RULE_functionCall);
 		try {
-			State = 428;
+			State = 431;
 			ErrorHandler.Sync(this);
 			switch (TokenStream.LA(1)) {
 			case CAST:
 				EnterOuterAlt(_localctx, 1);
 				{
-				State = 424;
+				State = 427;
 				castExpr();
 				}
 				break;
 			case DATEPART:
 				EnterOuterAlt(_localctx, 2);
 				{
-				State = 425;
+				State = 428;
 				datePartExpr();
 				}
 				break;
 			case DATEDIFF:
 				EnterOuterAlt(_localctx, 3);
 				{
-				State = 426;
+				State = 429;
 				dateDiffExpr();
 				}
 				break;
@@ -3301,7 +3314,7 @@ public partial class OQLGrammarParser : Parser {
 			case IDENTIFIER:
 				EnterOuterAlt(_localctx, 4);
 				{
-				State = 427;
+				State = 430;
 				genericFunctionCall();
 				}
 				break;
@@ -3355,17 +3368,17 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 430;
-			Match(CAST);
-			State = 431;
-			Match(LPAREN);
-			State = 432;
-			expr();
 			State = 433;
-			Match(AS);
+			Match(CAST);
 			State = 434;
-			dataType();
+			Match(LPAREN);
 			State = 435;
+			expr();
+			State = 436;
+			Match(AS);
+			State = 437;
+			dataType();
+			State = 438;
 			Match(RPAREN);
 			}
 		}
@@ -3413,7 +3426,7 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 437;
+			State = 440;
 			_la = TokenStream.LA(1);
 			if ( !((((_la) & ~0x3f) == 0 && ((1L << _la) & 142989288169013248L) != 0)) ) {
 			ErrorHandler.RecoverInline(this);
@@ -3477,29 +3490,29 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 439;
-			Match(DATEPART);
-			State = 440;
-			Match(LPAREN);
-			State = 441;
-			datePartType();
 			State = 442;
-			_localctx.exprComma = Match(COMMA);
+			Match(DATEPART);
 			State = 443;
-			expr();
+			Match(LPAREN);
+			State = 444;
+			datePartType();
+			State = 445;
+			_localctx.exprComma = Match(COMMA);
 			State = 446;
+			expr();
+			State = 449;
 			ErrorHandler.Sync(this);
 			_la = TokenStream.LA(1);
 			if (_la==COMMA) {
 				{
-				State = 444;
+				State = 447;
 				_localctx.tzComma = Match(COMMA);
-				State = 445;
+				State = 448;
 				Match(STRING_LITERAL);
 				}
 			}
 
-			State = 448;
+			State = 451;
 			Match(RPAREN);
 			}
 		}
@@ -3559,33 +3572,33 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 450;
-			Match(DATEDIFF);
-			State = 451;
-			Match(LPAREN);
-			State = 452;
-			datePartType();
 			State = 453;
-			_localctx.exprComma = Match(COMMA);
+			Match(DATEDIFF);
 			State = 454;
-			expr();
+			Match(LPAREN);
 			State = 455;
-			Match(COMMA);
+			datePartType();
 			State = 456;
+			_localctx.exprComma = Match(COMMA);
+			State = 457;
 			expr();
+			State = 458;
+			Match(COMMA);
 			State = 459;
+			expr();
+			State = 462;
 			ErrorHandler.Sync(this);
 			_la = TokenStream.LA(1);
 			if (_la==COMMA) {
 				{
-				State = 457;
+				State = 460;
 				_localctx.tzComma = Match(COMMA);
-				State = 458;
+				State = 461;
 				Match(STRING_LITERAL);
 				}
 			}
 
-			State = 461;
+			State = 464;
 			Match(RPAREN);
 			}
 		}
@@ -3638,7 +3651,7 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 463;
+			State = 466;
 			_localctx.op = TokenStream.LT(1);
 			_la = TokenStream.LA(1);
 			if ( !(((((_la - 57)) & ~0x3f) == 0 && ((1L << (_la - 57)) & 2047L) != 0)) ) {
@@ -3705,7 +3718,7 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 465;
+			State = 468;
 			_localctx.functionName = TokenStream.LT(1);
 			_la = TokenStream.LA(1);
 			if ( !(((((_la - 44)) & ~0x3f) == 0 && ((1L << (_la - 44)) & 35184372088889L) != 0)) ) {
@@ -3715,35 +3728,35 @@ public partial class OQLGrammarParser : Parser {
 				ErrorHandler.ReportMatch(this);
 			    Consume();
 			}
-			State = 466;
+			State = 469;
 			Match(LPAREN);
-			State = 475;
+			State = 478;
 			ErrorHandler.Sync(this);
 			_la = TokenStream.LA(1);
 			if ((((_la) & ~0x3f) == 0 && ((1L << _la) & 1125641705488384L) != 0) || ((((_la - 74)) & ~0x3f) == 0 && ((1L << (_la - 74)) & 260163L) != 0)) {
 				{
-				State = 467;
+				State = 470;
 				expr();
-				State = 472;
+				State = 475;
 				ErrorHandler.Sync(this);
 				_la = TokenStream.LA(1);
 				while (_la==COMMA) {
 					{
 					{
-					State = 468;
+					State = 471;
 					Match(COMMA);
-					State = 469;
+					State = 472;
 					expr();
 					}
 					}
-					State = 474;
+					State = 477;
 					ErrorHandler.Sync(this);
 					_la = TokenStream.LA(1);
 				}
 				}
 			}
 
-			State = 477;
+			State = 480;
 			Match(RPAREN);
 			}
 		}
@@ -3804,51 +3817,51 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 479;
+			State = 482;
 			Match(CASE);
-			State = 481;
+			State = 484;
 			ErrorHandler.Sync(this);
 			_la = TokenStream.LA(1);
 			if ((((_la) & ~0x3f) == 0 && ((1L << _la) & 1125641705488384L) != 0) || ((((_la - 74)) & ~0x3f) == 0 && ((1L << (_la - 74)) & 260163L) != 0)) {
 				{
-				State = 480;
+				State = 483;
 				switchExpr();
 				}
 			}
 
-			State = 488;
+			State = 491;
 			ErrorHandler.Sync(this);
 			_la = TokenStream.LA(1);
 			do {
 				{
 				{
-				State = 483;
-				Match(WHEN);
-				State = 484;
-				expr();
-				State = 485;
-				Match(THEN);
 				State = 486;
+				Match(WHEN);
+				State = 487;
+				expr();
+				State = 488;
+				Match(THEN);
+				State = 489;
 				expr();
 				}
 				}
-				State = 490;
+				State = 493;
 				ErrorHandler.Sync(this);
 				_la = TokenStream.LA(1);
 			} while ( _la==WHEN );
-			State = 494;
+			State = 497;
 			ErrorHandler.Sync(this);
 			_la = TokenStream.LA(1);
 			if (_la==ELSE) {
 				{
-				State = 492;
+				State = 495;
 				Match(ELSE);
-				State = 493;
+				State = 496;
 				expr();
 				}
 			}
 
-			State = 496;
+			State = 499;
 			Match(END);
 			}
 		}
@@ -3891,7 +3904,7 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 498;
+			State = 501;
 			expr();
 			}
 		}
@@ -3944,36 +3957,36 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 502;
+			State = 505;
 			ErrorHandler.Sync(this);
 			switch (TokenStream.LA(1)) {
 			case IDENTIFIER:
 			case QUOTED_IDENTIFIER:
 				{
-				State = 500;
+				State = 503;
 				pathIdentifierPart();
 				}
 				break;
 			case DOUBLE_QUOTE:
 				{
-				State = 501;
+				State = 504;
 				quotedPathContinuation();
 				}
 				break;
 			default:
 				throw new NoViableAltException(this);
 			}
-			State = 507;
+			State = 510;
 			ErrorHandler.Sync(this);
 			_la = TokenStream.LA(1);
 			while (_la==DOT || _la==SLASH) {
 				{
 				{
-				State = 504;
+				State = 507;
 				pathIdentifierContinuation();
 				}
 				}
-				State = 509;
+				State = 512;
 				ErrorHandler.Sync(this);
 				_la = TokenStream.LA(1);
 			}
@@ -4025,7 +4038,7 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 510;
+			State = 513;
 			_la = TokenStream.LA(1);
 			if ( !(_la==DOT || _la==SLASH) ) {
 			ErrorHandler.RecoverInline(this);
@@ -4034,24 +4047,24 @@ public partial class OQLGrammarParser : Parser {
 				ErrorHandler.ReportMatch(this);
 			    Consume();
 			}
-			State = 514;
+			State = 517;
 			ErrorHandler.Sync(this);
-			switch ( Interpreter.AdaptivePredict(TokenStream,55,Context) ) {
+			switch ( Interpreter.AdaptivePredict(TokenStream,56,Context) ) {
 			case 1:
 				{
-				State = 511;
+				State = 514;
 				pathIdentifierPart();
 				}
 				break;
 			case 2:
 				{
-				State = 512;
+				State = 515;
 				quotedPathContinuation();
 				}
 				break;
 			case 3:
 				{
-				State = 513;
+				State = 516;
 				Match(ASTERISK);
 				}
 				break;
@@ -4097,7 +4110,7 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 516;
+			State = 519;
 			_la = TokenStream.LA(1);
 			if ( !(_la==IDENTIFIER || _la==QUOTED_IDENTIFIER) ) {
 			ErrorHandler.RecoverInline(this);
@@ -4148,14 +4161,14 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 518;
+			State = 521;
 			Match(DOUBLE_QUOTE);
-			State = 520;
+			State = 523;
 			ErrorHandler.Sync(this);
-			switch ( Interpreter.AdaptivePredict(TokenStream,56,Context) ) {
+			switch ( Interpreter.AdaptivePredict(TokenStream,57,Context) ) {
 			case 1:
 				{
-				State = 519;
+				State = 522;
 				pathIdentifierPart();
 				}
 				break;
@@ -4174,7 +4187,7 @@ public partial class OQLGrammarParser : Parser {
 	}
 
 	private static int[] _serializedATN = {
-		4,1,92,523,2,0,7,0,2,1,7,1,2,2,7,2,2,3,7,3,2,4,7,4,2,5,7,5,2,6,7,6,2,7,
+		4,1,92,526,2,0,7,0,2,1,7,1,2,2,7,2,2,3,7,3,2,4,7,4,2,5,7,5,2,6,7,6,2,7,
 		7,7,2,8,7,8,2,9,7,9,2,10,7,10,2,11,7,11,2,12,7,12,2,13,7,13,2,14,7,14,
 		2,15,7,15,2,16,7,16,2,17,7,17,2,18,7,18,2,19,7,19,2,20,7,20,2,21,7,21,
 		2,22,7,22,2,23,7,23,2,24,7,24,2,25,7,25,2,26,7,26,2,27,7,27,2,28,7,28,
@@ -4187,165 +4200,166 @@ public partial class OQLGrammarParser : Parser {
 		1,2,1,3,1,3,3,3,146,8,3,1,4,1,4,1,4,1,5,1,5,3,5,153,8,5,1,5,3,5,156,8,
 		5,1,6,1,6,1,6,1,7,1,7,1,7,1,7,1,7,5,7,166,8,7,10,7,12,7,169,9,7,1,7,3,
 		7,172,8,7,1,8,1,8,1,8,1,9,1,9,3,9,179,8,9,1,9,1,9,1,9,1,9,5,9,185,8,9,
-		10,9,12,9,188,9,9,3,9,190,8,9,1,10,1,10,3,10,194,8,10,1,10,3,10,197,8,
-		10,1,11,1,11,1,12,1,12,1,12,5,12,204,8,12,10,12,12,12,207,9,12,1,13,1,
-		13,3,13,211,8,13,1,13,3,13,214,8,13,1,13,3,13,217,8,13,1,14,1,14,1,14,
-		1,14,1,15,1,15,1,15,1,15,1,15,3,15,228,8,15,3,15,230,8,15,1,16,1,16,1,
-		16,1,17,1,17,1,17,3,17,238,8,17,1,17,1,17,3,17,242,8,17,1,17,1,17,3,17,
-		246,8,17,3,17,248,8,17,1,17,1,17,1,18,1,18,1,18,1,18,1,18,5,18,257,8,18,
-		10,18,12,18,260,9,18,1,19,1,19,3,19,264,8,19,1,20,1,20,1,20,1,21,1,21,
-		1,21,1,22,1,22,1,22,5,22,275,8,22,10,22,12,22,278,9,22,1,23,1,23,1,23,
-		5,23,283,8,23,10,23,12,23,286,9,23,1,24,3,24,289,8,24,1,24,1,24,1,25,1,
-		25,1,25,1,25,1,25,3,25,298,8,25,3,25,300,8,25,1,26,3,26,303,8,26,1,26,
-		1,26,1,26,1,27,1,27,1,27,5,27,311,8,27,10,27,12,27,314,9,27,1,28,3,28,
-		317,8,28,1,28,1,28,1,28,1,28,1,28,1,28,5,28,325,8,28,10,28,12,28,328,9,
-		28,1,28,1,28,1,28,3,28,333,8,28,1,29,1,29,3,29,337,8,29,1,29,1,29,1,30,
-		1,30,1,30,1,31,1,31,1,31,1,31,3,31,348,8,31,1,32,1,32,1,33,1,33,1,34,1,
-		34,1,34,1,34,5,34,358,8,34,10,34,12,34,361,9,34,1,35,1,35,1,36,1,36,1,
-		36,1,36,5,36,369,8,36,10,36,12,36,372,9,36,1,37,1,37,1,38,1,38,1,38,5,
-		38,379,8,38,10,38,12,38,382,9,38,1,39,3,39,385,8,39,1,39,1,39,1,40,1,40,
-		1,40,1,40,1,40,1,40,1,40,1,40,1,40,1,40,3,40,399,8,40,1,41,1,41,1,41,3,
-		41,404,8,41,1,42,1,42,1,43,1,43,1,44,1,44,1,45,1,45,1,45,1,45,1,45,1,45,
-		1,45,1,45,1,45,3,45,421,8,45,1,46,1,46,1,47,1,47,1,47,1,47,3,47,429,8,
-		47,1,48,1,48,1,48,1,48,1,48,1,48,1,48,1,49,1,49,1,50,1,50,1,50,1,50,1,
-		50,1,50,1,50,3,50,447,8,50,1,50,1,50,1,51,1,51,1,51,1,51,1,51,1,51,1,51,
-		1,51,1,51,3,51,460,8,51,1,51,1,51,1,52,1,52,1,53,1,53,1,53,1,53,1,53,5,
-		53,471,8,53,10,53,12,53,474,9,53,3,53,476,8,53,1,53,1,53,1,54,1,54,3,54,
-		482,8,54,1,54,1,54,1,54,1,54,1,54,4,54,489,8,54,11,54,12,54,490,1,54,1,
-		54,3,54,495,8,54,1,54,1,54,1,55,1,55,1,56,1,56,3,56,503,8,56,1,56,5,56,
-		506,8,56,10,56,12,56,509,9,56,1,57,1,57,1,57,1,57,3,57,515,8,57,1,58,1,
-		58,1,59,1,59,3,59,521,8,59,1,59,0,0,60,0,2,4,6,8,10,12,14,16,18,20,22,
-		24,26,28,30,32,34,36,38,40,42,44,46,48,50,52,54,56,58,60,62,64,66,68,70,
-		72,74,76,78,80,82,84,86,88,90,92,94,96,98,100,102,104,106,108,110,112,
-		114,116,118,0,12,1,0,10,11,1,0,68,73,1,0,74,75,1,0,76,78,2,0,30,30,85,
-		87,1,0,31,32,1,0,38,42,1,0,50,56,1,0,57,67,3,0,44,44,47,49,89,89,1,0,83,
-		84,1,0,89,90,535,0,120,1,0,0,0,2,123,1,0,0,0,4,141,1,0,0,0,6,143,1,0,0,
-		0,8,147,1,0,0,0,10,150,1,0,0,0,12,157,1,0,0,0,14,160,1,0,0,0,16,173,1,
-		0,0,0,18,176,1,0,0,0,20,191,1,0,0,0,22,198,1,0,0,0,24,200,1,0,0,0,26,210,
-		1,0,0,0,28,218,1,0,0,0,30,229,1,0,0,0,32,231,1,0,0,0,34,247,1,0,0,0,36,
-		251,1,0,0,0,38,261,1,0,0,0,40,265,1,0,0,0,42,268,1,0,0,0,44,271,1,0,0,
-		0,46,279,1,0,0,0,48,288,1,0,0,0,50,299,1,0,0,0,52,302,1,0,0,0,54,307,1,
-		0,0,0,56,316,1,0,0,0,58,334,1,0,0,0,60,340,1,0,0,0,62,343,1,0,0,0,64,349,
-		1,0,0,0,66,351,1,0,0,0,68,353,1,0,0,0,70,362,1,0,0,0,72,364,1,0,0,0,74,
-		373,1,0,0,0,76,375,1,0,0,0,78,384,1,0,0,0,80,398,1,0,0,0,82,403,1,0,0,
-		0,84,405,1,0,0,0,86,407,1,0,0,0,88,409,1,0,0,0,90,420,1,0,0,0,92,422,1,
-		0,0,0,94,428,1,0,0,0,96,430,1,0,0,0,98,437,1,0,0,0,100,439,1,0,0,0,102,
-		450,1,0,0,0,104,463,1,0,0,0,106,465,1,0,0,0,108,479,1,0,0,0,110,498,1,
-		0,0,0,112,502,1,0,0,0,114,510,1,0,0,0,116,516,1,0,0,0,118,518,1,0,0,0,
-		120,121,3,2,1,0,121,122,5,0,0,1,122,1,1,0,0,0,123,129,3,4,2,0,124,125,
-		3,6,3,0,125,126,3,8,4,0,126,128,1,0,0,0,127,124,1,0,0,0,128,131,1,0,0,
-		0,129,127,1,0,0,0,129,130,1,0,0,0,130,133,1,0,0,0,131,129,1,0,0,0,132,
-		134,3,36,18,0,133,132,1,0,0,0,133,134,1,0,0,0,134,136,1,0,0,0,135,137,
-		3,40,20,0,136,135,1,0,0,0,136,137,1,0,0,0,137,139,1,0,0,0,138,140,3,42,
-		21,0,139,138,1,0,0,0,139,140,1,0,0,0,140,3,1,0,0,0,141,142,3,8,4,0,142,
-		5,1,0,0,0,143,145,5,14,0,0,144,146,5,15,0,0,145,144,1,0,0,0,145,146,1,
-		0,0,0,146,7,1,0,0,0,147,148,3,18,9,0,148,149,3,10,5,0,149,9,1,0,0,0,150,
-		152,3,24,12,0,151,153,3,12,6,0,152,151,1,0,0,0,152,153,1,0,0,0,153,155,
-		1,0,0,0,154,156,3,14,7,0,155,154,1,0,0,0,155,156,1,0,0,0,156,11,1,0,0,
-		0,157,158,5,5,0,0,158,159,3,44,22,0,159,13,1,0,0,0,160,161,5,6,0,0,161,
-		162,5,7,0,0,162,167,3,44,22,0,163,164,5,82,0,0,164,166,3,44,22,0,165,163,
-		1,0,0,0,166,169,1,0,0,0,167,165,1,0,0,0,167,168,1,0,0,0,168,171,1,0,0,
-		0,169,167,1,0,0,0,170,172,3,16,8,0,171,170,1,0,0,0,171,172,1,0,0,0,172,
-		15,1,0,0,0,173,174,5,8,0,0,174,175,3,44,22,0,175,17,1,0,0,0,176,178,5,
-		1,0,0,177,179,5,2,0,0,178,177,1,0,0,0,178,179,1,0,0,0,179,189,1,0,0,0,
-		180,190,5,76,0,0,181,186,3,20,10,0,182,183,5,82,0,0,183,185,3,20,10,0,
-		184,182,1,0,0,0,185,188,1,0,0,0,186,184,1,0,0,0,186,187,1,0,0,0,187,190,
-		1,0,0,0,188,186,1,0,0,0,189,180,1,0,0,0,189,181,1,0,0,0,190,19,1,0,0,0,
-		191,196,3,44,22,0,192,194,5,4,0,0,193,192,1,0,0,0,193,194,1,0,0,0,194,
-		195,1,0,0,0,195,197,3,22,11,0,196,193,1,0,0,0,196,197,1,0,0,0,197,21,1,
-		0,0,0,198,199,5,89,0,0,199,23,1,0,0,0,200,201,5,3,0,0,201,205,3,26,13,
-		0,202,204,3,30,15,0,203,202,1,0,0,0,204,207,1,0,0,0,205,203,1,0,0,0,205,
-		206,1,0,0,0,206,25,1,0,0,0,207,205,1,0,0,0,208,211,3,112,56,0,209,211,
-		3,28,14,0,210,208,1,0,0,0,210,209,1,0,0,0,211,216,1,0,0,0,212,214,5,4,
-		0,0,213,212,1,0,0,0,213,214,1,0,0,0,214,215,1,0,0,0,215,217,3,22,11,0,
-		216,213,1,0,0,0,216,217,1,0,0,0,217,27,1,0,0,0,218,219,5,80,0,0,219,220,
-		3,2,1,0,220,221,5,81,0,0,221,29,1,0,0,0,222,223,5,82,0,0,223,230,3,26,
-		13,0,224,225,3,34,17,0,225,227,3,26,13,0,226,228,3,32,16,0,227,226,1,0,
-		0,0,227,228,1,0,0,0,228,230,1,0,0,0,229,222,1,0,0,0,229,224,1,0,0,0,230,
-		31,1,0,0,0,231,232,5,22,0,0,232,233,3,44,22,0,233,33,1,0,0,0,234,248,5,
-		17,0,0,235,237,5,18,0,0,236,238,5,21,0,0,237,236,1,0,0,0,237,238,1,0,0,
-		0,238,248,1,0,0,0,239,241,5,19,0,0,240,242,5,21,0,0,241,240,1,0,0,0,241,
-		242,1,0,0,0,242,248,1,0,0,0,243,245,5,20,0,0,244,246,5,21,0,0,245,244,
-		1,0,0,0,245,246,1,0,0,0,246,248,1,0,0,0,247,234,1,0,0,0,247,235,1,0,0,
-		0,247,239,1,0,0,0,247,243,1,0,0,0,247,248,1,0,0,0,248,249,1,0,0,0,249,
-		250,5,16,0,0,250,35,1,0,0,0,251,252,5,9,0,0,252,253,5,7,0,0,253,258,3,
-		38,19,0,254,255,5,82,0,0,255,257,3,38,19,0,256,254,1,0,0,0,257,260,1,0,
-		0,0,258,256,1,0,0,0,258,259,1,0,0,0,259,37,1,0,0,0,260,258,1,0,0,0,261,
-		263,3,112,56,0,262,264,7,0,0,0,263,262,1,0,0,0,263,264,1,0,0,0,264,39,
-		1,0,0,0,265,266,5,12,0,0,266,267,5,85,0,0,267,41,1,0,0,0,268,269,5,13,
-		0,0,269,270,5,85,0,0,270,43,1,0,0,0,271,276,3,46,23,0,272,273,5,24,0,0,
-		273,275,3,46,23,0,274,272,1,0,0,0,275,278,1,0,0,0,276,274,1,0,0,0,276,
-		277,1,0,0,0,277,45,1,0,0,0,278,276,1,0,0,0,279,284,3,48,24,0,280,281,5,
-		23,0,0,281,283,3,48,24,0,282,280,1,0,0,0,283,286,1,0,0,0,284,282,1,0,0,
-		0,284,285,1,0,0,0,285,47,1,0,0,0,286,284,1,0,0,0,287,289,5,25,0,0,288,
-		287,1,0,0,0,288,289,1,0,0,0,289,290,1,0,0,0,290,291,3,50,25,0,291,49,1,
-		0,0,0,292,300,3,60,30,0,293,297,3,62,31,0,294,298,3,52,26,0,295,298,3,
-		56,28,0,296,298,3,58,29,0,297,294,1,0,0,0,297,295,1,0,0,0,297,296,1,0,
-		0,0,297,298,1,0,0,0,298,300,1,0,0,0,299,292,1,0,0,0,299,293,1,0,0,0,300,
-		51,1,0,0,0,301,303,5,25,0,0,302,301,1,0,0,0,302,303,1,0,0,0,303,304,1,
-		0,0,0,304,305,5,26,0,0,305,306,3,54,27,0,306,53,1,0,0,0,307,312,3,82,41,
-		0,308,309,5,74,0,0,309,311,3,82,41,0,310,308,1,0,0,0,311,314,1,0,0,0,312,
-		310,1,0,0,0,312,313,1,0,0,0,313,55,1,0,0,0,314,312,1,0,0,0,315,317,5,25,
-		0,0,316,315,1,0,0,0,316,317,1,0,0,0,317,318,1,0,0,0,318,332,5,27,0,0,319,
-		333,3,28,14,0,320,321,5,80,0,0,321,326,3,44,22,0,322,323,5,82,0,0,323,
-		325,3,44,22,0,324,322,1,0,0,0,325,328,1,0,0,0,326,324,1,0,0,0,326,327,
-		1,0,0,0,327,329,1,0,0,0,328,326,1,0,0,0,329,330,5,81,0,0,330,333,1,0,0,
-		0,331,333,3,86,43,0,332,319,1,0,0,0,332,320,1,0,0,0,332,331,1,0,0,0,333,
-		57,1,0,0,0,334,336,5,28,0,0,335,337,5,25,0,0,336,335,1,0,0,0,336,337,1,
-		0,0,0,337,338,1,0,0,0,338,339,5,30,0,0,339,59,1,0,0,0,340,341,5,29,0,0,
-		341,342,3,28,14,0,342,61,1,0,0,0,343,347,3,64,32,0,344,345,3,66,33,0,345,
-		346,3,68,34,0,346,348,1,0,0,0,347,344,1,0,0,0,347,348,1,0,0,0,348,63,1,
-		0,0,0,349,350,3,68,34,0,350,65,1,0,0,0,351,352,7,1,0,0,352,67,1,0,0,0,
-		353,359,3,72,36,0,354,355,3,70,35,0,355,356,3,72,36,0,356,358,1,0,0,0,
-		357,354,1,0,0,0,358,361,1,0,0,0,359,357,1,0,0,0,359,360,1,0,0,0,360,69,
-		1,0,0,0,361,359,1,0,0,0,362,363,7,2,0,0,363,71,1,0,0,0,364,370,3,76,38,
-		0,365,366,3,74,37,0,366,367,3,76,38,0,367,369,1,0,0,0,368,365,1,0,0,0,
-		369,372,1,0,0,0,370,368,1,0,0,0,370,371,1,0,0,0,371,73,1,0,0,0,372,370,
-		1,0,0,0,373,374,7,3,0,0,374,75,1,0,0,0,375,380,3,78,39,0,376,377,5,79,
-		0,0,377,379,3,78,39,0,378,376,1,0,0,0,379,382,1,0,0,0,380,378,1,0,0,0,
-		380,381,1,0,0,0,381,77,1,0,0,0,382,380,1,0,0,0,383,385,7,2,0,0,384,383,
-		1,0,0,0,384,385,1,0,0,0,385,386,1,0,0,0,386,387,3,80,40,0,387,79,1,0,0,
-		0,388,399,3,82,41,0,389,399,3,90,45,0,390,399,3,94,47,0,391,399,3,108,
-		54,0,392,399,3,28,14,0,393,394,5,80,0,0,394,395,3,44,22,0,395,396,5,81,
-		0,0,396,399,1,0,0,0,397,399,3,112,56,0,398,388,1,0,0,0,398,389,1,0,0,0,
-		398,390,1,0,0,0,398,391,1,0,0,0,398,392,1,0,0,0,398,393,1,0,0,0,398,397,
-		1,0,0,0,399,81,1,0,0,0,400,404,3,84,42,0,401,404,3,86,43,0,402,404,3,88,
-		44,0,403,400,1,0,0,0,403,401,1,0,0,0,403,402,1,0,0,0,404,83,1,0,0,0,405,
-		406,7,4,0,0,406,85,1,0,0,0,407,408,5,88,0,0,408,87,1,0,0,0,409,410,7,5,
-		0,0,410,89,1,0,0,0,411,412,5,39,0,0,412,413,5,80,0,0,413,414,5,76,0,0,
-		414,421,5,81,0,0,415,416,3,92,46,0,416,417,5,80,0,0,417,418,3,44,22,0,
-		418,419,5,81,0,0,419,421,1,0,0,0,420,411,1,0,0,0,420,415,1,0,0,0,421,91,
-		1,0,0,0,422,423,7,6,0,0,423,93,1,0,0,0,424,429,3,96,48,0,425,429,3,100,
-		50,0,426,429,3,102,51,0,427,429,3,106,53,0,428,424,1,0,0,0,428,425,1,0,
-		0,0,428,426,1,0,0,0,428,427,1,0,0,0,429,95,1,0,0,0,430,431,5,43,0,0,431,
-		432,5,80,0,0,432,433,3,44,22,0,433,434,5,4,0,0,434,435,3,98,49,0,435,436,
-		5,81,0,0,436,97,1,0,0,0,437,438,7,7,0,0,438,99,1,0,0,0,439,440,5,46,0,
-		0,440,441,5,80,0,0,441,442,3,104,52,0,442,443,5,82,0,0,443,446,3,44,22,
-		0,444,445,5,82,0,0,445,447,5,87,0,0,446,444,1,0,0,0,446,447,1,0,0,0,447,
-		448,1,0,0,0,448,449,5,81,0,0,449,101,1,0,0,0,450,451,5,45,0,0,451,452,
-		5,80,0,0,452,453,3,104,52,0,453,454,5,82,0,0,454,455,3,44,22,0,455,456,
-		5,82,0,0,456,459,3,44,22,0,457,458,5,82,0,0,458,460,5,87,0,0,459,457,1,
-		0,0,0,459,460,1,0,0,0,460,461,1,0,0,0,461,462,5,81,0,0,462,103,1,0,0,0,
-		463,464,7,8,0,0,464,105,1,0,0,0,465,466,7,9,0,0,466,475,5,80,0,0,467,472,
-		3,44,22,0,468,469,5,82,0,0,469,471,3,44,22,0,470,468,1,0,0,0,471,474,1,
-		0,0,0,472,470,1,0,0,0,472,473,1,0,0,0,473,476,1,0,0,0,474,472,1,0,0,0,
-		475,467,1,0,0,0,475,476,1,0,0,0,476,477,1,0,0,0,477,478,5,81,0,0,478,107,
-		1,0,0,0,479,481,5,33,0,0,480,482,3,110,55,0,481,480,1,0,0,0,481,482,1,
-		0,0,0,482,488,1,0,0,0,483,484,5,34,0,0,484,485,3,44,22,0,485,486,5,35,
-		0,0,486,487,3,44,22,0,487,489,1,0,0,0,488,483,1,0,0,0,489,490,1,0,0,0,
-		490,488,1,0,0,0,490,491,1,0,0,0,491,494,1,0,0,0,492,493,5,36,0,0,493,495,
-		3,44,22,0,494,492,1,0,0,0,494,495,1,0,0,0,495,496,1,0,0,0,496,497,5,37,
-		0,0,497,109,1,0,0,0,498,499,3,44,22,0,499,111,1,0,0,0,500,503,3,116,58,
-		0,501,503,3,118,59,0,502,500,1,0,0,0,502,501,1,0,0,0,503,507,1,0,0,0,504,
-		506,3,114,57,0,505,504,1,0,0,0,506,509,1,0,0,0,507,505,1,0,0,0,507,508,
-		1,0,0,0,508,113,1,0,0,0,509,507,1,0,0,0,510,514,7,10,0,0,511,515,3,116,
-		58,0,512,515,3,118,59,0,513,515,5,76,0,0,514,511,1,0,0,0,514,512,1,0,0,
-		0,514,513,1,0,0,0,514,515,1,0,0,0,515,115,1,0,0,0,516,517,7,11,0,0,517,
-		117,1,0,0,0,518,520,5,91,0,0,519,521,3,116,58,0,520,519,1,0,0,0,520,521,
-		1,0,0,0,521,119,1,0,0,0,57,129,133,136,139,145,152,155,167,171,178,186,
-		189,193,196,205,210,213,216,227,229,237,241,245,247,258,263,276,284,288,
-		297,299,302,312,316,326,332,336,347,359,370,380,384,398,403,420,428,446,
-		459,472,475,481,490,494,502,507,514,520
+		10,9,12,9,188,9,9,1,9,3,9,191,8,9,3,9,193,8,9,1,10,1,10,3,10,197,8,10,
+		1,10,3,10,200,8,10,1,11,1,11,1,12,1,12,1,12,5,12,207,8,12,10,12,12,12,
+		210,9,12,1,13,1,13,3,13,214,8,13,1,13,3,13,217,8,13,1,13,3,13,220,8,13,
+		1,14,1,14,1,14,1,14,1,15,1,15,1,15,1,15,1,15,3,15,231,8,15,3,15,233,8,
+		15,1,16,1,16,1,16,1,17,1,17,1,17,3,17,241,8,17,1,17,1,17,3,17,245,8,17,
+		1,17,1,17,3,17,249,8,17,3,17,251,8,17,1,17,1,17,1,18,1,18,1,18,1,18,1,
+		18,5,18,260,8,18,10,18,12,18,263,9,18,1,19,1,19,3,19,267,8,19,1,20,1,20,
+		1,20,1,21,1,21,1,21,1,22,1,22,1,22,5,22,278,8,22,10,22,12,22,281,9,22,
+		1,23,1,23,1,23,5,23,286,8,23,10,23,12,23,289,9,23,1,24,3,24,292,8,24,1,
+		24,1,24,1,25,1,25,1,25,1,25,1,25,3,25,301,8,25,3,25,303,8,25,1,26,3,26,
+		306,8,26,1,26,1,26,1,26,1,27,1,27,1,27,5,27,314,8,27,10,27,12,27,317,9,
+		27,1,28,3,28,320,8,28,1,28,1,28,1,28,1,28,1,28,1,28,5,28,328,8,28,10,28,
+		12,28,331,9,28,1,28,1,28,1,28,3,28,336,8,28,1,29,1,29,3,29,340,8,29,1,
+		29,1,29,1,30,1,30,1,30,1,31,1,31,1,31,1,31,3,31,351,8,31,1,32,1,32,1,33,
+		1,33,1,34,1,34,1,34,1,34,5,34,361,8,34,10,34,12,34,364,9,34,1,35,1,35,
+		1,36,1,36,1,36,1,36,5,36,372,8,36,10,36,12,36,375,9,36,1,37,1,37,1,38,
+		1,38,1,38,5,38,382,8,38,10,38,12,38,385,9,38,1,39,3,39,388,8,39,1,39,1,
+		39,1,40,1,40,1,40,1,40,1,40,1,40,1,40,1,40,1,40,1,40,3,40,402,8,40,1,41,
+		1,41,1,41,3,41,407,8,41,1,42,1,42,1,43,1,43,1,44,1,44,1,45,1,45,1,45,1,
+		45,1,45,1,45,1,45,1,45,1,45,3,45,424,8,45,1,46,1,46,1,47,1,47,1,47,1,47,
+		3,47,432,8,47,1,48,1,48,1,48,1,48,1,48,1,48,1,48,1,49,1,49,1,50,1,50,1,
+		50,1,50,1,50,1,50,1,50,3,50,450,8,50,1,50,1,50,1,51,1,51,1,51,1,51,1,51,
+		1,51,1,51,1,51,1,51,3,51,463,8,51,1,51,1,51,1,52,1,52,1,53,1,53,1,53,1,
+		53,1,53,5,53,474,8,53,10,53,12,53,477,9,53,3,53,479,8,53,1,53,1,53,1,54,
+		1,54,3,54,485,8,54,1,54,1,54,1,54,1,54,1,54,4,54,492,8,54,11,54,12,54,
+		493,1,54,1,54,3,54,498,8,54,1,54,1,54,1,55,1,55,1,56,1,56,3,56,506,8,56,
+		1,56,5,56,509,8,56,10,56,12,56,512,9,56,1,57,1,57,1,57,1,57,3,57,518,8,
+		57,1,58,1,58,1,59,1,59,3,59,524,8,59,1,59,0,0,60,0,2,4,6,8,10,12,14,16,
+		18,20,22,24,26,28,30,32,34,36,38,40,42,44,46,48,50,52,54,56,58,60,62,64,
+		66,68,70,72,74,76,78,80,82,84,86,88,90,92,94,96,98,100,102,104,106,108,
+		110,112,114,116,118,0,12,1,0,10,11,1,0,68,73,1,0,74,75,1,0,76,78,2,0,30,
+		30,85,87,1,0,31,32,1,0,38,42,1,0,50,56,1,0,57,67,3,0,44,44,47,49,89,89,
+		1,0,83,84,1,0,89,90,539,0,120,1,0,0,0,2,123,1,0,0,0,4,141,1,0,0,0,6,143,
+		1,0,0,0,8,147,1,0,0,0,10,150,1,0,0,0,12,157,1,0,0,0,14,160,1,0,0,0,16,
+		173,1,0,0,0,18,176,1,0,0,0,20,194,1,0,0,0,22,201,1,0,0,0,24,203,1,0,0,
+		0,26,213,1,0,0,0,28,221,1,0,0,0,30,232,1,0,0,0,32,234,1,0,0,0,34,250,1,
+		0,0,0,36,254,1,0,0,0,38,264,1,0,0,0,40,268,1,0,0,0,42,271,1,0,0,0,44,274,
+		1,0,0,0,46,282,1,0,0,0,48,291,1,0,0,0,50,302,1,0,0,0,52,305,1,0,0,0,54,
+		310,1,0,0,0,56,319,1,0,0,0,58,337,1,0,0,0,60,343,1,0,0,0,62,346,1,0,0,
+		0,64,352,1,0,0,0,66,354,1,0,0,0,68,356,1,0,0,0,70,365,1,0,0,0,72,367,1,
+		0,0,0,74,376,1,0,0,0,76,378,1,0,0,0,78,387,1,0,0,0,80,401,1,0,0,0,82,406,
+		1,0,0,0,84,408,1,0,0,0,86,410,1,0,0,0,88,412,1,0,0,0,90,423,1,0,0,0,92,
+		425,1,0,0,0,94,431,1,0,0,0,96,433,1,0,0,0,98,440,1,0,0,0,100,442,1,0,0,
+		0,102,453,1,0,0,0,104,466,1,0,0,0,106,468,1,0,0,0,108,482,1,0,0,0,110,
+		501,1,0,0,0,112,505,1,0,0,0,114,513,1,0,0,0,116,519,1,0,0,0,118,521,1,
+		0,0,0,120,121,3,2,1,0,121,122,5,0,0,1,122,1,1,0,0,0,123,129,3,4,2,0,124,
+		125,3,6,3,0,125,126,3,8,4,0,126,128,1,0,0,0,127,124,1,0,0,0,128,131,1,
+		0,0,0,129,127,1,0,0,0,129,130,1,0,0,0,130,133,1,0,0,0,131,129,1,0,0,0,
+		132,134,3,36,18,0,133,132,1,0,0,0,133,134,1,0,0,0,134,136,1,0,0,0,135,
+		137,3,40,20,0,136,135,1,0,0,0,136,137,1,0,0,0,137,139,1,0,0,0,138,140,
+		3,42,21,0,139,138,1,0,0,0,139,140,1,0,0,0,140,3,1,0,0,0,141,142,3,8,4,
+		0,142,5,1,0,0,0,143,145,5,14,0,0,144,146,5,15,0,0,145,144,1,0,0,0,145,
+		146,1,0,0,0,146,7,1,0,0,0,147,148,3,18,9,0,148,149,3,10,5,0,149,9,1,0,
+		0,0,150,152,3,24,12,0,151,153,3,12,6,0,152,151,1,0,0,0,152,153,1,0,0,0,
+		153,155,1,0,0,0,154,156,3,14,7,0,155,154,1,0,0,0,155,156,1,0,0,0,156,11,
+		1,0,0,0,157,158,5,5,0,0,158,159,3,44,22,0,159,13,1,0,0,0,160,161,5,6,0,
+		0,161,162,5,7,0,0,162,167,3,44,22,0,163,164,5,82,0,0,164,166,3,44,22,0,
+		165,163,1,0,0,0,166,169,1,0,0,0,167,165,1,0,0,0,167,168,1,0,0,0,168,171,
+		1,0,0,0,169,167,1,0,0,0,170,172,3,16,8,0,171,170,1,0,0,0,171,172,1,0,0,
+		0,172,15,1,0,0,0,173,174,5,8,0,0,174,175,3,44,22,0,175,17,1,0,0,0,176,
+		178,5,1,0,0,177,179,5,2,0,0,178,177,1,0,0,0,178,179,1,0,0,0,179,192,1,
+		0,0,0,180,193,5,76,0,0,181,186,3,20,10,0,182,183,5,82,0,0,183,185,3,20,
+		10,0,184,182,1,0,0,0,185,188,1,0,0,0,186,184,1,0,0,0,186,187,1,0,0,0,187,
+		190,1,0,0,0,188,186,1,0,0,0,189,191,5,82,0,0,190,189,1,0,0,0,190,191,1,
+		0,0,0,191,193,1,0,0,0,192,180,1,0,0,0,192,181,1,0,0,0,193,19,1,0,0,0,194,
+		199,3,44,22,0,195,197,5,4,0,0,196,195,1,0,0,0,196,197,1,0,0,0,197,198,
+		1,0,0,0,198,200,3,22,11,0,199,196,1,0,0,0,199,200,1,0,0,0,200,21,1,0,0,
+		0,201,202,5,89,0,0,202,23,1,0,0,0,203,204,5,3,0,0,204,208,3,26,13,0,205,
+		207,3,30,15,0,206,205,1,0,0,0,207,210,1,0,0,0,208,206,1,0,0,0,208,209,
+		1,0,0,0,209,25,1,0,0,0,210,208,1,0,0,0,211,214,3,112,56,0,212,214,3,28,
+		14,0,213,211,1,0,0,0,213,212,1,0,0,0,214,219,1,0,0,0,215,217,5,4,0,0,216,
+		215,1,0,0,0,216,217,1,0,0,0,217,218,1,0,0,0,218,220,3,22,11,0,219,216,
+		1,0,0,0,219,220,1,0,0,0,220,27,1,0,0,0,221,222,5,80,0,0,222,223,3,2,1,
+		0,223,224,5,81,0,0,224,29,1,0,0,0,225,226,5,82,0,0,226,233,3,26,13,0,227,
+		228,3,34,17,0,228,230,3,26,13,0,229,231,3,32,16,0,230,229,1,0,0,0,230,
+		231,1,0,0,0,231,233,1,0,0,0,232,225,1,0,0,0,232,227,1,0,0,0,233,31,1,0,
+		0,0,234,235,5,22,0,0,235,236,3,44,22,0,236,33,1,0,0,0,237,251,5,17,0,0,
+		238,240,5,18,0,0,239,241,5,21,0,0,240,239,1,0,0,0,240,241,1,0,0,0,241,
+		251,1,0,0,0,242,244,5,19,0,0,243,245,5,21,0,0,244,243,1,0,0,0,244,245,
+		1,0,0,0,245,251,1,0,0,0,246,248,5,20,0,0,247,249,5,21,0,0,248,247,1,0,
+		0,0,248,249,1,0,0,0,249,251,1,0,0,0,250,237,1,0,0,0,250,238,1,0,0,0,250,
+		242,1,0,0,0,250,246,1,0,0,0,250,251,1,0,0,0,251,252,1,0,0,0,252,253,5,
+		16,0,0,253,35,1,0,0,0,254,255,5,9,0,0,255,256,5,7,0,0,256,261,3,38,19,
+		0,257,258,5,82,0,0,258,260,3,38,19,0,259,257,1,0,0,0,260,263,1,0,0,0,261,
+		259,1,0,0,0,261,262,1,0,0,0,262,37,1,0,0,0,263,261,1,0,0,0,264,266,3,112,
+		56,0,265,267,7,0,0,0,266,265,1,0,0,0,266,267,1,0,0,0,267,39,1,0,0,0,268,
+		269,5,12,0,0,269,270,5,85,0,0,270,41,1,0,0,0,271,272,5,13,0,0,272,273,
+		5,85,0,0,273,43,1,0,0,0,274,279,3,46,23,0,275,276,5,24,0,0,276,278,3,46,
+		23,0,277,275,1,0,0,0,278,281,1,0,0,0,279,277,1,0,0,0,279,280,1,0,0,0,280,
+		45,1,0,0,0,281,279,1,0,0,0,282,287,3,48,24,0,283,284,5,23,0,0,284,286,
+		3,48,24,0,285,283,1,0,0,0,286,289,1,0,0,0,287,285,1,0,0,0,287,288,1,0,
+		0,0,288,47,1,0,0,0,289,287,1,0,0,0,290,292,5,25,0,0,291,290,1,0,0,0,291,
+		292,1,0,0,0,292,293,1,0,0,0,293,294,3,50,25,0,294,49,1,0,0,0,295,303,3,
+		60,30,0,296,300,3,62,31,0,297,301,3,52,26,0,298,301,3,56,28,0,299,301,
+		3,58,29,0,300,297,1,0,0,0,300,298,1,0,0,0,300,299,1,0,0,0,300,301,1,0,
+		0,0,301,303,1,0,0,0,302,295,1,0,0,0,302,296,1,0,0,0,303,51,1,0,0,0,304,
+		306,5,25,0,0,305,304,1,0,0,0,305,306,1,0,0,0,306,307,1,0,0,0,307,308,5,
+		26,0,0,308,309,3,54,27,0,309,53,1,0,0,0,310,315,3,82,41,0,311,312,5,74,
+		0,0,312,314,3,82,41,0,313,311,1,0,0,0,314,317,1,0,0,0,315,313,1,0,0,0,
+		315,316,1,0,0,0,316,55,1,0,0,0,317,315,1,0,0,0,318,320,5,25,0,0,319,318,
+		1,0,0,0,319,320,1,0,0,0,320,321,1,0,0,0,321,335,5,27,0,0,322,336,3,28,
+		14,0,323,324,5,80,0,0,324,329,3,44,22,0,325,326,5,82,0,0,326,328,3,44,
+		22,0,327,325,1,0,0,0,328,331,1,0,0,0,329,327,1,0,0,0,329,330,1,0,0,0,330,
+		332,1,0,0,0,331,329,1,0,0,0,332,333,5,81,0,0,333,336,1,0,0,0,334,336,3,
+		86,43,0,335,322,1,0,0,0,335,323,1,0,0,0,335,334,1,0,0,0,336,57,1,0,0,0,
+		337,339,5,28,0,0,338,340,5,25,0,0,339,338,1,0,0,0,339,340,1,0,0,0,340,
+		341,1,0,0,0,341,342,5,30,0,0,342,59,1,0,0,0,343,344,5,29,0,0,344,345,3,
+		28,14,0,345,61,1,0,0,0,346,350,3,64,32,0,347,348,3,66,33,0,348,349,3,68,
+		34,0,349,351,1,0,0,0,350,347,1,0,0,0,350,351,1,0,0,0,351,63,1,0,0,0,352,
+		353,3,68,34,0,353,65,1,0,0,0,354,355,7,1,0,0,355,67,1,0,0,0,356,362,3,
+		72,36,0,357,358,3,70,35,0,358,359,3,72,36,0,359,361,1,0,0,0,360,357,1,
+		0,0,0,361,364,1,0,0,0,362,360,1,0,0,0,362,363,1,0,0,0,363,69,1,0,0,0,364,
+		362,1,0,0,0,365,366,7,2,0,0,366,71,1,0,0,0,367,373,3,76,38,0,368,369,3,
+		74,37,0,369,370,3,76,38,0,370,372,1,0,0,0,371,368,1,0,0,0,372,375,1,0,
+		0,0,373,371,1,0,0,0,373,374,1,0,0,0,374,73,1,0,0,0,375,373,1,0,0,0,376,
+		377,7,3,0,0,377,75,1,0,0,0,378,383,3,78,39,0,379,380,5,79,0,0,380,382,
+		3,78,39,0,381,379,1,0,0,0,382,385,1,0,0,0,383,381,1,0,0,0,383,384,1,0,
+		0,0,384,77,1,0,0,0,385,383,1,0,0,0,386,388,7,2,0,0,387,386,1,0,0,0,387,
+		388,1,0,0,0,388,389,1,0,0,0,389,390,3,80,40,0,390,79,1,0,0,0,391,402,3,
+		82,41,0,392,402,3,90,45,0,393,402,3,94,47,0,394,402,3,108,54,0,395,402,
+		3,28,14,0,396,397,5,80,0,0,397,398,3,44,22,0,398,399,5,81,0,0,399,402,
+		1,0,0,0,400,402,3,112,56,0,401,391,1,0,0,0,401,392,1,0,0,0,401,393,1,0,
+		0,0,401,394,1,0,0,0,401,395,1,0,0,0,401,396,1,0,0,0,401,400,1,0,0,0,402,
+		81,1,0,0,0,403,407,3,84,42,0,404,407,3,86,43,0,405,407,3,88,44,0,406,403,
+		1,0,0,0,406,404,1,0,0,0,406,405,1,0,0,0,407,83,1,0,0,0,408,409,7,4,0,0,
+		409,85,1,0,0,0,410,411,5,88,0,0,411,87,1,0,0,0,412,413,7,5,0,0,413,89,
+		1,0,0,0,414,415,5,39,0,0,415,416,5,80,0,0,416,417,5,76,0,0,417,424,5,81,
+		0,0,418,419,3,92,46,0,419,420,5,80,0,0,420,421,3,44,22,0,421,422,5,81,
+		0,0,422,424,1,0,0,0,423,414,1,0,0,0,423,418,1,0,0,0,424,91,1,0,0,0,425,
+		426,7,6,0,0,426,93,1,0,0,0,427,432,3,96,48,0,428,432,3,100,50,0,429,432,
+		3,102,51,0,430,432,3,106,53,0,431,427,1,0,0,0,431,428,1,0,0,0,431,429,
+		1,0,0,0,431,430,1,0,0,0,432,95,1,0,0,0,433,434,5,43,0,0,434,435,5,80,0,
+		0,435,436,3,44,22,0,436,437,5,4,0,0,437,438,3,98,49,0,438,439,5,81,0,0,
+		439,97,1,0,0,0,440,441,7,7,0,0,441,99,1,0,0,0,442,443,5,46,0,0,443,444,
+		5,80,0,0,444,445,3,104,52,0,445,446,5,82,0,0,446,449,3,44,22,0,447,448,
+		5,82,0,0,448,450,5,87,0,0,449,447,1,0,0,0,449,450,1,0,0,0,450,451,1,0,
+		0,0,451,452,5,81,0,0,452,101,1,0,0,0,453,454,5,45,0,0,454,455,5,80,0,0,
+		455,456,3,104,52,0,456,457,5,82,0,0,457,458,3,44,22,0,458,459,5,82,0,0,
+		459,462,3,44,22,0,460,461,5,82,0,0,461,463,5,87,0,0,462,460,1,0,0,0,462,
+		463,1,0,0,0,463,464,1,0,0,0,464,465,5,81,0,0,465,103,1,0,0,0,466,467,7,
+		8,0,0,467,105,1,0,0,0,468,469,7,9,0,0,469,478,5,80,0,0,470,475,3,44,22,
+		0,471,472,5,82,0,0,472,474,3,44,22,0,473,471,1,0,0,0,474,477,1,0,0,0,475,
+		473,1,0,0,0,475,476,1,0,0,0,476,479,1,0,0,0,477,475,1,0,0,0,478,470,1,
+		0,0,0,478,479,1,0,0,0,479,480,1,0,0,0,480,481,5,81,0,0,481,107,1,0,0,0,
+		482,484,5,33,0,0,483,485,3,110,55,0,484,483,1,0,0,0,484,485,1,0,0,0,485,
+		491,1,0,0,0,486,487,5,34,0,0,487,488,3,44,22,0,488,489,5,35,0,0,489,490,
+		3,44,22,0,490,492,1,0,0,0,491,486,1,0,0,0,492,493,1,0,0,0,493,491,1,0,
+		0,0,493,494,1,0,0,0,494,497,1,0,0,0,495,496,5,36,0,0,496,498,3,44,22,0,
+		497,495,1,0,0,0,497,498,1,0,0,0,498,499,1,0,0,0,499,500,5,37,0,0,500,109,
+		1,0,0,0,501,502,3,44,22,0,502,111,1,0,0,0,503,506,3,116,58,0,504,506,3,
+		118,59,0,505,503,1,0,0,0,505,504,1,0,0,0,506,510,1,0,0,0,507,509,3,114,
+		57,0,508,507,1,0,0,0,509,512,1,0,0,0,510,508,1,0,0,0,510,511,1,0,0,0,511,
+		113,1,0,0,0,512,510,1,0,0,0,513,517,7,10,0,0,514,518,3,116,58,0,515,518,
+		3,118,59,0,516,518,5,76,0,0,517,514,1,0,0,0,517,515,1,0,0,0,517,516,1,
+		0,0,0,517,518,1,0,0,0,518,115,1,0,0,0,519,520,7,11,0,0,520,117,1,0,0,0,
+		521,523,5,91,0,0,522,524,3,116,58,0,523,522,1,0,0,0,523,524,1,0,0,0,524,
+		119,1,0,0,0,58,129,133,136,139,145,152,155,167,171,178,186,190,192,196,
+		199,208,213,216,219,230,232,240,244,248,250,261,266,279,287,291,300,302,
+		305,315,319,329,335,339,350,362,373,383,387,401,406,423,431,449,462,475,
+		478,484,493,497,505,510,517,523
 	};
 
 	public static readonly ATN _ATN =

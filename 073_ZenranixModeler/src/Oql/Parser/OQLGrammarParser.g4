@@ -55,8 +55,10 @@ havingClause
     : HAVING expr
     ;
 
+// A trailing comma parses: OqlParserListener adds an EmptySelectColumn for it, which
+// SelectClause reports (CE6783, "SELECT clause cannot end with comma.").
 selectClause
-    : SELECT DISTINCT? (ASTERISK | selectColumn (COMMA selectColumn)*)
+    : SELECT DISTINCT? (ASTERISK | selectColumn (COMMA selectColumn)* COMMA?)
     ;
 
 selectColumn
