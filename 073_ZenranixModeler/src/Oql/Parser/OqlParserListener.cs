@@ -130,7 +130,7 @@ namespace Zenranix.Modeler.Oql.Parser
                     var groupByClause = result.GetChild<GroupByClause>();
 
                     // The select clause is left null here. ExitSelectQuery fills it in by cloning.
-                    return new SelectQuery(selectClause: null, fromClause, whereClause, groupByClause);
+                    return new SelectQuery(select: null, fromClause, whereClause, groupByClause);
                 },
                 this.listener.ExitTableExpression);
         }
@@ -373,7 +373,7 @@ namespace Zenranix.Modeler.Oql.Parser
         {
             this.ast.ExitItem(context,
                 (result) => result.GetChildren<PathIdentifier>().Any(),
-                (result) => new OrderByElement(new ColumnExpr(result.GetChild<PathIdentifier>()), context.DESC().IsValidNode() ? OrderByType.Desc : OrderByType.Asc),
+                (result) => new OrderByElement(new ColumnExpr(result.GetChild<PathIdentifier>()), context.DESC().IsValidNode() ? OrderByType.Descending : OrderByType.Ascending),
                 this.listener.ExitOrderByElement);
         }
 
@@ -495,7 +495,7 @@ namespace Zenranix.Modeler.Oql.Parser
                         variable = expressions.First() as VariableExpr;
                     }
 
-                    return new InExpr()
+                    return new InExpr(null)
                     {
                         SubQuery = subQuery,
                         Constants = constants,
