@@ -40,6 +40,31 @@ namespace Zenranix.Modeler.Oql.Ast
         }
     }
 
+    /// <summary>
+    /// An attribute of the entity of a table; Table.GetColumns gives one per attribute.
+    /// </summary>
+    public class AttributeColumn : OqlColumn
+    {
+        private readonly IAttr attribute;
+
+        internal AttributeColumn(IAttr attribute)
+        {
+            this.attribute = attribute;
+        }
+
+        public override string Name => attribute.Name;
+
+        public override DataType Type => DataType.FromAttribute(attribute);
+
+        /// <summary>
+        /// The step renames the name token when the attribute is renamed.
+        /// </summary>
+        public override OqlPathStep CreateStep(ITextToken columnNameToken)
+        {
+            return new AttributeStep(columnNameToken, attribute);
+        }
+    }
+
     public class SubQueryColumn : OqlColumn
     {
         private readonly IAttributeType attributeType;

@@ -75,13 +75,13 @@ namespace Zenranix.Modeler.Oql.Ast
         }
 
         /// <summary>
-        /// Returns the attributes, including inherited and owner ones, followed by one id column.
+        /// Returns the attributes, including inherited and system ones (as PathIdentifier resolves them), followed by one id column.
         /// An entity that does not resolve gives no columns instead of null.
         /// </summary>
         public override IEnumerable<OqlColumn> GetColumns(IHasContext context)
         {
             IEntity entity = IdentifierUtil.Resolve<IEntity>(EntityId, context);
-            return entity?.GetAttributes(includeInherited: true, includeOwnerEntity: true, includeOwnerAssociation: true)
+            return entity?.GetAttributes(includeInherited: true, includeSelf: true, includeSystem: true)
                 .Select(attribute => (OqlColumn)new AttributeColumn(attribute))
                 .Concat(new[] { new IdColumn(entity) })
                 ?? Enumerable.Empty<OqlColumn>();
