@@ -61,14 +61,12 @@ AVG         : 'AVG';
 MIN         : 'MIN';
 MAX         : 'MAX';
 
-// Functions with a keyword name (other functions are called by an IDENTIFIER)
+// Functions with their own syntax. The other functions (LENGTH, LOWER, UPPER, REPLACE, ROUND,
+// COALESCE, RANGEBEGIN, RANGEEND, ...) are called by their name, an IDENTIFIER, which is how
+// OqlQueryLanguage colours them.
 CAST        : 'CAST';
-COALESCE    : 'COALESCE';
 DATEDIFF    : 'DATEDIFF';
 DATEPART    : 'DATEPART';
-ROUND       : 'ROUND';
-RANGEBEGIN  : 'RANGEBEGIN';
-RANGEEND    : 'RANGEEND';
 
 // Data types of CAST
 BOOLEAN     : 'BOOLEAN';

@@ -271,10 +271,10 @@ datePartType
     : op=(YEAR | QUARTER | MONTH | DAYOFYEAR | DAY | WEEK | WEEKDAY | HOUR | MINUTE | SECOND | MILLISECOND)
     ;
 
-// Functions without a keyword (LENGTH, LOWER, UPPER, REPLACE) are called by their name;
-// FunctionCallExpr reports a name it does not know.
+// LENGTH(Name), ROUND(Price, 2), COALESCE(a, b, c), RANGEBEGIN($Range), ...: the function is
+// named by an IDENTIFIER; FunctionCallExpr reports a name it does not know.
 genericFunctionCall
-    : functionName=(IDENTIFIER | COALESCE | ROUND | RANGEBEGIN | RANGEEND) LPAREN (expr (COMMA expr)*)? RPAREN
+    : functionName=IDENTIFIER LPAREN (expr (COMMA expr)*)? RPAREN
     ;
 
 caseExpr
