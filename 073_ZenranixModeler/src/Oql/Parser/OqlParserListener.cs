@@ -7,6 +7,7 @@ using Zenranix.Modeler.Utility.Expressions;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using MoreLinq;
 
 namespace Zenranix.Modeler.Oql.Parser
 {
@@ -842,7 +843,7 @@ namespace Zenranix.Modeler.Oql.Parser
                     // Trimming leaves [1, 'a', 2, 'b']; the zip gives (1,'a'), ('a',2), (2,'b');
                     // the even indices keep (1,'a') and (2,'b'). An odd leftover has no partner
                     // and is dropped.
-                    whenExprs.Zip(whenExprs.Skip(1))
+                    whenExprs.Zip(whenExprs.Skip(1), (when, then) => (First: when, Second: then))
                         .Where((_, index) => index % 2 == 0)
                         .Select((whens, _) => whens)
                         .ToList()
@@ -899,7 +900,7 @@ namespace Zenranix.Modeler.Oql.Parser
                     // so far with the next operand. For "a - b + c" the ops are ["-", "+"] and the
                     // arguments are [a, b, c], giving ((a - b) + c). Each new node's range runs
                     // from the first operand's context to the current operand's context.
-                    return ops.Select(op => op.GetText()).Zip(arguments.Skip(1)).ToList()
+                    return ops.Select(op => op.GetText()).Zip(arguments.Skip(1), (op, argument) => (First: op, Second: argument)).ToList()
                         .Aggregate(
                             arguments.First().Item2,
                             (acc, arg) =>
