@@ -107,6 +107,7 @@ EXP              : '^';
 LPAREN           : '(';
 RPAREN           : ')';
 COMMA            : ',';
+SEMICOLON        : ';';
 DOT              : '.';
 SLASH            : '/';
 

@@ -46,9 +46,9 @@ public partial class OQLGrammarParser : Parser {
 		MONTH=55, DAYOFYEAR=56, DAY=57, WEEK=58, WEEKDAY=59, HOUR=60, MINUTE=61, 
 		SECOND=62, MILLISECOND=63, EQUAL=64, NOT_EQUAL=65, LESS_OR_EQUAL=66, GREATER_OR_EQUAL=67, 
 		LESS=68, GREATER=69, PLUS=70, MINUS=71, ASTERISK=72, DIV=73, MOD=74, EXP=75, 
-		LPAREN=76, RPAREN=77, COMMA=78, DOT=79, SLASH=80, NATURAL=81, REAL=82, 
-		STRING_LITERAL=83, VARIABLE=84, IDENTIFIER=85, QUOTED_IDENTIFIER=86, DOUBLE_QUOTE=87, 
-		WHITESPACE=88;
+		LPAREN=76, RPAREN=77, COMMA=78, SEMICOLON=79, DOT=80, SLASH=81, NATURAL=82, 
+		REAL=83, STRING_LITERAL=84, VARIABLE=85, IDENTIFIER=86, QUOTED_IDENTIFIER=87, 
+		DOUBLE_QUOTE=88, WHITESPACE=89;
 	public const int
 		RULE_oqlQuery = 0, RULE_unionQuery = 1, RULE_firstSelectQuery = 2, RULE_unionOperator = 3, 
 		RULE_selectQuery = 4, RULE_tableExpression = 5, RULE_whereClause = 6, 
@@ -95,8 +95,8 @@ public partial class OQLGrammarParser : Parser {
 		"'INTEGER'", "'LONG'", "'STRING'", "'YEAR'", "'QUARTER'", "'MONTH'", "'DAYOFYEAR'", 
 		"'DAY'", "'WEEK'", "'WEEKDAY'", "'HOUR'", "'MINUTE'", "'SECOND'", "'MILLISECOND'", 
 		"'='", "'!='", "'<='", "'>='", "'<'", "'>'", "'+'", "'-'", "'*'", "':'", 
-		"'%'", "'^'", "'('", "')'", "','", "'.'", "'/'", null, null, null, null, 
-		null, null, "'\"'"
+		"'%'", "'^'", "'('", "')'", "','", "';'", "'.'", "'/'", null, null, null, 
+		null, null, null, "'\"'"
 	};
 	private static readonly string[] _SymbolicNames = {
 		null, "SELECT", "DISTINCT", "FROM", "AS", "WHERE", "GROUP", "BY", "HAVING", 
@@ -108,8 +108,8 @@ public partial class OQLGrammarParser : Parser {
 		"YEAR", "QUARTER", "MONTH", "DAYOFYEAR", "DAY", "WEEK", "WEEKDAY", "HOUR", 
 		"MINUTE", "SECOND", "MILLISECOND", "EQUAL", "NOT_EQUAL", "LESS_OR_EQUAL", 
 		"GREATER_OR_EQUAL", "LESS", "GREATER", "PLUS", "MINUS", "ASTERISK", "DIV", 
-		"MOD", "EXP", "LPAREN", "RPAREN", "COMMA", "DOT", "SLASH", "NATURAL", 
-		"REAL", "STRING_LITERAL", "VARIABLE", "IDENTIFIER", "QUOTED_IDENTIFIER", 
+		"MOD", "EXP", "LPAREN", "RPAREN", "COMMA", "SEMICOLON", "DOT", "SLASH", 
+		"NATURAL", "REAL", "STRING_LITERAL", "VARIABLE", "IDENTIFIER", "QUOTED_IDENTIFIER", 
 		"DOUBLE_QUOTE", "WHITESPACE"
 	};
 	public static readonly IVocabulary DefaultVocabulary = new Vocabulary(_LiteralNames, _SymbolicNames);
@@ -149,6 +149,7 @@ public partial class OQLGrammarParser : Parser {
 			return GetRuleContext<UnionQueryContext>(0);
 		}
 		[System.Diagnostics.DebuggerNonUserCode] public ITerminalNode Eof() { return GetToken(OQLGrammarParser.Eof, 0); }
+		[System.Diagnostics.DebuggerNonUserCode] public ITerminalNode SEMICOLON() { return GetToken(OQLGrammarParser.SEMICOLON, 0); }
 		public OqlQueryContext(ParserRuleContext parent, int invokingState)
 			: base(parent, invokingState)
 		{
@@ -170,12 +171,23 @@ public partial class OQLGrammarParser : Parser {
 	public OqlQueryContext oqlQuery() {
 		OqlQueryContext _localctx = new OqlQueryContext(Context, State);
 		EnterRule(_localctx, 0, RULE_oqlQuery);
+		int _la;
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
 			State = 120;
 			unionQuery();
-			State = 121;
+			State = 122;
+			ErrorHandler.Sync(this);
+			_la = TokenStream.LA(1);
+			if (_la==SEMICOLON) {
+				{
+				State = 121;
+				Match(SEMICOLON);
+				}
+			}
+
+			State = 124;
 			Match(Eof);
 			}
 		}
@@ -240,50 +252,50 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 123;
+			State = 126;
 			firstSelectQuery();
-			State = 129;
+			State = 132;
 			ErrorHandler.Sync(this);
 			_la = TokenStream.LA(1);
 			while (_la==UNION) {
 				{
 				{
-				State = 124;
+				State = 127;
 				unionOperator();
-				State = 125;
+				State = 128;
 				selectQuery();
 				}
 				}
-				State = 131;
+				State = 134;
 				ErrorHandler.Sync(this);
 				_la = TokenStream.LA(1);
 			}
-			State = 133;
+			State = 136;
 			ErrorHandler.Sync(this);
 			_la = TokenStream.LA(1);
 			if (_la==ORDER) {
 				{
-				State = 132;
-				orderByClause();
-				}
-			}
-
-			State = 136;
-			ErrorHandler.Sync(this);
-			_la = TokenStream.LA(1);
-			if (_la==LIMIT) {
-				{
 				State = 135;
-				limitClause();
+				orderByClause();
 				}
 			}
 
 			State = 139;
 			ErrorHandler.Sync(this);
 			_la = TokenStream.LA(1);
-			if (_la==OFFSET) {
+			if (_la==LIMIT) {
 				{
 				State = 138;
+				limitClause();
+				}
+			}
+
+			State = 142;
+			ErrorHandler.Sync(this);
+			_la = TokenStream.LA(1);
+			if (_la==OFFSET) {
+				{
+				State = 141;
 				offsetClause();
 				}
 			}
@@ -329,7 +341,7 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 141;
+			State = 144;
 			selectQuery();
 			}
 		}
@@ -372,14 +384,14 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 143;
+			State = 146;
 			Match(UNION);
-			State = 145;
+			State = 148;
 			ErrorHandler.Sync(this);
 			_la = TokenStream.LA(1);
 			if (_la==ALL) {
 				{
-				State = 144;
+				State = 147;
 				Match(ALL);
 				}
 			}
@@ -426,12 +438,29 @@ public partial class OQLGrammarParser : Parser {
 		SelectQueryContext _localctx = new SelectQueryContext(Context, State);
 		EnterRule(_localctx, 8, RULE_selectQuery);
 		try {
-			EnterOuterAlt(_localctx, 1);
-			{
-			State = 147;
-			selectClause();
-			State = 148;
-			tableExpression();
+			State = 156;
+			ErrorHandler.Sync(this);
+			switch (TokenStream.LA(1)) {
+			case SELECT:
+				EnterOuterAlt(_localctx, 1);
+				{
+				State = 150;
+				selectClause();
+				State = 151;
+				tableExpression();
+				}
+				break;
+			case FROM:
+				EnterOuterAlt(_localctx, 2);
+				{
+				State = 153;
+				tableExpression();
+				State = 154;
+				selectClause();
+				}
+				break;
+			default:
+				throw new NoViableAltException(this);
 			}
 		}
 		catch (RecognitionException re) {
@@ -480,24 +509,24 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 150;
+			State = 158;
 			fromClause();
-			State = 152;
+			State = 160;
 			ErrorHandler.Sync(this);
 			_la = TokenStream.LA(1);
 			if (_la==WHERE) {
 				{
-				State = 151;
+				State = 159;
 				whereClause();
 				}
 			}
 
-			State = 155;
+			State = 163;
 			ErrorHandler.Sync(this);
 			_la = TokenStream.LA(1);
 			if (_la==GROUP) {
 				{
-				State = 154;
+				State = 162;
 				groupByClause();
 				}
 			}
@@ -544,9 +573,9 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 157;
+			State = 165;
 			Match(WHERE);
-			State = 158;
+			State = 166;
 			expr();
 			}
 		}
@@ -602,34 +631,34 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 160;
+			State = 168;
 			Match(GROUP);
-			State = 161;
+			State = 169;
 			Match(BY);
-			State = 162;
+			State = 170;
 			expr();
-			State = 167;
+			State = 175;
 			ErrorHandler.Sync(this);
 			_la = TokenStream.LA(1);
 			while (_la==COMMA) {
 				{
 				{
-				State = 163;
+				State = 171;
 				Match(COMMA);
-				State = 164;
+				State = 172;
 				expr();
 				}
 				}
-				State = 169;
+				State = 177;
 				ErrorHandler.Sync(this);
 				_la = TokenStream.LA(1);
 			}
-			State = 171;
+			State = 179;
 			ErrorHandler.Sync(this);
 			_la = TokenStream.LA(1);
 			if (_la==HAVING) {
 				{
-				State = 170;
+				State = 178;
 				havingClause();
 				}
 			}
@@ -676,9 +705,9 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 173;
+			State = 181;
 			Match(HAVING);
-			State = 174;
+			State = 182;
 			expr();
 			}
 		}
@@ -733,24 +762,24 @@ public partial class OQLGrammarParser : Parser {
 			int _alt;
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 176;
+			State = 184;
 			Match(SELECT);
-			State = 178;
+			State = 186;
 			ErrorHandler.Sync(this);
 			_la = TokenStream.LA(1);
 			if (_la==DISTINCT) {
 				{
-				State = 177;
+				State = 185;
 				Match(DISTINCT);
 				}
 			}
 
-			State = 192;
+			State = 200;
 			ErrorHandler.Sync(this);
 			switch (TokenStream.LA(1)) {
 			case ASTERISK:
 				{
-				State = 180;
+				State = 188;
 				Match(ASTERISK);
 				}
 				break;
@@ -779,32 +808,32 @@ public partial class OQLGrammarParser : Parser {
 			case QUOTED_IDENTIFIER:
 			case DOUBLE_QUOTE:
 				{
-				State = 181;
+				State = 189;
 				selectColumn();
-				State = 186;
+				State = 194;
 				ErrorHandler.Sync(this);
-				_alt = Interpreter.AdaptivePredict(TokenStream,10,Context);
+				_alt = Interpreter.AdaptivePredict(TokenStream,12,Context);
 				while ( _alt!=2 && _alt!=global::Antlr4.Runtime.Atn.ATN.INVALID_ALT_NUMBER ) {
 					if ( _alt==1 ) {
 						{
 						{
-						State = 182;
+						State = 190;
 						Match(COMMA);
-						State = 183;
+						State = 191;
 						selectColumn();
 						}
 						} 
 					}
-					State = 188;
+					State = 196;
 					ErrorHandler.Sync(this);
-					_alt = Interpreter.AdaptivePredict(TokenStream,10,Context);
+					_alt = Interpreter.AdaptivePredict(TokenStream,12,Context);
 				}
-				State = 190;
+				State = 198;
 				ErrorHandler.Sync(this);
 				_la = TokenStream.LA(1);
 				if (_la==COMMA) {
 					{
-					State = 189;
+					State = 197;
 					Match(COMMA);
 					}
 				}
@@ -860,24 +889,24 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 194;
+			State = 202;
 			expr();
-			State = 199;
+			State = 207;
 			ErrorHandler.Sync(this);
 			_la = TokenStream.LA(1);
 			if (_la==AS || _la==IDENTIFIER) {
 				{
-				State = 196;
+				State = 204;
 				ErrorHandler.Sync(this);
 				_la = TokenStream.LA(1);
 				if (_la==AS) {
 					{
-					State = 195;
+					State = 203;
 					Match(AS);
 					}
 				}
 
-				State = 198;
+				State = 206;
 				aliasSpec();
 				}
 			}
@@ -921,7 +950,7 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 201;
+			State = 209;
 			Match(IDENTIFIER);
 			}
 		}
@@ -972,21 +1001,21 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 203;
+			State = 211;
 			Match(FROM);
-			State = 204;
+			State = 212;
 			fromElement();
-			State = 208;
+			State = 216;
 			ErrorHandler.Sync(this);
 			_la = TokenStream.LA(1);
 			while (((((_la - 16)) & ~0x3f) == 0 && ((1L << (_la - 16)) & 4611686018427387935L) != 0)) {
 				{
 				{
-				State = 205;
+				State = 213;
 				join();
 				}
 				}
-				State = 210;
+				State = 218;
 				ErrorHandler.Sync(this);
 				_la = TokenStream.LA(1);
 			}
@@ -1039,42 +1068,42 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 213;
+			State = 221;
 			ErrorHandler.Sync(this);
 			switch (TokenStream.LA(1)) {
 			case IDENTIFIER:
 			case QUOTED_IDENTIFIER:
 			case DOUBLE_QUOTE:
 				{
-				State = 211;
+				State = 219;
 				pathIdentifier();
 				}
 				break;
 			case LPAREN:
 				{
-				State = 212;
+				State = 220;
 				subQuery();
 				}
 				break;
 			default:
 				throw new NoViableAltException(this);
 			}
-			State = 219;
+			State = 227;
 			ErrorHandler.Sync(this);
 			_la = TokenStream.LA(1);
 			if (_la==AS || _la==IDENTIFIER) {
 				{
-				State = 216;
+				State = 224;
 				ErrorHandler.Sync(this);
 				_la = TokenStream.LA(1);
 				if (_la==AS) {
 					{
-					State = 215;
+					State = 223;
 					Match(AS);
 					}
 				}
 
-				State = 218;
+				State = 226;
 				aliasSpec();
 				}
 			}
@@ -1122,11 +1151,11 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 221;
+			State = 229;
 			Match(LPAREN);
-			State = 222;
+			State = 230;
 			unionQuery();
-			State = 223;
+			State = 231;
 			Match(RPAREN);
 			}
 		}
@@ -1175,15 +1204,15 @@ public partial class OQLGrammarParser : Parser {
 		EnterRule(_localctx, 30, RULE_join);
 		int _la;
 		try {
-			State = 232;
+			State = 240;
 			ErrorHandler.Sync(this);
 			switch (TokenStream.LA(1)) {
 			case COMMA:
 				EnterOuterAlt(_localctx, 1);
 				{
-				State = 225;
+				State = 233;
 				Match(COMMA);
-				State = 226;
+				State = 234;
 				fromElement();
 				}
 				break;
@@ -1194,16 +1223,16 @@ public partial class OQLGrammarParser : Parser {
 			case FULL:
 				EnterOuterAlt(_localctx, 2);
 				{
-				State = 227;
+				State = 235;
 				joinType();
-				State = 228;
+				State = 236;
 				fromElement();
-				State = 230;
+				State = 238;
 				ErrorHandler.Sync(this);
 				_la = TokenStream.LA(1);
 				if (_la==ON) {
 					{
-					State = 229;
+					State = 237;
 					joinOnCondition();
 					}
 				}
@@ -1254,9 +1283,9 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 234;
+			State = 242;
 			Match(ON);
-			State = 235;
+			State = 243;
 			expr();
 			}
 		}
@@ -1303,51 +1332,19 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 250;
+			State = 258;
 			ErrorHandler.Sync(this);
 			switch (TokenStream.LA(1)) {
 			case INNER:
 				{
-				State = 237;
+				State = 245;
 				Match(INNER);
 				}
 				break;
 			case LEFT:
 				{
-				State = 238;
-				Match(LEFT);
-				State = 240;
-				ErrorHandler.Sync(this);
-				_la = TokenStream.LA(1);
-				if (_la==OUTER) {
-					{
-					State = 239;
-					Match(OUTER);
-					}
-				}
-
-				}
-				break;
-			case RIGHT:
-				{
-				State = 242;
-				Match(RIGHT);
-				State = 244;
-				ErrorHandler.Sync(this);
-				_la = TokenStream.LA(1);
-				if (_la==OUTER) {
-					{
-					State = 243;
-					Match(OUTER);
-					}
-				}
-
-				}
-				break;
-			case FULL:
-				{
 				State = 246;
-				Match(FULL);
+				Match(LEFT);
 				State = 248;
 				ErrorHandler.Sync(this);
 				_la = TokenStream.LA(1);
@@ -1360,12 +1357,44 @@ public partial class OQLGrammarParser : Parser {
 
 				}
 				break;
+			case RIGHT:
+				{
+				State = 250;
+				Match(RIGHT);
+				State = 252;
+				ErrorHandler.Sync(this);
+				_la = TokenStream.LA(1);
+				if (_la==OUTER) {
+					{
+					State = 251;
+					Match(OUTER);
+					}
+				}
+
+				}
+				break;
+			case FULL:
+				{
+				State = 254;
+				Match(FULL);
+				State = 256;
+				ErrorHandler.Sync(this);
+				_la = TokenStream.LA(1);
+				if (_la==OUTER) {
+					{
+					State = 255;
+					Match(OUTER);
+					}
+				}
+
+				}
+				break;
 			case JOIN:
 				break;
 			default:
 				break;
 			}
-			State = 252;
+			State = 260;
 			Match(JOIN);
 			}
 		}
@@ -1418,25 +1447,25 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 254;
+			State = 262;
 			Match(ORDER);
-			State = 255;
+			State = 263;
 			Match(BY);
-			State = 256;
+			State = 264;
 			orderByElement();
-			State = 261;
+			State = 269;
 			ErrorHandler.Sync(this);
 			_la = TokenStream.LA(1);
 			while (_la==COMMA) {
 				{
 				{
-				State = 257;
+				State = 265;
 				Match(COMMA);
-				State = 258;
+				State = 266;
 				orderByElement();
 				}
 				}
-				State = 263;
+				State = 271;
 				ErrorHandler.Sync(this);
 				_la = TokenStream.LA(1);
 			}
@@ -1484,14 +1513,14 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 264;
+			State = 272;
 			pathIdentifier();
-			State = 266;
+			State = 274;
 			ErrorHandler.Sync(this);
 			_la = TokenStream.LA(1);
 			if (_la==ASC || _la==DESC) {
 				{
-				State = 265;
+				State = 273;
 				_la = TokenStream.LA(1);
 				if ( !(_la==ASC || _la==DESC) ) {
 				ErrorHandler.RecoverInline(this);
@@ -1543,9 +1572,9 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 268;
+			State = 276;
 			Match(LIMIT);
-			State = 269;
+			State = 277;
 			Match(NATURAL);
 			}
 		}
@@ -1587,9 +1616,9 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 271;
+			State = 279;
 			Match(OFFSET);
-			State = 272;
+			State = 280;
 			Match(NATURAL);
 			}
 		}
@@ -1640,21 +1669,21 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 274;
+			State = 282;
 			andExpr();
-			State = 279;
+			State = 287;
 			ErrorHandler.Sync(this);
 			_la = TokenStream.LA(1);
 			while (_la==OR) {
 				{
 				{
-				State = 275;
+				State = 283;
 				Match(OR);
-				State = 276;
+				State = 284;
 				andExpr();
 				}
 				}
-				State = 281;
+				State = 289;
 				ErrorHandler.Sync(this);
 				_la = TokenStream.LA(1);
 			}
@@ -1707,21 +1736,21 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 282;
+			State = 290;
 			notExpr();
-			State = 287;
+			State = 295;
 			ErrorHandler.Sync(this);
 			_la = TokenStream.LA(1);
 			while (_la==AND) {
 				{
 				{
-				State = 283;
+				State = 291;
 				Match(AND);
-				State = 284;
+				State = 292;
 				notExpr();
 				}
 				}
-				State = 289;
+				State = 297;
 				ErrorHandler.Sync(this);
 				_la = TokenStream.LA(1);
 			}
@@ -1768,17 +1797,17 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 291;
+			State = 299;
 			ErrorHandler.Sync(this);
 			_la = TokenStream.LA(1);
 			if (_la==NOT) {
 				{
-				State = 290;
+				State = 298;
 				Match(NOT);
 				}
 			}
 
-			State = 293;
+			State = 301;
 			predicateExpr();
 			}
 		}
@@ -1831,13 +1860,13 @@ public partial class OQLGrammarParser : Parser {
 		PredicateExprContext _localctx = new PredicateExprContext(Context, State);
 		EnterRule(_localctx, 50, RULE_predicateExpr);
 		try {
-			State = 302;
+			State = 310;
 			ErrorHandler.Sync(this);
 			switch (TokenStream.LA(1)) {
 			case EXISTS:
 				EnterOuterAlt(_localctx, 1);
 				{
-				State = 295;
+				State = 303;
 				existsExpr();
 				}
 				break;
@@ -1865,26 +1894,26 @@ public partial class OQLGrammarParser : Parser {
 			case DOUBLE_QUOTE:
 				EnterOuterAlt(_localctx, 2);
 				{
-				State = 296;
+				State = 304;
 				comparisonExpr();
-				State = 300;
+				State = 308;
 				ErrorHandler.Sync(this);
-				switch ( Interpreter.AdaptivePredict(TokenStream,30,Context) ) {
+				switch ( Interpreter.AdaptivePredict(TokenStream,32,Context) ) {
 				case 1:
 					{
-					State = 297;
+					State = 305;
 					likeClause();
 					}
 					break;
 				case 2:
 					{
-					State = 298;
+					State = 306;
 					inClause();
 					}
 					break;
 				case 3:
 					{
-					State = 299;
+					State = 307;
 					isNullClause();
 					}
 					break;
@@ -1937,19 +1966,19 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 305;
+			State = 313;
 			ErrorHandler.Sync(this);
 			_la = TokenStream.LA(1);
 			if (_la==NOT) {
 				{
-				State = 304;
+				State = 312;
 				Match(NOT);
 				}
 			}
 
-			State = 307;
+			State = 315;
 			Match(LIKE);
-			State = 308;
+			State = 316;
 			likeExpr();
 			}
 		}
@@ -2000,21 +2029,21 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 310;
+			State = 318;
 			literalOrVariableExpr();
-			State = 315;
+			State = 323;
 			ErrorHandler.Sync(this);
 			_la = TokenStream.LA(1);
 			while (_la==PLUS) {
 				{
 				{
-				State = 311;
+				State = 319;
 				Match(PLUS);
-				State = 312;
+				State = 320;
 				literalOrVariableExpr();
 				}
 				}
-				State = 317;
+				State = 325;
 				ErrorHandler.Sync(this);
 				_la = TokenStream.LA(1);
 			}
@@ -2037,11 +2066,11 @@ public partial class OQLGrammarParser : Parser {
 			return GetRuleContext<SubQueryContext>(0);
 		}
 		[System.Diagnostics.DebuggerNonUserCode] public ITerminalNode LPAREN() { return GetToken(OQLGrammarParser.LPAREN, 0); }
-		[System.Diagnostics.DebuggerNonUserCode] public ExprContext[] expr() {
-			return GetRuleContexts<ExprContext>();
+		[System.Diagnostics.DebuggerNonUserCode] public LiteralOrVariableExprContext[] literalOrVariableExpr() {
+			return GetRuleContexts<LiteralOrVariableExprContext>();
 		}
-		[System.Diagnostics.DebuggerNonUserCode] public ExprContext expr(int i) {
-			return GetRuleContext<ExprContext>(i);
+		[System.Diagnostics.DebuggerNonUserCode] public LiteralOrVariableExprContext literalOrVariableExpr(int i) {
+			return GetRuleContext<LiteralOrVariableExprContext>(i);
 		}
 		[System.Diagnostics.DebuggerNonUserCode] public ITerminalNode RPAREN() { return GetToken(OQLGrammarParser.RPAREN, 0); }
 		[System.Diagnostics.DebuggerNonUserCode] public VariableExprContext variableExpr() {
@@ -2077,56 +2106,56 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 319;
+			State = 327;
 			ErrorHandler.Sync(this);
 			_la = TokenStream.LA(1);
 			if (_la==NOT) {
 				{
-				State = 318;
+				State = 326;
 				Match(NOT);
 				}
 			}
 
-			State = 321;
+			State = 329;
 			Match(IN);
-			State = 335;
+			State = 343;
 			ErrorHandler.Sync(this);
-			switch ( Interpreter.AdaptivePredict(TokenStream,36,Context) ) {
+			switch ( Interpreter.AdaptivePredict(TokenStream,38,Context) ) {
 			case 1:
 				{
-				State = 322;
+				State = 330;
 				subQuery();
 				}
 				break;
 			case 2:
 				{
-				State = 323;
+				State = 331;
 				Match(LPAREN);
-				State = 324;
-				expr();
-				State = 329;
+				State = 332;
+				literalOrVariableExpr();
+				State = 337;
 				ErrorHandler.Sync(this);
 				_la = TokenStream.LA(1);
 				while (_la==COMMA) {
 					{
 					{
-					State = 325;
+					State = 333;
 					Match(COMMA);
-					State = 326;
-					expr();
+					State = 334;
+					literalOrVariableExpr();
 					}
 					}
-					State = 331;
+					State = 339;
 					ErrorHandler.Sync(this);
 					_la = TokenStream.LA(1);
 				}
-				State = 332;
+				State = 340;
 				Match(RPAREN);
 				}
 				break;
 			case 3:
 				{
-				State = 334;
+				State = 342;
 				variableExpr();
 				}
 				break;
@@ -2173,19 +2202,19 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 337;
+			State = 345;
 			Match(IS);
-			State = 339;
+			State = 347;
 			ErrorHandler.Sync(this);
 			_la = TokenStream.LA(1);
 			if (_la==NOT) {
 				{
-				State = 338;
+				State = 346;
 				Match(NOT);
 				}
 			}
 
-			State = 341;
+			State = 349;
 			Match(NULL);
 			}
 		}
@@ -2229,9 +2258,9 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 343;
+			State = 351;
 			Match(EXISTS);
-			State = 344;
+			State = 352;
 			subQuery();
 			}
 		}
@@ -2281,16 +2310,16 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 346;
+			State = 354;
 			lhsArithmeticExpr();
-			State = 350;
+			State = 358;
 			ErrorHandler.Sync(this);
 			_la = TokenStream.LA(1);
 			if (((((_la - 64)) & ~0x3f) == 0 && ((1L << (_la - 64)) & 63L) != 0)) {
 				{
-				State = 347;
+				State = 355;
 				comparisonOperator();
-				State = 348;
+				State = 356;
 				arithmeticExpr();
 				}
 			}
@@ -2336,7 +2365,7 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 352;
+			State = 360;
 			arithmeticExpr();
 			}
 		}
@@ -2384,7 +2413,7 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 354;
+			State = 362;
 			_localctx.op = TokenStream.LT(1);
 			_la = TokenStream.LA(1);
 			if ( !(((((_la - 64)) & ~0x3f) == 0 && ((1L << (_la - 64)) & 63L) != 0)) ) {
@@ -2445,21 +2474,21 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 356;
+			State = 364;
 			multiplyExpr();
-			State = 362;
+			State = 370;
 			ErrorHandler.Sync(this);
 			_la = TokenStream.LA(1);
 			while (_la==PLUS || _la==MINUS) {
 				{
 				{
-				State = 357;
+				State = 365;
 				additiveOperator();
-				State = 358;
+				State = 366;
 				multiplyExpr();
 				}
 				}
-				State = 364;
+				State = 372;
 				ErrorHandler.Sync(this);
 				_la = TokenStream.LA(1);
 			}
@@ -2504,7 +2533,7 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 365;
+			State = 373;
 			_la = TokenStream.LA(1);
 			if ( !(_la==PLUS || _la==MINUS) ) {
 			ErrorHandler.RecoverInline(this);
@@ -2564,21 +2593,21 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 367;
+			State = 375;
 			powerExpr();
-			State = 373;
+			State = 381;
 			ErrorHandler.Sync(this);
 			_la = TokenStream.LA(1);
 			while (((((_la - 72)) & ~0x3f) == 0 && ((1L << (_la - 72)) & 7L) != 0)) {
 				{
 				{
-				State = 368;
+				State = 376;
 				multiplyOperator();
-				State = 369;
+				State = 377;
 				powerExpr();
 				}
 				}
-				State = 375;
+				State = 383;
 				ErrorHandler.Sync(this);
 				_la = TokenStream.LA(1);
 			}
@@ -2624,7 +2653,7 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 376;
+			State = 384;
 			_la = TokenStream.LA(1);
 			if ( !(((((_la - 72)) & ~0x3f) == 0 && ((1L << (_la - 72)) & 7L) != 0)) ) {
 			ErrorHandler.RecoverInline(this);
@@ -2682,21 +2711,21 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 378;
+			State = 386;
 			unaryExpr();
-			State = 383;
+			State = 391;
 			ErrorHandler.Sync(this);
 			_la = TokenStream.LA(1);
 			while (_la==EXP) {
 				{
 				{
-				State = 379;
+				State = 387;
 				Match(EXP);
-				State = 380;
+				State = 388;
 				unaryExpr();
 				}
 				}
-				State = 385;
+				State = 393;
 				ErrorHandler.Sync(this);
 				_la = TokenStream.LA(1);
 			}
@@ -2745,12 +2774,12 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 387;
+			State = 395;
 			ErrorHandler.Sync(this);
 			_la = TokenStream.LA(1);
 			if (_la==PLUS || _la==MINUS) {
 				{
-				State = 386;
+				State = 394;
 				_localctx.op = TokenStream.LT(1);
 				_la = TokenStream.LA(1);
 				if ( !(_la==PLUS || _la==MINUS) ) {
@@ -2763,7 +2792,7 @@ public partial class OQLGrammarParser : Parser {
 				}
 			}
 
-			State = 389;
+			State = 397;
 			primaryExpr();
 			}
 		}
@@ -2824,59 +2853,59 @@ public partial class OQLGrammarParser : Parser {
 		PrimaryExprContext _localctx = new PrimaryExprContext(Context, State);
 		EnterRule(_localctx, 80, RULE_primaryExpr);
 		try {
-			State = 401;
+			State = 409;
 			ErrorHandler.Sync(this);
-			switch ( Interpreter.AdaptivePredict(TokenStream,43,Context) ) {
+			switch ( Interpreter.AdaptivePredict(TokenStream,45,Context) ) {
 			case 1:
 				EnterOuterAlt(_localctx, 1);
 				{
-				State = 391;
+				State = 399;
 				literalOrVariableExpr();
 				}
 				break;
 			case 2:
 				EnterOuterAlt(_localctx, 2);
 				{
-				State = 392;
+				State = 400;
 				aggregateColumn();
 				}
 				break;
 			case 3:
 				EnterOuterAlt(_localctx, 3);
 				{
-				State = 393;
+				State = 401;
 				functionCall();
 				}
 				break;
 			case 4:
 				EnterOuterAlt(_localctx, 4);
 				{
-				State = 394;
+				State = 402;
 				caseExpr();
 				}
 				break;
 			case 5:
 				EnterOuterAlt(_localctx, 5);
 				{
-				State = 395;
+				State = 403;
 				subQuery();
 				}
 				break;
 			case 6:
 				EnterOuterAlt(_localctx, 6);
 				{
-				State = 396;
+				State = 404;
 				Match(LPAREN);
-				State = 397;
+				State = 405;
 				expr();
-				State = 398;
+				State = 406;
 				Match(RPAREN);
 				}
 				break;
 			case 7:
 				EnterOuterAlt(_localctx, 7);
 				{
-				State = 400;
+				State = 408;
 				pathIdentifier();
 				}
 				break;
@@ -2925,7 +2954,7 @@ public partial class OQLGrammarParser : Parser {
 		LiteralOrVariableExprContext _localctx = new LiteralOrVariableExprContext(Context, State);
 		EnterRule(_localctx, 82, RULE_literalOrVariableExpr);
 		try {
-			State = 406;
+			State = 414;
 			ErrorHandler.Sync(this);
 			switch (TokenStream.LA(1)) {
 			case NULL:
@@ -2934,14 +2963,14 @@ public partial class OQLGrammarParser : Parser {
 			case STRING_LITERAL:
 				EnterOuterAlt(_localctx, 1);
 				{
-				State = 403;
+				State = 411;
 				literalExpr();
 				}
 				break;
 			case VARIABLE:
 				EnterOuterAlt(_localctx, 2);
 				{
-				State = 404;
+				State = 412;
 				variableExpr();
 				}
 				break;
@@ -2949,7 +2978,7 @@ public partial class OQLGrammarParser : Parser {
 			case FALSE:
 				EnterOuterAlt(_localctx, 3);
 				{
-				State = 405;
+				State = 413;
 				booleanExpr();
 				}
 				break;
@@ -2998,9 +3027,9 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 408;
+			State = 416;
 			_la = TokenStream.LA(1);
-			if ( !(((((_la - 30)) & ~0x3f) == 0 && ((1L << (_la - 30)) & 15762598695796737L) != 0)) ) {
+			if ( !(((((_la - 30)) & ~0x3f) == 0 && ((1L << (_la - 30)) & 31525197391593473L) != 0)) ) {
 			ErrorHandler.RecoverInline(this);
 			}
 			else {
@@ -3046,7 +3075,7 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 410;
+			State = 418;
 			Match(VARIABLE);
 			}
 		}
@@ -3089,7 +3118,7 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 412;
+			State = 420;
 			_la = TokenStream.LA(1);
 			if ( !(_la==TRUE || _la==FALSE) ) {
 			ErrorHandler.RecoverInline(this);
@@ -3144,32 +3173,32 @@ public partial class OQLGrammarParser : Parser {
 		AggregateColumnContext _localctx = new AggregateColumnContext(Context, State);
 		EnterRule(_localctx, 90, RULE_aggregateColumn);
 		try {
-			State = 423;
+			State = 431;
 			ErrorHandler.Sync(this);
-			switch ( Interpreter.AdaptivePredict(TokenStream,45,Context) ) {
+			switch ( Interpreter.AdaptivePredict(TokenStream,47,Context) ) {
 			case 1:
 				EnterOuterAlt(_localctx, 1);
 				{
-				State = 414;
+				State = 422;
 				Match(COUNT);
-				State = 415;
+				State = 423;
 				Match(LPAREN);
-				State = 416;
+				State = 424;
 				Match(ASTERISK);
-				State = 417;
+				State = 425;
 				Match(RPAREN);
 				}
 				break;
 			case 2:
 				EnterOuterAlt(_localctx, 2);
 				{
-				State = 418;
+				State = 426;
 				aggregateFunction();
-				State = 419;
+				State = 427;
 				Match(LPAREN);
-				State = 420;
+				State = 428;
 				expr();
-				State = 421;
+				State = 429;
 				Match(RPAREN);
 				}
 				break;
@@ -3217,7 +3246,7 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 425;
+			State = 433;
 			_la = TokenStream.LA(1);
 			if ( !((((_la) & ~0x3f) == 0 && ((1L << _la) & 8521215115264L) != 0)) ) {
 			ErrorHandler.RecoverInline(this);
@@ -3274,34 +3303,34 @@ public partial class OQLGrammarParser : Parser {
 		FunctionCallContext _localctx = new FunctionCallContext(Context, State);
 		EnterRule(_localctx, 94, RULE_functionCall);
 		try {
-			State = 431;
+			State = 439;
 			ErrorHandler.Sync(this);
 			switch (TokenStream.LA(1)) {
 			case CAST:
 				EnterOuterAlt(_localctx, 1);
 				{
-				State = 427;
+				State = 435;
 				castExpr();
 				}
 				break;
 			case DATEPART:
 				EnterOuterAlt(_localctx, 2);
 				{
-				State = 428;
+				State = 436;
 				datePartExpr();
 				}
 				break;
 			case DATEDIFF:
 				EnterOuterAlt(_localctx, 3);
 				{
-				State = 429;
+				State = 437;
 				dateDiffExpr();
 				}
 				break;
 			case IDENTIFIER:
 				EnterOuterAlt(_localctx, 4);
 				{
-				State = 430;
+				State = 438;
 				genericFunctionCall();
 				}
 				break;
@@ -3355,17 +3384,17 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 433;
+			State = 441;
 			Match(CAST);
-			State = 434;
+			State = 442;
 			Match(LPAREN);
-			State = 435;
+			State = 443;
 			expr();
-			State = 436;
+			State = 444;
 			Match(AS);
-			State = 437;
+			State = 445;
 			dataType();
-			State = 438;
+			State = 446;
 			Match(RPAREN);
 			}
 		}
@@ -3413,7 +3442,7 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 440;
+			State = 448;
 			_la = TokenStream.LA(1);
 			if ( !((((_la) & ~0x3f) == 0 && ((1L << _la) & 8936830510563328L) != 0)) ) {
 			ErrorHandler.RecoverInline(this);
@@ -3477,29 +3506,29 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 442;
+			State = 450;
 			Match(DATEPART);
-			State = 443;
+			State = 451;
 			Match(LPAREN);
-			State = 444;
+			State = 452;
 			datePartType();
-			State = 445;
+			State = 453;
 			_localctx.exprComma = Match(COMMA);
-			State = 446;
+			State = 454;
 			expr();
-			State = 449;
+			State = 457;
 			ErrorHandler.Sync(this);
 			_la = TokenStream.LA(1);
 			if (_la==COMMA) {
 				{
-				State = 447;
+				State = 455;
 				_localctx.tzComma = Match(COMMA);
-				State = 448;
+				State = 456;
 				Match(STRING_LITERAL);
 				}
 			}
 
-			State = 451;
+			State = 459;
 			Match(RPAREN);
 			}
 		}
@@ -3559,33 +3588,33 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 453;
+			State = 461;
 			Match(DATEDIFF);
-			State = 454;
-			Match(LPAREN);
-			State = 455;
-			datePartType();
-			State = 456;
-			_localctx.exprComma = Match(COMMA);
-			State = 457;
-			expr();
-			State = 458;
-			Match(COMMA);
-			State = 459;
-			expr();
 			State = 462;
+			Match(LPAREN);
+			State = 463;
+			datePartType();
+			State = 464;
+			_localctx.exprComma = Match(COMMA);
+			State = 465;
+			expr();
+			State = 466;
+			Match(COMMA);
+			State = 467;
+			expr();
+			State = 470;
 			ErrorHandler.Sync(this);
 			_la = TokenStream.LA(1);
 			if (_la==COMMA) {
 				{
-				State = 460;
+				State = 468;
 				_localctx.tzComma = Match(COMMA);
-				State = 461;
+				State = 469;
 				Match(STRING_LITERAL);
 				}
 			}
 
-			State = 464;
+			State = 472;
 			Match(RPAREN);
 			}
 		}
@@ -3638,7 +3667,7 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 466;
+			State = 474;
 			_localctx.op = TokenStream.LT(1);
 			_la = TokenStream.LA(1);
 			if ( !((((_la) & ~0x3f) == 0 && ((1L << _la) & -9007199254740992L) != 0)) ) {
@@ -3701,37 +3730,37 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 468;
+			State = 476;
 			_localctx.functionName = Match(IDENTIFIER);
-			State = 469;
+			State = 477;
 			Match(LPAREN);
-			State = 478;
+			State = 486;
 			ErrorHandler.Sync(this);
 			_la = TokenStream.LA(1);
-			if (((((_la - 25)) & ~0x3f) == 0 && ((1L << (_la - 25)) & 9153671795748889073L) != 0)) {
+			if (((((_la - 25)) & ~0x3f) == 0 && ((1L << (_la - 25)) & -141757835143814671L) != 0)) {
 				{
-				State = 470;
+				State = 478;
 				expr();
-				State = 475;
+				State = 483;
 				ErrorHandler.Sync(this);
 				_la = TokenStream.LA(1);
 				while (_la==COMMA) {
 					{
 					{
-					State = 471;
+					State = 479;
 					Match(COMMA);
-					State = 472;
+					State = 480;
 					expr();
 					}
 					}
-					State = 477;
+					State = 485;
 					ErrorHandler.Sync(this);
 					_la = TokenStream.LA(1);
 				}
 				}
 			}
 
-			State = 480;
+			State = 488;
 			Match(RPAREN);
 			}
 		}
@@ -3792,51 +3821,51 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 482;
+			State = 490;
 			Match(CASE);
-			State = 484;
+			State = 492;
 			ErrorHandler.Sync(this);
 			_la = TokenStream.LA(1);
-			if (((((_la - 25)) & ~0x3f) == 0 && ((1L << (_la - 25)) & 9153671795748889073L) != 0)) {
+			if (((((_la - 25)) & ~0x3f) == 0 && ((1L << (_la - 25)) & -141757835143814671L) != 0)) {
 				{
-				State = 483;
+				State = 491;
 				switchExpr();
 				}
 			}
 
-			State = 491;
+			State = 499;
 			ErrorHandler.Sync(this);
 			_la = TokenStream.LA(1);
 			do {
 				{
 				{
-				State = 486;
+				State = 494;
 				Match(WHEN);
-				State = 487;
+				State = 495;
 				expr();
-				State = 488;
+				State = 496;
 				Match(THEN);
-				State = 489;
+				State = 497;
 				expr();
 				}
 				}
-				State = 493;
+				State = 501;
 				ErrorHandler.Sync(this);
 				_la = TokenStream.LA(1);
 			} while ( _la==WHEN );
-			State = 497;
+			State = 505;
 			ErrorHandler.Sync(this);
 			_la = TokenStream.LA(1);
 			if (_la==ELSE) {
 				{
-				State = 495;
+				State = 503;
 				Match(ELSE);
-				State = 496;
+				State = 504;
 				expr();
 				}
 			}
 
-			State = 499;
+			State = 507;
 			Match(END);
 			}
 		}
@@ -3879,7 +3908,7 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 501;
+			State = 509;
 			expr();
 			}
 		}
@@ -3932,36 +3961,36 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 505;
+			State = 513;
 			ErrorHandler.Sync(this);
 			switch (TokenStream.LA(1)) {
 			case IDENTIFIER:
 			case QUOTED_IDENTIFIER:
 				{
-				State = 503;
+				State = 511;
 				pathIdentifierPart();
 				}
 				break;
 			case DOUBLE_QUOTE:
 				{
-				State = 504;
+				State = 512;
 				quotedPathContinuation();
 				}
 				break;
 			default:
 				throw new NoViableAltException(this);
 			}
-			State = 510;
+			State = 518;
 			ErrorHandler.Sync(this);
 			_la = TokenStream.LA(1);
 			while (_la==DOT || _la==SLASH) {
 				{
 				{
-				State = 507;
+				State = 515;
 				pathIdentifierContinuation();
 				}
 				}
-				State = 512;
+				State = 520;
 				ErrorHandler.Sync(this);
 				_la = TokenStream.LA(1);
 			}
@@ -4013,7 +4042,7 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 513;
+			State = 521;
 			_la = TokenStream.LA(1);
 			if ( !(_la==DOT || _la==SLASH) ) {
 			ErrorHandler.RecoverInline(this);
@@ -4022,24 +4051,24 @@ public partial class OQLGrammarParser : Parser {
 				ErrorHandler.ReportMatch(this);
 			    Consume();
 			}
-			State = 517;
+			State = 525;
 			ErrorHandler.Sync(this);
-			switch ( Interpreter.AdaptivePredict(TokenStream,56,Context) ) {
+			switch ( Interpreter.AdaptivePredict(TokenStream,58,Context) ) {
 			case 1:
 				{
-				State = 514;
+				State = 522;
 				pathIdentifierPart();
 				}
 				break;
 			case 2:
 				{
-				State = 515;
+				State = 523;
 				quotedPathContinuation();
 				}
 				break;
 			case 3:
 				{
-				State = 516;
+				State = 524;
 				Match(ASTERISK);
 				}
 				break;
@@ -4085,7 +4114,7 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 519;
+			State = 527;
 			_la = TokenStream.LA(1);
 			if ( !(_la==IDENTIFIER || _la==QUOTED_IDENTIFIER) ) {
 			ErrorHandler.RecoverInline(this);
@@ -4136,14 +4165,14 @@ public partial class OQLGrammarParser : Parser {
 		try {
 			EnterOuterAlt(_localctx, 1);
 			{
-			State = 521;
+			State = 529;
 			Match(DOUBLE_QUOTE);
-			State = 523;
+			State = 531;
 			ErrorHandler.Sync(this);
-			switch ( Interpreter.AdaptivePredict(TokenStream,57,Context) ) {
+			switch ( Interpreter.AdaptivePredict(TokenStream,59,Context) ) {
 			case 1:
 				{
-				State = 522;
+				State = 530;
 				pathIdentifierPart();
 				}
 				break;
@@ -4162,7 +4191,7 @@ public partial class OQLGrammarParser : Parser {
 	}
 
 	private static int[] _serializedATN = {
-		4,1,88,526,2,0,7,0,2,1,7,1,2,2,7,2,2,3,7,3,2,4,7,4,2,5,7,5,2,6,7,6,2,7,
+		4,1,89,534,2,0,7,0,2,1,7,1,2,2,7,2,2,3,7,3,2,4,7,4,2,5,7,5,2,6,7,6,2,7,
 		7,7,2,8,7,8,2,9,7,9,2,10,7,10,2,11,7,11,2,12,7,12,2,13,7,13,2,14,7,14,
 		2,15,7,15,2,16,7,16,2,17,7,17,2,18,7,18,2,19,7,19,2,20,7,20,2,21,7,21,
 		2,22,7,22,2,23,7,23,2,24,7,24,2,25,7,25,2,26,7,26,2,27,7,27,2,28,7,28,
@@ -4170,171 +4199,174 @@ public partial class OQLGrammarParser : Parser {
 		2,36,7,36,2,37,7,37,2,38,7,38,2,39,7,39,2,40,7,40,2,41,7,41,2,42,7,42,
 		2,43,7,43,2,44,7,44,2,45,7,45,2,46,7,46,2,47,7,47,2,48,7,48,2,49,7,49,
 		2,50,7,50,2,51,7,51,2,52,7,52,2,53,7,53,2,54,7,54,2,55,7,55,2,56,7,56,
-		2,57,7,57,2,58,7,58,2,59,7,59,1,0,1,0,1,0,1,1,1,1,1,1,1,1,5,1,128,8,1,
-		10,1,12,1,131,9,1,1,1,3,1,134,8,1,1,1,3,1,137,8,1,1,1,3,1,140,8,1,1,2,
-		1,2,1,3,1,3,3,3,146,8,3,1,4,1,4,1,4,1,5,1,5,3,5,153,8,5,1,5,3,5,156,8,
-		5,1,6,1,6,1,6,1,7,1,7,1,7,1,7,1,7,5,7,166,8,7,10,7,12,7,169,9,7,1,7,3,
-		7,172,8,7,1,8,1,8,1,8,1,9,1,9,3,9,179,8,9,1,9,1,9,1,9,1,9,5,9,185,8,9,
-		10,9,12,9,188,9,9,1,9,3,9,191,8,9,3,9,193,8,9,1,10,1,10,3,10,197,8,10,
-		1,10,3,10,200,8,10,1,11,1,11,1,12,1,12,1,12,5,12,207,8,12,10,12,12,12,
-		210,9,12,1,13,1,13,3,13,214,8,13,1,13,3,13,217,8,13,1,13,3,13,220,8,13,
-		1,14,1,14,1,14,1,14,1,15,1,15,1,15,1,15,1,15,3,15,231,8,15,3,15,233,8,
-		15,1,16,1,16,1,16,1,17,1,17,1,17,3,17,241,8,17,1,17,1,17,3,17,245,8,17,
-		1,17,1,17,3,17,249,8,17,3,17,251,8,17,1,17,1,17,1,18,1,18,1,18,1,18,1,
-		18,5,18,260,8,18,10,18,12,18,263,9,18,1,19,1,19,3,19,267,8,19,1,20,1,20,
-		1,20,1,21,1,21,1,21,1,22,1,22,1,22,5,22,278,8,22,10,22,12,22,281,9,22,
-		1,23,1,23,1,23,5,23,286,8,23,10,23,12,23,289,9,23,1,24,3,24,292,8,24,1,
-		24,1,24,1,25,1,25,1,25,1,25,1,25,3,25,301,8,25,3,25,303,8,25,1,26,3,26,
-		306,8,26,1,26,1,26,1,26,1,27,1,27,1,27,5,27,314,8,27,10,27,12,27,317,9,
-		27,1,28,3,28,320,8,28,1,28,1,28,1,28,1,28,1,28,1,28,5,28,328,8,28,10,28,
-		12,28,331,9,28,1,28,1,28,1,28,3,28,336,8,28,1,29,1,29,3,29,340,8,29,1,
-		29,1,29,1,30,1,30,1,30,1,31,1,31,1,31,1,31,3,31,351,8,31,1,32,1,32,1,33,
-		1,33,1,34,1,34,1,34,1,34,5,34,361,8,34,10,34,12,34,364,9,34,1,35,1,35,
-		1,36,1,36,1,36,1,36,5,36,372,8,36,10,36,12,36,375,9,36,1,37,1,37,1,38,
-		1,38,1,38,5,38,382,8,38,10,38,12,38,385,9,38,1,39,3,39,388,8,39,1,39,1,
-		39,1,40,1,40,1,40,1,40,1,40,1,40,1,40,1,40,1,40,1,40,3,40,402,8,40,1,41,
-		1,41,1,41,3,41,407,8,41,1,42,1,42,1,43,1,43,1,44,1,44,1,45,1,45,1,45,1,
-		45,1,45,1,45,1,45,1,45,1,45,3,45,424,8,45,1,46,1,46,1,47,1,47,1,47,1,47,
-		3,47,432,8,47,1,48,1,48,1,48,1,48,1,48,1,48,1,48,1,49,1,49,1,50,1,50,1,
-		50,1,50,1,50,1,50,1,50,3,50,450,8,50,1,50,1,50,1,51,1,51,1,51,1,51,1,51,
-		1,51,1,51,1,51,1,51,3,51,463,8,51,1,51,1,51,1,52,1,52,1,53,1,53,1,53,1,
-		53,1,53,5,53,474,8,53,10,53,12,53,477,9,53,3,53,479,8,53,1,53,1,53,1,54,
-		1,54,3,54,485,8,54,1,54,1,54,1,54,1,54,1,54,4,54,492,8,54,11,54,12,54,
-		493,1,54,1,54,3,54,498,8,54,1,54,1,54,1,55,1,55,1,56,1,56,3,56,506,8,56,
-		1,56,5,56,509,8,56,10,56,12,56,512,9,56,1,57,1,57,1,57,1,57,3,57,518,8,
-		57,1,58,1,58,1,59,1,59,3,59,524,8,59,1,59,0,0,60,0,2,4,6,8,10,12,14,16,
-		18,20,22,24,26,28,30,32,34,36,38,40,42,44,46,48,50,52,54,56,58,60,62,64,
-		66,68,70,72,74,76,78,80,82,84,86,88,90,92,94,96,98,100,102,104,106,108,
-		110,112,114,116,118,0,11,1,0,10,11,1,0,64,69,1,0,70,71,1,0,72,74,2,0,30,
-		30,81,83,1,0,31,32,1,0,38,42,1,0,46,52,1,0,53,63,1,0,79,80,1,0,85,86,539,
-		0,120,1,0,0,0,2,123,1,0,0,0,4,141,1,0,0,0,6,143,1,0,0,0,8,147,1,0,0,0,
-		10,150,1,0,0,0,12,157,1,0,0,0,14,160,1,0,0,0,16,173,1,0,0,0,18,176,1,0,
-		0,0,20,194,1,0,0,0,22,201,1,0,0,0,24,203,1,0,0,0,26,213,1,0,0,0,28,221,
-		1,0,0,0,30,232,1,0,0,0,32,234,1,0,0,0,34,250,1,0,0,0,36,254,1,0,0,0,38,
-		264,1,0,0,0,40,268,1,0,0,0,42,271,1,0,0,0,44,274,1,0,0,0,46,282,1,0,0,
-		0,48,291,1,0,0,0,50,302,1,0,0,0,52,305,1,0,0,0,54,310,1,0,0,0,56,319,1,
-		0,0,0,58,337,1,0,0,0,60,343,1,0,0,0,62,346,1,0,0,0,64,352,1,0,0,0,66,354,
-		1,0,0,0,68,356,1,0,0,0,70,365,1,0,0,0,72,367,1,0,0,0,74,376,1,0,0,0,76,
-		378,1,0,0,0,78,387,1,0,0,0,80,401,1,0,0,0,82,406,1,0,0,0,84,408,1,0,0,
-		0,86,410,1,0,0,0,88,412,1,0,0,0,90,423,1,0,0,0,92,425,1,0,0,0,94,431,1,
-		0,0,0,96,433,1,0,0,0,98,440,1,0,0,0,100,442,1,0,0,0,102,453,1,0,0,0,104,
-		466,1,0,0,0,106,468,1,0,0,0,108,482,1,0,0,0,110,501,1,0,0,0,112,505,1,
-		0,0,0,114,513,1,0,0,0,116,519,1,0,0,0,118,521,1,0,0,0,120,121,3,2,1,0,
-		121,122,5,0,0,1,122,1,1,0,0,0,123,129,3,4,2,0,124,125,3,6,3,0,125,126,
-		3,8,4,0,126,128,1,0,0,0,127,124,1,0,0,0,128,131,1,0,0,0,129,127,1,0,0,
-		0,129,130,1,0,0,0,130,133,1,0,0,0,131,129,1,0,0,0,132,134,3,36,18,0,133,
-		132,1,0,0,0,133,134,1,0,0,0,134,136,1,0,0,0,135,137,3,40,20,0,136,135,
-		1,0,0,0,136,137,1,0,0,0,137,139,1,0,0,0,138,140,3,42,21,0,139,138,1,0,
-		0,0,139,140,1,0,0,0,140,3,1,0,0,0,141,142,3,8,4,0,142,5,1,0,0,0,143,145,
-		5,14,0,0,144,146,5,15,0,0,145,144,1,0,0,0,145,146,1,0,0,0,146,7,1,0,0,
-		0,147,148,3,18,9,0,148,149,3,10,5,0,149,9,1,0,0,0,150,152,3,24,12,0,151,
-		153,3,12,6,0,152,151,1,0,0,0,152,153,1,0,0,0,153,155,1,0,0,0,154,156,3,
-		14,7,0,155,154,1,0,0,0,155,156,1,0,0,0,156,11,1,0,0,0,157,158,5,5,0,0,
-		158,159,3,44,22,0,159,13,1,0,0,0,160,161,5,6,0,0,161,162,5,7,0,0,162,167,
-		3,44,22,0,163,164,5,78,0,0,164,166,3,44,22,0,165,163,1,0,0,0,166,169,1,
-		0,0,0,167,165,1,0,0,0,167,168,1,0,0,0,168,171,1,0,0,0,169,167,1,0,0,0,
-		170,172,3,16,8,0,171,170,1,0,0,0,171,172,1,0,0,0,172,15,1,0,0,0,173,174,
-		5,8,0,0,174,175,3,44,22,0,175,17,1,0,0,0,176,178,5,1,0,0,177,179,5,2,0,
-		0,178,177,1,0,0,0,178,179,1,0,0,0,179,192,1,0,0,0,180,193,5,72,0,0,181,
-		186,3,20,10,0,182,183,5,78,0,0,183,185,3,20,10,0,184,182,1,0,0,0,185,188,
-		1,0,0,0,186,184,1,0,0,0,186,187,1,0,0,0,187,190,1,0,0,0,188,186,1,0,0,
-		0,189,191,5,78,0,0,190,189,1,0,0,0,190,191,1,0,0,0,191,193,1,0,0,0,192,
-		180,1,0,0,0,192,181,1,0,0,0,193,19,1,0,0,0,194,199,3,44,22,0,195,197,5,
-		4,0,0,196,195,1,0,0,0,196,197,1,0,0,0,197,198,1,0,0,0,198,200,3,22,11,
-		0,199,196,1,0,0,0,199,200,1,0,0,0,200,21,1,0,0,0,201,202,5,85,0,0,202,
-		23,1,0,0,0,203,204,5,3,0,0,204,208,3,26,13,0,205,207,3,30,15,0,206,205,
-		1,0,0,0,207,210,1,0,0,0,208,206,1,0,0,0,208,209,1,0,0,0,209,25,1,0,0,0,
-		210,208,1,0,0,0,211,214,3,112,56,0,212,214,3,28,14,0,213,211,1,0,0,0,213,
-		212,1,0,0,0,214,219,1,0,0,0,215,217,5,4,0,0,216,215,1,0,0,0,216,217,1,
-		0,0,0,217,218,1,0,0,0,218,220,3,22,11,0,219,216,1,0,0,0,219,220,1,0,0,
-		0,220,27,1,0,0,0,221,222,5,76,0,0,222,223,3,2,1,0,223,224,5,77,0,0,224,
-		29,1,0,0,0,225,226,5,78,0,0,226,233,3,26,13,0,227,228,3,34,17,0,228,230,
-		3,26,13,0,229,231,3,32,16,0,230,229,1,0,0,0,230,231,1,0,0,0,231,233,1,
-		0,0,0,232,225,1,0,0,0,232,227,1,0,0,0,233,31,1,0,0,0,234,235,5,22,0,0,
-		235,236,3,44,22,0,236,33,1,0,0,0,237,251,5,17,0,0,238,240,5,18,0,0,239,
-		241,5,21,0,0,240,239,1,0,0,0,240,241,1,0,0,0,241,251,1,0,0,0,242,244,5,
-		19,0,0,243,245,5,21,0,0,244,243,1,0,0,0,244,245,1,0,0,0,245,251,1,0,0,
-		0,246,248,5,20,0,0,247,249,5,21,0,0,248,247,1,0,0,0,248,249,1,0,0,0,249,
-		251,1,0,0,0,250,237,1,0,0,0,250,238,1,0,0,0,250,242,1,0,0,0,250,246,1,
-		0,0,0,250,251,1,0,0,0,251,252,1,0,0,0,252,253,5,16,0,0,253,35,1,0,0,0,
-		254,255,5,9,0,0,255,256,5,7,0,0,256,261,3,38,19,0,257,258,5,78,0,0,258,
-		260,3,38,19,0,259,257,1,0,0,0,260,263,1,0,0,0,261,259,1,0,0,0,261,262,
-		1,0,0,0,262,37,1,0,0,0,263,261,1,0,0,0,264,266,3,112,56,0,265,267,7,0,
-		0,0,266,265,1,0,0,0,266,267,1,0,0,0,267,39,1,0,0,0,268,269,5,12,0,0,269,
-		270,5,81,0,0,270,41,1,0,0,0,271,272,5,13,0,0,272,273,5,81,0,0,273,43,1,
-		0,0,0,274,279,3,46,23,0,275,276,5,24,0,0,276,278,3,46,23,0,277,275,1,0,
-		0,0,278,281,1,0,0,0,279,277,1,0,0,0,279,280,1,0,0,0,280,45,1,0,0,0,281,
-		279,1,0,0,0,282,287,3,48,24,0,283,284,5,23,0,0,284,286,3,48,24,0,285,283,
-		1,0,0,0,286,289,1,0,0,0,287,285,1,0,0,0,287,288,1,0,0,0,288,47,1,0,0,0,
-		289,287,1,0,0,0,290,292,5,25,0,0,291,290,1,0,0,0,291,292,1,0,0,0,292,293,
-		1,0,0,0,293,294,3,50,25,0,294,49,1,0,0,0,295,303,3,60,30,0,296,300,3,62,
-		31,0,297,301,3,52,26,0,298,301,3,56,28,0,299,301,3,58,29,0,300,297,1,0,
-		0,0,300,298,1,0,0,0,300,299,1,0,0,0,300,301,1,0,0,0,301,303,1,0,0,0,302,
-		295,1,0,0,0,302,296,1,0,0,0,303,51,1,0,0,0,304,306,5,25,0,0,305,304,1,
-		0,0,0,305,306,1,0,0,0,306,307,1,0,0,0,307,308,5,26,0,0,308,309,3,54,27,
-		0,309,53,1,0,0,0,310,315,3,82,41,0,311,312,5,70,0,0,312,314,3,82,41,0,
-		313,311,1,0,0,0,314,317,1,0,0,0,315,313,1,0,0,0,315,316,1,0,0,0,316,55,
-		1,0,0,0,317,315,1,0,0,0,318,320,5,25,0,0,319,318,1,0,0,0,319,320,1,0,0,
-		0,320,321,1,0,0,0,321,335,5,27,0,0,322,336,3,28,14,0,323,324,5,76,0,0,
-		324,329,3,44,22,0,325,326,5,78,0,0,326,328,3,44,22,0,327,325,1,0,0,0,328,
-		331,1,0,0,0,329,327,1,0,0,0,329,330,1,0,0,0,330,332,1,0,0,0,331,329,1,
-		0,0,0,332,333,5,77,0,0,333,336,1,0,0,0,334,336,3,86,43,0,335,322,1,0,0,
-		0,335,323,1,0,0,0,335,334,1,0,0,0,336,57,1,0,0,0,337,339,5,28,0,0,338,
-		340,5,25,0,0,339,338,1,0,0,0,339,340,1,0,0,0,340,341,1,0,0,0,341,342,5,
-		30,0,0,342,59,1,0,0,0,343,344,5,29,0,0,344,345,3,28,14,0,345,61,1,0,0,
-		0,346,350,3,64,32,0,347,348,3,66,33,0,348,349,3,68,34,0,349,351,1,0,0,
-		0,350,347,1,0,0,0,350,351,1,0,0,0,351,63,1,0,0,0,352,353,3,68,34,0,353,
-		65,1,0,0,0,354,355,7,1,0,0,355,67,1,0,0,0,356,362,3,72,36,0,357,358,3,
-		70,35,0,358,359,3,72,36,0,359,361,1,0,0,0,360,357,1,0,0,0,361,364,1,0,
-		0,0,362,360,1,0,0,0,362,363,1,0,0,0,363,69,1,0,0,0,364,362,1,0,0,0,365,
-		366,7,2,0,0,366,71,1,0,0,0,367,373,3,76,38,0,368,369,3,74,37,0,369,370,
-		3,76,38,0,370,372,1,0,0,0,371,368,1,0,0,0,372,375,1,0,0,0,373,371,1,0,
-		0,0,373,374,1,0,0,0,374,73,1,0,0,0,375,373,1,0,0,0,376,377,7,3,0,0,377,
-		75,1,0,0,0,378,383,3,78,39,0,379,380,5,75,0,0,380,382,3,78,39,0,381,379,
-		1,0,0,0,382,385,1,0,0,0,383,381,1,0,0,0,383,384,1,0,0,0,384,77,1,0,0,0,
-		385,383,1,0,0,0,386,388,7,2,0,0,387,386,1,0,0,0,387,388,1,0,0,0,388,389,
-		1,0,0,0,389,390,3,80,40,0,390,79,1,0,0,0,391,402,3,82,41,0,392,402,3,90,
-		45,0,393,402,3,94,47,0,394,402,3,108,54,0,395,402,3,28,14,0,396,397,5,
-		76,0,0,397,398,3,44,22,0,398,399,5,77,0,0,399,402,1,0,0,0,400,402,3,112,
-		56,0,401,391,1,0,0,0,401,392,1,0,0,0,401,393,1,0,0,0,401,394,1,0,0,0,401,
-		395,1,0,0,0,401,396,1,0,0,0,401,400,1,0,0,0,402,81,1,0,0,0,403,407,3,84,
-		42,0,404,407,3,86,43,0,405,407,3,88,44,0,406,403,1,0,0,0,406,404,1,0,0,
-		0,406,405,1,0,0,0,407,83,1,0,0,0,408,409,7,4,0,0,409,85,1,0,0,0,410,411,
-		5,84,0,0,411,87,1,0,0,0,412,413,7,5,0,0,413,89,1,0,0,0,414,415,5,39,0,
-		0,415,416,5,76,0,0,416,417,5,72,0,0,417,424,5,77,0,0,418,419,3,92,46,0,
-		419,420,5,76,0,0,420,421,3,44,22,0,421,422,5,77,0,0,422,424,1,0,0,0,423,
-		414,1,0,0,0,423,418,1,0,0,0,424,91,1,0,0,0,425,426,7,6,0,0,426,93,1,0,
-		0,0,427,432,3,96,48,0,428,432,3,100,50,0,429,432,3,102,51,0,430,432,3,
-		106,53,0,431,427,1,0,0,0,431,428,1,0,0,0,431,429,1,0,0,0,431,430,1,0,0,
-		0,432,95,1,0,0,0,433,434,5,43,0,0,434,435,5,76,0,0,435,436,3,44,22,0,436,
-		437,5,4,0,0,437,438,3,98,49,0,438,439,5,77,0,0,439,97,1,0,0,0,440,441,
-		7,7,0,0,441,99,1,0,0,0,442,443,5,45,0,0,443,444,5,76,0,0,444,445,3,104,
-		52,0,445,446,5,78,0,0,446,449,3,44,22,0,447,448,5,78,0,0,448,450,5,83,
-		0,0,449,447,1,0,0,0,449,450,1,0,0,0,450,451,1,0,0,0,451,452,5,77,0,0,452,
-		101,1,0,0,0,453,454,5,44,0,0,454,455,5,76,0,0,455,456,3,104,52,0,456,457,
-		5,78,0,0,457,458,3,44,22,0,458,459,5,78,0,0,459,462,3,44,22,0,460,461,
-		5,78,0,0,461,463,5,83,0,0,462,460,1,0,0,0,462,463,1,0,0,0,463,464,1,0,
-		0,0,464,465,5,77,0,0,465,103,1,0,0,0,466,467,7,8,0,0,467,105,1,0,0,0,468,
-		469,5,85,0,0,469,478,5,76,0,0,470,475,3,44,22,0,471,472,5,78,0,0,472,474,
-		3,44,22,0,473,471,1,0,0,0,474,477,1,0,0,0,475,473,1,0,0,0,475,476,1,0,
-		0,0,476,479,1,0,0,0,477,475,1,0,0,0,478,470,1,0,0,0,478,479,1,0,0,0,479,
-		480,1,0,0,0,480,481,5,77,0,0,481,107,1,0,0,0,482,484,5,33,0,0,483,485,
-		3,110,55,0,484,483,1,0,0,0,484,485,1,0,0,0,485,491,1,0,0,0,486,487,5,34,
-		0,0,487,488,3,44,22,0,488,489,5,35,0,0,489,490,3,44,22,0,490,492,1,0,0,
-		0,491,486,1,0,0,0,492,493,1,0,0,0,493,491,1,0,0,0,493,494,1,0,0,0,494,
-		497,1,0,0,0,495,496,5,36,0,0,496,498,3,44,22,0,497,495,1,0,0,0,497,498,
-		1,0,0,0,498,499,1,0,0,0,499,500,5,37,0,0,500,109,1,0,0,0,501,502,3,44,
-		22,0,502,111,1,0,0,0,503,506,3,116,58,0,504,506,3,118,59,0,505,503,1,0,
-		0,0,505,504,1,0,0,0,506,510,1,0,0,0,507,509,3,114,57,0,508,507,1,0,0,0,
-		509,512,1,0,0,0,510,508,1,0,0,0,510,511,1,0,0,0,511,113,1,0,0,0,512,510,
-		1,0,0,0,513,517,7,9,0,0,514,518,3,116,58,0,515,518,3,118,59,0,516,518,
-		5,72,0,0,517,514,1,0,0,0,517,515,1,0,0,0,517,516,1,0,0,0,517,518,1,0,0,
-		0,518,115,1,0,0,0,519,520,7,10,0,0,520,117,1,0,0,0,521,523,5,87,0,0,522,
-		524,3,116,58,0,523,522,1,0,0,0,523,524,1,0,0,0,524,119,1,0,0,0,58,129,
-		133,136,139,145,152,155,167,171,178,186,190,192,196,199,208,213,216,219,
-		230,232,240,244,248,250,261,266,279,287,291,300,302,305,315,319,329,335,
-		339,350,362,373,383,387,401,406,423,431,449,462,475,478,484,493,497,505,
-		510,517,523
+		2,57,7,57,2,58,7,58,2,59,7,59,1,0,1,0,3,0,123,8,0,1,0,1,0,1,1,1,1,1,1,
+		1,1,5,1,131,8,1,10,1,12,1,134,9,1,1,1,3,1,137,8,1,1,1,3,1,140,8,1,1,1,
+		3,1,143,8,1,1,2,1,2,1,3,1,3,3,3,149,8,3,1,4,1,4,1,4,1,4,1,4,1,4,3,4,157,
+		8,4,1,5,1,5,3,5,161,8,5,1,5,3,5,164,8,5,1,6,1,6,1,6,1,7,1,7,1,7,1,7,1,
+		7,5,7,174,8,7,10,7,12,7,177,9,7,1,7,3,7,180,8,7,1,8,1,8,1,8,1,9,1,9,3,
+		9,187,8,9,1,9,1,9,1,9,1,9,5,9,193,8,9,10,9,12,9,196,9,9,1,9,3,9,199,8,
+		9,3,9,201,8,9,1,10,1,10,3,10,205,8,10,1,10,3,10,208,8,10,1,11,1,11,1,12,
+		1,12,1,12,5,12,215,8,12,10,12,12,12,218,9,12,1,13,1,13,3,13,222,8,13,1,
+		13,3,13,225,8,13,1,13,3,13,228,8,13,1,14,1,14,1,14,1,14,1,15,1,15,1,15,
+		1,15,1,15,3,15,239,8,15,3,15,241,8,15,1,16,1,16,1,16,1,17,1,17,1,17,3,
+		17,249,8,17,1,17,1,17,3,17,253,8,17,1,17,1,17,3,17,257,8,17,3,17,259,8,
+		17,1,17,1,17,1,18,1,18,1,18,1,18,1,18,5,18,268,8,18,10,18,12,18,271,9,
+		18,1,19,1,19,3,19,275,8,19,1,20,1,20,1,20,1,21,1,21,1,21,1,22,1,22,1,22,
+		5,22,286,8,22,10,22,12,22,289,9,22,1,23,1,23,1,23,5,23,294,8,23,10,23,
+		12,23,297,9,23,1,24,3,24,300,8,24,1,24,1,24,1,25,1,25,1,25,1,25,1,25,3,
+		25,309,8,25,3,25,311,8,25,1,26,3,26,314,8,26,1,26,1,26,1,26,1,27,1,27,
+		1,27,5,27,322,8,27,10,27,12,27,325,9,27,1,28,3,28,328,8,28,1,28,1,28,1,
+		28,1,28,1,28,1,28,5,28,336,8,28,10,28,12,28,339,9,28,1,28,1,28,1,28,3,
+		28,344,8,28,1,29,1,29,3,29,348,8,29,1,29,1,29,1,30,1,30,1,30,1,31,1,31,
+		1,31,1,31,3,31,359,8,31,1,32,1,32,1,33,1,33,1,34,1,34,1,34,1,34,5,34,369,
+		8,34,10,34,12,34,372,9,34,1,35,1,35,1,36,1,36,1,36,1,36,5,36,380,8,36,
+		10,36,12,36,383,9,36,1,37,1,37,1,38,1,38,1,38,5,38,390,8,38,10,38,12,38,
+		393,9,38,1,39,3,39,396,8,39,1,39,1,39,1,40,1,40,1,40,1,40,1,40,1,40,1,
+		40,1,40,1,40,1,40,3,40,410,8,40,1,41,1,41,1,41,3,41,415,8,41,1,42,1,42,
+		1,43,1,43,1,44,1,44,1,45,1,45,1,45,1,45,1,45,1,45,1,45,1,45,1,45,3,45,
+		432,8,45,1,46,1,46,1,47,1,47,1,47,1,47,3,47,440,8,47,1,48,1,48,1,48,1,
+		48,1,48,1,48,1,48,1,49,1,49,1,50,1,50,1,50,1,50,1,50,1,50,1,50,3,50,458,
+		8,50,1,50,1,50,1,51,1,51,1,51,1,51,1,51,1,51,1,51,1,51,1,51,3,51,471,8,
+		51,1,51,1,51,1,52,1,52,1,53,1,53,1,53,1,53,1,53,5,53,482,8,53,10,53,12,
+		53,485,9,53,3,53,487,8,53,1,53,1,53,1,54,1,54,3,54,493,8,54,1,54,1,54,
+		1,54,1,54,1,54,4,54,500,8,54,11,54,12,54,501,1,54,1,54,3,54,506,8,54,1,
+		54,1,54,1,55,1,55,1,56,1,56,3,56,514,8,56,1,56,5,56,517,8,56,10,56,12,
+		56,520,9,56,1,57,1,57,1,57,1,57,3,57,526,8,57,1,58,1,58,1,59,1,59,3,59,
+		532,8,59,1,59,0,0,60,0,2,4,6,8,10,12,14,16,18,20,22,24,26,28,30,32,34,
+		36,38,40,42,44,46,48,50,52,54,56,58,60,62,64,66,68,70,72,74,76,78,80,82,
+		84,86,88,90,92,94,96,98,100,102,104,106,108,110,112,114,116,118,0,11,1,
+		0,10,11,1,0,64,69,1,0,70,71,1,0,72,74,2,0,30,30,82,84,1,0,31,32,1,0,38,
+		42,1,0,46,52,1,0,53,63,1,0,80,81,1,0,86,87,549,0,120,1,0,0,0,2,126,1,0,
+		0,0,4,144,1,0,0,0,6,146,1,0,0,0,8,156,1,0,0,0,10,158,1,0,0,0,12,165,1,
+		0,0,0,14,168,1,0,0,0,16,181,1,0,0,0,18,184,1,0,0,0,20,202,1,0,0,0,22,209,
+		1,0,0,0,24,211,1,0,0,0,26,221,1,0,0,0,28,229,1,0,0,0,30,240,1,0,0,0,32,
+		242,1,0,0,0,34,258,1,0,0,0,36,262,1,0,0,0,38,272,1,0,0,0,40,276,1,0,0,
+		0,42,279,1,0,0,0,44,282,1,0,0,0,46,290,1,0,0,0,48,299,1,0,0,0,50,310,1,
+		0,0,0,52,313,1,0,0,0,54,318,1,0,0,0,56,327,1,0,0,0,58,345,1,0,0,0,60,351,
+		1,0,0,0,62,354,1,0,0,0,64,360,1,0,0,0,66,362,1,0,0,0,68,364,1,0,0,0,70,
+		373,1,0,0,0,72,375,1,0,0,0,74,384,1,0,0,0,76,386,1,0,0,0,78,395,1,0,0,
+		0,80,409,1,0,0,0,82,414,1,0,0,0,84,416,1,0,0,0,86,418,1,0,0,0,88,420,1,
+		0,0,0,90,431,1,0,0,0,92,433,1,0,0,0,94,439,1,0,0,0,96,441,1,0,0,0,98,448,
+		1,0,0,0,100,450,1,0,0,0,102,461,1,0,0,0,104,474,1,0,0,0,106,476,1,0,0,
+		0,108,490,1,0,0,0,110,509,1,0,0,0,112,513,1,0,0,0,114,521,1,0,0,0,116,
+		527,1,0,0,0,118,529,1,0,0,0,120,122,3,2,1,0,121,123,5,79,0,0,122,121,1,
+		0,0,0,122,123,1,0,0,0,123,124,1,0,0,0,124,125,5,0,0,1,125,1,1,0,0,0,126,
+		132,3,4,2,0,127,128,3,6,3,0,128,129,3,8,4,0,129,131,1,0,0,0,130,127,1,
+		0,0,0,131,134,1,0,0,0,132,130,1,0,0,0,132,133,1,0,0,0,133,136,1,0,0,0,
+		134,132,1,0,0,0,135,137,3,36,18,0,136,135,1,0,0,0,136,137,1,0,0,0,137,
+		139,1,0,0,0,138,140,3,40,20,0,139,138,1,0,0,0,139,140,1,0,0,0,140,142,
+		1,0,0,0,141,143,3,42,21,0,142,141,1,0,0,0,142,143,1,0,0,0,143,3,1,0,0,
+		0,144,145,3,8,4,0,145,5,1,0,0,0,146,148,5,14,0,0,147,149,5,15,0,0,148,
+		147,1,0,0,0,148,149,1,0,0,0,149,7,1,0,0,0,150,151,3,18,9,0,151,152,3,10,
+		5,0,152,157,1,0,0,0,153,154,3,10,5,0,154,155,3,18,9,0,155,157,1,0,0,0,
+		156,150,1,0,0,0,156,153,1,0,0,0,157,9,1,0,0,0,158,160,3,24,12,0,159,161,
+		3,12,6,0,160,159,1,0,0,0,160,161,1,0,0,0,161,163,1,0,0,0,162,164,3,14,
+		7,0,163,162,1,0,0,0,163,164,1,0,0,0,164,11,1,0,0,0,165,166,5,5,0,0,166,
+		167,3,44,22,0,167,13,1,0,0,0,168,169,5,6,0,0,169,170,5,7,0,0,170,175,3,
+		44,22,0,171,172,5,78,0,0,172,174,3,44,22,0,173,171,1,0,0,0,174,177,1,0,
+		0,0,175,173,1,0,0,0,175,176,1,0,0,0,176,179,1,0,0,0,177,175,1,0,0,0,178,
+		180,3,16,8,0,179,178,1,0,0,0,179,180,1,0,0,0,180,15,1,0,0,0,181,182,5,
+		8,0,0,182,183,3,44,22,0,183,17,1,0,0,0,184,186,5,1,0,0,185,187,5,2,0,0,
+		186,185,1,0,0,0,186,187,1,0,0,0,187,200,1,0,0,0,188,201,5,72,0,0,189,194,
+		3,20,10,0,190,191,5,78,0,0,191,193,3,20,10,0,192,190,1,0,0,0,193,196,1,
+		0,0,0,194,192,1,0,0,0,194,195,1,0,0,0,195,198,1,0,0,0,196,194,1,0,0,0,
+		197,199,5,78,0,0,198,197,1,0,0,0,198,199,1,0,0,0,199,201,1,0,0,0,200,188,
+		1,0,0,0,200,189,1,0,0,0,201,19,1,0,0,0,202,207,3,44,22,0,203,205,5,4,0,
+		0,204,203,1,0,0,0,204,205,1,0,0,0,205,206,1,0,0,0,206,208,3,22,11,0,207,
+		204,1,0,0,0,207,208,1,0,0,0,208,21,1,0,0,0,209,210,5,86,0,0,210,23,1,0,
+		0,0,211,212,5,3,0,0,212,216,3,26,13,0,213,215,3,30,15,0,214,213,1,0,0,
+		0,215,218,1,0,0,0,216,214,1,0,0,0,216,217,1,0,0,0,217,25,1,0,0,0,218,216,
+		1,0,0,0,219,222,3,112,56,0,220,222,3,28,14,0,221,219,1,0,0,0,221,220,1,
+		0,0,0,222,227,1,0,0,0,223,225,5,4,0,0,224,223,1,0,0,0,224,225,1,0,0,0,
+		225,226,1,0,0,0,226,228,3,22,11,0,227,224,1,0,0,0,227,228,1,0,0,0,228,
+		27,1,0,0,0,229,230,5,76,0,0,230,231,3,2,1,0,231,232,5,77,0,0,232,29,1,
+		0,0,0,233,234,5,78,0,0,234,241,3,26,13,0,235,236,3,34,17,0,236,238,3,26,
+		13,0,237,239,3,32,16,0,238,237,1,0,0,0,238,239,1,0,0,0,239,241,1,0,0,0,
+		240,233,1,0,0,0,240,235,1,0,0,0,241,31,1,0,0,0,242,243,5,22,0,0,243,244,
+		3,44,22,0,244,33,1,0,0,0,245,259,5,17,0,0,246,248,5,18,0,0,247,249,5,21,
+		0,0,248,247,1,0,0,0,248,249,1,0,0,0,249,259,1,0,0,0,250,252,5,19,0,0,251,
+		253,5,21,0,0,252,251,1,0,0,0,252,253,1,0,0,0,253,259,1,0,0,0,254,256,5,
+		20,0,0,255,257,5,21,0,0,256,255,1,0,0,0,256,257,1,0,0,0,257,259,1,0,0,
+		0,258,245,1,0,0,0,258,246,1,0,0,0,258,250,1,0,0,0,258,254,1,0,0,0,258,
+		259,1,0,0,0,259,260,1,0,0,0,260,261,5,16,0,0,261,35,1,0,0,0,262,263,5,
+		9,0,0,263,264,5,7,0,0,264,269,3,38,19,0,265,266,5,78,0,0,266,268,3,38,
+		19,0,267,265,1,0,0,0,268,271,1,0,0,0,269,267,1,0,0,0,269,270,1,0,0,0,270,
+		37,1,0,0,0,271,269,1,0,0,0,272,274,3,112,56,0,273,275,7,0,0,0,274,273,
+		1,0,0,0,274,275,1,0,0,0,275,39,1,0,0,0,276,277,5,12,0,0,277,278,5,82,0,
+		0,278,41,1,0,0,0,279,280,5,13,0,0,280,281,5,82,0,0,281,43,1,0,0,0,282,
+		287,3,46,23,0,283,284,5,24,0,0,284,286,3,46,23,0,285,283,1,0,0,0,286,289,
+		1,0,0,0,287,285,1,0,0,0,287,288,1,0,0,0,288,45,1,0,0,0,289,287,1,0,0,0,
+		290,295,3,48,24,0,291,292,5,23,0,0,292,294,3,48,24,0,293,291,1,0,0,0,294,
+		297,1,0,0,0,295,293,1,0,0,0,295,296,1,0,0,0,296,47,1,0,0,0,297,295,1,0,
+		0,0,298,300,5,25,0,0,299,298,1,0,0,0,299,300,1,0,0,0,300,301,1,0,0,0,301,
+		302,3,50,25,0,302,49,1,0,0,0,303,311,3,60,30,0,304,308,3,62,31,0,305,309,
+		3,52,26,0,306,309,3,56,28,0,307,309,3,58,29,0,308,305,1,0,0,0,308,306,
+		1,0,0,0,308,307,1,0,0,0,308,309,1,0,0,0,309,311,1,0,0,0,310,303,1,0,0,
+		0,310,304,1,0,0,0,311,51,1,0,0,0,312,314,5,25,0,0,313,312,1,0,0,0,313,
+		314,1,0,0,0,314,315,1,0,0,0,315,316,5,26,0,0,316,317,3,54,27,0,317,53,
+		1,0,0,0,318,323,3,82,41,0,319,320,5,70,0,0,320,322,3,82,41,0,321,319,1,
+		0,0,0,322,325,1,0,0,0,323,321,1,0,0,0,323,324,1,0,0,0,324,55,1,0,0,0,325,
+		323,1,0,0,0,326,328,5,25,0,0,327,326,1,0,0,0,327,328,1,0,0,0,328,329,1,
+		0,0,0,329,343,5,27,0,0,330,344,3,28,14,0,331,332,5,76,0,0,332,337,3,82,
+		41,0,333,334,5,78,0,0,334,336,3,82,41,0,335,333,1,0,0,0,336,339,1,0,0,
+		0,337,335,1,0,0,0,337,338,1,0,0,0,338,340,1,0,0,0,339,337,1,0,0,0,340,
+		341,5,77,0,0,341,344,1,0,0,0,342,344,3,86,43,0,343,330,1,0,0,0,343,331,
+		1,0,0,0,343,342,1,0,0,0,344,57,1,0,0,0,345,347,5,28,0,0,346,348,5,25,0,
+		0,347,346,1,0,0,0,347,348,1,0,0,0,348,349,1,0,0,0,349,350,5,30,0,0,350,
+		59,1,0,0,0,351,352,5,29,0,0,352,353,3,28,14,0,353,61,1,0,0,0,354,358,3,
+		64,32,0,355,356,3,66,33,0,356,357,3,68,34,0,357,359,1,0,0,0,358,355,1,
+		0,0,0,358,359,1,0,0,0,359,63,1,0,0,0,360,361,3,68,34,0,361,65,1,0,0,0,
+		362,363,7,1,0,0,363,67,1,0,0,0,364,370,3,72,36,0,365,366,3,70,35,0,366,
+		367,3,72,36,0,367,369,1,0,0,0,368,365,1,0,0,0,369,372,1,0,0,0,370,368,
+		1,0,0,0,370,371,1,0,0,0,371,69,1,0,0,0,372,370,1,0,0,0,373,374,7,2,0,0,
+		374,71,1,0,0,0,375,381,3,76,38,0,376,377,3,74,37,0,377,378,3,76,38,0,378,
+		380,1,0,0,0,379,376,1,0,0,0,380,383,1,0,0,0,381,379,1,0,0,0,381,382,1,
+		0,0,0,382,73,1,0,0,0,383,381,1,0,0,0,384,385,7,3,0,0,385,75,1,0,0,0,386,
+		391,3,78,39,0,387,388,5,75,0,0,388,390,3,78,39,0,389,387,1,0,0,0,390,393,
+		1,0,0,0,391,389,1,0,0,0,391,392,1,0,0,0,392,77,1,0,0,0,393,391,1,0,0,0,
+		394,396,7,2,0,0,395,394,1,0,0,0,395,396,1,0,0,0,396,397,1,0,0,0,397,398,
+		3,80,40,0,398,79,1,0,0,0,399,410,3,82,41,0,400,410,3,90,45,0,401,410,3,
+		94,47,0,402,410,3,108,54,0,403,410,3,28,14,0,404,405,5,76,0,0,405,406,
+		3,44,22,0,406,407,5,77,0,0,407,410,1,0,0,0,408,410,3,112,56,0,409,399,
+		1,0,0,0,409,400,1,0,0,0,409,401,1,0,0,0,409,402,1,0,0,0,409,403,1,0,0,
+		0,409,404,1,0,0,0,409,408,1,0,0,0,410,81,1,0,0,0,411,415,3,84,42,0,412,
+		415,3,86,43,0,413,415,3,88,44,0,414,411,1,0,0,0,414,412,1,0,0,0,414,413,
+		1,0,0,0,415,83,1,0,0,0,416,417,7,4,0,0,417,85,1,0,0,0,418,419,5,85,0,0,
+		419,87,1,0,0,0,420,421,7,5,0,0,421,89,1,0,0,0,422,423,5,39,0,0,423,424,
+		5,76,0,0,424,425,5,72,0,0,425,432,5,77,0,0,426,427,3,92,46,0,427,428,5,
+		76,0,0,428,429,3,44,22,0,429,430,5,77,0,0,430,432,1,0,0,0,431,422,1,0,
+		0,0,431,426,1,0,0,0,432,91,1,0,0,0,433,434,7,6,0,0,434,93,1,0,0,0,435,
+		440,3,96,48,0,436,440,3,100,50,0,437,440,3,102,51,0,438,440,3,106,53,0,
+		439,435,1,0,0,0,439,436,1,0,0,0,439,437,1,0,0,0,439,438,1,0,0,0,440,95,
+		1,0,0,0,441,442,5,43,0,0,442,443,5,76,0,0,443,444,3,44,22,0,444,445,5,
+		4,0,0,445,446,3,98,49,0,446,447,5,77,0,0,447,97,1,0,0,0,448,449,7,7,0,
+		0,449,99,1,0,0,0,450,451,5,45,0,0,451,452,5,76,0,0,452,453,3,104,52,0,
+		453,454,5,78,0,0,454,457,3,44,22,0,455,456,5,78,0,0,456,458,5,84,0,0,457,
+		455,1,0,0,0,457,458,1,0,0,0,458,459,1,0,0,0,459,460,5,77,0,0,460,101,1,
+		0,0,0,461,462,5,44,0,0,462,463,5,76,0,0,463,464,3,104,52,0,464,465,5,78,
+		0,0,465,466,3,44,22,0,466,467,5,78,0,0,467,470,3,44,22,0,468,469,5,78,
+		0,0,469,471,5,84,0,0,470,468,1,0,0,0,470,471,1,0,0,0,471,472,1,0,0,0,472,
+		473,5,77,0,0,473,103,1,0,0,0,474,475,7,8,0,0,475,105,1,0,0,0,476,477,5,
+		86,0,0,477,486,5,76,0,0,478,483,3,44,22,0,479,480,5,78,0,0,480,482,3,44,
+		22,0,481,479,1,0,0,0,482,485,1,0,0,0,483,481,1,0,0,0,483,484,1,0,0,0,484,
+		487,1,0,0,0,485,483,1,0,0,0,486,478,1,0,0,0,486,487,1,0,0,0,487,488,1,
+		0,0,0,488,489,5,77,0,0,489,107,1,0,0,0,490,492,5,33,0,0,491,493,3,110,
+		55,0,492,491,1,0,0,0,492,493,1,0,0,0,493,499,1,0,0,0,494,495,5,34,0,0,
+		495,496,3,44,22,0,496,497,5,35,0,0,497,498,3,44,22,0,498,500,1,0,0,0,499,
+		494,1,0,0,0,500,501,1,0,0,0,501,499,1,0,0,0,501,502,1,0,0,0,502,505,1,
+		0,0,0,503,504,5,36,0,0,504,506,3,44,22,0,505,503,1,0,0,0,505,506,1,0,0,
+		0,506,507,1,0,0,0,507,508,5,37,0,0,508,109,1,0,0,0,509,510,3,44,22,0,510,
+		111,1,0,0,0,511,514,3,116,58,0,512,514,3,118,59,0,513,511,1,0,0,0,513,
+		512,1,0,0,0,514,518,1,0,0,0,515,517,3,114,57,0,516,515,1,0,0,0,517,520,
+		1,0,0,0,518,516,1,0,0,0,518,519,1,0,0,0,519,113,1,0,0,0,520,518,1,0,0,
+		0,521,525,7,9,0,0,522,526,3,116,58,0,523,526,3,118,59,0,524,526,5,72,0,
+		0,525,522,1,0,0,0,525,523,1,0,0,0,525,524,1,0,0,0,525,526,1,0,0,0,526,
+		115,1,0,0,0,527,528,7,10,0,0,528,117,1,0,0,0,529,531,5,88,0,0,530,532,
+		3,116,58,0,531,530,1,0,0,0,531,532,1,0,0,0,532,119,1,0,0,0,60,122,132,
+		136,139,142,148,156,160,163,175,179,186,194,198,200,204,207,216,221,224,
+		227,238,240,248,252,256,258,269,274,287,295,299,308,310,313,323,327,337,
+		343,347,358,370,381,391,395,409,414,431,439,457,470,483,486,492,501,505,
+		513,518,525,531
 	};
 
 	public static readonly ATN _ATN =

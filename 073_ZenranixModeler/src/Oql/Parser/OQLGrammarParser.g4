@@ -18,8 +18,9 @@ parser grammar OQLGrammarParser;
 
 options { tokenVocab = OQLGrammarLexer; }
 
+// A stored query may end in a semicolon.
 oqlQuery
-    : unionQuery EOF
+    : unionQuery SEMICOLON? EOF
     ;
 
 // The ORDER BY, LIMIT and OFFSET of a union apply to the whole result.
@@ -35,8 +36,10 @@ unionOperator
     : UNION ALL?
     ;
 
+// SELECT ... FROM ... or FROM ... SELECT ...
 selectQuery
     : selectClause tableExpression
+    | tableExpression selectClause
     ;
 
 tableExpression
@@ -139,7 +142,7 @@ likeExpr
     ;
 
 inClause
-    : NOT? IN (subQuery | LPAREN expr (COMMA expr)* RPAREN | variableExpr)
+    : NOT? IN (subQuery | LPAREN literalOrVariableExpr (COMMA literalOrVariableExpr)* RPAREN | variableExpr)
     ;
 
 isNullClause
