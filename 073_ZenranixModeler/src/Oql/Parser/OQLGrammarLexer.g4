@@ -122,6 +122,13 @@ DOUBLE_QUOTE      : '"';
 
 WHITESPACE : [ \t\r\n]+ -> channel(HIDDEN);
 
+// A string that is not closed yet ('abc while typing) and any other character are tokens of their
+// own, as in the older OQL lexer (INCOMPLETE_STRING_LITERAL, WILDCARD): the parser takes neither and
+// reports it, and the token stream still covers the whole text, which the syntax colouring needs
+// (it adds the token texts in order).
+INCOMPLETE_STRING_LITERAL : '\'' ( ~'\'' | '\'\'' )*;
+WILDCARD                  : .;
+
 fragment DIGIT            : [0-9];
 fragment EXPONENT         : 'E' [+-]? DIGIT+;
 fragment IDENTIFIER_START : [A-Z_];

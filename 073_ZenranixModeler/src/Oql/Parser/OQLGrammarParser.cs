@@ -48,7 +48,7 @@ public partial class OQLGrammarParser : Parser {
 		LESS=68, GREATER=69, PLUS=70, MINUS=71, ASTERISK=72, DIV=73, MOD=74, EXP=75, 
 		LPAREN=76, RPAREN=77, COMMA=78, SEMICOLON=79, DOT=80, SLASH=81, NATURAL=82, 
 		REAL=83, STRING_LITERAL=84, VARIABLE=85, IDENTIFIER=86, QUOTED_IDENTIFIER=87, 
-		DOUBLE_QUOTE=88, WHITESPACE=89;
+		DOUBLE_QUOTE=88, WHITESPACE=89, INCOMPLETE_STRING_LITERAL=90, WILDCARD=91;
 	public const int
 		RULE_oqlQuery = 0, RULE_unionQuery = 1, RULE_firstSelectQuery = 2, RULE_unionOperator = 3, 
 		RULE_selectQuery = 4, RULE_tableExpression = 5, RULE_whereClause = 6, 
@@ -110,7 +110,7 @@ public partial class OQLGrammarParser : Parser {
 		"GREATER_OR_EQUAL", "LESS", "GREATER", "PLUS", "MINUS", "ASTERISK", "DIV", 
 		"MOD", "EXP", "LPAREN", "RPAREN", "COMMA", "SEMICOLON", "DOT", "SLASH", 
 		"NATURAL", "REAL", "STRING_LITERAL", "VARIABLE", "IDENTIFIER", "QUOTED_IDENTIFIER", 
-		"DOUBLE_QUOTE", "WHITESPACE"
+		"DOUBLE_QUOTE", "WHITESPACE", "INCOMPLETE_STRING_LITERAL", "WILDCARD"
 	};
 	public static readonly IVocabulary DefaultVocabulary = new Vocabulary(_LiteralNames, _SymbolicNames);
 
@@ -4191,7 +4191,7 @@ public partial class OQLGrammarParser : Parser {
 	}
 
 	private static int[] _serializedATN = {
-		4,1,89,534,2,0,7,0,2,1,7,1,2,2,7,2,2,3,7,3,2,4,7,4,2,5,7,5,2,6,7,6,2,7,
+		4,1,91,534,2,0,7,0,2,1,7,1,2,2,7,2,2,3,7,3,2,4,7,4,2,5,7,5,2,6,7,6,2,7,
 		7,7,2,8,7,8,2,9,7,9,2,10,7,10,2,11,7,11,2,12,7,12,2,13,7,13,2,14,7,14,
 		2,15,7,15,2,16,7,16,2,17,7,17,2,18,7,18,2,19,7,19,2,20,7,20,2,21,7,21,
 		2,22,7,22,2,23,7,23,2,24,7,24,2,25,7,25,2,26,7,26,2,27,7,27,2,28,7,28,
