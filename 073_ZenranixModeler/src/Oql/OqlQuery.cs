@@ -216,7 +216,7 @@ namespace Zenranix.Modeler.Oql
 		public Dictionary<string, DataType> InferParameters()
 		{
 			var result = new Dictionary<string, DataType>();
-			TokenStream.Tokens.Where(token => token.Type == 107).ForEach(token =>
+			TokenStream.Tokens.Where(token => token.Type == OQLGrammarLexer.VARIABLE).ForEach(token =>
 			{
 				var text = token.Text;
 				// Drops the first character of each such token. Repeated names collapse into one
