@@ -7,6 +7,7 @@ using Zenranix.Modeler.Utility.Expressions;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using MoreLinq;
 
 namespace Zenranix.Modeler.Oql.Parser
 {
@@ -130,7 +131,7 @@ namespace Zenranix.Modeler.Oql.Parser
                     var groupByClause = result.GetChild<GroupByClause>();
 
                     // The select clause is left null here. ExitSelectQuery fills it in by cloning.
-                    return new SelectQuery(selectClause: null, fromClause, whereClause, groupByClause);
+                    return new SelectQuery(select: null, fromClause, whereClause, groupByClause);
                 },
                 this.listener.ExitTableExpression);
         }
@@ -196,9 +197,9 @@ namespace Zenranix.Modeler.Oql.Parser
                 }
 
                 var expressions = result.GetChildren<SelectColumn>();
-                // Only when the clause's last token has token type 101 does an empty placeholder
-                // column get appended after the parsed columns.
-                if (context.Stop?.Type != 101)
+                // Only when the clause's last token is a comma (SELECT a, ) does an empty
+                // placeholder column get appended after the parsed columns.
+                if (context.Stop?.Type != OQLGrammarLexer.COMMA)
                 {
                     return new SelectClause(isDistinct, expressions);
                 }
@@ -373,7 +374,7 @@ namespace Zenranix.Modeler.Oql.Parser
         {
             this.ast.ExitItem(context,
                 (result) => result.GetChildren<PathIdentifier>().Any(),
-                (result) => new OrderByElement(new ColumnExpr(result.GetChild<PathIdentifier>()), context.DESC().IsValidNode() ? OrderByType.Desc : OrderByType.Asc),
+                (result) => new OrderByElement(new ColumnExpr(result.GetChild<PathIdentifier>()), context.DESC().IsValidNode() ? OrderByType.Descending : OrderByType.Ascending),
                 this.listener.ExitOrderByElement);
         }
 
@@ -495,7 +496,7 @@ namespace Zenranix.Modeler.Oql.Parser
                         variable = expressions.First() as VariableExpr;
                     }
 
-                    return new InExpr()
+                    return new InExpr(null)
                     {
                         SubQuery = subQuery,
                         Constants = constants,
@@ -842,7 +843,7 @@ namespace Zenranix.Modeler.Oql.Parser
                     // Trimming leaves [1, 'a', 2, 'b']; the zip gives (1,'a'), ('a',2), (2,'b');
                     // the even indices keep (1,'a') and (2,'b'). An odd leftover has no partner
                     // and is dropped.
-                    whenExprs.Zip(whenExprs.Skip(1))
+                    whenExprs.Zip(whenExprs.Skip(1), (when, then) => (First: when, Second: then))
                         .Where((_, index) => index % 2 == 0)
                         .Select((whens, _) => whens)
                         .ToList()
@@ -899,7 +900,7 @@ namespace Zenranix.Modeler.Oql.Parser
                     // so far with the next operand. For "a - b + c" the ops are ["-", "+"] and the
                     // arguments are [a, b, c], giving ((a - b) + c). Each new node's range runs
                     // from the first operand's context to the current operand's context.
-                    return ops.Select(op => op.GetText()).Zip(arguments.Skip(1)).ToList()
+                    return ops.Select(op => op.GetText()).Zip(arguments.Skip(1), (op, argument) => (First: op, Second: argument)).ToList()
                         .Aggregate(
                             arguments.First().Item2,
                             (acc, arg) =>
