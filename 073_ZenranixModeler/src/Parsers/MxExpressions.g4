@@ -191,7 +191,7 @@ CONSTANT : '@' NAME '.' NAME ;
 // a runtime token, filled in by the runtime: [%CurrentUser%]
 XAS : '[%' NAME '%]' ;
 
-// what is being typed: each comes out as one token, so an error (and completion) points at all of it, as the
+// what is being typed: each comes out as one token, so an error points at all of it, as the
 // INCOMPLETE_ tokens of the older grammar did
 XVARIABLE : '$' ;
 XENUMERATION_VALUE : NAME '.' NAME '.' ;
@@ -200,8 +200,13 @@ XAAS : '[%' NAME? '%'? ;
 // the start of a runtime token
 XAST : '[' ;
 DOT : '.' ;
+// a string without its closing quote
+INCOMPLETE_STRING : '\'' (~'\'' | '\'\'')* ;
 
 WHITESPACE : [ \t\r\n]+ -> channel(HIDDEN) ;
+
+// any other character is a token of its own, so the lexer never fails (the parser reports it where it stands)
+WILDCARD : . ;
 
 fragment DIGIT : [0-9] ;
 fragment NAME : [a-zA-Z_] [a-zA-Z0-9_]* ;

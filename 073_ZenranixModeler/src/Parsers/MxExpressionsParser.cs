@@ -41,7 +41,8 @@ public partial class MxExpressionsParser : Parser {
 		LESS_THAN=15, GREATER_THAN=16, PLUS=17, MINUS=18, STAR=19, COLON=20, LPAREN=21, 
 		RPAREN=22, COMMA=23, SLASH=24, INTEGER=25, FLOAT=26, STRING=27, ENUMERATION_VALUE=28, 
 		QUALIFIED_NAME=29, IDENTIFIER=30, VARIABLE=31, CONSTANT=32, XAS=33, XVARIABLE=34, 
-		XENUMERATION_VALUE=35, XAAS=36, XAST=37, DOT=38, WHITESPACE=39;
+		XENUMERATION_VALUE=35, XAAS=36, XAST=37, DOT=38, INCOMPLETE_STRING=39, 
+		WHITESPACE=40, WILDCARD=41;
 	public const int
 		RULE_mxExpression = 0, RULE_expr = 1, RULE_ifExpr = 2, RULE_primaryExprHook = 3, 
 		RULE_multiplicativeExprOp = 4, RULE_constantExpr = 5, RULE_xasTokenExpr = 6, 
@@ -73,7 +74,8 @@ public partial class MxExpressionsParser : Parser {
 		"LESS_THAN", "GREATER_THAN", "PLUS", "MINUS", "STAR", "COLON", "LPAREN", 
 		"RPAREN", "COMMA", "SLASH", "INTEGER", "FLOAT", "STRING", "ENUMERATION_VALUE", 
 		"QUALIFIED_NAME", "IDENTIFIER", "VARIABLE", "CONSTANT", "XAS", "XVARIABLE", 
-		"XENUMERATION_VALUE", "XAAS", "XAST", "DOT", "WHITESPACE"
+		"XENUMERATION_VALUE", "XAAS", "XAST", "DOT", "INCOMPLETE_STRING", "WHITESPACE", 
+		"WILDCARD"
 	};
 	public static readonly IVocabulary DefaultVocabulary = new Vocabulary(_LiteralNames, _SymbolicNames);
 
@@ -1859,7 +1861,7 @@ public partial class MxExpressionsParser : Parser {
 	}
 
 	private static int[] _serializedATN = {
-		4,1,39,195,2,0,7,0,2,1,7,1,2,2,7,2,2,3,7,3,2,4,7,4,2,5,7,5,2,6,7,6,2,7,
+		4,1,41,195,2,0,7,0,2,1,7,1,2,2,7,2,2,3,7,3,2,4,7,4,2,5,7,5,2,6,7,6,2,7,
 		7,7,2,8,7,8,2,9,7,9,2,10,7,10,2,11,7,11,2,12,7,12,2,13,7,13,2,14,7,14,
 		2,15,7,15,2,16,7,16,2,17,7,17,2,18,7,18,2,19,7,19,2,20,7,20,2,21,7,21,
 		2,22,7,22,2,23,7,23,2,24,7,24,2,25,7,25,2,26,7,26,2,27,7,27,1,0,1,0,1,
