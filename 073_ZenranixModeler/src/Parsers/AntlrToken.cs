@@ -49,7 +49,7 @@ namespace Zenranix.Modeler.Parsers
         /// <summary>
         /// The wrapper holds the token itself, so reads and writes go straight to it.
         /// </summary>
-        public static ITextToken From(IToken token) => new Antlr4TokenWrapper(token);
+        public static ITextToken From(this IToken token) => new Antlr4TokenWrapper(token);
 
         public static class Stream
         {

@@ -16,7 +16,7 @@ namespace Zenranix.Modeler.Parsers
 		///     context, only the operands.
 		///     We need to do this again for the text range.
 		/// </summary>
-		public static T ApplyRange<T>(ParserRuleContext context, T expr) where T : IParsedNode
+		public static T ApplyRange<T>(this ParserRuleContext context, T expr) where T : IParsedNode
 		{
 			// Line and column come from the start token. The length runs inclusively from the
 			// first token's start to the last token's stop, e.g. indexes 10..14 give 5.
@@ -24,7 +24,7 @@ namespace Zenranix.Modeler.Parsers
 			return expr;
 		}
 
-		public static T AddRange<T>(T expr, IParsedNode start, IParseTree first, IParseTree last) where T : IParsedNode
+		public static T AddRange<T>(this T expr, IParsedNode start, IParseTree first, IParseTree last) where T : IParsedNode
 		{
 			// A node that is neither a rule context nor a terminal counts as index 0. Position
 			// comes from start, and only the length is taken from first..last.
@@ -44,14 +44,14 @@ namespace Zenranix.Modeler.Parsers
 			return expr;
 		}
 
-		public static bool IsValidNode(IParseTree node)
+		public static bool IsValidNode(this IParseTree node)
 		{
 			// A rule context that recovered from an error still carries its exception, so it is
 			// treated as invalid.
 			return node != null && (!(node is IErrorNode)) && (node is not ParserRuleContext context || context.exception == null);
 		}
 
-		public static T ParseChecked<T>(ITerminalNode node, Func<string, T> parse)
+		public static T ParseChecked<T>(this ITerminalNode node, Func<string, T> parse)
 		{
 			try
 			{
