@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Controls;
+using Zenranix.Modeler.AppStore.Windows;
+using Zenranix.Modeler.AppStoreConnector;
+using Zenranix.Modeler.AppStoreConnector.DataSources;
 
 namespace Zenranix.Modeler.WindowsShell
 {

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using Zenranix.Modeler.AppStore.Windows;
 
 namespace Zenranix.Modeler.WindowsShell
 {

@@ -5,29 +5,12 @@ using Zenranix.Modeler.SprintrConnector.Features;
 namespace Zenranix.Modeler.SprintrConnector
 {
     /// <summary>
-    /// Representing a project on Sprintr.
+    /// Representing a project on Sprintr. Name, ID, logo, Team Server location and the repository
+    /// type come from the Sprintr API's project, which this one extends, so a project passes
+    /// wherever either is asked for.
     /// </summary>
-    public interface ISprintrProject
+    public interface ISprintrProject : Zenranix.Modeler.Sprintr.Api.ISprintrProject
     {
-        /// <summary>
-        /// Gets the name of the project.
-        /// </summary>
-        string Name { get; }
-        
-        /// <summary>
-        /// Gets the ID of the project.
-        /// </summary>
-        string ProjectID { get; }
-
-        /// <summary>
-        /// Gets the logo for the project.
-        /// </summary>
-        string Base64Image { get; }
-
-        string TeamServerLocation { get; }
-
-        bool ExternalTeamServer { get; }
-
         string DeploymentURL { get; }
 
         VersionControlSystem VersionControlSystem { get; }

@@ -5,6 +5,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.AppStoreConnector.DataSources;
 
 namespace Zenranix.Modeler.WindowsShell
 {
@@ -32,7 +33,7 @@ namespace Zenranix.Modeler.WindowsShell
         /// The typed factory is wrapped into an object-based one so the box can keep a non-generic
         /// data source and call it with untyped items; Init also starts the first load.
         /// </summary>
-        public void Init<T>(AppStoreDataSource<T> dataSource, Func<T, UserControl> createControl, MxAppStoreGroupBoxStyle style, int tileWidth)
+        public void Init<T>(AppStoreDataSource<T> dataSource, Func<T, UserControl> createControl, MxAppStoreGroupBoxStyle style, int tileWidth = 0)
         {
             this.dataSource = dataSource;
             this.createControl = item => createControl((T) item);

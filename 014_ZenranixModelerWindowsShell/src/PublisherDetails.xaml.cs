@@ -2,6 +2,8 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.AppStore.Windows;
+using Zenranix.Modeler.AppStoreConnector.Proxies;
 
 namespace Zenranix.Modeler.WindowsShell
 {

@@ -1,4 +1,5 @@
 using System.Windows;
+using Zenranix.Modeler.AppStoreConnector.Proxies;
 
 namespace Zenranix.Modeler.WindowsShell
 {

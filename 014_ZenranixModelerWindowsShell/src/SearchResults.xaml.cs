@@ -1,5 +1,7 @@
 using System.Windows.Controls;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.AppStore.Windows;
+using Zenranix.Modeler.AppStoreConnector.DataSources;
 
 namespace Zenranix.Modeler.WindowsShell
 {

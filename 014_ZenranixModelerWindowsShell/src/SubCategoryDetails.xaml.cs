@@ -1,4 +1,6 @@
 using System.Windows.Controls;
+using Zenranix.Modeler.AppStore.Windows;
+using Zenranix.Modeler.AppStoreConnector;
 
 namespace Zenranix.Modeler.WindowsShell
 {

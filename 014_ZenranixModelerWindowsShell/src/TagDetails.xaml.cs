@@ -1,4 +1,5 @@
 using System.Windows.Controls;
+using Zenranix.Modeler.AppStore.Windows;
 
 namespace Zenranix.Modeler.WindowsShell
 {

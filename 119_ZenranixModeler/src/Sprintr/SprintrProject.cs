@@ -40,6 +40,14 @@ namespace Zenranix.Modeler.Sprintr
 
         public bool ExternalTeamServer { get; }
 
+        string Api.ISprintrProject.DeploymentUrl => DeploymentURL;
+
+        public Api.RepositoryType RepositoryType =>
+            VersionControlSystem == VersionControlSystem.Git ? Api.RepositoryType.Git : Api.RepositoryType.Svn;
+
+        // A portal project is never on a private platform (the API project's default).
+        public bool IsPrivateZenranixPlatform => false;
+
         public T GetFeature<T>() where T: IFeature
         {
             return this.Features.OfType<T>().FirstOrDefault();

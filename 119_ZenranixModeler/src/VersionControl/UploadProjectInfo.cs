@@ -25,7 +25,7 @@ public class CreateNewSprintrProjectInfo : UploadProjectInfo
 {
     public override string ProjectName { get; }
     public string? TemplateId { get; }
-    public ISprintrProject? SprintrProject { get; set; }
+    public SprintrConnector.ISprintrProject? SprintrProject { get; set; }
     public RepositoryType RepositoryType { get; }
     public IEnumerable<KeyValuePair<string, string>> Metadata { get; }
 
@@ -48,7 +48,7 @@ public class CreateNewSprintrProjectInfo : UploadProjectInfo
 
 public class UseExistingSprintrProjectInfo : UploadProjectInfo
 {
-    public UseExistingSprintrProjectInfo(ISprintrProject sprintrProject, IRemoteRepository targetRepository,
+    public UseExistingSprintrProjectInfo(SprintrConnector.ISprintrProject sprintrProject, IRemoteRepository targetRepository,
                                          IRemoteGitBranch targetBranch)
     {
         TargetRepository = targetRepository;
@@ -59,7 +59,7 @@ public class UseExistingSprintrProjectInfo : UploadProjectInfo
     }
 
     public override string ProjectName => SprintrProject.Name;
-    public ISprintrProject SprintrProject { get; }
+    public SprintrConnector.ISprintrProject SprintrProject { get; }
 }
 
 public class PrivateServerProjectInfo : UploadProjectInfo
