@@ -19,11 +19,7 @@ namespace Zenranix.Modeler.Utility
 		/// <summary>
 		/// Used in places where more details on the element are allowed, like the progress window
 		/// </summary>
-		Detailed,
-		/// <summary>
-		/// The name callers give <see cref="Detailed"/>.
-		/// </summary>
-		Details = Detailed
+		Detailed
 	}
 
 

@@ -101,7 +101,7 @@ public class ProjectReverter : IProjectReverter
 			dialogs.Error(val.ErrorMessage);
 			return;
 		}
-		Result<IReadOnlyList<FileChange>, VersionControlError> val2 = versionControlManager.GetOperation<IGetChangesOnDiskOperation>(iProject.ProjectDir).Execute(iProject.ProjectDir);
+		var val2 = versionControlManager.GetOperation<IGetChangesOnDiskOperation>(iProject.ProjectDir).Execute(iProject.ProjectDir);
 		if (ResultOkErrorUtil.IsError(val2, out var error))
 		{
 			versionControlErrorManager.HandleErrorInteractive(error);
@@ -113,7 +113,7 @@ public class ProjectReverter : IProjectReverter
 		}
 		else
 		{
-			DoRevert(iProject, val2.OkValue);
+			DoRevert(iProject, val2.OkValue.ToList());
 		}
 	}
 
@@ -172,19 +172,19 @@ public class ProjectReverter : IProjectReverter
 		// Captured before any step runs so the Check version step compares against the pre-revert
 		// file.
 		string versionBeforeRevert = GetCurrentVersion(project);
-		process.AddStep("Back-up app file", isIndeterminate: false, delegate(IProgressInfo info)
+		process.AddStep("Back-up app file", reportsProgress: true, delegate(IProgressInfo info)
 		{
 			info.ReportMessage("Backing-up app file...");
 			updateWorker.BackupProject(project.FilePath);
 		});
-		process.AddStep("Prepare for refresh", isIndeterminate: true, delegate(IProgressInfo info)
+		process.AddStep("Prepare for refresh", reportsProgress: false, delegate(IProgressInfo info)
 		{
 			info.ReportMessage("Preparing for refresh...");
 			// The in-memory model info is captured before reverting so the refresh step can diff
 			// old against reverted content.
 			mprInMemory = projectRefresher.LoadMprInfo(project, info);
 		});
-		process.AddStep("Revert changes", isIndeterminate: false, delegate(IProgressInfo info)
+		process.AddStep("Revert changes", reportsProgress: true, delegate(IProgressInfo info)
 		{
 			info.ReportMessage("Reverting changes...");
 			Result<Nothing, VersionControlError> val = versionControlManager.GetOperation<IRevertAllOperation>(project.ProjectDir).Execute(project.ProjectDir);
@@ -196,7 +196,7 @@ public class ProjectReverter : IProjectReverter
 				info.Cancelled = true;
 			}
 		});
-		process.AddStep("Delete non-versioned files", isIndeterminate: false, delegate(IProgressInfo info)
+		process.AddStep("Delete non-versioned files", reportsProgress: true, delegate(IProgressInfo info)
 		{
 			info.ReportMessage("Deleting non-versioned files...");
 			if (!DeleteUnversionedAdditions(project, changes))
@@ -206,7 +206,7 @@ public class ProjectReverter : IProjectReverter
 				state.ProcessError = Option.Some(new VersionControlErrorContainer("Some files could not be deleted.", ErrorSeverity.Info, ""));
 			}
 		});
-		process.AddStep("Check version", isIndeterminate: false, delegate(IProgressInfo info)
+		process.AddStep("Check version", reportsProgress: true, delegate(IProgressInfo info)
 		{
 			info.ReportMessage("Checking version...");
 			string currentVersion = GetCurrentVersion(project);
@@ -220,7 +220,7 @@ public class ProjectReverter : IProjectReverter
 				info.Cancelled = true;
 			}
 		});
-		process.AddStep("Refresh app", isIndeterminate: true, delegate(IProgressInfo info)
+		process.AddStep("Refresh app", reportsProgress: false, delegate(IProgressInfo info)
 		{
 			info.ReportMessage("Refreshing app...");
 			projectRefresher.RefreshProject(mprInMemory, project, info);

@@ -227,8 +227,9 @@ namespace Zenranix.Modeler.VersionControl
         private bool DoMerge(IMergeState state)
         {
             // First throws when no registered merger matches the repository's version control
-            // system.
-            return mergers.First(x => x.VersionControlSystem == state.Repository.VersionControlSystem).DoMerge(state);
+            // system, which is asked whether it supports the merger's kind of repository.
+            return mergers.First(x => state.Repository.VersionControlSystem.Supports(
+                x.VersionControlSystem == VersionControlSystem.Git ? Sprintr.Api.RepositoryType.Git : Sprintr.Api.RepositoryType.Svn)).DoMerge(state);
         }
     }
 }

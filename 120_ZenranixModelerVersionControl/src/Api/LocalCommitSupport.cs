@@ -6,6 +6,5 @@ namespace Zenranix.Modeler.VersionControl.Api
         ChoiceAvailable,
         LocalCommitOnly,
         Unknown,
-        Supported = ChoiceAvailable, // the name the Git working-copy check uses
     }
 }

@@ -47,7 +47,7 @@ namespace Zenranix.Modeler.VersionControl.Status.States
         {
             config.AddIconColumn(r => r.Icon);
             // Width 30 is the Element column's weight; the status columns use FixedWidth at 100.
-            config.AddTextColumn("Element", 30, r => DocumentObjectUtil.GetDescription(r.Object, DescriptionType.Details, false));
+            config.AddTextColumn("Element", 30, r => DocumentObjectUtil.GetDescription(r.Object, DescriptionType.Detailed, false));
 
             // Mine
             config.AddIconColumn(r => RevUtil.GetEtoIcon(r.MineStatus));

@@ -3,6 +3,7 @@ using Zenranix.Modeler.Collaboration;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Core.VersionControl;
 using Zenranix.Modeler.Deployment;
+using Zenranix.Modeler.Sprintr.Api;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Progress;
 using Zenranix.Modeler.VersionControl.ProcessRunners.CommitSteps;
@@ -46,18 +47,15 @@ namespace Zenranix.Modeler.VersionControl.ProcessRunners
             var isCollaborationEnabled = collaborationProvider.IsCollaborationEnabled();
 
             var versionControlSystem = versionControlManager.GetProjectVersioningInfo(project.FilePath).VersionControlSystem;
-            switch (versionControlSystem)
-            {
-                case VersionControlSystem.Git:
-                    return isCollaborationEnabled
-                        ? (ICommitter)new GitCollaborationCommitter(commitWorker, statusCacheManager)
-                        : new GitNonCollaborationCommitter(commitWorker, statusCacheManager);
+            if (versionControlSystem.Supports(RepositoryType.Git))
+                return isCollaborationEnabled
+                    ? (ICommitter)new GitCollaborationCommitter(commitWorker, statusCacheManager)
+                    : new GitNonCollaborationCommitter(commitWorker, statusCacheManager);
 
-                case VersionControlSystem.SubVersion:
-                    return isCollaborationEnabled
-                        ? (ICommitter)new SvnCollaborationCommitter(commitWorker, statusCacheManager)
-                        : new SvnNonCollaborationCommitter(commitWorker, statusCacheManager);
-            }
+            if (versionControlSystem.Supports(RepositoryType.Svn))
+                return isCollaborationEnabled
+                    ? (ICommitter)new SvnCollaborationCommitter(commitWorker, statusCacheManager)
+                    : new SvnNonCollaborationCommitter(commitWorker, statusCacheManager);
 
             // Reached for any system other than Git or Subversion, for example a project with no
             // version control.

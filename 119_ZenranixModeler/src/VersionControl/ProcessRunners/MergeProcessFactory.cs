@@ -2,6 +2,7 @@ using System;
 using Zenranix.Modeler.Collaboration;
 using Zenranix.Modeler.Core.VersionControl;
 using Zenranix.Modeler.Deployment;
+using Zenranix.Modeler.Sprintr.Api;
 using Zenranix.Modeler.Main.FileSystems;
 using Zenranix.Modeler.SprintrConnector;
 using Zenranix.Modeler.Utility;
@@ -76,38 +77,35 @@ namespace Zenranix.Modeler.VersionControl.ProcessRunners
         private IMerger CreateMerger(Core.IProject project)
         {
             var versionControlSystem = versionControlManager.GetProjectVersioningInfo(project.FilePath).VersionControlSystem;
-            switch (versionControlSystem)
-            {
-                case VersionControlSystem.Git:
-                    return new GitMerger(
-                        dialogs,
-                        collaborationProvider,
-                        sprintrConnector,
-                        helpPageOpener,
-                        logManager,
-                        updateWorker,
-                        fileSysteevdaRenRegistry,
-                        statusCacheManager,
-                        projectRefresher,
-                        versionControlManager);
+            if (versionControlSystem.Supports(RepositoryType.Git))
+                return new GitMerger(
+                    dialogs,
+                    collaborationProvider,
+                    sprintrConnector,
+                    helpPageOpener,
+                    logManager,
+                    updateWorker,
+                    fileSysteevdaRenRegistry,
+                    statusCacheManager,
+                    projectRefresher,
+                    versionControlManager);
 
-                case VersionControlSystem.SubVersion:
-                    return new SvnMerger(
-                        dialogs,
-                        collaborationProvider,
-                        sprintrConnector,
-                        helpPageOpener,
-                        logManager,
-                        svnConnector,
-                        updateWorker,
-                        fileSysteevdaRenRegistry,
-                        statusCacheManager,
-                        localCheckoutFactory,
-                        projectRefresher,
-                        versionControlManager,
-                        converter
-                    );
-            }
+            if (versionControlSystem.Supports(RepositoryType.Svn))
+                return new SvnMerger(
+                    dialogs,
+                    collaborationProvider,
+                    sprintrConnector,
+                    helpPageOpener,
+                    logManager,
+                    svnConnector,
+                    updateWorker,
+                    fileSysteevdaRenRegistry,
+                    statusCacheManager,
+                    localCheckoutFactory,
+                    projectRefresher,
+                    versionControlManager,
+                    converter
+                );
 
             // Thrown for any system other than Git or Subversion.
             throw new ArgumentException("A version control system for the merger should exist.");

@@ -107,7 +107,7 @@ namespace Zenranix.Modeler.VersionControl.Operations.Git
 
             // In a rebase no fetch happens, so the update flag always stays false.
             return NewResult.Ok(
-                new WorkingCopyCheckResult(localChanges, updateNecessary, LocalCommitSupport.Supported, false));
+                new WorkingCopyCheckResult(localChanges, updateNecessary, LocalCommitSupport.ChoiceAvailable, false));
         }
 
         public (Type, IVersionControlSystem) Signature => (typeof(ICheckWorkingCopyOperation), this.system);
