@@ -4,6 +4,7 @@ using System.Windows.Controls;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.AppStore.Windows;
 using Zenranix.Modeler.AppStoreConnector.Proxies;
+using Zenranix.Modeler.AppStore.Windows.States;
 
 namespace Zenranix.Modeler.WindowsShell
 {

@@ -1,6 +1,7 @@
 using System.Windows.Controls;
 using Zenranix.Modeler.AppStore.Windows;
 using Zenranix.Modeler.AppStoreConnector;
+using Zenranix.Modeler.AppStoreConnector.Proxies;
 
 namespace Zenranix.Modeler.WindowsShell
 {

@@ -1,5 +1,6 @@
 using System.Windows.Controls;
 using Zenranix.Modeler.AppStore.Windows;
+using Zenranix.Modeler.AppStoreConnector.Proxies;
 
 namespace Zenranix.Modeler.WindowsShell
 {

@@ -1,6 +1,7 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
+using Zenranix.Modeler.AppStoreConnector.Proxies;
 
 namespace Zenranix.Modeler.WindowsShell
 {
