@@ -6,6 +6,7 @@ using Zenranix.Modeler.Core.VersionControl.Operations;
 using Zenranix.Modeler.Core.VersionControl.Operations.Errors;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.UIFramework.Progress;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.VersionControl.Status;
 
 namespace Zenranix.Modeler.VersionControl
@@ -34,7 +35,7 @@ namespace Zenranix.Modeler.VersionControl
 
 		public override IEnumerable<ButtonSpec> GetButtons(IUIFrameworkForm form)
 		{
-			yield return new CloseButton("Close", true);
+			yield return new CloseButton("Close", true, false, false);
 		}
 
 		/// <summary>
@@ -46,7 +47,7 @@ namespace Zenranix.Modeler.VersionControl
 			var operation = versionControlManager.GetOperation<IGetChangesOnDiskOperation>(project.ProjectDir);
 			var result = ProgressUtil.Do("Checking for changes...", () => operation.Execute(project.ProjectDir));
 
-			if (result.IsError(out var error))
+			if (ResultOkErrorUtil.IsError(result, out var error))
 			{
 				versionControlErrorManager.HandleErrorInteractive(error);
 				return false;

@@ -6,6 +6,7 @@ using Zenranix.Modeler.Core.VersionControl;
 using Zenranix.Modeler.Core.VersionControl.Operations.Errors;
 using Zenranix.Modeler.Main;
 using Zenranix.Modeler.UIFramework;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.CommandLine;
 using Zenranix.Modeler.Utility.Settings;
 using Zenranix.Modeler.VersionControl.Git.Settings;
@@ -68,7 +69,7 @@ namespace Zenranix.Modeler.VersionControl.View
             if (gitPrivateVersionControlSettings == null)
             {
                 var result = gitSettingsManager.Load();
-                if (result.IsError(out var error))
+                if (ResultOkErrorUtil.IsError(result, out var error))
                 {
                     // A failed load stops the page from being built, because the Name and Email
                     // boxes would have nothing to bind to.
@@ -155,7 +156,7 @@ namespace Zenranix.Modeler.VersionControl.View
             // private version control is enabled; otherwise edits to them are dropped.
             if (enableGitPrivateVersionControl)
             {
-                if (gitSettingsManager.Save(gitPrivateVersionControlSettings.Username, gitPrivateVersionControlSettings.Email).IsError(out var error))
+                if (ResultOkErrorUtil.IsError(gitSettingsManager.Save(gitPrivateVersionControlSettings.Username, gitPrivateVersionControlSettings.Email), out var error))
                 {
                     // A failed save is reported but does not undo the settings already assigned
                     // above.
