@@ -204,7 +204,7 @@ namespace Zenranix.Modeler.VersionControl
                 dialogs.Error(Properties.Resources.UncommittedChangesWhenMergingError);
                 return true;
             }
-            var result = dialogs.AskWarning(Resources.UncommittedChangesMessage, new[] {Resources.ProceedButtonText, Resources.CancelButtonText}, Resources.CancelButtonText);
+            var result = dialogs.AskWarning(Resources.UncommittedChangesMessage, new Zenranix.Modeler.Internationalization.LocalizableString[] {Resources.ProceedButtonText, Resources.CancelButtonText}, Resources.CancelButtonText);
             return result != Resources.ProceedButtonText;
         }
 

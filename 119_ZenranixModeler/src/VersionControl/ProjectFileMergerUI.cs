@@ -60,7 +60,7 @@ public class ProjectFileMergerUI : IProjectFileMergerUI
 		// updated, and the wording and step labels follow this.
 		bool flag = val.Value.ConflictType == ConflictType.ResolvedRepository;
 		string title = "It appears that you " + (flag ? "merged changes to" : "updated") + " the app file outside of Zenranix Studio Pro. Would you like to merge the model changes now?";
-		if (dialogs.AskWarning(title, new string[2] { "Merge the changes", "Cancel" }, "Merge the changes") == "Cancel")
+		if (dialogs.AskWarning(title, new Zenranix.Modeler.Internationalization.LocalizableString[2] { "Merge the changes", "Cancel" }, "Merge the changes") == "Cancel")
 		{
 			return false;
 		}

@@ -262,7 +262,7 @@ namespace Zenranix.Modeler.VersionControl
                             return NewResult.Ok();
                         }
                         string answer;
-                        var options = new string[] { Zenranix.Modeler.Properties.Resources.ProceedButtonText, Zenranix.Modeler.Properties.Resources.CancelButtonText };
+                        var options = new Zenranix.Modeler.Internationalization.LocalizableString[] { Zenranix.Modeler.Properties.Resources.ProceedButtonText, Zenranix.Modeler.Properties.Resources.CancelButtonText };
                         switch (errorCode)
                         {
                             case ErrorCode.OperationIsInProcess:

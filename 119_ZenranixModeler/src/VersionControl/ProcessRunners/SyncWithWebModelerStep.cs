@@ -112,7 +112,7 @@ namespace Zenranix.Modeler.VersionControl.ProcessRunners
 		private string AskToContinueMerging(string message, bool showHelp = false)
 		{
 			// Cancel is the default choice for both dialogs.
-			var actions = new List<String> { Resources.MergeAnywayButtonText, Resources.CancelMergeButtonText };
+			var actions = new List<Zenranix.Modeler.Internationalization.LocalizableString> { Resources.MergeAnywayButtonText, Resources.CancelMergeButtonText };
 			return showHelp
 					? dialogs.AskWarning(message, Resources.ReadTroubleshootingLink, helpPageOpener.TroubleshootingPageUrl, actions, Resources.CancelMergeButtonText)
 					: dialogs.AskWarning(message, actions, Resources.CancelMergeButtonText);
