@@ -104,7 +104,7 @@ namespace Zenranix.Modeler.VersionControl.Status {
             Label CreateHorizontallyAndVerticallyCenteredLabel(string text) => new Label {
                 Text = text,
                 TextAlignment = TextAlignment.Center,
-                VerticalAlignment = VerticalAlignment.Center
+                VerticalAlignment = Eto.Forms.VerticalAlignment.Center
             };
 
             lblNoVersionControl = CreateHorizontallyAndVerticallyCenteredLabel(
@@ -278,8 +278,8 @@ namespace Zenranix.Modeler.VersionControl.Status {
         }
 
         private void ExecuteGoToCommand() {
-            if(goToCommand.CanExecute()) {
-                goToCommand.Execute();
+            if(goToCommand.CanExecute(null)) {
+                goToCommand.Execute(null);
             }
         }
 

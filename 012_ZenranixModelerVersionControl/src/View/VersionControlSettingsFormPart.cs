@@ -120,7 +120,7 @@ namespace Zenranix.Modeler.VersionControl.View
 
         private void ShowOpenFileDialog()
         {
-            using var dialog = new OpenFileDialog
+            using var dialog = new Eto.Forms.OpenFileDialog
             {
                 Title = "File Comparison Executable"
             };

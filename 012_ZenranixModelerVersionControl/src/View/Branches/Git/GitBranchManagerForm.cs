@@ -111,7 +111,7 @@ namespace Zenranix.Modeler.VersionControl.View.Branches.Git
 
         public override IEnumerable<ButtonSpec> GetButtons(IUIFrameworkForm form)
         {
-            yield return new CloseButton(Resources.BranchManagerFormCloseButton, true);
+            yield return new CloseButton(Resources.BranchManagerFormCloseButton, true, false, false);
         }
 
         /// <summary>
