@@ -314,7 +314,7 @@ namespace Zenranix.Modeler.VersionControl {
         protected IRemoteRepository GetRepository() {
             switch (versionControlType) {
                 case VersionControlType.TeamServer:
-                    return sprintrProject != null ? remoteRepositoryFactory.Create(new Uri(sprintrProject.SvnLocation)) : null;
+                    return sprintrProject != null ? remoteRepositoryFactory.Create(sprintrProject) : null;
 
                 case VersionControlType.PrivateServer:
                     try {

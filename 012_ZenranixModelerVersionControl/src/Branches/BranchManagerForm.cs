@@ -294,7 +294,7 @@ namespace Zenranix.Modeler.VersionControl.Branches
 				IRequestResult requestResult = this.collaborationProvider.TrySetCollaboration(enable, sprintrProject.ProjectID, revLine.FullName);
 				// An operation already in progress on the server gets an informational message
 				// instead of the failure warning.
-				if (RequestResult.IsSpecificError(requestResult, ErrorCode.OperationInProgress))
+				if (RequestResult.IsSpecificError(requestResult, ErrorCode.OperationIsInProcess))
 				{
 					this.dialogs.InfoTopLevel(Zenranix.Modeler.Properties.Resources.RepositoryServiceOperationInProgressMessage);
 				}
