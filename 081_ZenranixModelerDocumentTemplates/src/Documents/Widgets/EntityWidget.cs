@@ -37,6 +37,13 @@ namespace Zenranix.Modeler.DocumentTemplates.Documents.Widgets
         readonly UndoAware<DomainModels.Refs.EntityRef> _entityRef;
 
         /// <summary>
+        /// Legacy stored path kept for loading. The public EntityPath reads and writes
+        /// EntityRefStorage instead.
+        /// </summary>
+        [ModelProperty("EntityPath", RetentionType.Mandatory)]
+        internal EntityPath OldEntityPath { get; set; }
+
+        /// <summary>
         /// Gets or sets the reference to the entity this widget is bound to.
         /// </summary>
         /// <value>The entity reference.</value>
@@ -116,7 +123,21 @@ namespace Zenranix.Modeler.DocumentTemplates.Documents.Widgets
         /// The connector form the editor calls: the nodes on success; on failure null, with the
         /// reason in disableReason.
         /// </summary>
-        public List<Zenranix.Modeler.Utility.Trees.Node> GetConnectorNodes(ref string disableReason)
+        public List<Zenranix.Modeler.Controls.Tree.Node> GetConnectorNodes(ref string disableReason)
+        {
+            var nodes = GetConnectorNodes();
+            if (nodes.Successful)
+            {
+                return System.Linq.Enumerable.ToList(System.Linq.Enumerable.OfType<Zenranix.Modeler.Controls.Tree.Node>(nodes.Value));
+            }
+            disableReason = nodes.ErrorMessage;
+            return null;
+        }
+
+        /// <summary>
+        /// The same connector nodes for the entity path selector, which names the utility tree node.
+        /// </summary>
+        List<Zenranix.Modeler.Utility.Trees.Node> IEntityPathContainerView.GetConnectorNodes(ref string disableReason)
         {
             var nodes = GetConnectorNodes();
             if (nodes.Successful)

@@ -2,13 +2,9 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.Common.Documents;
 using Zenranix.Modeler.DomainModels;
-using Zenranix.Modeler.DomainModels.EditProperties;
 using Zenranix.Modeler.DomainModels.Paths;
 using Zenranix.Modeler.FormEditorControls;
-using Zenranix.Modeler.FormsCommon.FormInfo;
-using Zenranix.Modeler.Graphics;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Trees;
 using Node = Zenranix.Modeler.Controls.Tree.Node;
@@ -17,7 +13,6 @@ using Zenranix.Modeler.WebUI.Forms.Elements;
 using Zenranix.Modeler.WebUI.Forms.Exporter;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources;
-using Zenranix.Modeler.WebUI.ModelSign;
 using Zenranix.Modeler.Undo;
 using StyleSheet = Zenranix.Modeler.Theming.StyleSheet;
 
@@ -139,7 +134,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.ListViews
                     {
                         IncludeAttributes = true,
                         AllowedAttributeTypes = ListViewDatabaseSource.AllowedSearchTypes,
-                        AllowedAssociationTypes = AssociationType.IsOne | AssociationType.IsMany,
+                        AllowedAssociationTypes = AllowedAssociationType.All,
                         AllowArbitraryAssociations = true,
                         
                         // Include the second entity's attributes and subsequent associations
@@ -147,7 +142,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.ListViews
                         {
                             IncludeAttributes = true,
                             AllowedAttributeTypes = ListViewDatabaseSource.AllowedSearchTypes,
-                            AllowedAssociationTypes = AssociationType.IsOne | AssociationType.IsMany,
+                            AllowedAssociationTypes = AllowedAssociationType.All,
                             AllowArbitraryAssociations = true
                         }
                     }));
