@@ -86,7 +86,7 @@ namespace Zenranix.Modeler.UserManagement
 
         public override string Title => "Sign in to Zenranix Studio Pro";
 
-        public override int Width => ((int)(applicationManager.Width * 0.9)).Unscale();
+        public override int Width => DpiUtil.Unscale((int)(applicationManager.Width * 0.9));
 
         private string UserName => modelerSettingsManager.Settings.ProxyUserName;
 
@@ -265,8 +265,7 @@ namespace Zenranix.Modeler.UserManagement
             [UsedImplicitly]
             public void ContactSupport()
             {
-                // The second argument is null, so no extra query is passed along.
-                urlOpener.OpenUrlWithModelerQuery("https://support.zenranix.com", null);
+                urlOpener.OpenUrlWithModelerQuery("https://support.zenranix.com");
             }
 
             private readonly IProxySettingsDialogFactory proxySettingsDialogFactory;

@@ -186,6 +186,26 @@ namespace Zenranix.Modeler.Theming.Windows
             InitAppSelectorStyling();
         }
 
+        /// <summary>
+        /// Merges a module's WPF dictionary (/{assembly};component/{folder}/{name}.xaml) into the
+        /// application resources, beside the dictionaries this class merges itself.
+        /// </summary>
+        public static void AddResourceDictionary(string assemblyName, string folder, string name)
+        {
+            Application.Current.Resources.MergedDictionaries.Add(new ResourceDictionary()
+            {
+                Source = new Uri("/" + assemblyName + ";component/" + folder + "/" + name + ".xaml", UriKind.RelativeOrAbsolute)
+            });
+        }
+
+        /// <summary>
+        /// Gives the control the application-resource style of that key, as the app selector buttons get theirs.
+        /// </summary>
+        public static void ApplyWpfStyle(FrameworkElement control, string styleName)
+        {
+            control.SetResourceReference(FrameworkElement.StyleProperty, styleName);
+        }
+
         private static void InitResourceDictionaries()
         {
             Collection<ResourceDictionary> resources = Application.Current.Resources.MergedDictionaries;

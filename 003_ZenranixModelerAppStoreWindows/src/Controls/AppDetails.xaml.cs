@@ -20,6 +20,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.DIContainer;
 using Zenranix.Modeler.Utility.Progress;
 using Zenranix.Modeler.WebServer;
+using Zenranix.Modeler.WindowsShell;
 using static System.String;
 using RequestNavigateEventArgs = System.Windows.Navigation.RequestNavigateEventArgs;
 using WpfDialogUtils = Zenranix.Modeler.Core.View.Windows.MainWindow.WpfDialogUtils;
@@ -180,7 +181,7 @@ namespace Zenranix.Modeler.AppStore.Windows.Controls
             txtType.Text = zeeApp.Type.ToString();
             txtPricing.Text = zeeApp.Pricing.GetCaption();
 
-            imgLogo.Source = ImageConversions.FromUrl(zeeApp.LogoUrl);
+            imgLogo.Source = ImageUrlUtil.FromUrl(zeeApp.LogoUrl);
             privateIcon.Visibility = app.IsPrivate ? Visibility.Visible : Visibility.Collapsed;
             
             // With no support type both header and badge are hidden; the row keeps its height.
@@ -345,7 +346,7 @@ namespace Zenranix.Modeler.AppStore.Windows.Controls
             {
                 // The suffix is appended as a query parameter, so the URL is assumed to carry a
                 // query string already.
-                var newScreenshot = new MxScreenshot(ImageConversions.FromUrl(screenshotUrl + "&thumb=false"));
+                var newScreenshot = new MxScreenshot(ImageUrlUtil.FromUrl(screenshotUrl + "&thumb=false"));
                 screenshotImages.Add(newScreenshot);
             }
 

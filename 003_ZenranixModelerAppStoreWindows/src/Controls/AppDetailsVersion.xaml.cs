@@ -5,6 +5,7 @@ using Zenranix.Modeler.AppStoreConnector.Proxies;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.UIFramework.Progress;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.WindowsShell;
 using AppType = Zenranix.Modeler.AppStoreConnector.Proxies.AppType;
 
 namespace Zenranix.Modeler.AppStore.Windows.Controls
@@ -50,7 +51,7 @@ namespace Zenranix.Modeler.AppStore.Windows.Controls
             }
 
             txtNotes.Text = version.Notes;
-            imgLogo.Source = ImageConversions.FromUrl(version.LogoUrl);
+            imgLogo.Source = ImageUrlUtil.FromUrl(version.LogoUrl);
             txtReleaseDate.Text = version.PublishDate.ToShortDateString();
         }
 

@@ -2,6 +2,7 @@ using System.Windows.Controls;
 
 using Zenranix.Modeler.AppStore.Windows.Controls;
 using Zenranix.Modeler.AppStoreConnector;
+using Zenranix.Modeler.WindowsShell;
 
 namespace Zenranix.Modeler.AppStore.Windows.States
 {

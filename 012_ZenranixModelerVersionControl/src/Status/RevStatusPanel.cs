@@ -6,6 +6,7 @@ using Eto.Drawing;
 using Eto.Forms;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Controls;
+using Zenranix.Modeler.Controls.Buttons;
 using Zenranix.Modeler.Controls.Grids;
 using Zenranix.Modeler.Controls.ToolBar.ViewModels;
 using Zenranix.Modeler.Core;

@@ -7,6 +7,7 @@ using System.Windows.Input;
 using Eto.Forms;
 using JetBrains.Annotations;
 using Zenranix.Modeler.Controls;
+using Zenranix.Modeler.Controls.Buttons;
 using Zenranix.Modeler.Controls.Menus;
 using Zenranix.Modeler.Controls.ToolBar;
 using Zenranix.Modeler.Controls.ToolBar.ViewModels;

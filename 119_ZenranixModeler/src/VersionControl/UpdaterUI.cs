@@ -2,6 +2,7 @@ using Zenranix.Common.Util;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Core.Gui;
 using Zenranix.Modeler.Core.VersionControl;
+using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.OnlineServices;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.VersionControl.Status;
@@ -141,11 +142,12 @@ namespace Zenranix.Modeler.VersionControl
 
             // "Show changes" is offered only when both revisions are known, so the Value reads
             // below cannot fail.
-            var buttons = wasCheckedOut ? new List<string> { "OK", "Show changes" } : new List<string> { "OK" };
+            var buttons = wasCheckedOut ? new List<LocalizableString> { "OK", "Show changes" } : new List<LocalizableString> { "OK" };
 
             if (dialogs.AskInfo(
                 messages.Separated(Environment.NewLine + Environment.NewLine),
-                buttons) == "Show changes")
+                buttons,
+                buttons.First()) == "Show changes")
             {
                 versionControlForms.ShowRevisionsForm(
                     state.NewRevision.Value,

@@ -62,7 +62,7 @@ namespace Zenranix.Modeler.VersionControl.ProcessRunners
 
 			if (requestResult.IsError(out var error))
 			{
-				LoggerUtil.Error(logger, $"An error occurred while merging: ErrorCode: {error.ErrorCode}. Message: {error.Message}");
+				LoggerUtil.Error(logger, $"An error occurred while merging: ErrorCode: {error.ErrorCode}. Message: {error.ErrorMessage}");
 				var userActionNeeded = AskUserInterventionForNonFatalError(error.ErrorCode, state.Branch.Name);
 				// A known error the user chose to merge past counts as a success; any other
 				// answer, or an unknown error code, cancels.

@@ -4,6 +4,7 @@ using Zenranix.Modeler.Core.VersionControl.Operations.Errors;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.VersionControl.Git;
+using Zenranix.Modeler.VersionControl.Git.Settings;
 using Zenranix.Modeler.VersionControl.Api.Operations.Errors;
 
 namespace Zenranix.Modeler.VersionControl.Operations.Git {
