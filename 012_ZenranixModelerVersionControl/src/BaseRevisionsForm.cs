@@ -218,7 +218,7 @@ namespace Zenranix.Modeler.VersionControl
         {
             var header = grp.AddTable();
             var branchIconColumn = header.AddColumn(20, true);
-            branchIconColumn.AddIcon(VersionControlViewUtil.GetBranchIcon(this.branchLine));
+            branchIconColumn.AddIcon(VersionControlViewUtil.GetBranchIcon(this.branchLine).ToEtoImage());
             var branchLabelColumn = header.AddColumn(1, false);
             branchLabelColumn.AddLabel(this.branchLine.Caption, 2, false);
 

@@ -175,7 +175,7 @@ namespace Zenranix.Modeler.VersionControl
 		internal static void InitModelChangesGrid(IProject project, IEtoGridConfig<ModelChange> config, bool showGotoButton)
 		{
 			// The status icon column's width also comes from MAXIMUM_RECENT_COMMIT_MESSAGES (20).
-			config.AddIconColumn("", MAXIMUM_RECENT_COMMIT_MESSAGES, mc => mc.GetStatusIcon())
+			config.AddIconColumn("", MAXIMUM_RECENT_COMMIT_MESSAGES, mc => mc.GetStatusIcon().ToEtoImage())
 				.FixedWidth(true);
 
 			config.AddTextColumn("Status", 80, mc => mc.Status)

@@ -64,7 +64,7 @@ namespace Zenranix.Modeler.VersionControl
 		/// </summary>
 		internal static void InitDiskChangesGrid(IFileCompareTool fileCompareTool, IProcessRunner processRunner, IProject project, IEtoGridConfig<RevFileStatusItem> config, bool showButtons)
 		{
-			config.AddIconColumn("", 20, s => RevUtil.GetIcon(s.Status)).FixedWidth(true);
+			config.AddIconColumn("", 20, s => Theming.ImageConverter.ToEtoImage(RevUtil.GetIcon(s.Status))).FixedWidth(true);
 			config.AddTextColumn("Status", 80, s => s.Status.ToString()).FixedWidth(true);
 			config.AddTextColumn("File name", 10, s => s.RelativePath);
 			if (showButtons)
