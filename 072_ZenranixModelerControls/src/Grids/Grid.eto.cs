@@ -919,7 +919,7 @@ namespace Zenranix.Modeler.Controls.Grids
 			SelectItem(obj => Equals(obj, item), selectFirstWhenNull);
 		}
 		
-		private void SelectItem(Predicate<TObj> predicate, bool selectFirstWhenNull = false)
+		protected void SelectItem(Predicate<TObj> predicate, bool selectFirstWhenNull = false)
 		{
 			if (!gridControl.FullRowSelect)
 			{
