@@ -1,6 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Controls;
+using Zenranix.Modeler.AppStore.Windows;
+using Zenranix.Modeler.AppStoreConnector;
+using Zenranix.Modeler.AppStoreConnector.DataSources;
+using Zenranix.Modeler.AppStoreConnector.Proxies;
 
 namespace Zenranix.Modeler.WindowsShell
 {

@@ -6,6 +6,7 @@ using Eto.Drawing;
 using Eto.Forms;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Controls;
+using Zenranix.Modeler.Controls.Buttons;
 using Zenranix.Modeler.Controls.Grids;
 using Zenranix.Modeler.Controls.ToolBar.ViewModels;
 using Zenranix.Modeler.Core;
@@ -104,7 +105,7 @@ namespace Zenranix.Modeler.VersionControl.Status {
             Label CreateHorizontallyAndVerticallyCenteredLabel(string text) => new Label {
                 Text = text,
                 TextAlignment = TextAlignment.Center,
-                VerticalAlignment = VerticalAlignment.Center
+                VerticalAlignment = Eto.Forms.VerticalAlignment.Center
             };
 
             lblNoVersionControl = CreateHorizontallyAndVerticallyCenteredLabel(
@@ -278,8 +279,8 @@ namespace Zenranix.Modeler.VersionControl.Status {
         }
 
         private void ExecuteGoToCommand() {
-            if(goToCommand.CanExecute()) {
-                goToCommand.Execute();
+            if(goToCommand.CanExecute(null)) {
+                goToCommand.Execute(null);
             }
         }
 

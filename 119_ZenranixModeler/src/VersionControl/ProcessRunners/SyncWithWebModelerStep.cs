@@ -62,7 +62,7 @@ namespace Zenranix.Modeler.VersionControl.ProcessRunners
 
 			if (requestResult.IsError(out var error))
 			{
-				LoggerUtil.Error(logger, $"An error occurred while merging: ErrorCode: {error.ErrorCode}. Message: {error.Message}");
+				LoggerUtil.Error(logger, $"An error occurred while merging: ErrorCode: {error.ErrorCode}. Message: {error.ErrorMessage}");
 				var userActionNeeded = AskUserInterventionForNonFatalError(error.ErrorCode, state.Branch.Name);
 				// A known error the user chose to merge past counts as a success; any other
 				// answer, or an unknown error code, cancels.
@@ -112,7 +112,7 @@ namespace Zenranix.Modeler.VersionControl.ProcessRunners
 		private string AskToContinueMerging(string message, bool showHelp = false)
 		{
 			// Cancel is the default choice for both dialogs.
-			var actions = new List<String> { Resources.MergeAnywayButtonText, Resources.CancelMergeButtonText };
+			var actions = new List<Zenranix.Modeler.Internationalization.LocalizableString> { Resources.MergeAnywayButtonText, Resources.CancelMergeButtonText };
 			return showHelp
 					? dialogs.AskWarning(message, Resources.ReadTroubleshootingLink, helpPageOpener.TroubleshootingPageUrl, actions, Resources.CancelMergeButtonText)
 					: dialogs.AskWarning(message, actions, Resources.CancelMergeButtonText);
