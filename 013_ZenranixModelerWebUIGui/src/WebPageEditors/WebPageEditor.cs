@@ -8,6 +8,7 @@ using Zenranix.Modeler.Controls;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Core.Gui;
 using Zenranix.Modeler.DomainModels;
+using Zenranix.Modeler.DomainModels.Paths;
 using Zenranix.Modeler.FormEditorControls;
 using Zenranix.Modeler.FormEditorControls.Captions;
 using Zenranix.Modeler.Main;
@@ -468,8 +469,8 @@ namespace Zenranix.Modeler.WebUI.Gui.WebPageEditors
         {
             if (formEditor.GetDragDropObject(dragData) is IWidgetView view)
                 return view;
-            return MemberWidgetGenerator.AcceptsForGeneration(dragData)
-                ? PlatformWidgetRegistry.CreateView(MemberWidgetGenerator.GenerateFrom(dragData, container), (IFormsContainerView) formEditor.FindView(container))
+            return dragData is AttributePath attributePath
+                ? PlatformWidgetRegistry.CreateView(AttributeWidgetGenerator.GenerateFor(attributePath, container), (IFormsContainerView) formEditor.FindView(container))
                 : null;
         }
 

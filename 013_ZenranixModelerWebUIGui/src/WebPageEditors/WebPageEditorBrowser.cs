@@ -107,7 +107,7 @@ namespace Zenranix.Modeler.WebUI.Gui.WebPageEditors
             // Each handler attached here must be detached in Dispose, or the settings, project and
             // widget manager keep this browser alive.
             settingsManager.Settings.CurrentLanguageCodeChanged += OnCurrentLanguageCodeChanged;
-            themeSettingsManager.SettingsChanged += ReloadTheme;
+            themeSettingsManager.ThemeChanged += ReloadTheme;
 
             project.ModuleAdded += OnModuleAdded;
             project.DocumentAdded += OnDocumentAdded;
@@ -120,7 +120,7 @@ namespace Zenranix.Modeler.WebUI.Gui.WebPageEditors
         public void Dispose()
         {
             settingsManager.Settings.CurrentLanguageCodeChanged -= OnCurrentLanguageCodeChanged;
-            themeSettingsManager.SettingsChanged -= ReloadTheme;
+            themeSettingsManager.ThemeChanged -= ReloadTheme;
 
             project.ModuleAdded -= OnModuleAdded;
             project.DocumentAdded -= OnDocumentAdded;

@@ -149,6 +149,15 @@ namespace Zenranix.Modeler.XPathConstraints
         }
 
         /// <summary>
+        /// Whether a token of the constraint (a string literal such as '[%CurrentObject%]') names
+        /// the runtime token.
+        /// </summary>
+        public bool UsesRuntimeToken(string token)
+        {
+            return TokenStream.Any(t => t.Text.Contains(token.ToTokenExpression()));
+        }
+
+        /// <summary>
         /// Array of referred $Variable names, without the '$'
         /// </summary>
         public List<string> GetReferredVariables()

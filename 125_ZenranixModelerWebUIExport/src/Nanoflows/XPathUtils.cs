@@ -7,6 +7,7 @@ using Zenranix.Modeler.XPathConstraints;
 using VariableExpr = Zenranix.Modeler.XPathConstraints.VariableExpr;
 using AssociationStep = Zenranix.Modeler.XPathConstraints.AssociationStep;
 using AttributeStep = Zenranix.Modeler.XPathConstraints.AttributeStep;
+using static MoreLinq.Extensions.DistinctByExtension; // DistinctBy on net48
 
 namespace Zenranix.Modeler.WebUI.Export.Nanoflows
 {
