@@ -5,6 +5,7 @@ using Zenranix.Common;
 using Zenranix.Modeler.Analytics.Events;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Controls.Grids;
+using Zenranix.Modeler.Controls.Grids.Columns;
 using Zenranix.Modeler.Controls.Menus;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Microflows.Expressions;
@@ -76,7 +77,7 @@ namespace Zenranix.Modeler.Workflows.View.ViewModel
                 // leaves it as it was.
                 if (ConditionOutcomeActivityForm.EditOutcome(outcome))
                 {
-                    obj.GetUnderlyingGrid().Rebuild();
+                    obj.GetUnderlyingGrid().Refresh();
                 }
             };
         }

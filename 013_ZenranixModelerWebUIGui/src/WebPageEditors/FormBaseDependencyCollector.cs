@@ -107,7 +107,7 @@ namespace Zenranix.Modeler.WebUI.Gui.WebPageEditors
 				NavigationProfileIdentifier navigationProfileId = navigationSource.NavigationProfileId;
 				// The dependency is the navigation document containing the profile, so a missing
 				// id or profile yields null.
-				NavigationProfile navigationProfile = navigationProfileId?.Resolve<NavigationProfile>(unit);
+				NavigationProfile navigationProfile = navigationProfileId?.ApplyResolve(unit) as NavigationProfile;
 				NavigationDocument navigationDocument = navigationProfile?.Container;
 				
 				AddDependency(navigationDocument, false);

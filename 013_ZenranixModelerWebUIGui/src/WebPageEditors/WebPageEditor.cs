@@ -40,7 +40,6 @@ using Zenranix.Modeler.WebUI.Forms.PageGeneration;
 using Zenranix.Modeler.WebUI.Forms.PageTemplates;
 using Zenranix.Modeler.WebUI.Forms.Widgets;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.ColumnGrids;
-using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.TreeNodes;
 using Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets.RadioButtonGroups;
 using Zenranix.Modeler.WebUI.Forms.Widgets.Texts;
 using Zenranix.Modeler.WebUI.Projects;
@@ -488,15 +487,11 @@ namespace Zenranix.Modeler.WebUI.Gui.WebPageEditors
                     case Page page:
                         page.LayoutCall.AddArgument(propertyName, subject);
                         return;
-                    case Layout layout:
-                        if (!(layout.Content is WebLayoutContent content))
-                            break;
-                        // A layout that calls another layout receives arguments like a page;
-                        // otherwise widgets go straight into its content list.
-                        if (content.LayoutCall != null)
-                            content.LayoutCall.AddArgument(propertyName, subject);
-                        else
-                            ElementUtil.InsertChild(layout, content.Widgets, index, subject);
+                    case Layout layout when layout.LayoutCall != null:
+                        // A layout that calls another layout receives arguments like a page; a
+                        // layout without one holds a single root widget, which is the container
+                        // dropped into instead.
+                        layout.LayoutCall.AddArgument(propertyName, subject);
                         return;
                     case Snippet snippet:
                         ElementUtil.InsertChild(snippet, snippet.Widgets, index, subject);
@@ -508,8 +503,8 @@ namespace Zenranix.Modeler.WebUI.Gui.WebPageEditors
                         ElementUtil.InsertChild(buildingBlock, buildingBlock.Widgets, index, subject);
                         return;
                 }
-                // Reached for form types without a case, and also for layouts whose content is not
-                // web layout content.
+                // Reached for form types without a case, and also for layouts without a master
+                // layout.
                 throw new ArgumentException($"Adding widgets to form of type {Description.Type(Form, false)} is not yet supported");
             }
             var type = Database.TypeCache.GetCachedType(container.GetType());
