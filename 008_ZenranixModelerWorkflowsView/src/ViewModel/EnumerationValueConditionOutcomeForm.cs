@@ -27,7 +27,7 @@ namespace Zenranix.Modeler.Workflows.View.ViewModel
                                                                                                                                                select Option.Some(x)).Append(Option.None).ToList() : new List<Option<Zenranix.Modeler.Enumerations.IEnumerationValue>>());
             // None is shown as "(empty)"; the current value is resolved from the stored
             // identifier, and an absent identifier gives None.
-            grp.AddComboBox("Value", items, (Option<Zenranix.Modeler.Enumerations.IEnumerationValue> v) => v.Select((Zenranix.Modeler.Enumerations.IEnumerationValue enumValue) => enumValue.Name).ValueOrElse(() => "(empty)")).Get<Option<Zenranix.Modeler.Enumerations.IEnumerationValue>>(() => Option.From(base.Element.ValueId).Select((Zenranix.Modeler.Enumerations.EnumerationValueIdentifier x) => x.Resolve(base.Element))).Set(delegate (Option<Zenranix.Modeler.Enumerations.IEnumerationValue> v)
+            grp.AddComboBox("Value", items, (Option<Zenranix.Modeler.Enumerations.IEnumerationValue> v) => v.Select((Zenranix.Modeler.Enumerations.IEnumerationValue enumValue) => enumValue.Name).ValueOrElse(() => "(empty)")).Get(() => Option.From(base.Element.ValueId).Select((Zenranix.Modeler.Enumerations.EnumerationValueIdentifier x) => x.Resolve(base.Element))).Set(delegate (Option<Zenranix.Modeler.Enumerations.IEnumerationValue> v)
             {
                 // None is stored as null, which clears the outcome's value.
                 WorkflowUtils.SetValue(base.Element, v.ValueOrElse(null));
