@@ -50,7 +50,7 @@ namespace Zenranix.Modeler.Core.View.XPathConstraints
             analyticsEventManager = ServiceLocator.ObsoleteResolve<IAnalyticsEventManager>();
             // The builder is the default only when a builder provider exists and the setting
             // enables it. Otherwise the dialog opens the text editor.
-            complexity = lazyEditorProviders.Value.Any(p => p.Complexity == XPathComplexity.Builder) && settingsManager.Settings.EnableDataFiltersDefault ? XPathComplexity.Builder : XPathComplexity.Text;
+            complexity = lazyEditorProviders.Value.Any(p => p.Complexity == XPathComplexity.Builder) && settingsManager.Settings.EnableDataFiltersDefault ? XPathComplexity.Builder : XPathComplexity.XPathExpression;
             lastComplexity = complexity;
             // Constraint length is 0 when no constraint is set. The data source ID is included for
             // the analytics event.
@@ -60,7 +60,7 @@ namespace Zenranix.Modeler.Core.View.XPathConstraints
         }
 
 
-        public override LocalizableString Title { get; }
+        public override string Title { get; }
 
         public override string HelpPageName => "xpath-constraints";
 
