@@ -97,7 +97,7 @@ namespace Zenranix.Modeler.Core.View.XPathConstraints
                             autoCompletion.Push(entityMemberState);
                             break;
                         default:
-                            autoCompletion.Push(new EntityMemberState(xpathContext, in_predicate: true));
+                            autoCompletion.Push(new EntityMemberState(xpathContext, includeFunctions: true));
                             break;
                     }
                 }
@@ -231,7 +231,7 @@ namespace Zenranix.Modeler.Core.View.XPathConstraints
             private Option<IEntity> LookUpEntityVariable(string variableName)
             {
                 return xpathContext.FindVariable(variableName)
-                    .Where(variable => variable.Type.Kind == DataTypeKind.Entity)
+                    .Where(variable => variable.Type.Kind == DataTypeKind.Object)
                     .Select(variable => IdentifierUtil.Resolve(variable.Type.EntityId, xpathContext));
             }
 

@@ -127,7 +127,7 @@ namespace Zenranix.Modeler.Core.View.XPathConstraints
             base.OnCancelPressed();
         }
 
-        private static LocalizableString GetUIName(XPathComplexity complexityChoice)
+        private static string GetUIName(XPathComplexity complexityChoice)
         {
             switch (complexityChoice)
             {

@@ -37,7 +37,7 @@ namespace Zenranix.Modeler.Core.View.XPathConstraints
 
             // A null constraint shows as an empty string. Every edit is reparsed with FromString,
             // which can return null, so the setter must accept null.
-            group.AddFormControl((LocalizableString)"Constraint", new TextEditorController(new XPathConstraintLanguage(context)).SetHeight(475))
+            group.AddFormControl((LocalizableString)"Constraint", new TextEditorController(new XPathConstraintLanguage(context), false).SetHeight(475))
                      .Get(() => (getter()?.ToString() ?? ""))
                      .Set(s => { setter(XPathConstraint.FromString(s)); })
                      .ShowLabel(false)

@@ -36,9 +36,9 @@ namespace Zenranix.Modeler.Core.View.XPathConstraints.AutoCompleteBuilders
                 return items;
             }
 
-            // Returns no items when the association navigates to many and the context entity is
-            // its child.
-            if (association.Capabilities.Navigability == Navigability.Many && entity.IsChildOf(association))
+            // Returns no items when the association is navigable one way only (parent to child) and
+            // the context entity is its child.
+            if (association.Capabilities.Navigability == Navigability.ParentToChild && entity.IsChildOf(association))
             {
                 return items;
             }

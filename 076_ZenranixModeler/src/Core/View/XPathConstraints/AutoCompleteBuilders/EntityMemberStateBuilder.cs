@@ -67,7 +67,7 @@ namespace Zenranix.Modeler.Core.View.XPathConstraints.AutoCompleteBuilders
             items.AddRange(attributes);
 
             // Associations are offered by their full identifier name.
-            IEnumerable<AutoCompleteViewModel> associations = context.Entity.GetAssociations(true, AssociationDirection.OwnerAndOthers)
+            IEnumerable<AutoCompleteViewModel> associations = context.Entity.GetAssociations(true, AssociationDirection.Both)
                            .Select(association => new AutoCompleteViewModel(association.Identifier.FullName, associationImage));
 
             items.AddRange(associations);
