@@ -167,6 +167,12 @@ namespace Zenranix.Modeler.WebUI.Pages
         /// <summary>
         /// True while the variable is one of those in scope of its container.
         /// </summary>
+        /// <summary>
+        /// The element that provides the variable: the parameter or local variable it names, else its widget.
+        /// </summary>
+        [CanBeNull]
+        public INamedElement VariableProvider => (INamedElement)PageParameterId?.ResolveUncached() ?? (INamedElement)SnippetParameterId?.ResolveUncached() ?? (INamedElement)LocalVariableId?.ResolveUncached() ?? WidgetId?.ResolveUncached();
+
         public bool IsValid => Container != null && GetAllAvailable(Container, null).Any(IsEqual);
 
         public void Postprocess()

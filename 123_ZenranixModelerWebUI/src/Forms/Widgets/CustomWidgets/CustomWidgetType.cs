@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.WebUI.Forms.Common;
 using Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets.Types;
 using Zenranix.ModelSDK.CustomWidgets;
 using SdkSupportedPlatform = Zenranix.ModelSDK.Client.SupportedPlatform;
@@ -166,6 +167,15 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets
         {
             get { return ObjectType; }
             set { ObjectType = (WidgetObjectType)value; }
+        }
+
+        /// <summary>
+        /// True when widgets of this type may stand on the form: the type serves all platforms or the
+        /// form's own.
+        /// </summary>
+        public bool IsSupportedOn(IDocumentObject form)
+        {
+            return SupportedPlatform == SdkSupportedPlatform.All || SupportedPlatform == form.GetPlatform();
         }
 
         /// <summary>

@@ -57,6 +57,11 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.FormCalls
             }
         }
 
+		/// <summary>
+		/// The placeholder of the called layout this argument fills; null when the call names no form.
+		/// </summary>
+		public PlaceholderIdentifier ParameterId => Container.FormId == null ? null : new PlaceholderIdentifier((LayoutIdentifier)Container.FormId, ParameterName);
+
 		[ModelProperty("Widget", RetentionType.Containment)]
         public Widget StorageWidget
         {

@@ -41,6 +41,12 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.FormCalls
 
         Identifier IIdentifiable.Identifier => Identifier;
 
+        /// <summary>
+        /// The identifier the arguments of a layout call name this placeholder by (see
+        /// <see cref="FormCallArgument.ParameterId"/>).
+        /// </summary>
+        public PlaceholderIdentifier LayoutParameterIdentifier => Identifier;
+
         public override bool HasTabIndex => false;
 
         public override bool IsLayoutWidget => true;

@@ -7,6 +7,8 @@ using Zenranix.Modeler.Utility.Trees;
 using Zenranix.Modeler.WebUI.Menus;
 using Zenranix.Modeler.WebUI.Navigation;
 using Zenranix.Modeler.WebUI.Projects;
+using Zenranix.Modeler.Theming;
+using Node = Zenranix.Modeler.Controls.Tree.Node;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.MenuWidgets
 {
@@ -53,11 +55,10 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.MenuWidgets
 			}
 		}
 
-		private static Option<NavigationProfile> SelectProfile(IList<NavigationProfile> profiles, NavigationProfile currentProfile)
+		private static SelectorResult<NavigationProfile> SelectProfile(IList<NavigationProfile> profiles, NavigationProfile currentProfile)
 		{
-			var profileNodes = profiles.Select(profile => new Node(profile, profile.DisplayName, profile.Image)).ToList();
-			// The profile list passes addIncognito set to true.
-			return GeneralSelector.Select<NavigationProfile>("Select navigation profile", profileNodes, false, currentProfile, addIncognito: true);
+			var profileNodes = profiles.Select(profile => new Node(profile, profile.DisplayName, profile.Image.ToEtoImage())).ToList();
+			return CommonSelectors.Select<NavigationProfile>("Select navigation profile", profileNodes, currentProfile, false);
 		}
 	}
 }
