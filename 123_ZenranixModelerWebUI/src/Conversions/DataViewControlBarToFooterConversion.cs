@@ -61,7 +61,7 @@ namespace Zenranix.Modeler.WebUI.Conversions
             var controlBar = dataView.OldControlBar;
             if (controlBar != null)
             {
-                controlBar.Items.OfType<OldDataViewControlBarButton>()
+                controlBar.Items.OfType<DataViewControlBarButton>()
                                 .Where(button => dataView.ShowFooter || button.Name == page.PopupCloseAction)
                                 .Select(ConvertButton)
                                 .ForEach(button => dataView.AddFooterWidget(button, false));
@@ -73,51 +73,20 @@ namespace Zenranix.Modeler.WebUI.Conversions
 
 
         /// <summary>
-        /// Only save, cancel, close and action buttons are mapped. Any other button type leaves
-        /// result null, and CopyButtonProperties would then fail.
+        /// The control bar buttons turn themselves into footer buttons (ToNormalButton keeps the ID,
+        /// so references to the old button resolve to the new one; FixIDs runs afterwards for each
+        /// page). Save and cancel take their close-page flag from the owning data view, not from the
+        /// button.
         /// </summary>
-        private static Button ConvertButton(OldDataViewControlBarButton button)
+        private static Button ConvertButton(DataViewControlBarButton button)
         {
-            Button result = null;
-
-            // Save and cancel take their close-page flag from the owning data view (the
-            // container's container), not from the button.
-            var dataView = button.Container.Container;
-            var originalButton = button as OldDataViewSaveButton;
-            if (originalButton != null)
-                result = new OldSaveButton(null) { OldSyncAutomatically = originalButton.SyncAutomatically, OldClosePage = dataView.OldCloseOnSaveOrCancel };
-
-            if (button is OldDataViewCancelButton)
-                result = new OldCancelButton(null) { OldClosePage = dataView.OldCloseOnSaveOrCancel };
-
-            if (button is OldDataViewCloseButton)
-                result = new OldBackButton(null);
-
-            var actionButton = button as OldDataViewActionButton;
-            if (actionButton != null)
-                result = new Forms.Widgets.Buttons.ActionButtons.ActionButton(null) { Action = actionButton.Action };
-
-            return CopyButtonProperties(button, result);
-        }
-
-
-        private static Button CopyButtonProperties(OldDataViewControlBarButton sourceButton, Button destinationButton)
-        {
-            // The ID is copied too, so references to the old button resolve to the new one; FixIDs
-            // runs afterwards for each page.
-            destinationButton.ID = sourceButton.ID;
-            destinationButton.Name = sourceButton.Name;
-            destinationButton.Class = sourceButton.Class;
-            destinationButton.Style = sourceButton.Style;
-            destinationButton.TabIndex = sourceButton.TabIndex;
-            destinationButton.ButtonStyle = sourceButton.ButtonStyle;
-            destinationButton.Icon = sourceButton.Icon;
-            destinationButton.ConditionalVisibilitySettings = sourceButton.ConditionalVisibilitySettings;
-
-            destinationButton.Caption.MakeEqualTo(sourceButton.Caption);
-            destinationButton.TooltipText.MakeEqualTo(sourceButton.TooltipText);
-
-            return destinationButton;
+            var result = button.ToNormalButton();
+            var closePage = button.UIContainer.OldCloseOnSaveOrCancel;
+            if (result is SaveButton saveButton)
+                saveButton.ClosePage = closePage;
+            if (result is CancelButton cancelButton)
+                cancelButton.ClosePage = closePage;
+            return result;
         }
     }
 }

@@ -29,6 +29,11 @@ namespace Zenranix.Modeler.WebUI.Forms.Common
 
 		public ViewOrigin Origin { get; set; }
 
+		/// <summary>
+		/// Raised when the view, fresh from the toolbox, has been put on the form.
+		/// </summary>
+		public event System.Action Created;
+
 		public bool PostInsert()
 		{
 			// Only freshly created views are parameterized; copies and building blocks keep their
@@ -46,6 +51,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Common
 				return false;
 			}
 
+			Created?.Invoke();
 			return true;
 		}
 

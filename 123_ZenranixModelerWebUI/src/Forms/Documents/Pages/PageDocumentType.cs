@@ -52,8 +52,8 @@ namespace Zenranix.Modeler.WebUI.Forms.Documents.Pages
 
 		public Page CreateAndSavePage(IFolder container, SupportedPlatform targetPlatform, IEnumerable<Type> templateTypes = null, string namePrefix = "", Action<Page> initializePage = null, bool onlyPopupLayouts = false)
 		{
-			// missing: the new-page dialog that offers the templates (no IPageCreator or IPageTemplateProvider implementation in the tree)
-			throw new NotSupportedException("Creating a page from a template needs the new-page dialog, which is not available.");
+			var page = ServiceLocator.Resolve<IPageCreator>().CreateAndSavePage(container, targetPlatform, templateTypes, namePrefix, initializePage, onlyPopupLayouts);
+			return page.HasValue ? page.Value : null;
 		}
 	}
 }
