@@ -246,6 +246,18 @@ namespace Zenranix.Modeler.WebUI.Pages
             return new PageVariable(container, widgetId, null, snippetParameterId, null, false);
         }
 
+        /// <summary>
+        /// A new variable in the same container with the same references, source and type.
+        /// </summary>
+        public PageVariable Clone()
+        {
+            var clone = new PageVariable(Container, WidgetId, PageParameterId, SnippetParameterId, LocalVariableId, NoReference);
+            clone._useAllPages.Value = UseAllPages;
+            clone.Source = Source;
+            clone.Type = Type;
+            return clone;
+        }
+
         public override string ToString()
         {
             if (WidgetId == null)
