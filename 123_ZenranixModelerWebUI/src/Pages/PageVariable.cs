@@ -167,6 +167,12 @@ namespace Zenranix.Modeler.WebUI.Pages
         /// <summary>
         /// True while the variable is one of those in scope of its container.
         /// </summary>
+        /// <summary>
+        /// The element that provides the variable: the parameter or local variable it names, else its widget.
+        /// </summary>
+        [CanBeNull]
+        public INamedElement VariableProvider => (INamedElement)PageParameterId?.ResolveUncached() ?? (INamedElement)SnippetParameterId?.ResolveUncached() ?? (INamedElement)LocalVariableId?.ResolveUncached() ?? WidgetId?.ResolveUncached();
+
         public bool IsValid => Container != null && GetAllAvailable(Container, null).Any(IsEqual);
 
         public void Postprocess()
@@ -238,6 +244,18 @@ namespace Zenranix.Modeler.WebUI.Pages
         public static PageVariable FromSnippetParameter(IDocumentObject container, LocalIdentifier<SnippetParameter> snippetParameterId, LocalIdentifier<Widget> widgetId = null)
         {
             return new PageVariable(container, widgetId, null, snippetParameterId, null, false);
+        }
+
+        /// <summary>
+        /// A new variable in the same container with the same references, source and type.
+        /// </summary>
+        public PageVariable Clone()
+        {
+            var clone = new PageVariable(Container, WidgetId, PageParameterId, SnippetParameterId, LocalVariableId, NoReference);
+            clone._useAllPages.Value = UseAllPages;
+            clone.Source = Source;
+            clone.Type = Type;
+            return clone;
         }
 
         public override string ToString()
