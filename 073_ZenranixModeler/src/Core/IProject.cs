@@ -64,6 +64,10 @@ namespace Zenranix.Modeler.Core
 		IEnumerable<IProtectedModule> GetProtectedModules(bool includeFailedModules = false);
 		void DeleteProtectedModule(IProtectedModule protectedModule);
 		Zenranix.Modeler.Utility.Result ValidateModuleName(string newName);
+		/// <summary>
+		/// The proposed name, or a numbered form of it, that no module has yet.
+		/// </summary>
+		string GetUniqueModuleName(string proposedName);
 		void AddModule(IModule module);
 		/// <summary>
 		/// AddModule has no matching delete; removal only goes through UnsafeDeleteModule.

@@ -28,6 +28,18 @@ namespace Zenranix.Modeler.DomainModels
 		/// </summary>
 		[Zenranix.Common.PublicAPIAttribute] void SetDefaultValue(string value);
 		IAttributeCapabilities Capabilities { get; }
+		/// <summary>
+		/// The enumeration of an enumeration attribute; null for other types.
+		/// </summary>
+		Zenranix.Modeler.Enumerations.EnumerationIdentifier EnumerationId { get; }
+		/// <summary>
+		/// The values of an enumeration attribute's enumeration; none for other types.
+		/// </summary>
+		System.Collections.Generic.IEnumerable<Zenranix.Modeler.Enumerations.IEnumerationValue> GetEnumerationValues();
+		/// <summary>
+		/// The microflow that calculates a calculated attribute's value; null for a stored one.
+		/// </summary>
+		Zenranix.Modeler.Microflows.IMicroflow GetValueMicroflow();
 
 	}
 

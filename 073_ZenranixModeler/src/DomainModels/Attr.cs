@@ -116,6 +116,24 @@ namespace Zenranix.Modeler.DomainModels
 			}
 		}
 
+		public EnumerationIdentifier EnumerationId
+		{
+			get
+			{
+				return (Type as EnumerationAttributeType)?.EnumerationId;
+			}
+		}
+
+		public System.Collections.Generic.IEnumerable<IEnumerationValue> GetEnumerationValues()
+		{
+			return (Type as EnumerationAttributeType)?.GetEnumerationValues() ?? Enumerable.Empty<IEnumerationValue>();
+		}
+
+		public Zenranix.Modeler.Microflows.IMicroflow GetValueMicroflow()
+		{
+			return (Value as CalculatedValue)?.Microflow;
+		}
+
 		public bool IsRemote
 		{
 			get

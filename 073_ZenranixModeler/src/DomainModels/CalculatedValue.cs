@@ -106,8 +106,11 @@ namespace Zenranix.Modeler.DomainModels
             }
 
             var microflow = MicroflowId.Resolve(this);
+            // The side-effect and recursion checks cover the selected microflow and the ones it
+            // calls directly.
+            var reachableMicroflows = MicroflowUtil.GetReachableMicroflows(microflow, this);
             // The phrase completes the side-effect error message.
-            microflow.CheckSideEffectFree(problems, "it is used as the source of an attribute");
+            MicroflowUtil.CheckSideEffectFree(this, reachableMicroflows, problems, "it is used as the source of an attribute");
 
             // The expected signature is one parameter of the entity object when PassEntity is set,
             // otherwise none, returning the attribute's data type.
@@ -116,7 +119,7 @@ namespace Zenranix.Modeler.DomainModels
 
             // Any use of this attribute inside the called microflows is reported both at the use
             // and here.
-            CheckRecursiveCalculatedAttribute(problems, microflow.GetCalledMicroflows());
+            CheckRecursiveCalculatedAttribute(problems, reachableMicroflows.Values);
         }
 
         #endregion
@@ -170,8 +173,7 @@ namespace Zenranix.Modeler.DomainModels
         {
             foreach (var microflow in visitedMicroflows)
             {
-                var usages = Usages.FromList(problems.GetUsages(microflow));
-                var recursiveUsages = usages.FindUsagesOf(this, Container.Identifier, false);
+                var recursiveUsages = Usages.Collect(microflow).FindUsagesOf(this, Container.Identifier, false);
                 foreach (var recursiveUsage in recursiveUsages)
                 {
                     problems.AddError(ProblemDescriptions.CE0028__CANNOT_BE_USED_DURING_ITS_OWN_CALCULATION(this.TypeAndName(false, true))).At(recursiveUsage.Origin).At(this);

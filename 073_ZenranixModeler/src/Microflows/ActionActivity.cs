@@ -41,6 +41,7 @@ namespace Zenranix.Modeler.Microflows
 		private readonly UndoAware<string> _caption;
 		private readonly UndoAware<bool> _autoGenerateCaption;
 		private readonly UndoAware<ActionActivityColor> _backgroundColor;
+		private readonly UndoAware<bool> _disabled;
 
 		private ActionActivity(IMicroflowObjectCollection container, Location middlePoint, System.Drawing.Size size, string caption) :
 			base(container, middlePoint, size)
@@ -50,6 +51,7 @@ namespace Zenranix.Modeler.Microflows
 			this._caption = new UndoAware<string>(this, caption, false);
 			this._autoGenerateCaption = new UndoAware<bool>(this, true, false);
 			this._backgroundColor = new UndoAware<ActionActivityColor>(this, ActionActivityColor.Default, false);
+			this._disabled = new UndoAware<bool>(this, false, false);
 		}
 
 		/// <summary>
@@ -196,6 +198,21 @@ namespace Zenranix.Modeler.Microflows
 			set {
 				UndoManager.PropDo(this, "background color", delegate {
 					_backgroundColor.Value = value;
+				});
+			}
+		}
+
+		/// <summary>
+		/// Get or set whether the activity is disabled (skipped when the flow runs)
+		/// </summary>
+		[ModelProperty("Disabled", RetentionType.Persisted)]
+		public bool Disabled {
+			get {
+				return _disabled.Value;
+			}
+			set {
+				UndoManager.PropDo(this, "disabled", delegate {
+					_disabled.Value = value;
 				});
 			}
 		}

@@ -17,5 +17,10 @@ namespace Zenranix.Modeler.Microflows
 		/// type.
 		/// </summary>
 		new DataType ReturnType { get; set; }
+
+		/// <summary>
+		/// This microflow and the microflows it calls directly.
+		/// </summary>
+		System.Collections.Generic.IEnumerable<IMicroflow> GetCalledMicroflows();
 	}
 }

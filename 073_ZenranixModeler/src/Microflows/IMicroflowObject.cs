@@ -75,6 +75,10 @@ namespace Zenranix.Modeler.Microflows
 		/// With excludeErrorFlows set to true, error flows are left out of the returned list.
 		/// </summary>
 		List<SequenceFlow> GetOutgoingSequenceFlows(bool excludeErrorFlows);
+		/// <summary>
+		/// With excludeDisabledFlow set, flows to a disabled object with no enabled object after it are left out too.
+		/// </summary>
+		List<SequenceFlow> GetOutgoingSequenceFlows(bool excludeErrorFlows, bool excludeDisabledFlow);
 		Variable FindScopeVariable(string variableName);
 		void DrawConnectionPoint(Graphics g, int connIndex, bool active, int zoomPercentage);
 		void OnDoubleClick();

@@ -48,6 +48,7 @@ namespace Zenranix.Modeler.Microflows
         private readonly UndoAware<MicroflowActionInfo> _microflowActionInfo;
         private readonly UndoAware<MicroflowActionInfo> _workflowActionInfo;
         private readonly UndoAware<Guid> _stableId;
+        private readonly UndoAware<string> _url;
 
         /// <summary>
         /// Initializes a new instance of the <see cref="Microflow"/> class.
@@ -67,6 +68,7 @@ namespace Zenranix.Modeler.Microflows
             _microflowActionInfo = new UndoAware<MicroflowActionInfo>(this);
             _workflowActionInfo = new UndoAware<MicroflowActionInfo>(this);
             _stableId = new UndoAware<Guid>(this, Guid.NewGuid());
+            _url = new UndoAware<string>(this, "");
         }
 
         /// <summary>
@@ -258,6 +260,33 @@ namespace Zenranix.Modeler.Microflows
         public MicroflowIdentifier Identifier
         {
             get { return new MicroflowIdentifier(GetModule().Identifier, Name); }
+        }
+
+        /// <summary>
+        /// The URL the microflow is published at; empty when it has none.
+        /// </summary>
+        [ModelProperty("Url", RetentionType.Storage, SdkName = "url")]
+        public string Url
+        {
+            get { return _url.Value; }
+            set { _url.Value = value; }
+        }
+
+        /// <summary>
+        /// Holds this microflow plus its direct callees only; calls with no resolved target are
+        /// skipped.
+        /// </summary>
+        public IEnumerable<IMicroflow> GetCalledMicroflows()
+        {
+            var calledMicroflows = new HashSet<IMicroflow> { this };
+            foreach (var actionActivity in GetAll<ActionActivity>())
+            {
+                if (actionActivity.Action is MicroflowCallAction microflowCallAction && microflowCallAction.MicroflowCall.Microflow != null)
+                {
+                    calledMicroflows.Add(microflowCallAction.MicroflowCall.Microflow);
+                }
+            }
+            return calledMicroflows;
         }
 
         protected override DataType GetDefaultReturnType()

@@ -170,13 +170,22 @@ namespace Zenranix.Modeler.Microflows
 
 		public List<SequenceFlow> GetOutgoingSequenceFlows(bool excludeErrorFlows)
 		{
+			return GetOutgoingSequenceFlows(excludeErrorFlows, false);
+		}
+
+		/// <summary>
+		/// With excludeDisabledFlow set, a flow is left out when its destination is disabled and no
+		/// enabled object follows it.
+		/// </summary>
+		public List<SequenceFlow> GetOutgoingSequenceFlows(bool excludeErrorFlows, bool excludeDisabledFlow)
+		{
 			var list = new List<SequenceFlow>();
 			foreach (SequenceFlow flow in ContainerInternal.GetMicroflow().GetSequenceFlows())
 			{
 				if (flow.Origin != this)
 					continue;
 
-				if (!excludeErrorFlows || !flow.IsErrorHandler())
+				if ((!excludeErrorFlows || !flow.IsErrorHandler()) && (!excludeDisabledFlow || flow.Destination.HasEnabledDestination()))
 					list.Add(flow);
 			}
 			return list;

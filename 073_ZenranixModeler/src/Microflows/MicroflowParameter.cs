@@ -15,6 +15,7 @@ using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.UIFramework.PropertyGrid;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Microflows.Expressions;
 
 namespace Zenranix.Modeler.Microflows
 {
@@ -67,6 +68,7 @@ namespace Zenranix.Modeler.Microflows
             _variableType = new UndoAware<DataTypeStorage>(this, variableType);
             _documentation = new UndoAware<string>(this, DEFAULT_DOCUMENTATION);
             _isRequired = new UndoAware<bool>(this, DEFAULT_IS_REQUIRED);
+            _defaultValue = new UndoAware<MicroflowExpression>(this, null);
 
             // The undo-aware field is assigned directly above, so the owner link and the size are
             // set through JustDo rather than through the property setters.
@@ -120,6 +122,7 @@ namespace Zenranix.Modeler.Microflows
 
         private readonly UndoAware<string> _documentation;
         private readonly UndoAware<bool> _isRequired;
+        private readonly UndoAware<MicroflowExpression> _defaultValue;
 
         #region Properties
 
@@ -174,6 +177,16 @@ namespace Zenranix.Modeler.Microflows
         {
             get { return _isRequired.Value; }
             set { _isRequired.Value = value; }
+        }
+
+        /// <summary>
+        /// The default value of an optional parameter, as an expression (null when there is none).
+        /// </summary>
+        [ModelProperty("DefaultValue", RetentionType.Optional, SdkName = "defaultValue", Optional = true)]
+        public MicroflowExpression DefaultValue
+        {
+            get { return _defaultValue.Value; }
+            set { _defaultValue.Value = value; }
         }
         #endregion
 

@@ -551,6 +551,11 @@ namespace Zenranix.Modeler.Projects
             modules.Add(module);
         }
 
+        public string GetUniqueModuleName(string prefix)
+        {
+            return CollectUsages().GetUniqueName(prefix, this.GetModules(ModuleTypeFilter.All).Select(m => m.Name), moduleName => new ModuleIdentifier(moduleName));
+        }
+
         public Result ValidateModuleName(string name)
         {
             // Names are checked against every module, including the system module and protected

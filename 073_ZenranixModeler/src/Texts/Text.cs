@@ -49,6 +49,14 @@ namespace Zenranix.Modeler.Texts
         public ReadOnlyList<Translation> Items => Zenranix.Modeler.Utility.EnumerableUtil.ReadOnly(translations);
 
         /// <summary>
+        /// The language codes this text has a translation for, in sorted order.
+        /// </summary>
+        public IEnumerable<string> AllSorted()
+        {
+            return translations.Select(translation => translation.LanguageCode).OrderBy(code => code, StringComparer.Ordinal).ToList();
+        }
+
+        /// <summary>
         /// For each configured language this picks that language's own translation, else the
         /// default language's, else the one stored for en_US. Results are keyed by language code,
         /// so fallbacks to the same translation give one entry. For example, with languages nl_NL

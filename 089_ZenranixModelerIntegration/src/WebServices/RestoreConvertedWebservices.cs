@@ -44,7 +44,7 @@ namespace Zenranix.Modeler.Integration.WebServices
 					// An app service with no versions left is removed from its folder.
 					if (!service.VersionedServices.Any())
 					{
-						service.Container.UnsafeRemoveDocument(service);
+						service.Container.RemoveDocument(service);
 					}
 
 					FixIDs(webService);

@@ -484,6 +484,7 @@ namespace Zenranix.Modeler.CodeActions
         /// </summary>
         void CreateDirectories(IProject project);
         void WriteFiles(IProject project);
+        void WriteFiles(IProject project, CancellationToken cancellationToken);
     }
 }
 namespace Zenranix.Modeler.CodeActions
@@ -997,7 +998,7 @@ namespace Zenranix.Modeler.Common
     using Zenranix.Modeler.DomainModels.Paths;
     using Zenranix.Modeler.Utility.Trees;
     using Zenranix.Modeler.Controls.Tree;
-    using Node = Zenranix.Modeler.Utility.Trees.Node;
+    using Node = Zenranix.Modeler.Controls.Tree.Node;
     
     public interface IEntityPathContainerView
     {

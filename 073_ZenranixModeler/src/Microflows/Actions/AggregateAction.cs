@@ -88,6 +88,19 @@ namespace Zenranix.Modeler.Microflows.Actions
 			FormSpecUtil.ShowEtoDialogInTransaction(new AggregateActionForm(this), this, "edit aggregate action");
 		}
 
+		/// <summary>
+		/// The entity of the input list, or null when the list is not in scope or its entity does
+		/// not resolve.
+		/// </summary>
+		public IEntity Entity
+		{
+			get
+			{
+				Variable variable = ScopeVariables.FirstOrDefault(v => v.Name == InputVariableName);
+				return variable == null || !variable.DataType.IsObjectOrList ? null : variable.DataType.EntityId.Resolve<IEntity>(this);
+			}
+		}
+
 		public List<MenuItemModel> GetExtraContextMenuItems(ITabbedEditor editor, int locationX, int locationY)
 		{
 			List<MenuItemModel> list = new List<MenuItemModel>();

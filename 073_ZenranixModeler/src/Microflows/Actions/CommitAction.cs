@@ -66,7 +66,7 @@ namespace Zenranix.Modeler.Microflows.Actions
             FormSpecUtil.ShowEtoDialogInTransaction(new CommitActionForm(this), this, "edit commit-objects action");
 		}
 
-        private Variable GetVariable()
+        public Variable GetVariable()
         {
             return MicroflowActionUtil.FindVariable(this, CommitVariableName);
         }

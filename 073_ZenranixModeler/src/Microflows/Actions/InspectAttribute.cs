@@ -135,6 +135,14 @@ namespace Zenranix.Modeler.Microflows.Actions
 		/// Compares by reference, so a member is valid only if it is among the filterable or
 		/// calculated attributes or the associations that the entity itself returns.
 		/// </summary>
+		/// <summary>
+		/// The entity of the list variable's type. It follows the list variable when that changes.
+		/// </summary>
+		public IEntity Entity
+		{
+			get { return this.GetListType().EntityId.Resolve(this); }
+		}
+
 		private static bool IsValidMembersForFindOrFilter(IEntity entity, IIdentifiable member)
 		{
 			bool flag = InspectAttribute.GetAttributes(entity).ToList<IAttr>().Exists((IAttr a) => a == member);

@@ -46,6 +46,22 @@ namespace Zenranix.Modeler.Microflows.Actions
 			}
 		}
 
+		/// <summary>
+		/// The start variable's entity, or null when the variable is missing or its type carries no
+		/// entity.
+		/// </summary>
+		public IEntity Entity
+		{
+			get
+			{
+				Variable startVariable = Container.ScopeVariables.FirstOrDefault(v => v.Name == StartVariableName);
+				if (startVariable == null || startVariable.DataType.EntityId == null)
+					return null;
+
+				return startVariable.DataType.EntityId.Resolve<IEntity>(this);
+			}
+		}
+
 		public override void Check(IProblems problems)
 		{
 			// Either part missing gives the single CE0018 error; the two are set and cleared

@@ -5,6 +5,7 @@ using System.Text;
 using Antlr.Runtime;
 using Zenranix.Common;
 using Zenranix.Modeler.Common;
+using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Expressions;
@@ -271,6 +272,74 @@ namespace Zenranix.Modeler.Microflows.Expressions
 				}
 			});
 			return found;
+		}
+
+		/// <summary>
+		/// Each attribute the expression reads through a variable path, with the entity it is read
+		/// from. Needs the context of PostProcess to resolve the variables; without it, none.
+		/// </summary>
+		public List<(IEntity Entity, AttributeIdentifier AttributeId)> FindReferencedAttributes()
+		{
+			var found = new List<(IEntity Entity, AttributeIdentifier AttributeId)>();
+			ForEachPathStep((entity, step) =>
+			{
+				if (step is AttributeStep attributeStep && attributeStep.Attribute != null)
+				{
+					found.Add((entity, attributeStep.Attribute.Identifier));
+				}
+			});
+			return found;
+		}
+
+		/// <summary>
+		/// Each association the expression follows through a variable path, with the entity it is
+		/// followed from.
+		/// </summary>
+		public List<(IEntity Entity, AssociationIdentifier AssociationId)> FindReferencedAssociations()
+		{
+			var found = new List<(IEntity Entity, AssociationIdentifier AssociationId)>();
+			ForEachPathStep((entity, step) =>
+			{
+				if (step is AssociationStep associationStep)
+				{
+					found.Add((entity, associationStep.AssociationId));
+				}
+				else if (step is EntityStep entityStep)
+				{
+					found.Add((entity, entityStep.AssociationId));
+				}
+			});
+			return found;
+		}
+
+		/// <summary>
+		/// Walks the member path of every variable in the expression, handing each step the entity
+		/// it starts from; a step whose entity cannot be resolved ends that path.
+		/// </summary>
+		private void ForEachPathStep(Action<IEntity, PathStep> action)
+		{
+			if (Context == null)
+			{
+				return;
+			}
+			foreach (var variableExpr in GetAllExprs<VariableExpr>())
+			{
+				var entity = variableExpr.GetContextEntity(Context);
+				var step = variableExpr.Member;
+				while (entity != null && step != null)
+				{
+					action(entity, step);
+					if (step is EntityStep entityStep)
+					{
+						entity = entityStep.GetContextEntity(Context);
+						step = entityStep.Member;
+					}
+					else
+					{
+						step = null;
+					}
+				}
+			}
 		}
 
 		/// <summary>

@@ -134,20 +134,6 @@ namespace Zenranix.Modeler.DocumentTemplates.Documents.Widgets
             return null;
         }
 
-        /// <summary>
-        /// The same connector nodes for the entity path selector, which names the utility tree node.
-        /// </summary>
-        List<Zenranix.Modeler.Utility.Trees.Node> IEntityPathContainerView.GetConnectorNodes(ref string disableReason)
-        {
-            var nodes = GetConnectorNodes();
-            if (nodes.Successful)
-            {
-                return System.Linq.Enumerable.ToList(System.Linq.Enumerable.OfType<Zenranix.Modeler.Utility.Trees.Node>(nodes.Value));
-            }
-            disableReason = nodes.ErrorMessage;
-            return null;
-        }
-
         [Browsable(false)]
         public IEntityPathContainer Element
         {

@@ -39,7 +39,7 @@ namespace Zenranix.Modeler.Integration.WebServices.Publish
 					publishedAppService.RemoveVersionedService(versionedService);
 					if (!publishedAppService.VersionedServices.Any())
 					{
-						publishedAppService.Container.UnsafeRemoveDocument(publishedAppService);
+						publishedAppService.Container.RemoveDocument(publishedAppService);
 					}
 					FixIDs(publishedWebService);
 				}

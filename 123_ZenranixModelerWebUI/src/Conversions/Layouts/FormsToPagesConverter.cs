@@ -62,7 +62,7 @@ namespace Zenranix.Modeler.WebUI.Conversions.Layouts {
 				// The page is added before the form is removed; it reuses the form's container,
 				// name and ID.
 				desktopForm.Container.AddDocument(page, false, false);
-				desktopForm.Container.UnsafeRemoveDocument(desktopForm);
+				desktopForm.Container.RemoveDocument(desktopForm);
 
 				conversion.FixIDs(page);
 			}
@@ -97,7 +97,7 @@ namespace Zenranix.Modeler.WebUI.Conversions.Layouts {
 				}
 
 				mobileForm.Container.AddDocument(page, false, false);
-				mobileForm.Container.UnsafeRemoveDocument(mobileForm);
+				mobileForm.Container.RemoveDocument(mobileForm);
 
 				conversion.FixIDs(page);
 			}
