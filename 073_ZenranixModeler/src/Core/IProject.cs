@@ -86,6 +86,11 @@ namespace Zenranix.Modeler.Core
 		T Resolve<T>(IIdentifier<T> identifier) where T : class, IIdentifiable;
 		[Zenranix.Modeler.Utility.Pure]
 		IUsages CollectUsages();
+		/// <summary>
+		/// Usages that elements infer (for example a delete or commit of an entity), apart from
+		/// their explicit references; those without an identifier are left out.
+		/// </summary>
+		IEnumerable<Usage> CollectInferredUsages();
 		bool ConversionNeeded();
 		bool ConvertProject(string projectFilePath, ConversionMode mode);
 		void Check(IProblems problems);

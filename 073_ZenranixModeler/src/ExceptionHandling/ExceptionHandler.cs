@@ -87,7 +87,7 @@ namespace Zenranix.Modeler.ExceptionHandling
         private static void ShowExceptionDialog(Exception exception)
         {
             var exceptionDialog = new UnhandledExceptionForm(exception);
-            dialogManager.ShowEtoDialogTopLevel(exceptionDialog);
+            dialogManager.ShowEtoDialog(exceptionDialog);
         }
 
         #endregion

@@ -232,18 +232,18 @@ namespace Zenranix.Modeler.Microflows
             string oldName = Name;
             MicroflowBase microflow = GetMicroflow();
 
-            return new Renamer(GetProject()).Rename(mode: mode,
-                element: this,
+            return Utility.DIContainer.ServiceLocator.ObsoleteResolve<IRenamer>().Rename(GetProject(), mode,
+                obj: this,
                 nameConfig: Variable.NameConfig,
                 oldName: oldName,
                 newName: newName,
                 existingNames: microflow.GetVariableNames(),
-                doLocal: () =>
+                doRename: () =>
                 {
                     variableName = newName;
                     microflow.RenameVariable(oldName, newName);
                 },
-                undoLocal: () =>
+                undoRename: () =>
                 {
                     variableName = oldName;
                     microflow.RenameVariable(newName, oldName);
@@ -279,7 +279,7 @@ namespace Zenranix.Modeler.Microflows
         {
             var result = new ActionMenuItemModel(
                 "Go to entity",
-                () => DocumentUtil.Edit(entity.GetDocument(), new FocusInfo(entity, forceFocus: true)),
+                () => DocumentUtil.Edit(entity.GetDocument(), new FocusInfo(entity)),
                 iconManager.Value.GetIcon(typeof(Entity)),
                 iconManager.Value.GetLegacyIcon(typeof(Entity)),
                 enabled: entity != null
@@ -403,7 +403,7 @@ namespace Zenranix.Modeler.Microflows
         {
             properties
                 .AddGroupBox("Common")
-                .AddMultilineTextBox("Documentation", height: 5)
+                .AddMultilineTextBox("Documentation", 5)
                     .Get(() => parameter.Documentation)
                     .Set(v => parameter.Documentation = v);
 
@@ -419,7 +419,7 @@ namespace Zenranix.Modeler.Microflows
                     // Runs after the type is assigned so SetVariableName reads the new type.
                     SetVariableName();
                 })
-                .Validate(() => parameter.Type.IsUnknown ? Validation.FromString(ValidationType.Default, "Please select a valid data type.") : null);
+                .Validate(() => parameter.Type.IsUnknown ? Validation.FromString(ValidationType.BlockingError, "Please select a valid data type.") : null);
             outputGroupBox
                 .AddTextBox("Name", null, true)
                 .Get(() => uiName)
@@ -469,10 +469,10 @@ namespace Zenranix.Modeler.Microflows
             var groupBoxSpec = grp.AddGroupBox("Common");
             // The name here has no setter, so the grid shows it but renaming goes through the
             // dialog and Rename.
-            groupBoxSpec.AddTextBox("Name", confirmOnKeyDown:true)
+            groupBoxSpec.AddTextBox("Name")
                 .Get(() => Element.Name)
                 .MakeDefaultProperty();
-            groupBoxSpec.AddMultilineTextBox("Documentation", height: 5)
+            groupBoxSpec.AddMultilineTextBox("Documentation", 5)
                 .Get(() => Element.Documentation)
                 .Set(v => Element.Documentation = v);
         }

@@ -18,6 +18,17 @@ namespace Zenranix.Modeler.Projects
 		/// <summary>
 		/// A document's module wins; null when unit is neither document nor folder.
 		/// </summary>
+		/// <summary>
+		/// Usages that involve neither this module nor the system module count as external.
+		/// </summary>
+		public static IEnumerable<Usage> FindExternalUsages(this IModule module)
+		{
+			Usages usages = Usages.Collect(module);
+			ModuleIdentifier myIdentifier = module.Identifier;
+			ModuleIdentifier systemIdentifier = module.GetProject().GetSystemModule().Identifier;
+			return usages.GetAllUsages().Where(r => !r.Identifiers.Contains(myIdentifier) && !r.Identifiers.Contains(systemIdentifier));
+		}
+
 		public static IModule GetModule(this IStorageUnit unit)
 		{
 			IDocument document = unit as IDocument;

@@ -374,6 +374,12 @@ namespace Zenranix.Modeler.Projects
             return result.Value;
         }
 
+        public IEnumerable<Usage> CollectInferredUsages()
+        {
+            // Inferred usages without an identifier are dropped.
+            return StorageUtil.GetAllStorageObjects<IStorageObject>(this).OfType<IHasInferredUsages>().SelectMany(hasInferredUsages => hasInferredUsages.CollectInferredUsages()).Where(usage => usage.Identifier != null);
+        }
+
         public IUsages CollectUsages()
         {
             return Modeler.Common.Usages.Collect(this);

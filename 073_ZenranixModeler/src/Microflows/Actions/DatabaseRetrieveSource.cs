@@ -143,7 +143,7 @@ namespace Zenranix.Modeler.Microflows.Actions
 
 			var XPathConstraintGroupBox = form.AddGroupBox("XPath constraint");
 			XPathConstraintGroupBox.AddFormControl("XPath constraint",
-					new TextEditorController(new XPathConstraintLanguage(GetXPathConstraintContext()))
+					new TextEditorController(new XPathConstraintLanguage(GetXPathConstraintContext()), false)
 						.SetHeight(200))
 				.Get(GetXPathConstraintAsString)
 				.Set(SetXPathConstraint)
@@ -161,7 +161,7 @@ namespace Zenranix.Modeler.Microflows.Actions
 		{
 			var currentSelection = new EntityAndConstraint(oldSelection, XPathConstraint);
 			var nodes = GetNodesForRetrieveFromDatabaseDialog(currentSelection);
-			var result = Zenranix.Modeler.Common.CommonSelectors.Select("Select Entity", nodes, currentSelection, true);
+			var result = Zenranix.Modeler.Common.CommonSelectors.Select<EntityAndConstraint>("Select Entity", nodes, currentSelection, true);
 			// No value means the dialog was cancelled; a null value means the user cleared the
 			// selection.
 			if (result.HasValue == false) return SelectorResult.Cancel<IEntity>();
@@ -184,17 +184,17 @@ namespace Zenranix.Modeler.Microflows.Actions
 			// Nanoflows get no variable-based association picks, so only stored entities are
 			// listed there.
 			if (!InsideNanoflow) {
-				var variables = new Node(RetrieveAction.ObjectForVariablesNode, "Variables", Icons.Entities, showInFavorites: false, shouldCheckForRecents: true, eto: LightIcons.Entities) { InitiallyExpanded = true };
+				var variables = new Node(RetrieveAction.ObjectForVariablesNode, "Variables", LightIcons.Entities) { InitiallyExpanded = true };
 				foreach (var var in Container.ScopeVariables) {
 					variables.Add(GetVariableNode(var, currentSelection, iconManager));
 				}
 				allNodes.Add(variables);
 			}
 
-			var moduleNodes = Trees.GetModuleNodes(GetProject(), ModuleCategory.SystemAndAppStoreAndUser, module => {
-				var moduleNode = new Node(module, module.Name, iconManager.GetLegacyIcon(module), showInFavorites: false, shouldCheckForRecents: true, eto: iconManager.GetIcon(module));
+			var moduleNodes = Trees.GetModuleNodes(GetProject(), module => {
+				var moduleNode = new Node(module, module.Name, iconManager.GetIcon(module));
 				foreach (var entity in module.DomainModel.Entities.Where(e => e.Persistable)) {
-					var childNode = new Node(new EntityAndConstraint(entity, ""), entity.Name, iconManager.GetLegacyIcon(entity), showInFavorites: false, shouldCheckForRecents: true, eto: iconManager.GetIcon(entity));
+					var childNode = new Node(new EntityAndConstraint(entity, ""), entity.Name, iconManager.GetIcon(entity));
 					moduleNode.Add(childNode);
 				}
 				if (module == GetModule()) {
@@ -208,7 +208,7 @@ namespace Zenranix.Modeler.Microflows.Actions
 		}
 
 		private Node GetVariableNode(Variable var, EntityAndConstraint currentSelection, IIconManager iconManager) {
-			var node = new Node(var, var.DisplayMember, iconManager.GetLegacyIcon(var), showInFavorites: false, shouldCheckForRecents: true, eto: iconManager.GetIcon(var));
+			var node = new Node(var, var.DisplayMember, iconManager.GetIcon(var));
 
 			if (var.DataType.IsUnknown) return node;
 			if (var.DataType.Kind != DataTypeKind.Object) return node;
@@ -226,12 +226,12 @@ namespace Zenranix.Modeler.Microflows.Actions
 
 		private INode GetEntityNode(IEntity entity, string xPath, bool first, EntityAndConstraint currentSelection, IIconManager iconManager)
 		{
-			var node = new Node(new EntityAndConstraint(entity, "[" + xPath), entity.Name, iconManager.GetLegacyIcon(entity), showInFavorites: false, shouldCheckForRecents: true, eto: iconManager.GetIcon(entity));
+			var node = new Node(new EntityAndConstraint(entity, "[" + xPath), entity.Name, iconManager.GetIcon(entity));
 			// Only persistable associations are offered, since the constraint is evaluated against
 			// stored data.
 			foreach (var association in entity.GetAssociations().Where(a => a.Persistable))
 			{
-				var childNode = new Node(association, association.Name, iconManager.GetLegacyIcon(association), showInFavorites: false, shouldCheckForRecents: true, eto: iconManager.GetIcon(association));
+				var childNode = new Node(association, association.Name, iconManager.GetIcon(association));
 				var otherSide = association.OtherSide(entity);
 				if (otherSide != null)
 				{

@@ -60,6 +60,56 @@ namespace Zenranix.Modeler.Microflows.Expressions
 			return variable.DataType.EntityId.Resolve<IEntity>(context);
 		}
 
+		/// <summary>
+		/// The attribute this variable path ends in (after any associations it follows), or null
+		/// when the path ends elsewhere or cannot be resolved.
+		/// </summary>
+		public IAttr FindReferencedAttribute(IMicroflowExpressionContext context)
+		{
+			IEntity entity = GetContextEntity(context);
+			PathStep step = Member;
+			while (entity != null && step is EntityStep entityStep)
+			{
+				entity = entityStep.GetContextEntity(context);
+				step = entityStep.Member;
+			}
+			return entity != null && step is AttributeStep attributeStep ? attributeStep.Attribute : null;
+		}
+
+		/// <summary>
+		/// Each association this variable path follows: the entity it starts from, the association
+		/// and the entity it leads to, in path order. The walk stops where the path cannot be
+		/// resolved.
+		/// </summary>
+		public IEnumerable<(EntityIdentifier, AssociationIdentifier, EntityIdentifier)> FindTraversedAssociations(IMicroflowExpressionContext context)
+		{
+			var traversed = new List<(EntityIdentifier, AssociationIdentifier, EntityIdentifier)>();
+			IEntity entity = GetContextEntity(context);
+			PathStep step = Member;
+			while (entity != null && step != null)
+			{
+				if (step is EntityStep entityStep)
+				{
+					traversed.Add((entity.Identifier, entityStep.AssociationId, entityStep.EntityId));
+					entity = entityStep.GetContextEntity(context);
+					step = entityStep.Member;
+				}
+				else
+				{
+					if (step is AssociationStep associationStep)
+					{
+						var otherEntity = IdentifierUtil.ResolveSystemAware(associationStep.AssociationId, context, entity)?.OtherSide(entity);
+						if (otherEntity != null)
+						{
+							traversed.Add((entity.Identifier, associationStep.AssociationId, otherEntity.Identifier));
+						}
+					}
+					step = null;
+				}
+			}
+			return traversed;
+		}
+
 		internal override void CollectIdentifiers(List<Identifier> identifiers)
 		{
 			Member?.CollectIdentifiers(identifiers);
