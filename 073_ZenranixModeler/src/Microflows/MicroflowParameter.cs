@@ -282,7 +282,8 @@ namespace Zenranix.Modeler.Microflows
                 () => DocumentUtil.Edit(entity.GetDocument(), new FocusInfo(entity)),
                 iconManager.Value.GetIcon(typeof(Entity)),
                 iconManager.Value.GetLegacyIcon(typeof(Entity)),
-                enabled: entity != null
+                Eto.Forms.Keys.None,
+                entity != null
             );
             if (entity != null)
             {

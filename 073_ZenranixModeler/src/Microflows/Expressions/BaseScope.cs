@@ -20,7 +20,7 @@ namespace Zenranix.Modeler.Microflows.Expressions {
             var optionProvider = Utility.DIContainer.ServiceLocator.Resolve<Utility.CommandLine.IOptionProvider>();
             // Overload-level function options are only produced when this command-line option is
             // given; otherwise each function appears once by name.
-            includeFunctionOverloads = optionProvider.Options.IsOptionSpecified<Utility.EnableAutoCompletionTypesOption>();
+            includeFunctionOverloads = optionProvider.Options.IsOptionSpecified<EnableAutoCompletionTypesOption>();
         }
 
         internal override IEnumerable<AutoCompleteOption> GetAutoCompleteOptions(string completionText) {
