@@ -68,9 +68,7 @@ namespace Zenranix.Modeler.Constants
             valueGroup.AddRadioButtonsBool(
                 "Exposed to client",
                     "Yes",
-                    "No",
-                    falseValue: false,
-                    border: 0)
+                    "No")
                 .Get(() => Element.ExposedToClient)
                 .Set(v => Element.ExposedToClient = v)
                 .DefaultValue(false);
@@ -81,8 +79,7 @@ namespace Zenranix.Modeler.Constants
             {
                 valueGroup
                     .AddLabel(
-                        "This constant's value will be sent to the client in plain text to be accessible from pages and nanoflows. Do not enable this setting for constants containing sensitive data, such as passwords.",
-                        border: 0, wordWrap: false)
+                        "This constant's value will be sent to the client in plain text to be accessible from pages and nanoflows. Do not enable this setting for constants containing sensitive data, such as passwords.")
                     .IndentControlMargin();
             }
         }
@@ -141,9 +138,7 @@ namespace Zenranix.Modeler.Constants
                 case DataTypeKind.Boolean:
                     group.AddRadioButtonsBool(controlName,
                         "True",
-                        "False",
-                        falseValue: false,
-                        border: 0)
+                        "False")
                         .Get(() => getValue() == "True")
                         .Set(v => setValue(v ? "True"
                             : "False"));
