@@ -24,11 +24,11 @@ namespace Zenranix.Modeler.Microflows
 				// "Yes" for Disallow stores false.
 				var useFlowElementButtons = concurrentGrp.AddRadioButtonsBool("Disallow", "Yes", "No");
 				useFlowElementButtons.Get(() => !document.AllowConcurrentExecution).Set(flag => document.AllowConcurrentExecution = !flag);
-				concurrentGrp.AddTextBox("Error message", multiline: true).Get(() => document.ConcurrencyErrorMessage).Set(val => document.ConcurrencyErrorMessage = val).SetEditorType(typeof(StringEditor));
+				concurrentGrp.AddMultilineTextBox("Error message").Get(() => document.ConcurrencyErrorMessage).Set(val => document.ConcurrencyErrorMessage = val).SetEditorType(typeof(StringEditor));
 				concurrentGrp.AddIdentifierSelector<MicroflowIdentifier, IMicroflow>(
 					document,
 					"Error microflow",
-					microflow => document.SelectMicroflow(microflow))
+					microflow => CommonSelectors.SelectMicroflow(document, microflow))
 					.Get(() => document.ConcurrencyErrorMicroflowId)
 					.Set(val => document.ConcurrencyErrorMicroflowId = val);
 			}
@@ -41,7 +41,7 @@ namespace Zenranix.Modeler.Microflows
 				applyEntityAccessGroup.Get(() => document.ApplyEntityAccessInternal).Set(v => document.ApplyEntityAccessInternal = v).DefaultValue(false);
 				// Read-only display text; the roles are edited through ModuleRoleSelectorEditor,
 				// not by typing.
-				securityGrp.AddTextBox("Allowed roles", multiline: true).Get(() => AllowedRolesString).SetEditorType(typeof(ModuleRoleSelectorEditor));
+				securityGrp.AddMultilineTextBox("Allowed roles").Get(() => AllowedRolesString).SetEditorType(typeof(ModuleRoleSelectorEditor));
 			}
 
 			private string AllowedRolesString

@@ -213,7 +213,7 @@ namespace Zenranix.Modeler.Microflows.Actions {
 				if (attr == null)
 					return ProblemDescriptions.CE0850__UNKNOWN_DESCRIPTION(Description.TypeAndName(AttributeId, appendUuid: true));
 
-				if (entity != null && entity.GetAttributes(includeGenerated: true)
+				if (entity != null && entity.GetAttributes(includeSystem: true)
 				                            .All(a => a != attr))
 					return ProblemDescriptions.CE0226__DOES_NOT_CONTAIN(Description.TypeAndName(entity), Description.TypeAndName(attr, appendUuid: true));
 

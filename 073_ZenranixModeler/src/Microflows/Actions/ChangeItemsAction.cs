@@ -253,9 +253,8 @@ namespace Zenranix.Modeler.Microflows.Actions
             }
             else
             {
-                actionGroup.AddRadioButtonsEnum<CommitEnum>("Commit", multilineOrientation: Orientation.Horizontal).Get(() => Element.Commit).Set(v => Element.Commit = v);
-                actionGroup.AddRadioButtonsBool("Refresh in client", "Yes", "No", 
-                    ChangeItemsAction.DEFAULT_REFRESH_IN_CLIENT, multilineOrientation: Orientation.Horizontal).Get(() => Element.RefreshInClient).Set(v => Element.RefreshInClient = v).DefaultValue(ChangeItemsAction.DEFAULT_REFRESH_IN_CLIENT);
+                actionGroup.AddRadioButtonsEnum<CommitEnum>("Commit").Get(() => Element.Commit).Set(v => Element.Commit = v);
+                actionGroup.AddRadioButtonsBool("Refresh in client", "Yes", "No").Get(() => Element.RefreshInClient).Set(v => Element.RefreshInClient = v).DefaultValue(ChangeItemsAction.DEFAULT_REFRESH_IN_CLIENT);
             }
 
             actionGroup.AddGrid("Items", () => Element.Items, InitGrid, 250).Resizable();
