@@ -64,6 +64,10 @@ namespace Zenranix.Modeler.Core
 		IEnumerable<IProtectedModule> GetProtectedModules(bool includeFailedModules = false);
 		void DeleteProtectedModule(IProtectedModule protectedModule);
 		Zenranix.Modeler.Utility.Result ValidateModuleName(string newName);
+		/// <summary>
+		/// The proposed name, or a numbered form of it, that no module has yet.
+		/// </summary>
+		string GetUniqueModuleName(string proposedName);
 		void AddModule(IModule module);
 		/// <summary>
 		/// AddModule has no matching delete; removal only goes through UnsafeDeleteModule.
@@ -82,6 +86,11 @@ namespace Zenranix.Modeler.Core
 		T Resolve<T>(IIdentifier<T> identifier) where T : class, IIdentifiable;
 		[Zenranix.Modeler.Utility.Pure]
 		IUsages CollectUsages();
+		/// <summary>
+		/// Usages that elements infer (for example a delete or commit of an entity), apart from
+		/// their explicit references; those without an identifier are left out.
+		/// </summary>
+		IEnumerable<Usage> CollectInferredUsages();
 		bool ConversionNeeded();
 		bool ConvertProject(string projectFilePath, ConversionMode mode);
 		void Check(IProblems problems);

@@ -15,6 +15,7 @@ using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.UIFramework.PropertyGrid;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Microflows.Expressions;
 
 namespace Zenranix.Modeler.Microflows
 {
@@ -67,6 +68,7 @@ namespace Zenranix.Modeler.Microflows
             _variableType = new UndoAware<DataTypeStorage>(this, variableType);
             _documentation = new UndoAware<string>(this, DEFAULT_DOCUMENTATION);
             _isRequired = new UndoAware<bool>(this, DEFAULT_IS_REQUIRED);
+            _defaultValue = new UndoAware<MicroflowExpression>(this, null);
 
             // The undo-aware field is assigned directly above, so the owner link and the size are
             // set through JustDo rather than through the property setters.
@@ -120,6 +122,7 @@ namespace Zenranix.Modeler.Microflows
 
         private readonly UndoAware<string> _documentation;
         private readonly UndoAware<bool> _isRequired;
+        private readonly UndoAware<MicroflowExpression> _defaultValue;
 
         #region Properties
 
@@ -175,6 +178,16 @@ namespace Zenranix.Modeler.Microflows
             get { return _isRequired.Value; }
             set { _isRequired.Value = value; }
         }
+
+        /// <summary>
+        /// The default value of an optional parameter, as an expression (null when there is none).
+        /// </summary>
+        [ModelProperty("DefaultValue", RetentionType.Optional, SdkName = "defaultValue", Optional = true)]
+        public MicroflowExpression DefaultValue
+        {
+            get { return _defaultValue.Value; }
+            set { _defaultValue.Value = value; }
+        }
         #endregion
 
         public override bool AcceptsIncomingFlow(Flow flow)
@@ -219,18 +232,18 @@ namespace Zenranix.Modeler.Microflows
             string oldName = Name;
             MicroflowBase microflow = GetMicroflow();
 
-            return new Renamer(GetProject()).Rename(mode: mode,
-                element: this,
+            return Utility.DIContainer.ServiceLocator.ObsoleteResolve<IRenamer>().Rename(GetProject(), mode,
+                obj: this,
                 nameConfig: Variable.NameConfig,
                 oldName: oldName,
                 newName: newName,
                 existingNames: microflow.GetVariableNames(),
-                doLocal: () =>
+                doRename: () =>
                 {
                     variableName = newName;
                     microflow.RenameVariable(oldName, newName);
                 },
-                undoLocal: () =>
+                undoRename: () =>
                 {
                     variableName = oldName;
                     microflow.RenameVariable(newName, oldName);
@@ -266,10 +279,11 @@ namespace Zenranix.Modeler.Microflows
         {
             var result = new ActionMenuItemModel(
                 "Go to entity",
-                () => DocumentUtil.Edit(entity.GetDocument(), new FocusInfo(entity, forceFocus: true)),
+                () => DocumentUtil.Edit(entity.GetDocument(), new FocusInfo(entity)),
                 iconManager.Value.GetIcon(typeof(Entity)),
                 iconManager.Value.GetLegacyIcon(typeof(Entity)),
-                enabled: entity != null
+                Eto.Forms.Keys.None,
+                entity != null
             );
             if (entity != null)
             {
@@ -390,7 +404,7 @@ namespace Zenranix.Modeler.Microflows
         {
             properties
                 .AddGroupBox("Common")
-                .AddMultilineTextBox("Documentation", height: 5)
+                .AddMultilineTextBox("Documentation", 5)
                     .Get(() => parameter.Documentation)
                     .Set(v => parameter.Documentation = v);
 
@@ -406,7 +420,7 @@ namespace Zenranix.Modeler.Microflows
                     // Runs after the type is assigned so SetVariableName reads the new type.
                     SetVariableName();
                 })
-                .Validate(() => parameter.Type.IsUnknown ? Validation.FromString(ValidationType.Default, "Please select a valid data type.") : null);
+                .Validate(() => parameter.Type.IsUnknown ? Validation.FromString(ValidationType.BlockingError, "Please select a valid data type.") : null);
             outputGroupBox
                 .AddTextBox("Name", null, true)
                 .Get(() => uiName)
@@ -456,10 +470,10 @@ namespace Zenranix.Modeler.Microflows
             var groupBoxSpec = grp.AddGroupBox("Common");
             // The name here has no setter, so the grid shows it but renaming goes through the
             // dialog and Rename.
-            groupBoxSpec.AddTextBox("Name", confirmOnKeyDown:true)
+            groupBoxSpec.AddTextBox("Name")
                 .Get(() => Element.Name)
                 .MakeDefaultProperty();
-            groupBoxSpec.AddMultilineTextBox("Documentation", height: 5)
+            groupBoxSpec.AddMultilineTextBox("Documentation", 5)
                 .Get(() => Element.Documentation)
                 .Set(v => Element.Documentation = v);
         }

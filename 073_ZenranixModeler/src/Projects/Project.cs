@@ -374,6 +374,12 @@ namespace Zenranix.Modeler.Projects
             return result.Value;
         }
 
+        public IEnumerable<Usage> CollectInferredUsages()
+        {
+            // Inferred usages without an identifier are dropped.
+            return StorageUtil.GetAllStorageObjects<IStorageObject>(this).OfType<IHasInferredUsages>().SelectMany(hasInferredUsages => hasInferredUsages.CollectInferredUsages()).Where(usage => usage.Identifier != null);
+        }
+
         public IUsages CollectUsages()
         {
             return Modeler.Common.Usages.Collect(this);
@@ -549,6 +555,11 @@ namespace Zenranix.Modeler.Projects
 
             module.Container = this;
             modules.Add(module);
+        }
+
+        public string GetUniqueModuleName(string prefix)
+        {
+            return CollectUsages().GetUniqueName(prefix, this.GetModules(ModuleTypeFilter.All).Select(m => m.Name), moduleName => new ModuleIdentifier(moduleName));
         }
 
         public Result ValidateModuleName(string name)
