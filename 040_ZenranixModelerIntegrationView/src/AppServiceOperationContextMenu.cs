@@ -22,7 +22,7 @@ namespace Zenranix.Modeler.Integration.View
 			get { return "an " + OperationTypeDescription; }
 		}
 
-		protected override string GetServiceName(IPublishedOperation operation)
+		protected override string GetServiceName(PublishedOperation operation)
 		{
 			return "version " + operation.VersionedService.Version + " of " + operation.VersionedService.Container.Name;
 		}

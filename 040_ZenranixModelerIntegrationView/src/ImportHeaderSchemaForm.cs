@@ -11,7 +11,7 @@ namespace Zenranix.Modeler.Integration.View
 {
 	public class ImportHeaderSchemaForm : DefaultFormSpec
 	{
-		private readonly IVersionedService service;
+		private readonly VersionedService service;
 		private readonly XmlTemplateManager templateManager;
 
 		public HeaderSchemaSource HeaderSchemaSource { get; private set; }
@@ -20,7 +20,7 @@ namespace Zenranix.Modeler.Integration.View
 		public MxXmlSchema SelectedSchema { get; private set; }
 		public string SchemaFile { get; private set; }
 
-		public ImportHeaderSchemaForm(IVersionedService service)
+		public ImportHeaderSchemaForm(VersionedService service)
 		{
 			this.service = service;
 			HeaderSchemaSource = HeaderSchemaSource.Predefined;

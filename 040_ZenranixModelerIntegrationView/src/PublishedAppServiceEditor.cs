@@ -37,8 +37,8 @@ namespace Zenranix.Modeler.Integration.View
                         delegate { publishedAppService.CreateVersion(false); });
                 }
 
-                IVersionedService latestVersion = publishedAppService.LatestVersion;
-                IPublishedOperation publishedOperation =
+                VersionedService latestVersion = publishedAppService.LatestVersion;
+                PublishedOperation publishedOperation =
                     latestVersion.AddEntry(microflow, false);
                 publishedAppService.EditVersionedService(latestVersion, publishedOperation, true);
                 return;
@@ -46,11 +46,11 @@ namespace Zenranix.Modeler.Integration.View
 
             // Focus on any other element, or on an operation whose service container is not a
             // published app service, does nothing.
-            if (!(element is IPublishedOperation))
+            if (!(element is PublishedOperation))
                 return;
 
-            IPublishedOperation operation = (IPublishedOperation) element;
-            IVersionedService owningVersionedService = operation.VersionedService;
+            PublishedOperation operation = (PublishedOperation) element;
+            VersionedService owningVersionedService = operation.VersionedService;
 
             if (!(owningVersionedService.Container is PublishedAppService owningPublishedAppService))
                 return;

@@ -88,7 +88,7 @@ namespace Zenranix.Modeler.Integration.View
 			UndoManager.Do(publishedAppService, "Create new app service version", () => publishedAppService.CreateVersion(true));
 		}
 
-		private void EditVersion(IVersionedService versiondService)
+		private void EditVersion(VersionedService versiondService)
 		{
 			UndoManager.Do(publishedAppService, "Edit version", () => publishedAppService.EditVersionedService(versiondService, null, versiondService.AppServiceState == AppServiceState.Draft));
 		}

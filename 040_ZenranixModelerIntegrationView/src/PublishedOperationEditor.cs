@@ -18,9 +18,9 @@ namespace Zenranix.Modeler.Integration.View
   /// </summary>
   public class PublishedOperationEditor : DefaultFormSpec
   {
-    private readonly IPublishedOperation operation;
+    private readonly PublishedOperation operation;
 
-    public PublishedOperationEditor(IPublishedOperation operation)
+    public PublishedOperationEditor(PublishedOperation operation)
     {
       this.operation = operation;
       // Data types are brought up to date before any control reads them, so the grid and return

@@ -6,19 +6,19 @@ namespace Zenranix.Modeler.Integration.View
 {
 	public class VersionedServiceForm : DefaultFormSpec
 	{
-		private readonly IVersionedService versionedService;
-		private readonly IPublishedOperation editOperation;
+		private readonly VersionedService versionedService;
+		private readonly PublishedOperation editOperation;
 		private readonly bool editable;
 		private readonly bool isAppService;
 		private readonly VersionedServiceControl controlSpec;
 
-		public VersionedServiceForm(IVersionedService versionedService, IPublishedOperation editOperation, bool editable, bool isAppService, IFileSystem fileSystem, IBackgroundCheckerUI backgroundCheckerUI, IMsdBuilder msdBuilder)
+		public VersionedServiceForm(VersionedService versionedService, PublishedOperation editOperation, bool editable, bool isAppService, IFileSystem fileSystem, IBackgroundCheckerUI backgroundCheckerUI, IDialogs dialogs)
 		{
 			this.versionedService = versionedService;
 			this.editOperation = editOperation;
 			this.editable = editable;
 			this.isAppService = isAppService;
-			this.controlSpec = new VersionedServiceControl(versionedService, editable, isAppService, fileSystem, backgroundCheckerUI, msdBuilder);
+			this.controlSpec = new VersionedServiceControl(versionedService, backgroundCheckerUI, dialogs, fileSystem);
 		}
 
 		public override void CollectControls(IGroup grp, IUIFrameworkForm uiForm)
@@ -30,7 +30,7 @@ namespace Zenranix.Modeler.Integration.View
 		{
 			base.OnShown(form);
 			if (this.editOperation != null)
-				this.versionedService.EditEntry(this.editOperation, this.editable);
+				this.versionedService.EditEntry(this.editOperation);
 		}
 
 		public override string Title

@@ -9,7 +9,7 @@ using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.Integration.View
 {
-	internal abstract class VersionedServiceOperationContextMenu<T> : ServiceOperationMicroflowContextMenu<IPublishedOperation>
+	internal abstract class VersionedServiceOperationContextMenu<T> : ServiceOperationMicroflowContextMenu<PublishedOperation>
 		where T : class, IPublishedServiceBase
 	{
 		/// <summary>
@@ -17,14 +17,14 @@ namespace Zenranix.Modeler.Integration.View
 		/// service document of type T, and yields each operation whose microflow is this one; empty
 		/// when none match.
 		/// </summary>
-		protected override IEnumerable<IPublishedOperation> FindOperations(IMicroflow microflow) =>
+		protected override IEnumerable<PublishedOperation> FindOperations(IMicroflow microflow) =>
 			microflow
 			.GetProject()
 			.GetModules(ModuleCategory.All)
 			.SelectMany(module => module
 				.GetDocuments<T>()
 				.SelectMany(providedService => providedService
-					.GetAllStorageObjects<IVersionedService>())
+					.GetAllStorageObjects<VersionedService>())
 					.SelectMany(versions => versions
 						.Operations
 						.Select(publishedOperation => new
@@ -45,21 +45,21 @@ namespace Zenranix.Modeler.Integration.View
 
 			// Starting with no current selection and force false lets the user cancel; the service
 			// editor then opens with focus on the microflow.
-			var selected = microflow.SelectDocument(default(T), force: false, category: ModuleCategory.UserInterface);
+			var selected = CommonSelectors.SelectDocument<T>(microflow, null, false);
 			if (selected.HasValue)
-				DocumentUtil.Edit(selected.Value, new FocusInfo(microflow, expand: true));
+				DocumentUtil.Edit(selected.Value, new FocusInfo(microflow));
 		}
 
-		protected override string GetDescription(IPublishedOperation operation)
+		protected override string GetDescription(PublishedOperation operation)
 		{
 			return operation.Name;
 		}
 
-		protected override void Edit(IPublishedOperation operation)
+		protected override void Edit(PublishedOperation operation)
 		{
 			// Opens the document that owns the operation and expands the operation so it is
 			// visible.
-			DocumentUtil.Edit(operation.GetDocument(), new FocusInfo(operation, expand: true));
+			DocumentUtil.Edit(operation.GetDocument(), new FocusInfo(operation));
 		}
 	}
 }

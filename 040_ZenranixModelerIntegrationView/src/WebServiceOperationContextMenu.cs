@@ -15,7 +15,7 @@ namespace Zenranix.Modeler.Integration.View
 			get { return "web service operation"; }
 		}
 
-		protected override string GetServiceName(IPublishedOperation operation)
+		protected override string GetServiceName(PublishedOperation operation)
 		{
 			// The cast assumes every operation's versioned service is a document object whose
 			// container is the published service; the service name comes from that container.

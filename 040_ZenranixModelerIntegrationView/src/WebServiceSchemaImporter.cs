@@ -13,13 +13,13 @@ namespace Zenranix.Modeler.Integration.View
 {
     public class WebServiceSchemaImporter
     {
-        private readonly IVersionedService versionedService;
+        private readonly VersionedService versionedService;
         private readonly IFileSystem fileSystem;
         private const string HEADER_SCHEMA_NAME_EXTENSION = "_Header_Schema";
         private const string HEADER_MICROFLOW_NAME_EXTENSION = "_Header_Microflow";
         private const string HEADER_MAPPING_NAME_EXTENSION = "_Header_Mapping";
 
-        public WebServiceSchemaImporter(IFileSystem fileSystem, IVersionedService versionedService)
+        public WebServiceSchemaImporter(IFileSystem fileSystem, VersionedService versionedService)
         {
             this.versionedService = versionedService;
             this.fileSystem = fileSystem;

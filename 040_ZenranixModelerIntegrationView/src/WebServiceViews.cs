@@ -16,7 +16,7 @@ namespace Zenranix.Modeler.Integration.View
         /// </summary>
         public static object ShowPublishedOperationEditor(ViewParameters viewParameters)
         {
-            var operation = viewParameters.GetParameter<IPublishedOperation>("PublishedOperation");
+            var operation = viewParameters.GetParameter<PublishedOperation>("PublishedOperation");
             return FormSpecUtil.ShowDialogInTransaction(new PublishedOperationEditor(operation), operation, "edit entry");
         }
 

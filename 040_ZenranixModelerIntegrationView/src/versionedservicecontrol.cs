@@ -18,7 +18,7 @@ namespace Zenranix.Modeler.Integration.View
         private readonly IBackgroundCheckerUI backgroundCheckerUI;
         private readonly IDialogs dialogs;
         private readonly IFileSystem fileSystem;
-        private readonly IVersionedService versionedService;
+        private readonly VersionedService versionedService;
         /// <summary>
         /// Edits to the namespace are buffered here and written back only in BeforeCommit, after
         /// trimming and validation, so a rejected value never reaches the service.
@@ -29,7 +29,7 @@ namespace Zenranix.Modeler.Integration.View
         private Grid operationGrid;
 
 
-        public VersionedServiceControl(IVersionedService versionedService, IBackgroundCheckerUI backgroundCheckerUI, IDialogs dialogs, IFileSystem fileSystem)
+        public VersionedServiceControl(VersionedService versionedService, IBackgroundCheckerUI backgroundCheckerUI, IDialogs dialogs, IFileSystem fileSystem)
         {
             this.dialogs = dialogs;
             this.fileSystem = fileSystem;
@@ -50,7 +50,7 @@ namespace Zenranix.Modeler.Integration.View
             TabPageSpec pagOperations = pctTab.AddTabPage(tabCaption);
 
             pagOperations.AddLabel("Select your microflows so they can be used as " + tabCaption.ToLower() + " in other projects.");
-            pagOperations.AddGrid<IPublishedOperation>("Actions", () => versionedService.Operations, InitGrid, 200);
+            pagOperations.AddGrid<PublishedOperation>("Actions", () => versionedService.Operations, InitGrid, 200);
 
             TabPageSpec pagSettings = pctTab.AddTabPage("Settings");
             pagSettings.AddGroupBox("Validation")
@@ -217,13 +217,13 @@ namespace Zenranix.Modeler.Integration.View
             }
             else
             {
-                if (focusElement is IPublishedOperation focusedOperation)
+                if (focusElement is PublishedOperation focusedOperation)
                 {
                     versionedService.EditEntry(focusedOperation);
                 }
 
                 // A focused data member opens the operation that contains it, if one exists.
-                if (focusElement is DataMember focusedDataMember && focusedDataMember.FindContaining<IPublishedOperation>() is IPublishedOperation operationContainer)
+                if (focusElement is DataMember focusedDataMember && focusedDataMember.FindContaining<PublishedOperation>() is PublishedOperation operationContainer)
                 {
                     versionedService.EditEntry(operationContainer);
                 }
@@ -236,7 +236,7 @@ namespace Zenranix.Modeler.Integration.View
         /// Operations of the service: a picked microflow is added as an operation, and edits and
         /// removals go through the service so it keeps its operation names in step.
         /// </summary>
-        private void InitGrid(IEtoGridConfig<IPublishedOperation> config)
+        private void InitGrid(IEtoGridConfig<PublishedOperation> config)
         {
             config.FullRowSelect = true;
             config.MultiSelect = false;
@@ -256,7 +256,7 @@ namespace Zenranix.Modeler.Integration.View
         /// <summary>
         /// Returns the new operation, or null when no microflow is picked.
         /// </summary>
-        private IPublishedOperation AddOperation()
+        private PublishedOperation AddOperation()
         {
             var result = CommonSelectors.SelectMicroflow(versionedService, null, false);
             return result.HasValue && result.Value is Microflow microflow

@@ -50,7 +50,7 @@ namespace Zenranix.Modeler.Integration
             var services = results.ToList();
             foreach (IPublishedServiceBase service in services)
             {
-                foreach (IVersionedService versionedService in service.VersionedServices)
+                foreach (VersionedService versionedService in service.VersionedServices)
                 {
                     // A null result from deserializing leaves the old state unchanged; containers
                     // are set only after the contract object is assigned.
@@ -60,7 +60,7 @@ namespace Zenranix.Modeler.Integration
                         versionedService.EnumerationsByContract = enumerationContainer;
                         MsdLoader.SetContainers(versionedService);
                     }
-                    foreach (IPublishedOperation operation in versionedService.Operations)
+                    foreach (PublishedOperation operation in versionedService.Operations)
                     {
                         foreach (IDataMember dataMember in operation.OldStorageReturnMembers)
                         {

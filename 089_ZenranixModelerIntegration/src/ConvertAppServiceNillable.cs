@@ -29,7 +29,7 @@ namespace Zenranix.Modeler.Integration
             IEnumerable<PublishedAppService> services = ProjectUtil.GetDocuments<PublishedAppService>(project, false, true);
             var publishedAppServices = services.ToList();
             var operations = publishedAppServices.SelectMany(s => s.VersionedServices).SelectMany(v => v.Operations).ToList();
-            foreach (IPublishedOperation operation in operations)
+            foreach (PublishedOperation operation in operations)
             {
                 // Return members are converted before parameters; both use the same rule.
                 foreach (IDataMember dataMember in operation.OldStorageReturnMembers)

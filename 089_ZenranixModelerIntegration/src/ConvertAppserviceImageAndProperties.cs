@@ -21,10 +21,10 @@ namespace Zenranix.Modeler.Integration
 			// replacing whatever they held.
 			foreach (PublishedAppService service in ProjectUtil.GetDocuments<PublishedAppService>(project, false, true).ToList())
 			{
-				foreach (IVersionedService version in service.VersionedServices)
+				foreach (VersionedService version in service.VersionedServices)
 				{
 					version.ImageId = SystemModule.BoxPlusImage;
-					foreach (IPublishedOperation o in version.Operations)
+					foreach (PublishedOperation o in version.Operations)
 					{
 						o.ImageId = SystemModule.HammerImage;
 					}

@@ -19,14 +19,14 @@ namespace Zenranix.Modeler.Integration
 		{
 			foreach (PublishedAppService service in ProjectUtil.GetDocuments<PublishedAppService>(project, false, true).ToList())
 			{
-				foreach (IVersionedService version in service.VersionedServices)
+				foreach (VersionedService version in service.VersionedServices)
 				{
 					// All existing versions become consumable before the blueprint is copied.
 					version.SetAppServiceState(AppServiceState.Consumable);
 				}
 				// The old blueprint is duplicated as the single draft, then cleared so it is not
 				// converted twice.
-				IVersionedService draft = service.Duplicate(service.OldServiceBlueprint);
+				VersionedService draft = service.Duplicate(service.OldServiceBlueprint);
 				draft.SetAppServiceState(AppServiceState.Draft);
 				service.OldServiceBlueprint = null;
 			}

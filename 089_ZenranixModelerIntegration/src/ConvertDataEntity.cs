@@ -22,7 +22,7 @@ namespace Zenranix.Modeler.Integration
             // separately below.
             var operations = ProjectUtil.GetDocuments<IPublishedServiceBase>(project, false, true).SelectMany(s => s.VersionedServices).SelectMany(v => v.Operations).ToList();
             
-            foreach (IPublishedOperation operation in operations)
+            foreach (PublishedOperation operation in operations)
             {
                 // This call also uses ReturnType.EntityId, so operation return types must already
                 // be set when it runs.

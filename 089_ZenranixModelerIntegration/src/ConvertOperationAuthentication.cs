@@ -27,7 +27,7 @@ namespace Zenranix.Modeler.Integration
 			// Covers every published app service and each of its versions.
 			foreach (PublishedAppService service in ProjectUtil.GetDocuments<PublishedAppService>(project, false, true).ToList())
 			{
-				foreach (IVersionedService versioned in service.VersionedServices)
+				foreach (VersionedService versioned in service.VersionedServices)
 				{
 					// One operation that needs authentication is enough to switch the whole
 					// version to UsernamePassword.

@@ -18,7 +18,7 @@ namespace Zenranix.Modeler.Integration
             IEnumerable<IPublishedServiceBase> services = ProjectUtil.GetDocuments<IPublishedServiceBase>(project, false, true);
            
             var operations = services.SelectMany(s => s.VersionedServices).SelectMany(v => v.Operations).ToList();
-            foreach (IPublishedOperation operation in operations)
+            foreach (PublishedOperation operation in operations)
             {
                 // An operation with no microflow gets DataType.Unknown instead of a null return
                 // type.

@@ -21,16 +21,16 @@ namespace Zenranix.Modeler.Integration
             List<IPublishedServiceBase> publishedServices = services.ToList();
             foreach (IPublishedServiceBase service in publishedServices)
             {
-                foreach (IVersionedService versionedService in service.VersionedServices)
+                foreach (VersionedService versionedService in service.VersionedServices)
                 {
                     SetDataTypes(versionedService);
                 }
             }
         }
 
-        private static void SetDataTypes(IVersionedService versionedService)
+        private static void SetDataTypes(VersionedService versionedService)
         {
-            foreach (IPublishedOperation operation in versionedService.Operations)
+            foreach (PublishedOperation operation in versionedService.Operations)
             {
                 var microflow = operation.Microflow;
 

@@ -18,7 +18,7 @@ namespace Zenranix.Modeler.Integration
             IEnumerable<PublishedWebService> services = ProjectUtil.GetDocuments<PublishedWebService>(project, false, true);
             var publishedWebServices = services.ToList();          
             var operations = publishedWebServices.SelectMany(s => s.VersionedServices).SelectMany(v => v.Operations).ToList();
-            foreach (IPublishedOperation operation in operations)
+            foreach (PublishedOperation operation in operations)
             {
                 // Only published web services are affected; every non-void return type is marked
                 // optional, and void ones are left unchanged.

@@ -35,13 +35,13 @@ namespace Zenranix.Modeler.Integration
             var publishedAppServices = ProjectUtil.GetDocuments<IPublishedServiceBase>(project, false, true).ToList();
             foreach (IPublishedServiceBase service in publishedAppServices)
             {
-                foreach (IVersionedService versionedService in service.VersionedServices)
+                foreach (VersionedService versionedService in service.VersionedServices)
                 {
                     // Only non-draft app service versions get contract type specifications; drafts
                     // and other services are skipped.
                     if (versionedService.IsAppService && !versionedService.IsDraft)
                     {
-                        foreach (IPublishedOperation operation in versionedService.Operations)
+                        foreach (PublishedOperation operation in versionedService.Operations)
                         {
                             foreach (IPublishedParameter parameter in operation.Parameters)
                             {

@@ -51,7 +51,7 @@ namespace Zenranix.Modeler.Integration
 			}
 
 			//Move operations of PublishedWebService to versionedservice
-			foreach (IPublishedOperation operation in publishedWebService.OldOperations)
+			foreach (PublishedOperation operation in publishedWebService.OldOperations)
 			{
 				versionedService.AddOperation(operation);
 			}

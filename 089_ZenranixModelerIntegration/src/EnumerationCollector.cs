@@ -12,12 +12,12 @@ namespace Zenranix.Modeler.Integration
 	/// </summary>
 	public static class EnumerationCollector
 	{
-		public static IEnumerable<EnumerationIdentifier> GetEnumerationIds(IEnumerable<IPublishedOperation> publishedOperations)
+		public static IEnumerable<EnumerationIdentifier> GetEnumerationIds(IEnumerable<PublishedOperation> publishedOperations)
 		{
 			// A set, so an enumeration used by several attributes, parameters or return types
 			// appears only once; an empty input yields an empty result.
 			HashSet<EnumerationIdentifier> collection = new HashSet<EnumerationIdentifier>();
-			foreach (IPublishedOperation publishedOperation in publishedOperations)
+			foreach (PublishedOperation publishedOperation in publishedOperations)
 			{
 				// Only attributes whose type is an enumeration contribute; other attribute types
 				// are filtered out by OfType.

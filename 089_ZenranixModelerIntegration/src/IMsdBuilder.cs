@@ -10,6 +10,6 @@ namespace Zenranix.Modeler.Integration
 		/// <summary>
 		/// Creates a fresh Msd from the given versioned service.
 		/// </summary>
-		Msd Build(IVersionedService versionedService);
+		Msd Build(VersionedService versionedService);
 	}
 }

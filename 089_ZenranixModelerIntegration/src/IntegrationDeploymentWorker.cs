@@ -74,7 +74,7 @@ namespace Zenranix.Modeler.Integration
       }
     }
 
-    private Msd CreateMsd(IVersionedService service)
+    private Msd CreateMsd(VersionedService service)
     {
       // The metadata is built inside UndoManager.JustDo, the same undo wrapper used around model
       // changes elsewhere.

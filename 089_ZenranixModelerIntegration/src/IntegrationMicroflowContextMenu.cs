@@ -30,10 +30,10 @@ namespace Zenranix.Modeler.Integration
 			RegisterGotoTasks<PublishedWebService>(registry, microflow, WEB_SERVICE_CATEGORY, "Web service operation", webServiceIcon);
 		}
 
-		private static readonly Image appServiceIcon = Resources.box__plus;
-		private static readonly Image appServiceVersionIcon = Resources.box_label;
+		private static readonly Image appServiceIcon = Zenranix.Modeler.Theming.Icons.BoxPlus;
+		private static readonly Image appServiceVersionIcon = Zenranix.Modeler.Theming.Icons.BoxLabel;
 
-		private static readonly Image webServiceIcon = Resources.PublishedWebService;
+		private static readonly Image webServiceIcon = Zenranix.Modeler.Theming.Icons.PublishedWebService;
 
 		private static void RegisterGotoTasks<T>(TaskRegistry registry, Microflow microflow, string categoryName, string operationName, Image icon) where T : PublishedServiceBase
 		{
@@ -65,7 +65,7 @@ namespace Zenranix.Modeler.Integration
 				}
 				// Opening the document with the operation as the target selects that operation in
 				// the editor instead of only opening the service.
-				Result<Action> result = Result.Success<Action>(() => DocumentUtil.Edit(publishedOperation.GetDocument(), publishedOperation, false));
+				Result<Action> result = Result.Success<Action>(() => DocumentUtil.Edit(publishedOperation.GetDocument(), new Zenranix.Modeler.Common.FocusInfo(publishedOperation), false));
 				menu.RegisterAction(publishedName, result, "", icon, Keys.None, false);
 			}
 		}
@@ -98,12 +98,12 @@ namespace Zenranix.Modeler.Integration
 				}
 			}
 
-			var chosenPublishedApp = CommonSelectors.SelectDocument<T>(microflow);
+			var chosenPublishedApp = CommonSelectors.SelectDocument<T>(microflow, null, false);
 			if (chosenPublishedApp.HasValue)
 			{
 				// The selected service opens with the microflow as the target, so the editor can
 				// add it as a new operation there.
-				DocumentUtil.Edit(chosenPublishedApp.Value, microflow, false);
+				DocumentUtil.Edit(chosenPublishedApp.Value, new Zenranix.Modeler.Common.FocusInfo(microflow), false);
 			}
 		}
 	}

@@ -45,10 +45,10 @@ namespace Zenranix.Modeler.Integration
     }
 
     /// <summary>
-    /// Creates a <see cref="Msd"/> from an <see cref="IVersionedService"/>.
+    /// Creates a <see cref="Msd"/> from an <see cref="VersionedService"/>.
     /// </summary>
     /// <param name="versionedService">The versioned service.</param>
-    public Msd Build(IVersionedService versionedService)
+    public Msd Build(VersionedService versionedService)
     {
       // Stamped with LATEST_VERSION, unlike definitions created through the parameterless
       // constructors.
@@ -56,7 +56,7 @@ namespace Zenranix.Modeler.Integration
       {
         Metadata = BuildMetadata(versionedService),
         DomainModel = BuildDomainModel(new MsdDomainModelAlgorithm(versionedService)),
-        WsdlString = versionedService.WsdlString
+        WsdlString = versionedService.GetWsdl()
       };
 
       // Has to follow the initializer because it needs the finished msd as container and its
@@ -112,7 +112,7 @@ namespace Zenranix.Modeler.Integration
     /// <summary>
     /// Creates one entry per enumeration id that EnumerationCollector returns for the operations.
     /// </summary>
-    private MsdEnumerationContainer BuildEnumerations(IVersionedService versionedService)
+    private MsdEnumerationContainer BuildEnumerations(VersionedService versionedService)
     {
       MsdEnumerationContainer container = new MsdEnumerationContainer(msd);
 
@@ -126,7 +126,7 @@ namespace Zenranix.Modeler.Integration
       return container;
     }
 
-    private MsdMetadata BuildMetadata(IVersionedService versionedService)
+    private MsdMetadata BuildMetadata(VersionedService versionedService)
     {
       var metadata = new MsdMetadata(msd);
 

@@ -8,19 +8,19 @@ namespace Zenranix.Modeler.Integration
     /// <summary>
     /// Computes a model partition for a single web operation or a collection of web operations.
     /// The algorithm uses the following rules to compute the partition:
-    /// - Starting from an IVersionedService, find all the entities that are passed to it (as datapaths)
+    /// - Starting from an VersionedService, find all the entities that are passed to it (as datapaths)
     /// - Include all selected attributes.
     /// - Include all selected associations.
     /// - Include the entity types involved in generalizations.
     /// </summary>
     public class MsdDomainModelAlgorithm : MsdDomainModelProvider
     {
-        private readonly IVersionedService versionedService;
+        private readonly VersionedService versionedService;
         private readonly Dictionary<IEntity, List<IAttr>> entities = new Dictionary<IEntity, List<IAttr>>();
         private readonly List<IAssociation> associations = new List<IAssociation>();
         private readonly List<string> messages = new List<string>();
 
-        public MsdDomainModelAlgorithm(IVersionedService versionedService)
+        public MsdDomainModelAlgorithm(VersionedService versionedService)
         {
             this.versionedService = versionedService;
             FillEntitiesAndAssociations();
@@ -32,7 +32,7 @@ namespace Zenranix.Modeler.Integration
         /// </summary>
         private void FillEntitiesAndAssociations()
         {
-            foreach (IPublishedOperation operation in this.versionedService.Operations)
+            foreach (PublishedOperation operation in this.versionedService.Operations)
             {
                 foreach (IPublishedParameter parameter in operation.Parameters)
                 {

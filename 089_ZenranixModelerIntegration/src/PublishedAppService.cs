@@ -35,14 +35,14 @@ namespace Zenranix.Modeler.Integration
 
         public void CreateVersion(bool edit)
         {
-            IVersionedService newVersion;
+            VersionedService newVersion;
             
             // Create a version copy based on the latest version
             if (this.LatestVersion != null)
             {
                 // Copying the latest version carries its operations forward; the copy is reset to
                 // draft whatever state the source was in.
-                newVersion = (IVersionedService)this.LatestVersion.GetCopy();
+                newVersion = (VersionedService)this.LatestVersion.GetCopy();
                 newVersion.SetAppServiceState(AppServiceState.Draft);
                 newVersion.SetToNonOptional(); // Make sure new versions are by default new optional has optional false
             }

@@ -5,7 +5,9 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;
+using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
+using DIContainer = Zenranix.Modeler.Utility.DIContainer;
 
 namespace Zenranix.Modeler.Integration
 {
@@ -48,6 +50,28 @@ namespace Zenranix.Modeler.Integration
     /// Gets the latest version of this service, or null if th service has no versions.
     /// </summary>
     public VersionedService LatestVersion => VersionedServices.Any() ? VersionedServices.First(v => v.VersionNumber == LatestVersionNumber) : null;
+
+    public void AddVersionedService(VersionedService versionedService)
+    {
+      versionedServices.Add(versionedService);
+    }
+
+    public void RemoveVersionedService(VersionedService versionedService)
+    {
+      versionedServices.Remove(versionedService);
+    }
+
+    /// <summary>
+    /// Opens the versioned service form (with editOperation, the operation editor on top of it) in
+    /// a transaction on this service; true when it was confirmed.
+    /// </summary>
+    public bool EditVersionedService(VersionedService versionedService, PublishedOperation editOperation = null, bool editable = true)
+    {
+      var serviceLocator = DIContainer.ServiceLocator;
+      var form = new View.VersionedServiceForm(versionedService, editOperation, editable, this is PublishedAppService,
+        serviceLocator.Resolve<IFileSystem>(), serviceLocator.Resolve<IBackgroundCheckerUI>(), serviceLocator.Resolve<IDialogs>());
+      return form.ShowDialogInTransaction(this, "edit service");
+    }
 
     /// <inheritdoc />
     public virtual string OperationTypeName => "";

@@ -608,6 +608,74 @@ namespace Zenranix.Modeler.Integration {
 			return string.Empty;
 		}
 		
+		/// <summary>
+		/// Adds an operation for the microflow, named "Action" (app services) or "Operation" and made
+		/// unique. With edit the operation editor opens and the operation is added only when it is
+		/// confirmed; the new operation is returned either way.
+		/// </summary>
+		public PublishedOperation AddEntry(Zenranix.Modeler.Microflows.Microflow microflow, bool edit) {
+			string operationName = ((this.Container is PublishedAppService) ? "Action" : "Operation");
+			PublishedOperation newOperation = new PublishedOperation(this, Zenranix.Modeler.Utility.StringUtil.GetUniqueNameIgnoreCase(operationName, this.OperationNames));
+			Zenranix.Modeler.Undo.UndoManager.Do(this.Container, "add operation", delegate() {
+						if ((microflow != null)) {
+							newOperation.Microflow = microflow;
+						}
+						if ((!edit || this.EditEntry(newOperation))) {
+							this.AddOperation(newOperation);
+						}
+					});
+			return newOperation;
+		}
+		
+		/// <summary>
+		/// Opens the operation editor (registered as ViewType.PublishedOperationEditor); true when it
+		/// was confirmed.
+		/// </summary>
+		public bool EditEntry(PublishedOperation operation) {
+			ViewParameters viewParameters = new ViewParameters();
+			viewParameters.AddParameter("PublishedOperation", operation);
+			return (bool)ViewFactory.CreateView(ViewType.PublishedOperationEditor, viewParameters);
+		}
+		
+		public void RemoveEntry(PublishedOperation operation) {
+			Zenranix.Modeler.Undo.UndoManager.Do(this, "remove entry", delegate() {
+						this.operations.Remove(operation);
+					});
+		}
+		
+		/// <summary>
+		/// An empty path (a cancelled save dialog) writes nothing.
+		/// </summary>
+		public void SaveWsdl(string path) {
+			if (string.IsNullOrEmpty(path)) {
+				return;
+			}
+			System.IO.File.WriteAllText(path, this.GetWsdl());
+		}
+		
+		public void SaveXsd(string path) {
+			if (string.IsNullOrEmpty(path)) {
+				return;
+			}
+			System.IO.File.WriteAllText(path, this.GetXsd());
+		}
+		
+		/// <summary>
+		/// A new version starts with every parameter and return type required.
+		/// </summary>
+		public void SetToNonOptional() {
+			foreach (PublishedOperation operation in this.operations) {
+				operation.ReturnTypeIsOptional = false;
+				foreach (IPublishedParameter parameter in operation.Parameters) {
+					parameter.IsOptional = false;
+				}
+			}
+		}
+		
+		public VersionedService GetCopy() {
+			return Zenranix.Modeler.Common.Replicator.MakeCopy(this, this.Container, typeof(PublishedServiceBase));
+		}
+		
 		public override string GetHelpPageName() {
 			return "published-web-services";
 		}
