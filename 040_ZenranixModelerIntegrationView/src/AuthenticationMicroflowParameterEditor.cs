@@ -65,7 +65,7 @@ namespace Zenranix.Modeler.Integration.View
 			// The grid reads the service's own parameter list each time, so edits show up without
 			// copying.
 			grp.AddGroupBox("Parameters")
-				.Margin(topMargin: 10)
+				.Margin(top: 10)
 				.AddGrid("Parameters",
 					() => publishedRestService.Parameters,
 					ParametersGrid.Init);

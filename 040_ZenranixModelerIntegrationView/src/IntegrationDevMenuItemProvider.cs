@@ -20,7 +20,7 @@ namespace Zenranix.Modeler.Integration.View
 
 		public IEnumerable<IMenuItemViewModel> GetMenuItems()
 		{
-			yield return new MenuItemViewModel(TopLevelMenu.Developer, 13, "DataHubServiceDropDown with UIFramework", () => this.dialogManager.ShowEtoDialog(new DataHubServiceDropDownTestDialog()), true, Eto.Forms.Keys.None);
+			yield return new MenuItemViewModel(TopLevelMenu.Dev, 13, "DataHubServiceDropDown with UIFramework", () => this.dialogManager.ShowEtoDialog(new DataHubServiceDropDownTestDialog()), true, Eto.Forms.Keys.None);
 		}
 	}
 }

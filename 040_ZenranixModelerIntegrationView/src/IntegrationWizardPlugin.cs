@@ -77,7 +77,7 @@ namespace Zenranix.Modeler.Integration.View
 				{
 					foreach (var otherSide in otherSidesToAdd)
 					{
-						oDataResource.AddOtherSide(otherSide);
+						oDataResource.AddDataAssociationOnOtherSide(otherSide);
 					}
 				});
 			}

@@ -552,7 +552,7 @@ namespace Zenranix.Modeler.Integration.View
 					graphics.FillRectangle(Brushes.White,
 						assX + 5, mappingViewGroup.EntityRect.Y - 50, 65 + 5 * name.Length, 30);
 
-					Image assocImage = iconManager.GetLegacyIcon(typeof(AbstractAssociation), IconSize.SmallIcon16);
+					Image assocImage = iconManager.GetLegacyIcon(typeof(AbstractAssociation), IconSize.Size16);
 					graphics.DrawImage(assocImage, assX + 8, mappingViewGroup.EntityRect.Y - 38);
 					graphics.DrawString(name, smallFont, StyleSheet.NormalTextBrush,
 						assX + 30, (float) (mappingViewGroup.EntityRect.Y - 38));

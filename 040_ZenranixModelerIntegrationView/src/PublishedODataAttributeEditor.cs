@@ -33,9 +33,9 @@ namespace Zenranix.Modeler.Integration.View
             // still displays when the entity cannot be found.
             generalTab.AddTextBoxAndButton("&Entity", "S&how", ShowEntity, true, false).Get(() => dataAttribute.AttributeId.ParentId.ToString());
             generalTab.AddTextBoxAndButton("&Attribute", "Sh&ow", ShowAttribute, true, false).Get(() => dataAttribute.DisplayName);
-            generalTab.AddTextBox("&Type", canBeEmpty: true).Get(() => dataAttribute.DisplayType);
+            generalTab.AddTextBox("&Type").Get(() => dataAttribute.DisplayType);
             generalTab.AddCheckBox("&Can be empty").Get(() => dataAttribute.IsNillable).Set(v => dataAttribute.IsNillable = v).IndentControlMargin();
-            generalTab.AddTextBox("E&xposed name", canBeEmpty: true).Get(() => dataAttribute.ExposedName)
+            generalTab.AddTextBox("E&xposed name").Get(() => dataAttribute.ExposedName)
                 .Set(v => dataAttribute.ExposedName = v)
                 .Validate(ValidateExposedName);
 

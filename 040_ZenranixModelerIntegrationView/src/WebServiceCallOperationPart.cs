@@ -118,7 +118,7 @@ namespace Zenranix.Modeler.Integration.View
                     httpConfiguration.OverrideLocation = v;
                 });
 
-            groupBoxSpec.AddTextBoxAndButton("Location", "Edit...", EditCustomLocation, enabled: httpConfiguration.OverrideLocation)
+            groupBoxSpec.AddTextBoxAndButton("Location", "Edit...", EditCustomLocation, isButtonEnabled: httpConfiguration.OverrideLocation)
                .Get(() => (GetLocation()?.ToString() ?? "").Compactify()).Indent();
         }
 

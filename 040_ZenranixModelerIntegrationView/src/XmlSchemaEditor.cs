@@ -59,7 +59,7 @@ namespace Zenranix.Modeler.Integration.View
             var tabControl = grp.AddTabControl();
             var generalTab = tabControl.AddTabPage("General");
             tabControl.AddTabPage("Documentation")
-                .AddMultilineTextBox(h: 5, name: "Documentation")
+                .AddMultilineTextBox("Documentation", 5)
                 .Get(() => mxXmlSchema.Documentation)
                 .Set(v => mxXmlSchema.Documentation = v)
                 .Resizable()

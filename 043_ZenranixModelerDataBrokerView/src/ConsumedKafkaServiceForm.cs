@@ -86,8 +86,8 @@ namespace Zenranix.Modeler.DataBroker.View
 			if (Uri.TryCreate(service.CatalogUrl, UriKind.Absolute, out Uri catalogUri))
 			{
 				panel.AddColumn(ColumnWidth.SizeToContent).AddPanel().AddLink(
-					caption: "View in Data Hub Catalog",
-					uri: catalogUri);
+					text: "View in Data Hub Catalog",
+					url: catalogUri);
 			}
 
 			TableSpec versionPanel = panel.AddColumn(ColumnWidth.SizeToContent).AddPanel().Padding(5, 0, 0, 0).AddTable();

@@ -104,7 +104,7 @@ namespace Zenranix.Modeler.DataBroker.View
 
             var changesGroup = grp.AddGroupBox(GroupName);
             changesGroup.AddLabel(changeText)
-                .Margin(leftMargin: 6, topMargin: 6, rightMargin: 6, bottomMargin: Convert.ToInt32(9));
+                .Margin(left: 6, top: 6, right: 6, bottom: Convert.ToInt32(9));
 
             var changesTable = changesGroup.AddPanel().BackColor(ColorScheme.Background.ActionActivity.Gray).AddTable();
 
@@ -177,7 +177,7 @@ namespace Zenranix.Modeler.DataBroker.View
                 .Margin(0)
                 .Padding(0)
                 .AddTable()
-                .Margin(leftMargin: 0, topMargin: 0, rightMargin: 0, bottomMargin: 6)
+                .Margin(left: 0, top: 0, right: 0, bottom: 6)
                 .AddColumn(width: ColumnWidth.AutoExpand);
 
             var model = new DataHubServiceSummaryModel(

@@ -68,7 +68,7 @@ namespace Zenranix.Modeler.DataBroker.View
             publicDocumentation.AddTextBox("&Summary", 500).Get(() => publishedKafkaResourceViewModel.Summary)
                 .Set(v => publishedKafkaResourceViewModel.Summary = v);
 
-            publicDocumentation.AddMultilineTextBox("&Description", minHeight: 5)
+            publicDocumentation.AddMultilineTextBox("&Description", minLines: 5)
                 .Get(() => publishedKafkaResourceViewModel.Description)
                 .Set(v => publishedKafkaResourceViewModel.Description = v)
                 .Resizable();
@@ -91,7 +91,7 @@ namespace Zenranix.Modeler.DataBroker.View
         {
             configuration.ShowToolbar = true;
             configuration.AddToolCheckAllButton(vm => vm.Expose = true);
-            configuration.AddToolEditButton(ShowEditForm, title: "Edit", icon: EtoIcons.Edit);
+            configuration.AddToolEditButton(ShowEditForm, "Edit", EtoIcons.Edit);
             configuration
                 .AddIconColumn(ra => ra.IsValid ? null : EtoIcons.Error)
                 .ToolTip(ra => ra.IsValid ? null : ra.ValidationErrors);

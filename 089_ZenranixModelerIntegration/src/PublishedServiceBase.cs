@@ -67,9 +67,9 @@ namespace Zenranix.Modeler.Integration
     /// </summary>
     public bool EditVersionedService(VersionedService versionedService, PublishedOperation editOperation = null, bool editable = true)
     {
-      var serviceLocator = DIContainer.ServiceLocator;
       var form = new View.VersionedServiceForm(versionedService, editOperation, editable, this is PublishedAppService,
-        serviceLocator.Resolve<IFileSystem>(), serviceLocator.Resolve<IBackgroundCheckerUI>(), serviceLocator.Resolve<IDialogs>());
+        DIContainer.ServiceLocator.Resolve<IFileSystem>(), DIContainer.ServiceLocator.Resolve<IBackgroundCheckerUI>(),
+        DIContainer.ServiceLocator.Resolve<IDialogs>());
       return form.ShowDialogInTransaction(this, "edit service");
     }
 

@@ -197,7 +197,7 @@ namespace Zenranix.Modeler.Integration.View.Rest
             }
                 
             var tab2 = tabControl.AddTabPage("Public documentation");
-            tab2.AddMultilineTextBox("&Description", minHeight: 1)
+            tab2.AddMultilineTextBox("&Description", minLines: 1)
                 .Get(() => parameter.Description)
                 .Set(v => parameter.Description = v).Resizable();
             tab2.AddGfmSyntaxNote().IndentControlMargin();

@@ -29,7 +29,7 @@ internal class TableMappingConversion : OneTimeConversionBase {
 	public override string Name { get { return "TableMappingConversion"; } }
 
 	public override void Convert(IProject project) {
-		project.GetDocuments<DatabaseConnection>(ModuleTypeFilter.ANY, AppStoreModuleFilter.SELECT_ONLY_FREE).ForEach(this.Convert);
+		project.GetDocuments<DatabaseConnection>(ModuleTypeFilter.All, AppStoreModuleFilter.NotFromAppStore).ForEach(this.Convert);
 	}
 
 	private void Convert(DatabaseConnection databaseConnection) {
