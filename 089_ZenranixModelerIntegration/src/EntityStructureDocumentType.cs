@@ -35,7 +35,7 @@ namespace Zenranix.Modeler.Integration
 
         public override Image Icon
         {
-            get { return Resources.entity; }
+            get { return Zenranix.Modeler.Theming.Icons.Entity; }
         }
 
         public override Eto.Drawing.Image EtoIcon

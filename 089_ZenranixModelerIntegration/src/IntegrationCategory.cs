@@ -10,7 +10,7 @@ namespace Zenranix.Modeler.Integration
     [Export(typeof(IMicroflowActionCategory))]
     public class IntegrationCategory : IMicroflowActionCategory
     {
-        private static readonly Image icon = Resources.published_webservice;
+        private static readonly Image icon = Zenranix.Modeler.Theming.Icons.PublishedWebService;
 
         public const string NAME = "Integration activities";
 

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using Zenranix.Common;
 using Zenranix.Common.Util;
+using Zenranix.Modeler.Common;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Enumerations;
 using Zenranix.Modeler.Images;
@@ -247,8 +248,8 @@ namespace Zenranix.Modeler.Integration
         {
           var numberOfAttributes = domainModelProvider.GetAttributes(entity).Count;
           //The location from the point of view of the metamodel
-          var estimatedHeightCompact = EntityUtil.GetEstimatedHeight(entity, -1);
-          var estimatedHeightSurface = EntityUtil.GetEstimatedHeight(entity, numberOfAttributes);
+          var estimatedHeightCompact = EntityLayouter.CalculateEstimatedHeight(entity, -1);
+          var estimatedHeightSurface = EntityLayouter.CalculateEstimatedHeight(entity, numberOfAttributes);
 
           totalHeight = Math.Max(totalHeight, entity.Location.Y + estimatedHeightSurface);
 

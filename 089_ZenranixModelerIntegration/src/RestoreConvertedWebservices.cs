@@ -47,7 +47,7 @@ namespace Zenranix.Modeler.Integration
 					if (!service.VersionedServices.Any())
 					{
 						//Remove the old service
-						service.Container.UnsafeRemoveDocument(service);
+						service.Container.RemoveDocument(service);
 					}
 					FixIDs(newService);
 				}

@@ -27,7 +27,7 @@ public class PublishedODataServiceDocumentType : NamedDocumentType<PublishedODat
     /// </summary>
     public override LocalizableString Name
     {
-        get => (LocalizableString)(_experimentalSettingsProvider.GetSettingValue(ExperimentalFeature.SupportGraphQL) ? "Published OData/GraphQL service" : "Published OData service");
+        get => (LocalizableString)(_experimentalSettingsProvider.GetSettingValue(ExperimentalFeature.PublishGraphQL) ? "Published OData/GraphQL service" : "Published OData service");
     }
 
     public override INamedDocumentCategory Category => IntegrationPlugin.SERVICES;
