@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using Zenranix.Common;
 using Zenranix.Common.Util;
+using Zenranix.Modeler.Common;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Enumerations;
 using Zenranix.Modeler.Images;
@@ -45,10 +46,10 @@ namespace Zenranix.Modeler.Integration
     }
 
     /// <summary>
-    /// Creates a <see cref="Msd"/> from an <see cref="IVersionedService"/>.
+    /// Creates a <see cref="Msd"/> from an <see cref="VersionedService"/>.
     /// </summary>
     /// <param name="versionedService">The versioned service.</param>
-    public Msd Build(IVersionedService versionedService)
+    public Msd Build(VersionedService versionedService)
     {
       // Stamped with LATEST_VERSION, unlike definitions created through the parameterless
       // constructors.
@@ -56,7 +57,7 @@ namespace Zenranix.Modeler.Integration
       {
         Metadata = BuildMetadata(versionedService),
         DomainModel = BuildDomainModel(new MsdDomainModelAlgorithm(versionedService)),
-        WsdlString = versionedService.WsdlString
+        WsdlString = versionedService.GetWsdl()
       };
 
       // Has to follow the initializer because it needs the finished msd as container and its
@@ -112,7 +113,7 @@ namespace Zenranix.Modeler.Integration
     /// <summary>
     /// Creates one entry per enumeration id that EnumerationCollector returns for the operations.
     /// </summary>
-    private MsdEnumerationContainer BuildEnumerations(IVersionedService versionedService)
+    private MsdEnumerationContainer BuildEnumerations(VersionedService versionedService)
     {
       MsdEnumerationContainer container = new MsdEnumerationContainer(msd);
 
@@ -126,7 +127,7 @@ namespace Zenranix.Modeler.Integration
       return container;
     }
 
-    private MsdMetadata BuildMetadata(IVersionedService versionedService)
+    private MsdMetadata BuildMetadata(VersionedService versionedService)
     {
       var metadata = new MsdMetadata(msd);
 
@@ -247,8 +248,8 @@ namespace Zenranix.Modeler.Integration
         {
           var numberOfAttributes = domainModelProvider.GetAttributes(entity).Count;
           //The location from the point of view of the metamodel
-          var estimatedHeightCompact = EntityUtil.GetEstimatedHeight(entity, -1);
-          var estimatedHeightSurface = EntityUtil.GetEstimatedHeight(entity, numberOfAttributes);
+          var estimatedHeightCompact = EntityLayouter.CalculateEstimatedHeight(entity, -1);
+          var estimatedHeightSurface = EntityLayouter.CalculateEstimatedHeight(entity, numberOfAttributes);
 
           totalHeight = Math.Max(totalHeight, entity.Location.Y + estimatedHeightSurface);
 
