@@ -3,6 +3,7 @@ using Zenranix.Modeler.Projects.Conversions;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Forms.ButtonBars;
+using Zenranix.Modeler.WebUI.Forms.ControlBars;
 using Zenranix.Modeler.WebUI.Forms.ConditionSettings;
 using Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets;
 using Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets.ReferenceSelectors;

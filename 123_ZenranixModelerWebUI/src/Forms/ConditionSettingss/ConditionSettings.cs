@@ -85,7 +85,7 @@ namespace Zenranix.Modeler.WebUI.Forms.ConditionSettingss
 
         public Identifier<IEnumeration> EnumId
         {
-            get { return Attribute.Apply(a => a.EnumerationId); }
+            get { return Attribute.Apply(a => (a.Type as EnumerationAttributeType)?.EnumerationId); }
         }
 
 		[ModelProperty("ModuleRoles", RetentionType.Fingerprint)]
@@ -102,7 +102,7 @@ namespace Zenranix.Modeler.WebUI.Forms.ConditionSettingss
         [ModelProperty("UserRoles", RetentionType.RawCache)]
         protected List<UserRoleIdentifier> DbUserRoleIds
         {
-            get { return UserRole.ComputeAllowedUserRoles(GetProject(), ModuleRoleIds); }
+            get { return GetProject().ComputeAllowedUserRoles(ModuleRoleIds).ToList(); }
         }
 
         public ReadOnlyList<UserRoleIdentifier> UserRoleIds
@@ -139,7 +139,7 @@ namespace Zenranix.Modeler.WebUI.Forms.ConditionSettingss
             var newConditions = new List<Condition>();
             if (attribute.Type is EnumerationAttributeType)
             {
-                foreach (var value in attribute.GetEnumerationValues())
+                foreach (var value in ((EnumerationAttributeType)attribute.Type).GetEnumerationValues())
                 {
                     newConditions.Add(CreateCondition(value.Name, oldConditions, defaultEnabledVisible));
                 }

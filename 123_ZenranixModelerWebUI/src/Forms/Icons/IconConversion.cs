@@ -3,6 +3,7 @@ using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Projects.Conversions;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.WebUI.Forms.ButtonBars;
+using Zenranix.Modeler.WebUI.Forms.ControlBars;
 using Zenranix.Modeler.WebUI.Forms.Widgets.Buttons;
 
 namespace Zenranix.Modeler.WebUI.Forms.Icons

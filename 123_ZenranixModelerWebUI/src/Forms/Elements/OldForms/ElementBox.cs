@@ -18,7 +18,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Elements.OldForms
 	/// Width/Height.
 	/// </summary>
 	[FocusObject]
-	public abstract class ElementBox<TContainer> : DocumentObject<TContainer>, IFormsView
+	public abstract class ElementBox<TContainer> : DocumentObject<TContainer>, IFormsView, IFormsElement
 		where TContainer : class, IDocumentObject, IFormsElementContainer
 	{
 		private Point location;
