@@ -146,7 +146,7 @@ namespace Zenranix.Modeler.WebUI.MicroflowAnalyzer
 				.SpecializationsIncludingSelf()
 				.SelectMany(potentialEntity => potentialEntity.GetAttributes(true, true, false), (potentialEntity, attribute) => (potentialEntity, attribute))
 				.Where(i => i.attribute.IsCalculated)
-				.Select(i => (i.potentialEntity, attributeMicroflow: (MicroflowBase)i.attribute.GetValueMicroflow()))
+				.Select(i => (i.potentialEntity, attributeMicroflow: (MicroflowBase)((CalculatedValue)i.attribute.Value).Microflow))
 				.Select(i => context.IsStateful(variableName)
 					? context.Call.ForMicroflowWithStatefulParams(i.attributeMicroflow) 
 					: context.Call.ForMicroflowWithoutStatefulParams(i.attributeMicroflow))
