@@ -28,7 +28,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Documents.Pages
     /// title, parameters, an optional URL and the module roles that may open it.
     /// </summary>
     [ModelClass("Forms", "Page", SdkName = "Pages$Page")]
-    public sealed class Page : FormBase, IPage, ICallableForm, ICallableDocument<PageParameter>, IHasUrl
+    public sealed class Page : FormBase, IPage, ICallableForm, ICallableDocument<PageParameter>, IHasUrl, IHasLocalVariables
     {
         public const string MAIN_PLACEHOLDER_NAME = "Main";
         public const int DEFAULT_POPUP_WIDTH = 0;
@@ -38,6 +38,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Documents.Pages
         private readonly UndoAware<LayoutCall> _layoutCall;
         private readonly UndoAware<Text> _titleText;
         private readonly UndoAwareList<PageParameter> parameters;
+        private readonly UndoAwareList<LocalVariable> variables;
         private readonly UndoAwareList<ModuleRoleIdentifier> allowedRoleIds;
         private readonly UndoAware<string> _url;
         private readonly UndoAware<int> _popupWidth;
@@ -53,6 +54,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Documents.Pages
             _layoutCall = new UndoAware<LayoutCall>(this, null);
             _titleText = new UndoAware<Text>(this, null);
             parameters = new UndoAwareList<PageParameter>(this);
+            variables = new UndoAwareList<LocalVariable>(this);
             allowedRoleIds = new UndoAwareList<ModuleRoleIdentifier>(this);
             _url = new UndoAware<string>(this, "");
             _popupWidth = new UndoAware<int>(this, DEFAULT_POPUP_WIDTH);
@@ -101,6 +103,12 @@ namespace Zenranix.Modeler.WebUI.Forms.Documents.Pages
         public IList<PageParameter> Parameters => parameters;
 
         IEnumerable<IFormParameter> ICallableForm.Parameters => parameters;
+
+        /// <summary>
+        /// The local variables of the document, which its widgets read and set.
+        /// </summary>
+        [ModelProperty("Variables", RetentionType.Owned, SdkName = "variables", IsPublic = true)]
+        public IList<LocalVariable> Variables => variables;
 
         [ModelProperty("AllowedRoles", RetentionType.Persistent, SdkName = "allowedRoles", IsPublic = true)]
         public IList<ModuleRoleIdentifier> AllowedRoleIds => allowedRoleIds;

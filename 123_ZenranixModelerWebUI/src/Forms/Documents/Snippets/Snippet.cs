@@ -22,10 +22,11 @@ namespace Zenranix.Modeler.WebUI.Forms.Documents.Snippets
     /// other snippets through a snippet call.
     /// </summary>
     [ModelClass("Forms", "Snippet", SdkName = "Pages$Snippet")]
-    public sealed class Snippet : FormBase, ICallableForm, ICallableDocument<SnippetParameter>
+    public sealed class Snippet : FormBase, ICallableForm, ICallableDocument<SnippetParameter>, IHasLocalVariables
     {
         private readonly UndoAwareList<Widget> widgets;
         private readonly UndoAwareList<SnippetParameter> parameters;
+        private readonly UndoAwareList<LocalVariable> variables;
         private readonly UndoAware<SnippetType> _type;
         private readonly UndoAware<EntityIdentifier> _oldEntityId;
 
@@ -33,6 +34,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Documents.Snippets
         {
             widgets = new UndoAwareList<Widget>(this);
             parameters = new UndoAwareList<SnippetParameter>(this);
+            variables = new UndoAwareList<LocalVariable>(this);
             _type = new UndoAware<SnippetType>(this, SnippetType.Web);
             _oldEntityId = new UndoAware<EntityIdentifier>(this, null);
         }
@@ -49,6 +51,12 @@ namespace Zenranix.Modeler.WebUI.Forms.Documents.Snippets
         public IList<SnippetParameter> Parameters => parameters;
 
         IEnumerable<IFormParameter> ICallableForm.Parameters => parameters;
+
+        /// <summary>
+        /// The local variables of the document, which its widgets read and set.
+        /// </summary>
+        [ModelProperty("Variables", RetentionType.Owned, SdkName = "variables", IsPublic = true)]
+        public IList<LocalVariable> Variables => variables;
 
         [ModelProperty("Type", RetentionType.Persistent, SdkName = "type", IsPublic = true)]
         public SnippetType Type
