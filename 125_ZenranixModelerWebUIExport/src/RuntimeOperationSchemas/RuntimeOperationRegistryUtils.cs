@@ -27,9 +27,9 @@ namespace Zenranix.Modeler.WebUI.Export.RuntimeOperationSchemas
     /// Builds the query strings and typed parameter maps that exported page data sources and
     /// operations hand to the runtime.
     /// </summary>
-    public class RuntimeOperationRegistryUtils
+    public static class RuntimeOperationRegistryUtils
     {
-        public static string ToXPath(EntityPathSource source)
+        public static string ToXPath(this EntityPathSource source)
         {
             var contextEntity = "";
             if (source.EntityPath.HasSteps)
