@@ -272,7 +272,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
 
     public System.Drawing.Image CreateImage()
     {
-      return ImageConverter.ToSystemImage(this.View.CreateImage());
+      return Zenranix.Modeler.Theming.ImageConverter.ToSystemImage(this.View.CreateImage());
     }
 
     protected override void OnShown()

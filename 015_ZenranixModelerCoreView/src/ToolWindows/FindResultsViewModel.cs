@@ -280,7 +280,7 @@ namespace Zenranix.Modeler.Core.View.ToolWindows
 
             foreach (var namedDocumentType in documentTypeRegistry.NamedDocumentTypes)
             {
-                yield return (CreateTypeMenuItem(namedDocumentType.Name.Pluralize(), namedDocumentType.Type));
+                yield return (CreateTypeMenuItem(((string) namedDocumentType.Name).Pluralize(), namedDocumentType.Type));
             }
         }
         
@@ -312,7 +312,7 @@ namespace Zenranix.Modeler.Core.View.ToolWindows
 
         private void UpdateTypeMenuLabel()
         {
-            var shownTypes = typeMenuItems.Where(t => t.menuItem.Checked).Select(t => t.menuItem.Text).ToList();
+            var shownTypes = typeMenuItems.Where(t => t.menuItem.Checked).Select(t => (string) t.menuItem.Text).ToList();
             // One checked type shows its own label, several show a count, for example "Show 3
             // document types", and none shows "Show all".
             var showTypeLabel = !shownTypes.Any() ? "all" : shownTypes.SingleOrDefaultSafe() ?? $"{shownTypes.Count} document types";

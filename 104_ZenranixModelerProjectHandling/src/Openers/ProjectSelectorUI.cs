@@ -222,7 +222,7 @@ namespace Zenranix.Modeler.ProjectHandling.Openers
             // on success.
             if (projectPackageImporterUI.Import(filePath, System.IO.Path.GetFileNameWithoutExtension(filePath), false,
                     @"Import App Package From File") ==
-                OpenProjectStatus.Success)
+                ImportPackageStatus.Success)
             {
                 form.CloseWithoutExit();
             }
