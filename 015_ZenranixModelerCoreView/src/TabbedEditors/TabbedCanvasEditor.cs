@@ -148,16 +148,16 @@ namespace Zenranix.Modeler.Core.View.TabbedEditors
 			// back to whole numbers.
 			var zoomFactors = new[] {0.1, 0.25, 0.5, 0.75, 1.0, 1.5, 2.0, 4.0};
 			var zoomComboBoxViewModel = ToolBar.AddComboBox(
-				EtoIcons.ZoomIn,
-				"Zoom",
-				zoomFactors.Select(f => f.ToString("P0")),
-				Canvas.DEFAULT_ZOOM_FACTOR.ToString("P0"),
+				icon: EtoIcons.ZoomIn,
+				label: "Zoom",
+				items: zoomFactors.Select(f => (Internationalization.LocalizableString) f.ToString("P0")),
+				selectedItem: Canvas.DEFAULT_ZOOM_FACTOR.ToString("P0"),
 				alignment: ToolBarItemAlignment.Right);
 
 			Binding.AddPropertyEvent(zoomComboBoxViewModel, vm => vm.SelectedValue, (s, e) =>
 			{
 				// Text that does not parse as an integer is ignored.
-				if (int.TryParse(zoomComboBoxViewModel.SelectedValue?.Replace("%", "").Trim(), out var zoomFactor))
+				if (int.TryParse(((string) zoomComboBoxViewModel.SelectedValue)?.Replace("%", "").Trim(), out var zoomFactor))
 				{
 					var zoomFactorRelative = zoomFactor/100f;
 					// Remove the event while zooming to disable the recursiveness of this event
