@@ -31,13 +31,13 @@ namespace Zenranix.Modeler.Core.View.ExceptionHandling {
 			}
 
 			// Ask the user if he provided a description and if we should continue without one
-			if (string.IsNullOrWhiteSpace(description) && dialogs.AskQuestion("Before submitting this error report, would you like to describe what you did just before this error occurred? This will help us solve the error faster.", SubmitWithoutDescriptionResponses.Cancel) == SubmitWithoutDescriptionResponses.Cancel) {
+			if (string.IsNullOrWhiteSpace(description) && dialogs.AskQuestion("Before submitting this error report, would you like to describe what you did just before this error occurred? This will help us solve the error faster.", SubmitWithoutDescriptionResponses.Yes) == SubmitWithoutDescriptionResponses.Yes) {
 				return false;
 			}
 
 			// Sending requires a signed-in user because the feedback carries the user name; a
 			// declined or failed sign-in returns false without sending.
-			if (!signInManager.SignIn(forceSignIn: false)) {
+			if (!signInManager.SignIn()) {
 				return false;
 			}
 

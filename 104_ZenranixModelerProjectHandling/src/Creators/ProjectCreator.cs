@@ -40,7 +40,7 @@ namespace Zenranix.Modeler.ProjectHandling.Creators
 
 		public void CreateProject(AppTemplate template, AppSettings settings)
 		{
-			if (template.TemplateSource == TemplateSource.ModelerTemplate)
+			if (template.TemplateSource == TemplateSource.Blank)
 				CreateEmptyProject(settings);
 			else
 				CreateAppStoreProject(template.AppId, settings);
@@ -72,7 +72,7 @@ namespace Zenranix.Modeler.ProjectHandling.Creators
 
 			// The project may come back null when creation did not finish, so nothing is expanded
 			// then.
-			var lastModule = project?.GetModules(ModuleCategory.UserAdded).LastOrDefault();
+			var lastModule = project?.GetModules(ModuleCategory.User).LastOrDefault();
 
 			if (lastModule != null)
 				projectExplorerManager.ExpandNodeOf(lastModule);
