@@ -193,14 +193,14 @@ namespace Zenranix.Modeler.Core.View.DomainModels
 				commonGrouBox
 				.AddMultilineTextBox(
 					"Summary",
-					height: 4)
+					4)
 				.Get(() => (Element.Source as RemoteAssociationSource)?.GetDocumentation().ToSummary())
 				.Editable(false);
 			}
 			if (!base.Element.IsRemoteToRemote)
 			{
 				commonGrouBox
-					.AddMultilineTextBox(DOCUMENTATION_LABEL, height: 5)
+					.AddMultilineTextBox(DOCUMENTATION_LABEL, 5)
 					.Get(() => base.Element.Documentation)
 					.Set(v => base.Element.Documentation = v)
 					.Editable(Element.Capabilities.CanEdit);
@@ -319,7 +319,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
 			if (deleteBehaviorPointer.Get() == DeletingBehavior.DeleteMeIfNoReferences)
 			{
 				groupBoxSpec.AddLabel("Error message if " + tt + " object cannot be deleted");
-				groupBoxSpec.AddMultilineTextBox("Error message", height: 3)
+				groupBoxSpec.AddMultilineTextBox("Error message", 3)
 					.Get(errorMessagePointer.Get)
 					.Set(errorMessagePointer.Set)
 					.ShowLabel(false)
@@ -337,7 +337,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
 			}
 			// Rename runs before type and owner are written, so a rejected name leaves the dialog
 			// open with nothing else applied.
-			if (!base.Element.Rename(ActionMode.Perform, newName, true))
+			if (!base.Element.ObsoleteRename(ActionMode.CheckAndDo, newName, true))
 			{
 				return false;
 			}

@@ -84,7 +84,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
             // button.
             if (!Element.Capabilities.CanEdit && !Element.Capabilities.CanEditDocumentation)
             {
-                return ObjectUtil.Singleton(new CloseButton("Close", true));
+                return ObjectUtil.Singleton(new CloseButton("Close", true, false, false));
             }
 
             return base.GetButtons(form);
@@ -285,7 +285,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
             var result = Element.Type.CheckValue(this.storedValue.DefaultValue);
             return result.Successful
                 ? null
-                : Validation.FromResult(ValidationType.IsError, result);
+                : Validation.FromResult(ValidationType.Error, result);
         }
 
         private void CollectCalculatedValueControls(IGroup properties)
@@ -351,7 +351,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
                 calculatedValue.MicroflowId == null)
             {
                 return Validation.FromString(
-                    ValidationType.IsError,
+                    ValidationType.Error,
                     "Please select a microflow."
                 );
             }
@@ -398,7 +398,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
             // The name is trimmed before the check, so a name that only differs by surrounding
             // spaces is treated as unchanged.
             string newName = uiName.Trim();
-            if (!Element.Rename(ActionMode.Check, newName))
+            if (!Element.ObsoleteRename(ActionMode.Check, newName))
             {
                 return false;
             }
@@ -411,7 +411,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
             }
             else
             {
-                Element.Rename(ActionMode.Do, newName);
+                Element.ObsoleteRename(ActionMode.Do, newName);
             }
             return base.OnOKPressed();
         }

@@ -63,12 +63,12 @@ namespace Zenranix.Modeler.Core.View.DomainModels
         internal static string DescribeCapabilities(Attr attr)
         {
             var extra = new List<string>();
-            if (!attr.Capabilities.IsFilterable)
+            if (!attr.Capabilities.IsFilterable.Successful)
             {
                 extra.Add("non-filterable");
             }
 
-            if (!attr.Capabilities.IsSortable)
+            if (!attr.Capabilities.IsSortable.Successful)
             {
                 extra.Add("non-sortable");
             }
@@ -129,7 +129,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
 
         private static void EditAttribute(Attr attribute)
         {
-            AttributeView.Edit(attribute);
+            AttributeView.Edit(attribute, false);
         }
     }
 }

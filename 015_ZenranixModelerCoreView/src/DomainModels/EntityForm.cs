@@ -61,7 +61,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
 		{
 			return Element.Capabilities.CanEdit ? 
 				base.GetButtons(form) : 
-				ObjectUtil.Singleton(new CloseButton("Close", closeOnEscape: true));
+				ObjectUtil.Singleton(new CloseButton("Close", true, false, false));
 		}
 
 		/// <summary>
@@ -216,7 +216,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
 			UndoManager.Do(Element, "new access rule", delegate
 			{
 				AccessRule accessRule2 = new AccessRule(Element);
-				if (accessRule2.Edit(edit: true))
+				if (accessRule2.Edit(true))
 				{
 					Element.AddAccessRule(accessRule2);
 					accessRule = accessRule2;
@@ -227,7 +227,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
 
 		private static void EditAccessRule(AccessRule accessRule)
 		{
-			accessRule.Edit(edit: false);
+			accessRule.Edit(false);
 		}
 
 		private void DeleteAccessRules(List<AccessRule> accessRules)

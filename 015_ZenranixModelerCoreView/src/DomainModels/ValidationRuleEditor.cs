@@ -45,8 +45,8 @@ namespace Zenranix.Modeler.Core.View.DomainModels
 			// checkboxes, and any other range type turns on only one.
 			if (rule.RuleInfo is RangeRuleInfo rangeRuleInfo)
 			{
-				maxRangeSelected = rangeRuleInfo.TypeOfRange == RangeType.SmallerThan || rangeRuleInfo.TypeOfRange == RangeType.Between;
-				minRangeSelected = rangeRuleInfo.TypeOfRange == RangeType.GreaterThan || rangeRuleInfo.TypeOfRange == RangeType.Between;
+				maxRangeSelected = rangeRuleInfo.TypeOfRange == RangeType.SmallerThanOrEqualTo || rangeRuleInfo.TypeOfRange == RangeType.Between;
+				minRangeSelected = rangeRuleInfo.TypeOfRange == RangeType.GreaterThanOrEqualTo || rangeRuleInfo.TypeOfRange == RangeType.Between;
 			}
 
 			this.rule = rule;
@@ -233,7 +233,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
 			// offered.
 			if (!isEditable)
 			{
-				return new[] { new CloseButton("Close") };
+				return new[] { new CloseButton("Close", true, false, false) };
 			}
 			return base.GetButtons(form);
 		}
@@ -261,11 +261,11 @@ namespace Zenranix.Modeler.Core.View.DomainModels
 				}
 				else if (maxRangeSelected)
 				{
-					rangeInfo.TypeOfRange = RangeType.SmallerThan;
+					rangeInfo.TypeOfRange = RangeType.SmallerThanOrEqualTo;
 				}
 				else
 				{
-					rangeInfo.TypeOfRange = RangeType.GreaterThan;
+					rangeInfo.TypeOfRange = RangeType.GreaterThanOrEqualTo;
 				}
 			}
 

@@ -107,7 +107,7 @@ namespace Zenranix.Modeler.Core.View.Images
 				if (destinationFilenames.Any(path => this.fileSystem.FileExists(path)))
 				{
 					// Any answer other than "Cancel" goes on and overwrites the existing files.
-					if (this.dialogs.AskQuestion(OverwriteFilesMessage, new List<string> { "Continue", "Cancel" }, "Cancel") == "Cancel")
+					if (this.dialogs.AskQuestion(OverwriteFilesMessage, new List<Internationalization.LocalizableString> { "Continue", "Cancel" }, "Cancel") == "Cancel")
 					{
 						return;
 					}

@@ -157,7 +157,7 @@ namespace Zenranix.Modeler.ProjectHandling.Openers
 
                 case 1:
                     grp.AddLabel("You have this App on disk.");
-                    grp.AddTextBox("App directory", disabled: true)
+                    grp.AddTextBox("App directory", readOnly: true)
                         .Get(() => Path.GetDirectoryName(workingCopyInfo.ProjectFilePath));
                     break;
 
