@@ -191,7 +191,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
     /// A commit clears apiChanged in every case, so only the commit that follows ApiChanged raises
     /// StructureChanged on the project.
     /// </summary>
-    private void UndoManagerOnAfterCommit(bool onlyVisualChanges)
+    private void UndoManagerOnAfterCommit(AfterCommitEventArgs args)
     {
       if (this.apiChanged)
         this.DomainModel.GetProject().RaiseStructureChanged();
@@ -548,14 +548,14 @@ namespace Zenranix.Modeler.Core.View.DomainModels
     {
       yield return new ToolboxCategory("Domain model", new List<ToolboxTool>
       {
-        new("Entity", EtoIcons.EntityTransparent, Icons.EntityTransparent, () => new Entity(this.DomainModel, this.DomainModel.GetUniqueEntityName("Entity"), Zenranix.Modeler.Common.Location.Empty)),
-        new("Annotation", this.iconManager.GetIcon(typeof(Annotation)), Icons.Annotate, () => new Annotation(this.DomainModel, Zenranix.Modeler.Common.Location.Empty)),
+        new("Entity", EtoIcons.EntityTransparent, null, Icons.EntityTransparent, () => new Entity(this.DomainModel, this.DomainModel.GetUniqueEntityName("Entity"), Zenranix.Modeler.Common.Location.Empty)),
+        new("Annotation", this.iconManager.GetIcon(typeof(Annotation)), null, Icons.Annotate, () => new Annotation(this.DomainModel, Zenranix.Modeler.Common.Location.Empty)),
       });
     }
 
     public override IEnumerable<ToolboxTab> GetTools()
     {
-      yield return new ToolboxTab("Domain model elements", this.GetToolboxCategories());
+      yield return new ToolboxTab(ToolboxEditorType.DomainModel, "Domain model elements", this.GetToolboxCategories());
     }
 
     /// <summary>
@@ -599,7 +599,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
         var process = new Process("Add External Entity");
         process.AddStep("", false, info =>
         {
-          UndoManager.Do(this.DomainModel, "add external entity", () => entitiesSource.Apply(this.DomainModel, e.Location, info));
+          UndoManager.Do(this.DomainModel, "add external entity", () => entitiesSource.Apply(this.DomainModel, (Location)e.Location, info));
         });
 
         this.processRunnerFactory.Create(process).Run();
@@ -614,7 +614,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
     {
       UndoManager.Do(this.DomainModel, "add entity", () =>
       {
-        entity.Location = (Location)Grid.Snap(point);
+        entity.Location = (Location)Zenranix.Modeler.Core.View.Grid.Snap(point);
         this.DomainModel.AddEntity(entity);
         this.Selection.Set(EntityView.CreateDummyView(entity));
       });
@@ -624,7 +624,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
     {
       UndoManager.Do(this.DomainModel, "add annotation", () =>
       {
-        annotation.Location = (Location)Grid.Snap(point);
+        annotation.Location = (Location)Zenranix.Modeler.Core.View.Grid.Snap(point);
         this.DomainModel.AddAnnotation(annotation);
         this.Selection.Set(AnnotationView.CreateDummyView(annotation));
       });

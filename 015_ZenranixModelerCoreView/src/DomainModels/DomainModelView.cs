@@ -344,7 +344,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
 
             // The new entity gets a unique name based on "Entity", and it is placed where the
             // right-click happened.
-            extraMenuItems.Add(new ActionMenuItemModel("Add entity", () => { editor.AddEntity(new Entity(Element, Element.GetUniqueEntityName("Entity", false)), location); }, iconManager.GetIcon(typeof(Entity)), null));
+            extraMenuItems.Add(new ActionMenuItemModel("Add entity", () => { editor.AddEntity(new Entity(Element, Element.GetUniqueEntityName("Entity", false)), location); }, iconManager.GetIcon(typeof(Entity))));
 
             extraMenuItems.Add(new ActionMenuItemModel("Add annotation", () => { editor.AddAnnotation(new Annotation(Element), location); }, iconManager.GetIcon(typeof(Annotation))));
 

@@ -171,7 +171,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
 		public ImageIdentifier ImageId
 		{
 			get => Element.ImageId;
-			set => UndoManager.PropDo(this, "image", () => Element.ImageId = value);
+			set => UndoManager.PropDo(Element, "image", () => Element.ImageId = value);
 		}
 
 		public void Move(SizeF vector)
@@ -734,7 +734,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
 						return;
 					}
 
-					var result = CommonSelectors.SelectEntity(Element.GetModule());
+					var result = CommonSelectors.SelectEntity(Element.GetModule(), null);
 					if (result.HasValue)
 						Element.AddAssociation(result.Value, false);
 				}, iconManager.GetIcon(typeof(Association))));

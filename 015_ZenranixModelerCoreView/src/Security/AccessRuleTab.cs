@@ -42,7 +42,7 @@ namespace Zenranix.Modeler.Core.View.Security
 			UndoManager.Do(accessRuleContainer, "new access rule", () =>
 			{
 				var newAccessRule = new AccessRule(accessRuleContainer);
-				if (newAccessRule.Edit())
+				if (newAccessRule.Edit(true))
 				{
 					accessRuleContainer.AccessRules.Add(newAccessRule);
 					accessRule = newAccessRule;
