@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Internationalization;
+using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Forms.Documents.Snippets;
 using Zenranix.Modeler.WebUI.Forms.Widgets;
@@ -51,6 +52,27 @@ namespace Zenranix.Modeler.WebUI.Forms.Common
                 !unsupportedWidgets.Any(),
                 (LocalizableString)(Description.Type(widget) + " containing the following unsupported widgets: " +
                                     unsupportedWidgets.GetUnsupportedWidgetsDescription()));
+        }
+
+        /// <summary>
+        /// The widgets inside the widget (not the widget itself) that the React client cannot
+        /// show: those that do not export themselves as a plugin widget, or whose export condition
+        /// is Never (PluginWidgetUtil makes an UnsupportedWidget placeholder of each).
+        /// </summary>
+        public static IReadOnlyCollection<IWidget> GetUnsupportedWidgetsInContent(this Widget widget)
+        {
+            return StorageUtil.GetAllStorageObjects<Widget>(widget)
+                .Where(w => w != widget && !(w is IExportAsPluginWidget export && export.ExportCondition != PluginWidgetCondition.Never))
+                .Cast<IWidget>()
+                .ToList();
+        }
+
+        /// <summary>
+        /// The kinds of the widgets, each named once, in alphabetical order, e.g. "Data grid, Template grid".
+        /// </summary>
+        public static string GetUnsupportedWidgetsDescription(this IEnumerable<IWidget> widgets)
+        {
+            return string.Join(", ", widgets.Select(w => Description.Type(w)).Distinct().OrderBy(n => n));
         }
 
         /// <summary>

@@ -143,7 +143,7 @@ namespace Zenranix.Modeler.WebUI.Forms.ConditionSettingss
 
             var typeLower = Description.Type(container, false);
             var editableOrVisible = container.ConditionType.ToString().ToLowerInvariant();
-            grp.AddGrid("Conditions", () => Settings.Conditions, InitAttributeConditionsGrid, lines: 181)
+            grp.AddGrid("Conditions", () => Settings.Conditions, InitAttributeConditionsGrid, height: 181)
                 .Editable(useAttribute)
                 .Validate(() =>
                 {
@@ -169,7 +169,7 @@ namespace Zenranix.Modeler.WebUI.Forms.ConditionSettingss
             }
         }
 
-        private void InitAttributeConditionsGrid(GridConfig<Condition> config)
+        private void InitAttributeConditionsGrid(Controls.Grids.IEtoGridConfig<Condition> config)
         {
             config.AddTextColumn("Attribute value", 2, c => c.AttributeValue);
             config.AddCheckBoxColumn(
@@ -195,7 +195,7 @@ namespace Zenranix.Modeler.WebUI.Forms.ConditionSettingss
 
             properties.AddCheckBox(prefix + "module roles").Get(() => useModuleRoles).Set(v => useModuleRoles = v);
 
-            properties.AddGrid("Conditions", () => moduleRoleConditions, InitModuleRoleConditionsGrid, lines: 181)
+            properties.AddGrid("Conditions", () => moduleRoleConditions, InitModuleRoleConditionsGrid, height: 181)
                 .Editable(useModuleRoles)
                 .Validate(() =>
                 {
@@ -212,7 +212,7 @@ namespace Zenranix.Modeler.WebUI.Forms.ConditionSettingss
                 .Set(v => moduleRoleConditions.ForEach(c => c.EditableVisible = v)).Editable(useModuleRoles);
         }
 
-        private void InitModuleRoleConditionsGrid(GridConfig<ModuleRoleCondition> config)
+        private void InitModuleRoleConditionsGrid(Controls.Grids.IEtoGridConfig<ModuleRoleCondition> config)
         {
             config.AddTextColumn("Module role", 2, c => c.ModuleRole.Name);
             config.AddCheckBoxColumn(

@@ -40,7 +40,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Icons
 
             // Both open and close events recompute availability, so the command is enabled only
             // while a project is open.
-            projectManager.ProjectOpened += project => UpdateUI();
+            projectManager.ProjectOpened += (project, _) => UpdateUI();
             projectManager.ProjectClosed += (project, _) => UpdateUI();
 
             UpdateUI();

@@ -173,7 +173,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutGrids
 				var r = new Rectangle(bounds.Left, bounds.Top - HEADER_SIZE, bounds.Width, HEADER_SIZE);
 				graphics.FillRectangle(PageEditorColors.LayoutGridHeaderBrush, r);
 				graphics.DrawImage(
-					Icons.LayoutGridTopLeftCorner.Transparent(0.1f), r.X + HEADER_SIZE * .1f, r.Y + HEADER_SIZE * .1f, HEADER_SIZE * .8f, HEADER_SIZE * .8f);
+					Zenranix.Modeler.Theming.Icons.LayoutGridTopLeftCorner.Transparent(0.1f), r.X + HEADER_SIZE * .1f, r.Y + HEADER_SIZE * .1f, HEADER_SIZE * .8f, HEADER_SIZE * .8f);
 				graphics.DrawLine(FormsDraw.LinePen, bounds.GetBottomLeft(), bounds.GetBottomRight());
 				rwc.ColumnViewHelper.GetChildren().ForEach(columnView =>
 					graphics.DrawLine(FormsDraw.LinePen, columnView.Rectangle.GetTopRight(), columnView.Rectangle.GetBottomRight())

@@ -52,6 +52,19 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.Buttons.ActionButtons
             });
         }
 
+        /// <summary>
+        /// The form the widget registry makes new buttons with: with init, the caption starts as
+        /// "Button" in English and Dutch, as the other buttons' captions do.
+        /// </summary>
+        public ActionButton(IWidgetContainer container, bool init) : this(container)
+        {
+            if (init)
+            {
+                Caption.TemplateText.Set("en_US", "Button");
+                Caption.TemplateText.Set("nl_NL", "Knop");
+            }
+        }
+
         private ActionButton(IWidgetContainer container) : base(container)
         {
             // Every button starts with a DoNothingClientAction, so Action is never null from

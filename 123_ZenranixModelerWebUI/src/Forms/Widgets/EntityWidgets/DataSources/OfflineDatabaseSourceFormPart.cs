@@ -24,10 +24,10 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources
 		{
 			// Filters can only be edited once the source has an entity, since allowed attributes
 			// come from it.
-			GroupUtil.AddGrid<OfflineFilterOption>(group, "Filter", () => this.databaseSource.FilterOptions, new Action<GridConfig<OfflineFilterOption>>(this.InitGrid), 250).Editable(this.databaseSource.Entity != null).InitLambdaTarget(this.databaseSource.EntityPath).ShowLabel(true);
+			GroupUtil.AddGrid<OfflineFilterOption>(group, "Filter", () => this.databaseSource.FilterOptions, new Action<Controls.Grids.IEtoGridConfig<OfflineFilterOption>>(this.InitGrid), 250).Editable(this.databaseSource.Entity != null).InitLambdaTarget(this.databaseSource.EntityPath).ShowLabel(true);
 		}
 
-		private void InitGrid(GridConfig<OfflineFilterOption> config)
+		private void InitGrid(Controls.Grids.IEtoGridConfig<OfflineFilterOption> config)
 		{
 			config.AddToolAddButton(new Func<OfflineFilterOption>(this.CreateToolbarAddButton));
 			config.AddToolEditButton(delegate(OfflineFilterOption option)

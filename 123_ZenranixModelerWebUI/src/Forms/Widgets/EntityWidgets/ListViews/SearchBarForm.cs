@@ -44,14 +44,14 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.ListViews
             return path.Resolve(Element).Apply(a => a.Type.ToString());
         }
 
-        void InitGrid(GridConfig<AttributePath> config)
+        void InitGrid(Controls.Grids.IEtoGridConfig<AttributePath> config)
         {
             config.AddToolAddButton(AddAttributePath);
             config.AddToolRemoveButton(RemoveAttributePath);
 
             config.AddTextColumn("Attribute path", 75, p => p.GetDescription());
             // Column widths 75 and 25 split the grid between path and type.
-            config.AddTextColumn("Type", 25, p => GetPathType(p) ?? "(unknown)").BackColor(p => GetPathType(p) == null ? System.Drawing.Color.Red : System.Drawing.Color.White);
+            config.AddTextColumn("Type", 25, p => GetPathType(p) ?? "(unknown)").BackColor(p => GetPathType(p) == null ? Eto.Drawing.Colors.Red : Eto.Drawing.Colors.White);
         }
 
         AttributePath AddAttributePath()

@@ -271,7 +271,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.ScrollContainers
 			public override void Paint(Graphics graphics)
 			{
 				var headerRectangle = new Rectangle(Rectangle.X, Rectangle.Y, Rectangle.Width, HeaderHeight);
-				graphics.FillRectangleGradient(headerRectangle, Color.LightBlue.Lerp(Color.White, 0.5f), Color.LightBlue, LinearGradientMode.Vertical);
+				graphics.FillRectangleGradient(headerRectangle, ColorUtil.Lerp(Color.LightBlue, Color.White, 0.5f), Color.LightBlue, LinearGradientMode.Vertical);
 
 				// Draw image
 				graphics.DrawImage(PluginBase<WidgetTypeRegistry>.Instance.GetWidgetType(layoutContainerView.Element).Image, Rectangle.X + 2, Rectangle.Y + 2, 16, 16);

@@ -83,9 +83,9 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.TemplateGrids
         PaintGridAtLocation(graphics, new IntVector2(widthOfContents * i, 0));
       }
       DrawMoreRowsThanShownMessage(graphics);
-      // The overlay starts 2 px past the first column and covers only contentHeight, so the row
+      // The overlay starts 2 px past the first column and covers only the cells' height, so the row
       // note below stays unshaded and the first cell stays clear.
-      graphics.FillRectangle(FormCallViewHelper.OVERLAY_BRUSH, new Rectangle(Rectangle.X + widthOfContents + 2, Rectangle.Y, Rectangle.Width - widthOfContents - 2, contentHeight));
+      graphics.FillRectangle(FormCallViewHelper.OVERLAY_BRUSH, new Rectangle(Rectangle.X + widthOfContents + 2, Rectangle.Y, Rectangle.Width - widthOfContents - 2, height));
     }
 
     public override Rectangle Rectangle
@@ -94,7 +94,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.TemplateGrids
       {
         // The note's height is added below the cells, matching where the note is drawn from
         // Bottom.
-        return new Rectangle(location, new Size(contentWidth, contentHeight + messageHeight));
+        return new Rectangle(location, new Size(contentWidth, height + messageHeight));
       }
     }
     #region Implementation of IViewHelper

@@ -1,10 +1,11 @@
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Core.View;
+using Zenranix.Modeler.Core.View.FormRegistry;
 using System.Windows.Forms;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.ControlBars
 {
-	[FormRegistry.Form(typeof(GridControlBar))]
+	[Form(typeof(GridControlBar))]
 	class GridControlBarForm : EmptyDocumentObjectForm<GridControlBar>
 	{
 		public GridControlBarForm(GridControlBar element) : base(element)
@@ -14,7 +15,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.Contro
 		/// <summary>
 		/// Always true, so this form is always reported as Eto-converted.
 		/// </summary>
-		public override bool IsEtoConverted
+		public bool IsEtoConverted
 		{
 			get { return true; }
 		}
