@@ -6,7 +6,7 @@ using System.Linq;
 
 namespace Wintellect.PowerCollections
 {
-    public class MultiDictionary<TKey, TValue> : IEnumerable<KeyValuePair<TKey, ICollection<TValue>>>
+    public class MultiDictionary<TKey, TValue> : CollectionBase<KeyValuePair<TKey, ICollection<TValue>>>, IEnumerable<KeyValuePair<TKey, ICollection<TValue>>>
     {
         readonly bool allowDuplicateValues;
         readonly Dictionary<TKey, List<TValue>> values = new Dictionary<TKey, List<TValue>>();
@@ -54,7 +54,7 @@ namespace Wintellect.PowerCollections
             }
         }
 
-        public void Clear()
+        public override void Clear()
         {
             values.Clear();
         }

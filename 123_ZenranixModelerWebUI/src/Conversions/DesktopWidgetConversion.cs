@@ -75,7 +75,7 @@ namespace Zenranix.Modeler.WebUI.Conversions
 			newWidget.OldCaption.IsDynamic = externalLink.CaptionAttributePath != null;
 
 			// Any render mode other than Text becomes a button.
-			newWidget.RenderType = externalLink.RenderMode == OldLinkRenderMode.Text ? RenderType.Text : RenderType.Button;
+			newWidget.RenderType = externalLink.RenderMode == OldLinkRenderMode.Text ? RenderType.Link : RenderType.Button;
 
 			newWidget.OldImageId = externalLink.ImageId;
 
@@ -100,7 +100,7 @@ namespace Zenranix.Modeler.WebUI.Conversions
 			// Old triggers carry only static caption text, so the caption is never dynamic.
 			newWidget.OldCaption.IsDynamic = false;
 
-			newWidget.RenderType = microflowTrigger.RenderMode == OldTriggerRenderMode.Text ? RenderType.Text : RenderType.Button;
+			newWidget.RenderType = microflowTrigger.RenderMode == OldTriggerRenderMode.Text ? RenderType.Link : RenderType.Button;
 
 			newWidget.OldImageId = microflowTrigger.ImageId;
 

@@ -140,8 +140,8 @@ namespace Zenranix.Modeler.WebUI.Forms.PageGeneration
 
 			// The paging bar is shown only when the entity can be counted.
 			grid.ShowPagingBar = grid.Entity.Capabilities.IsCountable
-				? ShowPagingBarType.Countable
-				: ShowPagingBarType.None;
+				? ShowPagingBarType.YesWithTotalCount
+				: ShowPagingBarType.No;
 		}
 	}
 }

@@ -164,7 +164,7 @@ namespace Zenranix.Modeler.WebUI.Forms.PageGeneration
 			// empty.
 			sortBar.DbSortItems.Clear();
 			if (attrs.Count > 0) {
-				sortBar.AddSortItem(new GridSortItem(sortBar, new AttributePath(attrs[0]), SortDirection.ASC));
+				sortBar.AddSortItem(new GridSortItem(sortBar, new AttributePath(attrs[0]), SortDirection.Ascending));
 			}
 		}
 

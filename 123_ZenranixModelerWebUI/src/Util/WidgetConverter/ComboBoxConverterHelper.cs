@@ -88,7 +88,7 @@ namespace Zenranix.Modeler.WebUI.Util.WidgetConverter
                 return new List<ConversionMapItem<T>>
                 {
                     new("optionsSourceAssociationCaptionAttribute", _ =>
-                        attribute == null ? null : new AttributePath(attributePath!.AttributeId), null, enabled)
+                        attribute == null ? null : new AttributePath(attributePath!.AttributeId), Enabled: enabled)
                 };
             }
 

@@ -129,8 +129,7 @@ namespace Zenranix.Modeler.WebUI.Util.WidgetConverter
                         : new List<Result>{Result.Success(), Result.Failure("Single and maintain selection type is not supported")}),
                 new ConversionMapItem<DataGrid>("itemSelectionMethod",
                     _ => "rowClick",
-                    null,
-                    w => w.SelectionMode != GridSelectionMode.None),
+                    Enabled: w => w.SelectionMode != GridSelectionMode.None),
                 new ConversionMapItem<DataGrid>(w => w.SelectFirst 
                     ? Result.Failure("Select first is not supported")
                     :Result.Success()),

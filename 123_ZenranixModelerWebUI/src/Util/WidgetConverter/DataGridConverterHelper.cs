@@ -166,7 +166,6 @@ public class DataGridConverterHelper
                         switch (selectAllButton.SelectionType)
                         {
                             case SelectionType.SelectPage:
-                            case SelectionType.DeselectAll:
                                 AddSelectionHelper();
                                 break;
                             case SelectionType.SelectAll:
@@ -183,7 +182,7 @@ public class DataGridConverterHelper
                         warnings.Add(Result.Failure("Grid button '{0}': Export to CSV button is not supported",
                             controlBarButton.Name));
                         break;
-                    case GridNewButton { EditLocation: NewButtonEditLocation.InlineBottom or NewButtonEditLocation.InlineTop }:
+                    case GridNewButton { EditLocation: NewButtonEditLocation.InlineAtBottom or NewButtonEditLocation.InlineAtTop }:
                         warnings.Add(Result.Failure("Grid button '{0}': Inline editing is not supported",
                             controlBarButton.Name));
                         break;

@@ -81,7 +81,7 @@ namespace Zenranix.Modeler.WebUI.Util.WidgetConverter
             
             // Captions are resolved against the selector itself and its attribute path; null
             // passes no extra condition for the caption items.
-            itemMap.AddRange(ComboBoxConverterHelper.GetCaptionConversionMapItems(sourceWidget, sourceWidget.AttributePath, sourceWidget.FormattingInfo, null));
+            itemMap.AddRange(ComboBoxConverterHelper.GetCaptionConversionMapItems<ReferenceSelector>(sourceWidget, sourceWidget.AttributePath, sourceWidget.FormattingInfo, null));
             
             return itemMap;
         }

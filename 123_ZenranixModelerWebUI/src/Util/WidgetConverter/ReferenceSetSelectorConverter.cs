@@ -70,7 +70,7 @@ namespace Zenranix.Modeler.WebUI.Util.WidgetConverter
             // when the selector has no columns.
             var gridColumn = sourceWidget.Columns.First();
             // The caption items apply only when a source association data source was found.
-            itemMap.AddRange(ComboBoxConverterHelper.GetCaptionConversionMapItems(
+            itemMap.AddRange(ComboBoxConverterHelper.GetCaptionConversionMapItems<ReferenceSetSelector>(
                 (ReferenceSetSource)sourceWidget.DataSource, gridColumn.AttributePath, gridColumn.FormattingInfo, _ => targetDataSource != null));
             
             return itemMap;

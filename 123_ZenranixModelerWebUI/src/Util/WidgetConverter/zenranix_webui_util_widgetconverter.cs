@@ -23,10 +23,10 @@ namespace Zenranix.Modeler.WebUI.Util.WidgetConverter
 
         private static readonly IList<ConversionMapItem<DynamicImageViewer>> itemMap = new List<ConversionMapItem<DynamicImageViewer>>
         {
-            new ConversionMapItem<DynamicImageViewer>("customHeight", w => w.Height, null, null),
-            new ConversionMapItem<DynamicImageViewer>("heightUnit", w => w.HeightUnit == ImageViewerSizeUnitType.Auto ? "auto" : "points", null, null),
-            new ConversionMapItem<DynamicImageViewer>("customWidth", w => w.Width, null, null),
-            new ConversionMapItem<DynamicImageViewer>("widthUnit", w => w.WidthUnit == ImageViewerSizeUnitType.Auto ? "auto" : "points", null, null),
+            new ConversionMapItem<DynamicImageViewer>("customHeight", w => w.Height),
+            new ConversionMapItem<DynamicImageViewer>("heightUnit", w => w.HeightUnit == ImageViewerSizeUnitType.Auto ? "auto" : "points"),
+            new ConversionMapItem<DynamicImageViewer>("customWidth", w => w.Width),
+            new ConversionMapItem<DynamicImageViewer>("widthUnit", w => w.WidthUnit == ImageViewerSizeUnitType.Auto ? "auto" : "points"),
             new ConversionMapItem<DynamicImageViewer>("onClick", w => w.Action, w => w.Action switch
             {
                 CallMicroflowClientAction call => w.CheckOverAssociationParameter(call.MicroflowSettings),
@@ -34,9 +34,9 @@ namespace Zenranix.Modeler.WebUI.Util.WidgetConverter
                 OpenPageClientAction call => w.CheckOverAssociationParameter(call.PageSettings),
                 _ => Result.Success()
             }, null),
-            new ConversionMapItem<DynamicImageViewer>("onClickType", w => "action", null, null),
-            new ConversionMapItem<DynamicImageViewer>("imageObject", w => w.EntityPath, null, null),
-            new ConversionMapItem<DynamicImageViewer>("defaultImageDynamic", w => w.DefaultImageId, null, null),
+            new ConversionMapItem<DynamicImageViewer>("onClickType", w => "action"),
+            new ConversionMapItem<DynamicImageViewer>("imageObject", w => w.EntityPath),
+            new ConversionMapItem<DynamicImageViewer>("defaultImageDynamic", w => w.DefaultImageId),
             new ConversionMapItem<DynamicImageViewer>("datasource", _ => "image"),
             new ConversionMapItem<DynamicImageViewer>("accessible", w => w.NativeAccessibilitySettings == null ? "no" : "yes"),
             new ConversionMapItem<DynamicImageViewer>("screenReaderCaption", w => w.NativeAccessibilitySettings?.ScreenReaderTitle),
