@@ -160,7 +160,7 @@ namespace Zenranix.Modeler.Integration.View
         /// </summary>
         ColumnSpec AddSource(GroupBoxSpec schemaSourceGroupBox, SchemaSourceType forSchemaSourceType, Action selector, Func<string> getValue)
         {
-            var table = schemaSourceGroupBox.AddTable(Table.Default);
+            var table = schemaSourceGroupBox.AddTable();
 
             table
                 .AddColumn(180, true)

@@ -77,7 +77,7 @@ namespace Zenranix.Modeler.Integration.View
 			btnCheckAll.Image = Icons.CheckAll;
 			btnUncheckAll.Image = Icons.UncheckAll;
 			nodeIsChecked.ToolTipProvider	= new CheckToolTipProvider<ElementNode, ElementNodeView>();
-			nodeSupported.ToolTipProvider	= new SupportToolTipProvider<ElementNode, ElementNodeView>();
+			nodeSupported.ToolTipProvider	= new SupportToolTipProvider();
 			nodeNillable.ToolTipProvider	= new NillableElementToolTipProvider();
 			SetVisibilities();
 

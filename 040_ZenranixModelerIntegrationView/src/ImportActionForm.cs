@@ -59,7 +59,7 @@ namespace Zenranix.Modeler.Integration.View
 		{
 			if (base.Element.SupportsValidation || base.Element.IsValidationRequired)
 			{
-				form.AddGroupBox("Validation").AddRadioButtonsBool("Validate against schema", "Yes", "No", defaultValue: false, null).Get(() => base.Element.IsValidationRequired)
+				form.AddGroupBox("Validation").AddRadioButtonsBool("Validate against schema", "Yes", "No", renderVertically: false, null).Get(() => base.Element.IsValidationRequired)
 					.Set(delegate (bool v)
 					{
 						base.Element.IsValidationRequired = v;

@@ -72,7 +72,7 @@ namespace Zenranix.Modeler.Integration.View
             // Switching the source type rebuilds the controls, so only one of the URL box and the
             // file selector is shown.
             if (WsdlSourceSelector.IsWebSource)
-                sourceGroup.AddTextBox("URL", isTabStartControl: true).Get(() => WsdlSourceSelector.WebUrl.ToString()).Set(v =>
+                sourceGroup.AddTextBox("URL").Get(() => WsdlSourceSelector.WebUrl.ToString()).Set(v =>
                 {
                     WsdlSourceSelector.WebUrl = v;
                     GenerateName(v);
@@ -80,7 +80,7 @@ namespace Zenranix.Modeler.Integration.View
             else
                 WsdlSourceSelector.AddFileSelector(sourceGroup);
 
-            formSpec.AddGroupBox("General").AddTextBox("Name", isTabStartControl: true).Get(() => name).Set(v =>
+            formSpec.AddGroupBox("General").AddTextBox("Name").Get(() => name).Set(v =>
             {
                 name = v;
                 customName = true;

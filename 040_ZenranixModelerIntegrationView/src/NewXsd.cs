@@ -68,7 +68,7 @@ namespace Zenranix.Modeler.Integration.View
         {
             formSpec.AddLabel("Choose the XML schema that you want to define a mapping for.");
             formSpec.AddSelector<string>("Original path", SelectFilePath).Get(() => FilePath).Set(v => FilePath = v);
-            formSpec.AddTextBox("Name", isTabStartControl: true).Get(() => Name).Set(v => Name = v);
+            formSpec.AddTextBox("Name").Get(() => Name).Set(v => Name = v);
         }
 
         private SelectorResult<string> SelectFilePath(string selectedFileName)

@@ -37,9 +37,9 @@ namespace Zenranix.Modeler.Integration.View
 
             // Both text boxes are read-only; their buttons open the referenced element in its own
             // document.
-            tabPage.AddTextBoxAndButton("&Association", "&Show", ShowAssociation, enabled: false)
+            tabPage.AddTextBoxAndButton("&Association", "&Show", ShowAssociation, readOnly: true)
                 .Get(() => dataAssociation.AssociationId?.ToString());
-            tabPage.AddTextBoxAndButton("&Type", "S&how", ShowType, enabled: false)
+            tabPage.AddTextBoxAndButton("&Type", "S&how", ShowType, readOnly: true)
                 .Get(() => dataAssociation.DisplayType);
             tabPage.AddCheckBox("&Can be empty")
                 .Get(() => dataAssociation.IsNillable)

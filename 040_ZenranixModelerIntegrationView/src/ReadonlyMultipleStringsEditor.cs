@@ -30,7 +30,7 @@ namespace Zenranix.Modeler.Integration.View
                 TabPageSpec tabPage = tabControl.AddTabPage(filename);
                 // Names count up from File_1 in list order, giving each text box a distinct name.
                 tabPage
-                    .AddMultilineTextBox(h: 12, clazz: null, enabled: false, resizable: true, name: $"File_{i++}")
+                    .AddMultilineTextBox($"File_{i++}", 12, isReadOnly: true)
                     .Get(() => contents)
                     .ShowLabel(false)
                     .Resizable();

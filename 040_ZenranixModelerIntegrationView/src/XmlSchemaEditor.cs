@@ -73,7 +73,7 @@ namespace Zenranix.Modeler.Integration.View
 
             var previewGroup = generalTab.AddGroupBox("Preview");
             previewGroup.AddUserControl(() => elementTreeControl,
-                    _ => UpdateControl(), h: 250)
+                    _ => UpdateControl(), height: 250)
                 .Resizable();
         }
 
@@ -172,7 +172,7 @@ namespace Zenranix.Modeler.Integration.View
             {
                 BuildSchemaMapXmlResolver xmlResolver = new BuildSchemaMapXmlResolver();
                 SchemaImporter schemaImporter = new SchemaImporter();
-                schema = schemaImporter.ImportSchemas(uri, xmlResolver);
+                schema = schemaImporter.ImportSchemas(uri, xmlResolver, Utility.DIContainer.ServiceLocator.ObsoleteResolve<IUriValidator>());
                 schemaMap = xmlResolver.SchemaMap;
                 // Unsupported constructs do not fail the import; they are only logged.
                 if (schemaImporter.Messages.Count > 0)

@@ -9,7 +9,8 @@ namespace Zenranix.Modeler.Integration
     public static class DataTypeUtil
     {
         /// <summary>
-        /// List kinds map to their element's primitive. For example, IntegerList gives Integer.
+        /// Maps an attribute's data type to its primitive type (this generation's DataTypeKind has
+        /// no image, file document, any or typed list kinds).
         /// </summary>
         public static PrimitiveType ToPrimitiveType(this DataType dataType)
         {
@@ -18,26 +19,18 @@ namespace Zenranix.Modeler.Integration
                 // These kinds have no primitive equivalent.
                 case DataTypeKind.Unknown:
                 case DataTypeKind.Void:
-                case DataTypeKind.Image:
-                case DataTypeKind.FileDocument:
                     return PrimitiveType.Unknown;
-                case DataTypeKind.Any:
-                    return PrimitiveType.AnyType;
                 case DataTypeKind.Boolean:
                     return PrimitiveType.Boolean;
                 case DataTypeKind.Binary:
                     return PrimitiveType.Binary;
                 case DataTypeKind.Decimal:
-                case DataTypeKind.DecimalList:
                     return PrimitiveType.Decimal;
                 case DataTypeKind.Integer:
-                case DataTypeKind.IntegerList:
                     return PrimitiveType.Integer;
                 case DataTypeKind.DateTime:
-                case DataTypeKind.DateTimeList:
                     return PrimitiveType.DateTime;
                 case DataTypeKind.String:
-                case DataTypeKind.StringList:
                     return PrimitiveType.String;
 
                 // Any kind not listed here, such as object kinds, throws instead of mapping

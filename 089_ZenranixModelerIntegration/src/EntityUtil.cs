@@ -90,12 +90,12 @@ namespace Zenranix.Modeler.Integration
 
         public static List<IAttr> GetSystemAttributes(this IEntity entity)
         {
-            // The set without reverse associations is subtracted from the set with them. What
-            // remains are the entries only reverse associations contribute.
-            var systemAttrs = entity.GetAttributes(withSystemAttributes: true, withInheritedAttributes: true, withReverseAssociations: false);
+            // The set without system attributes is subtracted from the set with them. What
+            // remains are the system attributes.
+            var systemAttrs = entity.GetAttributes(includeInherited: true, includeSystem: false);
 
             // The order is reversed after Except, which keeps first-occurrence order.
-            return entity.GetAttributes(withSystemAttributes: true, withInheritedAttributes: true, withReverseAssociations: true)
+            return entity.GetAttributes(includeInherited: true, includeSystem: true)
                 .Except(systemAttrs)
                 .Reverse()
                 .ToList();

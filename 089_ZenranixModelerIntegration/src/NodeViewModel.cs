@@ -79,6 +79,14 @@ namespace Zenranix.Modeler.Integration
         }
 
         /// <summary>
+        /// Validates without collecting the messages, for callers that only need the outcome.
+        /// </summary>
+        public bool Validate()
+        {
+            return Validate(new List<string>());
+        }
+
+        /// <summary>
         /// Whether expanding all nodes goes into this node's children.
         /// </summary>
         public virtual bool ShouldExpandRecursively()

@@ -182,7 +182,7 @@ namespace Zenranix.Modeler.Integration.View.Rest
                 {
                     tab1.AddRadioButtons("If &no object was found",
                             parameter.Operation.ImportMapping?.AllowedRootObjectHandlingBackupEnums, t => t.GetCaption(),
-                            isLayoutVertical: false)
+                            renderVertically: false)
                         .Get(() => objectHandlingBackup)
                         .Set(v => objectHandlingBackup = v);
                 }
@@ -190,7 +190,7 @@ namespace Zenranix.Modeler.Integration.View.Rest
                 // Commit only applies to persistable mappings.
                 if (parameter.Operation.ImportMapping?.Persistable ?? false)
                 {
-                    tab1.AddRadioButtonsEnum<CommitEnum>("&Commit", isLayoutVertical: false)
+                    tab1.AddRadioButtonsEnum<CommitEnum>("&Commit", renderVertically: false)
                         .Get(() => commit)
                         .Set(v => commit = v);
                 }

@@ -109,9 +109,9 @@ namespace Zenranix.Modeler.Integration.MicroflowActions
 				// Looks up the variable by name in the enclosing scope; the code assumes the name
 				// is found.
 				Variable variable = ScopeVariables.FirstOrDefault((Variable v) => v.Name == MappingVariableName);
-				if (!variable.DataType.CanBeUsedAs(exportMapping.ParameterDataType))
+				if (!variable.DataType.CanBeUsedAs(this, exportMapping.ParameterDataTypes))
 				{
-					problems.LegacyAddError("Parameter of domain-to-XML mapping should be of type {0}, but is of type {1}.", exportMapping.ParameterDataType, variable.DataType).At(this, arg);
+					problems.LegacyAddError("Parameter of domain-to-XML mapping should be of type {0}, but is of type {1}.", exportMapping.ParameterDataTypes, variable.DataType).At(this, arg);
 				}
 			}
 			else if (MappingVariableName != "")

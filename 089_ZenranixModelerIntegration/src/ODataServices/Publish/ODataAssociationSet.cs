@@ -53,13 +53,13 @@ namespace Zenranix.Modeler.Integration.ODataServices.Publish
                 parentEnd = end1;
                 childEnd = end2;
             }
-            // The parent end is ZeroOrOne only for To_0_1 associations; otherwise, including a
+            // The parent end is ZeroOrOne only for one-to-one associations; otherwise, including a
             // null association, it is ZeroOrMore.
-            parentEnd.Multiplicity = association != null && association.GetMultiplicity() == MultiplicityType.To_0_1
+            parentEnd.Multiplicity = association != null && association.GetMultiplicity() == MultiplicityType.OneToOne
                 ? EndMultiplicity.ZeroOrOne
                 : EndMultiplicity.ZeroOrMore;
-            // The child end is ZeroOrMore only for To_1_0 associations; otherwise it is ZeroOrOne.
-            childEnd.Multiplicity = association != null && association.GetMultiplicity() == MultiplicityType.To_1_0
+            // The child end is ZeroOrMore only for many-to-many associations; otherwise it is ZeroOrOne.
+            childEnd.Multiplicity = association != null && association.GetMultiplicity() == MultiplicityType.ManyToMany
                 ? EndMultiplicity.ZeroOrMore
                 : EndMultiplicity.ZeroOrOne;
 
