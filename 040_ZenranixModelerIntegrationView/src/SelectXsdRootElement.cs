@@ -52,7 +52,7 @@ namespace Zenranix.Modeler.Integration.View
             if (rootElement == null)
                 return;
 
-            ElementNode elementNode = new XmlElementNode(rootElement, IsExposed: true);
+            ElementNode elementNode = new XmlElementNode(rootElement, isImport: true);
             var wsdlElementsTree = new CheckedTree<ElementNode>(elementNode);
 
             elementTreeControl.CreateTreeView(wsdlElementsTree, MappingType.DomainModel);

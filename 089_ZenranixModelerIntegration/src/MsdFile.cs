@@ -69,7 +69,7 @@ namespace Zenranix.Modeler.Integration
 			{
 				// The version entry is always written as the latest version; a "version.json" key
 				// in FileContents would clash with it.
-				zip.AddEntry("version.json", SerializationHelper.Serialize(new MsdVersion(MSD_LATEST_VERSION)));
+				zip.AddEntry("version.json", SerializationHelper.Serialize(new MsdVersion(null, MSD_LATEST_VERSION)));
 				foreach (var fileContent in FileContents)
 				{
 					zip.AddEntry(fileContent.Key, fileContent.Value);

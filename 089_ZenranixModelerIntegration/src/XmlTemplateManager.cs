@@ -24,8 +24,8 @@ namespace Zenranix.Modeler.Integration
 
             // Both templates offer the same shared "Custom element selection..." set instance
             // first, followed by the predefined parameter sets.
-            xmlSchemas[KERBEROS] = Properties.Resources.WsSecurity;
-            xmlTemplates[KERBEROS] = Properties.Resources.WsSecurityTemplate;
+            xmlSchemas[KERBEROS] = Resources.WsSecurity;
+            xmlTemplates[KERBEROS] = Resources.WsSecurityTemplate;
             xmlSchemaParameters[KERBEROS] = new List<XmlSchemaParameterSet>();
 
             var custom = new XmlSchemaParameterSet(CUSTOM);
@@ -47,8 +47,8 @@ namespace Zenranix.Modeler.Integration
             token.Parameters.Add("Security/BinarySecurityToken.EncodingType");
             xmlSchemaParameters[KERBEROS].Add(token);
 
-            xmlSchemas[SIMPLE] = Properties.Resources.UsernameToken;
-            xmlTemplates[SIMPLE] = Properties.Resources.UsernameTokenTemplate;
+            xmlSchemas[SIMPLE] = Resources.UsernameToken;
+            xmlTemplates[SIMPLE] = Resources.UsernameTokenTemplate;
             xmlSchemaParameters[SIMPLE] = new List<XmlSchemaParameterSet>();
 
             xmlSchemaParameters[SIMPLE].Add(custom);
