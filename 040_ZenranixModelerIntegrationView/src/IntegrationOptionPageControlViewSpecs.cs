@@ -119,7 +119,7 @@ namespace Zenranix.Modeler.Integration.View
         {
             grp.AddGroupBox("Metadata")
                 .AddTextBoxAndButton("&Metadata", "E&dit...", EditMetadata, true, false).ShowLabel(false)
-                .Get(() => service.MetadataLocation);
+                .Get(() => service.MetadataUrl);
         }
 
         private void CollectConnectionControls(IGroup grp, Action rebuildContents)
@@ -135,7 +135,7 @@ namespace Zenranix.Modeler.Integration.View
         {
             var connection = form.AddGroupBox("Connection");
             //For some reason generic arguments inference fails if the following parameters are passed directly, assigning them to a variable fixes it
-            var selectorFunc = new Func<Constant, SelectorResult<Constant>>(v => SelectConstant(v, nameof(service.Location)));
+            var selectorFunc = new Func<Constant, SelectorResult<Constant>>(v => SelectConstant(v, "Location"));
 
             // The selector's getter and setter work on the constant reference, not on the resolved
             // URL string.
@@ -257,14 +257,14 @@ namespace Zenranix.Modeler.Integration.View
             if (service.ProxyType == RequestProxyType.Override)
             {
                 //For some reason generic arguments inference fails if the following parameters are passed directly, assigning them to a variable fixes it
-                var proxyHostSelectorFunc = new Func<Constant, SelectorResult<Constant>>(v => SelectConstant(v, nameof(service.ProxyHost)));
+                var proxyHostSelectorFunc = new Func<Constant, SelectorResult<Constant>>(v => SelectConstant(v, "ProxyHost"));
 
                 proxyConfig.AddIdentifierSelector<ConstantIdentifier, Constant>(service, "&Host", proxyHostSelectorFunc)
                     .Get(() => service.ProxyHostId)
                     .Set(v => UndoManager.PropDo(service, "proxy host", () => service.ProxyHostId = v));
 
                 //For some reason generic arguments inference fails if the following parameters are passed directly, assigning them to a variable fixes it
-                var proxyPortSelectorFunc = new Func<Constant, SelectorResult<Constant>>(v => SelectConstant(v, nameof(service.ProxyPort)));
+                var proxyPortSelectorFunc = new Func<Constant, SelectorResult<Constant>>(v => SelectConstant(v, "ProxyPort"));
 
                 proxyConfig.AddIdentifierSelector<ConstantIdentifier, Constant>(service, "&Port", proxyPortSelectorFunc)
                     .Get(() => service.ProxyPortId)
@@ -272,14 +272,14 @@ namespace Zenranix.Modeler.Integration.View
 
 
                 //For some reason generic arguments inference fails if the following parameters are passed directly, assigning them to a variable fixes it
-                var proxyUsernameSelectorFunc = new Func<Constant, SelectorResult<Constant>>(v => SelectConstant(v, nameof(service.ProxyUsername)));
+                var proxyUsernameSelectorFunc = new Func<Constant, SelectorResult<Constant>>(v => SelectConstant(v, "ProxyUsername"));
 
                 proxyConfig.AddIdentifierSelector<ConstantIdentifier, Constant>(service, "&Username", proxyUsernameSelectorFunc)
                     .Get(() => service.ProxyUsernameId)
                     .Set(v => UndoManager.PropDo(service, "proxy username", () => service.ProxyUsernameId = v));
 
                 //For some reason generic arguments inference fails if the following parameters are passed directly, assigning them to a variable fixes it
-                var proxyPasswordSelectorFunc = new Func<Constant, SelectorResult<Constant>>(v => SelectConstant(v, nameof(service.ProxyPassword)));
+                var proxyPasswordSelectorFunc = new Func<Constant, SelectorResult<Constant>>(v => SelectConstant(v, "ProxyPassword"));
 
                 proxyConfig.AddIdentifierSelector<ConstantIdentifier, Constant>(service, "Pass&word", proxyPasswordSelectorFunc)
                     .Get(() => service.ProxyPasswordId)

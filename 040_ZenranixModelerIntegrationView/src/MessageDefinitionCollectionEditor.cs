@@ -117,20 +117,20 @@ namespace Zenranix.Modeler.Integration.View
             config.AddToolCustomManyButton("Find usages", FindUsages, Theming.EtoIcons.Find).Enabled(IsOneItemSelected);
             config.AddToolCustomManyButton("Generate mapping(s)...", GenerateExportMapping, Theming.EtoIcons.ExportMapping).Enabled(IsOneItemSelected);
 
-            config.AddIconColumn(d => d.Image.ToEtoImage());
+            config.AddIconColumn(d => d.Image);
             config.AddTextColumn("Message definition", 200, d => d.Name).Sortable();
         }
 
         static void OnEntityOver(MessageDefinition messageDefiniton, Eto.Forms.DragEventArgs r)
         {
             // Only a dragged Entity shows the copy effect; any other data is refused here.
-            r.Effects = r.Data.GetModelerData() is Entity ? Eto.Forms.DragEffects.Copy : Eto.Forms.DragEffects.None;
+            r.Effects = DragDropUtil.GetModelerData(r.Data) is Entity ? Eto.Forms.DragEffects.Copy : Eto.Forms.DragEffects.None;
         }
 
         void OnEntityDrop(MessageDefinition messageDefiniton, Eto.Forms.DragEventArgs r)
         {
             // The cast assumes the drop is an entity, since OnEntityOver refuses any other data.
-            IEntity entity = (IEntity)r.Data.GetModelerData();
+            IEntity entity = (IEntity)DragDropUtil.GetModelerData(r.Data);
 
             // Generation and insertion run in one undo step, so a single undo removes the
             // generated definition.
@@ -224,7 +224,7 @@ namespace Zenranix.Modeler.Integration.View
                 case IFolder folder:
                     // For a folder, a new collection document is created and saved first; null
                     // means no collection was made and nothing is created.
-                    var external = FolderUtil.CreateAndSaveDocument<MessageDefinitionCollection>(folder);
+                    var external = FolderUtil.CreateAndSaveDocument<MessageDefinitionCollection>(folder).ValueOrDefault();
                     if (external == null)
                         return null;
                     

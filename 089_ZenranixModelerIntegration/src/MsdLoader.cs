@@ -136,7 +136,7 @@ namespace Zenranix.Modeler.Integration {
         /// set to its immediate parent, since deserialized objects come back without one.
         /// </summary>
         internal static void SetContainers([NotNull] IStorageObject root) {
-            foreach (var child in new Zenranix.Modeler.Storage.Operations.TypeWalk(typeof(IStorageObject).IsAssignableFrom).GetImmediateChildren(root)) {
+            foreach (var child in new Zenranix.Modeler.Storage.TypeWalks.TypeWalk(typeof(IStorageObject).IsAssignableFrom).GetImmediateChildren(root)) {
                 child.GetType().GetProperty("Container")?.SetValue(child, root);
 
                 SetContainers(child);

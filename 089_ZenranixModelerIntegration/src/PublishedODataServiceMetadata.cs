@@ -45,7 +45,7 @@ namespace Zenranix.Modeler.Integration
             IEdmVocabularyAnnotation batchSupported = container.BatchSupported(false);
             IEdmVocabularyAnnotation crossJoinSupported = container.CrossJoinSupported(false);
             IEdmVocabularyAnnotation supportedFormats = container.SupportedFormats("application/json");
-            return new Annotated<EdmEntityContainer>(container, batchSupported, crossJoinSupported, supportedFormats);
+            return new Annotated<EdmEntityContainer>(container, new[] { batchSupported, crossJoinSupported, supportedFormats });
         }
 
         public IEnumerable<ResourceEntitySet> EntitySets => entitySets;

@@ -21,7 +21,7 @@ using static Zenranix.Modeler.Common.ProblemDescriptions;
 namespace Zenranix.Modeler.Integration {
 
     [ModelClass("Rest", "PublishedRestService", SdkName = "Rest$PublishedRestService")]
-    public sealed class PublishedRestService : NamedDocument, IModuleRoleSelectorDocument, IRestParameterContainer, IRequestHandlerDocument {
+    public sealed class PublishedRestService : NamedDocument, IModuleRoleSelectorDocument, IRestParameterContainer, IRequestHandlerDocument, RestServices.Publish.IHasRestAuthentication {
         [UsedImplicitly]
         private PublishedRestService(IFolder container) : this(container, DEFAULT_SERVICE_NAME) { }
 

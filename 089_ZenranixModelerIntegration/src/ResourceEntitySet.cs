@@ -99,7 +99,7 @@ namespace Zenranix.Modeler.Integration
             var type = EdmCoreModel.Instance.GetPrimitive(CreateEdmPrimitiveTypeKind(systemIdDataAttribute.DataType), systemIdDataAttribute.IsNillable);
             IEdmStructuralProperty property = new EdmStructuralProperty(declaringType, systemIdDataAttribute.ExposedName, type);
 
-            return Annotated.WithDescription(property, systemIdDataAttribute).Append(new IsAttributeAnnotation(property, false));
+            return Annotated<IEdmStructuralProperty>.WithDescription(property, systemIdDataAttribute).Append(new IsAttributeAnnotation(property, false));
         }
     }
 }
