@@ -115,7 +115,7 @@ namespace Zenranix.Modeler.Integration.View
                         .Margin(12, 0, 0, 12)
                         .BackColor(ColorScheme.Background.ActionActivity.Gray)
                         .BorderWidth(0)
-                        .AddIcon(Properties.Resources.NextGray.ToEtoImage().DefaultSize());
+                        .AddIcon(Properties.Resources.NextGray.ToEtoImage().DefaultSize().Image);
             CollectSelectorControls(rightColumn, form);
 
             if (showDiffResults)

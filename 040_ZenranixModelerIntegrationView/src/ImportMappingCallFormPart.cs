@@ -77,7 +77,7 @@ namespace Zenranix.Modeler.Integration.View
 				{
 					importMappingCall.Range = v;
 				});
-				importMappingCall.Range.CollectRangeControls(grp, rangePointer, showOneObject: true);
+				importMappingCall.Range.CollectRangeControls(grp, rangePointer, editable: true);
 			}
 			MappingDocument mappingDocument = importMappingCall.Mapping as MappingDocument;
 			// Commit options are shown only for mappings whose result is persistable.

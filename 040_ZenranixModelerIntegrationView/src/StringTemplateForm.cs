@@ -34,7 +34,7 @@ namespace Zenranix.Modeler.Integration.View
 		{
 			// The dialog adds no controls of its own; every editing control comes from the shared
 			// template part.
-			this.templateFormPart.CollectControls(grp, true, true);
+			this.templateFormPart.CollectControls(grp, useEto: true);
 		}
 	}
 }

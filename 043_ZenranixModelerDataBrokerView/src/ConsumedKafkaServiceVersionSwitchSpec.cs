@@ -115,7 +115,7 @@ namespace Zenranix.Modeler.DataBroker.View
             CollectCurrentVersion(currentVersionColumn, service.ApplicationId);
 
             switchArrowColumn.AddPanel().Margin(12, 0, 0, 12).BackColor(ColorScheme.Background.ActionActivity.Gray).BorderWidth(0)
-                .AddIcon(Resources.NextGray.ToEtoImage().DefaultSize());
+                .AddIcon(Resources.NextGray.ToEtoImage().DefaultSize().Image);
 
             CollectSelectorControls(newVersionColumn, form);
 

@@ -41,8 +41,6 @@ namespace Zenranix.Modeler.DataBroker.Services {
 					return EdmPrimitiveTypeKind.DateTimeOffset;
 				case DataTypeKind.Float:
 					return EdmPrimitiveTypeKind.Decimal;
-				case DataTypeKind.Guid:
-					return EdmPrimitiveTypeKind.Guid;
 				case DataTypeKind.Binary:
 					return EdmPrimitiveTypeKind.Binary;
 				case DataTypeKind.Boolean:

@@ -142,7 +142,7 @@ namespace Zenranix.Modeler.UIFramework.Test
             {
                 var group = grp.AddGroupBox("Selected Service");
                 // The icon is shown at twice its size.
-                group.AddIcon(EtoIconResizer.DoubleSize(SelectedService.Icon));
+                group.AddIcon(EtoIconResizer.DoubleSize(SelectedService.Icon).Image);
                 group.AddTextBox("Name").Get(() => SelectedService.Name);
                 group.AddTextBox("Info").Get(() => SelectedService.SecondaryInfo);
             }
