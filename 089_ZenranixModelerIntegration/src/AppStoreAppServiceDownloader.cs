@@ -50,7 +50,7 @@ namespace Zenranix.Modeler.Integration
             // The service is added to the folder and saved before the editor opens, so it is never
             // opened unsaved.
             folder.AddDocument(appService, true, true, true);
-            storageUI.SaveUnit(appService, ModelerGui.Instance.Project);
+            storageUI.SaveUnit(ModelerGui.Instance.Project, appService);
             appService.Edit();
         }
 

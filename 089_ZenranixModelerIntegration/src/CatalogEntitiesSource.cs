@@ -115,7 +115,7 @@ namespace Zenranix.Modeler.Integration
             domainModel.RaiseContentsChanged();
 
             // A reused service was not saved on creation, so the service is always saved here.
-            storageUI.SaveUnit(consumedService, module.GetProject(), null);
+            storageUI.SaveUnit(module.GetProject(), consumedService, null);
             return Result.Success();
         }
 
@@ -142,7 +142,7 @@ namespace Zenranix.Modeler.Integration
                     
                 module.AddDocument(constant, false, false, true);
                 // The constant is saved right away; the service is saved by the caller.
-                storageUI.SaveUnit(constant, module.GetProject(), null);
+                storageUI.SaveUnit(module.GetProject(), constant, null);
             });
 
             ConsumedODataService result = null;

@@ -86,7 +86,7 @@ namespace Zenranix.Modeler.Integration.DataHub
 				return result2;
 			}
 			// Saved after the entity is added so the stored service includes it.
-			storageUI.SaveUnit(consumedODataService, project, info);
+			storageUI.SaveUnit(project, consumedODataService, info);
 			return Result.Success();
 		}
 
@@ -125,7 +125,7 @@ namespace Zenranix.Modeler.Integration.DataHub
 			// The constant is added and saved first, because the service location expression
 			// refers to it by identifier.
 			module.AddDocument(constant, false, false, true);
-			storageUI.SaveUnit(constant, module.GetProject(), info);
+			storageUI.SaveUnit(module.GetProject(), constant, info);
 			string name2 = GetValidUniqueName<ConsumedODataServiceDocumentType>(serviceDetails.Name, module);
 			ConsumedODataService consumedODataService = new ConsumedODataService(module, name2)
 			{
