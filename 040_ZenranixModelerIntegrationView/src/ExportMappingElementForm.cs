@@ -79,7 +79,7 @@ namespace Zenranix.Modeler.Integration.View
 
 				var tableAutofill = groupProperties.AddTable();
 				tableAutofill.AddColumn(100);
-				tableAutofill.AddColumn(150, expand: true)
+				tableAutofill.AddColumn(150, autoWidth: false)
 					.AddButton("Map attributes by name", AutoFillAttributes)
 					.Enabled(mappingElement.ValueChildren.Any());
 

@@ -58,7 +58,7 @@ namespace Zenranix.Modeler.Integration.View
             Dialogs.Info(AutoFillAttributesExtensions.AutoFillAttributes(mappingElement, null));
         }
 
-        protected void InitGrid(IGridConfig<IValueMappingElement> config, IUIFrameworkForm uiForm)
+        protected void InitGrid(Zenranix.Modeler.Controls.Grids.IEtoGridConfig<IValueMappingElement> config, IUIFrameworkForm uiForm)
         {
             var attributes = mappingElement.GetAllowedAttributes();
             // The "-" entry maps to null, so the user can clear the attribute of a row.
