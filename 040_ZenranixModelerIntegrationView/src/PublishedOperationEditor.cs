@@ -142,7 +142,8 @@ namespace Zenranix.Modeler.Integration.View
     private void InitGrid(IEtoGridConfig<IPublishedParameter> config)
     {
       config.FullRowSelect = false;
-      config.ReadOnlyCellMarkMode = ReadOnlyCellMarkMode.EmptyCells;
+      // Read-only cells always get the gray background, as in the older copies of this editor.
+      config.ReadOnlyCellMarkMode = Controls.Grids.ReadOnlyCellMarkMode.Always;
       config.AddTextColumn("Microflow parameter", 40, pi => pi.ParameterId.Name).Sort(true);
       config.AddTextColumn("Type", 30, pi => pi.Type.ToString(false));
       config.AddCheckBoxColumn("Optional", 50, pi => pi.IsOptional).Set((pi, v) => pi.IsOptional = v).FixedWidth(true);
