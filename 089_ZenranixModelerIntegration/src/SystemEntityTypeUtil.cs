@@ -10,9 +10,9 @@ namespace Zenranix.Modeler.Integration
 		/// Exact matches take priority over derived ones, and Image is tested before FileDocument,
 		/// so a type that could be used as both reports the image kind.
 		/// </summary>
-		public static SystemEntityType ToSystemEntityType(this DataType dataType)
+		public static SystemEntityType ToSystemEntityType(this DataType dataType, IHasContext context)
 		{
-			// Each comparison uses the input's own context.
+			// The derived checks resolve generalizations in the given context.
 			if (dataType.Equals(DataType.Object(SystemModule.ImageId)))
 			{
 				return SystemEntityType.Image;
@@ -23,12 +23,12 @@ namespace Zenranix.Modeler.Integration
 				return SystemEntityType.FileDocument;
 			}
 
-			if (dataType.CanBeUsedAs(DataType.Object(SystemModule.ImageId)))
+			if (dataType.CanBeUsedAs(context, DataType.Object(SystemModule.ImageId)))
 			{
 				return SystemEntityType.DerivedFromImage;
 			}
 
-			if (dataType.CanBeUsedAs(DataType.Object(SystemModule.FileDocumentId)))
+			if (dataType.CanBeUsedAs(context, DataType.Object(SystemModule.FileDocumentId)))
 			{
 				return SystemEntityType.DerivedFromFileDocument;
 			}

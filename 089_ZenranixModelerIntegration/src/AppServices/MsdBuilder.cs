@@ -32,14 +32,14 @@ namespace Zenranix.Modeler.Integration.AppServices
                 var parameters = new List<MsdMicroflowParameter>();
                 foreach (var publishedParameter in publishedOperation.Parameters)
                 {
-                    var parameterSystemEntityType = publishedParameter.Parameter.Type.ToSystemEntityType();
+                    var parameterSystemEntityType = publishedParameter.Parameter.Type.ToSystemEntityType(publishedParameter);
                     // The parameter is written under its published element name, not the name of
                     // the underlying microflow parameter.
                     var parameter = new MsdMicroflowParameter(publishedParameter.ElementName, publishedParameter.Parameter.Type.ToString(false), parameterSystemEntityType.ToString());
                     parameters.Add(parameter);
                 }
                 
-                var returnTypeSystemEntityType = publishedOperation.ReturnType.ToSystemEntityType();
+                var returnTypeSystemEntityType = publishedOperation.ReturnType.ToSystemEntityType(publishedOperation);
                 var microflow = new MsdMicroflow(parameters, publishedOperation.Name, publishedOperation.Documentation, publishedOperation.ReturnType.ToString(false), returnTypeSystemEntityType.ToString());
                 microflow.Caption = publishedOperation.Caption;
                 microflow.ImageBase64 = ImageUtil.ToImageBase64(publishedOperation.ImageId, publishedOperation);
