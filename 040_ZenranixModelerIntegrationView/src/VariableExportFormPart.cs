@@ -19,7 +19,7 @@ namespace Zenranix.Modeler.Integration.View
 			{
 				export.OutputVariableName = v;
 			});
-			formPart = VariableSourceFormPart.New<ExportAction>(export.Container, nameVariable, () => true, () => DataType.String, null, newVariablePart: true, null);
+			formPart = VariableSourceFormPart.New<ExportAction>(export.Container, nameVariable, () => true, () => DataType.String, null, showOutputType: true, null);
 		}
 
 		public void CollectControls(IGroup grp)
