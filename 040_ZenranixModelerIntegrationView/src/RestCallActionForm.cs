@@ -319,7 +319,7 @@ namespace Zenranix.Modeler.Integration.View
             // The import mapping call is cached so it can be restored when mapping is selected
             // again after another type cleared it.
             importMappingCall = action.ResultHandling.ImportMappingCall ?? new ImportMappingCall(action.ResultHandling);
-            importMappingCallFormPart = new ImportMappingCallFormPart(importMappingCall, forObject: true)
+            importMappingCallFormPart = new ImportMappingCallFormPart(importMappingCall, showContentControls: true)
             {
                 ContentTypeLabel = "Content type",
                 ForceSingleOccurrenceLabel = "The response contains"
