@@ -16,14 +16,8 @@ namespace Zenranix.Modeler.Integration
     {
         public static ExposedAssociation Create(ExposedEntityBase container, IAssociation association)
         {
-            var exposedAssociation = new ExposedAssociation(container)
-            {
-                ElementType = ElementType.Object,
-                MinOccurs   = 0,
-                MaxOccurs   = AssociationUtil.IsMany(association, container.Entity) ? -1 : 1,
-                Nillable    = true,
-                Association = association,
-            };
+            // The constructor taking the association sets these defaults (and the names and path).
+            var exposedAssociation = new ExposedAssociation(container, association);
             return exposedAssociation;
         }
     }
