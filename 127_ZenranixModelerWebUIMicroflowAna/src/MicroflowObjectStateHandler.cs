@@ -6,6 +6,7 @@ using Zenranix.Modeler.CodeActions;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Integration;
+using Zenranix.Modeler.Integration.MicroflowActions;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Microflows.Actions;
 using Zenranix.Modeler.Microflows.Expressions;
@@ -205,7 +206,7 @@ namespace Zenranix.Modeler.WebUI.MicroflowAnalyzer {
             var variable = action.ScopeVariables.FirstOrDefault(v => v.Name == variableName);
             var entity = variable?.DataType.EntityId?.Resolve(action);
             // Only persistable associations count for commit, delete and rollback.
-            var associations = entity?.GetAssociations(persistable: true);
+            var associations = entity?.GetAssociations().Where(association => association.Persistable);
             var assocs = associations ?? Enumerable.Empty<IAssociation>();
             if (context.IsStateful(variableName)) {
                 assocs.ForEach(ass => {

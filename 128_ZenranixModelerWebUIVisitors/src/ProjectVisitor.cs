@@ -62,9 +62,9 @@ namespace Zenranix.Modeler.WebUI.Visitors
                     this.EnqueueRoot(IdentifierUtil.Resolve(nanoflowCall.NanoflowId, obj), trace.With(nanoflowCall));
                     break;
 
-                case NativeLayoutContent c:
-                    // Native layout content makes every bottom bar item of every native profile
-                    // reachable, whatever the layout.
+                case Layout c when c.IsNativeExported:
+                    // A native layout (its content held by the layout itself) makes every bottom bar
+                    // item of every native profile reachable, whatever the layout.
                     c.GetProject().GetNavigation().NativeProfiles.ToList().ForEach(nativeProfile =>
                         nativeProfile.BottomBarItems.ToList().ForEach(bottomBarItem =>
                             this.EnqueueRoot(bottomBarItem, trace)));

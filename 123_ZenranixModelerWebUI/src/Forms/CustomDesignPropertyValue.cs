@@ -18,14 +18,14 @@ namespace Zenranix.Modeler.WebUI.Forms
 
         public override LocalizableString GetCustomDescription(DescriptionType descriptionType)
         {
-            if (descriptionType == DescriptionType.LanguageNames)
+            if (descriptionType == DescriptionType.Type)
             {
                 return LocalizableDescription.Type(GetType());
             }
             StringBuilder stringBuilder = new StringBuilder();
-            // This relies on the order of DescriptionType values: Caption and all later kinds
+            // This relies on the order of DescriptionType values: Instance and all later kinds
             // start with the de-camel-cased key of the containing property.
-            if (descriptionType >= DescriptionType.Caption)
+            if (descriptionType >= DescriptionType.Instance)
             {
                 DesignPropertyValue container = base.Container;
                 if (container != null)
@@ -33,8 +33,8 @@ namespace Zenranix.Modeler.WebUI.Forms
                     stringBuilder.Append(StringUtil.DeCamelCase(container.Key, false));
                 }
             }
-            // Only the URL description adds the raw text, e.g. "Font family: Arial".
-            if (descriptionType == DescriptionType.URL)
+            // Only the detailed description adds the raw text, e.g. "Font family: Arial".
+            if (descriptionType == DescriptionType.Detailed)
             {
                 stringBuilder.Append(": ");
                 stringBuilder.Append(Value);

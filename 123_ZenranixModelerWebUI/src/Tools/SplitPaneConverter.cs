@@ -5,6 +5,8 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Operations;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Utility.DIContainer;
+using Zenranix.Modeler.UIFramework.Progress;
 using Zenranix.Modeler.WebUI.Forms.Widgets;
 using Zenranix.Modeler.WebUI.Forms.Widgets.LayoutGrids;
 using Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.SplitPanes;
@@ -35,8 +37,8 @@ namespace Zenranix.Modeler.WebUI.Tools
 
         public static void Convert(SplitPane splitPane)
         {
-            new Updater(splitPane.GetProject()).UpdateDocument(splitPane.GetDocument(), "split pane conversion",
-                () => splitPane.Container.ReplaceChild(splitPane, new[] { BuildReplacement(splitPane) }), true);
+            ServiceLocator.ObsoleteResolve<IUpdaterFactory>().Create(splitPane.GetProject()).UpdateDocument(splitPane.GetDocument(), "split pane conversion",
+                () => splitPane.Container.ReplaceChild(splitPane, new[] { BuildReplacement(splitPane) }));
         }
 
         private static void ConvertSplitPanes(IProject project)
@@ -52,7 +54,7 @@ namespace Zenranix.Modeler.WebUI.Tools
             }
 
             ProgressUtil.Do(true, false, info =>
-                new Updater(project).UpdateDocuments("Convert Split Panes", documentGroupedSplitPanes.Keys,
+                ServiceLocator.ObsoleteResolve<IUpdaterFactory>().Create(project).UpdateDocuments("Convert Split Panes", documentGroupedSplitPanes.Keys,
                     "split pane conversion", document =>
                     {
                         foreach (var splitPane in documentGroupedSplitPanes[document])

@@ -1,13 +1,16 @@
 namespace Zenranix.Modeler.WebUI.Forms.Constraints
 {
     using System.Collections.Generic;
+    using System.Linq;
     using Zenranix.Modeler.Common;
     using Zenranix.Modeler.DomainModels;
     using Zenranix.Modeler.DomainModels.Paths;
     using Zenranix.Modeler.Utility;
     using Zenranix.Modeler.Utility.Collections;
+    using Zenranix.Modeler.WebUI.Forms.Common;
     using Zenranix.Modeler.WebUI.Forms.Elements;
     using Zenranix.Modeler.WebUI.Forms.Widgets;
+    using Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets.ReferenceSelectors;
 
     /// <summary>
     /// Validates and builds the 'Constrained by' paths that link a selector widget to its enclosing
@@ -17,14 +20,15 @@ namespace Zenranix.Modeler.WebUI.Forms.Constraints
     {
         public static IEnumerable<EntityPath> GetConstrainedByWithContext(this ISelectorWidget selector)
         {
-            return selector.ConstrainedBy;
+            // The selectors (SelectorBase, the one ISelectorWidget) hold the 'Constrained by' paths.
+            return ((SelectorBase)selector).ConstrainedBy;
         }
 
         public static void CheckConstrainedByPaths(ISelectorWidget selector, IProblems problems)
         {
             // With no constraints there is nothing to check, so entity lookup errors are not
             // reported either.
-            if (selector.ConstrainedBy.Count == 0)
+            if (!selector.GetConstrainedByWithContext().Any())
             {
                 return;
             }
@@ -56,7 +60,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Constraints
         /// </summary>
         private static Result CheckConstrainingPath(ISelectorWidget selector, EntityPath path, IEntity dataViewEntity, IEntity selectorEntity)
         {
-            var checkResult = CheckEntityPathWithConfig.Check(new LegacyEntityPathConfig() { AssociationDirection = AssociationDirection.Multiple, ExpectedEntity = selectorEntity, PathType = PathAssociationType.ReferenceMulti }, selector, dataViewEntity, path);
+            var checkResult = EntityPathConfigUtil.Check(new LegacyEntityPathConfig() { AssociationDirection = AssociationDirection.Both, ExpectedEntity = selectorEntity, PathType = PathAssociationType.RefSet }, selector, dataViewEntity, path);
 
             if (!checkResult.Successful)
             {
@@ -64,7 +68,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Constraints
             }
 
             // The first step must use a reference-set association of the data view entity itself.
-            var associationFromDataView = dataViewEntity.GetAssociations(true, AssociationDirection.Both, AssociationType.ReferenceMulti).Contains(path.Steps[0].AssociationId.ApplyResolve(selector));
+            var associationFromDataView = dataViewEntity.GetAssociations(true, AssociationDirection.Both, AllowedAssociationType.ReferenceSet).Contains(path.Steps[0].AssociationId.ApplyResolve(selector));
 
             if (!associationFromDataView)
             {
@@ -101,7 +105,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Constraints
             var pathBetweenDataViewAndSelector = new List<EntityPath>();
             var pathBetweenDataViewAndSelectorGeneralizedSelector = new List<EntityPath>();
 
-            foreach (var selectorAsParent in dataViewObj.GetAssociations(true, AssociationDirection.Both, AssociationType.ReferenceMulti))
+            foreach (var selectorAsParent in dataViewObj.GetAssociations(true, AssociationDirection.Both, AllowedAssociationType.ReferenceSet))
             {
                 var entity = selectorAsParent.OtherSide(dataViewObj);
 
@@ -112,7 +116,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Constraints
                     continue;
                 }
 
-                foreach (var generalizedSelectorAsChild in selectorObj.GetAssociations(true, AssociationDirection.Multiple, AssociationType.ReferenceMulti))
+                foreach (var generalizedSelectorAsChild in selectorObj.GetAssociations(true, AssociationDirection.Both, AllowedAssociationType.ReferenceSet))
                 {
                     var otherSideOfGeneralizedSelector = generalizedSelectorAsChild.OtherSide(selectorObj);
 
@@ -125,7 +129,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Constraints
                     }
                 }
 
-                foreach (var generalizedSelectorAsParent in entity.GetAssociations(true, AssociationDirection.Multiple, AssociationType.ReferenceMulti))
+                foreach (var generalizedSelectorAsParent in entity.GetAssociations(true, AssociationDirection.Both, AllowedAssociationType.ReferenceSet))
                 {
                     var entity2 = generalizedSelectorAsParent.OtherSide(entity);
 
@@ -136,7 +140,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Constraints
                         continue;
                     }
 
-                    foreach (var generalizedSelectorAsChild in selectorObj.GetAssociations(true, AssociationDirection.Multiple, AssociationType.ReferenceMulti))
+                    foreach (var generalizedSelectorAsChild in selectorObj.GetAssociations(true, AssociationDirection.Both, AllowedAssociationType.ReferenceSet))
                     {
                         var entity3 = generalizedSelectorAsChild.OtherSide(selectorObj);
 

@@ -9,6 +9,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Constraints
 	using Zenranix.Modeler.Common;
 	using Zenranix.Modeler.DomainModels;
 	using Zenranix.Modeler.Projects;
+	using Zenranix.Modeler.Theming;
 	using Zenranix.Modeler.Utility;
 	using Zenranix.Modeler.Utility.DIContainer;
 
@@ -30,7 +31,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Constraints
 		/// </summary>
 		public RemoveFromContextForm(ICanRemoveFromContext obj)
 		{
-			Validate.ArgumentNotNull(obj, "obj");
+			Zenranix.Modeler.Utility.Validate.ArgumentNotNull(obj, "obj");
 			this.obj = obj;
 
 			this.InitializeComponent();
@@ -69,7 +70,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Constraints
 		{
 			// When "All" is chosen, entityIds stays empty, so any previously stored selection is
 			// cleared rather than kept.
-			this.obj.PropDo("remove from context", () => {
+			Zenranix.Modeler.Undo.UndoManager.PropDo(this.obj, "remove from context", () => {
 				this.obj.RemoveAllFromContext = this.radAll.Checked;
 
 				var entityIds = new List<IEntity>();
@@ -95,7 +96,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Constraints
 			var modules = project.GetModules(ModuleCategory.All);
 			return modules.Select(module => {
 				var iconManager = ServiceLocator.Resolve<IIconManager>();
-				var moduleIndex = GetImageIndex(iconManager.GetIcon(module));
+				var moduleIndex = GetImageIndex(iconManager.GetIcon(module).ToSystemImage());
 
 				var moduleNode = new TreeNode(module.Name, moduleIndex, moduleIndex);
 				var sortedMembers = new List<IEntity>(module.DomainModel.Entities);

@@ -15,28 +15,17 @@ using Zenranix.Modeler.WebUI.Forms.Documents.Pages;
 using Zenranix.Modeler.WebUI.Forms.Documents.Snippets;
 using Zenranix.Modeler.WebUI.Forms.Elements;
 using Zenranix.Modeler.WebUI.Forms.Widgets;
-using Zenranix.Modeler.WebUI.Forms.Widgets.Containers;
-using Zenranix.Modeler.WebUI.Forms.Widgets.Snippets;
 using Zenranix.Modeler.WebUI.PluginWidgets.Export;
 using Newtonsoft.Json;
 using Zenranix.Modeler.WebUI.Forms.Common;
-using Zenranix.Modeler.WebUI.Forms.Widgets.StylingSettingss;
-using Zenranix.Modeler.WebUI.Forms.Common.Settings;
 using Zenranix.ModelSDK.Client;
-using Zenranix.Modeler.WebUI.Forms.WebExporter;
-using ValueOrigin = Zenranix.Modeler.WebUI.Forms.Common.Settings.ValueOrigin;
 using Zenranix.Modeler.WebUI.Forms.Widgets.Buttons.ActionButtons;
-using Zenranix.Modeler.WebUI.Forms.Widgets.Buttons.Menu;
-using Zenranix.Modeler.WebUI.Forms.Widgets.Menu;
-using PressMessageType = Zenranix.Modeler.Core.PressMessageType;
 using Zenranix.Modeler.WebUI.Forms.Documents.Layouts;
-using Zenranix.Modeler.WebUI.Forms.WebExporter.Writers;
 using Zenranix.Modeler.WebUI.Forms.Actions;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Microflows.Actions;
 using Zenranix.Modeler.WebUI.Forms.Widgets.MemberWidgets;
 using Zenranix.Modeler.WebUI.Forms.Widgets.MemberWidgets.Variables;
-using Zenranix.Modeler.WebUI.Forms.Widgets.Controls;
 
 namespace Zenranix.Modeler.WebUI.Forms.Exporter {
     /// <summary>
@@ -109,7 +98,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Exporter {
         /// <summary>
         /// Exports the forms of the project; updateRunningProject also updates a running app.
         /// </summary>
-        FormExportResult ExportForms(IProject project, IProgressInfo info, bool updateRunningProject);
+        Zenranix.Modeler.WebUI.Export.Web.ModernFormExportResult ExportForms(IProject project, IProgressInfo info, bool updateRunningProject);
     }
 
     public interface IFormWriter {

@@ -34,7 +34,7 @@ namespace Zenranix.Modeler.WebUI.Forms.PageGeneration
         var config = new MemberTreeConfig
                        {
                          IncludeAttributes = true,
-                         AllowedAssociationTypes = AssociationType.Reference | AssociationType.ReferenceSet,
+                         AllowedAssociationTypes = AllowedAssociationType.Reference | AllowedAssociationType.ReferenceSet,
                          AllowedAttributeTypes = new[] {
                            typeof (AutoNumberAttributeType),
                            typeof (CurrencyAttributeType),
@@ -127,7 +127,7 @@ namespace Zenranix.Modeler.WebUI.Forms.PageGeneration
     {
        // Only a single-step path is resolved. With zero or several steps the association is null
        // and no selector is made.
-       var association = EnumerableExtensions.SingleOrDefaultSafe(attributePath.Steps)
+       var association = EnumerableUtil.SingleOrDefaultSafe(attributePath.Steps)
                                              .Apply(step => step.AssociationId.Resolve((IHasContext)container));
       if (association != null)
       {

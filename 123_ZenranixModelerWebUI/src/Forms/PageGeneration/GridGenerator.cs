@@ -82,7 +82,7 @@ namespace Zenranix.Modeler.WebUI.Forms.PageGeneration
 		{
 			SearchBar searchBar = source.Search;
 			// A search bar of type None is left untouched, including any items it already has.
-			if (searchBar.Type == SearchBarType.None)
+			if (searchBar.Type == SearchBarTypeEnum.None)
 				return;
 
 			searchBar.ClearItems();
@@ -140,8 +140,8 @@ namespace Zenranix.Modeler.WebUI.Forms.PageGeneration
 
 			// The paging bar is shown only when the entity can be counted.
 			grid.ShowPagingBar = grid.Entity.Capabilities.IsCountable
-				? ShowPagingBarType.Countable
-				: ShowPagingBarType.None;
+				? ShowPagingBarType.YesWithTotalCount
+				: ShowPagingBarType.No;
 		}
 	}
 }

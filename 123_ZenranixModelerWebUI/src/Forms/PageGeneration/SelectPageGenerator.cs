@@ -169,8 +169,7 @@ public static class SelectPageGenerator
             source.SortBar.AddSortItem(new GridSortItem(source.SortBar, new AttributePath(selectorAttribute), SortDirection.Ascending));
             source.Search.AddSearchPath(new AttributePath(selectorAttribute.Identifier));
 
-            var textBox = new TextBox(listView, languageCode);
-            textBox.SetAttributePathAndUpdateLabel(new AttributePath(selectorAttribute), languageCode);
+            var textBox = new TextBox(listView) { AttributePath = new AttributePath(selectorAttribute) };
             // The text box becomes the list view's only widget, replacing whatever the template
             // put there.
             ElementUtil.SetOnlyChild(listView, listView.Widgets, textBox);

@@ -31,7 +31,7 @@ namespace Zenranix.Modeler.WebUI.Forms.PageTemplates
             // There is one collection per module, found by name and created on first use.
             var imageCollection = FindImageCollection(targetWidget.GetModule()) ?? CreateImageCollection(targetWidget.GetModule());
 
-            new Updater(targetWidget.GetProject())
+            Zenranix.Modeler.Utility.DIContainer.ServiceLocator.ObsoleteResolve<IUpdaterFactory>().Create(targetWidget.GetProject())
                 .UpdateDocument(imageCollection, "add new images", () => FixImageIdentifiers(targetWidget, imageCollection, pageTemplateContext));
         }
 

@@ -28,8 +28,8 @@ namespace Zenranix.Modeler.WebUI.Forms.PageTemplates
 				FindImageCollection(targetWidget.GetModule()) ?? CreateImageCollection(targetWidget.GetModule());
 
 			// All collection changes run inside one update named "add new images".
-			new Updater(targetWidget.GetProject()).UpdateDocument(imageCollection, "add new images",
-				() => { FixImageIdentifiers(targetWidget, imageCollection, templateContext); }, true);
+			Zenranix.Modeler.Utility.DIContainer.ServiceLocator.ObsoleteResolve<IUpdaterFactory>().Create(targetWidget.GetProject()).UpdateDocument(imageCollection, "add new images",
+				() => { FixImageIdentifiers(targetWidget, imageCollection, templateContext); });
 		}
 
 		private static bool ContainsImages(IStorageObject obj)

@@ -13,6 +13,7 @@ using Zenranix.Modeler.WebUI.Forms.Documents.PageTemplates;
 using Zenranix.Modeler.WebUI.Forms.Documents.Pages;
 using Zenranix.Modeler.WebUI.Forms.Widgets;
 using Zenranix.Modeler.Undo;
+using Zenranix.Modeler.Theming;
 
 namespace Zenranix.Modeler.WebUI.Forms.PageTemplates
 {
@@ -37,19 +38,19 @@ namespace Zenranix.Modeler.WebUI.Forms.PageTemplates
             {
                 // Run through the undo manager so clearing the references can be undone as one
                 // step.
-                registry.RegisterAction("Clear references", () => UndoManager.Do(templateFormView.TemplateForm, "clear references", templateFormView.TemplateForm.ClearExternalReferences), categoryName, image: Properties.Resources.CleanReferences);
+                registry.RegisterAction("Clear references", () => UndoManager.Do(templateFormView.TemplateForm, "clear references", templateFormView.TemplateForm.ClearExternalReferences), categoryName, image: Properties.Resources.CleanReferences.ToEtoImage());
             }
             var widgetView = view as IWidgetView;
             if (widgetView != null)
             {
-                registry.RegisterAction("Add as building block", () => ServiceLocator.Resolve<IBuildingBlockDocumentType>().CreateFromWidget(widgetView.Widget), categoryName, image: Properties.Resources.BuildingBlock);
+                registry.RegisterAction("Add as building block", () => ServiceLocator.Resolve<IBuildingBlockDocumentType>().CreateFromWidget(widgetView.Widget), categoryName, image: Properties.Resources.BuildingBlock.ToEtoImage());
             }
             // This checks the concrete PageView type, so other page-like views get no page
             // template action.
             var pageView = view as PageView;
             if (pageView != null)
             {
-                registry.RegisterAction("Add as page template", () => ServiceLocator.Resolve<IPageTemplateDocumentType>().CreateFromPage(pageView.Page), categoryName, image: Properties.Resources.PageTemplate);
+                registry.RegisterAction("Add as page template", () => ServiceLocator.Resolve<IPageTemplateDocumentType>().CreateFromPage(pageView.Page), categoryName, image: Properties.Resources.PageTemplate.ToEtoImage());
             }
         }
 

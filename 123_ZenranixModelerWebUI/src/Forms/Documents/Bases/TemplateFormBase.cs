@@ -35,5 +35,14 @@ namespace Zenranix.Modeler.WebUI.Forms.Documents.Bases
             get { return _templateCategoryWeight.Value; }
             set { _templateCategoryWeight.Value = value; }
         }
+
+        /// <summary>
+        /// Removes the template's references to things outside it (the "Clear references" task), the cleanup a
+        /// widget inserted into a template gets.
+        /// </summary>
+        public void ClearExternalReferences()
+        {
+            Zenranix.Modeler.Utility.DIContainer.ServiceLocator.ObsoleteResolve<Zenranix.Modeler.WebUI.Forms.PageTemplates.IExternalReferenceCleaner>()!.CleanReferences(this);
+        }
     }
 }

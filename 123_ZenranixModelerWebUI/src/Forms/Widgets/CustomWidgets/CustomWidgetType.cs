@@ -130,6 +130,12 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets
         public string Version { get; set; }
 
         /// <summary>
+        /// The name of the widget's definition file in its package (e.g. "Foo.xml"); read with the
+        /// package, not stored in the model.
+        /// </summary>
+        public string WidgetFileName { get; set; }
+
+        /// <summary>
         /// The widget's icon in the toolbox and on its header in the page editor; from its package,
         /// null when it has none.
         /// </summary>
@@ -167,6 +173,15 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets
         {
             get { return ObjectType; }
             set { ObjectType = (WidgetObjectType)value; }
+        }
+
+        /// <summary>
+        /// A custom widget of the older kind (not a pluggable widget), which the classic client loads as a module of
+        /// its own.
+        /// </summary>
+        public bool IsLegacyCustomWidget()
+        {
+            return !PluginWidget;
         }
 
         /// <summary>

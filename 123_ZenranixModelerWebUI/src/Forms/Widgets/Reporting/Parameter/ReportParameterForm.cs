@@ -1,10 +1,7 @@
 using Zenranix.Modeler.DataStorage.DataSets;
-using Zenranix.Modeler.WebUI.Forms.Core.UIBase;
-using Zenranix.Modeler.WebUI.Forms.DefaultValueSettings.Element;
 using Zenranix.Modeler.Core.View.FormRegistry;
 using Zenranix.Modeler.WebUI.Forms.Elements;
 using Zenranix.Modeler.WebUI.Forms.Common;
-using Zenranix.Modeler.WebUI.Forms.ConditionSettings.Element;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Trees;
 using Zenranix.Modeler.Common;
