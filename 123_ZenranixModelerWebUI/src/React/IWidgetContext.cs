@@ -6,10 +6,7 @@ using Zenranix.Modeler.WebUI.Forms.Elements;
 using Zenranix.Modeler.WebUI.Forms.Widgets;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.ListViews;
-using Zenranix.Modeler.WebUI.Forms.Widgets.Forms;
 using Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets;
-using Zenranix.Modeler.WebUI.Forms.Widgets.Templates;
-using ConstraintWidget = Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.OldConstraint.ConstraintWidget;
 
 namespace Zenranix.Modeler.WebUI.React
 {

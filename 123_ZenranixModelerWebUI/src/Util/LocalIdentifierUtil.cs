@@ -3,10 +3,7 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.WebUI.Forms.Documents.Bases;
 using Zenranix.Modeler.WebUI.Forms.Widgets;
-using Zenranix.Modeler.WebUI.Forms.Widgets.Columns;
 using Zenranix.Modeler.WebUI.Pages;
-using Zenranix.Modeler.WebUI.Forms.Widgets.Parameters;
-using Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets.WidgetProperties;
 using Zenranix.Modeler.WebUI.WidgetPackages;
 using Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets;
 using Zenranix.Modeler.Utility;
@@ -24,7 +21,7 @@ namespace Zenranix.Modeler.WebUI.Util
             var widgets = ((FormBase)(object)widgetId.GetDocument()).GetWidgets(widgetId.Name);
             // A duplicate name makes the result ambiguous, so null is returned instead of picking
             // one.
-            if (widgets.Count > 1)
+            if (widgets.Count() > 1)
             {
                 // Cannot resolve; no uniquely identifiable widget in the document.
                 return null;

@@ -227,9 +227,9 @@ namespace Zenranix.Modeler.WebUI.Atlas.DesignProperties
                 "Value"
             });
 
-            // Scans every form document in all app modules, and adds a result for each themable
+            // Scans every form document in all app modules (user and Marketplace ones), and adds a result for each themable
             // object that matches.
-            project.GetModules(ModuleCategory.AppModule).ForEach(module =>
+            project.GetModules(ModuleCategory.AppStoreAndUser).ForEach(module =>
             {
                 module.GetDocuments(true).OfType<FormBase>().ForEach(form =>
                 {

@@ -15,7 +15,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Exporter
         private readonly IFormCall formCall;
         private readonly Dictionary<string, Action> arguments;
 
-        public StackFrame(IFormWriter formWriter, IExportContext context, IFormCall formCall)
+        public StackFrame(IFormWriter formWriter, IWebExportContext context, IFormCall formCall)
         {
             this.formCall = formCall;
             // Arguments are wrapped in actions rather than written here, so each widget is written
@@ -36,7 +36,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Exporter
         {
             // An unknown parameter name gives null, and the call is then expected to write
             // nothing.
-            arguments.GetOrDefault(parameterName, null).CallMeMaybe();
+            FuncUtil.CallMeMaybe(arguments.GetOrDefault(parameterName, null));
         }
     }
 }

@@ -54,7 +54,7 @@ namespace Zenranix.Modeler.WebUI.Forms.PageTemplates
 
         private static void FixImageIdentifiers(IStorageObject targetWidget, MxImageCollection imageCollection, IHasContext pageTemplateContext)
         {
-            targetWidget.ForEachStorageObjectDo(o =>
+            targetWidget.ForEachStorageObjectDo<IStorageObject>(o =>
             {
                 // Null references stay null. Lookup by name comes first, so inserting the same
                 // template again reuses the images already copied instead of duplicating them.

@@ -273,11 +273,11 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.Reporting.ReportPanes
 			// skipped.
 			if (ParameterWidget != null)
 			{
-                formWriter.WriteWidget(ParameterWidget, context);
+                ParameterWidget.WriteWidget(formWriter, context);
 			}
 			if (ReportWidget != null)
 			{
-				formWriter.WriteWidget(ReportWidget, context);
+				ReportWidget.WriteWidget(formWriter, context);
 			}
         }
 
