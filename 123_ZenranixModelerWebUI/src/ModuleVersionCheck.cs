@@ -46,7 +46,7 @@ namespace Zenranix.Modeler.WebUI
 		{
 			MODULES_TO_CHECK.ForEach(moduleInfo =>
 			{
-				var module = project.GetOrderedModules(ModuleTypeFilter.AddonModules, AppStoreModuleFilter.OnlyAppStoreModules)
+				var module = project.GetOrderedModules(ModuleTypeFilter.SourceOrProtected, AppStoreModuleFilter.FromAppStore)
 					.FirstOrDefault(m => m.Name == moduleInfo.moduleName);
 				
 				// Modules that are not installed from the marketplace are skipped.

@@ -35,7 +35,7 @@ namespace Zenranix.Modeler.WebUI
 		{
 			foreach (var type in Database.TypeCache.GetAllTypes())
 			{
-				foreach (var prop in type.GetProperties(StoragePropertyType.ScalarListProperty, StorageMoment.NonVolatile, true))
+				foreach (var prop in type.GetProperties(StoragePropertyType.Objects, StorageMoment.Save, true))
 				{
 					// Only list properties whose element type is exactly Widget qualify, not its
 					// subtypes.

@@ -37,7 +37,7 @@ namespace Zenranix.Modeler.WebUI.Conversions
 
             // Widgets are collected from all user modules, including App Store modules, and only
             // widgets with invalid values for their visible properties go on.
-            var forms = project.GetModules(ModuleTypeFilter.UserModules, AppStoreModuleFilter.IncludeFromAppStoreModules)
+            var forms = project.GetModules(ModuleTypeFilter.Source, AppStoreModuleFilter.Both)
                 .SelectMany(m => FolderUtil.GetDocuments<Forms.Documents.Bases.FormBase>(m))
                 .SelectMany(fb => fb.GetAllStorageObjects<CustomWidget>())
                 .SelectNotNull(customWidget =>

@@ -47,7 +47,7 @@ namespace Zenranix.Modeler.WebUI.Tools
 
 			// Takes the first entry of GetAllVersions as the latest, so this relies on that list
 			// being ordered newest first; an empty list yields null.
-			var latestVersion = Progress.ProgressUtil.Do($"Determining latest version for {description}",
+			var latestVersion = Zenranix.Modeler.UIFramework.Progress.ProgressUtil.Do($"Determining latest version for {description}",
 				() => DataManager.GetAllVersions(appstoreId)).FirstOrDefault();
 			if (latestVersion == null)
 			{
@@ -72,7 +72,7 @@ namespace Zenranix.Modeler.WebUI.Tools
 				Name = latestVersion.Name,
 				DownloadId = latestVersion.AppId,
 				AppId = latestVersion.AppId,
-				VersionId = latestVersion.VersionId,
+				VersionId = latestVersion.VersionId.ToString(),
 				Type = latestVersion.Type,
 				FrameworkVersion = latestVersion.FrameworkVersion,
 				AppFileName = latestVersion.SourceFileName,

@@ -45,6 +45,10 @@ namespace Zenranix.Modeler.WebUI.WebPageEditors
             UnitSubtree = new IStorageUnit[0];
         }
 
+        // The documents' undo managers raise AfterCommit with the commit's details, which a change of the subtree
+        // does not need.
+        private void OnUnitChange(Zenranix.Modeler.Undo.AfterCommitEventArgs _) => OnUnitChange();
+
         private void OnUnitChange()
         {
             var newUnitSubtree = ComputeUnitSubtree();
