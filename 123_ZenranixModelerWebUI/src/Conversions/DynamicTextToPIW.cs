@@ -23,7 +23,7 @@ namespace Zenranix.Modeler.WebUI.Conversions
             // iterating.
             project.GetAllStorageObjects<DynamicText>().ToList().ForEach(textWidget =>
             {
-                textWidget.Container.ReplaceChild(textWidget, CreatePluginWidget(textWidget));
+                textWidget.Container.ReplaceChild(textWidget, new Forms.Widgets.IWidget[] { CreatePluginWidget(textWidget) });
             });
 
             FixIDs(project);

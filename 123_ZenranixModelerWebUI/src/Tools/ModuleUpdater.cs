@@ -72,13 +72,13 @@ namespace Zenranix.Modeler.WebUI.Tools
 				Name = latestVersion.Name,
 				DownloadId = latestVersion.AppId,
 				AppId = latestVersion.AppId,
-				VersionId = latestVersion.VersionId.ToString(),
+				VersionId = latestVersion.VersionId,
 				Type = latestVersion.Type,
 				FrameworkVersion = latestVersion.FrameworkVersion,
 				AppFileName = latestVersion.SourceFileName,
 				FilePath = latestVersion.SourceFileName,
 				Version = latestVersion.Version,
-				PackageId = packagedId
+				PackageId = packagedId.ToString()
 			};
 		}
 	}

@@ -15,7 +15,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets
     /// still opens when the package changes or is removed.
     /// </summary>
     [ModelClass("CustomWidgets", "CustomWidgetType", SdkName = "CustomWidgets$CustomWidgetType")]
-    public sealed class CustomWidgetType : DocumentObject<IDocumentObject>, ICustomWidgetType
+    public sealed class CustomWidgetType : DocumentObject<IDocumentObject>, ICustomWidgetType, Zenranix.Modeler.WebUI.Forms.Common.IElementType
     {
         private string widgetId;
         private string name;

@@ -257,7 +257,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets
 			var pageText = p.Value.PageId == null ? "" : $" ({p.Value.PageId})";
 			registry.RegisterAction(p.GetCaption() + pageText,
 				() => DocumentUtil.Edit(p.Value.Page), "", Result.Conditional(p.Value.Page != null, "No page selected"),
-				Icons.Page);
+				Icons.Page.ToEtoImage());
 		}
 
 		void CreateGotoMicroflowItem(ITaskRegistry registry, WidgetProperty p)
@@ -266,7 +266,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets
 				p.GetCaption() + (p.Value.MicroflowId == null ? "" : $" ({p.Value.MicroflowId})"),
 				() => DocumentUtil.Edit(p.Value.MicroflowId?.Resolve(Element)), "",
 				Result.Conditional(p.Value.MicroflowId?.Resolve(Element) != null, p.Value.MicroflowId != null ? "No valid microflow selected" : "No microflow selected"),
-				iconManager.GetLegacyIcon(typeof(Microflow), IconSize.Small));
+				iconManager.GetLegacyIcon(typeof(Microflow), IconSize.Small).ToEtoImage());
 		}
 
 		void CreateGotoNanoflowItem(ITaskRegistry registry, WidgetProperty p)
@@ -275,7 +275,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets
 				p.GetCaption() + (p.Value.NanoflowId == null ? "" : $" ({p.Value.NanoflowId})"),
 				() => DocumentUtil.Edit(p.Value.NanoflowId?.Resolve(Element)), "",
 				Result.Conditional(p.Value.NanoflowId?.Resolve(Element) != null, p.Value.NanoflowId != null ? "No valid nanoflow selected" : "No nanoflow selected"),
-				iconManager.GetLegacyIcon(typeof(Nanoflow), IconSize.Small));
+				iconManager.GetLegacyIcon(typeof(Nanoflow), IconSize.Small).ToEtoImage());
 		}
 
 		void CreateDataSourcePropertyMenu(ITaskRegistry registry, string category, WidgetProperty p)
@@ -367,7 +367,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets
 				},
 				registry.RegisterCategory("Go to entity", 25f),
 				Result.Conditional(entityId?.Resolve(Element) != null, entityId != null ? "No valid entity selected" : "No entity selected"),
-				iconManager.GetLegacyIcon(typeof(Entity), IconSize.Small));
+				iconManager.GetLegacyIcon(typeof(Entity), IconSize.Small).ToEtoImage());
 		}
 
 		/// <summary>

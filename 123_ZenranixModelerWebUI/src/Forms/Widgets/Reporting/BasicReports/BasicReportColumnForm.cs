@@ -1,10 +1,7 @@
 using Zenranix.Modeler.UIFramework;
-using Zenranix.Modeler.WebUI.Forms.Core.UIBase;
-using Zenranix.Modeler.WebUI.Forms.DefaultValueSettings.Element;
 using Zenranix.Modeler.Core.View.FormRegistry;
 using Zenranix.Modeler.WebUI.Forms.Elements;
 using Zenranix.Modeler.WebUI.Forms.Common;
-using Zenranix.Modeler.WebUI.Forms.ConditionSettings.Element;
 using Zenranix.Modeler.WebUI.Forms.ConditionSettings;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.Reporting.BasicReports
