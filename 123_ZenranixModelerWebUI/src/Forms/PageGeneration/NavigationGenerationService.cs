@@ -55,10 +55,10 @@ namespace Zenranix.Modeler.WebUI.Forms.PageGeneration
 			IDocument navigationProfileDocument = navigationProfile.GetDocument();
 			// While the document's undo manager is enabled the change stays pending with it, and
 			// nothing is saved here.
-			if (((IDocumentBase)navigationProfileDocument).UndoManager.Enabled)
+			if (navigationProfileDocument.UndoManager.Enabled)
 				return;
 
-			databaseManager.Do(project?.FilePath, database => database.Save(navigationProfileDocument, progressInfo: null));
+			databaseManager.Do(project?.FilePath, database => database.Save(navigationProfileDocument, info: null));
 			projectManager.RaiseProjectFileChanged(navigationProfileDocument);
 		}
 
@@ -84,8 +84,8 @@ namespace Zenranix.Modeler.WebUI.Forms.PageGeneration
 			IDocument navigationProfileDocument = navigationProfile.GetDocument();
 			// Unlike adding, removal always saves and then marks the undo state as saved so the
 			// document is not seen as modified.
-			databaseManager.Do(project?.FilePath, database => database.Save(navigationProfileDocument, progressInfo: null));
-			((IDocumentBase)navigationProfileDocument).UndoManager.MarkAsSaved();
+			databaseManager.Do(project?.FilePath, database => database.Save(navigationProfileDocument, info: null));
+			navigationProfileDocument.UndoManager.MarkAsSaved();
 			projectManager.RaiseProjectFileChanged(navigationProfileDocument);
 		}
 	}
