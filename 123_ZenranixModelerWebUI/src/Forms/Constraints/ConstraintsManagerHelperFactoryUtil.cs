@@ -55,6 +55,8 @@ namespace Zenranix.Modeler.WebUI.Forms.Constraints
         }
 
         /// <summary>
+        /// The paths follow reference sets (AllowedAssociationType.ReferenceSet, PathAssociationType.RefSet) in
+        /// either direction (AssociationDirection.Both: a reference set reaches many objects from both of its ends).
         /// A valid path must pass the general reference-set check, start from an association on the
         /// data view entity, and visit no entity twice.
         /// </summary>

@@ -96,7 +96,8 @@ namespace Zenranix.Modeler.WebUI.Forms.Exporter {
 namespace Zenranix.Modeler.WebUI.Forms.Exporter {
     public interface IFormExporter {
         /// <summary>
-        /// Exports the forms of the project; updateRunningProject also updates a running app.
+        /// Exports the forms of the project; updateRunningProject also updates a running app. The result is the
+        /// form export's count of layouts, pages and nanoflows (ModernFormExportResult, the one result type of it).
         /// </summary>
         Zenranix.Modeler.WebUI.Export.Web.ModernFormExportResult ExportForms(IProject project, IProgressInfo info, bool updateRunningProject);
     }
