@@ -47,7 +47,7 @@ namespace Zenranix.Modeler.WebUI.Tools
 
 			// Takes the first entry of GetAllVersions as the latest, so this relies on that list
 			// being ordered newest first; an empty list yields null.
-			var latestVersion = Progress.ProgressUtil.Do($"Determining latest version for {description}",
+			var latestVersion = Zenranix.Modeler.UIFramework.Progress.ProgressUtil.Do($"Determining latest version for {description}",
 				() => DataManager.GetAllVersions(appstoreId)).FirstOrDefault();
 			if (latestVersion == null)
 			{
@@ -78,7 +78,7 @@ namespace Zenranix.Modeler.WebUI.Tools
 				AppFileName = latestVersion.SourceFileName,
 				FilePath = latestVersion.SourceFileName,
 				Version = latestVersion.Version,
-				PackageId = packagedId
+				PackageId = packagedId.ToString()
 			};
 		}
 	}
