@@ -34,6 +34,11 @@ namespace Zenranix.Modeler.Common
             // Deprecated
             "con"
         };
+
+        /// <summary>
+        /// The words after the "Deprecated" mark above: still accepted as names, but reported with a deprecation.
+        /// </summary>
+        public static readonly IReadOnlyList<string> DeprecatedWords = new[] { "con" };
     }
 
     /// <summary>
@@ -179,6 +184,24 @@ namespace Zenranix.Modeler.Common
             }
 
             return name;
+        }
+
+        /// <summary>
+        /// A name that is valid but one of the deprecated reserved words gets a deprecation; other names none.
+        /// </summary>
+        public static Option<ProblemDescription> CheckDeprecatedName(NameConfig config, string name)
+        {
+            if (config.AllowEverything || config.AllowJavaAndZenranixReservedWords || string.IsNullOrEmpty(name))
+            {
+                return Option.None;
+            }
+
+            if (!ZenranixReservedWords.DeprecatedWords.Any(w => w.EqualsIgnoreCase(name)))
+            {
+                return Option.None;
+            }
+
+            return new ProblemDescription("", "The name '" + name + "' is deprecated because it is a reserved word.");
         }
 
         public static Result ValidateNewName(string newName, NameConfig config, IEnumerable<string> existingNames)

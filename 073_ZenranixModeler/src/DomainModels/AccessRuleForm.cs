@@ -17,6 +17,7 @@ using Zenranix.Modeler.Controls.Grids;
 using Zenranix.Modeler.Utility.Trees;
 using Node = Zenranix.Modeler.Utility.Trees.Node;
 using Zenranix.Modeler.XPathConstraints;
+using Zenranix.Modeler.Core.View.XPathConstraints;
 using Zenranix.Common;
 using Zenranix.Common.Util;
 using Zenranix.Modeler.Projects;
@@ -248,7 +249,7 @@ namespace Zenranix.Modeler.DomainModels
             }
 
             xPathConstraintGroup
-                .AddFormControl<string>("XPath constraint", new TextEditorController(new XPathConstraintLanguage(Element.GetXPathConstraintContext())).SetHeight(168))
+                .AddFormControl<string>("XPath constraint", new TextEditorController(new XPathConstraintLanguage(Element.GetXPathConstraintContext()), false).SetHeight(168))
                 .Get(() => Element.XPathConstraint?.ToString() ?? "")
                 .Set(v => Element.XPathConstraint = XPathConstraint.FromString(v))
                 .ShowLabel(false)

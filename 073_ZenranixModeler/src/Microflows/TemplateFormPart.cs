@@ -25,7 +25,7 @@ public class TemplateFormPart
     public void CollectControls(IGroup group, bool useEto = false)
     {
         // The editor's own error display is off, since the language reports none.
-        group.AddFormControl("Template", new TextEditorController(textEditorLanguage).SetHeight(200).ShowErrors(false))
+        group.AddFormControl("Template", new TextEditorController(textEditorLanguage, false).SetHeight(200).ShowErrors(false))
             .Get(() => template.Text)
             .Set(v => template.Text = v)
             .Resizable(!useEto);

@@ -240,6 +240,16 @@ namespace Zenranix.Modeler.Texts
         }
 
         /// <summary>
+        /// Keeps, for each language code, the translation FindTranslation returns (the first in list
+        /// order) and removes the later ones with the same code.
+        /// </summary>
+        public void RemoveDuplicateTranslations()
+        {
+            var seenCodes = new HashSet<string>();
+            translations.Where(t => !seenCodes.Add(t.LanguageCode)).ToList().ForEach(t => translations.Remove(t));
+        }
+
+        /// <summary>
         /// When a code is duplicated, the first match in list order wins.
         /// </summary>
         public Translation FindTranslation(string languageCode)

@@ -82,6 +82,16 @@ namespace Zenranix.Modeler.XPathConstraints
             return TokenStream.GetText();
         }
 
+        /// <summary>
+        /// The constraint on one line for messages: longer text is cut so that, with the closing "]",
+        /// it keeps to maxLength.
+        /// </summary>
+        public string ToShortString(int maxLength)
+        {
+            var text = ToString().Replace("\n", " ");
+            return text.Length <= maxLength ? text : text.TruncateWithEllipsis(maxLength - 1) + "]";
+        }
+
         public void CollectUsages(AddUsageCallback addUsage, IDocumentObject origin, string propertyName)
         {
             CollectUsages(addUsage, origin, () => propertyName);

@@ -16,5 +16,7 @@ namespace Zenranix.Modeler.XPathConstraints
         ServerOnly = 0,
         ClientOnly = 1,
         ClientToServer = 2,
+        // Evaluated on the device's own database (the offline profile check), like ClientOnly.
+        Offline = 3,
     }
 }

@@ -6,11 +6,11 @@ namespace Zenranix.Modeler.XPathConstraints
     public static class XPathHandlingTypeUtils
     {
         /// <summary>
-        /// Only ClientOnly limits tokens.
+        /// Only the client-side types (ClientOnly, Offline) limit tokens.
         /// </summary>
         public static bool LimitTokens(this XPathHandlingType xpathHandlingType)
         {
-            return xpathHandlingType == XPathHandlingType.ClientOnly;
+            return xpathHandlingType == XPathHandlingType.ClientOnly || xpathHandlingType == XPathHandlingType.Offline;
         }
 
 
@@ -20,6 +20,7 @@ namespace Zenranix.Modeler.XPathConstraints
             return xpathHandlingType switch
             {
                 XPathHandlingType.ClientOnly => new ClientOnlyFunctionLibrary().GetFunctions(),
+                XPathHandlingType.Offline => new ClientOnlyFunctionLibrary().GetFunctions(),
                 XPathHandlingType.ClientToServer => new FunctionLibrary(false).GetFunctions(),
                 XPathHandlingType.ServerOnly => new FunctionLibrary(true).GetFunctions(),
             };

@@ -23,14 +23,30 @@ namespace Zenranix.Modeler.Microflows.Refactoring
     {
         public static void Extract(Selection selection, MicroflowBase microflowBase, ExtractionInfo extractionInfo)
         {
-            RefactoringAction(selection, microflowBase, extractionInfo).Extract();
+            CreateRefactoring(selection, microflowBase, extractionInfo).Extract();
+        }
+
+        /// <summary>
+        /// What the "Extract sub..." entry of an activity's context menu (073 Activity.RegisterExtractFlowRefactoring)
+        /// runs with the editor's selection and its flow: set by the editor that works out the ExtractionInfo of a
+        /// selection and then calls Extract.
+        /// </summary>
+        public static Action<Selection, MicroflowBase> RefactoringAction { get; set; }
+
+        /// <summary>
+        /// The flow kind the menu entry names after "Extract sub": nanoflows extract into a nanoflow, the others into a
+        /// microflow.
+        /// </summary>
+        public static string GetFlowTypeText(MicroflowBase flowBase)
+        {
+            return flowBase is Nanoflow ? "nanoflow" : "microflow";
         }
 
         /// <summary>
         /// Microflows and rules both extract into a new microflow, nanoflows into a new nanoflow;
         /// any other flow kind throws InvalidOperationException.
         /// </summary>
-        private static IExtractFlowRefactoring RefactoringAction(Selection selection, MicroflowBase microflowBase,
+        private static IExtractFlowRefactoring CreateRefactoring(Selection selection, MicroflowBase microflowBase,
             ExtractionInfo extractionInfo)
         {
             if (microflowBase is Microflow targetMicroflow)
@@ -155,14 +171,11 @@ namespace Zenranix.Modeler.Microflows.Refactoring
 
             if (incomingFlow != null)
             {
-                // The new incoming connection keeps the original origin, connection indexes, line
-                // type and case values, so decisions feeding the selection still route to it.
+                // The new incoming connection keeps the original origin, connection indexes and
+                // case value, so decisions feeding the selection still route to it.
                 SequenceFlow flow = new SequenceFlow(sourceMicroflow, incomingFlow.Origin, flowCallActivity,
-                    incomingFlow.OriginConnectionIndex, incomingFlow.DestinationConnectionIndex, incomingFlow.LineType);
-                foreach (CaseValue value in incomingFlow.CaseValues)
-                {
-                    flow.AddCaseValue(value);
-                }
+                    incomingFlow.OriginConnectionIndex, incomingFlow.DestinationConnectionIndex);
+                flow.CaseValue = incomingFlow.CaseValue;
 
                 sourceMicroflow.AddFlow(flow);
             }
@@ -170,13 +183,10 @@ namespace Zenranix.Modeler.Microflows.Refactoring
             if (outgoingFlow != null)
             {
                 // Mirrors the incoming case: the call activity now feeds the original destination
-                // with the same indexes and case values.
+                // with the same indexes and case value.
                 SequenceFlow flow = new SequenceFlow(sourceMicroflow, flowCallActivity, outgoingFlow.Destination,
-                    outgoingFlow.OriginConnectionIndex, outgoingFlow.DestinationConnectionIndex, outgoingFlow.LineType);
-                foreach (CaseValue value in outgoingFlow.CaseValues)
-                {
-                    flow.AddCaseValue(value);
-                }
+                    outgoingFlow.OriginConnectionIndex, outgoingFlow.DestinationConnectionIndex);
+                flow.CaseValue = outgoingFlow.CaseValue;
 
                 sourceMicroflow.AddFlow(flow);
             }
@@ -186,8 +196,8 @@ namespace Zenranix.Modeler.Microflows.Refactoring
         /// Maps every input variable to an argument expression of the same name, for example
         /// "order" becomes "$order".
         /// </summary>
-        protected void CreateFlowCallParameters<T>(IEnumerable<string> inputVariables, IDocumentCall<T> call)
-            where T : ICallableDocument
+        protected void CreateFlowCallParameters<T>(IEnumerable<string> inputVariables, IFlowCall<T> call)
+            where T : IMicroflowBase
         {
             inputVariables
                 .Select(variable => call.CreateParameterMapping(variable,
@@ -213,7 +223,7 @@ namespace Zenranix.Modeler.Microflows.Refactoring
             IEnumerable<string> inputVariables, string returnVariable)
         {
             MicroflowCallAction callAction = new MicroflowCallAction(flowCallActivity);
-            callAction.OutputVariableName = returnVariable;
+            callAction.VariableName = returnVariable;
             MicroflowCall call = new MicroflowCall(callAction);
             call.MicroflowId = targetFlow.Identifier;
             callAction.MicroflowCall = call;
@@ -240,7 +250,7 @@ namespace Zenranix.Modeler.Microflows.Refactoring
             IEnumerable<string> inputVariables, string returnVariable)
         {
             NanoflowCallAction callAction = new NanoflowCallAction(flowCallActivity);
-            callAction.OutputVariableName = returnVariable;
+            callAction.VariableName = returnVariable;
             NanoflowCall call = new NanoflowCall(callAction);
             call.NanoflowId = targetFlow.Identifier;
             callAction.NanoflowCall = call;

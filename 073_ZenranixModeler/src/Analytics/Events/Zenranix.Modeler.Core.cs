@@ -565,7 +565,11 @@ namespace Zenranix.Modeler.Common
         OptionalDecimal,
         [Description("Float [optional]")]
         OptionalFloat,
-        AnyObjectList
+        AnyObjectList,
+        // Kinds read by the data broker's metadata (Guid) and by mapping parameters (ExecutionState).
+        Guid,
+        [Description("Execution state")]
+        ExecutionState
     }
 }
 namespace Zenranix.Modeler.Common

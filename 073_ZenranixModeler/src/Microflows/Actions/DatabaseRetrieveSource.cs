@@ -14,6 +14,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.TextEditor;
 using Zenranix.Modeler.Utility.Trees;
 using Zenranix.Modeler.XPathConstraints;
+using Zenranix.Modeler.Core.View.XPathConstraints;
 using Eto.Drawing;
 using Zenranix.Modeler.Projects.Postprocessing;
 using Image = System.Drawing.Image;
@@ -267,7 +268,7 @@ namespace Zenranix.Modeler.Microflows.Actions
 
 		private XPathConstraintContext GetXPathConstraintContext(IEntity entity)
 		{
-			return new XPathConstraintContext(this, entity, false, Container.ScopeVariables.Select(v => new XPathVariable(v.Name, v.DataType)), InsideNanoflow);
+			return new XPathConstraintContext(this, entity, false, Container.ScopeVariables.Select(v => new XPathVariable(v.Name, v.DataType)), InsideNanoflow ? XPathHandlingType.ClientOnly : XPathHandlingType.ServerOnly);
 		}
 
 		public XPathConstraintContext GetXPathConstraintContext() {
@@ -328,7 +329,7 @@ namespace Zenranix.Modeler.Microflows.Actions
 			// Recorded even when EntityId is null; only the constraint is conditional.
 			usages.AddUsage(this, EntityId, "Entity");
 			if (XPathConstraint != null) {
-				XPathConstraint.CollectUsages(this, usages, "XPath Constraint");
+				XPathConstraint.CollectUsages(usages.Add, this, "XPath Constraint");
 			}
 		}
 

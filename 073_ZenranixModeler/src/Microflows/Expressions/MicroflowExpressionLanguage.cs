@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
-using Zenranix.Modeler.Utility.TextEditor;
+using Zenranix.Modeler.Controls.TextEditors;
+using Zenranix.Modeler.Utility.Expressions;
 using Zenranix.Modeler.Theming;
 
 namespace Zenranix.Modeler.Microflows.Expressions
@@ -84,17 +85,66 @@ namespace Zenranix.Modeler.Microflows.Expressions
 				// recognition errors are ignored
 			}
 
+			// The options describe themselves in the WinForms form; the editor lists the Eto one.
 			return microflowExpressionParser
 				.GetAutoCompletionScope()
 				.GetAutoCompleteOptions(completionText)
 				.Select(o => o.ToViewModel)
+				.Select(v => new AutoCompleteViewModel(v.Text, v.Caption, v.Image?.ToEtoImage(), v.TypeInfo))
 				.ToList()
 				;
 		}
 
-		protected override Antlr.Runtime.ITokenSource CreateLexer(string text)
+		private Antlr.Runtime.ITokenSource CreateLexer(string text)
 		{
 			return MicroflowExpression.CreateLexer(text);
+		}
+
+		protected override ITextTokenStream GetTokenStream(string text)
+		{
+			return new LexerTokenStream(CreateLexer(text));
+		}
+
+		/// <summary>
+		/// The tokens of the (ANTLR3) expression lexer up to the end of the text, hidden ones included, so that their
+		/// texts add up to the text.
+		/// </summary>
+		private sealed class LexerTokenStream : ITextTokenStream
+		{
+			public LexerTokenStream(Antlr.Runtime.ITokenSource lexer)
+			{
+				var tokens = new Antlr.Runtime.CommonTokenStream(lexer);
+				tokens.Fill();
+				Tokens = tokens.GetTokens().Where(t => t.Type != Antlr.Runtime.CharStreamConstants.EndOfFile).Select(t => (ITextToken)new LexerToken(t)).ToList();
+			}
+
+			public IEnumerable<ITextToken> Tokens { get; }
+
+			public IEnumerator<ITextToken> GetEnumerator() => Tokens.GetEnumerator();
+
+			System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => GetEnumerator();
+		}
+
+		private sealed class LexerToken : ITextToken
+		{
+			private readonly Antlr.Runtime.IToken token;
+
+			public LexerToken(Antlr.Runtime.IToken token)
+			{
+				this.token = token;
+			}
+
+			public string Text
+			{
+				get => token.Text;
+				set => token.Text = value;
+			}
+
+			public int Type => token.Type;
+
+			public int Line => token.Line;
+
+			public int Column => token.CharPositionInLine;
 		}
 
 		/// <summary>
@@ -118,7 +168,7 @@ namespace Zenranix.Modeler.Microflows.Expressions
 				// emit can still be shown.
 				charCount += token.Text.Length;
 
-				var style = StyleSheet.DefaultStyle;
+				var style = TextEditorStyling.DefaultStyle;
 				switch (token.Type)
 				{
 					case 4:
@@ -131,7 +181,7 @@ namespace Zenranix.Modeler.Microflows.Expressions
 					case 11:
 					case 12:
 					case 13:
-						style = StyleSheet.KeywordStyle;
+						style = TextEditorStyling.KeywordStyle;
 						break;
 
 					case 14:
@@ -140,7 +190,7 @@ namespace Zenranix.Modeler.Microflows.Expressions
 					case 18:
 					case 24:
 					case 30:
-						style = StyleSheet.LiteralStyle;
+						style = TextEditorStyling.LiteralStyle;
 						break;
 
 					case 20:
@@ -148,11 +198,11 @@ namespace Zenranix.Modeler.Microflows.Expressions
 						// in the current context.
 						if (context.Functions.ContainsKey(token.Text))
 						{
-							style = StyleSheet.FunctionStyle;
+							style = TextEditorStyling.FunctionStyle;
 						}
 						else
 						{
-							style = StyleSheet.IdentifierStyle;
+							style = TextEditorStyling.IdentifierStyle;
 						}
 						break;
 
@@ -160,17 +210,17 @@ namespace Zenranix.Modeler.Microflows.Expressions
 					case 22:
 					case 27:
 					case 28:
-						style = StyleSheet.IdentifierStyle;
+						style = TextEditorStyling.IdentifierStyle;
 						break;
 
 					case 21:
 					case 29:
-						style = StyleSheet.VariableStyle;
+						style = TextEditorStyling.VariableStyle;
 						break;
 
 					case 19:
 					case 31:
-						style = StyleSheet.RuntimeTokenStyle;
+						style = TextEditorStyling.RuntimeTokenStyle;
 						break;
 				}
 
@@ -181,7 +231,7 @@ namespace Zenranix.Modeler.Microflows.Expressions
 			// characters are lost from the display.
 			if (charCount != text.Length)
 			{
-				styledString.AddItem(new SyntaxColoringItem(text.Substring(charCount), StyleSheet.DefaultStyle));
+				styledString.AddItem(new SyntaxColoringItem(text.Substring(charCount), TextEditorStyling.DefaultStyle));
 			}
 
 			return styledString;
