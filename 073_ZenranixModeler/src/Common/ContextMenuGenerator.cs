@@ -58,7 +58,7 @@ namespace Zenranix.Modeler.Common
                     "Find usages",
                     () => usageFinder.FindUsages(identifiable),
                     IDENTIFIABLE_CATEGORY,
-                    shortcutKeys: Keys.F | Keys.Control | Keys.Alt
+                    shortcutKeys: Eto.Forms.Keys.F | Eto.Forms.Keys.Control | Eto.Forms.Keys.Alt
                 );
             });
 
@@ -69,7 +69,7 @@ namespace Zenranix.Modeler.Common
                     "Find usages",
                     () => usageFinder.FindUsages(view.GetIdentifiable()),
                     IDENTIFIABLE_CATEGORY,
-                    shortcutKeys: Keys.F | Keys.Control | Keys.Alt
+                    shortcutKeys: Eto.Forms.Keys.F | Eto.Forms.Keys.Control | Eto.Forms.Keys.Alt
                 );
             });
         }
@@ -79,10 +79,12 @@ namespace Zenranix.Modeler.Common
             GlobalTaskRegistry.Instance.RegisterCategory(IMAGE_CATEGORY, 48);
             GlobalTaskRegistry.Instance.RegisterType<ICanSelectImage>((hasImage, registry) =>
             {
-                // The action is hidden only when the context is an IEntity whose IsRemote is true;
-                // a context that is not an entity, or is null, leaves it visible.
-                registry.RegisterAction("Select image...", () => SelectImage(hasImage), IMAGE_CATEGORY,
-                    isVisible: Result.Conditional((hasImage.Context as IEntity)?.IsRemote != true, ""));
+                // The action is hidden (not registered) only when the context is an IEntity whose
+                // IsRemote is true; a context that is not an entity, or is null, leaves it visible.
+                if ((hasImage.Context as IEntity)?.IsRemote != true)
+                {
+                    registry.RegisterAction("Select image...", () => SelectImage(hasImage), IMAGE_CATEGORY);
+                }
             });
         }
 
@@ -110,7 +112,7 @@ namespace Zenranix.Modeler.Common
                         // if one is not, the cast throws only after the dialog has been confirmed.
                         UndoManager.PropDo(((IDocumentObject)hasCaption).GetDocument(), "caption", () => hasCaption.Caption = form.Text);
                     }
-                }, CAPTION_CATEGORY, shortcutKeys: Keys.F2 | Keys.Shift);
+                }, CAPTION_CATEGORY, shortcutKeys: Eto.Forms.Keys.F2 | Eto.Forms.Keys.Shift);
             });
         }
 
@@ -187,16 +189,16 @@ namespace Zenranix.Modeler.Common
                     // disabled, and the reason it is unavailable is shown as its tooltip.
                     if (task is DisabledTask disabledTask)
                     {
-                        result.Add(new MenuItemModel(task.Caption, null, task.Image, task.ShortcutKeys, false) {ToolTip = disabledTask.Message});
+                        result.Add(new MenuItemModel(task.Caption, task.Image, task.ShortcutKeys, false) {ToolTip = disabledTask.Message});
                     } else if (task is ActionTask actionTask) {
-                        result.Add(new ToggleMenuItemModel(task.Caption, (bool _) => {actionTask.PerformAction();}, null, task.Image, task.ShortcutKeys, true, actionTask.CheckMark));
+                        result.Add(new ToggleMenuItemModel(task.Caption, (bool _) => {actionTask.PerformAction();}, task.Image, task.ShortcutKeys, true, (actionTask as ToggleActionTask)?.CheckMark ?? false));
                     } else if (task is MenuTask menuTask) {
                         List<MenuItemModel> subMenu = new List<MenuItemModel>();
                         // Submenus are built the same way, recursively. A submenu that comes out
                         // empty is still added, but disabled.
                         CollectMenuItems(menuTask.Registry.OrderedCategories, subMenu);
 
-                        result.Add(new SubMenuItemModel(task.Caption, subMenu, null, task.Image, task.ShortcutKeys, subMenu.Any()));
+                        result.Add(new SubMenuItemModel(task.Caption, subMenu, task.Image, task.ShortcutKeys, subMenu.Any()));
                     }
                 }
             }

@@ -191,7 +191,7 @@ namespace Zenranix.Modeler.DomainModels
             // non-writable entity never offers ReadWrite per member.
             if (Entity.Capabilities.CanWrite.Failed)
             {
-                accessRightsKeyValues.Remove(accessRightsKeyValues.KeyValuePairs.Single(kvp => kvp.Value == MemberAccessRights.ReadWrite));
+                accessRightsKeyValues = KeyValueList.FromEnum<MemberAccessRights>(rights => rights != MemberAccessRights.ReadWrite);
             }
 
             config.AddDropDownColumn("Access rights", 100, accessRightsKeyValues, m => m.AccessRights)
@@ -275,7 +275,7 @@ namespace Zenranix.Modeler.DomainModels
             var rootNodes = ListUtil.New(GetEntityNode(Entity, "", true));
             // Only entities that are the system user or specialize it can be picked as the end of
             // the path.
-            var entityAndConstraint = CommonSelectors.Select("Select Path to User", rootNodes, prop: null, multiSelect: false, filter: ec => ec.Entity.IsSpecializationOf(systemUser));
+            var entityAndConstraint = CommonSelectors.Select<EntityAndConstraint>("Select Path to User", rootNodes, selectable: ec => ec.Entity.IsSpecializationOf(systemUser));
             if (entityAndConstraint.HasValue)
             {
                 Element.XPathConstraint = XPathConstraint.FromString(Element.XPathConstraint?.ToString() + entityAndConstraint.Value.XPath);
@@ -289,10 +289,10 @@ namespace Zenranix.Modeler.DomainModels
         private INode GetEntityNode([NotNull] IEntity entity, string xPath, bool first)
         {
             var node = new Node(new EntityAndConstraint(entity,
-                "[" + xPath + "='[%CurrentUser%]']"), entity.Name, iconManager.GetLegacyIcon((object)entity), icon: iconManager.GetIcon((object)entity));
+                "[" + xPath + "='[%CurrentUser%]']"), entity.Name, iconManager.GetLegacyIcon((object)entity), etoIcon: iconManager.GetIcon((object)entity));
             foreach (var association in entity.GetAssociations(true, AssociationDirection.Both))
             {
-                var child = new Node(association, association.Name, iconManager.GetLegacyIcon((object)association), icon: iconManager.GetIcon((object)association));
+                var child = new Node(association, association.Name, iconManager.GetLegacyIcon((object)association), etoIcon: iconManager.GetIcon((object)association));
                 var otherSide = association.OtherSide(entity);
                 if (otherSide != null)
                 {

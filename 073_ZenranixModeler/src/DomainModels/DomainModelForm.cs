@@ -20,7 +20,7 @@ namespace Zenranix.Modeler.DomainModels
         public override void CollectControls(IGroup grp, IUIFrameworkForm uiForm)
         {
             grp.AddGroupBox("Common")
-               .AddMultilineTextBox("Documentation", rows: 5)
+               .AddMultilineTextBox("Documentation", numberOfRows: 5)
                .Get(() => domainModel.Documentation)
                .Set(v => domainModel.Documentation = v);
         }

@@ -90,7 +90,7 @@ namespace Zenranix.Modeler.Microflows
                 GroupBaseUtil.AddExpressionEditor(value, "Return value",
                     PointerUtil.New<MicroflowExpression>(() => endEvent.ReturnValue, v => endEvent.ReturnValue = v),
                     endEvent.GetMicroflowExpressionContext
-                ).Target(Target.Website);
+                ).Target(Target.ToolWindow);
 			}
 		}
 

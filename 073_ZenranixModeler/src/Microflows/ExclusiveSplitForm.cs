@@ -122,7 +122,7 @@ namespace Zenranix.Modeler.Microflows
 					Element.SplitCondition = ((t != ExclusiveSplitType.Expression) ? ((SplitCondition)ruleSplitCondition) : ((SplitCondition)expressionSplitCondition));
 				});
 			}
-			groupBoxSpec.AddComboBoxEnum<ErrorHandlingType>("Error handling type", Element.GetAllowedErrorHandlingTypes()).Target(Target.Window).Get(() => Element.ErrorHandlingType).Set(delegate(ErrorHandlingType v)
+			groupBoxSpec.AddComboBoxEnum<ErrorHandlingType>("Error handling type", Element.GetAllowedErrorHandlingTypes().ToList()).Target(Target.ToolWindow).Get(() => Element.ErrorHandlingType).Set(delegate(ErrorHandlingType v)
 			{
 				Element.ErrorHandlingType = v;
 			});
@@ -141,8 +141,8 @@ namespace Zenranix.Modeler.Microflows
 					{
 						expressionSplitCondition.Expression = expr;
 					})
-					.ShowLabel(show: false)
-					.Resizable(is2d: true);
+					.ShowLabel(false)
+					.Resizable(true);
 			}
 			else
 			{
@@ -159,7 +159,7 @@ namespace Zenranix.Modeler.Microflows
 						parameterTypes.Add(parameter.Identifier.Name, parameter.Type);
 					}
 				}
-				groupBoxSpec2.AddGrid("Parameters", () => ruleSplitCondition.RuleCall.ParameterMappings, InitGrid, 300).Resizable(is2d: true);
+				groupBoxSpec2.AddGrid("Parameters", () => ruleSplitCondition.RuleCall.ParameterMappings, InitGrid, 300).Resizable(true);
 			}
 		}
 

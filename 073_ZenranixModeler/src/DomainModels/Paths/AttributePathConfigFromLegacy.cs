@@ -63,7 +63,7 @@ namespace Zenranix.Modeler.DomainModels.Paths
         ForbidSteps = config.ForbidSteps,
         RequireSteps = config.RequireSteps,
         PathType = config.PathType,
-        AssociationDirection = config.PathType == PathAssociationType.Arbitrary ? AssociationDirection.Both : AssociationDirection.ReferenceSet,
+        AssociationDirection = config.PathType == PathAssociationType.Arbitrary ? AssociationDirection.Both : AssociationDirection.Normal,
       };
     }
 

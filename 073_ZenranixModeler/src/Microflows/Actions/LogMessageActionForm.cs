@@ -28,7 +28,7 @@ namespace Zenranix.Modeler.Microflows.Actions
 			{
 				// Read-only summary of the node expression with a null node shown as empty; it is
 				// changed only through the Edit button.
-				groupBoxSpec.AddTextBoxAndButton("Log node name", "Edit...", new Action(this.EditLogNode), true, false).Get(() => StringUtil.Compactify(Element.Node?.ToString() ?? "")).Target(Target.Expandable);
+				groupBoxSpec.AddTextBoxAndButton("Log node name", "Edit...", new Action(this.EditLogNode), true, false).Get(() => StringUtil.Compactify(Element.Node?.ToString() ?? "")).Target(Target.Form);
 			}
 			this.messageTemplate.CollectControls(groupBoxSpec, true);
 			if (!this.insideNanoflow)

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using Zenranix.Modeler.Controls.TextEditors;
-using Zenranix.Modeler.Utility.Expressions;
+using Zenranix.Modeler.Utility.TextEditor;
 using Zenranix.Modeler.Theming;
 
 namespace Zenranix.Modeler.Microflows.Expressions
@@ -10,9 +9,10 @@ namespace Zenranix.Modeler.Microflows.Expressions
 	/// Editor language for microflow expressions, combining syntax colouring, autocompletion and
 	/// error checking against one context.
 	/// </summary>
-	class MicroflowExpressionLanguage : AutoCompletionLanguageBase
+	class MicroflowExpressionLanguage : AutoCompletionLanguageBase, Controls.TextEditors.ITextEditorLanguage
 	{
 		private readonly IMicroflowExpressionContext context;
+		private Controls.TextEditors.ITextEditorLanguage etoForm;
 
 		internal MicroflowExpressionLanguage(IMicroflowExpressionContext context)
 		{
@@ -85,66 +85,17 @@ namespace Zenranix.Modeler.Microflows.Expressions
 				// recognition errors are ignored
 			}
 
-			// The options describe themselves in the WinForms form; the editor lists the Eto one.
 			return microflowExpressionParser
 				.GetAutoCompletionScope()
 				.GetAutoCompleteOptions(completionText)
 				.Select(o => o.ToViewModel)
-				.Select(v => new AutoCompleteViewModel(v.Text, v.Caption, v.Image?.ToEtoImage(), v.TypeInfo))
 				.ToList()
 				;
 		}
 
-		private Antlr.Runtime.ITokenSource CreateLexer(string text)
+		protected override Antlr.Runtime.ITokenSource CreateLexer(string text)
 		{
 			return MicroflowExpression.CreateLexer(text);
-		}
-
-		protected override ITextTokenStream GetTokenStream(string text)
-		{
-			return new LexerTokenStream(CreateLexer(text));
-		}
-
-		/// <summary>
-		/// The tokens of the (ANTLR3) expression lexer up to the end of the text, hidden ones included, so that their
-		/// texts add up to the text.
-		/// </summary>
-		private sealed class LexerTokenStream : ITextTokenStream
-		{
-			public LexerTokenStream(Antlr.Runtime.ITokenSource lexer)
-			{
-				var tokens = new Antlr.Runtime.CommonTokenStream(lexer);
-				tokens.Fill();
-				Tokens = tokens.GetTokens().Where(t => t.Type != Antlr.Runtime.CharStreamConstants.EndOfFile).Select(t => (ITextToken)new LexerToken(t)).ToList();
-			}
-
-			public IEnumerable<ITextToken> Tokens { get; }
-
-			public IEnumerator<ITextToken> GetEnumerator() => Tokens.GetEnumerator();
-
-			System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => GetEnumerator();
-		}
-
-		private sealed class LexerToken : ITextToken
-		{
-			private readonly Antlr.Runtime.IToken token;
-
-			public LexerToken(Antlr.Runtime.IToken token)
-			{
-				this.token = token;
-			}
-
-			public string Text
-			{
-				get => token.Text;
-				set => token.Text = value;
-			}
-
-			public int Type => token.Type;
-
-			public int Line => token.Line;
-
-			public int Column => token.CharPositionInLine;
 		}
 
 		/// <summary>
@@ -168,7 +119,7 @@ namespace Zenranix.Modeler.Microflows.Expressions
 				// emit can still be shown.
 				charCount += token.Text.Length;
 
-				var style = TextEditorStyling.DefaultStyle;
+				var style = StyleSheet.DefaultStyle;
 				switch (token.Type)
 				{
 					case 4:
@@ -181,7 +132,7 @@ namespace Zenranix.Modeler.Microflows.Expressions
 					case 11:
 					case 12:
 					case 13:
-						style = TextEditorStyling.KeywordStyle;
+						style = StyleSheet.KeywordStyle;
 						break;
 
 					case 14:
@@ -190,7 +141,7 @@ namespace Zenranix.Modeler.Microflows.Expressions
 					case 18:
 					case 24:
 					case 30:
-						style = TextEditorStyling.LiteralStyle;
+						style = StyleSheet.LiteralStyle;
 						break;
 
 					case 20:
@@ -198,11 +149,11 @@ namespace Zenranix.Modeler.Microflows.Expressions
 						// in the current context.
 						if (context.Functions.ContainsKey(token.Text))
 						{
-							style = TextEditorStyling.FunctionStyle;
+							style = StyleSheet.FunctionStyle;
 						}
 						else
 						{
-							style = TextEditorStyling.IdentifierStyle;
+							style = StyleSheet.IdentifierStyle;
 						}
 						break;
 
@@ -210,17 +161,17 @@ namespace Zenranix.Modeler.Microflows.Expressions
 					case 22:
 					case 27:
 					case 28:
-						style = TextEditorStyling.IdentifierStyle;
+						style = StyleSheet.IdentifierStyle;
 						break;
 
 					case 21:
 					case 29:
-						style = TextEditorStyling.VariableStyle;
+						style = StyleSheet.VariableStyle;
 						break;
 
 					case 19:
 					case 31:
-						style = TextEditorStyling.RuntimeTokenStyle;
+						style = StyleSheet.RuntimeTokenStyle;
 						break;
 				}
 
@@ -231,7 +182,7 @@ namespace Zenranix.Modeler.Microflows.Expressions
 			// characters are lost from the display.
 			if (charCount != text.Length)
 			{
-				styledString.AddItem(new SyntaxColoringItem(text.Substring(charCount), TextEditorStyling.DefaultStyle));
+				styledString.AddItem(new SyntaxColoringItem(text.Substring(charCount), StyleSheet.DefaultStyle));
 			}
 
 			return styledString;
@@ -250,7 +201,150 @@ namespace Zenranix.Modeler.Microflows.Expressions
 			// Post-processing must come before the check so the expression is checked against this
 			// context.
 			expression.PostProcess(context);
-			return expression.CheckForErrors(context);
+			return ToEditorErrors(expression.CheckForErrors(context));
+		}
+
+		/// <summary>
+		/// The expression check reports in the expression types; the WinForms editor shows its own.
+		/// </summary>
+		private static ErrorCollection ToEditorErrors(Utility.Expressions.ErrorCollection errors)
+		{
+			var result = new ErrorCollection();
+			foreach (var error in errors)
+			{
+				var range = new TextRange(error.Range.Line, error.Range.Column, error.Range.Length);
+				bool isError = error.Kind == Utility.Expressions.ErrorKind.Error;
+				if (error.ProblemDescription != null)
+				{
+					if (isError) result.AddError(error.ProblemDescription, range); else result.AddDeprecation(error.ProblemDescription, range);
+				}
+				else
+				{
+					if (isError) result.LegacyAddError(error.Text, range); else result.LegacyAddDeprecation(error.Text, range);
+				}
+			}
+			return result;
+		}
+
+		// The Eto text editor (TextEditorController) takes the language through the Controls.TextEditors interface:
+		// the same completion, colouring and checks, in that editor's types.
+		private Controls.TextEditors.ITextEditorLanguage EtoForm => etoForm ?? (etoForm = new EtoLanguage(this));
+
+		Controls.TextEditors.AutoCompleteInfo Controls.TextEditors.ITextEditorLanguage.GetAutoCompletionInfo(string text, int cursor, int selectionLength) => EtoForm.GetAutoCompletionInfo(text, cursor, selectionLength);
+
+		string Controls.TextEditors.ITextEditorLanguage.ExpectedTypes => ExpectedTypes;
+
+		bool Controls.TextEditors.ITextEditorLanguage.IsTriggerChar(char c, string text, int cursor) => EtoForm.IsTriggerChar(c, text, cursor);
+
+		bool Controls.TextEditors.ITextEditorLanguage.IsConfirmChar(char c, string text, int cursor) => EtoForm.IsConfirmChar(c, text, cursor);
+
+		bool Controls.TextEditors.ITextEditorLanguage.DiscardConfirmChar(char c) => EtoForm.DiscardConfirmChar(c);
+
+		Controls.TextEditors.SyntaxColoringString Controls.TextEditors.ITextEditorLanguage.GetSyntaxColoringString(string text) => EtoForm.GetSyntaxColoringString(text);
+
+		Utility.Expressions.ErrorCollection Controls.TextEditors.ITextEditorLanguage.CheckForErrors(string text) => EtoForm.CheckForErrors(text);
+
+		/// <summary>
+		/// This language on the Eto editor's base: the same token types, completion options, colours and checks.
+		/// </summary>
+		private sealed class EtoLanguage : Controls.TextEditors.AutoCompletionLanguageBase
+		{
+			private readonly MicroflowExpressionLanguage language;
+
+			public EtoLanguage(MicroflowExpressionLanguage language)
+			{
+				this.language = language;
+			}
+
+			protected override IEnumerable<int> CompletableTokenTypes => language.CompletableTokenTypes;
+
+			protected override IEnumerable<int> StringExpressionTokenTypes => language.StringExpressionTokenTypes;
+
+			protected override IEnumerable<char> TriggerChars => language.TriggerChars;
+
+			protected override IEnumerable<char> ConfirmCharsToKeep => language.ConfirmCharsToKeep;
+
+			protected override IEnumerable<char> ConfirmCharsToDiscard => language.ConfirmCharsToDiscard;
+
+			public override string ExpectedTypes => language.ExpectedTypes;
+
+			protected override List<Controls.TextEditors.AutoCompleteViewModel> GetAutoCompletionViewModels(string textBeforeCursor, string completionText)
+			{
+				return language.GetAutoCompletionViewModels(textBeforeCursor, completionText)
+					.Select(v => new Controls.TextEditors.AutoCompleteViewModel(v.Text, v.Caption, v.Image?.ToEtoImage(), v.TypeInfo))
+					.ToList();
+			}
+
+			protected override Utility.Expressions.ITextTokenStream GetTokenStream(string text)
+			{
+				return new LexerTokenStream(language.CreateLexer(text));
+			}
+
+			public override Controls.TextEditors.SyntaxColoringString GetSyntaxColoringString(string text)
+			{
+				var result = new Controls.TextEditors.SyntaxColoringString();
+				foreach (var item in language.GetSyntaxColoringString(text).Items)
+				{
+					var style = new Controls.TextEditors.SyntaxColoringStyle(Eto.Drawing.Color.FromArgb(item.Style.Color.ToArgb()),
+						item.Style.FontStyle.HasFlag(System.Drawing.FontStyle.Bold) ? Controls.TextEditors.SyntaxFontStyle.Bold : Controls.TextEditors.SyntaxFontStyle.Regular);
+					result.AddItem(new Controls.TextEditors.SyntaxColoringItem(item.Text, style));
+				}
+				return result;
+			}
+
+			public override Utility.Expressions.ErrorCollection CheckForErrors(string text)
+			{
+				var expression = MicroflowExpression.FromString(text);
+				if (expression == null)
+				{
+					return new Utility.Expressions.ErrorCollection();
+				}
+
+				expression.PostProcess(language.context);
+				return expression.CheckForErrors(language.context);
+			}
+		}
+
+		/// <summary>
+		/// The tokens of the (ANTLR3) expression lexer up to the end of the text, hidden ones included, so that their
+		/// texts add up to the text.
+		/// </summary>
+		private sealed class LexerTokenStream : Utility.Expressions.ITextTokenStream
+		{
+			public LexerTokenStream(Antlr.Runtime.ITokenSource lexer)
+			{
+				var tokens = new Antlr.Runtime.CommonTokenStream(lexer);
+				tokens.Fill();
+				Tokens = tokens.GetTokens().Where(t => t.Type != Antlr.Runtime.CharStreamConstants.EndOfFile).Select(t => (Utility.Expressions.ITextToken)new LexerToken(t)).ToList();
+			}
+
+			public IEnumerable<Utility.Expressions.ITextToken> Tokens { get; }
+
+			public IEnumerator<Utility.Expressions.ITextToken> GetEnumerator() => Tokens.GetEnumerator();
+
+			System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => GetEnumerator();
+		}
+
+		private sealed class LexerToken : Utility.Expressions.ITextToken
+		{
+			private readonly Antlr.Runtime.IToken token;
+
+			public LexerToken(Antlr.Runtime.IToken token)
+			{
+				this.token = token;
+			}
+
+			public string Text
+			{
+				get => token.Text;
+				set => token.Text = value;
+			}
+
+			public int Type => token.Type;
+
+			public int Line => token.Line;
+
+			public int Column => token.CharPositionInLine;
 		}
 	}
 }
