@@ -28,7 +28,7 @@ namespace Zenranix.Modeler.Microflows {
 
 			if (actualParameters.Count != declaredParameterTypes.Count) {
 				return Result.Failure(
-					declaredParameterTypes.Count == 0 ? "{0} should not have parameters".I18N(Description.Type(flow)) : "{0} should have one parameter of type {1}".I18N(Description.Type(flow), declaredParameterTypes[0])
+					declaredParameterTypes.Count == 0 ? "{0} should not have parameters".I18n(Description.Type(flow)) : "{0} should have one parameter of type {1}".I18n(Description.Type(flow), declaredParameterTypes[0])
 					);
 			}
 
@@ -68,7 +68,7 @@ namespace Zenranix.Modeler.Microflows {
 				return Option.None;
 			}
 
-			foreach (var microflowObject in flow.GetAllMicroflowObjects()) {
+			foreach (var microflowObject in flow.GetAllMicroflowObjects(true)) {
 				var def = VariableSourceUtil.GetVariableDefinition(microflowObject);
 				if (def != null && def.Name == name) {
 					return Option.Some((microflowObject, new Variable(def.Name, def.DataType, allowChanges: true)));
@@ -149,7 +149,7 @@ namespace Zenranix.Modeler.Microflows {
 
 		public static bool IsInProtectedModule(this MicroflowBase flow) {
 			// False when the flow has no module or the module has no protected-module value.
-			return flow.GetModule()?.ProtectedModule?.HasValue == true;
+			return flow.GetModule()?.ProtectedModule.HasValue == true;
 		}
 		public static bool TryGetMicroflowObject(this MicroflowBase microflow, Guid id, [NotNullWhen(true)] out IMicroflowObject? microflowObject) =>
 			microflow.TryGetMicroflowObject<IMicroflowObject>(id, out microflowObject);
@@ -160,7 +160,7 @@ namespace Zenranix.Modeler.Microflows {
 		/// </summary>
 		public static bool TryGetMicroflowObject<T>(this MicroflowBase microflow, Guid id, [NotNullWhen(true)] out T? microflowObject) where T : IMicroflowObject {
 			microflowObject = microflow
-				.GetAllMicroflowObjects()
+				.GetAllMicroflowObjects(true)
 				.OfType<T>()
 				.FirstOrDefault(o => o.ID == id);
 			return microflowObject is not null;

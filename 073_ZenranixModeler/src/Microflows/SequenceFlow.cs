@@ -132,6 +132,14 @@ namespace Zenranix.Modeler.Microflows
             return false;
         }
 
+        /// <summary>
+        /// The stored flag alone, whatever the origin now does (the error handling conversion clears the ones left over).
+        /// </summary>
+        internal bool InternalIsErrorHandler()
+        {
+            return IsErrorHandlerStorage;
+        }
+
         #endregion
 
         internal void SetConflict(FlowConflict conflict)

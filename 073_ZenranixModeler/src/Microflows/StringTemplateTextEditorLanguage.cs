@@ -3,7 +3,7 @@ using Zenranix.Modeler.Utility.TextEditor;
 
 namespace Zenranix.Modeler.Microflows;
 
-public class StringTemplateTextEditorLanguage : ITextEditorLanguage
+public class StringTemplateTextEditorLanguage : ITextEditorLanguage, Controls.TextEditors.ITextEditorLanguage
 {
     private readonly ITemplateLanguage language;
 
@@ -62,4 +62,27 @@ public class StringTemplateTextEditorLanguage : ITextEditorLanguage
         // No errors are reported in the editor; placeholder problems come from the model check.
         return new ErrorCollection();
     }
+
+    // The Eto text editor (TextEditorController) takes the language through the Controls.TextEditors interface: the
+    // same colouring, no completion and no errors, in that editor's types.
+    Controls.TextEditors.AutoCompleteInfo Controls.TextEditors.ITextEditorLanguage.GetAutoCompletionInfo(string text, int cursor, int selectionLength) =>
+        Controls.TextEditors.AutoCompleteInfo.Empty;
+
+    bool Controls.TextEditors.ITextEditorLanguage.IsTriggerChar(char c, string text, int cursor) => false;
+
+    bool Controls.TextEditors.ITextEditorLanguage.IsConfirmChar(char c, string text, int cursor) => false;
+
+    Controls.TextEditors.SyntaxColoringString Controls.TextEditors.ITextEditorLanguage.GetSyntaxColoringString(string text)
+    {
+        var result = new Controls.TextEditors.SyntaxColoringString();
+        foreach (var item in GetSyntaxColoringString(text).Items)
+        {
+            var style = new Controls.TextEditors.SyntaxColoringStyle(Eto.Drawing.Color.FromArgb(item.Style.Color.ToArgb()),
+                item.Style.FontStyle.HasFlag(System.Drawing.FontStyle.Bold) ? Controls.TextEditors.SyntaxFontStyle.Bold : Controls.TextEditors.SyntaxFontStyle.Regular);
+            result.AddItem(new Controls.TextEditors.SyntaxColoringItem(item.Text, style));
+        }
+        return result;
+    }
+
+    Utility.Expressions.ErrorCollection Controls.TextEditors.ITextEditorLanguage.CheckForErrors(string text) => new Utility.Expressions.ErrorCollection();
 }

@@ -14,7 +14,7 @@ namespace Zenranix.Modeler.Microflows;
 public class TemplateFormPart
 {
     private readonly Template template;
-    private readonly ITextEditorLanguage textEditorLanguage;
+    private readonly StringTemplateTextEditorLanguage textEditorLanguage;
 
     public TemplateFormPart(Template template)
     {
@@ -36,7 +36,8 @@ public class TemplateFormPart
         }
         else
         {
-            group.AddGrid("Parameters", () => template.Parameters, (Action<IGridConfig<TemplateParameter>>)InitParameterGrid, height: 137).ShowLabel(true);
+            // The built UI framework has only the Eto grid.
+            group.AddGrid("Parameters", () => template.Parameters, (Action<IEtoGridConfig<TemplateParameter>>)InitParameterEtoGrid, height: 137).ShowLabel(true);
         }
     }
 

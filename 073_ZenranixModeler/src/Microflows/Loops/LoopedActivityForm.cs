@@ -46,20 +46,19 @@ namespace Zenranix.Modeler.Microflows.Loops
             {
                 case IterableList list:
                     listLoopFormPart.CollectControls(grp, inputGrp);
-                    // List loops mark the common group for the web target and while loops for the
-                    // desktop target.
-                    commonGrp.WithTarget(Target.Web);
+                    // List loops show the common group in the form only; while loops, whose
+                    // condition it holds, in the form and the properties pane.
+                    commonGrp.WithTarget(Target.Form);
                     break;
                 case WhileLoopCondition condition:
                     whileLoopFormPart.CollectControls(grp, commonGrp);
-                    commonGrp.WithTarget(Target.Desktop);
+                    commonGrp.WithTarget(Target.Both);
                     break;
                 default:
                     throw new InvalidOperationException();
             }
-            // The error handling choices come from the activity and are shown for the web target
-            // only.
-            commonGrp.AddComboBoxEnum("Error handling type", activity.GetAllowedErrorHandlingTypes()).Target(Target.Web)
+            // The error handling choices come from the activity and are shown in the form only.
+            commonGrp.AddComboBoxEnum("Error handling type", activity.GetAllowedErrorHandlingTypes().ToList()).Target(Target.Form)
                 .Get(() => activity.ErrorHandlingType)
                 .Set(v => activity.ErrorHandlingType = v);
         }
