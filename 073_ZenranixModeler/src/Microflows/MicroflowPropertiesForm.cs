@@ -130,15 +130,14 @@ namespace Zenranix.Modeler.Microflows
 
         private void OpenUserRolesSelector()
         {
-            using (ModuleRoleSelectorForm moduleRoleSelectorForm = new ModuleRoleSelectorForm(microflow.GetModule(), allowedRoleIds, true))
+            IEnumerable<ModuleRoleIdentifier> chosen = null;
+            var spec = new Core.View.Security.ModuleRoleSelectorFormSpec(microflow.GetModule(), allowedRoleIds, roleIds => chosen = roleIds, true);
+            if (spec.ShowEtoDialog() && chosen != null)
             {
-                if (moduleRoleSelectorForm.ShowDialog() == DialogResult.OK)
-                {
-                    this.allowedRoleIds = new List<ModuleRoleIdentifier>(moduleRoleSelectorForm.Selection);
-                    // Writes the selection to the microflow as soon as the dialog closes with OK,
-                    // before this form's own OK is pressed.
-                    this.microflow.SetAllowedRoles(this.allowedRoleIds);
-                }
+                this.allowedRoleIds = new List<ModuleRoleIdentifier>(chosen);
+                // Writes the selection to the microflow as soon as the dialog closes with OK,
+                // before this form's own OK is pressed.
+                this.microflow.SetAllowedRoles(this.allowedRoleIds);
             }
         }
 

@@ -31,11 +31,11 @@ namespace Zenranix.Modeler.Microflows
 
 		SelectorResult<ModuleRoleList> SelectModuleRoles(ModuleRoleList selection)
 		{
-			// Roles become read-only in the dialog when the module is not editable.
-			using (var form = new ModuleRoleSelectorForm(nanoflow.GetModule(), nanoflow.AllowedRoleIds, nanoflow.GetModule().IsEditable))
-			{
-				return form.ShowDialog() == DialogResult.OK ? SelectorResult.New(new ModuleRoleList(form.Selection)) : SelectorResult.Cancel<ModuleRoleList>();
-			}
+			// Roles become read-only in the dialog when the module is not editable. The selection is
+			// handed back only when the dialog closes with OK.
+			IEnumerable<ModuleRoleIdentifier> chosen = null;
+			var spec = new Core.View.Security.ModuleRoleSelectorFormSpec(nanoflow.GetModule(), nanoflow.AllowedRoleIds, roleIds => chosen = roleIds, nanoflow.GetModule().IsEditable);
+			return spec.ShowEtoDialog() && chosen != null ? SelectorResult.New(new ModuleRoleList(chosen)) : SelectorResult.Cancel<ModuleRoleList>();
 		}
 
 		public override bool OnOKPressed()
