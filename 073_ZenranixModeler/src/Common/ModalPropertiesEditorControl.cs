@@ -12,6 +12,8 @@ namespace Zenranix.Modeler.Common {
 		private readonly IModalPropertiesSpec spec;
 		private System.ComponentModel.IContainer components = null;
 		private UIFrameworkControl propertiesControl;
+		// The (Eto) properties control as the WinForms control this editor holds.
+		private Control propertiesHost;
 
 		/// <summary>
 		/// Runs after the properties control's own Shown handling.
@@ -30,8 +32,9 @@ namespace Zenranix.Modeler.Common {
 
 		public ModalPropertiesEditorControl(IDocument document, IModalPropertiesSpec spec) : base(document) {
 			this.InitializeComponent();
-			this.propertiesControl.Init(spec);
-			this.propertiesControl.PreferredHeightChanged += propertiesControl_PreferredHeightChanged;
+			this.propertiesControl.Init(spec, null);
+			// The Eto control has no preferred-height event of its own; a change of its size stands for it.
+			this.propertiesControl.SizeChanged += (sender, e) => propertiesControl_PreferredHeightChanged();
 			this.Height = this.PreferredHeight;
 			// spec is assigned last, so FormTitle, MaxFormHeight, Closed, BeforeOK and
 			// FocusElement must not run from Init or the height handler before this line.
@@ -51,7 +54,7 @@ namespace Zenranix.Modeler.Common {
 
 		protected internal override int PreferredHeight {
 			get {
-				return this.propertiesControl.PreferredHeight;
+				return (int)Math.Ceiling(this.propertiesControl.GetPreferredSize().Height);
 			}
 		}
 
@@ -63,12 +66,12 @@ namespace Zenranix.Modeler.Common {
 
 		public override bool AllowVerticalResize {
 			get {
-				return this.propertiesControl.IsResizable;
+				return this.propertiesControl.HasDynamicHeight;
 			}
 		}
 
 		internal override void Shown() {
-			this.propertiesControl.Shown();
+			this.propertiesControl.HandleFocus();
 			this.ShownAction?.Invoke();
 		}
 
@@ -100,24 +103,25 @@ namespace Zenranix.Modeler.Common {
 		/// the contents of this method with the code editor.
 		/// </summary>
 		private void InitializeComponent() {
-			this.propertiesControl = new Zenranix.Modeler.UIFramework.UIFrameworkControl();
+			this.propertiesControl = new Zenranix.Modeler.UIFramework.UIFrameworkControl(Zenranix.Modeler.Utility.DialogsServiceLocator.ObsoleteInstance);
+			this.propertiesHost = Zenranix.Modeler.Utility.DIContainer.ServiceLocator.ObsoleteResolve<Zenranix.Modeler.Controls.ILegacyEmbedder>().ToWinForms(this.propertiesControl);
 			this.SuspendLayout();
 			//
 			// propertiesControl
 			//
-			this.propertiesControl.Anchor = (((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom)
+			this.propertiesHost.Anchor = (((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom)
 				    | System.Windows.Forms.AnchorStyles.Left)
 				    | System.Windows.Forms.AnchorStyles.Right);
-			this.propertiesControl.Location = new System.Drawing.Point(0, 0);
-			this.propertiesControl.Name = "propertiesControl";
-			this.propertiesControl.Size = new System.Drawing.Size(590, 442);
-			this.propertiesControl.TabIndex = 0;
+			this.propertiesHost.Location = new System.Drawing.Point(0, 0);
+			this.propertiesHost.Name = "propertiesControl";
+			this.propertiesHost.Size = new System.Drawing.Size(590, 442);
+			this.propertiesHost.TabIndex = 0;
 			//
 			// ModalPropertiesEditorControl
 			//
 			this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-			this.Controls.Add(this.propertiesControl);
+			this.Controls.Add(this.propertiesHost);
 			this.Name = "ModalPropertiesEditorControl";
 			this.Padding = new System.Windows.Forms.Padding(6, 6, 6, 0);
 			this.Size = new System.Drawing.Size(590, 442);
