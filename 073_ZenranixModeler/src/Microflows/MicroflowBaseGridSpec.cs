@@ -30,12 +30,12 @@ namespace Zenranix.Modeler.Microflows
 
       grp.AddGroupBox("Output").AddTextBoxAndButtonSelector("Return type", delegate
       {
-        using (var form = new DataTypeForm(document.GetFolderBase(), document.ReturnType, new List<DataTypeKind>(document.GetAllowedReturnTypes())))
+        // The return type dialog of the built UI framework (titled "Set Return Type").
+        var form = new Common.DataTypes.DataTypeForm(DialogsServiceLocator.ObsoleteInstance, document.GetFolderBase(), document.ReturnType, new List<DataTypeKind>(document.GetAllowedReturnTypes()));
         {
-          form.Text = "Set Return Type";
-          if (form.ShowDialog() == DialogResult.OK)
+          if (form.ShowEtoDialog())
           {
-            DataType documentReturnType = form.GetDataType();
+            DataType documentReturnType = form.SelectedDataType;
             // Setting the type and clearing return values in one undo step means a single undo
             // restores both together.
             UndoManager.PropDo(document, "return type", () =>
