@@ -14,7 +14,7 @@ namespace Zenranix.Modeler.Microflows;
 public class TemplateFormPart
 {
     private readonly Template template;
-    private readonly ITextEditorLanguage textEditorLanguage;
+    private readonly StringTemplateTextEditorLanguage textEditorLanguage;
 
     public TemplateFormPart(Template template)
     {
@@ -25,7 +25,7 @@ public class TemplateFormPart
     public void CollectControls(IGroup group, bool useEto = false)
     {
         // The editor's own error display is off, since the language reports none.
-        group.AddFormControl("Template", new TextEditorController(textEditorLanguage).SetHeight(200).ShowErrors(false))
+        group.AddFormControl("Template", new TextEditorController(textEditorLanguage, false).SetHeight(200).ShowErrors(false))
             .Get(() => template.Text)
             .Set(v => template.Text = v)
             .Resizable(!useEto);
@@ -36,7 +36,8 @@ public class TemplateFormPart
         }
         else
         {
-            group.AddGrid("Parameters", () => template.Parameters, (Action<IGridConfig<TemplateParameter>>)InitParameterGrid, height: 137).ShowLabel(true);
+            // The built UI framework has only the Eto grid.
+            group.AddGrid("Parameters", () => template.Parameters, (Action<IEtoGridConfig<TemplateParameter>>)InitParameterEtoGrid, height: 137).ShowLabel(true);
         }
     }
 
