@@ -23,6 +23,13 @@ public class ContentsConflictItem
 		MineModification = mineModification;
 	}
 
+	/// <summary>
+	/// A conflict on a whole unit, whose contents were changed on both sides.
+	/// </summary>
+	public ContentsConflictItem(Guid id) : this(id, ModificationType.Change, ModificationType.Change)
+	{
+	}
+
 	public Guid ID { get; }
 
 	public ModificationType HeadModification { get; }

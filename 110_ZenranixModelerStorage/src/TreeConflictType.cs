@@ -10,6 +10,21 @@ namespace Zenranix.Modeler.Storage
 		DeleteChange,
 		Move,
 		DeleteResurrect,
-		ResurrectDelete
+		ResurrectDelete,
+
+		// The names the merge algorithm, the status items and the status panel give the same values
+		// (the value is stored as a number in the TreeConflict column, so the names share it).
+		UnitRemovedInHead = ChangeDelete,
+		ModifyDelete = ChangeDelete,
+		DeleteEdit = ChangeDelete,
+		UnitAddedInHeadAndRemovedInMine = DeleteChange,
+		DeleteModify = DeleteChange,
+		DeleteAdd = DeleteChange,
+		UnitChangedContainerInMineAndHead = Move,
+		DeleteMove = Move,
+		ContainerAddedInHeadAndRemovedInMine = DeleteResurrect,
+		AddEdit = DeleteResurrect,
+		ContainerChangedInMineAndRemovedInHead = ResurrectDelete,
+		DeleteAddEdit = ResurrectDelete
 	}
 }

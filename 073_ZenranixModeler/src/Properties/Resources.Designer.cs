@@ -804,5 +804,372 @@ namespace Zenranix.Modeler.Properties {
                 return ResourceManager.GetString("FloatUnsupportedMessageWithFixHint", resourceCulture);
             }
         }
+        
+        public static System.Drawing.Bitmap alwaysvisible {
+            get {
+                object obj = ResourceManager.GetObject("alwaysvisible", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        public static System.Drawing.Bitmap chart_bar {
+            get {
+                object obj = ResourceManager.GetObject("chart_bar", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        public static System.Drawing.Bitmap conditionalformatting {
+            get {
+                object obj = ResourceManager.GetObject("conditionalformatting", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        public static System.Drawing.Bitmap dropDownButton {
+            get {
+                object obj = ResourceManager.GetObject("dropDownButton", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        public static System.Drawing.Bitmap forms_button_back {
+            get {
+                object obj = ResourceManager.GetObject("forms_button_back", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        public static System.Drawing.Bitmap forms_button_cancel {
+            get {
+                object obj = ResourceManager.GetObject("forms_button_cancel", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        public static System.Drawing.Bitmap forms_button_drop_down {
+            get {
+                object obj = ResourceManager.GetObject("forms_button_drop_down", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        public static System.Drawing.Bitmap forms_button_link {
+            get {
+                object obj = ResourceManager.GetObject("forms_button_link", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        public static System.Drawing.Bitmap forms_button_logout {
+            get {
+                object obj = ResourceManager.GetObject("forms_button_logout", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        public static System.Drawing.Bitmap forms_button_new {
+            get {
+                object obj = ResourceManager.GetObject("forms_button_new", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        public static System.Drawing.Bitmap forms_button_save {
+            get {
+                object obj = ResourceManager.GetObject("forms_button_save", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        public static System.Drawing.Bitmap ImageViewerPreview {
+            get {
+                object obj = ResourceManager.GetObject("ImageViewerPreview", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        public static System.Drawing.Bitmap jump {
+            get {
+                object obj = ResourceManager.GetObject("jump", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        public static System.Drawing.Bitmap ListView {
+            get {
+                object obj = ResourceManager.GetObject("ListView", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        public static System.Drawing.Bitmap MergeWithAbove {
+            get {
+                object obj = ResourceManager.GetObject("MergeWithAbove", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        public static System.Drawing.Bitmap MergeWithBelow {
+            get {
+                object obj = ResourceManager.GetObject("MergeWithBelow", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        public static System.Drawing.Bitmap MergeWithLeft {
+            get {
+                object obj = ResourceManager.GetObject("MergeWithLeft", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        public static System.Drawing.Bitmap MergeWithRight {
+            get {
+                object obj = ResourceManager.GetObject("MergeWithRight", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        public static System.Drawing.Bitmap microflow {
+            get {
+                object obj = ResourceManager.GetObject("microflow", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        public static System.Drawing.Bitmap mobile {
+            get {
+                object obj = ResourceManager.GetObject("mobile", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        public static System.Drawing.Bitmap MobileHeader {
+            get {
+                object obj = ResourceManager.GetObject("MobileHeader", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        public static System.Drawing.Bitmap MxCheckBox {
+            get {
+                object obj = ResourceManager.GetObject("MxCheckBox", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        public static System.Drawing.Bitmap MxDataGrid {
+            get {
+                object obj = ResourceManager.GetObject("MxDataGrid", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        public static System.Drawing.Bitmap MxDataView {
+            get {
+                object obj = ResourceManager.GetObject("MxDataView", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        public static System.Drawing.Bitmap MxDatePicker {
+            get {
+                object obj = ResourceManager.GetObject("MxDatePicker", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        public static System.Drawing.Bitmap MxDropDown {
+            get {
+                object obj = ResourceManager.GetObject("MxDropDown", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        public static System.Drawing.Bitmap MxFileManager {
+            get {
+                object obj = ResourceManager.GetObject("MxFileManager", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        public static System.Drawing.Bitmap MxFormTitle {
+            get {
+                object obj = ResourceManager.GetObject("MxFormTitle", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        public static System.Drawing.Bitmap MxHorizontalSplitPane {
+            get {
+                object obj = ResourceManager.GetObject("MxHorizontalSplitPane", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        public static System.Drawing.Bitmap MxImageUploader {
+            get {
+                object obj = ResourceManager.GetObject("MxImageUploader", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        public static System.Drawing.Bitmap MxLabel {
+            get {
+                object obj = ResourceManager.GetObject("MxLabel", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        public static System.Drawing.Bitmap MxMatrixWidget {
+            get {
+                object obj = ResourceManager.GetObject("MxMatrixWidget", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        public static System.Drawing.Bitmap MxTabControl {
+            get {
+                object obj = ResourceManager.GetObject("MxTabControl", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        public static System.Drawing.Bitmap MxTable {
+            get {
+                object obj = ResourceManager.GetObject("MxTable", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        public static System.Drawing.Bitmap MxTextArea {
+            get {
+                object obj = ResourceManager.GetObject("MxTextArea", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        public static System.Drawing.Bitmap MxTextBox {
+            get {
+                object obj = ResourceManager.GetObject("MxTextBox", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        public static System.Drawing.Bitmap MxVerticalSplitPane {
+            get {
+                object obj = ResourceManager.GetObject("MxVerticalSplitPane", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        public static System.Drawing.Bitmap Navigation {
+            get {
+                object obj = ResourceManager.GetObject("Navigation", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        public static System.Drawing.Bitmap NavigationList {
+            get {
+                object obj = ResourceManager.GetObject("NavigationList", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        public static System.Drawing.Bitmap NavigationTree {
+            get {
+                object obj = ResourceManager.GetObject("NavigationTree", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        public static System.Drawing.Bitmap reference_selector {
+            get {
+                object obj = ResourceManager.GetObject("reference_selector", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        public static System.Drawing.Bitmap reference_set_selector {
+            get {
+                object obj = ResourceManager.GetObject("reference_set_selector", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        public static System.Drawing.Bitmap referenceSelectorButton {
+            get {
+                object obj = ResourceManager.GetObject("referenceSelectorButton", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        public static System.Drawing.Bitmap report {
+            get {
+                object obj = ResourceManager.GetObject("report", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        public static System.Drawing.Bitmap reportbutton {
+            get {
+                object obj = ResourceManager.GetObject("reportbutton", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        public static System.Drawing.Bitmap settings {
+            get {
+                object obj = ResourceManager.GetObject("settings", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        public static System.Drawing.Bitmap TemplateGrid {
+            get {
+                object obj = ResourceManager.GetObject("TemplateGrid", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        public static System.Drawing.Bitmap Title {
+            get {
+                object obj = ResourceManager.GetObject("Title", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        public static System.Drawing.Bitmap Unmerge {
+            get {
+                object obj = ResourceManager.GetObject("Unmerge", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        public static string WsSecurity {
+            get {
+                return ResourceManager.GetString("WsSecurity", resourceCulture);
+            }
+        }
+        
+        public static string WsSecurityTemplate {
+            get {
+                return ResourceManager.GetString("WsSecurityTemplate", resourceCulture);
+            }
+        }
+        
+        public static string UsernameToken {
+            get {
+                return ResourceManager.GetString("UsernameToken", resourceCulture);
+            }
+        }
+        
+        public static string UsernameTokenTemplate {
+            get {
+                return ResourceManager.GetString("UsernameTokenTemplate", resourceCulture);
+            }
+        }
     }
 }

@@ -20,5 +20,9 @@ namespace Zenranix.Modeler.UserManagement
 		public string DisplayName { get; }
 
 		public string UserName { get; }
+
+		// the e-mail claim the other version of this class reads (filled after construction)
+		[JsonProperty("email")]
+		public string Email { get; private set; }
 	}
 }

@@ -60,7 +60,7 @@ class BaseFileCacheManager : IBaseFileCacheManager
 		{
 			if (error is Core.VersionControl.Operations.Errors.NoVersionedFileInfoError)
 			{
-				throw new BaseFileConversionException(Properties.Resources.NoVersionedFileInfoForBaseFileCacheManager);
+				throw new BaseFileConversionException(Modeler.Properties.Resources.NoVersionedFileInfoForBaseFileCacheManager);
 			}
 			throw new BaseFileConversionException("Getting the revision of the current project failed.", error.ErrorDetails);
 		}

@@ -8,5 +8,7 @@ namespace Zenranix.Modeler.VersionControl.Branches
 		IRevLine SelectedBranch { get; }
 
 		bool ReintegrateBranch { get; }
+
+		bool IsEntireBranchMerge { get; }
 	}
 }

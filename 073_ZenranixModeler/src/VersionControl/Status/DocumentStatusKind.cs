@@ -21,7 +21,11 @@ namespace Zenranix.Modeler.VersionControl.Status
         Modified,
         [LocalizableDescription("Used", "Document status")]
         Used,
-        // the name other callers give a modified document
-        Changed = Modified
+        // the names other callers give a modified, a deleted and an unchanged document
+        Changed = Modified,
+        Removed = Deleted,
+        Unchanged = None,
+        Nochange = None,
+        Untouched = None
     }
 }
