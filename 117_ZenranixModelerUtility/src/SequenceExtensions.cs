@@ -5,7 +5,8 @@ namespace Zenranix.Modeler.Utility
 {
     /// <summary>
     /// Sequence helpers the parts call as extension methods: all items but the last, items with a
-    /// fresh separator between each two, and a list's items replaced in place.
+    /// fresh separator between each two, a list's items replaced in place, and a dictionary that
+    /// takes repeated keys.
     /// </summary>
     public static class SequenceExtensions
     {
@@ -52,6 +53,20 @@ namespace Zenranix.Modeler.Utility
             {
                 list[i] = select(list[i]);
             }
+        }
+
+        /// <summary>
+        /// A dictionary of the items that, unlike ToDictionary, does not throw on a repeated key: the
+        /// last item with that key gives its value.
+        /// </summary>
+        public static Dictionary<TKey, TValue> ToDictionarySafe<T, TKey, TValue>(this IEnumerable<T> items, Func<T, TKey> keySelector, Func<T, TValue> valueSelector)
+        {
+            var result = new Dictionary<TKey, TValue>();
+            foreach (var item in items)
+            {
+                result[keySelector(item)] = valueSelector(item);
+            }
+            return result;
         }
     }
 }

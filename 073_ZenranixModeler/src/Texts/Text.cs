@@ -240,6 +240,21 @@ namespace Zenranix.Modeler.Texts
         }
 
         /// <summary>
+        /// Keeps the first translation of each language code and removes the later ones.
+        /// </summary>
+        public void RemoveDuplicateTranslations()
+        {
+            var seen = new HashSet<string>();
+            foreach (var translation in translations.ToList())
+            {
+                if (!seen.Add(translation.LanguageCode))
+                {
+                    translations.Remove(translation);
+                }
+            }
+        }
+
+        /// <summary>
         /// When a code is duplicated, the first match in list order wins.
         /// </summary>
         public Translation FindTranslation(string languageCode)

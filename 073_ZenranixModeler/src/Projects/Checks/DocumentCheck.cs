@@ -13,7 +13,7 @@ namespace Zenranix.Modeler.Projects.Checks
     class DocumentCheck : IProjectCheck
     {
         private readonly ChangedDocumentsProcessor<Problem[]> processor =
-            new ChangedDocumentsProcessor<Problem[]>(enabledForBaseDocumentChanges: false, enabledForNormalProject: false);
+            new ChangedDocumentsProcessor<Problem[]>(parallel: false);
 
         /// <summary>
         /// Shares weight 3 with ProjectStructureCheck, so their relative order is the order they

@@ -24,7 +24,7 @@ namespace Zenranix.Modeler.Projects.Checks
             this.protectedModuleUsageValidation = protectedModuleUsageValidation;
             this.usagesProvider = usagesProvider;
             
-            processor = new ChangedDocumentsProcessor<(IDocument, IList<Usage>, IList<Problem>)>(enabledForBaseDocumentChanges: false, enabledForNormalProject: false);
+            processor = new ChangedDocumentsProcessor<(IDocument, IList<Usage>, IList<Problem>)>(parallel: false);
         }
 
         /// <summary>

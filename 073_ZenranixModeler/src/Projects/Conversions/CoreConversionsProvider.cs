@@ -33,7 +33,6 @@ namespace Zenranix.Modeler.Projects.Conversions
                 new DeduplicateTextTranslationConversion(),
                 new DisableStrictPageUrlCheckingConversion(),
                 new IntroduceModuleSettingsConversion(),
-                new MicroflowActionInfoIconConversion(),
                 new JarDeploymentSettingsConversion(),
                 new MxImageFormatConversion(),
                 new DistributionSettingsConversion(),

@@ -601,7 +601,7 @@ namespace Zenranix.Modeler.VersionControl.Status
 		{
 			// The root maps to its own ID. A duplicate object ID makes Add throw.
 			dictionary.Add(obj.ID, containerID);
-			IList<MprObject> containees = obj.GetContainedObjects();
+			IList<MprObject> containees = obj.GetContainedObjects().ToList();
 			foreach (MprObject containee in containees)
 			{
 				DoCreateContainmentDictionary(containee, obj.ID, dictionary);
