@@ -2,6 +2,7 @@ using System;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Plugins;
 using Zenranix.Modeler.Projects;
+using Zenranix.Modeler.Projects.Security;
 using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.Security
@@ -28,7 +29,15 @@ namespace Zenranix.Modeler.Security
 
         private void ProjectManager_OnProjectCreated(object sender, ProjectCreatedEventArgs e)
         {
-            IProjectSecurityInternal securityInternal = ((IProjectInternal)e.Project).SecurityInternal;
+            RegeneratePasswords(e.Project, passwordGenerator);
+        }
+
+        /// <summary>
+        /// Gives every demo user of the project a new password (also used by DemoUserPasswordConversion).
+        /// </summary>
+        internal static void RegeneratePasswords(IProject project, IPasswordGenerator passwordGenerator)
+        {
+            IProjectSecurityInternal securityInternal = ((IProjectInternal)project).SecurityInternal;
             foreach (IDemoUserInternal item in securityInternal.DemoUsersInternal)
             {
                 // Overwrites any existing password with one that follows the project's password

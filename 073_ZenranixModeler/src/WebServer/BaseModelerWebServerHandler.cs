@@ -112,7 +112,7 @@ namespace Zenranix.Modeler.WebServer
             response.StatusCode = (int)HttpStatusCode.OK;
             response.ContentType = contentType;
             // The caller must await the returned write before closing the response.
-            return response.OutputStream.WriteAsync(bytes);
+            return new ValueTask(response.OutputStream.WriteAsync(bytes, 0, bytes.Length));
         }
 
         public static Task ErrorResponse(HttpListenerResponse response, HttpStatusCode code, Result result)

@@ -56,6 +56,16 @@ namespace Zenranix.Modeler.Projects.Security
 
         public event Action<SecurityLevel> CheckSecurityLevelChanged;
 
+        public event Action<PasswordPolicySettings> PasswordPolicyChanged;
+
+        /// <summary>
+        /// Tells the listeners that a password policy setting was changed (the password policy tab raises it).
+        /// </summary>
+        public void RaisePasswordPolicyChanged(PasswordPolicySettings policySettings)
+        {
+            PasswordPolicyChanged?.Invoke(policySettings);
+        }
+
         private readonly UndoAware<string> _adminUserName;
         private readonly UndoAware<string> _adminPassword;
         private readonly UndoAware<string> _adminUserRoleName;

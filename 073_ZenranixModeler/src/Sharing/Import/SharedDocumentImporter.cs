@@ -3,6 +3,7 @@ using System.Net;
 using Ionic.Zip;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Packages;
+using Zenranix.Modeler.Packages.Exceptions;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Logging;
