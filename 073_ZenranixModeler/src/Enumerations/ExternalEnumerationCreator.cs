@@ -6,6 +6,7 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Integration.DataContract.Schema;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Projects;
 using SchemaEnumeration = Zenranix.Modeler.Integration.DataContract.Schema.IEnumeration;
 
 namespace Zenranix.Modeler.Enumerations;

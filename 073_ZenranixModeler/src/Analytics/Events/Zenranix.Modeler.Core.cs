@@ -843,6 +843,7 @@ namespace Zenranix.Modeler.Common
 	public interface IDocumentTypeRegistry
 	{
 		IDocumentType Get(IDocument document);
+		INamedDocumentType Get<TDocument>() where TDocument : INamedDocument;
 		IEnumerable<IDocumentType> AllDocumentTypes { get; }
 		IEnumerable<INamedDocumentType> NamedDocumentTypes { get; }
 		IEnumerable<IProjectDocumentType> ProjectDocumentTypes { get; }
