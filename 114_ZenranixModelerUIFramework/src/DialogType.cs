@@ -27,6 +27,9 @@ namespace Zenranix.Modeler.UIFramework
         Title,
 
         /// <summary>One step larger than the body text: the same as Heading.</summary>
-        Larger = Heading
+        Larger = Heading,
+
+        /// <summary>A large label text: the same as Heading.</summary>
+        Large = Heading
     }
 }

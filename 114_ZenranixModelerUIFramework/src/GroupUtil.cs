@@ -546,7 +546,7 @@ namespace Zenranix.Modeler.UIFramework {
 		/// </param>
 		/// <param name="commitEdit">An action that is called when Commit is called for all child controls. It is usually defined in order to apply changes in GUI to the back-end object.</param>
 		/// <param name="height">If you want to set the height of this control, do so here. Otherwise, it will default to filling up all available space.</param>
-		public static CustomControlSpec<TControl> AddUserControl<TControl>(this IGroup grp, Func<TControl> createControl, Action<TControl> updateControl = null, Action<TControl> commitEdit = null, int? height = null) where TControl : System.Windows.Forms.Control {
+		public static CustomControlSpec<TControl> AddUserControl<TControl>(this IGroup grp, Func<TControl> createControl, Action<TControl> updateControl = null, Action<TControl> commitEdit = null, int? height = null) where TControl : class {
 			Validate.ArgumentNotNull(createControl, nameof(createControl));
 			var customControlSpec = new CustomControlSpec<TControl>(createControl, updateControl, commitEdit);
 			// The height is applied only when one is given. Otherwise the spec keeps its default,
@@ -585,6 +585,16 @@ namespace Zenranix.Modeler.UIFramework {
 		public static IconSpec AddIcon(this IGroup grp, Eto.Drawing.Image image) {
 			Validate.ArgumentNotNull(image, nameof(image));
 			var spec = new IconSpec(new Theming.Icon(image, Theming.IconSize.Normal));
+			grp.Elements.Add(spec);
+			return spec;
+		}
+
+		/// <summary>
+		/// Adds an icon that is already sized (e.g. by DefaultSize()) to the UI.
+		/// </summary>
+		public static IconSpec AddIcon(this IGroup grp, Theming.Icon icon) {
+			Validate.ArgumentNotNull(icon, nameof(icon));
+			var spec = new IconSpec(icon);
 			grp.Elements.Add(spec);
 			return spec;
 		}

@@ -34,7 +34,7 @@ namespace Zenranix.Modeler.Utility.Grids
             return this;
         }
 
-        public GridColumn<TObj, TCol> Sort(bool ascending)
+        public GridColumn<TObj, TCol> Sort(bool ascending = true)
         {
             // Sorting is recorded on the container; only one column can be the sort column, so the
             // last call wins.
@@ -48,7 +48,7 @@ namespace Zenranix.Modeler.Utility.Grids
             return this;
         }
 
-        public GridColumn<TObj, TCol> Frozen(bool frozen)
+        public GridColumn<TObj, TCol> Frozen(bool frozen = true)
         {
             _frozen = frozen;
             return this;

@@ -4,7 +4,7 @@ namespace Zenranix.Modeler.Utility.Properties
 {
     /// <summary>
     /// The images of this part's resources that its code looks up (the error and warning icons of
-    /// the form validation, the notification icons). The image files are not in this source tree:
+    /// the form validation, the notification icons, the grid tool-button icons). The image files are not in this source tree:
     /// each is a blank (transparent) placeholder of the usual 16 by 16 icon size.
     /// </summary>
     internal static class Resources
@@ -16,5 +16,19 @@ namespace Zenranix.Modeler.Utility.Properties
         internal static Bitmap NotificationFailure { get; } = new Bitmap(16, 16);
 
         internal static Bitmap NotificationSuccess { get; } = new Bitmap(16, 16);
+
+        internal static Bitmap New { get; } = new Bitmap(16, 16);
+
+        internal static Bitmap Delete { get; } = new Bitmap(16, 16);
+
+        internal static Bitmap Add { get; } = new Bitmap(16, 16);
+
+        internal static Bitmap Remove { get; } = new Bitmap(16, 16);
+
+        internal static Bitmap Edit { get; } = new Bitmap(16, 16);
+
+        internal static Bitmap MoveUp { get; } = new Bitmap(16, 16);
+
+        internal static Bitmap MoveDown { get; } = new Bitmap(16, 16);
     }
 }

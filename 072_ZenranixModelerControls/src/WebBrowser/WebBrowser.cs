@@ -2,6 +2,7 @@ using Zenranix.Modeler.Controls.DragDrop;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Logging;
 using System;
+using System.Security;
 using System.Text.Json;
 
 namespace Zenranix.Modeler.Controls.WebBrowser
@@ -20,6 +21,8 @@ namespace Zenranix.Modeler.Controls.WebBrowser
 
         private const string MODELER_DRAG_STARTED_EVENT = "WebBrowser.ModelerDragStarted";
         private const string MODELER_DRAG_ENDED_EVENT ="WebBrowser.ModelerDragEnded";
+        private const string REDIRECT_EVENT = "WebBrowser.Redirect";
+        private const string PROXY_AUTHENTICATION_FAILED_EVENT = "WebBrowser.ProxyAuthenticationFailed";
 
         private const int CHANNEL_REGISTRATION_TIMEOUT_IN_SECONDS = 60;
 
@@ -176,6 +179,41 @@ namespace Zenranix.Modeler.Controls.WebBrowser
         {
 			Properties.TriggerEvent(MODELER_DRAG_ENDED_EVENT, this, args);
 		}
+
+        public string UserAgent
+        {
+            get => Handler.UserAgent;
+            set => Handler.UserAgent = value;
+        }
+
+        public void SetIncognito() => Handler.SetIncognito();
+
+        public void SetProxyAuthentication(string username, SecureString password) => Handler.SetProxyAuthentication(username, password);
+
+        /// <summary>
+        /// Raised before the browser follows a redirect; a handler that sets RedirectUrl sends it there instead.
+        /// </summary>
+        public event EventHandler<WebBrowserRedirectEventArgs> Redirect
+        {
+            add => Properties.AddEvent(REDIRECT_EVENT, value);
+            remove => Properties.RemoveEvent(REDIRECT_EVENT, value);
+        }
+
+        private void OnRedirect(WebBrowserRedirectEventArgs args)
+        {
+            Properties.TriggerEvent(REDIRECT_EVENT, this, args);
+        }
+
+        public event EventHandler<EventArgs> ProxyAuthenticationFailed
+        {
+            add => Properties.AddEvent(PROXY_AUTHENTICATION_FAILED_EVENT, value);
+            remove => Properties.RemoveEvent(PROXY_AUTHENTICATION_FAILED_EVENT, value);
+        }
+
+        private void OnProxyAuthenticationFailed(EventArgs args)
+        {
+            Properties.TriggerEvent(PROXY_AUTHENTICATION_FAILED_EVENT, this, args);
+        }
 
         protected override object GetCallback() => callback;
 	}

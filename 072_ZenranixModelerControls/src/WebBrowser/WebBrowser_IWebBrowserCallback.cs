@@ -47,6 +47,19 @@ namespace Zenranix.Modeler.Controls.WebBrowser
 				using (widget.Platform.Context)
 					Eto.Forms.Application.Instance.Invoke(() => widget.OnModelerDragEnded(args));
 			}
+
+			public void OnProxyAuthenticationFailed(WebBrowser widget, EventArgs args)
+			{
+				using (widget.Platform.Context)
+					Eto.Forms.Application.Instance.Invoke(() => widget.OnProxyAuthenticationFailed(args));
+			}
+
+			public void OnRedirect(WebBrowser widget, WebBrowserRedirectEventArgs args)
+			{
+				// Waits for the handlers: the browser reads the redirect URL they set afterwards.
+				using (widget.Platform.Context)
+					Eto.Forms.Application.Instance.Invoke(() => widget.OnRedirect(args));
+			}
 		}
 
         public interface IWebBrowserCallback : ICallback
@@ -57,6 +70,8 @@ namespace Zenranix.Modeler.Controls.WebBrowser
 			void OnLoadError(WebBrowser widget, EventArgs args);
 			void OnModelerDragStarted(WebBrowser widget, DragStartedEventArgs args);
 			void OnModelerDragEnded(WebBrowser widget, EventArgs args);
+			void OnProxyAuthenticationFailed(WebBrowser widget, EventArgs args);
+			void OnRedirect(WebBrowser widget, WebBrowserRedirectEventArgs args);
         }
 	}
 }

@@ -1,3 +1,4 @@
+using System.Security;
 using System.Text.Json;
 
 namespace Zenranix.Modeler.Controls.WebBrowser
@@ -29,6 +30,18 @@ namespace Zenranix.Modeler.Controls.WebBrowser
 			/// explanation.
 			/// </summary>
 			void ReportError(string errorTitle, string errorDetails);
+
+			/// <summary>
+			/// The User-Agent header sent with every request; null keeps the browser's own.
+			/// </summary>
+			string UserAgent { get; set; }
+
+			/// <summary>
+			/// Gives the browser its own storage, not shared with the other browsers.
+			/// </summary>
+			void SetIncognito();
+
+			void SetProxyAuthentication(string username, SecureString password);
 		}
 	}
 }
