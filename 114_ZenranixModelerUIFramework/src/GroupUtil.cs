@@ -405,17 +405,32 @@ namespace Zenranix.Modeler.UIFramework {
 		}
 
 		/// <summary>
+		/// The 64-bit form of AddNumericUpDown: a numeric up-down control for a long value between minimum and maximum.
+		/// </summary>
+		public static TypedControlSpec<long> AddNumericUpDownLong(this IGroup grp, string name, long minimum = 1, long maximum = long.MaxValue, long increment = 1) {
+			Validate.StringArgument(name, nameof(name));
+			var controlSpec = grp.AddControlSpec(NewPropertySpec(name, new NumericUpDownInt64EditController(minimum, maximum, increment, true))).Width(120);
+			return controlSpec.Validate(() => {
+				var value = controlSpec.Property.Getter();
+				return (value >= minimum && value <= maximum) ? null : Validation.BlockingError($"Property '{name}' should be greater than or equal to {minimum} and smaller than or equal to {maximum}.");
+			});
+		}
+
+		/// <summary>
 		/// Adds a textbox to the UI.
 		/// </summary>
 		/// <param name="name">The caption of the textbox.</param>
 		/// <param name="readOnly">If true, the text is shown but cannot be edited.</param>
-		public static TextBoxSpec AddTextBox(this IGroup grp, string name, int? maxLength = null, bool rebuildContentsOnTextChange = true, bool readOnly = false) {
+		/// <param name="required">If true, an empty text is a blocking error (a later Validate replaces this check).</param>
+		public static TextBoxSpec AddTextBox(this IGroup grp, string name, int? maxLength = null, bool rebuildContentsOnTextChange = true, bool readOnly = false, bool required = false) {
 			Validate.StringArgument(name, nameof(name));
 			// A single-line text box is always built with 10 passed as the row count and a
 			// proportional font. Only AddMultilineTextBox lets callers choose these.
 			var spec = grp.AddSpec(new TextBoxSpec(name, maxLength, rebuildContentsOnTextChange));
 			if (readOnly)
 				spec.Editable(false);
+			if (required)
+				spec.Validate(() => string.IsNullOrWhiteSpace(spec.Getter?.Invoke()) ? Validation.LegacyBlockingError($"{name} is required.") : null);
 			return spec;
 		}
 
@@ -432,9 +447,21 @@ namespace Zenranix.Modeler.UIFramework {
 		/// <param name="name">The caption of the textbox.</param>
 		/// <param name="numberOfRows">The number of lines to display in the textbox.</param>
 		/// <param name="monospaceFont">If true, the textbox will use a font in which all characters are of equal width. Useful for scripts.</param>
-		public static TextBoxSpec AddMultilineTextBox(this IGroup grp, string name, int numberOfRows, int? maxLength = null, bool monospaceFont = false, bool rebuildContentsOnTextChange = true) {
+		/// <param name="readOnly">If true, the text is shown but cannot be edited.</param>
+		public static TextBoxSpec AddMultilineTextBox(this IGroup grp, string name, int numberOfRows, int? maxLength = null, bool monospaceFont = false, bool rebuildContentsOnTextChange = true, bool readOnly = false) {
 			Validate.StringArgument(name, nameof(name));
-			return grp.AddSpec(new MultilineTextBoxSpec(name, numberOfRows, maxLength, monospaceFont, rebuildContentsOnTextChange));
+			var spec = grp.AddSpec(new MultilineTextBoxSpec(name, numberOfRows, maxLength, monospaceFont, rebuildContentsOnTextChange));
+			if (readOnly)
+				spec.Editable(false);
+			return spec;
+		}
+
+		/// <summary>
+		/// Adds a multi-line textbox of the given number of rows (the form callers use with a named rows).
+		/// </summary>
+		public static TextBoxSpec AddMultilineTextBox(this IGroup grp, string name, int rows) {
+			Validate.StringArgument(name, nameof(name));
+			return grp.AddSpec(new MultilineTextBoxSpec(name, rows, null, false, true));
 		}
 
 		/// <summary>
@@ -575,6 +602,16 @@ namespace Zenranix.Modeler.UIFramework {
 		public static ImageSpec AddImage(this IGroup grp, Eto.Drawing.Image image, float imageScalingFactor = 1) {
 			Validate.ArgumentNotNull(image, nameof(image));
 			var spec = new ImageSpec(image, (int)(image.Width * imageScalingFactor), (int)(image.Height * imageScalingFactor));
+			grp.Elements.Add(spec);
+			return spec;
+		}
+
+		/// <summary>
+		/// Adds an image shown at the given size.
+		/// </summary>
+		public static ImageSpec AddImage(this IGroup grp, Eto.Drawing.Image image, int width, int height) {
+			Validate.ArgumentNotNull(image, nameof(image));
+			var spec = new ImageSpec(image, width, height);
 			grp.Elements.Add(spec);
 			return spec;
 		}

@@ -41,7 +41,7 @@ namespace Zenranix.Modeler.Security
 
 		public override void CollectControls(IGroup grp, IUIFrameworkForm uiForm)
 		{
-			grp.AddTextBox("Name", mandatory: true) //
+			grp.AddTextBox("Name", required: true) //
 				.Get(() => name)
 				.Set(v => name = v);
 

@@ -31,7 +31,7 @@ namespace Zenranix.Modeler.Security
 
 		public void CollectProperties(IGroup properties)
 		{
-			properties.AddTextBox("User name", mandatory: true)
+			properties.AddTextBox("User name", required: true)
 				.Get(() => componentSecurity.AdminUserName)
 				.Set(v => componentSecurity.AdminUserName = v)
 				.Validate(() =>
