@@ -8,5 +8,6 @@ namespace Zenranix.Modeler.Utility.NotificationWindows {
   public static class NotificationIcons {
     public static readonly Image Failure = Properties.Resources.NotificationFailure;
     public static readonly Image Success = Properties.Resources.NotificationSuccess;
+    public static readonly Image Info = Properties.Resources.NotificationInfo;
   }
 }

@@ -17,6 +17,8 @@ namespace Zenranix.Modeler.Utility.Properties
 
         internal static Bitmap NotificationSuccess { get; } = new Bitmap(16, 16);
 
+        internal static Bitmap NotificationInfo { get; } = new Bitmap(16, 16);
+
         internal static Bitmap New { get; } = new Bitmap(16, 16);
 
         internal static Bitmap Delete { get; } = new Bitmap(16, 16);

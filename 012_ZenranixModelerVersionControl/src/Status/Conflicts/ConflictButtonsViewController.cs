@@ -46,8 +46,8 @@ namespace Zenranix.Modeler.VersionControl.Status.Conflicts
 		{
 			if (showMyChangesButtonViewModel != null && showTheirChangesButtonViewModel != null)
 			{
-				showMyChangesButtonViewModel.SetLabel($"Changes in mine ({mineChangesCount})");
-				showTheirChangesButtonViewModel.SetLabel(GetHeadCaption(theirChangesCount, headCaption));
+				showMyChangesButtonViewModel.Label = $"Changes in mine ({mineChangesCount})";
+				showTheirChangesButtonViewModel.Label = GetHeadCaption(theirChangesCount, headCaption);
 				return;
 			}
 			

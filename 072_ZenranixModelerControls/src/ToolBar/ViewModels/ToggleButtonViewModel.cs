@@ -23,5 +23,14 @@ namespace Zenranix.Modeler.Controls.ToolBar.ViewModels
             Checked = @checked;
             ToggleButtonHighlightType = toggleButtonHighlightType;
         }
+
+        /// <summary>
+        /// Checked follows the bound value from now on: it takes the value now and again at every change of it.
+        /// </summary>
+        public void BindChecked(DirectBinding<bool> binding)
+        {
+            Checked = binding.DataValue;
+            binding.DataValueChanged += (sender, e) => Checked = binding.DataValue;
+        }
     }
 }
