@@ -1,8 +1,12 @@
 using System.Globalization;
+using System.Linq;
 using Xunit;
+using Zenranix.Modeler.Controls.Tree;
 using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.UIFramework;
+using Zenranix.Modeler.UIFramework.GeneralSelector;
+using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.Tests
 {
@@ -27,6 +31,24 @@ namespace Zenranix.Modeler.Tests
             {
                 Localizations.SetTargetCulture(CultureInfo.GetCultureInfo("en-US"));
             }
+        }
+
+        [Fact]
+        public void TheSelectorOpensAtTheCurrentElementAndOffersItOnlyWhenItMayBeSelected()
+        {
+            var module = new Node("MyModule", "MyModule", null);
+            var home = new Node("Home", "Home", null);
+            module.Add(home);
+            var nodes = new INode<object>[] { module };
+
+            var selector = new GeneralSelectorForm<string, object>("Select page", nodes, null, true, null, null, "Home", page => page.StartsWith("H"));
+            Assert.True(home.InitiallyExpanded);
+            Assert.Equal("Home", selector.SelectedElement.ValueOrDefault());
+            Assert.Equal(new[] { "None" }, selector.GetButtons(null).Select(button => button.Name.OriginalValue));
+
+            var onAModule = new GeneralSelectorForm<string, object>("Select page", nodes, null, false, null, null, "MyModule", page => page.StartsWith("H"));
+            Assert.False(onAModule.SelectedElement.HasValue);
+            Assert.Empty(onAModule.GetButtons(null));
         }
 
         [Fact]
