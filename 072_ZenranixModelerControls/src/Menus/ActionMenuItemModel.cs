@@ -27,7 +27,7 @@ public class ActionMenuItemModel : MenuItemModel
     /// <summary>
     /// The form that also takes the WinForms-era icon, which a WinForms menu shows (LegacyIcon).
     /// </summary>
-    public ActionMenuItemModel(LocalizableString text, Action action, Image icon, System.Drawing.Image legacyIcon, Keys shortcut, bool enabled)
+    public ActionMenuItemModel(LocalizableString text, Action action, Image icon, System.Drawing.Image legacyIcon, Keys shortcut = Keys.None, bool enabled = true)
         : this(text, action, icon, shortcut, enabled)
     {
         LegacyIcon = legacyIcon;

@@ -285,7 +285,7 @@ namespace Zenranix.Modeler.Controls.ToolBar {
         /// right-side filler and right items. leftIndex is the end of the left group and
         /// centerIndex the end of the centre group.
         /// </summary>
-        private void AddControl(Control control, ToolBarItemAlignment alignment, bool expand = false) {
+        protected void AddControl(Control control, ToolBarItemAlignment alignment, bool expand = false) {
             void AddRightSideSpaceFillerIfNecessary() {
                 if (hasRightSideSpaceFiller) { return; }
 
