@@ -16,6 +16,12 @@ namespace Zenranix.Modeler.UIFramework
 
         private readonly List<LocalizableString> customButtonCaptions = new List<LocalizableString>();
 
+        private readonly List<LocalizableString> defaultButtonCaptions = new List<LocalizableString>();
+
+        private readonly Theming.Icon icon;
+
+        private readonly string title;
+
         private string pressedButtonCaption;
 
         public DialogFormSpec(DialogType dialogType, LocalizableString text, LocalizableString details = default, bool isDetailsSectionCollapsible = true)
@@ -26,6 +32,16 @@ namespace Zenranix.Modeler.UIFramework
             IsDetailsSectionCollapsible = isDetailsSectionCollapsible;
         }
 
+        /// <summary>
+        /// A dialog with a title of its own and an icon beside the text (e.g. the assist's dialogs).
+        /// </summary>
+        public DialogFormSpec(Theming.Icon icon, LocalizableString title, LocalizableString text)
+            : this(DialogType.Information, text)
+        {
+            this.icon = icon;
+            this.title = title;
+        }
+
         public DialogType DialogType { get; }
 
         public LocalizableString Text { get; }
@@ -34,7 +50,7 @@ namespace Zenranix.Modeler.UIFramework
 
         public bool IsDetailsSectionCollapsible { get; }
 
-        public override string Title => DialogType.GetLocalizedCaption();
+        public override string Title => title ?? DialogType.GetLocalizedCaption();
 
         public override bool AllowMaximize => false;
 
@@ -47,8 +63,22 @@ namespace Zenranix.Modeler.UIFramework
             customButtonCaptions.Add(caption);
         }
 
+        /// <summary>
+        /// Adds a default button with this caption that closes the dialog as OK; once any is added,
+        /// these buttons replace OK and Cancel.
+        /// </summary>
+        public void AddDefaultButton(LocalizableString caption)
+        {
+            defaultButtonCaptions.Add(caption);
+        }
+
         public override IEnumerable<ButtonSpec> GetButtons(IUIFrameworkForm form)
         {
+            if (defaultButtonCaptions.Any())
+            {
+                return defaultButtonCaptions.Select(caption => (ButtonSpec)new OkButton(caption)).ToList();
+            }
+
             if (!customButtonCaptions.Any())
             {
                 return base.GetButtons(form);
@@ -74,7 +104,15 @@ namespace Zenranix.Modeler.UIFramework
 
         public override void CollectControls(IGroup grp, IUIFrameworkForm uiForm)
         {
-            CollectMessageControls(grp);
+            if (icon == null)
+            {
+                CollectMessageControls(grp);
+                return;
+            }
+
+            var table = grp.AddTable();
+            table.AddColumn(ColumnWidth.SizeToContent).AddIcon(icon);
+            CollectMessageControls(table.AddColumn());
         }
 
         /// <summary>
