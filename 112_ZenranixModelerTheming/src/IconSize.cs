@@ -19,5 +19,14 @@ namespace Zenranix.Modeler.Theming
 
         /// <summary>The 16 pixel icon size, as the older callers name it: the same as Normal.</summary>
         Size16 = Normal,
+
+        /// <summary>The size of the icons in the model (project explorer) tree: the same as Normal.</summary>
+        ModelTree = Normal,
+
+        /// <summary>The default icon size: the same as Normal.</summary>
+        Default = Normal,
+
+        /// <summary>One and a half times the normal size: the same as OneAndAHalf.</summary>
+        OneHalf = OneAndAHalf,
     }
 }

@@ -620,8 +620,15 @@ namespace Zenranix.Modeler.UIFramework {
 		/// Adds an icon (bitmap after resizing to a 16x16 size) to the UI.
 		/// </summary>
 		public static IconSpec AddIcon(this IGroup grp, Eto.Drawing.Image image) {
+			return grp.AddIcon(image, Theming.IconSize.Normal);
+		}
+
+		/// <summary>
+		/// Adds an icon shown at the given icon size.
+		/// </summary>
+		public static IconSpec AddIcon(this IGroup grp, Eto.Drawing.Image image, Theming.IconSize iconSize) {
 			Validate.ArgumentNotNull(image, nameof(image));
-			var spec = new IconSpec(new Theming.Icon(image, Theming.IconSize.Normal));
+			var spec = new IconSpec(new Theming.Icon(image, iconSize));
 			grp.Elements.Add(spec);
 			return spec;
 		}
