@@ -266,12 +266,11 @@ namespace Zenranix.Modeler.UIFramework {
 		/// <param name="grp">The group to which the contro should be added.</param>
 		/// <param name="name">The caption of the directory picker.</param>
 		/// <param name="descriptionInPicker">The description to show to the user when the directory picker is open. Example: <c>"Select folder for VersionControl"</c>.</param>
-		public static TypedControlSpec<string> AddDirectoryPicker(this IGroup grp, string name, string descriptionInPicker) {
+		/// <param name="initialDirectory">The directory the picker opens in when the property has no value yet.</param>
+		public static TypedControlSpec<string> AddDirectoryPicker(this IGroup grp, string name, string descriptionInPicker, string initialDirectory = "") {
 			Validate.StringArgument(name, nameof(name));
 			Validate.StringArgument(descriptionInPicker, nameof(descriptionInPicker));
-			// The empty string and true are passed straight to DirectoryPickerEditController.
-			// Their meaning is defined by that controller, not here.
-			return grp.AddControlSpec(NewPropertySpec(name, new DirectoryPickerEditController(descriptionInPicker, "", true)));
+			return grp.AddControlSpec(NewPropertySpec(name, new DirectoryPickerEditController(descriptionInPicker, initialDirectory, true)));
 		}
 
 		/// <summary>
