@@ -266,12 +266,11 @@ namespace Zenranix.Modeler.UIFramework {
 		/// <param name="grp">The group to which the contro should be added.</param>
 		/// <param name="name">The caption of the directory picker.</param>
 		/// <param name="descriptionInPicker">The description to show to the user when the directory picker is open. Example: <c>"Select folder for VersionControl"</c>.</param>
-		public static TypedControlSpec<string> AddDirectoryPicker(this IGroup grp, string name, string descriptionInPicker) {
+		/// <param name="initialDirectory">The directory the picker opens in when the property has no value yet.</param>
+		public static TypedControlSpec<string> AddDirectoryPicker(this IGroup grp, string name, string descriptionInPicker, string initialDirectory = "") {
 			Validate.StringArgument(name, nameof(name));
 			Validate.StringArgument(descriptionInPicker, nameof(descriptionInPicker));
-			// The empty string and true are passed straight to DirectoryPickerEditController.
-			// Their meaning is defined by that controller, not here.
-			return grp.AddControlSpec(NewPropertySpec(name, new DirectoryPickerEditController(descriptionInPicker, "", true)));
+			return grp.AddControlSpec(NewPropertySpec(name, new DirectoryPickerEditController(descriptionInPicker, initialDirectory, true)));
 		}
 
 		/// <summary>
@@ -405,17 +404,32 @@ namespace Zenranix.Modeler.UIFramework {
 		}
 
 		/// <summary>
+		/// The 64-bit form of AddNumericUpDown: a numeric up-down control for a long value between minimum and maximum.
+		/// </summary>
+		public static TypedControlSpec<long> AddNumericUpDownLong(this IGroup grp, string name, long minimum = 1, long maximum = long.MaxValue, long increment = 1) {
+			Validate.StringArgument(name, nameof(name));
+			var controlSpec = grp.AddControlSpec(NewPropertySpec(name, new NumericUpDownInt64EditController(minimum, maximum, increment, true))).Width(120);
+			return controlSpec.Validate(() => {
+				var value = controlSpec.Property.Getter();
+				return (value >= minimum && value <= maximum) ? null : Validation.BlockingError($"Property '{name}' should be greater than or equal to {minimum} and smaller than or equal to {maximum}.");
+			});
+		}
+
+		/// <summary>
 		/// Adds a textbox to the UI.
 		/// </summary>
 		/// <param name="name">The caption of the textbox.</param>
 		/// <param name="readOnly">If true, the text is shown but cannot be edited.</param>
-		public static TextBoxSpec AddTextBox(this IGroup grp, string name, int? maxLength = null, bool rebuildContentsOnTextChange = true, bool readOnly = false) {
+		/// <param name="required">If true, an empty text is a blocking error (a later Validate replaces this check).</param>
+		public static TextBoxSpec AddTextBox(this IGroup grp, string name, int? maxLength = null, bool rebuildContentsOnTextChange = true, bool readOnly = false, bool required = false) {
 			Validate.StringArgument(name, nameof(name));
 			// A single-line text box is always built with 10 passed as the row count and a
 			// proportional font. Only AddMultilineTextBox lets callers choose these.
 			var spec = grp.AddSpec(new TextBoxSpec(name, maxLength, rebuildContentsOnTextChange));
 			if (readOnly)
 				spec.Editable(false);
+			if (required)
+				spec.Validate(() => string.IsNullOrWhiteSpace(spec.Getter?.Invoke()) ? Validation.LegacyBlockingError($"{name} is required.") : null);
 			return spec;
 		}
 
@@ -432,9 +446,21 @@ namespace Zenranix.Modeler.UIFramework {
 		/// <param name="name">The caption of the textbox.</param>
 		/// <param name="numberOfRows">The number of lines to display in the textbox.</param>
 		/// <param name="monospaceFont">If true, the textbox will use a font in which all characters are of equal width. Useful for scripts.</param>
-		public static TextBoxSpec AddMultilineTextBox(this IGroup grp, string name, int numberOfRows, int? maxLength = null, bool monospaceFont = false, bool rebuildContentsOnTextChange = true) {
+		/// <param name="readOnly">If true, the text is shown but cannot be edited.</param>
+		public static TextBoxSpec AddMultilineTextBox(this IGroup grp, string name, int numberOfRows, int? maxLength = null, bool monospaceFont = false, bool rebuildContentsOnTextChange = true, bool readOnly = false) {
 			Validate.StringArgument(name, nameof(name));
-			return grp.AddSpec(new MultilineTextBoxSpec(name, numberOfRows, maxLength, monospaceFont, rebuildContentsOnTextChange));
+			var spec = grp.AddSpec(new MultilineTextBoxSpec(name, numberOfRows, maxLength, monospaceFont, rebuildContentsOnTextChange));
+			if (readOnly)
+				spec.Editable(false);
+			return spec;
+		}
+
+		/// <summary>
+		/// Adds a multi-line textbox of the given number of rows (the form callers use with a named rows).
+		/// </summary>
+		public static TextBoxSpec AddMultilineTextBox(this IGroup grp, string name, int rows) {
+			Validate.StringArgument(name, nameof(name));
+			return grp.AddSpec(new MultilineTextBoxSpec(name, rows, null, false, true));
 		}
 
 		/// <summary>
@@ -546,7 +572,7 @@ namespace Zenranix.Modeler.UIFramework {
 		/// </param>
 		/// <param name="commitEdit">An action that is called when Commit is called for all child controls. It is usually defined in order to apply changes in GUI to the back-end object.</param>
 		/// <param name="height">If you want to set the height of this control, do so here. Otherwise, it will default to filling up all available space.</param>
-		public static CustomControlSpec<TControl> AddUserControl<TControl>(this IGroup grp, Func<TControl> createControl, Action<TControl> updateControl = null, Action<TControl> commitEdit = null, int? height = null) where TControl : System.Windows.Forms.Control {
+		public static CustomControlSpec<TControl> AddUserControl<TControl>(this IGroup grp, Func<TControl> createControl, Action<TControl> updateControl = null, Action<TControl> commitEdit = null, int? height = null) where TControl : class {
 			Validate.ArgumentNotNull(createControl, nameof(createControl));
 			var customControlSpec = new CustomControlSpec<TControl>(createControl, updateControl, commitEdit);
 			// The height is applied only when one is given. Otherwise the spec keeps its default,
@@ -580,11 +606,38 @@ namespace Zenranix.Modeler.UIFramework {
 		}
 
 		/// <summary>
+		/// Adds an image shown at the given size.
+		/// </summary>
+		public static ImageSpec AddImage(this IGroup grp, Eto.Drawing.Image image, int width, int height) {
+			Validate.ArgumentNotNull(image, nameof(image));
+			var spec = new ImageSpec(image, width, height);
+			grp.Elements.Add(spec);
+			return spec;
+		}
+
+		/// <summary>
 		/// Adds an icon (bitmap after resizing to a 16x16 size) to the UI.
 		/// </summary>
 		public static IconSpec AddIcon(this IGroup grp, Eto.Drawing.Image image) {
+			return grp.AddIcon(image, Theming.IconSize.Normal);
+		}
+
+		/// <summary>
+		/// Adds an icon shown at the given icon size.
+		/// </summary>
+		public static IconSpec AddIcon(this IGroup grp, Eto.Drawing.Image image, Theming.IconSize iconSize) {
 			Validate.ArgumentNotNull(image, nameof(image));
-			var spec = new IconSpec(new Theming.Icon(image, Theming.IconSize.Normal));
+			var spec = new IconSpec(new Theming.Icon(image, iconSize));
+			grp.Elements.Add(spec);
+			return spec;
+		}
+
+		/// <summary>
+		/// Adds an icon that is already sized (e.g. by DefaultSize()) to the UI.
+		/// </summary>
+		public static IconSpec AddIcon(this IGroup grp, Theming.Icon icon) {
+			Validate.ArgumentNotNull(icon, nameof(icon));
+			var spec = new IconSpec(icon);
 			grp.Elements.Add(spec);
 			return spec;
 		}
