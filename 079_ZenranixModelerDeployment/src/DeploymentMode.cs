@@ -12,6 +12,8 @@ namespace Zenranix.Modeler.Deployment
         Run,
         UpdateRunningProject,
         Package,
-        ExportModel
+        ExportModel,
+        /// <summary>A run that only collects the runtime operations; the runtime operations worker (125) keeps what it collected in it.</summary>
+        RuntimeOperations
     }
 }

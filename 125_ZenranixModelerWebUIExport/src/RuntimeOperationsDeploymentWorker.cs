@@ -8,8 +8,8 @@ using Zenranix.Modeler.WebUI.RuntimeOperationSchemas;
 namespace Zenranix.Modeler.WebUI.Export
 {
     /// <summary>
-    /// Deployment worker that clears the generated runtime operations during the revert phase and
-    /// regenerates them when client documents are persisted.
+    /// Deployment worker that clears the generated runtime operations when a deployment starts (Init) and
+    /// writes them once the client documents are written (BeforeBuild).
     /// </summary>
     [ServiceAttribute]
     public class RuntimeOperationsDeploymentWorker : IDeploymentWorker
@@ -25,7 +25,7 @@ namespace Zenranix.Modeler.WebUI.Export
         {
             switch (phase)
             {
-                case DeploymentPhase.ExecuteRevertClientChanges:
+                case DeploymentPhase.Init:
                     {
                         // In RuntimeOperations mode the existing definitions are kept, because
                         // this phase would otherwise wipe what the later persist phase relies on.
@@ -36,7 +36,8 @@ namespace Zenranix.Modeler.WebUI.Export
                     }
                     break;
                 // Other phases fall through with no effect.
-                case DeploymentPhase.PersistClientDocuments:
+                // BeforeBuild is the first phase after GenerateFiles, in which the pages and nanoflows are written.
+                case DeploymentPhase.BeforeBuild:
                     {
                         ExportRuntimeOperations(project);
                     }

@@ -178,8 +178,8 @@ namespace Zenranix.Modeler.WebUI.Export.Nanoflows
                             case ExpressionSplitCondition expressionSplitCondition:
                                 var switches = exclusiveSplit
                                     .GetOutgoingSequenceFlows()
-                                    .Where(flow => flow.CaseValues.FirstOrDefault() is EnumerationCase)
-                                    .ToDictionary(flow => ((EnumerationCase)flow.CaseValues.FirstOrDefault())?.Value, flow => flow.Destination.FindEnabledDestination().ID);
+                                    .Where(flow => flow.CaseValue is EnumerationCase)
+                                    .ToDictionary(flow => ((EnumerationCase)flow.CaseValue)?.Value, flow => flow.Destination.FindEnabledDestination().ID);
                                 nanoflowInstructionWriter.WriteSwitch(expressionSplitCondition.Expression, switches, writer, labels.Next());
                                 break;
                             default:
@@ -199,8 +199,8 @@ namespace Zenranix.Modeler.WebUI.Export.Nanoflows
                     case InheritanceSplit inheritanceSplit:
                         var inheritances = inheritanceSplit
                             .GetOutgoingSequenceFlows()
-                            .Where(flow => flow.CaseValues.FirstOrDefault() is InheritanceCase)
-                            .ToDictionary(flow => ((InheritanceCase)flow.CaseValues.FirstOrDefault()).Value, flow => flow.Destination.FindEnabledDestination().ID);
+                            .Where(flow => flow.CaseValue is InheritanceCase)
+                            .ToDictionary(flow => ((InheritanceCase)flow.CaseValue).Value, flow => flow.Destination.FindEnabledDestination().ID);
                         nanoflowInstructionWriter.WriteInheritanceSwitch(inheritanceSplit.SplitVariableName, inheritances, writer, labels.Next());
                         break;
 
