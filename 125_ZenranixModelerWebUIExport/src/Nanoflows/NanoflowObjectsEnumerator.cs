@@ -200,7 +200,7 @@ namespace Zenranix.Modeler.WebUI.Export.Nanoflows
                         var inheritances = inheritanceSplit
                             .GetOutgoingSequenceFlows()
                             .Where(flow => flow.CaseValue is InheritanceCase)
-                            .ToDictionary(flow => ((InheritanceCase)flow.CaseValue).Value, flow => flow.Destination.FindEnabledDestination().ID);
+                            .ToDictionary(flow => ((InheritanceCase)flow.CaseValue).Value.ToString(), flow => flow.Destination.FindEnabledDestination().ID);
                         nanoflowInstructionWriter.WriteInheritanceSwitch(inheritanceSplit.SplitVariableName, inheritances, writer, labels.Next());
                         break;
 
