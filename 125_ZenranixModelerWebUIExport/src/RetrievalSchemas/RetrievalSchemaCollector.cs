@@ -76,7 +76,7 @@ public class RetrievalSchemaCollector : IRetrievalSchemaCollector
     // as their provider, so FindSourceWidgetInfo can match it.
     SourceWidgetInfo rootSource = new SourceWidgetInfo
     {
-      Provider = ( ( root as WidgetValue )?.GetContainingWidget() ) ?? root
+      Provider = ( ( root as WidgetValue )?.GetContainingWidget() ) ?? (IDocumentObject) root
     };
     // A widget value's consumers are the sibling values linked to the same data source, not its
     // structural children.

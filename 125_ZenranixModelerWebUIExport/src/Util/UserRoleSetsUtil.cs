@@ -27,7 +27,7 @@ namespace Zenranix.Modeler.WebUI.Export.Util
         /// each, and each resulting set is a combination that can see the element. Example: {R1,R2}
         /// and {R1} give {R1} and {R1,R2}. {R1,R2} contains {R1}, so the result is [[R1]].
         /// </summary>
-        public static List<List<UserRoleIdentifier>> CalculateAllowedUserRoleSets(IDocumentObject element, IExportContext context)
+        public static List<List<UserRoleIdentifier>> CalculateAllowedUserRoleSets(this IDocumentObject element, IExportContext context)
         {
             var conditionallyVisibleWidgetsRoleSets = context
                 .FindAllContaining<IConditionallyVisible>(element)
