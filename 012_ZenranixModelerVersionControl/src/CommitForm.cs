@@ -99,7 +99,7 @@ namespace Zenranix.Modeler.VersionControl
 				// This column uses MAXIMUM_RECENT_COMMIT_MESSAGES (20) as its width value, so
 				// changing that constant also changes this column.
 				var branchColumn = infoTable.AddColumn(MAXIMUM_RECENT_COMMIT_MESSAGES, true);
-				branchColumn.AddIcon(currentBranch.GetBranchIcon());
+				branchColumn.AddIcon(VersionControlViewUtil.GetBranchIcon(currentBranch).ToEtoImage());
 				var branchNameColumn = infoTable.AddColumn(1, false);
 				branchNameColumn.AddLabel(currentBranch.Caption);
 			}

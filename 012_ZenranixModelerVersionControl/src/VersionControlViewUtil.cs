@@ -1,4 +1,5 @@
 using System.Drawing;
+using Zenranix.Modeler.VersionControl.Api.Branches;
 using Zenranix.Modeler.VersionControl.Branches;
 using Zenranix.Modeler.Theming;
 
@@ -8,13 +9,13 @@ namespace Zenranix.Modeler.VersionControl
 	{
 		/// <summary>
 		/// Main lines get the trunk icon, branches the branch icon, and any other line type a
-		/// generic icon.
+		/// generic icon. A Git branch of the API is a main line when it is the main branch.
 		/// </summary>
 		public static Image GetBranchIcon(IRevLine branchLine)
 		{
-			if (branchLine is SvnMainLine || branchLine is GitMainLine)
+			if (branchLine is SvnMainLine || branchLine is GitMainLine || branchLine is IGitBranch { IsMainBranch: true })
 				return Icons.RevTrunk;
-			else if (branchLine is BranchRevLine || branchLine is GitRevLine)
+			else if (branchLine is BranchRevLine || branchLine is GitRevLine || branchLine is IGitBranch)
 				return Icons.RevBranch;
 			return Icons.GenericObject;
 		}

@@ -71,7 +71,7 @@ namespace Zenranix.Modeler.VersionControl.View
 				return;
 			}
 
-			GitMergeBranchWizard wizard = new GitMergeBranchWizard(projectManager.Project, progressResult.OkValue);
+			GitMergeBranchWizard wizard = new GitMergeBranchWizard(progressResult.OkValue);
 			wizard.ShowDialog();
 		}
 	}

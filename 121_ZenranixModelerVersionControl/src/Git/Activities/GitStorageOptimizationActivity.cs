@@ -114,9 +114,9 @@ public class GitStorageOptimizationActivity : Activity<GitStorageOptimizationAct
         config.ForVersionControlAppsOnly()
             .MutualExclusiveTo<GitFetchActivity>()
             .TriggeredBy<CommitCounterChangedEvent>(
-                when: (evt, _) => this.commitCounterService.TryReset(evt.ProjectDir) == CommitCounterResetResult.Reset,
-                toArgs: evt => new GitStorageOptimizationActivityArguments(evt.ProjectDir),
-                description: GetWaitingDescription
+                (evt, _) => this.commitCounterService.TryReset(evt.ProjectDir) == CommitCounterResetResult.Reset,
+                evt => new GitStorageOptimizationActivityArguments(evt.ProjectDir),
+                GetWaitingDescription
             )
             .BlockOnProperty("version-control.commit.running", "Commit process")
             .BlockOnProperty("version-control.push.running", "Push process")

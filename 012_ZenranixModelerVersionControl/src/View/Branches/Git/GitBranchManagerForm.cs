@@ -63,7 +63,7 @@ namespace Zenranix.Modeler.VersionControl.View.Branches.Git
 
                         config.RowsActivated += OnGridRowActivated;
                     },
-                    dynamicHeight: 304)
+                    height: 304)
                 .ShowLabel(false)
                 .Editable(isEditable);
         }
