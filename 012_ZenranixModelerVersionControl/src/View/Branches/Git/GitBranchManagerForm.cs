@@ -11,6 +11,9 @@ using Zenranix.Modeler.VersionControl.Api;
 
 namespace Zenranix.Modeler.VersionControl.View.Branches.Git
 {
+    // the part's own strings (the using above), not the View.Resources of the enclosing namespace
+    using Resources = Zenranix.Modeler.VersionControl.View.Properties.Resources;
+
     /// <summary>
     /// Dialog listing branch lines with their last commit, where the app is stored, and actions to
     /// create, delete or switch lines.
