@@ -64,7 +64,7 @@ namespace Zenranix.Modeler.DataStorage
 
 		private static void GenerateJavaModelClasses(Assembly assembly)
 		{
-			ProgressUtil.Do(true, false, info =>
+			UIFramework.Progress.ProgressUtil.Do(true, false, info =>
 			{
 				// The output path is relative, so where the files land depends on the process
 				// working directory.

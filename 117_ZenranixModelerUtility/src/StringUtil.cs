@@ -393,6 +393,12 @@ namespace Zenranix.Modeler.Utility
         public static string CreateShortIdentifier() => Convert.ToBase64String(Guid.NewGuid().ToByteArray()).Replace("=", "");
 
         /// <summary>
+        /// The same short form of a name-based ID: the same namespace and name always give the same
+        /// identifier.
+        /// </summary>
+        public static string CreateShortIdentifier(Guid namespaceId, string name) => Convert.ToBase64String(global::Zenranix.Modeler.Storage.GuidUtil.Create(namespaceId, name).ToByteArray()).Replace("=", "");
+
+        /// <summary>
         /// The suggested name, or when the scope has it already (same case), the first free one of
         /// "Name_2", "Name_3", ...
         /// </summary>

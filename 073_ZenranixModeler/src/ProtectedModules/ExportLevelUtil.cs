@@ -14,8 +14,8 @@ namespace Zenranix.Modeler.ProtectedModules
         {
             element.GetProject().RaiseStructureChanged();
             element.GetUndoManager().AddAction(
-                redoAction: () => element.GetProject().RaiseStructureChanged(),
-                undoAction: () => element.GetProject().RaiseStructureChanged());
+                doCode: () => element.GetProject().RaiseStructureChanged(),
+                undoCode: () => element.GetProject().RaiseStructureChanged());
         }
     }
 }

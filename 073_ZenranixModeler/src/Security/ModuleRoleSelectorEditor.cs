@@ -24,11 +24,10 @@ namespace Zenranix.Modeler.Security
             var module = securedObj.GetModule();
 
             // The selector is read-only when the module cannot be edited.
-            using (var selector = new ModuleRoleSelectorForm(module, securedObj.AllowedRoleIds, module.IsEditable))
-            {
-                if (selector.ShowDialog() == System.Windows.Forms.DialogResult.OK)
-                    UndoManager.PropDo(securedObj, "Allowed Roles", () => securedObj.SetAllowedRoles(selector.Selection));
-            }
+            IEnumerable<ModuleRoleIdentifier> selection = null;
+            var selector = new Core.View.Security.ModuleRoleSelectorFormSpec(module, securedObj.AllowedRoleIds, roleIds => selection = roleIds, module.IsEditable);
+            if (selector.ShowEtoDialog() && selection != null)
+                UndoManager.PropDo(securedObj, "Allowed Roles", () => securedObj.SetAllowedRoles(selection));
 
             return value;
         }

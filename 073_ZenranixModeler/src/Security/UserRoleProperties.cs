@@ -134,14 +134,12 @@ namespace Zenranix.Modeler.Security
         private void EditUserRole(IUserRoleInternal userRole)
         {
             string oldName = userRole.Name;
-            using (var form = new EditUserRoleForm(userRole))
+            var dialog = new Core.View.Projects.Security.EditUserRoleDialog(userRole);
+            if (dialog.ShowEtoDialog() &&
+                oldName != userRole.Name &&
+                UserRoleRenamed != null)
             {
-                if (form.ShowDialog() == DialogResult.OK &&
-                    oldName != userRole.Name &&
-                    UserRoleRenamed != null)
-                {
-                    UserRoleRenamed(userRole, oldName, userRole.Name);
-                }
+                UserRoleRenamed(userRole, oldName, userRole.Name);
             }
         }
 

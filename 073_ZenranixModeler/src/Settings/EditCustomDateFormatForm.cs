@@ -133,11 +133,11 @@ namespace Zenranix.Modeler.Settings
                 .Get(() => DateTimeFormatHelper.GetDateExample(getter(), language, allowEmptyPattern))
                 .Editable(false);
 
-            // The symbol grid is shown only for the web target.
+            // The symbol grid is shown in the dialog only.
             group.AddGrid("Format symbols", () => symbolInfos, ConfigureGrid, 400)
                 .ShowLabel()
                 .Resizable()
-                .Target(Target.Web);
+                .Target(Target.Form);
         }
 
         private void ConfigureGrid(Controls.Grids.IEtoGridConfig<SymbolInfo> config)

@@ -58,6 +58,7 @@ namespace Zenranix.Modeler.Projects.ProjectExplorers
         private readonly IEnumerable<INamedDocumentTypeView> documentTypeViews;
         private readonly IProjectTreeProvider projectTreeProvider;
         private readonly Zenranix.Modeler.Theming.IImageEditor imageEditor;
+        private readonly IRenamer renamer;
 
         public IProjectExplorerManager ProjectExplorerManager { get; }
 
@@ -92,7 +93,8 @@ namespace Zenranix.Modeler.Projects.ProjectExplorers
             IDevSettingsProvider devSettingsProvider,
             IEnumerable<INamedDocumentTypeView> documentTypeViews,
             IProjectTreeProvider projectTreeProvider,
-            Zenranix.Modeler.Theming.IImageEditor imageEditor)
+            Zenranix.Modeler.Theming.IImageEditor imageEditor,
+            IRenamer renamer)
         {
             this.documentPackageExporter = documentPackageExporter;
             this.storageUI = storageUI;
@@ -121,6 +123,7 @@ namespace Zenranix.Modeler.Projects.ProjectExplorers
             this.documentTypeViews = documentTypeViews;
             this.projectTreeProvider = projectTreeProvider;
             this.imageEditor = imageEditor;
+            this.renamer = renamer;
 
             // Subscribed for the lifetime of this service so a newly added folder or document can
             // be selected once the tree has been rebuilt.
@@ -158,7 +161,7 @@ namespace Zenranix.Modeler.Projects.ProjectExplorers
             if (!document.MoveFile(ActionMode.CheckAndDo, targetFolder.GetModule(), document.Name)) { return; }
             // References are rewritten from the old identifier to the new one, and the container
             // swap runs inside the same rename without an undo step.
-            new Renamer(targetFolder.GetProject(), null).RenameWithoutUndo(renames, delegate
+            renamer.RenameWithoutUndo(targetFolder.GetProject(), renames, delegate
                 {
                     // The document must leave its old container before it is renamed and added, so
                     // it is never listed in two folders at once.
@@ -276,7 +279,7 @@ namespace Zenranix.Modeler.Projects.ProjectExplorers
             }
 
             var project = targetFolder.GetProject();
-            new Renamer(project, null).RenameWithoutUndo(renames, delegate
+            renamer.RenameWithoutUndo(project, renames, delegate
             {
                 subject.Container.RemoveFolder(subject);
                 AddAndSaveFolder(targetFolder, subject);
@@ -451,7 +454,7 @@ namespace Zenranix.Modeler.Projects.ProjectExplorers
 
         public bool RenameFolder(IConcreteFolder folder, string newName)
         {
-            return folder.Rename(ActionMode.CheckAndDo, newName, true);
+            return folder.Rename(renamer, storageUI, ActionMode.CheckAndDo, newName, true);
         }
 
         public void ExportModule(IModule module)
@@ -461,7 +464,7 @@ namespace Zenranix.Modeler.Projects.ProjectExplorers
 
         public void DeleteModule(IModule module)
         {
-            moduleHandler.DeleteModule(module.Container, module);
+            moduleHandler.DeleteModule(module);
         }
 
         public void RevertChangedDocument(IStorageUnit unit)

@@ -37,7 +37,7 @@ namespace Zenranix.Modeler.WebUI
 		{
             // The output path is relative, so it resolves against the process working directory,
             // not this assembly's location.
-            ProgressUtil.Do(true, false, info => ModelGenerator.Generate(Database.TypeCache, "..\\..\\..\\..\\runtime", assembly, info));
+            UIFramework.Progress.ProgressUtil.Do(true, false, info => ModelGenerator.Generate(Database.TypeCache, "..\\..\\..\\..\\runtime", assembly, info));
 		}
 	}
 }
