@@ -57,7 +57,7 @@ namespace Zenranix.Modeler.Rest
             {
                 // The stream is disposed on success and failure alike, once the request has
                 // succeeded.
-                await streamResult.Value.DisposeAsync();
+                streamResult.Value.Dispose();
             }
         }
 

@@ -134,12 +134,14 @@ namespace Zenranix.Modeler.Security
         private void EditUserRole(IUserRoleInternal userRole)
         {
             string oldName = userRole.Name;
-            var dialog = new Core.View.Projects.Security.EditUserRoleDialog(userRole);
-            if (dialog.ShowEtoDialog() &&
-                oldName != userRole.Name &&
-                UserRoleRenamed != null)
+            using (var form = new EditUserRoleForm(userRole))
             {
-                UserRoleRenamed(userRole, oldName, userRole.Name);
+                if (form.ShowDialog() == DialogResult.OK &&
+                    oldName != userRole.Name &&
+                    UserRoleRenamed != null)
+                {
+                    UserRoleRenamed(userRole, oldName, userRole.Name);
+                }
             }
         }
 

@@ -80,9 +80,8 @@ namespace Zenranix.Modeler.Projects.Modules
         protected static Enumeration AddEnumeration(IModule module, string name)
         {
             var enumeration = new Enumeration(module, name);
-            // The enumeration is not placed in owned documents and does not require a writable
-            // module. A duplicate name is rejected.
-            module.AddDocument(enumeration, addToOwnedDocuments: false, parentMustBeWritable: false, nameMustBeUnique: true, runUpgrades: true, runChecks: true);
+            // Added without saving and without a structure-changed event; the save events are raised.
+            module.AddDocument(enumeration, false, false, true);
             return enumeration;
         }
 

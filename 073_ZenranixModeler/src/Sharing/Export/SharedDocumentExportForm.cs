@@ -58,7 +58,7 @@ namespace Zenranix.Modeler.Sharing.Export
 
             detailsGroup.AddMultilineTextBox("Description", 5)
                 .Get(() => shareDescription).Set(v => shareDescription = v)
-                .Resizable(horizontal: true);
+                .Resizable();
 
             // The "{0}" placeholder appears twice and both uses take the same type name.
             detailsGroup.AddLabel(string.Format("This description will be published alongside the {0}. It is pre-filled with the documentation of the {0} (if any) but you can also describe the reason for sharing it.", documentTypeName))

@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Zenranix.Modeler.Utility;
 using ObjectType = Zenranix.Modeler.Storage.Mpr.MprObject;
+using Zenranix.Modeler.Storage.Mpr;
 
 namespace Zenranix.Modeler.VersionControl.Diffing
 {
