@@ -42,5 +42,12 @@ namespace Zenranix.Modeler.WebUI.Forms.ConditionSettings
                 && element.CanBeEditable
                 && element.Editable == EditableEnum.Conditional;
         }
+
+        public static void RegisterTasks(TaskRegistry registry, Widgets.ConditionallyEditableWidget element)
+        {
+            // The same category as the visibility condition's task.
+            var category = registry.RegisterCategory("Conditional formatting", 45f);
+            registry.RegisterAction("Edit condition for editable...", () => Zenranix.Modeler.UIFramework.FormSpecUtil.ShowDialogInTransaction(new ConditionalEditabilitySettingsForm(element), element, "edit condition for editable"), category);
+        }
     }
 }
