@@ -5,6 +5,8 @@ using Zenranix.Modeler.Images;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.WebUI.Forms.Exporter;
+using Newtonsoft.Json;
 
 namespace Zenranix.Modeler.WebUI.Forms.Icons
 {
@@ -18,6 +20,11 @@ namespace Zenranix.Modeler.WebUI.Forms.Icons
         protected Icon(IDocumentObject container) : base(container)
         {
         }
+
+        /// <summary>
+        /// Writes the icon as the object the native client reads (a tab icon of the bottom bar).
+        /// </summary>
+        public abstract void WriteExportObject(JsonWriter writer, INanoflowExportContext context);
     }
 
     /// <summary>
@@ -53,6 +60,16 @@ namespace Zenranix.Modeler.WebUI.Forms.Icons
             var glyph = GlyphFont.AllGlyphs.FirstOrDefault(g => g.Code == Code);
             return glyph == null ? "" : "glyphicon " + glyph.Clazz;
         }
+
+        public override void WriteExportObject(JsonWriter writer, INanoflowExportContext context)
+        {
+            writer.WriteStartObject();
+            writer.WritePropertyName("type");
+            writer.WriteValue("glyph");
+            writer.WritePropertyName("iconClass");
+            writer.WriteValue(GetIconClass());
+            writer.WriteEndObject();
+        }
     }
 
     /// <summary>
@@ -78,6 +95,20 @@ namespace Zenranix.Modeler.WebUI.Forms.Icons
         {
             get { return _imageId.Value; }
             set { _imageId.Value = value; }
+        }
+
+        /// <summary>
+        /// The image itself is not written: the native index page imports it under its file name
+        /// with '.' as '$' (home.png as home$png), and the object names that import.
+        /// </summary>
+        public override void WriteExportObject(JsonWriter writer, INanoflowExportContext context)
+        {
+            writer.WriteStartObject();
+            writer.WritePropertyName("type");
+            writer.WriteValue("image");
+            writer.WritePropertyName("image");
+            writer.WriteRawValue(IdentifierUtil.Resolve(ImageId, this).FileName.Replace('.', '$'));
+            writer.WriteEndObject();
         }
     }
 }

@@ -49,6 +49,17 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets
         public IEntity GetEntity() => Entity;
 
         /// <summary>
+        /// The widgets of the same document whose data source listens to this widget (any entity
+        /// widget can be a listen target).
+        /// </summary>
+        public IEnumerable<EntityWidget> ListeningWidgets =>
+            this.GetDocument()?.GetAllStorageObjects<ListenTargetSource>()
+                .Where(source => source.ListenTargetWidget == this)
+                .Select(source => source.Container as EntityWidget)
+                .Where(widget => widget != null)
+                .ToList() ?? new List<EntityWidget>();
+
+        /// <summary>
         /// The path of an entity path source; null for other sources.
         /// </summary>
         [CanBeNull]
