@@ -11,7 +11,6 @@ using Zenranix.Modeler.UserManagement;
 using Zenranix.Modeler.Utility;
 using Eto.Forms;
 using Zenranix.Common;
-using Zenranix.Modeler.Core.ProjectHandling.Creators;
 using Zenranix.Modeler.Utility.Settings;
 using Zenranix.Modeler.Utility.Gui;
 using Point = Eto.Drawing.PointF;
@@ -80,10 +79,8 @@ namespace Zenranix.Modeler.Core.View.CrossPlatform.Dashboard
                     projectOpenerUI.OpenRecentProject(appInfo.ProjectFilePath);
                 else
                 {
-                    // FirstOrDefault yields null when no project matches the id, and that null is
-                    // passed on to OpenSprintrProject as is.
-                    ISprintrProject model = sprintrConnector.Projects.FirstOrDefault(p => p.ProjectID == appInfo.SprintrProjectId);
-                    projectOpenerUI.OpenSprintrProject(model);
+                    // The opener looks the Team Server app up by its id and reports one that is not found.
+                    projectOpenerUI.OpenSprintrProject(appInfo.SprintrProjectId);
                 }
             };
             // A null app or a Sprintr app clears the status bar, so leaving a tile or hovering a
@@ -97,7 +94,7 @@ namespace Zenranix.Modeler.Core.View.CrossPlatform.Dashboard
         /// </summary>
         private void ImportOrCreateProject(AppTemplate appTemplate, IDialogs dialogs, IProjectOpenerUI projectOpenerUI, IProjectCreatorUI projectCreatorUI)
         {
-            if (appTemplate.TemplateSource == TemplateSource.MxToolsPackage)
+            if (appTemplate.TemplateSource == TemplateSource.FromDisk)
             {
                 var filePath = dialogs.OpenFile("Open Template from Disk", "Zenranix Package Files (*.mpk)|*.mpk|All Files (*.*)|*.*");
                 // A null path means the user cancelled the file dialog, so nothing is imported.

@@ -1,5 +1,5 @@
 using System.Windows.Media;
-using Zenranix.Modeler.Core.ProjectHandling.Creators;
+using Zenranix.Modeler.ProjectHandling.Creators;
 
 namespace Zenranix.Modeler.Core.View.Windows.Dashboard.ViewModels
 {

@@ -6,7 +6,7 @@ using System.Windows;
 using System.Windows.Media.Imaging;
 using Zenranix.Modeler.AppStoreConnector;
 using Zenranix.Modeler.AppStoreConnector.DataSources;
-using Zenranix.Modeler.Core.ProjectHandling.Creators;
+using Zenranix.Modeler.ProjectHandling.Creators;
 using Zenranix.Modeler.Core.View.Dashboard;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Logging;

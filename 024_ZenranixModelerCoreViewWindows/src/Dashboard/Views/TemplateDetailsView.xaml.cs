@@ -1,4 +1,3 @@
-using Zenranix.Modeler.Core.ProjectHandling.Creators;
 using Zenranix.Modeler.Core.View.Windows.Dashboard.ViewModels;
 using Zenranix.Modeler.ProjectHandling.Creators;
 using System;
@@ -44,12 +43,12 @@ namespace Zenranix.Modeler.Core.View.Windows.Dashboard.Views
                 case TemplateSource.Blank:
                     TemplateActivated?.Invoke(AppTemplate.Blank);
                     break;
-                case TemplateSource.App:
+                case TemplateSource.AppStore:
                     // App templates carry the version id and the platform version they were built
                     // with, both passed on to the creator.
                     TemplateActivated?.Invoke(AppTemplate.ForApp(template.AppVersionId, template.AppZenranixVersion));
                     break;
-                case TemplateSource.Disk:
+                case TemplateSource.FromDisk:
                     TemplateActivated?.Invoke(AppTemplate.FromDisk());
                     break;
             }
