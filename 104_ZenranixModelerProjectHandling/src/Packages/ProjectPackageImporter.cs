@@ -40,7 +40,7 @@ namespace Zenranix.Modeler.ProjectHandling.Packages
 		public IProject Import(CreateProjectConfig config, ZipFile zipFile, ModelerPackage package, string title, bool isNewProject)
 		{
 			Process process = new Process(title);
-			process.AddStep("Extract package", hideWarnings: false, delegate(IProgressInfo info)
+			process.AddStep("Extract package", reportsProgress: false, delegate(IProgressInfo info)
 			{
 				info.ReportMessage("Extracting package...");
 				fileSystem.CreateDirectory(config.ProjectDirectory);

@@ -16,7 +16,7 @@ namespace Zenranix.Modeler.Common.DataTypes
         private readonly IDialogs dialogs;
         private readonly DataTypeEditController dataTypeEditController;
 
-        public override LocalizableString Title
+        public override string Title
         {
             get { return "Set Return Type"; }
         }
