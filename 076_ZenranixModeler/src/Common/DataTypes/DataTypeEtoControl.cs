@@ -175,12 +175,12 @@ namespace Zenranix.Modeler.Common.DataTypes
         public bool IsValid(ref string reason)
         {
             var kind = this.SelectedKind;
-            if (kind == DataTypeKind.DataTypeEnumeration && this.EnumSelection == null)
+            if (kind == DataTypeKind.Enumeration && this.EnumSelection == null)
             {
                 reason = "Please select an enumeration.";
                 return false;
             }
-            if ((kind == DataTypeKind.DataTypeObject || kind == DataTypeKind.DataTypeList) && this.EntitySelection == null)
+            if ((kind == DataTypeKind.Object || kind == DataTypeKind.List) && this.EntitySelection == null)
             {
                 reason = "Please select an entity.";
                 return false;
@@ -201,28 +201,28 @@ namespace Zenranix.Modeler.Common.DataTypes
 
             switch (this.SelectedKind)
             {
-            case DataTypeKind.DataTypeBoolean:
+            case DataTypeKind.Boolean:
                 return DataType.Boolean;
-            case DataTypeKind.DataTypeEmpty:
+            case DataTypeKind.Empty:
                 return DataType.Void;
-            case DataTypeKind.DataTypeEnumeration:
+            case DataTypeKind.Enumeration:
                 return DataType.FromEnumeration(this.EnumSelection);
-            case DataTypeKind.DataTypeObject:
+            case DataTypeKind.Object:
                 return DataType.Object(this.EntitySelection);
-            case DataTypeKind.DataTypeList:
+            case DataTypeKind.List:
                 return DataType.List(this.EntitySelection);
-            case DataTypeKind.DataTypeDecimal:
+            case DataTypeKind.Decimal:
                 // Checked is a nullable bool, so only an explicit true selects the range variant.
                 return this.isRangeCheckBox.Checked == true ? DataType.DecimalRange : DataType.Decimal;
-            case DataTypeKind.DataTypeFloat:
+            case DataTypeKind.Float:
                 return this.isRangeCheckBox.Checked == true ? DataType.FloatRange : DataType.Float;
-            case DataTypeKind.DataTypeString:
+            case DataTypeKind.String:
                 return DataType.String;
-            case DataTypeKind.DataTypeBinary:
+            case DataTypeKind.Binary:
                 return DataType.Binary;
-            case DataTypeKind.DataTypeDateTime:
+            case DataTypeKind.DateTime:
                 return this.isRangeCheckBox.Checked == true ? DataType.DateTimeRange : DataType.DateTime;
-            case DataTypeKind.DataTypeInteger:
+            case DataTypeKind.Integer:
                 return this.isRangeCheckBox.Checked == true ? DataType.IntegerRange : DataType.Integer;
             default:
                 return DataType.Unknown;
@@ -254,54 +254,54 @@ namespace Zenranix.Modeler.Common.DataTypes
                     continue;
                 }
 
-                if (DataType.FromRangeKind(kind) == DataTypeKind.DataTypeInteger)
+                if (DataType.FromRangeKind(kind) == DataTypeKind.Integer)
                 {
                     if (!isIntegerProcessed)
                     {
-                        var item = new DataTypeKindItem(DataTypeKind.DataTypeInteger, DataTypeKind.DataTypeInteger.GetCaption())
+                        var item = new DataTypeKindItem(DataTypeKind.Integer, DataTypeKind.Integer.GetCaption())
                         {
-                            AllowNotRange = allowedKinds.Contains(DataTypeKind.DataTypeInteger),
-                            AllowRange = allowedKinds.Contains(DataTypeKind.DataTypeIntegerRange)
+                            AllowNotRange = allowedKinds.Contains(DataTypeKind.Integer),
+                            AllowRange = allowedKinds.Contains(DataTypeKind.IntegerRange)
                         };
                         isIntegerProcessed = true;
                         dataTypeKindItems.Add(item);
                     }
                 }
-                else if (DataType.FromRangeKind(kind) == DataTypeKind.DataTypeFloat)
+                else if (DataType.FromRangeKind(kind) == DataTypeKind.Float)
                 {
                     if (!isFloatProcessed)
                     {
                         // Float is the only grouped kind whose caption is marked deprecated.
-                        var item = new DataTypeKindItem(DataTypeKind.DataTypeFloat, DataTypeKind.DataTypeFloat.GetCaption() + " (deprecated)")
+                        var item = new DataTypeKindItem(DataTypeKind.Float, DataTypeKind.Float.GetCaption() + " (deprecated)")
                         {
-                            AllowNotRange = allowedKinds.Contains(DataTypeKind.DataTypeFloat),
-                            AllowRange = allowedKinds.Contains(DataTypeKind.DataTypeFloatRange)
+                            AllowNotRange = allowedKinds.Contains(DataTypeKind.Float),
+                            AllowRange = allowedKinds.Contains(DataTypeKind.FloatRange)
                         };
                         isFloatProcessed = true;
                         dataTypeKindItems.Add(item);
                     }
                 }
-                else if (DataType.FromRangeKind(kind) == DataTypeKind.DataTypeDecimal)
+                else if (DataType.FromRangeKind(kind) == DataTypeKind.Decimal)
                 {
                     if (!isDecimalProcessed)
                     {
-                        var item = new DataTypeKindItem(DataTypeKind.DataTypeDecimal, DataTypeKind.DataTypeDecimal.GetCaption())
+                        var item = new DataTypeKindItem(DataTypeKind.Decimal, DataTypeKind.Decimal.GetCaption())
                         {
-                            AllowNotRange = allowedKinds.Contains(DataTypeKind.DataTypeDecimal),
-                            AllowRange = allowedKinds.Contains(DataTypeKind.DataTypeDecimalRange)
+                            AllowNotRange = allowedKinds.Contains(DataTypeKind.Decimal),
+                            AllowRange = allowedKinds.Contains(DataTypeKind.DecimalRange)
                         };
                         isDecimalProcessed = true;
                         dataTypeKindItems.Add(item);
                     }
                 }
-                else if (DataType.FromRangeKind(kind) == DataTypeKind.DataTypeDateTime)
+                else if (DataType.FromRangeKind(kind) == DataTypeKind.DateTime)
                 {
                     if (!isDateTimeProcessed)
                     {
-                        var item = new DataTypeKindItem(DataTypeKind.DataTypeDateTime, DataTypeKind.DataTypeDateTime.GetCaption())
+                        var item = new DataTypeKindItem(DataTypeKind.DateTime, DataTypeKind.DateTime.GetCaption())
                         {
-                            AllowNotRange = allowedKinds.Contains(DataTypeKind.DataTypeDateTime),
-                            AllowRange = allowedKinds.Contains(DataTypeKind.DataTypeDateTimeRange)
+                            AllowNotRange = allowedKinds.Contains(DataTypeKind.DateTime),
+                            AllowRange = allowedKinds.Contains(DataTypeKind.DateTimeRange)
                         };
                         isDateTimeProcessed = true;
                         dataTypeKindItems.Add(item);
@@ -391,8 +391,8 @@ namespace Zenranix.Modeler.Common.DataTypes
                 return;
             }
 
-            var isEnum = selectedItem.Kind == DataTypeKind.DataTypeEnumeration;
-            var isEntity = selectedItem.Kind == DataTypeKind.DataTypeObject || selectedItem.Kind == DataTypeKind.DataTypeList;
+            var isEnum = selectedItem.Kind == DataTypeKind.Enumeration;
+            var isEntity = selectedItem.Kind == DataTypeKind.Object || selectedItem.Kind == DataTypeKind.List;
 
             // Shows the cached enumeration or entity name that matches the new kind, and clears
             // the box for other kinds.
@@ -429,7 +429,7 @@ namespace Zenranix.Modeler.Common.DataTypes
 
             switch (this.SelectedKind)
             {
-                case DataTypeKind.DataTypeEnumeration:
+                case DataTypeKind.Enumeration:
                 {
                     var result = CommonSelectors.SelectDocument<Enumeration>(this.folderBase, this.EnumSelection);
                     if (!result.HasValue)
@@ -442,8 +442,8 @@ namespace Zenranix.Modeler.Common.DataTypes
                     this.RaiseDataTypeChanged();
                     break;
                 }
-                case DataTypeKind.DataTypeObject:
-                case DataTypeKind.DataTypeList:
+                case DataTypeKind.Object:
+                case DataTypeKind.List:
                 {
                     var result = CommonSelectors.SelectEntity(this.folderBase.GetModule(), this.EntitySelection);
                     if (!result.HasValue)
