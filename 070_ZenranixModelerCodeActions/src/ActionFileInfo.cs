@@ -25,6 +25,21 @@ namespace Zenranix.Modeler.CodeActions
 			return ToPath(module, GetModuleActionDirectory(module), relativeToProjectDir);
 		}
 
+		/// <summary>
+		/// The source directory of a module of the given name in the project; a module that is renamed
+		/// moves its folder from the old name's directory to the new one's.
+		/// </summary>
+		public string GetModuleActionDirectory(IProject project, string moduleName, bool relativeToProjectDir)
+		{
+			var relativePath = GetModuleActionDirectory(moduleName);
+			return relativeToProjectDir ? relativePath : project.ToAbsolutePath(relativePath);
+		}
+
+		/// <summary>
+		/// The source directory, relative to the project directory, of a module with this name.
+		/// </summary>
+		protected abstract string GetModuleActionDirectory(string moduleName);
+
 		public string GetActionDirectory(IModule module)
 		{
 			return Path.Combine(GetModuleActionDirectory(module), ACTIONS_DIRECTORY_NAME);

@@ -5,7 +5,7 @@ using Zenranix.Modeler.Main;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.DataStorage.DataSets;
-using Zenranix.Modeler.DataStorage.Oql;
+using Zenranix.Modeler.Oql;
 using System.ComponentModel.Composition;
 using System.Collections.Generic;
 using Zenranix.Modeler.UIFramework;

@@ -27,5 +27,10 @@ namespace Zenranix.Modeler.JavaScriptActions
 			// case-sensitive file systems.
 			return Path.Combine(rootDir, module.Name.ToLowerInvariant());
 		}
+
+		protected override string GetModuleActionDirectory(string moduleName)
+		{
+			return Path.Combine(Locations.GetJavaScriptSourceDirectory(), moduleName.ToLowerInvariant());
+		}
 	}
 }

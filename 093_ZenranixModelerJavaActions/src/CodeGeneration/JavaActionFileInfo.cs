@@ -14,5 +14,7 @@ namespace Zenranix.Modeler.JavaActions.CodeGeneration
         /// Java action sources go in the module's Java directory.
         /// </summary>
         public override string GetModuleActionDirectory(IModule module) => Locations.GetModuleJavaDirectory(module);
+
+        protected override string GetModuleActionDirectory(string moduleName) => System.IO.Path.Combine(Locations.GetJavaSourceDirectory(), moduleName.ToLowerInvariant());
     }
 }

@@ -460,6 +460,7 @@ namespace Zenranix.Modeler.CodeActions
     {
         string FileExtension { get; }
         string GetModuleActionDirectory(IModule module, bool relativeToProjectDir);
+        string GetModuleActionDirectory(IProject project, string moduleName, bool relativeToProjectDir);
         string GetActionDirectory(IModule module, bool relativeToProjectDir);
         /// <summary>
         /// With relativeToProjectDir set, the path is relative to the project directory.
