@@ -47,7 +47,7 @@ namespace Zenranix.Modeler.DataStorage
                 .Select(dataSet =>
                 {
                     var module = dataSet.GetModule();
-                    return new JavaFile(JavaFileKind.Primary, module,
+                    return new JavaFile(JavaFileKind.JavaAction, module,
                         DataSetCode.GetDataSetNameParts(module, dataSet.Name));
                 });
         }
@@ -63,7 +63,7 @@ namespace Zenranix.Modeler.DataStorage
                 .Select(dataSet =>
                 {
                     var module = dataSet.GetModule();
-                    var file = new JavaFile(JavaFileKind.Primary, module,
+                    var file = new JavaFile(JavaFileKind.JavaAction, module,
                         DataSetCode.GetDataSetNameParts(module, dataSet.Name));
 
                     return new FileAndActionName<JavaFile>

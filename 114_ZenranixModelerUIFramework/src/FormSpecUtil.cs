@@ -29,5 +29,12 @@ namespace Zenranix.Modeler.UIFramework
         public static bool ShowDialog(IFormSpec formSpec)
             => DIContainer.ServiceLocator.ObsoleteResolve<IDialogManager>().ShowEtoDialog(formSpec);
 
+        /// <summary>
+        /// Displays the form object as a modal dialog with this title, help page (none when empty) and
+        /// width; true when it was closed with OK.
+        /// </summary>
+        public static bool ShowDialog(this IFormObject formObject, string title, string helpPageName = "", int width = 640)
+            => ShowDialog(new FormSpecFromFormObjectAndConfig(formObject, title, new PropertiesFormConfig { HelpPageName = helpPageName ?? "" }, width));
+
     }
 }

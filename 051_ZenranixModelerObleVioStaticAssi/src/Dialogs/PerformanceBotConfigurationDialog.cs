@@ -52,8 +52,8 @@ namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.View.Dialogs
 
             // The content is created through a factory delegate, so each tree is built only when
             // its tab's control is created. Both tabs ask for 400 as their preferred height.
-            appModelTab.AddUserControl(() => CreateProjectModelContent(this.ProjectModelViewModel), prefferedContentHeight: 400);
-            bestPracticeTab.AddUserControl(() => CreateBestPracticeContent(this.BestPracticeViewModel), prefferedContentHeight: 400);
+            appModelTab.AddUserControl(() => CreateProjectModelContent(this.ProjectModelViewModel), height: 400);
+            bestPracticeTab.AddUserControl(() => CreateBestPracticeContent(this.BestPracticeViewModel), height: 400);
 
         }
 

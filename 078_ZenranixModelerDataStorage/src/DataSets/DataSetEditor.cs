@@ -5,7 +5,6 @@ using System.Linq;
 using System.Windows.Forms;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Oql;
-using Zenranix.Modeler.Core.View.Oql;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Undo;

@@ -9,7 +9,7 @@ namespace Zenranix.Modeler.DataStorage.DataSets
 	/// Identifies a data set by its module and its name.
 	/// </summary>
 	[UINameAttribute("Data set")]
-	public class DataSetIdentifier : NamedDocumentIdentifier<DataSetIdentifier, DataSet>
+	public class DataSetIdentifier : NamedDocumentIdentifier<DataSetIdentifier, IDataSet>
 	{
 		public DataSetIdentifier(ModuleIdentifier moduleIdentifier, string dataSetName) : base(moduleIdentifier, dataSetName)
 		{

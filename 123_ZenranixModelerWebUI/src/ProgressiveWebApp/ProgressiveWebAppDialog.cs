@@ -100,9 +100,9 @@ namespace Zenranix.Modeler.WebUI.ProgressiveWebApp
             
             mainTable.AddColumn(width: 32);
             var appleColumn = mainTable.AddColumn(phoneAppleImage.Width);
-            appleColumn.AddImage(phoneAppleImage, scaleFactor: 1);
+            appleColumn.AddImage(phoneAppleImage, imageScalingFactor: 1);
             var androidColumns = mainTable.AddColumn(phoneAndroidImage.Width + 32);
-            androidColumns.AddImage(phoneAndroidImage, scaleFactor: 1);
+            androidColumns.AddImage(phoneAndroidImage, imageScalingFactor: 1);
         }
 
         private void CollectProfileControls(IGroup grp)
