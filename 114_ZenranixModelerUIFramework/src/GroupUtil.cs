@@ -606,6 +606,14 @@ namespace Zenranix.Modeler.UIFramework {
 		}
 
 		/// <summary>
+		/// Adds a System.Drawing image (converted to an Eto image), scaled like the Eto one above.
+		/// </summary>
+		public static ImageSpec AddImage(this IGroup grp, System.Drawing.Image image, float imageScalingFactor = 1) {
+			Validate.ArgumentNotNull(image, nameof(image));
+			return grp.AddImage(Zenranix.Modeler.Theming.ImageConverter.ToEtoImage(image), imageScalingFactor);
+		}
+
+		/// <summary>
 		/// Adds an image shown at the given size.
 		/// </summary>
 		public static ImageSpec AddImage(this IGroup grp, Eto.Drawing.Image image, int width, int height) {

@@ -172,7 +172,7 @@ namespace Zenranix.Modeler.DataStorage.DataSets
         {
             sb.AppendLine("/**");
             // An empty documentation string still produces an empty Javadoc block.
-            foreach (var comment in comments.ToLines())
+            foreach (var comment in StringUtil.ToLines(comments, false))
                 sb.AppendLine(" * " + comment);
             sb.AppendLine(" */");
             sb.Append("public class ").Append(name).AppendLine(" extends UserAction<IDataSetResult>");

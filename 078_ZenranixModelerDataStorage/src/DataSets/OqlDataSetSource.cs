@@ -53,6 +53,14 @@ namespace Zenranix.Modeler.DataStorage.DataSets
 			return Query?.GetColumnNames() ?? new List<string>();
 		}
 
+		/// <summary>
+		/// The types of the query's columns, in the order of GetColumnNames; none without a valid query.
+		/// </summary>
+		public IEnumerable<DataType> GetColumnTypes()
+		{
+			return Query?.GetQueryColumns(this).Select(column => column.Type) ?? Enumerable.Empty<DataType>();
+		}
+
 		void IHasUsages.CollectUsages(AddUsageCallback addUsage)
 		{
 			Query?.CollectUsages(addUsage, this, "OQL Query");
