@@ -26,7 +26,8 @@ namespace Zenranix.Modeler.JavaActions
 
 		public IJavaFilesManager CreateJavaFilesManager(IProject project)
 		{
-			return new JavaFilesManager(javaFilesProviderFactories, project);
+			// The manager takes the project on each call (ICodeFilesManager), so one per project needs no project of its own.
+			return new JavaFilesManager(javaFilesProviderFactories);
 		}
 	}
 }
