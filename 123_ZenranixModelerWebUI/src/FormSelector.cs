@@ -14,8 +14,9 @@ namespace Zenranix.Modeler.WebUI
         /// </summary>
         public static Option<Page> SelectPage(IHasContext context, Page page, Func<FolderBase, Page> createPage = null)
         {
-			return context.SelectDocument(page,
-				container => createPage != null ? createPage(container) ?? container.CreateAndSaveDocument<Page>() : container.CreateAndSaveDocument<Page>(), true, ModuleCategory.UserInterface);
+			var result = CommonSelectors.SelectDocument(context, page,
+				container => createPage != null ? createPage(container) ?? container.CreateAndSaveDocument<Page>().ValueOrDefault() : container.CreateAndSaveDocument<Page>().ValueOrDefault(), true);
+			return result.HasValue ? Option.From(result.Value) : Option.None;
 		}
 	}
 }

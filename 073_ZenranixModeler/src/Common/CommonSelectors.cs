@@ -50,7 +50,7 @@ namespace Zenranix.Modeler.Common
 				moduleCategory);
 		}
 
-		private static SelectorResult<TDocument> SelectDocument<TDocument>(IHasContext context, TDocument currentSelection,
+		public static SelectorResult<TDocument> SelectDocument<TDocument>(IHasContext context, TDocument currentSelection,
 			[NotNull] Func<FolderBase, TDocument> createDocument, bool allowNone = true, ModuleCategory moduleCategory = ModuleCategory.SystemAndAppStoreAndUser) where TDocument : class, INamedDocument
 		{
 			// Only a document-object context yields a fallback folder; other contexts give null.

@@ -218,6 +218,26 @@ namespace Zenranix.Modeler.DataStorage.DataSets
 				});
 		}
 
+		/// <summary>
+		/// Merges the parameters of several data sets by name: one parameter per name, in first-seen order.
+		/// A name declared with two different types gives a problem; the result is true when there is none.
+		/// </summary>
+		public static bool UnifyParameters(IEnumerable<DataSetParameter> parameters, out List<DataSetParameter> result, out List<UnifyParametersProblem> problems)
+		{
+			result = new List<DataSetParameter>();
+			problems = new List<UnifyParametersProblem>();
+			foreach (var parameter in parameters)
+			{
+				var existing = result.Find(p => p.Name == parameter.Name);
+				if (existing == null)
+					result.Add(parameter);
+				else if (!existing.Type.Equals(parameter.Type))
+					problems.Add(new UnifyParametersProblem(parameter.Name, existing.Type, parameter.Type));
+			}
+
+			return problems.Count == 0;
+		}
+
 		public override string GetHelpPageName()
 		{
 			return "data-sets";

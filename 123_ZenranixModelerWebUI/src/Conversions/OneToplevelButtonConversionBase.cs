@@ -4,6 +4,7 @@ using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Projects.Conversions;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.WebUI.Forms.Actions;
+using Zenranix.Modeler.WebUI.Forms.Widgets;
 using Zenranix.Modeler.WebUI.Forms.Widgets.Buttons;
 using Zenranix.Modeler.WebUI.Forms.Widgets.Buttons.ActionButtons;
 
@@ -45,7 +46,7 @@ namespace Zenranix.Modeler.WebUI.Conversions {
                     // their own.
                     FixIDs(newButton);
 
-                    button.Container.ReplaceChild(button, newButton);
+                    button.Container.ReplaceChild(button, new IWidget[] { newButton });
                 }
             }
         }

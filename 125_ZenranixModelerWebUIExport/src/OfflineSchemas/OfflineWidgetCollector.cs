@@ -124,7 +124,7 @@ namespace Zenranix.Modeler.WebUI.Export.OfflineSchemas
 					// Only a page that takes a parameter is walked again from its settings, with
 					// the settings added to the trace.
 					var hasFormParameter = ObjectUtil.Apply(pageSettings.Page, p => p.GetFormParameter());
-					if (hasFormParameter.IsValue)
+					if (hasFormParameter != null)
 					{
 						VisitNode(pageSettings.Page, trace.With(pageSettings));
 					}

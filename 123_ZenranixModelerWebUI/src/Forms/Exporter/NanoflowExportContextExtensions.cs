@@ -1,5 +1,8 @@
 using Newtonsoft.Json;
+using Zenranix.Modeler.Microflows;
+using Zenranix.Modeler.Microflows.Expressions;
 using Zenranix.Modeler.Texts;
+using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.WebUI.Forms.Exporter
 {
@@ -16,6 +19,26 @@ namespace Zenranix.Modeler.WebUI.Forms.Exporter
 		{
 			writer.WritePropertyName(propertyName);
 			context.WriteTranslatable(writer, languageCode => writer.WriteValue(text?.Get(languageCode) ?? ""));
+		}
+
+		/// <summary>
+		/// The nanoflow writers' form of it (property name, writer, text).
+		/// </summary>
+		public static void WriteTextTemplate(this INanoflowExportContext context, string propertyName, JsonWriter writer, Text text)
+		{
+			context.WriteTranslatableProperty(propertyName, text, writer);
+		}
+
+		/// <summary>
+		/// Writes the template per language as the expression that fills its placeholders with its
+		/// parameters, so the client builds the text at run time (as the log message of writeLog).
+		/// </summary>
+		public static void WriteTextTemplate(this INanoflowExportContext context, string propertyName, JsonWriter writer, TextTemplate template)
+		{
+			var expressionWriter = DIContainer.ServiceLocator.ObsoleteResolve<IExpressionWriter>();
+			writer.WritePropertyName(propertyName);
+			context.WriteTranslatable(writer, languageCode =>
+				expressionWriter.Write(Zenranix.Modeler.Microflows.TemplateUtil.CreateMicroflowExpression(template, template?.TextText?.Get(languageCode) ?? ""), writer));
 		}
 	}
 }

@@ -221,7 +221,12 @@ namespace Zenranix.Modeler.WebUI.Forms.PageSettingss
         /// <summary>
         /// The same for the export of all languages at once: the title is written per language.
         /// </summary>
-        public void WritePropertiesObject(JsonWriter writer, IExportContext context, string propertyName, PageSettingsConfig config)
+        public void WritePropertiesObject(JsonWriter writer, INanoflowExportContext context, string propertyName)
+        {
+            WritePropertiesObject(writer, context, propertyName, Container.GetPageSettingsConfig(this));
+        }
+
+        public void WritePropertiesObject(JsonWriter writer, INanoflowExportContext context, string propertyName, PageSettingsConfig config)
         {
             writer.WritePropertyName(propertyName);
             writer.WriteStartObject();
@@ -233,7 +238,7 @@ namespace Zenranix.Modeler.WebUI.Forms.PageSettingss
         /// The same properties without the object around them, for callers that write more into
         /// that object.
         /// </summary>
-        public void WriteProperties(JsonWriter writer, IExportContext context)
+        public void WriteProperties(JsonWriter writer, INanoflowExportContext context)
         {
             var page = Page;
             if (page != null)

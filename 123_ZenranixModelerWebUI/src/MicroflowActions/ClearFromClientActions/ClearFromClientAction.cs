@@ -18,7 +18,7 @@ namespace Zenranix.Modeler.WebUI.MicroflowActions.ClearFromClientActions
 	/// </summary>
 	[ModelClass("Microflows", "ClearFromClientAction", SdkName = "Microflows$ClearFromClientAction")]
 	[UIName("Clear from device")]
-	[AllowedFlows(AllowedIn.Page)]
+	[AllowedFlows(AllowedIn.Nanoflows)]
 	public sealed class ClearFromClientAction : MicroflowAction, IRemovesVariablesFromScope, IHasUsages
 	{
 		private readonly UndoAware<EntityIdentifier> _entityId;
@@ -92,8 +92,8 @@ namespace Zenranix.Modeler.WebUI.MicroflowActions.ClearFromClientActions
 		public void CollectUsages(AddUsageCallback addUsage)
 		{
 			// The entity is recorded as a usage so references to it can be found and followed,
-			// with a label marked as required.
-			addUsage(this, EntityId, "Entity", labelIsRequired: true);
+			// under the property name Entity.
+			addUsage(this, EntityId, "Entity");
 		}
 	}
 }

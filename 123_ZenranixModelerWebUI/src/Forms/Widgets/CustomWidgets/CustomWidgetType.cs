@@ -142,6 +142,22 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets
         public System.Drawing.Image Icon { get; set; }
 
         /// <summary>
+        /// The icon as PNG bytes, as the web page editor receives it; null when there is no icon.
+        /// </summary>
+        public byte[] IconData
+        {
+            get
+            {
+                if (Icon == null) return null;
+                using (var stream = new System.IO.MemoryStream())
+                {
+                    Icon.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
+                    return stream.ToArray();
+                }
+            }
+        }
+
+        /// <summary>
         /// The picture of the widget shown under its header when it has no preview; from its
         /// package, null when it has none.
         /// </summary>
