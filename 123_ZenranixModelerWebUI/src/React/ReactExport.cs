@@ -5,7 +5,6 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Forms.Exporter;
 using Zenranix.Modeler.WebUI.Forms.Widgets;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.ListViews;
-using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.ListViews.Datasources;
 
 namespace Zenranix.Modeler.WebUI.React
 {
@@ -56,7 +55,7 @@ namespace Zenranix.Modeler.WebUI.React
 
 		public string ResolveId(IWidget element)
 		{
-			return context.GetExportID(element.ID);
+			return context.GetExportID(element);
 		}
 	}
 }

@@ -35,7 +35,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Exporter
 		/// </summary>
 		public static void WriteTextTemplate(this INanoflowExportContext context, string propertyName, JsonWriter writer, TextTemplate template)
 		{
-			var expressionWriter = DIContainer.ServiceLocator.ObsoleteResolve<IExpressionWriter>();
+			var expressionWriter = Zenranix.Modeler.Utility.DIContainer.ServiceLocator.ObsoleteResolve<IExpressionWriter>();
 			writer.WritePropertyName(propertyName);
 			context.WriteTranslatable(writer, languageCode =>
 				expressionWriter.Write(Zenranix.Modeler.Microflows.TemplateUtil.CreateMicroflowExpression(template, template?.TextText?.Get(languageCode) ?? ""), writer));

@@ -85,7 +85,7 @@ namespace Zenranix.Modeler.WebUI.MicroflowActions.CloseFormActions
         
         private void ShowExpressionForm()
         {
-            using (var form = Element.CreateExpressionWizardForm())
+            using (var form = new ExpressionWizardForm(Element.CreateExpressionContext(), DataType.Integer))
             {
                 if (form.ShowDialog() == DialogResult.OK)
                 {

@@ -8,6 +8,7 @@ using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using System.Reactive;
 using System.Reactive.Linq;
@@ -59,6 +60,49 @@ namespace Zenranix.Modeler.WebUI.Deployment.Web.Packager
             {
                 return null;
             }
+        }
+
+        /// <summary>
+        /// Starts the web client bundler of the project's modern-web deployment folder with the node of the
+        /// tools folder (as the native packager runs), in production or development mode; bundle
+        /// optimizations follow the modeler's setting. Its output lines become Status (START, SUCCESS,
+        /// ERROR), and its end an Exit status. A bundler still running is stopped first.
+        /// </summary>
+        public void Start(IProject project, bool isProduction)
+        {
+            Stop();
+            internalSubscription?.Dispose();
+            process?.Dispose();
+
+            var deploymentDirectory = Zenranix.Modeler.WebUI.Export.Web.ModernWebUILocations.GetDeploymentDirectory(project);
+            // Node does not resolve mapped network drives, so the real path is handed to it.
+            deploymentDirectory = driveMappingResolver.Select(r => r.ResolveRealPath(deploymentDirectory)).ValueOrElse(() => deploymentDirectory);
+            var nodeDirectory = Path.Combine(Zenranix.Modeler.Deployment.Locations.ToolsDir, "node");
+            var isMono = Type.GetType("Mono.Runtime") != null;
+            var bundlerScript = Path.Combine(deploymentDirectory, "node_modules", Zenranix.Modeler.WebUI.Export.Web.ModernWebUILocations.ROOT_PACKAGE_NAME, "bundler.js");
+            var info = new ProcessInfo
+            {
+                WorkingDirectory = deploymentDirectory,
+                FileName = Path.Combine(nodeDirectory, isMono ? "node" : "node.exe"),
+                Arguments = $"\"{bundlerScript}\" --mode {(isProduction ? "production" : "development")}" +
+                            (modelerSettingsManager.Settings.EnableBundleOptimizations ? "" : " --no-optimizations")
+            };
+            process = processRunner.CreateProcess(info);
+            process.EnableRaisingEvents = true;
+
+            var output = Observable.FromEventPattern<DataReceivedEventHandler, DataReceivedEventArgs>(AddOutputHandler, RemoveOutputHandler)
+                .Merge(Observable.FromEventPattern<DataReceivedEventHandler, DataReceivedEventArgs>(AddErrorHandler, RemoveErrorHandler))
+                .Select(e => OutputToStatus(e.EventArgs.Data))
+                .Where(status => status != null);
+            var exit = Observable.FromEventPattern<EventHandler, EventArgs>(AddExitedHandler, RemoveExitedHandler)
+                .Select(e => (ModernWebBundlerStatus)HandleExitEvent(e));
+            // The stream is shared and replayed, so a subscriber that comes after the start still
+            // sees the run's statuses from its first line.
+            var status = output.Merge(exit).Replay();
+            Status = status;
+            internalSubscription = status.Connect();
+
+            processRunner.RunProcessAsynchronously(process, info);
         }
 
         public void Stop()
