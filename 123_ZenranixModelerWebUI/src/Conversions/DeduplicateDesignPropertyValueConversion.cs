@@ -1,6 +1,7 @@
 using System.Linq;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Projects.Conversions;
+using Zenranix.Modeler.WebUI.Forms;
 using Zenranix.Modeler.WebUI.Forms.Widgets;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Storage;
