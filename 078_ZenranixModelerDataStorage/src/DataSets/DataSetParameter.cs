@@ -242,31 +242,5 @@ namespace Zenranix.Modeler.DataStorage.DataSets
 		{
 			return "data-sets";
 		}
-
-		/// <summary>
-		/// Merges parameters collected from several data sets into one per name, keeping the first of
-		/// each name. A name that comes with two different types gives one problem per clash, and then
-		/// the unification fails.
-		/// </summary>
-		public static bool UnifyParameters(IEnumerable<DataSetParameter> parameters, out List<DataSetParameter> result, out List<UnifyParametersProblem> problems)
-		{
-			result = new List<DataSetParameter>();
-			problems = new List<UnifyParametersProblem>();
-			var byName = new Dictionary<string, DataSetParameter>();
-			foreach (var parameter in parameters)
-			{
-				DataSetParameter existing;
-				if (!byName.TryGetValue(parameter.Name, out existing))
-				{
-					byName.Add(parameter.Name, parameter);
-					result.Add(parameter);
-				}
-				else if (existing.Type != parameter.Type)
-				{
-					problems.Add(new UnifyParametersProblem(parameter.Name, existing.Type, parameter.Type));
-				}
-			}
-			return problems.Count == 0;
-		}
 	}
 }
