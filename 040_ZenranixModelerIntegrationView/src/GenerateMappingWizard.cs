@@ -44,15 +44,14 @@ namespace Zenranix.Modeler.Integration.View
 			{
 				var mappingGenerator = new ImportMappingGenerator();
 				var importMapping = mappingGenerator.Generate(folder, dialog.ImportMappingName, messageDefinition);
-				// The import mapping takes focus only when no export mapping follows.
-				folder.AddDocument(importMapping, selectDocument: true, skipFocus: !dialog.GenerateExportMapping);
+				folder.AddDocument(importMapping, save: true, raiseStructureChanged: true);
 			}
 
 			if (dialog.GenerateExportMapping)
 			{
 				var mappingGenerator = new ExportMappingGenerator();
 				var importMapping = mappingGenerator.Generate(folder, dialog.ExportMappingName, messageDefinition);
-				folder.AddDocument(importMapping, selectDocument: true, skipFocus: true);
+				folder.AddDocument(importMapping, save: true, raiseStructureChanged: true);
 			}
 		}
 	}

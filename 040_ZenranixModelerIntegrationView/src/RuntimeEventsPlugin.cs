@@ -71,7 +71,7 @@ namespace Zenranix.Modeler.Integration.View
         /// Either a running local runtime or a successful cloud deployment counts as active. The
         /// cloud flag is cleared only when the local runner stops.
         /// </summary>
-        public bool RuntimeActive => localRunner.Status == RuntimeStatus.Active || cloudDeploymentFinished;
+        public bool RuntimeActive => localRunner.RuntimeStatus == ServiceStatus.Started || cloudDeploymentFinished;
 
         public event Action RuntimeStarted;
 
@@ -95,10 +95,10 @@ namespace Zenranix.Modeler.Integration.View
             localRunner.RuntimeStopped += OnRuntimeStopped;
             // Both deployers share the same handlers, so each behaves like the local runner in
             // raising RuntimeStarted and refreshing the address.
-            cloudDeployer.DeploymentStarted += OnRuntimeStarted;
-            cloudDeployer.DeploymentFinished += OnDeploymentFinished;
-            cloudFoundryDeployer.DeploymentStarted += OnRuntimeStarted;
-            cloudFoundryDeployer.DeploymentFinished += OnDeploymentFinished;
+            cloudDeployer.DeploymentStarted += _ => OnRuntimeStarted();
+            cloudDeployer.DeploymentFinished += result => OnDeploymentFinished(result.Successful);
+            cloudFoundryDeployer.DeploymentStarted += _ => OnRuntimeStarted();
+            cloudFoundryDeployer.DeploymentFinished += result => OnDeploymentFinished(result.Successful);
             // The address is recomputed on project open, so it is set before any runtime event
             // fires.
             projectManager.ProjectOpened += delegate
@@ -120,11 +120,11 @@ namespace Zenranix.Modeler.Integration.View
             RuntimeStopped?.Invoke();
         }
 
-        void OnDeploymentFinished(Result result)
+        void OnDeploymentFinished(bool successful)
         {
             // A failed deployment changes no state and raises no event, so RuntimeActive keeps its
             // earlier value.
-            if (result.Successful)
+            if (successful)
             {
                 cloudDeploymentFinished = true;
                 DetermineApplicationRootUrl();
@@ -134,10 +134,10 @@ namespace Zenranix.Modeler.Integration.View
 
         void DetermineApplicationRootUrl()
         {
-            // Only Run and Develop modes take the address from the active run profile. Any other
-            // mode, or a Run or Develop profile whose address is null, leaves the field null, so
-            // ApplicationRootUrl falls back to the active configuration's setting.
-            bool usesRunProfileUrl = runProfileManager.ActiveRunMode == ProjectRunMode.Run || runProfileManager.ActiveRunMode == ProjectRunMode.Develop;
+            // Only the cloud modes (Sandbox and CloudFoundry) take the address from the active run
+            // profile. Running locally, or a cloud profile whose address is null, leaves the field
+            // null, so ApplicationRootUrl falls back to the active configuration's setting.
+            bool usesRunProfileUrl = runProfileManager.ActiveRunMode == ProjectRunMode.Sandbox || runProfileManager.ActiveRunMode == ProjectRunMode.CloudFoundry;
             applicationRootUrl = (usesRunProfileUrl ? runProfileManager.AppUrl : null);
         }
     }

@@ -317,6 +317,16 @@ namespace Zenranix.Modeler.Integration {
         }
 
         /// <summary>
+        /// Takes the name, version and catalog link of a service version chosen from the Data Hub;
+        /// its contract and endpoint follow through UpdateContractWithEndpoint.
+        /// </summary>
+        public void SetServiceDetails([NotNull] Zenranix.Modeler.DataHub.Catalog.DataHubServiceDetailsData serviceDetails) {
+            ServiceName = serviceDetails.Name;
+            Version = serviceDetails.Version;
+            CatalogUrl = serviceDetails.CatalogUrl?.ToString() ?? "";
+        }
+
+        /// <summary>
         /// An existing service name is never overwritten.
         /// </summary>
         public void UpdateServiceName() {

@@ -72,7 +72,7 @@ namespace Zenranix.Modeler.Integration
             // Unlike the insert methods this leaves the existing flow alone and adds a new branch
             // from the object; the connection indexes pick the sides where the line attaches, and
             // -1 keeps the default.
-            microflow.AddFlow(new SequenceFlow(microflow, existingAction, actionActivity, originConnectionIndex, destinationConnectionIndex, sequenceFlow.LineType));
+            microflow.AddFlow(new SequenceFlow(microflow, existingAction, actionActivity, originConnectionIndex, destinationConnectionIndex));
             microflow.Postprocess();
             setup?.Invoke(action);
 

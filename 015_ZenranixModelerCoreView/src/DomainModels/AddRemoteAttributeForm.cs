@@ -81,7 +81,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
 
                     // String attributes take the schema's maximum length. Other types keep their
                     // default length settings.
-                    if (type is StringAttributeType stringAttribute && schemaAttribute?.ZenranixAttributeType is Zenranix.Modeler.Integration.DataContract.Schema.StringZenranixAttributeType stringZenranixAttribute)
+                    if (type is StringAttributeType stringAttribute && schemaAttribute?.ZenranixType is Zenranix.Modeler.Integration.DataContract.Schema.StringZenranixType stringZenranixAttribute)
                         stringAttribute.Length = stringZenranixAttribute.MaxLength;
                     attribute.Value = (Zenranix.Modeler.DomainModels.ValueType)remoteEntitySource.AttributeValue(schemaAttribute, attribute);
                     // Passing -1 as the position argument of AddAttribute.

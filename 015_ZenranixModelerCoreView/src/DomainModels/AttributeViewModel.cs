@@ -17,14 +17,14 @@ namespace Zenranix.Modeler.Core.View.DomainModels
     {
         private readonly IModelerVersionProvider modelerVersionProvider;
 
-        public AttributeViewModel(Attribute attribute, IModelerVersionProvider modelerVersionProvider)
+        public AttributeViewModel(Zenranix.Modeler.Integration.DataContract.Schema.IAttribute attribute, IModelerVersionProvider modelerVersionProvider)
         {
             this.modelerVersionProvider = modelerVersionProvider;
             Name = attribute.Name;
             IsSupported = attribute.PlatformSupport.IsSupported;
             // The platform type is read only when supported, since unsupported attributes show a
             // fixed label instead.
-            Type = IsSupported ? attribute.ZenranixAttributeType.DataTypeKind.ToString() : "Unsupported";
+            Type = IsSupported ? attribute.ZenranixType.DataTypeKind.ToString() : "Unsupported";
             
             RemoteAttributeType = attribute.OriginalType;
         }

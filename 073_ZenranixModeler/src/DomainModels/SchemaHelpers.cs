@@ -6,13 +6,13 @@ namespace Zenranix.Modeler.DomainModels
 	public static class SchemaHelpers
 	{
 		/// <summary>
-		/// A null attribute gives false. Both the remote name "ID" and the hashed-string data type
+		/// A null attribute gives false. Both the remote name "ID" and the string data type (which holds hashed strings)
 		/// are required.
 		/// </summary>
 		public static bool IsZenranixId(IAttribute schemaAttribute)
 		{
 			return schemaAttribute?.RemoteName == "ID" &&
-					schemaAttribute.ZenranixType?.DataTypeKind == Zenranix.Modeler.Integration.DataContract.Schema.DataTypeKind.Hashed_String;
+					schemaAttribute.ZenranixType?.DataTypeKind == Zenranix.Modeler.Integration.DataContract.Schema.DataTypeKind.String;
 		}
 
 		/// <summary>

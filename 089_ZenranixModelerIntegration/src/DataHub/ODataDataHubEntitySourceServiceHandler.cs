@@ -29,6 +29,8 @@ namespace Zenranix.Modeler.Integration.DataHub
 		private readonly IStorageUI storageUI;
 		private readonly IODataMetadataReader metadataReader;
 		private readonly IRemoteAssociationsCreator remoteAssociationsCreator;
+		private readonly IExternalEntityCreatorFactory externalEntityCreatorFactory;
+		private readonly IImageParser imageParser;
 
 		public IList<string> SupportedContractTypes => new List<string>
 		{
@@ -36,11 +38,13 @@ namespace Zenranix.Modeler.Integration.DataHub
 			"OData_4_0_Xml"
 		};
 
-		public ODataDataHubEntitySourceServiceHandler(IStorageUI storageUI, IODataMetadataReader metadataReader, IRemoteAssociationsCreator remoteAssociationsCreator)
+		public ODataDataHubEntitySourceServiceHandler(IStorageUI storageUI, IODataMetadataReader metadataReader, IRemoteAssociationsCreator remoteAssociationsCreator, IExternalEntityCreatorFactory externalEntityCreatorFactory, IImageParser imageParser)
 		{
 			this.storageUI = storageUI;
 			this.metadataReader = metadataReader;
 			this.remoteAssociationsCreator = remoteAssociationsCreator;
+			this.externalEntityCreatorFactory = externalEntityCreatorFactory;
+			this.imageParser = imageParser;
 		}
 
 		public bool CanHandle(string serviceContractType)
@@ -72,7 +76,7 @@ namespace Zenranix.Modeler.Integration.DataHub
 			ConsumedODataService consumedODataService = module.GetProject().GetDocuments<ConsumedODataService>(false, false).FirstOrDefault((ConsumedODataService s) => s.IsEquivalent(serviceDetails.Name, serviceDetails.Version, entitySourceInfo.ApplicationId));
 			// Remote ids are compared ignoring case, so an id differing only in case is refused as
 			// a duplicate.
-			if (consumedODataService != null && consumedODataService.GetEntities().Any((IEntity ent) => ent.Source is ODataRemoteEntitySource oDataRemoteEntitySource && string.Equals(oDataRemoteEntitySource.RemoteId, entitySourceInfo.RemoteId, StringComparison.OrdinalIgnoreCase)))
+			if (consumedODataService != null && consumedODataService.GetEntities().Any((IEntity ent) => ent.Source is ODataRemoteEntitySource oDataRemoteEntitySource && string.Equals(oDataRemoteEntitySource.RemoteId.GetRemoteIdAsString(), entitySourceInfo.RemoteId, StringComparison.OrdinalIgnoreCase)))
 			{
 				return Result.Failure($"This entity is already in your project, in service '{consumedODataService}'");
 			}
@@ -140,7 +144,7 @@ namespace Zenranix.Modeler.Integration.DataHub
 				Description = entitySourceInfo.ServiceDescription,
 				CatalogUrl = serviceDetails.CatalogUrl.ToString(),
 				ApplicationId = entitySourceInfo.ApplicationId,
-				Icon = entitySourceInfo.ApplicationIcon?.ToByteArray()
+				Icon = imageParser.ToByteArray(entitySourceInfo.ApplicationIcon)
 			};
 			// Contract and endpoint must be set before the metadata URL is derived from the
 			// location.
@@ -175,7 +179,8 @@ namespace Zenranix.Modeler.Integration.DataHub
 					return result;
 				}
 			}
-			IEntity entity = entityByIdOrName == null ? null : entityByIdOrName.CreateEntity(domainModel, consumedService);
+			IExternalEntityCreator externalEntityCreator = externalEntityCreatorFactory.Create(consumedService);
+			IEntity entity = entityByIdOrName == null ? null : externalEntityCreator.CreateEntity(entityByIdOrName, domainModel);
 
 			if (entity != null)
 			{
@@ -184,7 +189,7 @@ namespace Zenranix.Modeler.Integration.DataHub
 			}
 
 			// Called even when no entity was created, so it receives null in that case.
-			remoteAssociationsCreator.AddAllRemoteAssociations(entity);
+			remoteAssociationsCreator.AddAllRemoteAssociations(entity, externalEntityCreator);
 			return Result.Success();
 		}
 

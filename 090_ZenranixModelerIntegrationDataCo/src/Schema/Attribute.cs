@@ -9,6 +9,7 @@ public class Attribute : IAttribute
 {
     public string DisplayName { get; set; }
     public string RemoteName { get; set; }
+    public string Name => RemoteName;
     public string OriginalType { get; set; }
     public IPrimitiveZenranixType ZenranixType { get; set; }
 

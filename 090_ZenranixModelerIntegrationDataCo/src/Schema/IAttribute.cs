@@ -9,6 +9,9 @@ namespace Zenranix.Modeler.Integration.DataContract.Schema
 
         string RemoteName { get; }
 
+        /// <summary>The name the older callers read: the service's name (RemoteName).</summary>
+        string Name { get; }
+
         string OriginalType { get; }
 
         IPrimitiveZenranixType ZenranixType { get; }
