@@ -119,7 +119,7 @@ namespace Zenranix.Modeler.Integration.View
                 });
 
             groupBoxSpec.AddTextBoxAndButton("Location", "Edit...", EditCustomLocation, isButtonEnabled: httpConfiguration.OverrideLocation)
-               .Get(() => (GetLocation()?.ToString() ?? "").Compactify()).Indent();
+               .Get(() => (GetLocation()?.ToString() ?? "").Compactify()).IndentControlMargin();
         }
 
         private MicroflowExpression GetLocation()
