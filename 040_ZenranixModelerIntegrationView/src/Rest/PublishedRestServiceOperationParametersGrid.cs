@@ -74,7 +74,7 @@ namespace Zenranix.Modeler.Integration.View.Rest
     /// </summary>
     private string GetImportMappingName(RestOperationParameter parameter)
     {
-      if (parameter.ParameterType != RestOperationParameterType.RequestBodyObject)
+      if (parameter.ParameterType != RestOperationParameterType.Body)
         return string.Empty;
 
       string text = "No mapping!";
