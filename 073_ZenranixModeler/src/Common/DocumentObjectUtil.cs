@@ -70,7 +70,15 @@ namespace Zenranix.Modeler.Common
 				.TakeWhile(o => o != null);
 		}
 
-		public static LocalizableString GetDescription(this IDocumentObject obj, DescriptionType descriptionType = DescriptionType.Instance, bool toLower = false)
+		public static LocalizableString GetDescription(this IDocumentObject obj, DescriptionType descriptionType = DescriptionType.Instance, bool toLower = false, bool terminateWithDot = false)
+		{
+			var description = Describe(obj, descriptionType, toLower);
+			return terminateWithDot
+				? new LocalizableString(description.OriginalValue + ".", description.LocalizedValue + ".")
+				: description;
+		}
+
+		private static LocalizableString Describe(IDocumentObject obj, DescriptionType descriptionType, bool toLower)
 		{
 			switch (descriptionType)
 			{

@@ -697,6 +697,21 @@ namespace Zenranix.Modeler.Common
 		///     Add an existing problem to this collection
 		/// </summary>
 		void AddProblem(Problem problem);
+
+		/// <summary>
+		///     Add a list of existing problems to this collection.
+		/// </summary>
+		void AddProblems(IEnumerable<Problem> problemsToAdd);
+
+		/// <summary>
+		///     Record the usages found in a document in the usages collection used during checking.
+		/// </summary>
+		void AddUsages(IDocumentObject document, IList<Usage> usages);
+
+		/// <summary>
+		///     A copy of this collection that shares its usages but starts with no problems.
+		/// </summary>
+		IProblems CopyWithoutProblems();
 	}
 
 	/// <summary>
@@ -1074,6 +1089,11 @@ namespace Zenranix.Modeler.Common
 		/// </summary>
 		[PureAttribute]
 		ReadOnlyList<Usage> GetAllUsages();
+
+		/// <summary>
+		///     Add a usage found while checking.
+		/// </summary>
+		void AddUsage(Usage usage);
 	}
 
 	/// <summary>

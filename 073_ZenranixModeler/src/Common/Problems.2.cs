@@ -45,6 +45,19 @@ namespace Zenranix.Modeler.Common {
         void IProblems.AddProblem(Problem problem)
             => AddProblem(problem);
 
+        public void AddProblems(IEnumerable<Problem> problemsToAdd) {
+            foreach (var problem in problemsToAdd)
+                AddProblem(problem);
+        }
+
+        public void AddUsages(IDocumentObject document, IList<Usage> usages) {
+            foreach (var usage in usages)
+                Usages.AddUsage(usage);
+        }
+
+        // The copy shares the usages collection; its problem list and counters start empty.
+        public IProblems CopyWithoutProblems() => new Problems(Usages);
+
         private Problem AddProblem(Problem problem) {
             if (problem.Severity == ProblemSeverity.Error) {
                 ErrorCount++;

@@ -20,5 +20,17 @@ namespace Zenranix.Modeler.Common
 				.Where(constraint => constraint.Constraint != null)
 				.ToList();
 		}
+
+		/// <summary>
+		/// The XPath constraints that are set on the object itself, not on the objects under it,
+		/// with a setter that replaces each one there.
+		/// </summary>
+		public static IEnumerable<(IDocumentObject Container, XPathConstraint Constraint, Action<XPathConstraint> Setter)> GetOwnXPathConstraints(this IDocumentObject obj)
+		{
+			return StorageUtil.GetOwnPrimitiveProperties<XPathConstraint>((IStorageObject)obj)
+				.Select(pointer => (Container: obj, Constraint: pointer.Get(), Setter: (Action<XPathConstraint>)pointer.Set))
+				.Where(constraint => constraint.Constraint != null)
+				.ToList();
+		}
 	}
 }

@@ -394,6 +394,11 @@ namespace Zenranix.Modeler.DomainModels
 			}
 		}
 
+		public bool Edit(bool isNew)
+		{
+			return UIFramework.FormSpecUtil.ShowDialogInTransaction(new AccessRuleForm(this, isNew), this, "edit access rule");
+		}
+
 		public AccessRule(IAccessRuleContainer container)
 			: base(container)
 		{

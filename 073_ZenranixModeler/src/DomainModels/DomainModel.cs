@@ -173,7 +173,7 @@ namespace Zenranix.Modeler.DomainModels
 			{
 				entity.Container = this;
 				entities.Add(entity);
-				UpdateSecurity();
+				RaiseApiChanged(true);
 			});
 		}
 
@@ -181,7 +181,7 @@ namespace Zenranix.Modeler.DomainModels
 		{
 			// Removes the entity and every association linked to it, then refreshes access rules.
 			DeleteEntityAndItsAssociations(entity);
-			UpdateSecurity();
+			RaiseApiChanged(true);
 		}
 
 		private void DeleteEntityAndItsAssociations(IEntity entity)
@@ -236,7 +236,7 @@ namespace Zenranix.Modeler.DomainModels
 			UndoManager.Do(this, Localizations.I18n("add association '{0}'", new object[] { association.Name }), () =>
 			{
 				this.UnsafeAddAssociation(association);
-				this.UpdateSecurity();
+				RaiseApiChanged(true);
 			});
 		}
 
@@ -256,7 +256,7 @@ namespace Zenranix.Modeler.DomainModels
 					new object[] { Description.TypeAndName(association, true, true) }),
 				() => {
 					this.UnsafeDeleteAssociation(association);
-					this.UpdateSecurity();
+					RaiseApiChanged(true);
 				});
 		}
 
@@ -265,7 +265,7 @@ namespace Zenranix.Modeler.DomainModels
 			UndoManager.Do(this, (LocalizableString)"add cross-module association", () =>
 			{
 				this.UnsafeAddCrossAssociation(crossAssociation);
-				this.UpdateSecurity();
+				RaiseApiChanged(true);
 			});
 		}
 
@@ -280,7 +280,7 @@ namespace Zenranix.Modeler.DomainModels
 					new object[] { Description.TypeAndName(crossAssociation, true, true) }),
 				() => {
 					this.UnsafeDeleteCrossAssociation(crossAssociation);
-					this.UpdateSecurity();
+					RaiseApiChanged(true);
 				});
 		}
 
@@ -360,6 +360,25 @@ namespace Zenranix.Modeler.DomainModels
 		/// One undo step that refreshes access rules of every entity. Callers invoke it inside
 		/// their own Do.
 		/// </summary>
+		/// <summary>
+		/// Raised when the entities, attributes or associations that other documents can refer to
+		/// change; the domain model editor reports it to the project on the next commit.
+		/// </summary>
+		public event Action ApiChanged;
+
+		/// <summary>
+		/// With updateSecurity set, access rules are refreshed before listeners hear of the change,
+		/// so handlers see the updated rules.
+		/// </summary>
+		public void RaiseApiChanged(bool updateSecurity = false)
+		{
+			if (updateSecurity)
+			{
+				UpdateSecurity();
+			}
+			ApiChanged?.Invoke();
+		}
+
 		public void UpdateSecurity()
 		{
 			/* for all entities */

@@ -430,6 +430,16 @@ namespace Zenranix.Modeler.DomainModels.Capabilities
 
         bool CanAddAssociations { get; }
 
+        /// <summary>
+        /// Checked apart from CanAddAttributes.
+        /// </summary>
+        bool CanPasteAttributes { get; }
+
+        /// <summary>
+        /// Depends on the target entity, so it is a method.
+        /// </summary>
+        bool CanAddAssociation(IEntity toEntity);
+
         bool HasID { get; }
 
         /// <summary>

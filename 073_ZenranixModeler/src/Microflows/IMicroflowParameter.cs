@@ -15,5 +15,10 @@ namespace Zenranix.Modeler.Microflows
 	public interface IMicroflowParameter : IMicroflowObject, IIdentifiable, ICallableDocumentParameter
 	{
 		DataType Type { get; }
+
+		/// <summary>
+		/// The documentation of the parameter, exported with the documentation of its microflow.
+		/// </summary>
+		string Documentation { get; }
 	}
 }

@@ -72,6 +72,10 @@ namespace Zenranix.Modeler.DomainModels.Capabilities
 
         public bool CanAddAssociations => true;
 
+        public bool CanPasteAttributes => CanAddAttributes;
+
+        public bool CanAddAssociation(IEntity toEntity) => CanAddAssociations;
+
         public Utility.Result CanOwnAssociation(IEntity otherSide) => Utility.Result.Success();
 
         public bool HasID => true;
@@ -141,5 +145,7 @@ namespace Zenranix.Modeler.DomainModels.Capabilities
         public override bool CanEditAccessRules => false;
         public override bool CanAddAttributes => false;
         public override bool CanAddAssociations => false;
+        public override bool CanPasteAttributes => false;
+        public override bool CanAddAssociation(IEntity toEntity) => false;
     }
 }

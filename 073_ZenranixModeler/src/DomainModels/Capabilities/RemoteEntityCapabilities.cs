@@ -53,6 +53,16 @@ internal class RemoteEntityCapabilities : IEntityCapabilities
     public bool CanAddAssociations => true;
 
     /// <see cref="IEntityCapabilities" />
+    public bool CanPasteAttributes => false;
+
+    /// <see cref="IEntityCapabilities" />
+    public bool CanAddAssociation(IEntity toEntity)
+    {
+        // Blocked only when both ends are external; one local end is enough.
+        return !toEntity.IsRemote;
+    }
+
+    /// <see cref="IEntityCapabilities" />
     public Result CanOwnAssociation(IEntity otherSide)
     {
         // The entity can own an association only when the other side is also external. The text is

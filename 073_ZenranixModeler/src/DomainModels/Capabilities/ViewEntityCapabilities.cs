@@ -77,6 +77,12 @@ internal class ViewEntityCapabilities : IEntityCapabilities
     public bool CanAddAssociations => false;
 
     /// <see cref="IEntityCapabilities" />
+    public bool CanPasteAttributes => false;
+
+    /// <see cref="IEntityCapabilities" />
+    public bool CanAddAssociation(IEntity toEntity) => false;
+
+    /// <see cref="IEntityCapabilities" />
     public bool HasID => false;
 
     /// <see cref="IEntityCapabilities" />

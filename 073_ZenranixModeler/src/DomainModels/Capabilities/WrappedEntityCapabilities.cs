@@ -81,6 +81,12 @@ internal abstract class WrappedEntityCapabilities : IEntityCapabilities
     public virtual bool CanAddAssociations => wrappedCapabilities.CanAddAssociations;
 
     /// <see cref="IEntityCapabilities" />
+    public virtual bool CanPasteAttributes => wrappedCapabilities.CanPasteAttributes;
+
+    /// <see cref="IEntityCapabilities" />
+    public virtual bool CanAddAssociation(IEntity toEntity) => wrappedCapabilities.CanAddAssociation(toEntity);
+
+    /// <see cref="IEntityCapabilities" />
     public virtual bool HasID => true;
 
     /// <see cref="IEntityCapabilities" />
