@@ -652,7 +652,13 @@ namespace Zenranix.Modeler.Common {
 			return ToString(true);
 		}
 
-		public string ToString(bool showModuleNames) {
+		/// <summary>
+		/// With includeEntity false only the kind is shown, without the entity or enumeration it
+		/// refers to.
+		/// </summary>
+		public string ToString(bool showModuleNames = true, bool includeEntity = true) {
+			if (!includeEntity)
+				return (string) LocalizedEnumUtil.GetLocalizedCaption<DataTypeKind>(Kind);
 			switch (Kind) {
 				case DataTypeKind.Enumeration:
 					// showModuleNames selects the full identifier text or only the bare name.

@@ -103,7 +103,7 @@ namespace Zenranix.Modeler.Common {
 			{
 				// Tabs are reused only when the captions match in the same order. Any difference
 				// recreates every tab page.
-				if(!(myChild is TabControl tc && tc.TabPages.OfType<TabPage>().Select(p => p.Text).SequenceEqual(data.Select(t => t.Caption))))
+				if(!(myChild is TabControl tc && tc.TabPages.OfType<TabPage>().Select(p => p.Text).SequenceEqual(data.Select(t => (string)t.Caption))))
 				{
 					myChild.Dispose();
 					var theTabControl = new TabControl { Dock = DockStyle.Fill };
@@ -137,14 +137,14 @@ namespace Zenranix.Modeler.Common {
 			return theTree;
 		}
 
-		private static List<Node> GetNodes(IList<ToolboxCategory> categories)
+		private static List<Node> GetNodes(IEnumerable<ToolboxCategory> categories)
 		{
 			var categoryNodes = new List<Node>();
 			foreach(var c in categories)
 			{
-				var cNode = new Node(c, c.Caption) {InitiallyExpanded = true};
+				var cNode = new Node(c, c.Caption, null) {InitiallyExpanded = true};
 				foreach(var t in c.Tools)
-					cNode.Add(new Node(t, t.Caption, t.LegacyImage ?? defaultToolImage, true, true, null, false));
+					cNode.Add(new Node(t, t.Caption, t.LegacyIcon ?? defaultToolImage, true, true, null, false));
 				categoryNodes.Add(cNode);
 			}
 			return categoryNodes;

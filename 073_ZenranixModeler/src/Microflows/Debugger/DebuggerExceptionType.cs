@@ -10,6 +10,11 @@ namespace Zenranix.Modeler.Microflows.Debugger
         NotFound,
         Unauthorized,
         Client,
-        Server
+        Server,
+        /// <summary>
+        /// The runtime is not in the state a request needs, e.g. a paused microflow that has just
+        /// resumed; the variables view ignores it.
+        /// </summary>
+        InvalidStateError
     }
 }

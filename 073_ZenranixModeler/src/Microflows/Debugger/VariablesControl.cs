@@ -35,7 +35,7 @@ namespace Zenranix.Modeler.Microflows.Debugger
 		public override void Init(IDockControlContainer container)
 		{
 			base.Init(container);
-			this.debuggerControl = ModelerGui.Instance.MainForm.DebuggerControl;
+			this.debuggerControl = (IDebuggerControl)ModelerGui.Instance.MainForm.DebuggerControl;
 			// From here on, each change of the active paused microflow replaces the tree model.
 			this.debuggerControl.ActivePausedMicroflowChanged += this.DebuggerControlOnActivePausedMicroflowChanged;
 		}
