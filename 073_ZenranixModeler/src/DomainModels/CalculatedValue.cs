@@ -9,6 +9,7 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Microflows;
 using System.Collections;
 using Zenranix.Common;
+using ValueType = Zenranix.Modeler.DomainModels.ValueType;
 
 namespace Zenranix.Modeler.DomainModels
 {

@@ -10,6 +10,7 @@ using Zenranix.Modeler.Projects.Changes;
 using Zenranix.Modeler.Projects.Checks;
 using Zenranix.Modeler.Utility;
 using Wintellect.PowerCollections;
+using Index = Zenranix.Modeler.DomainModels.Index;
 
 namespace Zenranix.Modeler.DomainModels
 {

@@ -9,6 +9,7 @@ using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Utility;
 using Wintellect.PowerCollections;
+using Index = Zenranix.Modeler.DomainModels.Index;
 
 namespace Zenranix.Modeler.DomainModels 
 {

@@ -24,6 +24,7 @@ using static Zenranix.Modeler.Internationalization.Localizations;
 using Description = Zenranix.Modeler.Utility.Description;
 using ISchemaEntity = Zenranix.Modeler.Integration.DataContract.Schema.IEntity;
 using DIContainer = Zenranix.Modeler.Utility.DIContainer;
+using Index = Zenranix.Modeler.DomainModels.Index;
 
 #nullable enable
 namespace Zenranix.Modeler.DomainModels

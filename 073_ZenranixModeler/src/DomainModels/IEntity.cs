@@ -18,6 +18,7 @@ using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
 using Zenranix.ModelSDK.Structures;
 using Action = System.Action;
+using Index = Zenranix.Modeler.DomainModels.Index;
 
 namespace Zenranix.Modeler.DomainModels
 {

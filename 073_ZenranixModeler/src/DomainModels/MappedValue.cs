@@ -4,6 +4,7 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
+using ValueType = Zenranix.Modeler.DomainModels.ValueType;
 
 namespace Zenranix.Modeler.DomainModels
 {

@@ -5,6 +5,7 @@ using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
 using Zenranix.Common;
+using ValueType = Zenranix.Modeler.DomainModels.ValueType;
 
 namespace Zenranix.Modeler.DomainModels
 {

@@ -49,7 +49,7 @@ namespace Zenranix.Modeler.Projects.Checks
             });
 
             return (resolvedElements.Select(identifiable => identifiable.Identifier),
-                documentProblems.GetAllProblems().ToArray());
+                documentProblems.GetAllProblems().Cast<Problem>().ToArray());
         }
     }
 }
