@@ -18,6 +18,7 @@ using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
 using Zenranix.ModelSDK.Structures;
 using Action = System.Action;
+using Index = Zenranix.Modeler.DomainModels.Index;
 
 namespace Zenranix.Modeler.DomainModels
 {
@@ -429,6 +430,16 @@ namespace Zenranix.Modeler.DomainModels.Capabilities
         bool CanBeAssociated { get; }
 
         bool CanAddAssociations { get; }
+
+        /// <summary>
+        /// Checked apart from CanAddAttributes.
+        /// </summary>
+        bool CanPasteAttributes { get; }
+
+        /// <summary>
+        /// Depends on the target entity, so it is a method.
+        /// </summary>
+        bool CanAddAssociation(IEntity toEntity);
 
         bool HasID { get; }
 
