@@ -42,7 +42,7 @@ namespace Zenranix.Modeler.WebUI
 			}
 		}
 
-		protected override void InitAccessGrid(IGridConfig<AccessRow> config)
+		protected override void InitAccessGrid(Controls.Grids.IEtoGridConfig<AccessRow> config)
 		{
 			base.InitAccessGrid(config);
 			config.AddTextColumn("Type", 100, (AccessRow r) => r.Document.Type()).FixedWidth(true);

@@ -4,6 +4,7 @@ using System.Linq;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Common.Editors;
 using Zenranix.Modeler.Core;
+using Zenranix.Modeler.Images;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Grids;
@@ -22,9 +23,9 @@ namespace Zenranix.Modeler.Enumerations
 		private readonly bool editable;
 		private readonly IUsageFinder usageFinder;
 		private readonly List<IConditionsContainer> conditionsContainers;
-		private Grid grdValues;
+		private Controls.Grids.Grid<EnumerationValue> grdValues;
 		private string name;
-		private static readonly Image findUsagesIcon = Icons.Find;
+		private static readonly Eto.Drawing.Image findUsagesIcon = EtoIcons.Find;
 
 		public EnumerationForm(Enumeration enumeration, bool editable, IProject project, IUsageFinder usageFinder) :
 			base(enumeration)
@@ -55,13 +56,13 @@ namespace Zenranix.Modeler.Enumerations
 
 			grp.AddGroupBox("Enumeration values")
 				.AddGrid("Enumeration values",
-					get: () => this.enumeration.Values,
-					codeBehind: InitGrid,
+					() => this.enumeration.Values,
+					InitGrid,
 					height: 250)
 				.Editable(editable).Resizable();
 		}
 
-		private void InitGrid(IGridConfig<EnumerationValue> config)
+		private void InitGrid(Controls.Grids.IEtoGridConfig<EnumerationValue> config)
 		{
 			grdValues = config.GetUnderlyingGrid();
 
@@ -81,13 +82,13 @@ namespace Zenranix.Modeler.Enumerations
 
 			config.AddTextColumn("Caption", 40, f => f.Caption);
 			config.AddTextColumn("Name", 40, f => f.Name);
-			config.AddImageColumn("Image", 20, f => f.GridImage);
+			config.AddIconColumn("Image", 20, f => f.ImageId == null ? null : f.ImageId.ToEtoImage(f) ?? EtoIcons.Error);
 		}
 
 		private EnumerationValue AddEnumValue()
 		{
 			EnumerationValue result = null;
-			EnumerationValue enumValue = new EnumerationValue(enumeration, "", "");
+			EnumerationValue enumValue = new EnumerationValue(enumeration, "", "", enumeration.GetProject().Settings.LanguageSettings.ActiveLanguage.Code);
 			// The value is created in advance for the dialog but is added to the enumeration only
 			// if the dialog is confirmed. On cancel, null is returned and nothing is added.
 			if (DialogUtils.ShowEtoDialog(new EnumerationValueForm(enumValue, true, conditionsContainers)))
@@ -119,7 +120,7 @@ namespace Zenranix.Modeler.Enumerations
 		{
 			var enio = focusInfo.Element as EnumerationValue;
 			if (enio != null)
-				grdValues?.SelectObject(enio);
+				grdValues?.SelectItem(enio);
 		}
 
 		public override bool BeforeCommit()

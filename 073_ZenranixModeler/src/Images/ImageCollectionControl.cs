@@ -22,7 +22,7 @@ namespace Zenranix.Modeler.Images
 {
 	class ImageCollectionControl : DefaultControlSpec
 	{
-		private static readonly Image exportImage = Icons.Export;
+		private static readonly Eto.Drawing.Image exportImage = EtoIcons.Export;
 
 		private readonly IUpdaterFactory updaterFactory;
 		private readonly IFileSystem fileSystem;
@@ -45,26 +45,26 @@ namespace Zenranix.Modeler.Images
 			grp.AddGrid("Images", () => imageCollection.Images, InitGrid).Resizable(true).Margin(0);
 		}
 
-		private void InitGrid(IGridConfig<MxImage> gridConfig)
+		private void InitGrid(Controls.Grids.IEtoGridConfig<MxImage> gridConfig)
 		{
 			// Read once when the grid is built. Every editing button uses this value, while Find
 			// usages and Export stay available on read-only modules.
 			var canEdit = imageCollection.GetModule().IsEditable;
 
-			gridConfig.AddToolAddManyButton(SelectAndAddImages).Image(Icons.ImageAdd).Enabled(canEdit);
+			gridConfig.AddToolAddManyButton(SelectAndAddImages).Image(EtoIcons.ImageAdd).Enabled(canEdit);
 			gridConfig
-				.AddToolCustomManyButton("Rename", Rename, Icons.Rename)
-				.ShortcutKey(Keys.F2, "F2")
+				.AddToolCustomManyButton("Rename", Rename, EtoIcons.Rename)
+				.ShortcutKey(Eto.Forms.Keys.F2, "F2")
 				.Enabled(images => Result.Conditional(images.Count == 1 && canEdit, "please select exactly one image"));
 
-			gridConfig.AddToolDeleteManyButton(DeleteObject).Image(Icons.ImageDelete).Enabled(images => Result.Conditional(images.Any() && canEdit, "please select one or more objects"));
+			gridConfig.AddToolDeleteManyButton(DeleteObject).Image(EtoIcons.ImageDelete).Enabled(images => Result.Conditional(images.Any() && canEdit, "please select one or more objects"));
 			gridConfig.AddToolSeparator();
-			gridConfig.AddToolCustomManyButton("Find usages", FindUsages, Icons.Find).Enabled(images => Result.Conditional(images.Count == 1, "please select exactly one image"));
+			gridConfig.AddToolCustomManyButton("Find usages", FindUsages, EtoIcons.Find).Enabled(images => Result.Conditional(images.Count == 1, "please select exactly one image"));
 			gridConfig.AddToolSeparator();
-			gridConfig.AddToolCustomManyButton("Move to other image collection", MoveImages, Icons.Module).Enabled(images => Result.Conditional(images.Any() && canEdit, "please select at least one image"));
+			gridConfig.AddToolCustomManyButton("Move to other image collection", images => MoveImages(images.ToList()), EtoIcons.Module).Enabled(images => Result.Conditional(images.Any() && canEdit, "please select at least one image"));
 			gridConfig.AddToolCustomManyButton("Export to file...", ExportToFile, exportImage).Enabled(images => Result.Conditional(images.Any(), "please select at least one image"));
 
-			gridConfig.AddImageColumn("Image", 130, image => image.Image.ScaleDown(100, 100));
+			gridConfig.AddImageColumn("Image", 130, image => image.EtoImage, new Eto.Drawing.Size(100, 100));
 			gridConfig.AddTextColumn("Name", 200, image => image.Name);
 			gridConfig.AddTextColumn("Format", 30, image => image.GetFormat());
 			gridConfig.AddTextColumn("Size", 50, GetImageSizeString);
@@ -72,7 +72,7 @@ namespace Zenranix.Modeler.Images
 			gridConfig.MultiSelect = true;
 		}
 
-		private void ExportToFile(List<MxImage> mxImages)
+		private void ExportToFile(IList<MxImage> mxImages)
 		{
 			using (var folderDialog = new FolderBrowserDialog())
 			{
@@ -111,7 +111,7 @@ namespace Zenranix.Modeler.Images
 			}
 		}
 
-		private void Rename(List<MxImage> images)
+		private void Rename(IList<MxImage> images)
 		{
 			// The name editor runs inside the undo step, so a rename confirmed in the dialog can
 			// be undone as one action.
@@ -173,12 +173,12 @@ namespace Zenranix.Modeler.Images
 			});
 		}
 
-		private void FindUsages(List<MxImage> mxImages)
+		private void FindUsages(IList<MxImage> mxImages)
 		{
 			new UsageFinder().FindUsages(mxImages[0]);
 		}
 
-		private void DeleteObject(List<MxImage> mxImages)
+		private void DeleteObject(IList<MxImage> mxImages)
 		{
 			// Both the identifiable behind each view and the images themselves are passed in, so
 			// confirmation covers everything that gets deleted.

@@ -41,7 +41,7 @@ namespace Zenranix.Modeler.Packages
 
             TableSpec container = panel.AddTable(0);
             var columnLabel = container.AddColumn(200);
-            var columnButton = container.AddColumn(75, alignTop: true);
+            var columnButton = container.AddColumn(75);
 
             columnLabel.AddLabel(this.TopLabel);
 
@@ -55,8 +55,8 @@ namespace Zenranix.Modeler.Packages
             }
 
             panel.AddGrid<string>(
-                label: "Source Files",
-                getList: () => this.missingFiles,
+                name: "Source Files",
+                getObjects: () => this.missingFiles,
                 initGrid: this.InitGrid,
                 height: 200
             );
@@ -81,9 +81,11 @@ namespace Zenranix.Modeler.Packages
             (uiForm as System.Windows.Forms.Form)?.Refresh();
         }
 
-        private void InitGrid(IGridConfig<string> config)
+        private void InitGrid(Controls.Grids.IEtoGridConfig<string> config)
         {
-            config.AllowSelection = false;
+            // No row can be selected: a selection is cleared again as soon as it is made.
+            config.AutoSelectFirstRow = false;
+            config.SelectionChanged += rows => { if (rows.Count > 0) config.GetUnderlyingGrid().SetSelection(null); };
             config.AddTextColumn("Action Name", 10, i => i).Sort();
         }
     }

@@ -64,12 +64,12 @@ namespace Zenranix.Modeler.Security
 			tabPage.AddGrid(GridPropName, GetAccessRoles, InitAccessGrid, 400).Editable(editable).Resizable(true);
 		}
 
-		protected virtual void InitAccessGrid(IGridConfig<AccessRow> config)
+		protected virtual void InitAccessGrid(Controls.Grids.IEtoGridConfig<AccessRow> config)
 		{
 			config.FullRowSelect = false;
 			config.MultiSelect = true;
-			config.AddImageColumn("", 25, r => ImageRegistry.Get(r.Document)).FixedWidth(true).Frozen();
-			config.AddTextColumn(typeName, 200, r => r.Document.Name).FixedWidth(true).Frozen();
+			config.AddIconColumn("", 25, r => ImageRegistry.GetEto(r.Document)).FixedWidth(true).Frozen(true);
+			config.AddTextColumn(typeName, 200, r => r.Document.Name).FixedWidth(true).Frozen(true);
 
 			foreach (var mr in this.document.ModuleRolesSorted)
 			{
@@ -80,7 +80,7 @@ namespace Zenranix.Modeler.Security
 				config.AddCheckBoxColumn(mr.Name, 100, r => r.HasModuleRole(moduleRoleCopy))
 					.FixedWidth(true)
 					.Set((r, b) => r.GrantModuleRole(moduleRoleCopy, b))
-					.BackColor(r => !usedImplicitly && !r.IsPublic && r.HasModuleRole(moduleRoleCopy) ? Color.Yellow : Color.White);
+					.BackColor(r => !usedImplicitly && !r.IsPublic && r.HasModuleRole(moduleRoleCopy) ? Eto.Drawing.Colors.Yellow : Eto.Drawing.Colors.White);
 			}
 
 			config.AddToolEditButton(ar =>
@@ -136,7 +136,7 @@ namespace Zenranix.Modeler.Security
 
 	public abstract class AccessFormPartWithUsage : AccessFormPart
 	{
-		private Grid gridUsages;
+		private Controls.Grids.Grid<Usage> gridUsages;
 		private readonly HashSet<IIdentifier> publicIds;
 		private readonly IUsages usages;
 
@@ -171,12 +171,12 @@ namespace Zenranix.Modeler.Security
 			base.OnAccessGridSelectionChanged(rows);
 			// Null until InitUsagesGrid has run, so a selection change before the usages grid
 			// exists is ignored.
-			gridUsages?.Rebuild();
+			gridUsages?.Refresh();
 		}
 
-		private static readonly Image openIcon = Icons.OpenDocument;
+		private static readonly Eto.Drawing.Image openIcon = EtoIcons.OpenDocument;
 
-		private void InitUsagesGrid(IGridConfig<Usage> config)
+		private void InitUsagesGrid(Controls.Grids.IEtoGridConfig<Usage> config)
 		{
 			config.FullRowSelect = true;
 			config.MultiSelect = false;

@@ -16,7 +16,7 @@ namespace Zenranix.Modeler.WebUI.Navigation
     /// </summary>
     internal class HomeItemsFormSpec : DefaultFormSpec
     {
-        private static readonly Image GO_TO_TARGET_ICON = Theming.Icons.Export;
+        private static readonly Eto.Drawing.Image GO_TO_TARGET_ICON = Theming.EtoIcons.Export;
         private readonly NavigationProfile profile;
 
         internal HomeItemsFormSpec(NavigationProfile profile)
@@ -35,9 +35,9 @@ namespace Zenranix.Modeler.WebUI.Navigation
                 .Resizable(true);
         }
 
-        private void InitHomeItemsGrid(GridConfig<RoleBasedHomePage> config)
+        private void InitHomeItemsGrid(Controls.Grids.IEtoGridConfig<RoleBasedHomePage> config)
         {
-            config.AddImageColumn("", 24, item => ImageRegistry.Get(item.Document)).FixedWidth(true);
+            config.AddIconColumn("", 24, item => ImageRegistry.GetEto(item.Document)).FixedWidth(true);
             config.AddTextColumn("User role", 100, item => item.UserRoleId.ToString());
             config.AddTextColumn("Target", 100, item => item.DocumentId.NoneOrToString());
             config.AddToolNewButton(AddHomeItem);
