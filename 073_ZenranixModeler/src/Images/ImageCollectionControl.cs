@@ -120,7 +120,7 @@ namespace Zenranix.Modeler.Images
 				var image = images.First();
 				using (var nameEditor = new NameEditorForm("Rename Image", image.Name))
 				{
-					nameEditor.CheckName(n => image.Rename(ActionMode.CheckAndDo, n)).ShowDialog();
+					nameEditor.CheckName(n => image.ObsoleteRename(ActionMode.CheckAndDo, n)).ShowDialog();
 				}
 			});
 		}
@@ -144,7 +144,7 @@ namespace Zenranix.Modeler.Images
 			var newImages = new Dictionary<MxImage, MxImage>();
 			images.ForEach(image => {
 				var copy = Replicator.MakeCopy(image, targetCollection);
-				copy.UnsafeRename(image.Name.GetUniqueNameIgnoreCase(existingNames));
+				copy.UnsafeRename(GetUniqueNameIgnoreCase(image.Name, existingNames));
 				existingNames.Add(copy.Name);
 				newImages.Add(image, copy);
 			});
@@ -158,13 +158,13 @@ namespace Zenranix.Modeler.Images
 			// undo step. The originals are deleted only after the references point at the copies.
 			UndoManager.Do(imageCollection, "delete moved images", () => 
 			{
-				new Renamer(project).RenameWithoutUndo(renames, () => 
+				Utility.DIContainer.ServiceLocator.ObsoleteResolve<IRenamer>().RenameWithoutUndo(project, renames, () => 
 				{
 					updater.UpdateDocument(targetCollection, "move images", () =>
 					{
 						images.ForEach(i => targetCollection.AddImage(newImages[i]));
 					});
-				}, silent: true);
+				});
 
 				foreach (var image in images)
 				{
@@ -175,7 +175,7 @@ namespace Zenranix.Modeler.Images
 
 		private void FindUsages(IList<MxImage> mxImages)
 		{
-			new UsageFinder().FindUsages(mxImages[0]);
+			Utility.DIContainer.ServiceLocator.ObsoleteResolve<IUsageFinder>().FindUsages(mxImages[0]);
 		}
 
 		private void DeleteObject(IList<MxImage> mxImages)
@@ -267,7 +267,7 @@ namespace Zenranix.Modeler.Images
 				fileSystem.RemoveAllowedPath(filePath);
 			}
 
-			var result = new MxImage(imageCollection, uniqueName, imageData);
+			var result = new MxImage(imageCollection, uniqueName, imageData, MxImageFormatProvider.GetImageFormat(imageData));
 
 			// The format is detected from the bytes that were read, not from the file extension.
 			if (!supportedImageFormats.Contains(result.ImageFormat))

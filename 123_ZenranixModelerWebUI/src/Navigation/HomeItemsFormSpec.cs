@@ -78,7 +78,8 @@ namespace Zenranix.Modeler.WebUI.Navigation
         private static void EditHomeItemTarget(RoleBasedHomePage item)
         {
             // If the selection is cancelled, there is no value and the current target is kept.
-            item.SelectNavigationTarget(item.Document).IfHasValue(newTarget => item.Document = newTarget);
+            var newTarget = item.SelectNavigationTarget(item.Document);
+            if (newTarget.HasValue) item.Document = newTarget.Value;
         }
 
         /// <summary>
