@@ -628,14 +628,14 @@ namespace Zenranix.Modeler.WebUI.Forms.Common
 				REPORTING_CATEGORY,
 				"Report date parameter",
 				ResourcesMain.MxDatePicker,
-				f => new ReportDateRangeSelector(f),
+				f => new ReportDateRangeSelector(f, f.GetProject().Settings.LanguageSettings.DefaultLanguageCode),
 				(v, w) => new ReportDateRangeSelectorView(v, w));
 
 			RegisterWidget<ReportButton>(
 				REPORTING_CATEGORY,
 				"Generate report button",
 				ResourcesMain.reportbutton,
-				f => new ReportButton(f),
+				f => new ReportButton(f, f.GetProject().Settings.LanguageSettings.DefaultLanguageCode),
 				(v, w) => new ReportButtonView(v, w));
 		}
 

@@ -210,6 +210,21 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets
         }
 
         /// <summary>
+        /// The toolbox entry for this type: it places a widget with its own copy of the type (see
+        /// WidgetInstantiator) and draws it with a CustomWidgetView.
+        /// </summary>
+        public WidgetType CreateWidgetType()
+        {
+            return new WidgetType(
+                this,
+                Name,
+                Image,
+                container => WidgetInstantiator.InstantiateWidget(container, this),
+                (view, widget) => new CustomWidgetView(view, (CustomWidget) widget),
+                WidgetTypeRegistry.AllFormTypes);
+        }
+
+        /// <summary>
         /// Two definitions are equal when their ids, names, platform and property types are.
         /// </summary>
         public bool IsEqualTo(CustomWidgetType that)
