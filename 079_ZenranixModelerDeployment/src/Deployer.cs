@@ -203,6 +203,12 @@ namespace Zenranix.Modeler.Deployment
 			return this.RunProcess(process, DeploymentStep.RunProject, false);
 		}
 
+		public static string GetUnversionedMdaFileName(IProject project, DateTime dateTime)
+		{
+			// For example, project "Shop" at 14:05 on 2 March 2024 gives "Shop_20240302_1405.mda".
+			return project.Name + "_" + dateTime.ToString("yyyyMMdd_HHmm") + ".mda";
+		}
+
 		/// <summary>
 		/// Order: the security warning is asked first, then the package dialog. Declining either
 		/// one ends the method with no further dialog.

@@ -39,4 +39,18 @@ namespace Zenranix.Modeler.Core.Jdm
             UnknownHosts = unknownHosts;
         }
     }
+
+    public class IncorrectRepositoryConfigurationException : DependencySynchronizationException
+    {
+        public IncorrectRepositoryConfigurationException(string message, string detail) : base(message, detail)
+        {
+        }
+    }
+
+    public class RequiredDependencyResolutionFailure : DependencySynchronizationException
+    {
+        public RequiredDependencyResolutionFailure(string message, string detail) : base(message, detail)
+        {
+        }
+    }
 }
