@@ -97,5 +97,18 @@ namespace Zenranix.Modeler.Utility
         /// Lets the non-generic None convert to an empty option of any T.
         /// </summary>
         public static implicit operator Option<T>(NoneOption a) => default;
+
+        /// <summary>
+        /// Two options are equal when both are absent or both hold equal values; a null operand
+        /// converts to the absent option.
+        /// </summary>
+        public static bool operator ==(Option<T> left, Option<T> right) => left.Equals(right);
+
+        public static bool operator !=(Option<T> left, Option<T> right) => !left.Equals(right);
+
+        public override bool Equals(object obj) =>
+            obj is Option<T> other && HasValue == other.HasValue && EqualityComparer<T>.Default.Equals(value, other.value);
+
+        public override int GetHashCode() => HasValue ? EqualityComparer<T>.Default.GetHashCode(value) : 0;
     }
 }

@@ -6,6 +6,11 @@ namespace Zenranix.Modeler.Jdm
     public enum SyncRequestType
     {
         Regular,
-        Forced
+        Forced,
+        Required,
+        DependenciesChanged,
+        Full,
+        Manual,
+        CreateBundle
     }
 }

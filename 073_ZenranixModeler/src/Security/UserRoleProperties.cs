@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Controls.Grids;
 using Zenranix.Modeler.Core;
+using Zenranix.Modeler.Core.View.Projects.Security;
 using Zenranix.Modeler.Operations;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Projects.Security;
@@ -134,14 +135,11 @@ namespace Zenranix.Modeler.Security
         private void EditUserRole(IUserRoleInternal userRole)
         {
             string oldName = userRole.Name;
-            using (var form = new EditUserRoleForm(userRole))
+            if (new EditUserRoleDialog(userRole).ShowEtoDialog() &&
+                oldName != userRole.Name &&
+                UserRoleRenamed != null)
             {
-                if (form.ShowDialog() == DialogResult.OK &&
-                    oldName != userRole.Name &&
-                    UserRoleRenamed != null)
-                {
-                    UserRoleRenamed(userRole, oldName, userRole.Name);
-                }
+                UserRoleRenamed(userRole, oldName, userRole.Name);
             }
         }
 

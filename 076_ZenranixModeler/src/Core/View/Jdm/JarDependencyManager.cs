@@ -238,8 +238,8 @@ public class RequestQueue
 
     private Option<SyncRequestType> UpdateRequestQueue(Func<Option<SyncRequestType>, Option<SyncRequestType>> computeValue)
     {
-        var oldValue = Option.None as Option<SyncRequestType>;
-        var newValue = Option.None as Option<SyncRequestType>;
+        var oldValue = (Option<SyncRequestType>)Option.None;
+        var newValue = (Option<SyncRequestType>)Option.None;
 
         lock (this) {
             oldValue = queue;
