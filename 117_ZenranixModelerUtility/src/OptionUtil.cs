@@ -35,6 +35,11 @@ namespace Zenranix.Modeler.Utility
             return option.Value;
         }
 
+        public static T ValueOrElse<T>(this Option<T> option, T elseValue)
+        {
+            return option.HasValue ? option.Value : elseValue;
+        }
+
         public static IEnumerable<T> AsEnumerable<T>(this Option<T> option)
         {
             if (option.HasValue)

@@ -30,7 +30,7 @@ namespace Zenranix.Modeler.Workflows.View.ViewModel
             grp.AddComboBox("Value", items, (Option<Zenranix.Modeler.Enumerations.IEnumerationValue> v) => v.Select((Zenranix.Modeler.Enumerations.IEnumerationValue enumValue) => enumValue.Name).ValueOrElse(() => "(empty)")).Get(() => Option.From(base.Element.ValueId).Select((Zenranix.Modeler.Enumerations.EnumerationValueIdentifier x) => x.Resolve(base.Element))).Set(delegate (Option<Zenranix.Modeler.Enumerations.IEnumerationValue> v)
             {
                 // None is stored as null, which clears the outcome's value.
-                WorkflowUtils.SetValue(base.Element, v.ValueOrElse(null));
+                WorkflowUtils.SetValue(base.Element, v.ValueOrDefault());
             });
         }
     }

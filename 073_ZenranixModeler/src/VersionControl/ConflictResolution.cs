@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Diagnostics.CodeAnalysis;
@@ -25,6 +26,11 @@ namespace Zenranix.Modeler.VersionControl
     /// </summary>
     public interface IRevConflictResolver
     {
+        /// <summary>
+        /// Occurs when a conflict has been resolved
+        /// </summary>
+        event Action ConflictResolved;
+
         /// <summary>
         /// Resolves each listed unit by keeping the local version.
         /// </summary>

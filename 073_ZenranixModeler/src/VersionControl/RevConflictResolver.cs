@@ -32,6 +32,8 @@ namespace Zenranix.Modeler.VersionControl
         private readonly IAnalyticsEventManager analyticsEventManager;
         private readonly IMergingDocumentsManager mergingDocumentsManager;
 
+        public event Action ConflictResolved;
+
         public RevConflictResolver(IStorageUI storageUI, IProjectManager projectManager, IRevUtil revUtil, IVersionControlManager versionControlManager, ITabbedEditorManager tabbedEditorManager, IStatusCacheManager statusCacheManager, IUpdaterFactory updaterFactory, IAnalyticsEventManager analyticsEventManager, IMergingDocumentsManager mergingDocumentsManager)
         {
             this.storageUI = storageUI;
@@ -93,6 +95,7 @@ namespace Zenranix.Modeler.VersionControl
             project.RaiseStructureChanged();
             tabbedEditorManager.LoadOpenEditors(project);
             analyticsEventManager.SendEvent(() => new ResolveConflictEvent(source, ConflictResolutionType.Mine));
+            ConflictResolved?.Invoke();
         }
 
 
@@ -166,6 +169,7 @@ namespace Zenranix.Modeler.VersionControl
             project.RaiseStructureChanged();
             tabbedEditorManager.LoadOpenEditors(project);
             analyticsEventManager.SendEvent(() => new ResolveConflictEvent(source, ConflictResolutionType.Theirs));
+            ConflictResolved?.Invoke();
         }
     }
 }
