@@ -40,6 +40,14 @@ namespace Zenranix.Modeler.Utility
             return option.HasValue ? option.Value : elseValue;
         }
 
+        /// <summary>
+        /// True when the option holds a value equal to the given one.
+        /// </summary>
+        public static bool Contains<T>(this Option<T> option, T value)
+        {
+            return option.HasValue && EqualityComparer<T>.Default.Equals(option.Value, value);
+        }
+
         public static IEnumerable<T> AsEnumerable<T>(this Option<T> option)
         {
             if (option.HasValue)

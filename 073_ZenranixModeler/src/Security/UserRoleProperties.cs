@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Controls.Grids;
 using Zenranix.Modeler.Core;
-using Zenranix.Modeler.Core.View.Projects.Security;
 using Zenranix.Modeler.Operations;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Projects.Security;
@@ -135,11 +134,14 @@ namespace Zenranix.Modeler.Security
         private void EditUserRole(IUserRoleInternal userRole)
         {
             string oldName = userRole.Name;
-            if (new EditUserRoleDialog(userRole).ShowEtoDialog() &&
-                oldName != userRole.Name &&
-                UserRoleRenamed != null)
+            using (var form = new EditUserRoleForm(userRole))
             {
-                UserRoleRenamed(userRole, oldName, userRole.Name);
+                if (form.ShowDialog() == DialogResult.OK &&
+                    oldName != userRole.Name &&
+                    UserRoleRenamed != null)
+                {
+                    UserRoleRenamed(userRole, oldName, userRole.Name);
+                }
             }
         }
 
