@@ -35,6 +35,19 @@ namespace Zenranix.Modeler.Utility
             return option.Value;
         }
 
+        public static T ValueOrElse<T>(this Option<T> option, T elseValue)
+        {
+            return option.HasValue ? option.Value : elseValue;
+        }
+
+        /// <summary>
+        /// True when the option holds a value equal to the given one.
+        /// </summary>
+        public static bool Contains<T>(this Option<T> option, T value)
+        {
+            return option.HasValue && EqualityComparer<T>.Default.Equals(option.Value, value);
+        }
+
         public static IEnumerable<T> AsEnumerable<T>(this Option<T> option)
         {
             if (option.HasValue)
