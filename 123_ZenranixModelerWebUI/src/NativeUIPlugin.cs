@@ -8,6 +8,7 @@ using Zenranix.Modeler.WebUI.Deployment.Native;
 
 namespace Zenranix.Modeler.WebUI {
     [Export(typeof(IPlugin))]
+    [Service]
     internal class NativeUIPlugin : PluginBase<NativeUIPlugin> {
         /// <summary>
         /// Stops the packager when the project changes or the process exits, so a packaging run

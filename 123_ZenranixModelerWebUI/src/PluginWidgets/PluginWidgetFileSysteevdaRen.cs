@@ -16,6 +16,7 @@ using Zenranix.Modeler.Main.FileSystems;
 namespace Zenranix.Modeler.WebUI.PluginWidgets
 {
     [Export(typeof (IFileSysteevdaRen))]
+    [Service]
     internal class PluginWidgetFileSysteevdaRen : FileSysteevdaRenBase
     {
         private readonly IOptionProvider optionProvider;

@@ -11,6 +11,7 @@ using Wintellect.PowerCollections;
 namespace Zenranix.Modeler.WebUI.PluginWidgets.TypeRegistry
 {
 	[Export(typeof (IPlugin))]
+	[Service]
 	class PluginWidgetTypeRegistry : PluginBase<PluginWidgetTypeRegistry>
 	{
 		public event Action PluginWidgetsUpdated;
