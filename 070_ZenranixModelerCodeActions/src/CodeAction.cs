@@ -16,6 +16,7 @@ namespace Zenranix.Modeler.CodeActions
 	/// exposure as a flow toolbox action. Subclasses say how parameters are made and where the
 	/// file lives.
 	/// </summary>
+	[ModelClass("CodeActions", "CodeAction", SdkName = "CodeActions$CodeAction")]
 	public abstract class CodeAction : NamedDocument, ICodeAction
 	{
 		public const string DEFAULT_RETURN_NAME = "ReturnValueName";

@@ -13,6 +13,7 @@ namespace Zenranix.Modeler.CodeActions
 	/// Base of the parameters of code actions: a name unique within the action, a parameter type,
 	/// and the description, category and required flag shown where the action is called.
 	/// </summary>
+	[ModelClass("CodeActions", "CodeActionParameter", SdkName = "CodeActions$CodeActionParameter")]
 	public abstract class CodeActionParameter : DocumentObject<ICodeAction>, ICodeActionParameter
 	{
 		private readonly UndoAware<string> _name;

@@ -44,9 +44,9 @@ namespace Zenranix.Modeler.Storage.Caches
 
 		private void Init(IEnumerable<Assembly> assemblies, Type startType, IEnumerable<StorageTypeConverter> typeConverters, bool checkConsistency)
 		{
-			// Every type in the given assemblies is scanned, so an assembly that cannot load all
-			// its types fails here.
-			var allTypes = assemblies.SelectMany(a => a.GetTypes()).ToList();
+			// Every type in the given assemblies that this runtime can load is scanned (a runtime
+			// without WPF loads the assembly's other types).
+			var allTypes = assemblies.SelectMany(GetLoadableTypes).ToList();
 			// Byte arrays and Guids are registered first, so a supplied converter for either type
 			// fails as a duplicate.
 			typeConverterRegistry.Add(typeof(byte[]), StorageTypeConverter.CreateBinary<byte[]>(bytes => bytes, bytes => bytes));
@@ -67,6 +67,18 @@ namespace Zenranix.Modeler.Storage.Caches
 			if (checkConsistency)
 			{
 				Check();
+			}
+		}
+
+		private static IEnumerable<Type> GetLoadableTypes(Assembly assembly)
+		{
+			try
+			{
+				return assembly.GetTypes();
+			}
+			catch (ReflectionTypeLoadException e)
+			{
+				return e.Types.Where(t => t != null);
 			}
 		}
 

@@ -1,0 +1,110 @@
+using System;
+using System.IO;
+using System.Linq;
+using Zenranix.Modeler.Core;
+using Zenranix.Modeler.Main;
+using Zenranix.Modeler.Operations;
+using Zenranix.Modeler.Projects;
+using Zenranix.Modeler.Storage;
+using Zenranix.Modeler.Utility.DIContainer;
+using Zenranix.Modeler.Utility.Progress;
+
+namespace Zenranix.Modeler.Tests
+{
+    /// <summary>
+    /// An app for a test: a blank app with the given modules, saved as an .mpr in a temporary folder
+    /// and opened through the IDE's own services from the container as the start builds it. Dispose
+    /// closes the app and deletes the folder.
+    /// <code>
+    /// using var app = TestApps.Create("Orders", "Sales", "Stock");
+    /// var module = app.Project.GetModules(ModuleTypeFilter.Source).Single(m => m.Name == "Sales");
+    /// var service = app.Container.Resolve&lt;ISomeService&gt;();
+    /// </code>
+    /// </summary>
+    public sealed class TestApps : IDisposable
+    {
+        private TestApps(IContainer container, string directory, IProject project)
+        {
+            Container = container;
+            Directory = directory;
+            Project = project;
+        }
+
+        /// <summary>The container the app was opened with (also the ServiceLocator's).</summary>
+        public IContainer Container { get; }
+
+        /// <summary>The temporary folder of the app; Project.FilePath is the .mpr in it.</summary>
+        public string Directory { get; }
+
+        /// <summary>The opened app, the IProjectManager's current project.</summary>
+        public IProject Project { get; }
+
+        public IProjectManager ProjectManager => Container.Resolve<IProjectManager>();
+
+        /// <summary>
+        /// Creates a blank app named <paramref name="name"/> (one module "Main" when no module
+        /// names are given), writes it as an .mpr and opens it.
+        /// </summary>
+        public static TestApps Create(string name = "App", params string[] moduleNames)
+        {
+            var container = CreateContainer();
+            var directory = Path.Combine(Path.GetTempPath(), "zx-app-" + Guid.NewGuid().ToString("N"));
+            System.IO.Directory.CreateDirectory(directory);
+            var filePath = Path.Combine(directory, name + ".mpr");
+
+            var project = new Project();
+            foreach (var moduleName in moduleNames.Length == 0 ? new[] { "Main" } : moduleNames)
+                project.AddModule(new Module(project, moduleName));
+
+            var saved = container.Resolve<IProjectSaver>().SaveProject(project, filePath, DatabaseFormat.Version2);
+            if (!saved.Successful)
+                throw new InvalidOperationException("The blank app could not be written: " + saved);
+
+            return new TestApps(container, directory, Open(container, filePath));
+        }
+
+        /// <summary>
+        /// The container as the start builds it, with the storage initialised as the core does.
+        /// </summary>
+        public static IContainer CreateContainer()
+        {
+            var container = Program.CreateContainer(new LoadableTypesProvider(typeof(Program).Assembly));
+            container.Resolve<IDatabaseManager>().Init(
+                new System.Collections.Generic.HashSet<System.Reflection.Assembly> { typeof(Project).Assembly },
+                typeof(Project),
+                container.ResolveAll<IStorageTypeConvertersProvider>().SelectMany(p => p.Converters),
+                ModelerVersion.GetVersionText(),
+                typeof(Program).Assembly.GetName().Version.ToString());
+            return container;
+        }
+
+        /// <summary>
+        /// Loads the .mpr and makes it the current app, as the opener's load and initialise steps do.
+        /// </summary>
+        public static IProject Open(IContainer container, string filePath)
+        {
+            var loadResult = container.Resolve<IProjectFileLoader>().Load(new SilentProgressInfo(), filePath);
+            if (loadResult.Status != LoadResultStatus.Success)
+                throw new InvalidOperationException("The app could not be loaded: " + loadResult.Status, loadResult.Exception);
+
+            var projectManager = container.Resolve<IProjectManager>();
+            projectManager.Project = loadResult.Project;
+            loadResult.Project.PostprocessProject();
+            projectManager.RaiseProjectOpened(false);
+            return loadResult.Project;
+        }
+
+        public void Dispose()
+        {
+            var projectManager = ProjectManager;
+            if (projectManager.Project != null)
+            {
+                var project = projectManager.Project;
+                projectManager.Project = null;
+                projectManager.RaiseProjectClosed(project, false);
+            }
+            if (System.IO.Directory.Exists(Directory))
+                System.IO.Directory.Delete(Directory, true);
+        }
+    }
+}
