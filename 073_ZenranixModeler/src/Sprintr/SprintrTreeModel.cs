@@ -32,7 +32,7 @@ namespace Zenranix.Modeler.Sprintr
 				// shown.
 				return ModelerGui.Instance.Settings.ShowCompletedStories
 					? sprint.Stories
-					: sprint.Stories.Where(s => s.Status != StoryStatus.Completed);
+					: sprint.Stories.Where(s => s.Status != StoryStatus.Closed);
 			}
 			else
 			{

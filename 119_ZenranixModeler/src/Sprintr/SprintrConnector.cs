@@ -23,7 +23,7 @@ namespace Zenranix.Modeler.Sprintr
     /// sign-in. Every public call except the lookups needs a signed-in user.
     /// </summary>
     [Service]
-    public class SprintrConnector : ISprintrConnector
+    public class SprintrConnector : ISprintrConnector, Api.ISprintrProjectManager
     {
         private const string NO_SPRINTR_ACCESS_CODE = "401";
         private static readonly ILogger logger = LogManager.GetCurrentClassLogger();
@@ -79,6 +79,24 @@ namespace Zenranix.Modeler.Sprintr
                 }
             }
         }
+
+        IReadOnlyList<Api.ISprintrProject> Api.ISprintrProjectManager.Projects => Projects;
+
+        /// <summary>
+        /// The portal answers only a signed-in user.
+        /// </summary>
+        public bool IsSprintrServiceAvailable => signInManager.IsUserSignedIn;
+
+        /// <summary>
+        /// The portal call of this connector takes no template or repository type: the app is
+        /// created with an empty summary and the template tags of the metadata.
+        /// </summary>
+        Api.ISprintrProject Api.ISprintrProjectManager.CreateProject(string projectName, string templateId, Api.RepositoryType repositoryType, IEnumerable<KeyValuePair<string, string>> metadata) =>
+            CreateProject(projectName, string.Empty, metadata);
+
+        Api.ISprintrProject Api.ISprintrProjectManager.GetSprintrProject(string projectFilePath) => GetSprintrProject(projectFilePath);
+
+        Api.ISprintrProject Api.ISprintrProjectManager.GetSprintrProject(Uri repositoryRootUrl) => GetSprintrProject(repositoryRootUrl);
 
         public void AddProject(ISprintrProject newProject)
         {

@@ -83,8 +83,8 @@ namespace Zenranix.Modeler.VersionControl
         /// </summary>
         private void GenerateEmptyFiles(IProject project, ICodeFilesManager codeFilesManager)
         {
-            codeFilesManager.CreateDirectories(project, ModuleTypeFilter.JavaAndPython);
-            foreach (var relativeFilePath in codeFilesManager.GetRelativeFilePaths(project, ModuleTypeFilter.JavaAndPython))
+            codeFilesManager.CreateDirectories(project);
+            foreach (var relativeFilePath in codeFilesManager.GetRelativeFilePaths(project))
             {
                 var fullFilePath = Path.Combine(project.ProjectDir, relativeFilePath);
                 if (!this.fileSystem.FileExists(fullFilePath))

@@ -227,7 +227,7 @@ public class ProjectReverter : IProjectReverter
 		});
 		// The synchronize and status refresh steps come last so they see the final reverted state
 		// on disk.
-		fileSysteevdaRenRegistry.AddSynchronizeStep(process, () => project, SynchronizeMode.AfterCallback);
+		fileSysteevdaRenRegistry.AddSynchronizeStep(process, () => project, SynchronizeMode.Normal);
 		statusCacheManager.AddRefreshStep(process);
 		return process;
 	}

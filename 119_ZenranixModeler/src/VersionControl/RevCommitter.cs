@@ -120,7 +120,7 @@ namespace Zenranix.Modeler.VersionControl
                 // A failed run without a recorded error shows nothing here.
                 if (state.ProcessError.TryGetValue(out var processError))
                 {
-                    versionControlErrorManager.HandleInteractive(processError.Error, processError.Severity);
+                    versionControlErrorManager.HandleErrorInteractive(processError);
                 }
             }
         }

@@ -19,6 +19,7 @@ using Zenranix.Modeler.Utility.Gui;
 using Zenranix.Modeler.Utility.Help;
 using Zenranix.Modeler.Utility.Progress;
 using Zenranix.Modeler.VersionControl.AnalyticsEvents;
+using Zenranix.Modeler.VersionControl.ApplicationEvents;
 using Zenranix.Modeler.VersionControl.Branches;
 using Zenranix.Modeler.VersionControl.Properties;
 using Zenranix.Modeler.VersionControl.Status;
@@ -151,9 +152,9 @@ namespace Zenranix.Modeler.VersionControl
 
             this.projectRefresher.RefreshProject(state.MprInfoBeforeOperation, state.Project, info);
 
-            // Unlike the interactive update, which adds a Full synchronize step, this synchronizes
-            // the model only.
-            if (!this.fileSysteevdaRenRegistry.Synchronize(state.Project, SynchronizeMode.ModelOnly))
+            // Unlike the interactive update, which adds a synchronize step to its process, this
+            // synchronizes at once.
+            if (!this.fileSysteevdaRenRegistry.Synchronize(state.Project, SynchronizeMode.Normal))
             {
                 return Bail();
             }
@@ -416,9 +417,9 @@ namespace Zenranix.Modeler.VersionControl
                     this.projectRefresher.RefreshProject(state.MprInfoBeforeOperation, state.Project, info);
                 });
 
-            // The Full synchronize step is added right after the refresh step, so it always runs
+            // The synchronize step is added right after the refresh step, so it always runs
             // after the project has been refreshed.
-            this.fileSysteevdaRenRegistry.AddSynchronizeStep(process, () => state.Project, SynchronizeMode.Full);
+            this.fileSysteevdaRenRegistry.AddSynchronizeStep(process, () => state.Project, SynchronizeMode.Normal);
         }
 
         private void AddCheckUpdatePrerequisitesStep(IProcess process, RevUpdateState state)

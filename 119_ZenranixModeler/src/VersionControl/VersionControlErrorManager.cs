@@ -58,9 +58,11 @@ internal class VersionControlErrorManager : IVersionControlErrorManager
                     dialogs.Info(error.ErrorMessage.NotI18n(), error.ErrorDetails.NotI18n());
                     break;
                 case ErrorSeverity.Warning:
+                case ErrorSeverity.BackupOperationFailed:
                     dialogs.Warning(error.ErrorMessage.NotI18n(), error.ErrorDetails.NotI18n());
                     break;
                 case ErrorSeverity.Error:
+                case ErrorSeverity.ExternalOperationFailed:
                     dialogs.Error(error.ErrorMessage.NotI18n(), error.ErrorDetails.NotI18n());
                     break;
             }

@@ -4,6 +4,7 @@ namespace Zenranix.Modeler.VersionControl.Api
     {
         None,
         Merge,
-        Rebase
+        Rebase,
+        DefaultPull
     }
 }

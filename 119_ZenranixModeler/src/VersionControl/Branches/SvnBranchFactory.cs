@@ -60,6 +60,8 @@ namespace Zenranix.Modeler.VersionControl.Branches
 
     internal sealed class BranchRevLine : SvnRevLine
     {
+        internal const string FOLDER_NAME = "branches";
+
         public override string Caption => $"Branch line '{Name}'";
 
         /// <summary>

@@ -4,7 +4,10 @@ namespace Zenranix.Modeler.VersionControl.Api.Operations.Errors
     {
         Info,
         Warning,
-        Error
+        Error,
+        ExternalOperationFailed,
+        BackupOperationFailed,
+        Silent
     }
     
     /// <summary>
@@ -22,7 +25,7 @@ namespace Zenranix.Modeler.VersionControl.Api.Operations.Errors
         /// <summary>
         /// Details default to an empty string, not null, unlike VersionControlError's own default.
         /// </summary>
-        public VersionControlErrorContainer(string errorMessage, ErrorSeverity severity, string errorDetails = "")
+        public VersionControlErrorContainer(string errorMessage, ErrorSeverity severity = ErrorSeverity.Info, string errorDetails = "")
         {
             Severity = severity;
             Error = new VersionControlError(errorMessage, errorDetails);
