@@ -19,7 +19,6 @@ using Zenranix.Modeler.Utility.Gui;
 using Zenranix.Modeler.Utility.Help;
 using Zenranix.Modeler.Utility.Progress;
 using Zenranix.Modeler.VersionControl.AnalyticsEvents;
-using Zenranix.Modeler.VersionControl.ApplicationEvents;
 using Zenranix.Modeler.VersionControl.Branches;
 using Zenranix.Modeler.VersionControl.Properties;
 using Zenranix.Modeler.VersionControl.Status;

@@ -54,7 +54,7 @@ namespace Zenranix.Modeler.Sprintr
 			grp.AddTextBox("Points").Get(() => this.story.Points.ToString());
 			// The description box is 19 lines tall so long story text can be read without resizing
 			// the 640-wide dialog.
-			grp.AddMultilineTextBox("Description", 19, descriptionOnly: false).Get(() => this.story.Description);
+			grp.AddMultilineTextBox("Description", 19).Get(() => this.story.Description);
 		}
 	}
 }
