@@ -2,7 +2,8 @@ using System;
 
 // Stand-in for the Developer Portal's "ModelerIntegration" SOAP service proxy (an outside server that
 // can't be reached from here): the request and response types the Sprintr connector uses, and a client
-// that lists no apps and no stories and refuses to create apps or change stories.
+// that answers each user with the apps and stories it holds (none until a test sets them: it is never
+// pointed at a real address) and refuses to create apps or change stories.
 namespace Zenranix.Modeler.SprintrConnector.SprintrService
 {
     public class authentication
@@ -20,14 +21,31 @@ namespace Zenranix.Modeler.SprintrConnector.SprintrService
 
         public string EndpointConfigurationName { get; }
 
+        /// <summary>
+        /// The apps the service holds for each user name.
+        /// </summary>
+        public static IDictionary<string, List<GetProjectsV4ResponseProjects>> ProjectsByUser { get; } = new Dictionary<string, List<GetProjectsV4ResponseProjects>>();
+
+        /// <summary>
+        /// The stories the service holds for each app ID.
+        /// </summary>
+        public static IDictionary<string, List<GetStoriesV4ResponseItems>> StoriesByProject { get; } = new Dictionary<string, List<GetStoriesV4ResponseItems>>();
+
         public GetProjectsV4ResponseProjects[] GetProjectsV4(authentication authentication, GetProjectsV4 request)
         {
-            return new GetProjectsV4ResponseProjects[0];
+            return request.Username != null && ProjectsByUser.TryGetValue(request.Username, out var projects)
+                ? projects.ToArray()
+                : new GetProjectsV4ResponseProjects[0];
         }
 
         public GetStoriesV4ResponseItems[] GetStoriesV4(authentication authentication, GetStoriesV4 request)
         {
-            return new GetStoriesV4ResponseItems[0];
+            // Only the stories of an app the user holds are answered.
+            var holdsApp = request.Username != null && ProjectsByUser.TryGetValue(request.Username, out var projects)
+                && projects.Any(project => project.AppId == request.ProjectID);
+            return holdsApp && StoriesByProject.TryGetValue(request.ProjectID, out var stories)
+                ? stories.ToArray()
+                : new GetStoriesV4ResponseItems[0];
         }
 
         public CreateNewProjectV4Response CreateNewProjectV4(authentication authentication, CreateNewProjectV4 request)
