@@ -205,7 +205,7 @@ namespace Zenranix.Modeler.ProjectHandling.Openers
 			}
 			// The project is passed as a delegate because LoadResult is only assigned once the
 			// load step has run.
-			fileSysteevdaRenRegistry.AddSynchronizeStep(process, () => LoadResult.Project, SynchronizeMode.OnlyDevelopment);
+			fileSysteevdaRenRegistry.AddSynchronizeStep(process, () => LoadResult.Project, SynchronizeMode.ProjectOpen);
 			AddInitializeProjectStep(process);
 
 			// Run the process
@@ -343,7 +343,7 @@ namespace Zenranix.Modeler.ProjectHandling.Openers
 		{
 			// convert project to the latest version when needed
 			if (metadata.IsSchemaIdentical && !LoadResult.Project.ConversionNeeded() && metadata.ProductVersion == this.modelerVersionProvider.GetVersionText() && !forceConvert)
-				return LoadResult.Project.ConvertProject(projectFilePath, ConversionMode.NoConversion); // create baseline
+				return LoadResult.Project.ConvertProject(projectFilePath, ConversionMode.ModelOnly); // create baseline
 			
 			// Handle conversion
 
@@ -381,7 +381,7 @@ namespace Zenranix.Modeler.ProjectHandling.Openers
 
 		private bool ConvertAndSave(IProgressInfo info, bool inPlace)
 		{
-			if (!LoadResult.Project.ConvertProject(projectFilePath, ConversionMode.Convert))
+			if (!LoadResult.Project.ConvertProject(projectFilePath, ConversionMode.ModelAndFileSystem))
 				return false;
 
 			// Raised after conversion but before saving, so listeners see the converted project
@@ -390,7 +390,7 @@ namespace Zenranix.Modeler.ProjectHandling.Openers
 			
 			if (!inPlace) return this.SaveAs(info);
 
-			return projectFileInitializer.SaveInPlace(info, LoadResult.Project, projectFilePath);
+			return projectFileInitializer.SaveInPlace(info, LoadResult.Project, projectFilePath, metadata.DatabaseFormat);
 		}
 
 		private bool SaveAs(IProgressInfo info)
@@ -410,7 +410,7 @@ namespace Zenranix.Modeler.ProjectHandling.Openers
 			
 			// ShowErrorDialog returns true when the save failed; the project path is updated only
 			// after a successful save.
-			if (this.projectSaver.SaveProject(LoadResult.Project, newProjectFileName, info).ShowErrorDialog()) 
+			if (this.projectSaver.SaveProject(LoadResult.Project, newProjectFileName, metadata.DatabaseFormat, null, info).ShowErrorDialog()) 
 				return false;
 
 			LoadResult.Project.FilePath = newProjectFileName;
