@@ -55,7 +55,7 @@ namespace Zenranix.Modeler.Main
             // Deployment also waits for the local runner to stop first. When Stop returns false,
             // the deploy is skipped without a message from this method.
             if (localRunner.Stop())
-                deployer.DeployForEclipse(project, showSuccessDialog);
+                deployer.DeployForEclipse(project, project.Settings.ConfigurationSettings.ActiveConfiguration, showSuccessDialog);
         }
 
         public void CreateDeploymentArchive(IProject project)
@@ -77,7 +77,7 @@ namespace Zenranix.Modeler.Main
                     return;
 
                 // Unlike the other actions, run does not stop the local runner here.
-                localRunner.Run(project);
+                localRunner.Run(project, project.Settings.ConfigurationSettings.ActiveConfiguration);
             }
         }
 
