@@ -28,10 +28,42 @@ namespace Zenranix.Modeler.Microflows.Refactoring
 
         /// <summary>
         /// What the "Extract sub..." entry of an activity's context menu (073 Activity.RegisterExtractFlowRefactoring)
-        /// runs with the editor's selection and its flow: set by the editor that works out the ExtractionInfo of a
-        /// selection and then calls Extract.
+        /// runs with the editor's selection and its flow: works out the ExtractionInfo of the selection and extracts.
         /// </summary>
-        public static Action<Selection, MicroflowBase> RefactoringAction { get; set; }
+        public static Action<Selection, MicroflowBase> RefactoringAction { get; set; } =
+            (selection, flowBase) => Extract(selection, flowBase, GetExtractionInfo(selection, flowBase));
+
+        /// <summary>
+        /// The selection's collection and middle, the flow that enters it and the one that leaves it (the new flow's
+        /// start and end events stand where those flows touch it), the variable it defines that the rest of the flow
+        /// uses (returned), and the variables it uses that the rest of the flow defines (parameters).
+        /// </summary>
+        public static ExtractionInfo GetExtractionInfo(Selection selection, MicroflowBase flowBase)
+        {
+            var objects = selection.GetAll<IMicroflowObject>().Where(obj => obj is not Annotation).ToList();
+            var points = objects.Select(obj => obj.RelativeMiddlePoint).ToList();
+            var middlePoint = new Location((points.Min(p => p.X) + points.Max(p => p.X)) / 2, (points.Min(p => p.Y) + points.Max(p => p.Y)) / 2);
+
+            var incoming = objects.SelectMany(obj => obj.GetIncomingSequenceFlows()).FirstOrDefault(f => !objects.Contains(f.Origin));
+            var outgoing = objects.SelectMany(obj => obj.GetOutgoingSequenceFlows()).FirstOrDefault(f => !objects.Contains(f.Destination));
+            var first = incoming?.Destination ?? objects.FirstOrDefault(obj => !obj.GetIncomingSequenceFlows().Any(f => objects.Contains(f.Origin))) ?? objects[0];
+            var last = outgoing?.Origin ?? objects.LastOrDefault(obj => !obj.GetOutgoingSequenceFlows().Any(f => objects.Contains(f.Destination))) ?? objects[objects.Count - 1];
+            var startEventInfo = new ExtractEventInfo(first.ID, first.RelativeMiddlePoint + new System.Drawing.Size(-(first.Size.Width / 2 + 80), 0),
+                incoming?.OriginConnectionIndex ?? 1, incoming?.DestinationConnectionIndex ?? 3, incoming?.ID);
+            var endEventInfo = new ExtractEventInfo(last.ID, last.RelativeMiddlePoint + new System.Drawing.Size(last.Size.Width / 2 + 80, 0),
+                outgoing?.OriginConnectionIndex ?? 1, outgoing?.DestinationConnectionIndex ?? 3, outgoing?.ID);
+
+            var defined = objects.Select(VariableSourceUtil.GetVariableDefinition).Where(d => d != null).ToList();
+            var usedOutside = flowBase.GetAllMicroflowObjects(true).Except(objects).OfType<IUseVariableBase>().SelectMany(u => u.GetUsedVariables()).ToList();
+            var returned = defined.FirstOrDefault(d => usedOutside.Contains(d.Name));
+            var parameters = objects.OfType<IUseVariableBase>().SelectMany(u => u.GetUsedVariables()).Distinct()
+                .Where(name => defined.All(d => d.Name != name) && flowBase.PredefinedVariables.All(v => v.Name != name) && flowBase.FindVariable(name) != null)
+                .Select((name, i) => new ExtractParameterInfo(name, startEventInfo.EventLocation + new System.Drawing.Size(0, -80 * (i + 1))))
+                .ToList();
+
+            return new ExtractionInfo(first.Container.ID, middlePoint, startEventInfo, endEventInfo,
+                returned == null ? null : new Variable(returned.Name, returned.DataType, allowChanges: true), parameters);
+        }
 
         /// <summary>
         /// The flow kind the menu entry names after "Extract sub": nanoflows extract into a nanoflow, the others into a
