@@ -73,12 +73,16 @@ namespace Zenranix.Modeler.Integration.View
 				{
 					switch (((IElement)child).ElementType)
 					{
-						case ElementType.ComplexType:
-						case ElementType.Collection:
-						case ElementType.Any:
+						case ElementType.Object:
+						case ElementType.Array:
+						case ElementType.Choice:
+						case ElementType.Inheritance:
+						case ElementType.Sequence:
+						case ElementType.All:
+						case ElementType.Wrapper:
 							AppendObjectElement(sb, child, depth + 1, indent);
 							break;
-						case ElementType.SimpleType:
+						case ElementType.Value:
 							if (child.IsXmlAttribute)
 								sb.AppendFormat("<div>{0}<em>{1} ({2})</em></div>", indent, ((IElement)child).LocalName, ((IElement)child).PrimitiveType);
 							else

@@ -80,6 +80,19 @@ namespace Zenranix.Modeler.Integration
             return CanCheckForImport(messages);
         }
 
+        /// <summary>
+        /// Whether the element tree offers the nillable check box of this node; as for data members,
+        /// the root element cannot be set to nillable.
+        /// </summary>
+        public bool CanSetNillable(IList<string> messages = null)
+        {
+            if (Parent != null)
+                return true;
+
+            messages?.Add($"Root element '{Element.Path.ToDisplayString()}' cannot be set to nillable.");
+            return false;
+        }
+
         public override bool CanUncheck(IList<string> messages = null)
         {
             if (messages == null)
