@@ -1,8 +1,17 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Security;
+using System.Text;
+using System.Threading.Tasks;
 using Xunit;
 using Zenranix.Modeler.Common;
+using Zenranix.Modeler.DataHubConnector;
 using Zenranix.Modeler.Integration;
+using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Utility.Rest;
 
 namespace Zenranix.Modeler.Tests
 {
@@ -37,6 +46,68 @@ namespace Zenranix.Modeler.Tests
             // The element tree of the last readable snippet stays.
             structure.RefreshElements();
             Assert.Same(root, structure.RootElement);
+        }
+
+
+        // The Data Hub catalogue's search endpoint as the connector calls it (GET {endpoint}/data?query=..),
+        // answered from this machine.
+        private const string CatalogSearchResponse = @"{
+  ""data"": [
+    {
+      ""uuid"": ""7b0e"", ""name"": ""OrdersService"", ""version"": ""1.2.0"", ""contractType"": ""OData_4_0"",
+      ""description"": ""Orders of the shop"", ""totalItems"": 0, ""items"": [], ""tags"": [], ""links"": [],
+      ""environment"": { ""name"": ""Production"", ""type"": ""Production"" },
+      ""application"": { ""name"": ""Shop"", ""uuid"": ""a1"", ""technicalOwner"": { ""name"": ""Ann"" } }
+    },
+    {
+      ""uuid"": ""9c41"", ""name"": ""StockService"", ""version"": ""2.0.0"", ""contractType"": ""OData_4_0"",
+      ""description"": ""Stock levels"", ""totalItems"": 0, ""items"": [], ""tags"": [], ""links"": [],
+      ""environment"": { ""name"": ""Acceptance"", ""type"": ""Non-Production"" },
+      ""application"": { ""name"": ""Warehouse"", ""uuid"": ""b2"" }
+    }
+  ],
+  ""links"": [], ""limit"": 20, ""totalResults"": 2
+}";
+
+        [Fact(Skip = "Nothing implements Zenranix.Modeler.Utility.Network.IHttpClientFactory (118), which the catalogue clients of 023/091/052 need")]
+        public async Task TheDataHubCatalogueSearchListsTheServicesOfTheResponse()
+        {
+            var container = Program.CreateContainer(new LoadableTypesProvider(typeof(Program).Assembly));
+            var portFinder = new TcpListener(IPAddress.Loopback, 0);
+            portFinder.Start();
+            var port = ((IPEndPoint)portFinder.LocalEndpoint).Port;
+            portFinder.Stop();
+            var endpoint = $"http://localhost:{port}/rest/search/v5/";
+            using var listener = new HttpListener();
+            listener.Prefixes.Add(endpoint);
+            listener.Start();
+            string requestedUrl = null, authorization = null;
+            var answered = Task.Run(() =>
+            {
+                var context = listener.GetContext();
+                requestedUrl = context.Request.Url.PathAndQuery;
+                authorization = context.Request.Headers["Authorization"];
+                var body = Encoding.UTF8.GetBytes(CatalogSearchResponse);
+                context.Response.ContentType = "application/json";
+                context.Response.OutputStream.Write(body, 0, body.Length);
+                context.Response.Close();
+            });
+            var token = new SecureString();
+            foreach (var c in "token-1")
+                token.AppendChar(c);
+
+            var client = new CatalogClient(endpoint, "Studio Pro", token, new ProxySettings("", new SecureString()),
+                container.Resolve<Zenranix.Modeler.Utility.Network.IHttpClientFactory>(), container.Resolve<IWebProxyManager>());
+            var result = await client.SearchAsync("orders", false);
+            await answered;
+
+            Assert.True(result.Successful, result.ToString());
+            Assert.Equal("/rest/search/v5/data?query=orders&productionEndpointsOnly=false", requestedUrl);
+            Assert.Equal("Bearer token-1", authorization);
+            Assert.Equal(2, result.Value.TotalResults);
+            Assert.Equal(new[] { "OrdersService", "StockService" }, result.Value.Data.Select(data => data.Name).ToArray());
+            Assert.Equal(new[] { "Shop", "Warehouse" }, result.Value.Data.Select(data => data.Application.Name).ToArray());
+            Assert.Equal("Non-Production", result.Value.Data[1].Environment.Type);
         }
     }
 }
