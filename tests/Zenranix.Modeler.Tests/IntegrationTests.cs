@@ -1,16 +1,26 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Security;
 using System.Text;
 using System.Threading.Tasks;
 using Xunit;
+using Zenranix.Modeler.BusinessEvents.Model;
 using Zenranix.Modeler.Common;
+using Zenranix.Modeler.DataBroker;
+using Zenranix.Modeler.DataBroker.Deployment;
 using Zenranix.Modeler.DataHubConnector;
+using Zenranix.Modeler.Deployment;
+using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Integration;
+using Zenranix.Modeler.IntegrationOverview;
+using Zenranix.Modeler.IntegrationOverview.ApiSearchResults;
+using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Utility.Progress;
 using Zenranix.Modeler.Utility.Rest;
 
 namespace Zenranix.Modeler.Tests
@@ -108,6 +118,80 @@ namespace Zenranix.Modeler.Tests
             Assert.Equal(new[] { "OrdersService", "StockService" }, result.Value.Data.Select(data => data.Name).ToArray());
             Assert.Equal(new[] { "Shop", "Warehouse" }, result.Value.Data.Select(data => data.Application.Name).ToArray());
             Assert.Equal("Non-Production", result.Value.Data[1].Environment.Type);
+        }
+
+        private const string ShopMetadata = @"<?xml version=""1.0"" encoding=""utf-8""?>
+<edmx:Edmx Version=""4.0"" xmlns:edmx=""http://docs.oasis-open.org/odata/ns/edmx"">
+  <edmx:DataServices>
+    <Schema Namespace=""Shop"" xmlns=""http://docs.oasis-open.org/odata/ns/edm"">
+      <EntityType Name=""Customer"">
+        <Key><PropertyRef Name=""Number"" /></Key>
+        <Property Name=""Number"" Type=""Edm.Int64"" Nullable=""false"" />
+        <Property Name=""Name"" Type=""Edm.String"" MaxLength=""200"" />
+      </EntityType>
+      <EntityType Name=""Order"">
+        <Key><PropertyRef Name=""Code"" /></Key>
+        <Property Name=""Code"" Type=""Edm.String"" Nullable=""false"" />
+        <Property Name=""Total"" Type=""Edm.Decimal"" />
+      </EntityType>
+      <EntityContainer Name=""Container"">
+        <EntitySet Name=""Customers"" EntityType=""Shop.Customer"" />
+        <EntitySet Name=""Orders"" EntityType=""Shop.Order"" />
+      </EntityContainer>
+    </Schema>
+  </edmx:DataServices>
+</edmx:Edmx>";
+
+        [Fact(Skip = "Nothing implements Zenranix.Modeler.Common.IUsagesProvider (073), which the consumed OData service factory needs")]
+        public void AnODataMetadataDocumentGivesAConsumedServiceWhoseEntitySetsBecomeExternalEntities()
+        {
+            using var app = TestApps.Create("Shop", "Sales");
+            var module = app.Project.GetModules(ModuleTypeFilter.Source).Single(m => m.Name == "Sales");
+
+            var metadata = app.Container.Resolve<IODataMetadataReader>().Read(ShopMetadata, new List<MetadataReference>());
+            var entities = metadata.Schema.Entities.OrderBy(entity => entity.Name).ToList();
+            Assert.Equal(new[] { "Customers", "Orders" }, entities.Select(entity => entity.EntitySet.ValueOrElse(() => "")).ToArray());
+            Assert.Equal(new[] { "Number" }, entities[0].Key.ToArray());
+
+            var api = new Api("ShopService", "OData") { Version = "1.0.0" };
+            api.SetLocation("http://localhost:8080/odata/shop/v1/");
+            var service = app.Container.Resolve<IConsumedODataServiceFactory>().Create(module, api, metadata, new SilentProgressInfo());
+            Assert.Same(service, app.Project.GetDocuments<ConsumedODataService>().Single());
+            Assert.Equal(ShopMetadata, service.Metadata);
+
+            var creator = app.Container.Resolve<IExternalEntityCreatorFactory>().Create(service);
+            var customer = creator.CreateEntity(entities[0], module.DomainModel);
+
+            Assert.Equal("Customers", customer.Name);
+            Assert.IsAssignableFrom<RemoteEntitySource>(customer.Source);
+            Assert.Equal(new[] { "Number", "Name" }, customer.Attributes.Select(attribute => attribute.Name).ToArray());
+        }
+
+        [Fact]
+        public void ABusinessEventServiceKeepsItsMessageAndAConsumedKafkaServiceGivesItsDeploymentFeed()
+        {
+            using var app = TestApps.Create("Shop", "Sales");
+            var module = app.Project.GetModules(ModuleTypeFilter.Source).Single(m => m.Name == "Sales");
+
+            var events = new BusinessEventService(module, "OrderEvents");
+            var definition = new BusinessEventDefinition(events) { ServiceName = "OrderEvents", EventNamePrefix = "Shop" };
+            events.Definition = definition;
+            var channel = new Channel(definition) { ChannelName = "orders" };
+            definition.Channels.Add(channel);
+            channel.Messages.Add(new Message(channel) { MessageName = "OrderPlaced", CanPublish = true });
+            module.AddDocument(events, save: true, info: new SilentProgressInfo());
+
+            var orders = new ConsumedKafkaService(module, "Orders") { ServiceFeed = "<feed name=\"Orders\" />", Version = "1" };
+            module.AddDocument(orders, save: true, info: new SilentProgressInfo());
+            var worker = app.Container.ResolveAll<IDeploymentWorker>().OfType<DataBrokerDeploymentWorker>().Single();
+            worker.DoWork(DeploymentPhase.Package, app.Project, new DeploymentSettings { Mode = DeploymentMode.Package }, new SilentProgressInfo());
+
+            var feed = Path.Combine(app.Project.DeploymentDir, "model", "service_feeds", "Sales_Orders_1.xml");
+            Assert.Equal("<feed name=\"Orders\" />", File.ReadAllText(feed));
+
+            var message = app.Project.GetDocuments<BusinessEventService>().Single().Definition.Channels.Single().Messages.Single();
+            Assert.Equal("OrderPlaced", message.MessageName);
+            Assert.True(message.CanPublish);
         }
     }
 }

@@ -18,6 +18,7 @@ namespace Zenranix.Modeler.Integration.DataContract.Parsers {
 	// inside the namespace, so that these OData types come before the like-named ones of Zenranix.Modeler.Integration
 	using Zenranix.Modeler.Integration.DataContract.Parsers.OData;
 
+	[Service]
 	public class ODataContractParser : IDataContractParser {
 	    public IReadOnlyList<Uri> GetReferences(string metadata)
 	    {
