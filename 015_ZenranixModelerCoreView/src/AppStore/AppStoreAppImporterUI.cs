@@ -65,7 +65,7 @@ namespace Zenranix.Modeler.Core.View.AppStore
                 // Solutions go through AppStoreDownloader against the Community data source; every
                 // other type is downloaded and imported here.
                 if (info.Type == AppType.Solution)
-                    new AppStoreDownloader(this.appStoreAppImporter, appStoreDataManagerFactory.Create(AppStoreUrl.Community), this.signInManager).DownloadAndImport(info);
+                    new AppStoreDownloader(this.appStoreAppImporter, appStoreDataManagerFactory.Create(), this.signInManager).DownloadAndImport(info);
                 else
                 {
                     // The async download is waited on synchronously inside ProgressUtil.Do so the

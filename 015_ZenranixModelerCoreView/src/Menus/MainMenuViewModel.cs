@@ -3,12 +3,14 @@ using System.Collections.Generic;
 using System.Linq;
 using Zenranix.Modeler.Controls.Menus;
 using Zenranix.Modeler.Core.View.ToolWindows;
+using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.Core.View.Menus
 {
 	/// <summary>
-	/// The main menu's contents: the top-level menus of every ITopLevelMenuItemsProvider in position
+	/// The main menu's contents: the fixed top-level menus its items name and those of every
+	/// ITopLevelMenuItemsProvider, in position
 	/// order, the items of every IMenuItemsProvider, and the items registered later (tool windows,
 	/// extensions).
 	/// </summary>
@@ -31,13 +33,20 @@ namespace Zenranix.Modeler.Core.View.Menus
 
 		public void Init()
 		{
-			TopLevelMenuItems.Clear();
-			foreach (var topLevelMenuItem in topLevelMenuItemsProviders.SelectMany(p => p.GetTopLevelMenuItems()).OrderBy(m => m.position))
-				TopLevelMenuItems.Add(topLevelMenuItem);
-
 			MenuItems.Clear();
 			foreach (var menuItem in menuItemsProviders.SelectMany(p => p.GetMenuItems()).Concat(registeredMenuItems))
 				MenuItems.Add(menuItem);
+
+			// The providers' menus (extensions) register their items while they are asked.
+			var providedTopLevelMenuItems = topLevelMenuItemsProviders.SelectMany(p => p.GetTopLevelMenuItems()).ToList();
+			// The fixed menus (File, Edit, View, ...) that the items name, in the enum's order, with
+			// the providers' menus among them by position.
+			var fixedTopLevelMenuItems = Enum.GetValues(typeof(TopLevelMenu)).Cast<TopLevelMenu>()
+				.Where(menu => MenuItems.Any(item => item.MenuId == menu.ToString()))
+				.Select(menu => (menu.ToString(), menu.GetLocalizedCaption().LocalizedValue, (int)menu)).ToList();
+			TopLevelMenuItems.Clear();
+			foreach (var topLevelMenuItem in fixedTopLevelMenuItems.Concat(providedTopLevelMenuItems).OrderBy(m => m.Item3))
+				TopLevelMenuItems.Add(topLevelMenuItem);
 		}
 
 		/// <summary>

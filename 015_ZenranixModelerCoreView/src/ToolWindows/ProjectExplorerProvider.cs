@@ -22,6 +22,7 @@ namespace Zenranix.Modeler.Core.View.ToolWindows
         private readonly IDialogs dialogs;
         private readonly ITabbedEditorManager tabbedEditorManager;
         private readonly IModelerSettingsManager modelerSettingsManager;
+        private readonly IProjectTreeProvider projectTreeProvider;
         private ProjectExplorer view;
         private ProjectExplorerViewModel viewModel;
 
@@ -33,7 +34,8 @@ namespace Zenranix.Modeler.Core.View.ToolWindows
             IProjectExplorerFactory projectExplorerFactory,
             IDialogs dialogs,
             ITabbedEditorManager tabbedEditorManager,
-            IModelerSettingsManager modelerSettingsManager)
+            IModelerSettingsManager modelerSettingsManager,
+            IProjectTreeProvider projectTreeProvider)
         {
             this.projectManager = projectManager;
             this.statusCacheManager = statusCacheManager;
@@ -43,6 +45,7 @@ namespace Zenranix.Modeler.Core.View.ToolWindows
             this.dialogs = dialogs;
             this.tabbedEditorManager = tabbedEditorManager;
             this.modelerSettingsManager = modelerSettingsManager;
+            this.projectTreeProvider = projectTreeProvider;
         }
 
         public override string Id => ProjectExplorerProvider.ID;
@@ -92,6 +95,7 @@ namespace Zenranix.Modeler.Core.View.ToolWindows
                 this.dialogs,
                 this.tabbedEditorManager,
                 this.modelerSettingsManager,
+                this.projectTreeProvider,
                 () => this.ProjectExplorer.HandleEditCommand);
     }
 }

@@ -30,6 +30,7 @@ namespace Zenranix.Modeler.Core.View.ToolWindows
 		private readonly IExplorerOperations explorerOperations;
 		private readonly IDialogs dialogs;
 		private readonly IModelerSettingsManager modelerSettingsManager;
+		private readonly IProjectTreeProvider projectTreeProvider;
 		private readonly Func<ICommand> handleEditCommand;
 		private IProject project;
 
@@ -37,13 +38,14 @@ namespace Zenranix.Modeler.Core.View.ToolWindows
 			IProjectManager projectManager, IStatusCacheManager statusCacheManager, 
 			IExplorerOperations explorerOperations, IDialogs dialogs, 
 			ITabbedEditorManager tabbedEditorManager, IModelerSettingsManager modelerSettingsManager,
-			Func<ICommand> handleEditCommand
+			IProjectTreeProvider projectTreeProvider, Func<ICommand> handleEditCommand
 		) : base(new ProjectExplorerSelectionStrategy<object>())
 		{
 			this.statusCacheManager = statusCacheManager;
 			this.explorerOperations = explorerOperations;
 			this.dialogs = dialogs;
 			this.modelerSettingsManager = modelerSettingsManager;
+			this.projectTreeProvider = projectTreeProvider;
 			this.handleEditCommand = handleEditCommand;
 			projectManager.ProjectOpened += OnProjectOpened;
 			projectManager.ProjectClosed += OnProjectClosed;
@@ -96,10 +98,8 @@ namespace Zenranix.Modeler.Core.View.ToolWindows
 			}
 		}
 
-		private IEnumerable<Node> GetProjectTree()
-			=> ProjectNode.GetProjectTree(
-				explorerOperations, statusCacheManager, dialogs,
-				ProjectTreeType.WithAppStore, project, false);
+		private IEnumerable<INode<object>> GetProjectTree()
+			=> projectTreeProvider.CreateProjectTree(ProjectTreeType.ProjectExplorer, explorerOperations);
 
 		/// <summary>
 		/// Clears the tree, selection and filter so nothing from the closed project stays visible
