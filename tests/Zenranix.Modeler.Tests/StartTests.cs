@@ -1,5 +1,9 @@
+using System.Linq;
 using Xunit;
 using Zenranix.Modeler.Controls.Dialogs;
+using Zenranix.Modeler.Core.Gui;
+using Zenranix.Modeler.Core.View.MainWindow;
+using Zenranix.Modeler.Core.View.Menus;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.UIFramework.Windows;
 
@@ -20,6 +24,37 @@ namespace Zenranix.Modeler.Tests
             Assert.True(platform.Supports<TransparentDialog.ITransparentDialogHandler>());
             // The icon handler draws no WPF window, so it can be made here.
             Assert.IsType<DialogIconHandler>(platform.Create<DialogIcon.IDialogIconHandler>());
+        }
+
+        // Job 1 of issue 12. It stops at the first service of the start's graph that nothing built
+        // implements (IDataProtector, IJdkLocationProvider, IGradleLocationService, IDocumentManager, the
+        // version-control, deployment and project-handling services of not-yet files, ...).
+        [Fact(Skip = "the container misses services of other parts' not-yet files (see issue 12)")]
+        public void TheStartsContainerGivesTheCoreTheMainWindowsViewModelAndMenuAndTheCommandLineHandler()
+        {
+            if (Eto.Platform.Instance == null)
+                Eto.Platform.Initialize(new Eto.Wpf.Platform());
+            var container = Program.CreateContainer(new LoadableTypesProvider(typeof(Program).Assembly));
+
+            // As Program.RunMainWindow: the core first (storage, plug-ins, system module).
+            var modelerGui = container.Resolve<IModelerGui>();
+            Assert.Same(modelerGui, ModelerCore.Instance);
+
+            var mainWindowViewModel = container.Resolve<IMainWindowViewModel>();
+            mainWindowViewModel.Init();
+            Assert.NotNull(mainWindowViewModel.MxDockViewModel);
+
+            // The main window's menu, as MainWindow.Init has its factory build it.
+            var mainMenuFactoryType = typeof(Program).Assembly.GetType("Zenranix.Modeler.Core.View.Menus.IMainMenuFactory");
+            var mainMenu = (Eto.Forms.MenuBar)mainMenuFactoryType.GetMethod("Create").Invoke(container.Resolve(mainMenuFactoryType), null);
+            var mainMenuViewModel = container.Resolve<IMainMenuViewModel>();
+            Assert.Contains("File", mainMenuViewModel.TopLevelMenuItems.Select(m => m.title));
+            Assert.Equal(mainMenuViewModel.TopLevelMenuItems.Select(m => m.description), mainMenu.Items.Select(i => i.Text));
+            Assert.Contains(mainMenu.Items, i => ((Eto.Forms.ButtonMenuItem)i).Items.Count > 0);
+
+            // No app named on the command line: the handler opens nothing.
+            container.Resolve<ProjectHandling.CommandLine.ICommandLineHandler>().HandleCommandLineOptions();
+            Assert.Null(modelerGui.Project);
         }
     }
 }

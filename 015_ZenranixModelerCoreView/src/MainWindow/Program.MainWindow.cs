@@ -19,7 +19,11 @@ namespace Zenranix.Modeler
             var constructor = typeof(Core.View.MainWindow.MainWindow).GetConstructors().Single();
             var mainWindow = (Core.View.MainWindow.MainWindow)constructor.Invoke(
                 constructor.GetParameters().Select(parameter => container.Resolve(parameter.ParameterType)).ToArray());
+            // The window manager reports the window's bounds and icon, and tells when it is shown.
+            var mainWindowManager = container.Resolve<IMainWindowManager>();
+            mainWindowManager.Init(mainWindow);
             mainWindow.Init();
+            mainWindow.Shown += (sender, args) => mainWindowManager.RaiseShown();
             mainWindow.Closed += (sender, args) => wpfApplication.Shutdown();
 
             splashScreen.Close();
