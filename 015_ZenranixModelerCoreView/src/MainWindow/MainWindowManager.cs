@@ -23,7 +23,6 @@ namespace Zenranix.Modeler.Core.View.MainWindow
 
 		private readonly IModelerSettingsManager modelerSettingsManager;
 		private readonly IContainer container;
-		private readonly IApplicationManager applicationManager;
 		private readonly IModelerVersionProvider modelerVersionProvider;
 
 		private Form mainWindow;
@@ -42,8 +41,8 @@ namespace Zenranix.Modeler.Core.View.MainWindow
 		/// </summary>
 		public event Action<string> TitleChanged
 		{
-			add => applicationManager.TitleChanged += value;
-			remove => applicationManager.TitleChanged -= value;
+			add => ApplicationManager.TitleChanged += value;
+			remove => ApplicationManager.TitleChanged -= value;
 		}
 		public event Action<Image> AppIconChanged;
 		public event Action StatusChanged;
@@ -57,14 +56,14 @@ namespace Zenranix.Modeler.Core.View.MainWindow
 
 		/// <summary>
 		/// The dock control's view model is taken from the container when the layout is used: its
-		/// tool windows take this manager themselves.
+		/// tool windows take this manager themselves. So is the application manager, which takes
+		/// this manager too.
 		/// </summary>
 		public MainWindowManager(IModelerSettingsManager modelerSettingsManager, IContainer container,
-			IApplicationManager applicationManager, IModelerVersionProvider modelerVersionProvider)
+			IModelerVersionProvider modelerVersionProvider)
 		{
 			this.modelerSettingsManager = modelerSettingsManager;
 			this.container = container;
-			this.applicationManager = applicationManager;
 			this.modelerVersionProvider = modelerVersionProvider;
 
 			var layout = modelerSettingsManager.Settings.MainWindowLayout;
@@ -77,7 +76,9 @@ namespace Zenranix.Modeler.Core.View.MainWindow
 
 		public Image AppIcon => mainWindow?.Icon;
 
-		public string Title => applicationManager.Title;
+		private IApplicationManager ApplicationManager => container.Resolve<IApplicationManager>();
+
+		public string Title => ApplicationManager.Title;
 
 		public string Version => modelerVersionProvider.GetDisplayVersion();
 
