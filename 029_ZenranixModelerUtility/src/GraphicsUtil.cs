@@ -56,6 +56,51 @@ namespace Zenranix.Modeler.Utility
 			graphics.FillPath(brush, path);
 		}
 
+		public static void FillRoundedRectangleGradient(
+			this Graphics graphics,
+			Rectangle rect,
+			Color color1,
+			Color color2,
+			LinearGradientMode mode,
+			int cornerRadius = 3)
+		{
+			// As FillRectangleGradient: the brush rectangle is at least 10×10.
+			using (var brush = new LinearGradientBrush(
+				new Rectangle(rect.X, rect.Y, Math.Max(10, rect.Width), Math.Max(10, rect.Height)),
+				color1,
+				color2,
+				mode))
+			{
+				graphics.FillRoundedRectangle(brush, rect, cornerRadius);
+			}
+		}
+
+		/// <summary>
+		/// Draws the text left-aligned and vertically centred inside the rectangle, the given margin
+		/// away from its left edge.
+		/// </summary>
+		public static void DrawTextLeftMiddle(this Graphics graphics, string text, Font font, Brush brush, Rectangle rect, int margin)
+		{
+			DrawTextInRectangle(graphics, text, font, brush, rect, margin, StringAlignment.Near);
+		}
+
+		/// <summary>
+		/// Draws the text centred in both directions inside the rectangle less the given margin.
+		/// </summary>
+		public static void DrawTextCenterMiddle(this Graphics graphics, string text, Font font, Brush brush, Rectangle rect, int margin)
+		{
+			DrawTextInRectangle(graphics, text, font, brush, rect, margin, StringAlignment.Center);
+		}
+
+		private static void DrawTextInRectangle(Graphics graphics, string text, Font font, Brush brush, Rectangle rect, int margin, StringAlignment alignment)
+		{
+			var textRect = new Rectangle(rect.X + margin, rect.Y, Math.Max(0, rect.Width - margin * 2), rect.Height);
+			using (var format = new StringFormat { Alignment = alignment, LineAlignment = StringAlignment.Center, Trimming = StringTrimming.EllipsisCharacter })
+			{
+				graphics.DrawString(text, font, brush, textRect, format);
+			}
+		}
+
 		public static void DrawAndFillPath(
 			this Graphics graphics, 
 			GraphicsPath path, 

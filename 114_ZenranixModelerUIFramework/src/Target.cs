@@ -11,6 +11,13 @@ namespace Zenranix.Modeler.UIFramework
         None = 0,
         Form = 1,
         ToolWindow = 2,
-        Both = Form | ToolWindow
+        Both = Form | ToolWindow,
+        // The names the page editor's and entity dialog's forms use: the dialog (Studio, Name), the
+        // properties tool window (ModelAssistant, ChangeableName) and both (All).
+        Studio = Form,
+        Name = Form,
+        ModelAssistant = ToolWindow,
+        ChangeableName = ToolWindow,
+        All = Both
     }
 }

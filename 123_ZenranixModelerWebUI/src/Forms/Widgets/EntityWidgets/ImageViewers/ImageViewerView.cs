@@ -58,7 +58,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.ImageViewers
                 var imageEntity = SystemModule.ImageId.Resolve(Element);
                 var cfg = new MemberTreeConfig
                 {
-                    AllowedAssociationTypes = AssociationType.Dependent,
+                    AllowedAssociationTypes = AllowedAssociationType.Reference,
                     AllowDraggingEntities = draggable,
                     ExpectedEntity = imageEntity
                 };

@@ -227,14 +227,17 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.GenericTable
         {
             // A nested table, directly or as the inner widget of a DataView, gets the nopadding
             // class.
-            return Widget is Table || (Widget is EntityWidgets.DataViews.DataView && ((EntityWidgets.DataViews.DataView)Widget).Widget is Table)
+            return Widget is Table || (Widget is EntityWidgets.DataViews.DataView dataView && dataView.Widgets.Count == 1 && dataView.Widgets[0] is Table)
                        ? "nopadding "
                        : "";
         }
 
         public void CollectUsages(Usages usages)
         {
-            if (Widget != null) Widget.CollectUsages(usages);
+            // The widget's usages are those the walk over its storage objects collects.
+            if (Widget != null)
+                foreach (var usage in Usages.Collect(Widget).GetAllUsages())
+                    usages.AddUsage(usage);
         }
 
         public void Check(Problems problems)

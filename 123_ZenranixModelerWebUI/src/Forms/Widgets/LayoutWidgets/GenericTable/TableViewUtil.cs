@@ -27,18 +27,18 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.GenericTable
 
 		internal static bool InitializeView(this TableView view)
 		{
-			var formView = view.GetFormView();
-			var mousePos = formView.Canvas.ViewportMouseLocation;
+			// The screen position of the mouse: the dropdown is a window of its own.
+			var mousePos = Eto.Forms.Mouse.Position;
 			var tableSize = new Size(0, 0);
-			// The dropdown opens slightly up and to the left of the mouse so the pointer lands
-			// inside its grid.
-			using (var tableSizeDialog = new TableSizeSelectorDropDown(formView.Canvas, new Point(mousePos.X - 15, mousePos.Y - 25)))
+			// The dropdown (a grid of 10 by 10 cells) opens slightly up and to the left of the mouse
+			// so the pointer lands inside its grid.
+			using (var tableSizeDialog = new Zenranix.Modeler.Controls.TableSizeSelector.TableSizeSelectorDropDown(new Eto.Drawing.Size(10, 10), new Eto.Drawing.Point((int)mousePos.X - 15, (int)mousePos.Y - 25)))
 			{
-				tableSizeDialog.DisplaySize = new Size(10, 10);
-				tableSizeDialog.TableSizeChanged += (s, e) => tableSize = e.NewTableSize;
+				tableSizeDialog.ShowModal();
 				// The size is kept only when the dialog returns OK; cancelling falls back to an
 				// empty size, which aborts the placement.
-				tableSize = (tableSizeDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK) ? tableSize : new Size(0, 0);
+				if (tableSizeDialog.DialogResult == Eto.Forms.DialogResult.Ok)
+					tableSize = new Size(tableSizeDialog.TableSize.Width, tableSizeDialog.TableSize.Height);
 			}
 			// An empty size, from cancelling or from choosing zero rows or columns, reports
 			// failure to the caller.

@@ -68,7 +68,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.Contro
 
 		public List<Node> GetConnectorNodes(ref string disableReason) {
 			var result = new List<Node>();
-			result.AddRange(Element.GetDocumentNodes<Page>(true, ModuleCategory.Forms));
+			result.AddRange(Element.GetDocumentNodes<Page>(true, ModuleCategory.All));
 			return result;
 		}
 
