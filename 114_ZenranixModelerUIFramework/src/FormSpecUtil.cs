@@ -25,6 +25,13 @@ namespace Zenranix.Modeler.UIFramework
         public static bool ShowDialogInTransaction(this IFormSpec formSpec, IUndoManagerProvider provider, LocalizableString actionDescription)
             => ShowEtoDialogInTransaction(formSpec, provider, actionDescription);
 
+        /// <summary>
+        /// Displays the form spec as a modal dialog under this title, help page (the spec's own when empty) and width;
+        /// OK commits the undo transaction.
+        /// </summary>
+        public static bool ShowDialogInTransaction(this IFormSpec formSpec, IUndoManagerProvider provider, LocalizableString actionDescription, LocalizableString title, string helpPageName = "", int width = 640)
+            => ShowEtoDialogInTransaction(new TitledFormSpec(formSpec, title, helpPageName, width), provider, actionDescription);
+
         /// <summary>Displays the form spec as a modal dialog; true when it was closed with OK.</summary>
         public static bool ShowDialog(IFormSpec formSpec)
             => DIContainer.ServiceLocator.ObsoleteResolve<IDialogManager>().ShowEtoDialog(formSpec);

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Zenranix.Modeler.Common;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.DomainModels.Paths;
 using Zenranix.Modeler.Projects;
@@ -27,7 +28,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.Buttons.NewButtons
 		protected override void CollectGeneralControls(IGroup group)
 		{
 			PageSettingsUtil.CollectControls(Element.PageSettings, group);
-			group.AddSelector(
+			group.AddSelector<EntityPath>(
 				"Entity (path)",
 				SelectEntityPath)
 				.Get(() => Element.EntityPath)
@@ -36,21 +37,20 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.Buttons.NewButtons
 			base.CollectGeneralControls(group);
 		}
 
-		public Option<EntityPath> SelectEntityPath(EntityPath currentValue)
+		public SelectorResult<EntityPath> SelectEntityPath(EntityPath currentValue)
 		{
-			return GeneralSelector.Select(
-				"Select entity",
+			// As the create object action's form: only paths that pass the path check can be chosen.
+			return CommonSelectors.Select("Select entity",
 				GetSelectorNodes(Element, currentValue),
-				initial: currentValue,
-				isCheckBoxVisible: false,
-				isCheckBoxChecked: true,
-				isEnabled: path => NewButton.PathConfig.Check(Element, Element.GetContextEntity(), path).Successful
+				currentValue,
+				true,
+				(EntityPath path) => NewButton.PathConfig.Check(Element, Element.GetContextEntity(), path).Successful
 			);
 		}
 
 		/// <summary>
 		/// The association tree from the context entity comes first, when there is one, and then
-		/// all entities, including a "none" entry and entities of other projects. The current path
+		/// all entities (the selector adds the "none" entry). The current path
 		/// of the button is used when no path is given.
 		/// </summary>
 		public static List<Node> GetSelectorNodes(NewButton newButton, EntityPath selectedPath)
@@ -63,7 +63,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.Buttons.NewButtons
 				result.Add(NewButton.PathConfig.BuildTree(contextEntity, true, selectedPath ?? newButton.EntityPath));
 			}
 
-			result.AddRange(newButton.Entities(includeNone: true, allowCrossProject: true, filter: entity => NewButton.PathConfig.IsValidPath(newButton, contextEntity, new RootEntityPath(entity)).Successful));
+			result.AddRange(Trees.Entities(newButton, true, true, (IEntity entity) => NewButton.PathConfig.IsValidPath(newButton, contextEntity, new RootEntityPath(entity)).Successful));
 			return result;
 		}
 	}
