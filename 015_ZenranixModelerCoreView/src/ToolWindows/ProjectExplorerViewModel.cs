@@ -97,9 +97,8 @@ namespace Zenranix.Modeler.Core.View.ToolWindows
 		}
 
 		private IEnumerable<Node> GetProjectTree()
-			=> ProjectNode.GetProjectTree(
-				explorerOperations, statusCacheManager, dialogs,
-				ProjectTreeType.WithAppStore, project, false);
+			=> Zenranix.Modeler.Utility.DIContainer.ServiceLocator.Resolve<IProjectTreeProvider>()
+				.CreateProjectTree(ProjectTreeType.ProjectExplorer, explorerOperations).Cast<Node>();
 
 		/// <summary>
 		/// Clears the tree, selection and filter so nothing from the closed project stays visible

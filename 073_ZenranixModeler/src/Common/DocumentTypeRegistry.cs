@@ -68,6 +68,22 @@ namespace Zenranix.Modeler.Common
 		public INamedDocumentType Get<TDocument>() where TDocument : INamedDocument => (INamedDocumentType)GetInner(typeof(TDocument));
 
 		/// <summary>
+		/// The visible document type views by category, lightest category first, each ordered by
+		/// Weight, then Name (as the older registry, DocumentTypeRegistry.2.cs, gave them to the
+		/// new-document dialog). The views are the container's; they are looked up on each call.
+		/// </summary>
+		public Dictionary<INamedDocumentCategory, IOrderedEnumerable<INamedDocumentTypeView>> GetAllCategorized()
+		{
+			return Zenranix.Modeler.Utility.DIContainer.ServiceLocator.ResolveAll<INamedDocumentTypeView>()
+				.Where(dt => dt.Visible)
+				.GroupBy(dt => dt.Category)
+				.OrderBy(group => group.Key.Weight)
+				.ToDictionary(
+					group => group.Key,
+					group => group.OrderBy(dt => dt.Weight).ThenBy(dt => dt.Name));
+		}
+
+		/// <summary>
 		/// An unregistered type gets a placeholder that stays cached for good. GetOrAdd may run the
 		/// factory more than once, but only one result is kept.
 		/// </summary>

@@ -54,6 +54,17 @@ namespace Zenranix.Modeler.Common {
             return this;
         }
 
+        // from the other copy (src/Core/Problems/Problem.cs): the protected-module sanitizer (106) takes
+        // a problem's locations and tasks off before it adds the API-level ones
+        public void ClearLocations() {
+            locations.Clear();
+        }
+
+        public void ClearTasks() {
+            // Resets to the no-op so RegisterTasks stays callable.
+            addTasks = r => { };
+        }
+
         /// <summary>
         /// The form whose tasks also change the model: the updater factory is resolved when the
         /// tasks are collected. Like the other form, it replaces any earlier action.

@@ -51,7 +51,7 @@ namespace Zenranix.Modeler.Main
             genericTree.RootIsSorted = false;
             // The tree keeps the order the project tree supplies, since root sorting is turned
             // off.
-            genericTree.BuildTree(ProjectNode.GetProjectTree(explorerOperations, statusCacheManager, dialogs, ProjectTreeType.NewDocumentDialog, project, onlineServicesManager.IsSprintrProject(project)));
+            genericTree.BuildTree(explorerOperations.CreateProjectTree());
             genericTree.ExpandFirstLevel();
 
             if (selectedLocation != null)

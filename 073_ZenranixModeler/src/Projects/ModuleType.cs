@@ -10,7 +10,10 @@ public enum ModuleType
 public enum ModuleExportLevel
 {
     Source,
-    Protected
+    Protected,
+    // the levels the explorer's module node (076) and the distribution service ask for
+    Internal,
+    Hidden
 }
 
 public enum ExportLevel

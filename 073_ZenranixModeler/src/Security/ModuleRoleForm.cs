@@ -35,7 +35,7 @@ namespace Zenranix.Modeler.Security
 			var title = _isNew ? "New Module Role" : "Edit Module Role";
 			// Runs in a transaction on the module role, so the Description edits made through the
 			// form are grouped under "edit module role".
-			return new ModuleRoleForm(moduleRole, _isNew).ShowDialogInTransaction(moduleRole, "edit module role", title, moduleRole.GetHelpPageName());
+			return new FormSpecFromFormObjectAndConfig(new ModuleRoleForm(moduleRole, _isNew), title, new PropertiesFormConfig { HelpPageName = moduleRole.GetHelpPageName() }).ShowDialogInTransaction(moduleRole, "edit module role");
 		}
 
 		public override void CollectControls(FormSpec form)

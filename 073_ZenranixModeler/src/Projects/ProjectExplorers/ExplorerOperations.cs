@@ -502,7 +502,9 @@ namespace Zenranix.Modeler.Projects.ProjectExplorers
 
         public void ToggleThemeModule(IModule module)
         {
-            updaterFactory.Create(module.GetProject()).UpdateDocument(module, "", () => module.IsThemeModule = !module.IsThemeModule);
+            // A module is a unit of its own, not a document: it is written as the unit it is.
+            module.IsThemeModule = !module.IsThemeModule;
+            storageUI.SaveUnit(module.GetProject(), module);
         }
 
         /// <summary>
@@ -510,14 +512,12 @@ namespace Zenranix.Modeler.Projects.ProjectExplorers
         /// </summary>
         public void ClearAppStoreInfo(IModule module)
         {
-            updaterFactory.Create(module.GetProject()).UpdateDocument(module, "", () =>
-            {
-                module.FromAppStore = false;
-                module.AppStoreGuid = null;
-                module.AppStoreVersionGuid = null;
-                module.AppStoreVersion = null;
-                module.AppStorePackageId = null;
-            });
+            module.FromAppStore = false;
+            module.AppStoreGuid = null;
+            module.AppStoreVersionGuid = null;
+            module.AppStoreVersion = null;
+            module.AppStorePackageId = null;
+            storageUI.SaveUnit(module.GetProject(), module);
         }
 
         /// <summary>

@@ -21,7 +21,7 @@ namespace Zenranix.Modeler.Core.View.ToolWindows.Nodes.ModuleNode
 			}
 			// Documents without a view, or whose view yields no node, are left out of the tree.
 			IEnumerable<ProjectExplorerNode> documents = from d in folderBase.GetDocuments(false, true).OrderBy((INamedDocument f) => f.Name)
-				select documentViewManager.Value.GetView(d)?.CreateDocumentNode(explorerOperations, dynamicContextMenuProvider, d, info) into n
+				select documentViewManager.Value.GetView(d)?.CreateDocumentNode(explorerOperations, d, info) into n
 				where n != null
 				select n;
 			return folders.Concat(documents);

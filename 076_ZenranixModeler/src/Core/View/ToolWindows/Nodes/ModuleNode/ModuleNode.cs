@@ -91,7 +91,7 @@ namespace Zenranix.Modeler.Core.View.ToolWindows.Nodes.ModuleNode
 		{
 			if (module.Type == ModuleType.Source)
 			{
-				ShowRenameDialog(module, newName => module.Rename(ActionMode.User, newName, true));
+				ShowRenameDialog(module, newName => module.Rename(ActionMode.CheckAndDo, newName, true));
 			}
 		}
 

@@ -17,7 +17,7 @@ namespace Zenranix.Modeler.Core.View.ToolWindows.Nodes.ProjectNode
 		public override System.Guid Id => dummyUnit.ID;
 
 		internal AppStoreModulesNode(IExplorerOperations explorerOperations, ProjectExplorerTreeInfo info, IList<IProjectExplorerNode> children)
-			: base(explorerOperations, dummyUnit, "Marketplace modules", EtoIcons.ModuleImported, false, children, info, "", canMove: false, canRename: true)
+			: base(explorerOperations, dummyUnit, "Marketplace modules", EtoIcons.ModuleImported, false, children, info, "")
 		{
 			
 		}

@@ -35,7 +35,7 @@ namespace Zenranix.Modeler.Core.View.ToolWindows.Nodes.ProjectNode
 			// Child nodes are created when GetItems is enumerated. The group node is still
 			// returned when there are no marketplace modules.
 			var children = new List<IProjectExplorerNode>(
-				info.Project.GetOrderedModules(ModuleTypeFilter.OnlyCustomModules, AppStoreModuleFilter.FromAppStore).Select(m => moduleNodeCreator.Create(m, info, explorerOperations)));
+				info.Project.GetOrderedModules(ModuleTypeFilter.SourceOrProtected, AppStoreModuleFilter.FromAppStore).Select(m => moduleNodeCreator.Create(m, info, explorerOperations)));
 
 			yield return new AppStoreModulesNode(explorerOperations, info, children);
 		}
