@@ -204,7 +204,7 @@ namespace Zenranix.Modeler.Projects.Security
             set { _adminUserRoleName.Value = value; }
         }
 
-        [ModelProperty("EnableDemoUsers", RetentionType.Route, SdkName = "enableDemoUsers")]
+        [ModelProperty("EnableDemoUsers", RetentionType.DesignTime, SdkName = "enableDemoUsers")]
         public bool EnableDemoUsers
         {
             get { return _enableDemoUsers.Value; }
@@ -213,9 +213,11 @@ namespace Zenranix.Modeler.Projects.Security
 
         /// <summary>
         /// Uses the same property name as EnableDemoUsers but is derived and has no setter. It is
-        /// true only when demo users are enabled and the level is not CheckNothing.
+        /// true only when demo users are enabled and the level is not CheckNothing. The storage
+        /// tells only Conversion, DesignTime, Runtime and Deploy apart: the stored value is
+        /// DesignTime (saved and loaded, not deployed) and this one Runtime (deployed only).
         /// </summary>
-        [ModelProperty("EnableDemoUsers", RetentionType.Route | RetentionType.Actual, SdkName = "enableDemoUsersRuntime")]
+        [ModelProperty("EnableDemoUsers", RetentionType.Runtime, SdkName = "enableDemoUsersRuntime")]
         bool EnableDemoUsersRuntime => GetEnableDemoUsersRuntime();
 
         [ModelProperty("DemoUsers", RetentionType.Actual, SdkName = "demoUsers")]
