@@ -32,7 +32,7 @@ namespace Zenranix.Modeler.Tests
             app.Project.GetModules(ModuleTypeFilter.Source).Single(m => m.Name == name);
 
         [Fact]
-        public void EntitiesWithAttributesAndAnAssociationAreAddedUndoneAndRedoneBesideAnEnumerationAndAConstant()
+        public void EntitiesWithAttributesAnAssociationAndAConstantAreAddedUndoneAndRedoneBesideAnEnumeration()
         {
             using var app = TestApps.Create("Shop", "Sales");
             // As the core's start does for a run without a window: the run mode, and the document
@@ -76,8 +76,16 @@ namespace Zenranix.Modeler.Tests
             // As the enumeration form does: the value is made first, then added in the edit.
             var open = new EnumerationValue(enumeration, "Open", "Open", "en_US");
             updater.UpdateDocument(enumeration, "add value", () => enumeration.Values.Add(open));
+            constant.UndoManager.Enabled = true;
             updater.UpdateDocument(constant, "edit constant", () => { constant.DataType = DataType.Integer; constant.DefaultValue = "10"; });
             Assert.Equal("Open", enumeration.Values.Single().Name);
+            Assert.Equal("10", constant.DefaultValue);
+
+            constant.UndoManager.Undo();
+            Assert.Equal(DataType.String, constant.DataType);
+            Assert.Equal("", constant.DefaultValue);
+            constant.UndoManager.Redo();
+            Assert.Equal(DataType.Integer, constant.DataType);
             Assert.Equal("10", constant.DefaultValue);
 
             Assert.Same(enumeration, module.GetDocuments(false, true).OfType<Enumeration>().Single());
