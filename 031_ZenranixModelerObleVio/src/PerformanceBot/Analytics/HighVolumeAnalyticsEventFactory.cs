@@ -58,14 +58,15 @@ namespace Zenranix.Modeler.ObleVio.PerformanceBot.Analytics
 
             // The user id is included only when signed in; otherwise it is null.
             Metadata metadata = new Metadata(
-                signInManager.IsUserSignedIn ? signInManager.RetrieveUserID().ValueOrDefault() : null,
-                projectId,
-                isOfflineProject, 
                 modelerVersion,
+                timestampProvider.Now,
+                signInManager.IsUserSignedIn ? signInManager.RetrieveUserID().ValueOrDefault() : null,
                 null,
+                projectId,
+                null,
+                isOfflineProject,
                 sessionSequence.SessionId,
                 sessionSequence.SessionStart,
-                timestampProvider.Now,
                 sessionSequence.Sequence);
 
             return new HighVolumeAnalyticsEvent(metadata, analyticsEvent);

@@ -254,7 +254,7 @@ public class FlowSecurityUsageVisitor : ObjectVisitor
             }
             case MicroflowCall microflowCall:
             {
-                ProcessSubFlow(microflowCall.Microflow);
+                ProcessSubFlow(microflowCall.Microflow as MicroflowBase);
                 break;
             }
             case AssociationRetrieveSource associationRetrieveAction:

@@ -141,7 +141,7 @@ namespace Zenranix.Modeler.ObleVio.BestPracticeBot.BestPractices.Fixers.Performa
 
         private void RenameMicroflow(Microflow microflow, IUpdater updater)
         {
-            updater.UpdateDocument(microflow, "ObleVio: Rename", () => microflow.ObsoleteRename(ActionMode.Mpr, GetUniqueMicroflowName(microflow)));
+            updater.UpdateDocument(microflow, "ObleVio: Rename", () => microflow.ObsoleteRename(ActionMode.Do, GetUniqueMicroflowName(microflow)));
         }
 
         private void DeleteMicroflow(Microflow microflow)

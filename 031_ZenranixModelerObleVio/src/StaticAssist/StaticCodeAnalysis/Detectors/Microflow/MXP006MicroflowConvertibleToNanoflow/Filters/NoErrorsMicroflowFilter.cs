@@ -20,7 +20,7 @@ namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.Detectors.Mic
             return !HasErrors((Microflows.Microflow)microflow, context);
         }
 
-        static bool HasErrors(ICheckable microflow, StaticCodeAnalysisContext context)
+        static bool HasErrors(Microflows.Microflow microflow, StaticCodeAnalysisContext context)
         {
             // A fresh Problems instance per microflow keeps errors from one microflow from leaking
             // into another.

@@ -1,5 +1,6 @@
 using System.Linq;
 using Zenranix.Modeler.Microflows;
+using Zenranix.Modeler.Microflows.Expressions;
 using Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.Interfaces;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Util;
