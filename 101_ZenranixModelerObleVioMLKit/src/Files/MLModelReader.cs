@@ -48,7 +48,7 @@ namespace Zenranix.Modeler.ObleVio.MLKit.Files
         /// </summary>
         private static void PopulateForRecognisedOpsetKeys(ModelProto model, MLModelVersion mlModelVersion)
         {
-            foreach (var key in mlModelVersion.Opsets.Keys)
+            foreach (var key in mlModelVersion.Opsets.Keys.ToList())
             {
                 mlModelVersion.Opsets[key] = model.OpsetImport.FirstOrDefault(o => o.Domain == key)?.Version;
             }
