@@ -159,24 +159,26 @@ namespace Eto.Wpf.Forms
     }
 }
 
-// Stub of Eto.Wpf (the Eto.Forms WPF platform, not served): a stand-in handler that keeps the
-// values set on it and draws nothing; members follow the Eto.Forms handler interfaces.
+// Stub of Eto.Wpf (the Eto.Forms WPF platform, not served): a plain stand-in application handler
+// with no WPF types and no message loop (so it is made under Mono too): attaching does nothing,
+// Invoke and AsyncInvoke run the action at once on the calling thread, and the modifiers are
+// those of the Windows platform.
 namespace Eto.Wpf.Forms
 {
-    public class ApplicationHandler : Eto.WidgetHandler<System.Windows.Application, Eto.Forms.Application, Eto.Forms.Application.ICallback>, Eto.Forms.Application.IHandler
+    public class ApplicationHandler : Eto.WidgetHandler<object, Eto.Forms.Application, Eto.Forms.Application.ICallback>, Eto.Forms.Application.IHandler
     {
         public virtual void Attach(global::System.Object @context) { }
-        public virtual void Run() { }
+        public virtual void Run() { Callback.OnInitialized(Widget, global::System.EventArgs.Empty); }
         public virtual void Quit() { }
         public virtual void Open(global::System.String @url) { }
-        public virtual void Invoke(global::System.Action @action) { }
-        public virtual void AsyncInvoke(global::System.Action @action) { }
+        public virtual void Invoke(global::System.Action @action) { action(); }
+        public virtual void AsyncInvoke(global::System.Action @action) { action(); }
         public virtual void OnMainFormChanged() { }
         public virtual void Restart() { }
         public virtual void RunIteration() { }
         public virtual global::System.Boolean QuitIsSupported { get; set; }
-        public virtual global::Eto.Forms.Keys CommonModifier { get; set; }
-        public virtual global::Eto.Forms.Keys AlternateModifier { get; set; }
+        public virtual global::Eto.Forms.Keys CommonModifier { get; set; } = global::Eto.Forms.Keys.Control;
+        public virtual global::Eto.Forms.Keys AlternateModifier { get; set; } = global::Eto.Forms.Keys.Alt;
         public virtual global::System.String BadgeLabel { get; set; }
         public virtual global::System.Boolean IsActive { get; set; }
         public virtual global::Eto.Forms.Theme Theme { get; set; }
