@@ -7,7 +7,7 @@ using IKeysPressedProvider = Zenranix.Modeler.Controls.IKeysPressedProvider;
 namespace Zenranix.Modeler.UIFramework;
 
 [Service]
-internal class UIFrameworkWindowFactory : IUIFrameworkWindowFactory {
+internal class UIFrameworkWindowFactory : IUIFrameworkWindowFactory, IUIFrameworkFormFactory {
     private IHelpPageOpener helpPageOpener;
     private IKeysPressedProvider keysPressedProvider;
     private IGuiThreadExecutor guiThreadExecutor;
@@ -49,5 +49,31 @@ internal class UIFrameworkWindowFactory : IUIFrameworkWindowFactory {
         form.Init();
         logger.Debug("Finish initializing UIFramework main form.");
         return form;
+    }
+
+    /// <summary>
+    /// The spec's form as a Windows Forms form, for a start that runs a Windows Forms message loop
+    /// (the Version Selector's): the framework form is loaded as for showing, which builds its
+    /// contents, and these are hosted in the Windows Forms form; closing either closes the other.
+    /// </summary>
+    public System.Windows.Forms.Form CreateLegacyForm(IFormSpec formSpec) {
+        var form = (Eto.Forms.Form)CreateForm(formSpec);
+        form.AttachNative();
+        var contents = form.Content;
+        form.Content = null;
+
+        var legacyForm = new System.Windows.Forms.Form { Text = form.Title, AutoSize = true, AutoSizeMode = System.Windows.Forms.AutoSizeMode.GrowAndShrink };
+        legacyForm.Controls.Add(new System.Windows.Forms.Integration.ElementHost { AutoSize = true, Child = Eto.Forms.WpfHelpers.ToNative(contents) });
+        var closed = false;
+        form.Closed += (sender, args) => {
+            closed = true;
+            if (!legacyForm.IsDisposed)
+                legacyForm.Close();
+        };
+        legacyForm.FormClosed += (sender, args) => {
+            if (!closed)
+                form.Close();
+        };
+        return legacyForm;
     }
 }
