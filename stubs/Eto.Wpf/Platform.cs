@@ -13,6 +13,7 @@ namespace Eto.Wpf
         public Platform()
         {
             Add<Eto.Forms.Application.IHandler>(() => new Forms.ApplicationHandler());
+            Add<Eto.Forms.Keyboard.IHandler>(() => new Forms.KeyboardHandler());
             Add<Eto.Forms.Form.IHandler>(() => new Forms.FormHandler());
             Add<Eto.Forms.Dialog.IHandler>(() => new Forms.DialogHandler());
             Add<Eto.Forms.Panel.IHandler>(() => new Forms.Controls.PanelHandler());
