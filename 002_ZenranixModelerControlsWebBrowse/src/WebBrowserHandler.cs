@@ -35,7 +35,7 @@ namespace Zenranix.Modeler.Controls.WebBrowser.Windows
 
             // Runs before the ChromiumWebBrowser is created, because CEF must be initialized
             // first.
-            CefInitializer.Initialize(modelerVersionProvider, applicationManager, optionProvider);
+            Zenranix.Modeler.Utility.DIContainer.ServiceLocator.Resolve<Zenranix.Modeler.UIFramework.WebView.ICefInitializer>().Initialize(modelerVersionProvider.GetVersionText());
             requestHandler = new CefRequestHandler(this, urlCensor, certificateValidator);
 
             Control = new ChromiumWebBrowser
@@ -181,7 +181,7 @@ namespace Zenranix.Modeler.Controls.WebBrowser.Windows
 
         private void OnBrowserMessage(string message, string jsonData)
         {
-            var messageEventArgs = new WebBrowserMessageEventArgs(message, jsonData);
+            var messageEventArgs = new WebBrowserMessageEventArgs(message, System.Text.Json.Nodes.JsonNode.Parse(jsonData)?.AsObject(), null);
             Callback.OnMessage(Widget, messageEventArgs);
         }
 

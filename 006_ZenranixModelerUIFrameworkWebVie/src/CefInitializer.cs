@@ -27,6 +27,12 @@ namespace Zenranix.Modeler.UIFramework.WebView
 
         public void Initialize(string modelerVersion)
         {
+            // CEF may be initialized once per process; every browser handler asks for it.
+            if (Cef.IsInitialized)
+            {
+                return;
+            }
+
             // Looks beside the executable first, then in the folder matching the process bitness.
             string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "CefSharp.BrowserSubprocess.exe");
 

@@ -51,6 +51,12 @@ namespace Eto.Wpf.Forms
         public virtual global::Eto.Forms.ContextMenu ContextMenu { get; set; }
         /// <summary>The outermost WPF element of the control (the control itself here).</summary>
         public virtual global::System.Windows.FrameworkElement ContainerControl => Control;
+        /// <summary>The Eto arguments of a WPF drag event over the control: its allowed effects and its place (the stand-in carries no dragged data).</summary>
+        protected virtual global::Eto.Forms.DragEventArgs GetDragEventArgs(global::System.Windows.DragEventArgs data, object controlObject = null)
+        {
+            var location = data.GetPosition(Control);
+            return new global::Eto.Forms.DragEventArgs(Widget, null, (global::Eto.Forms.DragEffects)((int)data.AllowedEffects & 7), new global::Eto.Drawing.PointF((float)location.X, (float)location.Y), global::Eto.Forms.Keys.None, global::Eto.Forms.MouseButtons.None, controlObject);
+        }
     }
 }
 
