@@ -35,7 +35,8 @@ namespace Zenranix.Modeler.Storage
 		Runtime, // at save and copy, this object doesn't get to stay
 
 		// The values below are the other names the model classes give; the storage logic only tells
-		// Conversion, DesignTime, Runtime and Deploy apart, so these are kept at load, save and deploy like Normal.
+		// Conversion, DesignTime, Runtime and Deploy apart, so these are kept at load, save and deploy like Normal,
+		// except ReadOnly (at the end): a view of stored values (a list filled from others), which doesn't get to stay like Runtime.
 		Absolute,
 		Actual,
 		AddedAtSave,
@@ -309,7 +310,6 @@ namespace Zenranix.Modeler.Storage
 		Qualified,
 		Query,
 		RawCache,
-		ReadOnly,
 		ReadOnlyModel,
 		ReadWrite,
 		Real,
@@ -410,5 +410,6 @@ namespace Zenranix.Modeler.Storage
 		XmlCached,
 		Yes,
 		YesUndoable,
+		ReadOnly = Runtime,
 	}
 }

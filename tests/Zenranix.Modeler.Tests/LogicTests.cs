@@ -56,7 +56,7 @@ namespace Zenranix.Modeler.Tests
             return microflow;
         }
 
-        [Fact(Skip = "saving a microflow stops at StorageUtil.CheckForDuplicateGuids: MicroflowBase.SequenceFlows (RetentionType.ReadOnly, a view of Flows) is walked as stored")]
+        [Fact]
         public void AMicroflowIsStoredAndReadBackAndItsCheckReportsADecisionThatIsNotBoolean()
         {
             using var app = TestApps.Create("Orders", "Sales");
@@ -105,7 +105,7 @@ namespace Zenranix.Modeler.Tests
             Assert.Contains(problems.GetAllProblems(), p => p.Message.IndexOf("boolean", System.StringComparison.OrdinalIgnoreCase) >= 0);
         }
 
-        [Fact(Skip = "binding $param/Name reads Project.Settings, which the blank test app does not hold yet (First() on no settings)")]
+        [Fact]
         public void AnExpressionIsParsedAndTypeCheckedAndAMisspeltVariableGivesTheCodesError()
         {
             using var app = TestApps.Create("Orders", "Sales");

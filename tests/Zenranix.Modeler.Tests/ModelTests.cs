@@ -26,8 +26,6 @@ namespace Zenranix.Modeler.Tests
     /// </summary>
     public class ModelTests
     {
-        private const string SkipReason = "The blank app of TestApps has no project documents (Security, Settings): Project() adds one per registered project document type, and the fixture creates it before the document type registry is initialised (the core plugin init)";
-
         private static IModule Module(TestApps app, string name) =>
             app.Project.GetModules(ModuleTypeFilter.Source).Single(m => m.Name == name);
 
@@ -35,10 +33,6 @@ namespace Zenranix.Modeler.Tests
         public void EntitiesWithAttributesAnAssociationAndAConstantAreAddedUndoneAndRedoneBesideAnEnumeration()
         {
             using var app = TestApps.Create("Shop", "Sales");
-            // As the core's start does for a run without a window: the run mode, and the document
-            // types registered (the registry's plugin init).
-            app.Container.Resolve<Zenranix.Modeler.Core.Gui.IApplicationRunModeProvider>().InitOnce(true);
-            app.Container.Resolve<DocumentTypeRegistry>().Init();
             var module = Module(app, "Sales");
             var domainModel = (DomainModel)module.DomainModel;
             // Undo is on while a document is open in its editor, as the tabbed editor turns it on.
@@ -92,7 +86,7 @@ namespace Zenranix.Modeler.Tests
             Assert.Same(constant, module.GetDocuments(false, true).OfType<Constant>().Single());
         }
 
-        [Fact(Skip = SkipReason)]
+        [Fact]
         public void TheCheckListsADuplicateNameAndAWarningThatASuppressionRuleHides()
         {
             using var app = TestApps.Create("Shop", "Sales");
@@ -118,7 +112,7 @@ namespace Zenranix.Modeler.Tests
             Assert.False(suppressionChecker.IsSuppressed(duplicate));
         }
 
-        [Fact(Skip = SkipReason)]
+        [Fact]
         public void TheSecurityLevelAndAModuleRoleAreSetAndALanguageIsAddedAndACaptionTranslated()
         {
             using var app = TestApps.Create("Shop", "Sales");

@@ -64,7 +64,7 @@ namespace Zenranix.Modeler.Tests
         }
 
         /// <summary>
-        /// The container as the start builds it, with the storage initialised as the core does.
+        /// The container as the start builds it, with the storage, the run mode and the document types initialised as the core does.
         /// </summary>
         public static IContainer CreateContainer()
         {
@@ -75,6 +75,11 @@ namespace Zenranix.Modeler.Tests
                 container.ResolveAll<IStorageTypeConvertersProvider>().SelectMany(p => p.Converters),
                 ModelerVersion.GetVersionText(),
                 typeof(Program).Assembly.GetName().Version.ToString());
+            // As the core's start does next for a run without a window: the run mode, and the
+            // document types registered (the registry's plugin init), so a new Project() gets its
+            // project documents.
+            container.Resolve<Zenranix.Modeler.Core.Gui.IApplicationRunModeProvider>().InitOnce(true);
+            container.Resolve<Zenranix.Modeler.Common.DocumentTypeRegistry>().Init();
             return container;
         }
 

@@ -32,6 +32,11 @@ namespace Zenranix.Modeler.Storage.Caches
             // A pointer counts as primitive even when it targets a storage object, so pointers are
             // never treated as owned children.
             IsPrimitive = propertyAttribute.StorageType == StorageType.Pointer || !typeof(IStorageObject).IsAssignableFrom(ElementType);
+
+            // A value without a setter is derived from stored ones, whatever name the model class gives
+            // its retention: as Check requires, it is kept like Runtime (never loaded or saved).
+            if (!IsList && !property.CanWrite)
+                propertyAttribute.Retention = RetentionType.Runtime;
         }
 
         internal static CachedProperty FromPropertyInfo(PropertyInfo propertyInfo)
