@@ -100,9 +100,13 @@ namespace Zenranix.Modeler.Tests
             Assert.Equal(new[] { "Order" }, readBack.GetParameters().Select(p => p.Name));
             Assert.Equal("Orders", readBack.GetAll<ActionActivity>().Select(a => a.Action).OfType<RetrieveAction>().Single().VariableName);
             Assert.Equal(4, readBack.GetSequenceFlows().Count);
+            // The decision's expression gives a string where the decision needs a Boolean (or an
+            // enumeration): its check reports it (CE0078).
+            var condition = (ExpressionSplitCondition)readBack.GetAll<ExclusiveSplit>().Single().SplitCondition;
+            Assert.Equal(DataType.String, condition.Expression.GetExpressionType(condition.Expression.Context));
             var problems = new Problems(null);
             readBack.Check(problems);
-            Assert.Contains(problems.GetAllProblems(), p => p.Message.IndexOf("boolean", System.StringComparison.OrdinalIgnoreCase) >= 0);
+            Assert.Contains(problems.GetAllProblems(), p => p.ErrorCode == "CE0078");
         }
 
         [Fact]

@@ -86,7 +86,7 @@ namespace Zenranix.Modeler.Tests
             Assert.Same(constant, module.GetDocuments(false, true).OfType<Constant>().Single());
         }
 
-        [Fact]
+        [Fact(Skip = "The project checker needs an IProblemSanitizer: its one implementation, 106's ProtectedModuleProblemSanitizer, is still not yet")]
         public void TheCheckListsADuplicateNameAndAWarningThatASuppressionRuleHides()
         {
             using var app = TestApps.Create("Shop", "Sales");

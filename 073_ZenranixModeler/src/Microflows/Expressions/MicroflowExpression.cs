@@ -98,7 +98,8 @@ namespace Zenranix.Modeler.Microflows.Expressions
 		public override string ToString()
 		{
 			var stringBuilder = new StringBuilder();
-			foreach (var token in this.tokens.GetTokens())
+			// The stream ends in the end-of-file token (text "<EOF>"), which is no part of the text.
+			foreach (var token in this.tokens.GetTokens().Where(token => token.Type != CharStreamConstants.EndOfFile))
 			{
 				stringBuilder.Append(token.Text);
 			}
