@@ -142,7 +142,7 @@ namespace Zenranix.Modeler.Tests
   </edmx:DataServices>
 </edmx:Edmx>";
 
-        [Fact(Skip = "Nothing implements Zenranix.Modeler.Common.IUsagesProvider (073), which the consumed OData service factory needs")]
+        [Fact(Skip = "ConsumedODataServiceFactory.Create asks 112's EtoIcons.ConsumedODataService for its icon, and the icon images (Zenranix.Modeler.Theming.Icons.*.png) are not in the tree")]
         public void AnODataMetadataDocumentGivesAConsumedServiceWhoseEntitySetsBecomeExternalEntities()
         {
             using var app = TestApps.Create("Shop", "Sales");
