@@ -38,6 +38,9 @@ namespace Zenranix.Modeler
             var typesProvider = new AssemblyTypesProvider(new GuiAssemblySource());
             var container = CreateContainer(typesProvider);
 
+            // The IDE runs with its window: not headless.
+            container.Resolve<Core.Gui.IApplicationRunModeProvider>().InitOnce(false);
+
             RegisterPlatformHandlers(typesProvider, container);
 
             // The WPF handlers of the dialog base classes (DialogBase, TransparentDialog, DialogIcon).
