@@ -37,6 +37,18 @@ namespace Zenranix.Modeler.Main.FileSystems
         /// 1 &lt;&lt; 5 is 32.
         /// </summary>
         BuildVersionedDeploymentPackage = (1 << 5),
+
+        // Synchronize the model from the JSON documents on disk
+        FromJsonDocuments = (1 << 6),
+
+        // Synchronize the JSON documents from the model's documents
+        FromModelerDocuments = (1 << 7),
+
+        // The first synchronization: initialize from the local disk
+        InitializeFromLocalDisk = (1 << 8),
+
+        // Synchronize files fetched from the tool server to the local disk
+        FromToolServerToLocalDisk = (1 << 9),
     }
     
     /// <summary>
