@@ -10,7 +10,7 @@ using static Zenranix.Modeler.Internationalization.Localizations;
 namespace Zenranix.Modeler.Controls.UrlOpeners
 {
     [Service]
-    public class UrlOpener : IUrlOpener
+    public class UrlOpener : IUrlOpener, Zenranix.Modeler.Utility.IUrlOpener
     {
         private readonly IDialogs dialogs;
         private readonly IProcessRunner processRunner;
@@ -113,6 +113,12 @@ namespace Zenranix.Modeler.Controls.UrlOpeners
 
             return this.GetHomeLink(portalHomeStartUrl, $"/link/{linkBase}/{linkPostfix}");
         }
+
+        void Zenranix.Modeler.Utility.IUrlOpener.OpenUrlWithModelerQuery(string url) => OpenUrlWithModelerQuery(url);
+        void Zenranix.Modeler.Utility.IUrlOpener.OpenUrlWithModelerQuery(Uri uri) => OpenUrlWithModelerQuery(uri);
+        void Zenranix.Modeler.Utility.IUrlOpener.OpenUrl(string url) => OpenUrl(url);
+        void Zenranix.Modeler.Utility.IUrlOpener.OpenDeveloperPortal() => OpenProjectDashboard(null);
+        void Zenranix.Modeler.Utility.IUrlOpener.OpenProfile() => OpenUrlWithModelerQuery(GetProfileLink());
 
         /// <summary>
         /// The trailing dot joins this prefix to HomeUrl in GetHomeLink.

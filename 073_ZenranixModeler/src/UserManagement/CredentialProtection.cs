@@ -4,6 +4,7 @@ using System.Security.Cryptography;
 using System.Text;
 using Zenranix.Common;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Utility.Security;
 
 namespace Zenranix.Modeler.UserManagement
 {
@@ -11,7 +12,8 @@ namespace Zenranix.Modeler.UserManagement
     /// Encrypts with Windows DPAPI for the current user, so the stored text can only be decrypted
     /// by the same Windows account.
     /// </summary>
-    public static class CredentialProtection
+    [Service]
+    public class CredentialProtection : IDataProtector
     {
         /// <summary>
         /// Decryption needs the same entropy bytes that were used to encrypt, so changing them
@@ -51,6 +53,11 @@ namespace Zenranix.Modeler.UserManagement
         {
             return SecureStringUtil.ToSecureString(encryptedBase64 == "" ? "" : Decrypt(encryptedBase64));
         }
+
+        string IDataProtector.Encrypt(string original) => Encrypt(original);
+        string IDataProtector.Encrypt(SecureString original) => Encrypt(original);
+        string IDataProtector.Decrypt(string encryptedBase64) => Decrypt(encryptedBase64);
+        SecureString IDataProtector.DecryptToSecureString(string encryptedBase64) => DecryptToSecureString(encryptedBase64);
 
         private static byte[] Protect(byte[] data)
         {

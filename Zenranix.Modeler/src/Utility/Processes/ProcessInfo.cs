@@ -21,6 +21,11 @@ namespace Zenranix.Modeler.Utility.Processes
         public StringBuilder StdoutBuilder { get; set; }
 
         public StringBuilder StderrBuilder { get; set; }
+
+        /// <summary>
+        /// Text written to the process's stdin (which is then closed) when it is run synchronously.
+        /// </summary>
+        public string StandardInput { get; set; }
     }
 
     /// <summary>

@@ -27,6 +27,7 @@ namespace Zenranix.Modeler.Utility.Processes
                 CreateNoWindow = true,
                 RedirectStandardOutput = true,
                 RedirectStandardError = true,
+                RedirectStandardInput = processInfo.StandardInput != null,
                 WorkingDirectory = processInfo.WorkingDirectory ?? "",
             };
             foreach (var variable in processInfo.EnvironmentVariables)
@@ -56,6 +57,11 @@ namespace Zenranix.Modeler.Utility.Processes
             using (var process = CreateProcess(processInfo))
             {
                 Start(process, stdout, stderr);
+                if (processInfo.StandardInput != null)
+                {
+                    process.StandardInput.Write(processInfo.StandardInput);
+                    process.StandardInput.Close();
+                }
                 process.WaitForExit();
                 lock (stdout) lock (stderr)
                 {
