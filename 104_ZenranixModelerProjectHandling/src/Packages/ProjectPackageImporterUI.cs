@@ -12,6 +12,7 @@ using Zenranix.Modeler.UserManagement;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Progress;
 using Zenranix.Modeler.Main;
+using Zenranix.Modeler.VersionControl;
 
 namespace Zenranix.Modeler.ProjectHandling.Packages
 {
