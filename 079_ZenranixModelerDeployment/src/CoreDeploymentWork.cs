@@ -104,7 +104,7 @@ public class CoreDeploymentWork : ICoreDeploymentWork
 		}
 		else
 		{
-			problems = this.backgroundChecker.Check(info.CancellationToken);
+			problems = this.backgroundChecker.Check();
 		}
 
 		// Cancellation is checked before the result. A cancelled check returns without throwing,

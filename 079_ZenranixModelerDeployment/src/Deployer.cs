@@ -414,7 +414,7 @@ namespace Zenranix.Modeler.Deployment
 						loadedProject.ModelDescription = modelDescription;
 						// A failed silent conversion leaves the project null, the same as a load
 						// error.
-						if (loadedProject.ConvertProject(mprFile, ConversionMode.Silent))
+						if (loadedProject.ConvertProject(mprFile, ConversionMode.ModelAndFileSystem))
 						{
 							project = loadedProject;
 						}

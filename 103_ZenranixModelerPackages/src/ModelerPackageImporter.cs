@@ -149,7 +149,7 @@ namespace Zenranix.Modeler.Packages
 
             // A null first argument is passed to the loader for package projects.
             var loadResult = projectFileLoader.Load(null, tempProjectFilePath);
-            if (loadResult.Status == LoadResultStatus.Failure)
+            if (loadResult.Status == LoadResultStatus.Error)
             {
                 throw new LoadProjectException(
                     $"Loading the project file from the package failed.", loadResult.Exception);
@@ -160,7 +160,7 @@ namespace Zenranix.Modeler.Packages
             ExtractThemeSettingsFile(zipFile, tempProjectDirectoryPath, "settings.json");
             ExtractThemeSettingsFile(zipFile, tempProjectDirectoryPath, "settings-native.json");
 
-            if (!loadResult.Project.ConvertProject(tempProjectFilePath, ConversionMode.MPRtoMDP))
+            if (!loadResult.Project.ConvertProject(tempProjectFilePath, ConversionMode.ModelAndFileSystem))
             {
                 throw new LoadProjectException("Converting the project failed.");
             }

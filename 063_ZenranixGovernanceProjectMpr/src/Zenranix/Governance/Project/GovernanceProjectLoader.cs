@@ -181,7 +181,7 @@ internal class GovernanceProjectLoader(
                 return loadedProject;
             });
 
-            if (!project.ConvertProject(mprFilePath, ConversionMode.Full))
+            if (!project.ConvertProject(mprFilePath, ConversionMode.ModelAndFileSystem))
             {
                 throw new Exception("Could not convert the project.");
             }
