@@ -125,12 +125,12 @@ public class PackageUtils : IPackageUtils
 
         switch (attribute1.Type)
         {
-            case IndexedAttributeType.FullText:
-            case IndexedAttributeType.Equality:
-                // For these types only type and direction are compared, not the attribute.
+            case IndexedAttributeType.CreatedDate:
+            case IndexedAttributeType.ChangedDate:
+                // The system date attributes have no model attribute: only type and direction are compared.
                 return true;
-            case IndexedAttributeType.Sort:
-                // Sort entries must point at the same stored attribute and have the same data
+            case IndexedAttributeType.Normal:
+                // Normal entries must point at the same stored attribute and have the same data
                 // kind.
                 return attribute1.Attribute.DataStorageGuid == attribute2.Attribute.DataStorageGuid &&
                        attribute1.Attribute.Type.GetDataType().Kind == attribute2.Attribute.Type.GetDataType().Kind;
