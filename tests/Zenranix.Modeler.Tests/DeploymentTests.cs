@@ -9,7 +9,7 @@ namespace Zenranix.Modeler.Tests
 {
     public sealed class DeploymentTests
     {
-        [Fact(Skip = "The package services resolve to IDataProtector, which nothing implements yet (the services helper's part); with PackageUtils and ModelerPackageImporter in, the path otherwise resolves")]
+        [Fact(Skip = "The package services resolve to IDataProtector, which nothing implements yet (the services helper's part)")]
         public void ModuleExportedAsMpkIsImportedIntoASecondApp()
         {
             using var source = TestApps.Create("Orders", "Sales");
