@@ -43,7 +43,7 @@ namespace Zenranix.Modeler.Tests
             File.WriteAllBytes(path, model.ToByteArray());
         }
 
-        [Fact(Skip = "The importer's services rest on ModelerSettingsManager, whose IDataProtector no built class implements yet")]
+        [Fact(Skip = "The importer's services need Zenranix.Common's IUrlResolver, which nothing implements yet")]
         public void AnOnnxModelIsMappedToInputAndOutputEntitiesAndOneThatDoesNotLoadGivesAnError()
         {
             using var app = TestApps.Create("MlApp");

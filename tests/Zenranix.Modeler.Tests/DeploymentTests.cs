@@ -9,7 +9,7 @@ namespace Zenranix.Modeler.Tests
 {
     public sealed class DeploymentTests
     {
-        [Fact(Skip = "The package services resolve to IDataProtector, which nothing implements yet (the services helper's part)")]
+        [Fact(Skip = "IPackageUtils' class, 103's PackageUtils, is still on the not-yet list")]
         public void ModuleExportedAsMpkIsImportedIntoASecondApp()
         {
             using var source = TestApps.Create("Orders", "Sales");

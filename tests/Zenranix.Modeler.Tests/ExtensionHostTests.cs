@@ -10,8 +10,7 @@ namespace Zenranix.Modeler.Tests
 {
     public class ExtensionHostTests
     {
-        [Fact(Skip = "The IDE's loader is not resolved yet: its analytics manager reaches the analytics event listeners, whose HTTP " +
-                     "clients need an IDataProtector that nothing implements yet (the services helper's)")]
+        [Fact]
         public void AnExtensionWithAnInvalidManifestIsReportedAndNotLoaded()
         {
             using var app = TestApps.Create("Extended");

@@ -79,7 +79,7 @@ namespace Zenranix.Modeler.Tests
   ""links"": [], ""limit"": 20, ""totalResults"": 2
 }";
 
-        [Fact(Skip = "Nothing implements Zenranix.Modeler.Utility.Network.IHttpClientFactory (118), which the catalogue clients of 023/091/052 need")]
+        [Fact]
         public async Task TheDataHubCatalogueSearchListsTheServicesOfTheResponse()
         {
             var container = Program.CreateContainer(new LoadableTypesProvider(typeof(Program).Assembly));

@@ -15,8 +15,9 @@ namespace Zenranix.Modeler.Tests
         public void TheStartsDialogHandlersServeTheDialogBaseClassesOnTheWpfPlatform()
         {
             // The platform the start gives Eto (there through the Eto application), made the detected one.
-            var platform = new Eto.Wpf.Platform();
-            Eto.Platform.Initialize(platform);
+            var platform = Eto.Platform.Instance as Eto.Wpf.Platform;
+            if (platform == null)
+                Eto.Platform.Initialize(platform = new Eto.Wpf.Platform());
 
             HandlerUtil.RegisterDialogHandlers();
 

@@ -68,6 +68,10 @@ namespace Zenranix.Modeler.Tests
         /// </summary>
         public static IContainer CreateContainer()
         {
+            // The Eto application on the WPF platform, as the start makes it before the container
+            // (services such as KeysPressedProvider read Application.Instance).
+            if (Eto.Forms.Application.Instance == null)
+                new Eto.Forms.Application(new Eto.Wpf.Platform()).Attach(null);
             var container = Program.CreateContainer(new LoadableTypesProvider(typeof(Program).Assembly));
             container.Resolve<IDatabaseManager>().Init(
                 new System.Collections.Generic.HashSet<System.Reflection.Assembly> { typeof(Project).Assembly },
