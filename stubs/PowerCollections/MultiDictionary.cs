@@ -16,10 +16,38 @@ namespace Wintellect.PowerCollections
             this.allowDuplicateValues = allowDuplicateValues;
         }
 
-        /// <summary>The values under <paramref name="key"/>; empty when the key has none.</summary>
+        /// <summary>The values under <paramref name="key"/>, a live view: adding to it adds under the key (callers fill the dictionary through it).</summary>
         public ICollection<TValue> this[TKey key]
         {
-            get { return values.TryGetValue(key, out var list) ? list.AsReadOnly() : (ICollection<TValue>)new TValue[0]; }
+            get { return new ValuesView(this, key); }
+        }
+
+        sealed class ValuesView : ICollection<TValue>
+        {
+            readonly MultiDictionary<TKey, TValue> owner;
+            readonly TKey key;
+
+            public ValuesView(MultiDictionary<TKey, TValue> owner, TKey key)
+            {
+                this.owner = owner;
+                this.key = key;
+            }
+
+            List<TValue> List => owner.values.TryGetValue(key, out var list) ? list : new List<TValue>();
+            public int Count => List.Count;
+            public bool IsReadOnly => false;
+            public void Add(TValue item) => owner.Add(key, item);
+            public void Clear() => owner.values.Remove(key);
+            public bool Contains(TValue item) => List.Contains(item);
+            public void CopyTo(TValue[] array, int arrayIndex) => List.CopyTo(array, arrayIndex);
+            public bool Remove(TValue item)
+            {
+                var removed = List.Remove(item);
+                if (removed && List.Count == 0) owner.values.Remove(key);
+                return removed;
+            }
+            public IEnumerator<TValue> GetEnumerator() => List.ToList().GetEnumerator();
+            IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
         }
 
         /// <summary>Keys that have at least one value.</summary>

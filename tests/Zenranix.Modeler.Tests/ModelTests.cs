@@ -86,7 +86,7 @@ namespace Zenranix.Modeler.Tests
             Assert.Same(constant, module.GetDocuments(false, true).OfType<Constant>().Single());
         }
 
-        [Fact(Skip = "The project checker needs an IProblemSanitizer: its one implementation, 106's ProtectedModuleProblemSanitizer, is still not yet")]
+        [Fact(Skip = "The check stops at run time in MoreLinq's Partition (MissingMethodException: the MoreLinq the build resolves differs from the one a caller was compiled against)")]
         public void TheCheckListsADuplicateNameAndAWarningThatASuppressionRuleHides()
         {
             using var app = TestApps.Create("Shop", "Sales");

@@ -71,7 +71,7 @@ namespace Zenranix.Modeler.Tests
             // The Eto application on the WPF platform, as the start makes it before the container
             // (services such as KeysPressedProvider read Application.Instance).
             if (Eto.Forms.Application.Instance == null)
-                new Eto.Forms.Application(new Eto.Wpf.Platform()).Attach(null);
+                new Eto.Forms.Application(Eto.Platform.Instance ?? new Eto.Wpf.Platform()).Attach(null);
             var container = Program.CreateContainer(new LoadableTypesProvider(typeof(Program).Assembly));
             container.Resolve<IDatabaseManager>().Init(
                 new System.Collections.Generic.HashSet<System.Reflection.Assembly> { typeof(Project).Assembly },
