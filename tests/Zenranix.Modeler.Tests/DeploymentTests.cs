@@ -9,7 +9,7 @@ namespace Zenranix.Modeler.Tests
 {
     public sealed class DeploymentTests
     {
-        [Fact(Skip = "IPackageUtils' class, 103's PackageUtils, is still on the not-yet list")]
+        [Fact(Skip = "The package services need IJavaScriptFilesManager, whose class (094) is not built yet")]
         public void ModuleExportedAsMpkIsImportedIntoASecondApp()
         {
             using var source = TestApps.Create("Orders", "Sales");
