@@ -2,10 +2,8 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Core.Gui;
 using Zenranix.Modeler.Core.View.Editors;
 using Zenranix.Modeler.Core.VersionControl;
-using Zenranix.Modeler.Global;
 using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Main;
-using Zenranix.Modeler.MFUtility;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
@@ -59,7 +57,7 @@ namespace Zenranix.Modeler.Core.View.Common
             tabbedEditorManager.ActiveEditorChanged += OnActiveTabbedEditorChanged;
         }
 
-        private void OnActiveTabbedEditorChanged(ITabbedEditor newEditor, ITabbedEditor oldEditor)
+        private void OnActiveTabbedEditorChanged(ITabbedEditor newEditor)
         {
             // Cached from the event. It is null when no editor is active.
             activeDocument = newEditor?.Document;
@@ -91,7 +89,7 @@ namespace Zenranix.Modeler.Core.View.Common
         {
             using (PerformanceLogger.Measure(115, "Saving a document"))
             {
-                tabbedEditorManager.GetEditor(document)?.Save();
+                tabbedEditorManager.GetEditor((IDocument)document)?.Save();
                 // Raised even when no editor is open for the document.
                 DocumentsSaved?.Invoke();
             }
@@ -183,7 +181,7 @@ namespace Zenranix.Modeler.Core.View.Common
                         reportProgresByProject = false;
                         storageUnitsToSave.Add(su);
                     }
-                    e.Save(info, reportProgresByProject);
+                    e.Save();
                     info.ReportProgress(++counter, count);
                 }
 
