@@ -28,9 +28,9 @@ namespace Zenranix.Modeler.Core.View.Menus.DevMenu
                 () => { },
                 new[]
                 {
-                    new MenuItemViewModel(Model, 1, "Show elements in model", devModelMenuProvider.ShowElementsInModel),
-                    new MenuItemViewModel(Model, 2, "Save metamodel in JSON", devModelMenuProvider.SaveMetaModelInJson),
-                    new MenuItemViewModel(Model, 3, "Find element by ID", devModelMenuProvider.FindElementById)
+                    new MenuItemViewModel(Dev, 1, "Show elements in model", devModelMenuProvider.ShowElementsInModel),
+                    new MenuItemViewModel(Dev, 2, "Save metamodel in JSON", devModelMenuProvider.SaveMetaModelInJson),
+                    new MenuItemViewModel(Dev, 3, "Find element by ID", devModelMenuProvider.FindElementById)
                 }
             );
         }
@@ -40,7 +40,7 @@ namespace Zenranix.Modeler.Core.View.Menus.DevMenu
         /// </summary>
         internal static MenuItemViewModel CreateTopLevelMenuItem(string text, Action action, IEnumerable<MenuItemViewModel> childMenuItems)
         {
-            return new MenuItemViewModel(Model, 1, text, action, childMenuItems);
+            return new MenuItemViewModel(Dev, 1, text, action, childMenuItems);
         }
     }
 }

@@ -137,8 +137,8 @@ namespace Zenranix.Modeler.Core.View.Menus.DevMenu
             writer.WriteProperty("type", type.Type.IsInterface ? "interface" : type.Type.IsAbstract ? "abstract class" : "class");
             writer.WritePropertyName("properties");
             writer.WriteStartObject();
-            // Properties are read in their form before the storage schema update is applied.
-            foreach (var property in type.GetProperties(StoragePropertyType.AllProperties, StorageMoment.BeforeStorageSchemaUpdate, false))
+            // Properties as they are loaded.
+            foreach (var property in type.GetProperties(StoragePropertyType.All, StorageMoment.Load, false))
             {
                 writer.WritePropertyName(property.Attribute.Name);
                 WriteProperty(writer, property);
