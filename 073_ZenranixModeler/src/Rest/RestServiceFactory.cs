@@ -5,22 +5,19 @@ using Zenranix.Modeler.UserManagement;
 using Zenranix.Modeler.Utility.Versioning;
 using IModelerVersionProvider = Zenranix.Modeler.Utility.IModelerVersionProvider;
 using Zenranix.Modeler.Utility.Network;
-using IRestClient = Zenranix.Modeler.Utility.Network.Rest.IRestClient;
 
 namespace Zenranix.Modeler.Rest
 {
     [Service]
     internal class RestServiceFactory : IRestServiceFactory
     {
-        private readonly IRestClientFactory restClientFactory;
         private readonly ISignInManager signInManager;
         private readonly IConfigurationProvider configurationProvider;
         private readonly IModelerVersionProvider modelerVersionProvider;
 
-        public RestServiceFactory(IRestClientFactory restClientFactory, ISignInManager signInManager,
+        public RestServiceFactory(ISignInManager signInManager,
             IConfigurationProvider configurationProvider, IModelerVersionProvider modelerVersionProvider)
         {
-            this.restClientFactory = restClientFactory;
             this.signInManager = signInManager;
             this.configurationProvider = configurationProvider;
             this.modelerVersionProvider = modelerVersionProvider;
@@ -30,9 +27,9 @@ namespace Zenranix.Modeler.Rest
         /// The base URL comes from the configuration setting named by the key. Every client sends
         /// the modeler user agent and serializes JSON in camel case.
         /// </summary>
-        public IRestClient CreateClient(string configurationKey)
+        public Utility.Network.Rest.IRestClient CreateClient(string configurationKey)
         {
-            return restClientFactory.Create(configurationProvider.GetSetting(configurationKey),
+            return new RestServiceClient(configurationProvider.GetSetting(configurationKey),
                     modelerVersionProvider.GetModelerUserAgent(), JsonSerializer.CamelCase);
         }
 
