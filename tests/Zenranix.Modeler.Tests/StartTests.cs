@@ -28,14 +28,17 @@ namespace Zenranix.Modeler.Tests
         }
 
         // Job 1 of issue 12. It stops at the first service of the start's graph that nothing built
-        // implements (IDataProtector, IJdkLocationProvider, IGradleLocationService, IDocumentManager, the
-        // version-control, deployment and project-handling services of not-yet files, ...).
-        [Fact(Skip = "the container misses services of other parts' not-yet files (see issue 12)")]
+        // implements: 079's ILocalRunner, then about 40 more in not-yet files (079's deployment and
+        // runner, 104's openers and creators, 012/119's version-control forms, 073's app-store and
+        // project explorer control, 123's native packager, 031/051's recommendations, 040's menu).
+        [Fact(Skip = "the container misses services of other parts' not-yet files, 079's ILocalRunner first (see issue 12)")]
         public void TheStartsContainerGivesTheCoreTheMainWindowsViewModelAndMenuAndTheCommandLineHandler()
         {
-            if (Eto.Platform.Instance == null)
-                Eto.Platform.Initialize(new Eto.Wpf.Platform());
+            // As Program.Main: the Eto application on the WPF platform, the container, the run mode.
+            if (Eto.Forms.Application.Instance == null)
+                new Eto.Forms.Application(Eto.Platform.Instance ?? new Eto.Wpf.Platform()).Attach(null);
             var container = Program.CreateContainer(new LoadableTypesProvider(typeof(Program).Assembly));
+            container.Resolve<IApplicationRunModeProvider>().InitOnce(false);
 
             // As Program.RunMainWindow: the core first (storage, plug-ins, system module).
             var modelerGui = container.Resolve<IModelerGui>();
