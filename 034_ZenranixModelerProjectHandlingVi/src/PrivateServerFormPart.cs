@@ -21,10 +21,10 @@ namespace Zenranix.Modeler.ProjectHandling.View.Openers
     internal class PrivateServerFormPart : RemoteAppFormPartBase
     {
         private readonly IRemoteRepositoryFactory remoteRepositoryFactory;
-        private readonly IReadOnlyList<VersionControlSystem> supportedPrivateVersionControlSystems;
+        private readonly IReadOnlyList<IVersionControlSystem> supportedPrivateVersionControlSystems;
         private string repositoryAddress;
         private bool lockRepositoryChoice;
-        private VersionControlSystem selectedVersionControlSystem;
+        private IVersionControlSystem selectedVersionControlSystem;
 
         public PrivateServerFormPart(IDialogs dialogs, IBranchLineManager branchLineManager, IRemoteRepositoryFactory remoteRepositoryFactory, IVersionControlManager versionControlManager, ILogManager logManager, IDiskLocationFormPart diskLocationFormPart) : base(dialogs, branchLineManager, versionControlManager, diskLocationFormPart)
         {
@@ -54,7 +54,7 @@ namespace Zenranix.Modeler.ProjectHandling.View.Openers
             // constructor.
             if (supportedPrivateVersionControlSystems.Count > 1)
             {
-                appGroup.AddRadioButtons("Version Control System", supportedPrivateVersionControlSystems, EnumUtil.GetCaption, false)
+                appGroup.AddRadioButtons("Version Control System", supportedPrivateVersionControlSystems, vcs => vcs.Label, false)
                     .ShowLabel(true)
                     .Get(() => selectedVersionControlSystem)
                     .Set(vcs =>
@@ -157,7 +157,8 @@ namespace Zenranix.Modeler.ProjectHandling.View.Openers
             {
                 // A malformed address gives null instead of an exception, which RetrieveBranches
                 // turns into a failure message.
-                return repositoryAddress == null ? null : remoteRepositoryFactory.Create(repositoryAddress, selectedVersionControlSystem);
+                return repositoryAddress == null ? null : remoteRepositoryFactory.Create(repositoryAddress,
+                    (VersionControlSystem)Enum.Parse(typeof(VersionControlSystem), selectedVersionControlSystem?.Name ?? nameof(VersionControlSystem.None), true));
             }
             catch (UriFormatException)
             {
