@@ -27,9 +27,7 @@ namespace Zenranix.Modeler.Tests
             Assert.Contains("assembly", status.LoadError);
         }
 
-        [Fact(Skip = "The database connector's exports import Extensions API services the IDE implements nowhere yet " +
-                     "(IMicroflowExpressionService, IFindResultsPaneService, ISecretManagerService, IDockingWindowService, " +
-                     "IDialogService, ISelectorDialogService, IRuntimeService: the services helper's), so its composition is refused")]
+        [Fact]
         public void AnAppLevelExtensionIsFoundComposedAndGivenTheIdesServices()
         {
             using var app = TestApps.Create("Extended");

@@ -72,7 +72,11 @@ namespace Zenranix.Modeler.Tests
             // (services such as KeysPressedProvider read Application.Instance).
             if (Eto.Forms.Application.Instance == null)
                 new Eto.Forms.Application(Eto.Platform.Instance ?? new Eto.Wpf.Platform()).Attach(null);
-            var container = Program.CreateContainer(new LoadableTypesProvider(typeof(Program).Assembly));
+            // The IDE's assemblies as the start's assembly source takes them (with Zenranix.Common), and the
+            // Extensions API's interfaces that the IDE names it serves (ImportServiceInterfaces, which Mono
+            // can't read from an assembly whose WPF attributes don't load).
+            var container = Program.CreateContainer(new LoadableTypesProvider(typeof(Program).Assembly,
+                typeof(Zenranix.Common.IUrlResolver).Assembly, typeof(Zenranix.StudioPro.ExtensionsAPI.ExtensionBase).Assembly));
             container.Resolve<IDatabaseManager>().Init(
                 new System.Collections.Generic.HashSet<System.Reflection.Assembly> { typeof(Project).Assembly },
                 typeof(Project),

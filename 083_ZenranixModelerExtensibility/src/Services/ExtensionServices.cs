@@ -1,0 +1,29 @@
+using System;
+using Zenranix.StudioPro.ExtensionsAPI.Services;
+using Zenranix.StudioPro.ExtensionsAPI.UI.Services;
+
+// The Extensions API's interfaces that the IDE serves (the services of this folder); the container
+// registers them, and the .NET extensions' imports of them are answered from it.
+[assembly: Zenranix.Modeler.Utility.ImportServiceInterfaces(
+    typeof(IAnalyticsService), typeof(IConfigurationService), typeof(IExtensionFeaturesService), typeof(IHttpClientService),
+    typeof(ILogService), typeof(IMicroflowExpressionService), typeof(IMicroflowService), typeof(INameValidationService),
+    typeof(ISecretManagerService), typeof(IDialogService), typeof(IDockingWindowService), typeof(IFindResultsPaneService),
+    typeof(ILocalRunConfigurationsService), typeof(IMessageBoxService), typeof(IMicroflowExpressionEditorService),
+    typeof(IRuntimeService), typeof(ISelectorDialogService), typeof(IUserAuthenticationService))]
+
+namespace Zenranix.Modeler.Extensibility.Services
+{
+    /// <summary>
+    /// What the IDE's services for extensions answer where the work needs what the IDE does not
+    /// give extensions: an app model (nothing implements the Extensions API's IModel) or a place
+    /// to show an extension's own views (the API's tab, pane and dialog view models).
+    /// </summary>
+    internal static class ExtensionServices
+    {
+        public static NotSupportedException NoAppModel() =>
+            new NotSupportedException("The IDE gives extensions no app model: nothing implements the Extensions API's IModel.");
+
+        public static NotSupportedException NoViewHost() =>
+            new NotSupportedException("The IDE has no host for the views of extensions (their tabs, panes and dialogs).");
+    }
+}
