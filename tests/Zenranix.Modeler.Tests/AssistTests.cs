@@ -43,7 +43,9 @@ namespace Zenranix.Modeler.Tests
             File.WriteAllBytes(path, model.ToByteArray());
         }
 
-        [Fact(Skip = "The importer's services need Zenranix.Common's IUrlResolver, which nothing implements yet")]
+        [Fact(Skip = "The mapper saves the mapping and the domain model through StorageUI, whose progress dialog (an Eto Dialog) " +
+                     "can't be made under Mono: Eto's Platform.RegisterAssembly reads Zenranix.Modeler's assembly attributes, " +
+                     "and its generated WPF ones (PresentationCore) do not load")]
         public void AnOnnxModelIsMappedToInputAndOutputEntitiesAndOneThatDoesNotLoadGivesAnError()
         {
             using var app = TestApps.Create("MlApp");
