@@ -86,7 +86,8 @@ namespace Zenranix.Modeler.Tests
             Assert.Same(constant, module.GetDocuments(false, true).OfType<Constant>().Single());
         }
 
-        [Fact(Skip = "The check stops at run time in MoreLinq's Partition (MissingMethodException: the MoreLinq the build resolves differs from the one a caller was compiled against)")]
+        [Fact(Skip = "Under the dotnet SDK's .NET Framework test host the check stops in MoreLinq's Partition (MissingMethodException): the host loads its own System.ValueTuple.dll, " +
+            "a full implementation, so MoreLinq's ValueTuple is not the mscorlib one the callers were compiled against (Mono runs the program itself with the facade; morelinq's netstandard2.0 build meets the same through the host's netstandard.dll)")]
         public void TheCheckListsADuplicateNameAndAWarningThatASuppressionRuleHides()
         {
             using var app = TestApps.Create("Shop", "Sales");

@@ -32,8 +32,30 @@ namespace Zenranix.Modeler.Rest
         /// </summary>
         public IRestClient CreateClient(string configurationKey)
         {
-            return restClientFactory.Create(configurationProvider.GetSetting(configurationKey),
+            return new RestSharpRestClient(configurationProvider.GetSetting(configurationKey),
                     modelerVersionProvider.GetModelerUserAgent(), JsonSerializer.CamelCase);
+        }
+
+        /// <summary>
+        /// The client the callers of CreateClient use (RestResponse results of any type), over a RestSharp client
+        /// that reads JSON with the given serializer; restClientFactory's clients give IRestResponse of new()-able types only.
+        /// </summary>
+        private sealed class RestSharpRestClient : IRestClient
+        {
+            private readonly RestClient client;
+
+            public RestSharpRestClient(string baseUrl, string userAgent, JsonSerializer jsonSerializer)
+            {
+                client = new RestClient(baseUrl) { UserAgent = userAgent };
+                client.AddHandler("application/json", () => jsonSerializer);
+            }
+
+            public RestResponse<TResponse> Execute<TResponse>(RestRequest request) => (RestResponse<TResponse>)client.Execute<TResponse>(request);
+
+            public RestResponse Execute(RestRequest request) => (RestResponse)client.Execute(request);
+
+            public async System.Threading.Tasks.Task<RestResponse<TResponse>> ExecuteAsync<TResponse>(RestRequest request) =>
+                (RestResponse<TResponse>)await client.ExecuteAsync<TResponse>(request).ConfigureAwait(false);
         }
 
         /// <summary>
