@@ -9,6 +9,7 @@ using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Texts;
 using Zenranix.Modeler.Utility;
 using Nustache.Core;
+using Template = Nustache.Core.Template;
 using System;
 using System.Collections.Generic;
 using System.IO;

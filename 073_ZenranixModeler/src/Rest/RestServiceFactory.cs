@@ -5,7 +5,6 @@ using Zenranix.Modeler.UserManagement;
 using Zenranix.Modeler.Utility.Versioning;
 using IModelerVersionProvider = Zenranix.Modeler.Utility.IModelerVersionProvider;
 using Zenranix.Modeler.Utility.Network;
-using IRestClient = Zenranix.Modeler.Utility.Network.Rest.IRestClient;
 
 namespace Zenranix.Modeler.Rest
 {
@@ -30,7 +29,7 @@ namespace Zenranix.Modeler.Rest
         /// The base URL comes from the configuration setting named by the key. Every client sends
         /// the modeler user agent and serializes JSON in camel case.
         /// </summary>
-        public IRestClient CreateClient(string configurationKey)
+        public Utility.Network.Rest.IRestClient CreateClient(string configurationKey)
         {
             return new RestSharpRestClient(configurationProvider.GetSetting(configurationKey),
                     modelerVersionProvider.GetModelerUserAgent(), JsonSerializer.CamelCase);
@@ -40,13 +39,13 @@ namespace Zenranix.Modeler.Rest
         /// The client the callers of CreateClient use (RestResponse results of any type), over a RestSharp client
         /// that reads JSON with the given serializer; restClientFactory's clients give IRestResponse of new()-able types only.
         /// </summary>
-        private sealed class RestSharpRestClient : IRestClient
+        private sealed class RestSharpRestClient : Utility.Network.Rest.IRestClient
         {
-            private readonly RestClient client;
+            private readonly RestSharp.RestClient client;
 
             public RestSharpRestClient(string baseUrl, string userAgent, JsonSerializer jsonSerializer)
             {
-                client = new RestClient(baseUrl) { UserAgent = userAgent };
+                client = new RestSharp.RestClient(baseUrl) { UserAgent = userAgent };
                 client.AddHandler("application/json", () => jsonSerializer);
             }
 
