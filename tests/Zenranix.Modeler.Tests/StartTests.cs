@@ -57,5 +57,26 @@ namespace Zenranix.Modeler.Tests
             container.Resolve<ProjectHandling.CommandLine.ICommandLineHandler>().HandleCommandLineOptions();
             Assert.Null(modelerGui.Project);
         }
+
+        // Job 2 of issue 12: an .mpr written by the IDE's saver, closed, then opened through the opener
+        // chain the command-line handler hands a file path to.
+        [Fact(Skip = "104's ProjectOpenerUI takes IProjectPackageImporterUI and IProjectCheckouterUI, whose classes (104) are not built yet: " +
+            "the package importer's ImportProjectForm (076) is of another generation than its factory, the checkouter calls another version control API")]
+        public void TheOpenerChainOpensAnAppFileWithItsModules()
+        {
+            using var app = TestApps.Create("Shop", "Sales");
+            var projectManager = app.ProjectManager;
+            var filePath = projectManager.Project.FilePath;
+            var closed = projectManager.Project;
+            projectManager.Project = null;
+            projectManager.RaiseProjectClosed(closed, false);
+
+            var opener = app.Container.Resolve<ProjectHandling.Openers.IProjectOpenerUI>();
+            var result = opener.OpenFileProject(filePath);
+
+            Assert.Equal(ProjectHandling.Openers.OpenProjectStatus.Success, result.Status);
+            Assert.Same(projectManager.Project, result.Project);
+            Assert.Contains("Sales", result.Project.GetModules(Zenranix.Modeler.Projects.ModuleTypeFilter.Source).Select(m => m.Name));
+        }
     }
 }
