@@ -5,7 +5,7 @@ using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.WebUI.WidgetPackages;
-using ImageWrapper = Zenranix.Modeler.Core.View.ImageWrapper;
+using Zenranix.Modeler.Utility.DIContainer;
 
 namespace Zenranix.Modeler.WebUI.Forms.ViewHelpers.CustomViewHelpers {
     internal class PreviewImageViewHelper : PreviewViewHelper {
@@ -19,7 +19,9 @@ namespace Zenranix.Modeler.WebUI.Forms.ViewHelpers.CustomViewHelpers {
             // the image's own size is used.
             preferredWidth = props.Width != null ? DpiUtil.DpiAware(props.Width.Value) : (int?) null;
             preferredHeight = props.Height != null ? DpiUtil.DpiAware(props.Height.Value) : (int?) null;
-            image = DpiUtil.DpiAware(props.Document ?? props.Data);
+            // The document is an SVG text, the data a base64 image; the parser reads either kind.
+            var imageData = props.Document != null ? System.Text.Encoding.UTF8.GetBytes(props.Document) : Convert.FromBase64String(props.Data);
+            image = DpiUtil.DpiAware(ServiceLocator.Resolve<ILegacyImageParser>().Parse(imageData, true));
         }
 
         public override int GetMinimumWidth(Graphics graphics) {
