@@ -261,7 +261,7 @@ namespace Zenranix.Modeler.WebUI.Export.Native
 		{
 			// Gathers every profile's role-based home pages and main home page, keeping only those
 			// that are nanoflows rather than pages.
-			return project.GetNavigation().NativeProfiles.SelectMany(profile => profile.RoleBasedHomePages.Select(page => page.DocumentId).Append(profile.NativeHomePage.DocumentId)).OfType<NanoflowIdentifier>();
+			return project.GetNavigation().NativeProfiles.SelectMany(profile => profile.RoleBasedNativeHomePages.Select(page => page.DocumentId).Append(profile.NativeHomePage.DocumentId)).OfType<NanoflowIdentifier>();
 		}
 	}
 }

@@ -32,8 +32,9 @@ namespace Zenranix.Modeler.WebUI.Forms.ClosePageSettings
         /// <param name="writer">The JSON writer to write the JSON to.</param>
         public static void WriteClosePageProperties(this CloseFormAction closeFormAction, JsonWriter writer)
         {
-            // Must stay in step with the ClosePageClientAction overload above.
-            JsonWriterUtil.WriteProperty(writer, "numberOfPages", closeFormAction.NumberOfPages);
+            // Must stay in step with the ClosePageClientAction overload above. The microflow action
+            // holds the number as an expression; its text is written.
+            JsonWriterUtil.WriteProperty(writer, "numberOfPages", closeFormAction.NumberOfPagesToClose?.ToString());
         }
     }
 }

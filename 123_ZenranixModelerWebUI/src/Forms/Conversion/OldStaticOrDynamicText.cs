@@ -1,3 +1,4 @@
+using System.Linq;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Texts;
 using Zenranix.Modeler.Utility;
@@ -22,7 +23,9 @@ namespace Zenranix.Modeler.WebUI.Forms.Conversion
 
         protected override void ClearValue()
         {
-            Value.Clear();
+            // Every translation is removed (the built Text has no Clear).
+            foreach (var languageCode in Value.Items.Select(t => t.LanguageCode).ToList())
+                Value.Delete(languageCode);
         }
     }
 }

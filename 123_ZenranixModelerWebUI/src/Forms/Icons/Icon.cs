@@ -25,6 +25,11 @@ namespace Zenranix.Modeler.WebUI.Forms.Icons
         /// Writes the icon as the object the native client reads (a tab icon of the bottom bar).
         /// </summary>
         public abstract void WriteExportObject(JsonWriter writer, INanoflowExportContext context);
+
+        /// <summary>
+        /// Writes the icon as properties of the object being written (a grid control bar button's tool).
+        /// </summary>
+        public abstract void WriteProperties(JsonWriter writer);
     }
 
     /// <summary>
@@ -70,6 +75,12 @@ namespace Zenranix.Modeler.WebUI.Forms.Icons
             writer.WriteValue(GetIconClass());
             writer.WriteEndObject();
         }
+
+        public override void WriteProperties(JsonWriter writer)
+        {
+            writer.WritePropertyName("iconClass");
+            writer.WriteValue(GetIconClass());
+        }
     }
 
     /// <summary>
@@ -109,6 +120,15 @@ namespace Zenranix.Modeler.WebUI.Forms.Icons
             writer.WritePropertyName("image");
             writer.WriteRawValue(IdentifierUtil.Resolve(ImageId, this).FileName.Replace('.', '$'));
             writer.WriteEndObject();
+        }
+
+        /// <summary>
+        /// The web client reads the image under its file name.
+        /// </summary>
+        public override void WriteProperties(JsonWriter writer)
+        {
+            writer.WritePropertyName("image");
+            writer.WriteValue(IdentifierUtil.Resolve(ImageId, this).FileName);
         }
     }
 }

@@ -208,6 +208,16 @@ namespace Zenranix.Modeler.WebUI.Forms.PageSettingss
         {
             writer.WritePropertyName(propertyName);
             writer.WriteStartObject();
+            WriteProperties(writer, languageCode);
+            writer.WriteEndObject();
+        }
+
+        /// <summary>
+        /// The same properties in one language without the object around them (a grid edit button's page
+        /// for a specialization).
+        /// </summary>
+        public void WriteProperties(JsonWriter writer, string languageCode)
+        {
             var page = Page;
             if (page != null)
             {
@@ -215,7 +225,6 @@ namespace Zenranix.Modeler.WebUI.Forms.PageSettingss
                 writer.WriteProperty("title", OverrideFormTitle ? FormTitle?.Get(languageCode) : page.TitleText?.Get(languageCode));
                 writer.WriteProperty("location", page.IsPopup ? (page.LayoutCall.Layout.LayoutType == Documents.Layouts.LayoutType.ModalPopup ? "modal" : "popup") : "content");
             }
-            writer.WriteEndObject();
         }
 
         /// <summary>

@@ -11,12 +11,13 @@ using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Forms.Actions;
 using Zenranix.Modeler.WebUI.Forms.PageSettingss;
+using Newtonsoft.Json;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.ControlBars {
 
     [ModelClass("Forms", "FormForSpecialization", SdkName = "Pages$PageForSpecialization")]
     [UINameAttribute("Page for specialization")]
-    public sealed class FormForSpecialization : DocumentObject<OpenPageClientAction>, IPageSettingsContainer
+    public sealed class FormForSpecialization : DocumentObject<IDocumentObject>, IPageSettingsContainer
     {
         private DomainModels.EntityIdentifier entityId;
         private PageSettings pageSettings;
@@ -25,12 +26,16 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.Contro
         /// Both the entity and the page settings must be non-null. The chained constructor first
         /// creates default settings, which are then replaced here.
         /// </summary>
-        public FormForSpecialization(OpenPageClientAction container, [NotNull] DomainModels.EntityIdentifier entityId, [NotNull] PageSettings pageSettings) : this(container, entityId) {
+        public FormForSpecialization(IDocumentObject container, [NotNull] DomainModels.EntityIdentifier entityId, [NotNull] PageSettings pageSettings) : this(container, entityId) {
             this.pageSettings = pageSettings ?? throw new ArgumentNullException("pageSettings");
         }
 
+        /// <summary>
+        /// The action the page is opened by; null under the older grid edit button, which holds its pages for
+        /// specializations itself.
+        /// </summary>
         [UIContainer]
-        public OpenPageClientAction TargetAction => Container;
+        public OpenPageClientAction TargetAction => Container as OpenPageClientAction;
 
         [ModelProperty("Entity", RetentionType.SessionOnly, SdkName = "entity")]
         public DomainModels.EntityIdentifier EntityId
@@ -92,6 +97,14 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.Contro
 			throw new InvalidOperationException();
 		}
 
+		/// <summary>
+		/// The page of the specialization as the grid edit button's export writes it, in one language.
+		/// </summary>
+		public void WriteProperties(JsonWriter writer, string languageCode)
+		{
+			PageSettings.WriteProperties(writer, languageCode);
+		}
+
 		public void CollectUsages(AddUsageCallback addUsage)
 		{
 			addUsage(this, EntityId, "Entity");
@@ -100,12 +113,11 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.Contro
         [StorageConstructor]
         public static IStorageObject Construct(IStorageObject container)
         {
-            // If the container is not an OpenPageClientAction, the cast yields null and that null
-            // is passed on as the container.
-            return new FormForSpecialization(container as OpenPageClientAction);
+            // The container is an OpenPageClientAction or an older grid edit button.
+            return new FormForSpecialization((IDocumentObject)container);
         }
 
-		public FormForSpecialization(OpenPageClientAction container, [NotNull] DomainModels.EntityIdentifier entityId) : base(container)
+		public FormForSpecialization(IDocumentObject container, [NotNull] DomainModels.EntityIdentifier entityId) : base(container)
         {
             if (entityId == null)
                 throw new ArgumentNullException("entityId");
@@ -119,7 +131,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.Contro
         /// overwritten when the stored "entity" property is loaded.
         /// </summary>
         [UsedImplicitly]
-        private FormForSpecialization(OpenPageClientAction container) : this(container, EntityIdentifier.FromString("dummyModule.dummyEntity"))
+        private FormForSpecialization(IDocumentObject container) : this(container, EntityIdentifier.FromString("dummyModule.dummyEntity"))
         {
         }
     }

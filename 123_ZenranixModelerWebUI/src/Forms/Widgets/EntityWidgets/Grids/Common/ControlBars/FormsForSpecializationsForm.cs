@@ -12,6 +12,7 @@ using Zenranix.Modeler.Utility.Grids;
 using Zenranix.Modeler.Utility.Trees;
 using Zenranix.Modeler.WebUI.Forms.Actions;
 using Zenranix.Modeler.WebUI.Forms.PageSettingss;
+using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.ControlBars.EditButtons;
 using DIContainer = Zenranix.Modeler.Utility.DIContainer;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.ControlBars
@@ -19,12 +20,32 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.Contro
 	public class FormsForSpecializationsForm : ModelerForm
 	{
 		private readonly IIconManager iconManager;
-		private readonly OpenPageClientAction targetAction;
+		private readonly IDocumentObject owner;
+		private readonly Func<IEnumerable<FormForSpecialization>> getPagesForSpecializations;
+		private readonly Action<FormForSpecialization> addPageForSpecialization;
+		private readonly Action<FormForSpecialization> removePageForSpecialization;
 		private readonly IEntity entity;
 
 		public FormsForSpecializationsForm(IEntity entity, OpenPageClientAction targetAction)
+			: this(entity, targetAction, () => targetAction.PagesForSpecializations, targetAction.AddFormForSpecialization, targetAction.RemoveFormForSpecialization)
 		{
-			this.targetAction = targetAction;
+		}
+
+		/// <summary>
+		/// The older grid edit button keeps its pages for specializations itself.
+		/// </summary>
+		public FormsForSpecializationsForm(IEntity entity, GridEditButton editButton)
+			: this(entity, editButton, () => editButton.PagesForSpecializations, editButton.AddFormForSpecialization, editButton.RemoveFormForSpecialization)
+		{
+		}
+
+		private FormsForSpecializationsForm(IEntity entity, IDocumentObject owner, Func<IEnumerable<FormForSpecialization>> getPagesForSpecializations,
+			Action<FormForSpecialization> addPageForSpecialization, Action<FormForSpecialization> removePageForSpecialization)
+		{
+			this.owner = owner;
+			this.getPagesForSpecializations = getPagesForSpecializations;
+			this.addPageForSpecialization = addPageForSpecialization;
+			this.removePageForSpecialization = removePageForSpecialization;
 			this.entity = entity;
 			this.InitializeComponent();
 			// Replaces the placeholder title set in InitializeComponent, so it must run after it.
@@ -32,7 +53,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.Contro
 
 			// The list is passed as a lambda, so the grid reads the action's list each time it
 			// evaluates it.
-			this.grdFormBindings.Init<FormForSpecialization>(() => this.targetAction.PagesForSpecializations, this.InitGrid);
+			this.grdFormBindings.Init<FormForSpecialization>(() => this.getPagesForSpecializations(), this.InitGrid);
 			this.iconManager = DIContainer.ServiceLocator.Resolve<IIconManager>();
 		}
 
@@ -56,8 +77,8 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.Contro
 			SelectorResult<IEntity> entityResult = CommonSelectors.Select<IEntity>("Select Entity", GetNodes());
 			if (entityResult.HasValue)
 			{
-				formBinding = new FormForSpecialization(this.targetAction, entityResult.Value.Identifier);
-				this.targetAction.AddFormForSpecialization(formBinding);
+				formBinding = new FormForSpecialization(this.owner, entityResult.Value.Identifier);
+				this.addPageForSpecialization(formBinding);
 			}
 
 			return formBinding;
@@ -72,7 +93,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.Contro
 		{
 			var specializations = this.entity.SortedSpecializationsIncludingSelf();
 			specializations.Remove(this.entity);
-			var allEntityIds = targetAction.PagesForSpecializations.Select(x => x.EntityId).ToSet();
+			var allEntityIds = getPagesForSpecializations().Select(x => x.EntityId).ToSet();
 			specializations.RemoveAll(e => allEntityIds.Contains(e.Identifier));
 			return specializations.ConvertAll(m => new Node(m, m.Identifier + "",
 				iconManager.GetLegacyIcon(m),
@@ -90,7 +111,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.Contro
 
 		private void DeleteFormBinding(FormForSpecialization formBinding)
 		{
-			this.targetAction.RemoveFormForSpecialization(formBinding);
+			this.removePageForSpecialization(formBinding);
 		}
 
 		/// <summary> 
