@@ -4,6 +4,7 @@ using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Projects.Conversions;
 using Zenranix.Modeler.Storage;
+using Zenranix.Modeler.WebUI.Forms.Common;
 using Zenranix.Modeler.WebUI.Forms.Conversion;
 using Zenranix.Modeler.WebUI.Forms.Documents.Bases;
 using Zenranix.Modeler.WebUI.Forms.Elements;
@@ -67,7 +68,7 @@ namespace Zenranix.Modeler.WebUI.Conversions
 			// means a static URL.
 			newWidget.Address.IsDynamic = externalLink.UrlAttributePath != null;
 
-			newWidget.OldCaption = new OldStaticOrDynamicText(newWidget);
+			newWidget.OldCaption = new StaticOrDynamicText(newWidget, "", "", false);
 			newWidget.OldCaption.Value.MakeEqualTo(externalLink.CaptionText);
 			newWidget.OldCaption.AttributePath = externalLink.CaptionAttributePath;
 			// The caption follows the same rule: dynamic only when a caption attribute path
@@ -95,7 +96,7 @@ namespace Zenranix.Modeler.WebUI.Conversions
 			newWidget.OldOnClickMicroflowSettings = microflowTrigger.OnClickMicroflowSettings;
 			newWidget.OldConditionSettings = microflowTrigger.OldConditionSettings;
 
-			newWidget.OldCaption = new OldStaticOrDynamicText(newWidget);
+			newWidget.OldCaption = new StaticOrDynamicText(newWidget, "", "", false);
 			newWidget.OldCaption.Value.MakeEqualTo(microflowTrigger.CaptionText);
 			// Old triggers carry only static caption text, so the caption is never dynamic.
 			newWidget.OldCaption.IsDynamic = false;

@@ -1,4 +1,3 @@
-using System.Linq;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Texts;
 using Zenranix.Modeler.Utility;
@@ -23,9 +22,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Conversion
 
         protected override void ClearValue()
         {
-            // Every translation is removed (the built Text has no Clear).
-            foreach (var languageCode in Value.Items.Select(t => t.LanguageCode).ToList())
-                Value.Delete(languageCode);
+            Value.Clear();
         }
     }
 }

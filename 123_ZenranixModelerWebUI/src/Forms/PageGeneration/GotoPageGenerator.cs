@@ -2,6 +2,7 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Common.Tasks;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.WebUI.Forms.Common;
 using Zenranix.Modeler.WebUI.Forms.Documents.Bases;
 using Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets.ReferenceSelectors;
 using Zenranix.Modeler.Undo;
@@ -29,8 +30,9 @@ namespace Zenranix.Modeler.WebUI.Forms.PageGeneration
 			FormBase form = (FormBase) referenceSelector.GetDocument();
 			IEntity entity = referenceSelector.AttributePath.AttributeId.ApplyResolve(referenceSelector).Container;
 			// The "_NewEdit" suffix matches the edit-page identifier that OverviewPageGenerator
-			// gives its New and Edit buttons.
-			Documents.Pages.Page page = OldEditPageGenerator.GenerateNewEditPage(form.Container, entity, true, "_NewEdit");
+			// gives its New and Edit buttons. The page is made as the page settings' "Generate page"
+			// makes one: for the platform of the selector's page, in the default language.
+			Documents.Pages.Page page = EditPageGenerator.Generate(form.Container, entity, form.GetPlatform(), form.GetProject().Settings.LanguageSettings.DefaultLanguageCode).ValueOrDefault();
 			// If no page was created, the selector keeps its previous go-to page.
 			if (page != null) {
 				referenceSelector.GotoPageSettings.PageId = page.Identifier;
