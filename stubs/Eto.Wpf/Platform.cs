@@ -1,5 +1,6 @@
 // Stub of Eto.Wpf (the Eto.Forms WPF platform, not served): the platform registers the stand-in
-// handlers of this assembly; the project's own handlers are added by its start.
+// handlers of this assembly (the plain, WPF-free ones where there are such); the project's own handlers
+// are added by its start.
 namespace Eto.Wpf
 {
     public class Platform : Eto.Platform
@@ -15,13 +16,14 @@ namespace Eto.Wpf
             Add<Eto.Forms.Application.IHandler>(() => new Forms.ApplicationHandler());
             Add<Eto.Forms.Keyboard.IHandler>(() => new Forms.KeyboardHandler());
             Add<Eto.Forms.Form.IHandler>(() => new Forms.FormHandler());
-            Add<Eto.Forms.Dialog.IHandler>(() => new Forms.DialogHandler());
-            Add<Eto.Forms.Panel.IHandler>(() => new Forms.Controls.PanelHandler());
+            Add<Eto.Forms.Dialog.IHandler>(() => new Forms.PlainDialogHandler());
+            Add<Eto.Forms.Panel.IHandler>(() => new Forms.PlainPanelHandler());
+            Add<Eto.Forms.TableLayout.IHandler>(() => new Forms.PlainTableLayoutHandler());
             Add<Eto.Forms.Scrollable.IHandler>(() => new Forms.Controls.ScrollableHandler());
             Add<Eto.Forms.TextBox.IHandler>(() => new Forms.Controls.TextBoxHandler());
             Add<Eto.Forms.PasswordBox.IHandler>(() => new Forms.Controls.PasswordBoxHandler());
-            Add<Eto.Forms.Button.IHandler>(() => new Forms.Controls.ButtonHandler());
-            Add<Eto.Forms.Label.IHandler>(() => new Forms.Controls.LabelHandler());
+            Add<Eto.Forms.Button.IHandler>(() => new Forms.PlainButtonHandler());
+            Add<Eto.Forms.Label.IHandler>(() => new Forms.PlainLabelHandler());
             Add<Eto.Forms.LinkButton.IHandler>(() => new Forms.Controls.LinkButtonHandler());
             Add<Eto.Forms.ImageView.IHandler>(() => new Forms.Controls.ImageViewHandler());
             Add<Eto.Forms.TreeGridView.IHandler>(() => new Forms.Controls.TreeGridViewHandler());
@@ -29,6 +31,7 @@ namespace Eto.Wpf
             Add<Eto.Forms.CheckBoxCell.IHandler>(() => new Forms.Cells.CheckBoxCellHandler());
             Add<Eto.Forms.TextBoxCell.IHandler>(() => new Forms.Cells.TextBoxCellHandler());
             Add<Eto.Forms.ContextMenu.IHandler>(() => new Forms.Menu.ContextMenuHandler());
+            Add<Eto.Drawing.Bitmap.IHandler>(() => new Drawing.PlainBitmapHandler());
             Add<Eto.Drawing.Font.IHandler>(() => new Drawing.FontHandler());
         }
     }

@@ -142,7 +142,7 @@ namespace Zenranix.Modeler.Tests
   </edmx:DataServices>
 </edmx:Edmx>";
 
-        [Fact(Skip = "ConsumedODataServiceFactory.Create asks 112's EtoIcons.ConsumedODataService for its icon, and the icon images (Zenranix.Modeler.Theming.Icons.*.png) are not in the tree")]
+        [Fact]
         public void AnODataMetadataDocumentGivesAConsumedServiceWhoseEntitySetsBecomeExternalEntities()
         {
             using var app = TestApps.Create("Shop", "Sales");
@@ -155,6 +155,8 @@ namespace Zenranix.Modeler.Tests
 
             var api = new Api("ShopService", "OData") { Version = "1.0.0" };
             api.SetLocation("http://localhost:8080/odata/shop/v1/");
+            // as the catalog's Api: the entity sets it validated (none here)
+            api.SetValidatedEntities(new string[0]);
             var service = app.Container.Resolve<IConsumedODataServiceFactory>().Create(module, api, metadata, new SilentProgressInfo());
             Assert.Same(service, app.Project.GetDocuments<ConsumedODataService>().Single());
             Assert.Equal(ShopMetadata, service.Metadata);

@@ -72,7 +72,11 @@ namespace Zenranix.Modeler.Tests
             // (services such as KeysPressedProvider read Application.Instance).
             if (Eto.Forms.Application.Instance == null)
                 new Eto.Forms.Application(Eto.Platform.Instance ?? new Eto.Wpf.Platform()).Attach(null);
-            var container = Program.CreateContainer(new LoadableTypesProvider(typeof(Program).Assembly));
+            // The IDE's assembly and Zenranix.Common, as the start's assembly source loads them.
+            var container = Program.CreateContainer(new LoadableTypesProvider(typeof(Program).Assembly, typeof(Zenranix.Common.IUrlResolver).Assembly));
+            // Progress shows the simple progress dialog (the IDE's enable-simple-progress option): the
+            // full one is a UIFramework dialog, whose handler is a WPF window.
+            container.Resolve<Zenranix.Modeler.UIFramework.Progress.IProgressSettings>().EnableSimpleProgress = true;
             container.Resolve<IDatabaseManager>().Init(
                 new System.Collections.Generic.HashSet<System.Reflection.Assembly> { typeof(Project).Assembly },
                 typeof(Project),

@@ -6,7 +6,9 @@ using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.UIFramework.GeneralSelector;
+using Zenranix.Modeler.UIFramework.Progress;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Utility.Progress;
 
 namespace Zenranix.Modeler.Tests
 {
@@ -49,6 +51,41 @@ namespace Zenranix.Modeler.Tests
             var onAModule = new GeneralSelectorForm<string, object>("Select page", nodes, null, false, null, null, "MyModule", page => page.StartsWith("H"));
             Assert.False(onAModule.SelectedElement.HasValue);
             Assert.Empty(onAModule.GetButtons(null));
+        }
+
+        [Fact]
+        public void ALongStepReportsItsProgressAndStopsWhenTheUserCancelsTheProgressDialog()
+        {
+            if (Eto.Forms.Application.Instance == null)
+                new Eto.Forms.Application(Eto.Platform.Instance ?? new Eto.Wpf.Platform()).Attach(null);
+            var container = Program.CreateContainer(new LoadableTypesProvider(typeof(Program).Assembly, typeof(Zenranix.Common.IUrlResolver).Assembly));
+            container.Resolve<IProgressSettings>().EnableSimpleProgress = true;
+
+            var process = container.Resolve<IProcessFactory>().Create("Import");
+            var percentages = new System.Collections.Generic.List<int>();
+            ProcessRunner runner = null;
+            process.AddStep("Read the file", true, progress =>
+            {
+                for (var done = 1; !progress.IsCancellationRequested; done++)
+                {
+                    progress.ReportProgress(done, 4);
+                    percentages.Add(runner.ProgressPercentage);
+                    if (done == 2)
+                    {
+                        // the user clicks Cancel in the open progress dialog
+                        var dialog = Eto.Forms.Application.Instance.Windows.OfType<SimpleProgressForm>().Single();
+                        dialog.Children.OfType<Eto.Forms.Button>().Single().PerformClick();
+                    }
+                    System.Threading.Thread.Sleep(10);
+                }
+                progress.ThrowIfCancellationRequested();
+            });
+            process.AddStep("Import the rows", false, progress => percentages.Add(-1));
+            runner = (ProcessRunner)container.Resolve<IProcessRunnerFactory>().Create(process);
+
+            Assert.False(runner.Run());
+            Assert.Equal(new[] { 25, 50 }, percentages);
+            Assert.Equal(new[] { StepState.Cancelled, StepState.Cancelled }, process.Steps.Select(step => step.State).ToArray());
         }
 
         [Fact]
