@@ -77,6 +77,9 @@ namespace Zenranix.Modeler.Tests
             // can't read from an assembly whose WPF attributes don't load).
             var container = Program.CreateContainer(new LoadableTypesProvider(typeof(Program).Assembly,
                 typeof(Zenranix.Common.IUrlResolver).Assembly, typeof(Zenranix.StudioPro.ExtensionsAPI.ExtensionBase).Assembly));
+            // Progress shows the simple progress dialog (the IDE's enable-simple-progress option): the
+            // full one is a UIFramework dialog, whose handler is a WPF window.
+            container.Resolve<Zenranix.Modeler.UIFramework.Progress.IProgressSettings>().EnableSimpleProgress = true;
             container.Resolve<IDatabaseManager>().Init(
                 new System.Collections.Generic.HashSet<System.Reflection.Assembly> { typeof(Project).Assembly },
                 typeof(Project),
