@@ -306,7 +306,7 @@ namespace Zenranix.Modeler.Integration
 
 		public void SetPositions()
 		{
-			ServiceLocator.ObsoleteResolve<IEntityLayouter>().Layout(domainModel, generatedEntities, rootEntities);
+			new EntityLayouter(domainModel, generatedEntities, rootEntities).Layout();
 		}
 	}
 }

@@ -16,7 +16,9 @@ using Zenranix.Modeler.DataHubConnector;
 using Zenranix.Modeler.Deployment;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Integration;
+using Zenranix.Modeler.Integration.WebServices;
 using Zenranix.Modeler.IntegrationOverview;
+using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.IntegrationOverview.ApiSearchResults;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Utility;
@@ -58,6 +60,144 @@ namespace Zenranix.Modeler.Tests
             Assert.Same(root, structure.RootElement);
         }
 
+
+        [Fact]
+        public void AnImportMappingFromAJsonStructureMapsToEntitiesAndAnExportMappingMapsThemBack()
+        {
+            using var app = TestApps.Create("Shop", "Sales");
+            var module = app.Project.GetModules(ModuleTypeFilter.Source).Single(m => m.Name == "Sales");
+            var structure = new JsonStructure(module, "Order", false) { JsonSnippet = "{\"id\": 7, \"customer\": \"Ann\"}" };
+            structure.RefreshElements();
+            module.AddDocument(structure, save: true, info: new SilentProgressInfo());
+
+            var import = new ImportMapping(module, "ImportOrder") { JsonStructure = structure };
+            module.AddDocument(import, save: true, info: new SilentProgressInfo());
+            var importElements = import.GetRootElementNode();
+            foreach (var element in importElements.CachedChildren)
+                element.Check();
+            new MappingElementGenerator(import).CreateMappingElements(importElements);
+            var problems = new Problems(null);
+            import.Check(problems);
+            Assert.Contains(problems.GetAllProblems(), p => p.ErrorCode == "CE0272");
+
+            import.GenerateDomainModel(new MapAutomaticallySettings(), null);
+            var order = import.RootMappingElements.Single().Entity;
+            Assert.Same(order, module.DomainModel.Entities.Single());
+            Assert.Equal(new[] { "_id", "Customer" }, order.Attributes.Select(attribute => attribute.Name).ToArray());
+            problems = new Problems(null);
+            import.Check(problems);
+            Assert.DoesNotContain(problems.GetAllProblems(), p => p.ErrorCode == "CE0272");
+
+            var export = new ExportMapping(module, "ExportOrder") { JsonStructure = structure };
+            module.AddDocument(export, save: true, info: new SilentProgressInfo());
+            var exportElements = export.GetRootElementNode();
+            foreach (var element in exportElements.CachedChildren)
+                element.Check();
+            new MappingElementGenerator(export).CreateMappingElements(exportElements);
+            export.GenerateDomainModel(new MapAutomaticallySettings(), null);
+            Assert.Same(order, export.RootMappingElements.Single().Entity);
+            Assert.Equal(order.Attributes, export.RootMappingElements.Single().ValueChildren.Select(value => value.Attribute).ToArray());
+        }
+
+        private const string StockWsdl = @"<?xml version=""1.0"" encoding=""utf-8""?>
+<definitions name=""Stock"" targetNamespace=""http://example.org/stock"" xmlns:tns=""http://example.org/stock""
+    xmlns:soap=""http://schemas.xmlsoap.org/wsdl/soap/"" xmlns:xsd=""http://www.w3.org/2001/XMLSchema"" xmlns=""http://schemas.xmlsoap.org/wsdl/"">
+  <types>
+    <xsd:schema targetNamespace=""http://example.org/stock"" elementFormDefault=""qualified"">
+      <xsd:element name=""GetLevel""><xsd:complexType><xsd:sequence><xsd:element name=""Sku"" type=""xsd:string"" /></xsd:sequence></xsd:complexType></xsd:element>
+      <xsd:element name=""GetLevelResponse""><xsd:complexType><xsd:sequence><xsd:element name=""Level"" type=""xsd:int"" /></xsd:sequence></xsd:complexType></xsd:element>
+    </xsd:schema>
+  </types>
+  <message name=""GetLevelIn""><part name=""parameters"" element=""tns:GetLevel"" /></message>
+  <message name=""GetLevelOut""><part name=""parameters"" element=""tns:GetLevelResponse"" /></message>
+  <portType name=""StockPortType""><operation name=""GetLevel""><input message=""tns:GetLevelIn"" /><output message=""tns:GetLevelOut"" /></operation></portType>
+  <binding name=""StockBinding"" type=""tns:StockPortType"">
+    <soap:binding style=""document"" transport=""http://schemas.xmlsoap.org/soap/http"" />
+    <operation name=""GetLevel""><soap:operation soapAction=""urn:GetLevel"" /><input><soap:body use=""literal"" /></input><output><soap:body use=""literal"" /></output></operation>
+  </binding>
+  <service name=""StockService""><port name=""StockPort"" binding=""tns:StockBinding""><soap:address location=""http://localhost/stock"" /></port></service>
+</definitions>";
+
+        private const string CustomerXsd = @"<?xml version=""1.0"" encoding=""utf-8""?>
+<xs:schema xmlns:xs=""http://www.w3.org/2001/XMLSchema"" targetNamespace=""http://example.org/customer"" elementFormDefault=""qualified"">
+  <xs:element name=""Customer""><xs:complexType><xs:sequence>
+    <xs:element name=""Name"" type=""xs:string"" /><xs:element name=""Age"" type=""xs:int"" minOccurs=""0"" />
+  </xs:sequence></xs:complexType></xs:element>
+</xs:schema>";
+
+        [Fact(Skip = "WsdlCompiler adds the SOAP encoding schema from 089's Resources.Soap_encoding_xsd, whose .resx is not in the tree (MissingManifestResourceException); the download through DiscoveryClientFactory runs")]
+        public void AnImportedWsdlGivesItsOperationsAndAnXmlSchemaItsElements()
+        {
+            using var app = TestApps.Create("Shop", "Sales");
+            var module = app.Project.GetModules(ModuleTypeFilter.Source).Single(m => m.Name == "Sales");
+            var portFinder = new TcpListener(IPAddress.Loopback, 0);
+            portFinder.Start();
+            var port = ((IPEndPoint)portFinder.LocalEndpoint).Port;
+            portFinder.Stop();
+            using var listener = new HttpListener();
+            listener.Prefixes.Add($"http://localhost:{port}/");
+            listener.Start();
+            Task.Run(() =>
+            {
+                while (listener.IsListening)
+                {
+                    var context = listener.GetContext();
+                    var body = Encoding.UTF8.GetBytes(StockWsdl);
+                    context.Response.ContentType = "text/xml";
+                    context.Response.OutputStream.Write(body, 0, body.Length);
+                    context.Response.Close();
+                }
+            });
+
+            var xsdFile = Path.Combine(app.Directory, "customer.xsd");
+            File.WriteAllText(xsdFile, CustomerXsd);
+            var resolver = new BuildSchemaMapXmlResolver();
+            new SchemaImporter().ImportSchemas(new Uri(xsdFile), resolver, app.Container.Resolve<IUriValidator>());
+            var schema = new MxXmlSchema(module, "Customer");
+            schema.SetSchemaMap(resolver.SchemaMap);
+            var customer = schema.RootElements.Single();
+            Assert.Equal("Customer", customer.LocalName);
+
+            var webService = new ImportedWebService(module, "Stock");
+            module.AddDocument(webService, save: true, info: new SilentProgressInfo());
+            var imported = webService.ImportWsdl($"http://localhost:{port}/stock.wsdl", null, new List<string>());
+            Assert.True(imported.Successful, imported.ToString());
+            webService.Description = imported.Value;
+            var service = webService.Description.Services.Single();
+            Assert.Equal("StockService", service.Name);
+            Assert.Equal(new[] { "GetLevel" }, service.Operations.Select(operation => operation.Name).ToArray());
+            Assert.NotNull(webService.FindOperation("StockService", "GetLevel"));
+
+        }
+
+        [Fact]
+        public void AConsumedRestOperationTakesItsParametersAndResponseAndAPublishedRestServiceWritesItsOpenApiDocument()
+        {
+            using var app = TestApps.Create("Shop", "Sales");
+            var module = app.Project.GetModules(ModuleTypeFilter.Source).Single(m => m.Name == "Sales");
+            var consumed = new ConsumedRestService(module, "Stock", new ValueTemplate(null, "http://localhost:8080/api"));
+            module.AddDocument(consumed, save: true, info: new SilentProgressInfo());
+            var operation = consumed.AddOperation("GetLevel");
+            operation.SetPathValue(" levels/{sku} ");
+            operation.AddParameters(operation.Path.Parameters);
+            Assert.Equal(new[] { "sku" }, operation.Parameters.Select(parameter => parameter.Name).ToArray());
+
+            var microflow = new Microflow(module, "GetOrder");
+            module.AddDocument(microflow, save: true, info: new SilentProgressInfo());
+            var published = new PublishedRestService(module, "OrderService");
+            module.AddDocument(published, save: true, info: new SilentProgressInfo());
+            var resource = new PublishedRestServiceResource(published) { Name = "orders" };
+            published.Resources.Add(resource);
+            resource.Operations.Add(new PublishedRestServiceOperation(resource, microflow.Identifier) { Path = "{id}" });
+
+            var document = Newtonsoft.Json.Linq.JObject.Parse(published.GetOpenApi2Schema());
+            Assert.Equal("/" + published.Path, (string)document["basePath"]);
+            Assert.NotNull(document["paths"]["/orders/{id}"]["get"]);
+
+            operation.SetHttpResponse(new CompletedResponse(200, "OK", Option.Some("{\"sku\": \"A1\", \"level\": 4}"), true));
+            Assert.True(operation.CanGenerateResponseEntities);
+            Assert.Equal(2, operation.ResponseRootMappingElementFromHttpResponse.ValueOrElse(() => null).ValueChildren.Count());
+        }
 
         // The Data Hub catalogue's search endpoint as the connector calls it (GET {endpoint}/data?query=..),
         // answered from this machine.
