@@ -72,7 +72,8 @@ namespace Zenranix.Modeler.Tests
             // (services such as KeysPressedProvider read Application.Instance).
             if (Eto.Forms.Application.Instance == null)
                 new Eto.Forms.Application(Eto.Platform.Instance ?? new Eto.Wpf.Platform()).Attach(null);
-            var container = Program.CreateContainer(new LoadableTypesProvider(typeof(Program).Assembly));
+            // The start loads every Zenranix assembly (GuiAssemblySource): the program and Zenranix.Common, whose interfaces it implements.
+            var container = Program.CreateContainer(new LoadableTypesProvider(typeof(Program).Assembly, typeof(Zenranix.Common.IUrlResolver).Assembly));
             container.Resolve<IDatabaseManager>().Init(
                 new System.Collections.Generic.HashSet<System.Reflection.Assembly> { typeof(Project).Assembly },
                 typeof(Project),

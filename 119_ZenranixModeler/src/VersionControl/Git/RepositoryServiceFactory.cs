@@ -37,11 +37,12 @@ namespace Zenranix.Modeler.VersionControl.Git
             return this.restClientFactory.Create(this.repositoryUri, modelerVersionProvider.GetModelerUserAgent(), Rest.JsonSerializer.CamelCase);
         }
 
-        public IRestRequest CreateRequest(string uri, Method method)
+        public IRestRequest CreateRequest(string uri, Method method, bool isSilentTokenRetrieval = false)
         {
             // The token is fetched for every request, so a newer sign-in is picked up without
             // recreating the factory.
-            var unsecuredToken = signInManager.RetrieveAccessToken().ValueOrDefault().ToUnsecuredString();
+            var unsecuredToken = (isSilentTokenRetrieval ? signInManager.RetrieveAccessTokenSilently() : signInManager.RetrieveAccessToken())
+                .ValueOrDefault().ToUnsecuredString();
 
             var request = new RestRequest(uri, method);
             // The token is sent as plain text in a bearer header.

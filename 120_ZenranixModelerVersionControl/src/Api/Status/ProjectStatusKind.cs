@@ -27,6 +27,13 @@ namespace Zenranix.Modeler.VersionControl.Api.Status {
         TreeConflicted = 6,
 
         [LocalizableDescription("Conflicted", "Project status")]
-        ContentsConflicted = 7
+        ContentsConflicted = 7,
+
+        // The changes-on-disk list (012 RevChangesOnDiskFormPart) marks files that are new or gone on disk.
+        [LocalizableDescription("Unversioned", "Project status")]
+        Unversioned = 8,
+
+        [LocalizableDescription("Missing", "Project status")]
+        Missing = 9
     }
 }

@@ -1,6 +1,6 @@
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Logging;
-using Zenranix.Modeler.Utility.Network.Rest;
+using Zenranix.Modeler.VersionControl.Git;
 using Zenranix.Modeler.VersionControl;
 using Newtonsoft.Json;
 using RestSharp;
@@ -10,11 +10,10 @@ namespace Zenranix.Modeler.RepositoryService
     [Service]
     internal class GitRepositoryServiceConnector : IGitRepositoryServiceConnector
     {
-        private readonly IRestServiceFactory restServiceFactory;
-        private const string REPOSITORY_SERVICE_CONFIG_KEY = "RepositoryService";
+        private readonly IRepositoryServiceFactory restServiceFactory;
         private readonly ILogger logger;
 
-        public GitRepositoryServiceConnector(IRestServiceFactory restServiceFactory)
+        public GitRepositoryServiceConnector(IRepositoryServiceFactory restServiceFactory)
         {
             this.restServiceFactory = restServiceFactory;
             logger = LogManager.GetCurrentClassLogger();
@@ -31,7 +30,7 @@ namespace Zenranix.Modeler.RepositoryService
                 Method.POST,
                 isSilentSignInTokenRetrieval);
 
-            var response = restServiceFactory.CreateClient(REPOSITORY_SERVICE_CONFIG_KEY)
+            var response = restServiceFactory.CreateClient()
                 .Execute<TemporaryGitAccessInfo>(request);
 
             RestServiceUtil.HandleErrorResponseStates<ErrorResponse>(response, "RepositoryService/GetTemporaryGitUrl", logger);
@@ -46,6 +45,11 @@ namespace Zenranix.Modeler.RepositoryService
     /// </summary>
     public sealed class TemporaryGitAccessInfo
     {
+        // The app's REST client asks a response type for a parameterless constructor.
+        public TemporaryGitAccessInfo()
+        {
+        }
+
         [JsonConstructor]
         public TemporaryGitAccessInfo(string temporaryUrl, TemporaryGitCredentials credentials)
         {
