@@ -349,7 +349,7 @@ namespace Zenranix.Modeler.VersionControl
     }
 
     public string Message { get; set; }
-    public RevisionMetadata Metadata { get; set; }
+    public IRevisionMetadata Metadata { get; set; }
     public bool IsUpdateNecessary { get; set; }
     public Revision Revision { get; set; }
 
