@@ -36,7 +36,7 @@ namespace Zenranix.Modeler.CodeGeneration
 
 		private void Generate(IModule module)
 		{
-			var directory = Path.Combine(Deployment.Locations.GetModuleJavaDirectory(module, false), PROXIES_DIRECTORY_NAME);
+			var directory = Path.Combine(module.GetProject().ToAbsolutePath(Projects.Locations.GetModuleJavaDirectory(module)), PROXIES_DIRECTORY_NAME);
 			fileSystem.CreateDirectory(directory);
 
 			// A fresh list per module, shared by all generators in turn, so parallel modules never

@@ -67,8 +67,8 @@ namespace Zenranix.Modeler.CodeActions
 
 		public void CollectUsages(AddUsageCallback addUsage)
 		{
-			// Marked essential so the entity reference counts as a real usage of that entity.
-			addUsage(this, EntityId, "Entity", null, null, isEssential: true);
+			// Relevant to the user (the default), so the entity reference counts as a real usage of that entity.
+			addUsage(this, EntityId, "Entity");
 		}
 	}
 }

@@ -27,8 +27,8 @@ namespace Zenranix.Modeler.CodeActions
 
 		private static SelectorResult<Enumeration> SelectEnumeration(Enumeration currentEnumeration, ICodeAction javaAction)
 		{
-			// Only documents in the enumeration category are offered.
-			return CommonSelectors.SelectDocument(javaAction, currentEnumeration, false, null, null, ModuleCategory.Enumerations);
+			// Only enumeration documents are offered.
+			return CommonSelectors.SelectDocument(javaAction, currentEnumeration, false, null, null);
 		}
 	}
 }

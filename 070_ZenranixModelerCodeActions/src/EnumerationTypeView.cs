@@ -78,7 +78,7 @@ namespace Zenranix.Modeler.CodeActions
 
         private SelectorResult<IEnumeration> SelectEnumeration(IHasContext javaAction, IEnumeration currentEnumeration)
         {
-            return CommonSelectors.SelectDocument(javaAction, currentEnumeration, false, null, null, ModuleCategory.Enumerations);
+            return CommonSelectors.SelectDocument(javaAction, currentEnumeration, false, null, null);
         }
     }
 }

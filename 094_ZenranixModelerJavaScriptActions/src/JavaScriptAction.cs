@@ -55,9 +55,9 @@ namespace Zenranix.Modeler.JavaScriptActions
 		public override bool ObsoleteRename(ActionMode mode, string newName, bool confirm = true)
 		{
 			var result = base.ObsoleteRename(mode, newName, confirm);
-			// Undo/redo only restores model state and never writes the file. Only a successful
-			// rename made in any other mode regenerates it.
-			if (result && mode != ActionMode.UndoRedo)
+			// A check only asks whether the rename may be made and never writes the file. Only a
+			// successful rename made in any other mode regenerates it.
+			if (result && mode != ActionMode.Check)
 			{
 				GenerateJavaScriptFile();
 			}

@@ -40,11 +40,11 @@ namespace Zenranix.Modeler.JavaScriptActions
 		}
 
 		/// <summary>
-		/// Only source and client modules get JavaScript files, including app store ones.
+		/// Only source modules get JavaScript files, including app store ones.
 		/// </summary>
 		protected override IReadOnlyList<IModule> GetModules(IProject project)
 		{
-			return project.GetModules(ModuleTypeFilter.Source | ModuleTypeFilter.Client, AppStoreModuleFilter.All);
+			return project.GetModules(ModuleTypeFilter.Source, AppStoreModuleFilter.All);
 		}
 
 		/// <summary>

@@ -57,12 +57,12 @@ namespace Zenranix.Modeler.JavaScriptActions
 		}
 
 		/// <summary>
-		/// Creates folders only for client modules outside the app store, whatever filter is
+		/// Creates folders only for source modules outside the app store, whatever filter is
 		/// passed.
 		/// </summary>
 		public void CreateDirectories(ModuleTypeFilter moduleTypeFilter)
 		{
-			foreach (var module in project.GetModules(ModuleTypeFilter.Client, AppStoreModuleFilter.NotFromAppStore))
+			foreach (var module in project.GetModules(ModuleTypeFilter.Source, AppStoreModuleFilter.NotFromAppStore))
 			{
 				fileSystem.CreateDirectory(project.ToAbsolutePath(javaScriptActionFileInfo.GetActionDirectory(module)));
 			}

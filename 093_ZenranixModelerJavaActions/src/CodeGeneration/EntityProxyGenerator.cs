@@ -45,8 +45,8 @@ namespace Zenranix.Modeler.JavaActions.CodeGeneration
         private static object BuildEntityData(IEntity entity)
         {
             IModule module = entity.GetModule();
-            var attributes = entity.GetAttributes (inherited: true, noCalculated: true);
-            var associations = entity.GetAssociations (inherited:true);
+            var attributes = entity.GetAttributes (includeInherited: true).FindAll (a => !a.IsCalculated);
+            var associations = entity.GetAssociations (includeInherited: true);
             // Counts both lists so the last member gets ";" and every earlier one ","; with 2
             // attributes and 1 association, indexes 0 and 1 get "," and index 2 gets ";".
             int memberCount = associations.Count + attributes.Count;
@@ -54,10 +54,10 @@ namespace Zenranix.Modeler.JavaActions.CodeGeneration
             // Keeps only the specializations whose direct generalization is this entity, so deeper
             // descendants are left out.
             var specializations = entity.SortedSpecializationsIncludingSelf().FindAll (specialization => entity.Equals (specialization.GeneralizationBase.Generalization));
-            var writableAttributes = entity.GetAttributes (inherited: false, noCalculated: true);
+            var writableAttributes = entity.GetAttributes (includeInherited: false).FindAll (a => !a.IsCalculated);
             // An association is kept when this entity is its parent or ownership is Both, so the
             // child side of a parent-owned association gets no accessor.
-            var writableAssociations = entity.GetAssociations (inherited: false).FindAll (a => a.Parent == entity || a.Owner == AssociationOwner.Both);
+            var writableAssociations = entity.GetAssociations (includeInherited: false).FindAll (a => a.Parent == entity || a.Owner == AssociationOwner.Both);
             var documentationLines = CodeGenerationUtil.GetDocumentationLines(entity);
             return new {
                 Namespace = CodeGenerationUtil.GetModulePackage (module) + ".proxies",

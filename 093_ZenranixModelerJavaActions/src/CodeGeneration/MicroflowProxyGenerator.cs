@@ -126,9 +126,7 @@ namespace Zenranix.Modeler.JavaActions.CodeGeneration {
         }
 
         private static IEnumerable<IMicroflow> GetMicroflows(IModule module) {
-            // Microflows whose return kind is Microflow are left out of both the generated file
-            // and the import decision.
-            return module.GetDocuments<IMicroflow>(false).Where(microflow => microflow.ReturnType.Kind != DataTypeKind.Microflow);
+            return module.GetDocuments<IMicroflow>(false);
         }
     }
 }

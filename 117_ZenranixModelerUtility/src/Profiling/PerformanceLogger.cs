@@ -10,7 +10,7 @@ namespace Zenranix.Modeler.Utility.Profiling
     /// and writes the time to the log while logging is enabled. Ids are those of
     /// PerformanceLogDefinitions.
     /// </summary>
-    public static class PerformanceLogger
+    public static partial class PerformanceLogger
     {
         private static readonly ILogger logger = LogManager.GetCurrentClassLogger();
 
