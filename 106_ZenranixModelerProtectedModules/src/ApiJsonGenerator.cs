@@ -95,7 +95,7 @@ namespace Zenranix.Modeler.ProtectedModules
         private void WriteJsonObjectAndNestedUnits(JsonWriter writer, IStorageObject obj, string containmentName = null)
         {
             var type = typeCache.GetCachedType(obj.GetType());
-            List<ICachedProperty> exportedProperties = type.GetProperties(StoragePropertyType.All, StorageMoment.Metamodel, true)
+            List<ICachedProperty> exportedProperties = type.GetProperties(StoragePropertyType.All, StorageMoment.All, true)
                 .Where(p => p.Attribute.IsPublic)
                 .OrderBy(p => p.Attribute.SdkName)
                 .ToList();
@@ -107,7 +107,8 @@ namespace Zenranix.Modeler.ProtectedModules
                 throw new Exception($@"Missing SDK name in the metamodel for properties: {propertyNames} for type: {Description.Type(type)}");
             }
 
-            (IReadOnlyList<ICachedProperty> unitProperties, IReadOnlyList<ICachedProperty> regularProperties) = exportedProperties.Partition(IsStorageUnitProperty);
+            IReadOnlyList<ICachedProperty> unitProperties = exportedProperties.Where(IsStorageUnitProperty).ToList();
+            IReadOnlyList<ICachedProperty> regularProperties = exportedProperties.Where(p => !IsStorageUnitProperty(p)).ToList();
 
             // The object is written and closed before its units are visited, so a container always
             // appears before its units in the array.

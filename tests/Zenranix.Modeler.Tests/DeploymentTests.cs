@@ -9,7 +9,7 @@ namespace Zenranix.Modeler.Tests
 {
     public sealed class DeploymentTests
     {
-        [Fact(Skip = "The package services need IJavaScriptFilesManager, whose class (094) is not built yet")]
+        [Fact(Skip = "The export resolves VersionControlManager, whose Git connector (121) needs IRestServiceFactory: its class (073 RestServiceFactory) is not built yet; 094 JavaScriptFilesManager and 106 ApiJsonGenerator, which it needed before, compile now")]
         public void ModuleExportedAsMpkIsImportedIntoASecondApp()
         {
             using var source = TestApps.Create("Orders", "Sales");
