@@ -80,7 +80,7 @@ namespace Zenranix.Modeler.DataStorage
         /// </summary>
         public void CreateDirectories(ModuleTypeFilter moduleTypeFilter)
         {
-            var modules = project.GetModules(ModuleTypeFilter.DefaultModule, AppStoreModuleFilter.All);
+            var modules = project.GetModules(ModuleTypeFilter.Source, AppStoreModuleFilter.All);
             foreach (var module in modules)
             {
                 var directory = DataSetCode.GetDataSetDirectory(module);

@@ -20,7 +20,7 @@ namespace Zenranix.Modeler.DataStorage
 
 		public void PerformQuery(IProject project, Action<IDocumentObject, string> match)
 		{
-			foreach (IModule module in project.GetModules(ModuleCategory.NonSystem))
+			foreach (IModule module in project.GetModules(ModuleCategory.AppStoreAndUser))
 			{
 				// The false argument is passed through unchanged; which documents it includes or
 				// leaves out depends on FolderUtil.

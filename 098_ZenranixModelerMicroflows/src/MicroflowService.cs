@@ -33,7 +33,7 @@ namespace Zenranix.Modeler.Microflows
         public T? GetDocument<T>(Guid id) where T : class, INamedDocument
         {
             ModuleTypeFilter moduleTypeFilter = ModuleTypeFilter.All;
-            AppStoreModuleFilter appStore = AppStoreModuleFilter.IncludeMarketplaces;
+            AppStoreModuleFilter appStore = AppStoreModuleFilter.Both;
 
             var project = projectManager.Project ?? throw new InvalidOperationException("Project cannot be null");
 

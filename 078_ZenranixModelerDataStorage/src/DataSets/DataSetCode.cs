@@ -59,8 +59,8 @@ namespace Zenranix.Modeler.DataStorage.DataSets
 
         public void GenerateJava()
         {
-            // Referenced modules are included too, so their data set files are also regenerated.
-            foreach (var (module, javaDirectory) in project.GetModules(ModuleTypeFilter.WithReferenced).Select(module => (module, ProjectUtil.ToAbsolutePath(project, Path.Combine(Locations.GetModuleJavaDirectory(module), DATA_SETS_DIRECTORY_NAME)))))
+            // Protected (referenced) modules are included too, so their data set files are also regenerated.
+            foreach (var (module, javaDirectory) in project.GetModules(ModuleTypeFilter.SourceOrProtected).Select(module => (module, ProjectUtil.ToAbsolutePath(project, Path.Combine(Locations.GetModuleJavaDirectory(module), DATA_SETS_DIRECTORY_NAME)))))
             {
                 // The directory is created before any files are written, even for modules that
                 // have no data sets.

@@ -15,7 +15,7 @@ namespace Zenranix.Modeler.JavaActions.Conversions
         {
             // Each action's parameters are handled as one group, so a suffix is worked out per
             // parameter within its own action.
-            project.GetModules(ModuleCategory.JavaActions).SelectMany(m => m.GetDocuments<IJavaAction>()).Select(javaAction => javaAction.Parameters)
+            project.GetModules(ModuleCategory.All).SelectMany(m => m.GetDocuments<IJavaAction>()).Select(javaAction => javaAction.Parameters)
                 .ToList().ForEach(paramGroup =>
                 {
                     MarkParametersWithSuffixInfo(project, paramGroup);
@@ -65,7 +65,7 @@ namespace Zenranix.Modeler.JavaActions.Conversions
             {
                 var names = new List<string>();
 
-                foreach (IModule module in project.GetModules(ModuleCategory.Module))
+                foreach (IModule module in project.GetModules(ModuleCategory.AppStoreAndUser))
                 {
                     names.AddRange(module.DomainModel.Entities.Select(entity => entity.Name));
                     names.AddRange(module.GetDocuments<Enumerations.Enumeration>().Select(enumeration => enumeration.Name));

@@ -15,7 +15,7 @@ public class ScheduledEventsConversion : OneTimeConversionBase
 
     public override void Convert(IProject project)
     {
-        var scheduledEvents = project.GetDocuments<ScheduledEvent>(typeFilter: ModuleTypeFilter.OnlyCustomModules);
+        var scheduledEvents = project.GetDocuments<ScheduledEvent>(ModuleTypeFilter.Source);
 
         foreach (var scheduledEvent in scheduledEvents)
         {
