@@ -18,6 +18,10 @@ namespace Zenranix.Modeler.Common {
         /// <summary>
         /// Only perform action (this represents a do action, when we know by other means that it could be done properly)
         /// </summary>
-        Do
+        Do,
+
+        // the names other callers give: a general action (checked, then done) and a forced one
+        Normal = CheckAndDo,
+        Forced = Do
     }
 }
