@@ -2,13 +2,15 @@ using System;
 using System.Reactive.Linq;
 using System.Reactive.Subjects;
 using System.Threading.Tasks;
+using Newtonsoft.Json;
 using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.Analytics.DPA
 {
     /// <summary>
     /// The high-volume counterpart of DPAAnalyticsEventListener: feeds the events into a 30-second
-    /// buffer and hands each non-empty batch to the DPA proxy. Nothing is sent while DPA is off, nor
+    /// buffer and sends each non-empty batch, as the request factory lays it out, through the DPA
+    /// client. Nothing is sent while DPA is off, nor
     /// while the opt-out is overridden (that override lets only the listed crash and survey events
     /// through).
     /// </summary>
@@ -19,7 +21,7 @@ namespace Zenranix.Modeler.Analytics.DPA
         private readonly TaskCompletionSource<System.Reactive.Unit> taskCompletionSource;
         private readonly Subject<HighVolumeAnalyticsEvent> subject;
 
-        public DPAHighVolumeAnalyticsEventListener(IDPAProxy dpaProxy, IDPASchedulerProvider schedulerProvider,
+        public DPAHighVolumeAnalyticsEventListener(IDPAClient dpaClient, IDPARequestFactory requestFactory, IDPASchedulerProvider schedulerProvider,
             IDPAStatusManager dpaStatusManager)
         {
             this.dpaStatusManager = dpaStatusManager;
@@ -28,7 +30,7 @@ namespace Zenranix.Modeler.Analytics.DPA
             this.subject = new Subject<HighVolumeAnalyticsEvent>();
             this.subject.Buffer(TimeSpan.FromSeconds(30), schedulerProvider.BufferScheduler)
                 .Where(x => x.Count > 0)
-                .SelectMany(dpaProxy.SendEvents)
+                .SelectMany(batch => dpaClient.SendAnalytics(JsonConvert.SerializeObject(requestFactory.FromBatch(batch))))
                 .Retry()
                 .Finally(() => this.taskCompletionSource.SetResult(System.Reactive.Unit.Default))
                 .Subscribe();
@@ -43,7 +45,7 @@ namespace Zenranix.Modeler.Analytics.DPA
         }
 
         /// <summary>
-        /// Completes the buffer, which hands its last batch to the proxy, and finishes when the
+        /// Completes the buffer, which sends its last batch, and finishes when the
         /// pipeline has terminated.
         /// </summary>
         public Task FlushAsync()
