@@ -1,10 +1,15 @@
+using System;
+using System.CodeDom.Compiler;
+using System.ComponentModel.Composition;
 using System.IO;
+using System.Reflection;
 using System.Linq;
 using Xunit;
 using Zenranix.Modeler.Extensibility;
 using Zenranix.Modeler.Extensibility.AddOnModules;
 using Zenranix.Modeler.Extensibility.Registries;
 using Zenranix.Modeler.Extensibility.Status;
+using Zenranix.Modeler.Plugins;
 
 namespace Zenranix.Modeler.Tests
 {
@@ -47,6 +52,39 @@ namespace Zenranix.Modeler.Tests
             var extensions = ((CSharpExtensionInfo)registry.GetLoadedExtensions().Values.Single()).Extensions;
             Assert.Contains(extensions, e => e.GetType().Name == "MxDocumentMenu");
             Assert.Contains(extensions, e => e.GetType().Name == "MxAppExplorerExtension");
+        }
+
+        [Fact(Skip = "037's ExtensionLoaderPlugin.Init reads ModelerCore.Instance, which only ModelerCore.Create sets, once a process, " +
+                     "and Create inits every plug-in of the start's container, which misses services of not-yet files (see issue 12)")]
+        public void ALegacyExtensionIsComposedInitializedAndGivenTheOpenedAppThroughItsModelProxy()
+        {
+            // A legacy extension compiled for the test, where 037's composer looks for them: a *.SyviNor.dll in
+            // the application's base directory.
+            var path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LegacyProbe.SyviNor.dll");
+            var compiled = new Microsoft.CSharp.CSharpCodeProvider().CompileAssemblyFromSource(
+                new CompilerParameters(new[] { typeof(Zenranix.Modeler.Extension.ExtensionBase).Assembly.Location, typeof(ExportAttribute).Assembly.Location }, path),
+                "using System.ComponentModel.Composition; using Zenranix.Modeler.Extension; using Zenranix.Modeler.Extension.Model;\n" +
+                "[Export(typeof(ExtensionBase))] public class LegacyProbe : ExtensionBase {\n" +
+                "  public static bool Initialized; public static IModel Model;\n" +
+                "  public override void Initialize() { Initialized = true; }\n" +
+                "  public override void ProjectOpened(IModel model) { Model = model; } }");
+            Assert.False(compiled.Errors.HasErrors, string.Join("; ", compiled.Errors.Cast<CompilerError>()));
+            try
+            {
+                using var app = TestApps.Create("Legacy");
+                var plugin = app.Container.ResolveAll<IPlugin>().Single(p => p.GetType().Name == "ExtensionLoaderPlugin");
+                plugin.Init();
+                plugin.HandleProjectOpened(app.Project);
+
+                var probe = Assembly.LoadFrom(path).GetType("LegacyProbe");
+                Assert.True((bool)probe.GetField("Initialized").GetValue(null));
+                var model = (Zenranix.Modeler.Extension.Model.IModel)probe.GetField("Model").GetValue(null);
+                Assert.Equal(app.Project.Name, model.Root.Name);
+            }
+            finally
+            {
+                File.Delete(path);
+            }
         }
     }
 }
