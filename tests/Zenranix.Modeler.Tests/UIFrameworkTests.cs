@@ -88,6 +88,48 @@ namespace Zenranix.Modeler.Tests
             Assert.Equal(new[] { StepState.Cancelled, StepState.Cancelled }, process.Steps.Select(step => step.State).ToArray());
         }
 
+        // Job 1 of issue 13, followed as far as it runs here: IDialogManager.ShowEtoDialog builds 114's
+        // UIFrameworkDialog, a DialogBase, whose Eto handler the start takes from 010 (a WPF window).
+        [Fact(Skip = "114's UIFrameworkDialog takes 010's UIFrameworkDialogBaseHandler, a WPF window, and the Eto stand-in's text box and drop-down handlers are WPF controls: none of them loads under Mono")]
+        public void ASpecDialogGivesTheTypedValuesToTheSpecOnOkAndStaysOpenWhileARequiredFieldIsEmpty()
+        {
+            var container = TestApps.CreateContainer();
+            var spec = new CustomerFormSpec();
+            var shown = System.Threading.Tasks.Task.Run(() => container.Resolve<IDialogManager>().ShowEtoDialog(spec));
+            Eto.Forms.Dialog dialog = null;
+            while (dialog == null)
+                dialog = Eto.Forms.Application.Instance.Windows.OfType<Eto.Forms.Dialog>().SingleOrDefault();
+            var ok = dialog.Children.OfType<Eto.Forms.Button>().Single(button => button.Text == "OK");
+
+            ok.PerformClick();
+            Assert.Contains(dialog.Children.OfType<Eto.Forms.Label>(), label => label.Text == "Name is required.");
+            Assert.False(shown.IsCompleted);
+
+            dialog.Children.OfType<Eto.Forms.TextBox>().Single().Text = "Ada";
+            dialog.Children.OfType<Eto.Forms.CheckBox>().Single().Checked = true;
+            dialog.Children.OfType<Eto.Forms.DropDown>().Single().SelectedIndex = 1;
+            ok.PerformClick();
+
+            Assert.True(shown.Result);
+            Assert.Equal(("Ada", true, "Gold"), (spec.Name, spec.Active, spec.Level));
+        }
+
+        private sealed class CustomerFormSpec : DefaultFormSpec
+        {
+            public string Name { get; private set; } = "";
+            public bool Active { get; private set; }
+            public string Level { get; private set; } = "Silver";
+
+            public override string Title => "Customer";
+
+            public override void CollectControls(IGroup grp, IUIFrameworkForm uiForm)
+            {
+                grp.AddTextBox("Name", required: true).Get(() => Name).Set(value => Name = value);
+                grp.AddCheckBox("Active").Get(() => Active).Set(value => Active = value);
+                grp.AddComboBoxString("Level", new[] { "Silver", "Gold" }).Get(() => Level).Set(value => Level = value);
+            }
+        }
+
         [Fact]
         public void SwitchingTheColourThemeChangesTheColoursTheSchemeGivesTheStyles()
         {
