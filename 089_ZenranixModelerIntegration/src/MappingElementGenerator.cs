@@ -110,6 +110,9 @@ namespace Zenranix.Modeler.Integration
             {
                 if (!child.Path.IsParameterPath && !wanted.Contains(child.Path))
                 {
+                    // The implicit mapping of a REST body or response always holds one root (it refuses none): AddChild replaces it.
+                    if (parent is ImplicitMappingResponseHandling || parent is ImplicitMappingBody)
+                        continue;
                     parent.RemoveChild(child);
                 }
             }
