@@ -9,6 +9,7 @@ namespace Zenranix.Modeler.Integration
 		Query,
 		Body,
 		Header,
-		Form
+		Form,
+		Cookie
 	}
 }
