@@ -20,6 +20,7 @@ using Zenranix.Modeler.Utility.Help;
 using Zenranix.Modeler.Utility.Progress;
 using Zenranix.Modeler.VersionControl.AnalyticsEvents;
 using Zenranix.Modeler.VersionControl.Branches;
+using Zenranix.Modeler.VersionControl.Api.Branches;
 using Zenranix.Modeler.VersionControl.Properties;
 using Zenranix.Modeler.VersionControl.Status;
 using IProcessFactory = Zenranix.Modeler.Deployment.IProcessFactory;
@@ -80,7 +81,7 @@ namespace Zenranix.Modeler.VersionControl
         /// </summary>
         public Result<Nothing, VersionControlErrorContainer> Update(RevUpdateState state)
         {
-            analyticsEventManager.SendEvent(() => new UpdateInitiatedEvent(state.RevOperationSource));
+            analyticsEventManager.SendEvent(() => new ApplicationEvents.UpdateInitiatedEvent(state.RevOperationSource));
 
             LaunchUpdateProcess(state);
 
@@ -118,9 +119,9 @@ namespace Zenranix.Modeler.VersionControl
                 throw new InvalidOperationException(Resources.CouldNotInitializeWorkingCopyError);
             }
 
-            (IRemoteRepository repository, IRevLine branch) = checkoutResult.Value;
+            (IRemoteRepository repository, ILocalGitBranch branch) = checkoutResult.Value;
 
-            var checkVersionResult = this.updateWorker.CheckVersion(state, repository, branch, Revision.Head, includeBreakingChanges: false, "latest");
+            var checkVersionResult = this.updateWorker.CheckVersion(state, repository, branch, Revision.Head, oneRevisionEarlier: false, "latest");
             if (checkVersionResult.IsError)
             {
                 return Bail();
@@ -135,7 +136,7 @@ namespace Zenranix.Modeler.VersionControl
             // comparison meaningless.
             state.MprInfoBeforeOperation = this.projectRefresher.LoadMprInfo(state.Project, info);
 
-            var updateResult = this.updateWorker.Update(state);
+            var updateResult = this.updateWorker.Update(state, info.ReportProgress);
             if (updateResult.IsError)
             {
                 return Bail();
@@ -177,7 +178,7 @@ namespace Zenranix.Modeler.VersionControl
                 throw new InvalidOperationException(Resources.CouldNotInitializeWorkingCopyError);
             }
 
-            (IRemoteRepository repository, IRevLine branch) = checkoutResult.Value;
+            (IRemoteRepository repository, ILocalGitBranch branch) = checkoutResult.Value;
             IProcess process = CreateUpdateProcess(state, repository, branch);
             IProcessRunner processRunner = this.processRunnerFactory.Create(process);
             // The status cache refresh is attached to the same process, so it runs as part of the
@@ -222,7 +223,7 @@ namespace Zenranix.Modeler.VersionControl
             }
         }
 
-        private IProcess CreateUpdateProcess(RevUpdateState state, IRemoteRepository repository, IRevLine branch)
+        private IProcess CreateUpdateProcess(RevUpdateState state, IRemoteRepository repository, ILocalGitBranch branch)
         {
             var process = this.processFactory.Create("Update", false);
 
@@ -250,7 +251,7 @@ namespace Zenranix.Modeler.VersionControl
             return process;
         }
 
-        private void AddSyncWithWebModelerStep(IProcess process, RevUpdateState state, IRevLine branch)
+        private void AddSyncWithWebModelerStep(IProcess process, RevUpdateState state, ILocalGitBranch branch)
         {
             AddProcessStep(process, state,
                 title: Zenranix.Modeler.Properties.Resources.RetrieveWebModelerChangesStepTitle,
@@ -292,7 +293,7 @@ namespace Zenranix.Modeler.VersionControl
         /// Returns true when the online branch was read or found outdated. Otherwise it returns
         /// false, with errorCode set when the service returned a recognised error.
         /// </summary>
-        internal bool TrySyncWithWebModeler(string projectFilePath, RevUpdateState state, IRevLine branch, out ErrorCode errorCode)
+        internal bool TrySyncWithWebModeler(string projectFilePath, RevUpdateState state, ILocalGitBranch branch, out ErrorCode errorCode)
         {
             errorCode = ErrorCode.None;
             var sprintrProjectId = this.sprintrConnector.GetSprintrProjectID(projectFilePath);
@@ -323,7 +324,7 @@ namespace Zenranix.Modeler.VersionControl
             return false;
         }
 
-        private void AddCheckVersionStep(IProcess process, RevUpdateState state, IRemoteRepository remoteRepository, IRevLine branch)
+        private void AddCheckVersionStep(IProcess process, RevUpdateState state, IRemoteRepository remoteRepository, ILocalGitBranch branch)
         {
             AddProcessStep(process, state,
                 title: Resources.CheckVersionStepTitle,
@@ -331,7 +332,7 @@ namespace Zenranix.Modeler.VersionControl
                 false, (info) =>
                 {
                     return ResultOkErrorUtil.MapError(
-                        updateWorker.CheckVersion(state, remoteRepository, branch, Revision.Head, includeBreakingChanges: false, "latest"),
+                        updateWorker.CheckVersion(state, remoteRepository, branch, Revision.Head, oneRevisionEarlier: false, "latest"),
                         (VersionControlError err) => new VersionControlErrorContainer(err, ErrorSeverity.Error));
                 });
         }

@@ -6,9 +6,12 @@ namespace Zenranix.Modeler.VersionControl.ApplicationEvents
     /// <summary>
     /// Reported when an update starts, recording where it was started from.
     /// </summary>
-    internal class UpdateInitiatedEvent : IApplicationEvent
+    internal class UpdateInitiatedEvent : IApplicationEvent, IAnalyticsEvent
     {
         public string ApplicationEventType => "UPDATE_INITIATED";
+
+        // the same name when it is sent as an analytics event, as FailedOperationEvent does
+        public string EventType => ApplicationEventType;
 
         public UpdateInitiatedEvent(RevOperationSource source)
         {

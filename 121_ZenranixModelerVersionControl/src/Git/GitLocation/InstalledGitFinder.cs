@@ -81,7 +81,7 @@ internal class InstalledGitFinder
         var processInfo = new ProcessStartInfo
         {
             FileName = "sh",
-            Arguments = command,
+            Arguments = $"-c \"{command}\"",
             CreateNoWindow = true,
             UseShellExecute = false,
             RedirectStandardOutput = true,

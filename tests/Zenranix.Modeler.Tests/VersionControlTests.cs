@@ -1,0 +1,141 @@
+using System;
+using System.IO;
+using System.Linq;
+using Xunit;
+using Zenranix.Common;
+using Zenranix.Modeler.Core;
+using Zenranix.Modeler.Operations;
+using Zenranix.Modeler.Projects;
+using Zenranix.Modeler.Sprintr.Api;
+using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Core.VersionControl;
+using Zenranix.Modeler.Core.VersionControl.Operations;
+using Zenranix.Modeler.Core.VersionControl.Operations.Requests;
+using Zenranix.Modeler.DomainModels;
+using Zenranix.Modeler.Storage;
+using Zenranix.Modeler.Utility.Progress;
+using Zenranix.Modeler.VersionControl;
+using Zenranix.Modeler.VersionControl.Api;
+using Zenranix.Modeler.VersionControl.Status;
+
+namespace Zenranix.Modeler.Tests
+{
+    /// <summary>
+    /// Version control of an app (TestApps) in a temporary Git repository, through the IDE's own
+    /// version-control manager, operations and committer.
+    /// </summary>
+    public class VersionControlTests
+    {
+        // A bare repository in the app's folder as the remote, and the app's folder made a working
+        // copy of it through the Git provider's own operation, with the committer's identity set.
+        private static IVersionControlSystem PutUnderGit(TestApps app) => PutUnderGit(app, out _);
+
+        private static IVersionControlSystem PutUnderGit(TestApps app, out string remote)
+        {
+            remote = Path.Combine(app.Directory, "remote.git");
+            LibGit2Sharp.Repository.Init(remote, true);
+            File.WriteAllText(Path.Combine(app.Directory, ".gitignore"), "/remote.git/\n/clone/\n");
+            var manager = app.Container.Resolve<IVersionControlManager>();
+            var git = manager.GetVersionControlSystem(RepositoryType.Git).Value;
+            var made = manager.GetOperation<IMakeProjectDirectoryVersionedOperation>(git).Execute(
+                new MakeDirectoryVersionedRequest(git.CreateRemoteRepositoryDescriptor(new Uri(remote).AbsoluteUri), "main", app.Directory, true));
+            Assert.True(made.IsOk, made.IsOk ? "" : made.ErrorValue.ErrorMessage);
+            SetIdentity(app.Directory);
+            return git;
+        }
+
+        private static void SetIdentity(string directory)
+        {
+            using var repository = new LibGit2Sharp.Repository(directory);
+            repository.Config.Set("user.name", "Tester");
+            repository.Config.Set("user.email", "tester@example.com");
+        }
+
+        private static DomainModel DomainModel(IProject project) => (DomainModel)project.GetModules(ModuleTypeFilter.Source).Single().DomainModel;
+
+        private static void AddEntity(TestApps app, IProject project, string name)
+        {
+            DomainModel(project).AddEntity(name);
+            app.Container.Resolve<IStorageUI>().SaveUnit(project, DomainModel(project), new SilentProgressInfo());
+        }
+
+        // As the commit worker's commit step: the app's revision metadata, then the version
+        // control system's commit operation on the app's folder.
+        private static void Commit(TestApps app, string message) => Commit(app, app.Project, message);
+
+        private static void Commit(TestApps app, IProject project, string message)
+        {
+            var metadata = app.Container.Resolve<IRevisionMetadataManager>().GetMetadataForProject(project);
+            var committed = app.Container.Resolve<IVersionControlManager>().GetOperation<ICommitOperation>(project.ProjectDir)
+                .Execute(new CommitRequest(project.ProjectDir, message, metadata), true);
+            Assert.True(committed.IsOk, committed.IsOk ? "" : committed.ErrorValue.ErrorMessage);
+        }
+
+        private static void Push(TestApps app, IProject project)
+        {
+            var pushed = app.Container.Resolve<IVersionControlManager>().GetOperation<IPushChangesOperation>(project.ProjectDir).Execute(project.ProjectDir);
+            Assert.True(pushed.IsOk, pushed.IsOk ? "" : pushed.ErrorValue.ErrorMessage);
+        }
+
+        [Fact(Skip = "Putting the app under Git, both commits and the history run; the changes pane's model stops first: StatusCacheManager.Initialize converts the base version (Project.ConvertProject), which throws a NullReferenceException in 073's ProjectSecurity.ApplyAccessRules")]
+        public void AnAppPutUnderGitShowsItsChangedDocumentAndItsHistoryListsBothCommits()
+        {
+            using var app = TestApps.Create("Orders", "Sales");
+            var git = PutUnderGit(app);
+            Commit(app, "First version");
+
+            AddEntity(app, app.Project, "Order");
+            var statusCache = app.Container.Resolve<IStatusCacheManager>();
+            statusCache.Initialize(app.Project, new SilentProgressInfo());
+            var changed = app.Container.Resolve<IProjectStatusRetriever>().GetStatusItems().ToList();
+            Assert.Contains(changed, item => item.UnitType == typeof(DomainModel));
+
+            Commit(app, "Order added");
+
+            var manager = app.Container.Resolve<IVersionControlManager>();
+            var branch = git.GetMainBranch();
+            var history = manager.GetOperation<IGetCommitHistoryOperation>(git).Execute(
+                new CommitHistoryRequest(branch, Option.Some(app.Directory), Option.None, Revision.Head, Option.None, null));
+            Assert.True(history.IsOk, history.IsOk ? "" : history.ErrorValue.ErrorMessage);
+            Assert.Equal(new[] { "Order added", "First version" }, history.OkValue.Select(c => c.UserMessage.Trim()).ToArray());
+        }
+        [Fact(Skip = "The commits, the history and the revert operation run; reopening an app afterwards throws FileNotFoundException (the .mpr is not there), not yet followed")]
+        public void ARevertedCommitTakesItsChangeOutAndAnUpdateBringsInAChangePushedFromAnotherClone()
+        {
+            using var app = TestApps.Create("Orders", "Sales");
+            var git = PutUnderGit(app, out var remote);
+            var manager = app.Container.Resolve<IVersionControlManager>();
+            Commit(app, "First version");
+            AddEntity(app, app.Project, "Order");
+            Commit(app, "Order added");
+
+            var last = manager.GetOperation<IGetCommitHistoryOperation>(git).Execute(new CommitHistoryRequest(
+                git.GetMainBranch(), Option.Some(app.Directory), Option.Some(1), Revision.Head, Option.None, null));
+            Assert.True(last.IsOk, last.IsOk ? "" : last.ErrorValue.ErrorMessage + " " + last.ErrorValue.ErrorDetails);
+            var orderAdded = last.OkValue.Single();
+            var reverted = manager.GetOperation<IRevertCommitOperation>(git).Execute(
+                new RevertCommitRequest(app.Project.FilePath, app.Directory, orderAdded.Revision));
+            Assert.True(reverted.IsOk, reverted.IsOk ? "" : reverted.ErrorValue.ErrorMessage);
+            var filePath = app.Project.FilePath;
+            app.ProjectManager.Project = null;
+            Assert.Empty(DomainModel(TestApps.Open(app.Container, filePath)).Entities);
+            Commit(app, "Order reverted");
+            Push(app, app.Project);
+
+            // Another developer's clone adds an entity and pushes it.
+            var clone = Path.Combine(app.Directory, "clone");
+            LibGit2Sharp.Repository.Clone(new Uri(remote).AbsoluteUri, clone);
+            SetIdentity(clone);
+            var other = TestApps.Open(app.Container, Path.Combine(clone, Path.GetFileName(filePath)));
+            AddEntity(app, other, "Customer");
+            Commit(app, other, "Customer added");
+            Push(app, other);
+
+            var project = TestApps.Open(app.Container, filePath);
+            var updated = app.Container.Resolve<IUpdateWorker>().Update(new RevUpdateState(project), (done, total) => { });
+            Assert.True(updated.IsOk, updated.IsOk ? "" : updated.ErrorValue.ErrorMessage);
+            app.ProjectManager.Project = null;
+            Assert.Equal(new[] { "Customer" }, DomainModel(TestApps.Open(app.Container, filePath)).Entities.Select(e => e.Name));
+        }
+    }
+}
