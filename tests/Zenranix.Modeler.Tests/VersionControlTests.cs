@@ -99,7 +99,7 @@ namespace Zenranix.Modeler.Tests
             Assert.True(history.IsOk, history.IsOk ? "" : history.ErrorValue.ErrorMessage);
             Assert.Equal(new[] { "Order added", "First version" }, history.OkValue.Select(c => c.UserMessage.Trim()).ToArray());
         }
-        [Fact(Skip = "The commits, the history and the revert operation run; reopening an app afterwards throws FileNotFoundException (the .mpr is not there), not yet followed")]
+        [Fact]
         public void ARevertedCommitTakesItsChangeOutAndAnUpdateBringsInAChangePushedFromAnotherClone()
         {
             using var app = TestApps.Create("Orders", "Sales");
@@ -122,10 +122,13 @@ namespace Zenranix.Modeler.Tests
             Commit(app, "Order reverted");
             Push(app, app.Project);
 
-            // Another developer's clone adds an entity and pushes it.
+            // Another developer's clone (with the revision notes, as the IDE's own clone fetches them)
+            // adds an entity and pushes it.
             var clone = Path.Combine(app.Directory, "clone");
-            LibGit2Sharp.Repository.Clone(new Uri(remote).AbsoluteUri, clone);
+            LibGit2Sharp.Repository.Clone(new Uri(remote).AbsoluteUri, clone, new LibGit2Sharp.CloneOptions { BranchName = "main" });
             SetIdentity(clone);
+            using (var repository = new LibGit2Sharp.Repository(clone))
+                LibGit2Sharp.Commands.Fetch(repository, "origin", new[] { "refs/notes/*:refs/notes/*" }, null, null);
             var other = TestApps.Open(app.Container, Path.Combine(clone, Path.GetFileName(filePath)));
             AddEntity(app, other, "Customer");
             Commit(app, other, "Customer added");
