@@ -77,6 +77,18 @@ namespace Zenranix.Modeler.Tests
             Assert.True(pushed.IsOk, pushed.IsOk ? "" : pushed.ErrorValue.ErrorMessage);
         }
 
+        // A second working copy of the branch (with the revision notes, as the IDE's own clone
+        // fetches them), opened in the IDE.
+        private static IProject OpenClone(TestApps app, string remote, string branch)
+        {
+            var clone = Path.Combine(app.Directory, "clone");
+            LibGit2Sharp.Repository.Clone(new Uri(remote).AbsoluteUri, clone, new LibGit2Sharp.CloneOptions { BranchName = branch });
+            SetIdentity(clone);
+            using (var repository = new LibGit2Sharp.Repository(clone))
+                LibGit2Sharp.Commands.Fetch(repository, "origin", new[] { "refs/notes/*:refs/notes/*" }, null, null);
+            return TestApps.Open(app.Container, Path.Combine(clone, Path.GetFileName(app.Project.FilePath)));
+        }
+
         [Fact(Skip = "Putting the app under Git, both commits and the history run; the changes pane's model stops first: StatusCacheManager.Initialize converts the base version (Project.ConvertProject), which throws a NullReferenceException in 073's ProjectSecurity.ApplyAccessRules")]
         public void AnAppPutUnderGitShowsItsChangedDocumentAndItsHistoryListsBothCommits()
         {
@@ -122,14 +134,8 @@ namespace Zenranix.Modeler.Tests
             Commit(app, "Order reverted");
             Push(app, app.Project);
 
-            // Another developer's clone (with the revision notes, as the IDE's own clone fetches them)
-            // adds an entity and pushes it.
-            var clone = Path.Combine(app.Directory, "clone");
-            LibGit2Sharp.Repository.Clone(new Uri(remote).AbsoluteUri, clone, new LibGit2Sharp.CloneOptions { BranchName = "main" });
-            SetIdentity(clone);
-            using (var repository = new LibGit2Sharp.Repository(clone))
-                LibGit2Sharp.Commands.Fetch(repository, "origin", new[] { "refs/notes/*:refs/notes/*" }, null, null);
-            var other = TestApps.Open(app.Container, Path.Combine(clone, Path.GetFileName(filePath)));
+            // Another developer's clone adds an entity and pushes it.
+            var other = OpenClone(app, remote, "main");
             AddEntity(app, other, "Customer");
             Commit(app, other, "Customer added");
             Push(app, other);
@@ -137,6 +143,34 @@ namespace Zenranix.Modeler.Tests
             var project = TestApps.Open(app.Container, filePath);
             var updated = app.Container.Resolve<IUpdateWorker>().Update(new RevUpdateState(project), (done, total) => { });
             Assert.True(updated.IsOk, updated.IsOk ? "" : updated.ErrorValue.ErrorMessage);
+            app.ProjectManager.Project = null;
+            Assert.Equal(new[] { "Customer" }, DomainModel(TestApps.Open(app.Container, filePath)).Entities.Select(e => e.Name));
+        }
+        [Fact]
+        public void ABranchWithACommitIsMergedBackIntoTheMainLine()
+        {
+            using var app = TestApps.Create("Orders", "Sales");
+            var git = PutUnderGit(app, out var remote);
+            var manager = app.Container.Resolve<IVersionControlManager>();
+            Commit(app, "First version");
+            Push(app, app.Project);
+            var filePath = app.Project.FilePath;
+
+            var head = manager.GetOperation<IGetCommitHistoryOperation>(git).Execute(new CommitHistoryRequest(
+                git.GetMainBranch(), Option.Some(app.Directory), Option.Some(1), Revision.Head, Option.None, null)).OkValue.Single();
+            var created = manager.GetOperation<ICreateBranchOperation>(git).Execute(new CreateGitBranchRequest("feature", app.Directory, head));
+            Assert.True(created.IsOk, created.IsOk ? "" : created.ErrorValue.ErrorMessage);
+
+            var onBranch = OpenClone(app, remote, "feature");
+            AddEntity(app, onBranch, "Customer");
+            Commit(app, onBranch, "Customer added on the branch");
+            Push(app, onBranch);
+
+            var project = TestApps.Open(app.Container, filePath);
+            Assert.True(manager.GetOperation<IFetchOperation>(git).Execute(app.Directory).IsOk);
+            var state = new GitMergeState(project, MergeType.Normal, git.CreateRemoteRepositoryDescriptor(new Uri(remote).AbsoluteUri)) { Branch = created.OkValue.Branch };
+            var merged = manager.GetOperation<IMergeOperation>(git).Execute(new MergeRequest(state, false, Option.None));
+            Assert.True(merged.IsOk, merged.IsOk ? "" : merged.ErrorValue.ErrorMessage);
             app.ProjectManager.Project = null;
             Assert.Equal(new[] { "Customer" }, DomainModel(TestApps.Open(app.Container, filePath)).Entities.Select(e => e.Name));
         }
