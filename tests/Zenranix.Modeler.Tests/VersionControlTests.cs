@@ -174,5 +174,40 @@ namespace Zenranix.Modeler.Tests
             app.ProjectManager.Project = null;
             Assert.Equal(new[] { "Customer" }, DomainModel(TestApps.Open(app.Container, filePath)).Entities.Select(e => e.Name));
         }
+
+        [Fact(Skip = "Git's conflict on the document is seen (IsProjectFileConflicted); the model merge (097 UnitsAlgorithm Applier.MergeContents) then stops with MissingMethodException on MoreLinq's Partition, as ModelTests' check does")]
+        public void AConflictingChangeToOneDocumentIsJoinedByTheModelMerge()
+        {
+            using var app = TestApps.Create("Orders", "Sales");
+            var git = PutUnderGit(app, out var remote);
+            var manager = app.Container.Resolve<IVersionControlManager>();
+            Commit(app, "First version");
+            Push(app, app.Project);
+            var filePath = app.Project.FilePath;
+
+            var head = manager.GetOperation<IGetCommitHistoryOperation>(git).Execute(new CommitHistoryRequest(
+                git.GetMainBranch(), Option.Some(app.Directory), Option.Some(1), Revision.Head, Option.None, null)).OkValue.Single();
+            var created = manager.GetOperation<ICreateBranchOperation>(git).Execute(new CreateGitBranchRequest("feature", app.Directory, head));
+            Assert.True(created.IsOk, created.IsOk ? "" : created.ErrorValue.ErrorMessage);
+
+            var onBranch = OpenClone(app, remote, "feature");
+            AddEntity(app, onBranch, "Customer");
+            Commit(app, onBranch, "Customer added on the branch");
+            Push(app, onBranch);
+
+            // The main line changes the same document meanwhile.
+            var project = TestApps.Open(app.Container, filePath);
+            AddEntity(app, project, "Order");
+            Commit(app, project, "Order added on the main line");
+            Assert.True(manager.GetOperation<IFetchOperation>(git).Execute(app.Directory).IsOk);
+            var state = new GitMergeState(project, MergeType.Normal, git.CreateRemoteRepositoryDescriptor(new Uri(remote).AbsoluteUri)) { Branch = created.OkValue.Branch };
+            var merged = manager.GetOperation<IMergeOperation>(git).Execute(new MergeRequest(state, false, Option.None));
+            Assert.True(merged.IsOk, merged.IsOk ? "" : merged.ErrorValue.ErrorMessage);
+            // Git sees the document conflict; the model merge (097) joins both changes.
+            Assert.True(state.IsProjectFileConflicted);
+            app.Container.Resolve<IUpdateWorker>().MergeProjectFile(state);
+            app.ProjectManager.Project = null;
+            Assert.Equal(new[] { "Customer", "Order" }, DomainModel(TestApps.Open(app.Container, filePath)).Entities.Select(e => e.Name).OrderBy(n => n));
+        }
     }
 }
