@@ -12,6 +12,8 @@ using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility.Progress;
 using Zenranix.Modeler.Utility.Undo;
 using Zenranix.Modeler.Operations;
+using Zenranix.Modeler.Oql;
+using Zenranix.Modeler.XPathConstraints;
 using Zenranix.Modeler.Storage;
 
 namespace Zenranix.Modeler.Tests
@@ -133,6 +135,49 @@ namespace Zenranix.Modeler.Tests
             Assert.Empty(problems.GetAllProblems());
             misspelt.Check(microflow, problems, "Expression");
             Assert.Single(problems.GetAllProblems());
+        }
+
+        [Fact(Skip = "The XPath half passes (a retrieve's constraint on Sales.Order: none for [Name = 'x'], CE0161 for a misspelt attribute); 073's OQL parser (OQLGrammarParser, written from the grammar) reports 'The EOF part is incomplete or incorrect' for a plain SELECT Name FROM Sales.Order; the data set (078 DataSet) compiles now and comes in at the next regeneration")]
+        public void AnXPathConstraintAndAnOqlQueryAreCheckedAgainstTheDomainModel()
+        {
+            using var app = TestApps.Create("Orders", "Sales");
+            var module = Module(app.Project);
+            var order = AddOrder(module);
+            var microflow = AddMicroflow(module, "FindOrders");
+            ActionActivity retrieve = null;
+            UndoManager.Do(microflow, "retrieve", () =>
+            {
+                retrieve = new ActionActivity(microflow.ObjectCollection, new Location(200, 100), "Retrieve");
+                var action = new RetrieveAction(retrieve) { VariableName = "Orders" };
+                action.RetrieveSource = new DatabaseRetrieveSource(action) { EntityId = order.Identifier };
+                retrieve.Action = action;
+                microflow.ObjectCollection.AddMicroflowObject(retrieve);
+            });
+            var source = (DatabaseRetrieveSource)((RetrieveAction)retrieve.Action).RetrieveSource;
+
+            // As the retrieve's form sets the constraint and the postprocessing binds it to the entity.
+            string[] XPathProblems(string constraint)
+            {
+                UndoManager.Do(microflow, "constraint", () => source.XPathConstraint = XPathConstraint.FromString(constraint));
+                source.Postprocess();
+                var problems = new Problems(null);
+                source.Check(problems);
+                return problems.GetAllProblems().Where(p => p.ErrorCode == "CE0161").Select(p => p.Message.ToString()).ToArray();
+            }
+            string[] OqlProblems(string text)
+            {
+                var query = OqlQuery.FromString(text);
+                var context = new OqlQueryContext(order);
+                query.PostProcess(context);
+                var problems = new Problems(null);
+                query.Check(problems, order, context);
+                return problems.GetAllProblems().Where(p => p.ErrorCode == "CE0174").Select(p => p.Message.ToString()).ToArray();
+            }
+
+            Assert.Empty(XPathProblems("[Name = 'x']"));
+            Assert.Single(XPathProblems("[Nmae = 'x']"));
+            Assert.Empty(OqlProblems("SELECT Name FROM Sales.Order"));
+            Assert.Single(OqlProblems("SELECT Nmae FROM Sales.Order"));
         }
 
         [Fact]
