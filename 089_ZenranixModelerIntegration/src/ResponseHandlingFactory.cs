@@ -110,9 +110,9 @@ public static class ResponseHandlingFactory
 
     private static void RemoveChildrenWithErrors(MappingElementGenerator.TreeElement treeElem, List<MappingElementGenerator.TreeElement> removedElems)
     {
-        // MoreLinq's Partition (a ValueTuple-returning generic) is not found under Mono at run time: two filters instead.
-        IReadOnlyList<MappingElementGenerator.TreeElement> erroneousChildren = treeElem.Children.Where(HasError).ToList();
-        IReadOnlyList<MappingElementGenerator.TreeElement> goodChildren = treeElem.Children.Where(child => !HasError(child)).ToList();
+        var (erroneous, good) = treeElem.Children.Partition(HasError);
+        IReadOnlyList<MappingElementGenerator.TreeElement> erroneousChildren = erroneous.ToList();
+        IReadOnlyList<MappingElementGenerator.TreeElement> goodChildren = good.ToList();
 
         removedElems.AddRange(erroneousChildren);
 
