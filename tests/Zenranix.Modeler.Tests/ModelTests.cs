@@ -86,8 +86,7 @@ namespace Zenranix.Modeler.Tests
             Assert.Same(constant, module.GetDocuments(false, true).OfType<Constant>().Single());
         }
 
-        [Fact(Skip = "Under the dotnet SDK's .NET Framework test host the check stops in MoreLinq's Partition (MissingMethodException): the host loads its own System.ValueTuple.dll, " +
-            "a full implementation, so MoreLinq's ValueTuple is not the mscorlib one the callers were compiled against (Mono runs the program itself with the facade; morelinq's netstandard2.0 build meets the same through the host's netstandard.dll)")]
+        [Fact(Skip = "The project check gives the domain model's CE0065 but none of the security document's own problems (CW0134 here, nor CE0129/CE0130): ProjectSecurity.Check is not reached through the checker's document check")]
         public void TheCheckListsADuplicateNameAndAWarningThatASuppressionRuleHides()
         {
             using var app = TestApps.Create("Shop", "Sales");

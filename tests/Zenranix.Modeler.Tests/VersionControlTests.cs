@@ -175,7 +175,7 @@ namespace Zenranix.Modeler.Tests
             Assert.Equal(new[] { "Customer" }, DomainModel(TestApps.Open(app.Container, filePath)).Entities.Select(e => e.Name));
         }
 
-        [Fact(Skip = "Git's conflict on the document is seen (IsProjectFileConflicted); the model merge (097 UnitsAlgorithm Applier.MergeContents) then stops with MissingMethodException on MoreLinq's Partition, as ModelTests' check does")]
+        [Fact]
         public void AConflictingChangeToOneDocumentIsJoinedByTheModelMerge()
         {
             using var app = TestApps.Create("Orders", "Sales");
