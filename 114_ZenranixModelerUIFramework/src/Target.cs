@@ -18,6 +18,11 @@ namespace Zenranix.Modeler.UIFramework
         Name = Form,
         ModelAssistant = ToolWindow,
         ChangeableName = ToolWindow,
-        All = Both
+        All = Both,
+        // The names 015's and 076's dialogs use: the entity dialog's attributes grid, the notification demo dialog and
+        // the suppression rules list.
+        ActiveWindow = Form,
+        ViewModel = Form,
+        PerspectiveEditor = Form
     }
 }

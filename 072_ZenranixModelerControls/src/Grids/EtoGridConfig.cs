@@ -222,6 +222,13 @@ namespace Zenranix.Modeler.Controls.Grids
         }
 
         /// <summary>
+        /// The three-argument form that the status, debugger and error list grids call: images are limited to the
+        /// small icon size, as in icon columns.
+        /// </summary>
+        public ImageEtoGridColumn<TObj> AddImageColumn(LocalizableString caption, int width, Func<TObj, Image?> getter) =>
+            AddImageColumn(caption, width, getter, IconSize.Small.ToSize());
+
+        /// <summary>
         /// Adds an image column with fixed width that does not allow resizing. This column is typically used for status/icon columns.
         /// </summary>
         public ImageEtoGridColumn<TObj> AddIconColumn(

@@ -104,6 +104,8 @@ namespace Zenranix.Modeler.Controls.Grids
         ImageEtoGridColumn<TObj> AddImageColumn(LocalizableString caption, int width, Func<TObj, Image> getter,
             Size maxImageSize);
 
+        ImageEtoGridColumn<TObj> AddImageColumn(LocalizableString caption, int width, Func<TObj, Image> getter);
+
         /// <summary>
         /// Add an icon column to the left end of the grid,
         /// in an area without any column headers or grid lines.

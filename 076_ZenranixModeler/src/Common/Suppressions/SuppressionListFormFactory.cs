@@ -7,6 +7,7 @@ using Zenranix.Modeler.ProjectUserSettings;
 using Zenranix.Modeler.Suppressions;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.UIFramework;
+using SuppressionRules = Zenranix.Modeler.Suppressions.SuppressionRules;
 
 namespace Zenranix.Modeler.Common.Suppressions
 {

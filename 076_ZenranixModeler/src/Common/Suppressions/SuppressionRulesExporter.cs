@@ -5,6 +5,7 @@ using Zenranix.Modeler.ProjectUserSettings;
 using Zenranix.Modeler.Suppressions;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Logging;
+using SuppressionRules = Zenranix.Modeler.Suppressions.SuppressionRules;
 
 namespace Zenranix.Modeler.Common.Suppressions
 {
