@@ -78,7 +78,7 @@ namespace Zenranix.Modeler.Core.View.Notifications
             // The button is enabled only if Custom was the selected image when the controls were
             // built, and the path can be set only through the file dialog.
             grp.AddTextBoxAndButton("Image source", "Select...", ShowOpenFileDialog,
-                    toggleButton: imageSource == ImageSource.Custom)
+                    isButtonEnabled: imageSource == ImageSource.Custom)
                 .Get(() => externalImagePath).Target(Target.ViewModel);
 
             grp.AddButton("Show", Show);
