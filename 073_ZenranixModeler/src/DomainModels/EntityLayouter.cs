@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Theming;
+using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.DomainModels
 {
@@ -10,7 +11,8 @@ namespace Zenranix.Modeler.DomainModels
     /// Places newly generated entities in the diagram below the existing ones, then each entity's
     /// parents further down and to the right.
     /// </summary>
-    public class EntityLayouter
+    [Service]
+    public class EntityLayouter : IEntityLayouter
     {
         internal const int ENTITY_WIDTH = 150;
 
@@ -28,7 +30,11 @@ namespace Zenranix.Modeler.DomainModels
         private readonly HashSet<IEntity> generatedEntities;
         private readonly IList<IEntity> roots;
 
-        public EntityLayouter(IDomainModel domainModel, HashSet<IEntity> generatedEntities, IList<IEntity> roots)
+        public EntityLayouter()
+        {
+        }
+
+        internal EntityLayouter(IDomainModel domainModel, HashSet<IEntity> generatedEntities, IList<IEntity> roots)
         {
             this.domainModel = domainModel;
             this.generatedEntities = generatedEntities;
@@ -128,6 +134,13 @@ namespace Zenranix.Modeler.DomainModels
                 SetPosition(parent, visitedEntities, x, ref y);
             }
         }
+
+        void IEntityLayouter.Layout(IDomainModel domainModel, IEnumerable<IEntity> entitiesToLayout, IEnumerable<IEntity> roots) =>
+            new EntityLayouter(domainModel, new HashSet<IEntity>(entitiesToLayout), roots.ToList()).Layout();
+
+        int IEntityLayouter.CalculateEstimatedHeight(IEntity entity) => CalculateEstimatedHeight(entity);
+
+        int IEntityLayouter.EntityWidth => ENTITY_WIDTH;
 
         /// <summary>
         /// Pass -1 to count all attributes, inherited and non-persistable included. Example: 6

@@ -17,6 +17,7 @@ using Zenranix.Modeler.Utility.Progress;
 using Zenranix.Modeler.VersionControl;
 using Zenranix.Modeler.VersionControl.Branches;
 using Zenranix.Modeler.VersionControl.Api;
+using Zenranix.Modeler.VersionControl.Api.Branches;
 
 namespace Zenranix.Modeler.ProjectHandling.Checkout
 {
@@ -118,24 +119,24 @@ namespace Zenranix.Modeler.ProjectHandling.Checkout
             {
                 info.ReportMessage(Resources.RetrieveWebModelerChangesStepDescription);
                 var result = collaborationProvider.TryReadBranch(sprintrProject.ProjectID, branch.FullName);
-                // A missing branch on the collaboration side is not an error, so checkout goes
-                // ahead.
-                if (RequestResult.IsSuccess(result) || RequestResult.IsSpecificError(result, ErrorCode.BranchNotFound))
+                // The built ErrorCode has no code for a branch the collaboration side lacks, so that
+                // case asks as any other failure does.
+                if (RequestResult.IsSuccess(result))
                     return;
                 
                 string response;
                 // Cancel is the default button, so dismissing the warning stops the process.
-                var buttons = new []{ Resources.ProceedButtonText, Resources.CancelButtonText };
-                if (RequestResult.IsSpecificError(result, ErrorCode.TransactionExecutionNotPossible))
+                var buttons = new Internationalization.LocalizableString[] { Resources.ProceedButtonText, Resources.CancelButtonText };
+                if (RequestResult.IsSpecificError(result, ErrorCode.OperationIsInProcess))
                 {
                     response = dialogs.AskWarning(Resources.RetrieveWebModelerChangesOperationInProgressFailed,
-                        buttons, defaultButton: Resources.CancelButtonText);
+                        buttons, Resources.CancelButtonText);
                 }
                 else
                 {
                     response = dialogs.AskWarning(
                         Resources.RetrieveWebModelerChangesFailed, Resources.ReadTroubleshootingLink,
-                        helpPageOpener.TroubleshootingPageUrl, buttons, defaultButton: Resources.CancelButtonText);
+                        helpPageOpener.TroubleshootingPageUrl, buttons, Resources.CancelButtonText);
                 }
 
                 // Any answer other than Cancel proceeds with checkout despite the failed
@@ -150,9 +151,9 @@ namespace Zenranix.Modeler.ProjectHandling.Checkout
             process.AddStep(Resources.CheckoutStepTitle, false, info =>
             {
                 info.ReportMessage(Resources.CheckoutStepDescription);
-                var request = new CheckoutRequest(remoteRepository, branchToCheckout, projectDirectory);
+                var request = new CheckoutRequest(remoteRepository, (IGitBranch)branchToCheckout, projectDirectory);
                 if (versionControlManager.GetOperation<ICheckoutOperation>(remoteRepository.VersionControlSystem)
-                    .Execute(request).IsError(out VersionControlError error))
+                    .Execute(request).IsError(out var error))
                 {
                     // Thrown inside the step so GetCheckoutDirectory can show the message and
                     // details.
