@@ -17,10 +17,9 @@ namespace Zenranix.Modeler.Tests
         private static INode<object> Child(INode<object> node, string label) =>
             node.GetChildNodes().Single(n => n.Label == label);
 
-        // The tree provider's graph reaches the version control's Git system, whose repository service
-        // connector takes 073's RestServiceFactory (it compiles since this round and comes in with the
-        // next not-yet lists) and the configuration's Zenranix.Common IUrlResolver, which nothing implements yet.
-        [Fact(Skip = "the tree provider's graph needs Zenranix.Common's IUrlResolver, which nothing implements yet")]
+        // The tree is built as the explorer's view model builds it, with the explorer's operations.
+        [Fact(Skip = "the document nodes take the explorer's IExplorerOperations, whose class (073 ExplorerOperations) is not built: " +
+            "its AddDocument opens a NewDocumentForm of another generation (six arguments, WinForms DialogResult) than 076's (a DefaultFormSpec on the operations and a folder)")]
         public void TheExplorersTreeHasTheModulesWithTheirFoldersAndDocuments()
         {
             using var app = TestApps.Create("Shop", "Sales", "Stock");
@@ -33,7 +32,7 @@ namespace Zenranix.Modeler.Tests
             app.Container.Resolve<IStorageUI>().SaveUnit(app.Project, folder, new SilentProgressInfo());
             folder.AddDocument(new Enumeration(folder, "OrderStatus"), true, info: new SilentProgressInfo());
 
-            var tree = app.Container.Resolve<IProjectTreeProvider>().CreateProjectTree(ProjectTreeType.ProjectExplorer, null);
+            var tree = app.Container.Resolve<IProjectTreeProvider>().CreateProjectTree(ProjectTreeType.ProjectExplorer, app.Container.Resolve<IExplorerOperations>());
 
             Assert.Equal(new[] { "Sales", "Stock" }, tree.Select(n => n.Label).Where(l => l == "Sales" || l == "Stock").ToArray());
             var moduleNode = tree.Single(n => n.Label == "Sales");
