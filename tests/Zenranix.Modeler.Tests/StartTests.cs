@@ -64,7 +64,8 @@ namespace Zenranix.Modeler.Tests
         // Job 2 of issue 12: an .mpr written by the IDE's saver, closed, then opened through the opener
         // chain the command-line handler hands a file path to.
         [Fact(Skip = "104's ProjectOpenerUI takes IProjectPackageImporterUI and IProjectCheckouterUI, whose classes (104) are not built yet: " +
-            "the package importer's ImportProjectForm (076) is of another generation than its factory, the checkouter calls another version control API")]
+            "the checkouter compiles now and comes in at the next not-yet lists; the package importer's ImportProjectForm (076) is of another generation " +
+            "than both its factory (8 arguments, a concrete SvnConnectorFactory) and the importer (UploadProjectInfo)")]
         public void TheOpenerChainOpensAnAppFileWithItsModules()
         {
             using var app = TestApps.Create("Shop", "Sales");
