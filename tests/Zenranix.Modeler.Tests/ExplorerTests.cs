@@ -18,8 +18,9 @@ namespace Zenranix.Modeler.Tests
             node.GetChildNodes().Single(n => n.Label == label);
 
         // The tree is built as the explorer's view model builds it, with the explorer's operations.
-        [Fact(Skip = "the document nodes take the explorer's IExplorerOperations, whose class (073 ExplorerOperations) is not built: " +
-            "its AddDocument opens a NewDocumentForm of another generation (six arguments, WinForms DialogResult) than 076's (a DefaultFormSpec on the operations and a folder)")]
+        [Fact(Skip = "the document nodes take the explorer's IExplorerOperations: its class (073 ExplorerOperations) compiles together with 073's " +
+            "NewDocumentForm and comes in at the next not-yet lists, but it takes IDocumentPackageExporter, whose class (073 DocumentPackageExporter) " +
+            "calls another generation of PackageManifest and the package writer")]
         public void TheExplorersTreeHasTheModulesWithTheirFoldersAndDocuments()
         {
             using var app = TestApps.Create("Shop", "Sales", "Stock");
