@@ -89,7 +89,7 @@ namespace Zenranix.Modeler.Tests
             return TestApps.Open(app.Container, Path.Combine(clone, Path.GetFileName(app.Project.FilePath)));
         }
 
-        [Fact(Skip = "Putting the app under Git, both commits and the history run; the changes pane's model stops first: StatusCacheManager.Initialize converts the base version (Project.ConvertProject), which throws a NullReferenceException in 073's ProjectSecurity.ApplyAccessRules")]
+        [Fact]
         public void AnAppPutUnderGitShowsItsChangedDocumentAndItsHistoryListsBothCommits()
         {
             using var app = TestApps.Create("Orders", "Sales");

@@ -38,7 +38,7 @@ namespace Zenranix.Modeler.VersionControl
             try
             {
                 var metadata = databaseManager.RetrieveMetadata(filePath);
-                return !metadata.IsSchemaIdentical || metadata.ProductVersion != ModelerVersion.GetVersionWithBuildNumber();
+                return !metadata.IsSchemaIdentical || metadata.ProductVersion != Zenranix.Modeler.Main.ModelerVersion.GetVersionText();
             }
             catch (StorageException)
             {

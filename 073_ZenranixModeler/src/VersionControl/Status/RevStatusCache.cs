@@ -122,7 +122,7 @@ public class RevStatusCache {
     }
 
     private void CheckProjectConverted() {
-        string currentVersion = Zenranix.Modeler.Utility.Versioning.ModelerVersion.GetVersionWithBuildNumber();
+        string currentVersion = modelerVersionProvider.GetVersionWithBuildNumber();
         string baseVersion = baseFileCacheManager.GetBaseModelerVersion(project.FilePath);
         // Any difference in the full version string, build number included, counts as a
         // conversion.

@@ -67,9 +67,9 @@ internal class GitRevertCommitOperation : IRevertCommitOperation
                 return revertError.AsResultOf("revert changes");
             }
 
-            // Any status other than Completed is reported as Success and clears the running flag;
-            // only a completed revert goes on to the conflict check.
-            if (revertStatus.OkValue != GitRevertStatus.Completed)
+            // A revert with nothing to revert is reported as Success and clears the running flag;
+            // a completed revert, or one that stopped on conflicts, goes on to the conflict check.
+            if (revertStatus.OkValue == GitRevertStatus.NothingToRevert)
             {
                 rootContext.Set("version-control.revert.running", false);
                 return NewResult.Ok(CommitRevertResult.Success);
