@@ -11,6 +11,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Core.VersionControl;
 using Zenranix.Modeler.Core.VersionControl.Operations;
 using Zenranix.Modeler.Core.VersionControl.Operations.Requests;
+using Zenranix.Modeler.Core.VersionControl.Operations.Results;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility.Progress;
@@ -146,6 +147,26 @@ namespace Zenranix.Modeler.Tests
             app.ProjectManager.Project = null;
             Assert.Equal(new[] { "Customer" }, DomainModel(TestApps.Open(app.Container, filePath)).Entities.Select(e => e.Name));
         }
+        [Fact]
+        public void ARevertThatStopsOnAConflictWithALaterChangeReportsTheProjectFileConflicted()
+        {
+            using var app = TestApps.Create("Orders", "Sales");
+            var git = PutUnderGit(app);
+            var manager = app.Container.Resolve<IVersionControlManager>();
+            Commit(app, "First version");
+            AddEntity(app, app.Project, "Order");
+            Commit(app, "Order added");
+            var orderAdded = manager.GetOperation<IGetCommitHistoryOperation>(git).Execute(new CommitHistoryRequest(
+                git.GetMainBranch(), Option.Some(app.Directory), Option.Some(1), Revision.Head, Option.None, null)).OkValue.Single();
+            AddEntity(app, app.Project, "Customer");
+            Commit(app, "Customer added");
+
+            var reverted = manager.GetOperation<IRevertCommitOperation>(git).Execute(
+                new RevertCommitRequest(app.Project.FilePath, app.Directory, orderAdded.Revision));
+            Assert.True(reverted.IsOk, reverted.IsOk ? "" : reverted.ErrorValue.ErrorMessage);
+            Assert.Equal(CommitRevertResult.Conflicted, reverted.OkValue);
+        }
+
         [Fact]
         public void ABranchWithACommitIsMergedBackIntoTheMainLine()
         {

@@ -122,7 +122,7 @@ namespace Zenranix.Modeler.VersionControl.MergeForm
 			}
 			else if (state.MergeType == MergeType.Reversed)
 			{
-				var form = new GitRevertCommitForm(versionControlForms, localCheckoutFactory, state.Project);
+				var form = new GitRevertCommitForm(versionControlForms, localCheckoutFactory, state.Project, onlineServicesManager.IsSprintrProject(state.Project));
 				if (!DialogUtils.ShowDialog(form))
 				{
 					return false;
