@@ -137,7 +137,7 @@ namespace Zenranix.Modeler.Tests
             Assert.Single(problems.GetAllProblems());
         }
 
-        [Fact(Skip = "The XPath half passes (a retrieve's constraint on Sales.Order: none for [Name = 'x'], CE0161 for a misspelt attribute); 073's OQL parser (OQLGrammarParser, written from the grammar) reports 'The EOF part is incomplete or incorrect' for a plain SELECT Name FROM Sales.Order; the data set (078 DataSet) compiles now and comes in at the next regeneration")]
+        [Fact(Skip = "The XPath half passes and the OQL parses (ORDER is a keyword: the entity Order is quoted, Sales.\"Order\", as PathIdentifier.ValidName writes it); the OQL check stops in NoGeneralization.GetSystemAssociations on a null System module: an app gets its System module from 073 SystemModulePlugin, which loads the bundled System app (MainResources.SystemProject, an .mpr that is not in the tree); the data set (078 DataSet) comes in at the next regeneration")]
         public void AnXPathConstraintAndAnOqlQueryAreCheckedAgainstTheDomainModel()
         {
             using var app = TestApps.Create("Orders", "Sales");
@@ -176,8 +176,9 @@ namespace Zenranix.Modeler.Tests
 
             Assert.Empty(XPathProblems("[Name = 'x']"));
             Assert.Single(XPathProblems("[Nmae = 'x']"));
-            Assert.Empty(OqlProblems("SELECT Name FROM Sales.Order"));
-            Assert.Single(OqlProblems("SELECT Nmae FROM Sales.Order"));
+            // ORDER is an OQL keyword: a path names the entity Order quoted, as PathIdentifier.ValidName writes it.
+            Assert.Empty(OqlProblems("SELECT Name FROM Sales.\"Order\""));
+            Assert.Single(OqlProblems("SELECT Nmae FROM Sales.\"Order\""));
         }
 
         [Fact]

@@ -3,6 +3,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Projects;
+using Zenranix.Modeler.Queues;
 
 namespace Zenranix.Modeler.Microflows.Actions {
     /// <summary>
@@ -30,6 +31,29 @@ namespace Zenranix.Modeler.Microflows.Actions {
             } else {
                 // Any other kind is reported by its own string form.
                 return Option.Some(type.ToString());
+            }
+        }
+
+        /// <summary>
+        /// Adds errors for out-of-range retry settings; retry kinds other than fixed and exponential
+        /// pass without checks. A fixed interval of zero is allowed, exponential intervals must be at least 1.
+        /// </summary>
+        public static void CheckRetry(IDocumentObject document, IProblems problems, QueueRetry retry) {
+            switch (retry) {
+                case QueueFixedRetry fixedRetry:
+                    if (fixedRetry.Retries < 1)
+                        problems.AddError(ProblemDescriptions.CE7044__RETRIES_AT_LEAST_1).At(document);
+                    if (fixedRetry.Interval < 0)
+                        problems.AddError(ProblemDescriptions.CE7045__INTERVAL_AT_LEAST_0).At(document);
+                    break;
+                case QueueExponentialRetry exponentialRetry:
+                    if (exponentialRetry.Retries < 1)
+                        problems.AddError(ProblemDescriptions.CE7044__RETRIES_AT_LEAST_1).At(document);
+                    if (exponentialRetry.InitialInterval < 1)
+                        problems.AddError(ProblemDescriptions.CE7046__INITIAL_INTERVAL_AT_LEAST_1).At(document);
+                    if (exponentialRetry.MaximumInterval < 1)
+                        problems.AddError(ProblemDescriptions.CE7047__MAXIMUM_INTERVAL_AT_LEAST_1).At(document);
+                    break;
             }
         }
     }
