@@ -113,6 +113,8 @@ namespace CefSharp.Wpf
 			Address = initialAddress;
 		}
 
+		public IBrowserSettings BrowserSettings { get; } = new BrowserSettings();
+
 		public ChromiumWebBrowser(IRequestContext requestContext, string initialAddress, Size size)
 			: this(initialAddress)
 		{

@@ -120,6 +120,14 @@ namespace CefSharp
 
 	public interface IBrowserSettings
 	{
+		CefState Javascript { get; set; }
+		string DefaultEncoding { get; set; }
+	}
+
+	public class BrowserSettings : IBrowserSettings
+	{
+		public CefState Javascript { get; set; }
+		public string DefaultEncoding { get; set; }
 	}
 
 	public interface IDragData

@@ -41,6 +41,11 @@ namespace Zenranix.Modeler.AppStoreConnector.Proxies
         public int AppNumber { get; }
 
         /// <summary>
+        /// The package id a download is handed (the app number, as AppDetailsVersion sets it).
+        /// </summary>
+        public string PackageId => AppNumber.ToString();
+
+        /// <summary>
         /// The list itself is returned; reviews are added to it directly.
         /// </summary>
         public List<MxReview> Comments { get; } = new List<MxReview>();
