@@ -2,6 +2,7 @@ using System.Linq;
 using Xunit;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Core;
+using Zenranix.Modeler.DataStorage.DataSets;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Microflows.Actions;
@@ -137,7 +138,7 @@ namespace Zenranix.Modeler.Tests
             Assert.Single(problems.GetAllProblems());
         }
 
-        [Fact(Skip = "The XPath half passes and the OQL parses (ORDER is a keyword: the entity Order is quoted, Sales.\"Order\", as PathIdentifier.ValidName writes it); the OQL check stops in NoGeneralization.GetSystemAssociations on a null System module: an app gets its System module from 073 SystemModulePlugin, which loads the bundled System app (MainResources.SystemProject, an .mpr that is not in the tree); the data set (078 DataSet) comes in at the next regeneration")]
+        [Fact(Skip = "The XPath half passes and the OQL parses (ORDER is a keyword: the entity Order is quoted, Sales.\"Order\", as PathIdentifier.ValidName writes it); the OQL check stops in NoGeneralization.GetSystemAssociations on a null System module: an app gets its System module from 073 SystemModulePlugin, which loads the bundled System app (MainResources.SystemProject, an .mpr that is not in the tree); the data set with its parameter is made, added and its query postprocessed up to that same stop")]
         public void AnXPathConstraintAndAnOqlQueryAreCheckedAgainstTheDomainModel()
         {
             using var app = TestApps.Create("Orders", "Sales");
@@ -179,6 +180,24 @@ namespace Zenranix.Modeler.Tests
             // ORDER is an OQL keyword: a path names the entity Order quoted, as PathIdentifier.ValidName writes it.
             Assert.Empty(OqlProblems("SELECT Name FROM Sales.\"Order\""));
             Assert.Single(OqlProblems("SELECT Nmae FROM Sales.\"Order\""));
+
+            // A data set whose query takes its parameter, as the data set editor adds them.
+            var dataSet = new DataSet(module, "OrdersByName");
+            module.AddDocument(dataSet, info: new SilentProgressInfo());
+            var oqlSource = (OqlDataSetSource)dataSet.Source;
+            string[] DataSetProblems(string text)
+            {
+                UndoManager.Do(dataSet, "query", () => oqlSource.Query = OqlQuery.FromString(text));
+                oqlSource.Postprocess();
+                var problems = new Problems(null);
+                dataSet.Check(problems);
+                oqlSource.Check(problems);
+                return problems.GetAllProblems().Select(p => p.Message.ToString()).ToArray();
+            }
+            UndoManager.Do(dataSet, "parameter", () => dataSet.Parameters.Add(new DataSetParameter(dataSet, "Name", DataType.String)));
+            Assert.Empty(DataSetProblems("SELECT o.Name FROM Sales.\"Order\" AS o WHERE o.Name = $Name"));
+            Assert.Equal(new[] { "Name" }, dataSet.GetColumnNames());
+            Assert.NotEmpty(DataSetProblems("SELECT o.Name FROM Sales.\"Order\" AS o WHERE o.Name = $Nmae"));
         }
 
         [Fact]
