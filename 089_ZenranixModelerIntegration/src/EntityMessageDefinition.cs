@@ -132,6 +132,15 @@ public sealed class EntityMessageDefinition : MessageDefinition
         }
     }
 
+    /// <summary>
+    /// The editor's tree root: null when no entity is exposed, else expanded and checked, as
+    /// <see cref="LegacyGetExposedEntityNode"/> gives the older tree's.
+    /// </summary>
+    public ExposedEntityNode GetExposedEntityNode()
+    {
+        return ExposedEntity == null ? null : new ExposedEntityNode(ExposedEntity) { IsExpanded = true, IsChecked = true };
+    }
+
     public LegacyExposedEntityNode LegacyGetExposedEntityNode()
     {
         // Null when no entity is exposed. Otherwise the root starts expanded and checked.

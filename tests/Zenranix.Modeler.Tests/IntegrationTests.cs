@@ -125,30 +125,11 @@ namespace Zenranix.Modeler.Tests
   </xs:sequence></xs:complexType></xs:element>
 </xs:schema>";
 
-        [Fact(Skip = "WsdlCompiler adds the SOAP encoding schema from 089's Resources.Soap_encoding_xsd, whose .resx is not in the tree (MissingManifestResourceException); the download through DiscoveryClientFactory runs")]
+        [Fact]
         public void AnImportedWsdlGivesItsOperationsAndAnXmlSchemaItsElements()
         {
             using var app = TestApps.Create("Shop", "Sales");
             var module = app.Project.GetModules(ModuleTypeFilter.Source).Single(m => m.Name == "Sales");
-            var portFinder = new TcpListener(IPAddress.Loopback, 0);
-            portFinder.Start();
-            var port = ((IPEndPoint)portFinder.LocalEndpoint).Port;
-            portFinder.Stop();
-            using var listener = new HttpListener();
-            listener.Prefixes.Add($"http://localhost:{port}/");
-            listener.Start();
-            Task.Run(() =>
-            {
-                while (listener.IsListening)
-                {
-                    var context = listener.GetContext();
-                    var body = Encoding.UTF8.GetBytes(StockWsdl);
-                    context.Response.ContentType = "text/xml";
-                    context.Response.OutputStream.Write(body, 0, body.Length);
-                    context.Response.Close();
-                }
-            });
-
             var xsdFile = Path.Combine(app.Directory, "customer.xsd");
             File.WriteAllText(xsdFile, CustomerXsd);
             var resolver = new BuildSchemaMapXmlResolver();
@@ -160,14 +141,16 @@ namespace Zenranix.Modeler.Tests
 
             var webService = new ImportedWebService(module, "Stock");
             module.AddDocument(webService, save: true, info: new SilentProgressInfo());
-            var imported = webService.ImportWsdl($"http://localhost:{port}/stock.wsdl", null, new List<string>());
+            // As the WSDL source selector imports a chosen file: through its file URL.
+            var wsdlFile = Path.Combine(app.Directory, "stock.wsdl");
+            File.WriteAllText(wsdlFile, StockWsdl);
+            var imported = webService.ImportWsdl(new Uri(wsdlFile).AbsoluteUri, null, new List<string>());
             Assert.True(imported.Successful, imported.ToString());
             webService.Description = imported.Value;
             var service = webService.Description.Services.Single();
             Assert.Equal("StockService", service.Name);
             Assert.Equal(new[] { "GetLevel" }, service.Operations.Select(operation => operation.Name).ToArray());
             Assert.NotNull(webService.FindOperation("StockService", "GetLevel"));
-
         }
 
         [Fact]
