@@ -1,4 +1,3 @@
-using System.Text;
 using System.Xml;
 using System.Xml.Schema;
 using Zenranix.Modeler.Utility;
@@ -7,15 +6,6 @@ namespace Zenranix.Modeler.Integration
 {
     public static class XmlSchemaSetExtensions
     {
-        /// <summary>
-        /// Registering code-page encodings lets schemas declared in legacy encodings be read on
-        /// .NET.
-        /// </summary>
-        static XmlSchemaSetExtensions()
-        {
-            Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
-        }
-
         /// <summary>
         /// DTDs are ignored rather than processed, and the URI must pass the validator before
         /// anything is read.
