@@ -319,7 +319,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets
 		{
 			var menuRegistry = registry.RegisterMenu(category, p.GetCaption());
 			var entityText = p.Value.AttributePath == null ? "" : $" ({p.Value.AttributePath})";
-			p.RegisterGotoAttributeMenuItem("Go to attribute" + entityText,
+			AttributePathUtil.RegisterGotoAttributeMenuItem(p, "Go to attribute" + entityText,
 				menuRegistry.RegisterCategory("Attribute info", 20f),
 				p.Value.AttributePath, menuRegistry);
 			menuRegistry.RegisterAction(

@@ -169,7 +169,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.Buttons.ActionButtons
 
         public IEnumerable<PluginWidget> CreateNativeWidget(IExportContext context, IWidgetContainer container)
         {
-            var placeholder = DocumentObjectUtil.FindContaining<LayoutCallArgument>(this)?.ParameterId.Resolve(this);
+            var placeholder = DocumentObjectUtil.FindContaining<FormCallArgument>(this)?.ParameterId.Resolve(this);
             // The button counts as a header button only when its layout call argument resolves to
             // the right header placeholder of a native layout; any other placeholder, or none,
             // exports with no placement hint.
