@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.CodeDom.Compiler;
 using System.ComponentModel.Composition;
 using System.IO;
@@ -10,6 +11,8 @@ using Zenranix.Modeler.Extensibility.AddOnModules;
 using Zenranix.Modeler.Extensibility.Registries;
 using Zenranix.Modeler.Extensibility.Status;
 using Zenranix.Modeler.Plugins;
+using Zenranix.Modeler.Projects;
+using Zenranix.Modeler.ProtectedModules;
 
 namespace Zenranix.Modeler.Tests
 {
@@ -52,6 +55,39 @@ namespace Zenranix.Modeler.Tests
             var extensions = ((CSharpExtensionInfo)registry.GetLoadedExtensions().Values.Single()).Extensions;
             Assert.Contains(extensions, e => e.GetType().Name == "MxDocumentMenu");
             Assert.Contains(extensions, e => e.GetType().Name == "MxAppExplorerExtension");
+        }
+
+        [Fact]
+        public void AChangedAddOnModulesExtensionIsUnloadedAndLoadedAgainAndARemovedOnesIsUnloaded()
+        {
+            using var app = TestApps.Create("AddOn");
+            // An add-on module "Connector.mxmodule" with the extension "DatabaseConnector", extracted where the
+            // protected modules importer puts it.
+            var addOn = new ProtectedModule(Path.Combine(app.Directory, "Connector.mxmodule"), DateTime.UtcNow,
+                new Projects.Module(app.Project, "Connector"), new Projects.Module(app.Project, "Connector"), new string[0], "DatabaseConnector");
+            var extensionDirectory = Path.Combine(app.Directory, Locations.GetProtectedModuleDirectory(addOn), "extensions", "DatabaseConnector");
+            var built = Path.GetFullPath(Path.Combine(typeof(ExtensionHostTests).Assembly.Location, "../../../../../../058_ZenranixDatabaseConnectorExtensi/bin/Debug/net48"));
+            Directory.CreateDirectory(extensionDirectory);
+            foreach (var file in Directory.GetFiles(built, "*.dll"))
+                File.Copy(file, Path.Combine(extensionDirectory, Path.GetFileName(file)));
+            File.WriteAllText(Path.Combine(extensionDirectory, ExtensibilityUtils.MANIFEST_FILE_NAME),
+                "{ \"type\": \"CSharp\", \"assembly\": \"Zenranix.DatabaseConnector.Extension.dll\" }");
+            var loader = app.Container.Resolve<IAddOnModuleExtensionLoader>();
+            var registry = app.Container.ResolveAll<IExtensionRegistry>().OfType<CSharpExtensionRegistry>().Single();
+            ProtectedModulesChange Change(List<IProtectedModule> added = null, List<IProtectedModule> modified = null, List<IProtectedModule> removed = null) =>
+                new(added ?? new List<IProtectedModule>(), modified ?? new List<IProtectedModule>(), removed ?? new List<IProtectedModule>(), app.Project);
+
+            Assert.Single(loader.LoadExtensions(Change(added: new List<IProtectedModule> { addOn }), LoadTrigger.Other, new[] { addOn }));
+            var first = (CSharpExtensionInfo)registry.GetLoadedExtensions().Values.Single();
+            Assert.Equal("Connector.mxmodule/DatabaseConnector", registry.GetLoadedExtensions().Keys.Single().ExtensionKey);
+
+            Assert.Single(loader.LoadExtensions(Change(modified: new List<IProtectedModule> { addOn }), LoadTrigger.Other, new[] { addOn }));
+            var reloaded = (CSharpExtensionInfo)registry.GetLoadedExtensions().Values.Single();
+            Assert.NotSame(first, reloaded);
+            Assert.NotEqual(first.Directory, reloaded.Directory);
+
+            Assert.Empty(loader.LoadExtensions(Change(removed: new List<IProtectedModule> { addOn }), LoadTrigger.Other, new IProtectedModule[0]));
+            Assert.Empty(registry.GetLoadedExtensions());
         }
 
         [Fact(Skip = "037's ExtensionLoaderPlugin.Init reads ModelerCore.Instance, which only ModelerCore.Create sets, once a process, " +
