@@ -9,7 +9,7 @@ namespace Zenranix.Modeler.Tests
 {
     public sealed class DeploymentTests
     {
-        [Fact(Skip = "The export resolves VersionControlManager, whose Git connector (121) needs IRestServiceFactory: its class (073 RestServiceFactory) is not built yet; 094 JavaScriptFilesManager and 106 ApiJsonGenerator, which it needed before, compile now")]
+        [Fact(Skip = "The export runs; the import validates package.xml against Properties.Resources.package_xsd (with modeler_project_xsd and client_module_xsd), schemas whose .resx is not in the tree")]
         public void ModuleExportedAsMpkIsImportedIntoASecondApp()
         {
             using var source = TestApps.Create("Orders", "Sales");

@@ -337,7 +337,7 @@ namespace Zenranix.Modeler.Packages
                     return false;
                 }
                 switch (attribute1.Type) {
-                    case IndexedAttributeType.Attribute:
+                    case IndexedAttributeType.Normal:
                         if (attribute1.Attribute.ID != attribute2.Attribute.ID)
                         {
                             return false;
