@@ -37,8 +37,8 @@ namespace Zenranix.VersionSelector.Tests
         public VersionSelectorTests()
         {
             // The settings file (under local application data) and Mono's registry emulation go to a
-            // folder of the tests, not the user's or the machine's.
-            var home = Path.Combine(Path.GetTempPath(), "zx-versionselector-home");
+            // folder of this test run, not the user's, the machine's or another run's.
+            var home = Path.Combine(Path.GetTempPath(), "zx-versionselector-home-" + Process.GetCurrentProcess().Id);
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(home, "data"));
             Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(home, "registry"));
             Directory.CreateDirectory(directory);
