@@ -138,7 +138,7 @@ namespace Zenranix.Modeler.Tests
             Assert.Single(problems.GetAllProblems());
         }
 
-        [Fact(Skip = "The XPath half passes and the OQL parses (ORDER is a keyword: the entity Order is quoted, Sales.\"Order\", as PathIdentifier.ValidName writes it); the OQL check stops in NoGeneralization.GetSystemAssociations on a null System module: an app gets its System module from 073 SystemModulePlugin, which loads the bundled System app (MainResources.SystemProject, an .mpr that is not in the tree); the data set with its parameter is made, added and its query postprocessed up to that same stop")]
+        [Fact]
         public void AnXPathConstraintAndAnOqlQueryAreCheckedAgainstTheDomainModel()
         {
             using var app = TestApps.Create("Orders", "Sales");

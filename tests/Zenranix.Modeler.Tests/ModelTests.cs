@@ -86,7 +86,7 @@ namespace Zenranix.Modeler.Tests
             Assert.Same(constant, module.GetDocuments(false, true).OfType<Constant>().Single());
         }
 
-        [Fact(Skip = "The project check gives the domain model's CE0065 but none of the security document's own problems (CW0134 here, nor CE0129/CE0130): ProjectSecurity.Check is not reached through the checker's document check")]
+        [Fact]
         public void TheCheckListsADuplicateNameAndAWarningThatASuppressionRuleHides()
         {
             using var app = TestApps.Create("Shop", "Sales");

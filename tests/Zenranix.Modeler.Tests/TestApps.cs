@@ -91,6 +91,9 @@ namespace Zenranix.Modeler.Tests
             // project documents.
             container.Resolve<Zenranix.Modeler.Core.Gui.IApplicationRunModeProvider>().InitOnce(true);
             container.Resolve<Zenranix.Modeler.Common.DocumentTypeRegistry>().Init();
+            // The System module, which every app then clones in: the core's plug-in init loads it from
+            // the bundled System app (SystemModulePlugin).
+            ((Zenranix.Modeler.Plugins.IPlugin)container.Resolve(typeof(Program).Assembly.GetType("Zenranix.Modeler.Core.SystemModulePlugin"))).Init();
             return container;
         }
 

@@ -46,7 +46,7 @@ namespace Zenranix.Modeler.Packages
             // File exporters and the packager read files from the source project directory, while
             // the model written comes from the copy's own project.
             string sourceProjectDir = module.Container.ProjectDir;
-            var packageManifest = new PackageManifest(packageDocument);
+            var packageManifest = PackageManifest.ForDocument("project", packageDocument.GetModule().Name);
             foreach (IPackageFilesExporter exporter in packageFilesExporters)
             {
                 exporter.ExportFiles(packageManifest, sourceDocument);
@@ -54,7 +54,7 @@ namespace Zenranix.Modeler.Packages
             ProgressUtil.Do(true, false, (IProgressInfo info) =>
             {
                 info.ReportMessage("Exporting document...");
-                packager.Export(sourceProjectDir, packageDocument.GetProject(), packageFile, packageManifest, false, info);
+                packager.Export(sourceProjectDir, packageDocument.GetProject(), packageFile, packageManifest, info: info);
             });
         }
 

@@ -32,7 +32,7 @@ namespace Zenranix.Modeler.Projects.Security
     // Model document for the project's security settings. Each stored value is undo-aware, and
     // Check reports problems in the settings.
     [ModelClass("Security", "ProjectSecurity", SdkName = "Security$ProjectSecurity")]
-    public sealed class ProjectSecurity : ProjectDocument, IProjectSecurityInternal, IHasUsages
+    public sealed class ProjectSecurity : ProjectDocument, IProjectSecurityInternal, IHasUsages, ICheckable
     {
         /// <summary>
         /// Under CheckNothing, Check skips the administrator and strict-mode checks and demo users
