@@ -195,9 +195,10 @@ namespace Zenranix.Modeler.Tests
                 return problems.GetAllProblems().Select(p => p.Message.ToString()).ToArray();
             }
             UndoManager.Do(dataSet, "parameter", () => dataSet.Parameters.Add(new DataSetParameter(dataSet, "Name", DataType.String)));
-            Assert.Empty(DataSetProblems("SELECT o.Name FROM Sales.\"Order\" AS o WHERE o.Name = $Name"));
+            // A dotted column needs an alias to name its result column (SelectColumn.GetColumnName).
+            Assert.Empty(DataSetProblems("SELECT o.Name AS Name FROM Sales.\"Order\" AS o WHERE o.Name = $Name"));
             Assert.Equal(new[] { "Name" }, dataSet.GetColumnNames());
-            Assert.NotEmpty(DataSetProblems("SELECT o.Name FROM Sales.\"Order\" AS o WHERE o.Name = $Nmae"));
+            Assert.NotEmpty(DataSetProblems("SELECT o.Name AS Name FROM Sales.\"Order\" AS o WHERE o.Name = $Nmae"));
         }
 
         [Fact]
