@@ -82,5 +82,44 @@ namespace Zenranix.Modeler.Tests
             Assert.Same(projectManager.Project, result.Project);
             Assert.Contains("Sales", result.Project.GetModules(Zenranix.Modeler.Projects.ModuleTypeFilter.Source).Select(m => m.Name));
         }
+
+        // Job 3 of issue 12: a blank app made by 104's creator from the bundled blank app package
+        // (MainResources.NewProject), extracted into the chosen folder and opened.
+        [Fact(Skip = "the bundled blank app package is in (MainResources.NewProject), but the creator's graph misses services whose classes are not yet in: " +
+            "the opener's IProjectFileMergerUI (119 ProjectFileMergerUI), the explorer's IProjectExplorerManager (015), the package importer UI (104, its ImportProjectForm), " +
+            "073's app-store factories (AppStoreConnections); and reading package.xml validates it against Properties.Resources.package_xsd, whose .resx is not in the tree")]
+        public void TheCreatorMakesABlankAppInTheChosenFolderAndOpensIt()
+        {
+            var container = TestApps.CreateContainer();
+            var directory = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "zx-new-" + System.Guid.NewGuid().ToString("N"));
+            try
+            {
+                var settings = new ProjectHandling.Creators.AppSettings
+                {
+                    AppName = "Shop",
+                    ProjectDirectory = directory,
+                    DefaultLanguage = new Zenranix.Modeler.Settings.Language(null, "nl_NL", "Dutch, Netherlands"),
+                };
+                container.Resolve<ProjectHandling.Creators.IProjectCreator>().CreateProject(ProjectHandling.Creators.AppTemplate.Blank, settings);
+
+                var project = container.Resolve<Zenranix.Modeler.Core.IProjectManager>().Project;
+                Assert.Equal(System.IO.Path.Combine(directory, "Shop.mpr"), project.FilePath);
+                Assert.Contains("MyFirstModule", project.GetModules(Zenranix.Modeler.Projects.ModuleTypeFilter.Source).Select(m => m.Name));
+                Assert.Equal("System", project.GetSystemModule().Name);
+                Assert.Equal("nl_NL", project.Settings.LanguageSettings.DefaultLanguageCode);
+            }
+            finally
+            {
+                var projectManager = container.Resolve<Zenranix.Modeler.Core.IProjectManager>();
+                if (projectManager.Project != null)
+                {
+                    var project = projectManager.Project;
+                    projectManager.Project = null;
+                    projectManager.RaiseProjectClosed(project, false);
+                }
+                if (System.IO.Directory.Exists(directory))
+                    System.IO.Directory.Delete(directory, true);
+            }
+        }
     }
 }
