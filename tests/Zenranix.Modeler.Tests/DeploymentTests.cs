@@ -4,6 +4,11 @@ using Newtonsoft.Json.Linq;
 using Xunit;
 using Zenranix.Governance.Api;
 using Zenranix.Modeler.Core;
+using Zenranix.Modeler.Deployment;
+using Zenranix.Modeler.Main;
+using Zenranix.Modeler.Microflows;
+using Zenranix.Modeler.Settings;
+using Zenranix.Modeler.Utility.Progress;
 using Zenranix.Modeler.Packages;
 using Zenranix.Modeler.Projects;
 
@@ -63,6 +68,49 @@ namespace Zenranix.Modeler.Tests
             Assert.Contains(purls, p => p.StartsWith("pkg:zenranix/Charts@2.1.0?") && p.Contains("appstoreguid=1203"));
             Assert.Contains("pkg:java/commons-text@1.10.0?type=jar", purls);
             Assert.DoesNotContain(purls, p => p.Contains("/Sales"));
+        }
+
+        [Fact(Skip = "The build's core work runs in each phase through 079's CoreDeploymentWorker, Gradle through its stand-in; it stops in the first phase: " +
+                     "PrepareDeployment has the file system registry create the app's folders, and 123's PluginWidgetFileSysteevdaRen reads ModelerCore.Instance, which only " +
+                     "ModelerCore.Create sets (it inits every plug-in of the start's container, which misses services of not-yet files, see issue 12); " +
+                     "the Finalize phase then stops in 089's DependenciesDeploymentWorker, whose IOpenApiBuilder (089 src/Rest/OpenApi.cs) is not yet in the build")]
+        public void TheDeploymentFolderIsBuiltAndAConsistencyErrorStopsTheBuildWithTheCodesMessage()
+        {
+            using var app = TestApps.Create("Orders", "Sales");
+            // Gradle is a host program: a stand-in where the settings name it, that notes the targets it is given.
+            var gradleHome = Path.Combine(app.Directory, "gradle");
+            var targetsFile = Path.Combine(app.Directory, "gradle-targets.txt");
+            Directory.CreateDirectory(Path.Combine(gradleHome, "bin"));
+            var gradle = Path.Combine(gradleHome, "bin", "gradle.bat");
+            File.WriteAllText(gradle, "#!/bin/sh\necho \"$@\" >> '" + targetsFile + "'\n");
+            System.Diagnostics.Process.Start("chmod", "+x \"" + gradle + "\"").WaitForExit();
+            app.Container.Resolve<IModelerSettingsManager>().Settings.GradleLocation = gradleHome;
+
+            // As the Deployer's Deploy for Eclipse builds and runs its process.
+            void Deploy()
+            {
+                var process = app.Container.Resolve<Zenranix.Modeler.Deployment.IProcessFactory>().Create("Deploy for Eclipse", true);
+                app.Container.Resolve<IDeploymentProcessBuilder>().AddDeploySteps(process, app.Project, Configuration.GetDefaultConfiguration(app.Project), false);
+                app.Container.Resolve<IProcessRunnerFactory>().Create(process).Run();
+            }
+
+            Deploy();
+            var deployment = app.Project.DeploymentDir;
+            Assert.True(File.Exists(Path.Combine(deployment, "build.gradle")));
+            Assert.True(File.Exists(Path.Combine(deployment, "model", "metadata.json")));
+            Assert.True(File.Exists(Path.Combine(deployment, "model", "config.json")));
+            Assert.True(File.Exists(app.Project.MdpFilePath));
+            Assert.Contains("compile package", File.ReadAllText(targetsFile));
+
+            // A microflow whose start event leads nowhere: the check reports an error and the build stops.
+            var module = app.Project.GetModules(ModuleTypeFilter.Source).Single();
+            var microflow = new Microflow(module, "Broken");
+            microflow.Init();
+            microflow.RemoveFlow(microflow.Flows.Single());
+            module.AddDocument(microflow, false, info: new SilentProgressInfo());
+
+            var error = Assert.Throws<DeploymentCheckException>(Deploy);
+            Assert.Equal("The project cannot be deployed, because it contains errors.", error.Message);
         }
     }
 }

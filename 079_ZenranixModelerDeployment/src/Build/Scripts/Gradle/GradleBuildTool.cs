@@ -1,3 +1,4 @@
+using System.Text;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -94,6 +95,8 @@ namespace Zenranix.Modeler.Deployment.Build.Scripts.Gradle
                 FileName = gradleExePath,
                 WorkingDirectory = deploymentDir,
                 Arguments = $"--info {extraGradleArguments} --project-dir \"{deploymentDir}\" {String.Join(" ", targets)}",
+                StdoutBuilder = new StringBuilder(),
+                StderrBuilder = new StringBuilder(),
             };
 
             // Gradle picks its Java installation from JAVA_HOME, so the chosen Java home is set
