@@ -1,5 +1,9 @@
+using System.IO;
 using System.Linq;
 using Xunit;
+using Zenranix.Modeler.CodeActions;
+using Zenranix.Modeler.JavaActions;
+using Zenranix.Modeler.JavaScriptActions;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.DataStorage.DataSets;
@@ -198,6 +202,51 @@ namespace Zenranix.Modeler.Tests
             Assert.Empty(DataSetProblems("SELECT o.Name FROM Sales.\"Order\" AS o WHERE o.Name = $Name"));
             Assert.Equal(new[] { "Name" }, dataSet.GetColumnNames());
             Assert.NotEmpty(DataSetProblems("SELECT o.Name FROM Sales.\"Order\" AS o WHERE o.Name = $Nmae"));
+        }
+
+        [Fact]
+        public void AJavaActionsSourceAndTheEntityProxiesAreWrittenUnderJavasourceAndTheUserCodeIsKeptOnTheNextRun()
+        {
+            using var app = TestApps.Create("Orders", "Sales");
+            var module = Module(app.Project);
+            var order = AddOrder(module);
+            var action = new JavaAction(module, "ProcessOrder");
+            var script = new JavaScriptAction(module, "ShowOrder");
+            UndoManager.Do(action, "parameters", () =>
+            {
+                action.Parameters.Add(new JavaActionParameter(action, "Order", new BasicParameterType(type: new ConcreteEntityType(null, order.Identifier))));
+                action.Parameters.Add(new JavaActionParameter(action, "Note", new BasicParameterType(type: new StringType())));
+                action.ReturnType = new BooleanType(action);
+            });
+            UndoManager.Do(script, "parameters", () => script.Parameters.Add(new JavaScriptActionParameter(script, "Caption", new BasicParameterType(type: new StringType()))));
+            module.AddDocument(action, info: new SilentProgressInfo());
+            module.AddDocument(script, info: new SilentProgressInfo());
+            // As the deployment's code files step writes them.
+            void WriteFiles()
+            {
+                app.Container.Resolve<IJavaFilesManager>().WriteFiles(app.Project);
+                app.Container.Resolve<IJavaScriptFilesManager>().WriteFiles(app.Project);
+            }
+
+            WriteFiles();
+            var actionFile = Path.Combine(app.Project.ProjectDir, "javasource", "sales", "actions", "ProcessOrder.java");
+            var source = File.ReadAllText(actionFile);
+            Assert.Contains("public ProcessOrder(IContext context, IZenranixObject order, java.lang.String note)", source);
+            Assert.Contains("entityName = \"Sales.Order\"", File.ReadAllText(Path.Combine(app.Project.ProjectDir, "javasource", "sales", "proxies", "Order.java")));
+            var scriptFile = Directory.GetFiles(app.Project.ProjectDir, "ShowOrder.js", SearchOption.AllDirectories).Single();
+            Assert.Contains("export async function ShowOrder(caption)", File.ReadAllText(scriptFile));
+
+            // The developer's code between the markers; then a parameter is added and the files are written again.
+            File.WriteAllText(actionFile, source.Replace("throw new java.lang.UnsupportedOperationException(\"Java action was not implemented\");", "return note.isEmpty();"));
+            File.WriteAllText(scriptFile, File.ReadAllText(scriptFile).Replace("// BEGIN USER CODE", "// BEGIN USER CODE\n\treturn caption;"));
+            UndoManager.Do(action, "parameter", () => action.Parameters.Add(new JavaActionParameter(action, "Remark", new BasicParameterType(type: new StringType()))));
+            WriteFiles();
+
+            var regenerated = File.ReadAllText(actionFile);
+            Assert.Contains("java.lang.String note, java.lang.String remark)", regenerated);
+            Assert.Contains("\t\treturn note.isEmpty();", regenerated);
+            Assert.DoesNotContain("UnsupportedOperationException", regenerated);
+            Assert.Contains("\treturn caption;", File.ReadAllText(scriptFile));
         }
 
         [Fact]
