@@ -142,7 +142,7 @@ namespace Zenranix.Modeler.Tests
             Assert.Single(problems.GetAllProblems());
         }
 
-        [Fact(Skip = "The XPath half passes and the OQL parses (ORDER is a keyword: the entity Order is quoted, Sales.\"Order\", as PathIdentifier.ValidName writes it); the OQL check stops in NoGeneralization.GetSystemAssociations on a null System module: an app gets its System module from 073 SystemModulePlugin, which loads the bundled System app (MainResources.SystemProject, an .mpr that is not in the tree); the data set with its parameter is made, added and its query postprocessed up to that same stop")]
+        [Fact]
         public void AnXPathConstraintAndAnOqlQueryAreCheckedAgainstTheDomainModel()
         {
             using var app = TestApps.Create("Orders", "Sales");
@@ -199,9 +199,10 @@ namespace Zenranix.Modeler.Tests
                 return problems.GetAllProblems().Select(p => p.Message.ToString()).ToArray();
             }
             UndoManager.Do(dataSet, "parameter", () => dataSet.Parameters.Add(new DataSetParameter(dataSet, "Name", DataType.String)));
-            Assert.Empty(DataSetProblems("SELECT o.Name FROM Sales.\"Order\" AS o WHERE o.Name = $Name"));
+            // A dotted column needs an alias to name its result column (SelectColumn.GetColumnName).
+            Assert.Empty(DataSetProblems("SELECT o.Name AS Name FROM Sales.\"Order\" AS o WHERE o.Name = $Name"));
             Assert.Equal(new[] { "Name" }, dataSet.GetColumnNames());
-            Assert.NotEmpty(DataSetProblems("SELECT o.Name FROM Sales.\"Order\" AS o WHERE o.Name = $Nmae"));
+            Assert.NotEmpty(DataSetProblems("SELECT o.Name AS Name FROM Sales.\"Order\" AS o WHERE o.Name = $Nmae"));
         }
 
         [Fact]
