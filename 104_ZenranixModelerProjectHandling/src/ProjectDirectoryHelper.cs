@@ -14,12 +14,13 @@ namespace Zenranix.Modeler.ProjectHandling
 	internal class ProjectDirectoryHelper : IProjectDirectoryHelper
 	{
 		private readonly IFileSystem fileSystem;
-		private readonly IProjectVersioningInfoProvider projectVersioningInfoProvider;
+		private readonly IEnumerable<IProjectVersioningInfoProvider> projectVersioningInfoProviders;
 
-		public ProjectDirectoryHelper(IFileSystem fileSystem, IProjectVersioningInfoProvider projectVersioningInfoProvider)
+		// Each version-control system has its provider ([RegisterAll]): the directory is versioned when any knows it.
+		public ProjectDirectoryHelper(IFileSystem fileSystem, IEnumerable<IProjectVersioningInfoProvider> projectVersioningInfoProviders)
 		{
 			this.fileSystem = fileSystem;
-			this.projectVersioningInfoProvider = projectVersioningInfoProvider;
+			this.projectVersioningInfoProviders = projectVersioningInfoProviders;
 		}
 
 		public string GetUniqueProjectDirectory(string projectsDirectory, string projectName)
@@ -49,7 +50,7 @@ namespace Zenranix.Modeler.ProjectHandling
 			if (!fileSystem.IsDirectoryEmpty(projectDirectory))
 				return Result.Failure("The directory '{0}' is not empty. Please select an empty directory.", projectDirectory);
 
-			if (projectVersioningInfoProvider.TryGetInfo(projectDirectory).Successful)
+			if (projectVersioningInfoProviders.Any(provider => provider.TryGetInfo(projectDirectory).Successful))
 				return Result.Failure("The directory '{0}' is under version control. Please select another directory.", projectDirectory);
 
 			return Result.Success();

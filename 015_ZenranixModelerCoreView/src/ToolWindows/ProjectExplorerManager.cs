@@ -9,14 +9,14 @@ using Zenranix.Modeler.Utility;
 namespace Zenranix.Modeler.Core.View.ToolWindows
 {
     /// <summary>
-    /// Routes explorer actions to the legacy control once InitLegacy has registered one, otherwise
-    /// to the cross-platform view model.
+    /// Routes explorer actions to the cross-platform view model. (The legacy WinForms control and its
+    /// InitLegacy are of the older generation: 073's ProjectExplorerControl, not built; the built
+    /// IProjectExplorerManager has no InitLegacy.)
     /// </summary>
     [Service]
     internal class ProjectExplorerManager : IProjectExplorerManager
     {
         private readonly Core.Gui.IToolWindowManager toolWindowManager;
-        [CanBeNull] private ProjectExplorerControl projectExplorerLegacyControl;
 
         public ProjectExplorerManager(Core.Gui.IToolWindowManager toolWindowManager) =>
             this.toolWindowManager = toolWindowManager;
@@ -27,23 +27,10 @@ namespace Zenranix.Modeler.Core.View.ToolWindows
         /// </summary>
         private ProjectExplorerViewModel ProjectExplorerViewModel => this.toolWindowManager.GetToolWindowViewModel<ProjectExplorerViewModel>();
 
-        public ProjectExplorerControl InitLegacy(ProjectExplorerControl legacyControl)
-        {
-            this.projectExplorerLegacyControl = legacyControl;
-            return this.projectExplorerLegacyControl;
-        }
-
-        /// <summary>
-        /// A null result from the legacy control also falls back to the view model.
-        /// </summary>
         public IFolder GetDeepestEditableContainerForSelection() =>
-            this.projectExplorerLegacyControl?.GetDeepestFolderOrModuleFromSelection() ??
             this.ProjectExplorerViewModel.GetDeepestEditableContainerForSelection();
 
-        public IEnumerable<IDocument> SelectedDocuments =>
-            this.projectExplorerLegacyControl == null
-                ? this.ProjectExplorerViewModel.SelectedDocuments
-                : this.projectExplorerLegacyControl.SelectedNodes.OfType<DocumentNode>().Select(n => n.Document);
+        public IEnumerable<IDocument> SelectedDocuments => this.ProjectExplorerViewModel.SelectedDocuments;
 
         public IEnumerable<INamedDocument> SelectedNamedDocuments => this.SelectedDocuments.OfType<INamedDocument>();
 
@@ -54,63 +41,29 @@ namespace Zenranix.Modeler.Core.View.ToolWindows
 
         public void SelectElement(object element)
         {
-            if (this.projectExplorerLegacyControl != null)
-            {
-                this.projectExplorerLegacyControl.SelectObject(element);
-                return;
-            }
-
             this.ProjectExplorerViewModel.SelectedElement = element;
         }
 
         public void Focus()
         {
-            if (this.projectExplorerLegacyControl != null)
-            {
-                // this does nothing for now, it would require further refactorings
-                return;
-            }
-
             this.ProjectExplorerViewModel.Focus();
         }
 
         public void ExpandNodeOf(object element)
         {
-            if (this.projectExplorerLegacyControl != null)
-            {
-                this.projectExplorerLegacyControl.ExpandNodeOf(element);
-                return;
-            }
-
             this.ProjectExplorerViewModel.ExpandNodeOf(element);
         }
 
-        /// <summary>
-        /// When the legacy control is present its answer is used, falling back to the view model
-        /// only if that control is absent.
-        /// </summary>
-        public bool CanHandleEditAction(EditAction editAction) => 
-            this.projectExplorerLegacyControl?.CanHandleEditAction(editAction) ??
+        public bool CanHandleEditAction(EditAction editAction) =>
             this.ProjectExplorerViewModel.HandleEditCommand.CanExecute(editAction);
 
         public void HandleEditAction(EditAction editAction)
         {
-            if (this.projectExplorerLegacyControl != null)
-            {
-                this.projectExplorerLegacyControl.HandleEditAction(editAction);
-                return;
-            }
-
             this.ProjectExplorerViewModel.HandleEditCommand.Execute(editAction);
         }
 
         public void SetActiveDocument(IDocument document)
         {
-            if (this.projectExplorerLegacyControl != null)
-            {
-                this.projectExplorerLegacyControl.SetActiveDocument(document);
-                return;
-            }
             this.ProjectExplorerViewModel.SelectedElement = document;
         }
     }

@@ -186,7 +186,7 @@ namespace Zenranix.Modeler.AppStoreIntegration
             var proxySettings = new ProxySettings(modelerSettings.ProxyUserName, CredentialProtection.DecryptToSecureString(modelerSettings.EncryptedProxyPassword));
 
             return new AppStoreV2Client(configurationProvider.GetSetting("AppStorePackages"), modelerVersionProvider.GetModelerUserAgent(),
-                signInManager.RetrieveAccessToken().ValueOrDefault(), proxySettings, httpClientFactory, webProxyManager, fileSystem);
+                signInManager.RetrieveAccessToken().ValueOrDefault(), proxySettings, proxyAwareHttpClientFactory, fileSystem);
         }
 
         /// <summary>
@@ -206,7 +206,7 @@ namespace Zenranix.Modeler.AppStoreIntegration
             var proxySettings = new ProxySettings(modelerSettings.ProxyUserName, CredentialProtection.DecryptToSecureString(modelerSettings.EncryptedProxyPassword));
 
             return new AppStoreV3Client(configurationProvider.GetSetting("AppTemplate"), modelerVersionProvider.GetModelerUserAgent(),
-                studioProApiVersion, modelerBuild, signInManager.RetrieveAccessToken().ValueOrDefault(), proxySettings, httpClientFactory, webProxyManager);
+                studioProApiVersion, modelerBuild, signInManager.RetrieveAccessToken().ValueOrDefault(), proxySettings, proxyAwareHttpClientFactory);
         }
     }
 
@@ -439,9 +439,11 @@ namespace Zenranix.Modeler.AppStoreIntegration
         private readonly IAppStoreUserProvider appStoreUserProvider;
         private readonly string serviceName;
         private readonly Version numericVersion;
+        private readonly IAppStoreClientFactory appStoreClientFactory;
 
-        public AppTemplateProviderFactory(IAppStoreUserProvider appStoreUserProvider, IEnvironmentProvider environmentProvider, IModelerVersionProvider modelerVersionProvider)
+        public AppTemplateProviderFactory(IAppStoreUserProvider appStoreUserProvider, IEnvironmentProvider environmentProvider, IModelerVersionProvider modelerVersionProvider, IAppStoreClientFactory appStoreClientFactory)
         {
+            this.appStoreClientFactory = appStoreClientFactory;
             this.appStoreUserProvider = appStoreUserProvider;
             this.serviceName = "AppTemplate" + environmentProvider.DtapEnvironment;
             this.numericVersion = modelerVersionProvider.GetNumericVersion();
@@ -449,9 +451,9 @@ namespace Zenranix.Modeler.AppStoreIntegration
 
         public AppTemplateProvider Create()
         {
-            // The provider gets the GetAppStoreUser method itself, not its result, so the user is
-            // looked up again each time it is called.
-            return new AppTemplateProvider(this.appStoreUserProvider.GetAppStoreUser, this.numericVersion, this.serviceName);
+            // The built provider reads the templates through the client factory's app template API
+            // (CreateV3), which looks the signed-in user up again on each call.
+            return new AppTemplateProvider(this.appStoreClientFactory);
         }
     }
 }
