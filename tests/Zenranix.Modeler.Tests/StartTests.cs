@@ -28,16 +28,19 @@ namespace Zenranix.Modeler.Tests
         }
 
         // Job 1 of issue 12. It stops at the first service of the start's graph that nothing built
-        // implements: 079's ILocalRunner, then about 40 more in not-yet files (079's deployment and
-        // runner, 104's openers and creators, 012/119's version-control forms, 073's app-store and
-        // project explorer control, 123's native packager, 031/051's recommendations, 040's menu).
-        [Fact(Skip = "the container misses services of other parts' not-yet files, 079's ILocalRunner first (see issue 12)")]
+        // implements: 079's IMdaDialog (ModelerGui, ProjectCloser, LocalRunner, Deployer), then about
+        // 35 more in not-yet files (079's cloud deployment, 104's creator and package importer,
+        // 012/119's version-control forms and merge, 073's package UIs and preferences, 123's
+        // packagers and view-app menu, 031/051's recommendations, 040's menu, 089's OpenAPI).
+        [Fact(Skip = "the container misses services of not-yet files, 079's IMdaDialog first (its MdaDialog waits on 073's CreateMdaForm and VersionedMdaControl; see issue 12)")]
         public void TheStartsContainerGivesTheCoreTheMainWindowsViewModelAndMenuAndTheCommandLineHandler()
         {
             // As Program.Main: the Eto application on the WPF platform, the container, the run mode.
             if (Eto.Forms.Application.Instance == null)
                 new Eto.Forms.Application(Eto.Platform.Instance ?? new Eto.Wpf.Platform()).Attach(null);
-            var container = Program.CreateContainer(new LoadableTypesProvider(typeof(Program).Assembly));
+            // The IDE's assemblies the start's source takes (as TestApps).
+            var container = Program.CreateContainer(new LoadableTypesProvider(typeof(Program).Assembly,
+                typeof(Zenranix.Common.IUrlResolver).Assembly, typeof(Zenranix.StudioPro.ExtensionsAPI.ExtensionBase).Assembly));
             container.Resolve<IApplicationRunModeProvider>().InitOnce(false);
 
             // As Program.RunMainWindow: the core first (storage, plug-ins, system module).

@@ -45,11 +45,11 @@ namespace Zenranix.Modeler.Runners
             // passed to StartupInfo; otherwise an empty string is passed.
             var runtimePortOnlyLocal = !configuration.RuntimePortOnlyLocal;
 
-            // In-memory databases never ask to sync. The admin password is left null whenever
-            // security is off.
+            // Every database asks to sync (the built DatabaseType has no in-memory type, whose
+            // databases never asked). The admin password is left null whenever security is off.
             var result = new StartupInfo(RuntimeDir, configuration.RuntimePortNumber, runtimePortOnlyLocal ? "*" : "", project.DeploymentDir)
             {
-                AskToSyncDatabase = configuration.DatabaseType != DatabaseType.Memory,
+                AskToSyncDatabase = true,
                 AdminPassword = security.SecurityLevel != SecurityLevel.CheckNothing ? security.AdminPassword.ToSecureString() : null,
             };
             // These fixed keys use Add on a fresh dictionary. Any key added later with Add throws
