@@ -515,6 +515,9 @@ namespace Zenranix.Modeler.Common
         CheckAndDo,
         Check,
         Do,
+        // the names other callers give: a general action (checked, then done) and a forced one
+        Normal = CheckAndDo,
+        Forced = Do,
     }
 }
 namespace Zenranix.Modeler.Common

@@ -27,7 +27,7 @@ namespace Zenranix.Modeler.VersionControl.Files
 			// If either state is unnamed, nothing is moved and no error is raised.
 			if (namedObject != null && namedObject2 != null)
 			{
-				fileSystemUpdater.UpdateForMove(oldUnit, ActionMode.Move, ModuleUtil.GetModule(oldUnit), namedObject.Name, ModuleUtil.GetModule(storageUnit), namedObject2.Name);
+				fileSystemUpdater.UpdateForMove(oldUnit, ActionMode.CheckAndDo, ModuleUtil.GetModule(oldUnit), namedObject.Name, ModuleUtil.GetModule(storageUnit), namedObject2.Name);
 			}
 		}
 
