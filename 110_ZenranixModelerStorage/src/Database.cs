@@ -41,8 +41,8 @@ public class Database : IDatabase
 	/// </remarks>
 	public static ITypeCache TypeCache
 	{
-		// Resolves lazily from the service locator on first use unless a test has set it
-		// beforehand.
+		// Resolves lazily from the service locator on first use unless IDatabaseManager.Init has set it
+		// (each Init sets the cache it builds).
 		get => staticTypeCache ?? (staticTypeCache = Utility.DIContainer.ServiceLocator.ObsoleteResolve<IDatabaseManager>().TypeCache);
 		internal set => staticTypeCache = value;
 	}

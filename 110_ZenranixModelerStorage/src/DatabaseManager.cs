@@ -45,10 +45,12 @@ internal class DatabaseManager : IDatabaseManager
 	/// </summary>
 	public void Init(HashSet<Assembly> assemblies, Type startType, IEnumerable<StorageTypeConverter> typeConverters, string dbProductVersion, string dbBuildVersion)
 	{
-		// The type cache is built once and shared by the metadata store and by TypeWalk.
+		// The type cache is built once and shared by the metadata store, by TypeWalk and by the
+		// static Database.TypeCache that MprObject reads.
 		var typeCache = new TypeCache(assemblies, startType, typeConverters, false);
 		metadataStore.Init(dbProductVersion, dbBuildVersion, typeCache);
 		TypeWalk.Init(typeCache);
+		Database.TypeCache = typeCache;
 		initialized = true;
 	}
 

@@ -17,6 +17,14 @@ namespace Zenranix.Modeler.Utility
                 ?? StringUtil.DeCamelCase(enumValue.ToString());
         }
         
+        /// <summary>
+        /// The caption of the member of the enumeration type that a stored value names.
+        /// </summary>
+        public static string GetCaption(Type enumType, string memberName)
+        {
+            return ((Enum)Enum.Parse(enumType, memberName)).GetCaption();
+        }
+
         public static TAttribute? GetAttribute<TAttribute, TEnum>(this TEnum enumValue) 
             where TAttribute : Attribute 
         {

@@ -19,7 +19,10 @@ namespace Zenranix.Modeler.Utility
 		/// <summary>
 		/// Used in places where more details on the element are allowed, like the progress window
 		/// </summary>
-		Detailed
+		Detailed,
+
+		// the name the model diff's property values give a detailed description
+		WithDocumentation = Detailed
 	}
 
 

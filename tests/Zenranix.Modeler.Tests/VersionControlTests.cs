@@ -1,13 +1,23 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Security;
+using System.Text;
+using System.Threading.Tasks;
+using Newtonsoft.Json.Linq;
 using Xunit;
 using Zenranix.Common;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Operations;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Sprintr.Api;
+using Zenranix.Modeler.SprintrConnector;
+using Zenranix.Modeler.SprintrConnector.SprintrService;
+using Zenranix.Modeler.UserManagement;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Utility.DIContainer;
 using Zenranix.Modeler.Core.VersionControl;
 using Zenranix.Modeler.Core.VersionControl.Operations;
 using Zenranix.Modeler.Core.VersionControl.Operations.Requests;
@@ -17,6 +27,7 @@ using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility.Progress;
 using Zenranix.Modeler.VersionControl;
 using Zenranix.Modeler.VersionControl.Api;
+using Zenranix.Modeler.VersionControl.Diffing;
 using Zenranix.Modeler.VersionControl.Status;
 
 namespace Zenranix.Modeler.Tests
@@ -90,7 +101,7 @@ namespace Zenranix.Modeler.Tests
             return TestApps.Open(app.Container, Path.Combine(clone, Path.GetFileName(app.Project.FilePath)));
         }
 
-        [Fact(Skip = "Runs when another test has filled the storage type cache first; run first (a clean clone orders the tests otherwise), reading the base copy stops in TypeCache.GetCachedType: DomainModels$DomainModel unknown")]
+        [Fact]
         public void AnAppPutUnderGitShowsItsChangedDocumentAndItsHistoryListsBothCommits()
         {
             using var app = TestApps.Create("Orders", "Sales");
@@ -112,6 +123,105 @@ namespace Zenranix.Modeler.Tests
             Assert.True(history.IsOk, history.IsOk ? "" : history.ErrorValue.ErrorMessage);
             Assert.Equal(new[] { "Order added", "First version" }, history.OkValue.Select(c => c.UserMessage.Trim()).ToArray());
         }
+        [Fact]
+        public void TheModelDiffOfAChangedDocumentListsTheEntityAddedSinceItsBaseVersion()
+        {
+            using var app = TestApps.Create("Orders", "Sales");
+            PutUnderGit(app);
+            Commit(app, "First version");
+            AddEntity(app, app.Project, "Order");
+            app.Container.Resolve<IStatusCacheManager>().Initialize(app.Project, new SilentProgressInfo());
+
+            // As the changes pane opens a modified document: its rows against the base version.
+            var rows = app.Container.Resolve<IDifferencesRendererFactory>().Create(DomainModel(app.Project)).GetModificationRows();
+            var row = Assert.Single(rows);
+            Assert.Equal(DocumentStatusKind.Added, row.NewStatus);
+            Assert.Equal("Order", Assert.IsType<Entity>(row.Object).Name);
+        }
+
+        // Stands in for the team server's repository service on this machine (the RepositoryService
+        // setting of the tests' App.config points here): answers the app list with the apps the test sets.
+        private sealed class TeamServerStandIn : IDisposable
+        {
+            private readonly HttpListener listener = new HttpListener();
+
+            public TeamServerStandIn(string url, JArray repositories)
+            {
+                listener.Prefixes.Add(url);
+                listener.Start();
+                Task.Run(() =>
+                {
+                    while (listener.IsListening)
+                    {
+                        HttpListenerContext context;
+                        try
+                        {
+                            context = listener.GetContext();
+                        }
+                        catch (Exception)
+                        {
+                            return;
+                        }
+                        var list = context.Request.HttpMethod == "GET" && context.Request.Url.AbsolutePath.EndsWith("/repositories/");
+                        var body = Encoding.UTF8.GetBytes(new JObject { ["items"] = list ? repositories : new JArray() }.ToString());
+                        context.Response.StatusCode = list ? 200 : 404;
+                        context.Response.ContentType = "application/json";
+                        context.Response.OutputStream.Write(body, 0, body.Length);
+                        context.Response.Close();
+                    }
+                });
+            }
+
+            public void Dispose() => listener.Close();
+        }
+
+        // As the sign-in dialog ends: the tokens stored, the sign-in manager told.
+        private static void SignIn(IContainer container, string userName)
+        {
+            SecureString Secure(string text)
+            {
+                var secure = new SecureString();
+                foreach (var c in text)
+                    secure.AppendChar(c);
+                return secure;
+            }
+            container.Resolve<ITokenStore>().StoreCredentials(Secure("access"), Secure("refresh"),
+                Secure(new JObject { ["preferred_username"] = userName }.ToString()), 3600);
+            container.Resolve<ISignInManager>().OnUserSignedIn();
+        }
+
+        [Fact]
+        public void TheTeamServerListsTheAppsOfTheSignedInUserAndTheStoriesOfTheirSprint()
+        {
+            var container = TestApps.CreateContainer();
+            using var teamServer = new TeamServerStandIn(container.Resolve<IConfigurationProvider>().GetSetting("RepositoryService"), new JArray
+            {
+                new JObject { ["projectId"] = "orders-app", ["type"] = "Git", ["url"] = "", ["isZenranixHosted"] = true, ["projectInfo"] = new JObject { ["name"] = "Orders" } }
+            });
+            ModelerIntegrationPortTypeClient.ProjectsByUser["tester@example.com"] = new List<GetProjectsV4ResponseProjects> { new GetProjectsV4ResponseProjects { AppId = "orders-app", ProjectID = "orders-app", Name = "Orders" } };
+            ModelerIntegrationPortTypeClient.StoriesByProject["orders-app"] = new List<GetStoriesV4ResponseItems>
+            {
+                new GetStoriesV4ResponseItems { Nr = 1, Caption = "Sprint 1", PlanningItem_Milestone = new GetStoriesV4ResponseItemsPlanningItem_Milestone { PlanningItem = new GetStoriesV4ResponseItemsPlanningItem { EndDate = DateTime.Today } } },
+                new GetStoriesV4ResponseItems { Nr = 2, Caption = "Customers can order", parent = new GetStoriesV4ResponseItemsParent { Item = new GetStoriesV4ResponseItemsParentItem { Nr = 1 } } }
+            };
+            try
+            {
+                SignIn(container, "tester@example.com");
+                var sprintr = container.Resolve<ISprintrConnector>();
+                sprintr.RefreshProjects();
+                Assert.Equal(new[] { "Orders" }, sprintr.Projects.Select(p => p.Name));
+
+                var sprint = sprintr.GetCurrentSprint(sprintr.Projects.Single().ProjectID);
+                Assert.True(sprint.Successful, sprint.Exception?.ToString());
+                Assert.Equal(new[] { "Customers can order" }, sprint.Value.Stories.Select(s => s.Title));
+            }
+            finally
+            {
+                ModelerIntegrationPortTypeClient.ProjectsByUser.Remove("tester@example.com");
+                ModelerIntegrationPortTypeClient.StoriesByProject.Remove("orders-app");
+            }
+        }
+
         [Fact]
         public void ARevertedCommitTakesItsChangeOutAndAnUpdateBringsInAChangePushedFromAnotherClone()
         {
@@ -196,7 +306,7 @@ namespace Zenranix.Modeler.Tests
             Assert.Equal(new[] { "Customer" }, DomainModel(TestApps.Open(app.Container, filePath)).Entities.Select(e => e.Name));
         }
 
-        [Fact(Skip = "Runs when another test has filled the storage type cache first; run first (a clean clone orders the tests otherwise), reading the base copy stops in TypeCache.GetCachedType: DomainModels$DomainModel unknown")]
+        [Fact]
         public void AConflictingChangeToOneDocumentIsJoinedByTheModelMerge()
         {
             using var app = TestApps.Create("Orders", "Sales");

@@ -588,7 +588,7 @@ namespace Zenranix.Modeler.VersionControl
                         {
                             continue;
                         }
-                        result.Add(new RevTag(version, branch, new SvnCommitInfo(item)));
+                        result.Add(new RevTag(new MdaVersion(version.ToString()), branch, new SvnCommitInfo(item)));
                     }
                 }
             }

@@ -9,5 +9,10 @@ namespace Zenranix.Modeler.VersionControl
         /// </summary>
         ISvnClient CreateClientFromPath(string workingCopyFilePath);
         ISvnClient CreateClientFromUri(Uri repositoryUri);
+
+        /// <summary>
+        /// A client for working-copy calls that need no server.
+        /// </summary>
+        ISvnClient CreateLocalClient();
     }
 }

@@ -10,6 +10,13 @@ namespace Zenranix.Modeler.VersionControl;
 [Service]
 internal class RemoteRepositoryFactory : IRemoteRepositoryFactory
 {
+	private readonly IGitVersionControlSystem gitVersionControlSystem;
+
+	public RemoteRepositoryFactory(IGitVersionControlSystem gitVersionControlSystem)
+	{
+		this.gitVersionControlSystem = gitVersionControlSystem;
+	}
+
 	public IRemoteRepository Create(ISprintrProject sprintrProject)
 	{
 		Sprintr.SprintrProject sprintrProject2 = sprintrProject as Sprintr.SprintrProject;
@@ -24,7 +31,7 @@ internal class RemoteRepositoryFactory : IRemoteRepositoryFactory
 		switch (versionControlSystem)
 		{
 		case VersionControlSystem.Git:
-			return new GitRepository(new Uri(repositoryUrl));
+			return new GitRepository(gitVersionControlSystem, new Uri(repositoryUrl));
 		case VersionControlSystem.Svn:
 			// SVN URLs get a trailing slash so relative paths resolve beneath the repository root
 			// rather than replacing its last segment.

@@ -29,6 +29,11 @@ namespace Zenranix.Modeler.VersionControl
 			this.logger = logManager.GetCurrentClassLogger();
 		}
 
+		public ISvnClient CreateLocalClient()
+		{
+			return new SvnClientAdapter(SvnLocalClientFactory.CreateClient());
+		}
+
 		public ISvnClient CreateClientFromUri(Uri repositoryUri)
 		{
 			if (repositoryUri == null)

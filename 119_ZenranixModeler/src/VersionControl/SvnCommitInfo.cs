@@ -65,22 +65,23 @@ namespace Zenranix.Modeler.VersionControl
 		}
 
 		/// <summary>
-		/// Maps an SVN change action to a project status. Replace and Modify both count as
-		/// Conflicted; unknown actions count as Unchanged.
+		/// Maps an SVN change action to a project status (the names of the version-control API's
+		/// ProjectStatusKind). Replace and Modify both count as ContentsConflicted; unknown actions
+		/// count as Normal.
 		/// </summary>
 		private static ProjectStatusKind GetStatus(SvnChangeAction action)
 		{
 			switch (action)
 			{
 				case SvnChangeAction.Add:
-					return ProjectStatusKind.ModifiedInWc;
+					return ProjectStatusKind.Modified;
 				case SvnChangeAction.Delete:
-					return ProjectStatusKind.DeletedInWc;
+					return ProjectStatusKind.Deleted;
 				case SvnChangeAction.Replace:
 				case SvnChangeAction.Modify:
-					return ProjectStatusKind.Conflicted;
+					return ProjectStatusKind.ContentsConflicted;
 				default:
-					return ProjectStatusKind.Unchanged;
+					return ProjectStatusKind.Normal;
 			}
 		}
 

@@ -105,6 +105,13 @@ namespace Zenranix.Modeler.VersionControl
 			=> versionControlException.InnerException is SvnException svnException &&
 			   IsAuthorizationError(svnException);
 
+		/// <summary>
+		/// Subversion reports a refused or missing sign-in as an authorization or an authentication
+		/// error.
+		/// </summary>
+		private static bool IsAuthorizationError(SvnException svnException)
+			=> svnException is SvnAuthorizationException || svnException is SvnAuthenticationException;
+
 		private readonly ILogger logger;
 		private readonly IDialogs dialogs;
 	}

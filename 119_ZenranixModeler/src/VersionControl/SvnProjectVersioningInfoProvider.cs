@@ -25,16 +25,16 @@ namespace Zenranix.Modeler.VersionControl
         /// </summary>
         public Result<ProjectVersioningInfo> TryGetInfo(string path)
         {
-            // The client is created before the folder check, so it is disposed on every return
-            // path, including the early failure.
+            // The folder is checked before a Subversion client is made: the client's native library
+            // loads only for a Subversion working copy (it can't load on every platform the
+            // provider is asked on, e.g. under Mono for a Git app).
+            if (!SvnFolderExists(path))
+            {
+                return Result.Failure<ProjectVersioningInfo>("Could not find .svn folder in the directory tree.");
+            }
+
             using (var svnClient = this.svnLocalClientFactory.CreateLocalClient())
             {
-
-                if (!SvnFolderExists(path))
-                {
-                    return Result.Failure<ProjectVersioningInfo>("Could not find .svn folder in the directory tree.");
-                }
-
                 bool needsCleanup = false;
                 try
                 {
@@ -55,7 +55,9 @@ namespace Zenranix.Modeler.VersionControl
                     return Result.Failure<ProjectVersioningInfo>(ex);
                 }
 
-                return Result.Success(new ProjectVersioningInfo(VersionControlSystem.SubVersion, needsCleanup));
+                // The version-control API holds no Subversion system: a Subversion working copy is an
+                // obsolete Subversion app, as the version control manager names one.
+                return Result.Success(new ProjectVersioningInfo(null, needsCleanup, true));
             }
         }
 

@@ -16,7 +16,16 @@ namespace Zenranix.Modeler.VersionControl
 
 		public Uri RemoteUri { get; }
 
-		public VersionControlSystem VersionControlSystem => VersionControlSystem.SVN;
+		/// <summary>
+		/// The root URL as text, as the Subversion connector appends branch and folder paths to it.
+		/// </summary>
+		public string RemoteUrl => RemoteUri.ToString();
+
+		/// <summary>
+		/// The version-control API holds no Subversion system (a Subversion app is an obsolete one
+		/// there), so a Subversion repository names none.
+		/// </summary>
+		public IVersionControlSystem VersionControlSystem => null;
 
 		private bool Equals(SvnRepository other)
 		{

@@ -25,5 +25,20 @@ namespace Zenranix.Modeler.VersionControl.Api
             Branch = branch;
             Commit = commit;
         }
+
+        /// <summary>
+        /// A Subversion tag, made from a branch line (the Subversion connector and tags operation).
+        /// </summary>
+        public RevTag( MdaVersion version, Zenranix.Modeler.VersionControl.Branches.IRevLine line, ICommitInfo commit )
+        {
+            Version = version;
+            Line = line;
+            Commit = commit;
+        }
+
+        /// <summary>
+        /// Source branch line of a Subversion tag
+        /// </summary>
+        public Zenranix.Modeler.VersionControl.Branches.IRevLine Line { get; }
     }
 }

@@ -515,6 +515,9 @@ namespace Zenranix.Modeler.Common
         CheckAndDo,
         Check,
         Do,
+        // the names other callers give: an undo repeats the action unchecked, a redo only checks it
+        Undo = Do,
+        Redo = Check,
     }
 }
 namespace Zenranix.Modeler.Common

@@ -26,17 +26,17 @@ namespace Zenranix.Modeler.VersionControl.Status
 	{
 		private readonly MprUnit baseUnit;
 		private readonly Dictionary<Guid, MprObject> baseDict;
-		private readonly IReadOnlyDictionary<Guid, IStorageObject> baseTypedDict;
+		private readonly IReadOnlyDictionary<Guid, IDocumentObject> baseTypedDict;
 		private readonly Dictionary<Guid, Guid> baseContainment;
 		private readonly MprUnit newUnit;
 		private readonly IStorageUnit container;
-		private IReadOnlyDictionary<Guid, IStorageObject> newTypedDict;
+		private IReadOnlyDictionary<Guid, IDocumentObject> newTypedDict;
 		private List<LegacyDocumentStatusItem> items;
 		private MultiDictionary<Guid, DiffItem> diffDict;
 
 		private const string ACTION_ACTIVITY_DEFAULT_COLOR_TYPE = "Settings$ActionActivityDefaultColor";
 
-		public StatusDiffer(MprUnit baseUnit, IReadOnlyDictionary<Guid, IStorageObject> baseTypedDict, MprUnit newUnit, IStorageUnit container)
+		public StatusDiffer(MprUnit baseUnit, IReadOnlyDictionary<Guid, IDocumentObject> baseTypedDict, MprUnit newUnit, IStorageUnit container)
 		{
 			this.baseUnit = baseUnit;
 			this.baseTypedDict = baseTypedDict;
@@ -51,7 +51,7 @@ namespace Zenranix.Modeler.VersionControl.Status
 		/// Handles the new tree before the base tree, so HandleDelete can find a row that HandleAdd
 		/// already made for the same path and fill in its base value.
 		/// </summary>
-		public (List<LegacyDocumentStatusItem>, IReadOnlyDictionary<Guid, IStorageObject>) Run()
+		public (List<LegacyDocumentStatusItem>, IReadOnlyDictionary<Guid, IDocumentObject>) Run()
 		{
 			items = new List<LegacyDocumentStatusItem>();
 
@@ -335,7 +335,7 @@ namespace Zenranix.Modeler.VersionControl.Status
 		/// first. If there is no such ancestor, the object itself is returned with an empty path,
 		/// and callers then report it as Added or Deleted.
 		/// </summary>
-		public static MprObject GetSelectableElement(MprObject obj, List<MprObject> containers, IReadOnlyDictionary<Guid, IStorageObject> typedDict, out List<string> path)
+		public static MprObject GetSelectableElement(MprObject obj, List<MprObject> containers, IReadOnlyDictionary<Guid, IDocumentObject> typedDict, out List<string> path)
 		{
 			path = new List<string>();
 			if (IsSelectableElement(obj))
@@ -413,7 +413,7 @@ namespace Zenranix.Modeler.VersionControl.Status
 			return path.Reverse().Separated(" > ");
 		}
 
-		private static string GetContainmentName(MprObject container, MprObject containee, IReadOnlyDictionary<Guid, IStorageObject> typedDict)
+		private static string GetContainmentName(MprObject container, MprObject containee, IReadOnlyDictionary<Guid, IDocumentObject> typedDict)
 		{
 			foreach (MprProperty property in container.Properties)
 			{

@@ -367,8 +367,9 @@ namespace Zenranix.Modeler.VersionControl.Diffing
             var differences =
                 new StatusDiffer(baseMprUnit, baseDict, newMprUnit, container)
                     .Run().Item1
+                    // The differ's items hold the document objects of the typed dictionaries.
                     .ConvertAll(ldsi =>
-                        new ModificationRow(ldsi.Object, ldsi.NewStatus, ldsi.ObjectStatusItems));
+                        new ModificationRow((IDocumentObject)ldsi.Object, ldsi.NewStatus, ldsi.ObjectStatusItems));
 
             return differences;
         }

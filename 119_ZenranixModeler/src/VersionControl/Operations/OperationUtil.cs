@@ -13,7 +13,7 @@ namespace Zenranix.Modeler.VersionControl.Operations
     /// Converts SharpSvn status callbacks into Change objects in the order given. An empty input
     /// gives an empty list.
     /// </summary>
-    public static ICollection<Change> MapSvnStatusEventToChange(IEnumerable<SvnStatusEventArgs> statuses)
+    public static ICollection<Change> MapSvnStatusEventToChange(this IEnumerable<SvnStatusEventArgs> statuses)
     {
       List<Change> changeList = new List<Change>();
       foreach (SvnStatusEventArgs status in statuses)
