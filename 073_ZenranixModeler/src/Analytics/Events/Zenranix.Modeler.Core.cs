@@ -515,9 +515,12 @@ namespace Zenranix.Modeler.Common
         CheckAndDo,
         Check,
         Do,
-        // the names other callers give: a general action (checked, then done) and a forced one
+        // the names other callers give: a general action (checked, then done) and a forced one;
+        // an undo repeats the action unchecked, a redo only checks it
         Normal = CheckAndDo,
         Forced = Do,
+        Undo = Do,
+        Redo = Check,
     }
 }
 namespace Zenranix.Modeler.Common
