@@ -32,6 +32,7 @@ using Zenranix.Modeler.WebUI.Forms.ViewHelpers.CustomViewHelpers;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources;
 using Zenranix.Modeler.WebUI.Forms.Widgets.MemberWidgets;
+using Zenranix.Modeler.WebUI.Forms.Widgets.MemberWidgets.Variables;
 using Zenranix.Modeler.WebUI.WidgetPackages;
 using Zenranix.ModelSDK.CustomWidgets;
 using WidgetValueTypeEnum = Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets.Types.WidgetValueTypeEnum;
@@ -331,11 +332,11 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets
 					if (p.Value.UsesVariableAttributes())
 					{
 						var nodes = p.Value.GetVariableAttributeNodes();
-						var selectorResult = CommonSelectors.Select<AttributeOfVariable>("Select Attribute...", nodes, p.Value.AttributeValue);
+						var selectorResult = CommonSelectors.Select<AttributeOfVariable>("Select Attribute...", nodes, p.Value.AttributeTarget);
 
 						if (selectorResult.HasValue)
 						{
-							p.Value.AttributeValue = selectorResult.Value;
+							p.Value.SourceTarget = selectorResult.Value;
 						}
 					}
 					else

@@ -174,7 +174,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets
         /// </summary>
         bool IPageVariableContainer.CanUseVariable(PageVariable variable)
         {
-            return variable.Type is ObjectType;
+            return variable.Type.IsObject;
         }
 
         void IPostprocess.Postprocess()
@@ -447,6 +447,54 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets
                     return dataSource.Entity;
             }
             return GetContainingWidget()?.FindEnclosingEntity();
+        }
+
+        /// <summary>
+        /// A value its type links to no data source takes its attribute from a variable in scope
+        /// (SourceTarget); a linked one takes a path from the data source's entity (AttributePath).
+        /// </summary>
+        public bool UsesVariableAttributes() => ResolveLinkedDataSource() == null;
+
+        MemberTreeConfig AttributeTreeConfig() => new MemberTreeConfig
+        {
+            IncludeAttributes = true,
+            AllowedAttributeTypes = Type?.GetAllowedAttributeTypes()
+        };
+
+        /// <summary>
+        /// The attributes of the allowed types of the entity the value's paths start from.
+        /// </summary>
+        public List<Controls.Tree.Node> GetDirectAttributeNodes()
+        {
+            var entity = GetSourceEntity();
+            return entity == null ? new List<Controls.Tree.Node>() : new List<Controls.Tree.Node> { entity.GetMemberTree(AttributePath, AttributeTreeConfig()) };
+        }
+
+        /// <summary>
+        /// Per object variable in scope, the attributes of its entity, each selected as that
+        /// variable's attribute.
+        /// </summary>
+        public List<Controls.Tree.Node> GetVariableAttributeNodes()
+        {
+            var nodes = new List<Controls.Tree.Node>();
+            foreach (var variable in PageVariable.GetAvailableFor(this))
+            {
+                var entity = variable.Type.EntityId?.Resolve(this);
+                if (entity == null)
+                    continue;
+                var variableNode = new Controls.Tree.Node(variable, variable.ToString(), null, isHeader: true);
+                variableNode.Add(ToVariableNode(variable, entity.GetMemberTree(AttributeTarget?.Path, AttributeTreeConfig())));
+                nodes.Add(variableNode);
+            }
+            return nodes;
+        }
+
+        static Controls.Tree.INode ToVariableNode(PageVariable variable, Controls.Tree.INode node)
+        {
+            var element = node.Object is AttributePath path ? AttributeOfVariable.Create(variable, path) : node.Object;
+            var copy = new Controls.Tree.Node(element, node.Label, node.Icon);
+            copy.MakeLazy(() => node.GetChildren().Select(child => ToVariableNode(variable, child)).ToList(), () => node.HasChildren());
+            return copy;
         }
 
         #region IWidgetContainer
