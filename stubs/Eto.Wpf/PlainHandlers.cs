@@ -98,6 +98,94 @@ namespace Eto.Wpf.Forms
         public virtual global::System.Boolean AlwaysShowMnemonic { get; set; }
     }
 
+    /// <summary>Keeps its text; a new text raises TextChanged, as typing does.</summary>
+    public class PlainTextBoxHandler : PlainControlHandler<Eto.Forms.TextBox, Eto.Forms.TextBox.ICallback>, Eto.Forms.TextBox.IHandler
+    {
+        private global::System.String text = "";
+
+        public virtual global::System.String Text
+        {
+            get => text;
+            set
+            {
+                if (text == (value ?? ""))
+                    return;
+                text = value ?? "";
+                Callback.OnTextChanged(Widget, global::System.EventArgs.Empty);
+            }
+        }
+        public virtual void SelectAll() { }
+        public virtual global::System.Int32 GetCharacterIndex(global::Eto.Drawing.PointF @location) { return default; }
+        public virtual global::System.Boolean ReadOnly { get; set; }
+        public virtual global::System.Int32 MaxLength { get; set; }
+        public virtual global::System.String PlaceholderText { get; set; }
+        public virtual global::System.Int32 CaretIndex { get; set; }
+        public virtual global::Eto.Forms.Range<global::System.Int32> Selection { get; set; }
+        public virtual global::System.Boolean ShowBorder { get; set; }
+        public virtual global::Eto.Forms.TextAlignment TextAlignment { get; set; }
+        public virtual global::Eto.Forms.AutoSelectMode AutoSelectMode { get; set; }
+        public virtual global::System.Boolean AlwaysShowSelection { get; set; }
+        public virtual global::Eto.Drawing.Color TextColor { get; set; }
+        public virtual global::Eto.Drawing.Font Font { get; set; }
+    }
+
+    /// <summary>Keeps its state; a new state raises CheckedChanged, as a click does.</summary>
+    public class PlainCheckBoxHandler : PlainControlHandler<Eto.Forms.CheckBox, Eto.Forms.CheckBox.ICallback>, Eto.Forms.CheckBox.IHandler
+    {
+        private global::System.Boolean? isChecked = false;
+
+        public virtual global::System.Boolean? Checked
+        {
+            get => isChecked;
+            set
+            {
+                if (isChecked == value)
+                    return;
+                isChecked = value;
+                Callback.OnCheckedChanged(Widget, global::System.EventArgs.Empty);
+            }
+        }
+        public virtual global::System.Boolean ThreeState { get; set; }
+        public virtual global::System.String Text { get; set; }
+        public virtual global::Eto.Drawing.Color TextColor { get; set; }
+        public virtual global::Eto.Drawing.Font Font { get; set; }
+        public virtual global::System.Boolean UseMnemonic { get; set; }
+        public virtual global::System.Boolean AlwaysShowMnemonic { get; set; }
+    }
+
+    /// <summary>Keeps its items and the selected index; a new index raises SelectedIndexChanged, as a choice does.</summary>
+    public class PlainDropDownHandler : PlainControlHandler<Eto.Forms.DropDown, Eto.Forms.DropDown.ICallback>, Eto.Forms.DropDown.IHandler
+    {
+        private global::System.Collections.Generic.IEnumerable<global::System.Object> dataStore;
+        private global::System.Int32 selectedIndex = -1;
+
+        public virtual global::System.Collections.Generic.IEnumerable<global::System.Object> DataStore
+        {
+            get => dataStore;
+            set
+            {
+                dataStore = value;
+                SelectedIndex = -1;
+            }
+        }
+        public virtual global::System.Int32 SelectedIndex
+        {
+            get => selectedIndex;
+            set
+            {
+                if (selectedIndex == value)
+                    return;
+                selectedIndex = value;
+                Callback.OnSelectedIndexChanged(Widget, global::System.EventArgs.Empty);
+            }
+        }
+        public virtual global::System.Boolean ShowBorder { get; set; }
+        public virtual global::Eto.Drawing.Color TextColor { get; set; }
+        public virtual global::Eto.Drawing.Font Font { get; set; }
+        public virtual global::Eto.Forms.IIndirectBinding<global::System.String> ItemTextBinding { get; set; }
+        public virtual global::Eto.Forms.IIndirectBinding<global::System.String> ItemKeyBinding { get; set; }
+    }
+
     public class PlainDialogHandler : PlainControlHandler<Eto.Forms.Dialog, Eto.Forms.Dialog.ICallback>, Eto.Forms.Dialog.IHandler
     {
         private readonly global::System.Threading.ManualResetEventSlim closed = new global::System.Threading.ManualResetEventSlim(true);

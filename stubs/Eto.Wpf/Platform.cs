@@ -20,7 +20,9 @@ namespace Eto.Wpf
             Add<Eto.Forms.Panel.IHandler>(() => new Forms.PlainPanelHandler());
             Add<Eto.Forms.TableLayout.IHandler>(() => new Forms.PlainTableLayoutHandler());
             Add<Eto.Forms.Scrollable.IHandler>(() => new Forms.Controls.ScrollableHandler());
-            Add<Eto.Forms.TextBox.IHandler>(() => new Forms.Controls.TextBoxHandler());
+            Add<Eto.Forms.TextBox.IHandler>(() => new Forms.PlainTextBoxHandler());
+            Add<Eto.Forms.CheckBox.IHandler>(() => new Forms.PlainCheckBoxHandler());
+            Add<Eto.Forms.DropDown.IHandler>(() => new Forms.PlainDropDownHandler());
             Add<Eto.Forms.PasswordBox.IHandler>(() => new Forms.Controls.PasswordBoxHandler());
             Add<Eto.Forms.Button.IHandler>(() => new Forms.PlainButtonHandler());
             Add<Eto.Forms.Label.IHandler>(() => new Forms.PlainLabelHandler());
