@@ -98,6 +98,90 @@ namespace Zenranix.VersionSelector.Tests
         }
 
         [Fact]
+        public void AnMpkIsExtractedAndOpensInTheVersionOfItsProject()
+        {
+            // As App joins them: Eto attached, the selector's own services from the container; progress
+            // shows the simple progress dialog (the full one is a UIFramework dialog, a WPF window).
+            if (Eto.Forms.Application.Instance == null)
+                new Eto.Forms.Application(Eto.Platform.Instance ?? new Eto.Wpf.Platform()).Attach(null);
+            var selector = Zenranix.Modeler.Program.CreateContainer(new LoadableTypesProvider(typeof(Zenranix.Modeler.Program).Assembly, typeof(FormFactory).Assembly, typeof(Zenranix.Common.IUrlResolver).Assembly));
+            selector.Resolve<Zenranix.Modeler.UIFramework.Progress.IProgressSettings>().EnableSimpleProgress = true;
+
+            // A package holding the folder of an app of version 98.7.5.
+            var databaseManager = selector.Resolve<IDatabaseManager>();
+            databaseManager.Init(new HashSet<Assembly> { typeof(StoredApp).Assembly }, typeof(StoredApp), Enumerable.Empty<StorageTypeConverter>(), "98.7.5", "4321");
+            var mprPath = Path.Combine(directory, "source", "My App.mpr");
+            Directory.CreateDirectory(Path.GetDirectoryName(mprPath));
+            databaseManager.Create(mprPath, DatabaseFormat.Version2, new StoredApp());
+            var mpkPath = Path.Combine(directory, "packages", "My App.mpk");
+            Directory.CreateDirectory(Path.GetDirectoryName(mpkPath));
+            using (var zip = new Ionic.Zip.ZipFile())
+            {
+                zip.AddDirectory(Path.GetDirectoryName(mprPath));
+                zip.Save(mpkPath);
+            }
+
+            var received = Path.Combine(directory, "received.txt");
+            var modelers = selector.Resolve<IModelerCollection>();
+            var custom = new CustomModeler("98.7.5", CreateRecordingProgram(received));
+            // The folder dialog opens at the package's folder (under the desktop, here the test's folder);
+            // the user makes a new folder there and chooses it.
+            Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", directory);
+            // The stand-in progress dialog's modal wait pumps no Windows Forms messages: the extraction's
+            // completion is not posted to the folder dialog's Windows Forms context but comes on a pool thread.
+            System.Windows.Forms.WindowsFormsSynchronizationContext.AutoInstall = false;
+            try
+            {
+                modelers.AddCustomModeler(custom);
+                string extracted;
+                using (var timer = new System.Windows.Forms.Timer { Interval = 300 })
+                {
+                    var ticks = 0;
+                    timer.Tick += (sender, args) =>
+                    {
+                        var browser = System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().FirstOrDefault(form => form.Visible);
+                        if (browser == null)
+                            return;
+                        var buttons = Descendants(browser).OfType<System.Windows.Forms.Button>().ToList();
+                        var tree = Descendants(browser).OfType<System.Windows.Forms.TreeView>().Single();
+                        if (++ticks == 1)
+                            buttons.Single(button => button.Text == "Make New Folder").PerformClick();
+                        else if (ticks == 2)
+                            tree.SelectedNode = tree.SelectedNode.Nodes.Cast<System.Windows.Forms.TreeNode>().Single(node => node.Text == "New Folder");
+                        else
+                        {
+                            timer.Stop();
+                            buttons.Single(button => button.Text == "OK").PerformClick();
+                        }
+                    };
+                    timer.Start();
+                    extracted = selector.Resolve<IMpkHandler>().ExtractMpr(mpkPath);
+                }
+                Assert.Equal(Path.Combine(directory, "packages", "New Folder", "My App.mpr"), extracted);
+
+                // As CommandLineHandler goes on with the extracted .mpr: its version, that version's IDE.
+                var version = selector.Resolve<IProjectMetadataProvider>().GetMetadata(extracted).ProductVersion;
+                Assert.Equal("98.7.5", version);
+                selector.Resolve<IModelerLauncher>().Launch(modelers.GetModeler(version), $"\"{extracted}\"");
+                for (var i = 0; i < 100 && !File.Exists(received); i++)
+                    System.Threading.Thread.Sleep(100);
+                System.Threading.Thread.Sleep(200);
+                Assert.Equal(extracted, File.ReadAllText(received));
+            }
+            finally
+            {
+                System.Windows.Forms.WindowsFormsSynchronizationContext.AutoInstall = true;
+                Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", null);
+                modelers.RemoveCustomModeler(custom);
+            }
+        }
+
+        private static IEnumerable<System.Windows.Forms.Control> Descendants(System.Windows.Forms.Control control)
+        {
+            return control.Controls.Cast<System.Windows.Forms.Control>().SelectMany(child => new[] { child }.Concat(Descendants(child)));
+        }
+
+        [Fact]
         public void AProjectOfAnUnknownVersionOffersTheKnownVersionsNewestFirst()
         {
             // As App joins them: the selector's own services from the container.
