@@ -31,11 +31,16 @@ namespace Zenranix.Modeler.Integration
         public IEnumerable<Annotated<IEdmNavigationProperty>> CreateNavigationProperties(
             Func<EntityIdentifier, IEdmEntityType> getEntityType)
         {
-            yield return side1.CreateEdmStructuralProperty(getEntityType, side2);
+            // With both sides published the two properties are partners, each declared on the
+            // other's target; a single side is declared on the entity that publishes it.
+            var property1 = side2.TryGetValue(out var dataAssociation2)
+                ? EdmNavigationProperty.CreateNavigationPropertyWithPartner(CreatEdmNavigationPropertyInfo(side1, getEntityType), CreatEdmNavigationPropertyInfo(dataAssociation2, getEntityType))
+                : EdmNavigationProperty.CreateNavigationProperty(getEntityType(((IDataEntityBase)side1.Container).EntityId), CreatEdmNavigationPropertyInfo(side1, getEntityType));
+            yield return Annotated<IEdmNavigationProperty>.WithDescription<IEdmNavigationProperty>(property1, side1);
 
-            if (side2.TryGetValue(out var dataAssociation2))
+            if (dataAssociation2 != null)
             {
-                yield return dataAssociation2.CreateEdmStructuralProperty(getEntityType, Option.From(side1));
+                yield return Annotated<IEdmNavigationProperty>.WithDescription(property1.Partner, dataAssociation2);
             }
         }
 
