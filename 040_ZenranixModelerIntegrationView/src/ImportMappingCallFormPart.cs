@@ -8,6 +8,7 @@ using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Integration.MicroflowActions;
+using Range = Zenranix.Modeler.Microflows.Actions.Range;
 
 namespace Zenranix.Modeler.Integration.View
 {

@@ -9,6 +9,7 @@ using Zenranix.Common;
 
 namespace Zenranix.Modeler.Integration
 {
+    [Service]
     [Export(typeof(IMetadataWriter))]
     internal class IntegrationMetadataWriter : IMetadataWriter
     {
