@@ -9,6 +9,12 @@ using Zenranix.Modeler.Core;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Microflows.Actions;
+using Zenranix.Modeler.Microflows.Loops;
+using Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.Interfaces;
+using Zenranix.Modeler.Operations;
+using Zenranix.Modeler.ObleVio.PerformanceBot.Serialization.Configuration;
+using Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.View.Controls.Recommendations;
+using Zenranix.Modeler.ProjectUserSettings;
 using Zenranix.Modeler.ObleVio.BestPracticeBot.Interfaces;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Theming;
@@ -125,6 +131,91 @@ namespace Zenranix.Modeler.Tests
             Assert.DoesNotContain(bot.GetRecommendations(), r => r.Code == "MXP012");
             Assert.Contains(bot.GetRecommendations(), r => r.Code == "MXP014");
             Assert.Equal("MXP012", bot.GetSuppressedRecommendations().Single().Code);
+        }
+
+        // A microflow of the module: start, a loop over the parameter $OrderList whose body commits
+        // $IteratorOrder (after a change of it that commits too, when asked), end.
+        private static Microflow AddLoopOverOrders(IModule module, IEntity order, string name, bool committingChangeFirst)
+        {
+            var microflow = new Microflow(module, name);
+            microflow.Init();
+            UndoManager.Do(microflow, "build", () =>
+            {
+                var objects = microflow.ObjectCollection;
+                var start = microflow.GetAll<StartEvent>().Single();
+                var end = microflow.GetAll<EndEvent>().Single();
+                microflow.RemoveFlow(microflow.Flows.Single());
+                objects.AddMicroflowObject(new MicroflowParameter(objects, new Location(100, 0), "OrderList", DataType.List(order)));
+                var loop = new LoopedActivity(objects, new Location(300, 100));
+                loop.LoopSource = new IterableList(loop) { VariableName = "IteratorOrder", ListVariableName = "OrderList" };
+                objects.AddMicroflowObject(loop);
+                var commit = new ActionActivity(loop.ObjectCollection, new Location(100, 0), "Commit");
+                commit.Action = new CommitAction(commit) { CommitVariableName = "IteratorOrder" };
+                loop.ObjectCollection.AddMicroflowObject(commit);
+                if (committingChangeFirst)
+                {
+                    var change = new ActionActivity(loop.ObjectCollection, new Location(0, 0), "Change");
+                    change.Action = new ChangeAction(change) { ChangeVariableName = "IteratorOrder", Commit = CommitEnum.Yes };
+                    loop.ObjectCollection.AddMicroflowObject(change);
+                    microflow.AddFlow(new SequenceFlow(microflow, change, commit));
+                }
+                microflow.AddFlow(new SequenceFlow(microflow, start, loop));
+                microflow.AddFlow(new SequenceFlow(microflow, loop, end));
+            });
+            microflow.Postprocess();
+            module.AddDocument(microflow, false, info: new SilentProgressInfo());
+            return microflow;
+        }
+
+        // Job 2 of issue 17 (the static assist's commit in a loop, SA005, is MXP005 in the built generation 031).
+        [Fact(Skip = "031's MXP004/MXP005 detectors compile, but the controller doesn't resolve: its IPerformanceBotSuppressionCheckerFactory " +
+                     "has one implementation (031 PerformanceBotSuppressionCheckerFactory), which makes PerformanceBotSuppressionChecker, whose " +
+                     "page suppressions match against 123's Page (not yet); the MXP005 fixer's flow checks (MicroflowObjectAssistExtensions) " +
+                     "wait on 093's JavaActionCallAction (not yet)")]
+        public void TheStaticAssistFlagsACommitInALoopAndItsFixerMovesItOutWithUndo()
+        {
+            using var app = TestApps.Create("Orders", "Sales");
+            var module = app.Project.GetModules(ModuleTypeFilter.Source).Single();
+            var order = ((DomainModel)module.DomainModel).AddEntity("Order");
+            var microflow = AddLoopOverOrders(module, order, "CommitOrders", false);
+            // Undo is on while the microflow is open in its editor.
+            microflow.UndoManager.Enabled = true;
+
+            var controller = app.Container.Resolve<IStaticCodeAnalysisController>();
+            var found = controller.GetRecommendations(app.Project, new SilentProgressInfo()).Problems.ToList();
+            var commitInLoop = found.Single(r => r.Code == "MXP005");
+
+            var fixer = commitInLoop.GetFixersThatCanFix().Single();
+            controller.FixAsync(fixer, commitInLoop, app.Container.Resolve<IUpdaterFactory>().Create(app.Project)).Wait();
+            // The loop held only the commit: it is gone, and the commit, now of the whole list, stands in its place.
+            Assert.Empty(microflow.GetAll<LoopedActivity>());
+            Assert.Equal("OrderList", microflow.GetAll<ActionActivity>().Select(a => a.Action).OfType<CommitAction>().Single().CommitVariableName);
+            Assert.DoesNotContain(controller.GetRecommendations(app.Project, new SilentProgressInfo()).Problems, r => r.Code == "MXP005");
+
+            microflow.UndoManager.Undo();
+            Assert.Single(microflow.GetAll<LoopedActivity>());
+            Assert.Contains(controller.GetRecommendations(app.Project, new SilentProgressInfo()).Problems, r => r.Code == "MXP005");
+        }
+
+        // Job 5 of issue 17: the performance bot's pane (051) lists what the controller finds, less the best
+        // practices its configuration (102) turns off.
+        [Fact(Skip = "051's RecommendationsRetriever takes its services only when ModelerCore is initialized, which the start's " +
+                     "IModelerGui does (issue 12 job 1, skipped), and its controller doesn't resolve (the suppression checker waits " +
+                     "on 123's Page, see the static assist test); 011 is the pane's WPF styling, which Mono doesn't load")]
+        public void ThePerformanceBotListsACommitInALoopAndLeavesOutAPracticeItsConfigurationTurnsOff()
+        {
+            using var app = TestApps.Create("Orders", "Sales");
+            var module = app.Project.GetModules(ModuleTypeFilter.Source).Single();
+            var order = ((DomainModel)module.DomainModel).AddEntity("Order");
+            AddLoopOverOrders(module, order, "ChangeAndCommitOrders", true);
+            // As the configuration dialog turns a best practice off: in the app's user settings.
+            app.Container.Resolve<IProjectUserSettingsManager>().GetPart<PerformanceBotConfiguration>(app.Project).AddDisabledBestPractices("MXP004");
+
+            var retriever = app.Container.Resolve<IRecommendationsRetriever>();
+            var shown = retriever.GetRecommendations(false);
+
+            Assert.Single(shown);
+            Assert.Equal("MXP005", retriever.GetNonFilteredRecommendations().Single().Code);
         }
 
         [Fact]

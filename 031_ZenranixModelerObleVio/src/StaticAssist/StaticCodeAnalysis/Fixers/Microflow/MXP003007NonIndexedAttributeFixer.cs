@@ -68,7 +68,7 @@ namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.Fixers.Microf
         /// </summary>
         private void AssignIndexToAttribute(Attr attribute, IEntity entity)
         {
-            var index = new Index(entity);
+            var index = new DomainModels.Index(entity);
             // The attribute is added to the index before the index is attached to the entity, so
             // the entity never holds an empty index.
             index.IndexedAttributes.Add(IndexedAttribute.Create(index, attribute));
