@@ -1,6 +1,12 @@
 using System;
+using System.Collections.Concurrent;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading.Tasks;
+using Newtonsoft.Json.Linq;
 using Google.Protobuf;
 using Onnx;
 using Xunit;
@@ -10,6 +16,8 @@ using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Microflows.Actions;
 using Zenranix.Modeler.Microflows.Loops;
+using Zenranix.Modeler.ObleVio.MicroflowAssist;
+using Zenranix.Modeler.ObleVio.MicroflowAssist.MarsService.Model;
 using Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.Interfaces;
 using Zenranix.Modeler.Operations;
 using Zenranix.Modeler.ObleVio.PerformanceBot.Serialization.Configuration;
@@ -19,6 +27,7 @@ using Zenranix.Modeler.ObleVio.BestPracticeBot.Interfaces;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.Undo;
+using Zenranix.Modeler.UserManagement;
 using Zenranix.Modeler.Utility.Progress;
 using Zenranix.Modeler.ObleVio.MLKit;
 using Zenranix.Modeler.ObleVio.MLKit.Import;
@@ -216,6 +225,100 @@ namespace Zenranix.Modeler.Tests
 
             Assert.Single(shown);
             Assert.Equal("MXP005", retriever.GetNonFilteredRecommendations().Single().Code);
+        }
+
+        /// <summary>
+        /// Stands in for the flow-suggestion service (MARS) on this machine: it keeps each predict request's body and
+        /// Authorization header and answers every flow the request asks about with one activity, a Commit.
+        /// </summary>
+        private sealed class SuggestionServiceStandIn : IDisposable
+        {
+            private readonly HttpListener listener = new HttpListener();
+            public readonly ConcurrentQueue<(string Body, string Authorization)> Requests = new ConcurrentQueue<(string, string)>();
+
+            public SuggestionServiceStandIn()
+            {
+                var probe = new TcpListener(IPAddress.Loopback, 0);
+                probe.Start();
+                var port = ((IPEndPoint)probe.LocalEndpoint).Port;
+                probe.Stop();
+                Url = $"http://localhost:{port}/";
+                listener.Prefixes.Add(Url);
+                listener.Start();
+                Task.Run(Serve);
+            }
+
+            public string Url { get; }
+
+            private void Serve()
+            {
+                while (listener.IsListening)
+                {
+                    HttpListenerContext context;
+                    try { context = listener.GetContext(); }
+                    catch (Exception) { return; }
+                    string body;
+                    using (var reader = new StreamReader(context.Request.InputStream, Encoding.UTF8))
+                        body = reader.ReadToEnd();
+                    Requests.Enqueue((body, context.Request.Headers["Authorization"]));
+                    var answer = context.Request.Url.AbsolutePath == "/mars/predict/4"
+                        ? new JObject(new JProperty("recommendations", new JArray(JObject.Parse(body)["predict"].Select(flowId =>
+                            new JObject(new JProperty("flowId", flowId), new JProperty("probs", new JArray(0.9)),
+                                new JProperty("objects", new JArray(new JObject(new JProperty("object", "CommitObjectAction"))))))))).ToString()
+                        : "{}";
+                    var bytes = Encoding.UTF8.GetBytes(answer);
+                    context.Response.ContentType = "application/json";
+                    context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                    context.Response.Close();
+                }
+            }
+
+            public void Dispose() => listener.Close();
+        }
+
+        // Job 3 of issue 17: while a microflow is edited, its assist service asks the suggestion service with the graph
+        // and context the code builds, and a suggestion point offers the activities the service answers.
+        [Fact(Skip = "026's assist chain is not yet: AssistService, AssistServiceCaller, ModelWalker and MarsService wait on the MARS " +
+                     "action models, which name 093's JavaActionCallAction, 123's ShowPageAction, 089's AppServiceCallAction and 081's " +
+                     "GenerateDocumentAction (not yet); the canvas that shows the offer (022 ZenranixAssistView, 018 " +
+                     "ObleVioSuggestionsProvider) draws with WinForms in 076's microflow editor")]
+        public void TheFlowSuggestionsAskTheServiceWithTheMicroflowAndOfferTheActivitiesItAnswers()
+        {
+            using var service = new SuggestionServiceStandIn();
+
+            var failure = DeploymentTests.RunWithAppSettings(SuggestForACommitLoop, ("ObleVioServiceBaseUrl", service.Url));
+
+            Assert.True(failure == null, failure);
+            var (body, authorization) = service.Requests.Single(r => r.Body.Contains("\"predict\""));
+            Assert.Equal("Bearer access-1", authorization);
+            Assert.NotEmpty(JObject.Parse(body)["microflowGraph"]["objects"]);
+        }
+
+        private static void SuggestForACommitLoop()
+        {
+            try
+            {
+                using var app = TestApps.Create("Orders", "Sales");
+                var module = app.Project.GetModules(ModuleTypeFilter.Source).Single();
+                var order = ((DomainModel)module.DomainModel).AddEntity("Order");
+                var microflow = AddLoopOverOrders(module, order, "CommitOrders", false);
+                // The tokens the identity server answers, stored as the sign-in's callback stores them.
+                app.Container.Resolve<ITokenStore>().StoreCredentials(DeploymentTests.Secure("access-1"), DeploymentTests.Secure("refresh-1"),
+                    DeploymentTests.Secure(""), 3600);
+                Assert.True(app.Container.Resolve<ISignInManager>().SignIn());
+
+                // As the microflow editor's assist view makes them for the open microflow.
+                var finder = app.Container.Resolve<IObleVioSuggestionPointFinderFactory>().Create(microflow);
+                using var assist = app.Container.Resolve<IAssistServiceFactory>().Create(microflow, finder);
+                assist.UpdateSuggestions().GetAwaiter().GetResult();
+
+                var offered = finder.GetSuggestionPoints().SelectMany(assist.GetRecommendations).Select(b => b.Source?.MxObject.ActivityType);
+                Assert.Contains(ActivityType.CommitObjectAction, offered.OfType<ActivityType>());
+            }
+            catch (Exception e)
+            {
+                AppDomain.CurrentDomain.SetData("failure", e.ToString());
+            }
         }
 
         [Fact]

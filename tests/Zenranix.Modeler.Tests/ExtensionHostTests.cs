@@ -90,8 +90,11 @@ namespace Zenranix.Modeler.Tests
             Assert.Empty(registry.GetLoadedExtensions());
         }
 
-        [Fact(Skip = "037's ExtensionLoaderPlugin.Init reads ModelerCore.Instance, which only ModelerCore.Create sets, once a process, " +
-                     "and Create inits every plug-in of the start's container, which misses services of not-yet files (see issue 12)")]
+        // The program makes its core in one place: Program.RunMainWindow (015) resolves IModelerGui, whose constructor runs
+        // ModelerCore.Init (ModelerCore.Instance, storage, every plug-in's Init, the system module); nothing calls ModelerCore.Create.
+        [Fact(Skip = "037's ExtensionLoaderPlugin.Init reads ModelerCore.Instance, which the start sets by resolving IModelerGui; that " +
+                     "graph misses services of not-yet files (StartTests' issue 12 job 1, skipped: 079's ILocalRunner first), and the core " +
+                     "is made once a process (ModelerCore.Init's precondition), so this test would share it with that one")]
         public void ALegacyExtensionIsComposedInitializedAndGivenTheOpenedAppThroughItsModelProxy()
         {
             // A legacy extension compiled for the test, where 037's composer looks for them: a *.SyviNor.dll in

@@ -186,7 +186,7 @@ namespace Zenranix.Modeler.AppStoreIntegration
             var proxySettings = new ProxySettings(modelerSettings.ProxyUserName, CredentialProtection.DecryptToSecureString(modelerSettings.EncryptedProxyPassword));
 
             return new AppStoreV2Client(configurationProvider.GetSetting("AppStorePackages"), modelerVersionProvider.GetModelerUserAgent(),
-                signInManager.RetrieveAccessToken().ValueOrDefault(), proxySettings, httpClientFactory, webProxyManager, fileSystem);
+                signInManager.RetrieveAccessToken().ValueOrDefault(), proxySettings, proxyAwareHttpClientFactory, fileSystem);
         }
 
         /// <summary>
@@ -206,7 +206,7 @@ namespace Zenranix.Modeler.AppStoreIntegration
             var proxySettings = new ProxySettings(modelerSettings.ProxyUserName, CredentialProtection.DecryptToSecureString(modelerSettings.EncryptedProxyPassword));
 
             return new AppStoreV3Client(configurationProvider.GetSetting("AppTemplate"), modelerVersionProvider.GetModelerUserAgent(),
-                studioProApiVersion, modelerBuild, signInManager.RetrieveAccessToken().ValueOrDefault(), proxySettings, httpClientFactory, webProxyManager);
+                studioProApiVersion, modelerBuild, signInManager.RetrieveAccessToken().ValueOrDefault(), proxySettings, proxyAwareHttpClientFactory);
         }
     }
 
@@ -436,22 +436,18 @@ namespace Zenranix.Modeler.AppStoreIntegration
     [Service]
     public class AppTemplateProviderFactory : IAppTemplateProviderFactory
     {
-        private readonly IAppStoreUserProvider appStoreUserProvider;
-        private readonly string serviceName;
-        private readonly Version numericVersion;
+        private readonly IAppStoreClientFactory appStoreClientFactory;
 
-        public AppTemplateProviderFactory(IAppStoreUserProvider appStoreUserProvider, IEnvironmentProvider environmentProvider, IModelerVersionProvider modelerVersionProvider)
+        public AppTemplateProviderFactory(IAppStoreClientFactory appStoreClientFactory)
         {
-            this.appStoreUserProvider = appStoreUserProvider;
-            this.serviceName = "AppTemplate" + environmentProvider.DtapEnvironment;
-            this.numericVersion = modelerVersionProvider.GetNumericVersion();
+            this.appStoreClientFactory = appStoreClientFactory;
         }
 
         public AppTemplateProvider Create()
         {
-            // The provider gets the GetAppStoreUser method itself, not its result, so the user is
-            // looked up again each time it is called.
-            return new AppTemplateProvider(this.appStoreUserProvider.GetAppStoreUser, this.numericVersion, this.serviceName);
+            // The built provider (067) asks the client factory for its clients on each call, so the
+            // signed-in user is looked up again each time.
+            return new AppTemplateProvider(this.appStoreClientFactory);
         }
     }
 }
