@@ -177,10 +177,9 @@ namespace Zenranix.Modeler.Tests
         }
 
         // Job 2 of issue 17 (the static assist's commit in a loop, SA005, is MXP005 in the built generation 031).
-        [Fact(Skip = "031's MXP004/MXP005 detectors compile, but the controller doesn't resolve: its IPerformanceBotSuppressionCheckerFactory " +
-                     "has one implementation (031 PerformanceBotSuppressionCheckerFactory), which makes PerformanceBotSuppressionChecker, whose " +
-                     "page suppressions match against 123's Page (not yet); the MXP005 fixer's flow checks (MicroflowObjectAssistExtensions) " +
-                     "wait on 093's JavaActionCallAction (not yet)")]
+        [Fact(Skip = "031's MXP004/MXP005 detectors and the MXP005 fixer compile, but the controller doesn't resolve: its " +
+                     "IPerformanceBotSuppressionCheckerFactory has one implementation (031 PerformanceBotSuppressionCheckerFactory), which makes " +
+                     "PerformanceBotSuppressionChecker, whose page suppressions match against 123's Page (not yet)")]
         public void TheStaticAssistFlagsACommitInALoopAndItsFixerMovesItOutWithUndo()
         {
             using var app = TestApps.Create("Orders", "Sales");
@@ -279,8 +278,8 @@ namespace Zenranix.Modeler.Tests
         // Job 3 of issue 17: while a microflow is edited, its assist service asks the suggestion service with the graph
         // and context the code builds, and a suggestion point offers the activities the service answers.
         [Fact(Skip = "026's assist chain is not yet: AssistService, AssistServiceCaller, ModelWalker and MarsService wait on the MARS " +
-                     "action models, which name 093's JavaActionCallAction, 123's ShowPageAction, 089's AppServiceCallAction and 081's " +
-                     "GenerateDocumentAction (not yet); the canvas that shows the offer (022 ZenranixAssistView, 018 " +
+                     "action models, which name 123's ShowPageAction, 089's AppServiceCallAction and 081's GenerateDocumentAction, and on " +
+                     "MicroflowContextChangeDetector (123's Page) (not yet); the canvas that shows the offer (022 ZenranixAssistView, 018 " +
                      "ObleVioSuggestionsProvider) draws with WinForms in 076's microflow editor")]
         public void TheFlowSuggestionsAskTheServiceWithTheMicroflowAndOfferTheActivitiesItAnswers()
         {
