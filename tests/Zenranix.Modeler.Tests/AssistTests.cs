@@ -1,6 +1,12 @@
 using System;
+using System.Collections.Concurrent;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading.Tasks;
+using Newtonsoft.Json.Linq;
 using Google.Protobuf;
 using Onnx;
 using Xunit;
@@ -9,10 +15,19 @@ using Zenranix.Modeler.Core;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Microflows.Actions;
+using Zenranix.Modeler.Microflows.Loops;
+using Zenranix.Modeler.ObleVio.MicroflowAssist;
+using Zenranix.Modeler.ObleVio.MicroflowAssist.MarsService.Model;
+using Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.Interfaces;
+using Zenranix.Modeler.Operations;
+using Zenranix.Modeler.ObleVio.PerformanceBot.Serialization.Configuration;
+using Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.View.Controls.Recommendations;
+using Zenranix.Modeler.ProjectUserSettings;
 using Zenranix.Modeler.ObleVio.BestPracticeBot.Interfaces;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.Undo;
+using Zenranix.Modeler.UserManagement;
 using Zenranix.Modeler.Utility.Progress;
 using Zenranix.Modeler.ObleVio.MLKit;
 using Zenranix.Modeler.ObleVio.MLKit.Import;
@@ -125,6 +140,184 @@ namespace Zenranix.Modeler.Tests
             Assert.DoesNotContain(bot.GetRecommendations(), r => r.Code == "MXP012");
             Assert.Contains(bot.GetRecommendations(), r => r.Code == "MXP014");
             Assert.Equal("MXP012", bot.GetSuppressedRecommendations().Single().Code);
+        }
+
+        // A microflow of the module: start, a loop over the parameter $OrderList whose body commits
+        // $IteratorOrder (after a change of it that commits too, when asked), end.
+        private static Microflow AddLoopOverOrders(IModule module, IEntity order, string name, bool committingChangeFirst)
+        {
+            var microflow = new Microflow(module, name);
+            microflow.Init();
+            UndoManager.Do(microflow, "build", () =>
+            {
+                var objects = microflow.ObjectCollection;
+                var start = microflow.GetAll<StartEvent>().Single();
+                var end = microflow.GetAll<EndEvent>().Single();
+                microflow.RemoveFlow(microflow.Flows.Single());
+                objects.AddMicroflowObject(new MicroflowParameter(objects, new Location(100, 0), "OrderList", DataType.List(order)));
+                var loop = new LoopedActivity(objects, new Location(300, 100));
+                loop.LoopSource = new IterableList(loop) { VariableName = "IteratorOrder", ListVariableName = "OrderList" };
+                objects.AddMicroflowObject(loop);
+                var commit = new ActionActivity(loop.ObjectCollection, new Location(100, 0), "Commit");
+                commit.Action = new CommitAction(commit) { CommitVariableName = "IteratorOrder" };
+                loop.ObjectCollection.AddMicroflowObject(commit);
+                if (committingChangeFirst)
+                {
+                    var change = new ActionActivity(loop.ObjectCollection, new Location(0, 0), "Change");
+                    change.Action = new ChangeAction(change) { ChangeVariableName = "IteratorOrder", Commit = CommitEnum.Yes };
+                    loop.ObjectCollection.AddMicroflowObject(change);
+                    microflow.AddFlow(new SequenceFlow(microflow, change, commit));
+                }
+                microflow.AddFlow(new SequenceFlow(microflow, start, loop));
+                microflow.AddFlow(new SequenceFlow(microflow, loop, end));
+            });
+            microflow.Postprocess();
+            module.AddDocument(microflow, false, info: new SilentProgressInfo());
+            return microflow;
+        }
+
+        // Job 2 of issue 17 (the static assist's commit in a loop, SA005, is MXP005 in the built generation 031).
+        [Fact(Skip = "031's MXP004/MXP005 detectors and the MXP005 fixer compile, but the controller doesn't resolve: its " +
+                     "IPerformanceBotSuppressionCheckerFactory has one implementation (031 PerformanceBotSuppressionCheckerFactory), which makes " +
+                     "PerformanceBotSuppressionChecker, whose page suppressions match against 123's Page (not yet)")]
+        public void TheStaticAssistFlagsACommitInALoopAndItsFixerMovesItOutWithUndo()
+        {
+            using var app = TestApps.Create("Orders", "Sales");
+            var module = app.Project.GetModules(ModuleTypeFilter.Source).Single();
+            var order = ((DomainModel)module.DomainModel).AddEntity("Order");
+            var microflow = AddLoopOverOrders(module, order, "CommitOrders", false);
+            // Undo is on while the microflow is open in its editor.
+            microflow.UndoManager.Enabled = true;
+
+            var controller = app.Container.Resolve<IStaticCodeAnalysisController>();
+            var found = controller.GetRecommendations(app.Project, new SilentProgressInfo()).Problems.ToList();
+            var commitInLoop = found.Single(r => r.Code == "MXP005");
+
+            var fixer = commitInLoop.GetFixersThatCanFix().Single();
+            controller.FixAsync(fixer, commitInLoop, app.Container.Resolve<IUpdaterFactory>().Create(app.Project)).Wait();
+            // The loop held only the commit: it is gone, and the commit, now of the whole list, stands in its place.
+            Assert.Empty(microflow.GetAll<LoopedActivity>());
+            Assert.Equal("OrderList", microflow.GetAll<ActionActivity>().Select(a => a.Action).OfType<CommitAction>().Single().CommitVariableName);
+            Assert.DoesNotContain(controller.GetRecommendations(app.Project, new SilentProgressInfo()).Problems, r => r.Code == "MXP005");
+
+            microflow.UndoManager.Undo();
+            Assert.Single(microflow.GetAll<LoopedActivity>());
+            Assert.Contains(controller.GetRecommendations(app.Project, new SilentProgressInfo()).Problems, r => r.Code == "MXP005");
+        }
+
+        // Job 5 of issue 17: the performance bot's pane (051) lists what the controller finds, less the best
+        // practices its configuration (102) turns off.
+        [Fact(Skip = "051's RecommendationsRetriever takes its services only when ModelerCore is initialized, which the start's " +
+                     "IModelerGui does (issue 12 job 1, skipped), and its controller doesn't resolve (the suppression checker waits " +
+                     "on 123's Page, see the static assist test); 011 is the pane's WPF styling, which Mono doesn't load")]
+        public void ThePerformanceBotListsACommitInALoopAndLeavesOutAPracticeItsConfigurationTurnsOff()
+        {
+            using var app = TestApps.Create("Orders", "Sales");
+            var module = app.Project.GetModules(ModuleTypeFilter.Source).Single();
+            var order = ((DomainModel)module.DomainModel).AddEntity("Order");
+            AddLoopOverOrders(module, order, "ChangeAndCommitOrders", true);
+            // As the configuration dialog turns a best practice off: in the app's user settings.
+            app.Container.Resolve<IProjectUserSettingsManager>().GetPart<PerformanceBotConfiguration>(app.Project).AddDisabledBestPractices("MXP004");
+
+            var retriever = app.Container.Resolve<IRecommendationsRetriever>();
+            var shown = retriever.GetRecommendations(false);
+
+            Assert.Single(shown);
+            Assert.Equal("MXP005", retriever.GetNonFilteredRecommendations().Single().Code);
+        }
+
+        /// <summary>
+        /// Stands in for the flow-suggestion service (MARS) on this machine: it keeps each predict request's body and
+        /// Authorization header and answers every flow the request asks about with one activity, a Commit.
+        /// </summary>
+        private sealed class SuggestionServiceStandIn : IDisposable
+        {
+            private readonly HttpListener listener = new HttpListener();
+            public readonly ConcurrentQueue<(string Body, string Authorization)> Requests = new ConcurrentQueue<(string, string)>();
+
+            public SuggestionServiceStandIn()
+            {
+                var probe = new TcpListener(IPAddress.Loopback, 0);
+                probe.Start();
+                var port = ((IPEndPoint)probe.LocalEndpoint).Port;
+                probe.Stop();
+                Url = $"http://localhost:{port}/";
+                listener.Prefixes.Add(Url);
+                listener.Start();
+                Task.Run(Serve);
+            }
+
+            public string Url { get; }
+
+            private void Serve()
+            {
+                while (listener.IsListening)
+                {
+                    HttpListenerContext context;
+                    try { context = listener.GetContext(); }
+                    catch (Exception) { return; }
+                    string body;
+                    using (var reader = new StreamReader(context.Request.InputStream, Encoding.UTF8))
+                        body = reader.ReadToEnd();
+                    Requests.Enqueue((body, context.Request.Headers["Authorization"]));
+                    var answer = context.Request.Url.AbsolutePath == "/mars/predict/4"
+                        ? new JObject(new JProperty("recommendations", new JArray(JObject.Parse(body)["predict"].Select(flowId =>
+                            new JObject(new JProperty("flowId", flowId), new JProperty("probs", new JArray(0.9)),
+                                new JProperty("objects", new JArray(new JObject(new JProperty("object", "CommitObjectAction"))))))))).ToString()
+                        : "{}";
+                    var bytes = Encoding.UTF8.GetBytes(answer);
+                    context.Response.ContentType = "application/json";
+                    context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                    context.Response.Close();
+                }
+            }
+
+            public void Dispose() => listener.Close();
+        }
+
+        // Job 3 of issue 17: while a microflow is edited, its assist service asks the suggestion service with the graph
+        // and context the code builds, and a suggestion point offers the activities the service answers.
+        [Fact(Skip = "026's assist chain is not yet: AssistService, AssistServiceCaller, ModelWalker and MarsService wait on the MARS " +
+                     "action models, which name 123's ShowPageAction, 089's AppServiceCallAction and 081's GenerateDocumentAction, and on " +
+                     "MicroflowContextChangeDetector (123's Page) (not yet); the canvas that shows the offer (022 ZenranixAssistView, 018 " +
+                     "ObleVioSuggestionsProvider) draws with WinForms in 076's microflow editor")]
+        public void TheFlowSuggestionsAskTheServiceWithTheMicroflowAndOfferTheActivitiesItAnswers()
+        {
+            using var service = new SuggestionServiceStandIn();
+
+            var failure = DeploymentTests.RunWithAppSettings(SuggestForACommitLoop, ("ObleVioServiceBaseUrl", service.Url));
+
+            Assert.True(failure == null, failure);
+            var (body, authorization) = service.Requests.Single(r => r.Body.Contains("\"predict\""));
+            Assert.Equal("Bearer access-1", authorization);
+            Assert.NotEmpty(JObject.Parse(body)["microflowGraph"]["objects"]);
+        }
+
+        private static void SuggestForACommitLoop()
+        {
+            try
+            {
+                using var app = TestApps.Create("Orders", "Sales");
+                var module = app.Project.GetModules(ModuleTypeFilter.Source).Single();
+                var order = ((DomainModel)module.DomainModel).AddEntity("Order");
+                var microflow = AddLoopOverOrders(module, order, "CommitOrders", false);
+                // The tokens the identity server answers, stored as the sign-in's callback stores them.
+                app.Container.Resolve<ITokenStore>().StoreCredentials(DeploymentTests.Secure("access-1"), DeploymentTests.Secure("refresh-1"),
+                    DeploymentTests.Secure(""), 3600);
+                Assert.True(app.Container.Resolve<ISignInManager>().SignIn());
+
+                // As the microflow editor's assist view makes them for the open microflow.
+                var finder = app.Container.Resolve<IObleVioSuggestionPointFinderFactory>().Create(microflow);
+                using var assist = app.Container.Resolve<IAssistServiceFactory>().Create(microflow, finder);
+                assist.UpdateSuggestions().GetAwaiter().GetResult();
+
+                var offered = finder.GetSuggestionPoints().SelectMany(assist.GetRecommendations).Select(b => b.Source?.MxObject.ActivityType);
+                Assert.Contains(ActivityType.CommitObjectAction, offered.OfType<ActivityType>());
+            }
+            catch (Exception e)
+            {
+                AppDomain.CurrentDomain.SetData("failure", e.ToString());
+            }
         }
 
         [Fact]
