@@ -18,9 +18,10 @@ namespace Zenranix.Modeler.Tests
             node.GetChildNodes().Single(n => n.Label == label);
 
         // The tree is built as the explorer's view model builds it, with the explorer's operations.
-        [Fact(Skip = "the document nodes take the explorer's IExplorerOperations: its class (073 ExplorerOperations) compiles together with 073's " +
-            "NewDocumentForm and comes in at the next not-yet lists, but it takes IDocumentPackageExporter, whose class (073 DocumentPackageExporter) " +
-            "calls another generation of PackageManifest and the package writer")]
+        [Fact(Skip = "the document nodes take the explorer's IExplorerOperations (073 ExplorerOperations, now in): its document package exporter and the project " +
+            "export UI compile against the built PackageManifest and exporters and come in at the next not-yet lists, and the document import UI is built; it still " +
+            "takes services whose classes are not in: the module export UI (073 ModulePackageExporterUI, an older exporter with a protect flag), 015's " +
+            "IProjectExplorerManager, 123's IOverviewPagesGenerator, the renamer's IRenamerUI (nothing implements it), and through them version control's and deployment's forms")]
         public void TheExplorersTreeHasTheModulesWithTheirFoldersAndDocuments()
         {
             using var app = TestApps.Create("Shop", "Sales", "Stock");
