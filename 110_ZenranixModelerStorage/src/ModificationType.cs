@@ -36,7 +36,7 @@ namespace Zenranix.Modeler.Storage
 
 		// The values below are the other names the model classes give; the storage logic only tells
 		// Conversion, DesignTime, Runtime and Deploy apart, so these are kept at load, save and deploy like Normal,
-		// except ReadOnly (at the end): a view of stored values (a list filled from others), which doesn't get to stay like Runtime.
+		// except ReadOnly and DontStoreInMpr (at the end): a view of stored values (a list filled from others), which doesn't get to stay like Runtime.
 		Absolute,
 		Actual,
 		AddedAtSave,
@@ -134,7 +134,6 @@ namespace Zenranix.Modeler.Storage
 		Documentation,
 		Documents,
 		DontKeepInCopy,
-		DontStoreInMpr,
 		Duplicate,
 		DynamicContainment,
 		EXTRA,
@@ -411,5 +410,6 @@ namespace Zenranix.Modeler.Storage
 		Yes,
 		YesUndoable,
 		ReadOnly = Runtime,
+		DontStoreInMpr = Runtime,
 	}
 }
