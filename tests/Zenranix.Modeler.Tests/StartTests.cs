@@ -63,9 +63,9 @@ namespace Zenranix.Modeler.Tests
 
         // Job 2 of issue 12: an .mpr written by the IDE's saver, closed, then opened through the opener
         // chain the command-line handler hands a file path to.
-        [Fact(Skip = "104's ProjectOpenerUI takes IProjectPackageImporterUI and IProjectCheckouterUI, whose classes (104) are not built yet: " +
-            "the checkouter compiles now and comes in at the next not-yet lists; the package importer's ImportProjectForm (076) is of another generation " +
-            "than both its factory (8 arguments, a concrete SvnConnectorFactory) and the importer (UploadProjectInfo)")]
+        [Fact(Skip = "104's ProjectOpenerUI takes IProjectPackageImporterUI, whose class (104 ProjectPackageImporterUI) needs an ImportProjectForm of its generation: " +
+            "076's form is of another generation than both its factory (8 arguments, a SvnConnectorFactory that no file declares) and the importer (UploadProjectInfo, ProjectDirectory); " +
+            "the opener's file opener takes IProjectFileMergerUI (119 ProjectFileMergerUI, not in) and the checkouter takes IDownloadAppFormController (034, not in)")]
         public void TheOpenerChainOpensAnAppFileWithItsModules()
         {
             using var app = TestApps.Create("Shop", "Sales");
