@@ -16,7 +16,8 @@ namespace Zenranix.Modeler.Tests
 {
     public sealed class DeploymentTests
     {
-        [Fact(Skip = "The export runs and package.xml passes its schemas; the import converts the package's app and stops in ProjectSecurity.ApplyAccessRules on a null System module (project.GetSystemModule()): an app gets its System module from 073 SystemModulePlugin, which loads the bundled System app (MainResources.SystemProject, not in the tree)")]
+        [Fact(Skip = "The export runs, package.xml passes its schemas and the package's app is read and converted; the import then asks, through 073's ImportModuleForm, " +
+                     "whether to add the module or replace one (DialogUtils.ShowEtoDialog, every import does): a UIFramework dialog, whose handler is a WPF window that does not load under Mono")]
         public void ModuleExportedAsMpkIsImportedIntoASecondApp()
         {
             using var source = TestApps.Create("Orders", "Sales");
