@@ -6,7 +6,8 @@ using Zenranix.Governance.Api;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Deployment;
 using Zenranix.Modeler.Main;
-using Zenranix.Modeler.Microflows;
+using Zenranix.Modeler.DomainModels;
+using Zenranix.Modeler.Operations;
 using Zenranix.Modeler.Settings;
 using Zenranix.Modeler.Utility.Progress;
 using Zenranix.Modeler.Packages;
@@ -103,15 +104,13 @@ namespace Zenranix.Modeler.Tests
             Assert.True(File.Exists(app.Project.MdpFilePath));
             Assert.Contains("compile package", File.ReadAllText(targetsFile));
 
-            // A microflow whose start event leads nowhere: the check reports an error and the build stops.
-            var module = app.Project.GetModules(ModuleTypeFilter.Source).Single();
-            var microflow = new Microflow(module, "Broken");
-            microflow.Init();
-            microflow.RemoveFlow(microflow.Flows.Single());
-            module.AddDocument(microflow, false, info: new SilentProgressInfo());
+            // Two entities of one name: the check reports an error and the build stops.
+            var domainModel = (DomainModel)app.Project.GetModules(ModuleTypeFilter.Source).Single().DomainModel;
+            app.Container.Resolve<IUpdaterFactory>().Create(app.Project).UpdateDocument(domainModel, "add entities", () => { domainModel.AddEntity("Customer"); domainModel.AddEntity("Customer"); });
 
             var error = Assert.Throws<DeploymentCheckException>(Deploy);
             Assert.Equal("The project cannot be deployed, because it contains errors.", error.Message);
+            Assert.Contains("Duplicate name in module: Customer", error.GetErrorsText());
         }
     }
 }
