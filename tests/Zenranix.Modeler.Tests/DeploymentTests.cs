@@ -15,7 +15,8 @@ using Zenranix.Governance.Api;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Deployment;
 using Zenranix.Modeler.Main;
-using Zenranix.Modeler.Microflows;
+using Zenranix.Modeler.DomainModels;
+using Zenranix.Modeler.Operations;
 using Zenranix.Modeler.Settings;
 using Zenranix.Modeler.Utility.Progress;
 using Zenranix.Modeler.Packages;
@@ -26,7 +27,8 @@ namespace Zenranix.Modeler.Tests
 {
     public sealed class DeploymentTests
     {
-        [Fact(Skip = "The export runs and package.xml passes its schemas; the import converts the package's app and stops in ProjectSecurity.ApplyAccessRules on a null System module (project.GetSystemModule()): an app gets its System module from 073 SystemModulePlugin, which loads the bundled System app (MainResources.SystemProject, not in the tree)")]
+        [Fact(Skip = "The export runs, package.xml passes its schemas and the package's app is read and converted; the import then asks, through 073's ImportModuleForm, " +
+                     "whether to add the module or replace one (DialogUtils.ShowEtoDialog, every import does): a UIFramework dialog, whose handler is a WPF window that does not load under Mono")]
         public void ModuleExportedAsMpkIsImportedIntoASecondApp()
         {
             using var source = TestApps.Create("Orders", "Sales");
@@ -112,15 +114,13 @@ namespace Zenranix.Modeler.Tests
             Assert.True(File.Exists(app.Project.MdpFilePath));
             Assert.Contains("compile package", File.ReadAllText(targetsFile));
 
-            // A microflow whose start event leads nowhere: the check reports an error and the build stops.
-            var module = app.Project.GetModules(ModuleTypeFilter.Source).Single();
-            var microflow = new Microflow(module, "Broken");
-            microflow.Init();
-            microflow.RemoveFlow(microflow.Flows.Single());
-            module.AddDocument(microflow, false, info: new SilentProgressInfo());
+            // Two entities of one name: the check reports an error and the build stops.
+            var domainModel = (DomainModel)app.Project.GetModules(ModuleTypeFilter.Source).Single().DomainModel;
+            app.Container.Resolve<IUpdaterFactory>().Create(app.Project).UpdateDocument(domainModel, "add entities", () => { domainModel.AddEntity("Customer"); domainModel.AddEntity("Customer"); });
 
             var error = Assert.Throws<DeploymentCheckException>(Deploy);
             Assert.Equal("The project cannot be deployed, because it contains errors.", error.Message);
+            Assert.Contains("Duplicate name in module: Customer", error.GetErrorsText());
         }
 
         /// <summary>
