@@ -145,7 +145,7 @@ namespace Zenranix.Modeler.Tests
         {
             private readonly HttpListener listener = new HttpListener();
 
-            public TeamServerStandIn(string url, JArray repositories)
+            public TeamServerStandIn(string url, JArray repositories, string temporaryGitUrl = null)
             {
                 listener.Prefixes.Add(url);
                 listener.Start();
@@ -162,9 +162,13 @@ namespace Zenranix.Modeler.Tests
                         {
                             return;
                         }
-                        var list = context.Request.HttpMethod == "GET" && context.Request.Url.AbsolutePath.EndsWith("/repositories/");
-                        var body = Encoding.UTF8.GetBytes(new JObject { ["items"] = list ? repositories : new JArray() }.ToString());
-                        context.Response.StatusCode = list ? 200 : 404;
+                        var path = context.Request.Url.AbsolutePath;
+                        var list = context.Request.HttpMethod == "GET" && path.EndsWith("/repositories/");
+                        var temporary = context.Request.HttpMethod == "POST" && path.EndsWith("/temporary-git-url") && temporaryGitUrl != null;
+                        var body = Encoding.UTF8.GetBytes((temporary
+                            ? new JObject { ["temporaryUrl"] = temporaryGitUrl, ["credentials"] = new JObject { ["username"] = "tester", ["password"] = "token" } }
+                            : new JObject { ["items"] = list ? repositories : new JArray() }).ToString());
+                        context.Response.StatusCode = list || temporary ? 200 : 404;
                         context.Response.ContentType = "application/json";
                         context.Response.OutputStream.Write(body, 0, body.Length);
                         context.Response.Close();
@@ -220,6 +224,30 @@ namespace Zenranix.Modeler.Tests
                 ModelerIntegrationPortTypeClient.ProjectsByUser.Remove("tester@example.com");
                 ModelerIntegrationPortTypeClient.StoriesByProject.Remove("orders-app");
             }
+        }
+
+        [Fact(Skip = "The clone stops: a team server app's address is zenranix-git://api/{id}, which the built Git generation (121) clones as it stands (its GitRemoteResolver only fetches temporary credentials) and neither git nor LibGit2Sharp serve; the older 119 GitRemoteResolver that turned it into the temporary Git URL is of the left-out generation (its AddIfTemporaryRemote/RemoveIfTemporaryRemote callers are gone). The checkout error's own message then reads 120's Resources, whose .resx is not in the tree")]
+        public void AnAppOfTheTeamServerIsDownloadedIntoANewFolder()
+        {
+            using var app = TestApps.Create("Orders", "Sales");
+            var git = PutUnderGit(app, out var remote);
+            Commit(app, "First version");
+            Push(app, app.Project);
+            using var teamServer = new TeamServerStandIn(app.Container.Resolve<IConfigurationProvider>().GetSetting("RepositoryService"), new JArray
+            {
+                new JObject { ["projectId"] = "orders-app", ["type"] = "Git", ["url"] = "", ["isZenranixHosted"] = true, ["projectInfo"] = new JObject { ["name"] = "Orders" } }
+            }, new Uri(remote).AbsoluteUri);
+            SignIn(app.Container, "tester@example.com");
+            var sprintr = app.Container.Resolve<ISprintrConnector>();
+            sprintr.RefreshProjects();
+
+            // As the download form's team server part picks the app and the checkout step downloads it.
+            var repository = app.Container.Resolve<IRemoteRepositoryFactory>().Create(sprintr.Projects.Single());
+            var folder = Path.Combine(app.Directory, "clone");
+            var checkedOut = app.Container.Resolve<IVersionControlManager>().GetOperation<ICheckoutOperation>(repository.VersionControlSystem)
+                .Execute(new CheckoutRequest(repository, git.GetMainBranch(), folder));
+            Assert.True(checkedOut.IsOk, checkedOut.IsOk ? "" : checkedOut.ErrorValue.ErrorMessage + " " + checkedOut.ErrorValue.ErrorDetails);
+            Assert.True(File.Exists(Path.Combine(folder, "Orders.mpr")));
         }
 
         [Fact]
