@@ -264,5 +264,10 @@ namespace Zenranix.Modeler.VersionControl
         /// <param name="sourcePath"></param>
         /// <param name="destinationPath"></param>
         void Move(string sourcePath, string destinationPath);
+
+        /// <summary>
+        /// Cleans up the working copy of the project directory (the working-copy lock handler's call)
+        /// </summary>
+        void CleanUp(string projectDir);
     }
 }

@@ -2,6 +2,7 @@ using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Core.VersionControl;
 using Zenranix.Modeler.Core.VersionControl.Operations;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.VersionControl.Api;
 using Zenranix.Modeler.VersionControl.Api.Status;
 using Zenranix.Modeler.UIFramework.Progress;
 using Zenranix.Modeler.Utility.Progress;
@@ -42,7 +43,7 @@ public class ProjectFileMergerUI : IProjectFileMergerUI
 		{
 			return true;
 		}
-		Result<FileConflictInfo> val = versionControlManager.GetOperation<IGetFileConflictInfoOperation>(projectVersioningInfo.VersionControlSystem).Execute(project.FilePath);
+		Result<MprConflictInfo> val = versionControlManager.GetOperation<IGetMprConflictInfoOperation>(projectVersioningInfo.VersionControlSystem).Execute(project.FilePath);
 		// If conflict info cannot be read, any stale merge marker is removed and the project opens
 		// as is.
 		if (val.Failed)
@@ -67,7 +68,7 @@ public class ProjectFileMergerUI : IProjectFileMergerUI
 		RevUpdateState revUpdateState = new RevUpdateState(project);
 		revUpdateState.SetConflictedFilePaths(val.Value);
 		revUpdateState.SetIsProjectFileConflicted(conflicted: true);
-		Process process = new Process("Merge Changes", cancellable: false);
+		Process process = new Process("Merge Changes", allowCancel: false);
 		// The backup and the MPR info load run before both conversions so the merge has the
 		// original state to compare against.
 		updater.AddBackupProjectStep(process, revUpdateState);

@@ -25,7 +25,9 @@ namespace Zenranix.Modeler.VersionControl.Status
         Changed = Modified,
         New = Added,
         Removed = Deleted,
+        Missing = Deleted,
         Unchanged = None,
+        Normal = None,
         Nochange = None,
         Untouched = None
     }

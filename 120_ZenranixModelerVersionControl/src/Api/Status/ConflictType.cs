@@ -8,6 +8,8 @@ namespace Zenranix.Modeler.VersionControl.Api.Status
         // the sides the conflict-info actions and the LibGit2 provider name
         Theirs,
         Ours,
-        Base
+        Base,
+        // the name the project file merger gives a merge made outside the IDE
+        ResolvedRepository = Merge
     }
 }
