@@ -186,6 +186,49 @@ namespace Eto.Wpf.Forms
         public virtual global::Eto.Forms.IIndirectBinding<global::System.String> ItemKeyBinding { get; set; }
     }
 
+    /// <summary>A menu item that keeps what is set on it.</summary>
+    public abstract class PlainMenuItemHandler<TWidget, TCallback> : Eto.WidgetHandler<object, TWidget, TCallback>, Eto.Forms.MenuItem.IHandler where TWidget : Eto.Forms.MenuItem where TCallback : Eto.Forms.MenuItem.ICallback
+    {
+        public virtual global::Eto.Forms.Keys Shortcut { get; set; }
+        public virtual global::System.String Text { get; set; }
+        public virtual global::System.String ToolTip { get; set; }
+        public virtual global::System.Boolean Enabled { get; set; } = true;
+        public virtual global::System.Boolean Visible { get; set; } = true;
+        public virtual void CreateFromCommand(global::Eto.Forms.Command @command) { }
+    }
+
+    public class PlainButtonMenuItemHandler : PlainMenuItemHandler<Eto.Forms.ButtonMenuItem, Eto.Forms.ButtonMenuItem.ICallback>, Eto.Forms.ButtonMenuItem.IHandler
+    {
+        public virtual global::Eto.Drawing.Image Image { get; set; }
+        public virtual void AddMenu(global::System.Int32 @index, global::Eto.Forms.MenuItem @item) { }
+        public virtual void RemoveMenu(global::Eto.Forms.MenuItem @item) { }
+        public virtual void Clear() { }
+    }
+
+    public class PlainCheckMenuItemHandler : PlainMenuItemHandler<Eto.Forms.CheckMenuItem, Eto.Forms.CheckMenuItem.ICallback>, Eto.Forms.CheckMenuItem.IHandler
+    {
+        public virtual global::System.Boolean Checked { get; set; }
+    }
+
+    public class PlainSeparatorMenuItemHandler : PlainMenuItemHandler<Eto.Forms.SeparatorMenuItem, Eto.Forms.MenuItem.ICallback>, Eto.Forms.SeparatorMenuItem.IHandler
+    {
+    }
+
+    /// <summary>A menu bar that keeps its items in the widget's own collection (it shows none).</summary>
+    public class PlainMenuBarHandler : Eto.WidgetHandler<object, Eto.Forms.MenuBar, Eto.Forms.MenuBar.ICallback>, Eto.Forms.MenuBar.IHandler
+    {
+        public virtual global::Eto.Forms.ButtonMenuItem ApplicationMenu { get; set; }
+        public virtual global::Eto.Forms.ButtonMenuItem HelpMenu { get; set; }
+        public virtual void SetQuitItem(global::Eto.Forms.MenuItem @item) { }
+        public virtual void SetAboutItem(global::Eto.Forms.MenuItem @item) { }
+        public virtual void CreateSystemMenu() { }
+        public virtual void CreateLegacySystemMenu() { }
+        public virtual global::System.Collections.Generic.IEnumerable<global::Eto.Forms.Command> GetSystemCommands() { return new global::Eto.Forms.Command[0]; }
+        public virtual void AddMenu(global::System.Int32 @index, global::Eto.Forms.MenuItem @item) { }
+        public virtual void RemoveMenu(global::Eto.Forms.MenuItem @item) { }
+        public virtual void Clear() { }
+    }
+
     public class PlainDialogHandler : PlainControlHandler<Eto.Forms.Dialog, Eto.Forms.Dialog.ICallback>, Eto.Forms.Dialog.IHandler
     {
         private readonly global::System.Threading.ManualResetEventSlim closed = new global::System.Threading.ManualResetEventSlim(true);

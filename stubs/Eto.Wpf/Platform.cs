@@ -32,6 +32,10 @@ namespace Eto.Wpf
             Add<Eto.Forms.GridColumn.IHandler>(() => new Forms.Controls.GridColumnHandler());
             Add<Eto.Forms.CheckBoxCell.IHandler>(() => new Forms.Cells.CheckBoxCellHandler());
             Add<Eto.Forms.TextBoxCell.IHandler>(() => new Forms.Cells.TextBoxCellHandler());
+            Add<Eto.Forms.MenuBar.IHandler>(() => new Forms.PlainMenuBarHandler());
+            Add<Eto.Forms.ButtonMenuItem.IHandler>(() => new Forms.PlainButtonMenuItemHandler());
+            Add<Eto.Forms.CheckMenuItem.IHandler>(() => new Forms.PlainCheckMenuItemHandler());
+            Add<Eto.Forms.SeparatorMenuItem.IHandler>(() => new Forms.PlainSeparatorMenuItemHandler());
             Add<Eto.Forms.ContextMenu.IHandler>(() => new Forms.Menu.ContextMenuHandler());
             Add<Eto.Drawing.Bitmap.IHandler>(() => new Drawing.PlainBitmapHandler());
             Add<Eto.Drawing.Font.IHandler>(() => new Drawing.FontHandler());

@@ -90,7 +90,7 @@ namespace Zenranix.Modeler.Tests
 
         // Job 1 of issue 13, followed as far as it runs here: IDialogManager.ShowEtoDialog builds 114's
         // UIFrameworkDialog, a DialogBase, whose Eto handler the start takes from 010 (a WPF window).
-        [Fact(Skip = "114's UIFrameworkDialog (the only dialog IDialogManager.ShowEtoDialog makes) has one handler, 010's UIFrameworkDialogBaseHandler, a WPF window that does not load under Mono (without it: 'Type for UIFrameworkDialog could not be found in this platform'); the text box, check box and drop-down have plain handlers on the Eto stand-in")]
+        [Fact(Skip = "114's UIFrameworkDialog (the only dialog IDialogManager.ShowEtoDialog makes) is drawn by 010's UIFrameworkDialogBaseHandler and its labels by 033's EtoLabelHandler, WPF handlers that do not load under Mono; with a plain dialog handler in their place the spec's form builds on the Eto stand-in (text box, check box, drop-down, control invoker and the per-dialog main menu off Windows) up to its first label")]
         public void ASpecDialogGivesTheTypedValuesToTheSpecOnOkAndStaysOpenWhileARequiredFieldIsEmpty()
         {
             var container = TestApps.CreateContainer();

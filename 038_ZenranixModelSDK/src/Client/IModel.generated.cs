@@ -8,6 +8,7 @@ namespace Zenranix.ModelSDK.Client
 		All, //<summary>Web and native mobile</summary>
 		Web, //<summary>Web only</summary>
 		Native, //<summary>Native mobile only</summary>
+		Desktop, //<summary>Desktop only (skipped by the page editor's widget list, 013 CustomWidgetsApi)</summary>
 	}
 }
 
