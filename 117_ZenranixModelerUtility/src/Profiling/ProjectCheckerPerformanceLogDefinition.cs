@@ -1,7 +1,7 @@
 namespace Zenranix.Modeler.Utility.Profiling
 {
     /// <summary>
-    /// Explicit ids from 402 to 439, with 435 unused. A new check needs a fresh number, because
+    /// Explicit ids from 402 to 440, with 435 unused. A new check needs a fresh number, because
     /// logged ids map back to these names.
     /// </summary>
     public enum ProjectCheckerPerformanceLogDefinition
@@ -42,6 +42,7 @@ namespace Zenranix.Modeler.Utility.Profiling
         WebUIProjectSettingsCheck = 436,
         CheckDuplicateSources = 437,
         WorkflowCommonsVersionCheck = 438,
-        JarDependencyConflictCheck = 439
+        JarDependencyConflictCheck = 439,
+        IntegrationCheck = 440
     }
 }
