@@ -1,6 +1,7 @@
 using System.ComponentModel.Composition;
 using Zenranix.Modeler.Main;
 using Zenranix.Modeler.Storage;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Forms.Documents.Layouts;
 using Zenranix.Modeler.WebUI.Forms.Documents.Pages;
 using Zenranix.Modeler.WebUI.Forms.Documents.Snippets;
@@ -14,6 +15,7 @@ namespace Zenranix.Modeler.WebUI
   /// reference to the web UI assembly.
   /// </summary>
   [Export(typeof(IStorageTypeConvertersProvider))]
+  [Service]
   public class WebUITypeConvertersProvider : StorageTypeConvertersProvider
   {
     public override void Init()

@@ -67,6 +67,7 @@ using ResourcesMain = Zenranix.Modeler.Properties.Resources;
 namespace Zenranix.Modeler.WebUI.Forms.Common
 {
 	[Export(typeof (IPlugin))]
+	[Service]
 	internal class WidgetTypeRegistry : PluginBase<WidgetTypeRegistry>
 	{
 		private static readonly Type PageType = typeof (Page);

@@ -13,6 +13,7 @@ using Zenranix.Modeler.WebUI.PluginWidgets.Export;
 
 namespace Zenranix.Modeler.WebUI.PluginWidgets.PropertyValues
 {
+    [Zenranix.Modeler.Storage.ModelClass("PluginWidgets", "BaseAssociationValue")]
     public abstract class BaseAssociationValue : PropertyValue
     {
         protected readonly EntityPath associationPath;

@@ -6,6 +6,7 @@ using Zenranix.Modeler.WebUI.PluginWidgets.Export;
 
 namespace Zenranix.Modeler.WebUI.PluginWidgets.PropertyValues
 {
+	[Zenranix.Modeler.Storage.ModelClass("PluginWidgets", "ClassValue")]
 	public class ClassValue : PropertyValue
 	{
 		public ClassValue(IDocumentObject container, string staticClasses, MicroflowExpression dynamicClasses)

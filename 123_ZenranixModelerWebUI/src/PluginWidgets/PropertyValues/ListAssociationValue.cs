@@ -10,6 +10,7 @@ using Zenranix.Modeler.WebUI.PluginWidgets.Export;
 
 namespace Zenranix.Modeler.WebUI.PluginWidgets.PropertyValues
 {
+    [Zenranix.Modeler.Storage.ModelClass("PluginWidgets", "ListAssociationValue")]
     public class ListAssociationValue : BaseAssociationValue
     {
         private readonly string dataSourceId;

@@ -10,6 +10,7 @@ namespace Zenranix.Modeler.WebUI.PluginWidgets.PropertyValues;
 /// Writes a "ListActionProperty" that opens a page with the enclosing plugin widget's object as its
 /// single parameter.
 /// </summary>
+[Zenranix.Modeler.Storage.ModelClass("PluginWidgets", "OpenGotoPageActionValue")]
 internal class OpenGotoPageActionValue : PropertyValue
 {
 	private readonly PageSettings pageSettings;

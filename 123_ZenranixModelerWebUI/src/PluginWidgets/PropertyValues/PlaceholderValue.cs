@@ -9,6 +9,7 @@ namespace Zenranix.Modeler.WebUI.PluginWidgets.PropertyValues;
 /// Writes a layout placeholder, as a raw call in native export and as a "PlaceholderProperty"
 /// object with the layout parameter id otherwise.
 /// </summary>
+[Zenranix.Modeler.Storage.ModelClass("PluginWidgets", "PlaceholderValue")]
 public class PlaceholderValue : PropertyValue
 {
 	private readonly Placeholder value;

@@ -10,6 +10,7 @@ namespace Zenranix.Modeler.WebUI.PluginWidgets.PropertyValues;
 /// Writes a "SelectionProperty" and serves as the action container for its change action, answering
 /// with the config captured at construction.
 /// </summary>
+[Zenranix.Modeler.Storage.ModelClass("PluginWidgets", "SelectionValue")]
 public class SelectionValue : PropertyValue, IActionContainer
 {
 	private readonly CustomWidgetSelectionType selectionType;

@@ -9,6 +9,7 @@ namespace Zenranix.Modeler.WebUI.PluginWidgets.PropertyValues.ListValues
     /// A list of objects of one entity for the client: how many it fetches at first and how often
     /// (in seconds, 0 for never) it refreshes; subclasses write where the objects come from.
     /// </summary>
+    [Zenranix.Modeler.Storage.ModelClass("PluginWidgets", "ObjectListValue")]
     internal abstract class ObjectListValue : PropertyValue
     {
         protected ObjectListValue(IDocumentObject container, int defaultAmount, int refreshTime) : base(container)

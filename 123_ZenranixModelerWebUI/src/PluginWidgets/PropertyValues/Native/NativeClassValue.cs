@@ -7,6 +7,7 @@ using Zenranix.Modeler.WebUI.PluginWidgets.PropertyValues;
 
 namespace Zenranix.Modeler.WebUI.PluginWidgets.PropertyValues.Native
 {
+    [Zenranix.Modeler.Storage.ModelClass("PluginWidgets", "NativeClassValue")]
     public class NativeClassValue : PropertyValue
     {
         private readonly string value;

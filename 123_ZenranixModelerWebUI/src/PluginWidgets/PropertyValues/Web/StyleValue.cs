@@ -7,6 +7,7 @@ using Zenranix.Modeler.WebUI.Util;
 
 namespace Zenranix.Modeler.WebUI.PluginWidgets.PropertyValues.Web
 {
+	[Zenranix.Modeler.Storage.ModelClass("PluginWidgets", "StyleValue")]
 	internal class StyleValue : PropertyValue
 	{
 		private readonly string value;
