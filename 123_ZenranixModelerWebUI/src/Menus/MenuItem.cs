@@ -201,6 +201,11 @@ namespace Zenranix.Modeler.WebUI.Menus
     {
         private readonly UndoAware<MenuItemCollection> _itemCollection;
 
+        // The storage makes a stored one from its container alone; the rest is read in after.
+        private MenuDocument(IFolder container) : this(container, "")
+        {
+        }
+
         public MenuDocument(IFolder container, string name) : base(container, name)
         {
             _itemCollection = new UndoAware<MenuItemCollection>(this, null);

@@ -111,4 +111,17 @@ namespace Zenranix.Modeler.WebUI.Projects
             set => _urlPrefix.Value = value;
         }
     }
+
+    /// <summary>
+    /// Gives a new app's settings their web UI part, as the other settings parts are given theirs
+    /// (ProjectUtil.GetWebUIPart expects one).
+    /// </summary>
+    [Service]
+    internal class WebUIProjectSettingsPartProvider : IProjectSettingsPartProvider
+    {
+        public IProjectSettingsPart CreatePart(IProjectSettings container)
+        {
+            return new WebUIProjectSettingsPart(container);
+        }
+    }
 }

@@ -23,6 +23,11 @@ namespace Zenranix.Modeler.WebUI.Forms.Actions
     {
         private readonly UndoAware<MicroflowSettings> _microflowSettings;
 
+        // The storage makes a stored one from its container alone; the rest is read in after.
+        private CallMicroflowClientAction(IActionContainer container) : this(container, null)
+        {
+        }
+
         public CallMicroflowClientAction(IActionContainer container, MicroflowIdentifier microflowId = null) : base(container)
         {
             _microflowSettings = new UndoAware<MicroflowSettings>(this, null);

@@ -22,6 +22,11 @@ namespace Zenranix.Modeler.WebUI.Forms.Actions
         private readonly UndoAware<NanoflowIdentifier> _nanoflowId;
         private readonly UndoAwareList<NanoflowParameterMapping> parameterMappings;
 
+        // The storage makes a stored one from its container alone; the rest is read in after.
+        private CallNanoflowClientAction(IActionContainer container) : this(container, null)
+        {
+        }
+
         public CallNanoflowClientAction(IActionContainer container, NanoflowIdentifier nanoflowId = null) : base(container)
         {
             _nanoflowId = new UndoAware<NanoflowIdentifier>(this, null);

@@ -27,6 +27,11 @@ namespace Zenranix.Modeler.WebUI.Forms.Actions
         private readonly UndoAwareList<FormForSpecialization> pagesForSpecializations;
         private readonly UndoAware<int> _numberOfPagesToClose;
 
+        // The storage makes a stored one from its container alone; the rest is read in after.
+        private OpenPageClientAction(IActionContainer container) : this(container, null)
+        {
+        }
+
         public OpenPageClientAction(IActionContainer container, PageIdentifier pageId = null) : base(container)
         {
             _pageSettings = new UndoAware<PageSettings>(this, null);

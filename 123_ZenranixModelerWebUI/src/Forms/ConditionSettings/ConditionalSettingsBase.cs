@@ -116,6 +116,11 @@ namespace Zenranix.Modeler.WebUI.Forms.ConditionSettings
         private readonly UndoAwareList<ModuleRoleIdentifier> moduleRoleIds;
         private readonly UndoAware<bool> _ignoreSecurity;
 
+        // The storage makes a stored one from its container alone; the rest is read in after.
+        private ConditionalVisibilitySettings(IDocumentObject container) : this(container, null)
+        {
+        }
+
         public ConditionalVisibilitySettings(IDocumentObject container, AttributeIdentifier attributeId = null) : base(container, attributeId)
         {
             moduleRoleIds = new UndoAwareList<ModuleRoleIdentifier>(this);
@@ -177,6 +182,11 @@ namespace Zenranix.Modeler.WebUI.Forms.ConditionSettings
     [ModelClass("Forms", "ConditionalEditabilitySettings", SdkName = "Pages$ConditionalEditabilitySettings")]
     public sealed class ConditionalEditabilitySettings : ConditionalSettings
     {
+        // The storage makes a stored one from its container alone; the rest is read in after.
+        private ConditionalEditabilitySettings(IDocumentObject container) : this(container, null)
+        {
+        }
+
         public ConditionalEditabilitySettings(IDocumentObject container, AttributeIdentifier attributeId = null) : base(container, attributeId)
         {
         }

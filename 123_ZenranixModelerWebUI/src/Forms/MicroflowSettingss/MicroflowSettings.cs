@@ -35,6 +35,11 @@ namespace Zenranix.Modeler.WebUI.Forms.MicroflowSettingss
         private readonly UndoAware<bool> _asynchronous;
         private readonly UndoAware<PassEntityType> _passEntity;
 
+        // The storage makes a stored one from its container alone; the rest is read in after.
+        private MicroflowSettings(IDocumentObject container) : this(container, null)
+        {
+        }
+
         public MicroflowSettings(IDocumentObject container, MicroflowIdentifier microflowId = null) : base(container)
         {
             _microflowId = new UndoAware<MicroflowIdentifier>(this, microflowId);

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Zenranix.Modeler.Common;
+using Zenranix.Modeler.Microflows.Expressions;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
@@ -19,14 +20,14 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets
     {
         private readonly UndoAware<string> _class;
         private readonly UndoAware<string> _style;
-        private readonly UndoAware<string> _dynamicClasses;
+        private readonly UndoAware<MicroflowExpression> _dynamicClasses;
         private readonly UndoAwareList<DesignPropertyValue> designProperties;
 
         public Appearance(IThemable container) : base(container)
         {
             _class = new UndoAware<string>(this, "");
             _style = new UndoAware<string>(this, "");
-            _dynamicClasses = new UndoAware<string>(this, "");
+            _dynamicClasses = new UndoAware<MicroflowExpression>(this, null);
             designProperties = new UndoAwareList<DesignPropertyValue>(this);
         }
 
@@ -44,8 +45,12 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets
             set { _style.Value = value; }
         }
 
-        [ModelProperty("DynamicClasses", RetentionType.Persistent, SdkName = "dynamicClasses")]
-        public string DynamicClasses
+        /// <summary>
+        /// The expression that gives the element's extra classes on the client (ClassValue writes it,
+        /// the retrieval schema reads the attributes it uses); null when there is none.
+        /// </summary>
+        [ModelProperty("DynamicClasses", RetentionType.Persistent, SdkName = "dynamicClasses", Optional = true)]
+        public MicroflowExpression DynamicClasses
         {
             get { return _dynamicClasses.Value; }
             set { _dynamicClasses.Value = value; }

@@ -22,6 +22,11 @@ namespace Zenranix.Modeler.WebUI.Forms.Documents.BuildingBlocks
         private readonly UndoAwareList<Widget> widgets;
         private readonly UndoAware<SnippetType> _platform;
 
+        // The storage makes a stored one from its container alone; the rest is read in after.
+        private BuildingBlock(IFolder container) : this(container, "")
+        {
+        }
+
         public BuildingBlock(IFolder container, string name) : base(container, name)
         {
             widgets = new UndoAwareList<Widget>(this);

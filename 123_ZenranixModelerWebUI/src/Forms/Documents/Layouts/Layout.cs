@@ -35,6 +35,12 @@ namespace Zenranix.Modeler.WebUI.Forms.Documents.Layouts
         private readonly UndoAware<string> _oldAcceptPlaceholderName;
         private readonly UndoAware<string> _oldCancelPlaceholderName;
 
+        // The storage makes a stored layout from its folder alone, as it does the other documents; the
+        // name and the rest are read in after.
+        private Layout(IFolder container) : this(container, "")
+        {
+        }
+
         public Layout(IFolder container, string name) : base(container, name)
         {
             _widget = new UndoAware<Widget>(this, null);

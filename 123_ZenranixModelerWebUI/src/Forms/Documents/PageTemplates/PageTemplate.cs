@@ -23,6 +23,11 @@ namespace Zenranix.Modeler.WebUI.Forms.Documents.PageTemplates
         private readonly UndoAware<LayoutCall> _layoutCall;
         private readonly UndoAware<TemplateType> _templateType;
 
+        // The storage makes a stored one from its container alone; the rest is read in after.
+        private PageTemplate(IFolder container) : this(container, "")
+        {
+        }
+
         public PageTemplate(IFolder container, string name) : base(container, name)
         {
             _layoutCall = new UndoAware<LayoutCall>(this, null);

@@ -49,6 +49,12 @@ namespace Zenranix.Modeler.WebUI.Forms.Documents.Pages
         private readonly UndoAware<string> _style;
         private ParsedPageUrlContainer parsedUrlContainer;
 
+        // The storage makes a stored page from its folder alone, as it does the other documents; the
+        // name and the rest are read in after.
+        private Page(IFolder container) : this(container, "")
+        {
+        }
+
         public Page(IFolder container, string name) : base(container, name)
         {
             _layoutCall = new UndoAware<LayoutCall>(this, null);

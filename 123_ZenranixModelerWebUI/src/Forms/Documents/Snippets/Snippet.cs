@@ -30,6 +30,12 @@ namespace Zenranix.Modeler.WebUI.Forms.Documents.Snippets
         private readonly UndoAware<SnippetType> _type;
         private readonly UndoAware<EntityIdentifier> _oldEntityId;
 
+        // The storage makes a stored snippet from its folder alone, as it does the other documents; the
+        // name and the rest are read in after.
+        private Snippet(IFolder container) : this(container, "")
+        {
+        }
+
         public Snippet(IFolder container, string name) : base(container, name)
         {
             widgets = new UndoAwareList<Widget>(this);

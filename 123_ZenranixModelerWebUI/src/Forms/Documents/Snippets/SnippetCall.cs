@@ -22,6 +22,11 @@ namespace Zenranix.Modeler.WebUI.Forms.Documents.Snippets
         private readonly UndoAware<SnippetIdentifier> _snippetId;
         private readonly UndoAwareList<SnippetParameterMapping> parameterMappings;
 
+        // The storage makes a stored one from its container alone; the rest is read in after.
+        private SnippetCall(IDocumentObject container) : this(container, null)
+        {
+        }
+
         public SnippetCall(IDocumentObject container, SnippetIdentifier snippetId = null) : base(container)
         {
             _snippetId = new UndoAware<SnippetIdentifier>(this, snippetId);

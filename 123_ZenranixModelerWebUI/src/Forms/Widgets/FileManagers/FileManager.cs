@@ -16,6 +16,11 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.FileManagers
         /// <summary>
         /// With init, a new widget from the toolbox: it both uploads and downloads.
         /// </summary>
+        // The storage makes a stored one from its container alone; the rest is read in after.
+        private FileManager(IWidgetContainer container) : this(container, false)
+        {
+        }
+
         public FileManager(IWidgetContainer container, bool init) : base(container)
         {
             _type = new UndoAware<FileManagerType>(this, FileManagerType.Both);

@@ -12,6 +12,11 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.ImageUploaders
         /// <summary>
         /// The toolbox passes init for a new widget; an image uploader has no setting to start.
         /// </summary>
+        // The storage makes a stored one from its container alone; the rest is read in after.
+        private ImageUploader(IWidgetContainer container) : this(container, false)
+        {
+        }
+
         public ImageUploader(IWidgetContainer container, bool init) : base(container)
         {
         }
