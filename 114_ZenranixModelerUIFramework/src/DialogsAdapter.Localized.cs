@@ -41,6 +41,14 @@ namespace Zenranix.Modeler.UIFramework
 		public void Info(LocalizableString text, LocalizableString details, LocalizableString linkText, Uri linkUrl) =>
 			ShowWithLink(Dialogs.AskInfo, WithDetails(text, details), linkText, linkUrl);
 
+		public void Info(LocalizableString text, LocalizableString linkText, Action linkAction)
+		{
+			if (Dialogs.AskInfo(text, new[] { OK_CAPTION, (string)linkText }, OK_CAPTION) == linkText)
+			{
+				linkAction();
+			}
+		}
+
 		/// <summary>
 		/// Not shown (and accepted) once the user chose not to see it again.
 		/// </summary>

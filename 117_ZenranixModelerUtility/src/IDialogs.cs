@@ -48,6 +48,11 @@ namespace Zenranix.Modeler.Utility
 		void Info(LocalizableString text, LocalizableString linkText, Uri linkUrl);
 
 		/// <summary>
+		/// Shows a dialog with the provided message and a link that runs linkAction when clicked.
+		/// </summary>
+		void Info(LocalizableString text, LocalizableString linkText, Action linkAction);
+
+		/// <summary>
 		/// Shows a dialog with the provided messages for information purposes.
 		/// </summary>
 		/// <param name="text">The message to show.</param>

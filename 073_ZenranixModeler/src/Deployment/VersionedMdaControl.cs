@@ -8,6 +8,7 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.VersionControl;
 using Zenranix.Modeler.VersionControl.Branches;
 using Zenranix.Modeler.VersionControl.Api;
+using Zenranix.Modeler.VersionControl.Api.Branches;
 
 namespace Zenranix.Modeler.Deployment
 {
@@ -29,12 +30,12 @@ namespace Zenranix.Modeler.Deployment
 		private int newMajor;
 		private int newMinor;
 		private int newPatch;
-		private string newRevision;
+		private Revision newRevision;
 		private bool latestRevisionWasNotCommittedByMe;
 		private readonly bool canChangeBranches;
 		private VersionedMdaData versionedData;
 
-		public IRevLine Branch { get; private set; }
+		public ILocalGitBranch Branch { get; private set; }
 
 		public ICommitInfo Commit { get; private set; }
 
@@ -185,13 +186,13 @@ namespace Zenranix.Modeler.Deployment
 			revisionColumn.AddLabel("Revision");
 			// The revision box only shows the revision of the chosen commit; it has no setter.
 			revisionColumn.AddTextBox("RevisionValue", 0, true)
-				.Get(() => newRevision)
+				.Get(() => newRevision?.ToString())
 				.Width(0)
 				.ShowLabel(false);
 
 			table.AddColumn(100, false);
 		
-			modelVersion.AddMultilineTextBox("Description", 2, descriptionRows:false, readOnly:true)
+			modelVersion.AddMultilineTextBox("Description", 2, readOnly:true)
 				.Get(() => Description)
 				.Set(v => Description = v);
 		}
@@ -201,7 +202,7 @@ namespace Zenranix.Modeler.Deployment
 			versionedData.LatestVersions.TryGetValue(Branch, out latestVersion);
 			// Without a tagged version the proposal is 1.0.0; the proposal is the latest version
 			// itself, not incremented.
-			MdaVersion proposedVersion = latestVersion ?? new MdaVersion(1, 0, 0, "0");
+			MdaVersion proposedVersion = latestVersion ?? new MdaVersion(1, 0, 0, Revision.Num(0));
 
 			newMajor = proposedVersion.Major;
 			newMinor = proposedVersion.Minor;
@@ -217,8 +218,7 @@ namespace Zenranix.Modeler.Deployment
 		private void SetCommit(ICommitInfo commit)
 		{
 			Commit = commit;
-			// Called with null as well, so the retriever must accept a missing commit.
-			newRevision = versionedMdaDataRetriever.RetrieveCommitRevision(commit);
+			newRevision = commit?.Revision;
 		}
 
 		public string GetMdaFileName()

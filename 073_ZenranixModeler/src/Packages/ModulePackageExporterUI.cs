@@ -74,7 +74,7 @@ namespace Zenranix.Modeler.Packages
             UIFramework.Progress.ProgressUtil.Do(true, false, info =>
             {
                 info.ReportMessage("Exporting module...");
-                this.modulePackageExporter.Export(module, extraFilesResult.Value, packageFile, protect, info);
+                this.modulePackageExporter.Export(module, extraFilesResult.Value, packageFile, info);
             });
         }
 
@@ -102,7 +102,7 @@ namespace Zenranix.Modeler.Packages
                 return true;
             }
 
-            var continueAnswer = this.dialogs.AskWarning("It is recommended to remove all usages of other modules before export to prevent errors when the module is imported to a different project.\r\n\r\nAre you sure you want to continue exporting this module?", new[] { "Continue exporting", "Find usages", "Cancel" }, "Cancel");
+            var continueAnswer = this.dialogs.AskWarning("It is recommended to remove all usages of other modules before export to prevent errors when the module is imported to a different project.\r\n\r\nAre you sure you want to continue exporting this module?", new Internationalization.LocalizableString[] { "Continue exporting", "Find usages", "Cancel" }, "Cancel");
             switch (continueAnswer)
             {
                 case "Continue exporting":

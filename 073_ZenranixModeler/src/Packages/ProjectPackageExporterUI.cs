@@ -85,8 +85,7 @@ namespace Zenranix.Modeler.Packages
                 return;
             }
 
-            // The exporter receives both the folder and the full file path; the snapshot choice is
-            // read from the form after it closes.
+            // The snapshot choice is read from the form after it closes.
             this.progressDialog.Do(
                 true,
                 false,
@@ -95,7 +94,6 @@ namespace Zenranix.Modeler.Packages
                     info.ReportMessage("Exporting app...");
                     this.projectPackageExporter.Export(
                         project,
-                        packagePath,
                         packageFilePath,
                         exportForm.DataSnapshotType,
                         info);

@@ -135,7 +135,7 @@ namespace Zenranix.Modeler.Deployment.CloudFoundry
         // "[domain]" appears until one is chosen.
         TableSpec table = grp.AddTable();
         ((IGroup) table.AddColumn(10, false)).AddTextBox("App name").Get((Func<string>) (() => this._newAppName)).Set((Action<string>) (v => this._newAppName = v)).Validate(() => this.ValidateNewAppName(appNames));
-        ((IGroup) table.AddColumn(128, true)).AddLabel("." + (this.domain ?? "[domain]"), FontStyle.Bold | FontStyle.Italic, false);
+        ((IGroup) table.AddColumn(128, true)).AddLabel("." + (this.domain ?? "[domain]"), 0, false).BoldFontStyle(); // the built label spec has bold, no italic
       }
     }
 

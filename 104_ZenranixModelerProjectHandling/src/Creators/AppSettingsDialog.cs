@@ -119,8 +119,8 @@ namespace Zenranix.Modeler.ProjectHandling.Creators
     private static void AddBanner(IGroup grp, string text)
     {
       grp.AddPanel().Padding(4).Margin(0, 0, 12, 0)
-        .BackColor(Color.FromArgb(0, 121, 195)).BorderWidth(0)
-        .AddLabel(text).FontSize(18).TextColor(Color.White);
+        .BackColor(Theming.ColorScheme.Window.BannerBackground).BorderWidth(0)
+        .AddLabel(text).FontSize(FontSize.Title).TextColor(Theming.ColorScheme.Window.BannerText);
     }
 
     private void UpdateSuggestedProjectName()

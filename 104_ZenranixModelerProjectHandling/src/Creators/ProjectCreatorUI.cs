@@ -129,9 +129,8 @@ namespace Zenranix.Modeler.ProjectHandling.Creators
 
     private void OpenLatestModelerDownloadPage()
     {
-      // The download page always lives on the live app store host, whatever server is otherwise in
-      // use; only the path is replaced.
-      var builder = new UriBuilder(appStoreDataManagerFactory.Create(ServerType.Live).AppStoreLocation) { Path = "/link/modeler" };
+      // The download page lives on the app store host; only the path is replaced.
+      var builder = new UriBuilder(appStoreDataManagerFactory.Create().AppStoreLocation) { Path = "/link/modeler" };
       urlOpener.OpenUrlWithModelerQuery(builder.Uri.ToString());
     }
   }

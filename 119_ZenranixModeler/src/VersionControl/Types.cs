@@ -9,7 +9,8 @@ namespace Zenranix.Modeler.VersionControl
         None = 0,
         Auto = 1,
         Manual = 2,
-        Silent = 3
+        Silent = 3,
+        BranchTip = 4
     }
 
     public enum MergeCancellationReason
