@@ -13,7 +13,7 @@ using Zenranix.Modeler.Utility.Profiling;
 namespace Zenranix.Modeler.Deployment;
 
 [Service(typeof(IDeployAndRunUtil))]
-class DeployAndRunUtil : IDeployAndRunUtil
+class DeployAndRunUtil : IDeployAndRunUtil, Main.IDeployAndRunUtil
 {
 	private readonly IDeployer deployer;
 	private readonly ILocalRunner localRunner;
@@ -79,6 +79,12 @@ class DeployAndRunUtil : IDeployAndRunUtil
 			}
 		}
 	}
+
+	// The core's (ModelerGui's) form of these calls: with the app's active configuration.
+	void Main.IDeployAndRunUtil.Deploy(IProject project, bool showSuccessDialog) =>
+		Deploy(project, project.Settings.ConfigurationSettings.ActiveConfiguration, showSuccessDialog);
+
+	void Main.IDeployAndRunUtil.Run(IProject project) => Run(project, project.Settings.ConfigurationSettings.ActiveConfiguration);
 
 	private bool CheckPrerequisites(JavaVersion javaVersion)
 	{
