@@ -90,8 +90,8 @@ namespace Zenranix.Modeler.Tests
         // Job 3 of issue 12: a blank app made by 104's creator from the bundled blank app package
         // (MainResources.NewProject), extracted into the chosen folder and opened.
         [Fact(Skip = "the bundled blank app package is in (MainResources.NewProject), but the creator's graph misses services whose classes are not yet in: " +
-            "the opener's IProjectFileMergerUI (119 ProjectFileMergerUI), the explorer's IProjectExplorerManager (015), the package importer UI (104, its ImportProjectForm), " +
-            "073's app-store factories (AppStoreConnections); and reading package.xml validates it against Properties.Resources.package_xsd, whose .resx is not in the tree")]
+            "the opener's IProjectFileMergerUI (119 ProjectFileMergerUI) first, then the package importer UI (104, its ImportProjectForm); " +
+            "and reading package.xml validates it against Properties.Resources.package_xsd, whose .resx is not in the tree")]
         public void TheCreatorMakesABlankAppInTheChosenFolderAndOpensIt()
         {
             var container = TestApps.CreateContainer();
