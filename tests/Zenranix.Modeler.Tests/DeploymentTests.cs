@@ -211,9 +211,7 @@ namespace Zenranix.Modeler.Tests
         // provider and the clients the IDE's factory makes for a signed-in user, from the stand-in. (The store's
         // window, 003, lists through the SOAP client, whose named endpoint Mono's WCF looks up by scanning every
         // loaded assembly's types, which stops at the IDE's WPF types.)
-        [Fact(Skip = "passes once 073's AppStoreConnections.cs is in (its IAppStoreClientFactory and IAppTemplateProviderFactory): " +
-                     "the file compiles since its calls of 067's V2/V3 clients and template provider were pointed at the built ones, " +
-                     "and comes in at the next not-yet lists")]
+        [Fact]
         public void TheAppStoreListsTemplatesByCategoryAndGivesAnAppsDetailsOnlyToASignedInUser()
         {
             using var marketplace = new MarketplaceStandIn();

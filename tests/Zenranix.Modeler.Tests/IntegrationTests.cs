@@ -19,6 +19,8 @@ using Zenranix.Modeler.Integration;
 using Zenranix.Modeler.Integration.WebServices;
 using Zenranix.Modeler.IntegrationOverview;
 using Zenranix.Modeler.Microflows;
+using Zenranix.Modeler.Operations;
+using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.IntegrationOverview.ApiSearchResults;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Utility;
@@ -126,7 +128,7 @@ namespace Zenranix.Modeler.Tests
 </xs:schema>";
 
         [Fact]
-        public void AnImportedWsdlGivesItsOperationsAndAnXmlSchemaItsElements()
+        public void AnImportedWsdlGivesItsOperationsAnXmlSchemaItsElementsAndAnEntityAMessageDefinition()
         {
             using var app = TestApps.Create("Shop", "Sales");
             var module = app.Project.GetModules(ModuleTypeFilter.Source).Single(m => m.Name == "Sales");
@@ -151,6 +153,16 @@ namespace Zenranix.Modeler.Tests
             Assert.Equal("StockService", service.Name);
             Assert.Equal(new[] { "GetLevel" }, service.Operations.Select(operation => operation.Name).ToArray());
             Assert.NotNull(webService.FindOperation("StockService", "GetLevel"));
+
+            // As an entity dropped on a message definition collection's editor.
+            var entity = ((DomainModel)module.DomainModel).AddEntity("Customer");
+            UndoManager.Do(entity, "add attribute", () => entity.AddAttribute("Name", new StringAttributeType()));
+            var messages = new MessageDefinitionCollection(module, "Messages");
+            module.AddDocument(messages, save: true, info: new SilentProgressInfo());
+            UndoManager.Do(messages, "generate", () => messages.MessageDefinitions.Add(EntityMessageDefinitionGenerator.Generate(entity, messages)));
+            var message = messages.MessageDefinitions.Single();
+            Assert.Equal("Customer", message.Name);
+            Assert.Equal(new[] { "Name" }, message.RootElement.CachedChildren.Select(element => element.LocalName).ToArray());
         }
 
         [Fact]
@@ -266,7 +278,7 @@ namespace Zenranix.Modeler.Tests
 </edmx:Edmx>";
 
         [Fact]
-        public void AnODataMetadataDocumentGivesAConsumedServiceWhoseEntitySetsBecomeExternalEntities()
+        public void AnODataMetadataDocumentGivesAConsumedServiceWhoseEntitySetsBecomeExternalEntitiesAndAPublishedEntityBecomesAnEntitySet()
         {
             using var app = TestApps.Create("Shop", "Sales");
             var module = app.Project.GetModules(ModuleTypeFilter.Source).Single(m => m.Name == "Sales");
@@ -290,6 +302,18 @@ namespace Zenranix.Modeler.Tests
             Assert.Equal("Customers", customer.Name);
             Assert.IsAssignableFrom<RemoteEntitySource>(customer.Source);
             Assert.Equal(new[] { "Number", "Name" }, customer.Attributes.Select(attribute => attribute.Name).ToArray());
+
+            // Publish an entity as the entity's "Expose as OData resource..." does: its entity set is in the service's CSDL.
+            var order = ((DomainModel)module.DomainModel).AddEntity("Order");
+            UndoManager.Do(order, "add attribute", () => order.AddAttribute("Code", new StringAttributeType()));
+            var published = new PublishedODataService(module, "ShopApi");
+            module.AddDocument(published, save: true, info: new SilentProgressInfo());
+            app.Container.Resolve<IUpdaterFactory>().Create(app.Project).UpdateDocument(published, "add resource",
+                () => published.Resources.Add(new PublishedODataResource(published, order.Identifier, order.Name)));
+            var csdl = System.Xml.Linq.XDocument.Parse(published.GetODataMetadataString());
+            var entitySet = csdl.Descendants().Single(element => element.Name.LocalName == "EntitySet");
+            Assert.Equal("Orders", (string)entitySet.Attribute("Name"));
+            Assert.Contains(csdl.Descendants(), element => element.Name.LocalName == "Property" && (string)element.Attribute("Name") == "Code");
         }
 
         [Fact]
