@@ -1,5 +1,5 @@
-// The UI half of src/Packages/DocumentPackageImporter.cs, the only IDocumentPackageImporterUI: that file stays out of the
-// build as a repeat of 103's DocumentPackageImporter (built instead), so its UI class is built from here.
+// The UI half of src/Packages/DocumentPackageImporter.cs, the only IDocumentPackageImporterUI, moved here: that file stays
+// out of the build as a repeat of 103's DocumentPackageImporter (built instead).
 using System;
 using System.Collections.Generic;
 using System.Linq;
