@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Net.Sockets;
 using System.Security;
 using System.Text;
 using System.Threading.Tasks;
@@ -194,35 +195,53 @@ namespace Zenranix.Modeler.Tests
             container.Resolve<ISignInManager>().OnUserSignedIn();
         }
 
+        // Runs in a domain of its own whose RepositoryService setting points at a free port of this machine (in the
+        // tests' own domain that setting read back null when some other tests had run first).
         [Fact]
         public void TheTeamServerListsTheAppsOfTheSignedInUserAndTheStoriesOfTheirSprint()
         {
-            var container = TestApps.CreateContainer();
-            using var teamServer = new TeamServerStandIn(container.Resolve<IConfigurationProvider>().GetSetting("RepositoryService"), new JArray
-            {
-                new JObject { ["projectId"] = "orders-app", ["type"] = "Git", ["url"] = "", ["isZenranixHosted"] = true, ["projectInfo"] = new JObject { ["name"] = "Orders" } }
-            });
-            ModelerIntegrationPortTypeClient.ProjectsByUser["tester@example.com"] = new List<GetProjectsV4ResponseProjects> { new GetProjectsV4ResponseProjects { AppId = "orders-app", ProjectID = "orders-app", Name = "Orders" } };
-            ModelerIntegrationPortTypeClient.StoriesByProject["orders-app"] = new List<GetStoriesV4ResponseItems>
-            {
-                new GetStoriesV4ResponseItems { Nr = 1, Caption = "Sprint 1", PlanningItem_Milestone = new GetStoriesV4ResponseItemsPlanningItem_Milestone { PlanningItem = new GetStoriesV4ResponseItemsPlanningItem { EndDate = DateTime.Today } } },
-                new GetStoriesV4ResponseItems { Nr = 2, Caption = "Customers can order", parent = new GetStoriesV4ResponseItemsParent { Item = new GetStoriesV4ResponseItemsParentItem { Nr = 1 } } }
-            };
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            var port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            Assert.Null(DeploymentTests.RunWithAppSettings(ListAppsAndStories, ("RepositoryService", $"http://localhost:{port}/repository/")));
+        }
+
+        private static void ListAppsAndStories()
+        {
             try
             {
-                SignIn(container, "tester@example.com");
-                var sprintr = container.Resolve<ISprintrConnector>();
-                sprintr.RefreshProjects();
-                Assert.Equal(new[] { "Orders" }, sprintr.Projects.Select(p => p.Name));
+                var container = TestApps.CreateContainer();
+                using var teamServer = new TeamServerStandIn(container.Resolve<IConfigurationProvider>().GetSetting("RepositoryService"), new JArray
+                {
+                    new JObject { ["projectId"] = "orders-app", ["type"] = "Git", ["url"] = "", ["isZenranixHosted"] = true, ["projectInfo"] = new JObject { ["name"] = "Orders" } }
+                });
+                ModelerIntegrationPortTypeClient.ProjectsByUser["tester@example.com"] = new List<GetProjectsV4ResponseProjects> { new GetProjectsV4ResponseProjects { AppId = "orders-app", ProjectID = "orders-app", Name = "Orders" } };
+                ModelerIntegrationPortTypeClient.StoriesByProject["orders-app"] = new List<GetStoriesV4ResponseItems>
+                {
+                    new GetStoriesV4ResponseItems { Nr = 1, Caption = "Sprint 1", PlanningItem_Milestone = new GetStoriesV4ResponseItemsPlanningItem_Milestone { PlanningItem = new GetStoriesV4ResponseItemsPlanningItem { EndDate = DateTime.Today } } },
+                    new GetStoriesV4ResponseItems { Nr = 2, Caption = "Customers can order", parent = new GetStoriesV4ResponseItemsParent { Item = new GetStoriesV4ResponseItemsParentItem { Nr = 1 } } }
+                };
+                try
+                {
+                    SignIn(container, "tester@example.com");
+                    var sprintr = container.Resolve<ISprintrConnector>();
+                    sprintr.RefreshProjects();
+                    Assert.Equal(new[] { "Orders" }, sprintr.Projects.Select(p => p.Name));
 
-                var sprint = sprintr.GetCurrentSprint(sprintr.Projects.Single().ProjectID);
-                Assert.True(sprint.Successful, sprint.Exception?.ToString());
-                Assert.Equal(new[] { "Customers can order" }, sprint.Value.Stories.Select(s => s.Title));
+                    var sprint = sprintr.GetCurrentSprint(sprintr.Projects.Single().ProjectID);
+                    Assert.True(sprint.Successful, sprint.Exception?.ToString());
+                    Assert.Equal(new[] { "Customers can order" }, sprint.Value.Stories.Select(s => s.Title));
+                }
+                finally
+                {
+                    ModelerIntegrationPortTypeClient.ProjectsByUser.Remove("tester@example.com");
+                    ModelerIntegrationPortTypeClient.StoriesByProject.Remove("orders-app");
+                }
             }
-            finally
+            catch (Exception e)
             {
-                ModelerIntegrationPortTypeClient.ProjectsByUser.Remove("tester@example.com");
-                ModelerIntegrationPortTypeClient.StoriesByProject.Remove("orders-app");
+                AppDomain.CurrentDomain.SetData("failure", e.ToString());
             }
         }
 
