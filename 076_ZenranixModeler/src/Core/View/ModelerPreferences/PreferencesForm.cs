@@ -4,7 +4,6 @@ using Zenranix.Modeler.Core.View.ModelerPreferences.SettingsFormProviders.Interf
 using Zenranix.Modeler.Core.View.ModelerPreferences.SettingsFormProviders.Workspace;
 using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Main;
-using Zenranix.Modeler.ProxyServer;
 using Zenranix.Modeler.UIFramework;
 
 namespace Zenranix.Modeler.Core.View.ModelerPreferences
@@ -34,7 +33,7 @@ namespace Zenranix.Modeler.Core.View.ModelerPreferences
             }
         }
 
-        public override LocalizableString Title => "Preferences";
+        public override string Title => "Preferences";
 
         public override int Width => 850;
 
