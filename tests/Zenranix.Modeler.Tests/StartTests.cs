@@ -67,9 +67,8 @@ namespace Zenranix.Modeler.Tests
 
         // Job 2 of issue 12: an .mpr written by the IDE's saver, closed, then opened through the opener
         // chain the command-line handler hands a file path to.
-        [Fact(Skip = "104's ProjectOpenerUI takes IProjectPackageImporterUI, whose class (104 ProjectPackageImporterUI) needs an ImportProjectForm of its generation: " +
-            "076's form is of another generation than both its factory (8 arguments, a SvnConnectorFactory that no file declares) and the importer (UploadProjectInfo, ProjectDirectory); " +
-            "the opener's file opener takes IProjectFileMergerUI (119 ProjectFileMergerUI, not in) and the checkouter takes IDownloadAppFormController (034, not in)")]
+        [Fact(Skip = "the opener's graph stops at 012's IVersionControlForms (through the ProjectCloser that 104's package importer UI, now in with its ImportProjectForm, takes); " +
+            "then the opener's file opener takes IProjectFileMergerUI (119 ProjectFileMergerUI, not in) and the checkouter takes IDownloadAppFormController (034, not in)")]
         public void TheOpenerChainOpensAnAppFileWithItsModules()
         {
             using var app = TestApps.Create("Shop", "Sales");
@@ -89,9 +88,8 @@ namespace Zenranix.Modeler.Tests
 
         // Job 3 of issue 12: a blank app made by 104's creator from the bundled blank app package
         // (MainResources.NewProject), extracted into the chosen folder and opened.
-        [Fact(Skip = "the bundled blank app package is in (MainResources.NewProject), but the creator's graph misses services whose classes are not yet in: " +
-            "the opener's IProjectFileMergerUI (119 ProjectFileMergerUI) first, then the package importer UI (104, its ImportProjectForm); " +
-            "and reading package.xml validates it against Properties.Resources.package_xsd, whose .resx is not in the tree")]
+        [Fact(Skip = "the bundled blank app package is in (MainResources.NewProject) and so is 104's package importer UI with its ImportProjectForm, but the creator's graph stops at 012's IVersionControlForms " +
+            "(through the importer's ProjectCloser), then the opener's IProjectFileMergerUI (119 ProjectFileMergerUI, not in)")]
         public void TheCreatorMakesABlankAppInTheChosenFolderAndOpensIt()
         {
             var container = TestApps.CreateContainer();
