@@ -129,14 +129,14 @@ namespace Zenranix.Modeler.VersionControl
                     requestPageSize = Option.Some(firstPage ? pageSize + 1 : pageSize + 2);
                 }
 
+                // The built request takes the Git branch and no filter: filterCommit is applied to the pages below.
                 var request = new CommitHistoryRequest(
-                    this.remoteRepository, 
-                    this.branchLine,
+                    this.branchLine as Api.Branches.IGitBranch,
                     this.project.Select(p => p.ProjectDir),
                     requestPageSize,
                     this.start,
-                    end,
-                    this.filterCommit);
+                    Option.Some(end),
+                    null);
                 return operation.Execute(request);
             });
 
@@ -162,9 +162,9 @@ namespace Zenranix.Modeler.VersionControl
                 && newItems.Count > this.pageSizeOption.Value;
 
             // Drops the extra look-ahead item so it is fetched again as the next page's start.
-            this.commits.AddRange(this.canShowMore
+            this.commits.AddRange((this.canShowMore
                 ? newItems.SkipLast()
-                : newItems);
+                : newItems).Where(c => this.filterCommit == null || this.filterCommit(c.Commit)));
 
             // Runs over the whole list each time, since a page boundary can sit between two
             // commits with different modeler versions.
@@ -281,44 +281,49 @@ namespace Zenranix.Modeler.VersionControl
         {
             config.ReadOnlyCellMarkMode = Controls.Grids.ReadOnlyCellMarkMode.Never;
 
-            config.AddNumberColumn("ID", 50, story => story.ID).FixedWidth();
+            config.AddTextColumn("ID", 50, story => story.ID).FixedWidth();
             config.AddTextColumn("Title", 10, story => story.Title);
         }
 
-        private void InitRevisionsGrid(IGridConfig<VersionControl.View.CommitViewModel> config, IUIFrameworkForm uiForm)
+        private void InitRevisionsGrid(Controls.Grids.IEtoGridConfig<VersionControl.View.CommitViewModel> config, IUIFrameworkForm uiForm)
         {
             config.AddTextColumn("Revision", 75, i => i.Commit.Revision.ToDisplayString())
-                .BackColor(GetBackColor)
-                .ForeColor(this.GetForeColor)
-                .SortByIndex(c => c.SortIndex)
+                .BackColor(EtoBackColor)
+                .ForeColor(this.EtoForeColor)
+                .SortableBy(c => c.SortIndex)
                 .FixedWidth();
-            config.AddImageColumn("Changes", 56, GetChangesIcon)
-                .BackColor(GetBackColor)
-                .ForeColor(this.GetForeColor)
+            config.AddImageColumn("Changes", 56, c => GetChangesIcon(c).ToEtoImage())
+                .BackColor(EtoBackColor)
+                .ForeColor(this.EtoForeColor)
                 .FixedWidth()
-                .ToolTip(GetChangesText);
+                .ToolTip(c => GetChangesText(c));
             config.AddTextColumn("Author", 100, GetAuthor)
-                .BackColor(GetBackColor)
-                .ForeColor(this.GetForeColor)
+                .BackColor(EtoBackColor)
+                .ForeColor(this.EtoForeColor)
                 .ToolTip(i => i.Commit.Author)
                 .FixedWidth();
             config.AddTextColumn("Date", 75, i => ShowDate(i.Commit.Time.Date))
-                .BackColor(GetBackColor)
-                .ForeColor(this.GetForeColor)
+                .BackColor(EtoBackColor)
+                .ForeColor(this.EtoForeColor)
                 .FixedWidth();
             config.AddTextColumn("Time", 75, i => i.Commit.Time.ToShortTimeString())
-                .BackColor(GetBackColor)
-                .ForeColor(this.GetForeColor)
+                .BackColor(EtoBackColor)
+                .ForeColor(this.EtoForeColor)
                 .FixedWidth();
             config.AddTextColumn("Message", 30, i => i.Commit.UserMessage.Replace(Environment.NewLine, " "))
-                .ForeColor(this.GetForeColor)
-                .BackColor(GetBackColor);
+                .ForeColor(this.EtoForeColor)
+                .BackColor(EtoBackColor);
 
             config.RowsActivated += (list =>
             {
                 this.OnRevisionSelected(uiForm);
             });
         }
+
+        // The Eto grid takes Eto colours; the rows' colours stay System.Drawing ones that subclasses override.
+        private static Eto.Drawing.Color EtoBackColor(VersionControl.View.CommitViewModel commit) => Eto.Drawing.Color.FromArgb(GetBackColor(commit).ToArgb());
+
+        private Eto.Drawing.Color EtoForeColor(VersionControl.View.CommitViewModel commit) => Eto.Drawing.Color.FromArgb(GetForeColor(commit).ToArgb());
 
         protected virtual void OnRevisionSelected(IUIFrameworkForm uiForm)
         {

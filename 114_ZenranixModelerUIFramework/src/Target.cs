@@ -19,6 +19,7 @@ namespace Zenranix.Modeler.UIFramework
         ModelAssistant = ToolWindow,
         ChangeableName = ToolWindow,
         All = Both,
+        Modeler = Form, // the name 012's version-control preferences part uses
         // The names 015's and 076's dialogs use: the entity dialog's attributes grid, the notification demo dialog and
         // the suppression rules list.
         ActiveWindow = Form,

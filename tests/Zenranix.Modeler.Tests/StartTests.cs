@@ -28,12 +28,11 @@ namespace Zenranix.Modeler.Tests
         }
 
         // Job 1 of issue 12. It stops at the first service of the start's graph that nothing built
-        // implements: 012's IVersionControlForms (ModelerGui, ProjectCloser, LocalRunner, Deployer, 079's
-        // MdaDialog, 073's VersionedMdaControlFactory), then about 30 more in not-yet files (073's
+        // implements: 012's IConflictStatusBarFactory and IConflictStatusBarControlFactory, then about 30 more in not-yet files (073's
         // IDeployAndRunUtil and preferences, 015's explorer manager, 012/119's version-control forms,
         // merge and SVN services, 104's package importer and download controller, 123's packagers and
         // view-app menu, 031/051's recommendations, 040's menu, 089's OpenAPI, 073's app-store factories).
-        [Fact(Skip = "the container misses services of not-yet files, 012's IVersionControlForms first (079's MdaDialog takes it through 073's VersionedMdaControlFactory; 012's VersionControlForms waits on its BaseRevisionsForm and VersionControlSettingsFormPart; see issue 12)")]
+        [Fact(Skip = "the container misses services of not-yet files, 012's IConflictStatusBarFactory and IConflictStatusBarControlFactory first (ModelerGui and the document views take them; 012's ConflictStatusBarFactory waits on its ConflictResolutionManager, ConflictStateListener and the Changes pane's conflict states; see issue 12)")]
         public void TheStartsContainerGivesTheCoreTheMainWindowsViewModelAndMenuAndTheCommandLineHandler()
         {
             // As Program.Main: the Eto application on the WPF platform, the container, the run mode.
