@@ -32,7 +32,7 @@ namespace Zenranix.Modeler.Tests
         // IDeployAndRunUtil and preferences, 015's explorer manager, 012/119's version-control forms,
         // merge and SVN services, 104's package importer and download controller, 123's packagers and
         // view-app menu, 031/051's recommendations, 040's menu, 089's OpenAPI, 073's app-store factories).
-        [Fact(Skip = "the container misses services of not-yet files, 012's IConflictStatusBarFactory and IConflictStatusBarControlFactory first (ModelerGui and the document views take them; 012's ConflictStatusBarFactory waits on its ConflictResolutionManager, ConflictStateListener and the Changes pane's conflict states; see issue 12)")]
+        [Fact(Skip = "the container misses services of not-yet files, 012's IConflictStatusBarFactory and IConflictStatusBarControlFactory first (ModelerGui and the document views take them; 012's ConflictStatusBarFactory and its conflict states compile once 110's TreeConflictType has the LocalState and IncomingState that 012's LegacyConflictsState names; behind them 012's IBranchManagerUI and 119's IMergeStatePreparer; see issue 12)")]
         public void TheStartsContainerGivesTheCoreTheMainWindowsViewModelAndMenuAndTheCommandLineHandler()
         {
             // As Program.Main: the Eto application on the WPF platform, the container, the run mode.

@@ -32,7 +32,22 @@ namespace Zenranix.Modeler.VersionControl.Status.States
         private void AddResolvedColumn(IEtoGridConfig<ConflictsGridRow> config)
         {
             // Without a predicate every row counts as unresolved.
-            config.AddIconColumn(row => GetResolveIcon(conflictResolvedPredicate.Fold(predicate => predicate(row.ID, row.Conflict), () => false)));
+            config.AddIconColumn(row => GetResolveIcon(conflictResolvedPredicate.Fold(predicate => row is ConflictRow conflictRow && predicate(Unit.ID, conflictRow.Conflict), () => false)));
+        }
+
+        // A resolved conflict shows a check mark; the other rows show no icon.
+        private static Image GetResolveIcon(bool resolved) => resolved ? Theming.EtoIcons.Check : null;
+
+        // The columns of the rows (icon, element, head and mine status), then the resolved column.
+        private void InitGrid(IEtoGridConfig<ConflictsGridRow> config)
+        {
+            config.AddIconColumn(row => row.Icon);
+            config.AddTextColumn("Element", 30, row => row.ElementText);
+            config.AddIconColumn(row => row.HeadStatusIcon);
+            config.AddTextColumn(View.Properties.Resources.DiffSource_Head, 100, row => row.HeadStatusCaption).FixedWidth();
+            config.AddIconColumn(row => row.MineStatusIcon);
+            config.AddTextColumn(View.Properties.Resources.DiffSource_Mine, 100, row => row.MineStatusCaption).FixedWidth();
+            AddResolvedColumn(config);
         }
 
         public Option<IDocumentStatusGrid> CreateGrid(Func<DocumentStatusItem, bool> filter = null)
