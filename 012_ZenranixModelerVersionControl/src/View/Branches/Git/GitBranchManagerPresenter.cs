@@ -167,7 +167,7 @@ namespace Zenranix.Modeler.VersionControl.View.Branches.Git
             // open with the branch added to the list.
             if (dialogs.AskQuestion(Properties.Resources.BranchManagerFormCreateBranchQuestion))
             {
-                BranchCheckout = Option.Some((localRepository, createBranchResult.Value.Branch));
+                BranchCheckout = Option.Some<(IRemoteRepository, IRevLine)>((localRepository, createBranchResult.Value.Branch));
                 closeForm();
             }
 
@@ -193,7 +193,7 @@ namespace Zenranix.Modeler.VersionControl.View.Branches.Git
                 Properties.Resources.BranchManagerFormDeleteBranchProgressDescription,
                 () => versionControlManager
                     .GetOperation<IDeleteBranchOperation>(project.ProjectDir)
-                    .Execute(new DeleteBranchRequest(project.ProjectDir, branch)));
+                    .Execute(new DeleteBranchRequest(project.ProjectDir, (Api.Branches.IGitBranch)branch)));
 
             if (deleteBranchResult.IsError(out VersionControlError error))
             {
