@@ -194,6 +194,32 @@ namespace Zenranix.Modeler.Tests
             Assert.Equal(2, operation.ResponseRootMappingElementFromHttpResponse.ValueOrElse(() => null).ValueChildren.Count());
         }
 
+        [Fact(Skip = "The worker runs and the published REST services' dependency (OpenAPI 3 from 089's OpenApiBuilder, OpenAPI 2, security) builds; the dependency set's " +
+                     "published OData builder then takes IODataContractGenerator, whose class (089 ODataServices/Publish/ODataContractGenerator) is not yet in: it waits on " +
+                     "PublishedODataServiceMetadata, PublishedODataServiceEdmModel and DataAssociationNavigationPropertyPair (another generation of Annotated and EdmNavigationProperty)")]
+        public void TheDeploymentsLastPhaseWritesDependenciesJsonWithThePublishedRestServicesOpenApi3Contract()
+        {
+            using var app = TestApps.Create("Shop", "Sales");
+            var module = app.Project.GetModules(ModuleTypeFilter.Source).Single(m => m.Name == "Sales");
+            var microflow = new Microflow(module, "GetOrder");
+            module.AddDocument(microflow, save: true, info: new SilentProgressInfo());
+            var published = new PublishedRestService(module, "OrderService");
+            module.AddDocument(published, save: true, info: new SilentProgressInfo());
+            var resource = new PublishedRestServiceResource(published) { Name = "orders" };
+            published.Resources.Add(resource);
+            resource.Operations.Add(new PublishedRestServiceOperation(resource, microflow.Identifier) { Path = "{id}" });
+
+            var worker = app.Container.ResolveAll<IDeploymentWorker>().OfType<Zenranix.Modeler.Integration.Dependencies.DependenciesDeploymentWorker>().Single();
+            worker.DoWork(DeploymentPhase.Finalize, app.Project, new DeploymentSettings(), new SilentProgressInfo());
+
+            var dependencies = Newtonsoft.Json.Linq.JObject.Parse(File.ReadAllText(Path.Combine(app.Project.DeploymentDir, "model", "dependencies.json")));
+            var contracts = dependencies["published"].Single()["contracts"];
+            Assert.Equal("OpenAPI 3.0", (string)contracts[0]["type"]);
+            var openApi3 = Newtonsoft.Json.Linq.JObject.Parse((string)contracts[0]["value"]);
+            Assert.Equal("OrderService", (string)openApi3["info"]["title"]);
+            Assert.NotNull(openApi3["paths"]["/orders/{id}"]["get"]);
+        }
+
         // The Data Hub catalogue's search endpoint as the connector calls it (GET {endpoint}/data?query=..),
         // answered from this machine.
         private const string CatalogSearchResponse = @"{

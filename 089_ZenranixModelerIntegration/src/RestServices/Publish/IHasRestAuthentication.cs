@@ -35,7 +35,7 @@ public static class HasRestAuthenticationExtensions
 		ServiceSecurity serviceSecurity = new ServiceSecurity();
 		List<ServiceSecurityType> serviceSecurityTypes = self.GetServiceSecurityTypes(project).ToList();
 		// Yields null unless the list holds exactly one entry.
-		ServiceSecurityType serviceSecurityType = serviceSecurityTypes.SingleOrDefaultSafe(null);
+		ServiceSecurityType serviceSecurityType = serviceSecurityTypes.SingleOrDefaultSafe();
 		if (serviceSecurityType == null || serviceSecurityType.Type != SecurityType.None)
 		{
 			serviceSecurity.AllowedRoles.AddRange(self.GetRoles(project));

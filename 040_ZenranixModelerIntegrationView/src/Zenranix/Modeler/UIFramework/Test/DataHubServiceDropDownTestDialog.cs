@@ -36,7 +36,7 @@ namespace Zenranix.Modeler.UIFramework.Test
         {
             AddTemplateButton(grp, false);
             AddTemplateButton(grp, true);
-            AddTemplateButtonWithDataHubServiceContentControl(grp, "Acceptance", EnvironmentType.Acceptance, false);
+            AddTemplateButtonWithDataHubServiceContentControl(grp, "Acceptance", EnvironmentType.NonProduction, false);
             AddTemplateButtonWithDataHubServiceContentControl(grp, "Production", EnvironmentType.Production, false);
             AddTemplateButtonWithDataHubServiceContentControl(grp, "Production", EnvironmentType.Production, true);
             AddTemplateButtonWithDataHubServiceContentControl(grp, "Production-US", EnvironmentType.Production, true);
@@ -80,7 +80,7 @@ namespace Zenranix.Modeler.UIFramework.Test
                 "around making semantically meaningful HTTPS requests to access or modify a resource.", "Contact Person",
                 catalogUrl, null, EtoIcons.ConsumedODataService, environmentName, environmentType, null,
                 new[] { new DataHubTagData("test"), new DataHubTagData("tag"),
-                    new DataHubTagData("order"), new DataHubTagData("management") }
+                    new DataHubTagData("order"), new DataHubTagData("management") }, true
             );
 
             // Positional arguments follow the model constructor: environment type comes before
