@@ -1,8 +1,16 @@
 // Builds a plugin widget for the export, written from its callers (PluginWidgetUtil's placeholder for a widget the
-// React client lacks): the widget of a client-side type name, its name, its property values and the conditional
-// visibility of the widget it stands for.
+// React client lacks, the buttons that export themselves): the widget of a client-side type name, its name, its
+// property values and the conditional visibility of the widget it stands for.
 using System;
 using Zenranix.Modeler.Common;
+using Zenranix.Modeler.Texts;
+using Zenranix.Modeler.WebUI.Forms.Actions;
+using Zenranix.Modeler.WebUI.Forms.Exporter;
+using Zenranix.Modeler.WebUI.Forms.Icons;
+using Zenranix.Modeler.WebUI.Forms.Widgets;
+using Zenranix.Modeler.WebUI.Forms.Widgets.Texts;
+using Zenranix.Modeler.WebUI.Pages;
+using Zenranix.Modeler.WebUI.PluginWidgets.PropertyValues.Native;
 using Zenranix.Modeler.Plugins;
 using Zenranix.Modeler.WebUI.Forms.ConditionSettings;
 using Zenranix.Modeler.WebUI.Forms.Elements;
@@ -55,6 +63,91 @@ namespace Zenranix.Modeler.WebUI.PluginWidgets.Builder
 			var settings = conditionallyVisible.ConditionalVisibilitySettings;
 			widget.ConditionalVisibilitySettings = settings?.MakeCopy(widget);
 			return this;
+		}
+
+		/// <summary>
+		/// A string property, left out when the value is null as in WithProperty. The JS writers lay out every key
+		/// alike, so multilineKey (the key on a line of its own) changes nothing in what is written.
+		/// </summary>
+		public PluginWidgetBuilder WithStringProperty(string key, string value, bool required = false, bool multilineKey = false)
+		{
+			return WithProperty(key, p => value == null ? null : new StringValue(p, value), required);
+		}
+
+		/// <summary>
+		/// A text template with parameters (a caption); the value holds a copy, the widget keeps its own.
+		/// </summary>
+		public PluginWidgetBuilder WithDynamicTextProperty(string key, ClientTemplate template)
+		{
+			return WithProperty(key, p =>
+			{
+				if (template == null)
+					return null;
+				var value = new DynamicTextValue(p);
+				value.Value = template.MakeCopy(value);
+				return value;
+			});
+		}
+
+		/// <summary>
+		/// A text without parameters (a tooltip), written in the export's language.
+		/// </summary>
+		public PluginWidgetBuilder WithStaticTextProperty(string key, Text text, bool multilineKey = false)
+		{
+			return WithProperty(key, p => text == null ? null : new TextValue(p, text));
+		}
+
+		/// <summary>
+		/// The icon, left out when there is none.
+		/// </summary>
+		public PluginWidgetBuilder WithIconProperty(string key, Icon icon)
+		{
+			return WithProperty(key, p => icon == null ? null : new IconValue(p, icon));
+		}
+
+		public PluginWidgetBuilder WithActionProperty(string key, ClientAction action, bool multilineKey = false)
+		{
+			return WithProperty(key, p => action == null ? null : new ActionValue(p, action));
+		}
+
+		/// <summary>
+		/// What the exporter writes of every web widget, taken from the widget this one stands for: its name, class,
+		/// style, tab index and conditional visibility. A tooltip (hasTooltip) is a property of its own.
+		/// </summary>
+		public PluginWidgetBuilder WithCommonPropertiesFrom(Widget source, bool multilineKey = false, bool hasTooltip = false)
+		{
+			widget.Name = source.Name;
+			widget.Class = source.Class;
+			widget.Style = source.Style;
+			if (source.HasTabIndex)
+				widget.TabIndex = source.TabIndex;
+			if (source is IConditionallyVisible conditionallyVisible)
+				WithConditionalVisibilityFrom(conditionallyVisible);
+			return this;
+		}
+
+		/// <summary>
+		/// What a native widget takes from the widget it stands for: its name, its classes as native styles, its
+		/// conditional visibility and, when given, its placement on the page (e.g. "Header").
+		/// </summary>
+		public PluginWidgetBuilder WithNativeCommonPropertiesFrom(Widget source, IExportContext context, string placement)
+		{
+			widget.Name = source.Name;
+			WithProperty("style", p => new NativeClassValue(p, source.Class ?? ""));
+			if (source is IConditionallyVisible conditionallyVisible)
+				WithConditionalVisibilityFrom(conditionallyVisible);
+			return WithStringProperty("placement", placement);
+		}
+
+		/// <summary>
+		/// The screen reader title and description of the native accessibility settings, when the widget has them.
+		/// </summary>
+		public PluginWidgetBuilder WithNativeAccessibilitySettings(AccessibilitySettings settings)
+		{
+			if (settings == null)
+				return this;
+			return WithDynamicTextProperty("screenReaderTitle", settings.ScreenReaderTitle)
+				.WithDynamicTextProperty("screenReaderDescription", settings.ScreenReaderDescription);
 		}
 
 		public PluginWidget Build()

@@ -12,14 +12,11 @@ using Zenranix.Modeler.WebUI.Forms.Common;
 using Zenranix.Modeler.WebUI.Forms.Documents.Layouts;
 using Zenranix.Modeler.WebUI.Forms.Elements;
 using Zenranix.Modeler.WebUI.Forms.Exporter;
-using Zenranix.Modeler.WebUI.Forms.Export.Builder;
-using Zenranix.Modeler.WebUI.Forms.WidgetSetup;
 using Zenranix.Modeler.WebUI.Forms.Widgets.FormCalls;
 using Zenranix.Modeler.WebUI.Pages;
 using Zenranix.Modeler.WebUI.PluginWidgets;
 using Zenranix.Modeler.WebUI.PluginWidgets.Builder;
 using Zenranix.Modeler.WebUI.PluginWidgets.Export;
-using Zenranix.Modeler.WebUI.Templates.Implementation.Merging;
 using Zenranix.Modeler.Projects;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.Buttons.ActionButtons
