@@ -237,10 +237,7 @@ namespace Zenranix.Modeler.Tests
 
             public SuggestionServiceStandIn()
             {
-                var probe = new TcpListener(IPAddress.Loopback, 0);
-                probe.Start();
-                var port = ((IPEndPoint)probe.LocalEndpoint).Port;
-                probe.Stop();
+                var port = TestApps.FreeLocalPort();
                 Url = $"http://localhost:{port}/";
                 listener.Prefixes.Add(Url);
                 listener.Start();

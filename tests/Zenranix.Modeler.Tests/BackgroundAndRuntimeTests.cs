@@ -35,10 +35,7 @@ namespace Zenranix.Modeler.Tests
             {
                 this.reply = reply;
                 this.logLines = logLines;
-                var probe = new TcpListener(IPAddress.Loopback, 0);
-                probe.Start();
-                var port = ((IPEndPoint)probe.LocalEndpoint).Port;
-                probe.Stop();
+                var port = TestApps.FreeLocalPort();
                 Url = $"http://localhost:{port}/";
                 listener.Prefixes.Add(Url);
                 listener.Start();

@@ -244,10 +244,7 @@ namespace Zenranix.Modeler.Tests
         public async Task TheDataHubCatalogueSearchListsTheServicesOfTheResponse()
         {
             var container = Program.CreateContainer(new LoadableTypesProvider(typeof(Program).Assembly));
-            var portFinder = new TcpListener(IPAddress.Loopback, 0);
-            portFinder.Start();
-            var port = ((IPEndPoint)portFinder.LocalEndpoint).Port;
-            portFinder.Stop();
+            var port = TestApps.FreeLocalPort();
             var endpoint = $"http://localhost:{port}/rest/search/v5/";
             using var listener = new HttpListener();
             listener.Prefixes.Add(endpoint);

@@ -66,6 +66,16 @@ namespace Zenranix.Modeler.Tests
         /// <summary>
         /// The container as the start builds it, with the storage, the run mode and the document types initialised as the core does.
         /// </summary>
+        // A port of this machine that nothing listens on: the tests' local stand-ins serve there.
+        public static int FreeLocalPort()
+        {
+            var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            probe.Start();
+            var port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            return port;
+        }
+
         public static IContainer CreateContainer()
         {
             // The Eto application on the WPF platform, as the start makes it before the container

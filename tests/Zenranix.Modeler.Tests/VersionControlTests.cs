@@ -183,15 +183,8 @@ namespace Zenranix.Modeler.Tests
         // As the sign-in dialog ends: the tokens stored, the sign-in manager told.
         private static void SignIn(IContainer container, string userName)
         {
-            SecureString Secure(string text)
-            {
-                var secure = new SecureString();
-                foreach (var c in text)
-                    secure.AppendChar(c);
-                return secure;
-            }
-            container.Resolve<ITokenStore>().StoreCredentials(Secure("access"), Secure("refresh"),
-                Secure(new JObject { ["preferred_username"] = userName }.ToString()), 3600);
+            container.Resolve<ITokenStore>().StoreCredentials(DeploymentTests.Secure("access"), DeploymentTests.Secure("refresh"),
+                DeploymentTests.Secure(new JObject { ["preferred_username"] = userName }.ToString()), 3600);
             container.Resolve<ISignInManager>().OnUserSignedIn();
         }
 
@@ -200,10 +193,7 @@ namespace Zenranix.Modeler.Tests
         [Fact]
         public void TheTeamServerListsTheAppsOfTheSignedInUserAndTheStoriesOfTheirSprint()
         {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            var port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
+            var port = TestApps.FreeLocalPort();
             Assert.Null(DeploymentTests.RunWithAppSettings(ListAppsAndStories, ("RepositoryService", $"http://localhost:{port}/repository/")));
         }
 
