@@ -192,9 +192,4 @@ namespace Zenranix.Modeler.Integration
 
         private static readonly Utility.Logging.ILogger logger = LogManager.GetCurrentClassLogger();
     }
-    
-    public class CatalogConnectorData : IConnectorData
-    {
-        
-    }
 }

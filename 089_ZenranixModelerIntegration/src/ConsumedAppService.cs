@@ -226,7 +226,9 @@ namespace Zenranix.Modeler.Integration
             get { return StorageActions.ReadOnly(); }
         }
 
-        public int AppStorePackageId { get; set; }
+        public string AppStorePackageId { get; set; }
+
+        public int OldAppStorePackageId { get; set; }
 
         public void AddAction(AppServiceAction appServiceAction)
         {
@@ -292,7 +294,7 @@ namespace Zenranix.Modeler.Integration
             get { return new ConsumedAppServiceIdentifier(GetModule().Identifier, Name); }
         }
 
-        public override bool Rename(ActionMode mode, string newName)
+        public override bool Rename(ActionMode mode, string newName, bool confirm = true)
         {
             // The connector module shares the document's name, so it is renamed first; if that
             // fails the document keeps its name.
@@ -302,7 +304,7 @@ namespace Zenranix.Modeler.Integration
                 return false;
             }
 
-            var result = base.Rename(mode, newName);
+            var result = base.Rename(mode, newName, confirm);
             if (result) {
                 if (mode != ActionMode.Undo) {
                     // On a normal or redo rename the module is discarded for regeneration; on undo

@@ -1,0 +1,9 @@
+using Zenranix.Modeler.Common;
+
+namespace Zenranix.Modeler.Integration
+{
+    public class CatalogConnectorData : IConnectorData
+    {
+        
+    }
+}
