@@ -39,6 +39,26 @@ namespace Zenranix.Modeler.Governance.WebUI
         }
 
         /// <summary>
+        /// The widget package becomes a component of the app, with its npm dependencies nested
+        /// under it and one dependency entry from the package to each of them.
+        /// </summary>
+        private static void AddWidgetComponent(Bom bom, WidgetPackage package)
+        {
+            var metadata = package.Metadata;
+            var packageUrl = new PackageUrl(GovernanceConstants.ZenranixPackageUrlType, metadata.Name, metadata.Version,
+                qualifiers: new Dictionary<string, string> { { "type", "widget" } });
+            var component = SbomUtils.CreateComponent(metadata.Name, metadata.Version, packageUrl.ToString());
+            component.Components = package.Dependencies.Select(CreateWidgetDependencyComponent).ToList();
+
+            bom.Components.Add(component);
+            bom.Dependencies.Add(new Dependency
+            {
+                Ref = component.BomRef,
+                Dependencies = component.Components.Select(c => new Dependency { Ref = c.BomRef }).ToList()
+            });
+        }
+
+        /// <summary>
         /// Widget dependencies are recorded as npm packages with only name, version and purl;
         /// author, publisher and description stay empty.
         /// </summary>

@@ -32,5 +32,11 @@ namespace Zenranix.Modeler.WebUI.WidgetPackages
         /// precedence over these.
         /// </summary>
         public IReadOnlyDictionary<string, string> Translations { get; }
+
+        /// <summary>
+        /// The npm packages the package's widgets depend on, as the package declares them; empty
+        /// when it declares none.
+        /// </summary>
+        public IReadOnlyList<WidgetDependency> Dependencies { get; set; } = new WidgetDependency[0];
     }
 }

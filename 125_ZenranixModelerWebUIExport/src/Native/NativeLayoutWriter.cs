@@ -1,6 +1,6 @@
 using System.IO;
 using Zenranix.Modeler.WebUI.Forms.Documents.Layouts;
-using Zenranix.Modeler.WebUI.Forms.PluginWidgets;
+using Zenranix.Modeler.WebUI.PluginWidgets;
 
 namespace Zenranix.Modeler.WebUI.Export.Native
 {

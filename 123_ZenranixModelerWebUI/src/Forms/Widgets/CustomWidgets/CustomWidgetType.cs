@@ -176,6 +176,12 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets
         public string Configuration { get; set; }
 
         /// <summary>
+        /// The widget's native (npm) dependencies as its package declares them: a JSON object of
+        /// package name to version (see DependencySource); null when it declares none.
+        /// </summary>
+        public string NativeDependencies { get; set; }
+
+        /// <summary>
         /// Whether the widget runs in a hybrid (PhoneGap) mobile app; from its package.
         /// </summary>
         public bool PhoneGapEnabled { get; set; }
