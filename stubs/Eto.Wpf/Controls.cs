@@ -137,7 +137,7 @@ namespace Eto.Wpf.Forms.Controls
 // values set on it and draws nothing; members follow the Eto.Forms handler interfaces.
 namespace Eto.Wpf.Forms.Controls
 {
-    public class TreeGridViewHandler : WpfControl<System.Windows.Controls.DataGrid, Eto.Forms.TreeGridView, Eto.Forms.TreeGridView.ICallback>, Eto.Forms.TreeGridView.IHandler
+    public class TreeGridViewHandler : GridHandler<Eto.Forms.TreeGridView, Eto.Forms.TreeGridView.ICallback>, Eto.Forms.TreeGridView.IHandler
     {
         public virtual void ReloadData() { }
         public virtual void ReloadItem(global::Eto.Forms.ITreeGridItem @item, global::System.Boolean @reloadChildren) { }
@@ -146,23 +146,6 @@ namespace Eto.Wpf.Forms.Controls
         public virtual global::Eto.Forms.ITreeGridStore<global::Eto.Forms.ITreeGridItem> DataStore { get; set; }
         public virtual global::Eto.Forms.ITreeGridItem SelectedItem { get; set; }
         public virtual global::System.Collections.Generic.IEnumerable<global::System.Object> SelectedItems { get; set; }
-        public virtual void SelectRow(global::System.Int32 @row) { }
-        public virtual void UnselectRow(global::System.Int32 @row) { }
-        public virtual void SelectAll() { }
-        public virtual void UnselectAll() { }
-        public virtual void BeginEdit(global::System.Int32 @row, global::System.Int32 @column) { }
-        public virtual global::System.Boolean CommitEdit() { return default; }
-        public virtual global::System.Boolean CancelEdit() { return default; }
-        public virtual void ScrollToRow(global::System.Int32 @row) { }
-        public virtual global::System.Boolean ShowHeader { get; set; }
-        public virtual global::System.Int32 RowHeight { get; set; }
-        public virtual global::System.Boolean AllowColumnReordering { get; set; }
-        public virtual global::System.Boolean AllowMultipleSelection { get; set; }
-        public virtual global::System.Collections.Generic.IEnumerable<global::System.Int32> SelectedRows { get; set; }
-        public virtual global::Eto.Forms.GridLines GridLines { get; set; }
-        public virtual global::Eto.Forms.BorderType Border { get; set; }
-        public virtual global::System.Boolean IsEditing { get; set; }
-        public virtual global::System.Boolean AllowEmptySelection { get; set; }
     }
 }
 
@@ -170,7 +153,7 @@ namespace Eto.Wpf.Forms.Controls
 // values set on it and draws nothing; members follow the Eto.Forms handler interfaces.
 namespace Eto.Wpf.Forms.Controls
 {
-    public class GridColumnHandler : Eto.WidgetHandler<System.Windows.Controls.DataGridColumn, Eto.Forms.GridColumn>, Eto.Forms.GridColumn.IHandler
+    public class GridColumnHandler : Eto.WidgetHandler<System.Windows.Controls.DataGridColumn, Eto.Forms.GridColumn>, Eto.Forms.GridColumn.IHandler, IGridColumnHandler
     {
         public virtual global::System.String HeaderText { get; set; }
         public virtual global::System.Boolean Resizable { get; set; }

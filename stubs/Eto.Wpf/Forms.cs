@@ -49,6 +49,15 @@ namespace Eto.Wpf.Forms
         public virtual global::System.Boolean AllowDrop { get; set; }
         public virtual global::System.Boolean IsMouseCaptured { get; set; }
         public virtual global::Eto.Forms.ContextMenu ContextMenu { get; set; }
+        /// <summary>The size the control takes where none is set (WPF's automatic size).</summary>
+        protected virtual global::System.Windows.Size DefaultSize => new global::System.Windows.Size(double.NaN, double.NaN);
+        /// <summary>A WPF mouse press on the control as the widget's MouseDown; the WPF event is handled when the Eto one is.</summary>
+        protected virtual void HandleMouseDown(object sender, global::System.Windows.Input.MouseButtonEventArgs e)
+        {
+            var args = e.ToEto(ContainerControl);
+            Callback.OnMouseDown(Widget, args);
+            e.Handled = args.Handled;
+        }
         /// <summary>The outermost WPF element of the control (the control itself here).</summary>
         public virtual global::System.Windows.FrameworkElement ContainerControl => Control;
         /// <summary>The Eto arguments of a WPF drag event over the control: its allowed effects and its place (the stand-in carries no dragged data).</summary>

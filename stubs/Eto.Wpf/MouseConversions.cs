@@ -38,7 +38,7 @@ namespace Eto.Wpf
             return new Eto.Forms.MouseEventArgs(buttons, HeldModifiers(), e.GetPosition(control).ToEto());
         }
 
-        private static Eto.Forms.Keys HeldModifiers()
+        internal static Eto.Forms.Keys HeldModifiers()
         {
             var modifiers = Eto.Forms.Keys.None;
             var held = Keyboard.Modifiers;

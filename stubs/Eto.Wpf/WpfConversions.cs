@@ -42,6 +42,23 @@ namespace Eto.Wpf
             return brush is SolidColorBrush solid ? solid.Color.ToEtoColor() : Eto.Drawing.Colors.Transparent;
         }
 
+        /// <summary>
+        /// The WPF image of an Eto image: the WPF image source it wraps, or the encoded bytes a stand-in
+        /// bitmap keeps, decoded; null for no image.
+        /// </summary>
+        public static ImageSource ToWpf(this Eto.Drawing.Image image)
+        {
+            switch (image?.ControlObject)
+            {
+                case ImageSource source:
+                    return source;
+                case byte[] bytes when bytes.Length > 0:
+                    return System.Windows.Media.Imaging.BitmapFrame.Create(new System.IO.MemoryStream(bytes), System.Windows.Media.Imaging.BitmapCreateOptions.None, System.Windows.Media.Imaging.BitmapCacheOption.OnLoad);
+                default:
+                    return null;
+            }
+        }
+
         public static Point ToWpf(this Eto.Drawing.PointF value)
         {
             return new Point(value.X, value.Y);

@@ -73,8 +73,8 @@ namespace Zenranix.Modeler.Controls.Windows.Tree
 				treeItem.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
 				treeItem.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
 
-				treeItem.Children.Add(CreateIconImage(nameof(TreeItemViewModel.PreIcon), 0));
-				treeItem.Children.Add(CreateIconImage(nameof(TreeItemViewModel.Icon), 1));
+				treeItem.Children.Add(CreateIconImage(nameof(IconsAndLabelTreeItemViewModel.PreIcon), 0));
+				treeItem.Children.Add(CreateIconImage(nameof(IconsAndLabelTreeItemViewModel.Icon), 1));
 				treeItem.Children.Add(CreateLabelTextBlock(2));
 				BindEventHandlers(treeItem);
 
@@ -135,7 +135,7 @@ namespace Zenranix.Modeler.Controls.Windows.Tree
 				iconImage.SetBinding(UIElement.VisibilityProperty, visibilityBinding);
 
 				// Excluded items show their icons at half opacity.
-				var excludedBinding = new Binding(nameof(TreeItemViewModel.Excluded));
+				var excludedBinding = new Binding(nameof(IconsAndLabelTreeItemViewModel.Excluded));
 				var trigger = new DataTrigger
 				{
 					Binding = excludedBinding,
@@ -173,7 +173,7 @@ namespace Zenranix.Modeler.Controls.Windows.Tree
 				{
 					Converter = new HighlightingInlinesConverter()
 				};
-				binding.Bindings.Add(new Binding(nameof(TreeItemViewModel.Label)));
+				binding.Bindings.Add(new Binding(nameof(IconsAndLabelTreeItemViewModel.Label)));
 				binding.Bindings.Add(new Binding(nameof(TreeItemViewModel.FilterText)));
 				textBox.SetBinding(HighlightingTextBlock.HighlightingInlinesProperty, binding);
 

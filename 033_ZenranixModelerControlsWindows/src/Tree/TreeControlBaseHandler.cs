@@ -195,7 +195,7 @@ namespace Zenranix.Modeler.Controls.Windows.Tree
         /// Swaps Auto and SizeToCells on each such column, so the width value changes and WPF is
         /// made to measure the columns again; calling it twice flips them back.
         /// </summary>
-        public void UpdateLayout()
+        public void UpdateContentLayout()
         {
             ((DataGrid)Control).Columns.ForEach(column =>
             {
@@ -244,6 +244,19 @@ namespace Zenranix.Modeler.Controls.Windows.Tree
             treeToggleButton.Style = (System.Windows.Style)classicResources["ClassicTreeToggleButtonStyle"];
 
             return dockPanel;
+        }
+
+        // Kept as set; this handler draws no level indicators, indentation changes or root backgrounds of its own.
+        public bool ShowLevelIndicators { get; set; }
+        public bool ReduceFirstLevelIndentation { get; set; }
+        public bool IncreaseFirstLevelIndentation { get; set; }
+        public bool AlternateRootNodeBackgroundColor { get; set; }
+
+        /// <summary>
+        /// Called once the columns are added; this handler puts no adorners on the grid.
+        /// </summary>
+        public void SetupAdorners()
+        {
         }
 
         public double VerticalScrollPosition
