@@ -16,6 +16,7 @@ using System.Reflection;
 namespace Zenranix.Modeler.DataStorage
 {
 	[Export(typeof(IStorageTypeConvertersProvider))]
+	[Service]
 	public class DataStorageTypeConvertersProvider : StorageTypeConvertersProvider
 	{
 		/// <summary>

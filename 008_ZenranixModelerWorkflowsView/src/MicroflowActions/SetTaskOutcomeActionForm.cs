@@ -17,7 +17,7 @@ namespace Zenranix.Modeler.Workflows.View.MicroflowActions
     {
         private readonly IIconManager iconManager;
         private readonly InputVariableFormPart inputVariableFormPart;
-        private readonly UserTask contextTask;
+        private readonly UserTaskActivity contextTask;
 
         public SetTaskOutcomeActionForm(SetTaskOutcomeAction action, IIconManager iconManager) : base(action)
         {
@@ -26,7 +26,7 @@ namespace Zenranix.Modeler.Workflows.View.MicroflowActions
             this.inputVariableFormPart = new InputVariableFormPart(action.ScopeVariables, variableCandidates, PointerUtil.New(() => action.WorkflowTaskVariable, v => action.WorkflowTaskVariable = v));
             // The context task is used only when exactly one is found; otherwise it is null and
             // the outcome is not tied to a task.
-            this.contextTask = action.ContextTasks.SingleOrDefaultSafe(null);
+            this.contextTask = action.ContextTasks.SingleOrDefaultSafe();
         }
 
         protected override void CollectInputControls(IGroup inputGroup)

@@ -31,7 +31,7 @@ namespace Zenranix.Modeler.Core.View.Security
 
 		private void OnInitGrid(IEtoGridConfig<AccessRule> config)
 		{
-			EntityForm.InitAccessRulesGrid(config, false, AddAccessRule, EditAccessRule, DeleteAccessRules, DuplicateAccessRule);
+			EntityForm.InitAccessRulesGrid(config, false, AddAccessRule, EditAccessRule, DeleteAccessRules, DuplicateAccessRule, true);
 		}
 
 		private AccessRule AddAccessRule()

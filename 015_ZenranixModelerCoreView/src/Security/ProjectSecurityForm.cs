@@ -101,7 +101,7 @@ namespace Zenranix.Modeler.Core.View.Security
                 var table = group.AddTable();
 
                 table.AddColumn(ColumnWidth.ControlMargin).AddLabel("App status");
-                table.AddColumn(16).AddIcon(Element.IsComplete() ? Icons.GreenLight : Icons.Yellowlight);
+                table.AddColumn(16).AddIcon((Element.IsComplete() ? Icons.GreenLight : Icons.Yellowlight).ToEtoImage());
                 table.AddColumn(3);
                 table.AddColumn().AddLabel(Element.IsComplete() ? "Complete" : "Incomplete");
 

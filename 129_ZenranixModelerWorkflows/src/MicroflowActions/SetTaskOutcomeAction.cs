@@ -134,6 +134,21 @@ namespace Zenranix.Modeler.Workflows.MicroflowActions
 			set { OutcomeValue = value?.Value ?? DEFAULT_OUTCOME_VALUE; }
 		}
 
+		/// <summary>
+		/// The user tasks whose on-created event calls the microflow that holds this action (it gets
+		/// the new task as $CurrentTask): the tasks this action can complete there.
+		/// </summary>
+		public IEnumerable<UserTaskActivity> ContextTasks
+		{
+			get
+			{
+				var microflow = GetMicroflow();
+				return Container.GetProject().GetDocuments<Workflow>(ModuleTypeFilter.All, AppStoreModuleFilter.All, false)
+					.SelectMany(workflow => workflow.GetAllStorageObjects<UserTaskActivity>())
+					.Where(task => task.OnCreatedEvent is MicroflowBasedEvent onCreated && ReferenceEquals(onCreated.Microflow, microflow));
+			}
+		}
+
 		#region IHelpPageNameProvider implementation
 
 		/// <summary>

@@ -382,6 +382,21 @@ namespace Zenranix.Modeler.Projects.Security
         }
 
         /// <summary>
+        /// With security Off the app is always complete; otherwise a security plugin that is shown
+        /// for an add-on or user module but not configured there makes it incomplete.
+        /// </summary>
+        public bool IsComplete()
+        {
+            if (SecurityLevel == SecurityLevel.CheckNothing)
+            {
+                return true;
+            }
+            var idsThatNeedModuleRoles = GetProject().CollectUsages().IdsThatNeedModuleRoles;
+            return !ModuleSecurityPluginRegistry.Instance.Plugins.Any(p => GetProject().GetModules(ModuleCategory.AppStoreAndUser)
+                .Any(m => p.Show(m, SecurityLevel) && !p.IsConfigured(m, idsThatNeedModuleRoles)));
+        }
+
+        /// <summary>
         /// System projects are skipped. Both rule sets are applied to the system module's domain
         /// model inside one UndoManager.JustDo call.
         /// </summary>

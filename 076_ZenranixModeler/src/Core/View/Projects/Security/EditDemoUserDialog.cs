@@ -1,6 +1,5 @@
 using Eto.Forms;
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.Core.View.Clipboard;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Projects;
@@ -18,7 +17,6 @@ namespace Zenranix.Modeler.Core.View.Projects.Security
     /// </summary>
     internal class EditDemoUserDialog : DefaultFormSpec
     {
-        private readonly IClipboard clipboard;
         private readonly IDemoUserInternal demoUser;
         private readonly IEnumerable<IUserRole> allUserRoles;
         private readonly DemoUserDialogMode dialogMode;
@@ -27,16 +25,15 @@ namespace Zenranix.Modeler.Core.View.Projects.Security
         /// </summary>
         private readonly int maxUserNameLength;
 
-        public EditDemoUserDialog(IClipboard clipboard, IEnumerable<IUserRole> allUserRoles, IDemoUserInternal demoUser, DemoUserDialogMode dialogMode, int maxUserNameLength = 0)
+        public EditDemoUserDialog(IEnumerable<IUserRole> allUserRoles, IDemoUserInternal demoUser, DemoUserDialogMode dialogMode, int maxUserNameLength = 0)
         {
-            this.clipboard = clipboard;
             this.demoUser = demoUser;
             this.allUserRoles = allUserRoles;
             this.dialogMode = dialogMode;
             this.maxUserNameLength = maxUserNameLength;
         }
 
-        public override LocalizableString Title => dialogMode == DemoUserDialogMode.Add ? "Add Demo User" : "Edit Demo User";
+        public override string Title => dialogMode == DemoUserDialogMode.Add ? "Add Demo User" : "Edit Demo User";
         public override string HelpPageName => "demo-users";
 
         public override void CollectControls(IGroup grp, IUIFrameworkForm uiForm)
@@ -102,7 +99,7 @@ namespace Zenranix.Modeler.Core.View.Projects.Security
 
         private void CopyPassword()
         {
-            this.clipboard.SetText(demoUser.Password);
+            WindowsClipboardUtil.SetText(demoUser.Password);
         }
     }
 }
