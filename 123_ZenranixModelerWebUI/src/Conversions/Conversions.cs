@@ -16,13 +16,11 @@ using Zenranix.Modeler.WebUI.Forms.Documents;
 using Zenranix.Modeler.WebUI.Forms.Documents.Layouts;
 using Zenranix.Modeler.WebUI.Forms.Documents.Pages;
 using Zenranix.Modeler.WebUI.Forms.Elements;
-using Zenranix.Modeler.WebUI.Forms.Events;
 using Zenranix.Modeler.WebUI.Forms.Widgets;
 using Zenranix.Modeler.WebUI.Forms.Widgets.Buttons.ActionButtons;
 using Zenranix.Modeler.WebUI.Forms.Widgets.Buttons.NewButtons;
 using Zenranix.Modeler.WebUI.Forms.Widgets.Buttons.SidebarToggleButtons;
 using Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets;
-using Zenranix.Modeler.WebUI.Forms.Widgets.Description;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataViews;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.SearchBars.RangeSearchFields;
@@ -33,6 +31,7 @@ using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.ColumnGrids;
 using Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.ScrollContainers;
 using Zenranix.Modeler.WebUI.Forms.Widgets.MemberWidgets;
 using Zenranix.Modeler.WebUI.Forms.Widgets.MemberWidgets.ReferenceSelectors;
+using Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets;
 using Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets.ReferenceSelectors;
 using Zenranix.Modeler.WebUI.Forms.Widgets.Reporting;
 using Zenranix.Modeler.WebUI.Forms.Widgets.Reporting.Parameter;
@@ -62,7 +61,7 @@ namespace Zenranix.Modeler.WebUI.Conversions
 
 			Call_Back_Pattern<SelectorDatabaseSource>(selectorXPathSource => selectorXPathSource.ConvertConstrainedBy());
 
-			Call_Back_Pattern<MemberWidget>(memberWidget => memberWidget.ConvertAttributePath());
+			Call_Back_Pattern<AttributeWidget>(memberWidget => memberWidget.ConvertAttributePath());
 
 			Call_Back_Pattern<GridSortItem>(gridSortItem => gridSortItem.ConvertAttributePath());
 			Call_Back_Pattern<StaticOrDynamicString>(staticOrDynamicString => staticOrDynamicString.ConvertAttributePath());

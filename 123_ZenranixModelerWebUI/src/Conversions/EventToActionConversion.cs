@@ -40,7 +40,7 @@ namespace Zenranix.Modeler.WebUI.Conversions
             }
 
             // Association widgets and reference set selectors only had an on-change hook.
-            foreach (var widget in project.GetAllStorageObjects<AssociationWidget>())
+            foreach (var widget in project.GetAllStorageObjects<SelectorBase>())
             {
                 if (widget.OldOnChangeMicroflowSettings?.MicroflowId != null)
                     widget.OnChangeAction = new Forms.Actions.CallMicroflowClientAction(widget, widget.OldOnChangeMicroflowSettings);

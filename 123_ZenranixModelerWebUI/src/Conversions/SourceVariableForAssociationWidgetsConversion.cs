@@ -33,7 +33,7 @@ namespace Zenranix.Modeler.WebUI.Conversions
         private void FixAssociationWidgets(Snippet snippet)
         {
             string parameterName = snippet.Parameters.Single().Name;
-            snippet.GetAllStorageObjects<AssociationWidget>()
+            snippet.GetAllStorageObjects<SelectorBase>()
                 .Where(widget => widget.FindEntityContext() is Snippet)
                 .ForEach(widget => widget.SourceVariable = PageVariable.FromSnippetParameter(widget, new LocalIdentifier<SnippetParameter>(snippet, parameterName)));
             // IDs are fixed once for the whole snippet after all widgets in it are updated.

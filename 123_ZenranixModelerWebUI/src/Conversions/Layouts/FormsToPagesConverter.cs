@@ -12,7 +12,6 @@ using Zenranix.Modeler.WebUI.Forms.Widgets;
 using Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets.TextAreas;
 using Zenranix.Modeler.WebUI.Forms.Widgets.VerticalFlows;
 using Zenranix.Modeler.WebUI.Forms.Documents.Conversion;
-using IContainer = Zenranix.Modeler.Common.IContainer;
 // Disable warning "The field is never used"
 #pragma warning disable 169
 

@@ -2,7 +2,6 @@ using System;
 using Zenranix.Modeler.Texts;
 using Zenranix.Modeler.WebUI.Forms.ConditionSettings;
 using Zenranix.Modeler.WebUI.Forms.Elements;
-using Zenranix.Modeler.WebUI.Forms.Widgets.Groups;
 using Zenranix.Modeler.WebUI.Forms.Widgets.Texts;
 using Zenranix.Modeler.WebUI.PluginWidgets.PropertyTypes;
 using Zenranix.Modeler.WebUI.PluginWidgets.PropertyValues;

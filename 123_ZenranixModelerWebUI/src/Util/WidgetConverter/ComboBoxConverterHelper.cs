@@ -20,6 +20,7 @@ using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.SortBars;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.ReferenceSetSelectors;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.ReferenceSetSelectors.ControlBars;
 using Zenranix.Modeler.WebUI.Forms.Widgets.MemberWidgets.ReferenceSelectors;
+using Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets;
 using Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets.ReferenceSelectors;
 using Zenranix.Modeler.WebUI.Forms.Widgets.MemberWidgets;
 using Zenranix.Modeler.WebUI.Forms.Widgets.Texts;
@@ -31,7 +32,7 @@ namespace Zenranix.Modeler.WebUI.Util.WidgetConverter
 {
     public static class ComboBoxConverterHelper
     {
-        public static Result ScreenReaderLabelWarning(MemberWidget w)
+        public static Result ScreenReaderLabelWarning(AttributeWidget w)
         {
             // A screen reader caption is lost only when the label is hidden; with the label shown,
             // nothing is reported.
@@ -124,7 +125,7 @@ namespace Zenranix.Modeler.WebUI.Util.WidgetConverter
             };
         }
 
-        public static DataSource? GetSourceAssociationDataSource(AssociationWidget w)
+        public static DataSource? GetSourceAssociationDataSource(SelectorBase w)
         {
             Page? page = w.SelectPageSettings.Page;
             DataSource dataSource;
@@ -213,7 +214,7 @@ namespace Zenranix.Modeler.WebUI.Util.WidgetConverter
                 combinedXPath += $"{referenceSetSelectorWidget.XPathConstraint}";
             }
 
-            if (w is AssociationWidget { SelectorSource: SelectorDatabaseSource source } assoc)
+            if (w is SelectorBase { SelectorSource: SelectorDatabaseSource source } assoc)
             {
                 combinedXPath += $"{source.XPathConstraint}";
                 // Constrained-by filters are translated only for selectors that are not input

@@ -102,7 +102,7 @@ namespace Zenranix.Modeler.WebUI.Util.WidgetConverter
             return new List<ConversionMapItem<InputReferenceSetSelector>>
             {
                 new ConversionMapItem<InputReferenceSetSelector>(_ => warnings),
-                new ConversionMapItem<InputReferenceSetSelector>("optionsSourceAssociationDataSource", _ => ComboBoxConverterHelper.GetSourceAssociationDataSource((AssociationWidget) w))
+                new ConversionMapItem<InputReferenceSetSelector>("optionsSourceAssociationDataSource", _ => ComboBoxConverterHelper.GetSourceAssociationDataSource((SelectorBase) w))
             };
         }
 

@@ -3,7 +3,6 @@ using Zenranix.Modeler.WebUI.Forms.Common;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Common;
 using Zenranix.Modeler.WebUI.Forms.Elements;
-using Zenranix.Modeler.WebUI.Forms.Events;
 using Zenranix.Modeler.WebUI.Forms.Widgets.Buttons;
 using Zenranix.Modeler.WebUI.Forms.Widgets.Texts;
 
