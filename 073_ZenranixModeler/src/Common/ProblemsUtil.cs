@@ -45,6 +45,29 @@ namespace Zenranix.Modeler.Common
             return !result.Successful ? AddErrorResult(problems, result) : new StubProblem();
         }
 
+        /// <summary>
+        /// Checks a property that refers by name to a widget of type T on the origin's document (as
+        /// the sign-in button names its validation message widget): an empty name is an error only
+        /// when required; a name that no T of the document has is an error at the property.
+        /// checkWidget, when given, checks the widget found.
+        /// </summary>
+        public static void CheckWidgetReference<T>(this IProblems problems, IDocumentObject origin, string propertyName, string widgetName, string widgetDescription, bool required, Func<T, Result> checkWidget)
+            where T : class, IStorageObject, INamedObject
+        {
+            if (string.IsNullOrEmpty(widgetName))
+            {
+                if (required)
+                    problems.LegacyAddError("No {0} is set.", propertyName).AtProperty(origin, propertyName);
+                return;
+            }
+
+            var widget = StorageUtil.GetAllStorageObjects<T>(origin.GetDocument()).FirstOrDefault(w => w.Name == widgetName);
+            if (widget == null)
+                problems.LegacyAddError("The {0} '{1}' is not {2} of this document.", propertyName, widgetName, widgetDescription).AtProperty(origin, propertyName);
+            else if (checkWidget != null)
+                problems.AddErrorIfFailed(checkWidget(widget)).AtProperty(origin, propertyName);
+        }
+
         public static IProblem AddErrorIfHasValue(this IProblems problems, Option<ProblemDescription> problem)
         {
             return !OptionUtil.IsNone(problem) ? problems.AddError(problem.Value) : new StubProblem();

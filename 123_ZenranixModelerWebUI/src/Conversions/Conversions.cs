@@ -216,7 +216,7 @@ namespace Zenranix.Modeler.WebUI.Conversions
 				containerAsFlow.RemoveChild(oldWidget);
 			}
 			else if (newWidget != null) {
-				oldWidget.Container.ReplaceChild(oldWidget, newWidget);
+				oldWidget.Container.ReplaceChild(oldWidget, new[] { newWidget });
 			}
 			else {
 				oldWidget.Container.RemoveChild(oldWidget);

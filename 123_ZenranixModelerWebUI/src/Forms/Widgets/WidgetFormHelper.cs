@@ -16,6 +16,20 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets
 
   public static class WidgetFormHelper
   {
+    /// <summary>
+    /// A combobox of the widgets a property names (by widget name): noneCaption is the first
+    /// entry and stores "", the widgets are captioned by getCaption.
+    /// </summary>
+    public static void AddWidgetCombobox<TWidget>(this IGroup grp, string name, IEnumerable<TWidget> widgets,
+        Func<string> get, Action<string> set, Func<TWidget, string> getCaption, string noneCaption)
+      where TWidget : Widget
+    {
+      var choices = new TWidget[] { null }.Concat(widgets).ToList();
+      grp.AddComboBox(name, choices, w => w == null ? noneCaption : getCaption(w))
+        .Get(() => choices.FirstOrDefault(w => w != null && w.Name == get()))
+        .Set(w => set(w == null ? "" : w.Name));
+    }
+
     /// <param name="applyContext">Pointer to the boolean. Set it to null to skip the control.</param>
     public static void CollectConstraintsControls<TProvider>(TProvider provider,
         IGroup grp,

@@ -27,6 +27,7 @@ using Zenranix.Modeler.WebUI.Forms.Widgets.Texts;
 using Zenranix.Modeler.WebUI.Forms.Widgets.Validations;
 using Zenranix.Modeler.WebUI.Pages;
 using Zenranix.Modeler.XPathConstraints;
+using static MoreLinq.Extensions.DistinctByExtension; // DistinctBy on net48
 
 namespace Zenranix.Modeler.WebUI.Util.WidgetConverter
 {
