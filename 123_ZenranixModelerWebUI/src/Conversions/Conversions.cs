@@ -103,12 +103,12 @@ namespace Zenranix.Modeler.WebUI.Conversions
 
 		public override void Convert(IProject project)
 		{
-			project.GetDocuments<Layout>(onlyNonGenerated: false, reconcile: true).ForEach(delegate (Layout layout)
+			project.GetDocuments<Layout>(false, true).ForEach(delegate (Layout layout)
 			{
 				// A missing placeholder id becomes an empty name rather than null.
-				layout.OldMainPlaceholderName = layout.OldMainPlaceholderId?.Name ?? "";
-				layout.OldAcceptPlaceholderName = layout.OldAcceptButtonPlaceholderId?.Name ?? "";
-				layout.OldCancelPlaceholderName = layout.OldCancelButtonPlaceholderId?.Name ?? "";
+				layout.OldMainPlaceholderName = layout.MainPlaceholderId?.Name ?? "";
+				layout.OldAcceptPlaceholderName = layout.AcceptButtonPlaceholderId?.Name ?? "";
+				layout.OldCancelPlaceholderName = layout.CancelButtonPlaceholderId?.Name ?? "";
 			});
 		}
 	}
