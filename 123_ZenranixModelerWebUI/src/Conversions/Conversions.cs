@@ -16,13 +16,11 @@ using Zenranix.Modeler.WebUI.Forms.Documents;
 using Zenranix.Modeler.WebUI.Forms.Documents.Layouts;
 using Zenranix.Modeler.WebUI.Forms.Documents.Pages;
 using Zenranix.Modeler.WebUI.Forms.Elements;
-using Zenranix.Modeler.WebUI.Forms.Events;
 using Zenranix.Modeler.WebUI.Forms.Widgets;
 using Zenranix.Modeler.WebUI.Forms.Widgets.Buttons.ActionButtons;
 using Zenranix.Modeler.WebUI.Forms.Widgets.Buttons.NewButtons;
 using Zenranix.Modeler.WebUI.Forms.Widgets.Buttons.SidebarToggleButtons;
 using Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets;
-using Zenranix.Modeler.WebUI.Forms.Widgets.Description;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataViews;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.SearchBars.RangeSearchFields;
@@ -33,6 +31,7 @@ using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.ColumnGrids;
 using Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.ScrollContainers;
 using Zenranix.Modeler.WebUI.Forms.Widgets.MemberWidgets;
 using Zenranix.Modeler.WebUI.Forms.Widgets.MemberWidgets.ReferenceSelectors;
+using Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets;
 using Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets.ReferenceSelectors;
 using Zenranix.Modeler.WebUI.Forms.Widgets.Reporting;
 using Zenranix.Modeler.WebUI.Forms.Widgets.Reporting.Parameter;
@@ -62,7 +61,7 @@ namespace Zenranix.Modeler.WebUI.Conversions
 
 			Call_Back_Pattern<SelectorDatabaseSource>(selectorXPathSource => selectorXPathSource.ConvertConstrainedBy());
 
-			Call_Back_Pattern<MemberWidget>(memberWidget => memberWidget.ConvertAttributePath());
+			Call_Back_Pattern<AttributeWidget>(memberWidget => memberWidget.ConvertAttributePath());
 
 			Call_Back_Pattern<GridSortItem>(gridSortItem => gridSortItem.ConvertAttributePath());
 			Call_Back_Pattern<StaticOrDynamicString>(staticOrDynamicString => staticOrDynamicString.ConvertAttributePath());
@@ -104,12 +103,12 @@ namespace Zenranix.Modeler.WebUI.Conversions
 
 		public override void Convert(IProject project)
 		{
-			project.GetDocuments<Layout>(onlyNonGenerated: false, reconcile: true).ForEach(delegate (Layout layout)
+			project.GetDocuments<Layout>(false, true).ForEach(delegate (Layout layout)
 			{
 				// A missing placeholder id becomes an empty name rather than null.
-				layout.OldMainPlaceholderName = layout.OldMainPlaceholderId?.Name ?? "";
-				layout.OldAcceptPlaceholderName = layout.OldAcceptButtonPlaceholderId?.Name ?? "";
-				layout.OldCancelPlaceholderName = layout.OldCancelButtonPlaceholderId?.Name ?? "";
+				layout.OldMainPlaceholderName = layout.MainPlaceholderId?.Name ?? "";
+				layout.OldAcceptPlaceholderName = layout.AcceptButtonPlaceholderId?.Name ?? "";
+				layout.OldCancelPlaceholderName = layout.CancelButtonPlaceholderId?.Name ?? "";
 			});
 		}
 	}
@@ -217,7 +216,7 @@ namespace Zenranix.Modeler.WebUI.Conversions
 				containerAsFlow.RemoveChild(oldWidget);
 			}
 			else if (newWidget != null) {
-				oldWidget.Container.ReplaceChild(oldWidget, newWidget);
+				oldWidget.Container.ReplaceChild(oldWidget, new[] { newWidget });
 			}
 			else {
 				oldWidget.Container.RemoveChild(oldWidget);
