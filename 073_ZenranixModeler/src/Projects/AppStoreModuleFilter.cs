@@ -15,4 +15,5 @@ public enum AppStoreModuleFilter
     All = Both,
     Exclude = NotFromAppStore,
     ExcludeAppStoreModules = NotFromAppStore,
+    IncludeRequiredFromAppStore = Both,
 }

@@ -150,17 +150,20 @@ namespace Zenranix.Modeler.WebUI.Navigation
             var navigation = profile.GetProject().GetNavigation();
             if (profile == navigation.PhoneProfile)
             {
-                CreateCopyButton(group, navigation.HybridPhoneProfile6);
+                CreateCopyButton(group, navigation.OldHybridPhoneProfile6);
                 
             }
             else if (profile == navigation.TabletProfile)
             {
-                CreateCopyButton(group, navigation.HybridTabletProfile6);
+                CreateCopyButton(group, navigation.OldHybridTabletProfile6);
             }
         }
 
         private void CreateCopyButton(IGroup group, NavigationProfile destinationProfile)
         {
+            // An app whose navigation holds its profiles as a list has no hybrid profile to copy to.
+            if (destinationProfile == null)
+                return;
             group.AddButton(string.Format("Copy to {0} profile", destinationProfile.Name.ToLower()), () =>
             {
                 // The whole copy is one undo step. Focus then moves to the destination profile.

@@ -7,6 +7,7 @@ using Zenranix.Modeler.Deployment;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Storage.Caches;
 using Zenranix.Modeler.UIFramework;
+using Zenranix.Modeler.UIFramework.WebView;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Logging;
 using Zenranix.Modeler.WebUI.Util;
