@@ -40,4 +40,6 @@ public enum ModuleTypeFilter
     Protected = 4,
     SourceOrProtected = Source | Protected,
     All = System | Source | Protected,
+    // the name the security overview gives: every module but the system module
+    ExcludeApplicationModule = SourceOrProtected,
 }

@@ -83,7 +83,10 @@ namespace Zenranix.Modeler.Storage.Caches
 		Load,
 		Save,
 		Deploy,
-		All
+		All,
+
+		// the name another caller gives: the values as they are now
+		Current = All
 	}
 
 	/// <summary>
@@ -99,6 +102,7 @@ namespace Zenranix.Modeler.Storage.Caches
 
 		// Other names callers give: the properties kept in the unit's own record, or all of them
 		DatabaseAttribute = Contents,
-		ContentsAndContainedUnits = All
+		ContentsAndContainedUnits = All,
+		BuiltIn = All
 	}
 }

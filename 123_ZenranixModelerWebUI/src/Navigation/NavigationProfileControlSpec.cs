@@ -106,8 +106,8 @@ namespace Zenranix.Modeler.WebUI.Navigation
         /// </summary>
         private DragDropEffects PerformDragDrop(DragEventArgs e, bool applyChanges)
         {
-            var page = e.Data.GetModelerData<Page>();
-            var microflow = e.Data.GetModelerData<Microflow>();
+            var page = DragDropUtil.GetModelerData<Page>(e.Data);
+            var microflow = DragDropUtil.GetModelerData<Microflow>(e.Data);
 
             if (page == null && microflow == null)
             {

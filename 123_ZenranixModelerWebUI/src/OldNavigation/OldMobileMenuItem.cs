@@ -37,8 +37,8 @@ namespace Zenranix.Modeler.WebUI.OldNavigation
         #endregion
 
         /// <summary>
-        /// Builds a new MenuItem in the given container from this old item. The caption, old image
-        /// and documentation carry over. A page takes precedence over a microflow when both are
+        /// Builds a new MenuItem in the given container from this old item. The caption and old image
+        /// carry over (a menu item holds no documentation). A page takes precedence over a microflow when both are
         /// set; with neither set, the new item gets no action.
         /// </summary>
         public MenuItem ToMenuItem(IMenuItemContainer container)
@@ -49,13 +49,12 @@ namespace Zenranix.Modeler.WebUI.OldNavigation
             // Only one action is kept, so a microflow id is dropped whenever a page id exists.
             if (DbPageId != null)
             {
-                newMenuItem.Action = new PageAction(newMenuItem, DbPageId);
+                newMenuItem.Action = new OpenPageClientAction(newMenuItem, DbPageId);
             }
             else if (DbMicroflowId != null)
             {
-                newMenuItem.Action = new MicroflowAction(newMenuItem, DbMicroflowId);
+                newMenuItem.Action = new CallMicroflowClientAction(newMenuItem, DbMicroflowId);
             }
-            newMenuItem.Documentation = Documentation;
             return newMenuItem;
         }
     }

@@ -109,9 +109,9 @@ namespace Zenranix.Modeler.WebUI.ProgressiveWebApp
         {
             grp.AddLabel("2. Select a profile").BoldFontStyle().FontSize(FontSize.Large);
 
-            // Hybrid profiles are left out and the rest are ordered by kind, so the radio buttons
-            // keep a fixed order.
-            var profiles = project.GetNavigation().WebProfiles.Where(profile => !profile.Kind.IsHybrid()).OrderBy(profile => profile.Kind);
+            // Hybrid profiles are left out (WebProfiles holds the web kinds only) and the rest are
+            // ordered by kind, so the radio buttons keep a fixed order.
+            var profiles = project.GetNavigation().WebProfiles.OrderBy(profile => profile.Kind);
             grp.AddRadioButtons(
                 "Profile",
                 profiles,

@@ -156,7 +156,7 @@ namespace Zenranix.Modeler.WebUI.SecurityOverview
                        : entity.AccessRules
                    where entityAccessRules.Any()
                    let attributes = entity.GetAttributes()
-                   let associations = entity.GetAssociations(true, includeCrossModule: true)
+                   let associations = entity.GetAssociations(true)
                    let members = attributes.Select(attribute => new MemberData
                    {
                        Name = attribute.NameAndType,

@@ -35,7 +35,7 @@ namespace Zenranix.Modeler.WebUI.WebPageEditors {
 
         public Stream GetResourceByName(string name) {
             // Strips the "domain/" prefix: "domain/index.html" becomes "index.html".
-            name = name.RemovePrefix("domain/");
+            name = StringUtil.RemovePrefix(name, "domain/");
 
             if (name.StartsWith(API_PREFIX)) {
                 return HandleApiRequest(name.Substring(API_PREFIX.Length));
