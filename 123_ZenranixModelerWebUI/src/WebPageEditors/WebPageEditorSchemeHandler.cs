@@ -7,6 +7,7 @@ using Zenranix.Modeler.Deployment;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Storage.Caches;
 using Zenranix.Modeler.UIFramework;
+using Zenranix.Modeler.UIFramework.WebView;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Logging;
 using Zenranix.Modeler.WebUI.Util;
@@ -34,7 +35,7 @@ namespace Zenranix.Modeler.WebUI.WebPageEditors {
 
         public Stream GetResourceByName(string name) {
             // Strips the "domain/" prefix: "domain/index.html" becomes "index.html".
-            name = name.RemovePrefix("domain/");
+            name = StringUtil.RemovePrefix(name, "domain/");
 
             if (name.StartsWith(API_PREFIX)) {
                 return HandleApiRequest(name.Substring(API_PREFIX.Length));
