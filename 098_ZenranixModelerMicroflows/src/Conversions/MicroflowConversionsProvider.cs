@@ -20,14 +20,12 @@ namespace Zenranix.Modeler.Microflows.Conversions
                 {
                     new LoopSourceConversion(),
                     new QueueSystemContextConversion(),
-                    new MicroflowQueueSettingsConversion(),
-                    new BasicQueueConfigParallelismExpressionConversion(),
-                    new ScheduledEventsConversion(),
                     new ErroneousInputInActionItemExpressionsConversion(),
                     new FixParameterMappingsConversion(),
                     new MicroflowStableIdConversion(),
-                    new CaseValuesConversion(),
-                    new FlowLineConversion()
+                    // The queue-settings, parallelism-expression, scheduled-events, case-values and
+                    // flow-line conversions move storage into a newer model than the built one; they
+                    // stay out of the build (see Part.props).
                 };
             }
         }
