@@ -8,6 +8,7 @@ using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.TextEditor;
+using ITextEditorLanguage = Zenranix.Modeler.Controls.TextEditors.ITextEditorLanguage;
 
 namespace Zenranix.Modeler.JavaActions
 {

@@ -8,6 +8,7 @@ using Zenranix.Modeler.Microflows.Actions;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.TextEditor;
+using ITextEditorLanguage = Zenranix.Modeler.Controls.TextEditors.ITextEditorLanguage;
 
 namespace Zenranix.Modeler.JavaActions
 {
@@ -20,7 +21,7 @@ namespace Zenranix.Modeler.JavaActions
         public override void CollectControls(IGroup grp, IMicroflowAction action)
         {
             // The text box is read-only; the template can be changed only through the edit dialog.
-            grp.AddTextBoxAndButton(DefaultParameterName, "Edit...", EditTemplate, isMandatory: true)
+            grp.AddTextBoxAndButton(DefaultParameterName, "Edit...", EditTemplate)
                 .Get(() => ParameterValue.TypedTemplate.Text)
                 .Editable(false);
         }

@@ -25,7 +25,7 @@ namespace Zenranix.Modeler.JavaActions {
         public override string Title { get; }
         
         public override void CollectControls(IGroup grp, IUIFrameworkForm uiForm) {
-            grp.AddMultilineTextBox("Template", 7, resizable:true)
+            grp.AddMultilineTextBox("Template", 7)
                 .Get(() => template.Text)
                 .Set(v => template.Text = v)
                 .Resizable(true);
