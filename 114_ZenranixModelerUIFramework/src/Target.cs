@@ -24,6 +24,10 @@ namespace Zenranix.Modeler.UIFramework
         // the suppression rules list.
         ActiveWindow = Form,
         ViewModel = Form,
-        PerspectiveEditor = Form
+        PerspectiveEditor = Form,
+        // The names 008's workflow forms use: the dialog in the middle (Center) and the properties
+        // pane on the right (Right).
+        Center = Form,
+        Right = ToolWindow
     }
 }

@@ -25,6 +25,11 @@ namespace Zenranix.Modeler.Workflows
         /// </summary>
         public static readonly EntityIdentifier User = EntityIdentifier.FromString("System.User");
         public static readonly EntityIdentifier Workflow = EntityIdentifier.FromString("System.Workflow");
+        // The names 008's workflow overview page generator uses: the workflow instance is System.Workflow, its
+        // context entity and the association to it are those of SystemModuleIdentifiers (System.WorkflowContext).
+        public static readonly EntityIdentifier WorkflowInstance = Workflow;
+        public static readonly EntityIdentifier WorkflowContextInstance = SystemModuleIdentifiers.WorkflowContextInstance;
+        public static readonly AssociationIdentifier WorkflowInstanceToWorkflowContext = AssociationIdentifier.FromString("System.Workflow_WorkflowContext");
         /// <summary>
         /// Attributes are built from the owning entity plus a bare member name ("Name"), not from a
         /// qualified string. Changing the entity field therefore moves every attribute built from

@@ -30,7 +30,7 @@ namespace Zenranix.Modeler.Workflows.View.ViewModel
             // A multiline box expands with its row and is at least 5 high; otherwise a single-line
             // box is used.
             if (multiline)
-                col.AddMultilineTextBox(caption, minHeight: 5, isRowExpanded: true)
+                col.AddMultilineTextBox(caption, minLines: 5)
                     .Get(() => template.Text).Set(v => template.Text = v).Target(Target.Right);
             else col.AddTextBox(caption).Get(() => template.Text).Set(v => template.Text = v).Target(Target.Right);
 

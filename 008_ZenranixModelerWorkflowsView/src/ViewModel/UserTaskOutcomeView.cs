@@ -87,7 +87,7 @@ namespace Zenranix.Modeler.Workflows.View.ViewModel
                     int i = Element.Task.Outcomes.IndexOf(Element);
                     // The inserted outcome takes this outcome's index and pushes it right; a null
                     // result makes the transaction report no change.
-                    return UserTaskForm.AddOutcome(Element.Task, EditLocation.ContextMenu, analyticsEventManager, i) != null;
+                    return AddOutcome(Element.Task, EditLocation.ContextMenu, analyticsEventManager, i) != null;
                 }
             );
         }
@@ -99,9 +99,24 @@ namespace Zenranix.Modeler.Workflows.View.ViewModel
                     int i = Element.Task.Outcomes.IndexOf(Element);
                     // i + 1 places the new outcome directly after this one; when this is the last
                     // outcome that equals Count and appends.
-                    return UserTaskForm.AddOutcome(Element.Task, EditLocation.ContextMenu, analyticsEventManager, i + 1) != null;
+                    return AddOutcome(Element.Task, EditLocation.ContextMenu, analyticsEventManager, i + 1) != null;
                 }
             );
+        }
+
+        /// <summary>
+        /// The outcome is inserted only after its dialog is confirmed; a cancelled dialog leaves the
+        /// outcome list unchanged and returns null. Without an index the outcome goes at the end.
+        /// </summary>
+        internal static UserTaskOutcome AddOutcome(UserTaskActivity task, EditLocation location, IAnalyticsEventManager analyticsEventManager, int? index = null)
+        {
+            var outcome = WorkflowUtils.CreateNewOutcome(task);
+            if (!Zenranix.Modeler.UIFramework.FormSpecUtil.ShowEtoDialogInTransaction(new UserTaskOutcomeForm(outcome), outcome, "edit workflow outcome"))
+                return null;
+
+            task.Outcomes.Insert(index ?? task.Outcomes.Count, outcome);
+            analyticsEventManager.SendEvent(() => new OutcomeCreatedAnalyticsEvent(outcome, location));
+            return outcome;
         }
     }
 

@@ -58,6 +58,8 @@ namespace Zenranix.Modeler.Workflows.Model
 
         private readonly UndoAwareList<WorkflowEventHandler> onWorkflowEvent;
 
+        private readonly UndoAwareList<Zenranix.Modeler.Security.ModuleRoleIdentifier> allowedModuleRoleIds;
+
         private readonly UndoAware<Annotation> _annotation;
 
         #endregion
@@ -382,6 +384,7 @@ namespace Zenranix.Modeler.Workflows.Model
             this._workflowDescription = new UndoAware<StringTemplate>(this, new StringTemplate(this));
             this._dueDate = new UndoAware<MicroflowExpression>(this);
             this.onWorkflowEvent = new UndoAwareList<WorkflowEventHandler>(this);
+            this.allowedModuleRoleIds = new UndoAwareList<Zenranix.Modeler.Security.ModuleRoleIdentifier>(this);
             this._annotation = new UndoAware<Annotation>(this);
         }
 
@@ -524,6 +527,22 @@ namespace Zenranix.Modeler.Workflows.Model
         public IList<WorkflowEventHandler> OnWorkflowEvent
         {
             get { return onWorkflowEvent; }
+        }
+
+        /// <summary>The module roles allowed to trigger instances of this workflow (the form's security group).</summary>
+        [ModelProperty("AllowedModuleRoles", RetentionType.Internal, SdkName = "allowedModuleRoles", IsPublic = true)]
+        public IList<Zenranix.Modeler.Security.ModuleRoleIdentifier> AllowedRoleIds
+        {
+            get { return allowedModuleRoleIds; }
+        }
+
+        /// <summary>
+        /// Replaces the whole list; duplicates in the input are kept as given.
+        /// </summary>
+        public void SetAllowedRoles(IEnumerable<Zenranix.Modeler.Security.ModuleRoleIdentifier> roleIds)
+        {
+            allowedModuleRoleIds.Clear();
+            allowedModuleRoleIds.AddRange(roleIds);
         }
 
         [ModelProperty("Annotation", RetentionType.Public, SdkName = "annotation", Optional = true)]
