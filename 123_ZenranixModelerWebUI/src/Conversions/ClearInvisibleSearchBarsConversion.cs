@@ -2,6 +2,7 @@ using System.Linq;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Projects.Conversions;
 using Zenranix.Modeler.Storage;
+using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.ColumnGrids;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.SearchBars;
 
 
@@ -24,7 +25,7 @@ namespace Zenranix.Modeler.WebUI.Conversions
         {
             // Bars that already have no items are skipped, so an empty bar is not touched.
             foreach (var searchBar in ((IStorageObject)project).GetAllStorageObjects<SearchBar>())
-                if (searchBar.Type == SearchViewType.SearchBar && searchBar.Items.Any())
+                if (searchBar.Type == SearchBarTypeEnum.None && searchBar.Items.Any())
                     searchBar.ClearItems();
         }
     }

@@ -95,7 +95,7 @@ namespace Zenranix.Modeler.WebUI.Conversions
 			container.ConditionalVisibilitySettings = newConditionSettings;
 		}
 
-		private void ConvertEditability(IConditionallyEditable container, OldConditionSettings oldConditionSettings)
+		private void ConvertEditability(Forms.Widgets.ConditionallyEditableWidget container, OldConditionSettings oldConditionSettings)
 		{
 			// An editability condition means nothing without an attribute, so nothing is created
 			// then.

@@ -76,7 +76,7 @@ namespace Zenranix.Modeler.WebUI.Conversions
 			newWidget.OldCaption.IsDynamic = externalLink.CaptionAttributePath != null;
 
 			// Any render mode other than Text becomes a button.
-			newWidget.RenderType = externalLink.RenderMode == OldLinkRenderMode.Text ? RenderType.Link : RenderType.Button;
+			newWidget.RenderType = externalLink.RenderMode == RenderModeType.Link ? RenderType.Link : RenderType.Button;
 
 			newWidget.OldImageId = externalLink.ImageId;
 
@@ -89,11 +89,12 @@ namespace Zenranix.Modeler.WebUI.Conversions
 
 		private Widget ConvertMicroflowTrigger(IWidgetContainer container, OldMicroflowTrigger microflowTrigger)
 		{
-			var newWidget = new ActionButton(container);
+			var newWidget = new ActionButton(container, false);
 
 			CopyWidgetProperties(microflowTrigger, newWidget);
 
-			newWidget.OldOnClickMicroflowSettings = microflowTrigger.OnClickMicroflowSettings;
+			if (microflowTrigger.OnClickMicroflowSettings != null)
+				newWidget.Action = new Forms.Actions.CallMicroflowClientAction(newWidget) { MicroflowSettings = microflowTrigger.OnClickMicroflowSettings };
 			newWidget.OldConditionSettings = microflowTrigger.OldConditionSettings;
 
 			newWidget.OldCaption = new StaticOrDynamicText(newWidget, "", "", false);
@@ -101,7 +102,7 @@ namespace Zenranix.Modeler.WebUI.Conversions
 			// Old triggers carry only static caption text, so the caption is never dynamic.
 			newWidget.OldCaption.IsDynamic = false;
 
-			newWidget.RenderType = microflowTrigger.RenderMode == OldTriggerRenderMode.Text ? RenderType.Link : RenderType.Button;
+			newWidget.RenderType = microflowTrigger.RenderMode == RenderModeType.Link ? RenderType.Link : RenderType.Button;
 
 			newWidget.OldImageId = microflowTrigger.ImageId;
 

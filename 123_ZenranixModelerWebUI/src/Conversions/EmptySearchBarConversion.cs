@@ -3,7 +3,9 @@ using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Projects.Conversions;
 using Zenranix.Modeler.WebUI.Forms.Documents.Bases;
+using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources;
+using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.ColumnGrids;
 
 namespace Zenranix.Modeler.WebUI.Conversions
 {
@@ -23,7 +25,7 @@ namespace Zenranix.Modeler.WebUI.Conversions
 				.GetDocuments<FormBase>(false, true)
 				.SelectMany(f => f.GetAllStorageObjects<GridBaseSource>()))
 			{
-				if (source.SearchBarType == SearchBarType.Empty)
+				if (source.SearchBarType == SearchBarTypeEnum.None)
 				{
 					// Sources with any other search bar type keep their search bar.
 					source.SearchBar = null;

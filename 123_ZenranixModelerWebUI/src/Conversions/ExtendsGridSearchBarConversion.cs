@@ -1,5 +1,6 @@
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Projects.Conversions;
+using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.SearchBars;
 using Zenranix.Modeler.Utility;
@@ -19,10 +20,10 @@ namespace Zenranix.Modeler.WebUI.Conversions
         // Sources without a search bar get a new one first, so the copies below never dereference
         // null.
         if (source.Search == null)
-          source.UnsafeSetSearch(new SearchBar(source));
+          source.SearchBar = new SearchBar(source);
 
-        source.Search.WaitForSearch = source.OldWaitForSearch;
-        source.Search.Type = source.OldSearchBarType;
+        source.Search.WaitForSearch = source.WaitForSearch;
+        source.Search.Type = source.SearchBarType;
       });
 
       // Distinct keeps each document once, since one document can hold several search bars.

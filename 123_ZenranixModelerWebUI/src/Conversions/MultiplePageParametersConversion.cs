@@ -17,6 +17,7 @@ using Zenranix.Modeler.WebUI.Forms.Documents.Pages;
 using Zenranix.Modeler.WebUI.Forms.MicroflowSettingss;
 using Zenranix.Modeler.WebUI.Forms.PageSettingss;
 using Zenranix.Modeler.WebUI.Forms.Widgets;
+using Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets;
 using Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources;
@@ -52,7 +53,7 @@ namespace Zenranix.Modeler.WebUI.Conversions
 				{
 					return;
 				}
-				PageParameter parameter = page.AddParameterFor(entityIdentifier);
+				PageParameter parameter = (PageParameter)page.AddParameterFor(entityIdentifier);
 				((IEnumerable<DataViewSource>)array).ForEach(delegate(DataViewSource s)
 				{
 					s.SetPageParameter(parameter);

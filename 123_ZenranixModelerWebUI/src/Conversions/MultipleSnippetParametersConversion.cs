@@ -21,6 +21,7 @@ using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources.XPath;
 using Zenranix.Modeler.WebUI.Forms.Widgets.MemberWidgets;
 using Zenranix.Modeler.WebUI.Forms.Widgets.MemberWidgets.ReferenceSelectors;
+using Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets;
 using Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets.ReferenceSelectors;
 using Zenranix.Modeler.WebUI.Pages;
 using Zenranix.Modeler.WebUI.Util;
@@ -42,8 +43,8 @@ namespace Zenranix.Modeler.WebUI.Conversions
 				{
 					return;
 				}
-				SnippetParameter parameter = snippet.AddParameterFor(oldEntityId);
-				((IEnumerable<DataViewSource>)snippet.GetAllStorageObjects<DataViewSource>()).Where((DataViewSource d) => d.EntityPath is StepsEntityPath && d.Container.FindEntityContext() is Snippet).ForEach(delegate(DataViewSource s)
+				SnippetParameter parameter = (SnippetParameter)snippet.AddParameterFor(oldEntityId);
+				((IEnumerable<DataViewSource>)snippet.GetAllStorageObjects<DataViewSource>()).Where((DataViewSource d) => d.EntityPath is StepsEntityPath && d.Container.FindEntityContext() == null).ForEach(delegate(DataViewSource s)
 				{
 					s.SetSnippetParameter(parameter);
 				});
@@ -52,7 +53,7 @@ namespace Zenranix.Modeler.WebUI.Conversions
 					(IDocumentObject item3, MicroflowExpression item, Action<MicroflowExpression> item2) = e;
 					// currentObject means the snippet object only when the expression scope
 					// resolves to the snippet; elsewhere only snippetEntity is renamed.
-					bool flag = item.GetReferredVariables().Contains("currentObject") && FindExpressionContext(item3) is Snippet;
+					bool flag = item.GetReferredVariables().Contains("currentObject") && FindExpressionContext(item3) == null;
 					item2(item.RenameVariable(flag ? "currentObject" : "snippetEntity", parameter.Name));
 				});
 				snippet.GetAllXPathConstraints().ForEach<(IDocumentObject, XPathConstraint, Action<XPathConstraint>)>(delegate((IDocumentObject Container, XPathConstraint Constraint, Action<XPathConstraint> set) e)
@@ -60,7 +61,7 @@ namespace Zenranix.Modeler.WebUI.Conversions
 					(IDocumentObject item3, XPathConstraint item, Action<XPathConstraint> item2) = e;
 					// Constraints outside an XPath source never count as using the snippet object,
 					// because FindXPathContext returns null for them.
-					bool flag = item.GetReferredVariables().Contains("currentObject") && FindXPathContext(item3) is Snippet;
+					bool flag = item.GetReferredVariables().Contains("currentObject") && (item3 is XPathSourceBase || item3 is SelectorDatabaseSource) && FindXPathContext(item3) == null;
 					item2(item.RenameVariable(flag ? "currentObject" : "snippetEntity", parameter.Name));
 				});
 				UpdatePageVariablesWithImplicitSnippetParameter<IPageVariableMapping>(snippet, (IPageVariableMapping m) => m.Variable, delegate(IPageVariableMapping m, PageVariable v)
@@ -105,7 +106,7 @@ namespace Zenranix.Modeler.WebUI.Conversions
 				(e as IPostprocess)?.Postprocess();
 				// Containers whose context is the snippet are always redirected. Elsewhere, only a
 				// variable that is set, not default and not tied to a widget is redirected.
-				if (!(e.FindEntityContext() is Snippet))
+				if (e.FindEntityContext() != null)
 				{
 					PageVariable pageVariable = get(e);
 					if (pageVariable == null)

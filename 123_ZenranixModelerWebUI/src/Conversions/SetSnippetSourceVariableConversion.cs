@@ -28,7 +28,7 @@ namespace Zenranix.Modeler.WebUI.Conversions
                 .ForEach(snippet => snippet.GetAllStorageObjects<ISourceVariableContainer>()
                     .Where(svc => svc is EntityPathSource entityPathSource && entityPathSource.ContainsPageVariable
                                   && svc.SourceVariableStorage == null
-                                  && entityPathSource.Container.FindEntityContext() == snippet)
+                                  && entityPathSource.Container.FindEntityContext() == null)
                     .ForEach(source => FixDataSource(source, snippet)));
         }
 

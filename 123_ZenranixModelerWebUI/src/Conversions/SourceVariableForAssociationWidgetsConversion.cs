@@ -34,7 +34,7 @@ namespace Zenranix.Modeler.WebUI.Conversions
         {
             string parameterName = snippet.Parameters.Single().Name;
             snippet.GetAllStorageObjects<SelectorBase>()
-                .Where(widget => widget.FindEntityContext() is Snippet)
+                .Where(widget => widget.FindEntityContext() == null)
                 .ForEach(widget => widget.SourceVariable = PageVariable.FromSnippetParameter(widget, new LocalIdentifier<SnippetParameter>(snippet, parameterName)));
             // IDs are fixed once for the whole snippet after all widgets in it are updated.
             FixIDs(snippet);

@@ -54,9 +54,8 @@ namespace Zenranix.Modeler.WebUI.Conversions
 
             // The snippet fallback only applies to step-based entity paths whose entity context is
             // a snippet.
-            if (d.EntityPath is StepsEntityPath && d.Container.FindEntityContext() is Snippet)
+            if (d.EntityPath is StepsEntityPath && d.Container.FindEntityContext() == null && d.GetForm() is Snippet snippet)
             {
-                var snippet = (Snippet)d.Container.FindEntityContext();
                 // A snippet with zero or several parameters gives null, so the source stays unset.
                 var snippetParameter = snippet.Parameters.SingleOrDefaultSafe();
                 if (snippetParameter != null)

@@ -24,7 +24,7 @@ namespace Zenranix.Modeler.WebUI.Conversions
         public override void Convert(IProject project)
         {
             // Covers user modules, including app store modules.
-            var snippets = project.GetDocuments<Snippet>(ModuleTypeFilter.UserModules, AppStoreModuleFilter.IncludeAppStoreModules);
+            var snippets = project.GetDocuments<Snippet>(ModuleTypeFilter.SourceOrProtected, AppStoreModuleFilter.Both);
             foreach (var snippet in snippets)
             {
                 if (snippet.Parameters.Count != 1)
@@ -42,7 +42,7 @@ namespace Zenranix.Modeler.WebUI.Conversions
 
                     // Actions inside a nested data container within the snippet take their object
                     // from that container, not the parameter, so they are skipped.
-                    if (action.FindEntityContext() != snippet)
+                    if (action.FindEntityContext() != null)
                     {
                         continue;
                     }
@@ -50,7 +50,7 @@ namespace Zenranix.Modeler.WebUI.Conversions
                     // The identifier is scoped to the action, unlike the sibling conversions that
                     // scope it to the snippet.
                     var parameterIdentifier = new LocalIdentifier<SnippetParameter>(action, snippet.Parameters.Single().Name);
-                    action.SourceVariableStorage = PageVariable.FromSnippetParameter(action, parameterIdentifier);
+                    action.SourceVariable = PageVariable.FromSnippetParameter(action, parameterIdentifier);
                     FixIDs(action);
                 }
             }

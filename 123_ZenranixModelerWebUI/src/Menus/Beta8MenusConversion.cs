@@ -52,7 +52,7 @@ namespace Zenranix.Modeler.WebUI.Menus
             CopyMenuDocumentContentsToNavigationProfile(navigation.PhoneProfile, navigation.PhoneProfile.OldSimpleMenuBarMenuId);
         }
 
-        private void CopyMenuDocumentContentsToNavigationProfile(NavigationProfile profile, MenuIdentifier menuId)
+        private void CopyMenuDocumentContentsToNavigationProfile(NavigationProfile profile, MenuDocumentIdentifier menuId)
         {
             // A missing or unresolvable menu leaves the profile's items unchanged.
             var menu = menuId.ApplyResolve(profile);

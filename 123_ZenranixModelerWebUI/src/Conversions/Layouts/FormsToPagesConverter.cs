@@ -86,7 +86,7 @@ namespace Zenranix.Modeler.WebUI.Conversions.Layouts {
 
 				foreach (var oldSettings in page.GetAllStorageObjects<PageSettings>()) {
 					// Page settings moved from the mobile form are stored in the content location.
-					oldSettings.StorageLocation = FormLocation.Content;
+					oldSettings.LegacyLocation = FormLocation.Content;
 				}
 
 				// Remove specified

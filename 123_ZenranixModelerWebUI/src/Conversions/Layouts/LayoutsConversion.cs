@@ -29,7 +29,7 @@ namespace Zenranix.Modeler.WebUI.Conversions.Layouts {
 
 			// Read before ConvertNavigation, which sets the old navigation properties on the
 			// project to null.
-			var showNavigationTree = ((OldDesktopNavigationModel) project.OldDesktopNavigation).ShowNavigationTree;
+			var showNavigationTree = project.ProjectDocuments.OfType<OldDesktopNavigationModel>().First().ShowNavigationTree;
 
 			// convert old navigation to navigation document
 			ConvertNavigation(project, layoutsModule);
@@ -55,13 +55,13 @@ namespace Zenranix.Modeler.WebUI.Conversions.Layouts {
 			var tabletProfile = navigationDocument.GetProfile(ProfileType.Tablet);
 			var phoneProfile = navigationDocument.GetProfile(ProfileType.Phone);
 
-			var desktopNavigation = (OldDesktopNavigationModel) project.OldDesktopNavigation;
-			var mobileNavigation = (OldMobileNavigationModel) project.OldMobileNavigation;
+			var desktopNavigation = project.ProjectDocuments.OfType<OldDesktopNavigationModel>().First();
+			var mobileNavigation = project.ProjectDocuments.OfType<OldMobileNavigationModel>().FirstOrDefault();
 
 			// Both old navigation models are cleared before the profiles are filled; only the
 			// local references remain.
-			project.OldDesktopNavigation = null;
-			project.OldMobileNavigation = null;
+			project.ProjectDocuments.Remove(desktopNavigation);
+			if (mobileNavigation != null) project.ProjectDocuments.Remove(mobileNavigation);
 
 			FillEnabledAndHomeItems(desktopProfile, desktopNavigation);
 			// The tablet profile has no old model, so it only gets its enabled flag.
@@ -106,8 +106,8 @@ namespace Zenranix.Modeler.WebUI.Conversions.Layouts {
 
 			profile.HomePage.DocumentId = navigationModel.HomeId;
 			profile.RoleBasedHomePages.AddRange(navigationModel.HomeItems
-				.Select(oldHomeItem => new RoleBasedHomePage(profile, oldHomeItem.UserRoleId, oldHomeItem.TargetId) {
-					ID = oldHomeItem.ID
+				.Select(oldHomeItem => new RoleBasedHomePage(profile, oldHomeItem.UserRoleId) {
+					ID = oldHomeItem.ID, DocumentId = oldHomeItem.TargetId
 				}));
 		}
 	}

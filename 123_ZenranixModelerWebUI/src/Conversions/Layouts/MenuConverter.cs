@@ -3,6 +3,7 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
+using Zenranix.Modeler.WebUI.Forms.Actions;
 using Zenranix.Modeler.WebUI.Menus;
 using Zenranix.Modeler.WebUI.Navigation;
 using Zenranix.Modeler.WebUI.OldNavigation;
@@ -30,7 +31,7 @@ namespace Zenranix.Modeler.WebUI.Conversions.Layouts {
 				var clone = item.MakeCopy(desktopProfile.MenuItemCollection);
 
 				// Remove Help -> About '@activateLicense'-menu item for the (new) desktop menu
-				var subMenuItem = clone.Items.FirstOrDefault(i => i.TargetId.ToString() == "System.ShowActivateLicenseForm");
+				var subMenuItem = clone.Items.FirstOrDefault(i => (i.Action as OpenPageClientAction)?.PageSettings?.PageId?.ToString() == "System.ShowActivateLicenseForm");
 
 				if (subMenuItem != null) {
 					clone.DeleteItem(subMenuItem);
