@@ -280,14 +280,14 @@ namespace Zenranix.Modeler.VersionControl {
         }
         
         private void RetrieveBranchesStep(IRemoteRepository repository) {
-            var trunk = branchLineManager.GetMainLine();
+            var trunk = branchLineManager.GetMainLine(Zenranix.Modeler.Core.VersionControl.VersionControlSystem.Svn);
             var branchInfos = VersionControlConnector.GetBranches(repository);
 
             // The main line always goes first and is selected by default, so a successful
             // retrieval always has at least one entry even when the server reports no other
             // branches.
             branches.Add(new BranchLineInfo(trunk, DateTime.MinValue));
-            branches.AddRange(branchInfos.Select(info => new BranchLineInfo(info)));
+            branches.AddRange(branchInfos.Select(info => new BranchLineInfo(info.revLine, info.lastModified)));
         
             SetBranch(trunk);
 
@@ -322,7 +322,7 @@ namespace Zenranix.Modeler.VersionControl {
                         if (!path.EndsWith("/")) {
                             path += "/";
                         }
-                        return remoteRepositoryFactory.Create(new Uri(path));
+                        return remoteRepositoryFactory.Create(path, Zenranix.Modeler.Core.VersionControl.VersionControlSystem.Svn);
                     }
                     catch (UriFormatException) {
                         return null;

@@ -57,7 +57,7 @@ namespace Zenranix.Modeler.VersionControl.MergeForm
 			return (localCheckout.Value.Item1, localCheckout.Value.Item2);
 		}
 
-		public virtual RevMergeFormType MergeFormType{ get{ return RevMergeFormType.Default; } }
+		public virtual RevMergeFormType MergeFormType{ get{ return RevMergeFormType.Feature; } }
 
 		public virtual void Init()
 		{
@@ -229,7 +229,7 @@ namespace Zenranix.Modeler.VersionControl.MergeForm
 			if (res)
 			{
 				Dialogs.Error("Cannot perform the specified merge, because some selected revisions have already been merged.");
-				analyticsEventManager.SendEvent(() => new SvnMergeCanceledEvent(mergeParameters, MergeCancellationReason.SelectedRevisionsAlreadyMerged));
+				analyticsEventManager.SendEvent(() => new SvnMergeCanceledEvent(mergeParameters, MergeCancellationReason.RevisionsAlreadyMerged));
 			}
 			return res;
 		}
@@ -242,7 +242,7 @@ namespace Zenranix.Modeler.VersionControl.MergeForm
 			if (res)
 			{
 				Dialogs.Info("Cannot perform the specified merge, because some files are not up to date." + Environment.NewLine + Environment.NewLine + "Please update the working copy first and then retry the merge.");
-				analyticsEventManager.SendEvent(() => new SvnMergeCanceledEvent(mergeParameters, MergeCancellationReason.NotAllFilesUpToDate));
+				analyticsEventManager.SendEvent(() => new SvnMergeCanceledEvent(mergeParameters, MergeCancellationReason.MixedRevisions));
 			}
 			return res;
 		}
@@ -252,7 +252,7 @@ namespace Zenranix.Modeler.VersionControl.MergeForm
 			if (hasLocalChanges)
 			{
 				Dialogs.Error("Cannot perform the specified merge, because the project contains changes that have not been committed yet.");
-				analyticsEventManager.SendEvent(() => new SvnMergeCanceledEvent(mergeParameters, MergeCancellationReason.ProjectHasLocalChanges));
+				analyticsEventManager.SendEvent(() => new SvnMergeCanceledEvent(mergeParameters, MergeCancellationReason.UncommittedChanges));
 			}
 			return hasLocalChanges;
 		}

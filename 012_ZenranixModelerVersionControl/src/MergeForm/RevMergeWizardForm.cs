@@ -96,12 +96,12 @@ namespace Zenranix.Modeler.VersionControl.MergeForm
 	    {
 	        private readonly RevMergeWizardForm revMergeWizardForm;
 
-	        public WizardEditController(RevMergeWizardForm revMergeWizardForm) : base(isFixedSize: false)
+	        public WizardEditController(RevMergeWizardForm revMergeWizardForm) : base(showLabel: false)
 	        {
 	            this.revMergeWizardForm = revMergeWizardForm;
 	        }
 
-	        private RevMergeWizardControl WizardControl => (RevMergeWizardControl) EditControl;
+	        private RevMergeWizardControl WizardControl { get; set; }
 
 	        protected override System.Windows.Forms.Control CreateEditControl()
 	        {
@@ -120,7 +120,7 @@ namespace Zenranix.Modeler.VersionControl.MergeForm
                     return revMergeWizardForm.branchLineManager.IsMainLine(revMergeWizardForm.GetCurrentBranch()) || enable;
                 }
 
-	            var wizardControl = new RevMergeWizardControl();
+	            var wizardControl = WizardControl = new RevMergeWizardControl();
 
 	            List<System.Windows.Forms.RadioButton> buttons = GetButtons(wizardControl);
 	            List<System.Windows.Forms.Label> labels = GetLabels(wizardControl);

@@ -177,6 +177,10 @@ namespace Zenranix.Modeler.VersionControl
         state.ProcessError = new VersionControlError(Resources.ProjectContainsConflictsCheckChangesDock);
       }
 
+      // The Git collaboration step commits what the update left on disk.
+      var changesAfterUpdate = _versionControlManager.GetOperation<IGetChangesOnDiskOperation>(project.ProjectDir).Execute(project.ProjectDir);
+      state.HasLocalChangesAfterUpdate = !changesAfterUpdate.IsError(out _) && changesAfterUpdate.OkValue.Any();
+
       // This also returns false when ProcessError already held an error from an earlier stage,
       // even if this update went well.
       return !state.ProcessError.HasValue;
@@ -351,6 +355,7 @@ namespace Zenranix.Modeler.VersionControl
     public string Message { get; set; }
     public IRevisionMetadata Metadata { get; set; }
     public bool IsUpdateNecessary { get; set; }
+    public bool HasLocalChangesAfterUpdate { get; set; }
     public Revision Revision { get; set; }
 
     // Set to true only if a collaboration commit process is normally in progress. Setting this to true by hand will pass all checks until the actual commit

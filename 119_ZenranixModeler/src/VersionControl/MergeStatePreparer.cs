@@ -71,7 +71,7 @@ namespace Zenranix.Modeler.VersionControl
             // First throws InvalidOperationException when no preparer handles this system. When
             // several match, the first one registered wins.
             return (vcsMergeStatePreparers.First(x => x.VersionControlSystem == repository.VersionControlSystem))
-                .PrepareRevMergeState(project, repository, branch);
+                .PrepareRevMergeState(project, repository, (ILocalGitBranch)branch);
         }
 
         /// <summary>
@@ -93,9 +93,9 @@ namespace Zenranix.Modeler.VersionControl
                 // Result.
                 throw new InvalidOperationException("Cannot get information about local checkout.");
             }
-            IRemoteRepository repository = localCheckoutOption.Value.Repository;
+            IRemoteRepository repository = localCheckoutOption.Value.Item1;
 
-            // No merge branch is chosen yet. For Integrate, the candidate branches are collected
+            // No merge branch is chosen yet. For a normal merge, the candidate branches are collected
             // during the prerequisite run.
             var state = CreateMergeState(project, mergeType, repository, Option.None);
             Result<IMergeState> prerequisitesResult = CheckPrerequisites(state);
@@ -110,7 +110,7 @@ namespace Zenranix.Modeler.VersionControl
             IProject project,
             MergeType mergeType,
             IRemoteRepository repository,
-            Option<IRevLine> mergeBranch)
+            Option<ILocalGitBranch> mergeBranch)
         {
             return (vcsMergeStatePreparers.First(x => x.VersionControlSystem == repository.VersionControlSystem))
                 .CreateMergeState(project, mergeType, repository, mergeBranch);
@@ -139,11 +139,11 @@ namespace Zenranix.Modeler.VersionControl
             }
 
             // Steps are added in order: the working copy check first, then branch retrieval for
-            // Integrate only.
+            // a normal merge only.
             IProcess process = processFactory.Create(Resources.CheckPrerequisitesProcessTitle, true);
             IProcessRunner processRunner = processRunnerFactory.Create(process);
             AddCheckWorkingCopyStep(process, state);
-            if (state.MergeType == MergeType.Integrate)
+            if (state.MergeType == MergeType.Normal)
             {
                 AddRetrieveBranchNamesStep(process, state);
             }
@@ -168,7 +168,7 @@ namespace Zenranix.Modeler.VersionControl
                     info.ReportMessage(Resources.CheckWorkingCopyStepDescription);
 
                     // Any reported change counts as uncommitted, whatever its kind.
-                    Result<IReadOnlyList<FileChange>, VersionControlError> getChangesResult =
+                    var getChangesResult =
                         versionControlManager.GetOperation<IGetChangesOnDiskOperation>(state.ProjectDirectory)
                                              .Execute(state.ProjectDirectory);
                     if (getChangesResult.IsError(out VersionControlError error))
@@ -239,6 +239,7 @@ namespace Zenranix.Modeler.VersionControl
                             state.Branches.AddRange(
                                 getBranchesResult.OkValue.Branches
                                         .Select(x => x.Item1)
+                                        .OfType<ILocalGitBranch>()
                                         .Where(b => b.Name != localCheckoutOption.Value.CurrentBranch.Name));
 
                             // If no branch remains after excluding the current one, as when only

@@ -55,7 +55,7 @@ namespace Zenranix.Modeler.VersionControl.Status.Conflicts
 
             // The merged working copy lives in the project's storage container and is tracked
             // under the project document's ID, which is the key the other methods use to find it.
-            var mergingDocument = (IDocument)MprObjectConverter.ToStorageUnit(startUnit.Contents, projectDocument.StorageContainer, false);
+            var mergingDocument = (IDocument)MprObjectConverter.ToStorageUnit(startUnit.Contents, projectDocument.StorageContainer);
             mergingDocumentsManager.StartTracking(projectDocument.ID, mergingDocument);
 
             return Option.Some(mergingDocument);
@@ -98,7 +98,7 @@ namespace Zenranix.Modeler.VersionControl.Status.Conflicts
             // copy into new structure so we know what has been changed
             new DifferenceApplier().Apply(currentContents, diffs);
             var updatedDocument = (IDocument)MprObjectConverter.ToStorageUnit(currentContents,
-                mergingDocument.StorageContainer, false);
+                mergingDocument.StorageContainer);
             // Snapshot of the document before this resolution, taken before the copy below
             // overwrites it; the undo action copies it back.
             var backupDocument = Replicator.MakeClone(mergingDocument, mergingDocument.StorageContainer);
@@ -109,7 +109,7 @@ namespace Zenranix.Modeler.VersionControl.Status.Conflicts
             UndoManager.Do(mergingDocument, "resolve " + elementText + " using " + source.GetCaption(), () =>
             {
                 //add action for doing, undo/redo functionality is handled by two separate undo managers.
-                UndoManager.AddAction(mergingDocument, 
+                mergingDocument.GetUndoManager().AddAction(
                     () => Replicator.CopyTo(updatedDocument, mergingDocument),
                     () => Replicator.CopyTo(backupDocument, mergingDocument));
                 // Recording the conflict inside the undoable step means undoing the resolution
@@ -152,7 +152,7 @@ namespace Zenranix.Modeler.VersionControl.Status.Conflicts
             mergingDocumentsManager.StopTrackingDocument(mergingDocument.ID);
             // Copies the merged contents over the project document without adding an undo step.
             UndoManager.JustDo(mergingDocument, () => Replicator.CopyTo(mergingDocument, projectDocument));
-            projectDocument.GetProject().RaiseDocumentContentsChanged(projectDocument, false);
+            projectDocument.GetProject().RaiseDocumentContentsChanged(new[] { projectDocument }, false);
             // The recorded conflicts are cleared only after the merged contents have been copied
             // in.
             projectDocument.ContentsConflicts.Clear();

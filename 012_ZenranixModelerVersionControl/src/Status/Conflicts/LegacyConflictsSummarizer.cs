@@ -55,18 +55,18 @@ namespace Zenranix.Modeler.VersionControl.Status.Conflicts
                         .Run()
                         .ConvertAll(
                             ldsi => new LegacyConflictRow(
-                                ldsi.Object, 
+                                (Zenranix.Modeler.Common.IDocumentObject)ldsi.Object, 
                                 ldsi.HeadStatus,
                                 ldsi.MineStatus,
                                 ldsi.ObjectStatusItems)),
                 headModificationList.ConvertAll(
                     ldsi => new ModificationRow(
-                        ldsi.Object,
+                        (Zenranix.Modeler.Common.IDocumentObject)ldsi.Object,
                         ldsi.NewStatus,
                         ldsi.ObjectStatusItems)),
                 mineModificationList.ConvertAll(
                         ldsi => new ModificationRow(
-                            ldsi.Object,
+                            (Zenranix.Modeler.Common.IDocumentObject)ldsi.Object,
                             ldsi.NewStatus,
                             ldsi.ObjectStatusItems)));
         }

@@ -73,12 +73,18 @@ namespace Zenranix.Modeler.VersionControl.View.Branches
 
         public Option<CreateBranchResult> CreateBranch()
         {
-            var operationResult = ProgressUtil.Do("Creating branch...", () =>
+            var operationResult = ProgressUtil.Do<Result<CreateBranchResult, VersionControlError>>("Creating branch...", () =>
             {
                 // SourceBranch must be set here; the form's validation blocks confirming without
-                // it.
-                var createRequest = new CreateGitBranchRequest(NewBranchName, project.ProjectDir, SourceBranch.Branch.Name);
-                var operation = versionControlManager.GetOperation<ICreateBranchOperation>(VersionControlSystem.Git);
+                // it. The new branch starts at the source branch's latest commit.
+                var historyRequest = new CommitHistoryRequest((Api.Branches.IGitBranch)SourceBranch.Branch, project.ProjectDir, 1, Api.Revision.Head, Option.None, null);
+                var history = versionControlManager.GetOperation<IGetCommitHistoryOperation>(project.ProjectDir).Execute(historyRequest);
+                if (history.IsError(out VersionControlError historyError))
+                {
+                    return NewResult.Error(historyError);
+                }
+                var createRequest = new CreateGitBranchRequest(NewBranchName, project.ProjectDir, history.OkValue.Single());
+                var operation = versionControlManager.GetOperation<ICreateBranchOperation>(project.ProjectDir);
                 return operation.Execute(createRequest);
             });
 

@@ -21,8 +21,9 @@ namespace Zenranix.Modeler.VersionControl.Status
         Modified,
         [LocalizableDescription("Used", "Document status")]
         Used,
-        // the names other callers give a modified, a new, a deleted and an unchanged document
+        // the names other callers give a modified (or, diffing one commit, changed in it), a new, a deleted and an unchanged document
         Changed = Modified,
+        ChangesInCommit = Modified,
         New = Added,
         Removed = Deleted,
         Missing = Deleted,

@@ -41,5 +41,12 @@ namespace Zenranix.Modeler.VersionControl.Status
         /// Adds the step that refreshes the status information to the process.
         /// </summary>
         void AddRefreshStep(IProcess process);
+
+        /// <summary>
+        /// Recomputes the status of one unit; does nothing before the cache has been built.
+        /// </summary>
+        void RefreshUnit<TUnit>(TUnit unit) where TUnit : Zenranix.Modeler.Storage.IStorageUnit;
+
+        bool CacheHasConflicts();
     }    
 }

@@ -106,7 +106,7 @@ namespace Zenranix.Modeler.VersionControl.Git
 
         private void AddGitMergeStep(IProcess process, GitMergeState state)
         {
-            process.AddStep(Resources.MergeChangesStepTitle, info =>
+            process.AddStep(Resources.MergeChangesStepTitle, true, info =>
             {
                 info.ReportMessage(Resources.MergeChangesStepDescription);
                 if (!GitMerge(state, info.ReportProgress))
@@ -133,7 +133,7 @@ namespace Zenranix.Modeler.VersionControl.Git
 
         private void AddReverseGitMergeStep(IProcess process, GitMergeState state)
         {
-            process.AddStep(Resources.MergeChangesStepTitle, info =>
+            process.AddStep(Resources.MergeChangesStepTitle, false, info =>
             {
                 info.ReportMessage(Resources.MergeChangesStepDescription);
                 if (!ReverseGitMerge(state))
@@ -153,7 +153,7 @@ namespace Zenranix.Modeler.VersionControl.Git
             }
 
             var revertResult = versionControlManager.GetOperation<IRevertCommitOperation>(state.Repository.VersionControlSystem)
-                                                    .Execute(new RevertCommitRequest(state.ProjectDirectory, commitHash));
+                                                    .Execute(new RevertCommitRequest(state.ProjectFilePath, state.ProjectDirectory, commitHash));
             if(revertResult.IsError(out var revertError))
             {
                 state.ProcessError = new VersionControlErrorContainer(revertError, ErrorSeverity.Error);
@@ -165,7 +165,7 @@ namespace Zenranix.Modeler.VersionControl.Git
             if (revertResult.OkValue == CommitRevertResult.Conflicted)
             {
                 state.SetIsProjectFileConflicted(true);
-                var fileConflictInfoResult = versionControlManager.GetOperation<IGetFileConflictInfoOperation>(state.Repository.VersionControlSystem)
+                var fileConflictInfoResult = versionControlManager.GetOperation<IGetMprConflictInfoOperation>(state.Repository.VersionControlSystem)
                                                                   .Execute(state.ProjectFilePath);
                 if (fileConflictInfoResult.Successful)
                 {

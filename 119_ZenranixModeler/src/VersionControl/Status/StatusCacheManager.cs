@@ -121,6 +121,10 @@ internal class StatusCacheManager : IStatusCacheManagerInternal, IStatusCacheMan
         CacheChanged?.Invoke();
     }
 
+    public void RefreshUnit<TUnit>(TUnit unit) where TUnit : IStorageUnit
+    {
+        RefreshUnits(unit.Singleton(), null);
+    }
         
     public void RefreshFileSystem(IProgressInfo info)
     {
