@@ -13,6 +13,7 @@ using Zenranix.Modeler.Core.VersionControl;
 using Zenranix.Modeler.Core.VersionControl.Operations;
 using Zenranix.Modeler.Core.VersionControl.Operations.Errors;
 using Zenranix.Modeler.Core.VersionControl.Operations.Requests;
+using Zenranix.Modeler.Core.VersionControl.Operations.Results;
 using Zenranix.Modeler.Main;
 using Zenranix.Modeler.Properties;
 using Zenranix.Modeler.Sprintr;
@@ -148,29 +149,29 @@ namespace Zenranix.Modeler.VersionControl.Branches
 			}
 			// The grid is read-only when no branches were retrieved or the app is not initialized.
 			bool editableGrid = this.branches.Any<BranchLineInfo>() && this.isAppInitialized;
-			grp.AddGroupBox(Resources.BranchManagerFormBranchLines).AddGrid<BranchLineInfo>(Resources.BranchManagerFormBranchLines, () => this.GetBranchLines(), delegate(IGridConfig<BranchLineInfo> config)
+			grp.AddGroupBox(Resources.BranchManagerFormBranchLines).AddGrid<BranchLineInfo>(Resources.BranchManagerFormBranchLines, () => this.GetBranchLines(), delegate(Zenranix.Modeler.Controls.Grids.IEtoGridConfig<BranchLineInfo> config)
 			{
 				// The collaboration column and buttons are added only if collaboration is enabled
 				// for any Team Server project.
 				bool collaborationEnabled = this.collaborationProvider.IsCollaborationEnabledForAnyProject(this.sprintrConnector.Projects);
 				if (collaborationEnabled)
 				{
-					config.AddImageColumn(string.Empty, 24, (BranchLineInfo b) => this.IsCollaborationBranch(b.Branch) ? Icons.Web : null).ToolTip((BranchLineInfo line) => this.IsCollaborationBranch(line.Branch) ? Resources.BranchManagerFormCollaborationColumnTitle : string.Empty);
+					config.AddImageColumn(string.Empty, 24, (BranchLineInfo b) => this.IsCollaborationBranch(b.Branch) ? EtoIcons.Web : null).ToolTip((BranchLineInfo line) => this.IsCollaborationBranch(line.Branch) ? Resources.BranchManagerFormCollaborationColumnTitle : string.Empty);
 				}
 				config.AddTextColumn(Resources.BranchManagerFormNameColumnTitle, 150, (BranchLineInfo b) => (!this.branchLineManager.IsMainLine(b.Branch)) ? b.Branch.Name : b.Branch.ShortCaption);
 				config.AddDateColumn(Resources.BranchManagerFormLastCommitColumnTitle, 200, (BranchLineInfo b) => b.LastChanged.ToLocalTime()).Sort(false);
 				config.AddToolNewButton(() => this.CreateBranch(uiForm));
-				config.AddToolDeleteButton(new Action<BranchLineInfo>(this.DeleteBranch)).Enabled(new Func<List<BranchLineInfo>, Result>(this.CanDeleteBranch));
+				config.AddToolDeleteButton(new Action<BranchLineInfo>(this.DeleteBranch)).Enabled(new Func<IList<BranchLineInfo>, Result>(this.CanDeleteBranch));
 				if (collaborationEnabled)
 				{
-					config.AddToolCustomManyButton(Resources.BranchManagerFormEnableWebModelerButton, delegate(List<BranchLineInfo> revLines)
+					config.AddToolCustomManyButton(Resources.BranchManagerFormEnableWebModelerButton, delegate(IList<BranchLineInfo> revLines)
 					{
 						this.SetCollaborationMode(revLines.Single<BranchLineInfo>().Branch, true);
-					}, Icons.Web).Enabled(new Func<List<BranchLineInfo>, Result>(this.CanSetCollaborationMode)).Visible(new Func<List<BranchLineInfo>, bool>(this.ShowEnableCollaborationButton));
-					config.AddToolCustomManyButton(Resources.BranchManagerFormDisableWebModelerButton, delegate(List<BranchLineInfo> revLines)
+					}, EtoIcons.Web).Enabled(new Func<IList<BranchLineInfo>, Result>(this.CanSetCollaborationMode)).Visible(new Func<IList<BranchLineInfo>, bool>(this.ShowEnableCollaborationButton));
+					config.AddToolCustomManyButton(Resources.BranchManagerFormDisableWebModelerButton, delegate(IList<BranchLineInfo> revLines)
 					{
 						this.SetCollaborationMode(revLines.Single<BranchLineInfo>().Branch, false);
-					}, Icons.WebX).Enabled(new Func<List<BranchLineInfo>, Result>(this.CanSetCollaborationMode)).Visible(new Func<List<BranchLineInfo>, bool>(this.ShowDisableCollaborationButton));
+					}, EtoIcons.WebX).Enabled(new Func<IList<BranchLineInfo>, Result>(this.CanSetCollaborationMode)).Visible(new Func<IList<BranchLineInfo>, bool>(this.ShowDisableCollaborationButton));
 				}
 			}, 304).ShowLabel(false).Editable(editableGrid);
 		}
@@ -182,7 +183,7 @@ namespace Zenranix.Modeler.VersionControl.Branches
             return !this.collaborationProvider.IsCollaborationEnabled(this.sprintrProject) ? branches.Where(b => !branchLineManager.IsMainLine(b.Branch)) : branches;
 		}
 
-		internal Result CanDeleteBranch(List<BranchLineInfo> selectedBranches)
+		internal Result CanDeleteBranch(IList<BranchLineInfo> selectedBranches)
 		{
 			return this.branchDeletionApprover.CanDeleteBranch(selectedBranches).And(delegate()
 			{
@@ -205,7 +206,7 @@ namespace Zenranix.Modeler.VersionControl.Branches
 				IRemoteRepository repository = this.GetRepository();
 				IDeleteBranchOperation operation = this.versionControlManager.GetOperation<IDeleteBranchOperation>(repository.VersionControlSystem);
 				string logMessage = string.Format(Resources.BranchManagerFormDeleteBranchLogMessage, revLine.Name);
-				DeleteBranchRequest req = new DeleteBranchRequest(revLine, repository, logMessage);
+				DeleteBranchRequest req = new DeleteBranchRequest((IGitBranch)revLine, repository, logMessage);
 				return operation.Execute(req);
 			}).IsError(out versionControlError))
 			{
@@ -227,8 +228,8 @@ namespace Zenranix.Modeler.VersionControl.Branches
 				return null;
 			}
 			VersionControlError versionControlError;
-			// Creation always uses the Svn operation, whichever server type is selected.
-			Result<CreateBranchResult, VersionControlError> result = this.progressDialog.Do<Result<CreateBranchResult, VersionControlError>>(Resources.BranchManagerFormCreateBranchProgressDescription, () => this.versionControlManager.GetOperation<ICreateBranchOperation>(VersionControlSystem.Svn).Execute(new CreateSvnBranchRequest(createSvnBranchForm.NewBranchName, createSvnBranchForm.SourceUri, createSvnBranchForm.SourceCommit, createSvnBranchForm.SourceDescription, createSvnBranchForm.Repository)));
+			// Creation uses the operation of the chosen repository's system, whichever server type is selected.
+			Result<CreateBranchResult, VersionControlError> result = this.progressDialog.Do<Result<CreateBranchResult, VersionControlError>>(Resources.BranchManagerFormCreateBranchProgressDescription, () => this.versionControlManager.GetOperation<ICreateBranchOperation>(createSvnBranchForm.Repository.VersionControlSystem).Execute(new CreateSvnBranchRequest(createSvnBranchForm.NewBranchName, createSvnBranchForm.SourceUri, createSvnBranchForm.SourceCommit, createSvnBranchForm.SourceDescription, createSvnBranchForm.Repository)));
 			if (result.IsError(out versionControlError))
 			{
 				this.versionControlErrorManager.HandleErrorInteractive(versionControlError);
@@ -253,7 +254,7 @@ namespace Zenranix.Modeler.VersionControl.Branches
 			return branchLineInfo;
 		}
 
-		private bool ShowDisableCollaborationButton(List<BranchLineInfo> selectedBranches)
+		private bool ShowDisableCollaborationButton(IList<BranchLineInfo> selectedBranches)
 		{
 			// The Count check comes first so Single never sees an empty or multiple selection.
 			return selectedBranches.Count == 1 && this.IsCollaborationBranch(selectedBranches.Single<BranchLineInfo>().Branch);
@@ -266,12 +267,12 @@ namespace Zenranix.Modeler.VersionControl.Branches
 			return this.sprintrProject != null && this.collaborationProjectInfoResult.Successful && this.collaborationProjectInfoResult.Value.ContainsBranch(this.sprintrProject.ProjectID, revLine.FullName);
 		}
 
-		private bool ShowEnableCollaborationButton(List<BranchLineInfo> selectedBranches)
+		private bool ShowEnableCollaborationButton(IList<BranchLineInfo> selectedBranches)
 		{
 			return !this.ShowDisableCollaborationButton(selectedBranches);
 		}
 
-		private Result CanSetCollaborationMode(List<BranchLineInfo> selectedBranches)
+		private Result CanSetCollaborationMode(IList<BranchLineInfo> selectedBranches)
 		{
 			// The three conditions are checked in order: sign-in, then Team Server, then exactly
 			// one selected branch. The Count check matters because the button actions call Single

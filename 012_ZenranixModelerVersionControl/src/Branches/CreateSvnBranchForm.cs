@@ -265,8 +265,8 @@ namespace Zenranix.Modeler.VersionControl.Branches
         {
             var res = progressDialog.Do(
                 "Retrieving tagged versions...",
-                () => versionControlManager.GetOperation<IGetTagsOperation>(VersionControlSystem.Subversion).Execute(
-                    new GetTagsRequest(remoteRepository, projectManager.Project?.ProjectDir)));
+                () => versionControlManager.GetOperation<IGetTagsOperation>(remoteRepository.VersionControlSystem).Execute(
+                    new GetTagsRequest(projectManager.Project?.ProjectDir)));
 
             if (res.IsError(out VersionControlError error))
             {

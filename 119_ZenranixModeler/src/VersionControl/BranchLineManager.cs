@@ -24,6 +24,19 @@ namespace Zenranix.Modeler.VersionControl
             }
         }
 
+        /// <summary>
+        /// The main line of the system that serves the repository: a Git system gives Git's, a
+        /// Subversion system Subversion's.
+        /// </summary>
+        public IRevLine GetMainLine(Zenranix.Modeler.VersionControl.Api.IVersionControlSystem versionControlSystem)
+        {
+            if (versionControlSystem.Supports(Zenranix.Modeler.Sprintr.Api.RepositoryType.Git))
+                return GetMainLine(VersionControlSystem.Git);
+            if (versionControlSystem.Supports(Zenranix.Modeler.Sprintr.Api.RepositoryType.Svn))
+                return GetMainLine(VersionControlSystem.Svn);
+            throw new ArgumentException($"Invalid version control system {versionControlSystem.Name}");
+        }
+
         public bool IsMainLine(IRevLine branchLine)
         {
             // Recognised by type, so only the two main-line classes count; a branch line with a

@@ -8,6 +8,7 @@ namespace Zenranix.Modeler.VersionControl.Branches
         /// Returns the main line for the given version control system.
         /// </summary>
         IRevLine GetMainLine(VersionControlSystem versionControlSystem);
+        IRevLine GetMainLine(Zenranix.Modeler.VersionControl.Api.IVersionControlSystem versionControlSystem);
         bool IsMainLine(IRevLine branchLine);
         /// <summary>
         /// Creates a revision line for a new branch from its name.
