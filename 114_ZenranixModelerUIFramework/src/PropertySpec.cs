@@ -65,6 +65,11 @@ namespace Zenranix.Modeler.UIFramework
 
         public object Tag { get; internal set; }
 
+        /// <summary>
+        /// Called with the editor's control once it is made (e.g. to let it take dropped items).
+        /// </summary>
+        public Action<Control> InitControl { get; internal set; }
+
         Func<Validation> IEditableControl.Validation => Validation;
 
         public Control FocusControl => GetInnerControl();
@@ -155,6 +160,7 @@ namespace Zenranix.Modeler.UIFramework
             // Minus one lets the control size itself when no fixed width is set.
             innerControl.Width = Width > 0 ? Width : -1; // else allow control to use whatever width it wants
             innerControl.TabIndex = 1;
+            InitControl?.Invoke(innerControl);
 
             var validationPanel = new Panel
             {

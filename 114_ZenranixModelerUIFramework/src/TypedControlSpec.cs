@@ -142,6 +142,15 @@ namespace Zenranix.Modeler.UIFramework
 			return this;
 		}
 
+		/// <summary>
+		/// The callback receives the created editor control for extra setup.
+		/// </summary>
+		public TypedControlSpec<T> InitControl(Action<Eto.Forms.Control> initControl)
+		{
+			property.InitControl = initControl;
+			return this;
+		}
+
 		public TypedControlSpec<T> EditorType(Type propertyEditorType)
 		{
 			property.EditorType = propertyEditorType;

@@ -96,7 +96,19 @@ namespace Zenranix.Modeler.Utility
         /// </summary>
         public static T GetModelerData<T>(IDataObject dataObject) where T : class
         {
-            var data = GetModelerData(dataObject);
+            return ElementOf<T>(GetModelerData(dataObject));
+        }
+
+        /// <summary>
+        /// As GetModelerData&lt;T&gt; of a WinForms data object, for a dropped Eto data object.
+        /// </summary>
+        public static T GetModelerData<T>(Eto.Forms.DataObject dataObject) where T : class
+        {
+            return ElementOf<T>(GetModelerData(dataObject));
+        }
+
+        private static T ElementOf<T>(object data) where T : class
+        {
             if (data is T element)
                 return element;
             if (data is IEnumerable elements && !(data is string))

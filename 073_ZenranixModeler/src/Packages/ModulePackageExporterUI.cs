@@ -53,6 +53,22 @@ namespace Zenranix.Modeler.Packages
                 return;
             }
 
+            ExportFiles(module, saveDialogTitle, extraFilesResult.Value);
+        }
+
+        /// <summary>
+        /// As AskAndExportFiles, with the extra files given instead of asked for.
+        /// </summary>
+        public void Export(IModule module, string saveDialogTitle, IEnumerable<string> extraFiles)
+        {
+            if (this.PerformConsistencyChecks(module))
+            {
+                ExportFiles(module, saveDialogTitle, extraFiles);
+            }
+        }
+
+        private void ExportFiles(IModule module, string saveDialogTitle, IEnumerable<string> extraFiles)
+        {
             // Protection needs both the hidden command-line option and the module's own setting.
             bool protect = protectedModulesEnabled && module.ShouldExportAsProtectedModule();
 
@@ -74,7 +90,7 @@ namespace Zenranix.Modeler.Packages
             UIFramework.Progress.ProgressUtil.Do(true, false, info =>
             {
                 info.ReportMessage("Exporting module...");
-                this.modulePackageExporter.Export(module, extraFilesResult.Value, packageFile, info);
+                this.modulePackageExporter.Export(module, extraFiles, packageFile, info);
             });
         }
 

@@ -88,10 +88,12 @@ namespace Zenranix.Modeler.WebUI.Navigation
         private RoleBasedHomePage AddHomeItem()
         {
             RoleBasedHomePage newHomeItem = null;
-            GeneralSelector.Select<IUserRole>("Select User Role", GetUserRoleNodes()).IfHasValue(selectedUserRole =>
+            var selectedUserRole = CommonSelectors.Select<IUserRole>("Select User Role", GetUserRoleNodes(), allowNone: false);
+            if (selectedUserRole.IsSome())
             {
-                newHomeItem = profile.AddItem(selectedUserRole.Identifier);
-            });
+                newHomeItem = profile.CreateNewRoleBasedHomePage(selectedUserRole.Value.Identifier);
+                profile.RoleBasedHomePages.Add(newHomeItem);
+            }
             return newHomeItem;
         }
 

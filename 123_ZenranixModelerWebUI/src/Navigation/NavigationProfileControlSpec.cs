@@ -91,11 +91,11 @@ namespace Zenranix.Modeler.WebUI.Navigation
             grp.AddTextBoxAndButton("Role-based home pages", "Edit...", () => FormSpecUtil.ShowDialogInTransaction(new HomeItemsFormSpec(profile), profile, "edit role-based pages"), true).Get(() => profile.RoleBasedHomePages.Count > 0 ? profile.RoleBasedHomePages.Select(h => h.UserRoleId).CommaSeparated() : "(none)");
         }
 
-        private void InitHomePageControl(Control homeControl)
+        private void InitHomePageControl(Eto.Forms.Control homeControl)
         {
             // Pages and microflows can be dropped onto the home page selector.
             homeControl.AllowDrop = true;
-            homeControl.DragOver += (s, e) => e.Effect = PerformDragDrop(e, false);
+            homeControl.DragOver += (s, e) => e.Effects = PerformDragDrop(e, false);
             homeControl.DragDrop += (s, e) => PerformDragDrop(e, true);
         }
 
@@ -104,14 +104,14 @@ namespace Zenranix.Modeler.WebUI.Navigation
         /// passes true, which also sets the home page. Anything other than a page or microflow
         /// gives None.
         /// </summary>
-        private DragDropEffects PerformDragDrop(DragEventArgs e, bool applyChanges)
+        private Eto.Forms.DragEffects PerformDragDrop(Eto.Forms.DragEventArgs e, bool applyChanges)
         {
             var page = DragDropUtil.GetModelerData<Page>(e.Data);
             var microflow = DragDropUtil.GetModelerData<Microflow>(e.Data);
 
             if (page == null && microflow == null)
             {
-                return DragDropEffects.None;
+                return Eto.Forms.DragEffects.None;
             }
 
             if (applyChanges)
@@ -121,7 +121,7 @@ namespace Zenranix.Modeler.WebUI.Navigation
                 UndoManager.PropDo(profile, "home page", () => profile.HomePage.DocumentId = page == null ? (Identifier) microflow.Identifier : page.Identifier);
             }
 
-            return DragDropEffects.Move;
+            return Eto.Forms.DragEffects.Move;
         }
 
         private void CollectMenuControls(IGroup grp)

@@ -5,6 +5,7 @@ using Zenranix.Modeler.Settings;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.WebUI.Forms.Common;
 using Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets;
+using Zenranix.Modeler.WebUI.Themes;
 using Zenranix.Modeler.WebUI.WidgetPackages;
 using Zenranix.ModelSDK.Client;
 using DIContainer = Zenranix.Modeler.Utility.DIContainer;
@@ -44,6 +45,24 @@ namespace Zenranix.Modeler.WebUI.Projects
         public static IWidgetPackageManager GetWidgetPackageManager(this IProject project)
         {
             return DIContainer.ServiceLocator.ObsoleteResolve<IWidgetPackageManager>();
+        }
+
+        /// <summary>
+        /// Reloads the widget packages of the project's widgets folder.
+        /// </summary>
+        public static void RefreshWidgetPackages(this IProject project)
+        {
+            project.GetWidgetPackageManager().RefreshPackages(project);
+        }
+
+        private static readonly ThemePackageManager themePackageManager = new ThemePackageManager();
+
+        /// <summary>
+        /// Lists again the theme packages (the .zip files of the project's "theme" folder).
+        /// </summary>
+        public static void RefreshThemePackages(IProject project)
+        {
+            themePackageManager.Refresh(System.IO.Path.Combine(project.ProjectDir, "theme"));
         }
 
         private static IEnumerable<WidgetPackage> GetPackagesOf(IEnumerable<CustomWidget> widgets)

@@ -12,7 +12,7 @@ namespace Zenranix.Modeler.WebUI.Themes
     [Service]
     internal class ThemePackageHandler : IAppStoreTypeHandler
     {
-        public AppType HandledType => AppType.UI_Assets;
+        public AppType HandledType => AppType.Theme;
 
         private readonly IUpdaterFactory updaterFactory;
 

@@ -53,22 +53,22 @@ class NativeDeploymentWorker(
 
         switch (phase)
         {
-            case DeploymentPhase.Preparing:
+            case DeploymentPhase.Clean:
                 imageExporter.Clean();
                 CleanNativeDeploymentDirectory(project, info);
                 break;
-            case DeploymentPhase.CheckingSettings:
+            case DeploymentPhase.TransformModel:
                 ExportImages(project);
                 break;
-            case DeploymentPhase.BuildingSources:
+            case DeploymentPhase.GenerateFiles:
                 ExportWidgets(project, info, settings);
                 ExportNativeApp(project, info, settings);
                 break;
             // The two guarded cases share one body: bundles are built when packaging with OTA on
             // in the first profile, or whenever release bundles are enabled. Only the first native
             // profile is consulted.
-            case DeploymentPhase.Overing when settings.Mode == DeploymentMode.Package && project.GetNavigation().NativeProfiles.First().OTAEnabled:
-            case DeploymentPhase.Overing when ReleaseBundlesEnabled:
+            case DeploymentPhase.Bundle when settings.Mode == DeploymentMode.Package && project.GetNavigation().NativeProfiles.First().OTAEnabled:
+            case DeploymentPhase.Bundle when ReleaseBundlesEnabled:
                 // The zips are published only when OTA is on and the run is a package or
                 // release-bundle build, so release bundles without OTA are built but not copied to
                 // the web folder.
@@ -134,7 +134,7 @@ class NativeDeploymentWorker(
     {
         using (_ = PerformanceLogger.Measure(504))
         {
-            var isProduction = settings.Mode == DeploymentMode.Production;
+            var isProduction = settings.Mode == DeploymentMode.Package;
 
             // HACK: Cache the packages listing, only deploy if not already exported and packages list hasn't changed.
             var widgetPackages = project.GetUsedWidgetPackages(SupportedPlatform.Native)
@@ -160,7 +160,7 @@ class NativeDeploymentWorker(
         {
             info.ReportMessage($"Exporting native pages");
             // The production flag is passed through so the exporter can vary its output by mode.
-            nativeAppExporter.Export(project, settings.Mode == DeploymentMode.Production);
+            nativeAppExporter.Export(project, settings.Mode == DeploymentMode.Package);
         }
     }
 

@@ -28,7 +28,7 @@ namespace Zenranix.Modeler.WebUI.Deployment.Native
 			// for the new project.
 			projectManager.ProjectClosed += delegate
 			{
-				packager?.Dispose();
+				packager?.Stop();
 				packager = null;
 			};
 		}
@@ -43,20 +43,17 @@ namespace Zenranix.Modeler.WebUI.Deployment.Native
 				return;
 			}
 			webUIControls.ShowNotification("Packager is starting...", NotificationIcons.Info);
-			packager = new RNPackager(processRunner);
-			packager.Ready += delegate
-			{
-				webUIControls.ShowNotification("Packager has started! You can now open the application.", NotificationIcons.Success);
-			};
-			packager.UnexepectedTermination += delegate
+			packager = new RNPackager(processRunner, projectManager);
+			packager.PackagerCrashed += delegate
 			{
 				webUIControls.ShowNotification("Packager closed unexpectedly! Please export again to restart the packager", NotificationIcons.Failure);
 				// Clearing the field lets a later Start launch a new packager.
-				packager.Dispose();
 				packager = null;
 			};
-			// Events are wired before starting so an early Ready or termination is not missed.
-			packager.Start(projectManager.Project);
+			// Events are wired before starting so an early termination is not missed; Start returns
+			// once the packager is ready.
+			packager.Start();
+			webUIControls.ShowNotification("Packager has started! You can now open the application.", NotificationIcons.Success);
 		}
 	}
 }

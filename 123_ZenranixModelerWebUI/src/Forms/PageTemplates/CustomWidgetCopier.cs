@@ -20,10 +20,12 @@ namespace Zenranix.Modeler.WebUI.Forms.PageTemplates
 	internal class CustomWidgetCopier : ICustomWidgetCopier
 	{
 		private readonly IFileSystem fileSystem;
+		private readonly IWidgetPackageImporter widgetPackageImporter;
 
-		public CustomWidgetCopier([NotNull] IFileSystem fileSystem)
+		public CustomWidgetCopier([NotNull] IFileSystem fileSystem, IWidgetPackageImporter widgetPackageImporter)
 		{
 			this.fileSystem = fileSystem ?? throw new ArgumentNullException(nameof(fileSystem));
+			this.widgetPackageImporter = widgetPackageImporter;
 		}
 
 		public void CopyCustomWidgets(IDocumentObject root, IProject sourceProject)
@@ -37,8 +39,8 @@ namespace Zenranix.Modeler.WebUI.Forms.PageTemplates
 			IProject project = root.GetProject();
 
 			List<string> warnings = new List<string>();
-			List<WidgetPackage> allWidgets =
-				WidgetPackageImporter.LoadWidgetPackages(WebUILocations.GetWidgetsDirectory(sourceProject), warnings);
+			List<WidgetPackage> allWidgets = new List<WidgetPackage>();
+			widgetPackageImporter.LoadWidgetPackages(WebUILocations.GetWidgetsDirectory(sourceProject), allWidgets, warnings);
 
 			List<WidgetPackage> projectWidgets = project.GetWidgetPackageManager().Packages.ToList();
 

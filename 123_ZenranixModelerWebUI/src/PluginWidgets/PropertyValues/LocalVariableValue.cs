@@ -49,7 +49,7 @@ public class LocalVariableValue : PropertyValue, IHasValueDataType
 		{
 			writer.WriteProperty("LocalVariableProperty", delegate(IJsObjectWriter paramWriter)
 			{
-				DataType valueDataType = localVariable.GetValueDataType();
+				DataType valueDataType = localVariable.GetValueDataType(this);
 				// The null-conditionals let "scope" be written as null when the variable has no
 				// source.
 				paramWriter.Property("scope").WriteValue(localVariable?.Source?.GetExportId(context));
@@ -79,6 +79,26 @@ public class LocalVariableValue : PropertyValue, IHasValueDataType
 	/// </summary>
 	DataType IHasValueDataType.GetValueDataType()
 	{
-		return localVariable.GetValueDataType();
+		return localVariable.GetValueDataType(this);
+	}
+}
+
+/// <summary>
+/// Writes a formatting as the formatter config of a plug-in widget property, under the names
+/// FormattingInfo.ToClientConfig gives them; the client applies the settings of its value's type.
+/// </summary>
+internal static class FormatterConfigValue
+{
+	public static void Write(FormattingInfo formattingInfo, IJsWriter writer, IExportContext context)
+	{
+		writer.WriteObject(objWriter =>
+		{
+			objWriter.Property("decimalPrecision").WriteValue(formattingInfo.DecimalPrecision);
+			objWriter.Property("groupDigits").WriteValue(formattingInfo.GroupDigits);
+			objWriter.Property("dateFormat").WriteValue(formattingInfo.DateFormat.ToString().ToLowerInvariant());
+			if (formattingInfo.DateFormat == DateFormat.Custom)
+				objWriter.Property("datePattern").WriteValue(formattingInfo.CustomDateFormat?.Get(context.LanguageCode) ?? "");
+			objWriter.Property("enumFormat").WriteValue(formattingInfo.EnumFormat.ToString().ToLowerInvariant());
+		});
 	}
 }

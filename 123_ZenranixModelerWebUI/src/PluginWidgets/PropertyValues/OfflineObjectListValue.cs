@@ -26,7 +26,7 @@ namespace Zenranix.Modeler.WebUI.PluginWidgets.PropertyValues
 		{
 			// Written as a constructor call with pageSize and entity; EntityId must be set by then
 			// or FullName throws.
-			writer.WriteNew("OfflineObjectListProperty", paramWriter =>
+			writer.WriteProperty("OfflineObjectListProperty", paramWriter =>
 			{
 				paramWriter.Property("pageSize").WriteValue(PageSize);
 				paramWriter.Property("entity").WriteValue(EntityId.FullName);

@@ -32,6 +32,16 @@ namespace Zenranix.Modeler.WebUI.PluginWidgets.PropertyValues
         /// </summary>
         public abstract void Write(IJsWriter writer, IExportContext context);
 
+        /// <summary>
+        /// The export id of the widget the value belongs to: the scope the client resolves the
+        /// value's objects in.
+        /// </summary>
+        protected string GetWidgetScope(IExportContext context)
+        {
+            var widget = this.FindContaining<Forms.Widgets.Widget>();
+            return widget == null ? null : context.GetExportID(widget);
+        }
+
         protected virtual string GetSdkTypeName()
         {
             return "PluginWidgets$" + GetType().Name;

@@ -10,6 +10,12 @@ using Zenranix.Modeler.WebUI.Forms.Widgets.MemberWidgets.ReferenceSelectors;
 using Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets.ReferenceSelectors;
 using Zenranix.Modeler.WebUI.PluginWidgets.Export;
 using Newtonsoft.Json;
+using System.Collections.Generic;
+using Zenranix.Modeler.WebUI.Forms.Actions;
+using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources.Database;
+using Zenranix.Modeler.WebUI.Util;
+using Zenranix.Modeler.XPathConstraints;
+using DIContainer = Zenranix.Modeler.Utility.DIContainer;
 
 namespace Zenranix.Modeler.WebUI.PluginWidgets.PropertyValues;
 
@@ -71,5 +77,33 @@ internal class SelectPageValue : PropertyValue
 		{
 			writer.WriteNull();
 		}
+	}
+}
+
+/// <summary>
+/// Writes the constraints of a plug-in widget's objects in the form a native client filters its
+/// offline database by: the constraint tree IConstraintWriter writes for a nanoflow's retrieve.
+/// </summary>
+internal static class DatabaseConstraintHelpers
+{
+	/// <summary>
+	/// Writes null for a constraint that is missing or has no (valid) predicates.
+	/// </summary>
+	public static void WriteOfflineXPathConstraints(JsonWriter writer, XPathConstraint xPathConstraint)
+	{
+		if (xPathConstraint?.Predicates?.Count > 0)
+			DIContainer.ServiceLocator.ObsoleteResolve<IConstraintWriter>().Write(writer, xPathConstraint.Context?.Entity, xPathConstraint.Predicates);
+		else
+			writer.WriteNull();
+	}
+
+	/// <summary>
+	/// The database constraints are written as the XPath constraint they make (all of them
+	/// joined by "and").
+	/// </summary>
+	public static void WriteOfflineDatabaseConstraints(JsonWriter writer, IEnumerable<DatabaseConstraint> databaseConstraints)
+	{
+		var xPath = DIContainer.ServiceLocator.ObsoleteResolve<IDatabaseConstraintExporter>().GenerateXPath(databaseConstraints);
+		WriteOfflineXPathConstraints(writer, XPathConstraint.FromString(xPath));
 	}
 }

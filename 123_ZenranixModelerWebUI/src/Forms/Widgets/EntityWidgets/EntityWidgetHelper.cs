@@ -11,7 +11,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets {
     /// Entry points called after a data-bound widget is placed; each may show a modal question
     /// before changing the model.
     /// </summary>
-    public static class EntityWidgetHelper {
+    public static partial class EntityWidgetHelper {
         public static void GenerateContents(EntityWidget widget, GenerateContentsEnum generateContents, IModelerSettingsManager modelerSettingsManager) {
             IEntity entity = EntityContainerUtil.GetEntity(widget);
             // Without a linked data type there is nothing to fill from, so no question is shown.
@@ -34,18 +34,6 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets {
                 UndoManager.Do(widget, "generate contents", () =>
                     widget.GenerateContents(entity)
                 );
-            }
-        }
-
-        public static void GenerateServerSidePaging(EntityWidget widget, bool askGenerate) {
-            if (!askGenerate || !ServerSidePaging.CanGenerate(widget)) {
-                return;
-            }
-
-            if (Dialogs.AskQuestion($"Do you want to generate controls for microflow source parameters of the {Description.Type(widget, true)}? This will enable server-side paging, sorting and searching for the grid.", new[] {
-                        "Yes",
-                        "No"}, "No") == "Yes") {
-                ServerSidePaging.Generate((Grid)widget);
             }
         }
     }

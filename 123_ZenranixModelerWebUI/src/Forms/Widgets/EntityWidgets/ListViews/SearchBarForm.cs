@@ -70,8 +70,8 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.ListViews
             AttributePath result = null;
 
             // A cancelled selection adds nothing and returns null.
-            var selectionResult = GeneralSelector.OldSelect<AttributePath>("Select Attribute", columns, false, Element.GetFolderBase(), false, null, null, true);
-            if (selectionResult.Successful)
+            var selectionResult = CommonSelectors.Select<AttributePath>("Select Attribute", columns, Element.GetFolderBase(), false);
+            if (selectionResult.IsSome())
             {
                 result = selectionResult.Value;
                 Element.SearchPaths.Add(result);

@@ -64,12 +64,12 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.Search
 			{
 				IncludeAttributes = true,
 				AllowedAttributeTypes = Element.GetAllowedTypes(false).ToList(),
-				AllowedAssociationTypes = AllowedAssociationType.Outgoing,
+				AllowedAssociationTypes = AllowedAssociationType.All,
 				AssociatedConfig = new MemberTreeConfig
 				{
 					IncludeAttributes = true,
 					AllowedAttributeTypes = Element.GetAllowedTypes(true).ToList(),
-					AllowedAssociationTypes = AllowedAssociationType.Outgoing,
+					AllowedAssociationTypes = AllowedAssociationType.All,
 				},
 			});
 			return CommonSelectors.Select<AttributePath>("Select Attribute", new List<Node> { tree }, attributePath);
