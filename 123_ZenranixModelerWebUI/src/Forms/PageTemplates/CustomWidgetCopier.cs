@@ -13,6 +13,7 @@ using Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets;
 using Zenranix.Modeler.WebUI.Projects;
 using Zenranix.Modeler.WebUI.WidgetPackages;
 using Zenranix.Common;
+using DIContainer = Zenranix.Modeler.Utility.DIContainer;
 
 namespace Zenranix.Modeler.WebUI.Forms.PageTemplates
 {
@@ -20,12 +21,10 @@ namespace Zenranix.Modeler.WebUI.Forms.PageTemplates
 	internal class CustomWidgetCopier : ICustomWidgetCopier
 	{
 		private readonly IFileSystem fileSystem;
-		private readonly IWidgetPackageImporter widgetPackageImporter;
 
-		public CustomWidgetCopier([NotNull] IFileSystem fileSystem, IWidgetPackageImporter widgetPackageImporter)
+		public CustomWidgetCopier([NotNull] IFileSystem fileSystem)
 		{
 			this.fileSystem = fileSystem ?? throw new ArgumentNullException(nameof(fileSystem));
-			this.widgetPackageImporter = widgetPackageImporter;
 		}
 
 		public void CopyCustomWidgets(IDocumentObject root, IProject sourceProject)
@@ -40,7 +39,7 @@ namespace Zenranix.Modeler.WebUI.Forms.PageTemplates
 
 			List<string> warnings = new List<string>();
 			List<WidgetPackage> allWidgets = new List<WidgetPackage>();
-			widgetPackageImporter.LoadWidgetPackages(WebUILocations.GetWidgetsDirectory(sourceProject), allWidgets, warnings);
+			DIContainer.ServiceLocator.ObsoleteResolve<IWidgetPackageImporter>().LoadWidgetPackages(WebUILocations.GetWidgetsDirectory(sourceProject), allWidgets, warnings);
 
 			List<WidgetPackage> projectWidgets = project.GetWidgetPackageManager().Packages.ToList();
 
