@@ -13,6 +13,7 @@ using Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets;
 using Zenranix.Modeler.WebUI.Projects;
 using Zenranix.Modeler.WebUI.WidgetPackages;
 using Zenranix.Common;
+using DIContainer = Zenranix.Modeler.Utility.DIContainer;
 
 namespace Zenranix.Modeler.WebUI.Forms.PageTemplates
 {
@@ -37,8 +38,8 @@ namespace Zenranix.Modeler.WebUI.Forms.PageTemplates
 			IProject project = root.GetProject();
 
 			List<string> warnings = new List<string>();
-			List<WidgetPackage> allWidgets =
-				WidgetPackageImporter.LoadWidgetPackages(WebUILocations.GetWidgetsDirectory(sourceProject), warnings);
+			List<WidgetPackage> allWidgets = new List<WidgetPackage>();
+			DIContainer.ServiceLocator.ObsoleteResolve<IWidgetPackageImporter>().LoadWidgetPackages(WebUILocations.GetWidgetsDirectory(sourceProject), allWidgets, warnings);
 
 			List<WidgetPackage> projectWidgets = project.GetWidgetPackageManager().Packages.ToList();
 
