@@ -585,6 +585,14 @@ namespace Zenranix.Modeler.UIFramework {
 		}
 
 		/// <summary>
+		/// Adds an on/off toggle switch with the given name.
+		/// </summary>
+		public static TypedControlSpec<bool> AddToggle(this IGroup grp, string name) {
+			Validate.StringArgument(name, nameof(name));
+			return grp.AddControlSpec(new ToggleSpec(name));
+		}
+
+		/// <summary>
 		/// Adds a checkbox to the UI where the user can enter a yes or no value.
 		/// </summary>
 		/// <param name="name">The caption of the checkbox.</param>

@@ -10,9 +10,9 @@ namespace Zenranix.Modeler.UIFramework.Test
         {
             new ActionButton("Action", () => Dialogs.Info("Action button is clicked!")),
             new ActionButton("Default", () => Dialogs.Info("Default button is clicked!"), true, true, true),
-            new OkButton("OK", true, closeFormAutomatically: true),
+            new OkButton("OK", true, isDismissingDialog: true),
             new CancelButton("Cancel"),
-            new CloseButton("Close"),
+            new CloseButton(),
         };
         /// <summary>
         /// Static, so the help-page choice is kept across instances of the dialog.

@@ -35,8 +35,8 @@ namespace Zenranix.Modeler.UIFramework.Test
             // take effect.
             yield return new ActionButton("Refresh", form.RebuildContents);
             yield return new ActionButton("Default", () => Dialogs.Info("The default button should be focused when the dialog is opened.Also, it will not close the dialog, and should be left - aligned on macOS, whereas the ‘Close’ button should be right - aligned."), isDefault: true);
-            yield return new OkButton("OK", true, neverDisabled: true);
-            yield return new CloseButton("Close");
+            yield return new OkButton("OK", true);
+            yield return new CloseButton();
         }
 
         public override void CollectControls(IGroup grp, IUIFrameworkForm uiForm)
@@ -44,7 +44,7 @@ namespace Zenranix.Modeler.UIFramework.Test
             grp.AddLabel("This is a regular label.");
             // This box takes the initial focus, and it stays the focus target while other controls
             // are added, removed or reordered around it.
-            grp.AddTextBox("Focused TextBox with initial value", 256, singleLine: true)
+            grp.AddTextBox("Focused TextBox with initial value", 256)
                 .Get(() => textWithInitialValue)
                 .Set(v => textWithInitialValue = v)
                 .Focused()
@@ -68,7 +68,7 @@ namespace Zenranix.Modeler.UIFramework.Test
             {
                 var optionalGroup = grp.AddGroupBox("Optional controls");
                 optionalGroup.AddLabel("Optional Label");
-                optionalGroup.AddTextBox("Optional TextBox", singleLine: true)
+                optionalGroup.AddTextBox("Optional TextBox")
                     .Get(() => optionalText)
                     .Set(v => optionalText = v);
 
@@ -78,7 +78,7 @@ namespace Zenranix.Modeler.UIFramework.Test
                 // Flipping swaps which column holds the text box and which holds the button, which
                 // changes their order within the table.
                 var groupBoxTableColumn = flipControls ? column1 : column2;
-                groupBoxTableColumn.AddTextBox("TextBox in a GroupBox in a Table", singleLine: true)
+                groupBoxTableColumn.AddTextBox("TextBox in a GroupBox in a Table")
                                    .Get(() => groupBoxTableColumnText)
                                    .Set(v => groupBoxTableColumnText = v);
 
@@ -90,7 +90,7 @@ namespace Zenranix.Modeler.UIFramework.Test
             if (!flipControls)
             {
                 grp.AddLabel("Large conditional label").FontSize(FontSize.Heading);
-                grp.AddTextBox("Enter 'Button' to add a new button", 256, singleLine: true)
+                grp.AddTextBox("Enter 'Button' to add a new button", 256)
                     .Get(() => text)
                     .Set(v => text = v);
                 grp.AddLabel("Second conditional label");
@@ -99,7 +99,7 @@ namespace Zenranix.Modeler.UIFramework.Test
             {
                 grp.AddLabel("Second conditional label");
                 grp.AddLabel("Large conditional label").FontSize(FontSize.Heading);
-                grp.AddTextBox("Enter 'Button' to add a new button", 256, singleLine: true)
+                grp.AddTextBox("Enter 'Button' to add a new button", 256)
                     .Get(() => text)
                     .Set(v => text = v);
             }
@@ -108,7 +108,7 @@ namespace Zenranix.Modeler.UIFramework.Test
             table.AddColumn(ColumnWidth.AutoExpand)
                 .AddLabel("Table Column1");
             table.AddColumn(ColumnWidth.AutoExpand)
-                .AddTextBox("Table Column2", singleLine: true)
+                .AddTextBox("Table Column2")
                 .Get(() => tableColumn2Text)
                 .Set(v => tableColumn2Text = v);
 

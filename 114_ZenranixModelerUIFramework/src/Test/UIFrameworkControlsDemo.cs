@@ -98,9 +98,9 @@ namespace Zenranix.Modeler.UIFramework.Test
             // Shown but disabled, and its action does nothing.
             yield return new ActionButton(Localizations.NotI18n("Refresh"), () =>
             {
-            }, addSpacing: false, showAsPrimaryAction: false, enabled: false);
-            yield return new OkButton(addSpacing: true, showAsPrimaryAction: false, enabled: true, enableAccelerator: true);
-            yield return new CancelButton(addSpacing: true, showAsPrimaryAction: false, enabled: true);
+            }).Enabled(false);
+            yield return new OkButton(enabled: true, isDefault: false);
+            yield return new CancelButton(enabled: true);
         }
 
         public override void CollectControls(IGroup grp, IUIFrameworkForm uiForm)

@@ -112,7 +112,7 @@ namespace Zenranix.Modeler.UIFramework.Test {
 			grp.AddLabel("The maximum allowed text length is 100 characters, anything longer will be truncated");
 			AddButton(longText);
 
-			grp.AddTextBox("Custom button label", showValidation: true)
+			grp.AddTextBox("Custom button label")
 				.Get(() => DemoButtonLabel)
 				.Set(v => DemoButtonLabel = v);
 			var button = grp.AddButton(

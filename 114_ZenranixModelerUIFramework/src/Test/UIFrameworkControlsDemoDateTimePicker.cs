@@ -32,7 +32,7 @@ namespace Zenranix.Modeler.UIFramework.Test
             {
                 // Without a setter the box only shows the value, formatted by DateTime.ToString in
                 // the current culture.
-                grp.AddGroupBox(Localizations.NotI18n("Selected Value")).AddTextBox(Localizations.NotI18n("Selected value"), value: null, readOnly: true).Get(() => DateTime.ToString()).ShowLabel(false);
+                grp.AddGroupBox(Localizations.NotI18n("Selected Value")).AddTextBox(Localizations.NotI18n("Selected value"), readOnly: true).Get(() => DateTime.ToString()).ShowLabel(false);
             }
             {
                 var table = grp.AddGroupBox(Localizations.NotI18n("Readonly")).AddTable();
@@ -44,7 +44,7 @@ namespace Zenranix.Modeler.UIFramework.Test
                 table.AddSpacing();
                 table.AddColumn(ColumnWidth.SizeToContent).AddButton(Localizations.NotI18n("Button"), () => { }, 0).Enabled(false);
                 table.AddSpacing();
-                table.AddColumn(ColumnWidth.SizeToContent).AddTextBox(Localizations.NotI18n("TextBox"), value: null, readOnly: true). 
+                table.AddColumn(ColumnWidth.SizeToContent).AddTextBox(Localizations.NotI18n("TextBox"), readOnly: true). 
                     Get(() => "Readonly").ShowLabel(false);
             }
         }

@@ -425,7 +425,7 @@ namespace Zenranix.Modeler.UIFramework.Test
                 config.AddToolCustomManyButton("Custom", CustomActionMultiple, Theming.EtoIcons.Bug);
                 
                 config.AddToolExportCsvButton(GridItemExportMapper, "DemoGridExport");
-                config.AddToolSearchBox(300).WithAutomationId("DemoToolSearchBox");
+                config.AddToolSearchBox(Controls.Search.ThrottlingTimeout.Default).WithAutomationId("DemoToolSearchBox");
             }
 
             config.ColumnHeadersVisible = ShowGridHeader;

@@ -44,7 +44,7 @@ namespace Zenranix.Modeler.UIFramework.Test
 			panel3.AddLabel("One more line.");
 			panel3.AddLabel("One more line.");
 
-			var panel2 = c2.AddPanel().Scrollable(150, resize:false);
+			var panel2 = c2.AddPanel().Scrollable(150, resizable: false);
 			panel2.AddLabel("It's possible to prevent panels with scrollbars from changing their size when the dialog is resized.");
 			panel2.AddLabel(" ");
 			panel2.AddLabel("One more line.");
@@ -56,13 +56,13 @@ namespace Zenranix.Modeler.UIFramework.Test
 
 			// The 400 maximum is larger than the two labels need, so the panel ends up shorter
 			// than 400.
-			var panel4 = c2.AddPanel().Scrollable(400, resize: false);
+			var panel4 = c2.AddPanel().Scrollable(400, resizable: false);
 			panel4.AddLabel("Panels with scrollbars that do not resize will however still shrink if their content is less than their maximum size.");
 			panel4.AddLabel("Which is why this panel is less high then the specified maximum height.");
 
 			// With shrink disabled the panel keeps its full 100 height even when the content is
 			// shorter.
-			var panel5 = c2.AddPanel().Scrollable(100, resize: false, shrink: false);
+			var panel5 = c2.AddPanel().Scrollable(100, resizable: false, allowShrinking: false);
 			panel5.AddLabel("If necessary, this shrinking behavior can also be disabled to get a true constant height, which may be useful in advanced scenarios where the content is updated dynamically.");
 		}
 	}

@@ -24,7 +24,7 @@ namespace Zenranix.Modeler.UIFramework.Test
                 .Set(v => PassWord1 = v);
 
             grp.AddLabel("The password in this field should be visible:");
-            grp.AddPasswordTextBox("Password", visible: true)
+            grp.AddPasswordTextBox("Password", showPassword: true)
                 .Get(() => PassWord1)
                 .Set(v => PassWord1 = v);
 
@@ -44,7 +44,7 @@ namespace Zenranix.Modeler.UIFramework.Test
             // what makes them the disabled samples.
             out1.AddPasswordTextBox("Disabled hidden")
                 .Get(() => PassWord1);
-            out1.AddPasswordTextBox("Disabled visible", visible: true)
+            out1.AddPasswordTextBox("Disabled visible", showPassword: true)
                 .Get(() => PassWord1);
 
             var out2 = grp.AddGroupBox("Layout check");

@@ -108,7 +108,6 @@ namespace Zenranix.Modeler.UIFramework.Test
             // Both the disabled values and the read-only state are read from the checkboxes when
             // the controls are collected. An empty sequence leaves every value enabled.
             enumGroupBox.AddRadioButtonsEnum<DemoEnum>("Enum Values",
-                    byDefaultDisabled: false,
                     disabledValues: RadioEnumDisableSomeValue ? new[] { DemoEnum.Yes, DemoEnum.No } : Enumerable.Empty<DemoEnum>())
                 .Get(() => RadioEnumValue)
                 .Set(value => RadioEnumValue = value)

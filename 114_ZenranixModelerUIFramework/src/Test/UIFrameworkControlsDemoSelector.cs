@@ -30,27 +30,25 @@ namespace Zenranix.Modeler.UIFramework.Test
                 .Get(() => Text)
                 .Set(v => Text = v);
 
-            grp.AddSelector("Select random value", Select)
+            grp.AddSelector<DemoClass>("Select random value", Select)
                 .Get(() => SelectedClass1)
                 .Set(v => SelectedClass1 = v);
 
             // The show callback reads demoClass.Caption, so this page needs a non-null value to
             // display. The "Clear Selections" button can set it to null.
-            grp.AddSelector(
+            grp.AddSelector<DemoClass>(
                     "With show button",
                     Select,
                     demoClass => DialogsServiceLocator.ObsoleteInstance.Info(
-                        Localizations.NotI18n("The selected value is: " + demoClass.Caption)),
-                    null)
+                        Localizations.NotI18n("The selected value is: " + demoClass.Caption)))
                 .Get(() => SelectedClass2)
                 .Set(v => SelectedClass2 = v);
 
-            grp.AddSelector(
+            grp.AddSelector<DemoClass>(
                     "Not editable",
                     Select,
                     demoClass => DialogsServiceLocator.ObsoleteInstance.Info(
-                        Localizations.NotI18n("The selected value is: " + demoClass.Caption)),
-                    null)
+                        Localizations.NotI18n("The selected value is: " + demoClass.Caption)))
                 .Get(() => SelectedClass3)
                 .Set(v => SelectedClass3 = v)
                 .Editable(false);

@@ -19,7 +19,7 @@ public class UIFrameworkControlsDemoUserControl : IComponentTest
         grp.AddUserControl(() => new EtoPanel());
         // The refresh callback invalidates the control so that a dialog refresh triggers a new
         // paint, which adds another circle.
-        grp.AddUserControl(() => new EtoCircleControl(), control => control.Invalidate(), fixedHeight: 200);
+        grp.AddUserControl(() => new EtoCircleControl(), control => control.Invalidate(), height: 200);
         grp.AddButton("Button Before UserControl", () => { });
         // Placed between the two buttons so tab order can be checked as it passes into and out of
         // the embedded control.

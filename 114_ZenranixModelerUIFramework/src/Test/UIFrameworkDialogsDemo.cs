@@ -189,7 +189,7 @@ public class UIFrameworkDialogsDemo : DefaultFormSpec
         var process = new Process("Progress", allowCancel);
         for (int i = 0; i < steps; i++)
         {
-            process.AddStep(Localizations.NotI18n($"Step {i}"), allowCancel: false,
+            process.AddStep(Localizations.NotI18n($"Step {i}"), false,
                 _ => System.Threading.Thread.Sleep(500));
         }
 
@@ -198,7 +198,7 @@ public class UIFrameworkDialogsDemo : DefaultFormSpec
     
     private static void ShowProgressDialogWithDynamicMessage()
     {
-        ProgressUtil.Do(autoClose: true, allowCancel: false, info =>
+        ProgressUtil.Do(true, false, info =>
         {
             var message = "Lorem Ipsum is simply dummy text of the printing and typesetting industry. It has survived not only five centuries, but also the leap into electronic typesetting, remaining essentially unchanged.";
 
@@ -229,7 +229,7 @@ public class UIFrameworkDialogsDemo : DefaultFormSpec
     
     private static void ShowProgressDialogWithTruncatedMessage()
     {
-        ProgressUtil.Do(autoClose: false, allowCancel: false, info =>
+        ProgressUtil.Do(false, false, info =>
         {
             var message = "";
             // Appends the fixed sentence until the total reaches at least 1000 characters. The
@@ -258,20 +258,20 @@ public class UIFrameworkDialogsDemo : DefaultFormSpec
         {
             Task.Run(() =>
             {
-                return ProgressUtil.Do(message, autoClose: false, allowCancel: false, _ => {});
+                return ProgressUtil.Do(message, false, false, _ => {});
             });
         }
         else
         {
             // The work delegate is empty, so the dialog may close or complete almost immediately;
             // this checks that showing and closing in quick succession is handled.
-            ProgressUtil.Do(message, autoClose: false, allowCancel: false, _ => {});    
+            ProgressUtil.Do(message, false, false, _ => {});    
         }
     }
     
     private static void ShowProgressDialogWithError()
     {
-        ProgressUtil.Do(autoClose: false, allowCancel: false, _ =>
+        ProgressUtil.Do(false, false, _ =>
         {
             // A parameterless exception, used to show how the progress dialog reports a failure
             // thrown from the work delegate.
@@ -295,7 +295,7 @@ public class UIFrameworkDialogsDemo : DefaultFormSpec
         var process = new Process("Progress", false);
         for (int i = 0; i < 10; i++)
         {
-            process.AddStep(Localizations.NotI18n($"Step {i}"), allowCancel: false,
+            process.AddStep(Localizations.NotI18n($"Step {i}"), false,
                 _ => System.Threading.Thread.Sleep(1000));   
         }
         

@@ -26,7 +26,7 @@ namespace Zenranix.Modeler.UIFramework.Test
         private string groupBoxTableColumnText;
         private string focusedTextboxText;
         private string unFocusedTextboxText;
-        private readonly List<UIFrameworkControlsDemoGrid.DemoGridItem> gridItems = UIFrameworkControlsDemoGrid.CreateGridItems(3);
+        private readonly List<UIFrameworkControlsDemoGrid.DemoGridItem> gridItems = UIFrameworkControlsDemoGrid.CreateGridItems(3, 0, false, false, false);
         private readonly UIFrameworkControlsDemoGrid demoGrid;
 
         public UIFrameworkFocusDemo(IDialogs dialogs)
@@ -47,14 +47,14 @@ namespace Zenranix.Modeler.UIFramework.Test
             yield return new ActionButton(Localizations.NotI18n("Refresh"), form.RebuildContents);
             yield return new ActionButton(Localizations.NotI18n("Default"), () => dialogs.Info("The default button should be focused when the dialog is opened.Also, it will not close the dialog, and should be left - aligned on macOS, whereas the ‘Close’ button should be right - aligned."), isDefault: true);
             yield return new OkButton();
-            yield return new CloseButton(doNotAddArrowUpIcon: true);
+            yield return new CloseButton();
         }
 
         public override void CollectControls(IGroup grp, IUIFrameworkForm uiForm)
         {
             grp.AddLabel(Localizations.NotI18n("This is a regular label."));
 
-            grp.AddTextBox(Localizations.NotI18n("Focused TextBox with initial value"), autoResizeTextUpToMaxLength: 256, withEllipsisButton: true)
+            grp.AddTextBox(Localizations.NotI18n("Focused TextBox with initial value"), 256)
                 .Get(() => textWithInitialValue)
                 .Set(v => textWithInitialValue = v)
                 .Focused()
@@ -81,7 +81,7 @@ namespace Zenranix.Modeler.UIFramework.Test
             {
                 var optionalGroupBox = grp.AddGroupBox(Localizations.NotI18n("Optional controls"));
                 optionalGroupBox.AddLabel(Localizations.NotI18n("Optional Label"));
-                optionalGroupBox.AddTextBox(Localizations.NotI18n("Optional TextBox"), withEllipsisButton: true)
+                optionalGroupBox.AddTextBox(Localizations.NotI18n("Optional TextBox"))
                     .Get(() => optionalText)
                     .Set(v => optionalText = v);
 
@@ -90,7 +90,7 @@ namespace Zenranix.Modeler.UIFramework.Test
                 var leftColumn = table.AddColumn();
                 var rightColumn = table.AddColumn();
 
-                (flipControls ? leftColumn : rightColumn).AddTextBox(Localizations.NotI18n("TextBox in a GroupBox in a Table"), withEllipsisButton: true)
+                (flipControls ? leftColumn : rightColumn).AddTextBox(Localizations.NotI18n("TextBox in a GroupBox in a Table"))
                     .Get(() => groupBoxTableColumnText)
                     .Set(v => groupBoxTableColumnText = v);
                 (flipControls ? rightColumn : leftColumn).AddButton(Localizations.NotI18n("Button in a GroupBox in a Table"), () => dialogs.Info("Button in a GroupBox in a Table Clicked!"));
@@ -101,7 +101,7 @@ namespace Zenranix.Modeler.UIFramework.Test
             if (!flipControls)
             {
                 grp.AddLabel(Localizations.NotI18n("Large conditional label")).FontSize(FontSize.Heading);
-                grp.AddTextBox(Localizations.NotI18n("Enter 'Button' to add a new button"), autoResizeTextUpToMaxLength: 256)
+                grp.AddTextBox(Localizations.NotI18n("Enter 'Button' to add a new button"), 256)
                 .Get(() => text)
                 .Set(v => text = v);
                 grp.AddLabel(Localizations.NotI18n("Second conditional label"));
@@ -110,7 +110,7 @@ namespace Zenranix.Modeler.UIFramework.Test
             {
                 grp.AddLabel(Localizations.NotI18n("Second conditional label"));
                 grp.AddLabel(Localizations.NotI18n("Large conditional label")).FontSize(FontSize.Heading);
-                grp.AddTextBox(Localizations.NotI18n("Enter 'Button' to add a new button"), autoResizeTextUpToMaxLength: 256)
+                grp.AddTextBox(Localizations.NotI18n("Enter 'Button' to add a new button"), 256)
                 .Get(() => text)
                 .Set(v => text = v);
             }
@@ -151,7 +151,7 @@ namespace Zenranix.Modeler.UIFramework.Test
                 .Set(v => focusedTextboxText = v)
                 .Tag("FocusedTextBox");
 
-            tab3.AddGrid(Localizations.NotI18n("Grid"), () => gridItems, config => demoGrid.InitGrid(config), height: 100)
+            tab3.AddGrid(Localizations.NotI18n("Grid"), () => gridItems, config => demoGrid.InitGrid(config, false), height: 100)
                 .Resizable(true);
 
             tab4.AddLabel(Localizations.NotI18n("Tab-4"));

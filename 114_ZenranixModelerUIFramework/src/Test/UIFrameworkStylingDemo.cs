@@ -51,7 +51,7 @@ namespace Zenranix.Modeler.UIFramework.Test
         /// Two items with multiple columns and no extra rows or columns, enough to show grid
         /// styling without making the layout taller.
         /// </summary>
-        private readonly IEnumerable<UIFrameworkControlsDemoGrid.DemoGridItem> gridItems = UIFrameworkControlsDemoGrid.CreateGridItems(2, 0, multiColumns: true, rows: false, columns: false, extraLargeGrid: false);
+        private readonly IEnumerable<UIFrameworkControlsDemoGrid.DemoGridItem> gridItems = UIFrameworkControlsDemoGrid.CreateGridItems(2, 0, false, false, false);
         private readonly IList<INode<object>> treeNodes = new List<INode<object>>();
 
         public UIFrameworkStylingDemo(IDialogs dialogs)
@@ -88,7 +88,7 @@ namespace Zenranix.Modeler.UIFramework.Test
         /// </summary>
         public override void CollectControls(IGroup grp2, IUIFrameworkForm uiForm)
         {
-            grp2.AddLabel(Localizations.NotI18n("This shows the styling of all UIFramework controls, both inside and outside a tab control"), false);
+            grp2.AddLabel(Localizations.NotI18n("This shows the styling of all UIFramework controls, both inside and outside a tab control"), 0, false);
             grp2.AddHorizontalDivider();
             var grp = grp2.AddTable();
             AddControls(grp.AddColumn(ColumnWidth.AutoExpand));
@@ -102,9 +102,9 @@ namespace Zenranix.Modeler.UIFramework.Test
             var tab1 = tabs.AddTabPage(Localizations.NotI18n("Tab page 1"));
             AddControls(tab1);
             var tab2 = tabs.AddTabPage(Localizations.NotI18n("Tab page 2"));
-            tab2.AddLabel(Localizations.NotI18n("This tab page is empty."), false);
+            tab2.AddLabel(Localizations.NotI18n("This tab page is empty."), 0, false);
             var tab3 = tabs.AddTabPage(Localizations.NotI18n("Tab page 3"));
-            tab3.AddLabel(Localizations.NotI18n("This tab page is empty."), false);
+            tab3.AddLabel(Localizations.NotI18n("This tab page is empty."), 0, false);
         }
 
         /// <summary>
@@ -117,7 +117,7 @@ namespace Zenranix.Modeler.UIFramework.Test
             // The ControlMargin column lines this label up with the captions of the labelled
             // controls below it.
             var cnt2 = grp4.AddColumn(ColumnWidth.ControlMargin);
-            cnt2.AddLabel(Localizations.NotI18n("Not in a group"), false);
+            cnt2.AddLabel(Localizations.NotI18n("Not in a group"), 0, false);
             var tb2 = grp4.AddColumn(ColumnWidth.AutoExpand);
             // Hides the textbox's own caption because the label in the column to its left stands
             // in for it.
@@ -130,10 +130,10 @@ namespace Zenranix.Modeler.UIFramework.Test
             grp4.AddSpacing();
             var segmentButton = grp4.AddColumn(ColumnWidth.Absolute(160));
             segmentButton.AddButton(Localizations.NotI18n("Segmented Button"), ()=> dialogs.Info(Localizations.NotI18n("Button clicked")))
-                .WithMenuItems(
+                .WithMenuItems(new MenuItemModel[] {
                     new ActionMenuItemModel("Item 1", ()=> dialogs.Info(Localizations.NotI18n("Item 1 clicked"))),
                     new ActionMenuItemModel("Item 2", ()=> dialogs.Info(Localizations.NotI18n("Item 2 clicked")))
-                    );
+                    });
 
             var grp2 = grp.AddGroupBox(Localizations.NotI18n("Here starts a group"));
             grp2.AddComboBox<int>(Localizations.NotI18n("Dropdown"), new[] {1, 2, 3}, v => (LocalizableString) v.ToString())
@@ -141,14 +141,14 @@ namespace Zenranix.Modeler.UIFramework.Test
                 .Set(v => Number = v);
             // Bound to Text, the same value as the textbox, so typing in either one changes the
             // other.
-            grp2.AddComboBoxString(Localizations.NotI18n("Combobox"), new[] {"1", "2", "3"}, editable:true)
+            grp2.AddComboBoxString(Localizations.NotI18n("Combobox"), new[] {"1", "2", "3"}, allowTyping: true)
                 .Get(()=>Text)
                 .Set(v=> Text = v);
             var col2 = grp2.AddGroupBox(Localizations.NotI18n("This is a nested group")).AddTable();
             var cnt = col2.AddColumn(ColumnWidth.AutoExpand);
             
             var kol4 = cnt.AddTable();
-            kol4.AddColumn(ColumnWidth.ControlMargin).AddLabel(Localizations.NotI18n("Links"), false);
+            kol4.AddColumn(ColumnWidth.ControlMargin).AddLabel(Localizations.NotI18n("Links"), 0, false);
             kol4.AddColumn(ColumnWidth.SizeToContent).AddLink(Localizations.NotI18n("Internal link"), 
                 ()=> dialogs.Info(Localizations.NotI18n("Link clicked")));
             kol4.AddSpacing();
@@ -162,7 +162,7 @@ namespace Zenranix.Modeler.UIFramework.Test
                 .Get(()=>Radio)
                 .Set(v=> Radio = v);
             var kol3 = cnt.AddTable();
-            kol3.AddColumn(ColumnWidth.ControlMargin).AddLabel(Localizations.NotI18n("Checkboxes"), false);
+            kol3.AddColumn(ColumnWidth.ControlMargin).AddLabel(Localizations.NotI18n("Checkboxes"), 0, false);
             kol3.AddColumn(ColumnWidth.SizeToContent).AddCheckBox(Localizations.NotI18n("Checkbox 1"))
                 .Get(()=> Bool)
                 .Set(v=> Bool = v);
@@ -203,13 +203,13 @@ namespace Zenranix.Modeler.UIFramework.Test
             var split = grp.AddSplitContainer();
             var panel = split.FirstPanel.AddTable();
             panel.AddColumn(ColumnWidth.AutoExpand).AddGrid<UIFrameworkControlsDemoGrid.DemoGridItem>("Grid", ()=> gridItems, 
-                config=> demoGrid.InitGrid(config, true), minHeight: 120).Resizable(true);
+                config=> demoGrid.InitGrid(config, true), height: 120).Resizable(true);
             panel.AddSpacing();
             panel.AddColumn(ColumnWidth.Absolute(150))
-                .AddTree<object, IconsAndLabelTreeItemViewModel>("Tree1", UIFrameworkControlsDemoGrid.FixedColumns, ()=> treeNodes)
+                .AddTree<object, IconsAndLabelTreeItemViewModel>("Tree1", () => new[] { new IconsAndLabelTreeColumn() }, ()=> treeNodes)
                 .Height(120).Resizable().ShowFilter(false)
                 .Get(()=> SelectedTreeItem).Set(value => SelectedTreeItem = value);
-            split.SecondPanel.AddLabel(Localizations.NotI18n("There is a horizontal splitter above this line"), false);
+            split.SecondPanel.AddLabel(Localizations.NotI18n("There is a horizontal splitter above this line"), 0, false);
             
             // These controls bind only a getter and have no setter, so they are shown disabled
             // while still showing the current values.
@@ -221,12 +221,12 @@ namespace Zenranix.Modeler.UIFramework.Test
             
             col5.AddComboBox<int>(Localizations.NotI18n("Dropdown"), new[] {1, 2, 3}, v => (LocalizableString) v.ToString())
                 .Get(()=> Number);
-            col5.AddComboBoxString(Localizations.NotI18n("Combobox"), new[] {"1", "2", "3"}, editable:true)
+            col5.AddComboBoxString(Localizations.NotI18n("Combobox"), new[] {"1", "2", "3"}, allowTyping: true)
                 .Get(()=>Text);
             col5.AddRadioButtons<string>(Localizations.NotI18n("Radio buttons"), new[] {"Radio 1", "Radio 2", "Radio 3"}, v => (LocalizableString)v)
                 .Get(()=>Radio);
             var tmp = col5.AddTable();
-            tmp.AddColumn(ColumnWidth.ControlMargin).AddLabel(Localizations.NotI18n("Checkboxes"), false);
+            tmp.AddColumn(ColumnWidth.ControlMargin).AddLabel(Localizations.NotI18n("Checkboxes"), 0, false);
             tmp.AddColumn(ColumnWidth.SizeToContent).AddCheckBox(Localizations.NotI18n("Checkbox 1"))
                 .Get(()=> Bool);
             tmp.AddSpacing();
@@ -248,7 +248,7 @@ namespace Zenranix.Modeler.UIFramework.Test
             // Buttons have no binding, so they are disabled explicitly and given no-op actions.
             col6.AddButton(Localizations.NotI18n("Button"), () => { }).Enabled(false);
             col6.AddButton(Localizations.NotI18n("Segmented Button"), () => { })
-                .WithMenuItems(new ActionMenuItemModel("", () => { }))
+                .WithMenuItems(new MenuItemModel[] { new ActionMenuItemModel("", () => { }) })
                 .Enabled(false);
             col6.AddGroupBox(Localizations.NotI18n("List of checkboxes")).AddCheckedListBox(Localizations.NotI18n("CheckedListBox"), new[] { "One", "Two", "Three" })
                 .ShowLabel(false).Height(75)

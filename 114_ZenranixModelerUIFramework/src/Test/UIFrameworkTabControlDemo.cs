@@ -24,7 +24,7 @@ namespace Zenranix.Modeler.UIFramework.Test
         {
             var tabs = grp.AddTabControl();
             var tab1 = tabs.AddTabPage(Localizations.NotI18n("Tab1"));
-            tab1.AddLabel(Localizations.NotI18n("Use the buttons below to add and remove labels from this page."), false);
+            tab1.AddLabel(Localizations.NotI18n("Use the buttons below to add and remove labels from this page."), 0, false);
             var grp2 = tab1.AddTable();
             // Falls back to an empty string when the random item has no caption, so the list never
             // holds null.
@@ -44,11 +44,11 @@ namespace Zenranix.Modeler.UIFramework.Test
             // shows the list as it was at that moment.
             foreach (var s in model1.DynamicLabels)
             {
-                tab1.AddLabel(s, false);
+                tab1.AddLabel(s, 0, false);
             }
 
             var tab2 = tabs.AddTabPage(Localizations.NotI18n("Tab2"));
-            tab2.AddLabel(Localizations.NotI18n("This is tab page 2"), false);
+            tab2.AddLabel(Localizations.NotI18n("This is tab page 2"), 0, false);
             // Has a getter and no setter, and is also set explicitly non-editable, so it only
             // shows a fixed string.
             tab2.AddTextBox(Localizations.NotI18n("Textbox")).Get(()=> "Textbox").ShowLabel(false).Editable(false);
@@ -58,10 +58,10 @@ namespace Zenranix.Modeler.UIFramework.Test
             tab2.AddLabel(Localizations.NotI18n("Label 2"));
 
             var tab3 = tabs.AddTabPage(Localizations.NotI18n("Tab3"));
-            tab3.AddLabel(Localizations.NotI18n("This is tab page 3"), false);
+            tab3.AddLabel(Localizations.NotI18n("This is tab page 3"), 0, false);
 
             var tab4 = tabs.AddTabPage(Localizations.NotI18n("Tab4"));
-            tab4.AddLabel(Localizations.NotI18n("Use the buttons below to add and remove labels from this page."), false);
+            tab4.AddLabel(Localizations.NotI18n("Use the buttons below to add and remove labels from this page."), 0, false);
             var grp4 = tab4.AddTable();
             grp4.AddColumn(ColumnWidth.AutoExpand).AddButton(Localizations.NotI18n("Add new label"), () => model4.DynamicLabels.Add(DemoClass.Random().Caption ?? ""));
             grp4.AddSpacing();
@@ -74,7 +74,7 @@ namespace Zenranix.Modeler.UIFramework.Test
             });
             foreach (var s in model4.DynamicLabels)
             {
-                tab4.AddLabel(s, false);
+                tab4.AddLabel(s, 0, false);
             }
 
         }

@@ -28,7 +28,7 @@ namespace Zenranix.Modeler.UIFramework.Test
 			// that table.
 			TableSpec table = grp.AddTable(0);
 			table.AddColumn(ColumnWidth.AutoExpand)
-				.AddTextBox(Localizations.NotI18n("Required left text"), mandatory: true)
+				.AddTextBox(Localizations.NotI18n("Required left text"), required: true)
 				.Get(() => ValidationLeftText)
 				.Set(v => ValidationLeftText = v)
 				.Validate(() => string.IsNullOrEmpty(ValidationLeftText) ? Validation.BlockingError(Localizations.NotI18n("Please give me the left text")) : null);
@@ -37,14 +37,14 @@ namespace Zenranix.Modeler.UIFramework.Test
 			table.AddSpacing();
 			
 			table.AddColumn(ColumnWidth.AutoExpand)
-				.AddTextBox(Localizations.NotI18n("Required right text"), mandatory: true)
+				.AddTextBox(Localizations.NotI18n("Required right text"), required: true)
 				.Get(() => ValidationRightText)
 				.Set(v => ValidationRightText = v)
 				.Validate(() => string.IsNullOrEmpty(ValidationRightText) ? Validation.BlockingError(Localizations.NotI18n("Please give me the right text")) : null);
 			
 			// Bound to the same field as the right text box, so editing either one changes both
 			// and they share one check.
-			grp.AddMultilineTextBox(Localizations.NotI18n("Required multiline text"), rows: 4, mandatory: true)
+			grp.AddMultilineTextBox(Localizations.NotI18n("Required multiline text"), rows: 4)
 				.Get(() => ValidationRightText)
 				.Set(v => ValidationRightText = v)
 				.Validate(() => string.IsNullOrEmpty(ValidationRightText) ? Validation.BlockingError(Localizations.NotI18n("Please give me the right text")) : null);

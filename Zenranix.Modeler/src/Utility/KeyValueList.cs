@@ -36,6 +36,8 @@ namespace Zenranix.Modeler.Utility
 
         public int Count => pairs.Count;
 
+        public KeyValuePair<string, T> this[int index] => pairs[index];
+
         /// <summary>
         /// The captions, in order (a new list on every call).
         /// </summary>

@@ -6,7 +6,7 @@ using System.Security.Cryptography;
 namespace Zenranix.Modeler.Utility
 {
     /// <summary>
-    /// List helpers the parts call as ListUtil.Name(...) (MoveUp and MoveDown also as extension
+    /// List helpers the parts call as ListUtil.Name(...) (MoveUp, MoveDown and Shuffle also as extension
     /// methods). They change the given list in place, so an undo-aware list records each change.
     /// </summary>
     public static class ListUtil
@@ -93,7 +93,7 @@ namespace Zenranix.Modeler.Utility
             }
         }
 
-        public static void Shuffle<T>(IList<T> list)
+        public static void Shuffle<T>(this IList<T> list)
         {
             using (var random = RandomNumberGenerator.Create())
             {
