@@ -78,7 +78,7 @@ namespace Zenranix.Modeler.CodeActions
             // Reading goes to the model name, while the setter only renames the tabbed document;
             // the rename of the action itself runs in the callback passed to the edit dialog.
             var namePropertyReference = PointerUtil.New(() => codeAction.Name, newValue => codeAction.RenameTabbedDocument(newValue));
-            page.AddTextBoxAndButton("Name", "Edit...", () => { EditStringProperty("Name", namePropertyReference, newValue => codeAction.Rename(ActionMode.SKIP_REBUILD, newValue, true)); }, editable, allowFocus: false)
+            page.AddTextBoxAndButton("Name", "Edit...", () => { EditStringProperty("Name", namePropertyReference, newValue => codeAction.Rename(ActionMode.SKIP_REBUILD, newValue, true)); }, editable)
                 .Get(() => codeAction.Name);
 
             // The hint group is skipped when there are no type parameters, so there is never an
@@ -136,13 +136,13 @@ namespace Zenranix.Modeler.CodeActions
             settings.AddTextBoxAndButton("Caption", "Edit...", () => EditStringProperty("Caption", PointerUtil.New(() => codeAction.MicroflowActionInfo.Caption,
                                                                                                                   (newValue) => ChangePropertyValue(codeAction, "Caption", () => { codeAction.MicroflowActionInfo.Caption = newValue; })),
                                                                         validate: newValue => Result.Conditional(codeAction.IsExposedAsMicroflowAction && !String.IsNullOrEmpty(newValue.Trim()), "The caption of the " + flowTypeName + " action is required.")),
-                                        codeAction.IsExposedAsMicroflowAction, allowFocus: false)
+                                        codeAction.IsExposedAsMicroflowAction)
                                         .Get(() => codeAction.MicroflowActionInfo?.Caption)
                                         .Editable(codeAction.IsExposedAsMicroflowAction);
             settings.AddTextBoxAndButton("Category", "Edit...", () => EditStringProperty("Category", PointerUtil.New(() => codeAction.MicroflowActionInfo.Category,
                                                                                                                      (newValue) => ChangePropertyValue(codeAction, "Category", () => { codeAction.MicroflowActionInfo.Category = newValue; })),
                                                                         validate: newValue => Result.Conditional(codeAction.IsExposedAsMicroflowAction && !String.IsNullOrEmpty(newValue.Trim()), "The category of the " + flowTypeName + " action is required.")),
-                                        codeAction.IsExposedAsMicroflowAction, allowFocus: false)
+                                        codeAction.IsExposedAsMicroflowAction)
                                         .Get(() => codeAction.MicroflowActionInfo?.Category)
                                         .Editable(codeAction.IsExposedAsMicroflowAction);
 
@@ -160,7 +160,7 @@ namespace Zenranix.Modeler.CodeActions
             var page = tabControl.AddTabPage("Documentation");
             // The text box only displays the documentation. Edits go through the dialog below so
             // that the text is validated before it is stored.
-            page.AddMultilineTextBox("Documentation", 10, showLabel: false)
+            page.AddMultilineTextBox("Documentation", 10)
                 .Get(() => codeAction.Documentation)
                 .Editable(false)
                 .ShowLabel(false);
@@ -276,7 +276,7 @@ namespace Zenranix.Modeler.CodeActions
             if (validate != null)
                 nameEditor.ValidateName(validate);
 
-            if (DialogUtils.ShowDialog(nameEditor))
+            if (nameEditor.ShowDialog() == DialogResult.OK)
                 propertyRef.Set(nameEditor.SelectedName);
         }
 

@@ -45,15 +45,15 @@ namespace Zenranix.Modeler.CodeActions
 
         public override void CollectControls(IGroup grp, IUIFrameworkForm uiForm)
         {
-            grp.AddTextBox("Name", setFocus: true)
+            grp.AddTextBox("Name").Focused()
                 .Get(() => uiName)
                 .Set(v => uiName = v);
             parameterTypeFormPart.CollectControls(grp);
             grp.AddChoiceControl<string>("Category", categories, x => x,
-                    new ComboBoxAndButtonEditController<string>(buttonText: "New...", onClick: AddCategory))
+                    new ComboBoxAndButtonEditController<string>("New...", AddCategory))
                 .Get(() => uiCategory)
                 .Set(v => uiCategory = v);
-            grp.AddMultilineTextBox("Description", rows: 3, showLabel: false)
+            grp.AddMultilineTextBox("Description", rows: 3).ShowLabel(false)
                 .Get(() => uiDescription)
                 .Set(v => uiDescription = v);
         }

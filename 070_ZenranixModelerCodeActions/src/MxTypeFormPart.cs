@@ -20,6 +20,17 @@ namespace Zenranix.Modeler.CodeActions
 
         private IMxTypeView<MxType> selectedItem;
 
+        public MxTypeFormPart(ICodeAction codeAction, Pointer<MxType> typePointer, Action<Action> propertySetter, MxType originalReturnType)
+        {
+            this.codeAction = codeAction;
+            this.typePointer = typePointer;
+            this.propertySetter = propertySetter;
+
+            var currentType = typePointer.Get();
+            selectableItems = GetSelectableItems(currentType, originalReturnType).ToList();
+            selectedItem = selectableItems.First(x => x.IsFor(currentType));
+        }
+
         private IEnumerable<IMxTypeView<MxType>> GetSelectableItems(MxType currentType, MxType originalReturnType)
         {
             // Object and list views share this local entity type, so switching between them keeps

@@ -91,7 +91,7 @@ namespace Zenranix.Modeler.CodeActions.CallActions
             // before the dialog appeared.
             if (parameterMappingsHaveBeenUpdated)
             {
-                Dialogs.Info(Texts.Get("microflow_action_callaction_parameter_mapping_inconsistecy_corrected"));
+                Dialogs.Info($"The parameter mappings have been updated because the {Description.Type(typeof(TAction))} was changed.");
             }
         }
 
@@ -111,7 +111,7 @@ namespace Zenranix.Modeler.CodeActions.CallActions
             }
 
             var group = form.AddGroupBox("Action");
-            group.AddIdentifierSelector(Element, Description.Type(typeof(TAction)), SelectAction)
+            group.AddIdentifierSelector<Identifier, TAction>(Element, Description.Type(typeof(TAction)), SelectAction)
                 .Get(() => Element.ActionId)
                 .Set(v =>
                 {
@@ -155,7 +155,7 @@ namespace Zenranix.Modeler.CodeActions.CallActions
 
         private SelectorResult<TAction> SelectAction(TAction action)
         {
-            return CommonSelectors.SelectDocument(Element, action, allowNoneSelection: true, menuOptions: ModuleCategory.Actions);
+            return CommonSelectors.SelectDocument(Element, action, allowNone: true);
         }
 
         public override bool OnOKPressed()

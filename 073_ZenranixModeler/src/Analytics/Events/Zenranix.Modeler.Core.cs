@@ -513,6 +513,8 @@ namespace Zenranix.Modeler.Common
     public enum ActionMode
     {
         CheckAndDo,
+        // the code action editor's rename, checked and done at once (nothing here rebuilds)
+        SKIP_REBUILD = CheckAndDo,
         Check,
         Do,
         // the names other callers give: a general action (checked, then done) and a forced one;
