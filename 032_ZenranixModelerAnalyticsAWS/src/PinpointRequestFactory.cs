@@ -74,9 +74,9 @@ namespace Zenranix.Modeler.Analytics.AWS
                 ["application_version"] = metadata.ModelerVersion,
                 ["timestamp"] = timestamp,
                 ["session_sequence"] = metadata.SessionSequence.ToString(),
-                ["project_id"] = metadata.ProjectId ?? "empty",
-                ["device_id"] = metadata.DeviceId ?? "not specified",
-                ["isLocal"] = metadata.LocalProject.ToString(),
+                ["project_id"] = metadata.SprintrProjectId ?? "empty",
+                ["device_id"] = metadata.ProductId ?? "not specified",
+                ["isLocal"] = metadata.IsLocalProject.ToString(),
             };
             return new PinpointEvent
             {
