@@ -32,6 +32,13 @@ namespace Zenranix.Modeler.UIFramework
         public static bool ShowDialogInTransaction(this IFormSpec formSpec, IUndoManagerProvider provider, LocalizableString actionDescription, LocalizableString title, string helpPageName = "", int width = 640)
             => ShowEtoDialogInTransaction(new TitledFormSpec(formSpec, title, helpPageName, width), provider, actionDescription);
 
+        /// <summary>
+        /// Displays the form object as a modal dialog with this title, help page (none when empty) and
+        /// width; OK commits the undo transaction.
+        /// </summary>
+        public static bool ShowDialogInTransaction(this IFormObject formObject, IUndoManagerProvider provider, LocalizableString actionDescription, string title, string helpPageName = "", int width = 640)
+            => ShowEtoDialogInTransaction(new FormSpecFromFormObjectAndConfig(formObject, title, new PropertiesFormConfig { HelpPageName = helpPageName ?? "" }, width), provider, actionDescription);
+
         /// <summary>Displays the form spec as a modal dialog; true when it was closed with OK.</summary>
         public static bool ShowDialog(IFormSpec formSpec)
             => DIContainer.ServiceLocator.ObsoleteResolve<IDialogManager>().ShowEtoDialog(formSpec);

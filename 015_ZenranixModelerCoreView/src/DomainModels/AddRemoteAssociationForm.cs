@@ -38,7 +38,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
         public override void CollectControls(IGroup grp, IUIFrameworkForm uiForm)
         {
             var gbSelection = GC.AddGroupBox(grp, "Selection");
-            GC.AddLabel(gbSelection, "Select the associations to add to this entity.", StyleSheet.SmallerFontSize, false);
+            GC.AddLabel(gbSelection, "Select the associations to add to this entity.", 0, false);
             GC.AddGrid(gbSelection, "Remote Associations", () => SchemaAssociationViewModels, InitGrid, 200);
         }
 

@@ -73,7 +73,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
                 {
                     // The local name is cleaned of invalid characters and made unique against the
                     // attributes as they stand, including ones added earlier in this loop.
-                    var name = NameUtil.ReplaceInvalidChars(remoteAttribute.Name, true).UniqueName(Element.Attributes.Select(a => a.Name).ToList());
+                    var name = StringUtil.GetUniqueName(NameUtil.ReplaceInvalidChars(remoteAttribute.Name, true), Element.Attributes.Select(a => a.Name).ToList());
                     var type = remoteAttribute.Type.ToAttributeType();
                     var attribute = new Attr(Element, name, type);
                     var remoteEntitySource = (RemoteEntitySource)Element.Source;

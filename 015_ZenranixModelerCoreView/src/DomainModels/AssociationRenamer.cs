@@ -42,7 +42,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
             // The name-capture check runs before the normal rename; the rename is not attempted if
             // the check fails.
             AssociationIdentifier associationIdentifier = new AssociationIdentifier(association.GetModule().Identifier, NewName);
-            return renamer.CheckNameCapture(associationIdentifier) && association.Rename(ActionMode.Normal, NewName);
+            return renamer.CheckNameCapture(association.GetProject(), associationIdentifier) && association.Rename(renamer, ActionMode.Normal, NewName, true);
         }
 
         public void RenameExplicitlyUnique()
@@ -55,7 +55,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
             // Forced mode with a name made unique within the container, so this rename is never
             // blocked by a clash.
             string uniqueName = association.Container.GetUniqueAssociationName(NewName);
-            association.Rename(ActionMode.Forced, uniqueName);
+            association.Rename(renamer, ActionMode.Forced, uniqueName, true);
         }
 
         public override string ToString()

@@ -43,7 +43,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
         }
 
         public void CollectControls(IGroup grp) => 
-            grp.AddGrid<AssociationViewModel>("Associations", () => associationViewModels, InitGrid, gridHeight).Resizable().Target();
+            grp.AddGrid<AssociationViewModel>("Associations", () => associationViewModels, InitGrid, gridHeight).Resizable().Target(Target.Studio);
 
         private void InitGrid(IEtoGridConfig<AssociationViewModel> config)
         {
@@ -74,6 +74,12 @@ namespace Zenranix.Modeler.Core.View.DomainModels
                 .Editable(a => a.OriginalAssociation.Capabilities.CanEditOwnerAndType);
             config.AddTextColumn("Parent", 20, a => a.OriginalAssociation.Parent.Identifier.ToString());
             config.AddTextColumn("Child", 20, a => a.OriginalAssociation.ChildIdentifier.ToString());
+        }
+
+        private void DeleteAssociation(AssociationViewModel model)
+        {
+            model.OriginalAssociation.Container.DeleteAssociation(model.OriginalAssociation);
+            associationViewModels.Remove(model);
         }
 
         // called when coming out of renamed a Entity
@@ -143,7 +149,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
         {
             // The result is materialized first, so the remote selection and add run exactly once.
             // Only the first new row is returned to the grid, and an empty selection returns null.
-            var newAssocs = remoteAssociationsCreator.SelectAndAddRemoteAssociations(entity).ToList().Select(a => new AssociationViewModel(a)).ToList();
+            var newAssocs = remoteAssociationsCreator.SelectAndAddRemoteAssociations(entity, Zenranix.Modeler.Utility.DIContainer.ServiceLocator.Resolve<IExternalEntityCreatorFactory>().Create(entity)).ToList().Select(a => new AssociationViewModel(a)).ToList();
             associationViewModels.AddRange(newAssocs);
             return newAssocs.FirstOrDefault();
         }

@@ -189,7 +189,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
 
                 // True means Calculated. The setter swaps between the two kept instances rather
                 // than creating new ones.
-                properties.AddRadioButtonsBool("Value", "Calculated", "Stored", itemEnabled: disabledItems)
+                properties.AddRadioButtonsBool("Value", "Calculated", "Stored", disabledValues: disabledItems)
                     .Get(() => Element.Value is CalculatedValue)
                     .Set(v => Element.Value = !v ? this.storedValue : this.calculatedValue)
                     .Editable(Element.Capabilities.CanEdit);
@@ -337,7 +337,8 @@ namespace Zenranix.Modeler.Core.View.DomainModels
         {
             // The picker offers only user-module microflows matching the calculated value's
             // parameters and return type.
-            return Element.SelectMicroflow(
+            return CommonSelectors.SelectMicroflow(
+                Element,
                 currentMicroflow,
                 this.calculatedValue.GetParameters(),
                 this.calculatedValue.GetReturnType(),

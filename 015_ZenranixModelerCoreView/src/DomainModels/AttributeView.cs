@@ -242,7 +242,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
             var calcValue = Element.Value as CalculatedValue ?? new CalculatedValue(Element, null);
             var initial = calcValue.MicroflowId.Resolve(Element);
             SelectorResult<IMicroflow> result = CommonSelectors.SelectMicroflow(Element, initial, calcValue.GetParameters(),
-                calcValue.GetReturnType(), ModuleCategory.Logic);
+                calcValue.GetReturnType());
             // No value means the selector was cancelled, so nothing changes and no undo step is
             // recorded.
             if (!result.HasValue)

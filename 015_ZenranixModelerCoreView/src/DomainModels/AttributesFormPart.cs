@@ -7,6 +7,7 @@ using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Collections;
 using Zenranix.Modeler.Utility.Grids;
+using Zenranix.Modeler.Controls.Grids;
 using DialogUtils = Zenranix.Modeler.UIFramework.DialogUtils;
 
 namespace Zenranix.Modeler.Core.View.DomainModels
@@ -34,6 +35,30 @@ namespace Zenranix.Modeler.Core.View.DomainModels
                     this.gridHeight
                 ).Resizable()
                 .Target(Target.ActiveWindow);
+        }
+
+        private void InitGrid(IEtoGridConfig<Attr> config)
+        {
+            if (entity.Capabilities.CanEdit)
+            {
+                // Remote entities remove attributes (with an explanation where that is not
+                // allowed); local entities delete them.
+                config.AddToolNewButton(AddAttribute);
+                config.AddToolEditButton(EditAttribute);
+                if (entity.IsRemote)
+                    config.AddToolRemoveButton(RemoveRemoteAttribute);
+                else
+                    config.AddToolDeleteButton(DeleteAttribute);
+            }
+            else
+            {
+                config.AddToolEditButton(EditAttribute, "View");
+            }
+
+            config.AddTextColumn("Name", 25, a => a.Name);
+            config.AddTextColumn("Type", 20, a => a.Type.ToString());
+            config.AddTextColumn("Default value", 20, a => a.GetDefaultValue() ?? "");
+            config.AddTextColumn("Restrictions", 35, DescribeCapabilities);
         }
 
         /// <summary>

@@ -64,7 +64,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
         private void AddAssociation(string associationName, EntityView destinationView, PointF connectionPoint)
         {
             var association = new Association(DomainModel, Guid.NewGuid(), associationName, sourceView.Element, destinationView.Element, AssociationType.Reference, AssociationOwner.Default,
-                DeletingBehavior.Restrict, DeletingBehavior.Restrict, (Location)sourcePercentages, (Location)connectionPoint, "");
+                DeletingBehavior.DeleteMeIfNoReferences, DeletingBehavior.DeleteMeIfNoReferences, (Location)sourcePercentages, (Location)connectionPoint, "");
             DomainModel.AddAssociation(association);
             // The new association is selected through a dummy view, since its real view is built
             // when the editor rebuilds.

@@ -375,7 +375,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
 
       // These elements have no view of their own, so the containing entity is selected, and with
       // OpenPopups its form opens on the element in a transaction.
-      if (element is AccessRule or Zenranix.Modeler.DomainModels.EventHandler or Index or ValidationRule)
+      if (element is AccessRule or Zenranix.Modeler.DomainModels.EventHandler or Zenranix.Modeler.DomainModels.Index or ValidationRule)
       {
         var parentEntity = element.FindContaining<Entity>();
         this.CenterEntity(parentEntity);

@@ -133,7 +133,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
             // Goes up two container levels to reach the set of custom modules. This model's own
             // cross associations were added above, so it is skipped here to avoid counting them
             // twice.
-            foreach (IModule module in Element.Container.Container.GetModules(ModuleCategory.CustomModule))
+            foreach (IModule module in Element.Container.Container.GetModules(ModuleCategory.AppStoreAndUser))
             {
                 if (module.DomainModel != Element)
                 {

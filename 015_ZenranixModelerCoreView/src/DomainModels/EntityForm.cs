@@ -287,6 +287,23 @@ namespace Zenranix.Modeler.Core.View.DomainModels
 			});
 		}
 
+		private void InitValidationRulesGrid(IEtoGridConfig<ValidationRule> config)
+		{
+			if (Element.Capabilities.CanEditValidationRules)
+			{
+				config.AddToolNewButton(AddValidationRule);
+				config.AddToolEditButton(EditValidationRule);
+				config.AddToolDeleteButton(rule => UndoManager.Do(Element, "delete validation rule", () => Element.RemoveValidationRule(rule)));
+			}
+			else
+			{
+				config.AddToolEditButton(EditValidationRule, "View");
+			}
+			config.AddTextColumn("Attribute", 25, (ValidationRule r) => r.AttributeId?.Name ?? "");
+			config.AddTextColumn("Rule", 25, (ValidationRule r) => r.RuleInfo?.Name ?? "");
+			config.AddTextColumn("Error message", 50, (ValidationRule r) => r.ErrorMessage ?? "");
+		}
+
 		private void CollectAssociationsTabPage(TabControlSpec tabControl)
 		{
 			TabPageSpec tabControlSpec = tabControl.AddTabPage("Associations");
@@ -332,6 +349,21 @@ namespace Zenranix.Modeler.Core.View.DomainModels
 			});
 		}
 
+		private void InitIndexesGrid(IEtoGridConfig<Index> config)
+		{
+			if (Element.Capabilities.CanEditIndexes)
+			{
+				config.AddToolNewButton(AddIndex);
+				config.AddToolEditButton(EditIndex);
+				config.AddToolDeleteButton(index => UndoManager.Do(Element, "delete index", () => Element.RemoveIndex(index)));
+			}
+			else
+			{
+				config.AddToolEditButton(EditIndex, "View");
+			}
+			config.AddTextColumn("Attributes", 100, (Index i) => string.Join(", ", i.Attributes.Select(a => a.Name)));
+		}
+
 		private bool ShowIndexEditForm(Index index, bool isNew)
 		{
 			return FormSpecUtil.ShowEtoDialogInTransaction(new IndexForm(index, isNew), index, isNew ? "add index" : "edit index");
@@ -374,7 +406,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
 		/// </summary>
 		private EventHandler NewEventHandler()
 		{
-			EventHandler handler = new EventHandler(Element, ActionMoment.Before, EventType.Commit);
+			EventHandler handler = new EventHandler(Element, ActionMoment.Before, EventType.Commit, null);
 			if (FormSpecUtil.ShowDialogInTransaction(new EventHandlerForm(handler), handler, "new event handler", "New Event Handler", "", 640))
 			{
 				Element.AddEventHandler(handler);
@@ -511,7 +543,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
 			}
 			if (Element.Capabilities.CanEditPersistable)
 			{
-				TypedControlSpec<bool> typedControlSpec = grp2.AddRadioButtonsBool("Persistable", "Yes", "No", inline: false, radioValues: null).Editable(Element.Capabilities.CanEdit);
+				TypedControlSpec<bool> typedControlSpec = grp2.AddRadioButtonsBool("Persistable", "Yes", "No").Editable(Element.Capabilities.CanEdit);
 				grp2.AddLabel("Objects of this entity can only be stored in the database if it is persistable.", 0, richText: false).IndentControlMargin();
 				typedControlSpec.Get(() => Element.Persistable).DefaultValue(true);
 				if (generalizationBase != null)
@@ -552,7 +584,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
 			// leaves the entity unrenamed. The rename runs as a refactor through the association
 			// rename manager, which also gets the associations the user renamed by hand; if it
 			// reports failure, returning false keeps the dialog open.
-			if (Element.Name != name && !associationRenameManager.Do(Element, () => Element.Rename(ActionMode.Refactor, name), associationsFormPart?.ManuallyRenamedAssociations ?? Enumerable.Empty<AssociationIdentifier>()))
+			if (Element.Name != name && !associationRenameManager.Do(Element, () => Element.ObsoleteRename(ActionMode.Refactor, name), associationsFormPart?.ManuallyRenamedAssociations ?? Enumerable.Empty<AssociationIdentifier>()))
 			{
 				return false;
 			}

@@ -29,7 +29,7 @@ using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Core.View.DomainModels
 {
-	public class EntityView : DomainView<IEntity>, IDomainBoxView
+	public class EntityView : DomainView<IEntity>, IDomainBoxView, ICopyable
 	{
 		private const int PADDING_X = 5;
 		private const int PADDING_Y = 5;
@@ -631,7 +631,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
 			}
 
 			var menuItems = new List<MenuItemModel>();
-			foreach (var module in project.GetModules(ModuleCategory.DomainModels))
+			foreach (var module in project.GetModules(ModuleCategory.AppStoreAndUser))
 			{
 				// The entity's own module is left out, and every other domain-model module is
 				// listed. Modules that refuse the entity appear disabled, with the reason shown as
@@ -668,12 +668,12 @@ namespace Zenranix.Modeler.Core.View.DomainModels
 			if (!Dialogs.AskWarning("Moving an entity cannot be undone and both domain models will lose their undo/redo history. Proceed?"))
 				return;
 
-			var renamer = new Renamer(Element.GetProject());
+			var renamer = Zenranix.Modeler.Utility.DIContainer.ServiceLocator.Resolve<IRenamer>();
 			
 			// This checks whether the entity's name would capture an existing name in the
 			// destination module; declining stops the move before any document is saved or
 			// changed.
-			if (!renamer.CheckNameCaptureConfirm(new EntityIdentifier(destination.Identifier, Element.Name)))
+			if (!renamer.CheckNameCaptureConfirm(Element.GetProject(), new EntityIdentifier(destination.Identifier, Element.Name)))
 				return;
 			
 			// Save both source and destination so that if an exception happens, at least nothing is lost on filesystem
@@ -690,7 +690,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
 			// either model's history. The prior Enabled states are restored afterwards rather than
 			// set to true, so a manager that was already off stays off.
 			List<IdentifierRename> renames = entityMover.MoveEntity(Element, destination, false);
-			renamer.RenameWithoutUndo(renames, () => entityMover.MoveEntityAndSave(Element, destination));
+			renamer.RenameWithoutUndo(Element.GetProject(), renames, () => entityMover.MoveEntityAndSave(Element, destination));
 			
 			sourceDomainModel.GetUndoManager().Enabled = sourceUndoManagerEnabledState;
 			destination.DomainModel.GetUndoManager().Enabled = destinationUndoManagerEnabledState;
@@ -730,7 +730,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
 					{
 						updaterFactory.Create(Element.GetProject())
 							.UpdateDocument(Element.Container, "add association",
-								() => { remoteAssociationsCreator.SelectAndAddRemoteAssociations(Element); });
+								() => { remoteAssociationsCreator.SelectAndAddRemoteAssociations(Element, Zenranix.Modeler.Utility.DIContainer.ServiceLocator.Resolve<IExternalEntityCreatorFactory>().Create(Element)); });
 						return;
 					}
 

@@ -265,7 +265,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
                 // entity; none are excluded as manually renamed.
                 using (NameEditorForm form = new NameEditorForm("Rename Entity", e.Name))
                     UndoManager.TransactionDo(e, "rename entity", () =>
-                        form.CheckName(name => associationRenameManager.Do(e, () => e.Rename(ActionMode.Normal, name), Enumerable.Empty<AssociationIdentifier>()))
+                        form.CheckName(name => associationRenameManager.Do(e, () => e.ObsoleteRename(ActionMode.Normal, name), Enumerable.Empty<AssociationIdentifier>()))
                             .ShowDialog() == System.Windows.Forms.DialogResult.OK);
             }
 
@@ -282,7 +282,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
                 }
 
                 using (NameEditorForm form = new NameEditorForm("Rename Association", a.Name))
-                    form.CheckName(n => a.Rename(ActionMode.Normal, n, true)).ShowDialog();
+                    form.CheckName(n => a.ObsoleteRename(ActionMode.Normal, n, true)).ShowDialog();
             }
 
             if (item is AttributeView attribute)
@@ -290,7 +290,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
                 var a = attribute.Element;
 
                 using (NameEditorForm form = new NameEditorForm("Rename Attribute", a.Name))
-                    form.CheckName(n => a.Rename(ActionMode.Normal, n)).ShowDialog();
+                    form.CheckName(n => a.ObsoleteRename(ActionMode.Normal, n)).ShowDialog();
             }
         }
 

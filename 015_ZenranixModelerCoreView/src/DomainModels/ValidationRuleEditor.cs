@@ -222,9 +222,9 @@ namespace Zenranix.Modeler.Core.View.DomainModels
 		private SelectorResult<RegularExpression> OnSelectRegularExpression(RegularExpression generalizationEntity)
 		{
 			// Uses the RegularExpressionId currently set on the selected rule. The argument passed
-			// in is ignored, and the selector opens read-only.
+			// in is ignored.
 			var re = ((RegExRuleInfo)selectedRule).RegularExpressionId.Resolve(this.rule);
-			return CommonSelectors.SelectDocument(this.rule, re, readOnly: true);
+			return CommonSelectors.SelectDocument(this.rule, re, true);
 		}
 
 		public override IEnumerable<ButtonSpec> GetButtons(IUIFrameworkForm form)

@@ -42,7 +42,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels {
         {
             registry.RegisterCategory("Find", 0f);
             // The lambda reads entityView.Element when the action runs, not when it is registered.
-            registry.RegisterAction("Find specializations", () => this.FindSpecializations(entityView.Element), category: "Find");
+            registry.RegisterAction("Find specializations", () => this.FindSpecializations(entityView.Element), categoryName: "Find");
         }
 
         /// <summary>

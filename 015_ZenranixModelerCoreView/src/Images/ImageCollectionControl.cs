@@ -89,7 +89,7 @@ namespace Zenranix.Modeler.Core.View.Images
 
 		private void ExportToFile(IList<MxImage> mxImages)
 		{
-			string selectedPath = dialogs.SelectFolder();
+			string selectedPath = dialogs.SelectFolder("Select Folder");
 			if (string.IsNullOrEmpty(selectedPath))
 			{
 				return;
@@ -138,14 +138,14 @@ namespace Zenranix.Modeler.Core.View.Images
 				{
 					// The name is applied only through the check callback, so a name the image
 					// rejects keeps the dialog open.
-					nameEditorForm.CheckName(n => image.Rename(ActionMode.Normal, n)).ShowDialog();
+					nameEditorForm.CheckName(n => image.ObsoleteRename(ActionMode.Normal, n)).ShowDialog();
 				}
 			});
 		}
 
 		private void MoveImages(IList<MxImage> images)
 		{
-			SelectorResult<MxImageCollection> selectorResult = CommonSelectors.SelectDocument<MxImageCollection>(this.imageCollection, null, false, null, null, ModuleCategory.Administration);
+			SelectorResult<MxImageCollection> selectorResult = CommonSelectors.SelectDocument<MxImageCollection>(this.imageCollection, null, false);
 			if (!selectorResult.HasValue)
 			{
 				return;
@@ -180,7 +180,7 @@ namespace Zenranix.Modeler.Core.View.Images
 				MxImage mxImage = Replicator.MakeCopy(image, targetCollection);
 				// Example: moving "Logo" into a collection that already holds "logo" gives the
 				// copy a different unique name.
-				mxImage.UnsafeRename(image.Name.GetUniqueNameIgnoreCase(existingNames));
+				mxImage.UnsafeRename(Zenranix.Modeler.Utility.StringUtil.GetUniqueNameIgnoreCase(image.Name, existingNames));
 				existingNames.Add(mxImage.Name);
 				newImages.Add(image, mxImage);
 			});
@@ -196,8 +196,8 @@ namespace Zenranix.Modeler.Core.View.Images
 			// in one undo step in the source collection.
 			UndoManager.Do(this.imageCollection, "delete moved images", delegate
 			{
-				Renamer renamer = new Renamer(project, null);
-				renamer.RenameWithoutUndo(renames, delegate
+				IRenamer renamer = Zenranix.Modeler.Utility.DIContainer.ServiceLocator.Resolve<IRenamer>();
+				renamer.RenameWithoutUndo(project, renames, delegate
 				{
 					updater.UpdateDocument(targetCollection, "move images", delegate
 					{
@@ -254,7 +254,7 @@ namespace Zenranix.Modeler.Core.View.Images
 			{
 				// Reading files and adding them runs under a cancellable progress dialog, inside
 				// one undo step for the whole batch.
-				newImages = ProgressUtil.Do(showCancel: true, showDetails: false, info =>
+				newImages = ProgressUtil.Do(reportsProgress: true, supportsCancellation: true, info =>
 				{
 					IList<MxImage> list = this.CreateImagesFromFiles(fileNames.ToArray(), info);
 					list.ForEach(i => this.imageCollection.AddImage(i));
@@ -309,9 +309,8 @@ namespace Zenranix.Modeler.Core.View.Images
 			{
 				fileSystem.RemoveAllowedPath(directoryName);
 			}
-			// A file that cannot be decoded throws here, while one that decodes to an unsupported
-			// format is reported and skipped.
-			MxImage mxImage = new MxImage(this.imageCollection, name2, bytes, throwOnInvalidFormat: true);
+			// A file that is not in a supported format is reported and skipped.
+			MxImage mxImage = new MxImage(this.imageCollection, name2, bytes, MxImageFormatProvider.GetImageFormat(bytes));
 			if (!supportedImageFormats.Contains(mxImage.ImageFormat))
 			{
 				this.dialogs.Info(string.Concat("The file '", fileName, "' does not contain an image in a supported format. The supported formats are: ", supportedImageFormats.Select(f => f.ToString()).CommasAnd(), "."));

@@ -120,14 +120,14 @@ namespace Zenranix.Modeler.Core.View.ToolWindows
 			var nodes = new List<INode<IToolboxElement>>();
 			foreach (var category in categories)
 			{
-				var categoryNode = new Node<IToolboxElement>(category, category.Caption)
+				var categoryNode = new Zenranix.Modeler.Controls.Tree.Node<IToolboxElement>(category, category.Caption, null)
 				{
 					InitiallyExpanded = true
 				};
 				foreach (var tool in category.Tools)
 				{
-					categoryNode.Add(new Node<IToolboxElement>(tool, tool.Caption, canCollapse: true,
-						selectable: false, image: tool.Icon ?? EtoIcons.Wrench));
+					categoryNode.Add(new Zenranix.Modeler.Controls.Tree.Node<IToolboxElement>(tool, tool.Caption, tool.Icon ?? EtoIcons.Wrench,
+						isDraggable: true));
 				}
 
 				nodes.Add(categoryNode);

@@ -82,7 +82,7 @@ namespace Zenranix.Modeler.Deployment
 
         public static string GetJavaHomeDir(ModelerSettings settings)
         {
-            return settings.JdkLocation;
+            return settings.JdkLocations.TryGetValue(Settings.RuntimeSettings.DEFAULT_JAVA_VERSION, out var jdkLocation) ? jdkLocation : null;
         }
 
         public static string GetJavaExePath(ModelerSettings settings)

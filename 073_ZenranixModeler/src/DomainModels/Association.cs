@@ -44,6 +44,15 @@ namespace Zenranix.Modeler.DomainModels
 		}
 
 		/// <summary>
+		/// The form the domain model editor and the importers call: parent and child delete
+		/// behaviours given apart, no source, the default export level.
+		/// </summary>
+		public Association(IDomainModel container, Guid guid, string name, IEntity parent, IEntity child, AssociationType type, AssociationOwner ownerType, DeletingBehavior parentDeleteBehavior, DeletingBehavior childDeleteBehavior, Location parentConnection, Location childConnection, string documentation) :
+			this(container, name, guid, type, ownerType, new AssociationDeleteBehavior((IAssociation)null, parentDeleteBehavior, childDeleteBehavior, true), (Entity)parent, documentation, null, DEFAULT_EXPORT_LEVEL, (Entity)child, parentConnection, childConnection)
+		{
+		}
+
+		/// <summary>
 		/// Defaults: empty name, a fresh Guid on each call, no source, and keep-references deletion
 		/// on both sides.
 		/// </summary>

@@ -515,10 +515,11 @@ namespace Zenranix.Modeler.Common
         CheckAndDo,
         Check,
         Do,
-        // the names other callers give: a general action (checked, then done) and a forced one;
+        // the names other callers give: a general action or a refactoring (checked, then done) and a forced one;
         // an undo repeats the action unchecked, a redo only checks it
         Normal = CheckAndDo,
         Forced = Do,
+        Refactor = CheckAndDo,
         Undo = Do,
         Redo = Check,
     }
