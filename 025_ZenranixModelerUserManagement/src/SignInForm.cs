@@ -8,6 +8,8 @@ using Zenranix.Modeler.Core.View;
 using Zenranix.Modeler.Core.View.MainWindow;
 using Zenranix.Modeler.Main;
 using Zenranix.Modeler.UIFramework;
+using Zenranix.Modeler.UIFramework.WebView;
+using Zenranix.Modeler.UserManagement.Properties;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.CommandLine;
 using Zenranix.Modeler.Utility.Gui;

@@ -548,7 +548,7 @@ namespace Zenranix.Modeler
 			return attribute.Type.GetAttributeTypeKind().ToString();
 		}
 
-		public static IAttributeType ToAttributeType(string typeString, EnumerationIdentifier enumerationId)
+		public static IAttributeType ToAttributeType(this string typeString, EnumerationIdentifier enumerationId = null)
 		{
 			var kind = typeString == "Float" || typeString == "Currency" ? AttributeTypeKind.Decimal
                 : (AttributeTypeKind)Enum.Parse(typeof(AttributeTypeKind), typeString);

@@ -81,7 +81,7 @@ namespace Zenranix.Modeler.Integration
         /// Converts a type name back into an attribute type; the name must match an
         /// AttributeTypeKind member exactly, or Enum.Parse throws.
         /// </summary>
-        public static IAttributeType ToAttributeType(this string typeString, Enumerations.EnumerationIdentifier enumerationId = null)
+        public static IAttributeType ToAttributeType(string typeString, Enumerations.EnumerationIdentifier enumerationId)
         {
             // "Float" and "Currency" are not AttributeTypeKind members here, so both are mapped to
             // Decimal before parsing.

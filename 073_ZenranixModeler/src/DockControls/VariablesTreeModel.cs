@@ -125,7 +125,7 @@ namespace Zenranix.Modeler.DockControls
         {
             // A failure to load the paused flow is ignored silently; any other error opens a
             // dialog.
-            if (exception is DebuggerException && ((DebuggerException)exception).Type == DebuggerExceptionType.ERROR_LOADING_PAUSED_MICROFLOW)
+            if (exception is DebuggerException && ((DebuggerException)exception).Type == DebuggerExceptionType.InvalidStateError)
                 return;
 
             Dialogs.ErrorTopLevel($"An error occurred while retrieving information for {what}.", exception.ToString());
@@ -133,7 +133,7 @@ namespace Zenranix.Modeler.DockControls
 
         private static IEnumerable GetRetrievingValue()
         {
-            return new SimpleValue(SimpleValueType.Placeholder, "(retrieving...)", "").Singleton();
+            return new SimpleValue(SimpleValueType.Placeholder, "(retrieving...)", "", "").Singleton();
         }
 
         public override bool IsLeaf(TreePath treePath)

@@ -41,7 +41,7 @@ namespace Zenranix.Modeler.Images
         }
 
         public Eto.Drawing.Image? GetImage(MxImage? mxImage) => 
-            GetImage(mxImage, image => imageParser.Parse(image.ImageData, includeOriginal: true));
+            GetImage(mxImage, image => imageParser.Parse(image.ImageData));
 
         /// <summary>
         /// A null image gives null without touching the cache.

@@ -24,7 +24,7 @@ namespace Zenranix.Modeler.Packages
         /// </summary>
         public bool Handle(IProject project, HandlerInfo info)
         {
-            return modulePackageImporter.ImportModule(project, info).HasValue;
+            return modulePackageImporter.ImportModule(project, info.FilePath).HasValue;
         }
     }
 }

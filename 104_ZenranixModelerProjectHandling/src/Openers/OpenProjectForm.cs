@@ -213,7 +213,8 @@ namespace Zenranix.Modeler.ProjectHandling.Openers
             var projectName = versionControlType switch
             {
                 VersionControlType.TeamServer => SprintrProject.Name,
-                VersionControlType.PrivateServer => GetRepository().GetProjectName(),
+                // the repository's last path segment without ".git", as 034's PrivateServerFormPart names it
+                VersionControlType.PrivateServer => Zenranix.Modeler.Utility.StringUtil.TrimEnd(GetRepository().RemoteUri.ToString().Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries).Last(), ".git", StringComparison.OrdinalIgnoreCase),
                 _ => throw new InvalidOperationException(),
             };
             return projectName + "-" + selectedBranch.Name;

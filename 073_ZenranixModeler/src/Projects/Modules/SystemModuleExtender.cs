@@ -61,7 +61,7 @@ namespace Zenranix.Modeler.Projects.Modules
 
         protected static void AddIndex(IEntity container, string dataStorageGuid, params Attr[] attributes)
         {
-            var index = new Index(container)
+            var index = new Zenranix.Modeler.DomainModels.Index(container)
             {
                 DataStorageGuid = new Guid(dataStorageGuid)
             };
