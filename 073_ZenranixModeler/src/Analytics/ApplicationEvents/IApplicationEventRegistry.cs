@@ -11,5 +11,9 @@ namespace Zenranix.Modeler.Analytics.ApplicationEvents
         Task Register(IApplicationEvent applicationEvent);
         Task RegisterMicroflowObjectDeleted(System.Guid deletedObjectId, Zenranix.Modeler.Common.IDocument containingDocument);
         Task RegisterMicroflowObjectCreated(IMicroflowObject microflowObject);
+        /// <summary>
+        /// Sends whatever the listeners still hold.
+        /// </summary>
+        Task FlushAsync();
     }
 }

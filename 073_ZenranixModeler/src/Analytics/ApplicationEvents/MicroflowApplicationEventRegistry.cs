@@ -37,7 +37,7 @@ namespace Zenranix.Modeler.Analytics.ApplicationEvents
 
 			try
 			{
-				var analyticsEvent = this.analyticsEventFactory.Create(applicationEvent);
+				var analyticsEvent = this.analyticsEventFactory.Create(new ApplicationAnalyticsEvent(applicationEvent));
 				// The factory may return null for events it does not map, and then no listener is
 				// notified. With no listeners, WhenAll completes at once.
 				if (analyticsEvent != null)
@@ -81,11 +81,17 @@ namespace Zenranix.Modeler.Analytics.ApplicationEvents
 			}
 		}
 
+		public Task FlushAsync()
+		{
+			return Task.WhenAll(this.analyticsEventListeners.Select(listener => listener.FlushAsync()));
+		}
+
 		private async Task NotifyListener(IAnalyticsEventListener listener, AnalyticsEvent analyticsEvent)
 		{
 			try
 			{
-				await listener.Notify(analyticsEvent);
+				listener.Notify(analyticsEvent);
+				await Task.CompletedTask;
 			}
 			catch (Exception ex)
 			{
@@ -97,6 +103,20 @@ namespace Zenranix.Modeler.Analytics.ApplicationEvents
 		{
 			var logger = logManager.GetCurrentClassLogger();
 			logger.Log(LogLevel.Error, message, e);
+		}
+
+		/// <summary>
+		/// The application event as the analytics event the factory takes: its type and its fields.
+		/// </summary>
+		private sealed class ApplicationAnalyticsEvent : IAnalyticsEvent
+		{
+			private readonly IApplicationEvent applicationEvent;
+
+			public ApplicationAnalyticsEvent(IApplicationEvent applicationEvent) => this.applicationEvent = applicationEvent;
+
+			public string EventType => applicationEvent.ApplicationEventType;
+
+			public Dictionary<string, string?> ToDictionary() => applicationEvent.ToDictionary().ToDictionary(kv => kv.Key, kv => (string?)kv.Value);
 		}
 	}
 }
