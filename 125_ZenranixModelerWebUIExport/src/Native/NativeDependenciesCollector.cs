@@ -9,7 +9,7 @@ using Zenranix.Modeler.WebUI.Projects;
 using Zenranix.Modeler.WebUI.Visitors;
 using JetBrains.Annotations;
 using Zenranix.Common;
-using MoreLinq.Extensions;
+using static MoreLinq.Extensions.PartitionExtension;
 using System;
 using System.Collections.Generic;
 using System.Linq;
