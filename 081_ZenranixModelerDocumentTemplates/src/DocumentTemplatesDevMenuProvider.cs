@@ -8,6 +8,8 @@ using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.DocumentTemplates.Documents;
 using Zenranix.Modeler.Utility.Progress;
+using Zenranix.Modeler.Runtime.ModelGeneration;
+using Zenranix.Modeler.UIFramework.Progress;
 
 namespace Zenranix.Modeler.DocumentTemplates
 {
@@ -38,9 +40,9 @@ namespace Zenranix.Modeler.DocumentTemplates
       // shorter path than a development tree.
       string runtimePath = assembly.Location.Contains("install") ? @"..\..\runtime" : @"..\..\..\..\..\webui\runtime";
 
-      // keepOpen leaves the progress window open after generation finishes; the generator reads
-      // the database type cache.
-      ProgressUtil.Do(keepOpen: true, action: info =>
+      // The generator reports its progress (it cannot be cancelled) and reads the database type
+      // cache.
+      ProgressUtil.Do(true, false, info =>
         ModelGenerator.Generate(Database.TypeCache, runtimePath, assembly, info));
     }
   }

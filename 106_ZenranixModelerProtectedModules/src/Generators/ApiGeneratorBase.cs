@@ -40,6 +40,22 @@ internal abstract class ApiGeneratorBase : IModelElementApiGenerator
         return newFolder;
     }
 
+    /// <summary>
+    /// Whether the document reaches the API module: its export level is not Hidden.
+    /// </summary>
+    protected static bool IsPublic(IHasExportLevel document)
+    {
+        return document.ExportLevel != ExportLevel.Hidden;
+    }
+
+    /// <summary>
+    /// Clears the documentation of a copy in the API module; the source document keeps its own.
+    /// </summary>
+    protected static void CleanupDocumentation(IDocumentedObject document)
+    {
+        document.Documentation = "";
+    }
+
     protected void GenerateReadonly<TDocument>(Module sourceModule, Module targetModule) where TDocument : INamedDocument, IHasExportLevel
     {
         // Only documents whose export level is not Hidden reach the API module.

@@ -20,7 +20,7 @@ namespace Zenranix.Modeler.ProtectedModules.Generators
                 IFolder targetContainer =  EnsureContainerExistsInApi(targetModule, enumeration.Container);
 
                 Enumeration clone = Replicator.MakeCopy(enumeration, targetContainer);
-                targetContainer.AddDocument(clone, validatePosition: false, cloneStorage: false, updateOnlyIfChanged: false);
+                targetContainer.AddDocument(clone, false, false, true, true, false);
 
                 // Documentation is cleaned on the copy after it is added; the source enumeration
                 // is left as it is.

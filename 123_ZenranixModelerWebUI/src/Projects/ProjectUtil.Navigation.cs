@@ -14,5 +14,13 @@ namespace Zenranix.Modeler.WebUI.Projects
         {
             return project.ProjectDocuments.OfType<NavigationDocument>().First();
         }
+
+        /// <summary>
+        /// Whether the project is a native mobile app: its navigation has a native profile.
+        /// </summary>
+        public static bool IsNativeApp(this IProject project)
+        {
+            return project.GetNavigation().NativeProfiles.Any();
+        }
     }
 }

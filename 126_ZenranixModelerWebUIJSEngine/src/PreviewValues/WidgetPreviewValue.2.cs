@@ -133,7 +133,6 @@ namespace Zenranix.Modeler.WebUI.JSEngine.PreviewValues
             {
                 GlyphIcon glyphIcon => new { type = "glyph", iconClass = glyphIcon.GetIconClass() },
                 ImageIcon imageIcon => new { type = "image", imageUrl = imageIcon.ImageId.ToString(), fileName = imageIcon.ImageId.ToString() },
-                IconCollectionIcon icIcon =>   new { type = "icon", iconClass = icIcon.GetIconClass() },
                 _ => null
             };
 

@@ -169,7 +169,7 @@ internal class GovernanceProjectLoader(
             {
                 // A null map becomes an empty collection, which means nothing is reused and every
                 // unit is read from disk.
-                var loadedProject = db.Load<Zenranix.Modeler.Projects.Project>(progressInfo: null, unchangedUnits: unchangedUnits ?? [], convertObjectModel: true);
+                var loadedProject = db.Load<Zenranix.Modeler.Projects.Project>(null, unchangedUnits ?? []);
 
                 // Load warnings go to the console and do not stop the load.
                 if (!db.Log.IsEmpty)
