@@ -696,7 +696,7 @@ namespace Zenranix.Modeler.WebUI.Export
                     (IEntity currentEntity, Trace trace) = queue.Dequeue();
                     visitedEntities.Add(currentEntity);
                     currentEntity
-                        .GetAssociations(ignoreSpecializations: true, direction, AllowedAssociationType.All, true)
+                        .GetAssociations(true, direction, AllowedAssociationType.All, true)
                         .ForEach(assoc =>
                         {
                             IEntity? otherSide = assoc.OtherSide(currentEntity);

@@ -107,7 +107,7 @@ namespace Zenranix.Modeler.WebUI.Gui.WebPageEditors
 
 			// Synchronizes the project's file system after the CSS conversion so the changed files
 			// are picked up.
-			fileSysteevdaRenRegistry.Synchronize(project, SynchronizeMode.ExcludeSubscribers);
+			fileSysteevdaRenRegistry.Synchronize(project, SynchronizeMode.Normal);
 		}
 	}
 }

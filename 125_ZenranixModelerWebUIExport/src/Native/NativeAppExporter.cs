@@ -56,7 +56,7 @@ namespace Zenranix.Modeler.WebUI.Export.Native
 			this.optionProvider = optionProvider;
 			this.globalTransactionManager = globalTransactionManager;
 			this.shortIds = new ConcurrentDictionary<Guid, int>();
-			this.processor = new ChangedDocumentsProcessor<bool>(validityState: true, defaultResult: false);
+			this.processor = new ChangedDocumentsProcessor<bool>(true);
 			// Starts at -1 so the first Interlocked.Increment returns 0.
 			this.nextShortId = -1;
 		}

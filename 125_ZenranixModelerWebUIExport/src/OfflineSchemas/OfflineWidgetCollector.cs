@@ -92,11 +92,13 @@ namespace Zenranix.Modeler.WebUI.Export.OfflineSchemas
 				var selectorDS = obj as SelectorDatabaseSource;
 				// Selectors on widgets that are never editable are skipped, since no lookup will
 				// be made on them.
-				if (selectorDS != null && selectorDS.AssociationWidget.EditableInherited != EditableEnum.Never)
+				if (selectorDS != null && selectorDS.Container.EditableInherited != EditableEnum.Never)
 				{
+					// A selector's source is constrained by an XPath constraint, not by database
+					// constraints, so it carries none here.
 					this.dataSourceInfos.Add(new DataSourceInfo(
 						new RootEntityPath(selectorDS.EntityId),
-						selectorDS.DatabaseConstraints.ToArray(),
+						new DatabaseConstraint[0],
 						true,
 						context));
 					return;

@@ -425,10 +425,10 @@ public class RetrievalSchemaCollector : IRetrievalSchemaCollector
           PathStep? microflowExpressionStep = expr.Member;
           // Each association step that continues into an entity extends the path. The loop stops
           // at the final member, which may be an association, an attribute or nothing.
-          while ( microflowExpressionStep is AssociationStep { EntityStep: not null } associationStep )
+          while ( microflowExpressionStep is Zenranix.Modeler.Microflows.Expressions.EntityStep entityStep )
           {
-            entityPath1 = entityPath1.AddStep( new EntityPathStep( associationStep.AssociationId, associationStep.EntityStep.EntityId ) );
-            microflowExpressionStep = associationStep.EntityStep.Member;
+            entityPath1 = entityPath1.AddStep( new EntityPathStep( entityStep.AssociationId, entityStep.EntityId ) );
+            microflowExpressionStep = entityStep.Member;
           }
 
           switch ( microflowExpressionStep )

@@ -8,6 +8,7 @@ using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.WebUI.Forms.Documents.Pages;
 using Zenranix.Modeler.WebUI.Navigation;
+using Zenranix.Modeler.WebUI.Projects;
 using Zenranix.ModelSDK.Client;
 
 namespace Zenranix.Modeler.WebUI.Native.Navigation
@@ -27,6 +28,11 @@ namespace Zenranix.Modeler.WebUI.Native.Navigation
         private readonly UndoAware<bool> _enableLocalFileEncryption;
         private readonly UndoAware<bool> _sessionCookieEncryptionEnabled;
         private readonly UndoAware<bool> _otaEnabled;
+        private readonly UndoAware<bool> _loggingEnabled;
+        private readonly UndoAware<ScreenNavigationTransition> _screenNavigationTransition;
+        private readonly UndoAware<PopupNavigationTransition> _popupNavigationTransition;
+        private readonly UndoAware<bool> _applyScreenTransition;
+        private readonly UndoAware<int> _networkTimeoutMs;
 
         public NativeNavigationProfile(NavigationDocument container, string name) : base(container, name)
         {
@@ -38,6 +44,11 @@ namespace Zenranix.Modeler.WebUI.Native.Navigation
             _enableLocalFileEncryption = new UndoAware<bool>(this, false);
             _sessionCookieEncryptionEnabled = new UndoAware<bool>(this, false);
             _otaEnabled = new UndoAware<bool>(this, false);
+            _loggingEnabled = new UndoAware<bool>(this, false);
+            _screenNavigationTransition = new UndoAware<ScreenNavigationTransition>(this, ScreenNavigationTransition.SystemDefault);
+            _popupNavigationTransition = new UndoAware<PopupNavigationTransition>(this, PopupNavigationTransition.SystemDefault);
+            _applyScreenTransition = new UndoAware<bool>(this, false);
+            _networkTimeoutMs = new UndoAware<int>(this, 30000);
             NativeHomePage = new NativeHomePage(this);
         }
 
@@ -106,6 +117,50 @@ namespace Zenranix.Modeler.WebUI.Native.Navigation
         {
             get { return _otaEnabled.Value; }
             set { _otaEnabled.Value = value; }
+        }
+
+        /// <summary>
+        /// Whether the app logs to the device's console.
+        /// </summary>
+        [ModelProperty("LoggingEnabled", RetentionType.Persistent, SdkName = "loggingEnabled")]
+        public bool LoggingEnabled
+        {
+            get { return _loggingEnabled.Value; }
+            set { _loggingEnabled.Value = value; }
+        }
+
+        /// <summary>
+        /// The animation when the app moves from one page to the next; applied only when ApplyScreenTransition is set.
+        /// </summary>
+        [ModelProperty("ScreenNavigationTransition", RetentionType.Persistent, SdkName = "screenNavigationTransition")]
+        public ScreenNavigationTransition ScreenNavigationTransition
+        {
+            get { return _screenNavigationTransition.Value; }
+            set { _screenNavigationTransition.Value = value; }
+        }
+
+        [ModelProperty("PopupNavigationTransition", RetentionType.Persistent, SdkName = "popupNavigationTransition")]
+        public PopupNavigationTransition PopupNavigationTransition
+        {
+            get { return _popupNavigationTransition.Value; }
+            set { _popupNavigationTransition.Value = value; }
+        }
+
+        [ModelProperty("ApplyScreenTransition", RetentionType.Persistent, SdkName = "applyScreenTransition")]
+        public bool ApplyScreenTransition
+        {
+            get { return _applyScreenTransition.Value; }
+            set { _applyScreenTransition.Value = value; }
+        }
+
+        /// <summary>
+        /// How long the app waits for an answer of the server, in milliseconds.
+        /// </summary>
+        [ModelProperty("NetworkTimeoutMs", RetentionType.Persistent, SdkName = "networkTimeoutMs")]
+        public int NetworkTimeoutMs
+        {
+            get { return _networkTimeoutMs.Value; }
+            set { _networkTimeoutMs.Value = value; }
         }
 
         public override string DisplayName => "Native mobile";
