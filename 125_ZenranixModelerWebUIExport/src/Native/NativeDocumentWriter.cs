@@ -149,8 +149,7 @@ namespace Zenranix.Modeler.WebUI.Export.Native {
             var useLocalVariables = localVariableValues?.Count > 0;
 
             var convertedWidgets =widgets
-                                   .SelectMany(widget => ((IExportAsNativeWidget)widget).CreateNativeWidget(topLevelContext, document))
-                                   .Select(PluginWidgetBuilder.WithConditionalVisibilityWrapper);
+                                   .SelectMany(widget => ((IExportAsNativeWidget)widget).CreateNativeWidget(topLevelContext, document));
             return convertedWidgets.PrependIf(
                 useLocalVariables,
                 () => PluginWidgetBuilder.WithRegisterLocalVariables(document, localVariableValues!, false, topLevelContext));

@@ -65,9 +65,9 @@ namespace Zenranix.Modeler.WebUI.Export.Native
             var bodyRegions = SortRegions(regions.Keys.Where(region => region != headerRegionName)).ToList();
 
             bodyRegions.ForEach(region => WriteRegion($"placeholder${region}", regions[region].widgets, regions[region].xml));
-            // The header region is written after the body regions and as a root widget; it is left
+            // The header region is written after the body regions; it is left
             // out of the layout calls below, so only body regions reach mainContent and sidebar.
-            Zenranix.Modeler.Utility.EnumerableUtil.ForEach(SortRegions(headerRegionName == null ? new string[] { } : new[] {headerRegionName}), region => WriteRegion($"placeholder${region}", regions[region].widgets, regions[region].xml, isRootWidget: true));
+            Zenranix.Modeler.Utility.EnumerableUtil.ForEach(SortRegions(headerRegionName == null ? new string[] { } : new[] {headerRegionName}), region => WriteRegion($"placeholder${region}", regions[region].widgets, regions[region].xml));
 
             WritePageTitle();
             WritePageStyle();
@@ -109,9 +109,8 @@ namespace Zenranix.Modeler.WebUI.Export.Native
         private void WritePageStyle()
         {
             // Layout classes come before page classes, e.g. "Layout x Page y" for layout class x
-            // and page class y.
-            var style = string.Concat("Layout ", document.LayoutCall.Layout.GetAllClasses(), " Page ", document.GetAllClasses())
-                .ToStylesJs();
+            // and page class y; the built layout has no class of its own.
+            var style = NativeClassValue.ToStylesJs(string.Concat("Layout ", " Page ", document.Class));
             writer.WriteLine($"export const $$style = {style};");
             writer.WriteLine();
         }

@@ -181,7 +181,7 @@ public abstract class ModernFormWriter<T> where T : FormBase
     protected IEnumerable<PluginWidget> ToPluginWidgets(IEnumerable<Widget> widgets)
     {
         var variables = (form as IHasLocalVariables)?.Variables;
-        var widgetsJsx = widgets.SelectNotNull(ToPluginWidget).Select(PluginWidgetBuilder.WithConditionalVisibilityWrapper);
+        var widgetsJsx = widgets.SelectNotNull(ToPluginWidget);
         // Local variables are registered by a widget put before all the others, so they exist
         // before any widget that reads them.
         if (variables is {Count: > 0})

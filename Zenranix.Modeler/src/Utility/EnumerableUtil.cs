@@ -354,6 +354,21 @@ namespace Zenranix.Modeler.Utility
         }
 
         /// <summary>
+        /// One more item first when the condition holds (made only then), followed by the items.
+        /// </summary>
+        public static IEnumerable<T> PrependIf<T>(this IEnumerable<T> items, bool condition, Func<T> getItem)
+        {
+            if (condition)
+            {
+                yield return getItem();
+            }
+            foreach (var item in items)
+            {
+                yield return item;
+            }
+        }
+
+        /// <summary>
         /// The items, followed by one more when the condition holds (made only then).
         /// </summary>
         public static IEnumerable<T> AppendIf<T>(this IEnumerable<T> items, bool condition, Func<T> getItem)

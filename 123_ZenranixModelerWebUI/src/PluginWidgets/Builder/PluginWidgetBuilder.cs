@@ -1,7 +1,9 @@
 // Builds a plugin widget for the export, written from its callers (PluginWidgetUtil's placeholder for a widget the
 // React client lacks, the buttons that export themselves): the widget of a client-side type name, its name, its
-// property values and the conditional visibility of the widget it stands for.
+// property values and the conditional visibility of the widget it stands for; and the widget that registers the local
+// variables of a page or snippet (the web and native page writers).
 using System;
+using System.Collections.Generic;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Texts;
 using Zenranix.Modeler.WebUI.Forms.Actions;
@@ -16,6 +18,7 @@ using Zenranix.Modeler.WebUI.Forms.ConditionSettings;
 using Zenranix.Modeler.WebUI.Forms.Elements;
 using Zenranix.Modeler.WebUI.PluginWidgets.PropertyValues;
 using Zenranix.Modeler.WebUI.PluginWidgets.TypeRegistry;
+using Zenranix.Modeler.WebUI.Pages;
 
 namespace Zenranix.Modeler.WebUI.PluginWidgets.Builder
 {
@@ -153,6 +156,18 @@ namespace Zenranix.Modeler.WebUI.PluginWidgets.Builder
 		public PluginWidget Build()
 		{
 			return widget;
+		}
+
+		/// <summary>
+		/// The widget a page or snippet with local variables starts with, so the variables exist before any widget
+		/// reads them: a "RegisterLocalVariables" widget whose "variables" are the variables (LocalVariablesValue);
+		/// readOnly: the widgets may not change them.
+		/// </summary>
+		public static PluginWidget WithRegisterLocalVariables(IWidgetContainer container, IEnumerable<LocalVariable> variables, bool readOnly, IExportContext context)
+		{
+			return new PluginWidgetBuilder(container, "RegisterLocalVariables")
+				.WithProperty("variables", p => new LocalVariablesValue(p, variables, readOnly), true)
+				.Build();
 		}
 	}
 }

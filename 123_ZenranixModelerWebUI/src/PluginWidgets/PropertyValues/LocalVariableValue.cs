@@ -10,6 +10,7 @@ using Zenranix.Modeler.WebUI.Forms.Widgets.MemberWidgets;
 using Zenranix.Modeler.WebUI.Forms.Widgets.MemberWidgets.Variables;
 using Zenranix.Modeler.WebUI.Forms.Widgets.Validations;
 using Zenranix.Modeler.WebUI.PluginWidgets.Export;
+using Zenranix.Modeler.WebUI.Pages;
 
 namespace Zenranix.Modeler.WebUI.PluginWidgets.PropertyValues;
 
@@ -80,5 +81,51 @@ public class LocalVariableValue : PropertyValue, IHasValueDataType
 	DataType IHasValueDataType.GetValueDataType()
 	{
 		return localVariable.GetValueDataType();
+	}
+}
+
+/// <summary>
+/// The value of the widget that registers the local variables of a page or snippet (PluginWidgetBuilder.
+/// WithRegisterLocalVariables, the web and native page writers): the variables as an array, each under the export id
+/// that the widgets reading it name as their scope (LocalVariableValue), with its name and attribute type kind (and the
+/// enumeration for an enumeration), its default value expression when it has one, and whether the widgets may not
+/// change it.
+/// </summary>
+public sealed class LocalVariablesValue : PropertyValue
+{
+	private readonly IEnumerable<LocalVariable> variables;
+
+	private readonly bool readOnly;
+
+	public LocalVariablesValue(IDocumentObject container, IEnumerable<LocalVariable> variables, bool readOnly)
+		: base(container)
+	{
+		this.variables = variables;
+		this.readOnly = readOnly;
+	}
+
+	public override void Write(IJsWriter writer, IExportContext context)
+	{
+		writer.WriteArray(arrayWriter =>
+		{
+			foreach (var variable in variables)
+			{
+				arrayWriter.Element().WriteObject(variableWriter =>
+				{
+					variableWriter.Property("id").WriteValue(context.GetExportID(variable));
+					variableWriter.Property("name").WriteValue(variable.Name);
+					variableWriter.Property("type").WriteValue(variable.Type.GetMatchingAttributeTypeKind().ToString());
+					if (variable.Type.IsEnumeration)
+					{
+						variableWriter.Property("enumerationId").WriteValue(variable.Type.EnumerationId.ToString());
+					}
+					if (variable.DefaultValue != null)
+					{
+						ParameterisedExpressionWriter.Write(variable.DefaultValue, variableWriter.JsonProperty("defaultValue"), context);
+					}
+					variableWriter.Property("readOnly").WriteValue(readOnly);
+				});
+			}
+		});
 	}
 }

@@ -146,6 +146,12 @@ namespace Zenranix.Modeler.WebUI.Forms.Documents.Layouts
             set { _oldCancelPlaceholderName.Value = value; }
         }
 
+        /// <summary>
+        /// The content of a native layout. The built layouts are web layouts that hold their widgets themselves
+        /// (Widget) and are never native exported, so none has native content.
+        /// </summary>
+        public NativeLayoutContent Content => null;
+
         public new LayoutIdentifier Identifier => new LayoutIdentifier(GetModule().Identifier, Name);
 
         public bool HasMasterLayout => LayoutCall != null && LayoutCall.LayoutId != null;
