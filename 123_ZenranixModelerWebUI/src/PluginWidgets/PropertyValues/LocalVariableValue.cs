@@ -10,7 +10,6 @@ using Zenranix.Modeler.WebUI.Forms.Widgets.MemberWidgets;
 using Zenranix.Modeler.WebUI.Forms.Widgets.MemberWidgets.Variables;
 using Zenranix.Modeler.WebUI.Forms.Widgets.Validations;
 using Zenranix.Modeler.WebUI.PluginWidgets.Export;
-using Zenranix.Modeler.WebUI.Pages;
 
 namespace Zenranix.Modeler.WebUI.PluginWidgets.PropertyValues;
 
@@ -93,11 +92,11 @@ public class LocalVariableValue : PropertyValue, IHasValueDataType
 /// </summary>
 public sealed class LocalVariablesValue : PropertyValue
 {
-	private readonly IEnumerable<LocalVariable> variables;
+	private readonly IEnumerable<Zenranix.Modeler.WebUI.Pages.LocalVariable> variables;
 
 	private readonly bool readOnly;
 
-	public LocalVariablesValue(IDocumentObject container, IEnumerable<LocalVariable> variables, bool readOnly)
+	public LocalVariablesValue(IDocumentObject container, IEnumerable<Zenranix.Modeler.WebUI.Pages.LocalVariable> variables, bool readOnly)
 		: base(container)
 	{
 		this.variables = variables;
