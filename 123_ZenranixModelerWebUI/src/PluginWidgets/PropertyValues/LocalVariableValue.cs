@@ -102,3 +102,49 @@ internal static class FormatterConfigValue
 		});
 	}
 }
+
+/// <summary>
+/// The value of the widget that registers the local variables of a page or snippet (PluginWidgetBuilder.
+/// WithRegisterLocalVariables, the web and native page writers): the variables as an array, each under the export id
+/// that the widgets reading it name as their scope (LocalVariableValue), with its name and attribute type kind (and the
+/// enumeration for an enumeration), its default value expression when it has one, and whether the widgets may not
+/// change it.
+/// </summary>
+public sealed class LocalVariablesValue : PropertyValue
+{
+	private readonly IEnumerable<Zenranix.Modeler.WebUI.Pages.LocalVariable> variables;
+
+	private readonly bool readOnly;
+
+	public LocalVariablesValue(IDocumentObject container, IEnumerable<Zenranix.Modeler.WebUI.Pages.LocalVariable> variables, bool readOnly)
+		: base(container)
+	{
+		this.variables = variables;
+		this.readOnly = readOnly;
+	}
+
+	public override void Write(IJsWriter writer, IExportContext context)
+	{
+		writer.WriteArray(arrayWriter =>
+		{
+			foreach (var variable in variables)
+			{
+				arrayWriter.Element().WriteObject(variableWriter =>
+				{
+					variableWriter.Property("id").WriteValue(context.GetExportID(variable));
+					variableWriter.Property("name").WriteValue(variable.Name);
+					variableWriter.Property("type").WriteValue(variable.Type.GetMatchingAttributeTypeKind().ToString());
+					if (variable.Type.IsEnumeration)
+					{
+						variableWriter.Property("enumerationId").WriteValue(variable.Type.EnumerationId.ToString());
+					}
+					if (variable.DefaultValue != null)
+					{
+						ParameterisedExpressionWriter.Write(variable.DefaultValue, variableWriter.JsonProperty("defaultValue"), context);
+					}
+					variableWriter.Property("readOnly").WriteValue(readOnly);
+				});
+			}
+		});
+	}
+}
