@@ -42,7 +42,7 @@ namespace Zenranix.Modeler.Integration.View
                 .IndentControlMargin();
             // Documentation comes from the action's microflow, so Microflow must be set when the
             // form opens.
-            grpPublishInfo.AddMultilineTextBox("Documentation", 3, false, true)
+            grpPublishInfo.AddMultilineTextBox("Documentation", 3, readOnly: true)
                 .Get(() => appServiceAction.Microflow.Documentation);
         }
 
@@ -51,8 +51,8 @@ namespace Zenranix.Modeler.Integration.View
             config.AddTextColumn("Name", 25, p => p.Name);
             config.AddCheckBoxColumn("Can be empty", 15, p => p.CanBeEmpty);
             config.AddTextColumn("Type", 25, p => $"{p.Type}");
-            // Read-only cells are marked using the editable-cell mode.
-            config.ReadOnlyCellMarkMode = Controls.Grids.ReadOnlyCellMarkMode.EditableCell;
+            // Read-only cells look like editable ones: they are not marked.
+            config.ReadOnlyCellMarkMode = Controls.Grids.ReadOnlyCellMarkMode.Never;
         }
 
         public override string HelpPageName => "consumed-app-services";

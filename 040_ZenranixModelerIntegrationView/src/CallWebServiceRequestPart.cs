@@ -337,11 +337,12 @@ namespace Zenranix.Modeler.Integration.View
 			foreach (var item in this.simpleItems)
 			{
 				// Unchecked simple parameters keep their path but lose their argument.
-				var m = new WebServiceOperationSimpleParameterMapping(
-                    this.simpleHandling,
-					item.IsChecked,
-					item.Path,
-					item.IsChecked ? item.Argument : null);
+				var m = new WebServiceOperationSimpleParameterMapping(this.simpleHandling)
+				{
+					IsChecked = item.IsChecked,
+					ParameterPath = item.Path,
+					Argument = item.IsChecked ? item.Argument : null
+				};
                 this.simpleHandling.AddParameterMapping(m);
 			}
 		}
@@ -365,7 +366,7 @@ namespace Zenranix.Modeler.Integration.View
 
             // Only when Simple is the active mode and stored mappings no longer match the
             // operation is the list rebuilt; parametersUpdated makes OnShown tell the user.
-            if (Handling == RequestHandlingEnum.Simple && operation != null && !this.simpleHandling.CheckParameters(operation, isHeader))
+            if (Handling == RequestHandlingEnum.Simple && operation != null && !this.simpleHandling.CheckParameters(operation))
 			{
                 RefreshSimpleItems();
 				parametersUpdated = true;
@@ -403,7 +404,7 @@ namespace Zenranix.Modeler.Integration.View
                     // Add parameter to list:
                     var newItem = new CallWebServiceSimpleParameterMappingItem(
                         isChecked: isChecked,
-                        name: parameter.Path,
+                        path: parameter.Path,
                         type: parameter.PrimitiveType.ToDataType(),
                         isOptional: parameter.IsOptional,
                         nillable: parameter.Nillable,
@@ -416,23 +417,23 @@ namespace Zenranix.Modeler.Integration.View
             simpleItems = newItems;
         }
 
-        private void InitSimpleParametersGrid(GridConfig<CallWebServiceSimpleParameterMappingItem> config)
+        private void InitSimpleParametersGrid(Controls.Grids.IEtoGridConfig<CallWebServiceSimpleParameterMappingItem> config)
         {
-			config.ReadOnlyCellMarkMode = ReadOnlyCellMarkMode.NotEditable;
+			config.ReadOnlyCellMarkMode = Controls.Grids.ReadOnlyCellMarkMode.Conditional;
 			config.MultiSelect = true;
 			config.AddToolEditButton(EditSimpleArgument).Caption("Edit value");
 			// Only optional parameters may be unchecked; required ones stay fixed in the grid.
 			config.AddCheckBoxColumn("", 24, i => i.IsChecked).Set((i, v) => i.IsChecked = v).Editable(i => i.IsOptional).FixedWidth(true);
 			config.AddTextColumn("Name", 20, i => i.Name);
 			config.AddTextColumn("Type", 10, i => i.Type.ToString());
-			config.AddTextColumn("Argument", 20, i => StringUtil.Compactify("" + i.Argument));
+			config.AddTextColumn("Argument", 20, i => Utility.StringUtil.Compactify("" + i.Argument));
 		}
 
 		private void EditSimpleArgument(CallWebServiceSimpleParameterMappingItem item)
 		{
 			var kind = isHeader ? "header" : "body";
 			var caption = string.Format("Argument for {0} parameter '{1}' ({2})", kind, item.Name, item.Type);
-			var context = new MicroflowExpressionContext(action, true, action.ScopeVariables, item.Type, DataType.String);
+			var context = new MicroflowExpressionContext(action, action.ScopeVariables, item.Type, DataType.String);
 			using (var form = new EditExpressionForm(caption, context, item.Argument))
 			{
 				if (form.ShowDialog() == System.Windows.Forms.DialogResult.OK)
@@ -457,7 +458,7 @@ namespace Zenranix.Modeler.Integration.View
 				var name = XmlSchemaUtil.CreateXmlQualifiedName(m.ParameterName);
 			    // Stored names are parsed back into qualified names so they can be looked up and
 			    // compared with the operation's parameters.
-			    var parameter = operation == null ? null : operation.FindComplexParameter(name, XmlQualifiedName.Empty, isHeader);
+			    var parameter = operation == null ? null : operation.FindComplexParameter(m.ParameterName, isHeader);
 			    var type = parameter == null ? DataType.Unknown : parameter.PrimitiveType.ToDataType();
 			    var isOptional = parameter != null && parameter.IsOptional;
 			    var nillable = parameter != null && parameter.Nillable;
@@ -467,7 +468,7 @@ namespace Zenranix.Modeler.Integration.View
 
 			// Same rule as for simple items: rebuild only in Complex mode when the stored mappings
 			// no longer fit the operation.
-			if (this.Handling == RequestHandlingEnum.Advanced && operation != null && !complexHandling.CheckParameters(operation, isHeader))
+			if (this.Handling == RequestHandlingEnum.Advanced && operation != null && !complexHandling.CheckParameters(operation))
 			{
 				RefreshComplexItems();
 				this.parametersUpdated = true;
@@ -485,11 +486,12 @@ namespace Zenranix.Modeler.Integration.View
                 {
                     // The operation may list the same qualified name more than once; only the
                     // first occurrence gets a row, so each name is saved once.
-                    if (inserted.Contains(parameter.ParameterName))
+                    var parameterName = XmlSchemaUtil.CreateXmlQualifiedName(parameter.ParameterName);
+                    if (inserted.Contains(parameterName))
                     {
                         continue;
                     }
-                    inserted.Add(parameter.ParameterName);
+                    inserted.Add(parameterName);
 
                     bool check = true;
                     // Only a primitive nillable parameter starts as empty; non-primitive
@@ -502,7 +504,7 @@ namespace Zenranix.Modeler.Integration.View
                     string mappingVariableName = "";
                     // Existing rows are matched by qualified name and carry over check state,
                     // argument, mapping and variable name.
-                    var oldItem = complexItems.Find(p => p.ParameterName == parameter.ParameterName);
+                    var oldItem = complexItems.Find(p => p.ParameterName == parameterName);
                     if (oldItem != null)
                     {
                         check = oldItem.IsChecked;
@@ -512,12 +514,12 @@ namespace Zenranix.Modeler.Integration.View
                     }
 
                     var newItem = new CallWebServiceComplexParameterMappingItem(
-                        check: check,
-                        parameterName: parameter.ParameterName,
+                        isChecked: check,
+                        parameterName: parameterName,
                         isHeaderParameter: isHeader,
                         primitiveType: parameter.PrimitiveType.ToDataType(),
                         isOptional: parameter.IsOptional,
-                        isNillable: parameter.Nillable,
+                        nillable: parameter.Nillable,
                         argument: argument,
                         mappingId: mappingId,
                         mappingVariableName: mappingVariableName);
@@ -527,9 +529,9 @@ namespace Zenranix.Modeler.Integration.View
             complexItems = newItems;
         }
 
-		private void InitComplexParametersGrid(GridConfig<CallWebServiceComplexParameterMappingItem> config)
+		private void InitComplexParametersGrid(Controls.Grids.IEtoGridConfig<CallWebServiceComplexParameterMappingItem> config)
 		{
-			config.ReadOnlyCellMarkMode = ReadOnlyCellMarkMode.NotEditable;
+			config.ReadOnlyCellMarkMode = Controls.Grids.ReadOnlyCellMarkMode.Conditional;
 			config.MultiSelect = true;
 			config.AddToolEditButton(EditComplexArgument).Caption("Edit value");
 			config.AddCheckBoxColumn("", 24, i => i.IsChecked).Set((i, v) => i.IsChecked = v).Editable(i => i.IsOptional).FixedWidth(true);
@@ -547,7 +549,7 @@ namespace Zenranix.Modeler.Integration.View
 				var kind = isHeader ? "header" : "body";
 				var caption = string.Format("Argument for {0} parameter '{1}' ({2})", kind, item.Name, item.PrimitiveType);
 
-				var context = new MicroflowExpressionContext(action, true, action.ScopeVariables, item.PrimitiveType, DataType.String);
+				var context = new MicroflowExpressionContext(action, action.ScopeVariables, item.PrimitiveType, DataType.String);
 				using (var form = new EditExpressionForm(caption, context, item.Argument))
 				{
 					if (form.ShowDialog() == System.Windows.Forms.DialogResult.OK)

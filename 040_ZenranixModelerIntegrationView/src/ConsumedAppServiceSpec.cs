@@ -96,7 +96,7 @@ namespace Zenranix.Modeler.Integration.View
 
             // User authentication is taken out of the choices, so it is never offered here; the
             // setting is shown read-only.
-            headerAuthentications.Remove(HeaderAuthentication.UserAuthentication);
+            headerAuthentications.Remove(HeaderAuthentication.Custom);
 
             authenticationGroup.AddRadioButtons("Authentication", headerAuthentications, Utility.EnumUtil.GetCaption, true)
                 .Get(() => consumedAppService.HeaderAuthentication)
@@ -116,7 +116,7 @@ namespace Zenranix.Modeler.Integration.View
 
             TabPageSpec documentation = tabControl.AddTabPage("Publisher Documentation");
             // An empty or null publisher documentation is shown as "(no documentation)".
-            documentation.AddMultilineTextBox("Publisher Documentation", 10, false, true)
+            documentation.AddMultilineTextBox("Publisher Documentation", 10, readOnly: true)
                 .Get(() => !string.IsNullOrEmpty(consumedAppService.MsdDocumentation)
                     ? consumedAppService.MsdDocumentation
                     : "(no documentation)").ShowLabel(false);
@@ -133,13 +133,13 @@ namespace Zenranix.Modeler.Integration.View
             return true;
         }
 
-        private void InitGrid(IGridConfig<IAppServiceAction> config)
+        private void InitGrid(Controls.Grids.IEtoGridConfig<IAppServiceAction> config)
         {
             config.AddToolEditButton(
                     (IAppServiceAction a) => DialogUtils.ShowDialog(new AppServiceActionForm(a)))
                 .Caption("View");
 
-            config.AddImageColumn("Icon", 10, (IAppServiceAction a) => a.Image);
+            config.AddImageColumn("Icon", 10, (IAppServiceAction a) => a.Image?.ToEtoImage());
             config.AddTextColumn("Name", 40, a => a.Name);
             config.AddTextColumn("Description", 100, a => a.Description);
 
@@ -147,10 +147,10 @@ namespace Zenranix.Modeler.Integration.View
             config.ContextMenuShowing += RowContextMenuShowing;
         }
 
-        private void RowContextMenuShowing(IAppServiceAction appServiceAction, List<ToolStripItem> items)
+        private void RowContextMenuShowing(IAppServiceAction appServiceAction, List<Eto.Forms.ToolItem> items)
         {
-            ToolStripMenuItem itemFindUsages = new ToolStripMenuItem("Find usages", null,
-                delegate { new UsageFinder().FindUsages(appServiceAction); });
+            var itemFindUsages = new Eto.Forms.ButtonToolItem { Text = "Find usages" };
+            itemFindUsages.Click += delegate { Utility.DIContainer.ServiceLocator.Resolve<IUsageFinder>().FindUsages(appServiceAction); };
             items.Add(itemFindUsages);
         }
     }

@@ -82,7 +82,7 @@ namespace Zenranix.Modeler.Integration.View
 			{
 				var operationsGroup = table.AddGroupBox("Operations").AddTable();
 
-				operationsGroup.AddColumn(ColumnWidth.Absolute(300)).AddTree("Operations", () => nodes).Get(() => selectedElement).Set(v => selectedElement = v).Resizable(true);
+				operationsGroup.AddColumn(ColumnWidth.Absolute(300)).AddTree<WsdlTreeElement, IconsAndLabelTreeItemViewModel>("Operations", () => new[] { new IconsAndLabelTreeColumn() }, () => nodes).Get(() => selectedElement).Set(v => selectedElement = v).Resizable(true);
 				operationsGroup.AddColumn(ColumnWidth.Spacing);
 				var docColumn = operationsGroup.AddColumn(ColumnWidth.AutoExpand);
 				// The documentation pane is built only for the selection at the time the controls

@@ -56,17 +56,17 @@ namespace Zenranix.Modeler.Integration.View
 
 				var panelObjectHandlingBackup = g.AddRadioButtons("If no object was found", mappingElement.GetAllowedObjectHandlingBackupEnums(), Utility.EnumUtil.GetCaption)
 					.Get(() => mappingElement.ObjectHandlingBackup);
-				// With Exists handling the backup choice is shown but cannot be changed.
-				if (mappingElement.ObjectHandling != ObjectHandlingEnum.Exists && !forEditing) panelObjectHandlingBackup.Set(v => mappingElement.ObjectHandlingBackup = v);
+				// With Parameter handling (the object exists) the backup choice is shown but cannot be changed.
+				if (mappingElement.ObjectHandling != ObjectHandlingEnum.Parameter && !forEditing) panelObjectHandlingBackup.Set(v => mappingElement.ObjectHandlingBackup = v);
 
 				if (mappingElement.IsRoot)
 				{
 					// Offered only on the root element; it shows unchecked under Exists handling
-					// whatever the stored flag holds.
+					// whatever the stored flag holds (under Parameter handling).
 					var panelBackupOverride = g.AddCheckBox("Decide this at the place where the mapping gets used")
-						.Get(() => mappingElement.ObjectHandlingBackupAllowOverride && mappingElement.ObjectHandling != ObjectHandlingEnum.Exists)
+						.Get(() => mappingElement.ObjectHandlingBackupAllowOverride && mappingElement.ObjectHandling != ObjectHandlingEnum.Parameter)
 						.IndentControlMargin();
-					if (mappingElement.ObjectHandling != ObjectHandlingEnum.Exists && !forEditing) panelBackupOverride.Set(v => mappingElement.ObjectHandlingBackupAllowOverride = v);
+					if (mappingElement.ObjectHandling != ObjectHandlingEnum.Parameter && !forEditing) panelBackupOverride.Set(v => mappingElement.ObjectHandlingBackupAllowOverride = v);
 				}
 			}
 

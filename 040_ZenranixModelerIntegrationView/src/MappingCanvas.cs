@@ -90,9 +90,9 @@ namespace Zenranix.Modeler.Integration.View
 		/// Only non-visual changes to a domain model can alter the entities shown here, so all
 		/// other document changes are ignored.
 		/// </summary>
-		private void Project_DocumentContentsChanged(IDocument document, bool onlyVisualChanges)
+		private void Project_DocumentContentsChanged(IEnumerable<IDocumentBase> documents, bool onlyVisualChanges, ChangeSource source)
 		{
-			if (!(document is DomainModel) || onlyVisualChanges)
+			if (!documents.Any(document => document is DomainModel) || onlyVisualChanges)
 			{
 				return;
 			}
@@ -687,7 +687,7 @@ namespace Zenranix.Modeler.Integration.View
 		public void FocusElement(object obj)
 		{
 			// Objects outside this document, or not storage objects, are ignored.
-			if (!StorageUtil.Contains(mappingDocument, obj as IStorageObject, recursive: true))
+			if (!StorageUtil.Contains(mappingDocument, obj as IStorageObject))
 			{
 				return;
 			}
@@ -726,7 +726,7 @@ namespace Zenranix.Modeler.Integration.View
 		{
 			suppressPaint = true;
 			suppressRebuildContents = true;
-			mappingDocument.DoGenerateDomainModel();
+			mappingDocument.DoGenerateDomainModel(ServiceLocator.Resolve<IDialogs>(), ServiceLocator.Resolve<IGlobalTransactionManager>(), ServiceLocator.Resolve<Utility.CommandLine.IOptionProvider>());
 			suppressRebuildContents = false;
 			suppressPaint = false;
 

@@ -127,7 +127,7 @@ namespace Zenranix.Modeler.Integration.View
 		
 			// Each type line is cut to 17 characters with dots, so the stacked labels stay near
 			// the 30 px symbol.
-			var parameterDataTypes = mappingDocument.ParameterDataTypes.ToMultilineString().Select(d => d.ShortenWithDots(17));
+			var parameterDataTypes = mappingDocument.ParameterDataTypes.ToMultilineString(false).Select(d => d.ShortenWithDots(17));
 			int currentHeight = parameterSymbolRectangle.Bottom + 5;
 			foreach (string parameterDataType in parameterDataTypes)
 			{
@@ -600,8 +600,8 @@ namespace Zenranix.Modeler.Integration.View
 					var childIdentifier = mapping.Association.ChildEntity.Identifier;
 					bool matchSupergroupEntity = otherSideViewGroup.Entity.GeneralizationsIncludingSelf().Any(e => e.Identifier == childIdentifier);
 					bool matchElementEntity = mapping.Entity.GeneralizationsIncludingSelf().Any(e => e.Identifier == childIdentifier);
-					bool handledParent = mapping.Association.Owner == AssociationOwner.Parent && matchSupergroupEntity;
-					bool handledChild = mapping.Association.Owner == AssociationOwner.Parent && matchElementEntity;
+					bool handledParent = mapping.Association.Owner == AssociationOwner.Default && matchSupergroupEntity;
+					bool handledChild = mapping.Association.Owner == AssociationOwner.Default && matchElementEntity;
 
 					// A parent with more than one child object gets both multiplicities at the
 					// start, such as "*  1", and an empty end label. Those lines also end
@@ -611,7 +611,7 @@ namespace Zenranix.Modeler.Integration.View
 					var association = (AbstractAssociation)mapping.Association;
 					string cardFrom = "";
 					string cardTo = "";
-					switch (AssociationUtil.GetMultiplicity(association))
+					switch (association.GetMultiplicity())
 					{
 						case MultiplicityType.OneToOne:
 							cardFrom = hasMultipleChoices ? "1  1" : "1";
@@ -621,7 +621,7 @@ namespace Zenranix.Modeler.Integration.View
                             cardFrom = hasMultipleChoices ? "*  *" : "*";
 							cardTo = hasMultipleChoices ? "" : "*";
 							break;
-						case MultiplicityType.ManyToOne:
+						case MultiplicityType.OneToMany:
 							// For many-to-one, the "1" is placed next to this entity when it is
 							// the association's child entity; otherwise the "*" is.
 							if (association.ChildEntity.Identifier == mapping.Entity.Identifier)

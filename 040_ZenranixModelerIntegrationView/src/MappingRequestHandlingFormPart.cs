@@ -71,9 +71,10 @@ namespace Zenranix.Modeler.Integration.View
             // ReSharper disable once PossibleNullReferenceException
             if (allowedContentTypes?.Count > 1)
             {
-                mappingGroup.AddRadioButtonsNullableEnum<ContentType>("Content type", false)
-                    .Get(() => Element.MappedContentType)
-                    .Set(t => Element.MappedContentType = t);
+                // A mapping is chosen here, so the mapped content type is the stored one.
+                mappingGroup.AddRadioButtonsEnum<ContentType>("Content type", false)
+                    .Get(() => Element.ContentType)
+                    .Set(t => Element.ContentType = t);
             }
             else if (allowedContentTypes != null)
             {
@@ -81,7 +82,7 @@ namespace Zenranix.Modeler.Integration.View
                 // list FirstOrDefault gives the enum's default value.
                 if (Element.MappedContentType != allowedContentTypes.FirstOrDefault())
                 {
-                    Element.MappedContentType = allowedContentTypes.FirstOrDefault();
+                    Element.ContentType = allowedContentTypes.FirstOrDefault();
 
                     // The change is made on the element before commit, so the user is told it
                     // still has to be saved.

@@ -76,16 +76,16 @@ namespace Zenranix.Modeler.Integration.View
         {
           switch (xmlElement.ElementType)
           {
-            case ElementType.ElementReference:
-            case ElementType.Element:
-            case ElementType.TypeMapping:
+            case ElementType.Inheritance:
+            case ElementType.Choice:
+            case ElementType.Object:
               grp.CollectObjectControls(xmlElement, depth + 1);
               break;
-            case ElementType.Attribute:
+            case ElementType.Value:
               grp.AddLabel($"{xmlElement.LocalName} ({xmlElement.PrimitiveType})").IndentDepth(depth + 1).ItalicFontStyle(xmlElement.IsXmlAttribute);
               break;
             default:
-              // Any element kind other than elements, references, type mappings and attributes is
+              // Any element kind other than inheritances, choices, objects and values is
               // not expected here.
               throw new System.InvalidOperationException();
           }

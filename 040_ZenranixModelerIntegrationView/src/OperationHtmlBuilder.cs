@@ -79,12 +79,12 @@ namespace Zenranix.Modeler.Integration.View
 				{
 					switch (child.ElementType)
 					{
-						case ElementType.XmlAssociation:
-						case ElementType.XmlEntity:
-						case ElementType.XmlObject:
+						case ElementType.Inheritance:
+						case ElementType.Choice:
+						case ElementType.Object:
 							AppendObjectElement(sb, child, depth + 1, indent);
 							break;
-						case ElementType.XmlAttribute:
+						case ElementType.Value:
 							if (child.IsXmlAttribute)
 								sb.AppendFormat("<div>{0}<em>{1} ({2})</em></div>", indent, HttpUtility.HtmlEncode(child.LocalName), HttpUtility.HtmlEncode(child.PrimitiveType));
 							else

@@ -424,8 +424,7 @@ namespace Zenranix.Modeler.Integration.View
         /// </summary>
         private void CollectControlsForNone()
         {
-            action.ResultHandling.StoreInVariable = false;
-            action.ResultHandling.ResultVariableName = string.Empty;
+            action.ResultHandling.SetStoreInVariable(false, string.Empty);
             action.ResultHandling.ImportMappingCall = null;
             action.ResultHandling.VariableDataType = action.GetReturnType();
         }

@@ -47,16 +47,12 @@ namespace Zenranix.Modeler.Integration.View
                     break;
                 // The mapping call is attached back only once a mapping is picked, keeping an
                 // empty call off the action.
-                case ResultKindEnum.Model:
+                case ResultKindEnum.Complex:
                     if (importMappingCall.MappingId != null)
                     {
                         action.ResultHandling.ImportMappingCall = importMappingCall;
                     }
                     importMappingCallFormPart.CollectControls(tabPageSpec);
-                    break;
-                // A plain string result needs no hint and no mapping, so the tab shows only the
-                // output group.
-                case ResultKindEnum.String:
                     break;
                 default:
                     tabPageSpec.AddLabel("The operation returns a complex XML string. Use an import mapping to create objects from the response.");

@@ -72,7 +72,7 @@ namespace Zenranix.Modeler.Integration.View
             var col = layout.AddColumn(ColumnWidth.AutoExpand);
             if (IsWebSource)
             {
-                col.AddTextBoxAndButton("URL", "Import...", () => TryImportWsdl(WebUrl), multiLine: true, showTextboxBeforeButton: false).Get(() => WebUrl).Set(v => WebUrl = v).ShowLabel(false);
+                col.AddTextBoxAndButton("URL", "Import...", () => TryImportWsdl(WebUrl)).Get(() => WebUrl).Set(v => WebUrl = v).ShowLabel(false);
             }
             else
             {

@@ -63,7 +63,7 @@ namespace Zenranix.Modeler.Integration
             if (string.IsNullOrEmpty(appId))
                 return null;
 
-            var appStoreDataManager = appStoreDataManagerFactory.Create(DownloadType.Connector);
+            var appStoreDataManager = appStoreDataManagerFactory.Create();
             var app = appStoreDataManager.GetAppAsync(appId).GetAwaiter().GetResult();
 
             if (app == null)

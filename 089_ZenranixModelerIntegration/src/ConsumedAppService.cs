@@ -323,18 +323,16 @@ namespace Zenranix.Modeler.Integration
             // No module with this name means nothing to delete and no structure change is raised.
             if (connectorModule == null)
                 return;
-            project.DeleteExternalModule(connectorModule);
+            project.UnsafeDeleteModule(connectorModule);
             project.RaiseStructureChanged();
         }
 
         internal IModule GetImplementationModule(IProject project, string name)
         {
-            var appServiceConnectorModules = project.GetModules(CrossPlatformModuleCategory.ConsumedAppServiceConnector);
-            // With experimental features on, only V2 connector modules are searched; the first
-            // query's result is then unused.
-            if (ModelerGui.Instance != null && ModelerGui.Instance.IncludeExperimentalFeatures)
-                appServiceConnectorModules =
-                    project.GetModules(CrossPlatformModuleCategory.ConsumedAppServiceConnectorV2);
+            // The project keeps no separate list of connector modules; a consumed app service's
+            // name may not clash with any module's (see ConsumedAppServiceType), so the module of
+            // that name is its connector module.
+            var appServiceConnectorModules = project.GetModules();
             // Modules are matched by name only, so the document and its module must keep the same
             // name.
             return (from module in appServiceConnectorModules where module.Name == name select module).FirstOrDefault();
@@ -388,8 +386,8 @@ namespace Zenranix.Modeler.Integration
 
         private void UpdateConsumedAppServiceActionsRemoveLocation()
         {
-            // Only activities in nanoflow modules are scanned for calls to these actions.
-            var modules = GetProject().GetModules(CoreModuleCategory.Nanoflows);
+            // Activities in every module are scanned for calls to these actions.
+            var modules = GetProject().GetModules();
             var allAppServiceCalls = modules
                 .SelectMany(m => m.GetAllStorageObjects<IActionActivity>())
                 .ToList();
@@ -418,7 +416,7 @@ namespace Zenranix.Modeler.Integration
 
         private void UpdateConsumedAppServiceActionsAddLocation()
         {
-            var modules = GetProject().GetModules(CoreModuleCategory.Nanoflows);
+            var modules = GetProject().GetModules();
             var allAppServiceCalls = modules
                 .SelectMany(m => m.GetAllStorageObjects<IActionActivity>())
                 .ToList();

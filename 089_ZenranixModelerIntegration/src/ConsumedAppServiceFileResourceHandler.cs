@@ -37,7 +37,7 @@ namespace Zenranix.Modeler.Integration
             // successful.
             var implementationModule = appService.GetImplementationModule(appService.GetProject(), newName);
             if (implementationModule != null
-                && !fileSystemUpdater.UpdateFileSystem(implementationModule).ForMove(mode, oldContainer, oldName, newContainer, newName))
+                && !fileSystemUpdater.UpdateForMove(implementationModule, mode, oldContainer, oldName, newContainer, newName))
             {
                 return false;
             }
@@ -56,7 +56,7 @@ namespace Zenranix.Modeler.Integration
             var implementationModule = appService.GetImplementationModule(appService.GetProject(), appService.Name);
             if (implementationModule != null)
             {
-                fileSystemUpdater.UpdateFileSystem(implementationModule).ForDelete();
+                fileSystemUpdater.UpdateForDelete(implementationModule);
             }
         }
 
@@ -71,7 +71,7 @@ namespace Zenranix.Modeler.Integration
             var implementationModule = appService.GetImplementationModule(appService.GetProject(), appService.Name);
             if (implementationModule != null)
             {
-                fileSystemUpdater.UpdateFileSystem(implementationModule).ForRestore();
+                fileSystemUpdater.UpdateForRestore(implementationModule);
             }
         }
     }

@@ -31,6 +31,8 @@ public sealed class CustomRequestHandling : RequestHandling, ITemplateContainer
         set { _template.Value = value; }
     }
 
+    public override bool HasBody => !Template.IsEmpty;
+
     /// <summary>
     /// The template's parameters see the variables in scope of the action.
     /// </summary>

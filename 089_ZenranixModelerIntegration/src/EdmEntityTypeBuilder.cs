@@ -31,7 +31,7 @@ namespace Zenranix.Modeler.Integration
 			if (publishedODataService.UseGeneralization && entity.Entity.HasGeneralization)
 			{
 				var genEntity = publishedODataService.Resources.Single(resource => resource.DataEntity.EntityId.Equals(entity.Entity.Generalization.Identifier));
-				element.Add(new XAttribute("BaseType", genEntity.QualifiedName));
+				element.Add(new XAttribute("BaseType", genEntity.GetQualifiedName()));
 			}
 
 			var documentationElement = EdmDocumentationBuilder.GetDocumentation(publishedODataResource);

@@ -13,7 +13,7 @@ namespace Zenranix.Modeler.Integration
 	/// Represents a published OData resource.
 	/// </summary>
 	[ModelInterface("Integration", "PublishedRestResource")]
-	public interface IPublishedODataResource : IPublishedResource
+	public interface IPublishedODataResource : IPublishedResource, IHasPublicDocumentation
 	{
 		/// <summary>
 		/// Gets or sets the container.

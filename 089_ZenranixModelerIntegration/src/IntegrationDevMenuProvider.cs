@@ -4,6 +4,7 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Zenranix.Modeler.Main;
+using Zenranix.Modeler.Runtime.ModelGeneration;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 
@@ -40,7 +41,7 @@ namespace Zenranix.Modeler.Integration
 		private static void OpenWsDoc()
 		{
 			// The trailing slash is ensured so appending "ws-doc/" always gives a valid sub-path.
-			string absUri = ModelerGui.Instance.Project.Settings.ActiveConfiguration.ApplicationRootUrl.EnsureEndsWith("/");
+			string absUri = ModelerGui.Instance.Project.Settings.ConfigurationSettings.ActiveConfiguration.ApplicationRootUrl.EnsureEndsWith("/");
 			absUri += "ws-doc/";
 			BrowserUtil.OpenUrl(absUri);
 		}

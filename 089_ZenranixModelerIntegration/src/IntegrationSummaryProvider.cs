@@ -36,7 +36,7 @@ namespace Zenranix.Modeler.Integration
 		{
 			// Looks up the stored attribute name of the MappingElement property; First throws if
 			// no property has this name.
-			var property = TypeCache.GetCachedType(typeof(MappingElement)).GetProperties(StoragePropertyType.ModelProperty, StorageMoment.Always, true).First(p => p.Property.Name == propertyName);
+			var property = Database.TypeCache.GetCachedType(typeof(MappingElement)).GetProperties(StoragePropertyType.ModelProperty, StorageMoment.Always, true).First(p => p.Property.Name == propertyName);
 			return (string) obj.GetValue(property.Attribute.Name);
 		}
 	}

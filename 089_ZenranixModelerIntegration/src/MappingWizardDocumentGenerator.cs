@@ -48,9 +48,9 @@ namespace Zenranix.Modeler.Integration
 
             // Map-automatically is allowed to change the domain model here, with its log hidden,
             // so the entities exist without asking the user.
-            var settings = new MapAutomaticallySettings() { AllowDomainModelModifications = true, EntityImageId = imageId, ShowLog = false };
+            var settings = new MapAutomaticallySettings() { AllowOverwrite = true, ImageData = imageId?.Resolve(module)?.ImageData, ShowLog = false };
 
-            wizard.ImportMapping.GenerateDomainModel(settings);
+            wizard.ImportMapping.GenerateDomainModel(settings, null);
 
             // Both must hold: the caller's choice and the wizard's own ability to build a
             // microflow.

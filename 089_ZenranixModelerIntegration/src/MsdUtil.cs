@@ -22,7 +22,7 @@ namespace Zenranix.Modeler.Integration
             var result = string.Empty;
             switch (type.Kind)
             {
-                case DataTypeKind.EntityOrEnumeration:
+                case DataTypeKind.Enumeration:
                     if (type.EnumerationId != null)
                     {
                         result = type.EnumerationId.Name;
@@ -182,7 +182,7 @@ namespace Zenranix.Modeler.Integration
                 case "Association":
                     // Only regular associations carry diagram positions; cross associations do
                     // not.
-                    var association = new Association(domainModel, associationGuid, msdAssociation.Name, parentEntity, childEntity, associationType, owner, parentDeleteBehavior, childDeleteBehavior, new Location(msdAssociation.ParentX, msdAssociation.ParentY), new Location(msdAssociation.ChildX, msdAssociation.ChildY), string.Empty)
+                    var association = new Association(domainModel, msdAssociation.Name, associationGuid, associationType, owner, new AssociationDeleteBehavior((IAssociation)null, parentDeleteBehavior, childDeleteBehavior, true), (Entity)parentEntity, string.Empty, (AssociationSource)null, ExportLevel.Hidden, (Entity)childEntity, new Location(msdAssociation.ParentX, msdAssociation.ParentY), new Location(msdAssociation.ChildX, msdAssociation.ChildY))
                     {
                         ID = associationId,
                     };
@@ -192,7 +192,7 @@ namespace Zenranix.Modeler.Integration
 
                 case "CrossAssociation":
                 {
-                    var crossAssociation = new CrossAssociation(domainModel, associationGuid, msdAssociation.Name, parentEntity, childEntity, associationType, owner, parentDeleteBehavior, childDeleteBehavior, string.Empty)
+                    var crossAssociation = new CrossAssociation(domainModel, msdAssociation.Name, associationGuid, associationType, owner, new AssociationDeleteBehavior((IAssociation)null, parentDeleteBehavior, childDeleteBehavior, true), (Entity)parentEntity, string.Empty, (AssociationSource)null, ExportLevel.Hidden, childEntity.Identifier)
                     {
                         ID = associationId,
                     };
@@ -232,7 +232,7 @@ namespace Zenranix.Modeler.Integration
                     return DataType.Object(GetEntityId(implementationModuleId, typeSpecification));
                 case DataTypeKind.List:
                     return DataType.List(GetEntityId(implementationModuleId, typeSpecification));
-                case DataTypeKind.EntityOrEnumeration:
+                case DataTypeKind.Enumeration:
                     // Within a service definition, this kind is always read as an enumeration,
                     // never as an entity.
                     return DataType.FromEnumerationId(new EnumerationIdentifier(implementationModuleId, typeSpecification));

@@ -38,6 +38,11 @@ public abstract class RequestHandling : DocumentObject<MicroflowAction>
     /// </summary>
     public IList<Variable> ScopeVariables => Container.ScopeVariables;
 
+    /// <summary>
+    /// Whether the request carries a body; only an empty custom template sends none.
+    /// </summary>
+    public virtual bool HasBody => true;
+
     public virtual void PostProcess()
     {
     }

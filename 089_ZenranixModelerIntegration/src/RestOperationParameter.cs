@@ -137,7 +137,15 @@ namespace Zenranix.Modeler.Integration
 		/// Body allows only String and Binary; Form allows those plus the primitive kinds below;
 		/// Query, Path and other types get only the primitive kinds.
 		/// </summary>
-		public IEnumerable<DataTypeKind> AllowedKinds
+		public IEnumerable<DataTypeKind> AllowedKinds => KindsOfParameterType.Where(IsDataTypeKindAllowed);
+
+		/// <summary>
+		/// A further filter on the kinds, set by the editor that creates the parameter so that this
+		/// parameter's own kind check agrees with the editor's; by default every kind passes.
+		/// </summary>
+		public Func<DataTypeKind, bool> IsDataTypeKindAllowed { get; set; } = _ => true;
+
+		private IEnumerable<DataTypeKind> KindsOfParameterType
 		{
 			get
 			{

@@ -32,6 +32,10 @@ namespace Zenranix.Modeler.Utility
 
 		public static IntVector2 operator -(IntVector2 a, IntVector2 b) => new IntVector2(a.X - b.X, a.Y - b.Y);
 
+		public static IntVector2 operator /(IntVector2 a, int divisor) => new IntVector2(a.X / divisor, a.Y / divisor);
+
+		public static readonly IntVector2 Zero = new IntVector2(0, 0);
+
 		public static bool operator ==(IntVector2 a, IntVector2 b) => a.Equals(b);
 
 		public static bool operator !=(IntVector2 a, IntVector2 b) => !a.Equals(b);

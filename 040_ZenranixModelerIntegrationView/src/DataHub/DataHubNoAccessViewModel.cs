@@ -23,8 +23,8 @@ namespace Zenranix.Modeler.Integration.View.DataHub {
         public RichTextMessageViewModel Message { get; }
 
         public DataHubNoAccessViewModel(IDataHubNoAccessViewFactory dataHubNoAccessViewFactory, IToolWindowContentViewModel toolWindowContentViewModel) {
-            // Closing clears the tool window content rather than only hiding it.
-            CloseAction = () => toolWindowContentViewModel.CloseToolWindow(clear: true);
+            // Closing hides the tool window.
+            CloseAction = () => toolWindowContentViewModel.ToolWindowViewModel.IsVisible = false;
             Message = CreateMessage();
             // Created last because the factory receives this object and may read Message and
             // CloseAction while building the view.

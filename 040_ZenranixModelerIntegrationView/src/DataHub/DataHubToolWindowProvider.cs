@@ -75,7 +75,8 @@ namespace Zenranix.Modeler.Integration.View.DataHub
 
     public override bool DefaultIsVisible => true;
 
-    public override DefaultDockPosition DefaultDockPosition => DefaultDockPosition.Center;
+    // the dock has no centre position (Left, Right, Bottom); the pane opens on the right
+    public override DefaultDockPosition DefaultDockPosition => DefaultDockPosition.Right;
 
     public override int Order => 0;
 

@@ -151,7 +151,7 @@ namespace Zenranix.Modeler.Integration.View.Rest
     /// </summary>
     public void Rebuild()
     {
-      currentConfig.GetUnderlyingGrid().Rebuild();
+      currentConfig.GetUnderlyingGrid().Refresh();
     }
   }
 }

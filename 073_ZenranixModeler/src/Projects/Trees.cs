@@ -77,6 +77,15 @@ namespace Zenranix.Modeler.Projects
             return GetModuleNodes(project, module => GetFolderBaseNode(module, draggable, predicate));
         }
 
+        /// <summary>
+        /// The modules of the given categories (system, user, marketplace), each with the documents
+        /// the predicate takes.
+        /// </summary>
+        public static List<Node> GetModuleNodes(IProject project, bool draggable, Func<INamedDocument, bool> predicate, ModuleCategory moduleCategory)
+        {
+            return GetModuleNodes(project, module => IsInCategory(module, moduleCategory) ? GetFolderBaseNode(module, draggable, predicate) : null);
+        }
+
         public static List<Node> GetModuleNodes(IProject project, Func<IModule, Node> createModuleNode)
         {
             // Resulting order: the marketplace group, then the add-ons group, then the system

@@ -86,7 +86,9 @@ namespace Zenranix.Modeler.Storage.Caches
 		All,
 
 		// the name another caller gives: the values as they are now
-		Current = All
+		Current = All,
+		// the name the integration summaries give: every moment
+		Always = All
 	}
 
 	/// <summary>
@@ -103,6 +105,8 @@ namespace Zenranix.Modeler.Storage.Caches
 		// Other names callers give: the properties kept in the unit's own record, or all of them
 		DatabaseAttribute = Contents,
 		ContentsAndContainedUnits = All,
-		BuiltIn = All
+		BuiltIn = All,
+		// the name the integration summaries give, looking up a mapping element's model property by name
+		ModelProperty = All
 	}
 }

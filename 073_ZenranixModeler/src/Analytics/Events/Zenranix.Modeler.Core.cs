@@ -521,6 +521,8 @@ namespace Zenranix.Modeler.Common
         Forced = Do,
         Undo = Do,
         Redo = Check,
+        // the name a rename of a just-created placeholder gives: done without a check
+        Clean = Do,
     }
 }
 namespace Zenranix.Modeler.Common

@@ -38,7 +38,6 @@ namespace Zenranix.Modeler.Integration.ODataServices.Publish
                 Name = old.Name,
                 Documentation = old.Documentation,
                 Excluded = old.Excluded,
-                ExportLevel = old.ExportLevel,
                 NamespaceName = old.OldNamespaceName,
                 Path = old.OldPath,
                 ServiceName = old.OldServiceName,

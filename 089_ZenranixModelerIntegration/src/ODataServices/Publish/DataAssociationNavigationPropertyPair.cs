@@ -26,35 +26,21 @@ namespace Zenranix.Modeler.Integration.ODataServices.Publish
         { }
 
         /// <summary>
-        /// The first end always yields a navigation property and also receives the association's
-        /// role annotation; the second end gets only its own annotations.
+        /// The first end always yields a navigation property; with both ends published the two are
+        /// partners, each declared on the other's target, and each gets its own annotations.
         /// </summary>
         public IEnumerable<Annotated<IEdmNavigationProperty>> CreateNavigationProperties(System.Func<EntityIdentifier, IEdmEntityType> getEntityType)
         {
-            yield return new Annotated<IEdmNavigationProperty>(
-                CreateEdmNavigationProperty(side1, getEntityType),
-                annotations => (
-                    side1.Annotate(annotations).
-                    DataModel.GetRoleAnnotation(side1.Association)
-                )
-            );
             // ValueOrDefault returns null when no second end exists, which the null check relies on.
             var other = side2.ValueOrDefault();
+            var property1 = other != null
+                ? EdmNavigationProperty.CreateNavigationPropertyWithPartner(CreatEdmNavigationPropertyInfo(side1, getEntityType), CreatEdmNavigationPropertyInfo(other, getEntityType))
+                : EdmNavigationProperty.CreateNavigationProperty(getEntityType(side1.Container.EntityId), CreatEdmNavigationPropertyInfo(side1, getEntityType));
+            yield return Annotated<IEdmNavigationProperty>.WithDescription<IEdmNavigationProperty>(property1, side1);
             if (other != null)
             {
-                yield return new Annotated<IEdmNavigationProperty>(
-                    CreateEdmNavigationProperty(other, getEntityType),
-                    annotations => other.Annotate(annotations)
-                );
+                yield return Annotated<IEdmNavigationProperty>.WithDescription(property1.Partner, other);
             }
-        }
-
-        private static IEdmNavigationProperty CreateEdmNavigationProperty(PublishedAssociationEnd associationEnd, System.Func<EntityIdentifier, IEdmEntityType> getEntityType)
-        {
-            var navigationPropertyInfo = CreatEdmNavigationPropertyInfo(associationEnd, getEntityType);
-
-            var property = new EdmNavigationProperty(navigationPropertyInfo);
-            return property;
         }
 
         /// <summary>

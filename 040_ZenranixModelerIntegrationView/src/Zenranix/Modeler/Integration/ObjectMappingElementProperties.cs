@@ -1,4 +1,5 @@
 using Zenranix.Modeler.Common;
+using Zenranix.Modeler.DocumentTemplates;
 using Zenranix.Modeler.UIFramework.PropertyGrid;
 
 namespace Zenranix.Modeler.Integration
@@ -22,9 +23,9 @@ namespace Zenranix.Modeler.Integration
 
 			properties.AddProperty("Object mapping", "Entity", () => mappingObjectElement.EntityId);
 
-			// Elements whose parent is a parameter get only the entity; the association and
+			// Elements whose object comes from a parameter get only the entity; the association and
 			// object-handling properties apply only under another element.
-			if (mappingObjectElement.ParentElementType != ElementType.Parameter)
+			if (mappingObjectElement.ObjectHandling != ObjectHandlingEnum.Parameter)
 			{
 				properties.AddProperty("Object mapping", "Association to parent", () => mappingObjectElement.AssociationId);
 

@@ -91,7 +91,8 @@ namespace Zenranix.Modeler.Integration
 			if (exportMapping != null)
 			{
 				mappingParameter = exportMapping.HasParameter;
-				mappingParameterDataType = exportMapping.ParameterDataType;
+				// the last of the allowed types: the list for a to-many parameter, else the object
+				mappingParameterDataType = exportMapping.ParameterDataTypes.Last();
 			}
 			if (!mappingParameter)
 				return null;
@@ -135,7 +136,7 @@ namespace Zenranix.Modeler.Integration
 			}
 			else
 			{
-				var parameter =  webService.FindComplexParameter(exportMapping.ServiceName, exportMapping.OperationName, parameterName, XmlQualifiedName.Empty,isHeader);
+				var parameter = webService.FindComplexParameter(exportMapping.ServiceName, exportMapping.OperationName, exportMapping.ParameterName, isHeader);
 				// Simple parameters get no mapping elements; only object-typed parameters are
 				// expanded.
 				if (!parameter.Element.IsObjectType)
@@ -143,8 +144,10 @@ namespace Zenranix.Modeler.Integration
 				element = parameter.Element;
 			}
 
-			var mappingElementGenerator = new MappingElementGenerator();
-			mappingElementGenerator.CreateMappingElements(new ElementNode(element), exportMapping);
+			// Every element below the root is checked, so all of them get mapped.
+			var rootElementNode = exportMapping.GetRootElementNode(false, element);
+			rootElementNode.CheckAll();
+			new MappingElementGenerator(exportMapping).CreateMappingElements(rootElementNode);
 		}
 	}
 }
