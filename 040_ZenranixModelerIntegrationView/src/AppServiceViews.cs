@@ -72,4 +72,28 @@ namespace Zenranix.Modeler.Integration.View
 			return consumedAppServiceType.AskUserForName(folder, suggestedName);
 		}
 	}
+
+	/// <summary>
+	/// The explorer node of a consumed app service. With experimental features on, its menu can
+	/// refresh the connector (implementation) module: refreshing only removes the module, which is
+	/// generated again the next time it is needed.
+	/// </summary>
+	internal class ConsumedAppServiceNode : NamedDocumentNode
+	{
+		private readonly ConsumedAppService consumedAppService;
+
+		public ConsumedAppServiceNode(IExplorerOperations explorerOperations, ConsumedAppService consumedAppService, ProjectExplorerTreeInfo info)
+			: base(explorerOperations, consumedAppService, info)
+		{
+			this.consumedAppService = consumedAppService;
+		}
+
+		protected override void CollectNamedDocumentContextMenu(System.Collections.Generic.IList<Controls.Menus.MenuItemModel> items)
+		{
+			base.CollectNamedDocumentContextMenu(items);
+			if (!ModelerGui.Instance.IncludeExperimentalFeatures)
+				return;
+			items.Add(new Controls.Menus.ActionMenuItemModel("Refresh implementation module", () => consumedAppService.RemoveImplementationModule()));
+		}
+	}
 }

@@ -488,4 +488,102 @@ namespace Zenranix.Modeler.Integration
                 usages(this, LocationConstantId, "");
         }
     }
+
+    /// <summary>
+    /// Builds the connector module of a consumed app service from its Msd: a module of the
+    /// service's name with the Msd's domain model and enumerations (and their conversion
+    /// microflows), a module role, the web service import, and for each Msd microflow a microflow
+    /// that calls its operation, whose parameters, request mappings and return value the
+    /// ConnectorParameterBuilder and ConnectorReturnBuilder make.
+    /// </summary>
+    public class ConnectorModuleBuilder
+    {
+        private readonly ConsumedAppService consumedAppService;
+
+        public ConnectorModuleBuilder(ConsumedAppService consumedAppService)
+        {
+            this.consumedAppService = consumedAppService;
+            ConnectorModule = CreateConnectorModule(consumedAppService.GetProject());
+        }
+
+        public Module ConnectorModule { get; }
+
+        private Module CreateConnectorModule(IProject project)
+        {
+            var msd = consumedAppService.Msd;
+            var connectorModule = new Module(project, consumedAppService.Name);
+            project.AddModule(connectorModule);
+
+            // An Msd of an older version may carry no domain model or enumerations.
+            if (msd.DomainModel != null)
+                connectorModule.DomainModel = DomainModelFactory.CreateDomainModel(connectorModule, msd.DomainModel, msd.GuidBase);
+            if (msd.Enumerations != null)
+                EnumerationFactory.CreateEnumerations(connectorModule, msd.Enumerations, msd.GuidBase);
+            connectorModule.ModuleSecurity.AddModuleRole(new Zenranix.Modeler.Security.ModuleRole(connectorModule.ModuleSecurity, "ModuleRole", ""));
+
+            var webService = new WebServices.ImportedWebService(connectorModule, "WebService");
+            connectorModule.AddDocument(webService, false, false, true);
+            ((IImportedWebService)webService).WsdlDescription = msd.WsdlDescription;
+            // A description without a service gives a module without microflows.
+            var service = msd.WsdlDescription.Services.FirstOrDefault();
+            if (service == null)
+                return connectorModule;
+            if (consumedAppService.AppServiceLocation == AppServiceLocationEnum.Constant)
+                service.LocationConstantId = consumedAppService.LocationConstantId;
+
+            foreach (var msdMicroflow in msd.Metadata.Microflows)
+            {
+                // The Msd names each microflow after the operation it calls.
+                var operation = service.Operations.FirstOrDefault(o => o.Name == msdMicroflow.Name);
+                if (operation == null)
+                    continue;
+                var microflow = new Microflow(connectorModule, msdMicroflow.Name);
+                connectorModule.AddDocument(microflow, false, false, true);
+                var callAction = CreateCallWebServiceAction(microflow, webService, service.Name, operation.Name);
+
+                var parameterBuilder = new ConnectorParameterBuilder(connectorModule, msd, msdMicroflow, callAction);
+                if (consumedAppService.HeaderAuthentication == HeaderAuthentication.UsernamePassword)
+                    parameterBuilder.CreateHeaderParameters();
+                parameterBuilder.CreateParameterMappings();
+                new ConnectorReturnBuilder(connectorModule, msd, msdMicroflow, callAction).CreateReturnMapping();
+                Zenranix.Modeler.Projects.Postprocessing.Postprocessor.PostprocessElementTreeStatic(microflow);
+            }
+            return connectorModule;
+        }
+
+        /// <summary>
+        /// Replaces the new microflow's start-to-end flow by start -&gt; web service call -&gt; end.
+        /// Username/password authentication needs a complex header handling, which the header
+        /// parameters are mapped into; the body is always mapped per parameter.
+        /// </summary>
+        private WebServiceCallAction CreateCallWebServiceAction(Microflow microflow, WebServices.ImportedWebService webService, string serviceName, string operationName)
+        {
+            microflow.Init();
+            var objects = microflow.ObjectCollection.Objects;
+            var start = objects.OfType<StartEvent>().First();
+            var end = objects.OfType<EndEvent>().First();
+
+            var actionActivity = new ActionActivity(microflow.ObjectCollection, Location.Empty, "");
+            microflow.ObjectCollection.AddMicroflowObject(actionActivity, System.Drawing.Point.Empty);
+            microflow.RemoveFlow(microflow.Flows[0]);
+            microflow.AddFlow(new SequenceFlow(microflow, start, actionActivity, 1, 3));
+            microflow.AddFlow(new SequenceFlow(microflow, actionActivity, end, 1, 3));
+
+            var call = new WebServiceCallAction(actionActivity);
+            actionActivity.Action = call;
+            call.ImportedWebServiceId = webService.Identifier;
+            call.ServiceName = serviceName;
+            call.OperationName = operationName;
+            call.RequestHeaderHandling = consumedAppService.HeaderAuthentication == HeaderAuthentication.UsernamePassword
+                ? new ComplexRequestHandling(call)
+                : new CustomRequestHandling(call);
+            call.RequestBodyHandling = new ComplexRequestHandling(call);
+            if (consumedAppService.UseTimeOut)
+            {
+                call.UseRequestTimeOut = true;
+                call.TimeOutExpression = Zenranix.Modeler.Microflows.Expressions.MicroflowExpression.FromString(consumedAppService.TimeOut.ToString());
+            }
+            return call;
+        }
+    }
 }
