@@ -524,6 +524,8 @@ namespace Zenranix.Modeler.Common
         Refactor = CheckAndDo,
         Undo = Do,
         Redo = Check,
+        // the name a rename of a just-created placeholder gives: done without a check
+        Clean = Do,
     }
 }
 namespace Zenranix.Modeler.Common
