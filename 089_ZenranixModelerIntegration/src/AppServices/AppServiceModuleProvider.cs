@@ -3,6 +3,7 @@ using System.ComponentModel.Composition;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Projects.ModuleProviders;
 using Zenranix.Modeler.Projects;
+using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.Integration.AppServices
 {
@@ -11,6 +12,7 @@ namespace Zenranix.Modeler.Integration.AppServices
     /// implementation module.
     /// </summary>
     [Export(typeof(IModuleProvider))]
+    [Service]
     internal class AppServiceModuleProvider: IModuleProvider
     {
         public void BuildModules(IProject project)

@@ -21,6 +21,7 @@ namespace Zenranix.Modeler.WebUI.PluginWidgets.PropertyValues {
 	/// Exports an association property to the client with its data scope, validation, change action
 	/// and editability.
 	/// </summary>
+	[Zenranix.Modeler.Storage.ModelClass("PluginWidgets", "AssociationValue")]
 	public class AssociationValue : BaseAssociationValue, IActionContainer, IHasValueDataType {
 		private readonly ClientAction onChange;
 		private readonly ActionConfig onChangeConfig;

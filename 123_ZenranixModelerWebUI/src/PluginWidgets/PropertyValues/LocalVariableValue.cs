@@ -17,6 +17,7 @@ namespace Zenranix.Modeler.WebUI.PluginWidgets.PropertyValues;
 /// Writes a local-variable widget property, tagged "LocalVariableProperty", with its scope,
 /// attribute type kind and optional change action, validation, formatting and editability.
 /// </summary>
+[Zenranix.Modeler.Storage.ModelClass("PluginWidgets", "LocalVariableValue")]
 public class LocalVariableValue : PropertyValue, IHasValueDataType
 {
 	private readonly PrimitiveOfVariable localVariable;
@@ -110,6 +111,7 @@ internal static class FormatterConfigValue
 /// enumeration for an enumeration), its default value expression when it has one, and whether the widgets may not
 /// change it.
 /// </summary>
+[Zenranix.Modeler.Storage.ModelClass("PluginWidgets", "LocalVariablesValue")]
 public sealed class LocalVariablesValue : PropertyValue
 {
 	private readonly IEnumerable<Zenranix.Modeler.WebUI.Pages.LocalVariable> variables;

@@ -22,6 +22,7 @@ namespace Zenranix.Modeler.WebUI.PluginWidgets.PropertyValues;
 /// <summary>
 /// Writes the select-page settings of a reference selector, or null when no page is chosen.
 /// </summary>
+[Zenranix.Modeler.Storage.ModelClass("PluginWidgets", "SelectPageValue")]
 internal class SelectPageValue : PropertyValue
 {
 	private readonly SelectorSource selectorSource;
