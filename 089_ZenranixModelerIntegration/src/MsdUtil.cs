@@ -249,6 +249,12 @@ namespace Zenranix.Modeler.Integration
                 return DataTypeKind.Decimal;
             }
 
+            // Older definition files name the enumeration kind EntityOrEnumeration.
+            if (dataType == "EntityOrEnumeration")
+            {
+                return DataTypeKind.Enumeration;
+            }
+
             return EnumUtil.GetValues<DataTypeKind>().FirstOrDefault(k => k.ToString() == dataType);
         }
     }
