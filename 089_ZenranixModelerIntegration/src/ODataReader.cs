@@ -8,10 +8,10 @@ namespace Zenranix.Modeler.Integration
 {
 	/// <summary>
 	/// Reads a schema from stored contract text, include texts and a precomputed hash, with no
-	/// network access.
+	/// network access. It serves the Data Hub catalog's reader as well (the same contract).
 	/// </summary>
 	[Service]
-	public class ODataReader : IODataReader
+	public class ODataReader : IODataReader, Zenranix.Modeler.DataHub.Catalog.IODataReader
 	{
 		private readonly IODataMetadataReader metadataReader;
 
