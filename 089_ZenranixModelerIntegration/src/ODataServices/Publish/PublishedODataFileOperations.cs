@@ -3,8 +3,12 @@ using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.Integration.ODataServices.Publish
 {
+    /// <summary>
+    /// Also serves the root generation's Zenranix.Modeler.Integration.IPublishedODataFileOperations
+    /// (the published OData service editor of 040 exports through it).
+    /// </summary>
     [Service]
-    public class PublishedODataFileOperations : IPublishedODataFileOperations
+    public class PublishedODataFileOperations : IPublishedODataFileOperations, Zenranix.Modeler.Integration.IPublishedODataFileOperations
     {
         private readonly IODataContractGenerator _contractGenerator;
         private readonly IUnsafeFileSystem _fileSystem;
@@ -35,6 +39,17 @@ namespace Zenranix.Modeler.Integration.ODataServices.Publish
         public void SaveGraphQLSchema(PublishedODataService service, string path)
         {
             Save(_contractGenerator.GraphQL(service), path);
+        }
+
+        void Zenranix.Modeler.Integration.IPublishedODataFileOperations.SaveMetadata(Zenranix.Modeler.Integration.PublishedODataService service, string path)
+        {
+            Save(service.GetODataMetadataString(), path);
+        }
+
+        void Zenranix.Modeler.Integration.IPublishedODataFileOperations.SaveServiceFeed(Zenranix.Modeler.Integration.PublishedODataService service, string path)
+        {
+            // The feed's base URI gets the active configuration's root URL in place of the token.
+            Save(service.GetODataServiceFeedString().Replace(service.TokenUri, service.ExampleUri), path);
         }
 
         private void Save(string content, string path)
