@@ -1,7 +1,7 @@
 namespace Zenranix.Modeler.Utility.Profiling
 {
     /// <summary>
-    /// Explicit ids from 402 to 440, with 435 unused. A new check needs a fresh number, because
+    /// Explicit ids from 402 to 442, with 435 unused. A new check needs a fresh number, because
     /// logged ids map back to these names.
     /// </summary>
     public enum ProjectCheckerPerformanceLogDefinition
@@ -43,6 +43,8 @@ namespace Zenranix.Modeler.Utility.Profiling
         CheckDuplicateSources = 437,
         WorkflowCommonsVersionCheck = 438,
         JarDependencyConflictCheck = 439,
-        IntegrationCheck = 440
+        IntegrationCheck = 440,
+        AtlasConversionChecker = 441,
+        PersistentNewButtonCheck = 442
     }
 }

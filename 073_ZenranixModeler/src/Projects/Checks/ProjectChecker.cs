@@ -54,7 +54,7 @@ namespace Zenranix.Modeler.Projects.Checks
 
         private Problems RunProjectChecks(IProject project, CancellationToken cancellationToken)
         {
-            var problems = new Problems(null);
+            var problems = new Problems(new Usages());
 
             ResolveCache.Instance.WithCache(project, () =>
             {
