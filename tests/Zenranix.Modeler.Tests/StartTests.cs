@@ -27,12 +27,8 @@ namespace Zenranix.Modeler.Tests
             Assert.IsType<DialogIconHandler>(platform.Create<DialogIcon.IDialogIconHandler>());
         }
 
-        // Job 1 of issue 12. It stops at the first service of the start's graph that nothing built
-        // implements: 012's IConflictStatusBarFactory and IConflictStatusBarControlFactory, then about 30 more in not-yet files (073's
-        // IDeployAndRunUtil and preferences, 015's explorer manager, 012/119's version-control forms,
-        // merge and SVN services, 104's package importer and download controller, 123's packagers and
-        // view-app menu, 031/051's recommendations, 040's menu, 089's OpenAPI, 073's app-store factories).
-        [Fact(Skip = "the container misses services of not-yet files, 012's IConflictStatusBarFactory and IConflictStatusBarControlFactory first (ModelerGui and the document views take them; 012's ConflictStatusBarFactory and its conflict states compile once 110's TreeConflictType has the LocalState and IncomingState that 012's LegacyConflictsState names; behind them 012's IBranchManagerUI and 119's IMergeStatePreparer; see issue 12)")]
+        // Job 1 of issue 12.
+        [Fact(Skip = "every service of the start's graph is written now, but resolving IModelerGui builds it before the core's own Init has set up the storage: 124's ThemeSettingsManager (reached through ProjectChecker's project checks) reads IDatabaseManager.TypeCache in its constructor, which is null until ModelerGui.InitStorage runs; and Program's RunMainWindow (Program.MainWindow.cs) is not written yet (see issue 12)")]
         public void TheStartsContainerGivesTheCoreTheMainWindowsViewModelAndMenuAndTheCommandLineHandler()
         {
             // As Program.Main: the Eto application on the WPF platform, the container, the run mode.
@@ -66,8 +62,7 @@ namespace Zenranix.Modeler.Tests
 
         // Job 2 of issue 12: an .mpr written by the IDE's saver, closed, then opened through the opener
         // chain the command-line handler hands a file path to.
-        [Fact(Skip = "the opener's graph stops at 012's IVersionControlForms (through the ProjectCloser that 104's package importer UI, now in with its ImportProjectForm, takes); " +
-            "then the opener's file opener takes IProjectFileMergerUI (119 ProjectFileMergerUI, not in) and the checkouter takes IDownloadAppFormController (034, not in)")]
+        [Fact(Skip = "the opener's chain resolves and runs: it loads the app and, in its conversion step (ProjectFileOpenerUI.ConvertProject), asks through IDialogs.AskWarning, a modal WinForms message box that nothing answers under the test")]
         public void TheOpenerChainOpensAnAppFileWithItsModules()
         {
             using var app = TestApps.Create("Shop", "Sales");
@@ -87,8 +82,7 @@ namespace Zenranix.Modeler.Tests
 
         // Job 3 of issue 12: a blank app made by 104's creator from the bundled blank app package
         // (MainResources.NewProject), extracted into the chosen folder and opened.
-        [Fact(Skip = "the bundled blank app package is in (MainResources.NewProject) and so is 104's package importer UI with its ImportProjectForm, but the creator's graph stops at 012's IVersionControlForms " +
-            "(through the importer's ProjectCloser), then the opener's IProjectFileMergerUI (119 ProjectFileMergerUI, not in)")]
+        [Fact(Skip = "the creator's chain resolves and extracts the bundled blank app; its one-time conversions then stop in 129's StateChangeEventHandlerConversion: ProjectSettings.GetPart<T>() finds no workflows settings part in the blank app")]
         public void TheCreatorMakesABlankAppInTheChosenFolderAndOpensIt()
         {
             var container = TestApps.CreateContainer();
