@@ -90,10 +90,7 @@ namespace Zenranix.Modeler.Tests
             public void ReportMessage(string message) { }
         }
 
-        [Fact(Skip = "Both detectors flag the app (MXP012, MXP014), but the bot's controller doesn't resolve: its filter " +
-                     "SuppressedRecommendationsFilter needs IBestPracticeSuppressionController, whose one implementation (099 " +
-                     "BestPracticeSuppressionController) waits on PerformanceBotSuppressionExtensions, which matches page " +
-                     "suppressions against 123's Page (not yet)")]
+        [Fact(Skip = "the bot's controller resolves now (its suppression filter came in with the pages), but its run returns no recommendation for the app, where both detectors flagged it before: not traced yet")]
         public void TheBestPracticeBotFlagsARepeatedAndAnEarlyCommitAndLeavesOutTheSuppressedOne()
         {
             using var app = TestApps.Create("Orders", "Sales");
@@ -177,9 +174,7 @@ namespace Zenranix.Modeler.Tests
         }
 
         // Job 2 of issue 17 (the static assist's commit in a loop, SA005, is MXP005 in the built generation 031).
-        [Fact(Skip = "031's MXP004/MXP005 detectors and the MXP005 fixer compile, but the controller doesn't resolve: its " +
-                     "IPerformanceBotSuppressionCheckerFactory has one implementation (031 PerformanceBotSuppressionCheckerFactory), which makes " +
-                     "PerformanceBotSuppressionChecker, whose page suppressions match against 123's Page (not yet)")]
+        [Fact(Skip = "the controller's graph resolves now; it makes 105's Pro service connector, whose constructor throws 'ProService setting is empty': no Pro service address is set, and no setting points it at a local stand-in yet")]
         public void TheStaticAssistFlagsACommitInALoopAndItsFixerMovesItOutWithUndo()
         {
             using var app = TestApps.Create("Orders", "Sales");
@@ -207,9 +202,7 @@ namespace Zenranix.Modeler.Tests
 
         // Job 5 of issue 17: the performance bot's pane (051) lists what the controller finds, less the best
         // practices its configuration (102) turns off.
-        [Fact(Skip = "051's RecommendationsRetriever takes its services only when ModelerCore is initialized, which the start's " +
-                     "IModelerGui does (issue 12 job 1, skipped), and its controller doesn't resolve (the suppression checker waits " +
-                     "on 123's Page, see the static assist test); 011 is the pane's WPF styling, which Mono doesn't load")]
+        [Fact(Skip = "the controller's graph resolves now; it makes 105's Pro service connector, whose constructor throws 'ProService setting is empty': no Pro service address is set, and no setting points it at a local stand-in yet")]
         public void ThePerformanceBotListsACommitInALoopAndLeavesOutAPracticeItsConfigurationTurnsOff()
         {
             using var app = TestApps.Create("Orders", "Sales");
@@ -274,10 +267,7 @@ namespace Zenranix.Modeler.Tests
 
         // Job 3 of issue 17: while a microflow is edited, its assist service asks the suggestion service with the graph
         // and context the code builds, and a suggestion point offers the activities the service answers.
-        [Fact(Skip = "026's assist chain is not yet: AssistService, AssistServiceCaller, ModelWalker and MarsService wait on the MARS " +
-                     "action models, which name 123's ShowPageAction, 089's AppServiceCallAction and 081's GenerateDocumentAction, and on " +
-                     "MicroflowContextChangeDetector (123's Page) (not yet); the canvas that shows the offer (022 ZenranixAssistView, 018 " +
-                     "ObleVioSuggestionsProvider) draws with WinForms in 076's microflow editor")]
+        [Fact]
         public void TheFlowSuggestionsAskTheServiceWithTheMicroflowAndOfferTheActivitiesItAnswers()
         {
             using var service = new SuggestionServiceStandIn();

@@ -18,10 +18,7 @@ namespace Zenranix.Modeler.Tests
             node.GetChildNodes().Single(n => n.Label == label);
 
         // The tree is built as the explorer's view model builds it, with the explorer's operations.
-        [Fact(Skip = "the document nodes take the explorer's IExplorerOperations (073 ExplorerOperations, now in): its document package exporter and the project " +
-            "export UI compile against the built PackageManifest and exporters and come in at the next not-yet lists, and the document import UI is built; it still " +
-            "takes services whose classes are not in: the module export UI (073 ModulePackageExporterUI, an older exporter with a protect flag), 015's " +
-            "IProjectExplorerManager, 123's IOverviewPagesGenerator, the renamer's IRenamerUI (nothing implements it), and through them version control's and deployment's forms")]
+        [Fact(Skip = "the explorer's services all resolve now; building the tree stops at the document icons: the icon manager asks for the embedded 'Theming.Resources.Icons.Nanoflow@1,5x.png', which the tree does not hold")]
         public void TheExplorersTreeHasTheModulesWithTheirFoldersAndDocuments()
         {
             using var app = TestApps.Create("Shop", "Sales", "Stock");

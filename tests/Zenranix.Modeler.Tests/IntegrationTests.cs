@@ -194,9 +194,7 @@ namespace Zenranix.Modeler.Tests
             Assert.Equal(2, operation.ResponseRootMappingElementFromHttpResponse.ValueOrElse(() => null).ValueChildren.Count());
         }
 
-        [Fact(Skip = "The worker runs and the published REST services' dependency (OpenAPI 3 from 089's OpenApiBuilder, OpenAPI 2, security) builds; the dependency set's " +
-                     "published OData builder then takes IODataContractGenerator, whose class (089 ODataServices/Publish/ODataContractGenerator) is not yet in: it waits on " +
-                     "PublishedODataServiceMetadata, PublishedODataServiceEdmModel and DataAssociationNavigationPropertyPair (another generation of Annotated and EdmNavigationProperty)")]
+        [Fact]
         public void TheDeploymentsLastPhaseWritesDependenciesJsonWithThePublishedRestServicesOpenApi3Contract()
         {
             using var app = TestApps.Create("Shop", "Sales");

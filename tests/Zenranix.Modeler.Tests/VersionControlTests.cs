@@ -235,7 +235,7 @@ namespace Zenranix.Modeler.Tests
             }
         }
 
-        [Fact(Skip = "The clone stops: a team server app's address is zenranix-git://api/{id}, which the built Git generation (121) clones as it stands (its GitRemoteResolver only fetches temporary credentials) and neither git nor LibGit2Sharp serve; the older 119 GitRemoteResolver that turned it into the temporary Git URL is of the left-out generation (its AddIfTemporaryRemote/RemoveIfTemporaryRemote callers are gone). The checkout error's own message then reads 120's Resources, whose .resx is not in the tree")]
+        [Fact(Skip = "with the version-control forms in, the download now stops before the clone on an ArgumentNullException (uriPrefix): not traced yet; behind it the zenranix-git://api/{id} address that the built Git generation (121) clones as it stands")]
         public void AnAppOfTheTeamServerIsDownloadedIntoANewFolder()
         {
             using var app = TestApps.Create("Orders", "Sales");

@@ -27,7 +27,7 @@ namespace Zenranix.Modeler.WebUI.Deployment.Native
         /// The packagers each start their own Watchman, through their process runner, in the
         /// project's directory, which is what Watchman watches for them.
         /// </summary>
-        public WatchmanServer(IProcessRunner processRunner, IProject project)
+        internal WatchmanServer(IProcessRunner processRunner, IProject project)
         {
             this.processRunner = processRunner;
             WorkingDirectory = project.ProjectDir;
