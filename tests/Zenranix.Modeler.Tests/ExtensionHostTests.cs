@@ -92,9 +92,7 @@ namespace Zenranix.Modeler.Tests
 
         // The program makes its core in one place: Program.RunMainWindow (015) resolves IModelerGui, whose constructor runs
         // ModelerCore.Init (ModelerCore.Instance, storage, every plug-in's Init, the system module); nothing calls ModelerCore.Create.
-        [Fact(Skip = "037's ExtensionLoaderPlugin.Init reads ModelerCore.Instance, which the start sets by resolving IModelerGui; that " +
-                     "graph misses services of not-yet files (StartTests' issue 12 job 1, skipped; the first is now IMdaDialog), and the core " +
-                     "is made once a process (ModelerCore.Init's precondition), so this test would share it with that one")]
+        [Fact(Skip = "037's ExtensionLoaderPlugin.Init reads ModelerCore.Instance, which the start sets by resolving IModelerGui; that start stops in the core's Init at 123's toolbox icon resources (StartTests' issue 12 job 1, skipped), and the core is made once a process (ModelerCore.Init's precondition), so this test would share it with that one")]
         public void ALegacyExtensionIsComposedInitializedAndGivenTheOpenedAppThroughItsModelProxy()
         {
             // A legacy extension compiled for the test, where 037's composer looks for them: a *.SyviNor.dll in

@@ -28,7 +28,7 @@ namespace Zenranix.Modeler.Tests
         }
 
         // Job 1 of issue 12.
-        [Fact(Skip = "every service of the start's graph is written now, but resolving IModelerGui builds it before the core's own Init has set up the storage: 124's ThemeSettingsManager (reached through ProjectChecker's project checks) reads IDatabaseManager.TypeCache in its constructor, which is null until ModelerGui.InitStorage runs; and Program's RunMainWindow (Program.MainWindow.cs) is not written yet (see issue 12)")]
+        [Fact(Skip = "every service of the start's graph is written now, and IModelerGui's graph builds; the core's Init then stops in 123's WidgetTypeRegistry.RegisterCommonWidgets, which reads the toolbox icons of 123's Properties.Resources (68 bitmaps and the feedback widget package): its .resx is not in the tree (see issue 12)")]
         public void TheStartsContainerGivesTheCoreTheMainWindowsViewModelAndMenuAndTheCommandLineHandler()
         {
             // As Program.Main: the Eto application on the WPF platform, the container, the run mode.

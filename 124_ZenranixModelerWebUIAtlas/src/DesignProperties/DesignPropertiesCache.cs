@@ -22,18 +22,20 @@ namespace Zenranix.Modeler.WebUI.Atlas.DesignProperties
     internal sealed class DesignPropertiesCache
     {
         private readonly DesignPropertyDefinition[] properties;
-        private readonly ILookup<string, Type> modelTypesByDefinedFor;
+        private readonly Lazy<ILookup<string, Type>> modelTypesByDefinedFor;
         private readonly ConcurrentDictionary<(SupportedPlatform, Type), DesignPropertyDefinition[]> propertiesPerType =
             new ConcurrentDictionary<(SupportedPlatform, Type), DesignPropertyDefinition[]>();
 
         public DesignPropertiesCache(IEnumerable<DesignPropertyDefinition> properties, ITypeCache typeCache)
         {
             this.properties = properties.ToArray();
-            modelTypesByDefinedFor = typeCache.GetAllTypes()
+            // Read when first asked: the theme settings manager makes its empty cache before the
+            // storage (and so the type cache) is set up.
+            modelTypesByDefinedFor = new Lazy<ILookup<string, Type>>(() => typeCache.GetAllTypes()
                 .Select(cachedType => cachedType.Type)
                 .Select(type => (Type: type, DefinedFor: GetDefinedFor(type)))
                 .Where(x => x.DefinedFor != null)
-                .ToLookup(x => x.DefinedFor, x => x.Type);
+                .ToLookup(x => x.DefinedFor, x => x.Type));
         }
 
         public IEnumerable<DesignPropertyDefinition> AllProperties => properties;
@@ -42,7 +44,7 @@ namespace Zenranix.Modeler.WebUI.Atlas.DesignProperties
         {
             var platform = element.GetPlatform();
             var forType = propertiesPerType.GetOrAdd((platform, element.GetType()), key => properties
-                .Where(property => property.Platform == key.Item1 && modelTypesByDefinedFor[property.DefinedFor ?? ""].Any(type => type.IsAssignableFrom(key.Item2)))
+                .Where(property => property.Platform == key.Item1 && modelTypesByDefinedFor.Value[property.DefinedFor ?? ""].Any(type => type.IsAssignableFrom(key.Item2)))
                 .ToArray());
 
             var widgetId = (element as CustomWidget)?.Type?.WidgetId;
