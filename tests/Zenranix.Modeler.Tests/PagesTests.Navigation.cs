@@ -1,0 +1,56 @@
+using System.Linq;
+using Xunit;
+using Zenranix.Modeler.Core;
+using Zenranix.Modeler.Operations;
+using Zenranix.Modeler.Projects;
+using Zenranix.Modeler.Utility.Progress;
+using Zenranix.Modeler.WebUI.Forms.Actions;
+using Zenranix.Modeler.WebUI.Forms.Documents.Pages;
+using Zenranix.Modeler.WebUI.Menus;
+using Zenranix.Modeler.WebUI.Navigation;
+using Zenranix.Modeler.WebUI.Projects;
+
+namespace Zenranix.Modeler.Tests
+{
+    public partial class PagesTests
+    {
+        [Fact]
+        public void TheNavigationsHomePageAndAMenuItemThatOpensAPageAreStoredAndReadBack()
+        {
+            using var app = TestApps.Create("Shop", "Sales");
+            var module = app.Project.GetModules(ModuleTypeFilter.Source).Single(m => m.Name == "Sales");
+            Page AddPage(string name)
+            {
+                var page = new Page(module, name);
+                module.AddDocument(page, true, info: new SilentProgressInfo());
+                return page;
+            }
+            var home = AddPage("Home");
+            var orders = AddPage("Orders");
+
+            // As the navigation editor edits the app's one navigation document: the responsive
+            // profile's default home page, and a menu item whose action shows a page.
+            var navigation = app.Project.GetNavigation();
+            app.Container.Resolve<IUpdaterFactory>().Create(app.Project).UpdateDocument(navigation, "edit navigation", () =>
+            {
+                var profile = navigation.GetProfile(ProfileKind.Responsive);
+                if (profile == null)
+                    navigation.Profiles.Add(profile = new NavigationProfile(navigation, "Responsive", ProfileKind.Responsive));
+                profile.HomePage.Document = home;
+                var item = new MenuItem(profile.MenuItemCollection, "Orders");
+                item.Action = new OpenPageClientAction(item, orders.Identifier);
+                profile.AddItem(item);
+            });
+
+            var filePath = app.Project.FilePath;
+            app.ProjectManager.Project = null;
+            var reopened = TestApps.Open(app.Container, filePath);
+
+            var readBack = reopened.GetNavigation().GetProfile(ProfileKind.Responsive);
+            Assert.Equal("Home", readBack.HomePage.Page?.Name);
+            var menuItem = Assert.Single(readBack.MenuItemCollection.Items);
+            Assert.Equal("Orders", menuItem.Caption);
+            Assert.Same(reopened.GetModules(ModuleTypeFilter.Source).Single().GetDocuments<Page>(false).Single(p => p.Name == "Orders"), menuItem.Target);
+        }
+    }
+}
