@@ -1,0 +1,84 @@
+using System.Linq;
+using Xunit;
+using Zenranix.Modeler.Common;
+using Zenranix.Modeler.Core;
+using Zenranix.Modeler.Operations;
+using Zenranix.Modeler.DomainModels;
+using Zenranix.Modeler.DomainModels.Paths;
+using Zenranix.Modeler.Projects;
+using Zenranix.Modeler.Storage;
+using Zenranix.Modeler.Undo;
+using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Utility.Progress;
+using Zenranix.Modeler.WebUI.Forms.Actions;
+using Zenranix.Modeler.WebUI.Forms.Documents.Layouts;
+using Zenranix.Modeler.WebUI.Forms.Documents.Pages;
+using Zenranix.Modeler.WebUI.Forms.PageGeneration;
+using Zenranix.Modeler.WebUI.Forms.PageTemplates;
+using Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets.TextBoxes;
+using Zenranix.Modeler.WebUI.Forms.Widgets.Buttons.ActionButtons;
+using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources;
+using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataViews;
+using Zenranix.Modeler.WebUI.Forms.Widgets.FormCalls;
+
+namespace Zenranix.Modeler.Tests
+{
+    /// <summary>
+    /// Issue on pages, job 1, on an app opened through the IDE's own code (TestApps).
+    /// </summary>
+    public partial class PagesTests
+    {
+        [Fact(Skip = "Stops in 123's page model after the page is stored and read back with its data view, text boxes and save button: "
+            + "(1) the data view's source takes no page parameter (EntityPathSource.CanUseVariable asks 'variable.Type is ObjectType', but a PageVariable's Type is a Zenranix.Modeler.Common.DataType, so it is never true: CE7007); "
+            + "(2) DataView is no IEntityContext (only ImageViewer and TemplatedWidgetValue are), so the text boxes in it find no entity (CE7247 'Move this widget into a data container'); "
+            + "(3) with both mended, the check of the box bound to a missing attribute throws a NullReferenceException: TextWidget.Check reads a.Type of the unresolved attribute, "
+            + "and AttributePathConfigUtil.CheckAllowedTypes describes the null attribute in its 'is not an attribute of' message")]
+        public void AnEditPageIsStoredAndReadBackAndItsCheckReportsATextBoxOfAMissingAttribute()
+        {
+            using var app = TestApps.Create("Shop", "Sales");
+            IModule Sales(IProject project) => project.GetModules(ModuleTypeFilter.Source).Single();
+            var module = Sales(app.Project);
+            var domainModel = (DomainModel)module.DomainModel;
+            var customer = domainModel.AddEntity("Customer");
+            UndoManager.Do(customer, "add attributes", () => { customer.AddAttribute("Name", new StringAttributeType()); customer.AddAttribute("Email", new StringAttributeType()); });
+
+            // A layout with its main placeholder, and a page on it as the page creator makes one
+            // (no template), filled by the edit page generator: a data view, its inputs and a save button.
+            var layout = new Layout(module, "Default");
+            UndoManager.Do(layout, "placeholder", () => layout.Widget = new Placeholder(layout) { Name = Page.MAIN_PLACEHOLDER_NAME });
+            module.AddDocument(layout, true, info: new SilentProgressInfo());
+            var page = app.Container.Resolve<IPageInstantiator>().InstantiatePage(module, "Customer_NewEdit", layout, new Option<PageTemplateItem>(), "en_US",
+                p => UndoManager.Do(p, "generate", () =>
+                {
+                    var dataView = new DataView(p);
+                    p.MainWidget = dataView;
+                    EditPageGenerator.DecoratePage(p, customer, "en_US", true);
+                    // The data view shows the customer the page is given.
+                    ((DataViewSource)dataView.DataSource).SetFormParameter(p.AddParameterFor(customer.Identifier));
+                }));
+            module.AddDocument(page, true, info: new SilentProgressInfo());
+            app.Container.Resolve<IStorageUI>().SaveUnit(app.Project, (IStorageUnit)module.DomainModel, new SilentProgressInfo());
+
+            var filePath = app.Project.FilePath;
+            app.ProjectManager.Project = null;
+            var reopened = TestApps.Open(app.Container, filePath);
+            var readBack = Sales(reopened).GetDocuments<Page>(false).Single(p => p.Name == "Customer_NewEdit");
+            var dataView = Assert.IsType<DataView>(readBack.MainWidget);
+            Assert.Equal("Default", readBack.LayoutCall.Layout.Name);
+            var textBoxes = dataView.Widgets.OfType<TextBox>().ToList();
+            Assert.Equal(new[] { "Name", "Email" }, textBoxes.Select(t => t.AttributePath.AttributeId.Name));
+            Assert.IsType<SaveChangesClientAction>(dataView.FooterWidgets.OfType<ActionButton>().First().Action);
+
+            // The e-mail box bound to an attribute the entity doesn't have: the check reports it there.
+            var email = textBoxes.Last();
+            UndoManager.Do(email, "rebind", () => email.AttributePath = new AttributePath(new AttributeIdentifier(customer.Identifier, "Phone")));
+            var problems = new Problems(null);
+            readBack.Check(problems);
+            // (An error at both boxes, such as an empty widget name, is not the one.)
+            System.Collections.Generic.List<string> ErrorsAt(TextBox box) => problems.GetAllProblems()
+                .Where(p => p.Severity == ProblemSeverity.Error && p.Locations.OfType<DocumentLocation>().Any(l => l.Object == box))
+                .Select(p => p.Message.ToString()).ToList();
+            Assert.NotEmpty(ErrorsAt(email).Except(ErrorsAt(textBoxes.First())));
+        }
+    }
+}
