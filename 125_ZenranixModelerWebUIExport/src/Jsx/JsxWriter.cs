@@ -338,8 +338,8 @@ namespace Zenranix.Modeler.WebUI.Export.Jsx
 
                     // The widget must be registered before the lookup, or
                     // GetInstantiatedWidgetName throws.
-                    dependencyTracker.AddWidgetDependency(w.Type.Name);
-                    var instantiatedWidgetName = dependencyTracker.GetInstantiatedWidgetName(w.Type.Name);
+                    dependencyTracker.AddWidgetDependency(w.PluginWidgetName);
+                    var instantiatedWidgetName = dependencyTracker.GetInstantiatedWidgetName(w.PluginWidgetName);
 
                     // Disposing after writeWidget puts " />" after all attributes the callback
                     // wrote.
