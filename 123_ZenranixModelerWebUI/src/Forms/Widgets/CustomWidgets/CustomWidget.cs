@@ -194,6 +194,9 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets
                 problems.LegacyAddError("The widget '{0}' ({1}) is not available in the app's widgets.", Type.Name, Type.WidgetId).At(this);
             else if (!IsWidgetTypeUpToDate(declaredWidgetType))
                 problems.LegacyAddError("The definition of widget '{0}' has changed. Update this widget to its latest definition.", Type.Name).At(this);
+            else
+                // The problems the widget's configuration script reports (its check function).
+                DIContainer.ServiceLocator.ObsoleteResolve<IWidgetJsExtensionManager>().Check(this, problems);
         }
 
         public override string GetHelpPageName() => "pluggable-widgets";
