@@ -28,11 +28,7 @@ namespace Zenranix.Modeler.Tests
     /// </summary>
     public partial class PagesTests
     {
-        [Fact(Skip = "Stops in 123's page model after the page is stored and read back with its data view, text boxes and save button: "
-            + "(1) the data view's source takes no page parameter (EntityPathSource.CanUseVariable asks 'variable.Type is ObjectType', but a PageVariable's Type is a Zenranix.Modeler.Common.DataType, so it is never true: CE7007); "
-            + "(2) DataView is no IEntityContext (only ImageViewer and TemplatedWidgetValue are), so the text boxes in it find no entity (CE7247 'Move this widget into a data container'); "
-            + "(3) with both mended, the check of the box bound to a missing attribute throws a NullReferenceException: TextWidget.Check reads a.Type of the unresolved attribute, "
-            + "and AttributePathConfigUtil.CheckAllowedTypes describes the null attribute in its 'is not an attribute of' message")]
+        [Fact]
         public void AnEditPageIsStoredAndReadBackAndItsCheckReportsATextBoxOfAMissingAttribute()
         {
             using var app = TestApps.Create("Shop", "Sales");

@@ -46,10 +46,11 @@ namespace Zenranix.Modeler.DomainModels.Paths
       IEnumerable<System.Type> attributeTypes)
     {
       var attribute = context.GetProject().Resolve(attributePath.AttributeId);
-      // Attributes inherited from generalizations also count as belonging to the entity.
+      // Attributes inherited from generalizations also count as belonging to the entity; one that
+      // no longer exists is not among them and is named by its identifier.
       if (!attributeEntity.GetAttributes(true, true, true).Contains(attribute)) // NOTE generalizations!
       {
-        return Result.Failure("{0} is not an attribute of {1}.", Description.TypeAndName(attribute, false, true), Description.TypeAndName(attributeEntity, true, true));
+        return Result.Failure("{0} is not an attribute of {1}.", Description.TypeAndName((object)attribute ?? attributePath.AttributeId, false, true), Description.TypeAndName(attributeEntity, true, true));
       }
 
       if (attributeTypes != null)

@@ -72,9 +72,9 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets.TextWidgets
             {
                 string typeDescription = this.Type(true);
                 var a = IdentifierUtil.Resolve(AttributePath.AttributeId, this);
-                StringAttributeType type = a.Type as StringAttributeType;
+                StringAttributeType type = a.Apply(x => x.Type) as StringAttributeType;
                 // Only limited string attributes are checked; unlimited or non-string attributes
-                // accept any maximum.
+                // accept any maximum, and an unresolved one is reported by the path check.
                 if (type != null && !type.HasUnlimitedLength)
                 {
                     // Unlimited input would accept text longer than the attribute can hold.

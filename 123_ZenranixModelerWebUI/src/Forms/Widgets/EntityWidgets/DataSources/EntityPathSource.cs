@@ -141,7 +141,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources
         /// </summary>
         bool IPageVariableContainer.CanUseVariable(PageVariable variable)
         {
-            return SupportsSourceVariables && variable.Type is ObjectType;
+            return SupportsSourceVariables && variable.Type.IsObject;
         }
 
         void IPostprocess.Postprocess()

@@ -22,7 +22,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataViews
     /// or above them.
     /// </summary>
     [ModelClass("Forms", "DataView", SdkName = "Pages$DataView")]
-    public sealed class DataView : EntityWidget, IWidgetContainer
+    public sealed class DataView : EntityWidget, IWidgetContainer, IEntityContext
     {
         public const int DEFAULT_LABEL_WIDTH = 3;
 
@@ -198,5 +198,10 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataViews
         }
 
         public override string GetHelpPageName() => "data-view";
+
+        /// <summary>
+        /// The data view's object is the entity context of the widgets it contains.
+        /// </summary>
+        bool IEntityContext.SkipContext => false;
     }
 }
