@@ -213,7 +213,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.Texts
         /// </summary>
         bool IPageVariableContainer.CanUseVariable(PageVariable variable)
         {
-            return variable.Type is ObjectType;
+            return variable.Type.IsObject;
         }
 
         void IPostprocess.Postprocess()

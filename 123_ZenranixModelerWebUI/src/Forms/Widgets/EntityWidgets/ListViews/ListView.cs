@@ -21,7 +21,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.ListViews
     /// template); clicking an item runs the click action.
     /// </summary>
     [ModelClass("Forms", "ListView", SdkName = "Pages$ListView")]
-    public sealed class ListView : EntityWidget, IWidgetContainer, IActionContainer, IListWidget
+    public sealed class ListView : EntityWidget, IWidgetContainer, IActionContainer, IListWidget, IEntityContext
     {
         public const string ACTIVE_TEMPLATE_STATE_KEY = "ListView.ActiveTemplate";
         public const int DEFAULT_PAGE_SIZE = 10;
@@ -161,6 +161,11 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.ListViews
             var widgetTypes = string.Join(", ", controllingWidgets.Select(w => w.Type?.Name).Where(n => n != null).Distinct());
             problems.AddError(ProblemDescriptions.CE6728__THE_FOLLOWING_WIDGETS_ARE_NOT_ALLOWED_IN_COMBINATION_WITH_LIST_VIEW_WITH_XPATH_VARIABLE(widgetTypes)).At(this);
         }
+
+        /// <summary>
+        /// Each object of the list view is the entity context of the widgets of its template.
+        /// </summary>
+        bool IEntityContext.SkipContext => false;
     }
 
     /// <summary>
