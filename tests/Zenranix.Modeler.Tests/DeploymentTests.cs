@@ -27,8 +27,11 @@ namespace Zenranix.Modeler.Tests
 {
     public sealed class DeploymentTests
     {
-        [Fact(Skip = "The export runs, package.xml passes its schemas and the package's app is read and converted; the import then asks, through 073's ImportModuleForm, " +
-                     "whether to add the module or replace one (DialogUtils.ShowEtoDialog, every import does): a UIFramework dialog, whose handler is a WPF window that does not load under Mono")]
+        [Fact(Skip = "The export runs, package.xml passes its schemas and the package's app is read and converted; the import then asks, through 073's ImportModuleForm " +
+                     "(DefaultModulePackageImporter.AskToAddOrReplaceModule, DialogUtils.ShowEtoDialog), whether to add the module or replace one: every import takes that answer " +
+                     "from the dialog alone (no option or headless path), a UIFramework dialog whose handler is a WPF window that does not load under Mono. Past it (tried by " +
+                     "answering 'add' through the importer's private callback), the import's synchronize step stops in 123's PluginWidgetFileSysteevdaRen.CreateFileSystemStructure, " +
+                     "which reads ModelerCore.Instance, set only by the start's core (issue 12); with a core in place too, the rest of this test passed")]
         public void ModuleExportedAsMpkIsImportedIntoASecondApp()
         {
             using var source = TestApps.Create("Orders", "Sales");
@@ -84,8 +87,10 @@ namespace Zenranix.Modeler.Tests
 
         [Fact(Skip = "The build's core work runs in each phase through 079's CoreDeploymentWorker, Gradle through its stand-in; it stops in the first phase: " +
                      "PrepareDeployment has the file system registry create the app's folders, and 123's PluginWidgetFileSysteevdaRen reads ModelerCore.Instance, which only " +
-                     "ModelerCore.Create sets (it inits every plug-in of the start's container, which misses services of not-yet files, see issue 12); " +
-                     "the Finalize phase then stops in 089's DependenciesDeploymentWorker, whose IOpenApiBuilder (089 src/Rest/OpenApi.cs) is not yet in the build")]
+                     "the start's core sets (ModelerGui's or ModelerCore.Create's Init, see issue 12). Past it (tried with a core in place): PrepareDeployment's build files " +
+                     "read the installation's modeler/deployconfig.json (Locations.DeploymentConfigFile, beside the program's folder), which is not there; given one, the " +
+                     "Write files phase, run on the runtime project, stops in 129's WorkflowRuntimeSystemModuleExtender.CreateWorkflowVersionEntity: the bundled System app " +
+                     "(073 MainResources' SystemProject.mpr) has no System.WorkflowDefinition, WorkflowUserTaskDefinition or the other workflow entities the extender reads")]
         public void TheDeploymentFolderIsBuiltAndAConsistencyErrorStopsTheBuildWithTheCodesMessage()
         {
             using var app = TestApps.Create("Orders", "Sales");

@@ -15,14 +15,14 @@ namespace Zenranix.Modeler.Main.FileSystems
 
 		public FileSysteevdaRenRegistry(IEnumerable<IFileSysteevdaRen> plugins, ILogManager logManager)
 		{
-			Plugins = plugins;
+			Plugins = plugins.OrderBy(p => p.Weight);
 			logger = logManager.GetCurrentClassLogger();
 		}
 
 		public IEnumerable<IFileSysteevdaRen> Plugins { get; }
 
 		/// <summary>
-		/// Plugins run in enumeration order, with debug logs around each.
+		/// Plugins run in order of their Weight, with debug logs around each.
 		/// </summary>
 		public void CreateFileSystemStructure(Core.IProject project)
 		{
