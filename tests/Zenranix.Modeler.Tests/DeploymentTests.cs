@@ -90,7 +90,9 @@ namespace Zenranix.Modeler.Tests
                      "the start's core sets (ModelerGui's or ModelerCore.Create's Init, see issue 12). Past it (tried with a core in place): PrepareDeployment's build files " +
                      "read the installation's modeler/deployconfig.json (Locations.DeploymentConfigFile, beside the program's folder), which is not there; given one, the " +
                      "Write files phase, run on the runtime project, stops in 129's WorkflowRuntimeSystemModuleExtender.CreateWorkflowVersionEntity: the bundled System app " +
-                     "(073 MainResources' SystemProject.mpr) has no System.WorkflowDefinition, WorkflowUserTaskDefinition or the other workflow entities the extender reads")]
+                     "(073 MainResources' SystemProject.mpr) has no System.WorkflowDefinition, WorkflowUserTaskDefinition, Workflow, WorkflowUserTask or WorkflowEndedUserTask, " +
+                     "which the extender reads; given those, 079's CoreMetadataWriter resolves the app's administrator user role, which this blank app has none of " +
+                     "(a bare Project from TestApps). With all four in place the whole test passed")]
         public void TheDeploymentFolderIsBuiltAndAConsistencyErrorStopsTheBuildWithTheCodesMessage()
         {
             using var app = TestApps.Create("Orders", "Sales");
