@@ -20,6 +20,7 @@ using Zenranix.Modeler.Operations;
 using Zenranix.Modeler.Oql;
 using Zenranix.Modeler.XPathConstraints;
 using Zenranix.Modeler.Storage;
+using Zenranix.Modeler.Workflows.Model;
 
 namespace Zenranix.Modeler.Tests
 {
@@ -114,6 +115,52 @@ namespace Zenranix.Modeler.Tests
             var problems = new Problems(null);
             readBack.Check(problems);
             Assert.Contains(problems.GetAllProblems(), p => p.ErrorCode == "CE0078");
+        }
+
+        [Fact]
+        public void AWorkflowWithAUserTaskAndADecisionIsStoredAndReadBackAndItsCheckReportsTheTaskWithoutAPage()
+        {
+            using var app = TestApps.Create("Orders", "Sales");
+            var module = Module(app.Project);
+            var order = AddOrder(module);
+            // As the explorer's add-workflow command makes it (WorkflowUtils.CreateWorkflow), its editor adds a
+            // user task (CreateSingleUserTask) and a decision with its Boolean outcomes, and the folder adds and saves it.
+            var workflow = new Workflow(module, "ApproveOrder") { Title = "Approve order" };
+            UndoManager.Do(workflow, "build", () =>
+            {
+                workflow.WorkflowName.Text = "Approve order";
+                workflow.Parameter.EntityId = order.Identifier;
+                var task = new SingleUserTaskActivity(workflow.Flow) { Name = "userTask1", Caption = "Review" };
+                task.TaskName.Text = "Review";
+                task.Outcomes.Add(new UserTaskOutcome(task) { Value = "Approved" });
+                var decision = new ExclusiveSplitActivity(workflow.Flow) { Name = "decision1", Caption = "Named?" };
+                decision.Expression = MicroflowExpression.FromString("$WorkflowContext/Name != empty");
+                decision.Outcomes.Add(new BooleanConditionOutcome(decision) { Value = true });
+                decision.Outcomes.Add(new BooleanConditionOutcome(decision) { Value = false });
+                workflow.Flow.Activities.Add(task);
+                workflow.Flow.Activities.Add(decision);
+            });
+            module.AddDocument(workflow, true, info: new SilentProgressInfo());
+
+            app.Container.Resolve<IStorageUI>().SaveUnit(app.Project, (IStorageUnit)module.DomainModel, new SilentProgressInfo());
+            var filePath = app.Project.FilePath;
+            app.ProjectManager.Project = null;
+            var reopened = TestApps.Open(app.Container, filePath);
+
+            var readBack = Module(reopened).GetDocuments<Workflow>(false).Single(w => w.Name == "ApproveOrder");
+            Assert.Equal(order.Identifier.ToString(), readBack.Parameter.EntityId.ToString());
+            var activities = readBack.Flow.Activities;
+            Assert.Equal(new[] { "userTask1", "decision1" }, activities.Select(a => a.Name));
+            Assert.Equal("Approved", ((SingleUserTaskActivity)activities[0]).Outcomes.Single().Value);
+            var split = (ExclusiveSplitActivity)activities[1];
+            Assert.Equal(new[] { true, false }, split.Outcomes.Cast<BooleanConditionOutcome>().Select(o => o.Value));
+            // The decision's condition is Boolean and its outcomes match it: the check reports only the user task,
+            // left as the editor makes it, without a page (CE1834) and without its users' XPath (CE1859).
+            split.Postprocess();
+            Assert.Equal(DataType.Boolean, split.Expression.GetExpressionType(split.CreateExpressionContext()));
+            var problems = new Problems(null);
+            readBack.Check(problems);
+            Assert.Equal(new[] { "CE1834", "CE1859" }, problems.GetAllProblems().Select(p => p.ErrorCode));
         }
 
         [Fact]
