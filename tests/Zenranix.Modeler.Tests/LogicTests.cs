@@ -11,6 +11,7 @@ using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Microflows.Actions;
 using Zenranix.Modeler.Microflows.Expressions;
+using Zenranix.Modeler.Microflows.Refactoring;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.Undo;
@@ -161,6 +162,73 @@ namespace Zenranix.Modeler.Tests
             var problems = new Problems(null);
             readBack.Check(problems);
             Assert.Equal(new[] { "CE1834", "CE1859" }, problems.GetAllProblems().Select(p => p.ErrorCode));
+        }
+
+        [Fact]
+        public void TwoActivitiesOfAMicroflowAreExtractedIntoASubMicroflowThatTheMicroflowCalls()
+        {
+            using var app = TestApps.Create("Orders", "Sales");
+            var module = Module(app.Project);
+            var order = AddOrder(module);
+            ActionActivity change = null, retrieve = null;
+            var microflow = AddMicroflow(module, "ProcessOrder", flow => UndoManager.Do(flow, "build", () =>
+            {
+                var objects = flow.ObjectCollection;
+                var start = flow.GetAll<StartEvent>().Single();
+                var end = flow.GetAll<EndEvent>().Single();
+                flow.RemoveFlow(flow.Flows.Single());
+                objects.AddMicroflowObject(new MicroflowParameter(objects, new Location(100, 0), "Order", DataType.Object(order)));
+                change = new ActionActivity(objects, new Location(200, 100), "Change");
+                change.Action = new ChangeAction(change) { ChangeVariableName = "Order" };
+                retrieve = new ActionActivity(objects, new Location(300, 100), "Retrieve");
+                var retrieveAction = new RetrieveAction(retrieve) { VariableName = "Orders" };
+                retrieveAction.RetrieveSource = new DatabaseRetrieveSource(retrieveAction) { EntityId = order.Identifier };
+                retrieve.Action = retrieveAction;
+                objects.AddMicroflowObject(change);
+                objects.AddMicroflowObject(retrieve);
+                flow.AddFlow(new SequenceFlow(flow, start, change));
+                flow.AddFlow(new SequenceFlow(flow, change, retrieve));
+                flow.AddFlow(new SequenceFlow(flow, retrieve, end));
+            }), save: true);
+
+            // As the activity's "Extract submicroflow..." entry runs it on the editor's selection; the user names the
+            // new microflow in the name dialog the microflow document type asks with.
+            var selection = new Selection(microflow);
+            selection.AddMany(new object[] { change, retrieve });
+            // The dialog's controls are not to install a WinForms synchronization context on this thread: the new
+            // microflow's save then waits in its progress dialog for a completion posted to a loop that never runs.
+            System.Windows.Forms.WindowsFormsSynchronizationContext.AutoInstall = false;
+            using (var timer = new System.Windows.Forms.Timer { Interval = 100 })
+            {
+                timer.Tick += (sender, args) =>
+                {
+                    var form = System.Windows.Forms.Application.OpenForms.OfType<Zenranix.Modeler.Common.GUI.NameEditorForm>().FirstOrDefault(f => f.Visible);
+                    if (form == null)
+                        return;
+                    timer.Stop();
+                    form.Controls.OfType<System.Windows.Forms.TextBox>().Single().Text = "ProcessOrderLines";
+                    ((System.Windows.Forms.Button)form.AcceptButton).PerformClick();
+                };
+                timer.Start();
+                try
+                {
+                    ExtractFlowRefactoring.RefactoringAction(selection, microflow);
+                }
+                finally
+                {
+                    System.Windows.Forms.WindowsFormsSynchronizationContext.AutoInstall = true;
+                }
+            }
+
+            var sub = module.GetDocuments<Microflow>(false).Single(m => m.Name == "ProcessOrderLines");
+            Assert.Equal(new[] { "Order" }, sub.GetParameters().Select(p => p.Name));
+            Assert.Equal(new[] { typeof(ChangeAction), typeof(RetrieveAction) },
+                sub.GetAll<ActionActivity>().OrderBy(a => a.RelativeMiddlePoint.X).Select(a => a.Action.GetType()));
+            Assert.Equal(3, sub.GetSequenceFlows().Count);
+            var call = (MicroflowCallAction)microflow.GetAll<ActionActivity>().Single().Action;
+            Assert.Equal(sub.Identifier, call.MicroflowCall.MicroflowId);
+            Assert.Equal(new[] { "Order" }, call.MicroflowCall.GetUsedVariables());
+            Assert.Equal(2, microflow.GetSequenceFlows().Count);
         }
 
         [Fact]
