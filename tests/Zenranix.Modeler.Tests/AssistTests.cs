@@ -90,7 +90,7 @@ namespace Zenranix.Modeler.Tests
             public void ReportMessage(string message) { }
         }
 
-        [Fact(Skip = "the bot's controller resolves now (its suppression filter came in with the pages), but its run returns no recommendation for the app, where both detectors flagged it before: not traced yet")]
+        [Fact]
         public void TheBestPracticeBotFlagsARepeatedAndAnEarlyCommitAndLeavesOutTheSuppressedOne()
         {
             using var app = TestApps.Create("Orders", "Sales");
