@@ -174,8 +174,17 @@ namespace Zenranix.Modeler.Tests
         }
 
         // Job 2 of issue 17 (the static assist's commit in a loop, SA005, is MXP005 in the built generation 031).
-        [Fact(Skip = "the controller's graph resolves now; it makes 105's Pro service connector, whose constructor throws 'ProService setting is empty': no Pro service address is set, and no setting points it at a local stand-in yet")]
+        // The controller's graph makes the analytics settings provider (066), which reads the Pro service's address
+        // (appSettings "ProService") when it is made: it points at a local stand-in.
+        [Fact]
         public void TheStaticAssistFlagsACommitInALoopAndItsFixerMovesItOutWithUndo()
+        {
+            using var proService = new ProServiceStandIn();
+            var failure = DeploymentTests.RunWithAppSettings(FlagAndFixACommitInALoop, ("ProService", proService.Url));
+            Assert.True(failure == null, failure);
+        }
+
+        private static void FlagAndFixACommitInALoop() => RunApart(() =>
         {
             using var app = TestApps.Create("Orders", "Sales");
             var module = app.Project.GetModules(ModuleTypeFilter.Source).Single();
@@ -198,12 +207,19 @@ namespace Zenranix.Modeler.Tests
             microflow.UndoManager.Undo();
             Assert.Single(microflow.GetAll<LoopedActivity>());
             Assert.Contains(controller.GetRecommendations(app.Project, new SilentProgressInfo()).Problems, r => r.Code == "MXP005");
-        }
+        });
 
         // Job 5 of issue 17: the performance bot's pane (051) lists what the controller finds, less the best
         // practices its configuration (102) turns off.
-        [Fact(Skip = "the controller's graph resolves now; it makes 105's Pro service connector, whose constructor throws 'ProService setting is empty': no Pro service address is set, and no setting points it at a local stand-in yet")]
+        [Fact(Skip = "the controller's graph is made now (the Pro service's address points at a local stand-in); the pane's RecommendationsRetriever (051) then sets none of its services, as its constructor returns at once while ModelerCore.IsInitialized is false, so GetRecommendations throws a NullReferenceException (projectManager): the core is made at the start (IModelerGui), whose Init stops in 123's WidgetTypeRegistry.RegisterCommonWidgets (123's Properties.Resources .resx is not in the tree, issue 12); with the core made, the rest of this test passes")]
         public void ThePerformanceBotListsACommitInALoopAndLeavesOutAPracticeItsConfigurationTurnsOff()
+        {
+            using var proService = new ProServiceStandIn();
+            var failure = DeploymentTests.RunWithAppSettings(ListWithAPracticeTurnedOff, ("ProService", proService.Url));
+            Assert.True(failure == null, failure);
+        }
+
+        private static void ListWithAPracticeTurnedOff() => RunApart(() =>
         {
             using var app = TestApps.Create("Orders", "Sales");
             var module = app.Project.GetModules(ModuleTypeFilter.Source).Single();
@@ -217,6 +233,52 @@ namespace Zenranix.Modeler.Tests
 
             Assert.Single(shown);
             Assert.Equal("MXP005", retriever.GetNonFilteredRecommendations().Single().Code);
+        });
+
+        // Runs a test in the settings' domain and hands back what failed.
+        private static void RunApart(Action test)
+        {
+            try
+            {
+                test();
+            }
+            catch (Exception e)
+            {
+                AppDomain.CurrentDomain.SetData("failure", e.ToString());
+            }
+        }
+
+        /// <summary>
+        /// Stands in for the Pro service on this machine: every request gets an empty JSON object (for the analytics
+        /// settings: sending off).
+        /// </summary>
+        private sealed class ProServiceStandIn : IDisposable
+        {
+            private readonly HttpListener listener = new HttpListener();
+
+            public ProServiceStandIn()
+            {
+                Url = $"http://localhost:{TestApps.FreeLocalPort()}";
+                listener.Prefixes.Add(Url + "/");
+                listener.Start();
+                Task.Run(() =>
+                {
+                    while (listener.IsListening)
+                    {
+                        HttpListenerContext context;
+                        try { context = listener.GetContext(); }
+                        catch (Exception) { return; }
+                        var bytes = Encoding.UTF8.GetBytes("{}");
+                        context.Response.ContentType = "application/json";
+                        context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                        context.Response.Close();
+                    }
+                });
+            }
+
+            public string Url { get; }
+
+            public void Dispose() => listener.Close();
         }
 
         /// <summary>

@@ -184,6 +184,8 @@ namespace Zenranix.Modeler.Tests
             configuration.Save(file);
             var domain = AppDomain.CreateDomain("settings", null,
                 new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory, ConfigurationFile = file });
+            // The domain is left loaded: once one is unloaded, Mono ends the process at a later model resolve in
+            // another domain (IdentifierWithParent.ResolveUntypedUncached: "should not be reached at class.c:2060").
             try
             {
                 domain.DoCallBack(test);
@@ -191,7 +193,6 @@ namespace Zenranix.Modeler.Tests
             }
             finally
             {
-                AppDomain.Unload(domain);
                 File.Delete(file);
             }
         }
