@@ -11,6 +11,7 @@ using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Microflows.Actions;
 using Zenranix.Modeler.Microflows.Expressions;
+using Zenranix.Modeler.Microflows.Refactoring;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.Undo;
@@ -20,6 +21,7 @@ using Zenranix.Modeler.Operations;
 using Zenranix.Modeler.Oql;
 using Zenranix.Modeler.XPathConstraints;
 using Zenranix.Modeler.Storage;
+using Zenranix.Modeler.Workflows.Model;
 
 namespace Zenranix.Modeler.Tests
 {
@@ -114,6 +116,119 @@ namespace Zenranix.Modeler.Tests
             var problems = new Problems(null);
             readBack.Check(problems);
             Assert.Contains(problems.GetAllProblems(), p => p.ErrorCode == "CE0078");
+        }
+
+        [Fact]
+        public void AWorkflowWithAUserTaskAndADecisionIsStoredAndReadBackAndItsCheckReportsTheTaskWithoutAPage()
+        {
+            using var app = TestApps.Create("Orders", "Sales");
+            var module = Module(app.Project);
+            var order = AddOrder(module);
+            // As the explorer's add-workflow command makes it (WorkflowUtils.CreateWorkflow), its editor adds a
+            // user task (CreateSingleUserTask) and a decision with its Boolean outcomes, and the folder adds and saves it.
+            var workflow = new Workflow(module, "ApproveOrder") { Title = "Approve order" };
+            UndoManager.Do(workflow, "build", () =>
+            {
+                workflow.WorkflowName.Text = "Approve order";
+                workflow.Parameter.EntityId = order.Identifier;
+                var task = new SingleUserTaskActivity(workflow.Flow) { Name = "userTask1", Caption = "Review" };
+                task.TaskName.Text = "Review";
+                task.Outcomes.Add(new UserTaskOutcome(task) { Value = "Approved" });
+                var decision = new ExclusiveSplitActivity(workflow.Flow) { Name = "decision1", Caption = "Named?" };
+                decision.Expression = MicroflowExpression.FromString("$WorkflowContext/Name != empty");
+                decision.Outcomes.Add(new BooleanConditionOutcome(decision) { Value = true });
+                decision.Outcomes.Add(new BooleanConditionOutcome(decision) { Value = false });
+                workflow.Flow.Activities.Add(task);
+                workflow.Flow.Activities.Add(decision);
+            });
+            module.AddDocument(workflow, true, info: new SilentProgressInfo());
+
+            app.Container.Resolve<IStorageUI>().SaveUnit(app.Project, (IStorageUnit)module.DomainModel, new SilentProgressInfo());
+            var filePath = app.Project.FilePath;
+            app.ProjectManager.Project = null;
+            var reopened = TestApps.Open(app.Container, filePath);
+
+            var readBack = Module(reopened).GetDocuments<Workflow>(false).Single(w => w.Name == "ApproveOrder");
+            Assert.Equal(order.Identifier.ToString(), readBack.Parameter.EntityId.ToString());
+            var activities = readBack.Flow.Activities;
+            Assert.Equal(new[] { "userTask1", "decision1" }, activities.Select(a => a.Name));
+            Assert.Equal("Approved", ((SingleUserTaskActivity)activities[0]).Outcomes.Single().Value);
+            var split = (ExclusiveSplitActivity)activities[1];
+            Assert.Equal(new[] { true, false }, split.Outcomes.Cast<BooleanConditionOutcome>().Select(o => o.Value));
+            // The decision's condition is Boolean and its outcomes match it: the check reports only the user task,
+            // left as the editor makes it, without a page (CE1834) and without its users' XPath (CE1859).
+            split.Postprocess();
+            Assert.Equal(DataType.Boolean, split.Expression.GetExpressionType(split.CreateExpressionContext()));
+            var problems = new Problems(null);
+            readBack.Check(problems);
+            Assert.Equal(new[] { "CE1834", "CE1859" }, problems.GetAllProblems().Select(p => p.ErrorCode));
+        }
+
+        [Fact]
+        public void TwoActivitiesOfAMicroflowAreExtractedIntoASubMicroflowThatTheMicroflowCalls()
+        {
+            using var app = TestApps.Create("Orders", "Sales");
+            var module = Module(app.Project);
+            var order = AddOrder(module);
+            ActionActivity change = null, retrieve = null;
+            var microflow = AddMicroflow(module, "ProcessOrder", flow => UndoManager.Do(flow, "build", () =>
+            {
+                var objects = flow.ObjectCollection;
+                var start = flow.GetAll<StartEvent>().Single();
+                var end = flow.GetAll<EndEvent>().Single();
+                flow.RemoveFlow(flow.Flows.Single());
+                objects.AddMicroflowObject(new MicroflowParameter(objects, new Location(100, 0), "Order", DataType.Object(order)));
+                change = new ActionActivity(objects, new Location(200, 100), "Change");
+                change.Action = new ChangeAction(change) { ChangeVariableName = "Order" };
+                retrieve = new ActionActivity(objects, new Location(300, 100), "Retrieve");
+                var retrieveAction = new RetrieveAction(retrieve) { VariableName = "Orders" };
+                retrieveAction.RetrieveSource = new DatabaseRetrieveSource(retrieveAction) { EntityId = order.Identifier };
+                retrieve.Action = retrieveAction;
+                objects.AddMicroflowObject(change);
+                objects.AddMicroflowObject(retrieve);
+                flow.AddFlow(new SequenceFlow(flow, start, change));
+                flow.AddFlow(new SequenceFlow(flow, change, retrieve));
+                flow.AddFlow(new SequenceFlow(flow, retrieve, end));
+            }), save: true);
+
+            // As the activity's "Extract submicroflow..." entry runs it on the editor's selection; the user names the
+            // new microflow in the name dialog the microflow document type asks with.
+            var selection = new Selection(microflow);
+            selection.AddMany(new object[] { change, retrieve });
+            // The dialog's controls are not to install a WinForms synchronization context on this thread: the new
+            // microflow's save then waits in its progress dialog for a completion posted to a loop that never runs.
+            System.Windows.Forms.WindowsFormsSynchronizationContext.AutoInstall = false;
+            using (var timer = new System.Windows.Forms.Timer { Interval = 100 })
+            {
+                timer.Tick += (sender, args) =>
+                {
+                    var form = System.Windows.Forms.Application.OpenForms.OfType<Zenranix.Modeler.Common.GUI.NameEditorForm>().FirstOrDefault(f => f.Visible);
+                    if (form == null)
+                        return;
+                    timer.Stop();
+                    form.Controls.OfType<System.Windows.Forms.TextBox>().Single().Text = "ProcessOrderLines";
+                    ((System.Windows.Forms.Button)form.AcceptButton).PerformClick();
+                };
+                timer.Start();
+                try
+                {
+                    ExtractFlowRefactoring.RefactoringAction(selection, microflow);
+                }
+                finally
+                {
+                    System.Windows.Forms.WindowsFormsSynchronizationContext.AutoInstall = true;
+                }
+            }
+
+            var sub = module.GetDocuments<Microflow>(false).Single(m => m.Name == "ProcessOrderLines");
+            Assert.Equal(new[] { "Order" }, sub.GetParameters().Select(p => p.Name));
+            Assert.Equal(new[] { typeof(ChangeAction), typeof(RetrieveAction) },
+                sub.GetAll<ActionActivity>().OrderBy(a => a.RelativeMiddlePoint.X).Select(a => a.Action.GetType()));
+            Assert.Equal(3, sub.GetSequenceFlows().Count);
+            var call = (MicroflowCallAction)microflow.GetAll<ActionActivity>().Single().Action;
+            Assert.Equal(sub.Identifier, call.MicroflowCall.MicroflowId);
+            Assert.Equal(new[] { "Order" }, call.MicroflowCall.GetUsedVariables());
+            Assert.Equal(2, microflow.GetSequenceFlows().Count);
         }
 
         [Fact]
