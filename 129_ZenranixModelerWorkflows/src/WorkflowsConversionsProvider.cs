@@ -3,6 +3,7 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Projects.Conversions;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Workflows.Conversion;
+using Zenranix.Modeler.Workflows.Conversions;
 
 namespace Zenranix.Modeler.Workflows
 {
@@ -26,6 +27,8 @@ namespace Zenranix.Modeler.Workflows
         /// </summary>
         public IEnumerable<IOneTimeConversion> Conversions => new IOneTimeConversion[]
         {
+            new AddWorkflowSettingsConversion(),
+            new SetSystemUserTargetConversion(),
             new WorkflowUserTaskOutcomeRemoveUniquenessConversion(),
             new MicroflowLockAndUnlockWorkflowSelectionConversion(),
             new RemoveUnknownLanguageConversion(),
