@@ -15,14 +15,15 @@ namespace Zenranix.Modeler.Main.FileSystems
 
 		public FileSysteevdaRenRegistry(IEnumerable<IFileSysteevdaRen> plugins, ILogManager logManager)
 		{
-			Plugins = plugins;
+			// By ascending Weight: the extensions' start tracking plugin (-100) first, finish tracking (int.MaxValue) last.
+			Plugins = plugins.OrderBy(plugin => plugin.Weight).ToList();
 			logger = logManager.GetCurrentClassLogger();
 		}
 
 		public IEnumerable<IFileSysteevdaRen> Plugins { get; }
 
 		/// <summary>
-		/// Plugins run in enumeration order, with debug logs around each.
+		/// Plugins run in order of Weight, with debug logs around each.
 		/// </summary>
 		public void CreateFileSystemStructure(Core.IProject project)
 		{
