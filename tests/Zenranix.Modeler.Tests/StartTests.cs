@@ -62,7 +62,13 @@ namespace Zenranix.Modeler.Tests
 
         // Job 2 of issue 12: an .mpr written by the IDE's saver, closed, then opened through the opener
         // chain the command-line handler hands a file path to.
-        [Fact(Skip = "the opener's chain resolves and runs: it loads the app and, in its conversion step (ProjectFileOpenerUI.ConvertProject), asks through IDialogs.AskWarning, a modal WinForms message box that nothing answers under the test")]
+        // The app is written without its system texts (a new Project's collection is empty), so the
+        // opener's conversion step asks whether to convert it: the test answers "Convert in-place"
+        // once the message box is open (as DialogsTests answers its box).
+        [Fact(Skip = "the opener loads the app and converts it in place (the question answered); its synchronize step then stops in 123's " +
+                     "PluginWidgetFileSysteevdaRen.CreateFileSystemStructure, which reads ModelerCore.Instance: only the core's Init sets it (job 1, skipped). " +
+                     "With the instance set by hand the synchronize runs through and DoOpenProject stops in PluginManager.HandleProjectOpened: " +
+                     "037's ExtensionLoaderPlugin has no extensions, as its Init (the core's plug-in init) has not run")]
         public void TheOpenerChainOpensAnAppFileWithItsModules()
         {
             using var app = TestApps.Create("Shop", "Sales");
@@ -73,16 +79,36 @@ namespace Zenranix.Modeler.Tests
             projectManager.RaiseProjectClosed(closed, false);
 
             var opener = app.Container.Resolve<ProjectHandling.Openers.IProjectOpenerUI>();
-            var result = opener.OpenFileProject(filePath);
+            // The step runs on the progress's worker thread, which shows the box and pumps its loop:
+            // a thread-pool timer finds the box and clicks on the box's thread.
+            var clicked = 0;
+            ProjectHandling.Openers.OpenProjectResult result;
+            using (new System.Threading.Timer(_ =>
+            {
+                var button = System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().ToArray()
+                    .Where(form => form.Name == "DialogUtil" && form.Visible).SelectMany(Descendants)
+                    .OfType<System.Windows.Forms.Button>().FirstOrDefault(b => b.Text == "Convert in-place");
+                if (button != null && System.Threading.Interlocked.Exchange(ref clicked, 1) == 0)
+                    button.BeginInvoke(new System.Action(button.PerformClick));
+            }, null, 100, 100))
+            {
+                result = opener.OpenFileProject(filePath);
+            }
 
             Assert.Equal(ProjectHandling.Openers.OpenProjectStatus.Success, result.Status);
             Assert.Same(projectManager.Project, result.Project);
             Assert.Contains("Sales", result.Project.GetModules(Zenranix.Modeler.Projects.ModuleTypeFilter.Source).Select(m => m.Name));
+
+            static System.Collections.Generic.IEnumerable<System.Windows.Forms.Control> Descendants(System.Windows.Forms.Control control) =>
+                control.Controls.Cast<System.Windows.Forms.Control>().SelectMany(child => new[] { child }.Concat(Descendants(child)));
         }
 
         // Job 3 of issue 12: a blank app made by 104's creator from the bundled blank app package
         // (MainResources.NewProject), extracted into the chosen folder and opened.
-        [Fact(Skip = "the creator's chain resolves and extracts the bundled blank app; its one-time conversions then stop in 129's StateChangeEventHandlerConversion: ProjectSettings.GetPart<T>() finds no workflows settings part in the blank app")]
+        [Fact(Skip = "the creator extracts the bundled blank app and converts it (its one-time conversions, the workflows settings part added); " +
+                     "its initialisation (ProjectCreator.InitProject) then stops in 123's PluginWidgetFileSysteevdaRen.CreateFileSystemStructure, which reads " +
+                     "ModelerCore.Instance: only the core's Init sets it (job 1, skipped). With the instance set by hand the opener's synchronize runs through " +
+                     "and DoOpenProject stops in PluginManager.HandleProjectOpened: 037's ExtensionLoaderPlugin has no extensions, as its Init (the core's plug-in init) has not run")]
         public void TheCreatorMakesABlankAppInTheChosenFolderAndOpensIt()
         {
             var container = TestApps.CreateContainer();
