@@ -11,4 +11,5 @@ public interface IGitRemoteResolver
     void UpdateTemporaryRemoteGitConfiguration(string workingDirectory);
     void UpdateTemporaryRemoteGitConfigurationForSprintrProject(string workingDirectory, ISprintrProject sprintrProject);
     void FetchAndUpdateSprintrGitCredentialsForSprintrProject(string sprintrProjectId);
+    string ResolveIfTemporaryUri(string remoteUri);
 }

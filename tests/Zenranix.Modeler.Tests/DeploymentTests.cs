@@ -173,7 +173,11 @@ namespace Zenranix.Modeler.Tests
         /// the given appSettings added: the program reads its settings there (117 ConfigurationProvider), as from an
         /// installation's file, and Mono reads that file once a domain. Returns what the test threw, or null.
         /// </summary>
-        internal static string RunWithAppSettings(CrossAppDomainDelegate test, params (string Name, string Value)[] settings)
+        internal static string RunWithAppSettings(CrossAppDomainDelegate test, params (string Name, string Value)[] settings) => RunWithAppSettings(test, false, settings);
+
+        // keepLoaded: the domain is not unloaded. Once a domain that ran the IDE's Git operations was unloaded, Mono
+        // ended the process with a SIGSEGV at the next test's first NLog or LibGit2Sharp call.
+        internal static string RunWithAppSettings(CrossAppDomainDelegate test, bool keepLoaded, params (string Name, string Value)[] settings)
         {
             var configuration = XDocument.Load(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile);
             var appSettings = configuration.Root.Element("appSettings");
@@ -191,7 +195,8 @@ namespace Zenranix.Modeler.Tests
             }
             finally
             {
-                AppDomain.Unload(domain);
+                if (!keepLoaded)
+                    AppDomain.Unload(domain);
                 File.Delete(file);
             }
         }

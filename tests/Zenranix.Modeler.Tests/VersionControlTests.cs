@@ -235,28 +235,44 @@ namespace Zenranix.Modeler.Tests
             }
         }
 
-        [Fact(Skip = "with the version-control forms in, the download now stops before the clone on an ArgumentNullException (uriPrefix): not traced yet; behind it the zenranix-git://api/{id} address that the built Git generation (121) clones as it stands")]
+        // In a domain of its own whose RepositoryService setting names a free port, as the app list's test (in
+        // the tests' domain that setting is null); the domain stays loaded (it ran the Git operations).
+        [Fact]
         public void AnAppOfTheTeamServerIsDownloadedIntoANewFolder()
         {
-            using var app = TestApps.Create("Orders", "Sales");
-            var git = PutUnderGit(app, out var remote);
-            Commit(app, "First version");
-            Push(app, app.Project);
-            using var teamServer = new TeamServerStandIn(app.Container.Resolve<IConfigurationProvider>().GetSetting("RepositoryService"), new JArray
-            {
-                new JObject { ["projectId"] = "orders-app", ["type"] = "Git", ["url"] = "", ["isZenranixHosted"] = true, ["projectInfo"] = new JObject { ["name"] = "Orders" } }
-            }, new Uri(remote).AbsoluteUri);
-            SignIn(app.Container, "tester@example.com");
-            var sprintr = app.Container.Resolve<ISprintrConnector>();
-            sprintr.RefreshProjects();
+            var port = TestApps.FreeLocalPort();
+            var failure = DeploymentTests.RunWithAppSettings(DownloadTeamServerApp, true, ("RepositoryService", $"http://localhost:{port}/repository/"));
+            Assert.True(failure == null, failure);
+        }
 
-            // As the download form's team server part picks the app and the checkout step downloads it.
-            var repository = app.Container.Resolve<IRemoteRepositoryFactory>().Create(sprintr.Projects.Single());
-            var folder = Path.Combine(app.Directory, "clone");
-            var checkedOut = app.Container.Resolve<IVersionControlManager>().GetOperation<ICheckoutOperation>(repository.VersionControlSystem)
-                .Execute(new CheckoutRequest(repository, git.GetMainBranch(), folder));
-            Assert.True(checkedOut.IsOk, checkedOut.IsOk ? "" : checkedOut.ErrorValue.ErrorMessage + " " + checkedOut.ErrorValue.ErrorDetails);
-            Assert.True(File.Exists(Path.Combine(folder, "Orders.mpr")));
+        private static void DownloadTeamServerApp()
+        {
+            try
+            {
+                using var app = TestApps.Create("Orders", "Sales");
+                var git = PutUnderGit(app, out var remote);
+                Commit(app, "First version");
+                Push(app, app.Project);
+                using var teamServer = new TeamServerStandIn(app.Container.Resolve<IConfigurationProvider>().GetSetting("RepositoryService"), new JArray
+                {
+                    new JObject { ["projectId"] = "orders-app", ["type"] = "Git", ["url"] = "", ["isZenranixHosted"] = true, ["projectInfo"] = new JObject { ["name"] = "Orders" } }
+                }, new Uri(remote).AbsoluteUri);
+                SignIn(app.Container, "tester@example.com");
+                var sprintr = app.Container.Resolve<ISprintrConnector>();
+                sprintr.RefreshProjects();
+
+                // As the download form's team server part picks the app and the checkout step downloads it.
+                var repository = app.Container.Resolve<IRemoteRepositoryFactory>().Create(sprintr.Projects.Single());
+                var folder = Path.Combine(app.Directory, "clone");
+                var checkedOut = app.Container.Resolve<IVersionControlManager>().GetOperation<ICheckoutOperation>(repository.VersionControlSystem)
+                    .Execute(new CheckoutRequest(repository, git.GetMainBranch(), folder));
+                Assert.True(checkedOut.IsOk, checkedOut.IsOk ? "" : checkedOut.ErrorValue.ErrorMessage + " " + checkedOut.ErrorValue.ErrorDetails);
+                Assert.True(File.Exists(Path.Combine(folder, "Orders.mpr")));
+            }
+            catch (Exception e)
+            {
+                AppDomain.CurrentDomain.SetData("failure", e.ToString());
+            }
         }
 
         [Fact]

@@ -39,6 +39,7 @@ namespace Zenranix.Modeler.VersionControl.Actions
         private readonly ILogManager logManager;
         private readonly IGitFetchAction gitFetchAction;
         private readonly IGitRepositoryService repositoryService;
+        private readonly IGitRemoteResolver gitRemoteResolver;
 
         private readonly IModelerSettingsManager modelerSettingsManager;
 
@@ -86,12 +87,14 @@ namespace Zenranix.Modeler.VersionControl.Actions
             this.repositoryService = repositoryService;
             this.modelerSettingsManager = modelerSettingsManager;
             this.gitFolderUtils = gitFolderUtils;
+            this.gitRemoteResolver = gitRemoteResolver;
         }
 
         public Result<Nothing, VersionControlError> Execute(IRemoteRepository remoteRepository, IGitBranch branchToCheckout, string checkoutDirectory, IGitProgressTracker? progressTracker = null)
         {
-            // Computed once so every request in the chain targets the same remote address.
-            var remoteUrl = remoteRepository.RemoteUri.ToString();
+            // Computed once so every request in the chain targets the same remote address; a
+            // zenranix-git address is cloned from the temporary URL the team server gives for it.
+            var remoteUrl = gitRemoteResolver.ResolveIfTemporaryUri(remoteRepository.RemoteUri.ToString());
 
             // ToArray runs the iterator fully here, so the existing folder is looked up and its
             // clone type read before the chain executes.

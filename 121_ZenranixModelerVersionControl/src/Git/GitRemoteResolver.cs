@@ -44,6 +44,20 @@ class GitRemoteResolver : IGitRemoteResolver
     }
 
     /// <summary>
+    /// A zenranix-git address (zenranix-git://api/{projectId}) becomes the temporary URL that the
+    /// repository service gives for its project; any other address is returned as it is.
+    /// </summary>
+    public string ResolveIfTemporaryUri(string remoteUri)
+    {
+        if (!Uri.TryCreate(remoteUri, UriKind.Absolute, out var uri) || uri.Scheme != GitConstants.ZENRANIX_GIT_URI_SCHEME)
+        {
+            return remoteUri;
+        }
+
+        return repositoryService.GetTemporaryGitAccessInfo(uri.LocalPath.Trim('/')).TemporaryUrl;
+    }
+
+    /// <summary>
     /// Does nothing unless the repository is flagged as private platform and has a non-blank
     /// project id in its config.
     /// </summary>
