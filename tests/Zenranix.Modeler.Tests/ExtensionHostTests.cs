@@ -5,14 +5,19 @@ using System.ComponentModel.Composition;
 using System.IO;
 using System.Reflection;
 using System.Linq;
+using System.Threading;
 using Xunit;
+using Zenranix.Modeler.BusinessEvents.Model;
+using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Extensibility;
 using Zenranix.Modeler.Extensibility.AddOnModules;
 using Zenranix.Modeler.Extensibility.Registries;
 using Zenranix.Modeler.Extensibility.Status;
 using Zenranix.Modeler.Plugins;
 using Zenranix.Modeler.Projects;
+using Zenranix.Modeler.Projects.Checks;
 using Zenranix.Modeler.ProtectedModules;
+using Zenranix.Modeler.Utility.Progress;
 
 namespace Zenranix.Modeler.Tests
 {
@@ -55,6 +60,41 @@ namespace Zenranix.Modeler.Tests
             var extensions = ((CSharpExtensionInfo)registry.GetLoadedExtensions().Values.Single()).Extensions;
             Assert.Contains(extensions, e => e.GetType().Name == "MxDocumentMenu");
             Assert.Contains(extensions, e => e.GetType().Name == "MxAppExplorerExtension");
+        }
+
+        [Fact]
+        public void TheBusinessEventsExtensionsCheckAndBuildStepFindAPublishedServiceInAnAppWithoutTheBusinessEventsModule()
+        {
+            using var app = TestApps.Create("Events", "Sales");
+            var extensionDirectory = Path.Combine(app.Directory, "extensions", "BusinessEvents");
+            var built = Path.GetFullPath(Path.Combine(typeof(ExtensionHostTests).Assembly.Location, "../../../../../../053_ZenranixBusinessEvents/bin/Debug/net48"));
+            Directory.CreateDirectory(extensionDirectory);
+            foreach (var file in Directory.GetFiles(built, "*.dll"))
+                File.Copy(file, Path.Combine(extensionDirectory, Path.GetFileName(file)));
+            File.WriteAllText(Path.Combine(extensionDirectory, ExtensibilityUtils.MANIFEST_FILE_NAME),
+                "{ \"type\": \"CSharp\", \"assembly\": \"Zenranix.BusinessEvents.dll\" }");
+            Assert.Single(app.Container.Resolve<IAppLevelDevExtensionLoader>()
+                .LoadExtensions(app.Project, Path.Combine(app.Directory, "extensions"), LoadTrigger.ProjectOpened));
+
+            // A published business event service with one message, in an app without the BusinessEvents module.
+            var module = app.Project.GetModules(ModuleTypeFilter.Source).Single(m => m.Name == "Sales");
+            var events = new BusinessEventService(module, "OrderEvents");
+            var definition = new BusinessEventDefinition(events) { ServiceName = "OrderEvents", EventNamePrefix = "Shop" };
+            events.Definition = definition;
+            var channel = new Channel(definition) { ChannelName = "orders" };
+            definition.Channels.Add(channel);
+            channel.Messages.Add(new Message(channel) { MessageName = "OrderPlaced", CanPublish = true });
+            module.AddDocument(events, save: true, info: new SilentProgressInfo());
+
+            var problems = app.Container.Resolve<IProjectChecker>().Check(app.Project, CancellationToken.None).GetAllProblems().ToList();
+            var missingModule = Assert.Single(problems, p => p.Message.ToString().Contains("couldn't find the Zenranix Business Events module"));
+            Assert.Equal(ProblemSeverity.Error, missingModule.Severity);
+
+            // The deployment's model transformation runs the extension's build step, which stops there too.
+            var worker = app.Container.ResolveAll<Deployment.IDeploymentWorker>().OfType<ExtensionBuildDeploymentWorker>().Single();
+            var stop = Assert.ThrowsAny<Exception>(() => worker.DoWork(Deployment.DeploymentPhase.TransformModel, app.Project, new Deployment.DeploymentSettings { Mode = Deployment.DeploymentMode.Package }, new SilentProgressInfo()));
+            Assert.Contains("couldn't find the Zenranix Business Events module", stop.Message);
+            Assert.Single(app.Project.GetDocuments<BusinessEventService>());
         }
 
         [Fact]

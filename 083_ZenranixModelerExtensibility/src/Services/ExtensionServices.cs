@@ -9,19 +9,21 @@ using Zenranix.StudioPro.ExtensionsAPI.UI.Services;
     typeof(ILogService), typeof(IMicroflowExpressionService), typeof(IMicroflowService), typeof(INameValidationService),
     typeof(ISecretManagerService), typeof(IDialogService), typeof(IDockingWindowService), typeof(IFindResultsPaneService),
     typeof(ILocalRunConfigurationsService), typeof(IMessageBoxService), typeof(IMicroflowExpressionEditorService),
-    typeof(IRuntimeService), typeof(ISelectorDialogService), typeof(IUserAuthenticationService))]
+    typeof(IRuntimeService), typeof(ISelectorDialogService), typeof(IUserAuthenticationService), typeof(IDocumentViewService),
+    typeof(IIntegrationOverviewService), typeof(IAppService))]
 
 namespace Zenranix.Modeler.Extensibility.Services
 {
     /// <summary>
     /// What the IDE's services for extensions answer where the work needs what the IDE does not
-    /// give extensions: an app model (nothing implements the Extensions API's IModel) or a place
-    /// to show an extension's own views (the API's tab, pane and dialog view models).
+    /// give extensions: an app model to change (the Extensions API's model of the app,
+    /// ExtensionModel, is read only) or a place to show an extension's own views (the API's tab,
+    /// pane and dialog view models, the integration overview's API views).
     /// </summary>
     internal static class ExtensionServices
     {
         public static NotSupportedException NoAppModel() =>
-            new NotSupportedException("The IDE gives extensions no app model: nothing implements the Extensions API's IModel.");
+            new NotSupportedException("The IDE gives extensions no app model to change: its Extensions API model is read only.");
 
         public static NotSupportedException NoViewHost() =>
             new NotSupportedException("The IDE has no host for the views of extensions (their tabs, panes and dialogs).");
