@@ -17,28 +17,43 @@ namespace Zenranix.Modeler.Tests
         private static INode<object> Child(INode<object> node, string label) =>
             node.GetChildNodes().Single(n => n.Label == label);
 
-        // The tree is built as the explorer's view model builds it, with the explorer's operations.
-        [Fact(Skip = "the explorer's services all resolve now; building the tree stops at the document icons: the icon manager asks for the embedded 'Theming.Resources.Icons.Nanoflow@1,5x.png', which the tree does not hold")]
+        // The tree is built as the explorer's view model builds it, with the explorer's operations. The document
+        // icons' view providers make 066's analytics settings provider, which needs the Pro service's address: a local
+        // one (nothing is asked of it here).
+        [Fact]
         public void TheExplorersTreeHasTheModulesWithTheirFoldersAndDocuments()
         {
-            using var app = TestApps.Create("Shop", "Sales", "Stock");
-            var module = app.Project.GetModules(ModuleTypeFilter.Source).Single(m => m.Name == "Sales");
+            var failure = DeploymentTests.RunWithAppSettings(BuildTheTree, ("ProService", $"http://localhost:{TestApps.FreeLocalPort()}/"));
+            Assert.True(failure == null, failure);
+        }
 
-            // A folder in the module, added and saved as the explorer's add-folder operation does
-            // (here without its progress dialog), and a document in it.
-            var folder = new Folder(module, "Orders");
-            module.AddFolder(folder);
-            app.Container.Resolve<IStorageUI>().SaveUnit(app.Project, folder, new SilentProgressInfo());
-            folder.AddDocument(new Enumeration(folder, "OrderStatus"), true, info: new SilentProgressInfo());
+        private static void BuildTheTree()
+        {
+            try
+            {
+                using var app = TestApps.Create("Shop", "Sales", "Stock");
+                var module = app.Project.GetModules(ModuleTypeFilter.Source).Single(m => m.Name == "Sales");
 
-            var tree = app.Container.Resolve<IProjectTreeProvider>().CreateProjectTree(ProjectTreeType.ProjectExplorer, app.Container.Resolve<IExplorerOperations>());
+                // A folder in the module, added and saved as the explorer's add-folder operation does
+                // (here without its progress dialog), and a document in it.
+                var folder = new Folder(module, "Orders");
+                module.AddFolder(folder);
+                app.Container.Resolve<IStorageUI>().SaveUnit(app.Project, folder, new SilentProgressInfo());
+                folder.AddDocument(new Enumeration(folder, "OrderStatus"), true, info: new SilentProgressInfo());
 
-            Assert.Equal(new[] { "Sales", "Stock" }, tree.Select(n => n.Label).Where(l => l == "Sales" || l == "Stock").ToArray());
-            var moduleNode = tree.Single(n => n.Label == "Sales");
-            Assert.Same(module, moduleNode.Object);
-            var folderNode = Child(moduleNode, "Orders");
-            Assert.Same(folder, folderNode.Object);
-            Assert.IsType<Enumeration>(Child(folderNode, "OrderStatus").Object);
+                var tree = app.Container.Resolve<IProjectTreeProvider>().CreateProjectTree(ProjectTreeType.ProjectExplorer, app.Container.Resolve<IExplorerOperations>());
+
+                Assert.Equal(new[] { "Sales", "Stock" }, tree.Select(n => n.Label).Where(l => l == "Sales" || l == "Stock").ToArray());
+                var moduleNode = tree.Single(n => n.Label == "Sales");
+                Assert.Same(module, moduleNode.Object);
+                var folderNode = Child(moduleNode, "Orders");
+                Assert.Same(folder, folderNode.Object);
+                Assert.IsType<Enumeration>(Child(folderNode, "OrderStatus").Object);
+            }
+            catch (System.Exception e)
+            {
+                System.AppDomain.CurrentDomain.SetData("failure", e.ToString());
+            }
         }
     }
 }

@@ -28,7 +28,7 @@ namespace Zenranix.Modeler.Tests
         }
 
         // Job 1 of issue 12.
-        [Fact(Skip = "every service of the start's graph is written now, and IModelerGui's graph builds; the core's Init then stops in 123's WidgetTypeRegistry.RegisterCommonWidgets, which reads the toolbox icons of 123's Properties.Resources (68 bitmaps and the feedback widget package): its .resx is not in the tree (see issue 12)")]
+        [Fact(Skip = "the core's Init runs now (123's toolbox icons, the System module's plug-in started last) and IModelerGui is ModelerCore.Instance; MainWindowViewModel.Init then stops in 015's MxDockViewModel.ResetUI, which calls WPF's CommandManager.InvalidateRequerySuggested (PresentationCore does not load under Mono). Past it, the main menu factory stops in MainMenuViewModel.Init at 037's ExtensionGuiLoader.GetTopLevelMenuItems: MenuUtil takes the Tools menu item from the IMenuItemsProviders, and none of the three built ones (DevIntegrationMenuItemsXPlatProvider, VersionControlMenuItemsProvider, DevModelMenuItemsProvider) gives one (076's File, Edit, View, Find and support tools providers are out of the build)")]
         public void TheStartsContainerGivesTheCoreTheMainWindowsViewModelAndMenuAndTheCommandLineHandler()
         {
             // As Program.Main: the Eto application on the WPF platform, the container, the run mode.

@@ -144,7 +144,7 @@ namespace Zenranix.Modeler.Common
             return collector.Columns;
         }
 
-        private void CollectFindDocumentColumns(FindDocumentColumnCollector<T> collector)
+        protected virtual void CollectFindDocumentColumns(FindDocumentColumnCollector<T> collector)
         {
             collector.Column("Documentation", d => StringUtil.Compactify(d.Documentation));
         }

@@ -30,14 +30,17 @@ public class PluginManager : IPluginManager
     public void Init(bool hasGui)
     {
         // With a GUI, each plugin's Init goes through the GUI thread executor. Without one, Init
-        // runs on the calling thread.
+        // runs on the calling thread. The System module's plugin comes last: it opens and converts
+        // the bundled System app, which needs the others' registrations (the document types, the
+        // conversions); in one assembly the plugins come in the order of their namespaces.
+        var ordered = plugins.OrderBy(plugin => plugin is SystemModulePlugin);
         if (hasGui)
         {
-            plugins.ForEach(plugin => { guiThreadExecutor.Execute(plugin.Init); });
+            ordered.ForEach(plugin => { guiThreadExecutor.Execute(plugin.Init); });
         }
         else
         {
-            plugins.ForEach(plugin => { plugin.Init(); });
+            ordered.ForEach(plugin => { plugin.Init(); });
         }
     }
 

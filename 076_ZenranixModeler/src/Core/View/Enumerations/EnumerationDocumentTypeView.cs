@@ -9,9 +9,9 @@ namespace Zenranix.Modeler.Core.View.Enumerations
     [Service]
     public class EnumerationDocumentTypeView : NamedDocumentTypeView<Enumeration>
     {
-        public EnumerationDocumentTypeView(INameEditor nameEditor) : base(nameEditor)
-        {
-        }
+        public override Eto.Drawing.Image EtoIcon => Zenranix.Modeler.Theming.EtoIcons.Enumeration;
+
+        public override System.Drawing.Image Icon => Zenranix.Modeler.Theming.Icons.Enumeration;
 
         /// <summary>
         /// The weight orders this document type against the others listed under resources.
