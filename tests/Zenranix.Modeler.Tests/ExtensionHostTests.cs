@@ -92,7 +92,7 @@ namespace Zenranix.Modeler.Tests
 
         // The program makes its core in one place: Program.RunMainWindow (015) resolves IModelerGui, whose constructor runs
         // ModelerCore.Init (ModelerCore.Instance, storage, every plug-in's Init, the system module); nothing calls ModelerCore.Create.
-        [Fact(Skip = "037's ExtensionLoaderPlugin.Init reads ModelerCore.Instance, which the start sets by resolving IModelerGui; that start stops in the core's Init at 123's toolbox icon resources (StartTests' issue 12 job 1, skipped), and the core is made once a process (ModelerCore.Init's precondition), so this test would share it with that one")]
+        [Fact(Skip = "037's ExtensionLoaderPlugin.Init reads ModelerCore.Instance, which the start sets by resolving IModelerGui (once a process, ModelerCore.Init's precondition); that resolve runs now, but the start test that would make the core stops later (StartTests' issue 12 job 1, skipped). With the core made here as the start makes it, Init and HandleProjectOpened pass and model.Root stops in 037's ProxiesTypeCache static constructor: it scans Assembly.GetExecutingAssembly().GetTypes(), which in the one IDE assembly holds the WPF and CefSharp types Mono cannot load (ReflectionTypeLoadException)")]
         public void ALegacyExtensionIsComposedInitializedAndGivenTheOpenedAppThroughItsModelProxy()
         {
             // A legacy extension compiled for the test, where 037's composer looks for them: a *.SyviNor.dll in
