@@ -191,7 +191,9 @@ namespace Zenranix.Modeler.Tests
             }
             finally
             {
-                AppDomain.Unload(domain);
+                // The domain is not unloaded: under Mono, once a domain that built the app explorer's graph (066's
+                // and 032's analytics listeners) was unloaded, a later Rx Subscribe in this one (032's
+                // AwsPinpointAnalyticsEventListener) ended the process with a SIGSEGV.
                 File.Delete(file);
             }
         }
