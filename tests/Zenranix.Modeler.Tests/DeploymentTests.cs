@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -16,6 +17,7 @@ using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Deployment;
 using Zenranix.Modeler.Main;
 using Zenranix.Modeler.DomainModels;
+using Zenranix.Modeler.Enumerations;
 using Zenranix.Modeler.Operations;
 using Zenranix.Modeler.Settings;
 using Zenranix.Modeler.Utility.Progress;
@@ -121,6 +123,105 @@ namespace Zenranix.Modeler.Tests
             var error = Assert.Throws<DeploymentCheckException>(Deploy);
             Assert.Equal("The project cannot be deployed, because it contains errors.", error.Message);
             Assert.Contains("Duplicate name in module: Customer", error.GetErrorsText());
+        }
+
+        // Job 4 of issue 21: an add-on module as its vendor makes it (module settings, a usable enumeration, the
+        // extension picked from the app's extensions folder, exported as a .mxmodule), imported into an app as the
+        // explorer's "Import module package" does; the add-on extension loader then finds its extension where the
+        // import extracted it (the extension manager hands it only the extensions the user trusted).
+        [Fact(Skip = "The export runs; the import stops where the explorer's import synchronizes the app (ProtectedModuleFileImporter.ImportModule, " +
+                     "IFileSysteevdaRenRegistry.Synchronize): its CreateFileSystemStructure reaches 123's PluginWidgetFileSysteevdaRen, which reads ModelerCore.Instance, " +
+                     "which only ModelerCore.Create sets (the job-1 test's stop); with that folder made without the core the test passes")]
+        public void AProtectedModulesDocumentsAreReadOnlyAndItsExtensionIsFound()
+        {
+            using var vendor = TestApps.Create("Vendor", "Connector");
+            using var app = TestApps.Create("Shop", "Main");
+            var module = (Module)vendor.Project.GetModules(ModuleTypeFilter.Source).Single();
+            var extension = Path.Combine(vendor.Project.ProjectDir, "extensions", "DatabaseConnector");
+            var built = Path.GetFullPath(Path.Combine(typeof(DeploymentTests).Assembly.Location, "../../../../../../058_ZenranixDatabaseConnectorExtensi/bin/Debug/net48"));
+            Directory.CreateDirectory(extension);
+            foreach (var file in Directory.GetFiles(built, "*.dll"))
+                File.Copy(file, Path.Combine(extension, Path.GetFileName(file)));
+            File.WriteAllText(Path.Combine(extension, Extensibility.ExtensibilityUtils.MANIFEST_FILE_NAME),
+                "{ \"type\": \"CSharp\", \"assembly\": \"Zenranix.DatabaseConnector.Extension.dll\" }");
+            var status = new Enumeration(module, "ConnectionStatus");
+            module.AddDocument(status, true, info: new SilentProgressInfo());
+            // As the module settings form does: it gathers the app's extensions to pick one from.
+            vendor.Container.Resolve<Extensibility.IDevExtensionsGatherer>().GatherDevExtensions(vendor.Project.ProjectDir);
+            var updater = vendor.Container.Resolve<IUpdaterFactory>().Create(vendor.Project);
+            updater.UpdateDocument(status, "export level", () => status.ExportLevel = ExportLevel.API);
+            updater.UpdateDocument(module.ModuleSettings, "module settings", () =>
+            {
+                module.ModuleSettings.ExportLevel = ModuleExportLevel.Protected;
+                module.ModuleSettings.ProtectedModuleType = ProtectedModuleType.AddOn;
+                module.ModuleSettings.ExtensionName = "DatabaseConnector";
+            });
+            var package = Path.Combine(vendor.Directory, "Connector.mxmodule");
+            vendor.Container.Resolve<IModulePackageExporter>().Export(module, new string[0], package);
+
+            var imported = app.Container.Resolve<IModulePackageImporter>().ImportModule(app.Project, package);
+
+            var addOn = app.Project.GetProtectedModules().Single();
+            Assert.Same(addOn.ApiModule, imported.Value);
+            Assert.True(addOn.ApiModule.IsAddOnModule);
+            // What the editors ask (TabbedEditor.IsReadonly, the enumeration form): the document's module is not editable.
+            var usable = addOn.ApiModule.GetDocuments(false, true).OfType<Enumeration>().Single();
+            Assert.Equal("ConnectionStatus", usable.Name);
+            Assert.False(usable.GetModule().IsEditable);
+            Assert.False(addOn.ImplementationModule.Value.DomainModel.GetModule().IsEditable);
+
+            var loaded = app.Container.Resolve<Extensibility.AddOnModules.IAddOnModuleExtensionLoader>().LoadExtensions(
+                new Extensibility.AddOnModules.ProtectedModulesChange(new List<ProtectedModules.IProtectedModule> { addOn },
+                    new List<ProtectedModules.IProtectedModule>(), new List<ProtectedModules.IProtectedModule>(), app.Project),
+                Extensibility.AddOnModules.LoadTrigger.Other, new[] { addOn });
+            Assert.Equal("Connector.mxmodule/DatabaseConnector", Assert.Single(loaded).ExtensionIdentifier.ExtensionKey);
+        }
+
+        // Job 6 of issue 21: the IDE's cloud deployment that uploads the package it builds: the run mode Cloud Foundry
+        // (RunProfileManager.RunProject) builds the .mda as "Create deployment package" does, then pushes it through the
+        // Cloud Foundry client with the settings of the app. (069's cloud connector, the Sandbox mode, sends no package: it
+        // asks the cloud to build one from a Team Server revision.) The client is a Java program the IDE runs from the JDK
+        // the settings name: a stand-in there notes its command and request and answers success; Gradle as in job 1.
+        [Fact(Skip = "The package is not built: CreateDeploymentArchive's first phase (PrepareDeployment) has the file system registry create the app's folders, " +
+                     "and 123's PluginWidgetFileSysteevdaRen.CreateFileSystemStructure reads ModelerCore.Instance, which only ModelerCore.Create sets (the job-1 test's stop); " +
+                     "past it, PrepareDeployment's GenerateBuildFile reads the installation's modeler/deployconfig.json (DeploymentConfig.Read, Locations.DeploymentConfigFile), " +
+                     "which the tree does not hold, and the process's file-error dialog waits (modal)")]
+        public void CloudFoundryDeploymentBuildsTheMdaAndPushesIt()
+        {
+            using var app = TestApps.Create("Orders", "Sales");
+            var gradleHome = Path.Combine(app.Directory, "gradle");
+            Directory.CreateDirectory(Path.Combine(gradleHome, "bin"));
+            var jdk = Path.Combine(app.Directory, "jdk");
+            Directory.CreateDirectory(Path.Combine(jdk, "bin"));
+            var request = Path.Combine(app.Directory, "cf-request.txt");
+            void Script(string path, string text)
+            {
+                File.WriteAllText(path, "#!/bin/sh\n" + text + "\n");
+                System.Diagnostics.Process.Start("chmod", "+x \"" + path + "\"").WaitForExit();
+            }
+            Script(Path.Combine(gradleHome, "bin", "gradle.bat"), "true");
+            Script(Path.Combine(jdk, "bin", "java.exe"), "echo \"$@\" > '" + request + "'; cat >> '" + request + "'; echo '{\"status\":\"success\"}'");
+            var settings = app.Container.Resolve<IModelerSettingsManager>().Settings;
+            settings.GradleLocation = gradleHome;
+            settings.JdkLocations[app.Project.Settings.RuntimeSettings.JavaVersion] = jdk;
+            var cloudFoundry = app.Container.Resolve<Deployment.CloudFoundry.ICloudFoundrySettingsManager>().GetCloudFoundrySettings();
+            var endpoint = "localhost:" + TestApps.FreeLocalPort();
+            (cloudFoundry.ApiEndpoint, cloudFoundry.AccountUserName, cloudFoundry.AccountPassword) = ("http://" + endpoint, "dev", Secure("secret"));
+            (cloudFoundry.Organization, cloudFoundry.Space, cloudFoundry.App) = ("acme", "test", "orders");
+            var deployer = app.Container.Resolve<Deployment.CloudFoundry.ICloudFoundryDeployer>();
+            var finished = new TaskCompletionSource<Deployment.Cloud.CloudFoundryDeploymentResult>();
+            deployer.DeploymentFinished += result => finished.TrySetResult(result);
+
+            deployer.Deploy();
+
+            Assert.True(finished.Task.Wait(TimeSpan.FromMinutes(2)));
+            Assert.True(finished.Task.Result.Successful, finished.Task.Result.ErrorMessage);
+            var lines = File.ReadAllLines(request);
+            Assert.EndsWith(" push", lines[0]);
+            var push = JObject.Parse(string.Join("\n", lines.Skip(1)));
+            Assert.Equal((endpoint, "orders"), ((string)push["apiEndpoint"], (string)push["appName"]));
+            using var mda = Ionic.Zip.ZipFile.Read((string)push["mdaPath"]);
+            Assert.Contains(mda.EntryFileNames, e => e.StartsWith("model/"));
         }
 
         /// <summary>

@@ -15,14 +15,15 @@ namespace Zenranix.Modeler.Main.FileSystems
 
 		public FileSysteevdaRenRegistry(IEnumerable<IFileSysteevdaRen> plugins, ILogManager logManager)
 		{
-			Plugins = plugins;
+			// In ascending Weight, as the plugins' weights tell: the extension tracking's start (-100) first, its finish (int.MaxValue) last.
+			Plugins = plugins.OrderBy(p => p.Weight);
 			logger = logManager.GetCurrentClassLogger();
 		}
 
 		public IEnumerable<IFileSysteevdaRen> Plugins { get; }
 
 		/// <summary>
-		/// Plugins run in enumeration order, with debug logs around each.
+		/// Plugins run in Weight order, with debug logs around each.
 		/// </summary>
 		public void CreateFileSystemStructure(Core.IProject project)
 		{
