@@ -182,7 +182,7 @@ namespace Zenranix.Modeler.Settings
 			config.AddToolEditButton(s => EditConstantValue("Edit", s));
 			config.AddToolDeleteButton(DeleteConstantValue);
 			config.AddTextColumn("Constant", 10, s => s.ConstantId.ToString()).Sort().Sortable();
-			config.AddTextColumn("Value", 10, s => s.Value).Sortable();
+			config.AddTextColumn("Value", 10, s => s.Value.GetDisplayValue(Utility.DIContainer.ServiceLocator.ObsoleteResolve<ISecretManager>(), s.SecretManagerKey)).Sortable();
 		}
 
 		private ConstantValue CreateConstantValue()
@@ -203,7 +203,7 @@ namespace Zenranix.Modeler.Settings
 
 			// A new override starts from the constant's default value. It is added to the list
 			// only if its dialog is confirmed, so cancelling leaves nothing behind.
-			var newItem = new ConstantValue(Element, constant.Identifier, constant.DefaultValue);
+			var newItem = new ConstantValue(Element, constant.Identifier) { Value = new SharedValue(null, constant.DefaultValue) };
 			if (!EditConstantValue("New", newItem))
 			{
 				return null;
