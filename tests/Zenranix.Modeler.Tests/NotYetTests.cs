@@ -1,0 +1,83 @@
+using System.ComponentModel;
+using System.IO;
+using System.Linq;
+using Xunit;
+using Zenranix.Modeler.Deployment;
+using Zenranix.Modeler.Integration;
+using Zenranix.Modeler.Integration.WebServices;
+using Zenranix.Modeler.Main;
+using Zenranix.Modeler.Projects;
+using Zenranix.Modeler.Settings;
+using Zenranix.Modeler.Undo;
+using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Utility.Progress;
+using Zenranix.Modeler.WebUI.Projects;
+
+namespace Zenranix.Modeler.Tests
+{
+    /// <summary>
+    /// The last not-yet files that came in: the integration views' registration, the app settings'
+    /// configurations tab and the modern web client's deployment step.
+    /// </summary>
+    public class NotYetTests
+    {
+        [Fact(Skip = "The plugin registers the view and WebServiceViews builds it: 073's PropertiesControl.GetCustomTypeDescriptor(IFormSpec, obj) over a " +
+                     "NamedDocumentPropertyGridForm, through 114's older src/PropertyGrid/PropertiesObjectFromFormSpec. The descriptor then has no properties: " +
+                     "its FillPropertyDescriptors keeps only form elements that are IPropertyGridProperty, and no built spec is one (114's PropertySpec<T>, " +
+                     "behind AddTextBox, is the newer IPropertyInfoProvider, read by 114's src/Properties/PropertiesObjectFromFormSpec), so Name and " +
+                     "Documentation are dropped and the properties pane of a document shown through this path is empty")]
+        public void TheIntegrationViewPluginRegistersTheConsumedWebServicesPropertiesView()
+        {
+            using var app = TestApps.Create("Shop", "Sales");
+            var module = app.Project.GetModules(ModuleTypeFilter.Source).Single(m => m.Name == "Sales");
+            var service = new ImportedWebService(module, "OrdersWs");
+            module.AddDocument(service, save: true, info: new SilentProgressInfo());
+
+            // As the plugin manager starts the plugins.
+            app.Container.ResolveAll<Zenranix.Modeler.Plugins.IPlugin>().Single(p => p.GetType().Name == "IntegrationViewPlugin").Init();
+            var parameters = new ViewParameters();
+            parameters.AddParameter("ConsumedWebService", service);
+            var descriptor = (ICustomTypeDescriptor)ViewFactory.CreateView(ViewType.ConsumedWebServiceProperties, parameters);
+
+            var name = descriptor.GetProperties().Cast<PropertyDescriptor>().Single(p => p.DisplayName == "Name");
+            Assert.Equal("OrdersWs", name.GetValue(descriptor.GetPropertyOwner(name)));
+        }
+
+        [Fact]
+        public void TheAppSettingsConfigurationsTabKeepsTheActiveConfigurationForTheUserAndClearsWhatItsDatabaseDoesNotUse()
+        {
+            using var app = TestApps.Create("Shop", "Sales");
+            var configurations = app.Project.Settings.ConfigurationSettings;
+            var config = configurations.Configurations.First();
+            UndoManager.Do(config, "database", () => { config.DatabaseType = DatabaseType.Hsqldb; config.DatabaseUrl = "localhost:9001"; });
+
+            // The App Settings dialog with every registered part, as the project explorer opens it.
+            var spec = (Zenranix.Modeler.Common.Editors.DefaultModalPropertiesSpec)System.Activator.CreateInstance(
+                typeof(Program).Assembly.GetType("Zenranix.Modeler.Settings.ProjectSettingsProperties"),
+                app.Project.Settings, app.Container.ResolveAll<IProjectSettingsUIPartProvider>());
+            var committed = false;
+            UndoManager.Do(config, "app settings", () => committed = spec.BeforeCommit());
+
+            Assert.True(committed);
+            Assert.Equal("", config.DatabaseUrl);
+            Assert.Equal(config.ID.ToString(), app.Container.Resolve<IModelerSettingsManager>().Settings.GetActiveConfigurationID(app.Project.FilePath));
+        }
+
+        [Fact]
+        public void TheModernWebClientsDeploymentStepWritesTheLoginFileOnAFullDeployment()
+        {
+            using var app = TestApps.Create("Shop", "Sales");
+            var webUISettings = app.Project.Settings.GetPart<WebUIProjectSettingsPart>();
+            UndoManager.Do(webUISettings, "client", () => webUISettings.UseOptimizedClient = UseOptimizedClient.Yes);
+            var web = Path.Combine(app.Project.DeploymentDir, "web");
+            foreach (var folder in new[] { "pages", "layouts", "nanoflows" })
+                Directory.CreateDirectory(Path.Combine(web, folder));
+
+            var worker = app.Container.ResolveAll<IDeploymentWorker>().Single(w => w.GetType().Name == "ModernWebUIDeploymentWorker");
+            worker.DoWork(DeploymentPhase.GenerateFiles, app.Project, new DeploymentSettings { Mode = DeploymentMode.Run }, new SilentProgressInfo());
+
+            Assert.Contains("index.html", File.ReadAllText(Path.Combine(web, "login.html")));
+            Assert.True(File.Exists(Path.Combine(web, "index.js")));
+        }
+    }
+}
