@@ -12,6 +12,8 @@ using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Progress;
 using Zenranix.Modeler.WebUI.Projects;
+using Zenranix.Modeler.WebUI.Forms.Documents.Pages;
+using Zenranix.Modeler.WebUI.Forms.Widgets.Reporting.BasicReports;
 
 namespace Zenranix.Modeler.Tests
 {
@@ -78,6 +80,36 @@ namespace Zenranix.Modeler.Tests
 
             Assert.Contains("index.html", File.ReadAllText(Path.Combine(web, "login.html")));
             Assert.True(File.Exists(Path.Combine(web, "index.js")));
+        }
+
+        [Fact]
+        public void AReportGridsPropertiesFormKeepsItsColumnWeightsOnOk()
+        {
+            using var app = TestApps.Create("Shop", "Sales");
+            var module = app.Project.GetModules(ModuleTypeFilter.Source).Single(m => m.Name == "Sales");
+            var layout = new Zenranix.Modeler.WebUI.Forms.Documents.Layouts.Layout(module, "Default");
+            UndoManager.Do(layout, "placeholder", () => layout.Widget = new Zenranix.Modeler.WebUI.Forms.Widgets.FormCalls.Placeholder(layout) { Name = Page.MAIN_PLACEHOLDER_NAME });
+            module.AddDocument(layout, true, info: new SilentProgressInfo());
+            BasicReport report = null;
+            var page = app.Container.Resolve<IPageInstantiator>().InstantiatePage(module, "SalesReport", layout, new Option<Zenranix.Modeler.WebUI.Forms.PageTemplates.PageTemplateItem>(), "en_US",
+                p => UndoManager.Do(p, "report", () => p.MainWidget = report = new BasicReport(p, true)));
+            module.AddDocument(page, true, info: new SilentProgressInfo());
+            // Two columns whose weights add up to the whole, as the form's column widths take them.
+            UndoManager.Do(report, "columns", () =>
+            {
+                report.Columns.Add(new BasicReportColumn(report));
+                report.Columns[0].Width = 60;
+                report.Columns[1].Width = 40;
+            });
+
+            // The form the registry makes for a report grid ([Form(typeof(BasicReport))]), built as its GetForm does (015's
+            // FormRegistry.Init itself stops: 13 document types, pages and layouts among them, have no form in the build).
+            var form = System.Activator.CreateInstance(typeof(Program).Assembly.GetType("Zenranix.Modeler.WebUI.Forms.Widgets.Reporting.BasicReports.BasicReportForm"), report);
+
+            var accepted = false;
+            UndoManager.Do(report, "report properties", () => accepted = ((Zenranix.Modeler.UIFramework.IFormSpec)form).OnOKPressed());
+            Assert.True(accepted);
+            Assert.Equal(new[] { 60, 40 }, report.Columns.Select(c => c.Width));
         }
     }
 }

@@ -18,7 +18,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.Reporting.BasicReports
     /// with optional paging, aggregate rows, an export button and a zoom to a page.
     /// </summary>
     [ModelClass("Reports", "BasicReport", SdkName = "Reports$BasicReport")]
-    public sealed class BasicReport : ReportWidget, IFormsElementContainer, IHasTexts
+    public sealed class BasicReport : ReportWidget, IFormsElementContainer, IHasTexts, IColumnContainer
     {
         public const bool DEFAULT_IS_PAGING_ENABLED = false;
         public const int DEFAULT_PAGE_SIZE = 20;
@@ -60,6 +60,14 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.Reporting.BasicReports
 
         [ModelProperty("Columns", RetentionType.Always, SdkName = "columns")]
         public IList<BasicReportColumn> Columns => columns;
+
+        // The report grid's column part (BasicReportForm's ColumnContainerFormPart): its widths are relative weights, a zero
+        // width hiding the column (BasicReportColumn.Visible), and no width unit is stored, so the unit stays Weight.
+        IEnumerable<IColumn> IColumnContainer.Columns => columns;
+
+        bool IColumnContainer.ColumnsHaveCaptions => true;
+
+        UnitEnum IColumnContainer.WidthUnit { get => UnitEnum.Weight; set { } }
 
         [ModelProperty("Aggregates", RetentionType.Always, SdkName = "aggregates")]
         public IList<BasicReportAggregate> Aggregates => aggregates;
