@@ -369,7 +369,7 @@ namespace Zenranix.Modeler.Tests
             }
         }
 
-        [Fact(Skip = "passes alone; with every part now in, a later test in the same run (a model resolve through ResolveCache) ends the Mono process with a SIGSEGV once the ONNX runtime's native library has been loaded into it (without this test the whole run passes): not traced yet, so it stays out of the shared run until the model load runs apart")]
+        [Fact]
         public void AnOnnxModelIsMappedToInputAndOutputEntitiesAndOneThatDoesNotLoadGivesAnError()
         {
             using var app = TestApps.Create("MlApp");
