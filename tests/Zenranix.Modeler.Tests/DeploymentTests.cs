@@ -89,12 +89,8 @@ namespace Zenranix.Modeler.Tests
 
         [Fact(Skip = "The build's core work runs in each phase through 079's CoreDeploymentWorker, Gradle through its stand-in; it stops in the first phase: " +
                      "PrepareDeployment has the file system registry create the app's folders, and 123's PluginWidgetFileSysteevdaRen reads ModelerCore.Instance, which only " +
-                     "the start's core sets (ModelerGui's or ModelerCore.Create's Init, see issue 12). Past it (tried with a core in place): PrepareDeployment's build files " +
-                     "read the installation's modeler/deployconfig.json (Locations.DeploymentConfigFile, beside the program's folder), which is not there; given one, the " +
-                     "Write files phase, run on the runtime project, stops in 129's WorkflowRuntimeSystemModuleExtender.CreateWorkflowVersionEntity: the bundled System app " +
-                     "(073 MainResources' SystemProject.mpr) has no System.WorkflowDefinition, WorkflowUserTaskDefinition, Workflow, WorkflowUserTask or WorkflowEndedUserTask, " +
-                     "which the extender reads; given those, 079's CoreMetadataWriter resolves the app's administrator user role, which this blank app has none of " +
-                     "(a bare Project from TestApps). With all four in place the whole test passed")]
+                     "the start's core sets (ModelerGui's or ModelerCore.Create's Init, see issue 12). With a core in place (its instance, file system and project manager " +
+                     "set) the whole test passes: the installation's modeler/deployconfig.json, the System app's workflow entities and the blank app's administrator role are there")]
         public void TheDeploymentFolderIsBuiltAndAConsistencyErrorStopsTheBuildWithTheCodesMessage()
         {
             using var app = TestApps.Create("Orders", "Sales");

@@ -55,6 +55,13 @@ namespace Zenranix.Modeler.Tests
             var project = new Project();
             foreach (var moduleName in moduleNames.Length == 0 ? new[] { "Main" } : moduleNames)
                 project.AddModule(new Module(project, moduleName));
+            // As the IDE's blank app package has it: the user role Administrator (System's Administrator
+            // module role) is the app's administrator role, which the deployment's metadata names.
+            var administrator = new Zenranix.Modeler.Security.UserRole(project.Security, "Administrator");
+            administrator.AddModuleRole(SystemModule.AdministratorModuleRoleId);
+            typeof(Zenranix.Modeler.Projects.Security.ProjectSecurity).GetMethod("AddUserRole", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .Invoke(project.Security, new object[] { administrator });
+            ((Zenranix.Modeler.Projects.Security.ProjectSecurity)project.Security).AdminUserRoleName = administrator.Name;
 
             var saved = container.Resolve<IProjectSaver>().SaveProject(project, filePath, DatabaseFormat.Version2);
             if (!saved.Successful)
