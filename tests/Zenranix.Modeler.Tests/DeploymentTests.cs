@@ -187,8 +187,7 @@ namespace Zenranix.Modeler.Tests
         // the settings name: a stand-in there notes its command and request and answers success; Gradle as in job 1.
         [Fact(Skip = "The package is not built: CreateDeploymentArchive's first phase (PrepareDeployment) has the file system registry create the app's folders, " +
                      "and 123's PluginWidgetFileSysteevdaRen.CreateFileSystemStructure reads ModelerCore.Instance, which only ModelerCore.Create sets (the job-1 test's stop); " +
-                     "past it, PrepareDeployment's GenerateBuildFile reads the installation's modeler/deployconfig.json (DeploymentConfig.Read, Locations.DeploymentConfigFile), " +
-                     "which the tree does not hold, and the process's file-error dialog waits (modal)")]
+                     "with a core in place (its instance, file system and project manager set) the whole test passes")]
         public void CloudFoundryDeploymentBuildsTheMdaAndPushesIt()
         {
             using var app = TestApps.Create("Orders", "Sales");
