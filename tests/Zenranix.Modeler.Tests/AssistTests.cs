@@ -211,7 +211,7 @@ namespace Zenranix.Modeler.Tests
 
         // Job 5 of issue 17: the performance bot's pane (051) lists what the controller finds, less the best
         // practices its configuration (102) turns off.
-        [Fact(Skip = "the controller's graph is made now (the Pro service's address points at a local stand-in); the pane's RecommendationsRetriever (051) then sets none of its services, as its constructor returns at once while ModelerCore.IsInitialized is false, so GetRecommendations throws a NullReferenceException (projectManager): the core is made at the start (IModelerGui), whose Init stops in 123's WidgetTypeRegistry.RegisterCommonWidgets (123's Properties.Resources .resx is not in the tree, issue 12); with the core made, the rest of this test passes")]
+        [Fact]
         public void ThePerformanceBotListsACommitInALoopAndLeavesOutAPracticeItsConfigurationTurnsOff()
         {
             using var proService = new ProServiceStandIn();
@@ -221,7 +221,7 @@ namespace Zenranix.Modeler.Tests
 
         private static void ListWithAPracticeTurnedOff() => RunApart(() =>
         {
-            using var app = TestApps.Create("Orders", "Sales");
+            using var app = TestApps.Create(TestApps.Core, "Orders", "Sales");
             var module = app.Project.GetModules(ModuleTypeFilter.Source).Single();
             var order = ((DomainModel)module.DomainModel).AddEntity("Order");
             AddLoopOverOrders(module, order, "ChangeAndCommitOrders", true);

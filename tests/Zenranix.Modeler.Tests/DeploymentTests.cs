@@ -87,17 +87,16 @@ namespace Zenranix.Modeler.Tests
             Assert.DoesNotContain(purls, p => p.Contains("/Sales"));
         }
 
-        [Fact(Skip = "The build's core work runs in each phase through 079's CoreDeploymentWorker, Gradle through its stand-in; it stops in the first phase: " +
-                     "PrepareDeployment has the file system registry create the app's folders, and 123's PluginWidgetFileSysteevdaRen reads ModelerCore.Instance, which only " +
-                     "the start's core sets (ModelerGui's or ModelerCore.Create's Init, see issue 12). Past it (tried with a core in place): PrepareDeployment's build files " +
-                     "read the installation's modeler/deployconfig.json (Locations.DeploymentConfigFile, beside the program's folder), which is not there; given one, the " +
+        [Fact(Skip = "The build's core work runs in each phase through 079's CoreDeploymentWorker, Gradle through its stand-in, the app opened in the tests' shared core; " +
+                     "it stops in the first phase: PrepareDeployment's build files (CoreDeploymentWork.GenerateBuildFile, DeploymentConfig.Read) read the installation's " +
+                     "modeler/deployconfig.json (Locations.DeploymentConfigFile, beside the program's folder: bin/Debug/modeler), which is not there; given one, the " +
                      "Write files phase, run on the runtime project, stops in 129's WorkflowRuntimeSystemModuleExtender.CreateWorkflowVersionEntity: the bundled System app " +
                      "(073 MainResources' SystemProject.mpr) has no System.WorkflowDefinition, WorkflowUserTaskDefinition, Workflow, WorkflowUserTask or WorkflowEndedUserTask, " +
                      "which the extender reads; given those, 079's CoreMetadataWriter resolves the app's administrator user role, which this blank app has none of " +
-                     "(a bare Project from TestApps). With all four in place the whole test passed")]
+                     "(a bare Project from TestApps). With all three in place the whole test passed")]
         public void TheDeploymentFolderIsBuiltAndAConsistencyErrorStopsTheBuildWithTheCodesMessage()
         {
-            using var app = TestApps.Create("Orders", "Sales");
+            using var app = TestApps.Create(TestApps.Core, "Orders", "Sales");
             // Gradle is a host program: a stand-in where the settings name it, that notes the targets it is given.
             var gradleHome = Path.Combine(app.Directory, "gradle");
             var targetsFile = Path.Combine(app.Directory, "gradle-targets.txt");

@@ -132,7 +132,7 @@ namespace Zenranix.Modeler.Tests
 
         // The program makes its core in one place: Program.RunMainWindow (015) resolves IModelerGui, whose constructor runs
         // ModelerCore.Init (ModelerCore.Instance, storage, every plug-in's Init, the system module); nothing calls ModelerCore.Create.
-        [Fact(Skip = "037's ExtensionLoaderPlugin.Init reads ModelerCore.Instance, which the start sets by resolving IModelerGui (once a process, ModelerCore.Init's precondition); that resolve runs now, but the start test that would make the core stops later (StartTests' issue 12 job 1, skipped). With the core made here as the start makes it, Init and HandleProjectOpened pass and model.Root stops in 037's ProxiesTypeCache static constructor: it scans Assembly.GetExecutingAssembly().GetTypes(), which in the one IDE assembly holds the WPF and CefSharp types Mono cannot load (ReflectionTypeLoadException)")]
+        [Fact]
         public void ALegacyExtensionIsComposedInitializedAndGivenTheOpenedAppThroughItsModelProxy()
         {
             // A legacy extension compiled for the test, where 037's composer looks for them: a *.SyviNor.dll in
@@ -148,19 +148,32 @@ namespace Zenranix.Modeler.Tests
             Assert.False(compiled.Errors.HasErrors, string.Join("; ", compiled.Errors.Cast<CompilerError>()));
             try
             {
-                using var app = TestApps.Create("Legacy");
-                var plugin = app.Container.ResolveAll<IPlugin>().Single(p => p.GetType().Name == "ExtensionLoaderPlugin");
-                plugin.Init();
-                plugin.HandleProjectOpened(app.Project);
-
-                var probe = Assembly.LoadFrom(path).GetType("LegacyProbe");
-                Assert.True((bool)probe.GetField("Initialized").GetValue(null));
-                var model = (Zenranix.Modeler.Extension.Model.IModel)probe.GetField("Model").GetValue(null);
-                Assert.Equal(app.Project.Name, model.Root.Name);
+                // The composer reads the base directory once, when the core is made: a core of its own, in a second domain.
+                var failure = DeploymentTests.RunWithAppSettings(OpenAnAppWithTheLegacyExtension);
+                Assert.True(failure == null, failure);
             }
             finally
             {
                 File.Delete(path);
+            }
+        }
+
+        private static void OpenAnAppWithTheLegacyExtension()
+        {
+            try
+            {
+                // The core's plug-in init composed and initialised the extension; the opener hands it the opened app.
+                using var app = TestApps.Create(TestApps.Core, "Legacy");
+                app.Container.ResolveAll<IPlugin>().Single(p => p.GetType().Name == "ExtensionLoaderPlugin").HandleProjectOpened(app.Project);
+
+                var probe = Assembly.LoadFrom(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LegacyProbe.SyviNor.dll")).GetType("LegacyProbe");
+                Assert.True((bool)probe.GetField("Initialized").GetValue(null));
+                var model = (Zenranix.Modeler.Extension.Model.IModel)probe.GetField("Model").GetValue(null);
+                Assert.Equal(app.Project.Name, model.Root.Name);
+            }
+            catch (Exception e)
+            {
+                AppDomain.CurrentDomain.SetData("failure", e.ToString());
             }
         }
     }

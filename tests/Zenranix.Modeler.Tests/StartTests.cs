@@ -31,15 +31,9 @@ namespace Zenranix.Modeler.Tests
         [Fact(Skip = "the core's Init runs now (123's toolbox icons, the System module's plug-in started last) and IModelerGui is ModelerCore.Instance; MainWindowViewModel.Init then stops in 015's MxDockViewModel.ResetUI, which calls WPF's CommandManager.InvalidateRequerySuggested (PresentationCore does not load under Mono). Past it, the main menu factory stops in MainMenuViewModel.Init at 037's ExtensionGuiLoader.GetTopLevelMenuItems: MenuUtil takes the Tools menu item from the IMenuItemsProviders, and none of the three built ones (DevIntegrationMenuItemsXPlatProvider, VersionControlMenuItemsProvider, DevModelMenuItemsProvider) gives one (076's File, Edit, View, Find and support tools providers are out of the build). Past both, the command-line handler reads the process's own arguments (OptionProvider: Environment.GetCommandLineArgs, here the xunit runner's), so it shows its usage in a modal message box (117's Dialogs.Info, MessageBoxEx) that nothing answers")]
         public void TheStartsContainerGivesTheCoreTheMainWindowsViewModelAndMenuAndTheCommandLineHandler()
         {
-            // As Program.Main: the Eto application on the WPF platform, the container, the run mode.
-            if (Eto.Forms.Application.Instance == null)
-                new Eto.Forms.Application(Eto.Platform.Instance ?? new Eto.Wpf.Platform()).Attach(null);
-            // The IDE's assemblies the start's source takes (as TestApps).
-            var container = Program.CreateContainer(new LoadableTypesProvider(typeof(Program).Assembly,
-                typeof(Zenranix.Common.IUrlResolver).Assembly, typeof(Zenranix.StudioPro.ExtensionsAPI.ExtensionBase).Assembly));
-            container.Resolve<IApplicationRunModeProvider>().InitOnce(false);
-
-            // As Program.RunMainWindow: the core first (storage, plug-ins, system module).
+            // As Program.Main and RunMainWindow: the container, the run mode, then the core (storage, plug-ins,
+            // system module), made once a process: the tests' shared core.
+            var container = TestApps.Core;
             var modelerGui = container.Resolve<IModelerGui>();
             Assert.Same(modelerGui, ModelerCore.Instance);
 
@@ -65,13 +59,10 @@ namespace Zenranix.Modeler.Tests
         // The app is written without its system texts (a new Project's collection is empty), so the
         // opener's conversion step asks whether to convert it: the test answers "Convert in-place"
         // once the message box is open (as DialogsTests answers its box).
-        [Fact(Skip = "the opener loads the app and converts it in place (the question answered); its synchronize step then stops in 123's " +
-                     "PluginWidgetFileSysteevdaRen.CreateFileSystemStructure, which reads ModelerCore.Instance: only the core's Init sets it (job 1, skipped). " +
-                     "With the instance set by hand the synchronize runs through and DoOpenProject stops in PluginManager.HandleProjectOpened: " +
-                     "037's ExtensionLoaderPlugin has no extensions, as its Init (the core's plug-in init) has not run")]
+        [Fact]
         public void TheOpenerChainOpensAnAppFileWithItsModules()
         {
-            using var app = TestApps.Create("Shop", "Sales");
+            using var app = TestApps.Create(TestApps.Core, "Shop", "Sales");
             var projectManager = app.ProjectManager;
             var filePath = projectManager.Project.FilePath;
             var closed = projectManager.Project;
@@ -105,13 +96,14 @@ namespace Zenranix.Modeler.Tests
 
         // Job 3 of issue 12: a blank app made by 104's creator from the bundled blank app package
         // (MainResources.NewProject), extracted into the chosen folder and opened.
-        [Fact(Skip = "the creator extracts the bundled blank app and converts it (its one-time conversions, the workflows settings part added); " +
-                     "its initialisation (ProjectCreator.InitProject) then stops in 123's PluginWidgetFileSysteevdaRen.CreateFileSystemStructure, which reads " +
-                     "ModelerCore.Instance: only the core's Init sets it (job 1, skipped). With the instance set by hand the opener's synchronize runs through " +
-                     "and DoOpenProject stops in PluginManager.HandleProjectOpened: 037's ExtensionLoaderPlugin has no extensions, as its Init (the core's plug-in init) has not run")]
+        [Fact(Skip = "the creator extracts the bundled blank app, converts and opens it in the shared core (its initialisation, the opener's synchronize and the plug-ins' " +
+                     "HandleProjectOpened run through); CreateEmptyProject's last step, ProjectExplorerManager.ExpandNodeOf, then stops in 015's " +
+                     "DockControlViewModel.GetToolWindowContent (Sequence contains no elements): the project explorer is a tool window that MainWindow.Init " +
+                     "makes (DockControlViewModel.Init), past job 1's stop in MainWindowViewModel.Init (WPF). Made here as the main window makes it, " +
+                     "DockControlViewModel.Init stops at a tool window's graph, 066's analytics settings provider (\"ProService setting is empty\")")]
         public void TheCreatorMakesABlankAppInTheChosenFolderAndOpensIt()
         {
-            var container = TestApps.CreateContainer();
+            var container = TestApps.Core;
             var directory = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "zx-new-" + System.Guid.NewGuid().ToString("N"));
             try
             {

@@ -45,9 +45,13 @@ namespace Zenranix.Modeler.Tests
         /// Creates a blank app named <paramref name="name"/> (one module "Main" when no module
         /// names are given), writes it as an .mpr and opens it.
         /// </summary>
-        public static TestApps Create(string name = "App", params string[] moduleNames)
+        public static TestApps Create(string name = "App", params string[] moduleNames) => Create(CreateContainer(), name, moduleNames);
+
+        /// <summary>
+        /// The same, opened in <paramref name="container"/> (e.g. <see cref="Core"/>, for a test that needs the IDE's core).
+        /// </summary>
+        public static TestApps Create(IContainer container, string name, params string[] moduleNames)
         {
-            var container = CreateContainer();
             var directory = Path.Combine(Path.GetTempPath(), "zx-app-" + Guid.NewGuid().ToString("N"));
             System.IO.Directory.CreateDirectory(directory);
             var filePath = Path.Combine(directory, name + ".mpr");
@@ -63,9 +67,6 @@ namespace Zenranix.Modeler.Tests
             return new TestApps(container, directory, Open(container, filePath));
         }
 
-        /// <summary>
-        /// The container as the start builds it, with the storage, the run mode and the document types initialised as the core does.
-        /// </summary>
         // A port of this machine that nothing listens on: the tests' local stand-ins serve there.
         public static int FreeLocalPort()
         {
@@ -76,20 +77,36 @@ namespace Zenranix.Modeler.Tests
             return port;
         }
 
+        // The IDE's core, made once a process (a domain) as the start makes it: Program.RunMainWindow resolves
+        // IModelerGui, whose Init (ModelerCore.Init, once a process) starts the storage, the plug-ins and the
+        // System module. Run without a window, as the tests' other containers (headless).
+        private static readonly Lazy<IContainer> core = new Lazy<IContainer>(() =>
+        {
+            var container = NewContainer();
+            container.Resolve<Zenranix.Modeler.Core.Gui.IApplicationRunModeProvider>().InitOnce(true);
+            container.Resolve<Zenranix.Modeler.Core.Gui.IModelerGui>();
+            return container;
+        });
+
+        /// <summary>
+        /// The container of the IDE's core (ModelerCore.Instance), made on first use; made the ServiceLocator's
+        /// again, as a test may have made its own container since.
+        /// </summary>
+        public static IContainer Core
+        {
+            get
+            {
+                ServiceLocator.Initialize(core.Value);
+                return core.Value;
+            }
+        }
+
+        /// <summary>
+        /// The container as the start builds it, with the storage, the run mode and the document types initialised as the core does.
+        /// </summary>
         public static IContainer CreateContainer()
         {
-            // The Eto application on the WPF platform, as the start makes it before the container
-            // (services such as KeysPressedProvider read Application.Instance).
-            if (Eto.Forms.Application.Instance == null)
-                new Eto.Forms.Application(Eto.Platform.Instance ?? new Eto.Wpf.Platform()).Attach(null);
-            // The IDE's assemblies as the start's assembly source takes them (with Zenranix.Common), and the
-            // Extensions API's interfaces that the IDE names it serves (ImportServiceInterfaces, which Mono
-            // can't read from an assembly whose WPF attributes don't load).
-            var container = Program.CreateContainer(new LoadableTypesProvider(typeof(Program).Assembly,
-                typeof(Zenranix.Common.IUrlResolver).Assembly, typeof(Zenranix.StudioPro.ExtensionsAPI.ExtensionBase).Assembly));
-            // Progress shows the simple progress dialog (the IDE's enable-simple-progress option): the
-            // full one is a UIFramework dialog, whose handler is a WPF window.
-            container.Resolve<Zenranix.Modeler.UIFramework.Progress.IProgressSettings>().EnableSimpleProgress = true;
+            var container = NewContainer();
             container.Resolve<IDatabaseManager>().Init(
                 new System.Collections.Generic.HashSet<System.Reflection.Assembly> { typeof(Project).Assembly },
                 typeof(Project),
@@ -104,6 +121,24 @@ namespace Zenranix.Modeler.Tests
             // The System module, which every app then clones in: the core's plug-in init loads it from
             // the bundled System app (SystemModulePlugin).
             ((Zenranix.Modeler.Plugins.IPlugin)container.Resolve(typeof(Program).Assembly.GetType("Zenranix.Modeler.Core.SystemModulePlugin"))).Init();
+            return container;
+        }
+
+        // The container as the start builds it, its services not yet initialised.
+        private static IContainer NewContainer()
+        {
+            // The Eto application on the WPF platform, as the start makes it before the container
+            // (services such as KeysPressedProvider read Application.Instance).
+            if (Eto.Forms.Application.Instance == null)
+                new Eto.Forms.Application(Eto.Platform.Instance ?? new Eto.Wpf.Platform()).Attach(null);
+            // The IDE's assemblies as the start's assembly source takes them (with Zenranix.Common), and the
+            // Extensions API's interfaces that the IDE names it serves (ImportServiceInterfaces, which Mono
+            // can't read from an assembly whose WPF attributes don't load).
+            var container = Program.CreateContainer(new LoadableTypesProvider(typeof(Program).Assembly,
+                typeof(Zenranix.Common.IUrlResolver).Assembly, typeof(Zenranix.StudioPro.ExtensionsAPI.ExtensionBase).Assembly));
+            // Progress shows the simple progress dialog (the IDE's enable-simple-progress option): the
+            // full one is a UIFramework dialog, whose handler is a WPF window.
+            container.Resolve<Zenranix.Modeler.UIFramework.Progress.IProgressSettings>().EnableSimpleProgress = true;
             return container;
         }
 

@@ -33,7 +33,8 @@ namespace Zenranix.Modeler.Extension.Loader.ModelProxies
 
 		static ProxiesTypeCache()
 		{
-			var cache = Assembly.GetExecutingAssembly().GetTypes()
+			// The types of this assembly that the runtime can load (a runtime without WPF loads its other types).
+			var cache = GetLoadableTypes(Assembly.GetExecutingAssembly())
 				.Where(t => t.IsClass && !t.IsAbstract && typeof(IProxy).IsAssignableFrom(t))
 				.Select(proxyType =>
 				{
@@ -53,6 +54,18 @@ namespace Zenranix.Modeler.Extension.Loader.ModelProxies
 			identifierTypeToApiInterfaceType =
 				cache.Where(x => x.IdentifierType.HasValue).ToDictionary(x => x.IdentifierType.Value,
 					x => x.ApiInterface);
+		}
+
+		private static IEnumerable<Type> GetLoadableTypes(Assembly assembly)
+		{
+			try
+			{
+				return assembly.GetTypes();
+			}
+			catch (ReflectionTypeLoadException e)
+			{
+				return e.Types.Where(t => t != null);
+			}
 		}
 
 		public static Option<Type> GetApiInterfaceForIdTarget(IIdentifier id)
