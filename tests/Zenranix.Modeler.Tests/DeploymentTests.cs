@@ -87,13 +87,10 @@ namespace Zenranix.Modeler.Tests
             Assert.DoesNotContain(purls, p => p.Contains("/Sales"));
         }
 
-        [Fact(Skip = "The build's core work runs in each phase through 079's CoreDeploymentWorker, Gradle through its stand-in; it stops in the first phase: " +
-                     "PrepareDeployment has the file system registry create the app's folders, and 123's PluginWidgetFileSysteevdaRen reads ModelerCore.Instance, which only " +
-                     "the start's core sets (ModelerGui's or ModelerCore.Create's Init, see issue 12). With a core in place (its instance, file system and project manager " +
-                     "set) the whole test passes: the installation's modeler/deployconfig.json, the System app's workflow entities and the blank app's administrator role are there")]
+        [Fact]
         public void TheDeploymentFolderIsBuiltAndAConsistencyErrorStopsTheBuildWithTheCodesMessage()
         {
-            using var app = TestApps.Create("Orders", "Sales");
+            using var app = TestApps.Create(TestApps.Core, "Orders", "Sales");
             // Gradle is a host program: a stand-in where the settings name it, that notes the targets it is given.
             var gradleHome = Path.Combine(app.Directory, "gradle");
             var targetsFile = Path.Combine(app.Directory, "gradle-targets.txt");
