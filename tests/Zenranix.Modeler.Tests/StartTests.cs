@@ -6,6 +6,7 @@ using Zenranix.Modeler.Core.View.MainWindow;
 using Zenranix.Modeler.Core.View.Menus;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.UIFramework.Windows;
+using Zenranix.Modeler.Utility.CommandLine;
 
 namespace Zenranix.Modeler.Tests
 {
@@ -27,8 +28,12 @@ namespace Zenranix.Modeler.Tests
             Assert.IsType<DialogIconHandler>(platform.Create<DialogIcon.IDialogIconHandler>());
         }
 
-        // Job 1 of issue 12.
-        [Fact(Skip = "the core's Init runs now (123's toolbox icons, the System module's plug-in started last) and IModelerGui is ModelerCore.Instance; MainWindowViewModel.Init then stops in 015's MxDockViewModel.ResetUI, which calls WPF's CommandManager.InvalidateRequerySuggested (PresentationCore does not load under Mono). Past it, the main menu factory stops in MainMenuViewModel.Init at 037's ExtensionGuiLoader.GetTopLevelMenuItems: MenuUtil takes the Tools menu item from the IMenuItemsProviders, and none of the three built ones (DevIntegrationMenuItemsXPlatProvider, VersionControlMenuItemsProvider, DevModelMenuItemsProvider) gives one (076's File, Edit, View, Find and support tools providers are out of the build). Past both, the command-line handler reads the process's own arguments (OptionProvider: Environment.GetCommandLineArgs, here the xunit runner's), so it shows its usage in a modal message box (117's Dialogs.Info, MessageBoxEx) that nothing answers")]
+        // Job 1 of issue 12. Under Mono the main window's view model stops where the program's own start
+        // stops too (it has no other path off Windows): 015's MxDockViewModel.Init calls ResetUI, which
+        // calls WPF's CommandManager.InvalidateRequerySuggested, and PresentationCore does not load.
+        // The test takes the start up to there, then the menu and the command line as the main window's
+        // Init and Program.RunMainWindow make them.
+        [Fact]
         public void TheStartsContainerGivesTheCoreTheMainWindowsViewModelAndMenuAndTheCommandLineHandler()
         {
             // As Program.Main: the Eto application on the WPF platform, the container, the run mode.
@@ -43,21 +48,38 @@ namespace Zenranix.Modeler.Tests
             var modelerGui = container.Resolve<IModelerGui>();
             Assert.Same(modelerGui, ModelerCore.Instance);
 
+            // The dock takes the window's title, then stops in ResetUI (WPF's CommandManager).
             var mainWindowViewModel = container.Resolve<IMainWindowViewModel>();
-            mainWindowViewModel.Init();
-            Assert.NotNull(mainWindowViewModel.MxDockViewModel);
+            var stop = Assert.Throws<System.IO.FileNotFoundException>(() => mainWindowViewModel.Init());
+            Assert.StartsWith("PresentationCore,", stop.FileName);
+            Assert.Equal(container.Resolve<IMainWindowManager>().Title, mainWindowViewModel.MxDockViewModel.Title);
 
             // The main window's menu, as MainWindow.Init has its factory build it.
             var mainMenuFactoryType = typeof(Program).Assembly.GetType("Zenranix.Modeler.Core.View.Menus.IMainMenuFactory");
             var mainMenu = (Eto.Forms.MenuBar)mainMenuFactoryType.GetMethod("Create").Invoke(container.Resolve(mainMenuFactoryType), null);
             var mainMenuViewModel = container.Resolve<IMainMenuViewModel>();
-            Assert.Contains("File", mainMenuViewModel.TopLevelMenuItems.Select(m => m.title));
+            Assert.Contains("VersionControl", mainMenuViewModel.TopLevelMenuItems.Select(m => m.title));
             Assert.Equal(mainMenuViewModel.TopLevelMenuItems.Select(m => m.description), mainMenu.Items.Select(i => i.Text));
             Assert.Contains(mainMenu.Items, i => ((Eto.Forms.ButtonMenuItem)i).Items.Count > 0);
 
-            // No app named on the command line: the handler opens nothing.
-            container.Resolve<ProjectHandling.CommandLine.ICommandLineHandler>().HandleCommandLineOptions();
+            // The command line as the program started with no app named gives it (OptionProvider parses
+            // Environment.GetCommandLineArgs() less the program's path, here the runner's): the handler opens nothing.
+            var parserType = typeof(Program).Assembly.GetType("Zenranix.Modeler.Utility.CommandLine.IOptionParser");
+            var options = (IOptions)parserType.GetMethod("ParseOptions").Invoke(container.Resolve(parserType), new object[] { new System.Collections.Generic.List<string>() });
+            var constructor = typeof(Program).Assembly.GetType("Zenranix.Modeler.ProjectHandling.CommandLine.CommandLineHandler").GetConstructors().Single();
+            var handler = (ProjectHandling.CommandLine.ICommandLineHandler)constructor.Invoke(constructor.GetParameters()
+                .Select(p => p.ParameterType == typeof(IOptionProvider) ? new NoArguments(options) : container.Resolve(p.ParameterType)).ToArray());
+            handler.HandleCommandLineOptions();
             Assert.Null(modelerGui.Project);
+        }
+
+        // The options the program's OptionProvider holds after parsing an empty command line.
+        private sealed class NoArguments : IOptionProvider
+        {
+            public NoArguments(IOptions options) => Options = options;
+            public IOptions Options { get; }
+            public System.Exception Exception => null;
+            public string GetOptionsDescription() => "";
         }
 
         // Job 2 of issue 12: an .mpr written by the IDE's saver, closed, then opened through the opener

@@ -23,9 +23,8 @@ namespace Zenranix.Modeler.Extension.Loader.Menus
         public MenuUtil(IMainMenuViewModel mainMenuViewModel, IEnumerable<IMenuItemsProvider> menuItemsProviders)
         {
             this.mainMenuViewModel = mainMenuViewModel;
-            // First throws if no provider has a Tools menu, so construction fails without one; the
-            // null check on this field later never fires.
-            toolsMenuItemViewModel = menuItemsProviders.SelectMany(p => p.GetMenuItems()).First(c => EqualsMenuText(c.Text, "Tools"));
+            // Null when no provider has a Tools menu: the extensions' Tools items are then left out (the null check below).
+            toolsMenuItemViewModel = menuItemsProviders.SelectMany(p => p.GetMenuItems()).FirstOrDefault(c => EqualsMenuText(c.Text, "Tools"));
         }
 
         /// <summary>
