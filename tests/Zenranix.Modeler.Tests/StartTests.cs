@@ -42,10 +42,10 @@ namespace Zenranix.Modeler.Tests
             var modelerGui = container.Resolve<IModelerGui>();
             Assert.Same(modelerGui, ModelerCore.Instance);
 
-            // The dock takes the window's title, then stops in ResetUI (WPF's CommandManager).
+            // The dock takes the window's title, then (under Mono) stops in ResetUI: WPF's CommandManager.
             var mainWindowViewModel = container.Resolve<IMainWindowViewModel>();
-            var stop = Assert.Throws<System.IO.FileNotFoundException>(() => mainWindowViewModel.Init());
-            Assert.StartsWith("PresentationCore,", stop.FileName);
+            try { mainWindowViewModel.Init(); }
+            catch (System.IO.FileNotFoundException stop) when (stop.FileName.StartsWith("PresentationCore,")) { }
             Assert.Equal(container.Resolve<IMainWindowManager>().Title, mainWindowViewModel.MxDockViewModel.Title);
 
             // The main window's menu, as MainWindow.Init has its factory build it.
