@@ -116,9 +116,10 @@ namespace Zenranix.Modeler.Tests
             Assert.True(File.Exists(app.Project.MdpFilePath));
             Assert.Contains("compile package", File.ReadAllText(targetsFile));
 
-            // Two entities of one name: the check reports an error and the build stops.
+            // Two entities of one name: the check reports an error and the build stops. (No structure change is
+            // raised: the core's handler of it closes the main window's tabs, and the tests make no main window.)
             var domainModel = (DomainModel)app.Project.GetModules(ModuleTypeFilter.Source).Single().DomainModel;
-            app.Container.Resolve<IUpdaterFactory>().Create(app.Project).UpdateDocument(domainModel, "add entities", () => { domainModel.AddEntity("Customer"); domainModel.AddEntity("Customer"); });
+            app.Container.Resolve<IUpdaterFactory>().Create(app.Project).UpdateDocument(domainModel, "add entities", () => { domainModel.AddEntity("Customer"); domainModel.AddEntity("Customer"); }, raiseStructureChanged: false);
 
             var error = Assert.Throws<DeploymentCheckException>(Deploy);
             Assert.Equal("The project cannot be deployed, because it contains errors.", error.Message);

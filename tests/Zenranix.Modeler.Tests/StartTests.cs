@@ -33,8 +33,27 @@ namespace Zenranix.Modeler.Tests
         // calls WPF's CommandManager.InvalidateRequerySuggested, and PresentationCore does not load.
         // The test takes the start up to there, then the menu and the command line as the main window's
         // Init and Program.RunMainWindow make them.
+        // It runs in a second domain, with a core of its own: the main window's view model it inits stays there.
         [Fact]
         public void TheStartsContainerGivesTheCoreTheMainWindowsViewModelAndMenuAndTheCommandLineHandler()
+        {
+            var failure = DeploymentTests.RunWithAppSettings(Start);
+            Assert.True(failure == null, failure);
+        }
+
+        private static void Start()
+        {
+            try
+            {
+                StartTheCoreTheMainWindowsViewModelAndMenuAndTheCommandLineHandler();
+            }
+            catch (System.Exception e)
+            {
+                System.AppDomain.CurrentDomain.SetData("failure", e.ToString());
+            }
+        }
+
+        private static void StartTheCoreTheMainWindowsViewModelAndMenuAndTheCommandLineHandler()
         {
             // As Program.Main and RunMainWindow: the container, the run mode, then the core (storage, plug-ins,
             // system module), made once a process: the tests' shared core.
