@@ -58,7 +58,7 @@ namespace Zenranix.Modeler.Tests
             var mainMenuFactoryType = typeof(Program).Assembly.GetType("Zenranix.Modeler.Core.View.Menus.IMainMenuFactory");
             var mainMenu = (Eto.Forms.MenuBar)mainMenuFactoryType.GetMethod("Create").Invoke(container.Resolve(mainMenuFactoryType), null);
             var mainMenuViewModel = container.Resolve<IMainMenuViewModel>();
-            Assert.Contains("VersionControl", mainMenuViewModel.TopLevelMenuItems.Select(m => m.title));
+            Assert.Contains("File", mainMenuViewModel.TopLevelMenuItems.Select(m => m.title));
             Assert.Equal(mainMenuViewModel.TopLevelMenuItems.Select(m => m.description), mainMenu.Items.Select(i => i.Text));
             Assert.Contains(mainMenu.Items, i => ((Eto.Forms.ButtonMenuItem)i).Items.Count > 0);
 

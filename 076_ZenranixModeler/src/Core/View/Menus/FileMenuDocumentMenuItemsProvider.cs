@@ -14,6 +14,7 @@ using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Projects.ProjectExplorers;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
+using IKeysPressedProvider = Zenranix.Modeler.Controls.IKeysPressedProvider;
 
 namespace Zenranix.Modeler.Core.View.Menus
 {
@@ -27,6 +28,8 @@ namespace Zenranix.Modeler.Core.View.Menus
 		private readonly IProjectExplorerManager projectExplorerManager;
 		private readonly IDialogManager dialogManager;
 		private readonly IUsagesProvider usagesProvider;
+		private readonly INewDocumentFormFactory newDocumentFormFactory;
+		private ITabbedEditor activeEditor;
 
 		private readonly Keys commonModifier;
 
@@ -39,7 +42,8 @@ namespace Zenranix.Modeler.Core.View.Menus
 			IDialogs dialogs,
 			IDialogManager dialogManager,
 			IUsagesProvider usagesProvider,
-			IKeysPressedProvider keysPressedProvider)
+			IKeysPressedProvider keysPressedProvider,
+			INewDocumentFormFactory newDocumentFormFactory)
 		{
 			this.projectManager = projectManager;
 			this.explorerOperations = explorerOperations;
@@ -48,6 +52,7 @@ namespace Zenranix.Modeler.Core.View.Menus
 			this.projectExplorerManager = projectExplorerManager;
 			this.dialogManager = dialogManager;
 			this.usagesProvider = usagesProvider;
+			this.newDocumentFormFactory = newDocumentFormFactory;
 
 			commonModifier = keysPressedProvider.CommonModifier;
 
@@ -87,9 +92,7 @@ namespace Zenranix.Modeler.Core.View.Menus
 				1,
 				Localizations.I18n(StringUtil.Ellipsify("New &Module")),
 				AddModule,
-				commonModifier | Keys.M,
-				separatorBefore: false,
-				separatorAfter: false);
+				commonModifier | Keys.M);
 
 			newDocumentMenuItem = new ProjectEnabledMenuItemViewModel(
 				projectManager,
@@ -97,9 +100,7 @@ namespace Zenranix.Modeler.Core.View.Menus
 				2,
 				Localizations.I18n(StringUtil.Ellipsify("&New Document")),
 				AddDocument,
-				commonModifier | Keys.N,
-				false,
-				false);
+				commonModifier | Keys.N);
 
 			// Positions 1, 2 and 7 to 10 leave gaps for other File menu providers to place items
 			// between them.
@@ -128,28 +129,27 @@ namespace Zenranix.Modeler.Core.View.Menus
 			var uniqueName = usagesProvider.GetUniqueName(
 				   project,
 				   "Module",
-				   project.GetModules().ExcludeAppStoreModules().Select(m => m.Name),
+				   project.GetModules(appStoreModuleFilter: AppStoreModuleFilter.ExcludeAppStoreModules).Select(m => m.Name),
 				   name => new ModuleIdentifier(name));
 
 			// If the name dialog is cancelled or unsuccessful, nothing is added.
-			var newModuleName = explorerOperations.EditName("Add module", uniqueName, false, validate: project.ValidateModuleName);
+			var newModuleName = explorerOperations.EditName("Add module", uniqueName, false, validateNameFunc: project.ValidateModuleName);
 			if (newModuleName.Successful)
 			{
 				var module = explorerOperations.AddModule(project, newModuleName.Value);
-				// ObsoleteEdit runs on the new module's domain model only after the module has
-				// been added.
-				module.DomainModel.ObsoleteEdit();
+				// The new module's domain model opens only after the module has been added.
+				module.DomainModel.Edit();
 			}
 		}
 
 		private void AddDocument()
 		{
 			var deepestEditableContainerForSelection = projectExplorerManager.GetDeepestEditableContainerForSelection();
-			var newAddDocumentForm = new NewDocumentForm(explorerOperations, deepestEditableContainerForSelection);
+			using var newAddDocumentForm = newDocumentFormFactory.Create(projectManager.Project, deepestEditableContainerForSelection);
 			// A cancelled dialog, or a creator that yields no document, leaves the project
 			// unchanged.
-			if (dialogManager.ShowEtoDialog(newAddDocumentForm) == false) return;
-			var document = newAddDocumentForm.SelectedAddDocumentItem.CreateDocument(newAddDocumentForm.SelectedContainer);
+			if (newAddDocumentForm.ShowDialog() != System.Windows.Forms.DialogResult.OK) return;
+			var document = newAddDocumentForm.SelectedDocumentTypeView.CreateDocument(newAddDocumentForm.SelectedContainer, null);
 			if (!document.HasValue) return;
 			explorerOperations.AddDocument(newAddDocumentForm.SelectedContainer, document.Value);
 		}
@@ -177,10 +177,12 @@ namespace Zenranix.Modeler.Core.View.Menus
 		/// <summary>
 		/// Detaching the old editor stops its document from toggling the items after it loses
 		/// focus. Either editor may be null, for example on opening the first tab or closing the
-		/// last.
+		/// last. The event names only the new editor, so the old one is the one kept here.
 		/// </summary>
-		private void OnActiveEditorChanged(ITabbedEditor newEditor, ITabbedEditor oldEditor)
+		private void OnActiveEditorChanged(ITabbedEditor newEditor)
 		{
+			var oldEditor = activeEditor;
+			activeEditor = newEditor;
 			if (oldEditor != null)
 			{
 				oldEditor.Document.UndoManager.IsModifiedChanged -= UpdateItems;

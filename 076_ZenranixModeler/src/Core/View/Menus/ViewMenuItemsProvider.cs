@@ -6,9 +6,11 @@ using Zenranix.Common.Util;
 using Zenranix.Modeler.Controls;
 using Zenranix.Modeler.Controls.Menus;
 using Zenranix.Modeler.Core.Gui;
+using Zenranix.Modeler.Core.View.MainWindow;
 using Zenranix.Modeler.Core.View.ToolWindows;
 using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Utility;
+using IGuiThreadExecutor = Zenranix.Modeler.Core.Gui.IGuiThreadExecutor;
 
 namespace Zenranix.Modeler.Core.View.Menus
 {
@@ -45,19 +47,19 @@ namespace Zenranix.Modeler.Core.View.Menus
             this.toolWindowProviders = toolWindowProviders;
 
             // Its own action does nothing. Tool windows registered under
-            // ToolWindowMenu.DebugWindows are appended to it as sub-items.
+            // DynamicallyAddedMenuKind.DebugWindows are appended to it as sub-items.
             debugWindowsViewModel = new MenuItemViewModel(TopLevelMenu.View, 30,
-                Localizations.I18n("Debu&g Windows"), () => { }, canExecute: true,
+                Localizations.I18n("Debu&g Windows"), () => { }, isEnabled: true,
                 separatorBefore: true, separatorAfter: true);
             
             fullScreenMenuItem = new CheckMenuItemViewModel(
-                TopLevelMenu.View, 40, Localizations.I18n("Full Screen"), FullScreen, canExecute: true,
+                TopLevelMenu.View, 40, Localizations.I18n("Full Screen"), FullScreen, null, isEnabled: true,
                 shortcutKey: Keys.F11);
 
             // Starts disabled. UpdateUI enables it once a project is open.
             distractionFreeModeMenuItem = new CheckMenuItemViewModel(
-                TopLevelMenu.View, 41, Localizations.I18n("Distraction Free Mode"), ToggleDistractionFreeMode,
-                isChecked: mainWindowManager.DistractionFreeMode, canExecute: false, shortcutKey: Keys.Shift | Keys.F11);
+                TopLevelMenu.View, 41, Localizations.I18n("Distraction Free Mode"), ToggleDistractionFreeMode, null,
+                _isChecked: mainWindowManager.DistractionFreeMode, isEnabled: false, shortcutKey: Keys.Shift | Keys.F11);
 
             resetLayoutMenuItem = new ProjectEnabledMenuItemViewModel(projectManager, TopLevelMenu.View, 42,
                 Localizations.I18n(StringUtil.Ellipsify("Reset La&yout")), () => mainWindowManager.ResetToolWindowsLayout());
@@ -122,13 +124,13 @@ namespace Zenranix.Modeler.Core.View.Menus
                     toolWindowProvider.MenuItemPosition, toolWindowProvider.MenuItemTitle,
                     () => toolWindowManager.ActivateToolWindow(toolWindowProvider.Id));
 
-                switch (toolWindowProvider.Menu)
+                switch (toolWindowProvider.DynamicallyAddedMenu)
                 {
-                    case ToolWindowMenu.Default:
+                    case DynamicallyAddedMenuKind.None:
                         viewMenuItems.Add(menuItem);
                         break;
 
-                    case ToolWindowMenu.DebugWindows:
+                    case DynamicallyAddedMenuKind.DebugWindows:
                     debugWindowsViewModel.MenuItems = debugWindowsViewModel.MenuItems.Append(menuItem);
                         break;
                 }
@@ -143,7 +145,7 @@ namespace Zenranix.Modeler.Core.View.Menus
         {
             viewMenuItems.Add(debugWindowsViewModel);
             // Full screen is offered only on Windows.
-            if (System.OperatingSystem.IsWindows())
+            if (System.Runtime.InteropServices.RuntimeInformation.IsOSPlatform(System.Runtime.InteropServices.OSPlatform.Windows))
             {
                 viewMenuItems.Add(fullScreenMenuItem);
             }
