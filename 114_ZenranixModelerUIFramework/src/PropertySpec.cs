@@ -15,7 +15,7 @@ namespace Zenranix.Modeler.UIFramework
     /// A description of a property for the properties control visualises the editor component that should be used to render the property.
     /// </summary>
     [System.Diagnostics.DebuggerDisplay("PropertyControl {Name}")]
-    public abstract class PropertySpec<T> : FluentFormElement<PropertySpec<T>> ,IPropertyInfoProvider, IEditableControl, IFocusableControl
+    public abstract class PropertySpec<T> : FluentFormElement<PropertySpec<T>> ,IPropertyInfoProvider, PropertyGrid.IPropertyGridProperty, IEditableControl, IFocusableControl
     {
         // Note: When you add properties to this base class don't forget to check InnerEquals of all subclasses
 
@@ -293,6 +293,19 @@ namespace Zenranix.Modeler.UIFramework
                 PropertyEditorType = EditorType,
                 ViewState = GetPropertyViewState()
             };
+        }
+
+        bool PropertyGrid.IPropertyGridProperty.DefaultProperty => IsDefaultProperty;
+
+        /// <summary>
+        /// The same property for the older property grid (src/PropertyGrid's PropertiesObjectFromFormSpec).
+        /// </summary>
+        PropertyGrid.IFormsPropertyInfo PropertyGrid.IPropertyGridProperty.ToPropertyInfo(string categoryName)
+        {
+            var info = new PropertyGrid.FormsPropertyPropertyInfo<T>(this, categoryName, Name, Getter);
+            info.DefaultValue(DefaultValue).Set(Setter).Editable(editable).Editor(EditorType).Validate(() =>
+                Validation?.Invoke() is { Type: ValidationType.BlockingError } validation ? Result.Failure(validation.Message) : Result.Success());
+            return info;
         }
 
         [CanBeNull]

@@ -18,16 +18,12 @@ using Zenranix.Modeler.WebUI.Forms.Widgets.Reporting.BasicReports;
 namespace Zenranix.Modeler.Tests
 {
     /// <summary>
-    /// The last not-yet files that came in: the integration views' registration, the app settings'
-    /// configurations tab and the modern web client's deployment step.
+    /// The properties and forms of the last files that came in: the integration views' properties view, the app
+    /// settings' configurations tab, the modern web client's deployment step and a report grid's properties form.
     /// </summary>
-    public class NotYetTests
+    public class PropertiesAndFormsTests
     {
-        [Fact(Skip = "The plugin registers the view and WebServiceViews builds it: 073's PropertiesControl.GetCustomTypeDescriptor(IFormSpec, obj) over a " +
-                     "NamedDocumentPropertyGridForm, through 114's older src/PropertyGrid/PropertiesObjectFromFormSpec. The descriptor then has no properties: " +
-                     "its FillPropertyDescriptors keeps only form elements that are IPropertyGridProperty, and no built spec is one (114's PropertySpec<T>, " +
-                     "behind AddTextBox, is the newer IPropertyInfoProvider, read by 114's src/Properties/PropertiesObjectFromFormSpec), so Name and " +
-                     "Documentation are dropped and the properties pane of a document shown through this path is empty")]
+        [Fact]
         public void TheIntegrationViewPluginRegistersTheConsumedWebServicesPropertiesView()
         {
             using var app = TestApps.Create("Shop", "Sales");
