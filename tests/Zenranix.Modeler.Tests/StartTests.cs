@@ -136,15 +136,43 @@ namespace Zenranix.Modeler.Tests
         }
 
         // Job 3 of issue 12: a blank app made by 104's creator from the bundled blank app package
-        // (MainResources.NewProject), extracted into the chosen folder and opened.
-        [Fact(Skip = "the creator extracts the bundled blank app, converts and opens it in the shared core (its initialisation, the opener's synchronize and the plug-ins' " +
-                     "HandleProjectOpened run through); CreateEmptyProject's last step, ProjectExplorerManager.ExpandNodeOf, then stops in 015's " +
-                     "DockControlViewModel.GetToolWindowContent (Sequence contains no elements): the project explorer is a tool window that MainWindow.Init " +
-                     "makes (DockControlViewModel.Init), past job 1's stop in MainWindowViewModel.Init (WPF). Made here as the main window makes it, " +
-                     "DockControlViewModel.Init stops at a tool window's graph, 066's analytics settings provider (\"ProService setting is empty\")")]
+        // (MainResources.NewProject), extracted into the chosen folder and opened. The creator's last step
+        // expands the new module in the project explorer, a tool window of the dock, which MainWindow.Init
+        // makes: in a second domain with a core of its own, the test takes the start as job 1 does, then
+        // has the dock make its tool windows as MainWindow.Init does next (066's analytics settings
+        // provider, which a tool window's graph needs, reads its service's address from the settings).
+        [Fact(Skip = "the tool windows are not made under Mono: DockControlViewModel.Init (015, as MainWindow.Init calls it) enumerates the container's " +
+                     "IToolWindowProviders, which makes 012's StoriesProvider, whose constructor makes its StoriesControl (an Eto ToolWindowControl); " +
+                     "the control's only handler is 047's [PlatformHandler] StoriesControlHandler, a WpfContainer<WindowsFormsHost, …>, whose type does not " +
+                     "load under Mono (PresentationFramework), so the tests' platform has none (\"Type for '…StoriesControl' could not be found in this platform\"). " +
+                     "The dock so has no tool window, and the creator's last step, CreateEmptyProject's ProjectExplorerManager.ExpandNodeOf, stops in " +
+                     "DockControlViewModel.GetToolWindowContent (Sequence contains no elements)")]
         public void TheCreatorMakesABlankAppInTheChosenFolderAndOpensIt()
         {
+            var failure = DeploymentTests.RunWithAppSettings(CreateBlankApp, ("ProService", "http://127.0.0.1:" + TestApps.FreeLocalPort()));
+            Assert.True(failure == null, failure);
+        }
+
+        private static void CreateBlankApp()
+        {
+            try
+            {
+                CreateBlankAppAfterTheStart();
+            }
+            catch (System.Exception e)
+            {
+                System.AppDomain.CurrentDomain.SetData("failure", e.ToString());
+            }
+        }
+
+        private static void CreateBlankAppAfterTheStart()
+        {
             var container = TestApps.Core;
+            var mainWindowViewModel = container.Resolve<IMainWindowViewModel>();
+            try { mainWindowViewModel.Init(); }
+            catch (System.IO.FileNotFoundException stop) when (stop.FileName.StartsWith("PresentationCore,")) { }
+            container.Resolve<IDockControlViewModel>().Init();
+
             var directory = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "zx-new-" + System.Guid.NewGuid().ToString("N"));
             try
             {
