@@ -31,13 +31,15 @@ namespace Zenranix.Modeler.Tests
         // Job 1 of issue 12. Under Mono the main window's view model stops where the program's own start
         // stops too (it has no other path off Windows): 015's MxDockViewModel.Init calls ResetUI, which
         // calls WPF's CommandManager.InvalidateRequerySuggested, and PresentationCore does not load.
-        // The test takes the start up to there, then the menu and the command line as the main window's
-        // Init and Program.RunMainWindow make them.
+        // The test takes the start up to there, then the menu (up to its own stop under Mono, a tool window's WPF
+        // handler) and the command line as the main window's Init and Program.RunMainWindow make them.
         // It runs in a second domain, with a core of its own: the main window's view model it inits stays there.
         [Fact]
         public void TheStartsContainerGivesTheCoreTheMainWindowsViewModelAndMenuAndTheCommandLineHandler()
         {
-            var failure = DeploymentTests.RunWithAppSettings(Start);
+            // The tool windows the View menu lists make 066's analytics settings provider, which needs the Pro
+            // service's address (the program's App.config names one on this machine): a local one (nothing is asked of it here).
+            var failure = DeploymentTests.RunWithAppSettings(Start, ("ProService", $"http://localhost:{TestApps.FreeLocalPort()}/"));
             Assert.True(failure == null, failure);
         }
 
@@ -61,19 +63,41 @@ namespace Zenranix.Modeler.Tests
             var modelerGui = container.Resolve<IModelerGui>();
             Assert.Same(modelerGui, ModelerCore.Instance);
 
+            // As Program.Main registers them: the [PlatformHandler] classes of the container's types and the handlers
+            // registered by hand, then the dialog base classes' WPF handlers.
+            typeof(Program).GetMethod("RegisterPlatformHandlers", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
+                .Invoke(null, new object[] { new LoadableTypesProvider(typeof(Program).Assembly, typeof(Zenranix.Common.IUrlResolver).Assembly,
+                    typeof(Zenranix.StudioPro.ExtensionsAPI.ExtensionBase).Assembly), container });
+            HandlerUtil.RegisterDialogHandlers();
+
             // The dock takes the window's title, then (under Mono) stops in ResetUI: WPF's CommandManager.
             var mainWindowViewModel = container.Resolve<IMainWindowViewModel>();
             try { mainWindowViewModel.Init(); }
             catch (System.IO.FileNotFoundException stop) when (stop.FileName.StartsWith("PresentationCore,")) { }
             Assert.Equal(container.Resolve<IMainWindowManager>().Title, mainWindowViewModel.MxDockViewModel.Title);
 
-            // The main window's menu, as MainWindow.Init has its factory build it.
+            // The main window's menu, as MainWindow.Init has its factory build it. Under Mono it stops in the View menu
+            // (076's ViewMenuItemsProvider), which makes every tool window provider: 012's StoriesProvider makes its
+            // StoriesControl, whose only handler is 047's StoriesControlHandler, a WPF WindowsFormsHost, which does not
+            // load, so the platform has none; the view model's items asked before it are there, its top-level menus are not.
             var mainMenuFactoryType = typeof(Program).Assembly.GetType("Zenranix.Modeler.Core.View.Menus.IMainMenuFactory");
-            var mainMenu = (Eto.Forms.MenuBar)mainMenuFactoryType.GetMethod("Create").Invoke(container.Resolve(mainMenuFactoryType), null);
             var mainMenuViewModel = container.Resolve<IMainMenuViewModel>();
-            Assert.Contains("File", mainMenuViewModel.TopLevelMenuItems.Select(m => m.title));
-            Assert.Equal(mainMenuViewModel.TopLevelMenuItems.Select(m => m.description), mainMenu.Items.Select(i => i.Text));
-            Assert.Contains(mainMenu.Items, i => ((Eto.Forms.ButtonMenuItem)i).Items.Count > 0);
+            try
+            {
+                var mainMenu = (Eto.Forms.MenuBar)mainMenuFactoryType.GetMethod("Create").Invoke(container.Resolve(mainMenuFactoryType), null);
+                Assert.Contains("File", mainMenuViewModel.TopLevelMenuItems.Select(m => m.title));
+                Assert.Equal(mainMenuViewModel.TopLevelMenuItems.Select(m => m.description), mainMenu.Items.Select(i => i.Text));
+                Assert.Contains(mainMenu.Items, i => ((Eto.Forms.ButtonMenuItem)i).Items.Count > 0);
+            }
+            catch (System.Reflection.TargetInvocationException stop) when (stop.GetBaseException() is System.InvalidOperationException
+                { Message: "Type for 'Zenranix.Modeler.VersionControl.View.Sprintr.StoriesControl' could not be found in this platform" })
+            {
+                // The items of the providers asked before the View menu are in; the View menu's, whose list stops, are not.
+                var menuIds = mainMenuViewModel.MenuItems.Select(i => i.MenuId).ToList();
+                Assert.Contains("VersionControl", menuIds);
+                Assert.Contains(mainMenuViewModel.MenuItems, i => i.MenuId == "File" && i.Text == "&Save");
+                Assert.DoesNotContain("View", menuIds);
+            }
 
             // The command line as the program started with no app named gives it (OptionProvider parses
             // Environment.GetCommandLineArgs() less the program's path, here the runner's): the handler opens nothing.
