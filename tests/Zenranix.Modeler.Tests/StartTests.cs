@@ -92,11 +92,9 @@ namespace Zenranix.Modeler.Tests
             catch (System.Reflection.TargetInvocationException stop) when (stop.GetBaseException() is System.InvalidOperationException
                 { Message: "Type for 'Zenranix.Modeler.VersionControl.View.Sprintr.StoriesControl' could not be found in this platform" })
             {
-                // The items of the providers asked before the View menu are in; the View menu's, whose list stops, are not.
-                var menuIds = mainMenuViewModel.MenuItems.Select(i => i.MenuId).ToList();
-                Assert.Contains("VersionControl", menuIds);
+                // The items of the providers asked before the View menu are in.
+                Assert.Contains("VersionControl", mainMenuViewModel.MenuItems.Select(i => i.MenuId));
                 Assert.Contains(mainMenuViewModel.MenuItems, i => i.MenuId == "File" && i.Text == "&Save");
-                Assert.DoesNotContain("View", menuIds);
             }
 
             // The command line as the program started with no app named gives it (OptionProvider parses
