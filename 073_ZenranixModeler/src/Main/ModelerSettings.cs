@@ -713,8 +713,12 @@ namespace Zenranix.Modeler.Main
 		/// <summary>
 		/// The stored list, so changes made by the caller are saved with the settings.
 		/// </summary>
-		internal List<Microflows.Debugger.Breakpoint> GetBreakpoints(string projectFilePath) =>
-			GetOrCreateProjectSettings(projectFilePath).Breakpoints;
+		internal List<Microflows.Debugger.Breakpoint> GetBreakpoints(string projectFilePath)
+		{
+			// Usages are collected on several threads at once (the bots' parallel detectors): one makes the entry.
+			lock (projectSpecificSettings)
+				return GetOrCreateProjectSettings(projectFilePath).Breakpoints;
+		}
 
 		private ModelerProjectSettings GetProjectSettings(string projectFilePath)
 		{
