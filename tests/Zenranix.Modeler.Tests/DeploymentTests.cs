@@ -117,9 +117,12 @@ namespace Zenranix.Modeler.Tests
             Assert.Contains("compile package", File.ReadAllText(targetsFile));
 
             // Two entities of one name: the check reports an error and the build stops. (No structure change is
-            // raised: the core's handler of it closes the main window's tabs, and the tests make no main window.)
+            // raised: the core's handler of it closes the tabs of its IMainForm, which nothing in the build hands it; see job 4.)
+            // The check is incremental: past the first deploy's full check it rechecks only the documents whose
+            // contents changed, which the domain model's editor reports (as CatalogEntitiesSource does after its update).
             var domainModel = (DomainModel)app.Project.GetModules(ModuleTypeFilter.Source).Single().DomainModel;
             app.Container.Resolve<IUpdaterFactory>().Create(app.Project).UpdateDocument(domainModel, "add entities", () => { domainModel.AddEntity("Customer"); domainModel.AddEntity("Customer"); }, raiseStructureChanged: false);
+            domainModel.RaiseContentsChanged();
 
             var error = Assert.Throws<DeploymentCheckException>(Deploy);
             Assert.Equal("The project cannot be deployed, because it contains errors.", error.Message);
@@ -130,13 +133,14 @@ namespace Zenranix.Modeler.Tests
         // extension picked from the app's extensions folder, exported as a .mxmodule), imported into an app as the
         // explorer's "Import module package" does; the add-on extension loader then finds its extension where the
         // import extracted it (the extension manager hands it only the extensions the user trusted).
-        [Fact(Skip = "The export runs; the import stops where the explorer's import synchronizes the app (ProtectedModuleFileImporter.ImportModule, " +
-                     "IFileSysteevdaRenRegistry.Synchronize): its CreateFileSystemStructure reaches 123's PluginWidgetFileSysteevdaRen, which reads ModelerCore.Instance, " +
-                     "which only ModelerCore.Create sets (the job-1 test's stop); with that folder made without the core the test passes")]
+        [Fact(Skip = "On the shared core the export runs and the import stops where ProtectedModuleFileImporter.ImportModule raises the app's structure change " +
+                     "(Project.RaiseStructureChanged): the core's ModelerGui.ProjectManagerOnProjectStructureChanged calls CloseTabsOfRemovedModels, which reads its " +
+                     "IMainForm, null: only ModelerGui.Init(IMainForm) sets it, and nothing in the build calls it or implements IMainForm (015's MainWindow is an Eto " +
+                     "Form, not one), so the IDE itself stops there too (the vendor's updates stop the same way). With those two tab calls left out (tried, not kept) the test passes")]
         public void AProtectedModulesDocumentsAreReadOnlyAndItsExtensionIsFound()
         {
-            using var vendor = TestApps.Create("Vendor", "Connector");
-            using var app = TestApps.Create("Shop", "Main");
+            using var vendor = TestApps.Create(TestApps.Core, "Vendor", "Connector");
+            using var app = TestApps.Create(TestApps.Core, "Shop", "Main");
             var module = (Module)vendor.Project.GetModules(ModuleTypeFilter.Source).Single();
             var extension = Path.Combine(vendor.Project.ProjectDir, "extensions", "DatabaseConnector");
             var built = Path.GetFullPath(Path.Combine(typeof(DeploymentTests).Assembly.Location, "../../../../../../058_ZenranixDatabaseConnectorExtensi/bin/Debug/net48"));
@@ -183,12 +187,13 @@ namespace Zenranix.Modeler.Tests
         // Cloud Foundry client with the settings of the app. (069's cloud connector, the Sandbox mode, sends no package: it
         // asks the cloud to build one from a Team Server revision.) The client is a Java program the IDE runs from the JDK
         // the settings name: a stand-in there notes its command and request and answers success; Gradle as in job 1.
-        [Fact(Skip = "The package is not built: CreateDeploymentArchive's first phase (PrepareDeployment) has the file system registry create the app's folders, " +
-                     "and 123's PluginWidgetFileSysteevdaRen.CreateFileSystemStructure reads ModelerCore.Instance, which only ModelerCore.Create sets (the job-1 test's stop); " +
-                     "with a core in place (its instance, file system and project manager set) the whole test passes")]
+        [Fact(Skip = "Passes alone on the shared core; after another core test (the DeploymentTests class run, job 1 first) it hangs in TestApps.Create: " +
+                     "ProjectManager.RaiseProjectOpened -> BackgroundChecker.OnProjectOpened -> RestartTimer -> StopChecking cancels the running check, whose " +
+                     "registered callback (073's BackgroundCheckRunner.StopChecking) aborts and joins the CheckThread, while that thread's SetCanceled runs Start's " +
+                     "await continuation inline (no synchronization context in the tests) and its CancellationTokenRegistration.Dispose waits for that same callback: a deadlock")]
         public void CloudFoundryDeploymentBuildsTheMdaAndPushesIt()
         {
-            using var app = TestApps.Create("Orders", "Sales");
+            using var app = TestApps.Create(TestApps.Core, "Orders", "Sales");
             var gradleHome = Path.Combine(app.Directory, "gradle");
             Directory.CreateDirectory(Path.Combine(gradleHome, "bin"));
             var jdk = Path.Combine(app.Directory, "jdk");
