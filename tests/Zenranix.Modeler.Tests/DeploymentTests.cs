@@ -87,9 +87,7 @@ namespace Zenranix.Modeler.Tests
             Assert.DoesNotContain(purls, p => p.Contains("/Sales"));
         }
 
-        [Fact(Skip = "Passes alone on the shared core, but its domain model's contents change starts the core's background check (073's BackgroundChecker), " +
-                     "and the next core test's TestApps.Create then hangs in the BackgroundCheckRunner deadlock of the job-6 test's Skip (seen with StartTests' " +
-                     "TheOpenerChainOpensAnAppFileWithItsModules)")]
+        [Fact]
         public void TheDeploymentFolderIsBuiltAndAConsistencyErrorStopsTheBuildWithTheCodesMessage()
         {
             using var app = TestApps.Create(TestApps.Core, "Orders", "Sales");
@@ -189,10 +187,7 @@ namespace Zenranix.Modeler.Tests
         // Cloud Foundry client with the settings of the app. (069's cloud connector, the Sandbox mode, sends no package: it
         // asks the cloud to build one from a Team Server revision.) The client is a Java program the IDE runs from the JDK
         // the settings name: a stand-in there notes its command and request and answers success; Gradle as in job 1.
-        [Fact(Skip = "Passes alone on the shared core; after another core test (job 1 first, un-skipped) it hangs in TestApps.Create: " +
-                     "ProjectManager.RaiseProjectOpened -> BackgroundChecker.OnProjectOpened -> RestartTimer -> StopChecking cancels the running check, whose " +
-                     "registered callback (073's BackgroundCheckRunner.StopChecking) aborts and joins the CheckThread, while that thread's SetCanceled runs Start's " +
-                     "await continuation inline (no synchronization context in the tests) and its CancellationTokenRegistration.Dispose waits for that same callback: a deadlock")]
+        [Fact]
         public void CloudFoundryDeploymentBuildsTheMdaAndPushesIt()
         {
             using var app = TestApps.Create(TestApps.Core, "Orders", "Sales");

@@ -29,7 +29,7 @@ namespace Zenranix.Modeler.Common
         /// </summary>
         public async Task<IProblems> Start(IProject project, CancellationToken cancellationToken)
         {
-            var checkCompletionSource = new TaskCompletionSource<IProblems>();
+            var checkCompletionSource = new TaskCompletionSource<IProblems>(TaskCreationOptions.RunContinuationsAsynchronously);
 
             StopChecking();
             StartChecking(project, checkCompletionSource);
