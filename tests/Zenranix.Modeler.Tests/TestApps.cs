@@ -97,13 +97,17 @@ namespace Zenranix.Modeler.Tests
 
         /// <summary>
         /// The container of the IDE's core (ModelerCore.Instance), made on first use; made the ServiceLocator's
-        /// again, as a test may have made its own container since.
+        /// again, and its type cache the storage's (Database.TypeCache, TypeWalk), as a test may have made its
+        /// own container and storage since.
         /// </summary>
         public static IContainer Core
         {
             get
             {
                 ServiceLocator.Initialize(core.Value);
+                var typeCache = core.Value.Resolve<IDatabaseManager>().TypeCache;
+                typeof(Database).GetProperty(nameof(Database.TypeCache)).SetValue(null, typeCache);
+                Zenranix.Modeler.Storage.TypeWalks.TypeWalk.Init(typeCache);
                 return core.Value;
             }
         }
