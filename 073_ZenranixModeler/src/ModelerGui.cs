@@ -303,12 +303,12 @@ namespace Zenranix.Modeler
 		private void CloseTabsOfRemovedModels()
 		{
 			if (Project == null) return;
-			foreach (var tce in mainForm.GetTabbedEditorControls())
+			foreach (var tce in tabbedEditorManager.GetAllEditors().ToList())
 			{
 				if (!IsValidDocument(tce.Document))
 				{
 					tce.Document.UndoManager.Clear();
-					mainForm.CloseTab(tce);
+					tabbedEditorManager.UnsafeCloseEditor(tce);
 				}
 			}
 		}
@@ -363,13 +363,8 @@ namespace Zenranix.Modeler
 
 		internal void UpdateTabs()
 		{
-			if (mainForm.InvokeRequired)
-			{
-				mainForm.Invoke(new Action(UpdateTabs));
-				return;
-			}
-			UpdateForActiveTab(true);
-			mainForm.UpdateTabTitles();
+			// The main window's tabs and docks follow the tab manager's active editor (its titles, the properties).
+			guiThreadExecutor.Execute(() => tabbedEditorManager.RaiseActiveEditorChanged(tabbedEditorManager.ActiveEditor));
 		}
 
 		public void UpdateForActiveTab(bool updatePropertyGrid)

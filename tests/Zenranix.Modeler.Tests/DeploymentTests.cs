@@ -133,10 +133,7 @@ namespace Zenranix.Modeler.Tests
         // extension picked from the app's extensions folder, exported as a .mxmodule), imported into an app as the
         // explorer's "Import module package" does; the add-on extension loader then finds its extension where the
         // import extracted it (the extension manager hands it only the extensions the user trusted).
-        [Fact(Skip = "On the shared core the export runs and the import stops where ProtectedModuleFileImporter.ImportModule raises the app's structure change " +
-                     "(Project.RaiseStructureChanged): the core's ModelerGui.ProjectManagerOnProjectStructureChanged calls CloseTabsOfRemovedModels, which reads its " +
-                     "IMainForm, null: only ModelerGui.Init(IMainForm) sets it, and nothing in the build calls it or implements IMainForm (015's MainWindow is an Eto " +
-                     "Form, not one), so the IDE itself stops there too (the vendor's updates stop the same way). With those two tab calls left out (tried, not kept) the test passes")]
+        [Fact]
         public void AProtectedModulesDocumentsAreReadOnlyAndItsExtensionIsFound()
         {
             using var vendor = TestApps.Create(TestApps.Core, "Vendor", "Connector");
