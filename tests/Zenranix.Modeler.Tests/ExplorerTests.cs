@@ -55,5 +55,39 @@ namespace Zenranix.Modeler.Tests
                 System.AppDomain.CurrentDomain.SetData("failure", e.ToString());
             }
         }
+
+        // Job 4's find by name: the Edit menu's Find (076's FindDialogManager, which its dialog's OK hands the typed text,
+        // the match options and the "Look in" queries) hands the first available search provider what lists the elements
+        // whose texts hold the text. That provider is the find results pane, whose grid has only a WPF handler: here it is
+        // the test's, which keeps what it is handed.
+        [Fact]
+        public void FindListsTheDocumentsWhoseNamesHoldTheText()
+        {
+            using var app = TestApps.Create(TestApps.Core, "Shop", "Sales");
+            var module = app.Project.GetModules(ModuleTypeFilter.Source).Single(m => m.Name == "Sales");
+            var folder = new Folder(module, "Orders");
+            module.AddFolder(folder);
+            app.Container.Resolve<IStorageUI>().SaveUnit(app.Project, folder, new SilentProgressInfo());
+            folder.AddDocument(new Enumeration(folder, "OrderStatus"), true, info: new SilentProgressInfo());
+            folder.AddDocument(new Enumeration(folder, "Colour"), true, info: new SilentProgressInfo());
+
+            var pane = new ResultsPane();
+            var find = new Core.View.Find.FindDialogManager(app.ProjectManager, new Common.SearchProviderFactory(new[] { pane }), app.Container.Resolve<Utility.IDialogs>());
+            find.PerformSearch("order", false, false, new System.Collections.Generic.HashSet<string>());
+
+            var results = pane.Provider.GetFindResults().Results;
+            Assert.Contains(results, r => r.Element is Enumeration { Name: "OrderStatus" });
+            Assert.DoesNotContain(results, r => r.Element is Enumeration { Name: "Colour" });
+        }
+
+        private sealed class ResultsPane : Common.ISearchProvider
+        {
+            public Common.IFindResultsProvider Provider { get; private set; }
+            public int Order => 0;
+            public bool Available => true;
+            public void PerformSearch(Common.IFindResultsProvider findResultsProvider) => Provider = findResultsProvider;
+            public void ShowNextResult() { }
+            public void ShowPreviousResult() { }
+        }
     }
 }

@@ -108,6 +108,39 @@ namespace Zenranix.Modeler.Tests
             Assert.Null(modelerGui.Project);
         }
 
+        // The main menu's Edit items (076's EditMenuItemsProvider, asked after the View menu that stops under Mono):
+        // Undo follows the control the dock makes active, with its undo description.
+        [Fact]
+        public void TheEditMenusUndoFollowsTheActiveControl()
+        {
+            var container = TestApps.Core;
+            var provider = (IMenuItemsProvider)container.Resolve(typeof(Program).Assembly.GetType("Zenranix.Modeler.Core.View.Menus.EditMenuItemsProvider"));
+            var undo = provider.GetMenuItems().First(i => i.MenuId == "Edit");
+            var dock = container.Resolve<IDockControlViewModel>();
+            var editor = new UndoableControl();
+
+            dock.RaiseActiveControlChanged(editor);
+            Assert.Equal("&Undo Move", undo.Text);
+            Assert.True(undo.IsEnabled);
+
+            dock.RaiseActiveControlChanged(null);
+            Assert.Equal("&Undo", undo.Text);
+            Assert.False(undo.IsEnabled);
+        }
+
+        private sealed class UndoableControl : Eto.Forms.Panel, EditActions.IEditActionHandler, IDockableWindowContent
+        {
+            public event System.Action SelectedObjectChanged { add { } remove { } }
+            public event System.Action EditCapabilitiesChanged { add { } remove { } }
+            public object SelectedObject => null;
+            public bool SuppressEditActions => false;
+            public bool SuppressFindAction => false;
+            public bool CanHandleEditAction(Utility.EditAction editAction) => editAction == Utility.EditAction.Undo;
+            public void HandleEditAction(Utility.EditAction editAction) { }
+            public string GetUndoDescription() => " Move ";
+            public string GetRedoDescription() => "";
+        }
+
         // The options the program's OptionProvider holds after parsing an empty command line.
         private sealed class NoArguments : IOptionProvider
         {

@@ -15,8 +15,10 @@ namespace Zenranix.Modeler.Core.View.Menus
             int position,
             string text,
             System.Action action,
-            Keys shortcutKey = Keys.None)
-            : base(menu, position, text, action, false, shortcutKey)
+            Keys shortcutKey = Keys.None,
+            bool separatorBefore = false,
+            bool separatorAfter = false)
+            : base(menu, position, text, action, false, shortcutKey, separatorBefore, separatorAfter)
         {
             OverwriteEnabledState(projectManager);
         }
@@ -30,6 +32,21 @@ namespace Zenranix.Modeler.Core.View.Menus
             IEnumerable<IMenuItemViewModel> childMenuItems,
             Keys shortcutKey = Keys.None)
             : base(menu, position, text, action, childMenuItems, false, shortcutKey)
+        {
+            OverwriteEnabledState(projectManager);
+        }
+
+        public ProjectEnabledMenuItemViewModel(
+            IProjectManager projectManager,
+            TopLevelMenu menu,
+            int position,
+            string text,
+            System.Windows.Input.ICommand command,
+            object commandParameter = null,
+            Keys shortcutKey = Keys.None,
+            bool separatorBefore = false,
+            bool separatorAfter = false)
+            : base(menu, position, text, command, commandParameter, false, shortcutKey, separatorBefore, separatorAfter)
         {
             OverwriteEnabledState(projectManager);
         }

@@ -125,6 +125,9 @@ namespace Zenranix.Modeler.Core.View.TabbedEditors
         public event Action ToolsChanged;
         public event Action TabsUpdateRequested;
         public event Action SelectedObjectChanged;
+        public event Action EditCapabilitiesChanged;
+        public virtual bool SuppressEditActions => !IsInNeutralMode;
+        public virtual bool SuppressFindAction => false;
 
         public abstract void RebuildContents();
 

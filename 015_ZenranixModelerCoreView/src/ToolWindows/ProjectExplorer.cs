@@ -71,6 +71,9 @@ namespace Zenranix.Modeler.Core.View.ToolWindows
         }
 
         public event Action SelectedObjectChanged;
+        public event Action EditCapabilitiesChanged { add { } remove { } }
+        public bool SuppressEditActions => false;
+        public bool SuppressFindAction => false;
   
         private void RaiseSelectedObjectChanged()
         {

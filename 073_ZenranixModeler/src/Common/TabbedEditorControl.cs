@@ -39,6 +39,9 @@ namespace Zenranix.Modeler.Common {
 		private System.ComponentModel.IContainer components = null;
 
 		public event System.Action SelectedObjectChanged;
+		public event System.Action EditCapabilitiesChanged;
+		public virtual bool SuppressEditActions => !IsInNeutralMode;
+		public virtual bool SuppressFindAction => false;
 		public event System.Action ToolsChanged;
 		public event System.Action TabsUpdateRequested;
 		

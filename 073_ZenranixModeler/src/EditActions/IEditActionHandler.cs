@@ -32,5 +32,20 @@ namespace Zenranix.Modeler.EditActions
 		/// </summary>
 		/// <returns>System.String.</returns>
 		string GetRedoDescription();
+
+		/// <summary>
+		/// Raised when the available edit capabilities (undo, redo, cut, paste) change.
+		/// </summary>
+		event System.Action EditCapabilitiesChanged;
+
+		/// <summary>
+		/// When true, the edit actions are not this handler's to take (the Edit menu's key bindings are suspended).
+		/// </summary>
+		bool SuppressEditActions { get; }
+
+		/// <summary>
+		/// When true, the Find key binding is suspended so that the handler gets that key itself.
+		/// </summary>
+		bool SuppressFindAction { get; }
 	}
 }

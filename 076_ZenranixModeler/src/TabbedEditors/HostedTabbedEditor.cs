@@ -66,6 +66,9 @@ namespace Zenranix.Modeler.TabbedEditors
 		public void RebuildContents() => legacyEditor.RebuildContents();
 		public event Action ToolsChanged;
 		public event Action SelectedObjectChanged;
+		public event Action EditCapabilitiesChanged { add => legacyEditor.EditCapabilitiesChanged += value; remove => legacyEditor.EditCapabilitiesChanged -= value; }
+		public bool SuppressEditActions => legacyEditor.SuppressEditActions;
+		public bool SuppressFindAction => legacyEditor.SuppressFindAction;
 		public event Action TabsUpdateRequested;
 		public void Discard() => legacyEditor.Discard();
 		public IConnectorData GetConnectorData() => legacyEditor.GetConnectorData();

@@ -85,6 +85,9 @@ namespace Zenranix.Modeler.Projects.ProjectExplorers
         object ISelectedObjectProvider.SelectedObject => tree.SelectedObject;
 
         public event Action SelectedObjectChanged;
+        public event Action EditCapabilitiesChanged { add { } remove { } }
+        public bool SuppressEditActions => false;
+        public bool SuppressFindAction => false;
 
         private void OnSelectionChanged(object obj)
         {

@@ -7,6 +7,7 @@ using Zenranix.Modeler.Controls;
 using Zenranix.Modeler.Controls.MouseHooks;
 using Zenranix.Modeler.Controls.ViewModels;
 using Zenranix.Modeler.Core.View.Analytics;
+using Zenranix.Modeler.Core.Gui;
 using Zenranix.Modeler.Core.View.Editors;
 using Zenranix.Modeler.Core.View.MainWindow;
 using Zenranix.Modeler.Internationalization;
@@ -14,6 +15,7 @@ using Zenranix.Modeler.Main;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Gui;
+using IGuiThreadExecutor = Zenranix.Modeler.Controls.IGuiThreadExecutor;
 
 namespace Zenranix.Modeler.Core.View
 {
@@ -98,8 +100,21 @@ namespace Zenranix.Modeler.Core.View
 
         public string NavigateForwardToolTip => Localizations.I18n("Forward");
 
-        private void TabbedEditorManager_OnActiveEditorChanged(ITabbedEditor? newEditor, ITabbedEditor? oldEditor)
+        /// <summary>
+        /// The built tab manager's event gives the new editor only, and is also raised when a tab's
+        /// modified state or title changes, so the previous editor is kept here.
+        /// </summary>
+        private ITabbedEditor? lastActiveEditor;
+
+        private void TabbedEditorManager_OnActiveEditorChanged(ITabbedEditor? newEditor)
         {
+            var oldEditor = lastActiveEditor;
+            lastActiveEditor = newEditor;
+            if (newEditor == oldEditor)
+            {
+                return;
+            }
+
             // A switch with no previous document (the first editor opened) records nothing, so
             // currentActiveDocument is not updated either.
             if (oldEditor?.Document is not IDocument oldDocument)
@@ -138,8 +153,9 @@ namespace Zenranix.Modeler.Core.View
             // Documents that are no longer in their storage container, or have no container, are
             // popped and dropped, so one step may skip several entries or empty the stack without
             // navigating.
-            while (sourceEditorHistoryStack.TryPop(out var newCurrentActiveDocument))
+            while (sourceEditorHistoryStack.Count > 0)
             {
+                var newCurrentActiveDocument = sourceEditorHistoryStack.Pop();
                 var documents = newCurrentActiveDocument.StorageContainer?.GetAllStorageObjects<IDocument>();
                 // Arrays are searched directly; any other sequence is copied first. A null result
                 // counts as not found.
@@ -165,7 +181,7 @@ namespace Zenranix.Modeler.Core.View
             UpdateCommandEnableState();
         }
 
-        private void OpenDocument(IDocumentBase document)
+        private void OpenDocument(IDocument document)
         {
             try
             {
@@ -179,6 +195,7 @@ namespace Zenranix.Modeler.Core.View
                 // Reattached in finally so a failure in EditDocument does not leave history
                 // tracking permanently off.
                 this.tabbedEditorManager.ActiveEditorChanged += TabbedEditorManager_OnActiveEditorChanged;
+                lastActiveEditor = this.tabbedEditorManager.ActiveEditor;
                 UpdateCommandEnableState();
             }
         }

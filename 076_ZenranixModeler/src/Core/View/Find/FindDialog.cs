@@ -1,3 +1,4 @@
+using Zenranix.Modeler.Common;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 
@@ -11,9 +12,9 @@ namespace Zenranix.Modeler.Core.View.Find
         private readonly IDialogs dialogs;
         private readonly FindText findText;
 
-        public override LocalizableString Title => "Find";
+        public override string Title => "Find";
 
-        public override LocalizableString OkButtonCaption => "Find";
+        public override string OkButtonCaption => "Find";
 
         public override int Width => 451;
 
@@ -41,7 +42,7 @@ namespace Zenranix.Modeler.Core.View.Find
 
         internal void PerformSearch()
         {
-            findDialogManager.PerformSearch(findText.Text, findText.MatchCase, findText.MatchWholeWord);
+            findDialogManager.PerformSearch(findText.Text, findText.MatchCase, findText.MatchWholeWord, findText.EnabledQueries);
         }
 
         public override void CollectControls(IGroup grp, IUIFrameworkForm uiForm)

@@ -29,7 +29,7 @@ namespace Zenranix.Modeler.Core.View.Find
             this.instance.ObsoleteShowEtoDialog();
         }
 
-        public void PerformSearch(string text, bool matchCase, bool matchWholeWord)
+        public void PerformSearch(string text, bool matchCase, bool matchWholeWord, System.Collections.Generic.HashSet<string> enabledQueries)
         {
             // Builds a separate FindText from the values, so the results provider holds its own
             // search settings.
@@ -37,7 +37,8 @@ namespace Zenranix.Modeler.Core.View.Find
                                       {
                                           Text = text,
                                           MatchCase = matchCase,
-                                          MatchWholeWord = matchWholeWord
+                                          MatchWholeWord = matchWholeWord,
+                                          EnabledQueries = enabledQueries
                                       };
             // The project is captured now, so the search runs against the project that is open at
             // call time.
@@ -55,14 +56,14 @@ namespace Zenranix.Modeler.Core.View.Find
                 this.project = project;
             }
 
-            public LocalizableString ShortSearchText
+            public string ShortSearchText
             {
                 // Shown as entered and not translated. SearchText embeds the same text in a
                 // translatable phrase.
                 get { return Localizations.NotI18n(findText.Text); }
             }
 
-            public LocalizableString SearchText
+            public string SearchText
             {
                 get { return Localizations.I18n("occurrences of the text '{0}'", findText.Text); }
             }

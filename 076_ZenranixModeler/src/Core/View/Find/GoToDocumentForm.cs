@@ -52,13 +52,13 @@ namespace Zenranix.Modeler.Core.View.Find
             this._goToDialogStateManager = goToDialogStateManager;
         }
 
-        public override LocalizableString Title => GO_TO_CAPTION;
+        public override string Title => GO_TO_CAPTION;
 
         public override void CollectControls(IGroup grp, IUIFrameworkForm form)
         {
             // The tracked selection enables the Go To button and is what GotoSelection navigates
             // to.
-            grp.AddGrid<IStorageObject>(GO_TO_CAPTION, items: GetStorageObjects, initialize: config => this.InitGrid(config, form), GRID_HEIGHT)
+            grp.AddGrid<IStorageObject>(GO_TO_CAPTION, GetStorageObjects, config => this.InitGrid(config, form), GRID_HEIGHT)
                 .TrackSelection(PointerUtil.New<IStorageObject>(
                     getter: () => this.selectedElement as IStorageObject,
                     setter: storageObject => this.selectedElement = storageObject
@@ -130,7 +130,7 @@ namespace Zenranix.Modeler.Core.View.Find
             void AddModuleSecurity(IModule module)
             {
                 // Never show the module security object in case of no security
-                if (module.GetProject().Security.SecurityLevel == Projects.Security.SecurityLevel.NoSecurity)
+                if (module.GetProject().Security.SecurityLevel == Zenranix.Modeler.Projects.Security.SecurityLevel.CheckNothing)
                 {
                     return;
                 }
@@ -185,7 +185,7 @@ namespace Zenranix.Modeler.Core.View.Find
                     // focused on that object.
                     if (this.selectedElement is IDocument document)
                     {
-                        this._documentViewManager.EditDocument(document);
+                        this._documentViewManager.EditDocument(document, default);
                         return;
                     }
 
@@ -274,28 +274,28 @@ namespace Zenranix.Modeler.Core.View.Find
 
         private void InitGrid(IEtoGridConfig<IStorageObject> config, IUIFrameworkForm uiFrameworkForm)
         {
-            config.AddIconColumn(obj => this._iconManager.GetIcon(obj, obj is NamedDocument { Excluded: true }), null);
+            config.AddIconColumn(obj => this._iconManager.GetIcon(obj), null);
             // Search works on the same text that is shown and sorted on, so it also matches the
             // "[module]" suffix.
-            config.AddTextColumn<IStorageObject>("CompactName", 123456, obj => GetText(obj)).Searchable(true);
+            config.AddTextColumn("CompactName", 123456, obj => GetText(obj)).Searchable(true);
 
-            this.elementSearchBox = config.AddToolSearchBox<IStorageObject>(searchTextCached: this._goToDialogStateManager.CachedSearchText);
+            this.elementSearchBox = config.AddToolSearchBox(initialSearchText: this._goToDialogStateManager.CachedSearchText);
 
             GoToDialogFilterPreferences filterPreferences = this._goToDialogStateManager.FilterPreferences;
             config.AddToolFilter(
                 new GridFilter<IStorageObject>(
-                    legend: "Show Marketplace modules",
-                    defaultValue: !filterPreferences.IncludeMarketplaceModules,
-                    value: filterPreferences.IncludeMarketplaceModules,
-                    onSet: () => filterPreferences.IncludeMarketplaceModules = !filterPreferences.IncludeMarketplaceModules,
-                    callback: NotFromAppStoreFilterCallback
+                    "Show Marketplace modules",
+                    !filterPreferences.IncludeMarketplaceModules,
+                    filterPreferences.IncludeMarketplaceModules,
+                    () => filterPreferences.IncludeMarketplaceModules = !filterPreferences.IncludeMarketplaceModules,
+                    NotFromAppStoreFilterCallback
                 ),
                 new GridFilter<IStorageObject>(
-                    legend: "Show excluded documents",
-                    defaultValue: !filterPreferences.IncludeExcludedDocuments,
-                    value: filterPreferences.IncludeExcludedDocuments,
-                    onSet: () => filterPreferences.IncludeExcludedDocuments = !filterPreferences.IncludeExcludedDocuments,
-                    callback: NotExcludedFilterCallback
+                    "Show excluded documents",
+                    !filterPreferences.IncludeExcludedDocuments,
+                    filterPreferences.IncludeExcludedDocuments,
+                    () => filterPreferences.IncludeExcludedDocuments = !filterPreferences.IncludeExcludedDocuments,
+                    NotExcludedFilterCallback
                 )
             );
 

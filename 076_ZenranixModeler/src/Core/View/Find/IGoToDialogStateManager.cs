@@ -1,6 +1,5 @@
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Core.Find;
-using Zenranix.Modeler.Core.View.MainForms;
 
 namespace Zenranix.Modeler.Core.View.Find;
 

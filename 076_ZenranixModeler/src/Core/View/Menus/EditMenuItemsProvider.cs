@@ -8,7 +8,9 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Controls;
 using Zenranix.Modeler.Controls.Menus;
 using Zenranix.Modeler.Controls.Focus;
+using Zenranix.Modeler.Core.Gui;
 using Zenranix.Modeler.Core.View.Editors;
+using Zenranix.Modeler.EditActions;
 using Zenranix.Modeler.Core.View.Find;
 using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Main;
@@ -19,6 +21,11 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Logging;
 using ILogManager = Zenranix.Modeler.Utility.Logging.ILogManager;
 using ILogger = Zenranix.Modeler.Utility.Logging.ILogger;
+using IKeysPressedProvider = Zenranix.Modeler.Controls.IKeysPressedProvider;
+using IGuiThreadExecutor = Zenranix.Modeler.Controls.IGuiThreadExecutor;
+using FocusUtil = Zenranix.Modeler.Controls.Focus.FocusUtil;
+using OSPlatform = System.Runtime.InteropServices.OSPlatform;
+using RuntimeInformation = System.Runtime.InteropServices.RuntimeInformation;
 
 namespace Zenranix.Modeler.Core.View.Menus
 {
@@ -112,10 +119,10 @@ namespace Zenranix.Modeler.Core.View.Menus
 
             editKeyBindings = new[] { cutParts, copyParts, pasteParts, Keys.Delete, undoParts, redoParts };
 
-            editorManager.ActiveControlChanged += OnActiveControlChanged;
+            editorManager.RegisterActiveControlChangedHandler(OnActiveControlChanged);
             projectManager.ProjectDocumentContentsChanged += OnDocumentContentsChanged;
 
-            if (OperatingSystem.IsMacOS())
+            if (RuntimeInformation.IsOSPlatform(OSPlatform.OSX))
             {
                 FocusUtil.InputControlGotFocused += OnInputControlGotFocused;
             }
@@ -174,7 +181,7 @@ namespace Zenranix.Modeler.Core.View.Menus
 
             // Only macOS fills this list. On other platforms it stays empty, so showing or hiding
             // items never touches anything.
-            if (OperatingSystem.IsMacOS())
+            if (RuntimeInformation.IsOSPlatform(OSPlatform.OSX))
             {
                 customEditingMenuItemViewModels.AddRange(new[] { undoMenuItem, redoMenuItem, cutMenuItem, copyMenuItem, pasteMenuItem, deleteMenuItem });
             }
@@ -197,7 +204,7 @@ namespace Zenranix.Modeler.Core.View.Menus
             // On Windows, Preferences goes at the end of the Edit menu at position 21. Elsewhere
             // it appears as Settings at position 0 of the Application menu, with the common
             // modifier plus Comma.
-            preferencesMenuItem = OperatingSystem.IsWindows() ?
+            preferencesMenuItem = RuntimeInformation.IsOSPlatform(OSPlatform.Windows) ?
                 new MenuItemViewModel(
                     TopLevelMenu.Edit,
                     21,

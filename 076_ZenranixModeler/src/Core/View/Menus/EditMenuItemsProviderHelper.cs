@@ -2,6 +2,8 @@ using System;
 using System.Runtime.InteropServices;
 using Eto.Forms;
 using Zenranix.Modeler.Core.View.Editors;
+using Zenranix.Modeler.EditActions;
+using TabbedEditor = Zenranix.Modeler.Core.View.TabbedEditors.TabbedEditor;
 using System.Collections.Generic;
 using System.Linq;
 using Zenranix.Modeler.Controls.Menus;

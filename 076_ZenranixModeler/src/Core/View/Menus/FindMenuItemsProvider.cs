@@ -1,7 +1,9 @@
 using System.Collections.Generic;
 using Eto.Forms;
 
+using Zenranix.Modeler.Core.Gui;
 using Zenranix.Modeler.Core.View.Editors;
+using Zenranix.Modeler.EditActions;
 using Zenranix.Modeler.Core.View.Find;
 using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Controls.Menus;
@@ -56,7 +58,7 @@ namespace Zenranix.Modeler.Core.View.Menus
                 Application.Instance.CommonModifier | Keys.Shift | Keys.F);
 
             findUsages = new MenuItemViewModel(TopLevelMenu.Edit, 10, Localizations.I18n("Find Usages"),
-                FindUsages, canExecute: false,
+                FindUsages, isEnabled: false,
                 shortcutKey: Application.Instance.CommonModifier | Keys.Alt | Keys.F);
 
             previousResult = new ProjectEnabledMenuItemViewModel(this.projectManager, TopLevelMenu.Edit, 11,
@@ -73,7 +75,7 @@ namespace Zenranix.Modeler.Core.View.Menus
             // re-evaluates it.
             this.projectManager.ProjectOpened += (_, _) => UpdateItems();
             this.projectManager.ProjectClosed += (_, _) => UpdateItems();
-            tabbedEditorManager.ActiveControlChanged += ActiveControlChanged;
+            tabbedEditorManager.RegisterActiveControlChangedHandler(ActiveControlChanged);
         }
 
         public IEnumerable<IMenuItemViewModel> GetMenuItems()
