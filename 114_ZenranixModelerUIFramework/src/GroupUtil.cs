@@ -41,6 +41,13 @@ namespace Zenranix.Modeler.UIFramework {
 		/// <summary>
 		/// Adds a group box containing other UI elements. Usually, you will want to call <c>Indent</c> on group box's child group to make it look distinctive from other content in this group.
 		/// </summary>
+		/// <summary>
+		/// The group box of this caption in the group, added when the group has none, so that parts share one box.
+		/// </summary>
+		public static GroupBoxSpec FindOrCreateGroupBox(this IGroup grp, string caption) {
+			return grp.Elements.OfType<GroupBoxSpec>().FirstOrDefault(box => box.Caption.OriginalValue == caption) ?? grp.AddGroupBox(caption);
+		}
+
 		public static GroupBoxSpec AddGroupBox(this IGroup grp, string caption) {
 			Validate.ArgumentNotNull(caption, nameof(caption));
 			var groupBoxSpec = new GroupBoxSpec(caption);

@@ -128,6 +128,37 @@ namespace Zenranix.Modeler.Tests
             Assert.False(undo.IsEnabled);
         }
 
+        // The Edit menu's Preferences (076's PreferencesDialogManager) shows the PreferencesForm over the container's tab
+        // providers: their tabs are there, and OK writes what a control was set to into the settings.
+        [Fact]
+        public void ThePreferencesHaveTheirTabsAndOkWritesTheirValuesToTheSettings()
+        {
+            var container = TestApps.Core;
+            var settingsManager = container.Resolve<Main.IModelerSettingsManager>();
+            var form = new Core.View.ModelerPreferences.PreferencesForm(settingsManager, container.Resolve<Core.IProjectManager>(),
+                container.Resolve<System.Collections.Generic.IEnumerable<Core.View.ModelerPreferences.SettingsFormProviders.Interface.IModelerSettingsFormTabPageProvider>>());
+            IGroup root = new GroupBoxSpec("Preferences");
+            form.CollectControls(root, null);
+
+            var pages = root.Elements.OfType<TabControlSpec>().Single().Pages;
+            Assert.Subset(new System.Collections.Generic.HashSet<string>(pages.Select(p => p.Caption.OriginalValue)),
+                new System.Collections.Generic.HashSet<string> { "General", "Advanced", "Deployment", "Work environment" });
+            var delay = pages.Single(p => p.Caption.OriginalValue == "General").Elements.OfType<GroupBoxSpec>()
+                .Single(b => b.Caption.OriginalValue == "Error list").Groups.Single().Elements.OfType<PropertySpec<int>>().Single();
+            var before = settingsManager.Settings.AutoCheckDelay;
+            try
+            {
+                delay.Setter(before + 500);
+                form.OnOKPressed();
+                Assert.Equal(before + 500, settingsManager.Settings.AutoCheckDelay);
+            }
+            finally
+            {
+                settingsManager.Settings.AutoCheckDelay = before;
+                settingsManager.SaveSettings();
+            }
+        }
+
         private sealed class UndoableControl : Eto.Forms.Panel, EditActions.IEditActionHandler, IDockableWindowContent
         {
             public event System.Action SelectedObjectChanged { add { } remove { } }

@@ -48,7 +48,7 @@ namespace Zenranix.Modeler.Core.View.ModelerPreferences.SettingsFormProviders
 
         public void Init(ModelerSettings settings)
         {
-            proxySettingFormPart = new ProxySettingsFormPart(dataProtector, settings);
+            proxySettingFormPart = new ProxySettingsFormPart(settings);
             sendAnalyticsEvents = settings.SendAnalyticsEvents;
             enforceSoftwareRenderModeSetting.Init(settings);
             showFeedbackSurveyPeriodically = settings.ShowFeedbackSurveyPeriodically;
@@ -113,7 +113,7 @@ namespace Zenranix.Modeler.Core.View.ModelerPreferences.SettingsFormProviders
         {
             // The antivirus group appears only on Windows; elsewhere the flag is still written
             // back unchanged.
-            if(!OperatingSystem.IsWindows())
+            if(!System.Runtime.InteropServices.RuntimeInformation.IsOSPlatform(System.Runtime.InteropServices.OSPlatform.Windows))
                 return;
             form.FindOrCreateGroupBox("Antivirus exclusion")
                 .AddCheckBox("Do not show antivirus exclusion notifications")

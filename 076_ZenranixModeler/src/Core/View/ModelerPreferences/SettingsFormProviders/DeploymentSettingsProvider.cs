@@ -60,7 +60,7 @@ namespace Zenranix.Modeler.Core.View.ModelerPreferences.SettingsFormProviders
             // 21".
             string oldVersions = versions.Count == 1
                 ? versions.First().ToString()
-                : $"{string.Join(", ", versions.Slice(0, versions.Count - 1))} or {versions[versions.Count - 1]}";
+                : $"{string.Join(", ", versions.GetRange(0, versions.Count - 1))} or {versions[versions.Count - 1]}";
 
             jdkDescription = $"Java Development Kit version {oldVersions} is required to deploy and run projects. Choose the directory that contains the 'bin' directory";
         }
@@ -114,7 +114,7 @@ namespace Zenranix.Modeler.Core.View.ModelerPreferences.SettingsFormProviders
             }
             // The sample path follows the current OS and is appended to the description after a
             // comma.
-            jdkGroupBox.AddLabel(jdkDescription.Concat(", ", OperatingSystem.IsWindows()
+            jdkGroupBox.AddLabel(jdkDescription.Concat(", ", System.Runtime.InteropServices.RuntimeInformation.IsOSPlatform(System.Runtime.InteropServices.OSPlatform.Windows)
                 ? @"e.g. C:\Program Files\Eclipse Adoptium\jdk-21.0.5.11-hotspot"
                 : "e.g. /Library/Java/JavaVirtualMachines/temurin-21.jdk/Contents/Home")
                           )

@@ -69,7 +69,7 @@ namespace Zenranix.Modeler.Core.View.ModelerPreferences.SettingsFormProviders
 			var errorListGroupBox = form.FindOrCreateGroupBox(("Error list"));
 
 			// The spinner keeps the delay between 50 and 60000 milliseconds and steps by 500.
-			errorListGroupBox.AddNumericUpDown(("Auto-check delay"), 50, 60000, 500, null)
+			errorListGroupBox.AddNumericUpDown(("Auto-check delay"), 50, 60000, 500)
 				.Get(() => autoCheckDelay)
 				.Set(v => autoCheckDelay = v);
 			errorListGroupBox.AddLabel(("The number of milliseconds to wait before automatically checking the project after a change."))

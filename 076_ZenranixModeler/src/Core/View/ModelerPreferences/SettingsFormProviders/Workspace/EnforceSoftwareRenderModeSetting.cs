@@ -28,21 +28,21 @@ namespace Zenranix.Modeler.Core.View.ModelerPreferences.SettingsFormProviders.Wo
 		{
 			// On other systems no controls are added, but UpdateSettings still writes back the
 			// values read in Init, so they stay unchanged.
-			if (!OperatingSystem.IsWindows())
+			if (!System.Runtime.InteropServices.RuntimeInformation.IsOSPlatform(System.Runtime.InteropServices.OSPlatform.Windows))
 			{
 				return;
 			}
 
 			GroupBoxSpec groupBox = group.FindOrCreateGroupBox(Localizations.I18n("Rendering settings"));
 			
-			groupBox.AddLabel(Localizations.I18n("Enforce software rendering mode for Native UI. Requires restart to take effect."), wrap: false);
+			groupBox.AddLabel(Localizations.I18n("Enforce software rendering mode for Native UI. Requires restart to take effect.")).WrapText(false);
 			// A blank label is passed and hidden; the label added before it is the visible
 			// caption.
 			groupBox.AddRadioButtonsBool(" ")
 				.ShowLabel(false)
 				.Get(() => enforceSoftwareRenderMode)
 				.Set(v => enforceSoftwareRenderMode = v);
-			groupBox.AddLabel(Localizations.I18n("Enforce software rendering mode for Web Content. Requires restart to take effect."), wrap: false);
+			groupBox.AddLabel(Localizations.I18n("Enforce software rendering mode for Web Content. Requires restart to take effect.")).WrapText(false);
 			
 			// Offers every value of WebViewSoftwareRenderingMode; the help text below describes
 			// Yes, Auto and No.
@@ -50,7 +50,7 @@ namespace Zenranix.Modeler.Core.View.ModelerPreferences.SettingsFormProviders.Wo
 				.ShowLabel(false)
 				.Get(() => enforceWebViewSoftwareRenderingMode)
 				.Set(v => enforceWebViewSoftwareRenderingMode = v);
-			groupBox.AddLabel(Localizations.I18n("Yes - Enable software rendering mode.\nAuto - Enable software rendering mode automatically when running on Parallels or other virtual machine.\nNo - Enable hardware accelerated rendering mode, if available."), wrap: false);
+			groupBox.AddLabel(Localizations.I18n("Yes - Enable software rendering mode.\nAuto - Enable software rendering mode automatically when running on Parallels or other virtual machine.\nNo - Enable hardware accelerated rendering mode, if available.")).WrapText(false);
 		}
 
 		public void UpdateSettings(ModelerSettings settings)

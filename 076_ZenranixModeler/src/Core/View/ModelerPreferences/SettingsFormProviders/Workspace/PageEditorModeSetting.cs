@@ -28,7 +28,7 @@ namespace Zenranix.Modeler.Core.View.ModelerPreferences.SettingsFormProviders.Wo
 		{
 			// When hidden, UpdateSettings writes back the mode loaded in Init, so it stays
 			// unchanged.
-			if (OperatingSystem.IsMacOS() && !hasWebStructureMode)
+			if (System.Runtime.InteropServices.RuntimeInformation.IsOSPlatform(System.Runtime.InteropServices.OSPlatform.OSX) && !hasWebStructureMode)
 			{
 				return;
 			}
@@ -38,7 +38,7 @@ namespace Zenranix.Modeler.Core.View.ModelerPreferences.SettingsFormProviders.Wo
 			pageEditorModeGroupBox.AddLabel(("The default mode your page editor will open in, you will still be able to switch between modes."));
 
 			// Only these two modes are offered, even if PageEditorMode has more values.
-			var modes = new[] {PageEditorMode.StructureTreeAndCanvas, PageEditorMode.OuterAndInnerCanvas};
+			var modes = new[] {PageEditorMode.StructureMode, PageEditorMode.DesignMode};
 
 			pageEditorModeGroupBox.AddRadioButtons(("Default Page Editor"), modes, mode => mode.GetLocalizedCaption())
 				.ShowLabel(false)

@@ -31,7 +31,7 @@ namespace Zenranix.Modeler.Core.View.ModelerPreferences.SettingsFormProviders.Wo
 
 			// The limit ranges from 1 to int.MaxValue. Editable receives enableTabLimit once,
 			// while the controls are built.
-			groupingTable.AddColumn(ColumnWidth.SizeToContent).AddNumericUpDown(Localizations.NotI18n("Tab limit text"), 1, int.MaxValue, 1, null)
+			groupingTable.AddColumn(ColumnWidth.SizeToContent).AddNumericUpDown(Localizations.NotI18n("Tab limit text"), 1, int.MaxValue, 1)
 				.Get(() => tabLimit)
 				.Set(v => tabLimit = v)
 				.Editable(enableTabLimit)

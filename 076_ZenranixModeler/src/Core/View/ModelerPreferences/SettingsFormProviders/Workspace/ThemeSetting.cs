@@ -41,7 +41,7 @@ namespace Zenranix.Modeler.Core.View.ModelerPreferences.SettingsFormProviders.Wo
 
 			// Without a setter on other systems the choice cannot be changed there, and
 			// UpdateSettings writes back the value from Init.
-			if (OperatingSystem.IsWindows())
+			if (System.Runtime.InteropServices.RuntimeInformation.IsOSPlatform(System.Runtime.InteropServices.OSPlatform.Windows))
 			{
 				radioButtonsSpec.Set(v => themeName = v);
 			}

@@ -25,8 +25,7 @@ namespace Zenranix.Modeler.Core.View.ModelerPreferences.SettingsFormProviders.Wo
 			GroupBoxSpec languageGroupBox = group.FindOrCreateGroupBox(("Language"));
 
 			languageGroupBox.AddLabel(
-				Localizations.I18n("User interface language (requires restart of Studio Pro)."),
-				wrap: false);
+				Localizations.I18n("User interface language (requires restart of Studio Pro).")).WrapText(false);
 
 			languageGroupBox
 				.AddComboBox(Localizations.I18n("UI Language"), Localizations.SupportedCultures, cultureInfo => cultureInfo.NativeName)
