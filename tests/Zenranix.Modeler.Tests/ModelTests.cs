@@ -140,5 +140,32 @@ namespace Zenranix.Modeler.Tests
             Assert.Equal("Geopend", caption.Get("nl_NL"));
             Assert.Equal("Open", caption.Get("en_US"));
         }
+
+        // The app settings dialog's Languages tab (076's LanguagesUIPart, from the container's settings UI part providers):
+        // the language picked in its default language box becomes the app's default.
+        [Fact]
+        public void TheSettingsLanguagesTabSetsTheAppsDefaultLanguage()
+        {
+            using var app = TestApps.Create("Shop", "Sales");
+            var settings = app.Project.Settings;
+            app.Container.Resolve<IUpdaterFactory>().Create(app.Project).UpdateDocument(settings, "add language",
+                () => settings.LanguageSettings.Languages.Add(new Language(settings.LanguageSettings, "nl_NL", "Dutch, Netherlands")));
+
+            var tabs = new Tabs();
+            var part = app.Container.Resolve<IEnumerable<IProjectSettingsUIPartProvider>>().Select(provider => provider.CreateUIPart(settings))
+                .Single(p => { tabs.Names.Clear(); p?.CollectTabs(tabs); return tabs.Names.Contains("Languages"); });
+            UIFramework.IGroup group = new UIFramework.GroupBoxSpec("Languages");
+            part.CollectControls("Languages", group);
+            group.Elements.OfType<UIFramework.PropertySpec<Language>>().Single().Setter(settings.LanguageSettings.FindLanguageByCode("nl_NL"));
+
+            Assert.Equal("nl_NL", settings.LanguageSettings.DefaultLanguageCode);
+            Assert.True(part.BeforeCommit());
+        }
+
+        private sealed class Tabs : ITabCollection
+        {
+            public List<string> Names { get; } = new List<string>();
+            public void AddTab(string name, double weight) => Names.Add(name);
+        }
     }
 }

@@ -1,7 +1,4 @@
 using Zenranix.Modeler.Analytics.Events;
-using Zenranix.Modeler.Analytics.Events.Events.GeneralEvents;
-using Zenranix.Modeler.Analytics.Events.Events.LanguageEvents;
-using Zenranix.Modeler.Core.View.Settings.ProjectSettings;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Main;
 using Zenranix.Modeler.Core;

@@ -5,7 +5,6 @@ using Zenranix.Modeler.Analytics.Events;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Controls.Grids;
 using Zenranix.Modeler.Core.View.Languages;
-using Zenranix.Modeler.Core.View.Settings.ProjectSettings;
 using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Main;
 using Zenranix.Modeler.Operations;
@@ -53,7 +52,7 @@ namespace Zenranix.Modeler.Settings
             tabs.AddTab(TAB_NAME, 4);
         }
 
-        public void CollectControls(LocalizableString tabName, IGroup grp)
+        public void CollectControls(string tabName, IGroup grp)
         {
             if (tabName != TAB_NAME)
                 return;
@@ -155,9 +154,9 @@ namespace Zenranix.Modeler.Settings
                 if(this.dialogs.AskQuestion(Localizations.I18n("The following languages have been removed. Do you want to delete all translations for these languages?").Concat($"\r\n\r\n{languageNames}\r\n\r\n{Localizations.I18n("You can also perform this action later in the Language Operations dialog.")}")))
                 {
                     ProgressUtil.Do(
-                        parallelize: true,
-                        showCancel: false,
-                        progressHandler: (IProgressInfo info) => ClearTranslations(languagesToClear, info));
+                        true,
+                        false,
+                        (IProgressInfo info) => ClearTranslations(languagesToClear, info));
                 }
             }
 
@@ -177,7 +176,7 @@ namespace Zenranix.Modeler.Settings
             var languageCodes = languages.ToList().Select(language => language.Code).ToList();
 
             Zenranix.Modeler.Utility.EnumerableUtil.ForEach(
-                this.project.GetTextContainers(),
+                ProjectTexts.GetTextContainers(this.project),
                 textContainer =>
                 {
                     // A fresh collector per container, so occurrences from one container are not

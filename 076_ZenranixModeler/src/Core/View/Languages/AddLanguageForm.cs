@@ -16,7 +16,7 @@ namespace Zenranix.Modeler.Core.View.Languages
         
         internal Language SelectedLanguage { get; private set; }
 
-        public override LocalizableString Title => "Add Language";
+        public override string Title => "Add Language";
         
         public override int Width => 500;
         

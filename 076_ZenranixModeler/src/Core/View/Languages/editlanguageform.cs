@@ -1,5 +1,5 @@
 using System;
-using Zenranix.Modeler.Core.View.Documents;
+using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Settings;
@@ -19,7 +19,7 @@ namespace Zenranix.Modeler.Core.View.Languages
         private string customTimeFormat;
         private string customDateTimeFormat;
 
-        public override LocalizableString Title => "Edit Language";
+        public override string Title => "Edit Language";
 
         public EditLanguageForm(Language language, IDialogManager dialogManager) : base(language)
         {
@@ -40,7 +40,7 @@ namespace Zenranix.Modeler.Core.View.Languages
             checkGroup.AddLabel("Checking a language for completeness means that errors and warnings will be given for empty texts. Note that the default language is always checked " +
                 "and that missing texts in other languages will fall back on the default language.");
             checkGroup.AddCheckBox("Check completeness")
-                .Get<bool>(() => checkCompleteness || Element.IsDefault)
+                .Get(() => checkCompleteness || Element.IsDefault)
                 .Set(v => checkCompleteness = v)
                 .Editable(!Element.IsDefault);
 
@@ -54,7 +54,7 @@ namespace Zenranix.Modeler.Core.View.Languages
                 () => customDateFormat, v => customDateFormat = v);
             this.CreateDateTimeFormatTextBox(groupDefaultDateFormat, "Time format example", DefaultDateFormatType.Time,
                 () => customTimeFormat, v => customTimeFormat = v);
-            this.CreateDateTimeFormatTextBox(groupDefaultDateFormat, "Date and time format example", DefaultDateFormatType.DateAndTime,
+            this.CreateDateTimeFormatTextBox(groupDefaultDateFormat, "Date and time format example", DefaultDateFormatType.DateTime,
                 () => customDateTimeFormat, v => customDateTimeFormat = v);
         }
 

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Zenranix.Common;
 using Zenranix.Modeler.Analytics.Events;
+using Zenranix.Modeler.Utility;
 namespace Zenranix.Modeler.Core.View.Languages.AnalyticsEvents
 {
     /// <summary>
