@@ -40,6 +40,10 @@ namespace Zenranix.Modeler.Tests
                 module.AddFolder(folder);
                 app.Container.Resolve<IStorageUI>().SaveUnit(app.Project, folder, new SilentProgressInfo());
                 folder.AddDocument(new Enumeration(folder, "OrderStatus"), true, info: new SilentProgressInfo());
+                folder.AddDocument(new Constants.Constant(folder, "MaxOrders"), true, info: new SilentProgressInfo());
+                folder.AddDocument(new RegularExpressions.RegularExpression(folder, "OrderCode"), true, info: new SilentProgressInfo());
+                folder.AddDocument(new WebUI.Forms.Documents.Layouts.Layout(folder, "Default"), true, info: new SilentProgressInfo());
+                folder.AddDocument(new WebUI.Forms.Documents.Pages.Page(folder, "OrderOverview"), true, info: new SilentProgressInfo());
 
                 var tree = app.Container.Resolve<IProjectTreeProvider>().CreateProjectTree(ProjectTreeType.ProjectExplorer, app.Container.Resolve<IExplorerOperations>());
 
@@ -49,6 +53,9 @@ namespace Zenranix.Modeler.Tests
                 var folderNode = Child(moduleNode, "Orders");
                 Assert.Same(folder, folderNode.Object);
                 Assert.IsType<Enumeration>(Child(folderNode, "OrderStatus").Object);
+                Assert.IsType<Constants.Constant>(Child(folderNode, "MaxOrders").Object);
+                Assert.IsType<RegularExpressions.RegularExpression>(Child(folderNode, "OrderCode").Object);
+                Assert.IsType<WebUI.Forms.Documents.Pages.Page>(Child(folderNode, "OrderOverview").Object);
             }
             catch (System.Exception e)
             {

@@ -12,10 +12,9 @@ namespace Zenranix.Modeler.Core.View.Constants;
 [Service]
 public class ConstantDocumentTypeView : NamedDocumentTypeView<Constant>
 {
-    public ConstantDocumentTypeView(Zenranix.Modeler.Core.View.Common.INameEditor nameEditor)
-        : base(nameEditor)
-    {
-    }
+    public override Eto.Drawing.Image EtoIcon => Zenranix.Modeler.Theming.EtoIcons.Constant;
+
+    public override System.Drawing.Image Icon => Zenranix.Modeler.Theming.Icons.Constant;
 
     public override float Weight => 7;
     public override INamedDocumentCategory Category => Categories.ResourcesCategory;

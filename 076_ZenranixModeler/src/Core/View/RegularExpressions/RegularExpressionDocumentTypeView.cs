@@ -12,9 +12,9 @@ namespace Zenranix.Modeler.Core.View.RegularExpressions
     [Service]
     public class RegularExpressionDocumentTypeView : NamedDocumentTypeView<RegularExpression>
     {
-        public RegularExpressionDocumentTypeView(INameEditor nameEditor) : base(nameEditor)
-        {
-        }
+        public override Eto.Drawing.Image EtoIcon => Zenranix.Modeler.Theming.EtoIcons.RegularExpression;
+
+        public override System.Drawing.Image Icon => Zenranix.Modeler.Theming.Icons.RegularExpression;
 
         public override INamedDocumentCategory Category => Zenranix.Modeler.Common.Categories.ResourcesCategory;
 
