@@ -1,6 +1,6 @@
 // Stand-in: the mouse's back and forward buttons reach the IDE through a mouse hook of the native
 // main window, which is not rebuilt here (Eto's MouseButtons hold no such buttons), so this handler
-// keeps the window it is given and raises nothing.
+// raises nothing.
 using System;
 using Eto.Forms;
 using Zenranix.Modeler.Utility;
@@ -10,14 +10,14 @@ namespace Zenranix.Modeler.Controls.MouseHooks
     [Service]
     internal class NavigationMouseButtonsHandler : INavigationMouseButtonsHandler
     {
-        private Window window;
-
         public event EventHandler<NavigationMouseEventArgs> MouseButtonPressed
         {
             add { }
             remove { }
         }
 
-        public void Initialize(Window window) => this.window = window;
+        public void Initialize(Window window)
+        {
+        }
     }
 }

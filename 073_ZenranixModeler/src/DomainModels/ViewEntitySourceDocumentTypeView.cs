@@ -9,7 +9,7 @@ namespace Zenranix.Modeler.DomainModels
     /// (the document type gives the rest).
     /// </summary>
     [Service]
-    public class ViewEntitySourceDocumentDocumentTypeView : NamedDocumentTypeView<ViewEntitySourceDocument>
+    public class ViewEntitySourceDocumentTypeView : NamedDocumentTypeView<ViewEntitySourceDocument>
     {
         public override Eto.Drawing.Image EtoIcon => EtoIcons.EntityView;
 

@@ -9,7 +9,7 @@ namespace Zenranix.Modeler.WebUI.Menus
     /// (the document type gives the rest).
     /// </summary>
     [Service]
-    public class MenuDocumentDocumentTypeView : NamedDocumentTypeView<MenuDocument>
+    public class MenuDocumentTypeView : NamedDocumentTypeView<MenuDocument>
     {
         public override Eto.Drawing.Image EtoIcon => Zenranix.Modeler.Theming.EtoIcons.MenuBar;
 

@@ -9,7 +9,7 @@ namespace Zenranix.Modeler.ObleVio.MLKit.MLMappings
     /// (the document type gives the rest).
     /// </summary>
     [Service]
-    public class MLMappingDocumentDocumentTypeView : NamedDocumentTypeView<MLMappingDocument>
+    public class MLMappingDocumentTypeView : NamedDocumentTypeView<MLMappingDocument>
     {
         public override Eto.Drawing.Image EtoIcon => EtoIcons.MLMappingDocument;
 
