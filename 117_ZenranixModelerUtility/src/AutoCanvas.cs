@@ -93,6 +93,11 @@ namespace Zenranix.Modeler.Utility
 		/// </summary>
 		public Rectangle ViewPortBounds => new Rectangle(viewPortPosition, ToCanvas(viewPort.ClientSize));
 
+		/// <summary>
+		/// True while a mouse button pressed on the view port is held.
+		/// </summary>
+		public bool IsDragging { get; private set; }
+
 		public Size HorizontalScrollBarSize => hScrollBar.Visible ? hScrollBar.Size : Size.Empty;
 
 		public Size VerticalScrollBarSize => vScrollBar.Visible ? vScrollBar.Size : Size.Empty;
@@ -250,6 +255,7 @@ namespace Zenranix.Modeler.Utility
 			protected override void OnMouseDown(MouseEventArgs e)
 			{
 				Focus();
+				canvas.IsDragging = true;
 				base.OnMouseDown(e);
 				canvas.CanvasMouseDown?.Invoke(canvas, canvas.ToCanvas(e));
 			}
@@ -257,6 +263,7 @@ namespace Zenranix.Modeler.Utility
 			protected override void OnMouseUp(MouseEventArgs e)
 			{
 				base.OnMouseUp(e);
+				canvas.IsDragging = false;
 				canvas.CanvasMouseUp?.Invoke(canvas, canvas.ToCanvas(e));
 			}
 

@@ -10,7 +10,7 @@ using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.ArrowRenderer;
 using Icons = Zenranix.Modeler.Theming.Icons;
-using static Zenranix.Modeler.Utility.DIContainer;
+using Zenranix.Modeler.Utility.DIContainer;
 using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Microflows
@@ -141,7 +141,7 @@ namespace Zenranix.Modeler.Microflows
 			if (looped != null)
 				return looped.ObjectCollection as MicroflowObjectCollection;
 
-			return Microflow.FindCollectionAt(GridMouse) as MicroflowObjectCollection;
+			return Microflow.FindCollectionAt(GridMouse, null);
 		}
 
 		private void ShowNewDestinationContextMenu()

@@ -3,7 +3,7 @@ using System.Drawing;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Microflows.Analytics;
 using Zenranix.Modeler.Utility;
-using static Zenranix.Modeler.Utility.DIContainer;
+using Zenranix.Modeler.Utility.DIContainer;
 
 namespace Zenranix.Modeler.Microflows
 {
@@ -38,7 +38,7 @@ namespace Zenranix.Modeler.Microflows
 		/// </summary>
 		public override bool MoveObjects()
 		{
-			newObjectCopy = (MicroflowObject)newMicroflowObj.GetCopy();
+			newObjectCopy = (MicroflowObject)((ICopyable)newMicroflowObj).GetCopy();
 			ObjectCollection.AddMicroflowObject(newObjectCopy, GridMouse);
 
 			MoveToCollection(newObjectCopy);

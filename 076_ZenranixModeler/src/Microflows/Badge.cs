@@ -23,7 +23,7 @@ namespace Zenranix.Modeler.Microflows
 		{
 			InitializeComponent();
 
-			Font = StyleSheet.MicroflowSmallFont;
+			Font = StyleSheet.SmallFont;
 		}
 
 		/// <summary>
@@ -114,7 +114,7 @@ namespace Zenranix.Modeler.Microflows
 		private static GraphicsPath GetBorderPath(RectangleF boundingBox)
 		{
 			var roundingRadius = boundingBox.Height / 2;
-			return DrawUtil.CreateRoundedRectangle(boundingBox, roundingRadius);
+			return DrawUtil.CreateRoundedRectangle(Rectangle.Round(boundingBox), (int) roundingRadius);
 		}
 
 		private RectangleF GetBoundingBox(SizeF labelSize)

@@ -29,7 +29,7 @@ namespace Zenranix.Modeler.Microflows
         
         internal override void Paint(Graphics g)
         {
-            var rectangle = DrawUtil.GetRectangle(mouseDownLocation, Mouse);
+            var rectangle = Util.GetRectangle(mouseDownLocation, Mouse);
             g.FillRectangle(brush, rectangle);
             g.DrawRectangle(pen, rectangle);
         }

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using Zenranix.Modeler.Authorization;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Common.Recommendations;
 using Zenranix.Modeler.Controls.Tree;
@@ -23,8 +22,6 @@ using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Util = Zenranix.Modeler.Microflows.Util;
-using Zenranix.Modeler.Common.UIContracts;
-using Zenranix.UIFramework.Contracts.Microflows;
 using Zenranix.Modeler.Undo;
 
 namespace Zenranix.Modeler.Microflows
@@ -165,7 +162,7 @@ namespace Zenranix.Modeler.Microflows
 			autoCanvas.ViewPortPosition = autoCanvas.CanvasDimensions.Location + new Size(100, 100);
 
 			documentTypeLabel.Text = Microflow.DocumentType.Name;
-			documentTypeLabel.Image = iconManager.GetLegacyIcon(microflow, IconSize.Tiny);
+			documentTypeLabel.Image = iconManager.GetLegacyIcon(microflow, IconSize.Small);
 
 			// InitializeComponent puts the document type label, its separator and the pointer
 			// button at indexes 0 to 2, so the toolbox groups are inserted right after the pointer
@@ -176,7 +173,7 @@ namespace Zenranix.Modeler.Microflows
 				toolStrip.Items.Insert(i++, new ToolStripSeparator());
 				foreach (var item in category.Tools)
 				{
-					var button = new ToolStripButton(item.Caption, item.LegacyImage);
+					var button = new ToolStripButton(item.Caption, item.LegacyIcon);
 					button.DisplayStyle = ToolStripItemDisplayStyle.Image;
 					button.ToolTipText = item.Caption;
 					button.Click += (a, d) =>
@@ -474,7 +471,7 @@ namespace Zenranix.Modeler.Microflows
 		public override void FocusElement(FocusInfo focusInfo)
 		{
 			object element = focusInfo.Element;
-			if (Microflow.Contains(element as IStorageObject, true))
+			if (element is IDocumentObject documentObject && documentObject.GetDocument() == Microflow)
 			{
 				SelectAndCenter(element);
 			}
@@ -513,7 +510,7 @@ namespace Zenranix.Modeler.Microflows
 		/// </summary>
 		public void RollbackTransaction()
 		{
-			if (UndoManager.InTransaction(Microflow))
+			if (Microflow.GetUndoManager()?.IsInTransaction == true)
 			{
 				UndoManager.RollbackTransaction(Microflow);
 				RebuildContents();
@@ -589,9 +586,9 @@ namespace Zenranix.Modeler.Microflows
 
 		protected override void Paste(IClipboard clipboard, IProject targetProject)
 		{
-			var (objects, _, _) = clipboard.GetObjectsAndFilesFromClipboard(CLIPBOARD_TYPE, targetProject);
+			var (objects, _) = clipboard.GetObjectsAndFilesFromClipboard(CLIPBOARD_TYPE, targetProject);
 			var mfClipboard = objects.OfType<MicroflowBase>().First();
-			var pasteLocation = Util.SnapToGrid(mouse);
+			System.Drawing.Point pasteLocation = Util.SnapToGrid(mouse);
 			UndoManager.Do(ObjectCollection, "paste", () =>
 			{
 				// Find the upper-left of all pasted objects
@@ -698,7 +695,7 @@ namespace Zenranix.Modeler.Microflows
 		{
 			var allObjects = new List<IMicroflowObject>(ObjectCollection.Objects);
 			var rectangles = allObjects.ConvertAll(obj => obj.GetRectangle());
-			var dim = DrawUtil.CalculateDimensions(rectangles);
+			var dim = rectangles.Count == 0 ? Rectangle.Empty : rectangles.Aggregate(Rectangle.Union);
 			var image = new Bitmap(dim.Width + (CANVAS_MARGIN * 2), dim.Height + (CANVAS_MARGIN * 2));
 			var gfx = Graphics.FromImage(image);
 			gfx.TranslateTransform(CANVAS_MARGIN - dim.X, CANVAS_MARGIN - dim.Y);
@@ -756,6 +753,7 @@ namespace Zenranix.Modeler.Microflows
 					{
 						new ToolboxTool(
 							"Action activity",
+							EtoIcons.Activity,
 							EtoIcons.Activity,
 							Theming.Icons.Activity,
 							() => new ActionActivity(container)),
@@ -829,6 +827,7 @@ namespace Zenranix.Modeler.Microflows
 				.Select(toolInfo => new ToolboxTool(
 					toolInfo.Caption,
 					toolInfo.Icon,
+					toolInfo.Icon,
 					toolInfo.LegacyIcon,
 					() => (MicroflowObject) TypeUtil.InvokeConstructor(
 						toolInfo.MicroflowObjectType,
@@ -837,9 +836,12 @@ namespace Zenranix.Modeler.Microflows
 				.ToList();
 		}
 
+		private ToolboxEditorType ToolboxEditorType =>
+			Microflow is Nanoflow ? ToolboxEditorType.Nanoflow : Microflow is Rule ? ToolboxEditorType.Rule : ToolboxEditorType.Microflow;
+
 		public override IEnumerable<ToolboxTab> GetTools()
 		{
-			yield return new ToolboxTab("Microflow elements", GetToolboxCategories(true));
+			yield return new ToolboxTab(ToolboxEditorType, "Microflow elements", GetToolboxCategories(true));
 		}
 
 		private void btnPointer_Click(object sender, EventArgs e)
@@ -852,9 +854,9 @@ namespace Zenranix.Modeler.Microflows
 			RebuildContents();
 		}
 
-		private void ProjectManagerOnProjectDocumentContentsChanged(IDocument document, bool onlyVisualChanges)
+		private void ProjectManagerOnProjectDocumentContentsChanged(DocumentContentsChangedEventArgs args)
 		{
-			if (document == Microflow)
+			if (args.Document == Microflow)
 			{
 				UpdateBadges();
 			}
@@ -903,12 +905,12 @@ namespace Zenranix.Modeler.Microflows
 		{
 			switch (handle)
 			{
-				case DragHandle.UpperLeft:
-				case DragHandle.LowerRight:
+				case DragHandle.TopLeft:
+				case DragHandle.BottomRight:
 					return Cursors.SizeNWSE;
 
-				case DragHandle.UpperRight:
-				case DragHandle.LowerLeft:
+				case DragHandle.TopRight:
+				case DragHandle.BottomLeft:
 					return Cursors.SizeNESW;
 
 				default:
@@ -960,7 +962,7 @@ namespace Zenranix.Modeler.Microflows
 		}
 
 		/// <summary>
-		/// Parameters are renamed through Rename with SoftCompile instead of a plain assignment.
+		/// Parameters are renamed through Rename (forced: the form checks the name) instead of a plain assignment.
 		/// Other sources set VariableName directly.
 		/// </summary>
 		private Pointer<string> NamePointerFromVariableSource(IVariableSource source)
@@ -969,7 +971,7 @@ namespace Zenranix.Modeler.Microflows
 			{
 				return PointerUtil.New(
 					() => parameter.Name,
-					v => parameter.Rename(ActionMode.SoftCompile, v));
+					v => parameter.Rename(ActionMode.Do, v));
 			}
 
 			return PointerUtil.New(() => source.VariableName, v => source.VariableName = v);

@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Common.Recommendations;
-using Zenranix.Modeler.Controls.Interfaces;
 using Zenranix.Modeler.Controls.Tree;
 using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Core.Gui;

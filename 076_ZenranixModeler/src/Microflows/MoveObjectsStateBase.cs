@@ -123,8 +123,8 @@ namespace Zenranix.Modeler.Microflows
                 var flow = Microflow.FindSequenceFlow(obj, Mouse);
                 if (obj.CanInsertIntoFlow(draggedObjects, flow))
                 {
-                    var pen = Flow.GetPen((Flow) flow, errorMouseOver: false, hasProblem: ((Flow) flow).GetFlowProblem().IsNone(), activeDocument: true);
-                    ((Flow) flow).Draw(graphics, selected: false, Size.Empty, pen);
+                    var pen = Flow.GetPen(flow, selected: false, valid: flow.GetFlowProblem().IsNone(), highlight: true);
+                    flow.Draw(graphics, drawBeziers: false, Size.Empty, pen);
                 }
             }
         }

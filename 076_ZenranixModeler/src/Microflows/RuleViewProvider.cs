@@ -4,7 +4,6 @@ using Zenranix.Modeler.Core.View.VersionControl;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.Utility;
-using Zenranix.Modeler.Views.Widgets;
 
 namespace Zenranix.Modeler.Microflows
 {

@@ -17,12 +17,12 @@ namespace Zenranix.Modeler.Microflows.Expansion
 		/// The object must both accept and emit the flow. Neither end of the flow may be among the
 		/// dragged objects, since those ends are moving too.
 		/// </summary>
-		internal static bool CanInsertIntoFlow(MicroflowObject obj, IList<MicroflowObject> draggedObjects, SequenceFlow flow)
+		internal static bool CanInsertIntoFlow(this MicroflowObject obj, IList<MicroflowObject> draggedObjects, SequenceFlow flow)
 		{
 			return flow != null && obj.AcceptsIncomingFlow(flow) && obj.AcceptsOutgoingFlow(flow) && !draggedObjects.Contains(flow.Origin) && !draggedObjects.Contains(flow.Destination);
 		}
 
-		internal static SequenceFlow FindSequenceFlow(MicroflowBase microflow, MicroflowObject obj, Point location)
+		internal static SequenceFlow FindSequenceFlow(this MicroflowBase microflow, MicroflowObject obj, Point location)
 		{
 			// A looped activity's own inner flows are excluded, so an object is never inserted
 			// into a flow it contains.
