@@ -1,0 +1,198 @@
+using System;
+using System.Drawing;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+using Zenranix.Modeler.Common;
+using Zenranix.Modeler.Core;
+using Zenranix.Modeler.Core.Gui;
+using Zenranix.Modeler.Microflows;
+using Zenranix.Modeler.Projects;
+using Zenranix.Modeler.Theming;
+using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Utility.Progress;
+
+namespace Zenranix.Modeler.Tests
+{
+    /// <summary>
+    /// The microflow editor (076) as the app explorer opens it, through the IDE's document view manager.
+    /// </summary>
+    public class MicroflowEditorTests
+    {
+        // The flow objects draw with the colour scheme: its tables and the light theme, as the start sets them.
+        static MicroflowEditorTests()
+        {
+            try
+            {
+                StylesInitializer.InitColorScheme();
+            }
+            catch (InvalidOperationException)
+            {
+                // the theme colours were registered already
+            }
+            ThemeManager.Init(Theme.Light);
+        }
+
+        private const BindingFlags Members = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
+
+        // A member of the editor (internal to the IDE) by name, searched up its base classes.
+        private static object Get(object target, string name)
+        {
+            for (var type = target.GetType(); type != null; type = type.BaseType)
+            {
+                var property = type.GetProperty(name, Members | BindingFlags.DeclaredOnly);
+                if (property != null)
+                    return property.GetValue(target);
+                var field = type.GetField(name, Members | BindingFlags.DeclaredOnly);
+                if (field != null)
+                    return field.GetValue(target);
+            }
+            throw new MissingMemberException(target.GetType().Name, name);
+        }
+
+        // The document opened as the app explorer opens it (DocumentUtil.Edit): the document view manager finds the
+        // document's view provider, whose tab (HostedTabbedEditor) makes the editor through the microflow editor
+        // factory and then hosts it in a TabbedEditorHost; that host's only handler is 024's WPF WindowsFormsHost,
+        // which does not load under Mono, so the tests' platform has none and the opening stops there. The editor
+        // itself is then made as the view provider made it, by the same factory.
+        private static TabbedEditorControl OpenEditor(TestApps app, IDocument document)
+        {
+            var stop = Assert.Throws<InvalidOperationException>(() => app.Container.Resolve<IDocumentViewManager>().EditDocument(document, default(FocusInfo)));
+            Assert.Contains("TabbedEditorHost' could not be found in this platform", stop.Message);
+            Assert.Contains(stop.StackTrace.Split('\n'), line => line.Contains("MicroflowBaseViewProvider"));
+
+            var factoryType = typeof(Program).Assembly.GetType("Zenranix.Modeler.Microflows.IMicroflowEditorFactory");
+            var factory = app.Container.Resolve(factoryType);
+            var editor = (TabbedEditorControl)factoryType.GetMethod("Create").Invoke(factory, new object[] { document });
+            Assert.Equal("MicroflowEditor", editor.GetType().Name);
+            Assert.Same(document, editor.Document);
+            return editor;
+        }
+
+        // A mouse event on the canvas's view port, as Windows sends it: at the view port pixel that shows the canvas point.
+        private static void Mouse(AutoCanvas canvas, string what, Point canvasPoint)
+        {
+            float zoom = canvas.ZoomPercentage / 100f;
+            var position = canvas.ViewPortPosition;
+            var pixel = new Point((int)((canvasPoint.X - position.X) * zoom), (int)((canvasPoint.Y - position.Y) * zoom));
+            var args = new MouseEventArgs(MouseButtons.Left, 1, pixel.X, pixel.Y, 0);
+            canvas.ViewPort.GetType().GetMethod("On" + what, Members, null, new[] { typeof(MouseEventArgs) }, null).Invoke(canvas.ViewPort, new object[] { args });
+        }
+
+        private static void Drag(AutoCanvas canvas, Point from, Point to)
+        {
+            Mouse(canvas, "MouseDown", from);
+            Mouse(canvas, "MouseMove", to);
+            Mouse(canvas, "MouseUp", to);
+        }
+
+        // The microflow as the editor's view draws it, on a bitmap that shows canvas point (0, 0) at its corner.
+        private static Bitmap Render(TabbedEditorControl editor)
+        {
+            var bitmap = new Bitmap(1000, 800);
+            using (var graphics = Graphics.FromImage(bitmap))
+            {
+                graphics.Clear(Color.White);
+                var view = Get(editor, "View");
+                view.GetType().GetMethod("DrawMicroflow").Invoke(view, new object[] { graphics });
+            }
+            return bitmap;
+        }
+
+        private static int InkAround(Bitmap bitmap, Point point)
+        {
+            int ink = 0;
+            for (int x = point.X - 10; x <= point.X + 10; x++)
+                for (int y = point.Y - 10; y <= point.Y + 10; y++)
+                    if (bitmap.GetPixel(x, y).ToArgb() != Color.White.ToArgb())
+                        ink++;
+            return ink;
+        }
+
+        // The view providers the document view manager goes through make 066's analytics settings provider, which
+        // needs the Pro service's address: a local one (nothing is asked of it here).
+        [Fact]
+        public void AMicroflowOpensInTheMicroflowEditorWhoseStatesAddConnectAndMoveObjectsThatUndoTakesBack()
+        {
+            var failure = DeploymentTests.RunWithAppSettings(EditFlows, ("ProService", $"http://localhost:{TestApps.FreeLocalPort()}/"));
+            Assert.True(failure == null, failure);
+        }
+
+        private static void EditFlows()
+        {
+            try
+            {
+                EditFlowsInTheEditor();
+            }
+            catch (Exception e)
+            {
+                AppDomain.CurrentDomain.SetData("failure", e.ToString());
+            }
+        }
+
+        private static void EditFlowsInTheEditor()
+        {
+            using var app = TestApps.Create("Flows", "Sales");
+            var module = app.Project.GetModules(ModuleTypeFilter.Source).Single();
+            // As the microflow document type makes a new microflow: a start event at (100, 200) and an end event at
+            // (700, 200), joined by a flow.
+            var microflow = new Microflow(module, "ProcessOrder");
+            microflow.Init();
+            module.AddDocument(microflow, false, info: new SilentProgressInfo());
+
+            var editor = OpenEditor(app, microflow);
+            var canvas = (AutoCanvas)Get(editor, "Canvas");
+            var end = microflow.GetAll<EndEvent>().Single();
+            Assert.Single(microflow.Flows);
+
+            // The toolbar's "Action activity" button starts placing one; the mouse puts it at (400, 400).
+            var toolStrip = (ToolStrip)Get(editor, "toolStrip");
+            toolStrip.Items.OfType<ToolStripButton>().Single(b => b.ToolTipText == "Action activity").PerformClick();
+            Mouse(canvas, "MouseMove", new Point(400, 400));
+            Mouse(canvas, "MouseUp", new Point(400, 400));
+            var activity = microflow.GetAll<ActionActivity>().Single();
+            Assert.Equal(new Point(400, 400), activity.GetMiddlePoint());
+            Assert.Same(activity, editor.Selection.GetSingle());
+            Assert.True(editor.IsInNeutralMode);
+
+            // From the selected activity's top connection point a flow is drawn onto the end event.
+            var top = activity.GetConnectionPoints().Single(p => p.Index == 0).Point;
+            Drag(canvas, top, end.GetMiddlePoint());
+            var flow = microflow.Flows.OfType<SequenceFlow>().Single(f => f.Origin == activity);
+            Assert.Same(end, flow.Destination);
+            Assert.True(editor.IsInNeutralMode);
+
+            // The activity is dragged by (-100, +120).
+            editor.Selection.Set(activity);
+            Drag(canvas, new Point(400, 400), new Point(300, 520));
+            Assert.Equal(new Point(300, 520), activity.GetMiddlePoint());
+
+            // The view draws the activity where it is now, no longer where it was.
+            using (var bitmap = Render(editor))
+            {
+                Assert.True(InkAround(bitmap, new Point(300, 520)) > 100);
+                Assert.Equal(0, InkAround(bitmap, new Point(400, 400)));
+            }
+
+            // Undo takes each step back: the move, the flow, the new activity.
+            microflow.UndoManager.Undo();
+            Assert.Equal(new Point(400, 400), activity.GetMiddlePoint());
+            microflow.UndoManager.Undo();
+            Assert.DoesNotContain(microflow.Flows, f => f.Origin == activity);
+            microflow.UndoManager.Undo();
+            Assert.Empty(microflow.GetAll<ActionActivity>());
+            Assert.Single(microflow.Flows);
+
+            // A nanoflow and a rule open in the same editor.
+            var nanoflow = new Nanoflow(module, "ShowOrder");
+            nanoflow.Init();
+            module.AddDocument(nanoflow, false, info: new SilentProgressInfo());
+            OpenEditor(app, nanoflow);
+            var rule = new Rule(module, "IsValid");
+            rule.Init();
+            module.AddDocument(rule, false, info: new SilentProgressInfo());
+            OpenEditor(app, rule);
+        }
+    }
+}
