@@ -168,11 +168,12 @@ namespace Zenranix.Modeler.Tests
             Drag(canvas, new Point(400, 400), new Point(300, 520));
             Assert.Equal(new Point(300, 520), activity.GetMiddlePoint());
 
-            // The view draws the activity where it is now, no longer where it was.
+            // The view draws the activity where it is now, no longer where it was (looked at left of the middle, away
+            // from the new flow, which leaves the activity's top towards the end event).
             using (var bitmap = Render(editor))
             {
-                Assert.True(InkAround(bitmap, new Point(300, 520)) > 100);
-                Assert.Equal(0, InkAround(bitmap, new Point(400, 400)));
+                Assert.True(InkAround(bitmap, new Point(260, 505)) > 100);
+                Assert.Equal(0, InkAround(bitmap, new Point(360, 385)));
             }
 
             // Undo takes each step back: the move, the flow, the new activity.
