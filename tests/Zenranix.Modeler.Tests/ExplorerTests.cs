@@ -14,6 +14,21 @@ namespace Zenranix.Modeler.Tests
     /// </summary>
     public class ExplorerTests
     {
+        // As the start initialises the styles before the window: the document icons' view providers include the
+        // microflow editor's, whose assist view draws with the flow objects' colour scheme.
+        static ExplorerTests()
+        {
+            try
+            {
+                Zenranix.Modeler.Theming.StylesInitializer.InitColorScheme();
+            }
+            catch (System.InvalidOperationException)
+            {
+                // the theme colours were registered already
+            }
+            Zenranix.Modeler.Theming.ThemeManager.Init(Zenranix.Modeler.Theming.Theme.Light);
+        }
+
         private static INode<object> Child(INode<object> node, string label) =>
             node.GetChildNodes().Single(n => n.Label == label);
 
