@@ -195,5 +195,43 @@ namespace Zenranix.Modeler.Tests
             module.AddDocument(rule, false, info: new SilentProgressInfo());
             OpenEditor(app, rule);
         }
-    }
+    
+        // A drag left with Escape is rolled back as a whole: the object is where it was and there is no step to undo.
+        [Fact]
+        public void EscapeDuringADragPutsTheObjectBackAndLeavesNothingToUndo()
+        {
+            var failure = DeploymentTests.RunWithAppSettings(EscapeADrag, ("ProService", $"http://localhost:{TestApps.FreeLocalPort()}/"));
+            Assert.True(failure == null, failure);
+        }
+
+        private static void EscapeADrag()
+        {
+            try
+            {
+                using var app = TestApps.Create("Flows", "Sales");
+                var module = app.Project.GetModules(ModuleTypeFilter.Source).Single();
+                var microflow = new Microflow(module, "ProcessOrder");
+                microflow.Init();
+                module.AddDocument(microflow, false, info: new SilentProgressInfo());
+                var editor = OpenEditor(app, microflow);
+                var canvas = (AutoCanvas)Get(editor, "Canvas");
+                var start = microflow.GetAll<StartEvent>().Single();
+                var lastStep = microflow.UndoManager.UndoDescription.ToString();
+
+                Mouse(canvas, "MouseDown", new Point(100, 200));
+                Mouse(canvas, "MouseMove", new Point(160, 320));
+                Assert.Equal(new Point(160, 320), start.GetMiddlePoint());
+                canvas.ViewPort.GetType().GetMethod("OnKeyDown", Members).Invoke(canvas.ViewPort, new object[] { new KeyEventArgs(Keys.Escape) });
+
+                Assert.Equal(new Point(100, 200), start.GetMiddlePoint());
+                Assert.True(editor.IsInNeutralMode);
+                Assert.False(microflow.UndoManager.IsInTransaction);
+                Assert.Equal(lastStep, microflow.UndoManager.UndoDescription.ToString());
+            }
+            catch (Exception e)
+            {
+                AppDomain.CurrentDomain.SetData("failure", e.ToString());
+            }
+        }
+}
 }
