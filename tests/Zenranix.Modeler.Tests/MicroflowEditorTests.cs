@@ -70,12 +70,18 @@ namespace Zenranix.Modeler.Tests
             return editor;
         }
 
-        // A mouse event on the canvas's view port, as Windows sends it: at the view port pixel that shows the canvas point.
-        private static void Mouse(AutoCanvas canvas, string what, Point canvasPoint)
+        // The view port pixel that shows the canvas point.
+        private static Point Pixel(AutoCanvas canvas, Point canvasPoint)
         {
             float zoom = canvas.ZoomPercentage / 100f;
             var position = canvas.ViewPortPosition;
-            var pixel = new Point((int)((canvasPoint.X - position.X) * zoom), (int)((canvasPoint.Y - position.Y) * zoom));
+            return new Point((int)((canvasPoint.X - position.X) * zoom), (int)((canvasPoint.Y - position.Y) * zoom));
+        }
+
+        // A mouse event on the canvas's view port, as Windows sends it: at the view port pixel that shows the canvas point.
+        private static void Mouse(AutoCanvas canvas, string what, Point canvasPoint)
+        {
+            var pixel = Pixel(canvas, canvasPoint);
             var args = new MouseEventArgs(MouseButtons.Left, 1, pixel.X, pixel.Y, 0);
             canvas.ViewPort.GetType().GetMethod("On" + what, Members, null, new[] { typeof(MouseEventArgs) }, null).Invoke(canvas.ViewPort, new object[] { args });
         }
@@ -87,15 +93,15 @@ namespace Zenranix.Modeler.Tests
             Mouse(canvas, "MouseUp", to);
         }
 
-        // The microflow as the editor's view draws it, on a bitmap that shows canvas point (0, 0) at its corner.
-        private static Bitmap Render(TabbedEditorControl editor)
+        // The canvas's view port painted as Windows has it paint (the editor draws the microflow through its view, then
+        // its state's overlay, the assist view and the animations), on a white bitmap.
+        private static Bitmap Render(AutoCanvas canvas)
         {
-            var bitmap = new Bitmap(1000, 800);
+            var bitmap = new Bitmap(1200, 900);
             using (var graphics = Graphics.FromImage(bitmap))
             {
                 graphics.Clear(Color.White);
-                var view = Get(editor, "View");
-                view.GetType().GetMethod("DrawMicroflow").Invoke(view, new object[] { graphics });
+                canvas.ViewPort.GetType().GetMethod("OnPaint", Members).Invoke(canvas.ViewPort, new object[] { new PaintEventArgs(graphics, new Rectangle(0, 0, bitmap.Width, bitmap.Height)) });
             }
             return bitmap;
         }
@@ -170,10 +176,10 @@ namespace Zenranix.Modeler.Tests
 
             // The view draws the activity where it is now, no longer where it was (looked at left of the middle, away
             // from the new flow, which leaves the activity's top towards the end event).
-            using (var bitmap = Render(editor))
+            using (var bitmap = Render(canvas))
             {
-                Assert.True(InkAround(bitmap, new Point(260, 505)) > 100);
-                Assert.Equal(0, InkAround(bitmap, new Point(360, 385)));
+                Assert.True(InkAround(bitmap, Pixel(canvas, new Point(260, 505))) > 100);
+                Assert.Equal(0, InkAround(bitmap, Pixel(canvas, new Point(360, 385))));
             }
 
             // Undo takes each step back: the move, the flow, the new activity.
