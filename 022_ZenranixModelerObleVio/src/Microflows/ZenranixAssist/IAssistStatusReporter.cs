@@ -1,4 +1,4 @@
-// The contract between the microflow editor (076 MicroflowEditor, a part not built) and the Logic Bot canvas view of this part;
+// The contract between the microflow editor (076 MicroflowEditor) and the Logic Bot canvas view of this part;
 // written here, in the namespace its callers use, as 076 declares it.
 namespace Zenranix.Modeler.Microflows.ZenranixAssist
 {
