@@ -112,13 +112,17 @@ namespace Zenranix.Modeler
         }
 
         /// <summary>
-        /// The colour theme, its colour tables, then every [StylesInitializer] class's Init in
+        /// The colour tables, then the colour theme, then every [StylesInitializer] class's Init in
         /// priority order (the Styling classes of Theming, UIFramework and the WPF parts).
+        /// The tables come first: Styling's colours, read while the tables are being mapped, are the same
+        /// in both themes, but resolve only in the theme mapped first. The theme is the one the preferences'
+        /// Work environment tab chose; Auto follows the system's, light where the platform cannot tell it.
         /// </summary>
         private static void InitStyles(ITypesProvider typesProvider)
         {
-            ThemeManager.Init(Theme.Light);
             StylesInitializer.InitColorScheme();
+            ThemeManager.Init(Main.ModelerSettingsManager.GetThemeName()
+                ?? (Eto.Platform.Instance.Supports<SystemThemeDetector.IHandler>() ? new SystemThemeDetector().GetMatchingApplicationTheme() : Theme.Light));
             StylesInitializer.InitializeStyleTypes(typesProvider);
         }
     }

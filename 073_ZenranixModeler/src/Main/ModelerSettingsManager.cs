@@ -332,9 +332,11 @@ class ModelerSettingsManager : IModelerSettingsManager
 
     void DoSaveGlobalSettings()
     {
+        // Loaded before the transaction opens: the load opens a connection of its own.
+        var globalSettings = this.GlobalSettings;
         SQLiteConnector.Do(SettingsFilePath, readOnly: true, db =>
         {
-            globalSettingsManager.SaveGlobalSettings(db, this.GlobalSettings);
+            globalSettingsManager.SaveGlobalSettings(db, globalSettings);
         });
     }
 
