@@ -121,7 +121,7 @@ namespace Zenranix.Modeler
         private static void InitStyles(ITypesProvider typesProvider)
         {
             StylesInitializer.InitColorScheme();
-            ThemeManager.Init(Main.ModelerSettingsManager.GetThemeName()
+            ThemeManager.Init(Zenranix.Modeler.Main.ModelerSettingsManager.GetThemeName()
                 ?? (Eto.Platform.Instance.Supports<SystemThemeDetector.IHandler>() ? new SystemThemeDetector().GetMatchingApplicationTheme() : Theme.Light));
             StylesInitializer.InitializeStyleTypes(typesProvider);
         }

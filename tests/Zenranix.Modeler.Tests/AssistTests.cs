@@ -36,18 +36,17 @@ namespace Zenranix.Modeler.Tests
 {
     public class AssistTests
     {
-        // The flow objects draw with the colour scheme: its tables and the light theme, as the start sets them.
+        // The flow objects draw with the colour scheme: its tables and the theme, as the start sets them (Program.InitStyles).
         static AssistTests()
         {
             try
             {
-                StylesInitializer.InitColorScheme();
+                StartSettingsTests.InitStyles();
             }
             catch (InvalidOperationException)
             {
                 // the theme colours were registered already
             }
-            ThemeManager.Init(Theme.Light);
         }
 
         // A one-node ONNX model (Identity over a float [1,3] tensor) written for the test.

@@ -30,18 +30,17 @@ namespace Zenranix.Modeler.Tests
     /// </summary>
     public class LogicTests
     {
-        // The flow objects draw with the colour scheme: its tables and the light theme, as the start sets them.
+        // The flow objects draw with the colour scheme: its tables and the theme, as the start sets them (Program.InitStyles).
         static LogicTests()
         {
             try
             {
-                StylesInitializer.InitColorScheme();
+                StartSettingsTests.InitStyles();
             }
             catch (System.InvalidOperationException)
             {
                 // the theme colours were registered already
             }
-            ThemeManager.Init(Theme.Light);
         }
 
         private static IModule Module(IProject project) => project.GetModules(ModuleTypeFilter.Source).Single();
