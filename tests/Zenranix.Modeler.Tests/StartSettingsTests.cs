@@ -132,13 +132,15 @@ namespace Zenranix.Modeler.Tests
             Assert.NotEqual(ColorScheme.MicroflowEditor.Activity.Background.Blue.FromTheme(Theme.Light), activity);
         });
 
-        // Issue 34, job 3: settings saved first thing in a process (the global settings not read before) are saved, and a
-        // new settings manager reads them back. In a second domain: the start's container, its settings manager fresh.
+        // Issue 34, job 3: settings saved first thing in a process (the global settings not read before: the save loads them)
+        // are saved, and a new settings manager reads them back, the global ones (the product id) kept. In a second domain:
+        // the start's container, each settings manager fresh.
         [Fact]
         public void SettingsSavedFirstThingInAProcessAreSavedAndReadBack() => InSecondDomain(SaveFirstThing);
 
         private static void SaveFirstThing() => Catch(() =>
         {
+            var productId = NewSettingsManager().GlobalSettings.ProductId;
             var settingsManager = NewSettingsManager();
             var before = settingsManager.Settings.AutoCheckDelay;
             settingsManager.Settings.AutoCheckDelay = before + 100;
@@ -146,7 +148,9 @@ namespace Zenranix.Modeler.Tests
             {
                 var saving = System.Threading.Tasks.Task.Run(settingsManager.SaveSettings);
                 Assert.True(saving.Wait(TimeSpan.FromSeconds(60)), "The settings were not saved within a minute.");
-                Assert.Equal(before + 100, NewSettingsManager().Settings.AutoCheckDelay);
+                var readBack = NewSettingsManager();
+                Assert.Equal(before + 100, readBack.Settings.AutoCheckDelay);
+                Assert.Equal(productId, readBack.GlobalSettings.ProductId);
             }
             finally
             {
