@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using Xunit;
 using Zenranix.Modeler.Internationalization;
@@ -165,9 +166,9 @@ namespace Zenranix.Modeler.Tests
 
         // Issue 34, job 5: the program's own settings file, as its build ships it (Zenranix.Modeler.exe.config, copied
         // beside the tests from the program's output), gives what the snippet editor resolves: the documentation's
-        // address, on this machine.
+        // address, on this machine, in the editor of a snippet of a TestApps app.
         [Fact]
-        public void TheProgramsSettingsFileGivesTheDocumentationUrl()
+        public void TheProgramsSettingsFileGivesTheSnippetEditorItsDocumentationLink()
         {
             var programSettings = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Zenranix.Modeler.exe.config");
             Assert.True(File.Exists(programSettings), programSettings);
@@ -186,7 +187,21 @@ namespace Zenranix.Modeler.Tests
             var documentation = new Uri(urlResolver.ResolveDocumentationUrl());
             Assert.True(documentation.IsLoopback, documentation.ToString());
             Assert.StartsWith(urlResolver.ResolveDocumentationUrl(), urlResolver.ResolveHowToBaseUrl());
+
+            using var app = TestApps.Create("Shop", "Sales");
+            var module = app.Project.GetModules(Zenranix.Modeler.Projects.ModuleTypeFilter.Source).Single();
+            var snippet = new WebUI.Forms.Documents.Snippets.Snippet(module, "Header");
+            module.AddDocument(snippet, true, info: new Utility.Progress.SilentProgressInfo());
+            // As the snippet's view provider makes its tabbed editor (FormBaseViewProvider.CreateTabbedEditor; the WPF host it
+            // puts it in next does not load under Mono): the form editor, whose page editor warns that the app's theme has no
+            // style sheets, with a link into the documentation.
+            var editor = app.Container.Resolve<WebUI.Forms.IFormEditorFactory>().Create(snippet);
+            var link = Descendants(editor).OfType<System.Windows.Forms.LinkLabel>().SelectMany(l => l.Links.Cast<System.Windows.Forms.LinkLabel.Link>()).Single();
+            Assert.Equal(urlResolver.ResolveDocumentationUrl() + "howto/ux/configuring-your-theme", link.LinkData);
         });
+
+        private static System.Collections.Generic.IEnumerable<System.Windows.Forms.Control> Descendants(System.Windows.Forms.Control control) =>
+            control.Controls.Cast<System.Windows.Forms.Control>().SelectMany(child => new[] { child }.Concat(Descendants(child)));
 
         // Issue 34, job 7: from a translated culture (the tests' nl-NL catalogue) back to English, whose texts are the code's
         // own: the catalogue the program ships for a culture with none of its own (Zenranix.Modeler.Localization.dll).
