@@ -114,9 +114,10 @@ namespace Zenranix.Modeler
         /// <summary>
         /// The colour tables, then the colour theme, then every [StylesInitializer] class's Init in
         /// priority order (the Styling classes of Theming, UIFramework and the WPF parts).
-        /// The tables come first: Styling's colours, read while the tables are being mapped, are the same
-        /// in both themes, but resolve only in the theme mapped first. The theme is the one the preferences'
-        /// Work environment tab chose; Auto follows the system's, light where the platform cannot tell it.
+        /// The tables come first: Styling's colours are read while they are being mapped (ColorThemeCommon reads
+        /// Styling.UseLegacyStyles), in the theme current then, which must be the one mapped first (Dark, as before
+        /// a theme is set). The theme is the one the preferences' Work environment tab chose; Auto follows the
+        /// system's, light where the platform cannot tell it.
         /// </summary>
         private static void InitStyles(ITypesProvider typesProvider)
         {
