@@ -15,6 +15,7 @@ namespace Eto.Wpf
         {
             Add<Eto.Forms.Application.IHandler>(() => new Forms.ApplicationHandler());
             Add<Eto.Forms.Keyboard.IHandler>(() => new Forms.KeyboardHandler());
+            Add<Eto.Forms.Clipboard.IHandler>(() => new Forms.ClipboardHandler());
             Add<Eto.Forms.Form.IHandler>(() => new Forms.FormHandler());
             Add<Eto.Forms.Dialog.IHandler>(() => new Forms.PlainDialogHandler());
             Add<Eto.Forms.Panel.IHandler>(() => new Forms.PlainPanelHandler());
