@@ -22,6 +22,7 @@ namespace Zenranix.Modeler.Core.View.ToolWindows
 		private readonly IHelpPageOpener helpPageOpener;
 		private readonly ISuppressionRulesHelper suppressionRulesHelper;
 		private readonly ISuppressionCheckerFactory suppressionCheckerFactory;
+		private readonly IEnumerable<IProblemTaskProvider> taskProviders;
 
 		/// <summary>
 		/// Changed suppression rules change which warnings are shown, so they count as changed
@@ -32,7 +33,7 @@ namespace Zenranix.Modeler.Core.View.ToolWindows
 		public event Action ActiveDocumentChanged;
 
 		public ErrorListModel(IDocumentManager documentManager, IBackgroundChecker backgroundChecker, IDialogs dialogs, IHelpPageOpener helpPageOpener,
-			ISuppressionRulesHelper suppressionRulesHelper, ISuppressionCheckerFactory suppressionCheckerFactory)
+			ISuppressionRulesHelper suppressionRulesHelper, ISuppressionCheckerFactory suppressionCheckerFactory, IEnumerable<IProblemTaskProvider> taskProviders)
 		{
 			this.documentManager = documentManager;
 			this.backgroundChecker = backgroundChecker;
@@ -40,6 +41,7 @@ namespace Zenranix.Modeler.Core.View.ToolWindows
 			this.helpPageOpener = helpPageOpener;
 			this.suppressionRulesHelper = suppressionRulesHelper;
 			this.suppressionCheckerFactory = suppressionCheckerFactory;
+			this.taskProviders = taskProviders;
 
 			suppressionRulesHelper.SuppressionRulesChanged += () => ProblemsChanged?.Invoke();
 			documentManager.ActiveDocumentChanged += _ => ActiveDocumentChanged?.Invoke();
@@ -61,7 +63,7 @@ namespace Zenranix.Modeler.Core.View.ToolWindows
 
 			foreach (var problem in activeProblems.GetAllProblems())
 			{
-				var model = new ProblemModel(problem, activeProblems, helpPageOpener, dialogs, suppressionChecker);
+				var model = new ProblemModel(problem, activeProblems, helpPageOpener, dialogs, suppressionChecker, taskProviders);
 				var problemViewModel = new ProblemViewModel(model);
 
 				if (limitToCurrentTab && (activeDocument == null || !problemViewModel.FilteredLocations.Any(location => Equals(location.Document, activeDocument))))
@@ -105,8 +107,9 @@ namespace Zenranix.Modeler.Core.View.ToolWindows
 		}
 
 		/// <summary>
-		/// The row's own entries (go to, details, documentation), then, for a warning that can be
-		/// suppressed, the suppression entries. No row gives an empty menu.
+		/// The row's own entries (go to, details, documentation), then the tasks the problem and the
+		/// task providers offer for it, then, for a warning that can be suppressed, the suppression
+		/// entries. No row gives an empty menu.
 		/// </summary>
 		public IReadOnlyCollection<MenuItemModel> BuildContextMenuForProblem(ProblemViewModel current)
 		{
@@ -114,6 +117,7 @@ namespace Zenranix.Modeler.Core.View.ToolWindows
 				return new List<MenuItemModel>();
 
 			var items = current.GetContextMenuItems().ToList();
+			ContextMenuGenerator.CollectMenuItems(current.GetAssociatedTaskCategories(), items);
 			if (current.CanSuppress)
 			{
 				items.Add(new SeparatorMenuItemModel(""));

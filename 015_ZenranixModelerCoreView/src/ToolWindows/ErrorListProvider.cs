@@ -40,6 +40,7 @@ namespace Zenranix.Modeler.Core.View.ToolWindows
         private readonly ISuppressionCheckerFactory suppressionCheckerFactory;
         private readonly IMainWindowManager mainWindowManager;
         private readonly IGuiThreadExecutor guiThreadExecutor;
+        private readonly IEnumerable<IProblemTaskProvider> taskProviders;
         private ErrorListViewModel viewModel;
         private ErrorListControl view;
 
@@ -68,7 +69,7 @@ namespace Zenranix.Modeler.Core.View.ToolWindows
         public ErrorListProvider(IAnalyticsEventManager analyticsEventManager, IBackgroundChecker backgroundChecker, IBackgroundCheckerUI backgroundCheckerUI, IDialogs dialogs,
             IDocumentManager documentManager, IGuiThreadExecutor guiThreadExecutor, IHelpPageOpener helpPageOpener, IMainWindowManager mainWindowManager, IModelerSettingsManager modelerSettingsManager,
             IProjectManager projectManager, IProjectUserSettingsManager projectUserSettingsManager, ISuppressionCheckerFactory suppressionCheckerFactory,
-            ISuppressionListFormFactory suppressionListFormFactory, IActiveProblemsManager activeProblemsManager)
+            ISuppressionListFormFactory suppressionListFormFactory, IActiveProblemsManager activeProblemsManager, IEnumerable<IProblemTaskProvider> taskProviders)
         {
             this.analyticsEventManager = analyticsEventManager;
             this.backgroundChecker = backgroundChecker;
@@ -84,6 +85,7 @@ namespace Zenranix.Modeler.Core.View.ToolWindows
             this.suppressionCheckerFactory = suppressionCheckerFactory;
             this.mainWindowManager = mainWindowManager;
             this.guiThreadExecutor = guiThreadExecutor;
+            this.taskProviders = taskProviders;
         }
 
         /// <summary>
@@ -95,7 +97,7 @@ namespace Zenranix.Modeler.Core.View.ToolWindows
         {
             var activeRulesHelper =
                 new SuppressionRulesHelper(analyticsEventManager, projectManager, projectUserSettingsManager, suppressionListFormFactory, dialogs);
-            var model = new ErrorListModel(documentManager, backgroundChecker, dialogs, helpPageOpener, activeRulesHelper, suppressionCheckerFactory);
+            var model = new ErrorListModel(documentManager, backgroundChecker, dialogs, helpPageOpener, activeRulesHelper, suppressionCheckerFactory, taskProviders);
             viewModel = new ErrorListViewModel(modelerSettingsManager, backgroundChecker, backgroundCheckerUI, guiThreadExecutor, mainWindowManager, activeProblemsManager, model);
             view = new ErrorListControl(viewModel);
         }

@@ -28,6 +28,7 @@ namespace Zenranix.Modeler.Core.View.ToolWindows
         private readonly IHelpPageOpener helpPageOpener;
         private readonly IDialogs dialogs;
         private readonly IList<ILocation> filteredLocations;
+        private readonly IEnumerable<IProblemTaskProvider> taskProviders;
         public IProblemInfo OriginalProblem { get; }
         public IEnumerable<DocumentLocation> FilteredDocumentLocations => filteredLocations.OfType<DocumentLocation>();
         public Image Icon => GetSeverityIcon(OriginalProblem.Severity);
@@ -36,11 +37,12 @@ namespace Zenranix.Modeler.Core.View.ToolWindows
         public string DocumentText => GetLocationText(loc => loc.GetDocumentText());
         public string ModuleText => GetLocationText(loc => loc.GetModuleText());
 
-        public ProblemModel(IProblemInfo problemInfo, IProblems allProblems, IHelpPageOpener helpPageOpener, IDialogs dialogs, ISuppressionChecker suppressionChecker)
+        public ProblemModel(IProblemInfo problemInfo, IProblems allProblems, IHelpPageOpener helpPageOpener, IDialogs dialogs, ISuppressionChecker suppressionChecker, IEnumerable<IProblemTaskProvider> taskProviders)
         {
             this.allProblems = allProblems;
             this.helpPageOpener = helpPageOpener;
             this.dialogs = dialogs;
+            this.taskProviders = taskProviders;
             OriginalProblem = problemInfo;
             // Locations are filtered only for suppressible problems. A suppressed warning whose
             // locations are all suppressed ends up with an empty list, so its text shows "-" and
@@ -75,9 +77,16 @@ namespace Zenranix.Modeler.Core.View.ToolWindows
             return string.IsNullOrEmpty(OriginalProblem.DocsUrl) ? null : new Action(() => helpPageOpener.OpenHelpPage(OriginalProblem.DocsUrl));
         }
 
+        /// <summary>
+        /// The problem's own tasks, then those each task provider registers for it (quick fixes
+        /// for known error codes).
+        /// </summary>
         public IEnumerable<TaskCategory> GetAssociatedTaskCategories()
         {
-            return OriginalProblem.GetAssociatedTaskCategories();
+            var providedTasks = new TaskRegistry();
+            foreach (var taskProvider in taskProviders)
+                taskProvider.RegisterTasks(providedTasks, OriginalProblem);
+            return OriginalProblem.GetAssociatedTaskCategories().Concat(providedTasks.OrderedCategories).ToList();
         }
 
 

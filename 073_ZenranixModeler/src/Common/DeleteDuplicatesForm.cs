@@ -62,11 +62,11 @@ namespace Zenranix.Modeler.Common {
             grp.AddPanel().AddGrid("Duplicates", () => objects.Except(objectsToBeDeleted).OrderBy(keySelector), InitGrid, 250);
         }
 
-        public static void ShowDeleteDuplicatesDialog(UndoAwareList<TDocumentObject> objects, string keyColumnName, Func<TDocumentObject, string> keySelector, string valueColumnName, Func<TDocumentObject, string> valueSelector) {
+        public static void ShowDeleteDuplicatesDialog(IDialogManager dialogManager, IList<TDocumentObject> objects, string keyColumnName, Func<TDocumentObject, string> keySelector, string valueColumnName, Func<TDocumentObject, string> valueSelector) {
             var form = new DeleteDuplicatesForm<TDocumentObject>(objects, keyColumnName, keySelector, valueColumnName, valueSelector);
             // Removal runs only when the dialog is confirmed and something was marked. Marked
             // objects come from the list, so First() has an element.
-            if (DialogUtils.ShowDialog(form) && form.ObjectsToBeDeleted.Any()) {
+            if (dialogManager.ShowEtoDialog(form) && form.ObjectsToBeDeleted.Any()) {
                 var first = objects.First();
                 // All removals go into one document update named "delete duplicates", using the
                 // first object's project and document.

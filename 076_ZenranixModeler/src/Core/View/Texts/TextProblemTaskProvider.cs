@@ -1,6 +1,5 @@
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Common.Tasks;
-using Zenranix.Modeler.Core.View.Common.Usages;
 using Zenranix.Modeler.Texts;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
@@ -22,7 +21,7 @@ namespace Zenranix.Modeler.Core.View.Texts
             this.dialogManager = dialogManager;
         }
 
-        protected override IEnumerable<(ProblemDescription HandledType, Action<IProblemInfo, ITaskRegistry> Handle)> CreateTaskHandlers()
+        protected override IEnumerable<(ProblemDescription description, Action<IProblemInfo, ITaskRegistry> register)> CreateTaskHandlers()
         {
             // The empty argument only selects the problem type this handler is registered for.
             yield return (ProblemDescriptions.CE3945__ELEMENT_HAS_DUPLICATE_TRANSLATIONS(""),

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Zenranix.Common;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Common.Tasks;
-using Zenranix.Modeler.Core.View.Common.Usages;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Settings;
 using Zenranix.Modeler.UIFramework;
@@ -24,7 +23,7 @@ namespace Zenranix.Modeler.Core.View.Settings.ProjectSettings
             this.dialogManager = dialogManager;
         }
 
-        protected override IEnumerable<(ProblemDescription Description, Action<IProblemInfo, ITaskRegistry> Handler)> CreateTaskHandlers()
+        protected override IEnumerable<(ProblemDescription description, Action<IProblemInfo, ITaskRegistry> register)> CreateTaskHandlers()
         {
             yield return (
                 ProblemDescriptions.CE3947__PROJECT_SETTINGS_HAVE_DUPLICATE_DEFAULT_ACTION_COLORS(string.Empty),
