@@ -1,9 +1,21 @@
+using System.Collections.Generic;
 using System.Linq;
 using Xunit;
+using Zenranix.Modeler.Common;
+using Zenranix.Modeler.Controls.Menus;
+using Zenranix.Modeler.Core.View.ToolWindows;
+using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Enumerations;
+using Zenranix.Modeler.Integration;
+using Zenranix.Modeler.IntegrationOverview;
+using Zenranix.Modeler.IntegrationOverview.ApiSearchResults;
+using Zenranix.Modeler.Microflows;
+using Zenranix.Modeler.Microflows.Actions;
 using Zenranix.Modeler.Operations;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Projects.ProjectExplorers;
+using Zenranix.Modeler.Undo;
+using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.Utility.Progress;
 
 namespace Zenranix.Modeler.Tests
@@ -14,6 +26,20 @@ namespace Zenranix.Modeler.Tests
     /// </summary>
     public class IdeServicesTests
     {
+        // The flow objects draw with the colour scheme: its tables and the light theme, as the start sets them.
+        static IdeServicesTests()
+        {
+            try
+            {
+                StylesInitializer.InitColorScheme();
+            }
+            catch (System.InvalidOperationException)
+            {
+                // the theme colours were registered already
+            }
+            ThemeManager.Init(Theme.Light);
+        }
+
         // Job 7: the app explorer's Copy hands the selected documents to the explorer's operations, its Paste hands the
         // deepest editable folder of the selection to the copy paster; both go through the system clipboard (Eto's,
         // here the stand-in platform's in-memory one).
@@ -37,6 +63,110 @@ namespace Zenranix.Modeler.Tests
             Assert.NotEqual(original.ID, pasted.ID);
             // Pasted beside the original, the copy gets a name of its own.
             Assert.Equal(2, sales.GetDocuments().OfType<Enumeration>().Select(e => e.Name).Distinct().Count());
+        }
+
+        // An OData service whose customers may be inserted: their external entity can be sent, not committed.
+        private const string InsertableCustomers = @"<?xml version=""1.0"" encoding=""utf-8""?>
+<edmx:Edmx Version=""4.0"" xmlns:edmx=""http://docs.oasis-open.org/odata/ns/edmx"">
+  <edmx:DataServices>
+    <Schema Namespace=""Shop"" xmlns=""http://docs.oasis-open.org/odata/ns/edm"">
+      <EntityType Name=""Customer"">
+        <Key><PropertyRef Name=""Number"" /></Key>
+        <Property Name=""Number"" Type=""Edm.Int64"" Nullable=""false"" />
+        <Property Name=""Name"" Type=""Edm.String"" MaxLength=""200"" />
+      </EntityType>
+      <EntityContainer Name=""Container"">
+        <EntitySet Name=""Customers"" EntityType=""Shop.Customer"">
+          <Annotation Term=""Org.OData.Capabilities.V1.InsertRestrictions"">
+            <Record><PropertyValue Property=""Insertable"" Bool=""true"" /></Record>
+          </Annotation>
+        </EntitySet>
+      </EntityContainer>
+    </Schema>
+  </edmx:DataServices>
+</edmx:Edmx>";
+
+        // Job 6: a Commit of an external object is an error (CE5117) whose quick fix 089's CommitExternalObjectTaskProvider
+        // offers; the problems pane (015's error list, made as the IDE makes its tool windows) lists it in the problem's
+        // context menu, and running it replaces the Commit by a Send external object, after which the check finds no error.
+        // The IDE's tool windows (of which the problems pane is one) include 066's analytics, which need the Pro service's
+        // address: a local one (nothing is asked of it here).
+        [Fact]
+        public void AProblemsQuickFixIsInTheProblemsPanesContextMenuAndRunningItFixesTheProblem()
+        {
+            var failure = DeploymentTests.RunWithAppSettings(RunAQuickFixFromTheProblemsPane, ("ProService", $"http://localhost:{TestApps.FreeLocalPort()}/"));
+            Assert.True(failure == null, failure);
+        }
+
+        private static void RunAQuickFixFromTheProblemsPane()
+        {
+            try
+            {
+                QuickFixFromTheProblemsPane();
+            }
+            catch (System.Exception e)
+            {
+                System.AppDomain.CurrentDomain.SetData("failure", e.ToString());
+            }
+        }
+
+        private static void QuickFixFromTheProblemsPane()
+        {
+            // The background checker, made before the app opens as the IDE's error list makes it at the start.
+            var container = TestApps.CreateContainer();
+            var checker = container.Resolve<IBackgroundChecker>();
+            using var app = TestApps.Create(container, "Shop", "Sales");
+            var module = app.Project.GetModules(ModuleTypeFilter.Source).Single();
+            var metadata = app.Container.Resolve<IODataMetadataReader>().Read(InsertableCustomers, new List<MetadataReference>());
+            var api = new Api("ShopService", "OData") { Version = "1.0.0" };
+            api.SetLocation("http://localhost:8080/odata/shop/v1/");
+            api.SetValidatedEntities(new string[0]);
+            var service = app.Container.Resolve<IConsumedODataServiceFactory>().Create(module, api, metadata, new SilentProgressInfo());
+            var customer = app.Container.Resolve<IExternalEntityCreatorFactory>().Create(service).CreateEntity(metadata.Schema.Entities.Single(), module.DomainModel);
+            // As the Data Hub pane adds an entity dropped on the domain model.
+            UndoManager.Do(module.DomainModel, "add entity", () => module.DomainModel.AddEntity(customer));
+
+            var microflow = new Microflow(module, "SaveCustomer");
+            microflow.Init();
+            UndoManager.Do(microflow, "build", () =>
+            {
+                var objects = microflow.ObjectCollection;
+                var start = microflow.GetAll<StartEvent>().Single();
+                var end = microflow.GetAll<EndEvent>().Single();
+                microflow.RemoveFlow(microflow.Flows.Single());
+                objects.AddMicroflowObject(new MicroflowParameter(objects, new Location(100, 0), "Customer", DataType.Object(customer)));
+                var commit = new ActionActivity(objects, new Location(100, 100), "Commit");
+                commit.Action = new CommitAction(commit) { CommitVariableName = "Customer" };
+                objects.AddMicroflowObject(commit);
+                microflow.AddFlow(new SequenceFlow(microflow, start, commit));
+                microflow.AddFlow(new SequenceFlow(microflow, commit, end));
+            });
+            microflow.Postprocess();
+            module.AddDocument(microflow, true, info: new SilentProgressInfo());
+
+            // As the explorer's operations end: the app's structure changed, upon which the background checker checks anew.
+            app.Project.RaiseStructureChanged();
+            checker.Check();
+
+            var pane = (IToolWindowProvider)app.Container.Resolve(typeof(Program).Assembly.GetType("Zenranix.Modeler.Core.View.ToolWindows.ErrorListProvider"));
+            // Init makes the pane's model and view model, then its view, whose grid has only a WPF handler (033): the view
+            // isn't made under Mono, the view model is, and the context menu is the view model's.
+            Assert.Throws<System.InvalidOperationException>(() => pane.Init());
+            var errorList = pane.ViewModel;
+            var errorListType = errorList.GetType();
+            errorListType.GetProperty("ShowErrors").SetValue(errorList, true);
+            var row = ((IEnumerable<object>)errorListType.GetProperty("ShownProblems").GetValue(errorList))
+                .Single(p => (string)p.GetType().GetProperty("ErrorCode").GetValue(p) == "CE5117");
+            errorListType.GetProperty("SelectedProblem").SetValue(errorList, row);
+            var menu = (IEnumerable<MenuItemModel>)errorListType.GetMethod("BuildContextMenuForProblem").Invoke(errorList, null);
+
+            var fix = menu.OfType<ToggleMenuItemModel>().Single(item => item.Text.ToString().StartsWith("Resolve by replacing Commit"));
+            fix.Action(true);
+
+            Assert.IsType<SendExternalObject>(microflow.GetAll<ActionActivity>().Single().Action);
+            var problems = new Problems(null);
+            microflow.Check(problems);
+            Assert.DoesNotContain(problems.GetAllProblems(), p => p.ErrorCode == "CE5117");
         }
     }
 }

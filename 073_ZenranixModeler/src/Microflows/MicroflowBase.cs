@@ -24,7 +24,7 @@ using Zenranix.Modeler.Projects.Postprocessing;
 namespace Zenranix.Modeler.Microflows
 {
 	[ModelClass("Microflows", "MicroflowBase", SdkName="Microflows$MicroflowBase")]
-	public abstract class MicroflowBase : NamedDocument, IMicroflowOrLoop, IDocumentObject, IUndoManagerProvider, IStorageObject, IHelpPageNameProvider, IHasContext, IElement, IHasTasks, IPostprocess, IDragDropTarget, IMicroflowBase, INamedDocument, IDocument, IStorageUnit, INamedDocumentObject, INamedObject, IDocumentedObject, IIdentifiable, ICopyable, IDeletable
+	public abstract class MicroflowBase : NamedDocument, IMicroflowOrLoop, IDocumentObject, IUndoManagerProvider, IStorageObject, IHelpPageNameProvider, IHasContext, IElement, IHasTasks, IPostprocess, IDragDropTarget, IMicroflowBase, INamedDocument, IDocument, IStorageUnit, INamedDocumentObject, INamedObject, IDocumentedObject, IIdentifiable, ICopyable, IDeletable, ICheckable
 	{
 		public const bool DEFAULT_MARK_AS_USED = false;
 
