@@ -2,7 +2,7 @@ using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.UserManagement {
 	internal class AuthorizeContext {
-		public RetrieveContext RetrieveContext { get; set; }
+		public SsoRetrieveContext RetrieveContext { get; set; }
 
 		/// <summary>
 		/// A request URL exists only when the settings were fetched; offline and proxy cases get

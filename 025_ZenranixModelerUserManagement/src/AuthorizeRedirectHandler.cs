@@ -21,6 +21,8 @@ namespace Zenranix.Modeler.UserManagement
 
         private readonly IModelerWebServer server;
         private readonly ISsoContextCreator ssoContextCreator;
+        private readonly IAuthorizeCallBackHandler callBackHandler;
+        private readonly IContextCreator contextCreator;
 
         private const string REDIRECT_SCHEME = "ssoredirect";
         private const string STATE = "state";
@@ -95,6 +97,24 @@ namespace Zenranix.Modeler.UserManagement
             this.ssoContextCreator = ssoContextCreator;
         }
 
+        /// <summary>
+        /// The handler of the embedded sign-in dialog (Views.SignInDialog): the call back handler handles the redirects
+        /// against the authorize context, which ReloadAsync makes anew.
+        /// </summary>
+        internal AuthorizeRedirectHandler(IAuthorizeCallBackHandler callBackHandler, IContextCreator contextCreator, AuthorizeContext authorizeContext)
+        {
+            this.callBackHandler = callBackHandler;
+            this.contextCreator = contextCreator;
+            AuthorizeContext = authorizeContext;
+        }
+
+        internal AuthorizeContext AuthorizeContext { get; private set; }
+
+        public async System.Threading.Tasks.Task ReloadAsync()
+        {
+            AuthorizeContext = await contextCreator.CreateAuthorizeContextAsync().ConfigureAwait(false);
+        }
+
         public event Action<string, string> AuthorizeCallbackFailed;
         public event Action<SsoRetrieveContext> AuthorizeCallbackSucceeded;
 
@@ -111,6 +131,11 @@ namespace Zenranix.Modeler.UserManagement
         /// </returns>
         public string Handle(string redirectUrl)
         {
+            if (callBackHandler != null)
+            {
+                return callBackHandler.Handle(AuthorizeContext, redirectUrl);
+            }
+
             // Null means the URL is not ours to handle, so other handlers or the normal navigation
             // proceed.
             if (!Uri.TryCreate(redirectUrl, UriKind.Absolute, out var uri))

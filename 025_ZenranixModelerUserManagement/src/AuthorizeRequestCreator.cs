@@ -7,6 +7,8 @@ namespace Zenranix.Modeler.UserManagement
     [Service]
     internal class AuthorizeRequestCreator : IAuthorizeRequestCreator
     {
+        public string CallBackScheme => "ssoredirect";
+
         /// <summary>
         /// state is not checked for empty here, unlike clientId and codeChallenge.
         /// </summary>

@@ -45,16 +45,16 @@ namespace Zenranix.Modeler.UserManagement {
 			};
 		}
 
-		public Task<RetrieveContext> CreateRetrieveContextAsync() {
-			return CreateContextAsync<RetrieveContext>(InitializeRetrieveContext);
+		public Task<SsoRetrieveContext> CreateRetrieveContextAsync() {
+			return CreateContextAsync<SsoRetrieveContext>(InitializeRetrieveContext);
 		}
 
-		public RefreshContext CreateRefreshContext() {
-			return CreateContext<RefreshContext>(InitializeRefreshContext);
+		public SsoRefreshContext CreateRefreshContext() {
+			return CreateContext<SsoRefreshContext>(InitializeRefreshContext);
 		}
 
-		public Task<RefreshContext> CreateRefreshContextAsync() {
-			return CreateContextAsync<RefreshContext>(InitializeRefreshContext);
+		public Task<SsoRefreshContext> CreateRefreshContextAsync() {
+			return CreateContextAsync<SsoRefreshContext>(InitializeRefreshContext);
 		}
 
 		public void Clear() {
@@ -65,7 +65,7 @@ namespace Zenranix.Modeler.UserManagement {
 		/// Sync and async variants share the same caching and response handling; only the fetch
 		/// differs.
 		/// </summary>
-		private TContext CreateContext<TContext>(Func<TContext, OpenIdConfig, TContext> successInitializerFunc) where TContext : ITokensContext, new() {
+		private TContext CreateContext<TContext>(Func<TContext, OpenIdConfig, TContext> successInitializerFunc) where TContext : ISsoContext, new() {
 			var context = new TContext {
 				ClientId = CLIENT_ID
 			};
@@ -78,7 +78,7 @@ namespace Zenranix.Modeler.UserManagement {
 			return ProcessOpenIdConfigResponse(response, context, successInitializerFunc);
 		}
 
-		private async Task<TContext> CreateContextAsync<TContext>(Func<TContext, OpenIdConfig, TContext> successInitializerFunc) where TContext : ITokensContext, new() {
+		private async Task<TContext> CreateContextAsync<TContext>(Func<TContext, OpenIdConfig, TContext> successInitializerFunc) where TContext : ISsoContext, new() {
 			var context = new TContext {
 				ClientId = CLIENT_ID
 			};
@@ -91,7 +91,7 @@ namespace Zenranix.Modeler.UserManagement {
 			return ProcessOpenIdConfigResponse(response, context, successInitializerFunc);
 		}
 
-		private TContext ProcessOpenIdConfigResponse<TContext>(IRestResponse<OpenIdConfig> response, TContext context, Func<TContext, OpenIdConfig, TContext> successInitializerFunc) where TContext : ITokensContext, new() {
+		private TContext ProcessOpenIdConfigResponse<TContext>(IRestResponse<OpenIdConfig> response, TContext context, Func<TContext, OpenIdConfig, TContext> successInitializerFunc) where TContext : ISsoContext, new() {
 			var statusCodeOfResponse = response.StatusCode;
 			switch (statusCodeOfResponse) {
 				// RestSharp reports status 0 when no response arrived at all, which is taken as
@@ -131,7 +131,7 @@ namespace Zenranix.Modeler.UserManagement {
 			return context;
 		}
 
-		private RetrieveContext InitializeRetrieveContext(RetrieveContext context, OpenIdConfig openIdConfig) {
+		private SsoRetrieveContext InitializeRetrieveContext(SsoRetrieveContext context, OpenIdConfig openIdConfig) {
 			try {
 				// The verifier stays in the context for the token exchange; only its challenge
 				// goes into the request sent to the browser.
@@ -157,7 +157,7 @@ namespace Zenranix.Modeler.UserManagement {
 			}
 		}
 
-		private RefreshContext InitializeRefreshContext(RefreshContext refreshContext, OpenIdConfig openIdConfig) {
+		private SsoRefreshContext InitializeRefreshContext(SsoRefreshContext refreshContext, OpenIdConfig openIdConfig) {
 			refreshContext.OpenIdConfig = openIdConfig;
 			refreshContext.UserAgent = UserAgent;
 			return refreshContext;

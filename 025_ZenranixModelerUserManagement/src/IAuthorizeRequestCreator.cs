@@ -6,5 +6,10 @@ namespace Zenranix.Modeler.UserManagement
     public interface IAuthorizeRequestCreator
     {
         AuthorizeRequest Create(string clientId, string codeChallenge, string state, OpenIdConfig config);
+
+        /// <summary>
+        /// The scheme of the redirect URI the authorize requests name, which the call back handler takes.
+        /// </summary>
+        string CallBackScheme { get; }
     }
 }

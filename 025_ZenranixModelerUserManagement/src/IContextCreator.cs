@@ -8,9 +8,9 @@ namespace Zenranix.Modeler.UserManagement
 	internal interface IContextCreator
 	{
 		Task<AuthorizeContext> CreateAuthorizeContextAsync();
-		Task<RetrieveContext> CreateRetrieveContextAsync();
-		RefreshContext CreateRefreshContext();
-		Task<RefreshContext> CreateRefreshContextAsync();
+		Task<SsoRetrieveContext> CreateRetrieveContextAsync();
+		SsoRefreshContext CreateRefreshContext();
+		Task<SsoRefreshContext> CreateRefreshContextAsync();
 		/// <summary>
 		/// Drops whatever the creator holds so the next context is built afresh.
 		/// </summary>

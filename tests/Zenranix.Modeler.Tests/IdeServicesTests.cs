@@ -168,5 +168,55 @@ namespace Zenranix.Modeler.Tests
             microflow.Check(problems);
             Assert.DoesNotContain(problems.GetAllProblems(), p => p.ErrorCode == "CE5117");
         }
+    
+        // Job 4: the account menu's Sign in (015's SignInMenuViewModel) asks the sign-in manager, which, with no stored token to
+        // sign in with, asks for the sign-in window (025's SignInUI through SignInWindowFactory): its authorize context is made
+        // from the sign-in server's configuration (the setting MxId3, here the stand-in of stubs/SignInServer), then the window
+        // (a UIFramework dialog with a web view) is shown, which needs WPF. A code handed to the stand-in's token endpoint, as the
+        // window's redirect would hand it, signs nobody in.
+        [Fact]
+        public void TheSignInCommandReachesTheSignInWindowAndTheStandInSignsNobodyIn()
+        {
+            using var server = new SignInServer.SignInServer($"http://localhost:{TestApps.FreeLocalPort()}/");
+            var failure = DeploymentTests.RunWithAppSettings(RunSignIn, ("MxId3", server.Address));
+            Assert.True(failure == null, failure);
+            Assert.Equal(new[] { "GET /.well-known/openid-configuration", "POST /token" }, server.Requests);
+        }
+
+        private static void RunSignIn()
+        {
+            try
+            {
+                SignInThroughTheCommand();
+            }
+            catch (System.Exception e)
+            {
+                System.AppDomain.CurrentDomain.SetData("failure", e.ToString());
+            }
+        }
+
+        private static void SignInThroughTheCommand()
+        {
+            const System.Reflection.BindingFlags instance = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public;
+            var container = TestApps.CreateContainer();
+            var signInManager = container.Resolve<UserManagement.ISignInManager>();
+
+            container.Resolve<Core.View.MainWindow.ISignInMenuViewModel>().SignInCommand.Execute(null);
+
+            // The window the command made and showed: the embedded sign-in dialog, authorizing at the stand-in.
+            var signInUI = container.Resolve<UserManagement.Views.ISignInUI>();
+            var window = signInUI.GetType().GetField("signInWindow", instance).GetValue(signInUI);
+            Assert.Equal("SignInDialog", window.GetType().Name);
+            var redirectHandler = (UserManagement.AuthorizeRedirectHandler)window.GetType().GetField("authorizeRedirectHandler", instance).GetValue(window);
+            var authorizeContext = redirectHandler.GetType().GetProperty("AuthorizeContext", instance).GetValue(redirectHandler);
+            Assert.StartsWith(System.Configuration.ConfigurationManager.AppSettings["MxId3"] + "authorize?", (string)authorizeContext.GetType().GetProperty("Url").GetValue(authorizeContext));
+
+            // The code the window's redirect would bring, exchanged as its call back handler does: refused, nobody signed in.
+            var retrieveContext = (UserManagement.SsoRetrieveContext)authorizeContext.GetType().GetProperty("RetrieveContext").GetValue(authorizeContext);
+            retrieveContext.Code = "a-code";
+            var retriever = container.Resolve(typeof(Program).Assembly.GetType("Zenranix.Modeler.UserManagement.IAuthenticationTokensRetriever"));
+            Assert.False((bool)retriever.GetType().GetMethod("RetrieveAndStoreTokens").Invoke(retriever, new object[] { retrieveContext }));
+            Assert.False(signInManager.IsUserSignedIn);
+        }
     }
 }

@@ -29,8 +29,11 @@ namespace Zenranix.Modeler.Core.View.MainWindow
             ISignInManager _signInManager,
             IUrlOpener _urlOpener,
             IDashboardManager _dashboardManager,
-            IAnalyticsEventManager _analyticsEventManager)
+            IAnalyticsEventManager _analyticsEventManager,
+            UserManagement.Views.ISignInUI _signInUI)
         {
+            // The sign-in UI is made with the sign-in command: it answers the sign-in manager's SignInRequested (which SignIn
+            // raises when no stored token signs the user in) with the sign-in window.
             urlOpener = _urlOpener;
             dashboardManager = _dashboardManager;
             signInManager = _signInManager;

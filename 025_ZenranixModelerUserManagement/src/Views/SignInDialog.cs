@@ -44,7 +44,7 @@ namespace Zenranix.Modeler.UserManagement.Views
         /// picked up without rebinding.
         /// </summary>
         private AuthorizeContext AuthorizeContext => authorizeRedirectHandler.AuthorizeContext;
-        private RetrieveContext RetrieveContext => AuthorizeContext.RetrieveContext;
+        private SsoRetrieveContext RetrieveContext => AuthorizeContext.RetrieveContext;
 
         internal SignInDialog(
             IApplicationManager applicationManager,
