@@ -35,12 +35,20 @@ namespace Zenranix.Modeler.Integration.View
 
 		private void GotoAppstore()
 		{
-			ModelerGui.Instance.MainForm.ShowAppStoreApp(fromAppStore.AppStoreGuid);
+			ShowAppStoreApp(fromAppStore.AppStoreGuid);
 		}
 
 		private void GotoAppstoreVersion()
 		{
-			ModelerGui.Instance.MainForm.ShowAppStoreApp(fromAppStore.AppStoreVersionGuid);
+			ShowAppStoreApp(fromAppStore.AppStoreVersionGuid);
+		}
+
+		// The built App Store pane (015's Marketplace tab) in place of the main form's, which nothing sets.
+		private static void ShowAppStoreApp(string appId)
+		{
+			var appStore = Utility.DIContainer.ServiceLocator.Resolve<Core.View.AppStore.IAppStoreManager>();
+			appStore.Show();
+			appStore.Control.OpenApp(appId);
 		}
 	}
 }

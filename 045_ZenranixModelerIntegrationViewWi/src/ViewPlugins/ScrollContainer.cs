@@ -158,7 +158,11 @@ namespace Zenranix.Modeler.Integration.View.Windows.ViewPlugins
 
 		private void DoGotoAppStore() {
             if (signInManager.IsUserSignedIn) {
-                ModelerGui.Instance.MainForm.ShowAppStore(appStoreCategory, PrivacyType.Public);
+                // The built App Store pane (015's Marketplace tab) in place of the main form's, which nothing sets.
+                var appStore = ServiceLocator.Resolve<Core.View.AppStore.IAppStoreManager>();
+                appStore.Show();
+                appStore.Control.SetPrivacyType(PrivacyType.Public);
+                appStore.Control.OpenSubCategory(appStoreCategory);
 			} else {
                 // When SignIn returns false the content stays as it is. On success, the reload
                 // also rewrites the link text through Refresh.

@@ -39,7 +39,8 @@ namespace Zenranix.Modeler.Common
 		/// GUI updates for the active tab. The closing editor is notified last.
 		/// </summary>
 		private void SandDockTab_Closed(object sender, EventArgs e) {
-			if (ModelerGui.Instance.MainForm.GetActiveTabbedEditorControl() == null) {
+			// The built tab manager's active editor (015's TabbedEditorManager) in place of the main form's, which nothing sets.
+			if (Utility.DIContainer.ServiceLocator.Resolve<ITabbedEditorManager>().ActiveEditor == null) {
 				ModelerGui.Instance.RaiseActiveEditorTabChanged(null);
 			}
 			ModelerGui.Instance.UpdateForActiveTab(true);

@@ -16,7 +16,8 @@ namespace Zenranix.Modeler.Microflows.Debugger
 	/// </summary>
 	public class VariablesControl : ModelerDockControl
 	{
-		private IDebuggerControl debuggerControl;
+		private IDebuggerUI debuggerUI;
+		private IDebuggerController debuggerController;
 		private IContainer components;
 		private TreeViewAdv trvVariables;
 		private TreeColumn colName;
@@ -35,16 +36,19 @@ namespace Zenranix.Modeler.Microflows.Debugger
 		public override void Init(IDockControlContainer container)
 		{
 			base.Init(container);
-			this.debuggerControl = (IDebuggerControl)ModelerGui.Instance.MainForm.DebuggerControl;
+			// The built debugger (015's DebuggerUI over the debugger controller) in place of the main form's debugger control,
+			// which nothing sets.
+			this.debuggerUI = Utility.DIContainer.ServiceLocator.Resolve<IDebuggerUI>();
+			this.debuggerController = Utility.DIContainer.ServiceLocator.Resolve<IDebuggerController>();
 			// From here on, each change of the active paused microflow replaces the tree model.
-			this.debuggerControl.ActivePausedMicroflowChanged += this.DebuggerControlOnActivePausedMicroflowChanged;
+			this.debuggerUI.OnSelectedPausedMicroflowChanged += this.DebuggerControlOnActivePausedMicroflowChanged;
 		}
 
 		private void DebuggerControlOnActivePausedMicroflowChanged(PausedMicroflow pausedMicroflow)
 		{
 			// A fresh model is built on every change, so members and lists cached by the previous
 			// model are dropped.
-			this.trvVariables.Model = new VariablesTreeModel(this.debuggerControl.Controller,
+			this.trvVariables.Model = new VariablesTreeModel(this.debuggerController,
 				pausedMicroflow.Apply(p => p.DebugEvent));
 		}
 

@@ -32,13 +32,21 @@ namespace Zenranix.Modeler.Projects.ProjectExplorers
 
 		private void GotoAppstore()
 		{
-			ModelerGui.Instance.MainForm.ShowAppStoreApp(fromAppstore.AppStoreGuid);
+			ShowAppStoreApp(fromAppstore.AppStoreGuid);
 		}
 
 		private void GotoAppstoreVersion()
 		{
 			// The version GUID is opened through the same call used for the app GUID.
-			ModelerGui.Instance.MainForm.ShowAppStoreApp(fromAppstore.AppStoreVersionGuid);
+			ShowAppStoreApp(fromAppstore.AppStoreVersionGuid);
+		}
+
+		// The built App Store pane (015's Marketplace tab) in place of the main form's, which nothing sets.
+		private static void ShowAppStoreApp(string appId)
+		{
+			var appStore = Utility.DIContainer.ServiceLocator.Resolve<Core.View.AppStore.IAppStoreManager>();
+			appStore.Show();
+			appStore.Control.OpenApp(appId);
 		}
 	}
 }
