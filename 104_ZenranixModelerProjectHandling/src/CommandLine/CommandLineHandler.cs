@@ -69,7 +69,8 @@ namespace Zenranix.Modeler.ProjectHandling.CommandLine
 
             if (options.Extra.Count == 1)
             {
-                var filePath = options.Extra[0];
+                // Made full, so the opener has the app's folder also for a relative path or a bare file name.
+                var filePath = System.IO.Path.GetFullPath(options.Extra[0]);
                 
                 projectOpenerUI.OpenOrImportProject(filePath);
                 return;

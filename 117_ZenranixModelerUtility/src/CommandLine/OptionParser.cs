@@ -41,8 +41,9 @@ namespace Zenranix.Modeler.Utility.CommandLine
             var unprocessedArgs = optionSet.Parse(args);
 
             // Leftover arguments shaped like options ("-x", "--x=1", "/x:1") are logged and
-            // dropped; everything else becomes positional Extra arguments.
-            var unknownOptionArgs = unprocessedArgs.Where(arg => optionRegex.IsMatch(arg)).ToList();
+            // dropped; everything else becomes positional Extra arguments. An existing file's path
+            // is no option, though it starts with "/" (an absolute path off Windows).
+            var unknownOptionArgs = unprocessedArgs.Where(arg => optionRegex.IsMatch(arg) && !File.Exists(arg)).ToList();
             if (unknownOptionArgs.Any())
                 logger.Warn("Ignoring these unknown command-line options: " + unknownOptionArgs.CommaSeparated());
 
