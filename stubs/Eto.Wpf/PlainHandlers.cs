@@ -238,7 +238,13 @@ namespace Eto.Wpf.Forms
         {
             closed.Reset();
             Callback.OnShown(Widget, global::System.EventArgs.Empty);
-            closed.Wait();
+            // As a modal loop does, the wait runs what is posted to this thread's message queue: once a WinForms
+            // dialog has run here, that is where a BackgroundWorker's completion (which closes a progress dialog) goes.
+            if (global::System.Threading.SynchronizationContext.Current is global::System.Windows.Forms.WindowsFormsSynchronizationContext)
+                while (!closed.Wait(10))
+                    global::System.Windows.Forms.Application.DoEvents();
+            else
+                closed.Wait();
         }
 
         public virtual global::System.Threading.Tasks.Task ShowModalAsync()
