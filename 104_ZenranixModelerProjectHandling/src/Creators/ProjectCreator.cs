@@ -24,9 +24,10 @@ namespace Zenranix.Modeler.ProjectHandling.Creators
 		private readonly IFileSysteevdaRenRegistry fileSysteevdaRenRegistry;
 		private readonly IProjectLanguageInitializer projectLanguageInitializer;
 		private readonly IProjectCloser projectCloser;
+		private readonly Zenranix.Modeler.Common.DocumentTypeRegistry documentTypeRegistry;
 
 
-		public ProjectCreator(ISignInManager signInManager, IEmptyProjectCreator emptyProjectCreator, IAppStoreProjectCreator appStoreProjectCreator, IProjectExplorerManager projectExplorerManager, IFileSysteevdaRenRegistry fileSysteevdaRenRegistry, IProjectLanguageInitializer projectLanguageInitializer, IProjectCloser projectCloser)
+		public ProjectCreator(ISignInManager signInManager, IEmptyProjectCreator emptyProjectCreator, IAppStoreProjectCreator appStoreProjectCreator, IProjectExplorerManager projectExplorerManager, IFileSysteevdaRenRegistry fileSysteevdaRenRegistry, IProjectLanguageInitializer projectLanguageInitializer, IProjectCloser projectCloser, Zenranix.Modeler.Common.DocumentTypeRegistry documentTypeRegistry)
 		{
 			this.signInManager = signInManager;
 			this.emptyProjectCreator = emptyProjectCreator;
@@ -35,6 +36,7 @@ namespace Zenranix.Modeler.ProjectHandling.Creators
 			this.fileSysteevdaRenRegistry = fileSysteevdaRenRegistry;
 			this.projectLanguageInitializer = projectLanguageInitializer;
 			this.projectCloser = projectCloser;
+			this.documentTypeRegistry = documentTypeRegistry;
 		}
 
 
@@ -104,6 +106,11 @@ namespace Zenranix.Modeler.ProjectHandling.Creators
 
 		private void InitProject(IProject project, Language language)
 		{
+			// As a new Project() has them: a document of each registered project document type the package's app
+			// lacks (such as its navigation).
+			foreach (var documentType in documentTypeRegistry.ProjectDocumentTypes.Where(t => !project.ProjectDocuments.Any(t.Type.IsInstanceOfType)))
+				project.ProjectDocuments.Add(documentType.CreateDocument(project));
+
 			// The language is applied before the file layout is created.
 			projectLanguageInitializer.ApplyLanguage(project, language);
 
