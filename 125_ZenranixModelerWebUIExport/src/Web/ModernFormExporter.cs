@@ -89,6 +89,11 @@ namespace Zenranix.Modeler.WebUI.Export.Web
         {
             string layoutsDirectory = WebUILocations.GetLayoutsDeploymentDirectory(project);
             string pagesDirectory = WebUILocations.GetPagesDeploymentDirectory(project);
+            // The folders the export writes into are made here (as the native export makes its own): an app not
+            // deployed before has none.
+            fileSystem.CreateDirectory(layoutsDirectory);
+            fileSystem.CreateDirectory(pagesDirectory);
+            fileSystem.CreateDirectory(WebUILocations.GetNanoflowsDirectory(project));
             bool enableScopedSeleniumClasses = ShouldEnableScopedSeleniumClasses(project);
 
             // On a full export the counter restarts, but shortIds is not cleared, so forms already
