@@ -32,11 +32,7 @@ namespace Zenranix.Modeler.Tests
                 p => UndoManager.Do(p, "button", () => p.MainWidget = new ActionButton(p, "en_US", "Order")));
             module.AddDocument(page, true, info: new SilentProgressInfo());
 
-            // The export opens each file in its folder under web/ and makes no folder (the worker's
-            // TransformModel moves the client's source folder, made by nothing in the code, there).
             var web = Path.Combine(app.Project.DeploymentDir, "web");
-            foreach (var folder in new[] { "pages", "layouts", "nanoflows" })
-                Directory.CreateDirectory(Path.Combine(web, folder));
 
             // As the modern web deployment worker (not yet in the build) exports the forms in its
             // GenerateFiles phase of a full deployment.
