@@ -14,7 +14,6 @@ namespace Zenranix.Modeler.Integration
                 // A new list and conversion instance is built on every read of this property.
                 return new List<IOneTimeConversion> {
                     new ConvertHttpConfiguration(),
-                    new AddIntegrationProjectSettingsPart(),
                 };
             }
         }
