@@ -7,6 +7,7 @@ using Zenranix.Common.Util;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Controls.ViewModels;
 using Zenranix.Modeler.Core.Gui;
+using Zenranix.Modeler.Core.View.Common;
 using Zenranix.Modeler.Core.View.Editors;
 using Zenranix.Modeler.Core.View.TabbedEditors;
 using Zenranix.Modeler.Core.View.ToolWindows;
@@ -31,6 +32,7 @@ namespace Zenranix.Modeler.Core.View.MainWindow
 		private readonly IDialogs dialogs;
 		private readonly IIconManager iconManager;
 		private readonly IMergingDocumentCloseBehavior mergingDocumentCloseBehavior;
+		private readonly IExtensionDocumentViewProvider extensionDocumentViewProvider;
 
 		public event Action<ITabbedEditor> ActiveTabbedEditorChanged;
 		public event Action<ISelectedObjectProvider> ActiveControlChanged;
@@ -52,8 +54,9 @@ namespace Zenranix.Modeler.Core.View.MainWindow
 
 		public DockControlViewModel(IEnumerable<IToolWindowProvider> toolWindowProviders, IProjectManager projectManager,
 			IEnumerable<IDocumentViewProvider> documentViewProviders, IPlatformProvider platformProvider, IDialogs dialogs,
-			IIconManager iconManager, IMergingDocumentCloseBehavior mergingDocumentCloseBehavior)
+			IIconManager iconManager, IMergingDocumentCloseBehavior mergingDocumentCloseBehavior, IExtensionDocumentViewProvider extensionDocumentViewProvider)
 		{
+			this.extensionDocumentViewProvider = extensionDocumentViewProvider;
 			this.toolWindowProviders = toolWindowProviders;
 			this.projectManager = projectManager;
 			this.documentViewProviders = documentViewProviders;
@@ -165,7 +168,9 @@ namespace Zenranix.Modeler.Core.View.MainWindow
 			// derived document.
 			var documentViewProvider =
 				documentViewProviders.FirstOrDefault(p => p.DocumentType == document.GetType() && p.IsEnabled);
-			if (documentViewProvider == null)
+			// Without one, an extension's editor of the document's type (made here: it is the editor itself).
+			var extensionEditor = documentViewProvider == null ? extensionDocumentViewProvider.CreateEditorFor(document).ValueOrDefault() : null;
+			if (documentViewProvider == null && extensionEditor == null)
 			{
 				// On macOS an unsupported document only shows an error; on other platforms the
 				// missing provider is a programming error and throws.
@@ -176,14 +181,14 @@ namespace Zenranix.Modeler.Core.View.MainWindow
 				else
 				{
 					throw new InvalidOperationException(
-						$"Couldn't find a {nameof(IDocumentViewProvider)} implementation for document type '{document.GetType()}'.");
+						$"Couldn't find a {nameof(IDocumentViewProvider)} implementation or an extension's editor for document type '{document.GetType()}'.");
 				}
 				return;
 			}
 
 			try
 			{
-				var editor = documentViewProvider.CreateTabbedEditor(document);
+				var editor = extensionEditor ?? documentViewProvider.CreateTabbedEditor(document);
 				var isMergingDocument = mergingDocumentCloseBehavior.IsMergingDocument(document);
 				var vm = new TabbedEditorViewModel(editor, document, projectManager, isMergingDocument)
 				{

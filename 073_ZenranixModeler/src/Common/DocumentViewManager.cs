@@ -60,11 +60,11 @@ namespace Zenranix.Modeler.Common
 		}
 
 		/// <summary>
-		/// An enabled provider takes precedence. Without one, the type view decides, and
-		/// GetTypeView throws if there is none.
+		/// An enabled provider takes precedence. Without one, the type view decides; without that
+		/// the document opens in a tab (an extension's editor).
 		/// </summary>
 		public bool HasModalEditor(IDocument document) {
-			return GetProvider(document)?.HasModalEditor ?? GetTypeView(document).HasModalEditor;
+			return GetProvider(document)?.HasModalEditor ?? GetTypeView(document)?.HasModalEditor ?? false;
 		}
 
 		public void EditDocument(IDocument document, FocusInfo focusInfo, bool isNew = false)
@@ -89,8 +89,11 @@ namespace Zenranix.Modeler.Common
 				// Runs for both editor kinds; for a modal editor, only after the dialog has
 				// closed.
 				provider.AfterEditorOpened(document, isNew);
+			} else if (GetTypeView(document) is { } typeView) {
+				typeView.Edit(document, focusInfo, isNew);
 			} else {
-				GetTypeView(document).Edit(document, focusInfo, isNew);
+				// A document the IDE has no editor for (an extension's) opens in a tab: the tab manager asks the extensions' editors.
+				tabbedEditorManager.EditDocument(document).FocusElement(focusInfo);
 			}
 		}
 
@@ -165,13 +168,8 @@ namespace Zenranix.Modeler.Common
 		}
 
 		private IDocumentTypeView GetTypeView(IDocument document) {
-			// A registered type that is not an IDocumentTypeView throws with the same message as a
-			// missing one.
-			var provider = documentTypeRegistry.Get(document) as IDocumentTypeView;
-			if (provider == null) {
-				throw new InvalidOperationException($"Document type '{document.GetType()}' should have either an {nameof(IDocumentTypeView)} or {nameof(IDocumentViewProvider)} implementation.");
-			}
-			return provider;
+			// Null for a registered type that is not an IDocumentTypeView, as for a missing one.
+			return documentTypeRegistry.Get(document) as IDocumentTypeView;
 		}
 	}
 }
