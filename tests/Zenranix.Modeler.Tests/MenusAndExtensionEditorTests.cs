@@ -61,5 +61,80 @@ namespace Zenranix.Modeler.Tests
                 System.AppDomain.CurrentDomain.SetData("failure", e.ToString());
             }
         }
+
+        // File > Export as Image (076's ExportAsImageMenuItemProvider) on the editor the tab manager makes active: the save
+        // dialog (answered with a path once open, as DialogsTests answers its box) and the editor's image in that file. The
+        // domain model editor itself is not made under Mono (its canvas is an Eto Scrollable, whose handler is WPF's): an
+        // editor of the domain model that draws its image as it does (the core bundle's ICreateImage) stands in for it.
+        [Fact]
+        public void ExportAsImageWritesTheActiveDomainModelEditorsImageToAFile()
+        {
+            using var app = TestApps.Create("Drawn", "Sales");
+            var provider = (Core.View.Menus.IMenuItemsProvider)app.Container.Resolve(typeof(Program).Assembly.GetType("Zenranix.Modeler.Core.View.Menus.ExportAsImageMenuItemProvider"));
+            var export = provider.GetMenuItems().Single(i => i.MenuId == "File");
+            Assert.Equal("Export as Ima&ge…", export.Text);
+            var tabs = app.Container.Resolve<ITabbedEditorManager>();
+            var module = app.Project.GetModules(ModuleTypeFilter.Source).Single();
+            var editor = new DomainModelPicture(module.DomainModel, app.Container);
+
+            tabs.RaiseActiveEditorChanged(editor);
+            Assert.True(export.IsEnabled);
+            var file = Path.Combine(app.Directory, "Sales.png");
+            string initialName = null;
+            using (var timer = new System.Windows.Forms.Timer { Interval = 100 })
+            {
+                timer.Tick += (sender, args) =>
+                {
+                    var dialog = System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().FirstOrDefault(f => f.Text == "Export to image" && f.Visible);
+                    if (dialog == null)
+                        return;
+                    timer.Stop();
+                    // The file name box holds the name the provider gave (the domain model's module); without it the dialog is cancelled.
+                    var name = Descendants(dialog).OfType<System.Windows.Forms.ComboBox>().FirstOrDefault(c => c.Text == "Sales");
+                    if (name == null)
+                    {
+                        dialog.Close();
+                        return;
+                    }
+                    initialName = name.Text;
+                    name.Text = file;
+                    Descendants(dialog).OfType<System.Windows.Forms.Button>().Single(b => b.Text.Replace("&", "") == "Save").PerformClick();
+                };
+                timer.Start();
+                export.Command.Execute();
+            }
+
+            Assert.Equal("Sales", initialName);
+            using var image = System.Drawing.Image.FromFile(file);
+            Assert.Equal(System.Drawing.Imaging.ImageFormat.Png.Guid, image.RawFormat.Guid);
+            Assert.Equal(new System.Drawing.Size(40, 30), image.Size);
+
+            tabs.RaiseActiveEditorChanged(null);
+            Assert.False(export.IsEnabled);
+        }
+
+        private static System.Collections.Generic.IEnumerable<System.Windows.Forms.Control> Descendants(System.Windows.Forms.Control control) =>
+            control.Controls.Cast<System.Windows.Forms.Control>().SelectMany(child => new[] { child }.Concat(Descendants(child)));
+
+        private sealed class DomainModelPicture : Core.View.TabbedEditors.TabbedEditor, ICreateImage
+        {
+            public DomainModelPicture(IDocument domainModel, Utility.DIContainer.IContainer container)
+                : base(domainModel, container.Resolve<Core.IProjectManager>(), container.Resolve<Operations.IStorageUI>(), container.Resolve<IToolWindowManager>(),
+                    container.Resolve<Sharing.Import.IClipboard>(), container.Resolve<Main.IModelerSettingsManager>())
+            {
+            }
+
+            public override void RebuildContents()
+            {
+            }
+
+            public System.Drawing.Image CreateImage()
+            {
+                var image = new System.Drawing.Bitmap(40, 30);
+                using (var graphics = System.Drawing.Graphics.FromImage(image))
+                    graphics.FillRectangle(System.Drawing.Brushes.SteelBlue, 5, 5, 30, 20);
+                return image;
+            }
+        }
     }
 }

@@ -14,7 +14,7 @@ using HorizontalAlignment = Eto.Forms.HorizontalAlignment;
 
 namespace Zenranix.Modeler.TabbedEditors
 {
-	public class HostedTabbedEditor : Panel, ITabbedEditor
+	public class HostedTabbedEditor : Panel, ITabbedEditor, Core.View.Editors.IImageCreatorProvider
 	{
 		private readonly TabbedEditorControl legacyEditor;
 		private readonly Option<Control> conflictStatusBar;
@@ -45,6 +45,15 @@ namespace Zenranix.Modeler.TabbedEditors
 			// Subscribed after Content holds its final value, so the handler follows the stack
 			// layout's load.
 			Content.LoadComplete += OnContentLoadComplete;
+		}
+
+		/// <summary>
+		/// The hosted editor's image, when it makes one (File > Export as Image).
+		/// </summary>
+		public bool TryGetImageCreator(out ICreateImage imageCreator)
+		{
+			imageCreator = legacyEditor as ICreateImage;
+			return imageCreator != null;
 		}
 
 		public bool IsInNeutralMode => legacyEditor.IsInNeutralMode;

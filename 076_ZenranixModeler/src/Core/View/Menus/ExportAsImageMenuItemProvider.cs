@@ -2,7 +2,9 @@ using System;
 using System.Collections.Generic;
 using Eto.Drawing;
 using Eto.Forms;
+using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Controls.Menus;
+using Zenranix.Modeler.Core.Gui;
 using Zenranix.Modeler.Core.View.Editors;
 using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Utility;
@@ -20,6 +22,7 @@ namespace Zenranix.Modeler.Core.View.Menus
         private readonly ITabbedEditorManager tabbedEditorManager;
         private readonly IDialogs dialogs;
         private IMenuItemViewModel exportAsImageMenuItem = null!;
+        private ITabbedEditor activeEditor;
 
         public ExportAsImageMenuItemProvider(ITabbedEditorManager tabbedEditorManager, IDialogs dialogs)
         {
@@ -57,43 +60,44 @@ namespace Zenranix.Modeler.Core.View.Menus
             switch (editor)
             {
                 case ICreateImage createImageEditor:
-                    ExportAsImage(createImageEditor);
+                    ExportAsImage(createImageEditor, editor.Document);
                     break;
                 case IImageCreatorProvider provider when provider.TryGetImageCreator(out var imageCreator):
-                    ExportAsImage(imageCreator);
+                    ExportAsImage(imageCreator, editor.Document);
                     break;
             }
         }
 
-        private void ExportAsImage(ICreateImage createImageEditor)
+        /// <summary>
+        /// The file is named after the document, or its module for a document without a name (as a domain model).
+        /// </summary>
+        private void ExportAsImage(ICreateImage createImageEditor, IDocument document)
         {
             var fileName = dialogs.SaveFile(
                 Localizations.I18n("Export to image"),
                 $"{Localizations.I18n("Image file")} (*.png)|*.png",
-                createImageEditor.GetInitialFileName());
+                document is INamedDocument namedDocument ? namedDocument.Name : document.GetModule().Name);
             // A null file name means the save dialog was cancelled.
             if (fileName == null)
             {
                 return;
             }
 
-            // The image arrives through a callback. Only a Bitmap result is saved as PNG, and any
-            // other image type is ignored.
-            createImageEditor.CreateImage(image =>
+            using (var image = createImageEditor.CreateImage())
             {
-                if (image is Bitmap bitmap)
-                {
-                    bitmap.Save(fileName, ImageFormat.Png);
-                }
-            });
+                image.Save(fileName, System.Drawing.Imaging.ImageFormat.Png);
+            }
         }
 
         /// <summary>
         /// Moves the IsModifiedChanged subscription to the new editor's document, so that only the
-        /// active document triggers re-evaluation.
+        /// active document triggers re-evaluation. The event names only the new editor, so the old
+        /// one is the one kept here.
         /// </summary>
-        private void OnActiveEditorChanged(ITabbedEditor? newEditor, ITabbedEditor? oldEditor)
+        private void OnActiveEditorChanged(ITabbedEditor newEditor)
         {
+            var oldEditor = activeEditor;
+            activeEditor = newEditor;
             if (oldEditor != null)
             {
                 oldEditor.Document.UndoManager.IsModifiedChanged -= UpdateItems;
