@@ -113,6 +113,40 @@ namespace Zenranix.Modeler.Tests
             Assert.False(export.IsEnabled);
         }
 
+        // Help > Support Tools (076's SupportToolsMenuItemsProvider): its tools, and a log level chosen as the main menu's check
+        // command does it (MainMenu.CreateCheckMenuItem: the command's Checked and Tag bound to the item's) is the log manager's.
+        [Fact]
+        public void TheHelpMenuListsTheSupportToolsAndTheLogLevelItemChangesTheLogLevel()
+        {
+            var container = TestApps.CreateContainer();
+            var provider = (Core.View.Menus.IMenuItemsProvider)container.Resolve(typeof(Program).Assembly.GetType("Zenranix.Modeler.Core.View.SupportToolsMenuItemsProvider"));
+            var supportTools = Assert.Single(provider.GetMenuItems());
+            Assert.Equal("Help", supportTools.MenuId);
+            Assert.Equal("&Support Tools", supportTools.Text);
+            var tools = supportTools.MenuItems.Cast<Controls.Menus.IMenuItemViewModel>().Where(i => !(i is Controls.Menus.SeparatorMenuItemViewModel)).ToList();
+            Assert.Equal(new[] { "L&og Level", "Performance &Logging", "&Profiling", "Enable &Simple Progress Dialog", "Collect Support &Information…", "Contact &Support" },
+                tools.Select(i => i.Text));
+
+            var logManager = container.Resolve<Utility.Logging.ILogManager>();
+            var before = logManager.CurrentLogLevel;
+            var levels = tools[0].MenuItems.Cast<Controls.Menus.CheckMenuItemViewModel>().ToList();
+            Assert.Equal(new[] { "Trace", "Debug", "Info", "Warn", "Error", "Fatal" }, levels.Select(i => i.Text));
+            Assert.Equal(new[] { before }, levels.Where(i => i.IsChecked).Select(i => (Utility.Logging.LogLevel)i.Tag).ToArray());
+            var chosen = before == Utility.Logging.LogLevel.Debug ? Utility.Logging.LogLevel.Error : Utility.Logging.LogLevel.Debug;
+            var item = levels.Single(i => (Utility.Logging.LogLevel)i.Tag == chosen);
+            try
+            {
+                item.CheckAction(new Eto.Forms.CheckCommand { Checked = true, Tag = item.Tag }, System.EventArgs.Empty);
+
+                Assert.Equal(chosen, logManager.CurrentLogLevel);
+                Assert.Equal(new[] { item }, levels.Where(i => i.IsChecked));
+            }
+            finally
+            {
+                logManager.ChangeLogLevel(before);
+            }
+        }
+
         private static System.Collections.Generic.IEnumerable<System.Windows.Forms.Control> Descendants(System.Windows.Forms.Control control) =>
             control.Controls.Cast<System.Windows.Forms.Control>().SelectMany(child => new[] { child }.Concat(Descendants(child)));
 

@@ -19,7 +19,7 @@ namespace Zenranix.Modeler.Core.View.Menus
 
 		public static void ShowProfilingReport()
 		{
-			var profileReport = Profiling.ReportTimings();
+			var profileReport = Modeler.Profiling.ReportTimings();
 			if (string.IsNullOrEmpty(profileReport))
 			{
 				Dialogs.Info("Nothing to report.");

@@ -8,7 +8,9 @@ namespace Zenranix.Modeler.Utility.Profiling
     /// <summary>
     /// Measures how long a block takes (using (PerformanceLogger.Measure(id, description)) { ... })
     /// and writes the time to the log while logging is enabled. Ids are those of
-    /// PerformanceLogDefinitions.
+    /// PerformanceLogDefinitions. The lines are those the performance results dialogs read
+    /// (076's PerformanceLogFileManager, log version 1): "[PERF:1] [S] name" starts a session,
+    /// "[PERF:1] [M] [thread] [depth] [indentation] [description] [milliseconds]" is a measurement.
     /// </summary>
     public static partial class PerformanceLogger
     {
@@ -17,6 +19,9 @@ namespace Zenranix.Modeler.Utility.Profiling
         public static bool Enabled { get; private set; }
 
         public static void ToggleLogging() => Enabled = !Enabled;
+
+        /// <summary>Starts a new session of measurements in the log under the given name.</summary>
+        public static void Log(ILogger log, string sessionName) => log.Info($"[PERF:1] [S] {sessionName}");
 
         public static IDisposable Measure(int id, string description = null, int threadId = -1, int depth = -1)
         {
@@ -60,7 +65,9 @@ namespace Zenranix.Modeler.Utility.Profiling
                 }
 
                 stopwatch.Stop();
-                logger.Info($"Performance [{id}] {description}: {stopwatch.ElapsedMilliseconds} ms (thread {threadId}, depth {depth})");
+                var level = Math.Max(depth, 0);
+                var thread = threadId < 0 ? Environment.CurrentManagedThreadId : threadId;
+                logger.Info($"[PERF:1] [M] [{thread}] [{level}] [{new string('.', level)}] [{description ?? id.ToString()}] [{stopwatch.ElapsedMilliseconds}]");
             }
         }
     }

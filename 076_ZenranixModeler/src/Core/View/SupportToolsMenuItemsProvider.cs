@@ -7,12 +7,10 @@ using Zenranix.Common.Util;
 using Zenranix.Modeler.Controls;
 using Zenranix.Modeler.Controls.Menus;
 using Zenranix.Modeler.Controls.UrlOpeners;
-using Zenranix.Modeler.Core.Commands;
+using Zenranix.Modeler.Core.Gui;
 using Zenranix.Modeler.Core.View.Environments;
 using Zenranix.Modeler.Core.View.Menus;
 using Zenranix.Modeler.Core.View.Profiling;
-using Zenranix.Modeler.Core.View.ToolWindows;
-using Zenranix.Modeler.Core.View.VersionControl;
 using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.UIFramework.Progress;
@@ -20,7 +18,8 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Logging;
 using Zenranix.Modeler.Utility.Processes;
 using Zenranix.Modeler.Utility.Profiling;
-using Zenranix.Modeler.VersionControl;
+using IProcessRunner = Zenranix.Modeler.Utility.Processes.IProcessRunner;
+using IUrlOpener = Zenranix.Modeler.Controls.UrlOpeners.IUrlOpener;
 
 namespace Zenranix.Modeler.Core.View
 {
@@ -37,21 +36,13 @@ namespace Zenranix.Modeler.Core.View
         private static readonly LocalizableString memorySnapshotsNotSupportedOnMacosWarning =
             "Capturing memory snapshots is not yet supported on macOS.";
 
-        private static readonly IFeatureCommandContext menuCommandContext =
-            FeatureCommandContext.From(RevOperationSource.MenuCommand);
-
         private readonly IDialogManager dialogManager;
         private readonly IFileSystem fileSystem;
         private readonly IProcessRunner processRunner;
         private readonly IPerformanceLogFileManager performanceLogFileManager;
         private readonly IDialogs dialogs;
-        private readonly IVersionControlCommandProvider versionControlCommandProvider;
         private readonly IDotTraceProfiler dotTraceProfiler;
         private readonly IDotMemoryProfiler dotMemoryProfiler;
-        private readonly IToolWindowManager toolWindowManager;
-        private readonly IProjectManager projectManager;
-        private readonly IEnumerable<IToolWindowProvider> toolWindowProviders;
-        private readonly IDeadlockMonitor deadlockMonitor;
         private readonly IActivityMonitor activityMonitor;
         private readonly IProgressSettings progressSettings;
         private readonly ILogManager logManager;
@@ -59,7 +50,6 @@ namespace Zenranix.Modeler.Core.View
         private MenuItemViewModel startProfilingMenuItem;
         private MenuItemViewModel stopProfilingMenuItem;
         private MenuItemViewModel captureMemorySnapshotMenuItem;
-        private CheckMenuItemViewModel deadlockMonitorMenuItem;
         private CheckMenuItemViewModel simpleProgressDialogMenuItem;
 
         public SupportToolsMenuItemsProvider(
@@ -68,13 +58,8 @@ namespace Zenranix.Modeler.Core.View
             [NotNull] IProcessRunner processRunner,
             [NotNull] IPerformanceLogFileManager performanceLogFileManager,
             [NotNull] IDialogs dialogs,
-            [NotNull] IVersionControlCommandProvider versionControlCommandProvider,
             [NotNull] IDotTraceProfiler dotTraceProfiler,
             [NotNull] IDotMemoryProfiler dotMemoryProfiler,
-            [NotNull] IToolWindowManager toolWindowManager,
-            [NotNull] IProjectManager projectManager,
-            [NotNull] IEnumerable<IToolWindowProvider> toolWindowProviders,
-            [NotNull] IDeadlockMonitor deadlockMonitor,
             [NotNull] IActivityMonitor activityMonitor,
             [NotNull] IProgressSettings progressSettings,
             [NotNull] ILogManager logManager,
@@ -86,13 +71,8 @@ namespace Zenranix.Modeler.Core.View
             this.processRunner = processRunner;
             this.performanceLogFileManager = performanceLogFileManager;
             this.dialogs = dialogs;
-            this.versionControlCommandProvider = versionControlCommandProvider;
             this.dotTraceProfiler = dotTraceProfiler;
             this.dotMemoryProfiler = dotMemoryProfiler;
-            this.toolWindowManager = toolWindowManager;
-            this.projectManager = projectManager;
-            this.toolWindowProviders = toolWindowProviders;
-            this.deadlockMonitor = deadlockMonitor;
             this.activityMonitor = activityMonitor;
             this.progressSettings = progressSettings;
             this.logManager = logManager;
@@ -119,30 +99,12 @@ namespace Zenranix.Modeler.Core.View
 
             yield return new SeparatorMenuItemViewModel(TopLevelMenu.Help, ++index);
 
-            yield return new MenuItemViewModel(TopLevelMenu.Help, ++index, "&Tool Windows".I18n(), () => { }, GetViewMenuItems());
-
-            yield return new SeparatorMenuItemViewModel(TopLevelMenu.Help, ++index);
-
-            // Built without an initial check state, so the check mark only follows the monitor
-            // after the first toggle reads IsRunning back.
-            yield return deadlockMonitorMenuItem = new CheckMenuItemViewModel(TopLevelMenu.Help, ++index,
-                "&Enable Responsiveness Monitor".I18n(), (_, _) => ToggleDeadlockMonitor());
-
-            yield return new SeparatorMenuItemViewModel(TopLevelMenu.Help, ++index);
-
             // Starts checked from the current setting, so the menu matches a value kept from an
             // earlier run.
             yield return simpleProgressDialogMenuItem = new CheckMenuItemViewModel(TopLevelMenu.Help, ++index,
-                "Enable &Simple Progress Dialog".I18n(), (_, _) => ToggleSimpleProgressDialog(),
-                isOn: progressSettings.EnableSimpleProgress);
+                "Enable &Simple Progress Dialog".I18n(), (_, _) => ToggleSimpleProgressDialog(), null,
+                _isChecked: progressSettings.EnableSimpleProgress);
 
-            yield return new SeparatorMenuItemViewModel(TopLevelMenu.Help, ++index);
-
-            // Version Control Stuff
-            yield return MenuItemFromCommand(versionControlCommandProvider.VacuumCommand, ++index);
-            yield return MenuItemFromCommand(versionControlCommandProvider.ConvertToFullCloneCommand, ++index);
-            yield return MenuItemFromCommand(versionControlCommandProvider.ReFetchCommand, ++index);
-            yield return MenuItemFromCommand(versionControlCommandProvider.DumpCommand, ++index);
 
             yield return new SeparatorMenuItemViewModel(TopLevelMenu.Help, ++index);
 
@@ -163,9 +125,10 @@ namespace Zenranix.Modeler.Core.View
         {
             var items = new List<CheckMenuItemViewModel>();
             var index = -1;
-            foreach (var logLevel in EnumUtil.GetValues<LogLevel>())
+            // Distinct: Warning is another name of Warn.
+            foreach (var logLevel in EnumUtil.GetValues<LogLevel>().Distinct())
             {
-                items.Add(new CheckMenuItemViewModel(TopLevelMenu.App, ++index, logLevel.ToLocalizableString(), (sender, _) =>
+                items.Add(new CheckMenuItemViewModel(TopLevelMenu.Help, ++index, logLevel.GetCaption(), (sender, _) =>
                 {
                     // Only the item being switched on acts; the event for an item being unchecked
                     // is ignored, so a level is never applied twice.
@@ -192,7 +155,7 @@ namespace Zenranix.Modeler.Core.View
         {
             var index = -1;
             yield return new CheckMenuItemViewModel(TopLevelMenu.Help, ++index, "&Enable Performance Logging".I18n(),
-                (_, _) => PerformanceLogger.ToggleLogging(), isOn: PerformanceLogger.Enabled);
+                (_, _) => PerformanceLogger.ToggleLogging(), null, _isChecked: PerformanceLogger.Enabled);
             yield return new MenuItemViewModel(TopLevelMenu.Help, ++index, StringUtil.Ellipsify("Start &New Session").I18n(), () =>
             {
                 dialogManager.ShowEtoDialog(new PerformanceSessionDialog());
@@ -225,26 +188,9 @@ namespace Zenranix.Modeler.Core.View
                 StringUtil.Ellipsify("&Capture Memory Snapshot").I18n(), CaptureMemorySnapshot);
         }
 
-        /// <summary>
-        /// Only enabled providers filed under SupportTools appear, each at its own position rather
-        /// than a running index.
-        /// </summary>
-        private IEnumerable<IMenuItemViewModel> GetViewMenuItems()
-        {
-            var supportToolsWindows =
-                toolWindowProviders.Where(p => p.IsEnabled && p.Menu == ToolWindowMenu.SupportTools);
-            foreach (var toolWindowProvider in supportToolsWindows)
-            {
-                // Project-enabled items, so a tool window can be opened only while the project
-                // manager allows it.
-                yield return new ProjectEnabledMenuItemViewModel(projectManager, TopLevelMenu.Help, toolWindowProvider.MenuItemPosition,
-                    toolWindowProvider.MenuItemTitle, () => { toolWindowManager.ActivateToolWindow(toolWindowProvider.Id); });
-            }
-        }
-
         private void StartProfiling()
         {
-            if (OperatingSystem.IsMacOS())
+            if (System.Runtime.InteropServices.RuntimeInformation.IsOSPlatform(System.Runtime.InteropServices.OSPlatform.OSX))
             {
                 dialogs.Info(profilingNotSupportedOnMacosWarning);
                 return;
@@ -277,27 +223,13 @@ namespace Zenranix.Modeler.Core.View
 
         private void CaptureMemorySnapshot()
         {
-            if (OperatingSystem.IsMacOS())
+            if (System.Runtime.InteropServices.RuntimeInformation.IsOSPlatform(System.Runtime.InteropServices.OSPlatform.OSX))
             {
                 dialogs.Info(memorySnapshotsNotSupportedOnMacosWarning);
                 return;
             }
 
             dotMemoryProfiler.TakeSnapshot();
-        }
-
-        /// <summary>
-        /// The check mark is read back from IsRunning rather than assumed, so it shows the real
-        /// state even if Start or Stop does not take effect.
-        /// </summary>
-        private void ToggleDeadlockMonitor()
-        {
-            if (deadlockMonitor.IsRunning)
-                deadlockMonitor.Stop();
-            else
-                deadlockMonitor.Start();
-
-            deadlockMonitorMenuItem.IsChecked = deadlockMonitor.IsRunning;
         }
 
         /// <summary>
@@ -308,26 +240,6 @@ namespace Zenranix.Modeler.Core.View
             var newValue = !progressSettings.EnableSimpleProgress;
             progressSettings.EnableSimpleProgress = newValue;
             simpleProgressDialogMenuItem.IsChecked = newValue; 
-        }
-
-        /// <summary>
-        /// The id doubles as the menu position; the item starts from the command's current Enabled
-        /// flag.
-        /// </summary>
-        private static MenuItemViewModel MenuItemFromCommand(IFeatureCommand command, int id)
-        {
-            var item = new MenuItemViewModel(TopLevelMenu.Help, id, command.MenuItemCaption,
-                () => command.Execute(menuCommandContext), command.Enabled);
-            // The handler keeps the item alive as long as the command and is never removed, so
-            // building the menu twice would subscribe twice.
-            command.StateChanged += state =>
-            {
-                item.IsVisible = state.Visible;
-                item.IsEnabled = state.Enabled;
-                item.LocalizableText = state.MenuItemCaption;
-            };
-
-            return item;
         }
     }
 }

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Zenranix.Modeler.Core.View.Clipboard;
 using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.UIFramework;
 
@@ -12,17 +11,15 @@ namespace Zenranix.Modeler.Core.View.Environments
     public class SupportInformationForm : DefaultFormSpec
     {
         private readonly string text;
-        private readonly IClipboard clipboard;
         private readonly ISupportInformationWriter supportInformationWriter;
 
-        public SupportInformationForm(string text, IClipboard clipboard, ISupportInformationWriter supportInformationWriter)
+        public SupportInformationForm(string text, ISupportInformationWriter supportInformationWriter)
         {
             this.text = text;
-            this.clipboard = clipboard;
             this.supportInformationWriter = supportInformationWriter;
         }
 
-        public override LocalizableString Title => "Support Information";
+        public override string Title => "Support Information";
 
         public override int Width => 1000;
 
@@ -46,7 +43,7 @@ namespace Zenranix.Modeler.Core.View.Environments
 
         private void OnCopyDetails()
         {
-            clipboard.SetText(Text);
+            Utility.WindowsClipboardUtil.SetText(Text);
         }
 
         private void OnSave()

@@ -5,6 +5,7 @@ using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Processes;
 using Zenranix.Modeler.Utility.Progress;
+using IProcessRunner = Zenranix.Modeler.Utility.Processes.IProcessRunner;
 
 namespace Zenranix.Modeler.Core.View.Profiling {
     [Service]
@@ -67,7 +68,7 @@ namespace Zenranix.Modeler.Core.View.Profiling {
                         return;
                     }
 
-                    info.ReportMessage(stepName.Concat(". ", "The application might be frozen while executing the operation.".i18n()));
+                    info.ReportMessage(stepName.Concat(". ", "The application might be frozen while executing the operation.".I18n()));
                     step();
                 }
                 catch (Exception ex) {
@@ -75,7 +76,7 @@ namespace Zenranix.Modeler.Core.View.Profiling {
                     info.RequestCancellation();
                     // The step name is lower-cased so it reads mid-sentence, as in "while
                     // attaching to the process".
-                    dialogs.Error("An error occurred while {0}. Please try to capture memory snapshot again. Note, that the folder you selected for the profiling report might contain partial data.".i18n(stepName.ToLower()), ex);
+                    dialogs.Error("An error occurred while {0}. Please try to capture memory snapshot again. Note, that the folder you selected for the profiling report might contain partial data.".I18n(stepName.ToLower()), ex);
                 }
             }
 

@@ -1,5 +1,4 @@
 using Zenranix.Modeler.Controls.Grids;
-using Zenranix.Modeler.Core.View.ExternalPropertySupport.FormControls;
 using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.UIFramework;
@@ -27,7 +26,7 @@ internal class PerformanceComparisonDialog : DefaultFormSpec
     private LogFileSourceA selectedLogFileSourceA;
     private LogFileSourceB selectedLogFileSourceB;
 
-    public override LocalizableString Title => "Compare Performance Measurements";
+    public override string Title => "Compare Performance Measurements";
     public override int Width => 1000;
 
     private LogFileSourceA SelectedLogFileSourceA
@@ -110,7 +109,7 @@ internal class PerformanceComparisonDialog : DefaultFormSpec
         var columnB = table.AddColumn(ColumnWidth.AutoExpand);
 
         var gbA = columnA.AddGroupBox("Studio Pro version A");
-        gbA.AddRadioButtonsEnum("Mode A", SelectedLogFileSourceA).Get(() => SelectedLogFileSourceA).Set(value => SelectedLogFileSourceA = value).ShowLabel(false);
+        gbA.AddRadioButtonsEnum<LogFileSourceA>("Mode A").Get(() => SelectedLogFileSourceA).Set(value => SelectedLogFileSourceA = value).ShowLabel(false);
         if (SelectedLogFileSourceA == LogFileSourceA.Path)
         {
             var pathTable = gbA.AddTable();
@@ -124,7 +123,7 @@ internal class PerformanceComparisonDialog : DefaultFormSpec
         gbA.AddTextBox("Version").Get(() => SelectedLogFileDataA.Version);
 
         var gbB = columnB.AddGroupBox("Studio Pro version B");
-        gbB.AddRadioButtonsEnum("Mode B", SelectedLogFileSourceB).Get(() => SelectedLogFileSourceB).Set(value => SelectedLogFileSourceB = value).ShowLabel(false);
+        gbB.AddRadioButtonsEnum<LogFileSourceB>("Mode B").Get(() => SelectedLogFileSourceB).Set(value => SelectedLogFileSourceB = value).ShowLabel(false);
         if (SelectedLogFileSourceB == LogFileSourceB.InstalledVersion)
         {
             gbB.AddComboBox("Version", logFileDatasB, data => data.Version)

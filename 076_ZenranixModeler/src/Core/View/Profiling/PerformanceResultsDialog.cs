@@ -7,7 +7,6 @@ using System.Text;
 using Eto.Drawing;
 using Zenranix.Modeler.Controls.Tree;
 using Zenranix.Modeler.Internationalization;
-using Zenranix.Modeler.Resources;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Profiling;
@@ -49,7 +48,7 @@ internal class PerformanceResultsDialog : DefaultFormSpec
         }
     }
 
-    public override LocalizableString Title => "Performance Measurement Results";
+    public override string Title => "Performance Measurement Results";
 
     public override int Width => 1000;
 
@@ -103,7 +102,7 @@ internal class PerformanceResultsDialog : DefaultFormSpec
         public int MeasurementId { get; init; } = MeasurementId;
     }
 
-    private class MeasurementTreeNode(MeasurementTreeElement element, string label) : Node<MeasurementTreeElement>(element, label)
+    private class MeasurementTreeNode(MeasurementTreeElement element, string label) : Node<MeasurementTreeElement>(element, label, null)
     {
         public string Category
         {
@@ -164,7 +163,7 @@ internal class PerformanceResultsDialog : DefaultFormSpec
     public override void CollectControls(IGroup grp, IUIFrameworkForm uiForm)
     {
         var sourceGroup = grp.AddGroupBox("Measurement Source");
-        sourceGroup.AddRadioButtonsEnum("Source", false, null)
+        sourceGroup.AddRadioButtonsEnum<LogFileSource>("Source", false, null)
             .Get(() => SelectedLogFileSource)
             .Set(value => SelectedLogFileSource = value)
             .ShowLabel(false);
@@ -195,7 +194,7 @@ internal class PerformanceResultsDialog : DefaultFormSpec
         sourceGroup.AddTextBox("Version")
             .Get(() => SelectedLogFileData.Version);
 
-        grp.AddTree("Results", GetTreeColumns, () => ResultNodes)
+        grp.AddTree<MeasurementTreeElement, MeasurementTreeItemViewModel>("Results", GetTreeColumns, () => ResultNodes)
             .Get(() => selectedElement)
             .Set(value => selectedElement = value)
             .ShowFilter(false)
@@ -206,7 +205,7 @@ internal class PerformanceResultsDialog : DefaultFormSpec
     private void BrowseForLogFile(PerformanceLogFileData logFileData)
     {
         // A cancelled dialog leaves the previous path, which is then read again.
-        var filePath = dialogs.OpenFile(string.Empty);
+        var filePath = dialogs.OpenFile(string.Empty, string.Empty);
         if (!string.IsNullOrEmpty(filePath))
         {
             logFileData.LogFilePath = filePath;

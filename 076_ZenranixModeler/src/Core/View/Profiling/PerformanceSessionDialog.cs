@@ -18,7 +18,7 @@ public class PerformanceSessionDialog : DefaultFormSpec
     /// </summary>
     private static int sessionCounter = 1;
 
-    public override Internationalization.LocalizableString Title => "Start New Performance Logging Session";
+    public override string Title => "Start New Performance Logging Session";
 
     private string sessionName;
 
