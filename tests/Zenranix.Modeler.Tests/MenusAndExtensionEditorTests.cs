@@ -147,6 +147,44 @@ namespace Zenranix.Modeler.Tests
             }
         }
 
+        // The session start (073's ApplicationEventManager with 076's SessionStartEventCreator): the event goes to the
+        // analytics listeners, the local analytics log among them, and the flush hands it to the Pinpoint sender (032,
+        // over stubs/AWSSDK.Pinpoint, which sends nothing). The DPA listener (066) needs the Pro service's
+        // address: a local one, where nothing listens.
+        [Fact]
+        public void TheSessionStartEventIsCreatedAndHandedToTheAnalyticsListeners()
+        {
+            var failure = DeploymentTests.RunWithAppSettings(StartASession, ("ProService", $"http://localhost:{TestApps.FreeLocalPort()}/"));
+            Assert.True(failure == null, failure);
+        }
+
+        private static void StartASession()
+        {
+            var log = new NLog.Targets.MemoryTarget("analytics") { Layout = "${message}" };
+            var configuration = NLog.LogManager.Configuration ?? new NLog.Config.LoggingConfiguration();
+            try
+            {
+                var container = TestApps.CreateContainer();
+                configuration.AddRule(NLog.LogLevel.Info, NLog.LogLevel.Fatal, log, "*LocalLogAnalyticsEventListener");
+                NLog.LogManager.Configuration = configuration;
+                var manager = container.Resolve<Analytics.ApplicationEvents.IApplicationEventManager>();
+                manager.RegisterSessionStart();
+                manager.FlushAsync().GetAwaiter().GetResult();
+
+                // The local log writes the analytics event (its metadata and type) as the listeners got it.
+                Assert.Single(log.Logs, line => line.Contains("\"EventType\":\"SESSION_START\""));
+            }
+            catch (System.Exception e)
+            {
+                System.AppDomain.CurrentDomain.SetData("failure", e.ToString());
+            }
+            finally
+            {
+                configuration.RemoveTarget(log.Name);
+                NLog.LogManager.Configuration = configuration;
+            }
+        }
+
         private static System.Collections.Generic.IEnumerable<System.Windows.Forms.Control> Descendants(System.Windows.Forms.Control control) =>
             control.Controls.Cast<System.Windows.Forms.Control>().SelectMany(child => new[] { child }.Concat(Descendants(child)));
 

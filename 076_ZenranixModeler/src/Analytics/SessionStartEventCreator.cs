@@ -5,8 +5,8 @@ using System.Linq;
 using System.Security;
 using Microsoft.VisualBasic.Devices;
 using Zenranix.Modeler.Utility;
-using Zenranix.Modeler.Analytics.Creators;
-using Zenranix.Modeler.Analytics.Events;
+using Zenranix.Modeler.Analytics.ApplicationEvents.Creators;
+using Zenranix.Modeler.Analytics.ApplicationEvents;
 using Zenranix.Modeler.Theming;
 using System.Windows.Forms;
 
