@@ -18,6 +18,8 @@ namespace Zenranix.Modeler.Core.View.Experimental
         
         public abstract string Name { get; }
 
+        public virtual bool IsAvailable => true;
+
         public virtual string CheckBoxText => $"New version of the {Name} (Requires restart of Studio Pro)";
         
         public virtual Option<string> LabelText => Option.None;

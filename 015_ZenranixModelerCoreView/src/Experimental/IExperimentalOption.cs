@@ -17,6 +17,11 @@ namespace Zenranix.Modeler.Core.View.Experimental
 		string Name { get; }
 
 		/// <summary>
+		/// Whether the option is offered (on the preferences' New features tab).
+		/// </summary>
+		bool IsAvailable { get; }
+
+		/// <summary>
 		/// Adds this option's controls to the group; UpdateSettings writes their values back.
 		/// </summary>
 		void CollectControls(IGroup group);

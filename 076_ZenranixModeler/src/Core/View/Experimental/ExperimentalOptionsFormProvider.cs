@@ -29,7 +29,7 @@ namespace Zenranix.Modeler.Core.View.Experimental
         {
             // Feature is what change events report, so two available options must not share one.
             // For example, three options covering two features give 2 != 3 and throw.
-            if (experimentalOptions.Select(option => option.Feature).Distinct().Count() != experimentalOptions.Count())
+            if (experimentalOptions.Select(option => option.ExperimentalFeature).Distinct().Count() != experimentalOptions.Count())
             {
                 throw new InvalidOperationException("Experimental options should use unique values of ExperimentalFeature");
             }
