@@ -1171,5 +1171,59 @@ namespace Zenranix.Modeler.Properties {
                 return ResourceManager.GetString("UsernameTokenTemplate", resourceCulture);
             }
         }
+        
+        public static string DistributionSettingsUIPart_AdaptiveSolutionGroupBox {
+            get {
+                return ResourceManager.GetString("DistributionSettingsUIPart_AdaptiveSolutionGroupBox", resourceCulture);
+            }
+        }
+        
+        public static string EnableSolutionAdaptation {
+            get {
+                return ResourceManager.GetString("EnableSolutionAdaptation", resourceCulture);
+            }
+        }
+        
+        public static string DistributionSettingsUIPart_SolutionExplanation {
+            get {
+                return ResourceManager.GetString("DistributionSettingsUIPart_SolutionExplanation", resourceCulture);
+            }
+        }
+        
+        public static string DistributionSettingsUIPart_ViewDocumentation {
+            get {
+                return ResourceManager.GetString("DistributionSettingsUIPart_ViewDocumentation", resourceCulture);
+            }
+        }
+        
+        public static string ApplicationVersion {
+            get {
+                return ResourceManager.GetString("ApplicationVersion", resourceCulture);
+            }
+        }
+        
+        public static string BasedOnVersion {
+            get {
+                return ResourceManager.GetString("BasedOnVersion", resourceCulture);
+            }
+        }
+        
+        public static string ModuleSettings_SemVerValidationFailed {
+            get {
+                return ResourceManager.GetString("ModuleSettings_SemVerValidationFailed", resourceCulture);
+            }
+        }
+        
+        public static string DistributionSettingsUIPart_DisableDistributionWarningQuestion {
+            get {
+                return ResourceManager.GetString("DistributionSettingsUIPart_DisableDistributionWarningQuestion", resourceCulture);
+            }
+        }
+        
+        public static string DistributionSettingsUIPart_ChangeVersionQuestion {
+            get {
+                return ResourceManager.GetString("DistributionSettingsUIPart_ChangeVersionQuestion", resourceCulture);
+            }
+        }
     }
 }

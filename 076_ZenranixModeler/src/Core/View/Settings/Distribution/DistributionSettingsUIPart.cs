@@ -1,6 +1,4 @@
 using Zenranix.Common;
-using Zenranix.Modeler.Core.View.Properties;
-using Zenranix.Modeler.Core.View.Settings.ProjectSettings;
 using Zenranix.Modeler.Distribution;
 using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Packages;
@@ -50,7 +48,7 @@ namespace Zenranix.Modeler.Core.View.Settings.Distribution {
             tabs.AddTab(TAB_NAME, 12);
         }
 
-        public void CollectControls(LocalizableString tabName, IGroup grp) {
+        public void CollectControls(string tabName, IGroup grp) {
             // This part is asked for every tab, so it only adds controls on its own tab.
             if (tabName != TAB_NAME) {
                 return;
@@ -68,14 +66,14 @@ namespace Zenranix.Modeler.Core.View.Settings.Distribution {
 
             // While not distributable the box shows empty text and is not editable; Editable is
             // evaluated once when the control is built.
-            groupBox.AddTextBox(Zenranix.Modeler.Properties.Resources.ApplicationVersion, peg: true)
+            groupBox.AddTextBox(Zenranix.Modeler.Properties.Resources.ApplicationVersion)
                 .Get(() => settings.IsDistributable ? settings.Version : "")
                 .Set(v => { settings.Version = v; })
                 .Editable(settings.IsDistributable)
                 .Validate(ValidateVersion);
 
             if (!string.IsNullOrWhiteSpace(settings.BasedOnVersion)) {
-                groupBox.AddTextBox(Zenranix.Modeler.Properties.Resources.BasedOnVersion, peg: true)
+                groupBox.AddTextBox(Zenranix.Modeler.Properties.Resources.BasedOnVersion)
                     .Get(() => settings.BasedOnVersion)
                     .Editable(false);
             }
@@ -92,7 +90,7 @@ namespace Zenranix.Modeler.Core.View.Settings.Distribution {
                 return null;
             }
 
-            return Validation.BlockingError((LocalizableString)Resources.ModuleSettings_SemVerValidationFailed);
+            return Validation.BlockingError((LocalizableString)Zenranix.Modeler.Properties.Resources.ModuleSettings_SemVerValidationFailed);
         }
 
         public bool BeforeCommit() {

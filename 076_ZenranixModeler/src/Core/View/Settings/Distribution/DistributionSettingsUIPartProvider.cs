@@ -1,5 +1,4 @@
 using Zenranix.Common;
-using Zenranix.Modeler.Core.View.Settings.ProjectSettings;
 using Zenranix.Modeler.Distribution;
 using Zenranix.Modeler.Settings;
 using Zenranix.Modeler.Utility;
