@@ -185,6 +185,15 @@ namespace Zenranix.Modeler.Tests
             }
         }
 
+        // The DEV menu (076's DevMenuPlugin) takes the developer menu Core (076's DevCoreMenuItemsProvider) among its providers.
+        [Fact]
+        public void TheDevMenuHasTheCoreDeveloperItems()
+        {
+            var items = TestApps.CreateContainer().ResolveAll<Main.IDevMenuProvider>().SelectMany(p => p.CreateItems()).ToList();
+            var core = Assert.Single(items.OfType<System.Windows.Forms.ToolStripMenuItem>(), i => i.Text == "Core");
+            Assert.Contains(core.DropDownItems.Cast<System.Windows.Forms.ToolStripItem>(), i => i.Text == "Manipulate Feature Flags…");
+        }
+
         private static System.Collections.Generic.IEnumerable<System.Windows.Forms.Control> Descendants(System.Windows.Forms.Control control) =>
             control.Controls.Cast<System.Windows.Forms.Control>().SelectMany(child => new[] { child }.Concat(Descendants(child)));
 

@@ -142,7 +142,7 @@ namespace Zenranix.Modeler.Tests
 
             var pages = root.Elements.OfType<TabControlSpec>().Single().Pages;
             Assert.Subset(new System.Collections.Generic.HashSet<string>(pages.Select(p => p.Caption.OriginalValue)),
-                new System.Collections.Generic.HashSet<string> { "General", "Advanced", "Deployment", "Work environment" });
+                new System.Collections.Generic.HashSet<string> { "General", "Advanced", "Deployment", "Work environment", "New features" });
             var delay = pages.Single(p => p.Caption.OriginalValue == "General").Elements.OfType<GroupBoxSpec>()
                 .Single(b => b.Caption.OriginalValue == "Error list").Groups.Single().Elements.OfType<PropertySpec<int>>().Single();
             var before = settingsManager.Settings.AutoCheckDelay;

@@ -1,8 +1,10 @@
 using Zenranix.Common;
+using Zenranix.Modeler.Controls.Menus;
 using Zenranix.Modeler.Plugins.Gui;
 using Zenranix.Modeler.Utility;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Forms;
 
 namespace Zenranix.Modeler.Main
@@ -58,6 +60,22 @@ namespace Zenranix.Modeler.Main
         {
             // A null action gives an item that does nothing when clicked.
             return new ToolStripMenuItem(text, null, (s, e) => onClick?.Invoke(), shortcutKeys);
+        }
+
+        /// <summary>
+        /// The item of a menu item view model (the form of the newer menus' providers): its text and command, a submenu of its
+        /// items, a separator for a separator.
+        /// </summary>
+        public static ToolStripItem CreateItem(IMenuItemViewModel viewModel)
+        {
+            if (viewModel is SeparatorMenuItemViewModel)
+            {
+                return new ToolStripSeparator();
+            }
+
+            var item = CreateItem(viewModel.Text, onClick: () => viewModel.Command?.Execute());
+            item.DropDownItems.AddRange((viewModel.MenuItems ?? Enumerable.Empty<IMenuItemViewModel>()).Select(CreateItem).ToArray());
+            return item;
         }
 
         public static ToolStripMenuItem CreateToggleableItem(string text, Action<ToolStripMenuItem> onClick, bool initialValue = false)

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Runtime.InteropServices;
 using System.Threading;
 using System.Threading.Tasks;
@@ -26,11 +27,14 @@ using Zenranix.Modeler.Utility.CommandLine;
 using Zenranix.Modeler.Utility.Processes;
 using Zenranix.Modeler.Utility.Progress;
 using static Zenranix.Modeler.Internationalization.Localizations;
+using IProcessRunner = Zenranix.Modeler.Utility.Processes.IProcessRunner;
+using IUrlOpener = Zenranix.Modeler.Controls.UrlOpeners.IUrlOpener;
+using IGuiThreadExecutor = Zenranix.Modeler.Controls.IGuiThreadExecutor;
 
 namespace Zenranix.Modeler.Core.View;
 
 [Service]
-internal class DevCoreMenuItemsProvider : IMenuItemsProvider
+internal class DevCoreMenuItemsProvider : IDevMenuProvider
 {
 	private readonly IProcessRunner processRunner;
 	private readonly IDialogManager dialogManager;
@@ -57,10 +61,13 @@ internal class DevCoreMenuItemsProvider : IMenuItemsProvider
 		this.guiThreadExecutor = guiThreadExecutor;
 	}
 
-	public IEnumerable<IMenuItemViewModel> GetMenuItems()
+	// The items in the DEV menu (DevMenuPlugin).
+	public IEnumerable<System.Windows.Forms.ToolStripItem> CreateItems() => GetMenuItems().Select(DevMenuPlugin.CreateItem);
+
+	private IEnumerable<IMenuItemViewModel> GetMenuItems()
 	{
 		// The parent entry does nothing itself; the submenu carries all the actions.
-		yield return new MenuItemViewModel(TopLevelMenu.Dev, 0, I18n("Core"), () => { }, GetChildMenuItems());
+		yield return new MenuItemViewModel(TopLevelMenu.Dev, 0, "Core".I18n(), () => { }, GetChildMenuItems());
 	}
 
 	private List<IMenuItemViewModel> GetChildMenuItems()
@@ -70,49 +77,49 @@ internal class DevCoreMenuItemsProvider : IMenuItemsProvider
 		// sequence.
 		int order = -1;
 
-		childMenuItems.Add(new MenuItemViewModel(TopLevelMenu.Dev, ++order, I18n("UIFramework Demo".Ellipsify()), () =>
+		childMenuItems.Add(new MenuItemViewModel(TopLevelMenu.Dev, ++order, "UIFramework Demo".Ellipsify().I18n(), () =>
 		{
 			dialogManager.ShowEtoDialog(new UIFrameworkDialogsDemo(dialogManager, dialogs, urlResolver, uiFrameworkControlsDemoPartProviders));
 		}));
 
-		childMenuItems.Add(new MenuItemViewModel(TopLevelMenu.Dev, ++order, I18n("Controls Demo".Ellipsify()), () =>
+		childMenuItems.Add(new MenuItemViewModel(TopLevelMenu.Dev, ++order, "Controls Demo".Ellipsify().I18n(), () =>
 		{
 			dialogManager.ShowEtoDialog(new ControlsDemo(dialogs));
 		}));
 
-		childMenuItems.Add(new MenuItemViewModel(TopLevelMenu.Dev, ++order, I18n("Notification Popup Demo".Ellipsify()), () =>
+		childMenuItems.Add(new MenuItemViewModel(TopLevelMenu.Dev, ++order, "Notification Popup Demo".Ellipsify().I18n(), () =>
 		{
-			dialogManager.ShowEtoDialog(new NotificationDemoDialog(notificationManager, dialogs, urlOpener));
+			dialogManager.ShowEtoDialog(new NotificationDemoDialog(notificationManager, dialogs));
 		}));
 
-		childMenuItems.Add(new MenuItemViewModel(TopLevelMenu.Dev, ++order, I18n("Custom State Button Demo".Ellipsify()), () =>
+		childMenuItems.Add(new MenuItemViewModel(TopLevelMenu.Dev, ++order, "Custom State Button Demo".Ellipsify().I18n(), () =>
 		{
 			dialogManager.ShowEtoDialog(new CustomStateButtonDemoDialog());
 		}));
 
-		childMenuItems.Add(new MenuItemViewModel(TopLevelMenu.Dev, ++order, I18n("Dana Size™"), DanaSize));
+		childMenuItems.Add(new MenuItemViewModel(TopLevelMenu.Dev, ++order, "Dana Size™".I18n(), DanaSize));
 
-		childMenuItems.Add(new MenuItemViewModel(TopLevelMenu.Dev, ++order, I18n("Open Settings Folder".Ellipsify()), () =>
+		childMenuItems.Add(new MenuItemViewModel(TopLevelMenu.Dev, ++order, "Open Settings Folder".Ellipsify().I18n(), () =>
 		{
 			ShowSettingsDir(processRunner);
 		}));
 
 		// Forces a full collection on the thread that runs the menu action, which can stall the UI
 		// while it runs.
-		childMenuItems.Add(new MenuItemViewModel(TopLevelMenu.Dev, ++order, I18n("Garbage Collect"), GC.Collect));
+		childMenuItems.Add(new MenuItemViewModel(TopLevelMenu.Dev, ++order, "Garbage Collect".I18n(), GC.Collect));
 
-		childMenuItems.Add(new MenuItemViewModel(TopLevelMenu.Dev, ++order, I18n("Exceptions"), () => { }, GetExceptionMenuItems()));
+		childMenuItems.Add(new MenuItemViewModel(TopLevelMenu.Dev, ++order, "Exceptions".I18n(), () => { }, GetExceptionMenuItems()));
 
-		childMenuItems.Add(new MenuItemViewModel(TopLevelMenu.Dev, ++order, I18n("Flash Taskbar Icon".Ellipsify()), FlashTaskbarIcon));
+		childMenuItems.Add(new MenuItemViewModel(TopLevelMenu.Dev, ++order, "Flash Taskbar Icon".Ellipsify().I18n(), FlashTaskbarIcon));
 
-		childMenuItems.Add(new MenuItemViewModel(TopLevelMenu.Dev, ++order, I18n("Progress Bar Test".Ellipsify()), () =>
+		childMenuItems.Add(new MenuItemViewModel(TopLevelMenu.Dev, ++order, "Progress Bar Test".Ellipsify().I18n(), () =>
 		{
 			dialogManager.ShowEtoDialog(new ProgressBarTestDialog(mainWindowManager));
 		}));
 
-		childMenuItems.Add(new MenuItemViewModel(TopLevelMenu.Dev, ++order, I18n("Deadlock"), Deadlock));
+		childMenuItems.Add(new MenuItemViewModel(TopLevelMenu.Dev, ++order, "Deadlock".I18n(), Deadlock));
 
-		childMenuItems.Add(new MenuItemViewModel(TopLevelMenu.Dev, ++order, I18n("Manipulate Feature Flags".Ellipsify()), () =>
+		childMenuItems.Add(new MenuItemViewModel(TopLevelMenu.Dev, ++order, "Manipulate Feature Flags".Ellipsify().I18n(), () =>
 		{
 			dialogManager.ShowEtoDialog(new ManipulateFeatureFlagsForm(optionsManipulator));
 		}));
@@ -126,21 +133,21 @@ internal class DevCoreMenuItemsProvider : IMenuItemsProvider
 		int order = -1;
 
 		// Thrown straight from the menu handler, with no GUI executor in between.
-		childMenuItems.Add(new MenuItemViewModel(TopLevelMenu.Dev, ++order, I18n("Directly Throw an Exception"), () => { throw new InvalidOperationException("Oh noes!"); }));
+		childMenuItems.Add(new MenuItemViewModel(TopLevelMenu.Dev, ++order, "Directly Throw an Exception".I18n(), () => { throw new InvalidOperationException("Oh noes!"); }));
 
-		childMenuItems.Add(new MenuItemViewModel(TopLevelMenu.Dev, ++order, I18n("Throw an Exception within Execute"), () => { guiThreadExecutor.Execute(() => { throw new InvalidOperationException("Oh noes!"); }); }));
+		childMenuItems.Add(new MenuItemViewModel(TopLevelMenu.Dev, ++order, "Throw an Exception within Execute".I18n(), () => { guiThreadExecutor.Execute(() => { throw new InvalidOperationException("Oh noes!"); }); }));
 
 		// The result of ExecuteAsync is discarded, so the exception surfaces only through whatever
 		// handling the executor applies itself.
-		childMenuItems.Add(new MenuItemViewModel(TopLevelMenu.Dev, ++order, I18n("Throw an Exception within ExecuteAsync"), () => { guiThreadExecutor.ExecuteAsync(() => { throw new InvalidOperationException("Oh noes!"); }); }));
+		childMenuItems.Add(new MenuItemViewModel(TopLevelMenu.Dev, ++order, "Throw an Exception within ExecuteAsync".I18n(), () => { guiThreadExecutor.ExecuteAsync(() => { throw new InvalidOperationException("Oh noes!"); }); }));
 
 		// The returned task is not awaited or observed here; this tests how exceptions escape an
 		// unobserved task.
-		childMenuItems.Add(new MenuItemViewModel(TopLevelMenu.Dev, ++order, I18n("Throw an Exception within ExecuteAsyncAsTask (Action)"), () => { guiThreadExecutor.ExecuteAsyncAsTask(() => { throw new InvalidOperationException("Oh noes!"); }, false); }));
+		childMenuItems.Add(new MenuItemViewModel(TopLevelMenu.Dev, ++order, "Throw an Exception within ExecuteAsyncAsTask (Action)".I18n(), () => { guiThreadExecutor.ExecuteAsyncAsTask(() => { throw new InvalidOperationException("Oh noes!"); }, false); }));
 
-		childMenuItems.Add(new MenuItemViewModel(TopLevelMenu.Dev, ++order, I18n("Throw an Exception within ExecuteAsyncAsTask (Func)"), () => { guiThreadExecutor.ExecuteAsyncAsTask<int>(() => { throw new InvalidOperationException("Oh noes!"); }); }));
+		childMenuItems.Add(new MenuItemViewModel(TopLevelMenu.Dev, ++order, "Throw an Exception within ExecuteAsyncAsTask (Func)".I18n(), () => { guiThreadExecutor.ExecuteAsyncAsTask<int>(() => { throw new InvalidOperationException("Oh noes!"); }); }));
 
-		childMenuItems.Add(new MenuItemViewModel(TopLevelMenu.Dev, ++order, I18n("Unhandled Exceptions Test Dialog".Ellipsify()), () =>
+		childMenuItems.Add(new MenuItemViewModel(TopLevelMenu.Dev, ++order, "Unhandled Exceptions Test Dialog".Ellipsify().I18n(), () =>
 		{
 			dialogManager.ShowEtoDialog(new UnhandledExceptionsTestDialog(guiThreadExecutor));
 		}));
@@ -210,7 +217,7 @@ internal class DevCoreMenuItemsProvider : IMenuItemsProvider
 
 	private static void Count(int count, IProgressInfo info)
 	{
-		info.ReportMessage(I18n("Going to deadlock in {0}. Get out while you still can!", count));
+		info.ReportMessage("Going to deadlock in {0}. Get out while you still can!".I18n(count));
 		info.ReportProgress(count, 5);
 		Thread.Sleep(1000);
 	}

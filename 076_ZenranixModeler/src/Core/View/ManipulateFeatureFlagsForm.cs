@@ -28,7 +28,7 @@ internal class ManipulateFeatureFlagsForm : DefaultFormSpec
         availableOptions = manipulator.GetAvailableOptions();
     }
 
-    public override LocalizableString Title => Localizations.NotI18n("Manipulate Feature Flags [dev]");
+    public override string Title => "Manipulate Feature Flags [dev]";
 
     /// <summary>
     /// Adds a right margin to the column total: 1040 + 30 = 1070.
@@ -44,7 +44,7 @@ internal class ManipulateFeatureFlagsForm : DefaultFormSpec
 
     public override IEnumerable<ButtonSpec> GetButtons(IUIFrameworkForm form)
     {
-        yield return new CloseButton(true, okByMnemonic: true);
+        yield return new CloseButton(true);
     }
 
     private void CollectControls(IGroup grp)

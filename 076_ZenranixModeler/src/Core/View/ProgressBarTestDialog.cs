@@ -1,5 +1,6 @@
 using System;
 using System.Timers;
+using Timer = System.Timers.Timer;
 using Eto.Drawing;
 using Eto.Forms;
 using Zenranix.Modeler.Controls.Dialogs;

@@ -10,13 +10,13 @@ internal class UnhandledExceptionsTestDialog(IGuiThreadExecutor guiThreadExecuto
 {
     private bool LowPriority { get; set;  }
 
-    public override LocalizableString Title => "Test Unhandled Exceptions";
+    public override string Title => "Test Unhandled Exceptions";
 
     public override int Width => 500;
 
     public override IEnumerable<ButtonSpec> GetButtons(IUIFrameworkForm form)
     {
-        yield return new CloseButton(true, okByMnemonic: true);
+        yield return new CloseButton(true);
     }
 
     public override void CollectControls(IGroup grp, IUIFrameworkForm uiForm)
