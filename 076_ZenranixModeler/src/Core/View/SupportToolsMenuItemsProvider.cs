@@ -105,7 +105,6 @@ namespace Zenranix.Modeler.Core.View
                 "Enable &Simple Progress Dialog".I18n(), (_, _) => ToggleSimpleProgressDialog(), null,
                 _isChecked: progressSettings.EnableSimpleProgress);
 
-
             yield return new SeparatorMenuItemViewModel(TopLevelMenu.Help, ++index);
 
             yield return new MenuItemViewModel(TopLevelMenu.Help, ++index, StringUtil.Ellipsify("Collect Support &Information").I18n(),
