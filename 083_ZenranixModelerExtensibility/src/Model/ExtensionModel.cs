@@ -6,6 +6,9 @@ using System.Reflection;
 using System.Runtime.CompilerServices;
 using Castle.DynamicProxy;
 using Zenranix.Modeler.Storage;
+using Zenranix.Modeler.TransactionService;
+using Zenranix.Modeler.Utility.Undo;
+using Zenranix.StudioPro.ExtensionsAPI.UI;
 using Zenranix.StudioPro.ExtensionsAPI.Model;
 using Zenranix.StudioPro.ExtensionsAPI.Model.Projects;
 
@@ -16,8 +19,13 @@ namespace Zenranix.Modeler.Extensibility.Model
     /// reaches is given as the API interface of its model class (by the class's SDK name:
     /// "BusinessEvents$BusinessEventService" is the API's Model.BusinessEvents.IBusinessEventService),
     /// whose members read the model property of the same SDK name (ServiceName reads "serviceName",
-    /// GetChannels() reads "channels"). The model is read-only: changes, new structures and
-    /// transactions are not given.
+    /// GetChannels() reads "channels"). Changes write through to the model object: a setter sets
+    /// the property it reads, AddX/InsertX/RemoveX change the list property of X's plural (through
+    /// the IDE's own "...InTransaction" method where it has one, as folders do for documents), and
+    /// any other method calls the model object's method of that name. Create makes the model class
+    /// of the API interface's SDK name, Copy copies through the storage's copy, and every change
+    /// runs inside a transaction: a global transaction of the IDE (undoable in each document it
+    /// changed) together with a model transaction (which saves the units it added).
     /// </summary>
     public class ExtensionModel : IModel
     {
@@ -37,11 +45,52 @@ namespace Zenranix.Modeler.Extensibility.Model
 
         public IProject Root => (IProject)Wrap(Project, typeof(IProject));
 
-        public T Create<T>() where T : class => throw ReadOnly();
+        public T Create<T>() where T : class
+        {
+            var sdkName = typeof(T).Namespace.Substring(ApiModelNamespace.Length) + "$" + typeof(T).Name.Substring(1);
+            var modelClass = Database.TypeCache.GetAllTypes().FirstOrDefault(type => !type.Type.IsAbstract && (type.Attribute as ModelClassAttribute)?.SdkName == sdkName)
+                ?? throw new NotSupportedException($"The IDE has no model class for extensions' {typeof(T).Name}.");
+            // A model object is made as the storage makes it, here without its container yet.
+            var original = modelClass.Type.GetConstructors(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+                .Any(c => c.GetParameters().Length == 1 && typeof(IStorageObject).IsAssignableFrom(c.GetParameters()[0].ParameterType))
+                ? modelClass.CreateInstance(null, typeof(IStorageObject))
+                : modelClass.CreateInstance(null, null);
+            return (T)Wrap(original, typeof(T));
+        }
 
-        public T Copy<T>(T structure) where T : class => throw ReadOnly();
+        public T Copy<T>(T structure) where T : class =>
+            (T)Wrap(StorageUtil.MakeCopy((IStorageObject)OriginalOf((IStructure)structure), null, typeof(IStorageObject)), typeof(T));
 
-        public ITransaction StartTransaction(string description) => throw ReadOnly();
+        public ITransaction StartTransaction(string description) => new Transaction(this, description);
+
+        /// <summary>
+        /// Hands each UI extension of an app this model of it, as its CurrentApp.
+        /// </summary>
+        public static void HandTo(Core.IProject project, IEnumerable<object> extensions)
+        {
+            var model = new ExtensionModel(project);
+            foreach (var extension in extensions.OfType<UIExtensionBase>())
+            {
+                extension.currentApp = model;
+            }
+        }
+
+        private int openTransactions;
+
+        private static GlobalTransactionManager GlobalTransactions => (GlobalTransactionManager)Utility.DIContainer.ServiceLocator.ObsoleteResolve<Undo.IGlobalTransactionManager>();
+
+        private static IModelTransactionService ModelTransactions => Utility.DIContainer.ServiceLocator.ObsoleteResolve<IModelTransactionService>();
+
+        /// <summary>
+        /// Changes to the model throw outside a transaction.
+        /// </summary>
+        private void VerifyTransactionRunning()
+        {
+            if (openTransactions == 0)
+            {
+                ModelTransactions.VerifyTransactionRunning();
+            }
+        }
 
         public IQualifiedName<T> ToQualifiedName<T>(string fullName) where T : class => new QualifiedName<T>(this, fullName);
 
@@ -87,8 +136,19 @@ namespace Zenranix.Modeler.Extensibility.Model
                 return value;
             }
 
-            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(IQualifiedName<>) && value is string fullName)
+            if (value is Common.Location location && type == typeof(Location))
             {
+                return new Location(location.X, location.Y);
+            }
+
+            if (value is Enum && type.IsEnum)
+            {
+                return Enum.Parse(type, value.ToString());
+            }
+
+            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(IQualifiedName<>) && (value is string || Database.TypeCache.CanConvertType(value.GetType())))
+            {
+                var fullName = value as string ?? Database.TypeCache.ConvertToStorage(value.GetType(), value).ToString();
                 return Activator.CreateInstance(typeof(QualifiedName<>).MakeGenericType(type.GetGenericArguments()), this, fullName);
             }
 
@@ -113,7 +173,93 @@ namespace Zenranix.Modeler.Extensibility.Model
             return proxies.GetValue(value, original => Generator.CreateInterfaceProxyWithoutTarget(apiInterface, new StructureInterceptor(this, original)));
         }
 
-        private static NotSupportedException ReadOnly() => new NotSupportedException("The IDE gives extensions the app model to read only.");
+        /// <summary>
+        /// A value an extension hands the model, as the model object's property of the given type holds it.
+        /// </summary>
+        private object Unwrap(object value, Type type, IStorageObject owner)
+        {
+            switch (value)
+            {
+                case IProxyTargetAccessor:
+                    return InterceptorOf(value).Original;
+                case IQualifiedName name when type == typeof(string):
+                    return name.FullName;
+                case IQualifiedName name when Database.TypeCache.CanConvertType(type):
+                    // A name the model keeps as an identifier: the identifier stored as that name.
+                    return Database.TypeCache.ConvertFromStorage(owner, type, name.FullName);
+                case IQualifiedName name:
+                    var resolved = GetUnits().FirstOrDefault(unit => name.FullName.Equals(InterceptorOf(unit).Read("QualifiedName")));
+                    return resolved == null ? null : InterceptorOf(resolved).Original;
+                case Location location:
+                    return new Common.Location(location.X, location.Y);
+                case Enum when type.IsEnum:
+                    return Enum.Parse(type, value.ToString());
+                default:
+                    return value;
+            }
+        }
+
+        /// <summary>
+        /// One StartTransaction: a global transaction of the IDE, and, outermost, a model transaction.
+        /// Disposed without Commit, it rolls both back.
+        /// </summary>
+        private class Transaction : ITransaction
+        {
+            private readonly ExtensionModel model;
+            private readonly IModelTransaction modelTransaction;
+            private bool ended;
+
+            public Transaction(ExtensionModel model, string description)
+            {
+                this.model = model;
+                GlobalTransactions.Begin(description);
+                if (model.openTransactions++ == 0)
+                {
+                    modelTransaction = ModelTransactions.BeginTransaction(model.Project, description);
+                }
+            }
+
+            public void Commit()
+            {
+                End();
+                modelTransaction?.Commit();
+                GlobalTransactions.Commit();
+            }
+
+            public void Rollback()
+            {
+                End();
+                try
+                {
+                    GlobalTransactions.Rollback();
+                }
+                finally
+                {
+                    modelTransaction?.Rollback();
+                }
+            }
+
+            public void Dispose()
+            {
+                if (!ended)
+                {
+                    Rollback();
+                }
+
+                modelTransaction?.Dispose();
+            }
+
+            private void End()
+            {
+                if (ended)
+                {
+                    throw new InvalidOperationException("The transaction has ended.");
+                }
+
+                ended = true;
+                model.openTransactions--;
+            }
+        }
 
         /// <summary>
         /// Reads a structure's member from its model object: the model property of the member's SDK
@@ -134,10 +280,81 @@ namespace Zenranix.Modeler.Extensibility.Model
             public void Intercept(IInvocation invocation)
             {
                 var method = invocation.Method;
-                var member = method.Name.StartsWith("get_") ? method.Name.Substring(4)
-                    : method.Name.StartsWith("Get") && method.GetParameters().Length == 0 ? method.Name.Substring(3)
-                    : throw new NotSupportedException($"{method.Name} of {method.DeclaringType?.Name} is not given to extensions.");
-                invocation.ReturnValue = model.Wrap(Read(member), method.ReturnType);
+                var arguments = invocation.Arguments;
+                if (method.Name.StartsWith("get_") || method.Name.StartsWith("Get") && arguments.Length == 0)
+                {
+                    invocation.ReturnValue = model.Wrap(Read(method.Name.Substring(method.Name.StartsWith("get_") ? 4 : 3)), method.ReturnType);
+                    return;
+                }
+
+                model.VerifyTransactionRunning();
+                if (method.Name.StartsWith("set_"))
+                {
+                    var property = PropertyOf(method.Name.Substring(4));
+                    property.SetValue(Original, model.Unwrap(arguments[0], property.PropertyType, (IStorageObject)Original));
+                    return;
+                }
+
+                var inTransaction = Original.GetType().GetMethod(method.Name + "InTransaction");
+                var list = inTransaction == null ? ListOf(method.Name) : null;
+                if (list != null)
+                {
+                    var item = model.Unwrap(arguments.Last(), list.GetType().GetGenericArguments().FirstOrDefault() ?? typeof(object), (IStorageObject)Original);
+                    if (method.Name.StartsWith("Remove"))
+                    {
+                        list.Remove(item);
+                        return;
+                    }
+
+                    list.Insert(arguments.Length == 2 ? (int)arguments[0] : list.Count, item);
+                    // An element added to a list is held by the object of that list.
+                    item?.GetType().GetProperties().FirstOrDefault(p => p.Name == "Container" && p.CanWrite && p.PropertyType.IsInstanceOfType(Original))?.SetValue(item, Original);
+                    return;
+                }
+
+                var ideMethod = inTransaction ?? Original.GetType().GetMethods().FirstOrDefault(m => m.Name == method.Name && m.GetParameters().Length == arguments.Length)
+                    ?? throw new NotSupportedException($"{method.Name} of {method.DeclaringType?.Name} is not given to extensions.");
+                var result = ideMethod.Invoke(Original, ideMethod.GetParameters().Select((parameter, i) => model.Unwrap(arguments[i], parameter.ParameterType, (IStorageObject)Original)).ToArray());
+                invocation.ReturnValue = method.ReturnType == typeof(void) ? null : model.Wrap(result, method.ReturnType);
+            }
+
+            /// <summary>
+            /// The list property that AddX, InsertX and RemoveX change: the model property of X's plural.
+            /// </summary>
+            private System.Collections.IList ListOf(string methodName)
+            {
+                var verb = new[] { "Add", "Insert", "Remove" }.FirstOrDefault(methodName.StartsWith);
+                if (verb == null)
+                {
+                    return null;
+                }
+
+                var item = char.ToLowerInvariant(methodName[verb.Length]) + methodName.Substring(verb.Length + 1);
+                var plurals = new[] { item + "s", item + "es", item + "ren", item.EndsWith("y") ? item.Substring(0, item.Length - 1) + "ies" : null };
+                var property = ModelProperties().FirstOrDefault(p => plurals.Contains(p.GetCustomAttribute<ModelPropertyAttribute>()?.SdkName));
+                return property?.GetValue(Original) as System.Collections.IList;
+            }
+
+            private IEnumerable<PropertyInfo> ModelProperties()
+            {
+                const BindingFlags declared = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+                for (var type = Original.GetType(); type != null; type = type.BaseType)
+                {
+                    foreach (var property in type.GetProperties(declared))
+                    {
+                        yield return property;
+                    }
+                }
+            }
+
+            /// <summary>
+            /// The model property of the member's SDK name, else a public property of that name.
+            /// </summary>
+            private PropertyInfo PropertyOf(string member)
+            {
+                var sdkName = char.ToLowerInvariant(member[0]) + member.Substring(1);
+                return ModelProperties().FirstOrDefault(p => p.GetCustomAttribute<ModelPropertyAttribute>()?.SdkName == sdkName)
+                    ?? Original.GetType().GetProperties().FirstOrDefault(p => p.Name == (member == "QualifiedName" ? "Name" : member));
             }
 
             internal object Read(string member)
@@ -147,16 +364,7 @@ namespace Zenranix.Modeler.Extensibility.Model
                     return ((IStorageObject)Original).ID.ToString();
                 }
 
-                var sdkName = char.ToLowerInvariant(member[0]) + member.Substring(1);
-                const BindingFlags declared = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
-                var classes = new List<Type>();
-                for (var type = Original.GetType(); type != null; type = type.BaseType)
-                {
-                    classes.Add(type);
-                }
-
-                var property = classes.SelectMany(type => type.GetProperties(declared)).FirstOrDefault(p => p.GetCustomAttribute<ModelPropertyAttribute>()?.SdkName == sdkName)
-                    ?? Original.GetType().GetProperties().FirstOrDefault(p => p.Name == (member == "QualifiedName" ? "Name" : member));
+                var property = PropertyOf(member);
                 return property != null
                     ? property.GetValue(Original)
                     : throw new NotSupportedException($"The IDE's {Original.GetType().Name} has no {member} for extensions.");

@@ -10,20 +10,20 @@ using Zenranix.StudioPro.ExtensionsAPI.UI.Services;
     typeof(ISecretManagerService), typeof(IDialogService), typeof(IDockingWindowService), typeof(IFindResultsPaneService),
     typeof(ILocalRunConfigurationsService), typeof(IMessageBoxService), typeof(IMicroflowExpressionEditorService),
     typeof(IRuntimeService), typeof(ISelectorDialogService), typeof(IUserAuthenticationService), typeof(IDocumentViewService),
-    typeof(IIntegrationOverviewService), typeof(IAppService))]
+    typeof(IIntegrationOverviewService), typeof(IAppService), typeof(IDataImporterElementService))]
 
 namespace Zenranix.Modeler.Extensibility.Services
 {
     /// <summary>
     /// What the IDE's services for extensions answer where the work needs what the IDE does not
-    /// give extensions: an app model to change (the Extensions API's model of the app,
-    /// ExtensionModel, is read only) or a place to show an extension's own views (the API's tab,
+    /// give extensions: an app model to change (where a service is handed the Extensions API's model
+    /// of the app but does not yet write it) or a place to show an extension's own views (the API's tab,
     /// pane and dialog view models, the integration overview's API views).
     /// </summary>
     internal static class ExtensionServices
     {
         public static NotSupportedException NoAppModel() =>
-            new NotSupportedException("The IDE gives extensions no app model to change: its Extensions API model is read only.");
+            new NotSupportedException("The IDE does not make this change to the app model for extensions.");
 
         public static NotSupportedException NoViewHost() =>
             new NotSupportedException("The IDE has no host for the views of extensions (their tabs, panes and dialogs).");

@@ -1,0 +1,155 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text.Json;
+using System.Text.Json.Nodes;
+using Xunit;
+using Zenranix.Modeler.DomainModels;
+using Zenranix.Modeler.ExcelDataImporter.Model;
+using Zenranix.Modeler.Extensibility;
+using Zenranix.Modeler.Extensibility.AddOnModules;
+using Zenranix.Modeler.Extensibility.Model;
+using Zenranix.Modeler.Extensibility.Registries;
+using Zenranix.Modeler.Projects;
+using Zenranix.Modeler.Utility.Progress;
+using Zenranix.StudioPro.ExtensionsAPI;
+using Zenranix.StudioPro.ExtensionsAPI.UI.Document;
+using Zenranix.StudioPro.ExtensionsAPI.UI.WebView;
+using ApiTemplate = Zenranix.StudioPro.ExtensionsAPI.Model.ExcelDataImporter.ITemplate;
+
+namespace Zenranix.Modeler.Tests
+{
+    public class ExtensionModelWriteTests
+    {
+        /// <summary>
+        /// Loads the built extension of the given folder into the app with the IDE's own loader.
+        /// </summary>
+        private static ExtensionBase[] LoadExtension(TestApps app, string folder, string assembly)
+        {
+            var extensionDirectory = Path.Combine(app.Directory, "extensions", Path.GetFileNameWithoutExtension(assembly));
+            var built = Path.GetFullPath(Path.Combine(typeof(ExtensionModelWriteTests).Assembly.Location, "../../../../../../" + folder + "/bin/Debug/net48"));
+            foreach (var file in Directory.GetFiles(built, "*", SearchOption.AllDirectories))
+            {
+                var target = Path.Combine(extensionDirectory, file.Substring(built.Length + 1));
+                Directory.CreateDirectory(Path.GetDirectoryName(target));
+                File.Copy(file, target);
+            }
+
+            File.WriteAllText(Path.Combine(extensionDirectory, ExtensibilityUtils.MANIFEST_FILE_NAME), "{ \"type\": \"CSharp\", \"assembly\": \"" + assembly + "\" }");
+            Assert.Single(app.Container.Resolve<IAppLevelDevExtensionLoader>().LoadExtensions(app.Project, Path.Combine(app.Directory, "extensions"), LoadTrigger.ProjectOpened));
+            return app.Container.ResolveAll<IExtensionRegistry>().OfType<CSharpExtensionRegistry>().Single()
+                .GetLoadedExtensions().Values.Cast<CSharpExtensionInfo>().SelectMany(info => info.Extensions).ToArray();
+        }
+
+        /// <summary>
+        /// The page of an extension's web view: what it sends and the replies it gets.
+        /// </summary>
+        private class Page : IWebView
+        {
+            public Uri Address { get; set; }
+
+            public event EventHandler<MessageReceivedEventArgs> MessageReceived;
+
+            public JsonElement Reply { get; private set; }
+
+            public void ShowDevTools()
+            {
+            }
+
+            public void Reload(bool ignoreCache = false)
+            {
+            }
+
+            public void PostMessage(string message, object data = null) => Reply = JsonDocument.Parse((string)data).RootElement;
+
+            public JsonElement Send(string code, string message)
+            {
+                var data = new JsonObject { ["command"] = new JsonObject { ["code"] = code, ["message"] = message } };
+                var received = (MessageReceivedEventArgs)Activator.CreateInstance(typeof(MessageReceivedEventArgs), BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { code, data }, null);
+                MessageReceived?.Invoke(this, received);
+                return Reply;
+            }
+        }
+
+        /// <summary>
+        /// An app with a data importer document "Orders" in module Sales, opened in the data importer's editor.
+        /// </summary>
+        private static (TestApps app, Projects.Module module, Template template, Page page) OpenDataImporterDocument()
+        {
+            var app = TestApps.Create("Import", "Sales");
+            var module = (Projects.Module)app.Project.GetModules(ModuleTypeFilter.Source).Single(m => m.Name == "Sales");
+            var template = new Template(module, "Orders");
+            module.AddDocument(template, save: true, info: new SilentProgressInfo());
+            var explorer = (AppExplorerExtension<ApiTemplate>)LoadExtension(app, "062_ZenranixDataImporterImplementati", "Zenranix.DataImporter.Implementations.dll")
+                .Single(e => e.GetType().Name == "DataImporterAppExplorer");
+            var editor = (WebViewDocumentTabViewModel)explorer.EditDocument((ApiTemplate)new ExtensionModel(app.Project).Wrap(template, typeof(ApiTemplate)));
+            var page = new Page();
+            editor.InitWebView(page);
+            return (app, module, template, page);
+        }
+
+        [Fact]
+        public void TheDataImporterMakesAnEntityFromACsvFileThatOneUndoTakesBack()
+        {
+            var (app, module, template, page) = OpenDataImporterDocument();
+            using var _ = app;
+            var domainModel = (DomainModel)module.DomainModel;
+            // As the domain model's editor does while it is open.
+            domainModel.UndoManager.Enabled = true;
+
+            // The page reads the chosen CSV file's header and sends the entity it makes of it.
+            var csv = Path.Combine(app.Directory, "orders.csv");
+            File.WriteAllText(csv, "Product,Quantity\nBolt,3\n");
+            var columns = File.ReadLines(csv).First().Split(',');
+            var entity = JsonSerializer.Serialize(new
+            {
+                TemplateName = "Orders", FileName = "orders.csv", FileType = "CSV", UseAsMappingSource = false,
+                EntityMetaData = new[]
+                {
+                    new
+                    {
+                        EntityName = "Order", IsPersistable = true,
+                        CsvMapping = new { Delimiter = ",", QuoteCharacter = "\"", EscapeCharacter = "\\", AddHeaderRow = true },
+                        ColumnMetadata = columns.Select((name, i) => new { OriginalName = name, AttributeName = name, DataType = i == 0 ? "String" : "Integer", ColumnSize = -1 }).ToArray()
+                    }
+                }
+            });
+            var validated = page.Send("EntityValidate", entity);
+            Assert.True(validated.GetProperty("IsSuccess").GetBoolean(), validated.ToString());
+            var created = page.Send("EntityCreation", validated.GetProperty("Data").GetString());
+            Assert.True(created.GetProperty("IsSuccess").GetBoolean(), created.ToString());
+
+            var order = Assert.Single(domainModel.Entities);
+            Assert.Equal("Order", order.Name);
+            Assert.Equal(new[] { "Product", "Quantity" }, order.GetAttributes().Select(a => a.Name).ToArray());
+            Assert.IsType<IntegerAttributeType>(order.GetAttributes().Last().Type);
+            var sheet = Assert.IsType<CSVTemplateContents>(template.Contents).Sheet;
+            Assert.Equal("Sales.Order", sheet.EntityId?.ToString());
+            Assert.Equal(2, sheet.ColumnAttributeMappings.Count());
+
+            domainModel.UndoManager.Undo();
+            Assert.Empty(domainModel.Entities);
+        }
+
+        [Fact]
+        public void ATransactionDisposedWithoutCommitLeavesTheAppUnchanged()
+        {
+            var (app, module, template, page) = OpenDataImporterDocument();
+            using var _ = app;
+
+            // The entity is made, then saving the mapping into the document fails: no file type.
+            var entity = JsonSerializer.Serialize(new
+            {
+                TemplateName = "Orders", FileType = "",
+                EntityMetaData = new[] { new { EntityName = "Order", IsPersistable = true, ColumnMetadata = new[] { new { OriginalName = "Product", AttributeName = "Product", DataType = "String", ColumnSize = -1 } } } }
+            });
+            var reply = page.Send("EntityCreation", entity);
+
+            Assert.False(reply.GetProperty("IsSuccess").GetBoolean());
+            Assert.Empty(((DomainModel)module.DomainModel).Entities);
+            Assert.Null(template.Contents);
+            Assert.Throws<InvalidOperationException>(() => new ExtensionModel(app.Project).Root.GetModules().Single(m => m.Name == "Sales").Name = "Renamed");
+        }
+    }
+}
