@@ -118,7 +118,7 @@ namespace Zenranix.Modeler.Tests
             var validated = page.Send("EntityValidate", entity);
             Assert.True(validated.GetProperty("IsSuccess").GetBoolean(), validated.ToString());
             var created = page.Send("EntityCreation", validated.GetProperty("Data").GetString());
-            Assert.True(created.GetProperty("IsSuccess").GetBoolean(), created.ToString());
+            Assert.True(created.GetProperty("IsSuccess").GetBoolean(), created.GetProperty("Message").ToString());
 
             var order = Assert.Single(domainModel.Entities);
             Assert.Equal("Order", order.Name);

@@ -51,10 +51,10 @@ namespace Zenranix.Modeler.Extensibility.Model
             var modelClass = Database.TypeCache.GetAllTypes().FirstOrDefault(type => !type.Type.IsAbstract && (type.Attribute as ModelClassAttribute)?.SdkName == sdkName)
                 ?? throw new NotSupportedException($"The IDE has no model class for extensions' {typeof(T).Name}.");
             // A model object is made as the storage makes it, here without its container yet.
-            var original = modelClass.Type.GetConstructors(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+            var original = Invoke(() => modelClass.Type.GetConstructors(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
                 .Any(c => c.GetParameters().Length == 1 && typeof(IStorageObject).IsAssignableFrom(c.GetParameters()[0].ParameterType))
                 ? modelClass.CreateInstance(null, typeof(IStorageObject))
-                : modelClass.CreateInstance(null, null);
+                : modelClass.CreateInstance(null, null));
             return (T)Wrap(original, typeof(T));
         }
 
@@ -171,6 +171,22 @@ namespace Zenranix.Modeler.Extensibility.Model
             }
 
             return proxies.GetValue(value, original => Generator.CreateInterfaceProxyWithoutTarget(apiInterface, new StructureInterceptor(this, original)));
+        }
+
+        /// <summary>
+        /// What a model object's member does when called through reflection: its own exception is thrown as is.
+        /// </summary>
+        private static object Invoke(Func<object> call)
+        {
+            try
+            {
+                return call();
+            }
+            catch (TargetInvocationException e) when (e.InnerException != null)
+            {
+                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+                throw;
+            }
         }
 
         /// <summary>
@@ -291,7 +307,7 @@ namespace Zenranix.Modeler.Extensibility.Model
                 if (method.Name.StartsWith("set_"))
                 {
                     var property = PropertyOf(method.Name.Substring(4));
-                    property.SetValue(Original, model.Unwrap(arguments[0], property.PropertyType, (IStorageObject)Original));
+                    Invoke(() => { property.SetValue(Original, model.Unwrap(arguments[0], property.PropertyType, (IStorageObject)Original)); return null; });
                     return;
                 }
 
@@ -314,7 +330,7 @@ namespace Zenranix.Modeler.Extensibility.Model
 
                 var ideMethod = inTransaction ?? Original.GetType().GetMethods().FirstOrDefault(m => m.Name == method.Name && m.GetParameters().Length == arguments.Length)
                     ?? throw new NotSupportedException($"{method.Name} of {method.DeclaringType?.Name} is not given to extensions.");
-                var result = ideMethod.Invoke(Original, ideMethod.GetParameters().Select((parameter, i) => model.Unwrap(arguments[i], parameter.ParameterType, (IStorageObject)Original)).ToArray());
+                var result = Invoke(() => ideMethod.Invoke(Original, ideMethod.GetParameters().Select((parameter, i) => model.Unwrap(arguments[i], parameter.ParameterType, (IStorageObject)Original)).ToArray()));
                 invocation.ReturnValue = method.ReturnType == typeof(void) ? null : model.Wrap(result, method.ReturnType);
             }
 
@@ -330,7 +346,7 @@ namespace Zenranix.Modeler.Extensibility.Model
                 }
 
                 var item = char.ToLowerInvariant(methodName[verb.Length]) + methodName.Substring(verb.Length + 1);
-                var plurals = new[] { item + "s", item + "es", item + "ren", item.EndsWith("y") ? item.Substring(0, item.Length - 1) + "ies" : null };
+                var plurals = new[] { item + "s", item + "es", item + "ren", item.TrimEnd('y') + "ies" };
                 var property = ModelProperties().FirstOrDefault(p => plurals.Contains(p.GetCustomAttribute<ModelPropertyAttribute>()?.SdkName));
                 return property?.GetValue(Original) as System.Collections.IList;
             }
@@ -354,7 +370,7 @@ namespace Zenranix.Modeler.Extensibility.Model
             {
                 var sdkName = char.ToLowerInvariant(member[0]) + member.Substring(1);
                 return ModelProperties().FirstOrDefault(p => p.GetCustomAttribute<ModelPropertyAttribute>()?.SdkName == sdkName)
-                    ?? Original.GetType().GetProperties().FirstOrDefault(p => p.Name == (member == "QualifiedName" ? "Name" : member));
+                    ?? Original.GetType().GetProperties().FirstOrDefault(p => p.Name == member);
             }
 
             internal object Read(string member)
@@ -365,8 +381,14 @@ namespace Zenranix.Modeler.Extensibility.Model
                 }
 
                 var property = PropertyOf(member);
+                if (member == "QualifiedName")
+                {
+                    // The model object's identifier (Module.Entity.Attribute), else its name.
+                    return Original is Common.IIdentifiable identifiable ? identifiable.Identifier.ToString() : PropertyOf("Name")?.GetValue(Original);
+                }
+
                 return property != null
-                    ? property.GetValue(Original)
+                    ? Invoke(() => property.GetValue(Original))
                     : throw new NotSupportedException($"The IDE's {Original.GetType().Name} has no {member} for extensions.");
             }
         }
