@@ -75,7 +75,10 @@ namespace Zenranix.Modeler.Extensibility.Model
             }
         }
 
-        private int openTransactions;
+        /// <summary>
+        /// The transactions extensions have started and not ended, over every model of the app.
+        /// </summary>
+        private static int openTransactions;
 
         private static GlobalTransactionManager GlobalTransactions => (GlobalTransactionManager)Utility.DIContainer.ServiceLocator.ObsoleteResolve<Undo.IGlobalTransactionManager>();
 
@@ -84,13 +87,7 @@ namespace Zenranix.Modeler.Extensibility.Model
         /// <summary>
         /// Changes to the model throw outside a transaction.
         /// </summary>
-        private void VerifyTransactionRunning()
-        {
-            if (openTransactions == 0)
-            {
-                ModelTransactions.VerifyTransactionRunning();
-            }
-        }
+        private static void VerifyTransactionRunning() => ModelTransactions.VerifyTransactionRunning();
 
         public IQualifiedName<T> ToQualifiedName<T>(string fullName) where T : class => new QualifiedName<T>(this, fullName);
 
@@ -221,18 +218,18 @@ namespace Zenranix.Modeler.Extensibility.Model
         /// </summary>
         private class Transaction : ITransaction
         {
-            private readonly ExtensionModel model;
             private readonly IModelTransaction modelTransaction;
             private bool ended;
 
             public Transaction(ExtensionModel model, string description)
             {
-                this.model = model;
-                GlobalTransactions.Begin(description);
-                if (model.openTransactions++ == 0)
+                if (openTransactions == 0)
                 {
                     modelTransaction = ModelTransactions.BeginTransaction(model.Project, description);
                 }
+
+                GlobalTransactions.Begin(description);
+                openTransactions++;
             }
 
             public void Commit()
@@ -273,7 +270,7 @@ namespace Zenranix.Modeler.Extensibility.Model
                 }
 
                 ended = true;
-                model.openTransactions--;
+                openTransactions--;
             }
         }
 
@@ -303,7 +300,7 @@ namespace Zenranix.Modeler.Extensibility.Model
                     return;
                 }
 
-                model.VerifyTransactionRunning();
+                VerifyTransactionRunning();
                 if (method.Name.StartsWith("set_"))
                 {
                     var property = PropertyOf(method.Name.Substring(4));
