@@ -5,6 +5,8 @@ using System.Reflection;
 using System.Text.Json;
 using System.Text.Json.Nodes;
 using Xunit;
+using System.ComponentModel.Composition.Hosting;
+using Zenranix.Modeler.BusinessEvents.Model;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.ExcelDataImporter.Model;
 using Zenranix.Modeler.Extensibility;
@@ -130,6 +132,28 @@ namespace Zenranix.Modeler.Tests
 
             domainModel.UndoManager.Undo();
             Assert.Empty(domainModel.Entities);
+        }
+
+        [Fact]
+        public void TheBusinessEventsExtensionCreatesItsServiceDocument()
+        {
+            using var app = TestApps.Create("Events", "Sales");
+            var extensions = LoadExtension(app, "053_ZenranixBusinessEvents", "Zenranix.BusinessEvents.dll");
+            var composition = app.Container.ResolveAll<IExtensionRegistry>().OfType<CSharpExtensionRegistry>().Single()
+                .GetLoadedExtensions().Values.Cast<CSharpExtensionInfo>().Single().Composition;
+
+            // What the add-document dialog of the extension's menu item runs (its Eto window does not run here)
+            // when a new business event service is chosen: the extension's document creator.
+            var creatorType = extensions[0].GetType().Assembly.GetType("Zenranix.BusinessEvents.SyviNor.IDocumentCreatorService");
+            var creator = typeof(CompositionContainer).GetMethod(nameof(CompositionContainer.GetExportedValue), Type.EmptyTypes).MakeGenericMethod(creatorType).Invoke(composition, null);
+            var model = new ExtensionModel(app.Project);
+            var sales = model.Root.GetModules().Single(m => m.Name == "Sales");
+            Assert.NotNull(creatorType.GetMethod("CreateService").Invoke(creator, new object[] { model, sales, "OrderEvents" }));
+
+            var service = Assert.Single(app.Project.GetDocuments<BusinessEventService>());
+            Assert.Equal("OrderEvents", service.Name);
+            Assert.Equal("OrderEvents", service.Definition.ServiceName);
+            Assert.Same(service, service.Definition.Container);
         }
 
         [Fact]
