@@ -120,9 +120,11 @@ namespace Zenranix.Modeler.Extensibility
                 result.AddRange(newlyLoadedExtensions);
             }
 
-            // The app's loaded UI extensions get the app's model as their CurrentApp.
-            Model.ExtensionModel.HandTo(project, registries.Values.OfType<Registries.CSharpExtensionRegistry>()
-                .SelectMany(registry => registry.GetLoadedExtensions().Values.OfType<Registries.CSharpExtensionInfo>()).SelectMany(info => info.Extensions));
+            // The app's loaded UI extensions get the app's model as their CurrentApp, and its web server extensions their web server.
+            var extensions = registries.Values.OfType<Registries.CSharpExtensionRegistry>()
+                .SelectMany(registry => registry.GetLoadedExtensions().Values.OfType<Registries.CSharpExtensionInfo>()).SelectMany(info => info.Extensions).ToList();
+            Model.ExtensionModel.HandTo(project, extensions);
+            ExtensionWebServer.Serve(extensions);
 
             // Load issues are handled once after all types are processed, not per type.
             _extensionManagementErrorHandler.HandleLoadIssues(ExtensionLifecycle.AppLevelFolder);

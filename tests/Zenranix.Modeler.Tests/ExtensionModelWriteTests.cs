@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Http;
 using System.Reflection;
 using System.Text.Json;
 using System.Text.Json.Nodes;
@@ -8,6 +10,7 @@ using Xunit;
 using System.ComponentModel.Composition.Hosting;
 using Zenranix.Modeler.BusinessEvents.Model;
 using Zenranix.Modeler.DomainModels;
+using Zenranix.Modeler.Enumerations;
 using Zenranix.Modeler.ExcelDataImporter.Model;
 using Zenranix.Modeler.Extensibility;
 using Zenranix.Modeler.Extensibility.AddOnModules;
@@ -16,12 +19,17 @@ using Zenranix.Modeler.Extensibility.Registries;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Utility.Progress;
 using Zenranix.StudioPro.ExtensionsAPI;
+using Zenranix.StudioPro.ExtensionsAPI.UI.WebServer;
 using Zenranix.StudioPro.ExtensionsAPI.UI.Document;
 using Zenranix.StudioPro.ExtensionsAPI.UI.WebView;
 using ApiTemplate = Zenranix.StudioPro.ExtensionsAPI.Model.ExcelDataImporter.ITemplate;
 
 namespace Zenranix.Modeler.Tests
 {
+    /// <summary>
+    /// The apps are made on the core's container: the folders keep the model transaction service they
+    /// first resolve, so the extensions' transactions must come from the same container.
+    /// </summary>
     public class ExtensionModelWriteTests
     {
         /// <summary>
@@ -79,7 +87,7 @@ namespace Zenranix.Modeler.Tests
         /// </summary>
         private static (TestApps app, Projects.Module module, Template template, Page page) OpenDataImporterDocument()
         {
-            var app = TestApps.Create("Import", "Sales");
+            var app = TestApps.Create(TestApps.Core, "Import", "Sales");
             var module = (Projects.Module)app.Project.GetModules(ModuleTypeFilter.Source).Single(m => m.Name == "Sales");
             var template = new Template(module, "Orders");
             module.AddDocument(template, save: true, info: new SilentProgressInfo());
@@ -135,9 +143,38 @@ namespace Zenranix.Modeler.Tests
         }
 
         [Fact]
+        public void StartFromSpreadsheetMakesEntitiesAnAssociationAndAnEnumerationFromTheSheets()
+        {
+            using var app = TestApps.Create(TestApps.Core, "Sheets", "MyFirstModule");
+            var module = (Projects.Module)app.Project.GetModules(ModuleTypeFilter.Source).Single();
+            var requestHandler = LoadExtension(app, "109_ZenranixModelerStartFromSpreadsh", "Zenranix.Modeler.StartFromSpreadsheet.dll").OfType<WebServerExtension>().Single();
+
+            // What the wizard's page posts to the extension's web server of the sheets it read from the .xlsx file.
+            const string sheets = @"{
+                ""workBookData"": { ""Customer"": [ { ""Name"": ""Ann"", ""Status"": ""Gold"" } ], ""Order"": [ { ""Number"": 1, ""Customer"": ""Ann"" } ] },
+                ""workBookColumnTypes"": {
+                    ""Customer"": [ { ""type"": ""String"" }, { ""type"": ""Enumeration"", ""enumerationValues"": [ { ""caption"": ""Gold"", ""name"": ""Gold"" } ] } ],
+                    ""Order"": [ { ""type"": ""Integer"" }, { ""type"": ""String"" } ] },
+                ""generateOverviewPages"": false,
+                ""associations"": [ { ""name"": ""Order_Customer"", ""enabled"": true,
+                    ""parent"": { ""workSheetName"": ""Order"", ""header"": ""Customer"", ""type"": ""String"" },
+                    ""child"": { ""workSheetName"": ""Customer"", ""header"": ""Name"", ""type"": ""String"" } } ] }";
+            using var client = new HttpClient();
+            var response = client.PostAsync(new Uri(ExtensionWebServer.BaseUrls[requestHandler], "generateDomainModel"), new StringContent(sheets)).Result;
+            Assert.True(response.StatusCode == HttpStatusCode.OK, response.Content.ReadAsStringAsync().Result);
+
+            var domainModel = (DomainModel)module.DomainModel;
+            Assert.Equal(new[] { "Customer", "Order" }, domainModel.Entities.Select(e => e.Name).ToArray());
+            var status = Assert.Single(module.GetDocuments().OfType<Enumeration>());
+            Assert.Equal("Status", status.Name);
+            Assert.Equal("Gold", status.Values.Single().CaptionText.Get("en_US"));
+            Assert.Equal("Order_Customer", Assert.Single(domainModel.Associations).Name);
+        }
+
+        [Fact]
         public void TheBusinessEventsExtensionCreatesItsServiceDocument()
         {
-            using var app = TestApps.Create("Events", "Sales");
+            using var app = TestApps.Create(TestApps.Core, "Events", "Sales");
             var extensions = LoadExtension(app, "053_ZenranixBusinessEvents", "Zenranix.BusinessEvents.dll");
             var composition = app.Container.ResolveAll<IExtensionRegistry>().OfType<CSharpExtensionRegistry>().Single()
                 .GetLoadedExtensions().Values.Cast<CSharpExtensionInfo>().Single().Composition;

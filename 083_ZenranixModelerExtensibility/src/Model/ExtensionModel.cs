@@ -82,7 +82,10 @@ namespace Zenranix.Modeler.Extensibility.Model
 
         private static GlobalTransactionManager GlobalTransactions => (GlobalTransactionManager)Utility.DIContainer.ServiceLocator.ObsoleteResolve<Undo.IGlobalTransactionManager>();
 
-        private static IModelTransactionService ModelTransactions => Utility.DIContainer.ServiceLocator.ObsoleteResolve<IModelTransactionService>();
+        // Resolved once, as the folders resolve it for the units they add in a transaction.
+        private static readonly Lazy<IModelTransactionService> modelTransactions = new Lazy<IModelTransactionService>(Utility.DIContainer.ServiceLocator.ObsoleteResolve<IModelTransactionService>);
+
+        private static IModelTransactionService ModelTransactions => modelTransactions.Value;
 
         /// <summary>
         /// Changes to the model throw outside a transaction.
@@ -325,11 +328,19 @@ namespace Zenranix.Modeler.Extensibility.Model
                     return;
                 }
 
-                var ideMethod = inTransaction ?? Original.GetType().GetMethods().FirstOrDefault(m => m.Name == method.Name && m.GetParameters().Length == arguments.Length)
+                var name = IdeMethodNames.TryGetValue(method.Name, out var ideName) ? ideName : method.Name;
+                var ideMethod = inTransaction ?? Original.GetType().GetMethods().FirstOrDefault(m => m.Name == name && m.GetParameters().Length >= arguments.Length
+                        && m.GetParameters().Skip(arguments.Length).All(parameter => parameter.IsOptional)
+                        && m.GetParameters().Take(arguments.Length).Select((parameter, i) => model.Unwrap(arguments[i], parameter.ParameterType, (IStorageObject)Original)).Select((value, i) => value == null || m.GetParameters()[i].ParameterType.IsInstanceOfType(value)).All(fits => fits))
                     ?? throw new NotSupportedException($"{method.Name} of {method.DeclaringType?.Name} is not given to extensions.");
-                var result = Invoke(() => ideMethod.Invoke(Original, ideMethod.GetParameters().Select((parameter, i) => model.Unwrap(arguments[i], parameter.ParameterType, (IStorageObject)Original)).ToArray()));
+                var result = Invoke(() => ideMethod.Invoke(Original, ideMethod.GetParameters().Select((parameter, i) => i < arguments.Length ? model.Unwrap(arguments[i], parameter.ParameterType, (IStorageObject)Original) : parameter.DefaultValue).ToArray()));
                 invocation.ReturnValue = method.ReturnType == typeof(void) ? null : model.Wrap(result, method.ReturnType);
             }
+
+            /// <summary>
+            /// The API's methods whose model object's method has another name.
+            /// </summary>
+            private static readonly Dictionary<string, string> IdeMethodNames = new Dictionary<string, string> { ["AddOrUpdateTranslation"] = "Set" };
 
             /// <summary>
             /// The list property that AddX, InsertX and RemoveX change: the model property of X's plural.

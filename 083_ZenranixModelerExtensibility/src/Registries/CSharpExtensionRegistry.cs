@@ -38,6 +38,8 @@ namespace Zenranix.Modeler.Extensibility.Registries
 
         protected override CSharpExtensionInfo Load(ExtensionLoadInfo extensionLoadInfo, bool supportsUnloading, bool useSeparateContext)
         {
+            // The API's translated texts, which extensions' parts may read as they are made.
+            ExtensionLocalizationProvider.Init();
             var manifest = (CSharpExtensionManifest)extensionLoadInfo.Manifest;
             var assembly = Assembly.LoadFrom(Path.Combine(extensionLoadInfo.ExtensionDirectory, manifest.Assembly));
             var catalog = new AssemblyCatalog(assembly);

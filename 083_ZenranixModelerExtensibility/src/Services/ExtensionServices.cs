@@ -10,7 +10,8 @@ using Zenranix.StudioPro.ExtensionsAPI.UI.Services;
     typeof(ISecretManagerService), typeof(IDialogService), typeof(IDockingWindowService), typeof(IFindResultsPaneService),
     typeof(ILocalRunConfigurationsService), typeof(IMessageBoxService), typeof(IMicroflowExpressionEditorService),
     typeof(IRuntimeService), typeof(ISelectorDialogService), typeof(IUserAuthenticationService), typeof(IDocumentViewService),
-    typeof(IIntegrationOverviewService), typeof(IAppService), typeof(IDataImporterElementService))]
+    typeof(IIntegrationOverviewService), typeof(IAppService), typeof(IDataImporterElementService),
+    typeof(IPageGenerationService), typeof(INavigationManagerService))]
 
 namespace Zenranix.Modeler.Extensibility.Services
 {
