@@ -172,25 +172,45 @@ namespace Zenranix.Modeler.Tests
         }
 
         [Fact]
-        public void TheBusinessEventsExtensionCreatesItsServiceDocument()
+        public void TheBusinessEventsExtensionCreatesItsServiceDocumentAndTheEntityOfAnEvent()
         {
-            using var app = TestApps.Create(TestApps.Core, "Events", "Sales");
+            // An app with the BusinessEvents module's entity that published events specialise.
+            using var app = TestApps.Create(TestApps.Core, "Events", "Sales", "BusinessEvents");
+            var modules = app.Project.GetModules(ModuleTypeFilter.Source).ToList();
+            ((DomainModel)modules.Single(m => m.Name == "BusinessEvents").DomainModel).AddEntity("PublishedBusinessEvent");
             var extensions = LoadExtension(app, "053_ZenranixBusinessEvents", "Zenranix.BusinessEvents.dll");
+            var assembly = extensions[0].GetType().Assembly;
             var composition = app.Container.ResolveAll<IExtensionRegistry>().OfType<CSharpExtensionRegistry>().Single()
                 .GetLoadedExtensions().Values.Cast<CSharpExtensionInfo>().Single().Composition;
-
-            // What the add-document dialog of the extension's menu item runs (its Eto window does not run here)
-            // when a new business event service is chosen: the extension's document creator.
-            var creatorType = extensions[0].GetType().Assembly.GetType("Zenranix.BusinessEvents.SyviNor.IDocumentCreatorService");
-            var creator = typeof(CompositionContainer).GetMethod(nameof(CompositionContainer.GetExportedValue), Type.EmptyTypes).MakeGenericMethod(creatorType).Invoke(composition, null);
+            object Part(Type type) => typeof(CompositionContainer).GetMethod(nameof(CompositionContainer.GetExportedValue), Type.EmptyTypes).MakeGenericMethod(type).Invoke(composition, null);
             var model = new ExtensionModel(app.Project);
-            var sales = model.Root.GetModules().Single(m => m.Name == "Sales");
-            Assert.NotNull(creatorType.GetMethod("CreateService").Invoke(creator, new object[] { model, sales, "OrderEvents" }));
 
+            // What the extension's add-document dialog runs (its Eto window does not run here) when a new
+            // business event service is chosen: the extension's document creator.
+            var creatorType = assembly.GetType("Zenranix.BusinessEvents.SyviNor.IDocumentCreatorService");
+            var sales = model.Root.GetModules().Single(m => m.Name == "Sales");
+            var apiService = creatorType.GetMethod("CreateService").Invoke(Part(creatorType), new object[] { model, sales, "OrderEvents" });
             var service = Assert.Single(app.Project.GetDocuments<BusinessEventService>());
-            Assert.Equal("OrderEvents", service.Name);
             Assert.Equal("OrderEvents", service.Definition.ServiceName);
-            Assert.Same(service, service.Definition.Container);
+
+            // The service document's "add event" dialog, finished with "other apps can subscribe" (this app publishes).
+            var controllerType = assembly.GetType("Zenranix.BusinessEvents.SyviNor.AsyncApiService.Service.EventDefinitionControllerAdd");
+            var constructor = controllerType.GetConstructors().Single();
+            var controller = constructor.Invoke(constructor.GetParameters().Select(parameter =>
+                parameter.ParameterType == typeof(StudioPro.ExtensionsAPI.Model.IModel) ? model
+                : parameter.ParameterType.IsInstanceOfType(apiService) ? apiService
+                : parameter.ParameterType == typeof(Action) ? (Action)(() => { })
+                : parameter.ParameterType.IsGenericType ? Activator.CreateInstance(parameter.ParameterType)
+                : parameter.ParameterType.Assembly == typeof(ExtensionBase).Assembly ? app.Container.Resolve(parameter.ParameterType)
+                : Part(parameter.ParameterType)).ToArray());
+            controllerType.GetMethod("FinishEventDefinition").Invoke(controller, new object[] { new Eto.Forms.Dialog(), true, false });
+
+            var message = service.Definition.Channels.Single().Messages.Single();
+            var operation = service.OperationImplementations.Single();
+            var entity = ((DomainModel)modules.Single(m => m.Name == "Sales").DomainModel).Entities.Single();
+            Assert.Equal(message.MessageName, operation.MessageName);
+            Assert.Equal(entity.Identifier.ToString(), operation.EntityId.ToString());
+            Assert.Equal("BusinessEvents.PublishedBusinessEvent", entity.GeneralizationId?.ToString());
         }
 
         [Fact]

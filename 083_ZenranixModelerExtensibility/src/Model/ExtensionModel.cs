@@ -129,6 +129,23 @@ namespace Zenranix.Modeler.Extensibility.Model
             return Root.GetModules().SelectMany(module => new IAbstractUnit[] { module }.Concat(Units(module)));
         }
 
+        /// <summary>
+        /// The units of the app of the given API interface, or its elements of it (those in the
+        /// documents and the modules' domain models).
+        /// </summary>
+        private IEnumerable<T> GetStructures<T>() where T : class
+        {
+            if (typeof(IAbstractUnit).IsAssignableFrom(typeof(T)))
+            {
+                return GetUnits().OfType<T>();
+            }
+
+            return GetUnits().SelectMany(unit => unit is IModule module ? new IStructure[] { unit, module.DomainModel } : new IStructure[] { unit })
+                .SelectMany(unit => StorageUtil.GetAllStorageObjects<IStorageObject>((IStorageObject)OriginalOf(unit)))
+                .Where(element => ApiInterfaceOf(element.GetType()) is { } apiInterface && typeof(T).IsAssignableFrom(apiInterface))
+                .Select(element => (T)Wrap(element, typeof(T)));
+        }
+
         public object Wrap(object value, Type type)
         {
             if (value == null || type.IsInstanceOfType(value))
@@ -415,7 +432,7 @@ namespace Zenranix.Modeler.Extensibility.Model
 
             public string Name => FullName.Split('.').Last();
 
-            public T Resolve() => model.GetUnits().OfType<T>().FirstOrDefault(unit => FullName.Equals(InterceptorOf(unit).Read("QualifiedName")));
+            public T Resolve() => model.GetStructures<T>().FirstOrDefault(structure => FullName.Equals(InterceptorOf(structure).Read("QualifiedName")));
 
             public bool Equals(IQualifiedName other) => other != null && other.FullName == FullName;
 
