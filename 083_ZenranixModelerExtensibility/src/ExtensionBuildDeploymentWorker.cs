@@ -33,7 +33,8 @@ namespace Zenranix.Modeler.Extensibility
             switch (phase)
             {
                 case DeploymentPhase.TransformModel:
-                    model = new ExtensionModel(project);
+                    // The deployment's copy of the app: the extensions' changes to it are not saved to the app.
+                    model = new ExtensionModel(project, saveChanges: false);
                     // The IDE's deployment modes and the API's share their values.
                     buildStates = extensionRegistries.OfType<CSharpExtensionRegistry>()
                         .SelectMany(registry => registry.GetLoadedExtensions().Values.OfType<CSharpExtensionInfo>())

@@ -36,10 +36,15 @@ namespace Zenranix.Modeler.Extensibility.Model
 
         private readonly ConditionalWeakTable<object, object> proxies = new ConditionalWeakTable<object, object>();
 
-        public ExtensionModel(Core.IProject project)
+        /// <param name="saveChanges">Whether a committed transaction saves the units it added and removed: not
+        /// for the deployment's copy of the app, which the deployment writes out itself.</param>
+        public ExtensionModel(Core.IProject project, bool saveChanges = true)
         {
             Project = project;
+            SaveChanges = saveChanges;
         }
+
+        public bool SaveChanges { get; }
 
         public Core.IProject Project { get; }
 
@@ -245,7 +250,9 @@ namespace Zenranix.Modeler.Extensibility.Model
             {
                 if (openTransactions == 0)
                 {
-                    modelTransaction = ModelTransactions.BeginTransaction(model.Project, description);
+                    modelTransaction = model.SaveChanges
+                        ? ModelTransactions.BeginTransaction(model.Project, description)
+                        : ModelTransactions.BeginTransactionWithChangeHandler(model.Project, description, new UnsavedChanges());
                 }
 
                 GlobalTransactions.Begin(description);
@@ -345,7 +352,7 @@ namespace Zenranix.Modeler.Extensibility.Model
                     return;
                 }
 
-                var name = IdeMethodNames.TryGetValue(method.Name, out var ideName) ? ideName : method.Name;
+                var name = IdeNames.TryGetValue(method.Name, out var ideName) ? ideName : method.Name;
                 var ideMethod = inTransaction ?? Original.GetType().GetMethods().FirstOrDefault(m => m.Name == name && m.GetParameters().Length >= arguments.Length
                         && m.GetParameters().Skip(arguments.Length).All(parameter => parameter.IsOptional)
                         && m.GetParameters().Take(arguments.Length).Select((parameter, i) => model.Unwrap(arguments[i], parameter.ParameterType, (IStorageObject)Original)).Select((value, i) => value == null || m.GetParameters()[i].ParameterType.IsInstanceOfType(value)).All(fits => fits))
@@ -355,9 +362,9 @@ namespace Zenranix.Modeler.Extensibility.Model
             }
 
             /// <summary>
-            /// The API's methods whose model object's method has another name.
+            /// The API's members whose model object's member has another name.
             /// </summary>
-            private static readonly Dictionary<string, string> IdeMethodNames = new Dictionary<string, string> { ["AddOrUpdateTranslation"] = "Set" };
+            private static readonly Dictionary<string, string> IdeNames = new Dictionary<string, string> { ["AddOrUpdateTranslation"] = "Set", ["DirectoryPath"] = "ProjectDir" };
 
             /// <summary>
             /// The list property that AddX, InsertX and RemoveX change: the model property of X's plural.
@@ -395,7 +402,7 @@ namespace Zenranix.Modeler.Extensibility.Model
             {
                 var sdkName = char.ToLowerInvariant(member[0]) + member.Substring(1);
                 return ModelProperties().FirstOrDefault(p => p.GetCustomAttribute<ModelPropertyAttribute>()?.SdkName == sdkName)
-                    ?? Original.GetType().GetProperties().FirstOrDefault(p => p.Name == member);
+                    ?? Original.GetType().GetProperties().FirstOrDefault(p => p.Name == (IdeNames.TryGetValue(member, out var ideName) ? ideName : member));
             }
 
             internal object Read(string member)
@@ -415,6 +422,28 @@ namespace Zenranix.Modeler.Extensibility.Model
                 return property != null
                     ? Invoke(() => property.GetValue(Original))
                     : throw new NotSupportedException($"The IDE's {Original.GetType().Name} has no {member} for extensions.");
+            }
+        }
+
+        /// <summary>
+        /// What a transaction of an app whose changes are not saved does when it commits: nothing.
+        /// </summary>
+        private class UnsavedChanges : ITransactionChangeHandler
+        {
+            public void SyncChanges(Core.IProject project, IEnumerable<IStorageUnit> unitsToSave, IEnumerable<IStorageUnit> unitsToDelete)
+            {
+            }
+
+            public void HandleProjectStructureChanged(Core.IProject project)
+            {
+            }
+
+            public void HandleDocumentsContentsChanged(Core.IProject project, IEnumerable<Common.IDocument> documents)
+            {
+            }
+
+            public void HandleProjectFileChanged()
+            {
             }
         }
 
