@@ -262,7 +262,18 @@ namespace Zenranix.Modeler.Extensibility.Model
             public void Commit()
             {
                 End();
-                modelTransaction?.Commit();
+                try
+                {
+                    modelTransaction?.Commit();
+                }
+                catch
+                {
+                    // A commit the model transaction refuses (an added unit left without a container)
+                    // keeps nothing: Dispose rolls the model transaction back.
+                    GlobalTransactions.Rollback();
+                    throw;
+                }
+
                 GlobalTransactions.Commit();
             }
 
