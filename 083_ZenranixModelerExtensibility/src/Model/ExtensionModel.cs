@@ -6,6 +6,9 @@ using System.Reflection;
 using System.Runtime.CompilerServices;
 using Castle.DynamicProxy;
 using Zenranix.Modeler.Storage;
+using Zenranix.Modeler.TransactionService;
+using Zenranix.Modeler.Utility.Undo;
+using Zenranix.StudioPro.ExtensionsAPI.UI;
 using Zenranix.StudioPro.ExtensionsAPI.Model;
 using Zenranix.StudioPro.ExtensionsAPI.Model.Projects;
 
@@ -16,8 +19,13 @@ namespace Zenranix.Modeler.Extensibility.Model
     /// reaches is given as the API interface of its model class (by the class's SDK name:
     /// "BusinessEvents$BusinessEventService" is the API's Model.BusinessEvents.IBusinessEventService),
     /// whose members read the model property of the same SDK name (ServiceName reads "serviceName",
-    /// GetChannels() reads "channels"). The model is read-only: changes, new structures and
-    /// transactions are not given.
+    /// GetChannels() reads "channels"). Changes write through to the model object: a setter sets
+    /// the property it reads, AddX/InsertX/RemoveX change the list property of X's plural (through
+    /// the IDE's own "...InTransaction" method where it has one, as folders do for documents), and
+    /// any other method calls the model object's method of that name. Create makes the model class
+    /// of the API interface's SDK name, Copy copies through the storage's copy, and every change
+    /// runs inside a transaction: a global transaction of the IDE (undoable in each document it
+    /// changed) together with a model transaction (which saves the units it added).
     /// </summary>
     public class ExtensionModel : IModel
     {
@@ -28,20 +36,66 @@ namespace Zenranix.Modeler.Extensibility.Model
 
         private readonly ConditionalWeakTable<object, object> proxies = new ConditionalWeakTable<object, object>();
 
-        public ExtensionModel(Core.IProject project)
+        /// <param name="saveChanges">Whether a committed transaction saves the units it added and removed: not
+        /// for the deployment's copy of the app, which the deployment writes out itself.</param>
+        public ExtensionModel(Core.IProject project, bool saveChanges = true)
         {
             Project = project;
+            SaveChanges = saveChanges;
         }
+
+        public bool SaveChanges { get; }
 
         public Core.IProject Project { get; }
 
         public IProject Root => (IProject)Wrap(Project, typeof(IProject));
 
-        public T Create<T>() where T : class => throw ReadOnly();
+        public T Create<T>() where T : class
+        {
+            var sdkName = typeof(T).Namespace.Substring(ApiModelNamespace.Length) + "$" + typeof(T).Name.Substring(1);
+            var modelClass = Database.TypeCache.GetAllTypes().FirstOrDefault(type => !type.Type.IsAbstract && (type.Attribute as ModelClassAttribute)?.SdkName == sdkName)
+                ?? throw new NotSupportedException($"The IDE has no model class for extensions' {typeof(T).Name}.");
+            // A model object is made as the storage makes it, here without its container yet.
+            var original = Invoke(() => modelClass.Type.GetConstructors(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+                .Any(c => c.GetParameters().Length == 1 && typeof(IStorageObject).IsAssignableFrom(c.GetParameters()[0].ParameterType))
+                ? modelClass.CreateInstance(null, typeof(IStorageObject))
+                : modelClass.CreateInstance(null, null));
+            return (T)Wrap(original, typeof(T));
+        }
 
-        public T Copy<T>(T structure) where T : class => throw ReadOnly();
+        public T Copy<T>(T structure) where T : class =>
+            (T)Wrap(StorageUtil.MakeCopy((IStorageObject)OriginalOf((IStructure)structure), null, typeof(IStorageObject)), typeof(T));
 
-        public ITransaction StartTransaction(string description) => throw ReadOnly();
+        public ITransaction StartTransaction(string description) => new Transaction(this, description);
+
+        /// <summary>
+        /// Hands each UI extension of an app this model of it, as its CurrentApp.
+        /// </summary>
+        public static void HandTo(Core.IProject project, IEnumerable<object> extensions)
+        {
+            var model = new ExtensionModel(project);
+            foreach (var extension in extensions.OfType<UIExtensionBase>())
+            {
+                extension.currentApp = model;
+            }
+        }
+
+        /// <summary>
+        /// The transactions extensions have started and not ended, over every model of the app.
+        /// </summary>
+        private static int openTransactions;
+
+        private static GlobalTransactionManager GlobalTransactions => (GlobalTransactionManager)Utility.DIContainer.ServiceLocator.ObsoleteResolve<Undo.IGlobalTransactionManager>();
+
+        // Resolved once, as the folders resolve it for the units they add in a transaction.
+        private static readonly Lazy<IModelTransactionService> modelTransactions = new Lazy<IModelTransactionService>(Utility.DIContainer.ServiceLocator.ObsoleteResolve<IModelTransactionService>);
+
+        private static IModelTransactionService ModelTransactions => modelTransactions.Value;
+
+        /// <summary>
+        /// Changes to the model throw outside a transaction.
+        /// </summary>
+        private static void VerifyTransactionRunning() => ModelTransactions.VerifyTransactionRunning();
 
         public IQualifiedName<T> ToQualifiedName<T>(string fullName) where T : class => new QualifiedName<T>(this, fullName);
 
@@ -80,6 +134,23 @@ namespace Zenranix.Modeler.Extensibility.Model
             return Root.GetModules().SelectMany(module => new IAbstractUnit[] { module }.Concat(Units(module)));
         }
 
+        /// <summary>
+        /// The units of the app of the given API interface, or its elements of it (those in the
+        /// documents and the modules' domain models).
+        /// </summary>
+        private IEnumerable<T> GetStructures<T>() where T : class
+        {
+            if (typeof(IAbstractUnit).IsAssignableFrom(typeof(T)))
+            {
+                return GetUnits().OfType<T>();
+            }
+
+            return GetUnits().SelectMany(unit => unit is IModule module ? new IStructure[] { unit, module.DomainModel } : new IStructure[] { unit })
+                .SelectMany(unit => StorageUtil.GetAllStorageObjects<IStorageObject>((IStorageObject)OriginalOf(unit)))
+                .Where(element => ApiInterfaceOf(element.GetType()) is { } apiInterface && typeof(T).IsAssignableFrom(apiInterface))
+                .Select(element => (T)Wrap(element, typeof(T)));
+        }
+
         public object Wrap(object value, Type type)
         {
             if (value == null || type.IsInstanceOfType(value))
@@ -87,8 +158,19 @@ namespace Zenranix.Modeler.Extensibility.Model
                 return value;
             }
 
-            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(IQualifiedName<>) && value is string fullName)
+            if (value is Common.Location location && type == typeof(Location))
             {
+                return new Location(location.X, location.Y);
+            }
+
+            if (value is Enum && type.IsEnum)
+            {
+                return Enum.Parse(type, value.ToString());
+            }
+
+            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(IQualifiedName<>) && (value is string || Database.TypeCache.CanConvertType(value.GetType())))
+            {
+                var fullName = value as string ?? Database.TypeCache.ConvertToStorage(value.GetType(), value).ToString();
                 return Activator.CreateInstance(typeof(QualifiedName<>).MakeGenericType(type.GetGenericArguments()), this, fullName);
             }
 
@@ -113,7 +195,122 @@ namespace Zenranix.Modeler.Extensibility.Model
             return proxies.GetValue(value, original => Generator.CreateInterfaceProxyWithoutTarget(apiInterface, new StructureInterceptor(this, original)));
         }
 
-        private static NotSupportedException ReadOnly() => new NotSupportedException("The IDE gives extensions the app model to read only.");
+        /// <summary>
+        /// What a model object's member does when called through reflection: its own exception is thrown as is.
+        /// </summary>
+        private static object Invoke(Func<object> call)
+        {
+            try
+            {
+                return call();
+            }
+            catch (TargetInvocationException e) when (e.InnerException != null)
+            {
+                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// A value an extension hands the model, as the model object's property of the given type holds it.
+        /// </summary>
+        private object Unwrap(object value, Type type, IStorageObject owner)
+        {
+            switch (value)
+            {
+                case IProxyTargetAccessor:
+                    return InterceptorOf(value).Original;
+                case IQualifiedName name when type == typeof(string):
+                    return name.FullName;
+                case IQualifiedName name when Database.TypeCache.CanConvertType(type):
+                    // A name the model keeps as an identifier: the identifier stored as that name.
+                    return Database.TypeCache.ConvertFromStorage(owner, type, name.FullName);
+                case IQualifiedName name:
+                    var resolved = GetUnits().FirstOrDefault(unit => name.FullName.Equals(InterceptorOf(unit).Read("QualifiedName")));
+                    return resolved == null ? null : InterceptorOf(resolved).Original;
+                case Location location:
+                    return new Common.Location(location.X, location.Y);
+                case Enum when type.IsEnum:
+                    return Enum.Parse(type, value.ToString());
+                default:
+                    return value;
+            }
+        }
+
+        /// <summary>
+        /// One StartTransaction: a global transaction of the IDE, and, outermost, a model transaction.
+        /// Disposed without Commit, it rolls both back.
+        /// </summary>
+        private class Transaction : ITransaction
+        {
+            private readonly IModelTransaction modelTransaction;
+            private bool ended;
+
+            public Transaction(ExtensionModel model, string description)
+            {
+                if (openTransactions == 0)
+                {
+                    modelTransaction = model.SaveChanges
+                        ? ModelTransactions.BeginTransaction(model.Project, description)
+                        : ModelTransactions.BeginTransactionWithChangeHandler(model.Project, description, new UnsavedChanges());
+                }
+
+                GlobalTransactions.Begin(description);
+                openTransactions++;
+            }
+
+            public void Commit()
+            {
+                End();
+                try
+                {
+                    modelTransaction?.Commit();
+                }
+                catch
+                {
+                    // A commit the model transaction refuses (an added unit left without a container)
+                    // keeps nothing: Dispose rolls the model transaction back.
+                    GlobalTransactions.Rollback();
+                    throw;
+                }
+
+                GlobalTransactions.Commit();
+            }
+
+            public void Rollback()
+            {
+                End();
+                try
+                {
+                    GlobalTransactions.Rollback();
+                }
+                finally
+                {
+                    modelTransaction?.Rollback();
+                }
+            }
+
+            public void Dispose()
+            {
+                if (!ended)
+                {
+                    Rollback();
+                }
+
+                modelTransaction?.Dispose();
+            }
+
+            private void End()
+            {
+                if (ended)
+                {
+                    throw new InvalidOperationException("The transaction has ended.");
+                }
+
+                ended = true;
+                openTransactions--;
+            }
+        }
 
         /// <summary>
         /// Reads a structure's member from its model object: the model property of the member's SDK
@@ -134,10 +331,89 @@ namespace Zenranix.Modeler.Extensibility.Model
             public void Intercept(IInvocation invocation)
             {
                 var method = invocation.Method;
-                var member = method.Name.StartsWith("get_") ? method.Name.Substring(4)
-                    : method.Name.StartsWith("Get") && method.GetParameters().Length == 0 ? method.Name.Substring(3)
-                    : throw new NotSupportedException($"{method.Name} of {method.DeclaringType?.Name} is not given to extensions.");
-                invocation.ReturnValue = model.Wrap(Read(member), method.ReturnType);
+                var arguments = invocation.Arguments;
+                if (method.Name.StartsWith("get_") || method.Name.StartsWith("Get") && arguments.Length == 0)
+                {
+                    invocation.ReturnValue = model.Wrap(Read(method.Name.Substring(method.Name.StartsWith("get_") ? 4 : 3)), method.ReturnType);
+                    return;
+                }
+
+                VerifyTransactionRunning();
+                if (method.Name.StartsWith("set_"))
+                {
+                    var property = PropertyOf(method.Name.Substring(4));
+                    Invoke(() => { property.SetValue(Original, model.Unwrap(arguments[0], property.PropertyType, (IStorageObject)Original)); return null; });
+                    return;
+                }
+
+                var inTransaction = Original.GetType().GetMethod(method.Name + "InTransaction");
+                var list = inTransaction == null ? ListOf(method.Name) : null;
+                if (list != null)
+                {
+                    var item = model.Unwrap(arguments.Last(), list.GetType().GetGenericArguments().FirstOrDefault() ?? typeof(object), (IStorageObject)Original);
+                    if (method.Name.StartsWith("Remove"))
+                    {
+                        list.Remove(item);
+                        return;
+                    }
+
+                    list.Insert(arguments.Length == 2 ? (int)arguments[0] : list.Count, item);
+                    // An element added to a list is held by the object of that list.
+                    item?.GetType().GetProperties().FirstOrDefault(p => p.Name == "Container" && p.CanWrite && p.PropertyType.IsInstanceOfType(Original))?.SetValue(item, Original);
+                    return;
+                }
+
+                var name = IdeNames.TryGetValue(method.Name, out var ideName) ? ideName : method.Name;
+                var ideMethod = inTransaction ?? Original.GetType().GetMethods().FirstOrDefault(m => m.Name == name && m.GetParameters().Length >= arguments.Length
+                        && m.GetParameters().Skip(arguments.Length).All(parameter => parameter.IsOptional)
+                        && m.GetParameters().Take(arguments.Length).Select((parameter, i) => model.Unwrap(arguments[i], parameter.ParameterType, (IStorageObject)Original)).Select((value, i) => value == null || m.GetParameters()[i].ParameterType.IsInstanceOfType(value)).All(fits => fits))
+                    ?? throw new NotSupportedException($"{method.Name} of {method.DeclaringType?.Name} is not given to extensions.");
+                var result = Invoke(() => ideMethod.Invoke(Original, ideMethod.GetParameters().Select((parameter, i) => i < arguments.Length ? model.Unwrap(arguments[i], parameter.ParameterType, (IStorageObject)Original) : parameter.DefaultValue).ToArray()));
+                invocation.ReturnValue = method.ReturnType == typeof(void) ? null : model.Wrap(result, method.ReturnType);
+            }
+
+            /// <summary>
+            /// The API's members whose model object's member has another name.
+            /// </summary>
+            private static readonly Dictionary<string, string> IdeNames = new Dictionary<string, string> { ["AddOrUpdateTranslation"] = "Set", ["DirectoryPath"] = "ProjectDir" };
+
+            /// <summary>
+            /// The list property that AddX, InsertX and RemoveX change: the model property of X's plural.
+            /// </summary>
+            private System.Collections.IList ListOf(string methodName)
+            {
+                var verb = new[] { "Add", "Insert", "Remove" }.FirstOrDefault(methodName.StartsWith);
+                if (verb == null)
+                {
+                    return null;
+                }
+
+                var item = char.ToLowerInvariant(methodName[verb.Length]) + methodName.Substring(verb.Length + 1);
+                var plurals = new[] { item + "s", item + "es", item + "ren", item.TrimEnd('y') + "ies" };
+                var property = ModelProperties().FirstOrDefault(p => plurals.Contains(p.GetCustomAttribute<ModelPropertyAttribute>()?.SdkName));
+                return property?.GetValue(Original) as System.Collections.IList;
+            }
+
+            private IEnumerable<PropertyInfo> ModelProperties()
+            {
+                const BindingFlags declared = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+                for (var type = Original.GetType(); type != null; type = type.BaseType)
+                {
+                    foreach (var property in type.GetProperties(declared))
+                    {
+                        yield return property;
+                    }
+                }
+            }
+
+            /// <summary>
+            /// The model property of the member's SDK name, else a public property of that name.
+            /// </summary>
+            private PropertyInfo PropertyOf(string member)
+            {
+                var sdkName = char.ToLowerInvariant(member[0]) + member.Substring(1);
+                return ModelProperties().FirstOrDefault(p => p.GetCustomAttribute<ModelPropertyAttribute>()?.SdkName == sdkName)
+                    ?? Original.GetType().GetProperties().FirstOrDefault(p => p.Name == (IdeNames.TryGetValue(member, out var ideName) ? ideName : member));
             }
 
             internal object Read(string member)
@@ -147,19 +423,38 @@ namespace Zenranix.Modeler.Extensibility.Model
                     return ((IStorageObject)Original).ID.ToString();
                 }
 
-                var sdkName = char.ToLowerInvariant(member[0]) + member.Substring(1);
-                const BindingFlags declared = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
-                var classes = new List<Type>();
-                for (var type = Original.GetType(); type != null; type = type.BaseType)
+                var property = PropertyOf(member);
+                if (member == "QualifiedName")
                 {
-                    classes.Add(type);
+                    // The model object's identifier (Module.Entity.Attribute), else its name.
+                    return Original is Common.IIdentifiable identifiable ? identifiable.Identifier.ToString() : PropertyOf("Name")?.GetValue(Original);
                 }
 
-                var property = classes.SelectMany(type => type.GetProperties(declared)).FirstOrDefault(p => p.GetCustomAttribute<ModelPropertyAttribute>()?.SdkName == sdkName)
-                    ?? Original.GetType().GetProperties().FirstOrDefault(p => p.Name == (member == "QualifiedName" ? "Name" : member));
                 return property != null
-                    ? property.GetValue(Original)
+                    ? Invoke(() => property.GetValue(Original))
                     : throw new NotSupportedException($"The IDE's {Original.GetType().Name} has no {member} for extensions.");
+            }
+        }
+
+        /// <summary>
+        /// What a transaction of an app whose changes are not saved does when it commits: nothing.
+        /// </summary>
+        private class UnsavedChanges : ITransactionChangeHandler
+        {
+            public void SyncChanges(Core.IProject project, IEnumerable<IStorageUnit> unitsToSave, IEnumerable<IStorageUnit> unitsToDelete)
+            {
+            }
+
+            public void HandleProjectStructureChanged(Core.IProject project)
+            {
+            }
+
+            public void HandleDocumentsContentsChanged(Core.IProject project, IEnumerable<Common.IDocument> documents)
+            {
+            }
+
+            public void HandleProjectFileChanged()
+            {
             }
         }
 
@@ -177,7 +472,7 @@ namespace Zenranix.Modeler.Extensibility.Model
 
             public string Name => FullName.Split('.').Last();
 
-            public T Resolve() => model.GetUnits().OfType<T>().FirstOrDefault(unit => FullName.Equals(InterceptorOf(unit).Read("QualifiedName")));
+            public T Resolve() => model.GetStructures<T>().FirstOrDefault(structure => FullName.Equals(InterceptorOf(structure).Read("QualifiedName")));
 
             public bool Equals(IQualifiedName other) => other != null && other.FullName == FullName;
 
