@@ -43,6 +43,9 @@ namespace Zenranix.Modeler.Tests
         {
             try
             {
+                // The styles as the start sets them before the window: the document view providers include the microflow
+                // editor's, whose assist view draws with the colour scheme.
+                StartSettingsTests.InitStyles();
                 using var app = TestApps.Create("Connected");
                 LoadTheDatabaseConnectorExtension(app);
                 var module = app.Project.GetModules(ModuleTypeFilter.Source).Single();
