@@ -164,7 +164,7 @@ public class MxWebViewer
             resultDTO.ActionType = aDatabaseConfigurationDTO.ActionType;
             // These three actions carry their own connection details from the UI; every other
             // action first loads the configuration saved in the document.
-            if (aDatabaseConfigurationDTO.ActionType != ActionTypes.ADD_DATABASE &&
+            if (aDatabaseConfigurationDTO.ActionType != ActionTypes.SAVE_CONNECTION &&
                 aDatabaseConfigurationDTO.ActionType != ActionTypes.TEST_CONNECTION &&
                 aDatabaseConfigurationDTO.ActionType != ActionTypes.GET_PRODUCT_NAME)
             {

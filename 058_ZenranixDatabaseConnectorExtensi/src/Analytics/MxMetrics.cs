@@ -64,6 +64,8 @@ internal static class MxMetrics
                 eventName = "DBC_USE_RESPONSE_CLICKED";
                 break;
             case ActionTypes.ENTITY_ADDED:
+            case ActionTypes.CREATE_ENTITY:
+            case ActionTypes.CREATE_ENTITY_MAPPING:
                 eventName = "ENTITY_ADDED";
                 attributes.Add("source", "DBC");
                 // Reads the first mapping entry unchecked, so the list must be non-empty for
@@ -73,7 +75,9 @@ internal static class MxMetrics
                 attributes.Add("error_types", aResultDTO.Title);
                 break;
             case ActionTypes.SAVE_QUERY:
+            case ActionTypes.SaveQuery:
             case ActionTypes.SAVE_CONNECTION:
+            case ActionTypes.Save:
             case ActionTypes.DELETE_QUERY:
             case ActionTypes.RENAME_QUERY:
             case ActionTypes.SELECT_QUERY:

@@ -168,6 +168,11 @@ namespace Zenranix.Modeler.Extensibility.Model
                 return Enum.Parse(type, value.ToString());
             }
 
+            if (value is Settings.SecretManagerKey key && type == typeof(StudioPro.ExtensionsAPI.Services.SecretManagerKey))
+            {
+                return new StudioPro.ExtensionsAPI.Services.SecretManagerKey(key.Category, key.Identifier);
+            }
+
             if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(IQualifiedName<>) && (value is string || Database.TypeCache.CanConvertType(value.GetType())))
             {
                 var fullName = value as string ?? Database.TypeCache.ConvertToStorage(value.GetType(), value).ToString();

@@ -1,4 +1,5 @@
 using System.Security;
+using Zenranix.Modeler.Extensibility.Model;
 using Zenranix.Modeler.Utility;
 using Zenranix.StudioPro.ExtensionsAPI.Model;
 using Zenranix.StudioPro.ExtensionsAPI.Services;
@@ -6,14 +7,23 @@ using Zenranix.StudioPro.ExtensionsAPI.Services;
 namespace Zenranix.Modeler.Extensibility.Services
 {
     /// <summary>
-    /// The secrets of an app (e.g. a database password) kept for extensions. The secrets belong to the
-    /// app model an extension passes in, which the IDE does not give extensions yet.
+    /// The secrets of an app (e.g. a database password) kept for extensions: the IDE's own secret
+    /// manager, for the app of the model an extension passes in.
     /// </summary>
     [Service]
     public class SecretManagerService : ISecretManagerService
     {
-        public SecureString GetValue(IModel model, SecretManagerKey key) => throw ExtensionServices.NoAppModel();
+        private readonly Settings.ISecretManager secretManager;
 
-        public void SetValue(IModel model, SecretManagerKey key, SecureString value) => throw ExtensionServices.NoAppModel();
+        public SecretManagerService(Settings.ISecretManager secretManager)
+        {
+            this.secretManager = secretManager;
+        }
+
+        public SecureString GetValue(IModel model, SecretManagerKey key) =>
+            secretManager.GetValue(((ExtensionModel)model).Project, new Settings.SecretManagerKey(key.Category, key.Identifier));
+
+        public void SetValue(IModel model, SecretManagerKey key, SecureString value) =>
+            secretManager.SetValue(((ExtensionModel)model).Project, new Settings.SecretManagerKey(key.Category, key.Identifier), value);
     }
 }
