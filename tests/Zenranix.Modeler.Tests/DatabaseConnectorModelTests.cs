@@ -67,8 +67,8 @@ namespace Zenranix.Modeler.Tests
             const string mapping = @"{ ""ActionType"": ""CREATE_ENTITY_MAPPING"", ""QueryEntityMappingDto"": {
                 ""Query"": ""SELECT name, quantity FROM item"", ""QueryName"": ""Items"", ""QueryType"": ""SELECT"",
                 ""EntityMappingDtoList"": [ { ""EntityName"": ""Item"", ""TableName"": ""item"", ""IsPersistable"": false,
-                    ""ColumnMetadata"": [ { ""Name"": ""name"", ""DataType"": ""String"", ""SqlDataType"": ""varchar"", ""ColumnSize"": 40 },
-                                         { ""Name"": ""quantity"", ""DataType"": ""Integer"", ""SqlDataType"": ""int4"", ""ColumnSize"": 10 } ] } ] } }";
+                    ""ColumnMetadata"": [ { ""Name"": ""name"", ""DataType"": ""STRING"", ""SqlDataType"": ""varchar"", ""ColumnSize"": 40 },
+                                         { ""Name"": ""quantity"", ""DataType"": ""INTEGER"", ""SqlDataType"": ""int4"", ""ColumnSize"": 10 } ] } ] } }";
             dynamic created = Call(viewer, "ExecuteCommand", Message(mapping));
             Assert.True((bool)created.IsSuccess, (string)created.Title);
 
@@ -79,7 +79,8 @@ namespace Zenranix.Modeler.Tests
             Assert.Equal("SELECT name, quantity FROM item", query.Query);
             var item = Assert.Single(((DomainModel)module.DomainModel).Entities);
             Assert.Equal("Item", item.Name);
-            Assert.Equal(new[] { "Name", "Quantity" }, item.GetAttributes().Select(a => a.Name).ToArray());
+            Assert.Equal(new[] { "name", "quantity" }, item.GetAttributes().Select(a => a.Name).ToArray());
+            Assert.IsType<IntegerAttributeType>(item.GetAttributes().Last().Type);
             Assert.Equal("Sales.Item", query.TableMappings.Single().EntityId?.ToString());
 
             // The connection's constants, their values in the active configuration, the password in the IDE's secrets.
