@@ -120,11 +120,12 @@ namespace Zenranix.Modeler.Extensibility
                 result.AddRange(newlyLoadedExtensions);
             }
 
-            // The app's loaded UI extensions get the app's model as their CurrentApp, and its web server extensions their web server.
+            // The app's loaded UI extensions get the app's model as their CurrentApp and their extension's web server, then are told they are loaded.
             var extensions = registries.Values.OfType<Registries.CSharpExtensionRegistry>()
                 .SelectMany(registry => registry.GetLoadedExtensions().Values.OfType<Registries.CSharpExtensionInfo>()).SelectMany(info => info.Extensions).ToList();
             Model.ExtensionModel.HandTo(project, extensions);
             ExtensionWebServer.Serve(extensions);
+            ExtensionWebServer.RaiseExtensionLoaded(extensions);
 
             // Load issues are handled once after all types are processed, not per type.
             _extensionManagementErrorHandler.HandleLoadIssues(ExtensionLifecycle.AppLevelFolder);

@@ -13,8 +13,8 @@ namespace Zenranix.Modeler.Extensibility
     /// <summary>
     /// The web server of a loaded extension's web content (its WebServerExtension): a listener on a
     /// free loopback port, whose routes the extension adds in InitializeWebServer; a request goes to
-    /// the route whose prefix its path starts with. The extension learns the base URL as its
-    /// WebServerBaseUrl.
+    /// the route whose prefix its path starts with. The extension's UI extensions learn the base URL
+    /// as their WebServerBaseUrl.
     /// </summary>
     public class ExtensionWebServer : IWebServer
     {
@@ -52,7 +52,23 @@ namespace Zenranix.Modeler.Extensibility
                 server.listener.Start();
                 new Thread(server.Run) { IsBackground = true, Name = "ExtensionWebServer" }.Start();
                 Servers[extension] = server;
-                extension.InitWebServerBaseUrl(server.BaseUrl);
+                // The extension's web content is served for all its UI extensions (of its assembly).
+                foreach (var uiExtension in extensions.OfType<UIExtensionBase>().Where(e => e.GetType().Assembly == extension.GetType().Assembly))
+                {
+                    uiExtension.InitWebServerBaseUrl(server.BaseUrl);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Tells the UI extensions that they are loaded: their ExtensionLoaded subscriptions run, now
+        /// that they have their app and their web server.
+        /// </summary>
+        public static void RaiseExtensionLoaded(IEnumerable<object> extensions)
+        {
+            foreach (var subscription in extensions.OfType<UIExtensionBase>().SelectMany(e => e.GetSubscriptionsFor<Zenranix.StudioPro.ExtensionsAPI.UI.Events.ExtensionLoaded>().ToList()))
+            {
+                subscription.Invoke(new Zenranix.StudioPro.ExtensionsAPI.UI.Events.ExtensionLoaded());
             }
         }
 

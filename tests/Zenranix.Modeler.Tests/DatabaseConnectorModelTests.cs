@@ -3,6 +3,9 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.InteropServices;
+using System.Text.Json;
+using System.Text.Json.Nodes;
+using System.Threading;
 using Xunit;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Extensibility;
@@ -12,6 +15,8 @@ using Zenranix.Modeler.Extensibility.Registries;
 using Zenranix.Modeler.Projects;
 using Zenranix.StudioPro.ExtensionsAPI;
 using Zenranix.StudioPro.ExtensionsAPI.UI;
+using Zenranix.StudioPro.ExtensionsAPI.UI.Document;
+using Zenranix.StudioPro.ExtensionsAPI.UI.WebView;
 
 namespace Zenranix.Modeler.Tests
 {
@@ -23,6 +28,42 @@ namespace Zenranix.Modeler.Tests
     /// </summary>
     public class DatabaseConnectorModelTests
     {
+        /// <summary>
+        /// The editor's page: what it sends, and the reply the connector posts when its command has run.
+        /// </summary>
+        private class Page : IWebView
+        {
+            private readonly ManualResetEventSlim replied = new ManualResetEventSlim();
+            private string reply;
+
+            public Uri Address { get; set; }
+
+            public event EventHandler<MessageReceivedEventArgs> MessageReceived;
+
+            public void ShowDevTools()
+            {
+            }
+
+            public void Reload(bool ignoreCache = false)
+            {
+            }
+
+            public void PostMessage(string message, object data = null)
+            {
+                reply = (string)data;
+                replied.Set();
+            }
+
+            public JsonElement Send(string message, string json)
+            {
+                replied.Reset();
+                var received = (MessageReceivedEventArgs)Activator.CreateInstance(typeof(MessageReceivedEventArgs), BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { message, JsonNode.Parse(json).AsObject() }, null);
+                MessageReceived?.Invoke(this, received);
+                Assert.True(replied.Wait(TimeSpan.FromSeconds(30)), "The connector did not reply to " + message);
+                return JsonDocument.Parse(reply).RootElement;
+            }
+        }
+
         [Fact]
         public void TheDatabaseConnectorStoresAConnectionAndAQueryAndMakesAnEntityFromItsColumns()
         {
@@ -38,8 +79,9 @@ namespace Zenranix.Modeler.Tests
             }
             File.WriteAllText(Path.Combine(extensionDirectory, ExtensibilityUtils.MANIFEST_FILE_NAME), "{ \"type\": \"CSharp\", \"assembly\": \"Zenranix.DatabaseConnector.Extension.dll\" }");
             Assert.Single(app.Container.Resolve<IAppLevelDevExtensionLoader>().LoadExtensions(app.Project, Path.Combine(app.Directory, "extensions"), LoadTrigger.ProjectOpened));
-            var menu = (UIExtensionBase)app.Container.ResolveAll<IExtensionRegistry>().OfType<CSharpExtensionRegistry>().Single()
-                .GetLoadedExtensions().Values.Cast<CSharpExtensionInfo>().SelectMany(info => info.Extensions).Single(e => e.GetType().Name == "MxDocumentMenu");
+            var extensions = app.Container.ResolveAll<IExtensionRegistry>().OfType<CSharpExtensionRegistry>().Single()
+                .GetLoadedExtensions().Values.Cast<CSharpExtensionInfo>().SelectMany(info => info.Extensions).ToArray();
+            var menu = (UIExtensionBase)extensions.Single(e => e.GetType().Name == "MxDocumentMenu");
             var connector = menu.GetType().Assembly;
             var library = connector.GetType("Zenranix.DatabaseConnector.Extension.MxWebViewer").GetMethod("ExecuteCommand").GetParameters()[0].ParameterType.Assembly;
             object Message(string json) => library.GetType("Zenranix.DatabaseConnector.Library.Utilities.JsonUtils").GetMethod("GetPopupMessageDTO").Invoke(null, new object[] { json });
@@ -69,8 +111,12 @@ namespace Zenranix.Modeler.Tests
                 ""EntityMappingDtoList"": [ { ""EntityName"": ""Item"", ""TableName"": ""item"", ""IsPersistable"": false,
                     ""ColumnMetadata"": [ { ""Name"": ""name"", ""DataType"": ""STRING"", ""SqlDataType"": ""varchar"", ""ColumnSize"": 40 },
                                          { ""Name"": ""quantity"", ""DataType"": ""INTEGER"", ""SqlDataType"": ""int4"", ""ColumnSize"": 10 } ] } ] } }";
-            dynamic created = Call(viewer, "ExecuteCommand", Message(mapping));
-            Assert.True((bool)created.IsSuccess, (string)created.Title);
+            var explorer = extensions.Single(e => e.GetType().Name == "MxAppExplorerExtension");
+            var editor = (WebViewDocumentTabViewModel)Call(explorer, "EditDocument", document);
+            var page = new Page();
+            editor.InitWebView(page);
+            var created = page.Send("CREATE_ENTITY_MAPPING", mapping);
+            Assert.True(created.GetProperty("isSuccess").GetBoolean(), created.GetProperty("title").ToString());
 
             var stored = Assert.Single(app.Project.GetDocuments<DatabaseConnector.DatabaseConnection>());
             Assert.Equal("Warehouse", stored.Name);
