@@ -120,6 +120,8 @@ namespace Zenranix.Modeler.Tests
 
             var stored = Assert.Single(app.Project.GetDocuments<DatabaseConnector.DatabaseConnection>());
             Assert.Equal("Warehouse", stored.Name);
+            Assert.Equal("PostgreSQL", stored.DatabaseType);
+            Assert.Equal("Sales.Warehouse_DBPassword", stored.PasswordId?.FullName);
             var query = Assert.Single(stored.Queries);
             Assert.Equal("Items", query.Name);
             Assert.Equal("SELECT name, quantity FROM item", query.Query);
