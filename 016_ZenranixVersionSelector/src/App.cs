@@ -28,7 +28,7 @@ namespace Zenranix.VersionSelector
 			// Shutdown call below is the only exit path.
 			System.Windows.Application.Current.ShutdownMode = ShutdownMode.OnExplicitShutdown;
 
-			var container = InitContainer();
+			var container = Program.InitContainer(new AssemblyTypesProvider(new DefaultAssemblySource()));
 
 			var controller = container.Resolve<ICommandLineHandler>();
 			VersionSelectorBaseForm form = controller.HandleCommandLineOptions();
@@ -60,15 +60,6 @@ namespace Zenranix.VersionSelector
 			app.Attach(null);
 
 			DialogHandlersUtil.RegisterDialogHandlers();
-		}
-
-		private static IContainer InitContainer()
-		{
-			var typesProvider = new AssemblyTypesProvider(new DefaultAssemblySource());
-			var containerFactory = new ContainerFactory(typesProvider);
-			var container = containerFactory.CreateContainer();
-			ServiceLocator.Initialize(container);
-			return container;
 		}
 	}
 }

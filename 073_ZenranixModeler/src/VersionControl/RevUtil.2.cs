@@ -484,7 +484,7 @@ namespace Zenranix.Modeler.VersionControl
         {
 			// The replacement is loaded and applied first. Renames are then detected on the
 			// replaced unit and applied.
-			var replacer = new UnitReplacer(project, oldUnit, null, Utility.DIContainer.ServiceLocator.ObsoleteResolve<IMprRepository>(), Utility.DIContainer.ServiceLocator.ObsoleteResolve<IDatabaseManager>());
+			var replacer = new UnitReplacer(project, oldUnit, Utility.DIContainer.ServiceLocator.ObsoleteResolve<Zenranix.Modeler.Operations.IRenamer>(), Utility.DIContainer.ServiceLocator.ObsoleteResolve<IMprRepository>(), Utility.DIContainer.ServiceLocator.ObsoleteResolve<IDatabaseManager>());
 			var replacement = replacer.LoadReplacement(replacementFilePath);
 			replacer.ApplyReplacement(replacement);
 

@@ -17,6 +17,7 @@ using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataViews;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.ControlBars.ActionButtons;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.ControlBars.NewButtons;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.DataGrids;
+using Zenranix.Modeler.WebUI.Pages;
 using Zenranix.ModelSDK.Client;
 
 namespace Zenranix.Modeler.Projects.ProjectExplorers
@@ -24,7 +25,7 @@ namespace Zenranix.Modeler.Projects.ProjectExplorers
     /// <summary>
     /// The explorer's overview pages of an entity, made with the page generators of the web UI
     /// and without asking anything: an edit page (entity name plus "_NewEdit", the name the go-to
-    /// page generator also gives it) in the first web pop-up layout, and an overview page (entity
+    /// page generator also gives it, with a parameter of the entity) in the first web pop-up layout, and an overview page (entity
     /// name plus "_Overview") in the first responsive web layout, holding a data grid of the
     /// entity whose New and Edit buttons open the edit page. Both are added to the module and
     /// saved. An edit page of that name that the module already has is used as it is. Entities
@@ -87,6 +88,10 @@ namespace Zenranix.Modeler.Projects.ProjectExplorers
             if (!page.GetAllStorageObjects<DataView>().Any())
                 page.MainWidget = new DataView(page);
             EditPageGenerator.DecoratePage(page, entity, languageCode, true);
+            // The page takes the object it edits: a parameter of the entity, the source of its data view.
+            var parameter = (PageParameter)page.AddParameterFor(entity.Identifier);
+            foreach (var source in page.GetAllStorageObjects<DataViewSource>().Where(source => source.EntityPath is RootEntityPath))
+                source.SetPageParameter(parameter);
             PageGeneratorUtil.FixElementNames(page);
         }
 

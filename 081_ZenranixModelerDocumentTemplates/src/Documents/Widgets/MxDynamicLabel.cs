@@ -88,8 +88,7 @@ namespace Zenranix.Modeler.DocumentTemplates.Documents.Widgets
         /// <summary>
         /// The text formatting information for the text field.
         /// </summary>
-        [ModelProperty("Style", RetentionType.All, SdkName = "style")]
-        public MxStyle Style
+        public override MxStyle Style
         {
             get { return _style.Value; }
             // Assigning a style also makes this label its container, which ties the style object

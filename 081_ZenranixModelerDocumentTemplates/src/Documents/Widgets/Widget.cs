@@ -34,7 +34,8 @@ namespace Zenranix.Modeler.DocumentTemplates.Documents.Widgets
         {
             _name = new UndoAware<string>(this, "");
             _style = new UndoAware<MxStyle>(this, null);
-            UndoManager.JustDo(this, () => Style = new MxStyle(this));
+            // The field, not the property: a widget that stores its own style (grid, table, dynamic label) overrides it.
+            UndoManager.JustDo(this, () => _style.Value = new MxStyle(this));
         }
 
         /// <summary>
@@ -51,7 +52,7 @@ namespace Zenranix.Modeler.DocumentTemplates.Documents.Widgets
         }
 
         [ModelProperty("Style", RetentionType.Owned, SdkName = "style")]
-        public MxStyle Style
+        public virtual MxStyle Style
         {
             get { return _style.Value; }
             set

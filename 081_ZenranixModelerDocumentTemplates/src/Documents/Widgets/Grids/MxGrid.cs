@@ -120,8 +120,7 @@ namespace Zenranix.Modeler.DocumentTemplates.Documents.Widgets.Grids
             }
         }
 
-        [ModelProperty("Style", RetentionType.BothWays, SdkName = "style")]
-        public MxStyle Style
+        public override MxStyle Style
         {
             get
             {

@@ -137,8 +137,7 @@ namespace Zenranix.Modeler.DocumentTemplates.Documents.Widgets.Tables
 		}
 
 
-		[ModelPropertyAttribute("Style", RetentionType.RetainContent, SdkName = "style")]
-		public MxStyle Style
+		public override MxStyle Style
 		{
 			get { return _style.Value; }
 			set
