@@ -51,7 +51,7 @@ namespace Zenranix.Modeler.Tests
         }
 
         // A one-node ONNX model (Identity over a float [1,3] tensor) written for the test.
-        private static void WriteIdentityModel(string path)
+        internal static void WriteIdentityModel(string path)
         {
             ValueInfoProto Tensor(string name) => new ValueInfoProto
             {

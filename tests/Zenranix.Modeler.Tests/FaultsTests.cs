@@ -192,5 +192,62 @@ namespace Zenranix.Modeler.Tests
             editPage.Check(problems);
             Assert.Empty(problems.GetAllProblems().Where(p => p.Severity == ProblemSeverity.Error).Select(p => p.ErrorCode + " " + p.Message));
         }
+
+        // Job: an ONNX model file is imported from the program's own output folder. The import runs in a domain of its
+        // own whose base is that folder (the IDE's assemblies, settings and native libraries as its build ships them);
+        // the domain stays loaded (Mono ends the process at a later resolve once one is unloaded).
+        [Fact]
+        public void AnOnnxModelFileIsImportedFromTheProgramsOwnOutputFolder()
+        {
+            var testOutput = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar));
+            var programOutput = Path.GetFullPath(Path.Combine(testOutput.FullName, "..", "..", "..", "..", "..",
+                "Zenranix.Modeler", "bin", testOutput.Parent.Name, testOutput.Name));
+            Assert.True(File.Exists(Path.Combine(programOutput, "Zenranix.Modeler.exe")), programOutput);
+            var domain = AppDomain.CreateDomain("program output", null, new AppDomainSetup
+            {
+                ApplicationBase = programOutput,
+                ConfigurationFile = Path.Combine(programOutput, "Zenranix.Modeler.exe.config"),
+            });
+            // The tests' assembly (with xunit's) from a folder of its own: Mono resolves an assembly's references from its
+            // own folder first, which would give the test folder's copy of the IDE.
+            var copy = Path.Combine(Path.GetTempPath(), "zx-faults-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(copy);
+            try
+            {
+                foreach (var file in Directory.GetFiles(testOutput.FullName, "xunit.*.dll").Append(typeof(OnnxImport).Assembly.Location))
+                    File.Copy(file, Path.Combine(copy, Path.GetFileName(file)));
+                var import = (OnnxImport)domain.CreateInstanceFromAndUnwrap(Path.Combine(copy, Path.GetFileName(typeof(OnnxImport).Assembly.Location)), typeof(OnnxImport).FullName);
+                var failure = import.Run();
+                Assert.True(failure == null, failure);
+            }
+            finally
+            {
+                Directory.Delete(copy, true);
+            }
+        }
+
+        private sealed class OnnxImport : MarshalByRefObject
+        {
+            public string Run()
+            {
+                try
+                {
+                    Assert.Equal(AppDomain.CurrentDomain.BaseDirectory, Path.GetDirectoryName(typeof(Program).Assembly.Location) + Path.DirectorySeparatorChar);
+                    using var app = TestApps.Create("MlApp");
+                    var module = app.Project.GetModules(ModuleTypeFilter.Source).Single();
+                    var modelFile = Path.Combine(app.Directory, "identity.onnx");
+                    AssistTests.WriteIdentityModel(modelFile);
+                    var mapping = module.CreateDocumentNoPrompt<ObleVio.MLKit.MLMappingDocument>("Scorer", save: true);
+                    var result = app.Container.Resolve<ObleVio.MLKit.Import.IMLKitModelFileImporter>().ImportFile(modelFile, mapping, null);
+                    Assert.False(result.HasValue, result.HasValue ? result.Value.Item1 : "");
+                    Assert.Equal("features", mapping.MlModelMappings.Input.Mappings.Single().TensorName);
+                    return null;
+                }
+                catch (Exception e)
+                {
+                    return e.ToString();
+                }
+            }
+        }
     }
 }
