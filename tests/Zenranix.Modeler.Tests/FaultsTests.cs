@@ -232,7 +232,7 @@ namespace Zenranix.Modeler.Tests
             {
                 try
                 {
-                    Assert.Equal(AppDomain.CurrentDomain.BaseDirectory, Path.GetDirectoryName(typeof(Program).Assembly.Location) + Path.DirectorySeparatorChar);
+                    Assert.Equal(AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar), Path.GetDirectoryName(typeof(Program).Assembly.Location));
                     using var app = TestApps.Create("MlApp");
                     var module = app.Project.GetModules(ModuleTypeFilter.Source).Single();
                     var modelFile = Path.Combine(app.Directory, "identity.onnx");
