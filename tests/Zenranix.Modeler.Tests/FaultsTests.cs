@@ -45,6 +45,27 @@ namespace Zenranix.Modeler.Tests
             Assert.True(committed.IsOk, committed.IsOk ? "" : committed.ErrorValue.ErrorMessage);
         }
 
+        // The app made a working copy of a bare repository in its folder (as VersionControlTests do), its first commit
+        // holding the entity Order.
+        private static IVersionControlSystem PutUnderGitWithAnOrder(TestApps app, out string remote)
+        {
+            var manager = app.Container.Resolve<IVersionControlManager>();
+            var git = manager.GetVersionControlSystem(RepositoryType.Git).Value;
+            remote = Path.Combine(app.Directory, "remote.git");
+            LibGit2Sharp.Repository.Init(remote, true);
+            File.WriteAllText(Path.Combine(app.Directory, ".gitignore"), "/remote.git/\n/clone/\n");
+            Assert.True(manager.GetOperation<IMakeProjectDirectoryVersionedOperation>(git).Execute(
+                new MakeDirectoryVersionedRequest(git.CreateRemoteRepositoryDescriptor(new Uri(remote).AbsoluteUri), "main", app.Directory, true)).IsOk);
+            using (var repository = new LibGit2Sharp.Repository(app.Directory))
+            {
+                repository.Config.Set("user.name", "Tester");
+                repository.Config.Set("user.email", "tester@example.com");
+            }
+            DomainModel(app.Project).AddEntity("Order");
+            RenameEntityAndCommit(app, app.Project, "Order");
+            return git;
+        }
+
         // Clicks Yes in the IDE's message box (a question the step asks) while the step runs. The box is not to install
         // a WinForms synchronization context on this thread: the step's progress dialog then waits for a completion
         // posted to a loop that never runs (as LogicTests' extract submicroflow).
@@ -78,19 +99,7 @@ namespace Zenranix.Modeler.Tests
         {
             using var app = TestApps.Create("Orders", "Sales");
             var manager = app.Container.Resolve<IVersionControlManager>();
-            var git = manager.GetVersionControlSystem(RepositoryType.Git).Value;
-            var remote = Path.Combine(app.Directory, "remote.git");
-            LibGit2Sharp.Repository.Init(remote, true);
-            File.WriteAllText(Path.Combine(app.Directory, ".gitignore"), "/remote.git/\n/clone/\n");
-            Assert.True(manager.GetOperation<IMakeProjectDirectoryVersionedOperation>(git).Execute(
-                new MakeDirectoryVersionedRequest(git.CreateRemoteRepositoryDescriptor(new Uri(remote).AbsoluteUri), "main", app.Directory, true)).IsOk);
-            using (var repository = new LibGit2Sharp.Repository(app.Directory))
-            {
-                repository.Config.Set("user.name", "Tester");
-                repository.Config.Set("user.email", "tester@example.com");
-            }
-            DomainModel(app.Project).AddEntity("Order");
-            RenameEntityAndCommit(app, app.Project, "Order");
+            var git = PutUnderGitWithAnOrder(app, out var remote);
             Assert.True(manager.GetOperation<IPushChangesOperation>(app.Directory).Execute(app.Directory).IsOk);
             var filePath = app.Project.FilePath;
             var head = manager.GetOperation<IGetCommitHistoryOperation>(git).Execute(new CommitHistoryRequest(
@@ -131,6 +140,26 @@ namespace Zenranix.Modeler.Tests
             var conflicts = manager.GetOperation<IGetConflictingFilesOperation>(app.Directory).Execute(app.Directory);
             Assert.True(conflicts.IsOk);
             Assert.Empty(conflicts.OkValue);
+        }
+
+        // Job: a document reverted to its base is the base's document.
+        [Fact]
+        public void ADocumentRevertedToItsBaseIsTheBaseDocument()
+        {
+            using var app = TestApps.Create("Orders", "Sales");
+            PutUnderGitWithAnOrder(app, out _);
+            ((Entity)DomainModel(app.Project).Entities.Single()).Name = "SalesOrder";
+            app.Container.Resolve<IStorageUI>().SaveUnit(app.Project, DomainModel(app.Project), new SilentProgressInfo());
+
+            // As the changes pane's "Revert changes" on the changed document.
+            app.Container.Resolve<IStatusCacheManager>().Initialize(app.Project, new SilentProgressInfo());
+            var changed = app.Container.Resolve<IProjectStatusRetriever>().GetStatusItems().Where(item => item.CanRevertDocument).ToList();
+            Assert.NotEmpty(changed);
+            AnsweringYes(() => app.Container.Resolve<IRevUtil>().RevertDocuments(changed, RevOperationSource.StatusWindow));
+
+            var filePath = app.Project.FilePath;
+            app.ProjectManager.Project = null;
+            Assert.Equal("Order", DomainModel(TestApps.Open(app.Container, filePath)).Entities.Single().Name);
         }
 
         // Job: a document template read back, edited, saved and read back again with its grid.
