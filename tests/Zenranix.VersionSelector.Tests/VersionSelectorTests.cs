@@ -29,7 +29,7 @@ namespace Zenranix.VersionSelector.Tests
         }
     }
 
-    public class VersionSelectorTests : IDisposable
+    public partial class VersionSelectorTests : IDisposable
     {
         private readonly string directory = Path.Combine(Path.GetTempPath(), "zx-versionselector-" + Guid.NewGuid().ToString("N"));
         private readonly IContainer container = Zenranix.Modeler.Program.CreateContainer(new LoadableTypesProvider(typeof(Zenranix.Modeler.Program).Assembly));
