@@ -1,9 +1,14 @@
 using System;
+using System.Collections.Generic;
+using System.Configuration;
+using System.IO;
+using System.Linq;
 
 // Stand-in for the Developer Portal's "ModelerIntegration" SOAP service proxy (an outside server that
 // can't be reached from here): the request and response types the Sprintr connector uses, and a client
-// that answers each user with the apps and stories it holds (none until a test sets them: it is never
-// pointed at a real address) and refuses to create apps or change stories.
+// that answers each user with the apps and stories it holds. An app it creates gets a bare Git repository
+// in the local folder its setting "SprintrRepositories" names (without the setting it creates none), and
+// is listed for its user; a story status it sets is the one its stories then answer.
 namespace Zenranix.Modeler.SprintrConnector.SprintrService
 {
     public class authentication
@@ -50,12 +55,34 @@ namespace Zenranix.Modeler.SprintrConnector.SprintrService
 
         public CreateNewProjectV4Response CreateNewProjectV4(authentication authentication, CreateNewProjectV4 request)
         {
-            throw new InvalidOperationException($"The Developer Portal service ({EndpointConfigurationName}) is not available.");
+            var repositories = ConfigurationManager.AppSettings["SprintrRepositories"];
+            var app = request.CreateNewAppRequest;
+            if (string.IsNullOrEmpty(repositories) || string.IsNullOrEmpty(app?.Username))
+                throw new InvalidOperationException($"The Developer Portal service ({EndpointConfigurationName}) is not available.");
+
+            var appId = Guid.NewGuid().ToString();
+            var repository = Path.Combine(repositories, appId + ".git");
+            LibGit2Sharp.Repository.Init(repository, true);
+            var view = new CreateNewProjectV4ResponseProjectView { AppId = appId, Name = app.Name, TeamServerLocation = new Uri(repository).AbsoluteUri, TeamServerEnabled = true };
+            lock (ProjectsByUser)
+            {
+                if (!ProjectsByUser.TryGetValue(app.Username, out var projects))
+                    ProjectsByUser[app.Username] = projects = new List<GetProjectsV4ResponseProjects>();
+                projects.Add(new GetProjectsV4ResponseProjects { AppId = appId, ProjectID = appId, Name = app.Name, TeamServerLocation = view.TeamServerLocation, TeamServerEnabled = true });
+            }
+            return new CreateNewProjectV4Response { ProjectView = view };
         }
 
         public void SetStoryStatusV3(authentication authentication, SetStoryStatusV3 request)
         {
-            throw new InvalidOperationException($"The Developer Portal service ({EndpointConfigurationName}) is not available.");
+            // As the portal answers: a story of an app the user doesn't hold, or none, is an unknown item.
+            var holdsApp = request.Username != null && ProjectsByUser.TryGetValue(request.Username, out var projects)
+                && projects.Any(project => project.AppId == request.ProjectID);
+            var story = holdsApp && StoriesByProject.TryGetValue(request.ProjectID, out var stories) ? stories.FirstOrDefault(s => s.Nr == request.StoryNr) : null;
+            if (story == null)
+                throw new InvalidOperationException($"Unknown item: story {request.StoryNr} of app {request.ProjectID}.");
+            story.BL_State = request.Status == SetStoryStatusV3Status.Development ? GetStoriesV4ResponseItemsBL_State.Active
+                : request.Status == SetStoryStatusV3Status.Closed ? GetStoriesV4ResponseItemsBL_State.Closed : GetStoriesV4ResponseItemsBL_State.Archived;
         }
     }
 
