@@ -61,7 +61,7 @@ namespace Zenranix.Modeler.SprintrConnector.SprintrService
                 throw new InvalidOperationException($"The Developer Portal service ({EndpointConfigurationName}) is not available.");
 
             var appId = Guid.NewGuid().ToString();
-            var repository = Path.Combine(repositories, appId + ".git");
+            var repository = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, repositories, appId + ".git");
             LibGit2Sharp.Repository.Init(repository, true);
             var view = new CreateNewProjectV4ResponseProjectView { AppId = appId, Name = app.Name, TeamServerLocation = new Uri(repository).AbsoluteUri, TeamServerEnabled = true };
             lock (ProjectsByUser)
