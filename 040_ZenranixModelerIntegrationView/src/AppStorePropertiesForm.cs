@@ -35,20 +35,12 @@ namespace Zenranix.Modeler.Integration.View
 
 		private void GotoAppstore()
 		{
-			ShowAppStoreApp(fromAppStore.AppStoreGuid);
+			AppstorePropertiesForm.ShowAppStoreApp(fromAppStore.AppStoreGuid);
 		}
 
 		private void GotoAppstoreVersion()
 		{
-			ShowAppStoreApp(fromAppStore.AppStoreVersionGuid);
-		}
-
-		// The built App Store pane (015's Marketplace tab) in place of the main form's, which nothing sets.
-		private static void ShowAppStoreApp(string appId)
-		{
-			var appStore = Utility.DIContainer.ServiceLocator.Resolve<Core.View.AppStore.IAppStoreManager>();
-			appStore.Show();
-			appStore.Control.OpenApp(appId);
+			AppstorePropertiesForm.ShowAppStoreApp(fromAppStore.AppStoreVersionGuid);
 		}
 	}
 }

@@ -43,10 +43,7 @@ namespace Zenranix.Modeler.Integration.View.Windows.ViewPlugins {
 		/// and selects it.
 		/// </summary>
 		private void Cart_OnMouseDown(object sender, System.Windows.Input.MouseButtonEventArgs e) {
-			// The built App Store pane (015's Marketplace tab) in place of the main form's, which nothing sets.
-			var appStore = Zenranix.Modeler.Utility.DIContainer.ServiceLocator.Resolve<Core.View.AppStore.IAppStoreManager>();
-			appStore.Show();
-			appStore.Control.OpenApp(MxAppOverview.AppId);
+			Zenranix.Modeler.Projects.ProjectExplorers.AppstorePropertiesForm.ShowAppStoreApp(MxAppOverview.AppId);
 		}
 		
 		/// <summary>

@@ -42,7 +42,7 @@ namespace Zenranix.Modeler.Projects.ProjectExplorers
 		}
 
 		// The built App Store pane (015's Marketplace tab) in place of the main form's, which nothing sets.
-		private static void ShowAppStoreApp(string appId)
+		internal static void ShowAppStoreApp(string appId)
 		{
 			var appStore = Utility.DIContainer.ServiceLocator.Resolve<Core.View.AppStore.IAppStoreManager>();
 			appStore.Show();
