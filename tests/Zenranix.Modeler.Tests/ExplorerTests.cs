@@ -20,13 +20,12 @@ namespace Zenranix.Modeler.Tests
         {
             try
             {
-                Zenranix.Modeler.Theming.StylesInitializer.InitColorScheme();
+                StartSettingsTests.InitStyles();
             }
             catch (System.InvalidOperationException)
             {
                 // the theme colours were registered already
             }
-            Zenranix.Modeler.Theming.ThemeManager.Init(Zenranix.Modeler.Theming.Theme.Light);
         }
 
         private static INode<object> Child(INode<object> node, string label) =>

@@ -26,18 +26,17 @@ namespace Zenranix.Modeler.Tests
     /// </summary>
     public class IdeServicesTests
     {
-        // The flow objects draw with the colour scheme: its tables and the light theme, as the start sets them.
+        // The flow objects draw with the colour scheme: its tables and the theme, as the start sets them (Program.InitStyles).
         static IdeServicesTests()
         {
             try
             {
-                StylesInitializer.InitColorScheme();
+                StartSettingsTests.InitStyles();
             }
             catch (System.InvalidOperationException)
             {
                 // the theme colours were registered already
             }
-            ThemeManager.Init(Theme.Light);
         }
 
         // Job 7: the app explorer's Copy hands the selected documents to the explorer's operations, its Paste hands the
