@@ -34,8 +34,8 @@ namespace Zenranix.Modeler.Tests
 
             var web = Path.Combine(app.Project.DeploymentDir, "web");
 
-            // As the modern web deployment worker (not yet in the build) exports the forms in its
-            // GenerateFiles phase of a full deployment.
+            // As the modern web deployment worker exports the forms in its GenerateFiles phase of a
+            // full deployment.
             var result = app.Container.Resolve<IModernFormExporter>().ExportForms(app.Project, new SilentProgressInfo(),
                 new DeploymentSettings { Mode = DeploymentMode.Run }, false);
 
