@@ -91,22 +91,10 @@ namespace Zenranix.Modeler.Tests
         public void TheDeploymentFolderIsBuiltAndAConsistencyErrorStopsTheBuildWithTheCodesMessage()
         {
             using var app = TestApps.Create(TestApps.Core, "Orders", "Sales");
-            // Gradle is a host program: a stand-in where the settings name it, that notes the targets it is given.
-            var gradleHome = Path.Combine(app.Directory, "gradle");
-            var targetsFile = Path.Combine(app.Directory, "gradle-targets.txt");
-            Directory.CreateDirectory(Path.Combine(gradleHome, "bin"));
-            var gradle = Path.Combine(gradleHome, "bin", "gradle.bat");
-            File.WriteAllText(gradle, "#!/bin/sh\necho \"$@\" >> '" + targetsFile + "'\n");
-            System.Diagnostics.Process.Start("chmod", "+x \"" + gradle + "\"").WaitForExit();
+            var (gradleHome, targetsFile) = GradleStandIn(app.Directory);
             app.Container.Resolve<IModelerSettingsManager>().Settings.GradleLocation = gradleHome;
 
-            // As the Deployer's Deploy for Eclipse builds and runs its process.
-            void Deploy()
-            {
-                var process = app.Container.Resolve<Zenranix.Modeler.Deployment.IProcessFactory>().Create("Deploy for Eclipse", true);
-                app.Container.Resolve<IDeploymentProcessBuilder>().AddDeploySteps(process, app.Project, Configuration.GetDefaultConfiguration(app.Project), false);
-                app.Container.Resolve<IProcessRunnerFactory>().Create(process).Run();
-            }
+            void Deploy() => DeployForEclipse(app.Container, app.Project);
 
             Deploy();
             var deployment = app.Project.DeploymentDir;
@@ -177,6 +165,27 @@ namespace Zenranix.Modeler.Tests
                     new List<ProtectedModules.IProtectedModule>(), new List<ProtectedModules.IProtectedModule>(), app.Project),
                 Extensibility.AddOnModules.LoadTrigger.Other, new[] { addOn });
             Assert.Equal("Connector.mxmodule/DatabaseConnector", Assert.Single(loaded).ExtensionIdentifier.ExtensionKey);
+        }
+
+        // Gradle is a host program: a stand-in in the folder's gradle/bin (the home the settings are to name) that notes the
+        // targets it is given in the targets file.
+        internal static (string home, string targetsFile) GradleStandIn(string directory)
+        {
+            var gradleHome = Path.Combine(directory, "gradle");
+            var targetsFile = Path.Combine(directory, "gradle-targets.txt");
+            Directory.CreateDirectory(Path.Combine(gradleHome, "bin"));
+            var gradle = Path.Combine(gradleHome, "bin", "gradle.bat");
+            File.WriteAllText(gradle, "#!/bin/sh\necho \"$@\" >> '" + targetsFile + "'\n");
+            System.Diagnostics.Process.Start("chmod", "+x \"" + gradle + "\"").WaitForExit();
+            return (gradleHome, targetsFile);
+        }
+
+        // As the Deployer's Deploy for Eclipse builds and runs its process.
+        internal static void DeployForEclipse(Zenranix.Modeler.Utility.DIContainer.IContainer container, IProject project)
+        {
+            var process = container.Resolve<Zenranix.Modeler.Deployment.IProcessFactory>().Create("Deploy for Eclipse", true);
+            container.Resolve<IDeploymentProcessBuilder>().AddDeploySteps(process, project, Configuration.GetDefaultConfiguration(project), false);
+            container.Resolve<IProcessRunnerFactory>().Create(process).Run();
         }
 
         // Job 6 of issue 21: the IDE's cloud deployment that uploads the package it builds: the run mode Cloud Foundry
