@@ -20,18 +20,17 @@ namespace Zenranix.Modeler.Tests
     /// </summary>
     public class MicroflowEditorTests
     {
-        // The flow objects draw with the colour scheme: its tables and the light theme, as the start sets them.
+        // The flow objects draw with the colour scheme: its tables and the theme, as the start sets them (Program.InitStyles).
         static MicroflowEditorTests()
         {
             try
             {
-                StylesInitializer.InitColorScheme();
+                StartSettingsTests.InitStyles();
             }
             catch (InvalidOperationException)
             {
                 // the theme colours were registered already
             }
-            ThemeManager.Init(Theme.Light);
         }
 
         private const BindingFlags Members = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
