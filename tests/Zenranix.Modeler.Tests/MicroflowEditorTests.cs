@@ -69,13 +69,9 @@ namespace Zenranix.Modeler.Tests
             return editor;
         }
 
-        // The view port pixel that shows the canvas point.
-        private static Point Pixel(AutoCanvas canvas, Point canvasPoint)
-        {
-            float zoom = canvas.ZoomPercentage / 100f;
-            var position = canvas.ViewPortPosition;
-            return new Point((int)((canvasPoint.X - position.X) * zoom), (int)((canvasPoint.Y - position.Y) * zoom));
-        }
+        // The view port pixel that shows the canvas point (the canvas's own ToViewPort).
+        private static Point Pixel(AutoCanvas canvas, Point canvasPoint) =>
+            (Point)typeof(AutoCanvas).GetMethod("ToViewPort", Members, null, new[] { typeof(Point) }, null).Invoke(canvas, new object[] { canvasPoint });
 
         // A mouse event on the canvas's view port, as Windows sends it: at the view port pixel that shows the canvas point.
         private static void Mouse(AutoCanvas canvas, string what, Point canvasPoint)
@@ -115,6 +111,15 @@ namespace Zenranix.Modeler.Tests
             return ink;
         }
 
+        // A new document of the flow's type, as its document type makes one (a start and an end event joined by a flow),
+        // added to the module.
+        private static T Add<T>(IModule module, T flow) where T : MicroflowBase
+        {
+            flow.Init();
+            module.AddDocument(flow, false, info: new SilentProgressInfo());
+            return flow;
+        }
+
         // The view providers the document view manager goes through make 066's analytics settings provider, which
         // needs the Pro service's address: a local one (nothing is asked of it here).
         [Fact]
@@ -142,9 +147,7 @@ namespace Zenranix.Modeler.Tests
             var module = app.Project.GetModules(ModuleTypeFilter.Source).Single();
             // As the microflow document type makes a new microflow: a start event at (100, 200) and an end event at
             // (700, 200), joined by a flow.
-            var microflow = new Microflow(module, "ProcessOrder");
-            microflow.Init();
-            module.AddDocument(microflow, false, info: new SilentProgressInfo());
+            var microflow = Add(module, new Microflow(module, "ProcessOrder"));
 
             var editor = OpenEditor(app, microflow);
             var canvas = (AutoCanvas)Get(editor, "Canvas");
@@ -191,14 +194,8 @@ namespace Zenranix.Modeler.Tests
             Assert.Single(microflow.Flows);
 
             // A nanoflow and a rule open in the same editor.
-            var nanoflow = new Nanoflow(module, "ShowOrder");
-            nanoflow.Init();
-            module.AddDocument(nanoflow, false, info: new SilentProgressInfo());
-            OpenEditor(app, nanoflow);
-            var rule = new Rule(module, "IsValid");
-            rule.Init();
-            module.AddDocument(rule, false, info: new SilentProgressInfo());
-            OpenEditor(app, rule);
+            OpenEditor(app, Add(module, new Nanoflow(module, "ShowOrder")));
+            OpenEditor(app, Add(module, new Rule(module, "IsValid")));
         }
     
         // A drag left with Escape is rolled back as a whole: the object is where it was and there is no step to undo.
@@ -215,9 +212,7 @@ namespace Zenranix.Modeler.Tests
             {
                 using var app = TestApps.Create("Flows", "Sales");
                 var module = app.Project.GetModules(ModuleTypeFilter.Source).Single();
-                var microflow = new Microflow(module, "ProcessOrder");
-                microflow.Init();
-                module.AddDocument(microflow, false, info: new SilentProgressInfo());
+                var microflow = Add(module, new Microflow(module, "ProcessOrder"));
                 var editor = OpenEditor(app, microflow);
                 var canvas = (AutoCanvas)Get(editor, "Canvas");
                 var start = microflow.GetAll<StartEvent>().Single();
@@ -238,5 +233,5 @@ namespace Zenranix.Modeler.Tests
                 AppDomain.CurrentDomain.SetData("failure", e.ToString());
             }
         }
-}
+    }
 }
