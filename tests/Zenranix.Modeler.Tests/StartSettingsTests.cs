@@ -196,12 +196,9 @@ namespace Zenranix.Modeler.Tests
             // puts it in next does not load under Mono): the form editor, whose page editor warns that the app's theme has no
             // style sheets, with a link into the documentation.
             var editor = app.Container.Resolve<WebUI.Forms.IFormEditorFactory>().Create(snippet);
-            var link = Descendants(editor).OfType<System.Windows.Forms.LinkLabel>().SelectMany(l => l.Links.Cast<System.Windows.Forms.LinkLabel.Link>()).Single();
+            var link = StartTests.Descendants(editor).OfType<System.Windows.Forms.LinkLabel>().SelectMany(l => l.Links.Cast<System.Windows.Forms.LinkLabel.Link>()).Single();
             Assert.Equal(urlResolver.ResolveDocumentationUrl() + "howto/ux/configuring-your-theme", link.LinkData);
         });
-
-        private static System.Collections.Generic.IEnumerable<System.Windows.Forms.Control> Descendants(System.Windows.Forms.Control control) =>
-            control.Controls.Cast<System.Windows.Forms.Control>().SelectMany(child => new[] { child }.Concat(Descendants(child)));
 
         // Issue 34, job 7: from a translated culture (the tests' nl-NL catalogue) back to English, whose texts are the code's
         // own: the catalogue the program ships for a culture with none of its own (Zenranix.Modeler.Localization.dll).

@@ -99,12 +99,7 @@ namespace Zenranix.Modeler.Tests
 
             // The command line as the program started with no app named gives it (OptionProvider parses
             // Environment.GetCommandLineArgs() less the program's path, here the runner's): the handler opens nothing.
-            var parserType = typeof(Program).Assembly.GetType("Zenranix.Modeler.Utility.CommandLine.IOptionParser");
-            var options = (IOptions)parserType.GetMethod("ParseOptions").Invoke(container.Resolve(parserType), new object[] { new System.Collections.Generic.List<string>() });
-            var constructor = typeof(Program).Assembly.GetType("Zenranix.Modeler.ProjectHandling.CommandLine.CommandLineHandler").GetConstructors().Single();
-            var handler = (ProjectHandling.CommandLine.ICommandLineHandler)constructor.Invoke(constructor.GetParameters()
-                .Select(p => p.ParameterType == typeof(IOptionProvider) ? new NoArguments(options) : container.Resolve(p.ParameterType)).ToArray());
-            handler.HandleCommandLineOptions();
+            CommandLineHandler(container).HandleCommandLineOptions();
             Assert.Null(modelerGui.Project);
         }
 
@@ -172,10 +167,21 @@ namespace Zenranix.Modeler.Tests
             public string GetRedoDescription() => "";
         }
 
-        // The options the program's OptionProvider holds after parsing an empty command line.
-        private sealed class NoArguments : IOptionProvider
+        // The command-line handler made with the options the program's OptionProvider holds after parsing the given
+        // command line, its other services the container's.
+        internal static ProjectHandling.CommandLine.ICommandLineHandler CommandLineHandler(Utility.DIContainer.IContainer container, params string[] arguments)
         {
-            public NoArguments(IOptions options) => Options = options;
+            var parserType = typeof(Program).Assembly.GetType("Zenranix.Modeler.Utility.CommandLine.IOptionParser");
+            var options = (IOptions)parserType.GetMethod("ParseOptions").Invoke(container.Resolve(parserType), new object[] { new System.Collections.Generic.List<string>(arguments) });
+            var constructor = typeof(Program).Assembly.GetType("Zenranix.Modeler.ProjectHandling.CommandLine.CommandLineHandler").GetConstructors().Single();
+            return (ProjectHandling.CommandLine.ICommandLineHandler)constructor.Invoke(constructor.GetParameters()
+                .Select(p => p.ParameterType == typeof(IOptionProvider) ? new ParsedOptions(options) : container.Resolve(p.ParameterType)).ToArray());
+        }
+
+        // The options the program's OptionProvider holds after parsing a command line.
+        private sealed class ParsedOptions : IOptionProvider
+        {
+            public ParsedOptions(IOptions options) => Options = options;
             public IOptions Options { get; }
             public System.Exception Exception => null;
             public string GetOptionsDescription() => "";
@@ -199,16 +205,8 @@ namespace Zenranix.Modeler.Tests
             var opener = app.Container.Resolve<ProjectHandling.Openers.IProjectOpenerUI>();
             // The step runs on the progress's worker thread, which shows the box and pumps its loop:
             // a thread-pool timer finds the box and clicks on the box's thread.
-            var clicked = 0;
             ProjectHandling.Openers.OpenProjectResult result;
-            using (new System.Threading.Timer(_ =>
-            {
-                var button = System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().ToArray()
-                    .Where(form => form.Name == "DialogUtil" && form.Visible).SelectMany(Descendants)
-                    .OfType<System.Windows.Forms.Button>().FirstOrDefault(b => b.Text == "Convert in-place");
-                if (button != null && System.Threading.Interlocked.Exchange(ref clicked, 1) == 0)
-                    button.BeginInvoke(new System.Action(button.PerformClick));
-            }, null, 100, 100))
+            using (ClickWhenShown(form => form.Name == "DialogUtil", "Convert in-place"))
             {
                 result = opener.OpenFileProject(filePath);
             }
@@ -216,10 +214,25 @@ namespace Zenranix.Modeler.Tests
             Assert.Equal(ProjectHandling.Openers.OpenProjectStatus.Success, result.Status);
             Assert.Same(projectManager.Project, result.Project);
             Assert.Contains("Sales", result.Project.GetModules(Zenranix.Modeler.Projects.ModuleTypeFilter.Source).Select(m => m.Name));
-
-            static System.Collections.Generic.IEnumerable<System.Windows.Forms.Control> Descendants(System.Windows.Forms.Control control) =>
-                control.Controls.Cast<System.Windows.Forms.Control>().SelectMany(child => new[] { child }.Concat(Descendants(child)));
         }
+
+        // Presses the button of that text in the shown WinForms form the predicate picks, once, from a thread-pool timer
+        // (on the form's own thread).
+        internal static System.IDisposable ClickWhenShown(System.Func<System.Windows.Forms.Form, bool> form, string text)
+        {
+            var clicked = 0;
+            return new System.Threading.Timer(_ =>
+            {
+                var button = System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().ToArray()
+                    .Where(shown => shown.Visible && form(shown)).SelectMany(Descendants)
+                    .OfType<System.Windows.Forms.Button>().FirstOrDefault(b => b.Text == text);
+                if (button != null && System.Threading.Interlocked.Exchange(ref clicked, 1) == 0)
+                    button.BeginInvoke(new System.Action(button.PerformClick));
+            }, null, 100, 100);
+        }
+
+        internal static System.Collections.Generic.IEnumerable<System.Windows.Forms.Control> Descendants(System.Windows.Forms.Control control) =>
+            control.Controls.Cast<System.Windows.Forms.Control>().SelectMany(child => new[] { child }.Concat(Descendants(child)));
 
         // Job 3 of issue 12: a blank app made by 104's creator from the bundled blank app package
         // (MainResources.NewProject), extracted into the chosen folder and opened. The creator's last step
