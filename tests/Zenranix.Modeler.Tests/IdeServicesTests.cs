@@ -216,11 +216,14 @@ namespace Zenranix.Modeler.Tests
             var authorizeContext = redirectHandler.GetType().GetProperty("AuthorizeContext", instance).GetValue(redirectHandler);
             Assert.StartsWith(System.Configuration.ConfigurationManager.AppSettings["MxId3"] + "authorize?", (string)authorizeContext.GetType().GetProperty("Url").GetValue(authorizeContext));
 
-            // The code the window's redirect would bring, exchanged as its call back handler does: refused, nobody signed in.
+            // The window's redirect with a code, handed to its redirect handler as the web view hands it: the call back handler
+            // exchanges the code, which the stand-in refuses; the sign-in UI shows the refusal (OK is pressed) and cancels the
+            // window; nobody is signed in.
             var retrieveContext = (UserManagement.SsoRetrieveContext)authorizeContext.GetType().GetProperty("RetrieveContext").GetValue(authorizeContext);
-            retrieveContext.Code = "a-code";
-            var retriever = container.Resolve(typeof(Program).Assembly.GetType("Zenranix.Modeler.UserManagement.IAuthenticationTokensRetriever"));
-            Assert.False((bool)retriever.GetType().GetMethod("RetrieveAndStoreTokens").Invoke(retriever, new object[] { retrieveContext }));
+            using (StartTests.ClickWhenShown(form => form.Name == "DialogUtil", "OK"))
+                redirectHandler.Handle("ssoredirect://oauth/callback?code=a-code&state=" + System.Uri.EscapeDataString(retrieveContext.State));
+            Assert.Equal("a-code", retrieveContext.Code);
+            Assert.StartsWith("Getting tokens failed.", retrieveContext.ErrorMessage);
             Assert.False(signInManager.IsUserSignedIn);
         }
     }
