@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using Zenranix.Modeler.Common;
+using Zenranix.Modeler.Core.View.Oql;
 using Zenranix.Modeler.Oql;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.UIFramework;

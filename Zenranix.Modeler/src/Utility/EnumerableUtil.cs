@@ -113,6 +113,20 @@ namespace Zenranix.Modeler.Utility
         }
 
         /// <summary>
+        /// Takes the top item off the stack, when there is one (Stack.TryPop of newer frameworks).
+        /// </summary>
+        public static bool TryPop<T>(this Stack<T> stack, out T result)
+        {
+            if (stack.Count == 0)
+            {
+                result = default;
+                return false;
+            }
+            result = stack.Pop();
+            return true;
+        }
+
+        /// <summary>
         /// The index of the first item that matches, or -1.
         /// </summary>
         public static int IndexOf<T>(this IEnumerable<T> items, Func<T, bool> predicate)

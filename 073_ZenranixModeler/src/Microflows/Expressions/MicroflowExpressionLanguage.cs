@@ -205,9 +205,10 @@ namespace Zenranix.Modeler.Microflows.Expressions
 		}
 
 		/// <summary>
-		/// The expression check reports in the expression types; the WinForms editor shows its own.
+		/// The expression check reports in the expression types; the WinForms editor shows its own (also for the OQL
+		/// language, 076's OqlQueryLanguage, in the data set editor).
 		/// </summary>
-		private static ErrorCollection ToEditorErrors(Utility.Expressions.ErrorCollection errors)
+		internal static ErrorCollection ToEditorErrors(Utility.Expressions.ErrorCollection errors)
 		{
 			var result = new ErrorCollection();
 			foreach (var error in errors)

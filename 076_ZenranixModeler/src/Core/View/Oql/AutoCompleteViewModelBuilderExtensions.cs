@@ -168,7 +168,7 @@ namespace Zenranix.Modeler.Core.View.Oql
                 {
                     var valueAsString = entity.Identifier.ToString();
                     var key = PathIdentifier.ValidName(valueAsString);
-                    items.Add(new AutoCompleteViewModel(key, valueAsString, iconManager.GetIcon(entity, false)));
+                    items.Add(new AutoCompleteViewModel(key, valueAsString, iconManager.GetIcon(entity)));
                 }
             }
         }
@@ -264,7 +264,7 @@ namespace Zenranix.Modeler.Core.View.Oql
                             // matching a longer one that starts with it.
                             if (nonAbstractEntity.Identifier.ToString().StartsWith(valueAsAssociationMemberModulePosition.ModuleName + "."))
                             {
-                                items.Add(new AutoCompleteViewModel(PathIdentifier.ValidName(nonAbstractEntity.Name), nonAbstractEntity.Identifier.ToString(), iconManager.GetIcon(nonAbstractEntity, false)));
+                                items.Add(new AutoCompleteViewModel(PathIdentifier.ValidName(nonAbstractEntity.Name), nonAbstractEntity.Identifier.ToString(), iconManager.GetIcon(nonAbstractEntity)));
                             }
                         }
                     }
@@ -280,7 +280,7 @@ namespace Zenranix.Modeler.Core.View.Oql
                         {
                             var valueAsString = nonAbstractEntity.Identifier.ToString();
                             var key = PathIdentifier.ValidName(valueAsString);
-                            items.Add(new AutoCompleteViewModel(key, valueAsString, iconManager.GetIcon(nonAbstractEntity, false)));
+                            items.Add(new AutoCompleteViewModel(key, valueAsString, iconManager.GetIcon(nonAbstractEntity)));
                         }
                     }
 
@@ -292,12 +292,11 @@ namespace Zenranix.Modeler.Core.View.Oql
                                                                                                        .GetAssociations(true, AssociationDirection.Both, AllowedAssociationType.All, false, false)
                                                                                                        .Where(attribute => attribute.Capabilities.CanBeUsedInOql.Successful))
                     {
-                        // The identifier is read through IHasIdentifier, and only associations
-                        // defined in the typed module are kept.
-                        if (((IHasIdentifier)valueAsOrderByAttribute1).Identifier.ToString().StartsWith(valueAsEntityMemberModulePosition.ModuleName + "."))
+                        // Only associations defined in the typed module are kept.
+                        if (valueAsOrderByAttribute1.Identifier.ToString().StartsWith(valueAsEntityMemberModulePosition.ModuleName + "."))
                         {
                             items.Add(new AutoCompleteViewModel(PathIdentifier.ValidName(valueAsOrderByAttribute1.Name),
-                                                                ((IHasIdentifier)valueAsOrderByAttribute1).Identifier.ToString(), EtoIcons.Association));
+                                                                valueAsOrderByAttribute1.Identifier.ToString(), EtoIcons.Association));
                         }
                     }
 
@@ -350,7 +349,7 @@ namespace Zenranix.Modeler.Core.View.Oql
 
                         if (definition.Value is IEntity entity)
                         {
-                            items.Add(new AutoCompleteViewModel(shortIdentifier, originalIdentifier, iconManager.GetIcon(entity, false)));
+                            items.Add(new AutoCompleteViewModel(shortIdentifier, originalIdentifier, iconManager.GetIcon(entity)));
                             continue;
                         }
 
@@ -380,7 +379,7 @@ namespace Zenranix.Modeler.Core.View.Oql
                         items.Add(new AutoCompleteViewModel(
                                       PathIdentifier.ValidName(modulePersistentEntity.Name),
                                       modulePersistentEntity.Identifier.ToString(),
-                                      iconManager.GetIcon(modulePersistentEntity, false)));
+                                      iconManager.GetIcon(modulePersistentEntity)));
                     }
 
                     break;

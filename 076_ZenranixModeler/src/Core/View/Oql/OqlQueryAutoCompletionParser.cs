@@ -8,6 +8,7 @@ using Zenranix.Modeler.Oql.Ast;
 using Zenranix.Modeler.Oql.AutoCompletion;
 using Zenranix.Modeler.Oql.Parser;
 using Zenranix.Modeler.Parsers;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.Expressions;
 
 namespace Zenranix.Modeler.Core.View.Oql

@@ -12,7 +12,7 @@ namespace Zenranix.Modeler.Core.View.Oql
     /// complete, which characters open or confirm a completion, how tokens are coloured and how a
     /// query is validated.
     /// </summary>
-    public class OqlQueryLanguage : AutoCompletionLanguageBase
+    public class OqlQueryLanguage : AutoCompletionLanguageBase, Zenranix.Modeler.Utility.TextEditor.ITextEditorLanguage
     {
         private readonly OqlQueryContext context;
         public OqlQueryLanguage(OqlQueryContext context)
@@ -243,5 +243,32 @@ namespace Zenranix.Modeler.Core.View.Oql
             oqlQuery.PostProcess(context);
             return oqlQuery.CheckForErrors(context);
         }
+
+        // The WinForms text editor (029's TextEditorControl, the data set editor's query box) takes the language through
+        // the Utility.TextEditor interface: the same completion, colouring and checks, in that editor's types.
+        Zenranix.Modeler.Utility.TextEditor.AutoCompleteInfo Zenranix.Modeler.Utility.TextEditor.ITextEditorLanguage.GetAutoCompletionInfo(string text, int cursor, int selectionLength)
+        {
+            var info = GetAutoCompletionInfo(text, cursor, selectionLength);
+            var range = info.ReplaceRange;
+            // The items come filtered and ordered; no completion text keeps them so.
+            return new Zenranix.Modeler.Utility.TextEditor.AutoCompleteInfo(
+                info.FilteredViewModels.Select(m => new Zenranix.Modeler.Utility.TextEditor.AutoCompleteViewModel(m.Item1.Text, m.Item1.Caption, Zenranix.Modeler.Theming.ImageConverter.ToSystemImage(m.Item1.Image), m.Item1.TypeInfo)),
+                string.Empty, new Zenranix.Modeler.Utility.TextEditor.TextRange(range.Line, range.Column, range.Length));
+        }
+
+        Zenranix.Modeler.Utility.TextEditor.SyntaxColoringString Zenranix.Modeler.Utility.TextEditor.ITextEditorLanguage.GetSyntaxColoringString(string text)
+        {
+            var result = new Zenranix.Modeler.Utility.TextEditor.SyntaxColoringString();
+            foreach (var item in GetSyntaxColoringString(text).Items)
+            {
+                // SyntaxFontStyle has the flags of System.Drawing's FontStyle.
+                var style = new Zenranix.Modeler.Theming.SyntaxColoringStyle(System.Drawing.Color.FromArgb(item.Style.Color.ToArgb()), (System.Drawing.FontStyle)item.Style.SyntaxFontStyle);
+                result.AddItem(new Zenranix.Modeler.Utility.TextEditor.SyntaxColoringItem(item.Text, style));
+            }
+            return result;
+        }
+
+        Zenranix.Modeler.Utility.TextEditor.ErrorCollection Zenranix.Modeler.Utility.TextEditor.ITextEditorLanguage.CheckForErrors(string text) =>
+            Zenranix.Modeler.Microflows.Expressions.MicroflowExpressionLanguage.ToEditorErrors(CheckForErrors(text));
     }
 }

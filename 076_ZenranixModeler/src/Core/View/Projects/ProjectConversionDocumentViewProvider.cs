@@ -1,4 +1,5 @@
 using Zenranix.Modeler.Common;
+using Zenranix.Modeler.Common.Editors;
 using Zenranix.Modeler.Core.View.Editors;
 using Zenranix.Modeler.Projects.Conversions;
 using Zenranix.Modeler.Security;
@@ -11,27 +12,28 @@ namespace Zenranix.Modeler.Core.View.Projects
 	/// Creates a dialog for viewing ProjectConversion objects.
 	/// </summary>
 	[Service]
-	public class ProjectConversionDocumentViewProvider : ModalDocumentViewProvider<ProjectConversion>
+	public class ProjectConversionDocumentViewProvider : DocumentViewProviderBase<ProjectConversion>
 	{
-		public ProjectConversionDocumentViewProvider(IModalEditorUI modalEditorUI)
-			: base(modalEditorUI)
-		{
-		}
+		public override Eto.Drawing.Image EtoIcon => Zenranix.Modeler.Theming.EtoIcons.GenericObject;
+
+		public override System.Drawing.Image Icon => Zenranix.Modeler.Theming.Icons.GenericObject;
+
+		public override bool HasModalEditor => true;
 
 		/// <summary>
 		/// The form built here only shows a fixed label, so opening a conversion document changes
 		/// nothing on it.
 		/// </summary>
-		protected override IModalPropertiesSpec CreatePropertiesSpec(ProjectConversion document)
+		protected override ModalEditorControl CreateModalEditor(ProjectConversion document, FocusInfo focusInfo, bool isNew = false)
 		{
-			return new ProjectConversionForm(document);
+			return new ModalPropertiesEditorControl(document, new ProjectConversionForm(document));
 		}
 	}
 
 	/// <summary>
 	/// This form does not really do anything.
 	/// </summary>
-	class ProjectConversionForm: DocumentModalForm<ProjectConversion>
+	class ProjectConversionForm: DocumentObjectModalPropertiesSpec<ProjectConversion>
 	{
 		public ProjectConversionForm(ProjectConversion document) : base(document){}
 

@@ -1,5 +1,6 @@
 using System.Text.RegularExpressions;
 
+using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.UIFramework;
@@ -10,7 +11,7 @@ namespace Zenranix.Modeler.Core.View.Settings.ModuleSettings
     /// <summary>
     /// Displays and allows editing a <see cref="JarDependencyExclusion"/>.
     /// </summary>
-    public class EditJarDependencyExclusionForm : Documents.DocumentObjectForm<JarDependencyExclusion>
+    public class EditJarDependencyExclusionForm : DocumentObjectForm<JarDependencyExclusion>
     {
         /// <summary>
         /// Selects only the dialog title: "Create" when true, "Edit" when false.
@@ -24,7 +25,7 @@ namespace Zenranix.Modeler.Core.View.Settings.ModuleSettings
 
         public override int Width => 512;
 
-        public override LocalizableString Title => isNew ? "Create Java Dependency Exclusion" : "Edit Java Dependency Exclusion";
+        public override string Title => isNew ? "Create Java Dependency Exclusion" : "Edit Java Dependency Exclusion";
 
         public override void CollectControls(IGroup grp, IUIFrameworkForm uiForm)
         {
@@ -45,7 +46,7 @@ namespace Zenranix.Modeler.Core.View.Settings.ModuleSettings
     /// <summary>
     /// Displays and allows editing a <see cref="JarDependency"/>.
     /// </summary>
-    public class EditJarDependencyForm : Documents.DocumentObjectForm<JarDependency>
+    public class EditJarDependencyForm : DocumentObjectForm<JarDependency>
     {
         private readonly IDialogManager dialogManager;
 
@@ -63,7 +64,7 @@ namespace Zenranix.Modeler.Core.View.Settings.ModuleSettings
         }
 
         public override int Width => 512;
-        public override LocalizableString Title { get; }
+        public override string Title { get; }
 
         public override void CollectControls(IGroup grp, IUIFrameworkForm uiForm)
         {

@@ -7,12 +7,14 @@ using Eto.Forms;
 using Zenranix.Common;
 using Zenranix.Modeler.Analytics.Events;
 using Zenranix.Modeler.Common;
+using Zenranix.Modeler.Common.Editors;
 using Zenranix.Modeler.Controls.Grids;
 using Zenranix.Modeler.Core.View.Editors;
 using Zenranix.Modeler.Core.View.Properties;
 using Zenranix.Modeler.Extensibility;
 using Zenranix.Modeler.Internationalization;
 using Zenranix.Modeler.Jdm;
+using Zenranix.Modeler.Packages;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Projects.ProjectExplorers;
 using Zenranix.Modeler.ProtectedModules;
@@ -22,7 +24,7 @@ using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.CommandLine;
 using MoreLinq;
-using IProject = Zenranix.Modeler.Projects.IProject;
+using IProject = Zenranix.Modeler.Core.IProject;
 
 namespace Zenranix.Modeler.Core.View.Settings.ModuleSettings {
     /// <summary>
@@ -30,7 +32,7 @@ namespace Zenranix.Modeler.Core.View.Settings.ModuleSettings {
     /// sets the module's export type and version.
     /// </summary>
     internal class ModuleSettingsForm
-        : DocumentModalForm<global::Zenranix.Modeler.Core.ModuleSettings> {
+        : DocumentObjectModalPropertiesSpec<global::Zenranix.Modeler.Core.ModuleSettings> {
         private readonly IUrlResolver resolver;
         private readonly IAnalyticsEventManager analyticsEventManager;
         private readonly IDialogManager dialogManager;
@@ -55,26 +57,27 @@ namespace Zenranix.Modeler.Core.View.Settings.ModuleSettings {
             devExtensionNames = devExtensionsGatherer.GatherDevExtensions(Element.Container.GetProject().ProjectDir).Select(e => e.ExtensionName).ToList();
         }
 
-        public override LocalizableString Title => Resources.ModuleSettings_Title.I18n();
+        public override string Title => Resources.ModuleSettings_Title.I18n();
 
         internal ModuleExportType ExportType {
             get => Element.GetExportType();
             // Each export type writes the export level, protected type and solution identifier
             // together, so switching types never leaves a stale solution identifier behind. App
-            // leaves ProtectedModuleType untouched.
+            // leaves ProtectedModuleType untouched. (The built model's levels: Source for an app module, Protected for an
+            // add-on or solution module, whose ProtectedModuleType tells which.)
             set {
                 switch (value) {
-                    case ModuleExportType.App:
-                        Element.ExportLevel = ModuleExportLevel.Hidden;
+                    case ModuleExportType.Source:
+                        Element.ExportLevel = ModuleExportLevel.Source;
                         Element.SolutionIdentifier = string.Empty;
                         break;
                     case ModuleExportType.AddOn:
-                        Element.ExportLevel = ModuleExportLevel.Visible;
-                        Element.ProtectedModuleType = ProtectedModuleType.None;
+                        Element.ExportLevel = ModuleExportLevel.Protected;
+                        Element.ProtectedModuleType = ProtectedModuleType.AddOn;
                         Element.SolutionIdentifier = string.Empty;
                         break;
                     case ModuleExportType.Solution:
-                        Element.ExportLevel = ModuleExportLevel.Visible;
+                        Element.ExportLevel = ModuleExportLevel.Protected;
                         Element.ProtectedModuleType = ProtectedModuleType.Solution;
                         // A solution module is tied to its project by using the project ID as the
                         // solution identifier.
@@ -93,7 +96,7 @@ namespace Zenranix.Modeler.Core.View.Settings.ModuleSettings {
         private void CollectControlsExportPage(IGroup generalGroupBox) {
             // Only user modules not installed from the app store get an Export tab body; for any
             // other module the tab stays empty.
-            if (Element.Container.Type != ModuleType.User || Element.Container.FromAppStore) {
+            if (Element.Container.Type != ModuleType.Source || Element.Container.FromAppStore) {
                 return;
             }
 
@@ -104,7 +107,7 @@ namespace Zenranix.Modeler.Core.View.Settings.ModuleSettings {
             }
 
             // Despite its name, this holds the types whose eligibility check returned an error, so
-            // it is passed as eligibleOptions and also listed in the "cannot create" label below.
+            // it is passed as the disabled values and also listed in the "cannot create" label below.
             ModuleExportType[] eligibleTypes = moduleTypes
                 .Where(exportType => Element.Container.IsEligibleFor(exportType).IsError)
                 .ToArray();
@@ -114,7 +117,7 @@ namespace Zenranix.Modeler.Core.View.Settings.ModuleSettings {
                     Resources.ModuleSettingsForm_Module_type,
                     moduleTypes,
                     t => (LocalizableString)EnumUtil.GetCaption(t),
-                    eligibleOptions: eligibleTypes)
+                    disabledValues: eligibleTypes)
                 .Get(() => ExportType)
                 .Set(t => ExportType = t);
             // The description follows the export type at the moment the controls are built; it has
@@ -122,7 +125,7 @@ namespace Zenranix.Modeler.Core.View.Settings.ModuleSettings {
             string moduleTypeDescription = ExportType switch {
                 ModuleExportType.Solution => Resources.SolutionModuleTypeDescription,
                 ModuleExportType.AddOn => Resources.AddOnModuleTypeDescription,
-                ModuleExportType.App => Resources.AppModuleTypeDescription
+                ModuleExportType.Source => Resources.AppModuleTypeDescription
             };
 
             // Argument {0} of the description resource receives a newline, so the text can break
@@ -142,21 +145,21 @@ namespace Zenranix.Modeler.Core.View.Settings.ModuleSettings {
 
             // The version box appears for visible modules, for modules derived from another
             // version, or when the project is distributable.
-            if (Element.ExportLevel == ModuleExportLevel.Visible || !string.IsNullOrWhiteSpace(Element.BasedOnVersion) || Element.GetProject().Settings.DistributionSettings.IsDistributable) {
-                generalGroupBox.AddTextBox(Resources.ModuleSettings_ModuleVersion, peg: true)
+            if (Element.ExportLevel == ModuleExportLevel.Protected || !string.IsNullOrWhiteSpace(Element.BasedOnVersion) || Element.GetProject().Settings.DistributionSettings.IsDistributable) {
+                generalGroupBox.AddTextBox(Resources.ModuleSettings_ModuleVersion)
                     .Get(() => Element.Version)
                     .Set(s => Element.Version = s)
                     .Validate(ValidateVersion);
 
                 // BasedOnVersion is shown read-only, only when it holds non-whitespace text.
                 if (!string.IsNullOrWhiteSpace(Element.BasedOnVersion)) {
-                    generalGroupBox.AddTextBox(Resources.ModuleSettings_BasedOnVersion, peg: true)
+                    generalGroupBox.AddTextBox(Resources.ModuleSettings_BasedOnVersion)
                         .Get(() => Element.BasedOnVersion)
                         .Editable(false);
                 }
 
                 if (extensionDevelopmentEnabled) {
-                    generalGroupBox.AddComboBoxString(Resources.ModuleSettings_ExtensionName, devExtensionNames, peg: true)
+                    generalGroupBox.AddComboBoxString(Resources.ModuleSettings_ExtensionName, devExtensionNames)
                         .Get(() => Element.ExtensionName)
                         .Set(n => Element.ExtensionName = n);
                 }
@@ -186,7 +189,7 @@ namespace Zenranix.Modeler.Core.View.Settings.ModuleSettings {
             // Only user modules can create, edit or delete dependencies; every other module type
             // gets a read-only View button instead.
             switch (Element.Container.Type) {
-                case ModuleType.User:
+                case ModuleType.Source:
                     config.AddToolNewButton(CreateJarDependency);
                     config.AddToolEditButton(EditJarDependency);
                     config.AddToolDeleteButton(DeleteJarDependency);

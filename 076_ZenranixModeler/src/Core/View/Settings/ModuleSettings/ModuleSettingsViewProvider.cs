@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Eto.Forms;
+using Zenranix.Modeler.Common;
 using Zenranix.Common;
 using Zenranix.Modeler.Analytics.Events;
 using Zenranix.Modeler.Controls.Menus;
@@ -19,7 +19,7 @@ namespace Zenranix.Modeler.Core.View.Settings.ModuleSettings {
     /// </summary>
     [Service]
     public class ModuleSettingsViewProvider
-        : ModalDocumentViewProvider<global::Zenranix.Modeler.Core.ModuleSettings> {
+        : DocumentViewProviderBase<global::Zenranix.Modeler.Core.ModuleSettings> {
         private readonly IUrlResolver resolver;
         private readonly IAnalyticsEventManager analyticsEventManager;
         private readonly IDialogManager dialogManager;
@@ -27,9 +27,8 @@ namespace Zenranix.Modeler.Core.View.Settings.ModuleSettings {
         private readonly IOptionProvider optionProvider;
         private readonly IDevExtensionsGatherer devExtensionsGatherer;
 
-        public ModuleSettingsViewProvider(IModalEditorUI modalEditorUI, IUrlResolver resolver, IAnalyticsEventManager analyticsEventManager,
-                                          IDialogManager dialogManager, IDialogs dialogs, IOptionProvider optionProvider, IDevExtensionsGatherer devExtensionsGatherer)
-                : base(modalEditorUI) {
+        public ModuleSettingsViewProvider(IUrlResolver resolver, IAnalyticsEventManager analyticsEventManager,
+                                          IDialogManager dialogManager, IDialogs dialogs, IOptionProvider optionProvider, IDevExtensionsGatherer devExtensionsGatherer) {
             this.resolver = resolver;
             this.analyticsEventManager = analyticsEventManager;
             this.dialogManager = dialogManager;
@@ -38,11 +37,17 @@ namespace Zenranix.Modeler.Core.View.Settings.ModuleSettings {
             this.devExtensionsGatherer = devExtensionsGatherer;
         }
 
+        public override Eto.Drawing.Image EtoIcon => Zenranix.Modeler.Theming.EtoIcons.Settings;
+
+        public override System.Drawing.Image Icon => Zenranix.Modeler.Theming.Icons.Settings;
+
+        public override bool HasModalEditor => true;
+
         /// <summary>
         /// Dependencies are only passed through to the form; this provider has no logic of its own.
         /// </summary>
-        protected override IModalPropertiesSpec CreatePropertiesSpec(global::Zenranix.Modeler.Core.ModuleSettings document) {
-            return new ModuleSettingsForm(document, resolver, analyticsEventManager, dialogManager, dialogs, optionProvider, devExtensionsGatherer);
+        protected override ModalEditorControl CreateModalEditor(global::Zenranix.Modeler.Core.ModuleSettings document, FocusInfo focusInfo, bool isNew = false) {
+            return new ModalPropertiesEditorControl(document, new ModuleSettingsForm(document, resolver, analyticsEventManager, dialogManager, dialogs, optionProvider, devExtensionsGatherer));
         }
     }
 

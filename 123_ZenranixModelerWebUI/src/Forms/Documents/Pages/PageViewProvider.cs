@@ -1,0 +1,39 @@
+using Eto.Drawing;
+using Zenranix.Modeler.Core.View.VersionControl;
+using Zenranix.Modeler.Theming;
+using Zenranix.Modeler.Utility;
+
+namespace Zenranix.Modeler.WebUI.Forms.Documents.Pages
+{
+    // the icon images (Theming's Icons), not the namespace Forms.Icons of the page model's icons
+    using Icons = Zenranix.Modeler.Theming.Icons;
+    /// <summary>
+    /// Opens pages in the form editor; the Service attribute registers this provider, and the base
+    /// constructor receives the same three services.
+    /// </summary>
+    [Service]
+    class PageViewProvider : FormBaseViewProvider<Page>
+    {
+        public PageViewProvider(
+            IFormEditorFactory formEditorFactory,
+            ICrossPlatformYesNo crossPlatformYesNo,
+            IConflictStatusBarFactory conflictStatusBarFactory
+        )
+            : base(
+                formEditorFactory,
+                crossPlatformYesNo,
+                conflictStatusBarFactory
+            )
+        {}
+
+        public override Image EtoIcon
+        {
+            get { return EtoIcons.Page; }
+        }
+
+        public override System.Drawing.Image Icon
+        {
+            get { return Icons.Page; }
+        }
+    }
+}

@@ -1,0 +1,168 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+using Zenranix.Modeler.Common;
+using Zenranix.Modeler.Core.View.TabbedEditors;
+using Zenranix.Modeler.DataStorage.DataSets;
+using Zenranix.Modeler.Projects;
+using Zenranix.Modeler.Utility.Progress;
+using Zenranix.Modeler.WebUI.Forms;
+using Zenranix.Modeler.WebUI.Forms.Documents.Layouts;
+using Zenranix.Modeler.WebUI.Forms.Documents.Pages;
+
+namespace Zenranix.Modeler.Tests
+{
+    /// <summary>
+    /// Issue 35: every document of an app opens in its editor, as the app explorer opens it (IDocumentViewManager.EditDocument
+    /// from the start's container). A tabbed editor opens in the dock, whose host of a WinForms editor (TabbedEditorHost) has
+    /// only a WPF handler: here it is the test's, which keeps the editor it is handed. A modal editor opens in its dialog.
+    /// </summary>
+    public class DocumentEditorsTests
+    {
+        private sealed class EditorHost : Eto.Wpf.Forms.PlainControlHandler<TabbedEditorHost, TabbedEditorHost.ITabbedEditorHostCallback>, TabbedEditorHost.ITabbedEditorHostHandler
+        {
+            public ITabbedEditor Editor { get; private set; }
+
+            public void Init() => Editor = Callback.LegacyEditor;
+
+            public void RebuildContents() { }
+        }
+
+        private static TestApps CreateApp()
+        {
+            var app = TestApps.Create(TestApps.Core, "Shop", "Sales");
+            Eto.Platform.Instance.Add<TabbedEditorHost.ITabbedEditorHostHandler>(() => new EditorHost());
+            return app;
+        }
+
+        private static Folder AddFolder(TestApps app)
+        {
+            var module = app.Project.GetModules(ModuleTypeFilter.Source).Single(m => m.Name == "Sales");
+            var folder = new Folder(module, "Orders");
+            module.AddFolder(folder);
+            app.Container.Resolve<IStorageUI>().SaveUnit(app.Project, folder, new SilentProgressInfo());
+            return folder;
+        }
+
+        // Opens the document as the explorer does and gives the editor the dock shows for it.
+        private static Control Open(TestApps app, IDocument document)
+        {
+            app.Container.Resolve<IDocumentViewManager>().EditDocument(document, default(FocusInfo));
+            var tab = app.Container.Resolve<Core.Gui.ITabbedEditorManager>().GetEditor(document);
+            Assert.NotNull(tab);
+            var host = ((Eto.Forms.Container)tab).Children.OfType<TabbedEditorHost>().First();
+            return (Control)((EditorHost)host.Handler).Editor;
+        }
+
+        [Fact]
+        public void APageAndALayoutOpenInTheFormEditor()
+        {
+            using var app = CreateApp();
+            var folder = AddFolder(app);
+            var layout = new Layout(folder, "Default");
+            folder.AddDocument(layout, true, info: new SilentProgressInfo());
+            var page = new Page(folder, "OrderOverview");
+            folder.AddDocument(page, true, info: new SilentProgressInfo());
+
+            Assert.Same(page, Assert.IsType<FormEditor>(Open(app, page)).Form);
+            Assert.Same(layout, Assert.IsType<FormEditor>(Open(app, layout)).Form);
+        }
+
+        private static IEnumerable<Control> Descendants(Control control) =>
+            control.Controls.Cast<Control>().SelectMany(child => new[] { child }.Concat(Descendants(child)));
+
+        private static T Named<T>(Control control, string name) where T : Control =>
+            Descendants(control).OfType<T>().Single(c => c.Name == name);
+
+        // Clicks the grid's Add button; once the dialog it opens is up, fills it in and clicks OK.
+        private static void AddThroughDialog<TForm>(Control editor, string grid, string name, DataType type) where TForm : Form
+        {
+            using (var timer = new Timer { Interval = 100 })
+            {
+                timer.Tick += (sender, args) =>
+                {
+                    var form = Application.OpenForms.OfType<TForm>().FirstOrDefault(f => f.Visible);
+                    if (form == null)
+                        return;
+                    timer.Stop();
+                    Named<TextBox>(form, "txtName").Text = name;
+                    Named<DataTypeControl>(form, "dataTypeControl").SetDataType(type);
+                    ((Button)form.AcceptButton).PerformClick();
+                };
+                timer.Start();
+                var toolStrip = Descendants(Named<Control>(editor, grid)).OfType<ToolStrip>().Single();
+                toolStrip.Items.Cast<ToolStripItem>().Single(i => i.Text == "Add").PerformClick();
+            }
+        }
+
+        [Fact]
+        public void ADataSetOpensInItsEditorWhereColumnsAndParametersAreAddedAndTheQueryIsChecked()
+        {
+            using var app = CreateApp();
+            var folder = AddFolder(app);
+            var dataSet = new DataSet(folder, "Orders");
+            folder.AddDocument(dataSet, true, info: new SilentProgressInfo());
+
+            var editor = Assert.IsType<DataSetEditor>(Open(app, dataSet));
+            using (var window = new Form())
+            {
+                // Shown as the dock shows it.
+                window.Controls.Add(editor);
+                window.Show();
+
+                AddThroughDialog<DataSetParameterForm>(editor, "grdParameters", "Since", DataType.DateTime);
+                var parameter = dataSet.Parameters.Single();
+                Assert.Equal("Since", parameter.Name);
+                Assert.Equal(DataType.DateTime, parameter.Type);
+
+                // A query in which the entity names no entity of the app: the query box lists the error.
+                var query = Named<Utility.TextEditor.TextEditorControl>(editor, "txtQuery");
+                query.Text = "SELECT o.Number FROM Sales.Missing AS o";
+                var errors = Named<DataGridView>(query, "grdErrors");
+                Assert.NotEqual(0, errors.RowCount);
+                Assert.Contains("Missing", (string)errors.Rows[0].Cells[3].Value);
+
+                // The Java action source, whose columns are added through the column dialog.
+                Named<RadioButton>(editor, "radJavaAction").Checked = true;
+                var source = Assert.IsType<JavaDataSetSource>(dataSet.Source);
+                AddThroughDialog<DataSetColumnForm>(editor, "grdColumns", "Total", DataType.Integer);
+                var column = source.Columns.Single();
+                Assert.Equal("Total", column.Name);
+                Assert.Equal(DataType.Integer, column.Type);
+            }
+        }
+
+        // Opens the document as the explorer does; once its modal editor is up, notes the dialog's title and closes it.
+        private static string OpenModal(TestApps app, IDocument document)
+        {
+            string title = null;
+            using (var timer = new Timer { Interval = 100 })
+            {
+                timer.Tick += (sender, args) =>
+                {
+                    var form = Application.OpenForms.OfType<ModalEditorForm>().FirstOrDefault(f => f.Visible);
+                    if (form == null)
+                        return;
+                    timer.Stop();
+                    title = form.Text;
+                    Assert.Single(Descendants(form).OfType<ModalPropertiesEditorControl>());
+                    ((Button)form.CancelButton).PerformClick();
+                };
+                timer.Start();
+                app.Container.Resolve<IDocumentViewManager>().EditDocument(document, default(FocusInfo));
+            }
+            return title;
+        }
+
+        [Fact]
+        public void ModuleSettingsAndTheAppsConversionsOpenInTheirDialogs()
+        {
+            using var app = CreateApp();
+            var module = app.Project.GetModules(ModuleTypeFilter.Source).Single(m => m.Name == "Sales");
+
+            Assert.Equal("Module Settings", OpenModal(app, module.ModuleSettings));
+            Assert.NotNull(OpenModal(app, ((Project)app.Project).ProjectConversion));
+        }
+    }
+}
