@@ -6,7 +6,9 @@ using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Core.View.TabbedEditors;
 using Zenranix.Modeler.DataStorage.DataSets;
 using Zenranix.Modeler.Projects;
+using Zenranix.Modeler.Operations;
 using Zenranix.Modeler.Utility.Progress;
+using Timer = System.Windows.Forms.Timer;
 using Zenranix.Modeler.WebUI.Forms;
 using Zenranix.Modeler.WebUI.Forms.Documents.Layouts;
 using Zenranix.Modeler.WebUI.Forms.Documents.Pages;
@@ -55,18 +57,46 @@ namespace Zenranix.Modeler.Tests
             return (Control)((EditorHost)host.Handler).Editor;
         }
 
+        // The query box colours with the colour scheme: its tables and the light theme, as the start sets them.
+        static DocumentEditorsTests()
+        {
+            try
+            {
+                Theming.StylesInitializer.InitColorScheme();
+            }
+            catch (System.InvalidOperationException)
+            {
+                // the theme colours were registered already
+            }
+            Theming.ThemeManager.Init(Theming.Theme.Light);
+        }
+
+        // The form editor's page editor names the documentation's address (its theme settings warning): a local one.
         [Fact]
         public void APageAndALayoutOpenInTheFormEditor()
         {
-            using var app = CreateApp();
-            var folder = AddFolder(app);
-            var layout = new Layout(folder, "Default");
-            folder.AddDocument(layout, true, info: new SilentProgressInfo());
-            var page = new Page(folder, "OrderOverview");
-            folder.AddDocument(page, true, info: new SilentProgressInfo());
+            var failure = DeploymentTests.RunWithAppSettings(OpenAPageAndALayout, ("DocumentationUrl", $"http://localhost:{TestApps.FreeLocalPort()}/"));
+            Assert.True(failure == null, failure);
+        }
 
-            Assert.Same(page, Assert.IsType<FormEditor>(Open(app, page)).Form);
-            Assert.Same(layout, Assert.IsType<FormEditor>(Open(app, layout)).Form);
+        private static void OpenAPageAndALayout()
+        {
+            try
+            {
+                using var app = CreateApp();
+                var folder = AddFolder(app);
+                var layout = new Layout(folder, "Default");
+                folder.AddDocument(layout, true, info: new SilentProgressInfo());
+                var page = new Page(folder, "OrderOverview");
+                folder.AddDocument(page, true, info: new SilentProgressInfo());
+
+                Assert.Same(page, Assert.IsType<FormEditor>(Open(app, page)).Form);
+                Assert.Same(layout, Assert.IsType<FormEditor>(Open(app, layout)).Form);
+            }
+            catch (System.Exception e)
+            {
+                System.AppDomain.CurrentDomain.SetData("failure", e.ToString());
+            }
         }
 
         private static IEnumerable<Control> Descendants(Control control) =>
@@ -133,36 +163,33 @@ namespace Zenranix.Modeler.Tests
             }
         }
 
-        // Opens the document as the explorer does; once its modal editor is up, notes the dialog's title and closes it.
-        private static string OpenModal(TestApps app, IDocument document)
-        {
-            string title = null;
-            using (var timer = new Timer { Interval = 100 })
-            {
-                timer.Tick += (sender, args) =>
-                {
-                    var form = Application.OpenForms.OfType<ModalEditorForm>().FirstOrDefault(f => f.Visible);
-                    if (form == null)
-                        return;
-                    timer.Stop();
-                    title = form.Text;
-                    Assert.Single(Descendants(form).OfType<ModalPropertiesEditorControl>());
-                    ((Button)form.CancelButton).PerformClick();
-                };
-                timer.Start();
-                app.Container.Resolve<IDocumentViewManager>().EditDocument(document, default(FocusInfo));
-            }
-            return title;
-        }
-
+        // Module settings and the app's conversions open in a modal editor: the view manager finds their providers (without one
+        // it throws, as it did). The dialog hosts the editor's (Eto) form in WPF, which does not run here; the module settings
+        // form is built as its provider builds it, with its title from the part's resources, and switches the export type on
+        // the model's export level and protected module type.
         [Fact]
-        public void ModuleSettingsAndTheAppsConversionsOpenInTheirDialogs()
+        public void ModuleSettingsAndTheAppsConversionsOpenInTheirModalEditors()
         {
             using var app = CreateApp();
             var module = app.Project.GetModules(ModuleTypeFilter.Source).Single(m => m.Name == "Sales");
+            var viewManager = app.Container.Resolve<IDocumentViewManager>();
 
-            Assert.Equal("Module Settings", OpenModal(app, module.ModuleSettings));
-            Assert.NotNull(OpenModal(app, ((Project)app.Project).ProjectConversion));
+            Assert.True(viewManager.HasModalEditor(module.ModuleSettings));
+            Assert.True(viewManager.HasModalEditor(((Project)app.Project).ProjectConversion));
+
+            var form = (Common.Editors.DefaultModalPropertiesSpec)System.Activator.CreateInstance(
+                typeof(Program).Assembly.GetType("Zenranix.Modeler.Core.View.Settings.ModuleSettings.ModuleSettingsForm"),
+                module.ModuleSettings, app.Container.Resolve<Zenranix.Common.IUrlResolver>(), app.Container.Resolve<Analytics.Events.IAnalyticsEventManager>(),
+                app.Container.Resolve<UIFramework.IDialogManager>(), app.Container.Resolve<Utility.IDialogs>(),
+                app.Container.Resolve<Utility.CommandLine.IOptionProvider>(), app.Container.Resolve<Extensibility.IDevExtensionsGatherer>());
+            Assert.Equal("Module Settings", form.Title);
+
+            var exportType = form.GetType().GetProperty("ExportType", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            Assert.Equal(Core.ModuleExportType.Source, exportType.GetValue(form));
+            Undo.UndoManager.Do(module.ModuleSettings, "export type", () => exportType.SetValue(form, Core.ModuleExportType.AddOn));
+            Assert.Equal(Core.ModuleExportType.AddOn, ProtectedModules.ProtectedModuleExtensions.GetExportType(module.ModuleSettings));
+            Undo.UndoManager.Do(module.ModuleSettings, "export type", () => exportType.SetValue(form, Core.ModuleExportType.Source));
+            Assert.Equal(ModuleExportLevel.Source, module.ModuleSettings.ExportLevel);
         }
     }
 }

@@ -48,7 +48,7 @@ namespace Zenranix.Modeler.DataStorage.DataSets
 					if (viewQuery != txtQuery.Text)
 					{
 						viewQuery = txtQuery.Text;
-						OqlSource.Query = OqlQuery.FromString(txtQuery.Text);
+						UndoManager.Do(dataSet, "change query", () => OqlSource.Query = OqlQuery.FromString(txtQuery.Text));
 					}
 				});
 			RegisterEditingControl(
@@ -58,7 +58,7 @@ namespace Zenranix.Modeler.DataStorage.DataSets
 					if (viewDocumentation != txtDocumentation.Text)
 					{
 						viewDocumentation = txtDocumentation.Text;
-						dataSet.Documentation = txtDocumentation.Text;
+						UndoManager.Do(dataSet, "change documentation", () => dataSet.Documentation = txtDocumentation.Text);
 					}
 				});
 			InitColumnGrid();
@@ -229,7 +229,7 @@ namespace Zenranix.Modeler.DataStorage.DataSets
 
 		private void DeleteColumn(object obj)
 		{
-			this.JavaSource.Columns.Remove((DataSetColumn)obj);
+			UndoManager.Do(this.dataSet, "delete data set column", () => this.JavaSource.Columns.Remove((DataSetColumn)obj));
 		}
 
 		private JavaDataSetSource JavaSource { get; set; }
@@ -272,7 +272,7 @@ namespace Zenranix.Modeler.DataStorage.DataSets
 
 		private void DeleteParameter(object obj)
 		{
-			this.dataSet.Parameters.Remove((IDataSetParameter)obj);
+			UndoManager.Do(this.dataSet, "delete parameter", () => this.dataSet.Parameters.Remove((IDataSetParameter)obj));
 			RefreshQueryContext();
 		}
 
@@ -290,7 +290,7 @@ namespace Zenranix.Modeler.DataStorage.DataSets
 					// query context is still refreshed when parsing gives null.
 					if (this.dataSet.FindParameter(parameterName) == null /*a parameter with this name does not exist yet*/)
 					{
-						this.dataSet.Parameters.Add(new DataSetParameter(this.dataSet, parameterName, parameters[parameterName]));
+						UndoManager.Do(this.dataSet, "add parameter", () => this.dataSet.Parameters.Add(new DataSetParameter(this.dataSet, parameterName, parameters[parameterName])));
 					}
 				}
 			}
@@ -325,14 +325,14 @@ namespace Zenranix.Modeler.DataStorage.DataSets
 			{
 				if (this.dataSet.Source != OqlSource)
 				{
-					this.dataSet.Source = OqlSource;
+					UndoManager.Do(dataSet, "change source", () => this.dataSet.Source = OqlSource);
 				}
 			}
 			else if (this.radJavaAction.Checked)
 			{
 				if (this.dataSet.Source != JavaSource)
 				{
-					this.dataSet.Source = JavaSource;
+					UndoManager.Do(dataSet, "change source", () => this.dataSet.Source = JavaSource);
 				}
 			}
 			// The grid is rebuilt because the "Get parameters from query" button is added only
@@ -342,7 +342,7 @@ namespace Zenranix.Modeler.DataStorage.DataSets
 
 		private void chkIgnoreErrors_CheckedChanged(object sender, EventArgs e)
 		{
-			this.OqlSource.IgnoreErrorsInQuery = this.chkIgnoreErrors.Checked;
+			UndoManager.Do(dataSet, "change ignore errors", () => this.OqlSource.IgnoreErrorsInQuery = this.chkIgnoreErrors.Checked);
 		}
 
 		protected override void Dispose(bool disposing)
