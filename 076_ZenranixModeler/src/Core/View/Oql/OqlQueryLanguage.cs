@@ -3,6 +3,7 @@ using System.Linq;
 using Zenranix.Modeler.Controls.TextEditors;
 using Zenranix.Modeler.Oql;
 using Zenranix.Modeler.Oql.Parser;
+using Zenranix.Modeler.Parsers;
 using Zenranix.Modeler.Utility.Expressions;
 
 namespace Zenranix.Modeler.Core.View.Oql
@@ -22,13 +23,16 @@ namespace Zenranix.Modeler.Core.View.Oql
             this.context = context ?? throw new System.ArgumentNullException(nameof(context));
         }
 
+        // The token types are those of the tree's lexer (OQLGrammarLexer), by name: the numbers of the lexer this language
+        // was written for (1..117) are not its numbers.
         protected override IEnumerable<int> CompletableTokenTypes
         {
             get
             {
                 return new[]
                 {
-                    106, 117, 107, 109, 112, 110
+                    OQLGrammarLexer.IDENTIFIER, OQLGrammarLexer.QUOTED_IDENTIFIER, OQLGrammarLexer.VARIABLE,
+                    OQLGrammarLexer.STRING_LITERAL, OQLGrammarLexer.INCOMPLETE_STRING_LITERAL
                 };
             }
         }
@@ -39,7 +43,7 @@ namespace Zenranix.Modeler.Core.View.Oql
             {
                 // Both of these ids also appear in CompletableTokenTypes, so string-expression
                 // tokens always take part in completion.
-                return new[] {112, 109};
+                return new[] {OQLGrammarLexer.STRING_LITERAL, OQLGrammarLexer.INCOMPLETE_STRING_LITERAL};
             }
         }
 
@@ -82,8 +86,8 @@ namespace Zenranix.Modeler.Core.View.Oql
         public override string ExpectedTypes { get; }
 
         /// <summary>
-        /// Styles each token by its type id and concatenates the results. Token ids not matched
-        /// below keep the default style.
+        /// Styles each token by its type and concatenates the results. Token types not matched
+        /// below (operators, punctuation, white space) keep the default style.
         /// </summary>
         public override SyntaxColoringString GetSyntaxColoringString(string text)
         {
@@ -98,11 +102,10 @@ namespace Zenranix.Modeler.Core.View.Oql
 
                 switch (token.Type)
                 {
-                    case 70:
-                    case 71:
-                    case 98:
-                    case 99:
-                    case 109:
+                    case OQLGrammarLexer.NATURAL:
+                    case OQLGrammarLexer.REAL:
+                    case OQLGrammarLexer.STRING_LITERAL:
+                    case OQLGrammarLexer.INCOMPLETE_STRING_LITERAL:
                         // A quoted value wrapped as '[%...%]' is styled as a runtime token rather
                         // than a plain literal. For example, '[%Name%]' gets the runtime style and
                         // 'Name' gets the literal style.
@@ -116,10 +119,10 @@ namespace Zenranix.Modeler.Core.View.Oql
                         }
 
                         break;
-                    case 117:
+                    case OQLGrammarLexer.QUOTED_IDENTIFIER:
                         style = TextEditorStyling.IdentifierStyle;
                         break;
-                    case 106:
+                    case OQLGrammarLexer.IDENTIFIER:
                         // Names are matched case-insensitively. ID is a keyword, the listed names
                         // are functions, and any other name in this token type is an identifier.
                         switch (token.Text.ToUpperInvariant())
@@ -145,73 +148,26 @@ namespace Zenranix.Modeler.Core.View.Oql
                         }
 
                         break;
-                    case 107:
+                    case OQLGrammarLexer.VARIABLE:
                         style = TextEditorStyling.VariableStyle;
                         break;
-                    case 1:
-                    case 2:
-                    case 3:
-                    case 4:
-                    case 5:
-                    case 6:
-                    case 7:
-                    case 8:
-                    case 9:
-                    case 10:
-                    case 11:
-                    case 12:
-                    case 13:
-                    case 14:
-                    case 15:
-                    case 16:
-                    case 17:
-                    case 18:
-                    case 19:
-                    case 20:
-                    case 21:
-                    case 22:
-                    case 23:
-                    case 48:
-                    case 49:
-                    case 50:
-                    case 51:
-                    case 52:
-                    case 53:
-                    case 54:
-                    case 55:
-                    case 56:
-                    case 67:
-                    case 68:
-                    case 69:
-                    case 72:
-                    case 73:
-                    case 74:
-                    case 75:
-                    case 76:
-                    case 80:
-                    case 81:
-                    case 82:
-                    case 83:
-                    case 84:
-                    case 85:
-                    case 86:
-                    case 87:
-                    case 88:
-                    case 89:
-                    case 90:
-                    case 91:
-                    case 92:
-                    case 93:
-                    case 94:
-                    case 95:
-                    case 96:
-                    case 97:
-                        style = TextEditorStyling.KeywordStyle;
-                        break;
-                    case 77:
-                    case 78:
-                    case 79:
+                    case OQLGrammarLexer.SUM:
+                    case OQLGrammarLexer.COUNT:
+                    case OQLGrammarLexer.AVG:
+                    case OQLGrammarLexer.MIN:
+                    case OQLGrammarLexer.MAX:
+                    case OQLGrammarLexer.CAST:
+                    case OQLGrammarLexer.DATEDIFF:
+                    case OQLGrammarLexer.DATEPART:
                         style = TextEditorStyling.FunctionStyle;
+                        break;
+                    default:
+                        // The lexer's words (SELECT .. MILLISECOND) come first in its numbering.
+                        if (token.Type >= OQLGrammarLexer.SELECT && token.Type <= OQLGrammarLexer.MILLISECOND)
+                        {
+                            style = TextEditorStyling.KeywordStyle;
+                        }
+
                         break;
                 }
 
