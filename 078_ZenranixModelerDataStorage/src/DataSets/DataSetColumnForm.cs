@@ -1,9 +1,6 @@
-using System;
-using System.ComponentModel;
+using System.Collections.Generic;
 using System.Linq;
-using System.Windows.Forms;
 using Zenranix.Modeler.Common;
-using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.DataStorage.DataSets
 {
@@ -12,7 +9,7 @@ namespace Zenranix.Modeler.DataStorage.DataSets
 	/// its name, unique among the source's columns, and its type, of the kinds the generated Java can return
 	/// (DataSetCode.ColumnTypeClass). OK writes both to the column.
 	/// </summary>
-	public class DataSetColumnForm : ModelerForm
+	public class DataSetColumnForm : DataSetItemForm
 	{
 		private static readonly DataTypeKind[] columnKinds =
 		{
@@ -21,147 +18,21 @@ namespace Zenranix.Modeler.DataStorage.DataSets
 		};
 
 		private readonly DataSetColumn column;
-		private IContainer components = null;
-		private Label lblName;
-		private TextBox txtName;
-		private Label lblType;
-		private DataTypeControl dataTypeControl;
-		private Button btnOk;
-		private Button btnCancel;
 
 		public DataSetColumnForm(DataSetColumn column, bool isNew)
+			: base(isNew ? "Add Column" : "Edit Column", column.Container.Container.Container, column.Name, column.Type, columnKinds)
 		{
 			this.column = column;
-			InitializeComponent();
-			Text = isNew ? "Add Column" : "Edit Column";
-			txtName.Text = column.Name;
-			dataTypeControl.Init(column.Container.Container.Container, column.Type, columnKinds);
 		}
 
-		private void btnOk_Click(object sender, EventArgs e)
-		{
-			// The name follows the column's naming rules and is not that of another column of the source.
-			var otherNames = column.Container.Columns.Where(c => c != column).Select(c => c.Name);
-			var nameIsValid = NameUtil.ValidateNewName(txtName.Text, DataSetColumn.NameConfig, otherNames);
-			if (!nameIsValid.Successful)
-			{
-				Dialogs.Error(nameIsValid.ErrorMessage);
-				return;
-			}
-			string reason = "";
-			if (!dataTypeControl.IsValid(ref reason))
-			{
-				Dialogs.Error(reason);
-				return;
-			}
-			column.Name = txtName.Text;
-			column.Type = dataTypeControl.GetDataType();
-			DialogResult = DialogResult.OK;
-		}
+		protected override NameConfig NameConfig => DataSetColumn.NameConfig;
 
-		protected override string GetHelpPageName()
-		{
-			return "data-sets";
-		}
+		protected override IEnumerable<string> OtherNames => column.Container.Columns.Where(c => c != column).Select(c => c.Name);
 
-		/// <summary>
-		/// Clean up any resources being used.
-		/// </summary>
-		protected override void Dispose(bool disposing)
+		protected override void Apply(string name, DataType type)
 		{
-			if (disposing && (components != null))
-			{
-				components.Dispose();
-			}
-			base.Dispose(disposing);
+			column.Name = name;
+			column.Type = type;
 		}
-
-		#region Windows Form Designer generated code
-		private void InitializeComponent()
-		{
-			this.lblName = new System.Windows.Forms.Label();
-			this.txtName = new System.Windows.Forms.TextBox();
-			this.lblType = new System.Windows.Forms.Label();
-			this.dataTypeControl = new Zenranix.Modeler.Common.DataTypeControl();
-			this.btnOk = new System.Windows.Forms.Button();
-			this.btnCancel = new System.Windows.Forms.Button();
-			this.SuspendLayout();
-			// 
-			// lblName
-			// 
-			this.lblName.AutoSize = true;
-			this.lblName.Location = new System.Drawing.Point(12, 15);
-			this.lblName.Name = "lblName";
-			this.lblName.Size = new System.Drawing.Size(35, 13);
-			this.lblName.TabIndex = 0;
-			this.lblName.Text = "Name";
-			// 
-			// txtName
-			// 
-			this.txtName.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
-            | System.Windows.Forms.AnchorStyles.Right)));
-			this.txtName.Location = new System.Drawing.Point(80, 12);
-			this.txtName.Name = "txtName";
-			this.txtName.Size = new System.Drawing.Size(292, 20);
-			this.txtName.TabIndex = 1;
-			// 
-			// lblType
-			// 
-			this.lblType.AutoSize = true;
-			this.lblType.Location = new System.Drawing.Point(12, 44);
-			this.lblType.Name = "lblType";
-			this.lblType.Size = new System.Drawing.Size(31, 13);
-			this.lblType.TabIndex = 2;
-			this.lblType.Text = "Type";
-			// 
-			// dataTypeControl
-			// 
-			this.dataTypeControl.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
-            | System.Windows.Forms.AnchorStyles.Right)));
-			this.dataTypeControl.Location = new System.Drawing.Point(80, 40);
-			this.dataTypeControl.Name = "dataTypeControl";
-			this.dataTypeControl.Size = new System.Drawing.Size(292, 50);
-			this.dataTypeControl.TabIndex = 3;
-			// 
-			// btnOk
-			// 
-			this.btnOk.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
-			this.btnOk.Location = new System.Drawing.Point(216, 100);
-			this.btnOk.Name = "btnOk";
-			this.btnOk.Size = new System.Drawing.Size(75, 23);
-			this.btnOk.TabIndex = 4;
-			this.btnOk.Text = "OK";
-			this.btnOk.UseVisualStyleBackColor = true;
-			this.btnOk.Click += new System.EventHandler(this.btnOk_Click);
-			// 
-			// btnCancel
-			// 
-			this.btnCancel.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
-			this.btnCancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
-			this.btnCancel.Location = new System.Drawing.Point(297, 100);
-			this.btnCancel.Name = "btnCancel";
-			this.btnCancel.Size = new System.Drawing.Size(75, 23);
-			this.btnCancel.TabIndex = 5;
-			this.btnCancel.Text = "Cancel";
-			this.btnCancel.UseVisualStyleBackColor = true;
-			// 
-			// DataSetColumnForm
-			// 
-			this.AcceptButton = this.btnOk;
-			this.CancelButton = this.btnCancel;
-			this.ClientSize = new System.Drawing.Size(384, 135);
-			this.Controls.Add(this.btnCancel);
-			this.Controls.Add(this.btnOk);
-			this.Controls.Add(this.dataTypeControl);
-			this.Controls.Add(this.lblType);
-			this.Controls.Add(this.txtName);
-			this.Controls.Add(this.lblName);
-			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
-			this.Name = "DataSetColumnForm";
-			this.Text = "Column";
-			this.ResumeLayout(false);
-			this.PerformLayout();
-		}
-		#endregion
 	}
 }
