@@ -38,6 +38,15 @@ namespace Zenranix.Modeler.Tests
             return app;
         }
 
+        // The app's editors closed (without saving) before the app is, as the IDE's closing of an app closes them: the core is
+        // shared with the other tests.
+        private static void CloseEditors(TestApps app)
+        {
+            var editors = app.Container.Resolve<Core.Gui.ITabbedEditorManager>();
+            foreach (var editor in editors.GetAllEditors().ToList())
+                editors.UnsafeCloseEditor(editor);
+        }
+
         private static Folder AddFolder(TestApps app)
         {
             var module = app.Project.GetModules(ModuleTypeFilter.Source).Single(m => m.Name == "Sales");
@@ -90,8 +99,15 @@ namespace Zenranix.Modeler.Tests
                 var page = new Page(folder, "OrderOverview");
                 folder.AddDocument(page, true, info: new SilentProgressInfo());
 
-                Assert.Same(page, Assert.IsType<FormEditor>(Open(app, page)).Form);
-                Assert.Same(layout, Assert.IsType<FormEditor>(Open(app, layout)).Form);
+                try
+                {
+                    Assert.Same(page, Assert.IsType<FormEditor>(Open(app, page)).Form);
+                    Assert.Same(layout, Assert.IsType<FormEditor>(Open(app, layout)).Form);
+                }
+                finally
+                {
+                    CloseEditors(app);
+                }
             }
             catch (System.Exception e)
             {
@@ -134,32 +150,39 @@ namespace Zenranix.Modeler.Tests
             var dataSet = new DataSet(folder, "Orders");
             folder.AddDocument(dataSet, true, info: new SilentProgressInfo());
 
-            var editor = Assert.IsType<DataSetEditor>(Open(app, dataSet));
-            using (var window = new Form())
+            try
             {
-                // Shown as the dock shows it.
-                window.Controls.Add(editor);
-                window.Show();
+                var editor = Assert.IsType<DataSetEditor>(Open(app, dataSet));
+                using (var window = new Form())
+                {
+                    // Shown as the dock shows it.
+                    window.Controls.Add(editor);
+                    window.Show();
 
-                AddThroughDialog<DataSetParameterForm>(editor, "grdParameters", "Since", DataType.DateTime);
-                var parameter = dataSet.Parameters.Single();
-                Assert.Equal("Since", parameter.Name);
-                Assert.Equal(DataType.DateTime, parameter.Type);
+                    AddThroughDialog<DataSetParameterForm>(editor, "grdParameters", "Since", DataType.DateTime);
+                    var parameter = dataSet.Parameters.Single();
+                    Assert.Equal("Since", parameter.Name);
+                    Assert.Equal(DataType.DateTime, parameter.Type);
 
-                // A query in which the entity names no entity of the app: the query box lists the error.
-                var query = Named<Utility.TextEditor.TextEditorControl>(editor, "txtQuery");
-                query.Text = "SELECT o.Number FROM Sales.Missing AS o";
-                var errors = Named<DataGridView>(query, "grdErrors");
-                Assert.NotEqual(0, errors.RowCount);
-                Assert.Contains("Missing", (string)errors.Rows[0].Cells[3].Value);
+                    // A query in which the entity names no entity of the app: the query box lists the error.
+                    var query = Named<Utility.TextEditor.TextEditorControl>(editor, "txtQuery");
+                    query.Text = "SELECT o.Number FROM Sales.Missing AS o";
+                    var errors = Named<DataGridView>(query, "grdErrors");
+                    Assert.NotEqual(0, errors.RowCount);
+                    Assert.Contains("Missing", (string)errors.Rows[0].Cells[3].Value);
 
-                // The Java action source, whose columns are added through the column dialog.
-                Named<RadioButton>(editor, "radJavaAction").Checked = true;
-                var source = Assert.IsType<JavaDataSetSource>(dataSet.Source);
-                AddThroughDialog<DataSetColumnForm>(editor, "grdColumns", "Total", DataType.Integer);
-                var column = source.Columns.Single();
-                Assert.Equal("Total", column.Name);
-                Assert.Equal(DataType.Integer, column.Type);
+                    // The Java action source, whose columns are added through the column dialog.
+                    Named<RadioButton>(editor, "radJavaAction").Checked = true;
+                    var source = Assert.IsType<JavaDataSetSource>(dataSet.Source);
+                    AddThroughDialog<DataSetColumnForm>(editor, "grdColumns", "Total", DataType.Integer);
+                    var column = source.Columns.Single();
+                    Assert.Equal("Total", column.Name);
+                    Assert.Equal(DataType.Integer, column.Type);
+                }
+            }
+            finally
+            {
+                CloseEditors(app);
             }
         }
 

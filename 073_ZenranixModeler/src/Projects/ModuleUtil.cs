@@ -38,11 +38,11 @@ namespace Zenranix.Modeler.Projects
 
 		/// <summary>
 		/// Whether unit lies in container: it is the container itself or one of the storage
-		/// containers above it is.
+		/// containers above it is. The walk ends at the app, which is its own storage container.
 		/// </summary>
 		public static bool ContainsUnit(this IStorageUnit container, IStorageUnit unit)
 		{
-			for (var current = unit; current != null; current = current.StorageContainer)
+			for (var current = unit; current != null; current = current.StorageContainer == current ? null : current.StorageContainer)
 			{
 				if (current == container) return true;
 			}
