@@ -8,17 +8,18 @@ using Zenranix.Modeler.DataStorage.DataSets;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Operations;
 using Zenranix.Modeler.Utility.Progress;
-using Timer = System.Windows.Forms.Timer;
 using Zenranix.Modeler.WebUI.Forms;
 using Zenranix.Modeler.WebUI.Forms.Documents.Layouts;
 using Zenranix.Modeler.WebUI.Forms.Documents.Pages;
+using Timer = System.Windows.Forms.Timer;
 
 namespace Zenranix.Modeler.Tests
 {
     /// <summary>
     /// Issue 35: every document of an app opens in its editor, as the app explorer opens it (IDocumentViewManager.EditDocument
     /// from the start's container). A tabbed editor opens in the dock, whose host of a WinForms editor (TabbedEditorHost) has
-    /// only a WPF handler: here it is the test's, which keeps the editor it is handed. A modal editor opens in its dialog.
+    /// only a WPF handler: here it is the test's, which keeps the editor it is handed. A modal editor's dialog hosts its (Eto)
+    /// form in WPF too (033's LegacyEmbedder): the form is built as its provider builds it.
     /// </summary>
     public class DocumentEditorsTests
     {
@@ -170,6 +171,15 @@ namespace Zenranix.Modeler.Tests
                     var errors = Named<DataGridView>(query, "grdErrors");
                     Assert.NotEqual(0, errors.RowCount);
                     Assert.Contains("Missing", (string)errors.Rows[0].Cells[3].Value);
+                    // Coloured by the query's tokens: the words as keywords, the names as identifiers (seen with the
+                    // errors hidden, which are marked red).
+                    query.ShowErrors = false;
+                    query.Text = query.Text;
+                    var text = Named<RichTextBox>(query, "rtfText");
+                    text.Select(0, "SELECT".Length);
+                    Assert.Equal(Controls.TextEditors.TextEditorStyling.KeywordStyle.Color.ToArgb(), text.SelectionColor.ToArgb());
+                    text.Select(query.Text.IndexOf("Number"), "Number".Length);
+                    Assert.Equal(Controls.TextEditors.TextEditorStyling.IdentifierStyle.Color.ToArgb(), text.SelectionColor.ToArgb());
 
                     // The Java action source, whose columns are added through the column dialog.
                     Named<RadioButton>(editor, "radJavaAction").Checked = true;
