@@ -151,6 +151,9 @@ namespace Zenranix.Modeler.Tests
             var dataSet = new DataSet(folder, "Orders");
             folder.AddDocument(dataSet, true, info: new SilentProgressInfo());
 
+            // The editor's controls and dialogs install a WinForms synchronization context on this thread: a later test's
+            // progress dialog would wait for a completion posted to a loop that never runs. The thread's context is put back.
+            var context = System.Threading.SynchronizationContext.Current;
             try
             {
                 var editor = Assert.IsType<DataSetEditor>(Open(app, dataSet));
@@ -193,6 +196,7 @@ namespace Zenranix.Modeler.Tests
             finally
             {
                 CloseEditors(app);
+                System.Threading.SynchronizationContext.SetSynchronizationContext(context);
             }
         }
 
