@@ -67,18 +67,17 @@ namespace Zenranix.Modeler.Tests
             return (Control)((EditorHost)host.Handler).Editor;
         }
 
-        // The query box colours with the colour scheme: its tables and the light theme, as the start sets them.
+        // The query box colours with the colour scheme, as the start sets it (Program.InitStyles).
         static DocumentEditorsTests()
         {
             try
             {
-                Theming.StylesInitializer.InitColorScheme();
+                StartSettingsTests.InitStyles();
             }
             catch (System.InvalidOperationException)
             {
                 // the theme colours were registered already
             }
-            Theming.ThemeManager.Init(Theming.Theme.Light);
         }
 
         // The form editor's page editor names the documentation's address (its theme settings warning): a local one.
@@ -206,6 +205,26 @@ namespace Zenranix.Modeler.Tests
         // the model's export level and protected module type.
         [Fact]
         public void ModuleSettingsAndTheAppsConversionsOpenInTheirModalEditors()
+        {
+            // The view manager's providers include the microflow editor's, whose assist reads the analytics settings (a
+            // local Pro service).
+            var failure = DeploymentTests.RunWithAppSettings(OpenModuleSettingsAndTheAppsConversions, ("ProService", $"http://localhost:{TestApps.FreeLocalPort()}/"));
+            Assert.True(failure == null, failure);
+        }
+
+        private static void OpenModuleSettingsAndTheAppsConversions()
+        {
+            try
+            {
+                OpenModuleSettingsAndTheAppsConversionsInDomain();
+            }
+            catch (System.Exception e)
+            {
+                System.AppDomain.CurrentDomain.SetData("failure", e.ToString());
+            }
+        }
+
+        private static void OpenModuleSettingsAndTheAppsConversionsInDomain()
         {
             using var app = CreateApp();
             var module = app.Project.GetModules(ModuleTypeFilter.Source).Single(m => m.Name == "Sales");
