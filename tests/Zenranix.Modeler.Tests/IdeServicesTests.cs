@@ -157,6 +157,13 @@ namespace Zenranix.Modeler.Tests
             catch (System.InvalidOperationException)
             {
             }
+            // The pane shows the checker's last problems, which a check that ends cancelled or failed (a change while it ran)
+            // leaves empty: checked anew as the explorer's operations have it.
+            for (var attempt = 0; checker.Problems == null && attempt < 5; attempt++)
+            {
+                app.Project.RaiseStructureChanged();
+                checker.Check();
+            }
             var errorList = pane.ViewModel;
             var errorListType = errorList.GetType();
             errorListType.GetProperty("ShowErrors").SetValue(errorList, true);
