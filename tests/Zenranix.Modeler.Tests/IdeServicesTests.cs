@@ -143,10 +143,6 @@ namespace Zenranix.Modeler.Tests
             microflow.Postprocess();
             module.AddDocument(microflow, true, info: new SilentProgressInfo());
 
-            // As the explorer's operations end: the app's structure changed, upon which the background checker checks anew.
-            app.Project.RaiseStructureChanged();
-            checker.Check();
-
             var pane = (IToolWindowProvider)app.Container.Resolve(typeof(Program).Assembly.GetType("Zenranix.Modeler.Core.View.ToolWindows.ErrorListProvider"));
             // Init makes the pane's model and view model, then its view, whose grid has only a WPF handler (033): the view
             // isn't made under Mono, the view model is, and the context menu is the view model's.
@@ -157,18 +153,27 @@ namespace Zenranix.Modeler.Tests
             catch (System.InvalidOperationException)
             {
             }
-            // The pane shows the checker's last problems, which a check that ends cancelled or failed (a change while it ran)
-            // leaves empty: checked anew as the explorer's operations have it.
-            for (var attempt = 0; checker.Problems == null && attempt < 5; attempt++)
+            var errorList = pane.ViewModel;
+            var errorListType = errorList.GetType();
+            // As the explorer's operations end: the app's structure changed, upon which the background checker checks anew. The
+            // pane shows the checker's last problems, which a check that fails or ends cancelled (a change while it ran, the
+            // checker's own timer) leaves empty: checked anew until the pane shows them.
+            object row = null;
+            for (var attempt = 0; row == null; attempt++)
             {
                 app.Project.RaiseStructureChanged();
                 checker.Check();
+                try
+                {
+                    errorListType.GetProperty("ShowErrors").SetValue(errorList, true);
+                }
+                catch (System.Reflection.TargetInvocationException e) when (e.InnerException is System.NullReferenceException && checker.Problems == null && attempt < 5)
+                {
+                    continue;
+                }
+                row = ((IEnumerable<object>)errorListType.GetProperty("ShownProblems").GetValue(errorList))
+                    .Single(p => (string)p.GetType().GetProperty("ErrorCode").GetValue(p) == "CE5117");
             }
-            var errorList = pane.ViewModel;
-            var errorListType = errorList.GetType();
-            errorListType.GetProperty("ShowErrors").SetValue(errorList, true);
-            var row = ((IEnumerable<object>)errorListType.GetProperty("ShownProblems").GetValue(errorList))
-                .Single(p => (string)p.GetType().GetProperty("ErrorCode").GetValue(p) == "CE5117");
             errorListType.GetProperty("SelectedProblem").SetValue(errorList, row);
             var menu = (IEnumerable<MenuItemModel>)errorListType.GetMethod("BuildContextMenuForProblem").Invoke(errorList, null);
 
