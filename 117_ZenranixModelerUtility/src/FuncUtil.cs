@@ -42,8 +42,17 @@ public static class FuncUtil
         return (T x) => {
             // GetOrAdd may build spare Lazy wrappers in a race, but only the stored one is read,
             // so f runs once per key. Lazy caches a thrown exception too, so a failing key keeps
-            // rethrowing.
-            return cache.GetOrAdd(x, key => new Lazy<U>(() => f.Invoke(key))).Value;
+            // rethrowing; an evaluation cut off by a thread abort is dropped, to run again on the next call.
+            var lazy = cache.GetOrAdd(x, key => new Lazy<U>(() => f.Invoke(key)));
+            try
+            {
+                return lazy.Value;
+            }
+            catch (System.Threading.ThreadAbortException)
+            {
+                ((ICollection<KeyValuePair<T, Lazy<U>>>)cache).Remove(new KeyValuePair<T, Lazy<U>>(x, lazy));
+                throw;
+            }
         };
     }
 }

@@ -87,6 +87,9 @@ namespace Zenranix.Modeler.Utility
 
         public static TResult Do<TResult>(string filePath, bool readOnly, Func<Zenranix.Modeler.Storage.DbConnectors.IDbConnector, TResult> action)
         {
+            // As the other form's ReadWrite mode refuses it, a missing file is not created; its callers catch this.
+            if (!System.IO.File.Exists(filePath))
+                throw new System.IO.FileNotFoundException("The SQLite file does not exist.", filePath);
             using (SqliteConnection sqliteConnection = Zenranix.Modeler.Storage.Mpr.Storage.SQLiteConnector.OpenConnection(filePath))
             {
                 var connector = new Zenranix.Modeler.Storage.Mpr.Storage.DbConnector(sqliteConnection);

@@ -49,6 +49,7 @@ namespace Zenranix.Modeler
             // Unhandled exceptions on the WPF dispatcher go to the IDE's exception handling.
             new Zenranix.Modeler.ExceptionHandling.PlatformExceptionHandler().Init();
 
+            InitUICulture();
             InitStyles(typesProvider);
 
             var splashScreen = InfoWindowProvider.Create(new SplashScreenViewModel());
@@ -109,6 +110,14 @@ namespace Zenranix.Modeler
                     attribute.Initialize(type, container);
                 }
             }
+        }
+
+        /// <summary>
+        /// The UI language the preferences chose (else the set-up's, else the default), before the first window shows a text.
+        /// </summary>
+        private static void InitUICulture()
+        {
+            Zenranix.Modeler.Internationalization.Localizations.SetTargetCulture(Zenranix.Modeler.Main.ModelerSettingsManager.GetUICultureInfo());
         }
 
         /// <summary>

@@ -231,12 +231,12 @@ namespace Eto.Wpf.Forms
 
     public class PlainDialogHandler : PlainControlHandler<Eto.Forms.Dialog, Eto.Forms.Dialog.ICallback>, Eto.Forms.Dialog.IHandler
     {
-        private readonly global::System.Threading.ManualResetEventSlim closed = new global::System.Threading.ManualResetEventSlim(true);
+        private readonly global::System.Threading.ManualResetEventSlim closed = new global::System.Threading.ManualResetEventSlim(false);
 
-        /// <summary>Shows the dialog and returns once it is closed (by a button, or from another thread).</summary>
+        /// <summary>Shows the dialog and returns once it is closed (by a button, or from another thread); a dialog closed
+        /// before or while it opens does not wait.</summary>
         public virtual void ShowModal()
         {
-            closed.Reset();
             Callback.OnShown(Widget, global::System.EventArgs.Empty);
             // As a modal loop does, the wait runs what is posted to this thread's message queue: once a WinForms
             // dialog has run here, that is where a BackgroundWorker's completion (which closes a progress dialog) goes.
@@ -245,6 +245,8 @@ namespace Eto.Wpf.Forms
                     global::System.Windows.Forms.Application.DoEvents();
             else
                 closed.Wait();
+            // The next showing waits for its own close.
+            closed.Reset();
         }
 
         public virtual global::System.Threading.Tasks.Task ShowModalAsync()

@@ -155,29 +155,26 @@ namespace Zenranix.Modeler.Tests
             }
             var errorList = pane.ViewModel;
             var errorListType = errorList.GetType();
-            // As the explorer's operations end: the app's structure changed, upon which the background checker checks anew. The
-            // pane shows the checker's last problems, which a check that fails or ends cancelled (a change while it ran, the
-            // checker's own timer) leaves empty: checked anew until the pane shows them.
-            object row = null;
-            for (var attempt = 0; row == null; attempt++)
-            {
-                app.Project.RaiseStructureChanged();
-                checker.Check();
-                try
-                {
-                    errorListType.GetProperty("ShowErrors").SetValue(errorList, true);
-                }
-                catch (System.Reflection.TargetInvocationException e) when (e.InnerException is System.NullReferenceException && checker.Problems == null && attempt < 5)
-                {
-                    continue;
-                }
-                row = ((IEnumerable<object>)errorListType.GetProperty("ShownProblems").GetValue(errorList))
-                    .Single(p => (string)p.GetType().GetProperty("ErrorCode").GetValue(p) == "CE5117");
-            }
+            // As the explorer's operations end: the app's structure changed, upon which the background checker checks anew;
+            // the pane shows the checker's result.
+            app.Project.RaiseStructureChanged();
+            Assert.Contains(checker.Check().GetAllProblems(), p => p.ErrorCode == "CE5117");
+            errorListType.GetProperty("ShowErrors").SetValue(errorList, true);
+            var row = ((IEnumerable<object>)errorListType.GetProperty("ShownProblems").GetValue(errorList))
+                .Single(p => (string)p.GetType().GetProperty("ErrorCode").GetValue(p) == "CE5117");
             errorListType.GetProperty("SelectedProblem").SetValue(errorList, row);
             var menu = (IEnumerable<MenuItemModel>)errorListType.GetMethod("BuildContextMenuForProblem").Invoke(errorList, null);
 
             var fix = menu.OfType<ToggleMenuItemModel>().Single(item => item.Text.ToString().StartsWith("Resolve by replacing Commit"));
+
+            // Issue 41, job 4: a check that stopped leaves the checker no problems (as a failed one does), and the pane
+            // shows no rows when it filters them (here its toolbar's toggle: with no tool window under Mono, the view model
+            // filters on the checker's stop only in one).
+            checker.Shutdown();
+            Assert.Null(checker.Problems);
+            errorListType.GetProperty("ShowErrors").SetValue(errorList, true);
+            Assert.Empty((IEnumerable<object>)errorListType.GetProperty("ShownProblems").GetValue(errorList));
+
             fix.Action(true);
 
             Assert.IsType<SendExternalObject>(microflow.GetAll<ActionActivity>().Single().Action);

@@ -70,13 +70,26 @@ namespace Zenranix.Modeler.Tests
         }
 
         // Issue 34, job 1: the start's own InitStyles runs (the colour tables, then the theme), and the styles read
-        // their colours from it (Styling's, which it reads while the tables are mapped).
+        // their colours from it (Styling's, which it reads while the tables are mapped). Issue 41, job 1: on a new user's
+        // profile, with no settings file yet (the local application data of an empty folder), which the start leaves
+        // for a later save to create.
         [Fact]
-        public void TheStartsStylesRunAndAStylesColourIsReadFromThem() => InSecondDomain(StartsStyles);
+        public void TheStartsStylesRunOnANewProfileAndAStylesColourIsReadFromThem() => InSecondDomain(StartsStyles);
 
         private static void StartsStyles() => Catch(() =>
         {
-            InitStyles();
+            var profile = Path.Combine(Path.GetTempPath(), "zx-profile-" + Guid.NewGuid().ToString("N"));
+            var localApplicationData = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", profile);
+            try
+            {
+                InitStyles();
+                Assert.False(Directory.Exists(profile), profile);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("XDG_DATA_HOME", localApplicationData);
+            }
             ReadStylingsColours();
         });
 
@@ -94,10 +107,7 @@ namespace Zenranix.Modeler.Tests
         [Fact]
         public void TheDarkThemeChosenInThePreferencesIsTheOneTheStartApplies()
         {
-            // The running version's settings row, as the settings manager makes it on its first load.
-            Assert.NotNull(TestApps.Core.Resolve<IModelerSettingsManager>().Settings);
-            var settingsFile = (string)typeof(Program).Assembly.GetType("Zenranix.Modeler.Main.ModelerSettingsManager")
-                .GetProperty("SettingsFilePath", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            var settingsFile = SettingsFile();
             SetThemeName(settingsFile, (int)Theme.Dark);
             try
             {
@@ -110,16 +120,52 @@ namespace Zenranix.Modeler.Tests
         }
 
         // As the Work environment tab's choice is stored (Windows only keeps it: ModelerSettings.ThemeName): the Theme's number.
-        private static void SetThemeName(string settingsFile, int? theme) => SQLiteConnector.Do(settingsFile, true, db =>
+        private static void SetThemeName(string settingsFile, int? theme) => SetSetting(settingsFile, "ThemeName", theme);
+
+        // A value of the running version's settings row (null takes it out).
+        private static void SetSetting(string settingsFile, string name, object value) => SQLiteConnector.Do(settingsFile, true, db =>
         {
             using var command = db.CreateCommand();
-            command.CommandText = theme.HasValue
-                ? "UPDATE ModelerSettings SET Settings = json_set(Settings, '$.ThemeName', $Theme) WHERE Version = $Version;"
-                : "UPDATE ModelerSettings SET Settings = json_remove(Settings, '$.ThemeName') WHERE Version = $Version;";
-            if (theme.HasValue)
-                command.AddParameter("Theme", theme.Value);
+            command.CommandText = value != null
+                ? $"UPDATE ModelerSettings SET Settings = json_set(Settings, '$.{name}', $Value) WHERE Version = $Version;"
+                : $"UPDATE ModelerSettings SET Settings = json_remove(Settings, '$.{name}') WHERE Version = $Version;";
+            if (value != null)
+                command.AddParameter("Value", value);
             command.AddParameter("Version", Utility.Versioning.ModelerVersion.GetRealVersion());
             command.ExecuteNonQuery();
+        });
+
+        private static string SettingsFile()
+        {
+            // The running version's settings row, as the settings manager makes it on its first load.
+            Assert.NotNull(TestApps.Core.Resolve<IModelerSettingsManager>().Settings);
+            return (string)typeof(Program).Assembly.GetType("Zenranix.Modeler.Main.ModelerSettingsManager")
+                .GetProperty("SettingsFilePath", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+        }
+
+        // Issue 41, job 2: the UI language the preferences saved (the settings row's UILanguageCode) is the one the start's
+        // own InitUICulture sets: the tests' nl-NL catalogue translates. The row is the user's: its language is put back.
+        [Fact]
+        public void ASavedUILanguageIsTheOneTheStartSets()
+        {
+            var settingsFile = SettingsFile();
+            var language = TestApps.Core.Resolve<IModelerSettingsManager>().Settings.UILanguageCode;
+            SetSetting(settingsFile, "UILanguageCode", "nl-NL");
+            try
+            {
+                InSecondDomain(StartsInDutch);
+            }
+            finally
+            {
+                SetSetting(settingsFile, "UILanguageCode", language);
+            }
+        }
+
+        private static void StartsInDutch() => Catch(() =>
+        {
+            Start("InitUICulture");
+            Assert.Equal("nl-NL", Localizations.CurrentUICulture.Name);
+            Assert.Equal("Annuleren", "Cancel".I18n().LocalizedValue);
         });
 
         private static void StartsDarkStyles() => Catch(() =>

@@ -88,6 +88,55 @@ namespace Zenranix.Modeler.Tests
             Assert.Equal(new[] { StepState.Cancelled, StepState.Cancelled }, process.Steps.Select(step => step.State).ToArray());
         }
 
+        // Issue 41, job 3: a process that ends before its progress dialog is shown (the worker's completion, which closes
+        // the dialog, posted to the pool by a thread with no message loop) returns: the dialog closed before it opens does
+        // not wait. The runner's own log lines order it: it shows the form only once it has closed it.
+        [Fact]
+        public void AProcessThatFinishesBeforeItsProgressDialogOpensReturns()
+        {
+            if (Eto.Forms.Application.Instance == null)
+                new Eto.Forms.Application(Eto.Platform.Instance ?? new Eto.Wpf.Platform()).Attach(null);
+            var container = Program.CreateContainer(new LoadableTypesProvider(typeof(Program).Assembly, typeof(Zenranix.Common.IUrlResolver).Assembly));
+            container.Resolve<IProgressSettings>().EnableSimpleProgress = true;
+            var process = container.Resolve<IProcessFactory>().Create("Save");
+            process.AddStep("Write the file", false, progress => { });
+
+            using var closed = new System.Threading.ManualResetEventSlim();
+            var configuration = NLog.LogManager.Configuration ?? new NLog.Config.LoggingConfiguration();
+            // Two targets: NLog writes to a target under its lock, so the one that waits takes only the line it waits at.
+            var closes = new NLog.Config.LoggingRule("*ProcessRunner", NLog.LogLevel.Debug, NLog.LogLevel.Debug,
+                new NLog.Targets.MethodCallTarget("progress dialog closed", (logEvent, _) =>
+                {
+                    if (logEvent.Message == "Closing progress form completed")
+                        closed.Set();
+                }));
+            var shows = new NLog.Config.LoggingRule("*ProcessRunner", NLog.LogLevel.Debug, NLog.LogLevel.Debug,
+                new NLog.Targets.MethodCallTarget("progress dialog shown", (logEvent, _) => closed.Wait(System.TimeSpan.FromSeconds(30))));
+            shows.Filters.Add(new NLog.Filters.WhenNotEqualFilter { Layout = "${message}", CompareTo = "Showing progress form", Action = NLog.Filters.FilterResult.Ignore });
+            configuration.LoggingRules.Add(closes);
+            configuration.LoggingRules.Add(shows);
+            NLog.LogManager.Configuration = configuration;
+            try
+            {
+                var runner = container.Resolve<IProcessRunnerFactory>().Create(process);
+                var run = System.Threading.Tasks.Task.Run(() =>
+                {
+                    System.Threading.SynchronizationContext.SetSynchronizationContext(new System.Threading.SynchronizationContext());
+                    return runner.Run();
+                });
+
+                Assert.True(run.Wait(System.TimeSpan.FromSeconds(30)), "The run did not return after its dialog was closed.");
+                Assert.True(run.Result);
+                Assert.True(closed.IsSet);
+            }
+            finally
+            {
+                configuration.LoggingRules.Remove(closes);
+                configuration.LoggingRules.Remove(shows);
+                NLog.LogManager.Configuration = configuration;
+            }
+        }
+
         // Job 1 of issue 13, followed as far as it runs here: IDialogManager.ShowEtoDialog builds 114's
         // UIFrameworkDialog, a DialogBase, whose Eto handler the start takes from 010 (a WPF window).
         [Fact(Skip = "114's UIFrameworkDialog (the only dialog IDialogManager.ShowEtoDialog makes) is drawn by 010's UIFrameworkDialogBaseHandler and its labels by 033's EtoLabelHandler, WPF handlers that do not load under Mono; with a plain dialog handler in their place the spec's form builds on the Eto stand-in (text box, check box, drop-down, control invoker and the per-dialog main menu off Windows) up to its first label")]

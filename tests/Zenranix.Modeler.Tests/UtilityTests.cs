@@ -18,6 +18,33 @@ namespace Zenranix.Modeler.Tests
     /// </summary>
     public class UtilityTests
     {
+        // Issue 41, job 5: a memoised evaluation, as the storage's type walks are (TypeCache), cut off by a thread abort
+        // (the background checker aborts a check that a change cancels) is evaluated again on its next call, not
+        // rethrown for the rest of the session.
+        [Fact]
+        public void AMemoisedWalkInterruptedByAThreadAbortIsWalkedAgainOnTheNextCall()
+        {
+            using var entered = new System.Threading.ManualResetEventSlim();
+            var walks = 0;
+            var walk = FuncUtil.Memoize<Type, string>(type =>
+            {
+                if (System.Threading.Interlocked.Increment(ref walks) == 1)
+                {
+                    entered.Set();
+                    System.Threading.Thread.Sleep(System.Threading.Timeout.Infinite);
+                }
+                return type.Name;
+            });
+            var check = new System.Threading.Thread(() => walk(typeof(Uri)));
+            check.Start();
+            entered.Wait();
+            check.Abort();
+            check.Join();
+
+            Assert.Equal("Uri", walk(typeof(Uri)));
+            Assert.Equal(2, walks);
+        }
+
         public class EnumerableUtilTests
         {
             private class Link

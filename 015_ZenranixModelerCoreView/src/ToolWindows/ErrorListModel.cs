@@ -61,7 +61,8 @@ namespace Zenranix.Modeler.Core.View.ToolWindows
 			var shown = new List<ProblemViewModel>();
 			int errorCount = 0, warningCount = 0, deprecationCount = 0, suppressionCount = 0;
 
-			foreach (var problem in activeProblems.GetAllProblems())
+			// The checker keeps no problems after a stop or a failed check: no rows then.
+			foreach (var problem in activeProblems?.GetAllProblems() ?? Enumerable.Empty<Problem>())
 			{
 				var model = new ProblemModel(problem, activeProblems, helpPageOpener, dialogs, suppressionChecker, taskProviders);
 				var problemViewModel = new ProblemViewModel(model);
