@@ -183,8 +183,8 @@ namespace Zenranix.Modeler.RuntimeConnector
             processInfo.EnvironmentVariables.Add("RALMETIX_ADMIN_PASS", SecureStringUtil.ToUnsecuredString(launchConfig.ServerPassword));
 
             // SystemRoot is the parent of the system directory. For example, C:\Windows\System32
-            // gives C:\Windows.
-            var systemDirectoryParent = new DirectoryInfo(Environment.SystemDirectory).Parent;
+            // gives C:\Windows. Under Mono on Linux there is no system directory (an empty path), and no SystemRoot.
+            var systemDirectoryParent = string.IsNullOrEmpty(Environment.SystemDirectory) ? null : new DirectoryInfo(Environment.SystemDirectory).Parent;
             if (systemDirectoryParent != null)
             {
                 processInfo.EnvironmentVariables.Add("SystemRoot", systemDirectoryParent.FullName);

@@ -1,9 +1,6 @@
 using System;
-using System.Collections.Concurrent;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Text;
 using System.Threading.Tasks;
 using Newtonsoft.Json.Linq;
@@ -174,12 +171,12 @@ namespace Zenranix.Modeler.Tests
 
         // Job 2 of issue 17 (the static assist's commit in a loop, SA005, is MXP005 in the built generation 031).
         // The controller's graph makes the analytics settings provider (066), which reads the Pro service's address
-        // (appSettings "ProService") when it is made: it points at a local stand-in.
+        // (appSettings "ProService") when it is made: it points at the stand-in of stubs/ProServiceServer.
         [Fact]
         public void TheStaticAssistFlagsACommitInALoopAndItsFixerMovesItOutWithUndo()
         {
-            using var proService = new ProServiceStandIn();
-            var failure = DeploymentTests.RunWithAppSettings(FlagAndFixACommitInALoop, ("ProService", proService.Url));
+            using var proService = new ProServiceServer.ProServiceServer($"http://localhost:{TestApps.FreeLocalPort()}/");
+            var failure = DeploymentTests.RunWithAppSettings(FlagAndFixACommitInALoop, ("ProService", proService.Address));
             Assert.True(failure == null, failure);
         }
 
@@ -213,8 +210,8 @@ namespace Zenranix.Modeler.Tests
         [Fact]
         public void ThePerformanceBotListsACommitInALoopAndLeavesOutAPracticeItsConfigurationTurnsOff()
         {
-            using var proService = new ProServiceStandIn();
-            var failure = DeploymentTests.RunWithAppSettings(ListWithAPracticeTurnedOff, ("ProService", proService.Url));
+            using var proService = new ProServiceServer.ProServiceServer($"http://localhost:{TestApps.FreeLocalPort()}/");
+            var failure = DeploymentTests.RunWithAppSettings(ListWithAPracticeTurnedOff, ("ProService", proService.Address));
             Assert.True(failure == null, failure);
         }
 
@@ -247,96 +244,18 @@ namespace Zenranix.Modeler.Tests
             }
         }
 
-        /// <summary>
-        /// Stands in for the Pro service on this machine: every request gets an empty JSON object (for the analytics
-        /// settings: sending off).
-        /// </summary>
-        private sealed class ProServiceStandIn : IDisposable
-        {
-            private readonly HttpListener listener = new HttpListener();
-
-            public ProServiceStandIn()
-            {
-                Url = $"http://localhost:{TestApps.FreeLocalPort()}";
-                listener.Prefixes.Add(Url + "/");
-                listener.Start();
-                Task.Run(() =>
-                {
-                    while (listener.IsListening)
-                    {
-                        HttpListenerContext context;
-                        try { context = listener.GetContext(); }
-                        catch (Exception) { return; }
-                        var bytes = Encoding.UTF8.GetBytes("{}");
-                        context.Response.ContentType = "application/json";
-                        context.Response.OutputStream.Write(bytes, 0, bytes.Length);
-                        context.Response.Close();
-                    }
-                });
-            }
-
-            public string Url { get; }
-
-            public void Dispose() => listener.Close();
-        }
-
-        /// <summary>
-        /// Stands in for the flow-suggestion service (MARS) on this machine: it keeps each predict request's body and
-        /// Authorization header and answers every flow the request asks about with one activity, a Commit.
-        /// </summary>
-        private sealed class SuggestionServiceStandIn : IDisposable
-        {
-            private readonly HttpListener listener = new HttpListener();
-            public readonly ConcurrentQueue<(string Body, string Authorization)> Requests = new ConcurrentQueue<(string, string)>();
-
-            public SuggestionServiceStandIn()
-            {
-                var port = TestApps.FreeLocalPort();
-                Url = $"http://localhost:{port}/";
-                listener.Prefixes.Add(Url);
-                listener.Start();
-                Task.Run(Serve);
-            }
-
-            public string Url { get; }
-
-            private void Serve()
-            {
-                while (listener.IsListening)
-                {
-                    HttpListenerContext context;
-                    try { context = listener.GetContext(); }
-                    catch (Exception) { return; }
-                    string body;
-                    using (var reader = new StreamReader(context.Request.InputStream, Encoding.UTF8))
-                        body = reader.ReadToEnd();
-                    Requests.Enqueue((body, context.Request.Headers["Authorization"]));
-                    var answer = context.Request.Url.AbsolutePath == "/mars/predict/4"
-                        ? new JObject(new JProperty("recommendations", new JArray(JObject.Parse(body)["predict"].Select(flowId =>
-                            new JObject(new JProperty("flowId", flowId), new JProperty("probs", new JArray(0.9)),
-                                new JProperty("objects", new JArray(new JObject(new JProperty("object", "CommitObjectAction"))))))))).ToString()
-                        : "{}";
-                    var bytes = Encoding.UTF8.GetBytes(answer);
-                    context.Response.ContentType = "application/json";
-                    context.Response.OutputStream.Write(bytes, 0, bytes.Length);
-                    context.Response.Close();
-                }
-            }
-
-            public void Dispose() => listener.Close();
-        }
-
-        // Job 3 of issue 17: while a microflow is edited, its assist service asks the suggestion service with the graph
-        // and context the code builds, and a suggestion point offers the activities the service answers.
+        // Job 3 of issue 17 (and of issue 44): while a microflow is edited, its assist service asks the suggestion service
+        // (the stand-in of stubs/SuggestionServer) with the graph and context the code builds, and a suggestion point offers
+        // the activities the service answers: the stand-in offers the kinds the microflow holds, here its loop and commit.
         [Fact]
         public void TheFlowSuggestionsAskTheServiceWithTheMicroflowAndOfferTheActivitiesItAnswers()
         {
-            using var service = new SuggestionServiceStandIn();
+            using var service = new SuggestionServer.SuggestionServer($"http://localhost:{TestApps.FreeLocalPort()}/");
 
-            var failure = DeploymentTests.RunWithAppSettings(SuggestForACommitLoop, ("ObleVioServiceBaseUrl", service.Url));
+            var failure = DeploymentTests.RunWithAppSettings(SuggestForACommitLoop, ("ObleVioServiceBaseUrl", service.Address));
 
             Assert.True(failure == null, failure);
-            var (body, authorization) = service.Requests.Single(r => r.Body.Contains("\"predict\""));
+            var (_, body, authorization) = service.Requests.Single(r => r.Path == "/mars/predict/4");
             Assert.Equal("Bearer access-1", authorization);
             Assert.NotEmpty(JObject.Parse(body)["microflowGraph"]["objects"]);
         }

@@ -19,94 +19,6 @@ namespace Zenranix.Modeler.Tests
     public class BackgroundAndRuntimeTests
     {
         /// <summary>
-        /// Stands in for the runtime's admin interface on this machine: answers each admin action with
-        /// the reply the test sets, and when asked to create a TCP JSON log subscriber, connects to the
-        /// host and port it was given and sends the lines the test set, one JSON object per line.
-        /// </summary>
-        private sealed class FakeRuntimeAdmin : IDisposable
-        {
-            private readonly HttpListener listener = new HttpListener();
-            private readonly Func<string, JObject> reply;
-            private readonly string[] logLines;
-
-            public readonly ConcurrentQueue<JObject> Requests = new ConcurrentQueue<JObject>();
-
-            public FakeRuntimeAdmin(Func<string, JObject> reply, params string[] logLines)
-            {
-                this.reply = reply;
-                this.logLines = logLines;
-                var port = TestApps.FreeLocalPort();
-                Url = $"http://localhost:{port}/";
-                listener.Prefixes.Add(Url);
-                listener.Start();
-                Task.Run(Serve);
-            }
-
-            public string Url { get; }
-
-            private void Serve()
-            {
-                while (listener.IsListening)
-                {
-                    HttpListenerContext context;
-                    try
-                    {
-                        context = listener.GetContext();
-                    }
-                    catch (Exception)
-                    {
-                        return;
-                    }
-
-                    JObject request;
-                    using (var reader = new StreamReader(context.Request.InputStream, Encoding.UTF8))
-                    {
-                        request = JObject.Parse(reader.ReadToEnd());
-                    }
-                    Requests.Enqueue(request);
-                    var action = (string)request["action"];
-                    var bytes = Encoding.UTF8.GetBytes(reply(action).ToString());
-                    context.Response.ContentType = "application/json";
-                    context.Response.ContentLength64 = bytes.Length;
-                    context.Response.OutputStream.Write(bytes, 0, bytes.Length);
-                    context.Response.Close();
-
-                    if (action == "create_tcp_json_log_subscriber")
-                    {
-                        var host = (string)request["params"]["host"];
-                        var port = (int)request["params"]["port"];
-                        Task.Run(() => SendLog(host, port));
-                    }
-                }
-            }
-
-            private void SendLog(string host, int port)
-            {
-                using var client = new TcpClient();
-                client.Connect(IPAddress.Parse(host), port);
-                using var writer = new StreamWriter(client.GetStream(), new UTF8Encoding(false));
-                foreach (var line in logLines)
-                {
-                    writer.Write(line + "\n");
-                }
-                writer.Flush();
-            }
-
-            public void Dispose() => listener.Close();
-        }
-
-        /// <summary>
-        /// The part of the start this test does not cover (configuring and starting the runtime) answers
-        /// that the runtime started.
-        /// </summary>
-        private sealed class StartedStartupManager : IStartupManager
-        {
-            public bool PerformStartup(StartupInfo info, string deploymentId, IM2EEClient client) => true;
-
-            public void PerformReload(string deploymentId, IM2EEClient client) { }
-        }
-
-        /// <summary>
         /// Stands in for the question the IDE asks before creating a missing database: answers yes and
         /// remembers the name asked about.
         /// </summary>
@@ -145,68 +57,113 @@ namespace Zenranix.Modeler.Tests
         private static ILogSubscriberFactory SubscriberFactoryOfTheProgram() =>
             Program.CreateContainer(new LoadableTypesProvider(typeof(Program).Assembly)).Resolve<ILogSubscriberFactory>();
 
-        private static JObject Ok() => new JObject { ["result"] = 0, ["feedback"] = new JObject() };
+        // The runtime stand-in of stubs/RuntimeServer on a free port of this machine, running the deployment folder given.
+        private static (RuntimeServer.RuntimeServer Runtime, RALMETIXClient Client) StartRuntime(string baseDir)
+        {
+            var port = TestApps.FreeLocalPort();
+            return (new RuntimeServer.RuntimeServer(port, "secret", baseDir), new RALMETIXClient($"http://localhost:{port}/", Password("secret")));
+        }
+
+        // A controller of the program connected to the runtime stand-in, which runs a new deployment folder (holding the
+        // database "default" when asked), and the startup information of that folder.
+        private static (RuntimeServer.RuntimeServer Runtime, RALMETIXClient Client, RuntimeController Controller, StartupInfo Info) Connected(bool withDatabase)
+        {
+            var basePath = Path.Combine(Path.GetTempPath(), "zx-runtime-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(withDatabase ? Path.Combine(basePath, "data", "database", "default") : basePath);
+            var (runtime, client) = StartRuntime(basePath);
+            var controller = new RuntimeController(StartupManagerOfTheProgram(new CreatingStartupHandler()), SubscriberFactoryOfTheProgram());
+            controller.Connect(client);
+            return (runtime, client, controller, new StartupInfo(Path.Combine(basePath, "runtime"), 8080, null, basePath));
+        }
+
+        private static string[] Actions(RuntimeServer.RuntimeServer runtime) => runtime.Requests.Select(r => (string)r["action"]).ToArray();
+
+        // Job 4 of issue 44: Run Locally on a new app, as the run button does (the active configuration): the app is
+        // deployed (Gradle's stand-in), the runtime is started through the JDK setting's java (the folder jdk of
+        // stubs/RuntimeServer's output, whose bin/java.exe runs the runtime stand-in), the database it lacks is created
+        // when the IDE asks, the lines it logs reach the console's controller, and Stop shuts it down.
+        [Fact]
+        public void RunLocallyDeploysANewAppStartsTheRuntimeThroughTheJdkSettingShowsItsLogAndStopsIt()
+        {
+            using var app = TestApps.Create(TestApps.Core, "Orders", "Sales");
+            var settings = app.Container.Resolve<Main.IModelerSettingsManager>().Settings;
+            settings.GradleLocation = DeploymentTests.GradleStandIn(app.Directory).home;
+            settings.JdkLocations[app.Project.Settings.RuntimeSettings.JavaVersion] =
+                Path.Combine(Path.GetDirectoryName(typeof(RuntimeServer.RuntimeServer).Assembly.Location), "jdk");
+            var runner = app.Container.Resolve<Runners.ILocalRunner>();
+            // As the Run menu's Default Log Level sets it.
+            runner.AutoSubscribeLogLevel = LogLevel.Info;
+            var shown = new BlockingCollection<LogLine>();
+            runner.RuntimeController.LogLineReceived += shown.Add;
+
+            using (StartTests.ClickWhenShown(form => form.Name == "DialogUtil", "&Yes"))
+            {
+                app.Container.Resolve<Deployment.IDeployAndRunUtil>().Run(app.Project, app.Project.Settings.ConfigurationSettings.ActiveConfiguration);
+                for (var waited = 0; runner.RuntimeStatus != Runners.ServiceStatus.Started && waited < 600; waited++)
+                    Thread.Sleep(100);
+            }
+
+            Assert.Equal(Runners.ServiceStatus.Started, runner.RuntimeStatus);
+            Assert.True(File.Exists(Path.Combine(app.Project.DeploymentDir, "model", "metadata.json")));
+            Assert.True(Directory.Exists(Path.Combine(app.Project.DeploymentDir, "data", "database")));
+            var messages = new List<string>();
+            while (messages.Count < 3 && shown.TryTake(out var line, TimeSpan.FromSeconds(10)))
+                messages.Add(line.Message);
+            Assert.Contains(messages, m => m.StartsWith("Runtime successfully started"));
+
+            Assert.True(runner.Stop());
+            Assert.Equal(Runners.ServiceStatus.Stopped, runner.RuntimeStatus);
+        }
 
         [Fact]
-        public void AStartedRuntimeIsToldWhereToSendItsLogAndTheLinesItSendsArriveAtTheController()
+        public void AStartedRuntimeIsToldWhereToSendItsLogAndTheLinesItSendsAtThatLevelArriveAtTheController()
         {
-            using var admin = new FakeRuntimeAdmin(_ => Ok(),
-                "{\"level\":\"Warning\",\"timestamp\":\"2026-12-13T10:00:00\",\"node\":\"Core\",\"message\":\"Low disk space\",\"cause\":\"\"}",
-                "{\"level\":\"Info\",\"timestamp\":\"2026-12-13T10:00:01\",\"node\":\"Connector\",\"message\":\"Runtime started\",\"cause\":\"\"}");
-            var controller = new RuntimeController(new StartedStartupManager(), SubscriberFactoryOfTheProgram());
+            var (runtime, _, controller, info) = Connected(false);
+            using var _ = runtime;
             var received = new BlockingCollection<LogLine>();
             var disconnected = new ManualResetEventSlim();
             controller.LogLineReceived += received.Add;
             controller.LoggingDisconnected += disconnected.Set;
-            controller.Connect(new RALMETIXClient(admin.Url, Password("secret")));
+            info.Configuration["DatabaseName"] = "app";
 
-            var started = controller.Start(null, autoSubscribeLogLevel: LogLevel.Warning);
+            var started = controller.Start(info, autoSubscribeLogLevel: LogLevel.Warning);
 
             Assert.True(started);
             Assert.True(controller.IsConnected);
-            Assert.True(received.TryTake(out var first, TimeSpan.FromSeconds(10)));
-            Assert.True(received.TryTake(out var second, TimeSpan.FromSeconds(10)));
-            Assert.Equal(LogLevel.Warning, first.Level);
-            Assert.Equal("Core", first.Node);
-            Assert.Equal("Low disk space", first.Message);
-            Assert.Equal(new DateTime(2026, 12, 13, 10, 0, 0), first.TimeStamp);
-            Assert.Equal("Runtime started", second.Message);
-            Assert.True(disconnected.Wait(TimeSpan.FromSeconds(10)));
-
-            Assert.True(admin.Requests.TryDequeue(out var request));
+            var request = runtime.Requests.First();
             Assert.Equal("create_tcp_json_log_subscriber", (string)request["action"]);
             Assert.Equal("Warning", (string)request["params"]["auto_subscribe_level"]);
             Assert.StartsWith(nameof(TcpJsonLogSubscriber), (string)request["params"]["name"]);
+            // The missing database is a warning; its creation and the start are Info, below the subscriber's level.
+            Assert.True(received.TryTake(out var line, TimeSpan.FromSeconds(10)));
+            Assert.Equal((LogLevel.Warning, "Database 'app' does not exist."), (line.Level, line.Message));
+            Assert.Equal(DateTime.Today, line.TimeStamp.Date);
+            controller.Stop();
+            Assert.True(disconnected.Wait(TimeSpan.FromSeconds(10)));
+            Assert.Empty(received);
         }
 
         [Fact]
-        public void LogLevelsReadAtStopAreForcedOntoTheSameSubscriberAtTheNextStart()
+        public void LogLevelsReadAtStopAreForcedOntoTheNextSubscriberAtTheNextStart()
         {
-            using var admin = new FakeRuntimeAdmin(action => action == "get_log_levels"
-                ? new JObject { ["result"] = 0, ["feedback"] = new JObject { ["Core"] = "Debug", ["Connector"] = "Trace" } }
-                : Ok());
-            var controller = new RuntimeController(new StartedStartupManager(), SubscriberFactoryOfTheProgram());
-            controller.Connect(new RALMETIXClient(admin.Url, Password("secret")));
-            Assert.True(controller.Start(null));
+            var (runtime, client, controller, info) = Connected(true);
+            using var _ = runtime;
+            Assert.True(controller.Start(info));
+            controller.SetLogLevel("Core", "Debug");
 
             controller.Stop();
 
             Assert.False(controller.IsConnected);
             Assert.Equal("Debug", controller.GetLogLevels()["Core"]);
-            controller.Connect(new RALMETIXClient(admin.Url, Password("secret")));
-            Assert.True(controller.Start(null));
-            var requests = admin.Requests.ToArray();
-            var actions = Array.ConvertAll(requests, r => (string)r["action"]);
-            Assert.Equal(new[]
-            {
-                "create_tcp_json_log_subscriber", "set_log_levels", "get_log_levels", "shutdown",
-                "create_tcp_json_log_subscriber", "set_log_levels"
-            }, actions);
-            var reapplied = requests[5]["params"];
-            Assert.Equal((string)requests[0]["params"]["name"], (string)reapplied["subscriber_name"]);
-            Assert.Equal((string)requests[0]["params"]["name"], (string)requests[4]["params"]["name"]);
+            // As the local runner does at each launch: a new subscriber, then the start.
+            var second = controller.CreateLogSubscriber();
+            controller.Connect(client);
+            Assert.True(controller.Start(info));
+            Assert.Equal(new[] { "get_log_levels", "shutdown", "create_tcp_json_log_subscriber", "set_log_levels", "start_logging" },
+                Actions(runtime).SkipWhile(a => a != "get_log_levels").Take(5).ToArray());
+            var reapplied = runtime.Requests.Last(r => (string)r["action"] == "set_log_levels")["params"];
+            Assert.Equal(second.Name, (string)reapplied["subscriber_name"]);
             Assert.Equal("Debug", (string)reapplied["levels"]["Core"]);
-            Assert.Equal("Trace", (string)reapplied["levels"]["Connector"]);
             Assert.True((bool)reapplied["force"]);
         }
 
@@ -214,49 +171,43 @@ namespace Zenranix.Modeler.Tests
         public void ARuntimeWithoutItsDatabaseGetsItCreatedAndStartsAgainWhileAFailedStartShutsItDown()
         {
             var basePath = Path.Combine(Path.GetTempPath(), "zx-runtime-" + Guid.NewGuid().ToString("N"));
-            var starts = new ConcurrentQueue<JObject>(new[]
-            {
-                new JObject { ["result"] = 2, ["feedback"] = new JObject { ["database_name"] = "app" } },
-                Ok(),
-                new JObject { ["result"] = 12, ["feedback"] = new JObject() }
-            });
-            using var admin = new FakeRuntimeAdmin(action =>
-            {
-                switch (action)
-                {
-                    case "start":
-                        starts.TryDequeue(out var start);
-                        return start;
-                    case "get_ddl_commands":
-                        return new JObject { ["result"] = 0, ["feedback"] = new JObject { ["ddl_commands"] = new JArray("CREATE TABLE app_order (id BIGINT)") } };
-                    default:
-                        return Ok();
-                }
-            });
+            Directory.CreateDirectory(basePath);
             var handler = new CreatingStartupHandler();
             var controller = new RuntimeController(StartupManagerOfTheProgram(handler), SubscriberFactoryOfTheProgram());
             var info = new StartupInfo(Path.Combine(basePath, "runtime"), 8080, null, basePath);
+            info.Configuration["DatabaseName"] = "app";
             try
             {
-                controller.Connect(new RALMETIXClient(admin.Url, Password("secret")));
+                var (runtime, client) = StartRuntime(basePath);
+                using (runtime)
+                {
+                    controller.Connect(client);
 
-                Assert.True(controller.Start(info));
+                    Assert.True(controller.Start(info));
 
-                Assert.Equal(new[] { "app" }, handler.AskedToCreate);
-                var executed = admin.Requests.Single(r => (string)r["action"] == "execute_ddl_commands");
-                Assert.Equal("CREATE TABLE app_order (id BIGINT)", (string)executed["params"]["ddl_commands"][0]);
-                var logged = Directory.GetFiles(Path.Combine(basePath, "data", "database"), "ddl-commands_*.sql").Single();
-                Assert.Equal("CREATE TABLE app_order (id BIGINT);", File.ReadAllLines(logged).Single());
-                var configured = admin.Requests.Single(r => (string)r["action"] == "update_app_container_configuration");
-                Assert.Equal(8080, (int)configured["params"]["port"]);
-                Assert.Equal(0, admin.Requests.Count(r => (string)r["action"] == "shutdown"));
+                    Assert.Equal(new[] { "app" }, handler.AskedToCreate);
+                    Assert.Equal(new[] { "start", "get_ddl_commands", "execute_ddl_commands", "start" },
+                        Actions(runtime).Where(a => a == "start" || a.EndsWith("ddl_commands")).ToArray());
+                    Assert.True(Directory.Exists(Path.Combine(basePath, "data", "database", "app")));
+                    Assert.Single(Directory.GetFiles(Path.Combine(basePath, "data", "database"), "ddl-commands_*.sql"));
+                    var configured = runtime.Requests.Single(r => (string)r["action"] == "update_app_container_configuration");
+                    Assert.Equal(8080, (int)configured["params"]["port"]);
+                    Assert.DoesNotContain("shutdown", Actions(runtime));
+                    controller.Stop();
+                }
 
-                controller.Connect(new RALMETIXClient(admin.Url, Password("secret")));
-                var failure = Assert.Throws<StartupFailedException>(() => controller.Start(info));
+                // A runtime whose deployment folder is gone fails its start.
+                var (moved, movedClient) = StartRuntime(basePath + "-moved");
+                using (moved)
+                {
+                    controller.CreateLogSubscriber();
+                    controller.Connect(movedClient);
+                    var failure = Assert.Throws<StartupFailedException>(() => controller.Start(info));
 
-                Assert.Equal(StartResultType.StartupActionFailed, failure.Type);
-                Assert.Equal(1, admin.Requests.Count(r => (string)r["action"] == "shutdown"));
-                Assert.False(controller.IsConnected);
+                    Assert.Equal(StartResultType.MissingBasePath, failure.Type);
+                    Assert.Equal("shutdown", Actions(moved).Last());
+                    Assert.False(controller.IsConnected);
+                }
             }
             finally
             {
@@ -298,21 +249,16 @@ namespace Zenranix.Modeler.Tests
         [Fact]
         public void ARuntimeRefusingTheLogSubscriberFailsTheStartWithItsMessageAndDropsTheConnection()
         {
-            using var admin = new FakeRuntimeAdmin(_ => new JObject
-            {
-                ["result"] = 3,
-                ["message"] = "Subscriber exists",
-                ["cause"] = "duplicate name",
-                ["stacktrace"] = ""
-            });
-            var controller = new RuntimeController(new StartedStartupManager(), SubscriberFactoryOfTheProgram());
-            controller.Connect(new RALMETIXClient(admin.Url, Password("secret")));
+            var (runtime, client, controller, info) = Connected(true);
+            using var _ = runtime;
+            Assert.True(controller.Start(info));
 
-            var exception = Assert.Throws<RALMETIXException>(() => controller.Start(null));
+            // Connected again to the same runtime, without a stop: its subscriber exists there already.
+            controller.Connect(client);
+            var exception = Assert.Throws<RALMETIXException>(() => controller.Start(info));
 
             Assert.True(exception.IsServerError);
             Assert.Equal("create_tcp_json_log_subscriber", exception.RequestActionName);
-            Assert.Equal(3, exception.Result);
             Assert.Equal("Subscriber exists", exception.ServerMessage);
             Assert.False(controller.IsConnected);
         }

@@ -677,8 +677,9 @@ namespace Zenranix.Modeler.Deployment.Local
 
         private bool StopLaunchedRuntime()
         {
-            // Waits up to 5000 ms, as given to EnsureStopped; the result tells the caller whether
-            // the process actually ended.
+            // Asks the runtime to shut down through its client, then waits up to 5000 ms, as given
+            // to EnsureStopped; the result tells the caller whether the process actually ended.
+            RuntimeController.Stop();
             bool stopped = runtimeLauncher.EnsureStopped(5000);
             return stopped;
         }

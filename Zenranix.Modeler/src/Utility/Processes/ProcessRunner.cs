@@ -70,11 +70,14 @@ namespace Zenranix.Modeler.Utility.Processes
             }
         }
 
+        /// <summary>
+        /// False for no process (the runtime launcher forgets its process once it has exited).
+        /// </summary>
         public bool IsProcessRunning(Process process)
         {
             try
             {
-                return !process.HasExited;
+                return process != null && !process.HasExited;
             }
             catch (InvalidOperationException)
             {
