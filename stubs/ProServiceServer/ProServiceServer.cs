@@ -1,6 +1,6 @@
 // Stand-in for the Pro service: it answers GET /v1/analytics/settings (066's AnalyticsDPASettingsProvider) with usage
-// sending off and no endpoint, so the IDE sends no analytics; every other path is not found. Run it with the address to
-// serve at, e.g. http://localhost:8141/, and point the IDE's setting ProService at it.
+// sending off and no endpoint, so the IDE sends no analytics; every other path is not found. It serves http://localhost/
+// (or the address given): the provider asks the setting ProService's host at the scheme's default port.
 using System;
 using System.Collections.Generic;
 using System.Net;
@@ -32,7 +32,7 @@ namespace ProServiceServer
 
         public static void Main(string[] args)
         {
-            using (new ProServiceServer(args.Length > 0 ? args[0] : "http://localhost:8141/"))
+            using (new ProServiceServer(args.Length > 0 ? args[0] : "http://localhost/"))
             {
                 Console.WriteLine("Serving; press Enter to stop.");
                 Console.ReadLine();

@@ -175,8 +175,8 @@ namespace Zenranix.Modeler.Tests
         [Fact]
         public void TheStaticAssistFlagsACommitInALoopAndItsFixerMovesItOutWithUndo()
         {
-            using var proService = new ProServiceServer.ProServiceServer($"http://localhost:{TestApps.FreeLocalPort()}/");
-            var failure = DeploymentTests.RunWithAppSettings(FlagAndFixACommitInALoop, ("ProService", proService.Address));
+            using var proService = new ProServiceServer.ProServiceServer("http://localhost/");
+            var failure = DeploymentTests.RunWithAppSettings(FlagAndFixACommitInALoop, ("ProService", "http://localhost"));
             Assert.True(failure == null, failure);
         }
 
@@ -210,8 +210,8 @@ namespace Zenranix.Modeler.Tests
         [Fact]
         public void ThePerformanceBotListsACommitInALoopAndLeavesOutAPracticeItsConfigurationTurnsOff()
         {
-            using var proService = new ProServiceServer.ProServiceServer($"http://localhost:{TestApps.FreeLocalPort()}/");
-            var failure = DeploymentTests.RunWithAppSettings(ListWithAPracticeTurnedOff, ("ProService", proService.Address));
+            using var proService = new ProServiceServer.ProServiceServer("http://localhost/");
+            var failure = DeploymentTests.RunWithAppSettings(ListWithAPracticeTurnedOff, ("ProService", "http://localhost"));
             Assert.True(failure == null, failure);
         }
 

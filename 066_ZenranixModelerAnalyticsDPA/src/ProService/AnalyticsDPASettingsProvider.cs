@@ -88,7 +88,8 @@ namespace Zenranix.Modeler.Analytics.DPA.ProService
 
         private string BuildUri()
         {
-            var builder = new UriBuilder($"{ServiceUrl}{SETTINGS_REQUEST_URI}");
+            // Port -1 drops any explicit port from the generated URI.
+            var builder = new UriBuilder($"{ServiceUrl}{SETTINGS_REQUEST_URI}") { Port = -1 };
 
             var parameters = HttpUtility.ParseQueryString(builder.Query);
             parameters[SP_VERSION] = StudioProVersion;
