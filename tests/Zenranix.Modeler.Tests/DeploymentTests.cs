@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -11,6 +10,8 @@ using System.Threading.Tasks;
 using System.Xml.Linq;
 using Xunit;
 using Zenranix.Modeler.AppStoreConnector;
+using Zenranix.Modeler.AppStoreConnector.PackagesApi;
+using Zenranix.Modeler.AppStoreIntegration;
 using Newtonsoft.Json.Linq;
 using Zenranix.Governance.Api;
 using Zenranix.Modeler.Core;
@@ -233,51 +234,6 @@ namespace Zenranix.Modeler.Tests
         }
 
         /// <summary>
-        /// Stands in for the Marketplace's package APIs on this machine: the template categories and
-        /// their templates (v3) and one version's details (v2), as JSON; it records each request's path
-        /// and Authorization header. Nothing in it is bought: it sells nothing and grants nothing.
-        /// </summary>
-        private sealed class MarketplaceStandIn : IDisposable
-        {
-            private readonly HttpListener listener = new HttpListener();
-            public readonly ConcurrentQueue<(string Path, string Authorization)> Requests = new ConcurrentQueue<(string, string)>();
-
-            public MarketplaceStandIn()
-            {
-                var port = TestApps.FreeLocalPort();
-                Url = $"http://localhost:{port}/";
-                listener.Prefixes.Add(Url);
-                listener.Start();
-                Task.Run(Serve);
-            }
-
-            public string Url { get; }
-
-            private void Serve()
-            {
-                while (listener.IsListening)
-                {
-                    HttpListenerContext context;
-                    try { context = listener.GetContext(); }
-                    catch (Exception) { return; }
-                    var path = context.Request.Url.AbsolutePath;
-                    Requests.Enqueue((context.Request.Url.PathAndQuery, context.Request.Headers["Authorization"]));
-                    var json = path == "/v3/new-app-filters" ? "[{\"displayName\":\"Starters\",\"filters\":[{\"filterName\":\"category\",\"value\":\"starter\"}]}]"
-                        : path == "/v3/versions" ? "[{\"uuid\":\"t-1\",\"title\":\"Blank Web App\"},{\"uuid\":\"t-2\",\"title\":\"Event Booking\"}]"
-                        : path == "/v2/version/x-9" ? "{\"version\":{\"versionUUID\":\"x-9\",\"name\":\"Expense Tracker\"}}"
-                        : null;
-                    context.Response.StatusCode = json == null ? 404 : 200;
-                    var bytes = Encoding.UTF8.GetBytes(json ?? "");
-                    context.Response.ContentType = "application/json";
-                    context.Response.OutputStream.Write(bytes, 0, bytes.Length);
-                    context.Response.Close();
-                }
-            }
-
-            public void Dispose() => listener.Close();
-        }
-
-        /// <summary>
         /// Runs <paramref name="test"/> in a second application domain whose configuration file is this one's with
         /// the given appSettings added: the program reads its settings there (117 ConfigurationProvider), as from an
         /// installation's file, and Mono reads that file once a domain. Returns what the test threw, or null.
@@ -314,43 +270,65 @@ namespace Zenranix.Modeler.Tests
             return secure;
         }
 
-        // Job 7 of issue 21: the App Store's template list by category and an app's details, through 067's
-        // provider and the clients the IDE's factory makes for a signed-in user, from the stand-in. (The store's
-        // window, 003, lists through the SOAP client, whose named endpoint Mono's WCF looks up by scanning every
-        // loaded assembly's types, which stops at the IDE's WPF types.)
+        // Job 1 of issue 44, through the Marketplace stand-in (stubs/MarketplaceServer, serving the tests' Marketplace folder):
+        // the dashboard's template chooser lists the new-app templates by category (067's provider, for a signed-in user
+        // only); the chosen template is handed to the creator, which gets its details and file from the store and makes
+        // the new app from it (the dashboard's app settings dialog, a WPF window, is given its answer). A module listed in
+        // its category is then downloaded into that app as the store's download does (073's App Store importer); its
+        // import asks through 073's ImportModuleForm, a WPF dialog, whether to add or replace: it is answered "add".
         [Fact]
-        public void TheAppStoreListsTemplatesByCategoryAndGivesAnAppsDetailsOnlyToASignedInUser()
+        public void ANewAppIsMadeFromAMarketplaceTemplateAndAMarketplaceModuleIsDownloadedIntoIt()
         {
-            using var marketplace = new MarketplaceStandIn();
+            var folder = Path.Combine(Path.GetDirectoryName(typeof(DeploymentTests).Assembly.Location), "Marketplace");
+            using var marketplace = new MarketplaceServer.MarketplaceServer($"http://localhost:{TestApps.FreeLocalPort()}/", folder);
 
-            var failure = RunWithAppSettings(ListTemplatesAndGetDetails, ("AppTemplate", marketplace.Url + "v3/"), ("AppStorePackages", marketplace.Url + "v2/"));
+            var failure = RunWithAppSettings(MakeAnAppFromATemplateAndDownloadAModule, ("AppTemplate", marketplace.Address + "v3/"), ("AppStorePackages", marketplace.Address + "v2/"));
 
             Assert.True(failure == null, failure);
-            Assert.Contains(marketplace.Requests, r => r.Path.StartsWith("/v3/versions?category=starter&"));
-            Assert.Contains(marketplace.Requests, r => r.Path == "/v2/version/x-9");
-            Assert.All(marketplace.Requests, r => Assert.Equal("Bearer access-1", r.Authorization));
+            Assert.All(marketplace.Requests, r => Assert.EndsWith(" Bearer access-1", r));
         }
 
-        private static void ListTemplatesAndGetDetails()
+        private static void MakeAnAppFromATemplateAndDownloadAModule()
         {
+            var directory = Path.Combine(Path.GetTempPath(), "zx-app-" + Guid.NewGuid().ToString("N"));
             try
             {
-                var container = TestApps.CreateContainer();
+                var container = TestApps.Core;
                 var provider = container.Resolve<IAppTemplateProvider>();
                 // Nobody signed in: the client factory refuses.
                 var refused = Assert.ThrowsAsync<InvalidOperationException>(() => provider.GetCategoriesAsync()).GetAwaiter().GetResult();
                 Assert.Equal("The user is not signed in.", refused.Message);
-
                 // The tokens the identity server answers, stored as the sign-in's callback stores them.
                 container.Resolve<ITokenStore>().StoreCredentials(Secure("access-1"), Secure("refresh-1"), Secure(""), 3600);
                 Assert.True(container.Resolve<ISignInManager>().SignIn());
 
-                var details = provider.GetAppAsync("x-9").GetAwaiter().GetResult();
-                var categories = provider.GetCategoriesAsync().GetAwaiter().GetResult().ToList();
+                var category = provider.GetCategoriesAsync().GetAwaiter().GetResult().Single();
+                Assert.Equal("Starters", category.Name);
+                var template = category.AppTemplateOverviewDataSources.Single();
+                Assert.Equal("Event Booking", template.Title);
+                container.Resolve<ProjectHandling.Creators.IProjectCreator>().CreateProject(ProjectHandling.Creators.AppTemplate.ForApp(template.Uuid, template.ModelerVersion),
+                    new ProjectHandling.Creators.AppSettings { AppName = "Bookings", ProjectDirectory = directory, DefaultLanguage = Settings.Language.FromCode("en_US") });
+                var project = container.Resolve<IProjectManager>().Project;
+                Assert.StartsWith(directory, project.FilePath);
+                Assert.Contains("Events", project.GetModules(ModuleTypeFilter.Source).Select(m => m.Name));
 
-                Assert.Equal(("x-9", "Expense Tracker"), (details.AppId, details.Name));
-                Assert.Equal("Starters", categories.Single().Name);
-                Assert.Equal(new[] { "Blank Web App", "Event Booking" }, categories.Single().AppTemplateOverviewDataSources.Select(a => a.Title).ToArray());
+                var module = container.Resolve<IAppStoreClientFactory>().CreateV3().GetAppTemplatesAsync(new CategoryDto { DisplayName = "Visualization",
+                    Filters = new List<FilterDto> { new FilterDto { FilterName = "category", Value = "Visualization" } } }, default).GetAwaiter().GetResult().Value.Single();
+                var info = new HandlerInfo { Type = AppStoreConnector.Proxies.AppType.ModulePackage, Name = module.Title, DownloadId = module.UUID, AppId = module.UUID, VersionId = module.UUID, Version = "2.1.0" };
+                var importer = container.Resolve<IAppStoreAppImporter>();
+                Assert.True(importer.CanImportApp(info).Successful);
+                var downloaded = importer.DownloadAppAsync(info).GetAwaiter().GetResult();
+                Assert.True(downloaded.Successful, downloaded.ToString());
+                var defaultImporter = container.Resolve<IDefaultModulePackageImporter>();
+                Func<IProject, string, Utility.Result<(string, IModule)>> add = (_, name) => (name, (IModule)null);
+                var ask = defaultImporter.GetType().GetMethods(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                    .Single(m => m.Name == "ImportModule" && m.GetParameters().Length == 3);
+                ask.Invoke(defaultImporter, new object[] { project, info, add });
+
+                var charts = project.GetModules(ModuleTypeFilter.Source).Single(m => m.Name == "Charts");
+                Assert.True(charts.FromAppStore);
+                Assert.Equal((module.UUID, "2.1.0"), (charts.AppStoreGuid, charts.AppStoreVersion));
+                Assert.Contains(charts.DomainModel.Entities, e => e.Name == "ChartSeries");
             }
             catch (Exception e)
             {

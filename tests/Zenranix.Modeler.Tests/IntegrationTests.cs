@@ -2,17 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
-using System.Security;
-using System.Text;
 using System.Threading.Tasks;
 using Xunit;
 using Zenranix.Modeler.BusinessEvents.Model;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.DataBroker;
 using Zenranix.Modeler.DataBroker.Deployment;
-using Zenranix.Modeler.DataHubConnector;
+using Zenranix.Modeler.DataHub.Catalog;
 using Zenranix.Modeler.Deployment;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Integration;
@@ -218,85 +214,64 @@ namespace Zenranix.Modeler.Tests
             Assert.NotNull(openApi3["paths"]["/orders/{id}"]["get"]);
         }
 
-        // The Data Hub catalogue's search endpoint as the connector calls it (GET {endpoint}/data?query=..),
-        // answered from this machine.
-        private const string CatalogSearchResponse = @"{
-  ""data"": [
-    {
-      ""uuid"": ""7b0e"", ""name"": ""OrdersService"", ""version"": ""1.2.0"", ""contractType"": ""OData_4_0"",
-      ""description"": ""Orders of the shop"", ""totalItems"": 0, ""items"": [], ""tags"": [], ""links"": [],
-      ""environment"": { ""name"": ""Production"", ""type"": ""Production"" },
-      ""application"": { ""name"": ""Shop"", ""uuid"": ""a1"", ""technicalOwner"": { ""name"": ""Ann"" } }
-    },
-    {
-      ""uuid"": ""9c41"", ""name"": ""StockService"", ""version"": ""2.0.0"", ""contractType"": ""OData_4_0"",
-      ""description"": ""Stock levels"", ""totalItems"": 0, ""items"": [], ""tags"": [], ""links"": [],
-      ""environment"": { ""name"": ""Acceptance"", ""type"": ""Non-Production"" },
-      ""application"": { ""name"": ""Warehouse"", ""uuid"": ""b2"" }
-    }
-  ],
-  ""links"": [], ""limit"": 20, ""totalResults"": 2
-}";
+        // The registered services of the Data Hub catalogue stand-in (stubs/DataHubCatalogServer), each an OData contract.
+        private static readonly string CatalogFolder = Path.Combine(Path.GetDirectoryName(typeof(IntegrationTests).Assembly.Location), "DataHub");
 
+        private static readonly string ShopMetadata = File.ReadAllText(Path.Combine(CatalogFolder, "Shop", "ShopService", "1.0.0", "$metadata"));
+
+        // Job 2 of issue 44, through the Data Hub catalogue stand-in: the Data Hub pane's search (023's data manager, for a
+        // signed-in user) finds the registered service by a word of one of its entities, its "Show all" reads the entities
+        // from the service's contract, and an entity dropped on a domain model (the drag's DataHubEntitiesSource, as
+        // DataHubDragDropHandler makes it) consumes the service: the consumed OData service with its contract and the
+        // external entity are made.
         [Fact]
-        public async Task TheDataHubCatalogueSearchListsTheServicesOfTheResponse()
+        public void ADataHubSearchFindsARegisteredServiceAndConsumingItMakesItsExternalEntities()
         {
-            var container = Program.CreateContainer(new LoadableTypesProvider(typeof(Program).Assembly));
-            var port = TestApps.FreeLocalPort();
-            var endpoint = $"http://localhost:{port}/rest/search/v5/";
-            using var listener = new HttpListener();
-            listener.Prefixes.Add(endpoint);
-            listener.Start();
-            string requestedUrl = null, authorization = null;
-            var answered = Task.Run(() =>
-            {
-                var context = listener.GetContext();
-                requestedUrl = context.Request.Url.PathAndQuery;
-                authorization = context.Request.Headers["Authorization"];
-                var body = Encoding.UTF8.GetBytes(CatalogSearchResponse);
-                context.Response.ContentType = "application/json";
-                context.Response.OutputStream.Write(body, 0, body.Length);
-                context.Response.Close();
-            });
-            var token = new SecureString();
-            foreach (var c in "token-1")
-                token.AppendChar(c);
+            using var catalog = new DataHubCatalogServer.DataHubCatalogServer($"http://localhost:{TestApps.FreeLocalPort()}/", CatalogFolder);
 
-            var client = new CatalogClient(endpoint, "Studio Pro", token, new ProxySettings("", new SecureString()),
-                container.Resolve<Zenranix.Modeler.Utility.Network.IHttpClientFactory>(), container.Resolve<IWebProxyManager>());
-            var result = await client.SearchAsync("orders", false);
-            await answered;
+            var failure = DeploymentTests.RunWithAppSettings(SearchAndConsume, ("DataHubCatalog", catalog.Address));
 
-            Assert.True(result.Successful, result.ToString());
-            Assert.Equal("/rest/search/v5/data?query=orders&productionEndpointsOnly=false", requestedUrl);
-            Assert.Equal("Bearer token-1", authorization);
-            Assert.Equal(2, result.Value.TotalResults);
-            Assert.Equal(new[] { "OrdersService", "StockService" }, result.Value.Data.Select(data => data.Name).ToArray());
-            Assert.Equal(new[] { "Shop", "Warehouse" }, result.Value.Data.Select(data => data.Application.Name).ToArray());
-            Assert.Equal("Non-Production", result.Value.Data[1].Environment.Type);
+            Assert.True(failure == null, failure);
+            Assert.All(catalog.Requests, r => Assert.EndsWith(" Bearer token-1", r));
         }
 
-        private const string ShopMetadata = @"<?xml version=""1.0"" encoding=""utf-8""?>
-<edmx:Edmx Version=""4.0"" xmlns:edmx=""http://docs.oasis-open.org/odata/ns/edmx"">
-  <edmx:DataServices>
-    <Schema Namespace=""Shop"" xmlns=""http://docs.oasis-open.org/odata/ns/edm"">
-      <EntityType Name=""Customer"">
-        <Key><PropertyRef Name=""Number"" /></Key>
-        <Property Name=""Number"" Type=""Edm.Int64"" Nullable=""false"" />
-        <Property Name=""Name"" Type=""Edm.String"" MaxLength=""200"" />
-      </EntityType>
-      <EntityType Name=""Order"">
-        <Key><PropertyRef Name=""Code"" /></Key>
-        <Property Name=""Code"" Type=""Edm.String"" Nullable=""false"" />
-        <Property Name=""Total"" Type=""Edm.Decimal"" />
-      </EntityType>
-      <EntityContainer Name=""Container"">
-        <EntitySet Name=""Customers"" EntityType=""Shop.Customer"" />
-        <EntitySet Name=""Orders"" EntityType=""Shop.Order"" />
-      </EntityContainer>
-    </Schema>
-  </edmx:DataServices>
-</edmx:Edmx>";
+        private static void SearchAndConsume()
+        {
+            try
+            {
+                using var app = TestApps.Create("Orders", "Sales");
+                var module = app.Project.GetModules(ModuleTypeFilter.Source).Single(m => m.Name == "Sales");
+                app.Container.Resolve<Zenranix.Modeler.UserManagement.ITokenStore>().StoreCredentials(DeploymentTests.Secure("token-1"), DeploymentTests.Secure("refresh-1"), DeploymentTests.Secure(""), 3600);
+                Assert.True(app.Container.Resolve<Zenranix.Modeler.UserManagement.ISignInManager>().SignIn());
+                var dataHub = app.Container.Resolve<IDataHubDataManager>();
+
+                var found = dataHub.SearchAsync("customer", true).GetAwaiter().GetResult();
+                Assert.True(found.Successful, found.ToString());
+                var service = found.Value.Single();
+                Assert.Equal(("ShopService", "1.0.0", "OData_4_0_Xml"), (service.Name, service.Version, service.ContractType));
+                Assert.Empty(dataHub.SearchAsync("invoice", true).GetAwaiter().GetResult().Value);
+
+                var entities = dataHub.GetAllEntitiesAsync(service.ServiceDetailsUrl.AbsoluteUri).GetAwaiter().GetResult();
+                Assert.True(entities.Successful, entities.ToString());
+                var customer = entities.Value.Single(entity => entity.RemoteName == "Customer");
+                var handlers = app.Container.ResolveAll<IDataHubEntitySourceServiceHandler>().ToList();
+                var source = new EntitySourceInfo(customer.RemoteName, customer.RemoteId, service.Description, customer.ServiceName, customer.ServiceVersion,
+                    service.ApplicationId, service.ApplicationIcon ?? Zenranix.Modeler.Theming.EtoIcons.ServiceIconPlaceholder, service.ServiceDetailsUrl, service.EndpointId, service.EnvironmentType,
+                    new DataHubServiceSupport(app.Container.Resolve<IModelerVersionProvider>(), handlers, service));
+                var consumed = new DataHubEntitiesSource(source, handlers, dataHub)
+                    .FromServiceAsync(module.DomainModel, new Location(10, 10), new SilentProgressInfo()).GetAwaiter().GetResult();
+
+                Assert.True(consumed.Successful, consumed.ToString());
+                Assert.Equal(ShopMetadata, app.Project.GetDocuments<ConsumedODataService>().Single().Metadata);
+                var entity = module.DomainModel.Entities.Single(e => e.Name == "Customers");
+                Assert.True(entity.IsRemote);
+                Assert.Equal(new[] { "Number", "Name" }, entity.Attributes.Select(attribute => attribute.Name).ToArray());
+            }
+            catch (Exception e)
+            {
+                AppDomain.CurrentDomain.SetData("failure", e.ToString());
+            }
+        }
 
         [Fact]
         public void AnODataMetadataDocumentGivesAConsumedServiceWhoseEntitySetsBecomeExternalEntitiesAndAPublishedEntityBecomesAnEntitySet()

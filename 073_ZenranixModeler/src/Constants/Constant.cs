@@ -200,7 +200,7 @@ namespace Zenranix.Modeler.Constants {
 	}
 
 	[Service]
-	public class ConstantDocumentType : NamedDocumentType<Constant> {
+	public class ConstantDocumentType : NamedDocumentTypeWithInterface<Constant, IConstant> {
 		public override LocalizableString Name {
 			get { return (LocalizableString) "Constant"; }
 		}
