@@ -334,6 +334,26 @@ namespace Zenranix.Modeler.Tests
             {
                 AppDomain.CurrentDomain.SetData("failure", e.ToString());
             }
+            finally
+            {
+                SignOutAndSaveSettings(TestApps.Core);
+                var projectManager = TestApps.Core.Resolve<IProjectManager>();
+                if (projectManager.Project is IProject project)
+                {
+                    projectManager.Project = null;
+                    projectManager.RaiseProjectClosed(project, false);
+                }
+                if (Directory.Exists(directory))
+                    Directory.Delete(directory, true);
+            }
+        }
+
+        // Signs out and saves the IDE's settings, as its exit does (ApplicationManager): opening an app saves them, with the
+        // refresh token a test's sign-in stored; no later test finds a signed-in user in the settings.
+        internal static void SignOutAndSaveSettings(Zenranix.Modeler.Utility.DIContainer.IContainer container)
+        {
+            container.Resolve<ISignInManager>().SignOut();
+            container.Resolve<IModelerSettingsManager>().SaveSettings();
         }
     }
 }

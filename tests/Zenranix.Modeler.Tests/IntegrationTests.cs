@@ -237,9 +237,10 @@ namespace Zenranix.Modeler.Tests
 
         private static void SearchAndConsume()
         {
+            TestApps app = null;
             try
             {
-                using var app = TestApps.Create("Orders", "Sales");
+                app = TestApps.Create("Orders", "Sales");
                 var module = app.Project.GetModules(ModuleTypeFilter.Source).Single(m => m.Name == "Sales");
                 app.Container.Resolve<Zenranix.Modeler.UserManagement.ITokenStore>().StoreCredentials(DeploymentTests.Secure("token-1"), DeploymentTests.Secure("refresh-1"), DeploymentTests.Secure(""), 3600);
                 Assert.True(app.Container.Resolve<Zenranix.Modeler.UserManagement.ISignInManager>().SignIn());
@@ -270,6 +271,14 @@ namespace Zenranix.Modeler.Tests
             catch (Exception e)
             {
                 AppDomain.CurrentDomain.SetData("failure", e.ToString());
+            }
+            finally
+            {
+                if (app != null)
+                {
+                    DeploymentTests.SignOutAndSaveSettings(app.Container);
+                    app.Dispose();
+                }
             }
         }
 
