@@ -2,7 +2,7 @@
 // MarsService sends: GET management/health (up), and POST mars/predict/4, whose body holds the microflow's graph, the
 // activity kinds the IDE allows (whitelist) and the flows to suggest at (predict). For each of those flows it offers the
 // kinds of activity the graph already holds that the whitelist allows, in the graph's order, each equally likely, with
-// no properties. Run it with the address to serve at, e.g. http://localhost:8142/, and point the IDE's setting
+// no properties. Run it with the address to serve at, e.g. http://localhost:8143/, and point the IDE's setting
 // ObleVioServiceBaseUrl at it.
 using System;
 using System.Collections.Generic;
@@ -38,7 +38,7 @@ namespace SuggestionServer
 
         public static void Main(string[] args)
         {
-            using (new SuggestionServer(args.Length > 0 ? args[0] : "http://localhost:8142/"))
+            using (new SuggestionServer(args.Length > 0 ? args[0] : "http://localhost:8143/"))
             {
                 Console.WriteLine("Serving; press Enter to stop.");
                 Console.ReadLine();
