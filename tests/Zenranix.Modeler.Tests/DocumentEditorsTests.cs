@@ -7,10 +7,14 @@ using Zenranix.Modeler.Core.View.TabbedEditors;
 using Zenranix.Modeler.DataStorage.DataSets;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Operations;
+using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility.Progress;
 using Zenranix.Modeler.WebUI.Forms;
 using Zenranix.Modeler.WebUI.Forms.Documents.Layouts;
 using Zenranix.Modeler.WebUI.Forms.Documents.Pages;
+using Zenranix.Modeler.WebUI.Forms.PageTemplates;
+using Zenranix.Modeler.WebUI.Forms.Widgets.Buttons.ActionButtons;
+using Zenranix.Modeler.WebUI.Forms.Widgets.FormCalls;
 using Timer = System.Windows.Forms.Timer;
 
 namespace Zenranix.Modeler.Tests
@@ -103,6 +107,50 @@ namespace Zenranix.Modeler.Tests
                 {
                     Assert.Same(page, Assert.IsType<FormEditor>(Open(app, page)).Form);
                     Assert.Same(layout, Assert.IsType<FormEditor>(Open(app, layout)).Form);
+                }
+                finally
+                {
+                    CloseEditors(app);
+                }
+            }
+            catch (System.Exception e)
+            {
+                System.AppDomain.CurrentDomain.SetData("failure", e.ToString());
+            }
+        }
+
+        // Issue 46: Delete on a button selected in the form editor, as the Edit menu and the Delete key hand it to the tab,
+        // runs as one undo step.
+        [Fact]
+        public void AButtonDeletedFromAPageInTheFormEditorIsGoneAndOneUndoBringsItBack()
+        {
+            var failure = DeploymentTests.RunWithAppSettings(DeleteAButtonAndUndo, ("DocumentationUrl", $"http://localhost:{TestApps.FreeLocalPort()}/"));
+            Assert.True(failure == null, failure);
+        }
+
+        private static void DeleteAButtonAndUndo()
+        {
+            try
+            {
+                using var app = CreateApp();
+                var folder = AddFolder(app);
+                var layout = new Layout(folder, "Default");
+                UndoManager.Do(layout, "placeholder", () => layout.Widget = new Placeholder(layout) { Name = Page.MAIN_PLACEHOLDER_NAME });
+                folder.AddDocument(layout, true, info: new SilentProgressInfo());
+                var page = app.Container.Resolve<IPageInstantiator>().InstantiatePage(folder, "Home", layout, new Utility.Option<PageTemplateItem>(), "en_US",
+                    p => UndoManager.Do(p, "button", () => p.MainWidget = new ActionButton(p, "en_US", "Order")));
+                folder.AddDocument(page, true, info: new SilentProgressInfo());
+                var button = page.MainWidget;
+
+                try
+                {
+                    var editor = Assert.IsType<FormEditor>(Open(app, page));
+                    editor.FocusElement(new FocusInfo(button, true));
+                    editor.HandleEditAction(Utility.EditAction.Delete);
+                    Assert.Null(page.MainWidget);
+
+                    editor.HandleEditAction(Utility.EditAction.Undo);
+                    Assert.Same(button, page.MainWidget);
                 }
                 finally
                 {

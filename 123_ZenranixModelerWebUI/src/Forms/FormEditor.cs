@@ -6,6 +6,7 @@ using Zenranix.Modeler.Core;
 using Zenranix.Modeler.FormEditorControls;
 using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.WebUI.Forms.Documents.Bases;
 using Zenranix.Modeler.WebUI.Forms.Elements;
 using Zenranix.Modeler.WebUI.WebPageEditors;
@@ -114,7 +115,9 @@ namespace Zenranix.Modeler.WebUI.Forms
 		{
 			if (view == null || !view.CanBeDeleted())
 				return;
-			Selection.Set((object)view.Delete() ?? formView);
+			IView next = null;
+			UndoManager.Do(Form, "delete", () => next = view.Delete());
+			Selection.Set((object)next ?? formView);
 		}
 
 		/// <summary>

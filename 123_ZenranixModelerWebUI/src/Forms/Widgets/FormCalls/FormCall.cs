@@ -155,7 +155,8 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.FormCalls
 
     public void RemoveChild(IFormsElement child)
     {
-      foreach (FormCallArgument arg in arguments)
+      // A copy: the argument of the child is removed from the call.
+      foreach (FormCallArgument arg in arguments.ToList())
         arg.RemoveChild(child);
     }
 
