@@ -221,6 +221,45 @@ namespace Zenranix.Modeler.Tests
             Assert.Empty(app.Project.GetDocuments<BusinessEventService>());
         }
 
+        // Issue 46: a name set through the API renames as the IDE does, so a rollback takes it back, and a commit leaves
+        // one undo step that also takes back the usages it updated (here a specialization in another module).
+        [Fact]
+        public void AnEntityRenamedThroughTheApiIsRolledBackOrRenamedWithItsUsagesAndOneUndoTakesItBack()
+        {
+            using var app = TestApps.Create(TestApps.Core, "Rename", "Sales", "Shipping");
+            var modules = app.Project.GetModules(ModuleTypeFilter.Source).ToList();
+            var sales = (DomainModel)modules.Single(m => m.Name == "Sales").DomainModel;
+            var shipping = (DomainModel)modules.Single(m => m.Name == "Shipping").DomainModel;
+            var customer = sales.AddEntity("Customer");
+            var receiver = shipping.AddEntity("Receiver");
+            receiver.SetGeneralization(customer);
+            // As the domain models' editors do while they are open.
+            sales.UndoManager.Enabled = true;
+            shipping.UndoManager.Enabled = true;
+            var model = new ExtensionModel(app.Project);
+            var apiCustomer = (StudioPro.ExtensionsAPI.Model.DomainModels.IEntity)model.Wrap(customer, typeof(StudioPro.ExtensionsAPI.Model.DomainModels.IEntity));
+
+            using (model.StartTransaction("rename"))
+            {
+                apiCustomer.Name = "Client";
+            }
+
+            Assert.Equal("Customer", customer.Name);
+            Assert.Equal("Sales.Customer", receiver.GeneralizationId.ToString());
+
+            using (var transaction = model.StartTransaction("rename"))
+            {
+                apiCustomer.Name = "Client";
+                transaction.Commit();
+            }
+
+            Assert.Equal("Client", customer.Name);
+            Assert.Equal("Sales.Client", receiver.GeneralizationId.ToString());
+            sales.UndoManager.Undo();
+            Assert.Equal("Customer", customer.Name);
+            Assert.Equal("Sales.Customer", receiver.GeneralizationId.ToString());
+        }
+
         [Fact]
         public void ATransactionDisposedWithoutCommitLeavesTheAppUnchanged()
         {

@@ -20,12 +20,13 @@ namespace Zenranix.Modeler.Extensibility.Model
     /// "BusinessEvents$BusinessEventService" is the API's Model.BusinessEvents.IBusinessEventService),
     /// whose members read the model property of the same SDK name (ServiceName reads "serviceName",
     /// GetChannels() reads "channels"). Changes write through to the model object: a setter sets
-    /// the property it reads, AddX/InsertX/RemoveX change the list property of X's plural (through
-    /// the IDE's own "...InTransaction" method where it has one, as folders do for documents), and
-    /// any other method calls the model object's method of that name. Create makes the model class
-    /// of the API interface's SDK name, Copy copies through the storage's copy, and every change
-    /// runs inside a transaction: a global transaction of the IDE (undoable in each document it
-    /// changed) together with a model transaction (which saves the units it added).
+    /// the property it reads (a name is renamed as the IDE renames it), AddX/InsertX/RemoveX change
+    /// the list property of X's plural (through the IDE's own "...InTransaction" method where it has
+    /// one, as folders do for documents), and any other method calls the model object's method of
+    /// that name. Create makes the model class of the API interface's SDK name, Copy copies through
+    /// the storage's copy, and every change runs inside a transaction: a global transaction of the
+    /// IDE (undoable in each document it changed) together with a model transaction (which saves
+    /// the units it added).
     /// </summary>
     public class ExtensionModel : IModel
     {
@@ -347,6 +348,14 @@ namespace Zenranix.Modeler.Extensibility.Model
                 if (method.Name.StartsWith("set_"))
                 {
                     var property = PropertyOf(method.Name.Substring(4));
+                    // A name is set as the IDE renames: its own Rename, with undo and the name's usages updated.
+                    var rename = property?.Name == "Name" ? Original.GetType().GetMethods().FirstOrDefault(m => m.Name == "Rename" && m.GetParameters().Select(p => p.ParameterType).Take(3).SequenceEqual(new[] { typeof(Operations.IRenamer), typeof(Common.ActionMode), typeof(string) })) : null;
+                    if (rename != null)
+                    {
+                        Invoke(() => rename.Invoke(Original, rename.GetParameters().Select((p, i) => i == 0 ? (object)Utility.DIContainer.ServiceLocator.ObsoleteResolve<Operations.IRenamer>() : i == 1 ? Common.ActionMode.Do : i == 2 ? arguments[0] : p.HasDefaultValue ? p.DefaultValue : false).ToArray()));
+                        return;
+                    }
+
                     Invoke(() => { property.SetValue(Original, model.Unwrap(arguments[0], property.PropertyType, (IStorageObject)Original)); return null; });
                     return;
                 }
