@@ -66,25 +66,10 @@ namespace Zenranix.Modeler.Tests
         public void TheBusinessEventsExtensionsCheckAndBuildStepFindAPublishedServiceInAnAppWithoutTheBusinessEventsModule()
         {
             using var app = TestApps.Create("Events", "Sales");
-            var extensionDirectory = Path.Combine(app.Directory, "extensions", "BusinessEvents");
-            var built = Path.GetFullPath(Path.Combine(typeof(ExtensionHostTests).Assembly.Location, "../../../../../../053_ZenranixBusinessEvents/bin/Debug/net48"));
-            Directory.CreateDirectory(extensionDirectory);
-            foreach (var file in Directory.GetFiles(built, "*.dll"))
-                File.Copy(file, Path.Combine(extensionDirectory, Path.GetFileName(file)));
-            File.WriteAllText(Path.Combine(extensionDirectory, ExtensibilityUtils.MANIFEST_FILE_NAME),
-                "{ \"type\": \"CSharp\", \"assembly\": \"Zenranix.BusinessEvents.dll\" }");
-            Assert.Single(app.Container.Resolve<IAppLevelDevExtensionLoader>()
-                .LoadExtensions(app.Project, Path.Combine(app.Directory, "extensions"), LoadTrigger.ProjectOpened));
+            LoadTheBusinessEventsExtension(app);
 
             // A published business event service with one message, in an app without the BusinessEvents module.
-            var module = app.Project.GetModules(ModuleTypeFilter.Source).Single(m => m.Name == "Sales");
-            var events = new BusinessEventService(module, "OrderEvents");
-            var definition = new BusinessEventDefinition(events) { ServiceName = "OrderEvents", EventNamePrefix = "Shop" };
-            events.Definition = definition;
-            var channel = new Channel(definition) { ChannelName = "orders" };
-            definition.Channels.Add(channel);
-            channel.Messages.Add(new Message(channel) { MessageName = "OrderPlaced", CanPublish = true });
-            module.AddDocument(events, save: true, info: new SilentProgressInfo());
+            AddAPublishedBusinessEventService(app);
 
             var problems = app.Container.Resolve<IProjectChecker>().Check(app.Project, CancellationToken.None).GetAllProblems().ToList();
             var missingModule = Assert.Single(problems, p => p.Message.ToString().Contains("couldn't find the Zenranix Business Events module"));
@@ -95,6 +80,58 @@ namespace Zenranix.Modeler.Tests
             var stop = Assert.ThrowsAny<Exception>(() => worker.DoWork(Deployment.DeploymentPhase.TransformModel, app.Project, new Deployment.DeploymentSettings { Mode = Deployment.DeploymentMode.Package }, new SilentProgressInfo()));
             Assert.Contains("couldn't find the Zenranix Business Events module", stop.Message);
             Assert.Single(app.Project.GetDocuments<BusinessEventService>());
+        }
+
+        private static void LoadTheBusinessEventsExtension(TestApps app)
+        {
+            var extensionDirectory = Path.Combine(app.Directory, "extensions", "BusinessEvents");
+            var built = Path.GetFullPath(Path.Combine(typeof(ExtensionHostTests).Assembly.Location, "../../../../../../053_ZenranixBusinessEvents/bin/Debug/net48"));
+            Directory.CreateDirectory(extensionDirectory);
+            foreach (var file in Directory.GetFiles(built, "*.dll"))
+                File.Copy(file, Path.Combine(extensionDirectory, Path.GetFileName(file)));
+            File.WriteAllText(Path.Combine(extensionDirectory, ExtensibilityUtils.MANIFEST_FILE_NAME),
+                "{ \"type\": \"CSharp\", \"assembly\": \"Zenranix.BusinessEvents.dll\" }");
+            Assert.Single(app.Container.Resolve<IAppLevelDevExtensionLoader>()
+                .LoadExtensions(app.Project, Path.Combine(app.Directory, "extensions"), LoadTrigger.ProjectOpened));
+        }
+
+        // The service "OrderEvents" in module Sales, whose one message "OrderPlaced" this app publishes.
+        private static void AddAPublishedBusinessEventService(TestApps app)
+        {
+            var module = app.Project.GetModules(ModuleTypeFilter.Source).Single(m => m.Name == "Sales");
+            var events = new BusinessEventService(module, "OrderEvents");
+            var definition = new BusinessEventDefinition(events) { ServiceName = "OrderEvents", EventNamePrefix = "Shop" };
+            events.Definition = definition;
+            var channel = new Channel(definition) { ChannelName = "orders" };
+            definition.Channels.Add(channel);
+            channel.Messages.Add(new Message(channel) { MessageName = "OrderPlaced", CanPublish = true });
+            module.AddDocument(events, save: true, info: new SilentProgressInfo());
+        }
+
+        // Issue 46: the first deployment of an app with a published business event and the extension loaded runs through:
+        // the extension's build step finds the dependencies.json the deployment generated and lists the event's service
+        // among the published ones, and the file keeps it.
+        [Fact]
+        public void AFirstDeploymentOfAnAppWithAPublishedBusinessEventListsItsServiceInDependenciesJson()
+        {
+            using var app = TestApps.Create(TestApps.Core, "Events", "Sales", "BusinessEvents");
+            var businessEvents = (Projects.Module)app.Project.GetModules(ModuleTypeFilter.Source).Single(m => m.Name == "BusinessEvents");
+            ((DomainModels.DomainModel)businessEvents.DomainModel).AddEntity("PublishedBusinessEvent");
+            businessEvents.AddDocument(new JavaActions.JavaAction(businessEvents, "PublishBusinessEvent_V2"), save: true, info: new SilentProgressInfo());
+            // The module's version, as the Marketplace module has it.
+            businessEvents.AddFolder(new Projects.Folder(businessEvents, "__Version 3.1.0"));
+            LoadTheBusinessEventsExtension(app);
+            AddAPublishedBusinessEventService(app);
+            var (gradleHome, _) = DeploymentTests.GradleStandIn(app.Directory);
+            app.Container.Resolve<Main.IModelerSettingsManager>().Settings.GradleLocation = gradleHome;
+
+            DeploymentTests.DeployForEclipse(app.Container, app.Project);
+
+            var dependencies = Newtonsoft.Json.Linq.JObject.Parse(File.ReadAllText(Path.Combine(app.Project.DeploymentDir, "model", "dependencies.json")));
+            var published = Assert.Single(dependencies["published"]);
+            Assert.Equal("OrderEvents", (string)published["name"]);
+            Assert.Equal("BusinessEvents 2.0", (string)published["serviceType"]);
+            Assert.Contains("OrderPlaced", (string)published["contracts"][0]["value"]);
         }
 
         [Fact]

@@ -195,7 +195,7 @@ namespace Zenranix.Modeler.Tests
         }
 
         [Fact]
-        public void TheDeploymentsLastPhaseWritesDependenciesJsonWithThePublishedRestServicesOpenApi3Contract()
+        public void TheDeploymentsFileGenerationWritesDependenciesJsonWithThePublishedRestServicesOpenApi3Contract()
         {
             using var app = TestApps.Create("Shop", "Sales");
             var module = app.Project.GetModules(ModuleTypeFilter.Source).Single(m => m.Name == "Sales");
@@ -208,7 +208,7 @@ namespace Zenranix.Modeler.Tests
             resource.Operations.Add(new PublishedRestServiceOperation(resource, microflow.Identifier) { Path = "{id}" });
 
             var worker = app.Container.ResolveAll<IDeploymentWorker>().OfType<Zenranix.Modeler.Integration.Dependencies.DependenciesDeploymentWorker>().Single();
-            worker.DoWork(DeploymentPhase.Finalize, app.Project, new DeploymentSettings(), new SilentProgressInfo());
+            worker.DoWork(DeploymentPhase.GenerateFiles, app.Project, new DeploymentSettings(), new SilentProgressInfo());
 
             var dependencies = Newtonsoft.Json.Linq.JObject.Parse(File.ReadAllText(Path.Combine(app.Project.DeploymentDir, "model", "dependencies.json")));
             var contracts = dependencies["published"].Single()["contracts"];

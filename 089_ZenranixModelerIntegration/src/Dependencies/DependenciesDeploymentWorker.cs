@@ -10,7 +10,8 @@ using Newtonsoft.Json.Serialization;
 namespace Zenranix.Modeler.Integration.Dependencies
 {
     /// <summary>
-    /// Registered as a service; it runs on every deployment phase but only acts after deployment.
+    /// Registered as a service; it runs on every deployment phase but only acts when the deployment
+    /// files are generated, so that the extensions' build steps find the file after that phase.
     /// </summary>
     [Service]
     public class DependenciesDeploymentWorker : IDeploymentWorker
@@ -38,8 +39,8 @@ namespace Zenranix.Modeler.Integration.Dependencies
 
         public void DoWork(DeploymentPhase phase, IProject project, DeploymentSettings settings, IProgressInfo info)
         {
-            // Every other phase is ignored, so the file only appears once deployment has finished.
-            if (phase == DeploymentPhase.Finalize)
+            // Every other phase is ignored.
+            if (phase == DeploymentPhase.GenerateFiles)
                 GenerateDependenciesJson(project);
         }
 
