@@ -247,6 +247,67 @@ namespace Zenranix.Modeler.Tests
             }
         }
 
+        // Issue 46: OK with an empty parameter name shows the code's message in an error box that closes, and the
+        // parameter dialog stays open.
+        [Fact]
+        public void AnEmptyParameterNameInTheDataSetEditorGivesTheCodesMessageAndKeepsTheDialogOpen()
+        {
+            using var app = CreateApp();
+            var folder = AddFolder(app);
+            var dataSet = new DataSet(folder, "Orders");
+            folder.AddDocument(dataSet, true, info: new SilentProgressInfo());
+            var context = System.Threading.SynchronizationContext.Current;
+            try
+            {
+                var editor = Assert.IsType<DataSetEditor>(Open(app, dataSet));
+                using var window = new Form();
+                window.Controls.Add(editor);
+                window.Show();
+                string message = null;
+                var submitted = false;
+                var waited = 0;
+                var keptOpen = false;
+                using (var timer = new Timer { Interval = 100 })
+                {
+                    timer.Tick += (sender, args) =>
+                    {
+                        var error = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Name == "DialogUtil" && f.Visible);
+                        var dialog = Application.OpenForms.OfType<DataSetParameterForm>().FirstOrDefault(f => f.Visible);
+                        if (error != null)
+                        {
+                            message = Descendants(error).OfType<Label>().Single().Text;
+                            error.Close();
+                        }
+                        else if (dialog != null && !submitted)
+                        {
+                            submitted = true;
+                            Named<TextBox>(dialog, "txtName").Text = "";
+                            dialog.BeginInvoke((System.Action)(() => ((Button)dialog.AcceptButton).PerformClick()));
+                        }
+                        else if (dialog != null && (message != null || ++waited > 50))
+                        {
+                            // Closed by Cancel once the error box was closed (or when none came).
+                            timer.Stop();
+                            keptOpen = true;
+                            ((Button)dialog.CancelButton).PerformClick();
+                        }
+                    };
+                    timer.Start();
+                    var toolStrip = Descendants(Named<Control>(editor, "grdParameters")).OfType<ToolStrip>().Single();
+                    toolStrip.Items.Cast<ToolStripItem>().Single(i => i.Text == "Add").PerformClick();
+                }
+
+                Assert.Equal(NameUtil.ValidateNewName("", DataSetParameter.NameConfig, new string[0]).ErrorMessage, message);
+                Assert.True(keptOpen);
+                Assert.Empty(dataSet.Parameters);
+            }
+            finally
+            {
+                CloseEditors(app);
+                System.Threading.SynchronizationContext.SetSynchronizationContext(context);
+            }
+        }
+
         // Module settings and the app's conversions open in a modal editor: the view manager finds their providers (without one
         // it throws, as it did). The dialog hosts the editor's (Eto) form in WPF, which does not run here; the module settings
         // form is built as its provider builds it, with its title from the part's resources, and switches the export type on
