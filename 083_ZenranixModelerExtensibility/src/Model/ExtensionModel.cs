@@ -348,8 +348,9 @@ namespace Zenranix.Modeler.Extensibility.Model
                 if (method.Name.StartsWith("set_"))
                 {
                     var property = PropertyOf(method.Name.Substring(4));
-                    // A name is set as the IDE renames: its own Rename, with undo and the name's usages updated.
-                    var rename = property?.Name == "Name" ? Original.GetType().GetMethods().FirstOrDefault(m => m.Name == "Rename" && m.GetParameters().Select(p => p.ParameterType).Take(3).SequenceEqual(new[] { typeof(Operations.IRenamer), typeof(Common.ActionMode), typeof(string) })) : null;
+                    // A name is set as the IDE renames: its own Rename, with undo and the name's usages updated (an
+                    // element not in the app yet, as Create makes it, just takes the name).
+                    var rename = property?.Name == "Name" && (Original as Projects.IHasContext)?.GetProject() != null ? Original.GetType().GetMethods().FirstOrDefault(m => m.Name == "Rename" && m.GetParameters().Select(p => p.ParameterType).Take(3).SequenceEqual(new[] { typeof(Operations.IRenamer), typeof(Common.ActionMode), typeof(string) })) : null;
                     if (rename != null)
                     {
                         Invoke(() => rename.Invoke(Original, rename.GetParameters().Select((p, i) => i == 0 ? (object)Utility.DIContainer.ServiceLocator.ObsoleteResolve<Operations.IRenamer>() : i == 1 ? Common.ActionMode.Do : i == 2 ? arguments[0] : p.HasDefaultValue ? p.DefaultValue : false).ToArray()));
