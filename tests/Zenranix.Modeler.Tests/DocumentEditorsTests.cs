@@ -7,10 +7,14 @@ using Zenranix.Modeler.Core.View.TabbedEditors;
 using Zenranix.Modeler.DataStorage.DataSets;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Operations;
+using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility.Progress;
 using Zenranix.Modeler.WebUI.Forms;
 using Zenranix.Modeler.WebUI.Forms.Documents.Layouts;
 using Zenranix.Modeler.WebUI.Forms.Documents.Pages;
+using Zenranix.Modeler.WebUI.Forms.PageTemplates;
+using Zenranix.Modeler.WebUI.Forms.Widgets.Buttons.ActionButtons;
+using Zenranix.Modeler.WebUI.Forms.Widgets.FormCalls;
 using Timer = System.Windows.Forms.Timer;
 
 namespace Zenranix.Modeler.Tests
@@ -115,6 +119,50 @@ namespace Zenranix.Modeler.Tests
             }
         }
 
+        // Issue 46: Delete on a button selected in the form editor, as the Edit menu and the Delete key hand it to the tab,
+        // runs as one undo step.
+        [Fact]
+        public void AButtonDeletedFromAPageInTheFormEditorIsGoneAndOneUndoBringsItBack()
+        {
+            var failure = DeploymentTests.RunWithAppSettings(DeleteAButtonAndUndo, ("DocumentationUrl", $"http://localhost:{TestApps.FreeLocalPort()}/"));
+            Assert.True(failure == null, failure);
+        }
+
+        private static void DeleteAButtonAndUndo()
+        {
+            try
+            {
+                using var app = CreateApp();
+                var folder = AddFolder(app);
+                var layout = new Layout(folder, "Default");
+                UndoManager.Do(layout, "placeholder", () => layout.Widget = new Placeholder(layout) { Name = Page.MAIN_PLACEHOLDER_NAME });
+                folder.AddDocument(layout, true, info: new SilentProgressInfo());
+                var page = app.Container.Resolve<IPageInstantiator>().InstantiatePage(folder, "Home", layout, new Utility.Option<PageTemplateItem>(), "en_US",
+                    p => UndoManager.Do(p, "button", () => p.MainWidget = new ActionButton(p, "en_US", "Order")));
+                folder.AddDocument(page, true, info: new SilentProgressInfo());
+                var button = page.MainWidget;
+
+                try
+                {
+                    var editor = Assert.IsType<FormEditor>(Open(app, page));
+                    editor.FocusElement(new FocusInfo(button, true));
+                    editor.HandleEditAction(Utility.EditAction.Delete);
+                    Assert.Null(page.MainWidget);
+
+                    editor.HandleEditAction(Utility.EditAction.Undo);
+                    Assert.Same(button, page.MainWidget);
+                }
+                finally
+                {
+                    CloseEditors(app);
+                }
+            }
+            catch (System.Exception e)
+            {
+                System.AppDomain.CurrentDomain.SetData("failure", e.ToString());
+            }
+        }
+
         private static IEnumerable<Control> Descendants(Control control) =>
             control.Controls.Cast<Control>().SelectMany(child => new[] { child }.Concat(Descendants(child)));
 
@@ -191,6 +239,67 @@ namespace Zenranix.Modeler.Tests
                     Assert.Equal("Total", column.Name);
                     Assert.Equal(DataType.Integer, column.Type);
                 }
+            }
+            finally
+            {
+                CloseEditors(app);
+                System.Threading.SynchronizationContext.SetSynchronizationContext(context);
+            }
+        }
+
+        // Issue 46: OK with an empty parameter name shows the code's message in an error box that closes, and the
+        // parameter dialog stays open.
+        [Fact]
+        public void AnEmptyParameterNameInTheDataSetEditorGivesTheCodesMessageAndKeepsTheDialogOpen()
+        {
+            using var app = CreateApp();
+            var folder = AddFolder(app);
+            var dataSet = new DataSet(folder, "Orders");
+            folder.AddDocument(dataSet, true, info: new SilentProgressInfo());
+            var context = System.Threading.SynchronizationContext.Current;
+            try
+            {
+                var editor = Assert.IsType<DataSetEditor>(Open(app, dataSet));
+                using var window = new Form();
+                window.Controls.Add(editor);
+                window.Show();
+                string message = null;
+                var submitted = false;
+                var waited = 0;
+                var keptOpen = false;
+                using (var timer = new Timer { Interval = 100 })
+                {
+                    timer.Tick += (sender, args) =>
+                    {
+                        var error = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Name == "DialogUtil" && f.Visible);
+                        var dialog = Application.OpenForms.OfType<DataSetParameterForm>().FirstOrDefault(f => f.Visible);
+                        if (error != null)
+                        {
+                            message = Descendants(error).OfType<Label>().Single().Text;
+                            error.Close();
+                        }
+                        else if (dialog != null && !submitted)
+                        {
+                            submitted = true;
+                            Named<TextBox>(dialog, "txtName").Text = "";
+                            dialog.BeginInvoke((System.Action)(() => ((Button)dialog.AcceptButton).PerformClick()));
+                        }
+                        else if (dialog != null && (message != null || ++waited > 50))
+                        {
+                            // Closed by Cancel once the error box was closed (or when none came).
+                            timer.Stop();
+                            keptOpen = true;
+                            ((Button)dialog.CancelButton).PerformClick();
+                        }
+                    };
+                    timer.Start();
+                    var toolStrip = Descendants(Named<Control>(editor, "grdParameters")).OfType<ToolStrip>().Single();
+                    toolStrip.Items.Cast<ToolStripItem>().Single(i => i.Text == "Add").PerformClick();
+                }
+
+                Assert.Equal(NameUtil.ValidateNewName("", DataSetParameter.NameConfig, new string[0]).ErrorMessage, message);
+                Assert.True(keptOpen);
+                Assert.Empty(dataSet.Parameters);
             }
             finally
             {
