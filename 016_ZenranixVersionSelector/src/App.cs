@@ -28,7 +28,7 @@ namespace Zenranix.VersionSelector
 			// Shutdown call below is the only exit path.
 			System.Windows.Application.Current.ShutdownMode = ShutdownMode.OnExplicitShutdown;
 
-			var container = Program.InitContainer(new AssemblyTypesProvider(new DefaultAssemblySource()));
+			var container = Program.InitContainer(new AssemblyTypesProvider(new Program.AssemblySource()));
 
 			var controller = container.Resolve<ICommandLineHandler>();
 			VersionSelectorBaseForm form = controller.HandleCommandLineOptions();

@@ -33,5 +33,14 @@ namespace Zenranix.VersionSelector
 				container.ResolveAll<IStorageTypeConvertersProvider>().SelectMany(p => p.Converters), ModelerVersion.GetVersionText(), ModelerVersion.GetBuildNumber());
 			return container;
 		}
+
+		/// <summary>
+		/// The assemblies of App's container: DefaultAssemblySource's (the Zenranix.Modeler.*.dll and Zenranix.Common.dll
+		/// beside the program, and the program) and the IDE's program, studiopro.exe, into which the IDE's parts are built.
+		/// </summary>
+		internal sealed class AssemblySource : DefaultAssemblySource
+		{
+			protected override IEnumerable<Assembly> LoadExtraAssemblies() => new[] { typeof(Zenranix.Modeler.Program).Assembly };
+		}
 	}
 }

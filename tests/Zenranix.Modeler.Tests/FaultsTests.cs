@@ -227,12 +227,12 @@ namespace Zenranix.Modeler.Tests
         {
             var testOutput = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar));
             var programOutput = Path.GetFullPath(Path.Combine(testOutput.FullName, "..", "..", "..", "..", "..",
-                "Zenranix.Modeler", "bin", testOutput.Parent.Name, testOutput.Name));
-            Assert.True(File.Exists(Path.Combine(programOutput, "Zenranix.Modeler.exe")), programOutput);
+                "Zenranix.Modeler", "bin", testOutput.Parent.Name, "modeler"));
+            Assert.True(File.Exists(Path.Combine(programOutput, "studiopro.exe")), programOutput);
             var domain = AppDomain.CreateDomain("program output", null, new AppDomainSetup
             {
                 ApplicationBase = programOutput,
-                ConfigurationFile = Path.Combine(programOutput, "Zenranix.Modeler.exe.config"),
+                ConfigurationFile = Path.Combine(programOutput, "studiopro.exe.config"),
             });
             // The tests' assembly (with xunit's) from a folder of its own: Mono resolves an assembly's references from its
             // own folder first, which would give the test folder's copy of the IDE.

@@ -164,13 +164,13 @@ namespace Zenranix.Modeler.Tests
             Program.CreateContainer(new LoadableTypesProvider(typeof(Program).Assembly, typeof(Zenranix.Common.IUrlResolver).Assembly,
                 typeof(Zenranix.StudioPro.ExtensionsAPI.ExtensionBase).Assembly)).Resolve<IModelerSettingsManager>();
 
-        // Issue 34, job 5: the program's own settings file, as its build ships it (Zenranix.Modeler.exe.config, copied
+        // Issue 34, job 5: the program's own settings file, as its build ships it (studiopro.exe.config, copied
         // beside the tests from the program's output), gives what the snippet editor resolves: the documentation's
         // address, on this machine, in the editor of a snippet of a TestApps app.
         [Fact]
         public void TheProgramsSettingsFileGivesTheSnippetEditorItsDocumentationLink()
         {
-            var programSettings = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Zenranix.Modeler.exe.config");
+            var programSettings = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "studiopro.exe.config");
             Assert.True(File.Exists(programSettings), programSettings);
             var domain = AppDomain.CreateDomain("program settings", null,
                 new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory, ConfigurationFile = programSettings });

@@ -1,44 +1,106 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using Microsoft.Win32;
 using Xunit;
+using Zenranix.Modeler.Main;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Tests;
+using Zenranix.Modeler.Utility.DIContainer;
 
 namespace Zenranix.VersionSelector.Tests
 {
     public partial class VersionSelectorTests
     {
-        // App's set-up (Program.InitContainer, with the types this runtime loads: WPF's don't under Mono), then the
-        // command-line handler's step for --file=<the .mpr> (the process's own command line is the test host's).
-        [Fact]
-        public void AnMprNamedOnTheCommandLineOpensInTheVersionThatMadeIt()
+        // App's start: its container (Program.InitContainer over Program.AssemblySource) with the types this runtime loads
+        // (WPF's don't under Mono); the entry assembly, here the test runner's, is the selector's program.
+        private static IContainer StartAsApp()
         {
-            // An app written by version 98.7.3 (the storage of another IDE's container).
+            return Program.InitContainer(new LoadableTypesProvider(new Program.AssemblySource().GetAssemblies().Append(typeof(Program).Assembly).ToArray()));
+        }
+
+        // The command-line handler's step for --file=<path> (the process's own command line is the test runner's).
+        private static object HandleFile(ICommandLineHandler handler, string path)
+        {
+            return handler.GetType().GetMethod("HandleFile", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(handler, new object[] { path });
+        }
+
+        private string CreateMpr(string version)
+        {
             var writer = container.Resolve<IDatabaseManager>();
-            writer.Init(new HashSet<Assembly> { typeof(StoredApp).Assembly }, typeof(StoredApp), Enumerable.Empty<StorageTypeConverter>(), "98.7.3", "4321");
+            writer.Init(new HashSet<Assembly> { typeof(StoredApp).Assembly }, typeof(StoredApp), Enumerable.Empty<StorageTypeConverter>(), version, "4321");
             var mprPath = Path.Combine(directory, "My App.mpr");
             writer.Create(mprPath, DatabaseFormat.Version2, new StoredApp());
+            return mprPath;
+        }
 
-            var selector = Program.InitContainer(new LoadableTypesProvider(typeof(Zenranix.Modeler.Program).Assembly, typeof(Program).Assembly, typeof(Zenranix.Common.IUrlResolver).Assembly));
-            var received = Path.Combine(directory, "received.txt");
-            var modelers = selector.Resolve<IModelerCollection>();
-            var custom = new CustomModeler("98.7.3", CreateRecordingProgram(received));
-            modelers.AddCustomModeler(custom);
+        // Issue 45, job 1: the build's own folder is an installation (bin/<configuration>, the program in modeler/),
+        // registered as installers register one; an app of its version opens in it.
+        [Fact]
+        public void AnMprNamedOnTheCommandLineOpensInTheInstalledVersionThatMadeIt()
+        {
+            var mprPath = CreateMpr(ModelerVersion.GetVersionText());
+            var testOutput = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar));
+            var installation = Path.GetFullPath(Path.Combine(testOutput.FullName, "..", "..", "..", "..", "..", "Zenranix.Modeler", "bin", testOutput.Parent.Name));
+            var key = "SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Uninstall\\{" + Guid.NewGuid().ToString().ToUpperInvariant() + "}";
+            using (var entry = Registry.LocalMachine.CreateSubKey(key))
+            {
+                entry.SetValue("DisplayName", "Zenranix " + ModelerVersion.GetVersionText());
+                entry.SetValue("DisplayVersion", ModelerVersion.GetVersionText());
+                entry.SetValue("InstallLocation", installation);
+            }
             try
             {
-                var handler = selector.Resolve<ICommandLineHandler>();
-                Assert.Null(handler.GetType().GetMethod("HandleFile", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(handler, new object[] { mprPath }));
-                for (var i = 0; i < 100 && !File.Exists(received); i++)
-                    System.Threading.Thread.Sleep(100);
-                System.Threading.Thread.Sleep(200);
-                Assert.Equal(mprPath, File.ReadAllText(received));
+                var selector = StartAsApp();
+                var parameters = selector.Resolve<ICommandLineParser>().ParseCommandLineArguments(new[] { "--file=" + mprPath });
+                // Started, not reported: a program that can't be started throws "Unable to start ..." here. The built IDE runs
+                // with the app's path (under Mono it ends at once, on its standard error: WPF's assemblies are not there).
+                Assert.Null(HandleFile(selector.Resolve<ICommandLineHandler>(), parameters.FilePath));
+                var ide = selector.Resolve<IModelerCollection>().GetModeler(ModelerVersion.GetVersionText()).ModelerExePath;
+                Assert.Equal(Path.Combine(installation, "modeler", "studiopro.exe"), ide);
+                Assert.True(File.Exists(ide), ide);
             }
             finally
             {
-                modelers.RemoveCustomModeler(custom);
+                Registry.LocalMachine.DeleteSubKeyTree(key);
             }
+        }
+
+        // Issue 45, job 2: no version of the app's is known: the Version Not Found form, which offers the known versions
+        // newest first (OK opens it, Exit nothing). The runner's command line holds options the selector does not take.
+        [Fact]
+        public void AnUnknownVersionShowsVersionNotFoundAndABadOptionTheUsage()
+        {
+            var mprPath = CreateMpr("95.5.0");
+            var selector = StartAsApp();
+            var handler = selector.Resolve<ICommandLineHandler>();
+            var modelers = selector.Resolve<IModelerCollection>();
+            var exe = CreateRecordingProgram(Path.Combine(directory, "unused.txt"));
+            var older = new CustomModeler("95.9.0", exe);
+            var newer = new CustomModeler("95.10.0", exe);
+            modelers.AddCustomModeler(older);
+            modelers.AddCustomModeler(newer);
+            try
+            {
+                var form = Assert.IsType<VersionNotFoundForm>(HandleFile(handler, mprPath));
+                Assert.Equal("95.10.0", form.ModelerVersion);
+                Assert.True(form.OnOKPressed());
+                form.OnCancelPressed();
+                Assert.Equal("", form.ModelerVersion);
+            }
+            finally
+            {
+                modelers.RemoveCustomModeler(older);
+                modelers.RemoveCustomModeler(newer);
+            }
+
+            var usage = Assert.IsType<InformationForm>(handler.HandleCommandLineOptions()).Message;
+            Assert.Contains("Wrong command line parameter specified.", usage);
+            Assert.Contains("Usage: VersionSelector.exe [OPTIONS]", usage);
+            Assert.Contains("--file=VALUE", usage);
+            Assert.Contains("Path to the Zenranix project file to be opened.", usage);
         }
     }
 }

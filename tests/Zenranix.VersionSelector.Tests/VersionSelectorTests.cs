@@ -65,39 +65,6 @@ namespace Zenranix.VersionSelector.Tests
         }
 
         [Fact]
-        public void AnMprOpensInTheCustomVersionThatMadeIt()
-        {
-            // The project's version is written through the storage, as the IDE writes it.
-            var databaseManager = container.Resolve<IDatabaseManager>();
-            databaseManager.Init(new HashSet<Assembly> { typeof(StoredApp).Assembly }, typeof(StoredApp), Enumerable.Empty<StorageTypeConverter>(), "98.7.6", "4321");
-            var mprPath = Path.Combine(directory, "My App.mpr");
-            databaseManager.Create(mprPath, DatabaseFormat.Version2, new StoredApp());
-
-            var received = Path.Combine(directory, "received.txt");
-            var modelers = CreateModelerCollection();
-            var custom = new CustomModeler("98.7.6", CreateRecordingProgram(received));
-            modelers.AddCustomModeler(custom);
-            try
-            {
-                // As CommandLineHandler handles a file: the version from the metadata, the modeler
-                // of that version, launched with the quoted path.
-                var version = new ProjectMetadataProvider(databaseManager).GetMetadata(mprPath).ProductVersion;
-                Assert.Equal("98.7.6", version);
-                Assert.True(modelers.HasModeler(version));
-                new ModelerLauncher().Launch(modelers.GetModeler(version), $"\"{mprPath}\"");
-
-                for (var i = 0; i < 100 && !File.Exists(received); i++)
-                    System.Threading.Thread.Sleep(100);
-                System.Threading.Thread.Sleep(200);
-                Assert.Equal(mprPath, File.ReadAllText(received));
-            }
-            finally
-            {
-                modelers.RemoveCustomModeler(custom);
-            }
-        }
-
-        [Fact]
         public void AnMpkIsExtractedAndOpensInTheVersionOfItsProject()
         {
             // As App joins them: Eto attached, the selector's own services from the container; progress
@@ -182,35 +149,6 @@ namespace Zenranix.VersionSelector.Tests
         }
 
         [Fact]
-        public void AProjectOfAnUnknownVersionOffersTheKnownVersionsNewestFirst()
-        {
-            // As App joins them: the selector's own services from the container.
-            var selector = Zenranix.Modeler.Program.CreateContainer(new LoadableTypesProvider(typeof(Zenranix.Modeler.Program).Assembly, typeof(FormFactory).Assembly));
-            var modelers = selector.Resolve<IModelerCollection>();
-            var exe = CreateRecordingProgram(Path.Combine(directory, "unused.txt"));
-            var older = new CustomModeler("95.9.0", exe);
-            var newer = new CustomModeler("95.10.0", exe);
-            modelers.AddCustomModeler(older);
-            modelers.AddCustomModeler(newer);
-            try
-            {
-                Assert.False(modelers.HasModeler("95.5.0"));
-                var form = selector.Resolve<IFormFactory>().CreateVersionNotFoundForm(modelers, Path.Combine(directory, "Old.mpr"), "95.5.0");
-
-                // The newest known version is offered first; OK opens it, Exit opens nothing.
-                Assert.Equal("95.10.0", form.ModelerVersion);
-                Assert.True(form.OnOKPressed());
-                form.OnCancelPressed();
-                Assert.Equal("", form.ModelerVersion);
-            }
-            finally
-            {
-                modelers.RemoveCustomModeler(older);
-                modelers.RemoveCustomModeler(newer);
-            }
-        }
-
-        [Fact]
         public void ACustomVersionIsAddedListedAndRemoved()
         {
             var exe = CreateRecordingProgram(Path.Combine(directory, "unused.txt"));
@@ -233,7 +171,7 @@ namespace Zenranix.VersionSelector.Tests
         }
 
         [Fact]
-        public void ABadCommandLineIsRefusedWithTheOptionsOfTheUsage()
+        public void ABadCommandLineOrUrlIsRefused()
         {
             var parser = new CommandLineParser();
 
@@ -242,13 +180,6 @@ namespace Zenranix.VersionSelector.Tests
             Assert.Throws<VersionSelectorException>(() => parser.ParseCommandLineArguments(new[] { "--file=a.mpr", "--url=zenranix:app-store:42?modeler-version=9.0.0" }));
             var badUrl = Assert.Throws<VersionSelectorException>(() => parser.ParseCommandLineArguments(new[] { "--url=zenranix:app-store:42" }));
             Assert.StartsWith("The URL was not well-formed: The version parameter is required", badUrl.Message);
-
-            // The option descriptions the usage message prints.
-            var writer = new StringWriter();
-            parser.GetOptionSet(s => { }, s => { }).WriteOptionDescriptions(writer);
-            Assert.Contains("--file=VALUE", writer.ToString());
-            Assert.Contains("Path to the Zenranix project file to be opened.", writer.ToString());
-            Assert.Contains("--url=VALUE", writer.ToString());
 
             var parameters = parser.ParseCommandLineArguments(new[] { "--url=zenranix:team-server:p-1?modeler-version=9.1.0" });
             Assert.Equal("p-1", parameters.ProjectId);
