@@ -116,6 +116,8 @@ namespace Zenranix.Modeler.Tests
             configuration.LoggingRules.Add(closes);
             configuration.LoggingRules.Add(shows);
             NLog.LogManager.Configuration = configuration;
+            // The runner's logger may be there from an earlier run, made without these rules.
+            NLog.LogManager.ReconfigExistingLoggers();
             try
             {
                 var runner = container.Resolve<IProcessRunnerFactory>().Create(process);
@@ -134,6 +136,7 @@ namespace Zenranix.Modeler.Tests
                 configuration.LoggingRules.Remove(closes);
                 configuration.LoggingRules.Remove(shows);
                 NLog.LogManager.Configuration = configuration;
+                NLog.LogManager.ReconfigExistingLoggers();
             }
         }
 
