@@ -1,10 +1,9 @@
-using System;
+using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Core;
-using Zenranix.Modeler.Core.VersionControl;
-using Zenranix.Modeler.Core.VersionControl.Operations;
-using Zenranix.Modeler.Core.VersionControl.Operations.Requests;
+using Zenranix.Modeler.Core.Gui;
 using Zenranix.Modeler.OnlineServices;
-using Zenranix.Modeler.SprintrConnector;
+using Zenranix.Modeler.ProjectHandling.Openers;
+using Zenranix.Modeler.UIFramework;
 using Zenranix.Modeler.UserManagement;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.VersionControl;
@@ -12,76 +11,56 @@ using Zenranix.Modeler.VersionControl;
 namespace Zenranix.Modeler.ProjectHandling
 {
     /// <summary>
-    /// Uploads apps to the version control server: a new app is created on the portal, which names its
-    /// repository; the app's folder is put under Git with that repository as its remote, and its first
-    /// commit is pushed there.
+    /// Uploads apps to the version control server through the uploader (IProjectUploader): a new app as the
+    /// creator's last step, an open one from the Version Control menu after its checks and the upload dialog.
     /// </summary>
     [Service]
-    public class ProjectUploaderUI : IProjectUploaderUI
+    internal class ProjectUploaderUI : IProjectUploaderUI
     {
         private const string TeamServerUnavailable = "The app was not uploaded to the version control server.";
 
         private readonly ISignInManager signInManager;
         private readonly IOnlineServicesManager onlineServicesManager;
         private readonly IDialogs dialogs;
-        private readonly ISprintrConnector sprintrConnector;
-        private readonly IVersionControlManager versionControlManager;
-        private readonly IRevisionMetadataManager revisionMetadataManager;
+        private readonly IProjectUploader projectUploader;
+        private readonly IUploadProjectFormFactory uploadProjectFormFactory;
+        private readonly IDocumentManager documentManager;
+        private readonly IBackgroundCheckerUI backgroundCheckerUI;
+        private readonly IProjectFileOpenerUIFactory projectFileOpenerUIFactory;
 
-        public ProjectUploaderUI(ISignInManager signInManager, IOnlineServicesManager onlineServicesManager, IDialogs dialogs,
-            ISprintrConnector sprintrConnector, IVersionControlManager versionControlManager, IRevisionMetadataManager revisionMetadataManager)
+        public ProjectUploaderUI(ISignInManager signInManager, IOnlineServicesManager onlineServicesManager, IDialogs dialogs, IProjectUploader projectUploader,
+            IUploadProjectFormFactory uploadProjectFormFactory, IDocumentManager documentManager, IBackgroundCheckerUI backgroundCheckerUI, IProjectFileOpenerUIFactory projectFileOpenerUIFactory)
         {
             this.signInManager = signInManager;
             this.onlineServicesManager = onlineServicesManager;
             this.dialogs = dialogs;
-            this.sprintrConnector = sprintrConnector;
-            this.versionControlManager = versionControlManager;
-            this.revisionMetadataManager = revisionMetadataManager;
+            this.projectUploader = projectUploader;
+            this.uploadProjectFormFactory = uploadProjectFormFactory;
+            this.documentManager = documentManager;
+            this.backgroundCheckerUI = backgroundCheckerUI;
+            this.projectFileOpenerUIFactory = projectFileOpenerUIFactory;
         }
 
         public bool UploadNewProject(IProject project, UploadProjectInfo uploadProjectInfo)
         {
-            try
-            {
-                var git = versionControlManager.GetVersionControlSystem(Sprintr.Api.RepositoryType.Git).Value;
-                var repository = uploadProjectInfo.TargetRepository;
-                if (uploadProjectInfo is CreateNewSprintrProjectInfo newApp)
-                {
-                    newApp.SprintrProject = sprintrConnector.CreateProject(newApp.ProjectName, string.Empty, newApp.Metadata);
-                    repository = git.CreateRemoteRepositoryDescriptor(newApp.SprintrProject.TeamServerLocation);
-                }
-                var isEmpty = uploadProjectInfo is CreateNewSprintrProjectInfo || uploadProjectInfo is PrivateServerProjectInfo { HasEmptyRepo: true };
-                var branch = uploadProjectInfo.TargetBranch?.Name ?? git.GetMainBranch().Name;
-                var made = versionControlManager.GetOperation<IMakeProjectDirectoryVersionedOperation>(git)
-                    .Execute(new MakeDirectoryVersionedRequest(repository, branch, project.ProjectDir, isEmpty));
-                if (made.IsError)
-                    return Failed(uploadProjectInfo, made.ErrorValue.ErrorMessage);
-                var metadata = revisionMetadataManager.GetMetadataForProject(project);
-                var committed = versionControlManager.GetOperation<ICommitOperation>(project.ProjectDir)
-                    .Execute(new CommitRequest(project.ProjectDir, uploadProjectInfo.CommitMessage ?? "Upload of " + uploadProjectInfo.ProjectName, metadata), true);
-                if (committed.IsError)
-                    return Failed(uploadProjectInfo, committed.ErrorValue.ErrorMessage);
-                var pushed = versionControlManager.GetOperation<IPushChangesOperation>(project.ProjectDir).Execute(project.ProjectDir);
-                return pushed.IsError ? Failed(uploadProjectInfo, pushed.ErrorValue.ErrorMessage) : true;
-            }
-            catch (Exception e)
-            {
-                return Failed(uploadProjectInfo, e.Message);
-            }
+            var uploaded = projectUploader.UploadNewProject(project, uploadProjectInfo);
+            return uploaded.Successful || Failed(uploadProjectInfo.ProjectName, uploaded);
         }
 
-        private bool Failed(UploadProjectInfo uploadProjectInfo, string details)
+        private bool Failed(string projectName, Result result)
         {
-            dialogs.Warning(TeamServerUnavailable, uploadProjectInfo.ProjectName + ": " + details);
+            dialogs.Warning(TeamServerUnavailable, projectName + ": " + result.ErrorMessage);
             return false;
         }
 
         /// <summary>
-        /// Stops quietly when sign-in is refused; an app already under version control is reported
-        /// as such and left alone.
+        /// Each step stops quietly on cancel: unsaved documents, a refused sign-in, errors the user won't upload,
+        /// or the dialog closed; an app already under version control is reported as such and left alone.
         /// </summary>
         public void UploadAndOpenExistingProject(IProject project)
         {
+            if (!documentManager.EnsureAllDocumentsSaved())
+                return;
             if (!signInManager.SignIn())
                 return;
             if (onlineServicesManager.IsVersionControlled(project))
@@ -89,7 +68,28 @@ namespace Zenranix.Modeler.ProjectHandling
                 dialogs.Info("This app is already under version control.");
                 return;
             }
-            dialogs.Warning(TeamServerUnavailable, project.Name);
+            if (backgroundCheckerUI.Check().HasErrors && !dialogs.AskWarning("The app contains errors. Do you still want to upload it?"))
+                return;
+            var form = uploadProjectFormFactory.Create(project.Name);
+            if (!form.ShowEtoDialog())
+                return;
+            UploadAndOpenExistingProject(project, form.UploadProjectInfo);
+        }
+
+        /// <summary>
+        /// The steps after the upload dialog: the app uploaded as the dialog answered, then opened again from its
+        /// file, now versioned. A failed upload leaves it open as it was.
+        /// </summary>
+        public void UploadAndOpenExistingProject(IProject project, UploadProjectInfo uploadProjectInfo)
+        {
+            var uploaded = projectUploader.UploadExistingProject(project, uploadProjectInfo);
+            if (!uploaded.Successful)
+            {
+                Failed(uploadProjectInfo.ProjectName, uploaded);
+                return;
+            }
+            projectFileOpenerUIFactory.Create(project.FilePath).OpenProject();
+            dialogs.Info("The app has been uploaded to the version control server.");
         }
     }
 }

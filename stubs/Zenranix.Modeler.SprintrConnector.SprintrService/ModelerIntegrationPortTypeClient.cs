@@ -8,7 +8,8 @@ using System.Linq;
 // can't be reached from here): the request and response types the Sprintr connector uses, and a client
 // that answers each user with the apps and stories it holds. An app it creates gets a bare Git repository
 // in the local folder its setting "SprintrRepositories" names (without the setting it creates none), and
-// is listed for its user; a story status it sets is the one its stories then answer.
+// is listed for its user (its user and name are kept in that repository too, for the repository service
+// stand-in beside it); a story status it sets is the one its stories then answer.
 namespace Zenranix.Modeler.SprintrConnector.SprintrService
 {
     public class authentication
@@ -63,6 +64,12 @@ namespace Zenranix.Modeler.SprintrConnector.SprintrService
             var appId = Guid.NewGuid().ToString();
             var repository = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, repositories, appId + ".git");
             LibGit2Sharp.Repository.Init(repository, true);
+            // The app's user and name are kept in its repository, where the repository service stand-in reads them.
+            using (var created = new LibGit2Sharp.Repository(repository))
+            {
+                created.Config.Set(RepositoryService.UserKey, app.Username);
+                created.Config.Set(RepositoryService.NameKey, app.Name);
+            }
             var view = new CreateNewProjectV4ResponseProjectView { AppId = appId, Name = app.Name, TeamServerLocation = new Uri(repository).AbsoluteUri, TeamServerEnabled = true };
             lock (ProjectsByUser)
             {

@@ -275,55 +275,5 @@ namespace Zenranix.Modeler.Tests
                 }
             }
         }
-
-        // Job: an app uploaded to the portal stand-in is listed for its user, and its first commit is in the stand-in's
-        // repository. In a domain whose SprintrRepositories setting names a folder of this test (the portal stand-in's
-        // repositories); the committer's identity is the machine's global Git settings (a folder of this test too).
-        [Fact]
-        public void AnAppUploadedToThePortalIsListedForItsUserWithItsFirstCommitInItsRepository()
-        {
-            var folder = Path.Combine(Path.GetTempPath(), "zx-portal-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
-            File.WriteAllText(Path.Combine(folder, ".gitconfig"), "[user]\n\tname = Tester\n\temail = tester@example.com\n");
-            var global = LibGit2Sharp.GlobalSettings.GetConfigSearchPaths(LibGit2Sharp.ConfigurationLevel.Global);
-            LibGit2Sharp.GlobalSettings.SetConfigSearchPaths(LibGit2Sharp.ConfigurationLevel.Global, folder);
-            try
-            {
-                var failure = DeploymentTests.RunWithAppSettings(UploadToThePortal, ("SprintrRepositories", folder));
-                Assert.True(failure == null, failure);
-            }
-            finally
-            {
-                LibGit2Sharp.GlobalSettings.SetConfigSearchPaths(LibGit2Sharp.ConfigurationLevel.Global, global.ToArray());
-                Directory.Delete(folder, true);
-            }
-        }
-
-        private static void UploadToThePortal()
-        {
-            try
-            {
-                using var app = TestApps.Create("Orders", "Sales");
-                // As the sign-in dialog ends: the tokens stored, the sign-in manager told.
-                app.Container.Resolve<UserManagement.ITokenStore>().StoreCredentials(DeploymentTests.Secure("access"), DeploymentTests.Secure("refresh"),
-                    DeploymentTests.Secure("{ \"preferred_username\": \"uploader@example.com\" }"), 3600);
-                app.Container.Resolve<UserManagement.ISignInManager>().OnUserSignedIn();
-
-                // As the new app's creator's upload step.
-                var uploaded = app.Container.Resolve<ProjectHandling.IProjectUploaderUI>().UploadNewProject(app.Project, new CreateNewSprintrProjectInfo("Orders", RepositoryType.Git));
-                Assert.True(uploaded);
-
-                var listed = Assert.Single(new SprintrConnector.SprintrService.ModelerIntegrationPortTypeClient("Sprintr")
-                    .GetProjectsV4(null, new SprintrConnector.SprintrService.GetProjectsV4 { Username = "uploader@example.com" }));
-                Assert.Equal("Orders", listed.Name);
-                using var repository = new LibGit2Sharp.Repository(new Uri(listed.TeamServerLocation).LocalPath);
-                var commit = Assert.Single(repository.Branches["main"].Commits);
-                Assert.NotNull(commit.Tree["Orders.mpr"]);
-            }
-            catch (Exception e)
-            {
-                AppDomain.CurrentDomain.SetData("failure", e.ToString());
-            }
-        }
     }
 }

@@ -2,15 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
-using System.Security;
 using System.Text;
 using System.Threading.Tasks;
 using Newtonsoft.Json.Linq;
 using Xunit;
 using Zenranix.Common;
 using Zenranix.Modeler.Core;
+using Zenranix.Modeler.OnlineServices;
+using Zenranix.Modeler.Sprintr;
 using Zenranix.Modeler.Operations;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Sprintr.Api;
@@ -140,139 +139,214 @@ namespace Zenranix.Modeler.Tests
             Assert.Equal("Order", Assert.IsType<Entity>(row.Object).Name);
         }
 
-        // Stands in for the team server's repository service on this machine (the RepositoryService
-        // setting of the tests' App.config points here): answers the app list with the apps the test sets.
-        private sealed class TeamServerStandIn : IDisposable
+        // The team server's jobs run in a domain of their own whose settings name a folder of the test as the portal
+        // stand-in's repositories (SprintrRepositories) and a free port of this machine as the repository service
+        // (RepositoryService), where the test starts its stand-in; the domain stays loaded (it ran the Git operations).
+        // The committer's identity is the machine's global Git settings, a folder of the test too.
+        private static void WithTeamServer(CrossAppDomainDelegate test)
         {
-            private readonly HttpListener listener = new HttpListener();
-
-            public TeamServerStandIn(string url, JArray repositories, string temporaryGitUrl = null)
+            var folder = Path.Combine(Path.GetTempPath(), "zx-portal-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(Path.Combine(folder, ".gitconfig"), "[user]\n\tname = Tester\n\temail = tester@example.com\n");
+            var global = LibGit2Sharp.GlobalSettings.GetConfigSearchPaths(LibGit2Sharp.ConfigurationLevel.Global);
+            LibGit2Sharp.GlobalSettings.SetConfigSearchPaths(LibGit2Sharp.ConfigurationLevel.Global, folder);
+            try
             {
-                listener.Prefixes.Add(url);
-                listener.Start();
-                Task.Run(() =>
-                {
-                    while (listener.IsListening)
-                    {
-                        HttpListenerContext context;
-                        try
-                        {
-                            context = listener.GetContext();
-                        }
-                        catch (Exception)
-                        {
-                            return;
-                        }
-                        var path = context.Request.Url.AbsolutePath;
-                        var list = context.Request.HttpMethod == "GET" && path.EndsWith("/repositories/");
-                        var temporary = context.Request.HttpMethod == "POST" && path.EndsWith("/temporary-git-url") && temporaryGitUrl != null;
-                        var body = Encoding.UTF8.GetBytes((temporary
-                            ? new JObject { ["temporaryUrl"] = temporaryGitUrl, ["credentials"] = new JObject { ["username"] = "tester", ["password"] = "token" } }
-                            : new JObject { ["items"] = list ? repositories : new JArray() }).ToString());
-                        context.Response.StatusCode = list || temporary ? 200 : 404;
-                        context.Response.ContentType = "application/json";
-                        context.Response.OutputStream.Write(body, 0, body.Length);
-                        context.Response.Close();
-                    }
-                });
+                var failure = DeploymentTests.RunWithAppSettings(test, ("SprintrRepositories", folder),
+                    ("RepositoryService", $"http://localhost:{TestApps.FreeLocalPort()}/repository/"));
+                Assert.True(failure == null, failure);
             }
-
-            public void Dispose() => listener.Close();
+            finally
+            {
+                LibGit2Sharp.GlobalSettings.SetConfigSearchPaths(LibGit2Sharp.ConfigurationLevel.Global, global.ToArray());
+                Directory.Delete(folder, true);
+            }
         }
 
-        // As the sign-in dialog ends: the tokens stored, the sign-in manager told.
-        private static void SignIn(IContainer container, string userName)
-        {
-            container.Resolve<ITokenStore>().StoreCredentials(DeploymentTests.Secure("access"), DeploymentTests.Secure("refresh"),
-                DeploymentTests.Secure(new JObject { ["preferred_username"] = userName }.ToString()), 3600);
-            container.Resolve<ISignInManager>().OnUserSignedIn();
-        }
-
-        // Runs in a domain of its own whose RepositoryService setting points at a free port of this machine (in the
-        // tests' own domain that setting read back null when some other tests had run first).
-        [Fact]
-        public void TheTeamServerListsTheAppsOfTheSignedInUserAndTheStoriesOfTheirSprint()
-        {
-            var port = TestApps.FreeLocalPort();
-            Assert.Null(DeploymentTests.RunWithAppSettings(ListAppsAndStories, ("RepositoryService", $"http://localhost:{port}/repository/")));
-        }
-
-        private static void ListAppsAndStories()
+        private static void InTeamServerDomain(Action<IContainer> test, IContainer container = null)
         {
             try
             {
-                var container = TestApps.CreateContainer();
-                using var teamServer = new TeamServerStandIn(container.Resolve<IConfigurationProvider>().GetSetting("RepositoryService"), new JArray
+                container ??= TestApps.CreateContainer();
+                var settings = container.Resolve<IConfigurationProvider>();
+                using (new SprintrConnector.SprintrService.RepositoryService(settings.GetSetting("RepositoryService"), settings.GetSetting("SprintrRepositories")))
+                    test(container);
+            }
+            catch (Exception e)
+            {
+                AppDomain.CurrentDomain.SetData("failure", e.ToString());
+            }
+        }
+
+        // As the sign-in dialog ends: the tokens stored (the access token's claims name the user; the ID token holds the
+        // user's profile, whose name and e-mail sign the commits of a portal app), the sign-in manager
+        // told, and its refresh of the user's apps from the repository service waited for.
+        private static void SignIn(IContainer container, string userName)
+        {
+            var sprintr = container.Resolve<ISprintrConnector>();
+            using var refreshed = new System.Threading.ManualResetEventSlim();
+            Action changed = refreshed.Set;
+            sprintr.ProjectsChanged += changed;
+            var claims = Convert.ToBase64String(Encoding.UTF8.GetBytes(new JObject { ["preferred_username"] = userName }.ToString())).TrimEnd('=').Replace('+', '-').Replace('/', '_');
+            container.Resolve<ITokenStore>().StoreCredentials(DeploymentTests.Secure("eyJhbGciOiJub25lIn0." + claims + ".signature"), DeploymentTests.Secure("refresh"),
+                DeploymentTests.Secure(new JObject { ["preferred_username"] = userName, ["mx:user:profile:v1"] = new JObject { ["display_name"] = "Tester", ["user_name"] = userName, ["email"] = userName } }.ToString()), 3600);
+            container.Resolve<ISignInManager>().OnUserSignedIn();
+            Assert.True(refreshed.Wait(TimeSpan.FromSeconds(30)), "the sign-in's refresh of the apps did not end");
+            sprintr.ProjectsChanged -= changed;
+        }
+
+        // As the new app's creator's upload step (104 ProjectInitializer) does for an app made on the portal first.
+        private static SprintrConnector.ISprintrProject Upload(TestApps app)
+        {
+            var newApp = new CreateNewSprintrProjectInfo(app.Project.Name, RepositoryType.Git)
+            {
+                SprintrProject = app.Container.Resolve<ISprintrProjectCreator>().CreateSprintrProject(app.Project.Name, new KeyValuePair<string, string>[0])
+            };
+            Assert.True(app.Container.Resolve<ProjectHandling.IProjectUploaderUI>().UploadNewProject(app.Project, newApp));
+            return newApp.SprintrProject;
+        }
+
+        // Job 1 of issue 43: a new app made by 104's creator with its Team Server app: the creator's steps make the app on
+        // the portal, then upload it there (its last step, expanding the new module in the project explorer, a dock tool
+        // window not made under Mono, stops it after that, see NewAppAndOpenTests). The app pushed is the one the portal
+        // made, it is known as a portal app, and the Stories pane's sprint lists its stories.
+        [Fact]
+        public void ANewAppIsPushedToItsTeamServerAppAndIsKnownAsAPortalAppWithItsStories() => WithTeamServer(() => InTeamServerDomain(CreateAndUploadANewApp, TestApps.Core));
+
+        private static void CreateAndUploadANewApp(IContainer container)
+        {
+            var directory = Path.Combine(Path.GetTempPath(), "zx-new-" + Guid.NewGuid().ToString("N"));
+            var projectManager = container.Resolve<IProjectManager>();
+            try
+            {
+                SignIn(container, "creator@example.com");
+                var settings = new ProjectHandling.Creators.AppSettings
                 {
-                    new JObject { ["projectId"] = "orders-app", ["type"] = "Git", ["url"] = "", ["isZenranixHosted"] = true, ["projectInfo"] = new JObject { ["name"] = "Orders" } }
-                });
-                ModelerIntegrationPortTypeClient.ProjectsByUser["tester@example.com"] = new List<GetProjectsV4ResponseProjects> { new GetProjectsV4ResponseProjects { AppId = "orders-app", ProjectID = "orders-app", Name = "Orders" } };
-                ModelerIntegrationPortTypeClient.StoriesByProject["orders-app"] = new List<GetStoriesV4ResponseItems>
+                    AppName = "Orders", ProjectDirectory = directory, IsSprintrProject = true, RepositoryType = RepositoryType.Git,
+                    DefaultLanguage = new Zenranix.Modeler.Settings.Language(null, "en_US", "English, United States"),
+                };
+                try { container.Resolve<ProjectHandling.Creators.IProjectCreator>().CreateProject(ProjectHandling.Creators.AppTemplate.Blank, settings); }
+                catch (InvalidOperationException stop) when (stop.StackTrace.Contains("GetToolWindowContent")) { }
+
+                var sprintr = container.Resolve<ISprintrConnector>();
+                var listed = Assert.Single(sprintr.Projects);
+                Assert.Equal("Orders", listed.Name);
+                var portal = new ModelerIntegrationPortTypeClient("Sprintr");
+                var created = Assert.Single(portal.GetProjectsV4(null, new GetProjectsV4 { Username = "creator@example.com" }));
+                Assert.Equal(listed.ProjectID, created.AppId);
+                using (var repository = new LibGit2Sharp.Repository(new Uri(created.TeamServerLocation).LocalPath))
+                    Assert.NotNull(Assert.Single(repository.Branches["main"].Commits).Tree["Orders.mpr"]);
+
+                Assert.True(container.Resolve<IOnlineServicesManager>().IsSprintrProject(projectManager.Project), string.Join(" ", sprintr.Projects.Select(p => p.TeamServerLocation)) + " / " + new LibGit2Sharp.Repository(projectManager.Project.ProjectDir).Config.Get<string>("zenranix.sprintr-project-id")?.Value + " / " + new LibGit2Sharp.Repository(projectManager.Project.ProjectDir).Config.Get<string>("remote.origin.url")?.Value + " / " + projectManager.Project.FilePath);
+                ModelerIntegrationPortTypeClient.StoriesByProject[created.AppId] = new List<GetStoriesV4ResponseItems>
                 {
                     new GetStoriesV4ResponseItems { Nr = 1, Caption = "Sprint 1", PlanningItem_Milestone = new GetStoriesV4ResponseItemsPlanningItem_Milestone { PlanningItem = new GetStoriesV4ResponseItemsPlanningItem { EndDate = DateTime.Today } } },
                     new GetStoriesV4ResponseItems { Nr = 2, Caption = "Customers can order", parent = new GetStoriesV4ResponseItemsParent { Item = new GetStoriesV4ResponseItemsParentItem { Nr = 1 } } }
                 };
-                try
-                {
-                    SignIn(container, "tester@example.com");
-                    var sprintr = container.Resolve<ISprintrConnector>();
-                    sprintr.RefreshProjects();
-                    Assert.Equal(new[] { "Orders" }, sprintr.Projects.Select(p => p.Name));
-
-                    var sprint = sprintr.GetCurrentSprint(sprintr.Projects.Single().ProjectID);
-                    Assert.True(sprint.Successful, sprint.Exception?.ToString());
-                    Assert.Equal(new[] { "Customers can order" }, sprint.Value.Stories.Select(s => s.Title));
-                }
-                finally
-                {
-                    ModelerIntegrationPortTypeClient.ProjectsByUser.Remove("tester@example.com");
-                    ModelerIntegrationPortTypeClient.StoriesByProject.Remove("orders-app");
-                }
+                var sprint = sprintr.GetCurrentSprint(sprintr.GetSprintrProjectID(projectManager.Project.FilePath));
+                Assert.True(sprint.Successful, sprint.Exception?.ToString());
+                Assert.Equal(new[] { "Customers can order" }, sprint.Value.Stories.Select(s => s.Title));
             }
-            catch (Exception e)
+            finally
             {
-                AppDomain.CurrentDomain.SetData("failure", e.ToString());
+                if (projectManager.Project != null)
+                {
+                    var project = projectManager.Project;
+                    projectManager.Project = null;
+                    projectManager.RaiseProjectClosed(project, false);
+                }
+                if (Directory.Exists(directory))
+                    Directory.Delete(directory, true);
             }
         }
 
-        // In a domain of its own whose RepositoryService setting names a free port, as the app list's test (in
-        // the tests' domain that setting is null); the domain stays loaded (it ran the Git operations).
+        // Job 2 of issue 43: an open app uploaded from the Version Control menu's Upload (104 ProjectUploaderUI): its checks
+        // pass (nothing unsaved, signed in, not versioned, no errors) up to the upload dialog, a UIFramework dialog whose
+        // handler is a WPF window that does not load under Mono; the steps after it run with the dialog's answer (the app's
+        // name as suggested, OK pressed): the app is versioned, pushed to a new Team Server app, listed, and opened again.
         [Fact]
-        public void AnAppOfTheTeamServerIsDownloadedIntoANewFolder()
+        public void AnOpenAppUploadedFromTheVersionControlMenuIsVersionedPushedListedAndReopened() => WithTeamServer(() => InTeamServerDomain(UploadAnOpenApp, TestApps.Core));
+
+        private static void UploadAnOpenApp(IContainer container)
         {
-            var port = TestApps.FreeLocalPort();
-            var failure = DeploymentTests.RunWithAppSettings(DownloadTeamServerApp, ("RepositoryService", $"http://localhost:{port}/repository/"));
-            Assert.True(failure == null, failure);
+            SignIn(container, "uploader@example.com");
+            // The error checker is made before an app opens, as the start makes the errors pane.
+            container.Resolve<Common.IBackgroundCheckerUI>();
+            using var app = TestApps.Create(container, "Orders", "Sales");
+            var uploaderUI = container.Resolve<ProjectHandling.IProjectUploaderUI>();
+            var stop = Assert.ThrowsAny<Exception>(() => uploaderUI.UploadAndOpenExistingProject(app.Project));
+            Assert.True(stop.StackTrace.Contains("ShowEtoDialog"), stop.ToString());
+
+            var formFactory = container.Resolve(typeof(Program).Assembly.GetType("Zenranix.Modeler.ProjectHandling.IUploadProjectFormFactory"));
+            var form = (ProjectHandling.UploadProjectForm)formFactory.GetType().GetMethod("Create").Invoke(formFactory, new object[] { app.Project.Name });
+            Assert.True(form.OnOKPressed());
+            using (StartTests.ClickWhenShown(shown => shown.Name == "DialogUtil", "OK"))
+                uploaderUI.GetType().GetMethod(nameof(uploaderUI.UploadAndOpenExistingProject), new[] { typeof(IProject), typeof(UploadProjectInfo) })
+                    .Invoke(uploaderUI, new object[] { app.Project, form.UploadProjectInfo });
+
+            var reopened = app.ProjectManager.Project;
+            Assert.NotSame(app.Project, reopened);
+            Assert.Equal(app.Project.FilePath, reopened.FilePath);
+            Assert.True(container.Resolve<IOnlineServicesManager>().IsVersionControlled(reopened));
+            var sprintr = container.Resolve<ISprintrConnector>();
+            sprintr.RefreshProjects();
+            var listed = Assert.Single(sprintr.Projects);
+            Assert.Equal(new[] { "Orders", listed.ProjectID }, new[] { listed.Name, sprintr.GetSprintrProjectID(reopened.FilePath) });
+            var created = Assert.Single(new ModelerIntegrationPortTypeClient("Sprintr").GetProjectsV4(null, new GetProjectsV4 { Username = "uploader@example.com" }));
+            using var repository = new LibGit2Sharp.Repository(new Uri(created.TeamServerLocation).LocalPath);
+            Assert.NotNull(Assert.Single(repository.Branches["main"].Commits).Tree["Orders.mpr"]);
         }
 
-        private static void DownloadTeamServerApp()
-        {
-            try
-            {
-                using var app = TestApps.Create("Orders", "Sales");
-                var git = PutUnderGit(app, out var remote);
-                Commit(app, "First version");
-                Push(app, app.Project);
-                using var teamServer = new TeamServerStandIn(app.Container.Resolve<IConfigurationProvider>().GetSetting("RepositoryService"), new JArray
-                {
-                    new JObject { ["projectId"] = "orders-app", ["type"] = "Git", ["url"] = "", ["isZenranixHosted"] = true, ["projectInfo"] = new JObject { ["name"] = "Orders" } }
-                }, new Uri(remote).AbsoluteUri);
-                SignIn(app.Container, "tester@example.com");
-                var sprintr = app.Container.Resolve<ISprintrConnector>();
-                sprintr.RefreshProjects();
+        // Job 4 of issue 43: the IDE's app list (the sprintr connector's, from the repository service) holds the apps the
+        // portal made for the signed-in user, and none that it made for another.
+        [Fact]
+        public void TheAppListHoldsTheAppsThePortalMadeForTheSignedInUserAndNoOthers() => WithTeamServer(() => InTeamServerDomain(ListTheUsersApps));
 
-                // As the download form's team server part picks the app and the checkout step downloads it.
-                var repository = app.Container.Resolve<IRemoteRepositoryFactory>().Create(sprintr.Projects.Single());
-                var folder = Path.Combine(app.Directory, "clone");
-                var checkedOut = app.Container.Resolve<IVersionControlManager>().GetOperation<ICheckoutOperation>(repository.VersionControlSystem)
-                    .Execute(new CheckoutRequest(repository, git.GetMainBranch(), folder));
-                Assert.True(checkedOut.IsOk, checkedOut.IsOk ? "" : checkedOut.ErrorValue.ErrorMessage + " " + checkedOut.ErrorValue.ErrorDetails);
-                Assert.True(File.Exists(Path.Combine(folder, "Orders.mpr")));
-            }
-            catch (Exception e)
-            {
-                AppDomain.CurrentDomain.SetData("failure", e.ToString());
-            }
+        private static void ListTheUsersApps(IContainer container)
+        {
+            var portal = new ModelerIntegrationPortTypeClient("Sprintr");
+            foreach (var (user, app) in new[] { ("ada@example.com", "Orders"), ("bob@example.com", "Stock"), ("ada@example.com", "Billing") })
+                portal.CreateNewProjectV4(null, new CreateNewProjectV4 { CreateNewAppRequest = new CreateNewProjectV4CreateNewAppRequest { Username = user, Name = app } });
+
+            SignIn(container, "ada@example.com");
+            Assert.Equal(new[] { "Billing", "Orders" }, container.Resolve<ISprintrConnector>().Projects.Select(p => p.Name).OrderBy(n => n));
+        }
+
+        // Job 3 of issue 43: with one app open, another of the user's team server apps (its repository named by the
+        // repository service) is downloaded as the download's checkout step does: the folder holds the other app and its
+        // history. A download into a folder that holds an app is refused, and the folder is left as it was.
+        [Fact]
+        public void WithOneAppOpenAnotherIsDownloadedAndADownloadIntoAnAppsFolderIsRefused() => WithTeamServer(() => InTeamServerDomain(DownloadWithAnAppOpen));
+
+        private static void DownloadWithAnAppOpen(IContainer container)
+        {
+            SignIn(container, "tester@example.com");
+            using var ledger = TestApps.Create(container, "Ledger", "Accounts");
+            Upload(ledger);
+            var projectManager = container.Resolve<IProjectManager>();
+            projectManager.Project = null;
+            projectManager.RaiseProjectClosed(ledger.Project, false);
+            using var atlas = TestApps.Create(container, "Atlas", "Maps");
+            Upload(atlas);
+            var sprintr = container.Resolve<ISprintrConnector>();
+            sprintr.RefreshProjects();
+
+            var manager = container.Resolve<IVersionControlManager>();
+            var git = manager.GetVersionControlSystem(RepositoryType.Git).Value;
+            var repository = container.Resolve<IRemoteRepositoryFactory>().Create(sprintr.Projects.Single(p => p.Name == "Ledger"));
+            var folder = Path.Combine(atlas.Directory, "download");
+            var checkedOut = manager.GetOperation<ICheckoutOperation>(repository.VersionControlSystem).Execute(new CheckoutRequest(repository, git.GetMainBranch(), folder));
+            Assert.True(checkedOut.IsOk, checkedOut.IsOk ? "" : checkedOut.ErrorValue.ErrorMessage + " " + checkedOut.ErrorValue.ErrorDetails);
+            Assert.Equal(new[] { "Ledger.mpr" }, Directory.GetFiles(folder, "*.mpr").Select(Path.GetFileName));
+            var history = manager.GetOperation<IGetCommitHistoryOperation>(git).Execute(
+                new CommitHistoryRequest(git.GetMainBranch(), Option.Some(folder), Option.None, Revision.Head, Option.None, null));
+            Assert.True(history.IsOk, history.IsOk ? "" : history.ErrorValue.ErrorMessage);
+            Assert.Equal(new[] { "Upload of Ledger" }, history.OkValue.Select(c => c.UserMessage.Trim()));
+
+            var into = manager.GetOperation<ICheckoutOperation>(repository.VersionControlSystem).Execute(new CheckoutRequest(repository, git.GetMainBranch(), atlas.Directory));
+            Assert.False(into.IsOk);
+            Assert.True(File.Exists(atlas.Project.FilePath));
+            Assert.False(File.Exists(Path.Combine(atlas.Directory, "Ledger.mpr")));
         }
 
         [Fact]

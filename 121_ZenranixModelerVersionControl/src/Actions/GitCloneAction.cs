@@ -106,9 +106,13 @@ namespace Zenranix.Modeler.VersionControl.Actions
             IEnumerable<IGitActionRequest<Nothing>> BuildRequestChain(string existingCheckoutFolder)
             {
                 // Stays at the enum default when there is no usable existing folder or its clone
-                // type cannot be read.
+                // type cannot be read. The folder (that of the app opened last) is usable only when
+                // it is a checkout of the repository downloaded, and only for a folder a clone would
+                // take (none, or an empty one): its copy keeps its own remote, and it is written over
+                // whatever the checkout directory holds.
                 GitRepositoryCloneType existingCheckoutType = default;
                 if (!string.IsNullOrWhiteSpace(existingCheckoutFolder) && Directory.Exists(existingCheckoutFolder) &&
+                    IsCheckoutOf(existingCheckoutFolder) && !(Directory.Exists(checkoutDirectory) && Directory.EnumerateFileSystemEntries(checkoutDirectory).Any()) &&
                     repositoryService.GetRepositoryCloneType(existingCheckoutFolder) is { IsOk: true } okResult)
                 {
                     existingCheckoutType = okResult.OkValue;
@@ -178,6 +182,10 @@ namespace Zenranix.Modeler.VersionControl.Actions
                     analyticScopeFactory,
                     progressTracker);
             }
+
+            bool IsCheckoutOf(string folder) =>
+                repositoryService.GetConfigValueOrDefault<string>(folder, "remote.origin.url") is { IsOk: true } origin &&
+                (origin.OkValue == remoteUrl || origin.OkValue == remoteRepository.RemoteUri.ToString());
         }
     }
 }

@@ -10,7 +10,7 @@ using Zenranix.Modeler.VersionControl.Operations.Git;
 namespace Zenranix.Modeler.VersionControl.Git;
 
 [Service, SuppressMessage("Code Quality", "IDE0051:Remove unused private members", Justification = "Used by dependency injection framework")]
-internal class GitSprintrProjectInfoProvider : ISprintrProjectInfoProvider
+internal class GitSprintrProjectInfoProvider : ISprintrProjectInfoProvider, Zenranix.Modeler.Sprintr.ISprintrProjectInfoProvider
 {
     private readonly IGitRepositoryService gitRepositoryService;
     private readonly IEnumerable<IVersionControlSystem> versionControlSystems;
@@ -43,6 +43,12 @@ internal class GitSprintrProjectInfoProvider : ISprintrProjectInfoProvider
 
         return Result.Failure<SprintrProjectInfo>("Not a Sprintr project.");
     }
+
+    // The older generation's name for the same look-up, under which the sprintr connector asks its info providers.
+    public Result<VersionControl.Operations.Results.SprintrProjectInfo> TryGetInfo(string projectDirectory) =>
+        TryGetInfoFromDirectory(projectDirectory) is { Successful: true } info
+            ? Result.Success(new VersionControl.Operations.Results.SprintrProjectInfo(info.Value.SprintrProjectID))
+            : Result.Failure<VersionControl.Operations.Results.SprintrProjectInfo>("Not a Sprintr project.");
 
     public Result<SprintrProjectInfo> TryGetInfoFromId(string sprintrProjectId)
     {
