@@ -280,6 +280,8 @@ namespace Zenranix.Modeler.Tests
             var formFactory = container.Resolve(typeof(Program).Assembly.GetType("Zenranix.Modeler.ProjectHandling.IUploadProjectFormFactory"));
             var form = (ProjectHandling.UploadProjectForm)formFactory.GetType().GetMethod("Create").Invoke(formFactory, new object[] { app.Project.Name });
             Assert.True(form.OnOKPressed());
+            // The reopen asks once to convert the app (answered as in StartTests), then the upload's message is closed.
+            using (StartTests.ClickWhenShown(shown => shown.Name == "DialogUtil", "Convert in-place"))
             using (StartTests.ClickWhenShown(shown => shown.Name == "DialogUtil", "OK"))
                 uploaderUI.GetType().GetMethod(nameof(uploaderUI.UploadAndOpenExistingProject), new[] { typeof(IProject), typeof(UploadProjectInfo) })
                     .Invoke(uploaderUI, new object[] { app.Project, form.UploadProjectInfo });
