@@ -169,8 +169,17 @@ namespace Zenranix.Modeler.Tests
             {
                 container ??= TestApps.CreateContainer();
                 var settings = container.Resolve<IConfigurationProvider>();
-                using (new SprintrConnector.SprintrService.RepositoryService(settings.GetSetting("RepositoryService"), settings.GetSetting("SprintrRepositories")))
-                    test(container);
+                try
+                {
+                    using (new SprintrConnector.SprintrService.RepositoryService(settings.GetSetting("RepositoryService"), settings.GetSetting("SprintrRepositories")))
+                        test(container);
+                }
+                finally
+                {
+                    // Signed out as the account menu does, and the settings saved: no refresh token stays in the profile.
+                    container.Resolve<ISignInManager>().SignOut();
+                    container.Resolve<Main.IModelerSettingsManager>().SaveSettings();
+                }
             }
             catch (Exception e)
             {
