@@ -350,10 +350,19 @@ namespace Zenranix.Modeler.Extensibility.Model
                     var property = PropertyOf(method.Name.Substring(4));
                     // A name is set as the IDE renames: its own Rename, with undo and the name's usages updated (an
                     // element not in the app yet, as Create makes it, just takes the name).
-                    var rename = property?.Name == "Name" && (Original as Projects.IHasContext)?.GetProject() != null ? Original.GetType().GetMethods().FirstOrDefault(m => m.Name == "Rename" && m.GetParameters().Select(p => p.ParameterType).Take(3).SequenceEqual(new[] { typeof(Operations.IRenamer), typeof(Common.ActionMode), typeof(string) })) : null;
+                    var renameParameters = new[] { typeof(Operations.IRenamer), typeof(Common.ActionMode), typeof(string) };
+                    var rename = property?.Name == "Name" && (Original as Projects.IHasContext)?.GetProject() != null
+                        ? Original.GetType().GetMethods().FirstOrDefault(m => m.Name == "Rename" && m.GetParameters().Select(p => p.ParameterType).Take(3).SequenceEqual(renameParameters))
+                        : null;
                     if (rename != null)
                     {
-                        Invoke(() => rename.Invoke(Original, rename.GetParameters().Select((p, i) => i == 0 ? (object)Utility.DIContainer.ServiceLocator.ObsoleteResolve<Operations.IRenamer>() : i == 1 ? Common.ActionMode.Do : i == 2 ? arguments[0] : p.HasDefaultValue ? p.DefaultValue : false).ToArray()));
+                        // The renamer, Do, the new name; any further parameter its default (else false).
+                        var renameArguments = rename.GetParameters().Select((p, i) =>
+                            i == 0 ? (object)Utility.DIContainer.ServiceLocator.ObsoleteResolve<Operations.IRenamer>()
+                            : i == 1 ? Common.ActionMode.Do
+                            : i == 2 ? arguments[0]
+                            : p.HasDefaultValue ? p.DefaultValue : false).ToArray();
+                        Invoke(() => rename.Invoke(Original, renameArguments));
                         return;
                     }
 
