@@ -177,8 +177,7 @@ namespace Zenranix.Modeler.Tests
                 finally
                 {
                     // Signed out as the account menu does, and the settings saved: no refresh token stays in the profile.
-                    container.Resolve<ISignInManager>().SignOut();
-                    container.Resolve<Main.IModelerSettingsManager>().SaveSettings();
+                    DeploymentTests.SignOutAndSaveSettings(container);
                 }
             }
             catch (Exception e)
