@@ -142,15 +142,8 @@ namespace Zenranix.Modeler.Tests
             Assert.Empty(domainModel.Entities);
         }
 
-        [Fact]
-        public void StartFromSpreadsheetMakesEntitiesAnAssociationAndAnEnumerationFromTheSheets()
-        {
-            using var app = TestApps.Create(TestApps.Core, "Sheets", "MyFirstModule");
-            var module = (Projects.Module)app.Project.GetModules(ModuleTypeFilter.Source).Single();
-            var requestHandler = LoadExtension(app, "109_ZenranixModelerStartFromSpreadsh", "Zenranix.Modeler.StartFromSpreadsheet.dll").OfType<WebServerExtension>().Single();
-
-            // What the wizard's page posts to the extension's web server of the sheets it read from the .xlsx file.
-            const string sheets = @"{
+        // What start from spreadsheet's page posts to the extension's web server of the sheets it read from the .xlsx file.
+        private const string Sheets = @"{
                 ""workBookData"": { ""Customer"": [ { ""Name"": ""Ann"", ""Status"": ""Gold"" } ], ""Order"": [ { ""Number"": 1, ""Customer"": ""Ann"" } ] },
                 ""workBookColumnTypes"": {
                     ""Customer"": [ { ""type"": ""String"" }, { ""type"": ""Enumeration"", ""enumerationValues"": [ { ""caption"": ""Gold"", ""name"": ""Gold"" } ] } ],
@@ -159,8 +152,16 @@ namespace Zenranix.Modeler.Tests
                 ""associations"": [ { ""name"": ""Order_Customer"", ""enabled"": true,
                     ""parent"": { ""workSheetName"": ""Order"", ""header"": ""Customer"", ""type"": ""String"" },
                     ""child"": { ""workSheetName"": ""Customer"", ""header"": ""Name"", ""type"": ""String"" } } ] }";
+
+        [Fact]
+        public void StartFromSpreadsheetMakesEntitiesAnAssociationAndAnEnumerationFromTheSheets()
+        {
+            using var app = TestApps.Create(TestApps.Core, "Sheets", "MyFirstModule");
+            var module = (Projects.Module)app.Project.GetModules(ModuleTypeFilter.Source).Single();
+            var requestHandler = LoadExtension(app, "109_ZenranixModelerStartFromSpreadsh", "Zenranix.Modeler.StartFromSpreadsheet.dll").OfType<WebServerExtension>().Single();
+
             using var client = new HttpClient();
-            var response = client.PostAsync(new Uri(ExtensionWebServer.BaseUrls[requestHandler], "generateDomainModel"), new StringContent(sheets)).Result;
+            var response = client.PostAsync(new Uri(ExtensionWebServer.BaseUrls[requestHandler], "generateDomainModel"), new StringContent(Sheets)).Result;
             Assert.True(response.StatusCode == HttpStatusCode.OK, response.Content.ReadAsStringAsync().Result);
 
             var domainModel = (DomainModel)module.DomainModel;
@@ -169,6 +170,27 @@ namespace Zenranix.Modeler.Tests
             Assert.Equal("Status", status.Name);
             Assert.Equal("Gold", status.Values.Single().CaptionText.Get("en_US"));
             Assert.Equal("Order_Customer", Assert.Single(domainModel.Associations).Name);
+        }
+
+        // Issue 51, job 2: the wizard's data step, posted the domain-model step's answer, has Node.js run 109's script, which
+        // writes the app's data snapshot as the IDE's own: data/ with the database folder, holding the sheets' rows.
+        [Fact]
+        public void StartFromSpreadsheetsDataStepMakesTheDataSnapshotHoldingTheSheetsRows()
+        {
+            using var app = TestApps.Create(TestApps.Core, "SheetData", "MyFirstModule");
+            var requestHandler = LoadExtension(app, "109_ZenranixModelerStartFromSpreadsh", "Zenranix.Modeler.StartFromSpreadsheet.dll").OfType<WebServerExtension>().Single();
+            using var client = new HttpClient();
+            var made = client.PostAsync(new Uri(ExtensionWebServer.BaseUrls[requestHandler], "generateDomainModel"), new StringContent(Sheets)).Result;
+            var response = client.PostAsync(new Uri(ExtensionWebServer.BaseUrls[requestHandler], "generateDatabase"), made.Content).Result;
+            Assert.Equal(HttpStatusCode.NoContent, response.StatusCode);
+
+            using var snapshot = Ionic.Zip.ZipFile.Read(VersionControl.RevSnapshotter.GetSnapshotFilePath(app.Project));
+            Assert.Contains("data/files/", snapshot.EntryFileNames);
+            using var script = new StreamReader(snapshot["data/database/hsqldb/default/default.script"].OpenReader());
+            var lines = script.ReadToEnd().Split('\n');
+            Assert.Contains("INSERT INTO PUBLIC.\"MyFirstModule$Customer\" VALUES(1,'Ann','Gold')", lines);
+            Assert.Contains("INSERT INTO PUBLIC.\"MyFirstModule$Order\" VALUES(1,1,'Ann')", lines);
+            Assert.Contains("INSERT INTO PUBLIC.\"MyFirstModule$Order_Customer\" VALUES(1,1)", lines);
         }
 
         [Fact]
