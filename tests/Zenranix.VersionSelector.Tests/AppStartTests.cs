@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using Microsoft.Win32;
 using Xunit;
 using Zenranix.Modeler.Main;
@@ -101,6 +102,19 @@ namespace Zenranix.VersionSelector.Tests
             Assert.Contains("Usage: VersionSelector.exe [OPTIONS]", usage);
             Assert.Contains("--file=VALUE", usage);
             Assert.Contains("Path to the Zenranix project file to be opened.", usage);
+        }
+
+        // Issue 51, job 3: the program a user types as the usage names it is the one the build makes, whose start is App's.
+        [Fact]
+        public void TheProgramIsTheOneItsUsageNames()
+        {
+            var usage = Assert.IsType<InformationForm>(StartAsApp().Resolve<ICommandLineHandler>().HandleCommandLineOptions()).Message;
+            var name = Regex.Match(usage, @"Usage: (\S+)").Groups[1].Value;
+            var testOutput = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar));
+            var built = Path.GetFullPath(Path.Combine(testOutput.FullName, "..", "..", "..", "..", "..", "016_ZenranixVersionSelector", "bin", testOutput.Parent.Name, testOutput.Name, name));
+            Assert.True(File.Exists(built), built);
+            var start = Assembly.LoadFrom(built).EntryPoint;
+            Assert.Equal(typeof(Program).FullName + ".Main", start.DeclaringType.FullName + "." + start.Name);
         }
     }
 }
