@@ -56,7 +56,9 @@ namespace Zenranix.Modeler.SprintrConnector.SprintrService
 
         public CreateNewProjectV4Response CreateNewProjectV4(authentication authentication, CreateNewProjectV4 request)
         {
-            var repositories = ConfigurationManager.AppSettings["SprintrRepositories"];
+            // Read from the program's configuration file itself, as the IDE's settings provider reads it (under Mono,
+            // ConfigurationManager.AppSettings gives a web configuration's once System.Web has read its own).
+            var repositories = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None).AppSettings.Settings["SprintrRepositories"]?.Value;
             var app = request.CreateNewAppRequest;
             if (string.IsNullOrEmpty(repositories) || string.IsNullOrEmpty(app?.Username))
                 throw new InvalidOperationException($"The Developer Portal service ({EndpointConfigurationName}) is not available.");

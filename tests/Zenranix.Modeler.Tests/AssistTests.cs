@@ -252,26 +252,26 @@ namespace Zenranix.Modeler.Tests
         {
             using var service = new SuggestionServer.SuggestionServer($"http://localhost:{TestApps.FreeLocalPort()}/");
 
-            var failure = DeploymentTests.RunWithAppSettings(SuggestForACommitLoop, ("ObleVioServiceBaseUrl", service.Address));
+            using var signIn = new SignInServer.SignInServer($"http://localhost:{TestApps.FreeLocalPort()}/");
+
+            var failure = DeploymentTests.RunWithAppSettings(SuggestForACommitLoop, ("ObleVioServiceBaseUrl", service.Address), ("MxId3", signIn.Address));
 
             Assert.True(failure == null, failure);
             var (_, body, authorization) = service.Requests.Single(r => r.Path == "/mars/predict/4");
-            Assert.Equal("Bearer access-1", authorization);
+            Assert.Equal("tester@example.com", SignInTests.BearerUser(authorization));
             Assert.NotEmpty(JObject.Parse(body)["microflowGraph"]["objects"]);
         }
 
         private static void SuggestForACommitLoop()
         {
+            TestApps app = null;
             try
             {
-                using var app = TestApps.Create("Orders", "Sales");
+                app = TestApps.Create("Orders", "Sales");
                 var module = app.Project.GetModules(ModuleTypeFilter.Source).Single();
                 var order = ((DomainModel)module.DomainModel).AddEntity("Order");
                 var microflow = AddLoopOverOrders(module, order, "CommitOrders", false);
-                // The tokens the identity server answers, stored as the sign-in's callback stores them.
-                app.Container.Resolve<ITokenStore>().StoreCredentials(DeploymentTests.Secure("access-1"), DeploymentTests.Secure("refresh-1"),
-                    DeploymentTests.Secure(""), 3600);
-                Assert.True(app.Container.Resolve<ISignInManager>().SignIn());
+                SignInTests.SignIn(app.Container, "tester@example.com");
 
                 // As the microflow editor's assist view makes them for the open microflow.
                 var finder = app.Container.Resolve<IObleVioSuggestionPointFinderFactory>().Create(microflow);
@@ -284,6 +284,14 @@ namespace Zenranix.Modeler.Tests
             catch (Exception e)
             {
                 AppDomain.CurrentDomain.SetData("failure", e.ToString());
+            }
+            finally
+            {
+                if (app != null)
+                {
+                    DeploymentTests.SignOutAndSaveSettings(app.Container);
+                    app.Dispose();
+                }
             }
         }
 

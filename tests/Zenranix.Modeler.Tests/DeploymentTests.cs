@@ -281,11 +281,13 @@ namespace Zenranix.Modeler.Tests
         {
             var folder = Path.Combine(Path.GetDirectoryName(typeof(DeploymentTests).Assembly.Location), "Marketplace");
             using var marketplace = new MarketplaceServer.MarketplaceServer($"http://localhost:{TestApps.FreeLocalPort()}/", folder);
+            using var signIn = new SignInServer.SignInServer($"http://localhost:{TestApps.FreeLocalPort()}/");
 
-            var failure = RunWithAppSettings(MakeAnAppFromATemplateAndDownloadAModule, ("AppTemplate", marketplace.Address + "v3/"), ("AppStorePackages", marketplace.Address + "v2/"));
+            var failure = RunWithAppSettings(MakeAnAppFromATemplateAndDownloadAModule, ("AppTemplate", marketplace.Address + "v3/"), ("AppStorePackages", marketplace.Address + "v2/"),
+                ("MxId3", signIn.Address));
 
             Assert.True(failure == null, failure);
-            Assert.All(marketplace.Requests, r => Assert.EndsWith(" Bearer access-1", r));
+            Assert.All(marketplace.Requests, r => Assert.Equal("tester@example.com", SignInTests.BearerUser(r)));
         }
 
         private static void MakeAnAppFromATemplateAndDownloadAModule()
@@ -298,9 +300,7 @@ namespace Zenranix.Modeler.Tests
                 // Nobody signed in: the client factory refuses.
                 var refused = Assert.ThrowsAsync<InvalidOperationException>(() => provider.GetCategoriesAsync()).GetAwaiter().GetResult();
                 Assert.Equal("The user is not signed in.", refused.Message);
-                // The tokens the identity server answers, stored as the sign-in's callback stores them.
-                container.Resolve<ITokenStore>().StoreCredentials(Secure("access-1"), Secure("refresh-1"), Secure(""), 3600);
-                Assert.True(container.Resolve<ISignInManager>().SignIn());
+                SignInTests.SignIn(container, "tester@example.com");
 
                 var category = provider.GetCategoriesAsync().GetAwaiter().GetResult().Single();
                 Assert.Equal("Starters", category.Name);

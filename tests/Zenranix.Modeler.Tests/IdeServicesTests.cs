@@ -22,7 +22,7 @@ namespace Zenranix.Modeler.Tests
 {
     /// <summary>
     /// Issue 37: services of the IDE that nothing built made or asked (the clipboard, the problems pane's quick fixes,
-    /// the sign-in, the best-practice bot).
+    /// the sign-in (its window: SignInTests), the best-practice bot).
     /// </summary>
     public class IdeServicesTests
     {
@@ -181,59 +181,6 @@ namespace Zenranix.Modeler.Tests
             var problems = new Problems(null);
             microflow.Check(problems);
             Assert.DoesNotContain(problems.GetAllProblems(), p => p.ErrorCode == "CE5117");
-        }
-    
-        // Job 4: the account menu's Sign in (015's SignInMenuViewModel) asks the sign-in manager, which, with no stored token to
-        // sign in with, asks for the sign-in window (025's SignInUI through SignInWindowFactory): its authorize context is made
-        // from the sign-in server's configuration (the setting MxId3, here the stand-in of stubs/SignInServer), then the window
-        // (a UIFramework dialog with a web view) is shown, which needs WPF. A code handed to the stand-in's token endpoint, as the
-        // window's redirect would hand it, signs nobody in.
-        [Fact]
-        public void TheSignInCommandReachesTheSignInWindowAndTheStandInSignsNobodyIn()
-        {
-            using var server = new SignInServer.SignInServer($"http://localhost:{TestApps.FreeLocalPort()}/");
-            var failure = DeploymentTests.RunWithAppSettings(RunSignIn, ("MxId3", server.Address));
-            Assert.True(failure == null, failure);
-            Assert.Equal(new[] { "GET /.well-known/openid-configuration", "POST /token" }, server.Requests);
-        }
-
-        private static void RunSignIn()
-        {
-            try
-            {
-                SignInThroughTheCommand();
-            }
-            catch (System.Exception e)
-            {
-                System.AppDomain.CurrentDomain.SetData("failure", e.ToString());
-            }
-        }
-
-        private static void SignInThroughTheCommand()
-        {
-            const System.Reflection.BindingFlags instance = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public;
-            var container = TestApps.CreateContainer();
-            var signInManager = container.Resolve<UserManagement.ISignInManager>();
-
-            container.Resolve<Core.View.MainWindow.ISignInMenuViewModel>().SignInCommand.Execute(null);
-
-            // The window the command made and showed: the embedded sign-in dialog, authorizing at the stand-in.
-            var signInUI = container.Resolve<UserManagement.Views.ISignInUI>();
-            var window = signInUI.GetType().GetField("signInWindow", instance).GetValue(signInUI);
-            Assert.Equal("SignInDialog", window.GetType().Name);
-            var redirectHandler = (UserManagement.AuthorizeRedirectHandler)window.GetType().GetField("authorizeRedirectHandler", instance).GetValue(window);
-            var authorizeContext = redirectHandler.GetType().GetProperty("AuthorizeContext", instance).GetValue(redirectHandler);
-            Assert.StartsWith(System.Configuration.ConfigurationManager.AppSettings["MxId3"] + "authorize?", (string)authorizeContext.GetType().GetProperty("Url").GetValue(authorizeContext));
-
-            // The window's redirect with a code, handed to its redirect handler as the web view hands it: the call back handler
-            // exchanges the code, which the stand-in refuses; the sign-in UI shows the refusal (OK is pressed) and cancels the
-            // window; nobody is signed in.
-            var retrieveContext = (UserManagement.SsoRetrieveContext)authorizeContext.GetType().GetProperty("RetrieveContext").GetValue(authorizeContext);
-            using (StartTests.ClickWhenShown(form => form.Name == "DialogUtil", "OK"))
-                redirectHandler.Handle("ssoredirect://oauth/callback?code=a-code&state=" + System.Uri.EscapeDataString(retrieveContext.State));
-            Assert.Equal("a-code", retrieveContext.Code);
-            Assert.StartsWith("Getting tokens failed.", retrieveContext.ErrorMessage);
-            Assert.False(signInManager.IsUserSignedIn);
         }
     }
 }

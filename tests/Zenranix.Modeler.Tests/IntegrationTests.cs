@@ -229,10 +229,12 @@ namespace Zenranix.Modeler.Tests
         {
             using var catalog = new DataHubCatalogServer.DataHubCatalogServer($"http://localhost:{TestApps.FreeLocalPort()}/", CatalogFolder);
 
-            var failure = DeploymentTests.RunWithAppSettings(SearchAndConsume, ("DataHubCatalog", catalog.Address));
+            using var signIn = new SignInServer.SignInServer($"http://localhost:{TestApps.FreeLocalPort()}/");
+
+            var failure = DeploymentTests.RunWithAppSettings(SearchAndConsume, ("DataHubCatalog", catalog.Address), ("MxId3", signIn.Address));
 
             Assert.True(failure == null, failure);
-            Assert.All(catalog.Requests, r => Assert.EndsWith(" Bearer token-1", r));
+            Assert.All(catalog.Requests, r => Assert.Equal("tester@example.com", SignInTests.BearerUser(r)));
         }
 
         private static void SearchAndConsume()
@@ -242,8 +244,7 @@ namespace Zenranix.Modeler.Tests
             {
                 app = TestApps.Create("Orders", "Sales");
                 var module = app.Project.GetModules(ModuleTypeFilter.Source).Single(m => m.Name == "Sales");
-                app.Container.Resolve<Zenranix.Modeler.UserManagement.ITokenStore>().StoreCredentials(DeploymentTests.Secure("token-1"), DeploymentTests.Secure("refresh-1"), DeploymentTests.Secure(""), 3600);
-                Assert.True(app.Container.Resolve<Zenranix.Modeler.UserManagement.ISignInManager>().SignIn());
+                SignInTests.SignIn(app.Container, "tester@example.com");
                 var dataHub = app.Container.Resolve<IDataHubDataManager>();
 
                 var found = dataHub.SearchAsync("customer", true).GetAwaiter().GetResult();

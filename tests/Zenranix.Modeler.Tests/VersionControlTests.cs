@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Text;
 using System.Threading.Tasks;
-using Newtonsoft.Json.Linq;
 using Xunit;
 using Zenranix.Common;
 using Zenranix.Modeler.Core;
@@ -140,8 +138,9 @@ namespace Zenranix.Modeler.Tests
         }
 
         // The team server's jobs run in a domain of their own whose settings name a folder of the test as the portal
-        // stand-in's repositories (SprintrRepositories) and a free port of this machine as the repository service
-        // (RepositoryService), where the test starts its stand-in; the domain stays loaded (it ran the Git operations).
+        // stand-in's repositories (SprintrRepositories) and free ports of this machine as the repository service
+        // (RepositoryService) and the sign-in server (MxId3), where the test starts their stand-ins; the domain stays loaded
+        // (it ran the Git operations).
         // The committer's identity is the machine's global Git settings, a folder of the test too.
         private static void WithTeamServer(CrossAppDomainDelegate test)
         {
@@ -153,7 +152,7 @@ namespace Zenranix.Modeler.Tests
             try
             {
                 var failure = DeploymentTests.RunWithAppSettings(test, ("SprintrRepositories", folder),
-                    ("RepositoryService", $"http://localhost:{TestApps.FreeLocalPort()}/repository/"));
+                    ("RepositoryService", $"http://localhost:{TestApps.FreeLocalPort()}/repository/"), ("MxId3", $"http://localhost:{TestApps.FreeLocalPort()}/"));
                 Assert.True(failure == null, failure);
             }
             finally
@@ -172,6 +171,7 @@ namespace Zenranix.Modeler.Tests
                 try
                 {
                     using (new SprintrConnector.SprintrService.RepositoryService(settings.GetSetting("RepositoryService"), settings.GetSetting("SprintrRepositories")))
+                    using (new SignInServer.SignInServer(settings.GetSetting("MxId3")))
                         test(container);
                 }
                 finally
@@ -186,19 +186,16 @@ namespace Zenranix.Modeler.Tests
             }
         }
 
-        // As the sign-in dialog ends: the tokens stored (the access token's claims name the user; the ID token holds the
-        // user's profile, whose name and e-mail sign the commits of a portal app), the sign-in manager
-        // told, and its refresh of the user's apps from the repository service waited for.
+        // Signed in at the sign-in server's stand-in (the access token's claims name the user; the ID token holds the user's
+        // profile, whose name and e-mail sign the commits of a portal app), and the sign-in's refresh of the user's apps from
+        // the repository service waited for.
         private static void SignIn(IContainer container, string userName)
         {
             var sprintr = container.Resolve<ISprintrConnector>();
             using var refreshed = new System.Threading.ManualResetEventSlim();
             Action changed = refreshed.Set;
             sprintr.ProjectsChanged += changed;
-            var claims = Convert.ToBase64String(Encoding.UTF8.GetBytes(new JObject { ["preferred_username"] = userName }.ToString())).TrimEnd('=').Replace('+', '-').Replace('/', '_');
-            container.Resolve<ITokenStore>().StoreCredentials(DeploymentTests.Secure("eyJhbGciOiJub25lIn0." + claims + ".signature"), DeploymentTests.Secure("refresh"),
-                DeploymentTests.Secure(new JObject { ["preferred_username"] = userName, ["mx:user:profile:v1"] = new JObject { ["display_name"] = "Tester", ["user_name"] = userName, ["email"] = userName } }.ToString()), 3600);
-            container.Resolve<ISignInManager>().OnUserSignedIn();
+            SignInTests.SignIn(container, userName);
             Assert.True(refreshed.Wait(TimeSpan.FromSeconds(30)), "the sign-in's refresh of the apps did not end");
             sprintr.ProjectsChanged -= changed;
         }
