@@ -9,6 +9,9 @@ using System.Threading;
 using Xunit;
 using Zenranix.Modeler.BusinessEvents.Model;
 using Zenranix.Modeler.Common;
+using Zenranix.Modeler.Integration;
+using Zenranix.Modeler.Microflows.Expressions;
+using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Extensibility;
 using Zenranix.Modeler.Extensibility.AddOnModules;
 using Zenranix.Modeler.Extensibility.Registries;
@@ -23,6 +26,19 @@ namespace Zenranix.Modeler.Tests
 {
     public class ExtensionHostTests
     {
+        // The flow objects draw with the colour scheme: its tables and the theme, as the start sets them (Program.InitStyles).
+        static ExtensionHostTests()
+        {
+            try
+            {
+                StartSettingsTests.InitStyles();
+            }
+            catch (InvalidOperationException)
+            {
+                // the theme colours were registered already
+            }
+        }
+
         [Fact]
         public void AnExtensionWithAnInvalidManifestIsReportedAndNotLoaded()
         {
@@ -95,8 +111,8 @@ namespace Zenranix.Modeler.Tests
                 .LoadExtensions(app.Project, Path.Combine(app.Directory, "extensions"), LoadTrigger.ProjectOpened));
         }
 
-        // The service "OrderEvents" in module Sales, whose one message "OrderPlaced" this app publishes.
-        private static void AddAPublishedBusinessEventService(TestApps app)
+        // The service "OrderEvents" in module Sales, whose one message "OrderPlaced" this app publishes (as the entity given).
+        private static void AddAPublishedBusinessEventService(TestApps app, DomainModels.EntityIdentifier entity = null)
         {
             var module = app.Project.GetModules(ModuleTypeFilter.Source).Single(m => m.Name == "Sales");
             var events = new BusinessEventService(module, "OrderEvents");
@@ -105,7 +121,68 @@ namespace Zenranix.Modeler.Tests
             var channel = new Channel(definition) { ChannelName = "orders" };
             definition.Channels.Add(channel);
             channel.Messages.Add(new Message(channel) { MessageName = "OrderPlaced", CanPublish = true });
+            if (entity != null)
+                events.OperationImplementations.Add(new ServiceOperation(events) { MessageName = "OrderPlaced", Operation = "publish", EntityId = entity });
             module.AddDocument(events, save: true, info: new SilentProgressInfo());
+        }
+
+        // Issue 49, job 1: the build step over an app whose microflow publishes the event through the module's placeholder
+        // Java action: the call becomes the real one, and the module's startup microflow is made and runs the module's startup.
+        [Fact]
+        public void TheBusinessEventsBuildStepTurnsAPublishingMicroflowsCallIntoTheRealOneAndMakesTheStartupMicroflow()
+        {
+            using var app = TestApps.Create(TestApps.Core, "Events", "Sales", "BusinessEvents");
+            var modules = app.Project.GetModules(ModuleTypeFilter.Source).Cast<Projects.Module>().ToList();
+            var businessEvents = modules.Single(m => m.Name == "BusinessEvents");
+            var sales = modules.Single(m => m.Name == "Sales");
+            var published = ((DomainModels.DomainModel)businessEvents.DomainModel).AddEntity("PublishedBusinessEvent");
+            var order = ((DomainModels.DomainModel)sales.DomainModel).AddEntity("OrderPlaced");
+            JavaActions.JavaAction AddJavaAction(string name, params string[] stringParameters)
+            {
+                var action = new JavaActions.JavaAction(businessEvents, name);
+                UndoManager.Do(action, "parameters", () =>
+                {
+                    action.Parameters.Add(new JavaActions.JavaActionParameter(action, "BusinessEvent", new CodeActions.BasicParameterType(type: new CodeActions.ConcreteEntityType(null, published.Identifier))));
+                    foreach (var parameter in stringParameters)
+                        action.Parameters.Add(new JavaActions.JavaActionParameter(action, parameter, new CodeActions.BasicParameterType(type: new CodeActions.StringType())));
+                });
+                businessEvents.AddDocument(action, save: true, info: new SilentProgressInfo());
+                return action;
+            }
+            var placeholder = AddJavaAction("PublishBusinessEvent_V2");
+            AddJavaAction("PublishBusinessEvent", "EventName");
+            businessEvents.AddDocument(new JavaActions.JavaAction(businessEvents, "StartupBusinessEvents"), save: true, info: new SilentProgressInfo());
+            var shutdown = new Microflows.Microflow(businessEvents, "BSd_ShutdownSubscribers");
+            shutdown.Init();
+            businessEvents.AddDocument(shutdown, save: true, info: new SilentProgressInfo());
+            // Sales.PlaceOrder($Order): start, the placeholder call with $Order as its BusinessEvent, end.
+            var placeOrder = new Microflows.Microflow(sales, "PlaceOrder");
+            placeOrder.Init();
+            UndoManager.Do(placeOrder, "build", () =>
+            {
+                placeOrder.ObjectCollection.AddMicroflowObject(new Microflows.MicroflowParameter(placeOrder.ObjectCollection, new Location(100, 0), "Order", DataType.Object(order)));
+                placeOrder.GetAll<Microflows.StartEvent>().Single().InsertMicroflowAction<JavaActions.CallActions.JavaActionCallAction>(call =>
+                {
+                    call.JavaActionId = placeholder.Identifier;
+                    call.AddParameterMapping(call.CreateParameterMapping("BusinessEvent", new CodeActions.CallActions.BasicCodeActionParameterValue(null, MicroflowExpression.FromString("$Order"))));
+                });
+            });
+            sales.AddDocument(placeOrder, save: true, info: new SilentProgressInfo());
+            LoadTheBusinessEventsExtension(app);
+            AddAPublishedBusinessEventService(app, order.Identifier);
+
+            var worker = app.Container.ResolveAll<Deployment.IDeploymentWorker>().OfType<ExtensionBuildDeploymentWorker>().Single();
+            worker.DoWork(Deployment.DeploymentPhase.TransformModel, app.Project, new Deployment.DeploymentSettings { Mode = Deployment.DeploymentMode.Package }, new SilentProgressInfo());
+
+            var call = (JavaActions.CallActions.JavaActionCallAction)placeOrder.GetAll<Microflows.ActionActivity>().Single().Action;
+            Assert.Equal("BusinessEvents.PublishBusinessEvent", call.JavaActionId.ToString());
+            Assert.Equal(new[] { "$Order", "'Shop.OrderPlaced'" }, call.ParameterMappings.Select(m => ((CodeActions.CallActions.BasicCodeActionParameterValue)m.Value).Argument.ToString()).ToArray());
+            var startup = businessEvents.GetDocuments().OfType<Microflows.Microflow>().Single(m => m.Name == "ASu_BusinessEvents");
+            Assert.Equal(DataTypeKind.Boolean, startup.ReturnType.Kind);
+            Assert.Equal("BusinessEvents.ASu_BusinessEvents", app.Project.Settings.RuntimeSettings.AfterStartupMicroflowId.ToString());
+            var afterStart = startup.GetSequenceFlows().Single(f => f.Origin is Microflows.StartEvent).Destination;
+            Assert.Equal("BusinessEvents.StartupBusinessEvents", ((JavaActions.CallActions.JavaActionCallAction)((Microflows.ActionActivity)afterStart).Action).JavaActionId.ToString());
+            Assert.Empty(app.Project.GetDocuments<BusinessEventService>());
         }
 
         // Issue 46: the first deployment of an app with a published business event and the extension loaded runs through:

@@ -32,7 +32,7 @@ namespace Zenranix.Modeler.Microflows
 {
 	[DefaultProperty("Caption")]
 	[System.Diagnostics.DebuggerDisplay("Action activity {Caption}")]
-	[ModelClass("Microflows", "ActionActivity")]
+	[ModelClass("Microflows", "ActionActivity", SdkName = "Microflows$ActionActivity")]
 	public sealed class ActionActivity: Activity, IActionActivity, IConfigurableByUser, IConnectorTarget, IDragDropTarget, ICopyable, ICanThrowError, IUseVariables, IMaybeVariableSource, IDocumentedObject, IHasMultilineCaption, IPostprocess, IHasUsages, IHasTasks, IDescribable
 	{
 		private readonly Lazy<IActionActivityColorProvider> colorProvider = new Lazy<IActionActivityColorProvider> (() => Utility.DIContainer.ServiceLocator.Resolve<IActionActivityColorProvider>());

@@ -10,7 +10,7 @@ using Zenranix.Modeler.Utility;
 using System.Linq;
 
 namespace Zenranix.Modeler.Microflows {
-	[ModelClass("Microflows", "Activity")]
+	[ModelClass("Microflows", "Activity", SdkName = "Microflows$Activity")]
 	public abstract class Activity : MicroflowObject {
 		protected Activity(IMicroflowObjectCollection container, Common.Location middlePoint, System.Drawing.Size size)
 			: base(container, middlePoint, size) {

@@ -11,6 +11,8 @@ using Zenranix.Modeler.Utility.Undo;
 using Zenranix.StudioPro.ExtensionsAPI.UI;
 using Zenranix.StudioPro.ExtensionsAPI.Model;
 using Zenranix.StudioPro.ExtensionsAPI.Model.Projects;
+using ApiDataTypes = Zenranix.StudioPro.ExtensionsAPI.Model.DataTypes;
+using ApiExpression = Zenranix.Modeler.Extensibility.Services.MicroflowExpressionService.MicroflowExpression;
 
 namespace Zenranix.Modeler.Extensibility.Model
 {
@@ -105,6 +107,11 @@ namespace Zenranix.Modeler.Extensibility.Model
         /// </summary>
         public static object OriginalOf(IStructure structure) => InterceptorOf(structure).Original;
 
+        /// <summary>
+        /// The model that a structure was given by.
+        /// </summary>
+        public static ExtensionModel ModelOf(IStructure structure) => InterceptorOf(structure).Model;
+
         private static StructureInterceptor InterceptorOf(object structure) =>
             ((IProxyTargetAccessor)structure).GetInterceptors().OfType<StructureInterceptor>().Single();
 
@@ -152,11 +159,22 @@ namespace Zenranix.Modeler.Extensibility.Model
                 .Select(element => (T)Wrap(element, typeof(T)));
         }
 
-        public object Wrap(object value, Type type)
+        /// <param name="owner">The model object the value was read from (the one that holds an expression).</param>
+        public object Wrap(object value, Type type, object owner = null)
         {
             if (value == null || type.IsInstanceOfType(value))
             {
                 return value;
+            }
+
+            if (value is Microflows.Expressions.MicroflowExpression expression && type == typeof(StudioPro.ExtensionsAPI.Model.MicroflowExpressions.IMicroflowExpression))
+            {
+                return new ApiExpression(expression, owner);
+            }
+
+            if (value is Common.DataType dataType && type == typeof(ApiDataTypes.DataType))
+            {
+                return ApiDataTypeOf(dataType) ?? throw new NotSupportedException($"The IDE's data type {dataType} is not given to extensions.");
             }
 
             if (value is Common.Location location && type == typeof(Location))
@@ -202,6 +220,37 @@ namespace Zenranix.Modeler.Extensibility.Model
         }
 
         /// <summary>
+        /// The API's data type of an IDE data type, or null for a kind the API has none of (an enumeration, a float).
+        /// </summary>
+        public ApiDataTypes.DataType ApiDataTypeOf(Common.DataType dataType) => dataType.Kind switch
+        {
+            Common.DataTypeKind.Void => ApiDataTypes.DataType.Void,
+            Common.DataTypeKind.Boolean => ApiDataTypes.DataType.Boolean,
+            Common.DataTypeKind.Integer => ApiDataTypes.DataType.Integer,
+            Common.DataTypeKind.Decimal => ApiDataTypes.DataType.Decimal,
+            Common.DataTypeKind.DateTime => ApiDataTypes.DataType.DateTime,
+            Common.DataTypeKind.String => ApiDataTypes.DataType.String,
+            Common.DataTypeKind.Object => ApiDataTypes.DataType.Object(ToQualifiedName<StudioPro.ExtensionsAPI.Model.DomainModels.IEntity>(dataType.EntityId.ToString())),
+            Common.DataTypeKind.List => ApiDataTypes.DataType.List(ToQualifiedName<StudioPro.ExtensionsAPI.Model.DomainModels.IEntity>(dataType.EntityId.ToString())),
+            _ => null,
+        };
+
+        /// <summary>
+        /// The IDE's data type of an API data type.
+        /// </summary>
+        public static Common.DataType DataTypeOf(ApiDataTypes.DataType dataType) => dataType switch
+        {
+            ApiDataTypes.ObjectType objectType => Common.DataType.Object(DomainModels.EntityIdentifier.FromString(objectType.EntityName.FullName)),
+            ApiDataTypes.ListType listType => Common.DataType.List(DomainModels.EntityIdentifier.FromString(listType.EntityName.FullName)),
+            ApiDataTypes.BooleanType => Common.DataType.Boolean,
+            ApiDataTypes.IntegerType => Common.DataType.Integer,
+            ApiDataTypes.DecimalType => Common.DataType.Decimal,
+            ApiDataTypes.DateTimeType => Common.DataType.DateTime,
+            ApiDataTypes.StringType => Common.DataType.String,
+            _ => Common.DataType.Void,
+        };
+
+        /// <summary>
         /// What a model object's member does when called through reflection: its own exception is thrown as is.
         /// </summary>
         private static object Invoke(Func<object> call)
@@ -236,6 +285,10 @@ namespace Zenranix.Modeler.Extensibility.Model
                     return resolved == null ? null : InterceptorOf(resolved).Original;
                 case Location location:
                     return new Common.Location(location.X, location.Y);
+                case ApiExpression expression:
+                    return expression.Original;
+                case ApiDataTypes.DataType dataType when type == typeof(Common.DataType):
+                    return DataTypeOf(dataType);
                 case Enum when type.IsEnum:
                     return Enum.Parse(type, value.ToString());
                 default:
@@ -334,13 +387,15 @@ namespace Zenranix.Modeler.Extensibility.Model
 
             public object Original { get; }
 
+            public ExtensionModel Model => model;
+
             public void Intercept(IInvocation invocation)
             {
                 var method = invocation.Method;
                 var arguments = invocation.Arguments;
                 if (method.Name.StartsWith("get_") || method.Name.StartsWith("Get") && arguments.Length == 0)
                 {
-                    invocation.ReturnValue = model.Wrap(Read(method.Name.Substring(method.Name.StartsWith("get_") ? 4 : 3)), method.ReturnType);
+                    invocation.ReturnValue = model.Wrap(Read(method.Name.Substring(method.Name.StartsWith("get_") ? 4 : 3)), method.ReturnType, Original);
                     return;
                 }
 
@@ -399,7 +454,7 @@ namespace Zenranix.Modeler.Extensibility.Model
             /// <summary>
             /// The API's members whose model object's member has another name.
             /// </summary>
-            private static readonly Dictionary<string, string> IdeNames = new Dictionary<string, string> { ["AddOrUpdateTranslation"] = "Set", ["DirectoryPath"] = "ProjectDir" };
+            private static readonly Dictionary<string, string> IdeNames = new Dictionary<string, string> { ["AddOrUpdateTranslation"] = "Set", ["DirectoryPath"] = "ProjectDir", ["ActionParameters"] = "Parameters" };
 
             /// <summary>
             /// The list property that AddX, InsertX and RemoveX change: the model property of X's plural.
