@@ -185,6 +185,45 @@ namespace Zenranix.Modeler.Tests
             Assert.Empty(app.Project.GetDocuments<BusinessEventService>());
         }
 
+        // Issue 49, job 4: the database connector's and the data importer's build steps (057 and 061, each an extension of its own
+        // folder, as their projects build them) over an app with microflows, for a run on this machine: the connector's live
+        // preview step includes its module's service and Java action and has the module's init microflow register the admin
+        // first; the importer's step looks through every microflow's activities for its import action, then takes its templates
+        // out of the deployment's model.
+        [Fact]
+        public void TheDatabaseConnectorsAndTheDataImportersBuildStepsRunOverAnAppWithMicroflows()
+        {
+            using var app = TestApps.Create(TestApps.Core, "Connect", "Sales", "ExternalDatabaseConnector", "DataImporter");
+            var modules = app.Project.GetModules(ModuleTypeFilter.Source).Cast<Projects.Module>().ToDictionary(m => m.Name);
+            var connector = modules["ExternalDatabaseConnector"];
+            var version = new Constants.Constant(connector, "ExternalDatabaseConnectorVersion");
+            var service = new PublishedRestService(connector, "DbService");
+            var register = new JavaActions.JavaAction(connector, "RegisterAdminAction");
+            var init = new Microflows.Microflow(connector, "ACT_InitLivePreivew");
+            init.Init();
+            UndoManager.Do(version, "version", () => version.DefaultValue = "5.3.0");
+            UndoManager.Do(service, "exclude", () => service.Excluded = true);
+            UndoManager.Do(register, "exclude", () => register.Excluded = true);
+            // The importer's template, and a microflow of the app.
+            var template = new ExcelDataImporter.Model.Template(modules["Sales"], "Orders");
+            var placeOrder = new Microflows.Microflow(modules["Sales"], "PlaceOrder");
+            placeOrder.Init();
+            foreach (var document in new NamedDocument[] { version, service, register, init, template, placeOrder })
+                ((Projects.Module)document.GetModule()).AddDocument(document, save: true, info: new SilentProgressInfo());
+            ExtensionModelWriteTests.LoadExtension(app, "057_ZenranixDatabaseConnectorBuildEx", "Zenranix.DatabaseConnector.BuildExtension.dll");
+            ExtensionModelWriteTests.LoadExtension(app, "061_ZenranixDataImporterZenranixBuil", "Zenranix.DataImporter.ZenranixBuildExtension.dll");
+
+            var worker = app.Container.ResolveAll<Deployment.IDeploymentWorker>().OfType<ExtensionBuildDeploymentWorker>().Single();
+            worker.DoWork(Deployment.DeploymentPhase.TransformModel, app.Project, new Deployment.DeploymentSettings { Mode = Deployment.DeploymentMode.Run }, new SilentProgressInfo());
+
+            Assert.False(service.Excluded);
+            Assert.False(register.Excluded);
+            var afterStart = (Microflows.ActionActivity)init.GetSequenceFlows().Single(f => f.Origin is Microflows.StartEvent).Destination;
+            Assert.Equal("ExternalDatabaseConnector.RegisterAdminAction", ((JavaActions.CallActions.JavaActionCallAction)afterStart.Action).JavaActionId.ToString());
+            Assert.IsType<Microflows.EndEvent>(init.GetSequenceFlows().Single(f => f.Origin == afterStart).Destination);
+            Assert.Empty(app.Project.GetDocuments<ExcelDataImporter.Model.Template>());
+        }
+
         // Issue 46: the first deployment of an app with a published business event and the extension loaded runs through:
         // the extension's build step finds the dependencies.json the deployment generated and lists the event's service
         // among the published ones, and the file keeps it.

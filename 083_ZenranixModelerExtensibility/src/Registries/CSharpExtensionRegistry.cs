@@ -19,7 +19,8 @@ namespace Zenranix.Modeler.Extensibility.Registries
     /// <summary>
     /// Loads .NET extensions: the assembly the manifest names is composed over MEF, and every part it
     /// exports that is an extension (an ExtensionBase) is created, its imports satisfied from the other
-    /// parts of the assembly and, for the Extensions API's interfaces, from the IDE's own services.
+    /// parts of the assembly (and of the extension libraries beside it that it references) and, for the
+    /// Extensions API's interfaces, from the IDE's own services.
     /// An extension whose imports can't be satisfied is not loaded. Unloading disposes the extension's
     /// parts and composition; the assembly itself stays in the IDE's process (net48 can't unload it).
     /// </summary>
@@ -43,7 +44,13 @@ namespace Zenranix.Modeler.Extensibility.Registries
             var manifest = (CSharpExtensionManifest)extensionLoadInfo.Manifest;
             var assembly = Assembly.LoadFrom(Path.Combine(extensionLoadInfo.ExtensionDirectory, manifest.Assembly));
             var catalog = new AssemblyCatalog(assembly);
-            var composition = new CompositionContainer(catalog, CompositionOptions.DisableSilentRejection, new HostServicesExportProvider(container));
+            // The extension libraries in its folder that the assembly references (those that reference the Extensions API
+            // too) satisfy its imports with their parts as well, as the data importer's build steps take its library's services.
+            var libraries = assembly.GetReferencedAssemblies().Where(name => name.Name != typeof(ExtensionBase).Assembly.GetName().Name)
+                .Select(name => Path.Combine(extensionLoadInfo.ExtensionDirectory, name.Name + ".dll")).Where(File.Exists).Select(Assembly.LoadFrom)
+                .Where(library => library.GetReferencedAssemblies().Any(name => name.Name == typeof(ExtensionBase).Assembly.GetName().Name));
+            var composition = new CompositionContainer(new AggregateCatalog(libraries.Select(library => new AssemblyCatalog(library)).Prepend(catalog)),
+                CompositionOptions.DisableSilentRejection, new HostServicesExportProvider(container));
             try
             {
                 // The one service that belongs to the extension rather than to the IDE: paths in its
