@@ -224,6 +224,88 @@ namespace Zenranix.Modeler.Tests
             Assert.Empty(app.Project.GetDocuments<ExcelDataImporter.Model.Template>());
         }
 
+        // Sales.PlaceOrder($Order: Sales.Order, $Orders: list of Sales.Order, $Status: Sales.Status): the start, then a call of
+        // Sales.Process with the given arguments of its parameters, whose result is $Result, then a call that passes $Result on.
+        private static (Microflows.Microflow microflow, JavaActions.CallActions.JavaActionCallAction call) AddPlaceOrder(TestApps app, params string[] arguments)
+        {
+            var sales = (Projects.Module)app.Project.GetModules(ModuleTypeFilter.Source).Single(m => m.Name == "Sales");
+            var order = ((DomainModels.DomainModel)sales.DomainModel).AddEntity("Order");
+            var status = new Enumerations.Enumeration(sales, "Status");
+            var process = new JavaActions.JavaAction(sales, "Process");
+            UndoManager.Do(process, "parameters", () =>
+            {
+                foreach (var parameter in new[] { "First", "Second", "Third" })
+                    process.Parameters.Add(new JavaActions.JavaActionParameter(process, parameter, new CodeActions.BasicParameterType(type: new CodeActions.StringType())));
+            });
+            var microflow = new Microflows.Microflow(sales, "PlaceOrder");
+            microflow.Init();
+            JavaActions.CallActions.JavaActionCallAction call = null;
+            UndoManager.Do(microflow, "build", () =>
+            {
+                var objects = microflow.ObjectCollection;
+                objects.AddMicroflowObject(new Microflows.MicroflowParameter(objects, new Location(100, 0), "Order", DataType.Object(order)));
+                objects.AddMicroflowObject(new Microflows.MicroflowParameter(objects, new Location(220, 0), "Orders", DataType.List(order)));
+                objects.AddMicroflowObject(new Microflows.MicroflowParameter(objects, new Location(340, 0), "Status", DataType.FromEnumeration(status)));
+                void Call(JavaActions.CallActions.JavaActionCallAction action, string[] values)
+                {
+                    action.JavaActionId = process.Identifier;
+                    action.OutputVariableName = "Result";
+                    for (var i = 0; i < values.Length; i++)
+                        action.AddParameterMapping(action.CreateParameterMapping(process.Parameters[i].Name, new CodeActions.CallActions.BasicCodeActionParameterValue(null, MicroflowExpression.FromString(values[i]))));
+                }
+                var first = microflow.GetAll<Microflows.StartEvent>().Single().InsertMicroflowAction<JavaActions.CallActions.JavaActionCallAction>(action => Call(call = action, arguments));
+                first.InsertMicroflowAction<JavaActions.CallActions.JavaActionCallAction>(action => Call(action, new[] { "$Result" }));
+            });
+            foreach (var document in new NamedDocument[] { status, process, microflow })
+                sales.AddDocument(document, save: true, info: new SilentProgressInfo());
+            return (microflow, call);
+        }
+
+        // What the business events build step rests on: an expression's type over the variables of the microflow that holds it,
+        // none where the API has no such type (an enumeration) or the expression names no variable of the microflow.
+        [Fact]
+        public void AnExpressionsComputedTypeIsFoundOverItsMicroflowsVariablesAndNoneForAnEnumerationOrAnUnknownVariable()
+        {
+            using var app = TestApps.Create(TestApps.Core, "Types", "Sales");
+            var (_, call) = AddPlaceOrder(app, "$Orders", "$Status", "$Customer");
+            var model = new Extensibility.Model.ExtensionModel(app.Project);
+            var expressions = app.Container.Resolve<StudioPro.ExtensionsAPI.Services.IMicroflowExpressionService>();
+            var arguments = ((StudioPro.ExtensionsAPI.Model.Microflows.IJavaActionCallAction)model.Wrap(call, typeof(StudioPro.ExtensionsAPI.Model.Microflows.IJavaActionCallAction)))
+                .GetParameterMappings().Select(m => ((StudioPro.ExtensionsAPI.Model.Microflows.IBasicCodeActionParameterValue)m.ParameterValue).Argument).ToList();
+
+            Assert.True(expressions.TryGetComputedType(model, arguments[0], out var orders));
+            Assert.Equal(StudioPro.ExtensionsAPI.Model.DataTypes.DataType.List(model.ToQualifiedName<StudioPro.ExtensionsAPI.Model.DomainModels.IEntity>("Sales.Order")), orders);
+            Assert.False(expressions.TryGetComputedType(model, arguments[1], out _));
+            Assert.False(expressions.TryGetComputedType(model, arguments[2], out _));
+        }
+
+        // What the database connector's and data importer's activities rest on: a name is in use whatever its case, among the
+        // predefined variables too; renaming an action's output variable renames its uses, in a transaction of its own.
+        [Fact]
+        public void AVariableNameIsInUseWhateverItsCaseAndRenamingAnActionsOutputVariableRenamesItsUses()
+        {
+            using var app = TestApps.Create(TestApps.Core, "Names", "Sales");
+            var (microflow, call) = AddPlaceOrder(app);
+            var model = new Extensibility.Model.ExtensionModel(app.Project);
+            var microflows = app.Container.Resolve<StudioPro.ExtensionsAPI.Services.IMicroflowService>();
+            var apiMicroflow = (StudioPro.ExtensionsAPI.Model.Microflows.IMicroflow)model.Wrap(microflow, typeof(StudioPro.ExtensionsAPI.Model.Microflows.IMicroflow));
+
+            Assert.True(microflows.IsVariableNameInUse(apiMicroflow, "oRDER"));
+            Assert.True(microflows.IsVariableNameInUse(apiMicroflow, "CurrentUser"));
+            Assert.False(microflows.IsVariableNameInUse(apiMicroflow, "Customer"));
+
+            var apiCall = (StudioPro.ExtensionsAPI.Model.Microflows.IJavaActionCallAction)model.Wrap(call, typeof(StudioPro.ExtensionsAPI.Model.Microflows.IJavaActionCallAction));
+            microflows.UpdateActionAfterRename(model, apiCall, () =>
+            {
+                var oldName = apiCall.OutputVariableName;
+                apiCall.OutputVariableName = "Total";
+                return (oldName, "Total");
+            });
+            Assert.Equal("Total", call.OutputVariableName);
+            var passedOn = (JavaActions.CallActions.JavaActionCallAction)((Microflows.ActionActivity)microflow.GetSequenceFlows().Single(f => f.Origin == call.Container).Destination).Action;
+            Assert.Equal("$Total", ((CodeActions.CallActions.BasicCodeActionParameterValue)passedOn.ParameterMappings.Single().Value).Argument.ToString());
+        }
+
         // Issue 46: the first deployment of an app with a published business event and the extension loaded runs through:
         // the extension's build step finds the dependencies.json the deployment generated and lists the event's service
         // among the published ones, and the file keeps it.
