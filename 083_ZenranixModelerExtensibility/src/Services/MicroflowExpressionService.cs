@@ -23,8 +23,7 @@ namespace Zenranix.Modeler.Extensibility.Services
         public bool TryGetComputedType(IModel model, IMicroflowExpression microflowExpression, out DataType dataType)
         {
             dataType = null;
-            var expression = (MicroflowExpression)microflowExpression;
-            if (expression.Original == null || !((expression.Owner as IDocumentObject)?.GetDocument() is MicroflowBase microflow))
+            if (!(microflowExpression is MicroflowExpression expression) || expression.Original == null || !((expression.Owner as IDocumentObject)?.GetDocument() is MicroflowBase microflow))
             {
                 return false;
             }
@@ -32,7 +31,7 @@ namespace Zenranix.Modeler.Extensibility.Services
             // Every variable of the microflow: the predefined ones, its parameters and those its objects define.
             var variables = microflow.PredefinedVariables.Concat(microflow.GetAllMicroflowObjects(true)
                 .Select(VariableSourceUtil.GetVariableDefinition).Where(variable => variable != null)
-                .Select(variable => new Variable(variable.Name, variable.DataType, true)));
+                .Select(variable => new Variable(variable.Name, variable.DataType, true))).ToList();
             var context = microflow.CreateExpressionContext(variables);
             // A copy of the expression takes the context (its variables looked up), as the IDE's postprocessing does.
             var copy = Microflows.Expressions.MicroflowExpression.FromString(expression.Text);
