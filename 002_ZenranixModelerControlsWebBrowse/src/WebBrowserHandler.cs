@@ -46,6 +46,7 @@ namespace Zenranix.Modeler.Controls.WebBrowser.Windows
                 KeyboardHandler = new CefKeyboardWrapper(),
                 LifeSpanHandler = new CefLifeSpanHandler(urlCensor),
                 MenuHandler = new CefContextMenuWrapper(),
+                RenderProcessMessageHandler = new CefPageScriptRunner(this),
                 RequestHandler = requestHandler
             };
 
@@ -147,6 +148,8 @@ namespace Zenranix.Modeler.Controls.WebBrowser.Windows
 
         public bool SuspendEnabled { get; set; }
 
+        public string PageScript { get; set; }
+
         public bool AllowReload { get; set; } = true;
 
         public bool IsPinchZoomEnabled { get; set; }
@@ -206,6 +209,25 @@ namespace Zenranix.Modeler.Controls.WebBrowser.Windows
             bool IKeyboardHandler.OnPreKeyEvent(IWebBrowser browserControl, IBrowser browser, KeyType type, int windowsKeyCode, int nativeKeyCode, CefEventFlags modifiers, bool isSystemKey, ref bool isKeyboardShortcut) => false;
 
             bool IKeyboardHandler.OnKeyEvent(IWebBrowser browserControl, IBrowser browser, KeyType type, int windowsKeyCode, int nativeKeyCode, CefEventFlags modifiers, bool isSystemKey) => false;
+        }
+
+        /// <summary>
+        /// Runs the page script in each main frame as soon as its JavaScript context is made.
+        /// </summary>
+        private class CefPageScriptRunner : IRenderProcessMessageHandler
+        {
+            private readonly WebBrowserHandler handler;
+
+            public CefPageScriptRunner(WebBrowserHandler handler)
+            {
+                this.handler = handler;
+            }
+
+            public void OnContextCreated(IWebBrowser chromiumWebBrowser, IBrowser browser, IFrame frame)
+            {
+                if (frame.IsMain && handler.PageScript != null)
+                    frame.ExecuteJavaScriptAsync(handler.PageScript);
+            }
         }
 
         private class CefContextMenuWrapper : IContextMenuHandler

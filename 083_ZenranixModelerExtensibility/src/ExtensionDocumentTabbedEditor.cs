@@ -41,6 +41,12 @@ namespace Zenranix.Modeler.Extensibility
                 controlsTab.Controls.CollectionChanged += OnControlsChanged;
                 Content = layout;
             }
+            else if (viewModel is WebViewDocumentTabViewModel webViewTab)
+            {
+                var webView = new WebViewAdapter();
+                Content = webView;
+                webViewTab.InitWebView(webView);
+            }
         }
 
         /// <summary>

@@ -110,6 +110,17 @@ namespace Zenranix.Modeler
                     attribute.Initialize(type, container);
                 }
             }
+
+            RegisterPlainWebBrowserHandler();
+        }
+
+        /// <summary>
+        /// Where 002's WPF handler of the web browser does not load (under Mono), the stand-in platform's plain one.
+        /// </summary>
+        private static void RegisterPlainWebBrowserHandler()
+        {
+            if (!Eto.Platform.Detect.Supports<Zenranix.Modeler.Controls.WebBrowser.WebBrowser.IWebBrowserHandler>())
+                Eto.Platform.Detect.Add<Zenranix.Modeler.Controls.WebBrowser.WebBrowser.IWebBrowserHandler>(() => new Eto.Wpf.Forms.PlainWebBrowserHandler());
         }
 
         /// <summary>

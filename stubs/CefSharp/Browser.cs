@@ -145,6 +145,8 @@ namespace CefSharp.Wpf
 
 		public IDownloadHandler DownloadHandler { get; set; }
 
+		public IRenderProcessMessageHandler RenderProcessMessageHandler { get; set; }
+
 		public Internals.WpfKeyboardHandler WpfKeyboardHandler { get; set; }
 
 		public event EventHandler<LoadErrorEventArgs> LoadError;

@@ -26,6 +26,12 @@ namespace CefSharp
 	{
 	}
 
+	/// <summary>Told when a frame's JavaScript context is made, before the page's own scripts run.</summary>
+	public interface IRenderProcessMessageHandler
+	{
+		void OnContextCreated(IWebBrowser chromiumWebBrowser, IBrowser browser, IFrame frame);
+	}
+
 	public interface IKeyboardHandler
 	{
 		bool OnPreKeyEvent(IWebBrowser chromiumWebBrowser, IBrowser browser, KeyType type, int windowsKeyCode, int nativeKeyCode, CefEventFlags modifiers, bool isSystemKey, ref bool isKeyboardShortcut);

@@ -261,8 +261,9 @@ namespace Eto.Wpf.Forms
             Callback.OnClosing(Widget, closing);
             if (closing.Cancel)
                 return;
-            closed.Set();
+            // Closed is raised before the modal loop ends, so the dialog is not yet disposed by the one who showed it.
             Callback.OnClosed(Widget, global::System.EventArgs.Empty);
+            closed.Set();
         }
 
         public virtual global::Eto.Forms.Control Content { get; set; }

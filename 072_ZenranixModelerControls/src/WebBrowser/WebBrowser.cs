@@ -191,6 +191,15 @@ namespace Zenranix.Modeler.Controls.WebBrowser
         public void SetProxyAuthentication(string username, SecureString password) => Handler.SetProxyAuthentication(username, password);
 
         /// <summary>
+        /// A script run in each page the browser loads, before the page's own scripts.
+        /// </summary>
+        public string PageScript
+        {
+            get => Handler.PageScript;
+            set => Handler.PageScript = value;
+        }
+
+        /// <summary>
         /// Raised before the browser follows a redirect; a handler that sets RedirectUrl sends it there instead.
         /// </summary>
         public event EventHandler<WebBrowserRedirectEventArgs> Redirect

@@ -42,6 +42,11 @@ namespace Zenranix.Modeler.Controls.WebBrowser
 			void SetIncognito();
 
 			void SetProxyAuthentication(string username, SecureString password);
+
+			/// <summary>
+			/// A script run in each page the browser loads, before the page's own scripts; null runs none.
+			/// </summary>
+			string PageScript { get; set; }
 		}
 	}
 }

@@ -1,3 +1,6 @@
+using System;
+using System.Runtime.CompilerServices;
+using Zenranix.Modeler.Core.Gui;
 using Zenranix.Modeler.Utility;
 using Zenranix.StudioPro.ExtensionsAPI.Model;
 using Zenranix.StudioPro.ExtensionsAPI.UI.Services;
@@ -12,9 +15,29 @@ namespace Zenranix.Modeler.Extensibility.Services
     [Service]
     public class DockingWindowService : IDockingWindowService
     {
-        public void OpenTab(TabViewModelBase tab) => throw ExtensionServices.NoViewHost();
+        private readonly ITabbedEditorManager tabbedEditorManager;
 
-        public void CloseTab(TabViewModelBase tab) => throw ExtensionServices.NoViewHost();
+        /// <summary>
+        /// The dock's tab of each extension tab opened, so it is opened again rather than twice, and closed.
+        /// </summary>
+        private readonly ConditionalWeakTable<TabViewModelBase, ExtensionTabViewModel> tabs = new ConditionalWeakTable<TabViewModelBase, ExtensionTabViewModel>();
+
+        public DockingWindowService(ITabbedEditorManager tabbedEditorManager)
+        {
+            this.tabbedEditorManager = tabbedEditorManager;
+        }
+
+        public void OpenTab(TabViewModelBase tab) => tabbedEditorManager.OpenTab(tabs.GetValue(tab, newTab => new ExtensionTabViewModel(newTab)));
+
+        public void CloseTab(TabViewModelBase tab)
+        {
+            if (!tabs.TryGetValue(tab, out var dockTab))
+                throw new ArgumentException($"The tab '{tab.Title}' is not open.");
+
+            tabbedEditorManager.CloseTab(dockTab);
+            tabs.Remove(tab);
+            tab.OnClosed?.Invoke();
+        }
 
         public void OpenPane(string paneId) => throw ExtensionServices.NoViewHost();
 
