@@ -347,4 +347,24 @@ namespace Eto.Wpf.Drawing
             return (bytes[offset] << 24) | (bytes[offset + 1] << 16) | (bytes[offset + 2] << 8) | bytes[offset + 3];
         }
     }
+
+    /// <summary>An icon's frame: its bitmap (a plain one, of the bytes it is read from), read when it is first asked for.</summary>
+    public class PlainIconFrameHandler : Eto.Drawing.IconFrame.IHandler
+    {
+        public virtual global::System.Object Create(global::Eto.Drawing.IconFrame @frame, global::System.IO.Stream @stream) { return new global::Eto.Drawing.Bitmap(stream); }
+        public virtual global::System.Object Create(global::Eto.Drawing.IconFrame @frame, global::System.Func<global::System.IO.Stream> @load) { return new global::System.Lazy<global::Eto.Drawing.Bitmap>(() => new global::Eto.Drawing.Bitmap(load())); }
+        public virtual global::System.Object Create(global::Eto.Drawing.IconFrame @frame, global::Eto.Drawing.Bitmap @bitmap) { return bitmap; }
+        public virtual global::Eto.Drawing.Bitmap GetBitmap(global::Eto.Drawing.IconFrame @frame) { return frame.ControlObject as global::Eto.Drawing.Bitmap ?? ((global::System.Lazy<global::Eto.Drawing.Bitmap>)frame.ControlObject).Value; }
+        public virtual global::Eto.Drawing.Size GetPixelSize(global::Eto.Drawing.IconFrame @frame) { return GetBitmap(frame).Size; }
+    }
+
+    /// <summary>An icon that keeps its frames (one plain bitmap frame when made from a stream or file).</summary>
+    public class PlainIconHandler : Eto.WidgetHandler<global::System.Collections.Generic.List<global::Eto.Drawing.IconFrame>, Eto.Drawing.Icon>, Eto.Drawing.Icon.IHandler
+    {
+        public virtual void Create(global::System.IO.Stream @stream) { Create(new[] { new global::Eto.Drawing.IconFrame(1, new global::Eto.Drawing.Bitmap(stream)) }); }
+        public virtual void Create(global::System.String @fileName) { Create(new[] { new global::Eto.Drawing.IconFrame(1, new global::Eto.Drawing.Bitmap(fileName)) }); }
+        public virtual void Create(global::System.Collections.Generic.IEnumerable<global::Eto.Drawing.IconFrame> @frames) { Control = new global::System.Collections.Generic.List<global::Eto.Drawing.IconFrame>(frames); }
+        public virtual global::System.Collections.Generic.IEnumerable<global::Eto.Drawing.IconFrame> Frames => Control;
+        public virtual global::Eto.Drawing.Size Size => Control.Count == 0 ? default : Control[0].Size;
+    }
 }

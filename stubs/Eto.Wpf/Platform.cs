@@ -39,6 +39,8 @@ namespace Eto.Wpf
             Add<Eto.Forms.SeparatorMenuItem.IHandler>(() => new Forms.PlainSeparatorMenuItemHandler());
             Add<Eto.Forms.ContextMenu.IHandler>(() => new Forms.Menu.ContextMenuHandler());
             Add<Eto.Drawing.Bitmap.IHandler>(() => new Drawing.PlainBitmapHandler());
+            Add<Eto.Drawing.IconFrame.IHandler>(() => new Drawing.PlainIconFrameHandler());
+            Add<Eto.Drawing.Icon.IHandler>(() => new Drawing.PlainIconHandler());
             Add<Eto.Drawing.Font.IHandler>(() => new Drawing.FontHandler());
         }
     }

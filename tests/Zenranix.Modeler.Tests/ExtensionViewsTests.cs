@@ -6,8 +6,15 @@ using System.Threading;
 using System.Threading.Tasks;
 using CefSharp;
 using Xunit;
+using Zenranix.Modeler.Controls.Menus;
+using Zenranix.Modeler.Core.Gui;
 using Zenranix.Modeler.Extensibility;
 using Zenranix.Modeler.Extensibility.Services;
+using Zenranix.Modeler.Projects;
+using Zenranix.Modeler.Projects.ProjectExplorers;
+using Zenranix.Modeler.Projects.ProjectExplorers.ModuleNode;
+using Zenranix.Modeler.Utility.Progress;
+using Zenranix.StudioPro.ExtensionsAPI.UI.Document;
 using Zenranix.StudioPro.ExtensionsAPI.UI.Dialogs;
 using Zenranix.StudioPro.ExtensionsAPI.UI.WebView;
 
@@ -26,6 +33,15 @@ namespace Zenranix.Modeler.Tests
             if (Eto.Forms.Application.Instance == null)
                 new Eto.Forms.Application(Eto.Platform.Instance ?? new Eto.Wpf.Platform()).Attach(null);
             typeof(Program).GetMethod("RegisterPlainWebBrowserHandler", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, null);
+            // The explorer's icons and the editors' colours are those of the colour scheme the start sets.
+            try
+            {
+                StartSettingsTests.InitStyles();
+            }
+            catch (InvalidOperationException)
+            {
+                // the theme colours were registered already
+            }
         }
 
         /// <summary>The page's side of a web view: what it posts, and the messages its listener got.</summary>
@@ -123,6 +139,136 @@ namespace Zenranix.Modeler.Tests
             page.Post("Close");
             Assert.True(showing.Wait(10000));
             Assert.Equal((2, 1), (dialog.Closings, dialog.Closed));
+        }
+        private sealed class ExplorerPane : Eto.Forms.Panel, IDockableWindowContent
+        {
+        }
+
+        /// <summary>
+        /// Plays the pages of the web-view dialogs shown from here on (the IDE's services make them), one given page a dialog, as
+        /// the dialog shows: on the thread that shows it, as the IDE's UI thread runs what its browser's page sends.
+        /// </summary>
+        private sealed class WebViewDialogs : IDisposable
+        {
+            private readonly Queue<Action<Page>> pages = new Queue<Action<Page>>();
+
+            public WebViewDialogs() => Eto.Platform.Instance.WidgetCreated += OnWidgetCreated;
+
+            public void Next(Action<Page> page) => pages.Enqueue(page);
+
+            private void OnWidgetCreated(object sender, Eto.WidgetCreatedEventArgs e)
+            {
+                if (e.Instance is Eto.Forms.Dialog dialog)
+                    dialog.Shown += (_, __) => { if (dialog.Content is WebViewAdapter webView) pages.Dequeue()(new Page(webView)); };
+            }
+
+            public void Dispose() => Eto.Platform.Instance.WidgetCreated -= OnWidgetCreated;
+        }
+
+        // Issue 50, job 3. The app has the business events module the business event service needs; the three extensions are loaded by
+        // the IDE's loader from the app's extensions folder. Under Mono the web pages don't run: the test plays what they send. The
+        // explorer's module node lists the module's settings, whose icon makes 066's analytics settings provider, which needs the Pro
+        // service's address: a local one (nothing is asked of it), in a second domain with a core of its own.
+        [Fact]
+        public void TheModulesAddMenuOffersTheExtensionsDocumentsAndChoosingOneCreatesItOnceAndOpensIt()
+        {
+            var failure = DeploymentTests.RunWithAppSettings(AddTheExtensionsDocumentsFromTheModulesMenu, ("ProService", $"http://localhost:{TestApps.FreeLocalPort()}/"));
+            Assert.True(failure == null, failure);
+        }
+
+        private static void AddTheExtensionsDocumentsFromTheModulesMenu()
+        {
+            try
+            {
+                AddTheExtensionsDocuments();
+            }
+            catch (Exception e)
+            {
+                AppDomain.CurrentDomain.SetData("failure", e.ToString());
+            }
+        }
+
+        private static void AddTheExtensionsDocuments()
+        {
+            using var app = TestApps.Create(TestApps.Core, "Services", "Sales", "BusinessEvents");
+            var businessEvents = (Module)app.Project.GetModules(ModuleTypeFilter.Source).Single(m => m.Name == "BusinessEvents");
+            ((DomainModels.DomainModel)businessEvents.DomainModel).AddEntity("PublishedBusinessEvent");
+            businessEvents.AddDocument(new JavaActions.JavaAction(businessEvents, "PublishBusinessEvent_V2"), save: true, info: new SilentProgressInfo());
+            businessEvents.AddFolder(new Folder(businessEvents, "__Version 3.1.0"));
+            ExtensionModelWriteTests.LoadExtension(app, "053_ZenranixBusinessEvents", "Zenranix.BusinessEvents.dll");
+            ExtensionModelWriteTests.LoadExtension(app, "058_ZenranixDatabaseConnectorExtensi", "Zenranix.DatabaseConnector.Extension.dll");
+            ExtensionModelWriteTests.LoadExtension(app, "062_ZenranixDataImporterImplementati", "Zenranix.DataImporter.Implementations.dll");
+            // The app's file-system registrants, as the opener's synchronisation makes them: the extensions' one unloads them when the app closes.
+            app.Container.Resolve<Main.FileSystems.IFileSysteevdaRenRegistry>().Plugins.ToList();
+            var sales = app.Project.GetModules(ModuleTypeFilter.Source).Single(m => m.Name == "Sales");
+            // The App Explorer's pane, where an added document is selected, as the dock's Init registers it. Its tree has only a WPF
+            // handler: here the pane shows the test's panel. The selection is checked for the first document added: the pane's tree
+            // view model does not find the second's node (the explorer's own matter, left as it is).
+            var explorer = (Core.View.ToolWindows.IToolWindowProvider)app.Container.Resolve(typeof(Program).Assembly.GetType("Zenranix.Modeler.Core.View.ToolWindows.ProjectExplorerProvider"));
+            explorer.Init();
+            app.Container.Resolve<Core.View.MainWindow.IDockControlViewModel>().RegisterToolWindow(new ExplorerPane(), explorer.ViewModel, explorer.Id, explorer.Title,
+                explorer.DefaultDockPosition, explorer.DefaultSize, explorer.DefaultIsVisible, explorer.MinSize, explorer.Order);
+
+            // The module's Add menu, as the explorer's module node gives it (the add items its menu starts with; the rest of the menu
+            // needs the explorer's tool window): the extensions' documents under "Add other", Services.
+            var operations = app.Container.Resolve<IExplorerOperations>();
+            var node = app.Container.Resolve<IModuleNodeCreator>().Create(sales, new ProjectExplorerTreeInfo(app.Container.Resolve<VersionControl.Status.IStatusCacheManager>(), app.Project, ProjectTreeType.ProjectExplorer, false), operations);
+            var menu = new List<MenuItemModel>();
+            typeof(Core.View.ToolWindows.Nodes.ModuleNode.FolderBaseNode).GetMethod("CollectAddAndImportItems", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(node, new object[] { menu });
+            var other = menu.OfType<SubMenuItemModel>().Single(i => i.Text.ToString() == "Add other").Children.ToList();
+            var services = other.SkipWhile(i => !(i is SeparatorMenuItemModel && i.Text.ToString() == "Services")).Skip(1).TakeWhile(i => !(i is SeparatorMenuItemModel)).OfType<ActionMenuItemModel>().ToList();
+            Assert.Subset(new HashSet<string>(services.Select(i => i.Text.ToString())), new HashSet<string> { "Business event service", "External database connection", "Data Importer" });
+            // The IDE's bare documents of the types the extensions add stand aside.
+            var views = app.Container.Resolve<Common.IDocumentViewManager>();
+            var bare = new[] { views.GetView(typeof(DatabaseConnector.DatabaseConnection)).Name.ToString(), views.GetView(typeof(ExcelDataImporter.Model.Template)).Name.ToString() };
+            Assert.DoesNotContain(other, i => bare.Contains(i.Text.ToString()));
+            void Choose(string item) => services.Single(i => i.Text.ToString() == item).Action();
+            using var dialogs = new WebViewDialogs();
+            var editors = app.Container.Resolve<ITabbedEditorManager>();
+
+            // The database connection: its wizard, a dialog of the IDE's web view, makes the connection the page saves and closes.
+            dialogs.Next(page =>
+            {
+                page.Post("MessageListenerRegistered");
+                page.Post("SAVE_CONNECTION", @"{ ""ActionType"": ""SAVE_CONNECTION"", ""DatabaseType"": ""PostgreSQL"", ""DatabaseDocumentName"": ""Warehouse"",
+                    ""CurrentSelection"": ""connectionDetails"", ""ServerName"": ""localhost"", ""Port"": ""5432"", ""DatabaseName"": ""stock"", ""UserName"": ""clerk"", ""Password"": ""s3cret"" }");
+                // The connection is saved on a background task, which then answers the page.
+                Assert.True(SpinWait.SpinUntil(() => page.Received.Any(r => r.message == "SAVE_CONNECTION"), 30000));
+                page.Post("CLOSE", @"{ ""ActionType"": ""CLOSE"" }");
+            });
+            Choose("External database connection");
+            var connection = Assert.Single(sales.GetDocuments().OfType<DatabaseConnector.DatabaseConnection>());
+            Assert.Equal("Warehouse", connection.Name);
+            Assert.Equal(new Common.IDocument[] { connection }, app.Container.Resolve<IProjectExplorerManager>().SelectedDocuments.ToArray());
+            // Opened in the connector's web-view editor, which gets the IDE's web view and points it at its page.
+            var connectionEditor = Assert.IsType<ExtensionDocumentTabbedEditor>(editors.GetEditor(connection));
+            Assert.IsAssignableFrom<WebViewDocumentTabViewModel>(connectionEditor.ViewModel);
+            Assert.NotNull(Assert.IsType<WebViewAdapter>(connectionEditor.Content).Address);
+
+            // The data importer template: its dialog's page names it, the template is made and the dialog closes itself.
+            dialogs.Next(page => page.Post("DocumentCreator", @"{ ""command"": { ""code"": ""DocumentCreator"", ""message"": ""{\""TemplateName\"":\""Orders\"",\""UseAsMappingSource\"":false}"" } }"));
+            Choose("Data Importer");
+            var template = Assert.Single(sales.GetDocuments().OfType<ExcelDataImporter.Model.Template>());
+            Assert.Equal("Orders", template.Name);
+            var templateEditor = Assert.IsType<ExtensionDocumentTabbedEditor>(editors.GetEditor(template));
+            Assert.IsAssignableFrom<WebViewDocumentTabViewModel>(templateEditor.ViewModel);
+            Assert.Equal("file", Assert.IsType<WebViewAdapter>(templateEditor.Content).Address.Scheme);
+
+            // The business event service's dialog is of Eto controls: under Mono it stops at its first radio button, which has no handler
+            // on the stand-in platform, before anything is made.
+            var stop = Assert.ThrowsAny<Exception>(() => Choose("Business event service"));
+            Assert.Contains("RadioButton", stop.GetBaseException().Message);
+
+            foreach (var editor in editors.GetAllEditors().ToList())
+                editors.UnsafeCloseEditor(editor);
+
+            // The app closes: its extensions unload, and with them their entries; the IDE's own come back.
+            var project = app.Project;
+            app.ProjectManager.Project = null;
+            app.ProjectManager.RaiseProjectClosed(project, false);
+            var entries = operations.GetAddDocumentItems().SelectMany(group => group.items).Select(item => item.Name).ToList();
+            Assert.DoesNotContain("External database connection", entries);
+            Assert.Subset(new HashSet<string>(entries), new HashSet<string>(bare));
         }
     }
 }

@@ -59,6 +59,7 @@ namespace Zenranix.Modeler.Projects.ProjectExplorers
         private readonly IProjectTreeProvider projectTreeProvider;
         private readonly Zenranix.Modeler.Theming.IImageEditor imageEditor;
         private readonly IRenamer renamer;
+        private readonly IEnumerable<Extensibility.IExtensionRegistry> extensionRegistries;
 
         public IProjectExplorerManager ProjectExplorerManager { get; }
 
@@ -94,8 +95,10 @@ namespace Zenranix.Modeler.Projects.ProjectExplorers
             IEnumerable<INamedDocumentTypeView> documentTypeViews,
             IProjectTreeProvider projectTreeProvider,
             Zenranix.Modeler.Theming.IImageEditor imageEditor,
-            IRenamer renamer)
+            IRenamer renamer,
+            IEnumerable<Extensibility.IExtensionRegistry> extensionRegistries)
         {
+            this.extensionRegistries = extensionRegistries;
             this.documentPackageExporter = documentPackageExporter;
             this.storageUI = storageUI;
             this.documentPackageImporterUI = documentPackageImporterUI;
@@ -355,11 +358,16 @@ namespace Zenranix.Modeler.Projects.ProjectExplorers
         public void AddDocument(IFolder container, INamedDocument document)
         {
             container.AddDocument(document, true, false);
+            EditAndSelect(document);
+        }
+
+        private void EditAndSelect(INamedDocument document)
+        {
             DocumentUtil.Edit(document, default(FocusInfo), true);
             // Set before the structure-change event so the handler can select this document once
             // the tree is rebuilt.
             elementToSelect = document;
-            container.GetProject().RaiseStructureChanged();
+            document.GetProject().RaiseStructureChanged();
         }
 
         /// <summary>
@@ -368,14 +376,22 @@ namespace Zenranix.Modeler.Projects.ProjectExplorers
         /// </summary>
         public IReadOnlyList<(string category, IReadOnlyList<AddDocumentItem> items)> GetAddDocumentItems()
         {
-            return documentTypeViews
-                .Where(view => view.Visible && view.Category != null)
+            // The loaded extensions' entries follow the IDE's in their category (a category of their own comes last); an
+            // extension's entry stands for the IDE's bare document of a type it edits.
+            var extensionItems = Extensibility.ExtensionAddDocumentItems.Get(extensionRegistries, EditAndSelect).ToList();
+            var groups = documentTypeViews
+                .Where(view => view.Visible && view.Category != null && !Extensibility.ExtensionAddDocumentItems.AddsDocumentsOf(extensionRegistries, view.Type))
                 .GroupBy(view => view.Category.Name)
                 .OrderBy(group => group.Min(view => view.Category.Weight))
                 .Select(group => (group.Key, (IReadOnlyList<AddDocumentItem>)group
                     .OrderBy(view => view.Weight)
                     .Select(view => new AddDocumentItem(view.Name, view.EtoIcon, folder => view.CreateDocument(folder)))
+                    .Concat(extensionItems.Where(entry => entry.category == group.Key).Select(entry => entry.item))
                     .ToList()))
+                .ToList();
+            return groups.Concat(extensionItems.Where(entry => groups.All(group => group.Key != entry.category))
+                    .GroupBy(entry => entry.category)
+                    .Select(group => (group.Key, (IReadOnlyList<AddDocumentItem>)group.Select(entry => entry.item).ToList())))
                 .ToList();
         }
 
