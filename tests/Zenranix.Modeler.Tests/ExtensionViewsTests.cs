@@ -32,7 +32,7 @@ namespace Zenranix.Modeler.Tests
         {
             if (Eto.Forms.Application.Instance == null)
                 new Eto.Forms.Application(Eto.Platform.Instance ?? new Eto.Wpf.Platform()).Attach(null);
-            typeof(Program).GetMethod("RegisterPlainWebBrowserHandler", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, null);
+            TestApps.RegisterPlainWebBrowserHandler();
             // The explorer's icons and the editors' colours are those of the colour scheme the start sets.
             try
             {

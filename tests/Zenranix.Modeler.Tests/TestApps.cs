@@ -142,6 +142,7 @@ namespace Zenranix.Modeler.Tests
             // (services such as KeysPressedProvider read Application.Instance).
             if (Eto.Forms.Application.Instance == null)
                 new Eto.Forms.Application(Eto.Platform.Instance ?? new Eto.Wpf.Platform()).Attach(null);
+            RegisterPlainWebBrowserHandler();
             // The IDE's assemblies as the start's assembly source takes them (with Zenranix.Common), and the
             // Extensions API's interfaces that the IDE names it serves (ImportServiceInterfaces, which Mono
             // can't read from an assembly whose WPF attributes don't load).
@@ -152,6 +153,12 @@ namespace Zenranix.Modeler.Tests
             container.Resolve<Zenranix.Modeler.UIFramework.Progress.IProgressSettings>().EnableSimpleProgress = true;
             return container;
         }
+
+        /// <summary>
+        /// The web browser's handler the start gives the platform where 002's WPF one does not load (under Mono).
+        /// </summary>
+        internal static void RegisterPlainWebBrowserHandler() =>
+            typeof(Program).GetMethod("RegisterPlainWebBrowserHandler", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, null);
 
         /// <summary>
         /// Loads the .mpr and makes it the current app, as the opener's load and initialise steps do.
