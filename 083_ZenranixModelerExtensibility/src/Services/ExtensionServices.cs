@@ -11,7 +11,7 @@ using Zenranix.StudioPro.ExtensionsAPI.UI.Services;
     typeof(ILocalRunConfigurationsService), typeof(IMessageBoxService), typeof(IMicroflowExpressionEditorService),
     typeof(IRuntimeService), typeof(ISelectorDialogService), typeof(IUserAuthenticationService), typeof(IDocumentViewService),
     typeof(IIntegrationOverviewService), typeof(IAppService), typeof(IDataImporterElementService),
-    typeof(IPageGenerationService), typeof(INavigationManagerService))]
+    typeof(IPageGenerationService), typeof(INavigationManagerService), typeof(IBackgroundJobService))]
 
 namespace Zenranix.Modeler.Extensibility.Services
 {
