@@ -50,9 +50,12 @@ namespace Zenranix.Modeler.Extensibility
         /// </summary>
         public WebBrowser Browser { get; }
 
+        /// <summary>
+        /// A web view that has loaded nothing yet is at about:blank (the view models compare it with where they go).
+        /// </summary>
         public Uri Address
         {
-            get => Uri.TryCreate(Browser.Address, UriKind.Absolute, out var address) ? address : null;
+            get => Uri.TryCreate(Browser.Address ?? "about:blank", UriKind.Absolute, out var address) ? address : null;
             set => Browser.Address = value?.AbsoluteUri;
         }
 

@@ -94,6 +94,15 @@ namespace Zenranix.Modeler
         }
 
         /// <summary>
+        /// The IDE's own extensions, which the build lays out beside the program (extensions/), loaded for the session.
+        /// </summary>
+        public static void LoadIdeLevelExtensions(IContainer container)
+        {
+            container.Resolve<Extensibility.IIdeLevelExtensionLoader>().LoadExtensions(
+                System.IO.Path.Combine(System.IO.Path.GetDirectoryName(typeof(Program).Assembly.Location), "extensions"));
+        }
+
+        /// <summary>
         /// Registers every [PlatformHandler] class with Eto, its constructor taking services from the
         /// container, and the WPF handlers that carry no such attribute.
         /// </summary>

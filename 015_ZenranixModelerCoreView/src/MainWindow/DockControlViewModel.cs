@@ -108,6 +108,11 @@ namespace Zenranix.Modeler.Core.View.MainWindow
 			ToolWindowViewModels.Add(vm);
 		}
 
+		public void UnregisterToolWindow(IToolWindowViewModel toolWindowViewModel)
+		{
+			ToolWindowViewModels.Remove(toolWindowViewModel);
+		}
+
 		private static ToolWindowViewModel CreateToolWindowViewModel(IToolWindowProvider provider)
 		{
 			return CreateToolWindowViewModel(provider.View, provider.ViewModel, provider.Id, provider.Title,

@@ -42,6 +42,7 @@ namespace Zenranix.Modeler.Core.View.MainWindow
 		/// </summary>
 		void RegisterToolWindow(IDockableWindowContent view, IToolWindowContentViewModel viewModel, string id,
 			string title, DefaultDockPosition defaultDockPosition, int defaultSize, bool defaultIsVisible, int minSize, int order);
+		void UnregisterToolWindow(IToolWindowViewModel toolWindowViewModel);
 
 		void AddTabbedEditor(IDocument document);
 		/// <summary>

@@ -15,6 +15,11 @@ namespace Zenranix.Modeler.Core.View.MainWindow
 
 		ICommand PublishCommand { get; }
 
+		/// <summary>
+		/// The top bar's buttons (the providers' and the extensions').
+		/// </summary>
+		System.Collections.ObjectModel.ObservableCollection<MxDockButtonViewModel> ButtonViewModels { get; }
+
 		void Init();
 	}
 }

@@ -58,6 +58,7 @@ namespace Zenranix.Modeler.Core.View.MainWindow
         private readonly IDockControlViewModel dockControlViewModel;
         private readonly IMainWindowViewModel mainWindowViewModel;
         private readonly IMainMenuFactory mainMenuFactory;
+        private readonly IMainMenuViewModel mainMenuViewModel;
         private readonly IWindowFlasher windowFlasher;
         private readonly IStatusBarFactory statusBarFactory;
 
@@ -83,8 +84,10 @@ namespace Zenranix.Modeler.Core.View.MainWindow
                           IMergingDocumentsManager mergingDocumentsManager,
                           IGuiThreadExecutor guiThreadExecutor,
                           IDashboardManager dashboardManager,
-                          IAppStoreManager appStoreManager)
+                          IAppStoreManager appStoreManager,
+                          IMainMenuViewModel mainMenuViewModel)
         {
+            this.mainMenuViewModel = mainMenuViewModel;
             this.dockControlViewModel = dockControlViewModel;
             this.mainWindowViewModel = mainWindowViewModel;
             this.mainMenuFactory = mainMenuFactory;
@@ -144,6 +147,9 @@ namespace Zenranix.Modeler.Core.View.MainWindow
             // The menu and content are built only after the plugins start, so menu items and dock
             // buttons from plugins can exist when they are created.
             this.Handler.SetMainMenu(this.mainMenuFactory.Create());
+            // Items registered later (the extensions' menus as they load and unload) come in a menu bar built again over
+            // the same items: gathering them again would register the providers' menus twice.
+            this.mainMenuViewModel.MenuItemsChanged += () => this.Handler.SetMainMenu(new MainMenu(this.mainMenuViewModel));
             this.Content = this.CreateContent();
 
             // Started is raised only once the window has its menu and content, so listeners can

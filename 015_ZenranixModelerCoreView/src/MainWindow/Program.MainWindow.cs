@@ -23,6 +23,8 @@ namespace Zenranix.Modeler
             var mainWindowManager = container.Resolve<IMainWindowManager>();
             mainWindowManager.Init(mainWindow);
             mainWindow.Init();
+            // The IDE's own extensions, whose menus, buttons and panes join the window's.
+            LoadIdeLevelExtensions(container);
             mainWindow.Shown += (sender, args) => mainWindowManager.RaiseShown();
             mainWindow.Closed += (sender, args) => wpfApplication.Shutdown();
 

@@ -21,5 +21,11 @@ namespace Zenranix.Modeler.Core.View.Menus
 		void RegisterToolWindow(IToolWindowViewModel toolWindowViewModel, int menuItemPosition, string menuItemTitle, System.Func<IEnumerable<IMenuItemViewModel>> getExtraMenuItems);
 		void Init();
 		void RegisterMenuItemViewModels(IEnumerable<IMenuItemViewModel> viewModels);
+		void UnregisterMenuItemViewModels(IEnumerable<IMenuItemViewModel> viewModels);
+
+		/// <summary>
+		/// Items were registered or unregistered after the menus were gathered (the extensions' menus as they load and unload).
+		/// </summary>
+		event System.Action MenuItemsChanged;
 	}
 }

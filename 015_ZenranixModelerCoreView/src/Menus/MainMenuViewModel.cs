@@ -20,6 +20,7 @@ namespace Zenranix.Modeler.Core.View.Menus
 		private readonly IEnumerable<IMenuItemsProvider> menuItemsProviders;
 		private readonly IEnumerable<ITopLevelMenuItemsProvider> topLevelMenuItemsProviders;
 		private readonly List<IMenuItemViewModel> registeredMenuItems = new List<IMenuItemViewModel>();
+		private List<(string title, string description, int position)> providedTopLevelMenuItems = new List<(string title, string description, int position)>();
 
 		public MainMenuViewModel(IEnumerable<IMenuItemsProvider> menuItemsProviders, IEnumerable<ITopLevelMenuItemsProvider> topLevelMenuItemsProviders)
 		{
@@ -31,6 +32,8 @@ namespace Zenranix.Modeler.Core.View.Menus
 
 		public IList<(string title, string description, int position)> TopLevelMenuItems { get; } = new List<(string title, string description, int position)>();
 
+		public event Action MenuItemsChanged;
+
 		public void Init()
 		{
 			MenuItems.Clear();
@@ -38,7 +41,12 @@ namespace Zenranix.Modeler.Core.View.Menus
 				MenuItems.Add(menuItem);
 
 			// The providers' menus (extensions) register their items while they are asked.
-			var providedTopLevelMenuItems = topLevelMenuItemsProviders.SelectMany(p => p.GetTopLevelMenuItems()).ToList();
+			providedTopLevelMenuItems = topLevelMenuItemsProviders.SelectMany(p => p.GetTopLevelMenuItems()).ToList();
+			UpdateTopLevelMenuItems();
+		}
+
+		private void UpdateTopLevelMenuItems()
+		{
 			// The fixed menus (File, Edit, View, ...) that the items name, in the enum's order, with
 			// the providers' menus among them by position.
 			var fixedTopLevelMenuItems = Enum.GetValues(typeof(TopLevelMenu)).Cast<TopLevelMenu>()
@@ -66,6 +74,26 @@ namespace Zenranix.Modeler.Core.View.Menus
 			registeredMenuItems.AddRange(newMenuItems);
 			foreach (var menuItem in newMenuItems)
 				MenuItems.Add(menuItem);
+			OnMenuItemsChanged();
+		}
+
+		public void UnregisterMenuItemViewModels(IEnumerable<IMenuItemViewModel> viewModels)
+		{
+			foreach (var menuItem in viewModels.ToList())
+			{
+				registeredMenuItems.Remove(menuItem);
+				MenuItems.Remove(menuItem);
+			}
+			OnMenuItemsChanged();
+		}
+
+		/// <summary>
+		/// The fixed menus shown are those that have items now.
+		/// </summary>
+		private void OnMenuItemsChanged()
+		{
+			UpdateTopLevelMenuItems();
+			MenuItemsChanged?.Invoke();
 		}
 	}
 }

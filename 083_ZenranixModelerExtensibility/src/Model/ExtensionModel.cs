@@ -70,11 +70,11 @@ namespace Zenranix.Modeler.Extensibility.Model
         public ITransaction StartTransaction(string description) => new Transaction(this, description);
 
         /// <summary>
-        /// Hands each UI extension of an app this model of it, as its CurrentApp.
+        /// Hands each UI extension of an app this model of it, as its CurrentApp (none when no app is given: it closed).
         /// </summary>
         public static void HandTo(Core.IProject project, IEnumerable<object> extensions)
         {
-            var model = new ExtensionModel(project);
+            var model = project == null ? null : new ExtensionModel(project);
             foreach (var extension in extensions.OfType<UIExtensionBase>())
             {
                 extension.currentApp = model;

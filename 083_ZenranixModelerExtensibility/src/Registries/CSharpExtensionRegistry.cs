@@ -76,6 +76,8 @@ namespace Zenranix.Modeler.Extensibility.Registries
                     throw new InvalidOperationException($"The assembly '{manifest.Assembly}' exports no extension.");
                 }
 
+                // Their menus, top-bar buttons and panes are in the IDE while they are loaded.
+                container.Resolve<IUIExtensionHost>().Add(extensions);
                 return new CSharpExtensionInfo(extensionLoadInfo, supportsUnloading, extensions, composition);
             }
             catch
@@ -87,6 +89,7 @@ namespace Zenranix.Modeler.Extensibility.Registries
 
         protected override void Unload(CSharpExtensionInfo extension)
         {
+            container.Resolve<IUIExtensionHost>().Remove(extension.Extensions);
             foreach (var disposable in extension.Extensions.OfType<IDisposable>())
             {
                 disposable.Dispose();

@@ -16,15 +16,17 @@ namespace Zenranix.Modeler.Extensibility.Services
     public class DockingWindowService : IDockingWindowService
     {
         private readonly ITabbedEditorManager tabbedEditorManager;
+        private readonly Core.View.MainWindow.IDockControlViewModel dockControlViewModel;
 
         /// <summary>
         /// The dock's tab of each extension tab opened, so it is opened again rather than twice, and closed.
         /// </summary>
         private readonly ConditionalWeakTable<TabViewModelBase, ExtensionTabViewModel> tabs = new ConditionalWeakTable<TabViewModelBase, ExtensionTabViewModel>();
 
-        public DockingWindowService(ITabbedEditorManager tabbedEditorManager)
+        public DockingWindowService(ITabbedEditorManager tabbedEditorManager, Core.View.MainWindow.IDockControlViewModel dockControlViewModel)
         {
             this.tabbedEditorManager = tabbedEditorManager;
+            this.dockControlViewModel = dockControlViewModel;
         }
 
         public void OpenTab(TabViewModelBase tab) => tabbedEditorManager.OpenTab(tabs.GetValue(tab, newTab => new ExtensionTabViewModel(newTab)));
@@ -39,9 +41,12 @@ namespace Zenranix.Modeler.Extensibility.Services
             tab.OnClosed?.Invoke();
         }
 
-        public void OpenPane(string paneId) => throw ExtensionServices.NoViewHost();
+        /// <summary>
+        /// Shows the tool window of the pane of that Id (the extension opens the pane as it shows).
+        /// </summary>
+        public void OpenPane(string paneId) => dockControlViewModel.GetToolWindow(paneId).IsVisible = true;
 
-        public void ClosePane(string paneId) => throw ExtensionServices.NoViewHost();
+        public void ClosePane(string paneId) => dockControlViewModel.GetToolWindow(paneId).IsVisible = false;
 
         public bool TryOpenEditor(IAbstractUnit unit, IElement elementToFocus = null) => throw ExtensionServices.NoAppModel();
 
