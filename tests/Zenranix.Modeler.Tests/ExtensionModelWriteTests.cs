@@ -35,7 +35,7 @@ namespace Zenranix.Modeler.Tests
         /// <summary>
         /// Loads the built extension of the given folder into the app with the IDE's own loader.
         /// </summary>
-        private static ExtensionBase[] LoadExtension(TestApps app, string folder, string assembly)
+        internal static ExtensionBase[] LoadExtension(TestApps app, string folder, string assembly)
         {
             var extensionDirectory = Path.Combine(app.Directory, "extensions", Path.GetFileNameWithoutExtension(assembly));
             var built = Path.GetFullPath(Path.Combine(typeof(ExtensionModelWriteTests).Assembly.Location, "../../../../../../" + folder + "/bin/Debug/net48"));

@@ -233,5 +233,80 @@ namespace Zenranix.Modeler.Tests
                 AppDomain.CurrentDomain.SetData("failure", e.ToString());
             }
         }
+
+        // Issue 50, job 4: with the database connector (058) and the data importer (062) loaded into the app by the IDE's own
+        // loader, the editor's toolbox offers their activities; the import activity dragged onto the canvas has its extension's
+        // caption, and editing it shows the extension's view in the IDE's dialog, whose web view has the extension's
+        // page; they go when the app closes. Under Mono there is no page: the test plays it (its "close" command) through the
+        // browser's message bus.
+        [Fact]
+        public void TheToolboxOffersTheExtensionsActivitiesAndEditingOneShowsItsExtensionsView()
+        {
+            var failure = DeploymentTests.RunWithAppSettings(EditAnExtensionsActivity, ("ProService", $"http://localhost:{TestApps.FreeLocalPort()}/"));
+            Assert.True(failure == null, failure);
+        }
+
+        private static void EditAnExtensionsActivity()
+        {
+            try
+            {
+                using var app = TestApps.Create("Flows", "Sales");
+                // The browsers the IDE makes, with the plain handler the start gives the platform under Mono.
+                var browsers = new System.Collections.Concurrent.ConcurrentQueue<Eto.Wpf.Forms.PlainWebBrowserHandler>();
+                Eto.Platform.Instance.Add<Controls.WebBrowser.WebBrowser.IWebBrowserHandler>(() =>
+                {
+                    var handler = new Eto.Wpf.Forms.PlainWebBrowserHandler();
+                    browsers.Enqueue(handler);
+                    return handler;
+                });
+                // The file systems' plug-ins, made as the opener's synchronisation makes them: the extensions' one unloads them
+                // when the app closes.
+                app.Container.Resolve<Main.FileSystems.IFileSysteevdaRenRegistry>().Plugins.ToList();
+                ExtensionModelWriteTests.LoadExtension(app, "058_ZenranixDatabaseConnectorExtensi", "Zenranix.DatabaseConnector.Extension.dll");
+                ExtensionModelWriteTests.LoadExtension(app, "062_ZenranixDataImporterImplementati", "Zenranix.DataImporter.Implementations.dll");
+                var module = app.Project.GetModules(ModuleTypeFilter.Source).Single();
+                var microflow = Add(module, new Microflow(module, "ImportOrders"));
+                var editor = OpenEditor(app, microflow);
+
+                var integration = editor.GetTools().Single().Categories.Single(c => c.Caption.LocalizedValue == "Integration activities").Tools.ToList();
+                Assert.Contains(integration, tool => tool.Caption.LocalizedValue == "Query external database");
+                var import = integration.Single(tool => tool.Caption.LocalizedValue == "Import data from file");
+
+                // Dragged from the toolbox and dropped at (400, 400).
+                var dragDrop = Get(editor, "microflowEditorDragDropHandler");
+                var dragged = import.CreateObject();
+                dragDrop.GetType().GetMethod("OnDrag").Invoke(dragDrop, new object[] { new Point(400, 400), dragged });
+                dragDrop.GetType().GetMethod("OnDrop").Invoke(dragDrop, new object[] { 400, 400, dragged });
+                var activity = microflow.GetAll<ActionActivity>().Single();
+                Assert.Equal("ImportExcelDataAction", activity.Action.GetType().Name);
+                Assert.Equal("Import data from file", activity.Caption);
+
+                // A double click edits it: the extension's properties dialog, until its page closes it.
+                var editing = System.Threading.Tasks.Task.Run(activity.OnDoubleClick);
+                var deadline = DateTime.Now.AddSeconds(20);
+                Eto.Wpf.Forms.PlainWebBrowserHandler browser;
+                while (!browsers.TryPeek(out browser) || browser.Address == null)
+                {
+                    Assert.True(DateTime.Now < deadline && !editing.IsCompleted, "no web view was shown: " + editing.Exception);
+                    System.Threading.Thread.Sleep(50);
+                }
+                Assert.StartsWith("file://", browser.Address);
+                Assert.Contains("/web/", browser.Address);
+                Assert.Contains("custom-activity", browser.Address);
+                Assert.Equal("Properties of Data Importer Mapping", ((Eto.Forms.Dialog)browser.Widget.Parent.Parent).Title);
+                browser.MessageBus.PostMessage("CloseActivityWindow", "{ \"command\": { \"code\": \"CloseActivityWindow\", \"message\": \"\" } }");
+                Assert.True(editing.Wait(20000));
+
+                // The app closes: its extensions are unloaded, and their activities leave the toolbox.
+                var closed = app.Project;
+                app.ProjectManager.Project = null;
+                app.ProjectManager.RaiseProjectClosed(closed, false);
+                Assert.DoesNotContain(ActionActivity.GetTools(microflow).SelectMany(c => c.Tools), tool => tool.Caption.LocalizedValue == "Import data from file");
+            }
+            catch (Exception e)
+            {
+                AppDomain.CurrentDomain.SetData("failure", e.ToString());
+            }
+        }
     }
 }

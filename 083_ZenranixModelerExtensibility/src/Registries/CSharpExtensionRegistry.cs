@@ -36,6 +36,12 @@ namespace Zenranix.Modeler.Extensibility.Registries
 
         public override ExtensionType ExtensionType => ExtensionType.CSharp;
 
+        /// <summary>
+        /// The loaded extensions of one kind (an extension class of the API, or one of its internal interfaces).
+        /// </summary>
+        public IEnumerable<TKind> LoadedExtensionsOf<TKind>() =>
+            LoadedExtensions.SelectMany(info => info.Extensions).OfType<TKind>();
+
         protected override CSharpExtensionInfo Load(ExtensionLoadInfo extensionLoadInfo, bool supportsUnloading, bool useSeparateContext)
         {
             // The API's translated texts, which extensions' parts may read as they are made.

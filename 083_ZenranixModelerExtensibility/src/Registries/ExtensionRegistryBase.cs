@@ -24,6 +24,11 @@ namespace Zenranix.Modeler.Extensibility.Registries
 
         public abstract ExtensionType ExtensionType { get; }
 
+        /// <summary>
+        /// Raised after extensions were loaded or unloaded, so what the IDE shows of them is read again.
+        /// </summary>
+        public event Action LoadedExtensionsChanged;
+
         protected IEnumerable<TExtensionInfo> LoadedExtensions => loadedExtensions.Values;
 
         public Dictionary<ExtensionIdentifier, IExtensionInfo> GetLoadedExtensions()
@@ -58,6 +63,11 @@ namespace Zenranix.Modeler.Extensibility.Registries
                 }
             }
 
+            if (registered.Count > 0)
+            {
+                LoadedExtensionsChanged?.Invoke();
+            }
+
             return registered;
         }
 
@@ -68,6 +78,7 @@ namespace Zenranix.Modeler.Extensibility.Registries
         public void UnregisterExtensions(IReadOnlyList<ExtensionIdentifier> extensionKeysToUnload)
         {
             var notLoaded = new List<string>();
+            var unloaded = false;
             foreach (var identifier in extensionKeysToUnload)
             {
                 if (!loadedExtensions.TryGetValue(identifier, out var extension))
@@ -83,6 +94,12 @@ namespace Zenranix.Modeler.Extensibility.Registries
 
                 loadedExtensions.Remove(identifier);
                 Unload(extension);
+                unloaded = true;
+            }
+
+            if (unloaded)
+            {
+                LoadedExtensionsChanged?.Invoke();
             }
 
             if (notLoaded.Count > 0)
