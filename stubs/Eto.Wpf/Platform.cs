@@ -40,6 +40,7 @@ namespace Eto.Wpf
             Add<Eto.Forms.ContextMenu.IHandler>(() => new Forms.Menu.ContextMenuHandler());
             Add<Eto.Drawing.Bitmap.IHandler>(() => new Drawing.PlainBitmapHandler());
             Add<Eto.Drawing.Font.IHandler>(() => new Drawing.FontHandler());
+            Add<Eto.Forms.Screen.IScreensHandler>(() => new Forms.PlainScreensHandler());
         }
     }
 }

@@ -53,6 +53,36 @@ namespace Zenranix.Modeler.Tests
         }
 
         /// <summary>
+        /// The browsers the IDE makes from now on, with the plain handler the start gives the platform under Mono.
+        /// </summary>
+        internal static System.Collections.Concurrent.ConcurrentQueue<Eto.Wpf.Forms.PlainWebBrowserHandler> RecordBrowsers()
+        {
+            var browsers = new System.Collections.Concurrent.ConcurrentQueue<Eto.Wpf.Forms.PlainWebBrowserHandler>();
+            Eto.Platform.Instance.Add<Controls.WebBrowser.WebBrowser.IWebBrowserHandler>(() =>
+            {
+                var handler = new Eto.Wpf.Forms.PlainWebBrowserHandler();
+                browsers.Enqueue(handler);
+                return handler;
+            });
+            return browsers;
+        }
+
+        /// <summary>
+        /// The first of the recorded browsers once it is given a page, which <paramref name="showing"/> must show in time.
+        /// </summary>
+        internal static Eto.Wpf.Forms.PlainWebBrowserHandler ShownBrowser(System.Collections.Concurrent.ConcurrentQueue<Eto.Wpf.Forms.PlainWebBrowserHandler> browsers, System.Threading.Tasks.Task showing)
+        {
+            var deadline = DateTime.Now.AddSeconds(60);
+            Eto.Wpf.Forms.PlainWebBrowserHandler browser;
+            while (!browsers.TryPeek(out browser) || browser.Address == null)
+            {
+                Assert.True(DateTime.Now < deadline && !showing.IsCompleted, "no web view was shown: " + showing.Exception);
+                System.Threading.Thread.Sleep(50);
+            }
+            return browser;
+        }
+
+        /// <summary>
         /// The page of an extension's web view: what it sends and the replies it gets.
         /// </summary>
         private class Page : IWebView

@@ -251,14 +251,7 @@ namespace Zenranix.Modeler.Tests
             try
             {
                 using var app = TestApps.Create("Flows", "Sales");
-                // The browsers the IDE makes, with the plain handler the start gives the platform under Mono.
-                var browsers = new System.Collections.Concurrent.ConcurrentQueue<Eto.Wpf.Forms.PlainWebBrowserHandler>();
-                Eto.Platform.Instance.Add<Controls.WebBrowser.WebBrowser.IWebBrowserHandler>(() =>
-                {
-                    var handler = new Eto.Wpf.Forms.PlainWebBrowserHandler();
-                    browsers.Enqueue(handler);
-                    return handler;
-                });
+                var browsers = ExtensionModelWriteTests.RecordBrowsers();
                 // The file systems' plug-ins, made as the opener's synchronisation makes them: the extensions' one unloads them
                 // when the app closes.
                 app.Container.Resolve<Main.FileSystems.IFileSysteevdaRenRegistry>().Plugins.ToList();
@@ -283,13 +276,7 @@ namespace Zenranix.Modeler.Tests
 
                 // A double click edits it: the extension's properties dialog, until its page closes it.
                 var editing = System.Threading.Tasks.Task.Run(activity.OnDoubleClick);
-                var deadline = DateTime.Now.AddSeconds(20);
-                Eto.Wpf.Forms.PlainWebBrowserHandler browser;
-                while (!browsers.TryPeek(out browser) || browser.Address == null)
-                {
-                    Assert.True(DateTime.Now < deadline && !editing.IsCompleted, "no web view was shown: " + editing.Exception);
-                    System.Threading.Thread.Sleep(50);
-                }
+                var browser = ExtensionModelWriteTests.ShownBrowser(browsers, editing);
                 Assert.StartsWith("file://", browser.Address);
                 Assert.Contains("/web/", browser.Address);
                 Assert.Contains("custom-activity", browser.Address);

@@ -26,14 +26,26 @@ namespace Zenranix.Modeler.ProjectHandling.Creators
         public static readonly AppTemplate Blank
             = new AppTemplate(TemplateSource.Blank, appId: null, appZenranixVersion: null);
 
-        private AppTemplate(TemplateSource templateSource, [CanBeNull] string appId, [CanBeNull] string appZenranixVersion)
+        /// <summary>
+        /// A blank app of a starting point, which runs its step once the app is made (as 073's newer AppTemplate.Blank(customAction)).
+        /// </summary>
+        public static AppTemplate ForStartingPoint(Action afterAppCreated)
+            => new AppTemplate(TemplateSource.Blank, appId: null, appZenranixVersion: null, afterAppCreated);
+
+        private AppTemplate(TemplateSource templateSource, [CanBeNull] string appId, [CanBeNull] string appZenranixVersion, Action afterAppCreated = null)
         {
             TemplateSource = templateSource;
             this.appId = appId;
             this.appZenranixVersion = appZenranixVersion;
+            AfterAppCreated = afterAppCreated;
         }
 
         public TemplateSource TemplateSource { get; }
+
+        /// <summary>
+        /// What runs once the app is made and opened; only a starting point's template has it.
+        /// </summary>
+        public Action AfterAppCreated { get; }
 
         private readonly string appId;
         /// <summary>

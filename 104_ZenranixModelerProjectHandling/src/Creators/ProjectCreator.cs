@@ -43,13 +43,13 @@ namespace Zenranix.Modeler.ProjectHandling.Creators
 		public void CreateProject(AppTemplate template, AppSettings settings)
 		{
 			if (template.TemplateSource == TemplateSource.Blank)
-				CreateEmptyProject(settings);
+				CreateEmptyProject(settings, template.AfterAppCreated);
 			else
 				CreateAppStoreProject(template.AppId, settings);
 		}
 
 
-		private void CreateEmptyProject(AppSettings settings)
+		private void CreateEmptyProject(AppSettings settings, System.Action afterAppCreated)
 		{
 			// Nothing further happens when closing the open app is refused, so an app the user
 			// chose to keep is never replaced.
@@ -71,6 +71,10 @@ namespace Zenranix.Modeler.ProjectHandling.Creators
 
 			var projectConfig = CreateProjectConfig.Create(settings);
 			var project = emptyProjectCreator.CreateEmptyProject(projectConfig);
+
+			// A starting point's step (such as its wizard) runs on the new app once it is made and opened.
+			if (project != null)
+				afterAppCreated?.Invoke();
 
 			// The project may come back null when creation did not finish, so nothing is expanded
 			// then.

@@ -17,5 +17,10 @@ namespace Zenranix.Modeler.Core.View.Windows.Dashboard.ViewModels
 
         public ImageSource Thumbnail { get; set; }
         public ImageSource Screenshot { get; set; }
+
+        /// <summary>
+        /// The starting point of this template, whose own template the app is made from; null for the others.
+        /// </summary>
+        public Core.View.Dashboard.StartingPoints.INewAppStartingPoint StartingPoint { get; set; }
     }
 }

@@ -352,6 +352,7 @@ namespace Zenranix.Modeler.Core.View.Windows.Dashboard.ViewModels
         private void AddDefaultTemplates()
         {
             AddBlankTemplate();
+            AddStartingPoints();
 
             // From disk is only offered when the store cannot be used.
             if (AppStoreAccessDenied)
@@ -372,6 +373,24 @@ namespace Zenranix.Modeler.Core.View.Windows.Dashboard.ViewModels
             };
 
             Templates.Add(template);
+        }
+
+        /// <summary>
+        /// The new app's starting points (such as the IDE's extensions' app from a spreadsheet), after the blank app.
+        /// </summary>
+        private void AddStartingPoints()
+        {
+            foreach (var startingPoint in Utility.DIContainer.ServiceLocator.Resolve<Core.View.Dashboard.StartingPoints.INewAppStartingPointManager>().GetStartingPoints())
+            {
+                Templates.Add(new NewAppTemplate
+                {
+                    TemplateSource = startingPoint.Template.TemplateSource,
+                    Name = startingPoint.Name,
+                    StartingPoint = startingPoint,
+                    Thumbnail = ImageConversions.FromUrl("pack://application:,,,/Zenranix.Modeler.Core.View.Windows;component/Dashboard/Resources/BlankTemplateThumbnail.png"),
+                    Screenshot = ImageConversions.FromUrl("pack://application:,,,/Zenranix.Modeler.Core.View.Windows;component/Dashboard/Resources/BlankTemplateScreenshot.png")
+                });
+            }
         }
 
         private void AddFromDiskTemplate()

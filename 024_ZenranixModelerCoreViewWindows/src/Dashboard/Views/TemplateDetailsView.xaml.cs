@@ -41,7 +41,7 @@ namespace Zenranix.Modeler.Core.View.Windows.Dashboard.Views
             switch (template.TemplateSource)
             {
                 case TemplateSource.Blank:
-                    TemplateActivated?.Invoke(AppTemplate.Blank);
+                    TemplateActivated?.Invoke(template.StartingPoint?.Template ?? AppTemplate.Blank);
                     break;
                 case TemplateSource.AppStore:
                     // App templates carry the version id and the platform version they were built
