@@ -42,6 +42,7 @@ namespace Eto.Wpf
             Add<Eto.Drawing.IconFrame.IHandler>(() => new Drawing.PlainIconFrameHandler());
             Add<Eto.Drawing.Icon.IHandler>(() => new Drawing.PlainIconHandler());
             Add<Eto.Drawing.Font.IHandler>(() => new Drawing.FontHandler());
+            Add<Eto.Forms.Screen.IScreensHandler>(() => new Forms.PlainScreensHandler());
         }
     }
 }
