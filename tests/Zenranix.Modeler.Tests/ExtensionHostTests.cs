@@ -126,6 +126,32 @@ namespace Zenranix.Modeler.Tests
             module.AddDocument(events, save: true, info: new SilentProgressInfo());
         }
 
+        // Issue 50: the business events API visualizer's UsedInApp, over an app that consumes a service from its contract, gives
+        // the service's API with its events through the IDE's integration overview builders; an event's details list its attributes.
+        [Fact]
+        public void TheBusinessEventsVisualizerGivesAConsumedServicesApiWithItsEventsAndTheirAttributesAsAnHtmlList()
+        {
+            using var app = TestApps.Create("Events", "Sales");
+            var contract = Path.GetFullPath(Path.Combine(typeof(ExtensionHostTests).Assembly.Location, "../../../../../Zenranix.BusinessEvents.Tests/Contracts/OrderService.yaml"));
+            var sales = app.Project.GetModules(ModuleTypeFilter.Source).Single(m => m.Name == "Sales");
+            sales.AddDocument(new BusinessEventService(sales, "OrderService") { Document = File.ReadAllText(contract) }, save: true, info: new SilentProgressInfo());
+            LoadTheBusinessEventsExtension(app);
+            var registry = app.Container.ResolveAll<IExtensionRegistry>().OfType<CSharpExtensionRegistry>().Single();
+            var visualizer = ((CSharpExtensionInfo)registry.GetLoadedExtensions().Values.Single()).Extensions.OfType<StudioPro.ExtensionsAPI.UI.IntegrationOverview.ApiVisualizerExtension>().Single();
+
+            var api = Assert.IsType<Extensibility.Services.ApiView>(Assert.Single(visualizer.UsedInApp().Apis));
+
+            Assert.Equal(("Order Service", "Sales.OrderService"), (api.Title, api.UsedInAppTooltip));
+            var events = Assert.Single(api.Groups);
+            Assert.Equal("Events", events.Title);
+            Assert.Equal(new[] { "OrderPlaced", "OrderShipped" }, events.Elements.Select(e => e.Title));
+            Assert.Equal(new[] { ("PUB", false), ("SUB", true) }, events.Elements[0].Capabilities.Select(c => (c.Name, c.Active)));
+            var image = app.Container.Resolve<WebServer.IModelerWebServer>().GetUrl("/integration-overview/business-events/attribute.png");
+            Assert.Equal(string.Concat("<ul>", string.Concat(new[] { "OrderId (Long)", "PlacedAt (Date and time)", "Status (Enumeration)" }.Select(attribute =>
+                $"<li><img src=\"{image}\" width=\"16\" height=\"16\" title=\"attribute\" alt=\"attribute\" style=\"vertical-align: text-bottom\" /> {attribute}</li>")), "</ul>"),
+                events.Elements[0].Details);
+        }
+
         // Issue 49, job 1: the build step over an app whose microflow publishes the event through the module's placeholder
         // Java action: the call becomes the real one, and the module's startup microflow is made and runs the module's startup.
         [Fact]
