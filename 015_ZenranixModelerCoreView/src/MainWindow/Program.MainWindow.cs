@@ -22,9 +22,11 @@ namespace Zenranix.Modeler
             // The window manager reports the window's bounds and icon, and tells when it is shown.
             var mainWindowManager = container.Resolve<IMainWindowManager>();
             mainWindowManager.Init(mainWindow);
-            mainWindow.Init();
-            // The IDE's own extensions, whose menus, buttons and panes join the window's.
+            // The IDE's own extensions, before the window's Init: their new-app starting points are there when the
+            // dashboard first asks for them (076's manager asks its providers once), and their menus, buttons and panes
+            // are registered before the window builds its menu and dock.
             LoadIdeLevelExtensions(container);
+            mainWindow.Init();
             mainWindow.Shown += (sender, args) => mainWindowManager.RaiseShown();
             mainWindow.Closed += (sender, args) => wpfApplication.Shutdown();
 

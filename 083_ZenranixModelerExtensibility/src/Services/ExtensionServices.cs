@@ -18,8 +18,7 @@ namespace Zenranix.Modeler.Extensibility.Services
     /// <summary>
     /// What the IDE's services for extensions answer where the work needs what the IDE does not
     /// give extensions: an app model to change (where a service is handed the Extensions API's model
-    /// of the app but does not yet write it) or a place to show an extension's own views (the API's tab,
-    /// pane and dialog view models, the integration overview's API views).
+    /// of the app but does not yet write it) or a place to show an extension's own views.
     /// </summary>
     internal static class ExtensionServices
     {
