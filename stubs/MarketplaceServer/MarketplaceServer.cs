@@ -1,8 +1,8 @@
 // Stand-in for the Marketplace's package API (setting AppStorePackages: a version's details and its file) and its app template
 // API (setting AppTemplate: the template categories and the versions of a category). It serves the packages it holds in its
-// folder, one .mpk a version, laid out as <category>/<name>/<version>.mpk; a package whose package.xml holds a project (an
-// app package, not a module) is a template, and the categories that hold templates are the new-app categories. A version's
-// id is made from its category, name and version. It sells and grants nothing: every request other than these reads (to
+// folder, one .mpk a version, laid out as <category>/<name>/<version>.mpk (an add-on module's: <version>.mxmodule); a package
+// whose package.xml holds a project (an app package, not a module) is a template, and the categories that hold templates
+// are the new-app categories. A version's id is made from its category, name and version. It sells and grants nothing: every request other than these reads (to
 // buy, unlock or rate) is refused. Run it with the address to serve at and its folder, e.g.
 // MarketplaceServer.exe http://localhost:8141/ marketplace, and point the settings AppStorePackages at <address>v2/,
 // AppTemplate at <address>v3/ and AppStore at <address>ws/.
@@ -62,10 +62,10 @@ namespace MarketplaceServer
             public bool IsTemplate;
         }
 
-        // What the folder holds now: each <category>/<name>/<version>.mpk.
+        // What the folder holds now: each <category>/<name>/<version>.mpk or .mxmodule.
         private List<Package> Packages()
         {
-            var files = Directory.Exists(Folder) ? Directory.GetFiles(Folder, "*.mpk", SearchOption.AllDirectories) : new string[0];
+            var files = Directory.Exists(Folder) ? Directory.GetFiles(Folder, "*.*", SearchOption.AllDirectories).Where(f => f.EndsWith(".mpk") || f.EndsWith(".mxmodule")).ToArray() : new string[0];
             var packages = files.Select(file => file.Substring(Folder.Length).Trim(Path.DirectorySeparatorChar).Split(Path.DirectorySeparatorChar))
                 .Where(parts => parts.Length == 3)
                 .Select(parts => new Package

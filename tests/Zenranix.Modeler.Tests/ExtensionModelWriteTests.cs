@@ -18,11 +18,15 @@ using Zenranix.Modeler.Extensibility.Model;
 using Zenranix.Modeler.Extensibility.Registries;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Utility.Progress;
+using Zenranix.Modeler.WebUI.Forms.Documents.Layouts;
+using Zenranix.Modeler.WebUI.Navigation;
+using Zenranix.Modeler.WebUI.Projects;
 using Zenranix.StudioPro.ExtensionsAPI;
 using Zenranix.StudioPro.ExtensionsAPI.UI.WebServer;
 using Zenranix.StudioPro.ExtensionsAPI.UI.Document;
 using Zenranix.StudioPro.ExtensionsAPI.UI.WebView;
 using ApiTemplate = Zenranix.StudioPro.ExtensionsAPI.Model.ExcelDataImporter.ITemplate;
+using ApiPrimitiveType = Zenranix.StudioPro.ExtensionsAPI.Model.Integration.PrimitiveType;
 
 namespace Zenranix.Modeler.Tests
 {
@@ -142,6 +146,24 @@ namespace Zenranix.Modeler.Tests
             Assert.Empty(domainModel.Entities);
         }
 
+        // Issue 49: the data importer's page sends the rows it read from a JSON file and the file's name: the IDE reads the
+        // rows' element tree as it reads a JSON structure's snippet, into data importer elements under that name.
+        [Fact]
+        public void TheDataImporterMakesTheImportStructureOfJsonRowsUnderTheRootName()
+        {
+            var (app, _, _, page) = OpenDataImporterDocument();
+            using var _ = app;
+
+            var reply = page.Send("GetDataImporterElement", JsonSerializer.Serialize(new { structureData = new[] { new { Product = "Bolt", Quantity = 3 } }, rootName = "orders" }));
+
+            Assert.True(reply.GetProperty("IsSuccess").GetBoolean(), reply.ToString());
+            var root = JsonDocument.Parse(reply.GetProperty("Data").GetString()).RootElement;
+            Assert.Equal("orders", root.GetProperty("ExposedName").GetString());
+            var row = Assert.Single(root.GetProperty("Children").EnumerateArray());
+            Assert.Equal(new[] { ("(Array)|(Object)|Product", ApiPrimitiveType.String, "\"Bolt\""), ("(Array)|(Object)|Quantity", ApiPrimitiveType.Integer, "3") },
+                row.GetProperty("Children").EnumerateArray().Select(c => (c.GetProperty("Path").GetString(), (ApiPrimitiveType)c.GetProperty("PrimitiveType").GetInt32(), c.GetProperty("OriginalValues")[0].GetString())).ToArray());
+        }
+
         [Fact]
         public void StartFromSpreadsheetMakesEntitiesAnAssociationAndAnEnumerationFromTheSheets()
         {
@@ -169,6 +191,96 @@ namespace Zenranix.Modeler.Tests
             Assert.Equal("Status", status.Name);
             Assert.Equal("Gold", status.Values.Single().CaptionText.Get("en_US"));
             Assert.Equal("Order_Customer", Assert.Single(domainModel.Associations).Name);
+        }
+
+        // Issue 49, job 3: once the wizard's sheets are in the domain model, its next step posts generateOverviewPages: the
+        // entities get the explorer's overview pages, which go into the responsive web navigation.
+        [Fact]
+        public void StartFromSpreadsheetMakesTheOverviewPagesOfItsEntitiesAndPutsThemInTheNavigation()
+        {
+            using var app = TestApps.Create(TestApps.Core, "Sheets", "MyFirstModule");
+            var module = (Projects.Module)app.Project.GetModules(ModuleTypeFilter.Source).Single();
+            // The web layouts and the responsive navigation profile, as a blank app has them.
+            foreach (var layout in new[] { new Layout(module, "Atlas_Default") { LayoutType = LayoutType.Responsive }, new Layout(module, "PopupLayout") { LayoutType = LayoutType.Popup } })
+                module.AddDocument(layout, true, info: new SilentProgressInfo());
+            var navigation = app.Project.GetNavigation();
+            app.Container.Resolve<Operations.IUpdaterFactory>().Create(app.Project).UpdateDocument(navigation, "profile", () =>
+                navigation.Profiles.Add(new NavigationProfile(navigation, "Responsive", ProfileKind.Responsive)));
+            var requestHandler = LoadExtension(app, "109_ZenranixModelerStartFromSpreadsh", "Zenranix.Modeler.StartFromSpreadsheet.dll").OfType<WebServerExtension>().Single();
+            using var client = new HttpClient();
+            HttpStatusCode Post(string route, string body) => client.PostAsync(new Uri(ExtensionWebServer.BaseUrls[requestHandler], route), new StringContent(body)).Result.StatusCode;
+            Assert.Equal(HttpStatusCode.OK, Post("generateDomainModel", @"{ ""workBookData"": { ""Customer"": [ { ""Name"": ""Ann"" } ], ""Order"": [ { ""Number"": 1 } ] },
+                ""workBookColumnTypes"": { ""Customer"": [ { ""type"": ""String"" } ], ""Order"": [ { ""type"": ""Integer"" } ] }, ""generateOverviewPages"": true }"));
+
+            Assert.Equal(HttpStatusCode.OK, Post("generateOverviewPages", ""));
+
+            var pages = module.GetDocuments().OfType<WebUI.Forms.Documents.Pages.Page>().ToList();
+            Assert.Equal(new[] { "Customer_NewEdit", "Customer_Overview", "Order_NewEdit", "Order_Overview" }, pages.Select(p => p.Name).OrderBy(n => n).ToArray());
+            var items = navigation.GetProfile(ProfileKind.Responsive).MenuItemCollection.Items;
+            Assert.Equal(new[] { "Customer_Overview", "Order_Overview" }, items.Select(i => i.Caption).ToArray());
+            Assert.Equal(pages.Where(p => p.Name.EndsWith("_Overview")).OrderBy(p => p.Name).Cast<object>(), items.Select(i => (object)i.Target));
+        }
+
+        // Issue 49, job 5: the IDE composes the Marketplace extension (its import of the background job service answered).
+        // Its importer, run as its details page's "install" runs it, refuses a module made for a newer version with the
+        // version message before any download; it downloads an add-on module from the Marketplace stand-in into the open
+        // app, which keeps the module's App Store id and version.
+        [Fact]
+        public void TheMarketplaceExtensionImportsAModuleWithItsAppStoreIdAndRefusesOneMadeForANewerVersion()
+        {
+            var folder = Path.Combine(Path.GetDirectoryName(typeof(ExtensionModelWriteTests).Assembly.Location), "Marketplace");
+            using var marketplace = new MarketplaceServer.MarketplaceServer($"http://localhost:{TestApps.FreeLocalPort()}/", folder);
+
+            var failure = DeploymentTests.RunWithAppSettings(ImportFromTheMarketplace, ("AppStorePackagesP", marketplace.Address + "v2/"));
+
+            Assert.True(failure == null, failure);
+            Assert.Single(marketplace.Requests, r => r.Contains("/download"));
+        }
+
+        private static void ImportFromTheMarketplace()
+        {
+            try
+            {
+                using var app = TestApps.Create(TestApps.Core, "Shop", "Main");
+                // The tokens the identity server answers (the id token's claims with the user's name), stored as the sign-in's callback stores them.
+                app.Container.Resolve<UserManagement.ITokenStore>().StoreCredentials(DeploymentTests.Secure("access-1"), DeploymentTests.Secure("refresh-1"),
+                    DeploymentTests.Secure("{ \"preferred_username\": \"ann@example.com\" }"), 3600);
+                Assert.True(app.Container.Resolve<UserManagement.ISignInManager>().SignIn());
+                var assembly = LoadExtension(app, "096_ZenranixModelerMarketplace", "Zenranix.Modeler.Marketplace.dll")[0].GetType().Assembly;
+                var composition = app.Container.ResolveAll<IExtensionRegistry>().OfType<CSharpExtensionRegistry>().Single()
+                    .GetLoadedExtensions().Values.Cast<CSharpExtensionInfo>().Single().Composition;
+                var importerType = assembly.GetType("Zenranix.Modeler.Marketplace.Import.IAppStoreImporterUI");
+                var importer = typeof(CompositionContainer).GetMethod(nameof(CompositionContainer.GetExportedValue), Type.EmptyTypes).MakeGenericMethod(importerType).Invoke(composition, null);
+                // The add-on module "Maps" 1.2.0 that the stand-in lists in its category, with its version id.
+                using var client = new HttpClient();
+                var listed = client.GetStringAsync(System.Configuration.ConfigurationManager.AppSettings["AppStorePackagesP"].Replace("v2/", "v3/versions?category=Connectors")).Result;
+                var versionId = JsonDocument.Parse(listed).RootElement[0].GetProperty("uuid").GetString();
+                const string packageId = "5a1c3e42-0d7b-4f4e-9a55-3f0c6de1b7a9";
+                string shown = null;
+                bool Install(string madeFor)
+                {
+                    using (StartTests.ClickWhenShown(form => form.Name == "DialogUtil" && (shown = StartTests.Descendants(form).OfType<System.Windows.Forms.Label>().Single().Text) != null, "OK"))
+                        return (bool)importerType.GetMethod("DownloadAndImportApp").Invoke(importer, new[] { new ExtensionModel(app.Project),
+                            Enum.Parse(assembly.GetType("Zenranix.Modeler.Marketplace.Import.AppType"), "Module"), madeFor, "Maps", "Maps.mxmodule", versionId, "1.2.0", packageId });
+                }
+
+                Assert.False(Install("10.0.0"));
+                Assert.Equal("Module 'Maps' cannot be downloaded, because it was created with a newer version of Zenranix Studio Pro (10.0.0).", shown);
+
+                Assert.True(Install(app.Container.Resolve<Utility.IModelerVersionProvider>().GetVersionText()), shown);
+                Assert.EndsWith("It is available in the App Explorer under Add-ons.", shown);
+                // The add-on's module as the IDE keeps its App Store details.
+                var maps = Assert.Single(app.Project.GetProtectedModules()).ImplementationModule.Value;
+                Assert.Equal(("Maps", true, packageId, versionId, "1.2.0"), (maps.Name, maps.FromAppStore, maps.AppStoreGuid, maps.AppStoreVersionGuid, maps.AppStoreVersion));
+            }
+            catch (Exception e)
+            {
+                AppDomain.CurrentDomain.SetData("failure", e.ToString());
+            }
+            finally
+            {
+                DeploymentTests.SignOutAndSaveSettings(TestApps.Core);
+            }
         }
 
         [Fact]

@@ -50,9 +50,8 @@ namespace Zenranix.DataImporter.Implementations.CommandExecutors
                 JsonNode structureData = json["structureData"];
                 JsonNode rootName = json["rootName"];
 
-                // Both values are passed as JSON text, so a string root name keeps its surrounding
-                // quotes.
-                IDataImporterElement dataImporterElement = DataImporterElementService.CreateDataImporterElement(DravoVio.GetInstance.Model, structureData.ToJsonString(null), rootName.ToJsonString(null));
+                // The structure is passed as JSON text, the root name as the name the page sent.
+                IDataImporterElement dataImporterElement = DataImporterElementService.CreateDataImporterElement(DravoVio.GetInstance.Model, structureData.ToJsonString(null), rootName.GetValue<string>());
                 // Stored before the messages are checked, so a definition with errors or warnings
                 // still replaces the previous one.
                 DravoVio.GetInstance.DataImporterElement = dataImporterElement;

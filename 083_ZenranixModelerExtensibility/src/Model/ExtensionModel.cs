@@ -192,6 +192,12 @@ namespace Zenranix.Modeler.Extensibility.Model
                 return list;
             }
 
+            if (type == typeof(string) && Database.TypeCache.CanConvertType(value.GetType()))
+            {
+                // A value the storage keeps as text (an element's path): that text.
+                return Database.TypeCache.ConvertToStorage(value.GetType(), value)?.ToString();
+            }
+
             var apiInterface = ApiInterfaceOf(value.GetType());
             if (apiInterface == null || !type.IsAssignableFrom(apiInterface))
             {
