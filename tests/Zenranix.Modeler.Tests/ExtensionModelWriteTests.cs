@@ -260,6 +260,34 @@ namespace Zenranix.Modeler.Tests
             Assert.Equal("Sales.Customer", receiver.GeneralizationId.ToString());
         }
 
+        // Issue 49, job 6: the name is checked as the IDE's own renames check it (CheckAndDo): an invalid name and one another
+        // entity of the domain model has are the extension's ArgumentException with the IDE's message, and nothing is renamed.
+        [Fact]
+        public void AnEntityRenamedThroughTheApiToAnInvalidOrATakenNameGetsTheApisErrorAndTheAppIsUnchanged()
+        {
+            using var app = TestApps.Create(TestApps.Core, "Rename", "Sales", "Shipping");
+            var modules = app.Project.GetModules(ModuleTypeFilter.Source).ToList();
+            var sales = (DomainModel)modules.Single(m => m.Name == "Sales").DomainModel;
+            var customer = sales.AddEntity("Customer");
+            sales.AddEntity("Order");
+            var receiver = ((DomainModel)modules.Single(m => m.Name == "Shipping").DomainModel).AddEntity("Receiver");
+            receiver.SetGeneralization(customer);
+            var model = new ExtensionModel(app.Project);
+            var apiCustomer = (StudioPro.ExtensionsAPI.Model.DomainModels.IEntity)model.Wrap(customer, typeof(StudioPro.ExtensionsAPI.Model.DomainModels.IEntity));
+
+            foreach (var (name, error) in new[] { ("9 lives", "is not valid"), ("order", "is already in use") })
+            {
+                using (var transaction = model.StartTransaction("rename"))
+                {
+                    Assert.Contains(error, Assert.Throws<ArgumentException>(() => apiCustomer.Name = name).Message);
+                    transaction.Commit();
+                }
+
+                Assert.Equal("Customer", customer.Name);
+                Assert.Equal("Sales.Customer", receiver.GeneralizationId.ToString());
+            }
+        }
+
         [Fact]
         public void ATransactionDisposedWithoutCommitLeavesTheAppUnchanged()
         {

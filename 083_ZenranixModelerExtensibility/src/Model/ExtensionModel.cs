@@ -174,6 +174,11 @@ namespace Zenranix.Modeler.Extensibility.Model
                 return new StudioPro.ExtensionsAPI.Services.SecretManagerKey(key.Category, key.Identifier);
             }
 
+            if (value is Microflows.Expressions.IMicroflowExpressionContext context && type == typeof(StudioPro.ExtensionsAPI.Model.Microflows.IMicroflowExpressionContext))
+            {
+                return new Services.MicroflowExpressionEditorService.ExpressionContext(context);
+            }
+
             if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(IQualifiedName<>) && (value is string || Database.TypeCache.CanConvertType(value.GetType())))
             {
                 var fullName = value as string ?? Database.TypeCache.ConvertToStorage(value.GetType(), value).ToString();
@@ -348,18 +353,18 @@ namespace Zenranix.Modeler.Extensibility.Model
                 if (method.Name.StartsWith("set_"))
                 {
                     var property = PropertyOf(method.Name.Substring(4));
-                    // A name is set as the IDE renames: its own Rename, with undo and the name's usages updated (an
-                    // element not in the app yet, as Create makes it, just takes the name).
+                    // A name is set as the IDE renames: its own Rename, checked and done, with undo and the name's usages
+                    // updated (an element not in the app yet, as Create makes it, just takes the name).
                     var renameParameters = new[] { typeof(Operations.IRenamer), typeof(Common.ActionMode), typeof(string) };
                     var rename = property?.Name == "Name" && (Original as Projects.IHasContext)?.GetProject() != null
                         ? Original.GetType().GetMethods().FirstOrDefault(m => m.Name == "Rename" && m.GetParameters().Select(p => p.ParameterType).Take(3).SequenceEqual(renameParameters))
                         : null;
                     if (rename != null)
                     {
-                        // The renamer, Do, the new name; any further parameter its default (else false).
+                        // The renamer (the extension's), CheckAndDo, the new name; any further parameter its default (else false).
                         var renameArguments = rename.GetParameters().Select((p, i) =>
-                            i == 0 ? (object)Utility.DIContainer.ServiceLocator.ObsoleteResolve<Operations.IRenamer>()
-                            : i == 1 ? Common.ActionMode.Do
+                            i == 0 ? (object)new ExtensionRenamer(Utility.DIContainer.ServiceLocator.ObsoleteResolve<Operations.IRenamer>())
+                            : i == 1 ? Common.ActionMode.CheckAndDo
                             : i == 2 ? arguments[0]
                             : p.HasDefaultValue ? p.DefaultValue : false).ToArray();
                         Invoke(() => rename.Invoke(Original, renameArguments));
@@ -458,6 +463,40 @@ namespace Zenranix.Modeler.Extensibility.Model
                     ? Invoke(() => property.GetValue(Original))
                     : throw new NotSupportedException($"The IDE's {Original.GetType().Name} has no {member} for extensions.");
             }
+        }
+
+        /// <summary>
+        /// The IDE's renamer for a name an extension sets: the checks of the IDE's own renames, with no user to
+        /// confirm a name that captures usages; a name they refuse is the extension's ArgumentException, with the
+        /// IDE's message, and nothing is renamed.
+        /// </summary>
+        private class ExtensionRenamer : Operations.IRenamer
+        {
+            private readonly Operations.IRenamer renamer;
+
+            public ExtensionRenamer(Operations.IRenamer renamer)
+            {
+                this.renamer = renamer;
+            }
+
+            public bool Rename(Core.IProject project, Common.ActionMode mode, IStorageObject obj, Common.NameConfig nameConfig, string oldName, string newName,
+                IEnumerable<string> existingNames, Action doRename, Action undoRename = null, Func<bool> updateFileSystem = null, bool confirm = true, bool raiseStructureChanged = true)
+            {
+                if (!renamer.Rename(project, mode, obj, nameConfig, oldName, newName, existingNames, doRename, undoRename, updateFileSystem, false, raiseStructureChanged))
+                {
+                    var refused = Common.NameUtil.ValidateRename(oldName, newName, nameConfig, existingNames ?? Enumerable.Empty<string>());
+                    throw new ArgumentException(refused.Successful ? $"The name '{newName}' would take over the usages of another element." : refused.ErrorMessage);
+                }
+
+                return true;
+            }
+
+            public bool CheckNameCapture(Core.IProject project, Common.Identifier newIdentifier) => renamer.CheckNameCapture(project, newIdentifier);
+
+            public bool CheckNameCaptureConfirm(Core.IProject project, Common.Identifier newIdentifier) => renamer.CheckNameCapture(project, newIdentifier);
+
+            public void RenameWithoutUndo(Core.IProject project, IList<Common.IdentifierRename> renames, Action renameCode, Utility.Progress.IProgressInfo info = null,
+                bool save = true, bool raiseStructureChanged = true) => renamer.RenameWithoutUndo(project, renames, renameCode, info, save, raiseStructureChanged);
         }
 
         /// <summary>

@@ -20,7 +20,21 @@ namespace Zenranix.Modeler.Extensibility.Services
 
         public void ClosePane(string paneId) => throw ExtensionServices.NoViewHost();
 
-        public bool TryOpenEditor(IAbstractUnit unit, IElement elementToFocus = null) => throw ExtensionServices.NoAppModel();
+        /// <summary>
+        /// Opens the editor of a document of the app (a module's domain model among them) as the app explorer
+        /// does, with the element focused in it; a unit that is no document (a module, a folder) has none.
+        /// </summary>
+        public bool TryOpenEditor(IAbstractUnit unit, IElement elementToFocus = null)
+        {
+            if (unit == null || Model.ExtensionModel.OriginalOf(unit) is not Common.IDocument document)
+            {
+                return false;
+            }
+
+            Utility.DIContainer.ServiceLocator.ObsoleteResolve<Common.IDocumentViewManager>()
+                .EditDocument(document, elementToFocus == null ? default : new Common.FocusInfo(Model.ExtensionModel.OriginalOf(elementToFocus)));
+            return true;
+        }
 
         public bool TryGetActiveEditor(IModel model, out IAbstractUnit unit) => throw ExtensionServices.NoAppModel();
     }

@@ -1,3 +1,5 @@
+using Zenranix.Modeler.Common;
+using Zenranix.Modeler.Extensibility.Model;
 using Zenranix.Modeler.Utility;
 using Zenranix.StudioPro.ExtensionsAPI.Model;
 using Zenranix.StudioPro.ExtensionsAPI.UI.Services;
@@ -5,12 +7,19 @@ using Zenranix.StudioPro.ExtensionsAPI.UI.Services;
 namespace Zenranix.Modeler.Extensibility.Services
 {
     /// <summary>
-    /// Shows the usages of an element of the app model in the IDE's find results; the element comes
-    /// from the app model, which the IDE does not give extensions yet.
+    /// Shows the usages of an element of the app model in the IDE's find results, as its own Find
+    /// usages does.
     /// </summary>
     [Service]
     public class FindResultsPaneService : IFindResultsPaneService
     {
-        public void ShowUsagesOf(IReferableStructure referableStructure) => throw ExtensionServices.NoAppModel();
+        private readonly IUsageFinder usageFinder;
+
+        public FindResultsPaneService(IUsageFinder usageFinder)
+        {
+            this.usageFinder = usageFinder;
+        }
+
+        public void ShowUsagesOf(IReferableStructure referableStructure) => usageFinder.FindUsages((IIdentifiable)ExtensionModel.OriginalOf(referableStructure));
     }
 }
