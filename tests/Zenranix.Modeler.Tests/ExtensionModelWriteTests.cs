@@ -194,7 +194,8 @@ namespace Zenranix.Modeler.Tests
         }
 
         // Issue 49, job 3: once the wizard's sheets are in the domain model, its next step posts generateOverviewPages: the
-        // entities get the explorer's overview pages, which go into the responsive web navigation.
+        // entities get the explorer's overview pages, which go into the responsive web navigation. (Its success route then
+        // opens the domain model's editor, which is not made under Mono: its canvas is an Eto Scrollable with a WPF handler.)
         [Fact]
         public void StartFromSpreadsheetMakesTheOverviewPagesOfItsEntitiesAndPutsThemInTheNavigation()
         {
@@ -217,7 +218,8 @@ namespace Zenranix.Modeler.Tests
             var pages = module.GetDocuments().OfType<WebUI.Forms.Documents.Pages.Page>().ToList();
             Assert.Equal(new[] { "Customer_NewEdit", "Customer_Overview", "Order_NewEdit", "Order_Overview" }, pages.Select(p => p.Name).OrderBy(n => n).ToArray());
             var items = navigation.GetProfile(ProfileKind.Responsive).MenuItemCollection.Items;
-            Assert.Equal(new[] { "Customer_Overview", "Order_Overview" }, items.Select(i => i.Caption).ToArray());
+            // The captions in the app's language (a Text's CurrentText reads the project manager of the domain's first container).
+            Assert.Equal(new[] { "Customer_Overview", "Order_Overview" }, items.Select(i => i.CaptionText.Get("en_US")).ToArray());
             Assert.Equal(pages.Where(p => p.Name.EndsWith("_Overview")).OrderBy(p => p.Name).Cast<object>(), items.Select(i => (object)i.Target));
         }
 
