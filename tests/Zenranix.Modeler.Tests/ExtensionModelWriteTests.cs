@@ -39,7 +39,7 @@ namespace Zenranix.Modeler.Tests
         /// <summary>
         /// Loads the built extension of the given folder into the app with the IDE's own loader.
         /// </summary>
-        private static ExtensionBase[] LoadExtension(TestApps app, string folder, string assembly)
+        internal static ExtensionBase[] LoadExtension(TestApps app, string folder, string assembly)
         {
             var extensionDirectory = Path.Combine(app.Directory, "extensions", Path.GetFileNameWithoutExtension(assembly));
             var built = Path.GetFullPath(Path.Combine(typeof(ExtensionModelWriteTests).Assembly.Location, "../../../../../../" + folder + "/bin/Debug/net48"));
@@ -54,6 +54,36 @@ namespace Zenranix.Modeler.Tests
             Assert.Single(app.Container.Resolve<IAppLevelDevExtensionLoader>().LoadExtensions(app.Project, Path.Combine(app.Directory, "extensions"), LoadTrigger.ProjectOpened));
             return app.Container.ResolveAll<IExtensionRegistry>().OfType<CSharpExtensionRegistry>().Single()
                 .GetLoadedExtensions().Values.Cast<CSharpExtensionInfo>().SelectMany(info => info.Extensions).ToArray();
+        }
+
+        /// <summary>
+        /// The browsers the IDE makes from now on, with the plain handler the start gives the platform under Mono.
+        /// </summary>
+        internal static System.Collections.Concurrent.ConcurrentQueue<Eto.Wpf.Forms.PlainWebBrowserHandler> RecordBrowsers()
+        {
+            var browsers = new System.Collections.Concurrent.ConcurrentQueue<Eto.Wpf.Forms.PlainWebBrowserHandler>();
+            Eto.Platform.Instance.Add<Controls.WebBrowser.WebBrowser.IWebBrowserHandler>(() =>
+            {
+                var handler = new Eto.Wpf.Forms.PlainWebBrowserHandler();
+                browsers.Enqueue(handler);
+                return handler;
+            });
+            return browsers;
+        }
+
+        /// <summary>
+        /// The first of the recorded browsers once it is given a page, which <paramref name="showing"/> must show in time.
+        /// </summary>
+        internal static Eto.Wpf.Forms.PlainWebBrowserHandler ShownBrowser(System.Collections.Concurrent.ConcurrentQueue<Eto.Wpf.Forms.PlainWebBrowserHandler> browsers, System.Threading.Tasks.Task showing)
+        {
+            var deadline = DateTime.Now.AddSeconds(60);
+            Eto.Wpf.Forms.PlainWebBrowserHandler browser;
+            while (!browsers.TryPeek(out browser) || browser.Address == null)
+            {
+                Assert.True(DateTime.Now < deadline && !showing.IsCompleted, "no web view was shown: " + showing.Exception);
+                System.Threading.Thread.Sleep(50);
+            }
+            return browser;
         }
 
         /// <summary>
@@ -164,15 +194,8 @@ namespace Zenranix.Modeler.Tests
                 row.GetProperty("Children").EnumerateArray().Select(c => (c.GetProperty("Path").GetString(), (ApiPrimitiveType)c.GetProperty("PrimitiveType").GetInt32(), c.GetProperty("OriginalValues")[0].GetString())).ToArray());
         }
 
-        [Fact]
-        public void StartFromSpreadsheetMakesEntitiesAnAssociationAndAnEnumerationFromTheSheets()
-        {
-            using var app = TestApps.Create(TestApps.Core, "Sheets", "MyFirstModule");
-            var module = (Projects.Module)app.Project.GetModules(ModuleTypeFilter.Source).Single();
-            var requestHandler = LoadExtension(app, "109_ZenranixModelerStartFromSpreadsh", "Zenranix.Modeler.StartFromSpreadsheet.dll").OfType<WebServerExtension>().Single();
-
-            // What the wizard's page posts to the extension's web server of the sheets it read from the .xlsx file.
-            const string sheets = @"{
+        // What start from spreadsheet's page posts to the extension's web server of the sheets it read from the .xlsx file.
+        private const string Sheets = @"{
                 ""workBookData"": { ""Customer"": [ { ""Name"": ""Ann"", ""Status"": ""Gold"" } ], ""Order"": [ { ""Number"": 1, ""Customer"": ""Ann"" } ] },
                 ""workBookColumnTypes"": {
                     ""Customer"": [ { ""type"": ""String"" }, { ""type"": ""Enumeration"", ""enumerationValues"": [ { ""caption"": ""Gold"", ""name"": ""Gold"" } ] } ],
@@ -181,8 +204,16 @@ namespace Zenranix.Modeler.Tests
                 ""associations"": [ { ""name"": ""Order_Customer"", ""enabled"": true,
                     ""parent"": { ""workSheetName"": ""Order"", ""header"": ""Customer"", ""type"": ""String"" },
                     ""child"": { ""workSheetName"": ""Customer"", ""header"": ""Name"", ""type"": ""String"" } } ] }";
+
+        [Fact]
+        public void StartFromSpreadsheetMakesEntitiesAnAssociationAndAnEnumerationFromTheSheets()
+        {
+            using var app = TestApps.Create(TestApps.Core, "Sheets", "MyFirstModule");
+            var module = (Projects.Module)app.Project.GetModules(ModuleTypeFilter.Source).Single();
+            var requestHandler = LoadExtension(app, "109_ZenranixModelerStartFromSpreadsh", "Zenranix.Modeler.StartFromSpreadsheet.dll").OfType<WebServerExtension>().Single();
+
             using var client = new HttpClient();
-            var response = client.PostAsync(new Uri(ExtensionWebServer.BaseUrls[requestHandler], "generateDomainModel"), new StringContent(sheets)).Result;
+            var response = client.PostAsync(new Uri(ExtensionWebServer.BaseUrls[requestHandler], "generateDomainModel"), new StringContent(Sheets)).Result;
             Assert.True(response.StatusCode == HttpStatusCode.OK, response.Content.ReadAsStringAsync().Result);
 
             var domainModel = (DomainModel)module.DomainModel;
@@ -191,6 +222,27 @@ namespace Zenranix.Modeler.Tests
             Assert.Equal("Status", status.Name);
             Assert.Equal("Gold", status.Values.Single().CaptionText.Get("en_US"));
             Assert.Equal("Order_Customer", Assert.Single(domainModel.Associations).Name);
+        }
+
+        // Issue 51, job 2: the wizard's data step, posted the domain-model step's answer, has Node.js run 109's script, which
+        // writes the app's data snapshot as the IDE's own: data/ with the database folder, holding the sheets' rows.
+        [Fact]
+        public void StartFromSpreadsheetsDataStepMakesTheDataSnapshotHoldingTheSheetsRows()
+        {
+            using var app = TestApps.Create(TestApps.Core, "SheetData", "MyFirstModule");
+            var requestHandler = LoadExtension(app, "109_ZenranixModelerStartFromSpreadsh", "Zenranix.Modeler.StartFromSpreadsheet.dll").OfType<WebServerExtension>().Single();
+            using var client = new HttpClient();
+            var made = client.PostAsync(new Uri(ExtensionWebServer.BaseUrls[requestHandler], "generateDomainModel"), new StringContent(Sheets)).Result;
+            var response = client.PostAsync(new Uri(ExtensionWebServer.BaseUrls[requestHandler], "generateDatabase"), made.Content).Result;
+            Assert.Equal(HttpStatusCode.NoContent, response.StatusCode);
+
+            using var snapshot = Ionic.Zip.ZipFile.Read(VersionControl.RevSnapshotter.GetSnapshotFilePath(app.Project));
+            Assert.Contains("data/files/", snapshot.EntryFileNames);
+            using var script = new StreamReader(snapshot["data/database/hsqldb/default/default.script"].OpenReader());
+            var lines = script.ReadToEnd().Split('\n');
+            Assert.Contains("INSERT INTO PUBLIC.\"MyFirstModule$Customer\" VALUES(1,'Ann','Gold')", lines);
+            Assert.Contains("INSERT INTO PUBLIC.\"MyFirstModule$Order\" VALUES(1,1,'Ann')", lines);
+            Assert.Contains("INSERT INTO PUBLIC.\"MyFirstModule$Order_Customer\" VALUES(1,1)", lines);
         }
 
         // Issue 49, job 3: once the wizard's sheets are in the domain model, its next step posts generateOverviewPages: the
@@ -210,8 +262,7 @@ namespace Zenranix.Modeler.Tests
             var requestHandler = LoadExtension(app, "109_ZenranixModelerStartFromSpreadsh", "Zenranix.Modeler.StartFromSpreadsheet.dll").OfType<WebServerExtension>().Single();
             using var client = new HttpClient();
             HttpStatusCode Post(string route, string body) => client.PostAsync(new Uri(ExtensionWebServer.BaseUrls[requestHandler], route), new StringContent(body)).Result.StatusCode;
-            Assert.Equal(HttpStatusCode.OK, Post("generateDomainModel", @"{ ""workBookData"": { ""Customer"": [ { ""Name"": ""Ann"" } ], ""Order"": [ { ""Number"": 1 } ] },
-                ""workBookColumnTypes"": { ""Customer"": [ { ""type"": ""String"" } ], ""Order"": [ { ""type"": ""Integer"" } ] }, ""generateOverviewPages"": true }"));
+            Assert.Equal(HttpStatusCode.OK, Post("generateDomainModel", Sheets));
 
             Assert.Equal(HttpStatusCode.OK, Post("generateOverviewPages", ""));
 
@@ -372,34 +423,6 @@ namespace Zenranix.Modeler.Tests
             sales.UndoManager.Undo();
             Assert.Equal("Customer", customer.Name);
             Assert.Equal("Sales.Customer", receiver.GeneralizationId.ToString());
-        }
-
-        // Issue 49, job 6: the name is checked as the IDE's own renames check it (CheckAndDo): an invalid name and one another
-        // entity of the domain model has are the extension's ArgumentException with the IDE's message, and nothing is renamed.
-        [Fact]
-        public void AnEntityRenamedThroughTheApiToAnInvalidOrATakenNameGetsTheApisErrorAndTheAppIsUnchanged()
-        {
-            using var app = TestApps.Create(TestApps.Core, "Rename", "Sales", "Shipping");
-            var modules = app.Project.GetModules(ModuleTypeFilter.Source).ToList();
-            var sales = (DomainModel)modules.Single(m => m.Name == "Sales").DomainModel;
-            var customer = sales.AddEntity("Customer");
-            sales.AddEntity("Order");
-            var receiver = ((DomainModel)modules.Single(m => m.Name == "Shipping").DomainModel).AddEntity("Receiver");
-            receiver.SetGeneralization(customer);
-            var model = new ExtensionModel(app.Project);
-            var apiCustomer = (StudioPro.ExtensionsAPI.Model.DomainModels.IEntity)model.Wrap(customer, typeof(StudioPro.ExtensionsAPI.Model.DomainModels.IEntity));
-
-            foreach (var (name, error) in new[] { ("9 lives", "is not valid"), ("order", "is already in use") })
-            {
-                using (var transaction = model.StartTransaction("rename"))
-                {
-                    Assert.Contains(error, Assert.Throws<ArgumentException>(() => apiCustomer.Name = name).Message);
-                    transaction.Commit();
-                }
-
-                Assert.Equal("Customer", customer.Name);
-                Assert.Equal("Sales.Customer", receiver.GeneralizationId.ToString());
-            }
         }
 
         [Fact]

@@ -1,3 +1,6 @@
+using System;
+using System.Runtime.CompilerServices;
+using Zenranix.Modeler.Core.Gui;
 using Zenranix.Modeler.Utility;
 using Zenranix.StudioPro.ExtensionsAPI.Model;
 using Zenranix.StudioPro.ExtensionsAPI.UI.Services;
@@ -12,13 +15,38 @@ namespace Zenranix.Modeler.Extensibility.Services
     [Service]
     public class DockingWindowService : IDockingWindowService
     {
-        public void OpenTab(TabViewModelBase tab) => throw ExtensionServices.NoViewHost();
+        private readonly ITabbedEditorManager tabbedEditorManager;
+        private readonly Core.View.MainWindow.IDockControlViewModel dockControlViewModel;
 
-        public void CloseTab(TabViewModelBase tab) => throw ExtensionServices.NoViewHost();
+        /// <summary>
+        /// The dock's tab of each extension tab opened, so it is opened again rather than twice, and closed.
+        /// </summary>
+        private readonly ConditionalWeakTable<TabViewModelBase, ExtensionTabViewModel> tabs = new ConditionalWeakTable<TabViewModelBase, ExtensionTabViewModel>();
 
-        public void OpenPane(string paneId) => throw ExtensionServices.NoViewHost();
+        public DockingWindowService(ITabbedEditorManager tabbedEditorManager, Core.View.MainWindow.IDockControlViewModel dockControlViewModel)
+        {
+            this.tabbedEditorManager = tabbedEditorManager;
+            this.dockControlViewModel = dockControlViewModel;
+        }
 
-        public void ClosePane(string paneId) => throw ExtensionServices.NoViewHost();
+        public void OpenTab(TabViewModelBase tab) => tabbedEditorManager.OpenTab(tabs.GetValue(tab, newTab => new ExtensionTabViewModel(newTab)));
+
+        public void CloseTab(TabViewModelBase tab)
+        {
+            if (!tabs.TryGetValue(tab, out var dockTab))
+                throw new ArgumentException($"The tab '{tab.Title}' is not open.");
+
+            tabbedEditorManager.CloseTab(dockTab);
+            tabs.Remove(tab);
+            tab.OnClosed?.Invoke();
+        }
+
+        /// <summary>
+        /// Shows the tool window of the pane of that Id (the extension opens the pane as it shows).
+        /// </summary>
+        public void OpenPane(string paneId) => dockControlViewModel.GetToolWindow(paneId).IsVisible = true;
+
+        public void ClosePane(string paneId) => dockControlViewModel.GetToolWindow(paneId).IsVisible = false;
 
         /// <summary>
         /// Opens the editor of a document of the app (a module's domain model among them) as the app explorer
