@@ -292,9 +292,12 @@ namespace Zenranix.Modeler.Tests
 
         private static void ImportFromTheMarketplace()
         {
+            TestApps app = null;
             try
             {
-                using var app = TestApps.Create(TestApps.Core, "Shop", "Main");
+                // The colour scheme the start sets, which the extension's top-bar button and pane are drawn with.
+                StartSettingsTests.InitStyles();
+                app = TestApps.Create(TestApps.Core, "Shop", "Main");
                 // The tokens the identity server answers (the id token's claims with the user's name), stored as the sign-in's callback stores them.
                 app.Container.Resolve<UserManagement.ITokenStore>().StoreCredentials(DeploymentTests.Secure("access-1"), DeploymentTests.Secure("refresh-1"),
                     DeploymentTests.Secure("{ \"preferred_username\": \"ann@example.com\" }"), 3600);
@@ -332,7 +335,13 @@ namespace Zenranix.Modeler.Tests
             }
             finally
             {
-                DeploymentTests.SignOutAndSaveSettings(TestApps.Core);
+                // The extension's top-bar button made the dock's view model (015 MxDockViewModel), whose handlers of an app's
+                // closing (WPF's CommandManager) and of a sign-out (SharpSvn's client) don't run under Mono: this domain, which no
+                // other test uses, keeps the app open; the sign-in's tokens are cleared and the settings saved as a sign-out leaves them.
+                TestApps.Core.Resolve<UserManagement.ITokenStore>().ClearCredentials();
+                TestApps.Core.Resolve<Main.IModelerSettingsManager>().SaveSettings();
+                if (app != null)
+                    Directory.Delete(app.Directory, true);
             }
         }
 
