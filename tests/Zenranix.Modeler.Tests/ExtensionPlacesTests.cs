@@ -108,8 +108,8 @@ namespace Zenranix.Modeler.Tests
             var container = TestApps.Core;
             typeof(Program).GetMethod("RegisterPlainWebBrowserHandler", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, null);
             Program.LoadIdeLevelExtensions(container);
-            // As the start then initialises the window, which gathers its menu's items.
-            container.Resolve<IMainMenuViewModel>().Init();
+            // The items the host registered; the window's menu Init, which takes them again after its providers' items, stops
+            // under Mono in the View menu's providers (012's StoriesControl has only 047's WPF handler, see StartTests).
 
             var item = Assert.Single(container.Resolve<IMainMenuViewModel>().MenuItems, i => i.MenuId == "View" && i.Text == "&Marketplace");
             var button = Assert.Single(container.Resolve<IMxDockViewModel>().ButtonViewModels, b => b.ToolTip == "Marketplace" && b.IsVisible && b.Icon != null);

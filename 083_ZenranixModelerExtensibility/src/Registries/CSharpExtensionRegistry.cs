@@ -52,8 +52,11 @@ namespace Zenranix.Modeler.Extensibility.Registries
             var catalog = new AssemblyCatalog(assembly);
             // The extension libraries in its folder that the assembly references (those that reference the Extensions API
             // too) satisfy its imports with their parts as well, as the data importer's build steps take its library's services.
+            // Each is loaded as the assembly's reference binds: the IDE's own copy where the IDE has that assembly, else the
+            // file in the folder (a package the folder holds too, e.g. System.Threading.Tasks.Extensions, loaded from there
+            // would be a second copy whose types are not the IDE's).
             var libraries = assembly.GetReferencedAssemblies().Where(name => name.Name != typeof(ExtensionBase).Assembly.GetName().Name)
-                .Select(name => Path.Combine(extensionLoadInfo.ExtensionDirectory, name.Name + ".dll")).Where(File.Exists).Select(Assembly.LoadFrom)
+                .Select(name => Path.Combine(extensionLoadInfo.ExtensionDirectory, name.Name + ".dll")).Where(File.Exists).Select(path => Assembly.Load(AssemblyName.GetAssemblyName(path)))
                 .Where(library => library.GetReferencedAssemblies().Any(name => name.Name == typeof(ExtensionBase).Assembly.GetName().Name));
             var composition = new CompositionContainer(new AggregateCatalog(libraries.Select(library => new AssemblyCatalog(library)).Prepend(catalog)),
                 CompositionOptions.DisableSilentRejection, new HostServicesExportProvider(container));
