@@ -27,7 +27,7 @@ namespace Zenranix.Modeler.Tests
     /// </summary>
     public class DocumentEditorsTests
     {
-        private sealed class EditorHost : Eto.Wpf.Forms.PlainControlHandler<TabbedEditorHost, TabbedEditorHost.ITabbedEditorHostCallback>, TabbedEditorHost.ITabbedEditorHostHandler
+        internal sealed class EditorHost : Eto.Wpf.Forms.PlainControlHandler<TabbedEditorHost, TabbedEditorHost.ITabbedEditorHostCallback>, TabbedEditorHost.ITabbedEditorHostHandler
         {
             public ITabbedEditor Editor { get; private set; }
 
@@ -45,7 +45,7 @@ namespace Zenranix.Modeler.Tests
 
         // The app's editors closed (without saving) before the app is, as the IDE's closing of an app closes them: the core is
         // shared with the other tests.
-        private static void CloseEditors(TestApps app)
+        internal static void CloseEditors(TestApps app)
         {
             var editors = app.Container.Resolve<Core.Gui.ITabbedEditorManager>();
             foreach (var editor in editors.GetAllEditors().ToList())
