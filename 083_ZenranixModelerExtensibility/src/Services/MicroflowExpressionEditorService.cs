@@ -2,7 +2,6 @@ using System.Windows.Forms;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Utility;
 using Zenranix.StudioPro.ExtensionsAPI.Model.Microflows;
-using Zenranix.StudioPro.ExtensionsAPI.Services;
 using Zenranix.StudioPro.ExtensionsAPI.UI.Microflows;
 using Zenranix.StudioPro.ExtensionsAPI.UI.Services;
 using Emd = Zenranix.StudioPro.ExtensionsAPI.Model.MicroflowExpressions;
@@ -17,13 +16,6 @@ namespace Zenranix.Modeler.Extensibility.Services
     [Service]
     public class MicroflowExpressionEditorService : IMicroflowExpressionEditorService
     {
-        private readonly IMicroflowExpressionService microflowExpressionService;
-
-        public MicroflowExpressionEditorService(IMicroflowExpressionService microflowExpressionService)
-        {
-            this.microflowExpressionService = microflowExpressionService;
-        }
-
         /// <summary>
         /// The editor's OK gives the edited expression (none for a blank text); Cancel changes nothing.
         /// </summary>
@@ -36,7 +28,7 @@ namespace Zenranix.Modeler.Extensibility.Services
                 return new EditMicroflowExpressionResult(true, null);
             }
 
-            return new EditMicroflowExpressionResult(false, form.Expression == null ? null : microflowExpressionService.CreateFromString(form.Expression.ToString()));
+            return new EditMicroflowExpressionResult(false, form.Expression == null ? null : new MicroflowExpressionService.MicroflowExpression(form.Expression, null));
         }
 
         /// <summary>

@@ -26,7 +26,7 @@ namespace Zenranix.Modeler.Extensibility.Services
             where TDocument : class, Emp.IDocument
         {
             var context = (IHasContext)ExtensionModel.OriginalOf(options.Context);
-            var model = new ExtensionModel(context.GetProject());
+            var model = ExtensionModel.ModelOf(options.Context);
             bool Offered(INamedDocument document) => ExtensionModel.ApiInterfaceOf(document.GetType()) == typeof(TDocument)
                 && (options.Filter == null || options.Filter((TDocument)model.Wrap(document, typeof(TDocument))));
 
