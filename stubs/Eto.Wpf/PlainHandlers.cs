@@ -99,7 +99,7 @@ namespace Eto.Wpf.Forms
     }
 
     /// <summary>Keeps its text; a new text raises TextChanged, as typing does.</summary>
-    public class PlainTextBoxHandler : PlainControlHandler<Eto.Forms.TextBox, Eto.Forms.TextBox.ICallback>, Eto.Forms.TextBox.IHandler
+    public abstract class PlainTextControlHandler<TWidget, TCallback> : PlainControlHandler<TWidget, TCallback> where TWidget : Eto.Forms.TextControl where TCallback : Eto.Forms.TextControl.ICallback
     {
         private global::System.String text = "";
 
@@ -114,6 +114,10 @@ namespace Eto.Wpf.Forms
                 Callback.OnTextChanged(Widget, global::System.EventArgs.Empty);
             }
         }
+    }
+
+    public class PlainTextBoxHandler : PlainTextControlHandler<Eto.Forms.TextBox, Eto.Forms.TextBox.ICallback>, Eto.Forms.TextBox.IHandler
+    {
         public virtual void SelectAll() { }
         public virtual global::System.Int32 GetCharacterIndex(global::Eto.Drawing.PointF @location) { return default; }
         public virtual global::System.Boolean ReadOnly { get; set; }
@@ -125,6 +129,47 @@ namespace Eto.Wpf.Forms
         public virtual global::Eto.Forms.TextAlignment TextAlignment { get; set; }
         public virtual global::Eto.Forms.AutoSelectMode AutoSelectMode { get; set; }
         public virtual global::System.Boolean AlwaysShowSelection { get; set; }
+        public virtual global::Eto.Drawing.Color TextColor { get; set; }
+        public virtual global::Eto.Drawing.Font Font { get; set; }
+    }
+
+    public class PlainLinkButtonHandler : PlainControlHandler<Eto.Forms.LinkButton, Eto.Forms.LinkButton.ICallback>, Eto.Forms.LinkButton.IHandler
+    {
+        public virtual global::Eto.Forms.WrapMode Wrap { get; set; }
+        public virtual global::Eto.Forms.TextTrimming Trimming { get; set; }
+        public virtual global::System.String Text { get; set; }
+        public virtual global::Eto.Drawing.Color TextColor { get; set; }
+        public virtual global::Eto.Drawing.Color DisabledTextColor { get; set; }
+        public virtual global::Eto.Drawing.Font Font { get; set; }
+    }
+
+    public class PlainImageViewHandler : PlainControlHandler<Eto.Forms.ImageView, Eto.Forms.ImageView.ICallback>, Eto.Forms.ImageView.IHandler
+    {
+        public virtual global::Eto.Drawing.Image Image { get; set; }
+    }
+
+    public class PlainTextAreaHandler : PlainTextControlHandler<Eto.Forms.TextArea, Eto.Forms.TextArea.ICallback>, Eto.Forms.TextArea.IHandler
+    {
+        public virtual void SelectAll() { }
+        public virtual void Append(global::System.String @text, global::System.Boolean @scrollToCursor) { Text += @text; }
+        public virtual void ScrollTo(global::Eto.Forms.Range<global::System.Int32> @range) { }
+        public virtual void ScrollToEnd() { }
+        public virtual void ScrollToStart() { }
+        public virtual global::System.Int32 TextLength => Text.Length;
+        public virtual global::Eto.Forms.BorderType Border { get; set; }
+        public virtual global::System.Boolean ReadOnly { get; set; }
+        public virtual global::System.Boolean Wrap { get; set; }
+        public virtual global::System.String SelectedText { get; set; }
+        public virtual global::Eto.Forms.Range<global::System.Int32> Selection { get; set; }
+        public virtual global::System.Int32 CaretIndex { get; set; }
+        public virtual global::System.Boolean AcceptsTab { get; set; }
+        public virtual global::System.Boolean AcceptsReturn { get; set; }
+        public virtual global::Eto.Forms.TextReplacements TextReplacements { get; set; }
+        public virtual global::Eto.Forms.TextReplacements SupportedTextReplacements { get; set; }
+        public virtual global::Eto.Forms.TextAlignment TextAlignment { get; set; }
+        public virtual global::Eto.Forms.VerticalAlignment VerticalAlignment { get; set; }
+        public virtual global::System.Boolean SpellCheck { get; set; }
+        public virtual global::System.Boolean SpellCheckIsSupported { get; set; }
         public virtual global::Eto.Drawing.Color TextColor { get; set; }
         public virtual global::Eto.Drawing.Font Font { get; set; }
     }

@@ -22,13 +22,14 @@ namespace Eto.Wpf
             Add<Eto.Forms.TableLayout.IHandler>(() => new Forms.PlainTableLayoutHandler());
             Add<Eto.Forms.Scrollable.IHandler>(() => new Forms.Controls.ScrollableHandler());
             Add<Eto.Forms.TextBox.IHandler>(() => new Forms.PlainTextBoxHandler());
+            Add<Eto.Forms.TextArea.IHandler>(() => new Forms.PlainTextAreaHandler());
             Add<Eto.Forms.CheckBox.IHandler>(() => new Forms.PlainCheckBoxHandler());
             Add<Eto.Forms.DropDown.IHandler>(() => new Forms.PlainDropDownHandler());
             Add<Eto.Forms.PasswordBox.IHandler>(() => new Forms.Controls.PasswordBoxHandler());
             Add<Eto.Forms.Button.IHandler>(() => new Forms.PlainButtonHandler());
             Add<Eto.Forms.Label.IHandler>(() => new Forms.PlainLabelHandler());
-            Add<Eto.Forms.LinkButton.IHandler>(() => new Forms.Controls.LinkButtonHandler());
-            Add<Eto.Forms.ImageView.IHandler>(() => new Forms.Controls.ImageViewHandler());
+            Add<Eto.Forms.LinkButton.IHandler>(() => new Forms.PlainLinkButtonHandler());
+            Add<Eto.Forms.ImageView.IHandler>(() => new Forms.PlainImageViewHandler());
             Add<Eto.Forms.TreeGridView.IHandler>(() => new Forms.Controls.TreeGridViewHandler());
             Add<Eto.Forms.GridColumn.IHandler>(() => new Forms.Controls.GridColumnHandler());
             Add<Eto.Forms.CheckBoxCell.IHandler>(() => new Forms.Cells.CheckBoxCellHandler());

@@ -137,37 +137,13 @@ namespace Zenranix.Modeler.Tests
             var sales = modules.Single(m => m.Name == "Sales");
             var published = ((DomainModels.DomainModel)businessEvents.DomainModel).AddEntity("PublishedBusinessEvent");
             var order = ((DomainModels.DomainModel)sales.DomainModel).AddEntity("OrderPlaced");
-            JavaActions.JavaAction AddJavaAction(string name, params string[] stringParameters)
-            {
-                var action = new JavaActions.JavaAction(businessEvents, name);
-                UndoManager.Do(action, "parameters", () =>
-                {
-                    action.Parameters.Add(new JavaActions.JavaActionParameter(action, "BusinessEvent", new CodeActions.BasicParameterType(type: new CodeActions.ConcreteEntityType(null, published.Identifier))));
-                    foreach (var parameter in stringParameters)
-                        action.Parameters.Add(new JavaActions.JavaActionParameter(action, parameter, new CodeActions.BasicParameterType(type: new CodeActions.StringType())));
-                });
-                businessEvents.AddDocument(action, save: true, info: new SilentProgressInfo());
-                return action;
-            }
-            var placeholder = AddJavaAction("PublishBusinessEvent_V2");
-            AddJavaAction("PublishBusinessEvent", "EventName");
+            var placeholder = AddPublishJavaAction(businessEvents, published, "PublishBusinessEvent_V2");
+            AddPublishJavaAction(businessEvents, published, "PublishBusinessEvent", "EventName");
             businessEvents.AddDocument(new JavaActions.JavaAction(businessEvents, "StartupBusinessEvents"), save: true, info: new SilentProgressInfo());
             var shutdown = new Microflows.Microflow(businessEvents, "BSd_ShutdownSubscribers");
             shutdown.Init();
             businessEvents.AddDocument(shutdown, save: true, info: new SilentProgressInfo());
-            // Sales.PlaceOrder($Order): start, the placeholder call with $Order as its BusinessEvent, end.
-            var placeOrder = new Microflows.Microflow(sales, "PlaceOrder");
-            placeOrder.Init();
-            UndoManager.Do(placeOrder, "build", () =>
-            {
-                placeOrder.ObjectCollection.AddMicroflowObject(new Microflows.MicroflowParameter(placeOrder.ObjectCollection, new Location(100, 0), "Order", DataType.Object(order)));
-                placeOrder.GetAll<Microflows.StartEvent>().Single().InsertMicroflowAction<JavaActions.CallActions.JavaActionCallAction>(call =>
-                {
-                    call.JavaActionId = placeholder.Identifier;
-                    call.AddParameterMapping(call.CreateParameterMapping("BusinessEvent", new CodeActions.CallActions.BasicCodeActionParameterValue(null, MicroflowExpression.FromString("$Order"))));
-                });
-            });
-            sales.AddDocument(placeOrder, save: true, info: new SilentProgressInfo());
+            var placeOrder = AddPublishingMicroflow(sales, "PlaceOrder", placeholder, order);
             LoadTheBusinessEventsExtension(app);
             AddAPublishedBusinessEventService(app, order.Identifier);
 
@@ -176,13 +152,47 @@ namespace Zenranix.Modeler.Tests
 
             var call = (JavaActions.CallActions.JavaActionCallAction)placeOrder.GetAll<Microflows.ActionActivity>().Single().Action;
             Assert.Equal("BusinessEvents.PublishBusinessEvent", call.JavaActionId.ToString());
-            Assert.Equal(new[] { "$Order", "'Shop.OrderPlaced'" }, call.ParameterMappings.Select(m => ((CodeActions.CallActions.BasicCodeActionParameterValue)m.Value).Argument.ToString()).ToArray());
+            Assert.Equal(new[] { "$OrderPlaced", "'Shop.OrderPlaced'" }, call.ParameterMappings.Select(m => ((CodeActions.CallActions.BasicCodeActionParameterValue)m.Value).Argument.ToString()).ToArray());
             var startup = businessEvents.GetDocuments().OfType<Microflows.Microflow>().Single(m => m.Name == "ASu_BusinessEvents");
             Assert.Equal(DataTypeKind.Boolean, startup.ReturnType.Kind);
             Assert.Equal("BusinessEvents.ASu_BusinessEvents", app.Project.Settings.RuntimeSettings.AfterStartupMicroflowId.ToString());
             var afterStart = startup.GetSequenceFlows().Single(f => f.Origin is Microflows.StartEvent).Destination;
             Assert.Equal("BusinessEvents.StartupBusinessEvents", ((JavaActions.CallActions.JavaActionCallAction)((Microflows.ActionActivity)afterStart).Action).JavaActionId.ToString());
             Assert.Empty(app.Project.GetDocuments<BusinessEventService>());
+        }
+
+        // A Java action of the BusinessEvents module that publishes an event: its BusinessEvent parameter (of the published
+        // events' entity) and the given string parameters.
+        internal static JavaActions.JavaAction AddPublishJavaAction(Projects.Module businessEvents, DomainModels.Entity published, string name, params string[] stringParameters)
+        {
+            var action = new JavaActions.JavaAction(businessEvents, name);
+            UndoManager.Do(action, "parameters", () =>
+            {
+                action.Parameters.Add(new JavaActions.JavaActionParameter(action, "BusinessEvent", new CodeActions.BasicParameterType(type: new CodeActions.ConcreteEntityType(null, published.Identifier))));
+                foreach (var parameter in stringParameters)
+                    action.Parameters.Add(new JavaActions.JavaActionParameter(action, parameter, new CodeActions.BasicParameterType(type: new CodeActions.StringType())));
+            });
+            businessEvents.AddDocument(action, save: true, info: new SilentProgressInfo());
+            return action;
+        }
+
+        // A microflow that publishes the event of the entity, e.g. Sales.PlaceOrder($Order): start, the Java action's call
+        // with its parameter as the BusinessEvent, end.
+        internal static Microflows.Microflow AddPublishingMicroflow(Projects.Module module, string name, JavaActions.JavaAction publish, DomainModels.Entity entity)
+        {
+            var microflow = new Microflows.Microflow(module, name);
+            microflow.Init();
+            UndoManager.Do(microflow, "build", () =>
+            {
+                microflow.ObjectCollection.AddMicroflowObject(new Microflows.MicroflowParameter(microflow.ObjectCollection, new Location(100, 0), entity.Name, DataType.Object(entity)));
+                microflow.GetAll<Microflows.StartEvent>().Single().InsertMicroflowAction<JavaActions.CallActions.JavaActionCallAction>(call =>
+                {
+                    call.JavaActionId = publish.Identifier;
+                    call.AddParameterMapping(call.CreateParameterMapping("BusinessEvent", new CodeActions.CallActions.BasicCodeActionParameterValue(null, MicroflowExpression.FromString("$" + entity.Name))));
+                });
+            });
+            module.AddDocument(microflow, save: true, info: new SilentProgressInfo());
+            return microflow;
         }
 
         // Issue 46: the first deployment of an app with a published business event and the extension loaded runs through:

@@ -39,7 +39,7 @@ namespace Zenranix.Modeler.Tests
         /// <summary>
         /// Loads the built extension of the given folder into the app with the IDE's own loader.
         /// </summary>
-        private static ExtensionBase[] LoadExtension(TestApps app, string folder, string assembly)
+        internal static ExtensionBase[] LoadExtension(TestApps app, string folder, string assembly)
         {
             var extensionDirectory = Path.Combine(app.Directory, "extensions", Path.GetFileNameWithoutExtension(assembly));
             var built = Path.GetFullPath(Path.Combine(typeof(ExtensionModelWriteTests).Assembly.Location, "../../../../../../" + folder + "/bin/Debug/net48"));
@@ -283,6 +283,37 @@ namespace Zenranix.Modeler.Tests
             }
         }
 
+        /// <summary>
+        /// The business events extension loaded into the app, and the service "OrderEvents" in module Sales made as the
+        /// extension's add-document dialog makes it (its Eto window does not run here: the extension's document creator);
+        /// with the model, the service as the extension holds it, and a maker of the service editor's controllers of a
+        /// type (as its views make them: the model, the service, the extension's parts and the IDE's services).
+        /// </summary>
+        internal static (ExtensionModel model, object apiService, Func<string, object> controller) CreateABusinessEventService(TestApps app)
+        {
+            var assembly = LoadExtension(app, "053_ZenranixBusinessEvents", "Zenranix.BusinessEvents.dll")[0].GetType().Assembly;
+            var composition = app.Container.ResolveAll<IExtensionRegistry>().OfType<CSharpExtensionRegistry>().Single()
+                .GetLoadedExtensions().Values.Cast<CSharpExtensionInfo>().Single().Composition;
+            object Part(Type type) => typeof(CompositionContainer).GetMethod(nameof(CompositionContainer.GetExportedValue), Type.EmptyTypes).MakeGenericMethod(type).Invoke(composition, null);
+            var model = new ExtensionModel(app.Project);
+            var creatorType = assembly.GetType("Zenranix.BusinessEvents.SyviNor.IDocumentCreatorService");
+            var sales = model.Root.GetModules().Single(m => m.Name == "Sales");
+            var apiService = creatorType.GetMethod("CreateService").Invoke(Part(creatorType), new object[] { model, sales, "OrderEvents" });
+            object Controller(string name)
+            {
+                var constructor = assembly.GetType("Zenranix.BusinessEvents.SyviNor.AsyncApiService.Service." + name).GetConstructors().Single();
+                return constructor.Invoke(constructor.GetParameters().Select(parameter =>
+                    parameter.ParameterType == typeof(StudioPro.ExtensionsAPI.Model.IModel) ? model
+                    : parameter.ParameterType.IsInstanceOfType(apiService) ? apiService
+                    : parameter.ParameterType == typeof(Action) ? (Action)(() => { })
+                    : parameter.ParameterType.IsGenericType ? Activator.CreateInstance(parameter.ParameterType)
+                    : parameter.ParameterType.Assembly == typeof(ExtensionBase).Assembly ? app.Container.Resolve(parameter.ParameterType)
+                    : Part(parameter.ParameterType)).ToArray());
+            }
+
+            return (model, apiService, Controller);
+        }
+
         [Fact]
         public void TheBusinessEventsExtensionCreatesItsServiceDocumentAndTheEntityOfAnEvent()
         {
@@ -290,32 +321,13 @@ namespace Zenranix.Modeler.Tests
             using var app = TestApps.Create(TestApps.Core, "Events", "Sales", "BusinessEvents");
             var modules = app.Project.GetModules(ModuleTypeFilter.Source).ToList();
             ((DomainModel)modules.Single(m => m.Name == "BusinessEvents").DomainModel).AddEntity("PublishedBusinessEvent");
-            var extensions = LoadExtension(app, "053_ZenranixBusinessEvents", "Zenranix.BusinessEvents.dll");
-            var assembly = extensions[0].GetType().Assembly;
-            var composition = app.Container.ResolveAll<IExtensionRegistry>().OfType<CSharpExtensionRegistry>().Single()
-                .GetLoadedExtensions().Values.Cast<CSharpExtensionInfo>().Single().Composition;
-            object Part(Type type) => typeof(CompositionContainer).GetMethod(nameof(CompositionContainer.GetExportedValue), Type.EmptyTypes).MakeGenericMethod(type).Invoke(composition, null);
-            var model = new ExtensionModel(app.Project);
-
-            // What the extension's add-document dialog runs (its Eto window does not run here) when a new
-            // business event service is chosen: the extension's document creator.
-            var creatorType = assembly.GetType("Zenranix.BusinessEvents.SyviNor.IDocumentCreatorService");
-            var sales = model.Root.GetModules().Single(m => m.Name == "Sales");
-            var apiService = creatorType.GetMethod("CreateService").Invoke(Part(creatorType), new object[] { model, sales, "OrderEvents" });
+            var (_, _, controller) = CreateABusinessEventService(app);
             var service = Assert.Single(app.Project.GetDocuments<BusinessEventService>());
             Assert.Equal("OrderEvents", service.Definition.ServiceName);
 
             // The service document's "add event" dialog, finished with "other apps can subscribe" (this app publishes).
-            var controllerType = assembly.GetType("Zenranix.BusinessEvents.SyviNor.AsyncApiService.Service.EventDefinitionControllerAdd");
-            var constructor = controllerType.GetConstructors().Single();
-            var controller = constructor.Invoke(constructor.GetParameters().Select(parameter =>
-                parameter.ParameterType == typeof(StudioPro.ExtensionsAPI.Model.IModel) ? model
-                : parameter.ParameterType.IsInstanceOfType(apiService) ? apiService
-                : parameter.ParameterType == typeof(Action) ? (Action)(() => { })
-                : parameter.ParameterType.IsGenericType ? Activator.CreateInstance(parameter.ParameterType)
-                : parameter.ParameterType.Assembly == typeof(ExtensionBase).Assembly ? app.Container.Resolve(parameter.ParameterType)
-                : Part(parameter.ParameterType)).ToArray());
-            controllerType.GetMethod("FinishEventDefinition").Invoke(controller, new object[] { new Eto.Forms.Dialog(), true, false });
+            var addEvent = controller("EventDefinitionControllerAdd");
+            addEvent.GetType().GetMethod("FinishEventDefinition").Invoke(addEvent, new object[] { new Eto.Forms.Dialog(), true, false });
 
             var message = service.Definition.Channels.Single().Messages.Single();
             var operation = service.OperationImplementations.Single();

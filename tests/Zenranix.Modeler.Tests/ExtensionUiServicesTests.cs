@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using Xunit;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Core.View.TabbedEditors;
+using Zenranix.Modeler.Core.View.ToolWindows;
 using Zenranix.Modeler.Enumerations;
 using Zenranix.Modeler.Extensibility.Model;
 using Zenranix.Modeler.Microflows;
@@ -20,6 +22,96 @@ namespace Zenranix.Modeler.Tests
     /// </summary>
     public class ExtensionUiServicesTests
     {
+        // Issue 49, job 2: the business event service editor (054), as its grids' buttons and dialogs run it (the view's Eto
+        // grids have no handler here: its controller). Adding an event this app subscribes to makes the handler microflow
+        // with the event's entity as its parameter; the publish dialog warns only while no microflow publishes the event;
+        // its Find usages lists the event entity's usages in the find results; deleting an operation synchronises the app
+        // with its files (a missing userlib folder is made again).
+        [Fact]
+        public void TheBusinessEventServiceEditorMakesTheHandlerCountsThePublishersFindsTheEntitysUsagesAndSynchronisesOnADelete()
+        {
+            // The view providers that the find results go through need the Pro service's address: a local one.
+            var failure = DeploymentTests.RunWithAppSettings(EditABusinessEventService, ("ProService", $"http://localhost:{TestApps.FreeLocalPort()}/"));
+            Assert.True(failure == null, failure);
+        }
+
+        private static void EditABusinessEventService()
+        {
+            try
+            {
+                StartSettingsTests.InitStyles();
+                using var app = TestApps.Create(TestApps.Core, "Events", "Sales", "BusinessEvents");
+                var modules = app.Project.GetModules(ModuleTypeFilter.Source).Cast<Module>().ToList();
+                var businessEvents = modules.Single(m => m.Name == "BusinessEvents");
+                var sales = modules.Single(m => m.Name == "Sales");
+                var published = ((DomainModels.DomainModel)businessEvents.DomainModel).AddEntity("PublishedBusinessEvent");
+                ((DomainModels.DomainModel)businessEvents.DomainModel).AddEntity("ConsumedBusinessEvent");
+                var placeholder = ExtensionHostTests.AddPublishJavaAction(businessEvents, published, "PublishBusinessEvent_V2");
+                var (_, apiService, controller) = ExtensionModelWriteTests.CreateABusinessEventService(app);
+                var service = app.Project.GetDocuments<BusinessEvents.Model.BusinessEventService>().Single();
+
+                // "Add event" (the dialog's new event), published and subscribed to by this app.
+                var addEvent = controller("EventDefinitionControllerAdd");
+                addEvent.GetType().GetMethod("FinishEventDefinition").Invoke(addEvent, new object[] { new Eto.Forms.Dialog(), true, true });
+                var name = service.Definition.Channels.Single().Messages.Single().MessageName;
+                var handler = sales.GetDocuments().OfType<Microflow>().Single();
+                Assert.Equal("HandleBE_" + name, handler.Name);
+                Assert.Equal("Sales.CBE_" + name, handler.GetAll<MicroflowParameter>().Single().Type.EntityId.ToString());
+
+                // The editor of a service this app defines, as the explorer's editor makes it; its publish dialog.
+                var editor = controller("ServiceDocumentOwnerController");
+                var publish = ((Api.BusinessEvents.IBusinessEventService)apiService).GetOperationImplementations().Single(o => o.Operation == "publish");
+                var findResults = FindResultsPane(app);
+                IEnumerable<string> PublishDialog(string click)
+                {
+                    var shown = System.Threading.Tasks.Task.Run(() => editor.GetType().GetMethod("EditPublishEvent").Invoke(editor, new object[] { new Eto.Forms.Panel(), publish }));
+                    Eto.Forms.Dialog dialog = null;
+                    while (dialog == null && !shown.IsCompleted)
+                        dialog = Eto.Forms.Application.Instance.Windows.OfType<Eto.Forms.Dialog>().SingleOrDefault(d => d.Title == $"Publish '{name}'");
+                    Assert.True(dialog != null, shown.Exception?.ToString());
+                    var texts = dialog.Children.OfType<Eto.Forms.Label>().Select(label => label.Text).ToList();
+                    dialog.Children.OfType<Eto.Forms.Button>().Single(button => button.Text == click).PerformClick();
+                    dialog.Children.OfType<Eto.Forms.Button>().Single(button => button.Text == "Cancel").PerformClick();
+                    shown.Wait();
+                    return texts;
+                }
+
+                const string warning = "In order for other apps to receive this business event, at least one microflow should use this PublishedBusinessEvent entity to publish this business event.";
+                Assert.Contains(warning, PublishDialog("Cancel"));
+                var placeOrder = ExtensionHostTests.AddPublishingMicroflow(sales, "PlaceOrder", placeholder, (DomainModels.Entity)((DomainModels.DomainModel)sales.DomainModel).Entities.Single(e => e.Name == "PBE_" + name));
+                Assert.DoesNotContain(warning, PublishDialog("Find Usages..."));
+                Assert.Contains("PBE_" + name, findResults.FoundResults.searchedForText);
+                var usedIn = ((IEnumerable<object>)typeof(FindResultsViewModel).GetProperty("Results", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(findResults))
+                    .Select(result => (string)result.GetType().GetProperty("DocumentName").GetValue(result)).ToList();
+                Assert.Contains(service.Name, usedIn);
+                Assert.Contains(placeOrder.Name, usedIn);
+
+                var userlib = Path.Combine(app.Directory, "userlib");
+                if (Directory.Exists(userlib))
+                    Directory.Delete(userlib, true);
+                var subscribe = ((Api.BusinessEvents.IBusinessEventService)apiService).GetOperationImplementations().Single(o => o.Operation == "subscribe");
+                editor.GetType().GetMethod("DeleteOperationImplementation").Invoke(editor, new object[] { subscribe });
+                Assert.Equal("publish", service.OperationImplementations.Single().Operation);
+                Assert.True(Directory.Exists(userlib));
+            }
+            catch (Exception e)
+            {
+                AppDomain.CurrentDomain.SetData("failure", e.ToString());
+            }
+        }
+
+        // The find results pane (the first), made as the dock's Init makes it but for its grid, whose only handler is WPF's:
+        // its view model, registered as its tool window.
+        private static FindResultsViewModel FindResultsPane(TestApps app)
+        {
+            var pane = app.Container.ResolveAll<ISearchProvider>().OfType<FindResultsToolWindowProvider>().First();
+            var viewModel = new FindResultsViewModel(pane.CanBeLocked, app.Container.Resolve<Core.Gui.IDocumentManager>(), app.Container.Resolve<IDocumentTypeRegistry>(), app.Container.Resolve<IDocumentViewManager>(),
+                app.Container.Resolve<IIconManager>(), app.Container.Resolve<Main.IModelerSettingsManager>(), app.Container.Resolve<Core.IProjectManager>());
+            typeof(FindResultsToolWindowProvider).GetProperty(nameof(FindResultsToolWindowProvider.FindResultsViewModel)).SetValue(pane, viewModel);
+            app.Container.Resolve<Core.View.MainWindow.IDockControlViewModel>().RegisterToolWindow(null, viewModel, pane.Id, pane.Title, pane.DefaultDockPosition, pane.DefaultSize, pane.DefaultIsVisible, pane.MinSize, pane.Order);
+            return viewModel;
+        }
+
         // The document selector offers the documents whose model class the API gives as the asked type: for IMicroflow
         // the microflows, not the nanoflows and rules (other microflow bases) nor other documents; the extension's filter
         // is asked about each of them. The selector's dialog (114's UIFrameworkDialog) has only a WPF handler: the
