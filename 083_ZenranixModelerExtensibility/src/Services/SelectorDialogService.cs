@@ -39,7 +39,7 @@ namespace Zenranix.Modeler.Extensibility.Services
             var selected = CommonSelectors.Select<INamedDocument>("Select " + Utility.StringUtil.TitleCase(documentTypeView.Name),
                 Trees.GetModuleNodes(context.GetProject(), false, Offered, ModuleCategory.SystemAndAppStoreAndUser), initialSelection, options.AllowNone,
                 createElement: options.CreateElement == null ? null : pathNodes => CommonSelectors.CreateDocument(pathNodes, documentTypeView.EditNewDocument,
-                    folder => (INamedDocument)ExtensionModel.OriginalOf(options.CreateElement((Emp.IFolderBase)model.Wrap(folder, typeof(Emp.IFolderBase))))));
+                    folder => options.CreateElement((Emp.IFolderBase)model.Wrap(folder, typeof(Emp.IFolderBase))) is { } created ? (INamedDocument)ExtensionModel.OriginalOf(created) : null));
 
             return Task.FromResult(new SelectorResult<TDocument>(!selected.HasValue, selected.HasValue ? (TDocument)model.Wrap(selected.Value, typeof(TDocument)) : null));
         }
