@@ -62,17 +62,22 @@ namespace Zenranix.Modeler.Tests
                 var editor = controller("ServiceDocumentOwnerController");
                 var publish = ((Api.BusinessEvents.IBusinessEventService)apiService).GetOperationImplementations().Single(o => o.Operation == "publish");
                 var findResults = FindResultsPane(app);
-                IEnumerable<string> PublishDialog(string click)
+                // The publish dialog as the publish grid's edit opens it (modal; the extension's dialogs take the window style
+                // "WindowDefaultStyle"): once shown, what it says, then a click on the button asked for, and Cancel.
+                List<string> texts = null;
+                var click = "";
+                Eto.Style.Add<Eto.Forms.Dialog>("WindowDefaultStyle", dialog => dialog.Shown += (sender, args) =>
                 {
-                    var shown = System.Threading.Tasks.Task.Run(() => editor.GetType().GetMethod("EditPublishEvent").Invoke(editor, new object[] { new Eto.Forms.Panel(), publish }));
-                    Eto.Forms.Dialog dialog = null;
-                    while (dialog == null && !shown.IsCompleted)
-                        dialog = Eto.Forms.Application.Instance.Windows.OfType<Eto.Forms.Dialog>().SingleOrDefault(d => d.Title == $"Publish '{name}'");
-                    Assert.True(dialog != null, shown.Exception?.ToString());
-                    var texts = dialog.Children.OfType<Eto.Forms.Label>().Select(label => label.Text).ToList();
-                    dialog.Children.OfType<Eto.Forms.Button>().Single(button => button.Text == click).PerformClick();
-                    dialog.Children.OfType<Eto.Forms.Button>().Single(button => button.Text == "Cancel").PerformClick();
-                    shown.Wait();
+                    if (dialog.Title != $"Publish '{name}'")
+                        return;
+                    texts = dialog.Children.OfType<Eto.Forms.Label>().Select(label => label.Text).ToList();
+                    foreach (var button in new[] { click, "Cancel" }.Distinct())
+                        dialog.Children.OfType<Eto.Forms.Button>().Single(b => b.Text == button).PerformClick();
+                });
+                List<string> PublishDialog(string button)
+                {
+                    click = button;
+                    editor.GetType().GetMethod("EditPublishEvent").Invoke(editor, new object[] { new Eto.Forms.Panel(), publish });
                     return texts;
                 }
 
