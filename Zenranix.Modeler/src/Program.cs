@@ -94,6 +94,15 @@ namespace Zenranix.Modeler
         }
 
         /// <summary>
+        /// The IDE's own extensions, which the build lays out beside the program (extensions/), loaded for the session.
+        /// </summary>
+        public static void LoadIdeLevelExtensions(IContainer container)
+        {
+            container.Resolve<Extensibility.IIdeLevelExtensionLoader>().LoadExtensions(
+                System.IO.Path.Combine(System.IO.Path.GetDirectoryName(typeof(Program).Assembly.Location), "extensions"));
+        }
+
+        /// <summary>
         /// Registers every [PlatformHandler] class with Eto, its constructor taking services from the
         /// container, and the WPF handlers that carry no such attribute.
         /// </summary>
@@ -110,6 +119,17 @@ namespace Zenranix.Modeler
                     attribute.Initialize(type, container);
                 }
             }
+
+            RegisterPlainWebBrowserHandler();
+        }
+
+        /// <summary>
+        /// Where 002's WPF handler of the web browser does not load (under Mono), the stand-in platform's plain one.
+        /// </summary>
+        private static void RegisterPlainWebBrowserHandler()
+        {
+            if (!Eto.Platform.Detect.Supports<Zenranix.Modeler.Controls.WebBrowser.WebBrowser.IWebBrowserHandler>())
+                Eto.Platform.Detect.Add<Zenranix.Modeler.Controls.WebBrowser.WebBrowser.IWebBrowserHandler>(() => new Eto.Wpf.Forms.PlainWebBrowserHandler());
         }
 
         /// <summary>
