@@ -52,8 +52,24 @@ namespace Zenranix.Modeler.Extensibility.Registries
             var catalog = new AssemblyCatalog(assembly);
             // The extension libraries in its folder that the assembly references (those that reference the Extensions API
             // too) satisfy its imports with their parts as well, as the data importer's build steps take its library's services.
+            // Each is the one the assembly binds to: the program's own where the program has it (a second copy of a library
+            // such as Microsoft.Bcl.AsyncInterfaces, from the folder, would make types the program's copy also defines differ),
+            // else the folder's.
+            Assembly Library(AssemblyName name, string path)
+            {
+                try
+                {
+                    return Assembly.Load(name);
+                }
+                catch (FileNotFoundException)
+                {
+                    return Assembly.LoadFrom(path);
+                }
+            }
+
             var libraries = assembly.GetReferencedAssemblies().Where(name => name.Name != typeof(ExtensionBase).Assembly.GetName().Name)
-                .Select(name => Path.Combine(extensionLoadInfo.ExtensionDirectory, name.Name + ".dll")).Where(File.Exists).Select(Assembly.LoadFrom)
+                .Select(name => (name, path: Path.Combine(extensionLoadInfo.ExtensionDirectory, name.Name + ".dll"))).Where(library => File.Exists(library.path))
+                .Select(library => Library(library.name, library.path))
                 .Where(library => library.GetReferencedAssemblies().Any(name => name.Name == typeof(ExtensionBase).Assembly.GetName().Name));
             var composition = new CompositionContainer(new AggregateCatalog(libraries.Select(library => new AssemblyCatalog(library)).Prepend(catalog)),
                 CompositionOptions.DisableSilentRejection, new HostServicesExportProvider(container));
