@@ -16,16 +16,12 @@ using Zenranix.StudioPro.ExtensionsAPI.UI.Services;
 namespace Zenranix.Modeler.Extensibility.Services
 {
     /// <summary>
-    /// What the IDE's services for extensions answer where the work needs what the IDE does not
-    /// give extensions: an app model to change (where a service is handed the Extensions API's model
-    /// of the app but does not yet write it) or a place to show an extension's own views.
+    /// What the IDE's services for extensions answer for the members that nothing calls, whose
+    /// change to the app model the IDE does not make for extensions.
     /// </summary>
     internal static class ExtensionServices
     {
         public static NotSupportedException NoAppModel() =>
             new NotSupportedException("The IDE does not make this change to the app model for extensions.");
-
-        public static NotSupportedException NoViewHost() =>
-            new NotSupportedException("The IDE has no host for the views of extensions (their tabs, panes and dialogs).");
     }
 }
