@@ -37,7 +37,8 @@ namespace Zenranix.Modeler.Tests
                 if (profile == null)
                     navigation.Profiles.Add(profile = new NavigationProfile(navigation, "Responsive", ProfileKind.Responsive));
                 profile.HomePage.Document = home;
-                var item = new MenuItem(profile.MenuItemCollection, "Orders");
+                // The caption in the app's language: a Text's CurrentText reads the project manager of the domain's first container.
+                var item = new MenuItem(profile.MenuItemCollection, "en_US", "Orders");
                 item.Action = new OpenPageClientAction(item, orders.Identifier);
                 profile.AddItem(item);
             });
@@ -49,7 +50,7 @@ namespace Zenranix.Modeler.Tests
             var readBack = reopened.GetNavigation().GetProfile(ProfileKind.Responsive);
             Assert.Equal("Home", readBack.HomePage.Page?.Name);
             var menuItem = Assert.Single(readBack.MenuItemCollection.Items);
-            Assert.Equal("Orders", menuItem.Caption);
+            Assert.Equal("Orders", menuItem.CaptionText.Get("en_US"));
             Assert.Same(reopened.GetModules(ModuleTypeFilter.Source).Single().GetDocuments<Page>(false).Single(p => p.Name == "Orders"), menuItem.Target);
         }
     }
