@@ -23,6 +23,8 @@ namespace Eto.Wpf
             Add<Eto.Forms.Scrollable.IHandler>(() => new Forms.Controls.ScrollableHandler());
             Add<Eto.Forms.TextBox.IHandler>(() => new Forms.PlainTextBoxHandler());
             Add<Eto.Forms.CheckBox.IHandler>(() => new Forms.PlainCheckBoxHandler());
+            Add<Eto.Forms.RadioButton.IHandler>(() => new Forms.PlainRadioButtonHandler());
+            Add<Eto.Forms.FilePicker.IHandler>(() => new Forms.PlainFilePickerHandler());
             Add<Eto.Forms.DropDown.IHandler>(() => new Forms.PlainDropDownHandler());
             Add<Eto.Forms.PasswordBox.IHandler>(() => new Forms.Controls.PasswordBoxHandler());
             Add<Eto.Forms.Button.IHandler>(() => new Forms.PlainButtonHandler());

@@ -146,20 +146,30 @@ namespace Zenranix.Modeler.Tests
 
         /// <summary>
         /// Plays the pages of the web-view dialogs shown from here on (the IDE's services make them), one given page a dialog, as
-        /// the dialog shows: on the thread that shows it, as the IDE's UI thread runs what its browser's page sends.
+        /// the dialog shows: on the thread that shows it, as the IDE's UI thread runs what its browser's page sends. A dialog of
+        /// Eto controls with a given title is answered, as a user does, when it shows.
         /// </summary>
         private sealed class WebViewDialogs : IDisposable
         {
             private readonly Queue<Action<Page>> pages = new Queue<Action<Page>>();
+            private readonly Dictionary<string, Action<Eto.Forms.Dialog>> answers = new Dictionary<string, Action<Eto.Forms.Dialog>>();
 
             public WebViewDialogs() => Eto.Platform.Instance.WidgetCreated += OnWidgetCreated;
 
             public void Next(Action<Page> page) => pages.Enqueue(page);
 
+            public void Answer(string title, Action<Eto.Forms.Dialog> answer) => answers[title] = answer;
+
             private void OnWidgetCreated(object sender, Eto.WidgetCreatedEventArgs e)
             {
                 if (e.Instance is Eto.Forms.Dialog dialog)
-                    dialog.Shown += (_, __) => { if (dialog.Content is WebViewAdapter webView) pages.Dequeue()(new Page(webView)); };
+                    dialog.Shown += (_, __) =>
+                    {
+                        if (dialog.Content is WebViewAdapter webView)
+                            pages.Dequeue()(new Page(webView));
+                        else if (answers.TryGetValue(dialog.Title ?? "", out var answer))
+                            answer(dialog);
+                    };
             }
 
             public void Dispose() => Eto.Platform.Instance.WidgetCreated -= OnWidgetCreated;
@@ -254,10 +264,19 @@ namespace Zenranix.Modeler.Tests
             Assert.IsAssignableFrom<WebViewDocumentTabViewModel>(templateEditor.ViewModel);
             Assert.Equal("file", Assert.IsType<WebViewAdapter>(templateEditor.Content).Address.Scheme);
 
-            // The business event service's dialog is of Eto controls: under Mono it stops at its first radio button, which has no handler
-            // on the stand-in platform, before anything is made.
-            var stop = Assert.ThrowsAny<Exception>(() => Choose("Business event service"));
-            Assert.Contains("RadioButton", stop.GetBaseException().Message);
+            // The business event service: its dialog is of Eto controls; the user chooses to create one, keeps the name it offers and
+            // presses OK. The service is made and opened in the extension's editor, whose view (tab pages, group boxes, grids) the Eto
+            // platform draws with WPF: under Mono it stops at its first tab page, which has no plain handler.
+            dialogs.Answer("Business Event Service", dialog =>
+            {
+                dialog.Children.OfType<Eto.Forms.RadioButton>().Single(r => r.Text == "Create a new business event service").Checked = true;
+                dialog.DefaultButton.PerformClick();
+            });
+            var stop = Assert.ThrowsAny<Exception>(() => Choose("Business event service")).GetBaseException();
+            var service = Assert.Single(sales.GetDocuments().OfType<BusinessEvents.Model.BusinessEventService>());
+            Assert.Equal("Business_event_service", service.Name);
+            Assert.Contains("TabPage", stop.Message);
+            Assert.Contains("ServiceDocumentExplorerExtension.EditDocument", stop.StackTrace);
 
             foreach (var editor in editors.GetAllEditors().ToList())
                 editors.UnsafeCloseEditor(editor);

@@ -146,7 +146,8 @@ namespace Zenranix.Modeler.Common
 
 		/// <summary>
 		/// A view registered for the type itself wins; for an interface, the one view whose
-		/// document class implements it is taken.
+		/// document class implements it is taken. Null for a type with no view (an extension's
+		/// document, such as a business event service): the explorer leaves it out.
 		/// </summary>
 		public INamedDocumentTypeView GetView(Type type)
 		{
@@ -154,10 +155,6 @@ namespace Zenranix.Modeler.Common
 			if (view == null && type.IsInterface)
 			{
 				view = namedDocumentTypeViews.SingleOrDefault(v => type.IsAssignableFrom(v.Type));
-			}
-			if (view == null)
-			{
-				throw new InvalidOperationException($"There is no document type view for '{type}'.");
 			}
 			return view;
 		}

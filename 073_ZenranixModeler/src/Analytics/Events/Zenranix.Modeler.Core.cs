@@ -893,7 +893,7 @@ namespace Zenranix.Modeler.Common
         void EditDocument(IDocument document, FocusInfo focusInfo, bool isNew = false);
         /// <summary>
         /// The view of a document type, by its static type; an interface stands for the document
-        /// class that implements it. Throws when there is no such view.
+        /// class that implements it. Null when there is no such view.
         /// </summary>
         INamedDocumentTypeView GetView<TDocument>() where TDocument : INamedDocument;
         INamedDocumentTypeView GetView(INamedDocument document);
