@@ -22,7 +22,7 @@ namespace Zenranix.Modeler.Extensibility
         /// Each loaded extension's entries, with their category.
         /// </summary>
         public static IEnumerable<(string category, AddDocumentItem item)> Get(IEnumerable<IExtensionRegistry> registries, Action<INamedDocument> created) =>
-            LoadedExtensions.OfKind<AddDocumentMenuExtension>(registries).SelectMany(extension => extension.GetItems().Select(item =>
+            registries.OfType<CSharpExtensionRegistry>().SelectMany(registry => registry.LoadedExtensionsOf<AddDocumentMenuExtension>()).SelectMany(extension => extension.GetItems().Select(item =>
                 (item.Category, new AddDocumentItem(item.DocumentTypeCaption, item.Icon, folder =>
                 {
                     var model = (ExtensionModel)extension.currentApp ?? new ExtensionModel(folder.GetProject());
@@ -39,7 +39,7 @@ namespace Zenranix.Modeler.Extensibility
         public static bool AddsDocumentsOf(IEnumerable<IExtensionRegistry> registries, Type documentType)
         {
             var apiInterface = ExtensionModel.ApiInterfaceOf(documentType);
-            return apiInterface != null && LoadedExtensions.Of(registries)
+            return apiInterface != null && registries.OfType<CSharpExtensionRegistry>().SelectMany(registry => registry.GetLoadedExtensions().Values.OfType<CSharpExtensionInfo>())
                 .Where(info => info.Extensions.OfType<AddDocumentMenuExtension>().Any())
                 .SelectMany(info => info.Extensions.OfType<IExtensionDocumentEditor>())
                 .Any(editor => editor.DocumentType.IsAssignableFrom(apiInterface));

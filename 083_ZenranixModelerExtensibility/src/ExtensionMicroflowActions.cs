@@ -70,7 +70,7 @@ namespace Zenranix.Modeler.Extensibility
                 Name = extension.Caption;
                 Category = extension.Category.Name;
                 ActionType = ActionClassOf(extension.MicroflowActionType);
-                var image = ImageBytes(extension.ToolboxImage);
+                var image = UIExtensionHost.ImageBytes(extension.ToolboxImage);
                 if (image != null)
                 {
                     CustomIcon = System.Drawing.Image.FromStream(new MemoryStream(image));
@@ -91,20 +91,6 @@ namespace Zenranix.Modeler.Extensibility
             public Eto.Drawing.Image CustomEtoIcon { get; }
 
             public MicroflowAction Create(ActionActivity container) => (MicroflowAction)Activator.CreateInstance(ActionType, container);
-
-            // An image of an extension: a file, or a resource of its assembly; null when there is none.
-            private static byte[] ImageBytes(StudioProImage image)
-            {
-                using var stream = image?.FilePath != null ? File.OpenRead(image.FilePath) : image?.Assembly?.GetManifestResourceStream(image.ResourceName);
-                if (stream == null)
-                {
-                    return null;
-                }
-
-                var bytes = new MemoryStream();
-                stream.CopyTo(bytes);
-                return bytes.ToArray();
-            }
         }
     }
 

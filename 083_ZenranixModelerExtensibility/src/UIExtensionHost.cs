@@ -161,7 +161,23 @@ namespace Zenranix.Modeler.Extensibility
         }
 
         private static Eto.Drawing.Image ToImage(StudioProImage image) =>
-            image.FilePath != null ? new Eto.Drawing.Bitmap(image.FilePath) : Eto.Drawing.Bitmap.FromResource(image.ResourceName, image.Assembly);
+            ImageBytes(image) is { } bytes ? new Eto.Drawing.Bitmap(new System.IO.MemoryStream(bytes)) : null;
+
+        /// <summary>
+        /// An image of an extension: a file, or a resource of its assembly; null when there is none.
+        /// </summary>
+        internal static byte[] ImageBytes(StudioProImage image)
+        {
+            using var stream = image?.FilePath != null ? System.IO.File.OpenRead(image.FilePath) : image?.Assembly?.GetManifestResourceStream(image.ResourceName);
+            if (stream == null)
+            {
+                return null;
+            }
+
+            var bytes = new System.IO.MemoryStream();
+            stream.CopyTo(bytes);
+            return bytes.ToArray();
+        }
 
         /// <summary>
         /// A hidden tool window of the pane's Id at its initial position. Each time it is shown the extension opens the pane
