@@ -691,8 +691,11 @@ namespace Zenranix.Modeler.Main
 				return new ModelerProjectSettings();
 
 			// On first use of a path, the settings of the newest earlier installed version that
-			// knew this app are carried over.
-			return projectSpecificSettings.GetOrCreate(projectFilePath, () => FindSettingsInEarlierVersions(projectFilePath));
+			// knew this app are carried over. One thread makes the entry: the breakpoints are read on
+			// several at once (the bots' parallel detectors, the parallel postprocessing of changed
+			// documents) while others read the app's other settings.
+			lock (projectSpecificSettings)
+				return projectSpecificSettings.GetOrCreate(projectFilePath, () => FindSettingsInEarlierVersions(projectFilePath));
 		}
 
 		private ModelerProjectSettings FindSettingsInEarlierVersions(string projectFilePath)
@@ -715,9 +718,7 @@ namespace Zenranix.Modeler.Main
 		/// </summary>
 		internal List<Microflows.Debugger.Breakpoint> GetBreakpoints(string projectFilePath)
 		{
-			// Usages are collected on several threads at once (the bots' parallel detectors): one makes the entry.
-			lock (projectSpecificSettings)
-				return GetOrCreateProjectSettings(projectFilePath).Breakpoints;
+			return GetOrCreateProjectSettings(projectFilePath).Breakpoints;
 		}
 
 		private ModelerProjectSettings GetProjectSettings(string projectFilePath)
