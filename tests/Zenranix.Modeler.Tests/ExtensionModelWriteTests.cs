@@ -18,9 +18,6 @@ using Zenranix.Modeler.Extensibility.Model;
 using Zenranix.Modeler.Extensibility.Registries;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Utility.Progress;
-using Zenranix.Modeler.WebUI.Forms.Documents.Layouts;
-using Zenranix.Modeler.WebUI.Navigation;
-using Zenranix.Modeler.WebUI.Projects;
 using Zenranix.StudioPro.ExtensionsAPI;
 using Zenranix.StudioPro.ExtensionsAPI.UI.WebServer;
 using Zenranix.StudioPro.ExtensionsAPI.UI.Document;
@@ -195,7 +192,7 @@ namespace Zenranix.Modeler.Tests
         }
 
         // What start from spreadsheet's page posts to the extension's web server of the sheets it read from the .xlsx file.
-        private const string Sheets = @"{
+        internal const string Sheets = @"{
                 ""workBookData"": { ""Customer"": [ { ""Name"": ""Ann"", ""Status"": ""Gold"" } ], ""Order"": [ { ""Number"": 1, ""Customer"": ""Ann"" } ] },
                 ""workBookColumnTypes"": {
                     ""Customer"": [ { ""type"": ""String"" }, { ""type"": ""Enumeration"", ""enumerationValues"": [ { ""caption"": ""Gold"", ""name"": ""Gold"" } ] } ],
@@ -243,35 +240,6 @@ namespace Zenranix.Modeler.Tests
             Assert.Contains("INSERT INTO PUBLIC.\"MyFirstModule$Customer\" VALUES(1,'Ann','Gold')", lines);
             Assert.Contains("INSERT INTO PUBLIC.\"MyFirstModule$Order\" VALUES(1,1,'Ann')", lines);
             Assert.Contains("INSERT INTO PUBLIC.\"MyFirstModule$Order_Customer\" VALUES(1,1)", lines);
-        }
-
-        // Issue 49, job 3: once the wizard's sheets are in the domain model, its next step posts generateOverviewPages: the
-        // entities get the explorer's overview pages, which go into the responsive web navigation. (Its success route then
-        // opens the domain model's editor, which is not made under Mono: its canvas is an Eto Scrollable with a WPF handler.)
-        [Fact]
-        public void StartFromSpreadsheetMakesTheOverviewPagesOfItsEntitiesAndPutsThemInTheNavigation()
-        {
-            using var app = TestApps.Create(TestApps.Core, "Sheets", "MyFirstModule");
-            var module = (Projects.Module)app.Project.GetModules(ModuleTypeFilter.Source).Single();
-            // The web layouts and the responsive navigation profile, as a blank app has them.
-            foreach (var layout in new[] { new Layout(module, "Atlas_Default") { LayoutType = LayoutType.Responsive }, new Layout(module, "PopupLayout") { LayoutType = LayoutType.Popup } })
-                module.AddDocument(layout, true, info: new SilentProgressInfo());
-            var navigation = app.Project.GetNavigation();
-            app.Container.Resolve<Operations.IUpdaterFactory>().Create(app.Project).UpdateDocument(navigation, "profile", () =>
-                navigation.Profiles.Add(new NavigationProfile(navigation, "Responsive", ProfileKind.Responsive)));
-            var requestHandler = LoadExtension(app, "109_ZenranixModelerStartFromSpreadsh", "Zenranix.Modeler.StartFromSpreadsheet.dll").OfType<WebServerExtension>().Single();
-            using var client = new HttpClient();
-            HttpStatusCode Post(string route, string body) => client.PostAsync(new Uri(ExtensionWebServer.BaseUrls[requestHandler], route), new StringContent(body)).Result.StatusCode;
-            Assert.Equal(HttpStatusCode.OK, Post("generateDomainModel", Sheets));
-
-            Assert.Equal(HttpStatusCode.OK, Post("generateOverviewPages", ""));
-
-            var pages = module.GetDocuments().OfType<WebUI.Forms.Documents.Pages.Page>().ToList();
-            Assert.Equal(new[] { "Customer_NewEdit", "Customer_Overview", "Order_NewEdit", "Order_Overview" }, pages.Select(p => p.Name).OrderBy(n => n).ToArray());
-            var items = navigation.GetProfile(ProfileKind.Responsive).MenuItemCollection.Items;
-            // The captions in the app's language (a Text's CurrentText reads the project manager of the domain's first container).
-            Assert.Equal(new[] { "Customer_Overview", "Order_Overview" }, items.Select(i => i.CaptionText.Get("en_US")).ToArray());
-            Assert.Equal(pages.Where(p => p.Name.EndsWith("_Overview")).OrderBy(p => p.Name).Cast<object>(), items.Select(i => (object)i.Target));
         }
 
         // Issue 49, job 5: the IDE composes the Marketplace extension (its import of the background job service answered).

@@ -17,8 +17,8 @@ namespace Zenranix.Modeler.Tests
         [Fact]
         public void TheNavigationsHomePageAndAMenuItemThatOpensAPageAreStoredAndReadBack()
         {
-            using var app = TestApps.Create("Shop", "Sales");
-            var module = app.Project.GetModules(ModuleTypeFilter.Source).Single(m => m.Name == "Sales");
+            using var app = TestApps.CreateNew(TestApps.Core, "Shop");
+            var module = app.Project.GetModules(ModuleTypeFilter.Source).Single();
             Page AddPage(string name)
             {
                 var page = new Page(module, name);
@@ -28,14 +28,12 @@ namespace Zenranix.Modeler.Tests
             var home = AddPage("Home");
             var orders = AddPage("Orders");
 
-            // As the navigation editor edits the app's one navigation document: the responsive
+            // As the navigation editor edits the new app's navigation document: its responsive
             // profile's default home page, and a menu item whose action shows a page.
             var navigation = app.Project.GetNavigation();
             app.Container.Resolve<IUpdaterFactory>().Create(app.Project).UpdateDocument(navigation, "edit navigation", () =>
             {
                 var profile = navigation.GetProfile(ProfileKind.Responsive);
-                if (profile == null)
-                    navigation.Profiles.Add(profile = new NavigationProfile(navigation, "Responsive", ProfileKind.Responsive));
                 profile.HomePage.Document = home;
                 // The caption in the app's language: a Text's CurrentText reads the project manager of the domain's first container.
                 var item = new MenuItem(profile.MenuItemCollection, "en_US", "Orders");

@@ -74,6 +74,26 @@ namespace Zenranix.Modeler.Tests
             return new TestApps(container, directory, Open(container, filePath));
         }
 
+        /// <summary>
+        /// A new app named <paramref name="name"/> as New App makes it: 104's creator makes it in a temporary folder from the
+        /// bundled blank app package (module MyFirstModule, its responsive layout and navigation profile) and opens it. The
+        /// creator's last step (expanding the new module in the project explorer, a dock tool window not made under Mono, see
+        /// StartTests) stops after the app is made and opened.
+        /// </summary>
+        public static TestApps CreateNew(IContainer container, string name)
+        {
+            var directory = Path.Combine(Path.GetTempPath(), "zx-new-" + Guid.NewGuid().ToString("N"));
+            var settings = new ProjectHandling.Creators.AppSettings
+            {
+                AppName = name,
+                ProjectDirectory = directory,
+                DefaultLanguage = new Zenranix.Modeler.Settings.Language(null, "en_US", "English, United States"),
+            };
+            try { container.Resolve<ProjectHandling.Creators.IProjectCreator>().CreateProject(ProjectHandling.Creators.AppTemplate.Blank, settings); }
+            catch (InvalidOperationException stop) when (stop.StackTrace.Contains("GetToolWindowContent")) { }
+            return new TestApps(container, directory, container.Resolve<IProjectManager>().Project);
+        }
+
         // A port of this machine that nothing listens on: the tests' local stand-ins serve there.
         public static int FreeLocalPort()
         {
