@@ -120,17 +120,25 @@ namespace Zenranix.Modeler.Extensibility
                 result.AddRange(newlyLoadedExtensions);
             }
 
-            // The app's loaded UI extensions get the app's model as their CurrentApp and their extension's web server, then are told they are loaded.
-            var extensions = registries.Values.OfType<Registries.CSharpExtensionRegistry>()
+            HandOnLoadedExtensions(project, registries.Values);
+
+            // Load issues are handled once after all types are processed, not per type.
+            _extensionManagementErrorHandler.HandleLoadIssues(ExtensionLifecycle.AppLevelFolder, project);
+
+            return result;
+        }
+
+        /// <summary>
+        /// The app's loaded UI extensions (from its folder and its add-on modules) get the app's model as their CurrentApp and
+        /// their extension's web server, then are told they are loaded.
+        /// </summary>
+        internal static void HandOnLoadedExtensions(IProject project, IEnumerable<IExtensionRegistry> registries)
+        {
+            var extensions = registries.OfType<Registries.CSharpExtensionRegistry>()
                 .SelectMany(registry => registry.GetLoadedExtensions().Values.OfType<Registries.CSharpExtensionInfo>()).SelectMany(info => info.Extensions).ToList();
             Model.ExtensionModel.HandTo(project, extensions);
             ExtensionWebServer.Serve(extensions);
             ExtensionWebServer.RaiseExtensionLoaded(extensions);
-
-            // Load issues are handled once after all types are processed, not per type.
-            _extensionManagementErrorHandler.HandleLoadIssues(ExtensionLifecycle.AppLevelFolder);
-
-            return result;
         }
 
         private void UpdateStatuses(List<ExtensionLoadInfo> extensionLoadInfos, IProject project,

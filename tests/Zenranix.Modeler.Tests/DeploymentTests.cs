@@ -127,6 +127,30 @@ namespace Zenranix.Modeler.Tests
         {
             using var vendor = TestApps.Create(TestApps.Core, "Vendor", "Connector");
             using var app = TestApps.Create(TestApps.Core, "Shop", "Main");
+            var package = ExportTheConnectorAddOn(vendor);
+
+            var imported = app.Container.Resolve<IModulePackageImporter>().ImportModule(app.Project, package);
+
+            var addOn = app.Project.GetProtectedModules().Single();
+            Assert.Same(addOn.ApiModule, imported.Value);
+            Assert.True(addOn.ApiModule.IsAddOnModule);
+            // What the editors ask (TabbedEditor.IsReadonly, the enumeration form): the document's module is not editable.
+            var usable = addOn.ApiModule.GetDocuments(false, true).OfType<Enumeration>().Single();
+            Assert.Equal("ConnectionStatus", usable.Name);
+            Assert.False(usable.GetModule().IsEditable);
+            Assert.False(addOn.ImplementationModule.Value.DomainModel.GetModule().IsEditable);
+
+            var loaded = app.Container.Resolve<Extensibility.AddOnModules.IAddOnModuleExtensionLoader>().LoadExtensions(
+                new Extensibility.AddOnModules.ProtectedModulesChange(new List<ProtectedModules.IProtectedModule> { addOn },
+                    new List<ProtectedModules.IProtectedModule>(), new List<ProtectedModules.IProtectedModule>(), app.Project),
+                Extensibility.AddOnModules.LoadTrigger.Other, new[] { addOn });
+            Assert.Equal("Connector.mxmodule/DatabaseConnector", Assert.Single(loaded).ExtensionIdentifier.ExtensionKey);
+        }
+
+        // The vendor app's one module as an add-on module "Connector" holding the database connector extension (058), exported
+        // as Connector.mxmodule in the vendor's folder.
+        internal static string ExportTheConnectorAddOn(TestApps vendor)
+        {
             var module = (Module)vendor.Project.GetModules(ModuleTypeFilter.Source).Single();
             var extension = Path.Combine(vendor.Project.ProjectDir, "extensions", "DatabaseConnector");
             var built = Path.GetFullPath(Path.Combine(typeof(DeploymentTests).Assembly.Location, "../../../../../../058_ZenranixDatabaseConnectorExtensi/bin/Debug/net48"));
@@ -149,23 +173,7 @@ namespace Zenranix.Modeler.Tests
             });
             var package = Path.Combine(vendor.Directory, "Connector.mxmodule");
             vendor.Container.Resolve<IModulePackageExporter>().Export(module, new string[0], package);
-
-            var imported = app.Container.Resolve<IModulePackageImporter>().ImportModule(app.Project, package);
-
-            var addOn = app.Project.GetProtectedModules().Single();
-            Assert.Same(addOn.ApiModule, imported.Value);
-            Assert.True(addOn.ApiModule.IsAddOnModule);
-            // What the editors ask (TabbedEditor.IsReadonly, the enumeration form): the document's module is not editable.
-            var usable = addOn.ApiModule.GetDocuments(false, true).OfType<Enumeration>().Single();
-            Assert.Equal("ConnectionStatus", usable.Name);
-            Assert.False(usable.GetModule().IsEditable);
-            Assert.False(addOn.ImplementationModule.Value.DomainModel.GetModule().IsEditable);
-
-            var loaded = app.Container.Resolve<Extensibility.AddOnModules.IAddOnModuleExtensionLoader>().LoadExtensions(
-                new Extensibility.AddOnModules.ProtectedModulesChange(new List<ProtectedModules.IProtectedModule> { addOn },
-                    new List<ProtectedModules.IProtectedModule>(), new List<ProtectedModules.IProtectedModule>(), app.Project),
-                Extensibility.AddOnModules.LoadTrigger.Other, new[] { addOn });
-            Assert.Equal("Connector.mxmodule/DatabaseConnector", Assert.Single(loaded).ExtensionIdentifier.ExtensionKey);
+            return package;
         }
 
         // Gradle is a host program: a stand-in in the folder's gradle/bin (the home the settings are to name) that notes the

@@ -56,6 +56,39 @@ namespace Zenranix.Modeler.Tests
             Assert.Contains("assembly", status.LoadError);
         }
 
+        // Issue 55, job 3: an app opened through the opener chain, the IDE started with extension development on, with a broken
+        // manifest in its extensions folder: the open's synchronize step loads the app's extensions before the app is the open one.
+        [Fact]
+        public void AnExtensionThatFailsToLoadAsItsAppOpensIsMarkedFailedForThatApp()
+        {
+            using var app = TestApps.Create(TestApps.Core, "Opened");
+            var extensionDirectory = Path.Combine(app.Directory, "extensions", "Broken");
+            Directory.CreateDirectory(extensionDirectory);
+            File.WriteAllText(Path.Combine(extensionDirectory, ExtensibilityUtils.MANIFEST_FILE_NAME), "{ \"type\": \"CSharp\" }");
+            var filePath = app.Project.FilePath;
+            app.ProjectManager.Project = null;
+            app.ProjectManager.RaiseProjectClosed(app.Project, false);
+            // The options the start's OptionProvider holds for a command line with the option.
+            var provider = app.Container.Resolve<Utility.CommandLine.IOptionProvider>();
+            var options = provider.GetType().GetField("<Options>k__BackingField", BindingFlags.Instance | BindingFlags.NonPublic);
+            var started = options.GetValue(provider);
+            var parser = typeof(Program).Assembly.GetType("Zenranix.Modeler.Utility.CommandLine.IOptionParser");
+            options.SetValue(provider, parser.GetMethod("ParseOptions").Invoke(app.Container.Resolve(parser), new object[] { new List<string> { "--enable-extension-development" } }));
+            try
+            {
+                using (StartTests.ClickWhenShown(form => form.Name == "DialogUtil", "Convert in-place"))
+                    Assert.Equal(ProjectHandling.Openers.OpenProjectStatus.Success, app.Container.Resolve<ProjectHandling.Openers.IProjectOpenerUI>().OpenFileProject(filePath).Status);
+            }
+            finally
+            {
+                options.SetValue(provider, started);
+            }
+
+            var status = app.Container.Resolve<IExtensionStatusHandler>().GetExtensionStatuses(filePath).Values.Single();
+            Assert.False(status.Enabled);
+            Assert.Contains("assembly", status.LoadError);
+        }
+
         [Fact]
         public void AnAppLevelExtensionIsFoundComposedAndGivenTheIdesServices()
         {
@@ -399,6 +432,30 @@ namespace Zenranix.Modeler.Tests
 
             Assert.Empty(loader.LoadExtensions(Change(removed: new List<IProtectedModule> { addOn }), LoadTrigger.Other, new IProtectedModule[0]));
             Assert.Empty(registry.GetLoadedExtensions());
+        }
+
+        // Issue 55, job 1: an add-on module holding the database connector (058) imported into an app, its extension loaded as
+        // the add-on module extension manager loads a trusted one: its UI extensions have the app, its web server runs, and a
+        // database connection's editor (the extension's web view tab, as the dock asks for it) goes to that server.
+        [Fact]
+        public void AnAddOnModulesExtensionGetsItsAppAndItsWebServerWhoseAddressItsConnectionEditorGets()
+        {
+            using var vendor = TestApps.Create("Vendor", "Connector");
+            using var app = TestApps.Create("Shop", "Main");
+            app.Container.Resolve<Packages.IModulePackageImporter>().ImportModule(app.Project, DeploymentTests.ExportTheConnectorAddOn(vendor));
+            var addOn = app.Project.GetProtectedModules().Single();
+            app.Container.Resolve<IAddOnModuleExtensionLoader>().LoadExtensions(new ProtectedModulesChange(new List<IProtectedModule> { addOn },
+                new List<IProtectedModule>(), new List<IProtectedModule>(), app.Project), LoadTrigger.Other, new[] { addOn });
+
+            var extensions = app.Container.ResolveAll<IExtensionRegistry>().OfType<CSharpExtensionRegistry>().Single().LoadedExtensionsOf<StudioPro.ExtensionsAPI.UI.UIExtensionBase>().ToList();
+            Assert.All(extensions, e => Assert.Equal("Shop", ((StudioPro.ExtensionsAPI.Model.IModel)typeof(StudioPro.ExtensionsAPI.UI.UIExtensionBase)
+                .GetProperty("CurrentApp", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(e))?.Root.Name));
+            var address = ExtensionWebServer.BaseUrls[extensions.OfType<StudioPro.ExtensionsAPI.UI.WebServer.WebServerExtension>().Single()];
+            var main = app.Project.GetModules(ModuleTypeFilter.Source).Single();
+            var connection = new DatabaseConnector.DatabaseConnection(main, "Warehouse");
+            main.AddDocument(connection, save: true, info: new SilentProgressInfo());
+            var editor = (ExtensionDocumentTabbedEditor)app.Container.Resolve<Core.View.Common.IExtensionDocumentViewProvider>().CreateEditorFor(connection).Value;
+            Assert.StartsWith(new Uri(address, "web-react/edit-document?").AbsoluteUri, ((WebViewAdapter)editor.Content).Address.AbsoluteUri);
         }
 
         // The program makes its core in one place: Program.RunMainWindow (015) resolves IModelerGui, whose constructor runs

@@ -82,9 +82,10 @@ namespace Zenranix.Modeler.Extensibility.AddOnModules
             // Statuses are cleared only after every registry has unloaded, so keys collected from
             // all types are deleted in one call.
             DeleteUnloadedExtensionStatuses(protectedModulesChange, unloadedExtensions); // if a protected module removed or its extension feature disabled, we need to clear the extension status, load errors
+            AppLevelDevExtensionLoader.HandOnLoadedExtensions(protectedModulesChange.Project, registries.Values);
             // Reported after all registries ran, so issues from manifest parsing and registration
             // are handled together.
-            extensionManagementErrorHandler.HandleLoadIssues(ExtensionLifecycle.AppLevelProtectedModule);
+            extensionManagementErrorHandler.HandleLoadIssues(ExtensionLifecycle.AppLevelProtectedModule, protectedModulesChange.Project);
 
             return loadedExtensions;
         }

@@ -55,7 +55,7 @@ namespace Zenranix.Modeler.Extensibility.Errors
             loadErrorsPerLifecycle[extensionLifecycle].Add(issue);
         }
 
-        public void HandleLoadIssues(ExtensionLifecycle extensionLifecycle)
+        public void HandleLoadIssues(ExtensionLifecycle extensionLifecycle, IProject project = null)
         {
             var issues = loadErrorsPerLifecycle[extensionLifecycle];
             // With nothing queued, nothing is marked and no error is shown.
@@ -69,7 +69,7 @@ namespace Zenranix.Modeler.Extensibility.Errors
             var err = new ExtensionAggregateLoadError(extensionLifecycle, issues);
             foreach (var i in issues)
             {
-                extensionStatusHandler.SetFailedStatus(i.ExtensionDescription, i.Reason);
+                extensionStatusHandler.SetFailedStatus(i.ExtensionDescription, i.Reason, project);
             }
 
             // Clearing before rendering means the same issues are not reported twice when the

@@ -27,11 +27,11 @@ internal class ExtensionStatusHandler : IExtensionStatusHandler
     private ModelerSettings Settings => modelerSettingsManager.Settings;
 
     /// <summary>
-    /// Recorded for the open app; with no app open there is nowhere to keep it.
+    /// Recorded for the given app, else for the open app; with neither there is nowhere to keep it.
     /// </summary>
-    public void SetFailedStatus(IExtensionDescription description, string error)
+    public void SetFailedStatus(IExtensionDescription description, string error, IProject project = null)
     {
-        var project = projectManager.Project;
+        project ??= projectManager.Project;
         if (project == null)
         {
             return;

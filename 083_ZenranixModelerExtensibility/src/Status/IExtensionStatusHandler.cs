@@ -8,7 +8,10 @@ namespace Zenranix.Modeler.Extensibility.Status;
 
 public interface IExtensionStatusHandler
 {
-    void SetFailedStatus(IExtensionDescription description, string error);
+    /// <summary>
+    /// Marked for the given app (one being opened is not the open app yet), else for the open app.
+    /// </summary>
+    void SetFailedStatus(IExtensionDescription description, string error, IProject project = null);
 
     /// <summary>
     /// The filePath is the extension source whose hash is stored for later modification checks.
