@@ -9,6 +9,8 @@ using Zenranix.Modeler.Extensibility.Model;
 using Zenranix.Modeler.Extensibility.Registries;
 using Zenranix.Modeler.Main;
 using Zenranix.Modeler.Operations;
+using Zenranix.Modeler.Projects;
+using Zenranix.Modeler.Projects.ProjectExplorers;
 using Zenranix.Modeler.Sharing.Import;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.DIContainer;
@@ -40,10 +42,23 @@ namespace Zenranix.Modeler.Extensibility
         }
 
         /// <summary>
-        /// The extensions give no document type views: the IDE's own views present their document types
-        /// (DatabaseConnectionDocumentTypeView, TemplateDocumentTypeView, ...).
+        /// A named document type that a loaded extension edits, and that the IDE has no view for (its own views, such as
+        /// DatabaseConnectionDocumentTypeView and TemplateDocumentTypeView, are asked first), is shown in the App Explorer with
+        /// the icon that the first of its editors gives each document.
         /// </summary>
-        public Option<INamedDocumentTypeView> GetTypeViewFor(Type documentType) => Option<INamedDocumentTypeView>.None;
+        public Option<INamedDocumentTypeView> GetTypeViewFor(Type documentType)
+        {
+            var apiInterface = ExtensionModel.ApiInterfaceOf(documentType);
+            var editor = apiInterface == null || !typeof(NamedDocument).IsAssignableFrom(documentType) ? null : EditorsOf(apiInterface).FirstOrDefault();
+            if (editor == null)
+            {
+                return Option<INamedDocumentTypeView>.None;
+            }
+
+            Eto.Drawing.Image IconOf(INamedDocument document) => (Eto.Drawing.Image)EditorInterface.GetMethod("TryGetIconInternal")
+                .Invoke(editor, new[] { new ExtensionModel(projectManager.Project).Wrap(document, DocumentTypeOf(editor)) });
+            return Option.From((INamedDocumentTypeView)Activator.CreateInstance(typeof(TypeView<>).MakeGenericType(documentType), (Func<INamedDocument, Eto.Drawing.Image>)IconOf));
+        }
 
         public Option<ITabbedEditor> CreateEditorFor(IDocument document)
         {
@@ -54,19 +69,9 @@ namespace Zenranix.Modeler.Extensibility
             }
 
             var model = new ExtensionModel(projectManager.Project);
-            var editors = extensionRegistries.OfType<CSharpExtensionRegistry>()
-                .SelectMany(registry => registry.GetLoadedExtensions().Values.OfType<CSharpExtensionInfo>())
-                .SelectMany(info => info.Extensions)
-                .Where(extension => EditorInterface.IsInstanceOfType(extension));
-            foreach (var editor in editors)
+            foreach (var editor in EditorsOf(apiInterface))
             {
-                var documentType = (Type)EditorInterface.GetProperty("DocumentType").GetValue(editor);
-                if (!documentType.IsAssignableFrom(apiInterface))
-                {
-                    continue;
-                }
-
-                var tab = (DocumentTabViewModelBase)EditorInterface.GetMethod("EditDocumentInternal").Invoke(editor, new[] { model.Wrap(document, documentType) });
+                var tab = (DocumentTabViewModelBase)EditorInterface.GetMethod("EditDocumentInternal").Invoke(editor, new[] { model.Wrap(document, DocumentTypeOf(editor)) });
                 if (tab != null)
                 {
                     // Resolved now: the tool window manager stands on the dock control, which takes this provider.
@@ -76,6 +81,33 @@ namespace Zenranix.Modeler.Extensibility
             }
 
             return Option<ITabbedEditor>.None;
+        }
+
+        // The loaded extensions' editors whose document type the API interface is.
+        private IEnumerable<object> EditorsOf(Type apiInterface) => extensionRegistries.OfType<CSharpExtensionRegistry>()
+            .SelectMany(registry => registry.LoadedExtensionsOf<object>())
+            .Where(extension => EditorInterface.IsInstanceOfType(extension) && DocumentTypeOf(extension).IsAssignableFrom(apiInterface));
+
+        private static Type DocumentTypeOf(object editor) => (Type)EditorInterface.GetProperty("DocumentType").GetValue(editor);
+
+        /// <summary>
+        /// The presentation of an extension's document type: no icon or category of its own; each document's node has the
+        /// extension's icon for it (the explorer's icon when the extension gives none).
+        /// </summary>
+        private sealed class TypeView<T> : NamedDocumentTypeView<T> where T : NamedDocument
+        {
+            private readonly Func<INamedDocument, Eto.Drawing.Image> iconOf;
+
+            public TypeView(Func<INamedDocument, Eto.Drawing.Image> iconOf) => this.iconOf = iconOf;
+
+            public override Eto.Drawing.Image EtoIcon => null;
+
+            public override System.Drawing.Image Icon => null;
+
+            public override INamedDocumentCategory Category => null;
+
+            public override ProjectExplorerNode CreateDocumentNode(IExplorerOperations explorerOperations, INamedDocument doc, ProjectExplorerTreeInfo info) =>
+                new NamedDocumentNode(explorerOperations, null, doc, info, icon: iconOf(doc));
         }
     }
 }

@@ -205,7 +205,7 @@ namespace Zenranix.Modeler.Tests
             ((DomainModels.DomainModel)businessEvents.DomainModel).AddEntity("PublishedBusinessEvent");
             businessEvents.AddDocument(new JavaActions.JavaAction(businessEvents, "PublishBusinessEvent_V2"), save: true, info: new SilentProgressInfo());
             businessEvents.AddFolder(new Folder(businessEvents, "__Version 3.1.0"));
-            ExtensionModelWriteTests.LoadExtension(app, "053_ZenranixBusinessEvents", "Zenranix.BusinessEvents.dll");
+            var businessEventsExtension = ExtensionModelWriteTests.LoadExtension(app, "053_ZenranixBusinessEvents", "Zenranix.BusinessEvents.dll")[0].GetType().Assembly;
             ExtensionModelWriteTests.LoadExtension(app, "058_ZenranixDatabaseConnectorExtensi", "Zenranix.DatabaseConnector.Extension.dll");
             ExtensionModelWriteTests.LoadExtension(app, "062_ZenranixDataImporterImplementati", "Zenranix.DataImporter.Implementations.dll");
             // The app's file-system registrants, as the opener's synchronisation makes them: the extensions' one unloads them when the app closes.
@@ -277,6 +277,13 @@ namespace Zenranix.Modeler.Tests
             Assert.Equal("Business_event_service", service.Name);
             Assert.Contains("TabPage", stop.Message);
             Assert.Contains("ServiceDocumentExplorerExtension.EditDocument", stop.StackTrace);
+            // Issue 55, job 2: the App Explorer's tree, as its view model builds it, has the service under its module, with the icon 054
+            // gives a service that owns its definition; activating its node opens it in 054's editor again (which stops as above).
+            var tree = app.Container.Resolve<IProjectTreeProvider>().CreateProjectTree(ProjectTreeType.ProjectExplorer, operations);
+            var serviceNode = (NamedDocumentNode)tree.Single(n => n.Object == sales).GetChildNodes().Single(n => n.Object == service);
+            using (var icon = businessEventsExtension.GetManifestResourceStream("Zenranix.BusinessEvents.SyviNor.Resources.Icons.PublishedBusinessEventService.png"))
+                Assert.Equal(new System.IO.BinaryReader(icon).ReadBytes((int)icon.Length), serviceNode.Icon?.ControlObject);
+            Assert.Contains("ServiceDocumentExplorerExtension.EditDocument", Assert.ThrowsAny<Exception>(serviceNode.ActivateNode).GetBaseException().StackTrace);
 
             foreach (var editor in editors.GetAllEditors().ToList())
                 editors.UnsafeCloseEditor(editor);

@@ -10,6 +10,7 @@ using Zenranix.Modeler.Operations;
 using System;
 using Zenranix.Modeler.Utility.Undo;
 using Zenranix.Modeler.Undo;
+using Zenranix.Modeler.Core.View.Common;
 
 namespace Zenranix.Modeler.Common
 {
@@ -34,6 +35,7 @@ namespace Zenranix.Modeler.Common
 		private readonly IDocumentTypeRegistry documentTypeRegistry;
 		private readonly IEnumerable<IDocumentViewProvider> documentViewProviders;
 		private readonly IEnumerable<INamedDocumentTypeView> namedDocumentTypeViews;
+		private readonly IExtensionDocumentViewProvider extensionDocumentViewProvider;
 		private readonly IDocumentManager documentManager;
 		private readonly ITabbedEditorManager tabbedEditorManager;
 		private readonly IMergingDocumentsManager mergingDocumentsManager;
@@ -45,9 +47,10 @@ namespace Zenranix.Modeler.Common
 		public DocumentViewManager(IDocumentTypeRegistry documentTypeRegistry, IEnumerable<IDocumentViewProvider> documentViewProviders,
 			IDocumentManager documentManager, ITabbedEditorManager tabbedEditorManager, IMergingDocumentsManager mergingDocumentsManager,
 			IConflictStatusBarControlFactory conflictStatusBarControlFactory, ICrossPlatformYesNo crossPlatformYesNo, IGlobalTransactionManager globalTransactionManager, IStorageUI storageUI,
-			IEnumerable<INamedDocumentTypeView> namedDocumentTypeViews)
+			IEnumerable<INamedDocumentTypeView> namedDocumentTypeViews, IExtensionDocumentViewProvider extensionDocumentViewProvider)
 		{
 			this.namedDocumentTypeViews = namedDocumentTypeViews;
+			this.extensionDocumentViewProvider = extensionDocumentViewProvider;
 			this.documentTypeRegistry = documentTypeRegistry;
 			this.documentViewProviders = documentViewProviders;
 			this.documentManager = documentManager;
@@ -146,8 +149,9 @@ namespace Zenranix.Modeler.Common
 
 		/// <summary>
 		/// A view registered for the type itself wins; for an interface, the one view whose
-		/// document class implements it is taken. Null for a type with no view (an extension's
-		/// document, such as a business event service): the explorer leaves it out.
+		/// document class implements it is taken. A type with neither gets the view of the loaded
+		/// extension that edits it (a business event service); null when none does: the explorer
+		/// leaves it out.
 		/// </summary>
 		public INamedDocumentTypeView GetView(Type type)
 		{
@@ -156,7 +160,7 @@ namespace Zenranix.Modeler.Common
 			{
 				view = namedDocumentTypeViews.SingleOrDefault(v => type.IsAssignableFrom(v.Type));
 			}
-			return view;
+			return view ?? extensionDocumentViewProvider.GetTypeViewFor(type).ValueOrDefault();
 		}
 
 		private IDocumentViewProvider GetProvider(IDocument document) {

@@ -20,14 +20,17 @@ using DIContainer = Zenranix.Modeler.Utility.DIContainer;
 
 public class NamedDocumentNode : DocumentNode, INamedDocumentNode
 {
-    public NamedDocumentNode(IExplorerOperations explorerOperations, IDynamicContextMenuProvider dynamicContextMenuProvider, INamedDocument namedDocument, ProjectExplorerTreeInfo info, bool isDraggable = true) 
+    /// <summary>
+    /// Without an icon, the explorer's icon for the document (an extension's document type gives its own).
+    /// </summary>
+    public NamedDocumentNode(IExplorerOperations explorerOperations, IDynamicContextMenuProvider dynamicContextMenuProvider, INamedDocument namedDocument, ProjectExplorerTreeInfo info, bool isDraggable = true, Eto.Drawing.Image icon = null) 
         : base(explorerOperations, 
                dynamicContextMenuProvider, 
                namedDocument, 
                namedDocument.Name, 
                isDraggable, 
                info, 
-               explorerOperations.GetEtoIcon(namedDocument, namedDocument.Excluded),
+               icon ?? explorerOperations.GetEtoIcon(namedDocument, namedDocument.Excluded),
                (namedDocument as IHasExportLevel)?.ExportLevel == ExportLevel.API ? Theming.EtoIcons.Eye : null)
     {
         this.NamedDocument = namedDocument;
