@@ -152,39 +152,82 @@ namespace Zenranix.Modeler.Tests
                 events.Elements[0].Details);
         }
 
-        // Issue 49, job 1: the build step over an app whose microflow publishes the event through the module's placeholder
-        // Java action: the call becomes the real one, and the module's startup microflow is made and runs the module's startup.
+        // Issue 54: the deployment's build steps change the deployment's copy of the app, never the app. An app made with New App,
+        // given what 053's step works on (a microflow that publishes an event through the module's placeholder Java action, the
+        // service that publishes it) and what 057's and 061's do (the connector module's excluded service and Java action, its
+        // init microflow; an importer template), with the three extensions loaded by the IDE's loader, is deployed twice as Run
+        // builds it: each deployed model holds the steps' changes; the app, in the IDE and in its .mpr, stays as it was and
+        // passes its check.
         [Fact]
-        public void TheBusinessEventsBuildStepTurnsAPublishingMicroflowsCallIntoTheRealOneAndMakesTheStartupMicroflow()
+        public void ADeploymentsBuildStepsChangeTheDeployedModelAndLeaveTheAppAsItWas()
         {
-            using var app = TestApps.Create(TestApps.Core, "Events", "Sales", "BusinessEvents");
-            var modules = app.Project.GetModules(ModuleTypeFilter.Source).Cast<Projects.Module>().ToList();
-            var businessEvents = modules.Single(m => m.Name == "BusinessEvents");
-            var sales = modules.Single(m => m.Name == "Sales");
+            using var app = TestApps.NewApp(TestApps.Core, "Shop");
+            var explorer = app.Container.Resolve<Projects.ProjectExplorers.IExplorerOperations>();
+            var (sales, businessEvents, connector) = ((Projects.Module)explorer.AddModule(app.Project, "Sales"), (Projects.Module)explorer.AddModule(app.Project, "BusinessEvents"),
+                (Projects.Module)explorer.AddModule(app.Project, "ExternalDatabaseConnector"));
             var published = ((DomainModels.DomainModel)businessEvents.DomainModel).AddEntity("PublishedBusinessEvent");
             var order = ((DomainModels.DomainModel)sales.DomainModel).AddEntity("OrderPlaced");
+            order.SetGeneralization(published);
             var placeholder = AddPublishJavaAction(businessEvents, published, "PublishBusinessEvent_V2");
             AddPublishJavaAction(businessEvents, published, "PublishBusinessEvent", "EventName");
-            businessEvents.AddDocument(new JavaActions.JavaAction(businessEvents, "StartupBusinessEvents"), save: true, info: new SilentProgressInfo());
             var shutdown = new Microflows.Microflow(businessEvents, "BSd_ShutdownSubscribers");
             shutdown.Init();
-            businessEvents.AddDocument(shutdown, save: true, info: new SilentProgressInfo());
-            var placeOrder = AddPublishingMicroflow(sales, "PlaceOrder", placeholder, order);
-            LoadTheBusinessEventsExtension(app);
+            AddPublishingMicroflow(sales, "PlaceOrder", placeholder, order);
+            // The module's version, as the Marketplace module has it.
+            businessEvents.AddFolder(new Projects.Folder(businessEvents, "__Version 3.1.0"));
             AddAPublishedBusinessEventService(app, order.Identifier);
+            var version = new Constants.Constant(connector, "ExternalDatabaseConnectorVersion");
+            var service = new PublishedRestService(connector, "DbService");
+            var register = new JavaActions.JavaAction(connector, "RegisterAdminAction");
+            var init = new Microflows.Microflow(connector, "ACT_InitLivePreivew");
+            init.Init();
+            UndoManager.Do(version, "version", () => version.DefaultValue = "5.3.0");
+            UndoManager.Do(service, "exclude", () => service.Excluded = true);
+            UndoManager.Do(register, "exclude", () => register.Excluded = true);
+            foreach (var document in new NamedDocument[] { new JavaActions.JavaAction(businessEvents, "StartupBusinessEvents"), shutdown, version, service, register, init, new ExcelDataImporter.Model.Template(sales, "Orders") })
+                ((Projects.Module)document.GetModule()).AddDocument(document, save: true, info: new SilentProgressInfo());
+            // As the IDE postprocesses what changed (the expressions are then checked in their microflow's context).
+            app.Project.PostprocessProject();
+            ExtensionModelWriteTests.LoadExtension(app, "053_ZenranixBusinessEvents", "Zenranix.BusinessEvents.dll");
+            ExtensionModelWriteTests.LoadExtension(app, "057_ZenranixDatabaseConnectorBuildEx", "Zenranix.DatabaseConnector.BuildExtension.dll");
+            ExtensionModelWriteTests.LoadExtension(app, "061_ZenranixDataImporterZenranixBuil", "Zenranix.DataImporter.ZenranixBuildExtension.dll");
+            var (gradleHome, _) = DeploymentTests.GradleStandIn(app.Directory);
+            app.Container.Resolve<Main.IModelerSettingsManager>().Settings.GradleLocation = gradleHome;
+            // A model as a deployment writes it, as text; the app as the IDE holds it (so written, less the IDs and pointers that each
+            // writing makes anew for the System module, and the ID each deployment gives the app) and as its .mpr holds it.
+            static string Model(string file)
+            {
+                using var reader = new Newtonsoft.Json.Bson.BsonDataReader(File.OpenRead(file)) { SupportMultipleContent = true };
+                var parts = new List<string>();
+                while (reader.Read())
+                    parts.Add(Newtonsoft.Json.Linq.JToken.ReadFrom(reader).ToString());
+                return string.Join("\n", parts);
+            }
+            string App()
+            {
+                var file = Path.Combine(app.Directory, "app.mdp");
+                new Storage.Operations.DeploymentModelWriter(Storage.Database.TypeCache).Deploy(app.Project, file, new SilentProgressInfo());
+                return string.Join("\n", Model(file).Split('\n').Where(line => !System.Text.RegularExpressions.Regex.IsMatch(line, "^ *\"(\\$ID|\\w*Pointer|DeploymentID)\":")));
+            }
+            string Mpr() => Convert.ToBase64String(System.Security.Cryptography.MD5.Create().ComputeHash(File.ReadAllBytes(app.Project.FilePath)));
+            var (inTheIde, inTheMpr) = (App(), Mpr());
 
-            var worker = app.Container.ResolveAll<Deployment.IDeploymentWorker>().OfType<ExtensionBuildDeploymentWorker>().Single();
-            worker.DoWork(Deployment.DeploymentPhase.TransformModel, app.Project, new Deployment.DeploymentSettings { Mode = Deployment.DeploymentMode.Package }, new SilentProgressInfo());
+            for (var deployment = 0; deployment < 2; deployment++)
+            {
+                var process = app.Container.Resolve<Deployment.IProcessFactory>().Create("Run Project", true);
+                app.Container.Resolve<Deployment.IDeploymentProcessBuilder>().AddRunSteps(process, app.Project, Settings.Configuration.GetDefaultConfiguration(app.Project), false, false);
+                app.Container.Resolve<IProcessRunnerFactory>().Create(process).Run();
 
-            var call = (JavaActions.CallActions.JavaActionCallAction)placeOrder.GetAll<Microflows.ActionActivity>().Single().Action;
-            Assert.Equal("BusinessEvents.PublishBusinessEvent", call.JavaActionId.ToString());
-            Assert.Equal(new[] { "$OrderPlaced", "'Shop.OrderPlaced'" }, call.ParameterMappings.Select(m => ((CodeActions.CallActions.BasicCodeActionParameterValue)m.Value).Argument.ToString()).ToArray());
-            var startup = businessEvents.GetDocuments().OfType<Microflows.Microflow>().Single(m => m.Name == "ASu_BusinessEvents");
-            Assert.Equal(DataTypeKind.Boolean, startup.ReturnType.Kind);
-            Assert.Equal("BusinessEvents.ASu_BusinessEvents", app.Project.Settings.RuntimeSettings.AfterStartupMicroflowId.ToString());
-            var afterStart = startup.GetSequenceFlows().Single(f => f.Origin is Microflows.StartEvent).Destination;
-            Assert.Equal("BusinessEvents.StartupBusinessEvents", ((JavaActions.CallActions.JavaActionCallAction)((Microflows.ActionActivity)afterStart).Action).JavaActionId.ToString());
-            Assert.Empty(app.Project.GetDocuments<BusinessEventService>());
+                var deployed = Model(app.Project.MdpFilePath);
+                foreach (var change in new[] { "\"JavaAction\": \"BusinessEvents.PublishBusinessEvent\"", "\"AfterStartupMicroflow\": \"BusinessEvents.ASu_BusinessEvents\"",
+                             "\"JavaAction\": \"BusinessEvents.StartupBusinessEvents\"", "\"JavaAction\": \"ExternalDatabaseConnector.RegisterAdminAction\"" })
+                    Assert.Contains(change, deployed);
+                foreach (var taken in new[] { "BusinessEvents$BusinessEventService", "ExcelDataImporter$Template", "\"Excluded\": true" })
+                    Assert.DoesNotContain(taken, deployed);
+                Assert.Equal(inTheIde, App());
+                Assert.Equal(inTheMpr, Mpr());
+                Assert.DoesNotContain(app.Container.Resolve<IProjectChecker>().Check(app.Project, CancellationToken.None).GetAllProblems(), p => p.Severity == ProblemSeverity.Error);
+            }
         }
 
         // A Java action of the BusinessEvents module that publishes an event: its BusinessEvent parameter (of the published
@@ -219,45 +262,6 @@ namespace Zenranix.Modeler.Tests
             });
             module.AddDocument(microflow, save: true, info: new SilentProgressInfo());
             return microflow;
-        }
-
-        // Issue 49, job 4: the database connector's and the data importer's build steps (057 and 061, each an extension of its own
-        // folder, as their projects build them) over an app with microflows, for a run on this machine: the connector's live
-        // preview step includes its module's service and Java action and has the module's init microflow register the admin
-        // first; the importer's step looks through every microflow's activities for its import action, then takes its templates
-        // out of the deployment's model.
-        [Fact]
-        public void TheDatabaseConnectorsAndTheDataImportersBuildStepsRunOverAnAppWithMicroflows()
-        {
-            using var app = TestApps.Create(TestApps.Core, "Connect", "Sales", "ExternalDatabaseConnector", "DataImporter");
-            var modules = app.Project.GetModules(ModuleTypeFilter.Source).Cast<Projects.Module>().ToDictionary(m => m.Name);
-            var connector = modules["ExternalDatabaseConnector"];
-            var version = new Constants.Constant(connector, "ExternalDatabaseConnectorVersion");
-            var service = new PublishedRestService(connector, "DbService");
-            var register = new JavaActions.JavaAction(connector, "RegisterAdminAction");
-            var init = new Microflows.Microflow(connector, "ACT_InitLivePreivew");
-            init.Init();
-            UndoManager.Do(version, "version", () => version.DefaultValue = "5.3.0");
-            UndoManager.Do(service, "exclude", () => service.Excluded = true);
-            UndoManager.Do(register, "exclude", () => register.Excluded = true);
-            // The importer's template, and a microflow of the app.
-            var template = new ExcelDataImporter.Model.Template(modules["Sales"], "Orders");
-            var placeOrder = new Microflows.Microflow(modules["Sales"], "PlaceOrder");
-            placeOrder.Init();
-            foreach (var document in new NamedDocument[] { version, service, register, init, template, placeOrder })
-                ((Projects.Module)document.GetModule()).AddDocument(document, save: true, info: new SilentProgressInfo());
-            ExtensionModelWriteTests.LoadExtension(app, "057_ZenranixDatabaseConnectorBuildEx", "Zenranix.DatabaseConnector.BuildExtension.dll");
-            ExtensionModelWriteTests.LoadExtension(app, "061_ZenranixDataImporterZenranixBuil", "Zenranix.DataImporter.ZenranixBuildExtension.dll");
-
-            var worker = app.Container.ResolveAll<Deployment.IDeploymentWorker>().OfType<ExtensionBuildDeploymentWorker>().Single();
-            worker.DoWork(Deployment.DeploymentPhase.TransformModel, app.Project, new Deployment.DeploymentSettings { Mode = Deployment.DeploymentMode.Run }, new SilentProgressInfo());
-
-            Assert.False(service.Excluded);
-            Assert.False(register.Excluded);
-            var afterStart = (Microflows.ActionActivity)init.GetSequenceFlows().Single(f => f.Origin is Microflows.StartEvent).Destination;
-            Assert.Equal("ExternalDatabaseConnector.RegisterAdminAction", ((JavaActions.CallActions.JavaActionCallAction)afterStart.Action).JavaActionId.ToString());
-            Assert.IsType<Microflows.EndEvent>(init.GetSequenceFlows().Single(f => f.Origin == afterStart).Destination);
-            Assert.Empty(app.Project.GetDocuments<ExcelDataImporter.Model.Template>());
         }
 
         // Sales.PlaceOrder($Order: Sales.Order, $Orders: list of Sales.Order, $Status: Sales.Status): the start, then a call of

@@ -398,13 +398,6 @@ namespace Zenranix.Modeler.Tests
             Assert.Equal(entity.Identifier.ToString(), operation.EntityId.ToString());
             Assert.Equal("BusinessEvents.PublishedBusinessEvent", entity.GeneralizationId?.ToString());
 
-            // The build step with the module (and its publishing Java action) present: in the deployment's model
-            // transformation it takes the service documents out of the model.
-            var businessEvents = (Projects.Module)modules.Single(m => m.Name == "BusinessEvents");
-            businessEvents.AddDocument(new JavaActions.JavaAction(businessEvents, "PublishBusinessEvent_V2"), save: true, info: new SilentProgressInfo());
-            var worker = app.Container.ResolveAll<Deployment.IDeploymentWorker>().OfType<ExtensionBuildDeploymentWorker>().Single();
-            worker.DoWork(Deployment.DeploymentPhase.TransformModel, app.Project, new Deployment.DeploymentSettings { Mode = Deployment.DeploymentMode.Package }, new SilentProgressInfo());
-            Assert.Empty(app.Project.GetDocuments<BusinessEventService>());
         }
 
         // Issue 46: a name set through the API renames as the IDE does, so a rollback takes it back, and a commit leaves

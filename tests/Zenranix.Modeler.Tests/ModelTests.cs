@@ -162,6 +162,36 @@ namespace Zenranix.Modeler.Tests
             Assert.True(part.BeforeCommit());
         }
 
+        // What a deployment's build steps rest on (073 ProjectStructureManager): the deployment's shallow clone of the app shares its
+        // units; under the clone's override ReplaceUnit puts a unit's copy in the clone's container alone, where the clone finds it
+        // in its container, while the app keeps its unit where it was; outside an override it refuses.
+        [Fact]
+        public void ReplaceUnitPutsACopyInTheAppsShallowCloneAloneAndRefusesOutsideItsOverride()
+        {
+            using var app = TestApps.Create("Clone", "Sales");
+            var module = (Module)Module(app, "Sales");
+            var status = new Enumeration(module, "Status");
+            module.AddDocument(status, true, info: new SilentProgressInfo());
+
+            app.Container.Resolve<ProtectedModules.IProtectedModulesUnlocker>().Do(true, () =>
+            {
+                var clone = ProjectStructureManager.ShallowCloneProject(app.Project);
+                Assert.Throws<System.InvalidOperationException>(() => ProjectStructureManager.ReplaceUnit(module, status, status));
+                ProjectStructureManager.DoWithOverride(clone, () =>
+                {
+                    var moduleCopy = ProjectStructureManager.MakeShallowClone(module, clone, typeof(Storage.IStorageObject));
+                    ProjectStructureManager.ReplaceUnit(clone, module, moduleCopy);
+                    var copy = Storage.StorageUtil.MakeClone(status, moduleCopy, typeof(Storage.IStorageObject));
+                    ProjectStructureManager.ReplaceUnit(moduleCopy, status, copy);
+                    Assert.Same(copy, clone.GetModules(ModuleTypeFilter.Source).Single().GetDocuments().Single());
+                    Assert.Same(moduleCopy, copy.Container);
+                });
+            });
+
+            Assert.Same(status, Module(app, "Sales").GetDocuments().Single());
+            Assert.Same(module, status.Container);
+        }
+
         private sealed class Tabs : ITabCollection
         {
             public List<string> Names { get; } = new List<string>();

@@ -74,6 +74,19 @@ namespace Zenranix.Modeler.Tests
             return new TestApps(container, directory, Open(container, filePath));
         }
 
+        /// <summary>
+        /// A blank app made by New App (104's creator, from the bundled blank app package), opened in <paramref name="container"/>;
+        /// the creator's last step (expanding the new module in the project explorer, a dock tool window not made under Mono) stops.
+        /// </summary>
+        public static TestApps NewApp(IContainer container, string name)
+        {
+            var directory = Path.Combine(Path.GetTempPath(), "zx-new-" + Guid.NewGuid().ToString("N"));
+            var settings = new Zenranix.Modeler.ProjectHandling.Creators.AppSettings { AppName = name, ProjectDirectory = directory, DefaultLanguage = new Zenranix.Modeler.Settings.Language(null, "en_US", "English, United States") };
+            try { container.Resolve<Zenranix.Modeler.ProjectHandling.Creators.IProjectCreator>().CreateProject(Zenranix.Modeler.ProjectHandling.Creators.AppTemplate.Blank, settings); }
+            catch (InvalidOperationException stop) when (stop.StackTrace.Contains("GetToolWindowContent")) { }
+            return new TestApps(container, directory, container.Resolve<IProjectManager>().Project);
+        }
+
         // A port of this machine that nothing listens on: the tests' local stand-ins serve there.
         public static int FreeLocalPort()
         {

@@ -21,7 +21,8 @@ namespace Zenranix.Modeler.Extensibility.Model
     /// reaches is given as the API interface of its model class (by the class's SDK name:
     /// "BusinessEvents$BusinessEventService" is the API's Model.BusinessEvents.IBusinessEventService),
     /// whose members read the model property of the same SDK name (ServiceName reads "serviceName",
-    /// GetChannels() reads "channels"). Changes write through to the model object: a setter sets
+    /// GetChannels() reads "channels"). Changes write through to the model object (in the deployment's copy of the app, to
+    /// its copy there: see CopyBeforeChange): a setter sets
     /// the property it reads (a name is renamed as the IDE renames it), AddX/InsertX/RemoveX change
     /// the list property of X's plural (through the IDE's own "...InTransaction" method where it has
     /// one, as folders do for documents), and any other method calls the model object's method of
@@ -63,6 +64,7 @@ namespace Zenranix.Modeler.Extensibility.Model
                 .Any(c => c.GetParameters().Length == 1 && typeof(IStorageObject).IsAssignableFrom(c.GetParameters()[0].ParameterType))
                 ? modelClass.CreateInstance(null, typeof(IStorageObject))
                 : modelClass.CreateInstance(null, null));
+            own.Add(original);
             return (T)Wrap(original, typeof(T));
         }
 
@@ -70,6 +72,76 @@ namespace Zenranix.Modeler.Extensibility.Model
             (T)Wrap(StorageUtil.MakeCopy((IStorageObject)OriginalOf((IStructure)structure), null, typeof(IStorageObject)), typeof(T));
 
         public ITransaction StartTransaction(string description) => new Transaction(this, description);
+
+        /// <summary>
+        /// The app's objects that a change reached, and their copies in the deployment's copy of the app; the objects
+        /// of that copy alone (the copies, and what Create made).
+        /// </summary>
+        private readonly Dictionary<IStorageObject, IStorageObject> copies = new Storage.Operations.PointerEqualDictionary();
+
+        private readonly HashSet<object> own = new HashSet<object>(new Storage.Operations.PointerEqualityComparer<object>());
+
+        /// <summary>
+        /// The model object as it stands in this model: its copy, once a change reached it.
+        /// </summary>
+        private object Current(object original) => original is IStorageObject storageObject && copies.TryGetValue(storageObject, out var copy) ? copy : original;
+
+        /// <summary>
+        /// Before a change of the model object: in the deployment's copy of the app (changes not saved), which shares
+        /// the app's units (073 ShallowCloneProject), the unit it is in and each container of that unit up to the copy of
+        /// the app are replaced there by copies of their own (ProjectStructureManager.ReplaceUnit, under the deployment's
+        /// override): a folder or module shallow, as the copy of the app is made, any other unit deep, with its IDs.
+        /// </summary>
+        private void CopyBeforeChange(object original)
+        {
+            if (!SaveChanges)
+            {
+                CopyIn(original as IStorageUnit ?? (original as Common.IDocumentObject)?.GetDocument() as IStorageUnit);
+            }
+        }
+
+        private IStorageUnit CopyIn(IStorageUnit unit)
+        {
+            if (unit is Core.IProject)
+            {
+                return Project;
+            }
+
+            if (unit == null || own.Contains(unit) || copies.ContainsKey(unit))
+            {
+                return (IStorageUnit)Current(unit);
+            }
+
+            var container = CopyIn(unit.StorageContainer);
+            if (container == null)
+            {
+                return unit;
+            }
+
+            Dictionary<IStorageObject, IStorageObject> mapping = new Storage.Operations.PointerEqualDictionary();
+            var copy = unit is Projects.FolderBase
+                ? Projects.ProjectStructureManager.MakeShallowClone(unit, container, typeof(IStorageObject))
+                : StorageUtil.MakeClone(unit, container, typeof(IStorageObject), out mapping);
+            Projects.ProjectStructureManager.ReplaceUnit(container, unit, copy);
+            mapping[unit] = copy;
+            foreach (var pair in mapping)
+            {
+                copies[pair.Key] = pair.Value;
+                own.Add(pair.Value);
+            }
+
+            return copy;
+        }
+
+        /// <summary>
+        /// The IDE's model object that a change of a structure of this model goes to (see CopyBeforeChange).
+        /// </summary>
+        public static object OriginalToChange(IStructure structure)
+        {
+            var interceptor = InterceptorOf(structure);
+            interceptor.Model.CopyBeforeChange(interceptor.Original);
+            return interceptor.Original;
+        }
 
         /// <summary>
         /// Hands each UI extension of an app this model of it, as its CurrentApp (none when no app is given: it closed).
@@ -390,13 +462,18 @@ namespace Zenranix.Modeler.Extensibility.Model
         {
             private readonly ExtensionModel model;
 
+            private readonly object made;
+
             public StructureInterceptor(ExtensionModel model, object original)
             {
                 this.model = model;
-                Original = original;
+                made = original;
             }
 
-            public object Original { get; }
+            /// <summary>
+            /// The model object the structure was made for, or its copy in this model.
+            /// </summary>
+            public object Original => model.Current(made);
 
             public ExtensionModel Model => model;
 
@@ -411,6 +488,7 @@ namespace Zenranix.Modeler.Extensibility.Model
                 }
 
                 VerifyTransactionRunning();
+                model.CopyBeforeChange(Original);
                 if (method.Name.StartsWith("set_"))
                 {
                     var property = PropertyOf(method.Name.Substring(4));

@@ -30,7 +30,7 @@ namespace Zenranix.Modeler.Extensibility.Services
         /// </summary>
         public void Initialize(IMicroflow microflow, params (string name, DataType dataType)[] parameters)
         {
-            var original = MicroflowOf(microflow);
+            var original = (MicroflowBase)ExtensionModel.OriginalToChange(microflow);
             original.Init();
             original.InitParametersAndReturnType(parameters.Select(parameter => new NameAndType(parameter.name, ExtensionModel.DataTypeOf(parameter.dataType))).ToList(), original.ReturnType);
         }
@@ -44,7 +44,7 @@ namespace Zenranix.Modeler.Extensibility.Services
         /// </summary>
         public bool TryInsertAfterStart(IMicroflow microflow, params IActivity[] activities)
         {
-            var original = MicroflowOf(microflow);
+            var original = (MicroflowBase)ExtensionModel.OriginalToChange(microflow);
             Microflows.IMicroflowObject previous = original.GetAll<Microflows.StartEvent>().FirstOrDefault();
             foreach (var activity in activities.Select(activity => (Microflows.MicroflowObject)ExtensionModel.OriginalOf(activity)))
             {
@@ -81,7 +81,7 @@ namespace Zenranix.Modeler.Extensibility.Services
         {
             using var transaction = model.StartTransaction("Rename variable");
             var (oldName, newName) = rename();
-            ((Microflows.Actions.IMicroflowAction)ExtensionModel.OriginalOf(microflowAction)).GetMicroflow().RenameVariable(oldName, newName);
+            ((Microflows.Actions.IMicroflowAction)ExtensionModel.OriginalToChange(microflowAction)).GetMicroflow().RenameVariable(oldName, newName);
             transaction.Commit();
         }
 
