@@ -1,6 +1,9 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Text.RegularExpressions;
 using Xunit;
 using Zenranix.Modeler.Core.View.MainWindow;
 using Zenranix.Modeler.Core.View.Menus;
@@ -91,22 +94,32 @@ namespace Zenranix.Modeler.Tests
             }
         }
 
-        // Job 2: the Marketplace's View menu item and top-bar button are in the IDE's menu and top bar; the item shows its pane,
-        // whose view model gets the IDE's web view and (no user signed in) shows its sign-in page; a search result chosen on the
-        // page opens its details in a tab of the dock (the store can't be asked without a sign-in: the page says it is
-        // unavailable). The pane closed closes the tab; the button shows the pane again. There is no page under Mono: the test
-        // plays the page's side of the web view (ExtensionViewsTests.Page).
+        // Job 2 of issue 50 and job 4 of issue 55: the Marketplace's View menu item and top-bar button are in the IDE's menu and
+        // top bar; the item shows its pane, whose view model gets the IDE's web view and (no user signed in) shows its sign-in
+        // page; a package chosen there opens its details in a tab of the dock, which (no user) says the Marketplace is
+        // unavailable; the pane closed closes the tab. Signed in through the sign-in stand-in, with an app open, the button shows
+        // the pane again: the Marketplace (its stand-in, which checks the user's token with the sign-in stand-in's key) answers,
+        // and the pane reaches its index page and posts initMarketplace. A package chosen on the page (its id from the
+        // Marketplace's home, which lists what it holds) opens the tab on the Marketplace's page of it; that page's Install
+        // imports the add-on module into the open app with its Marketplace ids. There is no page under Mono: the test plays the
+        // page's side of the web view (ExtensionViewsTests.Page).
         [Fact]
-        public void TheMarketplacesMenuItemAndButtonOpenItsPaneAndASearchResultsDetailsOpenInATab()
+        public void TheMarketplacesPaneReachesTheMarketplaceForASignedInUserAndItsDetailsTabInstallsAPackage()
         {
-            var failure = DeploymentTests.RunWithAppSettings(InSecondDomain(nameof(UseTheMarketplaceFromTheMenuAndTheTopBar)));
+            var folder = Path.Combine(Path.GetDirectoryName(typeof(ExtensionPlacesTests).Assembly.Location), "Marketplace");
+            using var signIn = new SignInServer.SignInServer($"http://localhost:{TestApps.FreeLocalPort()}/");
+            using var marketplace = new MarketplaceServer.MarketplaceServer($"http://localhost:{TestApps.FreeLocalPort()}/", folder, signIn.Address);
+            var failure = DeploymentTests.RunWithAppSettings(InSecondDomain(nameof(UseTheMarketplaceFromTheMenuAndTheTopBar)), ("MxId3", signIn.Address),
+                ("MarketplaceUrlP", marketplace.Address.TrimEnd('/')), ("AppStorePackagesP", marketplace.Address + "v2/"));
             Assert.True(failure == null, failure);
         }
 
         private static void UseTheMarketplaceFromTheMenuAndTheTopBar()
         {
+            // Read first: read later in this domain, the test's ConfigurationManager gave no settings (not followed further).
+            var marketplaceUrl = System.Configuration.ConfigurationManager.AppSettings["MarketplaceUrlP"];
             var container = TestApps.Core;
-            typeof(Program).GetMethod("RegisterPlainWebBrowserHandler", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, null);
+            TestApps.RegisterPlainWebBrowserHandler();
             Program.LoadIdeLevelExtensions(container);
             // The items the host registered; the window's menu Init, which takes them again after its providers' items, stops
             // under Mono in the View menu's providers (012's StoriesControl has only 047's WPF handler, see StartTests).
@@ -119,19 +132,51 @@ namespace Zenranix.Modeler.Tests
 
             item.Command.Execute();
             Assert.True(pane.IsVisible);
-            var webView = Assert.IsType<WebViewAdapter>(((Eto.Forms.Panel)pane.Content).Content);
-            Assert.Equal("/login", webView.Address.AbsolutePath);
-
-            new ExtensionViewsTests.Page(webView).Post("OpenDetails", "{\"packageUuid\":\"4f1c\"}");
-            var details = Assert.Single(dock.DocumentWindowViewModels.OfType<ExtensionTabViewModel>());
-            Assert.True(details.IsActive);
-            Assert.Equal("/unavailable", ((WebViewAdapter)details.Content).Address.AbsolutePath);
-
+            WebViewAdapter PaneView() => Assert.IsType<WebViewAdapter>(((Eto.Forms.Panel)pane.Content).Content);
+            Assert.Equal("/login", PaneView().Address.AbsolutePath);
+            new ExtensionViewsTests.Page(PaneView()).Post("OpenDetails", "{\"packageUuid\":\"4f1c\"}");
+            var unavailable = Assert.Single(dock.DocumentWindowViewModels.OfType<ExtensionTabViewModel>());
+            Assert.Equal("/unavailable", ((WebViewAdapter)unavailable.Content).Address.AbsolutePath);
             pane.IsVisible = false;
             Assert.Empty(dock.DocumentWindowViewModels.OfType<ExtensionTabViewModel>());
-            button.Command.Execute(null);
-            Assert.True(pane.IsVisible);
-            Assert.NotSame(webView, ((Eto.Forms.Panel)pane.Content).Content);
+
+            SignInTests.SignIn(container, "ann@example.com");
+            var projectManager = container.Resolve<Core.IProjectManager>();
+            try
+            {
+                UntilWpf(() => TestApps.Create(container, "Shop"));
+                button.Command.Execute(null);
+                Assert.True(pane.IsVisible);
+                Assert.Equal("/index", PaneView().Address.AbsolutePath);
+                var page = new ExtensionViewsTests.Page(PaneView());
+                page.Post("MessageListenerRegistered");
+                Assert.Contains("\"username\":\"ann@example.com\"", Assert.Single(page.Received, m => m.message == "initMarketplace").data);
+
+                var token = new NetworkCredential("", container.Resolve<UserManagement.ISignInManager>().RetrieveAccessTokenAsync().GetAwaiter().GetResult().Value).Password;
+                using var browser = new HttpClient();
+                var home = browser.SendAsync(new HttpRequestMessage(HttpMethod.Get, marketplaceUrl) { Headers = { { "Authorization", "Bearer " + token } } }).Result.Content.ReadAsStringAsync().Result;
+                var packageId = Regex.Match(home, "link/idecomponent/([^\"]*)\">Connectors/Maps<").Groups[1].Value;
+                page.Post("OpenDetails", $"{{\"packageUuid\":\"{packageId}\"}}");
+                var details = Assert.Single(dock.DocumentWindowViewModels.OfType<ExtensionTabViewModel>());
+                Assert.True(details.IsActive);
+                var detailsView = (WebViewAdapter)details.Content;
+                Assert.Equal(marketplaceUrl + "/link/idecomponent/" + packageId, detailsView.Address.AbsoluteUri);
+
+                var install = Regex.Match(browser.GetStringAsync(detailsView.Address).Result, "data-install=\"([^\"]*)\"").Groups[1].Value;
+                using (StartTests.ClickWhenShown(form => form.Name == "DialogUtil", "OK"))
+                    new ExtensionViewsTests.Page(detailsView).Post("InstallModule", WebUtility.HtmlDecode(install));
+                var maps = Assert.Single(projectManager.Project.GetProtectedModules()).ImplementationModule.Value;
+                Assert.Equal(("Maps", packageId, "1.2.0"), (maps.Name, maps.AppStoreGuid, maps.AppStoreVersion));
+            }
+            finally
+            {
+                // As ExtensionModelWriteTests: the dock's view model's sign-out and app-closing handlers don't run under Mono; the
+                // tokens are cleared and the settings saved as a sign-out leaves them.
+                container.Resolve<UserManagement.ITokenStore>().ClearCredentials();
+                container.Resolve<Main.IModelerSettingsManager>().SaveSettings();
+                if (projectManager.Project != null)
+                    Directory.Delete(Path.GetDirectoryName(projectManager.Project.FilePath), true);
+            }
         }
 
         // Job 6: the Marketplace extension (the first commit's one that exports a menu, a top-bar button and a pane) loaded from
