@@ -2,7 +2,8 @@
 // java (jdk/bin/java.exe beside this program runs it under Mono) in the app's deployment folder, with the admin port and
 // password in RALMETIX_ADMIN_PORT and RALMETIX_ADMIN_PASS. It answers the admin actions 107's RALMETIXClient sends (a JSON
 // POST {"action", "params"} with the password, base64, in X-Admin-Password) from what it holds: the container port and
-// configuration it was given, a database that is a folder data/database/<DatabaseName> of its base folder (start answers
+// configuration it was given, a database that is a folder data/database/hsqldb/<DatabaseName> of its base folder, where the
+// IDE keeps the built-in database and restores its data snapshots (start answers
 // NoExistingDb until execute_ddl_commands makes it; it knows no schema, so get_ddl_commands gives none), and the log
 // subscribers it was asked to create, to which it connects and sends a JSON log line for each thing it does, at the
 // subscriber's levels. shutdown ends the program. It runs no app.
@@ -189,7 +190,7 @@ namespace RuntimeServer
 
         private string DatabaseName => string.IsNullOrEmpty((string)configuration["DatabaseName"]) ? "default" : (string)configuration["DatabaseName"];
 
-        private string DatabaseDir => Path.Combine(baseDir, "data", "database", DatabaseName);
+        private string DatabaseDir => Path.Combine(baseDir, "data", "database", "hsqldb", DatabaseName);
 
         /// <summary>Sends the line to each subscriber whose level for the node lets it through.</summary>
         private void Log(string level, string node, string message)

@@ -69,7 +69,7 @@ namespace Zenranix.Modeler.Tests
         private static (RuntimeServer.RuntimeServer Runtime, RALMETIXClient Client, RuntimeController Controller, StartupInfo Info) Connected(bool withDatabase)
         {
             var basePath = Path.Combine(Path.GetTempPath(), "zx-runtime-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(withDatabase ? Path.Combine(basePath, "data", "database", "default") : basePath);
+            Directory.CreateDirectory(withDatabase ? Path.Combine(basePath, "data", "database", "hsqldb", "default") : basePath);
             var (runtime, client) = StartRuntime(basePath);
             var controller = new RuntimeController(StartupManagerOfTheProgram(new CreatingStartupHandler()), SubscriberFactoryOfTheProgram());
             controller.Connect(client);
@@ -78,16 +78,15 @@ namespace Zenranix.Modeler.Tests
 
         private static string[] Actions(RuntimeServer.RuntimeServer runtime) => runtime.Requests.Select(r => (string)r["action"]).ToArray();
 
-        // Job 4 of issue 44: Run Locally on a new app, as the run button does (the active configuration): the app is
-        // deployed (Gradle's stand-in), the runtime is started through the JDK setting's java (the folder jdk of
-        // stubs/RuntimeServer's output, whose bin/java.exe runs the runtime stand-in), the database it lacks is created
-        // when the IDE asks, the lines it logs reach the console's controller, and Stop shuts it down.
-        [Fact]
-        public void RunLocallyDeploysANewAppStartsTheRuntimeThroughTheJdkSettingShowsItsLogAndStopsIt()
+        // Run Locally on the app, as the run button does (the active configuration), with Gradle's stand-in (whose script
+        // gets the lines given) and the JDK setting's java (the folder jdk of stubs/RuntimeServer's output, whose
+        // bin/java.exe runs the runtime stand-in); the IDE's question whether to create a missing database gets the answer
+        // given. Gives the local runner and the log lines that reach the console's controller.
+        private static (Runners.ILocalRunner Runner, BlockingCollection<LogLine> Shown) RunLocally(TestApps app, string answer, string gradleSteps = "")
         {
-            using var app = TestApps.Create(TestApps.Core, "Orders", "Sales");
             var settings = app.Container.Resolve<Main.IModelerSettingsManager>().Settings;
             settings.GradleLocation = DeploymentTests.GradleStandIn(app.Directory).home;
+            File.AppendAllText(Path.Combine(settings.GradleLocation, "bin", "gradle.bat"), gradleSteps);
             settings.JdkLocations[app.Project.Settings.RuntimeSettings.JavaVersion] =
                 Path.Combine(Path.GetDirectoryName(typeof(RuntimeServer.RuntimeServer).Assembly.Location), "jdk");
             var runner = app.Container.Resolve<Runners.ILocalRunner>();
@@ -96,12 +95,24 @@ namespace Zenranix.Modeler.Tests
             var shown = new BlockingCollection<LogLine>();
             runner.RuntimeController.LogLineReceived += shown.Add;
 
-            using (StartTests.ClickWhenShown(form => form.Name == "DialogUtil", "&Yes"))
+            using (StartTests.ClickWhenShown(form => form.Name == "DialogUtil", answer))
             {
                 app.Container.Resolve<Deployment.IDeployAndRunUtil>().Run(app.Project, app.Project.Settings.ConfigurationSettings.ActiveConfiguration);
                 for (var waited = 0; runner.RuntimeStatus != Runners.ServiceStatus.Started && waited < 600; waited++)
                     Thread.Sleep(100);
             }
+            return (runner, shown);
+        }
+
+        // Job 4 of issue 44: Run Locally on a new app: the app is deployed, the runtime is started through the JDK
+        // setting's java, the database it lacks is created when the IDE asks, the lines it logs reach the console's
+        // controller, and Stop shuts it down.
+        [Fact]
+        public void RunLocallyDeploysANewAppStartsTheRuntimeThroughTheJdkSettingShowsItsLogAndStopsIt()
+        {
+            using var app = TestApps.Create(TestApps.Core, "Orders", "Sales");
+
+            var (runner, shown) = RunLocally(app, "&Yes");
 
             Assert.Equal(Runners.ServiceStatus.Started, runner.RuntimeStatus);
             Assert.True(File.Exists(Path.Combine(app.Project.DeploymentDir, "model", "metadata.json")));
@@ -113,6 +124,34 @@ namespace Zenranix.Modeler.Tests
 
             Assert.True(runner.Stop());
             Assert.Equal(Runners.ServiceStatus.Stopped, runner.RuntimeStatus);
+        }
+
+        // Job 3 of issue 56: Run Locally on an app whose data snapshot (the Version Control menu's "Add Snapshot of Data",
+        // of the built-in database a run left) is restored into its new deployment by the build's deploy step, as the
+        // IDE's variables.gradle asks (Gradle's stand-in does that step of build.gradle): the runtime finds the database
+        // where the IDE keeps it and starts on it, with no question of creating it (a question would be answered no).
+        [Fact]
+        public void RunLocallyOnAnAppWhoseDataSnapshotWasRestoredStartsOnItsDatabase()
+        {
+            using var app = TestApps.Create(TestApps.Core, "Orders", "Sales");
+            var database = Path.Combine(app.Project.HsqldbDir, "default");
+            Directory.CreateDirectory(database);
+            File.WriteAllText(Path.Combine(database, "default.script"), "CREATE SCHEMA PUBLIC AUTHORIZATION DBA");
+            Directory.CreateDirectory(app.Project.FilesDir);
+            app.Container.Resolve<VersionControl.IRevSnapshotter>().CreateSnapshot(app.Project);
+            Directory.Delete(app.Project.DataDir, true);
+
+            var (runner, shown) = RunLocally(app, "&No", "case \"$*\" in *deploy*) grep -q 'extractDataSnapshot = true' variables.gradle && " +
+                "python3 -m zipfile -e \"$(sed -n 's/.*dataSnapshotFile = \"\\(.*\\)\"/\\1/p' variables.gradle)\" . ;; esac\n");
+
+            Assert.Equal(Runners.ServiceStatus.Started, runner.RuntimeStatus);
+            Assert.True(File.Exists(Path.Combine(database, "default.script")));
+            var messages = new List<string>();
+            while (shown.TryTake(out var line, TimeSpan.FromSeconds(2)))
+                messages.Add(line.Message);
+            Assert.Contains(messages, m => m.StartsWith("Runtime successfully started"));
+            Assert.DoesNotContain(messages, m => m.StartsWith("Database"));
+            Assert.True(runner.Stop());
         }
 
         [Fact]
@@ -188,7 +227,7 @@ namespace Zenranix.Modeler.Tests
                     Assert.Equal(new[] { "app" }, handler.AskedToCreate);
                     Assert.Equal(new[] { "start", "get_ddl_commands", "execute_ddl_commands", "start" },
                         Actions(runtime).Where(a => a == "start" || a.EndsWith("ddl_commands")).ToArray());
-                    Assert.True(Directory.Exists(Path.Combine(basePath, "data", "database", "app")));
+                    Assert.True(Directory.Exists(Path.Combine(basePath, "data", "database", "hsqldb", "app")));
                     Assert.Single(Directory.GetFiles(Path.Combine(basePath, "data", "database"), "ddl-commands_*.sql"));
                     var configured = runtime.Requests.Single(r => (string)r["action"] == "update_app_container_configuration");
                     Assert.Equal(8080, (int)configured["params"]["port"]);

@@ -252,6 +252,14 @@ namespace Zenranix.Modeler.Tests
                 var service = found.Value.Single();
                 Assert.Equal(("ShopService", "1.0.0", "OData_4_0_Xml"), (service.Name, service.Version, service.ContractType));
                 Assert.Empty(dataHub.SearchAsync("invoice", true).GetAwaiter().GetResult().Value);
+                // Job 2 of issue 56: the pane (its tool window's Init) makes first its no-access view model, with the picture it
+                // loads by name (its close action, not taken here, hides the pane). Under Mono the pane stops next at its project
+                // view's expander and its results list, whose handlers are WPF: the search is followed as the results' view model
+                // runs it, up to that list: the data manager's search above, then a service view model of each service found.
+                var noAccess = new Integration.View.DataHub.DataHubNoAccessViewModel(app.Container.Resolve<Integration.View.DataHub.IDataHubNoAccessViewFactory>(), null);
+                Assert.NotNull(noAccess.NoAccessView);
+                var rows = found.Value.Select(s => app.Container.Resolve<Integration.View.DataHub.IDataHubServiceViewModelFactory>().Create(s, "Show details", true, false, false, false, false));
+                Assert.Equal(new[] { "ShopService" }, rows.Select(row => row.Name).ToArray());
 
                 var entities = dataHub.GetAllEntitiesAsync(service.ServiceDetailsUrl.AbsoluteUri).GetAwaiter().GetResult();
                 Assert.True(entities.Successful, entities.ToString());

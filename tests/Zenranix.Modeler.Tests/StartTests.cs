@@ -123,6 +123,18 @@ namespace Zenranix.Modeler.Tests
             Assert.False(undo.IsEnabled);
         }
 
+        // Job 2 of issue 56: the splash screen the start shows (Program.Main: InfoWindowProvider.Create over a new
+        // SplashScreenViewModel) binds its image view to the view model's background image, which it loads by name.
+        [Fact]
+        public void TheSplashScreensViewModelGivesItsBackgroundImage()
+        {
+            Assert.NotNull(TestApps.Core);
+            var splash = (Core.View.InfoWindow.IInfoWindowViewModel)System.Activator.CreateInstance(
+                typeof(Program).Assembly.GetType("Zenranix.Modeler.Core.View.InfoWindow.SplashScreenViewModel"), true);
+
+            Assert.True(splash.BackgroundImage.Width > 0);
+        }
+
         // The Edit menu's Preferences (076's PreferencesDialogManager) shows the PreferencesForm over the container's tab
         // providers: their tabs are there, and OK writes what a control was set to into the settings.
         [Fact]
