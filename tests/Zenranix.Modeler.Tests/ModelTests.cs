@@ -162,6 +162,27 @@ namespace Zenranix.Modeler.Tests
             Assert.True(part.BeforeCommit());
         }
 
+        // The app settings dialog's Runtime tab (073's RuntimeUIPart): its default time zone box lists "(none)" and then the time
+        // zones (Settings/TimeZones, from its time zone list); the zone picked becomes the app's default, read back as its entry.
+        [Fact]
+        public void TheSettingsRuntimeTabListsTheTimeZonesAndSetsTheAppsDefaultTimeZone()
+        {
+            using var app = TestApps.Create("Shop", "Sales");
+            var settings = app.Project.Settings;
+            var tabs = new Tabs();
+            var part = app.Container.Resolve<IEnumerable<IProjectSettingsUIPartProvider>>().Select(provider => provider.CreateUIPart(settings))
+                .Single(p => { tabs.Names.Clear(); p?.CollectTabs(tabs); return tabs.Names.Contains("Runtime"); });
+            UIFramework.IGroup group = new UIFramework.GroupBoxSpec("Runtime");
+            part.CollectControls("Runtime", group);
+            var box = group.Elements.OfType<UIFramework.ChoicePropertySpec<MxTimeZone>>().First();
+            Assert.Equal("(none)", box.AllowedValues.First().Description);
+            Assert.True(box.AllowedValues.Count() > 300);
+
+            box.Setter(box.AllowedValues.Single(zone => zone.Code == "Asia/Kolkata"));
+            Assert.Equal("Asia/Kolkata", settings.RuntimeSettings.DefaultTimeZoneCode);
+            Assert.Equal("(GMT+05:30) Kolkata", box.GetCaption(box.Getter()));
+        }
+
         // What a deployment's build steps rest on (073 ProjectStructureManager): the deployment's shallow clone of the app shares its
         // units; under the clone's override ReplaceUnit puts a unit's copy in the clone's container alone, where the clone finds it
         // in its container, while the app keeps its unit where it was; outside an override it refuses.

@@ -74,6 +74,29 @@ namespace Zenranix.Modeler.Tests
             }
         }
 
+        // The external-browser sign-in's callback (025 AuthorizeRedirectListener on the IDE's loopback port): a browser that comes
+        // back to it from a refused sign-in is answered with the IDE's page saying so (HTTP 200).
+        [Fact]
+        public void TheSignInCallbackAnswersABrowserComingBackFromARefusedSignInWithThePageSayingSo()
+        {
+            var container = TestApps.CreateContainer();
+            var listener = container.Resolve(typeof(Program).Assembly.GetType("Zenranix.Modeler.UserManagement.IAuthorizeRedirectListener"));
+            var contextType = typeof(Program).Assembly.GetType("Zenranix.Modeler.UserManagement.AuthorizeContext");
+            var getContext = System.Linq.Expressions.Expression.Lambda(typeof(Func<>).MakeGenericType(contextType),
+                System.Linq.Expressions.Expression.Constant(Activator.CreateInstance(contextType))).Compile();
+            using var cancel = new System.Threading.CancellationTokenSource();
+            using var browser = new HttpClient();
+            System.Threading.Tasks.Task<HttpResponseMessage> answer = null;
+            Action openBrowser = () => answer = browser.GetAsync("http://localhost:8100/auth/callback?error=access_denied");
+            var listening = (System.Threading.Tasks.Task)listener.GetType().GetMethod("ListenAsync").Invoke(listener, new object[] { openBrowser, getContext, cancel.Token });
+
+            using var page = answer.GetAwaiter().GetResult();
+            cancel.Cancel();
+            listening.GetAwaiter().GetResult();
+            Assert.Equal(HttpStatusCode.OK, page.StatusCode);
+            Assert.Contains("Sign-in failed", page.Content.ReadAsStringAsync().GetAwaiter().GetResult());
+        }
+
         // Signs the user in as a user does, at the sign-in server the setting MxId3 names: the account menu's Sign in opens the
         // sign-in window on the server's authorize page, whose form is sent with the user name as a browser sends it; the
         // address the server sends the browser on to (ssoredirect://oauth/callback with a code and the state) is handed to the
