@@ -175,14 +175,17 @@ namespace Eto.Wpf.Forms
 }
 
 // Stub of Eto.Wpf (the Eto.Forms WPF platform, not served): a plain stand-in application handler
-// with no WPF types and no message loop (so it is made under Mono too): attaching does nothing,
-// Invoke and AsyncInvoke run the action at once on the calling thread, and the modifiers are
+// with no WPF types and no message loop (so it is made under Mono too): attaching makes the thread the
+// one WinForms posts to, Invoke and AsyncInvoke run the action at once on the calling thread, and the modifiers are
 // those of the Windows platform.
 namespace Eto.Wpf.Forms
 {
     public class ApplicationHandler : Eto.WidgetHandler<object, Eto.Forms.Application, Eto.Forms.Application.ICallback>, Eto.Forms.Application.IHandler
     {
-        public virtual void Attach(global::System.Object @context) { }
+        /// <summary>Attaching makes this thread, the UI thread whose modal waits pump WinForms messages, the one WinForms'
+        /// synchronization contexts post to: under Mono they all post to the thread that made the domain's first WinForms
+        /// control, which could otherwise be a worker (a message box asked from a process step), where nothing runs them.</summary>
+        public virtual void Attach(global::System.Object @context) { _ = global::System.Windows.Forms.WindowsFormsSynchronizationContext.AutoInstall; }
         public virtual void Run() { Callback.OnInitialized(Widget, global::System.EventArgs.Empty); }
         public virtual void Quit() { }
         public virtual void Open(global::System.String @url) { }

@@ -304,6 +304,58 @@ namespace Zenranix.Modeler.Tests
             Assert.NotNull(Assert.Single(repository.Branches["main"].Commits).Tree["Orders.mpr"]);
         }
 
+        // Issue 56, job 4: a second app uploaded in the session. The first one's reopen asked its conversion question from
+        // a process step, a WinForms message box made on a worker thread, and under Mono every WinForms synchronization
+        // context posts to the thread that made the domain's first WinForms control: the progress dialog of the next check
+        // waited on the UI thread for a completion posted to that worker. Here the check ends before its dialog shows
+        // (the runner's own log lines order them); the upload goes on to its dialog, and the progress dialog is closed.
+        [Fact]
+        public void ASecondAppsUploadWhoseCheckEndsBeforeItsProgressDialogShowsGoesOnAndTheDialogCloses() =>
+            WithTeamServer(() => InTeamServerDomain(UploadASecondApp, TestApps.Core));
+
+        private static void UploadASecondApp(IContainer container)
+        {
+            UploadAnOpenApp(container);
+            using var app = TestApps.Create(container, "Stock", "Sales");
+            using var checkEnded = new System.Threading.ManualResetEventSlim();
+            var endedBeforeShown = false;
+            var configuration = NLog.LogManager.Configuration ?? new NLog.Config.LoggingConfiguration();
+            var ends = new NLog.Config.LoggingRule("*ProcessRunner", NLog.LogLevel.Debug, NLog.LogLevel.Debug,
+                new NLog.Targets.MethodCallTarget("check ended", (logEvent, _) => { if (logEvent.Message == "Finished execution of steps") checkEnded.Set(); }));
+            // A target of its own, which takes only the line it waits at (NLog writes to a target under its lock).
+            var shows = new NLog.Config.LoggingRule("*ProcessRunner", NLog.LogLevel.Debug, NLog.LogLevel.Debug,
+                new NLog.Targets.MethodCallTarget("dialog shown", (logEvent, _) => endedBeforeShown = checkEnded.Wait(TimeSpan.FromSeconds(30))))
+                { FilterDefaultAction = NLog.Filters.FilterResult.Log };
+            shows.Filters.Add(new NLog.Filters.WhenNotEqualFilter { Layout = "${message}", CompareTo = "Showing progress form", Action = NLog.Filters.FilterResult.Ignore });
+            configuration.LoggingRules.Add(ends);
+            configuration.LoggingRules.Add(shows);
+            NLog.LogManager.Configuration = configuration;
+            NLog.LogManager.ReconfigExistingLoggers();
+            // A progress dialog still open after 30 seconds is closed, so that a hang fails the test instead of stopping it.
+            var hung = false;
+            try
+            {
+                using (new System.Threading.Timer(_ =>
+                {
+                    hung = true;
+                    Eto.Forms.Application.Instance.Windows.OfType<UIFramework.Progress.SimpleProgressForm>().ToList().ForEach(dialog => dialog.Close());
+                }, null, 30000, System.Threading.Timeout.Infinite))
+                {
+                    var stop = Assert.ThrowsAny<Exception>(() => container.Resolve<ProjectHandling.IProjectUploaderUI>().UploadAndOpenExistingProject(app.Project));
+                    Assert.True(stop.StackTrace.Contains("ShowEtoDialog"), stop.ToString());
+                }
+            }
+            finally
+            {
+                configuration.LoggingRules.Remove(ends);
+                configuration.LoggingRules.Remove(shows);
+                NLog.LogManager.Configuration = configuration;
+                NLog.LogManager.ReconfigExistingLoggers();
+            }
+            Assert.True(endedBeforeShown);
+            Assert.False(hung, "The progress dialog of the check was not closed.");
+        }
+
         // Job 4 of issue 43: the IDE's app list (the sprintr connector's, from the repository service) holds the apps the
         // portal made for the signed-in user, and none that it made for another.
         [Fact]
