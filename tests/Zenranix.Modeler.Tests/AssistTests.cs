@@ -175,8 +175,7 @@ namespace Zenranix.Modeler.Tests
         [Fact]
         public void TheStaticAssistFlagsACommitInALoopAndItsFixerMovesItOutWithUndo()
         {
-            using var proService = new ProServiceServer.ProServiceServer("http://localhost/");
-            var failure = DeploymentTests.RunWithAppSettings(FlagAndFixACommitInALoop, ("ProService", "http://localhost"));
+            var failure = DeploymentTests.RunWithAppSettings(FlagAndFixACommitInALoop, ("ProService", TestApps.ProService));
             Assert.True(failure == null, failure);
         }
 
@@ -210,8 +209,7 @@ namespace Zenranix.Modeler.Tests
         [Fact]
         public void ThePerformanceBotListsACommitInALoopAndLeavesOutAPracticeItsConfigurationTurnsOff()
         {
-            using var proService = new ProServiceServer.ProServiceServer("http://localhost/");
-            var failure = DeploymentTests.RunWithAppSettings(ListWithAPracticeTurnedOff, ("ProService", "http://localhost"));
+            var failure = DeploymentTests.RunWithAppSettings(ListWithAPracticeTurnedOff, ("ProService", TestApps.ProService));
             Assert.True(failure == null, failure);
         }
 

@@ -317,7 +317,7 @@ namespace Zenranix.Modeler.Tests
         {
             // The view manager's providers include the microflow editor's, whose assist reads the analytics settings (a
             // local Pro service).
-            var failure = DeploymentTests.RunWithAppSettings(OpenModuleSettingsAndTheAppsConversions, ("ProService", $"http://localhost:{TestApps.FreeLocalPort()}/"));
+            var failure = DeploymentTests.RunWithAppSettings(OpenModuleSettingsAndTheAppsConversions, ("ProService", TestApps.ProService));
             Assert.True(failure == null, failure);
         }
 

@@ -37,7 +37,7 @@ namespace Zenranix.Modeler.Tests
         [Fact]
         public void TheExplorersTreeHasTheModulesWithTheirFoldersAndDocuments()
         {
-            var failure = DeploymentTests.RunWithAppSettings(BuildTheTree, ("ProService", $"http://localhost:{TestApps.FreeLocalPort()}/"));
+            var failure = DeploymentTests.RunWithAppSettings(BuildTheTree, ("ProService", TestApps.ProService));
             Assert.True(failure == null, failure);
         }
 

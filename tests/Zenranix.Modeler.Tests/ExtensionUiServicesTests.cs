@@ -30,8 +30,8 @@ namespace Zenranix.Modeler.Tests
         [Fact]
         public void TheBusinessEventServiceEditorMakesTheHandlerCountsThePublishersFindsTheEntitysUsagesAndSynchronisesOnADelete()
         {
-            // The view providers that the find results go through need the Pro service's address: a local one.
-            var failure = DeploymentTests.RunWithAppSettings(EditABusinessEventService, ("ProService", $"http://localhost:{TestApps.FreeLocalPort()}/"));
+            // The view providers that the find results go through need the Pro service's address: the run's stand-in (TestApps.ProService).
+            var failure = DeploymentTests.RunWithAppSettings(EditABusinessEventService, ("ProService", TestApps.ProService));
             Assert.True(failure == null, failure);
         }
 
@@ -144,8 +144,8 @@ namespace Zenranix.Modeler.Tests
         [Fact]
         public void TryOpenEditorOpensTheDocumentsEditorWithTheElementSelected()
         {
-            // The view providers the document view manager goes through need the Pro service's address: a local one.
-            var failure = DeploymentTests.RunWithAppSettings(OpenTheEditorOfAMicroflow, ("ProService", $"http://localhost:{TestApps.FreeLocalPort()}/"));
+            // The view providers the document view manager goes through need the Pro service's address: the run's stand-in (TestApps.ProService).
+            var failure = DeploymentTests.RunWithAppSettings(OpenTheEditorOfAMicroflow, ("ProService", TestApps.ProService));
             Assert.True(failure == null, failure);
         }
 

@@ -178,11 +178,11 @@ namespace Zenranix.Modeler.Tests
         // Issue 50, job 3. The app has the business events module the business event service needs; the three extensions are loaded by
         // the IDE's loader from the app's extensions folder. Under Mono the web pages don't run: the test plays what they send. The
         // explorer's module node lists the module's settings, whose icon makes 066's analytics settings provider, which needs the Pro
-        // service's address: a local one (nothing is asked of it), in a second domain with a core of its own.
+        // service's address: the run's stand-in (TestApps.ProService), in a second domain with a core of its own.
         [Fact]
         public void TheModulesAddMenuOffersTheExtensionsDocumentsAndChoosingOneCreatesItOnceAndOpensIt()
         {
-            var failure = DeploymentTests.RunWithAppSettings(AddTheExtensionsDocumentsFromTheModulesMenu, ("ProService", $"http://localhost:{TestApps.FreeLocalPort()}/"));
+            var failure = DeploymentTests.RunWithAppSettings(AddTheExtensionsDocumentsFromTheModulesMenu, ("ProService", TestApps.ProService));
             Assert.True(failure == null, failure);
         }
 

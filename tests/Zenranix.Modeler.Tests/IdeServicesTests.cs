@@ -89,11 +89,11 @@ namespace Zenranix.Modeler.Tests
         // offers; the problems pane (015's error list, made as the IDE makes its tool windows) lists it in the problem's
         // context menu, and running it replaces the Commit by a Send external object, after which the check finds no error.
         // The IDE's tool windows (of which the problems pane is one) include 066's analytics, which need the Pro service's
-        // address: a local one (nothing is asked of it here).
+        // address: the run's stand-in (TestApps.ProService).
         [Fact]
         public void AProblemsQuickFixIsInTheProblemsPanesContextMenuAndRunningItFixesTheProblem()
         {
-            var failure = DeploymentTests.RunWithAppSettings(RunAQuickFixFromTheProblemsPane, ("ProService", $"http://localhost:{TestApps.FreeLocalPort()}/"));
+            var failure = DeploymentTests.RunWithAppSettings(RunAQuickFixFromTheProblemsPane, ("ProService", TestApps.ProService));
             Assert.True(failure == null, failure);
         }
 

@@ -31,11 +31,11 @@ namespace Zenranix.Modeler.Tests
         }
 
         // The document icons' view providers (the tab's icon) make 066's analytics settings provider, which needs the Pro
-        // service's address: a local one (nothing is asked of it here).
+        // service's address: the run's stand-in (TestApps.ProService).
         [Fact]
         public void ADatabaseConnectionOpensInTheEditorOfTheLoadedDatabaseConnectorExtension()
         {
-            var failure = DeploymentTests.RunWithAppSettings(OpenADatabaseConnection, ("ProService", $"http://localhost:{TestApps.FreeLocalPort()}/"));
+            var failure = DeploymentTests.RunWithAppSettings(OpenADatabaseConnection, ("ProService", TestApps.ProService));
             Assert.True(failure == null, failure);
         }
 
@@ -153,12 +153,15 @@ namespace Zenranix.Modeler.Tests
         // The session start (073's ApplicationEventManager with 076's SessionStartEventCreator): the event goes to the
         // analytics listeners, the local analytics log among them, and the flush hands it to the Pinpoint sender (032,
         // over stubs/AWSSDK.Pinpoint, which sends nothing). The DPA listener (066) needs the Pro service's
-        // address: a local one, where nothing listens.
+        // address: the run's stand-in (TestApps.ProService). Issue 56, job 5: the DPA listener's send asks it for the
+        // analytics settings, which it answers (usage sending off): the send ends there, with no failure to retry.
         [Fact]
         public void TheSessionStartEventIsCreatedAndHandedToTheAnalyticsListeners()
         {
-            var failure = DeploymentTests.RunWithAppSettings(StartASession, ("ProService", $"http://localhost:{TestApps.FreeLocalPort()}/"));
+            var asked = TestApps.ProServiceRequests.Count;
+            var failure = DeploymentTests.RunWithAppSettings(StartASession, ("ProService", TestApps.ProService));
             Assert.True(failure == null, failure);
+            Assert.Contains(TestApps.ProServiceRequests.Skip(asked), request => request.StartsWith("GET /v1/analytics/settings?"));
         }
 
         private static void StartASession()

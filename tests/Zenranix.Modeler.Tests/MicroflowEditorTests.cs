@@ -121,11 +121,11 @@ namespace Zenranix.Modeler.Tests
         }
 
         // The view providers the document view manager goes through make 066's analytics settings provider, which
-        // needs the Pro service's address: a local one (nothing is asked of it here).
+        // needs the Pro service's address: the run's stand-in (TestApps.ProService).
         [Fact]
         public void AMicroflowOpensInTheMicroflowEditorWhoseStatesAddConnectAndMoveObjectsThatUndoTakesBack()
         {
-            var failure = DeploymentTests.RunWithAppSettings(EditFlows, ("ProService", $"http://localhost:{TestApps.FreeLocalPort()}/"));
+            var failure = DeploymentTests.RunWithAppSettings(EditFlows, ("ProService", TestApps.ProService));
             Assert.True(failure == null, failure);
         }
 
@@ -202,7 +202,7 @@ namespace Zenranix.Modeler.Tests
         [Fact]
         public void EscapeDuringADragPutsTheObjectBackAndLeavesNothingToUndo()
         {
-            var failure = DeploymentTests.RunWithAppSettings(EscapeADrag, ("ProService", $"http://localhost:{TestApps.FreeLocalPort()}/"));
+            var failure = DeploymentTests.RunWithAppSettings(EscapeADrag, ("ProService", TestApps.ProService));
             Assert.True(failure == null, failure);
         }
 
@@ -242,7 +242,7 @@ namespace Zenranix.Modeler.Tests
         [Fact]
         public void TheToolboxOffersTheExtensionsActivitiesAndEditingOneShowsItsExtensionsView()
         {
-            var failure = DeploymentTests.RunWithAppSettings(EditAnExtensionsActivity, ("ProService", $"http://localhost:{TestApps.FreeLocalPort()}/"));
+            var failure = DeploymentTests.RunWithAppSettings(EditAnExtensionsActivity, ("ProService", TestApps.ProService));
             Assert.True(failure == null, failure);
         }
 

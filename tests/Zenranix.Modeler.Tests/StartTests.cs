@@ -38,8 +38,8 @@ namespace Zenranix.Modeler.Tests
         public void TheStartsContainerGivesTheCoreTheMainWindowsViewModelAndMenuAndTheCommandLineHandler()
         {
             // The tool windows the View menu lists make 066's analytics settings provider, which needs the Pro
-            // service's address (the program's App.config names one on this machine): a local one (nothing is asked of it here).
-            var failure = DeploymentTests.RunWithAppSettings(Start, ("ProService", $"http://localhost:{TestApps.FreeLocalPort()}/"));
+            // service's address (the program's App.config names one on this machine): the run's stand-in (TestApps.ProService).
+            var failure = DeploymentTests.RunWithAppSettings(Start, ("ProService", TestApps.ProService));
             Assert.True(failure == null, failure);
         }
 
@@ -248,7 +248,7 @@ namespace Zenranix.Modeler.Tests
                      "DockControlViewModel.GetToolWindowContent (Sequence contains no elements)")]
         public void TheCreatorMakesABlankAppInTheChosenFolderAndOpensIt()
         {
-            var failure = DeploymentTests.RunWithAppSettings(CreateBlankApp, ("ProService", "http://127.0.0.1:" + TestApps.FreeLocalPort()));
+            var failure = DeploymentTests.RunWithAppSettings(CreateBlankApp, ("ProService", TestApps.ProService));
             Assert.True(failure == null, failure);
         }
 

@@ -74,6 +74,20 @@ namespace Zenranix.Modeler.Tests
             return new TestApps(container, directory, Open(container, filePath));
         }
 
+        /// <summary>
+        /// The Pro service's stand-in (stubs/ProServiceServer), started once for the rest of the run: its address is the
+        /// tests' setting ProService, as App.config's. The DPA analytics listeners (066) of each container made with that setting ask it for the
+        /// analytics settings (usage sending off) at their first send, which may come 30 seconds after their test (the
+        /// buffer's window); where nothing listened, each send failed and its listener's Retry subscribed again on a pool
+        /// timer up to the runtime's exit (a crash at exit once).
+        /// </summary>
+        internal static string ProService => proService.Value.Address.TrimEnd('/');
+
+        internal static System.Collections.Generic.IReadOnlyList<string> ProServiceRequests => proService.Value.Requests;
+
+        private static readonly Lazy<ProServiceServer.ProServiceServer> proService =
+            new Lazy<ProServiceServer.ProServiceServer>(() => new ProServiceServer.ProServiceServer("http://localhost/"));
+
         // A port of this machine that nothing listens on: the tests' local stand-ins serve there.
         public static int FreeLocalPort()
         {
