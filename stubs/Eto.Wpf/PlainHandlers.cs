@@ -282,6 +282,9 @@ namespace Eto.Wpf.Forms
         /// before or while it opens does not wait.</summary>
         public virtual void ShowModal()
         {
+            // A dialog closed before it is shown (its work ended first) ends its showing at once; Eto's Dialog.ShowModal lists it
+            // among the application's windows only now, after its Closed, so it is raised once more to take it out of that list.
+            var closedBefore = closed.IsSet;
             Callback.OnShown(Widget, global::System.EventArgs.Empty);
             // As a modal loop does, the wait runs what is posted to this thread's message queue: once a WinForms
             // dialog has run here, that is where a BackgroundWorker's completion (which closes a progress dialog) goes.
@@ -292,6 +295,8 @@ namespace Eto.Wpf.Forms
                 closed.Wait();
             // The next showing waits for its own close.
             closed.Reset();
+            if (closedBefore)
+                Callback.OnClosed(Widget, global::System.EventArgs.Empty);
         }
 
         public virtual global::System.Threading.Tasks.Task ShowModalAsync()

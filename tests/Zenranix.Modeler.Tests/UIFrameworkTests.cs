@@ -113,6 +113,8 @@ namespace Zenranix.Modeler.Tests
             var shows = new NLog.Config.LoggingRule("*ProcessRunner", NLog.LogLevel.Debug, NLog.LogLevel.Debug,
                 new NLog.Targets.MethodCallTarget("progress dialog shown", (logEvent, _) => closed.Wait(System.TimeSpan.FromSeconds(30))));
             shows.Filters.Add(new NLog.Filters.WhenNotEqualFilter { Layout = "${message}", CompareTo = "Showing progress form", Action = NLog.Filters.FilterResult.Ignore });
+            // NLog 5 ignores what no filter decides unless told otherwise: the line it waits at is taken.
+            shows.FilterDefaultAction = NLog.Filters.FilterResult.Log;
             configuration.LoggingRules.Add(closes);
             configuration.LoggingRules.Add(shows);
             NLog.LogManager.Configuration = configuration;
@@ -130,6 +132,8 @@ namespace Zenranix.Modeler.Tests
                 Assert.True(run.Wait(System.TimeSpan.FromSeconds(30)), "The run did not return after its dialog was closed.");
                 Assert.True(run.Result);
                 Assert.True(closed.IsSet);
+                // The dialog closed before it was shown is not left among the application's open windows.
+                Assert.Empty(Eto.Forms.Application.Instance.Windows.OfType<SimpleProgressForm>());
             }
             finally
             {
