@@ -123,6 +123,7 @@ namespace Zenranix.Modeler.Tests
             try
             {
                 var runner = container.Resolve<IProcessRunnerFactory>().Create(process);
+                var openForms = Eto.Forms.Application.Instance.Windows.OfType<SimpleProgressForm>().Count();
                 var run = System.Threading.Tasks.Task.Run(() =>
                 {
                     System.Threading.SynchronizationContext.SetSynchronizationContext(new System.Threading.SynchronizationContext());
@@ -133,7 +134,7 @@ namespace Zenranix.Modeler.Tests
                 Assert.True(run.Result);
                 Assert.True(closed.IsSet);
                 // The dialog closed before it was shown is not left among the application's open windows.
-                Assert.Empty(Eto.Forms.Application.Instance.Windows.OfType<SimpleProgressForm>());
+                Assert.Equal(openForms, Eto.Forms.Application.Instance.Windows.OfType<SimpleProgressForm>().Count());
             }
             finally
             {
