@@ -101,12 +101,16 @@ namespace Zenranix.Modeler.Tests
         /// buffer's window); where nothing listened, each send failed and its listener's Retry subscribed again on a pool
         /// timer up to the runtime's exit (a crash at exit once).
         /// </summary>
-        internal static string ProService => proService.Value.Address.TrimEnd('/');
+        internal static string ProService => ProServiceStandIn.Server.Address.TrimEnd('/');
 
-        internal static System.Collections.Generic.IReadOnlyList<string> ProServiceRequests => proService.Value.Requests;
+        internal static System.Collections.Generic.IReadOnlyList<string> ProServiceRequests => ProServiceStandIn.Server.Requests;
 
-        private static readonly Lazy<ProServiceServer.ProServiceServer> proService =
-            new Lazy<ProServiceServer.ProServiceServer>(() => new ProServiceServer.ProServiceServer("http://localhost/"));
+        // A class of its own, made at its first use: the tests' other domains, whose folder (the program's) holds no stand-in,
+        // load TestApps without it.
+        private static class ProServiceStandIn
+        {
+            internal static readonly ProServiceServer.ProServiceServer Server = new ProServiceServer.ProServiceServer("http://localhost/");
+        }
 
         // A port of this machine that nothing listens on: the tests' local stand-ins serve there.
         public static int FreeLocalPort()
