@@ -101,47 +101,63 @@ namespace Zenranix.Modeler.Tests
             var process = container.Resolve<IProcessFactory>().Create("Save");
             process.AddStep("Write the file", false, progress => { });
 
-            using var closed = new System.Threading.ManualResetEventSlim();
-            var configuration = NLog.LogManager.Configuration ?? new NLog.Config.LoggingConfiguration();
-            // Two targets: NLog writes to a target under its lock, so the one that waits takes only the line it waits at.
-            var closes = new NLog.Config.LoggingRule("*ProcessRunner", NLog.LogLevel.Debug, NLog.LogLevel.Debug,
-                new NLog.Targets.MethodCallTarget("progress dialog closed", (logEvent, _) =>
-                {
-                    if (logEvent.Message == "Closing progress form completed")
-                        closed.Set();
-                }));
-            var shows = new NLog.Config.LoggingRule("*ProcessRunner", NLog.LogLevel.Debug, NLog.LogLevel.Debug,
-                new NLog.Targets.MethodCallTarget("progress dialog shown", (logEvent, _) => closed.Wait(System.TimeSpan.FromSeconds(30))));
-            shows.Filters.Add(new NLog.Filters.WhenNotEqualFilter { Layout = "${message}", CompareTo = "Showing progress form", Action = NLog.Filters.FilterResult.Ignore });
-            // NLog 5 ignores what no filter decides unless told otherwise: the line it waits at is taken.
-            shows.FilterDefaultAction = NLog.Filters.FilterResult.Log;
-            configuration.LoggingRules.Add(closes);
-            configuration.LoggingRules.Add(shows);
-            NLog.LogManager.Configuration = configuration;
-            // The runner's logger may be there from an earlier run, made without these rules.
-            NLog.LogManager.ReconfigExistingLoggers();
-            try
+            using var held = new ProgressFormHeld("Closing progress form completed");
+            var runner = container.Resolve<IProcessRunnerFactory>().Create(process);
+            var openForms = Eto.Forms.Application.Instance.Windows.OfType<SimpleProgressForm>().Count();
+            var run = System.Threading.Tasks.Task.Run(() =>
             {
-                var runner = container.Resolve<IProcessRunnerFactory>().Create(process);
-                var openForms = Eto.Forms.Application.Instance.Windows.OfType<SimpleProgressForm>().Count();
-                var run = System.Threading.Tasks.Task.Run(() =>
-                {
-                    System.Threading.SynchronizationContext.SetSynchronizationContext(new System.Threading.SynchronizationContext());
-                    return runner.Run();
-                });
+                System.Threading.SynchronizationContext.SetSynchronizationContext(new System.Threading.SynchronizationContext());
+                return runner.Run();
+            });
 
-                Assert.True(run.Wait(System.TimeSpan.FromSeconds(30)), "The run did not return after its dialog was closed.");
-                Assert.True(run.Result);
-                Assert.True(closed.IsSet);
-                // The dialog closed before it was shown is not left among the application's open windows.
-                Assert.Equal(openForms, Eto.Forms.Application.Instance.Windows.OfType<SimpleProgressForm>().Count());
-            }
-            finally
+            Assert.True(run.Wait(System.TimeSpan.FromSeconds(30)), "The run did not return after its dialog was closed.");
+            Assert.True(run.Result);
+            Assert.True(held.Logged);
+            // The dialog closed before it was shown is not left among the application's open windows.
+            Assert.Equal(openForms, Eto.Forms.Application.Instance.Windows.OfType<SimpleProgressForm>().Count());
+        }
+
+        /// <summary>
+        /// Orders a process runner's (114) progress form by the runner's own log lines: its "Showing progress form" (it shows
+        /// the form next) waits, up to 30 seconds, until it has logged the given line. Undone when disposed.
+        /// </summary>
+        internal sealed class ProgressFormHeld : System.IDisposable
+        {
+            private readonly System.Threading.ManualResetEventSlim logged = new System.Threading.ManualResetEventSlim();
+            private readonly NLog.Config.LoggingConfiguration configuration = NLog.LogManager.Configuration ?? new NLog.Config.LoggingConfiguration();
+            private readonly NLog.Config.LoggingRule[] rules;
+
+            public ProgressFormHeld(string line)
             {
-                configuration.LoggingRules.Remove(closes);
-                configuration.LoggingRules.Remove(shows);
+                // Two targets: NLog writes to a target under its lock, so the one that waits takes only the line it waits at.
+                var logs = new NLog.Config.LoggingRule("*ProcessRunner", NLog.LogLevel.Debug, NLog.LogLevel.Debug,
+                    new NLog.Targets.MethodCallTarget("line logged", (logEvent, _) => { if (logEvent.Message == line) logged.Set(); }));
+                // NLog 5 ignores what no filter decides unless told otherwise: the line it waits at is taken.
+                var shows = new NLog.Config.LoggingRule("*ProcessRunner", NLog.LogLevel.Debug, NLog.LogLevel.Debug,
+                    new NLog.Targets.MethodCallTarget("progress form shown", (logEvent, _) => LoggedBeforeShown = logged.Wait(System.TimeSpan.FromSeconds(30))))
+                    { FilterDefaultAction = NLog.Filters.FilterResult.Log };
+                shows.Filters.Add(new NLog.Filters.WhenNotEqualFilter { Layout = "${message}", CompareTo = "Showing progress form", Action = NLog.Filters.FilterResult.Ignore });
+                rules = new[] { logs, shows };
+                foreach (var rule in rules)
+                    configuration.LoggingRules.Add(rule);
+                NLog.LogManager.Configuration = configuration;
+                // The runner's logger may be there from an earlier run, made without these rules.
+                NLog.LogManager.ReconfigExistingLoggers();
+            }
+
+            /// <summary>Whether the runner logged the line.</summary>
+            public bool Logged => logged.IsSet;
+
+            /// <summary>Whether the line came before the progress form was shown.</summary>
+            public bool LoggedBeforeShown { get; private set; }
+
+            public void Dispose()
+            {
+                foreach (var rule in rules)
+                    configuration.LoggingRules.Remove(rule);
                 NLog.LogManager.Configuration = configuration;
                 NLog.LogManager.ReconfigExistingLoggers();
+                logged.Dispose();
             }
         }
 

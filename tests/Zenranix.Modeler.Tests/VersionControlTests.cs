@@ -317,42 +317,19 @@ namespace Zenranix.Modeler.Tests
         {
             UploadAnOpenApp(container);
             using var app = TestApps.Create(container, "Stock", "Sales");
-            using var checkEnded = new System.Threading.ManualResetEventSlim();
-            var endedBeforeShown = false;
-            var configuration = NLog.LogManager.Configuration ?? new NLog.Config.LoggingConfiguration();
-            var ends = new NLog.Config.LoggingRule("*ProcessRunner", NLog.LogLevel.Debug, NLog.LogLevel.Debug,
-                new NLog.Targets.MethodCallTarget("check ended", (logEvent, _) => { if (logEvent.Message == "Finished execution of steps") checkEnded.Set(); }));
-            // A target of its own, which takes only the line it waits at (NLog writes to a target under its lock).
-            var shows = new NLog.Config.LoggingRule("*ProcessRunner", NLog.LogLevel.Debug, NLog.LogLevel.Debug,
-                new NLog.Targets.MethodCallTarget("dialog shown", (logEvent, _) => endedBeforeShown = checkEnded.Wait(TimeSpan.FromSeconds(30))))
-                { FilterDefaultAction = NLog.Filters.FilterResult.Log };
-            shows.Filters.Add(new NLog.Filters.WhenNotEqualFilter { Layout = "${message}", CompareTo = "Showing progress form", Action = NLog.Filters.FilterResult.Ignore });
-            configuration.LoggingRules.Add(ends);
-            configuration.LoggingRules.Add(shows);
-            NLog.LogManager.Configuration = configuration;
-            NLog.LogManager.ReconfigExistingLoggers();
+            using var held = new UIFrameworkTests.ProgressFormHeld("Finished execution of steps");
             // A progress dialog still open after 30 seconds is closed, so that a hang fails the test instead of stopping it.
             var hung = false;
-            try
+            using (new System.Threading.Timer(_ =>
             {
-                using (new System.Threading.Timer(_ =>
-                {
-                    hung = true;
-                    Eto.Forms.Application.Instance.Windows.OfType<UIFramework.Progress.SimpleProgressForm>().ToList().ForEach(dialog => dialog.Close());
-                }, null, 30000, System.Threading.Timeout.Infinite))
-                {
-                    var stop = Assert.ThrowsAny<Exception>(() => container.Resolve<ProjectHandling.IProjectUploaderUI>().UploadAndOpenExistingProject(app.Project));
-                    Assert.True(stop.StackTrace.Contains("ShowEtoDialog"), stop.ToString());
-                }
-            }
-            finally
+                hung = true;
+                Eto.Forms.Application.Instance.Windows.OfType<UIFramework.Progress.SimpleProgressForm>().ToList().ForEach(dialog => dialog.Close());
+            }, null, 30000, System.Threading.Timeout.Infinite))
             {
-                configuration.LoggingRules.Remove(ends);
-                configuration.LoggingRules.Remove(shows);
-                NLog.LogManager.Configuration = configuration;
-                NLog.LogManager.ReconfigExistingLoggers();
+                var stop = Assert.ThrowsAny<Exception>(() => container.Resolve<ProjectHandling.IProjectUploaderUI>().UploadAndOpenExistingProject(app.Project));
+                Assert.True(stop.StackTrace.Contains("ShowEtoDialog"), stop.ToString());
             }
-            Assert.True(endedBeforeShown);
+            Assert.True(held.LoggedBeforeShown);
             Assert.False(hung, "The progress dialog of the check was not closed.");
         }
 
