@@ -95,7 +95,7 @@ namespace Zenranix.Modeler.Extensibility
         private async Task Handle(HttpListenerContext context)
         {
             var path = context.Request.Url.AbsolutePath.Trim('/');
-            var route = routes.Where(r => path == r.Key || path.StartsWith(r.Key + "/")).OrderByDescending(r => r.Key.Length).Select(r => r.Value).FirstOrDefault();
+            var route = routes.Where(r => r.Key.Length == 0 || path == r.Key || path.StartsWith(r.Key + "/")).OrderByDescending(r => r.Key.Length).Select(r => r.Value).FirstOrDefault();
             try
             {
                 if (route == null)

@@ -157,6 +157,12 @@ namespace Zenranix.Modeler.Tests
             Directory.CreateDirectory(extension);
             foreach (var file in Directory.GetFiles(built, "*.dll"))
                 File.Copy(file, Path.Combine(extension, Path.GetFileName(file)));
+            // Its web content (web/web-react/index.html), which its web server serves.
+            foreach (var file in Directory.GetFiles(Path.Combine(built, "web"), "*", SearchOption.AllDirectories))
+            {
+                Directory.CreateDirectory(Path.GetDirectoryName(extension + file.Substring(built.Length)));
+                File.Copy(file, extension + file.Substring(built.Length));
+            }
             File.WriteAllText(Path.Combine(extension, Extensibility.ExtensibilityUtils.MANIFEST_FILE_NAME),
                 "{ \"type\": \"CSharp\", \"assembly\": \"Zenranix.DatabaseConnector.Extension.dll\" }");
             var status = new Enumeration(module, "ConnectionStatus");

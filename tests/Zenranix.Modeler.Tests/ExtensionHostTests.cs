@@ -443,11 +443,12 @@ namespace Zenranix.Modeler.Tests
         // Issue 55, job 1: an add-on module holding the database connector (058) imported into an app, its extension loaded as
         // the add-on module extension manager loads a trusted one: its UI extensions have the app, its web server runs, and a
         // database connection's editor (the extension's web view tab, as the dock asks for it) goes to that server.
+        // Issue 59, job 3: the server's root route ("/") answers every path under it.
         [Fact]
         public void AnAddOnModulesExtensionGetsItsAppAndItsWebServerWhoseAddressItsConnectionEditorGets()
         {
-            using var vendor = TestApps.Create("Vendor", "Connector");
-            using var app = TestApps.Create("Shop", "Main");
+            using var vendor = TestApps.Create(TestApps.Core, "Vendor", "Connector");
+            using var app = TestApps.Create(TestApps.Core, "Shop", "Main");
             app.Container.Resolve<Packages.IModulePackageImporter>().ImportModule(app.Project, DeploymentTests.ExportTheConnectorAddOn(vendor));
             var addOn = app.Project.GetProtectedModules().Single();
             app.Container.Resolve<IAddOnModuleExtensionLoader>().LoadExtensions(new ProtectedModulesChange(new List<IProtectedModule> { addOn },
@@ -462,6 +463,14 @@ namespace Zenranix.Modeler.Tests
             main.AddDocument(connection, save: true, info: new SilentProgressInfo());
             var editor = (ExtensionDocumentTabbedEditor)app.Container.Resolve<Core.View.Common.IExtensionDocumentViewProvider>().CreateEditorFor(connection).Value;
             Assert.StartsWith(new Uri(address, "web-react/edit-document?").AbsoluteUri, ((WebViewAdapter)editor.Content).Address.AbsoluteUri);
+            // The editor's address, and the page's own file, answer with the editor's page.
+            using var client = new System.Net.Http.HttpClient();
+            foreach (var page in new[] { ((WebViewAdapter)editor.Content).Address, new Uri(address, "web-react/index.html") })
+            {
+                var response = client.GetAsync(page).Result;
+                Assert.Equal(System.Net.HttpStatusCode.OK, response.StatusCode);
+                Assert.Contains("<div id=\"editor\"", response.Content.ReadAsStringAsync().Result);
+            }
         }
 
         // The program makes its core in one place: Program.RunMainWindow (015) resolves IModelerGui, whose constructor runs
