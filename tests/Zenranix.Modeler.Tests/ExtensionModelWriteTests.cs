@@ -193,9 +193,9 @@ namespace Zenranix.Modeler.Tests
 
         // What start from spreadsheet's page posts to the extension's web server of the sheets it read from the .xlsx file.
         internal const string Sheets = @"{
-                ""workBookData"": { ""Customer"": [ { ""Name"": ""Ann"", ""Status"": ""Gold"" } ], ""Order"": [ { ""Number"": 1, ""Customer"": ""Ann"" } ] },
+                ""workBookData"": { ""Customer"": [ { ""Name"": ""Ann"", ""Status"": ""Gold"", ""Vip"": true } ], ""Order"": [ { ""Number"": 1, ""Customer"": ""Ann"" } ] },
                 ""workBookColumnTypes"": {
-                    ""Customer"": [ { ""type"": ""String"" }, { ""type"": ""Enumeration"", ""enumerationValues"": [ { ""caption"": ""Gold"", ""name"": ""Gold"" } ] } ],
+                    ""Customer"": [ { ""type"": ""String"" }, { ""type"": ""Enumeration"", ""enumerationValues"": [ { ""caption"": ""Gold"", ""name"": ""Gold"" } ] }, { ""type"": ""Boolean"" } ],
                     ""Order"": [ { ""type"": ""Integer"" }, { ""type"": ""String"" } ] },
                 ""generateOverviewPages"": false,
                 ""associations"": [ { ""name"": ""Order_Customer"", ""enabled"": true,
@@ -237,7 +237,7 @@ namespace Zenranix.Modeler.Tests
             Assert.Contains("data/files/", snapshot.EntryFileNames);
             using var script = new StreamReader(snapshot["data/database/hsqldb/default/default.script"].OpenReader());
             var lines = script.ReadToEnd().Split('\n');
-            Assert.Contains("INSERT INTO PUBLIC.\"MyFirstModule$Customer\" VALUES(1,'Ann','Gold')", lines);
+            Assert.Contains("INSERT INTO PUBLIC.\"MyFirstModule$Customer\" VALUES(1,'Ann','Gold',TRUE)", lines);
             Assert.Contains("INSERT INTO PUBLIC.\"MyFirstModule$Order\" VALUES(1,1,'Ann')", lines);
             Assert.Contains("INSERT INTO PUBLIC.\"MyFirstModule$Order_Customer\" VALUES(1,1)", lines);
         }

@@ -492,6 +492,9 @@ namespace Zenranix.Modeler.Extensibility.Model
                 if (method.Name.StartsWith("set_"))
                 {
                     var property = PropertyOf(method.Name.Substring(4));
+                    // Set through the model object's own public property of that name and type, where it has one, so its
+                    // rules run as when the IDE sets it (an attribute's Type resets its default value); else the model property.
+                    property = Original.GetType().GetProperties().FirstOrDefault(p => p.Name == method.Name.Substring(4) && p.GetSetMethod() != null && p.PropertyType == property?.PropertyType) ?? property;
                     // A name is set as the IDE renames: its own Rename, checked and done, with undo and the name's usages
                     // updated (an element not in the app yet, as Create makes it, just takes the name).
                     var renameParameters = new[] { typeof(Operations.IRenamer), typeof(Common.ActionMode), typeof(string) };
