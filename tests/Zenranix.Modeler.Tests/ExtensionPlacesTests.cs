@@ -97,14 +97,17 @@ namespace Zenranix.Modeler.Tests
         // Job 2 of issue 50 and job 4 of issue 55: the Marketplace's View menu item and top-bar button are in the IDE's menu and
         // top bar; the item shows its pane, whose view model gets the IDE's web view and (no user signed in) shows its sign-in
         // page; a package chosen there opens its details in a tab of the dock, which (no user) says the Marketplace is
-        // unavailable; the pane closed closes the tab. Signed in through the sign-in stand-in, with an app open, the button shows
-        // the pane again: the Marketplace (its stand-in, which checks the user's token with the sign-in stand-in's key) answers,
-        // and the pane reaches its index page and posts initMarketplace. A package chosen on the page (its id from the
+        // unavailable; the pane closed closes the tab. The button shows the pane again, on its sign-in page. Job 1 of issue 59:
+        // signed in through the sign-in stand-in, the open pane follows (the IDE raises UserSignedIn to the extensions): the
+        // Marketplace (its stand-in, which checks the user's token with the sign-in stand-in's key) answers, and the pane reaches
+        // its index page and posts initMarketplace (a sign-out, raised the same way, is not run: the button made the dock's view
+        // model and, through its deployment manager's commit worker, 001's SvnConnector, whose sign-out handler loads SharpSvn,
+        // which aborts Mono). With an app open, a package chosen on the page (its id from the
         // Marketplace's home, which lists what it holds) opens the tab on the Marketplace's page of it; that page's Install
         // imports the add-on module into the open app with its Marketplace ids. There is no page under Mono: the test plays the
         // page's side of the web view (ExtensionViewsTests.Page).
         [Fact]
-        public void TheMarketplacesPaneReachesTheMarketplaceForASignedInUserAndItsDetailsTabInstallsAPackage()
+        public void TheMarketplacesOpenPaneFollowsTheSignInReachesTheMarketplaceAndItsDetailsTabInstallsAPackage()
         {
             var folder = Path.Combine(Path.GetDirectoryName(typeof(ExtensionPlacesTests).Assembly.Location), "Marketplace");
             using var signIn = new SignInServer.SignInServer($"http://localhost:{TestApps.FreeLocalPort()}/");
@@ -140,18 +143,19 @@ namespace Zenranix.Modeler.Tests
             pane.IsVisible = false;
             Assert.Empty(dock.DocumentWindowViewModels.OfType<ExtensionTabViewModel>());
 
-            SignInTests.SignIn(container, "ann@example.com");
+            button.Command.Execute(null);
+            Assert.True(pane.IsVisible);
+            Assert.Equal("/login", PaneView().Address.AbsolutePath);
             var projectManager = container.Resolve<Core.IProjectManager>();
             try
             {
-                UntilWpf(() => TestApps.Create(container, "Shop"));
-                button.Command.Execute(null);
-                Assert.True(pane.IsVisible);
+                SignInTests.SignIn(container, "ann@example.com");
                 Assert.Equal("/index", PaneView().Address.AbsolutePath);
                 var page = new ExtensionViewsTests.Page(PaneView());
                 page.Post("MessageListenerRegistered");
                 Assert.Contains("\"username\":\"ann@example.com\"", Assert.Single(page.Received, m => m.message == "initMarketplace").data);
 
+                UntilWpf(() => TestApps.Create(container, "Shop"));
                 var token = new NetworkCredential("", container.Resolve<UserManagement.ISignInManager>().RetrieveAccessTokenAsync().GetAwaiter().GetResult().Value).Password;
                 using var browser = new HttpClient();
                 var home = browser.SendAsync(new HttpRequestMessage(HttpMethod.Get, marketplaceUrl) { Headers = { { "Authorization", "Bearer " + token } } }).Result.Content.ReadAsStringAsync().Result;

@@ -9,10 +9,13 @@ using System.Reflection;
 using Zenranix.Modeler.Extensibility.Errors;
 using Zenranix.Modeler.Extensibility.Manifest;
 using Zenranix.Modeler.Extensibility.Services;
+using Zenranix.Modeler.UserManagement;
 using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.DIContainer;
 using Zenranix.StudioPro.ExtensionsAPI;
 using Zenranix.StudioPro.ExtensionsAPI.Services;
+using Zenranix.StudioPro.ExtensionsAPI.UI;
+using Zenranix.StudioPro.ExtensionsAPI.UI.Events;
 
 namespace Zenranix.Modeler.Extensibility.Registries
 {
@@ -23,16 +26,19 @@ namespace Zenranix.Modeler.Extensibility.Registries
     /// Extensions API's interfaces, from the IDE's own services.
     /// An extension whose imports can't be satisfied is not loaded. Unloading disposes the extension's
     /// parts and composition; the assembly itself stays in the IDE's process (net48 can't unload it).
+    /// The IDE's sign-in and sign-out reach the loaded UI extensions' subscriptions (UserSignedIn, UserSignedOut).
     /// </summary>
     [Service]
     public class CSharpExtensionRegistry : ExtensionRegistryBase<CSharpExtensionInfo>
     {
         private readonly IContainer container;
 
-        public CSharpExtensionRegistry(IExtensionManagementErrorHandler extensionManagementErrorHandler, IContainer container)
+        public CSharpExtensionRegistry(IExtensionManagementErrorHandler extensionManagementErrorHandler, IContainer container, ISignInManager signInManager)
             : base(extensionManagementErrorHandler)
         {
             this.container = container;
+            signInManager.UserSignedIn += Raise<UserSignedIn>;
+            signInManager.UserSignedOut += Raise<UserSignedOut>;
         }
 
         public override ExtensionType ExtensionType => ExtensionType.CSharp;
@@ -42,6 +48,14 @@ namespace Zenranix.Modeler.Extensibility.Registries
         /// </summary>
         public IEnumerable<TKind> LoadedExtensionsOf<TKind>() =>
             LoadedExtensions.SelectMany(info => info.Extensions).OfType<TKind>();
+
+        private void Raise<TEvent>() where TEvent : IEvent, new()
+        {
+            foreach (var subscription in LoadedExtensionsOf<UIExtensionBase>().SelectMany(e => e.GetSubscriptionsFor<TEvent>()).ToList())
+            {
+                subscription.Invoke(new TEvent());
+            }
+        }
 
         protected override CSharpExtensionInfo Load(ExtensionLoadInfo extensionLoadInfo, bool supportsUnloading, bool useSeparateContext)
         {
