@@ -72,6 +72,16 @@ namespace Eto.Wpf.Forms
         public virtual void Remove(global::Eto.Forms.Control @control) { }
     }
 
+    public class PlainPixelLayoutHandler : PlainControlHandler<Eto.Forms.PixelLayout, Eto.Forms.Control.ICallback>, Eto.Forms.PixelLayout.IHandler
+    {
+        public virtual global::Eto.Drawing.Size ClientSize { get; set; }
+        public virtual global::System.Boolean RecurseToChildren { get; set; }
+        public virtual void Update() { }
+        public virtual void Add(global::Eto.Forms.Control @control, global::System.Int32 @x, global::System.Int32 @y) { }
+        public virtual void Move(global::Eto.Forms.Control @control, global::System.Int32 @x, global::System.Int32 @y) { }
+        public virtual void Remove(global::Eto.Forms.Control @control) { }
+    }
+
     public class PlainLabelHandler : PlainControlHandler<Eto.Forms.Label, Eto.Forms.Label.ICallback>, Eto.Forms.Label.IHandler
     {
         public virtual global::Eto.Forms.TextAlignment TextAlignment { get; set; }

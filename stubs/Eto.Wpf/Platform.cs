@@ -20,6 +20,7 @@ namespace Eto.Wpf
             Add<Eto.Forms.Dialog.IHandler>(() => new Forms.PlainDialogHandler());
             Add<Eto.Forms.Panel.IHandler>(() => new Forms.PlainPanelHandler());
             Add<Eto.Forms.TableLayout.IHandler>(() => new Forms.PlainTableLayoutHandler());
+            Add<Eto.Forms.PixelLayout.IHandler>(() => new Forms.PlainPixelLayoutHandler());
             Add<Eto.Forms.Scrollable.IHandler>(() => new Forms.Controls.ScrollableHandler());
             Add<Eto.Forms.TextBox.IHandler>(() => new Forms.PlainTextBoxHandler());
             Add<Eto.Forms.TextArea.IHandler>(() => new Forms.PlainTextAreaHandler());

@@ -12,7 +12,7 @@ using Zenranix.Modeler.Utility.Progress;
 namespace Zenranix.Modeler.Tests
 {
     /// <summary>
-    /// Issues 35 and 37: the extensions' documents in their editors, and the menus of File and Help.
+    /// Issues 35, 37 and 60: the extensions' documents in their editors, and the menus of File and Help.
     /// </summary>
     public class MenusAndExtensionEditorTests
     {
@@ -150,6 +150,44 @@ namespace Zenranix.Modeler.Tests
             }
         }
 
+        // Issue 60: Help > About (015's AboutMenuItemsProvider, marked SpecialMenuItem.About) is the item of the main menu's About
+        // slot (015's MainMenu as its factory builds it over the main menu's view model: under Mono the start's own menu stops in
+        // the View menu, asked before it, see StartTests). Running it shows the About window (015's InfoWindowProvider.ShowModal)
+        // over an AboutWindowViewModel: the IDE's version, the website and Credits links. The window is a TransparentDialog, whose
+        // handler the start takes from 010 (a WPF window, which does not load under Mono): in a domain of the test's own, a plain
+        // dialog in its place takes what it is shown.
+        [Fact]
+        public void TheMainMenusAboutItemShowsTheAboutWindowWithTheIdesVersionAndItsLinks()
+        {
+            var failure = DeploymentTests.RunWithAppSettings(ShowTheAboutWindow);
+            Assert.True(failure == null, failure);
+        }
+
+        private static void ShowTheAboutWindow()
+        {
+            try
+            {
+                var container = TestApps.CreateContainer();
+                Eto.Platform.Instance.Add<Controls.Dialogs.TransparentDialog.ITransparentDialogHandler>(() => new ShownInfoWindow());
+                var provider = (Core.View.Menus.IMenuItemsProvider)container.Resolve(typeof(Program).Assembly.GetType("Zenranix.Modeler.Core.View.InfoWindow.AboutMenuItemsProvider"));
+                container.Resolve<Core.View.Menus.IMainMenuViewModel>().RegisterMenuItemViewModels(provider.GetMenuItems());
+                var about = Assert.IsAssignableFrom<Eto.Forms.ButtonMenuItem>(container.Resolve<Controls.Menus.IAppMenuFactory>().Create(false).AboutItem);
+                Assert.Equal("&About", about.Text);
+
+                about.PerformClick();
+
+                var version = container.Resolve<Utility.IModelerVersionProvider>().GetDisplayVersionWithBuildNumber();
+                Assert.Equal("AboutWindowViewModel", ShownInfoWindow.ViewModel.GetType().Name);
+                Assert.Equal(version, ShownInfoWindow.ViewModel.Version);
+                Assert.Equal(new[] { "www.zenranix.com", "Credits" }, ShownInfoWindow.ViewModel.Links.Select(link => link.Key));
+                Assert.Contains("Version " + version, ShownInfoWindow.Texts);
+            }
+            catch (System.Exception e)
+            {
+                System.AppDomain.CurrentDomain.SetData("failure", e.ToString());
+            }
+        }
+
         // The session start (073's ApplicationEventManager with 076's SessionStartEventCreator): the event goes to the
         // analytics listeners, the local analytics log among them, and the flush hands it to the Pinpoint sender (032,
         // over stubs/AWSSDK.Pinpoint, which sends nothing). The DPA listener (066) needs the Pro service's
@@ -202,6 +240,26 @@ namespace Zenranix.Modeler.Tests
 
         private static System.Collections.Generic.IEnumerable<System.Windows.Forms.Control> Descendants(System.Windows.Forms.Control control) =>
             control.Controls.Cast<System.Windows.Forms.Control>().SelectMany(child => new[] { child }.Concat(Descendants(child)));
+
+        // The stand-in platform's plain dialog as a TransparentDialog's handler: its showing keeps the view model and the texts of
+        // the window it is given, and returns.
+        private sealed class ShownInfoWindow : Eto.Wpf.Forms.PlainDialogHandler, Controls.Dialogs.TransparentDialog.ITransparentDialogHandler
+        {
+            internal static Core.View.InfoWindow.IInfoWindowViewModel ViewModel;
+            internal static string[] Texts;
+            public bool FocusOnShow { get; set; }
+            public object GetNativeWindow(Eto.Forms.Window window) => null;
+            public void InvokeOnIdle(System.Action action) => action();
+            public void BeginInvokeOnIdle(System.Action action) => action();
+            public void SetStartupLocation(System.IntPtr ownerHandle) { }
+            public void SetMainMenu(Eto.Forms.MenuBar mainMenu) { }
+
+            public override void ShowModal()
+            {
+                ViewModel = (Core.View.InfoWindow.IInfoWindowViewModel)Widget.DataContext;
+                Texts = Widget.Children.OfType<Eto.Forms.TextControl>().Select(control => control.Text).ToArray();
+            }
+        }
 
         private sealed class DomainModelPicture : Core.View.TabbedEditors.TabbedEditor, ICreateImage
         {

@@ -78,6 +78,16 @@ namespace Zenranix.Modeler.Controls.Menus
             SeparatorAfter = separatorAfter;
         }
 
+        /// <summary>
+        /// An item that gets special handling: the main menu puts it in the platform's Quit or About slot.
+        /// </summary>
+        public MenuItemViewModel(TopLevelMenu menu, double position, LocalizableString text, Action action, SpecialMenuItem specialMenuItem)
+            : this(menu, position, text, action)
+        {
+            IsQuitMenuItem = specialMenuItem == SpecialMenuItem.Quit;
+            IsAboutMenuItem = specialMenuItem == SpecialMenuItem.About;
+        }
+
         public MenuItemViewModel(TopLevelMenu menu, double position, LocalizableString text, ICommand delegatedCommand, [CanBeNull] object commandParameter = null,
             bool isEnabled = true, Keys shortcutKey = Keys.None, bool separatorBefore = false, bool separatorAfter = false)
             : this(delegatedCommand, commandParameter)
