@@ -31,6 +31,8 @@ namespace Zenranix.Modeler
             mainWindow.Closed += (sender, args) => wpfApplication.Shutdown();
 
             splashScreen.Close();
+            // The application's main form, which the IDE's dialogs (the About window among them) take as their owner.
+            Eto.Forms.Application.Instance.MainForm = mainWindow;
             mainWindow.Show();
 
             // The app named on the command line: a project file, a Marketplace app or a Team Server app.
