@@ -138,7 +138,7 @@ namespace Zenranix.Modeler.Extensibility
                 .SelectMany(registry => registry.GetLoadedExtensions().Values.OfType<Registries.CSharpExtensionInfo>()).SelectMany(info => info.Extensions).ToList();
             Model.ExtensionModel.HandTo(project, extensions);
             ExtensionWebServer.Serve(extensions);
-            ExtensionWebServer.RaiseExtensionLoaded(extensions);
+            ExtensionWebServer.Raise<Zenranix.StudioPro.ExtensionsAPI.UI.Events.ExtensionLoaded>(extensions);
         }
 
         private void UpdateStatuses(List<ExtensionLoadInfo> extensionLoadInfos, IProject project,

@@ -61,14 +61,15 @@ namespace Zenranix.Modeler.Extensibility
         }
 
         /// <summary>
-        /// Tells the UI extensions that they are loaded: their ExtensionLoaded subscriptions run, now
-        /// that they have their app and their web server.
+        /// Raises an event of the IDE to the UI extensions' subscriptions: ExtensionLoaded once they have
+        /// their app and their web server; UserSignedIn and UserSignedOut as the IDE's sign-in manager
+        /// raises them.
         /// </summary>
-        public static void RaiseExtensionLoaded(IEnumerable<object> extensions)
+        public static void Raise<TEvent>(IEnumerable<object> extensions) where TEvent : Zenranix.StudioPro.ExtensionsAPI.UI.Events.IEvent, new()
         {
-            foreach (var subscription in extensions.OfType<UIExtensionBase>().SelectMany(e => e.GetSubscriptionsFor<Zenranix.StudioPro.ExtensionsAPI.UI.Events.ExtensionLoaded>().ToList()))
+            foreach (var subscription in extensions.OfType<UIExtensionBase>().SelectMany(e => e.GetSubscriptionsFor<TEvent>()).ToList())
             {
-                subscription.Invoke(new Zenranix.StudioPro.ExtensionsAPI.UI.Events.ExtensionLoaded());
+                subscription.Invoke(new TEvent());
             }
         }
 

@@ -59,7 +59,7 @@ namespace Zenranix.Modeler.Extensibility
 
             var extensions = Extensions;
             ExtensionWebServer.Serve(extensions);
-            ExtensionWebServer.RaiseExtensionLoaded(extensions);
+            ExtensionWebServer.Raise<Zenranix.StudioPro.ExtensionsAPI.UI.Events.ExtensionLoaded>(extensions);
             extensionManagementErrorHandler.HandleLoadIssues(ExtensionLifecycle.IdeLevel);
             return result;
         }

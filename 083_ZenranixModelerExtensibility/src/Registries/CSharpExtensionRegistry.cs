@@ -14,7 +14,6 @@ using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.Utility.DIContainer;
 using Zenranix.StudioPro.ExtensionsAPI;
 using Zenranix.StudioPro.ExtensionsAPI.Services;
-using Zenranix.StudioPro.ExtensionsAPI.UI;
 using Zenranix.StudioPro.ExtensionsAPI.UI.Events;
 
 namespace Zenranix.Modeler.Extensibility.Registries
@@ -37,8 +36,8 @@ namespace Zenranix.Modeler.Extensibility.Registries
             : base(extensionManagementErrorHandler)
         {
             this.container = container;
-            signInManager.UserSignedIn += Raise<UserSignedIn>;
-            signInManager.UserSignedOut += Raise<UserSignedOut>;
+            signInManager.UserSignedIn += () => ExtensionWebServer.Raise<UserSignedIn>(LoadedExtensionsOf<object>());
+            signInManager.UserSignedOut += () => ExtensionWebServer.Raise<UserSignedOut>(LoadedExtensionsOf<object>());
         }
 
         public override ExtensionType ExtensionType => ExtensionType.CSharp;
@@ -48,14 +47,6 @@ namespace Zenranix.Modeler.Extensibility.Registries
         /// </summary>
         public IEnumerable<TKind> LoadedExtensionsOf<TKind>() =>
             LoadedExtensions.SelectMany(info => info.Extensions).OfType<TKind>();
-
-        private void Raise<TEvent>() where TEvent : IEvent, new()
-        {
-            foreach (var subscription in LoadedExtensionsOf<UIExtensionBase>().SelectMany(e => e.GetSubscriptionsFor<TEvent>()).ToList())
-            {
-                subscription.Invoke(new TEvent());
-            }
-        }
 
         protected override CSharpExtensionInfo Load(ExtensionLoadInfo extensionLoadInfo, bool supportsUnloading, bool useSeparateContext)
         {
