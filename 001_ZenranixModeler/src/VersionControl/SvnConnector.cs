@@ -599,7 +599,7 @@ namespace Zenranix.Modeler.VersionControl
         public bool HasLocalChanges(string path, bool ignoreRootDirChanges = false)
         {
             // When ignoreRootDirChanges is set, a single change at the root path whose property
-            // status is Normal does not count as a local change. Any other change, or any second
+            // status is Modified does not count as a local change. Any other change, or any second
             // change, does count.
             ICollection<Change> changes = GetChanges(path);
 
@@ -607,7 +607,7 @@ namespace Zenranix.Modeler.VersionControl
             if (ignoreRootDirChanges && changes.Count == 1)
             {
                 Change change = changes.First();
-                if (change.LocalPropertyStatus == ChangeStatus.Normal && change.FullPath == path)
+                if (change.LocalPropertyStatus == ChangeStatus.Modified && change.FullPath == path)
                 {
                     return false;
                 }
