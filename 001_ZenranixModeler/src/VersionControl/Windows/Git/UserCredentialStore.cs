@@ -75,7 +75,18 @@ namespace Zenranix.Modeler.VersionControl.Windows.Git
 		{
 			// SingleOrDefault throws if several entries share the resource. Load and Remove turn
 			// that into a failed result.
-			passwordCredential = vault.FindAllByResource(uri.ToString()).SingleOrDefault();
+			IReadOnlyList<PasswordCredential> credentials;
+			try
+			{
+				credentials = vault.FindAllByResource(uri.ToString());
+			}
+			catch (Exception e) when (e.HResult == unchecked((int)0x80070490))
+			{
+				// The vault reports ELEMENT_NOT_FOUND when no entry matches the resource.
+				passwordCredential = null;
+				return false;
+			}
+			passwordCredential = credentials.SingleOrDefault();
 
 			return passwordCredential != null;
 		}
