@@ -39,7 +39,7 @@ namespace Zenranix.Modeler.Workflows.View.ViewModel
 
 			group.AddGroupBox("General")
 			     .AddComboBox("Value", flowValues, value => value.ToCaption())
-			     .Get(() => currentValue)
+			     .Get(() => flow.Value)
 			     .Set(v => flow.Value = v);
 		}
 
