@@ -69,10 +69,20 @@ namespace Zenranix.Modeler.Workflows.View.ViewModel
             obj.AddToolMoveUpButton(Element.MoveOutcomeLeft);
             obj.AddToolMoveDownButton(Element.MoveOutcomeRight);
 
-            // Looks up the map; a branch added outside this form after it opened has no entry.
+            // Looks up the map; a branch added outside this form after it opened gets the next number.
             obj.AddTextColumn("Name", 
-                    10, o => $"Path {outcomeToIndex[o] + 1}")
+                    10, o => $"Path {GetOutcomeIndex(o) + 1}")
                 .FixedWidth(false);
+        }
+
+        private int GetOutcomeIndex(ParallelSplitOutcome outcome)
+        {
+            if (!outcomeToIndex.TryGetValue(outcome, out var index))
+            {
+                index = outcomeToIndex.Count == 0 ? 0 : outcomeToIndex.Values.Max() + 1;
+                outcomeToIndex[outcome] = index;
+            }
+            return index;
         }
 
         /// <summary>
