@@ -33,8 +33,8 @@ namespace Zenranix.Modeler.Workflows.View.ViewModel
 
         public bool CanBeDeleted()
         {
-            // The canvas allows deleting down to a single branch, while the grid stops at two.
-            return Element.Split.Outcomes.Count > 1;
+            // Like the grid, the canvas keeps at least two branches.
+            return Element.Split.Outcomes.Count > 2;
         }
 
         public Option<IWorkflowElement> Delete()
