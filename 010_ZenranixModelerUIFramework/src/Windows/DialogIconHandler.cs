@@ -53,6 +53,7 @@ namespace Zenranix.Modeler.UIFramework.Windows
 			using (var bmp = icon.ToBitmap())
 			{
 				bmp.Save(memoryStream, ImageFormat.Png);
+				memoryStream.Position = 0;
 				// The icon is returned at double size.
 				return EtoIconResizer.DoubleSize(new Eto.Drawing.Bitmap(memoryStream));
 			}
