@@ -200,8 +200,7 @@ namespace Zenranix.Modeler.VersionControl.Branches
                         })
                         .Validate(() => tag == null ? Validation.BlockingError("Please select a tagged version.") : null);
                     break;
-                // The main-line revision check uses ValidationType.Error, while the other sources
-                // use BlockingError.
+                // The main-line revision check uses BlockingError, like the other sources.
                 case BranchSource.Trunk:
                     sourceGb.AddSelector<ICommitInfo>(
                             "Revision",
@@ -210,7 +209,7 @@ namespace Zenranix.Modeler.VersionControl.Branches
                         .Set(v => trunkCommit = v)
                         .Validate(() =>
                             trunkCommit == null
-                                ? Validation.FromString(ValidationType.Error, "Please select a revision.")
+                                ? Validation.BlockingError("Please select a revision.")
                                 : null);
                     break;
                 case BranchSource.Branch:
