@@ -417,6 +417,7 @@ namespace Zenranix.Modeler.VersionControl.Status {
             if (selectedItem == null) {
                 objectStatusGridPanel.Content = lblNoObjectSelected;
                 documentStatusGrid.ContextMenu = null;
+                UpdateCommands();
                 return;
             }
 
