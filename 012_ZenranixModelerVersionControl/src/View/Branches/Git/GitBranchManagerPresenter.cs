@@ -210,8 +210,8 @@ namespace Zenranix.Modeler.VersionControl.View.Branches.Git
         }
 
         /// <summary>
-        /// Single throws when more than one branch is selected, so a multi-selection must be
-        /// handled before this check or it fails; the approver sees the full selection.
+        /// Every selected branch is checked against the checked-out branch; the approver sees the
+        /// full selection.
         /// </summary>
         public Result CanDeleteBranch(IList<BranchLineInfo> selectedBranches)
         {
@@ -221,7 +221,7 @@ namespace Zenranix.Modeler.VersionControl.View.Branches.Git
             }
 
             // The checked-out branch cannot be deleted.
-            if (Equals(selectedBranches.Single().Branch, currentBranch))
+            if (selectedBranches.Any(selectedBranch => Equals(selectedBranch.Branch, currentBranch)))
             {
                 return Result.Failure(Properties.Resources.BranchAlreadyCheckedOutTooltipMessage);
             }
