@@ -140,7 +140,7 @@ namespace Zenranix.Modeler.VersionControl.View
                 }
                 else if (exeName.Equals("WinMergeU.exe", StringComparison.InvariantCultureIgnoreCase))
                 {
-                    fileComparisonArgs = "{0} {1}";
+                    fileComparisonArgs = "\"{0}\" \"{1}\"";
                 }
             }
         }
