@@ -100,7 +100,7 @@ namespace Zenranix.Modeler.Core.View.VersionControl
 		private static readonly Font labelFont = new Font(SystemFont.Default, 9);
 		private static readonly Padding borderPadding = new Padding(0, 1);
 		private static readonly Padding contentPadding = new Padding(8, 2);
-		private static readonly Panel spacingPanel = new Panel() {Width = 8};
-		private static readonly ImageView eyeIcon = new ImageView() {Image = EtoIcons.Eye, Width = 16, Height = 16};
+		private readonly Panel spacingPanel = new Panel() {Width = 8};
+		private readonly ImageView eyeIcon = new ImageView() {Image = EtoIcons.Eye, Width = 16, Height = 16};
 	}
 }
