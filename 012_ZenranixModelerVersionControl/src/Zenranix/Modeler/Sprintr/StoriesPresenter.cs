@@ -77,8 +77,11 @@ namespace Zenranix.Modeler.Sprintr
 			var projectID = this.sprintrConnector.GetSprintrProjectID(project.FilePath);
 			StoryStatus nextStatus = story.NextStatus();
 			// Failures are reported in an error dialog. The local status below is then set
-			// whatever the outcome.
-			ProgressUtil.Do("Updating story status...", () => sprintrConnector.SetStoryStatus(projectID, story.ID, nextStatus)).ShowErrorDialog();
+			// only when the update succeeded.
+			var statusResult = ProgressUtil.Do("Updating story status...", () => sprintrConnector.SetStoryStatus(projectID, story.ID, nextStatus));
+			statusResult.ShowErrorDialog();
+			if (statusResult.Failed)
+				return;
 			story.RecursivelyUpdateStatus(nextStatus);
 			this.TreeModel.RefreshContents();
 		}
