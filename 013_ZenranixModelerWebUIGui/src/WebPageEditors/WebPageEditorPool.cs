@@ -98,6 +98,7 @@ namespace Zenranix.Modeler.WebUI.Gui.WebPageEditors
             // browser for the caller's own host.
             host.CreateControl();
             host.Child = null;
+            host.Dispose();
             return browser;
         }
 
