@@ -337,6 +337,8 @@ namespace Zenranix.Modeler.WindowsShell
 
         private void txtPublisher_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
+            if (this.app == null) return;
+
             guiManager.EnterState(new PublisherDetailsState(guiManager, app.PublisherType, app.PublisherNumber));
         }
 

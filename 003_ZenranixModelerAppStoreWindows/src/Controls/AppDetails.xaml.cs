@@ -437,7 +437,9 @@ namespace Zenranix.Modeler.AppStore.Windows.Controls
 
         private void txtPublisher_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            // Has no null check on app, unlike the download and rate handlers.
+            if (app == null)
+                return;
+
             guiManager.EnterState(new PublisherDetailsState(guiManager, app.PublisherType, app.PublisherNumber));
         }
 
