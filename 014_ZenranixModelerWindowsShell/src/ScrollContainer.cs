@@ -192,10 +192,10 @@ namespace Zenranix.Modeler.WindowsShell
                 }
                 else
                 {
-                    // Hidden, not Collapsed: the horizontal StackPanel still reserves their width,
-                    // but children before the start are hidden too, so the visible run starts at
-                    // the left edge.
-                    child.Visibility = Visibility.Hidden;
+                    // Children before the start are collapsed so the horizontal StackPanel reserves
+                    // no width for them and the visible run starts at the left edge; the rest are
+                    // hidden.
+                    child.Visibility = index < firstVisibleChildIndex + scroll ? Visibility.Collapsed : Visibility.Hidden;
                 }
             }
         }
@@ -399,9 +399,10 @@ namespace Zenranix.Modeler.WindowsShell
             //match selected child with actual
             if (this.SelectedChild != null)
             {
-                // Matches by AppId, but SelectedChild still points at the old control object, not
-                // the new matching child.
-                selectSelectedChild = this.Children.Any(uc => ((T)SelectedChild).Equals((T)uc));
+                // Matches by AppId and points SelectedChild at the new matching child.
+                var previousChild = (T)this.SelectedChild;
+                this.SelectedChild = this.Children.FirstOrDefault(uc => previousChild.Equals((T)uc));
+                selectSelectedChild = this.SelectedChild != null;
             }
 
             if (!selectSelectedChild)

@@ -122,7 +122,8 @@ namespace Zenranix.Modeler.Integration.View.Windows.ViewPlugins
 							child.Visibility = Visibility.Visible;
 							totalwidth += child.Width;
 						} else {
-							child.Visibility = Visibility.Hidden;
+							// Collapsed before the start, so the StackPanel reserves no width for them.
+							child.Visibility = Children.IndexOf(child) < startIndex + scroll ? Visibility.Collapsed : Visibility.Hidden;
 						}
 					}
 		}
