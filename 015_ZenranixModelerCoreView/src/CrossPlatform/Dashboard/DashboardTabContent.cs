@@ -24,7 +24,7 @@ namespace Zenranix.Modeler.Core.View.CrossPlatform.Dashboard
     [Eto.Handler(typeof(DashboardTabContent.IDashboardTabContentHandler))]
     public class DashboardTabContent : Eto.Forms.Control, IDockableWindowContent, IBindable
     {
-        private readonly DashboardTabContentCallback callback;
+        private readonly DashboardTabContentCallback callback = new DashboardTabContentCallback();
 
         public event Action AppStoreClicked;
         public event Action DeveloperPortalClicked;
