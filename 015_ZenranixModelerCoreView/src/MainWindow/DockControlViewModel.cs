@@ -286,7 +286,8 @@ namespace Zenranix.Modeler.Core.View.MainWindow
 				return true;
 			}
 
-			var (mergingDocs, notMergingDocs) = viewModelsToCheck.Partition(vm => vm.IsMergingDocument);
+			var (mergingDocs, notMergingDocs) = viewModelsToCheck.Partition(vm =>
+				vm.IsMergingDocument && mergingDocumentCloseBehavior.IsMergingDocument(vm.Document));
 
 			if (mergingDocs.Any())
 			{

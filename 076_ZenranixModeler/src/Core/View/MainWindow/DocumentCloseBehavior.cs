@@ -23,7 +23,7 @@ namespace Zenranix.Modeler.Core.View.MainWindow
         {
             // Only tabs that are editors take part; merging tabs are confirmed separately, the
             // rest go to the save dialog.
-            var (mergingDocuments, others) = existingViewModels.OfType<ITabbedEditorViewModel>().Partition(vm => vm.IsMergingDocument);
+            var (mergingDocuments, others) = existingViewModels.OfType<ITabbedEditorViewModel>().Partition(vm => vm.IsMergingDocument && mergingDocumentCloseBehavior.IsMergingDocument(vm.Document));
 
             if (mergingDocuments.Any())
             {
