@@ -58,18 +58,18 @@ namespace Zenranix.Modeler.Core.View.MainWindow
             get => signInMenuText;
             private set
             {
-                // OnPropertyChanged is raised again after SetField reports a change, so listeners
-                // may see the notification for this property twice.
+                // SetField notifies for the header; when it reports a change, the tooltip, which
+                // shares the backing field, is notified too.
                 if (SetField(ref signInMenuText, value))
                 {
-                    OnPropertyChanged(nameof(this.SignInMenuHeader));
+                    OnPropertyChanged(nameof(this.SignInMenuTooltip));
                 }
             }
         }
 
         /// <summary>
-        /// The tooltip reads the same backing field as the header, so it has no change notification
-        /// of its own.
+        /// The tooltip reads the same backing field as the header, so its change notification is
+        /// raised from the header's setter.
         /// </summary>
         public string SignInMenuTooltip => signInMenuText;
 
