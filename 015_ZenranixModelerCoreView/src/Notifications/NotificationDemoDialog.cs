@@ -118,6 +118,11 @@ namespace Zenranix.Modeler.Core.View.Notifications
                     image = EtoIcons.Image;
                     break;
                 case ImageSource.Custom:
+                    if (string.IsNullOrEmpty(externalImagePath))
+                    {
+                        dialogs.Warning("Please select an image file");
+                        return;
+                    }
                     image = new Bitmap(externalImagePath);
                     break;
             }

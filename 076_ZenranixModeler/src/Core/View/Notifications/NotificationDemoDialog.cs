@@ -163,7 +163,13 @@ namespace Zenranix.Modeler.Core.View.Notifications
             {
                 case ImageSource.Default: image = Theming.EtoIcons.Image;
                     break;
-                case ImageSource.Custom: image = new Bitmap(externalImagePath);
+                case ImageSource.Custom:
+                    if (string.IsNullOrEmpty(externalImagePath))
+                    {
+                        dialogs.Warning(NotI18n("Please select an image file"));
+                        return;
+                    }
+                    image = new Bitmap(externalImagePath);
                     break;
             }
             // A null time is passed when the timeout is off. Otherwise the duration in seconds (0
