@@ -54,13 +54,11 @@ namespace Zenranix.Modeler.Core.View.StatusBars
                 DataStore = viewModel.Languages,
                 ItemTextBinding = Binding.Property<LanguageViewModel, string>(vm => vm.Description),
             };
-            // One-way binding, so picking an item in the drop-down does not write back to
+            // Two-way binding, so picking an item in the drop-down writes back to
             // CurrentLanguage.
-            dropDown.SelectedValueBinding.BindDataContext((StatusBarViewModel vm) => vm.CurrentLanguage, DualBindingMode.OneWay);
+            dropDown.SelectedValueBinding.BindDataContext((StatusBarViewModel vm) => vm.CurrentLanguage, DualBindingMode.TwoWay);
+            // AddStatusBarControl adds this panel to Items.
             languagesPanel = AddStatusBarControl(dropDown, false, false);
-            // AddStatusBarControl already added this panel, so this call adds it to Items a second
-            // time.
-            Items.Add(new StackLayoutItem(languagesPanel, VerticalAlignment.Bottom, false));
             languagesPanel.BindDataContext(c => c.Visible, (StatusBarViewModel vm) => vm.LanguagesVisible, DualBindingMode.OneWay);
         }
 
