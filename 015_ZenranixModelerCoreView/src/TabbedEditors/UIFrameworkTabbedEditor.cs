@@ -80,9 +80,9 @@ namespace Zenranix.Modeler.Core.View.TabbedEditors
         {
             base.OnSizeChanged();
 
-            // Content is the StackLayout set in Init, not a Scrollable, so this branch only
-            // applies when Content is a Scrollable.
-            if (Content is Scrollable scrollable)
+            // Content is the StackLayout set in Init, so the Scrollable is found as the parent
+            // of the framework content.
+            if (uiFrameworkContent?.Parent is Scrollable scrollable)
             {
                 // Even though the scrollable is Dock==Fill, it doesn't automatically keep the content's width synced.
                 // Therefore we do that here. The -1 is to cause an automatic height calculation.
