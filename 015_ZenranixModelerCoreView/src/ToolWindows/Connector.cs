@@ -16,6 +16,12 @@ namespace Zenranix.Modeler.Core.View.ToolWindows
             this.viewModel = viewModel;
 
             this.viewModel.PropertyChanged += ViewModelPropertyChanged;
+
+            var (provider, data) = this.viewModel.ProviderData;
+            if (provider != null)
+            {
+                this.Content = provider.GetContent(data);
+            }
         }
 
         /// <summary>
