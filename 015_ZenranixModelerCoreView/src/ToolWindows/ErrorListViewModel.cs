@@ -221,7 +221,7 @@ namespace Zenranix.Modeler.Core.View.ToolWindows
                 return;
             }
             UpdateStatus(false);
-            FilterProblems();
+            guiThreadExecutor.Execute(() => FilterProblems());
         }
 
         private void SetupEvents()
