@@ -73,25 +73,24 @@ namespace Zenranix.Modeler.Core.View.ToolWindows
 		public ICommand HandleEditCommand => handleEditCommand();
 		
 		private readonly object rebuildLock = new object();
+		private volatile bool rebuildRequested;
 
 		/// <summary>
-		/// Monitor.TryEnter makes a rebuild that arrives while another is still running return at
-		/// once instead of waiting, so overlapping requests collapse into one.
+		/// A rebuild that arrives while another is still running neither runs at the same time nor
+		/// waits (the running one may be waiting for the GUI thread to take its nodes): it leaves a
+		/// request, and the running one builds once more when it is done.
 		/// </summary>
 		private void Rebuild()
 		{
-			try
+			rebuildRequested = true;
+			while (rebuildRequested && Monitor.TryEnter(rebuildLock))
 			{
-				if (Monitor.TryEnter(rebuildLock))
+				try
 				{
+					rebuildRequested = false;
 					Nodes = GetProjectTree();
 				}
-			}
-			finally
-			{
-				// Exit only when this thread holds the lock; TryEnter may have failed, and Exit
-				// without ownership would throw.
-				if (Monitor.IsEntered(rebuildLock))
+				finally
 				{
 					Monitor.Exit(rebuildLock);
 				}
@@ -123,8 +122,8 @@ namespace Zenranix.Modeler.Core.View.ToolWindows
 			project = openedProject;
 			Rebuild();
 			// The project node is the first root node, so selecting it only works after the
-			// rebuild has filled Nodes.
-			SelectedElement = GetProjectNode().Object;
+			// rebuild has filled Nodes; while another thread's rebuild runs there may be none yet.
+			SelectedElement = GetProjectNode()?.Object;
 		}
 
 		private void OnCacheChanged()

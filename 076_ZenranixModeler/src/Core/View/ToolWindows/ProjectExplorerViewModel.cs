@@ -18,6 +18,7 @@ namespace Zenranix.Modeler.Core.View.ToolWindows
 		private readonly IExplorerOperations explorerOperations;
 		private readonly IProjectTreeProvider projectTreeProvider;
 		private readonly object rebuildLock = new object();
+		private volatile bool rebuildRequested;
 		private readonly Func<ICommand> handleEditCommand;
 
 		private IProject project;
@@ -47,22 +48,20 @@ namespace Zenranix.Modeler.Core.View.ToolWindows
 		public ICommand HandleEditCommand => handleEditCommand();
 
 		/// <summary>
-		/// If a rebuild is already running, the new request is dropped rather than queued, so
-		/// events that arrive during a rebuild cannot start a second one at the same time.
+		/// If a rebuild is already running, the new request neither starts a second one at the same
+		/// time nor waits: it leaves a request, and the running one builds once more when it is done.
 		/// </summary>
 		void Rebuild()
 		{
-			try
+			rebuildRequested = true;
+			while (rebuildRequested && Monitor.TryEnter(rebuildLock))
 			{
-				if (Monitor.TryEnter(rebuildLock))
+				try
 				{
+					rebuildRequested = false;
 					Nodes = projectTreeProvider.CreateProjectTree(ProjectTreeType.AppExplorer, explorerOperations);
 				}
-			}
-			finally
-			{
-				// TryEnter may have failed, so the lock is released only if this thread holds it.
-				if (Monitor.IsEntered(rebuildLock))
+				finally
 				{
 					Monitor.Exit(rebuildLock);
 				}
