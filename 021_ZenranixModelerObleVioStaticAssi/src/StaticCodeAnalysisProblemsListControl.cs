@@ -178,6 +178,7 @@ namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.View
 		private void ClearUI()
 		{
 			summaryViewModels.Clear();
+			allProblems = Option.None;
 			if (shownProblems.HasValue)
 			{
 				shownProblems = Option.None;
@@ -449,10 +450,12 @@ namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.View
 
 		private void UpdateSummaryInGridWithProgress(IProgressInfo progress)
 		{
-			// Returning here leaves the summary button disabled and the status bar busy, since
-			// neither EnableSummaryButton nor OnEndWorking runs.
+			// Without a project there is nothing to summarise, so the summary button is re-enabled
+			// and the status bar cleared before returning.
 			if (projectManager.Project == null)
 			{
+				EnableSummaryButton();
+				OnEndWorking();
 				return;
 			}
 			UpdateAssistProblems(progress);
