@@ -161,9 +161,9 @@ namespace Zenranix.Modeler.DataHub.Catalog
 
 			var totalItemCount = service.TotalItems;
 			var loadedItemCount = service.Items.Count;
-			// This sums each data source's own TotalItems. Any nonzero value makes the loaded flag
-			// false.
-			var loadedDataSourceItemCount = service.Items.OfType<DataSourceItem>().Sum(item => item.TotalItems);
+			// This sums, per data source, its TotalItems minus the items actually loaded. Any
+			// nonzero value makes the loaded flag false.
+			var loadedDataSourceItemCount = service.Items.OfType<DataSourceItem>().Sum(item => item.TotalItems - (item.Items?.Count() ?? 0));
 			return new DataHubServiceData(
 				service.Uuid,
 				service.Name,
