@@ -66,8 +66,7 @@ namespace Zenranix.Modeler.Core.View.Windows.Dashboard
             task.ContinueWith(
                 t =>
                 {
-                    // Stays default when the task faults, so onSuccess receives null or default
-                    // after onFailure.
+                    // Assigned from the task result before onSuccess is called.
                     T result = default(T);
 
                     try
@@ -79,9 +78,10 @@ namespace Zenranix.Modeler.Core.View.Windows.Dashboard
                         // Passes the inner exceptions so callers see the real causes rather than
                         // the wrapper.
                         onFailure(ex.InnerExceptions);
+                        return;
                     }
 
-                    // Called on every path, including after a failure.
+                    // Called only when the task succeeded.
                     onSuccess(result);
                 });
         }
