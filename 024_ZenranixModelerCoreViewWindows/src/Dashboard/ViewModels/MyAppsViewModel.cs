@@ -87,6 +87,7 @@ namespace Zenranix.Modeler.Core.View.Windows.Dashboard.ViewModels
             sprintrConnector.ProjectsChanged += CleanUpdateApps;
             signInManager.UserSignedIn += UpdateIsSignedIn;
             signInManager.UserSignedOut += UpdateIsSignedIn;
+            UpdateIsSignedIn();
 
             // Fills the lists straight away so bindings have values on first display.
             UpdateApps();

@@ -59,8 +59,8 @@ namespace Zenranix.Modeler.Core.View.Windows.Dashboard.ViewModels
 
             AppStoreAccessDenied = marketRestrictions.AppStoreAccessDenied;
 
-            // Runs from the constructor, so IsSignedIn is still false and the first load yields
-            // only the built-in templates.
+            // A user already signed in gets the store's categories on the first load.
+            IsSignedIn = signInManager.IsUserSignedIn;
             GetCategories();
         }
 
