@@ -257,6 +257,7 @@ namespace Zenranix.Modeler.Core.View.Windows.Dashboard.ViewModels
 
         private void GetTemplates()
         {
+            this.getTemplatesFailed = false;
             VisibleTemplates.Clear();
             Templates.Clear();
 
