@@ -31,12 +31,12 @@ namespace Zenranix.Modeler.Core.View.Windows.MainWindow
                 new UIPropertyMetadata(null));
 
         /// <summary>
-        /// CornerRadius is a value type, but its metadata default is null; WPF rejects that default
-        /// when the property is registered.
+        /// CornerRadius is a value type, so its metadata default is a zero radius rather than null,
+        /// which WPF would reject when the property is registered.
         /// </summary>
         public static readonly DependencyProperty CornerRadiusProperty =
             DependencyProperty.Register("CornerRadius", typeof(CornerRadius), typeof(MxDockButton),
-                new UIPropertyMetadata(null));
+                new UIPropertyMetadata(default(CornerRadius)));
 
         public Brush MouseOverBackground
         {
