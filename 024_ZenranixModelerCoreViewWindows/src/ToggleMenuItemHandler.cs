@@ -51,5 +51,12 @@ namespace Zenranix.Modeler.Core.View.Windows
         {
             Callback.OnCheckedChanged(Widget, EventArgs.Empty);
         }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && Control != null)
+                dpdIsChecked.RemoveValueChanged(Control, OnIsCheckedChanged);
+            base.Dispose(disposing);
+        }
     }
 }
