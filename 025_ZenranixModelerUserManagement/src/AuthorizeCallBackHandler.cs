@@ -83,9 +83,9 @@ namespace Zenranix.Modeler.UserManagement {
 				AuthorizeCallBackSucceeded?.Invoke();
 			}
 			else {
-				// The success page URL is still returned on a failed exchange; callers must check
-				// ErrorMessage as well as the URL to tell the outcomes apart.
+				// A failed exchange returns the failure page URL; ErrorMessage carries the reason.
 				AuthorizeCallBackFailed?.Invoke(authorizeContext.RetrieveContext.ErrorMessage, "");
+				return authorizeContext.SsoRedirectFailureUrl;
 			}
 
 			return authorizeContext.SsoRedirectSuccessUrl;
