@@ -126,6 +126,7 @@ namespace Zenranix.Modeler.UserManagement
             // No reply at all is reported as None so the refresher keeps credentials; a reply with
             // an error below is Failure and clears them.
             if (response.ResponseStatus == ResponseStatus.None ||
+                (response.ResponseStatus == ResponseStatus.Error && response.StatusCode == 0) ||
                 response.ResponseStatus == ResponseStatus.TimedOut ||
                 response.ResponseStatus == ResponseStatus.Aborted)
             {
