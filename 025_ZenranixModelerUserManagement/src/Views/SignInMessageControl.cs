@@ -167,9 +167,11 @@ namespace Zenranix.Modeler.UserManagement.Views
 
         private async Task PerformSignInAsync(CancellationToken cancellationToken)
         {
+            var acquired = false;
             try
             {
                 await semaphore.WaitAsync(cancellationToken);
+                acquired = true;
                 // Cancellation can arrive just as the semaphore is acquired, so it is checked
                 // again before listening.
                 if (cancellationToken.IsCancellationRequested)
@@ -185,7 +187,10 @@ namespace Zenranix.Modeler.UserManagement.Views
             }
             finally
             {
-                semaphore.Release();
+                if (acquired)
+                {
+                    semaphore.Release();
+                }
             }
         }
 
