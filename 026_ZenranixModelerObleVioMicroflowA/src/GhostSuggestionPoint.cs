@@ -43,12 +43,11 @@ namespace Zenranix.Modeler.ObleVio.MicroflowAssist
         }
 
         /// <summary>
-        /// Two points with the same OriginObject are equal whatever their
-        /// MissingMicroflowObjectFlow.
+        /// Two points are equal when their OriginObject and MissingMicroflowObjectFlow are equal.
         /// </summary>
         protected bool Equals(GhostSuggestionPoint other)
         {
-            return Equals(OriginObject, other.OriginObject);
+            return Equals(OriginObject, other.OriginObject) && Equals(MissingMicroflowObjectFlow, other.MissingMicroflowObjectFlow);
         }
 
         public override bool Equals(object obj)
