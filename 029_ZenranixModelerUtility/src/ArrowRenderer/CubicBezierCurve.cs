@@ -183,7 +183,7 @@ namespace Zenranix.Modeler.Utility.ArrowRenderer
 		public virtual void Draw(Graphics g, Pen pen)
 		{
 			var bezierCurveNodes = GetBezierCurveNodes();
-			g.DrawCurve(pen, bezierCurveNodes, 0, bezierCurveNodes.Length);
+			g.DrawCurve(pen, bezierCurveNodes, 0, bezierCurveNodes.Length - 1);
 		}
 
 		public float GetDistance(PointF point)
