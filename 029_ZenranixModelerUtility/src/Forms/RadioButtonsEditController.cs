@@ -70,7 +70,7 @@ namespace Zenranix.Modeler.Utility.Forms {
 			// effect. Null means no values are disabled.
 			this.disabledValues = new List<T>();
 			if (disabledValues != null) {
-				this.disabledValues.AddRange(disabledValues);
+				((List<T>)this.disabledValues).AddRange(disabledValues);
 			}
 		}
 
@@ -112,7 +112,7 @@ namespace Zenranix.Modeler.Utility.Forms {
 		private void UpdateItems() {
 			List<Choice> toRemove = new List<Choice>();
 			foreach (Choice value in radioButtons.Keys) {
-				if (!AllowedValues.Contains(value.Value)) {
+				if (!AllowedValues.Contains(value.Value) || !Equals(GetCaption(value.Value), value.Caption)) {
 					toRemove.Add(value);
 				}
 			}
