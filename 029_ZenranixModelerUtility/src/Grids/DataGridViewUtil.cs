@@ -70,8 +70,15 @@ namespace Zenranix.Modeler.Utility.Grids
                     else
                     {
                         // On the first row scrollToIndex is still 0, so this sets the same value
-                        // as the guarded call below, outside the try.
-                        dataGridView.FirstDisplayedScrollingRowIndex = scrollToIndex;
+                        // as the guarded call below.
+                        try
+                        {
+                            dataGridView.FirstDisplayedScrollingRowIndex = scrollToIndex;
+                        }
+                        catch (System.InvalidOperationException)
+                        {
+                            // Ignore this exception, this is thrown by due to a bug in the control
+                        }
                     }
                 }
                 try
