@@ -564,7 +564,7 @@ namespace Zenranix.Modeler.Utility.Grids
 			{
 				return;
 			}
-			if (dataGridView.Columns[e.ColumnIndex] is DataGridViewButtonColumn)
+			if (e.ColumnIndex >= 0 && dataGridView.Columns[e.ColumnIndex] is DataGridViewButtonColumn)
 			{
 				// activate button click
 				return;
