@@ -73,7 +73,7 @@ namespace Zenranix.Modeler.Utility.NotificationWindows
         public TopRightNotificationArrow(ToolStripItem pointedItem, int arrowSizeUnit, int windowWidth, int horizontalOffset) : base(pointedItem, arrowSizeUnit, horizontalOffset) {
             // This is measured from the window's right edge; otherwise the points and lines match
             // the top-left arrow.
-            int arrowOffset = windowWidth - DpiUtil.DpiAware(14);
+            int arrowOffset = windowWidth - DpiUtil.DpiAware(17) - DpiUtil.DpiAware(21);
 
             ArrowPoints = new[]
             {
