@@ -90,7 +90,7 @@ namespace Zenranix.Modeler.Utility.NotificationWindows
         {
             // Restoring the owner to normal shows a window that is waiting; minimizing it closes
             // the balloon and all its notices.
-            if (((Form)sender).WindowState == FormWindowState.Normal && ownerIsMinimized)
+            if (((Form)sender).WindowState != FormWindowState.Minimized && ownerIsMinimized)
             {
                 if (notificationWindow != null)
                 {
@@ -107,6 +107,10 @@ namespace Zenranix.Modeler.Utility.NotificationWindows
         private void OnNotificationWindowClosed(object sender, EventArgs eventArgs)
         {
             // Clearing these makes the next ShowNotification build a new window.
+            if (ownerForm != null)
+            {
+                ownerForm.Resize -= OnOwnerResized;
+            }
             notificationWindow = null;
             attachedControl = null;
             ownerForm = null;
