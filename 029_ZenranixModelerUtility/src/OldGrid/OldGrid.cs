@@ -665,8 +665,14 @@ namespace Zenranix.Modeler.Utility.OldGrid
 		private void IgnoreIncomingUpdates(Action code)
 		{
 			ignoreUpdates = true;
-			code();
-			ignoreUpdates = false;
+			try
+			{
+				code();
+			}
+			finally
+			{
+				ignoreUpdates = false;
+			}
 		}
 
 		private void WithoutRaisingEventsDo(Action code)
