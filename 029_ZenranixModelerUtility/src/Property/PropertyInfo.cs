@@ -243,6 +243,10 @@ namespace Zenranix.Modeler.Utility.Property
             {
                 return;
             }
+            catch (NullReferenceException)
+            {
+                return;
+            }
 
             this.setter(tValue);
         }

@@ -43,7 +43,7 @@ namespace Zenranix.Modeler.UIFramework.Properties
             {
                 // A null value becomes default(TValue), for example 0 or false for value types; a
                 // value of the wrong type is silently dropped.
-                PropertySetter?.Invoke((TValue)(value ?? default));
+                PropertySetter?.Invoke((TValue)(value ?? default(TValue)));
             }
             catch (InvalidCastException)
             {

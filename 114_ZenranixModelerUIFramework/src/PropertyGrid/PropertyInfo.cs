@@ -209,11 +209,13 @@ namespace Zenranix.Modeler.UIFramework.PropertyGrid
             T tValue;
             try
             {
-                // A null value for a value-type T throws NullReferenceException rather than
-                // InvalidCastException and is not caught here.
                 tValue = (T)value;
             }
             catch (InvalidCastException)
+            {
+                return;
+            }
+            catch (NullReferenceException)
             {
                 return;
             }
