@@ -34,6 +34,10 @@ namespace Zenranix.Modeler.Utility
         {
             if (result.Failed)
             {
+                if (result.Exception == null)
+                {
+                    throw new Exception(result.ErrorMessage);
+                }
                 // Throwing the stored exception object restarts its stack trace at this line.
                 throw result.Exception;
             }
@@ -43,7 +47,7 @@ namespace Zenranix.Modeler.Utility
         {
             if (result.Failed)
             {
-                throw result.Exception;
+                throw result.Exception ?? new Exception(result.ErrorMessage);
             }
             return result.Value;
         }
