@@ -80,6 +80,8 @@ namespace Zenranix.Modeler.Utility.SelectorForms {
     [PublicAPI]
     public void SetItems(IEnumerable<IPreviewProvider> _items) {
       items = _items.ToList();
+      retrievedItems.Clear();
+      imageList.Images.Clear();
       // In virtual mode the list view pulls rows through RetrieveVirtualItem for every index below
       // this size.
       listView.VirtualListSize = items.Count;
