@@ -133,6 +133,7 @@ namespace Zenranix.Modeler.Utility.TextEditor
         cursor = Math.Min(text.Length, cursor);
         this.justAutoCompleted = false;
       }
+      this.justAutoCompleted = false;
 
       this.rtfText.Rtf = this.language.GetSyntaxColoringString(text).ToRichText();
       var errors = this.language.CheckForErrors(text);
