@@ -9,6 +9,7 @@ namespace Zenranix.Modeler.Utility.Trees
 	class NodesTreeModel : TreeModelBase
 	{
 		private List<INode> rootNodes;
+		private readonly HashSet<object> subscribedNodes = new HashSet<object>();
 
 		public NodesTreeModel()
 		{
@@ -21,7 +22,8 @@ namespace Zenranix.Modeler.Utility.Trees
 
 			// Any change under a root triggers a refresh of the whole tree.
 			foreach (var node in this.rootNodes)
-				node.StructureChanged += (sender, e) => RaiseStructureChanged(null);
+				if (subscribedNodes.Add(node))
+					node.StructureChanged += (sender, e) => RaiseStructureChanged(null);
 			RaiseStructureChanged(null);
 		}
 
@@ -37,7 +39,8 @@ namespace Zenranix.Modeler.Utility.Trees
 			// Every node on a path must be a Node, as the cast shows.
 			var nodes = ((Node) treePath.LastNode).GetChildren();
 			foreach (var node in nodes)
-				node.StructureChanged += (sender, e) => RaiseStructureChanged(null);
+				if (subscribedNodes.Add(node))
+					node.StructureChanged += (sender, e) => RaiseStructureChanged(null);
 			
 			return nodes;
 		}
