@@ -11,7 +11,7 @@ namespace Zenranix.Modeler.ObleVio.BestPracticeBot.BestPractices.Fixers.Microflo
             const double offset = 70;
             int x = (int) System.Math.Round(other.GetRectangle().Right + activity.Size.Width / 2 + offset);
             var activityLocation = activity.GetMiddlePoint();
-            activity.SetMiddlePoint(activityLocation + new Common.Location(x, 0));
+            activity.SetMiddlePoint(new Common.Location(x, activityLocation.Y));
         }
 
         /// <summary>
