@@ -21,9 +21,8 @@ namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.Fixers.Utils
             // margin 40 give an offset of 400.
             var xOffset = (int)Math.Round((double)(other.GetRectangle().Right + (activity.Size.Width / 2) + margin));
             var newMiddle = activity.GetMiddlePoint();
-            // The offset is added to the current middle point rather than replacing it. The
-            // activity's previous x position therefore also counts toward the final position.
-            newMiddle.Offset(new Point(xOffset, 0));
+            // The offset replaces the x of the current middle point; the y position is kept.
+            newMiddle.X = xOffset;
             activity.SetMiddlePoint(newMiddle);
         }
     }
