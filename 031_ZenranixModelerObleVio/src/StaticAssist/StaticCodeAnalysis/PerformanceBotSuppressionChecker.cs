@@ -61,7 +61,7 @@ namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis
         public PerformanceBotRecommendation FilterLocations(PerformanceBotRecommendation p)
         {
             return PerformanceBotRecommendation.CreateBuilder().FromRecommendationWithoutLocations(p)
-                .WithFilteredLocations(p.FilteredLocations, l => !IsSuppressedForLocation(p, l))
+                .WithFilteredLocations(p.NonFilteredLocations, l => !IsSuppressedForLocation(p, l))
                 .Build();
         }
 
@@ -110,7 +110,7 @@ namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis
 
         public bool IsBestPracticeSuppressed(string code)
         {
-            return configuration.DisabledBestPractices.Contains(code);
+            return configuration != null && configuration.DisabledBestPractices.Contains(code);
         }
     }
 }
