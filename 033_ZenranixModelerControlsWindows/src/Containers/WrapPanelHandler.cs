@@ -93,6 +93,35 @@ namespace Zenranix.Modeler.Controls.Windows.Containers
                 child.Margin = new Thickness(Handler.Spacing / 2.0);
                 Parent.Children.Add(child);
             }
+
+            protected override void RemoveItem(int index)
+            {
+                Handler.Remove(this[index].GetWpfFrameworkElement().ContainerControl);
+                base.RemoveItem(index);
+            }
+
+            protected override void SetItem(int index, Control item)
+            {
+                var old = this[index].GetWpfFrameworkElement().ContainerControl;
+                base.SetItem(index, item);
+                var child = item.GetWpfFrameworkElement().ContainerControl;
+                child.Margin = new Thickness(Handler.Spacing / 2.0);
+                var position = Parent.Children.IndexOf(old);
+                if (position >= 0)
+                {
+                    Parent.Children.RemoveAt(position);
+                    Parent.Children.Insert(position, child);
+                }
+                else
+                    Parent.Children.Add(child);
+            }
+
+            protected override void ClearItems()
+            {
+                foreach (var item in this)
+                    Handler.Remove(item.GetWpfFrameworkElement().ContainerControl);
+                base.ClearItems();
+            }
         }
     }
 }
