@@ -68,7 +68,7 @@ namespace Zenranix.Modeler.Controls.Windows.Grids
         }
 
         /// <summary>
-        /// Replaces the default row content with every selected cell's text, in whatever order
+        /// Replaces the default row content with the text of this row's selected cells, in whatever order
         /// SelectedCells lists them; cells whose content is not a TextBlock copy as empty strings.
         /// </summary>
         private static void OnCopyingRowClipboardContent(object sender, DataGridRowClipboardEventArgs e)
@@ -82,6 +82,11 @@ namespace Zenranix.Modeler.Controls.Windows.Grids
 
             foreach (DataGridCellInfo cellInfo in dataGrid.SelectedCells)
             {
+                if (!Equals(cellInfo.Item, e.Item))
+                {
+                    continue;
+                }
+
                 var column = cellInfo.Column;
                 var item = cellInfo.Item;
                 var value = column.GetCellContent(item);
