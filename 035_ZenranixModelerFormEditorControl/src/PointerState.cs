@@ -109,7 +109,13 @@ namespace Zenranix.Modeler.FormEditorControls
             var viewWithActionButtons = formEditorControl.Selection as IViewWithActionButtons;
             // Action buttons are only looked for on the current selection, and only when it
             // implements IViewWithActionButtons.
-            actionButton = viewWithActionButtons.Apply(swo => ActionButtonsUtil.FindOperationButton(formEditorControl.CreateGraphics(), swo, e.Location));
+            actionButton = viewWithActionButtons.Apply(swo =>
+            {
+                using (var graphics = formEditorControl.CreateGraphics())
+                {
+                    return ActionButtonsUtil.FindOperationButton(graphics, swo, e.Location);
+                }
+            });
 
             clickableView = actionButton == null ? FindClickableView(e) : null;
 
@@ -419,11 +425,10 @@ namespace Zenranix.Modeler.FormEditorControls
 
         private DragDropEffects GetDragEffect(IMoveableView draggedView)
         {
-            // Copy when a modifier is held, when the item is not yet on the form (for example a
-            // toolbox item), or when it sits directly in the form view; otherwise it is moved.
+            // Copy when a modifier is held or when the item is not yet on the form (for example a
+            // toolbox item); otherwise it is moved.
             var isNotInView = formEditorControl.FormView.FindEqualChild<IMoveableView>(draggedView) == null;
-            var isDraggedInside = draggedView.ContainerView == formEditorControl.FormView;
-            if (KeysPressedProvider.CommonModifierPressed || isNotInView || isDraggedInside)
+            if (KeysPressedProvider.CommonModifierPressed || isNotInView)
             {
                 return DragDropEffects.Copy;
             }
