@@ -44,8 +44,8 @@ namespace Zenranix.Modeler.ObleVio
 
         protected bool Equals(GhostSuggestionPoint other)
         {
-            // Two ghost points are equal when their origin objects are equal.
-            return Equals(OriginObject, other.OriginObject);
+            // Two ghost points are equal when their origin objects and missing flows are equal.
+            return Equals(OriginObject, other.OriginObject) && Equals(MissingMicroflowObjectFlow, other.MissingMicroflowObjectFlow);
         }
 
         public override bool Equals(object obj)
