@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Zenranix.Common;
 using Zenranix.Common.Util;
 using Zenranix.Modeler.Common;
@@ -69,9 +70,9 @@ namespace Zenranix.Modeler.Extension.Loader.ModelProxies.Transactions
                     logger.Log(LogLevel.Error, "Undo action failed", x);
                 }
             });
-            // Local undo actions run in the order they were added, not reversed, so later changes
-            // are undone after earlier ones.
-            localUndo.ForEach(action =>
+            // Local undo actions run in reverse order, so later changes are undone before
+            // earlier ones.
+            localUndo.Reverse().ForEach(action =>
             {
                 try
                 {
