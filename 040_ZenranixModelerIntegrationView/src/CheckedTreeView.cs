@@ -79,7 +79,10 @@ namespace Zenranix.Modeler.Integration.View
             if (args.PropertyName == "IsExpanded")
                 TreeView.SetIsExpanded(this, IsExpanded);
             if (args.PropertyName == "Children")
+            {
+                latestChildren = new List<NodeView>();
                 TreeView.RaiseStructureChanged();
+            }
         }
 
         /// <summary>
