@@ -221,9 +221,14 @@ namespace Zenranix.Modeler.Integration.View
             SelectedServiceEndpoint = endpoint;
             SelectedResult = Result.Failure<(DataHubServiceDetailsData, ODataMetadata, string)>("Please wait until loading is done!");
             SelectedDiffText = "Loading...";
-            // Results are not matched to the endpoint that requested them. If two selections
-            // overlap, whichever load finishes last is the one kept.
-            SelectedResult = await composer.ComposeAsync(service, endpoint.CatalogUrl);
+            // A result is kept only if its endpoint is still the selected one when the load
+            // finishes.
+            var result = await composer.ComposeAsync(service, endpoint.CatalogUrl);
+            if (SelectedServiceEndpoint != endpoint)
+            {
+                return;
+            }
+            SelectedResult = result;
             OnComplete(SelectedResult, form);
         }
 
