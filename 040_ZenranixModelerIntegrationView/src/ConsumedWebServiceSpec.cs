@@ -118,6 +118,7 @@ namespace Zenranix.Modeler.Integration.View
 				// description changes, or the operations shown would still come from the old
 				// source.
 				RefreshNodes();
+				uiControl.RebuildContents();
 			}
 		}
 
