@@ -47,8 +47,8 @@ namespace Zenranix.Modeler.Integration.View.DataHub
                 var version = entityWithMostInfo.VersionText;
                 var environments = entityWithMostInfo.PublishedBy.PublishedInEnvironments;
                 var publisherName = entityWithMostInfo.PublishedBy.Publisher.Name;
-                // Null when the entity has no link with rel "DataHubLocation"; new Uri then throws
-                // in CreateViewModel.
+                // Null when the entity has no link with rel "DataHubLocation"; CreateViewModel then
+                // passes a null Uri.
                 var restApiCatalogLink = entityWithMostInfo.Links.FirstOrDefault(l => l.Rel == "DataHubLocation")?.Href;
 
                 // The group key and publisherName are the same publisher name, used both as the
@@ -67,7 +67,7 @@ namespace Zenranix.Modeler.Integration.View.DataHub
         /// </summary>
         private DataHubServiceViewModel CreateViewModel(string name, string description, IEnumerable<DataHubEntityNode> entityNodes, string version, List<Environment> environments, string contact, string link)
         {
-            return new DataHubServiceViewModel(popupManager, name, description, entityNodes, version, environments, contact, new Uri(link), new string[0]);
+            return new DataHubServiceViewModel(popupManager, name, description, entityNodes, version, environments, contact, link != null ? new Uri(link) : null, new string[0]);
         }
     }
 }
