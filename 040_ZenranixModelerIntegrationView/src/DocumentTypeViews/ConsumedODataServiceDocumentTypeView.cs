@@ -62,9 +62,10 @@ namespace Zenranix.Modeler.Integration.View.DocumentTypeViews
             this.toolWindowManager = toolWindowManager;
             this.uiFrameworkControlFactory = uiFrameworkControlFactory;
 
-            // Visibility follows later access changes. Until the first event, visible keeps its
-            // default of false.
+            // Visibility follows later access changes. It starts from the access held at
+            // construction.
             this.dataHubAuthorizationManager.AccessChanged += UpdateVisibility;
+            UpdateVisibility();
         }
 
         public override System.Drawing.Image Icon
