@@ -464,7 +464,8 @@ namespace Zenranix.Modeler.Integration.View
 
             if (operationInfo == null || ExportMapping == null)
             {
-                requestParts = items;
+                requestParts.Clear();
+                requestParts.AddRange(items);
                 return;
             }
 
@@ -473,7 +474,8 @@ namespace Zenranix.Modeler.Integration.View
             AddParameterItems(items, operationInfo, true);
             AddParameterItems(items, operationInfo, false);
 
-            requestParts = items;
+            requestParts.Clear();
+            requestParts.AddRange(items);
         }
 
         static void AddRequestPartItem(List<MappingRequestPartItem> items, IOperationInfo operationInfo, bool isHeader)
