@@ -170,6 +170,10 @@ namespace Zenranix.Modeler.Integration.View
 		{
 			ElementTreeView  = null;
 			trvElements.Model = null;
+			btnExpandAll	.Enabled	= false;
+			btnCollapseAll	.Enabled	= false;
+			btnCheckAll		.Enabled	= false;
+			btnUncheckAll	.Enabled	= false;
 		}
 
 		public TreeNodeAdv	Root	=> trvElements.Root;
