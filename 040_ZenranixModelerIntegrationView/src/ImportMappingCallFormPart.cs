@@ -109,7 +109,7 @@ namespace Zenranix.Modeler.Integration.View
 			}
 			else
 			{
-				ContentType? contentType = list?.FirstOrDefault();
+				ContentType? contentType = list?.Cast<ContentType?>().FirstOrDefault();
 				if (contentType.HasValue && importMappingCall.ContentType != contentType.Value)
 				{
 					importMappingCall.ContentType = contentType.Value;
