@@ -125,7 +125,7 @@ namespace Zenranix.Modeler.Integration.View
 
 			// An association outside the allowed set is cleared and the switch turned off, so the
 			// check below does not demand a new one.
-			if (mappingElement.GetAllowedAssociations().All(a => mappingElement.AssociationId != a.Identifier))
+			if (mappingElement.AssociationId != null && mappingElement.GetAllowedAssociations().All(a => mappingElement.AssociationId != a.Identifier))
 			{
 				mappingElement.AssociationId = null;
 				setAssociation = false;
