@@ -14,7 +14,7 @@ namespace Zenranix.Modeler.Integration.View
 			sb.Append("<p>");
 			sb.AppendFormat("<div><strong>{0}</strong></div>", operationInfo.Name);
 			string documentation = HttpUtility.HtmlDecode(operationInfo.Documentation);
-			sb.AppendFormat("<div>{0}</div>", documentation);
+			sb.AppendFormat("<div>{0}</div>", HttpUtility.HtmlEncode(documentation));
 			sb.Append("</p>");
 
 			sb.Append("<p>");
