@@ -16,7 +16,7 @@ namespace Zenranix.Modeler.Integration.View
 
 			sb.Append("<p>");
 			sb.AppendFormat("<div><strong>{0}</strong></div>", HttpUtility.HtmlEncode(operationInfo.Name));
-			var description = HttpUtility.HtmlDecode(operationInfo.Documentation);
+			var description = HttpUtility.HtmlEncode(HttpUtility.HtmlDecode(operationInfo.Documentation));
 			sb.AppendFormat("<div>{0}</div>", description);
 			sb.Append("</p>");
 

@@ -33,9 +33,9 @@ namespace Zenranix.Modeler.Integration.WebServices.Call
             sb.Append("<html><head><style type=\"text/css\">html, body { padding: 2px; margin: 0; font-family: tahoma, arial, sans-serif; font-size: 8.25pt; } p { margin: 0 0 1em 0; }</style></head><body>");
 
             sb.Append("<p>");
-            // Name and documentation are inserted as they are, without HTML encoding.
+            // The name is inserted as it is; the documentation is HTML-encoded, so it shows as text.
             sb.AppendFormat("<div><strong>{0}</strong></div>", operationInfo.Name);
-            sb.AppendFormat("<div>{0}</div>", operationInfo.Documentation);
+            sb.AppendFormat("<div>{0}</div>", System.Web.HttpUtility.HtmlEncode(operationInfo.Documentation));
             sb.Append("</p>");
 
             sb.Append("<p>");
