@@ -122,7 +122,7 @@ namespace Zenranix.Modeler.Integration.View
             AddOtherSides(resourcesToAdd);
             // The caller gets the resource of the selected entity, not of a parent, and Last picks
             // the one just added if that entity was already listed.
-            return service.Resources.Last(e => e.Entity.Identifier.Equals(sourceEntity.Identifier));
+            return service.Resources.Last(e => e.Entity != null && e.Entity.Identifier.Equals(sourceEntity.Identifier));
         }
 
         private string GenerateAddGeneralizationsQuestion(IEnumerable<IEntity> entities)
@@ -146,7 +146,7 @@ namespace Zenranix.Modeler.Integration.View
             var unpublishedGeneralizations = GetUnpublishedGeneralizations(sourceEntity.Generalization);
             // A published parent hides only itself: its own parents still come through the
             // recursion, so a gap in the chain is filled without re-adding the published link.
-            var parentAlreadyPublished = service.Resources.Any(resource => resource.Entity.Identifier.Equals(sourceEntity.Generalization.Identifier));
+            var parentAlreadyPublished = service.Resources.Any(resource => resource.Entity != null && resource.Entity.Identifier.Equals(sourceEntity.Generalization.Identifier));
             return !parentAlreadyPublished ? unpublishedGeneralizations.Prepend(sourceEntity.Generalization) : unpublishedGeneralizations;
         }
 
