@@ -194,7 +194,7 @@ namespace Zenranix.Modeler.Integration.View
                 service.AuthenticationTypes.Clear();
             }
 
-            SetCustomAuthentication(value);
+            SetCustomAuthentication(value && oldSelection.Contains(RestAuthenticationType.Microflow));
         }
 
         private void AddAuthenticationControls(IGroup security)
@@ -209,7 +209,11 @@ namespace Zenranix.Modeler.Integration.View
                 .Set(v => SetAuthenticationType(RestAuthenticationType.Session, v));
             methods.AddColumn(ColumnWidth.Absolute(100)).AddCheckBox("C&ustom")
                 .Get(() => HasAuthenticationType(RestAuthenticationType.Microflow))
-                .Set(v => UndoManager.Do(service, "set custom authentication", () => SetCustomAuthentication(v)));
+                .Set(v =>
+                {
+                    if (v || service.AuthenticationTypes.Any(t => t != RestAuthenticationType.Microflow))
+                        UndoManager.Do(service, "set custom authentication", () => SetCustomAuthentication(v));
+                });
             
             // The selector also appears when a microflow is set without the Custom method, so that
             // reference stays visible and can be changed.
