@@ -36,7 +36,7 @@ namespace Zenranix.Modeler.Integration.View
         public bool IsConfigured(IModule module, HashSet<IIdentifier> publicIds)
         {
             // services should have least one roleId assigned
-            return module.GetDocuments<PublishedRestService>().All(os => os.AllowedRoleIds.Any());
+            return module.GetDocuments<PublishedRestService>().Where(x => x.AuthenticationTypes.Any()).All(os => os.AllowedRoleIds.Any());
         }
     }
 }
