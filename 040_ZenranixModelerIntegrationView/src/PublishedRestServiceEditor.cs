@@ -383,6 +383,7 @@ namespace Zenranix.Modeler.Integration.View
         /// parameters.
         /// </summary>
         private bool WasImportMappingOnTheOperationDeleted => focusObject is PublishedRestServiceOperation 
+                                                              && operation.ImportMappingId != null
                                                               && operation.ImportMappingId.Resolve<ImportMapping>(operation) == null;
 
         private void FocusElement()
