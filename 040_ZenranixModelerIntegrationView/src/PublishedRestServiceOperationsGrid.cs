@@ -148,7 +148,7 @@ namespace Zenranix.Modeler.Integration.View
                 "Are you sure you want to delete operation '" + publishedRestServiceOperation.LocationDescription + "'?"))
             {
                 // The removal is registered as one undoable step.
-                UndoManager.Do(publishedRestServiceOperation, "Delete operation", () => this.resource.Operations.Remove(publishedRestServiceOperation));
+                UndoManager.Do(resource, "Delete operation", () => this.resource.Operations.Remove(publishedRestServiceOperation));
             }
         }
 
