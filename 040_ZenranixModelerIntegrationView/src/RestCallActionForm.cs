@@ -243,6 +243,7 @@ namespace Zenranix.Modeler.Integration.View
                     break;
                 case RequestHandlingType.Custom:
                     requestTab.AddLabel("Build the request using a text template. You have to supply the complete text for the request part yourself.");
+                    action.RequestHandling = customRequestHandling;
                     templateFormPart.CollectControls(requestTab, false);
                     break;
                 case RequestHandlingType.FormData:
