@@ -128,7 +128,7 @@ namespace Zenranix.Modeler.Integration.View
             {
                 cloudDeploymentFinished = true;
                 DetermineApplicationRootUrl();
-                RuntimeStopped?.Invoke();
+                RuntimeStarted?.Invoke();
             }
         }
 
