@@ -21,14 +21,15 @@ namespace Zenranix.Modeler.Integration.View
         public SelectIcon(DomainModelMappingWizard wizard, ElementNode rootNode)
             : base(wizard)
         {
-            // Defaults to generating a microflow; when CanGenerateMicroflow is false no control
-            // can clear it, so the summary and the generator still see true.
-            GenerateMicroflow = true;
-
             // Mapping elements are created here in the constructor, before any control is shown,
             // so the mapping already holds them when this page appears.
             var mappingElementGenerator = new MappingElementGenerator((IMappingDocument)Wizard.ImportMapping);
             mappingElementGenerator.CreateMappingElements(rootNode);
+
+            // Defaults to generating a microflow only when CanGenerateMicroflow allows one, since
+            // no control is shown to change it otherwise. Read after the elements exist, as it
+            // counts the mapping's root elements.
+            GenerateMicroflow = Wizard.CanGenerateMicroflow;
         }
 
         public override string Title

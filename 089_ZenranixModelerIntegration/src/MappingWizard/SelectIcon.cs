@@ -20,15 +20,15 @@ namespace Zenranix.Modeler.Integration.MappingWizard
 
         public SelectIcon(DomainModelMappingWizard wizard, SchemaNodeViewModel rootNode) : base(wizard)
         {
-            // Defaults to true even when CanGenerateMicroflow is false and no option is shown, so
-            // the summary still lists a microflow.
-            this.GenerateMicroflow = true;
             var importMappingObjectElements = new List<ImportMappingObjectElement>();
             ImportMappingGenerator generator = new ImportMappingGenerator();
             // Builds the mapping elements from the single chosen root node and replaces the
             // mapping's element list.
             generator.CreateMappingElements(this.Wizard.ImportMapping, new [] { rootNode }, importMappingObjectElements, null, false);
             this.Wizard.ImportMapping.SetElements(importMappingObjectElements);
+            // Defaults to generating a microflow only when CanGenerateMicroflow allows one, since
+            // no option is shown otherwise.
+            this.GenerateMicroflow = this.Wizard.CanGenerateMicroflow;
         }
 
         public bool GenerateMicroflow { get; set; }
