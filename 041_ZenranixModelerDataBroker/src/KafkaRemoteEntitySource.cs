@@ -175,9 +175,9 @@ namespace Zenranix.Modeler.DataBroker
       // it.
       if (((RemoteEntitySource) this).SchemaEntity == null)
       {
-        // This dereferences ConsumedKafkaService, so it needs the service still resolvable when
-        // only its schema lacks the entity.
-        problems.AddError(ProblemDescriptions.CE3243__ENTITY_REMOVED_FROM_SERVICE(this.RemoteName, this.ConsumedKafkaService.ServiceName, ((NamedDocument) this.ConsumedKafkaService).Name)).At((IDocumentObject) this.Container).AddTasks(new Action<TaskRegistry>(this.DeleteEntity));
+        // The service may no longer be resolvable, in which case the stored document name is used.
+        var service = this.ConsumedKafkaService;
+        problems.AddError(ProblemDescriptions.CE3243__ENTITY_REMOVED_FROM_SERVICE(this.RemoteName, service?.ServiceName ?? "", ((NamedDocument?) service)?.Name ?? this.GetSourceDocumentName() ?? "")).At((IDocumentObject) this.Container).AddTasks(new Action<TaskRegistry>(this.DeleteEntity));
         return;
       }
       // An empty topic name is reported, but the ID check still runs, so both errors can show
