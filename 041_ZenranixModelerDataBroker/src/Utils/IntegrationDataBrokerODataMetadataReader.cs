@@ -108,9 +108,10 @@ namespace Zenranix.Modeler.DataBroker.Utils
             IEdmProperty edmProperty,
             IEdmVocabularyAnnotation annotation)
         {
-            // The cast assumes annotated properties belong to entity types; a property on a
-            // complex type would make this cast throw.
-            var parentEntity = (IEdmEntityType)edmProperty.DeclaringType;
+            // Only properties declared on entity types are handled; annotations on properties
+            // of complex types are skipped.
+            var parentEntity = edmProperty.DeclaringType as IEdmEntityType;
+            if (parentEntity == null) return;
             var attr = oDataMetadata.Schema.Entities
                 .FirstOrDefault(e => e.Name == parentEntity.Name)
                 ?.Attributes.FirstOrDefault(a => a.RemoteName == edmProperty.Name);
