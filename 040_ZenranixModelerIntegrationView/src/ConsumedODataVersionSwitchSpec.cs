@@ -159,6 +159,12 @@ namespace Zenranix.Modeler.Integration.View
 
         private void CollectUpdateVersion(IGroup spec, ServiceEndpoint endpoint, Image serviceIcon)
         {
+            // With no endpoints nothing is selected, so there is no version to show.
+            if (endpoint == null)
+            {
+                return;
+            }
+
             // An empty environment name is passed, so the chosen side shows none; the group label
             // above already names the environment.
             CollectReadOnlyVersion(spec, endpoint.ApplicationId, serviceIcon, endpoint.ServiceName, endpoint.Version, string.Empty);

@@ -166,6 +166,12 @@ namespace Zenranix.Modeler.DataBroker.View
 
         private void CollectUpdateVersion(IGroup spec, ServiceEndpoint endpoint, Image serviceIcon)
         {
+            // With no endpoints nothing is selected, so there is no version to show.
+            if (endpoint == null)
+            {
+                return;
+            }
+
             // An empty environment name is passed, so the update side shows no environment label.
             CollectReadOnlyVersion(spec, endpoint.ApplicationId, serviceIcon, endpoint.ServiceName, endpoint.Version, string.Empty);
         }
@@ -244,9 +250,15 @@ namespace Zenranix.Modeler.DataBroker.View
             SelectedServiceEndpoint = endpoint;
             SelectedResult = Result.Failure<(DataHubServiceDetailsData, ODataMetadata, string)>("Please wait until loading is done!");
             SelectedDiffText = "Loading...";
-            // When selections change quickly, overlapping loads can finish in any order, and the
-            // last one to complete decides the result.
-            SelectedResult = await composer.ComposeAsync(service, endpoint.CatalogUrl);
+            // When selections change quickly, overlapping loads can finish in any order, so only
+            // a load for the currently selected endpoint is applied.
+            var result = await composer.ComposeAsync(service, endpoint.CatalogUrl);
+            if (SelectedServiceEndpoint != endpoint)
+            {
+                return;
+            }
+
+            SelectedResult = result;
             OnComplete(SelectedResult, form);
         }
 
