@@ -64,7 +64,7 @@ namespace Zenranix.Modeler.DataBroker.View.ViewModels
         }
 
         private void AddUnexposedDomainEntityAttributes() {
-            foreach (var attribute in UnexposedAttributesFromDomainEntity()) {
+            foreach (var attribute in UnexposedAttributesFromDomainEntity() ?? Enumerable.Empty<IAttr>()) {
                 var attributeViewModel = new PublishedKafkaResourceAttributeViewModel(dialogs, attribute);
                 attributeViewModel.PropertyChanged += HandleAttributeViewModelPropertyChanged;
                 _attributes.Add(attributeViewModel);
