@@ -249,7 +249,9 @@ namespace Zenranix.Modeler.Integration.View.Windows.ViewPlugins
 			}
 			
 			if(SelectedChild != null) {
-				nextSelectedChildFound = Children.Any(uc => ((IEquatable<T>)SelectedChild).Equals((T)uc));
+				UserControl matchingChild = Children.FirstOrDefault(uc => ((IEquatable<T>)SelectedChild).Equals((T)uc));
+				nextSelectedChildFound = matchingChild != null;
+				this.SelectedChild = matchingChild;
 			}
 			if (!nextSelectedChildFound)
             {
