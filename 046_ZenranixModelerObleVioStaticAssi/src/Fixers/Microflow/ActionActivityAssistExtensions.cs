@@ -9,15 +9,15 @@ namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.Fixers.Microf
     internal static class ActionActivityAssistExtensions
     {
         /// <summary>
-        /// Offsets the current middle point right by the other object's right edge plus half this
-        /// width plus a default flow length; it is added to the existing x, not set.
+        /// Sets the middle point's x to the other object's right edge plus half this
+        /// width plus a default flow length; the existing y is kept.
         /// </summary>
         public static void MoveToRightOf(this ActionActivity activity, IMicroflowObject other)
         {
             var defaultFlowLength = ExpansionExtensions.FLOW_DEFAULT_LENGTH;
             var xCoordinate = (int)Math.Round((double)other.GetRectangle().Right + activity.Size.Width / 2 + defaultFlowLength);
             var middlePoint = activity.GetMiddlePoint();
-            middlePoint.Offset(new System.Drawing.Point(xCoordinate, 0));
+            middlePoint.Offset(new System.Drawing.Point(xCoordinate - middlePoint.X, 0));
             activity.SetMiddlePoint(middlePoint);
         }
 

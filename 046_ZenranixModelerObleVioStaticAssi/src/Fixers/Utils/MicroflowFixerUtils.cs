@@ -14,9 +14,8 @@ namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.Fixers.Utils
             // plus the flow gap. For example, 200 + 60/2 + gap.
             int newLeft = (int)Math.Round(other.GetRectangle().Right + activity.Size.Width / 2 + gap);
             var p = activity.GetMiddlePoint();
-            // Offset adds newLeft to the current X instead of setting it, so the shift also
-            // includes the old position.
-            p.Offset(new Point(newLeft, 0));
+            // The offset is taken from the current X, so the new X is newLeft.
+            p.Offset(new Point(newLeft - p.X, 0));
             activity.SetMiddlePoint(p);
         }
     }
