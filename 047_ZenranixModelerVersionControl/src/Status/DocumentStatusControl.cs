@@ -367,7 +367,7 @@ namespace Zenranix.Modeler.VersionControl.Status
         public void HandleSomethingChanged(UnitStatusItem projectItem)
         {
             InitData(projectItem);
-            grid.Rebuild();
+            InitGrid();
             // If the documents level is active, reloading and rebuilding is enough. Otherwise the
             // property level is showing and has to be pointed at the matching row in the reloaded
             // list.
@@ -529,10 +529,9 @@ namespace Zenranix.Modeler.VersionControl.Status
 
         internal void HandleSomethingChanged(LegacyDocumentStatusItem _item, ConflictsDisplayMode _mode)
         {
-            // Captions and mode are refreshed here, but the columns stay as the last InitGrid
-            // built them.
+            // Captions, mode and the columns that follow them are rebuilt for the reloaded item.
             this.InitData(_item, _mode);
-            grid.Rebuild();
+            this.InitGrid();
         }
 
         protected override void Dispose(bool disposing)
