@@ -333,10 +333,10 @@ namespace Zenranix.Modeler.Theming.Windows
         {
             var wpfWindow = window.ToNative();
 
-            // The startup location is set when the window loads, after any Owner has been
-            // assigned. A window with an owner is centered on it, and one without an owner is
-            // centered on the screen.
-            wpfWindow.Loaded += (sender, args) =>
+            // The startup location is set when the native source is initialized, after any Owner
+            // has been assigned and before the window is placed. A window with an owner is
+            // centered on it, and one without an owner is centered on the screen.
+            wpfWindow.SourceInitialized += (sender, args) =>
             {
                 wpfWindow.WindowStartupLocation = (wpfWindow.Owner == null) ? WindowStartupLocation.CenterScreen : WindowStartupLocation.CenterOwner;
             };
