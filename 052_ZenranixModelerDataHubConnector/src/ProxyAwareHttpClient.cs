@@ -21,18 +21,23 @@ namespace Zenranix.Modeler.DataHubConnector
         public async Task<HttpWebResponse> RequestAsync(Uri uri, string userAgent = null,
             IEnumerable<(string key, string value)> headers = null)
         {
-            var request = WebRequest.CreateHttp(uri);
-
-            headers?.ForEach(header => request.Headers.Add(header.key, header.value));
-
-            if (!string.IsNullOrEmpty(userAgent))
+            Func<HttpWebRequest> createRequest = () =>
             {
-                request.UserAgent = userAgent;
-            }
+                var request = WebRequest.CreateHttp(uri);
 
-            // The retry re-invokes GetResponseAsync on the same request object, so the lambda
-            // captures that instance rather than building a new request.
-            return (HttpWebResponse)await GetWithProxyAsync(() => request.GetResponseAsync());
+                headers?.ForEach(header => request.Headers.Add(header.key, header.value));
+
+                if (!string.IsNullOrEmpty(userAgent))
+                {
+                    request.UserAgent = userAgent;
+                }
+
+                return request;
+            };
+
+            // Each invocation builds a new request object, so the retry does not reuse a
+            // request that was already sent.
+            return (HttpWebResponse)await GetWithProxyAsync(() => createRequest().GetResponseAsync());
         }
 
         /// <summary>

@@ -26,19 +26,24 @@ namespace Zenranix.Modeler.Utility.Rest
             string userAgent = null,
             IEnumerable<(string Name, string Value)> headers = null)
         {
-            var request = WebRequest.CreateHttp(uri);
-            // Headers are added before the request is sent. Duplicate names are passed straight to
-            // the header collection.
-            headers?.ForEach(header => request.Headers.Add(header.Name, header.Value));
-
-            if (!string.IsNullOrEmpty(userAgent))
+            Task<WebResponse> SendRequestAsync()
             {
-                request.UserAgent = userAgent;
+                var request = WebRequest.CreateHttp(uri);
+                // Headers are added before the request is sent. Duplicate names are passed straight to
+                // the header collection.
+                headers?.ForEach(header => request.Headers.Add(header.Name, header.Value));
+
+                if (!string.IsNullOrEmpty(userAgent))
+                {
+                    request.UserAgent = userAgent;
+                }
+
+                return request.GetResponseAsync();
             }
 
-            // The func is handed over as a delegate so that a retry calls GetResponseAsync again
-            // on the same request object.
-            var response = await GetWithProxyAsync(request.GetResponseAsync).ConfigureAwait(false);
+            // Each call builds a new request object, so a retry does not reuse a request that was
+            // already sent.
+            var response = await GetWithProxyAsync(SendRequestAsync).ConfigureAwait(false);
             return (HttpWebResponse)response;
         }
 
