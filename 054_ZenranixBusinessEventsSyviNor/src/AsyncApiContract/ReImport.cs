@@ -86,7 +86,7 @@ namespace Zenranix.BusinessEvents.SyviNor.AsyncApiContract
 
                 // The current document is parsed again for every operation. currentEvent may be
                 // null when the stored document lacks this event; GetReImportCommandsForEvent
-                // reads its EventName and Channel without a null check.
+                // then skips the prefix and channel comparisons.
                 var currentEvent = parser.GetDefinitionModelFromAsyncApiContract(service.Document).Events
                     .FirstOrDefault(i => i.EventNameWithoutPrefix == operationImplementation.MessageName);
 
@@ -100,17 +100,20 @@ namespace Zenranix.BusinessEvents.SyviNor.AsyncApiContract
         {
             var messageName = operationImplementation.MessageName;
 
-            // if event prefix changes, we will end up a new entity since the names are different
-            var prefixInCurrentName = ZenranixBuildExtension.Utils.PrefixOfEventNameWithPrefix(currentEvent.EventName);
-            var prefixInNewName = ZenranixBuildExtension.Utils.PrefixOfEventNameWithPrefix(newEventOfSubscription.EventName);
-            if (prefixInNewName != prefixInCurrentName)
+            if (currentEvent is not null)
             {
-                yield return new ChangePrefixCommand(prefixInCurrentName, prefixInNewName, currentEvent.EventNameWithoutPrefix);
-            }
+                // if event prefix changes, we will end up a new entity since the names are different
+                var prefixInCurrentName = ZenranixBuildExtension.Utils.PrefixOfEventNameWithPrefix(currentEvent.EventName);
+                var prefixInNewName = ZenranixBuildExtension.Utils.PrefixOfEventNameWithPrefix(newEventOfSubscription.EventName);
+                if (prefixInNewName != prefixInCurrentName)
+                {
+                    yield return new ChangePrefixCommand(prefixInCurrentName, prefixInNewName, currentEvent.EventNameWithoutPrefix);
+                }
 
-            if (currentEvent.Channel != newEventOfSubscription.Channel)
-            {
-                yield return new ChangeChannelCommand(messageName, currentEvent.Channel, newEventOfSubscription.Channel);
+                if (currentEvent.Channel != newEventOfSubscription.Channel)
+                {
+                    yield return new ChangeChannelCommand(messageName, currentEvent.Channel, newEventOfSubscription.Channel);
+                }
             }
 
             // If the entity no longer resolves, attribute removals and additions cannot be worked
