@@ -285,6 +285,7 @@ namespace Zenranix.BusinessEvents.SyviNor.AsyncApiService.Service
                 return;
             }
             onCancel(this.attribute);
+            attribute = null;
             this.attributeDefinitionDialog.Close();
         }
 
