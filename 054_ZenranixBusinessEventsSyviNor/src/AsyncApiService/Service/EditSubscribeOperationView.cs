@@ -50,7 +50,7 @@ internal class EditSubscribeOperationView
             {
                 // The current handler is preselected, and AllowNone is false, so the selector
                 // cannot clear the handler.
-                var options = new DocumentSelectorDialogOptions<IMicroflow>(controller.document, subscribeOperation.Microflow.Resolve()) { AllowNone = false };
+                var options = new DocumentSelectorDialogOptions<IMicroflow>(controller.document, subscribeOperation.Microflow?.Resolve()) { AllowNone = false };
                 var result = await selectorService.SelectDocumentAsync(options);
 
                 // Cancelling or returning no selection keeps the earlier choice and the shown
@@ -65,7 +65,10 @@ internal class EditSubscribeOperationView
             {
                 // This opens the saved handler, not a newly selected one that has not been
                 // confirmed with OK.
-                dockingWindowService.TryOpenEditor(subscribeOperation.Microflow.Resolve(), null);
+                if (subscribeOperation.Microflow?.Resolve() is IMicroflow microflow)
+                {
+                    dockingWindowService.TryOpenEditor(microflow, null);
+                }
             }),
             AddEditControls.CreateDescription("The handler microflow will be triggered when the business event is received. ")
         ], () =>

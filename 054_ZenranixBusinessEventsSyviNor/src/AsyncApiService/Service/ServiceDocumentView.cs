@@ -1029,7 +1029,7 @@ namespace Zenranix.BusinessEvents.SyviNor.AsyncApiService.Service
                         Binding.Property<IServiceOperation, Image>(operation => controller.GetMFIcon()),
                     TextBinding =
                         Binding.Property<IServiceOperation, string>(
-                            operation => operation.Microflow.Resolve().Name)
+                            operation => operation.Microflow == null ? null : operation.Microflow.Resolve().Name)
                 },
                 HeaderText = "Handler microflow",
                 Expand = true,
