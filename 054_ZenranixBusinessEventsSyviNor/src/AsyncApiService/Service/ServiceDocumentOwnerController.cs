@@ -55,9 +55,9 @@ namespace Zenranix.BusinessEvents.SyviNor.AsyncApiService.Service
 
         /// <summary>
         /// One message per channel: the first message of each channel is taken as the event, and a
-        /// channel with no messages yields null here.
+        /// channel with no messages is skipped here.
         /// </summary>
-        public IEnumerable<IMessage> EditableMessages => definition.GetChannels().Select(channel => channel.GetMessages().FirstOrDefault());
+        public IEnumerable<IMessage> EditableMessages => definition.GetChannels().Select(channel => channel.GetMessages().FirstOrDefault()).Where(message => message != null);
         public override bool CanEditDefinition => true;
         /// <summary>
         /// A new model is built from the document on every access, so callers see current state but
@@ -272,11 +272,12 @@ namespace Zenranix.BusinessEvents.SyviNor.AsyncApiService.Service
                 return;
             }
 
+            // The attribute is looked up before the transaction starts, so a name mismatch
+            // throws without leaving a transaction open.
+            var messageAttribute = ModelToAttribute(attribute, eventDefinition);
             // transactions are here, because we want to discard them when cancelled
             var transaction = model.StartTransaction("Edit attribute definition");
-            // The attribute is looked up before the transaction's dialog opens, so a name mismatch
-            // throws with the transaction still open.
-            var attributeDialog = new AttributeDefinitionViewEdit(eventDefinitionDialog, ModelToAttribute(attribute, eventDefinition), model,
+            var attributeDialog = new AttributeDefinitionViewEdit(eventDefinitionDialog, messageAttribute, model,
                 () =>
                 {
                     editDefinitionAttributesInSyncService.ForceSyncToEntity(model, document, message);
