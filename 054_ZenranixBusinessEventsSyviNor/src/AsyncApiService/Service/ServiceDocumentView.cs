@@ -322,7 +322,7 @@ namespace Zenranix.BusinessEvents.SyviNor.AsyncApiService.Service
                 ControllerAsOwner.MoveAttribute(SelectedAttributeDefinition, SelectedEventDefinition,
                     -1, () => { attributeGrid.SelectRow(initialSelectedRow - 1); });
             })
-                { Text = "Move up", Image = themeService.MoveUp, Enabled = true };
+                { Text = "Move up", Image = themeService.MoveUp, Enabled = false };
             attributeMoveDown = new ToolBarButton((_, _) =>
             {
                 var initialSelectedRow = attributeGrid.SelectedRow;
@@ -330,7 +330,7 @@ namespace Zenranix.BusinessEvents.SyviNor.AsyncApiService.Service
                     1, () => { attributeGrid.SelectRow(initialSelectedRow - 1); });
                 attributeGrid.SelectRow(initialSelectedRow + 1);
             })
-                { Text = "Move down", Image = themeService.MoveDown, Enabled = true };
+                { Text = "Move down", Image = themeService.MoveDown, Enabled = false };
 
             // The attributes section must be built before the events section.
             // BusinessEventsSection calls FillAttributes and UpdateDefinitionButtons, which need
