@@ -73,9 +73,13 @@ namespace Zenranix.BusinessEvents.SyviNor
 
             using (var transaction = model.StartTransaction("Create Business Events service"))
             {
-                // Can return null when the name is taken, and then businessEvents.Id below would
-                // throw.
+                // Can return null when the name is taken, and then null is returned without a
+                // commit.
                 var businessEvents = CreateServiceFromContract(model, folderBase, name, result.Item1, result.Item2);
+                if (businessEvents == null)
+                {
+                    return null;
+                }
                 transaction.Commit();
 
                 analyticsService.SendEvent("DNL_CONNECTOR_DB_BUSINESS_EVENT_SERVICE_DOCUMENT_IMPORTED_ASYNCAPI_CONTRACT", new Dictionary<string, string> { { "document_id", businessEvents.Id } });
