@@ -133,15 +133,15 @@ internal class DraggableBusinessEvent(IModel model,
         {
             this.eventImplementationService.AddPublishEventImplementation(this.model, this.eventModel!,
                 this.serviceDocument!, domainModel!,
-                dropLocation!.Value, null);
-            microflowLocation = new Location(dropLocation.Value.X + 20, dropLocation.Value.Y + 20);
+                dropLocation.GetValueOrDefault(), null);
+            microflowLocation = new Location(dropLocation.GetValueOrDefault().X + 20, dropLocation.GetValueOrDefault().Y + 20);
         }
 
         if (selection.shouldAddSubscribeImplementation)
         {
             Microflows.IMicroflow? subscribeMf = this.eventImplementationService.AddSubscribeEventImplementation(this.model, this.eventModel!,
                 this.serviceDocument!, domainModel!,
-                microflowLocation!.Value, null, null);
+                microflowLocation.GetValueOrDefault(), null, null);
             this.dockingWindowService.TryOpenEditor(subscribeMf, null);
         }
         
