@@ -131,7 +131,7 @@ internal class RegisterAdminAction
         EDC_RestService.Excluded = false;
         EDC_JavaAction.Excluded = false;
         
-        EDC_JavaAction.Excluded = false;
+        EDC_Microflow.Excluded = false;
         AddRegisterAmdinActionJavaActionToMicroflow();
         transaction.Commit();
     }
