@@ -123,7 +123,7 @@ namespace Zenranix.DatabaseConnector.Extension.CustomActivity
 
         private void RemoveParameterMapping(IExecuteDatabaseQueryAction aExecuteDatabaseQueryActivity)
         {
-            foreach (var parameterMapping in aExecuteDatabaseQueryActivity.GetParameterMappings())
+            foreach (var parameterMapping in aExecuteDatabaseQueryActivity.GetParameterMappings().ToList())
             {
                 aExecuteDatabaseQueryActivity.RemoveParameterMapping(parameterMapping);
             }
