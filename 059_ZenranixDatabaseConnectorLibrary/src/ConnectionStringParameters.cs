@@ -101,14 +101,13 @@ namespace Zenranix.DatabaseConnector.Library
                         accountName = GetSnowflakeAccountName(accountName);
                         connectionStringBuilder.Add("port", aDatabaseConfigurationDTO.Port);
                         // The database field may hold "db,warehouse"; with no comma databaseInfo
-                        // has one element, and databaseInfo[1] is then read only when no Warehouse
-                        // property exists.
+                        // has one element, and the field then supplies no warehouse.
                         var databaseInfo = GetSnowflakeDatabaseInfo(aDatabaseConfigurationDTO.DatabaseName);
                         connectionStringBuilder.Add("db", databaseInfo[0]);
                         additionalProperties.TryGetValue("Warehouse", out var warehouseProperty);
                         // An explicit Warehouse property wins over the warehouse stored after the
                         // comma in the database field.
-                        var warehouse = warehouseProperty?.Value  ?? databaseInfo[1];
+                        var warehouse = warehouseProperty?.Value  ?? (databaseInfo.Length > 1 ? databaseInfo[1] : null);
                         connectionStringBuilder.Add("warehouse", warehouse);
                         additionalProperties.TryGetValue("UserRole", out var roleProperty);
                         connectionStringBuilder.Add("role", roleProperty?.Value);
