@@ -153,8 +153,8 @@ namespace Zenranix.DataImporter.ZenranixBuildExtension
             Template templateDocument = new MxReadDocument(template).ReadDocument(true) ?? throw new DataImporterBuildException("Failed to read template document");
             string templateJson = JsonUtils.GetJson(templateDocument);
             // Single quotes turn the JSON into a string literal expression; a quote inside the
-            // JSON text is not escaped here.
-            string strTemplateJson = $"{"'"}{templateJson}{"'"}";
+            // JSON text is doubled so the literal stays intact.
+            string strTemplateJson = $"{"'"}{templateJson.Replace("'", "''")}{"'"}";
             string strTemplateKey = $"{runtimeJavaAction.QualifiedName.FullName}.MappingTemplate";
             CommonUtils.AddJavaActionParameterMapping(model, javaActionCall, model.ToQualifiedName<IJavaActionParameter>(strTemplateKey).Resolve(), strTemplateJson);
 
@@ -270,7 +270,7 @@ namespace Zenranix.DataImporter.ZenranixBuildExtension
 
                     SetTemplateJsonParam(model, runtimeJavaAction, javaActionCall, template);
 
-                    string strSheetName = $"{"'"}{excelSheet.Name}{"'"}";
+                    string strSheetName = $"{"'"}{excelSheet.Name.Replace("'", "''")}{"'"}";
                     string strSheetNameKey = $"{runtimeJavaAction.QualifiedName.FullName}.SheetName";
 
                     CommonUtils.AddJavaActionParameterMapping(model, javaActionCall, model.ToQualifiedName<IJavaActionParameter>(strSheetNameKey).Resolve(), strSheetName);
@@ -412,7 +412,7 @@ namespace Zenranix.DataImporter.ZenranixBuildExtension
             Template templateDocument = new MxReadDocument(template).ReadDocument(true) ?? throw new DataImporterBuildException("Failed to read template document");
 
             string templateJson = JsonUtils.GetJson(templateDocument) ?? throw new DataImporterBuildException("Template cannot be null");
-            string strTemplateJson = $"{"'"}{templateJson}{"'"}";
+            string strTemplateJson = $"{"'"}{templateJson.Replace("'", "''")}{"'"}";
             string strTemplateKey = $"{runtimeJavaAction.QualifiedName.FullName}.TemplateJSON";
             CommonUtils.AddJavaActionParameterMapping(model, javaActionCall, model.ToQualifiedName<IJavaActionParameter>(strTemplateKey).Resolve(), strTemplateJson);
         }
