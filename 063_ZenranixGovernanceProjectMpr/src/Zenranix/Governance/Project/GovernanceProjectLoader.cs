@@ -61,8 +61,12 @@ internal class GovernanceProjectLoader(
             throw new Exception($"Project file '{mprFilePath}' does not exist.");
         }
 
-        // The returned result is not inspected here; only a metadata retrieval failure throws.
-        CheckVersion(RetrieveMetadata(mprFilePath), allowProjectConversion);
+        // A metadata retrieval failure or a failed version check throws.
+        var versionCheck = CheckVersion(RetrieveMetadata(mprFilePath), allowProjectConversion);
+        if (versionCheck.Failed)
+        {
+            throw new Exception(versionCheck.ErrorMessage);
+        }
         MprObject.UseTypeCache = true;
 
         IProject project;
