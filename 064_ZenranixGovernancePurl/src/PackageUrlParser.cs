@@ -71,6 +71,10 @@ namespace Zenranix.Governance.Purl
 			{
 				return Result.Failure<PackageUrl>(e);
 			}
+			catch (ArgumentException e)
+			{
+				return Result.Failure<PackageUrl>(e);
+			}
 		}
 
 		private static bool IsRelevantPathElement(string element)
@@ -88,7 +92,7 @@ namespace Zenranix.Governance.Purl
 			}
 
 			// A key without '=' maps to "", which PackageUrl then drops; a repeated key makes
-			// ToDictionary throw ArgumentException, which is not caught here.
+			// ToDictionary throw ArgumentException, which Parse reports as a failed result.
 			var qualifiersMap = uri.Query[1..]
 				.Split('&')
 				.Select(qualifierKeyValuePair => qualifierKeyValuePair.Split('='))
