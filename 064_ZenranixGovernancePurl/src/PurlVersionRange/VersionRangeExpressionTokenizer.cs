@@ -53,9 +53,9 @@ namespace Zenranix.Governance.Purl.PurlVersionRange
 				}
 			}
 
-			// The loop ends with the counter at 0, so this check never fires; unparseable input
-			// returns the tokens collected so far.
-			if (emptyIterationsThreshold < 0)
+			// The counter only reaches 0 when text remains that no converter can consume, so
+			// unparseable input is reported with the tokens collected so far.
+			if (emptyIterationsThreshold <= 0)
 			{
 				throw new VersionRangeExpressionTokenizerException(tokens, trimmedExpression);
 			}
