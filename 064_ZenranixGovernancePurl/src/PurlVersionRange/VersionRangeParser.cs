@@ -187,11 +187,11 @@ public class VersionRangeParser
                 value, remainingTokens, "End operator range is expected to be <=, or <", workingTokens);
         }
 
-        // A start with no operator counts as inclusive only through Equal or GreaterThanOrEqual; a
-        // bare start version therefore gives an exclusive lower bound.
+        // A start with no operator, Equal or GreaterThanOrEqual counts as inclusive; a bare start
+        // version therefore gives an inclusive lower bound, as in the single-version case.
         return new VersionRange(
             start,
-            startOperatorToken?.Type is OperatorType.GreaterThanOrEqual or OperatorType.Equal,
+            startOperatorToken?.Type is null or OperatorType.GreaterThanOrEqual or OperatorType.Equal,
             end,
             endOperatorToken.Type == OperatorType.LessThanOrEqual);
     }
