@@ -74,7 +74,8 @@ namespace Zenranix.Modeler.Analytics.DPA.TokenManager
         private readonly string clientSecret;
         private readonly TimeSpan expirationBuffer;
         /// <summary>
-        /// Counts requests across calls; it is only reset after a success.
+        /// Counts requests across calls; it is reset after a success or when the retry limit is
+        /// reached.
         /// </summary>
         private int totalAttempts;
         private readonly int maxRetryCount;
@@ -126,6 +127,7 @@ namespace Zenranix.Modeler.Analytics.DPA.TokenManager
             // giving up.
             if (totalAttempts > maxRetryCount)
             {
+                totalAttempts = 1;
                 throw new MaxRetryCountReachedException($"Unable to get the token after {maxRetryCount} tries.");
             }
 
