@@ -101,10 +101,11 @@ namespace Zenranix.Modeler.Analytics.DPA.TokenManager
             {
                 await EnsureOktaTokenManagerOptionsAsync().ConfigureAwait(false);
 
-                // The counter persists across calls and resets only on success, so repeated
-                // failures keep the manager throwing.
+                // The counter persists across calls and resets on success or when retries
+                // run out, so a later call can try again.
                 if (totalAttempts > maxRetryCount)
                 {
+                    totalAttempts = 0;
                     throw new MaxRetryCountReachedException($"Unable to get the token after {maxRetryCount} tries.");
                 }
 
