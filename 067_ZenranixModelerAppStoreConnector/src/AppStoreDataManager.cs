@@ -42,8 +42,7 @@ namespace Zenranix.Modeler.AppStoreConnector
 			get
 			{
 				var appStoreUser = getAppStoreUser();
-				// Returns null when no user is signed in, so callers that read username or
-				// password from this property throw NullReferenceException in that case.
+				// Returns null when no user is signed in.
 				return !appStoreUser.HasValue ? (authentication)null : new authentication()
 				{
 					username = appStoreUser.Value.UserName,
@@ -128,8 +127,8 @@ namespace Zenranix.Modeler.AppStoreConnector
 			var getApp = new GetApp
 			{
 				UUID = appId,
-				Username = UserAuthentication.username,
-				Password = UserAuthentication.password,
+				Username = UserAuthentication?.username,
+				Password = UserAuthentication?.password,
 				major = ModelerVersion.Major,
 				minor = ModelerVersion.Minor,
 				patch = ModelerVersion.Build
@@ -291,8 +290,8 @@ namespace Zenranix.Modeler.AppStoreConnector
 		{
 			var getAllVersionsToken = new GetOlderVersions
 			{
-				Username = UserAuthentication.username,
-				Password = UserAuthentication.password,
+				Username = UserAuthentication?.username,
+				Password = UserAuthentication?.password,
 				UUID = appId
 			};
 

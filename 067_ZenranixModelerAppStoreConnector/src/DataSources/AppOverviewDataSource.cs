@@ -50,8 +50,8 @@ namespace Zenranix.Modeler.AppStoreConnector.DataSources
                     getAppsType = (GetAppsPageCountGetAppsType)Enum.Parse(typeof(GetAppsPageCountGetAppsType), type.ToString()),
                     number = (int)number,
                     searchString = searchString,
-                    Username = userAuthentication.username,
-                    Password = userAuthentication.password,
+                    Username = userAuthentication?.username,
+                    Password = userAuthentication?.password,
                     excludePrivate = privacyType == PrivacyType.Public,
                     excludePublic = privacyType == PrivacyType.Company,
 
@@ -82,8 +82,8 @@ namespace Zenranix.Modeler.AppStoreConnector.DataSources
                 sortOn = sortOn,
                 sortOrder = sortOrder,
 
-                Username = userAuthentication.username,
-                Password = userAuthentication.password,
+                Username = userAuthentication?.username,
+                Password = userAuthentication?.password,
                 excludePrivate = privacyType == PrivacyType.Public,
                 excludePublic = privacyType == PrivacyType.Company,
 
