@@ -44,8 +44,8 @@ namespace Zenranix.Modeler.AppStoreConnector.PackagesApi
             try
             {
                 // Opens the target before requesting, so a path that cannot be written fails
-                // before any network call; OpenWrite does not truncate an existing longer file.
-                using (FileStream targetFileStream = File.OpenWrite(targetFilePath))
+                // before any network call; Create truncates an existing longer file.
+                using (FileStream targetFileStream = File.Create(targetFilePath))
                 {
                     sourceFileStreamResult = await this.RequestFileAsync(CreateEndpointUri($"version/{uuid}/download"), GetHeaders());
                     // On a failed response the empty target is removed and the service failure is
