@@ -60,7 +60,7 @@ namespace Zenranix.Modeler.AppStoreConnector.PackagesApi
 
             try
             {
-                using (var targetFileStream = File.OpenWrite(targetFilePath))
+                using (var targetFileStream = new FileStream(targetFilePath, FileMode.Create, FileAccess.Write))
                 {
                     // Headers are passed explicitly so the file request also carries the bearer
                     // token.
@@ -72,7 +72,7 @@ namespace Zenranix.Modeler.AppStoreConnector.PackagesApi
                         return NewResult.Ok();
                     }
 
-                    // OpenWrite has already created the target file, so it is removed before the
+                    // The target file has already been created, so it is removed before the
                     // error is returned.
                     fileSystem.DeleteFile(targetFilePath);
                     return NewResult.Error(NewDownloadError());
