@@ -61,7 +61,19 @@ namespace Zenranix.Modeler.AppStoreConnector
 		public TResult DoRequest<TResult>(Func<AppStoreServiceMx6_2PortTypeClient, TResult> action)
 		{
 			using (var client = new AppStoreServiceMx6_2PortTypeClient(serviceName))
-				return action(client);
+			{
+				try
+				{
+					return action(client);
+				}
+				catch
+				{
+					// A faulted channel cannot be closed cleanly; aborting it lets disposal complete
+					// quietly so the original error reaches the caller.
+					client.Abort();
+					throw;
+				}
+			}
 		}
 
 		public string AppStoreLocation

@@ -70,7 +70,17 @@ internal class CloudServiceFacade
         // behaviors cannot be changed once the proxy is open.
         proxy.Endpoint.EndpointBehaviors.Add(behavior);
 
-        return action(proxy);
+        try
+        {
+            return action(proxy);
+        }
+        catch
+        {
+            // A faulted channel cannot be closed cleanly; aborting it lets disposal complete
+            // quietly so the original error reaches the caller.
+            proxy.Abort();
+            throw;
+        }
     }
 
     public bool CanBuildZenranixVersion(string zenranixVersion)
