@@ -127,7 +127,7 @@ namespace Zenranix.Modeler.CodeActions
                             ? new MicroflowActionInfo(codeAction)
                             {
                                 Caption = codeAction.Name.DeCamelCase(false),
-                                Category = codeAction.GetModule().Name.DeCamelCase(false),
+                                Category = codeAction.GetModule()?.Name.DeCamelCase(false) ?? string.Empty,
                             }
                             : null; }));
             // The setter reaches into MicroflowActionInfo without a null check. It relies on the
