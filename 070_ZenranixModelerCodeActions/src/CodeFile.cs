@@ -72,7 +72,7 @@ namespace Zenranix.Modeler.CodeActions
 
 		public override int GetHashCode()
 		{
-			var hashCode = qualifiedNameParts?.GetHashCode() ?? 0;
+			var hashCode = qualifiedNameParts?.Aggregate(0, (h, part) => (h*397) ^ (part?.GetHashCode() ?? 0)) ?? 0;
 			hashCode = GetOtherHashCode(hashCode);
 			hashCode = (hashCode*397) ^ (Module?.GetHashCode() ?? 0);
 
