@@ -298,8 +298,8 @@ namespace Zenranix.Modeler.Controls.Buttons
         protected override void OnKeyDown(KeyEventArgs e)
         {
             base.OnKeyDown(e);
-            // Enter clicks only while focused; unlike mouse clicks, Enabled is not checked here.
-            if (FocusStateInner.IsActive && e.Key == Keys.Enter)
+            // Enter clicks only while focused and, as with mouse clicks, only while enabled.
+            if (Enabled && FocusStateInner.IsActive && e.Key == Keys.Enter)
             {
                 OnClick(EventArgs.Empty);
             }
