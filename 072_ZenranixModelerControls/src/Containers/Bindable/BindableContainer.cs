@@ -93,8 +93,8 @@ namespace Zenranix.Modeler.Controls.Containers.Bindable
                     ReplaceControls(e.OldItems.Count, e.NewItems, e.NewStartingIndex);
                     break;
                 case NotifyCollectionChangedAction.Move:
-                    // Applies pairwise swaps; for example, moving one item from index 3 to index 1
-                    // swaps controls 1 and 3.
+                    // Shifts the items in between; for example, moving one item from index 3 to
+                    // index 1 moves controls 1 and 2 to indexes 2 and 3.
                     MoveControls(e.NewItems.Count, e.NewStartingIndex, e.OldStartingIndex);
                     break;
                 case NotifyCollectionChangedAction.Reset:
@@ -118,14 +118,27 @@ namespace Zenranix.Modeler.Controls.Containers.Bindable
                 containerAdapter.SetItemAt(fromIndex, tempItemContent);
             }
 
-            // Both ranges have the same length, so each destination is paired with exactly one
-            // source.
-            var newRange = Enumerable.Range(newIndex, itemsToMoveCount).ToList();
-            var oldRange = Enumerable.Range(oldIndex, itemsToMoveCount).ToList();
-
-            for (var i = 0; i < newRange.Count; i++)
+            // Each moved item is carried by adjacent swaps, so the items it passes shift by one
+            // position and keep their order.
+            if (newIndex < oldIndex)
             {
-                Swap(newRange[i], oldRange[i]);
+                for (var i = 0; i < itemsToMoveCount; i++)
+                {
+                    for (var j = oldIndex + i; j > newIndex + i; j--)
+                    {
+                        Swap(j - 1, j);
+                    }
+                }
+            }
+            else
+            {
+                for (var i = itemsToMoveCount - 1; i >= 0; i--)
+                {
+                    for (var j = oldIndex + i; j < newIndex + i; j++)
+                    {
+                        Swap(j + 1, j);
+                    }
+                }
             }
         }
 
