@@ -57,13 +57,13 @@ namespace Zenranix.Modeler.Controls.Grids
         }
 
         /// <summary>
-        /// Single throws when the row's value matches no allowed value, or matches more than one.
-        /// Every row value must appear exactly once among allowedValues.
+        /// Returns null when the row's value matches no allowed value; throws when it matches more than one.
+        /// Every row value must appear at most once among allowedValues.
         /// </summary>
         private object GetValue(TObj obj)
         {
             var value = getter(obj);
-            return availableItems.Single(item => Equals((TCol)item.Tag, value));
+            return availableItems.SingleOrDefault(item => Equals((TCol)item.Tag, value));
         }
 
         private class DropDownCell : CustomCellWithState<TObj>
