@@ -422,7 +422,13 @@ namespace Zenranix.Modeler.Controls.Grids
             Validate.ArgumentNotNull(action, nameof(action));
 
             // Only the first selected object is passed to the action.
-            return AddToolCustomManyButton(caption, objects => action(objects[0]), image);
+            return AddToolCustomManyButton(caption, objects =>
+            {
+                if (objects.Count > 0)
+                {
+                    action(objects[0]);
+                }
+            }, image);
         }
 
         public EtoGridToolButton<TObj> AddToolCustomManyButton(
