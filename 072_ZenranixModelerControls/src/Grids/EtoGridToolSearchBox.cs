@@ -74,6 +74,10 @@ public class EtoGridToolSearchBox<TObj> : IEtoGridToolBarItem<TObj> where TObj :
 
     void IEtoGridToolBarItem<TObj>.AddToolBarItem(Grid<TObj> grid)
     {
+        if (grid.ToolBar == null)
+        {
+            return;
+        }
         SearchBoxViewModel = grid.ToolBar?.AddSearchBox("Search…", ToolBarItemAlignment.Left, throttlingTimeout)
             .WithAutomationId(automationId);
         grid.ToolBar.SearchBoxKeyDown += (sender, args) => OnSearchKeyDown(sender, args, grid);
