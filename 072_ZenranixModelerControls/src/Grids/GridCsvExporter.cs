@@ -37,7 +37,7 @@ namespace Zenranix.Modeler.Controls.Grids
             {
                 if (!await CsvExporter.ExportTableAsync(dataTable, filePath).ConfigureAwait(false))
                 {
-                    dialogs.Info((LocalizableString)"Cannot export the table. Table column length mismatch.");
+                    throw new InvalidOperationException("Cannot export the table. Table column length mismatch.");
                 }
             });
 
