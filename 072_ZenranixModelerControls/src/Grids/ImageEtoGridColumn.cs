@@ -58,7 +58,7 @@ namespace Zenranix.Modeler.Controls.Grids
         {
             var cell = new IconButtonCell<TObj>();
             cell.GetImage = getter;
-            cell.ClickAction = clickAction;
+            cell.GetClickAction = clickAction;
             return cell;
         }
     }
