@@ -28,9 +28,9 @@ namespace Zenranix.Modeler.Controls.Menus
 
         private void ChildOnExecuted(object sender, MenuItemExecutedEventArgs e)
         {
-            // This item is appended to the child's path and the whole sequence is reversed; the
+            // This item is placed in front of the child's path, so the path stays root-first; the
             // result goes to OnExecuted.
-            OnExecuted(e.ItemPath.Append(this).Reverse());
+            OnExecuted(e.ItemPath.Prepend(this));
         }
     }
 }
