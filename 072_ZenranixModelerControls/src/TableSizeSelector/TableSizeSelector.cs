@@ -532,9 +532,9 @@ internal class TableSizeSelector : Drawable
   private void CalcMaxSize()
   {
     Screen screen = Screen.FromPoint(new Point(ParentRectangle.X, ParentRectangle.Bottom));
-    RectangleF parentRectangleScreen = RectangleToScreen(ParentRectangle);
-    int maxColumns = (int)((DrawLeftToRight ? Math.Abs(screen.WorkingArea.Width - parentRectangleScreen.Left) : Math.Abs(parentRectangleScreen.Left + parentRectangleScreen.Width - screen.WorkingArea.X)) - CELL_SPACING) / (DISPLAY_CELL_SIZE + CELL_SPACING);
-    int maxRows = (int)((DrawTopToBottom ? Math.Abs(screen.WorkingArea.Height - parentRectangleScreen.Top) : Math.Abs(parentRectangleScreen.Bottom - screen.WorkingArea.Y)) - TextDisplayHeight) / (DISPLAY_CELL_SIZE + CELL_SPACING);
+    RectangleF parentRectangleScreen = ParentRectangle;
+    int maxColumns = (int)((DrawLeftToRight ? screen.WorkingArea.Right - parentRectangleScreen.Left : parentRectangleScreen.Left + parentRectangleScreen.Width - screen.WorkingArea.X) - CELL_SPACING) / (DISPLAY_CELL_SIZE + CELL_SPACING);
+    int maxRows = (int)((DrawTopToBottom ? screen.WorkingArea.Bottom - parentRectangleScreen.Top : parentRectangleScreen.Bottom - screen.WorkingArea.Y) - TextDisplayHeight) / (DISPLAY_CELL_SIZE + CELL_SPACING);
     MaxDisplaySize = new Size(maxColumns, maxRows);
   }
 
@@ -603,10 +603,11 @@ internal class TableSizeSelector : Drawable
     }
 
     var newParentLocation = new Point(newX, newY);
-    // The anchor moves to the new location so later calls measure from it.
+    // The anchor moves to the new location on axes that grow away from it, so later calls measure
+    // from it.
     ParentRectangle = new Rectangle()
     {
-      Location = newParentLocation,
+      Location = new Point(DrawLeftToRight ? newX : ParentRectangle.X, DrawTopToBottom ? newY : ParentRectangle.Y),
       Width = 10,
       Height = 10
     };
