@@ -547,7 +547,7 @@ namespace Zenranix.Modeler.Controls.TextEditors
             }
             else
             {
-                SelectedIndex = 0;
+                SelectedIndex = Math.Min(0, autoCompletionViewModels.Count - 1);
             }
         }
 
@@ -565,7 +565,7 @@ namespace Zenranix.Modeler.Controls.TextEditors
 
         private void MoveToFirst()
         {
-            SelectedIndex = 0;
+            SelectedIndex = Math.Min(0, autoCompletionViewModels.Count - 1);
         }
 
         private void MoveToLast()
@@ -579,7 +579,7 @@ namespace Zenranix.Modeler.Controls.TextEditors
         private void PageUp()
         {
             var linesInScrollable = scrollable.Height / ITEM_HEIGHT;
-            SelectedIndex = Math.Max(0, SelectedIndex - linesInScrollable);
+            SelectedIndex = Math.Min(autoCompletionViewModels.Count - 1, Math.Max(0, SelectedIndex - linesInScrollable));
         }
 
         private void PageDown()
