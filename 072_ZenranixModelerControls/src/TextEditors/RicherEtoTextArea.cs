@@ -292,6 +292,11 @@ internal class RicherEtoTextArea : RichTextArea
 
             // Error ranges are consumed in order, so they must be sorted by position and not
             // overlap for all to be applied.
+            while (errorIndex < errorRanges.Count && errorRanges[errorIndex].End < start)
+            {
+                errorIndex++;
+            }
+
             if (errorIndex < errorRanges.Count && errorRanges[errorIndex].Contains(start) && errorRanges[errorIndex].Contains(end))
             {
                 var errorRange = errorRanges[errorIndex++];
