@@ -221,9 +221,9 @@ public class TextEditor : Panel
 
     private bool InvokeDefaultFormButton()
     {
-        // Returns false when the editor is not hosted in a Dialog so the caller can handle the key
-        // itself.
-        if (ParentWindow is Dialog dialog)
+        // Returns false when the editor is not hosted in a Dialog with a default button so the
+        // caller can handle the key itself.
+        if (ParentWindow is Dialog dialog && dialog.DefaultButton != null)
         {
             dialog.DefaultButton.PerformClick();
             return true;
