@@ -35,8 +35,7 @@ internal class TextEditorState
     /// <returns>A hash code for the current object.</returns>
     public override int GetHashCode()
     {
-        // Includes base.GetHashCode, the reference-based hash, so two equal states normally get
-        // different hash codes.
-        return HashUtil.Combine(base.GetHashCode(), Text.GetHashCode(), Cursor.GetHashCode());
+        // Based on text and cursor position, matching Equals.
+        return HashUtil.Combine(Text.GetHashCode(), Cursor.GetHashCode());
     }
 }
