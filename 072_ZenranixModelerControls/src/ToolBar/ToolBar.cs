@@ -269,10 +269,10 @@ namespace Zenranix.Modeler.Controls.ToolBar {
 
         public void Focus(ViewModel viewModel) {
             // The first control whose DataContext is the given view model gets focus. Wrapped
-            // controls are matched through the wrapper panel, so the wrapper's DataContext
+            // controls are unwrapped first, so the wrapped control's own DataContext
             // decides.
             toolBar.Items
-                .Select(item => item.Control)
+                .Select(item => RetrieveUnderlyingControl(item.Control))
                 .FirstOrDefault(c => c.DataContext == viewModel)
                 ?.Focus();
         }
