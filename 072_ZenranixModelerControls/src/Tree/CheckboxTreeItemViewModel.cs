@@ -27,9 +27,13 @@ namespace Zenranix.Modeler.Controls.Tree
             switch (e.Action)
             {
                 case NotifyCollectionChangedAction.Reset:
-                    foreach (var child in this.AllChildren.OfType<CheckboxTreeItemViewModel>())
+                    var resetChildren = this.AllChildren.OfType<CheckboxTreeItemViewModel>().ToList();
+                    if (resetChildren.Count > 0)
                     {
-                        SetWithNewItem(child);
+                        var firstValue = resetChildren[0].Checked;
+                        var resetValue = resetChildren.All(c => c.Checked == firstValue) ? firstValue : null;
+                        SetSelf(resetValue);
+                        UpdateParent(resetValue);
                     }
 
                     break;
