@@ -1,3 +1,4 @@
+using System;
 using Eto.Drawing;
 using Eto.Forms;
 using Zenranix.Modeler.Controls.Highlighting;
@@ -21,12 +22,12 @@ namespace Zenranix.Modeler.Controls.Tree
             // before the label.
             if (gridItem.PreIcon != null)
             {
-                stackLayout.Items.Add(CreateIconPanel(gridItem.PreIcon));
+                stackLayout.Items.Add(CreateIconPanel(item => item.PreIcon));
             }
 
             if (gridItem.Icon != null)
             {
-                stackLayout.Items.Add(CreateIconPanel(gridItem.Icon));
+                stackLayout.Items.Add(CreateIconPanel(item => item.Icon));
             }
             
             stackLayout.Items.Add(CreateLabel());
@@ -61,12 +62,12 @@ namespace Zenranix.Modeler.Controls.Tree
             return $"hasPreIcon={hasPreIcon} hasIcon={hasIcon}";
         }
 
-        private static Panel CreateIconPanel(Image image)
+        private static Panel CreateIconPanel(Func<MultiImageTreeGridItem, Image> getImage)
         {
             var imageView = new ImageView();
-            // The image is captured when the cell is created, not read from the data context,
-            // which is why the identifier must include the icon presence.
-            imageView.BindDataContext(i => i.Image, (TreeGridItem tgi) => image);
+            // The image is read from the data context, so a reused cell shows the current row's
+            // icon; the identifier must still include the icon presence.
+            imageView.BindDataContext(i => i.Image, (TreeGridItem tgi) => getImage((MultiImageTreeGridItem) tgi));
 
             var imagePanel = new Panel {Content = imageView, Style = "TreeCellImageStyle"};
             // Excluded items get the transparent style so their icons appear greyed.
