@@ -26,6 +26,7 @@ namespace Zenranix.Modeler.Controls.Tree
         /// means no drag can begin.
         /// </summary>
         private PointF? mouseDownLocation;
+        private bool settleSelectionOnMouseUp;
 
         public TreeControlMouseHandler(TreeControl<TElement, TItemViewModel> treeControl, ITreeViewModel viewModel)
         {
@@ -130,6 +131,7 @@ namespace Zenranix.Modeler.Controls.Tree
             if (e.Buttons == MouseButtons.Primary)
             {
                 mouseDownLocation = e.Location;
+                settleSelectionOnMouseUp = treeControl.SelectedItems.Contains(itemUnderMouse);
 
                 // setting the selection on mouseDown instead of mouseUp for the correct dragging behaviour.
 
@@ -148,6 +150,17 @@ namespace Zenranix.Modeler.Controls.Tree
 
         public void OnTreeItemMouseUp(MouseEventArgs e)
         {
+            // A press on an already selected item that did not start a drag settles the selection here
+            if (e.Buttons == MouseButtons.Primary && mouseDownLocation != null && settleSelectionOnMouseUp)
+            {
+                var itemUnderMouse = ItemUnderMouse(e);
+                if (NoModifier(e) || !viewModel.AllowMultipleSelection)
+                    treeControl.SelectedItem = (ITreeGridItem) itemUnderMouse;
+                else
+                    TryApplyMultiSelection(e, itemUnderMouse);
+            }
+            settleSelectionOnMouseUp = false;
+
             // make sure that the mouseDownLocation is cleared
             mouseDownLocation = null;
 
