@@ -93,9 +93,9 @@ namespace Zenranix.Modeler.Controls.Tree
           : new MultiImageTreeItemViewModel(newVisibleNode.PreIcon, newVisibleNode.Icon, newVisibleNode.Label, newVisibleNode.Excluded, filterText);
         treeItem.Node = newVisibleNode;
 
-        if (newVisibleNode.IsLazy && newVisibleNode.InitiallyExpanded)
+        if (newVisibleNode.IsLazy && newVisibleNode.InitiallyExpanded && LazyLoadChildren(treeItem))
         {
-          LazyLoadChildren(treeItem);
+          newVisibleNode.GetChildNodes();
         }
 
         treeItem.Expanded = newVisibleNode.ViewState.Expanded;
