@@ -42,9 +42,7 @@ namespace Zenranix.Modeler.ObleVio.View.Analytics
             if (SelectedSuggestion != null)
             {
                 result.Add("selected_suggestion_type", SelectedSuggestion.Type);
-                // ToString without a culture follows the current culture, so the decimal separator
-                // can change between machines.
-                result.Add("selected_suggestion_probability", SelectedSuggestion.Probability.ToString());
+                result.Add("selected_suggestion_probability", SelectedSuggestion.Probability.ToString(System.Globalization.CultureInfo.InvariantCulture));
             }
 
             return result;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace Zenranix.Modeler.Analytics.ApplicationEvents
 {
@@ -49,9 +50,9 @@ namespace Zenranix.Modeler.Analytics.ApplicationEvents
             if (SelectedSuggestion != null)
             {
                 eventDictionary.Add("selected_suggestion_type", SelectedSuggestion.Type);
-                // Formatted with the current culture, so the decimal separator can vary between
-                // machines.
-                eventDictionary.Add("selected_suggestion_probability", SelectedSuggestion.Probability.ToString());
+                // Formatted with the invariant culture, so the decimal separator is the same on
+                // every machine.
+                eventDictionary.Add("selected_suggestion_probability", Convert.ToString(SelectedSuggestion.Probability, CultureInfo.InvariantCulture));
             }
 
             return eventDictionary;

@@ -49,7 +49,7 @@ namespace Zenranix.Modeler.ObleVio.MicroflowAssist.View.Analytics
             if (SelectedSuggestion != null)
             {
                 eventDictionary.Add("selected_suggestion_type", SelectedSuggestion.Type);
-                eventDictionary.Add("selected_suggestion_probability", SelectedSuggestion.Probability.ToString());
+                eventDictionary.Add("selected_suggestion_probability", SelectedSuggestion.Probability.ToString(System.Globalization.CultureInfo.InvariantCulture));
             }
             return eventDictionary;
         }
