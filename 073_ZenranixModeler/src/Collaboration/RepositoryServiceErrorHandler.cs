@@ -56,7 +56,7 @@ namespace Zenranix.Modeler.Collaboration
             try
             {
                 errorResponse = JsonConvert.DeserializeObject<ErrorResponse>(content);
-                WriteResponse(errorResponse);
+                if (errorResponse != null) WriteResponse(errorResponse);
             }
             catch (JsonException)
             {

@@ -42,7 +42,7 @@ namespace Zenranix.Modeler.RepositoryService
 			try
 			{
 				errorResponse = JsonConvert.DeserializeObject<ErrorResponse>(content);
-				WriteResponse(errorResponse);
+				if (errorResponse != null) WriteResponse(errorResponse);
 			}
 			catch (JsonException)
 			{
@@ -72,7 +72,7 @@ namespace Zenranix.Modeler.RepositoryService
 		}
 
 		/// <summary>
-		/// The response must be non-null; a JSON body of null would fail here.
+		/// The response must be non-null.
 		/// </summary>
 		private static void WriteResponse(ErrorResponse response)
 		{
