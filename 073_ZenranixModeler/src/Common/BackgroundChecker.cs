@@ -64,14 +64,18 @@ namespace Zenranix.Modeler.Common
 		}
 
 		/// <summary>
-		/// Only detaches the change handler. Problems and any running check are left untouched.
+		/// Detaches the change handler and stops the delay timer. Problems and any running check are left untouched.
 		/// </summary>
 		void OnProjectClosed(Core.IProject project, bool modelerIsClosing)
 		{
 			if (currentProject == null)
 				return;
 			currentProject.DocumentContentsChanged -= OnDocumentContentsChanged;
-			currentProject = null;
+			lock (lockObj)
+			{
+				autoCheckDelayTimer.Stop();
+				currentProject = null;
+			}
 		}
 
 		void OnDocumentContentsChanged(System.Collections.Generic.IEnumerable<IDocumentBase> documents, bool onlyVisualChanges, Undo.ChangeSource source)
@@ -100,8 +104,8 @@ namespace Zenranix.Modeler.Common
 		/// </summary>
 		public IProblems Check()
 		{
-			// checkingTask can be null here, and then Wait would throw a NullReferenceException.
-			StartCheckingIfQueued().Wait();
+			// checkingTask can be null here, and then there is nothing to wait on.
+			StartCheckingIfQueued()?.Wait();
 			return Problems;
 		}
 
