@@ -534,6 +534,8 @@ namespace Zenranix.Modeler.Common {
 					return AnyList;
 				case DataTypeKind.AnyObject:
 					return AnyObject;
+				case DataTypeKind.AnyObjectList:
+					return AnyObjectList;
 				case DataTypeKind.OptionalDateTime:
 					return OptionalDateTime;
 				case DataTypeKind.OptionalInteger:
