@@ -100,7 +100,7 @@ namespace Zenranix.Modeler.Common
         public override int GetHashCode()
         {
             return (((base.GetHashCode()*397) ^ (folderBase != null ? folderBase.GetHashCode() : 0))*397) ^
-                   (allowedKinds != null ? allowedKinds.GetHashCode() : 0);
+                   (allowedKinds != null ? allowedKinds.Aggregate(0, (hash, kind) => (hash*397) ^ kind.GetHashCode()) : 0);
         }
 
         public static bool operator ==(DataTypeEditController left, DataTypeEditController right)

@@ -31,7 +31,7 @@ namespace Zenranix.Modeler.Common.DataTypes
         {
             unchecked
             {
-                return (base.GetHashCode() * 397 ^ (folderBase != null ? folderBase.GetHashCode() : 0)) * 397 ^ (allowedKinds != null ? allowedKinds.GetHashCode() : 0);
+                return (base.GetHashCode() * 397 ^ (folderBase != null ? folderBase.GetHashCode() : 0)) * 397 ^ (allowedKinds != null ? allowedKinds.Aggregate(0, (hash, kind) => (hash*397) ^ kind.GetHashCode()) : 0);
             }
         }
 
