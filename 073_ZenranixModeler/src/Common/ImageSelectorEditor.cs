@@ -256,9 +256,10 @@ namespace Zenranix.Modeler.Common
 
 		private void txtSearch_TextChanged(object sender, EventArgs e)
 		{
+			MxImage previousSelection = currentSelection;
 			BuildContent();
 			// Re-selects the remembered image, or the first match when it was filtered out.
-			SelectItem(currentSelection);
+			SelectItem(previousSelection);
 			btnSelect.Enabled = lstImages.SelectedItems.Count > 0;
 		}
 
