@@ -54,9 +54,10 @@ namespace Zenranix.Modeler.Common
 		public bool Remove(TInterface item)
 		{
 			var itemToRemove = (TElement)item;
-			if (itemToRemove != null)
+			var removed = actualList.Remove(itemToRemove);
+			if (removed && itemToRemove != null)
 				itemToRemove.Container = null!;
-			return actualList.Remove(itemToRemove);
+			return removed;
 		}
 
 		public int Count => actualList.Count;
