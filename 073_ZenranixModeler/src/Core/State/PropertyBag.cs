@@ -201,11 +201,17 @@ internal class PropertyBag : IPropertyBag, IPropertyBagOwner
             case PropertyMissingAction.Create:
             {
                 // this property bag will be owner of the nested property bag
-                var bag = new PropertyBag(owner, selector.RootKey, this);
+                PropertyBag bag;
                 try
                 {
                     rwl.AcquireWriterLock(timeout);
-                    _properties.Add(selector.RootKey, bag);
+                    if (_properties.TryGetValue(selector.RootKey, out var current))
+                        bag = current as PropertyBag ?? throw new InvalidCastException($"Unable to cast '{selector.RootKey}' in '{selector.OriginalPath}', the property already exist");
+                    else
+                    {
+                        bag = new PropertyBag(owner, selector.RootKey, this);
+                        _properties.Add(selector.RootKey, bag);
+                    }
                 }
                 finally
                 {
