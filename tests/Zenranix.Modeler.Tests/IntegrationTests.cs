@@ -8,6 +8,7 @@ using Zenranix.Modeler.BusinessEvents.Model;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.DataBroker;
 using Zenranix.Modeler.DataBroker.Deployment;
+using Zenranix.Modeler.DataBroker.Utils;
 using Zenranix.Modeler.DataHub.Catalog;
 using Zenranix.Modeler.Deployment;
 using Zenranix.Modeler.DomainModels;
@@ -355,6 +356,28 @@ namespace Zenranix.Modeler.Tests
             var message = app.Project.GetDocuments<BusinessEventService>().Single().Definition.Channels.Single().Messages.Single();
             Assert.Equal("OrderPlaced", message.MessageName);
             Assert.True(message.CanPublish);
+
+            // An entity consumed from a Kafka service whose document is gone is reported as removed from it.
+            var order = ((DomainModel)module.DomainModel).AddEntity("Order");
+            KafkaRemoteEntitySource source = null;
+            UndoManager.Do(order, "set source", () => source = new KafkaRemoteEntitySource(order) { RemoteName = "Order", SourceDocumentId = new ConsumedKafkaServiceIdentifier(module.Identifier, "Gone") });
+            var problems = new Problems(null);
+            source.Check(problems);
+            Assert.Contains(problems.GetAllProblems(), p => p.ErrorCode == "CE3243");
+
+            // A Kafka contract that documents a property of a complex type is read, with its entity's documentation.
+            var contract = app.Container.Resolve<IDataBrokerODataMetadataReader>().Read(DocumentedContract, new List<MetadataReference>());
+            Assert.Equal("A placed order", contract.Schema.Entities.Single().Documentation.Description);
         }
+
+        private const string DocumentedContract = @"<edmx:Edmx Version=""4.0"" xmlns:edmx=""http://docs.oasis-open.org/odata/ns/edmx""><edmx:DataServices>
+  <Schema Namespace=""DefaultNamespace"" xmlns=""http://docs.oasis-open.org/odata/ns/edm"">
+    <ComplexType Name=""Address""><Property Name=""Street"" Type=""Edm.String"" /></ComplexType>
+    <EntityType Name=""Order""><Key><PropertyRef Name=""Code"" /></Key><Property Name=""Code"" Type=""Edm.String"" Nullable=""false"" /></EntityType>
+    <Annotations Target=""DefaultNamespace.Address/Street""><Annotation Term=""DefaultNamespace.Description"" String=""The street"" /></Annotations>
+    <Annotations Target=""DefaultNamespace.Order""><Annotation Term=""DefaultNamespace.Description"" String=""A placed order"" /></Annotations>
+    <EntityContainer Name=""Container""><EntitySet Name=""Orders"" EntityType=""DefaultNamespace.Order"" /></EntityContainer>
+  </Schema>
+</edmx:DataServices></edmx:Edmx>";
     }
 }
