@@ -54,6 +54,30 @@ namespace Zenranix.Modeler.Tests
         }
 
         [Fact]
+        public void AParentsBoxIsTickedWhenAllTheChildrenItGetsAtOnceAreTicked()
+        {
+            var parent = new CheckboxIconTextTreeItemViewModel();
+            parent.AllChildren.AddRange(new[] { new CheckboxIconTextTreeItemViewModel { Checked = true }, new CheckboxIconTextTreeItemViewModel { Checked = true } });
+
+            Assert.True(parent.Checked);
+        }
+
+        [Fact]
+        public void TheControlsOfABoundListFollowItsItemsWhenOneMovesSeveralPlaces()
+        {
+            if (Eto.Forms.Application.Instance == null)
+                new Eto.Forms.Application(Eto.Platform.Instance ?? new Eto.Wpf.Platform()).Attach(null);
+            var items = new System.Collections.ObjectModel.ObservableCollection<string> { "a", "b", "c", "d" };
+            var layout = new Eto.Forms.StackLayout();
+            var container = new Controls.Containers.Bindable.BindableContainer<Eto.Forms.Panel, string>(new Controls.Containers.Bindable.StackLayoutAdapter(layout)) { DataStore = items };
+
+            items.Move(3, 1);
+            Assert.Equal(new[] { "a", "d", "b", "c" }, layout.Items.Select(item => (string)item.Control.DataContext).ToArray());
+            items.Move(0, 2);
+            Assert.Equal(new[] { "d", "b", "a", "c" }, layout.Items.Select(item => (string)item.Control.DataContext).ToArray());
+        }
+
+        [Fact]
         public void ALongStepReportsItsProgressAndStopsWhenTheUserCancelsTheProgressDialog()
         {
             if (Eto.Forms.Application.Instance == null)
