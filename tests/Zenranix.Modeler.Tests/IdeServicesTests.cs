@@ -172,6 +172,8 @@ namespace Zenranix.Modeler.Tests
             // filters on the checker's stop only in one).
             checker.Shutdown();
             Assert.Null(checker.Problems);
+            // Issue 63: a check asked for then, with none queued or running, answers those (no) problems.
+            Assert.Null(checker.Check());
             errorListType.GetProperty("ShowErrors").SetValue(errorList, true);
             Assert.Empty((IEnumerable<object>)errorListType.GetProperty("ShownProblems").GetValue(errorList));
 
