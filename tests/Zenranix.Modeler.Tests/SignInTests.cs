@@ -22,10 +22,10 @@ namespace Zenranix.Modeler.Tests
     {
         // Job 1 of issue 51: the account menu's Sign in opens the sign-in window on the stand-in's authorize page; its form, sent
         // with a user name, brings the browser back with a code, and the IDE's callback gets the tokens: the account menu names
-        // the user. On the next start (a second container on the settings the first saved, as its exit saves them) Sign in
-        // signs the user in with the stored refresh token, which the stand-in answers, without a window. Signing out clears
-        // it: Sign in opens the window again, and a browser that comes back with the code already used is refused (the
-        // refusal shown, OK pressed); nobody is signed in.
+        // the user in its header and tooltip. On the next start (a second container on the settings the first saved, as its
+        // exit saves them) Sign in signs the user in with the stored refresh token, which the stand-in answers, without a
+        // window. Signing out clears it: Sign in opens the window again, and a browser that comes back with the code already
+        // used is refused (the refusal shown, OK pressed); nobody is signed in.
         [Fact]
         public void AUserSignsInThroughTheFormIsNamedByTheAccountMenuIsSignedInOnTheNextStartAndAUsedCodeIsRefused()
         {
@@ -40,8 +40,11 @@ namespace Zenranix.Modeler.Tests
             try
             {
                 first = TestApps.CreateContainer();
+                var changed = new List<string>();
+                ((System.ComponentModel.INotifyPropertyChanged)first.Resolve<ISignInMenuViewModel>()).PropertyChanged += (_, e) => changed.Add(e.PropertyName);
                 var callback = SignIn(first, "ada@example.com");
                 Assert.Equal("ada@example.com", first.Resolve<ISignInMenuViewModel>().SignInMenuHeader);
+                Assert.Contains(nameof(ISignInMenuViewModel.SignInMenuTooltip), changed);
                 first.Resolve<IModelerSettingsManager>().SaveSettings();
 
                 next = TestApps.CreateContainer();
