@@ -251,6 +251,15 @@ namespace Zenranix.Modeler.Tests
                 var sprint = sprintr.GetCurrentSprint(sprintr.GetSprintrProjectID(projectManager.Project.FilePath));
                 Assert.True(sprint.Successful, sprint.Exception?.ToString());
                 Assert.Equal(new[] { "Customers can order" }, sprint.Value.Stories.Select(s => s.Title));
+
+                // The story is deleted on the portal, then its status icon is clicked in the Stories pane: the portal's
+                // refusal is shown, and the story keeps the status the portal holds.
+                var story = sprint.Value.Stories.Single();
+                var status = story.Status;
+                ModelerIntegrationPortTypeClient.StoriesByProject[created.AppId].RemoveAll(item => item.Nr == story.ID);
+                using (StartTests.ClickWhenShown(shown => shown.Name == "DialogUtil", "OK"))
+                    container.Resolve<IStoriesPresenter>().UpdateStatus(story);
+                Assert.Equal(status, story.Status);
             }
             finally
             {
