@@ -59,6 +59,26 @@ namespace Zenranix.DatabaseConnector.Tests
         }
 
         [Fact]
+        public void SnowflakeDatabaseWithoutAWarehouseConnectsWithoutOne()
+        {
+            var snowflake = new DatabaseConfigurationDto
+            {
+                DatabaseType = DatabaseTypes.Snowflake,
+                CurrentSelection = "connectionDetails",
+                ServerName = "acme.snowflakecomputing.com",
+                Port = "443",
+                DatabaseName = "sales",
+                UserName = "u",
+                Password = "p"
+            };
+
+            var connectionString = ConnectionStringParameters.ConnectionString(snowflake);
+
+            Assert.Contains("db=sales", connectionString);
+            Assert.DoesNotContain("warehouse", connectionString);
+        }
+
+        [Fact]
         public void KeyPairAuthenticationAndAccountNameFollowTheirExactForms()
         {
             var properties = new Dictionary<string, AdditionalConnectionPropertyValue>();
