@@ -513,6 +513,16 @@ namespace Zenranix.Modeler.Tests
                 Assert.True((bool)probe.GetField("Initialized").GetValue(null));
                 var model = (Zenranix.Modeler.Extension.Model.IModel)probe.GetField("Model").GetValue(null);
                 Assert.Equal(app.Project.Name, model.Root.Name);
+
+                // Two changes to one value of a unit without undo support, rolled back: the value is the one before both.
+                var module = model.Root.GetModules().Single(m => m.Name == "Main");
+                var version = module.AppStoreVersion;
+                using (model.StartTransaction("versions"))
+                {
+                    module.AppStoreVersion = "1.0.0";
+                    module.AppStoreVersion = "2.0.0";
+                }
+                Assert.Equal(version, module.AppStoreVersion);
             }
             catch (Exception e)
             {
