@@ -25,7 +25,7 @@ namespace Zenranix.Modeler.Tests
         // the user in its header and tooltip. On the next start (a second container on the settings the first saved, as its
         // exit saves them) Sign in signs the user in with the stored refresh token, which the stand-in answers, without a
         // window. Signing out clears it: Sign in opens the window again, and a browser that comes back with the code already
-        // used is refused (the refusal shown, OK pressed); nobody is signed in.
+        // used is refused (the refusal shown, OK pressed, the window sent on to the failure page); nobody is signed in.
         [Fact]
         public void AUserSignsInThroughTheFormIsNamedByTheAccountMenuIsSignedInOnTheNextStartAndAUsedCodeIsRefused()
         {
@@ -62,7 +62,7 @@ namespace Zenranix.Modeler.Tests
                 var handler = RedirectHandler(next, out _, out var context);
                 var used = Regex.Replace(callback, "state=[^&]*", "state=" + Uri.EscapeDataString(context.State));
                 using (StartTests.ClickWhenShown(form => form.Name == "DialogUtil", "OK"))
-                    handler.Handle(used);
+                    Assert.EndsWith("SsoRedirectFailure.html", handler.Handle(used));
                 Assert.Contains("invalid_grant", context.ErrorMessage);
                 Assert.False(signInManager.IsUserSignedIn);
             }
@@ -98,6 +98,47 @@ namespace Zenranix.Modeler.Tests
             listening.GetAwaiter().GetResult();
             Assert.Equal(HttpStatusCode.OK, page.StatusCode);
             Assert.Contains("Sign-in failed", page.Content.ReadAsStringAsync().GetAwaiter().GetResult());
+        }
+
+        // Issue 63: a refresh that reaches no server (the sign-in server's connection is refused) is an outage, not a
+        // refusal: on the next start, signed in with the stored refresh token, the user stays signed in when the access
+        // token runs out while the server is gone, and keeps the stored tokens for a later try.
+        [Fact]
+        public void AUserStaysSignedInWhenARefreshCannotReachTheSignInServer()
+        {
+            var failure = DeploymentTests.RunWithAppSettings(RefreshWhileTheServerIsGone, ("MxId3", $"http://localhost:{TestApps.FreeLocalPort()}/"));
+            Assert.True(failure == null, failure);
+        }
+
+        private static void RefreshWhileTheServerIsGone()
+        {
+            IContainer first = null, next = null;
+            try
+            {
+                using (new SignInServer.SignInServer(System.Configuration.ConfigurationManager.AppSettings["MxId3"]))
+                {
+                    first = TestApps.CreateContainer();
+                    SignIn(first, "ada@example.com");
+                    first.Resolve<IModelerSettingsManager>().SaveSettings();
+                    next = TestApps.CreateContainer();
+                    next.Resolve<ISignInMenuViewModel>().SignInCommand.Execute(null);
+                }
+                var tokens = next.Resolve<ITokenStore>();
+                tokens.StoreCredentials(tokens.AccessToken, tokens.RefreshToken, tokens.IdToken, 0);
+                var signInManager = next.Resolve<ISignInManager>();
+                Assert.False(signInManager.RetrieveAccessTokenSilently().HasValue);
+                Assert.Equal("ada@example.com", signInManager.RetrieveUserName().Value);
+                Assert.NotEqual(0, tokens.RefreshToken?.Length ?? 0);
+            }
+            catch (Exception e)
+            {
+                AppDomain.CurrentDomain.SetData("failure", e.ToString());
+            }
+            finally
+            {
+                foreach (var container in new[] { first, next }.Where(c => c != null))
+                    DeploymentTests.SignOutAndSaveSettings(container);
+            }
         }
 
         // Signs the user in as a user does, at the sign-in server the setting MxId3 names: the account menu's Sign in opens the
