@@ -42,8 +42,7 @@ namespace Zenranix.Modeler.AppStoreConnector
 			get
 			{
 				var appStoreUser = getAppStoreUser();
-				// Returns null when no user is signed in, so callers that read username or
-				// password from this property throw NullReferenceException in that case.
+				// Returns null when no user is signed in.
 				return !appStoreUser.HasValue ? (authentication)null : new authentication()
 				{
 					username = appStoreUser.Value.UserName,
@@ -62,7 +61,19 @@ namespace Zenranix.Modeler.AppStoreConnector
 		public TResult DoRequest<TResult>(Func<AppStoreServiceMx6_2PortTypeClient, TResult> action)
 		{
 			using (var client = new AppStoreServiceMx6_2PortTypeClient(serviceName))
-				return action(client);
+			{
+				try
+				{
+					return action(client);
+				}
+				catch
+				{
+					// A faulted channel cannot be closed cleanly; aborting it lets disposal complete
+					// quietly so the original error reaches the caller.
+					client.Abort();
+					throw;
+				}
+			}
 		}
 
 		public string AppStoreLocation
@@ -128,8 +139,8 @@ namespace Zenranix.Modeler.AppStoreConnector
 			var getApp = new GetApp
 			{
 				UUID = appId,
-				Username = UserAuthentication.username,
-				Password = UserAuthentication.password,
+				Username = UserAuthentication?.username,
+				Password = UserAuthentication?.password,
 				major = ModelerVersion.Major,
 				minor = ModelerVersion.Minor,
 				patch = ModelerVersion.Build
@@ -291,8 +302,8 @@ namespace Zenranix.Modeler.AppStoreConnector
 		{
 			var getAllVersionsToken = new GetOlderVersions
 			{
-				Username = UserAuthentication.username,
-				Password = UserAuthentication.password,
+				Username = UserAuthentication?.username,
+				Password = UserAuthentication?.password,
 				UUID = appId
 			};
 

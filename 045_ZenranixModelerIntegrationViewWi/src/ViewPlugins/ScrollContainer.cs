@@ -122,7 +122,8 @@ namespace Zenranix.Modeler.Integration.View.Windows.ViewPlugins
 							child.Visibility = Visibility.Visible;
 							totalwidth += child.Width;
 						} else {
-							child.Visibility = Visibility.Hidden;
+							// Collapsed before the start, so the StackPanel reserves no width for them.
+							child.Visibility = Children.IndexOf(child) < startIndex + scroll ? Visibility.Collapsed : Visibility.Hidden;
 						}
 					}
 		}
@@ -248,7 +249,9 @@ namespace Zenranix.Modeler.Integration.View.Windows.ViewPlugins
 			}
 			
 			if(SelectedChild != null) {
-				nextSelectedChildFound = Children.Any(uc => ((IEquatable<T>)SelectedChild).Equals((T)uc));
+				UserControl matchingChild = Children.FirstOrDefault(uc => ((IEquatable<T>)SelectedChild).Equals((T)uc));
+				nextSelectedChildFound = matchingChild != null;
+				this.SelectedChild = matchingChild;
 			}
 			if (!nextSelectedChildFound)
             {
