@@ -67,19 +67,7 @@ namespace Zenranix.Modeler.Utility.Grids
                         dataGridView.Rows[scrollToIndex].Selected = true;
                         dataGridView.Rows[scrollToIndex].Cells[0].Selected = true;
                     }
-                    else
-                    {
-                        // On the first row scrollToIndex is still 0, so this sets the same value
-                        // as the guarded call below.
-                        try
-                        {
-                            dataGridView.FirstDisplayedScrollingRowIndex = scrollToIndex;
-                        }
-                        catch (System.InvalidOperationException)
-                        {
-                            // Ignore this exception, this is thrown by due to a bug in the control
-                        }
-                    }
+                    // On the first row scrollToIndex stays 0, which the guarded call below sets.
                 }
                 try
                 {
