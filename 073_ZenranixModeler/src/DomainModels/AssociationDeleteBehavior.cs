@@ -12,7 +12,7 @@ namespace Zenranix.Modeler.DomainModels
 	/// </summary>
 	[UIName("Delete behavior")]
 	[Storage.ModelClass("DomainModels", "DeleteBehavior", SdkName = "DomainModels$AssociationDeleteBehavior")]
-	public sealed class AssociationDeleteBehavior : DocumentObject<IAssociation>, IHasTexts
+	public sealed partial class AssociationDeleteBehavior : DocumentObject<IAssociation>, IHasTexts
 	{
 		public const DeletingBehavior DEFAULT_PARENT_DELETE_BEHAVIOR = DeletingBehavior.DeleteMeButKeepReferences;
 		public const DeletingBehavior DEFAULT_CHILD_DELETE_BEHAVIOR = DeletingBehavior.DeleteMeButKeepReferences;
