@@ -125,7 +125,7 @@ namespace Zenranix.Modeler.DomainModels
         {
             CheckForCyclicInheritance(problems, Container, new List<IEntity>());
 
-            if (!Generalization.Capabilities.CanHaveSpecialization)
+            if (Generalization != null && !Generalization.Capabilities.CanHaveSpecialization)
             {
                 var message = Generalization.IsRemote
                     ? "External entities cannot be specialized."
