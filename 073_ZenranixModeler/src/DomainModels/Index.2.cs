@@ -95,7 +95,8 @@ namespace Zenranix.Modeler.DomainModels
             unchecked
             {
                 int hashCode = (-1788063169*-1521134295);
-                hashCode = hashCode + EqualityComparer<IList<IndexedAttribute>>.Default.GetHashCode(IndexedAttributes);
+                foreach (var ia in IndexedAttributes)
+                    hashCode = hashCode * -1521134295 + EqualityComparer<IndexedAttribute>.Default.GetHashCode(ia);
                 return hashCode;
             }
         }
