@@ -136,7 +136,7 @@ namespace Zenranix.Modeler.DomainModels
             {
                 // The constant product overflows int; unchecked lets it wrap instead of failing to
                 // compile.
-                return (-1788063169 * -1521134295) + EqualityComparer<IList<IndexedAttribute>>.Default.GetHashCode(IndexedAttributes);
+                return IndexedAttributes.Aggregate(-1788063169 * -1521134295, (hash, ia) => (hash * -1521134295) + EqualityComparer<IndexedAttribute>.Default.GetHashCode(ia));
             }
         }
 
