@@ -179,7 +179,7 @@ namespace Zenranix.Modeler.DomainModels
         {
             // Empty when the document or query is missing. With includeUnknown false, columns
             // whose type is not known are dropped.
-            var oql = (this.SourceDocumentId.ResolveAsDocument(this.Container) as ViewEntitySourceDocument)?.Oql;
+            var oql = (this.SourceDocumentId?.ResolveAsDocument(this.Container) as ViewEntitySourceDocument)?.Oql;
             return oql?.GetQueryColumns(this).Where(c => includeUnknown || c.Type.IsKnown)
                    ?? Enumerable.Empty<QueryColumn>();
         }

@@ -99,7 +99,7 @@ namespace Zenranix.Modeler.Oql
 				var entity = entityId.Resolve(startingPoint);
 				// Entities that do not resolve or are not backed by an OQL view source have no
 				// outgoing references.
-				var oql = ((entity?.Source as OqlViewEntitySource)?.SourceDocumentId.ResolveAsDocument(entity) as ViewEntitySourceDocument)?.Oql;
+				var oql = ((entity?.Source as OqlViewEntitySource)?.SourceDocumentId?.ResolveAsDocument(entity) as ViewEntitySourceDocument)?.Oql;
 				var usedEntityIds = oql?.UsedEntityIdentifiers(startingPoint);
 
 				if (usedEntityIds == null) continue;
