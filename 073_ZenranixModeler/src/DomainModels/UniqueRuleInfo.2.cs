@@ -28,9 +28,11 @@ namespace Zenranix.Modeler.DomainModels
 			{
 				var generalizations = parent.GeneralizationsIncludingSelf();
 				var validatedAttribute = IdentifierUtil.Resolve(validatedAttributeId, parent);
-				// First throws if no entity in the hierarchy contains the attribute, so the
-				// identifier must resolve within it.
-				var found = generalizations.First(gen => gen.Attributes.Contains(validatedAttribute));
+				// If no entity in the hierarchy contains the attribute, the error is left to the
+				// validation rule check.
+				var found = generalizations.FirstOrDefault(gen => gen.Attributes.Contains(validatedAttribute));
+				if (found == null)
+					return;
 
 				problems.AddError(ProblemDescriptions.CE6518__UNIQUE_VALIDATION_RULES_FOR_ATTRIBUTE_VALIDATEDATTRIBUTE_ARE_NOT_ALLOWED_ON_ENTITY(validatedAttribute.Name, parent.FullName, found.FullName, found.FullName)).At(this);
 			}
