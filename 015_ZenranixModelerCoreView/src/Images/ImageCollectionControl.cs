@@ -284,6 +284,8 @@ namespace Zenranix.Modeler.Core.View.Images
 				MxImage mxImage = this.CreateImageFromFile(usages, fileName);
 				if (mxImage != null)
 				{
+					if (list.Any(m => string.Equals(m.Name, mxImage.Name, StringComparison.OrdinalIgnoreCase)))
+						mxImage.UnsafeRename(Zenranix.Modeler.Utility.StringUtil.GetUniqueNameIgnoreCase(mxImage.Name, imageCollection.GetImageNames().Concat(list.Select(m => m.Name))));
 					list.Add(mxImage);
 				}
 			}
@@ -294,8 +296,8 @@ namespace Zenranix.Modeler.Core.View.Images
 		{
 			string name = NameUtil.ReplaceInvalidChars(Path.GetFileNameWithoutExtension(fileName));
 			// Uniqueness is checked against names already in the collection. Images from this
-			// batch are added only after all files are read, so two files with the same base name
-			// can receive the same name.
+			// batch are added only after all files are read, so CreateImagesFromFiles renames a
+			// file whose base name an earlier file of the batch took.
 			string name2 = usages.GetUniqueName(name, imageCollection.GetImageNames(), (string n) => new ImageIdentifier(imageCollection.Identifier, n));
 			// The file's folder is allowed only while its bytes are read.
 			string directoryName = Path.GetDirectoryName(fileName).ThrowIfNull();

@@ -240,7 +240,12 @@ namespace Zenranix.Modeler.Images
 				var image = CreateImageFromFile(usages, fileName);
 				// Files in formats that are not supported give null and are skipped, so the other
 				// files are still added.
-				if (image != null) result.Add(image);
+				if (image != null)
+				{
+					if (result.Any(r => string.Equals(r.Name, image.Name, StringComparison.OrdinalIgnoreCase)))
+						image.UnsafeRename(GetUniqueNameIgnoreCase(image.Name, imageCollection.GetImageNames().Concat(result.Select(r => r.Name))));
+					result.Add(image);
+				}
 			}
 			return result;
 		}
