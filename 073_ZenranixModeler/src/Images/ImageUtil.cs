@@ -88,6 +88,7 @@ namespace Zenranix.Modeler.Images
             // open for as long as that image lives.
             var ms = new MemoryStream();
             renderedImage.Value.Save(ms, ImageFormat.Png);
+            ms.Position = 0;
             return Result.Success(Image.FromStream(ms));
         }
 
