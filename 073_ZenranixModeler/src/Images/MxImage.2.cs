@@ -47,7 +47,7 @@ namespace Zenranix.Modeler.Images
             {
                 // Compares by reference, so the same array instance does not reset the parsed
                 // image, while an equal copy does.
-                if (imageData == value)
+                if (imageData == value && deferredParsedImage != null)
                 {
                     return;
                 }
