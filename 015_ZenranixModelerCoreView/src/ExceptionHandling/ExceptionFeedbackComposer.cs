@@ -42,9 +42,7 @@ namespace Zenranix.Modeler.Core.View.ExceptionHandling {
 			}
 
 			var feedback = CreateFeedback();
-			// The subject is built from the exception as passed, so a ProgressException shows its
-			// own type and message rather than the inner one.
-			feedback.Subject = BuildSubject(exception);
+			feedback.Subject = BuildSubject(subjectException);
 			feedback.Details = BuildDetails(description, exception, oopsId);
 
 			return feedback.Send();

@@ -46,7 +46,7 @@ namespace Zenranix.Modeler.Main
             }
 
             var feedback = CreateFeedback();
-            feedback.Subject = BuildSubject(exception);
+            feedback.Subject = BuildSubject(exception is ProgressException ? exception.InnerException : exception);
             feedback.Details = BuildDetails(description, exception);
 
             return feedback.Send();
