@@ -800,7 +800,7 @@ namespace Zenranix.Modeler.Main
 			// The index wraps in both directions. With 3 languages, going next from index 2 gives
 			// 3, which wraps to 0. Going previous from index 0 gives -1, which wraps to 2.
 			int selectedIndex = languageSettings.Languages.IndexOf(l => l.Code == currentCode) + offset;
-			if (selectedIndex == -1)
+			if (selectedIndex < 0)
 				selectedIndex = languageSettings.Languages.Count - 1;
 
 			if (selectedIndex > languageSettings.Languages.Count - 1)
