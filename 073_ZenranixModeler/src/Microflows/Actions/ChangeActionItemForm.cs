@@ -26,7 +26,7 @@ namespace Zenranix.Modeler.Microflows.Actions
 			this.item = item;
 			this.attr = item.Attribute;
 			this.assoc = item.Association;
-			this.context = item.GetMicroflowExpressionContext(attr, assoc, item.AssociationId != null);
+			this.context = item.GetMicroflowExpressionContext(attr, assoc, item.AttributeId != null);
 			this.txtExpression.SetLanguage(new MicroflowExpressionLanguage(this.context));
 
 			DisEnableControls();
