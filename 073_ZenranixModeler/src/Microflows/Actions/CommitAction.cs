@@ -132,7 +132,7 @@ namespace Zenranix.Modeler.Microflows.Actions
             }
             // An entity that cannot be resolved counts as committable. Only a failed CanCommit
             // yields CE5117.
-            var commitResult = Entity?.Capabilities.CanCommit ?? Result.Success();
+            var commitResult = commitVariable.DataType.EntityId.Resolve<IEntity>(this)?.Capabilities.CanCommit ?? Result.Success();
             if (commitResult.Failed)
             {
                 return ProblemDescriptions.CE5117__VARIABLE_TYPE_CANNOT_BE_COMMITED(commitVariable.Name,
