@@ -169,7 +169,7 @@ namespace Zenranix.Modeler.Microflows.Expressions
 
                 cmbTokens.Enabled = false;
                 cmbInput.Enabled = true;
-                cmbAttribute.Enabled = true;
+                cmbAttribute.Enabled = cmbAttribute.Items.Count > 0;
             }
             else if (rbnToken.Checked)
             {
