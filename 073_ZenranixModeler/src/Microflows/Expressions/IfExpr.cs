@@ -103,7 +103,7 @@ namespace Zenranix.Modeler.Microflows.Expressions
 				IEntity elseEntity = project.Resolve<IEntity>(elseType.EntityId);
 				// If else is a generalization of then, the wider else type is returned; otherwise
 				// then is returned, which covers the case where then generalizes else.
-				return thenEntity.GeneralizationsIncludingSelf().Contains(elseEntity) ? elseType : thenType;
+				return thenEntity != null && thenEntity.GeneralizationsIncludingSelf().Contains(elseEntity) ? elseType : thenType;
 			}
 			if (thenType.Kind == DataTypeKind.List)
 			{
