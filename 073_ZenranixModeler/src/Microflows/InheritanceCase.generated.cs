@@ -47,7 +47,7 @@ namespace Zenranix.Modeler.Microflows
 
 		[UsedImplicitly]
 		protected InheritanceCase(Zenranix.Modeler.Microflows.SequenceFlow container)
-			: this((Zenranix.Modeler.DomainModels.EntityIdentifier)null)
+			: this((Zenranix.Modeler.DomainModels.EntityIdentifier)null, container)
 		{
         }
 		#endregion
