@@ -269,7 +269,7 @@ namespace Zenranix.Modeler.Microflows
       {
         microflow.ForeachObjectDo(stepIntoCallCode, code, visitedMicroflows);
       }
-      if (microflow == null)
+      if (microflow != null)
       {
         stepIntoCallCode(microflow);
       }
