@@ -205,7 +205,7 @@ public class CaseExpr : Expr
     => Equals(SwitchExpr, other.SwitchExpr) && Whens.SequenceEqual(other.Whens) && Equals(ElseExpr, other.ElseExpr);
 
     public override int GetHashCode()
-    => HashCode.Combine(SwitchExpr, Whens, ElseExpr);
+    => HashCode.Combine(SwitchExpr, Whens.Aggregate(0, (hash, when) => HashCode.Combine(hash, when)), ElseExpr);
 
     /// <summary>
     /// Pairs one WHEN condition with its THEN result; two clauses are equal when both parts are
