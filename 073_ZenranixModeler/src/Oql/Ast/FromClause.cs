@@ -121,7 +121,7 @@ namespace Zenranix.Modeler.Oql.Ast
 
         public override int GetHashCode()
         {
-            return HashCode.Combine(Element, Joins);
+            return Joins.Aggregate(Element?.GetHashCode() ?? 0, (hash, join) => HashCode.Combine(hash, join));
         }
     }
 }
