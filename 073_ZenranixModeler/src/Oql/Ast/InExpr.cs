@@ -97,7 +97,8 @@ namespace Zenranix.Modeler.Oql.Ast
 
         public override int GetHashCode()
         {
-            return HashCode.Combine(Not, Value, SubQuery, Constants, Variable);
+            int constantsHash = Constants.Aggregate(0, (hash, @const) => HashCode.Combine(hash, @const));
+            return HashCode.Combine(Not, Value, SubQuery, constantsHash, Variable);
         }
     }
 }
