@@ -146,7 +146,7 @@ namespace Zenranix.Modeler.Oql.Ast
             // they appear.
             if (value is ITextToken)
             {
-                return GetText().Equals(other.GetText());
+                return other.value is ITextToken && GetText().Equals(other.GetText());
             }
             return Equals(value, other.value);
         }
