@@ -139,11 +139,15 @@ public class PathIdentifier : OqlAstNode {
     /// token list.
     /// </summary>
     public override int GetHashCode() {
-        var hashCode = GetTokenText(Tokens[0]).GetHashCode();
+        var hashCode = NameHash(GetTokenText(Tokens[0]));
         for (var i = 2; i < Tokens.Count; i += 2) {
-            hashCode ^= GetTokenText(Tokens[i]).GetHashCode();
+            hashCode ^= NameHash(GetTokenText(Tokens[i]));
         }
         return hashCode;
+    }
+
+    private static int NameHash(string text) {
+        return (text.ToUpperInvariant() == "ID" ? "ID" : text).GetHashCode();
     }
 
     /// <summary>
