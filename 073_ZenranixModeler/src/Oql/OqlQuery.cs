@@ -91,6 +91,7 @@ namespace Zenranix.Modeler.Oql
 			var queue = new Queue<(EntityIdentifier entityIdentifier, List<EntityIdentifier> pathToOrigin)>(
 				new[] { (rootEntityId, new List<EntityIdentifier>()) }
 			);
+			var visited = new HashSet<EntityIdentifier> { rootEntityId };
 
 			while (queue.Count != 0)
 			{
@@ -112,6 +113,7 @@ namespace Zenranix.Modeler.Oql
 						return pathToOriginBefore.Append(usedEntityId);
 					}
 
+					if (!visited.Add(usedEntityId)) continue;
 					queue.Enqueue((usedEntityId, pathToOriginBefore.Append(usedEntityId).ToList()));
 				}
 			}
