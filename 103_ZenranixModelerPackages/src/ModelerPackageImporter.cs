@@ -90,7 +90,7 @@ namespace Zenranix.Modeler.Packages
                     $"Package '{zipFile.Name}' is not a {EnumUtil.GetCaption(expectedType).ToLower()} package, but a {EnumUtil.GetCaption(packageType).ToLower()} package.");
             }
 
-            if (info.Files.Files != null)
+            if (info?.Files.Files != null)
             {
                 foreach (var fileInPackage in info.Files.Files)
                 {
@@ -103,7 +103,7 @@ namespace Zenranix.Modeler.Packages
             }
 
             // The Extensions section is optional, so both levels are null-checked.
-            if (info.Extensions?.Extensions != null)
+            if (info?.Extensions?.Extensions != null)
             {
                 package.Extensions.AddRange(info.Extensions.Extensions.Select(e => e.Name).ToList());
             }

@@ -81,13 +81,13 @@ namespace Zenranix.Modeler.Packages
                 throw new PackageException("Package '" + zipFile.Name + "' is of an unknown type.");
             }
             // When this passes, modelerProjectXml is non-null for all but the custom-widget type,
-            // so the Files access below relies on that.
+            // so the Files access below checks for that.
             if (type != expectedType)
             {
                 throw new PackageException("Package '" + zipFile.Name + "' is not a " + EnumUtil.GetCaption(expectedType).ToLower() +
                                            " package, but a " + EnumUtil.GetCaption(type).ToLower() + " package.");
             }
-            if (modelerProjectXml.Files.Files != null)
+            if (modelerProjectXml != null && modelerProjectXml.Files.Files != null)
             {
                 foreach (FileXml filePath in modelerProjectXml.Files.Files)
                 {
