@@ -62,6 +62,7 @@ namespace Zenranix.Modeler.ProjectUserSettings {
 				.ValueOrElse(() => new ProjectUserSettings {SettingsParts = settingsPartFactories.Select(f => f.Create()).ToList()});
 			// Parts the converter could not resolve come back as null entries, so they are dropped
 			// before callers enumerate the list.
+			currentProjectSettings.SettingsParts = currentProjectSettings.SettingsParts ?? new List<IProjectUserSettingsPart>();
 			currentProjectSettings.SettingsParts.RemoveAll(p => p == null);
 
 			return currentProjectSettings;
