@@ -45,7 +45,7 @@ namespace Zenranix.Modeler.Projects
         {
             // Removes this folder from its own container's list; Container is not cleared and no
             // save happens here.
-            RemoveFolder(this);
+            Container.RemoveFolder(this);
         }
 
         public bool CanBeCopied()
