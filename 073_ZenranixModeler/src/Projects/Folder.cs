@@ -69,7 +69,7 @@ namespace Zenranix.Modeler.Projects
 
 		public void Delete()
 		{
-			this.RemoveFolder(this);
+			this.Container.RemoveFolder(this);
 		}
 
 		#endregion
