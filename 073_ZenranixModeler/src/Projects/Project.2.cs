@@ -593,12 +593,12 @@ namespace Zenranix.Modeler.Projects
         private IList<IModule> GetRuntimeModules()
         {
             // The order is the runtime system module first, then regular modules, then protected
-            // implementations. Each protected module is expected to have metadata with an
-            // implementation value, because Value is read without checks.
+            // implementations. Each protected module is expected to have metadata; one whose
+            // implementation did not load is left out.
             var result =
                 ObjectUtil.Singleton<IModule>(SystemModule.GetRuntimeSystemModule(this))
                 .Concat(modules)
-                .Concat(protectedModules.Select(p => p.ProtectedModuleMetadata.Value.ImplementationModule.Value));
+                .Concat(protectedModules.Where(p => p.ProtectedModuleMetadata.Value.ImplementationModule.Successful).Select(p => p.ProtectedModuleMetadata.Value.ImplementationModule.Value));
             return result.ToList();
         }
 

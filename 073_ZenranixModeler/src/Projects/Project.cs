@@ -331,7 +331,7 @@ namespace Zenranix.Modeler.Projects
                        .GetRuntimeSystemModule(this)
                        .Singleton()
                        .Concat(this.modules)
-                       .Concat(this.protectedModules.Select(p => p.ImplementationModule.Value)))
+                       .Concat(this.protectedModules.Where(p => p.ImplementationModule.Successful).Select(p => p.ImplementationModule.Value)))
                 .ToList();
         }
 
