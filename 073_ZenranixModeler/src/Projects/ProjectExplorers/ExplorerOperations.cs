@@ -161,7 +161,7 @@ namespace Zenranix.Modeler.Projects.ProjectExplorers
             renames.Add(new IdentifierRename(document.Identifier, newIdentifier));
             // The file move is checked and done before any identifier rewrite; if it is refused,
             // nothing in the project is changed.
-            if (!document.MoveFile(ActionMode.CheckAndDo, targetFolder.GetModule(), document.Name)) { return; }
+            if (!document.MoveFile(ActionMode.CheckAndDo, targetFolder.GetModule(), newName)) { return; }
             // References are rewritten from the old identifier to the new one, and the container
             // swap runs inside the same rename without an undo step.
             renamer.RenameWithoutUndo(targetFolder.GetProject(), renames, delegate
