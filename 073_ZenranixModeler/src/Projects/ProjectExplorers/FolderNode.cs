@@ -263,7 +263,7 @@ namespace Zenranix.Modeler.Projects.ProjectExplorers
 				ContextMenuGenerator.EnsureSeparator(items);
 				items.Add(new ActionMenuItemModel(
 					"Generate overview pages…", () => explorerOperations.GenerateOverviewPages(module),
-					Keys.None, true));
+					keys: Keys.None, enabled: true));
 			}
 		}
 
