@@ -27,7 +27,7 @@ public class ProjectTreeModuleNodeProvider : IProjectTreeNodeProvider
 
         // Protected modules are kept only when their protected type is Solution. App-store modules
         // are left out here.
-        return info.Project.GetOrderedModules(moduleTypeFilter | ModuleTypeFilter.Protected, AppStoreModuleFilter.NotFromAppStore)
+        return info.Project.GetOrderedModules(moduleTypeFilter, AppStoreModuleFilter.NotFromAppStore)
                            .Where(m => m.Type != ModuleType.Protected || m.ModuleSettings.ProtectedModuleType == ProtectedModuleType.Solution)
                            .Select(module => this.moduleNodeCreator.Create(module, info, explorerOperations));
     }
