@@ -24,6 +24,14 @@ namespace Zenranix.Modeler.ProtectedModules.Export
         /// <summary>
         /// Save as bson is the same as save-as-json, only the output differs
         /// </summary>
+        public Result SaveProject(IProject project, string filePath)
+        {
+            return SaveProject(project, filePath, null);
+        }
+
+        /// <summary>
+        /// Save as bson is the same as save-as-json, only the output differs
+        /// </summary>
         public Result SaveProject(IProject project, string filePath, IProgressInfo info = null)
         {
             try
