@@ -21,9 +21,9 @@ namespace Zenranix.Modeler.Settings
 
 		public void Check(IProblems problems)
 		{
-			// Unlike DataType, this dereferences the resolved constant without a null check.
+			// Like DataType, an identifier that does not resolve gives DataType.Unknown.
 			IConstant constant = IdentifierUtil.Resolve<IConstant>(ConstantId, this);
-			Constant.CheckValue(this, problems, constant.DataType, Value);
+			Constant.CheckValue(this, problems, constant?.DataType ?? DataType.Unknown, Value);
 		}
 
 		readonly UndoAware<ConstantIdentifier> _constantId;
