@@ -151,7 +151,7 @@ namespace Zenranix.Modeler.Settings
         /// Escapes the characters that .NET treats specially even outside letters, so that
         /// pass-through text stays literal.
         /// </summary>
-        private static string EscapeCSharpPattern(string s) => s.Replace("\\", "\\\\").Replace("\"", "\\\"").Replace("%", "\\%");
+        private static string EscapeCSharpPattern(string s) => s.Replace("\\", "\\\\").Replace("\"", "\\\"").Replace("%", "\\%").Replace("/", "\\/").Replace(":", "\\:");
 
         /// <summary>
         /// Tokens without a .NET equivalent (w, D, k, K, z) are computed from dateTime and returned

@@ -134,7 +134,7 @@ namespace Zenranix.Modeler.Settings
         {
             // Backslashes are escaped first, so the backslashes added for quotes and '%' are not
             // doubled.
-            return s.Replace("\\", "\\\\").Replace("\"", "\\\"").Replace("%", "\\%");
+            return s.Replace("\\", "\\\\").Replace("\"", "\\\"").Replace("%", "\\%").Replace("/", "\\/").Replace(":", "\\:");
         }
 
         private static string ConvertDateFormatToken(string token, DateTime dateTime, CultureInfo cultureInfo)
