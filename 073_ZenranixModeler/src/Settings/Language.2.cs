@@ -81,7 +81,7 @@ namespace Zenranix.Modeler.Settings
         }
 
         [UINameProperty]
-        public string Description => FromCode(Code).description;
+        public string Description => FromCode(Code)?.description ?? Code;
 
         [ModelProperty("Description", RetentionType.Runtime, SdkName = "description")]
         private string RuntimeDescription => GetRuntimeDescription();

@@ -52,7 +52,7 @@ namespace Zenranix.Modeler.Settings
         }
 
         [UINameProperty]
-        public string Description => FromCode(Code).description;
+        public string Description => FromCode(Code)?.description ?? Code;
 
         [ModelProperty("Description", RetentionType.Removed, SdkName = "description")]
         private string RuntimeDescription => GetRuntimeDescription();
@@ -160,8 +160,8 @@ namespace Zenranix.Modeler.Settings
         }
 
         /// <summary>
-        /// Starts with the empty DEFAULT_CODE. Description can't resolve until Code is set to a
-        /// predefined code.
+        /// Starts with the empty DEFAULT_CODE. Description gives the bare code until Code is set to
+        /// a predefined code.
         /// </summary>
         [UsedImplicitly]
         private Language(ILanguageSettings container) : this(container, DEFAULT_CODE)
