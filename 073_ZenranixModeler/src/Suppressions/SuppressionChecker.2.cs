@@ -16,9 +16,9 @@ namespace Zenranix.Modeler.Suppressions
 
 		public bool IsSuppressed(IProblemInfo problem)
 		{
-			// Warnings and location-less problems are never suppressed, so an empty Locations
+			// Only warnings are suppressed and location-less problems never are, so an empty Locations
 			// cannot make All return true vacuously.
-			if (problem.Severity != ProblemSeverity.Error || problem.Locations.Count == 0)
+			if (problem.Severity != ProblemSeverity.Warning || problem.Locations.Count == 0)
 			{
 				return false;
 			}
@@ -30,7 +30,7 @@ namespace Zenranix.Modeler.Suppressions
 
 		public bool IsSuppressedForLocation(IProblemInfo problem, ILocation location)
 		{
-			if (problem.Severity != ProblemSeverity.Error || problem.Locations.Count == 0)
+			if (problem.Severity != ProblemSeverity.Warning || problem.Locations.Count == 0)
 			{
 				return false;
 			}
