@@ -32,12 +32,13 @@ internal class DefaultTransactionChangeHandler : ITransactionChangeHandler
 
     public void SyncChanges(IProject project, IEnumerable<IStorageUnit> unitsToSave, IEnumerable<IStorageUnit> unitsToDelete)
     {
-        // In headless mode, saves go straight to the project's database inside one Do call.
+        // In headless mode, saves and deletes go straight to the project's database inside one Do call.
         if (this.applicationRunModeProvider.IsHeadless())
         {
             this.databaseManager.Do(project.FilePath, database =>
             {
                 unitsToSave.ForEach(unit => database.Save(unit, null, null));
+                unitsToDelete.ForEach(unit => database.Delete(unit));
             });
         }
         else
