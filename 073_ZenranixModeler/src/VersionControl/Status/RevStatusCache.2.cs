@@ -159,11 +159,11 @@ namespace Zenranix.Modeler.VersionControl.Status
 
 				// A contents conflict already shows this unit, so its modification is not listed
 				// twice.
-				if (diff.Type == DiffItemType.Modify && items.Exists(i => i.UnitID == diff.UnitID && i.Status == ProjectStatusKind.ContentsConflict))
+				if (diff.Type == DiffItemType.Modify && items.Exists(i => i.UnitID == diff.UnitID && i.Status == ProjectStatusKind.ContentsConflicted))
 					continue;
 				
 				// A tree conflict already shows this unit's addition or move.
-				if ((diff.Type == DiffItemType.Add || diff.Type == DiffItemType.Move) && items.Exists(i => i.UnitID == diff.UnitID && i.Status == ProjectStatusKind.TreeConflict))
+				if ((diff.Type == DiffItemType.Add || diff.Type == DiffItemType.Move) && items.Exists(i => i.UnitID == diff.UnitID && i.Status == ProjectStatusKind.TreeConflicted))
 					continue;
 
 				items.Add(CreateStatusItem(diff, unitDict, baseFilePath, project.FilePath));
@@ -250,12 +250,12 @@ namespace Zenranix.Modeler.VersionControl.Status
 		private static void CheckConflicts(List<ProjectStatusItem> result, IStorageUnit unit)
 		{
 			// A unit can be in both kinds of conflict and then gets two items.
-			if (RevUtil.IsConflicted(unit, ProjectStatusKind.ContentsConflict))
+			if (RevUtil.IsConflicted(unit, ProjectStatusKind.ContentsConflicted))
 			{
 				result.Add(new ContentsConflictStatusItem(unit));
 			}
 
-			if (RevUtil.IsConflicted(unit, ProjectStatusKind.TreeConflict))
+			if (RevUtil.IsConflicted(unit, ProjectStatusKind.TreeConflicted))
 			{
 				result.Add(new TreeConflictStatusItem(unit));
 			}
