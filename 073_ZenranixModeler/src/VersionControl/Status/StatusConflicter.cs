@@ -291,11 +291,11 @@ namespace Zenranix.Modeler.VersionControl.Status
 
         private static ObjectStatusItem CreateCustomWidgetTypeObjectStatusItem(MprObject baseObj, MprObject headObj, MprObject mineObj)
         {
-            var widgetTypeBase = (MprObject)baseObj.GetProperty("Type").Value;
-            var widgetTypeHead = (MprObject)headObj.GetProperty("Type").Value;
-            var widgetTypeMine = (MprObject)mineObj.GetProperty("Type").Value;
-            var isSameHead = widgetTypeBase.ID != widgetTypeHead.ID;
-            var isSameMine = widgetTypeBase.ID != widgetTypeMine.ID;
+            var widgetTypeBase = (MprObject)baseObj?.GetProperty("Type").Value;
+            var widgetTypeHead = (MprObject)headObj?.GetProperty("Type").Value;
+            var widgetTypeMine = (MprObject)mineObj?.GetProperty("Type").Value;
+            var isSameHead = widgetTypeHead != null && widgetTypeBase?.ID != widgetTypeHead.ID;
+            var isSameMine = widgetTypeMine != null && widgetTypeBase?.ID != widgetTypeMine.ID;
             return new ObjectStatusItem
             {
                 PropertyName = "Version",
@@ -331,7 +331,7 @@ namespace Zenranix.Modeler.VersionControl.Status
 
             if (!prop.IsList)
             {
-                var valueObject = typedDict[obj.ID];
+                var valueObject = value == null ? null : typedDict[((MprObject)value).ID];
                 return ShowObjectValue(valueObject);
             }
 
