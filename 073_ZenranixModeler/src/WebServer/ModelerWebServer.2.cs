@@ -90,7 +90,14 @@ namespace Zenranix.Modeler.WebServer
             {
                 // This status takes effect only if the handler has not started sending the body
                 // yet.
-                context.Response.StatusCode = 500;
+                try
+                {
+                    context.Response.StatusCode = 500;
+                }
+                catch (InvalidOperationException)
+                {
+                    context.Response.Abort();
+                }
             }
             context.Response.Close();
         }
