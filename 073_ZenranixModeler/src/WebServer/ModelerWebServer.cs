@@ -230,8 +230,15 @@ public class ModelerWebServer : IModelerWebServer
 		}
 		catch (Exception e)
 		{
-			context.Response.StatusCode = (int)HttpStatusCode.InternalServerError;
 			logger.ErrorException($"Unexpected error while handling request to {context.Request.RawUrl}", e);
+			try
+			{
+				context.Response.StatusCode = (int)HttpStatusCode.InternalServerError;
+			}
+			catch (InvalidOperationException)
+			{
+				// Headers were already sent, so the status can no longer change.
+			}
 		}
 
 		// When cancellation was requested, the response is not closed here.
