@@ -101,6 +101,11 @@ namespace Zenranix.Modeler.XPathConstraints
 				this.Member.CheckForErrors(memberContext, errors);
 				return this.Member.Type;
 			}
+			else if (this.Member != null)
+			{
+				errors.LegacyAddError(string.Format("Variable '{0}' of type {1} has no members.", this.VariableName, this.Type.Kind), this.Range);
+				return DataType.Unknown;
+			}
 			else
 			{
 				return this.Type;
