@@ -35,9 +35,8 @@ namespace Zenranix.Modeler.Core.Background.Engine.Pool.Scheduling
             if (previousJob.Result is JobResult.Success or JobResult.Termination)
                 return Option.None;
 
-            // Built lazily: the timestamp uses the delay at enumeration time, which by then may
-            // already be scaled.
-            var result = ProduceConditions(previousJob);
+            // Built eagerly: the timestamp uses the delay before it is scaled below.
+            IEnumerable<ICondition> result = new List<ICondition>(ProduceConditions(previousJob));
 
             // Growth stops after AttemptsWithScale steps. Example: 2s delay, factor 2, 3 steps
             // gives 4s, 8s, 16s, then stays at 16s.
