@@ -169,7 +169,10 @@ namespace Zenranix.Modeler.Core.Background
             var tcs = new TaskCompletionSource<Result<IJob, Exception>>();
             // Add throws on a duplicate key; correlation ids are fresh Guids, so a clash is not
             // expected.
-            jobCreationTaskSources.Add(correlationId, tcs);
+            lock (jobCreationTaskSources)
+            {
+                jobCreationTaskSources.Add(correlationId, tcs);
+            }
             return tcs.Task;
         }
 
@@ -178,7 +181,10 @@ namespace Zenranix.Modeler.Core.Background
             var tcs = new TaskCompletionSource<IJob>();
             // Add throws if a termination for the same job is already pending, so a second
             // Terminate call on that job fails here.
-            jobTerminationTaskSources.Add(job.Id, tcs);
+            lock (jobTerminationTaskSources)
+            {
+                jobTerminationTaskSources.Add(job.Id, tcs);
+            }
             return tcs.Task;
         }
 
@@ -187,12 +193,16 @@ namespace Zenranix.Modeler.Core.Background
         /// </summary>
         void SetTaskResult(Guid correlationId, IJob job)
         {
-            if (!jobCreationTaskSources.TryGetValue(correlationId, out var tcs))
+            TaskCompletionSource<Result<IJob, Exception>> tcs;
+            lock (jobCreationTaskSources)
             {
-                return;
-            }
+                if (!jobCreationTaskSources.TryGetValue(correlationId, out tcs))
+                {
+                    return;
+                }
 
-            jobCreationTaskSources.Remove(correlationId);
+                jobCreationTaskSources.Remove(correlationId);
+            }
             tcs.SetResult(NewResult.Ok<IJob>(job));
         }
 
@@ -201,23 +211,31 @@ namespace Zenranix.Modeler.Core.Background
         /// </summary>
         void SetTaskFailure(Guid correlationId, Exception exception)
         {
-            if (!jobCreationTaskSources.TryGetValue(correlationId, out var tcs))
+            TaskCompletionSource<Result<IJob, Exception>> tcs;
+            lock (jobCreationTaskSources)
             {
-                return;
-            }
+                if (!jobCreationTaskSources.TryGetValue(correlationId, out tcs))
+                {
+                    return;
+                }
 
-            jobCreationTaskSources.Remove(correlationId);
+                jobCreationTaskSources.Remove(correlationId);
+            }
             tcs.SetResult(NewResult.Error(exception));
         }
 
         void TrySetTerminationTaskResult(IJob job)
         {
-            if (!jobTerminationTaskSources.TryGetValue(job.Id, out var tcs))
+            TaskCompletionSource<IJob> tcs;
+            lock (jobTerminationTaskSources)
             {
-                return;
-            }
+                if (!jobTerminationTaskSources.TryGetValue(job.Id, out tcs))
+                {
+                    return;
+                }
 
-            jobTerminationTaskSources.Remove(job.Id);
+                jobTerminationTaskSources.Remove(job.Id);
+            }
             tcs.SetResult(job);
         }
 
