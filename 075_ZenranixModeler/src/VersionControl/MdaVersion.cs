@@ -59,8 +59,8 @@ namespace Zenranix.Modeler.VersionControl
         /// </summary>
         public bool IsGreaterThan(MdaVersion version)
         {
-            var targetVersion = new Version(version.Major, version.Minor, version.Build);
-            var currentVersion = new Version(Major, Minor, Build);
+            var targetVersion = version.Build < 0 ? new Version(version.Major, version.Minor) : new Version(version.Major, version.Minor, version.Build);
+            var currentVersion = Build < 0 ? new Version(Major, Minor) : new Version(Major, Minor, Build);
 
             // if number version is greater in current version, return true
             if (currentVersion > targetVersion)
@@ -73,7 +73,7 @@ namespace Zenranix.Modeler.VersionControl
             // if version numbers are the same, check the branch revisions
             if (!int.TryParse(Revision, out var currentRevisionInteger) ||
                 !int.TryParse(version.Revision, out var targetRevisionInteger))
-                return true;
+                return string.CompareOrdinal(Revision, version.Revision) > 0;
 
             return currentRevisionInteger > targetRevisionInteger;
         }

@@ -62,8 +62,8 @@ namespace Zenranix.Modeler.VersionControl.Api
         /// </summary>
         public bool IsGreaterThan( MdaVersion version )
         {
-            Version otherVersion = new Version( version.Major, version.Minor, version.Build );
-            Version currentVersion = new Version( Major, Minor, Build );
+            Version otherVersion = version.Build < 0 ? new Version( version.Major, version.Minor ) : new Version( version.Major, version.Minor, version.Build );
+            Version currentVersion = Build < 0 ? new Version( Major, Minor ) : new Version( Major, Minor, Build );
 
             if ( currentVersion > otherVersion )
             {
@@ -81,7 +81,7 @@ namespace Zenranix.Modeler.VersionControl.Api
                 return current.Revision > other.Revision;
             }
 
-            return true;
+            return string.CompareOrdinal( Revision.ToString(), version.Revision.ToString() ) > 0;
         }
 
         public override string ToString()
