@@ -54,13 +54,13 @@ namespace Zenranix.Modeler.Common
                 {
                     try
                     {
-                        // SetResult throws if the task has already been completed; only one of
-                        // these three calls ever runs.
+                        // SetResult throws if the task has already been completed; an abort can
+                        // still arrive after it, so the cancel only tries.
                         result.SetResult(Check(project));
                     }
                     catch (ThreadAbortException)
                     {
-                        result.SetCanceled();
+                        result.TrySetCanceled();
                     }
                     catch (Exception e)
                     {

@@ -53,7 +53,7 @@ namespace Zenranix.Modeler.Common
 							{
 								// Aborting the thread on cancellation turns the result into a
 								// canceled task.
-								result.SetCanceled();
+								result.TrySetCanceled();
 							}
 							catch (Exception ex)
 							{
