@@ -64,7 +64,7 @@ namespace Zenranix.Modeler.Common
 		}
 
 		/// <summary>
-		/// Detaches the change handler and stops the delay timer. Problems and any running check are left untouched.
+		/// Detaches the change handler, stops the delay timer and any running check, and clears the closed project's problems.
 		/// </summary>
 		void OnProjectClosed(Core.IProject project, bool modelerIsClosing)
 		{
@@ -76,6 +76,7 @@ namespace Zenranix.Modeler.Common
 				autoCheckDelayTimer.Stop();
 				currentProject = null;
 			}
+			StopChecking(restart: false);
 		}
 
 		void OnDocumentContentsChanged(System.Collections.Generic.IEnumerable<IDocumentBase> documents, bool onlyVisualChanges, Undo.ChangeSource source)

@@ -64,6 +64,7 @@ namespace Zenranix.Modeler.Common
 
 			currentProject.DocumentContentsChanged -= OnDocumentContentsChanged;
 			currentProject = null;
+			StopChecking(false);
 		}
 
 		private void OnDocumentContentsChanged(IDocument document, bool onlyVisualChanges)
