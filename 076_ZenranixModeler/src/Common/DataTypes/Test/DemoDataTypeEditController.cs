@@ -46,7 +46,7 @@ public class DemoDataTypeEditController : IUIFrameworkControlsDemoPartProvider
 
 		grp.AddGroupBox("Selected DataType Value")
 			.AddTextBox("Selected Value")
-			.Get(() => ParameterDataType.ToString())
+			.Get(() => ParameterDataType?.ToString())
 			.ShowLabel(false);
 	}
 
