@@ -466,6 +466,13 @@ namespace Zenranix.Modeler.Common
             if (provider != null)
             {
                 var findResult = (FindResult)row.Tag;
+                var recursiveResultsProvider = provider.GetRecursiveProvider(findResult);
+
+                if (recursiveResultsProvider == null)
+                {
+                    return;
+                }
+
                 this.StoreState();
 
                 // StoreState above ensures the current provider is in the trail, so index is at
@@ -478,7 +485,7 @@ namespace Zenranix.Modeler.Common
                     this.breadcrumbs.RemoveAt(index);
                 }
 
-                this.findResultsProvider = provider.GetRecursiveProvider(findResult);
+                this.findResultsProvider = recursiveResultsProvider;
                 this.PerformSearch();
             }
         }
