@@ -24,9 +24,9 @@ namespace Zenranix.Modeler.Common
 			// searched.
 			var language = modelerSettingsManager.Settings.GetCurrentLanguageCode(project);
 			FindTextUtil.PerformQuery<string>(project, match, language);
-			// After the project itself, each module selected by the solution filter is searched as
+			// After the project itself, each app-store module is searched as
 			// its own root.
-			foreach (IModule appStore in project.GetModules(ModuleTypeFilter.Solution, AppStoreModuleFilter.All))
+			foreach (IModule appStore in project.GetModules(ModuleTypeFilter.AppStore, AppStoreModuleFilter.All))
 			{
 				FindTextUtil.PerformQuery<string>(appStore, match, language);
 			}
