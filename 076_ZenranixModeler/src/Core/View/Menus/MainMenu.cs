@@ -13,6 +13,7 @@ namespace Zenranix.Modeler.Core.View.Menus
     public class MainMenu : MenuBar
     {
         [NotNull] private readonly IMainMenuViewModel mainMenuViewModel;
+        private List<MenuItem> applicationItems = new();
 
         public MainMenu([NotNull]  IMainMenuViewModel mainMenuViewModel)
         {
@@ -40,9 +41,11 @@ namespace Zenranix.Modeler.Core.View.Menus
             // QuitItem and AboutItem stay unset.
             if (!OperatingSystem.IsWindows())
             {
-                // ApplicationItems is only added to, so items added on an earlier rebuild are
-                // still there.
-                ApplicationItems.AddRange(CreateChildMenuItems(mainMenuViewModel.ApplicationMenuItems));
+                // The items added on an earlier rebuild are taken out first, so they are not
+                // repeated; what the platform put in the application menu stays.
+                applicationItems.ForEach(item => ApplicationItems.Remove(item));
+                applicationItems = CreateChildMenuItems(mainMenuViewModel.ApplicationMenuItems).ToList();
+                ApplicationItems.AddRange(applicationItems);
                 QuitItem = mainMenuViewModel.QuitMenuItem == null
                     ? null
                     : CreateMenuItem(mainMenuViewModel.QuitMenuItem);
