@@ -127,7 +127,7 @@ namespace Zenranix.Modeler.Core.View.Problems
             // A pending delay is cut short and the check starts at once. Otherwise the caller
             // waits on the check already in progress. The external token can cancel both the wait
             // and the check itself.
-            StartCheckingIfQueued(cancellationToken).Wait(cancellationToken);
+            StartCheckingIfQueued(cancellationToken)?.Wait(cancellationToken);
             return Problems;
         }
 
