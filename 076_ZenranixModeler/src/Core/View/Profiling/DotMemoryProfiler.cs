@@ -24,11 +24,11 @@ namespace Zenranix.Modeler.Core.View.Profiling {
         public void TakeSnapshot() {
             var snapshotDirectoryResult = SelectSnapshotDirectory();
 
-            // The recursive call returns to this frame, which then carries on with the failed
-            // result's Value.
+            // The recursive call handles the rest, so this frame returns once it is done.
             if (snapshotDirectoryResult.Failed) {
                 // User has the chance to Cancel or to select a directory again.
                 TakeSnapshot();
+                return;
             }
 
             var profilingSnapshotDirectory = snapshotDirectoryResult.Value;
