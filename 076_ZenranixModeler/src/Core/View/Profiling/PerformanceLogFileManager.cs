@@ -113,11 +113,11 @@ namespace Zenranix.Modeler.Core.View.Profiling
                         continue;
                     }
 
-                    // Measurement lines found before any start or session marker end the read at
-                    // this point. The finally block still runs, but Sessions is left unchanged.
+                    // Lines found before any start or session marker belong to no session and
+                    // are skipped.
                     if (currentSession == null)
                     {
-                        return;
+                        continue;
                     }
 
                     var measurementLogLine = Regex.Match(logLine, @"\[PERF:(\d+)\] \[M\] (.*)");
