@@ -749,7 +749,7 @@ public class BatchForm : DefaultFormSpec
 				// One-based row number, matching what Excel shows, for the messages.
 				int row2 = num2 + 1;
 				row = sheet.GetRow(num2);
-				if (row.Cells.Count < 2)
+				if (row == null || row.Cells.Count < 2)
 				{
 					list.Add(Localizations.I18n("Row {0}: Data format is invalid.", row2));
 					continue;
@@ -790,9 +790,9 @@ public class BatchForm : DefaultFormSpec
 
 	private void OnTranslationsGridRowValueChanged(object sender, GridItem e)
 	{
-		// The edited event fires only once AI generation has run, and only if the selected row's
+		// The edited event fires only once AI generation has run, and only if the edited row's
 		// source text is among the AI-filled rows.
-		if (translationsGeneratedByAI != null && translationsGeneratedByAI.Any((GridItem translation) => translation.SourceText.Equals(selectedTranslation.SourceText)))
+		if (translationsGeneratedByAI != null && e != null && translationsGeneratedByAI.Any((GridItem translation) => translation.SourceText.Equals(e.SourceText)))
 		{
 			analyticsEventManager.SendEvent(() => new TranslationEditedAnalyticsEvent());
 		}
