@@ -212,12 +212,12 @@ public class LanguageOperationsDialog : DefaultFormSpec
                 CollectOccurrencesPerDocument(occurrencesPerDocument, languageOperationRow);
             }
 
-            // This runs only for Delete with a source chosen. First throws if no predefined
-            // language has that code.
-            if (!string.IsNullOrEmpty(sourceLanguageCode) && Operation == LanguageOperationEnum.Delete)
+            // This runs only for Delete with a source chosen that matches a predefined language.
+            var deletedLanguage = Language.PredefinedLanguages.FirstOrDefault(l => l.Code.Equals(sourceLanguageCode));
+            if (deletedLanguage != null && !string.IsNullOrEmpty(sourceLanguageCode) && Operation == LanguageOperationEnum.Delete)
             {
                 analyticsEventManager.SendEvent(() => new LanguageConfiguredAnalyticsEvent(
-                        Language.PredefinedLanguages.First(l => l.Code.Equals(sourceLanguageCode))
+                        deletedLanguage
                             .ToString(),
                         LanguageConfiguredAnalyticsEventAction.TranslationsRemoved)
                 );
