@@ -137,21 +137,22 @@ namespace Zenranix.Modeler.Core.View.ToolWindows
             config.AddTextColumn("Module", 200,   r => r.ModuleName);
             config.AddTextColumn("Document", 200, r => r.DocumentName);
 
-            // A for loop is used so each lambda captures its own columnIndex; a variable declared
-            // in the for header is shared by all iterations and would leave every column reading
-            // the final count.
+            // Each lambda captures its own copy of columnIndex; a variable declared in the for
+            // header is shared by all iterations and would leave every column reading the final
+            // count.
             for (var columnIndex = 0; columnIndex < viewModel.AdditionalColumns.Count; columnIndex++)
             {
                 var additionalColumn = viewModel.AdditionalColumns[columnIndex];
+                var currentColumnIndex = columnIndex;
                 if (additionalColumn.type == typeof(int) || additionalColumn.type == typeof(long))
                 {
                     // Numeric columns parse the cell text as long, so int and long values sort as
                     // numbers; text that is not a valid long throws when the cell is read.
-                    config.AddNumberColumn(additionalColumn.header, 200, r => long.Parse(r.ColumnValue(columnIndex)));
+                    config.AddNumberColumn(additionalColumn.header, 200, r => long.Parse(r.ColumnValue(currentColumnIndex)));
                 }
                 else
                 {
-                    config.AddTextColumn(additionalColumn.header, 200, r => r.ColumnValue(columnIndex));
+                    config.AddTextColumn(additionalColumn.header, 200, r => r.ColumnValue(currentColumnIndex));
                 }
             }
 
