@@ -158,7 +158,7 @@ namespace Zenranix.Modeler.Core.View.ToolWindows
 			bool IsEditableFolderOrModule(ITreeItemViewModel treeGridItem)
 			{
 				// The local function also records the folder it checked, so when the loop ends the
-				// captured value is the match, or null if the root was passed.
+				// captured value is the match, or the last one checked if the root was passed.
 				folderOrModule = treeGridItem?.GetNode<object>().Object as IFolder;
 				return folderOrModule?.GetModule().IsEditable == true;
 			}
@@ -167,7 +167,7 @@ namespace Zenranix.Modeler.Core.View.ToolWindows
 			{
 			}
 
-			return folderOrModule;
+			return folderOrModule?.GetModule().IsEditable == true ? folderOrModule : null;
 		}
 	}
 }

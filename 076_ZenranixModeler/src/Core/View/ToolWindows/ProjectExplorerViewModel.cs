@@ -117,8 +117,14 @@ namespace Zenranix.Modeler.Core.View.ToolWindows
 			// variable holds the first editable container found, or null when none was found.
 			bool IsEditableFolderOrModule(ITreeItemViewModel treeGridItem)
 			{
-				folderOrModule = treeGridItem?.GetNode<object>().Object as IFolder;
-				return folderOrModule != null && folderOrModule.GetModule().Type == ModuleType.UserModule;
+				IFolder candidate = treeGridItem?.GetNode<object>().Object as IFolder;
+				if (candidate == null || candidate.GetModule().Type != ModuleType.UserModule)
+				{
+					return false;
+				}
+
+				folderOrModule = candidate;
+				return true;
 			}
 
 			// The walk goes from the selected item up through its parents and stops at the nearest
