@@ -50,9 +50,9 @@ namespace Zenranix.Modeler.Core.View.ToolWindows
             tabViewModels.Add(PropertyCategory.Properties, new FormPropertiesTabViewModel(PropertyCategory.Properties, propertiesGroupStateManager, propertyViewModelFactory, formRegistry));
             foreach (IPropertiesTabViewModelFactory propertyEditorTabViewModelFactory in this.propertiesTabViewModelFactories)
             {
-                // Every factory adds under PropertyCategory.Layout, so Dictionary.Add throws
-                // ArgumentException as soon as a second factory is registered.
-                tabViewModels.Add(PropertyCategory.Layout, propertyEditorTabViewModelFactory.Create());
+                // Each factory's tab is stored under its own category.
+                var tabViewModel = propertyEditorTabViewModelFactory.Create();
+                tabViewModels.Add(tabViewModel.Category, tabViewModel);
             }
             // Assigning through the property also runs SetAsActiveTab and records the category;
             // the field assignment alone would skip both.
@@ -180,14 +180,23 @@ namespace Zenranix.Modeler.Core.View.ToolWindows
 
             var semaphoreAcquired = false;
             var currentThreadTokenSource = new CancellationTokenSource();
+            var previousTokenSource = Interlocked.Exchange(ref activeTokenSource, currentThreadTokenSource);
+            try
+            {
+                previousTokenSource?.Cancel();
+            }
+            catch (ObjectDisposedException)
+            {
+            }
             try
             {
                 var activeEditor = tabbedEditorManager.ActiveEditor;
                 var selection = activeEditor?.Selection;
                 // GetSingle presumably yields null for a multi-selection; the multi-selection
                 // message is chosen further down.
-                SelectedObject = selection?.GetSingle();
-                var canEditProperties = activeEditor?.CanEditProperties(SelectedObject) ?? false;
+                var selectedObject = selection?.GetSingle();
+                SelectedObject = selectedObject;
+                var canEditProperties = activeEditor?.CanEditProperties(selectedObject) ?? false;
 
                 // ReSharper disable once MethodSupportsCancellation - Suppress calling GetAwaiter after cancellation requested warning
                 await semaphoreSlim.WaitAsync(currentThreadTokenSource.Token).ConfigureAwait(false);
@@ -198,7 +207,7 @@ namespace Zenranix.Modeler.Core.View.ToolWindows
                 {
                     foreach (var propertiesTabViewModel in TabViewModels)
                     {
-                        propertiesTabViewModel.UpdateSelectedObject(SelectedObject, canEditProperties);
+                        propertiesTabViewModel.UpdateSelectedObject(selectedObject, canEditProperties);
                     }
 
                     // The name aside, this is true when any non-default category tab has
@@ -227,9 +236,9 @@ namespace Zenranix.Modeler.Core.View.ToolWindows
                     {
                         EmptyText = "Multiple elements selected".I18n();
                     }
-                    else if (TabViewModels.All(tabVm => !tabVm.HasProperties) && SelectedObject != null)
+                    else if (TabViewModels.All(tabVm => !tabVm.HasProperties) && selectedObject != null)
                     {
-                        EmptyText = "Element '{0}' does not have editable properties".I18n(Description.TypeAndName(SelectedObject));
+                        EmptyText = "Element '{0}' does not have editable properties".I18n(Description.TypeAndName(selectedObject));
                     }
                     else
                     {
