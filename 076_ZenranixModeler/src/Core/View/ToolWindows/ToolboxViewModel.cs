@@ -89,7 +89,15 @@ namespace Zenranix.Modeler.Core.View.ToolWindows
 			try
 			{
 				// Cancel the prior call, if any, then store the currently executing one
-				Interlocked.Exchange(ref activeTokenSource, currentThreadTokenSource)?.Cancel();
+				var previousTokenSource = Interlocked.Exchange(ref activeTokenSource, currentThreadTokenSource);
+				try
+				{
+					previousTokenSource?.Cancel();
+				}
+				catch (ObjectDisposedException)
+				{
+					// The prior call has already finished and disposed its source.
+				}
 				var cancellationToken = currentThreadTokenSource.Token;
 				cancellationToken.ThrowIfCancellationRequested();
 
