@@ -152,6 +152,9 @@ namespace Zenranix.Modeler.Core.View.UrlForm {
 		}
 
 		private IEnumerable<IEnumerable<String>> GetExampleLabels() {
+			if (Document.GetParameters() == null) {
+				return Enumerable.Empty<IEnumerable<String>>();
+			}
 			return Document.GetParameters().Select(parameter => ExamplesForEntity(parameter.Type.EntityId.Resolve(parameter), parameter.Name));
 		}
 		
