@@ -17,8 +17,8 @@ namespace Zenranix.Modeler.Core.View.UrlForm
 			var result = parsedUrlContainer.ParseUrlInContext(url);
 
 			var tokens = new List<ITextToken>();
-			// Running column of the next token; every token of one segment shares the segment's
-			// start column.
+			// Running column of the next token; each token starts where the previous one
+			// ends.
 			var currentSymbol = 0;
 
 			foreach (var item in result)
@@ -82,8 +82,11 @@ namespace Zenranix.Modeler.Core.View.UrlForm
 						break;
 				}
 				// Text is written out exactly as received.
-				currentSymbol += inner.Sum(t => t.Text.Length);
-				tokens.AddRange(inner);
+				foreach (var t in inner.Cast<UrlToken>())
+				{
+					tokens.Add(new UrlToken(t.Type, t.Text, currentSymbol));
+					currentSymbol += t.Text.Length;
+				}
 			}
 
 			Tokens = tokens;
