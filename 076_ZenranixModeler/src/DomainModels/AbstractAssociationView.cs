@@ -82,14 +82,14 @@ namespace Zenranix.Modeler.DomainModels
 			// Cardinality images (ones, multiples, empty) are drawn depending on owner and type.
 			switch (Element.Type)
 			{
-				// For a reference set the parent end shows multiple unless both sides own it, in
+				// For a reference the parent end shows multiple unless both sides own it, in
 				// which case both ends show one.
-				case AssociationType.ReferenceSet:
+				case AssociationType.Reference:
 					DrawCardinality(graphics, childCardinalityPoint, CardinalityType.One);
 					DrawCardinality(graphics, parentCardinalityPoint, Element.Owner == AssociationOwner.Both ? CardinalityType.One : CardinalityType.N);
 					break;
-				// For a reference both ends get the multiple image, whatever the owner.
-				case AssociationType.Reference:
+				// For a reference set both ends get the multiple image, whatever the owner.
+				case AssociationType.ReferenceSet:
 					DrawCardinality(graphics, parentCardinalityPoint, CardinalityType.N);
 					DrawCardinality(graphics, childCardinalityPoint, CardinalityType.M);
 					break;
