@@ -150,7 +150,7 @@ namespace Zenranix.Modeler.DomainModels
 
 		public static bool Edit (Attr attribute, bool isNew)
 		{
-			var form = new AttributeForm (attribute, isNew);
+			var form = new AttributeForm (attribute, isNew, false);
 			return form.ShowDialogInTransaction (attribute, "edit " + attribute.TypeAndName (true));
 		}
 
