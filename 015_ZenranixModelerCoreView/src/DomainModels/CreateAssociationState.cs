@@ -16,8 +16,8 @@ namespace Zenranix.Modeler.Core.View.DomainModels
     internal class CreateAssociationState : EditState
     {
         /// <summary>
-        /// Releasing closer than this (in percentages of the box) to the start point is a click,
-        /// not a link.
+        /// Releasing on the same entity closer than this (in percentages of the box) to the start
+        /// point is a click, not a link.
         /// </summary>
         private const float MINIMUM_CONNECTION_DISTANCE = 10;
 
@@ -50,7 +50,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
             if (destinationView != null)
             {
                 PointF connectionPoint = destinationView.CalculateConnection(e.Location);
-                if (connectionPoint.Distance(sourcePercentages) >= MINIMUM_CONNECTION_DISTANCE)
+                if (destinationView.Element != sourceView.Element || connectionPoint.Distance(sourcePercentages) >= MINIMUM_CONNECTION_DISTANCE)
                 {
                     string name = DomainModel.GetUniqueAssociationName(sourceView.Element.Name, destinationView.Element.Name);
                     // The whole creation is one undoable step.

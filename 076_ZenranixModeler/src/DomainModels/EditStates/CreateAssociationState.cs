@@ -38,9 +38,9 @@ namespace Zenranix.Modeler.DomainModels.EditStates {
 			EntityView destinationView = DomainModelView.FindEntityBorder(e.Location);
 			if (destinationView != null) {
 				Point connectionPoint = destinationView.CalculateConnection(e.Location);
-				// Releasing less than 10 units from the start point is treated as a click rather
-				// than a link, so nothing is created.
-				if (Microflows.Util.Distance(connectionPoint, sourcePercentages) >= 10) { // connection should not be too small
+				// Releasing on the same entity less than 10 units from the start point is treated as
+				// a click rather than a link, so nothing is created.
+				if (destinationView.Element != sourceView.Element || Microflows.Util.Distance(connectionPoint, sourcePercentages) >= 10) { // connection should not be too small
 					string name = DomainModel.UniqueAssociationName(sourceView.Element.Name, destinationView.Element.Name);
 					// Wrapping the add in UndoManager.Do makes the whole creation one undoable
 					// step.
