@@ -56,7 +56,7 @@ namespace Zenranix.Modeler.Main
                     this.userChanged = true;
                 })
                 .Validate(
-                    () => this.ProjectDirectory.Trim() == ""
+                    () => string.IsNullOrWhiteSpace(this.ProjectDirectory)
                               ? new Validation(ValidationType.CommitBlockingError,"The project directory cannot be empty."): 
                         !FileSystemUtil.IsValidPath(this.ProjectDirectory.Trim()) ? new Validation(ValidationType.CommitBlockingError,"The project directory is not a valid path.") : null);
 
