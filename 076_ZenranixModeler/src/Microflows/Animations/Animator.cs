@@ -107,7 +107,12 @@ namespace Zenranix.Modeler.Microflows.Animations
                 }
                 else
                 {
-                    AddOrUpdateAnimation(animation, frame + 1, totalFrames);
+                    rwLock.EnterWriteLock();
+                    if (runningAnimationsStore.TryGetValue(animation.Id, out var current) && current.Equals(runningAnimation.Value))
+                    {
+                        runningAnimationsStore[animation.Id] = (frame + 1, totalFrames, animation);
+                    }
+                    rwLock.ExitWriteLock();
                 }
             }
 
