@@ -120,12 +120,12 @@ namespace Zenranix.Modeler.Core.View.Microflows.Debugger
 			return selectedPausedMicroflow.Apply(p => p.Microflow != microflow ? null : p.MicroflowObject);
 		}
 		/// <summary>
-		/// Includes every paused instance of this microflow, the selected one as well; entries
+		/// Includes every paused instance of this microflow except the selected one; entries
 		/// without a paused object are skipped.
 		/// </summary>
 		public IEnumerable<IMicroflowObject> GetInactivePausedObjects(IMicroflowBase microflow)
 		{
-			return controller.PausedMicroflows.Where(p => p.Microflow == microflow).SelectNotNull(p => p.MicroflowObject);
+			return controller.PausedMicroflows.Where(p => p.Microflow == microflow && p != selectedPausedMicroflow).SelectNotNull(p => p.MicroflowObject);
 		}
 		/// <summary>
 		/// Runs by full name on a background thread; failures are reported as dialogs instead of

@@ -131,14 +131,14 @@ namespace Zenranix.Modeler.Microflows.Debugger
 		}
 
 		/// <summary>
-		/// Covers every paused flow in this microflow, including the selected one; entries without
+		/// Covers every paused flow in this microflow except the selected one; entries without
 		/// an object are dropped.
 		/// </summary>
 		public IEnumerable<IMicroflowObject> GetInactivePausedObjects(IMicroflowBase microflow)
 		{
 			return controller
 				.PausedMicroflows
-				.Where(p => p.Microflow == microflow)
+				.Where(p => p.Microflow == microflow && p != selectedPausedMicroflow)
 				.SelectNotNull(p => p.MicroflowObject);
 		}
 
