@@ -225,6 +225,7 @@ namespace Zenranix.Modeler.Microflows
 			debuggerUI.OnSelectedPausedMicroflowChanged -= DebuggerMicroflowChanged;
 			microflowActionManager.ActionTypesChanged -= RaiseToolsChanged;
 			projectManager.ProjectDocumentContentsChanged -= ProjectManagerOnProjectDocumentContentsChanged;
+			modelerSettingsManager.SettingsSaved -= ModelerOnSettingsSaved;
 			activeProblemsManager.ActiveProblemsChanged -= InvalidateCanvas;
 		}
 
