@@ -164,6 +164,10 @@ namespace Zenranix.Modeler.VersionControl
 			{
 				return new Validation(ValidationType.BlockingError, "Please select a Team Server App.");
 			}
+			if (!branches.Any())
+			{
+				return new Validation(ValidationType.BlockingError, "Could not retrieve the development lines of the selected Team Server App.");
+			}
 			if (isTrunkEmpty)
 			{
 				return new Validation(ValidationType.BlockingError, "The selected Team Server App is not initialized.");
@@ -208,7 +212,11 @@ namespace Zenranix.Modeler.VersionControl
 		{
 			sprintrProject = _sprintrProject;
 
-			RetrieveBranches();
+			var exception = RetrieveBranches();
+			if (exception != null)
+			{
+				dialogs.Info("Failed to connect to the Team Server.", exception.ToString());
+			}
 		}
 
 		/// <summary>
