@@ -37,6 +37,12 @@ namespace Zenranix.Modeler.VersionControl
                 SvnConnector.HandleVersionControlException(exception);
                 return;
             }
+            catch (System.Exception exception) when (exception.InnerException is VersionControlException)
+            {
+                // A version control failure wrapped by the progress helper is reported the same way.
+                SvnConnector.HandleVersionControlException((VersionControlException)exception.InnerException);
+                return;
+            }
             // Model changes count as present when the project's status cache holds any item, even
             // if the disk scan found nothing.
             var form = new RevChangesOnDiskForm(statuses, project.RevStatusCache.Items.Count > 0);
