@@ -162,6 +162,8 @@ namespace Zenranix.Modeler.VersionControl
                 state.SprintrProject = sprintrProjectCreator.CreateSprintrProject(state.ProjectName);
                 if (state.SprintrProject == null)
                     info.Cancelled = true;
+                else
+                    state.UploadLocation = state.SprintrProject.GetRevLocation(Branches.TrunkRevLine.Instance);
             });
         }
 
