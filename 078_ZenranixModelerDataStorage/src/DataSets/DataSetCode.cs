@@ -145,9 +145,11 @@ namespace Zenranix.Modeler.DataStorage.DataSets
                     return JavaTypeNameUtil.GetFullyQualifiedName(JavaType.JavaString);
                 case DataTypeKind.Enumeration:
                     return isTyped ? CodeGenerationUtil.JavaQualifiedName(dataType.EnumerationId.Resolve(context)) : JavaTypeNameUtil.GetFullyQualifiedName(JavaType.JavaString);
+                case DataTypeKind.Decimal:
+                    return JavaTypeNameUtil.GetFullyQualifiedName(JavaType.JavaBigDecimal);
                 default:
-                    // Kinds without a case here, such as plain Decimal, make code generation throw
-                    // rather than emit a wrong type.
+                    // Kinds without a case here make code generation throw rather than emit a
+                    // wrong type.
                     throw new ArgumentException("CodeGeneration.ParameterType: unknown parameter type " + dataType);
             }
         }
@@ -202,7 +204,7 @@ namespace Zenranix.Modeler.DataStorage.DataSets
             foreach (var param in parameters)
             {
                 string paramName = params_[param];
-                if (param.Type.IsObject)
+                if (param.Type.IsObjectOrList)
                     FormatLine(sb, 2, "this.__{0} = {0};", paramName);
                 else if (param.Type.Kind == DataTypeKind.Enumeration)
                     FormatLine(sb, 2, "this.{0} = {0} == null ? null : {1}.valueOf({0});", paramName, CodeGenerationUtil.JavaQualifiedName(param.Type.EnumerationId.Resolve(param)));
@@ -265,13 +267,21 @@ namespace Zenranix.Modeler.DataStorage.DataSets
             // Initialize object params
             foreach (var param in dataSet.Parameters)
             {
-                if (param.Type.Kind != DataTypeKind.Object)
+                if (!param.Type.IsObjectOrList)
                     continue;
 
                 var entity = param.Type.EntityId.Resolve(dataSet);
                 // This line uses param.Name, while the constructor and fields use the provider's
                 // field names; the two are assumed to be equal.
-                FormatLine(sb, 2, "this.{0} = __{0} == null ? null : {1}.initialize(this.getContext(), __{0});", param.Name, CodeGenerationUtil.JavaQualifiedName(entity));
+                if (param.Type.IsObject)
+                    FormatLine(sb, 2, "this.{0} = __{0} == null ? null : {1}.initialize(this.getContext(), __{0});", param.Name, CodeGenerationUtil.JavaQualifiedName(entity));
+                else
+                {
+                    FormatLine(sb, 2, "this.{0} = new java.util.ArrayList<{1}>();", param.Name, CodeGenerationUtil.JavaQualifiedName(entity));
+                    FormatLine(sb, 2, "if (__{0} != null)", param.Name);
+                    FormatLine(sb, 3, "for (IZenranixObject __{0}Element : __{0})", param.Name);
+                    FormatLine(sb, 4, "this.{0}.add({1}.initialize(this.getContext(), __{0}Element));", param.Name, CodeGenerationUtil.JavaQualifiedName(entity));
+                }
                 sb.AppendLine();
             }
 
