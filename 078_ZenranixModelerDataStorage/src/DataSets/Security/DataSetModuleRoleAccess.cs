@@ -57,8 +57,8 @@ namespace Zenranix.Modeler.DataStorage.DataSets.Security
 
 			for (var i = 0; i < ds.Parameters.Count; i++)
 			{
-				var access = parameterAccessList[i];
 				var param = ds.Parameters[i];
+				var access = FindParameterAccess(param.Name);
 
 				var accessLevel = access.GetAccessLevel(param);
 
