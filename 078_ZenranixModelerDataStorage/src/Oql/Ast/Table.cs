@@ -49,9 +49,8 @@ namespace Zenranix.Modeler.DataStorage.Oql.Ast
                 oqlScope.Define(this.MetaObjectId.ToString(), this);
             }
 
-            // This dereferences MetaObjectId without a null check, so it relies on the path ending
-            // in an entity.
-            var metaObject = this.MetaObjectId.Resolve(context);
+            // A path that does not end in an entity adds no associations; CheckForErrors reports it.
+            var metaObject = this.MetaObjectId != null ? this.MetaObjectId.Resolve(context) : null;
             if (metaObject != null)
             {
                 // Every association of the entity, in both directions, becomes a name in scope,
@@ -91,7 +90,7 @@ namespace Zenranix.Modeler.DataStorage.Oql.Ast
 
         internal override List<OqlColumn> GetColumns(IHasContext context)
         {
-            var metaObject = this.MetaObjectId.Resolve(context);
+            var metaObject = this.MetaObjectId != null ? this.MetaObjectId.Resolve(context) : null;
             // Only attributes usable in OQL become columns; an entity that cannot be resolved
             // yields an empty list rather than null.
             return metaObject != null ? metaObject.GetAttributes(true, true, true)
