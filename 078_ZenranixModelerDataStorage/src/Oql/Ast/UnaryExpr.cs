@@ -54,7 +54,7 @@ namespace Zenranix.Modeler.DataStorage.Oql.Ast
             {
                 case "+":
                 case "-":
-                    Expr.CheckType(context, errors, expr, DataTypeKind.Numeric, DataTypeKind.Number, DataTypeKind.Float);
+                    Expr.CheckType(context, errors, expr, DataTypeKind.Integer, DataTypeKind.Decimal, DataTypeKind.Numeric, DataTypeKind.Number, DataTypeKind.Float);
                     break;
 
                 case "not":
