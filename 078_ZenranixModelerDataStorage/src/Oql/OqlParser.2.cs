@@ -68,10 +68,9 @@ public partial class OqlParser : Parser {
             // Range starts at the first token's line and column and its length is the character
             // count of the text from the first to the last consumed token, so a subquery "(a.b())"
             // spanning seven characters yields length 7. If recognition failed inside a nested
-            // rule that recovered, result may be null here and this line throws a
-            // NullReferenceException rather than a RecognitionException, which the catch below
-            // does not handle.
-            retval.result.Range = new TextRange(((IToken)retval.Start).Line, ((IToken)retval.Start).CharPositionInLine, this.input.ToString(((IToken)retval.Start), input.LT(-1)).Length);
+            // rule that recovered, result may be null here, in which case no range is set.
+            if (retval.result != null)
+                retval.result.Range = new TextRange(((IToken)retval.Start).Line, ((IToken)retval.Start).CharPositionInLine, this.input.ToString(((IToken)retval.Start), input.LT(-1)).Length);
         }
         catch (RecognitionException ex)
         {
@@ -260,10 +259,9 @@ public partial class OqlParser : Parser {
 
                     state._fsp--;
 
-                    // joinType returns null after it recovers from an error, and Value on a null
-                    // JoinType? throws InvalidOperationException, which escapes the
-                    // RecognitionException handler.
-                    retval.result = new JoinElement(joinType11.Value, ((fromElement10 != null)?fromElement10.result:default(FromElement)));
+                    // joinType returns null after it recovers from an error; the default join
+                    // type is then used so the element is still built.
+                    retval.result = new JoinElement(joinType11.GetValueOrDefault(), ((fromElement10 != null)?fromElement10.result:default(FromElement)));
 
                     if (autoCompletionEnabled) {
                         ((fromElement10 != null)?fromElement10.result:default(FromElement)).PostProcess(this.context, scope);
@@ -891,9 +889,9 @@ public partial class OqlParser : Parser {
 
             retval.Stop = input.LT(-1);
 
-            // After a recovered error in andOrExpr, result can be null and this line throws
-            // NullReferenceException.
-            retval.result.Range = new TextRange(((IToken)retval.Start).Line, ((IToken)retval.Start).CharPositionInLine, this.input.ToString(((IToken)retval.Start), input.LT(-1)).Length);
+            // After a recovered error in andOrExpr, result can be null and no range is set.
+            if (retval.result != null)
+                retval.result.Range = new TextRange(((IToken)retval.Start).Line, ((IToken)retval.Start).CharPositionInLine, this.input.ToString(((IToken)retval.Start), input.LT(-1)).Length);
         }
         catch (RecognitionException ex)
         {
