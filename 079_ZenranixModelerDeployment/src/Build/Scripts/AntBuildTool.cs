@@ -202,7 +202,7 @@ namespace Zenranix.Modeler.Deployment.Build.Scripts
 			return project.Settings.JarDeploymentSettings.Exclusions
 				.OfType<ProtectedModuleJarLocation>()
 				.Where(exclusion => exclusion.ModuleName == protectedModule.ApiModule.Name)
-				.Select(exclusion => exclusion.JarFileName)
+				.Select(exclusion => Path.GetFileName(exclusion.JarFileName.ToUnixStyle()))
 				.ToArray();
 		}
 

@@ -111,7 +111,7 @@ namespace Zenranix.Modeler.Deployment.Build.Scripts.Gradle
 			IEnumerable<string> AllJars(IProtectedModule module)
 			{
 				// Built once per call, so each jar name is checked by a set lookup.
-				var exclusions = GetExclusions(module).ToSet();
+				var exclusions = GetExclusions(module).Select(e => Path.GetFileName(e.ToUnixStyle())).ToSet();
 
 				// A module with no package files yields no jars.
 				return (module.PackageFiles ?? [])
