@@ -130,6 +130,11 @@ namespace Zenranix.Modeler.DocumentTemplates.Documents.ConditionalFormatting
             }
 
             var resolvedAttribute = IdentifierUtil.Resolve(AttributeId, this);
+            if (resolvedAttribute == null)
+            {
+                return;
+            }
+
             // Only boolean and enumeration attributes can drive conditions; any other type is
             // reported once and checking stops.
             if (!(resolvedAttribute.Type is BooleanAttributeType) && !(resolvedAttribute.Type is EnumerationAttributeType))
