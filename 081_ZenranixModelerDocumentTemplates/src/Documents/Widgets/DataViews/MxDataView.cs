@@ -110,6 +110,10 @@ namespace Zenranix.Modeler.DocumentTemplates.Documents.Widgets.DataViews
 					return;
 				}
 				IMicroflow microflow = MicroflowId.Resolve(this);
+				if (microflow == null)
+				{
+					return;
+				}
 				if (!microflow.ReturnType.IsObject || !EntityPath.EndPointId.Resolve(this).Equals(microflow.ReturnType.EntityId.Resolve(this)))
 				{
 					problems.AddError(ProblemDescriptions.CE0423__RETURN_TYPE_OF_DATA_SOURCE_MICROFLOW_SHOULD_BE_BUT(EntityPath.EndPointId.Resolve(this).ToString(), microflow.ReturnType.ToString())).At(microflow).AtProperty(this, "Microflow");
