@@ -177,6 +177,11 @@ namespace Zenranix.Modeler.DocumentTemplates.Documents.Widgets
                         Description.TypeAndName(enclosingEntity, true, true));
                 }
 
+                if (target == null)
+                {
+                    return Result.Failure("Entity at the end of the path could not be found.");
+                }
+
                 // Remote file entities are accepted before the image specialization check, so they
                 // do not need to specialize the image entity.
                 if (target.IsRemoteFileEntity)
