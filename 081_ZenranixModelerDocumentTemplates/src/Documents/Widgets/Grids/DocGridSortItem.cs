@@ -68,6 +68,10 @@ namespace Zenranix.Modeler.DocumentTemplates.Documents.Widgets.Grids
             if (AttributePath != null)
             {
                 IAttr attr = AttributePath.Resolve(this);
+                if (attr == null)
+                {
+                    return;
+                }
 
                 // A calculated attribute is reported on its own and the sortable check is skipped,
                 // so one item yields at most one of the two errors.
