@@ -201,7 +201,7 @@ namespace Zenranix.Modeler.DocumentTemplates.GenerateDocumentAction {
 				Variable variable = Container.FindScopeVariable(FileVariableName);
 				// Uses CanBeUsedAs rather than equality, so a variable of a specialization of the
 				// file document entity is also accepted.
-				if (!variable.DataType.CanBeUsedAs(this, GetFileDocumentType())) {
+				if (variable != null && !variable.DataType.CanBeUsedAs(this, GetFileDocumentType())) {
 					problems.AddError(ProblemDescriptions.CE0412__VARIABLE_OF_TYPE_BUT_SHOULD_BE_OF_TYPE_FILEDOCUMENT_OR_SUB_ENTITY_THEREOF(FileVariableName, variable.DataType.ToString())).At(this);
 				}
 			}
@@ -212,7 +212,7 @@ namespace Zenranix.Modeler.DocumentTemplates.GenerateDocumentAction {
 					problems.AddError(ProblemDescriptions.CE0413__NO_LANGUAGE_SELECTED).At(this);
 				} else {
 					Variable variable2 = Container.FindScopeVariable(LanguageVariableName);
-					if (!variable2.DataType.CanBeUsedAs(this, LANGUAGE_TYPE())) {
+					if (variable2 != null && !variable2.DataType.CanBeUsedAs(this, LANGUAGE_TYPE())) {
 						problems.AddError(ProblemDescriptions.CE0414__VARIABLE_OF_TYPE_BUT_SHOULD_BE_OF_TYPE_LANGUAGE_OR_SUB_ENTITY_THEREOF(LanguageVariableName, variable2.DataType.ToString())).At(this);
 					}
 				}
