@@ -61,7 +61,7 @@ namespace Zenranix.Modeler.Extensibility.AddOnModules
             LoggerUtil.Info(logger, $"Loading add-on module extensions as a result of protected modules changed event (Synchronize mode {e.Mode})");
             // Both added and modified modules are reloaded; removed ones appear only in the change
             // so they get unloaded.
-            var modulesWithExtensions = protectedModulesExtensionHandler.GetEnabledProtectedModuleExtensions(e.Project, e.AddedModules.Concat(e.ModifiedModules)).ToList();
+            var modulesWithExtensions = protectedModulesExtensionHandler.GetEnabledProtectedModuleExtensions(e.Project, addedAddOns.Concat(modifiedAddOns)).ToList();
             addOnModuleExtensionLoader.LoadExtensions(change, loadTrigger, modulesWithExtensions);
         }
 
