@@ -17,8 +17,7 @@ public class JarManifestParser
     {
         var sections = GetManifestSections(manifestData)
             .ToList();
-        // Trimming removes the trailing newline and the leading spaces that continuation lines
-        // add.
+        // Trimming removes the trailing newline and any surrounding spaces.
         sections.ForEach(section => section.Value = section.Value.Trim());
 
         if (sections.Count == 0)
@@ -49,10 +48,15 @@ public class JarManifestParser
                     Value = manifestLine[match.Value.Length..]
                 };
             }
+            else if (currentSection != null && manifestLine.StartsWith(" "))
+            {
+                // A continuation line is joined to the current value without its leading space.
+                currentSection.Value += manifestLine[1..];
+            }
             else if (currentSection != null)
             {
-                // A non-header line is added to the current value as a new line; lines before the
-                // first header are dropped.
+                // Any other non-header line is added to the current value as a new line; lines
+                // before the first header are dropped.
                 currentSection.Value = currentSection.Value + "\n" + manifestLine;
             }
         }
