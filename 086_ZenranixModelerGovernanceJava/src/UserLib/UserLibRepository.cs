@@ -81,6 +81,7 @@ namespace Zenranix.Modeler.Governance.Java.UserLib
                 if (matchingJar == null)
                 {
                     // can the file be matched with any jar?
+                    unmatched.Add(file);
                     continue;
                 }
 
