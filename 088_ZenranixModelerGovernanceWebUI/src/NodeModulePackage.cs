@@ -61,7 +61,7 @@ public class AuthorConverter : JsonConverter
             return;
         }
 
-        // The value is written raw, without quoting or escaping, so it must already be valid JSON.
-        writer.WriteRawValue((string)value);
+        // The value is written as a JSON string, quoted and escaped.
+        writer.WriteValue((string)value);
     }
 }
