@@ -111,9 +111,9 @@ namespace Zenranix.Modeler.Integration.AppServices
 
 				foreach (var microflowParameter in microflowParameters)
 				{
-					// IDs come from the container ID and parameter name, so they are the same on
+					// IDs come from the action ID and parameter name, so they are the same on
 					// every read.
-					var parameter = new AppServiceActionParameter(this, microflowParameter.Name, microflowParameter.Type) {ID = GuidUtil.Create(Container.ID, microflowParameter.Name + "ActionParameterID")};
+					var parameter = new AppServiceActionParameter(this, microflowParameter.Name, microflowParameter.Type) {ID = GuidUtil.Create(ID, microflowParameter.Name + "ActionParameterID")};
 					parameters.Add(parameter);
 				}
 				return parameters;
