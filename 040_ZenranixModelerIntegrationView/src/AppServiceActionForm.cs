@@ -40,10 +40,10 @@ namespace Zenranix.Modeler.Integration.View
                 .Get(() => appServiceAction.ReturnTypeCanBeEmpty)
                 .Editable(false)
                 .IndentControlMargin();
-            // Documentation comes from the action's microflow, so Microflow must be set when the
-            // form opens.
+            // Documentation comes from the action's microflow; it is empty while the microflow
+            // does not resolve (e.g. after the connector module was removed).
             grpPublishInfo.AddMultilineTextBox("Documentation", 3, readOnly: true)
-                .Get(() => appServiceAction.Microflow.Documentation);
+                .Get(() => appServiceAction.Microflow?.Documentation);
         }
 
         private void InitGrid(IEtoGridConfig<AppServiceActionParameter> config)

@@ -28,19 +28,19 @@ namespace Zenranix.Modeler.Integration.AppServices {
             var box = grp.AddGroupBox("Action");
 
             box
-                .AddGrid("Parameters", () => appServiceAction.Microflow.GetParameters(), InitGrid, 200)
+                .AddGrid("Parameters", () => appServiceAction.Microflow == null ? new IMicroflowParameter[0] : appServiceAction.Microflow.GetParameters(), InitGrid, 200)
                 .ShowLabel(true)
                 .Resizable(true)
                 ;
 
             box
                 .AddTextBox("Return type")
-                .Get(() => "" + appServiceAction.Microflow.ReturnType)
+                .Get(() => "" + (appServiceAction.Microflow == null ? null : appServiceAction.Microflow.ReturnType))
                 ;
 
             box
                 .AddMultilineTextBox("Documentation", 3)
-                .Get(() => appServiceAction.Microflow.Documentation)
+                .Get(() => appServiceAction.Microflow == null ? "" : appServiceAction.Microflow.Documentation)
                 ;
         }
 

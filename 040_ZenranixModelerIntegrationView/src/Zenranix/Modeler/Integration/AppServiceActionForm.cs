@@ -39,7 +39,7 @@ namespace Zenranix.Modeler.Integration
 				.Editable(false)
 				.IndentControlMargin();
 
-			actionGroup.AddMultilineTextBox("Documentation", 3).Get(() => appServiceAction.Microflow.Documentation);
+			actionGroup.AddMultilineTextBox("Documentation", 3).Get(() => appServiceAction.Microflow?.Documentation);
 		}
 
 		private void InitGrid(GridConfig<AppServiceActionParameter> config)
