@@ -225,9 +225,8 @@ namespace Zenranix.Modeler.Integration.AppServices
             var bodyHandling = (ComplexRequestHandling)callAction.RequestBodyHandling;
             var serviceName = operationInfo.Container.Name;
             var operationName = operationInfo.Name;
-            // Assumes msdMicroflow is not null; GetPredefinedParameterMapping and the generator
-            // branch both dereference it.
-            var predefinedParameterMapping = GetPredefinedParameterMapping(microflow.GetModule().DomainModel, msdMicroflow);
+            // Without an msd microflow there are no predefined parameters to match.
+            var predefinedParameterMapping = msdMicroflow != null ? GetPredefinedParameterMapping(microflow.GetModule().DomainModel, msdMicroflow) : new Dictionary<string, IEntity>();
 
             //object parameters
             foreach (var parameter in operationInfo.RequestBodyElement.Children.Where(e => e.IsObjectType))
@@ -250,7 +249,7 @@ namespace Zenranix.Modeler.Integration.AppServices
 
                     // find the msd parameter
                     var parameterName = parameter.QualifiedName.Name;
-                    var msdParameter = msdMicroflow.Parameters.FirstOrDefault(p => p.Name == parameterName);
+                    var msdParameter = msdMicroflow == null ? null : msdMicroflow.Parameters.FirstOrDefault(p => p.Name == parameterName);
 
                     // check if that parameter has a system entity type set
                     var systemEntityType = SystemEntityType.None;
@@ -332,7 +331,7 @@ namespace Zenranix.Modeler.Integration.AppServices
         /// </summary>
         DataType CreateReturnMapping(OperationInfo operationInfo, ImportedWebService importedWebService, Module connectorModule, WebServiceCallAction callAction, SystemEntityType systemEntityType)
         {
-            DataType objectType = DataType.Unknown;
+            DataType objectType = DataType.Void;
             var fileId = importedWebService.Identifier;
             var serviceName = operationInfo.Container.Name;
             var operationName = operationInfo.Name;
