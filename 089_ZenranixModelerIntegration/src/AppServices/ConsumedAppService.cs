@@ -327,6 +327,11 @@ namespace Zenranix.Modeler.Integration.AppServices
 
         private IModule GetImplementationModule(IProject project)
         {
+            if (project == null)
+            {
+                return null;
+            }
+
             // With experimental features on, only the experimental category is searched, so a
             // module in the other category is not found.
             var allModules = project.GetModules(ModuleCategory.SupportingFunctionFiles);
