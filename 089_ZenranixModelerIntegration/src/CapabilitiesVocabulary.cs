@@ -60,7 +60,7 @@ namespace Zenranix.Modeler.Integration
         }
 
         /// <summary>
-        /// Container-level terms take a bare constant, unlike the record form used for entity set
+        /// Boolean container-level terms take a bare constant, unlike the record form used for entity set
         /// restrictions.
         /// </summary>
         internal static IEdmVocabularyAnnotation BatchSupported(this IEdmEntityContainer @this, bool value)
@@ -86,7 +86,7 @@ namespace Zenranix.Modeler.Integration
             return new EdmVocabularyAnnotation(
                 @this,
                 FindDeclaredTerm("SupportedFormats"),
-                new EdmStringConstant(value)
+                new EdmCollectionExpression(new EdmStringConstant(value))
             );
         }
     }
