@@ -85,12 +85,15 @@ namespace Zenranix.Modeler.Integration
             if (msdParameter.Type == "Enumeration")
             {
                 var returnName = name + "Enum";
-                // If no enumeration in the module matches the type specification, this is null and
-                // the conversion below dereferences it.
+                // If no enumeration in the module matches the type specification, the value is
+                // passed on unconverted.
                 var enumeration = module.GetDocuments<Enumeration>().FirstOrDefault(e => e.Name == msdParameter.TypeSpecification);
-                parameter.Type = DataType.FromEnumeration(enumeration);
-                CreateConvertFromEnumerationAction(enumeration, argument, returnName);
-                argument = "$" + returnName;
+                if (enumeration != null)
+                {
+                    parameter.Type = DataType.FromEnumeration(enumeration);
+                    CreateConvertFromEnumerationAction(enumeration, argument, returnName);
+                    argument = "$" + returnName;
+                }
             }
 
             // The AppServiceLocation parameter is added to the microflow but never mapped into the
@@ -105,7 +108,7 @@ namespace Zenranix.Modeler.Integration
             var complexParameterMapping = new WebServiceOperationComplexParameterMapping(complexRequestHandling)
             {
                 IsChecked = true,
-                ParameterName = name,
+                ParameterName = msdParameter.Name,
                 Argument = complexArgument
             };
             complexRequestHandling.AddParameterMapping(complexParameterMapping);
