@@ -100,6 +100,10 @@ namespace Zenranix.Modeler.Integration
             // CreateImportMapping can return null when the response does not reduce to an object
             // element; the loop below needs a mapping to read from.
             IImportMapping importMapping = this.CreateImportMapping(operationInfo);
+            if (importMapping == null)
+            {
+                return;
+            }
             foreach (IObjectMappingElement objectMappingElement in importMapping.RootMappingElements)
             {
                 // Throws on the first value element left without an attribute, so an incomplete
@@ -196,7 +200,7 @@ namespace Zenranix.Modeler.Integration
             int x = startEvent.GetMiddlePoint().X / 2 + endEvent.GetMiddlePoint().X / 2;
             actionActivity.RelativeMiddlePoint = new Location(x, y);
             IEnumerable<ActionActivity> enumerable = list.Where((ActionActivity a) => a.Action is MicroflowCallAction);
-            if (this.microflow.ReturnType.IsEnumeration)
+            if (this.microflow.ReturnType.IsEnumeration && enumerable.Any())
             {
                 ActionActivity actionActivity2 = enumerable.Last<ActionActivity>();
                 int x2 = actionActivity.GetMiddlePoint().X / 2 + endEvent.GetMiddlePoint().X / 2;
