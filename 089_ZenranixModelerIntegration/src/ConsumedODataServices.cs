@@ -192,7 +192,7 @@ namespace Zenranix.Modeler.Integration {
                     }
                 }
 
-                if (ConfigurationMicroflow.GetParameters().Count <= 1 && ConfigurationMicroflow.GetParameters().Any(x => x.Type != SystemModuleDataTypes.HttpResponseType)) {
+                if (ConfigurationMicroflow.GetParameters().Count > 1 || ConfigurationMicroflow.GetParameters().Any(x => x.Type != SystemModuleDataTypes.HttpResponseType)) {
                     problems.AddError(ProblemDescriptions.CE6809__ODATA_CONSUME_AUTHENTICATION_MF_NO_ARGUMENT).At(this).At(ConfigurationMicroflow);
                 }
             }
@@ -401,6 +401,7 @@ namespace Zenranix.Modeler.Integration {
             ServiceName = api.Name;
             Version = api.Version;
             Validated = api.Validated;
+            ValidatedEntities.Clear();
             api.ValidatedEntities()?.ForEach(entity => ValidatedEntities.Add(entity));
             CatalogUrl = api.ViewInCatalogUrl();
 
