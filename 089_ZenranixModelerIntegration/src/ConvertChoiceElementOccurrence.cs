@@ -36,8 +36,8 @@ namespace Zenranix.Modeler.Integration
 		}
 
 		/// <summary>
-		/// Occurrence is copied for both choice elements and choice options; the lookup is not
-		/// null-checked.
+		/// Occurrence is copied for both choice elements and choice options; elements the lookup
+		/// does not find are skipped.
 		/// </summary>
 		private void FixChoiceElementOccurence(IObjectMappingElement objectMappingElement, IElement rootElement)
 		{
@@ -46,7 +46,7 @@ namespace Zenranix.Modeler.Integration
 				return;
 			}
 			var element = rootElement.FindElement(objectMappingElement.OldPath);
-			if (element.IsChoiceType || element.IsChoiceOptionType)
+			if (element != null && (element.IsChoiceType || element.IsChoiceOptionType))
 			{
 				objectMappingElement.MinOccurs = element.MinOccurs;
 				objectMappingElement.MaxOccurs = element.MaxOccurs;

@@ -36,8 +36,8 @@ namespace Zenranix.Modeler.Integration
 		}
 
 		/// <summary>
-		/// Min and max occurrence are copied only for inheritance option elements; the result of
-		/// FindElement is used without a null check.
+		/// Min and max occurrence are copied only for inheritance option elements; elements the
+		/// lookup does not find are skipped.
 		/// </summary>
 		private void FixInheritanceElementOccurence(IObjectMappingElement objectMappingElement, IElement rootElement)
 		{
@@ -46,7 +46,7 @@ namespace Zenranix.Modeler.Integration
 				return;
 			}
 			var element = rootElement.FindElement(objectMappingElement.OldPath);
-			if (element.IsInheritanceOptionType)
+			if (element != null && element.IsInheritanceOptionType)
 			{
 				objectMappingElement.MinOccurs = element.MinOccurs;
 				objectMappingElement.MaxOccurs = element.MaxOccurs;
