@@ -66,14 +66,19 @@ namespace Zenranix.Modeler.Integration
 				return;
 			}
 
-			// Assumes both object and value paths resolve; a path that is not found throws on the
-			// next line.
+			// Mapping elements whose path is not found in the structure keep their Nillable.
 			var element = ElementUtil.FindElement(rootElement, objectMappingElement.OldPath);
-			objectMappingElement.Nillable = element.Nillable;
+			if (element != null)
+			{
+				objectMappingElement.Nillable = element.Nillable;
+			}
 			foreach (IValueMappingElement valueChild in objectMappingElement.ValueChildren)
 			{
 				IElement childElement = ElementUtil.FindElement(rootElement, valueChild.OldPath);
-				valueChild.Nillable = childElement.Nillable;
+				if (childElement != null)
+				{
+					valueChild.Nillable = childElement.Nillable;
+				}
 			}
 			foreach (var child in objectMappingElement.ObjectChildren)
 			{

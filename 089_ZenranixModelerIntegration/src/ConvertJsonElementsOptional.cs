@@ -71,14 +71,20 @@ namespace Zenranix.Modeler.Integration
 			{
 				return;
 			}
-			// Mapping elements are matched to structure elements by OldPath, and the result of
-			// FindElement is used without a null check.
+			// Mapping elements are matched to structure elements by OldPath; mapping elements
+			// without a matching structure element keep their MinOccurs.
 			var oldElement = rootElement.FindElement(objectMappingElement.OldPath);
-			objectMappingElement.MinOccurs = oldElement.MinOccurs;
+			if (oldElement != null)
+			{
+				objectMappingElement.MinOccurs = oldElement.MinOccurs;
+			}
 			foreach (var childValueMappingElement in objectMappingElement.ValueChildren)
 			{
 				var currentChildElement = rootElement.FindElement(childValueMappingElement.OldPath);
-				childValueMappingElement.MinOccurs = currentChildElement.MinOccurs;
+				if (currentChildElement != null)
+				{
+					childValueMappingElement.MinOccurs = currentChildElement.MinOccurs;
+				}
 			}
 			foreach (var childObjectMappingElement in objectMappingElement.ObjectChildren)
 			{
