@@ -80,6 +80,7 @@ namespace Zenranix.Modeler.Integration
 
 						foreach (var versionedService in publishedService.VersionedServices)
 						{
+							if (!oldVersionedServices.Contains(versionedService)) continue;
 							var oldConsumable = versionedService.AppServiceState;
 
 							// Make versioned service draft so that all attr and assoc members are removed
