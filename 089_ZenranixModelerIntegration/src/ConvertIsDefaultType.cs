@@ -45,9 +45,12 @@ namespace Zenranix.Modeler.Integration
 				return;
 			}
 
-			// Assumes the old path always resolves; a null result throws on the next line.
+			// Mapping elements whose old path does not resolve keep their IsDefaultType.
 			var element = ElementUtil.FindElement(rootElement, objectMappingElement.OldPath);
-			objectMappingElement.IsDefaultType = element.IsDefaultType;
+			if (element != null)
+			{
+				objectMappingElement.IsDefaultType = element.IsDefaultType;
+			}
 
 			foreach (var child in objectMappingElement.ObjectChildren)
 			{

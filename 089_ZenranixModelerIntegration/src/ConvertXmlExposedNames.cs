@@ -49,14 +49,16 @@ namespace Zenranix.Modeler.Integration
 			{
 				return;
 			}
-			// The lookup result is dereferenced without a null check, so every OldPath must
-			// resolve in the schema.
+			// Elements whose OldPath does not resolve in the schema keep their exposed
+			// name.
 			var sourceElement = rootElement.FindElement(objectMappingElement.OldPath);
-			objectMappingElement.ExposedName = sourceElement.ExposedName;
+			if (sourceElement != null)
+				objectMappingElement.ExposedName = sourceElement.ExposedName;
 			foreach (var childValueMappingElement in objectMappingElement.ValueChildren)
 			{
 				var sourceChildElement = rootElement.FindElement(childValueMappingElement.OldPath);
-				childValueMappingElement.ExposedName = sourceChildElement.ExposedName;
+				if (sourceChildElement != null)
+					childValueMappingElement.ExposedName = sourceChildElement.ExposedName;
 			}
 			foreach (var childObjectMappingElement in objectMappingElement.ObjectChildren)
 			{
