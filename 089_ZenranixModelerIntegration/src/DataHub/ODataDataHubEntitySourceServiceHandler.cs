@@ -169,6 +169,10 @@ namespace Zenranix.Modeler.Integration.DataHub
 			// Looks the entity up in the service's stored schema, which for an existing service
 			// may differ from the catalog metadata checked earlier.
 			SchemaEntity entityByIdOrName = consumedService.Schema.GetEntityByIdOrName(entitySourceInfo.RemoteId);
+			if (entityByIdOrName == null)
+			{
+				return Result.Failure(ProblemDescriptions.CE6036__ENTITY_NOT_PART_OF_METADATA(entitySourceInfo.RemoteId).Message);
+			}
 			if (entityByIdOrName != null)
 			{
 				// An entity found in the schema but not supported by the platform stops creation
