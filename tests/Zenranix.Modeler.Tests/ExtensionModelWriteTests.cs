@@ -407,6 +407,28 @@ namespace Zenranix.Modeler.Tests
             Assert.Equal("Sales.Customer", receiver.GeneralizationId.ToString());
         }
 
+        // Issue 65: a document removed through the API in a committed transaction leaves the app's file too (the tests
+        // run headless, where the model transaction writes to the app's database itself).
+        [Fact]
+        public void ADocumentRemovedThroughTheApiLeavesTheAppsFile()
+        {
+            using var app = TestApps.Create(TestApps.Core, "Remove", "Sales");
+            var module = (Projects.Module)app.Project.GetModules(ModuleTypeFilter.Source).Single();
+            var status = new Enumeration(module, "Status");
+            module.AddDocument(status, save: true, info: new SilentProgressInfo());
+            var model = new ExtensionModel(app.Project);
+            var apiModule = (StudioPro.ExtensionsAPI.Model.Projects.IModule)model.Wrap(module, typeof(StudioPro.ExtensionsAPI.Model.Projects.IModule));
+
+            using (var transaction = model.StartTransaction("remove"))
+            {
+                apiModule.RemoveDocument(apiModule.GetDocuments().Single(d => d.Name == "Status"));
+                transaction.Commit();
+            }
+
+            Assert.DoesNotContain(status, module.GetDocuments(false, true));
+            Assert.False(app.Container.Resolve<Storage.IDatabaseManager>().Do(app.Project.FilePath, db => db.UnitExists(status)));
+        }
+
         [Fact]
         public void ATransactionDisposedWithoutCommitLeavesTheAppUnchanged()
         {
