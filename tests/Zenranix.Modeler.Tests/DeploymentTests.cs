@@ -71,7 +71,9 @@ namespace Zenranix.Modeler.Tests
             Directory.CreateDirectory(userLib);
             using (var jar = new Ionic.Zip.ZipFile())
             {
-                jar.AddEntry("META-INF/MANIFEST.MF", "Manifest-Version: 1.0\r\nBundle-Version: 1.10.0\r\nBundle-Vendor: Apache\r\n");
+                // A manifest wraps a long value onto continuation lines that start with one space.
+                jar.AddEntry("META-INF/MANIFEST.MF", "Manifest-Version: 1.0\r\nBundle-Version: 1.10.0\r\nBundle-Vendor: Apache\r\n" +
+                    "Bundle-Description: Apache Commons Text is a library focused on algorithms worki\r\n ng on strings.\r\n");
                 jar.Save(Path.Combine(userLib, "commons-text-1.10.0.jar"));
             }
             var sbomFile = Path.Combine(app.Project.DeploymentDir, "sbom.json");
@@ -85,6 +87,8 @@ namespace Zenranix.Modeler.Tests
             var purls = bom["components"].Select(c => (string)c["purl"]).ToArray();
             Assert.Contains(purls, p => p.StartsWith("pkg:zenranix/Charts@2.1.0?") && p.Contains("appstoreguid=1203"));
             Assert.Contains("pkg:java/commons-text@1.10.0?type=jar", purls);
+            Assert.Equal("Apache Commons Text is a library focused on algorithms working on strings.",
+                (string)bom["components"].Single(c => (string)c["purl"] == "pkg:java/commons-text@1.10.0?type=jar")["description"]);
             Assert.DoesNotContain(purls, p => p.Contains("/Sales"));
         }
 
