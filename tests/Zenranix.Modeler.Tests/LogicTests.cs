@@ -336,6 +336,14 @@ namespace Zenranix.Modeler.Tests
             UndoManager.Do(script, "parameters", () => script.Parameters.Add(new JavaScriptActionParameter(script, "Caption", new BasicParameterType(type: new StringType()))));
             module.AddDocument(action, info: new SilentProgressInfo());
             module.AddDocument(script, info: new SilentProgressInfo());
+            // Issue 65: a data set of Java source taking a list of orders, as its editor makes it.
+            var dataSet = new DataSet(module, "OrderReport");
+            UndoManager.Do(dataSet, "source", () =>
+            {
+                dataSet.Source = new JavaDataSetSource(dataSet);
+                dataSet.Parameters.Add(new DataSetParameter(dataSet, "orders", DataType.List(order)));
+            });
+            module.AddDocument(dataSet, info: new SilentProgressInfo());
             // As the deployment's code files step writes them.
             void WriteFiles()
             {
@@ -350,6 +358,10 @@ namespace Zenranix.Modeler.Tests
             Assert.Contains("entityName = \"Sales.Order\"", File.ReadAllText(Path.Combine(app.Project.ProjectDir, "javasource", "sales", "proxies", "Order.java")));
             var scriptFile = Directory.GetFiles(app.Project.ProjectDir, "ShowOrder.js", SearchOption.AllDirectories).Single();
             Assert.Contains("export async function ShowOrder(caption)", File.ReadAllText(scriptFile));
+            // The untyped list is kept as given, and the typed list is filled from it.
+            var dataSetSource = File.ReadAllText(Path.Combine(app.Project.ProjectDir, "javasource", "sales", "datasets", "OrderReport.java"));
+            Assert.Contains("this.__orders = orders;", dataSetSource);
+            Assert.Contains("this.orders.add(sales.proxies.Order.initialize(this.getContext(), __ordersElement));", dataSetSource);
 
             // The developer's code between the markers; then a parameter is added and the files are written again.
             File.WriteAllText(actionFile, source.Replace("throw new java.lang.UnsupportedOperationException(\"Java action was not implemented\");", "return note.isEmpty();"));
