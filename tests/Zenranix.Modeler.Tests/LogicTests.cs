@@ -317,6 +317,28 @@ namespace Zenranix.Modeler.Tests
             Assert.Empty(DataSetProblems("SELECT o.Name AS Name FROM Sales.\"Order\" AS o WHERE o.Name = $Name"));
             Assert.Equal(new[] { "Name" }, dataSet.GetColumnNames());
             Assert.NotEmpty(DataSetProblems("SELECT o.Name AS Name FROM Sales.\"Order\" AS o WHERE o.Name = $Nmae"));
+            // ID names the same column whatever its case, so grouping by it covers the selected column.
+            Assert.Empty(DataSetProblems("SELECT o.ID AS OrderId FROM Sales.\"Order\" AS o GROUP BY o.id"));
+
+            // View entities whose queries read each other: A reads B, B and C read each other. The view entity
+            // check's cycle search from A ends, with no cycle back to A.
+            var views = new[] { "ViewA", "ViewB", "ViewC" }.Select(name =>
+            {
+                var view = ((DomainModel)module.DomainModel).AddEntity(name);
+                var document = new ViewEntitySourceDocument(module, name);
+                module.AddDocument(document, info: new SilentProgressInfo());
+                UndoManager.Do(view, "source", () => view.Source = new OqlViewEntitySource(view) { SourceDocumentId = document.Identifier });
+                return (view, document);
+            }).ToArray();
+            foreach (var (view, document) in views)
+            {
+                var read = view.Name == "ViewB" ? "ViewC" : "ViewB";
+                UndoManager.Do(document, "query", () => document.Oql = OqlQuery.FromString("SELECT v.ID AS Ref FROM Sales." + read + " AS v"));
+                document.Postprocess();
+            }
+            var search = System.Threading.Tasks.Task.Run(() => views[0].document.Oql.FindCycle(views[0].view));
+            Assert.True(search.Wait(10000));
+            Assert.Null(search.Result);
         }
 
         [Fact]
