@@ -148,6 +148,20 @@ namespace Zenranix.Modeler.Tests
             {
                 logManager.ChangeLogLevel(before);
             }
+
+            // Issue 65: Performance Logging's results (076's PerformanceLogFileManager) read the log, whose lines before the
+            // first session (as every log begins) belong to no session: the session after them is read.
+            var log = Path.GetTempFileName();
+            File.WriteAllLines(log, new[] { "2026-01-05 10:00:00.0000 INFO Zenranix.Modeler.Program Opening the app",
+                "2026-01-05 10:00:01.0000 INFO Zenranix.Modeler.Core.View.Profiling.PerformanceSessionDialog [PERF:1] [S] Session 1",
+                "2026-01-05 10:00:02.0000 INFO Zenranix.Modeler.Utility.Profiling.PerformanceLogger [PERF:1] [M] [1] [0] [] [Open] [12]" });
+            var data = System.Activator.CreateInstance(typeof(Program).Assembly.GetType("Zenranix.Modeler.Core.View.Profiling.PerformanceLogFileData"), log, "");
+            var manager = typeof(Program).Assembly.GetType("Zenranix.Modeler.Core.View.Profiling.IPerformanceLogFileManager");
+            manager.GetMethod("ReadLogFile").Invoke(container.Resolve(manager), new[] { data });
+            File.Delete(log);
+            var session = Assert.Single((System.Collections.IEnumerable)data.GetType().GetProperty("Sessions").GetValue(data));
+            Assert.Equal("Session 1", session.GetType().GetProperty("SessionName").GetValue(session));
+            Assert.Single((System.Collections.IEnumerable)session.GetType().GetProperty("Measurements").GetValue(session));
         }
 
         // Issue 60: Help > About (015's AboutMenuItemsProvider, marked SpecialMenuItem.About) is the item of the main menu's About
