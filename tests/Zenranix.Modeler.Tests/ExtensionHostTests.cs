@@ -217,12 +217,11 @@ namespace Zenranix.Modeler.Tests
             UndoManager.Do(version, "version", () => version.DefaultValue = "5.3.0");
             UndoManager.Do(service, "exclude", () => service.Excluded = true);
             UndoManager.Do(register, "exclude", () => register.Excluded = true);
-            // As the IDE postprocesses what changed (the expressions are then checked in their microflow's context); before the
-            // last documents are added, whose changes restart the background check, which the deployment asks: a check that
-            // ran alongside the postprocessing ("Could not check expression") is not the one it gets.
-            app.Project.PostprocessProject();
             foreach (var document in new NamedDocument[] { new JavaActions.JavaAction(businessEvents, "StartupBusinessEvents"), shutdown, version, service, register, init, new ExcelDataImporter.Model.Template(sales, "Orders") })
                 ((Projects.Module)document.GetModule()).AddDocument(document, save: true, info: new SilentProgressInfo());
+            // As the explorer's operations end: the app's structure changed, upon which the IDE postprocesses it (the expressions
+            // are then checked in their microflow's context) and its checks drop what they found before, then unpostprocessed.
+            app.Project.RaiseStructureChanged();
             ExtensionModelWriteTests.LoadExtension(app, "053_ZenranixBusinessEvents", "Zenranix.BusinessEvents.dll");
             ExtensionModelWriteTests.LoadExtension(app, "057_ZenranixDatabaseConnectorBuildEx", "Zenranix.DatabaseConnector.BuildExtension.dll");
             ExtensionModelWriteTests.LoadExtension(app, "061_ZenranixDataImporterZenranixBuil", "Zenranix.DataImporter.ZenranixBuildExtension.dll");
