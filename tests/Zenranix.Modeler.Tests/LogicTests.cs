@@ -317,6 +317,28 @@ namespace Zenranix.Modeler.Tests
             Assert.Empty(DataSetProblems("SELECT o.Name AS Name FROM Sales.\"Order\" AS o WHERE o.Name = $Name"));
             Assert.Equal(new[] { "Name" }, dataSet.GetColumnNames());
             Assert.NotEmpty(DataSetProblems("SELECT o.Name AS Name FROM Sales.\"Order\" AS o WHERE o.Name = $Nmae"));
+            // ID names the same column whatever its case, so grouping by it covers the selected column.
+            Assert.Empty(DataSetProblems("SELECT o.ID AS OrderId FROM Sales.\"Order\" AS o GROUP BY o.id"));
+
+            // View entities whose queries read each other: A reads B, B and C read each other. The view entity
+            // check's cycle search from A ends, with no cycle back to A.
+            var views = new[] { "ViewA", "ViewB", "ViewC" }.Select(name =>
+            {
+                var view = ((DomainModel)module.DomainModel).AddEntity(name);
+                var document = new ViewEntitySourceDocument(module, name);
+                module.AddDocument(document, info: new SilentProgressInfo());
+                UndoManager.Do(view, "source", () => view.Source = new OqlViewEntitySource(view) { SourceDocumentId = document.Identifier });
+                return (view, document);
+            }).ToArray();
+            foreach (var (view, document) in views)
+            {
+                var read = view.Name == "ViewB" ? "ViewC" : "ViewB";
+                UndoManager.Do(document, "query", () => document.Oql = OqlQuery.FromString("SELECT v.ID AS Ref FROM Sales." + read + " AS v"));
+                document.Postprocess();
+            }
+            var search = System.Threading.Tasks.Task.Run(() => views[0].document.Oql.FindCycle(views[0].view));
+            Assert.True(search.Wait(10000));
+            Assert.Null(search.Result);
         }
 
         [Fact]
@@ -336,6 +358,14 @@ namespace Zenranix.Modeler.Tests
             UndoManager.Do(script, "parameters", () => script.Parameters.Add(new JavaScriptActionParameter(script, "Caption", new BasicParameterType(type: new StringType()))));
             module.AddDocument(action, info: new SilentProgressInfo());
             module.AddDocument(script, info: new SilentProgressInfo());
+            // Issue 65: a data set of Java source taking a list of orders, as its editor makes it.
+            var dataSet = new DataSet(module, "OrderReport");
+            UndoManager.Do(dataSet, "source", () =>
+            {
+                dataSet.Source = new JavaDataSetSource(dataSet);
+                dataSet.Parameters.Add(new DataSetParameter(dataSet, "orders", DataType.List(order)));
+            });
+            module.AddDocument(dataSet, info: new SilentProgressInfo());
             // As the deployment's code files step writes them.
             void WriteFiles()
             {
@@ -350,6 +380,10 @@ namespace Zenranix.Modeler.Tests
             Assert.Contains("entityName = \"Sales.Order\"", File.ReadAllText(Path.Combine(app.Project.ProjectDir, "javasource", "sales", "proxies", "Order.java")));
             var scriptFile = Directory.GetFiles(app.Project.ProjectDir, "ShowOrder.js", SearchOption.AllDirectories).Single();
             Assert.Contains("export async function ShowOrder(caption)", File.ReadAllText(scriptFile));
+            // The untyped list is kept as given, and the typed list is filled from it.
+            var dataSetSource = File.ReadAllText(Path.Combine(app.Project.ProjectDir, "javasource", "sales", "datasets", "OrderReport.java"));
+            Assert.Contains("this.__orders = orders;", dataSetSource);
+            Assert.Contains("this.orders.add(sales.proxies.Order.initialize(this.getContext(), __ordersElement));", dataSetSource);
 
             // The developer's code between the markers; then a parameter is added and the files are written again.
             File.WriteAllText(actionFile, source.Replace("throw new java.lang.UnsupportedOperationException(\"Java action was not implemented\");", "return note.isEmpty();"));

@@ -91,6 +91,7 @@ namespace Zenranix.Modeler.Oql
 			var queue = new Queue<(EntityIdentifier entityIdentifier, List<EntityIdentifier> pathToOrigin)>(
 				new[] { (rootEntityId, new List<EntityIdentifier>()) }
 			);
+			var visited = new HashSet<EntityIdentifier> { rootEntityId };
 
 			while (queue.Count != 0)
 			{
@@ -99,7 +100,7 @@ namespace Zenranix.Modeler.Oql
 				var entity = entityId.Resolve(startingPoint);
 				// Entities that do not resolve or are not backed by an OQL view source have no
 				// outgoing references.
-				var oql = ((entity?.Source as OqlViewEntitySource)?.SourceDocumentId.ResolveAsDocument(entity) as ViewEntitySourceDocument)?.Oql;
+				var oql = ((entity?.Source as OqlViewEntitySource)?.SourceDocumentId?.ResolveAsDocument(entity) as ViewEntitySourceDocument)?.Oql;
 				var usedEntityIds = oql?.UsedEntityIdentifiers(startingPoint);
 
 				if (usedEntityIds == null) continue;
@@ -112,6 +113,7 @@ namespace Zenranix.Modeler.Oql
 						return pathToOriginBefore.Append(usedEntityId);
 					}
 
+					if (!visited.Add(usedEntityId)) continue;
 					queue.Enqueue((usedEntityId, pathToOriginBefore.Append(usedEntityId).ToList()));
 				}
 			}
