@@ -34,12 +34,8 @@ namespace Zenranix.Modeler.Utility
         {
             if (result.Failed)
             {
-                if (result.Exception == null)
-                {
-                    throw new Exception(result.ErrorMessage);
-                }
                 // Throwing the stored exception object restarts its stack trace at this line.
-                throw result.Exception;
+                throw result.Exception ?? new Exception(result.ErrorMessage);
             }
         }
 

@@ -157,17 +157,20 @@ namespace Zenranix.Modeler.Core.View.ToolWindows
 
 			bool IsEditableFolderOrModule(ITreeItemViewModel treeGridItem)
 			{
-				// The local function also records the folder it checked, so when the loop ends the
-				// captured value is the match, or the last one checked if the root was passed.
-				folderOrModule = treeGridItem?.GetNode<object>().Object as IFolder;
-				return folderOrModule?.GetModule().IsEditable == true;
+				// The local function records the folder only when it matches, so when the loop ends
+				// the captured value is the match, or null if the root was passed.
+				var folder = treeGridItem?.GetNode<object>().Object as IFolder;
+				if (folder?.GetModule().IsEditable != true)
+					return false;
+				folderOrModule = folder;
+				return true;
 			}
 
 			for (var item = SelectedItem; item != null && !IsEditableFolderOrModule(item); item = item.Parent)
 			{
 			}
 
-			return folderOrModule?.GetModule().IsEditable == true ? folderOrModule : null;
+			return folderOrModule;
 		}
 	}
 }

@@ -131,7 +131,6 @@ namespace Zenranix.Modeler.Utility.TextEditor
       {
         text = text.Substring(0, text.Length - 1);
         cursor = Math.Min(text.Length, cursor);
-        this.justAutoCompleted = false;
       }
       this.justAutoCompleted = false;
 

@@ -72,10 +72,7 @@ namespace Zenranix.Modeler.Common
 				return;
 			currentProject.DocumentContentsChanged -= OnDocumentContentsChanged;
 			lock (lockObj)
-			{
-				autoCheckDelayTimer.Stop();
 				currentProject = null;
-			}
 			StopChecking(restart: false);
 		}
 

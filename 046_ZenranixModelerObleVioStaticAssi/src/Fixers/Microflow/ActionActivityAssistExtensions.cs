@@ -17,7 +17,7 @@ namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.Fixers.Microf
             var defaultFlowLength = ExpansionExtensions.FLOW_DEFAULT_LENGTH;
             var xCoordinate = (int)Math.Round((double)other.GetRectangle().Right + activity.Size.Width / 2 + defaultFlowLength);
             var middlePoint = activity.GetMiddlePoint();
-            middlePoint.Offset(new System.Drawing.Point(xCoordinate - middlePoint.X, 0));
+            middlePoint.X = xCoordinate;
             activity.SetMiddlePoint(middlePoint);
         }
 

@@ -14,8 +14,7 @@ namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.Fixers.Utils
             // plus the flow gap. For example, 200 + 60/2 + gap.
             int newLeft = (int)Math.Round(other.GetRectangle().Right + activity.Size.Width / 2 + gap);
             var p = activity.GetMiddlePoint();
-            // The offset is taken from the current X, so the new X is newLeft.
-            p.Offset(new Point(newLeft - p.X, 0));
+            p.X = newLeft;
             activity.SetMiddlePoint(p);
         }
     }

@@ -12,11 +12,11 @@ namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.Fixers
         {
             var gap = ExpansionExtensions.FLOW_DEFAULT_LENGTH;
             // The new x is the other object's right edge plus half this activity's width plus the
-            // default flow length; for example right 300, width 120 and gap 50 give 410; the
-            // difference from the current middle point's x is applied as an offset.
+            // default flow length; for example right 300, width 120 and gap 50 give 410, set as the
+            // middle point's x.
             var offset = (int)Math.Round((double)(other.GetRectangle().Right + activity.Size.Width / 2 + gap));
             var middlePoint = activity.GetMiddlePoint();
-            middlePoint.Offset(new Point(offset - middlePoint.X, 0));
+            middlePoint.X = offset;
             activity.SetMiddlePoint(middlePoint);
         }
 
