@@ -121,8 +121,11 @@ namespace Zenranix.Modeler.Integration
                 var name = child.Name;
                 // Unlike the top level, child lookups ignore the predefined mapping.
                 var entity = EntityUtil.FindEntity(domainModel, name, true);
-                this.MapEntity(entity, child);
-                this.MapChildren(child, domainModel);
+                if (entity != null)
+                {
+                    this.MapEntity(entity, child);
+                    this.MapChildren(child, domainModel);
+                }
             }
         }
 
