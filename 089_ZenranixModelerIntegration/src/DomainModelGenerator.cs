@@ -214,9 +214,9 @@ namespace Zenranix.Modeler.Integration
 			}
 
 			var parentEntity = objectMappingElement.DirectParent.Entity;
-			// Skips entities that already have a generalization, and skips when the parent is
-			// already among the entity's generalizations, which would form a cycle.
-			if (entity.HasGeneralization || parentEntity == null || entity.GeneralizationsIncludingSelf().Contains(parentEntity))
+			// Skips entities that already have a generalization, and skips when the entity is
+			// already among the parent's generalizations, which would form a cycle.
+			if (entity.HasGeneralization || parentEntity == null || parentEntity.GeneralizationsIncludingSelf().Contains(entity))
 			{
 				return;
 			}
