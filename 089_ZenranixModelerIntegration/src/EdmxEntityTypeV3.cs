@@ -58,9 +58,9 @@ namespace Zenranix.Modeler.Integration
                 var result = GetProperties(elementType);
                 for (var baseType = elementType.BaseEntityType(); baseType != null; baseType = baseType.BaseEntityType())
                 {
-                    // Base types are filtered by EdmPropertyKind.None, so inherited structural and
-                    // navigation properties are left out and only None-kind ones are prepended.
-                    result = GetProperties(baseType, EdmPropertyKind.None).Concat(result);
+                    // Base types are filtered by EdmPropertyKind.Structural, so inherited
+                    // structural properties are prepended.
+                    result = GetProperties(baseType, EdmPropertyKind.Structural).Concat(result);
                 }
                 return result;
             }
