@@ -72,15 +72,16 @@ namespace Zenranix.Modeler.Integration
         }
 
         /// <summary>
-        /// The path is built before filtering, so FullPath still holds the unfiltered text. Equals
-        /// on the result compares it as if nothing had been removed.
+        /// The steps are filtered before the path is built, so FullPath holds only the runtime
+        /// steps and Equals on the result compares the filtered text.
         /// </summary>
         public IElementPath RuntimePath
         {
             get
             {
-                var path = new ElementPath(steps);
-                path.steps.RemoveAll(s => !s.GetIsRuntimeStep());
+                var runtimeSteps = new List<IElementPathStep>(steps);
+                runtimeSteps.RemoveAll(s => !s.GetIsRuntimeStep());
+                var path = new ElementPath(runtimeSteps);
 
                 return path;
             }
