@@ -101,7 +101,7 @@ namespace Zenranix.Modeler.Integration
             if (ImportedWebService == null)
                 return null;
             if(string.IsNullOrEmpty(ParameterName))
-                return ImportedWebService.FindOperation(ServiceName, OperationName).GetRequestElement(IsHeader);
+                return ImportedWebService.FindOperation(ServiceName, OperationName)?.GetRequestElement(IsHeader);
             var foundParameter = ImportedWebService.FindComplexParameter(ServiceName, OperationName, ParameterName, IsHeader);
             if (foundParameter?.Element == null || foundParameter.Element.IsValueType)
                 return null;
