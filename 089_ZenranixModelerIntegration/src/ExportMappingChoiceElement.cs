@@ -78,10 +78,9 @@ namespace Zenranix.Modeler.Integration
 
             foreach (var mappingChild in Children)
             {
-                // First throws if the schema choice no longer contains an equivalent alternative,
-                // instead of returning false.
-                var typeChild = exportElement.Children.First(ce => mappingChild.IsEquivalentTo(ce));
-                if (!mappingChild.CheckAgainstSchema(typeChild))
+                // Returns false if the schema choice no longer contains an equivalent alternative.
+                var typeChild = exportElement.Children.FirstOrDefault(ce => mappingChild.IsEquivalentTo(ce));
+                if (typeChild == null || !mappingChild.CheckAgainstSchema(typeChild))
                 {
                     return false;
                 }

@@ -102,10 +102,9 @@ namespace Zenranix.Modeler.Integration.ExportMappings.MappingElements
 			}
 			foreach (MappingObjectElement mappingChild in Children)
 			{
-				// First throws if no schema child matches. IsEquivalentTo should have ensured that
-				// a match exists before this is reached.
-				Element element = exportElement.Children.First((Element ce) => mappingChild.IsEquivalentTo(ce));
-				if (!mappingChild.CheckAgainstSchema(element))
+				// Returns false if the schema choice no longer contains an equivalent alternative.
+				Element element = exportElement.Children.FirstOrDefault((Element ce) => mappingChild.IsEquivalentTo(ce));
+				if (element == null || !mappingChild.CheckAgainstSchema(element))
 				{
 					return false;
 				}
