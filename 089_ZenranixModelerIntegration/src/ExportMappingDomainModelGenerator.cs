@@ -124,9 +124,9 @@ namespace Zenranix.Modeler.Integration
                     associations[xsdAssociation] = assoc;
                 }
                 c.ExportEntitySource.Association = associations[xsdAssociation];
-                // Filling recurses into the child; the system entity type of the root is passed
-                // down unchanged.
-                FillEntity(entity, c, systemEntityType);
+                // Filling recurses into the child; children are plain entities, so no system
+                // entity type is passed down.
+                FillEntity(entity, c, SystemEntityType.None);
             }
         }
 
