@@ -300,7 +300,7 @@ namespace Zenranix.Modeler.Integration.ExportMappings
 			if (this.ImportedWebServiceId != null)
 			{
                 ImportedWebService wsdl = this.ImportedWebServiceId.Resolve(this);
-				if (!wsdl.IsValid)
+				if (wsdl != null && !wsdl.IsValid)
 				{
 					return;
 				}
@@ -350,6 +350,11 @@ namespace Zenranix.Modeler.Integration.ExportMappings
 			if (this.ImportedWebServiceId != null)
 			{
 				ImportedWebService wsdl = ImportedWebServiceId.Resolve(this);
+				if (wsdl == null)
+				{
+					return false;
+				}
+
 			    // With no parameter, the mapping targets the whole request header or body of the
 			    // operation. Apply yields null when the operation is not found.
 			    if (this.ParameterName == "")
@@ -357,11 +362,6 @@ namespace Zenranix.Modeler.Integration.ExportMappings
                     return
                         wsdl.FindOperation(this.ServiceName, this.OperationName).Apply(x => x.GetRequestElement(this.IsHeader)) != null;
 			    }
-
-				if (wsdl == null)
-				{
-					return false;
-				}
 
 			    // With a parameter, the mapping targets a complex parameter found by its qualified
 			    // name and type name.
