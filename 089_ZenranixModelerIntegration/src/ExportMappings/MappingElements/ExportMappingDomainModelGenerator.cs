@@ -147,7 +147,7 @@ namespace Zenranix.Modeler.Integration.ExportMappings.MappingElements
 
                 child.EntitySource.Association = associations[association];
 
-                FillEntity(newParent, child, systemEntityType);
+                FillEntity(newParent, child, SystemEntityType.None);
             }
         }
 
