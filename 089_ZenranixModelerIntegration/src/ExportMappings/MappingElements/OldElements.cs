@@ -456,6 +456,8 @@ namespace Zenranix.Modeler.Integration.ExportMappings.MappingElements
 				return;
 
 			Attr attribute = AttributeId.Resolve(this);
+			if (attribute == null)
+				return;
 			Entity entity = (container.EntitySource.EntityId == null ? null : container.EntitySource.EntityId.Resolve(this));
             if (entity != null)
             {
@@ -478,6 +480,8 @@ namespace Zenranix.Modeler.Integration.ExportMappings.MappingElements
 			{
 				// check parameter types of converter
 				Microflow microflow = ConverterId.Resolve(this);
+				if (microflow == null)
+					return;
 				List<DataType> types = (from p in microflow.GetParameters() select p.Type).ToList();
 				if (types.Count == 1)
 				{
@@ -514,7 +518,7 @@ namespace Zenranix.Modeler.Integration.ExportMappings.MappingElements
 				text2 += " (" + ConverterId + ")";
 			System.Windows.Forms.ToolStripItem item2 = new System.Windows.Forms.ToolStripMenuItem(text2
 					, Zenranix.Modeler.Utility.ImageRegistry.Get(typeof(Microflow)), delegate { ConverterId.Resolve(this).Edit(); });
-			item2.Enabled = ConverterId != null;
+			item2.Enabled = ConverterId != null && ConverterId.Resolve(this) != null;
 			items.Add(item2);
 
 			return items;
