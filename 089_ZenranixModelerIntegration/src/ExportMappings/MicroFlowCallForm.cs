@@ -53,7 +53,7 @@ namespace Zenranix.Modeler.Integration.ExportMappings {
                 row.Cells[colParameter.Index].Value = parameterMapping.ParameterId.Name;
                 DataType paramType;
                 paramTypes.TryGetValue(parameterMapping.ParameterId.Name, out paramType);
-                row.Cells[colParameterType.Index].Value = paramType.ToString();
+                row.Cells[colParameterType.Index].Value = Convert.ToString(paramType);
 
                 var cbcell = (DataGridViewComboBoxCell)row.Cells[colValue.Index];
                 var sources = new List<ArgumentItem>();
@@ -61,7 +61,7 @@ namespace Zenranix.Modeler.Integration.ExportMappings {
                 // with 0 is later reported as missing its argument.
                 sources.Add(new ArgumentItem(0, DataType.Void));
                 foreach (var argument in arguments) {
-                    if (argument.Type.CanBeUsedAs(paramType)) {
+                    if (paramType != null && argument.Type.CanBeUsedAs(paramType)) {
                         sources.Add(argument);
                     }
                 }
