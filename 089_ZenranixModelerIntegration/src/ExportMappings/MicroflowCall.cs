@@ -84,7 +84,7 @@ namespace Zenranix.Modeler.Integration.ExportMappings {
                     }
 
                     var microflow = MicroflowId.Resolve(this);
-                    if (!microflow.ReturnType.CanBeUsedAs(expectedReturnType)) {
+                    if (microflow != null && !microflow.ReturnType.CanBeUsedAs(expectedReturnType)) {
                         problems.AddError("Return type of microflow for obtaining objects should be {0}.", expectedReturnType).At(this).At(microflow);
                     }
                 }
