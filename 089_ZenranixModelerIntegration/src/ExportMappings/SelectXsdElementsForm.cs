@@ -389,6 +389,10 @@ namespace Zenranix.Modeler.Integration.ExportMappings
 
 		private void btnExpandAll_Click(object sender, EventArgs e)
 		{
+			if (trvElements.Model == null)
+			{
+				return;
+			}
 			SchemaTreeView.ExpandAll(true);
 			trvElements.Refresh();
 		}
@@ -405,7 +409,7 @@ namespace Zenranix.Modeler.Integration.ExportMappings
 			if (radXmlSchema.Checked)
 			{
 				var xmlSchema = GetXmlSchemaFromUI();
-				if (txtXmlSchema.Text == "" || xmlSchema == null)
+				if (txtXmlSchema.Text == "" || xmlSchema == null || cmbRootElement.SelectedItem == null)
 				{
 					Dialogs.Error("Please select a valid XML schema.");
 					return;
@@ -481,6 +485,7 @@ namespace Zenranix.Modeler.Integration.ExportMappings
 				mapping.OperationName = currentOperationName;
 				var item = (RequestPartItem) cmbRequestPart.SelectedItem;
 				mapping.ParameterName = item.ParameterName.ToString();
+				mapping.ParameterTypeName = item.ParameterTypeName.ToString();
 				mapping.IsHeader = item.IsHeader;
 			}
 		}
