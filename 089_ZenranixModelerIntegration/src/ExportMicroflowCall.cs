@@ -86,6 +86,10 @@ namespace Zenranix.Modeler.Integration
 				parameterMapping.Check(problems, argumentItems);
 			}
 			var microflow= this.MicroflowId.Resolve(this);
+			if (microflow == null) {
+				problems.AddError("Selected microflow for obtaining objects could not be found.").At(this);
+				return;
+			}
 			if (!microflow.ReturnType.CanBeUsedAs(expectedReturnType))
 				problems.AddError("Return type of microflow for obtaining objects should be {0}.", expectedReturnType).At(this).At(microflow);
 		}
