@@ -137,7 +137,7 @@ namespace Zenranix.Modeler.Integration
           else
           {
             Variable param = ScopeVariables.Find(v => (v.Name == ParameterVariableName));
-            if (!param.DataType.CanBeUsedAs(this, ExportMapping.ParameterDataType))
+            if (param != null && !param.DataType.CanBeUsedAs(this, ExportMapping.ParameterDataType))
               problems.AddError("Parameter of domain-to-XML mapping should be of type {0}, but is of type {1}.", ExportMapping.ParameterDataType, param.DataType).At(this);
           }
         }
