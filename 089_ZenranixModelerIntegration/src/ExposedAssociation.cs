@@ -77,7 +77,7 @@ namespace Zenranix.Modeler.Integration
                     return null;
                 }
 
-                return Association.OtherSide(ExposedEntityBase.Entity);
+                return Association?.OtherSide(ExposedEntityBase.Entity);
             }
         }
 
