@@ -59,7 +59,9 @@ namespace Zenranix.Modeler.Integration
                 }
                 else
                 {
-                    (ResultHandling.ImportMappingCall ?? new ImportMappingCall(ResultHandling)).SetMappingId(mappingId);
+                    var call = ResultHandling.ImportMappingCall ?? new ImportMappingCall(ResultHandling);
+                    call.SetMappingId(mappingId);
+                    ResultHandling.ImportMappingCall = call;
                 }
             });
         }

@@ -81,6 +81,7 @@ namespace Zenranix.Modeler.Integration.MicroflowActions
 				else {
 					var mappingCall = ResultHandling.ImportMappingCall ?? new ImportMappingCall(ResultHandling);
 					mappingCall.MappingId = mappingId;
+					ResultHandling.ImportMappingCall = mappingCall;
 				}
 			});
 		}
