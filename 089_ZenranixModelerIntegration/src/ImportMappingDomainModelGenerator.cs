@@ -63,9 +63,9 @@ namespace Zenranix.Modeler.Integration
 
 	    private IAttr GetAttribute(IEntity newEntity, SystemEntityType systemEntityType, ImportValueMappingElement child)
 	    {
-	        // An existing attribute with the raw XML name is reused, so a second visit to a shared
+	        // An existing attribute with the cleaned XML name is reused, so a second visit to a shared
 	        // entity returns the same attribute.
-	        var attr = newEntity.GetAttributes().FirstOrDefault(a => a.Name == child.QualifiedName.Name);
+	        var attr = newEntity.GetAttributes().FirstOrDefault(a => a.Name == NameUtil.ReplaceInvalidChars(child.QualifiedName.Name));
 	        if (attr != null) 
                 return attr;
 	        // File document and image entities get no generated attributes; a null result leaves
@@ -73,8 +73,8 @@ namespace Zenranix.Modeler.Integration
 	        if (systemEntityType == SystemEntityType.FileDocument || systemEntityType == SystemEntityType.Image) 
                 return null;
 
-	        // Only new attributes have their names cleaned, so an existing attribute is matched on
-	        // the uncleaned XML name above.
+	        // New attributes have their names cleaned, so an existing attribute is matched on
+	        // the cleaned XML name above.
 	        var name = NameUtil.ReplaceInvalidChars(child.QualifiedName.Name);
 	        var newAttr = new Attr(newEntity, name, AttributeType.String);
 	        newAttr.SetType(child.XmlType);
@@ -135,9 +135,9 @@ namespace Zenranix.Modeler.Integration
 
 				child.Association = associations[xsdAssociation];
 
-				// Recursion passes the caller's systemEntityType on, while the child entity itself
-				// was generated with None.
-				FillEntity(entity, child, systemEntityType);
+				// Recursion fills the child with None, matching how the child entity itself
+				// was generated.
+				FillEntity(entity, child, SystemEntityType.None);
 	        }
 	    }
 
