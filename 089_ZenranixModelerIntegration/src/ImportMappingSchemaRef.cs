@@ -179,13 +179,15 @@ namespace Zenranix.Modeler.Integration
 		}
 
 		/// <summary>
-		/// Takes the schema instance given at construction (as in the new import mapping wizard);
-		/// if there is none, resolves the schema object from the id.
+		/// Takes the schema instance given at construction (as in the new import mapping wizard)
+		/// while the id still refers to it; otherwise resolves the schema object from the id.
 		/// </summary>
 		/// <returns></returns>
 	    public MxXmlSchema GetXmlSchema()
 	    {
-            return _xmlSchema ?? XmlSchemaId.Apply(id => id.Resolve<MxXmlSchema>(this), default(MxXmlSchema));
+            return _xmlSchema != null && Equals(_xmlSchema.XmlSchemaIdentifier, XmlSchemaId)
+                ? _xmlSchema
+                : XmlSchemaId.Apply(id => id.Resolve<MxXmlSchema>(this), default(MxXmlSchema));
 	    }
 	}
 }
