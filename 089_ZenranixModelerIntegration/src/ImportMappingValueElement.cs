@@ -181,11 +181,9 @@ namespace Zenranix.Modeler.Integration
 
 		internal override void Check(Problems problems)
 		{
-			if (AttributeId != null)
+			IAttr attribute = Attribute;
+			if (attribute != null)
 			{
-				// Resolve may return null here, and attribute is then dereferenced below without a
-				// check.
-				IAttr attribute = AttributeId.Resolve(this);
 
                 if (container.EntityId != null)
                 {
@@ -209,18 +207,17 @@ namespace Zenranix.Modeler.Integration
 						problems.AddError("XML type {0} is not compatible with {1} of type {2}.", XmlType,
 						                  attribute.TypeAndName(), attribute.Type).At(this);
 				}
-				else
+				else if (Converter != null)
 				{
-					// Resolve may return null here; the result is used without a check.
-					DataType converterReturnType = ConverterId.Resolve(this).ReturnType;
+					DataType converterReturnType = Converter.ReturnType;
 					if (!converterReturnType.CanBeUsedAs(attributeDataType))
 						problems.AddError("Converter return type should match attribute type {0}, but is of type {1}.", attributeDataType, converterReturnType).At(this);
 				}
 			}
 
-			if (ConverterId != null)
+			IMicroflow converter = Converter;
+			if (converter != null)
 			{
-				IMicroflow converter = ConverterId.Resolve(this);
 				var param = converter.GetParameters();
 				// A converter must take exactly one parameter, and its type must be compatible
 				// with the XML type.
