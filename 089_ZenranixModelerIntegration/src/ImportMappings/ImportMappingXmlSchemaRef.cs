@@ -59,7 +59,7 @@ namespace Zenranix.Modeler.Integration.ImportMappings
 
 		public override bool Check( Problems problems )
 		{
-			MxXmlSchema xmlSchema = XmlSchemaId.Resolve( this );
+			MxXmlSchema xmlSchema = XmlSchemaId.Apply( id => id.Resolve( this ) );
 
 			return xmlSchema != null;
 		}
@@ -70,7 +70,7 @@ namespace Zenranix.Modeler.Integration.ImportMappings
 
 		public override bool HasValidSchema()
 		{
-			MxXmlSchema xmlSchema = XmlSchemaId.Resolve( this );
+			MxXmlSchema xmlSchema = XmlSchemaId.Apply( id => id.Resolve( this ) );
 
 			// Only needs the schema to have some root element; it does not check that
 			// XsdRootElementName matches one, so GetRootElement can still return nothing.
@@ -100,9 +100,11 @@ namespace Zenranix.Modeler.Integration.ImportMappings
 
 		public MxXmlSchema GetXmlSchema()
 		{
-			// The schema passed to the constructor takes precedence; otherwise the identifier is
-			// resolved on each call.
-			return _xmlSchema ?? XmlSchemaId.Apply( id => id.Resolve( this ) );
+			// The schema passed to the constructor takes precedence while the identifier still
+			// refers to it; otherwise the identifier is resolved on each call.
+			return _xmlSchema != null && Equals( _xmlSchema.XmlSchemaIdentifier, XmlSchemaId )
+				? _xmlSchema
+				: XmlSchemaId.Apply( id => id.Resolve( this ) );
 		}
 		#endregion
 	}
