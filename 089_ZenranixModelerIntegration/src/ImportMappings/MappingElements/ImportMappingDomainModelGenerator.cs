@@ -54,13 +54,11 @@ namespace Zenranix.Modeler.Integration.ImportMappings.MappingElements {
 		}
 
 		private Attr GetAttribute(Entity newEntity, SystemEntityType systemEntityType, MappingValueElement child) {
-			// For system entities an existing attribute with the element name is reused rather
-			// than duplicated.
-			if (systemEntityType != SystemEntityType.None) {
-				Attr systemAttr = newEntity.GetAttributes(true, true, false).FirstOrDefault(a => a.Name == child.QualifiedName.Name);
-				if (systemAttr != null)
-					return systemAttr;
-			}
+			// An existing attribute with the cleaned element name is reused rather than
+			// duplicated, also when a shared entity is filled again.
+			Attr existingAttr = newEntity.GetAttributes(true, true, false).FirstOrDefault(a => a.Name == NameUtil.ReplaceInvalidChars(child.QualifiedName.Name, true));
+			if (existingAttr != null)
+				return existingAttr;
 
 			switch (systemEntityType) {
 				case SystemEntityType.None:
@@ -121,7 +119,7 @@ namespace Zenranix.Modeler.Integration.ImportMappings.MappingElements {
 
 				// Recursion follows the mapping tree, so it ends with the mapping and not with the
 				// schema; a reused entity is filled again for each occurrence.
-				FillEntity(childEntity, child, systemEntityType);
+				FillEntity(childEntity, child, SystemEntityType.None);
 			}
 		}
 
