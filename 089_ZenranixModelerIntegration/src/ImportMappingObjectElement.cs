@@ -339,7 +339,7 @@ namespace Zenranix.Modeler.Integration
 			{
 				IEntity entity = EntityId.Resolve(this);
 				// A non-persistable entity cannot be searched, so Find on it is an error.
-				if (!entity.Persistable && ImportObjectHandling == ImportObjectHandlingEnum.Find)
+				if (entity != null && !entity.Persistable && ImportObjectHandling == ImportObjectHandlingEnum.Find)
 				{
 					problems.AddError("Searching for an object is not allowed for the {0}, because it is not persistable.", Description.TypeAndName(entity)).At(this);
 				}

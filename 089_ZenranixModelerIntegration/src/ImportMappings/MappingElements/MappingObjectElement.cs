@@ -423,7 +423,7 @@ namespace Zenranix.Modeler.Integration.ImportMappings.MappingElements
 				Entity entity = EntityId.Resolve(this);
 				// Find searches stored objects, so a non-persistable entity cannot be searched
 				// for.
-				if (!entity.Persistable && ObjectHandling == ObjectHandlingEnum.Find)
+				if (entity != null && !entity.Persistable && ObjectHandling == ObjectHandlingEnum.Find)
 				{
 					Description description2 = Description.TypeAndName(entity, true, true);
 					problems.AddError("Searching for an object is not allowed for the {0}, because it is not persistable.", new object[]
