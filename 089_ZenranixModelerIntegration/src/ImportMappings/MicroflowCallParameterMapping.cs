@@ -98,7 +98,10 @@ namespace Zenranix.Modeler.Integration.ImportMappings {
 				// A converter's return type replaces the XML type, since the converted value is
 				// what reaches the parameter.
 				if (matchingValueElement.ConverterId != null) {
-					valueElementType = matchingValueElement.ConverterId.Resolve(this).ReturnType;
+					var converter = matchingValueElement.ConverterId.Resolve(this);
+					if (converter == null)
+						return;
+					valueElementType = converter.ReturnType;
 				}
 			}
 

@@ -271,10 +271,10 @@ namespace Zenranix.Modeler.Integration.ImportMappings.MappingElements
 
 		internal override void Check(Problems problems)
 		{
-			// Skipped when no attribute is mapped; the converter checks below still run.
-			if (this.AttributeId != null)
+			// Skipped when no attribute is mapped or it does not resolve; the converter checks below still run.
+			var attribute = this.AttributeId == null ? null : IdentifierUtil.Resolve(this.AttributeId, this);
+			if (attribute != null)
 			{
-				var attribute = IdentifierUtil.Resolve(this.AttributeId, this);
 				var entity = this.container.EntityId == null ? null : IdentifierUtil.Resolve(this.container.EntityId, this);
 				if (entity != null && !entity.GetAttributes(true, true, false).Contains(attribute))
 					problems
@@ -293,7 +293,7 @@ namespace Zenranix.Modeler.Integration.ImportMappings.MappingElements
 					if (!CheckType(this.XmlType, attributeType))
 						problems.AddError("XML type {0} is not compatible with {1} of type {2}.", this.XmlType, attribute.TypeAndName(true, true), attribute.Type).At(this);
 				}
-				else
+				else if (IdentifierUtil.Resolve(this.ConverterId, this) != null)
 				{
 					var microFlow = IdentifierUtil.Resolve(this.ConverterId, this);
 					var returnType = microFlow.ReturnType;
@@ -304,9 +304,9 @@ namespace Zenranix.Modeler.Integration.ImportMappings.MappingElements
 
 			// The converter must take exactly one parameter compatible with the XML type, so zero
 			// or two parameters are errors too.
-			if (this.ConverterId != null)
+			var converter = this.ConverterId == null ? null : IdentifierUtil.Resolve(this.ConverterId, this);
+			if (converter != null)
 			{
-				var converter = IdentifierUtil.Resolve(this.ConverterId, this);
 				var parameters = converter.GetParameters();
 				if (parameters.Count == 1)
 				{
