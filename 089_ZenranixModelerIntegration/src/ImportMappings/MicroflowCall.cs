@@ -90,7 +90,7 @@ namespace Zenranix.Modeler.Integration.ImportMappings
 				parameter.Check(problems);
 
 			var microFlow = IdentifierUtil.Resolve(this.MicroflowId, this);
-			if (!microFlow.ReturnType.CanBeUsedAs(expectedReturnType))
+			if (microFlow != null && !microFlow.ReturnType.CanBeUsedAs(expectedReturnType))
 			{
 				problems.AddError("Return type of object handling microflow should be {0}, but is {1}.", expectedReturnType, microFlow.ReturnType).At(this);
 			}
