@@ -79,6 +79,7 @@ namespace Zenranix.Modeler.Integration.ImportMappings
 			if (result.HasValue)
 			{
 				MxXmlSchema selectedXsd = result.Value;
+				_xmlSchema = selectedXsd;
 				txtXmlSchema.Text = (selectedXsd == null ? (string)null : selectedXsd.Identifier.ToString());
 				// An empty name matches no root element, so a newly chosen schema starts at its
 				// first root element.
@@ -369,7 +370,9 @@ namespace Zenranix.Modeler.Integration.ImportMappings
 				return;
 			}
 
-			var rootElementNode = this.selectXsdElementsControl.Root.Children[0].Tag as SchemaNodeViewModel;
+			var rootChildren = this.selectXsdElementsControl.Root.Children;
+			var rootElementView = rootChildren.Count > 0 ? rootChildren[0].Tag as SchemaNodeView : null;
+			var rootElementNode = rootElementView == null ? null : rootElementView.SchemaNodeViewModel;
 			if (rootElementNode != null)
 			{
 				string errorMessage = rootElementNode.ValidateTickedNodes(false);
@@ -429,7 +432,7 @@ namespace Zenranix.Modeler.Integration.ImportMappings
 
 		private void CreateMappingElements(List<MappingObjectElement> result)
 		{
-			var rootElementSchemaNodeView = this.selectXsdElementsControl.Root.Children[0].Tag as SchemaNodeView;
+			var rootElementSchemaNodeView = this.selectXsdElementsControl.Root.Children.Count > 0 ? this.selectXsdElementsControl.Root.Children[0].Tag as SchemaNodeView : null;
 			if (rootElementSchemaNodeView == null)
 			{
 				return;
