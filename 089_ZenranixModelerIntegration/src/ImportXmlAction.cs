@@ -142,6 +142,7 @@ namespace Zenranix.Modeler.Integration
 					// Reuses an existing call so its other settings survive a mapping change.
 					var call = ResultHandling.ImportMappingCall ?? new ImportMappingCall(ResultHandling);
 					call.MappingId = mappingId;
+					ResultHandling.ImportMappingCall = call;
 				});
 		}
 
