@@ -71,6 +71,7 @@ namespace Zenranix.Modeler.Integration
                     return entity;
 
                 case ElementType.Sequence:
+                case ElementType.Array:
                 case ElementType.NamedArray:
                     IEntity newContainerEntity = containerEntity;
                     var containerElement = element.Container as IJsonElement;
