@@ -441,7 +441,7 @@ namespace Zenranix.Modeler.Integration
 						? PrimitiveType.Integer
 						: PrimitiveType.Long;
 
-					return CreateJsonPrimitive(primitiveType, longValue.ToString());
+					return CreateJsonPrimitive(primitiveType, longValue.ToString(CultureInfo.InvariantCulture));
 				}
 				case decimal decimalValue:
 				{
