@@ -56,7 +56,7 @@ namespace Zenranix.Modeler.Integration
 				foreach (var child in element.CachedChildren)
 				{
 					var childMappingElement = Create(mappingElement, child);
-					if (childMappingElement != null)
+					if (mappingElement != null && childMappingElement != null)
 					{
 						mappingElement.AddChild(childMappingElement);
 					}
