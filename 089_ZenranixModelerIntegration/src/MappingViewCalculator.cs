@@ -464,8 +464,7 @@ namespace Zenranix.Modeler.Integration
             if (objectMappingElement != null)
                 return objectMappingElement;
 
-            // This checks hidden groups too, whose boxes keep their last layout position.
-            foreach (ObjectMappingViewGroup objectMappingViewGroup in mappingViewGroups.OfType<ObjectMappingViewGroup>())
+            foreach (ObjectMappingViewGroup objectMappingViewGroup in VisibleMappingViewGroups.OfType<ObjectMappingViewGroup>())
             {
                 if (objectMappingViewGroup.EntityRect.Contains(location))
                     return objectMappingViewGroup.ObjectMappingElement;
@@ -480,12 +479,11 @@ namespace Zenranix.Modeler.Integration
         }
 
         /// <summary>
-        /// Returns the first group in list order whose entity box contains the point, visible or
-        /// not.
+        /// Returns the first visible group in list order whose entity box contains the point.
         /// </summary>
         public MappingViewGroup FindMappingViewGroupAtEntity(System.Drawing.Point location)
         {
-            foreach (MappingViewGroup mappingViewGroup in mappingViewGroups)
+            foreach (MappingViewGroup mappingViewGroup in VisibleMappingViewGroups)
             {
                 if (mappingViewGroup.EntityRect.Contains(location))
                     return mappingViewGroup;
@@ -499,7 +497,7 @@ namespace Zenranix.Modeler.Integration
 		/// </summary>
 		public MappingViewGroup FindMappingViewGroupAtCollapseIcon(System.Drawing.Point location)
 		{
-			foreach (MappingViewGroup mappingViewGroup in mappingViewGroups)
+			foreach (MappingViewGroup mappingViewGroup in VisibleMappingViewGroups)
 			{
 				if (mappingViewGroup.CollapseIconRect.Contains(location))
 					return mappingViewGroup;
