@@ -528,9 +528,9 @@ namespace Zenranix.Modeler.Integration.MicroflowActions.CallWebserviceAction
 						mappingVariable = oldItem.MappingVariableName;
 					}
 
-					// Rows built here pass false for the header flag, unlike rows built in
-					// InitComplexItems, which pass this.isHeader.
-					CallWebServiceComplexParameterMappingItem newItem = new CallWebServiceComplexParameterMappingItem( isChecked, parameter.ParameterName, false, XmlSchemaUtil.ToDataType( parameter.PrimitiveType ), parameter.IsOptional, parameter.Nillable, argument, mappingId, mappingVariable );
+					// Rows built here pass this.isHeader for the header flag, like rows built in
+					// InitComplexItems.
+					CallWebServiceComplexParameterMappingItem newItem = new CallWebServiceComplexParameterMappingItem( isChecked, parameter.ParameterName, this.isHeader, XmlSchemaUtil.ToDataType( parameter.PrimitiveType ), parameter.IsOptional, parameter.Nillable, argument, mappingId, mappingVariable );
 					newItems.Add( newItem );
 				}
 			}
