@@ -288,8 +288,13 @@ namespace Zenranix.Modeler.Integration.MicroflowActions.CallWebserviceAction.Req
                             return;
                         }
 
-                        // First throws if no scope variable has this name.
-                        Variable variable = Container.Container.ScopeVariables.First(v => v.Name == MappingVariableName);
+                        // Null if no scope variable has this name.
+                        Variable variable = Container.Container.ScopeVariables.FirstOrDefault(v => v.Name == MappingVariableName);
+                        if (variable == null)
+                        {
+                            problems.AddError("Domain-to-XML mapping parameter '{0}' does not exist.", MappingVariableName).At(this, location);
+                            return;
+                        }
                         if (!variable.DataType.CanBeUsedAs(mapping.ParameterDataType))
                         {
                             problems.AddError("Parameter of domain-to-XML mapping should be of type {0}, but is of type {1}.", mapping.ParameterDataType, variable.DataType).At(this, location);
