@@ -48,11 +48,14 @@ namespace Zenranix.Modeler.Integration.MicroflowActions.ExportXML
 			}
 			else
 			{
-				// Assumes the name resolves; an unknown name would make targetVariable null and
-				// the next line would throw.
+				// An unknown name makes targetVariable null; that is reported as an error.
 				var targetVariable = Container.Container.FindScopeVariable(TargetDocumentVariableName);
 				var fileDocumentType = DataType.Object(SystemModule.FileDocumentId, this);
-				if (!targetVariable.DataType.CanBeUsedAs(fileDocumentType) )
+				if (targetVariable == null)
+				{
+					problems.AddError("Variable '{0}' does not exist.", TargetDocumentVariableName).At(this);
+				}
+				else if (!targetVariable.DataType.CanBeUsedAs(fileDocumentType) )
 				{
 					// Object types that derive from System.FileDocument are also accepted.
 					problems.AddError("Variable type should be or derive from System.FileDocument, but is {0}.", targetVariable.DataType).At(this);
