@@ -48,7 +48,9 @@ namespace Zenranix.Modeler.Integration.MicroflowActions
                 Variable variable = ((MicroFlowObject)Container.Container).FindScopeVariable(TargetDocumentVariableName);
                 // The target must be System.FileDocument or a type that derives from it.
                 DataType expectedType = DataType.Object(SystemModule.FileDocumentId, this);
-                if (!variable.DataType.CanBeUsedAs(expectedType))
+                if (variable == null)
+                    problems.AddError("Variable '{0}' does not exist.", TargetDocumentVariableName).At(this);
+                else if (!variable.DataType.CanBeUsedAs(expectedType))
                     problems.AddError("Variable type should be or derive from System.FileDocument, but is {0}.", variable.DataType).At(this);
             }
         }
