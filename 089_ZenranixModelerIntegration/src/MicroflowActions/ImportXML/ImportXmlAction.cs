@@ -96,7 +96,7 @@ namespace Zenranix.Modeler.Integration.MicroflowActions.ImportXML {
                     // A new call is created only when none exists yet, inside the same undo step
                     // as setting its mapping.
                     var imc = ResultHandling.ImportMappingCall ??
-                              new ImportMappingCall(ResultHandling);
+                              (ResultHandling.ImportMappingCall = new ImportMappingCall(ResultHandling));
                     imc.MappingId = mappingId;
                 }
             });
@@ -142,7 +142,9 @@ namespace Zenranix.Modeler.Integration.MicroflowActions.ImportXML {
             else {
                 var var = Container.FindScopeVariable(XmlDocumentVariableName);
                 var fileDocument = DataType.Object(SystemModule.FileDocumentId, this);
-                if (!var.DataType.CanBeUsedAs(fileDocument))
+                if (var == null)
+                    problems.AddError("Variable {0} is not in scope.", XmlDocumentVariableName).At(this);
+                else if (!var.DataType.CanBeUsedAs(fileDocument))
                     problems.AddError("Variable type should be or derive from {0}, but is a {1}.",
                         SystemModule.FileDocumentId, var.DataType).At(this);
             }
