@@ -165,11 +165,11 @@ namespace Zenranix.Modeler.Integration
 			}
 			else
 			{
-				// Assumes FindScopeVariable returns a variable for a non-empty name; the type must
-				// be or derive from the system file document.
+				// When the variable is found, its type must be or derive from the system file
+				// document.
 				var fileVariable = (Container).FindScopeVariable(XmlDocumentVariableName);
 				DataType expectedXmlDocumentType = DataType.Object(SystemModule.FileDocumentId);
-				if (!fileVariable.DataType.CanBeUsedAs(this, expectedXmlDocumentType))
+				if (fileVariable != null && !fileVariable.DataType.CanBeUsedAs(this, expectedXmlDocumentType))
 				{
 					problems.AddError("Variable type should be or derive from {0}, but is a {1}.", SystemModule.FileDocumentId,
 									  fileVariable.DataType).At(this);

@@ -126,9 +126,13 @@ namespace Zenranix.Modeler.Integration.MicroflowActions
 			{
 				var var = Container.FindScopeVariable(XmlDocumentVariableName);
 				var type = DataType.Object(SystemModule.FileDocumentId, this);
-				// Assumes FindScopeVariable finds the named variable. Subtypes of the system file
+				// A missing variable is reported. Subtypes of the system file
 				// document are also accepted.
-				if (!var.DataType.CanBeUsedAs(type))
+				if (var == null)
+				{
+					problems.AddError("Variable {0} could not be found.", XmlDocumentVariableName).At(this);
+				}
+				else if (!var.DataType.CanBeUsedAs(type))
 				{
 					problems.AddError("Variable type should be or derive from {0}, but is a {1}.", SystemModule.FileDocumentId, var.DataType).At(this);
 				}
