@@ -416,9 +416,14 @@ namespace Zenranix.Modeler.Integration.MicroflowActions
                     }
                     else
                     {
-                        // MappingId is non-null here, and the result is used without a null test,
-                        // so the identifier is expected to resolve to an existing mapping.
+                        // MappingId is non-null here, but the identifier may no longer resolve to an
+                        // existing mapping.
                         ExportMapping mapping = this.MappingId.Resolve(this);
+                        if (mapping == null)
+                        {
+                            problems.AddError("Domain-to-XML mapping could not be found.").At(this, parameterName);
+                            return;
+                        }
 
                         if (!mapping.CanBeUsedFor(parameterInfo))
                         {
@@ -436,11 +441,14 @@ namespace Zenranix.Modeler.Integration.MicroflowActions
                             }
                             else
                             {
-                                // First throws if no scope variable carries MappingVariableName,
-                                // so this check relies on RenameVariable and usage tracking
-                                // keeping the name in step with the flow's variables.
-                                Variable variable = Container.Container.ScopeVariables.First(v => v.Name == this.MappingVariableName);
-                                if (!variable.DataType.CanBeUsedAs(mapping.ParameterDataType))
+                                // The name may no longer match any scope variable, which is
+                                // reported as an error.
+                                Variable variable = Container.Container.ScopeVariables.FirstOrDefault(v => v.Name == this.MappingVariableName);
+                                if (variable == null)
+                                {
+                                    problems.AddError("Domain-to-XML mapping parameter '{0}' does not exist.", this.MappingVariableName).At(this, parameterName);
+                                }
+                                else if (!variable.DataType.CanBeUsedAs(mapping.ParameterDataType))
                                 {
                                     problems.AddError("Parameter of domain-to-XML mapping should be of type {0}, but is of type {1}.",
                                                       mapping.ParameterDataType, variable.DataType).At(this, parameterName);
