@@ -115,7 +115,7 @@ namespace Zenranix.Modeler.Integration.MicroflowActions.ResultHandlings {
                     // The parameter is looked up in the scope of the activity that owns this
                     // result handling, two container levels up.
                     var var = ((IMicroflowAction) Container.Container).Container.FindScopeVariable(ParameterVariableName);
-                    if (!var.DataType.CanBeUsedAs(DataType.Object(mapping.ParameterId, this)))
+                    if (var != null && !var.DataType.CanBeUsedAs(DataType.Object(mapping.ParameterId, this)))
                         problems.AddError("Parameter for response mapping should be of type {0} but is of type {1}.",
                         mapping.ParameterId,
                         var.DataType)
