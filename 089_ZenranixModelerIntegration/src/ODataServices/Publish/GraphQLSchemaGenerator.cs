@@ -141,10 +141,16 @@ internal class GraphQLSchemaGenerator : IGraphQLSchemaGenerator {
 	private static void DescribeEntityType(IObjectTypeDescriptor descriptor, EntityType entityType, EnumHelper enumHelper) {
 		descriptor.Name(entityType.ExposedName).Description(entityType.Description);
 
-		entityType.ChildMembers.Where(IsSupported).ForEach(member => DescribeMember(
+		entityType.ChildMembers.Where(IsSupported).Where(HasIncludedTarget).ForEach(member => DescribeMember(
 			descriptor.Field(member.ExposedName.LowerCaseFirst()),
 			member,
 			enumHelper));
+	}
+
+	private static bool HasIncludedTarget(PublishedMember member) {
+		return member is not PublishedAssociationEnd associationEnd
+		       || associationEnd.FindContaining<PublishedODataService>().EntitySets.Any(
+			       entitySet => entitySet.EntityType.EntityId == associationEnd.EntityId && IsSupported(entitySet));
 	}
 
 
