@@ -194,7 +194,7 @@ namespace Zenranix.Modeler.Integration.ODataServices.Publish
             // partial results.
             if (entitySet.UsePaging)
             {
-                properties.Add("@odata.nextlink", NextLinkSchema);
+                properties.Add("@odata.nextLink", NextLinkSchema);
             }
 
             return new OpenApiResponse
@@ -388,7 +388,7 @@ namespace Zenranix.Modeler.Integration.ODataServices.Publish
                 Parameters = KeyParameters(entitySet).ToList()
             };
 
-            operation.Responses.Add("201", EntityResponse(entitySet));
+            operation.Responses.Add("200", EntityResponse(entitySet));
             operation.Responses.Add("204", new OpenApiResponse { Description = "Success" });
             operation.Responses.Add("default", OpenApiSchemaUtil.ReferenceResponse("Error"));
 
