@@ -438,9 +438,9 @@ namespace Zenranix.Modeler.Integration
 
             if (element.IsObjectType)
             {
-                // An object type already on this walk is treated as done and returns true without
-                // descending again. This stops recursive schema types from looping forever, but
-                // only the first occurrence of that qualified name contributes leaves.
+                // An object type already among this element's ancestors is treated as done and
+                // returns true without descending again. This stops recursive schema types from
+                // looping forever, while sibling occurrences of that qualified name each contribute leaves.
                 if (seenXmlQualifiedNames.Contains(element.QualifiedName))
                     return true;
 
@@ -455,6 +455,9 @@ namespace Zenranix.Modeler.Integration
                 if (!CollectValueElements(child, valueElements, seenXmlQualifiedNames))
                     return false;
             }
+
+            if (element.IsObjectType)
+                seenXmlQualifiedNames.Remove(element.QualifiedName);
 
             return true;
         }

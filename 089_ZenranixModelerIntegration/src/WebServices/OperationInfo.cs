@@ -671,12 +671,11 @@ namespace Zenranix.Modeler.Integration.WebServices
 			{
 				// Wsdl.exe and xssd.exe do not support elements that occur more than once.
 				// We do, so to prevent an infinite loop, we have to keep track of how deeply we've gone into the element tree.
-				// Any element that occurs twice will not be available as a parameter/return value
+				// An element that occurs inside itself will not be available there as a parameter/return value
 				if (element.IsObjectType)
 				{
-					// An object type seen earlier on this walk is skipped but still counts as
-					// success. Its values are then not collected a second time, which also stops
-					// recursive type definitions from looping forever.
+					// An object type already among this element's ancestors is skipped but still
+					// counts as success, which stops recursive type definitions from looping forever.
 					if (seenXmlQualifiedNames.Contains(element.QualifiedName))
 						return true;
 					seenXmlQualifiedNames.Add(element.QualifiedName);
@@ -685,6 +684,8 @@ namespace Zenranix.Modeler.Integration.WebServices
 				foreach (Element child in element.Children)
 					if (!CollectValueElements(child, valueElements, seenXmlQualifiedNames))
 						return false;
+				if (element.IsObjectType)
+					seenXmlQualifiedNames.Remove(element.QualifiedName);
 			}
 			return true;
 		}
