@@ -257,6 +257,11 @@ namespace Zenranix.Modeler.Integration
         private static bool BuildRequestBody(IOperationInfo operationInfo, Message message, SoapStyle soapStyle, IEnumerable<string> bodyPartNames, OperationBinding operationBinding, CompiledWsdl compiledWsdl, IList<string> messages)
         {
             var messageParts = ResolveMessageParts(message, bodyPartNames);
+            if (messageParts.Contains(null))
+            {
+                AddMessage(operationInfo, messages, "A part listed in the SOAP body binding was not found in message '{0}'.", message.Name);
+                return false;
+            }
             var bodyNamespace = operationBinding.FindRequestBodyNamespace();
             string elementName = BuildGeneral(
                 operationInfo,
@@ -293,6 +298,11 @@ namespace Zenranix.Modeler.Integration
                 return;
 
             var MessageParts = ResolveMessageParts(message, bodyPartNames);
+            if (MessageParts.Contains(null))
+            {
+                AddMessage(operationInfo, messages, "A part listed in the SOAP body binding was not found in message '{0}'.", message.Name);
+                return;
+            }
             var returnTypeNamespace = operationBinding.FindReturnTypeNamespace();
             string elementName = BuildGeneral(
                 operationInfo,

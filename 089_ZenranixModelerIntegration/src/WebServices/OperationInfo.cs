@@ -571,6 +571,12 @@ namespace Zenranix.Modeler.Integration.WebServices
 			bool isResponse, RpcOperationElement rpcElement,
 			out string resultElementName, string messageName, WsdlImports imports, List<string> problems)
 		{
+			if (parts.Contains(null))
+			{
+				resultElementName = null;
+				AddProblem(problems, "A part listed in the SOAP body binding was not found in message '{0}'.", messageName);
+				return false;
+			}
 			switch (soapStyle)
 			{
 				case SoapStyle.Rpc:
