@@ -131,7 +131,7 @@ namespace Zenranix.Modeler.Integration
         {
             Result exposedNameCheck = WsdlUtil.CheckExposedName("the operation", Name, "exposed name");
             problems.AddErrorIfFailed(exposedNameCheck).At(Container);
-            if (MicroflowId == null)
+            if (MicroflowId == null || Microflow == null)
             {
                 problems.AddError(ProblemDescriptions.CE0026__NO_MICROFLOW_SELECTED).At(Container);
                 return;
@@ -145,7 +145,7 @@ namespace Zenranix.Modeler.Integration
             foreach (IMicroflowParameter microflowParameter in Microflow.GetParameters())
             {
                 // Parameters are matched by the microflow parameter they point at, not by name.
-                Zenranix.Modeler.Integration.IPublishedParameter publishedParameter = parameters.FirstOrDefault(ps => ps.Parameter.Equals(microflowParameter));
+                Zenranix.Modeler.Integration.IPublishedParameter publishedParameter = parameters.FirstOrDefault(ps => ps.Parameter != null && ps.Parameter.Equals(microflowParameter));
                 if (publishedParameter == null)
                 {
                     problems.AddError(ProblemDescriptions.CE0310__PARAMETER_OF_MICROFLOW_NOT_CONTAINED_IN_OPERATION(microflowParameter.Name, Microflow.Name, this.Name)).At(this).At(Microflow);

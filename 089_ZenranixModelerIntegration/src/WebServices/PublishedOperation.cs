@@ -230,7 +230,7 @@ namespace Zenranix.Modeler.Integration.WebServices
 			// reported per check run.
 			foreach (var microflowParameter in Microflow.GetParameters())
 			{
-				var psc = parameters.FirstOrDefault(ps => ps.Parameter.Equals(microflowParameter));
+				var psc = parameters.FirstOrDefault(ps => ps.Parameter != null && ps.Parameter.Equals(microflowParameter));
 				if (psc == null)
 				{
 					problems.AddError("Parameter '{0}' of microflow '{1}' is not contained in operation '{2}'", microflowParameter.Name, Microflow.Name, Name)

@@ -223,7 +223,7 @@ namespace Zenranix.Modeler.Integration.WebServices.Publish
 
             // Without a flow the parameter and return checks cannot run, so checking stops after
             // reporting the missing selection.
-            if (MicroflowId == null)
+            if (MicroflowId == null || Microflow == null)
             {
                 problems.AddError("No microflow selected.").At(Container);
                 return;
@@ -246,7 +246,7 @@ namespace Zenranix.Modeler.Integration.WebServices.Publish
             foreach (var microflowParameter in Microflow.GetParameters())
             {
                 var publishedParameter =
-                    parameters.FirstOrDefault(ps => ps.Parameter.Equals(microflowParameter));
+                    parameters.FirstOrDefault(ps => ps.Parameter != null && ps.Parameter.Equals(microflowParameter));
 
                 if (publishedParameter == null)
                 {
