@@ -139,8 +139,8 @@ namespace Zenranix.Modeler.Integration
 
         public void Check(IProblems problems)
         {
-            // Entity is dereferenced without a null check, so this assumes an entity has been set.
-            if (!Entity.Persistable)
+            // The persistence check only applies once an entity has been set.
+            if (Entity != null && !Entity.Persistable)
             {
                 problems.LegacyAddError("Non-persistent entity '{0}' cannot be exposed through a REST resource.", Entity.FullName)
                     .At(this)
