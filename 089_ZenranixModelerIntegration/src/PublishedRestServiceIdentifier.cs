@@ -7,7 +7,7 @@ namespace Zenranix.Modeler.Integration;
 /// Locates a service document by module identifier plus name; all behaviour comes from the base
 /// type.
 /// </summary>
-public class PublishedRestServiceIdentifier : NamedDocumentIdentifier<MessageDefinitionCollectionIdentifier, MessageDefinitionCollection>
+public class PublishedRestServiceIdentifier : NamedDocumentIdentifier<PublishedRestServiceIdentifier, PublishedRestService>
 {
     /// <inheritdoc />
     public PublishedRestServiceIdentifier(ModuleIdentifier moduleIdentifier, string name) : base(moduleIdentifier, name)
