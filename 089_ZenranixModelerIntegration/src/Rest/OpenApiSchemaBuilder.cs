@@ -54,7 +54,7 @@ namespace Zenranix.Modeler.Integration.Rest
         {
             var attributeType = attribute.Attribute?.Type;
 
-            var schema = AttributeTypeSchema(attributeType);
+            var schema = attributeType == null ? null : AttributeTypeSchema(attributeType);
             if (schema != null)
             {
                 schema.Description = string.IsNullOrEmpty(attribute.Documentation) ? null : attribute.Documentation;
