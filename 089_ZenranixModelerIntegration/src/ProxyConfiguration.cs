@@ -103,6 +103,15 @@ namespace Zenranix.Modeler.Integration
             }
         }
 
+        public void RenameVariable(string oldName, string newName)
+        {
+            UseConfigurationExpression = UseConfigurationExpression?.RenameVariable(oldName, newName);
+            HostExpression = HostExpression?.RenameVariable(oldName, newName);
+            PortExpression = PortExpression?.RenameVariable(oldName, newName);
+            UsernameExpression = UsernameExpression?.RenameVariable(oldName, newName);
+            PasswordExpression = PasswordExpression?.RenameVariable(oldName, newName);
+        }
+
         /// <summary>
         /// Appends the variable names the expressions use; duplicates are kept.
         /// </summary>

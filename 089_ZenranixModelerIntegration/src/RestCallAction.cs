@@ -300,6 +300,8 @@ namespace Zenranix.Modeler.Integration
             HttpConfiguration.RenameVariable(oldName, newName);
             RequestHandling.RenameVariable(oldName, newName);
             ResultHandling.RenameVariable(oldName, newName);
+            ProxyConfiguration?.RenameVariable(oldName, newName);
+            TimeOutExpression = TimeOutExpression?.RenameVariable(oldName, newName);
         }
 
         /// <summary>

@@ -265,6 +265,8 @@ public sealed class WebServiceCallAction : MicroflowAction, IUseVariable, IHandl
         RequestHeaderHandling.RenameVariable(oldName, newName);
         RequestBodyHandling.RenameVariable(oldName, newName);
         ResultHandling.RenameVariable(oldName, newName);
+        ProxyConfiguration?.RenameVariable(oldName, newName);
+        TimeOutExpression = TimeOutExpression?.RenameVariable(oldName, newName);
     }
 
     /// <summary>
