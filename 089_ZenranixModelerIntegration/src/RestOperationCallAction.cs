@@ -204,7 +204,7 @@ namespace Zenranix.Modeler.Integration
 			{
 				// This runs only when a body is required, so OperationBody has a value and
 				// AllowedBodyVariableType.Value can be read here.
-				problems.AddError(ProblemDescriptions.CE7068__INVALID_BODY_ENTITY_TYPE(AllowedBodyVariableType.Value.ToString(), BodyVariable?.Variable.Value.DataType.ToString())).At(this);
+				problems.AddError(ProblemDescriptions.CE7068__INVALID_BODY_ENTITY_TYPE(AllowedBodyVariableType.Value.ToString(), BodyVariable?.Variable.Select(v => v.DataType).ValueOrElse(DataType.Unknown).ToString())).At(this);
 			}
 		}
 
