@@ -134,7 +134,7 @@ namespace Zenranix.Modeler.Integration
 		}
 
 		/// <summary>
-		/// Body allows only String and Binary; Form allows those plus the primitive kinds below;
+		/// Body allows only String, Binary, Object and List; Form allows those plus the primitive kinds below;
 		/// Query, Path and other types get only the primitive kinds.
 		/// </summary>
 		public IEnumerable<DataTypeKind> AllowedKinds => KindsOfParameterType.Where(IsDataTypeKindAllowed);
@@ -155,6 +155,8 @@ namespace Zenranix.Modeler.Integration
 					case RestOperationParameterType.Form :
 						yield return DataTypeKind.String;
 						yield return DataTypeKind.Binary;
+						yield return DataTypeKind.Object;
+						yield return DataTypeKind.List;
 						break;
 				}
 				
