@@ -58,7 +58,7 @@ namespace Zenranix.Modeler.Integration
 
         private void CollectSchemaTypes(HashSet<ISchemaType> seenTypes, ISchemaType schemaType, IList<ISchemaElement> schemaElements)
         {
-            if (!seenTypes.Add(schemaType))
+            if (schemaType is null || !seenTypes.Add(schemaType))
             {
                 return;
             }
