@@ -40,10 +40,9 @@ namespace Zenranix.Modeler.Integration.SchemaDiffer
         public IZenranixType OldType { get; }
         public IZenranixType NewType { get; }
         /// <summary>
-        /// Only an added attribute counts as breaking here, whereas at entity level only a deletion
-        /// does.
+        /// A deletion or a type change counts as breaking; an added attribute does not.
         /// </summary>
-        public bool IsBreaking => DiffType == DiffType.Addition;
+        public bool IsBreaking => DiffType != DiffType.Addition;
         public AttributeDiffElement Attribute { get; }
 
         public EntityDiffElement ConnectedEntity => Attribute.Parent;
