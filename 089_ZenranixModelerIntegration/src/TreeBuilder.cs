@@ -56,7 +56,7 @@ public static class TreeBuilder<TSource, TNode>
         while (nodesToCreateChildrenFor.Count > 0)
         {
             (TSource from, TNode? parent, int depth) = nodesToCreateChildrenFor.Dequeue();
-            var node = createNode(from, currentDepth);
+            var node = createNode(from, depth);
             parent?.Add(node);
             // Only seeds at the starting depth have no parent, so these are the nodes returned.
             if (depth == currentDepth)
