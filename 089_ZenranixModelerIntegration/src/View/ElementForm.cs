@@ -448,14 +448,15 @@ namespace Zenranix.Modeler.Integration.View
                 return false;
             }
 
-            // Only an attribute two steps below pathSoFar is handled here. Its node is looked up
-            // among the sibling candidates by full path, not among this node's children.
+            // Only an attribute two steps below pathSoFar is handled here. Its parent node is looked
+            // up among the sibling candidates by path, not among this node's children.
             if (valueMappingElement.Path.Steps.Count - pathSoFar.Steps.Count != 2)
             {
                 return false;
             }
 
-            var child = candidateNodes.FirstOrDefault(n => n.Element.Path.Equals(valueMappingElement.Path));
+            var parentPath = pathSoFar.AddStep(valueMappingElement.Path.Steps[pathSoFar.Steps.Count]);
+            var child = candidateNodes.FirstOrDefault(n => n.Element.Path.Equals(parentPath));
             if (child == null)
             {
                 // True means handled, so the caller stops even though nothing was checked.
@@ -479,7 +480,7 @@ namespace Zenranix.Modeler.Integration.View
             }
             else // radWebServiceOperation is checked
             {
-                if (GetOperationFromUI() == null)
+                if (GetOperationFromUI() == null || (!mappingDocument.IsImport && cmbRequestPart.SelectedItem == null))
                 {
                     if (mappingDocument.IsImport)
                     {
@@ -495,7 +496,8 @@ namespace Zenranix.Modeler.Integration.View
             }
 
             // tree validation
-            var tickedNode = elementTreeControl.Root.Children[0].Tag as ElementNode; // there is always exactly one child (start)
+            var tickedView = GetRootElementNodeView(); // there is always exactly one child (start)
+            var tickedNode = tickedView == null ? null : tickedView.ElementNode;
             if (tickedNode != null)
             {
                 var errorMessage = tickedNode.ValidateTickedNodes(false);
@@ -580,6 +582,7 @@ namespace Zenranix.Modeler.Integration.View
                 // Written as a string and read back through CreateXmlQualifiedName when the form
                 // opens. An empty name means the whole request element.
                 exportMapping.ParameterName = item.ParameterName.ToString();
+                exportMapping.ParameterTypeName = item.ParameterTypeName.ToString();
                 exportMapping.IsHeader = item.IsHeader;
             }
         }
