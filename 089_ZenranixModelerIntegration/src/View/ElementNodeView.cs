@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Runtime.CompilerServices;
 
 using Zenranix.Modeler.Utility;
 using Zenranix.Common;
@@ -83,9 +84,9 @@ namespace Zenranix.Modeler.Integration.View
                 return false;
             }
 
-            // Equality uses name and namespace only, so views of two different nodes with the same
-            // qualified name compare equal.
-            return Equals(Name, item.Name) && Equals(Namespace, item.Namespace);
+            // Equality uses the identity of the wrapped model node, so only views of the same node
+            // compare equal.
+            return ReferenceEquals(elementNode, item.elementNode);
         }
 
         /// <summary>
@@ -96,9 +97,8 @@ namespace Zenranix.Modeler.Integration.View
         /// </returns>
         public override int GetHashCode()
         {
-            // Combines the same two fields as Equals so equal views hash alike; Name and Namespace
-            // must be non-null here, while Equals tolerates null.
-            return Name.GetHashCode() ^ Namespace.GetHashCode();
+            // Uses the same node identity as Equals so equal views hash alike.
+            return RuntimeHelpers.GetHashCode(elementNode);
         }
 
         /// <summary>
