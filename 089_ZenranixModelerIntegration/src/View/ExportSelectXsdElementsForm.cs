@@ -308,6 +308,8 @@ namespace Zenranix.Modeler.Integration.View
 
 		private void btnExpandAll_Click(object sender, EventArgs e)
 		{
+			if (trvElements.Model == null)
+				return;
             SchemaTreeView.ExpandAll(true);
             trvElements.Refresh();
 		}
@@ -321,7 +323,7 @@ namespace Zenranix.Modeler.Integration.View
 		{
 			if (radXmlSchema.Checked)
 			{
-				if (txtXmlSchema.Text == "" || GetXmlSchemaFromUI() == null)
+				if (txtXmlSchema.Text == "" || GetXmlSchemaFromUI() == null || trvElements.Root.Children.Count == 0)
 				{
 					Dialogs.Error("Please select a valid XML schema.");
 					return;
@@ -384,6 +386,7 @@ namespace Zenranix.Modeler.Integration.View
 				// through GetWsdlRootExportElement.
 				ExportRequestPartItem item = (ExportRequestPartItem) cmbRequestPart.SelectedItem;
 				mapping.ParameterName = item.ParameterName.ToString();
+				mapping.ParameterTypeName = item.ParameterTypeName.ToString();
 				mapping.IsHeader = item.IsHeader;
 			}
 		}
