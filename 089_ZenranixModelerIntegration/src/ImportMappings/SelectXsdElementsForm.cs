@@ -308,7 +308,8 @@ namespace Zenranix.Modeler.Integration.ImportMappings
 				return false;
 			}
 
-			var matchingAttributes = candidateNodes.FirstOrDefault(n => n.Element.Path.Equals(mappingElement.Path));
+			var parentPath = pathSoFar.AddStep(mappingElement.Path.Steps[pathSoFar.Steps.Count]);
+			var matchingAttributes = candidateNodes.FirstOrDefault(n => n.Element.Path.Equals(parentPath));
 			if (matchingAttributes == null)
 			{
 				return true;

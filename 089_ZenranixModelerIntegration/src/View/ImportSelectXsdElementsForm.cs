@@ -229,7 +229,8 @@ namespace Zenranix.Modeler.Integration.View {
       }
 
       //we found the parent of the attribute mapping, tick it
-      var candidateParent = candidateNodes.FirstOrDefault(n => n.Element.Path.Equals(importMappingElement.Path));
+      var parentPath = pathSoFar.AddStep(importMappingElement.Path.Steps[pathSoFar.Steps.Count]);
+      var candidateParent = candidateNodes.FirstOrDefault(n => n.Element.Path.Equals(parentPath));
       if (candidateParent == null) {
         // True is returned even when no parent is found, so the caller still stops searching this
         // level.
