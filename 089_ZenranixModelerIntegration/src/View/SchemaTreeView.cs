@@ -198,8 +198,8 @@ namespace Zenranix.Modeler.Integration.View
 
 		public override int GetHashCode()
 		{
-			// Name and Namespace must both be non-null here, unlike in Equals.
-			return Name.GetHashCode() ^ Namespace.GetHashCode();
+			// Name and Namespace may be null here, as in Equals.
+			return (Name == null ? 0 : Name.GetHashCode()) ^ (Namespace == null ? 0 : Namespace.GetHashCode());
 		}
 
 		public bool IsLeaf()
