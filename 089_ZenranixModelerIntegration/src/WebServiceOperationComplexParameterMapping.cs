@@ -75,9 +75,10 @@ public sealed class WebServiceOperationComplexParameterMapping : WebServiceOpera
         if (IsChecked)
         {
             var parameterInfo = FindParameterInfo();
-            // Assumes the parameter still exists; a null result here would throw instead of
-            // reporting a problem.
-            if (parameterInfo!.IsPrimitive)
+            // A parameter that cannot be found is not reported here.
+            if (parameterInfo is null)
+                return;
+            if (parameterInfo.IsPrimitive)
             {
                 // Primitive parameters take an expression directly and never use an export
                 // mapping.
@@ -104,8 +105,10 @@ public sealed class WebServiceOperationComplexParameterMapping : WebServiceOpera
                     problems.AddError(ProblemDescriptions.CE0393__NO_EXPORT_MAPPING_PARAMETER_SPECIFIED).At(this, location);
                     return;
                 }
-                // First throws if no variable in scope has this name.
-                var variable = WebServiceCallAction.ScopeVariables.First(v => v.Name == MappingVariableName);
+                // A name with no variable in scope is not reported here.
+                var variable = WebServiceCallAction.ScopeVariables.FirstOrDefault(v => v.Name == MappingVariableName);
+                if (variable is null)
+                    return;
                 if (!DataTypeUtil.CanBeUsedAs(variable.DataType, this, ((IMappingDocument)MappingDocument).ParameterDataTypes))
                 {
                     problems.AddError(ProblemDescriptions.CE0394__PARAMETER_OF_EXPORT_MAPPING_SHOULD_BE_OF_TYPE_BUT_OF_TYPE(((IMappingDocument)MappingDocument).ParameterDataTypes.ToString(), variable.DataType.ToString())).At(this, location);
