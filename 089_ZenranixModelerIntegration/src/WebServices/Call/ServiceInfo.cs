@@ -161,7 +161,7 @@ namespace Zenranix.Modeler.Integration.WebServices.Call
 			if (LocationConstantId != null)
 			{
 				Constant c = LocationConstantId.Resolve(this);
-				if (c.DataType.Kind != Common.DataTypeKind.StringType)
+				if (c != null && c.DataType.Kind != Common.DataTypeKind.StringType)
 				{
 					problems.AddError("{0}, which is used for the location of {1}, is not of type String.", Description.TypeAndName(c, false, true), Description.TypeAndName(this, true, true)).At(c).At(this);
 				}
