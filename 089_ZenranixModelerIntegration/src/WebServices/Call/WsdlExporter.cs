@@ -78,7 +78,10 @@ namespace Zenranix.Modeler.Integration.WebServices.Call
 				XmlReaderSettings settings = new XmlReaderSettings { DtdProcessing = DtdProcessing.Parse, XmlResolver = null };
 				XmlSchema schema = XmlSchema.Read(XmlReader.Create(new StringReader(xsd.Contents), settings), null);
 				FixSchemaIncludes(uriMapping, schema, new Uri(xsd.Location));
-				schema.Write(new StreamWriter(uriMapping[xsd.Location]));
+				using (StreamWriter writer = new StreamWriter(uriMapping[xsd.Location]))
+				{
+					schema.Write(writer);
+				}
 			}
 		}
 
