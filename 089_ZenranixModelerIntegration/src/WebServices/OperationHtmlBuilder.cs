@@ -20,8 +20,8 @@ namespace Zenranix.Modeler.Integration.WebServices
 
 			sb.Append("<p>");
 
-			sb.AppendFormat("<div><strong>{0}</strong></div>", operationInfo.Name);
-			sb.AppendFormat("<div>{0}</div>", operationInfo.Documentation);
+			sb.AppendFormat("<div><strong>{0}</strong></div>", System.Net.WebUtility.HtmlEncode(operationInfo.Name));
+			sb.AppendFormat("<div>{0}</div>", System.Net.WebUtility.HtmlEncode(operationInfo.Documentation));
 
 			sb.Append("</p>");
 
