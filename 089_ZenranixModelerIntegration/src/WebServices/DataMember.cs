@@ -657,7 +657,7 @@ namespace Zenranix.Modeler.Integration.WebServices
 		{
 		}
 
-		public DataAttribute(DataAssociation association) : this(association.Container, null)
+		public DataAttribute(DataAssociation association) : this(association, null)
 		{
 		}
 

@@ -32,11 +32,11 @@ namespace Zenranix.Modeler.Integration.WebServices.Publish
         }
 
         /// <summary>
-        /// Takes only the container from the given association; the attribute identifier starts
+        /// Nests the new member under the given association; the attribute identifier starts
         /// unset.
         /// </summary>
         public DataAttribute(DataAssociation association) :
-            this(association.Container, null, "", false)
+            this(association, null, "", false)
         {
         }
 
