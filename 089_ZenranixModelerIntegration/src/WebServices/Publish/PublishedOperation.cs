@@ -337,6 +337,7 @@ namespace Zenranix.Modeler.Integration.WebServices.Publish
             // documentation are kept as they were.
             if (microflow == null)
             {
+                MicroflowId = null;
                 Name = string.Empty;
                 Caption = string.Empty;
                 Description = string.Empty;
@@ -482,7 +483,7 @@ namespace Zenranix.Modeler.Integration.WebServices.Publish
 
             // Assigning through ReturnType writes the value directly and does not rebuild return
             // members or the return element name the way SetReturnType does.
-            if (Microflow.ReturnType != ReturnType)
+            if (Microflow != null && Microflow.ReturnType != ReturnType)
             {
                 ReturnType = Microflow.ReturnType;
             }
