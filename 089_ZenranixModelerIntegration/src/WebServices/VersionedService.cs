@@ -63,9 +63,7 @@ namespace Zenranix.Modeler.Integration.WebServices
             _documentation = new UndoAware<string>(this, "");
             _targetNamespace = new UndoAware<string>(this, DEFAULT_TARGET_NAMESPACE);
             _headerAuthentication = new UndoAware<HeaderAuthentication>(this, HeaderAuthentication.None);
-            // Unlike the scalar fields, the operation list is tied to the container rather than to
-            // this object.
-            operations = new UndoAwareList<PublishedOperation>(container);
+            operations = new UndoAwareList<PublishedOperation>(this);
             _importMappingId = new UndoAware<ImportMappingIdentifier>(this, (ImportMappingIdentifier)null);
             _headerMicroflowId = new UndoAware<MicroflowIdentifier>(this, (MicroflowIdentifier)null);
         }

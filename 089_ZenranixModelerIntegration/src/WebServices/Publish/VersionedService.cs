@@ -60,9 +60,9 @@ namespace Zenranix.Modeler.Integration.WebServices.Publish
             _targetNamespace = new UndoAware<string>(this, DEFAULT_TARGET_NAMESPACE);
             _headerAuthentication = new UndoAware<HeaderAuthentication>(this, HeaderAuthentication.None);
 
-            // The list is created on the container rather than on this object, unlike the other
+            // The list is created on this object, like the other
             // undo-aware fields.
-            operations = new UndoAwareList<PublishedOperation>(container);
+            operations = new UndoAwareList<PublishedOperation>(this);
             _importMappingId = new UndoAware<ImportMappingIdentifier>(this, null);
             _headerMicroflowId = new UndoAware<MicroflowIdentifier>(this, null);
         }
