@@ -109,7 +109,8 @@ namespace Zenranix.Modeler.Integration.WebServices.Publish
 				{
 					leftColumn.AddTextBox("Name")
 						.Get(() => name)
-						.Set(v => name = v);
+						.Set(v => name = v)
+						.Editable(editable);
 					generalTab.AddLabel(" ");
 
 					generalTab.AddMultilineTextBox("Documentation", 6, clearable: false)
@@ -270,9 +271,8 @@ namespace Zenranix.Modeler.Integration.WebServices.Publish
 		/// </summary>
 		public override bool BeforeCommit()
 		{
-            // The name checked is the container's current name, not the edited name field, which
-            // is applied later by Rename.
-            Result nameCheckResult = VersionedService.CheckWsdlName("the published web service", versionedService.Container.Name);
+            // The name checked is the edited name field, which is applied later by Rename.
+            Result nameCheckResult = VersionedService.CheckWsdlName("the published web service", name);
             if (! nameCheckResult.Successful)
             {
                 Dialogs.Error(nameCheckResult.ErrorMessage);
