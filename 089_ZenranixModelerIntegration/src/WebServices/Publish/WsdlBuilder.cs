@@ -56,7 +56,7 @@ namespace Zenranix.Modeler.Integration.WebServices.Publish
                 if (schemaRef == null)
                     return false;
 
-                if (GetCustomAuthenticationSchema(schemaRef) == null)
+                if (String.IsNullOrEmpty(GetCustomAuthenticationSchema(schemaRef)))
                     return false;
             }
 
@@ -88,6 +88,7 @@ namespace Zenranix.Modeler.Integration.WebServices.Publish
             Initialize();
 
             SetNamespaces();
+            XmlElementUtil.document = document;
 
             // Creating the root on the document itself makes it the document element, so OuterXml
             // is the whole WSDL.
