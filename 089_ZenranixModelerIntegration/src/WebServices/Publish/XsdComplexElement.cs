@@ -51,7 +51,7 @@ namespace Zenranix.Modeler.Integration.WebServices.Publish
                         AbstractAssociation association = dataAssociation.Association;
 
                         // The current entity is the parent of the association: we take the child entity
-                        if (association.Parent == entity || association.Parent.IsSpecializationOf(entity))
+                        if (association.Parent == entity || entity.IsSpecializationOf(association.Parent))
                              AddAssociation(sequence, dataAssociation, association.ChildEntity);
                         else // The current entity is the child of the association: we take the parent entity
                             AddAssociation(sequence, dataAssociation, association.Parent);
