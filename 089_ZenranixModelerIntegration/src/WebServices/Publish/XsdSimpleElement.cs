@@ -87,7 +87,7 @@ namespace Zenranix.Modeler.Integration.WebServices.Publish
                 case DataTypeKind.Integer:
                     return "xsd:long";
                 case DataTypeKind.Decimal:
-                    return "xsd:double";
+                    return "xsd:decimal";
                 case DataTypeKind.DateTime:
                     return "xsd:dateTime";
                 case DataTypeKind.Binary:
