@@ -212,9 +212,9 @@ namespace Zenranix.Modeler.Integration.WebServices
 				problems.AddError(operationNameCheckResult).At(Container);
 			}
 
-			// Everything below resolves Microflow, so without an identifier checking must stop
-			// here.
-			if (MicroflowId == null)
+			// Everything below resolves Microflow, so without a resolved microflow checking must
+			// stop here.
+			if (Microflow == null)
 			{
 				problems.AddError("No microflow selected.").At(Container);
 				return;
