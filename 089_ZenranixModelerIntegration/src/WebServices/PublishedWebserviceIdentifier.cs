@@ -8,7 +8,7 @@ namespace Zenranix.Modeler.Integration.WebServices
     /// Uses the same display name as the document type and the model class.
     /// </summary>
     [UIName("Published web service")]
-    public class PublishedWebServiceIdentifier : NamedDocumentIdentifier<PublishedWebServiceIdentifier, PublishedAppService>
+    public class PublishedWebServiceIdentifier : NamedDocumentIdentifier<PublishedWebServiceIdentifier, PublishedWebService>
     {
         public PublishedWebServiceIdentifier(ModuleIdentifier moduleIdentifier, string providedServiceName)
             : base(moduleIdentifier, providedServiceName)
