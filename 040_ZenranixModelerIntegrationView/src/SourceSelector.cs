@@ -30,7 +30,7 @@ namespace Zenranix.Modeler.Integration.View
             if (webService.WsdlUrl.StartsWith("file:///"))
             {
                 urlNotFileSource = false;
-                fileName = webService.WsdlUrl.Substring(8).Replace('/', '\\').Replace("%20", " ");
+                fileName = Uri.UnescapeDataString(webService.WsdlUrl.Substring(8)).Replace('/', '\\');
             }
             else
             {

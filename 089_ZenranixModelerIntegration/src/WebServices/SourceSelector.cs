@@ -35,7 +35,7 @@ namespace Zenranix.Modeler.Integration.WebServices
             if (webService.WsdlUrl.StartsWith(WEBSERVICEURI_FILEPREFIX))
             {
                 urlNotFileSource = false;
-                fileName = webService.WsdlUrl.Substring(WEBSERVICEURI_FILEPREFIX.Length).Replace('/', '\\').Replace("%20", " ");
+                fileName = Uri.UnescapeDataString(webService.WsdlUrl.Substring(WEBSERVICEURI_FILEPREFIX.Length)).Replace('/', '\\');
             }
             else
             {
