@@ -123,11 +123,11 @@ namespace Zenranix.Modeler.Integration.WebServices
 
             if (!isAppService)
             {
-                // Name has no Editable call, so it can be edited even when editable is false. The
-                // value is applied through a rename in BeforeCommit.
+                // The value is applied through a rename in BeforeCommit.
                 rightColumn.AddTextBox("Name")
                            .Get(() => name)
-                           .Set(v => name = v);
+                           .Set(v => name = v)
+                           .Editable(editable);
 
                 generalTab.AddLabel(" ");
 
@@ -299,8 +299,8 @@ namespace Zenranix.Modeler.Integration.WebServices
         /// <returns></returns>
         public override bool BeforeCommit()
         {
-            // This checks the container's stored name, not the edited name field.
-            Result nameResult = VersionedService.CheckWsdlName("the published web service", versionedService.Container.Name);
+            // This checks the edited name field, which is the name applied by the rename below.
+            Result nameResult = VersionedService.CheckWsdlName("the published web service", name);
             if (!nameResult.Successful)
             {
                 Dialogs.Error(nameResult.ErrorMessage);
