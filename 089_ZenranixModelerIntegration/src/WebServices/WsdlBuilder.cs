@@ -52,8 +52,8 @@ namespace Zenranix.Modeler.Integration.WebServices {
                     return false;
 
                 // GetCustomAuthenticationSchema returns an empty string, not null, when the ref or
-                // schema is missing, so only a schema with no contents entries fails this check.
-                if (GetCustomAuthenticationSchema(schemaRef) == null)
+                // schema is missing, so both empty and null results fail this check.
+                if (string.IsNullOrEmpty(GetCustomAuthenticationSchema(schemaRef)))
                     return false;
             }
 
@@ -79,6 +79,8 @@ namespace Zenranix.Modeler.Integration.WebServices {
             SetNamespaces();
             // The definitions root is created before the write steps because they all append under
             // it; their order fixes the element order of the WSDL.
+            XmlElementUtil.document = document;
+            XmlElementUtil.namespaces = namespaces;
             definitions = document.Create("wsdl:definitions");
 
             WriteDefinitions();
@@ -98,9 +100,10 @@ namespace Zenranix.Modeler.Integration.WebServices {
             Initialize();
             SetNamespaces();
             var xsdDocument = new XmlDocument();
-            // Redirects the static helper to the XSD document. It is not reset afterwards, so a
-            // later GetWsdlResult on this builder would create elements in the XSD document.
+            // Redirects the static helper to the XSD document. GetWsdlResult points it back to
+            // this builder's document before writing.
             XmlElementUtil.document = xsdDocument;
+            XmlElementUtil.namespaces = namespaces;
             XmlElement parentElement = xsdDocument.Create("xsd:schema");
 
             WriteXsd(parentElement);
