@@ -62,8 +62,11 @@ namespace Zenranix.Modeler.Integration.WebServices
                     destinationFilePath = filePathPrefix + ".wsdl";
                 }
 
-                var uri = new Uri(wsdlDescription.Location);
-                this.FixServiceDescriptionIncludes(uriMapping, serviceDescription, uri);
+                if (!string.IsNullOrEmpty(wsdlDescription.Location))
+                {
+                    var uri = new Uri(wsdlDescription.Location);
+                    this.FixServiceDescriptionIncludes(uriMapping, serviceDescription, uri);
+                }
                 serviceDescription.Write(destinationFilePath);
             }
 
