@@ -50,7 +50,7 @@ namespace Zenranix.Modeler.Integration.WebServices
 
 	                    // From the parent side, or from a specialization of it, the child entity
 	                    // is written; from the child side the parent is written.
-	                    if (association.Parent == entity || association.Parent.IsSpecializationOf(entity))
+	                    if (association.Parent == entity || entity.IsSpecializationOf(association.Parent))
 	                    {
 			                AddAssociation(sequence, dataAssociation, association.ChildEntity);
 	                    }
