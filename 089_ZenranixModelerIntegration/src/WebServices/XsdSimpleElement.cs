@@ -102,9 +102,9 @@ namespace Zenranix.Modeler.Integration.WebServices
 				case DataTypeKind.Integer:
 					return "xsd:long";
 				case DataTypeKind.Decimal:
-					// Decimal maps to xsd:double, so precision past a double's range is not part
-					// of the schema.
-					return "xsd:double";
+					// Decimal maps to xsd:decimal, so exact decimal precision is part of the
+					// schema.
+					return "xsd:decimal";
 				case DataTypeKind.DateTime:
 					return "xsd:dateTime";
 				case DataTypeKind.Binary:
