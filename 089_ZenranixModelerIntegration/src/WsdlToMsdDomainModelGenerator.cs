@@ -133,7 +133,7 @@ namespace Zenranix.Modeler.Integration
 						iAssociation.Type = AssociationType.ReferenceSet;
 					else
 					{
-						iAssociation.Type = AssociationType.ReferenceSet;
+						iAssociation.Type = AssociationType.Reference;
 						// A self-association keeps its default owner; only links between two
 						// different entities are owned by both sides.
 						if (childEntity != parentEntity)
@@ -167,8 +167,8 @@ namespace Zenranix.Modeler.Integration
 				return null;
 			var name = NameUtil.ReplaceInvalidChars(child.QualifiedName.Name, true);
 			var attribute = new Attr(newEntity, name, AttrUtil.ToAttributeType(child.XmlDataType));
-			attribute.Guid = GuidUtil.Create(guidBase, name + "-AttributeGuid");
-			attribute.ID = GuidUtil.Create(guidBase, name + "-AttributeID");
+			attribute.Guid = GuidUtil.Create(guidBase, newEntity.Name + "_" + name + "-AttributeGuid");
+			attribute.ID = GuidUtil.Create(guidBase, newEntity.Name + "_" + name + "-AttributeID");
 			var stringType = attribute.Type as StringAttributeType;
 			if (stringType != null)
 			{
