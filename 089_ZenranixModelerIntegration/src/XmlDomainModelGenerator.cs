@@ -181,7 +181,7 @@ namespace Zenranix.Modeler.Integration
             // A generalization is set only if none exists and it would not create a cycle, and
             // only when both entities share persistability, since it would otherwise change how
             // the entity is persisted.
-            if (!entity.HasGeneralization && baseMappingEntity != null && !entity.GeneralizationsIncludingSelf().Contains(baseMappingEntity))
+            if (!entity.HasGeneralization && baseMappingEntity != null && !baseMappingEntity.GeneralizationsIncludingSelf().Contains(entity))
             {
                 if (baseMappingEntity.Persistable == entity.Persistable)
                 {
