@@ -193,7 +193,7 @@ namespace Zenranix.Modeler.Integration
         private static void GetSchemaTypeChildren(ISchemaType type, bool isImport, IList<ISchemaAttribute> attributes, IList<ISchemaElement> schemaElements)
         {
             // recursively add childElements of the baseType
-            if (type.BaseType != null && type.DerivedBy == SchemaTypeDerivation.Restriction)
+            if (type.BaseType != null && type.DerivedBy != SchemaTypeDerivation.Restriction)
             {
                 GetSchemaTypeChildren(type.BaseType, isImport, attributes, schemaElements);
             }

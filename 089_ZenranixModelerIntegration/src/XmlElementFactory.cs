@@ -201,9 +201,9 @@ namespace Zenranix.Modeler.Integration
 
         private static void GetSchemaTypeChildren(ISchemaType type, IList<ISchemaAttribute> attributes, IList<ISchemaElement> schemaElements)
         {
-            // Restriction repeats inherited members, so base members are only collected for
-            // restrictions; extension types are assumed to hold their own members.
-            if (type.BaseType is not null && type.DerivedBy == SchemaTypeDerivationMethod.Restriction)
+            // Restriction repeats inherited members, so base members are not collected for
+            // restrictions; extension types add their own members to the inherited ones.
+            if (type.BaseType is not null && type.DerivedBy != SchemaTypeDerivationMethod.Restriction)
             {
                 GetSchemaTypeChildren(type.BaseType, attributes, schemaElements);
             }
