@@ -39,7 +39,7 @@ namespace Zenranix.Modeler.Integration
 
             if (xmlQualifiedName.GetNamespace() == "http://www.w3.org/2001/XMLSchema")
             {
-                return $"xml:{xmlQualifiedName.GetLocalName()}";
+                return $"xsd:{xmlQualifiedName.GetLocalName()}";
             }
 
             return xmlQualifiedName;
