@@ -640,7 +640,7 @@ namespace Zenranix.Modeler.Integration
 			{
 				// Choices whose options are groups or repeat are flagged; the check for null is
 				// redundant because nulls are already filtered out.
-				if (childElements.Any(p => p == null || p.ElementType != ElementType.Value || p.MinOccurs > 1 || p.MaxOccurs > 1))
+				if (childElements.Any(p => p == null || p.ElementType != ElementType.Value || p.MinOccurs > 1 || p.MaxOccurs > 1 || p.MaxOccurs == -1))
 				{
 					schemaType.WarningMessage = "This 'Choice' element is not supported in export mappings.";
 				}

@@ -438,7 +438,7 @@ namespace Zenranix.Modeler.Integration.XmlSchemas {
 			if (xmlParticle is XmlSchemaChoice) {
 				// A choice is supported only when each alternative is a plain element that occurs
 				// at most once. Nested groups or repeating alternatives make it unsupported.
-				supported &= children.All(p => p != null && p.ElementType == ElementType.Value && p.MinOccurs <= 1 && p.MaxOccurs <= 1);
+				supported &= children.All(p => p != null && p.ElementType == ElementType.Value && p.MinOccurs <= 1 && p.MaxOccurs != -1 && p.MaxOccurs <= 1);
 				element = new SchemaElement(ElementType.Choice);
 			}
 			else if (xmlParticle is XmlSchemaSequence) {
