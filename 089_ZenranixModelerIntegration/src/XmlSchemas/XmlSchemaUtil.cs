@@ -166,9 +166,9 @@ namespace Zenranix.Modeler.Integration.XmlSchemas
                     // group reference overrides the same attribute from that group.
                     targetAttributes.Add(xmlSchemaAttribute);
                 }
-                else if (obj is XmlSchemaGroupRef)
+                else if (obj is XmlSchemaAttributeGroupRef)
                 {
-                    XmlSchemaGroupRef group = (XmlSchemaGroupRef)obj;
+                    XmlSchemaAttributeGroupRef group = (XmlSchemaAttributeGroupRef)obj;
                     // Resolution is by name across all schemas; nested groups are expanded by
                     // recursion.
                     XmlSchemaObjectCollection subAttributes = FindAttributeGroup(schemas, group.RefName).Attributes;
