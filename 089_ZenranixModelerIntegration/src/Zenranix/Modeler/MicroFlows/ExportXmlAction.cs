@@ -137,7 +137,9 @@ namespace Zenranix.Modeler.MicroFlows
             else
             {
                 ExportMapping mapping = ExportMappingId.Resolve(this);
-                if (mapping.HasParameter)
+                if (mapping == null)
+                    problems.AddError("Domain-to-XML mapping {0} could not be found.", ExportMappingId).At(this);
+                else if (mapping.HasParameter)
                 {
                     // Throughout this class an empty string, not null, means that no parameter is
                     // chosen.
@@ -146,7 +148,9 @@ namespace Zenranix.Modeler.MicroFlows
                     else
                     {
                         Variable variable = ((MicroFlowObject)Container).ScopeVariables.Find(v => v.Name == ParameterVariableName);
-                        if (!variable.DataType.CanBeUsedAs(mapping.ParameterDataType))
+                        if (variable == null)
+                            problems.AddError("Domain-to-XML mapping parameter variable '{0}' is not available.", ParameterVariableName).At(this);
+                        else if (!variable.DataType.CanBeUsedAs(mapping.ParameterDataType))
                             problems.AddError("Parameter of domain-to-XML mapping should be of type {0}, but is of type {1}.", mapping.ParameterDataType, variable.DataType).At(this);
                     }
                 }
