@@ -53,9 +53,8 @@ namespace Zenranix.Modeler.Integration.DataContract.Parsers.OData
 			// Support is judged on the original type, before a long is replaced.
 			var platformSupport = type.IsSupportedInAction() ? PlatformSupport.Supported() : PlatformSupport.Create(Reason.ReturnTypeNotSupported);
 
-			// Long return types are reported with an integer type; default of a class type is
-			// null, so ZenranixType becomes null here.
-			type = type is LongZenranixType ? default(IntegerZenranixType) : type;
+			// Long return types are reported with an integer type.
+			type = type is LongZenranixType ? new IntegerZenranixType() : type;
 			return new ReturnType
 			{
 				OriginalType = typeReference.Definition.ToString(),
