@@ -48,9 +48,9 @@ namespace Zenranix.Modeler.Integration.DataContract.Parsers.OData.V3
 
                 for (var entityType = elementType.BaseEntityType(); entityType != null; entityType = entityType.BaseEntityType())
                 {
-                    // Only properties of kind None are taken from base types, so inherited
-                    // structural and navigation properties are left out.
-                    properties = GetProperties(entityType, EdmPropertyKind.None).Concat(properties);
+                    // Structural properties of each base type are prepended, so the root base
+                    // type's come first; navigation properties come only from this type.
+                    properties = GetProperties(entityType, EdmPropertyKind.Structural).Concat(properties);
                 }
 
                 return properties;
