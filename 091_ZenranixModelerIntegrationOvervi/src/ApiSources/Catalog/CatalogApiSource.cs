@@ -271,10 +271,10 @@ namespace Zenranix.Modeler.IntegrationOverview.ApiSources.Catalog
         }
 
         /// <summary>
-        /// Entities explicitly marked Validated = false are skipped. Null entities are not caught
-        /// by this pattern and reach RemoteId.Create.
+        /// Entities explicitly marked Validated = false are skipped. Null entities are skipped
+        /// as well.
         /// </summary>
-        private static RemoteId? ToRemoteId(Entity? entity) => entity is { Validated: false } ? null : RemoteId.Create(entity.EntitySetName, entity.EntityTypeName);
+        private static RemoteId? ToRemoteId(Entity? entity) => entity is null or { Validated: false } ? null : RemoteId.Create(entity.EntitySetName, entity.EntityTypeName);
 
         private async Task<Result<SearchResponse>> Search(ICatalogClient client, string query, bool includeDev, int offset)
         {
