@@ -53,7 +53,7 @@ public static class JsonElementExtensions
     public static bool? GetBooleanOrDefault(this JsonElement @this)
     {
         // Returns null instead of throwing when the element is not true or false.
-        return @this.WithDefault(v => v.GetBoolean());
+        return @this.WithDefault(v => (bool?)v.GetBoolean());
     }
 
     #endregion
