@@ -11,9 +11,11 @@ public static class LocalizableStringExtensions
     public static LocalizableString Format(this LocalizableString localizableString, params object[] values)
     {
         // Each half is formatted separately: the original gets originals of any localizable
-        // arguments, the localized half keeps them as passed.
+        // arguments, the localized half gets their localized values.
         return new LocalizableString(FormatOriginalString(localizableString.OriginalValue, values),
-            FormatOriginalString(localizableString.LocalizedValue, values));
+            values.Length == 0
+                ? localizableString.LocalizedValue
+                : string.Format(localizableString.LocalizedValue, values.Select(v => v is LocalizableString o ? o.LocalizedValue : v).ToArray()));
     }
 
     // This method mirrors string.Format
@@ -67,7 +69,7 @@ public static class LocalizableStringExtensions
         // ellipsis. maxLength below 1 makes Substring throw.
         return localizableString.IsEmpty || localizableString.LocalizedValue.Length <= maxLength
             ? localizableString
-            : new LocalizableString(localizableString.OriginalValue.Substring(0, maxLength - 1).Ellipsify(),
+            : new LocalizableString(localizableString.OriginalValue.Substring(0, Math.Min(localizableString.OriginalValue.Length, maxLength - 1)).Ellipsify(),
                 localizableString.LocalizedValue.Substring(0, maxLength - 1).Ellipsify());
     }
 
