@@ -9,13 +9,13 @@ namespace Zenranix.Modeler.JavaActions.Metadata
 		ParameterTypeJavaMetadataProvider<MicroflowJavaActionParameterType>
 	{
 		/// <summary>
-		/// Microflow parameters share the object interface name for both forms.
+		/// Microflow parameters are passed as the microflow name string in both forms.
 		/// </summary>
 		protected override IParameterTypeMetadata CreateMetadata(MicroflowJavaActionParameterType parameterType)
 		{
 			return ParameterTypeMetadata.Basic(
-				JavaTypeNameUtil.GetFullyQualifiedName(JavaType.IZenranixObject),
-				JavaTypeNameUtil.GetFullyQualifiedName(JavaType.IZenranixObject));
+				JavaTypeNameUtil.GetFullyQualifiedName(JavaType.String),
+				JavaTypeNameUtil.GetFullyQualifiedName(JavaType.String));
 		}
 	}
 }
