@@ -31,8 +31,8 @@ namespace Zenranix.Modeler.MergeLib.ContentsAlgorithm.Diff
 
         public override int GetHashCode()
         {
-            // Throws when NewValue is null, even though Equals accepts null through Object.Equals.
-            return ID.GetHashCode() ^ PropertyName.GetHashCode() ^ NewValue.GetHashCode();
+            // A null NewValue hashes as zero, since Equals accepts null through Object.Equals.
+            return ID.GetHashCode() ^ PropertyName.GetHashCode() ^ (NewValue == null ? 0 : NewValue.GetHashCode());
         }
 
         public override string ToString()
