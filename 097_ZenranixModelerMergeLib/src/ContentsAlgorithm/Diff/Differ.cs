@@ -187,9 +187,9 @@ namespace Zenranix.Modeler.MergeLib.ContentsAlgorithm.Diff
         private static bool PrimitiveValuesEqual(object baseValue, object newValue)
         {
             // The issue here is that byte[] only provides an object equality operator
-            if (baseValue is byte[])
+            if (baseValue is byte[] && newValue is byte[])
             {
-                // Assumes newValue is also a byte[]. A null newValue would throw here.
+                // Both values are byte arrays here, so they are compared by content.
                 return ((byte[])baseValue).SequenceEqual((byte[])newValue);
             }
 
