@@ -284,15 +284,15 @@ namespace Zenranix.Modeler.Microflows.Actions
             }
             else
             {
-                var inputVariable = ScopeVariables.First( v => v.Name == InputListVariableName );
-                if ( inputVariable.DataType.Kind != DataTypeKind.List )
+                var inputVariable = ScopeVariables.FirstOrDefault( v => v.Name == InputListVariableName );
+                if ( inputVariable != null && inputVariable.DataType.Kind != DataTypeKind.List )
                 {
                     problems.AddError( ProblemDescriptions.CE0013__INPUT_VARIABLE_MUST_BE_OF_TYPE_LIST( InputListVariableName ) ).At( this );
                 }
 
                 // The attribute must belong to the list's entity, but only when an attribute, not
                 // an expression, supplies the values.
-                if ( !UseExpression && AttributeId != null )
+                if ( inputVariable != null && !UseExpression && AttributeId != null )
                 {
                     if ( inputVariable.DataType.IsList )
                     {
@@ -336,7 +336,7 @@ namespace Zenranix.Modeler.Microflows.Actions
                     if ( AggregateFunction != AggregateFunctionEnum.Count )
                         problems.AddError( ProblemDescriptions.CE0015__AGGREGATE_FUNCTION_MUST_SPECIFY_VALID_ATTRIBUTE ).At( this );
                 }
-                else if ( !( GetProject().Resolve( AttributeId ).Type is NumericAttributeTypeBase ) )
+                else if ( !( GetProject().Resolve( AttributeId )?.Type is NumericAttributeTypeBase ) )
                 {
                     // The attribute must be numeric, the same filter
                     // GetAttributesValidForAggregateAction applies.
