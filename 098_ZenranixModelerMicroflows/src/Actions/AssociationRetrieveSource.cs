@@ -108,7 +108,7 @@ namespace Zenranix.Modeler.Microflows.Actions
             dataType = (DataType) variable.DataType;
             IEntity entity = dataType.EntityId.Resolve((IHasContext) this);
             // Passes when the entity sits on either end of the association.
-            if (!entity.IsParentOf(association, true) && !entity.IsChildOf(association, true))
+            if (entity != null && !entity.IsParentOf(association, true) && !entity.IsChildOf(association, true))
               problems.AddError(ProblemDescriptions.CE0020__VARIABLE_OF_TYPE_NOT_CONNECTED_TO_ASSOCIATION(this.StartVariableName, entity.ToString(), this.AssociationId.ToString())).At((IDocumentObject) this);
           }
         }
