@@ -83,10 +83,13 @@ namespace Zenranix.Modeler.Microflows.Actions
             }
             else
             {
-                // Assumes the lookup finds a variable for a non-empty name: GetVariableProblem
-                // reads its DataType without a null check.
+                // The lookup may find no variable for a non-empty name; GetVariableProblem
+                // reads its DataType, so it is only called when a variable is found.
                 var commitVariable = GetVariable();
-                problems.AddErrorIfHasValue(GetVariableProblem(commitVariable)).At(this);
+                if (commitVariable != null)
+                {
+                    problems.AddErrorIfHasValue(GetVariableProblem(commitVariable)).At(this);
+                }
             }
         }
 
