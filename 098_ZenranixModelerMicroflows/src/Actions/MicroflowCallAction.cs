@@ -131,7 +131,7 @@ public sealed class MicroflowCallAction : MicroflowAction, IMaybeVariableSource,
 		DocumentCallUtil.Check(microflowCall, GetMicroflow(), Container, problems);
 		// Queue rules apply only when both a queue and a callee are set; with either missing there
 		// is nothing to validate against.
-		if (MicroflowCall.QueueSettings?.QueueId != null && MicroflowCall.MicroflowId != null)
+		if (MicroflowCall.QueueSettings?.QueueId != null && MicroflowCall.MicroflowId != null && MicroflowCall.Microflow != null)
 		{
 			// Each unsupported parameter kind is reported once, however many parameters share it;
 			// e.g. two list parameters and one remote entity give two names in one error.
