@@ -33,7 +33,7 @@ public class QueueHelpers
             // Entity resolution uses the given context; non-persistable entities are split into
             // remote and non-persistent for the message.
             var entity = type.EntityId.Resolve(context);
-            if (entity.Persistable)
+            if (entity == null || entity.Persistable)
             {
                 return Option.None;
             }
