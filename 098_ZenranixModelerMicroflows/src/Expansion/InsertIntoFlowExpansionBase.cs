@@ -61,7 +61,7 @@ namespace Zenranix.Modeler.Microflows.Expansion
                     intersectingObject.GetMiddlePoint(), displacementStrategy, out var dx, out var dy);
                 if (dx == 0 && dy == 0)
                 {
-                    continue;
+                    break;
                 }
 
                 ExpansionExtensions.DisplaceObjects(originMovingPoint, dx, dy, otherObjects);
