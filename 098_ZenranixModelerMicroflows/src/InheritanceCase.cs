@@ -56,6 +56,7 @@ namespace Zenranix.Modeler.Microflows
 
         void IHasUsages.CollectUsages(AddUsageCallback addUsage)
         {
+            CollectUsages(addUsage);
         }
 
         public InheritanceCase(SequenceFlow container, EntityIdentifier valueId)
