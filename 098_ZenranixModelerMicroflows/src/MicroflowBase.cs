@@ -325,10 +325,15 @@ namespace Zenranix.Modeler.Microflows {
 			foreach (IMicroflowObject microflowObject in collection.Objects) {
 				LoopedActivity loopedActivity = microflowObject as LoopedActivity;
 				if (loopedActivity != null) {
-					result.Add(loopedActivity);
-					// Each loop is added before its nested loops are collected. The outsideIn flag
-					// is handed to the loop for deeper levels.
+					if (outsideIn) {
+						result.Add(loopedActivity);
+					}
+					// Each loop is added before its nested loops when outsideIn is set, else after
+					// them. The outsideIn flag is handed to the loop for deeper levels.
 					loopedActivity.GetAllNestedLoopedActivities(result, outsideIn);
+					if (!outsideIn) {
+						result.Add(loopedActivity);
+					}
 				}
 			}
 		}
