@@ -163,7 +163,7 @@ namespace Zenranix.Modeler.Microflows {
 				microflow.ForeachObjectDo(stepIntoCallCode, code, visitedMicroflows);
 			}
 
-			if (microflow is null) {
+			if (microflow is not null) {
 				stepIntoCallCode(microflow);
 			}
 		}
