@@ -32,7 +32,7 @@ namespace Zenranix.Modeler.Microflows
 
             // A missing argument is an error only for a required parameter. The argument is not
             // checked in that case.
-            if (parameterMapping.Argument == null && parameter.IsRequired)
+            if (parameterMapping.Argument == null && parameter != null && parameter.IsRequired)
             {
                 var calleeName = callee.TypeAndName(includeColon: true, dotBeforeName: true);
                 problems.AddError(ProblemDescriptions.CE0127__MISSING_ARGUMENT_FOR_PARAMETER_OF_DOCUMENT(parameter.Name, calleeName)).At(origin).At(callee);
