@@ -338,9 +338,10 @@ namespace Zenranix.Modeler.Microflows
             // error-handler flows are not followed back.
             if (outgoingFlows[obj].Any(f => !f.IsErrorHandler() && flowInfos[f].ErrorDestination))
             {
-                foreach (var flow in incomingFlows[obj])
+                foreach (var flow in incomingFlows[obj].Where(f => !flowInfos[f].ErrorDestination))
                 {
                     flowInfos[flow].ErrorDestination = true;
+                    BackPropagateErrorDestinations(flow.Origin);
                 }
             }
         }

@@ -482,9 +482,10 @@ namespace Zenranix.Modeler.Microflows
 			// through them.
 			if (outgoingFlows[obj].Any((SequenceFlow f) => !f.IsErrorHandler() && flowInfos[f].ErrorDestination))
 			{
-				foreach (SequenceFlow incomingFlow in incomingFlows[obj])
+				foreach (SequenceFlow incomingFlow in incomingFlows[obj].Where((SequenceFlow f) => !flowInfos[f].ErrorDestination))
 				{
 					flowInfos[incomingFlow].ErrorDestination = true;
+					BackPropagateErrorDestinations(incomingFlow.Origin);
 				}
 			}
 		}
