@@ -533,9 +533,9 @@ namespace Zenranix.Modeler.ScheduledEvents
 
 		private string FormatDate(int month, int dayOfMonth)
 		{
-			// The current year is used only to build a valid date. The "m" format gives the month
-			// and day, for example "March 5". An invalid day for the month throws.
-			var date = new DateOnly(DateTime.Now.Year, month, dayOfMonth);
+			// A leap year is used only to build a valid date, so February 29 is accepted. The "m"
+			// format gives the month and day, for example "March 5". An invalid day for the month throws.
+			var date = new DateOnly(2000, month, dayOfMonth);
 			return date.ToString("m", enUsCulture);
 		}
 
