@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Security.Cryptography;
+using System.Text;
 
 namespace Zenranix.Modeler.ObleVio.BestPracticeBot.Persistence.Utils;
 
@@ -10,9 +11,12 @@ public static class PersistentHashUtils
     public static string CreatePersistentHashCodeViaMD5(string? input)
     {
         string inputOrEmpty = input ?? string.Empty;
-        // Each char becomes one byte. Convert.ToByte throws OverflowException for any char above
-        // U+00FF.
-        var hashCode = MD5.HashData(inputOrEmpty.Select(Convert.ToByte).ToArray());
+        // Each char becomes one byte. A string holding any char above U+00FF is hashed from its
+        // UTF-8 bytes instead.
+        var bytes = inputOrEmpty.All(c => c <= '\u00FF')
+            ? inputOrEmpty.Select(Convert.ToByte).ToArray()
+            : Encoding.UTF8.GetBytes(inputOrEmpty);
+        var hashCode = MD5.HashData(bytes);
         return hashCode.ToStringHex();
     }
 
