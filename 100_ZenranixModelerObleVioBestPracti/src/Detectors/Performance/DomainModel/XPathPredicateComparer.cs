@@ -54,12 +54,12 @@ namespace Zenranix.Modeler.ObleVio.BestPracticeBot.BestPractices.Detectors.Perfo
         }
 
         /// <summary>
-        /// Hashes only the range, so values that are equal structurally but sit at different ranges
-        /// may land in different buckets.
+        /// Returns one shared hash code, so values that are equal structurally but sit at different ranges
+        /// always land in the same bucket.
         /// </summary>
         public int GetHashCode(Expr obj)
         {
-            return obj.Range.GetHashCode();
+            return 0;
         }
 
         private bool Equals(FunctionCallExpr x, FunctionCallExpr y)
