@@ -75,10 +75,10 @@ namespace Zenranix.Modeler.ObleVio.BestPracticeBot.BestPractices.Detectors.Secur
             
             SecurityVisitorLogs.AddToCurrentEntry(" - Used module roles for " + caption + " entity right: " + userRoleModuleRoles.CommaSeparated());
 
-            // The right itself is not filtered here, so a role that only deletes also blocks a
-            // create restriction.
+            // Only records of the right being checked count as use by another user role.
             var otherUsageLocations = EntitySecurityUsageLocations
                 .Where(u => u.Entity == entity)
+                .Where(u => entityRight == EntityRight.AllowCreate ? u.AllowCreate : u.AllowDelete)
                 .Where(u => u.UserRole.Identifier != userRole.Identifier)
                 .Where(u => u.UserRole.ModuleRoleIds.Intersect(currentAccessRule.ModuleRoleIds).Any())
                 .Where(u => !entity.Resolve(userRole).AccessRules
