@@ -267,7 +267,7 @@ public class FlowSecurityUsageVisitor : ObjectVisitor
             case PageSettings { PageId: { } pageIdentifier }:
             {
                 var page = pageIdentifier.Resolve(obj);
-                if (applyPageAccessChecks && !page.GetAllowedUserRoleIds().Contains(userRole.Identifier))
+                if (applyPageAccessChecks && (page == null || !page.GetAllowedUserRoleIds().Contains(userRole.Identifier)))
                     break;
                 foundPages.Add(pageIdentifier);
                 break;
