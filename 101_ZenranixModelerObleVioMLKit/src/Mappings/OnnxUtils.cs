@@ -8,7 +8,7 @@ namespace Zenranix.Modeler.ObleVio.MLKit.Mappings
     public static class OnnxUtils
     {
         /// <summary>
-        /// Byte maps to Integer here, but ToTensorType below has no byte case.
+        /// Byte maps to Integer here, and to the 8-bit integer tensor in ToTensorType below.
         /// </summary>
         public static DataType ToDataType(this Type nodeElementType)
         {
@@ -88,11 +88,11 @@ namespace Zenranix.Modeler.ObleVio.MLKit.Mappings
         }
 
         /// <summary>
-        /// Unsigned int and long share the signed tensor types of the same width.
+        /// Unsigned byte, int and long share the signed tensor types of the same width.
         /// </summary>
         public static TensorType ToTensorType(this Type nodeElementType)
         {
-            if (nodeElementType == typeof(sbyte))
+            if (nodeElementType == typeof(sbyte) || nodeElementType == typeof(byte))
             {
                 return TensorType.Integer8Tensor;
             }
