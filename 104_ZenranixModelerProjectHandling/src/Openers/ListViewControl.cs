@@ -62,6 +62,8 @@ namespace Zenranix.Modeler.ProjectHandling.Openers
 			};
 
 			SetContent();
+
+			_items.CollectionChanged += ItemsChanged;
 		}
 
 		public T SelectedItem
@@ -90,12 +92,15 @@ namespace Zenranix.Modeler.ProjectHandling.Openers
 			set
 			{
 				// Unhooks the old collection so that changes to it no longer rebuild this list.
-				if (_items != null && _items != value)
+				if (_items != null)
 					_items.CollectionChanged -= ItemsChanged;
 				_items = value;
 
 				if (_items != null)
+				{
 					_items.CollectionChanged += ItemsChanged;
+					ItemsChanged(_items, new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
+				}
 			}
 		}
 
