@@ -52,9 +52,9 @@ namespace Zenranix.Modeler.ProjectHandling
         {
             if (fileSystem.DirectoryExists(projectDirectory))
             {
-                // SingleOrDefault throws if the directory holds more than one .mpr file at its top
-                // level.
-                var projectFilePath = fileSystem.GetFilesInDirectory(projectDirectory, "*.mpr", SearchOption.TopDirectoryOnly).SingleOrDefault();
+                // Only a directory holding exactly one .mpr file at its top level can match.
+                var projectFilePaths = fileSystem.GetFilesInDirectory(projectDirectory, "*.mpr", SearchOption.TopDirectoryOnly).ToList();
+                var projectFilePath = projectFilePaths.Count == 1 ? projectFilePaths[0] : null;
                 if (!string.IsNullOrEmpty(projectFilePath))
                 {
                     var checkout = localCheckoutFactory.TryCreate(projectFilePath);

@@ -261,9 +261,9 @@ namespace Zenranix.Modeler.ProjectHandling.Openers
         {
             if (fileSystem.DirectoryExists(projectDirFormPart.ProjectDirectory))
             {
-                // SingleOrDefault throws if the directory holds more than one .mpr file at its top
-                // level.
-                var projectFilePath = fileSystem.GetFilesInDirectory(projectDirFormPart.ProjectDirectory, "*.mpr", SearchOption.TopDirectoryOnly).SingleOrDefault();
+                // Only a directory holding exactly one .mpr file at its top level can match.
+                var projectFilePaths = fileSystem.GetFilesInDirectory(projectDirFormPart.ProjectDirectory, "*.mpr", SearchOption.TopDirectoryOnly).ToList();
+                var projectFilePath = projectFilePaths.Count == 1 ? projectFilePaths[0] : null;
                 if (!string.IsNullOrEmpty(projectFilePath))
                 {
                     // A file that is not a checkout yields default values, so IsInfoOf below fails
