@@ -105,10 +105,9 @@ internal class VendorBranchManager : IVendorBranchManager
             return false;
         }
 
-        var repo = new Repository(currentProject.ProjectDir);
-        // The new branch starts at the tip of whichever branch LibGit2Sharp lists first, not at
-        // the branch currently checked out.
-        var mainBranch = repo.Branches.FirstOrDefault();
+        using var repo = new Repository(currentProject.ProjectDir);
+        // The new branch starts at the tip of the branch currently checked out.
+        var mainBranch = repo.Head;
         if (mainBranch == null)
         {
             throw new InvalidOperationException("Cannot determine main branch");
