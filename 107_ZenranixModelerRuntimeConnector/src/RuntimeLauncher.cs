@@ -252,10 +252,11 @@ namespace Zenranix.Modeler.RuntimeConnector
 
                     // Here we need to make sure the process is stopped, otherwise modeler will
                     // think the server is started while in reality there is zombie thread running
-                    javaProcess.Kill();
+                    var process = javaProcess;
+                    process.Kill();
                     // Waits for the exit so the log file is complete before it is read into the
                     // exception.
-                    javaProcess.WaitForExit();
+                    process.WaitForExit();
                     throw new UnableToStartServerException(fileSystem.ReadAllText(logFileLocation));
                 }
 
