@@ -20,7 +20,7 @@ namespace Zenranix.Modeler.RuntimeConnector
                 {"result", runtimeStartupMetrics.Result.ToString()},
                 {"reason", runtimeStartupMetrics.Reason},
                 {"user_queried", userQueried.ToString()},
-                {"subtasks", "[" + string.Join(",", runtimeStartupMetrics.Subtasks) + "]"}
+                {"subtasks", "[" + (runtimeStartupMetrics.Subtasks == null ? "" : string.Join(",", runtimeStartupMetrics.Subtasks)) + "]"}
             };
         }
 
