@@ -33,8 +33,8 @@ namespace Zenranix.Modeler.Integration.WebServices.Call
             sb.Append("<html><head><style type=\"text/css\">html, body { padding: 2px; margin: 0; font-family: tahoma, arial, sans-serif; font-size: 8.25pt; } p { margin: 0 0 1em 0; }</style></head><body>");
 
             sb.Append("<p>");
-            // The name is inserted as it is; the documentation is HTML-encoded, so it shows as text.
-            sb.AppendFormat("<div><strong>{0}</strong></div>", operationInfo.Name);
+            // Name and documentation are HTML-encoded, so they show as text.
+            sb.AppendFormat("<div><strong>{0}</strong></div>", System.Web.HttpUtility.HtmlEncode(operationInfo.Name));
             sb.AppendFormat("<div>{0}</div>", System.Web.HttpUtility.HtmlEncode(operationInfo.Documentation));
             sb.Append("</p>");
 
