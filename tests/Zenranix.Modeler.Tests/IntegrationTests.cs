@@ -96,6 +96,19 @@ namespace Zenranix.Modeler.Tests
             export.GenerateDomainModel(new MapAutomaticallySettings(), null);
             Assert.Same(order, export.RootMappingElements.Single().Entity);
             Assert.Equal(order.Attributes, export.RootMappingElements.Single().ValueChildren.Select(value => value.Attribute).ToArray());
+
+            // As a web service connector binds a mapping to its domain model: a nested object with no entity of its name stays unmapped.
+            var nested = new JsonStructure(module, "Nested", false) { JsonSnippet = "{\"id\": 7, \"buyer\": {\"name\": \"Ann\"}}" };
+            nested.RefreshElements();
+            module.AddDocument(nested, save: true, info: new SilentProgressInfo());
+            var found = new ImportMapping(module, "FindOrder") { JsonStructure = nested };
+            module.AddDocument(found, save: true, info: new SilentProgressInfo());
+            var nestedElements = found.GetRootElementNode();
+            foreach (var element in nestedElements.CachedChildren)
+                element.Check();
+            new MappingElementGenerator(found).CreateMappingElements(nestedElements);
+            Assert.Same(order, new DomainModelFinder().Map(found.RootMappingElements.ToList(), module.DomainModel, new Dictionary<string, IEntity> { ["(Object)"] = order }));
+            Assert.Null(found.RootMappingElements.Single().ObjectChildren.Single().Entity);
         }
 
         private const string StockWsdl = @"<?xml version=""1.0"" encoding=""utf-8""?>
