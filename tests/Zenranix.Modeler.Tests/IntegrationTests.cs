@@ -17,6 +17,7 @@ using Zenranix.Modeler.Integration.WebServices;
 using Zenranix.Modeler.IntegrationOverview;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Operations;
+using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.IntegrationOverview.ApiSearchResults;
 using Zenranix.Modeler.Projects;
@@ -109,6 +110,43 @@ namespace Zenranix.Modeler.Tests
             new MappingElementGenerator(found).CreateMappingElements(nestedElements);
             Assert.Same(order, new DomainModelFinder().Map(found.RootMappingElements.ToList(), module.DomainModel, new Dictionary<string, IEntity> { ["(Object)"] = order }));
             Assert.Null(found.RootMappingElements.Single().ObjectChildren.Single().Entity);
+        }
+
+        [Fact]
+        public void AfterACollapseTheMappingCanvasHitsTheVisibleGroupNotAHiddenOneAtItsOldPlace()
+        {
+            using var app = TestApps.Create("Shop", "Sales");
+            var module = app.Project.GetModules(ModuleTypeFilter.Source).Single(m => m.Name == "Sales");
+            var structure = new JsonStructure(module, "Order", false)
+            {
+                JsonSnippet = "{\"a\": {\"v\": 1, \"a1\": {\"v\": 1}, \"a2\": {\"v\": 1}}, \"b\": {\"v\": 1, \"b1\": {\"v\": 1}}}"
+            };
+            structure.RefreshElements();
+            module.AddDocument(structure, save: true, info: new SilentProgressInfo());
+            var import = new ImportMapping(module, "ImportOrder") { JsonStructure = structure };
+            module.AddDocument(import, save: true, info: new SilentProgressInfo());
+            var elements = import.GetRootElementNode();
+            elements.CheckAll();
+            new MappingElementGenerator(import).CreateMappingElements(elements);
+            try
+            {
+                ColorScheme.Init();
+            }
+            catch (InvalidOperationException)
+            {
+                // the theme colours were registered already
+            }
+            var calculator = new MappingViewCalculator(import);
+            calculator.CreateMappingViewGroups();
+            var groups = calculator.MappingViewGroups.OfType<ObjectMappingViewGroup>().ToDictionary(group => group.ObjectMappingElement.ExposedName);
+
+            // Collapsing A hides A1 and A2; B and B1 move up into their places.
+            groups["A"].Collapsed = true;
+            calculator.SetChildrenVisible(groups["A"]);
+            calculator.AlignMappingViewGroups();
+            System.Drawing.Point Centre(System.Drawing.Rectangle r) => new System.Drawing.Point(r.X + r.Width / 2, r.Y + r.Height / 2);
+            Assert.Same(groups["B"], calculator.FindMappingViewGroupAtEntity(Centre(groups["B"].EntityRect)));
+            Assert.Same(groups["B1"], calculator.FindMappingViewGroupAtCollapseIcon(Centre(groups["B1"].CollapseIconRect)));
         }
 
         private const string StockWsdl = @"<?xml version=""1.0"" encoding=""utf-8""?>
