@@ -382,6 +382,42 @@ namespace Zenranix.Modeler.Tests
             Assert.Contains(csdl.Descendants(), element => element.Name.LocalName == "Property" && (string)element.Attribute("Name") == "Code");
         }
 
+        // A published OData service's contract: an association to a type published without an entity set has no GraphQL
+        // type to refer to, and a paged set's collection response names its next link as responses carry it.
+        [Fact]
+        public void APublishedODataServicesGraphQLSchemaAndOpenApiCoverAnAssociationToATypeWithoutASetAndAPagedSet()
+        {
+            using var app = TestApps.Create("Shop", "Sales");
+            var module = app.Project.GetModules(ModuleTypeFilter.Source).Single(m => m.Name == "Sales");
+            var domainModel = (DomainModel)module.DomainModel;
+            Entity customer = null, order = null;
+            UndoManager.Do(domainModel, "add entities", () =>
+            {
+                customer = domainModel.AddEntity("Customer");
+                customer.AddAttribute("Name", new StringAttributeType());
+                order = domainModel.AddEntity("Order");
+                order.AddAttribute("Code", new StringAttributeType());
+                order.AddAssociation(customer);
+            });
+            var service = new Integration.ODataServices.Publish.PublishedODataService(module, "ShopApi");
+            module.AddDocument(service, save: true, info: new SilentProgressInfo());
+            var types = app.Container.Resolve<Integration.ODataServices.Publish.IEntityTypeFactory>();
+            UndoManager.Do(service, "publish", () =>
+            {
+                service.PublishAssociations = true;
+                service.SupportsGraphQL = true;
+                service.AddEntityTypes(types.CreateWithoutEntitySet(service, customer.Identifier));
+                var orders = types.Create(service, order).Item2;
+                orders.UsePaging = true;
+                service.AddEntitySets(orders);
+            });
+            Assert.Single(service.EntityTypes.Single(type => type.Entity == order).ChildMembers.OfType<Integration.ODataServices.Publish.PublishedAssociationEnd>());
+
+            var contract = app.Container.Resolve<Integration.ODataServices.Publish.IODataContractGenerator>();
+            Assert.Contains("type Order {\n  code: String\n}", contract.GraphQL(service));
+            Assert.Contains("\"@odata.nextLink\"", contract.OpenApi(service, Option.None));
+        }
+
         [Fact]
         public void ABusinessEventServiceKeepsItsMessageAndAConsumedKafkaServiceGivesItsDeploymentFeed()
         {
