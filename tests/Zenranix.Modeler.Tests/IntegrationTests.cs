@@ -236,6 +236,9 @@ namespace Zenranix.Modeler.Tests
             var document = Newtonsoft.Json.Linq.JObject.Parse(published.GetOpenApi2Schema());
             Assert.Equal("/" + published.Path, (string)document["basePath"]);
             Assert.NotNull(document["paths"]["/orders/{id}"]["get"]);
+            // A body parameter may be a file document, as the operation's body check expects.
+            var body = new RestOperationParameter(resource.Operations.Single()) { ParameterType = RestOperationParameterType.Body, DataType = DataType.Object(SystemModule.FileDocumentId) };
+            Assert.False(body.CheckDataType().HasValue);
 
             operation.SetHttpResponse(new CompletedResponse(200, "OK", Option.Some("{\"sku\": \"A1\", \"level\": 4}"), true));
             Assert.True(operation.CanGenerateResponseEntities);

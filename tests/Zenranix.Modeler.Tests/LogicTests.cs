@@ -163,6 +163,30 @@ namespace Zenranix.Modeler.Tests
             Assert.Equal(new[] { "CE1834", "CE1859" }, problems.GetAllProblems().Select(p => p.ErrorCode));
         }
 
+        // Renaming a microflow parameter also renames it in a REST call's timeout and proxy expressions.
+        [Fact]
+        public void RenamingAParameterRenamesItInARestCallsTimeOutAndProxyExpressions()
+        {
+            using var app = TestApps.Create("Orders", "Sales");
+            MicroflowParameter parameter = null;
+            Integration.RestCallAction action = null;
+            AddMicroflow(Module(app.Project), "CallStock", flow => UndoManager.Do(flow, "build", () =>
+            {
+                var objects = flow.ObjectCollection;
+                parameter = new MicroflowParameter(objects, new Location(100, 0), "Limit", DataType.Integer);
+                objects.AddMicroflowObject(parameter);
+                var activity = new ActionActivity(objects, new Location(200, 100), "Call REST");
+                action = new Integration.RestCallAction(activity, true) { TimeOutExpression = MicroflowExpression.FromString("$Limit") };
+                action.ProxyConfiguration = new Integration.ProxyConfiguration(action) { HostExpression = MicroflowExpression.FromString("$Limit") };
+                activity.Action = action;
+                objects.AddMicroflowObject(activity);
+            }), save: true);
+
+            Assert.True(parameter.Rename(ActionMode.Do, "Seconds"));
+            Assert.Equal("$Seconds", action.TimeOutExpression.ToString());
+            Assert.Equal("$Seconds", action.ProxyConfiguration.HostExpression.ToString());
+        }
+
         [Fact]
         public void TwoActivitiesOfAMicroflowAreExtractedIntoASubMicroflowThatTheMicroflowCalls()
         {
