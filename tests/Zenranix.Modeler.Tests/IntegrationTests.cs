@@ -188,6 +188,17 @@ namespace Zenranix.Modeler.Tests
             schema.SetSchemaMap(resolver.SchemaMap);
             var customer = schema.RootElements.Single();
             Assert.Equal("Customer", customer.LocalName);
+            // An extension type holds its base type's members before its own.
+            File.WriteAllText(xsdFile, @"<xs:schema xmlns:xs=""http://www.w3.org/2001/XMLSchema"" xmlns:c=""urn:c"" targetNamespace=""urn:c"">
+  <xs:complexType name=""Party""><xs:sequence><xs:element name=""Name"" type=""xs:string"" /></xs:sequence></xs:complexType>
+  <xs:element name=""Buyer""><xs:complexType><xs:complexContent><xs:extension base=""c:Party"">
+    <xs:sequence><xs:element name=""Age"" type=""xs:int"" /></xs:sequence></xs:extension></xs:complexContent></xs:complexType></xs:element>
+</xs:schema>");
+            resolver = new BuildSchemaMapXmlResolver();
+            new SchemaImporter().ImportSchemas(new Uri(xsdFile), resolver, app.Container.Resolve<IUriValidator>());
+            var buyer = new MxXmlSchema(module, "Buyer");
+            buyer.SetSchemaMap(resolver.SchemaMap);
+            Assert.Equal(new[] { "Name", "Age" }, buyer.RootElements.Single().CachedChildren.Select(element => element.LocalName).ToArray());
 
             var webService = new ImportedWebService(module, "Stock");
             module.AddDocument(webService, save: true, info: new SilentProgressInfo());
