@@ -115,6 +115,29 @@ namespace Zenranix.Modeler.Tests
             var problems = new Problems(null);
             readBack.Check(problems);
             Assert.Contains(problems.GetAllProblems(), p => p.ErrorCode == "CE0078");
+
+            // Issue 67: a main flow that ends in an error event is reported on every flow into a merge on its way,
+            // also above a merge's first reached predecessor: start, split, (merge from the split and from a second
+            // split), merge (from there and from the second split), error event.
+            var failing = AddMicroflow(Module(reopened), "FailOrder", microflow => UndoManager.Do(microflow, "build", () =>
+            {
+                var objects = microflow.ObjectCollection;
+                microflow.RemoveFlow(microflow.Flows.Single());
+                var split = new ExclusiveSplit(objects, new Location(200, 100));
+                var second = new ExclusiveSplit(objects, new Location(200, 300));
+                var upper = new ExclusiveMerge(objects, new Location(400, 100));
+                var lower = new ExclusiveMerge(objects, new Location(600, 300));
+                var error = new ErrorEvent(objects, new Location(800, 300));
+                foreach (var obj in new IMicroflowObject[] { split, second, upper, lower, error })
+                    objects.AddMicroflowObject(obj);
+                foreach (var (origin, destination) in new (IMicroflowObject, IMicroflowObject)[] { (microflow.GetAll<StartEvent>().Single(), split),
+                    (split, upper), (split, second), (second, upper), (second, lower), (upper, lower), (lower, error) })
+                    microflow.AddFlow(new SequenceFlow(microflow, origin, destination));
+            }));
+            failing.Postprocess();
+            problems = new Problems(null);
+            failing.Check(problems);
+            Assert.Equal(5, problems.GetAllProblems().Count(p => p.ErrorCode == "CE0710"));
         }
 
         [Fact]
@@ -420,6 +443,11 @@ namespace Zenranix.Modeler.Tests
             Assert.Contains("\t\treturn note.isEmpty();", regenerated);
             Assert.DoesNotContain("UnsupportedOperationException", regenerated);
             Assert.Contains("\treturn caption;", File.ReadAllText(scriptFile));
+
+            // Issue 67: a microflow parameter is passed on as the microflow's name, a string.
+            UndoManager.Do(action, "parameter", () => action.Parameters.Add(new JavaActionParameter(action, "Handler", new MicroflowJavaActionParameterType(null))));
+            WriteFiles();
+            Assert.Contains("java.lang.String remark, java.lang.String handler)", File.ReadAllText(actionFile));
         }
 
         [Fact]
