@@ -28,6 +28,9 @@ namespace Zenranix.Modeler.Tests
                 Assert.Equal("Waarschuwing", DialogType.Warning.GetLocalizedCaption().LocalizedValue);
                 Assert.Equal("3 bestanden", "{0} file".I18nPlural("{0} files", 3, 3).LocalizedValue);
                 Assert.Equal("Not translated", "Not translated".I18n().LocalizedValue);
+                // Issue 67: a translated argument is formatted into the translated half, and the shorter original half is cut.
+                Assert.Equal("Annuleren?", "{0}?".NotI18n().Format(cancel).LocalizedValue);
+                Assert.Equal("Cancel".Ellipsify(), cancel.TruncateWithEllipsis(8).OriginalValue);
             }
             finally
             {
