@@ -394,6 +394,10 @@ namespace Zenranix.Modeler.Tests
             var entitySet = csdl.Descendants().Single(element => element.Name.LocalName == "EntitySet");
             Assert.Equal("Orders", (string)entitySet.Attribute("Name"));
             Assert.Contains(csdl.Descendants(), element => element.Name.LocalName == "Property" && (string)element.Attribute("Name") == "Code");
+
+            // Issue 67: an OData V3 entity type has the properties of its base type too.
+            var derived = app.Container.Resolve<IODataMetadataReader>().Read(DerivedV3Metadata, new List<MetadataReference>());
+            Assert.Equal(new[] { "Id", "Total" }, derived.Schema.Entities.Single(entity => entity.Name == "Order").Attributes.Select(attribute => attribute.Name).ToArray());
         }
 
         // A published OData service's contract: an association to a type published without an entity set has no GraphQL
@@ -431,6 +435,13 @@ namespace Zenranix.Modeler.Tests
             Assert.Contains("type Order {\n  code: String\n}", contract.GraphQL(service));
             Assert.Contains("\"@odata.nextLink\"", contract.OpenApi(service, Option.None));
         }
+
+        private const string DerivedV3Metadata = @"<edmx:Edmx Version=""1.0"" xmlns:edmx=""http://schemas.microsoft.com/ado/2007/06/edmx"">
+<edmx:DataServices m:DataServiceVersion=""3.0"" xmlns:m=""http://schemas.microsoft.com/ado/2007/08/dataservices/metadata""><Schema Namespace=""Shop"" xmlns=""http://schemas.microsoft.com/ado/2009/11/edm"">
+<EntityType Name=""Thing""><Key><PropertyRef Name=""Id"" /></Key><Property Name=""Id"" Type=""Edm.Int32"" Nullable=""false"" /></EntityType>
+<EntityType Name=""Order"" BaseType=""Shop.Thing""><Property Name=""Total"" Type=""Edm.Decimal"" /></EntityType>
+<EntityContainer Name=""Shop"" m:IsDefaultEntityContainer=""true""><EntitySet Name=""Orders"" EntityType=""Shop.Order"" /></EntityContainer>
+</Schema></edmx:DataServices></edmx:Edmx>";
 
         [Fact]
         public void ABusinessEventServiceKeepsItsMessageAndAConsumedKafkaServiceGivesItsDeploymentFeed()
