@@ -47,7 +47,7 @@ namespace Zenranix.Modeler.Tests
         }
 
         // A one-node ONNX model (Identity over a float [1,3] tensor) written for the test.
-        internal static void WriteIdentityModel(string path)
+        internal static void WriteIdentityModel(string path, string output = "scores")
         {
             ValueInfoProto Tensor(string name) => new ValueInfoProto
             {
@@ -69,9 +69,9 @@ namespace Zenranix.Modeler.Tests
                 },
             };
             var graph = new GraphProto { Name = "identity" };
-            graph.Node.Add(new NodeProto { OpType = "Identity", Input = { "features" }, Output = { "scores" } });
+            graph.Node.Add(new NodeProto { OpType = "Identity", Input = { "features" }, Output = { output } });
             graph.Input.Add(Tensor("features"));
-            graph.Output.Add(Tensor("scores"));
+            graph.Output.Add(Tensor(output));
             var model = new ModelProto { IrVersion = 8, Graph = graph };
             model.OpsetImport.Add(new OperatorSetIdProto { Domain = "", Version = 13 });
             File.WriteAllBytes(path, model.ToByteArray());
@@ -92,6 +92,9 @@ namespace Zenranix.Modeler.Tests
             using var app = TestApps.Create("Orders", "Sales");
             var module = app.Project.GetModules(ModuleTypeFilter.Source).Single();
             var order = ((DomainModel)module.DomainModel).AddEntity("Order");
+            // Two access rules that negate each other beside a shared predicate at another offset (MXP013).
+            foreach (var constraint in new[] { "[Closed][Status = 'Open']", "[not(Closed)][Status = 'Open']" })
+                order.AddAccessRule(new AccessRule(order) { XPathConstraint = XPathConstraints.XPathConstraint.FromString(constraint) });
             // Start, two commits of the parameter $Order, seventeen changes that don't commit, end: 20 flows, so
             // the commits stand 18 and 19 steps before the end (MXP014's threshold is 7) and $Order is
             // committed twice on one path (MXP012).
@@ -127,6 +130,7 @@ namespace Zenranix.Modeler.Tests
             var found = bot.PerformNewAnalysis(context).Recommendations;
             Assert.Contains(found, r => r.Code == "MXP012");
             Assert.Contains(found, r => r.Code == "MXP014");
+            Assert.Contains(found, r => r.Code == "MXP013");
 
             app.Container.Resolve<IBestPracticeSuppressionController>().AddSuppression(found.Single(r => r.Code == "MXP012"));
 
@@ -311,6 +315,11 @@ namespace Zenranix.Modeler.Tests
             var entities = module.DomainModel.Entities.Select(e => e.Name).ToList();
             Assert.Contains("ML_Input_Entity_Scorer", entities);
             Assert.Contains("ML_Output_Entity_Scorer", entities);
+
+            // A changed model of the same file name, imported again, replaces the project's copy.
+            WriteIdentityModel(modelFile, "labels");
+            Assert.False(importer.ImportFile(modelFile, mapping, null).HasValue);
+            Assert.Equal("labels", mapping.MlModelMappings.Output.Mappings.Single().TensorName);
 
             var brokenFile = Path.Combine(app.Directory, "broken.onnx");
             File.WriteAllBytes(brokenFile, new byte[] { 1, 2, 3, 4, 5 });
