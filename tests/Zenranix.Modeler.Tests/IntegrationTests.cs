@@ -17,6 +17,7 @@ using Zenranix.Modeler.Integration.WebServices;
 using Zenranix.Modeler.IntegrationOverview;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Operations;
+using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.IntegrationOverview.ApiSearchResults;
 using Zenranix.Modeler.Projects;
@@ -96,6 +97,56 @@ namespace Zenranix.Modeler.Tests
             export.GenerateDomainModel(new MapAutomaticallySettings(), null);
             Assert.Same(order, export.RootMappingElements.Single().Entity);
             Assert.Equal(order.Attributes, export.RootMappingElements.Single().ValueChildren.Select(value => value.Attribute).ToArray());
+
+            // As a web service connector binds a mapping to its domain model: a nested object with no entity of its name stays unmapped.
+            var nested = new JsonStructure(module, "Nested", false) { JsonSnippet = "{\"id\": 7, \"buyer\": {\"name\": \"Ann\"}}" };
+            nested.RefreshElements();
+            module.AddDocument(nested, save: true, info: new SilentProgressInfo());
+            var found = new ImportMapping(module, "FindOrder") { JsonStructure = nested };
+            module.AddDocument(found, save: true, info: new SilentProgressInfo());
+            var nestedElements = found.GetRootElementNode();
+            foreach (var element in nestedElements.CachedChildren)
+                element.Check();
+            new MappingElementGenerator(found).CreateMappingElements(nestedElements);
+            Assert.Same(order, new DomainModelFinder().Map(found.RootMappingElements.ToList(), module.DomainModel, new Dictionary<string, IEntity> { ["(Object)"] = order }));
+            Assert.Null(found.RootMappingElements.Single().ObjectChildren.Single().Entity);
+        }
+
+        [Fact]
+        public void AfterACollapseTheMappingCanvasHitsTheVisibleGroupNotAHiddenOneAtItsOldPlace()
+        {
+            using var app = TestApps.Create("Shop", "Sales");
+            var module = app.Project.GetModules(ModuleTypeFilter.Source).Single(m => m.Name == "Sales");
+            var structure = new JsonStructure(module, "Order", false)
+            {
+                JsonSnippet = "{\"a\": {\"v\": 1, \"a1\": {\"v\": 1}, \"a2\": {\"v\": 1}}, \"b\": {\"v\": 1, \"b1\": {\"v\": 1}}}"
+            };
+            structure.RefreshElements();
+            module.AddDocument(structure, save: true, info: new SilentProgressInfo());
+            var import = new ImportMapping(module, "ImportOrder") { JsonStructure = structure };
+            module.AddDocument(import, save: true, info: new SilentProgressInfo());
+            var elements = import.GetRootElementNode();
+            elements.CheckAll();
+            new MappingElementGenerator(import).CreateMappingElements(elements);
+            try
+            {
+                ColorScheme.Init();
+            }
+            catch (InvalidOperationException)
+            {
+                // the theme colours were registered already
+            }
+            var calculator = new MappingViewCalculator(import);
+            calculator.CreateMappingViewGroups();
+            var groups = calculator.MappingViewGroups.OfType<ObjectMappingViewGroup>().ToDictionary(group => group.ObjectMappingElement.ExposedName);
+
+            // Collapsing A hides A1 and A2; B and B1 move up into their places.
+            groups["A"].Collapsed = true;
+            calculator.SetChildrenVisible(groups["A"]);
+            calculator.AlignMappingViewGroups();
+            System.Drawing.Point Centre(System.Drawing.Rectangle r) => new System.Drawing.Point(r.X + r.Width / 2, r.Y + r.Height / 2);
+            Assert.Same(groups["B"], calculator.FindMappingViewGroupAtEntity(Centre(groups["B"].EntityRect)));
+            Assert.Same(groups["B1"], calculator.FindMappingViewGroupAtCollapseIcon(Centre(groups["B1"].CollapseIconRect)));
         }
 
         private const string StockWsdl = @"<?xml version=""1.0"" encoding=""utf-8""?>
@@ -137,6 +188,17 @@ namespace Zenranix.Modeler.Tests
             schema.SetSchemaMap(resolver.SchemaMap);
             var customer = schema.RootElements.Single();
             Assert.Equal("Customer", customer.LocalName);
+            // An extension type holds its base type's members before its own.
+            File.WriteAllText(xsdFile, @"<xs:schema xmlns:xs=""http://www.w3.org/2001/XMLSchema"" xmlns:c=""urn:c"" targetNamespace=""urn:c"">
+  <xs:complexType name=""Party""><xs:sequence><xs:element name=""Name"" type=""xs:string"" /></xs:sequence></xs:complexType>
+  <xs:element name=""Buyer""><xs:complexType><xs:complexContent><xs:extension base=""c:Party"">
+    <xs:sequence><xs:element name=""Age"" type=""xs:int"" /></xs:sequence></xs:extension></xs:complexContent></xs:complexType></xs:element>
+</xs:schema>");
+            resolver = new BuildSchemaMapXmlResolver();
+            new SchemaImporter().ImportSchemas(new Uri(xsdFile), resolver, app.Container.Resolve<IUriValidator>());
+            var buyer = new MxXmlSchema(module, "Buyer");
+            buyer.SetSchemaMap(resolver.SchemaMap);
+            Assert.Equal(new[] { "Name", "Age" }, buyer.RootElements.Single().CachedChildren.Select(element => element.LocalName).ToArray());
 
             var webService = new ImportedWebService(module, "Stock");
             module.AddDocument(webService, save: true, info: new SilentProgressInfo());
@@ -185,6 +247,9 @@ namespace Zenranix.Modeler.Tests
             var document = Newtonsoft.Json.Linq.JObject.Parse(published.GetOpenApi2Schema());
             Assert.Equal("/" + published.Path, (string)document["basePath"]);
             Assert.NotNull(document["paths"]["/orders/{id}"]["get"]);
+            // A body parameter may be a file document, as the operation's body check expects.
+            var body = new RestOperationParameter(resource.Operations.Single()) { ParameterType = RestOperationParameterType.Body, DataType = DataType.Object(SystemModule.FileDocumentId) };
+            Assert.False(body.CheckDataType().HasValue);
 
             operation.SetHttpResponse(new CompletedResponse(200, "OK", Option.Some("{\"sku\": \"A1\", \"level\": 4}"), true));
             Assert.True(operation.CanGenerateResponseEntities);
@@ -329,7 +394,54 @@ namespace Zenranix.Modeler.Tests
             var entitySet = csdl.Descendants().Single(element => element.Name.LocalName == "EntitySet");
             Assert.Equal("Orders", (string)entitySet.Attribute("Name"));
             Assert.Contains(csdl.Descendants(), element => element.Name.LocalName == "Property" && (string)element.Attribute("Name") == "Code");
+
+            // Issue 67: an OData V3 entity type has the properties of its base type too.
+            var derived = app.Container.Resolve<IODataMetadataReader>().Read(DerivedV3Metadata, new List<MetadataReference>());
+            Assert.Equal(new[] { "Id", "Total" }, derived.Schema.Entities.Single(entity => entity.Name == "Order").Attributes.Select(attribute => attribute.Name).ToArray());
         }
+
+        // A published OData service's contract: an association to a type published without an entity set has no GraphQL
+        // type to refer to, and a paged set's collection response names its next link as responses carry it.
+        [Fact]
+        public void APublishedODataServicesGraphQLSchemaAndOpenApiCoverAnAssociationToATypeWithoutASetAndAPagedSet()
+        {
+            using var app = TestApps.Create("Shop", "Sales");
+            var module = app.Project.GetModules(ModuleTypeFilter.Source).Single(m => m.Name == "Sales");
+            var domainModel = (DomainModel)module.DomainModel;
+            Entity customer = null, order = null;
+            UndoManager.Do(domainModel, "add entities", () =>
+            {
+                customer = domainModel.AddEntity("Customer");
+                customer.AddAttribute("Name", new StringAttributeType());
+                order = domainModel.AddEntity("Order");
+                order.AddAttribute("Code", new StringAttributeType());
+                order.AddAssociation(customer);
+            });
+            var service = new Integration.ODataServices.Publish.PublishedODataService(module, "ShopApi");
+            module.AddDocument(service, save: true, info: new SilentProgressInfo());
+            var types = app.Container.Resolve<Integration.ODataServices.Publish.IEntityTypeFactory>();
+            UndoManager.Do(service, "publish", () =>
+            {
+                service.PublishAssociations = true;
+                service.SupportsGraphQL = true;
+                service.AddEntityTypes(types.CreateWithoutEntitySet(service, customer.Identifier));
+                var orders = types.Create(service, order).Item2;
+                orders.UsePaging = true;
+                service.AddEntitySets(orders);
+            });
+            Assert.Single(service.EntityTypes.Single(type => type.Entity == order).ChildMembers.OfType<Integration.ODataServices.Publish.PublishedAssociationEnd>());
+
+            var contract = app.Container.Resolve<Integration.ODataServices.Publish.IODataContractGenerator>();
+            Assert.Contains("type Order {\n  code: String\n}", contract.GraphQL(service));
+            Assert.Contains("\"@odata.nextLink\"", contract.OpenApi(service, Option.None));
+        }
+
+        private const string DerivedV3Metadata = @"<edmx:Edmx Version=""1.0"" xmlns:edmx=""http://schemas.microsoft.com/ado/2007/06/edmx"">
+<edmx:DataServices m:DataServiceVersion=""3.0"" xmlns:m=""http://schemas.microsoft.com/ado/2007/08/dataservices/metadata""><Schema Namespace=""Shop"" xmlns=""http://schemas.microsoft.com/ado/2009/11/edm"">
+<EntityType Name=""Thing""><Key><PropertyRef Name=""Id"" /></Key><Property Name=""Id"" Type=""Edm.Int32"" Nullable=""false"" /></EntityType>
+<EntityType Name=""Order"" BaseType=""Shop.Thing""><Property Name=""Total"" Type=""Edm.Decimal"" /></EntityType>
+<EntityContainer Name=""Shop"" m:IsDefaultEntityContainer=""true""><EntitySet Name=""Orders"" EntityType=""Shop.Order"" /></EntityContainer>
+</Schema></edmx:DataServices></edmx:Edmx>";
 
         [Fact]
         public void ABusinessEventServiceKeepsItsMessageAndAConsumedKafkaServiceGivesItsDeploymentFeed()

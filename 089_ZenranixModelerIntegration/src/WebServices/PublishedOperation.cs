@@ -212,9 +212,9 @@ namespace Zenranix.Modeler.Integration.WebServices
 				problems.AddError(operationNameCheckResult).At(Container);
 			}
 
-			// Everything below resolves Microflow, so without an identifier checking must stop
-			// here.
-			if (MicroflowId == null)
+			// Everything below resolves Microflow, so without a resolved microflow checking must
+			// stop here.
+			if (Microflow == null)
 			{
 				problems.AddError("No microflow selected.").At(Container);
 				return;
@@ -230,7 +230,7 @@ namespace Zenranix.Modeler.Integration.WebServices
 			// reported per check run.
 			foreach (var microflowParameter in Microflow.GetParameters())
 			{
-				var psc = parameters.FirstOrDefault(ps => ps.Parameter.Equals(microflowParameter));
+				var psc = parameters.FirstOrDefault(ps => ps.Parameter != null && ps.Parameter.Equals(microflowParameter));
 				if (psc == null)
 				{
 					problems.AddError("Parameter '{0}' of microflow '{1}' is not contained in operation '{2}'", microflowParameter.Name, Microflow.Name, Name)

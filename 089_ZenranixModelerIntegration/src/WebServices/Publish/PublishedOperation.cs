@@ -223,7 +223,7 @@ namespace Zenranix.Modeler.Integration.WebServices.Publish
 
             // Without a flow the parameter and return checks cannot run, so checking stops after
             // reporting the missing selection.
-            if (MicroflowId == null)
+            if (MicroflowId == null || Microflow == null)
             {
                 problems.AddError("No microflow selected.").At(Container);
                 return;
@@ -246,7 +246,7 @@ namespace Zenranix.Modeler.Integration.WebServices.Publish
             foreach (var microflowParameter in Microflow.GetParameters())
             {
                 var publishedParameter =
-                    parameters.FirstOrDefault(ps => ps.Parameter.Equals(microflowParameter));
+                    parameters.FirstOrDefault(ps => ps.Parameter != null && ps.Parameter.Equals(microflowParameter));
 
                 if (publishedParameter == null)
                 {
@@ -337,6 +337,7 @@ namespace Zenranix.Modeler.Integration.WebServices.Publish
             // documentation are kept as they were.
             if (microflow == null)
             {
+                MicroflowId = null;
                 Name = string.Empty;
                 Caption = string.Empty;
                 Description = string.Empty;
@@ -482,7 +483,7 @@ namespace Zenranix.Modeler.Integration.WebServices.Publish
 
             // Assigning through ReturnType writes the value directly and does not rebuild return
             // members or the return element name the way SetReturnType does.
-            if (Microflow.ReturnType != ReturnType)
+            if (Microflow != null && Microflow.ReturnType != ReturnType)
             {
                 ReturnType = Microflow.ReturnType;
             }
