@@ -182,6 +182,7 @@ namespace Zenranix.Modeler.Integration
 		internal override void Check(Problems problems)
 		{
 			IAttr attribute = Attribute;
+			IMicroflow converter = Converter;
 			if (attribute != null)
 			{
 
@@ -207,15 +208,14 @@ namespace Zenranix.Modeler.Integration
 						problems.AddError("XML type {0} is not compatible with {1} of type {2}.", XmlType,
 						                  attribute.TypeAndName(), attribute.Type).At(this);
 				}
-				else if (Converter != null)
+				else if (converter != null)
 				{
-					DataType converterReturnType = Converter.ReturnType;
+					DataType converterReturnType = converter.ReturnType;
 					if (!converterReturnType.CanBeUsedAs(attributeDataType))
 						problems.AddError("Converter return type should match attribute type {0}, but is of type {1}.", attributeDataType, converterReturnType).At(this);
 				}
 			}
 
-			IMicroflow converter = Converter;
 			if (converter != null)
 			{
 				var param = converter.GetParameters();

@@ -273,6 +273,7 @@ namespace Zenranix.Modeler.Integration.ImportMappings.MappingElements
 		{
 			// Skipped when no attribute is mapped or it does not resolve; the converter checks below still run.
 			var attribute = this.AttributeId == null ? null : IdentifierUtil.Resolve(this.AttributeId, this);
+			var converter = this.ConverterId == null ? null : IdentifierUtil.Resolve(this.ConverterId, this);
 			if (attribute != null)
 			{
 				var entity = this.container.EntityId == null ? null : IdentifierUtil.Resolve(this.container.EntityId, this);
@@ -293,10 +294,9 @@ namespace Zenranix.Modeler.Integration.ImportMappings.MappingElements
 					if (!CheckType(this.XmlType, attributeType))
 						problems.AddError("XML type {0} is not compatible with {1} of type {2}.", this.XmlType, attribute.TypeAndName(true, true), attribute.Type).At(this);
 				}
-				else if (IdentifierUtil.Resolve(this.ConverterId, this) != null)
+				else if (converter != null)
 				{
-					var microFlow = IdentifierUtil.Resolve(this.ConverterId, this);
-					var returnType = microFlow.ReturnType;
+					var returnType = converter.ReturnType;
 					if (!returnType.CanBeUsedAs(attributeType))
 						problems.AddError("Converter return type should match attribute type {0}, but is of type {1}.", attributeType, returnType).At(this);
 				}
@@ -304,7 +304,6 @@ namespace Zenranix.Modeler.Integration.ImportMappings.MappingElements
 
 			// The converter must take exactly one parameter compatible with the XML type, so zero
 			// or two parameters are errors too.
-			var converter = this.ConverterId == null ? null : IdentifierUtil.Resolve(this.ConverterId, this);
 			if (converter != null)
 			{
 				var parameters = converter.GetParameters();

@@ -248,19 +248,9 @@ public class ONNXMLMapper : IONNXMLMapper
 			fileSystem.AddAllowedPath(destinationOnnxFilePath);
 			fileSystem.AddAllowedPath(sourceOnnxFilePath);
 			// An existing destination file is overwritten unless it is the source file itself.
-			if (!fileSystem.FileExists(destinationOnnxFilePath))
+			if (!string.Equals(Path.GetFullPath(sourceOnnxFilePath), Path.GetFullPath(destinationOnnxFilePath), StringComparison.OrdinalIgnoreCase))
 			{
 				fileSystem.CreateDirectory(Path.GetDirectoryName(destinationOnnxFilePath));
-				fileSystem.CopyFile(sourceOnnxFilePath, destinationOnnxFilePath);
-			}
-			else if (
-				!string.Equals(
-					Path.GetFullPath(sourceOnnxFilePath),
-					Path.GetFullPath(destinationOnnxFilePath),
-					StringComparison.OrdinalIgnoreCase
-				)
-			)
-			{
 				fileSystem.CopyFile(sourceOnnxFilePath, destinationOnnxFilePath);
 			}
 		}
