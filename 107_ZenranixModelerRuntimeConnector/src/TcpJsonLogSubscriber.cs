@@ -86,6 +86,9 @@ public class TcpJsonLogSubscriber : ILogSubscriber
 		catch (IOException)
 		{
 		}
+		catch (JsonException)
+		{
+		}
 		finally
 		{
 			logger.Debug("[{0}] Logging disconnected.", name);
