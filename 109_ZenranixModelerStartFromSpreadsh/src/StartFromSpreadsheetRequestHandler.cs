@@ -100,8 +100,8 @@ public class StartFromSpreadsheetRequestHandler : WebServerExtension
     {
         try
         {
-            // Utils.GetMyFirstModule can also throw when the app has no module outside the app
-            // store. That exception ends up in the 500 branch.
+            // Utils.GetMyFirstModule also returns null when the app has no module outside the app
+            // store. The exception thrown then ends up in the 500 branch.
             var module = Utils.GetMyFirstModule(model) ?? throw new Exception(Localizations.I18n("'MyFirstModule' not found in the app"));
 
             using var sr = new StreamReader(request.InputStream);

@@ -18,9 +18,9 @@ public class Utils
 
         if (module == null)
         {
-            // Otherwise the first module not from the app store is used. First throws when there
+            // Otherwise the first module not from the app store is used. Null is returned when there
             // is none.
-            module = modules.First(module => !module.FromAppStore);
+            module = modules.FirstOrDefault(module => !module.FromAppStore);
         }
         return module;
     }
