@@ -127,10 +127,10 @@ public class MprProperty
     private object HandleJsonValue(JToken valueToken)
     {
         Object value = ((JValue) valueToken).Value;
-        if (!IsPointer)
+        if (!IsPointer || value == null)
             return value;
         // Pointer values are stored as byte arrays and come back as Guids; a null pointer value
-        // would throw here.
+        // stays null.
         return new Guid((Byte[]) value);
     }
 
