@@ -171,6 +171,10 @@ internal class UnitLoader
                 unitProp.Property.SetValue(unit, loadedUnits[0], null);
                 children.Add(loadedUnits[0]);
             }
+            else
+            {
+                unitProp.Property.SetValue(unit, null, null);
+            }
         }
 
         foreach (IStorageUnit child in children)
