@@ -34,9 +34,9 @@ namespace Zenranix.Modeler.Common
         public override bool Equals(object obj)
         {
             var other = obj as ProblemDescription;
-            // When this code starts with "CI", only messages are compared and the other
-            // code is ignored.
-            return other != null && Message == other.Message && (IsUnitTestErrorCode || ErrorCode == other.ErrorCode);
+            // When both issues' codes start with "CI", only messages are compared and the
+            // codes are ignored.
+            return other != null && Message == other.Message && ((IsUnitTestErrorCode && other.IsUnitTestErrorCode) || ErrorCode == other.ErrorCode);
         }
         private bool IsUnitTestErrorCode => ErrorCode.StartsWith("CI");
     }
