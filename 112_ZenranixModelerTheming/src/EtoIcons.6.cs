@@ -1319,7 +1319,7 @@ public static partial class EtoIcons {
     {
         get
         {
-            return GetImage("Zenranix.Modeler.Theming.Icons.SwitchToLandscap\u200EeOrientation.png", "Zenranix.Modeler.Theming.Icons.Dark.SwitchToLandscap\u200EeOrientation.png");
+            return GetImage("Zenranix.Modeler.Theming.Icons.SwitchToLandscapeOrientation.png", "Zenranix.Modeler.Theming.Icons.Dark.SwitchToLandscapeOrientation.png");
         }
     }
 
@@ -1332,7 +1332,7 @@ public static partial class EtoIcons {
     {
         get
         {
-            return GetImage("Zenranix.Modeler.Theming.Icons.SwitchToPortrai\u200EtOrientation.png", "Zenranix.Modeler.Theming.Icons.Dark.SwitchToPortrai\u200EtOrientation.png");
+            return GetImage("Zenranix.Modeler.Theming.Icons.SwitchToPortraitOrientation.png", "Zenranix.Modeler.Theming.Icons.Dark.SwitchToPortraitOrientation.png");
         }
     }
 
