@@ -189,8 +189,8 @@ namespace Zenranix.Modeler.Theming {
 		[CanBeNull]
 		public static Image WorkflowMultiUserTask
 			=> GetImage(
-				"Zenranix.Modeler.Theming.Icons.WorkflowMult\u200EiUserTask.png",
-				"Zenranix.Modeler.Theming.Icons.Dark.WorkflowMult\u200EiUserTask.png");
+				"Zenranix.Modeler.Theming.Icons.WorkflowMultiUserTask.png",
+				"Zenranix.Modeler.Theming.Icons.Dark.WorkflowMultiUserTask.png");
 		[CanBeNull]
 		public static Image WorkflowParallelSplit
 			=> GetImage(
