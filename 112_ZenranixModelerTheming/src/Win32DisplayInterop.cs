@@ -21,16 +21,34 @@ namespace Zenranix.Modeler.Theming
         public static int GetPhysicalVerticalResolution()
         {
             // Null window handle means the whole screen's device context.
-            var graph = System.Drawing.Graphics.FromHwnd(IntPtr.Zero);
-            var handle = graph.GetHdc();
-            return GetDeviceCaps(handle, (int) DeviceCap.DESKTOPVERTRES);
+            using (var graph = System.Drawing.Graphics.FromHwnd(IntPtr.Zero))
+            {
+                var handle = graph.GetHdc();
+                try
+                {
+                    return GetDeviceCaps(handle, (int) DeviceCap.DESKTOPVERTRES);
+                }
+                finally
+                {
+                    graph.ReleaseHdc(handle);
+                }
+            }
         }
 
         public static int GetLogicalVerticalResolution()
         {
-            var graph = System.Drawing.Graphics.FromHwnd(IntPtr.Zero);
-            var handle = graph.GetHdc();
-            return GetDeviceCaps(handle, (int)DeviceCap.VERTRES);
+            using (var graph = System.Drawing.Graphics.FromHwnd(IntPtr.Zero))
+            {
+                var handle = graph.GetHdc();
+                try
+                {
+                    return GetDeviceCaps(handle, (int)DeviceCap.VERTRES);
+                }
+                finally
+                {
+                    graph.ReleaseHdc(handle);
+                }
+            }
         }
     }
 }

@@ -30,13 +30,29 @@ public static class Win32DisplayInterop
     public static int GetPhysicalVerticalResolution()
     {
         // A null window handle gives a Graphics for the whole desktop.
-        var desktopGraphics = Graphics.FromHwnd(IntPtr.Zero);
-        return GetDeviceCaps(desktopGraphics.GetHdc(), (int)DeviceCap.DESKTOPVERTRES);
+        using var desktopGraphics = Graphics.FromHwnd(IntPtr.Zero);
+        var handle = desktopGraphics.GetHdc();
+        try
+        {
+            return GetDeviceCaps(handle, (int)DeviceCap.DESKTOPVERTRES);
+        }
+        finally
+        {
+            desktopGraphics.ReleaseHdc(handle);
+        }
     }
     
     public static int GetLogicalVerticalResolution()
     {
-        var desktopGraphics = Graphics.FromHwnd(IntPtr.Zero);
-        return GetDeviceCaps(desktopGraphics.GetHdc(), (int)DeviceCap.VERTRES);
+        using var desktopGraphics = Graphics.FromHwnd(IntPtr.Zero);
+        var handle = desktopGraphics.GetHdc();
+        try
+        {
+            return GetDeviceCaps(handle, (int)DeviceCap.VERTRES);
+        }
+        finally
+        {
+            desktopGraphics.ReleaseHdc(handle);
+        }
     }
 }
