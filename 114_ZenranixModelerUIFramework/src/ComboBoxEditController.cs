@@ -112,10 +112,10 @@ namespace Zenranix.Modeler.UIFramework
         private void UpdateControlValue()
         {
             var newValue = Property.GetValue();
-            var oldValue = GetValue();
+            var hasOldValue = TryGetValue(out var oldValue);
             // With no selection the value is written even if equal, so the first fill selects an
             // item.
-            if (control.SelectedValue != null && Equals(oldValue, newValue))
+            if (control.SelectedValue != null && hasOldValue && Equals(oldValue, newValue))
             {
                 return;
             }
@@ -142,7 +142,11 @@ namespace Zenranix.Modeler.UIFramework
         /// </summary>
         private void UpdatePropertyValue(object sender, EventArgs e)
         {
-            var t = GetValue();
+            if (!TryGetValue(out var t))
+            {
+                return;
+            }
+
             Property.SetValue(t);
             RaisePropertyValueChanged();
         }
@@ -179,6 +183,20 @@ namespace Zenranix.Modeler.UIFramework
             var choice = (DropDown.SelectedValue as ListItem)?.Tag as Choice;
             // With no selection the value is default(T).
             return choice == null ? default(T) : choice.Value;
+        }
+
+        private bool TryGetValue(out T value)
+        {
+            try
+            {
+                value = GetValue();
+                return true;
+            }
+            catch (FormatException)
+            {
+                value = default(T);
+                return false;
+            }
         }
 
         /// <summary>
