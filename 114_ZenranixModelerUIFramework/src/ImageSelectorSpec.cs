@@ -79,10 +79,12 @@ namespace Zenranix.Modeler.UIFramework
         internal override Control CreateInnerControl(IUIFrameworkControlInner propertiesControl)
         {
             PropertiesControl = propertiesControl;
-            return new TextBoxAndButton()
+            var textBoxAndButton = new TextBoxAndButton()
             {
                 TextBox = { ID = (string)Name }
             };
+            textBoxAndButton.Button.Click += OnButtonClick;
+            return textBoxAndButton;
         }
 
 		/// <summary>
