@@ -141,7 +141,7 @@ namespace Zenranix.Modeler.UIFramework
       legacyNumericUpDown.Minimum = minimum;
       legacyNumericUpDown.Maximum = maximum;
       legacyNumericUpDown.Increment = increment;
-      legacyNumericUpDown.TextChanged += OnLegacyNumericUpDownTextChanged;
+      legacyNumericUpDown.ValueChanged += OnLegacyNumericUpDownTextChanged;
 
       return legacyNumericUpDown;
 
@@ -152,10 +152,10 @@ namespace Zenranix.Modeler.UIFramework
       var value = Property.GetValue();
       if ((long)legacyNumericUpDown.Value != value)
       {
-        legacyNumericUpDown.TextChanged -= OnLegacyNumericUpDownTextChanged;
+        legacyNumericUpDown.ValueChanged -= OnLegacyNumericUpDownTextChanged;
         // Clamped because NumericUpDown.Value throws outside Minimum..Maximum.
         legacyNumericUpDown.Value = Math.Min(maximum, Math.Max(minimum, value));
-        legacyNumericUpDown.TextChanged += OnLegacyNumericUpDownTextChanged;
+        legacyNumericUpDown.ValueChanged += OnLegacyNumericUpDownTextChanged;
       }
 
 
