@@ -69,19 +69,19 @@ namespace Zenranix.Modeler.UIFramework
         Height = DpiUtil.DpiAware(DEFAULT_CHECKBOX_HEIGHT),
         ThreeState = true
       };
-      legacyCheckBox.CheckedChanged += OnLegacyCheckedChanged;
+      legacyCheckBox.CheckStateChanged += OnLegacyCheckedChanged;
       return legacyCheckBox;
     }
 
     protected override void UpdateEditControl()
     {
       bool? value = Property.GetValue();
-      if (legacyCheckBox.Checked != value)
+      if (legacyCheckBox.CheckState != ConvertToCheckState(value))
       {
-        legacyCheckBox.CheckedChanged -= OnLegacyCheckedChanged;
+        legacyCheckBox.CheckStateChanged -= OnLegacyCheckedChanged;
         // Set through CheckState because Checked alone cannot show the null state.
         legacyCheckBox.CheckState = ConvertToCheckState(value);
-        legacyCheckBox.CheckedChanged += OnLegacyCheckedChanged;
+        legacyCheckBox.CheckStateChanged += OnLegacyCheckedChanged;
       }
 
       if (legacyCheckBox.Text != Property.Name)
