@@ -134,6 +134,8 @@ public class ProcessRunner : IProcessRunner, IProcessProgressInfo, IProgressInfo
     {
         logger.Debug("Starting background worker");
 
+        capturedException = null;
+
         // Disposes a source left from an earlier run before the token is replaced.
         cancellationTokenSource?.Dispose();
         cancellationTokenSource = new CancellationTokenSource();
