@@ -24,6 +24,7 @@ namespace Zenranix.Modeler.UIFramework
         private record Choice(T Value, string Caption);
 
         private Dictionary<Choice, RadioButton> radioButtons;
+        private Dictionary<Choice, Panel> spacers;
         private IUIFrameworkControlInner uiFrameworkControlInner;
 
         private readonly IEnumerable<T> allowedValues;
@@ -67,6 +68,7 @@ namespace Zenranix.Modeler.UIFramework
             // The button map is taken over from the previous spec so existing buttons are reused
             // rather than recreated.
             radioButtons = oldRadioButtonsSpec?.radioButtons ?? new Dictionary<Choice, RadioButton>();
+            spacers = oldRadioButtonsSpec?.spacers ?? new Dictionary<Choice, Panel>();
             UpdateItems(wrapPanel);
 
             // Note: on Windows the last created Radiotbutton is automatically selected regardless of the check value we set.
@@ -180,12 +182,15 @@ namespace Zenranix.Modeler.UIFramework
             radioButtons.Add(choice, radioButton);
             // Inserting at the index keeps the panel order equal to the allowed-values order for
             // buttons added later.
-            wrapPanel.InsertItem(index, radioButton);
+            var panelIndex = extraVerticalSpace > 0 ? index * 2 : index;
+            wrapPanel.InsertItem(panelIndex, radioButton);
 
             if (extraVerticalSpace > 0)
             {
-                // The spacer is appended at the end of the panel rather than next to its button.
-                wrapPanel.AddItem(new Panel { Height = extraVerticalSpace });
+                // The spacer is placed directly after its button.
+                var spacer = new Panel { Height = extraVerticalSpace };
+                spacers[choice] = spacer;
+                wrapPanel.InsertItem(panelIndex + 1, spacer);
             }
 
             return radioButton;
@@ -203,6 +208,11 @@ namespace Zenranix.Modeler.UIFramework
             radioButton.CheckedChanged -= OnRadioButtonCheckedChanged;
 
             wrapPanel.RemoveItem(radioButton);
+
+            if (spacers.TryGetValue(choice, out var spacer) && spacers.Remove(choice))
+            {
+                wrapPanel.RemoveItem(spacer);
+            }
         }
 
         private void OnRadioButtonCheckedChanged(object sender, EventArgs e)
