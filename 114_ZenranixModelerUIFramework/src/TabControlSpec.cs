@@ -330,7 +330,8 @@ namespace Zenranix.Modeler.UIFramework
             }
         }
         /// <summary>
-        /// Handlers are attached only once the control loads and are all removed on unload.
+        /// Handlers are attached each time the control loads and removed on unload; the load
+        /// handler stays, so a control shown again gets them back.
         /// </summary>
         private void OnLoaded(object sender, EventArgs e)
         {
@@ -346,7 +347,6 @@ namespace Zenranix.Modeler.UIFramework
         {
            if (sender is TabControl tabControl)
            {
-               tabControl.Load -= OnLoaded;
                tabControl.SelectedIndexChanged -= OnSelectedIndexChanged;
                tabControl.SizeChanged -= OnSizeChanged;
                tabControl.UnLoad -= OnUnloaded;
