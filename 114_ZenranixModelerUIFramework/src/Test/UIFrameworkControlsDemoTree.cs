@@ -49,10 +49,10 @@ namespace Zenranix.Modeler.UIFramework.Test
             public string ToolTip { get; }
 
             /// <summary>
-            /// This hides the base Object member and always returns null, whatever element was
-            /// passed to the constructor.
+            /// This hides the base Object member and returns the element that was passed to the
+            /// constructor.
             /// </summary>
-            public new DemoTreeElement Object => null;
+            public new DemoTreeElement Object => (DemoTreeElement)base.Object;
 
             public new INode<DemoTreeElement> AddRange(IEnumerable<INode<DemoTreeElement>> nodes)
             {
