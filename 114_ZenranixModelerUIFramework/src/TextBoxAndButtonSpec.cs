@@ -57,6 +57,25 @@ namespace Zenranix.Modeler.UIFramework
 			return button;
 		}
 
+		/// <summary>
+		/// The button gets this spec's caption, state, action and click handler on every update,
+		/// because a reused control loses the old spec's handler when that spec is disposed; the
+		/// base gets the inner text box.
+		/// </summary>
+		internal override void UpdateInnerControl(IUIFrameworkControlInner propertiesControl, Control innerControl, FormElement oldElement)
+		{
+			var control = (TextBoxAndButton)innerControl;
+			if (oldElement is TextBoxAndButtonSpec oldSpec)
+			{
+				control.Button.Click -= oldSpec.OnButtonClick;
+			}
+			control.Button.Text = buttonCaption;
+			control.Button.Enabled = isButtonEnabled;
+			control.Button.Tag = ButtonAction;
+			control.Button.Click += OnButtonClick;
+			base.UpdateInnerControl(propertiesControl, control.TextBox, oldElement);
+		}
+
 		protected override void SetEditability(TextControl textControl, bool isEditable)
 		{
 			base.SetEditability(textControl, isEditable && !readOnly);
