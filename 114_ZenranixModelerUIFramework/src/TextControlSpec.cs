@@ -159,6 +159,7 @@ namespace Zenranix.Modeler.UIFramework
                 return;
             }
 
+            markedAsDirty = false;
             UpdateText((TextControl)sender);
         }
 
