@@ -73,9 +73,8 @@ namespace Zenranix.Modeler.UIFramework.Validations {
 		}
 
 		private Validation GetOrCreateValidationResult(IEditableControl spec) {
-			// A stored result wins over re-running the validator, so a field keeps its last result
-			// until the results are cleared.
-			var validation = validationResults.Find(spec.FocusControl) ?? spec.Validation?.Invoke();
+			// The validator is re-run each time, so a field always shows its current result.
+			var validation = spec.Validation?.Invoke();
 			if (validation != null) {
 				validationResults.Add(spec.FocusControl, spec.Name, validation);
 			}
