@@ -36,9 +36,11 @@ namespace Zenranix.Modeler.Undo
                     while (this.accessStack.Count > 0)
                     {
                         // The remaining time shrinks with each wake-up, so the total wait stays
-                        // within the timeout; Monitor.Wait throws if elapsed time has already
-                        // passed it and the result goes negative.
-                        if (!Monitor.Wait(this.accessLock, timeout.Subtract(sw.Elapsed)))
+                        // within the timeout; once it has passed, the wait ends without access.
+                        TimeSpan remaining = timeout == Timeout.InfiniteTimeSpan ? timeout : timeout.Subtract(sw.Elapsed);
+                        if (remaining < TimeSpan.Zero && timeout != Timeout.InfiniteTimeSpan)
+                            return false;
+                        if (!Monitor.Wait(this.accessLock, remaining))
                             return false;
                     }
 
