@@ -200,10 +200,10 @@ namespace Zenranix.Modeler.Utility.Database
                         string tableName  = Convert.ToString(row["TABLE_NAME"]);
                         string columnName = Convert.ToString(row["COLUMN_NAME"]);
                         string typeName   = Convert.ToString(row["DATA_TYPE"]);
-                        // Keys are matched by table name only, with exact case. Tables with the
-                        // same name in different schemas share one primary key list, and a
+                        // Keys are matched by schema and table name, with exact case. A
                         // difference in case means no match.
-                        bool   isPrimary  = primaryKeys.ContainsKey(tableName) && primaryKeys[tableName].Contains(columnName);
+                        string keyName    = schemaName + "." + tableName;
+                        bool   isPrimary  = primaryKeys.ContainsKey(keyName) && primaryKeys[keyName].Contains(columnName);
                         
                         var schemaInfo = schemaInfoCollection.FindOrCreateSchemaInfo(schemaName);
                         var tableInfo  = schemaInfo.FindOrCreateTableInfo(tableName);
@@ -226,9 +226,9 @@ namespace Zenranix.Modeler.Utility.Database
         private Dictionary<string, List<string>> GetPrimaryKeys(SqlConnection conn)
         {
             var keys         = new Dictionary<string, List<string>>();
-            // OBJECT_NAME returns names without the schema, which is why the dictionary is keyed
-            // by table name alone.
-            string commStr   = "SELECT OBJECT_NAME(ic.object_id) AS TableName, COL_NAME(ic.object_id,ic.column_id) AS ColumnName" + "\r\n" +
+            // OBJECT_NAME returns names without the schema, so the schema is read separately and
+            // the dictionary is keyed by schema and table name.
+            string commStr   = "SELECT OBJECT_NAME(ic.object_id) AS TableName, COL_NAME(ic.object_id,ic.column_id) AS ColumnName, SCHEMA_NAME(OBJECTPROPERTY(ic.object_id, 'SchemaId')) AS SchemaName" + "\r\n" +
                                "FROM sys.indexes AS i" + "\r\n" +
                                "INNER JOIN sys.index_columns AS ic ON i.object_id = ic.object_id AND i.index_id = ic.index_id" + "\r\n" +
                                "WHERE i.is_primary_key = 1";
@@ -242,7 +242,7 @@ namespace Zenranix.Modeler.Utility.Database
                 {
                     while(reader.Read())
                     {
-                        string tableName = reader.GetString(0);
+                        string tableName = reader.GetString(2) + "." + reader.GetString(0);
                         string columnName = reader.GetString(1);
                         
                         // A table with a composite primary key produces several rows, and each one
