@@ -33,7 +33,7 @@ namespace Zenranix.Modeler.Utility.DbConnectors
                 var actionResult = action();
 
                 // The commit sets transaction back to null, so the rollback in the finally block
-                // runs only when the action or the commit setup threw.
+                // runs only when the action or the commit threw.
                 CommitTransaction();
 
                 return actionResult;
@@ -96,15 +96,16 @@ namespace Zenranix.Modeler.Utility.DbConnectors
         {
             try
             {
-                // Commit failures are swallowed, so a caller cannot tell from here whether the
-                // data was stored.
+                // Commit failures propagate, leaving transaction set so the caller rolls back.
                 transaction.Commit();
             }
             catch (DbException)
             {
+                throw;
             }
             catch (InvalidOperationException)
             {
+                throw;
             }
 
             transaction.Dispose();
@@ -157,7 +158,11 @@ namespace Zenranix.Modeler.Utility.DbConnectors
         public int ExecuteScalar(string query, params object[] values)
         {
             int result = 0;
-            CommandDo(query, values, c => { result = Convert.ToInt32(c.ExecuteScalar()); });
+            CommandDo(query, values, c =>
+            {
+                var scalar = c.ExecuteScalar();
+                result = scalar is DBNull ? 0 : Convert.ToInt32(scalar);
+            });
 
             return result;
         }
