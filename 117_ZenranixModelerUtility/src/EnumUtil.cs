@@ -36,8 +36,11 @@ namespace Zenranix.Modeler.Utility
 
             // Enum.GetName returns null for a value with no named member, such as a combined flag
             // value.
+            string? name = Enum.GetName(type, enumValue);
+            if (name == null)
+                return null;
             return (TAttribute?)Attribute.GetCustomAttribute(type.GetField(
-                Enum.GetName(type, enumValue)), typeof(TAttribute));
+                name), typeof(TAttribute));
         }
         
         public static bool HasAttribute<TAttribute, TEnum>(this TEnum enumValue) 
