@@ -155,6 +155,11 @@ namespace Zenranix.Modeler.Utility
                 return false;
             }
 
+            if (root.StartsWith(@"\\", StringComparison.Ordinal))
+            {
+                return true;
+            }
+
             var driveInfo = new DriveInfo(root);
             return driveInfo.DriveType == DriveType.Network;
         }
@@ -458,8 +463,9 @@ namespace Zenranix.Modeler.Utility
 
             logger.Debug("Deleting: " + fileSystemInfo.FullName);
 
+            var isReparsePoint = (fileSystemInfo.Attributes & FileAttributes.ReparsePoint) != 0;
             fileSystemInfo.Attributes = FileAttributes.Normal;
-            if (fileSystemInfo is DirectoryInfo directoryInfo)
+            if (fileSystemInfo is DirectoryInfo directoryInfo && !isReparsePoint)
             {
                 foreach (var file in directoryInfo.GetFileSystemInfos())
                 {
