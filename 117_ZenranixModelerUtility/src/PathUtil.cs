@@ -70,9 +70,9 @@ public static class PathUtil
 
     public static bool IsNetworkPath(string path)
     {
-        // Any path beginning with the separator, for example a UNC "\\server" path on Windows,
+        // On Windows, any path beginning with the separator, for example a UNC "\\server" path,
         // counts as network without checking a drive.
-        if (path.StartsWith(Path.DirectorySeparatorChar.ToString()))
+        if (Path.DirectorySeparatorChar == '\\' && path.StartsWith(Path.DirectorySeparatorChar.ToString()))
         {
             return true;
         }
