@@ -16,8 +16,7 @@ namespace Zenranix.Modeler
 	public static class Profiling
 	{
 		/// <summary>
-		/// Both collections are shared static state and are not locked, so calls from several
-		/// threads at once can corrupt them.
+		/// Both collections are shared static state; all access to them is locked on sessions.
 		/// </summary>
 		private static readonly List<ProfilingSession> sessions = new List<ProfilingSession>();
 		private static readonly Dictionary<string, int> counters = new Dictionary<string, int>();
@@ -34,8 +33,11 @@ namespace Zenranix.Modeler
 		/// </summary>
 		public static void Reset()
 		{
-			sessions.Clear();
-			counters.Clear();
+			lock (sessions)
+			{
+				sessions.Clear();
+				counters.Clear();
+			}
 		}
 
 		/// <summary>
@@ -60,7 +62,10 @@ namespace Zenranix.Modeler
 				costCentre = stackMethod.DeclaringType?.FullName + "." + stackMethod.Name;
 			}
 			var session = new ProfilingSession(costCentre);
-			sessions.Add(session);
+			lock (sessions)
+			{
+				sessions.Add(session);
+			}
 			return session;
 		}
 
@@ -71,11 +76,14 @@ namespace Zenranix.Modeler
 		[PublicAPI]
 		public static void Count(string counterName)
 		{
-			if (!counters.ContainsKey(counterName))
+			lock (sessions)
 			{
-				counters.Add(counterName, 0);
+				if (!counters.ContainsKey(counterName))
+				{
+					counters.Add(counterName, 0);
+				}
+				counters[counterName]++;
 			}
-			counters[counterName]++;
 		}
 
 		/// <summary>
@@ -89,20 +97,23 @@ namespace Zenranix.Modeler
 				return "";
 			}
 
-			var report = "";
-			foreach (var session in sessions)
+			lock (sessions)
 			{
-				report += $"{session}\n";
-			}
+				var report = "";
+				foreach (var session in sessions)
+				{
+					report += $"{session}\n";
+				}
 
-			if (counters.Count > 0)
-			{
-				report += "------\n";
+				if (counters.Count > 0)
+				{
+					report += "------\n";
+				}
+				// Counters are listed highest count first.
+				report += counters.Keys.OrderByDescending(k => counters[k]).Select(k => $"#{k}: {counters[k]}").NewlineSeparated();
+				Reset();
+				return report;
 			}
-			// Counters are listed highest count first.
-			report += counters.Keys.OrderByDescending(k => counters[k]).Select(k => $"#{k}: {counters[k]}").NewlineSeparated();
-			Reset();
-			return report;
 		}
 	}
 
