@@ -87,9 +87,15 @@ namespace Zenranix.Modeler.Utility.Rest
                         // The schema text is parsed again on each request.
                         return processResponseFunc(response, GetJsonSchema(jSchema));
                     case HttpStatusCode.Gone:
-                        return Result.Failure<TData>(new ServiceGoneException(serviceDisplayName));
+                        using (response)
+                        {
+                            return Result.Failure<TData>(new ServiceGoneException(serviceDisplayName));
+                        }
                     default:
-                        return Result.Failure<TData>(new ServiceConnectionException(serviceDisplayName, response.StatusCode, response.StatusDescription));
+                        using (response)
+                        {
+                            return Result.Failure<TData>(new ServiceConnectionException(serviceDisplayName, response.StatusCode, response.StatusDescription));
+                        }
                 }
             }
             catch (Exception exception)
