@@ -121,7 +121,7 @@ namespace Zenranix.Modeler.Utility
                 this.transaction = connection.BeginTransaction();
                 TResult? result = action();
                 // Commit clears the transaction field, so the finally rolls back only when the
-                // action or BeginTransaction threw.
+                // action, BeginTransaction or the commit threw.
                 CommitTransaction();
                 return result;
             }
@@ -188,12 +188,14 @@ namespace Zenranix.Modeler.Utility
             }
             catch (System.Data.Common.DbException)
             {
+                throw;
             }
             catch (InvalidOperationException)
             {
+                throw;
             }
-            // The transaction is disposed and cleared even when the commit failed, so the
-            // connector can start a new one.
+            // The transaction is disposed and cleared after a successful commit; a failed commit
+            // is rethrown and the caller's rollback clears it, so the connector can start a new one.
             transaction?.Dispose();
             transaction = null;
         }
