@@ -127,7 +127,7 @@ namespace Zenranix.Modeler.Utility
             {
                 return null;
             }
-            else if(text == "")
+            else if(text.Trim() == "")
             {
                 return "";
             }
