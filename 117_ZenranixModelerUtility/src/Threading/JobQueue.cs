@@ -43,9 +43,9 @@ namespace Zenranix.Modeler.Utility.Threading
 			// arriving.
 			stopWatch.Reset();
 			InputQueue.Enqueue(input);
-			// Only one worker runs at a time; a new one starts once the previous task has
-			// completed.
-			if (jobTask == null || jobTask.IsCompleted)
+			// Only one worker runs at a time; a new one starts once the previous one has
+			// stopped or its task has completed.
+			if (jobTask == null || jobTask.IsCompleted || IsStopped)
 			{
 				Start();
 			}
@@ -61,11 +61,12 @@ namespace Zenranix.Modeler.Utility.Threading
 			IsStopped = false;
 			// A fresh token source is needed because the previous one was cancelled and disposed
 			// when its task ended.
-			cancellation = new CancellationTokenSource();
+			var source = new CancellationTokenSource();
+			cancellation = source;
 			jobTask = Task.Run(ExecuteJob).ContinueWith(t =>
 			{
 				t.Dispose();
-				cancellation.Dispose();
+				source.Dispose();
 			});
 		}
 
@@ -77,7 +78,8 @@ namespace Zenranix.Modeler.Utility.Threading
 
 		private void ExecuteJob()
 		{
-			while (!cancellation.Token.IsCancellationRequested)
+			var token = cancellation.Token;
+			while (!token.IsCancellationRequested)
 			{
 				if (InputQueue.TryDequeue(out var input))
 				{
@@ -103,7 +105,13 @@ namespace Zenranix.Modeler.Utility.Threading
 
 		public void Dispose()
 		{
-			cancellation.Cancel();
+			try
+			{
+				cancellation.Cancel();
+			}
+			catch (ObjectDisposedException)
+			{
+			}
 		}
 	}
 
