@@ -246,6 +246,7 @@ namespace Zenranix.Modeler.Collaboration
 			if (taskStatusEnvelope == null)
 			{
 				LoggerUtil.Warn(this.logger, $"Payload of task id = {taskId} contained no data");
+				taskStatusEnvelope = new TaskStatusEnvelope { Status = TaskStatus.Failed };
 				return false;
 			}
 

@@ -250,6 +250,7 @@ namespace Zenranix.Modeler.Collaboration
             if (taskStatusEnvelope == null)
             {
                 LoggerUtil.Warn(logger, $"Payload of task id = {taskId} contained no data");
+                taskStatusEnvelope = new TaskStatusEnvelope { Status = TaskStatus.Failed };
                 return false;
             }
 
