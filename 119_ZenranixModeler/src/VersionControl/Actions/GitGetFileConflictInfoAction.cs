@@ -19,7 +19,7 @@ namespace Zenranix.Modeler.VersionControl.Actions
             var projectFileName = Path.GetFileName(projectFilePath);
             // Matches only by file name, which assumes the project file is at the repository root.
             // SingleOrDefault throws if more than one conflict has that path.
-            var projectFileConflict = repository.Index.Conflicts.SingleOrDefault(c => c.Ours.Path == projectFileName);
+            var projectFileConflict = repository.Index.Conflicts.SingleOrDefault(c => (c.Ours ?? c.Theirs ?? c.Ancestor)?.Path == projectFileName);
 
             if (projectFileConflict != null)
             {

@@ -28,7 +28,7 @@ namespace Zenranix.Modeler.VersionControl.Actions
         public Result<Nothing, VersionControlError> Execute(IRepository repository, string projectFilePath, string projectDirectory)
         {
             var projectFileName = projectFilePath.ToRelativePath(projectDirectory);
-            var conflict = repository.Index.Conflicts.SingleOrDefault(c => c.Ours.Path == projectFileName);
+            var conflict = repository.Index.Conflicts.SingleOrDefault(c => (c.Ours ?? c.Theirs ?? c.Ancestor)?.Path == projectFileName);
 
             if (conflict == null)
             {

@@ -23,7 +23,7 @@ namespace Zenranix.Modeler.VersionControl.Operations.Git
 			using var repo = new Repository(state.ProjectDirectory);
 
 			return NewResult.Ok(repo.Index.Conflicts
-				.Select(conflict => conflict.Ours.Path)
+				.Select(conflict => (conflict.Ours ?? conflict.Theirs ?? conflict.Ancestor).Path)
 				.Where(path => StringUtil.EqualsIgnoreCase(Path.GetFileName(state.ProjectFilePath), path) is false)
 				.Where(path => RevUtil.IsAutoMergableFile(state.ProjectDirectory, path) is false)
 				.ToList() as IReadOnlyList<string>);
