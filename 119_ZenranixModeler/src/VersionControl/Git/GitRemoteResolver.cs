@@ -100,9 +100,9 @@ namespace Zenranix.Modeler.VersionControl.Git
                 repository.Network.Remotes.Update(BACKUP_REMOTE_NAME, x => x.PushUrl = remote.PushUrl);
             }
 
-            var uri = ResolveUri(remote.Url);
+            var uri = ResolveIfTemporaryUri(remote.Url);
             // When the fetch and push URLs are equal, the team server is asked only once.
-            var pushUri = remote.Url == remote.PushUrl ? uri : ResolveUri(remote.PushUrl);
+            var pushUri = remote.Url == remote.PushUrl ? uri : ResolveIfTemporaryUri(remote.PushUrl);
             repository.Network.Remotes.Update(remote.Name,
                 x => x.Url = uri,
                 x => x.PushUrl = pushUri);
