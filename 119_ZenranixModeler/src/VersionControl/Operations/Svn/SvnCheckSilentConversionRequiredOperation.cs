@@ -60,9 +60,9 @@ namespace Zenranix.Modeler.VersionControl.Operations.Svn
 			{
 				var revisions = svnConnector.GetCommitHistory(repository, branch, PAGE_SIZE, lastFetchedRevision);
 				var commit = revisions.FirstOrDefault(commitInfo => !commitInfo.Metadata.IsWebModelerCommit);
-				// An empty page ends the loop; without this check a branch holding only
+				// A page shorter than PAGE_SIZE ends the loop; without this check a branch holding only
 				// collaboration commits would never stop paging.
-				if (commit != null || revisions.Count == 0)
+				if (commit != null || revisions.Count < PAGE_SIZE)
 				{
 					// We found a revision or we didn't find any at all.
 					return commit;
