@@ -47,6 +47,13 @@ namespace Zenranix.Modeler.VersionControl.Operations.Svn
 
 					client.Commit(request.ProjectDirectory, commitArgs, out var result);
 
+					if (result == null)
+					{
+						// Nothing was committed; report the working copy's current revision.
+						client.GetInfo(new SvnPathTarget(request.ProjectDirectory), out var info);
+						return NewResult.Ok(Revision.Num(info.Revision));
+					}
+
 					// Reads result.Revision; the catch blocks only handle SvnException.
 					return NewResult.Ok(Revision.Num(result.Revision));
 				}
