@@ -156,7 +156,7 @@ internal class SvnDoFileManagementOperation : IDoFileManagementOperation
             }
             else
             {
-                svnConnector.Add(fullPath);
+                svnConnector.Delete(fullPath);
             }
         }
     }
