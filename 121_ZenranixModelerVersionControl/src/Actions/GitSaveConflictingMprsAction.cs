@@ -45,7 +45,10 @@ namespace Zenranix.Modeler.VersionControl.Actions
             if (state.IsProjectFileConflicted)
             {
                 var conflictInfo = gitGetMprConflictInfoAction.Execute(state.ProjectFilePath);
-                state.SetConflictedFilePaths(conflictInfo.Value);
+                if (conflictInfo.HasValue)
+                {
+                    state.SetConflictedFilePaths(conflictInfo.Value);
+                }
             }
 
             return NewResult.Ok();
