@@ -121,7 +121,7 @@ namespace Zenranix.Modeler.VersionControl.Git.Actions
                 {
                     RebaseOption.Abort => RebaseStatus.Abort,
                     RebaseOption.Skip => RebaseStatus.Finish,
-                    _ => RebaseStatus.Someday
+                    _ => RebaseStatus.Finish
                 };
 
                 revRebaseActionScope.AcceptSuccess();
