@@ -7,8 +7,8 @@ namespace Zenranix.Modeler.VersionControl.Git.Branches
 {
 
 	/// <summary>
-	/// Equality compares Name, but the hash code uses CanonicalName. Two equal branches whose
-	/// canonical names differ would hash apart.
+	/// Equality compares Name, and the hash code uses Name too. Two equal branches whose
+	/// canonical names differ hash alike.
 	/// </summary>
 	public abstract class GitBranch : IGitBranch
 	{
@@ -60,8 +60,8 @@ namespace Zenranix.Modeler.VersionControl.Git.Branches
 
 		public override int GetHashCode()
 		{
-			// A null CanonicalName hashes to 0.
-			return CanonicalName?.GetHashCode() ?? 0;
+			// A null Name hashes to 0.
+			return Name?.GetHashCode() ?? 0;
 		}
 
 	}
