@@ -9,8 +9,9 @@ namespace Zenranix.Modeler.VersionControl.Git.CommandLine.Readers
         {
             var response = GetResponse();
             // Takes the quoted branch name at the end of the output, e.g. "Switched to branch
-            // 'dev'" gives "dev". A branch that is not a valid working ref makes From throw.
-            var match = Regex.Match(response, "on '(?<branch>.*)'$");
+            // 'dev'" or "Already on 'dev'" gives "dev". A branch that is not a valid working ref
+            // makes From throw.
+            var match = Regex.Match(response, "(branch|on) '(?<branch>.*)'$");
             if (!match.Success)
             {
                 throw new GitReaderException("git branch", response);
