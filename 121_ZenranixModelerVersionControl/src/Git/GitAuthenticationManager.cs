@@ -47,6 +47,7 @@ namespace Zenranix.Modeler.VersionControl.Git
         {
             var throttleAttempt = 0;
             var formUserName = string.Empty;
+            var tokenRefreshed = false;
 
             return (url, fromUrl, types) =>
             {
@@ -66,6 +67,19 @@ namespace Zenranix.Modeler.VersionControl.Git
                 if (modelerSettingsManager.Settings.EnableGitDefaultAuth && System.Runtime.InteropServices.RuntimeInformation.IsOSPlatform(System.Runtime.InteropServices.OSPlatform.Windows) && types.HasFlag(SupportedCredentialTypes.Default))
                 {
                     return new DefaultCredentials();
+                }
+
+                // Hosted credentials are offered at most maxThrottleAttempts times, then dropped
+                // once so a fresh token is fetched; after that the handler gives up.
+                if (sprintrProjectManager.IsZenranixHostedProject(remoteUri) && ++throttleAttempt > maxThrottleAttempts)
+                {
+                    if (tokenRefreshed)
+                    {
+                        return null;
+                    }
+                    tokenRefreshed = true;
+                    throttleAttempt = 0;
+                    ClearCredentials(remoteUri);
                 }
 
                 return HandleSprintrGitAuthentication(remoteUri, isAutoTriggeredMode)
