@@ -282,7 +282,7 @@ namespace Zenranix.Modeler.VersionControl.Git
 
 		public Result<string, GitCommandLineClientError> RevParse(string reference, string workingDirectory)
 		{
-			return CallAndRead<string, RevParseReader>("rev-parse --quiet", c => c.OnRepository(workingDirectory));
+			return CallAndRead<string, RevParseReader>("rev-parse --quiet " + reference, c => c.OnRepository(workingDirectory));
 		}
 
 		public Result<IList<FileChange>, GitCommandLineClientError> GetChangesOnDisk(string workingDirectory)
@@ -336,7 +336,7 @@ namespace Zenranix.Modeler.VersionControl.Git
 
 		public Result<Nothing, GitCommandLineClientError> AddNotes(string workingDirectory, GitSignature signature, string refNotes, string message)
 		{
-			var commandText = "notes --ref " + refNotes + " add -m " + EscapeDoubleQuotation(message);
+			var commandText = "notes --ref " + refNotes + " add -m " + QuoteArgument(message);
 			var commandTextResult = AddSignature(signature, commandText, workingDirectory, withNoLock: true);
 			if (!commandTextResult.IsError)
 			{
