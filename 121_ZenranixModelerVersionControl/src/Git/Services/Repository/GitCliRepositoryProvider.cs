@@ -209,9 +209,9 @@ internal sealed class GitCliRepositoryProvider : IGitCliRepositoryProvider,
             // the call gives up with an error instead of returning a partial list.
             for (int i = 0; i < HISTORY_BATCH_MAX_DEPTH; i++)
             {
-                // if the startRevision is not set, we set it to the last commit sha
-                // so that we can continue from there
-                var batchStartRevision = startRevision.HasValue
+                // after the first batch, or if the startRevision is not set, we set it
+                // to the last commit sha so that we can continue from there
+                var batchStartRevision = i == 0 && startRevision.HasValue
                     ? startRevision
                     : Option.Some(new HashRevision(lastCommitSha));
 
