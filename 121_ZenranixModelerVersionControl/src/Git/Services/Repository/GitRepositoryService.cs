@@ -262,8 +262,8 @@ namespace Zenranix.Modeler.VersionControl.Git.Services.Repository
                 return ErrorFrom(error, "fetch remote changes");
             }
             // This puts back the notes saved before the fetch, signed with the given signature.
-            libGit2Provider.RestoreUnpublishedNotes(workingDirectory, signature, notes.OkValue);
-            if (notes.IsError(out error))
+            var restoreResult = libGit2Provider.RestoreUnpublishedNotes(workingDirectory, signature, notes.OkValue);
+            if (restoreResult.IsError(out error))
             {
                 return ErrorFrom(error, "restore commit notes");
             }
