@@ -491,9 +491,9 @@ namespace Zenranix.Modeler.VersionControl.Git.Services.Repository
         {
             return Execute<bool>(workingDirectory, repo =>
             {
-                // The match is a case-insensitive suffix, so "fix" also matches "bugfix" and
-                // remote branches such as "origin/fix".
-                var exists = repo.Branches.Any(branch => branch.FriendlyName.EndsWith(branchName, StringComparison.InvariantCultureIgnoreCase));
+                // The match is a case-insensitive comparison of the whole name, so "fix" matches
+                // "fix" and remote branches such as "origin/fix", but not "bugfix".
+                var exists = repo.Branches.Any(branch => branch.FriendlyName.Equals(branch.IsRemote ? branch.RemoteName + "/" + branchName : branchName, StringComparison.InvariantCultureIgnoreCase));
                 return NewResult.Ok(exists);
             });
         }
@@ -880,7 +880,8 @@ namespace Zenranix.Modeler.VersionControl.Git.Services.Repository
                 }
 
                 var currentBranch = repo.Branches.FirstOrDefault(br => br.CanonicalName.Equals(headName));
-                var headRefOption = Option.From(repo.Refs.OfType<SymbolicReference>().SingleOrDefault(@ref => @ref.CanonicalName == headName));
+                var remoteHeadName = GitUtils.GetHeadRefPath(currentBranch?.RemoteName);
+                var headRefOption = Option.From(repo.Refs.OfType<SymbolicReference>().SingleOrDefault(@ref => @ref.CanonicalName == remoteHeadName));
 
                 var (gitLine, gitRepo) = GetGitLineAndGitRepo(repo, currentBranch, headRefOption, isSprintrProject);
                 return NewResult.Ok(new GitLocalCheckoutDetails(gitLine, gitRepo));
