@@ -82,9 +82,9 @@ internal class GitMergeDriverSettingsUpdater : IGitMergeDriverSettingsUpdater, I
             return NewResult.Error(new VersionControlError("The project is not with a version control system or the system is not supported."));
         }
 
-        // Despite the name, this overload removes the merge drivers and attribute entries. The
-        // string overload is the one that installs them.
-        return UnsetSettings(Path.GetDirectoryName(project.FilePath));
+        // This overload installs the merge drivers and attribute entries through the string
+        // overload.
+        return UpdateSettings(Path.GetDirectoryName(project.FilePath));
     }
 
     public Result<Nothing, VersionControlError> UpdateSettings(string workingDirectory)
