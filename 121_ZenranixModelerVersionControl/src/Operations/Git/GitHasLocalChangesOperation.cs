@@ -37,7 +37,7 @@ namespace Zenranix.Modeler.VersionControl.Operations.Git
         /// </summary>
         public Result<bool, VersionControlError> Execute(string projectDirectory)
         {
-            if (!gitRepositoryService.IsCurrentBranchTracking(projectDirectory).IsOk(out var isTracking) &&
+            if (!gitRepositoryService.IsCurrentBranchTracking(projectDirectory).IsOk(out var isTracking) ||
                 !isTracking)
             {
                 return NewResult.Error<VersionControlError>(new NoRemoteTrackingBranchError(
