@@ -72,8 +72,8 @@ namespace Zenranix.Modeler.VersionControl.Operations.Git
             try
             {
                 // Set before merging so that other components can see a merge in progress. It is
-                // cleared only after a merge without conflicts, so it stays set while conflicts
-                // await resolution.
+                // cleared after a merge without conflicts or after a failure, so it stays set while
+                // conflicts await resolution.
                 this.rootContext.Set("version-control.merge.running", true);
                 var mergeStatusResult = mergeAction.Merge(gitState.ProjectDirectory, gitState.Branch.FriendlyName, gitSignatureResult.OkValue, GitFastForwardStrategy.DelegateToConflictResolution);
                 if (mergeStatusResult.IsOk)
@@ -84,6 +84,7 @@ namespace Zenranix.Modeler.VersionControl.Operations.Git
                             gitRepositoryService.IsProjectFileConflicted(gitState.ProjectDirectory);
                         if (projectConflictedResult.IsError(out var projectConflictedError))
                         {
+                            this.rootContext.Set("version-control.merge.running", false);
                             return projectConflictedError.AsResultOf("determine whether project file is in conflict state");
                         }
 
@@ -98,6 +99,7 @@ namespace Zenranix.Modeler.VersionControl.Operations.Git
                                 );
                             if (setErrorResult.IsError)
                             {
+                                this.rootContext.Set("version-control.merge.running", false);
                                 return setErrorResult.Map();
                             }
                         }
@@ -108,10 +110,12 @@ namespace Zenranix.Modeler.VersionControl.Operations.Git
                     return NewResult.Ok();
                 }
 
+                this.rootContext.Set("version-control.merge.running", false);
                 return NewResult.Error(mergeStatusResult.ErrorValue);
             }
             catch (Exception ex)
             {
+                this.rootContext.Set("version-control.merge.running", false);
                 return NewResult.Error(new VersionControlError(ex));
             }
         }
