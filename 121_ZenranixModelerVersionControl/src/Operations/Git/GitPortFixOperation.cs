@@ -105,7 +105,7 @@ namespace Zenranix.Modeler.VersionControl.Operations.Git
                     gitMergeState.ProjectFilePath,
                     gitRevision.Hash, signatureResult.OkValue);
 
-                // On a clean finish the flag is not reset here.
+                // On an error the flag is reset here.
                 if (!cherryPickResult.IsOk(out bool isOngoingMerge))
                 {
                     rootContext.Set(IsCherryPickingProperty, false);
@@ -117,6 +117,7 @@ namespace Zenranix.Modeler.VersionControl.Operations.Git
                 if (!isOngoingMerge)
                 {
                     // cherry pick finished without conflicts, everything alright
+                    rootContext.Set(IsCherryPickingProperty, false);
                     return NewResult.Ok();
                 }
 
