@@ -81,7 +81,7 @@ namespace Zenranix.Modeler.VersionControl.RepositoryStatusService
 
             // Only the current checkout folder feeds the branch status feature; queries for other
             // directories leave it unchanged.
-            if (currentLocalCheckoutFolderPath.Equals(workingDirectory))
+            if (string.Equals(currentLocalCheckoutFolderPath, workingDirectory))
                 currentBranchStatusFeature.UpdateWith(counters.inboundCommits, counters.outboundCommits);
 
             return counters;
