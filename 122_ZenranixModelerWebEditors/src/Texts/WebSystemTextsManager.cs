@@ -205,7 +205,10 @@ internal class WebSystemTextsManager : IWebSystemTextsManager
             return Result.Success();
         }
 
-        systemText.CurrentText = newText;
+        UndoManager.Do(projectManager.Project.SystemTextCollection, "edit system text", () =>
+        {
+            systemText.CurrentText = newText;
+        });
         // An edit event fires once per key, only when a user changes an AI-provided text to
         // something different; the key is then dropped.
         if (maiaTranslatedTexts.TryGetValue(key, out var originalTranslation) && originalTranslation != newText)
