@@ -65,6 +65,7 @@ namespace Zenranix.Modeler.WebEditors
 			}
 
 			jw.WriteEndObject();
+			jw.Flush();
 
 			return MemoryStreamUtil.GetStringContent(stream);
 		}
@@ -74,6 +75,7 @@ namespace Zenranix.Modeler.WebEditors
 			using MemoryStream stream = new MemoryStream();
 			using Utf8JsonWriter jw = new Utf8JsonWriter(stream);
 			WriteDependenciesArray(dependencies, jw);
+			jw.Flush();
 
 			return MemoryStreamUtil.GetStringContent(stream);
 		}
@@ -94,6 +96,7 @@ namespace Zenranix.Modeler.WebEditors
 			using MemoryStream stream = new MemoryStream();
 			using Utf8JsonWriter jw = new Utf8JsonWriter(stream);
 			WriteDependency(dependency, jw);
+			jw.Flush();
 
 			return MemoryStreamUtil.GetStringContent(stream);
 		}
