@@ -91,9 +91,14 @@ namespace Zenranix.Modeler.WebUI.Gui.WebServer
             }
             catch (Exception)
             {
-                // Setting the status after the handler has already written output may have no
-                // effect, because headers are sent with the first write.
-                context.Response.StatusCode = 500;
+                try
+                {
+                    context.Response.StatusCode = 500;
+                }
+                catch (InvalidOperationException)
+                {
+                    // Headers were already sent, so the status can no longer be changed.
+                }
             }
 
             context.Response.Close();

@@ -111,7 +111,14 @@ namespace Zenranix.Modeler.WebEditors.WebServer
 			}
 			catch (Exception)
 			{
-				context.Response.StatusCode = 500;
+				try
+				{
+					context.Response.StatusCode = 500;
+				}
+				catch (InvalidOperationException)
+				{
+					// Headers were already sent, so the status can no longer be changed.
+				}
 			}
 
 			context.Response.Close();
