@@ -195,7 +195,7 @@ namespace Zenranix.Modeler.WebUI.Conversions
 			// A part that is already a vertical flow is flattened into the new flow rather than
 			// nested one level deeper.
 			if (oldWidget is VerticalFlow subFlow) {
-				subFlow.Widgets.ForEach(w => verticalFlow.AddWidget(w));
+				subFlow.Widgets.ToArray().ForEach(w => verticalFlow.AddWidget(w));
 			}
 			else {
 				verticalFlow.AddWidget(oldWidget);
