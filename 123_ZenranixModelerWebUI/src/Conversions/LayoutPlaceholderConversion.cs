@@ -54,6 +54,8 @@ namespace Zenranix.Modeler.WebUI.Conversions
                     layout.OldAcceptPlaceholderName = newNameForExisting;
                 if (layout.OldCancelPlaceholderName == newName)
                     layout.OldCancelPlaceholderName = newNameForExisting;
+                if (oldName == newName)
+                    oldName = newNameForExisting;
             }
 
             // The old placeholder is looked up after any clash is resolved, so the new name is
