@@ -61,11 +61,12 @@ namespace Zenranix.Modeler.WebUI.Conversions
 				page.GetAllExpressions().ForEach<(IDocumentObject, MicroflowExpression, Action<MicroflowExpression>)>(delegate((IDocumentObject Container, MicroflowExpression Expression, Action<MicroflowExpression> set) e)
 				{
 					(IDocumentObject item3, MicroflowExpression item, Action<MicroflowExpression> item2) = e;
-					// A lone reference to currentObject outside any entity context meant the page
-					// object, so it is renamed; every other expression only has its old
+					// A reference to currentObject outside any entity context meant the page
+					// object, so it is renamed; every expression has its old
 					// pageParameter variable renamed.
-					bool flag = item.GetReferredVariables().SingleOrDefaultSafe() == "currentObject" && item3.FindEntityContext() == null;
-					item2(item.RenameVariable(flag ? "currentObject" : "pageParameter", parameter.Name));
+					bool flag = item.GetReferredVariables().Contains("currentObject") && item3.FindEntityContext() == null;
+					MicroflowExpression renamed = item.RenameVariable("pageParameter", parameter.Name);
+					item2(flag ? renamed.RenameVariable("currentObject", parameter.Name) : renamed);
 				});
 				// Names of the rewired data views; page variables that point at other widgets must
 				// keep pointing there.
