@@ -49,9 +49,10 @@ namespace Zenranix.Modeler.WebUI.Conversions
 		/// </summary>
 		private static PageVariable ToPageVariable(IPageVariableContainer mapping, LocalIdentifier<EntityWidget> widgetId, bool useAllPages)
 		{
-			return widgetId != null ?
-				new PageVariable(mapping, new LocalIdentifier<Forms.Widgets.Widget>(mapping, widgetId.Name), useAllPages) :
-				PageVariable.GetAvailableFor(mapping).SingleOrDefault(pv => pv.Source == PageVariableSource.FormParameter) ?? new PageVariable(mapping, null, false);
+			if (widgetId != null)
+				return new PageVariable(mapping, new LocalIdentifier<Forms.Widgets.Widget>(mapping, widgetId.Name), useAllPages);
+			var formParameterVariables = PageVariable.GetAvailableFor(mapping).Where(pv => pv.Source == PageVariableSource.FormParameter).Take(2).ToList();
+			return formParameterVariables.Count == 1 ? formParameterVariables[0] : new PageVariable(mapping, null, false);
 		}
 	}
 }
