@@ -35,8 +35,8 @@ namespace Zenranix.Modeler.WebUI.Deployment
       process.StartInfo.EnvironmentVariables["PATH"] = $"{process.StartInfo.WorkingDirectory}{Path.PathSeparator}{process.StartInfo.EnvironmentVariables["PATH"]}";
 
       // Single outputBuilder shared between both Received callbacks.
-      process.OutputDataReceived += (s, e) => outputBuilder.AppendLine(e.Data);
-      process.ErrorDataReceived += (s, e) => outputBuilder.AppendLine(e.Data);
+      process.OutputDataReceived += (s, e) => { lock (outputBuilder) outputBuilder.AppendLine(e.Data); };
+      process.ErrorDataReceived += (s, e) => { lock (outputBuilder) outputBuilder.AppendLine(e.Data); };
 
       process.Start();
 
