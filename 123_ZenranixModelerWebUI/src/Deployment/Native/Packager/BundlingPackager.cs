@@ -74,10 +74,12 @@ namespace Zenranix.Modeler.WebUI.Deployment.Native.Packager
                 HandleNativePackagerEvents(eventArgs, resultTask);
             ErrorDataReceived += (_, eventArgs) =>
                 HandleNativePackagerEvents(eventArgs, resultTask);
-            // Exit only settles the outcome. If no success or error line ever arrived, resultTask
-            // is never set, this await never resumes and the bundle task hangs.
+            // Exit only settles the outcome. Lines can still arrive after Exited, so the rest of
+            // the output is read first; if no success or error line arrived, the run counts as failed.
             Exited += async (_, __) =>
             {
+                process?.WaitForExit();
+                resultTask.TrySetResult(false);
                 if (await resultTask.Task)
                 {
                     bundleTask.SetResult(null);
