@@ -20,13 +20,14 @@ namespace Zenranix.Modeler.WebUI.Deployment
                 modelDirPath = projectDir,
                 widgets = widgets.Select(w => $"{w.Name}@{w.Version}")
             }).Replace("\"", "'");
+            arguments = $"\"{arguments}\"";
 
             return RunCommand("bundler", arguments, projectDir);
         }
 
         public static Zenranix.Modeler.Utility.Result RunInstaller(string projectDir)
         {
-            return RunCommand("installer", projectDir, projectDir);
+            return RunCommand("installer", $"\"{projectDir}\"", projectDir);
         }
 
         private static Result RunCommand(string command, string arguments, string projectDir)
