@@ -105,9 +105,10 @@ namespace Zenranix.Modeler.WebUI.Forms.Actions
                 MicroflowSettings.MicroflowId == null)
                 return null;
 
-            // Resolve is called relative to this action, and its result is used without a null
-            // check.
+            // Resolve is called relative to this action; an unresolved microflow allows no roles.
             var microflow = MicroflowSettings.MicroflowId.Resolve(this);
+            if (microflow == null)
+                return new List<UserRoleIdentifier>();
             return microflow.GetAllowedUserRoleIds();
         }
     }

@@ -65,10 +65,10 @@ namespace Zenranix.Modeler.WebUI.Forms.Common
 		public override IEnumerable<UserRoleIdentifier> GetExportRoles()
 		{
 			// Null when security is off or no microflow is set; otherwise the resolved microflow's
-			// roles.
+			// roles, and none when it no longer resolves.
 			return GetProject().Security.SecurityLevel == SecurityLevel.CheckNothing || MicroflowSettings.MicroflowId == null
 				? null
-				: MicroflowSettings.MicroflowId.Resolve(this).GetAllowedUserRoleIds();
+				: MicroflowSettings.MicroflowId.Resolve(this)?.GetAllowedUserRoleIds() ?? new List<UserRoleIdentifier>();
 		}
 
 		/// <summary>
