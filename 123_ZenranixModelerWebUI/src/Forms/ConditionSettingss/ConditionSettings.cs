@@ -68,7 +68,14 @@ namespace Zenranix.Modeler.WebUI.Forms.ConditionSettingss
                     return "";
                 }
 
-                return AttributePathUtil.ToStringWithStartpoint(Container.FindConditionEntity().Identifier, new AttributePath(Attribute));
+                IEntity entity = Container.FindConditionEntity();
+                IAttr attribute = Attribute;
+                if (entity == null || attribute == null)
+                {
+                    return "";
+                }
+
+                return AttributePathUtil.ToStringWithStartpoint(entity.Identifier, new AttributePath(attribute));
             }
         }
 
