@@ -35,10 +35,12 @@ namespace Zenranix.Modeler.WebUI.Forms.ViewHelpers.CustomViewHelpers {
             var y = startLocation.Y;
             for (var i = 0; i < children.Count; i++) {
                 var size = childSizes[i];
-                // The translation is applied once per child and never reset, so offsets pile up on
-                // the Graphics object.
+                // The translation is applied once per child and restored afterwards, so offsets do
+                // not pile up on the Graphics object.
+                var state = g.Save();
                 g.TranslateTransform(x, y);
                 children[i].SetLocation(g, new Point(x, y));
+                g.Restore(state);
                 y += size.Height;
             }
         }

@@ -44,8 +44,10 @@ namespace Zenranix.Modeler.WebUI.Forms.ViewHelpers.CustomViewHelpers
             {
                 var childSize = childSizes[i];
                 // Because Form editor moves the conainer in a shifted location, we need to move by transform (x,y)
+                var state = g.Save();
                 g.TranslateTransform(cx, cy);
                 children[i].SetLocation(g, new Point(cx, cy));
+                g.Restore(state);
                 cx = cx + childSize.Width;
             }
         }
