@@ -75,7 +75,11 @@ namespace Zenranix.Modeler.WebUI.Forms.ViewHelpers.CustomViewHelpers
             var totalGrow = GetChildSizes(graphics).Select(size => size.grow).ToArray();
             // The width is split in proportion to grow factors and rounded down. For example, 100
             // px with grows 1 and 2 gives 33 and 66, and SetColumnSizes later hands out the 1 px
-            // left over. If every grow is zero, the division is 0/0, which gives NaN.
+            // left over. If every grow is zero, all columns start at 0 and SetColumnSizes spreads the width evenly.
+            if (totalGrow.Sum() == 0)
+            {
+                return new int[totalGrow.Length];
+            }
             return totalGrow.Select(growFactor => (int) System.Math.Floor(maxWidth * (growFactor / totalGrow.Sum()))).ToArray();
         }
 
