@@ -143,6 +143,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets.ReferenceSelecto
 			base.CollectUsages(usages);
 
 			SelectPageSettings.CollectUsages(usages, SelectPageConfig);
+			usages.AddUsage(OnChangeMicroflowSettings, OnChangeMicroflowSettings.MicroflowId, "On change");
 		}
 
 		public override void Check(IProblems problems)
