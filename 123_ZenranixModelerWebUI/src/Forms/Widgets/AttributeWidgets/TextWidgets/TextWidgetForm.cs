@@ -54,8 +54,8 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets.TextWidgets
 				Element.MaxLength.CustomMaxLength = v;
 
 			}).Target(Target.Name);
-			// Evaluated once when the controls are collected; later type changes do not
-			// re-evaluate it.
+			// Evaluated when the controls are collected; a type change rebuilds the form, which
+			// evaluates it again.
 			customControlSpec.Editable(Element.MaxLength.MaxLengthType == MaxLength.MaxLengthTypeEnum.Custom);
 		}
 
