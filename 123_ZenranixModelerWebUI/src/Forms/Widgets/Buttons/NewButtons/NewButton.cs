@@ -180,10 +180,9 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.Buttons.NewButtons
 		public override IEnumerable<UserRoleIdentifier> GetAllowedRoles()
 		{
 			var userRoleIds = PageSettings.Page.GetAllowedUserRoleIds();
-			if (GetProject().Security.SecurityLevel != SecurityLevel.CheckEverything)
+			// With no entity selected yet, the page's roles are returned as for GridNewButton.
+			if (GetProject().Security.SecurityLevel != SecurityLevel.CheckEverything || this.Entity == null)
 				return userRoleIds;
-			// Entity is not checked for null here, so this relies on an entity having been
-			// selected.
 			return this.Entity.AccessRules
 					.Where(accessRule => accessRule.AllowCreate)
 					.SelectMany(rule => GetProject().ComputeAllowedUserRoles(rule.ModuleRoleIds))
