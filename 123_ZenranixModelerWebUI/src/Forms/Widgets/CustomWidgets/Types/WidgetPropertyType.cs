@@ -31,8 +31,8 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets.Types
         private WidgetValueType valueType;
 
         /// <summary>
-        /// Deep equality that includes ValueType. It throws if this ValueType is null, because only
-        /// the second argument is null-tolerant when passed on.
+        /// Deep equality that includes ValueType. Two null ValueTypes count as equal; a null and a
+        /// non-null ValueType do not.
         /// </summary>
         internal bool IsEqualTo(WidgetPropertyType that)
         {
@@ -41,7 +41,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets.Types
                 Caption == that.Caption &&
                 Description == that.Description &&
                 IsDefault == that.IsDefault &&
-                ValueType.IsEqualTo(that.ValueType);
+                (ValueType == null ? that.ValueType == null : ValueType.IsEqualTo(that.ValueType));
         }
 
         public WidgetPropertyType(WidgetObjectType container) : base(container)
