@@ -167,7 +167,8 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets.Types
                    Translations.SequenceEqual(that.Translations, WidgetTypeComparers.translation) &&
                    WidgetTypeComparers.returnType.Equals(ReturnType, that.ReturnType) &&
                    WidgetTypeComparers.objectType.Equals(ObjectType, that.ObjectType) &&
-                   SetLabel == that.SetLabel;
+                   SetLabel == that.SetLabel &&
+                   DefaultType == that.DefaultType;
         }
 
         /// <summary>
