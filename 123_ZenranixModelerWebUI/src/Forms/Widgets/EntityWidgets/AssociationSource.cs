@@ -128,7 +128,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets
         public override bool CheckSecurity(ISecurityCheckInfo info)
         {
             // Paths with steps get a security check starting at the enclosing entity.
-            if (this.EntityPath.HasSteps)
+            if (this.EntityPath != null && this.EntityPath.HasSteps)
                 this.EntityPath.CheckSecurity(info, this, "Entity (path)", this.Container.FindEnclosingEntity());
 
             // Always returns true; any problems are reported through info.
