@@ -538,7 +538,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets
 				{
 					str = "The {0} object is determined by the selection in a grid.";
 				}
-				else if (this.DataSourceType == typeof(GridAssociationSource))
+				else if (this.DataSourceType == typeof(GridAssociationSource) || this.DataSourceType == typeof(ReferenceSetSource))
 				{
 					str = "The objects of the {0} are determined by the association of the enclosing entity.";
 				}
