@@ -116,9 +116,13 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources
 			{
 				return false;
 			}
-			// A set identifier is taken to resolve to a Microflow here; the cast fails if it
+			// A resolved identifier is taken to be a Microflow here; the cast fails if it
 			// resolves to another document type.
 			var microflow = (Microflow)MicroflowSettings.MicroflowId.Resolve(this);
+			if (microflow == null)
+			{
+				return false;
+			}
 			var microflowName = microflow.Identifier.ToString(GetModule());
 			// List and object checks are exclusive: exactly one of the two blocks runs, depending
 			// on the container's shape.
