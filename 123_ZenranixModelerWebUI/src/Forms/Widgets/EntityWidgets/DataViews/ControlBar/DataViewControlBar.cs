@@ -69,9 +69,9 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataViews.ControlBa
 		public override bool InsertButton(int index, ControlBarItem button)
 		{
 			bool result = base.InsertButton(index, button);
-			// A cancel or close button becomes the close button when the base insert returns
-			// false.
-			if (!result && (button is DataViewCancelButton || button is DataViewCloseButton))
+			// A cancel or close button becomes the close button; the base puts it on the bar
+			// whether it inserts (true) or appends (false).
+			if (button is DataViewCancelButton || button is DataViewCloseButton)
 				CloseButton = button;
 			return result;
 		}
