@@ -74,7 +74,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.Contro
         internal void Check(IProblems problems, IEntity entity)
         {
             var thisEntity = entityId.Resolve(this);
-            if ((thisEntity == entity || !thisEntity.IsSpecializationOf(entity)))
+            if ((thisEntity == null || thisEntity == entity || !thisEntity.IsSpecializationOf(entity)))
             {
                 problems.AddError(ProblemDescriptions.CE0499__ENTITY_NOT_SPECIALIZATION_OF_ENTITY((EntityId).ToString(), (entity.Identifier).ToString())).At(this, $"Page for specialization '{EntityId}'");
             }
