@@ -135,7 +135,8 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.Buttons.MicroflowButtons
 		}
 
 		public override IEnumerable<UserRoleIdentifier> GetAllowedRoles() {
-			return OnClickMicroflowSettings.MicroflowId.Resolve(this).GetAllowedUserRoleIds();
+			var microflow = OnClickMicroflowSettings.MicroflowId.Resolve(this);
+			return microflow == null ? new UserRoleIdentifier[0] : microflow.GetAllowedUserRoleIds();
 		}
 
 		public override string GetHelpPageName() {

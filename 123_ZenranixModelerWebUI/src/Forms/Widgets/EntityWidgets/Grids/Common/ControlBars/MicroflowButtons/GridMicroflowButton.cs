@@ -113,15 +113,15 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.Contro
             if (!base.CheckSecurity(info))
                 return false;
 
-            // Unlike the data view button, there is no null check on the resolved microflow before
-            // it is used.
+            // OverlapsWithUserRole is false for a microflow that does not resolve, so the check fails.
             var microflow = OnClickMicroflowSettings.MicroflowId.Resolve(this);
             return microflow.OverlapsWithUserRole(info.UserRole);
         }
 
 		public override IEnumerable<UserRoleIdentifier> GetAllowedRoles()
 		{
-			return OnClickMicroflowSettings.MicroflowId.Resolve(this).GetAllowedUserRoleIds();
+			var microflow = OnClickMicroflowSettings.MicroflowId.Resolve(this);
+			return microflow == null ? new UserRoleIdentifier[0] : microflow.GetAllowedUserRoleIds();
 		}
 
         /// <summary>
