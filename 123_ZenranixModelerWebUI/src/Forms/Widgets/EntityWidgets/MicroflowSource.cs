@@ -87,6 +87,10 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets
             }
             
             IMicroflow microflow = this.MicroflowSettings.MicroflowId.Resolve(this);
+            if (microflow == null)
+            {
+                return false;
+            }
             var microflowIdString = microflow.Identifier.ToString(GetModule());
 
             // A list container needs a list return type and an object container needs an object,
