@@ -431,7 +431,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.GenericTable
             SplitRows(table, toRowIndex);
 
             // then insert
-            table.InsertRow(toRowIndex, row, cells); 
+            table.InsertRow(Math.Min(toRowIndex, table.RowCount), row, cells); 
         }
 
         private static void SplitRows(Table table, int toRowIndex)
