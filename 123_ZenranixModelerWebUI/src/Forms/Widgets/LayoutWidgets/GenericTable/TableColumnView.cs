@@ -113,7 +113,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.GenericTable
 
         public override IEnumerable<Widget> GetContainedWidgets()
         {
-            return cells.SelectMany(c => c.GetAllStorageObjects<Widget>());
+            return cells.Distinct().SelectMany(c => c.GetAllStorageObjects<Widget>());
         }
 
         public override string GetDescription(bool includeName, bool lower, bool includeContainer)

@@ -89,7 +89,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.Tables
 
         public override IEnumerable<Widget> GetContainedWidgets()
         {
-            return cells.SelectMany(c => c.GetAllStorageObjects<Widget>());
+            return cells.Distinct().SelectMany(c => c.GetAllStorageObjects<Widget>());
         }
 
         public override string GetCustomDescription(DescriptionType descriptionType)
