@@ -461,6 +461,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.Tables
             TableRow row = table.Rows[fromRowIndex];
             List<TableCell> cells = table.GetRowCells(fromRowIndex).ToList();
             table.DeleteRow(fromRowIndex);
+            toRowIndex = Math.Min(toRowIndex, table.RowCount);
             table.SplitRows(toRowIndex);
             table.InsertRow(toRowIndex, row, cells);
         }
