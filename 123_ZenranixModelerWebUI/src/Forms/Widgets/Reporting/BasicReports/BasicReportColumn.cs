@@ -188,12 +188,17 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.Reporting.BasicReports
 			{
 				double scale = 100.0 / (double)totalWidth;
 				int remaining = 100;
+				int lastIndex = columns.Count - 1;
+				while (columns[lastIndex].Width == 0)
+				{
+					lastIndex--;
+				}
 				for (int i = 0; i < columns.Count; i++)
 				{
-					// Each scaled width is truncated, so the last column takes whatever remains,
-					// which keeps the sum at 100. For example, widths 0, 30, 50 give a scale of
-					// 1.25, producing 0, 37 and then 100 - 37 = 63.
-					if (i == columns.Count - 1)
+					// Each scaled width is truncated, so the last non-zero column takes whatever
+					// remains, which keeps the sum at 100. For example, widths 0, 30, 50 give a
+					// scale of 1.25, producing 0, 37 and then 100 - 37 = 63.
+					if (i == lastIndex)
 					{
 						columns[i].Width = remaining;
 						continue;
