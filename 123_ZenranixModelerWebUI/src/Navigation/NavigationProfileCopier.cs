@@ -40,9 +40,9 @@ namespace Zenranix.Modeler.WebUI.Navigation
         private static void CopyOfflineEnabled(NavigationProfile sourceProfile, NavigationProfile destinationProfile)
         {
             var navigation = sourceProfile.GetProject().GetNavigation();
-            // The hybrid phone profile keeps its offline flag in the "6" property; every other
+            // The hybrid phone and tablet profiles keep their offline flag in the "6" property; every other
             // destination uses the plain one.
-            if (destinationProfile == navigation.OldHybridPhoneProfile6)
+            if (destinationProfile == navigation.OldHybridPhoneProfile6 || destinationProfile == navigation.OldHybridTabletProfile6)
                 destinationProfile.OldOfflineEnabled6 = IsOfflineEnabled(sourceProfile);
             else destinationProfile.OldOfflineEnabled = IsOfflineEnabled(sourceProfile);
         }
