@@ -180,13 +180,13 @@ namespace Zenranix.Modeler.WebUI.Export
 					}
 
 					var attr = attributePathContainer.AttributePath.Resolve(attributePathContainer);
-					if (attr.Type is AutoNumberAttributeType)
+					if (attr != null && attr.Type is AutoNumberAttributeType)
 					{
 						RecordError(trace, "AutoNumber attributes cannot be used {0}.", OFFLINE_PAGE_TEXT)
 							.At(attributePathContainer);
 					}
 
-					if (attr.IsCalculated)
+					if (attr != null && attr.IsCalculated)
 					{
 						RecordError(trace, "Calculated attributes cannot be used {0}.", OFFLINE_PAGE_TEXT)
 							.At(attributePathContainer);

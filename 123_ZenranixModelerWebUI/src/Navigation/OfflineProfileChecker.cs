@@ -203,12 +203,12 @@ namespace Zenranix.Modeler.WebUI.Navigation
                     // The path is resolved relative to the widget itself, to find the final
                     // attribute's type and whether it is calculated.
                     var attr = hasAttributePath.AttributePath.Resolve(hasAttributePath);
-                    if (attr.Type is AutoNumberAttributeType)
+                    if (attr != null && attr.Type is AutoNumberAttributeType)
                     {
                         RecordError(trace, "AutoNumber attributes cannot be used {0}.", OFFLINE_PAGE_TEXT).At(hasAttributePath);
                     }
 
-                    if (attr.IsCalculated)
+                    if (attr != null && attr.IsCalculated)
                     {
                         RecordError(trace, "Calculated attributes cannot be used {0}.", OFFLINE_PAGE_TEXT).At(hasAttributePath);
                     }
