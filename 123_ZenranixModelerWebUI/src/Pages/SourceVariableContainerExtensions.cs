@@ -267,7 +267,7 @@ namespace Zenranix.Modeler.WebUI.Pages {
 				}
 			}
 			// Also reached with valid storage. At most one problem is reported per call.
-			if (currentRaw == null && container.ContainsPageVariable) {
+			if (currentRaw == null && container.ContainsPageVariable && container.DeriveSourceVariable() == null) {
 				AddMissingSourceVariableError(container, addError);
 				return false;
 			}
