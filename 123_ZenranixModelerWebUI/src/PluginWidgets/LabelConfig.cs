@@ -32,9 +32,9 @@ namespace Zenranix.Modeler.WebUI.PluginWidgets
         {
             writer.WriteProperty("widget", "com.zenranix.widget.core.FormGroup");
             writer.WriteStartObjectProperty("props");
-            // The caption is resolved for the export language, so a null CaptionText cannot reach
-            // this call.
-            writer.WriteProperty("caption", CaptionText.Get(context.LanguageCode));
+            // The caption is resolved for the export language; an unset caption is written as
+            // null.
+            writer.WriteProperty("caption", CaptionText?.Get(context.LanguageCode));
             writer.WriteProperty("width", Width);
             writer.WriteProperty("hasWrapperNode", HasWrapperNode);
             writer.WriteEndObject();
