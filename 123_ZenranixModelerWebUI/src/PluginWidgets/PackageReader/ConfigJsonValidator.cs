@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Zenranix.Modeler.Utility;
@@ -217,9 +218,9 @@ namespace Zenranix.Modeler.WebUI.PluginWidgets.PackageReader
         private static void VerifyFractionValue(JProperty p)
         {
             string value = p.Value.Value<string>();
-            // float.TryParse uses the current culture, so the decimal separator in the token text
-            // depends on the machine's settings.
-            if (!float.TryParse(value, out _))
+            // The token text is invariant-formatted, so it is parsed with the invariant culture
+            // regardless of the machine's settings.
+            if (!float.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out _))
             {
                 throw new NumericOverflowException(value, float.MinValue.ToString(), float.MaxValue.ToString());
             }
