@@ -128,10 +128,8 @@ namespace Zenranix.Modeler.WebUI.Util.PluggableWidgets
                         {
                             if (jsonNode.GetValueKind() == JsonValueKind.String)
                             {
-                                // The string must name a CustomWidgetSelectionType member; what
-                                // EnumUtil.Parse does with other text is decided outside this
-                                // method.
-                                property.Value.Selection = EnumUtil.Parse<CustomWidgetSelectionType>(jsonNode.GetValue<string>());
+                                // The string is stored as the enumeration key.
+                                property.Value.PrimitiveValue = jsonNode.GetValue<string>();
                             }
 
                             break;
