@@ -127,10 +127,9 @@ namespace Zenranix.Modeler.WebUI.Util.WidgetConverter
                     // kept out of the conversion list.
                     if (string.IsNullOrEmpty(mapItem.TargetKey))
                     {
-                        return; // same as continue in forEach
+                        // nothing to convert; failures are still reported below
                     }
-
-                    if (TargetPropertyExists(converter.GetTargetType(), mapItem))
+                    else if (TargetPropertyExists(converter.GetTargetType(), mapItem))
                     {
                         convertList.Add(mapItem);
                     }
