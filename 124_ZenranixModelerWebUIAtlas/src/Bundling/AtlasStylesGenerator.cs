@@ -163,7 +163,7 @@ namespace Zenranix.Modeler.WebUI.Atlas.Bundling
             {
                 var layerModuleStylesFile = AtlasLocations.GetStylesFile(module, SupportedPlatform.All);
                 // A module with no styles file gets no layer at all, not an empty one.
-                if (!fileSystem.FileExists(layerModuleStylesFile))
+                if (!IsNotExcludedFromGeneration(module) || !fileSystem.FileExists(layerModuleStylesFile))
                     continue;
 
                 layers.Add(module.Name);
