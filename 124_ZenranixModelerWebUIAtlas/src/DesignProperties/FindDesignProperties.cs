@@ -68,8 +68,12 @@ namespace Zenranix.Modeler.WebUI.Atlas.DesignProperties
         private void CollectPlatformControls(IGroup group)
         {
             var platforms = designProperties.Select(d => d.Platform).ToSet();
+            if (!platforms.Contains(selectedPlatform))
+            {
+                selectedPlatform = platforms.First();
+            }
             // The platform choice is only shown when properties exist for more than one platform;
-            // otherwise the default of Web stays in effect.
+            // otherwise the only platform that has properties stays in effect.
             if (platforms.Count > 1)
             {
                 group
