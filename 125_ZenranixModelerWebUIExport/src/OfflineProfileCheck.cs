@@ -327,10 +327,10 @@ namespace Zenranix.Modeler.WebUI.Export
                     errorLocator(RecordError(trace, ProblemDescriptions.CE6899__REACHABLE_PERSISTABLE_ENTITIES_FROM_NONPERSISTABLE_ARE_NOT_ALLOWED_AS_RETURN_TYPE_IN_MICROFLOW_FROM_NANOFLOW_CALLS(
                         entity.FullName, GetEntityPathFromSteps(path)))));
 
-                // Returns true when forbidden paths exist. This is the reverse of the persistable
+                // Returns true only when no forbidden paths exist, in line with the persistable
                 // branch above, which returns false. CheckMicroflowSignature combines this value
                 // with the parameter check, so callers see true only when both checks return true.
-                return forbiddenNavigationPaths.Any();
+                return !forbiddenNavigationPaths.Any();
             }
 
             private bool CheckMicroflowCallParameters(IMicroflow microflow, Trace trace, Action<IProblem> errorLocator)
@@ -478,9 +478,9 @@ namespace Zenranix.Modeler.WebUI.Export
                 if (widgetValue.MicroflowId != null)
                 {
                     IMicroflow microflow = widgetValue.MicroflowId.Resolve(widgetValue);
-                    // Stops at this value when the signature check returns true. When it returns
-                    // false, the XPath and data source checks still run.
-                    if (CheckMicroflowSignature(microflow, trace, widgetValue, widgetValue.GetFullCaption()))
+                    // Stops at this value when the signature check returns false. When it returns
+                    // true, the XPath and data source checks still run.
+                    if (!CheckMicroflowSignature(microflow, trace, widgetValue, widgetValue.GetFullCaption()))
                     {
                         return false;
                     }
