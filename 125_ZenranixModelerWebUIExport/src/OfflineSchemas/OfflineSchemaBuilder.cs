@@ -47,14 +47,13 @@ namespace Zenranix.Modeler.WebUI.Export.OfflineSchemas
 
             // Build Required Indexes Table
             var dataSources = widgets.Select(ew => ew.DataSource).ToArray();
-            // Indexes come only from database sources with a path; Single() throws if such a path
-            // has more than one step, so multi-step paths are not supported here. Each entry maps
-            // an entity to the association names that reach it.
+            // Indexes come only from database sources with a path; only the first step of each
+            // path is used. Each entry maps an entity to the association names that reach it.
             var requiredIndexes =
                 dataSources
                     .OfType<OfflineDatabaseSource>()
                     .Where(source => source.EntityPath.HasSteps)
-                    .Select(source => source.EntityPath.Steps.Single())  // Only the first step is required for the indexes
+                    .Select(source => source.EntityPath.Steps.First())  // Only the first step is required for the indexes
                     .Select(step => new { entity = step.EntityId, referencedFrom = step.AssociationId.FullName })
                     .GroupBy(x => x.entity)
                     .ToDictionary(x => x.Key, x => x.Select(y => y.referencedFrom).ToArray());
