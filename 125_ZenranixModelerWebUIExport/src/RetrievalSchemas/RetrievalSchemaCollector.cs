@@ -138,7 +138,7 @@ public class RetrievalSchemaCollector : IRetrievalSchemaCollector
   {
     // Partial retrieval is reported exactly when the schema comes back with attribute paths. That
     // happens only on the partial branch or when FinalizeSchema does not force full objects.
-    var (_, attributePaths) = CollectSchema( dataSource?.Container, dataSource );
+    var (_, attributePaths) = CollectSchema( dataSource?.Container, dataSource, dataSource?.ForceFullObjects ?? false );
     return attributePaths.Any();
   }
 
@@ -602,6 +602,7 @@ public class RetrievalSchemaCollector : IRetrievalSchemaCollector
 
           this.EntityPaths.AddRange( visitor.EntityPaths );
           this.AttributePaths.AddRange( visitor.AttributePaths );
+          this.AssociationOnlyPaths.AddRange( visitor.AssociationOnlyPaths );
           this.RequiresFullObjects |= visitor.RequiresFullObjects;
         } );
     }
