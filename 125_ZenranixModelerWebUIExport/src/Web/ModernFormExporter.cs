@@ -96,10 +96,11 @@ namespace Zenranix.Modeler.WebUI.Export.Web
             fileSystem.CreateDirectory(WebUILocations.GetNanoflowsDirectory(project));
             bool enableScopedSeleniumClasses = ShouldEnableScopedSeleniumClasses(project);
 
-            // On a full export the counter restarts, but shortIds is not cleared, so forms already
-            // mapped keep their old numbers and only new forms get numbers from 0.
+            // On a full export the counter restarts and shortIds is cleared, so every form gets a
+            // fresh number from 0.
             if (!updateRunningProject)
             {
+                shortIds.Clear();
                 nextShortId = -1;
             }
 
