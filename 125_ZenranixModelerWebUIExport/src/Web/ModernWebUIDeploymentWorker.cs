@@ -362,7 +362,7 @@ namespace Zenranix.Modeler.WebUI.Export.Web
                 bool updateRunningProject = settings.Mode == DeploymentMode.UpdateRunningProject;
                 // Materialized once so the comparison and the stored snapshot see the same
                 // packages.
-                var usedWidgetPackages = ProjectUtil.GetUsedWidgetPackages(project, SupportedPlatform.Native).ToArray();
+                var usedWidgetPackages = ProjectUtil.GetUsedWidgetPackages(project, SupportedPlatform.Web).ToArray();
                 // SequenceEqual is order-sensitive, so reordered packages count as a change.
                 // Skipping reports 0 widgets exported.
                 if (updateRunningProject && usedWidgetPackages.SequenceEqual(lastDeployedWidgets))
