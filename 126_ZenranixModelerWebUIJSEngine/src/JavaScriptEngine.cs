@@ -202,7 +202,8 @@ namespace Zenranix.Modeler.WebUI.JSEngine
                 if (data.IsArray())
                     return data.AsArray().GetEnumerator().AsEnumerable().Select(ParseData).Separated(", ");
 
-                return engine.Json.Stringify(JsValue.Null, new[] {data}).AsString();
+                var json = engine.Json.Stringify(JsValue.Null, new[] {data});
+                return json.IsUndefined() ? data.ToString() : json.AsString();
             }
         }
     }

@@ -79,7 +79,8 @@ namespace Zenranix.Modeler.WebUI.JSEngine.Execution
                 return data.AsArray().Select(ParseData).Separated(", ");
             }
 
-            return new JsonSerializer(this.engine).Serialize(data, JsValue.Undefined, JsValue.Undefined).AsString();
+            var json = new JsonSerializer(this.engine).Serialize(data, JsValue.Undefined, JsValue.Undefined);
+            return json.IsUndefined() ? data.ToString() : json.AsString();
         }
     }
 
