@@ -264,7 +264,7 @@ namespace Zenranix.Modeler.WebUI.JSEngine.Manager
             }
 
             ClearHiddenObjectProperties(customWidget.Object, visibleInDesktop.Value.AllPropertyKeys(), visibleInWeb.Value.AllPropertyKeys());
-            ClearHiddenSubObjectProperties(element, visibleInDesktop.Value, visibleInWeb.Value);
+            ClearHiddenSubObjectProperties(customWidget.Object, visibleInDesktop.Value, visibleInWeb.Value);
         }
 
         public Option<CustomWidgetPropertyVisibility> GetAllVisibleProperties(CustomWidget widget)
