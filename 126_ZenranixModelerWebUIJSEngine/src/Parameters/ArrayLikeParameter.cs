@@ -57,7 +57,7 @@ namespace Zenranix.Modeler.WebUI.JSEngine.Parameters
 
         public override int GetHashCode()
         {
-            return values.GetHashCode();
+            return values.Aggregate(17, (hash, value) => unchecked(hash * 31 + (value != null ? value.GetHashCode() : 0)));
         }
 
         #endregion
