@@ -98,7 +98,7 @@ namespace Zenranix.Modeler.WebUI.JSEngine.Parameters
 
         public override int GetHashCode()
         {
-            return dictionary.GetHashCode();
+            return dictionary.Count;
         }
 
         /// <summary>
