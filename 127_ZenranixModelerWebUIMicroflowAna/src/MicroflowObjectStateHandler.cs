@@ -153,10 +153,10 @@ namespace Zenranix.Modeler.WebUI.MicroflowAnalyzer {
         }
 
         private static void HandleChangeListAction(ChangeListAction changeListAction, StatefulMicroflowContext context) {
-            // Only Add and Remove can bring stateful members into the list; other list changes
+            // Only Add, Remove and Set can bring stateful members into the list; other list changes
             // leave its state as it is.
-            if (changeListAction.Type == ChangeListActionOperation.Add || changeListAction.Type == ChangeListActionOperation.Remove) {
-                // "Add" or "Remove" action
+            if (changeListAction.Type == ChangeListActionOperation.Add || changeListAction.Type == ChangeListActionOperation.Remove || changeListAction.Type == ChangeListActionOperation.Set) {
+                // "Add", "Remove" or "Set" action
                 // any stateful variable on the right hand side considered stateful member/list added to the list
                 if (changeListAction.Value.GetReferredVariables().Any(context.IsStateful)) {
                     context.MarkStateful(changeListAction.ChangeVariableName);
