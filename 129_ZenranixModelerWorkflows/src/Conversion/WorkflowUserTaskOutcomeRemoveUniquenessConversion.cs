@@ -14,7 +14,7 @@ namespace Zenranix.Modeler.Workflows.Conversion
 {
     /// <summary>
     /// Gives each old user task's outcomes a Value derived from OldCaption, then points page and
-    /// microflow outcome actions at that caption.
+    /// microflow outcome actions at that Value.
     /// </summary>
     internal class WorkflowUserTaskOutcomeRemoveUniquenessConversion : OneTimeConversionBase
     {
@@ -51,10 +51,9 @@ namespace Zenranix.Modeler.Workflows.Conversion
                 foreach (SetTaskOutcomeClientAction setTaskOutcomeClientAction in page.GetAllStorageObjects<SetTaskOutcomeClientAction>())
                 {
                     UserTaskOutcome outcome = setTaskOutcomeClientAction.OldOutcomeId.Resolve(setTaskOutcomeClientAction);
-                    // The action takes the raw OldCaption, not the uniquified Value, so with
-                    // duplicate captions it can differ from the outcome's Value. An unresolved
+                    // The action takes the outcome's uniquified Value. An unresolved
                     // outcome gives null.
-                    setTaskOutcomeClientAction.OutcomeValue = outcome?.OldCaption;
+                    setTaskOutcomeClientAction.OutcomeValue = outcome?.Value;
                 }
             }
             
@@ -65,7 +64,7 @@ namespace Zenranix.Modeler.Workflows.Conversion
                 foreach (SetTaskOutcomeAction setTaskOutcomeAction in microflow.GetAllStorageObjects<SetTaskOutcomeAction>())
                 {
                     UserTaskOutcome outcome = setTaskOutcomeAction.OldOutcomeId.Resolve(setTaskOutcomeAction);
-                    setTaskOutcomeAction.OutcomeValue = outcome?.OldCaption;
+                    setTaskOutcomeAction.OutcomeValue = outcome?.Value;
                 }
             }
         }
