@@ -225,11 +225,11 @@ namespace Zenranix.Modeler.Workflows.Model
 				IEntity parameterEntity = Container.GetWorkflow().ParameterEntity.Value;
 				var userTaskEntity = WorkflowDataTypes.UserTask.EntityId;
 				var workflowEntity = WorkflowDataTypes.Workflow.EntityId;
-				// SingleOrDefault throws if more than one page parameter accepts the same type, so
-				// a page with two such parameters fails here.
-				PageParameter userTaskParameter = parameters.SingleOrDefault(x => DataType.Object(userTaskEntity).CanBeUsedAs(this, x.Type));
-				PageParameter parameterEntityParameter = parameters.SingleOrDefault(x => DataType.Object(parameterEntity).CanBeUsedAs(this, x.Type));
-				PageParameter workflowParameter = parameters.SingleOrDefault(x => DataType.Object(workflowEntity).CanBeUsedAs(this, x.Type));
+				// FirstOrDefault takes the first page parameter that accepts the type, so a page
+				// with two such parameters maps only the first one.
+				PageParameter userTaskParameter = parameters.FirstOrDefault(x => DataType.Object(userTaskEntity).CanBeUsedAs(this, x.Type));
+				PageParameter parameterEntityParameter = parameters.FirstOrDefault(x => DataType.Object(parameterEntity).CanBeUsedAs(this, x.Type));
+				PageParameter workflowParameter = parameters.FirstOrDefault(x => DataType.Object(workflowEntity).CanBeUsedAs(this, x.Type));
 				var result = new List<PageParameterMapping>();
 				// The task mapping only applies when the container is a user task; other elements
 				// skip it even when the page has a matching parameter.
