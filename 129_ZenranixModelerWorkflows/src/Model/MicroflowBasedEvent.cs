@@ -96,18 +96,28 @@ namespace Zenranix.Modeler.Workflows.Model
 		}
 
 		/// <summary>
-		/// This requires a resolved microflow with exactly one parameter fitting each expected
-		/// type, which holds once Check reports no error. Otherwise Single throws
-		/// InvalidOperationException.
+		/// Without a resolved microflow or a workflow context entity the list is empty, and so it
+		/// is when a parameter for an expected type is missing, which Check reports. Otherwise the
+		/// first parameter fitting each expected type is mapped.
 		/// </summary>
 		private IList<MicroflowCallParameterMapping> GetParameterMappings()
 		{
 			return UndoManager.JustDo(this, delegate
 			{
-				IList<IMicroflowParameter> parameters = Microflow.GetParameters();
-				DomainModels.IEntity parameterEntity = (base.Container as UserTaskActivity).GetWorkflow().ParameterEntity.Value;
-				IMicroflowParameter parameterUserTask = parameters.Single((IMicroflowParameter x) => WorkflowDataTypes.UserTask.CanBeUsedAs(this, ((ICallableDocumentParameter)x).Type));
-				IMicroflowParameter parameterWorkflowContext = parameters.Single((IMicroflowParameter x) => DataType.Object(parameterEntity).CanBeUsedAs(this, ((ICallableDocumentParameter)x).Type));
+				IMicroflow microflow = Microflow;
+				Workflow workflow = (base.Container as UserTaskActivity).GetWorkflow();
+				if (microflow == null || workflow.ParameterEntity.IsNone())
+				{
+					return new List<MicroflowCallParameterMapping>();
+				}
+				IList<IMicroflowParameter> parameters = microflow.GetParameters();
+				DomainModels.IEntity parameterEntity = workflow.ParameterEntity.Value;
+				IMicroflowParameter parameterUserTask = parameters.FirstOrDefault((IMicroflowParameter x) => WorkflowDataTypes.UserTask.CanBeUsedAs(this, ((ICallableDocumentParameter)x).Type));
+				IMicroflowParameter parameterWorkflowContext = parameters.FirstOrDefault((IMicroflowParameter x) => DataType.Object(parameterEntity).CanBeUsedAs(this, ((ICallableDocumentParameter)x).Type));
+				if (parameterUserTask == null || parameterWorkflowContext == null)
+				{
+					return new List<MicroflowCallParameterMapping>();
+				}
 				List<MicroflowCallParameterMapping> list = new List<MicroflowCallParameterMapping>();
 				// $CurrentTask feeds the UserTask parameter, and $WorkflowContext feeds the
 				// context-entity parameter below.
