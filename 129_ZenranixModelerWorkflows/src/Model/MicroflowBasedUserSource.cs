@@ -105,32 +105,43 @@ namespace Zenranix.Modeler.Workflows.Model
 		}
 
 		/// <summary>
-		/// This requires Single to find exactly one Workflow parameter and exactly one
-		/// context-entity parameter, otherwise it throws InvalidOperationException. It also
-		/// requires Microflow to resolve.
+		/// A mapping is added for the first Workflow parameter and the first context-entity
+		/// parameter that are found. When Microflow or the workflow's context entity does not resolve,
+		/// the list is empty.
 		/// </summary>
 		private IList<MicroflowCallParameterMapping> GetParameterMappings()
 		{
 			return UndoManager.JustDo(this, delegate
 			{
-				IList<IMicroflowParameter> parameters = Microflow.GetParameters();
+				IMicroflow microflow = Microflow;
 				Workflow workflow = base.Container.GetWorkflow();
+				if (microflow == null || workflow.ParameterEntity.IsNone())
+				{
+					return new List<MicroflowCallParameterMapping>();
+				}
+				IList<IMicroflowParameter> parameters = microflow.GetParameters();
 				IEntity parameterEntity = workflow.ParameterEntity.Value;
-				IMicroflowParameter parameterWorkflow = parameters.Single((IMicroflowParameter x) => WorkflowDataTypes.Workflow.CanBeUsedAs(this, ((ICallableDocumentParameter)x).Type));
-				IMicroflowParameter parameterWorkflowContext = parameters.Single((IMicroflowParameter x) => DataType.Object(parameterEntity).CanBeUsedAs(this, ((ICallableDocumentParameter)x).Type));
+				IMicroflowParameter parameterWorkflow = parameters.FirstOrDefault((IMicroflowParameter x) => WorkflowDataTypes.Workflow.CanBeUsedAs(this, ((ICallableDocumentParameter)x).Type));
+				IMicroflowParameter parameterWorkflowContext = parameters.FirstOrDefault((IMicroflowParameter x) => DataType.Object(parameterEntity).CanBeUsedAs(this, ((ICallableDocumentParameter)x).Type));
 				List<MicroflowCallParameterMapping> list = new List<MicroflowCallParameterMapping>();
 				// $WorkflowInstance feeds the Workflow parameter, and $WorkflowContext feeds the
 				// context-entity parameter.
-				list.Add(new MicroflowCallParameterMapping(this)
+				if (parameterWorkflow != null)
 				{
-					ParameterId = (MicroflowParameterIdentifier)parameterWorkflow.Identifier,
-					Expression = MicroflowExpression.FromString("$WorkflowInstance")
-				});
-				list.Add(new MicroflowCallParameterMapping(this)
+					list.Add(new MicroflowCallParameterMapping(this)
+					{
+						ParameterId = (MicroflowParameterIdentifier)parameterWorkflow.Identifier,
+						Expression = MicroflowExpression.FromString("$WorkflowInstance")
+					});
+				}
+				if (parameterWorkflowContext != null)
 				{
-					ParameterId = (MicroflowParameterIdentifier)parameterWorkflowContext.Identifier,
-					Expression = MicroflowExpression.FromString("$WorkflowContext")
-				});
+					list.Add(new MicroflowCallParameterMapping(this)
+					{
+						ParameterId = (MicroflowParameterIdentifier)parameterWorkflowContext.Identifier,
+						Expression = MicroflowExpression.FromString("$WorkflowContext")
+					});
+				}
 				return list;
 			});
 		}
