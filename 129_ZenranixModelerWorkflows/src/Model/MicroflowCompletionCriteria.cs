@@ -105,8 +105,8 @@ namespace Zenranix.Modeler.Workflows.Model
 
             IList<IMicroflowParameter> parameters = Microflow.GetParameters();
 
-            // Each accepted type may match at most one parameter, because GetParameter uses
-            // SingleOrDefault, which throws when two parameters match the same type.
+            // Each accepted type may match at most one parameter, because GetParameter maps no
+            // parameter when two parameters match the same type.
             bool validUpToOptionalParameterTypes = allParameterTypes
                .All(t => parameters.Count(p => t.CanBeUsedAs(this.Microflow, p.Type)) <= 1);
 
@@ -164,8 +164,10 @@ namespace Zenranix.Modeler.Workflows.Model
 
         private Option<IMicroflowParameter> GetParameter(DataType parameterType)
         {
-            return Option.From(Microflow.GetParameters()
-               .SingleOrDefault(x => parameterType.CanBeUsedAs(this, x.Type)));
+            // No microflow, more than one parameter accepting the type, or no match, yields None.
+            var matches = (Microflow?.GetParameters() ?? new List<IMicroflowParameter>())
+               .Where(x => parameterType.CanBeUsedAs(this, x.Type)).ToList();
+            return Option.From(matches.Count == 1 ? matches[0] : null);
         }
 
         private MicroflowCallParameterMapping ToParameterMapping(IMicroflowParameter parameter, string variableName)

@@ -70,12 +70,12 @@ namespace Zenranix.Modeler.Workflows.Model
         }
 
         /// <summary>
-        /// Assumes Microflow resolves. Check reaches this only after HasValidMicroflowConfiguration
-        /// has found the microflow.
+        /// Returns no parameters when Microflow does not resolve. Check reaches this only after
+        /// HasValidMicroflowConfiguration has found the microflow.
         /// </summary>
         private IList<IMicroflowParameter> GetParameters()
         {
-            return Microflow.GetParameters();
+            return Microflow?.GetParameters() ?? new List<IMicroflowParameter>();
         }
 
         /// <summary>
@@ -99,9 +99,9 @@ namespace Zenranix.Modeler.Workflows.Model
 
         private Option<IMicroflowParameter> GetParameter(DataType parameterType)
         {
-            // SingleOrDefault throws when more than one parameter accepts the type. No match
-            // yields None.
-            return Option.From(GetParameters().SingleOrDefault(x => parameterType.CanBeUsedAs(this, x.Type)));
+            // More than one parameter accepting the type, or no match, yields None.
+            var matches = GetParameters().Where(x => parameterType.CanBeUsedAs(this, x.Type)).ToList();
+            return Option.From(matches.Count == 1 ? matches[0] : null);
         }
 
         private MicroflowCallParameterMapping ToParameterMapping(IMicroflowParameter parameter, string variableName)
