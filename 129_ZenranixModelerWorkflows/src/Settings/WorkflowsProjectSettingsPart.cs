@@ -55,11 +55,11 @@ namespace Zenranix.Modeler.Workflows.Settings
         }
 
         /// <summary>
-        /// The handlers are kept by reference, not by containment.
+        /// The handlers are kept by containment, not by reference.
         /// </summary>
         private readonly UndoAwareList<WorkflowEventHandler> onWorkflowEvent;
 
-        [ModelProperty( "OnWorkflowEvent", RetentionType.Reference, SdkName = "onWorkflowEvent" )]
+        [ModelProperty( "OnWorkflowEvent", RetentionType.Containment, SdkName = "onWorkflowEvent" )]
         public IList<WorkflowEventHandler> OnWorkflowEvent => this.onWorkflowEvent;
 
         /// <summary>
