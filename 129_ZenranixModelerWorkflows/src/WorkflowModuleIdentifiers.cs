@@ -176,7 +176,7 @@ namespace Zenranix.Modeler.Workflows
         /// </summary>
         public static readonly EntityIdentifier WorkflowActivityRecord = EntityIdentifier.FromString("System.WorkflowActivityRecord");
         public static readonly AttributeIdentifier WorkflowActivityRecordActivityKey = new AttributeIdentifier(WorkflowActivityRecord, "ActivityKey");
-        public static readonly AttributeIdentifier WorkflowActivityRecordPreviousActivityKey = new AttributeIdentifier(WorkflowActivityRecord, "ActivityKey");
+        public static readonly AttributeIdentifier WorkflowActivityRecordPreviousActivityKey = new AttributeIdentifier(WorkflowActivityRecord, "PreviousActivityKey");
         public static readonly AttributeIdentifier WorkflowActivityRecordCaption = new AttributeIdentifier(WorkflowActivityRecord, "Caption");
         /// <summary>
         /// The field names here do not always match the member names. WorkflowActivityRecordType
