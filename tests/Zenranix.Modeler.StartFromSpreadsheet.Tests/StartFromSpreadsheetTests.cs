@@ -150,4 +150,15 @@ public class StartFromSpreadsheetTests
         Assert.Equal((220, 145), locations[5]);
         Assert.Equal((420, 145), locations[6]);
     }
+
+    [Fact]
+    public void AnAppWhoseModulesAllComeFromTheAppStoreHasNoModuleForTheImport()
+    {
+        var app = new FakeApp();
+        app.Module.Object.Name = "Charts";
+        app.Module.Setup(m => m.FromAppStore).Returns(true);
+        app.Model.Setup(m => m.Root.GetModules()).Returns(new[] { app.Module.Object });
+
+        Assert.Null(Utils.GetMyFirstModule(app.Model.Object));
+    }
 }
