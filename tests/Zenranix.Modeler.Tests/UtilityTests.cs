@@ -491,6 +491,37 @@ namespace Zenranix.Modeler.Tests
             }
         }
 
+        public class FileSystemTests
+        {
+            [System.Runtime.InteropServices.DllImport("libc")]
+            private static extern int symlink(string target, string link);
+
+            // Issue 69: a folder that holds a link to another folder is deleted with the link alone;
+            // the linked folder's files, outside the allowed path, stay.
+            [Fact]
+            public void DeletingAFolderRemovesALinkInItButNotTheFilesItLinksTo()
+            {
+                var directory = Path.Combine(Path.GetTempPath(), "zenranix-links-" + Guid.NewGuid().ToString("N"));
+                var outside = Directory.CreateDirectory(Path.Combine(directory, "outside")).FullName;
+                var deleted = Directory.CreateDirectory(Path.Combine(directory, "deleted")).FullName;
+                try
+                {
+                    File.WriteAllText(Path.Combine(outside, "keep.txt"), "kept");
+                    Assert.Equal(0, symlink(outside, Path.Combine(deleted, "link")));
+                    var fileSystem = Program.CreateContainer(new LoadableTypesProvider(typeof(Program).Assembly)).Resolve<IFileSystem>();
+
+                    fileSystem.WithAllowedPath(deleted, () => fileSystem.DeleteDirectory(deleted));
+
+                    Assert.False(Directory.Exists(deleted));
+                    Assert.Equal("kept", File.ReadAllText(Path.Combine(outside, "keep.txt")));
+                }
+                finally
+                {
+                    Directory.Delete(directory, true);
+                }
+            }
+        }
+
         public class ResultTests
         {
             [Fact]
