@@ -121,6 +121,26 @@ namespace Zenranix.Modeler.Tests
             Assert.True(history.IsOk, history.IsOk ? "" : history.ErrorValue.ErrorMessage);
             Assert.Equal(new[] { "Order added", "First version" }, history.OkValue.Select(c => c.UserMessage.Trim()).ToArray());
         }
+
+        [Fact]
+        public void AHistoryOfOneDocumentFromAStartCommitListsEachOfItsCommitsOnce()
+        {
+            using var app = TestApps.Create("Orders", "Sales");
+            var git = PutUnderGit(app);
+            Commit(app, "First version");
+            app.Container.Resolve<IStatusCacheManager>().Initialize(app.Project, new SilentProgressInfo());
+            AddEntity(app, app.Project, "Order");
+            Commit(app, "Order added");
+
+            string head;
+            using (var repository = new LibGit2Sharp.Repository(app.Directory))
+                head = repository.Head.Tip.Sha;
+            var history = app.Container.Resolve<IVersionControlManager>().GetOperation<IGetCommitHistoryOperation>(git).Execute(
+                new CommitHistoryRequest(git.GetMainBranch(), Option.Some(app.Directory), Option.Some(10), Revision.Hash(head), Option.None,
+                    new HashSet<Guid> { DomainModel(app.Project).ID }));
+            Assert.True(history.IsOk, history.IsOk ? "" : history.ErrorValue.ErrorMessage);
+            Assert.Equal(new[] { "Order added" }, history.OkValue.Select(c => c.UserMessage.Trim()).ToArray());
+        }
         [Fact]
         public void TheModelDiffOfAChangedDocumentListsTheEntityAddedSinceItsBaseVersion()
         {
