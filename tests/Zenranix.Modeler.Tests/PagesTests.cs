@@ -5,6 +5,7 @@ using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Operations;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.DomainModels.Paths;
+using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;
@@ -75,6 +76,25 @@ namespace Zenranix.Modeler.Tests
                 .Where(p => p.Severity == ProblemSeverity.Error && p.Locations.OfType<DocumentLocation>().Any(l => l.Object == box))
                 .Select(p => p.Message.ToString()).ToList();
             Assert.NotEmpty(ErrorsAt(email).Except(ErrorsAt(textBoxes.First())));
+        }
+
+        [Fact]
+        public void APageCheckReportsADataViewWhoseDataSourceMicroflowNoLongerExists()
+        {
+            using var app = TestApps.Create("Shop", "Sales");
+            var module = app.Project.GetModules(ModuleTypeFilter.Source).Single();
+            var page = new Page(module, "Customer_View");
+            module.AddDocument(page, true, info: new SilentProgressInfo());
+            // The data view's microflow was deleted; its source still names it.
+            UndoManager.Do(page, "data view", () =>
+            {
+                var dataView = new DataView(page);
+                page.MainWidget = dataView;
+                dataView.DataSource = new MicroflowSource(dataView, new MicroflowIdentifier(module.Identifier, "GetCustomer"));
+            });
+            var problems = new Problems(null);
+            page.Check(problems);
+            Assert.Contains(problems.GetAllProblems(), p => p.Severity == ProblemSeverity.Error && p.Message.ToString() == "The microflow 'Sales.GetCustomer' does not exist.");
         }
     }
 }
