@@ -107,5 +107,33 @@ namespace Zenranix.Modeler.Tests
             Assert.True(accepted);
             Assert.Equal(new[] { 60, 40 }, report.Columns.Select(c => c.Width));
         }
+
+        [Fact]
+        public void HidingAReportGridsLastColumnGivesItsWidthToTheOthers()
+        {
+            using var app = TestApps.Create("Shop", "Sales");
+            var module = app.Project.GetModules(ModuleTypeFilter.Source).Single(m => m.Name == "Sales");
+            var layout = new Zenranix.Modeler.WebUI.Forms.Documents.Layouts.Layout(module, "Default");
+            UndoManager.Do(layout, "placeholder", () => layout.Widget = new Zenranix.Modeler.WebUI.Forms.Widgets.FormCalls.Placeholder(layout) { Name = Page.MAIN_PLACEHOLDER_NAME });
+            module.AddDocument(layout, true, info: new SilentProgressInfo());
+            BasicReport report = null;
+            var page = app.Container.Resolve<IPageInstantiator>().InstantiatePage(module, "SalesReport", layout, new Option<Zenranix.Modeler.WebUI.Forms.PageTemplates.PageTemplateItem>(), "en_US",
+                p => UndoManager.Do(p, "report", () => p.MainWidget = report = new BasicReport(p, true)));
+            module.AddDocument(page, true, info: new SilentProgressInfo());
+            UndoManager.Do(report, "columns", () =>
+            {
+                while (report.Columns.Count < 3)
+                    report.Columns.Add(new BasicReportColumn(report));
+                report.Columns[0].Width = 30;
+                report.Columns[1].Width = 40;
+                report.Columns[2].Width = 30;
+            });
+
+            // The column's Visible setter, as its properties form sets it; 42.9 and 57.1 truncate.
+            UndoManager.Do(report, "hide column", () => report.Columns[2].Visible = false);
+
+            Assert.Equal(new[] { 42, 58, 0 }, report.Columns.Select(c => c.Width));
+            Assert.False(report.Columns[2].Visible);
+        }
     }
 }
