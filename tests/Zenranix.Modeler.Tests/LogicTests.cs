@@ -186,6 +186,40 @@ namespace Zenranix.Modeler.Tests
             Assert.Equal(new[] { "CE1834", "CE1859" }, problems.GetAllProblems().Select(p => p.ErrorCode));
         }
 
+        // Issue 69: a user task whose user assignment and "on created" event are set to a microflow not chosen yet, as the
+        // task's properties make them (UserTaskForm), and a multi-user task's decision microflow likewise, are saved and read back.
+        [Fact]
+        public void AWorkflowWhoseTasksMicroflowsAreNotChosenYetIsSavedAndReadBack()
+        {
+            using var app = TestApps.Create("Orders", "Sales");
+            var module = Module(app.Project);
+            var order = AddOrder(module);
+            var workflow = new Workflow(module, "ApproveOrder") { Title = "Approve order" };
+            UndoManager.Do(workflow, "build", () =>
+            {
+                workflow.Parameter.EntityId = order.Identifier;
+                var task = new SingleUserTaskActivity(workflow.Flow) { Name = "userTask1", Caption = "Review" };
+                task.UserSource = new MicroflowBasedUserSource(task);
+                task.OnCreatedEvent = new MicroflowBasedEvent(task);
+                var multi = new MultiUserTaskActivity(workflow.Flow) { Name = "userTask2", Caption = "Vote" };
+                multi.CompletionCriteria = new MicroflowCompletionCriteria(multi);
+                workflow.Flow.Activities.Add(task);
+                workflow.Flow.Activities.Add(multi);
+            });
+            module.AddDocument(workflow, true, info: new SilentProgressInfo());
+
+            app.Container.Resolve<IStorageUI>().SaveUnit(app.Project, (IStorageUnit)module.DomainModel, new SilentProgressInfo());
+            var filePath = app.Project.FilePath;
+            app.ProjectManager.Project = null;
+            var reopened = TestApps.Open(app.Container, filePath);
+
+            var activities = Module(reopened).GetDocuments<Workflow>(false).Single(w => w.Name == "ApproveOrder").Flow.Activities;
+            var readTask = (SingleUserTaskActivity)activities[0];
+            Assert.IsType<MicroflowBasedUserSource>(readTask.UserSource);
+            Assert.IsType<MicroflowBasedEvent>(readTask.OnCreatedEvent);
+            Assert.IsType<MicroflowCompletionCriteria>(((MultiUserTaskActivity)activities[1]).CompletionCriteria);
+        }
+
         // Renaming a microflow parameter also renames it in a REST call's timeout and proxy expressions.
         [Fact]
         public void RenamingAParameterRenamesItInARestCallsTimeOutAndProxyExpressions()
