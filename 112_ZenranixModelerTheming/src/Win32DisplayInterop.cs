@@ -20,29 +20,23 @@ namespace Zenranix.Modeler.Theming
 
         public static int GetPhysicalVerticalResolution()
         {
+            return GetScreenDeviceCaps(DeviceCap.DESKTOPVERTRES);
+        }
+
+        public static int GetLogicalVerticalResolution()
+        {
+            return GetScreenDeviceCaps(DeviceCap.VERTRES);
+        }
+
+        private static int GetScreenDeviceCaps(DeviceCap capability)
+        {
             // Null window handle means the whole screen's device context.
             using (var graph = System.Drawing.Graphics.FromHwnd(IntPtr.Zero))
             {
                 var handle = graph.GetHdc();
                 try
                 {
-                    return GetDeviceCaps(handle, (int) DeviceCap.DESKTOPVERTRES);
-                }
-                finally
-                {
-                    graph.ReleaseHdc(handle);
-                }
-            }
-        }
-
-        public static int GetLogicalVerticalResolution()
-        {
-            using (var graph = System.Drawing.Graphics.FromHwnd(IntPtr.Zero))
-            {
-                var handle = graph.GetHdc();
-                try
-                {
-                    return GetDeviceCaps(handle, (int)DeviceCap.VERTRES);
+                    return GetDeviceCaps(handle, (int)capability);
                 }
                 finally
                 {

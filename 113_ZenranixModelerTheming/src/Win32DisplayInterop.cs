@@ -29,26 +29,22 @@ public static class Win32DisplayInterop
 
     public static int GetPhysicalVerticalResolution()
     {
+        return GetDesktopDeviceCaps(DeviceCap.DESKTOPVERTRES);
+    }
+    
+    public static int GetLogicalVerticalResolution()
+    {
+        return GetDesktopDeviceCaps(DeviceCap.VERTRES);
+    }
+
+    private static int GetDesktopDeviceCaps(DeviceCap capability)
+    {
         // A null window handle gives a Graphics for the whole desktop.
         using var desktopGraphics = Graphics.FromHwnd(IntPtr.Zero);
         var handle = desktopGraphics.GetHdc();
         try
         {
-            return GetDeviceCaps(handle, (int)DeviceCap.DESKTOPVERTRES);
-        }
-        finally
-        {
-            desktopGraphics.ReleaseHdc(handle);
-        }
-    }
-    
-    public static int GetLogicalVerticalResolution()
-    {
-        using var desktopGraphics = Graphics.FromHwnd(IntPtr.Zero);
-        var handle = desktopGraphics.GetHdc();
-        try
-        {
-            return GetDeviceCaps(handle, (int)DeviceCap.VERTRES);
+            return GetDeviceCaps(handle, (int)capability);
         }
         finally
         {
