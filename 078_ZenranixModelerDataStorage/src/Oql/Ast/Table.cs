@@ -50,7 +50,7 @@ namespace Zenranix.Modeler.DataStorage.Oql.Ast
             }
 
             // A path that does not end in an entity adds no associations; CheckForErrors reports it.
-            var metaObject = this.MetaObjectId != null ? this.MetaObjectId.Resolve(context) : null;
+            var metaObject = this.MetaObjectId.Resolve(context);
             if (metaObject != null)
             {
                 // Every association of the entity, in both directions, becomes a name in scope,
@@ -90,7 +90,7 @@ namespace Zenranix.Modeler.DataStorage.Oql.Ast
 
         internal override List<OqlColumn> GetColumns(IHasContext context)
         {
-            var metaObject = this.MetaObjectId != null ? this.MetaObjectId.Resolve(context) : null;
+            var metaObject = this.MetaObjectId.Resolve(context);
             // Only attributes usable in OQL become columns; an entity that cannot be resolved
             // yields an empty list rather than null.
             return metaObject != null ? metaObject.GetAttributes(true, true, true)
