@@ -27,7 +27,8 @@ namespace Zenranix.Modeler.Main
         {
             // For a ProgressException the report is about its inner exception, so a wrapper with
             // nothing inside gives nothing to send.
-            if ((exception is ProgressException ? exception.InnerException : exception) == null)
+            var subjectException = exception is ProgressException ? exception.InnerException : exception;
+            if (subjectException == null)
             {
                 return false;
             }
@@ -46,7 +47,7 @@ namespace Zenranix.Modeler.Main
             }
 
             var feedback = CreateFeedback();
-            feedback.Subject = BuildSubject(exception is ProgressException ? exception.InnerException : exception);
+            feedback.Subject = BuildSubject(subjectException);
             feedback.Details = BuildDetails(description, exception);
 
             return feedback.Send();
