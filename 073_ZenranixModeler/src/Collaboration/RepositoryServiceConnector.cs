@@ -242,14 +242,13 @@ namespace Zenranix.Modeler.Collaboration
 				return false;
 			}
 
-			taskStatusEnvelope = response.Data;
-			if (taskStatusEnvelope == null)
+			if (response.Data == null)
 			{
 				LoggerUtil.Warn(this.logger, $"Payload of task id = {taskId} contained no data");
-				taskStatusEnvelope = new TaskStatusEnvelope { Status = TaskStatus.Failed };
 				return false;
 			}
 
+			taskStatusEnvelope = response.Data;
 			return true;
 		}
 
