@@ -173,18 +173,15 @@ namespace Zenranix.Modeler.Integration.DataHub
 			{
 				return Result.Failure(ProblemDescriptions.CE6036__ENTITY_NOT_PART_OF_METADATA(entitySourceInfo.RemoteId).Message);
 			}
-			if (entityByIdOrName != null)
+			// An entity found in the schema but not supported by the platform stops creation
+			// with the first reason given.
+			Result result = entityByIdOrName.PlatformSupport.AsResult();
+			if (result.Failed)
 			{
-				// An entity found in the schema but not supported by the platform stops creation
-				// with the first reason given.
-				Result result = entityByIdOrName.PlatformSupport.AsResult();
-				if (result.Failed)
-				{
-					return result;
-				}
+				return result;
 			}
 			IExternalEntityCreator externalEntityCreator = externalEntityCreatorFactory.Create(consumedService);
-			IEntity entity = entityByIdOrName == null ? null : externalEntityCreator.CreateEntity(entityByIdOrName, domainModel);
+			IEntity entity = externalEntityCreator.CreateEntity(entityByIdOrName, domainModel);
 
 			if (entity != null)
 			{
