@@ -131,7 +131,7 @@ namespace Zenranix.Modeler.Integration
         {
             Result exposedNameCheck = WsdlUtil.CheckExposedName("the operation", Name, "exposed name");
             problems.AddErrorIfFailed(exposedNameCheck).At(Container);
-            if (MicroflowId == null || Microflow == null)
+            if (Microflow == null)
             {
                 problems.AddError(ProblemDescriptions.CE0026__NO_MICROFLOW_SELECTED).At(Container);
                 return;
