@@ -79,9 +79,7 @@ namespace Zenranix.Modeler.Integration
         {
             get
             {
-                var runtimeSteps = new List<IElementPathStep>(steps);
-                runtimeSteps.RemoveAll(s => !s.GetIsRuntimeStep());
-                var path = new ElementPath(runtimeSteps);
+                var path = new ElementPath(steps.Where(s => s.GetIsRuntimeStep()));
 
                 return path;
             }
