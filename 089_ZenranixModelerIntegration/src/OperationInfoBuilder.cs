@@ -256,12 +256,9 @@ namespace Zenranix.Modeler.Integration
 
         private static bool BuildRequestBody(IOperationInfo operationInfo, Message message, SoapStyle soapStyle, IEnumerable<string> bodyPartNames, OperationBinding operationBinding, CompiledWsdl compiledWsdl, IList<string> messages)
         {
-            var messageParts = ResolveMessageParts(message, bodyPartNames);
-            if (messageParts.Contains(null))
-            {
-                AddMessage(operationInfo, messages, "A part listed in the SOAP body binding was not found in message '{0}'.", message.Name);
+            var messageParts = ResolveMessageParts(operationInfo, message, bodyPartNames, messages);
+            if (messageParts == null)
                 return false;
-            }
             var bodyNamespace = operationBinding.FindRequestBodyNamespace();
             string elementName = BuildGeneral(
                 operationInfo,
@@ -297,12 +294,9 @@ namespace Zenranix.Modeler.Integration
             if (message == null)
                 return;
 
-            var MessageParts = ResolveMessageParts(message, bodyPartNames);
-            if (MessageParts.Contains(null))
-            {
-                AddMessage(operationInfo, messages, "A part listed in the SOAP body binding was not found in message '{0}'.", message.Name);
+            var MessageParts = ResolveMessageParts(operationInfo, message, bodyPartNames, messages);
+            if (MessageParts == null)
                 return;
-            }
             var returnTypeNamespace = operationBinding.FindReturnTypeNamespace();
             string elementName = BuildGeneral(
                 operationInfo,
@@ -320,11 +314,17 @@ namespace Zenranix.Modeler.Integration
             operationInfo.ResponseBodyElementName = elementName;
         }
 
-        private static List<MessagePart> ResolveMessageParts(Message message, IEnumerable<string> messagePartNames)
+        private static List<MessagePart> ResolveMessageParts(IOperationInfo operationInfo, Message message, IEnumerable<string> messagePartNames, IList<string> messages)
         {
-            // Named parts are looked up in binding order; a name the message lacks gives a null
-            // entry.
-            return messagePartNames == null ? message.Parts.Cast<MessagePart>().ToList() : messagePartNames.Select(n => message.Parts[n]).ToList();
+            // Named parts are looked up in binding order; a name the message lacks is reported and
+            // gives null.
+            var messageParts = messagePartNames == null ? message.Parts.Cast<MessagePart>().ToList() : messagePartNames.Select(n => message.Parts[n]).ToList();
+            if (messageParts.Contains(null))
+            {
+                AddMessage(operationInfo, messages, "A part listed in the SOAP body binding was not found in message '{0}'.", message.Name);
+                return null;
+            }
+            return messageParts;
         }
 
         private static string CreateRpcMessageParts(IOperationInfo operationInfo, IEnumerable<MessagePart> messageParts, bool isResponse, RpcOperationElement rpcOperationElement, string messageName, string operationNamespace, CompiledWsdl compiledWsdl, IList<string> messages)
