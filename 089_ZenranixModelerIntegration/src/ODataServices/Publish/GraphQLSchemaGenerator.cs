@@ -255,8 +255,8 @@ internal class GraphQLSchemaGenerator : IGraphQLSchemaGenerator {
 	// - exposed entity type, as a non-null list for a many end
 	// - association description
 	private static void DescribeAssociationEnd(IObjectFieldDescriptor descriptor, PublishedAssociationEnd associationEnd) {
-		// First throws when the target entity is not an exposed entity type of the containing
-		// service.
+		// DescribeEntityType passes only ends whose target has a supported entity set, so First
+		// finds the target's exposed entity type.
 		NamedTypeNode NamedType = new NamedTypeNode(associationEnd.FindContaining<PublishedODataService>().EntityTypes.First(
 			entityType => entityType.EntityId == associationEnd.EntityId).ExposedName);
 
