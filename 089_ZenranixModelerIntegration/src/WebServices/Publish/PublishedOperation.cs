@@ -223,7 +223,7 @@ namespace Zenranix.Modeler.Integration.WebServices.Publish
 
             // Without a flow the parameter and return checks cannot run, so checking stops after
             // reporting the missing selection.
-            if (MicroflowId == null || Microflow == null)
+            if (Microflow == null)
             {
                 problems.AddError("No microflow selected.").At(Container);
                 return;
