@@ -65,7 +65,8 @@ namespace Zenranix.Modeler.Integration
 	    {
 	        // An existing attribute with the cleaned XML name is reused, so a second visit to a shared
 	        // entity returns the same attribute.
-	        var attr = newEntity.GetAttributes().FirstOrDefault(a => a.Name == NameUtil.ReplaceInvalidChars(child.QualifiedName.Name));
+	        var name = NameUtil.ReplaceInvalidChars(child.QualifiedName.Name);
+	        var attr = newEntity.GetAttributes().FirstOrDefault(a => a.Name == name);
 	        if (attr != null) 
                 return attr;
 	        // File document and image entities get no generated attributes; a null result leaves
@@ -75,7 +76,6 @@ namespace Zenranix.Modeler.Integration
 
 	        // New attributes have their names cleaned, so an existing attribute is matched on
 	        // the cleaned XML name above.
-	        var name = NameUtil.ReplaceInvalidChars(child.QualifiedName.Name);
 	        var newAttr = new Attr(newEntity, name, AttributeType.String);
 	        newAttr.SetType(child.XmlType);
             var e = rootElement.FindElementByPath(child.Path);
