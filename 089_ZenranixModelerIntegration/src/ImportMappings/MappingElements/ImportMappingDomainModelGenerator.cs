@@ -56,7 +56,8 @@ namespace Zenranix.Modeler.Integration.ImportMappings.MappingElements {
 		private Attr GetAttribute(Entity newEntity, SystemEntityType systemEntityType, MappingValueElement child) {
 			// An existing attribute with the cleaned element name is reused rather than
 			// duplicated, also when a shared entity is filled again.
-			Attr existingAttr = newEntity.GetAttributes(true, true, false).FirstOrDefault(a => a.Name == NameUtil.ReplaceInvalidChars(child.QualifiedName.Name, true));
+			string newName = NameUtil.ReplaceInvalidChars(child.QualifiedName.Name, true);
+			Attr existingAttr = newEntity.GetAttributes(true, true, false).FirstOrDefault(a => a.Name == newName);
 			if (existingAttr != null)
 				return existingAttr;
 
@@ -64,7 +65,6 @@ namespace Zenranix.Modeler.Integration.ImportMappings.MappingElements {
 				case SystemEntityType.None:
 				case SystemEntityType.DerivedFromFileDocument:
 				case SystemEntityType.DerivedFromImage:
-					string newName = NameUtil.ReplaceInvalidChars(child.QualifiedName.Name, true);
 					Attr newAttribute = new Attr(newEntity, newName, AttributeType.String);
 					newAttribute.SetType(child.XmlType);
 
