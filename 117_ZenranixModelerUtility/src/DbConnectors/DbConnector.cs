@@ -94,19 +94,8 @@ namespace Zenranix.Modeler.Utility.DbConnectors
 
         private void CommitTransaction()
         {
-            try
-            {
-                // Commit failures propagate, leaving transaction set so the caller rolls back.
-                transaction.Commit();
-            }
-            catch (DbException)
-            {
-                throw;
-            }
-            catch (InvalidOperationException)
-            {
-                throw;
-            }
+            // Commit failures propagate, leaving transaction set so the caller rolls back.
+            transaction.Commit();
 
             transaction.Dispose();
             transaction = null;
