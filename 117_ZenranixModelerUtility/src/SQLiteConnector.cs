@@ -182,18 +182,7 @@ namespace Zenranix.Modeler.Utility
 
         private void CommitTransaction()
         {
-            try
-            {
-                transaction?.Commit();
-            }
-            catch (System.Data.Common.DbException)
-            {
-                throw;
-            }
-            catch (InvalidOperationException)
-            {
-                throw;
-            }
+            transaction?.Commit();
             // The transaction is disposed and cleared after a successful commit; a failed commit
             // is rethrown and the caller's rollback clears it, so the connector can start a new one.
             transaction?.Dispose();
