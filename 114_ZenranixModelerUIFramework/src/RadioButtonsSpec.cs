@@ -209,8 +209,9 @@ namespace Zenranix.Modeler.UIFramework
 
             wrapPanel.RemoveItem(radioButton);
 
-            if (spacers.TryGetValue(choice, out var spacer) && spacers.Remove(choice))
+            if (spacers.TryGetValue(choice, out var spacer))
             {
+                spacers.Remove(choice);
                 wrapPanel.RemoveItem(spacer);
             }
         }
