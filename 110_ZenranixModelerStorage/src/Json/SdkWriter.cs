@@ -81,7 +81,7 @@ namespace Zenranix.Modeler.Storage.Json
                 writer.WritePropertyName("containmentName");
                 // An empty string is written when no containment property is found for this unit
                 // in its container.
-                writer.WriteValue(unit.StorageContainer == null ? "" : typeCache.GetContainmentProperty(unit.StorageContainer, unit)?.Attribute.SdkName ?? "");
+                writer.WriteValue(typeCache.GetContainmentProperty(unit.StorageContainer, unit)?.Attribute.SdkName ?? "");
 
                 // Unit properties are nested under "contents" so they cannot collide with the $ID,
                 // $Type and container fields.
