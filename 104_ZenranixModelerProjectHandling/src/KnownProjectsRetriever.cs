@@ -53,8 +53,7 @@ namespace Zenranix.Modeler.ProjectHandling
             if (fileSystem.DirectoryExists(projectDirectory))
             {
                 // Only a directory holding exactly one .mpr file at its top level can match.
-                var projectFilePaths = fileSystem.GetFilesInDirectory(projectDirectory, "*.mpr", SearchOption.TopDirectoryOnly).ToList();
-                var projectFilePath = projectFilePaths.Count == 1 ? projectFilePaths[0] : null;
+                var projectFilePath = fileSystem.GetFilesInDirectory(projectDirectory, "*.mpr", SearchOption.TopDirectoryOnly).SingleOrDefaultSafe();
                 if (!string.IsNullOrEmpty(projectFilePath))
                 {
                     var checkout = localCheckoutFactory.TryCreate(projectFilePath);
