@@ -262,8 +262,7 @@ namespace Zenranix.Modeler.ProjectHandling.Openers
             if (fileSystem.DirectoryExists(projectDirFormPart.ProjectDirectory))
             {
                 // Only a directory holding exactly one .mpr file at its top level can match.
-                var projectFilePaths = fileSystem.GetFilesInDirectory(projectDirFormPart.ProjectDirectory, "*.mpr", SearchOption.TopDirectoryOnly).ToList();
-                var projectFilePath = projectFilePaths.Count == 1 ? projectFilePaths[0] : null;
+                var projectFilePath = fileSystem.GetFilesInDirectory(projectDirFormPart.ProjectDirectory, "*.mpr", SearchOption.TopDirectoryOnly).SingleOrDefaultSafe();
                 if (!string.IsNullOrEmpty(projectFilePath))
                 {
                     // A file that is not a checkout yields default values, so IsInfoOf below fails
