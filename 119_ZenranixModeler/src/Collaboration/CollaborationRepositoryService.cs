@@ -246,14 +246,13 @@ namespace Zenranix.Modeler.Collaboration
                 return false;
             }
 
-            taskStatusEnvelope = response.Data;
-            if (taskStatusEnvelope == null)
+            if (response.Data == null)
             {
                 LoggerUtil.Warn(logger, $"Payload of task id = {taskId} contained no data");
-                taskStatusEnvelope = new TaskStatusEnvelope { Status = TaskStatus.Failed };
                 return false;
             }
 
+            taskStatusEnvelope = response.Data;
             return true;
         }
     }
