@@ -49,10 +49,9 @@ namespace Zenranix.Modeler.WebUI.Conversions
 		/// </summary>
 		private static PageVariable ToPageVariable(IPageVariableContainer mapping, LocalIdentifier<EntityWidget> widgetId, bool useAllPages)
 		{
-			if (widgetId != null)
-				return new PageVariable(mapping, new LocalIdentifier<Forms.Widgets.Widget>(mapping, widgetId.Name), useAllPages);
-			var formParameterVariables = PageVariable.GetAvailableFor(mapping).Where(pv => pv.Source == PageVariableSource.FormParameter).Take(2).ToList();
-			return formParameterVariables.Count == 1 ? formParameterVariables[0] : new PageVariable(mapping, null, false);
+			return widgetId != null ?
+				new PageVariable(mapping, new LocalIdentifier<Forms.Widgets.Widget>(mapping, widgetId.Name), useAllPages) :
+				PageVariable.GetAvailableFor(mapping).SingleOrDefaultSafe(pv => pv.Source == PageVariableSource.FormParameter) ?? new PageVariable(mapping, null, false);
 		}
 	}
 }
