@@ -165,9 +165,8 @@ namespace Zenranix.Modeler.Workflows.Model
         private Option<IMicroflowParameter> GetParameter(DataType parameterType)
         {
             // No microflow, more than one parameter accepting the type, or no match, yields None.
-            var matches = (Microflow?.GetParameters() ?? new List<IMicroflowParameter>())
-               .Where(x => parameterType.CanBeUsedAs(this, x.Type)).ToList();
-            return Option.From(matches.Count == 1 ? matches[0] : null);
+            return Option.From(Microflow?.GetParameters()
+               .SingleOrDefaultSafe(x => parameterType.CanBeUsedAs(this, x.Type)));
         }
 
         private MicroflowCallParameterMapping ToParameterMapping(IMicroflowParameter parameter, string variableName)
