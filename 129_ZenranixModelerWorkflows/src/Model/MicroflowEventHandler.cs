@@ -100,8 +100,7 @@ namespace Zenranix.Modeler.Workflows.Model
         private Option<IMicroflowParameter> GetParameter(DataType parameterType)
         {
             // More than one parameter accepting the type, or no match, yields None.
-            var matches = GetParameters().Where(x => parameterType.CanBeUsedAs(this, x.Type)).ToList();
-            return Option.From(matches.Count == 1 ? matches[0] : null);
+            return Option.From(GetParameters().SingleOrDefaultSafe(x => parameterType.CanBeUsedAs(this, x.Type)));
         }
 
         private MicroflowCallParameterMapping ToParameterMapping(IMicroflowParameter parameter, string variableName)
