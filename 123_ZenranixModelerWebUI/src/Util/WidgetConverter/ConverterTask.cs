@@ -120,16 +120,11 @@ namespace Zenranix.Modeler.WebUI.Util.WidgetConverter
                 var validationResult = mapItem.WarningChecker?.Invoke(sourceWidget) ?? new List<ResultWithAction> { new(Result.Success(), false) };
 
                 // One successful result is enough to convert the item, even when other results for
-                // it fail; those failures are still reported below.
-                if (validationResult.Any(r => r.Result.Successful))
+                // it fail; those failures are still reported below. An item with no target key
+                // still reports its failed validations; it is only kept out of the conversion list.
+                if (validationResult.Any(r => r.Result.Successful) && !string.IsNullOrEmpty(mapItem.TargetKey))
                 {
-                    // An item with no target key still reports its failed validations; it is only
-                    // kept out of the conversion list.
-                    if (string.IsNullOrEmpty(mapItem.TargetKey))
-                    {
-                        // nothing to convert; failures are still reported below
-                    }
-                    else if (TargetPropertyExists(converter.GetTargetType(), mapItem))
+                    if (TargetPropertyExists(converter.GetTargetType(), mapItem))
                     {
                         convertList.Add(mapItem);
                     }
