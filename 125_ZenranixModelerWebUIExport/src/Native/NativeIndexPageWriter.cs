@@ -117,12 +117,8 @@ namespace Zenranix.Modeler.WebUI.Export.Native
 			// Only image icons need an import; other icon kinds are written inline by
 			// WriteExportObject in WriteTabs. The same image used by two tabs is imported only
 			// once.
-			var importedFiles = new HashSet<string>();
-			bottomBarItems.Select(item => item.Icon).OfType<ImageIcon>().ForEach(icon =>
+			bottomBarItems.Select(item => item.Icon).OfType<ImageIcon>().Select(icon => IdentifierUtil.Resolve(icon.ImageId, icon).FileName).Distinct().ForEach(filename =>
 			{
-				var filename = IdentifierUtil.Resolve(icon.ImageId, icon).FileName;
-				if (!importedFiles.Add(filename))
-					return;
 				// Dots become '$' so the file name is a valid identifier, e.g. "home.png" is
 				// imported as home$png.
 				writer.WriteLine($"import {filename.Replace('.', '$')} from \"{imagesDirectory}/{filename}\";");
