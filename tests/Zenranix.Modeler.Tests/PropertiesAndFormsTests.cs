@@ -78,10 +78,9 @@ namespace Zenranix.Modeler.Tests
             Assert.True(File.Exists(Path.Combine(web, "index.js")));
         }
 
-        [Fact]
-        public void AReportGridsPropertiesFormKeepsItsColumnWeightsOnOk()
+        // A page whose main widget is a report grid, made by the page instantiator on a layout with the main placeholder.
+        private static BasicReport AddReportPage(TestApps app)
         {
-            using var app = TestApps.Create("Shop", "Sales");
             var module = app.Project.GetModules(ModuleTypeFilter.Source).Single(m => m.Name == "Sales");
             var layout = new Zenranix.Modeler.WebUI.Forms.Documents.Layouts.Layout(module, "Default");
             UndoManager.Do(layout, "placeholder", () => layout.Widget = new Zenranix.Modeler.WebUI.Forms.Widgets.FormCalls.Placeholder(layout) { Name = Page.MAIN_PLACEHOLDER_NAME });
@@ -90,6 +89,14 @@ namespace Zenranix.Modeler.Tests
             var page = app.Container.Resolve<IPageInstantiator>().InstantiatePage(module, "SalesReport", layout, new Option<Zenranix.Modeler.WebUI.Forms.PageTemplates.PageTemplateItem>(), "en_US",
                 p => UndoManager.Do(p, "report", () => p.MainWidget = report = new BasicReport(p, true)));
             module.AddDocument(page, true, info: new SilentProgressInfo());
+            return report;
+        }
+
+        [Fact]
+        public void AReportGridsPropertiesFormKeepsItsColumnWeightsOnOk()
+        {
+            using var app = TestApps.Create("Shop", "Sales");
+            var report = AddReportPage(app);
             // Two columns whose weights add up to the whole, as the form's column widths take them.
             UndoManager.Do(report, "columns", () =>
             {
@@ -112,14 +119,7 @@ namespace Zenranix.Modeler.Tests
         public void HidingAReportGridsLastColumnGivesItsWidthToTheOthers()
         {
             using var app = TestApps.Create("Shop", "Sales");
-            var module = app.Project.GetModules(ModuleTypeFilter.Source).Single(m => m.Name == "Sales");
-            var layout = new Zenranix.Modeler.WebUI.Forms.Documents.Layouts.Layout(module, "Default");
-            UndoManager.Do(layout, "placeholder", () => layout.Widget = new Zenranix.Modeler.WebUI.Forms.Widgets.FormCalls.Placeholder(layout) { Name = Page.MAIN_PLACEHOLDER_NAME });
-            module.AddDocument(layout, true, info: new SilentProgressInfo());
-            BasicReport report = null;
-            var page = app.Container.Resolve<IPageInstantiator>().InstantiatePage(module, "SalesReport", layout, new Option<Zenranix.Modeler.WebUI.Forms.PageTemplates.PageTemplateItem>(), "en_US",
-                p => UndoManager.Do(p, "report", () => p.MainWidget = report = new BasicReport(p, true)));
-            module.AddDocument(page, true, info: new SilentProgressInfo());
+            var report = AddReportPage(app);
             UndoManager.Do(report, "columns", () =>
             {
                 while (report.Columns.Count < 3)
