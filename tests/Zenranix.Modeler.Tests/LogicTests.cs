@@ -116,7 +116,7 @@ namespace Zenranix.Modeler.Tests
             readBack.Check(problems);
             Assert.Contains(problems.GetAllProblems(), p => p.ErrorCode == "CE0078");
 
-            // Issue 67: a main flow that ends in an error event is reported on every flow into a merge on its way,
+            // A main flow that ends in an error event is reported on every flow into a merge on its way,
             // also above a merge's first reached predecessor: start, split, (merge from the split and from a second
             // split), merge (from there and from the second split), error event.
             var failing = AddMicroflow(Module(reopened), "FailOrder", microflow => UndoManager.Do(microflow, "build", () =>
@@ -186,7 +186,7 @@ namespace Zenranix.Modeler.Tests
             Assert.Equal(new[] { "CE1834", "CE1859" }, problems.GetAllProblems().Select(p => p.ErrorCode));
         }
 
-        // Issue 69: a user task whose user assignment and "on created" event are set to a microflow not chosen yet, as the
+        // A user task whose user assignment and "on created" event are set to a microflow not chosen yet, as the
         // task's properties make them (UserTaskForm), and a multi-user task's decision microflow likewise, are saved and read back.
         [Fact]
         public void AWorkflowWhoseTasksMicroflowsAreNotChosenYetIsSavedAndReadBack()
@@ -439,7 +439,7 @@ namespace Zenranix.Modeler.Tests
             UndoManager.Do(script, "parameters", () => script.Parameters.Add(new JavaScriptActionParameter(script, "Caption", new BasicParameterType(type: new StringType()))));
             module.AddDocument(action, info: new SilentProgressInfo());
             module.AddDocument(script, info: new SilentProgressInfo());
-            // Issue 65: a data set of Java source taking a list of orders, as its editor makes it.
+            // A data set of Java source taking a list of orders, as its editor makes it.
             var dataSet = new DataSet(module, "OrderReport");
             UndoManager.Do(dataSet, "source", () =>
             {
@@ -478,7 +478,7 @@ namespace Zenranix.Modeler.Tests
             Assert.DoesNotContain("UnsupportedOperationException", regenerated);
             Assert.Contains("\treturn caption;", File.ReadAllText(scriptFile));
 
-            // Issue 67: a microflow parameter is passed on as the microflow's name, a string.
+            // A microflow parameter is passed on as the microflow's name, a string.
             UndoManager.Do(action, "parameter", () => action.Parameters.Add(new JavaActionParameter(action, "Handler", new MicroflowJavaActionParameterType(null))));
             WriteFiles();
             Assert.Contains("java.lang.String remark, java.lang.String handler)", File.ReadAllText(actionFile));

@@ -234,7 +234,7 @@ namespace Zenranix.Modeler.Tests
             }
         }
 
-        // Issue 50, job 4: with the database connector (058) and the data importer (062) loaded into the app by the IDE's own
+        // With the database connector (058) and the data importer (062) loaded into the app by the IDE's own
         // loader, the editor's toolbox offers their activities; the import activity dragged onto the canvas has its extension's
         // caption, and editing it shows the extension's view in the IDE's dialog, whose web view has the extension's
         // page; they go when the app closes. Under Mono there is no page: the test plays it (its "close" command) through the

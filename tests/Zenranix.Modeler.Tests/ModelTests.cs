@@ -21,7 +21,7 @@ using SuppressionRules = Zenranix.Modeler.Suppressions.SuppressionRules;
 namespace Zenranix.Modeler.Tests
 {
     /// <summary>
-    /// Issue 12, jobs 5-7 on an app opened through the IDE's own code (TestApps): the domain model's
+    /// On an app opened through the IDE's own code (TestApps): the domain model's
     /// own operations with undo and redo, the consistency check, security and languages.
     /// </summary>
     public class ModelTests

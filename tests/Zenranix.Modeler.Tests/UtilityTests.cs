@@ -18,7 +18,7 @@ namespace Zenranix.Modeler.Tests
     /// </summary>
     public class UtilityTests
     {
-        // Issue 41, job 5: a memoised evaluation, as the storage's type walks are (TypeCache), cut off by a thread abort
+        // A memoised evaluation, as the storage's type walks are (TypeCache), cut off by a thread abort
         // (the background checker aborts a check that a change cancels) is evaluated again on its next call, not
         // rethrown for the rest of the session.
         [Fact]
@@ -496,7 +496,7 @@ namespace Zenranix.Modeler.Tests
             [System.Runtime.InteropServices.DllImport("libc")]
             private static extern int symlink(string target, string link);
 
-            // Issue 69: a folder that holds a link to another folder is deleted with the link alone;
+            // A folder that holds a link to another folder is deleted with the link alone;
             // the linked folder's files, outside the allowed path, stay.
             [Fact]
             public void DeletingAFolderRemovesALinkInItButNotTheFilesItLinksTo()
