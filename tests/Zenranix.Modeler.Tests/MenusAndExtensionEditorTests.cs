@@ -12,7 +12,7 @@ using Zenranix.Modeler.Utility.Progress;
 namespace Zenranix.Modeler.Tests
 {
     /// <summary>
-    /// Issues 35, 37 and 60: the extensions' documents in their editors, and the menus of File and Help.
+    /// The extensions' documents in their editors, and the menus of File and Help.
     /// </summary>
     public class MenusAndExtensionEditorTests
     {
@@ -149,7 +149,7 @@ namespace Zenranix.Modeler.Tests
                 logManager.ChangeLogLevel(before);
             }
 
-            // Issue 65: Performance Logging's results (076's PerformanceLogFileManager) read the log, whose lines before the
+            // Performance Logging's results (076's PerformanceLogFileManager) read the log, whose lines before the
             // first session (as every log begins) belong to no session: the session after them is read.
             var log = Path.GetTempFileName();
             File.WriteAllLines(log, new[] { "2026-01-05 10:00:00.0000 INFO Zenranix.Modeler.Program Opening the app",
@@ -164,7 +164,7 @@ namespace Zenranix.Modeler.Tests
             Assert.Single((System.Collections.IEnumerable)session.GetType().GetProperty("Measurements").GetValue(session));
         }
 
-        // Issue 60: Help > About (015's AboutMenuItemsProvider, marked SpecialMenuItem.About) is the item of the main menu's About
+        // Help > About (015's AboutMenuItemsProvider, marked SpecialMenuItem.About) is the item of the main menu's About
         // slot (015's MainMenu as its factory builds it over the main menu's view model: under Mono the start's own menu stops in
         // the View menu, asked before it, see StartTests). Running it shows the About window (015's InfoWindowProvider.ShowModal)
         // over an AboutWindowViewModel: the IDE's version, the website and Credits links. The window is a TransparentDialog, whose
@@ -205,7 +205,7 @@ namespace Zenranix.Modeler.Tests
         // The session start (073's ApplicationEventManager with 076's SessionStartEventCreator): the event goes to the
         // analytics listeners, the local analytics log among them, and the flush hands it to the Pinpoint sender (032,
         // over stubs/AWSSDK.Pinpoint, which sends nothing). The DPA listener (066) needs the Pro service's
-        // address: the run's stand-in (TestApps.ProService). Issue 56, job 5: the DPA listener's send asks it for the
+        // address: the run's stand-in (TestApps.ProService). The DPA listener's send asks it for the
         // analytics settings, which it answers (usage sending off): the send ends there, with no failure to retry.
         [Fact]
         public void TheSessionStartEventIsCreatedAndHandedToTheAnalyticsListeners()

@@ -15,12 +15,12 @@ using Zenranix.Modeler.Utility.DIContainer;
 namespace Zenranix.Modeler.Tests
 {
     /// <summary>
-    /// Issue 51: signing in through the sign-in server's stand-in (stubs/SignInServer, the setting MxId3) and the IDE's own
-    /// callback (025); the tests whose jobs need a signed-in user sign in so (<see cref="SignIn"/>).
+    /// Signing in through the sign-in server's stand-in (stubs/SignInServer, the setting MxId3) and the IDE's own
+    /// callback (025); the tests that need a signed-in user sign in so (<see cref="SignIn"/>).
     /// </summary>
     public class SignInTests
     {
-        // Job 1 of issue 51: the account menu's Sign in opens the sign-in window on the stand-in's authorize page; its form, sent
+        // The account menu's Sign in opens the sign-in window on the stand-in's authorize page; its form, sent
         // with a user name, brings the browser back with a code, and the IDE's callback gets the tokens: the account menu names
         // the user in its header and tooltip. On the next start (a second container on the settings the first saved, as its
         // exit saves them) Sign in signs the user in with the stored refresh token, which the stand-in answers, without a
@@ -100,7 +100,7 @@ namespace Zenranix.Modeler.Tests
             Assert.Contains("Sign-in failed", page.Content.ReadAsStringAsync().GetAwaiter().GetResult());
         }
 
-        // Issue 63: a refresh that reaches no server (the sign-in server's connection is refused) is an outage, not a
+        // A refresh that reaches no server (the sign-in server's connection is refused) is an outage, not a
         // refusal: on the next start, signed in with the stored refresh token, the user stays signed in when the access
         // token runs out while the server is gone, and keeps the stored tokens for a later try.
         [Fact]
