@@ -12,7 +12,7 @@ using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.DataGrids;
 namespace Zenranix.Modeler.Tests
 {
     /// <summary>
-    /// Issue on pages, job 2: the explorer's overview pages generator makes an edit page and an
+    /// The explorer's overview pages generator makes an edit page and an
     /// overview page for an entity, in the app's web layouts.
     /// </summary>
     public partial class PagesTests

@@ -15,7 +15,7 @@ using Zenranix.Modeler.WebUI.WidgetPackages;
 namespace Zenranix.Modeler.Tests
 {
     /// <summary>
-    /// Issue on pages, job 4: a pluggable widget read from its package in the app's widgets folder,
+    /// A pluggable widget read from its package in the app's widgets folder,
     /// placed on a page, and its editor configuration run by the JS engine.
     /// </summary>
     public partial class PagesTests

@@ -15,7 +15,7 @@ using Zenranix.Modeler.WebUI.Forms.Widgets.FormCalls;
 namespace Zenranix.Modeler.Tests
 {
     /// <summary>
-    /// Issue on pages, job 5: the web client export writes the app's pages and layouts as the
+    /// The web client export writes the app's pages and layouts as the
     /// modules the runtime's web client reads, under the deployment's web folder.
     /// </summary>
     public partial class PagesTests

@@ -25,7 +25,7 @@ using Zenranix.Modeler.WebUI.Forms.Widgets.FormCalls;
 namespace Zenranix.Modeler.Tests
 {
     /// <summary>
-    /// Issue on pages, job 1, on an app opened through the IDE's own code (TestApps).
+    /// Pages, on an app opened through the IDE's own code (TestApps).
     /// </summary>
     public partial class PagesTests
     {
