@@ -69,8 +69,8 @@ namespace Zenranix.Modeler.Tests
             }
         }
 
-        // Issue 34, job 1: the start's own InitStyles runs (the colour tables, then the theme), and the styles read
-        // their colours from it (Styling's, which it reads while the tables are mapped). Issue 41, job 1: on a new user's
+        // The start's own InitStyles runs (the colour tables, then the theme), and the styles read
+        // their colours from it (Styling's, which it reads while the tables are mapped). On a new user's
         // profile, with no settings file yet (the local application data of an empty folder), which the start leaves
         // for a later save to create.
         [Fact]
@@ -101,7 +101,7 @@ namespace Zenranix.Modeler.Tests
             Assert.Equal(ColorScheme.CommonColors.White.FromTheme(ThemeManager.CurrentTheme), Styling.APP_SELECTOR_COLORS_BACKGROUND_PRIMARY);
         }
 
-        // Issue 37: the theme the preferences chose (the Work environment tab's ThemeName, as the settings file keeps it)
+        // The theme the preferences chose (the Work environment tab's ThemeName, as the settings file keeps it)
         // is the one the start applies, and its colours are the dark theme's. The settings row is the user's: its theme
         // is taken out again.
         [Fact]
@@ -143,7 +143,7 @@ namespace Zenranix.Modeler.Tests
                 .GetProperty("SettingsFilePath", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
         }
 
-        // Issue 41, job 2: the UI language the preferences saved (the settings row's UILanguageCode) is the one the start's
+        // The UI language the preferences saved (the settings row's UILanguageCode) is the one the start's
         // own InitUICulture sets: the tests' nl-NL catalogue translates. The row is the user's: its language is put back.
         [Fact]
         public void ASavedUILanguageIsTheOneTheStartSets()
@@ -179,7 +179,7 @@ namespace Zenranix.Modeler.Tests
             Assert.NotEqual(ColorScheme.MicroflowEditor.Activity.Background.Blue.FromTheme(Theme.Light), activity);
         });
 
-        // Issue 34, job 3: settings saved first thing in a process (the global settings not read before: the save loads them)
+        // Settings saved first thing in a process (the global settings not read before: the save loads them)
         // are saved, and a new settings manager reads them back, the global ones (the product id) kept. In a second domain:
         // the start's container, each settings manager fresh.
         [Fact]
@@ -210,7 +210,7 @@ namespace Zenranix.Modeler.Tests
             Program.CreateContainer(new LoadableTypesProvider(typeof(Program).Assembly, typeof(Zenranix.Common.IUrlResolver).Assembly,
                 typeof(Zenranix.StudioPro.ExtensionsAPI.ExtensionBase).Assembly)).Resolve<IModelerSettingsManager>();
 
-        // Issue 34, job 5: the program's own settings file, as its build ships it (studiopro.exe.config, copied
+        // The program's own settings file, as its build ships it (studiopro.exe.config, copied
         // beside the tests from the program's output), gives what the snippet editor resolves: the documentation's
         // address, on this machine, in the editor of a snippet of a TestApps app.
         [Fact]
@@ -246,7 +246,7 @@ namespace Zenranix.Modeler.Tests
             Assert.Equal(urlResolver.ResolveDocumentationUrl() + "howto/ux/configuring-your-theme", link.LinkData);
         });
 
-        // Issue 34, job 7: from a translated culture (the tests' nl-NL catalogue) back to English, whose texts are the code's
+        // From a translated culture (the tests' nl-NL catalogue) back to English, whose texts are the code's
         // own: the catalogue the program ships for a culture with none of its own (Zenranix.Modeler.Localization.dll).
         [Fact]
         public void SwitchingFromATranslatedCultureBackToEnglishGivesTheOriginalTexts() => InSecondDomain(BackToEnglish);

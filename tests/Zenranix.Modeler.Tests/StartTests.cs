@@ -28,7 +28,7 @@ namespace Zenranix.Modeler.Tests
             Assert.IsType<DialogIconHandler>(platform.Create<DialogIcon.IDialogIconHandler>());
         }
 
-        // Job 1 of issue 12. Under Mono the main window's view model stops where the program's own start
+        // Under Mono the main window's view model stops where the program's own start
         // stops too (it has no other path off Windows): 015's MxDockViewModel.Init calls ResetUI, which
         // calls WPF's CommandManager.InvalidateRequerySuggested, and PresentationCore does not load.
         // The test takes the start up to there, then the menu (up to its own stop under Mono, a tool window's WPF
@@ -123,7 +123,7 @@ namespace Zenranix.Modeler.Tests
             Assert.False(undo.IsEnabled);
         }
 
-        // Job 2 of issue 56: the splash screen the start shows (Program.Main: InfoWindowProvider.Create over a new
+        // The splash screen the start shows (Program.Main: InfoWindowProvider.Create over a new
         // SplashScreenViewModel) binds its image view to the view model's background image, which it loads by name.
         [Fact]
         public void TheSplashScreensViewModelGivesItsBackgroundImage()
@@ -199,7 +199,7 @@ namespace Zenranix.Modeler.Tests
             public string GetOptionsDescription() => "";
         }
 
-        // Job 2 of issue 12: an .mpr written by the IDE's saver, closed, then opened through the opener
+        // An .mpr written by the IDE's saver, closed, then opened through the opener
         // chain the command-line handler hands a file path to.
         // The app is written without its system texts (a new Project's collection is empty), so the
         // opener's conversion step asks whether to convert it: the test answers "Convert in-place"
@@ -246,10 +246,10 @@ namespace Zenranix.Modeler.Tests
         internal static System.Collections.Generic.IEnumerable<System.Windows.Forms.Control> Descendants(System.Windows.Forms.Control control) =>
             control.Controls.Cast<System.Windows.Forms.Control>().SelectMany(child => new[] { child }.Concat(Descendants(child)));
 
-        // Job 3 of issue 12: a blank app made by 104's creator from the bundled blank app package
+        // A blank app made by 104's creator from the bundled blank app package
         // (MainResources.NewProject), extracted into the chosen folder and opened. The creator's last step
         // expands the new module in the project explorer, a tool window of the dock, which MainWindow.Init
-        // makes: in a second domain with a core of its own, the test takes the start as job 1 does, then
+        // makes: in a second domain with a core of its own, the test takes the start as the start's container test above does, then
         // has the dock make its tool windows as MainWindow.Init does next (066's analytics settings
         // provider, which a tool window's graph needs, reads its service's address from the settings).
         [Fact(Skip = "the tool windows are not made under Mono: DockControlViewModel.Init (015, as MainWindow.Init calls it) enumerates the container's " +

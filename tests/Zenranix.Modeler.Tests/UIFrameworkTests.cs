@@ -28,7 +28,7 @@ namespace Zenranix.Modeler.Tests
                 Assert.Equal("Waarschuwing", DialogType.Warning.GetLocalizedCaption().LocalizedValue);
                 Assert.Equal("3 bestanden", "{0} file".I18nPlural("{0} files", 3, 3).LocalizedValue);
                 Assert.Equal("Not translated", "Not translated".I18n().LocalizedValue);
-                // Issue 67: a translated argument is formatted into the translated half, and the shorter original half is cut.
+                // A translated argument is formatted into the translated half, and the shorter original half is cut.
                 Assert.Equal("Annuleren?", "{0}?".NotI18n().Format(cancel).LocalizedValue);
                 Assert.Equal("Cancel".Ellipsify(), cancel.TruncateWithEllipsis(8).OriginalValue);
             }
@@ -115,7 +115,7 @@ namespace Zenranix.Modeler.Tests
             Assert.Equal(new[] { StepState.Cancelled, StepState.Cancelled }, process.Steps.Select(step => step.State).ToArray());
         }
 
-        // Issue 41, job 3: a process that ends before its progress dialog is shown (the worker's completion, which closes
+        // A process that ends before its progress dialog is shown (the worker's completion, which closes
         // the dialog, posted to the pool by a thread with no message loop) returns: the dialog closed before it opens does
         // not wait. The runner's own log lines order it: it shows the form only once it has closed it.
         [Fact]
@@ -188,7 +188,7 @@ namespace Zenranix.Modeler.Tests
             }
         }
 
-        // Job 1 of issue 13, followed as far as it runs here: IDialogManager.ShowEtoDialog builds 114's
+        // A spec dialog, followed as far as it runs here: IDialogManager.ShowEtoDialog builds 114's
         // UIFrameworkDialog, a DialogBase, whose Eto handler the start takes from 010 (a WPF window).
         [Fact(Skip = "114's UIFrameworkDialog (the only dialog IDialogManager.ShowEtoDialog makes) is drawn by 010's UIFrameworkDialogBaseHandler and its labels by 033's EtoLabelHandler, WPF handlers that do not load under Mono; with a plain dialog handler in their place the spec's form builds on the Eto stand-in (text box, check box, drop-down, control invoker and the per-dialog main menu off Windows) up to its first label")]
         public void ASpecDialogGivesTheTypedValuesToTheSpecOnOkAndStaysOpenWhileARequiredFieldIsEmpty()
