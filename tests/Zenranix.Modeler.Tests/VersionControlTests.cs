@@ -231,7 +231,7 @@ namespace Zenranix.Modeler.Tests
             return newApp.SprintrProject;
         }
 
-        // Job 1 of issue 43: a new app made by 104's creator with its Team Server app: the creator's steps make the app on
+        // A new app made by 104's creator with its Team Server app: the creator's steps make the app on
         // the portal, then upload it there (its last step, expanding the new module in the project explorer, a dock tool
         // window not made under Mono, stops it after that, see NewAppAndOpenTests). The app pushed is the one the portal
         // made, it is known as a portal app, and the Stories pane's sprint lists its stories.
@@ -294,7 +294,7 @@ namespace Zenranix.Modeler.Tests
             }
         }
 
-        // Job 2 of issue 43: an open app uploaded from the Version Control menu's Upload (104 ProjectUploaderUI): its checks
+        // An open app uploaded from the Version Control menu's Upload (104 ProjectUploaderUI): its checks
         // pass (nothing unsaved, signed in, not versioned, no errors) up to the upload dialog, a UIFramework dialog whose
         // handler is a WPF window that does not load under Mono; the steps after it run with the dialog's answer (the app's
         // name as suggested, OK pressed): the app is versioned, pushed to a new Team Server app, listed, and opened again.
@@ -333,7 +333,7 @@ namespace Zenranix.Modeler.Tests
             Assert.NotNull(Assert.Single(repository.Branches["main"].Commits).Tree["Orders.mpr"]);
         }
 
-        // Issue 56, job 4: a second app uploaded in the session. The first one's reopen asked its conversion question from
+        // A second app uploaded in the session. The first one's reopen asked its conversion question from
         // a process step, a WinForms message box made on a worker thread, and under Mono every WinForms synchronization
         // context posts to the thread that made the domain's first WinForms control: the progress dialog of the next check
         // waited on the UI thread for a completion posted to that worker. Here the check ends before its dialog shows
@@ -362,7 +362,7 @@ namespace Zenranix.Modeler.Tests
             Assert.False(hung, "The progress dialog of the check was not closed.");
         }
 
-        // Job 4 of issue 43: the IDE's app list (the sprintr connector's, from the repository service) holds the apps the
+        // The IDE's app list (the sprintr connector's, from the repository service) holds the apps the
         // portal made for the signed-in user, and none that it made for another.
         [Fact]
         public void TheAppListHoldsTheAppsThePortalMadeForTheSignedInUserAndNoOthers() => WithTeamServer(() => InTeamServerDomain(ListTheUsersApps));
@@ -377,7 +377,7 @@ namespace Zenranix.Modeler.Tests
             Assert.Equal(new[] { "Billing", "Orders" }, container.Resolve<ISprintrConnector>().Projects.Select(p => p.Name).OrderBy(n => n));
         }
 
-        // Job 3 of issue 43: with one app open, another of the user's team server apps (its repository named by the
+        // With one app open, another of the user's team server apps (its repository named by the
         // repository service) is downloaded as the download's checkout step does: the folder holds the other app and its
         // history. A download into a folder that holds an app is refused, and the folder is left as it was.
         [Fact]
@@ -414,7 +414,7 @@ namespace Zenranix.Modeler.Tests
             Assert.False(File.Exists(Path.Combine(atlas.Directory, "Ledger.mpr")));
         }
 
-        // Issue 69: two conflicted files under one auto-generated folder whose handler cannot
+        // Two conflicted files under one auto-generated folder whose handler cannot
         // resolve them both stay conflicted (the handler is asked once), and a folder whose name
         // only begins like the handler's is not its content.
         [Fact]

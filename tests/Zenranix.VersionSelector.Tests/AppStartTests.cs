@@ -37,7 +37,7 @@ namespace Zenranix.VersionSelector.Tests
             return mprPath;
         }
 
-        // Issue 45, job 1: the build's own folder is an installation (bin/<configuration>, the program in modeler/),
+        // The build's own folder is an installation (bin/<configuration>, the program in modeler/),
         // registered as installers register one; an app of its version opens in it.
         [Fact]
         public void AnMprNamedOnTheCommandLineOpensInTheInstalledVersionThatMadeIt()
@@ -69,7 +69,7 @@ namespace Zenranix.VersionSelector.Tests
             }
         }
 
-        // Issue 45, job 2: no version of the app's is known: the Version Not Found form, which offers the known versions
+        // No version of the app's is known: the Version Not Found form, which offers the known versions
         // newest first (OK opens it, Exit nothing). The runner's command line holds options the selector does not take.
         [Fact]
         public void AnUnknownVersionShowsVersionNotFoundAndABadOptionTheUsage()
@@ -104,7 +104,7 @@ namespace Zenranix.VersionSelector.Tests
             Assert.Contains("Path to the Zenranix project file to be opened.", usage);
         }
 
-        // Issue 51, job 3: the program a user types as the usage names it is the one the build makes, whose start is App's.
+        // The program a user types as the usage names it is the one the build makes, whose start is App's.
         [Fact]
         public void TheProgramIsTheOneItsUsageNames()
         {
