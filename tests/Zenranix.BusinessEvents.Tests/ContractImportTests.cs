@@ -5,7 +5,7 @@ using Zenranix.BusinessEvents.ZenranixBuildExtension.ContractParsing.AttributeTy
 
 namespace Zenranix.BusinessEvents.Tests;
 
-/// <summary>The two jobs: an AsyncAPI file read into the event definitions, and a contract refused by validation.</summary>
+/// <summary>An AsyncAPI file read into the event definitions, and a contract refused by validation.</summary>
 public class ContractImportTests
 {
     // The model generator is only used by the service-name check, which needs an app model.

@@ -28,7 +28,7 @@ using Zenranix.Modeler.WebUI.Forms.Documents.Pages;
 namespace Zenranix.Modeler.Tests
 {
     /// <summary>
-    /// Faults met when the jobs of merge, document templates, page generation, team-server upload and ML Kit were
+    /// Faults met when merge, document templates, page generation, team-server upload and ML Kit were
     /// tried as a new user would, each through the program's own code as the start joins it.
     /// </summary>
     public class FaultsTests
@@ -93,7 +93,7 @@ namespace Zenranix.Modeler.Tests
         private static IEnumerable<Control> Descendants(Control control) =>
             control.Controls.Cast<Control>().SelectMany(child => new[] { child }.Concat(Descendants(child)));
 
-        // Job: a conflict resolved using theirs gives their document and no conflict left.
+        // A conflict resolved using theirs gives their document and no conflict left.
         [Fact]
         public void AConflictResolvedUsingTheirsGivesTheirDocumentAndNoConflictLeft()
         {
@@ -142,7 +142,7 @@ namespace Zenranix.Modeler.Tests
             Assert.Empty(conflicts.OkValue);
         }
 
-        // Job: a document reverted to its base is the base's document.
+        // A document reverted to its base is the base's document.
         [Fact]
         public void ADocumentRevertedToItsBaseIsTheBaseDocument()
         {
@@ -159,7 +159,7 @@ namespace Zenranix.Modeler.Tests
             Assert.Equal("Order", DomainModel(TestApps.Open(app.Container, filePath)).Entities.Single().Name);
         }
 
-        // Job: a document template read back, edited, saved and read back again with its grid.
+        // A document template read back, edited, saved and read back again with its grid.
         [Fact]
         public void ADocumentTemplateReadBackIsEditedSavedAndReadBackAgainWithItsGrid()
         {
@@ -196,7 +196,7 @@ namespace Zenranix.Modeler.Tests
             Assert.Equal(2, again.Columns.Count);
         }
 
-        // Job: a generated edit page has its parameter and no errors.
+        // A generated edit page has its parameter and no errors.
         [Fact]
         public void AGeneratedEditPageTakesTheObjectItEditsAndPassesItsCheck()
         {
@@ -219,7 +219,7 @@ namespace Zenranix.Modeler.Tests
             Assert.Empty(problems.GetAllProblems().Where(p => p.Severity == ProblemSeverity.Error).Select(p => p.ErrorCode + " " + p.Message));
         }
 
-        // Job: an ONNX model file is imported from the program's own output folder. The import runs in a domain of its
+        // An ONNX model file is imported from the program's own output folder. The import runs in a domain of its
         // own whose base is that folder (the IDE's assemblies, settings and native libraries as its build ships them);
         // the domain stays loaded (Mono ends the process at a later resolve once one is unloaded).
         [Fact]
