@@ -173,7 +173,7 @@ namespace Zenranix.Modeler.Tests
             return microflow;
         }
 
-        // Job 2 of issue 17 (the static assist's commit in a loop, SA005, is MXP005 in the built generation 031).
+        // The static assist's commit in a loop, SA005, is MXP005 in the built generation 031.
         // The controller's graph makes the analytics settings provider (066), which reads the Pro service's address
         // (appSettings "ProService") when it is made: it points at the stand-in of stubs/ProServiceServer.
         [Fact]
@@ -208,7 +208,7 @@ namespace Zenranix.Modeler.Tests
             Assert.Contains(controller.GetRecommendations(app.Project, new SilentProgressInfo()).Problems, r => r.Code == "MXP005");
         });
 
-        // Job 5 of issue 17: the performance bot's pane (051) lists what the controller finds, less the best
+        // The performance bot's pane (051) lists what the controller finds, less the best
         // practices its configuration (102) turns off.
         [Fact]
         public void ThePerformanceBotListsACommitInALoopAndLeavesOutAPracticeItsConfigurationTurnsOff()
@@ -246,7 +246,7 @@ namespace Zenranix.Modeler.Tests
             }
         }
 
-        // Job 3 of issue 17 (and of issue 44): while a microflow is edited, its assist service asks the suggestion service
+        // While a microflow is edited, its assist service asks the suggestion service
         // (the stand-in of stubs/SuggestionServer) with the graph and context the code builds, and a suggestion point offers
         // the activities the service answers: the stand-in offers the kinds the microflow holds, here its loop and commit.
         [Fact]

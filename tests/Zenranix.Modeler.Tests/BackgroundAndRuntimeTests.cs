@@ -104,7 +104,7 @@ namespace Zenranix.Modeler.Tests
             return (runner, shown);
         }
 
-        // Job 4 of issue 44: Run Locally on a new app: the app is deployed, the runtime is started through the JDK
+        // Run Locally on a new app: the app is deployed, the runtime is started through the JDK
         // setting's java, the database it lacks is created when the IDE asks, the lines it logs reach the console's
         // controller, and Stop shuts it down.
         [Fact]
@@ -126,7 +126,7 @@ namespace Zenranix.Modeler.Tests
             Assert.Equal(Runners.ServiceStatus.Stopped, runner.RuntimeStatus);
         }
 
-        // Job 3 of issue 56: Run Locally on an app whose data snapshot (the Version Control menu's "Add Snapshot of Data",
+        // Run Locally on an app whose data snapshot (the Version Control menu's "Add Snapshot of Data",
         // of the built-in database a run left) is restored into its new deployment by the build's deploy step, as the
         // IDE's variables.gradle asks (Gradle's stand-in does that step of build.gradle): the runtime finds the database
         // where the IDE keeps it and starts on it, with no question of creating it (a question would be answered no).

@@ -110,7 +110,7 @@ namespace Zenranix.Modeler.Tests
             Assert.Contains("compile package", File.ReadAllText(targetsFile));
 
             // Two entities of one name: the check reports an error and the build stops. (No structure change is
-            // raised: the core's handler of it closes the tabs of its IMainForm, which nothing in the build hands it; see job 4.)
+            // raised: the core's handler of it closes the tabs of its IMainForm, which nothing in the build hands it.)
             // The check is incremental: past the first deploy's full check it rechecks only the documents whose
             // contents changed, which the domain model's editor reports (as CatalogEntitiesSource does after its update).
             var domainModel = (DomainModel)app.Project.GetModules(ModuleTypeFilter.Source).Single().DomainModel;
@@ -122,7 +122,7 @@ namespace Zenranix.Modeler.Tests
             Assert.Contains("Duplicate name in module: Customer", error.GetErrorsText());
         }
 
-        // Job 4 of issue 21: an add-on module as its vendor makes it (module settings, a usable enumeration, the
+        // An add-on module as its vendor makes it (module settings, a usable enumeration, the
         // extension picked from the app's extensions folder, exported as a .mxmodule), imported into an app as the
         // explorer's "Import module package" does; the add-on extension loader then finds its extension where the
         // import extracted it (the extension manager hands it only the extensions the user trusted).
@@ -207,11 +207,11 @@ namespace Zenranix.Modeler.Tests
             container.Resolve<IProcessRunnerFactory>().Create(process).Run();
         }
 
-        // Job 6 of issue 21: the IDE's cloud deployment that uploads the package it builds: the run mode Cloud Foundry
+        // The IDE's cloud deployment that uploads the package it builds: the run mode Cloud Foundry
         // (RunProfileManager.RunProject) builds the .mda as "Create deployment package" does, then pushes it through the
         // Cloud Foundry client with the settings of the app. (069's cloud connector, the Sandbox mode, sends no package: it
         // asks the cloud to build one from a Team Server revision.) The client is a Java program the IDE runs from the JDK
-        // the settings name: a stand-in there notes its command and request and answers success; Gradle as in job 1.
+        // the settings name: a stand-in there notes its command and request and answers success; Gradle through GradleStandIn.
         [Fact]
         public void CloudFoundryDeploymentBuildsTheMdaAndPushesIt()
         {
@@ -288,7 +288,7 @@ namespace Zenranix.Modeler.Tests
             return secure;
         }
 
-        // Job 1 of issue 44, through the Marketplace stand-in (stubs/MarketplaceServer, serving the tests' Marketplace folder):
+        // Through the Marketplace stand-in (stubs/MarketplaceServer, serving the tests' Marketplace folder):
         // the dashboard's template chooser lists the new-app templates by category (067's provider, for a signed-in user
         // only); the chosen template is handed to the creator, which gets its details and file from the store and makes
         // the new app from it (the dashboard's app settings dialog, a WPF window, is given its answer). A module listed in
