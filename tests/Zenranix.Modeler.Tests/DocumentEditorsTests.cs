@@ -20,7 +20,7 @@ using Timer = System.Windows.Forms.Timer;
 namespace Zenranix.Modeler.Tests
 {
     /// <summary>
-    /// Issue 35: every document of an app opens in its editor, as the app explorer opens it (IDocumentViewManager.EditDocument
+    /// Every document of an app opens in its editor, as the app explorer opens it (IDocumentViewManager.EditDocument
     /// from the start's container). A tabbed editor opens in the dock, whose host of a WinForms editor (TabbedEditorHost) has
     /// only a WPF handler: here it is the test's, which keeps the editor it is handed. A modal editor's dialog hosts its (Eto)
     /// form in WPF too (033's LegacyEmbedder): the form is built as its provider builds it.
@@ -119,7 +119,7 @@ namespace Zenranix.Modeler.Tests
             }
         }
 
-        // Issue 46: Delete on a button selected in the form editor, as the Edit menu and the Delete key hand it to the tab,
+        // Delete on a button selected in the form editor, as the Edit menu and the Delete key hand it to the tab,
         // runs as one undo step.
         [Fact]
         public void AButtonDeletedFromAPageInTheFormEditorIsGoneAndOneUndoBringsItBack()
@@ -247,7 +247,7 @@ namespace Zenranix.Modeler.Tests
             }
         }
 
-        // Issue 46: OK with an empty parameter name shows the code's message in an error box that closes, and the
+        // OK with an empty parameter name shows the code's message in an error box that closes, and the
         // parameter dialog stays open.
         [Fact]
         public void AnEmptyParameterNameInTheDataSetEditorGivesTheCodesMessageAndKeepsTheDialogOpen()

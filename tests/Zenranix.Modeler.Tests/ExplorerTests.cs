@@ -10,7 +10,7 @@ using Zenranix.Modeler.Utility.Progress;
 namespace Zenranix.Modeler.Tests
 {
     /// <summary>
-    /// Issue 12, job 4: the app explorer's tree of an app opened through the IDE's own code (TestApps).
+    /// The app explorer's tree of an app opened through the IDE's own code (TestApps).
     /// </summary>
     public class ExplorerTests
     {
@@ -77,7 +77,7 @@ namespace Zenranix.Modeler.Tests
             }
         }
 
-        // Job 4's find by name: the Edit menu's Find (076's FindDialogManager, which its dialog's OK hands the typed text,
+        // Find by name: the Edit menu's Find (076's FindDialogManager, which its dialog's OK hands the typed text,
         // the match options and the "Look in" queries) hands the first available search provider what lists the elements
         // whose texts hold the text. That provider is the find results pane, whose grid has only a WPF handler: here it is
         // the test's, which keeps what it is handed.

@@ -56,7 +56,7 @@ namespace Zenranix.Modeler.Tests
             Assert.Contains("assembly", status.LoadError);
         }
 
-        // Issue 55, job 3: an app opened through the opener chain, the IDE started with extension development on, with a broken
+        // An app opened through the opener chain, the IDE started with extension development on, with a broken
         // manifest in its extensions folder: the open's synchronize step loads the app's extensions before the app is the open one.
         [Fact]
         public void AnExtensionThatFailsToLoadAsItsAppOpensIsMarkedFailedForThatApp()
@@ -159,7 +159,7 @@ namespace Zenranix.Modeler.Tests
             module.AddDocument(events, save: true, info: new SilentProgressInfo());
         }
 
-        // Issue 50: the business events API visualizer's UsedInApp, over an app that consumes a service from its contract, gives
+        // The business events API visualizer's UsedInApp, over an app that consumes a service from its contract, gives
         // the service's API with its events through the IDE's integration overview builders; an event's details list its attributes.
         [Fact]
         public void TheBusinessEventsVisualizerGivesAConsumedServicesApiWithItsEventsAndTheirAttributesAsAnHtmlList()
@@ -185,7 +185,7 @@ namespace Zenranix.Modeler.Tests
                 events.Elements[0].Details);
         }
 
-        // Issue 54: the deployment's build steps change the deployment's copy of the app, never the app. An app made with New App,
+        // The deployment's build steps change the deployment's copy of the app, never the app. An app made with New App,
         // given what 053's step works on (a microflow that publishes an event through the module's placeholder Java action, the
         // service that publishes it) and what 057's and 061's do (the connector module's excluded service and Java action, its
         // init microflow; an importer template), with the three extensions loaded by the IDE's loader, is deployed twice as Run
@@ -380,7 +380,7 @@ namespace Zenranix.Modeler.Tests
             Assert.Equal("$Total", ((CodeActions.CallActions.BasicCodeActionParameterValue)passedOn.ParameterMappings.Single().Value).Argument.ToString());
         }
 
-        // Issue 46: the first deployment of an app with a published business event and the extension loaded runs through:
+        // The first deployment of an app with a published business event and the extension loaded runs through:
         // the extension's build step finds the dependencies.json the deployment generated and lists the event's service
         // among the published ones, and the file keeps it.
         [Fact]
@@ -439,10 +439,10 @@ namespace Zenranix.Modeler.Tests
             Assert.Empty(registry.GetLoadedExtensions());
         }
 
-        // Issue 55, job 1: an add-on module holding the database connector (058) imported into an app, its extension loaded as
+        // An add-on module holding the database connector (058) imported into an app, its extension loaded as
         // the add-on module extension manager loads a trusted one: its UI extensions have the app, its web server runs, and a
         // database connection's editor (the extension's web view tab, as the dock asks for it) goes to that server.
-        // Issue 59, job 3: the server's root route ("/") answers every path under it.
+        // The server's root route ("/") answers every path under it.
         [Fact]
         public void AnAddOnModulesExtensionGetsItsAppAndItsWebServerWhoseAddressItsConnectionEditorGets()
         {
