@@ -173,7 +173,7 @@ namespace Zenranix.Modeler.Tests
             Assert.Empty(domainModel.Entities);
         }
 
-        // Issue 49: the data importer's page sends the rows it read from a JSON file and the file's name: the IDE reads the
+        // The data importer's page sends the rows it read from a JSON file and the file's name: the IDE reads the
         // rows' element tree as it reads a JSON structure's snippet, into data importer elements under that name.
         [Fact]
         public void TheDataImporterMakesTheImportStructureOfJsonRowsUnderTheRootName()
@@ -221,7 +221,7 @@ namespace Zenranix.Modeler.Tests
             Assert.Equal("Order_Customer", Assert.Single(domainModel.Associations).Name);
         }
 
-        // Issue 51, job 2: the wizard's data step, posted the domain-model step's answer, has Node.js run 109's script, which
+        // The wizard's data step, posted the domain-model step's answer, has Node.js run 109's script, which
         // writes the app's data snapshot as the IDE's own: data/ with the database folder, holding the sheets' rows.
         [Fact]
         public void StartFromSpreadsheetsDataStepMakesTheDataSnapshotHoldingTheSheetsRows()
@@ -242,7 +242,7 @@ namespace Zenranix.Modeler.Tests
             Assert.Contains("INSERT INTO PUBLIC.\"MyFirstModule$Order_Customer\" VALUES(1,1)", lines);
         }
 
-        // Issue 49, job 5: the IDE composes the Marketplace extension (its import of the background job service answered).
+        // The IDE composes the Marketplace extension (its import of the background job service answered).
         // Its importer, run as its details page's "install" runs it, refuses a module made for a newer version with the
         // version message before any download; it downloads an add-on module from the Marketplace stand-in into the open
         // app, which keeps the module's App Store id and version.
@@ -368,7 +368,7 @@ namespace Zenranix.Modeler.Tests
 
         }
 
-        // Issue 46: a name set through the API renames as the IDE does, so a rollback takes it back, and a commit leaves
+        // A name set through the API renames as the IDE does, so a rollback takes it back, and a commit leaves
         // one undo step that also takes back the usages it updated (here a specialization in another module).
         [Fact]
         public void AnEntityRenamedThroughTheApiIsRolledBackOrRenamedWithItsUsagesAndOneUndoTakesItBack()
@@ -407,7 +407,7 @@ namespace Zenranix.Modeler.Tests
             Assert.Equal("Sales.Customer", receiver.GeneralizationId.ToString());
         }
 
-        // Issue 65: a document removed through the API in a committed transaction leaves the app's file too (the tests
+        // A document removed through the API in a committed transaction leaves the app's file too (the tests
         // run headless, where the model transaction writes to the app's database itself).
         [Fact]
         public void ADocumentRemovedThroughTheApiLeavesTheAppsFile()

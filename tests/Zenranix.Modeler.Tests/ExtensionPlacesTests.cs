@@ -18,7 +18,7 @@ using Zenranix.StudioPro.ExtensionsAPI.UI;
 namespace Zenranix.Modeler.Tests
 {
     /// <summary>
-    /// Issue 50: the IDE's own extensions (096 Marketplace, 109 start from spreadsheet, which the build lays out beside the
+    /// The IDE's own extensions (096 Marketplace, 109 start from spreadsheet, which the build lays out beside the
     /// program) loaded by the start, and what the extensions add to the IDE's menu, top bar and dock. The start's load changes
     /// the core's menu, top bar and dock: its tests run in a second domain, with a core of their own.
     /// </summary>
@@ -37,7 +37,7 @@ namespace Zenranix.Modeler.Tests
             }
         }
 
-        // Job 1: after the start both are loaded, as IDE-level extensions; an app that opens is their CurrentApp, and when it
+        // After the start both are loaded, as IDE-level extensions; an app that opens is their CurrentApp, and when it
         // closes (the extensions' file system syncer, which the opener's synchronize makes, unloads the app's extensions) they stay.
         [Fact]
         public void TheStartLoadsTheIdesOwnExtensionsAndTheyStayWhenAnAppCloses()
@@ -94,11 +94,11 @@ namespace Zenranix.Modeler.Tests
             }
         }
 
-        // Job 2 of issue 50 and job 4 of issue 55: the Marketplace's View menu item and top-bar button are in the IDE's menu and
+        // The Marketplace's View menu item and top-bar button are in the IDE's menu and
         // top bar; the item shows its pane, whose view model gets the IDE's web view and (no user signed in) shows its sign-in
         // page; a package chosen there opens its details in a tab of the dock, which (no user) says the Marketplace is
-        // unavailable; the pane closed closes the tab. The button shows the pane again, on its sign-in page. Job 1 of issue 59:
-        // signed in through the sign-in stand-in, the open pane follows (the IDE raises UserSignedIn to the extensions): the
+        // unavailable; the pane closed closes the tab. The button shows the pane again, on its sign-in page.
+        // Signed in through the sign-in stand-in, the open pane follows (the IDE raises UserSignedIn to the extensions): the
         // Marketplace (its stand-in, which checks the user's token with the sign-in stand-in's key) answers, and the pane reaches
         // its index page and posts initMarketplace (a sign-out, raised the same way, is not run: the button made the dock's view
         // model and, through its deployment manager's commit worker, 001's SvnConnector, whose sign-out handler loads SharpSvn,
@@ -183,7 +183,7 @@ namespace Zenranix.Modeler.Tests
             }
         }
 
-        // Job 6: the Marketplace extension (the first commit's one that exports a menu, a top-bar button and a pane) loaded from
+        // The Marketplace extension (the first commit's one that exports a menu, a top-bar button and a pane) loaded from
         // an app's folder: its View menu item, its button and its pane are in the IDE's menu, top bar and dock while the app is
         // open, and gone when it closes.
         [Fact]

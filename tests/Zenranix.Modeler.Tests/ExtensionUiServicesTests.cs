@@ -17,12 +17,12 @@ using Api = Zenranix.StudioPro.ExtensionsAPI.Model;
 namespace Zenranix.Modeler.Tests
 {
     /// <summary>
-    /// Issue 49: the IDE's UI services for extensions (083 src/Services: selector, find results, docking windows) hand
+    /// The IDE's UI services for extensions (083 src/Services: selector, find results, docking windows) hand
     /// the extensions' requests on to the IDE's own selectors, usage finder and editors.
     /// </summary>
     public class ExtensionUiServicesTests
     {
-        // Issue 49, job 2: the business event service editor (054), as its grids' buttons and dialogs run it (the view's Eto
+        // The business event service editor (054), as its grids' buttons and dialogs run it (the view's Eto
         // grids have no handler here: its controller). Adding an event this app subscribes to makes the handler microflow
         // with the event's entity as its parameter; the publish dialog warns only while no microflow publishes the event;
         // its Find usages lists the event entity's usages in the find results; deleting an operation synchronises the app
