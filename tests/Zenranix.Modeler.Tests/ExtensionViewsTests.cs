@@ -21,7 +21,7 @@ using Zenranix.StudioPro.ExtensionsAPI.UI.WebView;
 namespace Zenranix.Modeler.Tests
 {
     /// <summary>
-    /// Issue 50: the IDE's web view (083's WebViewAdapter over 072's WebBrowser) in the extensions' dialogs, tabs and document
+    /// The IDE's web view (083's WebViewAdapter over 072's WebBrowser) in the extensions' dialogs, tabs and document
     /// tabs. Under Mono the browser has the stand-in platform's plain handler, which the start registers where 002's WPF one
     /// does not load; there is no page: the test plays the page's side of the browser's message bus (002's MessageBus, which
     /// the page script makes window.chrome.webview over).
@@ -175,7 +175,7 @@ namespace Zenranix.Modeler.Tests
             public void Dispose() => Eto.Platform.Instance.WidgetCreated -= OnWidgetCreated;
         }
 
-        // Issue 50, job 3. The app has the business events module the business event service needs; the three extensions are loaded by
+        // The app has the business events module the business event service needs; the three extensions are loaded by
         // the IDE's loader from the app's extensions folder. Under Mono the web pages don't run: the test plays what they send. The
         // explorer's module node lists the module's settings, whose icon makes 066's analytics settings provider, which needs the Pro
         // service's address: the run's stand-in (TestApps.ProService), in a second domain with a core of its own.
@@ -277,7 +277,7 @@ namespace Zenranix.Modeler.Tests
             Assert.Equal("Business_event_service", service.Name);
             Assert.Contains("TabPage", stop.Message);
             Assert.Contains("ServiceDocumentExplorerExtension.EditDocument", stop.StackTrace);
-            // Issue 55, job 2: the App Explorer's tree, as its view model builds it, has the service under its module, with the icon 054
+            // The App Explorer's tree, as its view model builds it, has the service under its module, with the icon 054
             // gives a service that owns its definition; activating its node opens it in 054's editor again (which stops as above).
             var tree = app.Container.Resolve<IProjectTreeProvider>().CreateProjectTree(ProjectTreeType.ProjectExplorer, operations);
             var serviceNode = (NamedDocumentNode)tree.Single(n => n.Object == sales).GetChildNodes().Single(n => n.Object == service);

@@ -21,7 +21,7 @@ using Zenranix.Modeler.Utility.Progress;
 namespace Zenranix.Modeler.Tests
 {
     /// <summary>
-    /// Issue 37: services of the IDE that nothing built made or asked (the clipboard, the problems pane's quick fixes,
+    /// Services of the IDE that nothing built made or asked (the clipboard, the problems pane's quick fixes,
     /// the sign-in (its window: SignInTests), the best-practice bot).
     /// </summary>
     public class IdeServicesTests
@@ -39,7 +39,7 @@ namespace Zenranix.Modeler.Tests
             }
         }
 
-        // Job 7: the app explorer's Copy hands the selected documents to the explorer's operations, its Paste hands the
+        // The app explorer's Copy hands the selected documents to the explorer's operations, its Paste hands the
         // deepest editable folder of the selection to the copy paster; both go through the system clipboard (Eto's,
         // here the stand-in platform's in-memory one).
         [Fact]
@@ -85,7 +85,7 @@ namespace Zenranix.Modeler.Tests
   </edmx:DataServices>
 </edmx:Edmx>";
 
-        // Job 6: a Commit of an external object is an error (CE5117) whose quick fix 089's CommitExternalObjectTaskProvider
+        // A Commit of an external object is an error (CE5117) whose quick fix 089's CommitExternalObjectTaskProvider
         // offers; the problems pane (015's error list, made as the IDE makes its tool windows) lists it in the problem's
         // context menu, and running it replaces the Commit by a Send external object, after which the check finds no error.
         // The IDE's tool windows (of which the problems pane is one) include 066's analytics, which need the Pro service's
@@ -167,12 +167,12 @@ namespace Zenranix.Modeler.Tests
 
             var fix = menu.OfType<ToggleMenuItemModel>().Single(item => item.Text.ToString().StartsWith("Resolve by replacing Commit"));
 
-            // Issue 41, job 4: a check that stopped leaves the checker no problems (as a failed one does), and the pane
+            // A check that stopped leaves the checker no problems (as a failed one does), and the pane
             // shows no rows when it filters them (here its toolbar's toggle: with no tool window under Mono, the view model
             // filters on the checker's stop only in one).
             checker.Shutdown();
             Assert.Null(checker.Problems);
-            // Issue 63: a check asked for then, with none queued or running, answers those (no) problems.
+            // A check asked for then, with none queued or running, answers those (no) problems.
             Assert.Null(checker.Check());
             errorListType.GetProperty("ShowErrors").SetValue(errorList, true);
             Assert.Empty((IEnumerable<object>)errorListType.GetProperty("ShownProblems").GetValue(errorList));

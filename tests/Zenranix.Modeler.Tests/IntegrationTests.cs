@@ -285,7 +285,7 @@ namespace Zenranix.Modeler.Tests
 
         private static readonly string ShopMetadata = File.ReadAllText(Path.Combine(CatalogFolder, "Shop", "ShopService", "1.0.0", "$metadata"));
 
-        // Job 2 of issue 44, through the Data Hub catalogue stand-in: the Data Hub pane's search (023's data manager, for a
+        // Through the Data Hub catalogue stand-in: the Data Hub pane's search (023's data manager, for a
         // signed-in user) finds the registered service by a word of one of its entities, its "Show all" reads the entities
         // from the service's contract, and an entity dropped on a domain model (the drag's DataHubEntitiesSource, as
         // DataHubDragDropHandler makes it) consumes the service: the consumed OData service with its contract and the
@@ -318,7 +318,7 @@ namespace Zenranix.Modeler.Tests
                 var service = found.Value.Single();
                 Assert.Equal(("ShopService", "1.0.0", "OData_4_0_Xml"), (service.Name, service.Version, service.ContractType));
                 Assert.Empty(dataHub.SearchAsync("invoice", true).GetAwaiter().GetResult().Value);
-                // Job 2 of issue 56: the pane (its tool window's Init) makes first its no-access view model, with the picture it
+                // The pane (its tool window's Init) makes first its no-access view model, with the picture it
                 // loads by name (its close action, not taken here, hides the pane). Under Mono the pane stops next at its project
                 // view's expander and its results list, whose handlers are WPF: the search is followed as the results' view model
                 // runs it, up to that list: the data manager's search above, then a service view model of each service found.
@@ -395,7 +395,7 @@ namespace Zenranix.Modeler.Tests
             Assert.Equal("Orders", (string)entitySet.Attribute("Name"));
             Assert.Contains(csdl.Descendants(), element => element.Name.LocalName == "Property" && (string)element.Attribute("Name") == "Code");
 
-            // Issue 67: an OData V3 entity type has the properties of its base type too.
+            // An OData V3 entity type has the properties of its base type too.
             var derived = app.Container.Resolve<IODataMetadataReader>().Read(DerivedV3Metadata, new List<MetadataReference>());
             Assert.Equal(new[] { "Id", "Total" }, derived.Schema.Entities.Single(entity => entity.Name == "Order").Attributes.Select(attribute => attribute.Name).ToArray());
         }
