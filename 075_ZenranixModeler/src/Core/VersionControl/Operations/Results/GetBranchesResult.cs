@@ -1,20 +1,21 @@
+using System;
 using System.Collections.Generic;
-using System.Linq;
-using Zenranix.Modeler.VersionControl.Api.Branches;
+using Zenranix.Modeler.VersionControl.Branches;
 
 namespace Zenranix.Modeler.Core.VersionControl.Operations.Results
 {
-    public class GetBranchesResult<T> where T : IGitBranch
+    /// <summary>
+    /// Each branch comes with its last commit time; IsAppInitialized is reported next to the list.
+    /// </summary>
+    public class GetBranchesResult
     {
-        public GetBranchesResult(bool isAppInitialized, IReadOnlyList<T> branches)
+        public GetBranchesResult(bool isAppInitialized, IReadOnlyList<(IRevLine Branch, DateTime LastCommitTime)> branches)
         {
             IsAppInitialized = isAppInitialized;
-            // The input is copied and sorted by name with the default culture-sensitive string
-            // comparer, so callers get a stable order.
-            Branches = branches.OrderBy(branch => branch.Name).ToList();
+            Branches = branches;
         }
 
-        public IReadOnlyList<T> Branches { get; }
+        public IReadOnlyList<(IRevLine Branch, DateTime LastCommitTime)> Branches { get; }
         public bool IsAppInitialized { get; }
     }
 }
