@@ -1,46 +1,43 @@
-using System;
 using Zenranix.Modeler.Common;
 using Zenranix.Modeler.Storage;
-using Zenranix.Modeler.Undo;
-using Zenranix.Modeler.Utility;
+using System;
 
 namespace Zenranix.Modeler.Integration
 {
-  /// <summary>
-  /// A base class for versioned published classes.
-  /// </summary>
-  /// <typeparam name="TContainer">The type of the container.</typeparam>
-  public abstract class PublishedResource<TContainer> : DocumentObject<TContainer>
-    where TContainer : class, IDocumentObject
-  {
-    private readonly UndoAware<DataEntity> _dataEntity;
+	[ModelClass("WebServices", "PublishedResource", SdkName = "WebServices$PublishedResource")]
+	public abstract class PublishedResource : DocumentObject<IDocumentObject>
+	{
+		/// <summary>
+		/// Held through UndoAware so changes to the data entity take part in undo and redo.
+		/// </summary>
+		private readonly Utility.UndoAware<DataEntity> _dataEntity;
 
-    /// <summary>
-    /// Initializes a new instance of <see cref="PublishedResource{TContainer}"/>.
-    /// </summary>
-    /// <param name="container">The container of this object.</param>
-    protected PublishedResource(TContainer container)
-      : base(container)
-    {
-      // Starts with an empty entity owned by this object, so DataEntity is never null.
-      _dataEntity = new UndoAware<DataEntity>(this, new DataEntity(this));
-    }
+		[ModelProperty("DataEntity", RetentionType.Complete, SdkName = "dataEntity")]
+		public DataEntity DataEntity
+		{
+			get
+			{
+				return _dataEntity.Value;
+			}
+			set
+			{
+				if (value == null)
+				{
+					throw new ArgumentNullException("value");
+				}
+				// The new entity is stored before it is re-parented, so its container always
+				// points at the resource that holds it.
+				_dataEntity.Value = value;
+				value.Container = this;
+			}
+		}
 
-    /// <summary>
-    /// Gets or sets the data entity being exposed by this operation.
-    /// </summary>
-    [ModelProperty("DataEntity", RetentionType.Transient, SdkName = "dataEntity")]
-    public DataEntity DataEntity
-    {
-      get { return _dataEntity.Value; }
-      set
-      {
-        if (value == null) throw new ArgumentNullException(nameof(value));
-        _dataEntity.Value = value;
-        // Reparented so the entity is stored and undone as part of this resource; null is
-        // rejected.
-        value.Container = this;
-      }
-    }
-  }
+		protected PublishedResource(IDocumentObject container)
+			: base(container)
+		{
+			// Every resource starts with its own empty data entity, so the getter does not return
+			// null on a new object.
+			_dataEntity = new Utility.UndoAware<DataEntity>(this, new DataEntity(this), false);
+		}
+	}
 }
