@@ -1,235 +1,300 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
+using System.Dynamic;
+using System.Globalization;
 using System.Linq;
-using Zenranix.Common.Util;
+using Zenranix.Common;
+using Zenranix.Modeler.Common;
+using Zenranix.Modeler.DomainModels;
+using Zenranix.Modeler.DomainModels.Paths;
 using Zenranix.Modeler.Images;
 using Zenranix.Modeler.Internationalization;
+using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Utility;
+using Zenranix.Modeler.WebUI.Forms.Actions;
+using Zenranix.Modeler.WebUI.Forms.Icons;
+using Zenranix.Modeler.WebUI.Forms.Widgets;
 using Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets;
-using Zenranix.Modeler.WebUI.Translations;
-using Zenranix.Modeler.WebUI.WidgetPackages;
-using Newtonsoft.Json;
+using Zenranix.Modeler.WebUI.Forms.Widgets.Texts;
+using Zenranix.Modeler.WebUI.Pages;
+using Zenranix.ModelSDK.CustomWidgets;
+using WidgetValueTypeEnum = Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets.Types.WidgetValueTypeEnum;
 
-namespace Zenranix.Modeler.WebUI.JSEngine.PreviewValues;
-
-internal static class PreviewDefinitionPreviewValue
+namespace Zenranix.Modeler.WebUI.JSEngine.PreviewValues
 {
-	public static Result<PreviewDefinition> ToPreviewDefinition(this object jsResult, CustomWidget widget, IPluggableContentTranslator pluggableContentTranslator)
-	{
-		if (!(jsResult is IDictionary<string, object> jsResultDict))
-		{
-			return Result.Failure<PreviewDefinition>("The custom widget preview configuration should return a dictionary.");
-		}
-		WidgetObject widgetObject = widget.Object;
-		HashSet<WidgetObject> selectableObjects = new HashSet<WidgetObject>();
-		return ToPreviewDefinition(jsResultDict, "root");
-		Result<PreviewDefinition> ToPreviewDefinition(IDictionary<string, object> jsResultDict, string location)
-		{
-			List<LocalizableString> errors = new List<LocalizableString>();
-			string type = Value<string>("type")?.ToLower();
-			PreviewDefinition previewDefinition;
-			WidgetObject selectableObject;
-			switch (type)
-			{
-			case "text":
-				previewDefinition = new TextPreviewDefinition
-				{
-					Content = pluggableContentTranslator.TranslateWidgetText(widget.Type, Value<string>("content")),
-					Bold = Value("bold", true, null, defaultValue: false),
-					Italic = Value("italic", true, null, defaultValue: false),
-					FontColor = Value<string>("fontColor", optional: true),
-					FontSize = Value<float?>("fontSize", optional: true)
-				};
-				break;
-			case "image":
-			{
-				ImagePreviewDefinition imagePreviewDefinition = new ImagePreviewDefinition
-				{
-					Data = Value<string>("data", optional: true),
-					Document = Value<string>("document", optional: true),
-					Property = Value("property", optional: true, (object s) => WidgetPreviewValue.ToImage(s, widgetObject)),
-					Height = Value<int?>("height", optional: true),
-					Width = Value<int?>("width", optional: true)
-				};
-				// Exactly one of 'data' and 'document' must be set. Both set and both missing are
-				// rejected alike.
-				if ((imagePreviewDefinition.Data == null) == (imagePreviewDefinition.Document == null))
-				{
-					errors.Add(Localizations.I18n("- the image definition in {0} must have either 'data' or 'document' defined", location));
-				}
-				previewDefinition = imagePreviewDefinition;
-				break;
-			}
-			case "selectable":
-				selectableObject = Value("object", optional: false, (object v) => WidgetPreviewValue.ToWidgetObject((IDictionary<string, object>)v, widgetObject));
-				// selectableObjects is shared by the whole tree, so an object may back only one
-				// selectable anywhere in the preview, not only among siblings.
-				if (selectableObject != null && !selectableObjects.Add(selectableObject))
-				{
-					errors.Add(Localizations.I18n("- the selectable definition in {0} uses object which has been used by another selectable definition", location));
-				}
-				previewDefinition = new SelectablePreviewDefinition
-				{
-					Object = selectableObject,
-					Child = Value("child", optional: true, (object v) => ToPreviewDefinition((IDictionary<string, object>)v, location + ".child"))
-				};
-				break;
-			case "rowlayout":
-				previewDefinition = Container(new RowLayoutPreviewDefinition
-				{
-					ColumnSize = Value("columnSize", optional: true, (object s) => Result.Success((ColumnSize)Enum.Parse(typeof(ColumnSize), (string)s, ignoreCase: true)))
-				});
-				break;
-			case "container":
-				previewDefinition = Container(new ContainerPreviewDefinition());
-				break;
-			case "dropzone":
-				previewDefinition = new DropZonePreviewDefinition
-				{
-					Property = Value("property", optional: false, (object v) => WidgetPreviewValue.ToWidgetValue((IDictionary<string, object>)v, widgetObject)),
-					Placeholder = pluggableContentTranslator.TranslateWidgetText(widget.Type, Value<string>("placeholder", optional: true)),
-					ShowDataSourceHeader = Value("showDataSourceHeader", optional: true, null, defaultValue: true)
-				};
-				break;
-			case "datasource":
-				previewDefinition = new DataSourcePreviewDefinition
-				{
-					Property = Value("property", optional: false, (object s) => WidgetPreviewValue.ToWidgetValue(s, widgetObject)),
-					Child = Value("child", optional: true, (object v) => ToPreviewDefinition((IDictionary<string, object>)v, location + ".child"))
-				};
-				break;
-			default:
-				// An unknown kind fails immediately and skips checks on the other keys. A missing
-				// or non-string "type" gives the "missing" error collected by Value.
-				if (type != null)
-				{
-					return Result.Failure<PreviewDefinition>("- object with incorrect type '{0}' found in {1}", type, location);
-				}
-				return Result.Failure<PreviewDefinition>(errors.Separated("\n"));
-			}
-			PreviewDefinition ic = previewDefinition;
-			// Grow is read after the branch for every kind and defaults to 1.0 when absent or
-			// null.
-			ic.Grow = Value<double?>("grow", optional: true) ?? 1.0;
-			// Value removes every key it reads, so whatever remains here was never consumed by the
-			// branch for this kind. Reading a property without going through Value would wrongly
-			// report it as unknown.
-			if (jsResultDict.Count > 0)
-			{
-				errors.Add(Localizations.I18n("- one or more properties in {0} have unknown keys: {1}", location, jsResultDict.Keys.Select((string k) => k.Quote()).CommaSeparated()));
-			}
-			return Result.Conditional(errors.Count == 0, ic, errors.Separated("\n"));
-			T Value<T>(string key, bool optional = false, Func<object, Result<T>> converter = null, T defaultValue = default(T))
-			{
-				// A key that is present is removed even when its value is null or fails to
-				// convert, so a bad value is reported once as invalid and never again as unknown.
-				bool flag = jsResultDict.TryGetValue(key, out var value);
-				if (flag)
-				{
-					jsResultDict.Remove(key);
-				}
-				else if (!optional)
-				{
-					errors.Add(Localizations.I18n("- property '{0}' in {1} is missing", key, location));
-					return defaultValue;
-				}
-				// An optional key that is absent, or any key whose value is null, yields
-				// defaultValue without an error. A required key with a null value is therefore
-				// accepted as if missing were allowed.
-				if (!flag || value == null)
-				{
-					return defaultValue;
-				}
-				// A value that already has type T skips the converter entirely, so converters only
-				// see values of some other runtime type.
-				if (value is T result)
-				{
-					return result;
-				}
-				try
-				{
-					if (converter != null)
-					{
-						Result<T> converted = converter(value);
-						if (!converted.Successful)
-						{
-							errors.Add(Localizations.I18n("- invalid value for property '{0}' in {1}:\n{2}", key, location, new LocalizableString(PreviewValueHelpers.IndentLines(converted.ErrorMessage.OriginalValue), PreviewValueHelpers.IndentLines(converted.ErrorMessage.LocalizedValue))));
-						}
-						// On a failed conversion the error is recorded and the result's Value is
-						// still returned, so the definition is built but the whole result fails at
-						// the end.
-						return converted.Value;
-					}
-					// Nullable targets such as float? are converted to their underlying type,
-					// because Convert.ChangeType cannot target Nullable<T>. A double 12 for
-					// "fontSize" becomes 12f.
-					return (T)Convert.ChangeType(value, Nullable.GetUnderlyingType(typeof(T)) ?? typeof(T));
-				}
-				catch (Exception)
-				{
-					// Exceptions thrown by a converter also land here, for example from a cast to
-					// IDictionary or from Enum.Parse on an unknown column size. The raw value is
-					// then shown as JSON, or as a fixed text when it cannot be serialised.
-					string text = "";
-					try
-					{
-						text = JsonConvert.SerializeObject(value);
-					}
-					catch (Exception)
-					{
-						text = "{unsupported object}";
-					}
-					errors.Add(Localizations.I18n("- invalid value for property '{0}' in {1}: {2}", key, location, text));
-					return defaultValue;
-				}
-			}
-			ContainerPreviewDefinitionBase Container(ContainerPreviewDefinitionBase definition)
-			{
-				definition.Borders = Value("borders", optional: true, null, defaultValue: false);
-				definition.BorderRadius = Value("borderRadius", optional: true, null, 0);
-				definition.BackgroundColor = Value<string>("backgroundColor", optional: true);
-				definition.Padding = Value("padding", optional: true, null, 0);
-				definition.BorderWidth = Value<float?>("borderWidth", optional: true) ?? 1f;
-				PreviewDefinition[] array = Value("children", optional: true, (object o) =>
-				{
-					// Each child gets a path such as "root.children[2].child", so nested errors
-					// name where they occurred. The cast throws when a child is not a dictionary,
-					// and that is reported as an invalid 'children' value.
-					Result<PreviewDefinition>[] results = ((object[])o).Cast<IDictionary<string, object>>().Select((IDictionary<string, object> p, int i) => ToPreviewDefinition(p, $"{location}.children[{i}]")).ToArray();
-					// The call succeeds only when every child does. The messages of all failed
-					// children are joined rather than stopping at the first.
-					return Result.Conditional<PreviewDefinition[]>(results.All((Result<PreviewDefinition> r) => r.Successful), results.Select((Result<PreviewDefinition> r) => r.Value).ToArray(), results.Where((Result<PreviewDefinition> r) => r.Failed).Select((Result<PreviewDefinition> r) => r.ErrorMessage).Separated("\n"));
-				});
-				definition.Children = array ?? Array.Empty<PreviewDefinition>();
-				return definition;
-			}
-		}
-	}
-}
+    static internal class WidgetPreviewValue
+    {
+        /// <summary>
+        /// The random part makes this key unlikely to collide with a real widget property key; it
+        /// changes per process, so these markers must never be persisted or compared across runs.
+        /// </summary>
+        private static readonly string PROPERTY_PATH_FIELD = $"$$metadata${new Random().Next(1000)}$propertyPath";
 
-internal static class PreviewValueHelpers
-{
-	public static string IndentLines(this string text)
-	{
-		// Each line of a nested message gets two more spaces, so deeper errors appear further
-		// indented under their parent property.
-		return StringUtil.ToLines(text, false).Select((string line) => "  " + line).Separated("\n");
-	}
+        public static IDictionary<string, object> ToJsValue(this WidgetObject widgetObject)
+        {
+            IDictionary<string, object> result = new ExpandoObject();
+            foreach (WidgetProperty widgetProperty in widgetObject.Properties)
+            {
+                result[widgetProperty.Type.Key] = ToJsValue(widgetProperty.Value);
+            }
+            // Only objects nested in an object-list property carry a path marker; the top-level
+            // widget object has none, so ToWidgetObject cannot resolve it.
+            if (widgetObject.Container is WidgetValue)
+            {
+                result[PROPERTY_PATH_FIELD] = PathInParent(widgetObject);
+            }
 
-	public static Result<string> ValidateStringValue(IDictionary<string, object> jsObject, string valueKey, bool optional = false)
-	{
-		if (!jsObject.TryGetValue(valueKey, out var value) || value == null)
-		{
-			if (optional)
-			{
-				return Result.Success<string>(null);
-			}
-			return Result.Failure<string>(Localizations.I18n("Missing property '{0}'.", valueKey));
-		}
-		if (!(value is string value2))
-		{
-			return Result.Failure<string>(Localizations.I18n("Property '{0}' must be a string.", valueKey));
-		}
-		return Result.Success(value2);
-	}
+            return result;
+        }
+            
+        [CanBeNull]
+        private static object ToJsValue(WidgetValue value)
+        {
+            // Builds the marker path for datasource and widgets values: "prop" at top level, or
+            // "list/2/prop" when the owning object sits at index 2 of property "list".
+            // ToWidgetValue expects exactly one or three segments.
+            string propertyPath = value.Container.Type.Key;
+            if (value.Container.Container.Container is WidgetValue)
+            {
+                propertyPath = PathInParent(value.Container.Container) + "/" + propertyPath;
+            }
+            
+            switch (value.Type.Type)
+            {
+                case WidgetValueTypeEnum.Action:
+                    // Scripts only need to know whether an action is set, so any real action
+                    // becomes an empty object and "do nothing" becomes null.
+                    return value.Action is DoNothingClientAction ? null : new { };
+                case WidgetValueTypeEnum.Association:
+                    return value.EntityPath?.ToString() ?? "";
+                case WidgetValueTypeEnum.Attribute:
+                    return value.AttributePath?.GetClientPath(null) ?? "";
+                case WidgetValueTypeEnum.Boolean:
+                    // Any text other than exactly "true", including null or "True", yields false.
+                    return value.PrimitiveValue == "true";
+                case WidgetValueTypeEnum.DataSource:
+                    return DataSourceToJsValue(value, propertyPath);
+                case WidgetValueTypeEnum.Entity:
+                    return value.EntityPath?.ToString() ?? "";
+                case WidgetValueTypeEnum.EntityConstraint:
+                    return value.XPathConstraint?.ToString() ?? "";
+                case WidgetValueTypeEnum.Enumeration:
+                    return value.PrimitiveValue;
+                case WidgetValueTypeEnum.Expression:
+                    return value.Expression?.ToString() ?? "";
+                case WidgetValueTypeEnum.Form:
+                    return value.EntityPath?.ToString() ?? "";
+                case WidgetValueTypeEnum.Page:
+                    return value.PageId?.ToString() ?? "";
+                case WidgetValueTypeEnum.Icon:
+                    return ToJsValue(value.Icon);
+                case WidgetValueTypeEnum.Image:
+                    return ToJsValue(value.Image, value.EntityPath);
+                case WidgetValueTypeEnum.Integer:
+                    // Empty means unset and becomes null; non-numeric text throws a
+                    // FormatException here.
+                    return string.IsNullOrEmpty(value.PrimitiveValue) ? null : Convert.ToInt64(value.PrimitiveValue);
+                case WidgetValueTypeEnum.Decimal:
+                    // Invariant culture keeps "1.5" parsing the same regardless of the designer's
+                    // locale.
+                    return string.IsNullOrEmpty(value.PrimitiveValue) ? null : Convert.ToDouble(value.PrimitiveValue, CultureInfo.InvariantCulture);
+                case WidgetValueTypeEnum.Microflow:
+                    return value.MicroflowId?.ToString() ?? "";
+                case WidgetValueTypeEnum.Nanoflow:
+                    return value.NanoflowId?.ToString() ?? "";
+                case WidgetValueTypeEnum.Object:
+                    // Each nested object gets its own marker through PathInParent, so scripts can
+                    // hand it back to ToWidgetObject.
+                    return value.Objects.Select(ToJsValue).ToArray();
+                case WidgetValueTypeEnum.Selection:
+                    return value.Selection.ToString();
+                case WidgetValueTypeEnum.String:
+                    return value.PrimitiveValue;
+                case WidgetValueTypeEnum.TranslatableString:
+                    return value.TranslatableValue?.CurrentText ?? "";
+                case WidgetValueTypeEnum.TextTemplate:
+                    return ClientTemplatePreviewHelper.FormatClientTemplateForPreview(value.TextTemplate);
+                case WidgetValueTypeEnum.Widgets:
+                    return ToJsValue(value.Widgets, propertyPath);
+                default:
+                    // A new value type must get a case here, or previewing any widget that uses it
+                    // throws.
+                    throw new ArgumentOutOfRangeException(nameof(value));
+            }
+        }
+
+        /// <summary>
+        /// Unknown or null icons become null; image icons expose the image id as both URL and file
+        /// name.
+        /// </summary>
+        private static object ToJsValue(Icon icon) =>
+            icon switch
+            {
+                GlyphIcon glyphIcon => new { type = "glyph", iconClass = glyphIcon.GetIconClass() },
+                ImageIcon imageIcon => new { type = "image", imageUrl = imageIcon.ImageId.ToString(), fileName = imageIcon.ImageId.ToString() },
+                _ => null
+            };
+
+        private static object ToJsValue(MxImage image, EntityPath entityPath)
+        {
+            // A static image wins when both an image and an entity path are set.
+            if (image != null)
+            {
+                return new {type = "static", imageUrl = image.Identifier.ToString()};
+            }
+
+            if (entityPath != null)
+            {
+                return new {type = "dynamic", entity = entityPath.ToString()};
+            }
+
+            return null;
+        }
+
+        /// <summary>
+        /// Expects the shape produced for images above; a missing "type" key or a non-dictionary
+        /// value throws rather than returning a failure.
+        /// </summary>
+        public static Result<MxImage> ToImage(object jsValue, IHasContext context)
+        {
+            IDictionary<string, object> propertiesAsDictionary = (IDictionary<string, object>) jsValue;
+            string type = (string) propertiesAsDictionary["type"];
+            if (type != "static" && type != "dynamic")
+            {
+                return Result.Failure<MxImage>("Invalid image property");
+            }
+
+            if (type == "dynamic")
+            {
+                // Dynamic images carry no image reference, so success with null is the correct
+                // result.
+                return Result.Success<MxImage>(null);
+            }
+
+            string jsImageId = (string) propertiesAsDictionary["imageUrl"];
+            return Result.Success(IdentifierUtil.Resolve<MxImage>(ImageIdentifier.FromString(jsImageId), context));
+        }
+        
+        /// <summary>
+        /// Only the child count is exposed; the renderer slot stays null for scripts to inspect
+        /// without rendering children.
+        /// </summary>
+        private static object ToJsValue(ICollection<Widget> widgets, string propertyPath)
+        {
+            dynamic result = new ExpandoObject();
+            result.widgetCount = widgets.Count;
+            result.renderer = null;
+            ((IDictionary<string, object>)result)[PROPERTY_PATH_FIELD] = propertyPath;
+            
+            return result;
+        }
+        
+        private static object DataSourceToJsValue(WidgetValue value, string propertyPath)
+        {
+            // The marker is set before the checks, but the object is only returned when a caption
+            // is found; otherwise the result is null.
+            dynamic result = new ExpandoObject();
+            ((IDictionary<string, object>)result)[PROPERTY_PATH_FIELD] = propertyPath;
+            if (value.DataSource != null)
+            {
+                result.caption = value.DataSource.GetDescription();
+                return result;
+            }
+
+            // Only imported page variables are shown; other variable sources fall through to null.
+            if (value.SourceVariable is {Source: PageVariableSource.Import})
+            {
+                result.caption = value.SourceVariable.ToString();
+                return result;
+            }
+
+            return null;
+        }
+
+        private static string PathInParent(WidgetObject widgetObject)
+        {
+            if (!(widgetObject.Container is WidgetValue propertyContainer))
+            {
+                return "";
+            }
+
+            // Yields "key/index", for example "items/0"; an object not found in its list gives
+            // index -1.
+            return $"{propertyContainer.Container.Type.Key}/{propertyContainer.Objects.IndexOf(widgetObject)}";
+        }
+        
+        public static Result<WidgetObject> ToWidgetObject(object jsValue, WidgetObject widgetObject)
+        {
+            // Throws if the value lacks the marker, which happens for top-level objects and for
+            // values not built by this class.
+            string[] objectPath = ((string) ((IDictionary<string, object>)jsValue)[PROPERTY_PATH_FIELD]).Split('/');
+            if (objectPath.Length != 2)
+            {
+                return Result.Failure<WidgetObject>("Invalid object");
+            }
+            
+            string propertyName = objectPath[0];
+            // An out-of-range index throws here instead of returning the failure result.
+            int index = int.Parse(objectPath[1]);
+            
+            WidgetObject obj = widgetObject.ResolveProperty(propertyName)?.Value.Objects[index];
+            return Result.Conditional(obj != null, obj, "Invalid object");
+        }
+        
+        public static Result<WidgetValue> ToWidgetValue(object jsValue, WidgetObject widgetObject)
+        {
+            string[] objectPath = ((string) ((IDictionary<string, object>)jsValue)[PROPERTY_PATH_FIELD]).Split('/');
+            if (objectPath.Length != 3 && objectPath.Length != 1)
+            {
+                return Result.Failure<WidgetValue>("Invalid object");
+            }
+           
+            // Three segments point to a property of a nested object: resolve "list/2" first, then
+            // the last segment on that object.
+            if (objectPath.Length  > 1)
+            {
+                string propertyName = objectPath[0];
+                int index = int.Parse(objectPath[1]);
+                widgetObject = widgetObject.ResolveProperty(propertyName)?.Value.Objects[index];
+            }
+            var typeName = objectPath.Last();
+            WidgetValue obj = widgetObject?.ResolveProperty(typeName)?.Value;
+            return Result.Conditional(obj != null, obj, "Invalid object");
+        }
+
+        public static bool DeepEqual(object left, object right)
+        {
+            // Values of different runtime types are never equal, so an int and a long holding the
+            // same number compare unequal.
+            if (left?.GetType() != right?.GetType())
+            {
+                return false;
+            }
+            
+            var leftArray = left as Array;
+            if (leftArray != null)
+            {
+                var rightArray = (Array) right;
+                return leftArray.Length == rightArray.Length &&
+                       leftArray.Cast<object>().Zip(rightArray.Cast<object>(),
+                           (leftEl, rightEl) => (leftEl: leftEl, rightEl: rightEl)
+                       ).All(x => DeepEqual(x.leftEl, x.rightEl));
+            }
+            
+            var leftExpando = left as IDictionary<string, object>;
+            if (leftExpando != null)
+            {
+                 var rightExpando = (IDictionary<string, object>) right;
+                 // Equal counts plus every left key present on the right imply the same key set; a
+                 // left key missing on the right throws KeyNotFoundException.
+                 return leftExpando.Count == rightExpando.Count
+                        && leftExpando.Keys.All(key => DeepEqual(leftExpando[key], rightExpando[key]));
+            }
+            
+            // Leaf values, including anonymous objects, rely on their own Equals; two nulls are
+            // equal.
+            return left == null ? right == null : left.Equals(right);
+        }
+    }
 }
