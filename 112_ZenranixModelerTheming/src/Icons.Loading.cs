@@ -4,7 +4,8 @@ using System.Drawing;
 namespace Zenranix.Modeler.Theming
 {
     /// <summary>
-    /// The lazily loaded images behind the icon properties of Icons.2.cs to Icons.21.cs, in the
+    /// The lazily loaded images behind the icon properties of Icons.ArrowSmallRight-ButtonBack.cs
+    /// to Icons.WorkflowCallMicroflow-ZoomOut.cs, in the
     /// form Icons.cs gives its own: each icon by its name ("dark_" and the name in snake case)
     /// through ImageLoader, at the size of its variant (Raw and Unscaled 16, Half 12, Normal 24,
     /// OneAndAHalf 36, Double 48). Written from those properties, which read these fields.
