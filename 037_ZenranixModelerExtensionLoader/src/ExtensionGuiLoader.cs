@@ -36,7 +36,7 @@ namespace Zenranix.Modeler.Extension.Loader
         [NotNull] readonly IProjectManager projectManager;
         [NotNull] readonly IUnitSaver unitSaver;
         [NotNull] readonly ISignInManager signInManager;
-        [NotNull] readonly IFileSysteevdaRenRegistry fileSysteevdaRenRegistry;
+        [NotNull] readonly IFileSystemPluginRegistry fileSystemPluginRegistry;
         [NotNull] readonly IModulePackageImporter modulePackageImporter;
         [NotNull] readonly ILogManager logManager;
         [NotNull] readonly IMainMenuViewModel mainMenuViewModel;
@@ -57,7 +57,7 @@ namespace Zenranix.Modeler.Extension.Loader
             IProjectManager projectManager,
             IUnitSaver unitSaver,
             ISignInManager signInManager,
-            IFileSysteevdaRenRegistry fileSysteevdaRenRegistry,
+            IFileSystemPluginRegistry fileSystemPluginRegistry,
             IModulePackageImporter modulePackageImporter,
             ILogManager logManager,
             IMainMenuViewModel mainMenuViewModel,
@@ -72,7 +72,7 @@ namespace Zenranix.Modeler.Extension.Loader
             this.projectManager = projectManager;
             this.unitSaver = unitSaver;
             this.signInManager = signInManager;
-            this.fileSysteevdaRenRegistry = fileSysteevdaRenRegistry;
+            this.fileSystemPluginRegistry = fileSystemPluginRegistry;
             this.modulePackageImporter = modulePackageImporter;
             this.logManager = logManager;
             this.mainMenuViewModel = mainMenuViewModel;
@@ -172,7 +172,7 @@ namespace Zenranix.Modeler.Extension.Loader
             // The APIs must be registered before any ComposeExtensions call so that extension
             // imports of ISignIn, IModelOperator and IModelerGui can be satisfied.
             extensionComposer.RegisterApi<ISignIn>(new SignInApi(signInManager));
-            extensionComposer.RegisterApi<IModelOperator>(new ModelOperatorApi(fileSysteevdaRenRegistry, modulePackageImporter, logManager));
+            extensionComposer.RegisterApi<IModelOperator>(new ModelOperatorApi(fileSystemPluginRegistry, modulePackageImporter, logManager));
             extensionComposer.RegisterApi<IModelerGui>(
                 new ModelerGuiApi(tabbedEditorManager, dragDropHelper, projectManager));
 

@@ -43,7 +43,7 @@ public class CoreDeploymentWork : ICoreDeploymentWork
 
 	private readonly Dictionary<string, IBuildTool> buildGenerators;
 
-	private readonly IFileSysteevdaRenRegistry fileSysteevdaRenRegistry;
+	private readonly IFileSystemPluginRegistry fileSystemPluginRegistry;
 
 	private readonly IProjectChecker projectChecker;
 
@@ -58,7 +58,7 @@ public class CoreDeploymentWork : ICoreDeploymentWork
 	public CoreDeploymentWork(IMetadataFileGenerator metadataFileGenerator,
 		IEnumerable<ICodeFilesManager> codeFilesManagers, IRunFilesGenerator runFilesGenerator,
 		IFileSystem fileSystem, IEnumerable<IBuildTool> buildGenerators,
-		IFileSysteevdaRenRegistry fileSysteevdaRenRegistry,
+		IFileSystemPluginRegistry fileSystemPluginRegistry,
 		IBackgroundChecker backgroundChecker,
 		IProjectChecker projectChecker,
 		IStartupInfoProvider startupInfoProvider,
@@ -71,7 +71,7 @@ public class CoreDeploymentWork : ICoreDeploymentWork
 		// ToDictionary throws if two build tools share a Name. The lookups of "Gradle" here and
 		// "Ant" in GenerateBuildFile throw if that tool is absent.
 		this.buildGenerators = buildGenerators.ToDictionary(x => x.Name);
-		this.fileSysteevdaRenRegistry = fileSysteevdaRenRegistry;
+		this.fileSystemPluginRegistry = fileSystemPluginRegistry;
 		this.backgroundChecker = backgroundChecker;
 		this.projectChecker = projectChecker;
 		this.startupInfoProvider = startupInfoProvider;
@@ -86,7 +86,7 @@ public class CoreDeploymentWork : ICoreDeploymentWork
 	public void PrepareDeployment(IProject project, DeploymentSettings settings, IProgressInfo info)
 	{
 		info.ReportMessage("Preparing deployment...");
-		this.fileSysteevdaRenRegistry.CreateFileSystemStructure(project);
+		this.fileSystemPluginRegistry.CreateFileSystemStructure(project);
 		this.fileSystem.CreateDirectory(Path.Combine(project.DeploymentDir, "log"));
 		// Build files are generated for both Gradle and Ant, but every build target below runs
 		// through Gradle only.

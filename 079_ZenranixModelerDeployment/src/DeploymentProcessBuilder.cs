@@ -28,7 +28,7 @@ namespace Zenranix.Modeler.Deployment
 		private readonly IJavaLocationProvider javaLocationProvider;
 		private readonly IGradleLocationProvider gradleLocationProvider;
 		private readonly IEnumerable<IDeploymentWorker> deploymentWorkers;
-		private readonly IFileSysteevdaRenRegistry fileSysteevdaRenRegistry;
+		private readonly IFileSystemPluginRegistry fileSystemPluginRegistry;
 		private readonly IProtectedModulesUnlocker protectedModulesUnlocker;
 		private readonly IApplicationRunModeProvider applicationRunModeProvider;
 		private readonly ISprintrProjectManager sprintrProjectManager;
@@ -40,7 +40,7 @@ namespace Zenranix.Modeler.Deployment
 			IJavaLocationProvider javaLocationProvider,
 			IGradleLocationProvider gradleLocationProvider,
 			IEnumerable<IDeploymentWorker> deploymentWorkers,
-			IFileSysteevdaRenRegistry fileSysteevdaRenRegistry,
+			IFileSystemPluginRegistry fileSystemPluginRegistry,
 			IProtectedModulesUnlocker protectedModulesUnlocker,
 			IApplicationRunModeProvider applicationRunModeProvider,
 			ISprintrProjectManager sprintrProjectManager)
@@ -48,7 +48,7 @@ namespace Zenranix.Modeler.Deployment
 			this.javaLocationProvider = javaLocationProvider;
 			this.gradleLocationProvider = gradleLocationProvider;
 			this.deploymentWorkers = deploymentWorkers;
-			this.fileSysteevdaRenRegistry = fileSysteevdaRenRegistry;
+			this.fileSystemPluginRegistry = fileSystemPluginRegistry;
 			this.protectedModulesUnlocker = protectedModulesUnlocker;
 			this.applicationRunModeProvider = applicationRunModeProvider;
 			this.sprintrProjectManager = sprintrProjectManager;
@@ -116,7 +116,7 @@ namespace Zenranix.Modeler.Deployment
 
 			if(mode != DeploymentMode.UpdateRunningProject && mode != DeploymentMode.Clean)
 			{
-				fileSysteevdaRenRegistry.AddSynchronizeStep(process,
+				fileSystemPluginRegistry.AddSynchronizeStep(process,
 					() => originalProject,
 					SynchronizeMode.Deploy | (workingSettings.IsConsoleMode ? SynchronizeMode.Headless : 0)
 					| (isVersionedDeploymentPackage? SynchronizeMode.BuildVersionedDeploymentPackage : 0));

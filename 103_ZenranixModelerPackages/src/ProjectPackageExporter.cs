@@ -15,18 +15,18 @@ internal class ProjectPackageExporter : IProjectPackageExporter
     private readonly IFileSystem fileSystem;
     private readonly IRevSnapshotter snapshotter;
     private readonly IPackager packager;
-    private readonly IFileSysteevdaRenRegistry fileSysteevdaRenRegistry;
+    private readonly IFileSystemPluginRegistry fileSystemPluginRegistry;
 
     public ProjectPackageExporter(
         IFileSystem fileSystem,
         IRevSnapshotter snapshotter,
         IPackager packager,
-        IFileSysteevdaRenRegistry fileSysteevdaRenRegistry)
+        IFileSystemPluginRegistry fileSystemPluginRegistry)
     {
         this.fileSystem = fileSystem;
         this.snapshotter = snapshotter;
         this.packager = packager;
-        this.fileSysteevdaRenRegistry = fileSysteevdaRenRegistry;
+        this.fileSystemPluginRegistry = fileSystemPluginRegistry;
     }
 
     public Result Export(IProject project, string packageFilePath, DataSnapshotType dataSnapshotType, IProgressInfo? info = null)
@@ -46,14 +46,14 @@ internal class ProjectPackageExporter : IProjectPackageExporter
                 SynchronizeMode.ProjectExport | SynchronizeMode.Headless :
                 SynchronizeMode.ProjectExport;
 
-            if (!this.fileSysteevdaRenRegistry.Synchronize(project, synchronizeMode))
+            if (!this.fileSystemPluginRegistry.Synchronize(project, synchronizeMode))
                 return Result.Failure("Synchronizing with the file system failed.");
 
             this.fileSystem.CreateDirectory(directoryToWhiteList);
 
             var packageManifest = PackageManifest.ForProject(project.Name);
 
-            foreach (var plugin in this.fileSysteevdaRenRegistry.Plugins)
+            foreach (var plugin in this.fileSystemPluginRegistry.Plugins)
             {
                 packageManifest.AddFiles(plugin.GetProjectFiles(project));
             }

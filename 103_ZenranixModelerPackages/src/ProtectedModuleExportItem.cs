@@ -19,11 +19,11 @@ namespace Zenranix.Modeler.Packages
         public IEnumerable<string> ModuleDirectories { get; }
         public IEnumerable<string> AdditionalFiles { get; }
 
-        public static IProtectedModuleExportItem Create(IFileSysteevdaRenRegistry fileSysteevdaRenRegistry, IDependencyCandidateFinder dependencyCandidateFinder, IModule module, string relativeExportBasePath)
+        public static IProtectedModuleExportItem Create(IFileSystemPluginRegistry fileSystemPluginRegistry, IDependencyCandidateFinder dependencyCandidateFinder, IModule module, string relativeExportBasePath)
         {
             // Each file-system plugin may or may not have a directory for this module. Plugins
             // without one are dropped, and the set collapses any duplicates.
-            var moduleDirectories = fileSysteevdaRenRegistry.Plugins.SelectNotNull(p => p.GetModuleDirectory(module.Name).ValueOrDefault()).ToSet();
+            var moduleDirectories = fileSystemPluginRegistry.Plugins.SelectNotNull(p => p.GetModuleDirectory(module.Name).ValueOrDefault()).ToSet();
             // Only dependency candidates under one of those directories are kept, so a module with
             // no directories gets no additional files.
             var moduleFiles = dependencyCandidateFinder.GetDependencyCandidates(module).Where(f => moduleDirectories.Any(m => PathUtil.IsInRootPath(f, m))).ToSet();

@@ -31,13 +31,13 @@ namespace Zenranix.Modeler.Packages
         private readonly IModulePackageExporter modulePackageExporter;
         private readonly IPackager packager;
         private readonly IRevSnapshotter snapshotter;
-        private readonly IFileSysteevdaRenRegistry fileSysteevdaRenRegistry;
+        private readonly IFileSystemPluginRegistry fileSystemPluginRegistry;
         private readonly IProcessFactory processFactory;
         private readonly IProcessRunnerFactory processRunnerFactory;
         private readonly IEnumerable<IExportPackageHook> packageHooks;
         private readonly ILogger logger;
 
-        public SolutionPackageExporter(IFileSystem fileSystem, IDependencyCandidateFinder dependencyCandidateFinder, IActionsWithMissingFilesFinder actionsWithMissingFilesFinder, IModulePackageExporter modulePackageExporter, IPackager packager, IRevSnapshotter snapshotter, IFileSysteevdaRenRegistry fileSysteevdaRenRegistry, IProcessFactory processFactory, IProcessRunnerFactory processRunnerFactory, IEnumerable<IExportPackageHook> packageHooks, ILogManager logManager)
+        public SolutionPackageExporter(IFileSystem fileSystem, IDependencyCandidateFinder dependencyCandidateFinder, IActionsWithMissingFilesFinder actionsWithMissingFilesFinder, IModulePackageExporter modulePackageExporter, IPackager packager, IRevSnapshotter snapshotter, IFileSystemPluginRegistry fileSystemPluginRegistry, IProcessFactory processFactory, IProcessRunnerFactory processRunnerFactory, IEnumerable<IExportPackageHook> packageHooks, ILogManager logManager)
         {
             this.fileSystem = fileSystem;
             this.dependencyCandidateFinder = dependencyCandidateFinder;
@@ -45,7 +45,7 @@ namespace Zenranix.Modeler.Packages
             this.modulePackageExporter = modulePackageExporter;
             this.packager = packager;
             this.snapshotter = snapshotter;
-            this.fileSysteevdaRenRegistry = fileSysteevdaRenRegistry;
+            this.fileSystemPluginRegistry = fileSystemPluginRegistry;
             this.processFactory = processFactory;
             this.packageHooks = packageHooks;
             this.processRunnerFactory = processRunnerFactory;
@@ -101,7 +101,7 @@ namespace Zenranix.Modeler.Packages
             // separately.
             state.ProtectedModuleExportItems = state.Project.GetModules(ModuleTypeFilter.Source, AppStoreModuleFilter.NotFromAppStore)
                 .Where(m => m.ModuleSettings.ExportLevel == ModuleExportLevel.Protected)
-                .Select(m => ProtectedModuleExportItem.Create(fileSysteevdaRenRegistry, dependencyCandidateFinder, m, state.RelativeModuleExportBasePath))
+                .Select(m => ProtectedModuleExportItem.Create(fileSystemPluginRegistry, dependencyCandidateFinder, m, state.RelativeModuleExportBasePath))
                 .ToList();
 
             state.PackageManifest = PackageManifest.ForProject(state.Project.Name);
@@ -136,7 +136,7 @@ namespace Zenranix.Modeler.Packages
         {
             // Headless runs synchronize without asking the user anything.
             var synchronizeMode = state.IsHeadless ? SynchronizeMode.ProjectExport | SynchronizeMode.Headless : SynchronizeMode.ProjectExport;
-            if (!fileSysteevdaRenRegistry.Synchronize(state.Project, synchronizeMode))
+            if (!fileSystemPluginRegistry.Synchronize(state.Project, synchronizeMode))
             {
                 state.Errors.Add(Resources.SolutionPackageExporter_FilesystemSynchronizationFailed);
                 progressInfo.RequestCancellation();
@@ -195,7 +195,7 @@ namespace Zenranix.Modeler.Packages
             var protectedModulePaths = exportItems.SelectMany(m => m.ModuleDirectories).ToArray();
             // With no protected modules, All over an empty array is true, so every project file is
             // kept.
-            return fileSysteevdaRenRegistry.Plugins.SelectMany(p => p.GetProjectFiles(project)).Where(f => protectedModulePaths.All(p => !PathUtil.IsInRootPath(f, p)));
+            return fileSystemPluginRegistry.Plugins.SelectMany(p => p.GetProjectFiles(project)).Where(f => protectedModulePaths.All(p => !PathUtil.IsInRootPath(f, p)));
         }
 
         private Option<string> IncludeDataSnapshot(PackageManifest packageManifest, DataSnapshotType dataSnapshotType, IProject project, IProgressInfo info)

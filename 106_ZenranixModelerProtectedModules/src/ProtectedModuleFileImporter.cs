@@ -14,14 +14,14 @@ namespace Zenranix.Modeler.ProtectedModules;
 class ProtectedModuleFileImporter : IAlternativeModulePackageImporter
 {
     private readonly IFileSystem fileSystem;
-    private readonly IFileSysteevdaRenRegistry fileSysteevdaRenRegistry;
+    private readonly IFileSystemPluginRegistry fileSystemPluginRegistry;
     private readonly IProtectedModuleImporter protectedModuleImporter;
     private readonly IDialogs dialogs;
 
-    public ProtectedModuleFileImporter(IFileSystem fileSystem, IFileSysteevdaRenRegistry fileSysteevdaRenRegistry, IProtectedModuleImporter protectedModuleImporter, IDialogs dialogs)
+    public ProtectedModuleFileImporter(IFileSystem fileSystem, IFileSystemPluginRegistry fileSystemPluginRegistry, IProtectedModuleImporter protectedModuleImporter, IDialogs dialogs)
     {
         this.fileSystem = fileSystem;
-        this.fileSysteevdaRenRegistry = fileSysteevdaRenRegistry;
+        this.fileSystemPluginRegistry = fileSystemPluginRegistry;
         this.protectedModuleImporter = protectedModuleImporter;
         this.dialogs = dialogs;
     }
@@ -83,7 +83,7 @@ class ProtectedModuleFileImporter : IAlternativeModulePackageImporter
 
         // Only after synchronizing is the copied file visible among the project's protected
         // modules; lookup is by file name, ignoring case.
-        fileSysteevdaRenRegistry.Synchronize(project, SynchronizeMode.Normal);
+        fileSystemPluginRegistry.Synchronize(project, SynchronizeMode.Normal);
 
         var importedModule = project.GetProtectedModules(true).FirstOrDefault(m => m.PackageFileName.EqualsIgnoreCase(protectedModuleTargetFileName));
         if (importedModule == null)

@@ -49,7 +49,7 @@ namespace Zenranix.Modeler.Tests
         private static void LoadTheIdesExtensionsThenOpenAndCloseAnApp()
         {
             var container = TestApps.Core;
-            _ = container.Resolve<IFileSysteevdaRenRegistry>().Plugins.ToList();
+            _ = container.Resolve<IFileSystemPluginRegistry>().Plugins.ToList();
             Program.LoadIdeLevelExtensions(container);
 
             var loaded = IdeLevelExtensions(container);
@@ -198,7 +198,7 @@ namespace Zenranix.Modeler.Tests
                 Directory.CreateDirectory(Path.GetDirectoryName(target));
                 File.Copy(file, target);
             }
-            _ = app.Container.Resolve<IFileSysteevdaRenRegistry>().Plugins.ToList();
+            _ = app.Container.Resolve<IFileSystemPluginRegistry>().Plugins.ToList();
             Assert.Single(app.Container.Resolve<IAppLevelDevExtensionLoader>().LoadExtensions(app.Project, Path.Combine(app.Directory, "extensions"), LoadTrigger.ProjectOpened));
 
             var menu = app.Container.Resolve<IMainMenuViewModel>();

@@ -209,7 +209,7 @@ namespace Zenranix.Modeler.Tests
             ExtensionModelWriteTests.LoadExtension(app, "058_ZenranixDatabaseConnectorExtensi", "Zenranix.DatabaseConnector.Extension.dll");
             ExtensionModelWriteTests.LoadExtension(app, "062_ZenranixDataImporterImplementati", "Zenranix.DataImporter.Implementations.dll");
             // The app's file-system registrants, as the opener's synchronisation makes them: the extensions' one unloads them when the app closes.
-            app.Container.Resolve<Main.FileSystems.IFileSysteevdaRenRegistry>().Plugins.ToList();
+            app.Container.Resolve<Main.FileSystems.IFileSystemPluginRegistry>().Plugins.ToList();
             var sales = app.Project.GetModules(ModuleTypeFilter.Source).Single(m => m.Name == "Sales");
             // The App Explorer's pane, where an added document is selected, as the dock's Init registers it. Its tree has only a WPF
             // handler: here the pane shows the test's panel. The selection is checked for the first document added: the pane's tree

@@ -254,7 +254,7 @@ namespace Zenranix.Modeler.Tests
                 var browsers = ExtensionModelWriteTests.RecordBrowsers();
                 // The file systems' plug-ins, made as the opener's synchronisation makes them: the extensions' one unloads them
                 // when the app closes.
-                app.Container.Resolve<Main.FileSystems.IFileSysteevdaRenRegistry>().Plugins.ToList();
+                app.Container.Resolve<Main.FileSystems.IFileSystemPluginRegistry>().Plugins.ToList();
                 ExtensionModelWriteTests.LoadExtension(app, "058_ZenranixDatabaseConnectorExtensi", "Zenranix.DatabaseConnector.Extension.dll");
                 ExtensionModelWriteTests.LoadExtension(app, "062_ZenranixDataImporterImplementati", "Zenranix.DataImporter.Implementations.dll");
                 var module = app.Project.GetModules(ModuleTypeFilter.Source).Single();

@@ -20,7 +20,7 @@ namespace Zenranix.Modeler.WebUI.Gui.WebPageEditors
 		private readonly IProject project;
 		private readonly IThemeSettingsManager themeSettingsManager;
 		private readonly Utility.IFileSystem fileSystem;
-		private readonly IFileSysteevdaRenRegistry fileSysteevdaRenRegistry;
+		private readonly IFileSystemPluginRegistry fileSystemPluginRegistry;
 		/// <summary>
 		/// Paths are relative to the project's theme folder; HasAtlasTheme requires all of them to
 		/// exist.
@@ -35,14 +35,14 @@ namespace Zenranix.Modeler.WebUI.Gui.WebPageEditors
 			IProject project,
 			IThemeSettingsManager themeSettingsManager,
 			Utility.IFileSystem fileSystem,
-			IFileSysteevdaRenRegistry fileSysteevdaRenRegistry,
+			IFileSystemPluginRegistry fileSystemPluginRegistry,
 			IUrlResolver urlResolver
 		)
 		{
 			this.project = project;
 			this.themeSettingsManager = themeSettingsManager;
 			this.fileSystem = fileSystem;
-			this.fileSysteevdaRenRegistry = fileSysteevdaRenRegistry;
+			this.fileSystemPluginRegistry = fileSystemPluginRegistry;
 
 			Height = 29;
 
@@ -107,7 +107,7 @@ namespace Zenranix.Modeler.WebUI.Gui.WebPageEditors
 
 			// Synchronizes the project's file system after the CSS conversion so the changed files
 			// are picked up.
-			fileSysteevdaRenRegistry.Synchronize(project, SynchronizeMode.Normal);
+			fileSystemPluginRegistry.Synchronize(project, SynchronizeMode.Normal);
 		}
 	}
 }

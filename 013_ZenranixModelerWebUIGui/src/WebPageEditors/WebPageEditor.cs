@@ -67,7 +67,7 @@ namespace Zenranix.Modeler.WebUI.Gui.WebPageEditors
         readonly IFileSystem fileSystem;
         readonly IModelerSettingsManager settingsManager;
         readonly IActiveProblemsManager problemsManager;
-        readonly IFileSysteevdaRenRegistry fileSysteevdaRenRegistry;
+        readonly IFileSystemPluginRegistry fileSystemPluginRegistry;
         readonly IUrlResolver urlResolver;
         readonly ILegacyEmbedder legacyEmbedder;
         Panel editorControl;
@@ -84,7 +84,7 @@ namespace Zenranix.Modeler.WebUI.Gui.WebPageEditors
         ISet<(IStorageUnit document, bool isCompleteDependency)> formDependencies;
         bool disposed;
 
-        public WebPageEditor(IFormEditor formEditor, IWebEditorPool pool, IIconManager iconManager, IOptionProvider optionProvider, IThemeSettingsManager themeSettingsManager, IKeysPressedProvider keysPressedProvider, IGuiThreadExecutor guiThreadExecutor, IFileSystem fileSystem, IModelerSettingsManager settingsManager, IActiveProblemsManager problemsManager, IFileSysteevdaRenRegistry fileSysteevdaRenRegistry, IUrlResolver urlResolver, ILegacyEmbedder legacyEmbedder)
+        public WebPageEditor(IFormEditor formEditor, IWebEditorPool pool, IIconManager iconManager, IOptionProvider optionProvider, IThemeSettingsManager themeSettingsManager, IKeysPressedProvider keysPressedProvider, IGuiThreadExecutor guiThreadExecutor, IFileSystem fileSystem, IModelerSettingsManager settingsManager, IActiveProblemsManager problemsManager, IFileSystemPluginRegistry fileSystemPluginRegistry, IUrlResolver urlResolver, ILegacyEmbedder legacyEmbedder)
         {
             this.formEditor = formEditor;
             this.pool = pool;
@@ -96,7 +96,7 @@ namespace Zenranix.Modeler.WebUI.Gui.WebPageEditors
             this.fileSystem = fileSystem;
             this.settingsManager = settingsManager;
             this.problemsManager = problemsManager;
-            this.fileSysteevdaRenRegistry = fileSysteevdaRenRegistry;
+            this.fileSystemPluginRegistry = fileSystemPluginRegistry;
             this.urlResolver = urlResolver;
             this.legacyEmbedder = legacyEmbedder;
             currentLayoutType = GetLayoutType();
@@ -622,7 +622,7 @@ namespace Zenranix.Modeler.WebUI.Gui.WebPageEditors
                     return;
                 guiThreadExecutor.Execute(() =>
                 {
-                    themeSettingsWarning = new ThemeSettingsWarning(project, themeSettingsManager, fileSystem, fileSysteevdaRenRegistry, urlResolver) {Dock = DockStyle.Top };
+                    themeSettingsWarning = new ThemeSettingsWarning(project, themeSettingsManager, fileSystem, fileSystemPluginRegistry, urlResolver) {Dock = DockStyle.Top };
                     topPanel.Controls.Add(themeSettingsWarning);
                     // Child index 0 docks the warning last, placing it below the toolbar within
                     // the top panel.
@@ -772,7 +772,7 @@ namespace Zenranix.Modeler.WebUI.Gui.WebPageEditors
                     else
                         PushAllDependencies();
 
-                    fileSysteevdaRenRegistry.Synchronize(Form.GetProject(), SynchronizeMode.Normal);
+                    fileSystemPluginRegistry.Synchronize(Form.GetProject(), SynchronizeMode.Normal);
                 }) { Alignment = ToolStripItemAlignment.Right });
                 toolStrip.Items.Add(new ToolStripButton("Developer tools", Icons.Wrench, (s,e)=> webEditor.ShowDevTools()) { Alignment = ToolStripItemAlignment.Right});                
             }

@@ -25,7 +25,7 @@ namespace Zenranix.Modeler.WebUI.Gui.WebPageEditors
         private readonly IFileSystem fileSystem;
         private readonly IModelerSettingsManager settingsManager;
         private readonly IActiveProblemsManager problemsManager;
-        private readonly IFileSysteevdaRenRegistry fileSysteevdaRenRegistry;
+        private readonly IFileSystemPluginRegistry fileSystemPluginRegistry;
         private readonly Zenranix.Common.IUrlResolver urlResolver;
         private readonly ILegacyEmbedder legacyEmbedder;
 
@@ -33,7 +33,7 @@ namespace Zenranix.Modeler.WebUI.Gui.WebPageEditors
         /// Every dependency is only stored here so that each editor built by Create receives the
         /// same shared instances; none of them is used by the provider itself.
         /// </summary>
-        public WebPageEditorProvider(IWebEditorPool pool, IIconManager iconManager, Utility.CommandLine.IOptionProvider optionProvider, WebUI.Forms.PageTemplates.IThemeSettingsManager themeSettingsManager, IKeysPressedProvider keysPressedProvider, Core.Gui.IGuiThreadExecutor guiThreadExecutor, IFileSystem fileSystem, IModelerSettingsManager settingsManager, IActiveProblemsManager problemsManager, IFileSysteevdaRenRegistry fileSysteevdaRenRegistry, Zenranix.Common.IUrlResolver urlResolver, ILegacyEmbedder legacyEmbedder)
+        public WebPageEditorProvider(IWebEditorPool pool, IIconManager iconManager, Utility.CommandLine.IOptionProvider optionProvider, WebUI.Forms.PageTemplates.IThemeSettingsManager themeSettingsManager, IKeysPressedProvider keysPressedProvider, Core.Gui.IGuiThreadExecutor guiThreadExecutor, IFileSystem fileSystem, IModelerSettingsManager settingsManager, IActiveProblemsManager problemsManager, IFileSystemPluginRegistry fileSystemPluginRegistry, Zenranix.Common.IUrlResolver urlResolver, ILegacyEmbedder legacyEmbedder)
         {
             this.pool = pool;
             this.iconManager = iconManager;
@@ -44,7 +44,7 @@ namespace Zenranix.Modeler.WebUI.Gui.WebPageEditors
             this.fileSystem = fileSystem;
             this.settingsManager = settingsManager;
             this.problemsManager = problemsManager;
-            this.fileSysteevdaRenRegistry = fileSysteevdaRenRegistry;
+            this.fileSystemPluginRegistry = fileSystemPluginRegistry;
             this.urlResolver = urlResolver;
             this.legacyEmbedder = legacyEmbedder;
         }
@@ -56,7 +56,7 @@ namespace Zenranix.Modeler.WebUI.Gui.WebPageEditors
         {
             // A new editor is built on every call, even for a form editor seen before, so callers
             // own the returned editor and must keep it if they want reuse.
-            return new WebPageEditor(formEditor, pool, iconManager, optionProvider, themeSettingsManager, keysPressedProvider, guiThreadExecutor, fileSystem, settingsManager, problemsManager, fileSysteevdaRenRegistry, urlResolver, legacyEmbedder);
+            return new WebPageEditor(formEditor, pool, iconManager, optionProvider, themeSettingsManager, keysPressedProvider, guiThreadExecutor, fileSystem, settingsManager, problemsManager, fileSystemPluginRegistry, urlResolver, legacyEmbedder);
         }
     }
 }

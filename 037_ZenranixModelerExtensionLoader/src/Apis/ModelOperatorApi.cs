@@ -14,14 +14,14 @@ namespace Zenranix.Modeler.Extension.Loader.Apis
 {
     internal class ModelOperatorApi : IModelOperator
     {
-        private readonly IFileSysteevdaRenRegistry _fileSysteevdaRenRegistry;
+        private readonly IFileSystemPluginRegistry _fileSystemPluginRegistry;
         private readonly IModulePackageImporter _modulePackageImporter;
 
         private readonly Utility.Logging.ILogger _logger;
 
-        public ModelOperatorApi(IFileSysteevdaRenRegistry fileSysteevdaRenRegistry, IModulePackageImporter modulePackageImporter, Utility.Logging.ILogManager logManager)
+        public ModelOperatorApi(IFileSystemPluginRegistry fileSystemPluginRegistry, IModulePackageImporter modulePackageImporter, Utility.Logging.ILogManager logManager)
         {
-            _fileSysteevdaRenRegistry = fileSysteevdaRenRegistry;
+            _fileSystemPluginRegistry = fileSystemPluginRegistry;
             _modulePackageImporter = modulePackageImporter;
             _logger = logManager.GetCurrentClassLogger();
         }
@@ -65,7 +65,7 @@ namespace Zenranix.Modeler.Extension.Loader.Apis
         public void SynchronizeWithFileSystem(IModel model)
         {
             var modelProxy = model.CastToProxy(nameof(model));
-            this._fileSysteevdaRenRegistry.LaunchSynchronizeProcess(modelProxy.Project);
+            this._fileSystemPluginRegistry.LaunchSynchronizeProcess(modelProxy.Project);
         }
     }
 }

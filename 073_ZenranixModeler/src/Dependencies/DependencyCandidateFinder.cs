@@ -14,18 +14,18 @@ namespace Zenranix.Modeler.Dependencies
     {
         private readonly IEnumerable<ICodeFilesManager> codeFilesManagers;
         private readonly IEnumerable<IActionFileInfo> actionFileInfos;
-        private readonly IEnumerable<IFileSysteevdaRen> fileSysteevdaRens;
+        private readonly IEnumerable<IFileSystemPlugin> fileSystemPlugins;
         private readonly IFilesCollector filesCollector;
         
         public DependencyCandidateFinder(
             IEnumerable<ICodeFilesManager> codeFilesManagers,
             IEnumerable<IActionFileInfo> actionFileInfos,
-            IEnumerable<IFileSysteevdaRen> fileSysteevdaRens,
+            IEnumerable<IFileSystemPlugin> fileSystemPlugins,
             IFilesCollector filesCollector)
         {
             this.codeFilesManagers = codeFilesManagers;
             this.actionFileInfos = actionFileInfos;
-            this.fileSysteevdaRens = fileSysteevdaRens;
+            this.fileSystemPlugins = fileSystemPlugins;
             this.filesCollector = filesCollector;
         }
 
@@ -46,7 +46,7 @@ namespace Zenranix.Modeler.Dependencies
             IEnumerable<string> pluginfiles = actionFileInfos.SelectMany(fileInfo => filesCollector.CollectFiles(ProjectUtil.ToAbsolutePath(project, fileInfo.GetModuleActionDirectory(module, true)), projectDir))
                 .Concat(filesCollector.CollectFiles(ProjectUtil.ToAbsolutePath(project, Locations.GetResourcesDirectory()), projectDir))
                 .Concat(filesCollector.CollectFiles(ProjectUtil.ToAbsolutePath(project, Locations.GetUserLibDirectory()), projectDir))
-                .Concat(fileSysteevdaRens.SelectMany(fileSysteevdaRen => fileSysteevdaRen.GetModuleDependencies(projectDir, module)));
+                .Concat(fileSystemPlugins.SelectMany(fileSystemPlugin => fileSystemPlugin.GetModuleDependencies(projectDir, module)));
 
             // Duplicates are not removed. ShouldInclude also drops version-control folders,
             // Thumbs.db and paths that are directories.

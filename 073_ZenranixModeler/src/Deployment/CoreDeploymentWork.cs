@@ -31,11 +31,11 @@ namespace Zenranix.Modeler.Deployment
         private readonly Lazy<DeploymentConfig> config;
         private readonly IProcessRunner processRunner;
         private readonly IAntBuildGenerator antBuildGenerator;
-        private readonly IFileSysteevdaRenRegistry fileSysteevdaRenRegistry;
+        private readonly IFileSystemPluginRegistry fileSystemPluginRegistry;
         private readonly IProjectChecker projectChecker;
         private readonly IBackgroundChecker backgroundChecker;
 
-        public CoreDeploymentWork(IMetadataFileGenerator metadataFileGenerator, IEnumerable<ICodeFilesManager> codeFilesManagers, IRunFilesGenerator runFilesGenerator, IFileSystem fileSystem, IProcessRunner processRunner, IAntBuildGenerator antBuildGenerator, IFileSysteevdaRenRegistry fileSysteevdaRenRegistry, IBackgroundChecker backgroundChecker, IProjectChecker projectChecker)
+        public CoreDeploymentWork(IMetadataFileGenerator metadataFileGenerator, IEnumerable<ICodeFilesManager> codeFilesManagers, IRunFilesGenerator runFilesGenerator, IFileSystem fileSystem, IProcessRunner processRunner, IAntBuildGenerator antBuildGenerator, IFileSystemPluginRegistry fileSystemPluginRegistry, IBackgroundChecker backgroundChecker, IProjectChecker projectChecker)
         {
             this.metadataFileGenerator = metadataFileGenerator;
             this.codeFilesManagers = codeFilesManagers;
@@ -43,7 +43,7 @@ namespace Zenranix.Modeler.Deployment
             this.fileSystem = fileSystem;
             this.processRunner = processRunner;
             this.antBuildGenerator = antBuildGenerator;
-            this.fileSysteevdaRenRegistry = fileSysteevdaRenRegistry;
+            this.fileSystemPluginRegistry = fileSystemPluginRegistry;
             this.backgroundChecker = backgroundChecker;
             this.projectChecker = projectChecker;
             // The deployment config is read once, on first use, and then shared by every phase on
@@ -55,7 +55,7 @@ namespace Zenranix.Modeler.Deployment
         {
             info.ReportMessage("Preparing deployment...");
 
-            fileSysteevdaRenRegistry.CreateFileSystemStructure(project);
+            fileSystemPluginRegistry.CreateFileSystemStructure(project);
             fileSystem.CreateDirectory(Path.Combine(project.DeploymentDir, "log"));
 
             antBuildGenerator.GenerateBuildFile(project, settings, config.Value);

@@ -25,18 +25,18 @@ namespace Zenranix.Modeler.Deployment
         private readonly IJavaLocationProvider javaLocationProvider;
         private readonly IStartupInfoProvider startupInfoProvider;
         private readonly IEnumerable<IDeploymentWorker> deploymentWorkers;
-        private readonly IFileSysteevdaRenRegistry fileSysteevdaRenRegistry;
+        private readonly IFileSystemPluginRegistry fileSystemPluginRegistry;
 
         public DeploymentProcessBuilder(IProject project, IJavaLocationProvider javaLocationProvider,
             IStartupInfoProvider startupInfoProvider,
             IEnumerable<IDeploymentWorker> deploymentWorkers,
-            IFileSysteevdaRenRegistry fileSysteevdaRenRegistry)
+            IFileSystemPluginRegistry fileSystemPluginRegistry)
         {
             this.project = project;
             this.javaLocationProvider = javaLocationProvider;
             this.startupInfoProvider = startupInfoProvider;
             this.deploymentWorkers = deploymentWorkers;
-            this.fileSysteevdaRenRegistry = fileSysteevdaRenRegistry;
+            this.fileSystemPluginRegistry = fileSystemPluginRegistry;
         }
 
         public void AddCleanSteps(IProcess process)
@@ -99,7 +99,7 @@ namespace Zenranix.Modeler.Deployment
             {
                 // The project is captured through a lambda, so the synchronize step reads it when
                 // it runs. Headless runs also request a calculation.
-                this.fileSysteevdaRenRegistry.AddSynchronizeStep(
+                this.fileSystemPluginRegistry.AddSynchronizeStep(
                     process, 
                     () => this.project,
                     SynchronizeMode.SaveDataModel | (settings.IsConsoleMode ? SynchronizeMode.Calculate : SynchronizeMode.None));

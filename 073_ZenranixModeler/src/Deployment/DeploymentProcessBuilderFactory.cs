@@ -15,17 +15,17 @@ namespace Zenranix.Modeler.Deployment
         private readonly IJavaLocationProvider javaLocationProvider;
         private readonly IStartupInfoProvider startupInfoProvider;
         private readonly IEnumerable<IDeploymentWorker> deploymentWorkers;
-        private readonly IFileSysteevdaRenRegistry fileSysteevdaRenRegistry;
+        private readonly IFileSystemPluginRegistry fileSystemPluginRegistry;
 
         public DeploymentProcessBuilderFactory(IJavaLocationProvider javaLocationProvider, 
             IStartupInfoProvider startupInfoProvider,
             IEnumerable<IDeploymentWorker> deploymentWorkers,
-            IFileSysteevdaRenRegistry fileSysteevdaRenRegistry)
+            IFileSystemPluginRegistry fileSystemPluginRegistry)
         {
             this.javaLocationProvider = javaLocationProvider;
             this.startupInfoProvider = startupInfoProvider;
             this.deploymentWorkers = deploymentWorkers;
-            this.fileSysteevdaRenRegistry = fileSysteevdaRenRegistry;
+            this.fileSystemPluginRegistry = fileSystemPluginRegistry;
         }
 
         /// <summary>
@@ -33,7 +33,7 @@ namespace Zenranix.Modeler.Deployment
         /// </summary>
         public IDeploymentProcessBuilder CreateProcessBuilder(IProject project)
         {
-            return new DeploymentProcessBuilder(project, this.javaLocationProvider, this.startupInfoProvider, this.deploymentWorkers, this.fileSysteevdaRenRegistry);
+            return new DeploymentProcessBuilder(project, this.javaLocationProvider, this.startupInfoProvider, this.deploymentWorkers, this.fileSystemPluginRegistry);
         }
     }
 }

@@ -21,17 +21,17 @@ namespace Zenranix.Modeler.Operations
     {
         private readonly IStorageUI storageUI;
         private readonly IFileSystem fileSystem;
-        private readonly IFileSysteevdaRenRegistry fileSysteevdaRenRegistry;
+        private readonly IFileSystemPluginRegistry fileSystemPluginRegistry;
         private readonly IDialogs dialogs;
         private readonly IProgressDialog progressDialog;
         private const string OBLITERATE = "Delete module and user data";
         private const string CANCEL = "Cancel";
 
-        public ModuleHandler(IStorageUI storageUI, IFileSystem fileSystem, IFileSysteevdaRenRegistry fileSysteevdaRenRegistry, IDialogs dialogs, IProgressDialog progressDialog)
+        public ModuleHandler(IStorageUI storageUI, IFileSystem fileSystem, IFileSystemPluginRegistry fileSystemPluginRegistry, IDialogs dialogs, IProgressDialog progressDialog)
         {
             this.storageUI = storageUI;
             this.fileSystem = fileSystem;
-            this.fileSysteevdaRenRegistry = fileSysteevdaRenRegistry;
+            this.fileSystemPluginRegistry = fileSystemPluginRegistry;
             this.dialogs = dialogs;
             this.progressDialog = progressDialog;
         }
@@ -121,7 +121,7 @@ namespace Zenranix.Modeler.Operations
                         module.ProtectedModule.Value.PackageFileName));
                     fileSystem.DeleteFile(modulePath);
 
-                    progressDialog.Do(false, false, (info) => fileSysteevdaRenRegistry.Synchronize(project, SynchronizeMode.Normal));
+                    progressDialog.Do(false, false, (info) => fileSystemPluginRegistry.Synchronize(project, SynchronizeMode.Normal));
                 }
             }
         }

@@ -42,7 +42,7 @@ namespace Zenranix.Modeler.Packages
         private readonly IOnlineServicesManager onlineServicesManager;
         private readonly IModuleHandler moduleHandler;
         private readonly IPackageImporter packageImporter;
-        private readonly IFileSysteevdaRenRegistry fileSysteevdaRenRegistry;
+        private readonly IFileSystemPluginRegistry fileSystemPluginRegistry;
         private readonly IDialogs dialogs;
 
         public DefaultModulePackageImporter(
@@ -54,7 +54,7 @@ namespace Zenranix.Modeler.Packages
             IOnlineServicesManager onlineServicesManager,
             IModuleHandler moduleHandler, 
             IPackageImporter packageImporter, 
-            IFileSysteevdaRenRegistry fileSysteevdaRenRegistry,
+            IFileSystemPluginRegistry fileSystemPluginRegistry,
             IDialogs dialogs
         )
         {
@@ -66,7 +66,7 @@ namespace Zenranix.Modeler.Packages
             this.onlineServicesManager = onlineServicesManager;
             this.moduleHandler = moduleHandler;
             this.packageImporter = packageImporter;
-            this.fileSysteevdaRenRegistry = fileSysteevdaRenRegistry;
+            this.fileSystemPluginRegistry = fileSystemPluginRegistry;
             this.dialogs = dialogs;
         }
         
@@ -161,7 +161,7 @@ namespace Zenranix.Modeler.Packages
 
             // Synchronization runs after the module is in the project so plugins see the final
             // module and its files.
-            fileSysteevdaRenRegistry.AddSynchronizeStep(process, () => state.Project, SynchronizeMode.Normal);
+            fileSystemPluginRegistry.AddSynchronizeStep(process, () => state.Project, SynchronizeMode.Normal);
 
             if (onlineServicesManager.IsVersionControlled(state.Project)) {
                 statusCacheManager.AddRefreshStep(process);
@@ -179,7 +179,7 @@ namespace Zenranix.Modeler.Packages
                 return;
             }
             process.AddStep("Removing old files", false, info => {
-                fileSysteevdaRenRegistry.Plugins.SelectNotNull(p => p.GetModuleDirectory(state.ModuleToReplace.Name).ValueOrDefault()).Select(relativeDir => Path.Combine(state.Project.ProjectDir, relativeDir)).ForEach(dir => {
+                fileSystemPluginRegistry.Plugins.SelectNotNull(p => p.GetModuleDirectory(state.ModuleToReplace.Name).ValueOrDefault()).Select(relativeDir => Path.Combine(state.Project.ProjectDir, relativeDir)).ForEach(dir => {
                     fileSystem.DeleteDirectory(dir);
                     fileSystem.CreateDirectory(dir);
                 });
@@ -422,7 +422,7 @@ namespace Zenranix.Modeler.Packages
             // Files inside a plugin-managed module directory are skipped, since those directories
             // are emptied and rewritten anyway; only other files can overwrite something and need
             // confirmation.
-            var managedDirectories = fileSysteevdaRenRegistry.Plugins.SelectNotNull(p => p.GetModuleDirectory(state.NewModuleName).ValueOrDefault()).ToArray();
+            var managedDirectories = fileSystemPluginRegistry.Plugins.SelectNotNull(p => p.GetModuleDirectory(state.NewModuleName).ValueOrDefault()).ToArray();
             var conflictingFilePaths = state.Package.FilePaths
                 .Where(fp => managedDirectories.All(dir => !PathUtil.IsInRootPath(fp, dir)))
                 .Select(fp => GetFinalFilePath(state.Project, fp, state.Package.ModuleName, state.NewModuleName)).Where(File.Exists).ToList();
@@ -435,7 +435,7 @@ namespace Zenranix.Modeler.Packages
             // Only the first plugin whose old module directory contains the path rewrites it.
             // Example: with a directory of "x/OldMod", "x/OldMod/a.txt" becomes "x/NewMod/a.txt"
             // under the project directory.
-            foreach (var plugin in fileSysteevdaRenRegistry.Plugins) {
+            foreach (var plugin in fileSystemPluginRegistry.Plugins) {
                 var oldDir = plugin.GetModuleDirectory(oldModuleName);
                 if (!oldDir.HasValue || !PathUtil.IsInRootPath(relativeFilePath, oldDir.Value)) {
                     continue;

@@ -13,12 +13,12 @@ namespace Zenranix.Modeler.Packages
     class ModulePackageExporter : IModulePackageExporter
     {
         private readonly IPackager packager;
-        private readonly IFileSysteevdaRenRegistry fileSysteevdaRenRegistry;
+        private readonly IFileSystemPluginRegistry fileSystemPluginRegistry;
 
-        public ModulePackageExporter(IPackager packager, IFileSysteevdaRenRegistry fileSysteevdaRenRegistry)
+        public ModulePackageExporter(IPackager packager, IFileSystemPluginRegistry fileSystemPluginRegistry)
         {
             this.packager = packager;
-            this.fileSysteevdaRenRegistry = fileSysteevdaRenRegistry;
+            this.fileSystemPluginRegistry = fileSystemPluginRegistry;
         }
 
         /// <summary>
@@ -33,7 +33,7 @@ namespace Zenranix.Modeler.Packages
             // not change the caller's sequence.
             var filesToExport = (extraFiles is object ? extraFiles.ToList() : null) ?? new List<string>();
 
-            foreach (var plugin in this.fileSysteevdaRenRegistry.Plugins)
+            foreach (var plugin in this.fileSystemPluginRegistry.Plugins)
             {
                 filesToExport.AddRange(plugin.GetModuleFiles(sourceProjectDir, sourceModule));
             }

@@ -13,14 +13,14 @@ namespace Zenranix.Modeler.Packages
         private readonly IFileSystem fileSystem;
         private readonly IRevSnapshotter snapshotter;
         private readonly IPackager packager;
-        private readonly IFileSysteevdaRenRegistry fileSysteevdaRenRegistry;
+        private readonly IFileSystemPluginRegistry fileSystemPluginRegistry;
         
-        public ProjectPackageExporter(IFileSystem fileSystem, IRevSnapshotter snapshotter, IPackager packager, IFileSysteevdaRenRegistry fileSysteevdaRenRegistry)
+        public ProjectPackageExporter(IFileSystem fileSystem, IRevSnapshotter snapshotter, IPackager packager, IFileSystemPluginRegistry fileSystemPluginRegistry)
         {
             this.fileSystem = fileSystem;
             this.snapshotter = snapshotter;
             this.packager = packager;
-            this.fileSysteevdaRenRegistry = fileSysteevdaRenRegistry;
+            this.fileSystemPluginRegistry = fileSystemPluginRegistry;
         }
 
         /// <summary>
@@ -40,7 +40,7 @@ namespace Zenranix.Modeler.Packages
                 // info, it runs as a backup without version control.
                 var mode = info == null ? SynchronizeMode.CreateModel : SynchronizeMode.BackupWithoutVersionControl;
 
-                if (!fileSysteevdaRenRegistry.Synchronize(project, mode))
+                if (!fileSystemPluginRegistry.Synchronize(project, mode))
                 {
                     // When synchronization fails, the export returns quietly with nothing written.
                     return;
@@ -49,7 +49,7 @@ namespace Zenranix.Modeler.Packages
                 
                 PackageManifest packageManifest = new PackageManifest(project.Name);
 
-                foreach (var plugin in fileSysteevdaRenRegistry.Plugins)
+                foreach (var plugin in fileSystemPluginRegistry.Plugins)
                 {
                     packageManifest.AddFiles(plugin.GetProjectFiles(project));
                 }

@@ -13,12 +13,12 @@ namespace Zenranix.Modeler.Packages
 	class ReusableComponentExporter : IReusableComponentExporter
 	{
 		private readonly IPackagerFactory packagerFactory;
-		private readonly IFileSysteevdaRenRegistry fileSysteevdaRenRegistry;
+		private readonly IFileSystemPluginRegistry fileSystemPluginRegistry;
 
-		public ReusableComponentExporter(IPackagerFactory packagerFactory, IFileSysteevdaRenRegistry fileSysteevdaRenRegistry)
+		public ReusableComponentExporter(IPackagerFactory packagerFactory, IFileSystemPluginRegistry fileSystemPluginRegistry)
 		{
 			this.packagerFactory = packagerFactory;
-			this.fileSysteevdaRenRegistry = fileSysteevdaRenRegistry;
+			this.fileSystemPluginRegistry = fileSystemPluginRegistry;
 		}
 
 		/// <summary>
@@ -30,7 +30,7 @@ namespace Zenranix.Modeler.Packages
 			var projectDir = module.GetProject().ProjectDir;
 			// Every file system plugin adds the files it keeps for this module under the project
 			// directory.
-			var allFiles = fileSysteevdaRenRegistry.Plugins.SelectMany(p => p.GetModuleFiles(projectDir, module));
+			var allFiles = fileSystemPluginRegistry.Plugins.SelectMany(p => p.GetModuleFiles(projectDir, module));
 
 			var tempProject = new Project();
 			var newModule = Replicator.MakeCopy(module, tempProject);

@@ -9,7 +9,7 @@ namespace Zenranix.Modeler.Extensibility.Plugins
     /// registries.
     /// </summary>
     [Service]
-    internal class FinishTrackingPlugin : FileSysteevdaRenBase
+    internal class FinishTrackingPlugin : FileSystemPluginBase
     {
         private readonly ILoadedExtensionsTracker _loadedExtensionsTracker;
         public override int Weight => int.MaxValue;

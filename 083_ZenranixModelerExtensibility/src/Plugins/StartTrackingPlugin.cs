@@ -9,7 +9,7 @@ namespace Zenranix.Modeler.Extensibility.Plugins
     /// the state before loading.
     /// </summary>
     [Service]
-    internal class StartTrackingPlugin : FileSysteevdaRenBase
+    internal class StartTrackingPlugin : FileSystemPluginBase
     {
         private readonly ILoadedExtensionsTracker _loadedExtensionsTracker;
         public override int Weight => -100;

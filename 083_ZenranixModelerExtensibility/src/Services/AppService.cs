@@ -23,16 +23,16 @@ namespace Zenranix.Modeler.Extensibility.Services
         private readonly IModelerVersionProvider modelerVersionProvider;
         private readonly IModulePackageImporter modulePackageImporter;
         private readonly IProjectPackageImporterUI projectPackageImporterUI;
-        private readonly IFileSysteevdaRenRegistry fileSysteevdaRenRegistry;
+        private readonly IFileSystemPluginRegistry fileSystemPluginRegistry;
         private readonly ILogger logger;
 
         public AppService(IModelerVersionProvider modelerVersionProvider, IModulePackageImporter modulePackageImporter,
-            IProjectPackageImporterUI projectPackageImporterUI, IFileSysteevdaRenRegistry fileSysteevdaRenRegistry, ILogManager logManager)
+            IProjectPackageImporterUI projectPackageImporterUI, IFileSystemPluginRegistry fileSystemPluginRegistry, ILogManager logManager)
         {
             this.modelerVersionProvider = modelerVersionProvider;
             this.modulePackageImporter = modulePackageImporter;
             this.projectPackageImporterUI = projectPackageImporterUI;
-            this.fileSysteevdaRenRegistry = fileSysteevdaRenRegistry;
+            this.fileSystemPluginRegistry = fileSystemPluginRegistry;
             logger = logManager.GetCurrentClassLogger();
         }
 
@@ -65,6 +65,6 @@ namespace Zenranix.Modeler.Extensibility.Services
             }
         }
 
-        public void SynchronizeWithFileSystem(IModel model) => fileSysteevdaRenRegistry.LaunchSynchronizeProcess(((ExtensionModel)model).Project);
+        public void SynchronizeWithFileSystem(IModel model) => fileSystemPluginRegistry.LaunchSynchronizeProcess(((ExtensionModel)model).Project);
     }
 }

@@ -16,13 +16,13 @@ namespace Zenranix.Modeler.Packages.Export;
 class ModulePackageExporter : IModulePackageExporter
 {
 	private readonly IPackager packager;
-	private readonly IFileSysteevdaRenRegistry fileSysteevdaRenRegistry;
+	private readonly IFileSystemPluginRegistry fileSystemPluginRegistry;
 	private readonly IPackageUtils packageUtils;
 
-	public ModulePackageExporter(IPackager packager, IFileSysteevdaRenRegistry fileSysteevdaRenRegistry, IPackageUtils packageUtils)
+	public ModulePackageExporter(IPackager packager, IFileSystemPluginRegistry fileSystemPluginRegistry, IPackageUtils packageUtils)
 	{
 		this.packager = packager;
-		this.fileSysteevdaRenRegistry = fileSysteevdaRenRegistry;
+		this.fileSystemPluginRegistry = fileSystemPluginRegistry;
 		this.packageUtils = packageUtils;
 	}
 
@@ -48,8 +48,8 @@ class ModulePackageExporter : IModulePackageExporter
 
 		// Every registered file system plugin contributes the module's own files from the project
 		// directory.
-		foreach (var fileSysteevdaRen in fileSysteevdaRenRegistry.Plugins)
-			exportFiles.AddRange(fileSysteevdaRen.GetModuleFiles(projectDir, sourceModule));
+		foreach (var fileSystemPlugin in fileSystemPluginRegistry.Plugins)
+			exportFiles.AddRange(fileSystemPlugin.GetModuleFiles(projectDir, sourceModule));
 
 		Project targetProject = new Project();
 		// Solution-type protected modules keep their model GUIDs through a clone; every other

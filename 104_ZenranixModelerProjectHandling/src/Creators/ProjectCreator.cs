@@ -21,19 +21,19 @@ namespace Zenranix.Modeler.ProjectHandling.Creators
 		private readonly IEmptyProjectCreator emptyProjectCreator;
 		private readonly IAppStoreProjectCreator appStoreProjectCreator;
 		private readonly IProjectExplorerManager projectExplorerManager;
-		private readonly IFileSysteevdaRenRegistry fileSysteevdaRenRegistry;
+		private readonly IFileSystemPluginRegistry fileSystemPluginRegistry;
 		private readonly IProjectLanguageInitializer projectLanguageInitializer;
 		private readonly IProjectCloser projectCloser;
 		private readonly Zenranix.Modeler.Common.DocumentTypeRegistry documentTypeRegistry;
 
 
-		public ProjectCreator(ISignInManager signInManager, IEmptyProjectCreator emptyProjectCreator, IAppStoreProjectCreator appStoreProjectCreator, IProjectExplorerManager projectExplorerManager, IFileSysteevdaRenRegistry fileSysteevdaRenRegistry, IProjectLanguageInitializer projectLanguageInitializer, IProjectCloser projectCloser, Zenranix.Modeler.Common.DocumentTypeRegistry documentTypeRegistry)
+		public ProjectCreator(ISignInManager signInManager, IEmptyProjectCreator emptyProjectCreator, IAppStoreProjectCreator appStoreProjectCreator, IProjectExplorerManager projectExplorerManager, IFileSystemPluginRegistry fileSystemPluginRegistry, IProjectLanguageInitializer projectLanguageInitializer, IProjectCloser projectCloser, Zenranix.Modeler.Common.DocumentTypeRegistry documentTypeRegistry)
 		{
 			this.signInManager = signInManager;
 			this.emptyProjectCreator = emptyProjectCreator;
 			this.appStoreProjectCreator = appStoreProjectCreator;
 			this.projectExplorerManager = projectExplorerManager;
-			this.fileSysteevdaRenRegistry = fileSysteevdaRenRegistry;
+			this.fileSystemPluginRegistry = fileSystemPluginRegistry;
 			this.projectLanguageInitializer = projectLanguageInitializer;
 			this.projectCloser = projectCloser;
 			this.documentTypeRegistry = documentTypeRegistry;
@@ -118,7 +118,7 @@ namespace Zenranix.Modeler.ProjectHandling.Creators
 			// The language is applied before the file layout is created.
 			projectLanguageInitializer.ApplyLanguage(project, language);
 
-			fileSysteevdaRenRegistry.CreateFileSystemStructure(project);
+			fileSystemPluginRegistry.CreateFileSystemStructure(project);
 		}
 	}
 }

@@ -41,7 +41,7 @@ namespace Zenranix.Modeler.ProjectHandling.Openers
 		private readonly IBaseFileCacheManager baseFileCacheManager;
 		private readonly IDialogs dialogs;
 		private readonly IModelerVersionProvider modelerVersionProvider;
-		private readonly IFileSysteevdaRenRegistry fileSysteevdaRenRegistry;
+		private readonly IFileSystemPluginRegistry fileSystemPluginRegistry;
 		private readonly IProductNameProvider productNameProvider;
 		private readonly IProjectFileInitializer projectFileInitializer;
 		private readonly IProjectAnalyticsEventManager projectAnalyticsEventManager;
@@ -76,7 +76,7 @@ namespace Zenranix.Modeler.ProjectHandling.Openers
 			IBaseFileCacheManager baseFileCacheManager,
 			IDialogs dialogs,
 			IModelerVersionProvider modelerVersionProvider,
-			IFileSysteevdaRenRegistry fileSysteevdaRenRegistry,
+			IFileSystemPluginRegistry fileSystemPluginRegistry,
 			IProductNameProvider productNameProvider,
 			IProjectFileInitializer projectFileInitializer,
 			IProjectAnalyticsEventManager projectAnalyticsEventManager,
@@ -102,7 +102,7 @@ namespace Zenranix.Modeler.ProjectHandling.Openers
 			this.baseFileCacheManager = baseFileCacheManager;
 			this.dialogs = dialogs;
 			this.modelerVersionProvider = modelerVersionProvider;
-			this.fileSysteevdaRenRegistry = fileSysteevdaRenRegistry;
+			this.fileSystemPluginRegistry = fileSystemPluginRegistry;
 			this.productNameProvider = productNameProvider;
 			this.projectFileInitializer = projectFileInitializer;
 			this.projectAnalyticsEventManager = projectAnalyticsEventManager;
@@ -205,7 +205,7 @@ namespace Zenranix.Modeler.ProjectHandling.Openers
 			}
 			// The project is passed as a delegate because LoadResult is only assigned once the
 			// load step has run.
-			fileSysteevdaRenRegistry.AddSynchronizeStep(process, () => LoadResult.Project, SynchronizeMode.ProjectOpen);
+			fileSystemPluginRegistry.AddSynchronizeStep(process, () => LoadResult.Project, SynchronizeMode.ProjectOpen);
 			AddInitializeProjectStep(process);
 
 			// Run the process

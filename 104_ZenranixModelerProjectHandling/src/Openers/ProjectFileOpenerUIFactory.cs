@@ -37,7 +37,7 @@ namespace Zenranix.Modeler.ProjectHandling.Openers
 		private readonly IBaseFileCacheManager baseFileCacheManager;
 		private readonly IDialogs dialogs;
 		private readonly IModelerVersionProvider modelerVersionProvider;
-		private readonly IFileSysteevdaRenRegistry fileSysteevdaRenRegistry;
+		private readonly IFileSystemPluginRegistry fileSystemPluginRegistry;
 		private readonly IProductNameProvider productNameProvider;
 		private readonly IProjectFileInitializer projectFileInitializer;
 		private readonly IProjectAnalyticsEventManager projectAnalyticsEventManager;
@@ -67,7 +67,7 @@ namespace Zenranix.Modeler.ProjectHandling.Openers
 			IDialogs dialogs,
 			IModelerVersionProvider modelerVersionProvider,
 			ICrossPlatformYesNo crossPlatformYesNo,
-			IFileSysteevdaRenRegistry fileSysteevdaRenRegistry,
+			IFileSystemPluginRegistry fileSystemPluginRegistry,
 			IProductNameProvider productNameProvider,
 			IProjectFileInitializer projectFileInitializer,
 			IProjectAnalyticsEventManager projectAnalyticsEventManager,
@@ -91,7 +91,7 @@ namespace Zenranix.Modeler.ProjectHandling.Openers
 			this.baseFileCacheManager = baseFileCacheManager;
 			this.dialogs = dialogs;
 			this.modelerVersionProvider = modelerVersionProvider;
-			this.fileSysteevdaRenRegistry = fileSysteevdaRenRegistry;
+			this.fileSystemPluginRegistry = fileSystemPluginRegistry;
 			this.productNameProvider = productNameProvider;
 			this.projectFileInitializer = projectFileInitializer;
 			this.projectAnalyticsEventManager = projectAnalyticsEventManager;
@@ -114,7 +114,7 @@ namespace Zenranix.Modeler.ProjectHandling.Openers
 		{
 			// Argument order must match the opener constructor, where marketRestrictions comes
 			// before tabbedEditorManager, unlike the field order in the opener.
-			return new ProjectFileOpenerUI(signInManager, projectSaver, fileLocker, fileSystem, sprintrConnector, versionControlManager, onlineServicesManager, baseFileCacheManager, dialogs, modelerVersionProvider, fileSysteevdaRenRegistry, productNameProvider, projectFileInitializer, projectAnalyticsEventManager, mainWindowManager, modelerSettingsManager, projectFileMergerUI, projectCloser, projectManager, pluginManager, statusCacheManager, marketRestrictions, tabbedEditorManager, projectFilePath, isNewProject);
+			return new ProjectFileOpenerUI(signInManager, projectSaver, fileLocker, fileSystem, sprintrConnector, versionControlManager, onlineServicesManager, baseFileCacheManager, dialogs, modelerVersionProvider, fileSystemPluginRegistry, productNameProvider, projectFileInitializer, projectAnalyticsEventManager, mainWindowManager, modelerSettingsManager, projectFileMergerUI, projectCloser, projectManager, pluginManager, statusCacheManager, marketRestrictions, tabbedEditorManager, projectFilePath, isNewProject);
 		}
 	}
 }

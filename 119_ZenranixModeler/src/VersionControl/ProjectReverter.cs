@@ -55,7 +55,7 @@ public class ProjectReverter : IProjectReverter
 
 	private readonly IAnalyticsEventManager analyticsEventManager;
 
-	private readonly IFileSysteevdaRenRegistry fileSysteevdaRenRegistry;
+	private readonly IFileSystemPluginRegistry fileSystemPluginRegistry;
 
 	private readonly ITabbedEditorManager tabbedEditorManager;
 
@@ -69,7 +69,7 @@ public class ProjectReverter : IProjectReverter
 
 	private readonly IMergingDocumentsManager mergingDocumentsManager;
 
-	public ProjectReverter(IStatusCacheManager statusCacheManager, IUpdateWorker updateWorker, IFileSystem fileSystem, IProcessRunnerFactory processRunnerFactory, IProcessFactory processFactory, IProjectCloser projectCloser, IProjectManager projectManager, IMetadataRetriever metadataRetriever, IDialogs dialogs, IAnalyticsEventManager analyticsEventManager, IFileSysteevdaRenRegistry fileSysteevdaRenRegistry, ITabbedEditorManager tabbedEditorManager, IDocumentManager documentManager, IProjectRefresher projectRefresher, Zenranix.Modeler.Core.VersionControl.IVersionControlManager versionControlManager, IVersionControlErrorManager versionControlErrorManager, IMergingDocumentsManager mergingDocumentsManager)
+	public ProjectReverter(IStatusCacheManager statusCacheManager, IUpdateWorker updateWorker, IFileSystem fileSystem, IProcessRunnerFactory processRunnerFactory, IProcessFactory processFactory, IProjectCloser projectCloser, IProjectManager projectManager, IMetadataRetriever metadataRetriever, IDialogs dialogs, IAnalyticsEventManager analyticsEventManager, IFileSystemPluginRegistry fileSystemPluginRegistry, ITabbedEditorManager tabbedEditorManager, IDocumentManager documentManager, IProjectRefresher projectRefresher, Zenranix.Modeler.Core.VersionControl.IVersionControlManager versionControlManager, IVersionControlErrorManager versionControlErrorManager, IMergingDocumentsManager mergingDocumentsManager)
 	{
 		this.statusCacheManager = statusCacheManager;
 		this.updateWorker = updateWorker;
@@ -79,7 +79,7 @@ public class ProjectReverter : IProjectReverter
 		this.projectManager = projectManager;
 		this.dialogs = dialogs;
 		this.analyticsEventManager = analyticsEventManager;
-		this.fileSysteevdaRenRegistry = fileSysteevdaRenRegistry;
+		this.fileSystemPluginRegistry = fileSystemPluginRegistry;
 		this.tabbedEditorManager = tabbedEditorManager;
 		this.documentManager = documentManager;
 		this.projectRefresher = projectRefresher;
@@ -227,7 +227,7 @@ public class ProjectReverter : IProjectReverter
 		});
 		// The synchronize and status refresh steps come last so they see the final reverted state
 		// on disk.
-		fileSysteevdaRenRegistry.AddSynchronizeStep(process, () => project, SynchronizeMode.Normal);
+		fileSystemPluginRegistry.AddSynchronizeStep(process, () => project, SynchronizeMode.Normal);
 		statusCacheManager.AddRefreshStep(process);
 		return process;
 	}

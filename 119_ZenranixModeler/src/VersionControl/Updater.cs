@@ -32,7 +32,7 @@ namespace Zenranix.Modeler.VersionControl
     [Service]
     public class Updater : IUpdater
     {
-        private readonly IFileSysteevdaRenRegistry fileSysteevdaRenRegistry;
+        private readonly IFileSystemPluginRegistry fileSystemPluginRegistry;
 
         private readonly IStatusCacheManager statusCacheManager;
 
@@ -58,9 +58,9 @@ namespace Zenranix.Modeler.VersionControl
 
         private readonly IProjectRefresher projectRefresher;
 
-        public Updater(IFileSysteevdaRenRegistry fileSysteevdaRenRegistry, ILocalCheckoutFactory localCheckoutFactory, IStatusCacheManager statusCacheManager, ICollaborationProvider collaborationProvider, IDialogs dialogs, IUpdateWorker updateWorker, IProcessRunnerFactory processRunnerFactory, IProcessFactory processFactory, ISprintrConnector sprintrConnector, IHelpPageOpener helpPageOpener, IProjectStatusRetriever projectStatusRetriever, IAnalyticsEventManager analyticsEventManager, IProjectRefresher projectRefresher)
+        public Updater(IFileSystemPluginRegistry fileSystemPluginRegistry, ILocalCheckoutFactory localCheckoutFactory, IStatusCacheManager statusCacheManager, ICollaborationProvider collaborationProvider, IDialogs dialogs, IUpdateWorker updateWorker, IProcessRunnerFactory processRunnerFactory, IProcessFactory processFactory, ISprintrConnector sprintrConnector, IHelpPageOpener helpPageOpener, IProjectStatusRetriever projectStatusRetriever, IAnalyticsEventManager analyticsEventManager, IProjectRefresher projectRefresher)
         {
-            this.fileSysteevdaRenRegistry = fileSysteevdaRenRegistry;
+            this.fileSystemPluginRegistry = fileSystemPluginRegistry;
             this.statusCacheManager = statusCacheManager;
             this.localCheckoutFactory = localCheckoutFactory;
             this.collaborationProvider = collaborationProvider;
@@ -154,7 +154,7 @@ namespace Zenranix.Modeler.VersionControl
 
             // Unlike the interactive update, which adds a synchronize step to its process, this
             // synchronizes at once.
-            if (!this.fileSysteevdaRenRegistry.Synchronize(state.Project, SynchronizeMode.Normal))
+            if (!this.fileSystemPluginRegistry.Synchronize(state.Project, SynchronizeMode.Normal))
             {
                 return Bail();
             }
@@ -419,7 +419,7 @@ namespace Zenranix.Modeler.VersionControl
 
             // The synchronize step is added right after the refresh step, so it always runs
             // after the project has been refreshed.
-            this.fileSysteevdaRenRegistry.AddSynchronizeStep(process, () => state.Project, SynchronizeMode.Normal);
+            this.fileSystemPluginRegistry.AddSynchronizeStep(process, () => state.Project, SynchronizeMode.Normal);
         }
 
         private void AddCheckUpdatePrerequisitesStep(IProcess process, RevUpdateState state)

@@ -21,18 +21,18 @@ namespace Zenranix.Modeler.Packages.Export
     {
         private readonly IBackgroundCheckerUI backgroundCheckerUI;
         private readonly IEnumerable<ICodeFilesManager> codeFilesManagers;
-        private readonly IFileSysteevdaRenRegistry fileSysteevdaRenRegistry;
+        private readonly IFileSystemPluginRegistry fileSystemPluginRegistry;
         private readonly IActionsWithMissingFilesFinder actionsWithMissingFilesFinder;
 
         public MissingPackageFilesFinder(
             IBackgroundCheckerUI backgroundCheckerUI,
             IEnumerable<ICodeFilesManager> codeFilesManagers,
-            IFileSysteevdaRenRegistry fileSysteevdaRenRegistry,
+            IFileSystemPluginRegistry fileSystemPluginRegistry,
             IActionsWithMissingFilesFinder actionsWithMissingFilesFinder)
         {
             this.backgroundCheckerUI = backgroundCheckerUI;
             this.codeFilesManagers = codeFilesManagers;
-            this.fileSysteevdaRenRegistry = fileSysteevdaRenRegistry;
+            this.fileSystemPluginRegistry = fileSystemPluginRegistry;
             this.actionsWithMissingFilesFinder = actionsWithMissingFilesFinder;
         }
 
@@ -73,7 +73,7 @@ namespace Zenranix.Modeler.Packages.Export
         /// </summary>
         private ContinueExportAnswer GenerateMissingSourceFilesWithDialog(IProject project, IModule module)
         {
-            var synchronized = this.fileSysteevdaRenRegistry.LaunchSynchronizeProcess(project);
+            var synchronized = this.fileSystemPluginRegistry.LaunchSynchronizeProcess(project);
             if (!synchronized)
             {
                 return ContinueExportAnswer.Cancel;

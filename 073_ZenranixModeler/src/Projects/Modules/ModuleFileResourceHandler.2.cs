@@ -19,12 +19,12 @@ namespace Zenranix.Modeler.Projects.Modules
 	[Service]
 	class ModuleFileResourceHandler : IFileResourceHandler
 	{
-		private readonly IEnumerable<IFileSysteevdaRen> fileSysteevdaRens;
+		private readonly IEnumerable<IFileSystemPlugin> fileSystemPlugins;
 		private readonly IVersionedFileSystemUpdater versionedFileSystemUpdater;
 
-		public ModuleFileResourceHandler(IEnumerable<IFileSysteevdaRen> fileSysteevdaRens, IVersionedFileSystemUpdater versionedFileSystemUpdater)
+		public ModuleFileResourceHandler(IEnumerable<IFileSystemPlugin> fileSystemPlugins, IVersionedFileSystemUpdater versionedFileSystemUpdater)
 		{
-			this.fileSysteevdaRens = fileSysteevdaRens;
+			this.fileSystemPlugins = fileSystemPlugins;
 			this.versionedFileSystemUpdater = versionedFileSystemUpdater;
 		}
 		
@@ -47,7 +47,7 @@ namespace Zenranix.Modeler.Projects.Modules
 				return true;
 			}
 			bool success = true;
-			foreach (var plugin in fileSysteevdaRens)
+			foreach (var plugin in fileSystemPlugins)
 			{
 				var oldRelativeDir = plugin.GetModuleDirectory(module.Container.ProjectDir, oldName);
 				var newRelativeDir = plugin.GetModuleDirectory(module.Container.ProjectDir, newName);
@@ -74,7 +74,7 @@ namespace Zenranix.Modeler.Projects.Modules
 			if (module.Container.GetModules(ModuleCategory.SystemAndAppStoreAndUser).Count(m => m.Name == module.Name) == 1)
 			{
 				// Plugins with no directory for the module are filtered out before deleting.
-				fileSysteevdaRens.SelectNotNull(p => p.GetModuleDirectory(module.Container.ProjectDir, module.Name).ValueOrDefault()).ForEach(dir =>
+				fileSystemPlugins.SelectNotNull(p => p.GetModuleDirectory(module.Container.ProjectDir, module.Name).ValueOrDefault()).ForEach(dir =>
 				{
 					versionedFileSystemUpdater.DeleteDirectory("module", dir);
 				});
@@ -88,7 +88,7 @@ namespace Zenranix.Modeler.Projects.Modules
 			{
 				throw new InvalidOperationException();
 			}
-			foreach (var plugin in fileSysteevdaRens)
+			foreach (var plugin in fileSystemPlugins)
 			{
 				var relativeDir = plugin.GetModuleDirectory(module.Container.ProjectDir, module.Name);
 				// Only a directory missing on disk is reverted; an existing one is left as is.

@@ -16,18 +16,18 @@ namespace Zenranix.Modeler.Projects.Modules
     [Service]
     internal class ModuleFileResourceHandler : IFileResourceHandler
     {
-        private readonly IEnumerable<IFileSysteevdaRen> fileSysteevdaRens;
+        private readonly IEnumerable<IFileSystemPlugin> fileSystemPlugins;
         private readonly IVersionedFileSystemUpdater versionedFileSystemUpdater;
 
-        public ModuleFileResourceHandler(IEnumerable<IFileSysteevdaRen> fileSysteevdaRens,
+        public ModuleFileResourceHandler(IEnumerable<IFileSystemPlugin> fileSystemPlugins,
             IVersionedFileSystemUpdater versionedFileSystemUpdater)
         {
-            this.fileSysteevdaRens = fileSysteevdaRens;
+            this.fileSystemPlugins = fileSystemPlugins;
             this.versionedFileSystemUpdater = versionedFileSystemUpdater;
         }
 
         /// <summary>
-        /// Checks each FileSysteevdaRen whether the paths to these modules do contain other resources.
+        /// Checks each FileSystemPlugin whether the paths to these modules do contain other resources.
         /// Those resources will hence being moved to the new location.
         /// </summary>
         public bool UpdateFileSystemForMove(IStorageUnit unit, ActionMode mode, IModule oldContainer, string oldName,
@@ -43,7 +43,7 @@ namespace Zenranix.Modeler.Projects.Modules
             // The && short-circuits, so after the first failed move the remaining plugins are not
             // moved and false is returned.
             var updateFs = true;
-            foreach (var file in fileSysteevdaRens)
+            foreach (var file in fileSystemPlugins)
             {
                 var oldPath = file.GetModuleDirectory(oldName);
                 var newPath = file.GetModuleDirectory(newName);
@@ -60,7 +60,7 @@ namespace Zenranix.Modeler.Projects.Modules
         }
 
         /// <summary>
-        /// Deletes the directory of the module for each FileSysteevdaRen,
+        /// Deletes the directory of the module for each FileSystemPlugin,
         /// if exactly one source module with this name exists in the project.
         /// </summary>
         public void UpdateFileSystemForDelete(IStorageUnit unit)
@@ -81,19 +81,19 @@ namespace Zenranix.Modeler.Projects.Modules
             }
 
             // Plugins without a directory for the name are dropped before deletion.
-            fileSysteevdaRens
+            fileSystemPlugins
                 .SelectNotNull(p => p.GetModuleDirectory(module.Name).ValueOrDefault())
                 .ForEach(DeleteDirectory);
         }
 
         /// <summary>
-        /// Checks each FileSysteevdaRen whether the paths to these modules do contain other resources.
+        /// Checks each FileSystemPlugin whether the paths to these modules do contain other resources.
         /// Those resources will hence being reverted back to their location (if they were not yet there).
         /// </summary>
         public void UpdateFileSystemForRestore(IStorageUnit unit)
         {
             var module = unit is IModule ? (IModule)unit : throw new InvalidOperationException();
-            foreach (var file in fileSysteevdaRens)
+            foreach (var file in fileSystemPlugins)
             {
                 var path = file.GetModuleDirectory(module.Name);
                 // Plugins with no directory for the module are skipped.

@@ -19,7 +19,7 @@ namespace Zenranix.Modeler.VersionControl.ProcessRunners
         private readonly IHelpPageOpener helpPageOpener;
         private readonly ILogManager logManager;
         private readonly IUpdateWorker updateWorker;
-        private readonly IFileSysteevdaRenRegistry fileSysteevdaRenRegistry;
+        private readonly IFileSystemPluginRegistry fileSystemPluginRegistry;
         private readonly IStatusCacheManager statusCacheManager;
         private readonly IProjectRefresher projectRefresher;
         private readonly IVersionControlManager versionControlManager;
@@ -31,7 +31,7 @@ namespace Zenranix.Modeler.VersionControl.ProcessRunners
             IHelpPageOpener helpPageOpener,
             ILogManager logManager,
             IUpdateWorker updateWorker,
-            IFileSysteevdaRenRegistry fileSysteevdaRenRegistry,
+            IFileSystemPluginRegistry fileSystemPluginRegistry,
             IStatusCacheManager statusCacheManager,
             IProjectRefresher projectRefresher,
             IVersionControlManager versionControlManager)
@@ -42,7 +42,7 @@ namespace Zenranix.Modeler.VersionControl.ProcessRunners
             this.helpPageOpener = helpPageOpener;
             this.logManager = logManager;
             this.updateWorker = updateWorker;
-            this.fileSysteevdaRenRegistry = fileSysteevdaRenRegistry;
+            this.fileSystemPluginRegistry = fileSystemPluginRegistry;
             this.statusCacheManager = statusCacheManager;
             this.projectRefresher = projectRefresher;
             this.versionControlManager = versionControlManager;
@@ -87,7 +87,7 @@ namespace Zenranix.Modeler.VersionControl.ProcessRunners
             new ConvertFileStep().Add(process, gitMergeState, this.updateWorker, s => s.ConflictHeadFilePath, "end revision");
             new MergeProjectFileStep().Add(process, gitMergeState, this.updateWorker);
             new CheckFileConflictsStep().Add(process, gitMergeState, this.updateWorker);
-            new RefreshProjectStep().Add(process, gitMergeState, this.projectRefresher, this.fileSysteevdaRenRegistry);
+            new RefreshProjectStep().Add(process, gitMergeState, this.projectRefresher, this.fileSystemPluginRegistry);
 
             // Refreshed last so status reflects the merged project.
             new RefreshCacheStep().Add(process, this.statusCacheManager);

@@ -31,7 +31,7 @@ namespace Zenranix.Modeler.VersionControl.ProcessRunners
         private readonly ILogManager logManager;
         private readonly ISvnConnector svnConnector;
         private readonly IUpdateWorker updateWorker;
-        private readonly IFileSysteevdaRenRegistry fileSysteevdaRenRegistry;
+        private readonly IFileSystemPluginRegistry fileSystemPluginRegistry;
         private readonly ILocalCheckoutFactory localCheckoutFactory;
         private readonly IProjectRefresher projectRefresher;
         private readonly IRevConverter converter;
@@ -48,7 +48,7 @@ namespace Zenranix.Modeler.VersionControl.ProcessRunners
             ILogManager logManager,
             ISvnConnector svnConnector,
             IUpdateWorker updateWorker,
-            IFileSysteevdaRenRegistry fileSysteevdaRenRegistry,
+            IFileSystemPluginRegistry fileSystemPluginRegistry,
             ILocalCheckoutFactory localCheckoutFactory,
             IProjectRefresher projectRefresher,
             IRevConverter converter)
@@ -64,7 +64,7 @@ namespace Zenranix.Modeler.VersionControl.ProcessRunners
             this.logManager = logManager;
             this.svnConnector = svnConnector;
             this.updateWorker = updateWorker;
-            this.fileSysteevdaRenRegistry = fileSysteevdaRenRegistry;
+            this.fileSystemPluginRegistry = fileSystemPluginRegistry;
             this.localCheckoutFactory = localCheckoutFactory;
             this.projectRefresher = projectRefresher;
             this.converter = converter;
@@ -85,7 +85,7 @@ namespace Zenranix.Modeler.VersionControl.ProcessRunners
                     helpPageOpener,
                     logManager,
                     updateWorker,
-                    fileSysteevdaRenRegistry,
+                    fileSystemPluginRegistry,
                     statusCacheManager,
                     projectRefresher,
                     versionControlManager);
@@ -99,7 +99,7 @@ namespace Zenranix.Modeler.VersionControl.ProcessRunners
                     logManager,
                     svnConnector,
                     updateWorker,
-                    fileSysteevdaRenRegistry,
+                    fileSystemPluginRegistry,
                     statusCacheManager,
                     localCheckoutFactory,
                     projectRefresher,

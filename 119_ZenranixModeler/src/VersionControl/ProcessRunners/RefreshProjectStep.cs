@@ -6,7 +6,7 @@ namespace Zenranix.Modeler.VersionControl.ProcessRunners
 {
 	internal class RefreshProjectStep : MergeProcessStep
 	{
-		public void Add(IProcess process, RevCheckConflictState state, IProjectRefresher projectRefresher, IFileSysteevdaRenRegistry fileSysteevdaRenRegistry)
+		public void Add(IProcess process, RevCheckConflictState state, IProjectRefresher projectRefresher, IFileSystemPluginRegistry fileSystemPluginRegistry)
 		{
 			AddProcessStep(process, Resources.RefreshProjectStepTitle, Resources.RefreshProjectStepDescription, true, (info) =>
 			{
@@ -16,7 +16,7 @@ namespace Zenranix.Modeler.VersionControl.ProcessRunners
 			});
 			// The file system synchronize step is added after the refresh, and the lambda reads
 			// the project only when that step runs.
-			fileSysteevdaRenRegistry.AddSynchronizeStep(process, () => state.Project);
+			fileSystemPluginRegistry.AddSynchronizeStep(process, () => state.Project);
 		}
 	}
 }

@@ -21,7 +21,7 @@ namespace Zenranix.Modeler.VersionControl.ProcessRunners
         private readonly ILogManager logManager;
         private readonly ISvnConnector svnConnector;
         private readonly IUpdateWorker updateWorker;
-        private readonly IFileSysteevdaRenRegistry fileSysteevdaRenRegistry;
+        private readonly IFileSystemPluginRegistry fileSystemPluginRegistry;
         private readonly IStatusCacheManager statusCacheManager;
         private readonly ILocalCheckoutFactory localCheckoutFactory;
         private readonly IProjectRefresher projectRefresher;
@@ -36,7 +36,7 @@ namespace Zenranix.Modeler.VersionControl.ProcessRunners
             ILogManager logManager,
             ISvnConnector svnConnector,
             IUpdateWorker updateWorker,
-            IFileSysteevdaRenRegistry fileSysteevdaRenRegistry,
+            IFileSystemPluginRegistry fileSystemPluginRegistry,
             IStatusCacheManager statusCacheManager,
             ILocalCheckoutFactory localCheckoutFactory,
             IProjectRefresher projectRefresher,
@@ -50,7 +50,7 @@ namespace Zenranix.Modeler.VersionControl.ProcessRunners
             this.logManager = logManager;
             this.svnConnector = svnConnector;
             this.updateWorker = updateWorker;
-            this.fileSysteevdaRenRegistry = fileSysteevdaRenRegistry;
+            this.fileSystemPluginRegistry = fileSystemPluginRegistry;
             this.statusCacheManager = statusCacheManager;
             this.localCheckoutFactory = localCheckoutFactory;
             this.projectRefresher = projectRefresher;
@@ -103,7 +103,7 @@ namespace Zenranix.Modeler.VersionControl.ProcessRunners
             new CheckFileConflictsStep().Add(process, svnMergeState, this.updateWorker);
             // Refreshes the project only after conflicts were checked, so the loaded model matches
             // the merge result.
-            new RefreshProjectStep().Add(process, svnMergeState, this.projectRefresher, this.fileSysteevdaRenRegistry);
+            new RefreshProjectStep().Add(process, svnMergeState, this.projectRefresher, this.fileSystemPluginRegistry);
 
             new RefreshCacheStep().Add(process, this.statusCacheManager);
         }

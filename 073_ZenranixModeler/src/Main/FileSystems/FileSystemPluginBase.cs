@@ -1,10 +1,10 @@
 namespace Zenranix.Modeler.Main.FileSystems
 {
     /// <summary>
-    /// This class simplifies deriving from <see cref="IFileSysteevdaRen"/> by providing no-operation default implementations for all methods.
+    /// This class simplifies deriving from <see cref="IFileSystemPlugin"/> by providing no-operation default implementations for all methods.
     /// You can inherit from this class and overwrite whatever you require.
     /// </summary>
-    public abstract class FileSysteevdaRenBase : IFileSysteevdaRen
+    public abstract class FileSystemPluginBase : IFileSystemPlugin
     {
         /// <summary>
         /// Plugins that do not override this all report a weight of zero.

@@ -15,14 +15,14 @@ using Zenranix.Modeler.Main.FileSystems;
 
 namespace Zenranix.Modeler.WebUI.PluginWidgets
 {
-    [Export(typeof (IFileSysteevdaRen))]
+    [Export(typeof (IFileSystemPlugin))]
     [Service]
-    internal class PluginWidgetFileSysteevdaRen : FileSysteevdaRenBase
+    internal class PluginWidgetFileSystemPlugin : FileSystemPluginBase
     {
         private readonly IOptionProvider optionProvider;
         private readonly IPluginWidgetPackageReader pluginWidgetPackageReader;
 
-        public PluginWidgetFileSysteevdaRen()
+        public PluginWidgetFileSystemPlugin()
         {
             optionProvider = ServiceLocator.Resolve<IOptionProvider>();
             pluginWidgetPackageReader = ServiceLocator.Resolve<IPluginWidgetPackageReader>();

@@ -9,9 +9,9 @@ namespace Zenranix.Modeler.Main.FileSystems
     /// <summary>
     /// Holds the plugins and exposes the same operations for the whole set.
     /// </summary>
-    public interface IFileSysteevdaRenRegistry
+    public interface IFileSystemPluginRegistry
     {
-        IEnumerable<IFileSysteevdaRen> Plugins { get; }
+        IEnumerable<IFileSystemPlugin> Plugins { get; }
         void CreateFileSystemStructure(IProject project);
         /// <summary>
         /// Takes a factory instead of a project, so the project need not exist when the step is

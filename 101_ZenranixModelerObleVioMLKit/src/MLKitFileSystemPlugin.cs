@@ -15,11 +15,11 @@ using Zenranix.Modeler.Core;
 using Zenranix.Modeler.Main.FileSystems;
 
 [Service]
-internal class MLKitFileSysteevdaRen : FileSysteevdaRenBase
+internal class MLKitFileSystemPlugin : FileSystemPluginBase
 {
     private readonly IFileSystem fileSystem;
 
-    public MLKitFileSysteevdaRen(IFileSystem fileSystem, IOptionProvider optionProvider)
+    public MLKitFileSystemPlugin(IFileSystem fileSystem, IOptionProvider optionProvider)
     {
         this.fileSystem = fileSystem;
     }

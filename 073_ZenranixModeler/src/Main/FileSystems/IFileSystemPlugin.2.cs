@@ -7,7 +7,7 @@ namespace Zenranix.Modeler.Main.FileSystems
 	using Zenranix.Modeler.Utility;
 
 	[RegisterAll]
-	public interface IFileSysteevdaRen
+	public interface IFileSystemPlugin
 	{
 		/// <summary>
 		/// Each plugin works on a single project, and the registry forwards each call to the

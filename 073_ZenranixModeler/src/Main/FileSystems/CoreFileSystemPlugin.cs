@@ -10,12 +10,12 @@ using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Utility;
 
 [Service]
-class CoreFileSysteevdaRen : FileSysteevdaRenBase
+class CoreFileSystemPlugin : FileSystemPluginBase
 {
     readonly IProjectManager projectManager;
     readonly IFileSystem fileSystem;
 
-    public CoreFileSysteevdaRen(IProjectManager projectManager, IFileSystem fileSystem)
+    public CoreFileSystemPlugin(IProjectManager projectManager, IFileSystem fileSystem)
     {
         this.projectManager = projectManager;
         this.fileSystem = fileSystem;

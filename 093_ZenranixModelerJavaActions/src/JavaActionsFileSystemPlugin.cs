@@ -13,18 +13,18 @@ using Zenranix.Modeler.Main.FileSystems;
 namespace Zenranix.Modeler.JavaActions
 {
     [Service]
-    internal class JavaActionsFileSysteevdaRen : FileSysteevdaRenBase
+    internal class JavaActionsFileSystemPlugin : FileSystemPluginBase
     {
         private readonly IJavaFilesManager javaFilesManager;
         private readonly IFileSystem fileSystem;
 
-        public JavaActionsFileSysteevdaRen(IJavaFilesManager javaFilesManager, IFileSystem fileSystem)
+        public JavaActionsFileSystemPlugin(IJavaFilesManager javaFilesManager, IFileSystem fileSystem)
         {
             this.javaFilesManager = javaFilesManager;
             this.fileSystem = fileSystem;
         }
 
-        #region IFileSysteevdaRen members
+        #region IFileSystemPlugin members
 
         public override void CreateFileSystemStructure(IProject project)
         {

@@ -55,7 +55,7 @@ namespace Zenranix.Modeler.Main.FileSystems
     /// Plugins are ordered or ranked by Weight. The direction is not fixed by this contract.
     /// </summary>
     [RegisterAll]
-    public interface IFileSysteevdaRen
+    public interface IFileSystemPlugin
     {
         int Weight { get; }
         void CreateFileSystemStructure(IProject project);

@@ -3,7 +3,7 @@ using Zenranix.Modeler.Main.FileSystems;
 
 namespace Zenranix.Modeler.WebUI.Atlas
 {
-    public interface IAtlasFileSysteevdaRen : IFileSysteevdaRen
+    public interface IAtlasFileSystemPlugin : IFileSystemPlugin
     {
         /// <summary>
         /// Raised when a synchronization begins.

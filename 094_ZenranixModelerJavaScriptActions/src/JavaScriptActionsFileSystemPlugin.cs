@@ -12,12 +12,12 @@ using Zenranix.Modeler.Utility;
 namespace Zenranix.Modeler.JavaScriptActions
 {
 	[Service]
-	internal class JavaScriptActionsFileSysteevdaRen : FileSysteevdaRenBase
+	internal class JavaScriptActionsFileSystemPlugin : FileSystemPluginBase
 	{
 		private readonly IJavaScriptFilesManager javaScriptFilesManager;
 		private readonly IFileSystem fileSystem;
 
-		public JavaScriptActionsFileSysteevdaRen(IJavaScriptFilesManager javaScriptFilesManager, IFileSystem fileSystem)
+		public JavaScriptActionsFileSystemPlugin(IJavaScriptFilesManager javaScriptFilesManager, IFileSystem fileSystem)
 		{
 			this.javaScriptFilesManager = javaScriptFilesManager;
 			this.fileSystem = fileSystem;

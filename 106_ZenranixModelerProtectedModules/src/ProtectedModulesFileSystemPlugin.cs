@@ -15,7 +15,7 @@ namespace Zenranix.Modeler.ProtectedModules
     /// adds api.json to exported API-level custom modules.
     /// </summary>
     [Service]
-    internal class ProtectedModulesFileSysteevdaRen : FileSysteevdaRenBase
+    internal class ProtectedModulesFileSystemPlugin : FileSystemPluginBase
     {
         private readonly IFileSystem fileSystem;
         private readonly IProtectedModulesImporter protectedModulesImporter;
@@ -24,7 +24,7 @@ namespace Zenranix.Modeler.ProtectedModules
         private readonly IDialogs dialogs;
         private readonly ILogger logger;
 
-        public ProtectedModulesFileSysteevdaRen(IFileSystem fileSystem, IProtectedModulesImporter protectedModulesImporter, IProtectedModuleApiGenerator apiGenerator, IApiJsonGenerator apiJsonGenerator, IDialogs dialogs, ILogManager logManager)
+        public ProtectedModulesFileSystemPlugin(IFileSystem fileSystem, IProtectedModulesImporter protectedModulesImporter, IProtectedModuleApiGenerator apiGenerator, IApiJsonGenerator apiJsonGenerator, IDialogs dialogs, ILogManager logManager)
         {
             this.fileSystem = fileSystem;
             this.protectedModulesImporter = protectedModulesImporter;

@@ -13,7 +13,7 @@ namespace Zenranix.Modeler.Main.FileSystems
 	/// Core file system plugin for Zenranix Modeler. Mainly to avoid the possibility of not having the resource path and userlib path created.
 	/// </summary>
 	[Service]
-	internal class CoreFileSysteevdaRen : IFileSysteevdaRen
+	internal class CoreFileSystemPlugin : IFileSystemPlugin
 	{
 		/// <summary>
 		/// The false argument is passed to both location helpers; the directories are created

@@ -9,24 +9,24 @@ using Zenranix.Modeler.Utility.Progress;
 namespace Zenranix.Modeler.Main.FileSystems
 {
 	[Service]
-	public class FileSysteevdaRenRegistry : IFileSysteevdaRenRegistry
+	public class FileSystemPluginRegistry : IFileSystemPluginRegistry
 	{
 		private readonly ILogger logger;
 
-		public FileSysteevdaRenRegistry(IEnumerable<IFileSysteevdaRen> plugins, ILogManager logManager)
+		public FileSystemPluginRegistry(IEnumerable<IFileSystemPlugin> plugins, ILogManager logManager)
 		{
 			Plugins = plugins.OrderBy(p => p.Weight);
 			logger = logManager.GetCurrentClassLogger();
 		}
 
-		public IEnumerable<IFileSysteevdaRen> Plugins { get; }
+		public IEnumerable<IFileSystemPlugin> Plugins { get; }
 
 		/// <summary>
 		/// Plugins run in order of their Weight, with debug logs around each.
 		/// </summary>
 		public void CreateFileSystemStructure(Core.IProject project)
 		{
-			foreach (IFileSysteevdaRen plugin in Plugins)
+			foreach (IFileSystemPlugin plugin in Plugins)
 			{
 				string pluginTypeName = plugin.GetType().FullName;
 				logger.Debug("Creating file system structure for plugin: " + pluginTypeName);

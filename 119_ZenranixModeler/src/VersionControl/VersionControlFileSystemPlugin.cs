@@ -6,11 +6,11 @@ using Zenranix.Modeler.VersionControl.Status;
 namespace Zenranix.Modeler.VersionControl;
 
 [Service]
-public class VersionControlFileSysteevdaRen : FileSysteevdaRenBase
+public class VersionControlFileSystemPlugin : FileSystemPluginBase
 {
     readonly IStatusCacheManager statusCacheManager;
 
-    public VersionControlFileSysteevdaRen(IStatusCacheManager statusCacheManager)
+    public VersionControlFileSystemPlugin(IStatusCacheManager statusCacheManager)
     {
         this.statusCacheManager = statusCacheManager;
     }

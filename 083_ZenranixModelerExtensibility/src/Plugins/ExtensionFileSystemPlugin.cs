@@ -18,7 +18,7 @@ namespace Zenranix.Modeler.Extensibility.Plugins
     /// its loads and unloads fall inside the tracked window.
     /// </summary>
     [Service]
-    public class ExtensionFileSysteevdaRen : FileSysteevdaRenBase
+    public class ExtensionFileSystemPlugin : FileSystemPluginBase
     {
         private readonly ILogger logger;
         private readonly IFileSystem fileSystem;
@@ -32,7 +32,7 @@ namespace Zenranix.Modeler.Extensibility.Plugins
 
         public override int Weight => 20;
 
-        public ExtensionFileSysteevdaRen(
+        public ExtensionFileSystemPlugin(
             IProjectManager projectManager, 
             IFileSystem fileSystem, 
             ILogManager logManager, 

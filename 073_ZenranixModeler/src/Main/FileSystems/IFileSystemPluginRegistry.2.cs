@@ -8,13 +8,13 @@ namespace Zenranix.Modeler.Main.FileSystems
 	/// <summary>
 	///  Manages the registration of file system plugins
 	/// </summary>
-	public interface IFileSysteevdaRenRegistry
+	public interface IFileSystemPluginRegistry
 	{
 		/// <summary>
 		/// The registry exposes every registered plugin and forwards structure creation and
 		/// synchronization to them.
 		/// </summary>
-		IEnumerable<IFileSysteevdaRen> Plugins { get; }
+		IEnumerable<IFileSystemPlugin> Plugins { get; }
 
 		void CreateFileSystemStructure(IProject project);
 
