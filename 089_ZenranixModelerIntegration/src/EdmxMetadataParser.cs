@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using Zenranix.Common;
 
 namespace Zenranix.Modeler.Integration {
-    public interface IEddravoVio {
+    public interface IEdmxModel {
         ODataVersion ODataVersion { get; }
         bool IsKeepInContent(IEdmxProperty property);
         bool IsAttribute(IEdmxProperty property);

@@ -8,7 +8,7 @@ namespace Zenranix.Modeler.Integration
 {
     public static class EdmxPropertyExtensions
     {
-        public static Result IsSupported(this IEdmxProperty property, IEddravoVio model)
+        public static Result IsSupported(this IEdmxProperty property, IEdmxModel model)
         {
             // A navigation property is supported only if it has a partner and both ends target
             // types that have an entity set.
@@ -37,7 +37,7 @@ namespace Zenranix.Modeler.Integration
             return property.IsSupportedAsAttribute(model);
         }
 
-        private static Result IsNavigationPropertySupported(this IEdmxNavigationProperty property, IEddravoVio model)
+        private static Result IsNavigationPropertySupported(this IEdmxNavigationProperty property, IEdmxModel model)
         {
             if (property is IEdmxNavigationProperty navProp)
             {
@@ -50,7 +50,7 @@ namespace Zenranix.Modeler.Integration
             return Result.Success();
         }
 
-        private static Result IsSupportedAsAttribute(this IEdmxProperty property, IEddravoVio model)
+        private static Result IsSupportedAsAttribute(this IEdmxProperty property, IEdmxModel model)
         {
             // Navigation properties are never turned into attributes, even when this is called
             // directly.
@@ -66,7 +66,7 @@ namespace Zenranix.Modeler.Integration
             return Result.Success();
         }
 
-        public static Attr CreateAttribute(this IEdmxProperty property, ODataEntity oDataEntity, IEddravoVio model)
+        public static Attr CreateAttribute(this IEdmxProperty property, ODataEntity oDataEntity, IEdmxModel model)
         {
             // Returns null for unsupported or non-attribute properties; callers must allow for
             // that.

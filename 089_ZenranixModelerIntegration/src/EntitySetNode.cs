@@ -31,7 +31,7 @@ namespace Zenranix.Modeler.Integration
         /// <param name="model">The EDMX model.</param>
         /// <param name="oDataEntity">The OData entity.</param>
         /// <param name="dialogs">The dialogs.</param>
-        public EntitySetNode(IEdmxEntitySet entitySet, IEddravoVio model, [CanBeNull] ODataEntity oDataEntity,
+        public EntitySetNode(IEdmxEntitySet entitySet, IEdmxModel model, [CanBeNull] ODataEntity oDataEntity,
             IDialogs dialogs)
             : base(null)
         {
@@ -63,7 +63,7 @@ namespace Zenranix.Modeler.Integration
         /// <value>
         /// The EDMX model.
         /// </value>
-        public IEddravoVio Model { get; }
+        public IEdmxModel Model { get; }
 
         /// <summary>
         /// Gets the entity set.

@@ -28,7 +28,7 @@ namespace Zenranix.Modeler.Integration
         /// <value>
         /// The EDMX model.
         /// </value>
-        private IEddravoVio Model { get; }
+        private IEdmxModel Model { get; }
 
         /// <summary>
         /// Initializes a new instance of the <see cref="NavigationPropertyNode" /> class.
@@ -39,7 +39,7 @@ namespace Zenranix.Modeler.Integration
         /// <param name="model">The EDMX model.</param>
         /// <param name="dialogs">The dialogs.</param>
         public NavigationPropertyNode(EntitySetNode parent, IEdmxNavigationProperty navigationProperty,
-            [CanBeNull] ODataEntity entity, IEddravoVio model, IDialogs dialogs)
+            [CanBeNull] ODataEntity entity, IEdmxModel model, IDialogs dialogs)
             : base(parent)
         {
             RemoteNavigationProperty = navigationProperty;

@@ -32,14 +32,14 @@ namespace Zenranix.Modeler.Integration
         /// </summary>
         /// <param name="content">The content.</param>
         /// <returns>The EDMX model.</returns>
-        public static EddravoVioV3 Read(string content)
+        public static EdmxModelV3 Read(string content)
         {
             using (var message = new ODataMessage(content))
             using (var messageReader = new Microsoft.Data.OData.ODataMessageReader(message, settings))
             {
                 // The model is built before the reader is disposed. The message owns the content
                 // stream.
-                return new EddravoVioV3(messageReader.ReadMetadataDocument());
+                return new EdmxModelV3(messageReader.ReadMetadataDocument());
             }
         }
     }

@@ -29,9 +29,9 @@ namespace Zenranix.Modeler.Integration
         /// <param name="content">The content.</param>
         /// <param name="references">The references.</param>
         /// <returns>The EDMX model.</returns>
-        public static EddravoVioV4 Read(string content, IList<MetadataReference> references)
+        public static EdmxModelV4 Read(string content, IList<MetadataReference> references)
         {
-            return new EddravoVioV4(ReadWithReferences(content, references));
+            return new EdmxModelV4(ReadWithReferences(content, references));
         }
 
         /// <summary>

@@ -40,7 +40,7 @@ namespace Zenranix.Modeler.Integration.DataContract.Parsers
         /// </summary>
         public bool HasNamespaceReferences => referencedNamespaces != null;
 
-        public ContractWithNamespaces(string contract, IEddravoVio model)
+        public ContractWithNamespaces(string contract, IEdmxModel model)
         {
             // Null when the model declares no references; then the exposed set is just the
             // declared set.

@@ -82,7 +82,7 @@ namespace Zenranix.Modeler.Integration.DataContract.Parsers {
 	    /// throws ParseException. The version 3 reader must keep signalling an unsupported document
 	    /// with ParseException, or version 4 documents will never reach the second reader.
 	    /// </summary>
-	    private static IEddravoVio ParseOData(string content, IReadOnlyCollection<IMetadataReference> metadataReferences) {
+	    private static IEdmxModel ParseOData(string content, IReadOnlyCollection<IMetadataReference> metadataReferences) {
             try {
                 return ODataMetadataReaderV3.Read(content);
             }
@@ -309,19 +309,19 @@ namespace Zenranix.Modeler.Integration.DataContract.Parsers.OData
         }
     }
 
-    internal static class EddravoVioExtensions
+    internal static class EdmxModelExtensions
     {
-        public static IEnumerable<IEdmxEntitySet> EntitySets(this IEddravoVio model)
+        public static IEnumerable<IEdmxEntitySet> EntitySets(this IEdmxModel model)
         {
             return model.EntityContainers.SelectMany(container => container.EntitySets);
         }
 
-        public static IEnumerable<IEdmxActionImport> ActionImports(this IEddravoVio model)
+        public static IEnumerable<IEdmxActionImport> ActionImports(this IEdmxModel model)
         {
             return model.EntityContainers.SelectMany(container => container.ActionImports);
         }
 
-        public static IEnumerable<IEdmxEnumType> EnumTypes(this IEddravoVio model)
+        public static IEnumerable<IEdmxEnumType> EnumTypes(this IEdmxModel model)
         {
             return model.EntityContainers.SelectMany(container => container.EnumTypes);
         }

@@ -15,15 +15,15 @@ namespace Zenranix.Modeler.Integration.DataContract.Parsers.OData
 		/// Builds the schema in a fixed order: entities first, because associations look up the
 		/// built entities by name, and actions resolve their types against schema entities.
 		/// </summary>
-		public static ISchema Convert(IEddravoVio eddravoVio, bool enableNonCountableEntities)
+		public static ISchema Convert(IEdmxModel edmxModel, bool enableNonCountableEntities)
 		{
 			Schema.Schema schema = new Schema.Schema
 			{
-				SupportsQuerySegment = eddravoVio.SupportsQuerySegment,
-				Documentation = eddravoVio.Documentation
+				SupportsQuerySegment = edmxModel.SupportsQuerySegment,
+				Documentation = edmxModel.Documentation
 			};
-			var entityTypes = eddravoVio.EntityTypes.ToList();
-			var entitySets = ((IEddravoVio) eddravoVio).EntitySets().ToList();
+			var entityTypes = edmxModel.EntityTypes.ToList();
+			var entitySets = ((IEdmxModel) edmxModel).EntitySets().ToList();
 			foreach (var entityType in entityTypes)
 			{
 				entityType.ToEntities(entitySets, enableNonCountableEntities).ForEach(schema.Entities.Add);
@@ -32,11 +32,11 @@ namespace Zenranix.Modeler.Integration.DataContract.Parsers.OData
 			{
 				schema.Associations.Add(association);
 			}
-			foreach (var enumType in ((IEddravoVio) eddravoVio).EnumTypes())
+			foreach (var enumType in ((IEdmxModel) edmxModel).EnumTypes())
 			{
 				schema.Enumerations.Add(enumType.ToSchemaEnumeration());
 			}
-			foreach (var functionImport in ((IEddravoVio) eddravoVio).ActionImports())
+			foreach (var functionImport in ((IEdmxModel) edmxModel).ActionImports())
 			{
 				schema.Actions.Add(functionImport.ToAction(schema));
 			}

@@ -134,7 +134,7 @@ namespace Zenranix.Modeler.Integration.DataContract.Parsers.OData
         IEnumerable<IEdmxProperty> Properties { get; }
     }
 
-    internal interface IEddravoVio : IHasDocumentation
+    internal interface IEdmxModel : IHasDocumentation
     {
         ODataVersion ODataVersion { get; }
 

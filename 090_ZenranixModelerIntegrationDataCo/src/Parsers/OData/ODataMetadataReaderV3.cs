@@ -9,7 +9,7 @@ namespace Zenranix.Modeler.Integration.DataContract.Parsers.OData
 
 	internal static class ODataMetadataReaderV3
 	{
-		public static EddravoVioV3 Read(string content)
+		public static EdmxModelV3 Read(string content)
 		{
 			using (var stringReader = new StringReader(content))
 			using (var xmlReader = System.Xml.XmlReader.Create(stringReader))
@@ -19,7 +19,7 @@ namespace Zenranix.Modeler.Integration.DataContract.Parsers.OData
 				{
 					throw new ParseException(string.Join(System.Environment.NewLine, errors.Select(err => err.ErrorMessage).ToArray()));
 				}
-				return new EddravoVioV3(model);
+				return new EdmxModelV3(model);
 			}
 		}
 	}

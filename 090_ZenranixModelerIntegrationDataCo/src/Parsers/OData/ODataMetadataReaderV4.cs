@@ -20,9 +20,9 @@ namespace Zenranix.Modeler.Integration.DataContract.Parsers.OData
 			IgnoreUnexpectedAttributesAndElements = true,
 		};
 
-		public static EddravoVioV4 Read(string content, System.Collections.Generic.IReadOnlyCollection<IMetadataReference> references)
+		public static EdmxModelV4 Read(string content, System.Collections.Generic.IReadOnlyCollection<IMetadataReference> references)
 		{
-			return new EddravoVioV4(ReadWithReferences(content, references, new Stack<IEdmModel>()));
+			return new EdmxModelV4(ReadWithReferences(content, references, new Stack<IEdmModel>()));
 		}
 
 		/// <summary>

@@ -9,11 +9,11 @@ namespace Zenranix.Modeler.Integration.DataContract.Parsers.OData.V4;
 /// Top-level wrapper for a version 4 model; the version is fixed rather than read from the
 /// document.
 /// </summary>
-internal class EddravoVioV4 : IEddravoVio
+internal class EdmxModelV4 : IEdmxModel
 {
     [NotNull] private readonly IEdmModel model;
 
-    public EddravoVioV4([NotNull] IEdmModel model)
+    public EdmxModelV4([NotNull] IEdmModel model)
     {
         this.model = model;
     }

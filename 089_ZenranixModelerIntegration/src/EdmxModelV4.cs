@@ -5,12 +5,12 @@ using Zenranix.Common;
 
 namespace Zenranix.Modeler.Integration
 {
-	public class EddravoVioV4 : IEddravoVio
+	public class EdmxModelV4 : IEdmxModel
 	{
 		[NotNull]
 		private readonly IEdmModel model;
 
-		public EddravoVioV4([NotNull] IEdmModel model)
+		public EdmxModelV4([NotNull] IEdmModel model)
 		{
 			this.model = model;
 		}

@@ -3,13 +3,13 @@ using System.Linq;
 
 namespace Zenranix.Modeler.Integration
 {
-    public static class EddravoVioExtensions
+    public static class EdmxModelExtensions
     {
         /// <summary>
         /// Flattens the entity sets of every container, so sets from all containers count as one
         /// list.
         /// </summary>
-        public static IEnumerable<IEdmxEntitySet> EntitySets(this IEddravoVio model)
+        public static IEnumerable<IEdmxEntitySet> EntitySets(this IEdmxModel model)
         {
             return model.EntityContainers.SelectMany(container => container.EntitySets);
         }

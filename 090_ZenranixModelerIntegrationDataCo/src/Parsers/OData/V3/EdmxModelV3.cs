@@ -11,12 +11,12 @@ namespace Zenranix.Modeler.Integration.DataContract.Parsers.OData.V3
     /// <summary>
     /// Edmx model that wraps an instance of <see cref="IEdmModel"/>.
     /// </summary>
-    internal class EddravoVioV3 : IEddravoVio
+    internal class EdmxModelV3 : IEdmxModel
     {
         [NotNull]
         private readonly IEdmModel model;
 
-        public EddravoVioV3([NotNull] IEdmModel model)
+        public EdmxModelV3([NotNull] IEdmModel model)
         {
             this.model = model;
         }
@@ -51,7 +51,7 @@ namespace Zenranix.Modeler.Integration.DataContract.Parsers.OData.V3
 
         public override bool Equals(object obj)
         {
-            return obj is EddravoVioV3 other && model.Equals(other.model);
+            return obj is EdmxModelV3 other && model.Equals(other.model);
         }
 
         public override int GetHashCode()

@@ -9,16 +9,16 @@ using Zenranix.Common;
 namespace Zenranix.Modeler.Integration
 {
     /// <inheritdoc />
-    public class EddravoVioV3 : IEddravoVio
+    public class EdmxModelV3 : IEdmxModel
     {
         [NotNull]
         private readonly IEdmModel model;
 
         /// <summary>
-        /// Initializes a new instance of the <see cref="EddravoVioV3"/> class.
+        /// Initializes a new instance of the <see cref="EdmxModelV3"/> class.
         /// </summary>
         /// <param name="model">The model.</param>
-        public EddravoVioV3([NotNull] IEdmModel model)
+        public EdmxModelV3([NotNull] IEdmModel model)
         {
             this.model = model;
         }
@@ -52,7 +52,7 @@ namespace Zenranix.Modeler.Integration
 
         public override bool Equals(object obj)
         {
-            if (obj is EddravoVioV3 edmx)
+            if (obj is EdmxModelV3 edmx)
             {
                 // Equality follows the wrapped model, so wrappers of one parsed model compare
                 // equal.
