@@ -27,7 +27,7 @@ internal class DatabaseConnectorWebViewDocumentTabViewModel : WebViewDocumentTab
         // Without a web server URL the tab loads a local placeholder file beside the entry
         // assembly; the path is URL-encoded so spaces and similar characters form a valid file
         // URI.
-        var uriBuilder = new UriBuilder(DravoVio.GetInstance.WebServerBaseUrl == null ?
+        var uriBuilder = new UriBuilder(ExtensionState.GetInstance.WebServerBaseUrl == null ?
             new Uri("file://" + HttpUtility.UrlPathEncode(Path.Combine(Path.GetDirectoryName(Assembly.GetEntryAssembly().Location), IMxConstants.DUMMY_WEB_PATH)), UriKind.Absolute) : 
             new Uri(UriUtils.GetReactWebUri("/edit-document")))
         {

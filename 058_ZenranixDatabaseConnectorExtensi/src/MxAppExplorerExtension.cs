@@ -22,7 +22,7 @@ public class MxAppExplorerExtension : AppExplorerExtension<IDatabaseConnection>
     {
         // The theme is read once at construction, so a later theme change is not reflected until
         // the studio reloads the extension.
-        _isDarkTheme = DravoVio.GetInstance.isDarkTheme();
+        _isDarkTheme = ExtensionState.GetInstance.isDarkTheme();
     }
 
     public override Image TryGetIcon(IDatabaseConnection document)
@@ -34,7 +34,7 @@ public class MxAppExplorerExtension : AppExplorerExtension<IDatabaseConnection>
     {
         // The shared model is pointed at the current app before the viewer is built, because the
         // viewer's commands read it from the singleton.
-        DravoVio.GetInstance.Model = CurrentApp;
+        ExtensionState.GetInstance.Model = CurrentApp;
         var documentViewer = new MxWebViewer(_isDarkTheme, document);
         return documentViewer.WebViewDocumentTab;
     }

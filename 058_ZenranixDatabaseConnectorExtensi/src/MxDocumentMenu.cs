@@ -22,7 +22,7 @@ public class MxDocumentMenu : AddDocumentMenuExtension
     [ImportingConstructor]
     public MxDocumentMenu(StudioProServices aStudioProServices, StudioProUiServices aStudioProUiServices)
     {
-        _isDarkTheme = DravoVio.GetInstance.isDarkTheme();
+        _isDarkTheme = ExtensionState.GetInstance.isDarkTheme();
         // The menu entry may be turned off depending on the extension feature flags.
         DocumentUtils.DisableExtensionBasedOnFeatureFlag(this, StudioProServices.ExtensionFeaturesService);
         // The web server base URL is only known once the extension has loaded, so it is captured
@@ -43,13 +43,13 @@ public class MxDocumentMenu : AddDocumentMenuExtension
     private IDocument? TryCreateDocument(IFolderBase folderBase)
     {
         // The dialog reads the app model from the singleton, so it must be set first.
-        DravoVio.GetInstance.Model = CurrentApp;
+        ExtensionState.GetInstance.Model = CurrentApp;
         var connection = new MxConnectionModelDialog(_isDarkTheme, folderBase, null);
         return connection.ShowDialog();
     }
 
     private void InitWebServerBaseUrl()
     {
-        DravoVio.GetInstance.WebServerBaseUrl = WebServerBaseUrl;
+        ExtensionState.GetInstance.WebServerBaseUrl = WebServerBaseUrl;
     }
 }

@@ -87,7 +87,7 @@ public class MxWebViewer
         });
         // With no web server URL, the bundled page stays and only the theme is posted; otherwise
         // the tab navigates to the served editor.
-        if(DravoVio.GetInstance.WebServerBaseUrl == null)
+        if(ExtensionState.GetInstance.WebServerBaseUrl == null)
         {
             wv.PostMessage(dtoJson, null);
         }
@@ -181,7 +181,7 @@ public class MxWebViewer
             // as an additional property.
             if (mxCommand is MxLivePreviewCommandBase && resultDTO.IsSuccess && DatabaseConnectionDocument != null)
             {
-                var additionalPropertyService = new MxAdditionalPropertyService(DatabaseConnectionDocument, DravoVio.GetInstance.Model);
+                var additionalPropertyService = new MxAdditionalPropertyService(DatabaseConnectionDocument, ExtensionState.GetInstance.Model);
                 additionalPropertyService.CreateOrUpdateProperty("DatabaseProductName", resultDTO.DatabaseProductName);
             }
         }

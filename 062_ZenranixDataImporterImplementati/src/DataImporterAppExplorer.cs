@@ -36,10 +36,10 @@ namespace Zenranix.DataImporter.Implementations
 
         public override DocumentTabViewModelBase EditDocument(ITemplate document)
         {
-            // The shared DravoVio is pointed at this app and module before the editor opens; the
+            // The shared ExtensionState is pointed at this app and module before the editor opens; the
             // helpers that build names and look up documents read it from here.
-            DravoVio.GetInstance.Model = CurrentApp;
-            DravoVio.GetInstance.Module = ModelUtils.FindModuleForDocument(document.Container);
+            ExtensionState.GetInstance.Model = CurrentApp;
+            ExtensionState.GetInstance.Module = ModelUtils.FindModuleForDocument(document.Container);
             if (document.Contents == null)
             {
                 return new TemplateDocumentWebView(document, FileTypeSupported.BLANK);

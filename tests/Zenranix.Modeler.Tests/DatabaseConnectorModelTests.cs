@@ -90,9 +90,9 @@ namespace Zenranix.Modeler.Tests
             // The add-document menu's "External database connection": it points the connector at the app,
             // then its wizard (a modal web view dialog) saves what the page sends.
             var appModel = (StudioPro.ExtensionsAPI.Model.IModel)typeof(UIExtensionBase).GetProperty("CurrentApp", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(menu);
-            var dravoVio = connector.GetType("Zenranix.DatabaseConnector.Extension.DravoVio");
-            var shared = dravoVio.GetProperty("GetInstance").GetValue(null);
-            dravoVio.GetProperty("Model", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(shared, appModel);
+            var extensionState = connector.GetType("Zenranix.DatabaseConnector.Extension.ExtensionState");
+            var shared = extensionState.GetProperty("GetInstance").GetValue(null);
+            extensionState.GetProperty("Model", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(shared, appModel);
             var sales = appModel.Root.GetModules().Single(m => m.Name == "Sales");
             var wizard = Activator.CreateInstance(connector.GetType("Zenranix.DatabaseConnector.Extension.ModalDialog.MxConnectionModelDialog"), BindingFlags.Instance | BindingFlags.Public, null, new object[] { false, sales, null }, null);
             const string connection = @"{ ""ActionType"": ""SAVE_CONNECTION"", ""DatabaseType"": ""PostgreSQL"", ""DatabaseDocumentName"": ""Warehouse"",

@@ -14,7 +14,7 @@ internal static class MxMetrics
     /// </summary>
     public static void SendEvent(string aEventName, Dictionary<string, string> aEventData)
     {
-        aEventData.Add("correlation_id", DravoVio.GetInstance.SessionID);
+        aEventData.Add("correlation_id", ExtensionState.GetInstance.SessionID);
         AnalyticsService.SendEvent(aEventName, aEventData);
     }
 

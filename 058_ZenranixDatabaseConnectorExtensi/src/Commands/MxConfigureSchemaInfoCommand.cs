@@ -26,7 +26,7 @@ namespace Zenranix.DatabaseConnector.Extension.Commands
             // and reading .Value throws.
             DatabaseConfigurationDTO.AdditionalConnectionProperties.TryGetValue(
                 "ByodQueryBasedNamespace", out AdditionalConnectionPropertyValue valueOfProperty);
-            var additionalPropertyDocument = new MxAdditionalPropertyService(DatabaseConnectionDocument, DravoVio.GetInstance.Model);
+            var additionalPropertyDocument = new MxAdditionalPropertyService(DatabaseConnectionDocument, ExtensionState.GetInstance.Model);
             additionalPropertyDocument.CreateOrUpdateProperty("ByodQueryBasedNamespace", valueOfProperty.Value);
             ResultDTO.IsSuccess = true;
         }

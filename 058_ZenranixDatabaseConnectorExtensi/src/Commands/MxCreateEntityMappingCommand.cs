@@ -21,7 +21,7 @@ namespace Zenranix.DatabaseConnector.Extension.Commands
         {
             // The module defaults to the connection document's module.
             var moduleName = DocumentUtils.GetModuleName(DatabaseConnectionDocument.QualifiedName.FullName);
-            var entity = new MxSaveEntity(DravoVio.GetInstance.Model, moduleName, DatabaseConfigurationDTO);
+            var entity = new MxSaveEntity(ExtensionState.GetInstance.Model, moduleName, DatabaseConfigurationDTO);
             entity.SaveEntityIntoDomainModel(false, DatabaseConnectionDocument);
             // The query list is read after saving, so it includes the saved query.
             ResultDTO.QueryList = new MxReadDocument(DatabaseConnectionDocument).GetQueryNames();

@@ -16,7 +16,7 @@ namespace Zenranix.DatabaseConnector.Extension.Commands
 
         public override void Execute()
         {
-            MxDatabaseQuery databaseQueryDocument = new MxDatabaseQuery(DravoVio.GetInstance.Model, DatabaseConnectionDocument);
+            MxDatabaseQuery databaseQueryDocument = new MxDatabaseQuery(ExtensionState.GetInstance.Model, DatabaseConnectionDocument);
             // IsSuccess reflects whether the query was removed, and it chooses M004 or E002.
             ResultDTO.IsSuccess = databaseQueryDocument.RemoveQueryFromDocument(DatabaseConfigurationDTO.QueryName);
             // The query list is refreshed after removal, whatever the outcome.

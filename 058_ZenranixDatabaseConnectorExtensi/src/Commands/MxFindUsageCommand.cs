@@ -19,7 +19,7 @@ namespace Zenranix.DatabaseConnector.Extension.Commands
 
         public override void Execute()
         {
-            var databaseQueryDocument = new MxDatabaseQuery(DravoVio.GetInstance.Model, DatabaseConnectionDocument);
+            var databaseQueryDocument = new MxDatabaseQuery(ExtensionState.GetInstance.Model, DatabaseConnectionDocument);
             // The query status from the lookup is not used here.
             var (queryDocument, _) = DatabaseQueryUtils.GetExistingQueryWithQueryStatus(databaseQueryDocument, DatabaseConfigurationDTO.QueryName);
             // An unknown query name opens nothing yet still reports success.

@@ -33,7 +33,7 @@ namespace Zenranix.DatabaseConnector.Extension.Commands
         {
             // The query is looked up by name in the given connection document, so the same name in
             // another document is not found.
-            MxDatabaseQuery memQuery = new(DravoVio.GetInstance.Model, DatabaseConnectionDocument);
+            MxDatabaseQuery memQuery = new(ExtensionState.GetInstance.Model, DatabaseConnectionDocument);
             var query = memQuery.GetQuery(DatabaseConfigurationDTO.QueryName);
             // A missing query is not an error here: the result stays successful and simply carries
             // no query mapping.

@@ -27,7 +27,7 @@ namespace Zenranix.DatabaseConnector.Extension.Commands
         /// </summary>
         public override void Execute()
         {
-            MxDatabaseQuery memQuery = new(DravoVio.GetInstance.Model, DatabaseConnectionDocument);
+            MxDatabaseQuery memQuery = new(ExtensionState.GetInstance.Model, DatabaseConnectionDocument);
             var query = memQuery.GetQuery(DatabaseConfigurationDTO.QueryName);
 
             // An unknown name gives E006 with the query name as message data, and no query list or
@@ -63,7 +63,7 @@ namespace Zenranix.DatabaseConnector.Extension.Commands
         {
             // Changing the document needs a model transaction; without Commit the change is
             // discarded on dispose.
-            using (var transaction = DravoVio.GetInstance.Model.StartTransaction("Started"))
+            using (var transaction = ExtensionState.GetInstance.Model.StartTransaction("Started"))
             {
                 DatabaseConnectionDocument.LastSelectedQuery = databaseQuery.QualifiedName;
                 transaction.Commit();

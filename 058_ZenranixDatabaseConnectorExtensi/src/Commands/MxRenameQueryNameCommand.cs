@@ -25,7 +25,7 @@ namespace Zenranix.DatabaseConnector.Extension.Commands
         /// </summary>
         public override void Execute()
         {
-            MxDatabaseQuery memQuery = new(DravoVio.GetInstance.Model, DatabaseConnectionDocument);
+            MxDatabaseQuery memQuery = new(ExtensionState.GetInstance.Model, DatabaseConnectionDocument);
             // Success comes from EditQueryName, which also receives the result object to report
             // its own outcome.
             ResultDTO.IsSuccess = memQuery.EditQueryName(DatabaseConfigurationDTO.QueryName, DatabaseConfigurationDTO.ExistingQueryName, ResultDTO);

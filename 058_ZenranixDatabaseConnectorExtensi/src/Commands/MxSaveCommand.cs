@@ -36,7 +36,7 @@ namespace Zenranix.DatabaseConnector.Extension.Commands
             // document unchanged.
             SaveConstants();
 
-            MxUpdateDocument mxUpdateDocument = new(DravoVio.GetInstance.Model, DatabaseConnectionDocument);
+            MxUpdateDocument mxUpdateDocument = new(ExtensionState.GetInstance.Model, DatabaseConnectionDocument);
             mxUpdateDocument.UpdateDocuments(DatabaseConfigurationDTO);
             // The same code M009 serves as title and message.
             ResultDTO.Title = "M009";
@@ -56,7 +56,7 @@ namespace Zenranix.DatabaseConnector.Extension.Commands
         {
             string connectionString = JdbcConnectionStringBuilder.BuildJDBCConnectionString(DatabaseConfigurationDTO);
             string moduleName = DocumentUtils.GetModuleName(DatabaseConnectionDocument.QualifiedName.FullName);
-            ConstantDocument constantDocument = new(DravoVio.GetInstance.Model, moduleName);
+            ConstantDocument constantDocument = new(ExtensionState.GetInstance.Model, moduleName);
             MxAppActiveConfiguration appActiveConfiguration = new(DatabaseConnectionDocument, moduleName);
             // Each constant is created in the module with an empty default; the real value goes
             // only into the active configuration.

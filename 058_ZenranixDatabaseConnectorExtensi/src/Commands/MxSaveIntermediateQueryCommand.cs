@@ -23,7 +23,7 @@ namespace Zenranix.DatabaseConnector.Extension.Commands
         /// <param name="aDatabaseConfigurationDTO"></param>
         /// <param name="aDatabaseConnectionDocument"></param>
         public MxSaveIntermediateQueryCommand(DatabaseConfigurationDto aDatabaseConfigurationDTO, IDatabaseConnection aDatabaseConnectionDocument):
-            this(aDatabaseConfigurationDTO, aDatabaseConnectionDocument, DravoVio.GetInstance.Model)
+            this(aDatabaseConfigurationDTO, aDatabaseConnectionDocument, ExtensionState.GetInstance.Model)
         {
         }
 

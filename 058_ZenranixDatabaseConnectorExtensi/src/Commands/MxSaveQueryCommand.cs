@@ -28,7 +28,7 @@ namespace Zenranix.DatabaseConnector.Extension.Commands
         /// </summary>
         public override void Execute()
         {
-            MxDatabaseQuery mxDatabaseQuery = new(DravoVio.GetInstance.Model, DatabaseConnectionDocument);
+            MxDatabaseQuery mxDatabaseQuery = new(ExtensionState.GetInstance.Model, DatabaseConnectionDocument);
             // The result is set only after the add returns, so an exception leaves IsSuccess
             // unset.
             mxDatabaseQuery.AddQueryToDocument(DatabaseConfigurationDTO);

@@ -27,8 +27,8 @@ namespace Zenranix.DatabaseConnector.Extension.Configuration
 
         public MxAppActiveConfiguration(IDatabaseConnection aDatabaseConnectionDocument, string aModuleName)
         {
-            Model = DravoVio.GetInstance.Model;
-            ActiveConfiguration = LocalRunConfigurationsService.GetActiveConfiguration(DravoVio.GetInstance.Model);
+            Model = ExtensionState.GetInstance.Model;
+            ActiveConfiguration = LocalRunConfigurationsService.GetActiveConfiguration(ExtensionState.GetInstance.Model);
             DatabaseConnectionDocument = aDatabaseConnectionDocument;
             ModuleName = aModuleName;
         }

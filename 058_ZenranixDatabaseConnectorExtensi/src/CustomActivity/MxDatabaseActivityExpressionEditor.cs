@@ -30,7 +30,7 @@ namespace Zenranix.DatabaseConnector.Extension.CustomActivity
             {
                 // The mapping update runs inside a model transaction and is committed only when
                 // the editor was confirmed.
-                using var transaction = DravoVio.GetInstance.Model.StartTransaction("Started");
+                using var transaction = ExtensionState.GetInstance.Model.StartTransaction("Started");
                 UpdateExpressionResultInParameterMapping(editExpressionResult, activityQueryParameterMapping, aInputQueryParameter.Name, aExecuteDatabaseQueryActivity);
                 transaction.Commit();
 
@@ -63,7 +63,7 @@ namespace Zenranix.DatabaseConnector.Extension.CustomActivity
             }
             else
             {
-                var queryParameterMapping = DravoVio.GetInstance.Model.Create<IQueryParameterMapping>();
+                var queryParameterMapping = ExtensionState.GetInstance.Model.Create<IQueryParameterMapping>();
                 queryParameterMapping.ParameterName = aName;
                 // A null expression leaves the new mapping's value unset, but the mapping is still
                 // added, so the parameter counts as mapped.
@@ -99,7 +99,7 @@ namespace Zenranix.DatabaseConnector.Extension.CustomActivity
                 return false;
             }
 
-            var transaction = DravoVio.GetInstance.Model.StartTransaction("Clean activity parameter");
+            var transaction = ExtensionState.GetInstance.Model.StartTransaction("Clean activity parameter");
             foreach (var invalidParameterMapping in invalidParameterMappings)
             {
                 aExecuteDatabaseQueryActivity.RemoveParameterMapping(invalidParameterMapping);
@@ -113,7 +113,7 @@ namespace Zenranix.DatabaseConnector.Extension.CustomActivity
         {
             // Stored query and parameter mappings change in one transaction, so the step never
             // holds mappings left over from the previous query after the new one is set.
-            var transaction = DravoVio.GetInstance.Model.StartTransaction("Clean activity parameter");
+            var transaction = ExtensionState.GetInstance.Model.StartTransaction("Clean activity parameter");
             // Every existing mapping is dropped, because names from the old query need not match
             // the new one; the caller must supply fresh values afterwards.
             RemoveParameterMapping(aExecuteDatabaseQueryActivity);
@@ -144,7 +144,7 @@ namespace Zenranix.DatabaseConnector.Extension.CustomActivity
             {
                 return;
             }
-            var transaction = DravoVio.GetInstance.Model.StartTransaction("Reset activity on cancel");
+            var transaction = ExtensionState.GetInstance.Model.StartTransaction("Reset activity on cancel");
             // Current mappings are cleared before the snapshot's are added back, so a restored
             // name cannot appear twice.
             RemoveParameterMapping(aExecuteDatabaseQueryActivity);
@@ -152,7 +152,7 @@ namespace Zenranix.DatabaseConnector.Extension.CustomActivity
 
             foreach (var parameterMap in aExistingQueryData.ParameterMappings)
             {
-                var queryParameterMapping = DravoVio.GetInstance.Model.Create<IQueryParameterMapping>();
+                var queryParameterMapping = ExtensionState.GetInstance.Model.Create<IQueryParameterMapping>();
                 queryParameterMapping.ParameterName = parameterMap.ParameterName;
                 queryParameterMapping.Value = parameterMap.ParameterValue;
                 aExecuteDatabaseQueryActivity.AddParameterMapping(queryParameterMapping);
@@ -163,7 +163,7 @@ namespace Zenranix.DatabaseConnector.Extension.CustomActivity
 
         private void ResetNewActivityOnCancel(IExecuteDatabaseQueryAction aExecuteDatabaseQueryActivity)
         {
-            var transaction = DravoVio.GetInstance.Model.StartTransaction("Reset activity on cancel");
+            var transaction = ExtensionState.GetInstance.Model.StartTransaction("Reset activity on cancel");
             aExecuteDatabaseQueryActivity.Query = null;
             RemoveParameterMapping(aExecuteDatabaseQueryActivity);
             transaction.Commit();

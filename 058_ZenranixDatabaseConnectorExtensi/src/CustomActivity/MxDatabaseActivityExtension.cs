@@ -46,7 +46,7 @@ namespace Zenranix.DatabaseConnector.Extension.CustomActivity
         [ImportingConstructor]
         public MxDatabaseActivityExtension(StudioProServices aStudioProServices, StudioProUiServices aStudioProUiServices)
         {
-            _isDarkTheme = DravoVio.GetInstance.isDarkTheme();
+            _isDarkTheme = ExtensionState.GetInstance.isDarkTheme();
             ToolboxImage = GetResourceImage(MxDatabaseActivityUtils.GetActivityToolBoxTileIcon(_isDarkTheme));
             ActionSelectorIcon = GetResourceImage(MxDatabaseActivityUtils.GetActivityMenuIcon(_isDarkTheme));
             Category = new MicroflowActionCategory("Integration activities", 99);
@@ -59,7 +59,7 @@ namespace Zenranix.DatabaseConnector.Extension.CustomActivity
         {
             // Sets the shared model to this app before the page loads, because the helpers read it
             // from the singleton.
-            DravoVio.GetInstance.Model = CurrentApp;
+            ExtensionState.GetInstance.Model = CurrentApp;
             // The Studio Pro language is passed as the lng query parameter so the page renders in
             // the same language.
             var webBuilder = new UriBuilder(UriUtils.GetReactWebUri("/custom-activity")) {

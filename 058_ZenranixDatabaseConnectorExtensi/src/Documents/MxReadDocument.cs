@@ -76,7 +76,7 @@ namespace Zenranix.DatabaseConnector.Extension.Documents
         /// </summary>
         private static string? GetValueForConstantFromActiveConfiguration(IQualifiedName<IConstant> aConstant)
         {
-            var currentSelectedConfiguration = StudioProUiServices.LocalRunConfigurationsService.GetActiveConfiguration(DravoVio.GetInstance.Model);
+            var currentSelectedConfiguration = StudioProUiServices.LocalRunConfigurationsService.GetActiveConfiguration(ExtensionState.GetInstance.Model);
 
             if (aConstant != null)
             {
@@ -88,7 +88,7 @@ namespace Zenranix.DatabaseConnector.Extension.Documents
                     // values are stored inline.
                     if (state.SharedOrPrivateValue is IPrivateValue)
                     {
-                        return MxAppActiveConfiguration.GetValueFromSecureString(SecretManagerService.GetValue(DravoVio.GetInstance.Model, state.SecretManagerKey));
+                        return MxAppActiveConfiguration.GetValueFromSecureString(SecretManagerService.GetValue(ExtensionState.GetInstance.Model, state.SecretManagerKey));
                     }
                     else
                     {

@@ -209,9 +209,9 @@ namespace Zenranix.DatabaseConnector.Extension.ModalDialog
                 }
                 // The document is created, named and added to the folder in one transaction, and
                 // only when there is no document yet. Later saves reuse the same document.
-                using (var transaction = DravoVio.GetInstance.Model.StartTransaction("Create database connection"))
+                using (var transaction = ExtensionState.GetInstance.Model.StartTransaction("Create database connection"))
                 {
-                    dbConnection = DravoVio.GetInstance.Model.Create<IDatabaseConnection>();
+                    dbConnection = ExtensionState.GetInstance.Model.Create<IDatabaseConnection>();
                     dbConnection.Name = aDatabaseConfigurationDTO.DatabaseDocumentName;
                     FolderBase.AddDocument(dbConnection);
                     DatabaseConnectionDocument = dbConnection;

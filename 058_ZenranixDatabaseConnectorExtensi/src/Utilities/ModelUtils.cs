@@ -146,7 +146,7 @@ namespace Zenranix.DatabaseConnector.Extension.Utilities
         {
             // This resolves to null when the module named "ExternalDatabaseConnector" is not in
             // the project.
-            var dbcModuleName = DravoVio.GetInstance.Model.ToQualifiedName<IModule>("ExternalDatabaseConnector");
+            var dbcModuleName = ExtensionState.GetInstance.Model.ToQualifiedName<IModule>("ExternalDatabaseConnector");
             var module = dbcModuleName.Resolve();
             return module != null;
         }

@@ -10,13 +10,13 @@ namespace Zenranix.DatabaseConnector.Extension.Utilities
         public static string GetReactWebUri(string routePath)
         {
             // When the base URL is null, the result is a relative path starting with "web-react".
-            return DravoVio.GetInstance.WebServerBaseUrl?.ToString() + "web-react" + routePath;
+            return ExtensionState.GetInstance.WebServerBaseUrl?.ToString() + "web-react" + routePath;
         }
 
         [System.Obsolete("This method is marked for removal when all web UI is moved to React.")]
         public static string GetOldWebUri(string aWebFile)
         {
-            return DravoVio.GetInstance.WebServerBaseUrl?.ToString() + aWebFile;
+            return ExtensionState.GetInstance.WebServerBaseUrl?.ToString() + aWebFile;
         }
     }
 }

@@ -32,7 +32,7 @@ internal class MxWebServerExtension : WebServerExtension
         var url = req.Url.GetLeftPart(UriPartial.Path);
         // Strips the base URL prefix, leaving a path relative to the web root; this assumes the
         // base URL was already set when the request arrives.
-        url = url.Substring(DravoVio.GetInstance.WebServerBaseUrl.AbsoluteUri.Length);
+        url = url.Substring(ExtensionState.GetInstance.WebServerBaseUrl.AbsoluteUri.Length);
         // Both separator kinds are normalised so requests map onto the local directory layout on
         // any OS.
         url = Path.Combine(WebRootDirPath, url.Replace("/", Path.DirectorySeparatorChar.ToString()).Replace("\\", Path.DirectorySeparatorChar.ToString()));

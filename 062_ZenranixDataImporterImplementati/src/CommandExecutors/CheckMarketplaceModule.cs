@@ -30,7 +30,7 @@ namespace Zenranix.DataImporter.Implementations.CommandExecutors
             var response = new PostMessageCommandResponse();
             try
             {
-                var module = ModelUtils.GetModule(DravoVio.GetInstance.Model, DATA_IMPORTER_MODULE);
+                var module = ModelUtils.GetModule(ExtensionState.GetInstance.Model, DATA_IMPORTER_MODULE);
                 if (module == null)
                 {
                     response.IsSuccess = false;

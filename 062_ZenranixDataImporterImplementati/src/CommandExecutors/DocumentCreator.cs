@@ -64,7 +64,7 @@ namespace Zenranix.DataImporter.Implementations.CommandExecutors
                     return JsonUtils.GetJson(response);
                 }
 
-                var model = DravoVio.GetInstance.Model;
+                var model = ExtensionState.GetInstance.Model;
                 var module = ModelUtils.GetModuleFromFolderBase(folderBase);
                 if (ModelUtils.GetDocumentOfType<ITemplate>(model, module, templateDto.TemplateName) != null)
                 {

@@ -60,7 +60,7 @@ namespace Zenranix.DataImporter.Implementations.CommandExecutors
                     throw new CommandExecutionException(MxExceptionConstants.EX_MESSAGE_009);
                 }
 
-                var model = DravoVio.GetInstance.Model;
+                var model = ExtensionState.GetInstance.Model;
                 var module = ModelUtils.FindModuleForDocument(template);
                 using (ITransaction transaction = model.StartTransaction("Transaction Create Entity started"))
                 {

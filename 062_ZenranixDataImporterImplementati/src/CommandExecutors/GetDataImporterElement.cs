@@ -51,10 +51,10 @@ namespace Zenranix.DataImporter.Implementations.CommandExecutors
                 JsonNode rootName = json["rootName"];
 
                 // The structure is passed as JSON text, the root name as the name the page sent.
-                IDataImporterElement dataImporterElement = DataImporterElementService.CreateDataImporterElement(DravoVio.GetInstance.Model, structureData.ToJsonString(null), rootName.GetValue<string>());
+                IDataImporterElement dataImporterElement = DataImporterElementService.CreateDataImporterElement(ExtensionState.GetInstance.Model, structureData.ToJsonString(null), rootName.GetValue<string>());
                 // Stored before the messages are checked, so a definition with errors or warnings
                 // still replaces the previous one.
-                DravoVio.GetInstance.DataImporterElement = dataImporterElement;
+                ExtensionState.GetInstance.DataImporterElement = dataImporterElement;
                 DataImporterElementDTO dataImporterElementDTO = new(dataImporterElement);
                 response.Data = JsonUtils.GetJson(dataImporterElementDTO);
                 // Any warning alone marks the response as failed, although the definition data is

@@ -32,7 +32,7 @@ namespace Zenranix.DataImporter.Implementations.CommandExecutors
                 IModule module = ModelUtils.GetModuleFromFolderBase(folderBase);
                 // Name clashes are checked only among ITemplate documents, starting from the base
                 // name "DataImporter".
-                string uniqueDocumentName = ModelUtils.GetUniqueDocumentName<ITemplate>("DataImporter", DravoVio.GetInstance.Model, module);
+                string uniqueDocumentName = ModelUtils.GetUniqueDocumentName<ITemplate>("DataImporter", ExtensionState.GetInstance.Model, module);
 
                 response.IsSuccess = true;
                 response.Message = "Available document name retrieved successfully";

@@ -55,7 +55,7 @@ namespace Zenranix.DataImporter.Implementations.CommandExecutors
                 // references to the old output variable name, so the same name is assigned again
                 // inside the transaction.
                 UpdateActionVariableNameInActivity(importExcelDataAction, importExcelDataActionDTO.OutputVariableName);
-                using (ITransaction transaction = DravoVio.GetInstance.Model.StartTransaction("Transaction Save Activity started"))
+                using (ITransaction transaction = ExtensionState.GetInstance.Model.StartTransaction("Transaction Save Activity started"))
                 {
                     importExcelDataAction.OutputVariableName = importExcelDataActionDTO.OutputVariableName;
                     importExcelDataAction.FileVariableName = importExcelDataActionDTO.FileVariableName;
@@ -64,7 +64,7 @@ namespace Zenranix.DataImporter.Implementations.CommandExecutors
                     // to a qualified name.
                     if (!string.IsNullOrEmpty(importExcelDataActionDTO.Template))
                     {
-                        importExcelDataAction.Template = DravoVio.GetInstance.Model.ToQualifiedName<ITemplate>(importExcelDataActionDTO.Template);
+                        importExcelDataAction.Template = ExtensionState.GetInstance.Model.ToQualifiedName<ITemplate>(importExcelDataActionDTO.Template);
                     }
                     else
                     {
@@ -96,7 +96,7 @@ namespace Zenranix.DataImporter.Implementations.CommandExecutors
         /// </summary>
         private static void UpdateActionVariableNameInActivity(IImportExcelDataAction importExcelDataAction, string aOutputVariable)
         {
-            MicroflowService.UpdateActionAfterRename(DravoVio.GetInstance.Model, importExcelDataAction, () =>
+            MicroflowService.UpdateActionAfterRename(ExtensionState.GetInstance.Model, importExcelDataAction, () =>
            {
                string originalVariableName = importExcelDataAction.OutputVariableName;
                importExcelDataAction.OutputVariableName = aOutputVariable;

@@ -64,7 +64,7 @@ namespace Zenranix.DataImporter.Implementations.CommandExecutors
                     
                     TemplateDto templateDto = JsonSerializer.Deserialize<TemplateDto>(JsonString, options);
                   
-                    using ITransaction transaction = DravoVio.GetInstance.Model.StartTransaction("Transaction Create Structure started");
+                    using ITransaction transaction = ExtensionState.GetInstance.Model.StartTransaction("Transaction Create Structure started");
 
                     // These checks run after the transaction has started; throwing here disposes
                     // it uncommitted through the using declaration.
@@ -93,7 +93,7 @@ namespace Zenranix.DataImporter.Implementations.CommandExecutors
 
                         // Show the success message box
                         StudioProUiServices.MessageBoxService.ShowInformation(
-                            $"A new structure named \"{DataImporterDocument.Name}\" successfully created in {DravoVio.GetInstance.Module.Name}. \n\n" +
+                            $"A new structure named \"{DataImporterDocument.Name}\" successfully created in {ExtensionState.GetInstance.Module.Name}. \n\n" +
                             $"Next Step: In the next step, provide this structure as the schema source to create your mapping. Then, in the microflow, select “Import with mapping” to complete the process."
                         );
                     }

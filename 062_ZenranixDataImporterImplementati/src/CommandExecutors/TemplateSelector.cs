@@ -42,20 +42,20 @@ namespace Zenranix.DataImporter.Implementations.CommandExecutors
                 // Prefers the first module not from the App Store and falls back to the first
                 // module of all; with no modules at all, indexing [0] throws and the catch below
                 // handles it.
-                IModule Module = DravoVio.GetInstance.Model.Root.GetModules().FirstOrDefault(m => !m.FromAppStore, DravoVio.GetInstance.Model.Root.GetModules()[0]);
+                IModule Module = ExtensionState.GetInstance.Model.Root.GetModules().FirstOrDefault(m => !m.FromAppStore, ExtensionState.GetInstance.Model.Root.GetModules()[0]);
 
                 ITemplate selectedDataImporterDoc = null;
                 // The message, when present, is a qualified template name used to preselect that
                 // document in the dialog.
                 if (!string.IsNullOrWhiteSpace(this.jsonString))
                 {
-                    selectedDataImporterDoc = DravoVio.GetInstance.Model.ToQualifiedName<ITemplate>(jsonString).Resolve();
+                    selectedDataImporterDoc = ExtensionState.GetInstance.Model.ToQualifiedName<ITemplate>(jsonString).Resolve();
                 }
 
                 var selectDialogOptions = new DocumentSelectorDialogOptions<ITemplate>(Module, selectedDataImporterDoc);
 
                 // Lets the user create a new template from inside the dialog.
-                selectDialogOptions.CreateElement = folderbase => CreateDocument.ShowAddDocumentModal(folderbase, DravoVio.GetInstance.Model);
+                selectDialogOptions.CreateElement = folderbase => CreateDocument.ShowAddDocumentModal(folderbase, ExtensionState.GetInstance.Model);
 
                 var selection = await StudioProUiServices.SelectorDialogService.SelectDocumentAsync<ITemplate>(selectDialogOptions);
 

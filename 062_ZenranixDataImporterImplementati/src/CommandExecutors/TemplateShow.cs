@@ -40,7 +40,7 @@ namespace Zenranix.DataImporter.Implementations.CommandExecutors
                     throw new MxException(MxExceptionConstants.EX_MESSAGE_017);
                 }
 
-                ITemplate selectedDataImporterDoc = DravoVio.GetInstance.Model.ToQualifiedName<ITemplate>(jsonString).Resolve();
+                ITemplate selectedDataImporterDoc = ExtensionState.GetInstance.Model.ToQualifiedName<ITemplate>(jsonString).Resolve();
                 if (selectedDataImporterDoc == null)
                 {
                     throw new MxException(MxExceptionConstants.EX_MESSAGE_017);

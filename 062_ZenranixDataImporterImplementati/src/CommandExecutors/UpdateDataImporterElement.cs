@@ -76,7 +76,7 @@ namespace Zenranix.DataImporter.Implementations.CommandExecutors
 
                 // Only direct children of the first child of the data importer element are
                 // searched, matched by exact path.
-                var validatedObjects = DravoVio.GetInstance.DataImporterElement.
+                var validatedObjects = ExtensionState.GetInstance.DataImporterElement.
                 GetChildren()[0]
                 .GetChildren()
                 .Where(child => child.Path == customPath.ToString()).ToList();
@@ -88,7 +88,7 @@ namespace Zenranix.DataImporter.Implementations.CommandExecutors
                     throw new MxException(MxExceptionConstants.EX_MESSAGE_045);
                 }
 
-                using (ITransaction transaction = DravoVio.GetInstance.Model.StartTransaction("Transaction Update Data Importer Element started"))
+                using (ITransaction transaction = ExtensionState.GetInstance.Model.StartTransaction("Transaction Update Data Importer Element started"))
                 {
                     validatedObjects[0].ExposedName = customName.ToString();
 

@@ -27,8 +27,8 @@ namespace Zenranix.DataImporter.Implementations.Documents
         /// </summary>
         public static ITemplate ShowAddDocumentModal(IFolderBase folderBase, IModel model)
         {
-            DravoVio.GetInstance.Model = model;
-            DravoVio.GetInstance.Module = ModelUtils.GetModuleFromFolderBase(folderBase);
+            ExtensionState.GetInstance.Model = model;
+            ExtensionState.GetInstance.Module = ModelUtils.GetModuleFromFolderBase(folderBase);
             var modal = new CreateDocumentModal(folderBase, model);
             StudioProUiServices.DialogService.ShowDialog(modal);
             return modal.CreatedDocument;

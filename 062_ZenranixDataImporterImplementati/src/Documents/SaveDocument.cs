@@ -47,7 +47,7 @@ namespace Zenranix.DataImporter.Implementations.Documents
         {
             // Reuses the existing CSV contents when present so sheet settings survive; otherwise
             // new contents are created.
-            var csvTemplateContents = DataImporterDocument.Contents as ICSVTemplateContents ?? DravoVio.GetInstance.Model.Create<ICSVTemplateContents>();
+            var csvTemplateContents = DataImporterDocument.Contents as ICSVTemplateContents ?? ExtensionState.GetInstance.Model.Create<ICSVTemplateContents>();
 
             // Delete existing Column Mapping
             if (csvTemplateContents.Sheet.GetColumnAttributeMappings() != null)
@@ -77,19 +77,19 @@ namespace Zenranix.DataImporter.Implementations.Documents
             {
                 //If entity is null then we consider it as mapping variable
                 csvTemplateContents.Sheet.Name = "csvSheet";
-                csvTemplateContents.Sheet.CsvRootElement = DravoVio.GetInstance.DataImporterElement;
+                csvTemplateContents.Sheet.CsvRootElement = ExtensionState.GetInstance.DataImporterElement;
             }
 
             DataImporterDocument.Contents = csvTemplateContents;
         }
         private void HandleExcelTemplate(EntityMappingDto entityMappingDTO, IEntity entity = null)
         {
-            var excelTemplateContents = DataImporterDocument.Contents as IExcelTemplateContents ?? DravoVio.GetInstance.Model.Create<IExcelTemplateContents>();
+            var excelTemplateContents = DataImporterDocument.Contents as IExcelTemplateContents ?? ExtensionState.GetInstance.Model.Create<IExcelTemplateContents>();
             // Only one sheet is ever written, so any earlier sheets are discarded.
             RemoveExistingSheets(excelTemplateContents);
 
-            var sheet = DravoVio.GetInstance.Model.Create<IExcelSheet>();
-            var excelSheetName = DravoVio.GetInstance.Model.Create<INameReference>();
+            var sheet = ExtensionState.GetInstance.Model.Create<IExcelSheet>();
+            var excelSheetName = ExtensionState.GetInstance.Model.Create<INameReference>();
             excelSheetName.ReferencedName = entityMappingDTO.ExcelMapping.ExcelSheetName;
             sheet.Reference = excelSheetName;
             sheet.HeaderRowStartsAt = entityMappingDTO.ExcelMapping.HeaderRowNo;
@@ -109,7 +109,7 @@ namespace Zenranix.DataImporter.Implementations.Documents
             {
                 // Mapping source sheets are named after the Excel sheet they read.
                 sheet.Name = excelSheetName.ReferencedName;
-                sheet.ExcelRootElement = DravoVio.GetInstance.DataImporterElement;
+                sheet.ExcelRootElement = ExtensionState.GetInstance.DataImporterElement;
             }
 
             excelTemplateContents.AddSheet(sheet);
@@ -123,8 +123,8 @@ namespace Zenranix.DataImporter.Implementations.Documents
         /// </summary>
         private static IColumnAttributeMapping CreateColumnAttributeMapping(IEntity entity, string originalName, string attributeName)
         {
-            var columnMapping = DravoVio.GetInstance.Model.Create<IColumnAttributeMapping>();
-            var columnReference = DravoVio.GetInstance.Model.Create<INameReference>();
+            var columnMapping = ExtensionState.GetInstance.Model.Create<IColumnAttributeMapping>();
+            var columnReference = ExtensionState.GetInstance.Model.Create<INameReference>();
             columnReference.ReferencedName = originalName;
             columnMapping.Reference = columnReference;
 

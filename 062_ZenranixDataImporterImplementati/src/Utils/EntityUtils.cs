@@ -64,10 +64,10 @@ namespace Zenranix.DataImporter.Implementations.Utils
 
             while (true)
             {
-                // Reads the model and module from the DravoVio singleton, so EditDocument must have
+                // Reads the model and module from the ExtensionState singleton, so EditDocument must have
                 // set them first.
-                IEnumeration enumeration = ModelUtils.GetDocumentOfType<IEnumeration>(DravoVio.GetInstance.Model, DravoVio.GetInstance.Module, newName);
-                IEntity entity = ModelUtils.GetDocumentOfType<IEntity>(DravoVio.GetInstance.Model, DravoVio.GetInstance.Module, newName);
+                IEnumeration enumeration = ModelUtils.GetDocumentOfType<IEnumeration>(ExtensionState.GetInstance.Model, ExtensionState.GetInstance.Module, newName);
+                IEntity entity = ModelUtils.GetDocumentOfType<IEntity>(ExtensionState.GetInstance.Model, ExtensionState.GetInstance.Module, newName);
 
                 if (enumeration == null && entity == null)
                 {

@@ -13,7 +13,7 @@ namespace Zenranix.DatabaseConnector.Extension.Commands.LivePreview;
 public class MxExecuteLivePreviewCommand : MxLivePreviewCommandBase
 {
     public MxExecuteLivePreviewCommand(DatabaseConfigurationDto aDatabaseConfigurationDTO) : this(
-        aDatabaseConfigurationDTO, DravoVio.GetInstance.Model)
+        aDatabaseConfigurationDTO, ExtensionState.GetInstance.Model)
     {
     }
 

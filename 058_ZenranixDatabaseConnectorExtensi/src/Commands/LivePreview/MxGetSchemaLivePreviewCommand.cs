@@ -10,7 +10,7 @@ namespace Zenranix.DatabaseConnector.Extension.Commands.LivePreview;
 public class MxGetSchemaLivePreviewCommand : MxLivePreviewCommandBase
 {
     public MxGetSchemaLivePreviewCommand(DatabaseConfigurationDto aDatabaseConfigurationDTO) : this(
-        aDatabaseConfigurationDTO, DravoVio.GetInstance.Model)
+        aDatabaseConfigurationDTO, ExtensionState.GetInstance.Model)
     {
     }
 

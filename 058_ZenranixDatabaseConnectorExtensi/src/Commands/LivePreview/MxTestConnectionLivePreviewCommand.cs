@@ -11,7 +11,7 @@ namespace Zenranix.DatabaseConnector.Extension.Commands.LivePreview;
 public class MxTestConnectionLivePreviewCommand : MxLivePreviewCommandBase
 {
     public MxTestConnectionLivePreviewCommand(DatabaseConfigurationDto aDatabaseConfigurationDTO) : this(
-        aDatabaseConfigurationDTO, DravoVio.GetInstance.Model)
+        aDatabaseConfigurationDTO, ExtensionState.GetInstance.Model)
     {
     }
 

@@ -18,7 +18,7 @@ public class MxUseResponseLivePreviewCommand : MxCommandBase
 
     public MxUseResponseLivePreviewCommand(DatabaseConfigurationDto aDatabaseConfigurationDTO,
         IDatabaseConnection aDatabaseConnectionDocument) : this(aDatabaseConfigurationDTO, aDatabaseConnectionDocument,
-        DravoVio.GetInstance.Model)
+        ExtensionState.GetInstance.Model)
     {
     }
 

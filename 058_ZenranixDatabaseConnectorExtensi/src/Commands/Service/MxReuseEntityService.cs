@@ -46,7 +46,7 @@ namespace Zenranix.DatabaseConnector.Extension.Commands.Service
                 moduleName = entityModuleDto.ModuleName;
             }
 
-            IModule module = ModelUtils.GetModule(DravoVio.GetInstance.Model, moduleName);
+            IModule module = ModelUtils.GetModule(ExtensionState.GetInstance.Model, moduleName);
             MxEntityService entityService = new();
             IEntity entity = entityService.GetEntity(module, entityName);
 

@@ -59,7 +59,7 @@ namespace Zenranix.DataImporter.Implementations.CustomActivity.Import
         {
             // Stores the current app in the shared model state, which the save and read code use
             // to create model elements.
-            DravoVio.GetInstance.Model = CurrentApp;
+            ExtensionState.GetInstance.Model = CurrentApp;
             var microflowStructureViewExtension = microflowAction;
             var dialog = new ImportExcelDataActivityWebView("Properties of Data Importer Mapping", microflowStructureViewExtension)
             {

@@ -8,13 +8,13 @@ namespace Zenranix.DataImporter.Implementations
 {
     // SA 6.0 suppressed because usage is to follow Singleton design pattern.
     [SuppressMessage("Major Code Smell", "S6012:Make mutable global state private.", Justification = "Need to Access all over the extension")]
-    internal sealed class DravoVio
+    internal sealed class ExtensionState
     {
         /// <summary>
         /// Lazily created and not locked; two threads hitting GetInstance first at the same time
         /// could each create one.
         /// </summary>
-        private static DravoVio instance;
+        private static ExtensionState instance;
 
         /// <summary>
         /// Starts empty rather than null so callers can use it before a session is assigned.
@@ -30,15 +30,15 @@ namespace Zenranix.DataImporter.Implementations
 
         [SuppressMessage("Minor Code Smell", "S1104:Fields should not have public accessibility", Justification = "Need to Access all over the extension")]
         internal IDataImporterElement DataImporterElement { get; set; }
-        private DravoVio()
+        private ExtensionState()
         {
         }
 
-        public static DravoVio GetInstance
+        public static ExtensionState GetInstance
         {
             get
             {
-                instance ??= new DravoVio();
+                instance ??= new ExtensionState();
                 return instance;
             }
         }

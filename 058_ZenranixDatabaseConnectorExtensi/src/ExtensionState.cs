@@ -7,9 +7,9 @@ namespace Zenranix.DatabaseConnector.Extension;
 /// Process-wide holder of the current app model and web server URL shared by the menu, explorer and
 /// viewer.
 /// </summary>
-internal sealed class DravoVio
+internal sealed class ExtensionState
 {
-    private static DravoVio instance = null;
+    private static ExtensionState instance = null;
 
     internal IModel Model { get; set; }
     public string SessionID { get; internal set; } = string.Empty;
@@ -21,20 +21,20 @@ internal sealed class DravoVio
         internal set { _webServerBaseUrl = value; }
     }
 
-    public static DravoVio GetInstance
+    public static ExtensionState GetInstance
     {
         get
         {
             // Lazy creation without locking; concurrent first calls may each build an instance.
             if (instance == null)
             {
-                instance = new DravoVio();
+                instance = new ExtensionState();
             }
             return instance;
         }
     }
 
-    private DravoVio()
+    private ExtensionState()
     {
     }
 
