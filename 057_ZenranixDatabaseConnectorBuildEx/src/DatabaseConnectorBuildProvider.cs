@@ -42,7 +42,7 @@ namespace Zenranix.DatabaseConnector.BuildExtension
             // Runs only after every query activity has been rewritten, so no remaining activity
             // refers to a removed connection. If replacement throws, this line is never reached
             // and the documents stay.
-            modelGenerator.RemoveDocumentsFromDravoVio(model, allDatabaseconnectionDocuments);
+            modelGenerator.RemoveDocumentsFromModel(model, allDatabaseconnectionDocuments);
             return null;
         }
     }

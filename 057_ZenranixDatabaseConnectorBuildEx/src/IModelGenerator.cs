@@ -12,7 +12,7 @@ namespace Zenranix.DatabaseConnector.BuildExtension
 		/// <summary>
 		/// Removes given documents from model and project. Assumes documents to be in project.
 		/// </summary>
-		public void RemoveDocumentsFromDravoVio(IModel aModel, List<IDocument> aDocuments);
+		public void RemoveDocumentsFromModel(IModel aModel, List<IDocument> aDocuments);
 
 		/// <summary>
 		/// Replaces database connector activity with Java action

@@ -50,7 +50,7 @@ namespace Zenranix.DatabaseConnector.BuildExtension
                 .Concat(aFolderBase.GetDocuments().OfType<T>());
         }
 
-        public void RemoveDocumentsFromDravoVio(IModel aModel, List<IDocument> aDocuments)
+        public void RemoveDocumentsFromModel(IModel aModel, List<IDocument> aDocuments)
         {
             // All removals share one transaction, so either every connection document is removed
             // or, if a removal throws before Commit, none is kept removed.

@@ -25,7 +25,7 @@ namespace Zenranix.DataImporter.ZenranixBuildExtension
                 // Callers are rewritten before the documents are removed, so no step is left
                 // pointing at a removed template.
                 ModelGenerator.ReplaceAllCustomActivityWithJavaAction(model, dataImporterDocuments);
-                ModelGenerator.RemoveDocumentsFromDravoVio(model, dataImporterDocuments);
+                ModelGenerator.RemoveDocumentsFromModel(model, dataImporterDocuments);
             }
             return null;
         }

@@ -27,7 +27,7 @@ namespace Zenranix.DataImporter.ZenranixBuildExtension
                 // Import mappings are replaced before removal, so no mapping step still refers to
                 // a removed template.
                 ModelGenerator.ReplaceAllImportMappingWithJavaAction(model, dataImporterDocuments);
-                ModelGenerator.RemoveDocumentsFromDravoVio(model, dataImporterDocuments);
+                ModelGenerator.RemoveDocumentsFromModel(model, dataImporterDocuments);
             }
             return null;
         }

@@ -177,7 +177,7 @@ namespace Zenranix.DataImporter.ZenranixBuildExtension
         /// Run this only after the replacements: the generated calls carry the template JSON, while
         /// the original activities still reference these documents.
         /// </summary>
-        public static void RemoveDocumentsFromDravoVio(IModel aModel, List<ITemplate> aDocuments)
+        public static void RemoveDocumentsFromModel(IModel aModel, List<ITemplate> aDocuments)
         {
             using ITransaction transaction = aModel.StartTransaction("Remove Data Importer documents");
             aDocuments.ForEach((document) =>

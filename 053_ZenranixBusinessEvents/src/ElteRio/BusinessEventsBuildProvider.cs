@@ -68,7 +68,7 @@ namespace Zenranix.BusinessEvents.ZenranixBuildExtension
             // documents.
             if (documents.Any())
             {
-                modelGenerator.RemoveDocumentsFromDravoVio(model, documents, "Remove business events documents");
+                modelGenerator.RemoveDocumentsFromModel(model, documents, "Remove business events documents");
             }
             return buildState;
         }

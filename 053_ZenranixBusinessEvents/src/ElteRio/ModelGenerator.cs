@@ -498,7 +498,7 @@ public class ModelGenerator(IMicroflowService microflowService, IMicroflowExpres
         return null;
     }
 
-    public void RemoveDocumentsFromDravoVio(IModel model, List<IDocument> documents, string transactionMessage)
+    public void RemoveDocumentsFromModel(IModel model, List<IDocument> documents, string transactionMessage)
     {
         Assert.IsNotNull(model, nameof(model));
         Assert.IsNotNull(documents, nameof(documents));

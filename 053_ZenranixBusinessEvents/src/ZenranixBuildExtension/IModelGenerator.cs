@@ -31,7 +31,7 @@ namespace Zenranix.BusinessEvents.ZenranixBuildExtension
         /// <summary>
         /// The transaction message labels the single model change that removes the given documents.
         /// </summary>
-        void RemoveDocumentsFromDravoVio(IModel model, List<IDocument> documents, string transactionMessage);
+        void RemoveDocumentsFromModel(IModel model, List<IDocument> documents, string transactionMessage);
 
         IMicroflow AddBusinessEventHandlerMicroflow(IModel model, IFolderBase folderBase, IEntity businessEventEntity, string microflowName);
 
