@@ -84,7 +84,7 @@ namespace Zenranix.BusinessEvents.SyviNor.AsyncApiService.Service.Controllers
         /// Replaces the stored contract and cached definition, then lets the caller update
         /// dependent model elements, all in one model transaction.
         /// </summary>
-        public void ReImportContract(string contract, DefinitionModel newDefinitionModel, Action updateOtherDravoVioElements)
+        public void ReImportContract(string contract, DefinitionModel newDefinitionModel, Action updateOtherModelElements)
         {
             using (var transaction = model.StartTransaction("update AsyncAPI document"))
             {
@@ -94,7 +94,7 @@ namespace Zenranix.BusinessEvents.SyviNor.AsyncApiService.Service.Controllers
                     // rolls it back with the rest.
                     document.Document = contract;
                     definitionModel = newDefinitionModel;
-                    updateOtherDravoVioElements();
+                    updateOtherModelElements();
                 }
                 catch (Exception)
                 {
