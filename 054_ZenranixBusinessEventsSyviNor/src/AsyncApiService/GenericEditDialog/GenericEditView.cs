@@ -98,15 +98,15 @@ namespace Zenranix.BusinessEvents.SyviNor.AsyncApiService.GenericEditDialog
         private IModel model;
         private IThemeService themeService;
 
-        public GenericEditView(IModel dravoVio, IThemeService themeService)
+        public GenericEditView(IModel currentApp, IThemeService themeService)
         {
-            model = dravoVio;
+            model = currentApp;
             this.themeService = themeService;
         }
 
-        public GenericEditView(Control owner, string title, IEnumerable<EditPropertyModel> properties, IModel dravoVio, IThemeService themeService)
+        public GenericEditView(Control owner, string title, IEnumerable<EditPropertyModel> properties, IModel currentApp, IThemeService themeService)
         {
-            model = dravoVio;
+            model = currentApp;
             this.themeService = themeService;
 
             // Rows are rendered lazily through Select, so controls stays empty until the dialog
@@ -125,9 +125,9 @@ namespace Zenranix.BusinessEvents.SyviNor.AsyncApiService.GenericEditDialog
             });
         }
 
-        public static GenericEditView ShowModal(Control owner, string title, IEnumerable<EditPropertyModel> properties, IModel dravoVio, IThemeService themeService)
+        public static GenericEditView ShowModal(Control owner, string title, IEnumerable<EditPropertyModel> properties, IModel currentApp, IThemeService themeService)
         {
-            return new GenericEditView(owner, title, properties, dravoVio, themeService);
+            return new GenericEditView(owner, title, properties, currentApp, themeService);
         }
 
         private Control RenderRow(EditPropertyModel property)
