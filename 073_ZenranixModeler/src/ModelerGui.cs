@@ -341,7 +341,7 @@ namespace Zenranix.Modeler
 			{
 				var selectedObject = tce.Selection.GetSingle();
 				bool wordWrap = tce.CanEditProperties(selectedObject);
-				if (updatePropertyGrid && !UIFramework.GeneralSelector.ProjectUpdateHeks.DoNotUpdate)
+				if (updatePropertyGrid && !UIFramework.GeneralSelector.ProjectUpdateSwitch.DoNotUpdate)
 				{
 					mainForm.PropertiesControl.SetSelectedObject(tce.Selection, wordWrap);
 				}

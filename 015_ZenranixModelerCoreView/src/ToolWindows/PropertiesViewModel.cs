@@ -34,7 +34,7 @@ namespace Zenranix.Modeler.Core.View.ToolWindows
 		private void Update()
 		{
 			// Skips updates while this global flag is set.
-			if (UIFramework.GeneralSelector.ProjectUpdateHeks.DoNotUpdate)
+			if (UIFramework.GeneralSelector.ProjectUpdateSwitch.DoNotUpdate)
 			{
 				return;
 			}

@@ -228,12 +228,12 @@ namespace Zenranix.Modeler.UIFramework.GeneralSelector
         {
             // The flag is held for as long as the modal is open. OnClosed resets it, so the two
             // must stay paired.
-            ProjectUpdateHeks.DoNotUpdate = true;
+            ProjectUpdateSwitch.DoNotUpdate = true;
         }
 
         public override void OnClosed()
         {
-            ProjectUpdateHeks.DoNotUpdate = false;
+            ProjectUpdateSwitch.DoNotUpdate = false;
         }
 
         private static void ExpandNodeOf(TElementBase element, IEnumerable<INode<TElementBase>> nodes)

@@ -5,7 +5,7 @@ namespace Zenranix.Modeler.UIFramework.GeneralSelector
     /// <summary>
     /// Global static switch. It is shared by all callers and is not synchronized.
     /// </summary>
-    public static class ProjectUpdateHeks
+    public static class ProjectUpdateSwitch
     {
         /// <summary>
         /// Defaults to false, as static bools do.

@@ -163,7 +163,7 @@ namespace Zenranix.Modeler.Core.View.ToolWindows
         {
             // Selection changes are ignored while this flag is set; active-editor and
             // project-closed events still update.
-            if (GeneralSelector.ProjectUpdateHeks.DoNotUpdate)
+            if (GeneralSelector.ProjectUpdateSwitch.DoNotUpdate)
                 return;
             await UpdateAsync().ConfigureAwait(false);
         }
