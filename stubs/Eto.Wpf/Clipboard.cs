@@ -47,7 +47,7 @@ namespace Eto.Wpf.Forms
         public string GetString(string type) => Get(type) as string;
 
         // Bytes are held as a copy, as the system clipboard keeps its own.
-        public void SetData(byte[] value, string type) => Set(type, (byte[])value?.Clone());
+        public void SetData(byte[] value, string type) => Set(type, value?.Clone());
         public byte[] GetData(string type) => (Get(type) as byte[])?.Clone() as byte[];
 
         public bool Contains(string type) => Get(type) != null;
