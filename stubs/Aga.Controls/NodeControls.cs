@@ -262,8 +262,7 @@ namespace Aga.Controls.Tree.NodeControls
 
 		public virtual string GetLabel(TreeNodeAdv node)
 		{
-			var value = GetValue(node);
-			return FormatLabel(value);
+			return FormatLabel(GetValue(node));
 		}
 
 		protected virtual string FormatLabel(object obj) => obj?.ToString() ?? string.Empty;
