@@ -64,7 +64,7 @@ namespace Eto.Wpf.Forms
         protected virtual global::Eto.Forms.DragEventArgs GetDragEventArgs(global::System.Windows.DragEventArgs data, object controlObject = null)
         {
             var location = data.GetPosition(Control);
-            return new global::Eto.Forms.DragEventArgs(Widget, null, (global::Eto.Forms.DragEffects)((int)data.AllowedEffects & 7), new global::Eto.Drawing.PointF((float)location.X, (float)location.Y), global::Eto.Forms.Keys.None, global::Eto.Forms.MouseButtons.None, controlObject);
+            return new global::Eto.Forms.DragEventArgs(Widget, null, (global::Eto.Forms.DragEffects)((int)data.AllowedEffects & (int)global::Eto.Forms.DragEffects.All), new global::Eto.Drawing.PointF((float)location.X, (float)location.Y), global::Eto.Forms.Keys.None, global::Eto.Forms.MouseButtons.None, controlObject);
         }
     }
 }
