@@ -34,7 +34,7 @@ namespace Zenranix.Modeler.Tests
                      "(DefaultModulePackageImporter.AskToAddOrReplaceModule, DialogUtils.ShowEtoDialog), whether to add the module or replace one: every import takes that answer " +
                      "from the dialog alone (no option or headless path), a UIFramework dialog whose handler is a WPF window that does not load under Mono. Past it (tried by " +
                      "answering 'add' through the importer's private callback), the import's synchronize step stops in 123's PluginWidgetFileSystemPlugin.CreateFileSystemStructure, " +
-                     "which reads ModelerCore.Instance, set only by the start's core (issue 12); with a core in place too, the rest of this test passed")]
+                     "which reads ModelerCore.Instance, set only by the start's core; with a core in place too, the rest of this test passed")]
         public void ModuleExportedAsMpkIsImportedIntoASecondApp()
         {
             using var source = TestApps.Create("Orders", "Sales");
