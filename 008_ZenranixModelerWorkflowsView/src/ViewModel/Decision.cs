@@ -70,7 +70,7 @@ namespace Zenranix.Modeler.Workflows.View.ViewModel
             obj.AddToolSeparator();
             obj.AddToolMoveUpButton(new Action<ConditionOutcome>(base.Element.MoveOutcomeLeft));
             obj.AddToolMoveDownButton(new Action<ConditionOutcome>(base.Element.MoveOutcomeRight));
-            ((EtoGridColumn<ConditionOutcome, string>)obj.AddTextColumn("Value", 10, (ConditionOutcome o) => o.Caption)).FixedWidth();
+            obj.AddTextColumn("Value", 10, (ConditionOutcome o) => o.Caption).FixedWidth();
             obj.GetUnderlyingGrid().ActivateRow += delegate (object _, ConditionOutcome outcome)
             {
                 // The grid is rebuilt only when the dialog reports a committed edit, so cancelling

@@ -23,7 +23,7 @@ namespace Zenranix.Modeler.Workflows.View.ViewModel
         /// </summary>
         public Option<IWorkflowElementView> CreateView(IDocumentObject documentObject)
         {
-            return GetViewProvider(documentObject.GetType()).Select(p => (IWorkflowElementView) p.CreateView(documentObject));
+            return GetViewProvider(documentObject.GetType()).Select(p => p.CreateView(documentObject));
         }
 
         private Option<IWorkflowElementViewProvider> GetViewProvider(Type type)
