@@ -59,7 +59,7 @@ namespace Zenranix.Modeler.UIFramework.Windows
 					// StackLayouts take their ID from the native WPF element's Loaded event; when
 					// there is no native FrameworkElement they fall through to the default
 					// LoadComplete handling.
-					var wpfStackLayout = ((Eto.Widget) etoStackLayout).ControlObject as FrameworkElement;
+					var wpfStackLayout = etoStackLayout.ControlObject as FrameworkElement;
 					if (wpfStackLayout != null)
 					{
 						wpfStackLayout.Loaded += (sender, args) =>

@@ -1018,7 +1018,7 @@ namespace Zenranix.Modeler.UIFramework.Windows {
             etoGrid.GotFocus += (sender, args) => {
                 // This is a one-shot flag: when it is set, focus moves into the grid once and then
                 // the flag is cleared.
-                if (((Dictionary<object, object>)etoGrid.Properties).TryGetValue("FocusInnerSelectedRow", out var shouldFocusSelectedRow)
+                if (etoGrid.Properties.TryGetValue("FocusInnerSelectedRow", out var shouldFocusSelectedRow)
                     && shouldFocusSelectedRow is true) {
                     wpfDataGrid.MoveFocus(new TraversalRequest(FocusNavigationDirection.Next));
                     etoGrid.Properties.Set("FocusInnerSelectedRow", false);
