@@ -505,7 +505,7 @@ namespace Zenranix.Modeler.VersionControl.Status
             var objectGrid = objectLevelState.Select(state => state.CreateContent(objectItemStatusFilter));
             // When the selected element has no object-level state, the pane shows the "no changed
             // properties" label.
-            objectStatusGridPanel.Content = objectGrid.HasValue ? objectGrid.Value : (Control)lblNoChangedProperties;
+            objectStatusGridPanel.Content = objectGrid.HasValue ? objectGrid.Value : lblNoChangedProperties;
             zoomedInLevel.ObjectStatusGrid = objectGrid;
         }
 
