@@ -454,7 +454,7 @@ namespace Zenranix.Modeler.WebUI.Gui.WebPageEditors
                 if (!(GetDragDropView(container, webEditor?.GetAndClearDragData()) is { } widgetView))
                     return;
 
-                DropZoneUtil.InsertElement((IMoveableView) widgetView, parent, () => InsertWidget(container, propertyName, index, widgetView.Widget));
+                DropZoneUtil.InsertElement(widgetView, parent, () => InsertWidget(container, propertyName, index, widgetView.Widget));
 
                 WidgetConversionUtil.FocusNewWidget(formEditor, widgetView.Widget);
             });

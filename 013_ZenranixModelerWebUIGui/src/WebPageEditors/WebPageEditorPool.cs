@@ -130,7 +130,7 @@ namespace Zenranix.Modeler.WebUI.Gui.WebPageEditors
                 var browserToRemove = invisibleBrowsers.First();
                 pool.Remove(browserToRemove);
                 invisibleBrowsers.Remove(browserToRemove);
-                ((IDisposable)browserToRemove).Dispose();
+                browserToRemove.Dispose();
             }
         }
     }
