@@ -32,7 +32,7 @@ namespace Zenranix.Modeler.Core.View
 
 			Index = index;
 			Icon = iconManager.GetIcon(findResult.Document) ?? EtoIcons.Page;
-			ModuleName = ((IDocumentObject)findResult.Document).GetModule()?.Name ?? "";
+			ModuleName = findResult.Document.GetModule()?.Name ?? "";
 			var namedDocument = findResult.Document as NamedDocument;
 			DocumentName = namedDocument != null ? namedDocument.Name : "(" + Description.Type(findResult.Document, false) + ")";
 		}

@@ -52,7 +52,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
             this.showAssociationNames = showAssociationNames;
         }
 
-        public AbstractAssociation AbstractAssociation => (AbstractAssociation)Element;
+        public AbstractAssociation AbstractAssociation => Element;
 
         protected void DrawAssociation(IGraphics graphics, bool isSelected, bool isReadOnly, RectangleF nameRectangle)
         {

@@ -67,7 +67,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
     
         public override bool OnOKPressed()
         {
-            ((IUndoManagerProvider)Element).Do("add attribute", () =>
+            Element.Do("add attribute", () =>
             {
                 foreach (var remoteAttribute in Attributes.Where(model => model.IsSelected))
                 {
@@ -83,7 +83,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
                     // default length settings.
                     if (type is StringAttributeType stringAttribute && schemaAttribute?.ZenranixType is Zenranix.Modeler.Integration.DataContract.Schema.StringZenranixType stringZenranixAttribute)
                         stringAttribute.Length = stringZenranixAttribute.MaxLength;
-                    attribute.Value = (Zenranix.Modeler.DomainModels.ValueType)remoteEntitySource.AttributeValue(schemaAttribute, attribute);
+                    attribute.Value = remoteEntitySource.AttributeValue(schemaAttribute, attribute);
                     // Passing -1 as the position argument of AddAttribute.
                     Element.AddAttribute(attribute, -1);
                 }

@@ -50,7 +50,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
 			// new view.
 			Rectangle = new RectangleF((PointF)location, new Size(base.Element.Width, captionHeight + PADDING * 2));
 			captionRectangle = new RectangleF(Rectangle.X + PADDING, Rectangle.Y + PADDING, captionLineWidth, captionHeight);
-			resizeHandle = new RectangleF((float)location.X + (float)base.Element.Width - 4f, (float)location.Y + Rectangle.Height / 2f - 4f, 8f, 8f);
+			resizeHandle = new RectangleF(location.X + (float)base.Element.Width - 4f, location.Y + Rectangle.Height / 2f - 4f, 8f, 8f);
 		}
 
 		/// <summary>

@@ -146,7 +146,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
         true,
         this.View.ShowAssociationNames);
 
-      this.ToolBar.AddMenu((Image) null, "View", new MenuItemModel[] { onlyCrossMenu, associationCaptionsMenu }, "");
+      this.ToolBar.AddMenu(null, "View", new MenuItemModel[] { onlyCrossMenu, associationCaptionsMenu }, "");
       this.ToolBar.AddSeparatorIfNecessary();
       this.ToolBar.AddButton(EtoIcons.UpdateSecurity, () => this.DomainModel.UpdateSecurity(), "Update security").Enabled = this.editable;
 
@@ -323,7 +323,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
         return false;
       if (obj is CrossAssociationView cav)
       {
-        return ((CrossAssociation)cav.Element).Parent.Container == this.DomainModel;
+        return cav.Element.Parent.Container == this.DomainModel;
       }
       return true;
     }

@@ -619,7 +619,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
 			
 			// The project is looked up before the check only because it is needed later for the
 			// module list.
-			var project = ((IHasContext)Element).GetProject();
+			var project = Element.GetProject();
 
 			if (!entityMover.CanMoveEntity(Element, ref reason))
 			{

@@ -45,7 +45,7 @@ namespace Zenranix.Modeler.Core.View.ToolWindows
         /// </summary>
         public override void Update(IEnumerable<INode> nodes)
         {
-            this.tree.ViewModel.Nodes = (IEnumerable<INode<object>>)nodes;
+            this.tree.ViewModel.Nodes = nodes;
 
             var document = this.documentManager.GetActiveDocument();
 
