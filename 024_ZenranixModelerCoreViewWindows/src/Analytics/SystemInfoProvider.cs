@@ -54,8 +54,8 @@ namespace Zenranix.Modeler.Core.View.Windows.Analytics
             {
                 secondaryScreens.Add(new ScreenProperties
                 {
-                    Width = (int) (screenToCheck.Bounds.Width / scale),
-                    Height = (int) (screenToCheck.Bounds.Height / scale)
+                    Width = screenToCheck.Bounds.Width / scale,
+                    Height = screenToCheck.Bounds.Height / scale
                 });
             }
 
