@@ -46,8 +46,8 @@ namespace Zenranix.Modeler.ObleVio.LogicBot.Analytics
             showZenranixAssistPredefinedVariablesSuggestions = settings.ShowZenranixAssistPredefinedVariablesSuggestions;
 
             // A setting left unchanged is sent as null, so the event carries only what changed.
-            LogAssistSettingsChanged(enableAssistChanged ? enableZenranixAssist : (bool?) null,
-                showPredefinedSuggestionsChanged ? showZenranixAssistPredefinedVariablesSuggestions : (bool?) null);
+            LogAssistSettingsChanged(enableAssistChanged ? enableZenranixAssist : null,
+                showPredefinedSuggestionsChanged ? showZenranixAssistPredefinedVariablesSuggestions : null);
         }
 
         private void LogAssistSettingsChanged(bool? newEnableZenranixAssist, bool? newShowZenranixAssistPredefinedVariablesSuggestions)

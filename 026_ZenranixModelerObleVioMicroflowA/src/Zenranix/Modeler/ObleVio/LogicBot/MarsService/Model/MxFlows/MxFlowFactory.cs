@@ -25,7 +25,7 @@ namespace Zenranix.Modeler.ObleVio.LogicBot.MarsService.Model.MxFlows
                     return new InheritanceSplitFlow(sequenceFlow);
 
                 default:
-                    return sequenceFlow.IsErrorHandler() ? new ErrorHandlerFlow(sequenceFlow) : (IMxFlow) new RegularFlow(sequenceFlow);
+                    return sequenceFlow.IsErrorHandler() ? new ErrorHandlerFlow(sequenceFlow) : new RegularFlow(sequenceFlow);
             }
         }
 
