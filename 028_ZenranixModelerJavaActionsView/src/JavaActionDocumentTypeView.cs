@@ -138,8 +138,8 @@ namespace Zenranix.Modeler.JavaActions.View
             // "count (Integer), label (String)". The cast to CodeAction reaches the shared
             // Parameters and ReturnType members.
             collector
-                .Column("Parameters", j => ((CodeAction)j).Parameters.Select(p => p.Name + " (" + p.TypeAsString + ")").CommaSeparated())
-                .Column("Return type", j => ((CodeAction)j).ReturnType.ToString());
+                .Column("Parameters", j => j.Parameters.Select(p => p.Name + " (" + p.TypeAsString + ")").CommaSeparated())
+                .Column("Return type", j => j.ReturnType.ToString());
         }
 
         /// <summary>
