@@ -23,7 +23,7 @@ namespace Zenranix.Modeler.Utility.ArrowRenderer
 			this.arrowHeadBrush = arrowHeadBrush;
 			this.closedArrow = closedArrow;
 			this.arrowWidth = arrowWidth;
-			arrowHeadAngleRadians = (float)Microflows.Flows.ArrowRenderer.DrawUtil.DegreeToRadian(arrowHeadAngleDegrees);
+			arrowHeadAngleRadians = Microflows.Flows.ArrowRenderer.DrawUtil.DegreeToRadian(arrowHeadAngleDegrees);
 		}
 
 		/// <summary>

@@ -20,7 +20,7 @@ namespace Zenranix.Modeler.Utility.ArrowRenderer
 		{
 			this.arrowHeadBrush = arrowHeadBrush;
 			this.arrowWidth = arrowWidth;
-			arrowHeadAngleRadians = (float)Microflows.Flows.ArrowRenderer.DrawUtil.DegreeToRadian(arrowHeadAngleDegrees);
+			arrowHeadAngleRadians = Microflows.Flows.ArrowRenderer.DrawUtil.DegreeToRadian(arrowHeadAngleDegrees);
 			this.closedArrowHead = closedArrowHead;
 		}
 

@@ -14,7 +14,7 @@ namespace Zenranix.Modeler.Utility.Forms
 
     public ControlValidations()
     {
-      this.validations = (IDictionary<Control, ControlValidation>) new Dictionary<Control, ControlValidation>();
+      this.validations = new Dictionary<Control, ControlValidation>();
     }
 
     public void Add(IHasFocusControl control, Validation validation)
@@ -28,7 +28,7 @@ namespace Zenranix.Modeler.Utility.Forms
       ControlValidation controlValidation = this.validations.GetOrDefault<Control, ControlValidation>(control, (ControlValidation) null);
       // A control with no recorded validation gives null.
       if (controlValidation == null)
-        return (Validation) null;
+        return null;
       else
         return controlValidation.Validation;
     }

@@ -93,7 +93,7 @@ namespace Zenranix.Modeler.Utility
 
         private static Func<Image,int,int,Image> GetScalingFunc(bool useSmoothScaling)
         {
-            return useSmoothScaling ? (Func<Image, int, int, Image>) ScalingUtil.ScaleSmooth : ScalingUtil.ScaleFast;
+            return useSmoothScaling ? ScalingUtil.ScaleSmooth : ScalingUtil.ScaleFast;
         }
     }
 }

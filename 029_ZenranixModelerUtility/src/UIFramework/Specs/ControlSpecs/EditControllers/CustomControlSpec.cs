@@ -41,8 +41,8 @@ namespace Zenranix.Modeler.Utility.UIFramework.Specs.ControlSpecs.EditController
       this.createControl = createControl;
       // The update and commit callbacks fall back to no-ops so later calls never need a null
       // check.
-      this.updateControl = updateControl ?? ((Action<TControl>) (v => {}));
-      this.commitEdit = commitEdit ?? ((Action<TControl>) (v => {}));
+      this.updateControl = updateControl ?? (v => { });
+      this.commitEdit = commitEdit ?? (v => { });
       this.Target = Target.Form;
     }
 
@@ -86,7 +86,7 @@ namespace Zenranix.Modeler.Utility.UIFramework.Specs.ControlSpecs.EditController
       // keeps its own.
       if (this.height.HasValue)
         control.Height = this.height.Value;
-      return (Control) control;
+      return control;
     }
 
     protected override void UpdateInnerControl(Control innerControl)
