@@ -23,7 +23,7 @@ namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis
             }
             else
             {
-                return ((IStorageObject)obj).ID.ToString();
+                return obj.ID.ToString();
             }
         }
 

@@ -25,7 +25,7 @@ namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis
         public IPerformanceBotSuppressionChecker Create()
         {
             return projectManager.Project == null
-                ? (IPerformanceBotSuppressionChecker)new NoOpPerformanceBotSuppressionChecker()
+                ? new NoOpPerformanceBotSuppressionChecker()
                 : new PerformanceBotSuppressionChecker(projectUserSettingsManager, projectManager);
         }
     }

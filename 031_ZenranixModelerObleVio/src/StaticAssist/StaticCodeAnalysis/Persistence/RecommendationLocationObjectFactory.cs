@@ -20,7 +20,7 @@ namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.Persistence
             {
                 return new RecommendationLocationObject
                 {
-                    Uuid = ((IStorageObject)documentLocation.Object).ID,
+                    Uuid = documentLocation.Object.ID,
                     FullPath = DocumentPathProvider.GetFullPath(documentLocation.Object)
                 };
             }

@@ -173,7 +173,7 @@ namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.Detectors.Glo
         private static bool IsUsingEntity(IEntity entity, MxType type)
         {
             DataType dataType = type.ToDataType();
-            return dataType.IsObjectOrList && ((Identifier)dataType.EntityId == entity.Identifier);
+            return dataType.IsObjectOrList && (dataType.EntityId == entity.Identifier);
         }
 
         private static bool IsReturningEntity(IEntity entity, JavaAction javaAction)
