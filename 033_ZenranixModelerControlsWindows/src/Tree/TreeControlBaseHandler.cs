@@ -197,7 +197,7 @@ namespace Zenranix.Modeler.Controls.Windows.Tree
         /// </summary>
         public void UpdateContentLayout()
         {
-            ((DataGrid)Control).Columns.ForEach(column =>
+            Control.Columns.ForEach(column =>
             {
                 if (column.Width.IsAuto || column.Width.IsSizeToCells)
                 {
