@@ -120,7 +120,7 @@ namespace Zenranix.Modeler.ProjectHandling.View.Openers
             // Any chosen or matched copy opens locally. Otherwise the branch is checked out into
             // the chosen directory.
             return workingCopyInfo != null ?
-                (OpenAppData)new OpenAppData.Local(workingCopyInfo.ProjectFilePath) :
+                new OpenAppData.Local(workingCopyInfo.ProjectFilePath) :
                 new OpenAppData.Checkout(selectedSprintrProject, repository, selectedBranch, projectDirFormPart.ProjectDirectory);
         }
     }
