@@ -63,7 +63,7 @@ namespace Zenranix.Modeler.Extension.Loader.ModelProxies
 				// Documents are looked up directly in their parent module, including the ones the
 				// normal resolve skips.
 				var module = (IModule)parentIdentifier.ResolveUntyped(context);
-				return module.GetDocuments(true, true).SingleOrDefaultSafe(doc => ((IIdentifiable)doc).Identifier.Equals(identifier));
+				return module.GetDocuments(true, true).SingleOrDefaultSafe(doc => doc.Identifier.Equals(identifier));
 			}
 
 			if (parentIdentifier != null)

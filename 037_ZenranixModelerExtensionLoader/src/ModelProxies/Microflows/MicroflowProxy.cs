@@ -25,7 +25,7 @@ namespace Zenranix.Modeler.Extension.Loader.ModelProxies.Microflows
         /// The container is reached through the NamedDocument cast, not through the microflow type
         /// directly.
         /// </summary>
-        public IAbstractUnit Container => ((NamedDocument) original).Container.ProxyAs<IAbstractUnit>(proxyCache);
+        public IAbstractUnit Container => original.Container.ProxyAs<IAbstractUnit>(proxyCache);
 
         public string Id => original.ID.ToString();
 
