@@ -18,7 +18,7 @@ namespace Zenranix.Modeler.Integration.View
 
             // The null row fills the remaining height, keeping the icon pinned to the top when the
             // summary adds a second line.
-            var iconPanel = new TableLayout(new Panel { Content = icon, Padding = new Padding(0, 3, 0, 0) }, (TableRow) null);
+            var iconPanel = new TableLayout(new Panel { Content = icon, Padding = new Padding(0, 3, 0, 0) }, null);
 
             var name = new Label { Wrap = WrapMode.None, TextColor = Colors.Black };
             name.TextBinding.BindDataContext((Entity m) => StringUtil.LabelText(m.Name));

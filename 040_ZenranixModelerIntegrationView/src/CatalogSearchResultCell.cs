@@ -22,7 +22,7 @@ namespace Zenranix.Modeler.Integration.View
         {
             // Any node object that is not a CatalogPublishedBy is rendered as an entity card.
             var obj = ((Node) item.Tag).Object;
-            return obj is CatalogPublishedBy ? new CatalogServiceCard {DataContext = obj} : (Control) new CatalogEntityCard {DataContext = obj};
+            return obj is CatalogPublishedBy ? new CatalogServiceCard {DataContext = obj} : new CatalogEntityCard { DataContext = obj };
         }
 
         /// <summary>

@@ -160,10 +160,10 @@ namespace Zenranix.Modeler.Integration.View
         [UsedImplicitly]
         public bool IsChecked
         {
-            get { return ((CheckedNode<T>)Node).IsChecked; }
+            get { return Node.IsChecked; }
             set
             {
-                if (value) ((CheckedNode<T>) Node).Check(); else ((CheckedNode<T>)Node).Uncheck();
+                if (value) Node.Check(); else Node.Uncheck();
                 
             }
         }
@@ -171,13 +171,13 @@ namespace Zenranix.Modeler.Integration.View
         [UsedImplicitly]
         public string Name
         {
-            get { return ((CheckedNode<T>) Node).Name; }
+            get { return Node.Name; }
         }
 
         [UsedImplicitly]
         public Image Image
         {
-            get { return ((CheckedNode<T>) Node).Image; }
+            get { return Node.Image; }
         }
 
         [UsedImplicitly]

@@ -49,7 +49,7 @@ namespace Zenranix.Modeler.Integration.View
 				{
 					// Switching the store method builds a new output method and its form part.
 					Element.OutputMethod = t == typeof(VariableExport)
-						? (OutputMethod)new VariableExport(Element)
+						? new VariableExport(Element)
 						: new FileDocumentExport(Element);
 					outputMethodFormPart = CreateOutputMethodFormPart(Element.OutputMethod);
 				});
@@ -60,7 +60,7 @@ namespace Zenranix.Modeler.Integration.View
 		private static IFormPart CreateOutputMethodFormPart(OutputMethod outputMethod)
 		{
 			return outputMethod is VariableExport variableExport
-				? (IFormPart)new VariableExportFormPart(variableExport)
+				? new VariableExportFormPart(variableExport)
 				: new FileDocumentExportFormPart((FileDocumentExport)outputMethod);
 		}
 

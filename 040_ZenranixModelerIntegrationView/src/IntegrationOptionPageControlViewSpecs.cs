@@ -302,7 +302,7 @@ namespace Zenranix.Modeler.Integration.View
 
             // The cast fixes the delegate type so the generic selector can infer its type
             // argument.
-            headers.AddIdentifierSelector<MicroflowIdentifier, IMicroflow>(service, "Headers from microflow", (Func<IMicroflow, SelectorResult<IMicroflow>>)SelectHeadersMicroflow)
+            headers.AddIdentifierSelector<MicroflowIdentifier, IMicroflow>(service, "Headers from microflow", SelectHeadersMicroflow)
                 .Get(() => service.ConfigurationMicroflowId)
                 .Set(SetHeadersMicroflow);
         }

@@ -47,7 +47,7 @@ namespace Zenranix.Modeler.Integration.View
 			var module = entity.Container.Container;
 			// The first published OData service in the module, searched recursively, is passed as
 			// the default choice; the module's container is also passed in.
-			var publishedODataService = CommonSelectors.SelectDocument<PublishedODataService>(module.Container, ((IFolder)module).GetDocuments(true, false).OfType<PublishedODataService>().FirstOrDefault());
+			var publishedODataService = CommonSelectors.SelectDocument<PublishedODataService>(module.Container, module.GetDocuments(true, false).OfType<PublishedODataService>().FirstOrDefault());
 			// No value means no service was chosen, so nothing is added or opened.
 			if (!publishedODataService.HasValue)
 			{

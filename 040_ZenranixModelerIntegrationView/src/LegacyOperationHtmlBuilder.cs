@@ -84,9 +84,9 @@ namespace Zenranix.Modeler.Integration.View
 							break;
 						case ElementType.Value:
 							if (child.IsXmlAttribute)
-								sb.AppendFormat("<div>{0}<em>{1} ({2})</em></div>", indent, ((IElement)child).LocalName, ((IElement)child).PrimitiveType);
+								sb.AppendFormat("<div>{0}<em>{1} ({2})</em></div>", indent, child.LocalName, child.PrimitiveType);
 							else
-								sb.AppendFormat("<div>{0}{1} ({2})</div>", indent, ((IElement)child).LocalName, ((IElement)child).PrimitiveType);
+								sb.AppendFormat("<div>{0}{1} ({2})</div>", indent, child.LocalName, child.PrimitiveType);
 							break;
 						default:
 							throw new InvalidOperationException();

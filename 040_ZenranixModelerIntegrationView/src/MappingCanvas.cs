@@ -505,7 +505,7 @@ namespace Zenranix.Modeler.Integration.View
 			// for a new element, first pop-up the entity selection
 			if (objectMappingElement.Entity == null)
 			{
-				var selectedEntity = CommonSelectors.SelectEntity(((IDocumentObject)mappingDocument).GetModule(), null, false);
+				var selectedEntity = CommonSelectors.SelectEntity(mappingDocument.GetModule(), null, false);
 				if (!selectedEntity.HasValue)
 				{
 					return;
@@ -590,7 +590,7 @@ namespace Zenranix.Modeler.Integration.View
 		private void GotoAttribute(IValueMappingElement valueMappingElement)
 		{
 			var attribute = valueMappingElement.Attribute;
-			DocumentUtil.Edit(((IDocumentObject)attribute).GetDocument(), new FocusInfo(attribute, true));
+			DocumentUtil.Edit(attribute.GetDocument(), new FocusInfo(attribute, true));
 		}
 		
 		private List<ToolStripItem> GetObjectMappingMenuItems(IObjectMappingElement objectMappingElement)
@@ -636,7 +636,7 @@ namespace Zenranix.Modeler.Integration.View
 
 		private void SelectEntity(IObjectMappingElement objectMappingElement)
 		{
-			var selectedEntity = CommonSelectors.SelectEntity(((IDocumentObject)objectMappingElement).GetModule(), objectMappingElement.Entity, true);
+			var selectedEntity = CommonSelectors.SelectEntity(objectMappingElement.GetModule(), objectMappingElement.Entity, true);
 			if (selectedEntity.HasValue)
 			{
 				var mappingViewGroup = mappingViewCalculator.FindMappingViewGroup(objectMappingElement);
@@ -647,7 +647,7 @@ namespace Zenranix.Modeler.Integration.View
 		private void GotoEntity(IObjectMappingElement objectMappingElement)
 		{
 			var entity = objectMappingElement.Entity;
-			DocumentUtil.Edit(((IDocumentObject)entity).GetDocument(), new FocusInfo(entity, true));
+			DocumentUtil.Edit(entity.GetDocument(), new FocusInfo(entity, true));
 		}
 
 

@@ -546,7 +546,7 @@ namespace Zenranix.Modeler.Integration.View
 				if (mapping.Association != null)
 				{
 					int assX = superGroup.EntityRect.X + 10;
-					string name = ((Identifier) mapping.AssociationId).Name.ShortenWithDots(32);
+					string name = mapping.AssociationId.Name.ShortenWithDots(32);
 					// The white backing grows with the name: a 10 character name gets 65 + 50 =
 					// 115 px.
 					graphics.FillRectangle(Brushes.White,
@@ -555,7 +555,7 @@ namespace Zenranix.Modeler.Integration.View
 					Image assocImage = iconManager.GetLegacyIcon(typeof(AbstractAssociation), IconSize.Size16);
 					graphics.DrawImage(assocImage, assX + 8, mappingViewGroup.EntityRect.Y - 38);
 					graphics.DrawString(name, smallFont, StyleSheet.NormalTextBrush,
-						assX + 30, (float) (mappingViewGroup.EntityRect.Y - 38));
+						assX + 30, mappingViewGroup.EntityRect.Y - 38);
 				}
 			}
 		}

@@ -205,7 +205,7 @@ namespace Zenranix.Modeler.Integration.View
             return Common.CommonSelectors.Select(text, nodes, initialSelection, false, null, Create);
         }
         
-        static List<Controls.Tree.Node> OpenCollectionNode(Controls.Tree.INode collectionNode) => ((MessageDefinitionCollection) ((Controls.Tree.INode<object>) collectionNode).Object)
+        static List<Controls.Tree.Node> OpenCollectionNode(Controls.Tree.INode collectionNode) => ((MessageDefinitionCollection)collectionNode.Object)
             .MessageDefinitions
             .Select(d => new Controls.Tree.Node(d, d.Name, d.Image))
             .ToList();

@@ -33,7 +33,7 @@ namespace Zenranix.Modeler.Integration.View
         /// </summary>
         public IWizardForm Next(bool skip)
         {
-            return newWsdl ? (IWizardForm) Wizard.FormFactory.CreateNewWsdl() : Wizard.FormFactory.CreateSelectExistingOperation();
+            return newWsdl ? Wizard.FormFactory.CreateNewWsdl() : Wizard.FormFactory.CreateSelectExistingOperation();
         }
     }
 }

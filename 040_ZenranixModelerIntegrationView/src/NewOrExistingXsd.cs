@@ -31,6 +31,6 @@ namespace Zenranix.Modeler.Integration.View
         /// <summary>
         /// The skip flag is ignored; the branch depends only on the radio choice.
         /// </summary>
-        public IWizardForm Next(bool skip) => newXsd ? (IWizardForm) Wizard.FormFactory.CreateNewXsd() : Wizard.FormFactory.CreateSelectExistingXsd();
+        public IWizardForm Next(bool skip) => newXsd ? Wizard.FormFactory.CreateNewXsd() : Wizard.FormFactory.CreateSelectExistingXsd();
     }
 }

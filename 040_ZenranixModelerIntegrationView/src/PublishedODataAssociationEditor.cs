@@ -64,7 +64,7 @@ namespace Zenranix.Modeler.Integration.View
 
             if (association != null)
             {
-                DocumentUtil.Edit((IDocument) association.Container, new FocusInfo(association, true));
+                DocumentUtil.Edit(association.Container, new FocusInfo(association, true));
             }
         }
 
@@ -74,7 +74,7 @@ namespace Zenranix.Modeler.Integration.View
 
             if (entity != null)
             {
-                DocumentUtil.Edit((IDocument) entity.Container, new FocusInfo(entity, true));
+                DocumentUtil.Edit(entity.Container, new FocusInfo(entity, true));
             }
         }
 

@@ -20,7 +20,7 @@ namespace Zenranix.Modeler.Integration.View
         public StoreInVariablePart(IHandlesMicroflowResult action)
         {
             this.action = action;
-            this.outputVariableFormPart = new OutputVariableFormPart(action.GetMicroflow(), PointerUtil.New(() => ((IVariableSource)action).VariableName, v => ((IVariableSource)action).VariableName = v));
+            this.outputVariableFormPart = new OutputVariableFormPart(action.GetMicroflow(), PointerUtil.New(() => action.VariableName, v => action.VariableName = v));
         }
 
         public void CollectControls(IGroup outputGroup, Action<IGroup> addTypeControl = null)

@@ -35,7 +35,7 @@ namespace Zenranix.Modeler.Integration.View.Menu
             }
             var url = projectManager.Project.Settings.ConfigurationSettings.ActiveConfiguration.ApplicationRootUrl.EnsureEndsWith("/");
             url += "ws-doc/";
-            urlOpener.OpenUrl(url, null as ExternalLinkClickedEvent);
+            urlOpener.OpenUrl(url, null);
         }
 
         public void OpenDataHubServiceDropDown()
