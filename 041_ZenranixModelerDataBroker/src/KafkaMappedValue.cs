@@ -70,7 +70,7 @@ namespace Zenranix.Modeler.DataBroker
         return;
       // Matching on RemoteName is exact and case-sensitive, so renaming the attribute in the
       // schema counts as a removal.
-      var schemaAttribute = source.SchemaAttributes?.FirstOrDefault<Zenranix.Modeler.Integration.DataContract.Schema.IAttribute>((Func<Zenranix.Modeler.Integration.DataContract.Schema.IAttribute, bool>) (a => a.RemoteName == this.RemoteName));
+      var schemaAttribute = source.SchemaAttributes?.FirstOrDefault<Zenranix.Modeler.Integration.DataContract.Schema.IAttribute>(a => a.RemoteName == this.RemoteName);
       if (schemaAttribute != null)
         return;
       // The quick fix removes the stale attribute from the local entity.
@@ -88,7 +88,7 @@ namespace Zenranix.Modeler.DataBroker
       : base(container)
     {
       // Starts empty; AttributeValue fills in the schema attribute name right after construction.
-      this._remoteName = new UndoAware<string>((IUndoManagerProvider) this, "", false);
+      this._remoteName = new UndoAware<string>(this, "", false);
     }
 
     [ModelPropertyAttribute("RemoteName", RetentionType.StorageAndSource, SdkName = "remoteName")]

@@ -73,7 +73,7 @@ namespace Zenranix.Modeler.DataBroker
         var schema = service.Schema;
         if (schema == null)
           return null;
-        return schema.Entities.FirstOrDefault<Zenranix.Modeler.Integration.DataContract.Schema.IEntity>((Func<Zenranix.Modeler.Integration.DataContract.Schema.IEntity, bool>) (e => e.Name == this.RemoteName));
+        return schema.Entities.FirstOrDefault<Zenranix.Modeler.Integration.DataContract.Schema.IEntity>(e => e.Name == this.RemoteName);
       }
     }
 
@@ -87,7 +87,7 @@ namespace Zenranix.Modeler.DataBroker
     {
       // The mapped value stores only the schema attribute's name; the schema is looked up by name
       // again each time it is needed.
-      return (MappedValue) new KafkaMappedValue(attribute)
+      return new KafkaMappedValue(attribute)
       {
         RemoteName = schemaAttribute.RemoteName
       };
@@ -117,7 +117,7 @@ namespace Zenranix.Modeler.DataBroker
     protected override string? GetSourceDocumentName()
     {
       ConsumedKafkaServiceIdentifier sourceDocumentId = this.SourceDocumentId;
-      return sourceDocumentId == null ? (string) null : ((object) sourceDocumentId).ToString();
+      return sourceDocumentId == null ? null : sourceDocumentId.ToString();
     }
 
     /// <summary>
@@ -134,14 +134,14 @@ namespace Zenranix.Modeler.DataBroker
     /// The first schema attribute that SchemaHelpers.IsZenranixId accepts, or null when there is
     /// none.
     /// </summary>
-    public IAttribute? RemoteZenranixIdAttribute => ((RemoteEntitySource) this).SchemaAttributes.Where<IAttribute>(new Func<IAttribute, bool>(SchemaHelpers.IsZenranixId)).FirstOrDefault<IAttribute>();
+    public IAttribute? RemoteZenranixIdAttribute => this.SchemaAttributes.Where<IAttribute>(new Func<IAttribute, bool>(SchemaHelpers.IsZenranixId)).FirstOrDefault<IAttribute>();
 
-    public bool HasRemoteZenranixIdAttribute => ((RemoteEntitySource) this).SchemaAttributes.Any<IAttribute>(new Func<IAttribute, bool>(SchemaHelpers.IsZenranixId));
+    public bool HasRemoteZenranixIdAttribute => this.SchemaAttributes.Any<IAttribute>(new Func<IAttribute, bool>(SchemaHelpers.IsZenranixId));
 
     /// <summary>
     /// Whether any local attribute already maps to the remote Zenranix ID attribute.
     /// </summary>
-    public bool HasLocalZenranixIdAttribute => ((DocumentObject<IEntity>) this).Container.Attributes.Any<IAttr>(new Func<IAttr, bool>(this.RepresentsRemoteZenranixIdAttribute));
+    public bool HasLocalZenranixIdAttribute => this.Container.Attributes.Any<IAttr>(new Func<IAttr, bool>(this.RepresentsRemoteZenranixIdAttribute));
 
     /// <summary>Gets the type of the source.</summary>
     /// <returns>The source type.</returns>
@@ -173,7 +173,7 @@ namespace Zenranix.Modeler.DataBroker
     {
       // A missing schema entity ends the check early, since the topic and ID checks below rely on
       // it.
-      if (((RemoteEntitySource) this).SchemaEntity == null)
+      if (this.SchemaEntity == null)
       {
         // The service may no longer be resolvable, in which case the stored document name is used.
         var service = this.ConsumedKafkaService;
@@ -193,14 +193,14 @@ namespace Zenranix.Modeler.DataBroker
 
     private void DeleteEntity(TaskRegistry registry)
     {
-      registry.RegisterAction(("Delete non-existent external entity."), (System.Action) (() =>
+      registry.RegisterAction(("Delete non-existent external entity."), () =>
       {
         // The delete action works on the module's domain model document, because removing the
         // entity changes that document and not just this source.
         IUpdater updater = DIContainer.ServiceLocator.Resolve<IUpdaterFactory>().Create(this.GetProject());
         IDomainModel domainModel = ((IDocumentObject) this.Container).GetModule().DomainModel;
         updater.UpdateDocument((IDocument) domainModel, "delete entity from domain model.", (System.Action) (() => domainModel.DeleteEntity(((DocumentObject<IEntity>) this).Container)));
-      }));
+      });
     }
 
     private void AddZenranixIdToEntity(ITaskRegistry registry)
@@ -215,8 +215,8 @@ namespace Zenranix.Modeler.DataBroker
     {
       // Starts null; the property is marked Optional for storage.
       this._sourceDocumentId = new UndoAware<ConsumedKafkaServiceIdentifier>((IUndoManagerProvider) this, (ConsumedKafkaServiceIdentifier) null, false);
-      this._remoteName = new UndoAware<string>((IUndoManagerProvider) this, "", false);
-      this._topicName = new UndoAware<string>((IUndoManagerProvider) this, "", false);
+      this._remoteName = new UndoAware<string>(this, "", false);
+      this._topicName = new UndoAware<string>(this, "", false);
     }
 
     [ModelPropertyAttribute("SourceDocument", RetentionType.StorageAndSource, SdkName = "sourceDocument", Optional = true)]

@@ -91,7 +91,7 @@ namespace Zenranix.Modeler.DataBroker
     {
       // JustDo applies the setup without recording an undo step, since a new object has no prior
       // state.
-      UndoManager.JustDo((IUndoManagerProvider) this, (System.Action) (() =>
+      UndoManager.JustDo(this, () =>
       {
         // These reads are discarded; they only touch the ID of the project, module and entity
         // before the entity is stored.
@@ -102,7 +102,7 @@ namespace Zenranix.Modeler.DataBroker
         // The default exposed name is the plural of the entity name, cut to the limit, so a new
         // resource always passes the length check.
         this.ExposedName = PublishedKafkaResource.GetExposedNameSubstring(StringUtil.Pluralize(((INamedObject) entity).Name));
-      }));
+      });
     }
 
     private static string GetExposedNameSubstring(string value)
@@ -134,10 +134,10 @@ namespace Zenranix.Modeler.DataBroker
       : base(container)
     {
       this._entityId = new UndoAware<EntityIdentifier>((IUndoManagerProvider) this, (EntityIdentifier) null, false);
-      this._exposedName = new UndoAware<string>((IUndoManagerProvider) this, "", false);
+      this._exposedName = new UndoAware<string>(this, "", false);
       this.attributes = new UndoAwareList<PublishedKafkaResourceAttribute>((IUndoManagerProvider) this);
-      this._summary = new UndoAware<string>((IUndoManagerProvider) this, "", false);
-      this._description = new UndoAware<string>((IUndoManagerProvider) this, "", false);
+      this._summary = new UndoAware<string>(this, "", false);
+      this._description = new UndoAware<string>(this, "", false);
     }
 
     [ModelPropertyAttribute("Entity", RetentionType.Storage, SdkName = "entity")]

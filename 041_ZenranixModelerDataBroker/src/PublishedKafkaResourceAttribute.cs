@@ -45,7 +45,7 @@ namespace Zenranix.Modeler.DataBroker
         // Null when the owning resource's entity cannot be resolved.
         IEntity entity = this.Container.Entity;
         if (entity == null)
-          return (IAttr) null;
+          return null;
         // Looks up by identifier, not by name, so renaming the attribute keeps the link; it
         // returns null when the attribute has been deleted.
         return entity.Attributes.FirstOrDefault<IAttr>((Func<IAttr, bool>) (attribute => ((object) attribute.Identifier).Equals((object) this.AttributeId)));
@@ -58,9 +58,9 @@ namespace Zenranix.Modeler.DataBroker
       // Starts null, even though the setter rejects null; this is only the state before storage or
       // the caller sets it.
       this._attributeId = new UndoAware<AttributeIdentifier>((IUndoManagerProvider) this, (AttributeIdentifier) null, false);
-      this._exposedName = new UndoAware<string>((IUndoManagerProvider) this, "", false);
-      this._summary = new UndoAware<string>((IUndoManagerProvider) this, "", false);
-      this._description = new UndoAware<string>((IUndoManagerProvider) this, "", false);
+      this._exposedName = new UndoAware<string>(this, "", false);
+      this._summary = new UndoAware<string>(this, "", false);
+      this._description = new UndoAware<string>(this, "", false);
     }
 
     [ModelPropertyAttribute("Attribute", RetentionType.Storage, SdkName = "attribute")]
