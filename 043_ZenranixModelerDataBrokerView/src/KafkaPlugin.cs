@@ -20,7 +20,7 @@ namespace Zenranix.Modeler.DataBroker.View
         /// Shared category that both service document types list under; the 104 is passed straight
         /// to the category constructor.
         /// </summary>
-        public static readonly INamedDocumentCategory SERVICES = (INamedDocumentCategory) new NamedDocumentCategory("Services", 104f);
+        public static readonly INamedDocumentCategory SERVICES = new NamedDocumentCategory("Services", 104f);
 
         private readonly GlobalTaskRegistry globalTaskRegistry;
         private readonly IUpdaterFactory updaterFactory;
