@@ -34,7 +34,7 @@ namespace Zenranix.BusinessEvents.SyviNor.EtoComponents
                 Style = "IconButtonCellStyle",
                 Command = new RelayCommand<TObj>(item => GetClickAction(item).Invoke())
             };
-            button.BindDataContext(b => b.CommandParameter, (TObj o) => (object)o);
+            button.BindDataContext(b => b.CommandParameter, (TObj o) => o);
             button.BindDataContext(b => b.Image, (TObj o) => GetImage(o));
             return button;
         }

@@ -162,7 +162,7 @@ namespace Zenranix.BusinessEvents.SyviNor.AsyncApiService.GenericEditDialog
         {
             return control switch
             {
-                TextBox tb => (object)tb.Text,
+                TextBox tb => tb.Text,
                 TextArea ta => ta.Text,
                 _ => null
             };

@@ -296,7 +296,7 @@ namespace Zenranix.BusinessEvents.SyviNor.AsyncApiService.Service
             {
                 // Length 0 is read as unlimited; for example, 0 shows "Unlimited", and 50 shows
                 // "Limited" with 50.
-                maxLengthControl.Value = stringType.Length == 0 ? (int?)null : stringType.Length;
+                maxLengthControl.Value = stringType.Length == 0 ? null : stringType.Length;
             }
         }
 
