@@ -67,7 +67,7 @@ public class MxWebViewer
                 break;
             case ActionTypes.SET_POPUP_MESSAGE:
                 // The cast assumes the parser produced a PopupMessageDto for this action type.
-                var popupMessage = (PopupMessageDto)dto;
+                var popupMessage = dto;
                 PopupMessageDialogUtils.ShowMessageBox(popupMessage.Type, popupMessage.Message);
                 break;
             case ActionTypes.LOAD_UI:
