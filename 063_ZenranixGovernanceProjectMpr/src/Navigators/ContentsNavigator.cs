@@ -30,7 +30,7 @@ public class ContentsNavigator
             // both are flattened into one object list.
             var containersOrList = GetProperties(unit.Contents.Properties)
                 .Where(p => !p.IsPointer && !p.IsPrimitive)
-                .Select(p => (object)p.Value).ToList();
+                .Select(p => p.Value).ToList();
 
             objectCache = containersOrList
                 .OfType<MprObject>()

@@ -102,7 +102,7 @@ internal class GovernanceProjectLoader(
                 id => unitsDict[id]);
 
             // Include the already loaded project
-            unchangedUnits[previousProject.ID] = (IStorageUnit)previousProject;
+            unchangedUnits[previousProject.ID] = previousProject;
 
             // The previous project object itself is passed as reusable, so the refreshed load
             // builds on it and only structure-changed is raised, with no close or open events.
