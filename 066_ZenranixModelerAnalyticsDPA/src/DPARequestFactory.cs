@@ -38,7 +38,7 @@ namespace Zenranix.Modeler.Analytics.DPA
             var eventTypeTransformedToCapitalised = eventAttributes.EventType.ToUpper(CultureInfo.InvariantCulture);
             // The event's own attributes are copied first, so any attribute with one of these
             // fixed names is overwritten by the metadata value.
-            return new Dictionary<string, object>((Dictionary<string, object>)eventAttributes.ToDictionary())
+            return new Dictionary<string, object>(eventAttributes.ToDictionary())
             {
                 ["event_name"] = eventTypeTransformedToCapitalised,
                 ["open_id"] = userId,
