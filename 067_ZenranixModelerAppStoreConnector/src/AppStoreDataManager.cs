@@ -43,7 +43,7 @@ namespace Zenranix.Modeler.AppStoreConnector
 			{
 				var appStoreUser = getAppStoreUser();
 				// Returns null when no user is signed in.
-				return !appStoreUser.HasValue ? (authentication)null : new authentication()
+				return !appStoreUser.HasValue ? null : new authentication()
 				{
 					username = appStoreUser.Value.UserName,
 					password = appStoreUser.Value.Password.ToUnsecuredString()

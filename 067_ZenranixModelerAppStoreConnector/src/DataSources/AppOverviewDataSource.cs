@@ -124,7 +124,7 @@ namespace Zenranix.Modeler.AppStoreConnector.DataSources
                 // A missing app type defaults to Module.
                 var appType = item.AppTypeView == null
                     ? AppType.Module
-                    : (AppType)Conversions.GetAppType(item.AppTypeView.Value);
+                    : Conversions.GetAppType(item.AppTypeView.Value);
 
                 var overview = new MxAppOverview(
                     item.UUID,
