@@ -20,7 +20,7 @@ namespace Zenranix.Modeler.CodeActions
 		{
 			grp
 				.AddIdentifierSelector<EnumerationIdentifier, Enumeration>(codeAction, "Enumeration", enumeration => SelectEnumeration(enumeration, codeAction))
-				.Get(() => MxTypeUtil.IsDefault(this.Type.EnumerationId) ? (EnumerationIdentifier) null : this.Type.EnumerationId)
+				.Get(() => MxTypeUtil.IsDefault(this.Type.EnumerationId) ? null : this.Type.EnumerationId)
 				.Set(v => this.Type.EnumerationId = v)
 				.Validate(() => Validation.BlockingError(!MxTypeUtil.IsDefault(this.Type.EnumerationId), "Please select an enumeration."));
 		}

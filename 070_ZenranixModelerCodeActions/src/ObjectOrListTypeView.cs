@@ -34,7 +34,7 @@ namespace Zenranix.Modeler.CodeActions
                    // A default concrete entity is shown as empty. The cast gives null for type
                    // parameters, and the code counts null as not default, so type parameters stay
                    // visible.
-                   return MxTypeUtil.IsDefault(value as ConcreteEntityType) ? (EntityType) null : value;
+                   return MxTypeUtil.IsDefault(value as ConcreteEntityType) ? null : value;
                })
                .Set(v => propertySetter.Invoke(() =>
                {
