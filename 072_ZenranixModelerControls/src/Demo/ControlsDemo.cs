@@ -582,8 +582,8 @@ namespace Zenranix.Modeler.Controls.Demo
             textBox.BindDataContext<TextBox, ToolBarDemoDialogViewModel, string, LocalizableString>(
                 t => t.Text,
                 vm => vm.ToolBarViewModel.LabelViewModel.Text,
-                localizableString => (string)localizableString,
-                _ => (LocalizableString)(string)null,
+                localizableString => localizableString,
+                _ => (LocalizableString)null,
                 DualBindingMode.OneWay);
 
             layout.Add(textBox, 1, 0);
@@ -644,8 +644,8 @@ namespace Zenranix.Modeler.Controls.Demo
             placeholderTextBox.BindDataContext<TextBox, ToolBarDemoDialogViewModel, string, LocalizableString>(
                 t => t.Text,
                 vm => vm.ToolBarViewModel.SearchBoxViewModel.PlaceholderText,
-                localizableString => (string)localizableString,
-                _ => (LocalizableString)(string)null,
+                localizableString => localizableString,
+                _ => (LocalizableString)null,
                 DualBindingMode.OneWay);
 
             layout.Add(placeholderTextBox, 1, 0);
@@ -750,8 +750,8 @@ namespace Zenranix.Modeler.Controls.Demo
             var toolbar = new Controls.ToolBar.ToolBar();
             var legacyGroupWithText = toolbar.AddRadioButtonGroup(RadioButtonKind.Legacy, ToolBarItemAlignment.Center);
 
-            vm.ViewOptions.Add(legacyGroupWithText.AddButton(null, (Image)null, Localizations.NotI18n("Left"), null, true, null));
-            vm.ViewOptions.Add(legacyGroupWithText.AddButton(null, (Image)null, Localizations.NotI18n("Right"), null, false, null));
+            vm.ViewOptions.Add(legacyGroupWithText.AddButton(null, null, Localizations.NotI18n("Left"), null, true, null));
+            vm.ViewOptions.Add(legacyGroupWithText.AddButton(null, null, Localizations.NotI18n("Right"), null, false, null));
 
             layout.Add(toolbar, 1, 0);
 

@@ -153,7 +153,7 @@ namespace Zenranix.Modeler.Controls.Demo
             var cornerRadiusSlider = new SliderAndTextControl(150, (int)targetButton.CornerRadius.TopLeft);
             cornerRadiusSlider.ValueChanged += (object sender, EventArgs args) =>
             {
-                targetButton.CornerRadius = (CornerRadiusF)(float)cornerRadiusSlider.Value;
+                targetButton.CornerRadius = (CornerRadiusF)cornerRadiusSlider.Value;
             };
 
             var buttonTextBox = new TextBox

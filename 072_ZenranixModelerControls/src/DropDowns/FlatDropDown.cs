@@ -29,8 +29,8 @@ namespace Zenranix.Modeler.Controls.DropDowns
         /// </summary>
         public new Color BackgroundColor
         {
-            get => ((Control.IHandler)Handler).BackgroundColor;
-            set => ((Control.IHandler)Handler).BackgroundColor = value;
+            get => Handler.BackgroundColor;
+            set => Handler.BackgroundColor = value;
         }
 
         public Color MouseOverBackgroundColor

@@ -82,7 +82,7 @@ namespace Zenranix.Modeler.Controls.Tree
         {
             // The label type is chosen once when the cell is created, so toggling ShowFilter later
             // does not change existing cells.
-            Label label = UseHighlightLabel ? (Label)new HighlightingLabel {Style = "TreeCellLabelStyle"} : new Label{Style = "TreeCellLabelStyle"};
+            Label label = UseHighlightLabel ? new HighlightingLabel { Style = "TreeCellLabelStyle" } : new Label{Style = "TreeCellLabelStyle"};
             label.TextBinding.BindDataContext((TreeGridItem tgi) => GetLabel((MultiImageTreeGridItem) tgi));
             (label as HighlightingLabel)?.HighlightTextBinding.Bind(() => HighlightText);
             return label;

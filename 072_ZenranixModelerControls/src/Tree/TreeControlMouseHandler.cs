@@ -121,7 +121,7 @@ namespace Zenranix.Modeler.Controls.Tree
                 // click on an already selected item keeps it, so the menu acts on all selected
                 // items.
                 if (!viewModel.AllowMultipleSelection || (NoModifier(e) && !treeControl.SelectedItems.Contains(itemUnderMouse)))
-                    treeControl.SelectedItem = (ITreeGridItem) itemUnderMouse;
+                    treeControl.SelectedItem = itemUnderMouse;
                 else
                     TryApplyMultiSelection(e, itemUnderMouse);
                 return;
@@ -141,7 +141,7 @@ namespace Zenranix.Modeler.Controls.Tree
                 if (!treeControl.SelectedItems.Contains(itemUnderMouse))
                 {
                     if (NoModifier(e) || !viewModel.AllowMultipleSelection)
-                        treeControl.SelectedItem = (ITreeGridItem) itemUnderMouse;
+                        treeControl.SelectedItem = itemUnderMouse;
                     else
                         TryApplyMultiSelection(e, itemUnderMouse);
                 }
@@ -155,7 +155,7 @@ namespace Zenranix.Modeler.Controls.Tree
             {
                 var itemUnderMouse = ItemUnderMouse(e);
                 if (NoModifier(e) || !viewModel.AllowMultipleSelection)
-                    treeControl.SelectedItem = (ITreeGridItem) itemUnderMouse;
+                    treeControl.SelectedItem = itemUnderMouse;
                 else
                     TryApplyMultiSelection(e, itemUnderMouse);
             }

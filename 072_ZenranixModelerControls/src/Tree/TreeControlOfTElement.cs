@@ -146,7 +146,7 @@ namespace Zenranix.Modeler.Controls.Tree
 			// Refresh passes RefreshEventArgs so the cache keeps the previous selection instead of
 			// taking the one a reload just cleared.
 			if (e is RefreshEventArgs) return;
-			selectedItemsCache = ((IEnumerable<object>)SelectedItems).Cast<ITreeItemViewModel>().ToList();
+			selectedItemsCache = SelectedItems.Cast<ITreeItemViewModel>().ToList();
 		}
 
 		private void OnCollapsed(object sender, TreeGridViewItemEventArgs e)

@@ -97,11 +97,11 @@ namespace Zenranix.Modeler.Controls.WebBrowser
                         "Web debugging config file was not found at '{0}'".I18n(configFile), ErrorType.FILE_NOT_FOUND));
                 }
 
-                ((IHasWhitelist)_fileSystem).AddAllowedPath(configFile);
+                _fileSystem.AddAllowedPath(configFile);
                 // The path is allowed on the file system only around this read. If ReadAllLines
                 // throws, the removal below is skipped and the path stays allowed.
                 var commandLineFlags = _fileSystem.ReadAllLines(configFile);
-                ((IHasWhitelist)_fileSystem).RemoveAllowedPath(configFile);
+                _fileSystem.RemoveAllowedPath(configFile);
 
                 return NewResult.Ok(commandLineFlags);
             }

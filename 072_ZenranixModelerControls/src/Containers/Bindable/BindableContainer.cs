@@ -52,7 +52,7 @@ namespace Zenranix.Modeler.Controls.Containers.Bindable
         private static INotifyCollectionChanged GetOrCreateCollection(IEnumerable<TItemViewModel> inputCollection)
         {
             return inputCollection as INotifyCollectionChanged
-                ?? (inputCollection == null ? (INotifyCollectionChanged)new ObservableCollection<TItemViewModel>()
+                ?? (inputCollection == null ? new ObservableCollection<TItemViewModel>()
                     : new ObservableCollection<TItemViewModel>(inputCollection));
         }
 
