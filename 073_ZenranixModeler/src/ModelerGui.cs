@@ -523,7 +523,7 @@ namespace Zenranix.Modeler
 
 		public static bool IsUnique(this IAttr attribute)
 		{
-			return attribute.Container.ValidationRules != null && attribute.Container.ValidationRules.Any(r => r.RuleInfo is UniqueRuleInfo && (Identifier)r.AttributeId == (Identifier)attribute.Identifier) || attribute.Type is AutoNumberAttributeType;
+			return attribute.Container.ValidationRules != null && attribute.Container.ValidationRules.Any(r => r.RuleInfo is UniqueRuleInfo && r.AttributeId == attribute.Identifier) || attribute.Type is AutoNumberAttributeType;
 		}
 
 		public static int GetLength(this IAttr attribute)

@@ -68,7 +68,7 @@ namespace Zenranix.Modeler.Common
 			Func<TElement, bool> selectable = null, Func<IReadOnlyList<INode<object>>, TElement> createElement = null) where TElement : class
 		{
 			GeneralSelectorForm<TElement, object> explorer =
-				new GeneralSelectorForm<TElement, object>(title, (IEnumerable<INode<object>>)nodes,
+				new GeneralSelectorForm<TElement, object>(title, nodes,
 					createElement == null ? null : pathNodes => Option.From(createElement(pathNodes)), allowNone, null, null, initialSelection, selectable);
 			DialogUtils.ShowEtoDialog(explorer);
 

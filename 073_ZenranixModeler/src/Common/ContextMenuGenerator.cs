@@ -110,7 +110,7 @@ namespace Zenranix.Modeler.Common
                     {
                         // The cast assumes every IHasMultilineCaption is also an IDocumentObject;
                         // if one is not, the cast throws only after the dialog has been confirmed.
-                        UndoManager.PropDo(((IDocumentObject)hasCaption).GetDocument(), "caption", () => hasCaption.Caption = form.Text);
+                        UndoManager.PropDo(hasCaption.GetDocument(), "caption", () => hasCaption.Caption = form.Text);
                     }
                 }, CAPTION_CATEGORY, shortcutKeys: Eto.Forms.Keys.F2 | Eto.Forms.Keys.Shift);
             });

@@ -17,7 +17,7 @@ namespace Zenranix.Modeler.Common
 			this.Document = document;
 			// A document outside any module is editable; otherwise the module decides. The cast
 			// throws InvalidCastException for a document that is not an IDocumentObject.
-			this.Editable = ((IDocumentObject) document).GetModule() == null ||
+			this.Editable = document.GetModule() == null ||
 			                ((IDocumentObject) document).GetModule().IsEditable;
 		}
 

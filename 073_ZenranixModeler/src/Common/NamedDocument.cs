@@ -56,7 +56,7 @@ namespace Zenranix.Modeler.Common
         public IFolder Container
         {
             get => (IFolder)StorageContainer;
-            set => StorageContainer = (IStorageUnit)value;
+            set => StorageContainer = value;
         }
 
         /// <summary>
@@ -240,7 +240,7 @@ namespace Zenranix.Modeler.Common
         public ICopyable GetCopy()
         {
             // The copy is placed in the same container as this document.
-            return Replicator.MakeCopy((NamedDocument)this, Container, typeof(FolderBase));
+            return Replicator.MakeCopy(this, Container, typeof(FolderBase));
         }
 
         #endregion  

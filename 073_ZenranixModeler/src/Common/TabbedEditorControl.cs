@@ -158,7 +158,7 @@ namespace Zenranix.Modeler.Common {
 	    // GetConnectorNodes may set dataPurpose through ref. With no single connector target, or
 	    // null nodes, the result is NoConnectorData.
 	    var nodes = (this.Selection.GetSingle() as IConnectorTarget)?.GetConnectorNodes(ref dataPurpose);
-	    return nodes != null ? (IConnectorData) new TreeConnectorData(nodes) : new NoConnectorData(dataPurpose);
+	    return nodes != null ? new TreeConnectorData(nodes) : new NoConnectorData(dataPurpose);
 		}
 
 		public virtual bool IsModified {

@@ -91,7 +91,7 @@ namespace Zenranix.Modeler.Common
             return this;
         }
 
-        private string DebuggerDisplay => "Document = " + ((Zenranix.Modeler.Storage.IStorageObject)Document).DebuggerDisplay + ", Identifier = " + Identifier.DebuggerDisplay;
+        private string DebuggerDisplay => "Document = " + Document.DebuggerDisplay + ", Identifier = " + Identifier.DebuggerDisplay;
 
         public bool Equals(Usage other)
         {

@@ -445,7 +445,7 @@ namespace Zenranix.Modeler.Common
                 // The module's domain model is matched in addition to the documents returned by
                 // GetDocuments.
                 MatchDocument(result, module.DomainModel);
-                foreach (INamedDocument document in ((Zenranix.Modeler.Projects.IFolder)module).GetDocuments(true, false))
+                foreach (INamedDocument document in module.GetDocuments(true, false))
                     MatchDocument(result, document);
             }
             return result;
@@ -569,7 +569,7 @@ namespace Zenranix.Modeler.Common
             {
                 // The predicate accepts every document. Exclusion is tested separately below, so
                 // only excluded ones are added.
-                foreach (INamedDocument document in Zenranix.Modeler.Projects.FolderUtil.GetDocuments((Zenranix.Modeler.Projects.IFolder)module, p => true, true))
+                foreach (INamedDocument document in Zenranix.Modeler.Projects.FolderUtil.GetDocuments(module, p => true, true))
                 {
                     if (document.Excluded)
                         result.Add(document);

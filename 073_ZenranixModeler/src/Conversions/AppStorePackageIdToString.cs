@@ -25,15 +25,15 @@ namespace Zenranix.Modeler.Conversions
         {
             // Modules that already have a text id are skipped, so running this again changes
             // nothing.
-            foreach (var module in project.GetModules(ModuleTypeFilter.Source, AppStoreModuleFilter.Both).Where(m => ((IFromAppStore)m).FromAppStore
+            foreach (var module in project.GetModules(ModuleTypeFilter.Source, AppStoreModuleFilter.Both).Where(m => m.FromAppStore
                 && string.IsNullOrEmpty(((IFromAppStore)m).AppStorePackageId)))
             {
-                int oldPackageId = ((IFromAppStore)module).OldAppStorePackageId;
+                int oldPackageId = module.OldAppStorePackageId;
                 // Zero is treated as having no old id, and the text id stays empty. For example,
                 // 1234 becomes "1234".
                 if (oldPackageId != 0)
                 {
-                    ((IFromAppStore)module).AppStorePackageId = oldPackageId.ToString();
+                    module.AppStorePackageId = oldPackageId.ToString();
                 }
             }
         }

@@ -24,7 +24,7 @@ namespace Zenranix.Modeler.Conversions
 
         public override void Convert(IProject project)
         {
-            foreach (var remoteEntitySource in ((IStorageObject)project).GetAllStorageObjects<RemoteEntitySourceDocument>())
+            foreach (var remoteEntitySource in project.GetAllStorageObjects<RemoteEntitySourceDocument>())
             {
                 // BUG 222820
                 // In 1.0.14 we mistakingly used 'UNKNOWN ENTITY SET NAME' as a string instead of None. 

@@ -25,7 +25,7 @@ namespace Zenranix.Modeler.Conversions
 
         public override void Convert(IProject project)
         {
-           foreach (var text in ((IStorageObject)project).GetAllStorageObjects<Text>())
+           foreach (var text in project.GetAllStorageObjects<Text>())
            {
                 // A new set for each text, so language codes are only compared within one text.
                 var seen = new HashSet<string>();

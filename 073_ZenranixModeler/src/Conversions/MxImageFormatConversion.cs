@@ -21,7 +21,7 @@ namespace Zenranix.Modeler.Conversions
 
         public override void Convert(IProject project)
         {
-            foreach (var image in ((IStorageObject)project).GetAllStorageObjects<MxImage>())
+            foreach (var image in project.GetAllStorageObjects<MxImage>())
             {
                 if (image.ImageFormat == MxImage.DEFAULT_IMAGE_FORMAT && image.ImageData != null)
                 {

@@ -32,7 +32,7 @@ namespace Zenranix.Modeler.Dependencies
         public IEnumerable<string> GetDependencyCandidates(IModule module)
         {
             // The cast throws for a module that does not implement IHasContext.
-            IProject project = ((IHasContext)module).GetProject();
+            IProject project = module.GetProject();
 
             //Files according to plugins
             string projectDir = project.ProjectDir;

@@ -29,7 +29,7 @@ namespace Zenranix.Modeler.Deployment
         {
             var process = new Process(title, allowCancel);
             return devSettingsProvider.IsDevModeEnabled
-                ? (IProcess)process
+                ? process
                 : new FileIOExceptionHandlingProcess(process, dialogs);
         }
     }

@@ -63,7 +63,7 @@ namespace Zenranix.Modeler.DomainModels
 			{
 				if (GetModule()?.ModuleSettings.ExportLevel == ModuleExportLevel.Protected)
 				{
-					IHasExportLevel? hasExportLevel = (IHasExportLevel)Container;
+					IHasExportLevel? hasExportLevel = Container;
 					if (hasExportLevel == null || hasExportLevel.ExportLevel != ExportLevel.Hidden)
 					{
 						return ExportLevelStorage;

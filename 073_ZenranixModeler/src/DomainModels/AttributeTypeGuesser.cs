@@ -80,7 +80,7 @@ namespace Zenranix.Modeler.DomainModels
             if (maxSameTypesGroup != null)
             {
                 var attr = maxSameTypesGroup.First();
-                var type = ((object) attr.Type).GetType();
+                var type = attr.Type.GetType();
                 // An enumeration id is carried only for enumeration types and is null otherwise.
                 var enumId = (attr.Type as EnumerationAttributeType)?.EnumerationId;
                 output = new GuessTypeResult(type, enumId);

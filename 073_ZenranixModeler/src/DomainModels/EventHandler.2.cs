@@ -79,10 +79,10 @@ namespace Zenranix.Modeler.DomainModels
                 .At(microflow)
                 .AddTasks(registry =>
                 {
-                    Result<Action> passEventObjectQuickFix = Result.Success((Action) (() =>
+                    Result<Action> passEventObjectQuickFix = Result.Success(() =>
                     {
                         UndoManager.PropDo(this, "pass event object", () => PassEventObject = !PassEventObject);
-                    }));
+                    });
                     registry.RegisterAction(PassEventObject ? "Do not pass event object" : "Pass event object", passEventObjectQuickFix);
                 });
         }

@@ -94,7 +94,7 @@ namespace Zenranix.Modeler.DomainModels
         {
             // The name-sync check runs before the OQL version check, so it is reported even when
             // the early return below fires.
-            if ((Identifier)SourceDocumentId != null && Container.Name != SourceDocumentId.Name)
+            if (SourceDocumentId != null && Container.Name != SourceDocumentId.Name)
             {
                 problems.AddError(ProblemDescriptions.CE6784__OQL_ENTITY_NAME_OUT_OF_SYNC)
                     .At(this)

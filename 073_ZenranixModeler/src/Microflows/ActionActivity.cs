@@ -274,7 +274,7 @@ namespace Zenranix.Modeler.Microflows
 					if (incomingSequenceFlows[0] != seqFlow)
 						return false;
 				// restrict different document-level
-				if (((IDocumentObject<IMicroflowObjectCollection>)seqFlow.Origin).Container != this.Container)
+				if (seqFlow.Origin.Container != this.Container)
 					return false;
 				// Two incoming flows from the same origin are never allowed.
 				foreach (var sf in incomingSequenceFlows)
@@ -313,7 +313,7 @@ namespace Zenranix.Modeler.Microflows
 			else
 			{
 				// restrict different document-level
-				if (((IDocumentObject<IMicroflowObjectCollection>)seqFlow.Destination).Container != this.Container)
+				if (seqFlow.Destination.Container != this.Container)
 					return false;
 				
 				// A new flow needs free room (count below the limit). A flow that already belongs

@@ -23,7 +23,7 @@ namespace Zenranix.Modeler.Microflows
         {
             // Must run first, because the controls used below are created here.
             this.InitializeComponent();
-            this.btnHelp.Image = (System.Drawing.Image) Icons.Help;
+            this.btnHelp.Image = Icons.Help;
             MicroflowExpressionLanguage language = new MicroflowExpressionLanguage(context);
             string expectedTypes = language.ExpectedTypes;
             bool hasExpectedTypes = !string.IsNullOrEmpty(expectedTypes);

@@ -119,7 +119,7 @@ namespace Zenranix.Modeler.Microflows
 				// Anything that is not an expression condition is shown as Rule.
 				groupBoxSpec.AddRadioButtonsEnum<ExclusiveSplitType>("Decision Type").Get(() => (!(Element.SplitCondition is ExpressionSplitCondition)) ? ExclusiveSplitType.Rule : ExclusiveSplitType.Expression).Set(delegate(ExclusiveSplitType t)
 				{
-					Element.SplitCondition = ((t != ExclusiveSplitType.Expression) ? ((SplitCondition)ruleSplitCondition) : ((SplitCondition)expressionSplitCondition));
+					Element.SplitCondition = ((t != ExclusiveSplitType.Expression) ? ruleSplitCondition : expressionSplitCondition);
 				});
 			}
 			groupBoxSpec.AddComboBoxEnum<ErrorHandlingType>("Error handling type", Element.GetAllowedErrorHandlingTypes().ToList()).Target(Target.ToolWindow).Get(() => Element.ErrorHandlingType).Set(delegate(ErrorHandlingType v)

@@ -598,7 +598,7 @@ namespace Zenranix.Modeler.Microflows
 		public override void Check(IProblems problems)
 		{
 			base.Check(problems);
-			if (!((System.Collections.Generic.IEnumerable<DataTypeKind>)this.GetAllowedReturnTypes()).Contains<DataTypeKind>(this.ReturnType.Kind))
+			if (!this.GetAllowedReturnTypes().Contains<DataTypeKind>(this.ReturnType.Kind))
 			{
 				problems.AddError(ProblemDescriptions.CE0103__RETURN_TYPE_SHOULD_BE_ONE_OF_FOLLOWING_TYPES(StringUtil.CommasAnd(this.GetAllowedReturnTypes().Select<DataTypeKind, string>(new Func<DataTypeKind, string>(EnumUtil.GetCaption<DataTypeKind>)), " or "))).At(this);
 			}

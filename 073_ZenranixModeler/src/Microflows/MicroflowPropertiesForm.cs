@@ -125,7 +125,7 @@ namespace Zenranix.Modeler.Microflows
         {
             // The error handler must be a microflow with no parameters; the empty list and
             // DataType.Void make up the signature passed to the selector.
-            return CommonSelectors.SelectMicroflow((IDocumentObject)microflow, current, new List<NameAndType>(), DataType.Void, ModuleCategory.SystemAndAppStoreAndUser);
+            return CommonSelectors.SelectMicroflow(microflow, current, new List<NameAndType>(), DataType.Void, ModuleCategory.SystemAndAppStoreAndUser);
         }
 
         private void OpenUserRolesSelector()

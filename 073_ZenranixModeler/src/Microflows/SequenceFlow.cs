@@ -462,7 +462,7 @@ namespace Zenranix.Modeler.Microflows
                     // is shown instead.
                     var values = split.GetCaseValues().Select(value => new ActionMenuItemModel(value.ToString(), () => CaseValue = value)).ToList();
                     items.Add(values.Count != 0
-                        ? (MenuItemModel)new SubMenuItemModel("Condition value", values)
+                        ? new SubMenuItemModel("Condition value", values)
                         : new MenuItemModel("Condition value") { Enabled = false, ToolTip = "Please set the split condition first." });
                 }
             }

@@ -32,12 +32,12 @@ public class TemplateFormPart
 
         if (useEto)
         {
-            group.AddGrid("Parameters", () => template.Parameters, (Action<IEtoGridConfig<TemplateParameter>>)InitParameterEtoGrid, height: 137).ShowLabel(true);
+            group.AddGrid("Parameters", () => template.Parameters, InitParameterEtoGrid, height: 137).ShowLabel(true);
         }
         else
         {
             // The built UI framework has only the Eto grid.
-            group.AddGrid("Parameters", () => template.Parameters, (Action<IEtoGridConfig<TemplateParameter>>)InitParameterEtoGrid, height: 137).ShowLabel(true);
+            group.AddGrid("Parameters", () => template.Parameters, InitParameterEtoGrid, height: 137).ShowLabel(true);
         }
     }
 

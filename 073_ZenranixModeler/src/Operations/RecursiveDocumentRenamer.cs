@@ -14,7 +14,7 @@ namespace Zenranix.Modeler.Operations
 			Postprocessor.PostprocessElementTreeStatic(document);
 			// The identifier after renaming; every reference to the old identifier is rewritten to
 			// this one.
-			Identifier identifier = ((IIdentifiable)document).Identifier;
+			Identifier identifier = document.Identifier;
 			Usages usages = Usages.Collect(document);
 			// Only usages inside this document are renamed.
 			Renamer.ApplyRenames(ListUtil.New<IdentifierRename>(new IdentifierRename[] { new IdentifierRename(oldIdentifier, identifier) }), usages.GetAllUsages());

@@ -156,7 +156,7 @@ namespace Zenranix.Modeler.Operations
 
         private void Rename(IProject project, Identifier oldIdentifier, Identifier newIdentifier, Action renameCode, bool raiseStructureChanged)
         {
-            Rename(project, (IList<IdentifierRename>)ListUtil.New(new IdentifierRename(oldIdentifier, newIdentifier)), renameCode, true, raiseStructureChanged);
+            Rename(project, ListUtil.New(new IdentifierRename(oldIdentifier, newIdentifier)), renameCode, true, raiseStructureChanged);
         }
 
         /// <summary>

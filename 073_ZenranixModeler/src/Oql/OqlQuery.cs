@@ -181,7 +181,7 @@ namespace Zenranix.Modeler.Oql
 		{
 			if (column is EmptySelectColumn)
 			{
-				return (string)null!;
+				return null!;
 			}
 
 			// A column with no simple name is accepted only when it is an association.
@@ -193,7 +193,7 @@ namespace Zenranix.Modeler.Oql
 			// Missing or dotted aliases are not validated as names.
 			if (column.Alias == null || column.Alias.Contains('.'))
 			{
-				return (string)null!;
+				return null!;
 			}
 
 			var result = NameUtil.IsValidName(NameConfig.StrictMaxLength255, column.Alias!);

@@ -40,7 +40,7 @@ namespace Zenranix.Modeler.Projects
 			}
 			set
 			{
-				base.StorageContainer = (IStorageUnit) value;
+				base.StorageContainer = value;
 			}
 		}
 

@@ -431,7 +431,7 @@ namespace Zenranix.Modeler.Projects
         /// </summary>
         public IReadOnlyList<IModule> GetOrderedModules(ModuleTypeFilter moduleTypeFilter, AppStoreModuleFilter appStoreModuleFilter = AppStoreModuleFilter.Both)
         {
-            var (partitionTrue, partitionFalse) = GetModules(moduleTypeFilter, appStoreModuleFilter).Partition(m => ((IFromAppStore)m).FromAppStore);
+            var (partitionTrue, partitionFalse) = GetModules(moduleTypeFilter, appStoreModuleFilter).Partition(m => m.FromAppStore);
             IReadOnlyList<IModule> moduleAppStoreModules = partitionTrue.ToList();
             return partitionFalse
                 .OrderBy(m => m.Type != ModuleType.System)
@@ -468,9 +468,9 @@ namespace Zenranix.Modeler.Projects
             {
                 switch (appStoreModuleFilter) {
                     case AppStoreModuleFilter.FromAppStore:
-                        return ((IFromAppStore)m).FromAppStore;
+                        return m.FromAppStore;
                     case AppStoreModuleFilter.NotFromAppStore:
-                        return !((IFromAppStore)m).FromAppStore;
+                        return !m.FromAppStore;
                     case AppStoreModuleFilter.Both:
                         return true;
                     default:

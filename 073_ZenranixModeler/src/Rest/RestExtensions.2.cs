@@ -15,7 +15,7 @@ namespace Zenranix.Modeler.Rest
             string errorMessage = string.IsNullOrEmpty(response.ErrorMessage) ? "" : $"{Environment.NewLine}Error: {response.ErrorMessage}";
             string fromMessage = string.IsNullOrEmpty(fromString) ? "" : $"{Environment.NewLine}From: '{fromString}'";
             // A status of 0 means no HTTP status was received, so that part is left out.
-            string statusMessage = (int)response.StatusCode == 0 ? "" : $"{Environment.NewLine}Response status: {response.StatusCode}";
+            string statusMessage = response.StatusCode == 0 ? "" : $"{Environment.NewLine}Response status: {response.StatusCode}";
 
             return $"{errorMessage}{fromMessage}{statusMessage}";
         }

@@ -33,7 +33,7 @@ namespace Zenranix.Modeler.Security
         public IModule Container
         {
             get => (IModule)this.StorageContainer;
-            set => this.StorageContainer = (IStorageUnit)value;
+            set => this.StorageContainer = value;
         }
 
         [ModelProperty("ModuleRoles", RetentionType.Save, SdkName = "moduleRoles", IsPublic = true, Mergeable = true)]

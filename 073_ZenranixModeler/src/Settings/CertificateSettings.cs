@@ -88,7 +88,7 @@ namespace Zenranix.Modeler.Settings
             grp.AddLabel("Certificates are used to connect to web services over HTTPS. Certificates you add here are only used when running locally from Zenranix Studio Pro or from Eclipse.");
             // The grid reads Certificates through a delegate, so it re-reads the live list on each
             // refresh.
-            grp.AddGrid(TAB_NAME, () => (IEnumerable<ICertificate>)certificateSettings.Certificates, InitCertificatesGrid, 160)
+            grp.AddGrid(TAB_NAME, () => certificateSettings.Certificates, InitCertificatesGrid, 160)
                 .Resizable();
         }
 

@@ -264,7 +264,7 @@ namespace Zenranix.Modeler.Settings
 		{
 			var form = new CustomSettingForm(customSetting);
 			var title = $"{verb} Custom Setting";
-			return FormSpecUtil.ShowDialogInTransaction((IFormObject)form, form.Element, "edit custom setting", title, "", 250);
+			return FormSpecUtil.ShowDialogInTransaction(form, form.Element, "edit custom setting", title, "", 250);
 		}
 
 		private void DeleteCustomSetting(CustomSetting customSetting)

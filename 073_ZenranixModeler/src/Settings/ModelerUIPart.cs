@@ -129,7 +129,7 @@ namespace Zenranix.Modeler.Settings
             {
                 // The container is cast to IHasContext without a check, so this part needs a
                 // settings container that provides a project context.
-                IProject project = ((IHasContext)modelerProjectSettings.Container).GetProject();
+                IProject project = modelerProjectSettings.Container.GetProject();
                 IEnumerable<Tuple<string, ActionActivityColor>> enumerable = from c in list
                                                                              select Tuple.Create(c.ActionTypeQualifiedName, c.Color);
                 colorManager.SetDefaultColors(enumerable, project);

@@ -34,7 +34,7 @@ namespace Zenranix.Modeler.Suppressions
         {
             bool fileExported = false;
 
-            ((IHasWhitelist)fileSystem).WithAllowedPath(path, () =>
+            fileSystem.WithAllowedPath(path, () =>
             {
                 try
                 {
@@ -63,7 +63,7 @@ namespace Zenranix.Modeler.Suppressions
             try
             {
                 var text = string.Empty;
-                ((IHasWhitelist)fileSystem).WithAllowedPath(path, () => text = fileSystem.ReadAllText(path));
+                fileSystem.WithAllowedPath(path, () => text = fileSystem.ReadAllText(path));
                 var suppressionRules = projectUserSettingsManager.DeserializePart<SuppressionRules>(text);
                 // A stored version of 2 is cleared to null; any other value passes through
                 // unchanged.

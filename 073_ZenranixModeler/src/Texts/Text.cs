@@ -183,7 +183,7 @@ namespace Zenranix.Modeler.Texts
         public Text SetEnglishAndDefault(string text)
         {
             Set("en_US", text);
-            Set(((Projects.IHasContext)Container).GetProject().Settings.LanguageSettings.DefaultLanguageCode, text);
+            Set(Container.GetProject().Settings.LanguageSettings.DefaultLanguageCode, text);
             return this;
         }
 

@@ -198,18 +198,18 @@ public abstract class ParsedUrlContainer
             problems.AddError(ProblemDescriptions.CE0899__URL_MUST_NOT_START_WITH_SLASH).AtProperty(this.UrlContainer, "URL");
         }
 
-        foreach (var missingParameter in this.MissingParameters(((ICallableDocument)UrlContainer).GetParameters(),
+        foreach (var missingParameter in this.MissingParameters(UrlContainer.GetParameters(),
                      GetQueryStringParameters().Select(p => p.Name)))
         {
             problems.AddError(ProblemDescriptions.CE5601__URL_MISSES_PARAMETER(ContainerType, missingParameter.Name)).AtProperty(UrlContainer, "URL");
         }
 
-        foreach (var duplicateName in this.DuplicateParameters(((ICallableDocument)UrlContainer).GetParameters()))
+        foreach (var duplicateName in this.DuplicateParameters(UrlContainer.GetParameters()))
         {
             problems.AddError(ProblemDescriptions.CE5604__ONLY_ONE_URL_PARAMETER_PER_CONTAINER_PARAMETER(ContainerType, duplicateName.Name)).AtProperty(UrlContainer, "URL");
         }
 
-        foreach (var npeParameter in this.NpeParameters(((ICallableDocument)UrlContainer).GetParameters()))
+        foreach (var npeParameter in this.NpeParameters(UrlContainer.GetParameters()))
         {
             problems.AddError(ProblemDescriptions.CE5605__ONLY_PERSISTABLE_ENTITIES_CAN_BE_USED_IN_AN_URL(npeParameter.Type.EntityId.FullName)).AtProperty(UrlContainer, "URL");
         }

@@ -328,7 +328,7 @@ public static class ParsedUrlContainerExtensions
     {
         return self.ParsedUrl.OfType<ParameterAttributeRouteSegment>()
             .Where(p => !ParsedUrlContainer.AllowedTypes.Contains(p.Attribute.Type.GetDataType().Kind))
-            .Select(p => (IAttr)p.Attribute)
+            .Select(p => p.Attribute)
             .ToList();
     }
 
@@ -337,7 +337,7 @@ public static class ParsedUrlContainerExtensions
         return self.ParsedUrl
             .OfType<PrimitiveParameterRouteSegment>()
             .Where(p => !ParsedUrlContainer.AllowedTypes.Contains(p.UrlParameter.Type.Kind))
-            .Select(p => (ICallableDocumentParameter)p.UrlParameter)
+            .Select(p => p.UrlParameter)
             .ToList();
     }
 
@@ -346,7 +346,7 @@ public static class ParsedUrlContainerExtensions
         // One entry per route segment, so a name bound twice in the route appears twice.
         return self.ParsedUrl.OfType<IParameterRouteSegment>()
             .Where(pr => queryParameters.Contains(pr.UrlParameter.Name))
-            .Select(pr => (ICallableDocumentParameter)pr.UrlParameter)
+            .Select(pr => pr.UrlParameter)
             .ToList();
     }
 }

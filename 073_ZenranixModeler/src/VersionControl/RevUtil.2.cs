@@ -80,7 +80,7 @@ namespace Zenranix.Modeler.VersionControl
                 throw new ArgumentException("revStatusKind must be either TreeConflicted or ContentsConflicted");
             // A tree conflict counts when the conflict value is not zero. A contents conflict
             // counts when the unit has at least one entry in its conflict collection.
-            return revStatusKind == ProjectStatusKind.TreeConflicted ? (int)unit.TreeConflict != 0 : unit.ContentsConflicts.Count != 0;
+            return revStatusKind == ProjectStatusKind.TreeConflicted ? unit.TreeConflict != 0 : unit.ContentsConflicts.Count != 0;
         }
 
         public void ResolveProjectFileIfNoConflicts()

@@ -116,7 +116,7 @@ namespace Zenranix.Modeler.Analytics.ApplicationEvents
 
 			public string EventType => applicationEvent.ApplicationEventType;
 
-			public Dictionary<string, string?> ToDictionary() => applicationEvent.ToDictionary().ToDictionary(kv => kv.Key, kv => (string?)kv.Value);
+			public Dictionary<string, string?> ToDictionary() => applicationEvent.ToDictionary().ToDictionary(kv => kv.Key, kv => kv.Value);
 		}
 	}
 }

@@ -126,7 +126,7 @@ internal class AttributeAndEntityPathConfigToTree
 
 	private IEnumerable<INode> GetSpecializationSubNodes(IEntity rootEntity, EntityPath pathSoFar, IAssociation association, IEntity nextEntity, EntityPath selectedPath)
 	{
-		return ResolveCache.Instance.WithCache<IList<INode>>((IProject)null, () =>
+		return ResolveCache.Instance.WithCache<IList<INode>>(null, () =>
 		{
 			IList<INode> list = new List<INode>();
 			List<IEntity> entityWithCtxt = nextEntity.SortedSpecializationsIncludingSelf();

@@ -20,7 +20,7 @@ namespace Zenranix.Modeler.DomainModels.Paths;
 public abstract class EntityPath : IPath, IComparable<EntityPath>
 {
 	[OldStyle("Cast to StepsEntityPath instead")]
-	public IList<EntityPathStep> Steps => ObjectUtil.Apply(this as StepsEntityPath, (StepsEntityPath sep) => sep.Steps, (IList<EntityPathStep>)ListUtil.New<EntityPathStep>());
+	public IList<EntityPathStep> Steps => ObjectUtil.Apply(this as StepsEntityPath, (StepsEntityPath sep) => sep.Steps, ListUtil.New<EntityPathStep>());
 
 	public abstract bool HasSteps { get; }
 

@@ -46,7 +46,7 @@ namespace Zenranix.Modeler.Microflows.Actions
 			{
 				// The node is replaced only when the dialog closes with OK; cancelling keeps the
 				// previous expression.
-				if (((System.Windows.Forms.Form)editExpressionForm).ShowDialog() == System.Windows.Forms.DialogResult.OK)
+				if (editExpressionForm.ShowDialog() == System.Windows.Forms.DialogResult.OK)
 				{
 					Element.Node = editExpressionForm.Expression;
 				}

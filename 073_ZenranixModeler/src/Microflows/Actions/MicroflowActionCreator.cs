@@ -24,6 +24,6 @@ public abstract class MicroflowActionCreator<TDocumentType, TActionType> : IMicr
 	{
 		// The cast throws InvalidCastException when obj is not a TDocumentType, so callers check
 		// CanCreate first.
-		return (MicroflowAction) CreateAction(container, (TDocumentType) obj);
+		return CreateAction(container, (TDocumentType)obj);
 	}
 }

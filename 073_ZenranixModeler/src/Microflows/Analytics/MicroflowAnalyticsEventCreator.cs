@@ -13,17 +13,17 @@ namespace Zenranix.Modeler.Microflows.Analytics
 		{
 			// Requires the object to be a document object and a storage object; the casts throw
 			// otherwise.
-			string documentType = GetModelName(((IDocumentObject)microflowObject).GetDocument());
+			string documentType = GetModelName(microflowObject.GetDocument());
 
 			if (microflowObject is ActionActivity actionActivity)
 			{
 				var actionType = GetActionActivityActionType(actionActivity);
 
 				// Action activities also report the model name of their action type.
-				return new MicroflowActionActivityCreatedAnalyticsEvent(((IStorageObject)microflowObject).ID.ToString(), GetModelName(microflowObject), actionType, documentType);
+				return new MicroflowActionActivityCreatedAnalyticsEvent(microflowObject.ID.ToString(), GetModelName(microflowObject), actionType, documentType);
 			}
 			
-			return new MicroflowObjectCreatedAnalyticsEvent(((IStorageObject)microflowObject).ID.ToString(), GetModelName(microflowObject), documentType);
+			return new MicroflowObjectCreatedAnalyticsEvent(microflowObject.ID.ToString(), GetModelName(microflowObject), documentType);
 		}
 
 		public IAnalyticsEvent GetDeleteAnalyticsEvent(System.Guid deletedObjectId, IDocument containingDocument)

@@ -316,7 +316,7 @@ namespace Zenranix.Modeler.Microflows.Debugger
                 default:
                     // Unknown types still display, with the quoted type name and the whole JSON
                     // object as the value.
-                    return new SimpleValue(svType, name, "\"" + typeKind + "\"", ((JToken)valueObj).ToString(Formatting.None));
+                    return new SimpleValue(svType, name, "\"" + typeKind + "\"", valueObj.ToString(Formatting.None));
             }
         }
 

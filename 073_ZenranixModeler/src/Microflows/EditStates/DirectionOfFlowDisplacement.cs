@@ -18,7 +18,7 @@ namespace Zenranix.Modeler.Microflows.EditStates
 			var slope = float.MaxValue;
 			if (origin.X != destination.X)
 			{
-				slope = ((float)origin.Y - (float)destination.Y) / ((float)origin.X - (float)destination.X);
+				slope = (origin.Y - (float)destination.Y) / (origin.X - (float)destination.X);
 			}
 
 			// Flows steeper than 45 degrees push vertically, others horizontally. An exact 45

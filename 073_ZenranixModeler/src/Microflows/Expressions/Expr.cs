@@ -108,8 +108,8 @@ namespace Zenranix.Modeler.Microflows.Expressions {
 		}
 
 		public override DataType Check(IHasContext context, ErrorCollection errors, TextRange range, IList<Expr> arguments, IList<DataType> argumentTypes) {
-			var argumentExpression1 = (Expr)arguments[0];
-			var argumentExpression2 = (Expr)arguments[1];
+			var argumentExpression1 = arguments[0];
+			var argumentExpression2 = arguments[1];
 			var argumentType1 = argumentTypes[0];
 			var argumentType2 = argumentTypes[1];
 			// This runs before the binary check because the contents attribute is itself binary;

@@ -281,7 +281,7 @@ public class MicroflowExpressionParser : Parser
             // first token to the last consumed token. For example, "1 + 2" starting at line 1,
             // column 0 gives length 5. Nested rules often return the same Expr object, so the
             // outermost rule that sets Range wins for that object.
-            retval.result.Range = new TextRange(((IToken)retval.Start).Line, ((IToken)retval.Start).CharPositionInLine, input.ToString(retval.Start, input.LT(-1)).Length);
+            retval.result.Range = new TextRange(retval.Start.Line, retval.Start.CharPositionInLine, input.ToString(retval.Start, input.LT(-1)).Length);
         }
         catch (RecognitionException re) 
     	{
@@ -340,7 +340,7 @@ public class MicroflowExpressionParser : Parser
             	// an unparenthesised if cannot appear as the condition.
             	retval.result = new IfExpr(c != null ? c.result : default(Expr), t != null ? t.result : default(Expr), e != null ? e.result : default(Expr));
             	retval.Stop = input.LT(-1);
-            	retval.result.Range = new TextRange(((IToken)retval.Start).Line, ((IToken)retval.Start).CharPositionInLine, input.ToString(retval.Start, input.LT(-1)).Length);
+            	retval.result.Range = new TextRange(retval.Start.Line, retval.Start.CharPositionInLine, input.ToString(retval.Start, input.LT(-1)).Length);
 
             }
 
@@ -412,7 +412,7 @@ public class MicroflowExpressionParser : Parser
             			    	// The range is recomputed after each iteration so it always spans
             			    	// from the first operand to the latest one. With no "or", the
             			    	// operand keeps the range it was given by its own rule.
-            			    	retval.result.Range = new TextRange(((IToken)retval.Start).Line, ((IToken)retval.Start).CharPositionInLine, input.ToString(retval.Start, input.LT(-1)).Length);
+            			    	retval.result.Range = new TextRange(retval.Start.Line, retval.Start.CharPositionInLine, input.ToString(retval.Start, input.LT(-1)).Length);
 
             			    }
             			    break;
@@ -493,7 +493,7 @@ public class MicroflowExpressionParser : Parser
             			    	// Built in the same left-nested way as "or", and it binds tighter:
             			    	// "a or b and c" becomes or(a, and(b, c)).
             			    	retval.result = new FunctionCallExpr("and", new Expr[] {retval.result, e2 != null ? e2.result : default(Expr)});
-            			    	retval.result.Range = new TextRange(((IToken)retval.Start).Line, ((IToken)retval.Start).CharPositionInLine, input.ToString(retval.Start, input.LT(-1)).Length);
+            			    	retval.result.Range = new TextRange(retval.Start.Line, retval.Start.CharPositionInLine, input.ToString(retval.Start, input.LT(-1)).Length);
 
             			    }
             			    break;
@@ -565,7 +565,7 @@ public class MicroflowExpressionParser : Parser
             	    case 1 :
             	        // Parser/MicroflowExpression.g:121:7: (op= '=' | op= '!=' ) e2= relationalExpr
             	        {
-            	        	op = (IToken)input.LT(1);
+            	        	op = input.LT(1);
             	        	if ( (input.LA(1) >= 34 && input.LA(1) <= 35) ) 
             	        	{
             	        	    input.Consume();
@@ -591,7 +591,7 @@ public class MicroflowExpressionParser : Parser
             	}
 
             	retval.Stop = input.LT(-1);
-            	retval.result.Range = new TextRange(((IToken)retval.Start).Line, ((IToken)retval.Start).CharPositionInLine, input.ToString(retval.Start, input.LT(-1)).Length);
+            	retval.result.Range = new TextRange(retval.Start.Line, retval.Start.CharPositionInLine, input.ToString(retval.Start, input.LT(-1)).Length);
             }
 
         }
@@ -650,7 +650,7 @@ public class MicroflowExpressionParser : Parser
             	    case 1 :
             	        // Parser/MicroflowExpression.g:134:7: (op= '<' | op= '>' | op= '<=' | op= '>=' ) e2= additiveExpr
             	        {
-            	        	op = (IToken)input.LT(1);
+            	        	op = input.LT(1);
             	        	if ( (input.LA(1) >= 36 && input.LA(1) <= 39) ) 
             	        	{
             	        	    input.Consume();
@@ -674,7 +674,7 @@ public class MicroflowExpressionParser : Parser
             	}
 
             	retval.Stop = input.LT(-1);
-            	retval.result.Range = new TextRange(((IToken)retval.Start).Line, ((IToken)retval.Start).CharPositionInLine, input.ToString(retval.Start, input.LT(-1)).Length);
+            	retval.result.Range = new TextRange(retval.Start.Line, retval.Start.CharPositionInLine, input.ToString(retval.Start, input.LT(-1)).Length);
             }
 
         }
@@ -737,7 +737,7 @@ public class MicroflowExpressionParser : Parser
             			case 1 :
             			    // Parser/MicroflowExpression.g:147:7: (op= '+' | op= '-' ) e2= multiplicativeExpr
             			    {
-            			    	op = (IToken)input.LT(1);
+            			    	op = input.LT(1);
             			    	if ( (input.LA(1) >= 40 && input.LA(1) <= 41) ) 
             			    	{
             			    	    input.Consume();
@@ -767,7 +767,7 @@ public class MicroflowExpressionParser : Parser
             		;	// Stops C# compiler whining that label 'loop7' has no statements
 
             	retval.Stop = input.LT(-1);
-            	retval.result.Range = new TextRange(((IToken)retval.Start).Line, ((IToken)retval.Start).CharPositionInLine, input.ToString(retval.Start, input.LT(-1)).Length);
+            	retval.result.Range = new TextRange(retval.Start.Line, retval.Start.CharPositionInLine, input.ToString(retval.Start, input.LT(-1)).Length);
             }
 
         }
@@ -830,7 +830,7 @@ public class MicroflowExpressionParser : Parser
             			case 1 :
             			    // Parser/MicroflowExpression.g:159:7: (op= DIV | op= MOD | op= '*' | op= '/' ) e2= unaryExpr
             			    {
-            			    	op = (IToken)input.LT(1);
+            			    	op = input.LT(1);
             			    	if ( (input.LA(1) >= DIV && input.LA(1) <= MOD) || (input.LA(1) >= 42 && input.LA(1) <= 43) ) 
             			    	{
             			    	    input.Consume();
@@ -862,7 +862,7 @@ public class MicroflowExpressionParser : Parser
             		;	// Stops C# compiler whining that label 'loop8' has no statements
 
             	retval.Stop = input.LT(-1);
-            	retval.result.Range = new TextRange(((IToken)retval.Start).Line, ((IToken)retval.Start).CharPositionInLine, input.ToString(retval.Start, input.LT(-1)).Length);
+            	retval.result.Range = new TextRange(retval.Start.Line, retval.Start.CharPositionInLine, input.ToString(retval.Start, input.LT(-1)).Length);
             }
 
         }
@@ -935,7 +935,7 @@ public class MicroflowExpressionParser : Parser
             	retval.Stop = input.LT(-1);
             	// When the expression is negated, the range starts at the '-' token. Otherwise the
             	// operand's own range is written again with the same span.
-            	retval.result.Range = new TextRange(((IToken)retval.Start).Line, ((IToken)retval.Start).CharPositionInLine, input.ToString(retval.Start, input.LT(-1)).Length);
+            	retval.result.Range = new TextRange(retval.Start.Line, retval.Start.CharPositionInLine, input.ToString(retval.Start, input.LT(-1)).Length);
             }
 
         }
@@ -1121,7 +1121,7 @@ public class MicroflowExpressionParser : Parser
 
             }
             retval.Stop = input.LT(-1);
-            retval.result.Range = new TextRange(((IToken)retval.Start).Line, ((IToken)retval.Start).CharPositionInLine, input.ToString(retval.Start, input.LT(-1)).Length);
+            retval.result.Range = new TextRange(retval.Start.Line, retval.Start.CharPositionInLine, input.ToString(retval.Start, input.LT(-1)).Length);
         }
         catch (RecognitionException re) 
     	{
@@ -1255,7 +1255,7 @@ public class MicroflowExpressionParser : Parser
 
             }
             retval.Stop = input.LT(-1);
-            retval.result.Range = new TextRange(((IToken)retval.Start).Line, ((IToken)retval.Start).CharPositionInLine, input.ToString(retval.Start, input.LT(-1)).Length);
+            retval.result.Range = new TextRange(retval.Start.Line, retval.Start.CharPositionInLine, input.ToString(retval.Start, input.LT(-1)).Length);
         }
         catch (RecognitionException re) 
     	{
@@ -1291,7 +1291,7 @@ public class MicroflowExpressionParser : Parser
             	ENUMERATION_VALUE13=(IToken)Match(input,ENUMERATION_VALUE,FOLLOW_ENUMERATION_VALUE_in_enumerationValue881); 
             	retval.result = new EnumerationValueExpr(ENUMERATION_VALUE13);
             	retval.Stop = input.LT(-1);
-            	retval.result.Range = new TextRange(((IToken)retval.Start).Line, ((IToken)retval.Start).CharPositionInLine, input.ToString(retval.Start, input.LT(-1)).Length);
+            	retval.result.Range = new TextRange(retval.Start.Line, retval.Start.CharPositionInLine, input.ToString(retval.Start, input.LT(-1)).Length);
 
             }
 
@@ -1330,7 +1330,7 @@ public class MicroflowExpressionParser : Parser
             	CONSTANT14=(IToken)Match(input,CONSTANT,FOLLOW_CONSTANT_in_constantExpr909); 
             	retval.result = new ConstantExpr(CONSTANT14);
             	retval.Stop = input.LT(-1);
-            	retval.result.Range = new TextRange(((IToken)retval.Start).Line, ((IToken)retval.Start).CharPositionInLine, input.ToString(retval.Start, input.LT(-1)).Length);
+            	retval.result.Range = new TextRange(retval.Start.Line, retval.Start.CharPositionInLine, input.ToString(retval.Start, input.LT(-1)).Length);
 
             }
 
@@ -1374,7 +1374,7 @@ public class MicroflowExpressionParser : Parser
             	         	 retval.result = new RuntimeTokenExpr(RUNTIME_TOKEN15.Text.Substring(2,RUNTIME_TOKEN15.Text.Length - 4));
             	         
             	retval.Stop = input.LT(-1);
-            	retval.result.Range = new TextRange(((IToken)retval.Start).Line, ((IToken)retval.Start).CharPositionInLine, input.ToString(retval.Start, input.LT(-1)).Length);
+            	retval.result.Range = new TextRange(retval.Start.Line, retval.Start.CharPositionInLine, input.ToString(retval.Start, input.LT(-1)).Length);
 
             }
 
@@ -1484,7 +1484,7 @@ public class MicroflowExpressionParser : Parser
 
             	Match(input,45,FOLLOW_45_in_functionCall1047); 
             	retval.Stop = input.LT(-1);
-            	retval.result.Range = new TextRange(((IToken)retval.Start).Line, ((IToken)retval.Start).CharPositionInLine, input.ToString(retval.Start, input.LT(-1)).Length);
+            	retval.result.Range = new TextRange(retval.Start.Line, retval.Start.CharPositionInLine, input.ToString(retval.Start, input.LT(-1)).Length);
 
             }
 
@@ -1557,7 +1557,7 @@ public class MicroflowExpressionParser : Parser
             	        	          // inside or at the end of the member path. That is what lets
             	        	          // completion offer members of this variable while the user
             	        	          // types.
-            	        	          if (IsAfter(member18 != null ? ((IToken)member18.Stop) : null)) {
+            	        	          if (IsAfter(member18 != null ? member18.Stop : null)) {
             	        	            autoCompletion.Pop();
             	        	          }
             	        	        }
@@ -1568,7 +1568,7 @@ public class MicroflowExpressionParser : Parser
             	}
 
             	retval.Stop = input.LT(-1);
-            	retval.result.Range = new TextRange(((IToken)retval.Start).Line, ((IToken)retval.Start).CharPositionInLine, input.ToString(retval.Start, input.LT(-1)).Length);
+            	retval.result.Range = new TextRange(retval.Start.Line, retval.Start.CharPositionInLine, input.ToString(retval.Start, input.LT(-1)).Length);
             }
 
         }
@@ -1723,7 +1723,7 @@ public class MicroflowExpressionParser : Parser
             	IDENTIFIER21=(IToken)Match(input,IDENTIFIER,FOLLOW_IDENTIFIER_in_attribute1255); 
             	retval.result = new AttributeStep(IDENTIFIER21);
             	retval.Stop = input.LT(-1);
-            	retval.result.Range = new TextRange(((IToken)retval.Start).Line, ((IToken)retval.Start).CharPositionInLine, input.ToString(retval.Start, input.LT(-1)).Length);
+            	retval.result.Range = new TextRange(retval.Start.Line, retval.Start.CharPositionInLine, input.ToString(retval.Start, input.LT(-1)).Length);
 
             }
 
@@ -1762,7 +1762,7 @@ public class MicroflowExpressionParser : Parser
             	QUALIFIED_NAME22=(IToken)Match(input,QUALIFIED_NAME,FOLLOW_QUALIFIED_NAME_in_association1283); 
             	retval.result = new AssociationStep(QUALIFIED_NAME22);
             	retval.Stop = input.LT(-1);
-            	retval.result.Range = new TextRange(((IToken)retval.Start).Line, ((IToken)retval.Start).CharPositionInLine, input.ToString(retval.Start, input.LT(-1)).Length);
+            	retval.result.Range = new TextRange(retval.Start.Line, retval.Start.CharPositionInLine, input.ToString(retval.Start, input.LT(-1)).Length);
 
             }
 
@@ -1845,7 +1845,7 @@ public class MicroflowExpressionParser : Parser
             	        	PathStep memberResult = member24 != null ? member24.result : default(PathStep);
             	        	result.Member = memberResult;
             	        	if (autoCompletionEnabled) {
-            	        	          if (IsAfter(member24 != null ? ((IToken)member24.Stop) : null)) {
+            	        	          if (IsAfter(member24 != null ? member24.Stop : null)) {
             	        	            autoCompletion.Pop();
             	        	          }
             	        	        }
@@ -1859,7 +1859,7 @@ public class MicroflowExpressionParser : Parser
             	// attached.
             	retval.result = result;
             	retval.Stop = input.LT(-1);
-            	retval.result.Range = new TextRange(((IToken)retval.Start).Line, ((IToken)retval.Start).CharPositionInLine, input.ToString(retval.Start, input.LT(-1)).Length);
+            	retval.result.Range = new TextRange(retval.Start.Line, retval.Start.CharPositionInLine, input.ToString(retval.Start, input.LT(-1)).Length);
             }
 
         }

@@ -339,7 +339,7 @@ namespace Zenranix.Modeler.Microflows.Loops
     {
       // The copy is placed into the current container and is typed for a MicroflowObjectCollection
       // parent.
-      return Replicator.MakeCopy(this, (IStorageObject)Container, typeof(MicroflowObjectCollection));
+      return Replicator.MakeCopy(this, Container, typeof(MicroflowObjectCollection));
     }
 
     public void RegisterTasks(TaskRegistry registry, ITabbedEditor tabbedEditor, Point location)

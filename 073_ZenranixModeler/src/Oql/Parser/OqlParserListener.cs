@@ -273,7 +273,7 @@ namespace Zenranix.Modeler.Oql.Parser
                     // gives both branches the FromElement type.
                     FromElement fromElement = !context.pathIdentifier().IsValidNode()
                         ? result.GetChild<UnionQuery>()
-                        : (FromElement)new Table(result.GetChild<PathIdentifier>());
+                        : new Table(result.GetChild<PathIdentifier>());
                     if (context.aliasSpec().IsValidNode())
                     {
                         fromElement.Alias = context.aliasSpec().GetText();

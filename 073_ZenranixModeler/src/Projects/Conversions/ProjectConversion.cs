@@ -42,7 +42,7 @@ namespace Zenranix.Modeler.Projects.Conversions
         internal IProject Container
         {
             private get { return (IProject)this.StorageContainer; }
-            set { this.StorageContainer = (IStorageUnit)value; }
+            set { this.StorageContainer = value; }
         }
 
         public override IModule GetModule()

@@ -97,7 +97,7 @@ namespace Zenranix.Modeler.Sharing.Import
 		{
 			byte[] serializedContent = this.GetData(clipboardType);
 
-			UnitContentsLoader loader = new UnitContentsLoader((IDatabaseLog) new DatabaseLog(), Database.TypeCache);
+			UnitContentsLoader loader = new UnitContentsLoader(new DatabaseLog(), Database.TypeCache);
 			var json = ContentsUtil.ParseBson(serializedContent);
 			var jsonArray = (JArray)json["objects"];
 			var files = (JObject)json["files"];
@@ -116,7 +116,7 @@ namespace Zenranix.Modeler.Sharing.Import
 					clonedObjects.ForEach(pair =>
 					{
 						pair.Deconstruct(out var key, out var value);
-						var file = files[((IStorageObject) key).ID.ToString()];
+						var file = files[key.ID.ToString()];
 						if (file != null)
 						{
 							fileMapping.Add((INamedDocument) value, file.Value<byte[]>());
@@ -130,7 +130,7 @@ namespace Zenranix.Modeler.Sharing.Import
 		{
 			byte[] serializedContent = this.GetData(clipboardType);
 
-			UnitContentsLoader loader = new UnitContentsLoader((IDatabaseLog)new DatabaseLog(), Database.TypeCache);
+			UnitContentsLoader loader = new UnitContentsLoader(new DatabaseLog(), Database.TypeCache);
 			var json = ContentsUtil.ParseBson(serializedContent);
 			var jsonArray = (JArray) json["objects"];
 			// Yields one copy when there is exactly one element entry; otherwise the
@@ -143,7 +143,7 @@ namespace Zenranix.Modeler.Sharing.Import
 		{
 			byte[] serializedContent = this.GetData(clipboardType);
 
-			UnitContentsLoader loader = new UnitContentsLoader((IDatabaseLog)new DatabaseLog(), Database.TypeCache);
+			UnitContentsLoader loader = new UnitContentsLoader(new DatabaseLog(), Database.TypeCache);
 			var json = ContentsUtil.ParseBson(serializedContent);
 			var jsonArray = (JArray) json["objects"];
 			try
@@ -163,7 +163,7 @@ namespace Zenranix.Modeler.Sharing.Import
 					// clone map lacks it or holds it twice.
 					Guid id = Guid.Parse(o["elementID"].ToString());
 					Guid clonedElementId =
-						clonedObjects.Where(kvp => ((IStorageObject) kvp.Key).ID == id).Select(kvp => kvp.Value).Cast<IStorageObject>()
+						clonedObjects.Where(kvp => kvp.Key.ID == id).Select(kvp => kvp.Value).Cast<IStorageObject>()
 							.Single().ID;
 					return (newUnit, clonedElementId);
 				}).SingleOrDefaultSafe();
