@@ -115,7 +115,7 @@ namespace Zenranix.Modeler.Core.View.Find
 
         private static IEnumerable<IStorageObject> InitializeObjects(IProject project)
         {
-            List<IStorageObject> allElements = new List<IStorageObject>{(IStorageObject)project};
+            List<IStorageObject> allElements = new List<IStorageObject>{ project };
 
             void AddDocuments(IFolder module)
             {

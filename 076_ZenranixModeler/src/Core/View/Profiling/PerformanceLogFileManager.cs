@@ -73,7 +73,7 @@ namespace Zenranix.Modeler.Core.View.Profiling
             {
                 PerformanceLogFileSession currentSession = null;
                 var regexGroupCollections = new List<GroupCollection>();
-                ((IHasWhitelist)fileSystem).AddAllowedPath(logFileData.LogFilePath);
+                fileSystem.AddAllowedPath(logFileData.LogFilePath);
 
                 foreach (var logLine in ReadAllLogLines(logFileData.LogFilePath))
                 {
@@ -151,7 +151,7 @@ namespace Zenranix.Modeler.Core.View.Profiling
             }
             finally
             {
-                ((IHasWhitelist)fileSystem).RemoveAllowedPath(logFileData.LogFilePath);
+                fileSystem.RemoveAllowedPath(logFileData.LogFilePath);
             }
 
             // Sessions are shown newest first. Sessions without a parseable timestamp get

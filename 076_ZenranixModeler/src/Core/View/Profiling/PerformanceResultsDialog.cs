@@ -337,7 +337,7 @@ internal class PerformanceResultsDialog : DefaultFormSpec
                 var tabs = new string('\t', depth);
                 // Columns are tab-separated and indented one tab per depth; a -1 Id is written as
                 // an empty field, e.g. a child at depth 2 reads "\t\t\t\tDescription\t120".
-                stringBuilder.AppendLine($"{tabs}{(childNode.Id == -1 ? "" : (object)childNode.Id)}\t{childNode.Category}\t{childNode.Description}\t{childNode.Milliseconds}");
+                stringBuilder.AppendLine($"{tabs}{(childNode.Id == -1 ? "" : childNode.Id)}\t{childNode.Category}\t{childNode.Description}\t{childNode.Milliseconds}");
                 addChildren(childNode, depth + 1);
             }
         }

@@ -53,7 +53,7 @@ namespace Zenranix.Modeler.Core.View.XPathConstraints.AutoCompleteBuilders
             foreach (var specialization in otherSide.SortedSpecializationsIncludingSelf())
             {
                 // This cast throws if the grandparent container is not an IFolder.
-                var displayValue = ((IFolder)specialization.Container.Container).Name + "." + specialization.Name;
+                var displayValue = specialization.Container.Container.Name + "." + specialization.Name;
                 items.Add(new AutoCompleteViewModel(displayValue, iconManager.Value.GetIcon(specialization)));
             }
 
