@@ -32,7 +32,7 @@ namespace Zenranix.Modeler.DataStorage.DataSets.Security
 		{
 			// Shown only at CheckEverything and only when the module directly holds at least one
 			// data set.
-			return securityLevel == SecurityLevel.CheckEverything && ((IFolder)module).GetDocuments<DataSet>(false).Any<DataSet>();
+			return securityLevel == SecurityLevel.CheckEverything && module.GetDocuments<DataSet>(false).Any<DataSet>();
 		}
 
 		public IModuleSecurityFormTabPage CreateTabPage(ModuleSecurity moduleSecurity)
@@ -44,7 +44,7 @@ namespace Zenranix.Modeler.DataStorage.DataSets.Security
 		{
 			// Configured once every data set has at least one role entry; a module with no data
 			// sets counts as configured.
-			return ((IFolder)module).GetDocuments<DataSet>(false).All((DataSet d) => d.DataSetAccess.ModuleRoleAccessList.Count > 0);
+			return module.GetDocuments<DataSet>(false).All((DataSet d) => d.DataSetAccess.ModuleRoleAccessList.Count > 0);
 		}
 	}
 }
