@@ -568,7 +568,7 @@ namespace Zenranix.Modeler.Deployment
                 // different instance of the same configuration still gets checked. If the project
                 // has no configurations, activeConfig is null; the loop then never runs, and null
                 // is written back below.
-                if (((IStorageObject)activeConfig).ID == ((IStorageObject)configuration).ID)
+                if (activeConfig.ID == configuration.ID)
                 {
                     configItem.Checked = true;
                 }
@@ -596,8 +596,8 @@ namespace Zenranix.Modeler.Deployment
                 // The selection is stored as the configuration ID string, keyed by project path.
                 // Raising StructureChanged then reaches UpdateLocalRunConfigurations through the
                 // Init subscription, which rebuilds the menu and applies the choice.
-                this.settingsManager.Settings.SetActiveConfigurationID(((DocumentObject<IConfigurationSettings>)c).GetProject().FilePath, ((StorageObject)c).ID.ToString());
-                ((DocumentObject<IConfigurationSettings>)c).GetProject().RaiseStructureChanged();
+                this.settingsManager.Settings.SetActiveConfigurationID(c.GetProject().FilePath, c.ID.ToString());
+                c.GetProject().RaiseStructureChanged();
             }
         }
 
@@ -610,7 +610,7 @@ namespace Zenranix.Modeler.Deployment
 
             // An unknown or missing stored ID falls back to the first configuration. The result is
             // null only when the project has none.
-            return configurations.FirstOrDefault(c => ((IStorageObject)c).ID.ToString() == activeConfigurationID) ?? configurations.FirstOrDefault();
+            return configurations.FirstOrDefault(c => c.ID.ToString() == activeConfigurationID) ?? configurations.FirstOrDefault();
         }
 
         private void OnRuntimeLaunching()

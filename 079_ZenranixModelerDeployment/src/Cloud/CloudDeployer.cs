@@ -57,9 +57,9 @@ namespace Zenranix.Modeler.Deployment.Cloud
     private CloudDeploymentMonitor cloudDeploymentMonitor;
 
     // Starts with an empty handler so raising or forwarding the event never needs a null check.
-    public event Action<DeploymentIdentifier> DeploymentStarted = (Action<DeploymentIdentifier>) (_ => { });
+    public event Action<DeploymentIdentifier> DeploymentStarted = _ => { };
 
-    public event Action<CloudDeploymentResult> DeploymentFinished = (Action<CloudDeploymentResult>) (_ => { });
+    public event Action<CloudDeploymentResult> DeploymentFinished = _ => { };
 
     public Uri CloudPortalUri
     {
@@ -114,7 +114,7 @@ namespace Zenranix.Modeler.Deployment.Cloud
       this.jarDependencyManager = jarDependencyManager;
       // Closing the project stops any running monitor so no result is reported for a project that
       // is gone.
-      projectManager.ProjectClosed += (Action<IProject, bool>) ((_, __) => this.Abort());
+      projectManager.ProjectClosed += (_, __) => this.Abort();
     }
 
     public bool DeployToCloud(IProject project)
@@ -123,11 +123,11 @@ namespace Zenranix.Modeler.Deployment.Cloud
         return false;
       if (!this.signInManager.SignIn(false))
         return false;
-      IApp app = (IApp) null;
+      IApp app = null;
       string sprintrProjectId = this.sprintrProjectManager.GetSprintrProjectID(project.FilePath);
       // When GetAppInfo fails it requests cancellation, so Do returns false and app is not used
       // while still null.
-      if (!this.progressDialog.Do(false, false, (Action<IProgressInfo>) (info => app = this.GetAppInfo(info, sprintrProjectId))))
+      if (!this.progressDialog.Do(false, false, info => app = this.GetAppInfo(info, sprintrProjectId)))
         return false;
       // Mobile2 apps skip the Production security check and instead must have no model errors.
       bool flag = app.AppType == AppType.Mobile2;
@@ -192,7 +192,7 @@ namespace Zenranix.Modeler.Deployment.Cloud
         return false;
       if (!this.jarDependencyManager.IsDisabled)
         return true;
-      string answer = this.dialogs.AskWarning((LocalizableString) "Gradle synchronization is disabled, this means that Java dependencies might not be included in the package. Do you want to continue?", (IList<LocalizableString>) new List<LocalizableString>(2)
+      string answer = this.dialogs.AskWarning((LocalizableString) "Gradle synchronization is disabled, this means that Java dependencies might not be included in the package. Do you want to continue?", new List<LocalizableString>(2)
       {
         (LocalizableString) "Continue",
         (LocalizableString) "Cancel"
@@ -217,7 +217,7 @@ namespace Zenranix.Modeler.Deployment.Cloud
       {
         this.HandleCloudServiceException(ex, (LocalizableString) "An error occurred while requesting information from the cloud");
         info.RequestCancellation();
-        return (IApp) null;
+        return null;
       }
     }
 
@@ -230,7 +230,7 @@ namespace Zenranix.Modeler.Deployment.Cloud
       switch (exception.ErrorType)
       {
         case CloudServiceErrorType.AuthenticationError:
-          this.dialogs.Info((LocalizableString) "An authentication error occurred while communicating with the cloud.", Localizations.I18n("Error message: {0}", (object) exception.Message));
+          this.dialogs.Info((LocalizableString) "An authentication error occurred while communicating with the cloud.", Localizations.I18n("Error message: {0}", exception.Message));
           break;
         case CloudServiceErrorType.KnownError:
           switch (exception.ErrorCode)
@@ -247,7 +247,7 @@ namespace Zenranix.Modeler.Deployment.Cloud
               this.dialogs.Info((LocalizableString) "It was not possible to start your app in the cloud. Please try again later.");
               break;
             default:
-              this.dialogs.Info(Localizations.NotI18n(exception.Message), Localizations.I18n("Error code: {0}", (object) exception.ErrorCode));
+              this.dialogs.Info(Localizations.NotI18n(exception.Message), Localizations.I18n("Error code: {0}", exception.ErrorCode));
               break;
           }
           break;
@@ -273,7 +273,7 @@ namespace Zenranix.Modeler.Deployment.Cloud
       bool flag;
       try
       {
-        flag = this.progressDialog.Do<bool>((LocalizableString) "Checking revision...", (Func<bool>) (() => this.cloudConnector.CanBuildZenranixVersion(commit.Metadata.ModelerVersion)));
+        flag = this.progressDialog.Do<bool>((LocalizableString) "Checking revision...", () => this.cloudConnector.CanBuildZenranixVersion(commit.Metadata.ModelerVersion));
       }
       catch (CloudServiceException ex)
       {
@@ -286,7 +286,7 @@ namespace Zenranix.Modeler.Deployment.Cloud
         // number.
         string version = this.modelerVersionProvider.GetVersion(commit.Metadata.ModelerVersion);
         string productNameByVersion = this.productNameProvider.GetProductNameByVersion(version);
-        this.dialogs.Info(Localizations.I18n("The selected revision was created with {0} version {1}, which cannot be built in the cloud. Please use that {2} version to create the deployment package.", (object) productNameByVersion, (object) version, (object) productNameByVersion));
+        this.dialogs.Info(Localizations.I18n("The selected revision was created with {0} version {1}, which cannot be built in the cloud. Please use that {2} version to create the deployment package.", productNameByVersion, version, productNameByVersion));
         return false;
       }
       return true;
@@ -300,9 +300,9 @@ namespace Zenranix.Modeler.Deployment.Cloud
       string description)
     {
       IProcess forProcess = this.processFactory.Create((LocalizableString) "Deploy to the cloud", true);
-      string jobId = (string) null;
+      string jobId = null;
       // DoBuildMdaInCloud returns null after a cloud error, and it also requests cancellation.
-      forProcess.AddStep((LocalizableString) "Deploy to the cloud", false, (Action<IProgressInfo>) (info => jobId = this.DoBuildMdaInCloud(sprintrProjectId, branch, newVersion, description, info)));
+      forProcess.AddStep((LocalizableString) "Deploy to the cloud", false, info => jobId = this.DoBuildMdaInCloud(sprintrProjectId, branch, newVersion, description, info));
       if (!this.RunProcess(forProcess))
         return false;
       if (app.AppType == AppType.Mobile2)
@@ -332,7 +332,7 @@ namespace Zenranix.Modeler.Deployment.Cloud
       catch (Exception ex)
       {
         LocalizableString message = (LocalizableString) "An error occurred while deploying to the cloud.";
-        this.dialogs.Error(Localizations.I18n("{0} Error message: {1}", (object) message, (object) ex.Message), ex);
+        this.dialogs.Error(Localizations.I18n("{0} Error message: {1}", message, ex.Message), ex);
         return false;
       }
     }
@@ -349,13 +349,13 @@ namespace Zenranix.Modeler.Deployment.Cloud
       {
         // The version is sent as separate parts; for example, version 1.2.3 gives Major 1, Minor 2
         // and Build 3. The revision is sent as a string.
-        return this.cloudConnector.StartDeployment(sprintrProjectId, branch.Name, newVersion.Revision.ToString(), (long) newVersion.Major, (long) newVersion.Minor, (long) newVersion.Build, description);
+        return this.cloudConnector.StartDeployment(sprintrProjectId, branch.Name, newVersion.Revision.ToString(), newVersion.Major, newVersion.Minor, newVersion.Build, description);
       }
       catch (CloudServiceException ex)
       {
         this.HandleCloudServiceException(ex, (LocalizableString) "An error occurred while sending a request for deployment to the cloud");
         info.RequestCancellation();
-        return (string) null;
+        return null;
       }
     }
 

@@ -41,7 +41,7 @@ namespace Zenranix.Modeler.Deployment.Cloud
       // DeploymentStarted is raised before polling begins, on the caller's thread.
       if (deploymentStarted != null)
         deploymentStarted(new DeploymentIdentifier(jobID));
-      this.backgroundExecutor.Execute<CloudDeploymentResult>((Func<CloudDeploymentResult>) (() => this.PollCloud(jobID)), (Action<CloudDeploymentResult>) (result =>
+      this.backgroundExecutor.Execute<CloudDeploymentResult>(() => this.PollCloud(jobID), result =>
       {
         // An aborted poll returns null, so nothing is reported after an abort.
         if (this.aborted)
@@ -50,7 +50,7 @@ namespace Zenranix.Modeler.Deployment.Cloud
         if (deploymentFinished == null)
           return;
         deploymentFinished(result);
-      }), (Action<Exception>) (exception =>
+      }, exception =>
       {
         // CloudServiceException means the status request itself failed, not the build.
         string message = exception is CloudServiceException ? "An error occurred while communicating with the cloud." : "An error occurred while publishing your app to the cloud.";
@@ -60,7 +60,7 @@ namespace Zenranix.Modeler.Deployment.Cloud
         if (deploymentFinished == null)
           return;
         deploymentFinished(CloudDeploymentResult.Failure(message, "", "", deploymentId, exception));
-      }));
+      });
     }
 
     /// <summary>
@@ -90,7 +90,7 @@ namespace Zenranix.Modeler.Deployment.Cloud
             continue;
         }
       }
-      return (CloudDeploymentResult) null;
+      return null;
     }
   }
 }

@@ -43,17 +43,17 @@ namespace Zenranix.Modeler.Deployment.Cloud
     {
       // Success stores the app and calls the callback. On failure the callback is never called and
       // App keeps its previous value.
-      this.backgroundExecutor.Execute<IApp>(new Func<IApp>(this.RetrieveApp), (Action<IApp>) (theApp => this.OnRetrieveAppCompleted(theApp, callback)), new Action<Exception>(this.OnRetrieveAppFailed));
+      this.backgroundExecutor.Execute<IApp>(new Func<IApp>(this.RetrieveApp), theApp => this.OnRetrieveAppCompleted(theApp, callback), new Action<Exception>(this.OnRetrieveAppFailed));
     }
 
     private IApp RetrieveApp()
     {
       // Returns null without a network call when the user is not signed in.
       if (!this.signInManager.IsUserSignedIn)
-        return (IApp) null;
+        return null;
       string sprintrProjectId = this.sprintrProjectManager.GetSprintrProjectID(this.project.FilePath);
       if (string.IsNullOrEmpty(sprintrProjectId))
-        return (IApp) null;
+        return null;
       return this.cloudConnector.GetApp(sprintrProjectId);
     }
 

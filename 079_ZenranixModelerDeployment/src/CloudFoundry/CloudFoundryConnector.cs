@@ -71,7 +71,7 @@ namespace Zenranix.Modeler.Deployment.CloudFoundry
       string mdaFilePath)
     {
       apiEndpoint = CloudFoundryConnector.TrimProtocol(apiEndpoint);
-      string input = JsonConvert.SerializeObject((object) new
+      string input = JsonConvert.SerializeObject(new
       {
         userName = userName,
         password = password.ToUnsecuredString(),
@@ -92,7 +92,7 @@ namespace Zenranix.Modeler.Deployment.CloudFoundry
       if (this.projectManager.Project == null)
         throw new Exception("A project needs to be open to publish to Cloud Foundry.");
       CloudFoundrySettings foundrySettings = this.cloudFoundrySettingsManager.GetCloudFoundrySettings();
-      string input = JsonConvert.SerializeObject((object) new
+      string input = JsonConvert.SerializeObject(new
       {
         userName = foundrySettings.AccountUserName,
         password = foundrySettings.AccountPassword.ToUnsecuredString(),
@@ -112,7 +112,7 @@ namespace Zenranix.Modeler.Deployment.CloudFoundry
       string userName,
       SecureString password)
     {
-      return JsonConvert.SerializeObject((object) new
+      return JsonConvert.SerializeObject(new
       {
         userName = userName,
         password = password.ToUnsecuredString(),

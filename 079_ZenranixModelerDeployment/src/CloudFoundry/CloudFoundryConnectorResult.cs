@@ -23,9 +23,9 @@ namespace Zenranix.Modeler.Deployment.CloudFoundry
     /// </summary>
     public CloudFoundryConnectorResult()
     {
-      this.Organizations = (IList<Organization>) new List<Organization>();
-      this.Errors = (IList<string>) new List<string>();
-      this.Domains = (IList<string>) new List<string>();
+      this.Organizations = new List<Organization>();
+      this.Errors = new List<string>();
+      this.Domains = new List<string>();
     }
   }
 }

@@ -49,9 +49,9 @@ namespace Zenranix.Modeler.Deployment.CloudFoundry
     protected override void CollectStepControls(IGroup grp)
     {
       grp.AddLabel("Please enter your credentials.").BoldFontStyle(true).Margin(new int?(24), new int?(0), new int?(24), new int?(6));
-      grp.AddTextBox("API endpoint").Get(() => this.apiEndpoint).Set((Action<string>) (v => this.apiEndpoint = v)).Validate(new Func<Validation>(this.ValidateUrl)).Focused(true);
-      grp.AddTextBox("User name").Get(() => this.accountUserName).Set((Action<string>) (v => this.accountUserName = v)).Validate(new Func<Validation>(this.ValidateUsername));
-      grp.AddPasswordTextBox("Password").Get(() => this.accountPassword).Set((Action<SecureString>) (v => this.accountPassword = v)).Validate(new Func<Validation>(this.ValidatePassword));
+      grp.AddTextBox("API endpoint").Get(() => this.apiEndpoint).Set(v => this.apiEndpoint = v).Validate(new Func<Validation>(this.ValidateUrl)).Focused(true);
+      grp.AddTextBox("User name").Get(() => this.accountUserName).Set(v => this.accountUserName = v).Validate(new Func<Validation>(this.ValidateUsername));
+      grp.AddPasswordTextBox("Password").Get(() => this.accountPassword).Set(v => this.accountPassword = v).Validate(new Func<Validation>(this.ValidatePassword));
     }
 
     private Validation ValidateUrl()
@@ -60,7 +60,7 @@ namespace Zenranix.Modeler.Deployment.CloudFoundry
         return Validation.BlockingError("No API endpoint specified.");
       // Only absolute well-formed URIs pass; a bare host name without a scheme is rejected here
       // rather than failing later at login.
-      return !Uri.IsWellFormedUriString(this.apiEndpoint, UriKind.Absolute) ? Validation.BlockingError("API endpoint is not a valid URL.") : (Validation) null;
+      return !Uri.IsWellFormedUriString(this.apiEndpoint, UriKind.Absolute) ? Validation.BlockingError("API endpoint is not a valid URL.") : null;
     }
 
     private Validation ValidateUsername() => Validation.BlockingError(!String.IsNullOrEmpty(this.accountUserName), "No user name specified.");
@@ -78,12 +78,12 @@ namespace Zenranix.Modeler.Deployment.CloudFoundry
       this.state.AccountPassword = this.accountPassword;
       // Login runs under a progress indicator and yields the organizations, spaces, apps and
       // domains the next step lists.
-      Result<CloudFoundryEnvironment> result = ProgressUtil.Do<Result<CloudFoundryEnvironment>>("Validating credentials...", (Func<Result<CloudFoundryEnvironment>>) (() => this.cloudFoundryConnector.Login(this.apiEndpoint, this.accountUserName, this.accountPassword)));
+      Result<CloudFoundryEnvironment> result = ProgressUtil.Do<Result<CloudFoundryEnvironment>>("Validating credentials...", () => this.cloudFoundryConnector.Login(this.apiEndpoint, this.accountUserName, this.accountPassword));
       // On failure the error is shown and null is returned, which keeps the wizard on this step.
       if (!result.Successful)
       {
         this.dialogs.Info(result.ErrorMessage);
-        return (IWizardForm) null;
+        return null;
       }
       // Environment must be set before the select-app step builds its controls, since those read
       // it without a null check.

@@ -12,8 +12,8 @@ namespace Zenranix.Modeler.Deployment.CloudFoundry
   {
     public CloudFoundryEnvironment()
     {
-      this.Organizations = (IList<Organization>) new List<Organization>();
-      this.Domains = (IList<string>) new List<string>();
+      this.Organizations = new List<Organization>();
+      this.Domains = new List<string>();
     }
 
     public IList<Organization> Organizations { get; set; }

@@ -85,12 +85,12 @@ namespace Zenranix.Modeler.Deployment.CloudFoundry
 
     private void CollectOrganizationControls(IGroup grp)
     {
-      List<string> organizationNames = this.state.Environment.Organizations.Select<Organization, string>((Func<Organization, string>) (o => o.Name)).ToList<string>();
+      List<string> organizationNames = this.state.Environment.Organizations.Select<Organization, string>(o => o.Name).ToList<string>();
       // With exactly one organization and none saved, it is preselected so the user need not pick
       // it.
       if (organizationNames.Count == 1 && String.IsNullOrEmpty(this.organizationName))
         this.organizationName = organizationNames.First<string>();
-      grp.AddComboBoxString("Organization", (IEnumerable<string>) organizationNames, false).Get((Func<string>) (() => this.organizationName)).Set((Action<string>) (v => this.organizationName = v)).Validate((Func<Validation>) (() => Validation.BlockingError(organizationNames.Contains(this.organizationName), "No organization selected.")));
+      grp.AddComboBoxString("Organization", organizationNames, false).Get(() => this.organizationName).Set(v => this.organizationName = v).Validate(() => Validation.BlockingError(organizationNames.Contains(this.organizationName), "No organization selected."));
       // A saved name missing from the current list gets a note; the validator still blocks until a
       // listed one is chosen.
       if (String.IsNullOrEmpty(this.organizationName) || organizationNames.Contains(this.organizationName))
@@ -100,12 +100,12 @@ namespace Zenranix.Modeler.Deployment.CloudFoundry
 
     private void CollectSpaceControls(IGroup grp)
     {
-      Organization selectedOrganization = this.state.Environment.Organizations.FirstOrDefault<Organization>((Func<Organization, bool>) (o => o.Name == this.organizationName));
+      Organization selectedOrganization = this.state.Environment.Organizations.FirstOrDefault<Organization>(o => o.Name == this.organizationName);
       // An unknown or empty organization yields an empty space list instead of a null dereference.
-      List<string> spaceNames = selectedOrganization.Apply<Organization, IEnumerable<Space>>((Func<Organization, IEnumerable<Space>>) (o => o.Spaces), Enumerable.Empty<Space>()).Select<Space, string>((Func<Space, string>) (s => s.Name)).ToList<string>();
+      List<string> spaceNames = selectedOrganization.Apply<Organization, IEnumerable<Space>>(o => o.Spaces, Enumerable.Empty<Space>()).Select<Space, string>(s => s.Name).ToList<string>();
       if (spaceNames.Count == 1 && String.IsNullOrEmpty(spaceName))
         spaceName = spaceNames.First<string>();
-      grp.AddComboBoxString("Space", (IEnumerable<string>) spaceNames, false).Get((Func<string>) (() => this.spaceName)).Set((Action<string>) (v => this.spaceName = v)).Validate(() => Validation.BlockingError(spaceNames.Contains(this.spaceName), "No space selected."));
+      grp.AddComboBoxString("Space", spaceNames, false).Get(() => this.spaceName).Set(v => this.spaceName = v).Validate(() => Validation.BlockingError(spaceNames.Contains(this.spaceName), "No space selected."));
       if (String.IsNullOrEmpty(this.spaceName) || spaceNames.Contains(this.spaceName))
         return;
       grp.AddLabel("Note: the previously selected space '" + this.spaceName + "' does not exist anymore.", 0, false).IndentControlMargin();
@@ -113,12 +113,12 @@ namespace Zenranix.Modeler.Deployment.CloudFoundry
 
     private void CollectAppControls(IGroup grp)
     {
-      grp.AddRadioButtonsBool("App", "Select existing app", "Create new app", false, (IEnumerable<bool>) null, 0).Get((Func<bool>) (() => this.selectExistingApp)).Set((Action<bool>) (v => this.selectExistingApp = v));
+      grp.AddRadioButtonsBool("App", "Select existing app", "Create new app", false, null, 0).Get(() => this.selectExistingApp).Set(v => this.selectExistingApp = v);
       // Apps come from the selected organization and space; any missing link yields an empty list.
-      List<string> appNames = this.state.Environment.Organizations.FirstOrDefault<Organization>((Func<Organization, bool>) (o => o.Name == this.organizationName)).Apply<Organization, Space>((Func<Organization, Space>) (o => o.Spaces.FirstOrDefault<Space>((Func<Space, bool>) (s => s.Name == this.spaceName))), (Space) null).Apply<Space, IEnumerable<string>>((Func<Space, IEnumerable<string>>) (s => s.Apps), Enumerable.Empty<string>()).ToList<string>();
+      List<string> appNames = this.state.Environment.Organizations.FirstOrDefault<Organization>(o => o.Name == this.organizationName).Apply<Organization, Space>(o => o.Spaces.FirstOrDefault<Space>(s => s.Name == this.spaceName), null).Apply<Space, IEnumerable<string>>(s => s.Apps, Enumerable.Empty<string>()).ToList<string>();
       if (this.selectExistingApp)
       {
-        grp.AddComboBoxString("App", (IEnumerable<string>) appNames, false).Get((Func<string>) (() => this.existingAppName)).Set((Action<string>) (v => this.existingAppName = v)).Validate(() => Validation.BlockingError(appNames.Contains(this.existingAppName), "No app selected.")).ShowLabel(false).IndentControlMargin();
+        grp.AddComboBoxString("App", appNames, false).Get(() => this.existingAppName).Set(v => this.existingAppName = v).Validate(() => Validation.BlockingError(appNames.Contains(this.existingAppName), "No app selected.")).ShowLabel(false).IndentControlMargin();
         if (String.IsNullOrEmpty(this.existingAppName) || appNames.Contains(this.existingAppName))
           return;
         grp.AddLabel("Note: the previously selected app '" + this.existingAppName + "' does not exist anymore.", 0, false).IndentControlMargin();
@@ -142,7 +142,7 @@ namespace Zenranix.Modeler.Deployment.CloudFoundry
     private void CollectBuildpackControls(IGroup grp)
     {
       grp.AddHorizontalDivider().Margin(new int?(18), new int?(), new int?(18), new int?());
-      grp.AddRadioButtonsEnum<CloudFoundrySelectAppWizardStep.BuildPackType>("Buildpack", false, (IEnumerable<CloudFoundrySelectAppWizardStep.BuildPackType>) null, 0).Get((Func<CloudFoundrySelectAppWizardStep.BuildPackType>) (() => this.buildPackType)).Set((Action<CloudFoundrySelectAppWizardStep.BuildPackType>) (type =>
+      grp.AddRadioButtonsEnum<CloudFoundrySelectAppWizardStep.BuildPackType>("Buildpack", false, null, 0).Get(() => this.buildPackType).Set(type =>
       {
         this.buildPackType = type;
         switch (this.buildPackType)
@@ -156,11 +156,11 @@ namespace Zenranix.Modeler.Deployment.CloudFoundry
             this._buildpack = String.Empty;
             break;
         }
-      }));
+      });
       // Auto discovery shows no name box, so the non-empty check below does not apply.
       if (this.buildPackType == CloudFoundrySelectAppWizardStep.BuildPackType.AutoDiscovery)
         return;
-      grp.AddTextBox("Name / Url").Get((Func<string>) (() => this._buildpack)).Set((Action<string>) (v => this._buildpack = v)).Editable(this.buildPackType == CloudFoundrySelectAppWizardStep.BuildPackType.Custom).ShowLabel(false).IndentControlMargin().Validate((Func<Validation>) (() => !String.IsNullOrEmpty(this.Buildpack) ? (Validation) null : Validation.BlockingError("No buildpack specified.")));
+      grp.AddTextBox("Name / Url").Get(() => this._buildpack).Set(v => this._buildpack = v).Editable(this.buildPackType == CloudFoundrySelectAppWizardStep.BuildPackType.Custom).ShowLabel(false).IndentControlMargin().Validate(() => !String.IsNullOrEmpty(this.Buildpack) ? null : Validation.BlockingError("No buildpack specified."));
     }
 
     /// <summary>
@@ -175,7 +175,7 @@ namespace Zenranix.Modeler.Deployment.CloudFoundry
         return Validation.BlockingError("No app name specified.");
       if (!Regex.IsMatch(this.NewAppName, "^[\\w-]+$"))
         return Validation.BlockingError("An app name should only contain letters, digits, minus signs, or underscores.");
-      return !Regex.IsMatch(this.NewAppName, "^[\\w]") ? Validation.BlockingError("An app name should start with a letter or a digit.") : (Validation) null;
+      return !Regex.IsMatch(this.NewAppName, "^[\\w]") ? Validation.BlockingError("An app name should start with a letter or a digit.") : null;
     }
 
     public IWizardForm Next(bool skip)
@@ -195,7 +195,7 @@ namespace Zenranix.Modeler.Deployment.CloudFoundry
         Result result;
         try
         {
-          result = ProgressUtil.Do<Result>("Creating app...", (Func<Result>) (() => this.connector.Create(this.state.AccountUserName, this.state.AccountPassword, this.state.ApiEndpoint, this.organizationName, this.spaceName, this.domain, this.NewAppName, this.Buildpack, tempZipFileName)));
+          result = ProgressUtil.Do<Result>("Creating app...", () => this.connector.Create(this.state.AccountUserName, this.state.AccountPassword, this.state.ApiEndpoint, this.organizationName, this.spaceName, this.domain, this.NewAppName, this.Buildpack, tempZipFileName));
         }
         finally
         {
@@ -205,7 +205,7 @@ namespace Zenranix.Modeler.Deployment.CloudFoundry
         if (!result.Successful)
         {
           Dialogs.Info(result.ErrorMessage);
-          return (IWizardForm) null;
+          return null;
         }
         // After creation the step switches to "existing app" with the new name, and the app is
         // added to the cached environment so going Back shows it without a new login.

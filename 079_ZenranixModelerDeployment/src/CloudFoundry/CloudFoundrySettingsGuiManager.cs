@@ -46,7 +46,7 @@ namespace Zenranix.Modeler.Deployment.CloudFoundry
     {
       CloudFoundrySettings frameworkSettings = this.cloudFoundrySettingsManager.GetCloudFoundrySettings();
       // Cancelling the dialog skips the save and returns false.
-      if (!UIFramework.DialogUtils.ShowDialog((UIFramework.IFormSpec) new CloudFoundrySettingsWizard(this.connector, this.helpPageOpener, this.dialogs, frameworkSettings)))
+      if (!UIFramework.DialogUtils.ShowDialog(new CloudFoundrySettingsWizard(this.connector, this.helpPageOpener, this.dialogs, frameworkSettings)))
         return false;
       this.cloudFoundrySettingsManager.SaveCloudFoundrySettings();
       return true;

@@ -12,6 +12,6 @@ namespace Zenranix.Modeler.Deployment.CloudFoundry
 
     public IList<Space> Spaces { get; set; }
 
-    public Organization() => this.Spaces = (IList<Space>) new List<Space>();
+    public Organization() => this.Spaces = new List<Space>();
   }
 }

@@ -12,6 +12,6 @@ namespace Zenranix.Modeler.Deployment.CloudFoundry
 
     public IList<string> Apps { get; set; }
 
-    public Space() => this.Apps = (IList<string>) new List<string>();
+    public Space() => this.Apps = new List<string>();
   }
 }

@@ -446,7 +446,7 @@ namespace Zenranix.Modeler.Deployment.Local
                     // The cast requires GetParameters to return a Dictionary<string, object> at
                     // runtime; any other type throws InvalidCastException here, on the background
                     // thread.
-                    runtimeConfig.SetParameters((Dictionary<string, object>)startupInfo.GetParameters());
+                    runtimeConfig.SetParameters(startupInfo.GetParameters());
                     runtimeConfig.SetAdminUser(startupInfo.AdminPassword);
                     // This is the password of the previous client, set in RuntimeLaunched. It is
                     // null after a process exit or on a first launch.

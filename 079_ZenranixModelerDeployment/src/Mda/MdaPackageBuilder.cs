@@ -25,7 +25,7 @@ public class MdaPackageBuilder : IMdaPackageBuilder
 
     public void BuildPackage(IProject project, string mdaFilePath, IProgressInfo info)
     {
-        ((IReportProgress)info).ReportMessage((LocalizableString)"Creating deployment package...");
+        info.ReportMessage((LocalizableString)"Creating deployment package...");
         fileSystem.CreateDirectory(Path.GetDirectoryName(mdaFilePath));
         using ZipFile? snapshotFile = TryReadDataSnapshotFile(project);
         using ZipFile mdaFile = ZipUtil.CreateZipFile();

@@ -158,7 +158,7 @@ namespace Zenranix.Modeler.Deployment.Local.Optimizations
 
         private bool HaveModuleSettingsChanged(Core.IProject project)
         {
-            return project.GetModules().Any(m => ChangedDocumentsIDs.Contains(((Common.Document)m.ModuleSettings).GetID()));
+            return project.GetModules().Any(m => ChangedDocumentsIDs.Contains(m.ModuleSettings.GetID()));
         }
 
         [CanBeNull]
