@@ -36,7 +36,7 @@ namespace Zenranix.Modeler.DocumentTemplates.Documents.ConditionalFormatting
             }
             attributeComboBox.DisplayMember = "Name";
             var current = IdentifierUtil.Resolve(settings.AttributeId, settings) as Attr;
-            attributeComboBox.SelectedItem = current != null && attributeComboBox.Items.Contains(current) ? (object)current : NONE;
+            attributeComboBox.SelectedItem = current != null && attributeComboBox.Items.Contains(current) ? current : NONE;
             attributeComboBox.SelectedIndexChanged += (sender, e) => AttributeChanged();
 
             conditionsListBox = new CheckedListBox { Dock = DockStyle.Fill, CheckOnClick = true };

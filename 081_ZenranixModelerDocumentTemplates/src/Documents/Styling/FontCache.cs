@@ -19,7 +19,7 @@ namespace Zenranix.Modeler.DocumentTemplates.Documents.Styling
 			FontInfo key = new FontInfo(family, size, bold, italic);
 			if (!fonts.ContainsKey(key))
 			{
-				fonts[key] = new Font(family.ToString(), (float)size, (bold ? FontStyle.Bold : FontStyle.Regular) | (italic ? FontStyle.Italic : FontStyle.Regular));
+				fonts[key] = new Font(family.ToString(), size, (bold ? FontStyle.Bold : FontStyle.Regular) | (italic ? FontStyle.Italic : FontStyle.Regular));
 			}
 			return fonts[key];
 		}

@@ -81,7 +81,7 @@ namespace Zenranix.Modeler.DocumentTemplates.Documents.Widgets.Grids
         public Result<Node> GetAttributePathsNode(AttributePath currentPath)
         {
             // Two failures: no entity path at all, or a path whose endpoint does not resolve.
-            var klass = (IEntityPathContainer)FindMetaObjectWidget();
+            var klass = FindMetaObjectWidget();
 
             if (klass.EntityPath != null)
             {
@@ -96,7 +96,7 @@ namespace Zenranix.Modeler.DocumentTemplates.Documents.Widgets.Grids
                         AllowedAssociationTypes = AllowedAssociationType.Reference | AllowedAssociationType.ReferenceSet
                     };
 
-                    return Result.Success((Node)entity.GetMemberTree(currentPath, membersOptions));
+                    return Result.Success(entity.GetMemberTree(currentPath, membersOptions));
                 }
                 return Result.Failure<Node>(Description.Type(klass) + " is connected to an unknown entity.");
             }
