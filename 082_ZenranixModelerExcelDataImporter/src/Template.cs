@@ -26,7 +26,7 @@ namespace Zenranix.Modeler.ExcelDataImporter.Model
 		private readonly UndoAware<bool> _useAsMappingSource;
 
 		[Browsable(false)]
-		public TemplateIdentifier Identifier => new TemplateIdentifier(((Document)this).GetModule().Identifier, Name);
+		public TemplateIdentifier Identifier => new TemplateIdentifier(this.GetModule().Identifier, Name);
 
 		/// <summary>
 		/// A template with no contents yields an empty sequence, never null, so callers can
