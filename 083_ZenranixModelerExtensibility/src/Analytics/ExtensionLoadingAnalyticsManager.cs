@@ -71,7 +71,7 @@ namespace Zenranix.Modeler.Extensibility.Analytics
                 if (extension is null) continue;
 
                 yield return new ExtensionLoadedAnalyticsEvent(
-                    ((Storage.StorageObject)module.ImplementationModule.Value).ID.ToString(),
+                    module.ImplementationModule.Value.ID.ToString(),
                     module.ImplementationModule.Value.AppStoreVersionGuid,
                     null,
                     isDevelopmentFlagOn,

@@ -505,7 +505,7 @@ namespace Zenranix.Modeler.Extensibility.Model
                     {
                         // The renamer (the extension's), CheckAndDo, the new name; any further parameter its default (else false).
                         var renameArguments = rename.GetParameters().Select((p, i) =>
-                            i == 0 ? (object)new ExtensionRenamer(Utility.DIContainer.ServiceLocator.ObsoleteResolve<Operations.IRenamer>())
+                            i == 0 ? new ExtensionRenamer(Utility.DIContainer.ServiceLocator.ObsoleteResolve<Operations.IRenamer>())
                             : i == 1 ? Common.ActionMode.CheckAndDo
                             : i == 2 ? arguments[0]
                             : p.HasDefaultValue ? p.DefaultValue : false).ToArray();
