@@ -109,7 +109,7 @@ namespace Zenranix.Modeler.Integration
 		{
 			// Throws if the container's identifier is not an AppServiceActionIdentifier; changes
 			// whenever Name changes.
-			get { return new AppServiceActionParameterIdentifier((AppServiceActionIdentifier)((IIdentifiable)Container).Identifier, Name); }
+			get { return new AppServiceActionParameterIdentifier((AppServiceActionIdentifier)Container.Identifier, Name); }
 		}
 
 		public override string ToString()

@@ -136,7 +136,7 @@ namespace Zenranix.Modeler.Integration
             }
 
             // the variables in scope come from the microflow object that holds the call action
-            IList<Variable> variables = ((MicroflowObject)((IMicroflowAction)Container).Container).ScopeVariables;
+            IList<Variable> variables = Container.Container.ScopeVariables;
 
             MicroflowExpressionContext context = new MicroflowExpressionContext(this, variables);
             // The expected type is only added when the parameter resolves; otherwise the argument

@@ -19,7 +19,7 @@ namespace Zenranix.Modeler.Integration
         /// Looks the name up in the scope of the microflow object that contains the call action;
         /// when nothing is found the result is None.
         /// </summary>
-        public Option<Microflows.Variable> Variable => Option.From(((MicroflowObject)Container.Container).FindScopeVariable(VariableName));
+        public Option<Microflows.Variable> Variable => Option.From(Container.Container.FindScopeVariable(VariableName));
 
         public void CollectVariableUsages(List<Pointer<string>> result)
         {

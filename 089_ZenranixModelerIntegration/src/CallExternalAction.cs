@@ -166,7 +166,7 @@ namespace Zenranix.Modeler.Integration
 		public override void Check(IProblems problems)
 		{
 			base.Check(problems);
-			if ((ConsumedODataServiceIdentifier)ConsumedODataServiceId == null)
+			if (ConsumedODataServiceId == null)
 			{
 				problems.AddError(ProblemDescriptions.CE0166__PROPERTY_REQUIRED("Consumed OData service")).At(this);
 			}

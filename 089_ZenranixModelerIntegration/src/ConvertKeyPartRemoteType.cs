@@ -33,7 +33,7 @@ namespace Zenranix.Modeler.Integration
                         // With no schema entity or no matching attribute, the remote type is set
                         // to null, overwriting any value already stored.
                         var schemaAttribute = (schemaEntity != null) ? schemaEntity.Attributes.FirstOrDefault( attr => attr.RemoteName == part.Name ) : null;
-                        part.RemoteType = schemaAttribute == null ? (string)null : schemaAttribute.OriginalType;
+                        part.RemoteType = schemaAttribute == null ? null : schemaAttribute.OriginalType;
                         // Each part is passed to FixIDs after it changes.
                         FixIDs( part );
                     }

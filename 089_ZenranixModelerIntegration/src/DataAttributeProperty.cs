@@ -39,7 +39,7 @@ namespace Zenranix.Modeler.Integration
                 // An unlimited string gets no maximum length and sets the unbounded flag instead,
                 // so the two never conflict.
                 int? maximumLength =
-                    stringAttributeType.HasUnlimitedLength ? null : (int?) stringAttributeType.Length;
+                    stringAttributeType.HasUnlimitedLength ? null : stringAttributeType.Length;
 
                 return new EdmStringTypeReference(
                     edmPrimitiveType, dataAttribute.IsNillable,

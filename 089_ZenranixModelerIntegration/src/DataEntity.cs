@@ -32,7 +32,7 @@ namespace Zenranix.Modeler.Integration
             }
             // Both sides are cast to Identifier so the comparison uses Identifier's equality, not
             // any EntityIdentifier overload.
-            return (Identifier)otherDataEntity.EntityId == (Identifier)EntityId;
+            return otherDataEntity.EntityId == EntityId;
         }
 
         /// <summary>

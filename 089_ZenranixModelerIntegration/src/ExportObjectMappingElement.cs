@@ -271,7 +271,7 @@ namespace Zenranix.Modeler.Integration
             // error is reported on the later duplicate only.
             var preceedingChildren = DirectParent.ObjectChildren.Where((IObjectMappingElement m) => DirectParent.ObjectChildren.IndexOf(m) < DirectParent.ObjectChildren.IndexOf(this));
             if (Entity != null && DirectParent.Entity != null
-                && preceedingChildren.Any((m) => m.Entity != null && (Identifier)m.EntityId == EntityId))
+                && preceedingChildren.Any((m) => m.Entity != null && m.EntityId == EntityId))
             {
                 problems.AddError(ProblemDescriptions.CE0225__SELECTED_ENTITY_ALREADY_USED_IN_ONE_OF_OTHER_SPECIALIZATIONS_OF(Entity.Identifier.ToString(), DirectParent.Entity.Identifier.ToString())).At(this);
                 return false;

@@ -24,7 +24,7 @@ namespace Zenranix.Modeler.Integration
             {
                 // Compares by reference, so an attribute is matched only when it is the same
                 // instance.
-                var attribute = attributes.FirstOrDefault(a => (object)a == (object)childAttribute.Attribute);
+                var attribute = attributes.FirstOrDefault(a => a == childAttribute.Attribute);
 
                 children.Add(new ExposedAttributeNode(exposedElementNode, childAttribute) { IsChecked = true });
 

@@ -81,7 +81,7 @@ namespace Zenranix.Modeler.Integration
                 odataKeyPart.Type =
                     (schemaAttribute == null ?
                         null :
-                        (IAttributeType)ExternalEntityCreator.CreateAttributeTypeWithoutEnums(schemaAttribute.ZenranixType))
+                        ExternalEntityCreator.CreateAttributeTypeWithoutEnums(schemaAttribute.ZenranixType))
                     ?? new LongAttributeType(odataKeyPart);
 
                 odataKey.Parts.Add(odataKeyPart);

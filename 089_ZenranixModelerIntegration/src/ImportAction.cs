@@ -76,7 +76,7 @@ namespace Zenranix.Modeler.Integration
             {
                 // The input variable is searched for in the scope of the containing microflow
                 // object.
-                var variable = ((MicroflowObject)Container).FindScopeVariable(DocumentVariableName);
+                var variable = Container.FindScopeVariable(DocumentVariableName);
                 if (!IsVariableAllowed(variable))
                 {
                     problems.AddError(ProblemDescriptions.CE0239__VARIABLE_SHOULD_BE_STRING_OR_SPECIALIZATION_OF_TYPE_OR_BUT(SystemModule.FileDocumentId.ToString(), SystemModule.HttpMessageId.ToString(), variable.DataType.ToString())).At(this);

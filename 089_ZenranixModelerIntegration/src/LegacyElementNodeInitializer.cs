@@ -88,7 +88,7 @@ namespace Zenranix.Modeler.Integration
 
             // The nearest choice, inheritance or option ancestor is ticked, then its own required
             // parents are processed in turn.
-            var choiceOrInheritanceElementNode = (LegacyElementNode)elementNode.GetAncestor(e => e.Element.IsChoiceOrInheritanceType || e.Element.IsChoiceOrInheritanceOptionType);
+            var choiceOrInheritanceElementNode = elementNode.GetAncestor(e => e.Element.IsChoiceOrInheritanceType || e.Element.IsChoiceOrInheritanceOptionType);
 
             if (choiceOrInheritanceElementNode != null)
             {

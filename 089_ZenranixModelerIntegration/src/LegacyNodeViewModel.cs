@@ -203,7 +203,7 @@ namespace Zenranix.Modeler.Integration
             seenNodes.Push((T)this);
             foreach (var child in Children)
             {
-                ((LegacyNodeViewModel<T>)child).ExpandRecursively(seenNodes);
+                child.ExpandRecursively(seenNodes);
             }
             seenNodes.Pop();
         }

@@ -56,7 +56,7 @@ namespace Zenranix.Modeler.Integration
 		private readonly UndoAware<string> _publicName;
 
 		[ModelProperty("Elements", RetentionType.DbAndDocument, SdkName = "rootMappingElements")]
-		private IList<IObjectMappingElement> DbRootMappingelements => (IList<IObjectMappingElement>)rootMappingElements;
+		private IList<IObjectMappingElement> DbRootMappingelements => rootMappingElements;
 
 		[ModelProperty("XmlSchema", RetentionType.DbAndDocument, SdkName = "xmlSchema", Optional = true)]
 		public XmlSchemaIdentifier XmlSchemaId
@@ -272,7 +272,7 @@ namespace Zenranix.Modeler.Integration
 			}
 			set
 			{
-				ImportedWebServiceId = ((value == null) ? ((ImportedWebServiceIdentifier)null) : value.Identifier);
+				ImportedWebServiceId = ((value == null) ? null : value.Identifier);
 			}
 		}
 
@@ -660,10 +660,10 @@ namespace Zenranix.Modeler.Integration
 		{
 			// Usages are reported for every identifier even when null; the callback has to accept
 			// null.
-			addUsage((IDocumentObject)this, (IIdentifier)XmlSchemaId, "Xml schema", null, null, true, false);
-			addUsage((IDocumentObject)this, (IIdentifier)JsonStructureId, "Json structure", null, null, true, false);
-			addUsage((IDocumentObject)this, (IIdentifier)ImportedWebServiceId, "Imported web service", null, null, true, false);
-			addUsage((IDocumentObject)this, (IIdentifier)MessageDefinitionId, "Message definition", null, null, true, false);
+			addUsage(this, XmlSchemaId, "Xml schema", null, null, true, false);
+			addUsage(this, JsonStructureId, "Json structure", null, null, true, false);
+			addUsage(this, ImportedWebServiceId, "Imported web service", null, null, true, false);
+			addUsage(this, MessageDefinitionId, "Message definition", null, null, true, false);
 		}
 
 		/// <summary>
@@ -675,7 +675,7 @@ namespace Zenranix.Modeler.Integration
 			CollectUsages(addUsage);
 			if (MessageDefinitionId != null)
 			{
-				addUsage((IDocumentObject)this, (IIdentifier)MessageDefinitionId.ParentId, "Message definition", null, null, true, false);
+				addUsage(this, MessageDefinitionId.ParentId, "Message definition", null, null, true, false);
 			}
 			IMappingSourceIdentifier mappingSourceId = MappingSourceReference?.MappingSourceId;
 			if (mappingSourceId != null)

@@ -13,19 +13,19 @@ namespace Zenranix.Modeler.Integration
         /// </summary>
         public static SchemaSourceType? GetSchemaSourceType(this IMappingDocument mappingDocument)
         {
-            if ((Identifier)((mappingDocument != null) ? mappingDocument.JsonStructureId : null) != (Identifier)null)
+            if (((mappingDocument != null) ? mappingDocument.JsonStructureId : null) != null)
             {
                 return new SchemaSourceType?(SchemaSourceType.JsonStructure);
             }
-            if ((Identifier)((mappingDocument != null) ? mappingDocument.ImportedWebServiceId : null) != (Identifier)null)
+            if (((mappingDocument != null) ? mappingDocument.ImportedWebServiceId : null) != null)
             {
                 return new SchemaSourceType?(SchemaSourceType.WebServiceOperation);
             }
-            if ((Identifier)((mappingDocument != null) ? mappingDocument.XmlSchemaId : null) != (Identifier)null)
+            if (((mappingDocument != null) ? mappingDocument.XmlSchemaId : null) != null)
             {
                 return new SchemaSourceType?(SchemaSourceType.XmlSchema);
             }
-            if ((Identifier)((mappingDocument != null) ? mappingDocument.MessageDefinitionId : null) != (Identifier)null)
+            if (((mappingDocument != null) ? mappingDocument.MessageDefinitionId : null) != null)
             {
                 return new SchemaSourceType?(SchemaSourceType.MessageDefinition);
             }

@@ -366,7 +366,7 @@ namespace Zenranix.Modeler.Integration
 
                     // Attributes not declared on the entity itself, which are the inherited ones
                     // when those are requested, are greyed out.
-                    if (entity.Attributes.All(a => (object)a != (object)attribute))
+                    if (entity.Attributes.All(a => a != attribute))
                         objectItem.Color = DrawingColor.FromArgb(0x60, 0x60, 0x60);
 
                     itemGroup.Items.Add(objectItem);

@@ -257,7 +257,7 @@ namespace Zenranix.Modeler.Integration
           msdEntities.First(m => m.Name == entity.Name).LocationY += totalMargin;
 
           // For example, a compact height of 40 and a full height of 100 give a scale of 2.5.
-          var scale = (float) estimatedHeightSurface/(float) estimatedHeightCompact;
+          var scale = estimatedHeightSurface / (float) estimatedHeightCompact;
 
           // Only the first association per child and per parent entity is rescaled; the others
           // keep their Y values.

@@ -210,7 +210,7 @@ namespace Zenranix.Modeler.Integration
             seenNodes.Push((T)this);
             foreach (var child in Children)
             {
-                ((NodeViewModel<T>)child).ExpandRecursively(seenNodes);
+                child.ExpandRecursively(seenNodes);
             }
             seenNodes.Pop();
         }

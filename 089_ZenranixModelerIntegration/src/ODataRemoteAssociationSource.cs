@@ -145,7 +145,7 @@ namespace Zenranix.Modeler.Integration
 			// below apply only when the schema agrees or no schema association is found.
 			if (schemaAssociation != null && (Zenranix.Modeler.DomainModels.Navigability)schemaAssociation.Navigability != AssociationNavigability)
 			{
-				problems.AddError(ProblemDescriptions.CE6630__CAPABILITY_MISMATCH(Container.Name, "Navigability", schemaAssociation.Navigability.ToString(), ((AssociationSource) this).Navigability.ToString()))
+				problems.AddError(ProblemDescriptions.CE6630__CAPABILITY_MISMATCH(Container.Name, "Navigability", schemaAssociation.Navigability.ToString(), this.Navigability.ToString()))
 					.At(Container)
 					.AddTasks(this.UpdateAction("association navigability", () => AssociationNavigability = (Zenranix.Modeler.DomainModels.Navigability)schemaAssociation.Navigability));
 			}

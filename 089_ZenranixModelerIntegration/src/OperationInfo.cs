@@ -183,7 +183,7 @@ namespace Zenranix.Modeler.Integration
                 // Null is allowed because the property is optional, and only a non-null value is
                 // reparented.
                 if (value != null)
-                    ((IDocumentObject<IOperationInfo>)value).Container = this;
+                    value.Container = this;
             }
         }
 

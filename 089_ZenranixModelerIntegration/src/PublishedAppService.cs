@@ -42,7 +42,7 @@ namespace Zenranix.Modeler.Integration
             {
                 // Copying the latest version carries its operations forward; the copy is reset to
                 // draft whatever state the source was in.
-                newVersion = (VersionedService)this.LatestVersion.GetCopy();
+                newVersion = this.LatestVersion.GetCopy();
                 newVersion.SetAppServiceState(AppServiceState.Draft);
                 newVersion.SetToNonOptional(); // Make sure new versions are by default new optional has optional false
             }

@@ -151,7 +151,7 @@ namespace Zenranix.Modeler.Integration
 
 			// A missing operation is reported here but does not stop the checks below, which then
 			// see an empty operation.
-			if (OperationId == (Identifier) null)
+			if (OperationId == null)
 			{
 				problems.AddError(ProblemDescriptions.CE7053__NO_REST_OPERATION_SPECIFIED).At(this);
 			}

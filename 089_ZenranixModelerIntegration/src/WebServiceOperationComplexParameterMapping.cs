@@ -111,7 +111,7 @@ public sealed class WebServiceOperationComplexParameterMapping : WebServiceOpera
                     return;
                 if (!DataTypeUtil.CanBeUsedAs(variable.DataType, this, ((IMappingDocument)MappingDocument).ParameterDataTypes))
                 {
-                    problems.AddError(ProblemDescriptions.CE0394__PARAMETER_OF_EXPORT_MAPPING_SHOULD_BE_OF_TYPE_BUT_OF_TYPE(((IMappingDocument)MappingDocument).ParameterDataTypes.ToString(), variable.DataType.ToString())).At(this, location);
+                    problems.AddError(ProblemDescriptions.CE0394__PARAMETER_OF_EXPORT_MAPPING_SHOULD_BE_OF_TYPE_BUT_OF_TYPE(MappingDocument.ParameterDataTypes.ToString(), variable.DataType.ToString())).At(this, location);
                     return;
                 }
             }

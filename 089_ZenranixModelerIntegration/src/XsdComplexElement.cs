@@ -96,8 +96,8 @@ namespace Zenranix.Modeler.Integration
 		private void AddAssociation(XmlNode parentElement, IDataAssociation dataAssociation, IEntity entity, bool optimizedXml)
 		{
 			IAssociation association = dataAssociation.Association;
-			string elementName = ((IDataEntityBase)dataAssociation).GetExposedItemName();
-			IList<IDataMember> members = ((IDataEntityBase)dataAssociation).ChildMembers;
+			string elementName = dataAssociation.GetExposedItemName();
+			IList<IDataMember> members = dataAssociation.ChildMembers;
 			// Associations in XML are without tag names, however a tag name is required by the SOAP 1.1 Specification,
 			// so unless the XML is optimized the association gets its own wrapping element.
 
@@ -125,7 +125,7 @@ namespace Zenranix.Modeler.Integration
 			XmlNode parentElement,
 			IDataAssociation dataAssociation)
 		{
-			string elementName = ((IDataMember)dataAssociation).GetExposedName();
+			string elementName = dataAssociation.GetExposedName();
 			System.Xml.XmlElement element = parentElement.Create(WsdlNamespaces.Xsd, "element")
 				.Attribute("name", elementName);
 			if (((IDataMember)dataAssociation).IsOptional)

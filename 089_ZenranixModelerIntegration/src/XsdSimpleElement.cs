@@ -47,7 +47,7 @@ namespace Zenranix.Modeler.Integration
 			{
 				// The enumeration's value names become the allowed strings; an enumeration with no
 				// values gives a restriction that accepts any string.
-				restriction.Create(WsdlNamespaces.Xsd, "enumeration").Attribute("value", ((INamedObject)value).Name);
+				restriction.Create(WsdlNamespaces.Xsd, "enumeration").Attribute("value", value.Name);
 			}
 		}
 

@@ -32,7 +32,7 @@ namespace Zenranix.Modeler.Integration.MicroflowActions
 		/// <summary>
 		/// The content type the mapping produces; null while no mapping is chosen.
 		/// </summary>
-		public ContentType? MappedContentType => MappingId == null ? (ContentType?)null : ContentType;
+		public ContentType? MappedContentType => MappingId == null ? null : ContentType;
 
 		[ModelProperty("MappingVariableName")]
         public string MappingVariableName

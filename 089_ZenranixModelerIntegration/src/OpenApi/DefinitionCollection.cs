@@ -77,7 +77,7 @@ namespace Zenranix.Modeler.Integration.OpenApi
 			// becomes "Order_2". The counter keeps rising in later tries, giving "Order_2_3".
 			while (OpenApiDefinitions.TryGetValue(text, out value))
 			{
-				if (schema.ToString() == ((object)value).ToString())
+				if (schema.ToString() == value.ToString())
 				{
 					return text;
 				}

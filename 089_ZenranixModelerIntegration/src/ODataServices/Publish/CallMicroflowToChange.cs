@@ -54,9 +54,9 @@ public sealed class CallMicroflowToChange : ChangeMode, IHasUsages, IStorageObje
         // A parameter type is invalid if it appears more than once or is not the container entity,
         // HttpRequest or HttpResponse; so two parameters of the container entity fail even though
         // that type is allowed.
-        bool invalidParameters = ((IEnumerable<IGrouping<EntityIdentifier, EntityIdentifier>>)array.GroupBy((EntityIdentifier p) => p)).Any((IGrouping<EntityIdentifier, EntityIdentifier> g) => g.Count<EntityIdentifier>() > 1 || !((IEnumerable<EntityIdentifier>)AllowedParameterTypes).Contains<EntityIdentifier>(g.Key));
-        bool containerParameter = ((IEnumerable<EntityIdentifier>)array).Contains<EntityIdentifier>(containerEntityId);
-        bool hasHttpRequest = ((IEnumerable<EntityIdentifier>)array).Contains<EntityIdentifier>(httpRequestId);
+        bool invalidParameters = array.GroupBy((EntityIdentifier p) => p).Any((IGrouping<EntityIdentifier, EntityIdentifier> g) => g.Count<EntityIdentifier>() > 1 || !AllowedParameterTypes.Contains<EntityIdentifier>(g.Key));
+        bool containerParameter = array.Contains<EntityIdentifier>(containerEntityId);
+        bool hasHttpRequest = array.Contains<EntityIdentifier>(httpRequestId);
         // Persistable entities need the container parameter for every capability. Non-persistable
         // inserts accept it or HttpRequest instead. Non-persistable update and delete must not
         // take it.
@@ -97,7 +97,7 @@ public sealed class CallMicroflowToChange : ChangeMode, IHasUsages, IStorageObje
         {
             // A change microflow is required, so null is refused here, whereas the read mode
             // allows an empty microflow.
-            if ((Identifier)value == (Identifier)null)
+            if (value == null)
             {
                 throw new ArgumentNullException(nameof(value));
             }
@@ -109,5 +109,5 @@ public sealed class CallMicroflowToChange : ChangeMode, IHasUsages, IStorageObje
     /// <summary>
     /// The usage condition holds only while the service's authentication types list is not empty.
     /// </summary>
-    public void CollectUsages(AddUsageCallback addUsage) => addUsage((IDocumentObject)this, MicroflowId, "Microflow", null, (Func<bool>)(() => this.Container.Container.AuthenticationTypes.Count > 0));
+    public void CollectUsages(AddUsageCallback addUsage) => addUsage(this, MicroflowId, "Microflow", null, () => this.Container.Container.AuthenticationTypes.Count > 0);
 }

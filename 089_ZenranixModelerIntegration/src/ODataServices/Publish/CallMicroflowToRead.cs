@@ -91,5 +91,5 @@ public sealed class CallMicroflowToRead : ReadMode, IHasUsages, IStorageObject
     [ModelProperty("MicroflowRuntime", RetentionType.Transient, SdkName = "microflowRuntime")]
     private MicroflowIdentifier MicroflowRuntimeId => this.GetMicroflowRuntimeId();
 
-    public void CollectUsages(AddUsageCallback addUsage) => addUsage((IDocumentObject)this, MicroflowId, "Microflow", null, (Func<bool>)(() => this.Container.Container.AuthenticationTypes.Count > 0));
+    public void CollectUsages(AddUsageCallback addUsage) => addUsage(this, MicroflowId, "Microflow", null, () => this.Container.Container.AuthenticationTypes.Count > 0);
 }

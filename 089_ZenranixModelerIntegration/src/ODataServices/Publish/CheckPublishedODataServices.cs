@@ -37,7 +37,7 @@ namespace Zenranix.Modeler.Integration.ODataServices.Publish
 
         static void CheckDuplicatePaths(IEnumerable<PublishedODataService> services, IProblems problems)
         {
-            foreach (KeyValuePair<string, IEnumerable<PublishedODataService>> enumerable in EnumerableUtil.DuplicatesAsDictionary(services, (Func<PublishedODataService, string>)(r => r.Path), null))
+            foreach (KeyValuePair<string, IEnumerable<PublishedODataService>> enumerable in EnumerableUtil.DuplicatesAsDictionary(services, r => r.Path, null))
             {
                 problems.AddError(ProblemDescriptions.CE0265__MULTIPLE_ODATA_ENTITIES_EXPOSE_SAME_PATH(enumerable.Key)).AtMany(enumerable.Value);
             }

@@ -323,7 +323,7 @@ namespace Zenranix.Modeler.Integration.ODataServices.Publish
         }
 
         public void CollectUsages([NotNull] AddUsageCallback addUsage) => 
-            addUsage((IDocumentObject)this, (IIdentifier)EntityId, "Entity", null, null, true);
+            addUsage(this, EntityId, "Entity", null, null, true);
 
         /// <summary>
         /// EntityId stays null until it is set. Until then EntityId and Entity are null, and the

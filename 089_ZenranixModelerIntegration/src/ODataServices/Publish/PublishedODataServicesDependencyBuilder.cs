@@ -39,7 +39,7 @@ public class PublishedODataServicesDependencyBuilder : IPublishedDependencyBuild
             };
             publishedDependency.Contracts.AddRange(GetContracts(service));
             // The cast throws if a published service does not implement IHasRestAuthentication.
-            publishedDependency.Security = ((IHasRestAuthentication)service).GetSecurity(project);
+            publishedDependency.Security = service.GetSecurity(project);
 
             return publishedDependency;
         });
