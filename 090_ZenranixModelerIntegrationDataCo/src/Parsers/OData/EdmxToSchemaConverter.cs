@@ -23,7 +23,7 @@ namespace Zenranix.Modeler.Integration.DataContract.Parsers.OData
 				Documentation = edmxModel.Documentation
 			};
 			var entityTypes = edmxModel.EntityTypes.ToList();
-			var entitySets = ((IEdmxModel) edmxModel).EntitySets().ToList();
+			var entitySets = edmxModel.EntitySets().ToList();
 			foreach (var entityType in entityTypes)
 			{
 				entityType.ToEntities(entitySets, enableNonCountableEntities).ForEach(schema.Entities.Add);
@@ -32,11 +32,11 @@ namespace Zenranix.Modeler.Integration.DataContract.Parsers.OData
 			{
 				schema.Associations.Add(association);
 			}
-			foreach (var enumType in ((IEdmxModel) edmxModel).EnumTypes())
+			foreach (var enumType in edmxModel.EnumTypes())
 			{
 				schema.Enumerations.Add(enumType.ToSchemaEnumeration());
 			}
-			foreach (var functionImport in ((IEdmxModel) edmxModel).ActionImports())
+			foreach (var functionImport in edmxModel.ActionImports())
 			{
 				schema.Actions.Add(functionImport.ToAction(schema));
 			}

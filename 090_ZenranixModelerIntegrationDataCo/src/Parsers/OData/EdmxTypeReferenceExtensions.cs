@@ -20,7 +20,7 @@ namespace Zenranix.Modeler.Integration.DataContract.Parsers.OData
 				// still created.
 				var entity = schema.Entities.FirstOrDefault(e => e.QualifiedName == entityTypeReference.EntityTypeFullName);
 				return !entityTypeReference.IsCollection
-					? (IZenranixType) new EntityZenranixType(entityTypeReference.Name, entity)
+					? new EntityZenranixType(entityTypeReference.Name, entity)
 					: new ListZenranixType(entityTypeReference.Name, entity);
 			}
 			return ToPrimitiveZenranixType(typeReference);
