@@ -35,7 +35,7 @@ namespace Zenranix.Modeler.JavaActions
 
             items.Add(new SeparatorMenuItemModel(""));
             // The entry is enabled only if the file exists when the menu is built.
-            items.Add(new ActionMenuItemModel("Show source file in Explorer", ShowJavaActionFile, (Eto.Drawing.Image)null, (System.Drawing.Image)null, Keys.None, JavaActionFileExists()));
+            items.Add(new ActionMenuItemModel("Show source file in Explorer", ShowJavaActionFile, null, null, Keys.None, JavaActionFileExists()));
         }
 
         private void ShowJavaActionFile()

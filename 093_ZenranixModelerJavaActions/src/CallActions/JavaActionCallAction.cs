@@ -277,7 +277,7 @@ namespace Zenranix.Modeler.JavaActions.CallActions
             return Option.Some(param.Parameter.Type.ToString());
         }
 
-        [ModelProperty("Queue", (RetentionType)0)]
+        [ModelProperty("Queue", 0)]
         public QueueIdentifier OldQueueId { get; set; }
 
         /// <summary>
