@@ -21,7 +21,7 @@ public partial class CallActionParameterMappingUpdater
 
         foreach (var parameter in documentCall.Callee.GetParameters())
         {
-            var currentArgument = documentCall.ParameterMappings.FirstOrDefault(m => ((IIdentifier)m.ParameterId).Name == parameter.Name)?.Argument;
+            var currentArgument = documentCall.ParameterMappings.FirstOrDefault(m => m.ParameterId.Name == parameter.Name)?.Argument;
             if (currentArgument == null)
             {
                 var scopeVariables = documentCall.FindContaining<MicroflowAction>()?.ScopeVariables

@@ -190,7 +190,7 @@ namespace Zenranix.Modeler.Microflows.ArrowRenderer
 			var bezierLine = GetBezierCurveNodes();
 			float arrowHeadHeight = GetArrowHeadHeight();
 			int nearestNodeToArrowBase = GetNearestBezierNodeToArrowBase(bezierLine, arrowHeadHeight);
-			float t = (float) nearestNodeToArrowBase / (float) numberOfBezierCurveNodes;
+			float t = nearestNodeToArrowBase / (float) numberOfBezierCurveNodes;
 			(CubicBezierCurve leftSplitCurve, var rightSplitCurve) = Split(t);
 			return leftSplitCurve;
 		}

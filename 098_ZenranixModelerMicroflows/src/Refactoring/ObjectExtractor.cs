@@ -55,7 +55,7 @@ namespace Zenranix.Modeler.Microflows.Refactoring
             // The template is copied and given the target's ID before CopyTo, so the saved
             // document keeps its own identity while taking the copied content.
             MicroflowBase flowWithAllSubTypes = Replicator.MakeCopy(templateMicroflow,
-                (IStorageObject)templateMicroflow.Container, typeof(IFolder));
+                templateMicroflow.Container, typeof(IFolder));
             flowWithAllSubTypes.ID = targetMicroflow.ID;
             flowWithAllSubTypes.CopyTo(targetMicroflow);
 
@@ -166,7 +166,7 @@ namespace Zenranix.Modeler.Microflows.Refactoring
                     // find the destination, which is either the cloned annotation, or the original destination
                     IMicroflowObject destination =
                         originalOutgoingFlow.Destination is Annotation a
-                            ? (IMicroflowObject)annotationDictionary[a.ID]
+                            ? annotationDictionary[a.ID]
                             : originalOutgoingFlow.Destination;
 
                     AnnotationFlow clonedFlow = new AnnotationFlow(targetMicroflow,
