@@ -26,7 +26,7 @@ namespace Zenranix.Modeler.ObleVio.BestPracticeBot.BestPractices.Detectors.Utils
         {
             // The cast assumes every module implements IFromAppStore; if one does not, it throws
             // InvalidCastException.
-            return module.Type == ModuleType.Source && !((IFromAppStore)module).FromAppStore;
+            return module.Type == ModuleType.Source && !module.FromAppStore;
         }
     }
 }

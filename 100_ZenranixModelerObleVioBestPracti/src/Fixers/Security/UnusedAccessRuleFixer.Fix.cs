@@ -20,7 +20,7 @@ namespace Zenranix.Modeler.ObleVio.BestPracticeBot.BestPractices.Fixers.Security
             var otherModuleRoleIds = accessRule.ModuleRoleIds.Where(IsNotRestrictedModuleRole).ToList();
             if (otherModuleRoleIds.Any())
             {
-                var copy = (AccessRule)cloner.Clone(accessRule, (IStorageObject)Entity, typeof(IAccessRuleContainer),
+                var copy = (AccessRule)cloner.Clone(accessRule, Entity, typeof(IAccessRuleContainer),
                     new Dictionary<IStorageObject, IStorageObject>(), false);
                 Entity.AccessRules.Add(copy);
                 copy.SetModuleRoleIds(otherModuleRoleIds);

@@ -212,7 +212,7 @@ namespace Zenranix.Modeler.ObleVio.BestPracticeBot.BestPractices.Detectors.Perfo
             // GetEntity maps distinct entities to distinct keys. A duplicate key would make
             // ToDictionary throw.
             return entitiesAndComplexRules
-                .ToDictionary(e => ((IAccessRuleContainer)e.Item1).GetEntity(), e2 => e2.Item2)
+                .ToDictionary(e => e.Item1.GetEntity(), e2 => e2.Item2)
                 .SelectMany(
                     kvp =>
                         kvp.Value.Select(tuple => (kvp.Key, tuple.Item1, tuple.Item2))

@@ -174,7 +174,7 @@ public class FlowSecurityUsageVisitor : ObjectVisitor
             }
 
             readMembers.Add((attributePath.GetLastStepEntity(obj).Identifier,
-                (Identifier)attributePath.AttributeId));
+                attributePath.AttributeId));
         }
 
         switch (obj)

@@ -169,7 +169,7 @@ namespace Zenranix.Modeler.ObleVio.BestPracticeBot.BestPractices.Fixers.Performa
             string oldName = microflow.Name;
             string newName = "converted_to_nanoflow_" + oldName;
             // Check the unicity only in the current MF module to increase the chance to find a proper name
-            string uniqueName = ((Document)microflow).GetModule().GetUniqueDocumentName(MicroflowDocumentType, newName);
+            string uniqueName = microflow.GetModule().GetUniqueDocumentName(MicroflowDocumentType, newName);
 
             // if everything fails we need a final fallback.
             return string.IsNullOrEmpty(uniqueName) ? newName : uniqueName;
