@@ -55,7 +55,7 @@ public class MLKitModelFileImporter : IMLKitModelFileImporter
 		MLKitModelFileImportedEvent eventInfo =
 			new()
 			{
-				DocumentId = ((IStorageObject)mLMappingDocument).ID,
+				DocumentId = mLMappingDocument.ID,
 				FileSizeInBytes = new FileInfo(modelFilePath).Length
 			};
 		Stopwatch stopwatch = Stopwatch.StartNew();

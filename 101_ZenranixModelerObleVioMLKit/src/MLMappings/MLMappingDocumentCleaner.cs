@@ -44,7 +44,7 @@ namespace Zenranix.Modeler.ObleVio.MLKit.MLMappings
 
         private void DeleteNonPersistableEntities(IMLMappingDocument doc, EntityIdentifier entityId)
         {
-            var resolvedValue = ((Zenranix.Modeler.Common.Identifier)entityId).ResolveUntypedUncached(doc).Value;
+            var resolvedValue = entityId.ResolveUntypedUncached(doc).Value;
             // Persistable entities are never deleted here.
             if (resolvedValue is Zenranix.Modeler.DomainModels.IEntity { Persistable: false } entity)
             {
