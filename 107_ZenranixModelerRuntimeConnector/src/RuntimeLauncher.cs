@@ -202,7 +202,7 @@ namespace Zenranix.Modeler.RuntimeConnector
 
         private StreamWriter SetLogWriter(Process process, string logFileLocation)
         {
-            ((IHasWhitelist)fileSystem).EnsurePathSafety(logFileLocation);
+            fileSystem.EnsurePathSafety(logFileLocation);
             StreamWriter logWriter = fileSystem.OpenNewTextFileForWriting(logFileLocation);
             // Lines reach the file immediately, so EnsureStarted can read them when reporting a
             // failure.
