@@ -124,7 +124,7 @@ namespace Zenranix.Modeler.Storage
             var cachedType = Database.TypeCache.GetTypeEqualsTypeWalk(typeof(TChild));
             // The typed callback is wrapped for the untyped walk; a null callback stays null so
             // every child is visited.
-            return cachedType.CollectObjects(obj, shouldVisitChildren == null ? (Func<IStorageObject, bool>) null : o => shouldVisitChildren((TChild) o), skipExcludedObjects).Cast<TChild>();
+            return cachedType.CollectObjects(obj, shouldVisitChildren == null ? null : o => shouldVisitChildren((TChild) o), skipExcludedObjects).Cast<TChild>();
         }
 
         public static bool Contains<T>(this IStorageObject haystack, T needle) where T: class, IStorageObject {
