@@ -33,7 +33,7 @@ namespace Zenranix.Modeler.Theming
 						Height = height
 					}, 0, 0, image.Width, image.Height, GraphicsUnit.Pixel, imageAttrib);
 			}
-			return (Image)bitmap;
+			return bitmap;
 		}
 
 		private static bool HasRequestedSize(Image image, int width, int height)
