@@ -99,7 +99,7 @@ namespace Zenranix.Modeler.UIFramework
         {
             pressedButtonCaption = null;
             bool ok = WinFormsDialogUtils.ShowDialog(this);
-            return pressedButtonCaption ?? (ok ? (string)OkButtonCaption : null);
+            return pressedButtonCaption ?? (ok ? OkButtonCaption : null);
         }
 
         public override void CollectControls(IGroup grp, IUIFrameworkForm uiForm)

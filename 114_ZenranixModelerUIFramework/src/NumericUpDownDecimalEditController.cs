@@ -85,7 +85,7 @@ namespace Zenranix.Modeler.UIFramework
         return false;
       }
 
-      if ((object)this == (object)other)
+      if (this == (object)other)
       {
         return true;
       }

@@ -36,9 +36,9 @@ namespace Zenranix.Modeler.UIFramework
       numericStepper = new NumericStepper
       {
         DecimalPlaces = 0,
-        Increment = (double)increment,
-        MinValue = (double)minimum,
-        MaxValue = (double)maximum
+        Increment = increment,
+        MinValue = minimum,
+        MaxValue = maximum
       };
       numericStepper.ValueChanged += OnNumericStepperValueChanged;
 
@@ -53,7 +53,7 @@ namespace Zenranix.Modeler.UIFramework
         numericStepper.ValueChanged -= OnNumericStepperValueChanged;
         // Clamped for display only. With the handler detached, an out-of-range property value is
         // not written back.
-        numericStepper.Value = (double)Math.Min(maximum, Math.Max(minimum, value));
+        numericStepper.Value = Math.Min(maximum, Math.Max(minimum, value));
         numericStepper.ValueChanged += OnNumericStepperValueChanged;
       }
 
@@ -81,7 +81,7 @@ namespace Zenranix.Modeler.UIFramework
         return false;
       }
 
-      if ((object)this == (object)other)
+      if (this == (object)other)
       {
         return true;
       }

@@ -102,7 +102,7 @@ namespace Zenranix.Modeler.UIFramework
 		private Action<T> CreateShowElementAndRebuildAction()
 		{
 			return showElement == null
-				? (Action<T>)null
+				? null
 				: (elem =>
 				{
 					showElement(elem);

@@ -30,7 +30,7 @@ namespace Zenranix.Modeler.UIFramework
 			var strategy = OwnerWindowStrategyProvider.CreateDefaultStrategy();
 			// The dialog is shown through the Eto application's Invoke, so callers on any thread
 			// can use it, and the owner is looked up just before showing.
-			return Application.Instance.Invoke(() => dialog.ShowDialog((IWin32Window)strategy.GetOwnerWindow()));
+			return Application.Instance.Invoke(() => dialog.ShowDialog(strategy.GetOwnerWindow()));
 		}
 
 		/// <summary>

@@ -45,7 +45,7 @@ namespace Zenranix.Modeler.UIFramework.PropertyGrid
             T value = (T)GetValue();
             // With typing allowed the raw value is shown; otherwise it is mapped to its key.
             return allowTyping
-                ? (object)value
+                ? value
                 : allowedValues.FindKey(value);
         }
 

@@ -188,7 +188,7 @@ namespace Zenranix.Modeler.UIFramework.PropertyGrid
 
         protected object GetValue()
         {
-            return (object)this.getter();
+            return this.getter();
         }
 
         void IPropertyInfo.SetValue(object value)

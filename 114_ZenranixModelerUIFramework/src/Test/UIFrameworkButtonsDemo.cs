@@ -78,7 +78,7 @@ namespace Zenranix.Modeler.UIFramework.Test {
 			buttons.AddRange(otherButtons);
 			// AsReadOnly().Reverse() resolves to the LINQ Reverse, which returns a new sequence;
 			// List.Reverse would reorder in place and return void.
-			var formButtons = !ReverseFormButtons ? (IEnumerable<ButtonSpec>)buttons : buttons.AsReadOnly().Reverse();
+			var formButtons = !ReverseFormButtons ? buttons : buttons.AsReadOnly().Reverse();
 			foreach (var button in formButtons) {
 				yield return button;
 			}

@@ -476,7 +476,7 @@ namespace Zenranix.Modeler.UIFramework.Test
             if (!forStylingDemo)
             {
                 config.AddNumberColumn("Number", 30, item => item.Number)
-                    .ToolTip(item => (string)$"Tooltip for {item.Number}")
+                    .ToolTip(item => $"Tooltip for {item.Number}")
                     .Editable(item => item.Editable);
             }
 

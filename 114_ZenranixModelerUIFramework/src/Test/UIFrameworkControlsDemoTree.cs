@@ -65,7 +65,7 @@ namespace Zenranix.Modeler.UIFramework.Test
             {
                 // This copies the current children into a new list. Later changes to the children
                 // do not show up in the returned list.
-                return ((IList<INode<DemoTreeElement>>)base.GetChildren().Cast<INode<DemoTreeElement>>().ToList()).ReadOnly();
+                return base.GetChildren().Cast<INode<DemoTreeElement>>().ToList().ReadOnly();
             }
 
             public bool IsEquivalent(INode<DemoTreeElement> otherNode) => base.IsEquivalent((INode<object>)otherNode);
