@@ -34,7 +34,7 @@ public class UndoAwareList<T> : ListWrapper<T>
   {
   }
 
-  public UndoAwareList(IUndoManagerProvider provider, IEnumerable<T> initialValue) : base((IList<T>) new List<T>(initialValue)) => this.provider = provider ?? throw new ArgumentNullException(nameof (provider));
+  public UndoAwareList(IUndoManagerProvider provider, IEnumerable<T> initialValue) : base(new List<T>(initialValue)) => this.provider = provider ?? throw new ArgumentNullException(nameof (provider));
 
   public IList<T> WrapWithDo() => (IList<T>) new SimpleUndoAwareList<T>(this.provider, (IList<T>) this);
 
@@ -48,7 +48,7 @@ public class UndoAwareList<T> : ListWrapper<T>
       T oldCopy = this.internalList[index];
       T valueCopy = value;
       this.internalList[index] = value;
-      this.GetUndoManager()?.AddAction((Action) (() => this.internalList[index] = valueCopy), (Action) (() => this.internalList[index] = oldCopy));
+      this.GetUndoManager()?.AddAction(() => this.internalList[index] = valueCopy, () => this.internalList[index] = oldCopy);
     }
   }
 
@@ -57,7 +57,7 @@ public class UndoAwareList<T> : ListWrapper<T>
     // The edit is applied before the action is recorded, so a failing insert (bad index) records
     // nothing.
     base.Insert(index, item);
-    this.GetUndoManager()?.AddAction((Action) (() => this.internalList.Insert(index, item)), (Action) (() => this.internalList.RemoveAt(index)));
+    this.GetUndoManager()?.AddAction(() => this.internalList.Insert(index, item), () => this.internalList.RemoveAt(index));
   }
 
   /// <summary>
@@ -81,7 +81,7 @@ public class UndoAwareList<T> : ListWrapper<T>
     // The item is read before removal so undo can put it back at the same index.
     T item = this.internalList[index];
     this.internalList.RemoveAt(index);
-    this.GetUndoManager()?.AddAction((Action) (() => this.internalList.RemoveAt(index)), (Action) (() => this.internalList.Insert(index, item)));
+    this.GetUndoManager()?.AddAction(() => this.internalList.RemoveAt(index), () => this.internalList.Insert(index, item));
   }
 
   public void MoveUp(T theItem)
@@ -122,17 +122,17 @@ public class UndoAwareList<T> : ListWrapper<T>
     this.internalList.Insert(newIndex, theItem);
     // Example: for the list a,b,c, moving c to index 0 records index 2 and newIndex 0. Redo moves
     // index 2 to 0, and undo moves index 0 back to 2.
-    this.GetUndoManager()?.AddAction(new UndoAction((Action) (() =>
+    this.GetUndoManager()?.AddAction(new UndoAction(() =>
     {
       T obj = this.internalList[index];
       this.internalList.RemoveAt(index);
       this.internalList.Insert(newIndex, obj);
-    }), (Action) (() =>
+    }, () =>
     {
       T obj = this.internalList[newIndex];
       this.internalList.RemoveAt(newIndex);
       this.internalList.Insert(index, obj);
-    }), this.orderIsPurelyVisual));
+    }, this.orderIsPurelyVisual));
   }
 
   /// <summary>
@@ -156,12 +156,12 @@ public class UndoAwareList<T> : ListWrapper<T>
       // The contents are copied before clearing, because undo has to rebuild the list from this
       // copy.
       ImmutableArray<T> oldList = this.internalList.ToImmutableArray();
-      undoManager.AddAction((Action) (() => this.internalList.Clear()), (Action) (() =>
+      undoManager.AddAction(() => this.internalList.Clear(), () =>
       {
         this.internalList.Clear();
         foreach (T obj in oldList)
           this.internalList.Add(obj);
-      }));
+      });
     }
     // The list is cleared after the action is recorded, so the snapshot still holds the old items.
     this.internalList.Clear();
@@ -174,6 +174,6 @@ public class UndoAwareList<T> : ListWrapper<T>
   private UndoManager GetUndoManager()
   {
     UndoManager undoManager = this.provider.GetUndoManager();
-    return undoManager != null && !undoManager.InJustDo ? undoManager : (UndoManager) null;
+    return undoManager != null && !undoManager.InJustDo ? undoManager : null;
   }
 }

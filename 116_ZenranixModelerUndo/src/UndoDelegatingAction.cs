@@ -12,12 +12,12 @@ public static class UndoDelegatingAction
   {
     // The id is captured when Wrap is called, not when the action runs.
     int outerThreadId = Environment.CurrentManagedThreadId;
-    return (Action) (() =>
+    return () =>
     {
       int currentThreadId = Environment.CurrentManagedThreadId;
       // On the same thread no switch is needed, and using on a null resource is allowed.
       using (outerThreadId != currentThreadId ? UndoManagerThreadContext.SwitchContext(outerThreadId, currentThreadId) : (IDisposable) null)
         action();
-    });
+    };
   }
 }

@@ -34,7 +34,7 @@ internal class UndoGroup
   /// <summary>
   /// True for an empty group, because All over no actions returns true.
   /// </summary>
-  public bool OnlyVisualChanges => this.actions.All<UndoAction>((Func<UndoAction, bool>) (a => a.PurelyVisual));
+  public bool OnlyVisualChanges => this.actions.All<UndoAction>(a => a.PurelyVisual);
 
   internal void Redo()
   {

@@ -45,25 +45,25 @@ public class UndoManager
   /// <summary>
   /// True if the undo manager contains operations that can be undone.
   /// </summary>
-  public bool CanUndo => this.GetInChangeLock<bool>((Func<bool>) (() => this.history.Count > 0));
+  public bool CanUndo => this.GetInChangeLock<bool>(() => this.history.Count > 0);
 
   /// <summary>
   /// True if the undo manager contains operations that can be redone.
   /// </summary>
-  public bool CanRedo => this.GetInChangeLock<bool>((Func<bool>) (() => this.future.Count > 0));
+  public bool CanRedo => this.GetInChangeLock<bool>(() => this.future.Count > 0);
 
   /// <summary>Gets the description of the top of the undo stack.</summary>
   /// <value>The description of the next operation to undo.</value>
-  public LocalizableString UndoDescription => this.GetInChangeLock<LocalizableString>((Func<LocalizableString>) (() => this.history.TryPeek(out UndoGroup group) ? group.Description : LocalizableString.Empty));
+  public LocalizableString UndoDescription => this.GetInChangeLock<LocalizableString>(() => this.history.TryPeek(out UndoGroup group) ? group.Description : LocalizableString.Empty);
 
   /// <summary>Gets the description of the top of the redo stack.</summary>
   /// <value>The description of the next operation to redo.</value>
-  public LocalizableString RedoDescription => this.GetInChangeLock<LocalizableString>((Func<LocalizableString>) (() => this.future.TryPeek(out UndoGroup group) ? group.Description : LocalizableString.Empty));
+  public LocalizableString RedoDescription => this.GetInChangeLock<LocalizableString>(() => this.future.TryPeek(out UndoGroup group) ? group.Description : LocalizableString.Empty);
 
   /// <summary>True if the model is modified since the last save.</summary>
   public bool IsModified
   {
-    get => this.GetInChangeLock<bool>((Func<bool>) (() => this.isModified));
+    get => this.GetInChangeLock<bool>(() => this.isModified);
     private set
     {
       if (this.isModified == value)
@@ -71,20 +71,20 @@ public class UndoManager
       this.isModified = value;
       // The handler runs on a task because this setter is called while changeLock is held.
       // Handlers may run late and out of order relative to the flag changes.
-      Task.Factory.StartNew((Action) (() =>
+      Task.Factory.StartNew(() =>
       {
         Action isModifiedChanged = this.IsModifiedChanged;
         if (isModifiedChanged == null)
           return;
         isModifiedChanged();
-      }));
+      });
     }
   }
 
   /// <summary>True if the undo manager is enabled to track changes.</summary>
   public bool Enabled
   {
-    get => this.GetInChangeLock<bool>((Func<bool>) (() => this.enabled));
+    get => this.GetInChangeLock<bool>(() => this.enabled);
     set
     {
       lock (this.changeLock)
@@ -102,9 +102,9 @@ public class UndoManager
   /// <summary>
   /// Counts only the actions in open transactions, not committed history.
   /// </summary>
-  public int NumberOfOperations => this.GetInChangeLock<int>((Func<int>) (() => this.transactions.Sum<UndoTransaction>((Func<UndoTransaction, int>) (t => t.UndoGroup.Size))));
+  public int NumberOfOperations => this.GetInChangeLock<int>(() => this.transactions.Sum<UndoTransaction>(t => t.UndoGroup.Size));
 
-  public bool IsInTransaction => this.GetInChangeLock<bool>((Func<bool>) (() => this.InTransaction));
+  public bool IsInTransaction => this.GetInChangeLock<bool>(() => this.InTransaction);
 
   /// <summary>
   /// These internal checks take no lock, so callers must already hold changeLock.
@@ -144,7 +144,7 @@ public class UndoManager
   /// <param name="provider">Provider for obtaining the undo manager.</param>
   /// <param name="propertyName">The name of the property that was changed, used as description "change {propertyName}".</param>
   /// <param name="action">The code to run.</param>
-  public static bool PropDo(IUndoManagerProvider provider, string propertyName, [InstantHandle] Action action) => UndoManager.Do(provider, Localizations.I18n("change property '{0}'", (object) propertyName), action);
+  public static bool PropDo(IUndoManagerProvider provider, string propertyName, [InstantHandle] Action action) => UndoManager.Do(provider, Localizations.I18n("change property '{0}'", propertyName), action);
 
   /// <summary>
   /// Runs the code and puts all modifications into a transaction. Using this method is equal to calling BeginTransaction(description)
@@ -153,11 +153,11 @@ public class UndoManager
   /// <param name="provider">Provider for obtaining the undo manager.</param>
   /// <param name="actionDescription">A clear description, summarizing the full transaction: e.g. "create class X".</param>
   /// <param name="action">The code to run.</param>
-  public static bool Do(IUndoManagerProvider provider, LocalizableString actionDescription, [InstantHandle] Action action) => UndoManager.DoConditionally(provider, actionDescription, (Func<bool>) (() =>
+  public static bool Do(IUndoManagerProvider provider, LocalizableString actionDescription, [InstantHandle] Action action) => UndoManager.DoConditionally(provider, actionDescription, () =>
   {
     action();
     return true;
-  }));
+  });
 
   /// <summary>
   /// Runs the code and puts all modifications into a transaction, as a starting point for undo operations. If the function succeeds, return value
@@ -186,7 +186,7 @@ public class UndoManager
     ChangeSource source,
     [InstantHandle] Func<bool> action)
   {
-    Validate.ArgumentNotNull((object) action, nameof (action));
+    Validate.ArgumentNotNull(action, nameof (action));
     UndoManager undoManager = provider.GetUndoManager();
     // With no manager (or undo switched off) the action's result is ignored, and the call always reports success.
     if (undoManager == null || TotallyDisableUndo)
@@ -229,7 +229,7 @@ public class UndoManager
   /// </summary>
   public static void BeginTransaction(IUndoManagerProvider provider, LocalizableString transactionDescription)
   {
-    Validate.ArgumentNotNull((object) provider, nameof (provider));
+    Validate.ArgumentNotNull(provider, nameof (provider));
     UndoManager undoManager = provider.GetUndoManager();
     if (undoManager == null || !undoManager.IsTrackingChanges)
       return;
@@ -242,7 +242,7 @@ public class UndoManager
   /// </summary>
   public static bool CommitTransaction(IUndoManagerProvider provider)
   {
-    Validate.ArgumentNotNull((object) provider, nameof (provider));
+    Validate.ArgumentNotNull(provider, nameof (provider));
     UndoManager undoManager = provider.GetUndoManager();
     if (undoManager == null || !undoManager.IsTrackingChanges)
       return true;
@@ -254,7 +254,7 @@ public class UndoManager
   /// </summary>
   public static void RollbackTransaction(IUndoManagerProvider provider)
   {
-    Validate.ArgumentNotNull((object) provider, nameof (provider));
+    Validate.ArgumentNotNull(provider, nameof (provider));
     UndoManager undoManager = provider.GetUndoManager();
     if (undoManager == null || !undoManager.IsTrackingChanges)
       return;
@@ -275,8 +275,8 @@ public class UndoManager
   /// </summary>
   public static void JustDo(IUndoManagerProvider provider, [InstantHandle] Action action)
   {
-    Validate.ArgumentNotNull((object) provider, nameof (provider));
-    Validate.ArgumentNotNull((object) action, nameof (action));
+    Validate.ArgumentNotNull(provider, nameof (provider));
+    Validate.ArgumentNotNull(action, nameof (action));
     UndoManager undoManager = provider.GetUndoManager();
     if (undoManager == null || TotallyDisableUndo)
       action();
@@ -290,8 +290,8 @@ public class UndoManager
   public static T JustDo<T>(IUndoManagerProvider provider, [InstantHandle] Func<T> action)
   {
     T result;
-    Validate.ArgumentNotNull((object) provider, nameof (provider));
-    Validate.ArgumentNotNull((object) action, nameof (action));
+    Validate.ArgumentNotNull(provider, nameof (provider));
+    Validate.ArgumentNotNull(action, nameof (action));
     UndoManager undoManager = provider.GetUndoManager();
     if (undoManager == null || TotallyDisableUndo)
     {
@@ -302,7 +302,7 @@ public class UndoManager
       result = default (T);
       // The result is assigned inside the closure, because the instance JustDo takes only an
       // Action.
-      undoManager.JustDo((Action) (() => result = action()));
+      undoManager.JustDo(() => result = action());
     }
     return result;
   }
@@ -421,8 +421,8 @@ public class UndoManager
   /// </summary>
   public void AddAction(Action doCode, Action undoCode)
   {
-    Validate.ArgumentNotNull((object) doCode, nameof (doCode));
-    Validate.ArgumentNotNull((object) undoCode, nameof (undoCode));
+    Validate.ArgumentNotNull(doCode, nameof (doCode));
+    Validate.ArgumentNotNull(undoCode, nameof (undoCode));
     this.AddAction(new UndoAction(doCode, undoCode, false));
   }
 
@@ -476,12 +476,12 @@ public class UndoManager
       if (this.IsTrackingChanges)
       {
         // The group captures the current dirty flag so that undoing it later restores that state.
-        UndoTransaction transaction = new UndoTransaction(this, lockExclusively ? monitor : (IDisposable) null, new UndoGroup(transactionDescription, this.IsModified, source ?? ChangeSource.Unspecified));
+        UndoTransaction transaction = new UndoTransaction(this, lockExclusively ? monitor : null, new UndoGroup(transactionDescription, this.IsModified, source ?? ChangeSource.Unspecified));
         this.transactions.Push(transaction);
-        undoTransaction = (IUndoTransaction) transaction;
+        undoTransaction = transaction;
       }
       else
-        undoTransaction = (IUndoTransaction) new NotTrackedTransaction(this, lockExclusively ? monitor : (IDisposable) null);
+        undoTransaction = new NotTrackedTransaction(this, lockExclusively ? monitor : null);
     }
     if (!lockExclusively)
       monitor.Dispose();
@@ -501,7 +501,7 @@ public class UndoManager
     {
       if (!this.IsTrackingChanges)
         throw new InvalidOperationException("Cannot commit transaction while UndoManager is not enabled or in just-do.");
-      if (!this.transactions.TryPeek(out UndoTransaction current) || (object) current != (object) transaction)
+      if (!this.transactions.TryPeek(out UndoTransaction current) || current != transaction)
         throw new InvalidOperationException("Only the current transaction can be committed.");
       UndoGroup undoGroup = transaction.UndoGroup;
       // Only the outermost commit asks BeforeCommit handlers. Nested commits are always merged
@@ -535,7 +535,7 @@ public class UndoManager
     {
       if (!this.IsTrackingChanges)
         throw new InvalidOperationException("Cannot rollback transaction while UndoManager is not enabled or in just-do.");
-      if (!this.transactions.TryPeek(out UndoTransaction current) || (object) current != (object) transaction)
+      if (!this.transactions.TryPeek(out UndoTransaction current) || current != transaction)
         throw new InvalidOperationException("Only the current transaction can be rolled back.");
       // The transaction is popped before its actions are undone in just-do, so that the rollback's
       // edits are not recorded.
@@ -562,7 +562,7 @@ public class UndoManager
     IDisposable monitor = this.monitor.Lock(UndoManager.LOCK_TIMEOUT);
     // A non-exclusive just-do keeps no lock, so EndJustDo must be called while the monitor is held
     // some other way.
-    JustDoTransaction transaction = new JustDoTransaction(this, lockExclusively ? monitor : (IDisposable) null);
+    JustDoTransaction transaction = new JustDoTransaction(this, lockExclusively ? monitor : null);
     lock (this.changeLock)
       this.justDoTransactions.Push(transaction);
     if (!lockExclusively)
@@ -577,7 +577,7 @@ public class UndoManager
     lock (this.changeLock)
     {
       // Just-do scopes must end in reverse order of beginning.
-      if (!this.justDoTransactions.TryPeek(out JustDoTransaction current) || (object) current != (object) transaction)
+      if (!this.justDoTransactions.TryPeek(out JustDoTransaction current) || current != transaction)
         throw new InvalidOperationException("Only the current transaction can be ended.");
       this.justDoTransactions.Pop();
     }

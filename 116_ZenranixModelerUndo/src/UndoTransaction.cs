@@ -24,7 +24,7 @@ internal class UndoTransaction : IUndoTransaction
     CommitResult commitResult;
     // A non-exclusive transaction takes the lock just for the commit, because CommitTransaction
     // requires the monitor to be held.
-    using (this.exclusiveLock == null ? this.manager.Lock() : (IDisposable) null)
+    using (this.exclusiveLock == null ? this.manager.Lock() : null)
       commitResult = this.manager.CommitTransaction(this);
     // On rejection the exclusive lock is kept so the caller can still roll back while holding it.
     if (commitResult == CommitResult.Rejected)
