@@ -22,7 +22,7 @@ public static class SecureRandom
         }
 
         // long avoids overflow: int.MinValue to int.MaxValue spans 2^32 - 1.
-        long range = (long)maxValue - (long)minValue;
+        long range = maxValue - (long)minValue;
 
         byte[] bytes;
         uint randomUInt;
@@ -38,7 +38,7 @@ public static class SecureRandom
             remainder = ((long)uint.MaxValue + 1) % range;
         } while (randomUInt >= (long)uint.MaxValue + 1 - remainder);
 
-        return (int)((long)minValue + randomUInt % range);
+        return (int)(minValue + randomUInt % range);
     }
 
     /// <summary>

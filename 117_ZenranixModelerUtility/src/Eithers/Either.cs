@@ -9,7 +9,7 @@ namespace Zenranix.Modeler.Utility.Eithers
         /// </summary>
         public static Either<A, B> Condition<A, B>(bool useLeft, A left, B right)
         {
-            return useLeft ? (Either<A, B>)new Left<A, B>(left) : new Right<A, B>(right);
+            return useLeft ? new Left<A, B>(left) : new Right<A, B>(right);
         }
     }
     /// <summary>
