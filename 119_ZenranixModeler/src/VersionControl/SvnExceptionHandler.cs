@@ -91,7 +91,7 @@ namespace Zenranix.Modeler.VersionControl
 			this.LogSvnException(exception, errorMessage);
 
 			return IsAuthorizationError(exception)
-				? (VersionControlError) new AuthenticationError(errorMessage, exception.ToString())
+				? new AuthenticationError(errorMessage, exception.ToString())
 				: new VersionControlError(errorMessage, exception.ToString());
 		}
 

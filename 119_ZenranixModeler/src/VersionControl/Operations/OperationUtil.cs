@@ -18,7 +18,7 @@ namespace Zenranix.Modeler.VersionControl.Operations
       List<Change> changeList = new List<Change>();
       foreach (SvnStatusEventArgs status in statuses)
         changeList.Add(new Change(status.Path, status.FullPath, status.Conflicted, status.IsRemoteUpdated, status.RemoteUpdateRevision, status.Wedged, OperationUtil.GetVersionControlNodeKind(status.NodeKind), OperationUtil.GetVersionControlStatus(status.LocalContentStatus), OperationUtil.GetVersionControlStatus(status.LocalPropertyStatus), status.Revision));
-      return (ICollection<Change>) changeList;
+      return changeList;
     }
 
     /// <summary>
@@ -61,7 +61,7 @@ namespace Zenranix.Modeler.VersionControl.Operations
         case SvnStatus.None:
           return ChangeStatus.None;
         default:
-          throw new ArgumentOutOfRangeException(nameof (svnStatus), (object) svnStatus, (string) null);
+          throw new ArgumentOutOfRangeException(nameof (svnStatus), svnStatus, null);
       }
     }
 
@@ -81,7 +81,7 @@ namespace Zenranix.Modeler.VersionControl.Operations
         case SvnNodeKind.Unknown:
           return ChangeKind.Other;
         default:
-          throw new ArgumentOutOfRangeException(nameof (svnNodeKind), (object) svnNodeKind, (string) null);
+          throw new ArgumentOutOfRangeException(nameof (svnNodeKind), svnNodeKind, null);
       }
     }
   }

@@ -49,12 +49,12 @@ namespace Zenranix.Modeler.VersionControl.ProcessRunners
             var versionControlSystem = versionControlManager.GetProjectVersioningInfo(project.FilePath).VersionControlSystem;
             if (versionControlSystem.Supports(RepositoryType.Git))
                 return isCollaborationEnabled
-                    ? (ICommitter)new GitCollaborationCommitter(commitWorker, statusCacheManager)
+                    ? new GitCollaborationCommitter(commitWorker, statusCacheManager)
                     : new GitNonCollaborationCommitter(commitWorker, statusCacheManager);
 
             if (versionControlSystem.Supports(RepositoryType.Svn))
                 return isCollaborationEnabled
-                    ? (ICommitter)new SvnCollaborationCommitter(commitWorker, statusCacheManager)
+                    ? new SvnCollaborationCommitter(commitWorker, statusCacheManager)
                     : new SvnNonCollaborationCommitter(commitWorker, statusCacheManager);
 
             // Reached for any system other than Git or Subversion, for example a project with no
