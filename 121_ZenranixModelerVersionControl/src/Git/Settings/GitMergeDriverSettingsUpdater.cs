@@ -328,13 +328,13 @@ internal class GitMergeDriverSettingsUpdater : IGitMergeDriverSettingsUpdater, I
                 currentData == GIT_ATTRIBUTE_FILE_CONTENT_MPR ||
                 currentData == GIT_ATTRIBUTE_FILE_CONTENT_MPR_CONTENT)
             {
-                ((IHasWhitelist)fileSystem).WithAllowedPath(attributesFilePath, () => fileSystem.DeleteFile(attributesFilePath));
+                fileSystem.WithAllowedPath(attributesFilePath, () => fileSystem.DeleteFile(attributesFilePath));
                 wasChanged = true;
             }
             else if (currentData.Contains(GIT_ATTRIBUTE_FILE_CONTENT_MPR) ||
                      currentData.Contains(GIT_ATTRIBUTE_FILE_CONTENT_MPR_CONTENT))
             {
-                ((IHasWhitelist)fileSystem).WithAllowedPath(attributesFilePath, () => fileSystem.DeleteFile(attributesFilePath));
+                fileSystem.WithAllowedPath(attributesFilePath, () => fileSystem.DeleteFile(attributesFilePath));
 
                 using (var fileStream = fileSystem.OpenNewFileForWriting(attributesFilePath))
                 {
