@@ -34,7 +34,7 @@ namespace Zenranix.Modeler.WebEditors
 			using MemoryStream stream = new MemoryStream();
 			using Utf8JsonWriter jw = new Utf8JsonWriter(stream);
 
-			var project = ((IHasContext) openUnit.GetModule()).GetProject();
+			var project = openUnit.GetModule().GetProject();
 			jw.WriteStartObject();
 
 			if (includeProjectSettings)

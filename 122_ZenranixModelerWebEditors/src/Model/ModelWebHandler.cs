@@ -292,7 +292,7 @@ public class ModelWebHandler(
     /// </summary>
     private ICollection<ModelDependency> GetUnitAndDependencies(IProject project, Guid unitId)
     {
-        var unit = (IDocument?) GetMergingOrProjectDocument(project, unitId, true);
+        var unit = GetMergingOrProjectDocument(project, unitId, true);
         if (unit == null)
         {
             return Array.Empty<ModelDependency>();
@@ -308,7 +308,7 @@ public class ModelWebHandler(
     private static ICollection<ModelDependency> GetDefaultDependencies(IProject project, IStorageUnit unit)
     {
         return ModelDependency.GetDefaultDependencies(project)
-            .Concat(ObjectUtil.Singleton((ModelDependency) ModelDependency.Full(unit)))
+            .Concat(ObjectUtil.Singleton(ModelDependency.Full(unit)))
             .ToImmutableArray();
     }
 

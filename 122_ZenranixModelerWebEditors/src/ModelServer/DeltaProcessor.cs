@@ -70,7 +70,7 @@ namespace Zenranix.Modeler.WebEditors.ModelServer
 						IProject project = this.projectManager.Project;
 						// SingleOrDefault throws if two documents share the ID. No project gives
 						// null, which is reported as not found.
-						IDocument unit = (project == null) ? null : (from u in ((IStorageObject)project).GetAllStorageObjects<IDocument>()
+						IDocument unit = (project == null) ? null : (from u in project.GetAllStorageObjects<IDocument>()
 										  where u.ID == unitIds[0]
 										  select u).SingleOrDefault<IDocument>();
 						if (unit == null)
@@ -105,7 +105,7 @@ namespace Zenranix.Modeler.WebEditors.ModelServer
 		internal BatchResult ProcessDeltas(IDocument unit, JArray deltas)
 		{
 			BatchResult result = new BatchResult();
-			UndoManager.TransactionDo((IUndoManagerProvider)unit, "canvas modifications", delegate
+			UndoManager.TransactionDo(unit, "canvas modifications", delegate
 			{
 				bool result2;
 				try
@@ -238,7 +238,7 @@ namespace Zenranix.Modeler.WebEditors.ModelServer
 			{
 				// Compares references: the check passes only if the property now holds a different
 				// object.
-				if (containmentProperty.Property.GetValue(container) == (object)element)
+				if (containmentProperty.Property.GetValue(container) == element)
 				{
 					throw new ArgumentException("Cannot unset required property '" + containmentProperty.Attribute.SdkName + "'");
 				}
@@ -517,14 +517,14 @@ namespace Zenranix.Modeler.WebEditors.ModelServer
 		private static IDocumentObject GetElement(IStorageObject unit, Guid elementID)
 		{
 			return (from o in unit.GetAllStorageObjects<IDocumentObject>()
-					where ((IStorageObject)o).ID == elementID
+					where o.ID == elementID
 					select o).Single<IDocumentObject>();
 		}
 
 		private static bool HasElement(IStorageObject unit, Guid elementID)
 		{
 			return (from o in unit.GetAllStorageObjects<IDocumentObject>()
-					where ((IStorageObject)o).ID == elementID
+					where o.ID == elementID
 					select o).Any<IDocumentObject>();
 		}
 

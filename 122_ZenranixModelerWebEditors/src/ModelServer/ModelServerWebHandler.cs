@@ -169,10 +169,10 @@ namespace Zenranix.Modeler.WebEditors.ModelServer
 
                 case 5:
                     if (pathParts[0] != "units" || pathParts[2] != "blobs") { break; }
-                    var storageUnit = ((IStorageObject)project).GetAllStorageObjects<IStorageUnit>()
-                        .FirstOrDefault(su => ((IStorageObject)su).ID.ToLowerString() == pathParts[1].ToLowerInvariant()) ??
+                    var storageUnit = project.GetAllStorageObjects<IStorageUnit>()
+                        .FirstOrDefault(su => su.ID.ToLowerString() == pathParts[1].ToLowerInvariant()) ??
                         project.GetSystemModule().GetAllStorageObjects<IStorageUnit>()
-                        .FirstOrDefault(su => ((IStorageObject)su).ID.ToLowerString() == pathParts[1].ToLowerInvariant());
+                        .FirstOrDefault(su => su.ID.ToLowerString() == pathParts[1].ToLowerInvariant());
                     var storageObject = storageUnit?.GetAllStorageObjects<IStorageObject>()
                         .FirstOrDefault(obj => obj.ID.ToLowerString() == pathParts[3].ToLowerInvariant());
                     if (storageObject == null)
