@@ -75,7 +75,7 @@ namespace Zenranix.Modeler.WebUI
 		{
 			// Flattens all visibility settings across forms; the query runs again each time it is
 			// enumerated, so it always reflects the current forms.
-			return from form in ((IFolder)document.Container).GetDocuments<FormBase>(false)
+			return from form in document.Container.GetDocuments<FormBase>(false)
 				   from setting in form.GetAllStorageObjects<ConditionalVisibilitySettings>()
 				   select setting;
 		}

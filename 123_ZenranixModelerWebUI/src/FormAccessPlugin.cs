@@ -40,7 +40,7 @@ namespace Zenranix.Modeler.WebUI
 		public IModuleSecurityFormTabPage CreateTabPage(ModuleSecurity moduleSecurity)
 		{
 			// Only Page documents are listed in the grid.
-			IEnumerable<ISecuredDocument> documents = from p in ((IFolder)moduleSecurity.Container).GetDocuments(true, false).OfType<Page>().Cast<ISecuredDocument>()
+			IEnumerable<ISecuredDocument> documents = from p in moduleSecurity.Container.GetDocuments(true, false).OfType<Page>().Cast<ISecuredDocument>()
 			select p;
 			return new FormAccessFormPart(moduleSecurity, documents);
 		}

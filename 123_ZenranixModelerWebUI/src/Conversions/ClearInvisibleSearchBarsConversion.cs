@@ -24,7 +24,7 @@ namespace Zenranix.Modeler.WebUI.Conversions
         public override void Convert(IProject project)
         {
             // Bars that already have no items are skipped, so an empty bar is not touched.
-            foreach (var searchBar in ((IStorageObject)project).GetAllStorageObjects<SearchBar>())
+            foreach (var searchBar in project.GetAllStorageObjects<SearchBar>())
                 if (searchBar.Type == SearchBarTypeEnum.None && searchBar.Items.Any())
                     searchBar.ClearItems();
         }

@@ -20,7 +20,7 @@ namespace Zenranix.Modeler.WebUI.Conversions
 
         public override void Convert(IProject project)
         {
-			var storageObjects = ((IStorageObject)project).GetAllStorageObjects<Widget>();
+			var storageObjects = project.GetAllStorageObjects<Widget>();
 			foreach (var widget in storageObjects)
 			{
 				if (widget is ReferenceSelector || widget is DropDown)

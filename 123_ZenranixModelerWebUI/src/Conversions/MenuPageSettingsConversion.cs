@@ -24,7 +24,7 @@ namespace Zenranix.Modeler.WebUI.Conversions
         /// </summary>
         public override void Convert(IProject project)
         {
-            ((IStorageObject)project).GetAllStorageObjects<Menus.MenuItem>()
+            project.GetAllStorageObjects<Menus.MenuItem>()
                                       .Select(item => item.Action)
                                       .OfType<OpenPageClientAction>()
                                       .Select(action => action.PageSettings)

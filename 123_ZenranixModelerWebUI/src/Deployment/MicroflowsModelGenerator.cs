@@ -52,7 +52,7 @@ internal partial class MicroflowsModelGenerator : IMicroflowsModelGenerator
 		ObjectUtil.Apply<List<IMicroflow>, IEnumerable<MicroflowParameterUsage>>(
 			ProjectUtil.GetDocuments<FormBase>(project).OfType<IDocument>()
 				.Concat(ProjectUtil.GetDocuments<MenuDocument>(project))
-				.Append((IDocument)Projects.ProjectUtil.GetNavigation(project))
+				.Append(Projects.ProjectUtil.GetNavigation(project))
 				.SelectMany(delegate(IDocument doc)
 				{
 					IEnumerable<MicroflowIdentifier> second = doc.GetAllStorageObjects<WidgetValue>()

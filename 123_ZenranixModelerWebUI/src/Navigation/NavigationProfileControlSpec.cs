@@ -118,7 +118,7 @@ namespace Zenranix.Modeler.WebUI.Navigation
             {
                 // If the data holds both, the page wins. Otherwise the microflow's identifier is
                 // used.
-                UndoManager.PropDo(profile, "home page", () => profile.HomePage.DocumentId = page == null ? (Identifier) microflow.Identifier : page.Identifier);
+                UndoManager.PropDo(profile, "home page", () => profile.HomePage.DocumentId = page == null ? microflow.Identifier : page.Identifier);
             }
 
             return Eto.Forms.DragEffects.Move;

@@ -38,8 +38,8 @@ namespace Zenranix.Modeler.WebUI.Pages
         /// </summary>
         public AccessibilitySettings(IDocumentObject container) : base(container)
         {
-            _screenReaderDescription = new UndoAware<ClientTemplate>((IUndoManagerProvider) this, new ClientTemplate(this), false);
-            _screenReaderTitle = new UndoAware<ClientTemplate>((IUndoManagerProvider) this, new ClientTemplate(this), false);
+            _screenReaderDescription = new UndoAware<ClientTemplate>(this, new ClientTemplate(this), false);
+            _screenReaderTitle = new UndoAware<ClientTemplate>(this, new ClientTemplate(this), false);
         }
         
         [ModelProperty("ScreenReaderDescription", RetentionType.Model, SdkName = "screenReaderDescription")]

@@ -39,7 +39,7 @@ public class PageVariableCollector : IPageVariableCollector
         }
 
         variablesByScope.Clear();
-        ((IDocumentObject)form).GetUndoManager().BeforeChange -= Clear;
+        form.GetUndoManager().BeforeChange -= Clear;
         form = null;
     }
 
@@ -50,8 +50,8 @@ public class PageVariableCollector : IPageVariableCollector
         if (form == null)
         {
             form = formBase;
-            ((IDocumentObject)form).GetUndoManager().BeforeChange += Clear;
-            ((IStorageObject)form).GetAllStorageObjects<IPageVariableProvider>().ForEach(Collect);
+            form.GetUndoManager().BeforeChange += Clear;
+            form.GetAllStorageObjects<IPageVariableProvider>().ForEach(Collect);
         }
     }
 

@@ -32,7 +32,7 @@ namespace Zenranix.Modeler.WebUI.PluginWidgets
         /// </summary>
         public override Size CalculateSizeInner(Graphics graphics, int maxWidth)
         {
-            return new Size(maxWidth, (int)((int)graphics.MeasureString("DUMMY", StyleSheet.normalFont).Height + PADDING * 2));
+            return new Size(maxWidth, (int)graphics.MeasureString("DUMMY", StyleSheet.normalFont).Height + PADDING * 2);
         }
 
         public override void Paint(Graphics graphics)

@@ -28,7 +28,7 @@ namespace Zenranix.Modeler.WebUI.Projects
         /// </summary>
         public static IEnumerable<WidgetPackage> GetUsedWidgetPackages(this IProject project)
         {
-            return GetPackagesOf(((IStorageObject)project).GetAllStorageObjects<CustomWidget>());
+            return GetPackagesOf(project.GetAllStorageObjects<CustomWidget>());
         }
 
         /// <summary>
@@ -36,7 +36,7 @@ namespace Zenranix.Modeler.WebUI.Projects
         /// </summary>
         public static IEnumerable<WidgetPackage> GetUsedWidgetPackages(this IProject project, SupportedPlatform platform)
         {
-            return GetPackagesOf(((IStorageObject)project).GetAllStorageObjects<CustomWidget>().Where(widget => widget.GetPlatform() == platform));
+            return GetPackagesOf(project.GetAllStorageObjects<CustomWidget>().Where(widget => widget.GetPlatform() == platform));
         }
 
         /// <summary>

@@ -152,7 +152,7 @@ namespace Zenranix.Modeler.WebUI.SecurityOverview
         {
             return from entity in module.DomainModel.Entities.OrderBy(e => e.Name)
                    let entityAccessRules = userRoleId != null
-                       ? (IList<AccessRule>)entity.AccessRules.Where(rule => rule.GetAllowedUserRoles().Contains(userRoleId)).ToList()
+                       ? entity.AccessRules.Where(rule => rule.GetAllowedUserRoles().Contains(userRoleId)).ToList()
                        : entity.AccessRules
                    where entityAccessRules.Any()
                    let attributes = entity.GetAttributes()

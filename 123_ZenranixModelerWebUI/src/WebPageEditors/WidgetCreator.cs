@@ -61,10 +61,10 @@ namespace Zenranix.Modeler.WebUI.WebPageEditors
             // An unknown widgetTypeString throws KeyNotFoundException before anything is created
             // or recorded.
             var type = WidgetTypeRegistry.Instance.GetWidgetType(new PageType(widgetTypes[widgetTypeString]));
-            var newWidget = (Widget) type.CreateInstance(container);
+            var newWidget = type.CreateInstance(container);
             // The placement runs inside the undo step, but the widget is created outside it, so
             // undoing removes only the placement.
-            UndoManager.Do((IUndoManagerProvider) container, "create new widget", () =>
+            UndoManager.Do(container, "create new widget", () =>
                 {
                     // A page is checked first, so it always wraps its main widget rather than
                     // inserting, even if it also implements other container behaviour.

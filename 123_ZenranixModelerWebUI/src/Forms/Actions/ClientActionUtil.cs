@@ -89,11 +89,11 @@ namespace Zenranix.Modeler.WebUI.Forms.Actions
             switch (dropped)
             {
                 case Microflow microflow:
-                    return new CallMicroflowClientAction(container, microflow.Identifier as MicroflowIdentifier);
+                    return new CallMicroflowClientAction(container, microflow.Identifier);
                 case Nanoflow nanoflow:
-                    return new CallNanoflowClientAction(container, nanoflow.Identifier as NanoflowIdentifier);
+                    return new CallNanoflowClientAction(container, nanoflow.Identifier);
                 case Page page:
-                    return new OpenPageClientAction(container, page.Identifier as PageIdentifier);
+                    return new OpenPageClientAction(container, page.Identifier);
                 default:
                     return null;
             }

@@ -451,7 +451,7 @@ public static class ParameterResolutionUtil
         where TCallee : class, ICallableDocument<TParameter>
         where TMapping : class, IPageVariableMapping<TParameter>
     {
-        var callee = ((IPageDocumentCall)call).Callee;
+        var callee = call.Callee;
 
         if (callee is null)
         {

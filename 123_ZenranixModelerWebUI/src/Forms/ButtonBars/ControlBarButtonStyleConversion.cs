@@ -34,7 +34,7 @@ namespace Zenranix.Modeler.WebUI.Forms.ButtonBars
 
     public override void Convert(Core.IProject project)
     {
-      foreach (ControlBarButton controlBarButton in ((IStorageObject)project).GetAllStorageObjects<ControlBarButton>())
+      foreach (ControlBarButton controlBarButton in project.GetAllStorageObjects<ControlBarButton>())
       {
         ConvertButton(controlBarButton);
       }

@@ -54,7 +54,7 @@ namespace Zenranix.Modeler.WebUI.Forms.ConditionSettings
             expression = settings?.Expression?.ToString() ?? "";
             ignoreSecurity = settings?.IgnoreSecurity ?? false;
 
-            var roleIds = settings?.ModuleRoleIds ?? (IList<ModuleRoleIdentifier>)new List<ModuleRoleIdentifier>();
+            var roleIds = settings?.ModuleRoleIds ?? new List<ModuleRoleIdentifier>();
             useModuleRoles = roleIds.Count > 0;
             // With no roles chosen yet every role starts ticked.
             foreach (var moduleRole in element.GetModule().ModuleSecurity.ModuleRolesSorted)

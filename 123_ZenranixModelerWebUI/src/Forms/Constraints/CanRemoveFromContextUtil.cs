@@ -20,7 +20,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Constraints
         }
         public static IEnumerable<IEntity> GetRemoveFromContexts(this ICanRemoveFromContext crfc)
         {
-            return crfc.RemoveFromContextIds.Select(id => (IEntity)id.Resolve(crfc));
+            return crfc.RemoveFromContextIds.Select(id => id.Resolve(crfc));
         }
     }
 }

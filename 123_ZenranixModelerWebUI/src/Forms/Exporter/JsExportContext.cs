@@ -138,7 +138,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Exporter
         {
             // Backslashes are replaced again here because callers may pass a path that still holds
             // them; obj must implement INamedObject or the cast throws.
-            return $"() => require(\"{filePath.Replace('\\', '/')}\").{((INamedObject)obj).Name}";
+            return $"() => require(\"{filePath.Replace('\\', '/')}\").{obj.Name}";
         }
     }
 }

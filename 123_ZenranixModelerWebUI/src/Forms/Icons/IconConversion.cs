@@ -21,7 +21,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Icons
     {
       // Plain buttons and control-bar buttons are converted in two passes with identical logic.
       // Buttons without an old image are left unchanged.
-      foreach (Button button in ((IStorageObject)project).GetAllStorageObjects<Button>())
+      foreach (Button button in project.GetAllStorageObjects<Button>())
       {
         if(button.OldImageId != null)
         {
@@ -30,7 +30,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Icons
           FixIDs(button);
         }
       }
-      foreach (ControlBarButton button in ((IStorageObject)project).GetAllStorageObjects<ControlBarButton>())
+      foreach (ControlBarButton button in project.GetAllStorageObjects<ControlBarButton>())
       {
         if(button.OldImageId != null)
         {

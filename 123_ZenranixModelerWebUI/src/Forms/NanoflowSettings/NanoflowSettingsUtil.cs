@@ -63,7 +63,7 @@ namespace Zenranix.Modeler.WebUI.Forms.NanoflowSettings
 		{
 			grp.AddSelector<Nanoflow>("Nanoflow", current => SelectNanoflow(action, current))
 				.Get(() => action.Nanoflow)
-				.Set(nanoflow => action.SetNanoflowAndFixParameters(nanoflow?.Identifier as NanoflowIdentifier));
+				.Set(nanoflow => action.SetNanoflowAndFixParameters(nanoflow?.Identifier));
 		}
 
 		/// <summary>
@@ -78,7 +78,7 @@ namespace Zenranix.Modeler.WebUI.Forms.NanoflowSettings
 				return false;
 			}
 
-			UndoManager.Do(action, Localizations.I18n("select nanoflow"), () => action.SetNanoflowAndFixParameters(result.Value.Identifier as NanoflowIdentifier));
+			UndoManager.Do(action, Localizations.I18n("select nanoflow"), () => action.SetNanoflowAndFixParameters(result.Value.Identifier));
 			return true;
 		}
 

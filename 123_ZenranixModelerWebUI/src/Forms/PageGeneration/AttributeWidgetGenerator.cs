@@ -75,7 +75,7 @@ namespace Zenranix.Modeler.WebUI.Forms.PageGeneration
 
     private static AttributeWidget GenerateInput(AttributePath attributePath, IWidgetContainer container)
     {
-      bool useModernUI = ((IHasContext) container).GetProject().Settings.GetWebUIPart().UseModernUI;
+      bool useModernUI = container.GetProject().Settings.GetWebUIPart().UseModernUI;
       var attribute = attributePath.AttributeId.ApplyResolve((IHasContext) container);
       if (attribute.Type is EnumerationAttributeType)
       {

@@ -92,7 +92,7 @@ namespace Zenranix.Modeler.WebUI.Forms.PageGeneration
 				// drop-down; every other type gets a comparison field.
 				bool matchAs = (attr.Type is EnumerationAttributeType || attr.Type is BooleanAttributeType);
 				SingleSearchField searchField = matchAs
-					? (SingleSearchField) new DropDownSearchField(searchBar, languageCode)
+					? new DropDownSearchField(searchBar, languageCode)
 					: new ComparisonSearchField(searchBar, languageCode);
 				searchField.SetAttributePathAndUpdateLabel(new AttributePath(attr), languageCode);
 				searchBar.AddItem(searchField);

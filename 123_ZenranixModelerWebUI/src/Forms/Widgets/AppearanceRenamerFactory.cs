@@ -217,7 +217,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets
 				else
 				{
 					string[] oldNames = spacingValue.OldNames;
-					obj = ((oldNames != null) ? new bool?(oldNames.Contains(oldName)) : ((bool?)null));
+					obj = ((oldNames != null) ? new bool?(oldNames.Contains(oldName)) : null);
 				}
 				bool? flag = obj;
 				// A missing spacing value or a null OldNames array counts as no match.

@@ -99,7 +99,7 @@ public class DesignPropertiesCheck(
     {
         var applicableProperties = appearance.GetApplicableAndExcludedDesignProperties();
         // The module is cast directly, so a module not implementing IFromAppStore throws here.
-        var isFromAppStore = ((IFromAppStore)appearance.GetModule()).FromAppStore;
+        var isFromAppStore = appearance.GetModule().FromAppStore;
 
         foreach (var property in appearance.DesignProperties)
         {

@@ -57,7 +57,7 @@ namespace Zenranix.Modeler.WebUI.MicroflowActions.ClearFromClientActions
 		/// Lists the scope variables whose entity matches the selected one, meaning the variables
 		/// this action takes out of scope; the container is cast to MicroflowObject.
 		/// </summary>
-		public List<Variable> Variables => ((MicroflowObject)Container).ScopeVariables.Where(variable => variable.DataType.EntityId == EntityId).ToList();
+		public List<Variable> Variables => Container.ScopeVariables.Where(variable => variable.DataType.EntityId == EntityId).ToList();
 
 		/// <inheritdoc/>
 		public override string GetHelpPageName()

@@ -49,7 +49,7 @@ namespace Zenranix.Modeler.WebUI.MicroflowActions.ShowMessageActions
         if (value == null)
           throw new ArgumentNullException(nameof (value));
         this._template.Value = value;
-        value.Container = (ITemplateContainer) this;
+        value.Container = this;
       }
     }
 
@@ -97,7 +97,7 @@ namespace Zenranix.Modeler.WebUI.MicroflowActions.ShowMessageActions
 
     public IList<string> GetUsedVariables()
     {
-      return (IList<string>) new List<string>((IEnumerable<string>) this.Template.GetUsedVariables());
+      return new List<string>(this.Template.GetUsedVariables());
     }
 
     public override void CopySettings(ICopier copier, MicroflowAction newAction)

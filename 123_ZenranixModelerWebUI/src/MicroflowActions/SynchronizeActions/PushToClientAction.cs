@@ -85,9 +85,9 @@ namespace Zenranix.Modeler.WebUI.MicroflowActions.SynchronizeActions
     /// Exposes the name as a getter/setter pair so that variable renames can rewrite it through the
     /// undo-aware property.
     /// </summary>
-    IEnumerable<Pointer<string>> IUseVariables.Variables => (IEnumerable<Pointer<string>>) new List<Pointer<string>>()
+    IEnumerable<Pointer<string>> IUseVariables.Variables => new List<Pointer<string>>()
     {
-      PointerUtil.New<string>((Func<string>) (() => this.DataVariableName), (Action<string>) (v => this.DataVariableName = v))
+      PointerUtil.New<string>( () => this.DataVariableName,  v => this.DataVariableName = v)
     };
 
     public override string GetHelpPageName() => "synchronize-to-device";
@@ -95,7 +95,7 @@ namespace Zenranix.Modeler.WebUI.MicroflowActions.SynchronizeActions
     public PushToClientAction(ActionActivity container)
       : base(container)
     {
-      this._dataVariableName = new UndoAware<string>((IUndoManagerProvider) this, "");
+      this._dataVariableName = new UndoAware<string>(this, "");
     }
 
     [ModelProperty("DataVariableName", RetentionType.Always, SdkName = "dataVariableName")]

@@ -35,7 +35,7 @@ namespace Zenranix.Modeler.WebUI.MicroflowActions.ValidationFeedbackActions
     {
       get
       {
-        if (this.AttributeId != (Identifier) null)
+        if (this.AttributeId != null)
           return IdentifierUtil.Resolve<IAttr>((IIdentifier<IAttr>) this.AttributeId, (IHasContext) this);
         else
           return IdentifierUtil.Resolve<IAssociation>((IIdentifier<IAssociation>) this.AssociationId, (IHasContext) this);
@@ -55,7 +55,7 @@ namespace Zenranix.Modeler.WebUI.MicroflowActions.ValidationFeedbackActions
       {
         // Assumes an attribute or association is set; with neither, AssociationId is null and this
         // throws.
-        if (this.AttributeId != (Identifier) null)
+        if (this.AttributeId != null)
           return this.AttributeId.Name;
         else
           return this.AssociationId.ToString();
@@ -82,7 +82,7 @@ namespace Zenranix.Modeler.WebUI.MicroflowActions.ValidationFeedbackActions
           problems.AddError(ProblemDescriptions.CE0138__OF_TYPE_BUT_SHOULD_BE_OF_TYPE_OBJECT(this.ValidationVariableName, variable.DataType.ToString())).At((IDocumentObject) this);
       }
       // A member is required, but both being set is not reported here.
-      if (this.AttributeId == (Identifier) null && this.AssociationId == (Identifier) null)
+      if (this.AttributeId == null && this.AssociationId == null)
         problems.AddError(ProblemDescriptions.CE0091__NO_MEMBER_SELECTED).At((IDocumentObject) this);
       this.FeedbackTemplate.Check(problems);
     }
@@ -131,8 +131,8 @@ namespace Zenranix.Modeler.WebUI.MicroflowActions.ValidationFeedbackActions
       // Skips the empty default so an unset variable is not reported as used.
       if (this.ValidationVariableName != "")
         list.Add(this.ValidationVariableName);
-      list.AddRange((IEnumerable<string>) this.FeedbackTemplate.GetUsedVariables());
-      return (IList<string>) list;
+      list.AddRange(this.FeedbackTemplate.GetUsedVariables());
+      return list;
     }
 
     public override void CopySettings(ICopier copier, MicroflowAction newAction)
@@ -150,7 +150,7 @@ namespace Zenranix.Modeler.WebUI.MicroflowActions.ValidationFeedbackActions
     {
       // Every field is undo-aware, so changes made through the properties can be undone.
       this._feedbackTemplate = new UndoAware<TextTemplate>((IUndoManagerProvider) this, new TextTemplate((ITemplateContainer) this));
-      this._objectVariableName = new UndoAware<string>((IUndoManagerProvider) this, "");
+      this._objectVariableName = new UndoAware<string>(this, "");
       this._attributeId = new UndoAware<AttributeIdentifier>((IUndoManagerProvider) this, (AttributeIdentifier) null);
       this._associationId = new UndoAware<AssociationIdentifier>((IUndoManagerProvider) this, (AssociationIdentifier) null);
     }
@@ -169,7 +169,7 @@ namespace Zenranix.Modeler.WebUI.MicroflowActions.ValidationFeedbackActions
           throw new ArgumentNullException(nameof (value));
         this._feedbackTemplate.Value = value;
         // Reparents the assigned template so its container is this action.
-        value.Container = (ITemplateContainer) this;
+        value.Container = this;
       }
     }
 

@@ -38,7 +38,7 @@ internal class SelectPageValue : PropertyValue
 
 	public override void Write(IJsWriter writer, IExportContext context)
 	{
-		if ((Identifier)selectPage.PageId != (Identifier)null)
+		if (selectPage.PageId != null)
 		{
 			writer.WriteObject(delegate(IJsObjectWriter objWriter)
 			{

@@ -31,7 +31,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Common.SelectPages
 		public static void CheckSelectPage(IProblems problems, Zenranix.Modeler.WebUI.Forms.Documents.Pages.Page page, IDocumentObject origin, IEntity expectedEntity)
 		{
 			string originDescription = Description.Type(origin, true);
-			var foundWidgets = (from w in ((Zenranix.Modeler.Storage.StorageObject)page).GetAllStorageObjects<IListWidget>()
+			var foundWidgets = (from w in page.GetAllStorageObjects<IListWidget>()
 								select w).ToArray<IListWidget>();
 			// Zero and several list widgets both fail here. Later checks need one widget, so they
 			// are skipped.
@@ -47,7 +47,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Common.SelectPages
 			IListWidget listWidget = foundWidgets.Single<IListWidget>();
 			// A widget with no record type set gives nothing to compare, so the remaining checks
 			// are skipped rather than reported.
-			if (((IEntityContainer)listWidget).EntityId == null)
+			if (listWidget.EntityId == null)
 			{
 				return;
 			}

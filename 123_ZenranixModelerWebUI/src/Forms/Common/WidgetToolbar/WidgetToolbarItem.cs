@@ -73,7 +73,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Common.WidgetToolbar
 			IFormsContainerView container = (IFormsContainerView)containerView;
 			// Assumes the container is an IFormsContainerView; any other container throws
 			// InvalidCastException here.
-			IMoveableView widget = (IMoveableView)PlatformWidgetRegistry.CreateView(this.CreateInstance(container.Form), container);
+			IMoveableView widget = PlatformWidgetRegistry.CreateView(this.CreateInstance(container.Form), container);
 			// Marking the view New makes its PostInsert run parameterization.
 			widget.Origin = ViewOrigin.Toolbox;
 			return widget;

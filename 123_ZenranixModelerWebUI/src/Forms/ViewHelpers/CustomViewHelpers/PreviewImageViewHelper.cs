@@ -17,8 +17,8 @@ namespace Zenranix.Modeler.WebUI.Forms.ViewHelpers.CustomViewHelpers {
         internal PreviewImageViewHelper(ImagePreviewDefinition props) : base(props) {
             // A width or height given on the definition is converted for DPI; when both are null
             // the image's own size is used.
-            preferredWidth = props.Width != null ? DpiUtil.DpiAware(props.Width.Value) : (int?) null;
-            preferredHeight = props.Height != null ? DpiUtil.DpiAware(props.Height.Value) : (int?) null;
+            preferredWidth = props.Width != null ? DpiUtil.DpiAware(props.Width.Value) : null;
+            preferredHeight = props.Height != null ? DpiUtil.DpiAware(props.Height.Value) : null;
             // The document is an SVG text, the data a base64 image; the parser reads either kind.
             var imageData = props.Document != null ? System.Text.Encoding.UTF8.GetBytes(props.Document) : Convert.FromBase64String(props.Data);
             image = DpiUtil.DpiAware(ServiceLocator.Resolve<ILegacyImageParser>().Parse(imageData, true));

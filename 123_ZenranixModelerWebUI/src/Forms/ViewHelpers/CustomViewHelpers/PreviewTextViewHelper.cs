@@ -56,7 +56,7 @@ namespace Zenranix.Modeler.WebUI.Forms.ViewHelpers.CustomViewHelpers
         public override void Paint(Graphics g)
         {
             // A colour left empty falls back to black.
-            var brush = fontColor != Color.Empty ? (Brush)new SolidBrush(fontColor) : Brushes.Black;
+            var brush = fontColor != Color.Empty ? new SolidBrush(fontColor) : Brushes.Black;
             g.DrawString(formattedContent, font, brush, location.X, location.Y);
         }
 

@@ -32,7 +32,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets
 
             // Attribute tasks get their own category, registered after the base tasks.
             registry.RegisterCategory(ATTRIBUTE_CATEGORY, 20f);
-            AttributePathUtil.RegisterGotoAttributeMenuItem((IHasContext)Element, "Go to attribute", ATTRIBUTE_CATEGORY, Element.AttributePath, registry);
+            AttributePathUtil.RegisterGotoAttributeMenuItem(Element, "Go to attribute", ATTRIBUTE_CATEGORY, Element.AttributePath, registry);
             registry.RegisterAction("Select attribute...", SelectAttribute, ATTRIBUTE_CATEGORY, null, null, Keys.None, false);
         }
 

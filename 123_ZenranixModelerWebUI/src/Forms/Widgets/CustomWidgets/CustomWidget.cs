@@ -138,7 +138,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets
         /// </summary>
         public static void UpdateAllWidgets(IProject project)
         {
-            foreach (var widget in ((IStorageObject)project).GetAllStorageObjects<CustomWidget>().ToList())
+            foreach (var widget in project.GetAllStorageObjects<CustomWidget>().ToList())
             {
                 var declaredWidgetType = widget.FindDeclaredWidgetType();
                 if (declaredWidgetType != null && !widget.IsWidgetTypeUpToDate(declaredWidgetType))

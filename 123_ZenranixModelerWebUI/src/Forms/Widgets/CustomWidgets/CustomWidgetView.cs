@@ -111,7 +111,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets
 				else
 				{
 					this.contentViewHelper = widgetType?.Image == null
-						? (IViewHelper) headerViewHelper
+						? headerViewHelper
 						: new TopBottomViewHelper(headerViewHelper, new ImageViewHelper(widgetType.Image), true);
 				}
 			}

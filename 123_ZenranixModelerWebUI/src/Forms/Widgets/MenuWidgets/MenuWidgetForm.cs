@@ -34,7 +34,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.MenuWidgets
 			// navigationSource; assigning the other option swaps in the kept menu document source.
 			grp.AddRadioButtonsBool("Menu source", "Project navigation", "Menu document")
 				.Get(() => Element.MenuSource == navigationSource)
-				.Set(v => Element.MenuSource = v ? navigationSource : (MenuSource)menuDocumentSource)
+				.Set(v => Element.MenuSource = v ? navigationSource : menuDocumentSource)
 				.DefaultValue(true);
 
 			// Only the selector for the chosen source is shown, so the controls follow the value

@@ -63,7 +63,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.Reporting
         public static IEnumerable<IDataSet> GetDataSets(this IFormsElementContainer form)
         {
             return StorageUtil.GetAllStorageObjects<ReportWidget>(form)
-                .Select(widget => (IDataSet)widget.DataSetId?.Resolve(widget))
+                .Select(widget => (widget.DataSetId?.Resolve(widget)))
                 .Where(dataSet => dataSet != null)
                 .Distinct()
                 .ToList();

@@ -41,7 +41,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.Texts
             }
             if (parameter?.AttributePath != null)
             {
-                string str = ((Zenranix.Modeler.Common.Identifier)parameter.AttributePath.AttributeId).Name;
+                string str = parameter.AttributePath.AttributeId.Name;
                 // Paths with steps show only the final attribute, prefixed "…/".
                 return "{" + (parameter.AttributePath.HasSteps ? "…/" : "") + str + "}";
             }

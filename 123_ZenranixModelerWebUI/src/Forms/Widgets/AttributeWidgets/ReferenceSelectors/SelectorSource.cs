@@ -120,7 +120,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets.ReferenceSelecto
         public EntityIdentifier EntityId
         {
             get { return Container.AttributePath
-                .Apply(p => (EntityIdentifier)p.EntityPath.EndPointId);  }
+                .Apply(p => p.EntityPath.EndPointId);  }
         }
 
         public override UndoAwareList<EntityPath> ConstrainedByPaths

@@ -41,7 +41,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.Buttons.SaveButtons
                 .Get(() => Element.SyncAutomatically)
                 .Set(v => Element.SyncAutomatically = v)
                 .DefaultValue(SaveButton.DEFAULT_SYNC_AUTOMATICALLY);
-            ((InPanelSpec<LabelSpec>)grp.AddLabel("When inside the offline profile, automatically synchronize objects after save."))
+            grp.AddLabel("When inside the offline profile, automatically synchronize objects after save.")
                 .IndentControlMargin();
         }
     }

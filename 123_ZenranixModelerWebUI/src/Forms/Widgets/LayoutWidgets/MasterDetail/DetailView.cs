@@ -30,7 +30,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.MasterDetail
     /// </summary>
     protected override IDocumentObjectForm GetPropertiesFormObject()
     {
-      return (IDocumentObjectForm) new DetailForm(this.Element);
+      return new DetailForm(this.Element);
     }
   }
 }

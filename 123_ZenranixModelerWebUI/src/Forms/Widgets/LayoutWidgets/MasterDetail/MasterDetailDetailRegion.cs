@@ -53,16 +53,16 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.MasterDetail
       EntityWidget entityWidget = (EntityWidget) this.Container.Master.Widget;
       // The master's name is stored as the listen target, which is what MasterDetail.Check
       // compares against.
-      UndoManager.Do((IUndoManagerProvider) this, "set data source", (Action) (() => dataView.DataSource = new ListenTargetSource(entityWidget, entityWidget.Name)));
+      UndoManager.Do(this, "set data source", () => dataView.DataSource = new ListenTargetSource(entityWidget, entityWidget.Name));
       // Without a master entity there is nothing to generate content from, so the view stays
       // empty.
       if (entityWidget.Entity == null)
         return;
-      UndoManager.Do((IUndoManagerProvider) this, "generate content", (Action) (() =>
+      UndoManager.Do(this, "generate content", () =>
       {
         DataViewGenerator.GenerateContentOf(dataView, entityWidget.Entity);
         DataViewGenerator.GenerateFooter(dataView);
-      }));
+      });
     }
 
     public override void Check(IProblems problems)
@@ -89,7 +89,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.MasterDetail
       JsonWriterUtil.WriteProperty(writer, "responsiveDetailWeight", (object) this.ResponsiveWeight);
       JsonWriterUtil.WriteProperty(writer, "tabletDetailWeight", (object) this.TabletWeight);
       // The title is exported in the export language only.
-      JsonWriterUtil.WriteProperty(writer, "detailTitle", (object) this.TitleText.Get(context.LanguageCode));
+      JsonWriterUtil.WriteProperty(writer, "detailTitle", this.TitleText.Get(context.LanguageCode));
     }
 
     public MasterDetailDetailRegion(MasterDetail container)

@@ -34,7 +34,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.MasterDetail
       // must handle null.
       set
       {
-        MaybeWidget.SetWidget(value, (Action<Widget>) (w => this.WidgetStorage = w));
+        MaybeWidget.SetWidget(value, w => this.WidgetStorage = w);
         this.PostSetWidget();
       }
     }
@@ -100,7 +100,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.MasterDetail
         Widget widget = value;
         if (widget == null)
           return;
-        widget.Container = (IWidgetContainer) this;
+        widget.Container = this;
       }
     }
 
@@ -151,8 +151,8 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.MasterDetail
       : base(container)
     {
       this._widget = new UndoAware<Widget>((IUndoManagerProvider) this, (Widget) null);
-      this._class = new UndoAware<string>((IUndoManagerProvider) this, "");
-      this._style = new UndoAware<string>((IUndoManagerProvider) this, "");
+      this._class = new UndoAware<string>(this, "");
+      this._style = new UndoAware<string>(this, "");
       this._appearance = new UndoAware<Appearance>((IUndoManagerProvider) this, (Appearance) null);
       this.Appearance = new Appearance(this);
     }

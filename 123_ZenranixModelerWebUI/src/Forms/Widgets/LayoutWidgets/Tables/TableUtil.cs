@@ -373,7 +373,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.Tables
                 cell.Unmerge();
             }
             TableColumn column = table.Columns[fromColumnIndex];
-            UndoAwareList<TableCell> cells = (UndoAwareList<TableCell>)table.Cellss[fromColumnIndex];
+            UndoAwareList<TableCell> cells = table.Cellss[fromColumnIndex];
             table.DeleteColumn(fromColumnIndex, false);
             // Cells spanning across the target position are split so the inserted column does not
             // land inside a merged cell.

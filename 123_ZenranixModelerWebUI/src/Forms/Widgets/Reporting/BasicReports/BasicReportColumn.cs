@@ -186,7 +186,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.Reporting.BasicReports
 			}
 			if (totalWidth != 0)
 			{
-				double scale = 100.0 / (double)totalWidth;
+				double scale = 100.0 / totalWidth;
 				int remaining = 100;
 				int lastIndex = columns.Count - 1;
 				while (columns[lastIndex].Width == 0)
@@ -203,7 +203,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.Reporting.BasicReports
 						columns[i].Width = remaining;
 						continue;
 					}
-					columns[i].Width = (int)((double)columns[i].Width * scale);
+					columns[i].Width = (int)(columns[i].Width * scale);
 					remaining -= columns[i].Width;
 				}
 			}

@@ -29,7 +29,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.Reporting.Parameter
                             dataSet.Parameters
                                 .Where(reportParameter.AcceptsParameter)
                                 .Select(param =>
-                                    new Node(param, param.Name + " (" + param.Type.ToString(false) + ")", Icons.Parameter, true, true, (System.Drawing.Image)null, false, EtoIcons.Parameter, (Eto.Drawing.Image)null)));
+                                    new Node(param, param.Name + " (" + param.Type.ToString(false) + ")", Icons.Parameter, true, true, null, false, EtoIcons.Parameter, null)));
                         return node;
                     }).ToList();
         }

@@ -33,7 +33,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources.Databas
       {
         // Running the dialog inside a transaction makes all sort order changes one undoable step
         // labelled "Edit sort order".
-        FormSpecUtil.ShowDialogInTransaction((UIFramework.IFormSpec)new WebUI.Forms.Widgets.EntityWidgets.Grids.Common.SortBars.GridSortBarForm(SortBar), this, "Edit sort order");
+        FormSpecUtil.ShowDialogInTransaction(new WebUI.Forms.Widgets.EntityWidgets.Grids.Common.SortBars.GridSortBarForm(SortBar), this, "Edit sort order");
       }, true, false)
       .Get(() => SortBar.ToString());
     }

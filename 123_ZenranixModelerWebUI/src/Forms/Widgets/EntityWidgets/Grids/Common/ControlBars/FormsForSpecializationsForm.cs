@@ -97,8 +97,8 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.Contro
 			specializations.RemoveAll(e => allEntityIds.Contains(e.Identifier));
 			return specializations.ConvertAll(m => new Node(m, m.Identifier + "",
 				iconManager.GetLegacyIcon(m),
-				false, true, (Image)null, false,
-				iconManager.GetIcon(m), (Eto.Drawing.Image)null));
+				false, true, null, false,
+				iconManager.GetIcon(m), null));
 		}
 
 		private static void EditFormBinding(FormForSpecialization formBinding)

@@ -23,7 +23,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.DataGrids.Con
 		public override void Convert(IProject project)
 		{
 			// No per-button condition: a button already set to true is reset as well.
-			foreach (DataGridExportToExcelButton button in ((IStorageObject) project).GetAllStorageObjects<DataGridExportToExcelButton>())
+			foreach (DataGridExportToExcelButton button in project.GetAllStorageObjects<DataGridExportToExcelButton>())
 				button.UseExcelDateType = false;
 		}
 	}
