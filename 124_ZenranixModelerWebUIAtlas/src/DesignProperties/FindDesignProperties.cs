@@ -249,7 +249,7 @@ namespace Zenranix.Modeler.WebUI.Atlas.DesignProperties
 
         private FindResult CreateFindResult(IDocument document, IThemable themable)
         {
-            return new FindResult(document, (IDocumentObject)themable, new[]
+            return new FindResult(document, themable, new[]
             {
                     (themable as INamedElement)?.Name,
                     selectedProperty.Name,
