@@ -209,7 +209,7 @@ namespace Zenranix.Modeler.WebUI.Export.Nanoflows
         }
 
         private static IIdentifier GetMemberId(InspectAttribute inspectAttribute) =>
-            inspectAttribute.AttributeId != null ? (IIdentifier)inspectAttribute.AttributeId : inspectAttribute.AssociationId;
+            inspectAttribute.AttributeId != null ? inspectAttribute.AttributeId : inspectAttribute.AssociationId;
 
         /// <summary>
         /// A list change becomes the new value of the list variable, with the same list helpers as

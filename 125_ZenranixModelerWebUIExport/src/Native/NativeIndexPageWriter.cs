@@ -135,7 +135,7 @@ namespace Zenranix.Modeler.WebUI.Export.Native
 				var name = page.Identifier.FullName;
 				// The cast assumes every exported page uses a native layout; any other layout
 				// content throws InvalidCastException.
-				var pageLayout = (NativeLayoutContent) IdentifierUtil.Resolve(page.LayoutCall.LayoutId, page).Content;
+				var pageLayout = IdentifierUtil.Resolve(page.LayoutCall.LayoutId, page).Content;
 				var sidebar = pageLayout.Sidebar;
 				// The null-conditional chain leaves the name null when there is no right header
 				// placeholder, so WritePropertyIfNotEmpty drops the property instead of writing

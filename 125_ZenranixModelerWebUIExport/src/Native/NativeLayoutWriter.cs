@@ -17,7 +17,7 @@ namespace Zenranix.Modeler.WebUI.Export.Native
 
 		public override void Write()
 		{
-			var content = (NativeLayoutContent) document.Content;
+			var content = document.Content;
 			// Widget code is rendered to strings first, before anything else is written, which
 			// suggests the imports written below depend on what rendering collects; keep this
 			// order.

@@ -87,7 +87,7 @@ namespace Zenranix.Modeler.WebUI.Export.Native
         {
             // Backslashes become forward slashes so the import path is valid in JavaScript on
             // Windows.
-            var folder = NativeUILocations.GetLayoutsDirectory(((Document) document).GetProject()).Replace("\\", "/");
+            var folder = NativeUILocations.GetLayoutsDirectory(document.GetProject()).Replace("\\", "/");
             var name = document.LayoutCall.LayoutId.FullName;
 
             writer.WriteLine($"import {{ mainContent, sidebar }} from \"{folder}/{name}.js\";");

@@ -98,7 +98,7 @@ public class SecurityCheckVisitor : UserScopedProjectVisitor
                 // matching argument in trace order is taken. A placeholder with no matching
                 // argument is left unvisited.
                 var argument = trace.Steps.OfType<LayoutCall>().SelectMany(lc => lc.Arguments)
-                           .LastOrDefault(arg => ((Identifier)arg.ParameterId) == ((Identifier)placeholder.LayoutParameterIdentifier));
+                           .LastOrDefault(arg => arg.ParameterId == placeholder.LayoutParameterIdentifier);
 
                 if (argument != null)
                 {

@@ -28,7 +28,7 @@ public class ModernWebLayoutWriter : ModernFormWriter<Zenranix.Modeler.WebUI.For
         bool enableScopedSeleniumClasses, IFileSystem fileSystem)
         : base(layout, layoutPath, scopeId, writer, enableScopedSeleniumClasses, fileSystem)
     {
-        project = ((IHasContext) topLevelContext.ExportingForm).GetProject();
+        project = topLevelContext.ExportingForm.GetProject();
     }
 
     public override void Write()

@@ -29,7 +29,7 @@ public class ModernWebPageWriter : ModernFormWriter<Page>
         bool enableScopedSeleniumClasses, IFileSystem fileSystem)
         : base(page, pagePath, scopeId, writer, enableScopedSeleniumClasses, fileSystem)
     {
-        project = ((IHasContext) topLevelContext.ExportingForm).GetProject();
+        project = topLevelContext.ExportingForm.GetProject();
     }
 
     public override void Write()
