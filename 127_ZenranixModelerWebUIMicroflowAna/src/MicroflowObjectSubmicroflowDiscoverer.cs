@@ -130,7 +130,7 @@ namespace Zenranix.Modeler.WebUI.MicroflowAnalyzer
 				.SelectMany(exprCall => exprCall.Item2.GetAllExprs<VariableExpr>(), (exprCall, variableExpr) => (exprCall, variableExpr))
 				.Select(i => (i, attributeMicroflowId: i.variableExpr.FindReferencedAttribute(i.exprCall.Item2.Context)?.Value is CalculatedValue calculatedValue ? calculatedValue.MicroflowId : null))
 				.Where(i => i.attributeMicroflowId != null)
-				.Select(i => (i, attributeMicroflow: (MicroflowBase)i.attributeMicroflowId.Resolve(obj).Cast<MicroflowBase>()))
+				.Select(i => (i, attributeMicroflow: i.attributeMicroflowId.Resolve(obj).Cast<MicroflowBase>()))
 				.Select(i => context.IsStateful(i.Item1.Item1.variableExpr.VariableName) 
 					? context.Call.ForMicroflowWithStatefulParams(i.attributeMicroflow) 
 					: context.Call.ForMicroflowWithoutStatefulParams(i.attributeMicroflow))
@@ -164,7 +164,7 @@ namespace Zenranix.Modeler.WebUI.MicroflowAnalyzer
 			return entity.GeneralizationsIncludingSelf().Skip(1).Concat(entity.SpecializationsIncludingSelf())
 				.SelectMany(potentialEntity => potentialEntity.EventHandlers, (potentialEntity, eventHandler) => (potentialEntity, eventHandler))
 				.Where(i => i.eventHandler.Event == eventType)
-				.Select(i => (i.potentialEntity, eventMicroflow: (MicroflowBase)i.eventHandler.MicroflowId.Resolve(entity).Cast<MicroflowBase>()))
+				.Select(i => (i.potentialEntity, eventMicroflow: i.eventHandler.MicroflowId.Resolve(entity).Cast<MicroflowBase>()))
 				.Select(i => context.IsStateful(variableName) && eventType != EventType.Create
 					? context.Call.ForMicroflowWithStatefulParams(i.eventMicroflow) 
 					: context.Call.ForMicroflowWithoutStatefulParams(i.eventMicroflow))
