@@ -154,7 +154,7 @@ namespace Zenranix.Modeler.Workflows
 			MicroflowExpression defaultDelay = MicroflowExpression.FromString(DEFAULT_EXPRESSION);
 			// The path is ended to match the event type: an interrupting timer ends the workflow,
 			// and a non-interrupting one ends only its own path.
-			Zenranix.Modeler.Workflows.Model.BoundaryEvent timerEvent = (isInterrupting ? (Zenranix.Modeler.Workflows.Model.BoundaryEvent)new Zenranix.Modeler.Workflows.Model.InterruptingTimerBoundaryEvent(container) { Caption = realCaption, FirstExecutionTime = defaultDelay } : new Zenranix.Modeler.Workflows.Model.NonInterruptingTimerBoundaryEvent(container) { Caption = realCaption, FirstExecutionTime = defaultDelay });
+			Zenranix.Modeler.Workflows.Model.BoundaryEvent timerEvent = (isInterrupting ? new Zenranix.Modeler.Workflows.Model.InterruptingTimerBoundaryEvent(container) { Caption = realCaption, FirstExecutionTime = defaultDelay } : new Zenranix.Modeler.Workflows.Model.NonInterruptingTimerBoundaryEvent(container) { Caption = realCaption, FirstExecutionTime = defaultDelay });
 			Zenranix.Modeler.Workflows.Model.WorkflowActivity endActivity = (WorkflowBoundaryEventHelpers.IsInterruptingBoundaryEvent(timerEvent) ? CreateEndActivity() : CreateEndOfBoundaryEventPath());
 			endActivity.AddToFlow(timerEvent.Flow, null, true);
 			return timerEvent;
@@ -692,7 +692,7 @@ namespace Zenranix.Modeler.Workflows
 			Zenranix.Modeler.Common.LocalUsages localUsages = Zenranix.Modeler.Common.LocalUsages.Collect(element);
 			// Names are made unique for the element and every activity inside it, and only then do
 			// the OnPostInsert hooks run.
-			element.GetAllStorageObjects<Zenranix.Modeler.Workflows.Model.WorkflowActivity>().ForEach((Action<Zenranix.Modeler.Workflows.Model.WorkflowActivity>)delegate (Zenranix.Modeler.Workflows.Model.WorkflowActivity a)
+			element.GetAllStorageObjects<Zenranix.Modeler.Workflows.Model.WorkflowActivity>().ForEach(delegate (Zenranix.Modeler.Workflows.Model.WorkflowActivity a)
 			{
 				a.FixActivityName(localUsages);
 			});
@@ -957,7 +957,7 @@ namespace Zenranix.Modeler.Workflows
 			{
 				return true;
 			}
-			Zenranix.Modeler.Workflows.Model.WorkflowActivity parentActivity = ((Zenranix.Modeler.Common.IDocumentObject)container).GetUntypedContainer() as Zenranix.Modeler.Workflows.Model.WorkflowActivity;
+			Zenranix.Modeler.Workflows.Model.WorkflowActivity parentActivity = container.GetUntypedContainer() as Zenranix.Modeler.Workflows.Model.WorkflowActivity;
 			if (parentActivity == null)
 			{
 				return false;

@@ -51,7 +51,7 @@ namespace Zenranix.Modeler.Workflows.Expressions {
 			
 			// Uses the element itself if it is a boundary event, otherwise the first boundary
 			// event containing it. It is null when there is none.
-			var boundaryEvent = workflowElement as BoundaryEvent ?? ((IDocumentObject)workflowElement).FindAllContaining<BoundaryEvent>().FirstOrDefault();
+			var boundaryEvent = workflowElement as BoundaryEvent ?? workflowElement.FindAllContaining<BoundaryEvent>().FirstOrDefault();
 			var containingBoundaryEvent = boundaryEvent?.Container;
 			
 			// The parent of the boundary event decides the extra variable. A call-workflow parent

@@ -32,7 +32,7 @@ namespace Zenranix.Modeler.Workflows.Model
 				// A parameter is required, so setting null throws. The constructor still
 				// initialises the backing field to null, so a new mapping has no parameter until
 				// one is assigned.
-				if ((Identifier)value == (Identifier)null)
+				if (value == null)
 				{
 					throw new ArgumentNullException("value");
 				}
