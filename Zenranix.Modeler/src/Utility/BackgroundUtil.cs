@@ -15,7 +15,7 @@ namespace Zenranix.Modeler.Utility
     {
         public static void Do(Action background, Action onMainCallback = null, Action<Exception> onError = null, Action onFinally = null)
         {
-            Do(() => { background(); return true; }, onMainCallback == null ? null : (Action<bool>)(_ => onMainCallback()), onError, onFinally);
+            Do(() => { background(); return true; }, onMainCallback == null ? null : (_ => onMainCallback()), onError, onFinally);
         }
 
         /// <summary>
