@@ -327,7 +327,7 @@ namespace Aga.Controls.Tree.NodeControls
 		public virtual void SetCheckState(TreeNodeAdv node, CheckState value)
 		{
 			var current = GetValue(node);
-			SetValue(node, current is bool ? (object)(value == CheckState.Checked) : value);
+			SetValue(node, current is bool ? value == CheckState.Checked : value);
 			OnCheckStateChanged(node);
 		}
 
