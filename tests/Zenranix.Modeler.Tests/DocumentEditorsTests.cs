@@ -282,7 +282,7 @@ namespace Zenranix.Modeler.Tests
                         {
                             submitted = true;
                             Named<TextBox>(dialog, "txtName").Text = "";
-                            dialog.BeginInvoke((System.Action)(() => ((Button)dialog.AcceptButton).PerformClick()));
+                            dialog.BeginInvoke(() => ((Button)dialog.AcceptButton).PerformClick());
                         }
                         else if (dialog != null && (message != null || ++waited > 50))
                         {

@@ -198,8 +198,8 @@ namespace Zenranix.Modeler.Tests
             var explorer = app.Container.Resolve<Projects.ProjectExplorers.IExplorerOperations>();
             var (sales, businessEvents, connector) = ((Projects.Module)explorer.AddModule(app.Project, "Sales"), (Projects.Module)explorer.AddModule(app.Project, "BusinessEvents"),
                 (Projects.Module)explorer.AddModule(app.Project, "ExternalDatabaseConnector"));
-            var published = ((DomainModels.DomainModel)businessEvents.DomainModel).AddEntity("PublishedBusinessEvent");
-            var order = ((DomainModels.DomainModel)sales.DomainModel).AddEntity("OrderPlaced");
+            var published = businessEvents.DomainModel.AddEntity("PublishedBusinessEvent");
+            var order = sales.DomainModel.AddEntity("OrderPlaced");
             order.SetGeneralization(published);
             var placeholder = AddPublishJavaAction(businessEvents, published, "PublishBusinessEvent_V2");
             AddPublishJavaAction(businessEvents, published, "PublishBusinessEvent", "EventName");
@@ -303,7 +303,7 @@ namespace Zenranix.Modeler.Tests
         private static (Microflows.Microflow microflow, JavaActions.CallActions.JavaActionCallAction call) AddPlaceOrder(TestApps app, params string[] arguments)
         {
             var sales = (Projects.Module)app.Project.GetModules(ModuleTypeFilter.Source).Single(m => m.Name == "Sales");
-            var order = ((DomainModels.DomainModel)sales.DomainModel).AddEntity("Order");
+            var order = sales.DomainModel.AddEntity("Order");
             var status = new Enumerations.Enumeration(sales, "Status");
             var process = new JavaActions.JavaAction(sales, "Process");
             UndoManager.Do(process, "parameters", () =>
@@ -388,7 +388,7 @@ namespace Zenranix.Modeler.Tests
         {
             using var app = TestApps.Create(TestApps.Core, "Events", "Sales", "BusinessEvents");
             var businessEvents = (Projects.Module)app.Project.GetModules(ModuleTypeFilter.Source).Single(m => m.Name == "BusinessEvents");
-            ((DomainModels.DomainModel)businessEvents.DomainModel).AddEntity("PublishedBusinessEvent");
+            businessEvents.DomainModel.AddEntity("PublishedBusinessEvent");
             businessEvents.AddDocument(new JavaActions.JavaAction(businessEvents, "PublishBusinessEvent_V2"), save: true, info: new SilentProgressInfo());
             // The module's version, as the Marketplace module has it.
             businessEvents.AddFolder(new Projects.Folder(businessEvents, "__Version 3.1.0"));

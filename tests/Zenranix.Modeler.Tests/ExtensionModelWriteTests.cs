@@ -135,7 +135,7 @@ namespace Zenranix.Modeler.Tests
         {
             var (app, module, template, page) = OpenDataImporterDocument();
             using var _ = app;
-            var domainModel = (DomainModel)module.DomainModel;
+            var domainModel = module.DomainModel;
             // As the domain model's editor does while it is open.
             domainModel.UndoManager.Enabled = true;
 
@@ -213,7 +213,7 @@ namespace Zenranix.Modeler.Tests
             var response = client.PostAsync(new Uri(ExtensionWebServer.BaseUrls[requestHandler], "generateDomainModel"), new StringContent(Sheets)).Result;
             Assert.True(response.StatusCode == HttpStatusCode.OK, response.Content.ReadAsStringAsync().Result);
 
-            var domainModel = (DomainModel)module.DomainModel;
+            var domainModel = module.DomainModel;
             Assert.Equal(new[] { "Customer", "Order" }, domainModel.Entities.Select(e => e.Name).ToArray());
             var status = Assert.Single(module.GetDocuments().OfType<Enumeration>());
             Assert.Equal("Status", status.Name);
@@ -335,7 +335,7 @@ namespace Zenranix.Modeler.Tests
                 return constructor.Invoke(constructor.GetParameters().Select(parameter =>
                     parameter.ParameterType == typeof(StudioPro.ExtensionsAPI.Model.IModel) ? model
                     : parameter.ParameterType.IsInstanceOfType(apiService) ? apiService
-                    : parameter.ParameterType == typeof(Action) ? (Action)(() => { })
+                    : parameter.ParameterType == typeof(Action) ? (() => { })
                     : parameter.ParameterType.IsGenericType ? Activator.CreateInstance(parameter.ParameterType)
                     : parameter.ParameterType.Assembly == typeof(ExtensionBase).Assembly ? app.Container.Resolve(parameter.ParameterType)
                     : Part(parameter.ParameterType)).ToArray());

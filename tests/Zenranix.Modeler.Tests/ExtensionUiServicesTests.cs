@@ -44,8 +44,8 @@ namespace Zenranix.Modeler.Tests
                 var modules = app.Project.GetModules(ModuleTypeFilter.Source).Cast<Module>().ToList();
                 var businessEvents = modules.Single(m => m.Name == "BusinessEvents");
                 var sales = modules.Single(m => m.Name == "Sales");
-                var published = ((DomainModels.DomainModel)businessEvents.DomainModel).AddEntity("PublishedBusinessEvent");
-                ((DomainModels.DomainModel)businessEvents.DomainModel).AddEntity("ConsumedBusinessEvent");
+                var published = businessEvents.DomainModel.AddEntity("PublishedBusinessEvent");
+                businessEvents.DomainModel.AddEntity("ConsumedBusinessEvent");
                 var placeholder = ExtensionHostTests.AddPublishJavaAction(businessEvents, published, "PublishBusinessEvent_V2");
                 var (_, apiService, controller) = ExtensionModelWriteTests.CreateABusinessEventService(app);
                 var service = app.Project.GetDocuments<BusinessEvents.Model.BusinessEventService>().Single();
@@ -83,7 +83,7 @@ namespace Zenranix.Modeler.Tests
 
                 const string warning = "In order for other apps to receive this business event, at least one microflow should use this PublishedBusinessEvent entity to publish this business event.";
                 Assert.Contains(warning, PublishDialog("Cancel"));
-                var placeOrder = ExtensionHostTests.AddPublishingMicroflow(sales, "PlaceOrder", placeholder, (DomainModels.Entity)((DomainModels.DomainModel)sales.DomainModel).Entities.Single(e => e.Name == "PBE_" + name));
+                var placeOrder = ExtensionHostTests.AddPublishingMicroflow(sales, "PlaceOrder", placeholder, (DomainModels.Entity)sales.DomainModel.Entities.Single(e => e.Name == "PBE_" + name));
                 Assert.DoesNotContain(warning, PublishDialog("Find Usages..."));
                 Assert.Contains("PBE_" + name, findResults.FoundResults.searchedForText);
                 var usedIn = ((IEnumerable<object>)typeof(FindResultsViewModel).GetProperty("Results", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(findResults))

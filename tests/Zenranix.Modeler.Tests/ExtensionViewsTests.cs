@@ -202,7 +202,7 @@ namespace Zenranix.Modeler.Tests
         {
             using var app = TestApps.Create(TestApps.Core, "Services", "Sales", "BusinessEvents");
             var businessEvents = (Module)app.Project.GetModules(ModuleTypeFilter.Source).Single(m => m.Name == "BusinessEvents");
-            ((DomainModels.DomainModel)businessEvents.DomainModel).AddEntity("PublishedBusinessEvent");
+            businessEvents.DomainModel.AddEntity("PublishedBusinessEvent");
             businessEvents.AddDocument(new JavaActions.JavaAction(businessEvents, "PublishBusinessEvent_V2"), save: true, info: new SilentProgressInfo());
             businessEvents.AddFolder(new Folder(businessEvents, "__Version 3.1.0"));
             var businessEventsExtension = ExtensionModelWriteTests.LoadExtension(app, "053_ZenranixBusinessEvents", "Zenranix.BusinessEvents.dll")[0].GetType().Assembly;

@@ -99,7 +99,7 @@ namespace Zenranix.Modeler.Tests
                 }
             }), save: true);
 
-            app.Container.Resolve<IStorageUI>().SaveUnit(app.Project, (IStorageUnit)module.DomainModel, new SilentProgressInfo());
+            app.Container.Resolve<IStorageUI>().SaveUnit(app.Project, module.DomainModel, new SilentProgressInfo());
             var filePath = app.Project.FilePath;
             app.ProjectManager.Project = null;
             var reopened = TestApps.Open(app.Container, filePath);
@@ -165,7 +165,7 @@ namespace Zenranix.Modeler.Tests
             });
             module.AddDocument(workflow, true, info: new SilentProgressInfo());
 
-            app.Container.Resolve<IStorageUI>().SaveUnit(app.Project, (IStorageUnit)module.DomainModel, new SilentProgressInfo());
+            app.Container.Resolve<IStorageUI>().SaveUnit(app.Project, module.DomainModel, new SilentProgressInfo());
             var filePath = app.Project.FilePath;
             app.ProjectManager.Project = null;
             var reopened = TestApps.Open(app.Container, filePath);
@@ -208,7 +208,7 @@ namespace Zenranix.Modeler.Tests
             });
             module.AddDocument(workflow, true, info: new SilentProgressInfo());
 
-            app.Container.Resolve<IStorageUI>().SaveUnit(app.Project, (IStorageUnit)module.DomainModel, new SilentProgressInfo());
+            app.Container.Resolve<IStorageUI>().SaveUnit(app.Project, module.DomainModel, new SilentProgressInfo());
             var filePath = app.Project.FilePath;
             app.ProjectManager.Project = null;
             var reopened = TestApps.Open(app.Container, filePath);

@@ -54,7 +54,7 @@ namespace Zenranix.Modeler.Tests
                     ((DataViewSource)dataView.DataSource).SetFormParameter(p.AddParameterFor(customer.Identifier));
                 }));
             module.AddDocument(page, true, info: new SilentProgressInfo());
-            app.Container.Resolve<IStorageUI>().SaveUnit(app.Project, (IStorageUnit)module.DomainModel, new SilentProgressInfo());
+            app.Container.Resolve<IStorageUI>().SaveUnit(app.Project, module.DomainModel, new SilentProgressInfo());
 
             var filePath = app.Project.FilePath;
             app.ProjectManager.Project = null;
