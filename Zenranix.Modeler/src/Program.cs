@@ -33,7 +33,7 @@ namespace Zenranix.Modeler
             System.Windows.Forms.Application.EnableVisualStyles();
             System.Windows.Forms.Application.SetCompatibleTextRenderingDefault(false);
 
-            var etoApplication = InitEtoForms();
+            InitEtoForms();
 
             var typesProvider = new AssemblyTypesProvider(new GuiAssemblySource());
             var container = CreateContainer(typesProvider);
