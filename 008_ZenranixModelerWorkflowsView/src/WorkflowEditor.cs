@@ -289,7 +289,7 @@ namespace Zenranix.Modeler.Workflows.View
           var nextElement = deletableView.Delete();
           if (nextElement.HasValue)
           {
-            FocusElement((IDocumentObject) nextElement.Value);
+            FocusElement(nextElement.Value);
           }
           else
           {
