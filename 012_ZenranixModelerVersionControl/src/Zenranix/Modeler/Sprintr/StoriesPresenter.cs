@@ -139,7 +139,7 @@ namespace Zenranix.Modeler.Sprintr
 			// Throws FormatException if the stored ID is not a valid GUID.
 			var documentID = new Guid(feedbackDocumentID);
 
-			return ((IStorageObject)this.projectManager.Project).GetAllStorageObjects<IDocument>().FirstOrDefault(d => d.ID == documentID);
+			return this.projectManager.Project.GetAllStorageObjects<IDocument>().FirstOrDefault(d => d.ID == documentID);
 		}
 
 		private void RequestControlStateChange(bool areControlsEnabled)
