@@ -173,7 +173,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
 		{
 			// The width snaps to the grid. This view's Rectangle keeps the old size until it is
 			// rebuilt.
-			base.Element.Width = (int)Grid.Snap((float)base.Element.Width + deltaX);
+			base.Element.Width = (int)Grid.Snap(base.Element.Width + deltaX);
 		}
 	}
 }

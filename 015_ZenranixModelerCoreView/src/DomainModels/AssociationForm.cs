@@ -51,7 +51,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
 				{
 					return "external-entities#associations";
 				}
-				return ((IHelpPageNameProvider)base.Element).GetHelpPageName();
+				return base.Element.GetHelpPageName();
 			}
 		}
 
@@ -119,8 +119,8 @@ namespace Zenranix.Modeler.Core.View.DomainModels
 		/// based on whether the active document holds the link and on the owning module's name.
 		/// </summary>
 		bool CanEditOrDeleteCrossAssociation => CrossAssociationView.CanEditOrDelete(
-			(object)documentManager.GetActiveDocument() == (object)Element.Container, 
-			((IFolder)((IDocumentObject)Element).GetModule()).Name, 
+			documentManager.GetActiveDocument() == Element.Container, 
+			Element.GetModule().Name, 
 			false);
 
 		void EditAssociation()

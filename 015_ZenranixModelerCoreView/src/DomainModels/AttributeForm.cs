@@ -317,7 +317,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
                         this.calculatedValue.MicroflowId = v;
                         // Choosing a microflow makes the value calculated, and clearing it reverts
                         // to the kept stored value. The cast gives both branches a common type.
-                        Element.Value = v != null ? this.calculatedValue : (Zenranix.Modeler.DomainModels.ValueType)this.storedValue;
+                        Element.Value = v != null ? this.calculatedValue : this.storedValue;
                     })
                     .Editable(Element.Capabilities.CanEdit);
                 return;

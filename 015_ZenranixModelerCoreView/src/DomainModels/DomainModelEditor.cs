@@ -55,7 +55,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
 
     public override string Title
     {
-      get { return "Domain Model [" + ((IFolder) this.DomainModel.Container).Name + "]"; }
+      get { return "Domain Model [" + this.DomainModel.Container.Name + "]"; }
     }
 
     public DomainModel DomainModel
@@ -128,7 +128,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
           this.RebuildContents();
         },
         this.iconManager.GetIcon(typeof(Zenranix.Modeler.DomainModels.CrossAssociation)),
-        (System.Drawing.Image) null,
+        null,
         System.Windows.Forms.Keys.None,
         true,
         this.View.ShowCrossAssociations);
@@ -141,7 +141,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
           this.RebuildContents();
         },
         EtoIcons.AssociationCaption,
-        (System.Drawing.Image) null,
+        null,
         System.Windows.Forms.Keys.None,
         true,
         this.View.ShowAssociationNames);

@@ -55,12 +55,12 @@ namespace Zenranix.Modeler.Core.View.CrossPlatform.Dashboard
 
     public static AppInfo LocalApp(string projectFilePath)
     {
-      return new AppInfo(true, projectFilePath, (string) null);
+      return new AppInfo(true, projectFilePath, null);
     }
 
     public static AppInfo SprintrApp(string sprintrProjectId)
     {
-      return new AppInfo(false, (string) null, sprintrProjectId);
+      return new AppInfo(false, null, sprintrProjectId);
     }
   }
 }
