@@ -155,7 +155,7 @@ namespace Zenranix.Modeler.ObleVio.LogicBot.View.Toolbar
             // marshalled there synchronously.
             if (Parent != null && Parent.InvokeRequired)
             {
-                Parent.Invoke((Action) SetImage);
+                Parent.Invoke(SetImage);
                 return;
             }
 
