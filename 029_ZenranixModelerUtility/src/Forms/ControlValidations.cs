@@ -25,7 +25,7 @@ namespace Zenranix.Modeler.Utility.Forms
 
     public Validation Find(Control control)
     {
-      ControlValidation controlValidation = this.validations.GetOrDefault<Control, ControlValidation>(control, (ControlValidation) null);
+      ControlValidation controlValidation = this.validations.GetOrDefault<Control, ControlValidation>(control, null);
       // A control with no recorded validation gives null.
       if (controlValidation == null)
         return null;

@@ -70,11 +70,11 @@ namespace Zenranix.Modeler.Utility.UIFramework.Specs.ControlSpecs.EditController
       CustomControlSpec<TControl> customControlSpec = that as CustomControlSpec<TControl>;
       // Equivalence needs the same height and delegates that match under
       // FuncUtil.CompareDelegates.
-      if (customControlSpec == null || !customControlSpec.height.Equals((object) this.height))
+      if (customControlSpec == null || !customControlSpec.height.Equals(this.height))
         return false;
       // Matching delegates means the existing control can be reused instead of rebuilt.
-      if (FuncUtil.CompareDelegates((Delegate) customControlSpec.createControl, (Delegate) this.createControl) && FuncUtil.CompareDelegates((Delegate) customControlSpec.updateControl, (Delegate) this.updateControl))
-        return FuncUtil.CompareDelegates((Delegate) customControlSpec.commitEdit, (Delegate) this.commitEdit);
+      if (FuncUtil.CompareDelegates(customControlSpec.createControl, this.createControl) && FuncUtil.CompareDelegates(customControlSpec.updateControl, this.updateControl))
+        return FuncUtil.CompareDelegates(customControlSpec.commitEdit, this.commitEdit);
       else
         return false;
     }
