@@ -51,7 +51,7 @@ namespace Zenranix.Modeler.Integration.View
 			this.complexHandling = ActionRequestHandling as ComplexRequestHandling ?? new ComplexRequestHandling(this.action);
 			this.customHandling = ActionRequestHandling as CustomRequestHandling ?? new CustomRequestHandling(this.action);
 			this.mappingHandling = ActionRequestHandling as MappingRequestHandling ?? new MappingRequestHandling(this.action);
-            this.templateFormPart = new TemplateFormPart((Microflows.Template)this.customHandling.Template);
+            this.templateFormPart = new TemplateFormPart(this.customHandling.Template);
 
 			this.selectXmlExportMappingForm = new SelectXmlExportMappingForm(
 				this.action,

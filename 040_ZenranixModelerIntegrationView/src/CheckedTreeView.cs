@@ -184,9 +184,9 @@ namespace Zenranix.Modeler.Integration.View
         public Image SupportedImage
         {
             get {
-                if (!string.IsNullOrEmpty(((CheckedNode<T>)Node).ErrorMessage))
+                if (!string.IsNullOrEmpty(Node.ErrorMessage))
                     return Icons.Error;
-                if (!string.IsNullOrEmpty(((CheckedNode<T>)Node).WarningMessage))
+                if (!string.IsNullOrEmpty(Node.WarningMessage))
                     return Icons.Warning;
                 return null;
             }

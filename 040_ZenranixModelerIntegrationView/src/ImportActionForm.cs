@@ -37,8 +37,8 @@ namespace Zenranix.Modeler.Integration.View
 			base.CollectInputControls(inputGroup);
 			// Only variables in the enclosing flow's scope that the action itself accepts are
 			// offered as input.
-			var choices = ((MicroflowObject)((DocumentObject<ActionActivity>)(object)base.Element).Container).ScopeVariables.Where((Variable v) => base.Element.IsVariableAllowed(v));
-			inputGroup.AddComboBox("Variable", choices, (Variable v) => v.DisplayMember).Get(() => ((MicroflowObject)((DocumentObject<ActionActivity>)(object)base.Element).Container).FindScopeVariable(base.Element.DocumentVariableName)).Set(delegate (Variable v)
+			var choices = (((DocumentObject<ActionActivity>)(object)base.Element).Container).ScopeVariables.Where((Variable v) => base.Element.IsVariableAllowed(v));
+			inputGroup.AddComboBox("Variable", choices, (Variable v) => v.DisplayMember).Get(() => (((DocumentObject<ActionActivity>)(object)base.Element).Container).FindScopeVariable(base.Element.DocumentVariableName)).Set(delegate (Variable v)
 			{
 				base.Element.DocumentVariableName = v.Name;
 			});

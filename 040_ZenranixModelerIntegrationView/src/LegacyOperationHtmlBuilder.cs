@@ -71,7 +71,7 @@ namespace Zenranix.Modeler.Integration.View
 			{
 				foreach (var child in element.CachedChildren.OfType<IXmlElement>())
 				{
-					switch (((IElement)child).ElementType)
+					switch (child.ElementType)
 					{
 						case ElementType.Object:
 						case ElementType.Array:

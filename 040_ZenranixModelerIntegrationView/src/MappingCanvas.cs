@@ -83,7 +83,7 @@ namespace Zenranix.Modeler.Integration.View
 			autoCanvas.CanvasMouseDoubleClick += Canvas_MouseDoubleClick;
 			autoCanvas.CanvasKeyDown += Canvas_KeyDown;
 
-			((IHasContext)mappingDocument).GetProject().DocumentContentsChanged += Project_DocumentContentsChanged;
+			mappingDocument.GetProject().DocumentContentsChanged += Project_DocumentContentsChanged;
 		}
 
 		/// <summary>
@@ -105,7 +105,7 @@ namespace Zenranix.Modeler.Integration.View
 		/// </summary>
 		public void EditorClosed()
 		{
-			((IHasContext)mappingDocument).GetProject().DocumentContentsChanged -= Project_DocumentContentsChanged;
+			mappingDocument.GetProject().DocumentContentsChanged -= Project_DocumentContentsChanged;
 		}
 
 		/// <summary>
@@ -264,7 +264,7 @@ namespace Zenranix.Modeler.Integration.View
 			}
 			else
 			{
-				selection.Set(objectFindResult.Item ?? (object)objectFindResult.Object);
+				selection.Set(objectFindResult.Item ?? objectFindResult.Object);
 			}
 
 			// Collapsing toggles only this group. Its children's visibility follows, and the
@@ -479,7 +479,7 @@ namespace Zenranix.Modeler.Integration.View
 			suppressRebuildContents = true;
 			var MappingElementForm = objectMappingElement.IsImport ?
 				(MappingElementForm) new ImportMappingElementForm(objectMappingElement) :
-				(MappingElementForm) new ExportMappingElementForm(objectMappingElement);
+				new ExportMappingElementForm(objectMappingElement);
 			MappingElementForm.SelectHandlerMicroflow();
 			suppressRebuildContents = false;
 

@@ -33,7 +33,7 @@ namespace Zenranix.Modeler.Integration.View
         public override void CollectControls(FormSpec form)
         {
             base.CollectControls(form);
-            CollectControls((IGroup)form);
+            CollectControls(form);
         }
 
         public void CollectControls(IGroup groupBase)

@@ -23,7 +23,7 @@ namespace Zenranix.Modeler.Integration.View
         {
             // Mapping elements are created here in the constructor, before any control is shown,
             // so the mapping already holds them when this page appears.
-            var mappingElementGenerator = new MappingElementGenerator((IMappingDocument)Wizard.ImportMapping);
+            var mappingElementGenerator = new MappingElementGenerator(Wizard.ImportMapping);
             mappingElementGenerator.CreateMappingElements(rootNode);
 
             // Defaults to generating a microflow only when CanGenerateMicroflow allows one, since

@@ -42,7 +42,7 @@ namespace Zenranix.Modeler.Integration
 		public override void CollectControls(FormSpec form)
 		{
 			base.CollectControls(form);
-			this.CollectControls((IGroup)form);
+			this.CollectControls(form);
 		}
 
 		/// <summary>
