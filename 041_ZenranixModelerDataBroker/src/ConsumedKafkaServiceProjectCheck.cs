@@ -49,7 +49,7 @@ namespace Zenranix.Modeler.DataBroker
     {
       // Counts every consumed Kafka service document in the project, so the limit is per project
       // and not per module.
-      int num = ((IEnumerable<ConsumedKafkaService>) ProjectUtil.GetDocuments<ConsumedKafkaService>(project, false, false)).Count<ConsumedKafkaService>();
+      int num = (ProjectUtil.GetDocuments<ConsumedKafkaService>(project, false, false)).Count<ConsumedKafkaService>();
       // Exactly five services is still allowed; the error starts at six.
       if (num <= 5)
         return;

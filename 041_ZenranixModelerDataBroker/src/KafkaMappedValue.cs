@@ -50,7 +50,7 @@ namespace Zenranix.Modeler.DataBroker
       {
         // Assumes the owning entity's source is a KafkaRemoteEntitySource; any other source type
         // makes this cast throw.
-        return !((KafkaRemoteEntitySource) ((DocumentObject<IEntity>) this.Container).Container.Source).RepresentsRemoteZenranixIdAttribute(this.Container);
+        return !((KafkaRemoteEntitySource) (this.Container).Container.Source).RepresentsRemoteZenranixIdAttribute(this.Container);
       }
     }
 
@@ -63,7 +63,7 @@ namespace Zenranix.Modeler.DataBroker
     {
       // Nothing is checked when the source is not Kafka or the schema entity is missing; the
       // source's own check reports a missing entity.
-      if (!(((DocumentObject<IEntity>) this.Container).Container.Source is KafkaRemoteEntitySource source))
+      if (!(this.Container.Container.Source is KafkaRemoteEntitySource source))
         return;
       var schemaEntity = source.SchemaEntity;
       if (schemaEntity == null)
@@ -74,14 +74,14 @@ namespace Zenranix.Modeler.DataBroker
       if (schemaAttribute != null)
         return;
       // The quick fix removes the stale attribute from the local entity.
-      problems.AddError(ProblemDescriptions.CE3242__ATTRIBUTE_REMOVED_FROM_EXTERNAL_ENTITY(schemaEntity.Name, this.RemoteName)).At((IDocumentObject) this.Container).AddTasks(new Action<TaskRegistry>(this.RemoveAttribute));
+      problems.AddError(ProblemDescriptions.CE3242__ATTRIBUTE_REMOVED_FROM_EXTERNAL_ENTITY(schemaEntity.Name, this.RemoteName)).At(this.Container).AddTasks(new Action<TaskRegistry>(this.RemoveAttribute));
     }
 
     private void RemoveAttribute(TaskRegistry taskRegistry)
     {
       // The deletion runs inside an updater transaction on the entity's document, so it can be
       // undone as one step.
-      taskRegistry.RegisterAction(("Delete non-existent external attribute from entity."), (System.Action) (() => DIContainer.ServiceLocator.Resolve<IUpdaterFactory>().Create(this.GetProject()).UpdateDocument((IDocument) ((DocumentObject<IEntity>) this.Container).GetDocument(), "remove attribute that no longer exists in external entity.", (System.Action) (() => ((DocumentObject<IEntity>) this.Container).Container.DeleteAttribute(this.Container)))));
+      taskRegistry.RegisterAction(("Delete non-existent external attribute from entity."), (() => DIContainer.ServiceLocator.Resolve<IUpdaterFactory>().Create(this.GetProject()).UpdateDocument(this.Container.GetDocument(), "remove attribute that no longer exists in external entity.", (() => this.Container.Container.DeleteAttribute(this.Container)))));
     }
 
     public KafkaMappedValue(Attr container)

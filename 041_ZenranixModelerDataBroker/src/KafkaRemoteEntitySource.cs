@@ -50,7 +50,7 @@ namespace Zenranix.Modeler.DataBroker
     /// Null when the identifier cannot be resolved, for example after the service document has been
     /// deleted.
     /// </summary>
-    private ConsumedKafkaService? ConsumedKafkaService => ((IIdentifier<ConsumedKafkaService>) this.SourceDocumentId).Resolve((IHasContext) this);
+    private ConsumedKafkaService? ConsumedKafkaService => this.SourceDocumentId.Resolve(this);
 
     /// <summary>
     /// Returns an empty sequence instead of null when the schema entity cannot be found, so callers
@@ -158,7 +158,7 @@ namespace Zenranix.Modeler.DataBroker
     {
       // Two sources are equal when both are Kafka sources with the same service document and
       // remote name; the topic name is ignored.
-      return other is KafkaRemoteEntitySource entitySource && object.Equals((object) entitySource.DocumentId, (object) ((RemoteEntitySource) this).DocumentId) && entitySource.RemoteName == this.RemoteName;
+      return other is KafkaRemoteEntitySource entitySource && object.Equals(entitySource.DocumentId, this.DocumentId) && entitySource.RemoteName == this.RemoteName;
     }
 
     /// <summary>
@@ -177,18 +177,18 @@ namespace Zenranix.Modeler.DataBroker
       {
         // The service may no longer be resolvable, in which case the stored document name is used.
         var service = this.ConsumedKafkaService;
-        problems.AddError(ProblemDescriptions.CE3243__ENTITY_REMOVED_FROM_SERVICE(this.RemoteName, service?.ServiceName ?? "", ((NamedDocument?) service)?.Name ?? this.GetSourceDocumentName() ?? "")).At((IDocumentObject) this.Container).AddTasks(new Action<TaskRegistry>(this.DeleteEntity));
+        problems.AddError(ProblemDescriptions.CE3243__ENTITY_REMOVED_FROM_SERVICE(this.RemoteName, service?.ServiceName ?? "", ((NamedDocument?) service)?.Name ?? this.GetSourceDocumentName() ?? "")).At(this.Container).AddTasks(new Action<TaskRegistry>(this.DeleteEntity));
         return;
       }
       // An empty topic name is reported, but the ID check still runs, so both errors can show
       // together.
       if (string.IsNullOrEmpty(this.TopicName))
-        problems.AddError(ProblemDescriptions.CE4265__MISSING_TOPIC_NAME_ENTITY(((RemoteEntitySource) this).SchemaEntity.Name)).At((IDocumentObject) this.Container);
+        problems.AddError(ProblemDescriptions.CE4265__MISSING_TOPIC_NAME_ENTITY(this.SchemaEntity.Name)).At(this.Container);
       // The ID error appears only when the schema defines a Zenranix ID and no local attribute
       // maps to it.
       if (!this.HasRemoteZenranixIdAttribute || this.HasLocalZenranixIdAttribute)
         return;
-      problems.AddError(ProblemDescriptions.CE9433__MANDATORY_REMOTE_ATTRIBUTE_MISSING(this.RemoteZenranixIdAttribute.RemoteName)).At((IDocumentObject) this.Container).AddTasks(new Action<TaskRegistry>(this.AddZenranixIdToEntity));
+      problems.AddError(ProblemDescriptions.CE9433__MANDATORY_REMOTE_ATTRIBUTE_MISSING(this.RemoteZenranixIdAttribute.RemoteName)).At(this.Container).AddTasks(new Action<TaskRegistry>(this.AddZenranixIdToEntity));
     }
 
     private void DeleteEntity(TaskRegistry registry)
@@ -198,8 +198,8 @@ namespace Zenranix.Modeler.DataBroker
         // The delete action works on the module's domain model document, because removing the
         // entity changes that document and not just this source.
         IUpdater updater = DIContainer.ServiceLocator.Resolve<IUpdaterFactory>().Create(this.GetProject());
-        IDomainModel domainModel = ((IDocumentObject) this.Container).GetModule().DomainModel;
-        updater.UpdateDocument((IDocument) domainModel, "delete entity from domain model.", (System.Action) (() => domainModel.DeleteEntity(((DocumentObject<IEntity>) this).Container)));
+        IDomainModel domainModel = this.Container.GetModule().DomainModel;
+        updater.UpdateDocument(domainModel, "delete entity from domain model.", (() => domainModel.DeleteEntity(this.Container)));
       });
     }
 
@@ -207,14 +207,14 @@ namespace Zenranix.Modeler.DataBroker
     {
       // The quick fix creates the ID attribute in one undoable updater transaction on the entity's
       // document.
-      registry.RegisterAction(("Add remote Zenranix ID attribute to local entity"), (System.Action) (() => DIContainer.ServiceLocator.Resolve<IUpdaterFactory>().Create(this.GetProject()).UpdateDocument(((IDocumentObject) this.Container).GetDocument(), "add remote Zenranix ID attribute", (System.Action) (() => KafkaSchemaConverter.CreateZenranixIdAttribute(this.Container)))));
+      registry.RegisterAction(("Add remote Zenranix ID attribute to local entity"), (() => DIContainer.ServiceLocator.Resolve<IUpdaterFactory>().Create(this.GetProject()).UpdateDocument(this.Container.GetDocument(), "add remote Zenranix ID attribute", (() => KafkaSchemaConverter.CreateZenranixIdAttribute(this.Container)))));
     }
 
     public KafkaRemoteEntitySource(IEntity container)
       : base(container)
     {
       // Starts null; the property is marked Optional for storage.
-      this._sourceDocumentId = new UndoAware<ConsumedKafkaServiceIdentifier>((IUndoManagerProvider) this, (ConsumedKafkaServiceIdentifier) null, false);
+      this._sourceDocumentId = new UndoAware<ConsumedKafkaServiceIdentifier>(this, null, false);
       this._remoteName = new UndoAware<string>(this, "", false);
       this._topicName = new UndoAware<string>(this, "", false);
     }
@@ -254,7 +254,7 @@ namespace Zenranix.Modeler.DataBroker
     {
       // Records a dependency on the service document, so finding usages or deleting that document
       // takes this source into account.
-      usages((IDocumentObject) this, (IIdentifier) this.SourceDocumentId, "Source document");
+      usages(this, this.SourceDocumentId, "Source document");
     }
   }
 }

@@ -54,7 +54,7 @@ namespace Zenranix.Modeler.DataBroker
     /// Gets the <see cref="P:Zenranix.Modeler.DataBroker.PublishedKafkaResource.Entity" />  for this object.
     /// </summary>
     /// <returns>The <see cref="P:Zenranix.Modeler.DataBroker.PublishedKafkaResource.Entity" />.</returns>
-    public IEntity? Entity => ((IIdentifier<IEntity>) this.EntityId).Resolve((IHasContext) this.Container);
+    public IEntity? Entity => this.EntityId.Resolve(this.Container);
 
     /// <summary>
     /// Gets the topic-name based on Entity information and the current project.
@@ -66,7 +66,7 @@ namespace Zenranix.Modeler.DataBroker
       {
         // The topic is formed from the IDs of project, service document and entity, joined by
         // dots; it is null when the entity cannot be resolved.
-        return this.Entity == null ? (string) null : string.Format("{0}.{1}.{2}", (object) ((IStorageObject) this.GetProject()).ID, (object) ((StorageObject) this.Container).ID, (object) ((IStorageObject) this.Entity).ID);
+        return this.Entity == null ? null : string.Format("{0}.{1}.{2}", this.GetProject().ID, this.Container.ID, this.Entity.ID);
       }
     }
 
@@ -95,9 +95,9 @@ namespace Zenranix.Modeler.DataBroker
       {
         // These reads are discarded; they only touch the ID of the project, module and entity
         // before the entity is stored.
-        _ = ((IStorageObject) ((Zenranix.Modeler.Common.Document) this.Container).GetProject()).ID;
-        _ = ((IStorageObject) ((Zenranix.Modeler.Common.Document) this.Container).GetModule()).ID;
-        _ = ((IStorageObject) entity).ID;
+        _ = this.Container.GetProject().ID;
+        _ = this.Container.GetModule().ID;
+        _ = entity.ID;
         this.EntityId = entity.Identifier;
         // The default exposed name is the plural of the entity name, cut to the limit, so a new
         // resource always passes the length check.
@@ -116,14 +116,14 @@ namespace Zenranix.Modeler.DataBroker
     public void Check(IProblems problems)
     {
       if (!this.HasValidExposedName)
-        problems.AddError(ProblemDescriptions.CE7158__PUBLISHED_KAFKA_RESOURCE_EXPOSED_NAME_TOO_LONG).At((IDocumentObject) this).AddTasks(new Action<TaskRegistry>(this.ShortenExposedName));
+        problems.AddError(ProblemDescriptions.CE7158__PUBLISHED_KAFKA_RESOURCE_EXPOSED_NAME_TOO_LONG).At(this).AddTasks(new Action<TaskRegistry>(this.ShortenExposedName));
     }
 
     private void ShortenExposedName(TaskRegistry taskRegistry)
     {
       // The quick fix shortens the name in an updater transaction on the service document, so it
       // can be undone.
-      taskRegistry.RegisterAction((string.Format("Use the first {0} characters of the current exposed name.", (object) 31)), (System.Action) (() => DIContainer.ServiceLocator.Resolve<IUpdaterFactory>().Create(this.GetProject()).UpdateDocument((IDocument) this.Container, string.Format("use the first {0} characters of the exposed name.", (object) 31), (System.Action) (() => this.ExposedName = PublishedKafkaResource.GetExposedNameSubstring(this.ExposedName)))));
+      taskRegistry.RegisterAction(string.Format("Use the first {0} characters of the current exposed name.", 31), (() => DIContainer.ServiceLocator.Resolve<IUpdaterFactory>().Create(this.GetProject()).UpdateDocument(this.Container, string.Format("use the first {0} characters of the exposed name.", 31), (() => this.ExposedName = PublishedKafkaResource.GetExposedNameSubstring(this.ExposedName)))));
     }
 
     /// <summary>
@@ -133,9 +133,9 @@ namespace Zenranix.Modeler.DataBroker
     private PublishedKafkaResource(PublishedKafkaService container)
       : base(container)
     {
-      this._entityId = new UndoAware<EntityIdentifier>((IUndoManagerProvider) this, (EntityIdentifier) null, false);
+      this._entityId = new UndoAware<EntityIdentifier>(this, null, false);
       this._exposedName = new UndoAware<string>(this, "", false);
-      this.attributes = new UndoAwareList<PublishedKafkaResourceAttribute>((IUndoManagerProvider) this);
+      this.attributes = new UndoAwareList<PublishedKafkaResourceAttribute>(this);
       this._summary = new UndoAware<string>(this, "", false);
       this._description = new UndoAware<string>(this, "", false);
     }
@@ -168,7 +168,7 @@ namespace Zenranix.Modeler.DataBroker
     /// Gets the list of <see cref="P:Zenranix.Modeler.DataBroker.PublishedKafkaResource.Attributes" /> that are published.
     /// </summary>
     /// <value>The list of published <see cref="P:Zenranix.Modeler.DataBroker.PublishedKafkaResource.Attributes" />.</value>
-    public IList<PublishedKafkaResourceAttribute> Attributes => (IList<PublishedKafkaResourceAttribute>) this.attributes;
+    public IList<PublishedKafkaResourceAttribute> Attributes => this.attributes;
 
     [ModelPropertyAttribute("Summary", RetentionType.Storage, SdkName = "summary")]
     /// <summary>
@@ -197,7 +197,7 @@ namespace Zenranix.Modeler.DataBroker
     /// <param name="usages">The usages info.</param>
     public void CollectUsages(AddUsageCallback usages)
     {
-      usages((IDocumentObject) this, (IIdentifier) this.EntityId, "Entity");
+      usages(this, this.EntityId, "Entity");
     }
   }
 }

@@ -48,7 +48,7 @@ namespace Zenranix.Modeler.DataBroker
           return null;
         // Looks up by identifier, not by name, so renaming the attribute keeps the link; it
         // returns null when the attribute has been deleted.
-        return entity.Attributes.FirstOrDefault<IAttr>((Func<IAttr, bool>) (attribute => ((object) attribute.Identifier).Equals((object) this.AttributeId)));
+        return entity.Attributes.FirstOrDefault<IAttr>((attribute => attribute.Identifier.Equals(this.AttributeId)));
       }
     }
 
@@ -57,7 +57,7 @@ namespace Zenranix.Modeler.DataBroker
     {
       // Starts null, even though the setter rejects null; this is only the state before storage or
       // the caller sets it.
-      this._attributeId = new UndoAware<AttributeIdentifier>((IUndoManagerProvider) this, (AttributeIdentifier) null, false);
+      this._attributeId = new UndoAware<AttributeIdentifier>(this, null, false);
       this._exposedName = new UndoAware<string>(this, "", false);
       this._summary = new UndoAware<string>(this, "", false);
       this._description = new UndoAware<string>(this, "", false);
@@ -113,7 +113,7 @@ namespace Zenranix.Modeler.DataBroker
     {
       // Records the attribute as a dependency, so it is seen when the attribute is renamed or
       // deleted.
-      usages((IDocumentObject) this, (IIdentifier) this.AttributeId, "Attribute");
+      usages(this, this.AttributeId, "Attribute");
     }
   }
 }
