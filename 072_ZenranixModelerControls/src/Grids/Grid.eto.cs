@@ -416,7 +416,7 @@ namespace Zenranix.Modeler.Controls.Grids
 		{
 			// The changed row is not passed on; handlers get the control as sender and a null
 			// item.
-			RowValueChanged?.Invoke(gridControl, (TObj) null);
+			RowValueChanged?.Invoke(gridControl, null);
 		}
 
 		private void OnCellCommitEditRequested(object sender, EventArgs e)
