@@ -90,7 +90,7 @@ namespace Zenranix.Modeler.Common
 
         private static void SelectImage(ICanSelectImage hasImage)
         {
-            SelectorResult<ImageIdentifier> selectedImageId = CommonSelectors.SelectImage((IHasContext)hasImage.Context, hasImage.ImageId);
+            SelectorResult<ImageIdentifier> selectedImageId = CommonSelectors.SelectImage(hasImage.Context, hasImage.ImageId);
             // A cancelled selection has no value, so nothing goes to the undo manager and the
             // image stays as it was.
             if (selectedImageId.HasValue)

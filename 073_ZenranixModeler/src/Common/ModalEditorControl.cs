@@ -18,7 +18,7 @@ namespace Zenranix.Modeler.Common
 			// A document outside any module is editable; otherwise the module decides. The cast
 			// throws InvalidCastException for a document that is not an IDocumentObject.
 			this.Editable = document.GetModule() == null ||
-			                ((IDocumentObject) document).GetModule().IsEditable;
+			                document.GetModule().IsEditable;
 		}
 
 		/// <summary>

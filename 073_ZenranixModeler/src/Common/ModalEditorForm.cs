@@ -107,7 +107,7 @@ namespace Zenranix.Modeler.Common {
 		}
 
 		protected override string GetHelpPageName() {
-			return ((IHelpPageNameProvider)this.editorControl.Document).GetHelpPageName();
+			return this.editorControl.Document.GetHelpPageName();
 		}
 
 		/// <summary>

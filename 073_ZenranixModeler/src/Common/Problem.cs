@@ -137,7 +137,7 @@ namespace Zenranix.Modeler.Common {
         /// The module must be an IFolder, or the cast throws.
         /// </summary>
         public IProblem AtModule(IModule module) {
-            locations.Add(new ProjectLocation((IFolder)module));
+            locations.Add(new ProjectLocation(module));
             return this;
         }
 

@@ -15,7 +15,7 @@ namespace Zenranix.Modeler.Common
 		/// </summary>
 		public static IEnumerable<(IDocumentObject Container, XPathConstraint Constraint, Action<XPathConstraint> Setter)> GetAllXPathConstraints(this IDocumentObject obj)
 		{
-			return StorageUtil.GetPrimitiveProperties<XPathConstraint>((IStorageObject)obj)
+			return StorageUtil.GetPrimitiveProperties<XPathConstraint>(obj)
 				.Select(pointer => (Container: (IDocumentObject)pointer.StorageObject, Constraint: pointer.Get(), Setter: (Action<XPathConstraint>)pointer.Set))
 				.Where(constraint => constraint.Constraint != null)
 				.ToList();
@@ -27,7 +27,7 @@ namespace Zenranix.Modeler.Common
 		/// </summary>
 		public static IEnumerable<(IDocumentObject Container, XPathConstraint Constraint, Action<XPathConstraint> Setter)> GetOwnXPathConstraints(this IDocumentObject obj)
 		{
-			return StorageUtil.GetOwnPrimitiveProperties<XPathConstraint>((IStorageObject)obj)
+			return StorageUtil.GetOwnPrimitiveProperties<XPathConstraint>(obj)
 				.Select(pointer => (Container: obj, Constraint: pointer.Get(), Setter: (Action<XPathConstraint>)pointer.Set))
 				.Where(constraint => constraint.Constraint != null)
 				.ToList();

@@ -602,11 +602,11 @@ namespace Zenranix.Modeler.Common
             var result = new Zenranix.Modeler.Common.FindResultSet();
             foreach (Zenranix.Modeler.Core.IModule module in project.GetModules(Zenranix.Modeler.Projects.ModuleCategory.AppStoreAndUser))
             {
-                foreach (T flow in Zenranix.Modeler.Projects.FolderUtil.GetDocuments<T>((Zenranix.Modeler.Projects.IFolder)module, false))
+                foreach (T flow in Zenranix.Modeler.Projects.FolderUtil.GetDocuments<T>(module, false))
                 {
                     // A flow counts as externally used when its identifier appears among the ids
                     // that need module roles.
-                    if (usages.IdsThatNeedModuleRoles.Contains(((NamedDocument)flow).Identifier))
+                    if (usages.IdsThatNeedModuleRoles.Contains(flow.Identifier))
                         result.Add(flow);
                 }
             }
@@ -675,7 +675,7 @@ namespace Zenranix.Modeler.Common
             var result = new Zenranix.Modeler.Common.FindResultSet("Number of activities");
             foreach (Zenranix.Modeler.Core.IModule module in project.GetModules(Zenranix.Modeler.Projects.ModuleCategory.AppStoreAndUser))
             {
-                foreach (Zenranix.Modeler.Microflows.MicroflowBase flow in Zenranix.Modeler.Projects.FolderUtil.GetDocuments<Zenranix.Modeler.Microflows.MicroflowBase>((Zenranix.Modeler.Projects.IFolder)module, false))
+                foreach (Zenranix.Modeler.Microflows.MicroflowBase flow in Zenranix.Modeler.Projects.FolderUtil.GetDocuments<Zenranix.Modeler.Microflows.MicroflowBase>(module, false))
                 {
                     int objectCount = flow.GetAllMicroflowObjects(true).Count;
                     // The comparison is inclusive. With minimum 25, a flow of exactly 25 objects

@@ -26,7 +26,7 @@ namespace Zenranix.Modeler.Conversions
             // Modules that already have a text id are skipped, so running this again changes
             // nothing.
             foreach (var module in project.GetModules(ModuleTypeFilter.Source, AppStoreModuleFilter.Both).Where(m => m.FromAppStore
-                && string.IsNullOrEmpty(((IFromAppStore)m).AppStorePackageId)))
+                && string.IsNullOrEmpty(m.AppStorePackageId)))
             {
                 int oldPackageId = module.OldAppStorePackageId;
                 // Zero is treated as having no old id, and the text id stays empty. For example,

@@ -45,7 +45,7 @@ namespace Zenranix.Modeler.DataTypes
 		/// </summary>
 		public virtual void CollectUsages(UsagesInfo usages)
 		{
-			usages.AddUsage((IDocumentObject)this, (IIdentifier)this.EntityId, "Entity");
+			usages.AddUsage(this, this.EntityId, "Entity");
 		}
 
 		public override string GetHelpPageName()

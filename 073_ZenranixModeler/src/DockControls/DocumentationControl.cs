@@ -64,7 +64,7 @@ namespace Zenranix.Modeler.DockControls
 		{
 			if (this.selection == null)
 				return;
-            IModule module = ((IDocumentObject)this.selection).GetModule();
+            IModule module = this.selection.GetModule();
             if (module != null && ModuleUtil.CheckEditable(module).ShowErrorDialog())
                 return;
 

@@ -289,10 +289,10 @@ namespace Zenranix.Modeler.DomainModels
         private INode GetEntityNode([NotNull] IEntity entity, string xPath, bool first)
         {
             var node = new Node(new EntityAndConstraint(entity,
-                "[" + xPath + "='[%CurrentUser%]']"), entity.Name, iconManager.GetLegacyIcon((object)entity), etoIcon: iconManager.GetIcon((object)entity));
+                "[" + xPath + "='[%CurrentUser%]']"), entity.Name, iconManager.GetLegacyIcon(entity), etoIcon: iconManager.GetIcon(entity));
             foreach (var association in entity.GetAssociations(true, AssociationDirection.Both))
             {
-                var child = new Node(association, association.Name, iconManager.GetLegacyIcon((object)association), etoIcon: iconManager.GetIcon((object)association));
+                var child = new Node(association, association.Name, iconManager.GetLegacyIcon(association), etoIcon: iconManager.GetIcon(association));
                 var otherSide = association.OtherSide(entity);
                 if (otherSide != null)
                 {

@@ -48,7 +48,7 @@ namespace Zenranix.Modeler.DomainModels
 		/// behaviours given apart, no source, the default export level.
 		/// </summary>
 		public Association(IDomainModel container, Guid guid, string name, IEntity parent, IEntity child, AssociationType type, AssociationOwner ownerType, DeletingBehavior parentDeleteBehavior, DeletingBehavior childDeleteBehavior, Location parentConnection, Location childConnection, string documentation) :
-			this(container, name, guid, type, ownerType, new AssociationDeleteBehavior((IAssociation)null, parentDeleteBehavior, childDeleteBehavior, true), (Entity)parent, documentation, null, DEFAULT_EXPORT_LEVEL, (Entity)child, parentConnection, childConnection)
+			this(container, name, guid, type, ownerType, new AssociationDeleteBehavior(null, parentDeleteBehavior, childDeleteBehavior, true), (Entity)parent, documentation, null, DEFAULT_EXPORT_LEVEL, (Entity)child, parentConnection, childConnection)
 		{
 		}
 

@@ -77,7 +77,7 @@ namespace Zenranix.Modeler.DomainModels
 				// the getter would still report Hidden.
 				if (value == ExportLevel.API && ((IHasExportLevel)Container)?.ExportLevel == ExportLevel.Hidden)
 				{
-					((IHasExportLevel)Container).ExportLevel = value;
+					Container.ExportLevel = value;
 				}
 				ExportLevelStorage = value;
 			}
@@ -297,7 +297,7 @@ namespace Zenranix.Modeler.DomainModels
 				UndoManager.JustDo(this, delegate
 				{
 					TypeStorage = type;
-					((IDocumentObject<IDocumentObject>)type).Container = this;
+					type.Container = this;
 					FixDefaultValue();
 				});
 			}
@@ -346,7 +346,7 @@ namespace Zenranix.Modeler.DomainModels
 					throw new ArgumentNullException("value");
 				}
 				_type.Value = value;
-				((IDocumentObject<IDocumentObject>)value).Container = this;
+				value.Container = this;
 			}
 		}
 

@@ -89,12 +89,12 @@ namespace Zenranix.Modeler.DomainModels
                 case DataTypeKind.OptionalDateTime:
                     return new DateTimeAttributeType(null);
                 case DataTypeKind.String:
-                    return new StringAttributeType((IDocumentObject)null);
+                    return new StringAttributeType(null);
                 case DataTypeKind.Enumeration:
                     // An enumeration type cannot be built without the id of its enumeration.
                     if (dataType.EnumerationId == null)
                         throw new InvalidOperationException("Can not create an enum attribute type with a null enumeration id.");
-                    return new EnumerationAttributeType((IDocumentObject)null, dataType.EnumerationId);
+                    return new EnumerationAttributeType(null, dataType.EnumerationId);
                 default:
                     return null;
             }

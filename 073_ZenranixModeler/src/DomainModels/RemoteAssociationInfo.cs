@@ -18,7 +18,7 @@ namespace Zenranix.Modeler.DomainModels
 			this.Name = schemaAssociation.Name;
 			// The schema's multiplicity value is cast directly to MultiplicityType, so both must
 			// share numbering.
-			this.Multiplicity = ((MultiplicityType)Ms.GetMultiplicityType(schemaAssociation)).GetCaption();
+			this.Multiplicity = Ms.GetMultiplicityType(schemaAssociation).GetCaption();
 			this.OtherEntity = otherEntity;
 			this.OtherSchemaEntity = otherSchemaEntity;
 			this.OtherEntityText = otherEntityText;

@@ -143,9 +143,9 @@ namespace Zenranix.Modeler.Main
 			{
 				// The release file is added to the whitelist only for the duration of this read.
 				var releaseFileName = Path.Combine(javaHomeDir, releaseFilename);
-				((IHasWhitelist)fileSystem).AddAllowedPath(releaseFileName);
+				fileSystem.AddAllowedPath(releaseFileName);
 				var releaseContent = fileSystem.ReadAllText(releaseFileName);
-				((IHasWhitelist)fileSystem).RemoveAllowedPath(releaseFileName);
+				fileSystem.RemoveAllowedPath(releaseFileName);
 
 				var regexMatch = this.javaVersionRegex.Match(releaseContent);
 				// The two groups are the whole match and the value inside the quotes.

@@ -523,7 +523,7 @@ namespace Zenranix.Modeler.Microflows
 				// Inside a loop in a microflow, only the default error handling is allowed.
 				// Nanoflows skip this rule.
 				if (!IsInsideNanoflow && actionErrorHandling != DefaultErrorHandlingType &&
-					  ((IMicroflowObjectCollection)ContainerInternal).Container is LoopedActivity)
+					  ContainerInternal.Container is LoopedActivity)
 				{
 					problems.AddError(ProblemDescriptions.CE0644__WRONG_ERROR_HANDLING_TYPE_INSIDE_LOOPED_ACTIVITY(DefaultErrorHandlingType.GetCaption())).At(this);
 				}
@@ -811,7 +811,7 @@ namespace Zenranix.Modeler.Microflows
 		
 		public ICopyable GetCopy()
 		{
-			return (ActionActivity)Replicator.MakeCopy(this, this.Container, typeof(MicroflowObjectCollection));
+			return Replicator.MakeCopy(this, this.Container, typeof(MicroflowObjectCollection));
 		}
 
 		#endregion

@@ -15,7 +15,7 @@ namespace Zenranix.Modeler.Microflows
 		/// </summary>
 		public override void CollectControls(IGroup grp, IUIFrameworkForm uiForm)
 		{
-			((FluentPropertySpec<string, TextControlSpec<string>>)GroupUtil.AddTextBox(GroupUtil.AddGroupBox(grp, "Common"), "Caption", null, true)
+			(GroupUtil.AddTextBox(GroupUtil.AddGroupBox(grp, "Common"), "Caption", null, true)
 				.Get(() => base.Element.Caption)
 				.Set((string v) => { base.Element.Caption = v; })
 				.SetEditorType(typeof(StringEditor))).MakeDefaultProperty();

@@ -77,7 +77,7 @@ namespace Zenranix.Modeler.Microflows
 		{
 			// Only the immediate parent is inspected. An event in a nested collection is accepted
 			// only when its direct owner is a LoopedActivity.
-			object obj = ((IMicroflowObjectCollection)this.ContainerInternal).Container;
+			object obj = this.ContainerInternal.Container;
 			if (!(obj is LoopedActivity))
 			{
 				problems.AddError(ProblemDescriptions.CE0025__BREAK_EVENTS_CAN_ONLY_BE_USED_IN_LOOPS).At(this);

@@ -85,7 +85,7 @@ namespace Zenranix.Modeler.Microflows
 		{
 			// Reports an error unless the direct parent of this event's collection is a
 			// LoopedActivity.
-			object obj = ((IMicroflowObjectCollection)this.ContainerInternal).Container;
+			object obj = this.ContainerInternal.Container;
 			if (!(obj is LoopedActivity))
 			{
 				problems.AddError(ProblemDescriptions.CE0048__CONTINUE_EVENTS_CAN_ONLY_BE_USED_IN_LOOPS).At(this);

@@ -185,7 +185,7 @@ namespace Zenranix.Modeler.Microflows
 			}
 			// End events are forbidden directly inside a loop. Only the immediate parent is
 			// inspected.
-			object obj = ((IMicroflowObjectCollection)this.ContainerInternal).Container;
+			object obj = this.ContainerInternal.Container;
 			if (obj is LoopedActivity)
 			{
 				problems.AddError(ProblemDescriptions.CE0068__END_EVENTS_CANNOT_BE_PLACED_INSIDE_LOOP).At(this);

@@ -78,7 +78,7 @@ namespace Zenranix.Modeler.Microflows
                         r.Add(new InheritanceCase(spec.Identifier));
                     }
                     // The null case always comes last and is added only when the entity resolved.
-                    r.Add(new InheritanceCase((EntityIdentifier)null));
+                    r.Add(new InheritanceCase(null));
                 }
             }
             return r;

@@ -558,7 +558,7 @@ namespace Zenranix.Modeler.Microflows
 				microflow.ObjectCollectionStorage.UnsafeAdd(microflowObject);
 			}
 			microflow.flows.AddRange(flowsInSelection);
-			return (Microflow)Replicator.MakeCopy<Microflow>(microflow, (IStorageObject)microflow.Container, typeof(FolderBase));
+			return Replicator.MakeCopy<Microflow>(microflow, microflow.Container, typeof(FolderBase));
 		}
 
 		/// <summary>
@@ -899,7 +899,7 @@ namespace Zenranix.Modeler.Microflows
 
 		public ICopyable GetCopy()
 		{
-			return (MicroflowBase)Replicator.MakeCopy<MicroflowBase>(this, (IStorageObject)this.Container, typeof(FolderBase));
+			return Replicator.MakeCopy<MicroflowBase>(this, this.Container, typeof(FolderBase));
 		}
 
 		public void Delete()

@@ -40,7 +40,7 @@ namespace Zenranix.Modeler.Microflows
 		/// </summary>
 		private static void AddReachable(IServerSideMicroflow flow, ISet<Guid> reachableFlowsIDs)
 		{
-			if (reachableFlowsIDs.Add(((IStorageObject)flow).ID))
+			if (reachableFlowsIDs.Add(flow.ID))
 			{
 				// Every identifier that resolves to a server-side flow counts as reachable,
 				// including rules.

@@ -40,7 +40,7 @@ namespace Zenranix.Modeler.Operations
 
                 // If the project is not an IStorageUnit, this cast throws, like any failure in
                 // Create, and the catch below turns it into a failure result.
-                databaseManager.Create(mprFilePath, databaseFormat, (IStorageUnit) project, unitsToExclude, info, mprV2AutoUpgradeDisabled);
+                databaseManager.Create(mprFilePath, databaseFormat, project, unitsToExclude, info, mprV2AutoUpgradeDisabled);
 
                 return Result.Success();
             }

@@ -118,7 +118,7 @@ namespace Zenranix.Modeler.Projects
         /// module, it is cloned into this app, marked System and postprocessed.
         /// </summary>
         public Project()
-            : this((IStorageUnit)null)
+            : this(null)
         {
             foreach (IProjectDocumentType docType in Zenranix.Modeler.Utility.DIContainer.ServiceLocator.ObsoleteResolve<Zenranix.Modeler.Common.DocumentTypeRegistry>().ProjectDocumentTypes) {
                 projectDocuments.Add(docType.CreateDocument(this));
@@ -142,7 +142,7 @@ namespace Zenranix.Modeler.Projects
         /// SystemTextCollection fail on such an instance.
         /// </summary>
         internal Project(bool forTesting)
-            : base((IStorageUnit)null)
+            : base(null)
         {
             if (!forTesting) {
                 throw new InvalidOperationException();

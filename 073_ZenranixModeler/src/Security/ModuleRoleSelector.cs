@@ -170,7 +170,7 @@ namespace Zenranix.Modeler.Security
 
             foreach (var id in moduleRoleIds)
             {
-                if ((object)IdentifierUtil.Resolve<ModuleRole>(id, userRole) == null)
+                if (IdentifierUtil.Resolve<ModuleRole>(id, userRole) == null)
                 {
                     missingModuleRoles.Add(id);
                 }

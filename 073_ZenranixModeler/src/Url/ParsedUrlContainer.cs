@@ -71,7 +71,7 @@ public abstract class ParsedUrlContainer
         // "order" refers to the parameter itself and "order/Name" to an attribute of it. Any
         // further '/' inside the braces is an error.
         var segments = buffer.Split('/');
-        var urlParameter = ((ICallableDocument)this.UrlContainer).GetParameters().FirstOrDefault(p => p.Name == segments.FirstOrDefault());
+        var urlParameter = this.UrlContainer.GetParameters().FirstOrDefault(p => p.Name == segments.FirstOrDefault());
         if (urlParameter == null)
         {
             return new ErrorParameterRouteSegment(this.UrlContainer, buffer, true, true);

@@ -37,7 +37,7 @@ public class MergeMarkerService : IMergeMarkerService
 		try
 		{
 			string mergeMarkerPath = GetMergeMarkerPath(projectDir);
-			((IHasWhitelist)this.fileSystem).WithAllowedPath(mergeMarkerPath, () =>
+			this.fileSystem.WithAllowedPath(mergeMarkerPath, () =>
 			{
 				this.fileSystem.CreateEmptyFile(mergeMarkerPath);
 				this.fileSystem.SetAttributes(mergeMarkerPath, FileAttributes.Hidden);
@@ -65,7 +65,7 @@ public class MergeMarkerService : IMergeMarkerService
 
 		try
 		{
-			((IHasWhitelist)this.fileSystem).WithAllowedPath(mergeMarkerPath, () =>
+			this.fileSystem.WithAllowedPath(mergeMarkerPath, () =>
 			{
 				this.fileSystem.DeleteFile(mergeMarkerPath);
 			});

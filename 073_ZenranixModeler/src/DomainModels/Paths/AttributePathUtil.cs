@@ -22,7 +22,7 @@ public static class AttributePathUtil
 
 	public static string ToStringWithStartpoint(EntityPath entityPath, AttributePath attributePath)
 	{
-		return ToStringWithStartpoint((Identifier<IEntity>)entityPath.EndPointId, attributePath);
+		return ToStringWithStartpoint(entityPath.EndPointId, attributePath);
 	}
 
 	public static IAttr ResolveNullable(this AttributePath attributePath, IHasContext context)

@@ -38,7 +38,7 @@ namespace Zenranix.Modeler.Microflows.Actions
 			{
 				call.AddParameterMapping(parameterMapping);
 			}
-			postprocessor.PostprocessElementTree((IStorageObject)call);
+			postprocessor.PostprocessElementTree(call);
 		}
 
 		private static IEnumerable<IParameterMapping> GetUpdatedParameterMappings<TFlowCall, TFlowType>(TFlowCall call)

@@ -304,7 +304,7 @@ namespace Zenranix.Modeler.Microflows.Debugger
                 case "reference_set":
                     // A missing value for a reference set is cast to null, and
                     // GetReferenceSetValue will then fail on Select.
-                    return new SimpleValue(SimpleValueType.ReferenceSet, name, "Reference set", GetReferenceSetValue((IEnumerable<JToken>) value));
+                    return new SimpleValue(SimpleValueType.ReferenceSet, name, "Reference set", GetReferenceSetValue(value));
                 case "object":
                     var entity = (string)valueObj["entity"];
                     var state = (string)valueObj["state"];

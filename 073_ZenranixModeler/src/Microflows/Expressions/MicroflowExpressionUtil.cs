@@ -24,7 +24,7 @@ namespace Zenranix.Modeler.Microflows.Expressions
 		/// </summary>
 		public static IEnumerable<(IDocumentObject Container, MicroflowExpression Expression, Action<MicroflowExpression> Setter)> GetAllExpressions(this IDocumentObject obj)
 		{
-			return StorageUtil.GetPrimitiveProperties<MicroflowExpression>((IStorageObject)obj)
+			return StorageUtil.GetPrimitiveProperties<MicroflowExpression>(obj)
 				.Select(pointer => (Container: (IDocumentObject)pointer.StorageObject, Expression: pointer.Get(), Setter: (Action<MicroflowExpression>)pointer.Set))
 				.Where(expression => expression.Expression != null)
 				.ToList();

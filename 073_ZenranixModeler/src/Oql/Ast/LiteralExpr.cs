@@ -69,7 +69,7 @@ namespace Zenranix.Modeler.Oql.Ast
                     return (dataType, dataType.CreateAttributeType());
                 }
 
-                return (DataType.String, new StringAttributeType((IDocumentObject) null));
+                return (DataType.String, new StringAttributeType(null));
             }
 
             return (DataType.Unknown, null);

@@ -244,7 +244,7 @@ namespace Zenranix.Modeler.Oql.Ast
         {
             // The own identifier comes before those of later steps, so the list follows path
             // order.
-            identifiers.Add((AssociationIdentifier) this.AssociationId);
+            identifiers.Add(this.AssociationId);
             step?.CollectIdentifiers(identifiers);
         }
     }
@@ -293,7 +293,7 @@ namespace Zenranix.Modeler.Oql.Ast
 
         internal override void CollectIdentifiers(List<Identifier> identifiers)
         {
-            identifiers.Add((EntityIdentifier) this.EntityId);
+            identifiers.Add(this.EntityId);
             step?.CollectIdentifiers(identifiers);
         }
     }

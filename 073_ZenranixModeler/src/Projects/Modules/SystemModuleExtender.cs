@@ -53,7 +53,7 @@ namespace Zenranix.Modeler.Projects.Modules
             // Both delete behaviours start as DeleteMeButKeepReferences, and callers adjust the
             // returned association. parent and child must be concrete Entity instances, or the
             // casts throw InvalidCastException.
-            var association = new Association(domainModel, name, new Guid(dataStorageGuid), associationType, owner, new AssociationDeleteBehavior((IAssociation)null, DeletingBehavior.DeleteMeButKeepReferences, DeletingBehavior.DeleteMeButKeepReferences, true), (Entity)parent, "", (AssociationSource)null, ExportLevel.Hidden, (Entity)child, Location.Empty, Location.Empty);
+            var association = new Association(domainModel, name, new Guid(dataStorageGuid), associationType, owner, new AssociationDeleteBehavior(null, DeletingBehavior.DeleteMeButKeepReferences, DeletingBehavior.DeleteMeButKeepReferences, true), (Entity)parent, "", null, ExportLevel.Hidden, (Entity)child, Location.Empty, Location.Empty);
 
             domainModel.AddAssociation(association);
             return association;

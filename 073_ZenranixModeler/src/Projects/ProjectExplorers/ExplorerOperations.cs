@@ -195,7 +195,7 @@ namespace Zenranix.Modeler.Projects.ProjectExplorers
             // The identifier is taken before copying because the rename below rewrites references
             // from the original to the duplicate.
             Identifier originalID = original.Identifier;
-            INamedDocument duplicate = (INamedDocument)Replicator.MakeCopy(original, target);
+            INamedDocument duplicate = Replicator.MakeCopy(original, target);
             safeDocumentRenamer.Rename(duplicate, originalID, duplicate.Name);
             // Runs after the rename so the duplicate's files follow its final name.
             fileContentDuplicator.UpdateFileSystemForDuplicate(original, duplicate);
