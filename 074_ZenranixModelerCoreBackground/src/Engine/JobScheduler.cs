@@ -121,7 +121,7 @@ namespace Zenranix.Modeler.Core.Background.Engine
             {
                 // Index 0 means a new event was signalled; any other index means cancellation was
                 // requested.
-                var notHaveCancellationSignal = WaitHandle.WaitAny((WaitHandle[]) [innerEventAvailable, cancellation.Token.WaitHandle]) == 0;
+                var notHaveCancellationSignal = WaitHandle.WaitAny([innerEventAvailable, cancellation.Token.WaitHandle]) == 0;
                 if (!notHaveCancellationSignal)
                 {
                     break;
@@ -174,7 +174,7 @@ namespace Zenranix.Modeler.Core.Background.Engine
         {
             while (true)
             {
-                var notHaveCancellationSignal = WaitHandle.WaitAny((WaitHandle[]) [outerEventAvailable, cancellation.Token.WaitHandle]) == 0;
+                var notHaveCancellationSignal = WaitHandle.WaitAny([outerEventAvailable, cancellation.Token.WaitHandle]) == 0;
                 if (!notHaveCancellationSignal)
                 {
                     break;
