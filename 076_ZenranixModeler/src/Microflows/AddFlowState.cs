@@ -122,7 +122,7 @@ namespace Zenranix.Modeler.Microflows
 			}
 			else if (newFlow is SequenceFlow)
 			{
-				((StraightLine)new DirectedLine(
+				(new DirectedLine(
 						(PointF)sourcePoint,
 						targetPoint,
 						newFlow.ArrowHeadBrush,

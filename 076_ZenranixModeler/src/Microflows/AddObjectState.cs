@@ -63,7 +63,7 @@ namespace Zenranix.Modeler.Microflows
 
 		protected override void FinalizeState()
 		{
-			Selection.Set((MicroflowObject)newObjectCopy);
+			Selection.Set(newObjectCopy);
 
 			ServiceLocator.Resolve<IMicroflowAnalyticsEventManager>().RegisterMicroflowObjectCreated(newObjectCopy);
 

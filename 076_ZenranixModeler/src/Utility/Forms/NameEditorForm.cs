@@ -42,14 +42,14 @@ namespace Zenranix.Modeler.Utility.Forms
 			// SelectedName still stores the plain string.
 			if (UsePasswordChar)
 			{
-				((FluentPropertySpec<SecureString, TextControlSpec<SecureString>>)grp.AddPasswordTextBox("Password", false).Get(() => SecureStringUtil.ToSecureString(SelectedName))).Set(delegate(SecureString password)
+				(grp.AddPasswordTextBox("Password", false).Get(() => SecureStringUtil.ToSecureString(SelectedName))).Set(delegate(SecureString password)
 				{
 					SelectedName = SecureStringUtil.ToUnsecuredString(password);
 				});
 			}
 			else
 			{
-				((FluentPropertySpec<string, TextControlSpec<string>>)grp.AddTextBox("Name").Get(() => SelectedName)).Set(delegate(string name)
+				(grp.AddTextBox("Name").Get(() => SelectedName)).Set(delegate(string name)
 				{
 					SelectedName = name;
 				});
