@@ -29,7 +29,7 @@ namespace Zenranix.Modeler.DataStorage.DataSets.Security
 
 		private IEnumerable<DataSetAccess> GetDataSetAccesss()
 		{
-			return from d in ((IFolder)this.document.Container).GetDocuments<DataSet>(false)
+			return from d in this.document.Container.GetDocuments<DataSet>(false)
 			select d.DataSetAccess;
 		}
 
