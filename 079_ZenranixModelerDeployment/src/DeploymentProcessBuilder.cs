@@ -68,7 +68,7 @@ namespace Zenranix.Modeler.Deployment
 
 		public void AddRunSteps(IProcess process, IProject project, IConfiguration configuration, bool updateRunningProject, bool generateFullJavaDebugInfo)
 		{
-			using (PerformanceLogger.Measure((int) PerformanceLogDefinitions.DeploymentRun, (string) null))
+			using (PerformanceLogger.Measure(PerformanceLogDefinitions.DeploymentRun, null))
 			{
 				var originalProject = project;
 				var mode = updateRunningProject ? DeploymentMode.UpdateRunningProject : DeploymentMode.Run;
@@ -235,7 +235,7 @@ namespace Zenranix.Modeler.Deployment
 			foreach (var deploymentWorker in deploymentWorkers)
 			{
 				var description = $"Deployment - {EnumUtil.GetCaption(phase)} - {deploymentWorker}";
-				using (PerformanceLogger.Measure((int) PerformanceLogDefinitions.DeploymentWork, description))
+				using (PerformanceLogger.Measure(PerformanceLogDefinitions.DeploymentWork, description))
 				{
 					deploymentWorker.DoWork(phase, project, settings, info);
 					if (info.IsCancellationRequested)

@@ -203,7 +203,7 @@ namespace Zenranix.Modeler.Deployment.Cloud
 
     public static LocalizableString GetSecurityLevelErrorMessage(SecurityLevel securityLevel)
     {
-      return Localizations.I18n("The security was set to '{0}', security level must be set to 'Production' in order to deploy to the cloud.", (object) LocalizedEnumUtil.GetLocalizedCaption<SecurityLevel>(securityLevel));
+      return Localizations.I18n("The security was set to '{0}', security level must be set to 'Production' in order to deploy to the cloud.", LocalizedEnumUtil.GetLocalizedCaption<SecurityLevel>(securityLevel));
     }
 
     private IApp GetAppInfo(IProgressInfo info, string projectID)

@@ -88,7 +88,7 @@ namespace Zenranix.Modeler.Deployment.CloudFoundry
       // Environment must be set before the select-app step builds its controls, since those read
       // it without a null check.
       this.state.Environment = result.Value;
-      return (IWizardForm) this.wizard.SelectAppStep;
+      return this.wizard.SelectAppStep;
     }
   }
 }

@@ -130,12 +130,12 @@ namespace Zenranix.Modeler.Deployment.CloudFoundry
         if (this.state.Environment.Domains.Count == 1)
           this.domain = this.state.Environment.Domains.First<string>();
         else
-          grp.AddComboBoxString("Domain", (IEnumerable<string>) this.state.Environment.Domains, false).Get((Func<string>) (() => this.domain)).Set((Action<string>) (v => this.domain = v)).Validate(() => Validation.BlockingError(this.state.Environment.Domains.Contains(this.domain), "No domain selected."));
+          grp.AddComboBoxString("Domain", this.state.Environment.Domains, false).Get((() => this.domain)).Set((v => this.domain = v)).Validate(() => Validation.BlockingError(this.state.Environment.Domains.Contains(this.domain), "No domain selected."));
         // The domain is shown as a suffix after the name box, e.g. "myapp" + ".example.com";
         // "[domain]" appears until one is chosen.
         TableSpec table = grp.AddTable();
-        ((IGroup) table.AddColumn(10, false)).AddTextBox("App name").Get((Func<string>) (() => this._newAppName)).Set((Action<string>) (v => this._newAppName = v)).Validate(() => this.ValidateNewAppName(appNames));
-        ((IGroup) table.AddColumn(128, true)).AddLabel("." + (this.domain ?? "[domain]"), 0, false).BoldFontStyle(); // the built label spec has bold, no italic
+        table.AddColumn(10, false).AddTextBox("App name").Get((() => this._newAppName)).Set((v => this._newAppName = v)).Validate(() => this.ValidateNewAppName(appNames));
+        table.AddColumn(128, true).AddLabel("." + (this.domain ?? "[domain]"), 0, false).BoldFontStyle(); // the built label spec has bold, no italic
       }
     }
 
@@ -214,7 +214,7 @@ namespace Zenranix.Modeler.Deployment.CloudFoundry
         this.state.Environment.AddApp(this.organizationName, this.spaceName, this.NewAppName);
         this._newAppName = "";
       }
-      return (IWizardForm) this.wizard.ConfigureAppStep;
+      return this.wizard.ConfigureAppStep;
     }
 
     /// <summary>

@@ -37,7 +37,7 @@ namespace Zenranix.Modeler.Deployment.CloudFoundry
       this.SelectAppStep = new CloudFoundrySelectAppWizardStep(this, state, connector);
       this.ConfigureAppStep = new CloudFoundryConfigureAppWizardStep(helpPageOpener, state);
       // The wizard always starts at the credentials step.
-      this.SetForm((IWizardForm) this.CredentialsStep);
+      this.SetForm(this.CredentialsStep);
     }
 
     public override int Width => 666;

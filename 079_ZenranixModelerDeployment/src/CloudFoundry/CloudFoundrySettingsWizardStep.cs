@@ -22,9 +22,9 @@ namespace Zenranix.Modeler.Deployment.CloudFoundry
     public void CollectControls(IGroup grp, WizardFormSpec controller)
     {
       PanelSpec panelSpec = grp.AddPanel().BackColor(ColorScheme.Background.Light);
-      ((IGroup) panelSpec).AddImage(CloudFoundrySettingsWizardStep.bannerImage, 1f);
-      ((IGroup) panelSpec).AddHorizontalDivider();
-      this.CollectStepControls((IGroup) panelSpec);
+      panelSpec.AddImage(CloudFoundrySettingsWizardStep.bannerImage, 1f);
+      panelSpec.AddHorizontalDivider();
+      this.CollectStepControls(panelSpec);
     }
 
     public bool Skip() => false;
