@@ -32,7 +32,7 @@ namespace Zenranix.Modeler.DocumentTemplates.GenerateDocumentAction
 
 			// The mapping sits in a GenerateDocumentAction inside an ActionActivity, whose scope
 			// variables are the ones the expression may use.
-			List<Microflows.Variable> scopeVariables = ((MicroflowObject)((DocumentObject<ActionActivity>)base.Container).Container).ScopeVariables;
+			List<Microflows.Variable> scopeVariables = base.Container.Container.ScopeVariables;
 			var ctx = new MicroflowExpressionContext(this, scopeVariables);
 
 			var documentTemplate = base.Container.DocumentTemplate;

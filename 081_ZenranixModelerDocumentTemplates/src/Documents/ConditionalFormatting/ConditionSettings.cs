@@ -28,7 +28,7 @@ namespace Zenranix.Modeler.DocumentTemplates.Documents.ConditionalFormatting
         {
             conditions = new UndoAwareList<Condition>(this);
             oldConditions = new UndoAwareList<OldCondition>(this);
-            _attributeId = new UndoAware<AttributeIdentifier>(this, (AttributeIdentifier)null, false);
+            _attributeId = new UndoAware<AttributeIdentifier>(this, null, false);
         }
 
         /// <summary>
@@ -73,7 +73,7 @@ namespace Zenranix.Modeler.DocumentTemplates.Documents.ConditionalFormatting
             {
                 // Null when the attribute is unset, does not resolve, or is not an enumeration
                 // attribute.
-                return ObjectUtil.Apply(ObjectUtil.Apply(IdentifierUtil.Resolve(AttributeId, this) as DomainModels.IAttr, a => a.Type, (IAttributeType)null) as DomainModels.EnumerationAttributeType, t => t.EnumerationId, null);
+                return ObjectUtil.Apply(ObjectUtil.Apply(IdentifierUtil.Resolve(AttributeId, this) as DomainModels.IAttr, a => a.Type, null) as DomainModels.EnumerationAttributeType, t => t.EnumerationId, null);
             }
         }
 

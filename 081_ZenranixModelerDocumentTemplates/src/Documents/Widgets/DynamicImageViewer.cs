@@ -50,7 +50,7 @@ namespace Zenranix.Modeler.DocumentTemplates.Documents.Widgets
         internal override int ComputeHeight(Graphics graphics, int width)
         {
             widgetHeight = previewImage.Height;
-            if ((Identifier)this.DefaultImageId != null)
+            if (this.DefaultImageId != null)
             {
                 MxImage image = IdentifierUtil.Resolve(DefaultImageId, this);
                 if (image != null)
