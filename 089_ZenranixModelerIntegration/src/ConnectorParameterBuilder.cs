@@ -208,7 +208,7 @@ namespace Zenranix.Modeler.Integration
                 var dataType = msd.GetDataType(parameter);
                 if (dataType.IsObjectOrList)
                 {
-                    dictionary[parameter.Name] = dataType.EntityId.Resolve((IHasContext)this.connectorModule);
+                    dictionary[parameter.Name] = dataType.EntityId.Resolve(this.connectorModule);
                 }
             }
 

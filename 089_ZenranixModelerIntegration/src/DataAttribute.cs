@@ -75,7 +75,7 @@ namespace Zenranix.Modeler.Integration
                 var attributeIdentifier = AttributeId;
                 // Resolved against this object's context on every read; null when no identifier is
                 // set.
-                return attributeIdentifier == null ? (IAttr) null : IdentifierUtil.Resolve(attributeIdentifier, (IHasContext) this);
+                return attributeIdentifier == null ? null : IdentifierUtil.Resolve(attributeIdentifier, this);
             }
         }
 

@@ -120,7 +120,7 @@ namespace Zenranix.Modeler.Integration
         }
 
         public LocalizableString GetCustomDescription(DescriptionType descriptionType) {
-            return descriptionType == DescriptionType.Type ? (LocalizableString)"Included association" : Localizations.I18n("Included association '{0}'", (object)this.AssociationId);
+            return descriptionType == DescriptionType.Type ? (LocalizableString)"Included association" : Localizations.I18n("Included association '{0}'", this.AssociationId);
         }
 
         public void Check(IProblems problems) {
@@ -184,7 +184,7 @@ namespace Zenranix.Modeler.Integration
         {
             get
             {
-                return (IList<IncludedAssociation>)this.includedAssociations;
+                return this.includedAssociations;
             }
         }
 

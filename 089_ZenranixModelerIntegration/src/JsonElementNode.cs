@@ -44,7 +44,7 @@ namespace Zenranix.Modeler.Integration
 					return new List<ElementNode>();
 				// Element is cast directly while the child is cast with as, so a non-JSON first
 				// child becomes a null element.
-				return new ElementNode[] { new JsonElementNode(this, (IElement)Element.CachedChildren[0] as IJsonElement, IsImport) };
+				return new ElementNode[] { new JsonElementNode(this, Element.CachedChildren[0] as IJsonElement, IsImport) };
 			}
 			return Element.CachedChildren.OfType<IJsonElement>().Select(c => new JsonElementNode(this, c, IsImport)).ToList<ElementNode>();
 		}

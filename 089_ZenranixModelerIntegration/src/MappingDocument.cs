@@ -195,7 +195,7 @@ namespace Zenranix.Modeler.Integration
 		/// Read-only view for callers; change the list through AddChild, InsertChild, RemoveChild
 		/// or SetMappingElements so edits stay undoable.
 		/// </summary>
-		public IList<IObjectMappingElement> RootMappingElements => EnumerableUtil.ReadOnly<IObjectMappingElement>((IList<IObjectMappingElement>)rootMappingElements);
+		public IList<IObjectMappingElement> RootMappingElements => EnumerableUtil.ReadOnly<IObjectMappingElement>(rootMappingElements);
 
 		/// <summary>
 		/// A fresh list on each call, so adding to it does not change the document.
@@ -232,7 +232,7 @@ namespace Zenranix.Modeler.Integration
 			{
 				// Resolves the stored identifier against this document's context; yields the
 				// object, not a copy of the identifier.
-				return IdentifierUtil.Resolve<MxXmlSchema>((IIdentifier<MxXmlSchema>)XmlSchemaId, (IHasContext)this);
+				return IdentifierUtil.Resolve<MxXmlSchema>(XmlSchemaId, this);
 			}
 			set
 			{
@@ -244,7 +244,7 @@ namespace Zenranix.Modeler.Integration
 		{
 			get
 			{
-				return IdentifierUtil.Resolve<JsonStructure>((IIdentifier<JsonStructure>)JsonStructureId, (IHasContext)this);
+				return IdentifierUtil.Resolve<JsonStructure>(JsonStructureId, this);
 			}
 			set
 			{
@@ -256,7 +256,7 @@ namespace Zenranix.Modeler.Integration
 		{
 			get
 			{
-				return IdentifierUtil.Resolve<MessageDefinition>((IIdentifier<MessageDefinition>)MessageDefinitionId, (IHasContext)this);
+				return IdentifierUtil.Resolve<MessageDefinition>(MessageDefinitionId, this);
 			}
 			set
 			{
@@ -268,7 +268,7 @@ namespace Zenranix.Modeler.Integration
 		{
 			get
 			{
-				return IdentifierUtil.Resolve<IImportedWebService>((IIdentifier<IImportedWebService>)ImportedWebServiceId, (IHasContext)this);
+				return IdentifierUtil.Resolve<IImportedWebService>(ImportedWebServiceId, this);
 			}
 			set
 			{
@@ -467,7 +467,7 @@ namespace Zenranix.Modeler.Integration
 			if (rootElement == null)
 			{
 				// Without a root nothing can be compared, so the per-element checks are skipped.
-				problems.AddError(ProblemDescriptions.CE0270__NO_ROOT_ELEMENT_COULD_BE_FOUND_IN_SCHEMA).At((IDocumentObject)this);
+				problems.AddError(ProblemDescriptions.CE0270__NO_ROOT_ELEMENT_COULD_BE_FOUND_IN_SCHEMA).At(this);
 				return;
 			}
 			foreach (IObjectMappingElement rootMappingElement in rootMappingElements)
@@ -495,7 +495,7 @@ namespace Zenranix.Modeler.Integration
 			base.Check(problems);
 			if (!HasValidSource())
 			{
-				problems.AddError(ProblemDescriptions.CE0271__SELECTED_SOURCE_NOT_VALID).At((IDocumentObject)this);
+				problems.AddError(ProblemDescriptions.CE0271__SELECTED_SOURCE_NOT_VALID).At(this);
 				// Stops early so schema checks never run against an invalid source; the
 				// single-source rule below is then also skipped.
 				return;
@@ -503,11 +503,11 @@ namespace Zenranix.Modeler.Integration
 			CheckAgainstSchema(problems);
 			if (rootMappingElements.Count == 0)
 			{
-				problems.AddWarning(ProblemDescriptions.CW0158__EMPTY_MAPPING_SCHEMA_ELEMENTS_SELECTED).At((IDocumentObject)this);
+				problems.AddWarning(ProblemDescriptions.CW0158__EMPTY_MAPPING_SCHEMA_ELEMENTS_SELECTED).At(this);
 			}
 			if (!IsMapped())
 			{
-				problems.AddError(ProblemDescriptions.CE0272__SOME_SCHEMA_ELEMENTS_HAVE_NO_MAPPING_DEFINED).At((IDocumentObject)this);
+				problems.AddError(ProblemDescriptions.CE0272__SOME_SCHEMA_ELEMENTS_HAVE_NO_MAPPING_DEFINED).At(this);
 			}
 			// Exactly one of the five sources must be set: zero and two or more both raise the
 			// same error.
@@ -520,7 +520,7 @@ namespace Zenranix.Modeler.Integration
 				MappingSourceReference
 			}.Count((object v) => v != null) != 1)
 			{
-				problems.AddError(ProblemDescriptions.CE6896__MULTIPLE_MAPPING_TYPE_SOURCES_NOT_SUPPORTED).At((IDocumentObject)this);
+				problems.AddError(ProblemDescriptions.CE6896__MULTIPLE_MAPPING_TYPE_SOURCES_NOT_SUPPORTED).At(this);
 			}
 		}
 
@@ -636,7 +636,7 @@ namespace Zenranix.Modeler.Integration
 		{
 			foreach (IObjectMappingElement rootMappingElement in rootMappingElements)
 			{
-				((IMappingElement)rootMappingElement).Clear(true);
+				rootMappingElement.Clear(true);
 			}
 		}
 
@@ -681,7 +681,7 @@ namespace Zenranix.Modeler.Integration
 			if (mappingSourceId != null)
 			{
 				// The usage is labeled with the resolved type of the referenced document.
-				addUsage((IDocumentObject)this, (IIdentifier)mappingSourceId.DocumentId, Description.Type(((IIdentifier)mappingSourceId.DocumentId).ResolvedType), null, null, true, false);
+				addUsage(this, mappingSourceId.DocumentId, Description.Type(mappingSourceId.DocumentId.ResolvedType), null, null, true, false);
 			}
 		}
 

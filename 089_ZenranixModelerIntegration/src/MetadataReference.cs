@@ -58,7 +58,7 @@ namespace Zenranix.Modeler.Integration
         public static MetadataReference Create(IMetadataReference reference, IDocumentObject container)
         {
             var metadataReference = new MetadataReference(container) { Metadata = reference.Content };
-            foreach (var child in reference.References ?? (IReadOnlyCollection<IMetadataReference>)new IMetadataReference[0])
+            foreach (var child in reference.References ?? new IMetadataReference[0])
             {
                 metadataReference.MetadataReferences.Add(Create(child, metadataReference));
             }

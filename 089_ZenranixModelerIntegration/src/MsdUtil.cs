@@ -182,7 +182,7 @@ namespace Zenranix.Modeler.Integration
                 case "Association":
                     // Only regular associations carry diagram positions; cross associations do
                     // not.
-                    var association = new Association(domainModel, msdAssociation.Name, associationGuid, associationType, owner, new AssociationDeleteBehavior((IAssociation)null, parentDeleteBehavior, childDeleteBehavior, true), (Entity)parentEntity, string.Empty, (AssociationSource)null, ExportLevel.Hidden, (Entity)childEntity, new Location(msdAssociation.ParentX, msdAssociation.ParentY), new Location(msdAssociation.ChildX, msdAssociation.ChildY))
+                    var association = new Association(domainModel, msdAssociation.Name, associationGuid, associationType, owner, new AssociationDeleteBehavior(null, parentDeleteBehavior, childDeleteBehavior, true), (Entity)parentEntity, string.Empty, null, ExportLevel.Hidden, (Entity)childEntity, new Location(msdAssociation.ParentX, msdAssociation.ParentY), new Location(msdAssociation.ChildX, msdAssociation.ChildY))
                     {
                         ID = associationId,
                     };
@@ -192,7 +192,7 @@ namespace Zenranix.Modeler.Integration
 
                 case "CrossAssociation":
                 {
-                    var crossAssociation = new CrossAssociation(domainModel, msdAssociation.Name, associationGuid, associationType, owner, new AssociationDeleteBehavior((IAssociation)null, parentDeleteBehavior, childDeleteBehavior, true), (Entity)parentEntity, string.Empty, (AssociationSource)null, ExportLevel.Hidden, childEntity.Identifier)
+                    var crossAssociation = new CrossAssociation(domainModel, msdAssociation.Name, associationGuid, associationType, owner, new AssociationDeleteBehavior(null, parentDeleteBehavior, childDeleteBehavior, true), (Entity)parentEntity, string.Empty, null, ExportLevel.Hidden, childEntity.Identifier)
                     {
                         ID = associationId,
                     };

@@ -27,7 +27,7 @@ namespace Zenranix.Modeler.Integration
                 return DataType.Void;
 
             // storeInVariable == true
-            if ((Identifier) importMappingCall?.MappingId == null)
+            if (importMappingCall?.MappingId == null)
                 return DataType.String;
 
             return importMappingCall.GetReturnType();

@@ -304,7 +304,7 @@ namespace Zenranix.Modeler.Integration {
 			// the same name and a different value is still added, and CheckForSend then reports it
 			// as a repeated header.
 			if (!Headers.Any(h => h.Name.EqualsIgnoreCase(headerName) && h.Value.Value.EqualsIgnoreCase(headerValue))) {
-				Headers.Add(new HeaderWithValueTemplate(this, headerName, new ValueTemplate((IDocumentObject)null, headerValue)));
+				Headers.Add(new HeaderWithValueTemplate(this, headerName, new ValueTemplate(null, headerValue)));
 			}
 		}
 
@@ -445,7 +445,7 @@ namespace Zenranix.Modeler.Integration {
 			foreach (var undefinedParameter in parameterUsage.Parameters.Except(definedParameters).ToList()) {
 				if (definedParameters.Contains(undefinedParameter, StringComparer.OrdinalIgnoreCase)) {
 					problems.AddError(ProblemDescriptions.CE0495__DUPLICATE_NAME(undefinedParameter))
-						.At((IDocumentObject)parameterUsage)
+						.At(parameterUsage)
 						.AddTasks((t, u) => RestParameterModifier.RenameParameterUsageTask(this, t, u, parameterUsage, undefinedParameter));
 					continue;
 				}

@@ -45,7 +45,7 @@ namespace Zenranix.Modeler.Integration
                 return returnType.Value;
 
             // A complex result with no mapping selected yields Void.
-            if ((Identifier) importMappingCall?.MappingId == null)
+            if (importMappingCall?.MappingId == null)
                 return DataType.Void;
 
             return importMappingCall.GetReturnType();

@@ -109,7 +109,7 @@ public sealed class WebServiceOperationComplexParameterMapping : WebServiceOpera
                 var variable = WebServiceCallAction.ScopeVariables.FirstOrDefault(v => v.Name == MappingVariableName);
                 if (variable is null)
                     return;
-                if (!DataTypeUtil.CanBeUsedAs(variable.DataType, this, ((IMappingDocument)MappingDocument).ParameterDataTypes))
+                if (!DataTypeUtil.CanBeUsedAs(variable.DataType, this, MappingDocument.ParameterDataTypes))
                 {
                     problems.AddError(ProblemDescriptions.CE0394__PARAMETER_OF_EXPORT_MAPPING_SHOULD_BE_OF_TYPE_BUT_OF_TYPE(MappingDocument.ParameterDataTypes.ToString(), variable.DataType.ToString())).At(this, location);
                     return;

@@ -215,7 +215,7 @@ namespace Zenranix.Modeler.Integration
 						parameter.EntityExposedItemName,
 						parameterDataType.EntityId.Resolve(versionedService),
 						parameterDataType.IsList, false, false,
-						((IDataEntityBase)parameter.DataEntity).ChildMembers,
+						parameter.DataEntity.ChildMembers,
 						versionedService.OptimizedXml);
 				}
 				else if (parameterDataType.IsObject)
@@ -228,7 +228,7 @@ namespace Zenranix.Modeler.Integration
 						false, // Lists are handled in separate branch
 						parameter.IsOptional, // XML optionality
 						parameter.IsNillable,
-						((IDataEntityBase)parameter.DataEntity).ChildMembers,
+						parameter.DataEntity.ChildMembers,
 						versionedService.OptimizedXml);
 				}
 				else

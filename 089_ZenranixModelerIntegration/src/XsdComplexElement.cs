@@ -86,9 +86,9 @@ namespace Zenranix.Modeler.Integration
 			xsdSimpleElement.BuildXsd(
 				dataAttribute,
 				parentElement,
-				((IDataMember)dataAttribute).GetExposedName(),
-				((IDataMember)dataAttribute).IsOptional,
-				((IDataMember)dataAttribute).IsNillable,
+				dataAttribute.GetExposedName(),
+				dataAttribute.IsOptional,
+				dataAttribute.IsNillable,
 				DataType.FromAttribute(dataAttribute.Attribute),
 				dataAttribute.Attribute == null ? 0 : AttrUtil.GetLength(dataAttribute.Attribute));
 		}
@@ -128,11 +128,11 @@ namespace Zenranix.Modeler.Integration
 			string elementName = dataAssociation.GetExposedName();
 			System.Xml.XmlElement element = parentElement.Create(WsdlNamespaces.Xsd, "element")
 				.Attribute("name", elementName);
-			if (((IDataMember)dataAssociation).IsOptional)
+			if (dataAssociation.IsOptional)
 			{
 				element.Attribute("minOccurs", "0");
 			}
-			if (((IDataMember)dataAssociation).IsNillable)
+			if (dataAssociation.IsNillable)
 			{
 				element.Attribute("nillable", "true");
 			}

@@ -28,8 +28,8 @@ public sealed class CallMicroflowToChange : ChangeMode, IHasUsages, IStorageObje
         base.Check(problems, capability);
         // Checks stop quietly when the microflow cannot be resolved or the set has no entity; the
         // base check has already run by then.
-        IMicroflow microflow = this.MicroflowId is null ? null : IdentifierUtil.Resolve(this.MicroflowId, (IHasContext)this);
-        if (microflow == null || (Identifier)this.Container.EntityType.EntityId == (Identifier)null)
+        IMicroflow microflow = this.MicroflowId is null ? null : IdentifierUtil.Resolve(this.MicroflowId, this);
+        if (microflow == null || this.Container.EntityType.EntityId == null)
         {
             return;
         }
@@ -64,30 +64,30 @@ public sealed class CallMicroflowToChange : ChangeMode, IHasUsages, IStorageObje
         {
             if (invalidParameters || !containerParameter)
             {
-                problems.AddError(ProblemDescriptions.CE6587__CAPABILITY_MICROFLOW_PARAMETERS(persistableCapability, containerEntityId.ToString())).At((IDocumentObject)this).At((IDocumentObject)microflow);
+                problems.AddError(ProblemDescriptions.CE6587__CAPABILITY_MICROFLOW_PARAMETERS(persistableCapability, containerEntityId.ToString())).At(this).At(microflow);
             }
         }
         else if (isForInsert)
         {
             if (invalidParameters || !(containerParameter | hasHttpRequest))
             {
-                problems.AddError(ProblemDescriptions.CE6598__CAPABILITY_MICROFLOW_PARAMETERS_NON_PERSISTABLE_INSERT(containerEntityId.ToString())).At((IDocumentObject)this).At((IDocumentObject)microflow);
+                problems.AddError(ProblemDescriptions.CE6598__CAPABILITY_MICROFLOW_PARAMETERS_NON_PERSISTABLE_INSERT(containerEntityId.ToString())).At(this).At(microflow);
             }
         }
         else if (invalidParameters || containerParameter)
         {
-            problems.AddError(ProblemDescriptions.CE6599__CAPABILITY_MICROFLOW_PARAMETERS_NON_PERSISTABLE_OTHER(persistableCapability)).At((IDocumentObject)this).At((IDocumentObject)microflow);
+            problems.AddError(ProblemDescriptions.CE6599__CAPABILITY_MICROFLOW_PARAMETERS_NON_PERSISTABLE_OTHER(persistableCapability)).At(this).At(microflow);
         }
         // The return type is checked apart from the parameters, so one microflow can report both
         // errors.
         if (microflow.ReturnType != DataType.Void)
         {
-            problems.AddError(ProblemDescriptions.CE6588__CAPABILITY_MICROFLOW_RETURN_TYPE(persistableCapability)).At((IDocumentObject)this).At((IDocumentObject)microflow);
+            problems.AddError(ProblemDescriptions.CE6588__CAPABILITY_MICROFLOW_RETURN_TYPE(persistableCapability)).At(this).At(microflow);
         }
     }
 
     public CallMicroflowToChange(EntitySet container)
-      : base(container) => this._microflowId = new UndoAware<MicroflowIdentifier>((IUndoManagerProvider)this, (MicroflowIdentifier)null);
+      : base(container) => this._microflowId = new UndoAware<MicroflowIdentifier>(this, null);
 
     [ModelProperty("Microflow", RetentionType.Partial, SdkName = "microflow")]
     public MicroflowIdentifier MicroflowId

@@ -25,7 +25,7 @@ public sealed class CallMicroflowToRead : ReadMode, IHasUsages, IStorageObject
     public CallMicroflowToRead(
       EntitySet container,
       MicroflowIdentifier microflowId)
-      : this(container) => this._microflowId = new UndoAware<MicroflowIdentifier>((IUndoManagerProvider)this, microflowId);
+      : this(container) => this._microflowId = new UndoAware<MicroflowIdentifier>(this, microflowId);
 
     private MicroflowIdentifier GetMicroflowRuntimeId() => this.MicroflowId;
 
@@ -34,12 +34,12 @@ public sealed class CallMicroflowToRead : ReadMode, IHasUsages, IStorageObject
         base.Check(problems);
         // An empty microflow is reported here, and the checks below are then skipped because there
         // is nothing to resolve.
-        if ((Identifier)this.MicroflowId == (Identifier)null)
+        if (this.MicroflowId == null)
         {
-            problems.AddError(ProblemDescriptions.CE0026__NO_MICROFLOW_SELECTED).At((IDocumentObject)this);
+            problems.AddError(ProblemDescriptions.CE0026__NO_MICROFLOW_SELECTED).At(this);
         }
-        IMicroflow microflow = this.MicroflowId is null ? null : IdentifierUtil.Resolve(this.MicroflowId, (IHasContext)this);
-        if (microflow == null || (Identifier)this.Container.EntityType.EntityId == (Identifier)null)
+        IMicroflow microflow = this.MicroflowId is null ? null : IdentifierUtil.Resolve(this.MicroflowId, this);
+        if (microflow == null || this.Container.EntityType.EntityId == null)
         {
             return;
         }
@@ -47,22 +47,22 @@ public sealed class CallMicroflowToRead : ReadMode, IHasUsages, IStorageObject
         IList<IMicroflowParameter> parameters = microflow.GetParameters();
         // Parameters are grouped by data type, so any repeated type or one outside
         // AllowedParameterTypes fails, and then one error is reported for all of them.
-        if (((IEnumerable<IGrouping<DataType, IMicroflowParameter>>)parameters.GroupBy((IMicroflowParameter p) => p.Type)).Any((IGrouping<DataType, IMicroflowParameter> g) => g.Count<IMicroflowParameter>() > 1 || !((IEnumerable<DataType>)CallMicroflowToRead.AllowedParameterTypes).Contains<DataType>(g.Key)))
+        if ((parameters.GroupBy((IMicroflowParameter p) => p.Type)).Any((IGrouping<DataType, IMicroflowParameter> g) => g.Count<IMicroflowParameter>() > 1 || !CallMicroflowToRead.AllowedParameterTypes.Contains<DataType>(g.Key)))
         {
-            problems.AddError(ProblemDescriptions.CE9439__PUBLISHED_ODATA_READ_ARGUMENT_COUNT_AND_TYPE).At((IDocumentObject)this).At((IDocumentObject)microflow);
+            problems.AddError(ProblemDescriptions.CE9439__PUBLISHED_ODATA_READ_ARGUMENT_COUNT_AND_TYPE).At(this).At(microflow);
         }
         // The return type must be exactly a list of the set's entity; anything else, including
         // Void, is reported together with the expected type.
         if (microflow.ReturnType != DataType.List(this.Container.EntityType.EntityId))
         {
-            problems.AddError(ProblemDescriptions.CE9438__PUBLISHED_ODATA_READ_RETURN_TYPE(microflow.ReturnType.ToString(), "List of " + ((Identifier)this.Container.EntityType.EntityId).FullName)).At((IDocumentObject)this).At((IDocumentObject)microflow);
+            problems.AddError(ProblemDescriptions.CE9438__PUBLISHED_ODATA_READ_RETURN_TYPE(microflow.ReturnType.ToString(), "List of " + this.Container.EntityType.EntityId.FullName)).At(this).At(microflow);
         }
         // Taking an ODataResponse parameter is how the microflow shows it supports counting, and
         // it must agree with the set's Countable option in both directions.
-        bool flag = parameters.Any((Func<IMicroflowParameter, bool>)(p => p.Type.CanBeUsedAs((IHasContext)this, SystemModuleDataTypes.ODataResponseType)));
+        bool flag = parameters.Any((p => p.Type.CanBeUsedAs(this, SystemModuleDataTypes.ODataResponseType)));
         if (flag && !this.Container.QueryOptions.Countable)
         {
-            problems.AddError(ProblemDescriptions.CE6961__COUNTABLE_MICROFLOW_NON_COUNTABLE_ENTITY).At((IDocumentObject)this).At((IDocumentObject)microflow);
+            problems.AddError(ProblemDescriptions.CE6961__COUNTABLE_MICROFLOW_NON_COUNTABLE_ENTITY).At(this).At(microflow);
         }
         else
         {
@@ -71,12 +71,12 @@ public sealed class CallMicroflowToRead : ReadMode, IHasUsages, IStorageObject
                 return;
             }
 
-            problems.AddError(ProblemDescriptions.CE6962__COUNTABLE_ENTITY_NON_COUNTABLE_MICROFLOW).At((IDocumentObject)this).At((IDocumentObject)microflow);
+            problems.AddError(ProblemDescriptions.CE6962__COUNTABLE_ENTITY_NON_COUNTABLE_MICROFLOW).At(this).At(microflow);
         }
     }
 
     public CallMicroflowToRead(EntitySet container)
-      : base(container) => this._microflowId = new UndoAware<MicroflowIdentifier>((IUndoManagerProvider)this, (MicroflowIdentifier)null);
+      : base(container) => this._microflowId = new UndoAware<MicroflowIdentifier>(this, null);
 
     [ModelProperty("Microflow", RetentionType.Full, SdkName = "microflow", Optional = true)]
     public MicroflowIdentifier MicroflowId

@@ -18,7 +18,7 @@ public sealed class ChangeSource : ChangeMode
             return;
         }
 
-        problems.AddError(ProblemDescriptions.CE6589__CANNOT_WRITE_TO_SOURCE(supportsChangeSource.ErrorMessage)).At((IDocumentObject)this);
+        problems.AddError(ProblemDescriptions.CE6589__CANNOT_WRITE_TO_SOURCE(supportsChangeSource.ErrorMessage)).At(this);
     }
 
     public ChangeSource(EntitySet container)

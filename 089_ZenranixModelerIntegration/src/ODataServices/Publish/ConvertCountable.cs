@@ -26,9 +26,9 @@ public class ConvertCountable : OneTimeConversionBase
         // Otherwise countability follows persistability, and an unresolved entity gives null,
         // which defaults to true.
         bool? nullable;
-        if (resource.OldReadMode is OldCallMicroflowToRead oldReadMode && IdentifierUtil.Resolve(oldReadMode.OldMicroflowId, (IHasContext)resource) is IMicroflow microflow)
+        if (resource.OldReadMode is OldCallMicroflowToRead oldReadMode && IdentifierUtil.Resolve(oldReadMode.OldMicroflowId, resource) is IMicroflow microflow)
         {
-            nullable = microflow.GetParameters().Any<IMicroflowParameter>(p => p.Type.CanBeUsedAs((IHasContext)resource, SystemModuleDataTypes.ODataResponseType));
+            nullable = microflow.GetParameters().Any<IMicroflowParameter>(p => p.Type.CanBeUsedAs(resource, SystemModuleDataTypes.ODataResponseType));
         }
         else
         {
@@ -37,6 +37,6 @@ public class ConvertCountable : OneTimeConversionBase
 
         resource.OldQueryOptions.OldCountable = nullable ?? true;
         // Fixes IDs after the change so that the converted object stays consistent in storage.
-        this.FixIDs((IStorageObject)resource);
+        this.FixIDs(resource);
     }
 }

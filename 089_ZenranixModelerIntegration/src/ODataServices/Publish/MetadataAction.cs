@@ -127,7 +127,7 @@ namespace Zenranix.Modeler.Integration.ODataServices.Publish
 				var publishedEnumeration = publishedODataService
 					.Enumerations
 					.First (r =>
-						(Common.Identifier) r.EnumerationId == (Common.Identifier) parameterEnumerationId
+						r.EnumerationId == parameterEnumerationId
 					);
 
 				// This builds a fresh enum type with only namespace and name, not the one that
