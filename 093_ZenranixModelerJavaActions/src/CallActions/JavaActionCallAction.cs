@@ -53,7 +53,7 @@ namespace Zenranix.Modeler.JavaActions.CallActions
 
         private readonly UndoAware<string> _outputVariableName;
 
-        public ReadOnlyList<JavaActionParameterMapping> ParameterMappings => EnumerableUtil.ReadOnly((IList<JavaActionParameterMapping>)parameterMappings);
+        public ReadOnlyList<JavaActionParameterMapping> ParameterMappings => EnumerableUtil.ReadOnly(parameterMappings);
 
         public Identifier ActionId
         {
