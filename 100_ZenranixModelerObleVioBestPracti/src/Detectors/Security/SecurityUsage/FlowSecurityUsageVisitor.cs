@@ -169,7 +169,7 @@ public class FlowSecurityUsageVisitor : ObjectVisitor
             {
                 foreach (var step in attributePath.Steps)
                 {
-                    readMembers.Add((step.EntityId, (Identifier)step.AssociationId));
+                    readMembers.Add((step.EntityId, step.AssociationId));
                 }
             }
 
@@ -307,12 +307,12 @@ public class FlowSecurityUsageVisitor : ObjectVisitor
         {
             foreach ((var referencedEntity, var referencedAttributeIdentifier) in expression.FindReferencedAttributes())
             {
-                readMembers.Add((referencedEntity.Identifier, (Identifier)referencedAttributeIdentifier));
+                readMembers.Add((referencedEntity.Identifier, referencedAttributeIdentifier));
             }
 
             foreach ((var referencedEntity, var referencedAssociation) in expression.FindReferencedAssociations())
             {
-                readMembers.Add((referencedEntity.Identifier, (Identifier)referencedAssociation));
+                readMembers.Add((referencedEntity.Identifier, referencedAssociation));
             }
         }
         // The base visitor then descends into child objects, such as change items and sort items.
