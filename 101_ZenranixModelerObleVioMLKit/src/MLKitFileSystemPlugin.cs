@@ -38,7 +38,7 @@ internal class MLKitFileSystemPlugin : FileSystemPluginBase
     {
         // The module is cast to IFolder, so a module that is not a folder throws here. An empty
         // directory option yields no files.
-        return GetModuleDirectory(((IFolder)module).Name).Select(d =>
+        return GetModuleDirectory(module.Name).Select(d =>
         {
             var directoryPath = Path.Combine(projectDir, d);
             return DependencyUtil.CollectFiles(directoryPath, projectDir).Select(filePath => (PackageFileBase)new PackageFileFromDisk(filePath));
