@@ -39,7 +39,7 @@ internal class ProjectPackageExporter : IProjectPackageExporter
         // finally, even on failure or an early return.
         try
         {
-            ((IHasWhitelist)this.fileSystem).AddAllowedPath(directoryToWhiteList);
+            this.fileSystem.AddAllowedPath(directoryToWhiteList);
 
             // Interactive synchronisation is used only when a progress receiver is present.
             var synchronizeMode = info == null ?
@@ -69,7 +69,7 @@ internal class ProjectPackageExporter : IProjectPackageExporter
         }
         finally
         {
-            ((IHasWhitelist)this.fileSystem).RemoveAllowedPath(directoryToWhiteList);
+            this.fileSystem.RemoveAllowedPath(directoryToWhiteList);
 
             if (snapshotFilePath.HasValue)
             {

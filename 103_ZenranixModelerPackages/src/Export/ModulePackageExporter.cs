@@ -55,8 +55,8 @@ class ModulePackageExporter : IModulePackageExporter
 		// Solution-type protected modules keep their model GUIDs through a clone; every other
 		// module gets a copy.
 		IModule targetModule = ShouldRetainModelGuids(sourceModule)
-			? Replicator.MakeClone((IModule) sourceModule, (IStorageObject) targetProject)
-			: Replicator.MakeCopy((IModule) sourceModule, (IStorageObject) targetProject);
+			? Replicator.MakeClone(sourceModule, targetProject)
+			: Replicator.MakeCopy(sourceModule, targetProject);
 		// For distributable projects the package records its own version as the version it is
 		// based on.
 		if (sourceModule.GetProject().Settings.DistributionSettings.IsDistributable)
