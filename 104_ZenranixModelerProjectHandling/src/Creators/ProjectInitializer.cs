@@ -116,7 +116,7 @@ namespace Zenranix.Modeler.ProjectHandling.Creators
 					return;
 				}
 
-				((IStorageObject) projectFileOpenerUI.LoadResult.Project).ID = Guid.NewGuid();
+				projectFileOpenerUI.LoadResult.Project.ID = Guid.NewGuid();
 
 				info.ReportMessage("Saving app...");
 

@@ -58,7 +58,7 @@ namespace Zenranix.Modeler.ProjectHandling.Packages
 			});
 			projectInitializer.AddInitializationSteps(config, process);
 			IProcessRunner processRunner = processRunnerFactory.Create(process);
-			((IHasWhitelist)fileSystem).AddAllowedPath(config.ProjectDirectory);
+			fileSystem.AddAllowedPath(config.ProjectDirectory);
 			try
 			{
 				if (!processRunner.Run())
@@ -68,7 +68,7 @@ namespace Zenranix.Modeler.ProjectHandling.Packages
 			}
 			finally
 			{
-				((IHasWhitelist)fileSystem).RemoveAllowedPath(config.ProjectDirectory);
+				fileSystem.RemoveAllowedPath(config.ProjectDirectory);
 			}
 			// The project is opened only after the allowed path has been removed again.
 			IProject project = projectFileOpenerUIFactory.Create(config.ProjectFilePath, isNewProject).OpenProject().Project;
