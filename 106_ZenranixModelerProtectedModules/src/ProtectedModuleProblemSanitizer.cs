@@ -68,7 +68,7 @@ namespace Zenranix.Modeler.ProtectedModules
                 {
                     var module = problem.Locations.FirstOrDefault()?.GetModule();
                     var moduleMenuName = GetModuleName(module);
-                    var languageCode = GetLanguage((string) problem.Message);
+                    var languageCode = GetLanguage(problem.Message);
                     var protectedModuleTranslationError = new Problem(problem.Severity, ProblemDescriptions.CE1708__TRANSLATION_ERROR_IN_PROTECTED_MODULE(moduleMenuName, languageCode));
                     if (module != null)
                         protectedModuleTranslationError.AtModule(module);
