@@ -26,7 +26,7 @@ namespace Zenranix.Modeler.Theming
 				// Mirrored tiling keeps bicubic sampling from pulling transparent pixels in past
 				// the edges, which would leave a faint border.
 				imageAttrib.SetWrapMode(WrapMode.TileFlipXY);
-				using (Graphics graphics = ScalingUtil.CreateGraphicsFromImage((Image)bitmap))
+				using (Graphics graphics = ScalingUtil.CreateGraphicsFromImage(bitmap))
 					graphics.DrawImage(image, new Rectangle()
 					{
 						Width = width,
