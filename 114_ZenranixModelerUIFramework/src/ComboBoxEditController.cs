@@ -32,7 +32,7 @@ namespace Zenranix.Modeler.UIFramework
         {
             // The typed form reports a text-box view state, since its value is free text.
             return Kind == PropertyKind.ComboBoxItemTemplate ?
-                (IPropertyViewState) new TextBoxPropertyViewState(null) :
+                new TextBoxPropertyViewState(null) :
                 new ChoicePropertyViewState(AllowedValues.Cast<object>(), (v) => GetCaption((T) v), AllowTyping);
         }
 

@@ -22,7 +22,7 @@ namespace Zenranix.Modeler.UIFramework
 				? FormStartPosition.CenterScreen
 				: FormStartPosition.CenterParent;
             // A null owner passed here makes the dialog fall back to the active window as owner.
-            return form.ShowDialog((IWin32Window)owner);
+            return form.ShowDialog(owner);
         }
 
 		public static DialogResult InvokeShowDialog(CommonDialog dialog)
