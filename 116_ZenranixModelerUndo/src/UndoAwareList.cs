@@ -36,7 +36,7 @@ public class UndoAwareList<T> : ListWrapper<T>
 
   public UndoAwareList(IUndoManagerProvider provider, IEnumerable<T> initialValue) : base(new List<T>(initialValue)) => this.provider = provider ?? throw new ArgumentNullException(nameof (provider));
 
-  public IList<T> WrapWithDo() => (IList<T>) new SimpleUndoAwareList<T>(this.provider, (IList<T>) this);
+  public IList<T> WrapWithDo() => new SimpleUndoAwareList<T>(this.provider, this);
 
   public override T this[int index]
   {
@@ -69,7 +69,7 @@ public class UndoAwareList<T> : ListWrapper<T>
   {
     // Removes only the first match, compared with object.Equals, so null items can be found as
     // well.
-    int num = this.internalList.IndexOf((Func<T, bool>) (x => object.Equals((object) x, (object) item)));
+    int num = this.internalList.IndexOf((x => object.Equals(x, item)));
     if (num == -1)
       return false;
     this.RemoveAt(num);

@@ -16,7 +16,7 @@ public static class UndoDelegatingAction
     {
       int currentThreadId = Environment.CurrentManagedThreadId;
       // On the same thread no switch is needed, and using on a null resource is allowed.
-      using (outerThreadId != currentThreadId ? UndoManagerThreadContext.SwitchContext(outerThreadId, currentThreadId) : (IDisposable) null)
+      using (outerThreadId != currentThreadId ? UndoManagerThreadContext.SwitchContext(outerThreadId, currentThreadId) : null)
         action();
     };
   }

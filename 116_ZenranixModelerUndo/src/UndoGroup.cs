@@ -57,7 +57,7 @@ internal class UndoGroup
   /// <summary>
   /// Appends the nested group's actions after this group's own, which keeps their order for redo.
   /// </summary>
-  internal void AddGroup(UndoGroup otherUndoGroup) => this.actions.AddRange((IEnumerable<UndoAction>) otherUndoGroup.actions);
+  internal void AddGroup(UndoGroup otherUndoGroup) => this.actions.AddRange(otherUndoGroup.actions);
 
   internal LocalizableString Description => this.description;
 }

@@ -332,7 +332,7 @@ public class UndoManager
     lock (this.changeLock)
     {
       this.IsModified = false;
-      foreach (UndoGroup undoGroup in this.history.Concat<UndoGroup>((IEnumerable<UndoGroup>) this.future))
+      foreach (UndoGroup undoGroup in this.history.Concat<UndoGroup>(this.future))
         undoGroup.IsModified = true;
     }
   }
@@ -343,7 +343,7 @@ public class UndoManager
     {
       // Every step, including back to the saved state, is then treated as dirty.
       this.IsModified = true;
-      foreach (UndoGroup undoGroup in this.history.Concat<UndoGroup>((IEnumerable<UndoGroup>) this.future))
+      foreach (UndoGroup undoGroup in this.history.Concat<UndoGroup>(this.future))
         undoGroup.IsModified = true;
     }
   }
