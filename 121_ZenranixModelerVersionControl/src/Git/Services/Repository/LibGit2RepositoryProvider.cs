@@ -1010,7 +1010,7 @@ namespace Zenranix.Modeler.VersionControl.Git.Services.Repository
 
                         revTags.Add(new RevTag(
                             version: new MdaVersion(tag.FriendlyName),
-                            branch: (ILocalGitBranch)this.gitBranchFactory.CreateWorkingBranch(branch.CanonicalName, isDefaultBranch).OkValue,
+                            branch: this.gitBranchFactory.CreateWorkingBranch(branch.CanonicalName, isDefaultBranch).OkValue,
                             commit: new GitCommitInfo((Commit)tag.PeeledTarget, RevisionMetadataManager.FromJson(note), Array.Empty<TreeEntryChanges>())));
                     }
 
