@@ -185,7 +185,7 @@ namespace Zenranix.Modeler.WebEditors.ModelServer
 			IDocumentObject parent = DeltaProcessor.GetElement(unit, (Guid)delta["parentId"]);
 			string parentPropertyName = (string)delta["parentPropertyName"];
 			int? insertIndex = (int?)delta["additionIndex"];
-			this.CreateElement(unit, elementTree, (IStorageObject)parent, parentPropertyName, insertIndex);
+			this.CreateElement(unit, elementTree, parent, parentPropertyName, insertIndex);
 		}
 
 		private void ProcessAttachElement(IStorageObject unit, JToken delta, ICollection<IStorageObject> detachedElements)
@@ -197,7 +197,7 @@ namespace Zenranix.Modeler.WebEditors.ModelServer
 			IDocumentObject parent = DeltaProcessor.GetElement(unit, (Guid)delta["newParentId"]);
 			string newParentPropertyName = (string)delta["newParentPropertyName"];
 			int? newIndex = (int?)delta["newIndex"];
-			this.InsertElement(element, (IStorageObject)parent, newParentPropertyName, newIndex);
+			this.InsertElement(element, parent, newParentPropertyName, newIndex);
 		}
 
 		private void ProcessDeleteElement(IStorageObject unit, JToken delta, ICollection<Action> postDeltaChecks)
@@ -211,7 +211,7 @@ namespace Zenranix.Modeler.WebEditors.ModelServer
 			IDocumentObject element = DeltaProcessor.GetElement(unit, (Guid)delta["elementId"]);
 			// The element is put aside before removal so a later ATTACH can reinsert the same
 			// instance. Any element still here at the end fails the batch.
-			detachedElements.Add((IStorageObject)element);
+			detachedElements.Add(element);
 			this.RemoveElement(element, postDeltaChecks);
 		}
 
@@ -223,7 +223,7 @@ namespace Zenranix.Modeler.WebEditors.ModelServer
 		private void RemoveElement(IDocumentObject element, ICollection<Action> postDeltaChecks)
 		{
 			IDocumentObject container = element.GetUntypedContainer();
-			ICachedProperty containmentProperty = this.typeCache.GetContainmentProperty((IStorageObject)container, (IStorageObject)element);
+			ICachedProperty containmentProperty = this.typeCache.GetContainmentProperty(container, element);
 			if (containmentProperty.IsList)
 			{
 				((IList)containmentProperty.Property.GetValue(container)).Remove(element);
@@ -429,13 +429,13 @@ namespace Zenranix.Modeler.WebEditors.ModelServer
 			switch (text)
 			{
 				case "CHANGE":
-					this.ProcessChangePropertyValue(unit, (IStorageObject)element, prop, mutator);
+					this.ProcessChangePropertyValue(unit, element, prop, mutator);
 					return;
 				case "ADD":
-					this.ProcessAddPropertyValue((IStorageObject)element, prop, mutator);
+					this.ProcessAddPropertyValue(element, prop, mutator);
 					return;
 				case "REMOVE":
-					DeltaProcessor.ProcessRemovePropertyValue((IStorageObject)element, prop, mutator);
+					DeltaProcessor.ProcessRemovePropertyValue(element, prop, mutator);
 					return;
 				default:
 					throw new ArgumentException("Invalid mutatorType " + text);
