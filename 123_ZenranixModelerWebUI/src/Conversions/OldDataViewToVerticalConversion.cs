@@ -16,7 +16,7 @@ namespace Zenranix.Modeler.WebUI.Conversions
 
     public override void Convert(Core.IProject project)
     {
-      ((IStorageObject) project).ForEachStorageObjectDo<DataView>(dv => dv.RenderHorizontal = false);
+      project.ForEachStorageObjectDo<DataView>(dv => dv.RenderHorizontal = false);
     }
 
     #endregion

@@ -33,7 +33,7 @@ internal partial class MicroflowsModelGenerator : IMicroflowsModelGenerator
 		using StringWriter stringWriter = new StringWriter();
 		// The writer is disposed before the string is read, so any buffered output has reached the
 		// StringWriter.
-		using (JsonWriter jsonWriter = new JsonTextWriter((TextWriter)stringWriter))
+		using (JsonWriter jsonWriter = new JsonTextWriter(stringWriter))
 		{
 			jsonWriter.WriteStartObject();
 			WriteMicroflows(project, jsonWriter);
@@ -73,8 +73,8 @@ internal partial class MicroflowsModelGenerator : IMicroflowsModelGenerator
 		// Each association is written as a two-element array: association name first, then the
 		// entity it is traversed from.
 		writer.WriteStartArray();
-		writer.WriteValue(((Identifier)directedAssociation.AssociationId).FullName);
-		writer.WriteValue(((Identifier)directedAssociation.FromEntityId).FullName);
+		writer.WriteValue(directedAssociation.AssociationId.FullName);
+		writer.WriteValue(directedAssociation.FromEntityId.FullName);
 		writer.WriteEndArray();
 	}
 }

@@ -31,7 +31,7 @@ namespace Zenranix.Modeler.WebUI.Navigation
         private static Result<NavigationDocument> GetNavigation(IHasContext context)
         {
             var project = context.GetProject();
-            var navigation = project == null ? null : StorageUtil.GetAllStorageObjects<NavigationDocument>((IStorageObject)project).FirstOrDefault();
+            var navigation = project == null ? null : StorageUtil.GetAllStorageObjects<NavigationDocument>(project).FirstOrDefault();
             return Result.IfNotNull(navigation, "context object is not contained by a project with a navigation document");
         }
 

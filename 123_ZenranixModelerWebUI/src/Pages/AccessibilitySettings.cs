@@ -24,7 +24,7 @@ namespace Zenranix.Modeler.WebUI.Pages
             // a web document, but the check still goes on to validate both templates.
             if (this.InsideWebDocument())
             {
-                problems.AddError(ProblemDescriptions.CE6022__NATIVE_ACCESSIBILITY_CANNOT_BE_USED_INSIDE_WEB_PAGES).At((IDocumentObject) this);
+                problems.AddError(ProblemDescriptions.CE6022__NATIVE_ACCESSIBILITY_CANNOT_BE_USED_INSIDE_WEB_PAGES).At(this);
             }
             
             // Both templates are always checked, whatever the web-page result above.

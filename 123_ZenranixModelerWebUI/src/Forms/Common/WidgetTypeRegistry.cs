@@ -252,7 +252,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Common
 		{
 			widgetTypes.Clear();
 			// Somehow widgetTypesByCategory.Clear() fails, so that's why the KeyValuePairs are used
-			((CollectionBase<KeyValuePair<string, ICollection<WidgetType>>>) widgetTypesByCategory).Clear();
+			widgetTypesByCategory.Clear();
 			RegisterNavigationWidgets();
 			RegisterCommonWidgets();
 			RegisterDataWidgets();

@@ -76,7 +76,7 @@ namespace Zenranix.Modeler.WebUI.Forms.PageGeneration
     private static AttributeWidget GenerateInput(AttributePath attributePath, IWidgetContainer container)
     {
       bool useModernUI = container.GetProject().Settings.GetWebUIPart().UseModernUI;
-      var attribute = attributePath.AttributeId.ApplyResolve((IHasContext) container);
+      var attribute = attributePath.AttributeId.ApplyResolve(container);
       if (attribute.Type is EnumerationAttributeType)
       {
         // With the modern UI, an enumeration with at most five values gets radio buttons, and six
@@ -128,7 +128,7 @@ namespace Zenranix.Modeler.WebUI.Forms.PageGeneration
        // Only a single-step path is resolved. With zero or several steps the association is null
        // and no selector is made.
        var association = EnumerableUtil.SingleOrDefaultSafe(attributePath.Steps)
-                                             .Apply(step => step.AssociationId.Resolve((IHasContext)container));
+                                             .Apply(step => step.AssociationId.Resolve(container));
       if (association != null)
       {
         if (association.Type == AssociationType.Reference)

@@ -135,7 +135,7 @@ namespace Zenranix.Modeler.WebUI.Forms.PageGeneration
 
         private static IEnumerable<AttributeWidget> GenerateAttributeWidgets(IEntity entity, IWidgetContainer container)
         {
-            return PageGeneratorUtil.GetAttributesToGenerate(entity, (IDocumentObject) container)
+            return PageGeneratorUtil.GetAttributesToGenerate(entity, container)
                 .Select(attribute => AttributeWidgetGenerator.GenerateFor(new AttributePath(attribute), container))
                 .Where(widget => widget != null)
                 .ToList();

@@ -30,9 +30,9 @@ namespace Zenranix.Modeler.WebUI.MicroflowActions.ShowMessageActions
     public ShowMessageAction(ActionActivity container)
       : base(container)
     {
-      this._template = new UndoAware<TextTemplate>((IUndoManagerProvider) this, new TextTemplate((ITemplateContainer) this));
-      this._type = new UndoAware<ShowMessageType>((IUndoManagerProvider) this, DEFAULT_TYPE);
-      this._blocking = new UndoAware<bool>((IUndoManagerProvider) this, DEFAULT_BLOCKING);
+      this._template = new UndoAware<TextTemplate>(this, new TextTemplate(this));
+      this._type = new UndoAware<ShowMessageType>(this, DEFAULT_TYPE);
+      this._blocking = new UndoAware<bool>(this, DEFAULT_BLOCKING);
     }
 
     public override bool HasClientSideEffect => true;
@@ -107,7 +107,7 @@ namespace Zenranix.Modeler.WebUI.MicroflowActions.ShowMessageActions
         return;
       showMessageAction.Type = this.Type;
       showMessageAction.Blocking = this.Blocking;
-      showMessageAction.Template = copier.MakeCopy<TextTemplate>(this.Template, (IStorageObject) showMessageAction);
+      showMessageAction.Template = copier.MakeCopy<TextTemplate>(this.Template, showMessageAction);
     }
 
     public override string GetHelpPageName() => "show-message";

@@ -36,7 +36,7 @@ namespace Zenranix.Modeler.WebUI.MicroflowActions.SynchronizeActions
       // An empty name means nothing is selected, so the type and entity checks are skipped.
       if (this.DataVariableName == "")
       {
-        problems.AddError(ProblemDescriptions.CE0040__OBJECT_OR_LIST_PROPERTY_REQUIRED).At((IDocumentObject) this);
+        problems.AddError(ProblemDescriptions.CE0040__OBJECT_OR_LIST_PROPERTY_REQUIRED).At(this);
       }
       else
       {
@@ -44,7 +44,7 @@ namespace Zenranix.Modeler.WebUI.MicroflowActions.SynchronizeActions
         // variable to exist.
         if (!this.GetVariable().DataType.IsObjectOrList)
         {
-          problems.AddError(ProblemDescriptions.CE6789__SHOULD_BE_OBJECT_OR_LIST).At((IDocumentObject) this);
+          problems.AddError(ProblemDescriptions.CE6789__SHOULD_BE_OBJECT_OR_LIST).At(this);
         }
         else
         {
@@ -52,26 +52,26 @@ namespace Zenranix.Modeler.WebUI.MicroflowActions.SynchronizeActions
           // A non-persistable entity stops the checks; the remaining two may both be reported.
           if (!entity.Persistable)
           {
-            problems.AddError(ProblemDescriptions.CE6788__CANNOT_PUSH_NON_PERSISTABLE_ENTITIES_TO_CLIENT(this.DataVariableName)).At((IDocumentObject) this);
+            problems.AddError(ProblemDescriptions.CE6788__CANNOT_PUSH_NON_PERSISTABLE_ENTITIES_TO_CLIENT(this.DataVariableName)).At(this);
             return;
           }
           if (entity.IsRemoteFileEntity)
-            problems.AddError(ProblemDescriptions.CE6801__CANNOT_PUSH_EXTERNAL_FILE_ENTITIES_TO_CLIENT(this.DataVariableName)).At((IDocumentObject) this);
+            problems.AddError(ProblemDescriptions.CE6801__CANNOT_PUSH_EXTERNAL_FILE_ENTITIES_TO_CLIENT(this.DataVariableName)).At(this);
           // Only entities that are not in Online sync mode may be pushed to the device.
           if (OfflineUtil.IsEntityWithSyncMode(entity, OfflineEntitySyncMode.Online))
-            problems.AddError(ProblemDescriptions.CE6799__CANNOT_PUSH_ONLINE_ENTITIES_TO_CLIENT(this.DataVariableName)).At((IDocumentObject) this);
+            problems.AddError(ProblemDescriptions.CE6799__CANNOT_PUSH_ONLINE_ENTITIES_TO_CLIENT(this.DataVariableName)).At(this);
         }
       }
     }
 
-    private Variable GetVariable() => ((MicroflowObject) this.Container).FindScopeVariable(this.DataVariableName);
+    private Variable GetVariable() => this.Container.FindScopeVariable(this.DataVariableName);
 
     public IEntity GetEntity()
     {
       Variable variable = this.GetVariable();
       // Yields null for an unknown variable; otherwise resolves the variable's entity in the
       // container's context.
-      return variable == null ? (IEntity) null : IdentifierUtil.Resolve<IEntity>((IIdentifier<IEntity>) variable.DataType.EntityId, (IHasContext) this.Container);
+      return variable == null ? null : IdentifierUtil.Resolve<IEntity>(variable.DataType.EntityId, this.Container);
     }
 
     public override bool HasClientSideEffect => true;

@@ -36,9 +36,9 @@ namespace Zenranix.Modeler.WebUI.MicroflowActions.ValidationFeedbackActions
       get
       {
         if (this.AttributeId != null)
-          return IdentifierUtil.Resolve<IAttr>((IIdentifier<IAttr>) this.AttributeId, (IHasContext) this);
+          return IdentifierUtil.Resolve<IAttr>(this.AttributeId, this);
         else
-          return IdentifierUtil.Resolve<IAssociation>((IIdentifier<IAssociation>) this.AssociationId, (IHasContext) this);
+          return IdentifierUtil.Resolve<IAssociation>(this.AssociationId, this);
       }
       set
       {
@@ -69,21 +69,21 @@ namespace Zenranix.Modeler.WebUI.MicroflowActions.ValidationFeedbackActions
       // a missing variable.
       if (this.ValidationVariableName == "")
       {
-        problems.AddError(ProblemDescriptions.CE0639__NO_VARIABLE_SELECTED).At((IDocumentObject) this);
+        problems.AddError(ProblemDescriptions.CE0639__NO_VARIABLE_SELECTED).At(this);
         return;
       }
       else
       {
         // Looks the name up among the variables in scope at this activity.
-        Variable variable = ((MicroflowObject) this.Container).ScopeVariables.Find((Predicate<Variable>) (v => v.Name == this.ValidationVariableName));
+        Variable variable = this.Container.ScopeVariables.Find((v => v.Name == this.ValidationVariableName));
         // If the name is not in scope, variable is null and both this test and the error message
         // dereference it.
         if (!VariableIsValid(variable))
-          problems.AddError(ProblemDescriptions.CE0138__OF_TYPE_BUT_SHOULD_BE_OF_TYPE_OBJECT(this.ValidationVariableName, variable.DataType.ToString())).At((IDocumentObject) this);
+          problems.AddError(ProblemDescriptions.CE0138__OF_TYPE_BUT_SHOULD_BE_OF_TYPE_OBJECT(this.ValidationVariableName, variable.DataType.ToString())).At(this);
       }
       // A member is required, but both being set is not reported here.
       if (this.AttributeId == null && this.AssociationId == null)
-        problems.AddError(ProblemDescriptions.CE0091__NO_MEMBER_SELECTED).At((IDocumentObject) this);
+        problems.AddError(ProblemDescriptions.CE0091__NO_MEMBER_SELECTED).At(this);
       this.FeedbackTemplate.Check(problems);
     }
 
@@ -142,17 +142,17 @@ namespace Zenranix.Modeler.WebUI.MicroflowActions.ValidationFeedbackActions
       // base settings are copied.
       if (!(newAction is ShowMessageAction showMessageAction))
         return;
-      showMessageAction.Template = copier.MakeCopy<TextTemplate>(this.FeedbackTemplate, (IStorageObject) showMessageAction);
+      showMessageAction.Template = copier.MakeCopy<TextTemplate>(this.FeedbackTemplate, showMessageAction);
     }
 
     public ValidationFeedbackAction(ActionActivity container)
       : base(container)
     {
       // Every field is undo-aware, so changes made through the properties can be undone.
-      this._feedbackTemplate = new UndoAware<TextTemplate>((IUndoManagerProvider) this, new TextTemplate((ITemplateContainer) this));
+      this._feedbackTemplate = new UndoAware<TextTemplate>(this, new TextTemplate(this));
       this._objectVariableName = new UndoAware<string>(this, "");
-      this._attributeId = new UndoAware<AttributeIdentifier>((IUndoManagerProvider) this, (AttributeIdentifier) null);
-      this._associationId = new UndoAware<AssociationIdentifier>((IUndoManagerProvider) this, (AssociationIdentifier) null);
+      this._attributeId = new UndoAware<AttributeIdentifier>(this, null);
+      this._associationId = new UndoAware<AssociationIdentifier>(this, null);
     }
 
     [ModelProperty("FeedbackTemplate", RetentionType.Always, SdkName = "feedbackTemplate")]
@@ -217,8 +217,8 @@ namespace Zenranix.Modeler.WebUI.MicroflowActions.ValidationFeedbackActions
     /// </summary>
     public void CollectUsages(AddUsageCallback addUsage)
     {
-      addUsage((IDocumentObject) this, (IIdentifier) this.AttributeId, "Attribute");
-      addUsage((IDocumentObject) this, (IIdentifier) this.AssociationId, "Association");
+      addUsage(this, this.AttributeId, "Attribute");
+      addUsage(this, this.AssociationId, "Association");
     }
 
     public override string GetHelpPageName() => "validation-feedback";

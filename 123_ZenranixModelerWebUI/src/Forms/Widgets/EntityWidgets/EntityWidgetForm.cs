@@ -21,12 +21,12 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets
 			// The entity id as it was when the form opened, compared on OK to decide whether the
 			// widget's columns may need regenerating.
 			this.dataSourceCopier = Zenranix.Modeler.Utility.DIContainer.ServiceLocator.Resolve<IDataSourceCopier>();
-			this.oldEntityId = ((EntityWidget)base.Element).EntityId;
-			this.dataSource = ((EntityWidget)base.Element).DataSource;
+			this.oldEntityId = base.Element.EntityId;
+			this.dataSource = base.Element.DataSource;
 			// The widget's current data source is reused for its own type, so its settings show
 			// unchanged; every other allowed type gets a fresh instance.
-			this.dataSources = (from type in ((EntityWidget)base.Element).GetAllowedDataSources()
-			select (!(this.dataSource.GetType() == type)) ? Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources.DataSource.FromType((EntityWidget)base.Element, type) : this.dataSource).ToArray<Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources.DataSource>();
+			this.dataSources = (from type in base.Element.GetAllowedDataSources()
+			select (!(this.dataSource.GetType() == type)) ? Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources.DataSource.FromType(base.Element, type) : this.dataSource).ToArray<Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources.DataSource>();
 		}
 
 		protected override void CollectDataSourceControls(IGroup grp)
@@ -111,16 +111,16 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets
 			{
 				return false;
 			}
-			((EntityWidget)base.Element).DataSource = this.dataSource;
+			base.Element.DataSource = this.dataSource;
 			// Contents are regenerated later on the GUI thread. Column changes are left
 			// undetermined (null) only when the entity changed and still resolves; otherwise false
 			// means nothing column-related changed.
 			ModelerGui.Instance.GuiThreadExecutor.ExecuteAsync(delegate()
 			{
 				Zenranix.Modeler.DomainModels.EntityIdentifier entityIdentifier = this.dataSource.EntityId;
-				Zenranix.Modeler.DomainModels.IEntity entity = entityIdentifier.Resolve(((EntityWidget)base.Element));
+				Zenranix.Modeler.DomainModels.IEntity entity = entityIdentifier.Resolve(base.Element);
 				bool? hasColumnChanges = ((this.oldEntityId != entityIdentifier) && (entity != null)) ? null : new bool?(false);
-				((EntityWidgetView<TWidget>)view).GenerateContents(hasColumnChanges);
+				view.GenerateContents(hasColumnChanges);
 			});
 			return true;
 		}

@@ -59,7 +59,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources
 		/// hold no microflow and IsEmpty is true.
 		/// </summary>
 		[UsedImplicitly]
-		private MicroflowSource(IDataSourceContainer container) : this(container, new MicroflowSettings(null, (MicroflowIdentifier)null))
+		private MicroflowSource(IDataSourceContainer container) : this(container, new MicroflowSettings(null, null))
 		{
 		}
 

@@ -42,6 +42,6 @@ public abstract class SortableEntityPathSource : EntityPathSource, IGridSortBarC
   protected SortableEntityPathSource(IDataSourceContainer container, EntityRef entityRef)
     : base(container, entityRef) {
     // Every instance starts with an empty sort bar that it owns.
-    sortBar = new GridSortBar((IGridSortBarContainer) this);
+    sortBar = new GridSortBar(this);
   }
 }

@@ -177,7 +177,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataViews
             DataViewGenerator.GenerateContentOf(this, entity, this.GetProject().Settings.LanguageSettings.DefaultLanguageCode);
         }
 
-        protected override DataSource GetDefaultDataSource() => new DataViewSource(this, (Zenranix.Modeler.DomainModels.Paths.EntityPath)null);
+        protected override DataSource GetDefaultDataSource() => new DataViewSource(this, null);
 
         public override bool HasTabIndex => false;
 

@@ -38,9 +38,9 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.MasterDetail
       this.Detail.Check(problems);
       // Weights follow a twelve-column grid; the defaults 3 and 9 give 3 + 9 = 12.
       if (this.Master.ResponsiveWeight + this.Detail.ResponsiveWeight != 12)
-        problems.LegacyAddError("Master responsive weight and detail responsive weight must add up to 12.", new object[0]).At((IDocumentObject) this);
+        problems.LegacyAddError("Master responsive weight and detail responsive weight must add up to 12.", new object[0]).At(this);
       if (this.Master.TabletWeight + this.Detail.TabletWeight != 12)
-        problems.LegacyAddError("Master tablet weight and detail tablet weight must add up to 12.", new object[0]).At((IDocumentObject) this);
+        problems.LegacyAddError("Master tablet weight and detail tablet weight must add up to 12.", new object[0]).At(this);
       // The listen check needs a data view in the detail and a named master widget, so it is
       // skipped while either region is invalid.
       if (!this.Master.HasValidWidget || !this.Detail.HasValidWidget)
@@ -49,7 +49,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.MasterDetail
       // The detail counts as listening only when its source is a listen target naming the master
       // widget, so renaming the master breaks the link until the source is updated.
       if (listenTargetSource == null || listenTargetSource.ListenTarget != this.Master.Widget.Name)
-        problems.LegacyAddError("{0} must listen to {1}.", new object[2]{ (object) Description.TypeAndName((object) this.Detail.Widget, false, true), (object) Description.TypeAndName((object) this.Master.Widget, false, true) }).At((IDocumentObject) this.Detail.Widget);
+        problems.LegacyAddError("{0} must listen to {1}.", new object[2]{ Description.TypeAndName(this.Detail.Widget, false, true), Description.TypeAndName(this.Master.Widget, false, true) }).At(this.Detail.Widget);
     }
 
     public override bool IsLayoutWidget
@@ -122,8 +122,8 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.MasterDetail
     /// </summary>
     public void WriteTemplates(FormWriter formWriter, IWebExportContext context)
     {
-      formWriter.WriteTemplate(context, (Widget) this, "master", (Action) (() => MasterDetail.ExportMasterDetailRegion(formWriter, context, (MasterDetailRegion) this.Master)));
-      formWriter.WriteTemplate(context, (Widget) this, "detail", (Action) (() => MasterDetail.ExportMasterDetailRegion(formWriter, context, (MasterDetailRegion) this.Detail)));
+      formWriter.WriteTemplate(context, this, "master", (() => MasterDetail.ExportMasterDetailRegion(formWriter, context, this.Master)));
+      formWriter.WriteTemplate(context, this, "detail", (() => MasterDetail.ExportMasterDetailRegion(formWriter, context, this.Detail)));
     }
 
     /// <summary>

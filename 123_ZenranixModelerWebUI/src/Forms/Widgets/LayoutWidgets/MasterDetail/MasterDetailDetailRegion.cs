@@ -70,7 +70,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.MasterDetail
       base.Check(problems);
       if (this.HasValidWidget)
         return;
-      problems.LegacyAddError("Detail view must contain a listening data view.", new object[0]).At((IDocumentObject) this);
+      problems.LegacyAddError("Detail view must contain a listening data view.", new object[0]).At(this);
     }
 
     /// <summary>
@@ -86,8 +86,8 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.MasterDetail
 
     public void WriteWidgetProperties(JsonWriter writer, IExportContext context)
     {
-      JsonWriterUtil.WriteProperty(writer, "responsiveDetailWeight", (object) this.ResponsiveWeight);
-      JsonWriterUtil.WriteProperty(writer, "tabletDetailWeight", (object) this.TabletWeight);
+      JsonWriterUtil.WriteProperty(writer, "responsiveDetailWeight", this.ResponsiveWeight);
+      JsonWriterUtil.WriteProperty(writer, "tabletDetailWeight", this.TabletWeight);
       // The title is exported in the export language only.
       JsonWriterUtil.WriteProperty(writer, "detailTitle", this.TitleText.Get(context.LanguageCode));
     }
@@ -96,9 +96,9 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.MasterDetail
       : base(container)
     {
       // Default 9 pairs with the master's default 3 to make the required 12.
-      this._responsiveWeight = new UndoAware<int>((IUndoManagerProvider) this, 9);
-      this._tabletWeight = new UndoAware<int>((IUndoManagerProvider) this, 9);
-      this._titleText = new UndoAware<Text>((IUndoManagerProvider) this, new Text((IDocumentObject) this));
+      this._responsiveWeight = new UndoAware<int>(this, 9);
+      this._tabletWeight = new UndoAware<int>(this, 9);
+      this._titleText = new UndoAware<Text>(this, new Text(this));
     }
 
     [ModelProperty("ResponsiveWeight", RetentionType.IncludeInCopy)]
@@ -140,7 +140,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.MasterDetail
         if (value == null)
           throw new ArgumentNullException(nameof (value));
         this._titleText.Value = value;
-        ((DocumentObject<IDocumentObject>) value).Container = (IDocumentObject) this;
+        value.Container = this;
       }
     }
 
@@ -148,7 +148,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.MasterDetail
     {
       if (this.TitleText == null)
         return;
-      occurrences.AddOccurrence((IDocumentObject) this, this.TitleText);
+      occurrences.AddOccurrence(this, this.TitleText);
     }
 
     protected override void WriteSdkProperties(ITypeCache typeCache, JsonWriter writer, bool onlyPublic)
@@ -161,7 +161,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.MasterDetail
       writer.WritePropertyName("tabletWeight");
       writer.WriteValue(this.TabletWeight);
       writer.WritePropertyName("title");
-      ((DocumentObject<IDocumentObject>) this.TitleText).WriteSdkObject(typeCache, writer, onlyPublic);
+      this.TitleText.WriteSdkObject(typeCache, writer, onlyPublic);
     }
 
     protected override string GetSdkTypeName()

@@ -27,7 +27,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.MasterDetail
       base.Check(problems);
       if (this.HasValidWidget)
         return;
-      problems.LegacyAddError("Master view must contain a data grid, list view or template grid.", new object[0]).At((IDocumentObject) this);
+      problems.LegacyAddError("Master view must contain a data grid, list view or template grid.", new object[0]).At(this);
     }
 
     /// <summary>
@@ -49,16 +49,16 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.MasterDetail
     /// </summary>
     public void WriteWidgetProperties(JsonWriter writer, IExportContext context)
     {
-      JsonWriterUtil.WriteProperty(writer, "responsiveMasterWeight", (object) this.ResponsiveWeight);
-      JsonWriterUtil.WriteProperty(writer, "tabletMasterWeight", (object) this.TabletWeight);
+      JsonWriterUtil.WriteProperty(writer, "responsiveMasterWeight", this.ResponsiveWeight);
+      JsonWriterUtil.WriteProperty(writer, "tabletMasterWeight", this.TabletWeight);
     }
 
     public MasterDetailMasterRegion(MasterDetail container)
       : base(container)
     {
       // Default 3 pairs with the detail's default 9 to make 12.
-      this._responsiveWeight = new UndoAware<int>((IUndoManagerProvider) this, 3);
-      this._tabletWeight = new UndoAware<int>((IUndoManagerProvider) this, 3);
+      this._responsiveWeight = new UndoAware<int>(this, 3);
+      this._tabletWeight = new UndoAware<int>(this, 3);
     }
 
     [ModelProperty("ResponsiveWeight", RetentionType.IncludeInCopy)]

@@ -150,10 +150,10 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.MasterDetail
     protected MasterDetailRegion(MasterDetail container)
       : base(container)
     {
-      this._widget = new UndoAware<Widget>((IUndoManagerProvider) this, (Widget) null);
+      this._widget = new UndoAware<Widget>(this, null);
       this._class = new UndoAware<string>(this, "");
       this._style = new UndoAware<string>(this, "");
-      this._appearance = new UndoAware<Appearance>((IUndoManagerProvider) this, (Appearance) null);
+      this._appearance = new UndoAware<Appearance>(this, null);
       this.Appearance = new Appearance(this);
     }
 

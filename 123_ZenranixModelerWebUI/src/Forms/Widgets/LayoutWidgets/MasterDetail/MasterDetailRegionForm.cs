@@ -15,7 +15,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.MasterDetail
 
     protected override void CollectCommonControls(IGroup grp)
     {
-      this.CollectThemableControls(grp, (IThemable) this.Element);
+      this.CollectThemableControls(grp, this.Element);
     }
   }
 }

@@ -36,7 +36,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.Reporting.BasicReports
 					throw new ArgumentNullException("value");
 				}
 				captionText = value;
-				((DocumentObject<IDocumentObject>)value).Container = this;
+				value.Container = this;
 			}
 		}
 

@@ -24,7 +24,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.Reporting.Parameter
                     {
                         // Data set nodes pass false where parameter nodes pass true, so only
                         // parameters are offered as choices.
-                        var node = new Node(dataSet, dataSet.Name, Icons.DatabaseQuery, false, true, (System.Drawing.Image)null, false, EtoIcons.DatabaseQuery, (Eto.Drawing.Image)null);
+                        var node = new Node(dataSet, dataSet.Name, Icons.DatabaseQuery, false, true, null, false, EtoIcons.DatabaseQuery, null);
                         node.AddRange(
                             dataSet.Parameters
                                 .Where(reportParameter.AcceptsParameter)

@@ -14,7 +14,7 @@ public sealed class CustomWidgetXPathSource : XPathSourceBase {
   /// </summary>
   [UsedImplicitly]
   private CustomWidgetXPathSource(IDataSourceContainer container)
-    : this(container, (EntityRef) null) {
+    : this(container, null) {
   }
 
   public CustomWidgetXPathSource(IDataSourceContainer container, EntityRef entityRef)

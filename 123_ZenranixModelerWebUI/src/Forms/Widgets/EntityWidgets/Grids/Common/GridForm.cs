@@ -27,25 +27,25 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common
 		/// </summary>
 		protected override void CollectGeneralControls(IGroup group)
 		{
-			GroupUtil.AddRadioButtonsBool(group, "Show control bar", "Yes", "No", false, null, 0).Get(() => ((Grid)base.Element).IsControlBarVisible).Set(new Action<bool>(delegate(bool v)
+			GroupUtil.AddRadioButtonsBool(group, "Show control bar", "Yes", "No", false, null, 0).Get(() => base.Element.IsControlBarVisible).Set(new Action<bool>(delegate(bool v)
 			{
-				((Grid)base.Element).IsControlBarVisible = v;
+				base.Element.IsControlBarVisible = v;
 			})).DefaultValue(true);
-			GroupUtil.AddRadioButtonsBool(group, "Show paging buttons", "Yes", "No", false, null, 0).Get(() => ((Grid)base.Element).IsPagingEnabled).Set(new Action<bool>(delegate(bool v)
+			GroupUtil.AddRadioButtonsBool(group, "Show paging buttons", "Yes", "No", false, null, 0).Get(() => base.Element.IsPagingEnabled).Set(new Action<bool>(delegate(bool v)
 			{
-				((Grid)base.Element).IsPagingEnabled = v;
+				base.Element.IsPagingEnabled = v;
 			})).DefaultValue(true);
-			GroupUtil.AddComboBoxEnum<GridSelectionMode>(group, "Selection mode").Get(() => ((Grid)base.Element).SelectionMode).Set(new Action<GridSelectionMode>(delegate(GridSelectionMode v)
+			GroupUtil.AddComboBoxEnum<GridSelectionMode>(group, "Selection mode").Get(() => base.Element.SelectionMode).Set(new Action<GridSelectionMode>(delegate(GridSelectionMode v)
 			{
-				((Grid)base.Element).SelectionMode = v;
+				base.Element.SelectionMode = v;
 			})).DefaultValue(GridSelectionMode.Single);
-			GroupUtil.AddRadioButtonsBool(group, "Select first", "Yes", "No", false, null, 0).Get(() => ((Grid)base.Element).SelectFirst).Set(new Action<bool>(delegate(bool v)
+			GroupUtil.AddRadioButtonsBool(group, "Select first", "Yes", "No", false, null, 0).Get(() => base.Element.SelectFirst).Set(new Action<bool>(delegate(bool v)
 			{
-				((Grid)base.Element).SelectFirst = v;
+				base.Element.SelectFirst = v;
 			})).DefaultValue(false);
-			GroupUtil.AddRadioButtonsEnum<ClickTypeType>(group, "Default button trigger", false, null, 0).Get(() => ((Grid)base.Element).DefaultButtonTrigger).Set(new Action<ClickTypeType>(delegate(ClickTypeType v)
+			GroupUtil.AddRadioButtonsEnum<ClickTypeType>(group, "Default button trigger", false, null, 0).Get(() => base.Element.DefaultButtonTrigger).Set(new Action<ClickTypeType>(delegate(ClickTypeType v)
 			{
-				((Grid)base.Element).DefaultButtonTrigger = v;
+				base.Element.DefaultButtonTrigger = v;
 			})).DefaultValue(ClickTypeType.Double);
 		}
 
@@ -53,9 +53,9 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common
 		{
 			// Allowed range is 0 to 1000 seconds in steps of 1. The default 0 is treated as the
 			// unchanged value.
-			GroupUtil.AddNumericUpDown(group, "Refresh time (in seconds)", 0, 1000, 1).Get(() => ((Grid)base.Element).RefreshTime).Set(new Action<int>(delegate(int v)
+			GroupUtil.AddNumericUpDown(group, "Refresh time (in seconds)", 0, 1000, 1).Get(() => base.Element.RefreshTime).Set(new Action<int>(delegate(int v)
 			{
-				((Grid)base.Element).RefreshTime = v;
+				base.Element.RefreshTime = v;
 			})).DefaultValue(0);
 		}
 	}

@@ -74,7 +74,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.TemplateGrids
 
 		public override IList<Type> AllowedDataSources => new[] { typeof(GridXPathSource), typeof(MicroflowSource), typeof(NanoflowSource), typeof(AssociationSource) };
 
-		protected override DataSource GetDefaultDataSource() => new GridXPathSource(this, (EntityPath)null);
+		protected override DataSource GetDefaultDataSource() => new GridXPathSource(this, null);
 
 		public override string GetNamePrefix() => "templateGrid";
 

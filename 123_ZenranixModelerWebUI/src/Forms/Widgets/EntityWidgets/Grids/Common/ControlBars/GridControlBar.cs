@@ -76,7 +76,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.Contro
         public GridControlBar(Grid container) : base(container) {
             // The default button starts as null and changes through UndoAware, so assignments can
             // be undone.
-            _defaultButton = new UndoAware<ControlBarItem>(this, (ControlBarItem)null);
+            _defaultButton = new UndoAware<ControlBarItem>(this, null);
         }
 
         public override string GetHelpPageName() => "control-bar";

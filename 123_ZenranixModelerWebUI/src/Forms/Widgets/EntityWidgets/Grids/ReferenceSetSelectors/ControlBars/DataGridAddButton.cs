@@ -22,13 +22,13 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.ReferenceSetS
 			pageSettings = new PageSettings(this, null);
 		}
 
-		public DataGridAddButton(GridControlBar container, bool init) : this((IControlBar)container)
+		public DataGridAddButton(GridControlBar container, bool init) : this(container)
 		{
 			if (init)
 				UndoManager.JustDo(this, () => InitCaption("Add", "Toevoegen"));
 		}
 
-		public DataGridAddButton(GridControlBar container, string languageCode) : this((IControlBar)container)
+		public DataGridAddButton(GridControlBar container, string languageCode) : this(container)
 		{
 			UndoManager.JustDo(this, () => Caption.Set(languageCode, "Add"));
 		}

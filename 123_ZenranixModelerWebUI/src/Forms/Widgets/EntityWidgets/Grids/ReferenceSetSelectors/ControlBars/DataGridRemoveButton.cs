@@ -16,13 +16,13 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.ReferenceSetS
 		{
 		}
 
-		public DataGridRemoveButton(GridControlBar container, bool init) : this((IControlBar)container)
+		public DataGridRemoveButton(GridControlBar container, bool init) : this(container)
 		{
 			if (init)
 				UndoManager.JustDo(this, () => InitCaption("Remove", "Verwijderen"));
 		}
 
-		public DataGridRemoveButton(GridControlBar container, string languageCode) : this((IControlBar)container)
+		public DataGridRemoveButton(GridControlBar container, string languageCode) : this(container)
 		{
 			UndoManager.JustDo(this, () => Caption.Set(languageCode, "Remove"));
 		}

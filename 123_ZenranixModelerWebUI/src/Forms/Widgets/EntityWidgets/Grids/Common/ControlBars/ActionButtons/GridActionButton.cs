@@ -43,7 +43,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.Contro
 		/// With init the button starts with its default caption, as a button added from the control
 		/// bar's menu does.
 		/// </summary>
-		public GridActionButton(GridControlBar container, bool init) : this((IControlBar)container)
+		public GridActionButton(GridControlBar container, bool init) : this(container)
 		{
 			if (init)
 				UndoManager.JustDo(this, () => InitCaption("Action", "Actie"));

@@ -35,7 +35,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.Contro
 		protected override string GetSdkTypeName() { return "Pages$GridDeleteButton"; }
 
 		public GridDeleteButton(GridControlBar container, bool init)
-			: this((IControlBar)container) {
+			: this(container) {
 			if (init) {
 				UndoManager.JustDo(this, () => {
 					InitCaption("Delete", "Verwijderen");

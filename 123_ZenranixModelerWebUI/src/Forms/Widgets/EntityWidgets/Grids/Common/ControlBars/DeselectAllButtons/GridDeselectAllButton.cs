@@ -15,7 +15,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.Contro
 		{
 		}
 
-		public GridDeselectAllButton(GridControlBar container, bool init) : this((IControlBar)container)
+		public GridDeselectAllButton(GridControlBar container, bool init) : this(container)
 		{
 			if (init)
 				UndoManager.JustDo(this, () => InitCaption("Deselect all", "Alles deselecteren"));

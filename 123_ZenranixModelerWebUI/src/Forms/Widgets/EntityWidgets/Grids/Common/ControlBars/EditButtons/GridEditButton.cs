@@ -80,7 +80,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.Contro
 		protected override string GetSdkTypeName() { return "Pages$GridEditButton"; }
 
 		public GridEditButton(GridControlBar container, bool init)
-			: this((IControlBar)container) {
+			: this(container) {
 			if (init) {
 				UndoManager.JustDo(this, () => {
 					InitCaption("Edit", "Bewerken");

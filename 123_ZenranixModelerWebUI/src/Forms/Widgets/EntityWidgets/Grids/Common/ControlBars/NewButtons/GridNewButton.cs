@@ -35,13 +35,13 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.Contro
 			pageSettings = new PageSettings(this, null);
 		}
 
-		public GridNewButton(GridControlBar container, bool init) : this((IControlBar)container)
+		public GridNewButton(GridControlBar container, bool init) : this(container)
 		{
 			if (init)
 				UndoManager.JustDo(this, () => InitCaption("New", "Nieuw"));
 		}
 
-		public GridNewButton(GridControlBar container, string languageCode) : this((IControlBar)container)
+		public GridNewButton(GridControlBar container, string languageCode) : this(container)
 		{
 			UndoManager.JustDo(this, () => Caption.Set(languageCode, "New"));
 		}

@@ -15,13 +15,13 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.Contro
 		{
 		}
 
-		public GridSearchButton(GridControlBar container, bool init) : this((IControlBar)container)
+		public GridSearchButton(GridControlBar container, bool init) : this(container)
 		{
 			if (init)
 				UndoManager.JustDo(this, () => InitCaption("Search", "Zoeken"));
 		}
 
-		public GridSearchButton(GridControlBar container, string languageCode) : this((IControlBar)container)
+		public GridSearchButton(GridControlBar container, string languageCode) : this(container)
 		{
 			UndoManager.JustDo(this, () => Caption.Set(languageCode, "Search"));
 		}

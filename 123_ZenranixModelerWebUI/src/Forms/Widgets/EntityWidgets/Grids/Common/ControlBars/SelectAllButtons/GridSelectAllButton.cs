@@ -17,7 +17,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.Contro
 			_selectionType = new UndoAware<SelectionType>(this, SelectionType.SelectPage);
 		}
 
-		public GridSelectAllButton(GridControlBar container, bool init) : this((IControlBar)container)
+		public GridSelectAllButton(GridControlBar container, bool init) : this(container)
 		{
 			if (init)
 				UndoManager.JustDo(this, () => InitCaption("Select all", "Alles selecteren"));

@@ -15,13 +15,13 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.Contro
 		{
 		}
 
-		public SelectButton(GridControlBar container, bool init) : this((IControlBar)container)
+		public SelectButton(GridControlBar container, bool init) : this(container)
 		{
 			if (init)
 				UndoManager.JustDo(this, () => InitCaption("Select", "Selecteren"));
 		}
 
-		public SelectButton(GridControlBar container, string languageCode) : this((IControlBar)container)
+		public SelectButton(GridControlBar container, string languageCode) : this(container)
 		{
 			UndoManager.JustDo(this, () => Caption.Set(languageCode, "Select"));
 		}

@@ -16,7 +16,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.Search
 		/// Chains to the private constructor, so the default operator is set first and
 		/// Init(languageCode) runs after it, each as its own undo-recorded step.
 		/// </summary>
-		public ComparisonSearchField(SearchBar searchBar, string languageCode) : this((IControlBar) searchBar)
+		public ComparisonSearchField(SearchBar searchBar, string languageCode) : this(searchBar)
 		{
 			UndoManager.JustDo(this, () => Init(languageCode));
 		}

@@ -30,7 +30,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.Search
 		private readonly UndoAware<XPathConstraint> _xPathConstraint;
 		private readonly UndoAware<GridSortBar> _sortBar;
 
-		public DropDownSearchField(SearchBar searchBar, string languageCode) : this((IControlBar)searchBar)
+		public DropDownSearchField(SearchBar searchBar, string languageCode) : this(searchBar)
 		{
 			UndoManager.JustDo(this, () => Init(languageCode));
 		}

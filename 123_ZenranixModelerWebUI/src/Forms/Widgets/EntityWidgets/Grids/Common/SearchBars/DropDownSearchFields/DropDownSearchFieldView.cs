@@ -29,7 +29,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.Common.Search
         {
             // Drawn as a drop-down with no page variable, labelled by the attribute path, so the
             // designer preview matches the runtime control.
-            FormsDraw.DrawDropDown(graphics, inputRect, (PageVariable) null, Element.AttributePath, EditableMode);
+            FormsDraw.DrawDropDown(graphics, inputRect, null, Element.AttributePath, EditableMode);
         }
     }
 }

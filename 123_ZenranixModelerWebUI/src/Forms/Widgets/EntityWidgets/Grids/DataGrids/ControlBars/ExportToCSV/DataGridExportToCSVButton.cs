@@ -16,7 +16,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.DataGrids.Con
 		{
 		}
 
-		public DataGridExportToCSVButton(GridControlBar container, bool init) : this((IControlBar)container)
+		public DataGridExportToCSVButton(GridControlBar container, bool init) : this(container)
 		{
 			if (init)
 				UndoManager.JustDo(this, () => InitCaption("Export to CSV", "Exporteren naar CSV"));

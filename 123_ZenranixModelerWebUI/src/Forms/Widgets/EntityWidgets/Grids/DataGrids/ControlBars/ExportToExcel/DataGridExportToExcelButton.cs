@@ -18,7 +18,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.Grids.DataGrids.Con
 			_useExcelDateType = new UndoAware<bool>(this, false);
 		}
 
-		public DataGridExportToExcelButton(GridControlBar container, bool init) : this((IControlBar)container)
+		public DataGridExportToExcelButton(GridControlBar container, bool init) : this(container)
 		{
 			if (init)
 				UndoManager.JustDo(this, () => InitCaption("Export to Excel", "Exporteren naar Excel"));
