@@ -260,7 +260,7 @@ namespace Zenranix.Modeler.WebUI.Atlas.DesignProperties
         private bool MatchesQuery(IThemable themable)
         {
             // Objects that the property does not apply to are skipped, even if the mode is All.
-            if (!themeSettingsManager.GetApplicableDesignProperties((IDocumentObject)themable).Contains(selectedProperty))
+            if (!themeSettingsManager.GetApplicableDesignProperties(themable).Contains(selectedProperty))
                 return false;
 
             if (selectedMode == ValueMode.All)
