@@ -79,7 +79,7 @@ namespace Zenranix.Modeler.WebUI.Export.Native
         {
             // Throws InvalidCastException if the layout content is not native layout content; a
             // layout without a right header placeholder yields null, meaning no header region.
-            return ((NativeLayoutContent) document.LayoutCall.LayoutId.Resolve<Layout>(document).Content)
+            return (document.LayoutCall.LayoutId.Resolve<Layout>(document).Content)
                 .RightHeaderPlaceholder?.Name;
         }
 

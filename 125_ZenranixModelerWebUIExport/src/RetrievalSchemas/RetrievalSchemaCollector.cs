@@ -83,7 +83,7 @@ public class RetrievalSchemaCollector : IRetrievalSchemaCollector
     IEnumerable<IDocumentObject> childWidgets = root switch
     {
       WidgetValue widgetValue => GetReferringWidgetValues( widgetValue ),
-      _ => this.typeWalk.Value.GetImmediateChildren( (IStorageObject) root ).Cast<IDocumentObject>()
+      _ => this.typeWalk.Value.GetImmediateChildren( root ).Cast<IDocumentObject>()
     };
 
     RetrievalSchemaCollectorVisitor visitor = new RetrievalSchemaCollectorVisitor( root );
@@ -283,7 +283,7 @@ public class RetrievalSchemaCollector : IRetrievalSchemaCollector
                 .ForEach( p => RecordFull( trace, p.PageVariable ) );
               break;
             case IXPathConstraintContextProvider xpathSource:
-              ( (IDocumentObject) xpathSource ).GetOwnXPathConstraints().ForEach( c => ProcessXPathConstraint( c.Constraint, trace ) );
+              ( xpathSource ).GetOwnXPathConstraints().ForEach( c => ProcessXPathConstraint( c.Constraint, trace ) );
               break;
           }
 

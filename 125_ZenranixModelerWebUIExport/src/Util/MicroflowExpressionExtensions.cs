@@ -24,7 +24,7 @@ namespace Zenranix.Modeler.WebUI.Export.Util
 
             // The cast assumes every document object passed here is also a storage object;
             // otherwise it throws.
-            foreach (var pointer in StorageUtil.GetPrimitiveProperties<MicroflowExpression>((IStorageObject)obj))
+            foreach (var pointer in StorageUtil.GetPrimitiveProperties<MicroflowExpression>(obj))
             {
                 // Primitive properties of this type may be unset; those are skipped rather than
                 // walked.

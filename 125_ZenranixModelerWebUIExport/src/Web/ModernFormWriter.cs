@@ -186,7 +186,7 @@ public abstract class ModernFormWriter<T> where T : FormBase
         // before any widget that reads them.
         if (variables is {Count: > 0})
         {
-            var localVariables = PluginWidgetBuilder.WithRegisterLocalVariables((IWidgetContainer)form, variables, false, topLevelContext);
+            var localVariables = PluginWidgetBuilder.WithRegisterLocalVariables(form, variables, false, topLevelContext);
             return widgetsJsx.Prepend(localVariables);
         }
 
@@ -194,7 +194,7 @@ public abstract class ModernFormWriter<T> where T : FormBase
 
         PluginWidget ToPluginWidget(Widget widget)
         {
-            return PluginWidgetUtil.ToPluginWidget(topLevelContext, (IWidgetContainer)form, widget);
+            return PluginWidgetUtil.ToPluginWidget(topLevelContext, form, widget);
         }
     }
 
