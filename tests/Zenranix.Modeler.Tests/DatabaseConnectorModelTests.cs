@@ -125,7 +125,7 @@ namespace Zenranix.Modeler.Tests
             var query = Assert.Single(stored.Queries);
             Assert.Equal("Items", query.Name);
             Assert.Equal("SELECT name, quantity FROM item", query.Query);
-            var item = Assert.Single(((DomainModel)module.DomainModel).Entities);
+            var item = Assert.Single(module.DomainModel.Entities);
             Assert.Equal("Item", item.Name);
             Assert.Equal(new[] { "name", "quantity" }, item.GetAttributes().Select(a => a.Name).ToArray());
             Assert.IsType<IntegerAttributeType>(item.GetAttributes().Last().Type);

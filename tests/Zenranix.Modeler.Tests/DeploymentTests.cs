@@ -338,7 +338,7 @@ namespace Zenranix.Modeler.Tests
                 var downloaded = importer.DownloadAppAsync(info).GetAwaiter().GetResult();
                 Assert.True(downloaded.Successful, downloaded.ToString());
                 var defaultImporter = container.Resolve<IDefaultModulePackageImporter>();
-                Func<IProject, string, Utility.Result<(string, IModule)>> add = (_, name) => (name, (IModule)null);
+                Func<IProject, string, Utility.Result<(string, IModule)>> add = (_, name) => (name, null);
                 var ask = defaultImporter.GetType().GetMethods(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
                     .Single(m => m.Name == "ImportModule" && m.GetParameters().Length == 3);
                 ask.Invoke(defaultImporter, new object[] { project, info, add });

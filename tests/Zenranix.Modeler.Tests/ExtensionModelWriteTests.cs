@@ -444,7 +444,7 @@ namespace Zenranix.Modeler.Tests
             var reply = page.Send("EntityCreation", entity);
 
             Assert.False(reply.GetProperty("IsSuccess").GetBoolean());
-            Assert.Empty(((DomainModel)module.DomainModel).Entities);
+            Assert.Empty(module.DomainModel.Entities);
             Assert.Null(template.Contents);
             Assert.Throws<InvalidOperationException>(() => new ExtensionModel(app.Project).Root.GetModules().Single(m => m.Name == "Sales").Name = "Renamed");
         }
