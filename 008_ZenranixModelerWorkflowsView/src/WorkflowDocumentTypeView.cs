@@ -136,8 +136,6 @@ namespace Zenranix.Modeler.Workflows.View
         protected override Option<Workflow> CreateDocument(IFolder container, string suggestedName = null)
         {
             var settings = modelerSettingsManager.Settings;
-            // The cast assumes every module in the AppStore category implements IFromAppStore; a
-            // module that does not would throw here.
             var hasWorkflowCommonsPackageInProject = container.GetProject().GetModules(ModuleCategory.AppStore).Any(m => m.AppStorePackageId == WORKFLOW_COMMONS_PACKAGE_ID.ToString());
             // The dialog is shown only while the setting allows it and the project lacks the
             // package, and it always comes before the name prompt, even if naming is then
