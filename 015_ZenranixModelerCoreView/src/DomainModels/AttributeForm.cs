@@ -316,7 +316,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
                     .Set(v => {
                         this.calculatedValue.MicroflowId = v;
                         // Choosing a microflow makes the value calculated, and clearing it reverts
-                        // to the kept stored value. The cast gives both branches a common type.
+                        // to the kept stored value.
                         Element.Value = v != null ? this.calculatedValue : this.storedValue;
                     })
                     .Editable(Element.Capabilities.CanEdit);

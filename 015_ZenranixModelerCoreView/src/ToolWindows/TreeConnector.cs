@@ -40,9 +40,6 @@ namespace Zenranix.Modeler.Core.View.ToolWindows
             this.Content = this.tree;
         }
 
-        /// <summary>
-        /// The cast throws unless the sequence also implements the generic object node interface.
-        /// </summary>
         public override void Update(IEnumerable<INode> nodes)
         {
             this.tree.ViewModel.Nodes = nodes;
