@@ -11,7 +11,6 @@ namespace Zenranix.Modeler.ObleVio.MicroflowAssist
     {
         public IEnumerable<IDocument> FindReferencingDocuments(IIdentifiable identifiable)
         {
-            // This cast throws if the identifiable does not implement IHasContext.
             var projectUnit = identifiable.GetProject();
 
             // Several usages inside one document collapse to a single entry through Distinct.
