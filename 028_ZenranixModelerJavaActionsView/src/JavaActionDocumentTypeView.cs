@@ -135,8 +135,7 @@ namespace Zenranix.Modeler.JavaActions.View
         private void CollectFindDocumentColumns(FindDocumentColumnCollector<JavaAction> collector)
         {
             // Parameters render as "name (type)" joined by commas, for example two parameters give
-            // "count (Integer), label (String)". The cast to CodeAction reaches the shared
-            // Parameters and ReturnType members.
+            // "count (Integer), label (String)".
             collector
                 .Column("Parameters", j => j.Parameters.Select(p => p.Name + " (" + p.TypeAsString + ")").CommaSeparated())
                 .Column("Return type", j => j.ReturnType.ToString());
