@@ -21,10 +21,6 @@ namespace Zenranix.Modeler.Extension.Loader.ModelProxies.Microflows
             this.proxyCache = proxyCache;
         }
 
-        /// <summary>
-        /// The container is reached through the NamedDocument cast, not through the microflow type
-        /// directly.
-        /// </summary>
         public IAbstractUnit Container => original.Container.ProxyAs<IAbstractUnit>(proxyCache);
 
         public string Id => original.ID.ToString();
