@@ -300,8 +300,6 @@ namespace Zenranix.Modeler.Integration.View
                     200)
                 .ShowLabel(false);
 
-            // The cast fixes the delegate type so the generic selector can infer its type
-            // argument.
             headers.AddIdentifierSelector<MicroflowIdentifier, IMicroflow>(service, "Headers from microflow", SelectHeadersMicroflow)
                 .Get(() => service.ConfigurationMicroflowId)
                 .Set(SetHeadersMicroflow);

@@ -13,10 +13,6 @@ namespace Zenranix.Modeler.Integration.View
         private readonly IHandlesMicroflowResult action;
         private readonly OutputVariableFormPart outputVariableFormPart;
 
-        /// <summary>
-        /// The action must also implement IVariableSource, because the variable name is read and
-        /// written through that cast.
-        /// </summary>
         public StoreInVariablePart(IHandlesMicroflowResult action)
         {
             this.action = action;
