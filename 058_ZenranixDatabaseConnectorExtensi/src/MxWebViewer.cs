@@ -66,7 +66,6 @@ public class MxWebViewer
                 ReadDocumentAndPostDetailsToUI(wv, dto);
                 break;
             case ActionTypes.SET_POPUP_MESSAGE:
-                // The cast assumes the parser produced a PopupMessageDto for this action type.
                 var popupMessage = dto;
                 PopupMessageDialogUtils.ShowMessageBox(popupMessage.Type, popupMessage.Message);
                 break;
