@@ -108,8 +108,6 @@ namespace Zenranix.Modeler.Common
                     StringEditorForm form = new StringEditorForm("Caption", hasCaption.Caption);
                     if (DialogUtils.ShowDialog(form))
                     {
-                        // The cast assumes every IHasMultilineCaption is also an IDocumentObject;
-                        // if one is not, the cast throws only after the dialog has been confirmed.
                         UndoManager.PropDo(hasCaption.GetDocument(), "caption", () => hasCaption.Caption = form.Text);
                     }
                 }, CAPTION_CATEGORY, shortcutKeys: Eto.Forms.Keys.F2 | Eto.Forms.Keys.Shift);

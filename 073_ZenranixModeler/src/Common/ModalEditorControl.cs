@@ -15,8 +15,7 @@ namespace Zenranix.Modeler.Common
 		protected ModalEditorControl(IDocument document) {
 			this.InitializeComponent();
 			this.Document = document;
-			// A document outside any module is editable; otherwise the module decides. The cast
-			// throws InvalidCastException for a document that is not an IDocumentObject.
+			// A document outside any module is editable; otherwise the module decides.
 			this.Editable = document.GetModule() == null ||
 			                document.GetModule().IsEditable;
 		}

@@ -133,9 +133,6 @@ namespace Zenranix.Modeler.Common {
             return this;
         }
 
-        /// <summary>
-        /// The module must be an IFolder, or the cast throws.
-        /// </summary>
         public IProblem AtModule(IModule module) {
             locations.Add(new ProjectLocation(module));
             return this;

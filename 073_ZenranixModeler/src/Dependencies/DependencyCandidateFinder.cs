@@ -31,7 +31,6 @@ namespace Zenranix.Modeler.Dependencies
 
         public IEnumerable<string> GetDependencyCandidates(IModule module)
         {
-            // The cast throws for a module that does not implement IHasContext.
             IProject project = module.GetProject();
 
             //Files according to plugins

@@ -16,8 +16,6 @@ namespace Zenranix.Modeler.DomainModels
 		{
 			this.SchemaAssociation = schemaAssociation;
 			this.Name = schemaAssociation.Name;
-			// The schema's multiplicity value is cast directly to MultiplicityType, so both must
-			// share numbering.
 			this.Multiplicity = Ms.GetMultiplicityType(schemaAssociation).GetCaption();
 			this.OtherEntity = otherEntity;
 			this.OtherSchemaEntity = otherSchemaEntity;

@@ -38,8 +38,7 @@ namespace Zenranix.Modeler.Operations
                     mprV2AutoUpgradeDisabled = rootContext.Get<bool>("metadata.DisableMPRV2AutoUpgrade");
                 }
 
-                // If the project is not an IStorageUnit, this cast throws, like any failure in
-                // Create, and the catch below turns it into a failure result.
+                // A failure in Create throws, and the catch below turns it into a failure result.
                 databaseManager.Create(mprFilePath, databaseFormat, project, unitsToExclude, info, mprV2AutoUpgradeDisabled);
 
                 return Result.Success();

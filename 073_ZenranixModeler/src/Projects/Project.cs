@@ -462,8 +462,7 @@ namespace Zenranix.Modeler.Projects
 
         public IReadOnlyList<IModule> GetModules(ModuleTypeFilter moduleTypeFilter, AppStoreModuleFilter appStoreModuleFilter = AppStoreModuleFilter.Both)
         {
-            // Every module must implement IFromAppStore or the cast throws. An undefined filter
-            // value throws ArgumentOutOfRangeException.
+            // An undefined filter value throws ArgumentOutOfRangeException.
             bool Filter(IModule m)
             {
                 switch (appStoreModuleFilter) {

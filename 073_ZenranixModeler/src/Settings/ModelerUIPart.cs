@@ -127,8 +127,6 @@ namespace Zenranix.Modeler.Settings
             List<ActionTypeColorItem> list = actionTypeColorItems.Where((item) => item.Color != colorProvider.GetColor(item.ActionTypeQualifiedName)).ToList();
             if (list.Any())
             {
-                // The container is cast to IHasContext without a check, so this part needs a
-                // settings container that provides a project context.
                 IProject project = modelerProjectSettings.Container.GetProject();
                 IEnumerable<Tuple<string, ActionActivityColor>> enumerable = from c in list
                                                                              select Tuple.Create(c.ActionTypeQualifiedName, c.Color);

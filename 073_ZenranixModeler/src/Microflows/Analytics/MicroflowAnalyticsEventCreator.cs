@@ -11,8 +11,6 @@ namespace Zenranix.Modeler.Microflows.Analytics
 	{
 		public IAnalyticsEvent GetCreateAnalyticsEvent(IMicroflowObject microflowObject)
 		{
-			// Requires the object to be a document object and a storage object; the casts throw
-			// otherwise.
 			string documentType = GetModelName(microflowObject.GetDocument());
 
 			if (microflowObject is ActionActivity actionActivity)

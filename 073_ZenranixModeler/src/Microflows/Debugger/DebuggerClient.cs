@@ -302,7 +302,7 @@ namespace Zenranix.Modeler.Microflows.Debugger
                     // kinds.
                     return new SimpleValue(SimpleValueType.Reference, name, "Reference", GetReferenceValue(value));
                 case "reference_set":
-                    // A missing value for a reference set is cast to null, and
+                    // A missing value for a reference set is passed as null, and
                     // GetReferenceSetValue will then fail on Select.
                     return new SimpleValue(SimpleValueType.ReferenceSet, name, "Reference set", GetReferenceSetValue(value));
                 case "object":

@@ -269,8 +269,7 @@ namespace Zenranix.Modeler.Oql.Parser
             this.ast.ExitItem(context, (result) => result.GetChildren<OqlAstNode>().Any(),
                 (result) =>
                 {
-                    // Without a valid table path, the element is taken to be a subquery. The cast
-                    // gives both branches the FromElement type.
+                    // Without a valid table path, the element is taken to be a subquery.
                     FromElement fromElement = !context.pathIdentifier().IsValidNode()
                         ? result.GetChild<UnionQuery>()
                         : new Table(result.GetChild<PathIdentifier>());
