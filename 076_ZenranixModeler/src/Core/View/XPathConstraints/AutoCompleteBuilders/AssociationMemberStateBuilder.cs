@@ -52,7 +52,6 @@ namespace Zenranix.Modeler.Core.View.XPathConstraints.AutoCompleteBuilders
             // The other side itself is included along with its specializations, in sorted order.
             foreach (var specialization in otherSide.SortedSpecializationsIncludingSelf())
             {
-                // This cast throws if the grandparent container is not an IFolder.
                 var displayValue = specialization.Container.Container.Name + "." + specialization.Name;
                 items.Add(new AutoCompleteViewModel(displayValue, iconManager.Value.GetIcon(specialization)));
             }
