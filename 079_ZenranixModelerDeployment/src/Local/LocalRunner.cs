@@ -443,9 +443,6 @@ namespace Zenranix.Modeler.Deployment.Local
                     runtimeConfig.SetAdminConfig(launchConfig.ServerPort, launchConfig.ServerPassword);
                     runtimeConfig.SetContainerConfig(config.RuntimePortNumber, config.RuntimePortOnlyLocal);
                     runtimeConfig.SetDatabaseConfig(config.DatabaseType == DatabaseType.Hsqldb, startupInfo.DdlCommandsLogDirectory);
-                    // The cast requires GetParameters to return a Dictionary<string, object> at
-                    // runtime; any other type throws InvalidCastException here, on the background
-                    // thread.
                     runtimeConfig.SetParameters(startupInfo.GetParameters());
                     runtimeConfig.SetAdminUser(startupInfo.AdminPassword);
                     // This is the password of the previous client, set in RuntimeLaunched. It is
