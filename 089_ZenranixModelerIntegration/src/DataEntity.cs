@@ -30,8 +30,7 @@ namespace Zenranix.Modeler.Integration
             {
                 return false;
             }
-            // Both sides are cast to Identifier so the comparison uses Identifier's equality, not
-            // any EntityIdentifier overload.
+            // The comparison uses Identifier's equality, not any EntityIdentifier overload.
             return otherDataEntity.EntityId == EntityId;
         }
 

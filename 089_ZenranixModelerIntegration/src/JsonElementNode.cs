@@ -42,8 +42,7 @@ namespace Zenranix.Modeler.Integration
 				// Only create one child for arrays, as other children would be duplicates (and maybe different structure anyway)
 				if (!Element.CachedChildren.Any())
 					return new List<ElementNode>();
-				// Element is cast directly while the child is cast with as, so a non-JSON first
-				// child becomes a null element.
+				// The child is cast with as, so a non-JSON first child becomes a null element.
 				return new ElementNode[] { new JsonElementNode(this, Element.CachedChildren[0] as IJsonElement, IsImport) };
 			}
 			return Element.CachedChildren.OfType<IJsonElement>().Select(c => new JsonElementNode(this, c, IsImport)).ToList<ElementNode>();

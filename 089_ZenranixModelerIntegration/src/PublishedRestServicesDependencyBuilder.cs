@@ -39,8 +39,6 @@ namespace Zenranix.Modeler.Integration
                 };
 
                 dependency.Contracts.AddRange(GetContracts(service));
-                // The cast assumes every published REST service implements IHasRestAuthentication;
-                // if one does not, an InvalidCastException is thrown.
                 dependency.Security = service.GetSecurity(project);
                 return dependency;
             });

@@ -38,7 +38,6 @@ public class PublishedODataServicesDependencyBuilder : IPublishedDependencyBuild
                 ServiceType = ConvertToServiceType(service.ODataVersion)
             };
             publishedDependency.Contracts.AddRange(GetContracts(service));
-            // The cast throws if a published service does not implement IHasRestAuthentication.
             publishedDependency.Security = service.GetSecurity(project);
 
             return publishedDependency;
