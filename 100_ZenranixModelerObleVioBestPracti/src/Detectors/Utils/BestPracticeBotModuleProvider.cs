@@ -24,8 +24,6 @@ namespace Zenranix.Modeler.ObleVio.BestPracticeBot.BestPractices.Detectors.Utils
 
         public bool IsUserModule(IModule module)
         {
-            // The cast assumes every module implements IFromAppStore; if one does not, it throws
-            // InvalidCastException.
             return module.Type == ModuleType.Source && !module.FromAppStore;
         }
     }
