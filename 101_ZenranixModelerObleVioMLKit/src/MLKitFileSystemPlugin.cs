@@ -36,8 +36,7 @@ internal class MLKitFileSystemPlugin : FileSystemPluginBase
 
     public override IEnumerable<PackageFileBase> GetModuleFiles(string projectDir, IModule module)
     {
-        // The module is cast to IFolder, so a module that is not a folder throws here. An empty
-        // directory option yields no files.
+        // An empty directory option yields no files.
         return GetModuleDirectory(module.Name).Select(d =>
         {
             var directoryPath = Path.Combine(projectDir, d);
