@@ -137,7 +137,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Exporter
         protected string CreateRequire(string filePath, IIdentifiable obj)
         {
             // Backslashes are replaced again here because callers may pass a path that still holds
-            // them; obj must implement INamedObject or the cast throws.
+            // them.
             return $"() => require(\"{filePath.Replace('\\', '/')}\").{obj.Name}";
         }
     }

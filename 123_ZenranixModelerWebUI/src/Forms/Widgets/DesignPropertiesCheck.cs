@@ -98,7 +98,6 @@ public class DesignPropertiesCheck(
     private void CheckDesignProperties(Appearance appearance, IProblems problems)
     {
         var applicableProperties = appearance.GetApplicableAndExcludedDesignProperties();
-        // The module is cast directly, so a module not implementing IFromAppStore throws here.
         var isFromAppStore = appearance.GetModule().FromAppStore;
 
         foreach (var property in appearance.DesignProperties)

@@ -55,7 +55,7 @@ namespace Zenranix.Modeler.WebUI.MicroflowActions.ClearFromClientActions
 
 		/// <summary>
 		/// Lists the scope variables whose entity matches the selected one, meaning the variables
-		/// this action takes out of scope; the container is cast to MicroflowObject.
+		/// this action takes out of scope.
 		/// </summary>
 		public List<Variable> Variables => Container.ScopeVariables.Where(variable => variable.DataType.EntityId == EntityId).ToList();
 
