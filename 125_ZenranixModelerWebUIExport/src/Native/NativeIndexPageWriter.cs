@@ -133,8 +133,6 @@ namespace Zenranix.Modeler.WebUI.Export.Native
 			pages.ForEach(page =>
 			{
 				var name = page.Identifier.FullName;
-				// The cast assumes every exported page uses a native layout; any other layout
-				// content throws InvalidCastException.
 				var pageLayout = IdentifierUtil.Resolve(page.LayoutCall.LayoutId, page).Content;
 				var sidebar = pageLayout.Sidebar;
 				// The null-conditional chain leaves the name null when there is no right header

@@ -22,8 +22,6 @@ namespace Zenranix.Modeler.WebUI.Export.Util
             // caller enumerates.
             var result = new List<TExpr>();
 
-            // The cast assumes every document object passed here is also a storage object;
-            // otherwise it throws.
             foreach (var pointer in StorageUtil.GetPrimitiveProperties<MicroflowExpression>(obj))
             {
                 // Primitive properties of this type may be unset; those are skipped rather than
