@@ -50,7 +50,7 @@ namespace Zenranix.Modeler.DataBroker
       {
         // Assumes the owning entity's source is a KafkaRemoteEntitySource; any other source type
         // makes this cast throw.
-        return !((KafkaRemoteEntitySource) (this.Container).Container.Source).RepresentsRemoteZenranixIdAttribute(this.Container);
+        return !((KafkaRemoteEntitySource) this.Container.Container.Source).RepresentsRemoteZenranixIdAttribute(this.Container);
       }
     }
 
