@@ -187,6 +187,8 @@ namespace DataHubCatalogServer
             var bytes = Encoding.UTF8.GetBytes(body);
             response.StatusCode = status;
             response.ContentType = contentType;
+            // Disposing the response closes its connection: so the client is told not to keep it for a next request (ReceiveFailure).
+            response.KeepAlive = false;
             response.ContentLength64 = bytes.Length;
             response.OutputStream.Write(bytes, 0, bytes.Length);
         }

@@ -291,6 +291,8 @@ namespace MarketplaceServer
         {
             response.StatusCode = status;
             response.ContentType = contentType;
+            // Disposing the response closes its connection: so the client is told not to keep it for a next request (ReceiveFailure).
+            response.KeepAlive = false;
             response.ContentLength64 = body.Length;
             response.OutputStream.Write(body, 0, body.Length);
         }

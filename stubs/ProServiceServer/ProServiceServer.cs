@@ -56,6 +56,8 @@ namespace ProServiceServer
                     requests.Add(context.Request.HttpMethod + " " + context.Request.Url.PathAndQuery);
                 using (context.Response)
                 {
+                    // Disposing the response closes its connection: so the client is told not to keep it for a next request (ReceiveFailure).
+                    context.Response.KeepAlive = false;
                     var found = context.Request.HttpMethod == "GET" && context.Request.Url.AbsolutePath.TrimEnd('/').EndsWith("/v1/analytics/settings");
                     var body = Encoding.UTF8.GetBytes(found ? "{\"SendEvents\":false}" : "{\"error\":\"Not found\"}");
                     context.Response.StatusCode = found ? 200 : 404;

@@ -69,6 +69,8 @@ namespace SignInServer
                 var path = request.Url.AbsolutePath.TrimEnd('/');
                 using (context.Response)
                 {
+                    // Disposing the response closes its connection: so the client is told not to keep it for a next request (ReceiveFailure).
+                    context.Response.KeepAlive = false;
                     if (path.EndsWith("/.well-known/openid-configuration"))
                         Answer(context.Response, 200, "application/json", JWT.DefaultSettings.JsonMapper.Serialize(new Dictionary<string, object>
                         {

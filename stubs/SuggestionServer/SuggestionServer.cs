@@ -66,6 +66,8 @@ namespace SuggestionServer
                     requests.Add((path, body, context.Request.Headers["Authorization"]));
                 using (context.Response)
                 {
+                    // Disposing the response closes its connection: so the client is told not to keep it for a next request (ReceiveFailure).
+                    context.Response.KeepAlive = false;
                     if (context.Request.HttpMethod == "GET" && path.EndsWith("/management/health"))
                         Answer(context.Response, 200, "{\"status\":\"UP\"}");
                     else if (context.Request.HttpMethod == "POST" && path.EndsWith("/mars/predict/4"))

@@ -61,6 +61,8 @@ namespace Zenranix.Modeler.SprintrConnector.SprintrService
                 }
                 using (context.Response)
                 {
+                    // Disposing the response closes its connection: so the client is told not to keep it for a next request (ReceiveFailure).
+                    context.Response.KeepAlive = false;
                     try
                     {
                         Answer(context);
