@@ -135,11 +135,10 @@ namespace Zenranix.Modeler.JavaActions.View
         private void CollectFindDocumentColumns(FindDocumentColumnCollector<JavaAction> collector)
         {
             // Parameters render as "name (type)" joined by commas, for example two parameters give
-            // "count (Integer), label (String)". The cast to CodeAction reaches the shared
-            // Parameters and ReturnType members.
+            // "count (Integer), label (String)".
             collector
-                .Column("Parameters", j => ((CodeAction)j).Parameters.Select(p => p.Name + " (" + p.TypeAsString + ")").CommaSeparated())
-                .Column("Return type", j => ((CodeAction)j).ReturnType.ToString());
+                .Column("Parameters", j => j.Parameters.Select(p => p.Name + " (" + p.TypeAsString + ")").CommaSeparated())
+                .Column("Return type", j => j.ReturnType.ToString());
         }
 
         /// <summary>

@@ -160,10 +160,10 @@ namespace Zenranix.Modeler.Integration.View
         [UsedImplicitly]
         public bool IsChecked
         {
-            get { return ((CheckedNode<T>)Node).IsChecked; }
+            get { return Node.IsChecked; }
             set
             {
-                if (value) ((CheckedNode<T>) Node).Check(); else ((CheckedNode<T>)Node).Uncheck();
+                if (value) Node.Check(); else Node.Uncheck();
                 
             }
         }
@@ -171,22 +171,22 @@ namespace Zenranix.Modeler.Integration.View
         [UsedImplicitly]
         public string Name
         {
-            get { return ((CheckedNode<T>) Node).Name; }
+            get { return Node.Name; }
         }
 
         [UsedImplicitly]
         public Image Image
         {
-            get { return ((CheckedNode<T>) Node).Image; }
+            get { return Node.Image; }
         }
 
         [UsedImplicitly]
         public Image SupportedImage
         {
             get {
-                if (!string.IsNullOrEmpty(((CheckedNode<T>)Node).ErrorMessage))
+                if (!string.IsNullOrEmpty(Node.ErrorMessage))
                     return Icons.Error;
-                if (!string.IsNullOrEmpty(((CheckedNode<T>)Node).WarningMessage))
+                if (!string.IsNullOrEmpty(Node.WarningMessage))
                     return Icons.Warning;
                 return null;
             }

@@ -13,14 +13,10 @@ namespace Zenranix.Modeler.Integration.View
         private readonly IHandlesMicroflowResult action;
         private readonly OutputVariableFormPart outputVariableFormPart;
 
-        /// <summary>
-        /// The action must also implement IVariableSource, because the variable name is read and
-        /// written through that cast.
-        /// </summary>
         public StoreInVariablePart(IHandlesMicroflowResult action)
         {
             this.action = action;
-            this.outputVariableFormPart = new OutputVariableFormPart(action.GetMicroflow(), PointerUtil.New(() => ((IVariableSource)action).VariableName, v => ((IVariableSource)action).VariableName = v));
+            this.outputVariableFormPart = new OutputVariableFormPart(action.GetMicroflow(), PointerUtil.New(() => action.VariableName, v => action.VariableName = v));
         }
 
         public void CollectControls(IGroup outputGroup, Action<IGroup> addTypeControl = null)

@@ -66,8 +66,7 @@ public class MxWebViewer
                 ReadDocumentAndPostDetailsToUI(wv, dto);
                 break;
             case ActionTypes.SET_POPUP_MESSAGE:
-                // The cast assumes the parser produced a PopupMessageDto for this action type.
-                var popupMessage = (PopupMessageDto)dto;
+                var popupMessage = dto;
                 PopupMessageDialogUtils.ShowMessageBox(popupMessage.Type, popupMessage.Message);
                 break;
             case ActionTypes.LOAD_UI:
@@ -87,7 +86,7 @@ public class MxWebViewer
         });
         // With no web server URL, the bundled page stays and only the theme is posted; otherwise
         // the tab navigates to the served editor.
-        if(DravoVio.GetInstance.WebServerBaseUrl == null)
+        if(ExtensionState.GetInstance.WebServerBaseUrl == null)
         {
             wv.PostMessage(dtoJson, null);
         }
@@ -181,7 +180,7 @@ public class MxWebViewer
             // as an additional property.
             if (mxCommand is MxLivePreviewCommandBase && resultDTO.IsSuccess && DatabaseConnectionDocument != null)
             {
-                var additionalPropertyService = new MxAdditionalPropertyService(DatabaseConnectionDocument, DravoVio.GetInstance.Model);
+                var additionalPropertyService = new MxAdditionalPropertyService(DatabaseConnectionDocument, ExtensionState.GetInstance.Model);
                 additionalPropertyService.CreateOrUpdateProperty("DatabaseProductName", resultDTO.DatabaseProductName);
             }
         }

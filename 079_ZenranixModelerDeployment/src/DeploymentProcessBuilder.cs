@@ -28,7 +28,7 @@ namespace Zenranix.Modeler.Deployment
 		private readonly IJavaLocationProvider javaLocationProvider;
 		private readonly IGradleLocationProvider gradleLocationProvider;
 		private readonly IEnumerable<IDeploymentWorker> deploymentWorkers;
-		private readonly IFileSysteevdaRenRegistry fileSysteevdaRenRegistry;
+		private readonly IFileSystemPluginRegistry fileSystemPluginRegistry;
 		private readonly IProtectedModulesUnlocker protectedModulesUnlocker;
 		private readonly IApplicationRunModeProvider applicationRunModeProvider;
 		private readonly ISprintrProjectManager sprintrProjectManager;
@@ -40,7 +40,7 @@ namespace Zenranix.Modeler.Deployment
 			IJavaLocationProvider javaLocationProvider,
 			IGradleLocationProvider gradleLocationProvider,
 			IEnumerable<IDeploymentWorker> deploymentWorkers,
-			IFileSysteevdaRenRegistry fileSysteevdaRenRegistry,
+			IFileSystemPluginRegistry fileSystemPluginRegistry,
 			IProtectedModulesUnlocker protectedModulesUnlocker,
 			IApplicationRunModeProvider applicationRunModeProvider,
 			ISprintrProjectManager sprintrProjectManager)
@@ -48,7 +48,7 @@ namespace Zenranix.Modeler.Deployment
 			this.javaLocationProvider = javaLocationProvider;
 			this.gradleLocationProvider = gradleLocationProvider;
 			this.deploymentWorkers = deploymentWorkers;
-			this.fileSysteevdaRenRegistry = fileSysteevdaRenRegistry;
+			this.fileSystemPluginRegistry = fileSystemPluginRegistry;
 			this.protectedModulesUnlocker = protectedModulesUnlocker;
 			this.applicationRunModeProvider = applicationRunModeProvider;
 			this.sprintrProjectManager = sprintrProjectManager;
@@ -68,7 +68,7 @@ namespace Zenranix.Modeler.Deployment
 
 		public void AddRunSteps(IProcess process, IProject project, IConfiguration configuration, bool updateRunningProject, bool generateFullJavaDebugInfo)
 		{
-			using (PerformanceLogger.Measure((int) PerformanceLogDefinitions.DeploymentRun, (string) null))
+			using (PerformanceLogger.Measure(PerformanceLogDefinitions.DeploymentRun, null))
 			{
 				var originalProject = project;
 				var mode = updateRunningProject ? DeploymentMode.UpdateRunningProject : DeploymentMode.Run;
@@ -116,7 +116,7 @@ namespace Zenranix.Modeler.Deployment
 
 			if(mode != DeploymentMode.UpdateRunningProject && mode != DeploymentMode.Clean)
 			{
-				fileSysteevdaRenRegistry.AddSynchronizeStep(process,
+				fileSystemPluginRegistry.AddSynchronizeStep(process,
 					() => originalProject,
 					SynchronizeMode.Deploy | (workingSettings.IsConsoleMode ? SynchronizeMode.Headless : 0)
 					| (isVersionedDeploymentPackage? SynchronizeMode.BuildVersionedDeploymentPackage : 0));
@@ -235,7 +235,7 @@ namespace Zenranix.Modeler.Deployment
 			foreach (var deploymentWorker in deploymentWorkers)
 			{
 				var description = $"Deployment - {EnumUtil.GetCaption(phase)} - {deploymentWorker}";
-				using (PerformanceLogger.Measure((int) PerformanceLogDefinitions.DeploymentWork, description))
+				using (PerformanceLogger.Measure(PerformanceLogDefinitions.DeploymentWork, description))
 				{
 					deploymentWorker.DoWork(phase, project, settings, info);
 					if (info.IsCancellationRequested)

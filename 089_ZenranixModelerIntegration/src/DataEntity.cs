@@ -30,9 +30,8 @@ namespace Zenranix.Modeler.Integration
             {
                 return false;
             }
-            // Both sides are cast to Identifier so the comparison uses Identifier's equality, not
-            // any EntityIdentifier overload.
-            return (Identifier)otherDataEntity.EntityId == (Identifier)EntityId;
+            // The comparison uses Identifier's equality, not any EntityIdentifier overload.
+            return otherDataEntity.EntityId == EntityId;
         }
 
         /// <summary>

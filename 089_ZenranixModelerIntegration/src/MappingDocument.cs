@@ -56,7 +56,7 @@ namespace Zenranix.Modeler.Integration
 		private readonly UndoAware<string> _publicName;
 
 		[ModelProperty("Elements", RetentionType.DbAndDocument, SdkName = "rootMappingElements")]
-		private IList<IObjectMappingElement> DbRootMappingelements => (IList<IObjectMappingElement>)rootMappingElements;
+		private IList<IObjectMappingElement> DbRootMappingelements => rootMappingElements;
 
 		[ModelProperty("XmlSchema", RetentionType.DbAndDocument, SdkName = "xmlSchema", Optional = true)]
 		public XmlSchemaIdentifier XmlSchemaId
@@ -195,7 +195,7 @@ namespace Zenranix.Modeler.Integration
 		/// Read-only view for callers; change the list through AddChild, InsertChild, RemoveChild
 		/// or SetMappingElements so edits stay undoable.
 		/// </summary>
-		public IList<IObjectMappingElement> RootMappingElements => EnumerableUtil.ReadOnly<IObjectMappingElement>((IList<IObjectMappingElement>)rootMappingElements);
+		public IList<IObjectMappingElement> RootMappingElements => EnumerableUtil.ReadOnly<IObjectMappingElement>(rootMappingElements);
 
 		/// <summary>
 		/// A fresh list on each call, so adding to it does not change the document.
@@ -232,7 +232,7 @@ namespace Zenranix.Modeler.Integration
 			{
 				// Resolves the stored identifier against this document's context; yields the
 				// object, not a copy of the identifier.
-				return IdentifierUtil.Resolve<MxXmlSchema>((IIdentifier<MxXmlSchema>)XmlSchemaId, (IHasContext)this);
+				return IdentifierUtil.Resolve<MxXmlSchema>(XmlSchemaId, this);
 			}
 			set
 			{
@@ -244,7 +244,7 @@ namespace Zenranix.Modeler.Integration
 		{
 			get
 			{
-				return IdentifierUtil.Resolve<JsonStructure>((IIdentifier<JsonStructure>)JsonStructureId, (IHasContext)this);
+				return IdentifierUtil.Resolve<JsonStructure>(JsonStructureId, this);
 			}
 			set
 			{
@@ -256,7 +256,7 @@ namespace Zenranix.Modeler.Integration
 		{
 			get
 			{
-				return IdentifierUtil.Resolve<MessageDefinition>((IIdentifier<MessageDefinition>)MessageDefinitionId, (IHasContext)this);
+				return IdentifierUtil.Resolve<MessageDefinition>(MessageDefinitionId, this);
 			}
 			set
 			{
@@ -268,11 +268,11 @@ namespace Zenranix.Modeler.Integration
 		{
 			get
 			{
-				return IdentifierUtil.Resolve<IImportedWebService>((IIdentifier<IImportedWebService>)ImportedWebServiceId, (IHasContext)this);
+				return IdentifierUtil.Resolve<IImportedWebService>(ImportedWebServiceId, this);
 			}
 			set
 			{
-				ImportedWebServiceId = ((value == null) ? ((ImportedWebServiceIdentifier)null) : value.Identifier);
+				ImportedWebServiceId = ((value == null) ? null : value.Identifier);
 			}
 		}
 
@@ -467,7 +467,7 @@ namespace Zenranix.Modeler.Integration
 			if (rootElement == null)
 			{
 				// Without a root nothing can be compared, so the per-element checks are skipped.
-				problems.AddError(ProblemDescriptions.CE0270__NO_ROOT_ELEMENT_COULD_BE_FOUND_IN_SCHEMA).At((IDocumentObject)this);
+				problems.AddError(ProblemDescriptions.CE0270__NO_ROOT_ELEMENT_COULD_BE_FOUND_IN_SCHEMA).At(this);
 				return;
 			}
 			foreach (IObjectMappingElement rootMappingElement in rootMappingElements)
@@ -495,7 +495,7 @@ namespace Zenranix.Modeler.Integration
 			base.Check(problems);
 			if (!HasValidSource())
 			{
-				problems.AddError(ProblemDescriptions.CE0271__SELECTED_SOURCE_NOT_VALID).At((IDocumentObject)this);
+				problems.AddError(ProblemDescriptions.CE0271__SELECTED_SOURCE_NOT_VALID).At(this);
 				// Stops early so schema checks never run against an invalid source; the
 				// single-source rule below is then also skipped.
 				return;
@@ -503,11 +503,11 @@ namespace Zenranix.Modeler.Integration
 			CheckAgainstSchema(problems);
 			if (rootMappingElements.Count == 0)
 			{
-				problems.AddWarning(ProblemDescriptions.CW0158__EMPTY_MAPPING_SCHEMA_ELEMENTS_SELECTED).At((IDocumentObject)this);
+				problems.AddWarning(ProblemDescriptions.CW0158__EMPTY_MAPPING_SCHEMA_ELEMENTS_SELECTED).At(this);
 			}
 			if (!IsMapped())
 			{
-				problems.AddError(ProblemDescriptions.CE0272__SOME_SCHEMA_ELEMENTS_HAVE_NO_MAPPING_DEFINED).At((IDocumentObject)this);
+				problems.AddError(ProblemDescriptions.CE0272__SOME_SCHEMA_ELEMENTS_HAVE_NO_MAPPING_DEFINED).At(this);
 			}
 			// Exactly one of the five sources must be set: zero and two or more both raise the
 			// same error.
@@ -520,7 +520,7 @@ namespace Zenranix.Modeler.Integration
 				MappingSourceReference
 			}.Count((object v) => v != null) != 1)
 			{
-				problems.AddError(ProblemDescriptions.CE6896__MULTIPLE_MAPPING_TYPE_SOURCES_NOT_SUPPORTED).At((IDocumentObject)this);
+				problems.AddError(ProblemDescriptions.CE6896__MULTIPLE_MAPPING_TYPE_SOURCES_NOT_SUPPORTED).At(this);
 			}
 		}
 
@@ -636,7 +636,7 @@ namespace Zenranix.Modeler.Integration
 		{
 			foreach (IObjectMappingElement rootMappingElement in rootMappingElements)
 			{
-				((IMappingElement)rootMappingElement).Clear(true);
+				rootMappingElement.Clear(true);
 			}
 		}
 
@@ -660,10 +660,10 @@ namespace Zenranix.Modeler.Integration
 		{
 			// Usages are reported for every identifier even when null; the callback has to accept
 			// null.
-			addUsage((IDocumentObject)this, (IIdentifier)XmlSchemaId, "Xml schema", null, null, true, false);
-			addUsage((IDocumentObject)this, (IIdentifier)JsonStructureId, "Json structure", null, null, true, false);
-			addUsage((IDocumentObject)this, (IIdentifier)ImportedWebServiceId, "Imported web service", null, null, true, false);
-			addUsage((IDocumentObject)this, (IIdentifier)MessageDefinitionId, "Message definition", null, null, true, false);
+			addUsage(this, XmlSchemaId, "Xml schema", null, null, true, false);
+			addUsage(this, JsonStructureId, "Json structure", null, null, true, false);
+			addUsage(this, ImportedWebServiceId, "Imported web service", null, null, true, false);
+			addUsage(this, MessageDefinitionId, "Message definition", null, null, true, false);
 		}
 
 		/// <summary>
@@ -675,13 +675,13 @@ namespace Zenranix.Modeler.Integration
 			CollectUsages(addUsage);
 			if (MessageDefinitionId != null)
 			{
-				addUsage((IDocumentObject)this, (IIdentifier)MessageDefinitionId.ParentId, "Message definition", null, null, true, false);
+				addUsage(this, MessageDefinitionId.ParentId, "Message definition", null, null, true, false);
 			}
 			IMappingSourceIdentifier mappingSourceId = MappingSourceReference?.MappingSourceId;
 			if (mappingSourceId != null)
 			{
 				// The usage is labeled with the resolved type of the referenced document.
-				addUsage((IDocumentObject)this, (IIdentifier)mappingSourceId.DocumentId, Description.Type(((IIdentifier)mappingSourceId.DocumentId).ResolvedType), null, null, true, false);
+				addUsage(this, mappingSourceId.DocumentId, Description.Type(mappingSourceId.DocumentId.ResolvedType), null, null, true, false);
 			}
 		}
 

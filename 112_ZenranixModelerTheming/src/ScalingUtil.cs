@@ -26,14 +26,14 @@ namespace Zenranix.Modeler.Theming
 				// Mirrored tiling keeps bicubic sampling from pulling transparent pixels in past
 				// the edges, which would leave a faint border.
 				imageAttrib.SetWrapMode(WrapMode.TileFlipXY);
-				using (Graphics graphics = ScalingUtil.CreateGraphicsFromImage((Image)bitmap))
+				using (Graphics graphics = ScalingUtil.CreateGraphicsFromImage(bitmap))
 					graphics.DrawImage(image, new Rectangle()
 					{
 						Width = width,
 						Height = height
 					}, 0, 0, image.Width, image.Height, GraphicsUnit.Pixel, imageAttrib);
 			}
-			return (Image)bitmap;
+			return bitmap;
 		}
 
 		private static bool HasRequestedSize(Image image, int width, int height)

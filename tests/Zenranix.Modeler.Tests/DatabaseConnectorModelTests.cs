@@ -90,9 +90,9 @@ namespace Zenranix.Modeler.Tests
             // The add-document menu's "External database connection": it points the connector at the app,
             // then its wizard (a modal web view dialog) saves what the page sends.
             var appModel = (StudioPro.ExtensionsAPI.Model.IModel)typeof(UIExtensionBase).GetProperty("CurrentApp", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(menu);
-            var dravoVio = connector.GetType("Zenranix.DatabaseConnector.Extension.DravoVio");
-            var shared = dravoVio.GetProperty("GetInstance").GetValue(null);
-            dravoVio.GetProperty("Model", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(shared, appModel);
+            var extensionState = connector.GetType("Zenranix.DatabaseConnector.Extension.ExtensionState");
+            var shared = extensionState.GetProperty("GetInstance").GetValue(null);
+            extensionState.GetProperty("Model", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(shared, appModel);
             var sales = appModel.Root.GetModules().Single(m => m.Name == "Sales");
             var wizard = Activator.CreateInstance(connector.GetType("Zenranix.DatabaseConnector.Extension.ModalDialog.MxConnectionModelDialog"), BindingFlags.Instance | BindingFlags.Public, null, new object[] { false, sales, null }, null);
             const string connection = @"{ ""ActionType"": ""SAVE_CONNECTION"", ""DatabaseType"": ""PostgreSQL"", ""DatabaseDocumentName"": ""Warehouse"",
@@ -125,7 +125,7 @@ namespace Zenranix.Modeler.Tests
             var query = Assert.Single(stored.Queries);
             Assert.Equal("Items", query.Name);
             Assert.Equal("SELECT name, quantity FROM item", query.Query);
-            var item = Assert.Single(((DomainModel)module.DomainModel).Entities);
+            var item = Assert.Single(module.DomainModel.Entities);
             Assert.Equal("Item", item.Name);
             Assert.Equal(new[] { "name", "quantity" }, item.GetAttributes().Select(a => a.Name).ToArray());
             Assert.IsType<IntegerAttributeType>(item.GetAttributes().Last().Type);

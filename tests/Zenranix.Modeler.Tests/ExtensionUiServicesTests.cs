@@ -17,12 +17,12 @@ using Api = Zenranix.StudioPro.ExtensionsAPI.Model;
 namespace Zenranix.Modeler.Tests
 {
     /// <summary>
-    /// Issue 49: the IDE's UI services for extensions (083 src/Services: selector, find results, docking windows) hand
+    /// The IDE's UI services for extensions (083 src/Services: selector, find results, docking windows) hand
     /// the extensions' requests on to the IDE's own selectors, usage finder and editors.
     /// </summary>
     public class ExtensionUiServicesTests
     {
-        // Issue 49, job 2: the business event service editor (054), as its grids' buttons and dialogs run it (the view's Eto
+        // The business event service editor (054), as its grids' buttons and dialogs run it (the view's Eto
         // grids have no handler here: its controller). Adding an event this app subscribes to makes the handler microflow
         // with the event's entity as its parameter; the publish dialog warns only while no microflow publishes the event;
         // its Find usages lists the event entity's usages in the find results; deleting an operation synchronises the app
@@ -44,8 +44,8 @@ namespace Zenranix.Modeler.Tests
                 var modules = app.Project.GetModules(ModuleTypeFilter.Source).Cast<Module>().ToList();
                 var businessEvents = modules.Single(m => m.Name == "BusinessEvents");
                 var sales = modules.Single(m => m.Name == "Sales");
-                var published = ((DomainModels.DomainModel)businessEvents.DomainModel).AddEntity("PublishedBusinessEvent");
-                ((DomainModels.DomainModel)businessEvents.DomainModel).AddEntity("ConsumedBusinessEvent");
+                var published = businessEvents.DomainModel.AddEntity("PublishedBusinessEvent");
+                businessEvents.DomainModel.AddEntity("ConsumedBusinessEvent");
                 var placeholder = ExtensionHostTests.AddPublishJavaAction(businessEvents, published, "PublishBusinessEvent_V2");
                 var (_, apiService, controller) = ExtensionModelWriteTests.CreateABusinessEventService(app);
                 var service = app.Project.GetDocuments<BusinessEvents.Model.BusinessEventService>().Single();
@@ -83,7 +83,7 @@ namespace Zenranix.Modeler.Tests
 
                 const string warning = "In order for other apps to receive this business event, at least one microflow should use this PublishedBusinessEvent entity to publish this business event.";
                 Assert.Contains(warning, PublishDialog("Cancel"));
-                var placeOrder = ExtensionHostTests.AddPublishingMicroflow(sales, "PlaceOrder", placeholder, (DomainModels.Entity)((DomainModels.DomainModel)sales.DomainModel).Entities.Single(e => e.Name == "PBE_" + name));
+                var placeOrder = ExtensionHostTests.AddPublishingMicroflow(sales, "PlaceOrder", placeholder, (DomainModels.Entity)sales.DomainModel.Entities.Single(e => e.Name == "PBE_" + name));
                 Assert.DoesNotContain(warning, PublishDialog("Find Usages..."));
                 Assert.Contains("PBE_" + name, findResults.FoundResults.searchedForText);
                 var usedIn = ((IEnumerable<object>)typeof(FindResultsViewModel).GetProperty("Results", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(findResults))

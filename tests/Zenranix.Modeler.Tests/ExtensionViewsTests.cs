@@ -21,7 +21,7 @@ using Zenranix.StudioPro.ExtensionsAPI.UI.WebView;
 namespace Zenranix.Modeler.Tests
 {
     /// <summary>
-    /// Issue 50: the IDE's web view (083's WebViewAdapter over 072's WebBrowser) in the extensions' dialogs, tabs and document
+    /// The IDE's web view (083's WebViewAdapter over 072's WebBrowser) in the extensions' dialogs, tabs and document
     /// tabs. Under Mono the browser has the stand-in platform's plain handler, which the start registers where 002's WPF one
     /// does not load; there is no page: the test plays the page's side of the browser's message bus (002's MessageBus, which
     /// the page script makes window.chrome.webview over).
@@ -175,7 +175,7 @@ namespace Zenranix.Modeler.Tests
             public void Dispose() => Eto.Platform.Instance.WidgetCreated -= OnWidgetCreated;
         }
 
-        // Issue 50, job 3. The app has the business events module the business event service needs; the three extensions are loaded by
+        // The app has the business events module the business event service needs; the three extensions are loaded by
         // the IDE's loader from the app's extensions folder. Under Mono the web pages don't run: the test plays what they send. The
         // explorer's module node lists the module's settings, whose icon makes 066's analytics settings provider, which needs the Pro
         // service's address: the run's stand-in (TestApps.ProService), in a second domain with a core of its own.
@@ -202,14 +202,14 @@ namespace Zenranix.Modeler.Tests
         {
             using var app = TestApps.Create(TestApps.Core, "Services", "Sales", "BusinessEvents");
             var businessEvents = (Module)app.Project.GetModules(ModuleTypeFilter.Source).Single(m => m.Name == "BusinessEvents");
-            ((DomainModels.DomainModel)businessEvents.DomainModel).AddEntity("PublishedBusinessEvent");
+            businessEvents.DomainModel.AddEntity("PublishedBusinessEvent");
             businessEvents.AddDocument(new JavaActions.JavaAction(businessEvents, "PublishBusinessEvent_V2"), save: true, info: new SilentProgressInfo());
             businessEvents.AddFolder(new Folder(businessEvents, "__Version 3.1.0"));
             var businessEventsExtension = ExtensionModelWriteTests.LoadExtension(app, "053_ZenranixBusinessEvents", "Zenranix.BusinessEvents.dll")[0].GetType().Assembly;
             ExtensionModelWriteTests.LoadExtension(app, "058_ZenranixDatabaseConnectorExtensi", "Zenranix.DatabaseConnector.Extension.dll");
             ExtensionModelWriteTests.LoadExtension(app, "062_ZenranixDataImporterImplementati", "Zenranix.DataImporter.Implementations.dll");
             // The app's file-system registrants, as the opener's synchronisation makes them: the extensions' one unloads them when the app closes.
-            app.Container.Resolve<Main.FileSystems.IFileSysteevdaRenRegistry>().Plugins.ToList();
+            app.Container.Resolve<Main.FileSystems.IFileSystemPluginRegistry>().Plugins.ToList();
             var sales = app.Project.GetModules(ModuleTypeFilter.Source).Single(m => m.Name == "Sales");
             // The App Explorer's pane, where an added document is selected, as the dock's Init registers it. Its tree has only a WPF
             // handler: here the pane shows the test's panel. The selection is checked for the first document added: the pane's tree
@@ -277,7 +277,7 @@ namespace Zenranix.Modeler.Tests
             Assert.Equal("Business_event_service", service.Name);
             Assert.Contains("TabPage", stop.Message);
             Assert.Contains("ServiceDocumentExplorerExtension.EditDocument", stop.StackTrace);
-            // Issue 55, job 2: the App Explorer's tree, as its view model builds it, has the service under its module, with the icon 054
+            // The App Explorer's tree, as its view model builds it, has the service under its module, with the icon 054
             // gives a service that owns its definition; activating its node opens it in 054's editor again (which stops as above).
             var tree = app.Container.Resolve<IProjectTreeProvider>().CreateProjectTree(ProjectTreeType.ProjectExplorer, operations);
             var serviceNode = (NamedDocumentNode)tree.Single(n => n.Object == sales).GetChildNodes().Single(n => n.Object == service);

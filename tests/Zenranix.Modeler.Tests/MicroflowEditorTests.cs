@@ -234,7 +234,7 @@ namespace Zenranix.Modeler.Tests
             }
         }
 
-        // Issue 50, job 4: with the database connector (058) and the data importer (062) loaded into the app by the IDE's own
+        // With the database connector (058) and the data importer (062) loaded into the app by the IDE's own
         // loader, the editor's toolbox offers their activities; the import activity dragged onto the canvas has its extension's
         // caption, and editing it shows the extension's view in the IDE's dialog, whose web view has the extension's
         // page; they go when the app closes. Under Mono there is no page: the test plays it (its "close" command) through the
@@ -254,7 +254,7 @@ namespace Zenranix.Modeler.Tests
                 var browsers = ExtensionModelWriteTests.RecordBrowsers();
                 // The file systems' plug-ins, made as the opener's synchronisation makes them: the extensions' one unloads them
                 // when the app closes.
-                app.Container.Resolve<Main.FileSystems.IFileSysteevdaRenRegistry>().Plugins.ToList();
+                app.Container.Resolve<Main.FileSystems.IFileSystemPluginRegistry>().Plugins.ToList();
                 ExtensionModelWriteTests.LoadExtension(app, "058_ZenranixDatabaseConnectorExtensi", "Zenranix.DatabaseConnector.Extension.dll");
                 ExtensionModelWriteTests.LoadExtension(app, "062_ZenranixDataImporterImplementati", "Zenranix.DataImporter.Implementations.dll");
                 var module = app.Project.GetModules(ModuleTypeFilter.Source).Single();

@@ -25,7 +25,7 @@ using Zenranix.Modeler.WebUI.Forms.Widgets.FormCalls;
 namespace Zenranix.Modeler.Tests
 {
     /// <summary>
-    /// Issue on pages, job 1, on an app opened through the IDE's own code (TestApps).
+    /// Pages, on an app opened through the IDE's own code (TestApps).
     /// </summary>
     public partial class PagesTests
     {
@@ -54,7 +54,7 @@ namespace Zenranix.Modeler.Tests
                     ((DataViewSource)dataView.DataSource).SetFormParameter(p.AddParameterFor(customer.Identifier));
                 }));
             module.AddDocument(page, true, info: new SilentProgressInfo());
-            app.Container.Resolve<IStorageUI>().SaveUnit(app.Project, (IStorageUnit)module.DomainModel, new SilentProgressInfo());
+            app.Container.Resolve<IStorageUI>().SaveUnit(app.Project, module.DomainModel, new SilentProgressInfo());
 
             var filePath = app.Project.FilePath;
             app.ProjectManager.Project = null;

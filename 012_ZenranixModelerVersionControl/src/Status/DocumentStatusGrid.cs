@@ -1,85 +1,64 @@
-using Zenranix.Modeler.VersionControl.Status.States;
-using Zenranix.Modeler.Controls.Grids;
-using Zenranix.Modeler.Utility.Grids;
-using Zenranix.Modeler.Controls.Menus;
-using Zenranix.Modeler.Theming;
-using System.Collections.Generic;
 using System;
+using System.Collections.Generic;
+using Zenranix.Modeler.Controls.Buttons;
+using Zenranix.Modeler.Controls.Grids;
 using Zenranix.Modeler.Storage;
+using Zenranix.Modeler.VersionControl.Status.States;
 
-namespace Zenranix.Modeler.VersionControl.Status
-{
-	/// <summary>
-	/// Status grid for one storage unit's documents, exposed through the non-generic
-	/// IDocumentStatusGrid.
-	/// </summary>
-	class DocumentStatusGrid<TObj> : Grid<TObj>, IDocumentStatusGrid where TObj : DocumentStatusItem
-	{
-		public DocumentStatusGrid(IEnumerable<TObj> objects, IStorageUnit unit, Action<IEtoGridConfig<TObj>> initGrid) : base(() => objects, initGrid)
-		{
-			this.Unit = unit;
-		}
+#nullable enable
 
-		public IStorageUnit Unit { get; }
+namespace Zenranix.Modeler.VersionControl.Status {
+    /// <summary>
+    /// Grid of document status rows that also serves as document-level content, so callers can
+    /// drive it through IDocumentLevelContent without knowing the grid type.
+    /// </summary>
+    internal class DocumentStatusGrid:Grid<DocumentStatusItem>, IDocumentLevelContent {
+        /// <summary>
+        /// The objects enumerable is captured by a lambda and re-read by the base grid, so later
+        /// reloads see whatever it yields then.
+        /// </summary>
+        public DocumentStatusGrid(IEnumerable<DocumentStatusItem> objects,IStorageUnit unit, Action<IEtoGridConfig<DocumentStatusItem>> initGrid) : base(() => objects, initGrid) {
+            Unit = unit;
+        }
 
-		#region IDocumentStatusGrid
+        public IStorageUnit Unit { get; }
 
-		public Eto.Forms.Panel Panel { get { return this; } }
+        public Eto.Forms.Panel Panel => this;
 
-		public void SubscribeForActivateRow(Action<DocumentStatusItem> subscription)
-		{
-			// Each call adds a new handler, and none are ever removed.
-			this.ActivateRow += (sender, item) => subscription(item);
-		}
+        /// <summary>
+        /// Each call adds another handler; nothing removes earlier ones, so subscribing twice runs
+        /// the action twice.
+        /// </summary>
+        public void SubscribeForActivateRow(Action<DocumentStatusItem> subscription) {
+            ActivateRow+=(sender, item) => {
+                subscription(item);
+            };
+        }
 
-		public void SubscribeForSelectionChanged(Action<IEnumerable<DocumentStatusItem>> subscription)
-		{
-			this.SelectionChanged += (sender, items) => subscription(items);
-		}
+        public void SubscribeForSelectionChanged(Action<IEnumerable<DocumentStatusItem>> subscription) {
+           SelectionChanged += (sender, items) => {
+               subscription(items);
+           };
+        }
 
-		DocumentStatusItem IDocumentStatusGrid.GetSelectedItem()
-		{
-			return GetSelectedItem();
-		}
+        /// <summary>
+        /// Explicit implementations forward to the base grid so the interface members do not hide
+        /// or clash with the public grid API.
+        /// </summary>
+        DocumentStatusItem IDocumentLevelContent.GetSelectedItem() => base.GetSelectedItem();
+        IList<DocumentStatusItem> IDocumentLevelContent.GetSelectedItems() => base.GetSelectedItems();
+        void IDocumentLevelContent.ReloadObjects() {
+           base.ReloadObjects();
+        }
+        void IDocumentLevelContent.SetFilter(Func<DocumentStatusItem, bool> _filter) {
+            base.SetFilter(_filter);
+        }
+        void IDocumentLevelContent.SelectItem(DocumentStatusItem item, bool selectFirstWhenNull) { 
+            base.SelectItem(item,selectFirstWhenNull);
+        }
+        bool IDocumentLevelContent.HasItems => HasItems;
+        void IDocumentLevelContent.SetContextMenu(IList<ButtonDefinition> commands) => base.SetContextMenu(commands);
+    }
 
-		IEnumerable<DocumentStatusItem> IDocumentStatusGrid.GetSelectedItems()
-		{
-			return GetSelectedItems();
-		}
-
-		void IDocumentStatusGrid.SetFilter(Func<DocumentStatusItem, bool> filter)
-		{
-			this.SetFilter(filter);
-		}
-
-		void IDocumentStatusGrid.SelectItem(DocumentStatusItem item, bool selectFirstWhenNull)
-		{
-			// A null item is passed on as default so the grid can select its first row when
-			// selectFirstWhenNull is set.
-			if (item == null)
-			{
-				this.SelectItem(default(TObj), selectFirstWhenNull);
-				return;
-			}
-			// An item of another DocumentStatusItem subtype cannot exist in this grid, so it
-			// throws rather than silently selecting nothing.
-			if ((item as TObj )== null)
-				throw new InvalidOperationException();
-			this.SelectItem((TObj)item, selectFirstWhenNull);
-		}
-
-		void IDocumentStatusGrid.ReloadObjects()
-		{
-			this.ReloadObjects();
-		}
-
-		bool IDocumentStatusGrid.HasItems => this.HasItems;
-
-		void IDocumentStatusGrid.UpdateContextMenu(IReadOnlyCollection<MenuItemModel> menuItemModels)
-		{
-			this.UpdateContextMenu(menuItemModels);
-		}
-
-		#endregion
-	}
+   
 }

@@ -316,8 +316,8 @@ namespace Zenranix.Modeler.Core.View.DomainModels
                     .Set(v => {
                         this.calculatedValue.MicroflowId = v;
                         // Choosing a microflow makes the value calculated, and clearing it reverts
-                        // to the kept stored value. The cast gives both branches a common type.
-                        Element.Value = v != null ? this.calculatedValue : (Zenranix.Modeler.DomainModels.ValueType)this.storedValue;
+                        // to the kept stored value.
+                        Element.Value = v != null ? this.calculatedValue : this.storedValue;
                     })
                     .Editable(Element.Capabilities.CanEdit);
                 return;

@@ -55,7 +55,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
 
     public override string Title
     {
-      get { return "Domain Model [" + ((IFolder) this.DomainModel.Container).Name + "]"; }
+      get { return "Domain Model [" + this.DomainModel.Container.Name + "]"; }
     }
 
     public DomainModel DomainModel
@@ -128,7 +128,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
           this.RebuildContents();
         },
         this.iconManager.GetIcon(typeof(Zenranix.Modeler.DomainModels.CrossAssociation)),
-        (System.Drawing.Image) null,
+        null,
         System.Windows.Forms.Keys.None,
         true,
         this.View.ShowCrossAssociations);
@@ -141,12 +141,12 @@ namespace Zenranix.Modeler.Core.View.DomainModels
           this.RebuildContents();
         },
         EtoIcons.AssociationCaption,
-        (System.Drawing.Image) null,
+        null,
         System.Windows.Forms.Keys.None,
         true,
         this.View.ShowAssociationNames);
 
-      this.ToolBar.AddMenu((Image) null, "View", new MenuItemModel[] { onlyCrossMenu, associationCaptionsMenu }, "");
+      this.ToolBar.AddMenu(null, "View", new MenuItemModel[] { onlyCrossMenu, associationCaptionsMenu }, "");
       this.ToolBar.AddSeparatorIfNecessary();
       this.ToolBar.AddButton(EtoIcons.UpdateSecurity, () => this.DomainModel.UpdateSecurity(), "Update security").Enabled = this.editable;
 
@@ -323,7 +323,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
         return false;
       if (obj is CrossAssociationView cav)
       {
-        return ((CrossAssociation)cav.Element).Parent.Container == this.DomainModel;
+        return cav.Element.Parent.Container == this.DomainModel;
       }
       return true;
     }

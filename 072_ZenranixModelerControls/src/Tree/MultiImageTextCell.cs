@@ -1,99 +1,68 @@
-using System;
 using Eto.Drawing;
 using Eto.Forms;
-using Zenranix.Modeler.Controls.Highlighting;
-using Zenranix.Modeler.Utility;
 
 namespace Zenranix.Modeler.Controls.Tree
 {
-    internal class MultiImageTextCell<TElement> : InteractiveCell<TElement>
-        where TElement : class
-    {
-        protected override Control CreateCellContent(Panel panel, CellEventArgs args)
-        {
-            // Set on every content creation, so the panel follows the view model's drag-drop
-            // setting captured in Init.
-            panel.AllowDrop = allowDrop;
-            var gridItem = (MultiImageTreeGridItem) args.Item;
+	public class MultiImageTextCell : CustomCell
+	{
+		/// <summary>
+		/// Builds one row cell holding up to two images and a label from Values 0, 1 and 2; a null
+		/// image slot is left out entirely.
+		/// </summary>
+		protected override Control OnCreateCell(CellEventArgs args)
+		{
+			base.OnCreateCell(args);
 
-            var stackLayout = new StackLayout {Style = "TreeMultiImageTextCellStyle"};
+			StackLayout imageLayout = new StackLayout
+			{
+				Orientation = Orientation.Horizontal,
+				Height = 16,
+				HorizontalContentAlignment = HorizontalAlignment.Stretch
+			};
 
-            // Null icons are skipped entirely, so a row may have zero, one or two icon panels
-            // before the label.
-            if (gridItem.PreIcon != null)
-            {
-                stackLayout.Items.Add(CreateIconPanel(item => item.PreIcon));
-            }
+			TreeGridItem item = (TreeGridItem) args.Item;
 
-            if (gridItem.Icon != null)
-            {
-                stackLayout.Items.Add(CreateIconPanel(item => item.Icon));
-            }
-            
-            stackLayout.Items.Add(CreateLabel());
+			if (item.Values[0] != null)
+			{
+				imageLayout.Items.Add(CreateImage(0));
+			}
+			if (item.Values[1] != null)
+			{
+				Panel icon = CreateImage(1);
+				// Right padding of 2 keeps the second image off the label.
+				icon.Padding = new Padding(0, 0, 2, 0);
+				imageLayout.Items.Add(icon);
+			}
 
-            return stackLayout;
-        }
+			Label label = new Label();
+			label.TextBinding.BindDataContext((TreeGridItem i) => (string) i.Values[2], DualBindingMode.OneWay);
+			imageLayout.Items.Add(label);
 
-        /// <summary>
-        /// Clicks on the wrapper outside the content panel are routed as whitespace clicks rather
-        /// than cell clicks.
-        /// </summary>
-        protected override Control WrapCellContent(Panel panel)
-        {
-            var wrapper = new MultiImageTextCellContentWrapper {Items = {panel}};
-            wrapper.MouseDown += (s, e) =>
-                InvokeMouseAction(s, e, _ => treeControlMouseHandler.OnWhitespaceMouseDown());
-            wrapper.MouseUp += (s, e) =>
-                InvokeMouseAction(s, e, treeControlMouseHandler.OnWhitespaceMouseUp);
+			return imageLayout;
+		}
 
-            return wrapper;
-        }
+		/// <summary>
+		/// The identifier must differ for each image combination, since cells are reused by
+		/// identifier and a reused cell keeps the image slots it was built with.
+		/// </summary>
+		protected override string OnGetIdentifier(CellEventArgs eventArgs)
+		{
+			TreeGridItem item = (TreeGridItem) eventArgs.Item;
+			bool hasPreIcon = item.Values[0] != null;
+			bool hasIcon = item.Values[1] != null;
 
-        /// <summary>
-        /// Cells are reused only between items with the same icon layout. Content built for two
-        /// icons must not be reused for a row with one icon.
-        /// </summary>
-        protected override string OnGetIdentifier(CellEventArgs eventArgs)
-        {
-            var multiImageTreeGridItem = (MultiImageTreeGridItem) eventArgs.Item;
-            var hasPreIcon = multiImageTreeGridItem.PreIcon != null;
-            var hasIcon = multiImageTreeGridItem.Icon != null;
-            return $"hasPreIcon={hasPreIcon} hasIcon={hasIcon}";
-        }
+			return $"hasPreIcon={hasPreIcon} hasIcon={hasIcon}";
+		}
 
-        private static Panel CreateIconPanel(Func<MultiImageTreeGridItem, Image> getImage)
-        {
-            var imageView = new ImageView();
-            // The image is read from the data context, so a reused cell shows the current row's
-            // icon; the identifier must still include the icon presence.
-            imageView.BindDataContext(i => i.Image, (TreeGridItem tgi) => getImage((MultiImageTreeGridItem) tgi));
-
-            var imagePanel = new Panel {Content = imageView, Style = "TreeCellImageStyle"};
-            // Excluded items get the transparent style so their icons appear greyed.
-            imagePanel.BindDataContext(p => p.Style,
-                (TreeGridItem tgi) => ((MultiImageTreeGridItem) tgi).Excluded
-                    ? "TreeCellTransparentImageStyle"
-                    : "TreeCellOpaqueImageStyle");
-            return imagePanel;
-        }
-
-        private Label CreateLabel()
-        {
-            // The label type is chosen once when the cell is created, so toggling ShowFilter later
-            // does not change existing cells.
-            Label label = UseHighlightLabel ? (Label)new HighlightingLabel {Style = "TreeCellLabelStyle"} : new Label{Style = "TreeCellLabelStyle"};
-            label.TextBinding.BindDataContext((TreeGridItem tgi) => GetLabel((MultiImageTreeGridItem) tgi));
-            (label as HighlightingLabel)?.HighlightTextBinding.Bind(() => HighlightText);
-            return label;
-        }
-
-        private static string GetLabel(MultiImageTreeGridItem gridItem)
-        {
-            // Excluded items are shown in parentheses, e.g. "Part" becomes "(Part)".
-            return gridItem.Excluded
-                ? "(" + gridItem.Label + ")"
-                : gridItem.Label;
-        }
-    }
+		private static Panel CreateImage(int index)
+		{
+			Panel panel = new Panel {
+				Style = "ImageWrapperPanelStyle"
+			};
+			ImageView imageView = new ImageView();
+			imageView.BindDataContext<ImageView, TreeGridItem, object>(i => i.Image, tgi => tgi.Values[index], DualBindingMode.OneWay);
+			panel.Content = imageView;
+			return panel;
+		}
+	}
 }

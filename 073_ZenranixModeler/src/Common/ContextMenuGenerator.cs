@@ -90,7 +90,7 @@ namespace Zenranix.Modeler.Common
 
         private static void SelectImage(ICanSelectImage hasImage)
         {
-            SelectorResult<ImageIdentifier> selectedImageId = CommonSelectors.SelectImage((IHasContext)hasImage.Context, hasImage.ImageId);
+            SelectorResult<ImageIdentifier> selectedImageId = CommonSelectors.SelectImage(hasImage.Context, hasImage.ImageId);
             // A cancelled selection has no value, so nothing goes to the undo manager and the
             // image stays as it was.
             if (selectedImageId.HasValue)
@@ -108,9 +108,7 @@ namespace Zenranix.Modeler.Common
                     StringEditorForm form = new StringEditorForm("Caption", hasCaption.Caption);
                     if (DialogUtils.ShowDialog(form))
                     {
-                        // The cast assumes every IHasMultilineCaption is also an IDocumentObject;
-                        // if one is not, the cast throws only after the dialog has been confirmed.
-                        UndoManager.PropDo(((IDocumentObject)hasCaption).GetDocument(), "caption", () => hasCaption.Caption = form.Text);
+                        UndoManager.PropDo(hasCaption.GetDocument(), "caption", () => hasCaption.Caption = form.Text);
                     }
                 }, CAPTION_CATEGORY, shortcutKeys: Eto.Forms.Keys.F2 | Eto.Forms.Keys.Shift);
             });

@@ -133,11 +133,8 @@ namespace Zenranix.Modeler.Common {
             return this;
         }
 
-        /// <summary>
-        /// The module must be an IFolder, or the cast throws.
-        /// </summary>
         public IProblem AtModule(IModule module) {
-            locations.Add(new ProjectLocation((IFolder)module));
+            locations.Add(new ProjectLocation(module));
             return this;
         }
 

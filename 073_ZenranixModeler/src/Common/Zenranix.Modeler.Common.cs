@@ -445,7 +445,7 @@ namespace Zenranix.Modeler.Common
                 // The module's domain model is matched in addition to the documents returned by
                 // GetDocuments.
                 MatchDocument(result, module.DomainModel);
-                foreach (INamedDocument document in ((Zenranix.Modeler.Projects.IFolder)module).GetDocuments(true, false))
+                foreach (INamedDocument document in module.GetDocuments(true, false))
                     MatchDocument(result, document);
             }
             return result;
@@ -569,7 +569,7 @@ namespace Zenranix.Modeler.Common
             {
                 // The predicate accepts every document. Exclusion is tested separately below, so
                 // only excluded ones are added.
-                foreach (INamedDocument document in Zenranix.Modeler.Projects.FolderUtil.GetDocuments((Zenranix.Modeler.Projects.IFolder)module, p => true, true))
+                foreach (INamedDocument document in Zenranix.Modeler.Projects.FolderUtil.GetDocuments(module, p => true, true))
                 {
                     if (document.Excluded)
                         result.Add(document);
@@ -602,11 +602,11 @@ namespace Zenranix.Modeler.Common
             var result = new Zenranix.Modeler.Common.FindResultSet();
             foreach (Zenranix.Modeler.Core.IModule module in project.GetModules(Zenranix.Modeler.Projects.ModuleCategory.AppStoreAndUser))
             {
-                foreach (T flow in Zenranix.Modeler.Projects.FolderUtil.GetDocuments<T>((Zenranix.Modeler.Projects.IFolder)module, false))
+                foreach (T flow in Zenranix.Modeler.Projects.FolderUtil.GetDocuments<T>(module, false))
                 {
                     // A flow counts as externally used when its identifier appears among the ids
                     // that need module roles.
-                    if (usages.IdsThatNeedModuleRoles.Contains(((NamedDocument)flow).Identifier))
+                    if (usages.IdsThatNeedModuleRoles.Contains(flow.Identifier))
                         result.Add(flow);
                 }
             }
@@ -675,7 +675,7 @@ namespace Zenranix.Modeler.Common
             var result = new Zenranix.Modeler.Common.FindResultSet("Number of activities");
             foreach (Zenranix.Modeler.Core.IModule module in project.GetModules(Zenranix.Modeler.Projects.ModuleCategory.AppStoreAndUser))
             {
-                foreach (Zenranix.Modeler.Microflows.MicroflowBase flow in Zenranix.Modeler.Projects.FolderUtil.GetDocuments<Zenranix.Modeler.Microflows.MicroflowBase>((Zenranix.Modeler.Projects.IFolder)module, false))
+                foreach (Zenranix.Modeler.Microflows.MicroflowBase flow in Zenranix.Modeler.Projects.FolderUtil.GetDocuments<Zenranix.Modeler.Microflows.MicroflowBase>(module, false))
                 {
                     int objectCount = flow.GetAllMicroflowObjects(true).Count;
                     // The comparison is inclusive. With minimum 25, a flow of exactly 25 objects

@@ -274,7 +274,7 @@ namespace Zenranix.Modeler.Microflows
 					if (incomingSequenceFlows[0] != seqFlow)
 						return false;
 				// restrict different document-level
-				if (((IDocumentObject<IMicroflowObjectCollection>)seqFlow.Origin).Container != this.Container)
+				if (seqFlow.Origin.Container != this.Container)
 					return false;
 				// Two incoming flows from the same origin are never allowed.
 				foreach (var sf in incomingSequenceFlows)
@@ -313,7 +313,7 @@ namespace Zenranix.Modeler.Microflows
 			else
 			{
 				// restrict different document-level
-				if (((IDocumentObject<IMicroflowObjectCollection>)seqFlow.Destination).Container != this.Container)
+				if (seqFlow.Destination.Container != this.Container)
 					return false;
 				
 				// A new flow needs free room (count below the limit). A flow that already belongs
@@ -523,7 +523,7 @@ namespace Zenranix.Modeler.Microflows
 				// Inside a loop in a microflow, only the default error handling is allowed.
 				// Nanoflows skip this rule.
 				if (!IsInsideNanoflow && actionErrorHandling != DefaultErrorHandlingType &&
-					  ((IMicroflowObjectCollection)ContainerInternal).Container is LoopedActivity)
+					  ContainerInternal.Container is LoopedActivity)
 				{
 					problems.AddError(ProblemDescriptions.CE0644__WRONG_ERROR_HANDLING_TYPE_INSIDE_LOOPED_ACTIVITY(DefaultErrorHandlingType.GetCaption())).At(this);
 				}
@@ -811,7 +811,7 @@ namespace Zenranix.Modeler.Microflows
 		
 		public ICopyable GetCopy()
 		{
-			return (ActionActivity)Replicator.MakeCopy(this, this.Container, typeof(MicroflowObjectCollection));
+			return Replicator.MakeCopy(this, this.Container, typeof(MicroflowObjectCollection));
 		}
 
 		#endregion

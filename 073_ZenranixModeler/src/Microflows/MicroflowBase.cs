@@ -558,7 +558,7 @@ namespace Zenranix.Modeler.Microflows
 				microflow.ObjectCollectionStorage.UnsafeAdd(microflowObject);
 			}
 			microflow.flows.AddRange(flowsInSelection);
-			return (Microflow)Replicator.MakeCopy<Microflow>(microflow, (IStorageObject)microflow.Container, typeof(FolderBase));
+			return Replicator.MakeCopy<Microflow>(microflow, microflow.Container, typeof(FolderBase));
 		}
 
 		/// <summary>
@@ -598,7 +598,7 @@ namespace Zenranix.Modeler.Microflows
 		public override void Check(IProblems problems)
 		{
 			base.Check(problems);
-			if (!((System.Collections.Generic.IEnumerable<DataTypeKind>)this.GetAllowedReturnTypes()).Contains<DataTypeKind>(this.ReturnType.Kind))
+			if (!this.GetAllowedReturnTypes().Contains<DataTypeKind>(this.ReturnType.Kind))
 			{
 				problems.AddError(ProblemDescriptions.CE0103__RETURN_TYPE_SHOULD_BE_ONE_OF_FOLLOWING_TYPES(StringUtil.CommasAnd(this.GetAllowedReturnTypes().Select<DataTypeKind, string>(new Func<DataTypeKind, string>(EnumUtil.GetCaption<DataTypeKind>)), " or "))).At(this);
 			}
@@ -899,7 +899,7 @@ namespace Zenranix.Modeler.Microflows
 
 		public ICopyable GetCopy()
 		{
-			return (MicroflowBase)Replicator.MakeCopy<MicroflowBase>(this, (IStorageObject)this.Container, typeof(FolderBase));
+			return Replicator.MakeCopy<MicroflowBase>(this, this.Container, typeof(FolderBase));
 		}
 
 		public void Delete()

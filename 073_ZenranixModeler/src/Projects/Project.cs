@@ -118,7 +118,7 @@ namespace Zenranix.Modeler.Projects
         /// module, it is cloned into this app, marked System and postprocessed.
         /// </summary>
         public Project()
-            : this((IStorageUnit)null)
+            : this(null)
         {
             foreach (IProjectDocumentType docType in Zenranix.Modeler.Utility.DIContainer.ServiceLocator.ObsoleteResolve<Zenranix.Modeler.Common.DocumentTypeRegistry>().ProjectDocumentTypes) {
                 projectDocuments.Add(docType.CreateDocument(this));
@@ -142,7 +142,7 @@ namespace Zenranix.Modeler.Projects
         /// SystemTextCollection fail on such an instance.
         /// </summary>
         internal Project(bool forTesting)
-            : base((IStorageUnit)null)
+            : base(null)
         {
             if (!forTesting) {
                 throw new InvalidOperationException();
@@ -431,7 +431,7 @@ namespace Zenranix.Modeler.Projects
         /// </summary>
         public IReadOnlyList<IModule> GetOrderedModules(ModuleTypeFilter moduleTypeFilter, AppStoreModuleFilter appStoreModuleFilter = AppStoreModuleFilter.Both)
         {
-            var (partitionTrue, partitionFalse) = GetModules(moduleTypeFilter, appStoreModuleFilter).Partition(m => ((IFromAppStore)m).FromAppStore);
+            var (partitionTrue, partitionFalse) = GetModules(moduleTypeFilter, appStoreModuleFilter).Partition(m => m.FromAppStore);
             IReadOnlyList<IModule> moduleAppStoreModules = partitionTrue.ToList();
             return partitionFalse
                 .OrderBy(m => m.Type != ModuleType.System)
@@ -462,15 +462,14 @@ namespace Zenranix.Modeler.Projects
 
         public IReadOnlyList<IModule> GetModules(ModuleTypeFilter moduleTypeFilter, AppStoreModuleFilter appStoreModuleFilter = AppStoreModuleFilter.Both)
         {
-            // Every module must implement IFromAppStore or the cast throws. An undefined filter
-            // value throws ArgumentOutOfRangeException.
+            // An undefined filter value throws ArgumentOutOfRangeException.
             bool Filter(IModule m)
             {
                 switch (appStoreModuleFilter) {
                     case AppStoreModuleFilter.FromAppStore:
-                        return ((IFromAppStore)m).FromAppStore;
+                        return m.FromAppStore;
                     case AppStoreModuleFilter.NotFromAppStore:
-                        return !((IFromAppStore)m).FromAppStore;
+                        return !m.FromAppStore;
                     case AppStoreModuleFilter.Both:
                         return true;
                     default:

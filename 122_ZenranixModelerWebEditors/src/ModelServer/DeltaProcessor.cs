@@ -70,7 +70,7 @@ namespace Zenranix.Modeler.WebEditors.ModelServer
 						IProject project = this.projectManager.Project;
 						// SingleOrDefault throws if two documents share the ID. No project gives
 						// null, which is reported as not found.
-						IDocument unit = (project == null) ? null : (from u in ((IStorageObject)project).GetAllStorageObjects<IDocument>()
+						IDocument unit = (project == null) ? null : (from u in project.GetAllStorageObjects<IDocument>()
 										  where u.ID == unitIds[0]
 										  select u).SingleOrDefault<IDocument>();
 						if (unit == null)
@@ -105,7 +105,7 @@ namespace Zenranix.Modeler.WebEditors.ModelServer
 		internal BatchResult ProcessDeltas(IDocument unit, JArray deltas)
 		{
 			BatchResult result = new BatchResult();
-			UndoManager.TransactionDo((IUndoManagerProvider)unit, "canvas modifications", delegate
+			UndoManager.TransactionDo(unit, "canvas modifications", delegate
 			{
 				bool result2;
 				try
@@ -185,7 +185,7 @@ namespace Zenranix.Modeler.WebEditors.ModelServer
 			IDocumentObject parent = DeltaProcessor.GetElement(unit, (Guid)delta["parentId"]);
 			string parentPropertyName = (string)delta["parentPropertyName"];
 			int? insertIndex = (int?)delta["additionIndex"];
-			this.CreateElement(unit, elementTree, (IStorageObject)parent, parentPropertyName, insertIndex);
+			this.CreateElement(unit, elementTree, parent, parentPropertyName, insertIndex);
 		}
 
 		private void ProcessAttachElement(IStorageObject unit, JToken delta, ICollection<IStorageObject> detachedElements)
@@ -197,7 +197,7 @@ namespace Zenranix.Modeler.WebEditors.ModelServer
 			IDocumentObject parent = DeltaProcessor.GetElement(unit, (Guid)delta["newParentId"]);
 			string newParentPropertyName = (string)delta["newParentPropertyName"];
 			int? newIndex = (int?)delta["newIndex"];
-			this.InsertElement(element, (IStorageObject)parent, newParentPropertyName, newIndex);
+			this.InsertElement(element, parent, newParentPropertyName, newIndex);
 		}
 
 		private void ProcessDeleteElement(IStorageObject unit, JToken delta, ICollection<Action> postDeltaChecks)
@@ -211,7 +211,7 @@ namespace Zenranix.Modeler.WebEditors.ModelServer
 			IDocumentObject element = DeltaProcessor.GetElement(unit, (Guid)delta["elementId"]);
 			// The element is put aside before removal so a later ATTACH can reinsert the same
 			// instance. Any element still here at the end fails the batch.
-			detachedElements.Add((IStorageObject)element);
+			detachedElements.Add(element);
 			this.RemoveElement(element, postDeltaChecks);
 		}
 
@@ -223,7 +223,7 @@ namespace Zenranix.Modeler.WebEditors.ModelServer
 		private void RemoveElement(IDocumentObject element, ICollection<Action> postDeltaChecks)
 		{
 			IDocumentObject container = element.GetUntypedContainer();
-			ICachedProperty containmentProperty = this.typeCache.GetContainmentProperty((IStorageObject)container, (IStorageObject)element);
+			ICachedProperty containmentProperty = this.typeCache.GetContainmentProperty(container, element);
 			if (containmentProperty.IsList)
 			{
 				((IList)containmentProperty.Property.GetValue(container)).Remove(element);
@@ -238,7 +238,7 @@ namespace Zenranix.Modeler.WebEditors.ModelServer
 			{
 				// Compares references: the check passes only if the property now holds a different
 				// object.
-				if (containmentProperty.Property.GetValue(container) == (object)element)
+				if (containmentProperty.Property.GetValue(container) == element)
 				{
 					throw new ArgumentException("Cannot unset required property '" + containmentProperty.Attribute.SdkName + "'");
 				}
@@ -429,13 +429,13 @@ namespace Zenranix.Modeler.WebEditors.ModelServer
 			switch (text)
 			{
 				case "CHANGE":
-					this.ProcessChangePropertyValue(unit, (IStorageObject)element, prop, mutator);
+					this.ProcessChangePropertyValue(unit, element, prop, mutator);
 					return;
 				case "ADD":
-					this.ProcessAddPropertyValue((IStorageObject)element, prop, mutator);
+					this.ProcessAddPropertyValue(element, prop, mutator);
 					return;
 				case "REMOVE":
-					DeltaProcessor.ProcessRemovePropertyValue((IStorageObject)element, prop, mutator);
+					DeltaProcessor.ProcessRemovePropertyValue(element, prop, mutator);
 					return;
 				default:
 					throw new ArgumentException("Invalid mutatorType " + text);
@@ -517,14 +517,14 @@ namespace Zenranix.Modeler.WebEditors.ModelServer
 		private static IDocumentObject GetElement(IStorageObject unit, Guid elementID)
 		{
 			return (from o in unit.GetAllStorageObjects<IDocumentObject>()
-					where ((IStorageObject)o).ID == elementID
+					where o.ID == elementID
 					select o).Single<IDocumentObject>();
 		}
 
 		private static bool HasElement(IStorageObject unit, Guid elementID)
 		{
 			return (from o in unit.GetAllStorageObjects<IDocumentObject>()
-					where ((IStorageObject)o).ID == elementID
+					where o.ID == elementID
 					select o).Any<IDocumentObject>();
 		}
 

@@ -249,7 +249,7 @@ namespace Zenranix.Modeler.WebUI.Atlas.DesignProperties
 
         private FindResult CreateFindResult(IDocument document, IThemable themable)
         {
-            return new FindResult(document, (IDocumentObject)themable, new[]
+            return new FindResult(document, themable, new[]
             {
                     (themable as INamedElement)?.Name,
                     selectedProperty.Name,
@@ -260,7 +260,7 @@ namespace Zenranix.Modeler.WebUI.Atlas.DesignProperties
         private bool MatchesQuery(IThemable themable)
         {
             // Objects that the property does not apply to are skipped, even if the mode is All.
-            if (!themeSettingsManager.GetApplicableDesignProperties((IDocumentObject)themable).Contains(selectedProperty))
+            if (!themeSettingsManager.GetApplicableDesignProperties(themable).Contains(selectedProperty))
                 return false;
 
             if (selectedMode == ValueMode.All)

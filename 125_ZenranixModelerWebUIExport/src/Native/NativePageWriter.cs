@@ -79,7 +79,7 @@ namespace Zenranix.Modeler.WebUI.Export.Native
         {
             // Throws InvalidCastException if the layout content is not native layout content; a
             // layout without a right header placeholder yields null, meaning no header region.
-            return ((NativeLayoutContent) document.LayoutCall.LayoutId.Resolve<Layout>(document).Content)
+            return (document.LayoutCall.LayoutId.Resolve<Layout>(document).Content)
                 .RightHeaderPlaceholder?.Name;
         }
 
@@ -87,7 +87,7 @@ namespace Zenranix.Modeler.WebUI.Export.Native
         {
             // Backslashes become forward slashes so the import path is valid in JavaScript on
             // Windows.
-            var folder = NativeUILocations.GetLayoutsDirectory(((Document) document).GetProject()).Replace("\\", "/");
+            var folder = NativeUILocations.GetLayoutsDirectory(document.GetProject()).Replace("\\", "/");
             var name = document.LayoutCall.LayoutId.FullName;
 
             writer.WriteLine($"import {{ mainContent, sidebar }} from \"{folder}/{name}.js\";");

@@ -1,18 +1,11 @@
-namespace Zenranix.Modeler.Analytics.DPA.TokenManager.Exceptions
+using System;
+
+namespace Zenranix.Modeler.Analytics.DPA.TokenManager.Exceptions;
+public class TokenManagerException : Exception
 {
     /// <summary>
-    /// Thrown when the token endpoint fails more times than the retry limit allows.
+    /// Keeps the underlying failure as InnerException for callers to inspect.
     /// </summary>
-    public class MaxRetryCountReachedException : TokenManagerException
-    {
-        public MaxRetryCountReachedException(string message) : base(message) { }
-    }
-
-    /// <summary>
-    /// Thrown when the token endpoint returns 400 Bad Request.
-    /// </summary>
-    public class InvalidRequestException : TokenManagerException
-    {
-        public InvalidRequestException(string message) : base(message) { }
-    }
+    public TokenManagerException(string message, Exception ex) : base(message, ex) { }
+    public TokenManagerException(string message) : base(message) { }
 }

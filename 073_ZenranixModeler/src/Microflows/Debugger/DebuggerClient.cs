@@ -302,9 +302,9 @@ namespace Zenranix.Modeler.Microflows.Debugger
                     // kinds.
                     return new SimpleValue(SimpleValueType.Reference, name, "Reference", GetReferenceValue(value));
                 case "reference_set":
-                    // A missing value for a reference set is cast to null, and
+                    // A missing value for a reference set is passed as null, and
                     // GetReferenceSetValue will then fail on Select.
-                    return new SimpleValue(SimpleValueType.ReferenceSet, name, "Reference set", GetReferenceSetValue((IEnumerable<JToken>) value));
+                    return new SimpleValue(SimpleValueType.ReferenceSet, name, "Reference set", GetReferenceSetValue(value));
                 case "object":
                     var entity = (string)valueObj["entity"];
                     var state = (string)valueObj["state"];
@@ -316,7 +316,7 @@ namespace Zenranix.Modeler.Microflows.Debugger
                 default:
                     // Unknown types still display, with the quoted type name and the whole JSON
                     // object as the value.
-                    return new SimpleValue(svType, name, "\"" + typeKind + "\"", ((JToken)valueObj).ToString(Formatting.None));
+                    return new SimpleValue(svType, name, "\"" + typeKind + "\"", valueObj.ToString(Formatting.None));
             }
         }
 

@@ -28,8 +28,8 @@ public sealed class CallMicroflowToChange : ChangeMode, IHasUsages, IStorageObje
         base.Check(problems, capability);
         // Checks stop quietly when the microflow cannot be resolved or the set has no entity; the
         // base check has already run by then.
-        IMicroflow microflow = this.MicroflowId is null ? null : IdentifierUtil.Resolve(this.MicroflowId, (IHasContext)this);
-        if (microflow == null || (Identifier)this.Container.EntityType.EntityId == (Identifier)null)
+        IMicroflow microflow = this.MicroflowId is null ? null : IdentifierUtil.Resolve(this.MicroflowId, this);
+        if (microflow == null || this.Container.EntityType.EntityId == null)
         {
             return;
         }
@@ -54,9 +54,9 @@ public sealed class CallMicroflowToChange : ChangeMode, IHasUsages, IStorageObje
         // A parameter type is invalid if it appears more than once or is not the container entity,
         // HttpRequest or HttpResponse; so two parameters of the container entity fail even though
         // that type is allowed.
-        bool invalidParameters = ((IEnumerable<IGrouping<EntityIdentifier, EntityIdentifier>>)array.GroupBy((EntityIdentifier p) => p)).Any((IGrouping<EntityIdentifier, EntityIdentifier> g) => g.Count<EntityIdentifier>() > 1 || !((IEnumerable<EntityIdentifier>)AllowedParameterTypes).Contains<EntityIdentifier>(g.Key));
-        bool containerParameter = ((IEnumerable<EntityIdentifier>)array).Contains<EntityIdentifier>(containerEntityId);
-        bool hasHttpRequest = ((IEnumerable<EntityIdentifier>)array).Contains<EntityIdentifier>(httpRequestId);
+        bool invalidParameters = array.GroupBy((EntityIdentifier p) => p).Any((IGrouping<EntityIdentifier, EntityIdentifier> g) => g.Count<EntityIdentifier>() > 1 || !AllowedParameterTypes.Contains<EntityIdentifier>(g.Key));
+        bool containerParameter = array.Contains<EntityIdentifier>(containerEntityId);
+        bool hasHttpRequest = array.Contains<EntityIdentifier>(httpRequestId);
         // Persistable entities need the container parameter for every capability. Non-persistable
         // inserts accept it or HttpRequest instead. Non-persistable update and delete must not
         // take it.
@@ -64,30 +64,30 @@ public sealed class CallMicroflowToChange : ChangeMode, IHasUsages, IStorageObje
         {
             if (invalidParameters || !containerParameter)
             {
-                problems.AddError(ProblemDescriptions.CE6587__CAPABILITY_MICROFLOW_PARAMETERS(persistableCapability, containerEntityId.ToString())).At((IDocumentObject)this).At((IDocumentObject)microflow);
+                problems.AddError(ProblemDescriptions.CE6587__CAPABILITY_MICROFLOW_PARAMETERS(persistableCapability, containerEntityId.ToString())).At(this).At(microflow);
             }
         }
         else if (isForInsert)
         {
             if (invalidParameters || !(containerParameter | hasHttpRequest))
             {
-                problems.AddError(ProblemDescriptions.CE6598__CAPABILITY_MICROFLOW_PARAMETERS_NON_PERSISTABLE_INSERT(containerEntityId.ToString())).At((IDocumentObject)this).At((IDocumentObject)microflow);
+                problems.AddError(ProblemDescriptions.CE6598__CAPABILITY_MICROFLOW_PARAMETERS_NON_PERSISTABLE_INSERT(containerEntityId.ToString())).At(this).At(microflow);
             }
         }
         else if (invalidParameters || containerParameter)
         {
-            problems.AddError(ProblemDescriptions.CE6599__CAPABILITY_MICROFLOW_PARAMETERS_NON_PERSISTABLE_OTHER(persistableCapability)).At((IDocumentObject)this).At((IDocumentObject)microflow);
+            problems.AddError(ProblemDescriptions.CE6599__CAPABILITY_MICROFLOW_PARAMETERS_NON_PERSISTABLE_OTHER(persistableCapability)).At(this).At(microflow);
         }
         // The return type is checked apart from the parameters, so one microflow can report both
         // errors.
         if (microflow.ReturnType != DataType.Void)
         {
-            problems.AddError(ProblemDescriptions.CE6588__CAPABILITY_MICROFLOW_RETURN_TYPE(persistableCapability)).At((IDocumentObject)this).At((IDocumentObject)microflow);
+            problems.AddError(ProblemDescriptions.CE6588__CAPABILITY_MICROFLOW_RETURN_TYPE(persistableCapability)).At(this).At(microflow);
         }
     }
 
     public CallMicroflowToChange(EntitySet container)
-      : base(container) => this._microflowId = new UndoAware<MicroflowIdentifier>((IUndoManagerProvider)this, (MicroflowIdentifier)null);
+      : base(container) => this._microflowId = new UndoAware<MicroflowIdentifier>(this, null);
 
     [ModelProperty("Microflow", RetentionType.Partial, SdkName = "microflow")]
     public MicroflowIdentifier MicroflowId
@@ -97,7 +97,7 @@ public sealed class CallMicroflowToChange : ChangeMode, IHasUsages, IStorageObje
         {
             // A change microflow is required, so null is refused here, whereas the read mode
             // allows an empty microflow.
-            if ((Identifier)value == (Identifier)null)
+            if (value == null)
             {
                 throw new ArgumentNullException(nameof(value));
             }
@@ -109,5 +109,5 @@ public sealed class CallMicroflowToChange : ChangeMode, IHasUsages, IStorageObje
     /// <summary>
     /// The usage condition holds only while the service's authentication types list is not empty.
     /// </summary>
-    public void CollectUsages(AddUsageCallback addUsage) => addUsage((IDocumentObject)this, MicroflowId, "Microflow", null, (Func<bool>)(() => this.Container.Container.AuthenticationTypes.Count > 0));
+    public void CollectUsages(AddUsageCallback addUsage) => addUsage(this, MicroflowId, "Microflow", null, () => this.Container.Container.AuthenticationTypes.Count > 0);
 }

@@ -38,8 +38,7 @@ public class PublishedODataServicesDependencyBuilder : IPublishedDependencyBuild
                 ServiceType = ConvertToServiceType(service.ODataVersion)
             };
             publishedDependency.Contracts.AddRange(GetContracts(service));
-            // The cast throws if a published service does not implement IHasRestAuthentication.
-            publishedDependency.Security = ((IHasRestAuthentication)service).GetSecurity(project);
+            publishedDependency.Security = service.GetSecurity(project);
 
             return publishedDependency;
         });

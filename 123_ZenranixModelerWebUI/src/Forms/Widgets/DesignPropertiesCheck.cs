@@ -98,8 +98,7 @@ public class DesignPropertiesCheck(
     private void CheckDesignProperties(Appearance appearance, IProblems problems)
     {
         var applicableProperties = appearance.GetApplicableAndExcludedDesignProperties();
-        // The module is cast directly, so a module not implementing IFromAppStore throws here.
-        var isFromAppStore = ((IFromAppStore)appearance.GetModule()).FromAppStore;
+        var isFromAppStore = appearance.GetModule().FromAppStore;
 
         foreach (var property in appearance.DesignProperties)
         {

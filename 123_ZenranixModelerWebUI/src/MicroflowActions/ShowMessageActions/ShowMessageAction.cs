@@ -30,9 +30,9 @@ namespace Zenranix.Modeler.WebUI.MicroflowActions.ShowMessageActions
     public ShowMessageAction(ActionActivity container)
       : base(container)
     {
-      this._template = new UndoAware<TextTemplate>((IUndoManagerProvider) this, new TextTemplate((ITemplateContainer) this));
-      this._type = new UndoAware<ShowMessageType>((IUndoManagerProvider) this, DEFAULT_TYPE);
-      this._blocking = new UndoAware<bool>((IUndoManagerProvider) this, DEFAULT_BLOCKING);
+      this._template = new UndoAware<TextTemplate>(this, new TextTemplate(this));
+      this._type = new UndoAware<ShowMessageType>(this, DEFAULT_TYPE);
+      this._blocking = new UndoAware<bool>(this, DEFAULT_BLOCKING);
     }
 
     public override bool HasClientSideEffect => true;
@@ -49,7 +49,7 @@ namespace Zenranix.Modeler.WebUI.MicroflowActions.ShowMessageActions
         if (value == null)
           throw new ArgumentNullException(nameof (value));
         this._template.Value = value;
-        value.Container = (ITemplateContainer) this;
+        value.Container = this;
       }
     }
 
@@ -97,7 +97,7 @@ namespace Zenranix.Modeler.WebUI.MicroflowActions.ShowMessageActions
 
     public IList<string> GetUsedVariables()
     {
-      return (IList<string>) new List<string>((IEnumerable<string>) this.Template.GetUsedVariables());
+      return new List<string>(this.Template.GetUsedVariables());
     }
 
     public override void CopySettings(ICopier copier, MicroflowAction newAction)
@@ -107,7 +107,7 @@ namespace Zenranix.Modeler.WebUI.MicroflowActions.ShowMessageActions
         return;
       showMessageAction.Type = this.Type;
       showMessageAction.Blocking = this.Blocking;
-      showMessageAction.Template = copier.MakeCopy<TextTemplate>(this.Template, (IStorageObject) showMessageAction);
+      showMessageAction.Template = copier.MakeCopy<TextTemplate>(this.Template, showMessageAction);
     }
 
     public override string GetHelpPageName() => "show-message";

@@ -35,10 +35,10 @@ namespace Zenranix.Modeler.WebUI.MicroflowActions.ValidationFeedbackActions
     {
       get
       {
-        if (this.AttributeId != (Identifier) null)
-          return IdentifierUtil.Resolve<IAttr>((IIdentifier<IAttr>) this.AttributeId, (IHasContext) this);
+        if (this.AttributeId != null)
+          return IdentifierUtil.Resolve<IAttr>(this.AttributeId, this);
         else
-          return IdentifierUtil.Resolve<IAssociation>((IIdentifier<IAssociation>) this.AssociationId, (IHasContext) this);
+          return IdentifierUtil.Resolve<IAssociation>(this.AssociationId, this);
       }
       set
       {
@@ -55,7 +55,7 @@ namespace Zenranix.Modeler.WebUI.MicroflowActions.ValidationFeedbackActions
       {
         // Assumes an attribute or association is set; with neither, AssociationId is null and this
         // throws.
-        if (this.AttributeId != (Identifier) null)
+        if (this.AttributeId != null)
           return this.AttributeId.Name;
         else
           return this.AssociationId.ToString();
@@ -69,21 +69,21 @@ namespace Zenranix.Modeler.WebUI.MicroflowActions.ValidationFeedbackActions
       // a missing variable.
       if (this.ValidationVariableName == "")
       {
-        problems.AddError(ProblemDescriptions.CE0639__NO_VARIABLE_SELECTED).At((IDocumentObject) this);
+        problems.AddError(ProblemDescriptions.CE0639__NO_VARIABLE_SELECTED).At(this);
         return;
       }
       else
       {
         // Looks the name up among the variables in scope at this activity.
-        Variable variable = ((MicroflowObject) this.Container).ScopeVariables.Find((Predicate<Variable>) (v => v.Name == this.ValidationVariableName));
+        Variable variable = this.Container.ScopeVariables.Find((v => v.Name == this.ValidationVariableName));
         // If the name is not in scope, variable is null and both this test and the error message
         // dereference it.
         if (!VariableIsValid(variable))
-          problems.AddError(ProblemDescriptions.CE0138__OF_TYPE_BUT_SHOULD_BE_OF_TYPE_OBJECT(this.ValidationVariableName, variable.DataType.ToString())).At((IDocumentObject) this);
+          problems.AddError(ProblemDescriptions.CE0138__OF_TYPE_BUT_SHOULD_BE_OF_TYPE_OBJECT(this.ValidationVariableName, variable.DataType.ToString())).At(this);
       }
       // A member is required, but both being set is not reported here.
-      if (this.AttributeId == (Identifier) null && this.AssociationId == (Identifier) null)
-        problems.AddError(ProblemDescriptions.CE0091__NO_MEMBER_SELECTED).At((IDocumentObject) this);
+      if (this.AttributeId == null && this.AssociationId == null)
+        problems.AddError(ProblemDescriptions.CE0091__NO_MEMBER_SELECTED).At(this);
       this.FeedbackTemplate.Check(problems);
     }
 
@@ -131,8 +131,8 @@ namespace Zenranix.Modeler.WebUI.MicroflowActions.ValidationFeedbackActions
       // Skips the empty default so an unset variable is not reported as used.
       if (this.ValidationVariableName != "")
         list.Add(this.ValidationVariableName);
-      list.AddRange((IEnumerable<string>) this.FeedbackTemplate.GetUsedVariables());
-      return (IList<string>) list;
+      list.AddRange(this.FeedbackTemplate.GetUsedVariables());
+      return list;
     }
 
     public override void CopySettings(ICopier copier, MicroflowAction newAction)
@@ -142,17 +142,17 @@ namespace Zenranix.Modeler.WebUI.MicroflowActions.ValidationFeedbackActions
       // base settings are copied.
       if (!(newAction is ShowMessageAction showMessageAction))
         return;
-      showMessageAction.Template = copier.MakeCopy<TextTemplate>(this.FeedbackTemplate, (IStorageObject) showMessageAction);
+      showMessageAction.Template = copier.MakeCopy<TextTemplate>(this.FeedbackTemplate, showMessageAction);
     }
 
     public ValidationFeedbackAction(ActionActivity container)
       : base(container)
     {
       // Every field is undo-aware, so changes made through the properties can be undone.
-      this._feedbackTemplate = new UndoAware<TextTemplate>((IUndoManagerProvider) this, new TextTemplate((ITemplateContainer) this));
-      this._objectVariableName = new UndoAware<string>((IUndoManagerProvider) this, "");
-      this._attributeId = new UndoAware<AttributeIdentifier>((IUndoManagerProvider) this, (AttributeIdentifier) null);
-      this._associationId = new UndoAware<AssociationIdentifier>((IUndoManagerProvider) this, (AssociationIdentifier) null);
+      this._feedbackTemplate = new UndoAware<TextTemplate>(this, new TextTemplate(this));
+      this._objectVariableName = new UndoAware<string>(this, "");
+      this._attributeId = new UndoAware<AttributeIdentifier>(this, null);
+      this._associationId = new UndoAware<AssociationIdentifier>(this, null);
     }
 
     [ModelProperty("FeedbackTemplate", RetentionType.Always, SdkName = "feedbackTemplate")]
@@ -169,7 +169,7 @@ namespace Zenranix.Modeler.WebUI.MicroflowActions.ValidationFeedbackActions
           throw new ArgumentNullException(nameof (value));
         this._feedbackTemplate.Value = value;
         // Reparents the assigned template so its container is this action.
-        value.Container = (ITemplateContainer) this;
+        value.Container = this;
       }
     }
 
@@ -217,8 +217,8 @@ namespace Zenranix.Modeler.WebUI.MicroflowActions.ValidationFeedbackActions
     /// </summary>
     public void CollectUsages(AddUsageCallback addUsage)
     {
-      addUsage((IDocumentObject) this, (IIdentifier) this.AttributeId, "Attribute");
-      addUsage((IDocumentObject) this, (IIdentifier) this.AssociationId, "Association");
+      addUsage(this, this.AttributeId, "Attribute");
+      addUsage(this, this.AssociationId, "Association");
     }
 
     public override string GetHelpPageName() => "validation-feedback";

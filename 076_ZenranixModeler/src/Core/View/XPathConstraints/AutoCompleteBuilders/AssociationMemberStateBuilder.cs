@@ -52,8 +52,7 @@ namespace Zenranix.Modeler.Core.View.XPathConstraints.AutoCompleteBuilders
             // The other side itself is included along with its specializations, in sorted order.
             foreach (var specialization in otherSide.SortedSpecializationsIncludingSelf())
             {
-                // This cast throws if the grandparent container is not an IFolder.
-                var displayValue = ((IFolder)specialization.Container.Container).Name + "." + specialization.Name;
+                var displayValue = specialization.Container.Container.Name + "." + specialization.Name;
                 items.Add(new AutoCompleteViewModel(displayValue, iconManager.Value.GetIcon(specialization)));
             }
 
