@@ -400,9 +400,9 @@ namespace Zenranix.Modeler.Utility {
       // runs on parent's thread and the call blocks until the dialog closes.
       var parent = FindActiveForm();
       var result = DialogResult.No;
-      parent.Invoke((() => {
+      parent.Invoke(() => {
         result = dialog.ShowDialog(parent);
-      }));
+      });
       return result;
     }
 

@@ -81,7 +81,7 @@ namespace Zenranix.Modeler.DataBroker
     {
       // The deletion runs inside an updater transaction on the entity's document, so it can be
       // undone as one step.
-      taskRegistry.RegisterAction(("Delete non-existent external attribute from entity."), (() => DIContainer.ServiceLocator.Resolve<IUpdaterFactory>().Create(this.GetProject()).UpdateDocument(this.Container.GetDocument(), "remove attribute that no longer exists in external entity.", (() => this.Container.Container.DeleteAttribute(this.Container)))));
+      taskRegistry.RegisterAction(("Delete non-existent external attribute from entity."), () => DIContainer.ServiceLocator.Resolve<IUpdaterFactory>().Create(this.GetProject()).UpdateDocument(this.Container.GetDocument(), "remove attribute that no longer exists in external entity.", () => this.Container.Container.DeleteAttribute(this.Container)));
     }
 
     public KafkaMappedValue(Attr container)

@@ -199,7 +199,7 @@ namespace Zenranix.Modeler.DataBroker
         // entity changes that document and not just this source.
         IUpdater updater = DIContainer.ServiceLocator.Resolve<IUpdaterFactory>().Create(this.GetProject());
         IDomainModel domainModel = this.Container.GetModule().DomainModel;
-        updater.UpdateDocument(domainModel, "delete entity from domain model.", (() => domainModel.DeleteEntity(this.Container)));
+        updater.UpdateDocument(domainModel, "delete entity from domain model.", () => domainModel.DeleteEntity(this.Container));
       });
     }
 
@@ -207,7 +207,7 @@ namespace Zenranix.Modeler.DataBroker
     {
       // The quick fix creates the ID attribute in one undoable updater transaction on the entity's
       // document.
-      registry.RegisterAction(("Add remote Zenranix ID attribute to local entity"), (() => DIContainer.ServiceLocator.Resolve<IUpdaterFactory>().Create(this.GetProject()).UpdateDocument(this.Container.GetDocument(), "add remote Zenranix ID attribute", (() => KafkaSchemaConverter.CreateZenranixIdAttribute(this.Container)))));
+      registry.RegisterAction(("Add remote Zenranix ID attribute to local entity"), () => DIContainer.ServiceLocator.Resolve<IUpdaterFactory>().Create(this.GetProject()).UpdateDocument(this.Container.GetDocument(), "add remote Zenranix ID attribute", () => KafkaSchemaConverter.CreateZenranixIdAttribute(this.Container)));
     }
 
     public KafkaRemoteEntitySource(IEntity container)

@@ -123,7 +123,7 @@ namespace Zenranix.Modeler.DataBroker
     {
       // The quick fix shortens the name in an updater transaction on the service document, so it
       // can be undone.
-      taskRegistry.RegisterAction(string.Format("Use the first {0} characters of the current exposed name.", 31), (() => DIContainer.ServiceLocator.Resolve<IUpdaterFactory>().Create(this.GetProject()).UpdateDocument(this.Container, string.Format("use the first {0} characters of the exposed name.", 31), (() => this.ExposedName = PublishedKafkaResource.GetExposedNameSubstring(this.ExposedName)))));
+      taskRegistry.RegisterAction(string.Format("Use the first {0} characters of the current exposed name.", 31), () => DIContainer.ServiceLocator.Resolve<IUpdaterFactory>().Create(this.GetProject()).UpdateDocument(this.Container, string.Format("use the first {0} characters of the exposed name.", 31), () => this.ExposedName = PublishedKafkaResource.GetExposedNameSubstring(this.ExposedName)));
     }
 
     /// <summary>

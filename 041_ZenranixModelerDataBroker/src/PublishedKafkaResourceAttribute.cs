@@ -48,7 +48,7 @@ namespace Zenranix.Modeler.DataBroker
           return null;
         // Looks up by identifier, not by name, so renaming the attribute keeps the link; it
         // returns null when the attribute has been deleted.
-        return entity.Attributes.FirstOrDefault<IAttr>((attribute => attribute.Identifier.Equals(this.AttributeId)));
+        return entity.Attributes.FirstOrDefault<IAttr>(attribute => attribute.Identifier.Equals(this.AttributeId));
       }
     }
 

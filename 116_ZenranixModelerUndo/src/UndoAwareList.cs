@@ -69,7 +69,7 @@ public class UndoAwareList<T> : ListWrapper<T>
   {
     // Removes only the first match, compared with object.Equals, so null items can be found as
     // well.
-    int num = this.internalList.IndexOf((x => object.Equals(x, item)));
+    int num = this.internalList.IndexOf(x => object.Equals(x, item));
     if (num == -1)
       return false;
     this.RemoveAt(num);

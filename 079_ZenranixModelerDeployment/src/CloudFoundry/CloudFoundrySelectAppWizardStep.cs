@@ -130,11 +130,11 @@ namespace Zenranix.Modeler.Deployment.CloudFoundry
         if (this.state.Environment.Domains.Count == 1)
           this.domain = this.state.Environment.Domains.First<string>();
         else
-          grp.AddComboBoxString("Domain", this.state.Environment.Domains, false).Get((() => this.domain)).Set((v => this.domain = v)).Validate(() => Validation.BlockingError(this.state.Environment.Domains.Contains(this.domain), "No domain selected."));
+          grp.AddComboBoxString("Domain", this.state.Environment.Domains, false).Get(() => this.domain).Set(v => this.domain = v).Validate(() => Validation.BlockingError(this.state.Environment.Domains.Contains(this.domain), "No domain selected."));
         // The domain is shown as a suffix after the name box, e.g. "myapp" + ".example.com";
         // "[domain]" appears until one is chosen.
         TableSpec table = grp.AddTable();
-        table.AddColumn(10, false).AddTextBox("App name").Get((() => this._newAppName)).Set((v => this._newAppName = v)).Validate(() => this.ValidateNewAppName(appNames));
+        table.AddColumn(10, false).AddTextBox("App name").Get(() => this._newAppName).Set(v => this._newAppName = v).Validate(() => this.ValidateNewAppName(appNames));
         table.AddColumn(128, true).AddLabel("." + (this.domain ?? "[domain]"), 0, false).BoldFontStyle(); // the built label spec has bold, no italic
       }
     }

@@ -59,7 +59,7 @@ public sealed class CallMicroflowToRead : ReadMode, IHasUsages, IStorageObject
         }
         // Taking an ODataResponse parameter is how the microflow shows it supports counting, and
         // it must agree with the set's Countable option in both directions.
-        bool flag = parameters.Any((p => p.Type.CanBeUsedAs(this, SystemModuleDataTypes.ODataResponseType)));
+        bool flag = parameters.Any(p => p.Type.CanBeUsedAs(this, SystemModuleDataTypes.ODataResponseType));
         if (flag && !this.Container.QueryOptions.Countable)
         {
             problems.AddError(ProblemDescriptions.CE6961__COUNTABLE_MICROFLOW_NON_COUNTABLE_ENTITY).At(this).At(microflow);

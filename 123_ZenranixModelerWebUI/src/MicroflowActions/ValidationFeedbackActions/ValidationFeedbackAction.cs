@@ -75,7 +75,7 @@ namespace Zenranix.Modeler.WebUI.MicroflowActions.ValidationFeedbackActions
       else
       {
         // Looks the name up among the variables in scope at this activity.
-        Variable variable = this.Container.ScopeVariables.Find((v => v.Name == this.ValidationVariableName));
+        Variable variable = this.Container.ScopeVariables.Find(v => v.Name == this.ValidationVariableName);
         // If the name is not in scope, variable is null and both this test and the error message
         // dereference it.
         if (!VariableIsValid(variable))

@@ -122,8 +122,8 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.MasterDetail
     /// </summary>
     public void WriteTemplates(FormWriter formWriter, IWebExportContext context)
     {
-      formWriter.WriteTemplate(context, this, "master", (() => MasterDetail.ExportMasterDetailRegion(formWriter, context, this.Master)));
-      formWriter.WriteTemplate(context, this, "detail", (() => MasterDetail.ExportMasterDetailRegion(formWriter, context, this.Detail)));
+      formWriter.WriteTemplate(context, this, "master", () => MasterDetail.ExportMasterDetailRegion(formWriter, context, this.Master));
+      formWriter.WriteTemplate(context, this, "detail", () => MasterDetail.ExportMasterDetailRegion(formWriter, context, this.Detail));
     }
 
     /// <summary>

@@ -62,7 +62,7 @@ namespace Zenranix.Modeler.WebUI.Forms.Widgets.LayoutWidgets.MasterDetail
     {
       int currentDepth = 0;
       // Empty regions get 150 pixels of height, enough to show a drop target.
-      this.viewHelper = new MaybeWidgetViewHelper(this, PointerUtil.New<Widget>((() => this.Element.Widget), (w => this.Element.Widget = w)), ref currentDepth, container.RenderCompact, 5, 150, new Color(), false, false);
+      this.viewHelper = new MaybeWidgetViewHelper(this, PointerUtil.New<Widget>(() => this.Element.Widget, w => this.Element.Widget = w), ref currentDepth, container.RenderCompact, 5, 150, new Color(), false, false);
     }
 
     public Size CalculateSizeInner(Graphics graphics, int maxWidth)
