@@ -52,7 +52,7 @@ namespace Zenranix.Modeler.Operations
 			info?.ReportMessage("Saving " + Description.TypeAndName(unit) + "...");
 
 			LoggerUtil.Debug(logger, $"Checking invariants");
-			IList<InvariantViolation> invalidObjects = CheckInvariants(project);
+			IList<InvariantViolation> invalidObjects = CheckInvariants(project).Where(v => (v.Object as IDocumentObject)?.GetDocument() == unit).ToList();
 			if (invalidObjects.Any())
 			{
 				throw new InvariantViolationException($"The document could not be saved because it contains one or more invalid objects.", invalidObjects);

@@ -113,9 +113,9 @@ namespace Zenranix.Modeler.Operations
 
 			if (save)
 			{
-                // Invariants are checked across the whole project, not just this document. Any
-                // violation anywhere blocks the save and throws before anything is written.
-                List<InvariantViolation> invalidObjects = invariantChecker.CheckInvariants(project).ToList();
+                // Only violations of objects in this document block its save, and throw before
+                // anything is written.
+                List<InvariantViolation> invalidObjects = invariantChecker.CheckInvariants(project).Where(v => (v.Object as IDocumentObject)?.GetDocument() == document).ToList();
                 if (invalidObjects.Any())
                 {
                     throw new InvariantViolationException($"Saving {Description.TypeAndName(document)} failed because it contains one or more invalid objects.", invalidObjects);
