@@ -23,7 +23,7 @@ namespace Zenranix.Modeler.Microflows.Expressions
             // Parsed again on every read, so each get returns a new object built from the current
             // text.
             get { return MicroflowExpression.FromString(textEditorControl.Text); }
-            set { textEditorControl.Text = value.ToString(); }
+            set { textEditorControl.Text = value?.ToString() ?? ""; }
         }
 
         public MicroflowExpressionControl(IMicroflowExpressionContext microflowExpressionContext, ExpressionWizardConfig expressionWizardConfig)

@@ -48,13 +48,13 @@ namespace Zenranix.Modeler.Microflows.Expressions
 
             if (value != null)
             {
-                if (!control.Text.Equals(value.ToString())) {
+                if (!value.ToString().Equals(control.Expression?.ToString())) {
                     control.Expression = value;
                 }
             }
             else
             {
-                control.Text = "";
+                control.Expression = null;
             }
         }
 
