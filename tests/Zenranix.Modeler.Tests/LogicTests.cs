@@ -115,6 +115,17 @@ namespace Zenranix.Modeler.Tests
             var problems = new Problems(null);
             readBack.Check(problems);
             Assert.Contains(problems.GetAllProblems(), p => p.ErrorCode == "CE0078");
+            // A create-variable step whose error handling a microflow does not allow (a nanoflow's Abort) is
+            // reported by the check common to all actions (CE6035).
+            var create = new ActionActivity(readBack.ObjectCollection, new Location(500, 100), "Create");
+            UndoManager.Do(readBack, "create", () =>
+            {
+                create.Action = new CreateVariableAction(create) { VariableName = "Count", ErrorHandlingType = ErrorHandlingType.Abort };
+                readBack.ObjectCollection.AddMicroflowObject(create);
+            });
+            problems = new Problems(null);
+            create.Action.Check(problems);
+            Assert.Contains(problems.GetAllProblems(), p => p.ErrorCode == "CE6035");
 
             // A main flow that ends in an error event is reported on every flow into a merge on its way,
             // also above a merge's first reached predecessor: start, split, (merge from the split and from a second

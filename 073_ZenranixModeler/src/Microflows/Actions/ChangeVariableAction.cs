@@ -89,6 +89,7 @@ namespace Zenranix.Modeler.Microflows.Actions
         }
 
         public override void Check(IProblems problems) {
+            base.Check(problems);
             // An empty name gets the required-property error and skips the validity check, which
             // would otherwise look up a variable named "".
             if(ChangeVariableName == "") {

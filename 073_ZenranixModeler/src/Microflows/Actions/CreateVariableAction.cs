@@ -176,6 +176,7 @@ namespace Zenranix.Modeler.Microflows.Actions
 
         public override void Check(IProblems problems)
         {
+            base.Check(problems);
             if (VariableName == DEFAULT_VARIABLE_NAME)
             {
                 problems.AddError(ProblemDescriptions.CE0052__VARIABLE_PROPERTY_REQUIRED__CREATEVARIABLEACTION).At(this);

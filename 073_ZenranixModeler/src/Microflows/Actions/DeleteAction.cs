@@ -108,6 +108,7 @@ namespace Zenranix.Modeler.Microflows.Actions
 
 		public override void Check(IProblems problems)
 		{
+			base.Check(problems);
 			// Each early return stops further checks, so at most one of these three errors is
 			// reported.
 			if (DeleteVariableName == "")

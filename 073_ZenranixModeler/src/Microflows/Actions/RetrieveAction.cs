@@ -143,6 +143,7 @@ namespace Zenranix.Modeler.Microflows.Actions
 
 		public override void Check(IProblems problems)
 		{
+			base.Check(problems);
 		    // Both errors can be reported together, because the source's own check runs even when
 		    // the entity is unknown.
 		    if (RetrieveSource.VariableDataType.IsUnknown)

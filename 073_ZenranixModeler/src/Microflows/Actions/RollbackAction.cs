@@ -158,6 +158,7 @@ namespace Zenranix.Modeler.Microflows.Actions
 
         public override void Check(IProblems problems)
         {
+            base.Check(problems);
             if (this.RollbackVariableName == "")
             {
                 problems.AddError(ProblemDescriptions.CE0029__OBJECT_PROPERTY_REQUIRED).At(this);
