@@ -431,6 +431,11 @@ namespace Zenranix.Modeler.Tests
             var search = System.Threading.Tasks.Task.Run(() => views[0].document.Oql.FindCycle(views[0].view));
             Assert.True(search.Wait(10000));
             Assert.Null(search.Result);
+
+            // A view entity has no ID, also once made non-persistable (its capabilities are then wrapped).
+            var viewA = views[0].view;
+            UndoManager.Do(viewA, "persistable", () => ((NoGeneralization)viewA.GeneralizationBase).PersistableStorage = false);
+            Assert.False(viewA.Capabilities.HasID);
         }
 
         [Fact]

@@ -13,7 +13,7 @@ internal abstract class WrappedEntityCapabilities : IEntityCapabilities
 {
     /// <summary>
     /// Every member a subclass does not override forwards to this set, so a subclass overrides only
-    /// what it refines. HasID is the exception: it answers true whatever the wrapped set says.
+    /// what it refines.
     /// </summary>
     private readonly IEntityCapabilities wrappedCapabilities;
 
@@ -87,7 +87,7 @@ internal abstract class WrappedEntityCapabilities : IEntityCapabilities
     public virtual bool CanAddAssociation(IEntity toEntity) => wrappedCapabilities.CanAddAssociation(toEntity);
 
     /// <see cref="IEntityCapabilities" />
-    public virtual bool HasID => true;
+    public virtual bool HasID => wrappedCapabilities.HasID;
 
     /// <see cref="IEntityCapabilities" />
     public virtual Result CanOwnAssociation(IEntity otherSide) =>
