@@ -54,6 +54,7 @@ namespace Zenranix.Modeler.Core.View.Feedback
         public void ShowFeedbackSurvey()
         {
             if (feedbackSurveyViewModel?.Visible ?? false) { return; } // survey already shown
+            if (!modelerSettingsManager.Settings.ShowFeedbackSurveyPeriodically || marketRestrictions.DPAAnalyticsDisabled) { return; } // surveys switched off or analytics restricted
             feedbackSurveyViewModel = new FeedbackSurveyViewModel(mainWindowManager, surveySettings);
             feedbackSurveyViewModel.Shown += OnFeedbackSurveyViewModelShown;
             feedbackSurveyViewModel.Closed += OnFeedbackSurveyClosed;
