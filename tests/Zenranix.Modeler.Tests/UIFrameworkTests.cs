@@ -258,5 +258,28 @@ namespace Zenranix.Modeler.Tests
                 ThemeManager.Init(themeBefore);
             }
         }
+
+        [Fact]
+        public void AGridCellWrittenTwiceMoreByItsOwnSetterWhileBeingWrittenKeepsTheFirstValue()
+        {
+            var row = new string[1];
+            var column = (Controls.Grids.Columns.TextBoxEtoGridColumn<string[]>)System.Activator.CreateInstance(typeof(Controls.Grids.Columns.TextBoxEtoGridColumn<string[]>),
+                System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance, null,
+                new object[] { null, (LocalizableString)"Name", 100, (System.Func<string[], string>)(r => r[0]) }, null);
+            Controls.Grids.Columns.IEtoGridColumn cell = column;
+            column.Set((r, value) =>
+            {
+                r[0] = value;
+                if (value == "a")
+                {
+                    cell.SetValue(r, "b");
+                    cell.SetValue(r, "c");
+                }
+            });
+
+            cell.SetValue(row, "a");
+
+            Assert.Equal("a", row[0]);
+        }
     }
 }

@@ -110,13 +110,13 @@ namespace Zenranix.Modeler.Controls.Grids.Columns
             // one, so CellValueChanged fires only on real changes.
             _setter = (obj, val) =>
             {
+                if (_isEditing)
+                {
+                    return;
+                }
+
                 try
                 {
-                    if (_isEditing)
-                    {
-                        return;
-                    }
-
                     if (EqualityComparer<TCol>.Default.Equals(getter(obj), val))
                     {
                         return;
