@@ -281,5 +281,19 @@ namespace Zenranix.Modeler.Tests
 
             Assert.Equal("a", row[0]);
         }
+
+        [Fact]
+        public void ALegacyRadioButtonWithOneIconKeepsItWhileHoveredAndAfter()
+        {
+            if (Eto.Forms.Application.Instance == null)
+                new Eto.Forms.Application(Eto.Platform.Instance ?? new Eto.Wpf.Platform()).Attach(null);
+            var icon = new Eto.Drawing.Bitmap(1, 1, Eto.Drawing.PixelFormat.Format32bppRgba);
+            var button = new Controls.RadioButtons.ViewModels.RadioButtonViewModel(icon, (LocalizableString?)"Grid", null, false, null);
+
+            button.OnMouseEnter(null, null);
+            Assert.Same(icon, button.Icon);
+            button.OnMouseLeave(null, null);
+            Assert.Same(icon, button.Icon);
+        }
     }
 }

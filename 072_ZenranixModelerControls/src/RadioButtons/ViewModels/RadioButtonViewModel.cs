@@ -38,6 +38,7 @@ namespace Zenranix.Modeler.Controls.RadioButtons.ViewModels
             : base(icon, label, toolTip, @checked, ToggleButtonHighlightType.Action)
         {
             ButtonKind = RadioButtonKind.Legacy;
+            defaultIcon = selectedIcon = icon;
             Description = description ?? LocalizableString.Empty;
             // Clicking always checks this button before running the action; a click can never
             // uncheck it.
@@ -67,7 +68,7 @@ namespace Zenranix.Modeler.Controls.RadioButtons.ViewModels
         public void OnMouseEnter(object sender, MouseEventArgs e)
         {
             // Hovering always shows the selected icon, and leaving restores the icon for the
-            // checked state. For non-icon buttons both icons are null.
+            // checked state. For text buttons both icons are null; a legacy button's one icon is both.
             Icon = selectedIcon;
         }
 
