@@ -37,13 +37,12 @@ internal class ComboBox : Eto.Forms.ComboBox
             DualBindingMode.OneWay
         );
 
-        // Two-way on Text, but the back conversion always yields null, so typed text never becomes
-        // a real selected value through this binding.
+        // Two-way on Text: typed or picked text becomes the selected value as it is written.
         var textBinding = this.BindDataContext(
             cb => cb.Text,
             (ComboBoxViewModel vm) => vm.SelectedValue,
             localizableString => (string)localizableString,
-            (string _) => default(LocalizableString),
+            (string text) => text.NotI18n(),
             DualBindingMode.TwoWay
         );
 
