@@ -12,6 +12,7 @@ using Zenranix.Modeler.Core;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Microflows.Actions;
+using Zenranix.Modeler.Microflows.Expressions;
 using Zenranix.Modeler.Microflows.Loops;
 using Zenranix.Modeler.ObleVio.MicroflowAssist;
 using Zenranix.Modeler.ObleVio.MicroflowAssist.MarsService.Model;
@@ -206,6 +207,37 @@ namespace Zenranix.Modeler.Tests
             microflow.UndoManager.Undo();
             Assert.Single(microflow.GetAll<LoopedActivity>());
             Assert.Contains(controller.GetRecommendations(app.Project, new SilentProgressInfo()).Problems, r => r.Code == "MXP005");
+        });
+
+        // A change in a loop that commits without events: the fix's one commit of the list after the loop runs no events either.
+        [Fact]
+        public void TheFixOfAChangeInALoopThatCommitsWithoutEventsCommitsTheListWithoutEvents()
+        {
+            var failure = DeploymentTests.RunWithAppSettings(FixAChangeCommittingWithoutEvents, ("ProService", TestApps.ProService));
+            Assert.True(failure == null, failure);
+        }
+
+        private static void FixAChangeCommittingWithoutEvents() => RunApart(() =>
+        {
+            using var app = TestApps.Create("Orders", "Sales");
+            var module = app.Project.GetModules(ModuleTypeFilter.Source).Single();
+            var order = ((DomainModel)module.DomainModel).AddEntity("Order");
+            var code = order.AddAttribute("Code", new StringAttributeType());
+            var microflow = AddLoopOverOrders(module, order, "ChangeOrders", true);
+            var change = microflow.GetAll<ActionActivity>().Select(a => a.Action).OfType<ChangeAction>().Single();
+            UndoManager.Do(microflow, "commit without events", () =>
+            {
+                change.Commit = CommitEnum.YesWithoutEvents;
+                change.Items.Add(new ChangeActionItem(change) { Attribute = code, Value = MicroflowExpression.FromString("'A'") });
+            });
+
+            var controller = app.Container.Resolve<IStaticCodeAnalysisController>();
+            var changeInLoop = controller.GetRecommendations(app.Project, new SilentProgressInfo()).Problems.Single(r => r.Code == "MXP004");
+            controller.FixAsync(changeInLoop.GetFixersThatCanFix().Single(), changeInLoop, app.Container.Resolve<IUpdaterFactory>().Create(app.Project)).Wait();
+
+            Assert.Equal(CommitEnum.No, change.Commit);
+            var listCommit = microflow.GetAll<ActionActivity>().Select(a => a.Action).OfType<CommitAction>().Single(c => c.CommitVariableName == "OrderList");
+            Assert.False(listCommit.WithEvents);
         });
 
         // The performance bot's pane (051) lists what the controller finds, less the best

@@ -86,19 +86,19 @@ namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.Fixers.Microf
 
             // The commit is added before the change stops committing, so a failure placing it
             // leaves the original commit in place.
-            CreateCommitActionAfterLoop(loop.Value);
+            CreateCommitActionAfterLoop(loop.Value, changeAction);
             ReconfigureChangeObjectActivity(changeAction);
 
             return $"- Changed the activity {changeAction.Container.Caption} not to commit. " +
                    "Added a Commit Object outside of the loop, which commits the iterated list";
         }
 
-        private void CreateCommitActionAfterLoop(LoopedActivity loop)
+        private void CreateCommitActionAfterLoop(LoopedActivity loop, ChangeAction changeAction)
         {
             var commitActivity = new ActionActivity(loop.GetMicroflow().ObjectCollection);
             // The new commit saves the loop's list variable, so every changed object is committed
             // once after the loop ends.
-            var commitAction = new CommitAction(commitActivity) {CommitVariableName = loop.ListVariableName};
+            var commitAction = new CommitAction(commitActivity) {CommitVariableName = loop.ListVariableName, WithEvents = changeAction.Commit != CommitEnum.YesWithoutEvents};
             commitActivity.Action = commitAction;
             loop.GetMicroflow().ObjectCollection.AddMicroflowObject(commitActivity);
             // Shifts the new activity right by the loop's right edge plus half its width plus a

@@ -83,18 +83,18 @@ namespace Zenranix.Modeler.ObleVio.BestPracticeBot.BestPractices.Fixers.Performa
         {
             // The commit is inserted after the loop before the change stops committing; if placing
             // it throws, the change keeps its commit.
-            CreateCommitActionAfterLoop(MicroflowFixerUtils.GetLoop(changeAction.Container));
+            CreateCommitActionAfterLoop(MicroflowFixerUtils.GetLoop(changeAction.Container), changeAction);
             ReconfigureChangeObjectActivity(changeAction);
             return $"The Change Object activity '{changeAction.Container.Caption}' does not do a commit anymore and the Commit activity is placed outside the loop.";
         }
 
-        private void CreateCommitActionAfterLoop(LoopedActivity loop)
+        private void CreateCommitActionAfterLoop(LoopedActivity loop, ChangeAction changeAction)
         {
             var iterableList = (IterableList) loop.LoopSource;
             var commitActivity = new ActionActivity(loop.GetMicroflow().ObjectCollection);
             // Commits the whole list the loop iterates, replacing the per-item commits with one
             // batch.
-            var commitAction = new CommitAction(commitActivity) {CommitVariableName = iterableList.ListVariableName};
+            var commitAction = new CommitAction(commitActivity) {CommitVariableName = iterableList.ListVariableName, WithEvents = changeAction.Commit != CommitEnum.YesWithoutEvents};
             commitActivity.Action = commitAction;
             loop.GetMicroflow().ObjectCollection.AddMicroflowObject(commitActivity);
             // Provisional position beside the loop; replaced below when an outgoing flow exists.

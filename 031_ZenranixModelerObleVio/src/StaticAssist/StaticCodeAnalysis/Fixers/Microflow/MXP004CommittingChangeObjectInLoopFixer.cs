@@ -81,17 +81,17 @@ namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.Fixers.Microf
         {
             // The commit is created before the change is reconfigured, so the list commit exists
             // in the microflow by the time the per-item commit is turned off.
-            CreateCommitActionAfterLoop(MicroflowFixerUtils.GetLoop(changeAction.Container));
+            CreateCommitActionAfterLoop(MicroflowFixerUtils.GetLoop(changeAction.Container), changeAction);
             ReconfigureChangeObjectActivity(changeAction);
             return recommendation.Code + ": The Change Object activity '" + changeAction.Container.Caption + "' does not do a commit anymore and the Commit activity is placed outside the loop.";
         }
 
-        private void CreateCommitActionAfterLoop(LoopedActivity loop)
+        private void CreateCommitActionAfterLoop(LoopedActivity loop, ChangeAction changeAction)
         {
             var loopSource = (IterableList)loop.LoopSource;
             var commitActionContainer = new ActionActivity(loop.GetMicroflow().ObjectCollection);
             // Commits the list variable the loop iterates over, not the per-iteration variable.
-            var commitAction = new CommitAction(commitActionContainer) { CommitVariableName = loopSource.ListVariableName };
+            var commitAction = new CommitAction(commitActionContainer) { CommitVariableName = loopSource.ListVariableName, WithEvents = changeAction.Commit != CommitEnum.YesWithoutEvents };
             commitActionContainer.Action = commitAction;
             loop.GetMicroflow().ObjectCollection.AddMicroflowObject(commitActionContainer);
 
