@@ -15,7 +15,10 @@ using Zenranix.Modeler.Microflows.Actions;
 using Zenranix.Modeler.Microflows.Expressions;
 using Zenranix.Modeler.Microflows.Loops;
 using Zenranix.Modeler.ObleVio.MicroflowAssist;
+using Zenranix.Modeler.ObleVio.MicroflowAssist.ActionRecommendations;
 using Zenranix.Modeler.ObleVio.MicroflowAssist.MarsService.Model;
+using Zenranix.Modeler.ObleVio.MicroflowAssist.MarsService.Model.Actions;
+using Zenranix.Modeler.ObleVio.MicroflowAssist.View;
 using Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.Interfaces;
 using Zenranix.Modeler.Operations;
 using Zenranix.Modeler.ObleVio.PerformanceBot.Serialization.Configuration;
@@ -25,6 +28,7 @@ using Zenranix.Modeler.ObleVio.BestPracticeBot.Interfaces;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.Undo;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.UserManagement;
 using Zenranix.Modeler.Utility.Progress;
 using Zenranix.Modeler.ObleVio.MLKit;
@@ -239,6 +243,26 @@ namespace Zenranix.Modeler.Tests
             var listCommit = microflow.GetAll<ActionActivity>().Select(a => a.Action).OfType<CommitAction>().Single(c => c.CommitVariableName == "OrderList");
             Assert.False(listCommit.WithEvents);
         });
+
+        // A change-list or list-operation step the assist offers, applied at a suggestion point, inserts that step.
+        [Fact]
+        public void AnAppliedChangeListOrListOperationSuggestionInsertsTheOfferedKind()
+        {
+            using var app = TestApps.Create("Orders", "Sales");
+            var module = app.Project.GetModules(ModuleTypeFilter.Source).Single();
+            var order = ((DomainModel)module.DomainModel).AddEntity("Order");
+            var microflow = AddLoopOverOrders(module, order, "CommitOrders", false);
+            var finder = app.Container.Resolve<IObleVioSuggestionPointFinderFactory>().Create(microflow);
+
+            new ChangeListActionRecommendation(new ChangeListActionModel(ChangeFunctionType.Clear, MxType.PEList, MarsErrorHandlingType.Rollback), Option.Some("OrderList"))
+                .Apply(new SuggestionPointView<ISuggestionPoint>(finder.GetSuggestionPoints().First(), new Location(500, 300)));
+            new ListOperationActionRecommendation(new ListOperationActionModel(MxType.PEList, MarsErrorHandlingType.Rollback, ListOperationType.Head), Option.Some("OrderList"))
+                .Apply(new SuggestionPointView<ISuggestionPoint>(finder.GetSuggestionPoints().First(), new Location(500, 400)));
+
+            var actions = microflow.GetAll<ActionActivity>().Select(a => a.Action).ToList();
+            Assert.Equal(ChangeListActionOperation.Clear, actions.OfType<ChangeListAction>().Single().Type);
+            Assert.IsType<Head>(actions.OfType<ListOperationAction>().Single().Operation);
+        }
 
         // The performance bot's pane (051) lists what the controller finds, less the best
         // practices its configuration (102) turns off.

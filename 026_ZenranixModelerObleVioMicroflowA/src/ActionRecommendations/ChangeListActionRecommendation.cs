@@ -54,5 +54,11 @@ namespace Zenranix.Modeler.ObleVio.MicroflowAssist.ActionRecommendations
         {
             return FoldedChangeListActionRecommendation.Create(this);
         }
+
+        protected override void ConfigureAction(ChangeListAction action)
+        {
+            base.ConfigureAction(action);
+            action.Type = model.ChangeFunction.GetChangeListOperation();
+        }
     }
 }

@@ -72,6 +72,12 @@ namespace Zenranix.Modeler.ObleVio.MicroflowAssist.ActionRecommendations
             return FoldedListOperationActionRecommendation.Create(this);
         }
 
+        protected override void ConfigureAction(ListOperationAction action)
+        {
+            base.ConfigureAction(action);
+            action.Operation = GetListOperation(model.Operation, action);
+        }
+
         /// <summary>
         /// Maps each operation type to its operation object with the action as owner; an unlisted
         /// type throws.
