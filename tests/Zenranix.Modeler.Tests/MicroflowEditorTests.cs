@@ -234,6 +234,39 @@ namespace Zenranix.Modeler.Tests
             }
         }
 
+        // A drag over the canvas freezes the assist's hover; one that leaves the canvas (or is cancelled) without a drop ends that.
+        [Fact]
+        public void ADragThatLeavesTheCanvasWithoutADropLetsTheAssistFollowTheMouseAgain()
+        {
+            var failure = DeploymentTests.RunWithAppSettings(LeaveADrag, ("ProService", TestApps.ProService));
+            Assert.True(failure == null, failure);
+        }
+
+        private static void LeaveADrag()
+        {
+            try
+            {
+                using var app = TestApps.Create("Flows", "Sales");
+                var module = app.Project.GetModules(ModuleTypeFilter.Source).Single();
+                var editor = OpenEditor(app, Add(module, new Microflow(module, "ProcessOrder")));
+                var canvas = (AutoCanvas)Get(editor, "Canvas");
+                var assist = Get(Get(editor, "zenranixAssistView"), "view");
+                Assert.Equal("ZenranixAssistView", assist.GetType().Name);
+
+                var pixel = Pixel(canvas, new Point(400, 400));
+                var drag = new DragEventArgs(new DataObject(DataFormats.UnicodeText, "text"), 0, pixel.X, pixel.Y, DragDropEffects.All, DragDropEffects.None);
+                canvas.ViewPort.GetType().GetMethod("OnDragOver", Members).Invoke(canvas.ViewPort, new object[] { drag });
+                Assert.True((bool)Get(assist, "isDragging"));
+                canvas.ViewPort.GetType().GetMethod("OnDragLeave", Members).Invoke(canvas.ViewPort, new object[] { EventArgs.Empty });
+
+                Assert.False((bool)Get(assist, "isDragging"));
+            }
+            catch (Exception e)
+            {
+                AppDomain.CurrentDomain.SetData("failure", e.ToString());
+            }
+        }
+
         // With the database connector (058) and the data importer (062) loaded into the app by the IDE's own
         // loader, the editor's toolbox offers their activities; the import activity dragged onto the canvas has its extension's
         // caption, and editing it shows the extension's view in the IDE's dialog, whose web view has the extension's

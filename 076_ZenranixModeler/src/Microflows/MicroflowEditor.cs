@@ -460,6 +460,7 @@ namespace Zenranix.Modeler.Microflows
 		private void canvas_DragLeave(object sender, EventArgs e)
 		{
 			microflowEditorDragDropHandler.OnLeave();
+			zenranixAssistView.OnDragDrop();
 		}
 
 		private void UpdateCanvasDimensions(bool retainViewPort)
