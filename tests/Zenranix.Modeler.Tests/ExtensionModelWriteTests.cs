@@ -368,6 +368,44 @@ namespace Zenranix.Modeler.Tests
 
         }
 
+        // An entity attribute set to a contract's enumeration type (its values, no document yet) gets the enumeration
+        // made in the entity's module.
+        [Fact]
+        public void AnEntityAttributeSetToAContractsEnumerationGetsTheEnumerationMadeInItsModule()
+        {
+            using var app = TestApps.Create(TestApps.Core, "Events", "Sales");
+            var assembly = LoadExtension(app, "053_ZenranixBusinessEvents", "Zenranix.BusinessEvents.dll")[0].GetType().Assembly;
+            var model = new ExtensionModel(app.Project);
+            var sales = model.Root.GetModules().Single(m => m.Name == "Sales");
+            var attribute = model.Create<StudioPro.ExtensionsAPI.Model.DomainModels.IAttribute>();
+            using (var transaction = model.StartTransaction("entity"))
+            {
+                var order = model.Create<StudioPro.ExtensionsAPI.Model.DomainModels.IEntity>();
+                order.Name = "Order";
+                sales.DomainModel.AddEntity(order);
+                attribute.Name = "Status";
+                attribute.Type = model.Create<StudioPro.ExtensionsAPI.Model.DomainModels.IStringAttributeType>();
+                order.AddAttribute(attribute);
+                transaction.Commit();
+            }
+            const string parsing = "Zenranix.BusinessEvents.ZenranixBuildExtension.ContractParsing.";
+            var property = Activator.CreateInstance(assembly.GetType(parsing + "PropertyModel"), "string", null);
+            property.GetType().GetProperty("Enum").SetValue(property, new List<string> { "Open", "Paid" });
+            var contractType = assembly.GetType(parsing + "AttributeParsing").GetMethod("CreateAttributeTypeModel", new[] { property.GetType() }).Invoke(null, new[] { property });
+            var definition = Activator.CreateInstance(assembly.GetType(parsing + "AttributeDefinitionModel"), attribute);
+
+            using (var transaction = model.StartTransaction("type"))
+            {
+                definition.GetType().GetMethod("SetType", new[] { typeof(StudioPro.ExtensionsAPI.Model.IModel), assembly.GetType(parsing + "AttributeTypeModels.AttributeTypeModel") })
+                    .Invoke(definition, new[] { model, contractType });
+                transaction.Commit();
+            }
+
+            var enumeration = ((StudioPro.ExtensionsAPI.Model.DomainModels.IEnumerationAttributeType)attribute.Type).Enumeration;
+            Assert.Equal("Sales.StatusEnum", enumeration.FullName);
+            Assert.Equal(new[] { "Open", "Paid" }, enumeration.Resolve().GetValues().Select(v => v.Name));
+        }
+
         // A name set through the API renames as the IDE does, so a rollback takes it back, and a commit leaves
         // one undo step that also takes back the usages it updated (here a specialization in another module).
         [Fact]

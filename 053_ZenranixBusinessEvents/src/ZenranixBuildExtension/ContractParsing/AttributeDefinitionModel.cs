@@ -24,9 +24,12 @@ public class AttributeDefinitionModel
 
     public void SetType(IModel model, AttributeTypeModel newType)
     {
-        // Module is null here, so an enumeration type that still has to create its enumeration
-        // document cannot be built through this overload.
-        SetType(model, newType.CreateAttributeType(model, null, this));
+        // An enumeration type that still has to create its enumeration document adds it to the
+        // module that holds the linked element.
+        IStructure? container = (IStructure?)originalEntityAttribute ?? originalDefinition;
+        while (container is not null and not IModule)
+            container = container.Container;
+        SetType(model, newType.CreateAttributeType(model, container as IModule, this));
     }
 
     public void SetType(IModel model, IAttributeType newAttributeType)
