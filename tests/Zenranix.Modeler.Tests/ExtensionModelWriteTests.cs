@@ -406,6 +406,36 @@ namespace Zenranix.Modeler.Tests
             Assert.Equal(new[] { "Open", "Paid" }, enumeration.Resolve().GetValues().Select(v => v.Name));
         }
 
+        // Deleting an attribute in the service editor shows the event as it is then in the attribute grid, as adding and editing do.
+        [Fact]
+        public void AnAttributeDeletedInTheServiceEditorLeavesItsGrid()
+        {
+            using var app = TestApps.Create(TestApps.Core, "Events", "Sales", "BusinessEvents");
+            var (model, apiService, controller) = CreateABusinessEventService(app);
+            var addEvent = controller("EventDefinitionControllerAdd");
+            addEvent.GetType().GetMethod("FinishEventDefinition").Invoke(addEvent, new object[] { new Eto.Forms.Dialog(), false, false });
+            var message = ((StudioPro.ExtensionsAPI.Model.BusinessEvents.IBusinessEventService)apiService).Definition.GetChannels().Single().GetMessages().Single();
+            using (var transaction = model.StartTransaction("attribute"))
+            {
+                var attribute = model.Create<StudioPro.ExtensionsAPI.Model.BusinessEvents.IMessageAttribute>();
+                attribute.AttributeName = "Amount";
+                attribute.AttributeType = model.Create<StudioPro.ExtensionsAPI.Model.DomainModels.IDecimalAttributeType>();
+                message.AddAttribute(attribute);
+                transaction.Commit();
+            }
+            var editor = controller("ServiceDocumentOwnerController");
+            var shownEvent = ((System.Collections.IEnumerable)editor.GetType().GetProperty("EventsForPublish").GetValue(editor)).Cast<object>().Single();
+            object Attributes(object shown) => shown.GetType().GetProperty("AttributeList").GetValue(shown);
+            var grid = new List<object>();
+            Action<object> refresh = grid.Add;
+            var delete = editor.GetType().GetMethod("DeleteAttributeDefinition");
+
+            delete.Invoke(editor, new[] { null, ((System.Collections.IList)Attributes(shownEvent))[0], Delegate.CreateDelegate(delete.GetParameters()[2].ParameterType, grid, refresh.Method), shownEvent });
+
+            Assert.Empty(message.GetAttributes());
+            Assert.Empty((System.Collections.IList)Attributes(Assert.Single(grid)));
+        }
+
         // A name set through the API renames as the IDE does, so a rollback takes it back, and a commit leaves
         // one undo step that also takes back the usages it updated (here a specialization in another module).
         [Fact]

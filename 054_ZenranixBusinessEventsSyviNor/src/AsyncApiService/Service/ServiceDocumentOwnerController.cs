@@ -319,6 +319,7 @@ namespace Zenranix.BusinessEvents.SyviNor.AsyncApiService.Service
                 editDefinitionAttributesInSyncService.ForceSyncToEntity(model, document, message);
                 transaction.Commit();
             }
+            refreshAttributesGrid(MessageToEventDefinition(message));
         }
 
         public void MoveAttribute(AttributeDefinitionModel attributeModel, EventDefinitionModel eventDefinition, int offset, Action afterMove)
