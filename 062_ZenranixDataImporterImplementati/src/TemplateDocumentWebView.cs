@@ -100,45 +100,53 @@ namespace Zenranix.DataImporter.Implementations
         // When it was return as void SYS.ERROR BLANK page appearing really heavy with Async & await conflict.
         private async void WebView_MessageReceived(object? sender, MessageReceivedEventArgs e)
         {
-            var node = e.Data;
-
-            if (node == null)
+            try
             {
-                return;
-            }
+                var node = e.Data;
 
-            // Enums in the message are read as strings, because the converter in options is used
-            // here.
-            var dtoRequest = JsonSerializer.Deserialize<PostMessageCommandRequest>(node, options);
-
-            var command = dtoRequest.Command;
-
-            var postMessageCommandExecutor = command.Executor;
-
-            if (postMessageCommandExecutor == null)
-            {
-                return;
-            }
-
-            // Only OpenUrl runs asynchronously; every other command runs synchronously on the
-            // handler thread.
-            if (command.Code != CommandCode.OpenUrl)
-            {
-                var executorResult = postMessageCommandExecutor.Execute(DataImporterDocument, this);
-                if (executorResult != null)
+                if (node == null)
                 {
-                    // The reply reuses the incoming message name so the page can match it to its
-                    // request.
-                    webView.PostMessage(e.Message, executorResult);
+                    return;
+                }
+
+                // Enums in the message are read as strings, because the converter in options is used
+                // here.
+                var dtoRequest = JsonSerializer.Deserialize<PostMessageCommandRequest>(node, options);
+
+                var command = dtoRequest.Command;
+
+                var postMessageCommandExecutor = command.Executor;
+
+                if (postMessageCommandExecutor == null)
+                {
+                    return;
+                }
+
+                // Only OpenUrl runs asynchronously; every other command runs synchronously on the
+                // handler thread.
+                if (command.Code != CommandCode.OpenUrl)
+                {
+                    var executorResult = postMessageCommandExecutor.Execute(DataImporterDocument, this);
+                    if (executorResult != null)
+                    {
+                        // The reply reuses the incoming message name so the page can match it to its
+                        // request.
+                        webView.PostMessage(e.Message, executorResult);
+                    }
+                }
+                else
+                {
+                    var executorResult = await postMessageCommandExecutor.ExecuteAsync(DataImporterDocument, this);
+                    if (executorResult != null)
+                    {
+                        webView.PostMessage(e.Message, executorResult);
+                    }
                 }
             }
-            else
+            catch (Exception ex)
             {
-                var executorResult = await postMessageCommandExecutor.ExecuteAsync(DataImporterDocument, this);
-                if (executorResult != null)
-                {
-                    webView.PostMessage(e.Message, executorResult);
-                }
+                // The handler is async void, so an exception leaving it would go unobserved.
+                StudioProServices.LogService.Error("Error while handling a message from the web page", ex, nameof(WebView_MessageReceived));
             }
         }
     }

@@ -516,5 +516,44 @@ namespace Zenranix.Modeler.Tests
             Assert.Null(template.Contents);
             Assert.Throws<InvalidOperationException>(() => new ExtensionModel(app.Project).Root.GetModules().Single(m => m.Name == "Sales").Name = "Renamed");
         }
+
+        // A message the data importer's editor cannot read (a command it does not know) is reported; it does not leave the
+        // editor's handler, where nothing would observe it (what leaves it goes to the context the message came on).
+        [Fact]
+        public void AMessageTheDataImportersEditorCannotReadDoesNotLeaveItsHandler()
+        {
+            var (app, _, _, page) = OpenDataImporterDocument();
+            using var _ = app;
+            var context = new ThrowsRecordingContext();
+            var previous = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(context);
+            try
+            {
+                page.Send("NoSuchCommand", "{}");
+            }
+            finally
+            {
+                SynchronizationContext.SetSynchronizationContext(previous);
+            }
+
+            Assert.Empty(context.Thrown);
+        }
+
+        private class ThrowsRecordingContext : SynchronizationContext
+        {
+            public readonly List<Exception> Thrown = new List<Exception>();
+
+            public override void Post(SendOrPostCallback callback, object state)
+            {
+                try
+                {
+                    callback(state);
+                }
+                catch (Exception e)
+                {
+                    Thrown.Add(e);
+                }
+            }
+        }
     }
 }

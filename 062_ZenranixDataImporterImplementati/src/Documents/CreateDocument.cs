@@ -82,22 +82,30 @@ namespace Zenranix.DataImporter.Implementations.Documents
 
         private async void WebView_MessageReceived(object sender, MessageReceivedEventArgs e)
         {
-            if (e.Data == null)
+            try
             {
-                return;
-            }
+                if (e.Data == null)
+                {
+                    return;
+                }
 
-            var command = JsonSerializer.Deserialize<PostMessageCommandRequest>(e.Data, options)?.Command;
-            var executor = command?.Executor;
-            if (executor == null)
-            {
-                return;
-            }
+                var command = JsonSerializer.Deserialize<PostMessageCommandRequest>(e.Data, options)?.Command;
+                var executor = command?.Executor;
+                if (executor == null)
+                {
+                    return;
+                }
 
-            var result = await executor.ExecuteAsync(model, this, folderBase);
-            if (result != null)
+                var result = await executor.ExecuteAsync(model, this, folderBase);
+                if (result != null)
+                {
+                    webView?.PostMessage(e.Message, result);
+                }
+            }
+            catch (Exception ex)
             {
-                webView?.PostMessage(e.Message, result);
+                // The handler is async void, so an exception leaving it would go unobserved.
+                StudioProServices.LogService.Error("Error while handling a message from the web page", ex, nameof(WebView_MessageReceived));
             }
         }
     }

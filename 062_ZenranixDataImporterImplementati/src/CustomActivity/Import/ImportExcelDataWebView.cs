@@ -119,33 +119,41 @@ namespace Zenranix.DataImporter.Implementations.CustomActivity.Import
         /// </summary>
         private async void WebView_MessageReceived(object sender, MessageReceivedEventArgs e)
         {
-            if (e.Data == null)
+            try
             {
-                return;
+                if (e.Data == null)
+                {
+                    return;
+                }
+                PostMessageCommand postMessage = JsonSerializer.Deserialize<PostMessageCommandRequest>(e.Data, options)?.Command;
+                if (postMessage?.Executor != null)
+                {
+                    var executor = postMessage.Executor;
+
+                    string result;
+
+                    // Picking a template or opening a URL can wait on the user, so these run
+                    // asynchronously; all other commands run synchronously.
+                    if (postMessage.Code is CommandCode.TemplateSelector or CommandCode.OpenUrl)
+                    {
+                        result = await executor.ExecuteAsync(importExcelDataAction, this);
+                    }
+                    else
+                    {
+                        result = executor.Execute(importExcelDataAction, this);
+                    }
+                    // A null result means nothing is sent back, and the page gets no reply to that
+                    // message.
+                    if (result != null)
+                    {
+                        webView?.PostMessage(e.Message, result);
+                    }
+                }
             }
-            PostMessageCommand postMessage = JsonSerializer.Deserialize<PostMessageCommandRequest>(e.Data, options)?.Command;
-            if (postMessage?.Executor != null)
+            catch (Exception ex)
             {
-                var executor = postMessage.Executor;
-
-                string result;
-
-                // Picking a template or opening a URL can wait on the user, so these run
-                // asynchronously; all other commands run synchronously.
-                if (postMessage.Code is CommandCode.TemplateSelector or CommandCode.OpenUrl)
-                {
-                    result = await executor.ExecuteAsync(importExcelDataAction, this);
-                }
-                else
-                {
-                    result = executor.Execute(importExcelDataAction, this);
-                }
-                // A null result means nothing is sent back, and the page gets no reply to that
-                // message.
-                if (result != null)
-                {
-                    webView?.PostMessage(e.Message, result);
-                }
+                // The handler is async void, so an exception leaving it would go unobserved.
+                StudioProServices.LogService.Error("Error while handling a message from the web page", ex, nameof(WebView_MessageReceived));
             }
         }
     }
