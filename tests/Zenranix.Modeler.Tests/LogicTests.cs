@@ -231,6 +231,27 @@ namespace Zenranix.Modeler.Tests
             Assert.IsType<MicroflowCompletionCriteria>(((MultiUserTaskActivity)activities[1]).CompletionCriteria);
         }
 
+        // The documents the web editors' SDK loads with a workflow (008's WorkflowDependencyCollector) include a
+        // microflow that a task calls, also one not exposed as a workflow action (no icon).
+        [Fact]
+        public void AWorkflowsSdkDependenciesIncludeTheMicroflowItCallsThoughItHasNoActionIcon()
+        {
+            using var app = TestApps.Create("Orders", "Sales");
+            var module = Module(app.Project);
+            var microflow = AddMicroflow(module, "ApproveOrder", save: true);
+            var workflow = new Workflow(module, "Approval") { Title = "Approval" };
+            UndoManager.Do(workflow, "build", () =>
+            {
+                var call = new CallMicroflowTask(workflow.Flow) { Name = "callMicroflow1", Caption = "Approve" };
+                call.MicroflowId = microflow.Identifier;
+                workflow.Flow.Activities.Add(call);
+            });
+            module.AddDocument(workflow, true, info: new SilentProgressInfo());
+
+            var dependencies = new Workflows.View.Sdk.WorkflowDependencyCollector().GetDependencies(workflow);
+            Assert.Contains(((IStorageUnit)microflow, true), dependencies);
+        }
+
         // Renaming a microflow parameter also renames it in a REST call's timeout and proxy expressions.
         [Fact]
         public void RenamingAParameterRenamesItInARestCallsTimeOutAndProxyExpressions()

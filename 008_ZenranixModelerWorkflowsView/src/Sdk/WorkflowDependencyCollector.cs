@@ -16,12 +16,11 @@ namespace Zenranix.Modeler.Workflows.View.Sdk
             // whose target is missing or of another type.
             foreach (var microflow in unit.GetAllStorageObjects<CallMicroflowTask>().SelectNotNull(t => t.Microflow as Zenranix.Modeler.Microflows.Microflow).Where(m => m != null))
             {
-                var icon = microflow.WorkflowActionInfo.IconId?.ParentId.Resolve(unit);
-                // A microflow is recorded only when its workflow action icon resolves, and then it
-                // is recorded together with that icon.
+                var icon = microflow.WorkflowActionInfo?.IconId?.ParentId.Resolve(unit);
+                // A microflow is always recorded; its workflow action icon only when it resolves.
+                AddDependency(microflow, true);
                 if (icon != null)
                 {
-                    AddDependency(microflow, true);
                     AddDependency(icon, true);
                 }
             }
