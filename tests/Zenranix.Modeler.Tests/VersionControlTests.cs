@@ -572,5 +572,33 @@ namespace Zenranix.Modeler.Tests
             app.ProjectManager.Project = null;
             Assert.Equal(new[] { "Customer", "Order" }, DomainModel(TestApps.Open(app.Container, filePath)).Entities.Select(e => e.Name).OrderBy(n => n));
         }
+
+        // In the diff window's property grid (PropertyGridFormPart) a row of a deleted object has the three cells of the
+        // header: property name, original value, new value.
+        [Fact]
+        public void ADeletedObjectsUnchangedPropertyRowShowsItsNameInTheFirstOfThreeCells()
+        {
+            try
+            {
+                StartSettingsTests.InitStyles();
+            }
+            catch (InvalidOperationException)
+            {
+                // the theme colours were registered already
+            }
+            Eto.Platform.Instance.Add<Eto.Forms.Expander.IHandler>(() => new PlainExpander());
+            var node = new Controls.Tree.Node<IObjectDescriptor>(new DeletedObjectDescriptor(null), "Order", null);
+            var part = new PropertyGridFormPart("General", new IPropertyDescriptor[] { new UnchangedPropertyDescriptor("General", "Name", "Order") }, node, false);
+
+            var row = (Eto.Forms.StackLayout)((Eto.Forms.StackLayout)((Eto.Forms.Expander)part.Content).Content).Items.Single().Control;
+            Assert.Equal(new[] { "Name", "Order", "" }, row.Items.Select(cell => ((Eto.Forms.Label)((Eto.Forms.Panel)cell.Control).Content).Text));
+        }
+
+        // The stand-in platform's plain panel as an expander's handler (the stand-in's own is a WPF one).
+        private sealed class PlainExpander : Eto.Wpf.Forms.PlainPanelHandler, Eto.Forms.Expander.IHandler
+        {
+            public bool Expanded { get; set; }
+            public Eto.Forms.Control Header { get; set; }
+        }
     }
 }

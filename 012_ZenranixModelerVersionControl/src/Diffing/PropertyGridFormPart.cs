@@ -46,15 +46,17 @@ namespace Zenranix.Modeler.VersionControl.Diffing
 
                 switch (selectedNode.Object)
                 {
-                    // For a deleted or added object, unchanged properties are drawn as two cells
-                    // only, with no name cell, and never set anyChanges, so such a group stays
-                    // hidden when filtering.
+                    // For a deleted or added object, unchanged properties are drawn as the name,
+                    // the value on its own side and an empty cell, and never set anyChanges, so
+                    // such a group stays hidden when filtering.
                     case DeletedObjectDescriptor _ when item is UnchangedPropertyDescriptor unchangedItem:
+                        AddPropertyGridItem(propertyGridItem, unchangedItem.Name, Colors.Transparent);
                         AddPropertyGridItem(propertyGridItem, unchangedItem.Value, deletedItemBackgroundColor);
                         AddPropertyGridItem(propertyGridItem, string.Empty, Colors.Transparent);
                         break;
 
                     case AddedObjectDescriptor _ when item is UnchangedPropertyDescriptor unchangedItem:
+                        AddPropertyGridItem(propertyGridItem, unchangedItem.Name, Colors.Transparent);
                         AddPropertyGridItem(propertyGridItem, string.Empty, Colors.Transparent);
                         AddPropertyGridItem(propertyGridItem, unchangedItem.Value, addedItemBackgroundColor);
                         break;
