@@ -23,6 +23,26 @@ namespace Zenranix.Modeler.Tests
     /// </summary>
     public class PropertiesAndFormsTests
     {
+        // An association's full dialog (015's AssociationForm) builds for a cross-module association whose child entity
+        // is gone, with the delete rules of its parent side.
+        [Fact]
+        public void AnAssociationsDialogBuildsForACrossModuleAssociationWhoseChildEntityIsGone()
+        {
+            using var app = TestApps.Create("Shop", "Sales", "Stock");
+            var sales = (DomainModels.DomainModel)app.Project.GetModules(ModuleTypeFilter.Source).Single(m => m.Name == "Sales").DomainModel;
+            var customer = sales.AddEntity("Customer");
+            // Its child Stock.Item is not there.
+            var association = new DomainModels.CrossAssociation(sales, "Customer_Item", System.Guid.NewGuid(), DomainModels.AssociationType.Reference, DomainModels.AssociationOwner.Default,
+                new DomainModels.AssociationDeleteBehavior(null, DomainModels.DeletingBehavior.DeleteMeButKeepReferences, DomainModels.DeletingBehavior.DeleteMeButKeepReferences),
+                customer, "", null, ExportLevel.Hidden, DomainModels.EntityIdentifier.FromString("Stock.Item"));
+            sales.AddCrossAssociation(association);
+            Assert.Null(association.ChildEntity);
+
+            UIFramework.IGroup root = new UIFramework.GroupBoxSpec("Association");
+            new Core.View.DomainModels.AssociationForm(association, false).CollectControls(root, null);
+            Assert.Contains(root.Elements.OfType<UIFramework.GroupBoxSpec>(), box => box.Caption.OriginalValue == "On delete of 'Customer' object");
+        }
+
         [Fact]
         public void TheIntegrationViewPluginRegistersTheConsumedWebServicesPropertiesView()
         {

@@ -301,7 +301,7 @@ namespace Zenranix.Modeler.Core.View.DomainModels
 			};
 			// Cascading is offered only when the opposite side can itself be deleted; otherwise
 			// just keep and refuse-if-referenced are listed.
-			if (isChild ? base.Element.Parent.Capabilities.CanBeDeleted.Successful : base.Element.ChildEntity.Capabilities?.CanBeDeleted.Successful == true)
+			if (isChild ? base.Element.Parent.Capabilities.CanBeDeleted.Successful : base.Element.ChildEntity?.Capabilities?.CanBeDeleted.Successful == true)
 			{
 				source.Add(deleteBothLabel, DeletingBehavior.DeleteMeAndReferences);
 			}
