@@ -252,6 +252,16 @@ namespace Zenranix.Modeler.Tests
             Assert.Contains(core.DropDownItems.Cast<System.Windows.Forms.ToolStripItem>(), i => i.Text == "Manipulate Feature Flags…");
         }
 
+        // A menu item that is enabled while an app is open (015's ProjectEnabledMenuItemViewModel, e.g. the View menu's Next
+        // Error) is enabled when it is made while an app is open already.
+        [Fact]
+        public void AProjectEnabledMenuItemMadeWhileAnAppIsOpenIsEnabled()
+        {
+            using var app = TestApps.Create("Shop");
+            var item = new Core.View.Menus.ProjectEnabledMenuItemViewModel(app.ProjectManager, Controls.Menus.TopLevelMenu.View, 17, "Next Error", () => { });
+            Assert.True(item.IsEnabled);
+        }
+
         private static System.Collections.Generic.IEnumerable<System.Windows.Forms.Control> Descendants(System.Windows.Forms.Control control) =>
             control.Controls.Cast<System.Windows.Forms.Control>().SelectMany(child => new[] { child }.Concat(Descendants(child)));
 

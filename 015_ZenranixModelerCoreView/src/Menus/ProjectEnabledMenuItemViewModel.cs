@@ -5,7 +5,7 @@ using Zenranix.Modeler.Controls.Menus;
 namespace Zenranix.Modeler.Core.View.Menus
 {
     /// <summary>
-    /// A menu item that starts disabled and enables only while a project is open.
+    /// A menu item that is enabled only while a project is open.
     /// </summary>
     public class ProjectEnabledMenuItemViewModel : MenuItemViewModel
     {
@@ -52,12 +52,12 @@ namespace Zenranix.Modeler.Core.View.Menus
         }
 
         /// <summary>
-        /// Only open and close events change the state. An item created while a project is already
-        /// open stays disabled until the next open event. The handlers are never unsubscribed, so
-        /// the project manager keeps this item alive.
+        /// The state starts from whether a project is open; then open and close events change it.
+        /// The handlers are never unsubscribed, so the project manager keeps this item alive.
         /// </summary>
         private void OverwriteEnabledState(IProjectManager projectManager)
         {
+            IsEnabled = projectManager.Project != null;
             projectManager.ProjectOpened += (s, e) => IsEnabled = true;
             projectManager.ProjectClosed += (s, e) => IsEnabled = false;
         }
