@@ -256,6 +256,55 @@ namespace Zenranix.Modeler.Tests
             Assert.Equal(2, operation.ResponseRootMappingElementFromHttpResponse.ValueOrElse(() => null).ValueChildren.Count());
         }
 
+        // A body parameter's dialog (040's RestOperationParameterEditor): picking another import mapping takes that mapping's
+        // "if no object was found" choice, which OK writes to the operation.
+        [Fact]
+        public void PickingAnotherImportMappingForABodyParameterTakesThatMappingsObjectHandling()
+        {
+            using var app = TestApps.Create("Shop", "Sales");
+            var module = app.Project.GetModules(ModuleTypeFilter.Source).Single(m => m.Name == "Sales");
+            var structure = new JsonStructure(module, "Order", false) { JsonSnippet = "{\"id\": 7}" };
+            structure.RefreshElements();
+            module.AddDocument(structure, save: true, info: new SilentProgressInfo());
+            ImportMapping AddMapping(string name)
+            {
+                var mapping = new ImportMapping(module, name) { JsonStructure = structure };
+                module.AddDocument(mapping, save: true, info: new SilentProgressInfo());
+                var elements = mapping.GetRootElementNode();
+                elements.CheckAll();
+                new MappingElementGenerator(mapping).CreateMappingElements(elements);
+                return mapping;
+            }
+            var committed = AddMapping("ImportOrder");
+            var picked = AddMapping("FindOrder");
+            var root = picked.RootMappingElements.Single();
+            UndoManager.Do(picked, "find", () =>
+            {
+                root.GetType().GetProperty("ObjectHandling").SetValue(root, ObjectHandlingEnum.Find);
+                root.GetType().GetProperty("ObjectHandlingBackup").SetValue(root, ObjectHandlingBackupEnum.Ignore);
+            });
+
+            var microflow = new Microflow(module, "PostOrder");
+            module.AddDocument(microflow, save: true, info: new SilentProgressInfo());
+            var published = new PublishedRestService(module, "OrderService");
+            module.AddDocument(published, save: true, info: new SilentProgressInfo());
+            var resource = new PublishedRestServiceResource(published) { Name = "orders" };
+            published.Resources.Add(resource);
+            var operation = new PublishedRestServiceOperation(resource, microflow.Identifier) { ImportMappingId = committed.Identifier };
+            resource.Operations.Add(operation);
+            var parameter = new RestOperationParameter(operation) { ParameterType = RestOperationParameterType.Body, Name = "order", DataType = DataType.Object(SystemModule.FileDocumentId) };
+            operation.Parameters.Add(parameter);
+
+            var editor = new Integration.View.Rest.RestOperationParameterEditor(parameter, new[] { DataTypeKind.Object }, "published-rest-operation");
+            UIFramework.IGroup form = new UIFramework.GroupBoxSpec("Parameter");
+            editor.CollectControls(form, null);
+            form.Elements.OfType<UIFramework.GroupBoxSpec>().Single(box => box.Caption.OriginalValue == "Mapping")
+                .Groups.Single().Elements.OfType<UIFramework.PropertySpec<ImportMappingIdentifier>>().Single().Setter(picked.Identifier);
+            Assert.True(editor.OnOKPressed());
+            Assert.Equal(picked.Identifier, operation.ImportMappingId);
+            Assert.Equal(ObjectHandlingBackupEnum.Ignore, operation.ObjectHandlingBackup);
+        }
+
         [Fact]
         public void TheDeploymentsFileGenerationWritesDependenciesJsonWithThePublishedRestServicesOpenApi3Contract()
         {

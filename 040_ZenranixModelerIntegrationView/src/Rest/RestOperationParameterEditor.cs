@@ -170,9 +170,8 @@ namespace Zenranix.Modeler.Integration.View.Rest
                         if (importMappingId != v)
                         {
                             importMappingId = v;
-                            // This reads the operation's current ImportMapping, which is still the
-                            // committed one and not the value just picked.
-                            objectHandlingBackup = parameter.Operation.ImportMapping?.RootObjectHandlingBackup ??
+                            // The default comes from the mapping just picked, not the committed one.
+                            objectHandlingBackup = v.Resolve<ImportMapping>(parameter)?.RootObjectHandlingBackup ??
                                                    default(ObjectHandlingBackupEnum);
                         }
                     });
