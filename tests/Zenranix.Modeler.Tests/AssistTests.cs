@@ -12,9 +12,13 @@ using Zenranix.Modeler.Core;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Microflows.Actions;
+using Zenranix.Modeler.Microflows.Expressions;
 using Zenranix.Modeler.Microflows.Loops;
 using Zenranix.Modeler.ObleVio.MicroflowAssist;
+using Zenranix.Modeler.ObleVio.MicroflowAssist.ActionRecommendations;
 using Zenranix.Modeler.ObleVio.MicroflowAssist.MarsService.Model;
+using Zenranix.Modeler.ObleVio.MicroflowAssist.MarsService.Model.Actions;
+using Zenranix.Modeler.ObleVio.MicroflowAssist.View;
 using Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.Interfaces;
 using Zenranix.Modeler.Operations;
 using Zenranix.Modeler.ObleVio.PerformanceBot.Serialization.Configuration;
@@ -24,6 +28,7 @@ using Zenranix.Modeler.ObleVio.BestPracticeBot.Interfaces;
 using Zenranix.Modeler.Projects;
 using Zenranix.Modeler.Theming;
 using Zenranix.Modeler.Undo;
+using Zenranix.Modeler.Utility;
 using Zenranix.Modeler.UserManagement;
 using Zenranix.Modeler.Utility.Progress;
 using Zenranix.Modeler.ObleVio.MLKit;
@@ -207,6 +212,57 @@ namespace Zenranix.Modeler.Tests
             Assert.Single(microflow.GetAll<LoopedActivity>());
             Assert.Contains(controller.GetRecommendations(app.Project, new SilentProgressInfo()).Problems, r => r.Code == "MXP005");
         });
+
+        // A change in a loop that commits without events: the fix's one commit of the list after the loop runs no events either.
+        [Fact]
+        public void TheFixOfAChangeInALoopThatCommitsWithoutEventsCommitsTheListWithoutEvents()
+        {
+            var failure = DeploymentTests.RunWithAppSettings(FixAChangeCommittingWithoutEvents, ("ProService", TestApps.ProService));
+            Assert.True(failure == null, failure);
+        }
+
+        private static void FixAChangeCommittingWithoutEvents() => RunApart(() =>
+        {
+            using var app = TestApps.Create("Orders", "Sales");
+            var module = app.Project.GetModules(ModuleTypeFilter.Source).Single();
+            var order = ((DomainModel)module.DomainModel).AddEntity("Order");
+            var code = order.AddAttribute("Code", new StringAttributeType());
+            var microflow = AddLoopOverOrders(module, order, "ChangeOrders", true);
+            var change = microflow.GetAll<ActionActivity>().Select(a => a.Action).OfType<ChangeAction>().Single();
+            UndoManager.Do(microflow, "commit without events", () =>
+            {
+                change.Commit = CommitEnum.YesWithoutEvents;
+                change.Items.Add(new ChangeActionItem(change) { Attribute = code, Value = MicroflowExpression.FromString("'A'") });
+            });
+
+            var controller = app.Container.Resolve<IStaticCodeAnalysisController>();
+            var changeInLoop = controller.GetRecommendations(app.Project, new SilentProgressInfo()).Problems.Single(r => r.Code == "MXP004");
+            controller.FixAsync(changeInLoop.GetFixersThatCanFix().Single(), changeInLoop, app.Container.Resolve<IUpdaterFactory>().Create(app.Project)).Wait();
+
+            Assert.Equal(CommitEnum.No, change.Commit);
+            var listCommit = microflow.GetAll<ActionActivity>().Select(a => a.Action).OfType<CommitAction>().Single(c => c.CommitVariableName == "OrderList");
+            Assert.False(listCommit.WithEvents);
+        });
+
+        // A change-list or list-operation step the assist offers, applied at a suggestion point, inserts that step.
+        [Fact]
+        public void AnAppliedChangeListOrListOperationSuggestionInsertsTheOfferedKind()
+        {
+            using var app = TestApps.Create("Orders", "Sales");
+            var module = app.Project.GetModules(ModuleTypeFilter.Source).Single();
+            var order = ((DomainModel)module.DomainModel).AddEntity("Order");
+            var microflow = AddLoopOverOrders(module, order, "CommitOrders", false);
+            var finder = app.Container.Resolve<IObleVioSuggestionPointFinderFactory>().Create(microflow);
+
+            new ChangeListActionRecommendation(new ChangeListActionModel(ChangeFunctionType.Clear, MxType.PEList, MarsErrorHandlingType.Rollback), Option.Some("OrderList"))
+                .Apply(new SuggestionPointView<ISuggestionPoint>(finder.GetSuggestionPoints().First(), new Location(500, 300)));
+            new ListOperationActionRecommendation(new ListOperationActionModel(MxType.PEList, MarsErrorHandlingType.Rollback, ListOperationType.Head), Option.Some("OrderList"))
+                .Apply(new SuggestionPointView<ISuggestionPoint>(finder.GetSuggestionPoints().First(), new Location(500, 400)));
+
+            var actions = microflow.GetAll<ActionActivity>().Select(a => a.Action).ToList();
+            Assert.Equal(ChangeListActionOperation.Clear, actions.OfType<ChangeListAction>().Single().Type);
+            Assert.IsType<Head>(actions.OfType<ListOperationAction>().Single().Operation);
+        }
 
         // The performance bot's pane (051) lists what the controller finds, less the best
         // practices its configuration (102) turns off.

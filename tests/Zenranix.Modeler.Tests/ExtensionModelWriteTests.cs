@@ -368,6 +368,74 @@ namespace Zenranix.Modeler.Tests
 
         }
 
+        // An entity attribute set to a contract's enumeration type (its values, no document yet) gets the enumeration
+        // made in the entity's module.
+        [Fact]
+        public void AnEntityAttributeSetToAContractsEnumerationGetsTheEnumerationMadeInItsModule()
+        {
+            using var app = TestApps.Create(TestApps.Core, "Events", "Sales");
+            var assembly = LoadExtension(app, "053_ZenranixBusinessEvents", "Zenranix.BusinessEvents.dll")[0].GetType().Assembly;
+            var model = new ExtensionModel(app.Project);
+            var sales = model.Root.GetModules().Single(m => m.Name == "Sales");
+            var attribute = model.Create<StudioPro.ExtensionsAPI.Model.DomainModels.IAttribute>();
+            using (var transaction = model.StartTransaction("entity"))
+            {
+                var order = model.Create<StudioPro.ExtensionsAPI.Model.DomainModels.IEntity>();
+                order.Name = "Order";
+                sales.DomainModel.AddEntity(order);
+                attribute.Name = "Status";
+                attribute.Type = model.Create<StudioPro.ExtensionsAPI.Model.DomainModels.IStringAttributeType>();
+                order.AddAttribute(attribute);
+                transaction.Commit();
+            }
+            const string parsing = "Zenranix.BusinessEvents.ZenranixBuildExtension.ContractParsing.";
+            var property = Activator.CreateInstance(assembly.GetType(parsing + "PropertyModel"), "string", null);
+            property.GetType().GetProperty("Enum").SetValue(property, new List<string> { "Open", "Paid" });
+            var contractType = assembly.GetType(parsing + "AttributeParsing").GetMethod("CreateAttributeTypeModel", new[] { property.GetType() }).Invoke(null, new[] { property });
+            var definition = Activator.CreateInstance(assembly.GetType(parsing + "AttributeDefinitionModel"), attribute);
+
+            using (var transaction = model.StartTransaction("type"))
+            {
+                definition.GetType().GetMethod("SetType", new[] { typeof(StudioPro.ExtensionsAPI.Model.IModel), assembly.GetType(parsing + "AttributeTypeModels.AttributeTypeModel") })
+                    .Invoke(definition, new[] { model, contractType });
+                transaction.Commit();
+            }
+
+            var enumeration = ((StudioPro.ExtensionsAPI.Model.DomainModels.IEnumerationAttributeType)attribute.Type).Enumeration;
+            Assert.Equal("Sales.StatusEnum", enumeration.FullName);
+            Assert.Equal(new[] { "Open", "Paid" }, enumeration.Resolve().GetValues().Select(v => v.Name));
+        }
+
+        // Deleting an attribute in the service editor shows the event as it is then in the attribute grid, as adding and editing do.
+        [Fact]
+        public void AnAttributeDeletedInTheServiceEditorLeavesItsGrid()
+        {
+            using var app = TestApps.Create(TestApps.Core, "Events", "Sales", "BusinessEvents");
+            var (model, apiService, controller) = CreateABusinessEventService(app);
+            var addEvent = controller("EventDefinitionControllerAdd");
+            addEvent.GetType().GetMethod("FinishEventDefinition").Invoke(addEvent, new object[] { new Eto.Forms.Dialog(), false, false });
+            var message = ((StudioPro.ExtensionsAPI.Model.BusinessEvents.IBusinessEventService)apiService).Definition.GetChannels().Single().GetMessages().Single();
+            using (var transaction = model.StartTransaction("attribute"))
+            {
+                var attribute = model.Create<StudioPro.ExtensionsAPI.Model.BusinessEvents.IMessageAttribute>();
+                attribute.AttributeName = "Amount";
+                attribute.AttributeType = model.Create<StudioPro.ExtensionsAPI.Model.DomainModels.IDecimalAttributeType>();
+                message.AddAttribute(attribute);
+                transaction.Commit();
+            }
+            var editor = controller("ServiceDocumentOwnerController");
+            var shownEvent = ((System.Collections.IEnumerable)editor.GetType().GetProperty("EventsForPublish").GetValue(editor)).Cast<object>().Single();
+            object Attributes(object shown) => shown.GetType().GetProperty("AttributeList").GetValue(shown);
+            var grid = new List<object>();
+            Action<object> refresh = grid.Add;
+            var delete = editor.GetType().GetMethod("DeleteAttributeDefinition");
+
+            delete.Invoke(editor, new[] { null, ((System.Collections.IList)Attributes(shownEvent))[0], Delegate.CreateDelegate(delete.GetParameters()[2].ParameterType, grid, refresh.Method), shownEvent });
+
+            Assert.Empty(message.GetAttributes());
+            Assert.Empty((System.Collections.IList)Attributes(Assert.Single(grid)));
+        }
+
         // A name set through the API renames as the IDE does, so a rollback takes it back, and a commit leaves
         // one undo step that also takes back the usages it updated (here a specialization in another module).
         [Fact]
@@ -447,6 +515,45 @@ namespace Zenranix.Modeler.Tests
             Assert.Empty(module.DomainModel.Entities);
             Assert.Null(template.Contents);
             Assert.Throws<InvalidOperationException>(() => new ExtensionModel(app.Project).Root.GetModules().Single(m => m.Name == "Sales").Name = "Renamed");
+        }
+
+        // A message the data importer's editor cannot read (a command it does not know) is reported; it does not leave the
+        // editor's handler, where nothing would observe it (what leaves it goes to the context the message came on).
+        [Fact]
+        public void AMessageTheDataImportersEditorCannotReadDoesNotLeaveItsHandler()
+        {
+            var (app, _, _, page) = OpenDataImporterDocument();
+            using var _ = app;
+            var context = new ThrowsRecordingContext();
+            var previous = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(context);
+            try
+            {
+                page.Send("NoSuchCommand", "{}");
+            }
+            finally
+            {
+                SynchronizationContext.SetSynchronizationContext(previous);
+            }
+
+            Assert.Empty(context.Thrown);
+        }
+
+        private class ThrowsRecordingContext : SynchronizationContext
+        {
+            public readonly List<Exception> Thrown = new List<Exception>();
+
+            public override void Post(SendOrPostCallback callback, object state)
+            {
+                try
+                {
+                    callback(state);
+                }
+                catch (Exception e)
+                {
+                    Thrown.Add(e);
+                }
+            }
         }
     }
 }

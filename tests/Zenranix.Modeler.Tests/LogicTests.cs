@@ -115,6 +115,17 @@ namespace Zenranix.Modeler.Tests
             var problems = new Problems(null);
             readBack.Check(problems);
             Assert.Contains(problems.GetAllProblems(), p => p.ErrorCode == "CE0078");
+            // A create-variable step whose error handling a microflow does not allow (a nanoflow's Abort) is
+            // reported by the check common to all actions (CE6035).
+            var create = new ActionActivity(readBack.ObjectCollection, new Location(500, 100), "Create");
+            UndoManager.Do(readBack, "create", () =>
+            {
+                create.Action = new CreateVariableAction(create) { VariableName = "Count", ErrorHandlingType = ErrorHandlingType.Abort };
+                readBack.ObjectCollection.AddMicroflowObject(create);
+            });
+            problems = new Problems(null);
+            create.Action.Check(problems);
+            Assert.Contains(problems.GetAllProblems(), p => p.ErrorCode == "CE6035");
 
             // A main flow that ends in an error event is reported on every flow into a merge on its way,
             // also above a merge's first reached predecessor: start, split, (merge from the split and from a second
@@ -218,6 +229,27 @@ namespace Zenranix.Modeler.Tests
             Assert.IsType<MicroflowBasedUserSource>(readTask.UserSource);
             Assert.IsType<MicroflowBasedEvent>(readTask.OnCreatedEvent);
             Assert.IsType<MicroflowCompletionCriteria>(((MultiUserTaskActivity)activities[1]).CompletionCriteria);
+        }
+
+        // The documents the web editors' SDK loads with a workflow (008's WorkflowDependencyCollector) include a
+        // microflow that a task calls, also one not exposed as a workflow action (no icon).
+        [Fact]
+        public void AWorkflowsSdkDependenciesIncludeTheMicroflowItCallsThoughItHasNoActionIcon()
+        {
+            using var app = TestApps.Create("Orders", "Sales");
+            var module = Module(app.Project);
+            var microflow = AddMicroflow(module, "ApproveOrder", save: true);
+            var workflow = new Workflow(module, "Approval") { Title = "Approval" };
+            UndoManager.Do(workflow, "build", () =>
+            {
+                var call = new CallMicroflowTask(workflow.Flow) { Name = "callMicroflow1", Caption = "Approve" };
+                call.MicroflowId = microflow.Identifier;
+                workflow.Flow.Activities.Add(call);
+            });
+            module.AddDocument(workflow, true, info: new SilentProgressInfo());
+
+            var dependencies = new Workflows.View.Sdk.WorkflowDependencyCollector().GetDependencies(workflow);
+            Assert.Contains(((IStorageUnit)microflow, true), dependencies);
         }
 
         // Renaming a microflow parameter also renames it in a REST call's timeout and proxy expressions.
@@ -420,6 +452,11 @@ namespace Zenranix.Modeler.Tests
             var search = System.Threading.Tasks.Task.Run(() => views[0].document.Oql.FindCycle(views[0].view));
             Assert.True(search.Wait(10000));
             Assert.Null(search.Result);
+
+            // A view entity has no ID, also once made non-persistable (its capabilities are then wrapped).
+            var viewA = views[0].view;
+            UndoManager.Do(viewA, "persistable", () => ((NoGeneralization)viewA.GeneralizationBase).PersistableStorage = false);
+            Assert.False(viewA.Capabilities.HasID);
         }
 
         [Fact]
