@@ -66,7 +66,8 @@ namespace Zenranix.Modeler.DataStorage.Oql
 			// The range starts at the first token of the rule and runs to the last consumed token.
 			// Its length is the character count of the source text between them, whitespace
 			// included. For example, `a AND b` on one line at column 4 gives a length of 7.
-			retval.result.Range = new Zenranix.Modeler.Utility.Expressions.TextRange(((IToken) ((RuleReturnScope) retval).Start).Line, ((IToken) ((RuleReturnScope) retval).Start).CharPositionInLine, input.ToString((IToken) ((RuleReturnScope) retval).Start, input.LT(-1)).Length); 
+			if (retval.result != null)
+				retval.result.Range = new Zenranix.Modeler.Utility.Expressions.TextRange(((IToken) ((RuleReturnScope) retval).Start).Line, ((IToken) ((RuleReturnScope) retval).Start).CharPositionInLine, input.ToString((IToken) ((RuleReturnScope) retval).Start, input.LT(-1)).Length); 
 
 		}
 		catch (RecognitionException re)
@@ -134,7 +135,8 @@ namespace Zenranix.Modeler.DataStorage.Oql
 			}
 
 			((RuleReturnScope) retval).Stop = input.LT(-1);
-			retval.result.Range = new Zenranix.Modeler.Utility.Expressions.TextRange(((IToken) ((RuleReturnScope) retval).Start).Line, ((IToken) ((RuleReturnScope) retval).Start).CharPositionInLine, input.ToString((IToken) ((RuleReturnScope) retval).Start, input.LT(-1)).Length); 
+			if (retval.result != null)
+				retval.result.Range = new Zenranix.Modeler.Utility.Expressions.TextRange(((IToken) ((RuleReturnScope) retval).Start).Line, ((IToken) ((RuleReturnScope) retval).Start).CharPositionInLine, input.ToString((IToken) ((RuleReturnScope) retval).Start, input.LT(-1)).Length); 
 
 		}
 		catch (RecognitionException re)
@@ -284,7 +286,8 @@ namespace Zenranix.Modeler.DataStorage.Oql
 
 			}
 			((RuleReturnScope) retval).Stop = input.LT(-1);
-			retval.result.Range = new Zenranix.Modeler.Utility.Expressions.TextRange(((IToken) ((RuleReturnScope) retval).Start).Line, ((IToken) ((RuleReturnScope) retval).Start).CharPositionInLine, input.ToString((IToken) ((RuleReturnScope) retval).Start, input.LT(-1)).Length); 
+			if (retval.result != null)
+				retval.result.Range = new Zenranix.Modeler.Utility.Expressions.TextRange(((IToken) ((RuleReturnScope) retval).Start).Line, ((IToken) ((RuleReturnScope) retval).Start).CharPositionInLine, input.ToString((IToken) ((RuleReturnScope) retval).Start, input.LT(-1)).Length); 
 
 		}
 		catch (RecognitionException re)
@@ -723,7 +726,8 @@ namespace Zenranix.Modeler.DataStorage.Oql
 			}
 
 			((RuleReturnScope) retval).Stop = input.LT(-1);
-			retval.result.Range = new Zenranix.Modeler.Utility.Expressions.TextRange(((IToken) ((RuleReturnScope) retval).Start).Line, ((IToken) ((RuleReturnScope) retval).Start).CharPositionInLine, input.ToString((IToken) ((RuleReturnScope) retval).Start, input.LT(-1)).Length); 
+			if (retval.result != null)
+				retval.result.Range = new Zenranix.Modeler.Utility.Expressions.TextRange(((IToken) ((RuleReturnScope) retval).Start).Line, ((IToken) ((RuleReturnScope) retval).Start).CharPositionInLine, input.ToString((IToken) ((RuleReturnScope) retval).Start, input.LT(-1)).Length); 
 
 			}
 
@@ -791,7 +795,8 @@ namespace Zenranix.Modeler.DataStorage.Oql
 			}
 
 			((RuleReturnScope) retval).Stop = input.LT(-1);
-			retval.result.Range = new Zenranix.Modeler.Utility.Expressions.TextRange(((IToken) ((RuleReturnScope) retval).Start).Line, ((IToken) ((RuleReturnScope) retval).Start).CharPositionInLine, input.ToString((IToken) ((RuleReturnScope) retval).Start, input.LT(-1)).Length); 
+			if (retval.result != null)
+				retval.result.Range = new Zenranix.Modeler.Utility.Expressions.TextRange(((IToken) ((RuleReturnScope) retval).Start).Line, ((IToken) ((RuleReturnScope) retval).Start).CharPositionInLine, input.ToString((IToken) ((RuleReturnScope) retval).Start, input.LT(-1)).Length); 
 
 			}
 
@@ -859,7 +864,8 @@ namespace Zenranix.Modeler.DataStorage.Oql
 				retval.result = new Zenranix.Modeler.DataStorage.Oql.Ast.UnaryExpr(bText,retval.result);
 			}
 			((RuleReturnScope) retval).Stop = input.LT(-1);
-			retval.result.Range = new Zenranix.Modeler.Utility.Expressions.TextRange(((IToken) ((RuleReturnScope) retval).Start).Line, ((IToken) ((RuleReturnScope) retval).Start).CharPositionInLine, input.ToString((IToken) ((RuleReturnScope) retval).Start, input.LT(-1)).Length); 
+			if (retval.result != null)
+				retval.result.Range = new Zenranix.Modeler.Utility.Expressions.TextRange(((IToken) ((RuleReturnScope) retval).Start).Line, ((IToken) ((RuleReturnScope) retval).Start).CharPositionInLine, input.ToString((IToken) ((RuleReturnScope) retval).Start, input.LT(-1)).Length); 
 
 			}
 
@@ -989,7 +995,8 @@ namespace Zenranix.Modeler.DataStorage.Oql
 
 			}
 			((RuleReturnScope) retval).Stop = input.LT(-1);
-			retval.result.Range = new Zenranix.Modeler.Utility.Expressions.TextRange(((IToken) ((RuleReturnScope) retval).Start).Line, ((IToken) ((RuleReturnScope) retval).Start).CharPositionInLine, input.ToString((IToken) ((RuleReturnScope) retval).Start, input.LT(-1)).Length); 
+			if (retval.result != null)
+				retval.result.Range = new Zenranix.Modeler.Utility.Expressions.TextRange(((IToken) ((RuleReturnScope) retval).Start).Line, ((IToken) ((RuleReturnScope) retval).Start).CharPositionInLine, input.ToString((IToken) ((RuleReturnScope) retval).Start, input.LT(-1)).Length); 
 
 		}
 		catch (RecognitionException re)
