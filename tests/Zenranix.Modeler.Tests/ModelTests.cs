@@ -213,6 +213,23 @@ namespace Zenranix.Modeler.Tests
             Assert.Same(module, status.Container);
         }
 
+        // A model change made through DoInTransaction inside another DoInTransaction, as the service's interface allows: the
+        // inner call joins the running transaction, and the outer one's commit keeps the folder in the app and its file.
+        [Fact]
+        public void ADoInTransactionInsideAnotherJoinsItAndTheOuterCommitKeepsTheChange()
+        {
+            using var app = TestApps.Create(TestApps.Core, "Nested", "Sales");
+            var module = (Module)Module(app, "Sales");
+            var transactions = app.Container.Resolve<TransactionService.IModelTransactionService>();
+            var folder = new Folder(module, "Orders");
+
+            transactions.DoInTransaction(app.Project, "outer", () =>
+                transactions.DoInTransaction(app.Project, "inner", () => module.AddFolderInTransaction(folder)));
+
+            Assert.Same(folder, ((IFolder)module).Folders.Single());
+            Assert.True(app.Container.Resolve<Storage.IDatabaseManager>().Do(app.Project.FilePath, db => db.UnitExists(folder)));
+        }
+
         private sealed class Tabs : ITabCollection
         {
             public List<string> Names { get; } = new List<string>();

@@ -40,6 +40,10 @@ namespace Zenranix.Modeler.TransactionService {
 
 		[SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods", MessageId = "0", Justification = "Postsharp generates validation code, and yet this warning persists. That's likely due to CA's lack of postsharp support. I'll suppress it.")]
 		public T DoInTransaction<T>(IProject project, string description, Func<T> func) {
+			// Nested in a running transaction, the function joins it: the outer one commits or rolls back.
+			if (this.GetCurrentTransaction()?.Running == true) {
+				return func();
+			}
 			using (var modelTransaction = this.BeginTransaction(project, description)) {
 				try {
 					T result = func();
@@ -54,6 +58,10 @@ namespace Zenranix.Modeler.TransactionService {
 
 		[SuppressMessage("Microsoft.Design", "CA1062:Validate arguments of public methods", MessageId = "1", Justification = "Postsharp generates validation code, and yet this warning persists. That's likely due to CA's lack of postsharp support. I'll suppress it.")]
 		public void DoInTransaction(IProject project, string description, Action action) {
+			if (this.GetCurrentTransaction()?.Running == true) {
+				action();
+				return;
+			}
 			using (var modelTransaction = this.BeginTransaction(project, description)) {
 				try {
 					action();
