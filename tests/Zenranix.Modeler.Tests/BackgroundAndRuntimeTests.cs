@@ -35,6 +35,43 @@ namespace Zenranix.Modeler.Tests
             public bool ShouldSynchronizeDatabase(DdlCommands ddlCommands, SynchronizationReason synchronizationReason, int numberOfCommands) => true;
         }
 
+        public sealed class Go { }
+
+        public sealed class RunArguments : Zenranix.Modeler.Core.Background.Activities.ActivityArguments
+        {
+            public RunArguments(string from) => From = from;
+
+            public string From { get; }
+        }
+
+        /// <summary>
+        /// A background activity whose jobs wait for a <see cref="Go"/> and then run until they are terminated, each
+        /// suggesting the engine's throttling strategy (which retries a job that did not succeed), at once and with the
+        /// arguments "retry". Records where each run's arguments came from.
+        /// </summary>
+        [Utility.Service]
+        public sealed class UntilTerminatedActivity : Zenranix.Modeler.Core.Background.Activities.Activity<RunArguments>
+        {
+            public static readonly BlockingCollection<string> Runs = new BlockingCollection<string>();
+
+            public UntilTerminatedActivity(Zenranix.Modeler.Core.State.IRootContext rootContext) : base(rootContext) { }
+
+            public override string Title => "Until terminated";
+            public override string Description => "Runs until it is terminated";
+            public override string ContextSlug => "until-terminated";
+
+            protected override Task Execute(RunArguments arguments, Zenranix.Modeler.Core.Background.Engine.Pool.Jobs.IJobExecutionContext context)
+            {
+                context.SuggestStrategy(new Zenranix.Modeler.Core.Background.Engine.Pool.Scheduling.ThrottlingSchedulingStrategy(
+                    new Zenranix.Modeler.Core.Background.Engine.Pool.Scheduling.ThrottlingSettings(TimeSpan.Zero, 0, 1), new RunArguments("retry"), rootContext));
+                Runs.Add(arguments.From);
+                return Task.Delay(Timeout.Infinite, context.CancellationToken);
+            }
+
+            protected override void Configure(Zenranix.Modeler.Core.Background.Activities.Config.IActivityConfigurationBuilder<RunArguments> config) =>
+                config.TriggeredBy<Go>(null, go => new RunArguments("event"), null);
+        }
+
         private static StartupManager StartupManagerOfTheProgram(IStartupHandler handler)
         {
             var container = Program.CreateContainer(new LoadableTypesProvider(typeof(Program).Assembly));
@@ -102,6 +139,31 @@ namespace Zenranix.Modeler.Tests
                     Thread.Sleep(100);
             }
             return (runner, shown);
+        }
+
+        // A running background job that is terminated ends as terminated before the engine schedules its next job, so a
+        // throttling strategy it suggested, which retries only a job that did not succeed or was not terminated, retries
+        // nothing: the next job waits for its event again.
+        [Fact]
+        public void ATerminatedJobEndsAsTerminatedSoItsThrottlingStrategyDoesNotRunItAgain()
+        {
+            var container = TestApps.CreateContainer(typeof(UntilTerminatedActivity));
+            var jobs = container.Resolve<Zenranix.Modeler.Core.Background.IJobManager>();
+            using var app = TestApps.Create(container, "Jobs", "Sales");
+            string run;
+            // The lane schedules its job on the engine's next tick: Go is sent until the job takes one.
+            do
+                jobs.Handle(new Go());
+            while (!UntilTerminatedActivity.Runs.TryTake(out run, 500));
+            Assert.Equal("event", run);
+            Assert.True(jobs.TryFindRunningJob<UntilTerminatedActivity>(out var job));
+
+            Assert.True(jobs.Terminate(job).Wait(TimeSpan.FromSeconds(30)));
+            jobs.Handle(new Go());
+
+            Assert.True(UntilTerminatedActivity.Runs.TryTake(out run, TimeSpan.FromSeconds(30)));
+            Assert.Equal("event", run);
+            Assert.Equal(Zenranix.Modeler.Core.Background.Engine.Pool.Jobs.JobResult.Termination, job.Result);
         }
 
         // Run Locally on a new app: the app is deployed, the runtime is started through the JDK

@@ -151,11 +151,12 @@ namespace Zenranix.Modeler.Tests
         }
 
         /// <summary>
-        /// The container as the start builds it, with the storage, the run mode and the document types initialised as the core does.
+        /// The container as the start builds it, with the storage, the run mode and the document types initialised as the core does
+        /// (and the services of <paramref name="testServices"/> beside the IDE's).
         /// </summary>
-        public static IContainer CreateContainer()
+        public static IContainer CreateContainer(params Type[] testServices)
         {
-            var container = NewContainer();
+            var container = NewContainer(testServices);
             container.Resolve<IDatabaseManager>().Init(
                 new System.Collections.Generic.HashSet<System.Reflection.Assembly> { typeof(Project).Assembly },
                 typeof(Project),
@@ -174,7 +175,7 @@ namespace Zenranix.Modeler.Tests
         }
 
         // The container as the start builds it, its services not yet initialised.
-        private static IContainer NewContainer()
+        private static IContainer NewContainer(params Type[] testServices)
         {
             // The Eto application on the WPF platform, as the start makes it before the container
             // (services such as KeysPressedProvider read Application.Instance).
@@ -184,8 +185,11 @@ namespace Zenranix.Modeler.Tests
             // The IDE's assemblies as the start's assembly source takes them (with Zenranix.Common), and the
             // Extensions API's interfaces that the IDE names it serves (ImportServiceInterfaces, which Mono
             // can't read from an assembly whose WPF attributes don't load).
-            var container = Program.CreateContainer(new LoadableTypesProvider(typeof(Program).Assembly,
-                typeof(Zenranix.Common.IUrlResolver).Assembly, typeof(Zenranix.StudioPro.ExtensionsAPI.ExtensionBase).Assembly));
+            var types = new LoadableTypesProvider(typeof(Program).Assembly,
+                typeof(Zenranix.Common.IUrlResolver).Assembly, typeof(Zenranix.StudioPro.ExtensionsAPI.ExtensionBase).Assembly);
+            foreach (var type in testServices)
+                types.GetTypes().Add(type);
+            var container = Program.CreateContainer(types);
             // Progress shows the simple progress dialog (the IDE's enable-simple-progress option): the
             // full one is a UIFramework dialog, whose handler is a WPF window.
             container.Resolve<Zenranix.Modeler.UIFramework.Progress.IProgressSettings>().EnableSimpleProgress = true;

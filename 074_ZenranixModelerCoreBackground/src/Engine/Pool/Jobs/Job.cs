@@ -68,8 +68,7 @@ namespace Zenranix.Modeler.Core.Background.Engine.Pool.Jobs
         public JobStatus Status
         {
             get => status;
-            // Every assignment stamps timing and notifies the listener, including before Result is
-            // set in the same branch.
+            // Every assignment stamps timing and notifies the listener.
             private set
             {
                 status = value;
@@ -144,10 +143,8 @@ namespace Zenranix.Modeler.Core.Background.Engine.Pool.Jobs
                     // Terminate the job if the termination was requested before the job was started
                     if (@event is JobTerminationRequestedEvent tEvent && tEvent.JobId == Id)
                     {
-                        // Status is set before Result, so the listener sees Finished while Result
-                        // still holds its earlier value.
-                        Status = JobStatus.Finished;
                         Result = JobResult.Termination;
+                        Status = JobStatus.Finished;
                         return;
                     }
 
@@ -197,8 +194,8 @@ namespace Zenranix.Modeler.Core.Background.Engine.Pool.Jobs
                             break;
                         case JobCancelledEvent cancelled when IsCurrentJobEvent(cancelled):
                             LoggerUtil.Debug(logger, $"Job {Id} cancelled");
-                            Status = JobStatus.Finished;
                             Result = JobResult.Termination;
+                            Status = JobStatus.Finished;
                             break;
                         case JobSucceededEvent succeeded when IsCurrentJobEvent(succeeded):
                             LoggerUtil.Debug(logger, $"Job {Id} succeeded");
