@@ -295,5 +295,19 @@ namespace Zenranix.Modeler.Tests
             button.OnMouseLeave(null, null);
             Assert.Same(icon, button.Icon);
         }
+
+        [Fact]
+        public void ADataTypePickerOpenedOnAPlainIntegerWhereRangesAreAllowedGivesThePlainInteger()
+        {
+            if (Eto.Forms.Application.Instance == null)
+                new Eto.Forms.Application(Eto.Platform.Instance ?? new Eto.Wpf.Platform()).Attach(null);
+            var picker = new Common.DataTypes.DataTypeEtoControl();
+
+            picker.Init(null, Common.DataType.Integer, new[] { Common.DataTypeKind.Integer, Common.DataTypeKind.IntegerRange, Common.DataTypeKind.String });
+            Assert.Equal(Common.DataType.Integer, picker.GetDataType());
+            picker.SetDataType(Common.DataType.String);
+            picker.SetDataType(Common.DataType.Integer);
+            Assert.Equal(Common.DataType.Integer, picker.GetDataType());
+        }
     }
 }

@@ -148,8 +148,6 @@ namespace Zenranix.Modeler.Common.DataTypes
                 EntitySelectionId = dataType.EntityId;
             }
 
-            this.isRangeCheckBox.Checked = dataType.IsRange;
-
             // The drop-down holds only base kinds, so a range kind is mapped to its base kind
             // first, for example IntegerRange to Integer.
             var kind = DataType.FromRangeKind(dataType.Kind);
@@ -161,6 +159,8 @@ namespace Zenranix.Modeler.Common.DataTypes
                     break;
                 }
             }
+            // Set after the selection, whose change handler checks the box whenever range is allowed.
+            this.isRangeCheckBox.Checked = dataType.IsRange;
             // A kind missing from the list falls back to the first entry. An empty list leaves
             // nothing selected, and SelectedKind then reports Unknown.
             if (this.dataTypeKindDropDown.SelectedValue == null && this.dataTypeKindDropDown.DataStore.Any())
