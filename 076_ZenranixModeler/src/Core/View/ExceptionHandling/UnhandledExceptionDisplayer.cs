@@ -65,9 +65,10 @@ internal class UnhandledExceptionDisplayer : IUnhandledExceptionDisplayer
             var exceptionToBeDisplayed = pendingExceptions.Count > 1
                 ? new AggregateException(pendingExceptions)
                 : exception;
-            DoShowException(exceptionToBeDisplayed);
-            // Clearing after display lets the next exception schedule a new display.
+            // Clearing before display lets an exception raised while the dialog is open schedule
+            // a display of its own.
             pendingExceptions.Clear();
+            DoShowException(exceptionToBeDisplayed);
         }, true);
     }
 
