@@ -19,7 +19,7 @@ namespace Zenranix.Modeler.Core.View.Constants
     internal class ConstantForm : DocumentWithExportLevelForm<IConstant>
     {
         private readonly DataTypeFormPart dataTypeFormPart;
-        private readonly ConstantValueFormPart constantValueFormPart;
+        private ConstantValueFormPart constantValueFormPart;
         /// <summary>
         /// Holds the name typed in the Name box. Element.Name stays unchanged until BeforeCommit
         /// renames it.
@@ -72,6 +72,7 @@ namespace Zenranix.Modeler.Core.View.Constants
             // Converts the default value to the new type. This keeps the stored text something the
             // new type's validator accepts.
             Element.DefaultValue = UpdateValue(Element.DataType, Element.DefaultValue);
+            constantValueFormPart = new ConstantValueFormPart("Default value", Element.DataType);
         }
 
         private static string UpdateValue(DataType dataType, string value)
