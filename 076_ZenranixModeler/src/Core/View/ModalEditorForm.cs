@@ -52,6 +52,10 @@ namespace Zenranix.Modeler.Core.View
 
         public override void CollectControls(IGroup grp, IUIFrameworkForm uiForm)
         {
+            if (notificationBarViewModel.HasValue)
+            {
+                grp.AddUserControl(() => new Controls.NotificationBar.NotificationBar(notificationBarViewModel.Value));
+            }
             propertiesSpec.CollectControls(grp, uiForm);
         }
 
