@@ -483,6 +483,10 @@ namespace Zenranix.Modeler.Tests
             var contract = app.Container.Resolve<Integration.ODataServices.Publish.IODataContractGenerator>();
             Assert.Contains("type Order {\n  code: String\n}", contract.GraphQL(service));
             Assert.Contains("\"@odata.nextLink\"", contract.OpenApi(service, Option.None));
+
+            // With the namespace cleared the CSDL can't be written: the metadata is empty.
+            UndoManager.Do(service, "clear namespace", () => service.NamespaceName = "");
+            Assert.Equal("", contract.Metadata(service));
         }
 
         private const string DerivedV3Metadata = @"<edmx:Edmx Version=""1.0"" xmlns:edmx=""http://schemas.microsoft.com/ado/2007/06/edmx"">

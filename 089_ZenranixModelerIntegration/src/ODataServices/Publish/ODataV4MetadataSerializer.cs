@@ -40,13 +40,11 @@ namespace Zenranix.Modeler.Integration.ODataServices.Publish
 				);
 			}
 
-			// The rewrite runs before the written check, so it also parses whatever a failed write
-			// left in the stream.
-			var memoryStreamSingleCasedScaleIsVariable = RewriteScaleIsVariableToLowerCase (memoryStream, encoding);
-
 			if (! written) {
 				return "";
 			}
+
+			var memoryStreamSingleCasedScaleIsVariable = RewriteScaleIsVariableToLowerCase (memoryStream, encoding);
 
 			return encoding.GetString(memoryStreamSingleCasedScaleIsVariable.ToArray ());
 		}
