@@ -184,6 +184,11 @@ namespace Zenranix.Modeler.Integration
         }
       }
      
+      if (portType == null)
+      {
+        messages.Add("Port type '" + binding.Type.Name + "' does not exist.");
+        return serviceInfo;
+      }
       // Operations for which OperationInfoBuilder returns null are left out.
       foreach (Operation operation in portType.Operations)
       {

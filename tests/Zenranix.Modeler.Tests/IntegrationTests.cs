@@ -212,6 +212,14 @@ namespace Zenranix.Modeler.Tests
             Assert.Equal("StockService", service.Name);
             Assert.Equal(new[] { "GetLevel" }, service.Operations.Select(operation => operation.Name).ToArray());
             Assert.NotNull(webService.FindOperation("StockService", "GetLevel"));
+            // A binding whose port type the WSDL lacks gives its service without operations, and says so.
+            var noPortTypeFile = Path.Combine(app.Directory, "stock-no-port-type.wsdl");
+            File.WriteAllText(noPortTypeFile, StockWsdl.Replace("type=\"tns:StockPortType\"", "type=\"tns:NoSuchPortType\""));
+            var importMessages = new List<string>();
+            var noPortType = webService.ImportWsdl(new Uri(noPortTypeFile).AbsoluteUri, null, importMessages);
+            Assert.True(noPortType.Successful, noPortType.ToString());
+            Assert.Empty(noPortType.Value.Services.Single().Operations);
+            Assert.Contains("Port type 'NoSuchPortType' does not exist.", importMessages);
 
             // As an entity dropped on a message definition collection's editor.
             var entity = ((DomainModel)module.DomainModel).AddEntity("Customer");

@@ -67,6 +67,11 @@ namespace Zenranix.Modeler.Integration.WebServices
 			this.soapVersion = soapVersion;
 
 			PortType portType = sdCollection.FindPortType(binding.Type);
+			if (portType == null)
+			{
+				messages.Add(String.Format("Port type '{0}' does not exist.", binding.Type.Name));
+				return;
+			}
 			// Operations keep the order in which the port type declares them.
 			foreach (Operation operation in portType.Operations)
 			{

@@ -61,9 +61,14 @@ namespace Zenranix.Modeler.Integration.WebServices.Call
             this.portName = portName;
 			this.location = soapAddressBindingLocation;
 			this.soapVersion = soapVersion;
-			// The binding's type must name a port type in sdCollection, because operations are
-			// read only from that port type.
+			// Operations are read only from the port type the binding names; a port type missing
+			// from sdCollection is reported and leaves the service without operations.
 			PortType portType = sdCollection.FindPortType(binding.Type);
+			if (portType == null)
+			{
+				messages.Add(String.Format("Port type '{0}' does not exist.", binding.Type.Name));
+				return;
+			}
 			foreach (Operation operation in portType.Operations)
 			{
                 OperationInfo info = OperationInfo.Create(this, sdCollection, operation, binding, defaultStyle, imports, messages);
