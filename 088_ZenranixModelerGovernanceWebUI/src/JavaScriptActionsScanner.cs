@@ -110,14 +110,14 @@ namespace Zenranix.Modeler.Governance.WebUI
 
         /// <summary>
         /// Walks every folder below the path. A folder with a valid package.json becomes a
-        /// component whose node_modules packages nest under it. Sibling folders are scanned too, so
-        /// a package found in node_modules is reached both through its parent and through the
-        /// directory loop below.
+        /// component whose node_modules packages nest under it. Sibling folders are scanned too,
+        /// but not that node_modules again, so each package found there is reached once.
         /// </summary>
         private (List<CycloneDxComponent>, List<Dependency>) ScanForModulesRecursively(string path)
         {
             var components = new List<CycloneDxComponent>();
             var dependencies = new List<Dependency>();
+            var nodeModulesScanned = false;
 
             var packageJsonPath = Path.Combine(path, "package.json");
             if (fileSystem.FileExists(packageJsonPath))
@@ -133,6 +133,7 @@ namespace Zenranix.Modeler.Governance.WebUI
                     var nodeModulesFolder = Path.Combine(path, "node_modules");
                     if (fileSystem.DirectoryExists(nodeModulesFolder))
                     {
+                        nodeModulesScanned = true;
                         var (dependencyComponents, dependencyDependencies) = ScanForModulesRecursively(nodeModulesFolder);
                         dependencies.AddRange(dependencyDependencies);
                         packageComponent.Components = dependencyComponents;
@@ -144,9 +145,15 @@ namespace Zenranix.Modeler.Governance.WebUI
                 }
             }
 
-            // This recurses into every subdirectory, node_modules included, with no depth limit.
+            // This recurses into every subdirectory, with no depth limit, but not again into the
+            // node_modules scanned under its package above.
             foreach (var directory in fileSystem.EnumerateDirectoriesInDirectory(path, "*", SearchOption.TopDirectoryOnly))
             {
+                if (nodeModulesScanned && Path.GetFileName(directory) == "node_modules")
+                {
+                    continue;
+                }
+
                 var (nodeModuleFolderComponents, nodeModuleFolderDependencies) = ScanForModulesRecursively(directory);
                 components.AddRange(nodeModuleFolderComponents);
                 dependencies.AddRange(nodeModuleFolderDependencies);

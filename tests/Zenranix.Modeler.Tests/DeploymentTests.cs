@@ -19,6 +19,7 @@ using Zenranix.Modeler.Deployment;
 using Zenranix.Modeler.Main;
 using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.Enumerations;
+using Zenranix.Modeler.JavaScriptActions;
 using Zenranix.Modeler.Operations;
 using Zenranix.Modeler.Settings;
 using Zenranix.Modeler.Utility.Progress;
@@ -76,6 +77,14 @@ namespace Zenranix.Modeler.Tests
                     "Bundle-Description: Apache Commons Text is a library focused on algorithms worki\r\n ng on strings.\r\n");
                 jar.Save(Path.Combine(userLib, "commons-text-1.10.0.jar"));
             }
+            // A JavaScript action whose folder holds installed npm packages, one with a dependency of its own.
+            var sales = app.Project.GetModules(ModuleTypeFilter.Source).Single(m => m.Name == "Sales");
+            var script = new JavaScriptAction(sales, "ShowChart");
+            sales.AddDocument(script, info: new SilentProgressInfo());
+            var helper = Path.Combine(Path.GetDirectoryName(script.GetAbsoluteFilePath()), "node_modules", "chart-helper");
+            Directory.CreateDirectory(Path.Combine(helper, "node_modules", "color-name"));
+            File.WriteAllText(Path.Combine(helper, "package.json"), "{\"name\": \"chart-helper\", \"version\": \"1.0.0\"}");
+            File.WriteAllText(Path.Combine(helper, "node_modules", "color-name", "package.json"), "{\"name\": \"color-name\", \"version\": \"1.1.4\"}");
             var sbomFile = Path.Combine(app.Project.DeploymentDir, "sbom.json");
 
             var result = app.Container.Resolve<IZenranixAppSbomGenerator>().GenerateAndExport(app.Project, sbomFile);
@@ -90,6 +99,11 @@ namespace Zenranix.Modeler.Tests
             Assert.Equal("Apache Commons Text is a library focused on algorithms working on strings.",
                 (string)bom["components"].Single(c => (string)c["purl"] == "pkg:java/commons-text@1.10.0?type=jar")["description"]);
             Assert.DoesNotContain(purls, p => p.Contains("/Sales"));
+            // Each npm package is listed once: the dependency under the package that needs it.
+            var allPurls = bom.SelectTokens("$..purl").Select(p => (string)p).ToArray();
+            Assert.Single(allPurls, "pkg:npm/chart-helper@1.0.0");
+            Assert.Single(allPurls, "pkg:npm/color-name@1.1.4");
+            Assert.Equal("pkg:npm/color-name@1.1.4", (string)bom["components"].Single(c => (string)c["purl"] == "pkg:npm/chart-helper@1.0.0")["components"].Single()["purl"]);
         }
 
         [Fact]
