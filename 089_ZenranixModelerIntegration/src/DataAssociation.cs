@@ -68,7 +68,7 @@ namespace Zenranix.Modeler.Integration
 
     /// <summary>
     /// The system owner and changed-by associations expose a single user object. Only a reference
-    /// set owned by the container entity, including through specializations, exposes a single
+    /// owned by the container entity, including through specializations, exposes a single
     /// EntityId object. Every other case, including an unresolved association, exposes a list.
     /// </summary>
     public override DataType DataType
@@ -80,7 +80,7 @@ namespace Zenranix.Modeler.Integration
           return DataType.Object(SystemModule.UserId);
         }
 
-        if (Association != null && ContainerEntity.IsOwnerOf(Association, includeGeneralizations: true) && Association.Type == AssociationType.ReferenceSet)
+        if (Association != null && ContainerEntity.IsOwnerOf(Association, includeGeneralizations: true) && Association.Type == AssociationType.Reference)
         {
           return DataType.Object(EntityId);
         }

@@ -137,9 +137,9 @@ namespace Zenranix.Modeler.Integration
         }
 
         /// <summary>
-        /// True for a reference set owned by both ends, or owned by this entity as parent.
+        /// True for a reference owned by both ends, or owned by this entity as parent.
         /// </summary>
-        private static bool IsOne(IAssociation association, IEntity entity) => association.Type == AssociationType.ReferenceSet && (association.Owner == AssociationOwner.Both || association.Parent == entity);
+        private static bool IsOne(IAssociation association, IEntity entity) => association.Type == AssociationType.Reference && (association.Owner == AssociationOwner.Both || association.Parent == entity);
 
         /// <summary>
         /// Returns missing otherside dataassociations.

@@ -443,10 +443,27 @@ namespace Zenranix.Modeler.Tests
             // Publish an entity as the entity's "Expose as OData resource..." does: its entity set is in the service's CSDL.
             var order = ((DomainModel)module.DomainModel).AddEntity("Order");
             UndoManager.Do(order, "add attribute", () => order.AddAttribute("Code", new StringAttributeType()));
+            // The order refers to one main tag and owns a reference set of tags.
+            var tag = ((DomainModel)module.DomainModel).AddEntity("Tag");
+            AbstractAssociation tags = null;
+            UndoManager.Do(order, "add associations", () =>
+            {
+                order.AddAssociation(tag, "Order_MainTag");
+                tags = order.AddAssociation(tag, "Order_Tags");
+                tags.Type = AssociationType.ReferenceSet;
+            });
             var published = new PublishedODataService(module, "ShopApi");
             module.AddDocument(published, save: true, info: new SilentProgressInfo());
-            app.Container.Resolve<IUpdaterFactory>().Create(app.Project).UpdateDocument(published, "add resource",
-                () => published.Resources.Add(new PublishedODataResource(published, order.Identifier, order.Name)));
+            app.Container.Resolve<IUpdaterFactory>().Create(app.Project).UpdateDocument(published, "add resource", () =>
+            {
+                published.PublishAssociations = false;
+                published.Resources.Add(new PublishedODataResource(published, order.Identifier, order.Name));
+            });
+            // Without linked associations only the single reference is published, as one object; the reference set is a list.
+            var mainTag = published.Resources.Single().DataEntity.ChildMembers.OfType<DataAssociation>().Single();
+            Assert.Equal("Order_MainTag", mainTag.AssociationId.Name);
+            Assert.True(mainTag.DataType.IsObject);
+            Assert.True(DataAssociationFactory.Create(published.Resources.Single().DataEntity, tags.Identifier, tag.Identifier, true).DataType.IsList);
             var csdl = System.Xml.Linq.XDocument.Parse(published.GetODataMetadataString());
             var entitySet = csdl.Descendants().Single(element => element.Name.LocalName == "EntitySet");
             Assert.Equal("Orders", (string)entitySet.Attribute("Name"));
