@@ -73,13 +73,13 @@ namespace Zenranix.Modeler.Integration {
             }
 
             try {
-                // The old file is deleted before the new bytes are built. If building them fails,
-                // the file is gone with nothing written in its place.
+                byte[] outputBytes = SaveToBytes(msd);
+
+                // The old file is deleted only once the new bytes are built, so a failure while
+                // building them leaves it in place.
                 if (File.Exists(packageFilePath)) {
                     File.Delete(packageFilePath);
                 }
-
-                byte[] outputBytes = SaveToBytes(msd);
 
                 File.WriteAllBytes(packageFilePath, outputBytes);
             } catch (IOException) {
