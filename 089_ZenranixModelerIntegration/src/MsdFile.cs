@@ -68,11 +68,12 @@ namespace Zenranix.Modeler.Integration
 			using (ZipFile zip = new ZipFile(packageFilePath))
 			{
 				// The version entry is always written as the latest version; a "version.json" key
-				// in FileContents would clash with it.
+				// in FileContents, as Load reads one, is left out so it does not clash with it.
 				zip.AddEntry("version.json", SerializationHelper.Serialize(new MsdVersion(null, MSD_LATEST_VERSION)));
 				foreach (var fileContent in FileContents)
 				{
-					zip.AddEntry(fileContent.Key, fileContent.Value);
+					if (fileContent.Key != "version.json")
+						zip.AddEntry(fileContent.Key, fileContent.Value);
 				}
 
 				zip.Save();

@@ -337,6 +337,36 @@ namespace Zenranix.Modeler.Tests
             Assert.NotNull(openApi3["paths"]["/orders/{id}"]["get"]);
         }
 
+        // A service definition package loaded (with its version.json) and saved again, as a package is re-saved.
+        [Fact]
+        public void AServiceDefinitionPackageLoadedWithItsVersionSavesAgain()
+        {
+            var folder = Path.Combine(Path.GetTempPath(), "zx-msd-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            try
+            {
+                var first = Path.Combine(folder, "first.msd");
+                var written = new MsdFile();
+                written.FileContents.Add("metadata.json", "{\"Name\":\"Orders\"}");
+                written.Save(first);
+
+                var loaded = new MsdFile();
+                Assert.True(loaded.Load(first));
+                Assert.Equal(MsdFile.MSD_LATEST_VERSION, loaded.Version);
+                var second = Path.Combine(folder, "second.msd");
+                loaded.Save(second);
+
+                var reloaded = new MsdFile();
+                Assert.True(reloaded.Load(second));
+                Assert.Equal(new[] { "metadata.json", "version.json" }, reloaded.FileContents.Keys.OrderBy(key => key).ToArray());
+                Assert.Equal("{\"Name\":\"Orders\"}", reloaded.FileContents["metadata.json"]);
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
         // The registered services of the Data Hub catalogue stand-in (stubs/DataHubCatalogServer), each an OData contract.
         private static readonly string CatalogFolder = Path.Combine(Path.GetDirectoryName(typeof(IntegrationTests).Assembly.Location), "DataHub");
 
