@@ -53,14 +53,12 @@ namespace Zenranix.Modeler.Integration
     {
       // Stamped with LATEST_VERSION, unlike definitions created through the parameterless
       // constructors.
-      msd = new Msd(versionedService, Msd.LATEST_VERSION)
-      {
-        Metadata = BuildMetadata(versionedService),
-        DomainModel = BuildDomainModel(new MsdDomainModelAlgorithm(versionedService)),
-        WsdlString = versionedService.GetWsdl()
-      };
+      msd = new Msd(versionedService, Msd.LATEST_VERSION);
+      msd.Metadata = BuildMetadata(versionedService);
+      msd.DomainModel = BuildDomainModel(new MsdDomainModelAlgorithm(versionedService));
+      msd.WsdlString = versionedService.GetWsdl();
 
-      // Has to follow the initializer because it needs the finished msd as container and its
+      // Has to follow the assignments above because it needs the msd as container and its
       // WsdlString.
       msd.WsdlDescription = BuildWsdlDescription(msd, msd.WsdlString);
 

@@ -337,6 +337,23 @@ namespace Zenranix.Modeler.Tests
             Assert.NotNull(openApi3["paths"]["/orders/{id}"]["get"]);
         }
 
+        // A published app service version's definition, as the deployment's integration files build it: the definition
+        // being built is the container of its metadata and domain model.
+        [Fact]
+        public void AnAppServiceVersionsDefinitionHoldsItsMetadataAndDomainModel()
+        {
+            using var app = TestApps.Create("Shop", "Sales");
+            var module = app.Project.GetModules(ModuleTypeFilter.Source).Single(m => m.Name == "Sales");
+            var service = new PublishedAppService(module, "OrderService");
+            module.AddDocument(service, save: true, info: new SilentProgressInfo());
+            UndoManager.Do(service, "add version", () => service.CreateVersion(false));
+            var version = service.VersionedServices.Single();
+
+            var msd = UndoManager.JustDo(version, () => app.Container.Resolve<IMsdBuilder>().Build(version));
+            Assert.Same(msd, msd.Metadata.Container);
+            Assert.Same(msd, msd.DomainModel.Container);
+        }
+
         // A service definition package loaded (with its version.json) and saved again, as a package is re-saved.
         [Fact]
         public void AServiceDefinitionPackageLoadedWithItsVersionSavesAgain()
