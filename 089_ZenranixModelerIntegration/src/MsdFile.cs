@@ -47,7 +47,7 @@ namespace Zenranix.Modeler.Integration
 
 				FileContentsLoad(inputDirectory);
 			}
-			catch (BadReadException)
+			catch (ZipException)
 			{
 				Log.Error("The selected file does not seem to be a valid Zenranix Service Description (.msd) file.");
 				return false;

@@ -377,11 +377,36 @@ namespace Zenranix.Modeler.Tests
                 Assert.True(reloaded.Load(second));
                 Assert.Equal(new[] { "metadata.json", "version.json" }, reloaded.FileContents.Keys.OrderBy(key => key).ToArray());
                 Assert.Equal("{\"Name\":\"Orders\"}", reloaded.FileContents["metadata.json"]);
+
+                // A file that is no package at all is reported as such, not thrown.
+                var text = Path.Combine(folder, "notes.txt");
+                File.WriteAllText(text, "not a package");
+                var logger = new RecordingLogger();
+                var shown = Integration.Log.Logger;
+                Integration.Log.Logger = logger;
+                try
+                {
+                    Assert.False(new MsdFile().Load(text));
+                }
+                finally
+                {
+                    Integration.Log.Logger = shown;
+                }
+                Assert.Single(logger.Errors);
             }
             finally
             {
                 Directory.Delete(folder, true);
             }
+        }
+
+        private sealed class RecordingLogger : ILogger
+        {
+            public List<string> Errors { get; } = new List<string>();
+
+            public void Info(string message, string details = null) { }
+
+            public void Error(string message, string details = null) => Errors.Add(message);
         }
 
         // The registered services of the Data Hub catalogue stand-in (stubs/DataHubCatalogServer), each an OData contract.
