@@ -212,6 +212,14 @@ namespace Zenranix.Modeler.Tests
             Assert.Equal("StockService", service.Name);
             Assert.Equal(new[] { "GetLevel" }, service.Operations.Select(operation => operation.Name).ToArray());
             Assert.NotNull(webService.FindOperation("StockService", "GetLevel"));
+            // A binding whose port type the WSDL lacks gives its service without operations, and says so.
+            var noPortTypeFile = Path.Combine(app.Directory, "stock-no-port-type.wsdl");
+            File.WriteAllText(noPortTypeFile, StockWsdl.Replace("type=\"tns:StockPortType\"", "type=\"tns:NoSuchPortType\""));
+            var importMessages = new List<string>();
+            var noPortType = webService.ImportWsdl(new Uri(noPortTypeFile).AbsoluteUri, null, importMessages);
+            Assert.True(noPortType.Successful, noPortType.ToString());
+            Assert.Empty(noPortType.Value.Services.Single().Operations);
+            Assert.Contains("Port type 'NoSuchPortType' does not exist.", importMessages);
 
             // As an entity dropped on a message definition collection's editor.
             var entity = ((DomainModel)module.DomainModel).AddEntity("Customer");
@@ -329,6 +337,78 @@ namespace Zenranix.Modeler.Tests
             Assert.NotNull(openApi3["paths"]["/orders/{id}"]["get"]);
         }
 
+        // A published app service version's definition, as the deployment's integration files build it: the definition
+        // being built is the container of its metadata and domain model.
+        [Fact]
+        public void AnAppServiceVersionsDefinitionHoldsItsMetadataAndDomainModel()
+        {
+            using var app = TestApps.Create("Shop", "Sales");
+            var module = app.Project.GetModules(ModuleTypeFilter.Source).Single(m => m.Name == "Sales");
+            var service = new PublishedAppService(module, "OrderService");
+            module.AddDocument(service, save: true, info: new SilentProgressInfo());
+            UndoManager.Do(service, "add version", () => service.CreateVersion(false));
+            var version = service.VersionedServices.Single();
+
+            var msd = UndoManager.JustDo(version, () => app.Container.Resolve<IMsdBuilder>().Build(version));
+            Assert.Same(msd, msd.Metadata.Container);
+            Assert.Same(msd, msd.DomainModel.Container);
+        }
+
+        // A service definition package loaded (with its version.json) and saved again, as a package is re-saved.
+        [Fact]
+        public void AServiceDefinitionPackageLoadedWithItsVersionSavesAgain()
+        {
+            var folder = Path.Combine(Path.GetTempPath(), "zx-msd-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            try
+            {
+                var first = Path.Combine(folder, "first.msd");
+                var written = new MsdFile();
+                written.FileContents.Add("metadata.json", "{\"Name\":\"Orders\"}");
+                written.Save(first);
+
+                var loaded = new MsdFile();
+                Assert.True(loaded.Load(first));
+                Assert.Equal(MsdFile.MSD_LATEST_VERSION, loaded.Version);
+                var second = Path.Combine(folder, "second.msd");
+                loaded.Save(second);
+
+                var reloaded = new MsdFile();
+                Assert.True(reloaded.Load(second));
+                Assert.Equal(new[] { "metadata.json", "version.json" }, reloaded.FileContents.Keys.OrderBy(key => key).ToArray());
+                Assert.Equal("{\"Name\":\"Orders\"}", reloaded.FileContents["metadata.json"]);
+
+                // A file that is no package at all is reported as such, not thrown.
+                var text = Path.Combine(folder, "notes.txt");
+                File.WriteAllText(text, "not a package");
+                var logger = new RecordingLogger();
+                var shown = Integration.Log.Logger;
+                Integration.Log.Logger = logger;
+                try
+                {
+                    Assert.False(new MsdFile().Load(text));
+                }
+                finally
+                {
+                    Integration.Log.Logger = shown;
+                }
+                Assert.Single(logger.Errors);
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
+        private sealed class RecordingLogger : ILogger
+        {
+            public List<string> Errors { get; } = new List<string>();
+
+            public void Info(string message, string details = null) { }
+
+            public void Error(string message, string details = null) => Errors.Add(message);
+        }
+
         // The registered services of the Data Hub catalogue stand-in (stubs/DataHubCatalogServer), each an OData contract.
         private static readonly string CatalogFolder = Path.Combine(Path.GetDirectoryName(typeof(IntegrationTests).Assembly.Location), "DataHub");
 
@@ -435,10 +515,27 @@ namespace Zenranix.Modeler.Tests
             // Publish an entity as the entity's "Expose as OData resource..." does: its entity set is in the service's CSDL.
             var order = ((DomainModel)module.DomainModel).AddEntity("Order");
             UndoManager.Do(order, "add attribute", () => order.AddAttribute("Code", new StringAttributeType()));
+            // The order refers to one main tag and owns a reference set of tags.
+            var tag = ((DomainModel)module.DomainModel).AddEntity("Tag");
+            AbstractAssociation tags = null;
+            UndoManager.Do(order, "add associations", () =>
+            {
+                order.AddAssociation(tag, "Order_MainTag");
+                tags = order.AddAssociation(tag, "Order_Tags");
+                tags.Type = AssociationType.ReferenceSet;
+            });
             var published = new PublishedODataService(module, "ShopApi");
             module.AddDocument(published, save: true, info: new SilentProgressInfo());
-            app.Container.Resolve<IUpdaterFactory>().Create(app.Project).UpdateDocument(published, "add resource",
-                () => published.Resources.Add(new PublishedODataResource(published, order.Identifier, order.Name)));
+            app.Container.Resolve<IUpdaterFactory>().Create(app.Project).UpdateDocument(published, "add resource", () =>
+            {
+                published.PublishAssociations = false;
+                published.Resources.Add(new PublishedODataResource(published, order.Identifier, order.Name));
+            });
+            // Without linked associations only the single reference is published, as one object; the reference set is a list.
+            var mainTag = published.Resources.Single().DataEntity.ChildMembers.OfType<DataAssociation>().Single();
+            Assert.Equal("Order_MainTag", mainTag.AssociationId.Name);
+            Assert.True(mainTag.DataType.IsObject);
+            Assert.True(DataAssociationFactory.Create(published.Resources.Single().DataEntity, tags.Identifier, tag.Identifier, true).DataType.IsList);
             var csdl = System.Xml.Linq.XDocument.Parse(published.GetODataMetadataString());
             var entitySet = csdl.Descendants().Single(element => element.Name.LocalName == "EntitySet");
             Assert.Equal("Orders", (string)entitySet.Attribute("Name"));
@@ -483,6 +580,10 @@ namespace Zenranix.Modeler.Tests
             var contract = app.Container.Resolve<Integration.ODataServices.Publish.IODataContractGenerator>();
             Assert.Contains("type Order {\n  code: String\n}", contract.GraphQL(service));
             Assert.Contains("\"@odata.nextLink\"", contract.OpenApi(service, Option.None));
+
+            // With the namespace cleared the CSDL can't be written: the metadata is empty.
+            UndoManager.Do(service, "clear namespace", () => service.NamespaceName = "");
+            Assert.Equal("", contract.Metadata(service));
         }
 
         private const string DerivedV3Metadata = @"<edmx:Edmx Version=""1.0"" xmlns:edmx=""http://schemas.microsoft.com/ado/2007/06/edmx"">
