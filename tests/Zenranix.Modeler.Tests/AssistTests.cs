@@ -136,6 +136,8 @@ namespace Zenranix.Modeler.Tests
             Assert.Contains(found, r => r.Code == "MXP012");
             Assert.Contains(found, r => r.Code == "MXP014");
             Assert.Contains(found, r => r.Code == "MXP013");
+            Assert.All(found.Where(r => r.Code == "MXP013"), r =>
+                Assert.Equal((BestPracticeCategory.Performance, BestPracticeBotCodeGroup.DomainModel), (r.BestPractice.Category, r.BestPractice.CodeGroup)));
 
             app.Container.Resolve<IBestPracticeSuppressionController>().AddSuppression(found.Single(r => r.Code == "MXP012"));
 

@@ -35,9 +35,9 @@ internal class MXP013NegatingXPathDetector : SingleBestPracticeDetectorBase
     /// </summary>
     private const int MAX_L2_XPATH_LENGTH = 20;
 
-    protected override BestPractice BestPractice { get; } = new(BestPracticeCategory.DomainModel, CodeValue,
+    protected override BestPractice BestPractice { get; } = new(BestPracticeCategory.Performance, CodeValue,
         "Avoid using negating XPath constraints", BestPracticeBotDocCategoryToUrl.Mxp013,
-        BestPracticeBotCodeGroup.Performance);
+        BestPracticeBotCodeGroup.DomainModel);
 
     /// <summary>
     /// The second constraint is printed first, so the plain path appears before its negation.
