@@ -97,8 +97,9 @@ namespace Zenranix.Modeler.Tests
             using var app = TestApps.Create("Orders", "Sales");
             var module = app.Project.GetModules(ModuleTypeFilter.Source).Single();
             var order = ((DomainModel)module.DomainModel).AddEntity("Order");
-            // Two access rules that negate each other beside a shared predicate at another offset (MXP013).
-            foreach (var constraint in new[] { "[Closed][Status = 'Open']", "[not(Closed)][Status = 'Open']" })
+            // Two access rules that negate each other beside a shared predicate at another offset, and two that
+            // differ in the comparison alone (MXP013).
+            foreach (var constraint in new[] { "[Closed][Status = 'Open']", "[not(Closed)][Status = 'Open']", "[Status != 'Paid']", "[Status = 'Paid']" })
                 order.AddAccessRule(new AccessRule(order) { XPathConstraint = XPathConstraints.XPathConstraint.FromString(constraint) });
             // Start, two commits of the parameter $Order, seventeen changes that don't commit, end: 20 flows, so
             // the commits stand 18 and 19 steps before the end (MXP014's threshold is 7) and $Order is
@@ -135,7 +136,7 @@ namespace Zenranix.Modeler.Tests
             var found = bot.PerformNewAnalysis(context).Recommendations;
             Assert.Contains(found, r => r.Code == "MXP012");
             Assert.Contains(found, r => r.Code == "MXP014");
-            Assert.Contains(found, r => r.Code == "MXP013");
+            Assert.Equal(2, found.Count(r => r.Code == "MXP013"));
             Assert.All(found.Where(r => r.Code == "MXP013"), r =>
                 Assert.Equal((BestPracticeCategory.Performance, BestPracticeBotCodeGroup.DomainModel), (r.BestPractice.Category, r.BestPractice.CodeGroup)));
 

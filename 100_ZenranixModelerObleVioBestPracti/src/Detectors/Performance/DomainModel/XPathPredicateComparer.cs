@@ -64,9 +64,8 @@ namespace Zenranix.Modeler.ObleVio.BestPracticeBot.BestPractices.Detectors.Perfo
 
         private bool Equals(FunctionCallExpr x, FunctionCallExpr y)
         {
-            // Compares the arguments in order and ignores the function name, so two calls with the
-            // same arguments count as equal.
-            return x.Arguments.SequenceEqual(y.Arguments, new ExprComparer());
+            // Compares the function name and then the arguments in order.
+            return x.FunctionName == y.FunctionName && x.Arguments.SequenceEqual(y.Arguments, new ExprComparer());
         }
 
         private bool Equals(LiteralExpr x, LiteralExpr y)
