@@ -145,6 +145,19 @@ namespace Zenranix.Modeler.Tests
             Assert.DoesNotContain(bot.GetRecommendations(), r => r.Code == "MXP012");
             Assert.Contains(bot.GetRecommendations(), r => r.Code == "MXP014");
             Assert.Equal("MXP012", bot.GetSuppressedRecommendations().Single().Code);
+
+            // The two commits made a create of an Order that commits and a rollback of $Order: the create is the
+            // early write, the rollback writes nothing.
+            var activities = microflow.GetAll<ActionActivity>().Where(a => a.Action is CommitAction).ToList();
+            UndoManager.Do(microflow, "writes", () =>
+            {
+                activities[0].Action = new CreateChangeAction(activities[0]) { EntityId = order.Identifier, Commit = CommitEnum.Yes };
+                activities[1].Action = new RollbackAction(activities[1]) { RollbackVariableName = "Order" };
+            });
+            microflow.Postprocess();
+            var early = bot.PerformNewAnalysis(context).Recommendations.Single(r => r.Code == "MXP014");
+            Assert.Equal(activities[0].ID, early.AnalyticsCauseLocation.CauseLocationId);
+            Assert.Single(early.NonFilteredLocations);
         }
 
         // A microflow of the module: start, a loop over the parameter $OrderList whose body commits

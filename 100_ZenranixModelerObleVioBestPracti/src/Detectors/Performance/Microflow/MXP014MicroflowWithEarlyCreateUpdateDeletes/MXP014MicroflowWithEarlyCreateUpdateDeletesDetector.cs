@@ -131,17 +131,21 @@ public class MXP014MicroflowWithEarlyCreateUpdateDeletesDetector : SingleBestPra
     }
 
     /// <summary>
-    /// Rollback actions also resolve to an entity here. Any other action type, or an empty variable
-    /// name, yields no entity.
+    /// A create action resolves to the entity it creates. Any other action type, or an empty
+    /// variable name, yields no entity.
     /// </summary>
     private Option<IEntity> GetEntityFor(MicroflowAction action)
     {
+        if (action is CreateChangeAction createAction)
+        {
+            return Option.From(createAction.Entity);
+        }
+
         string variableName = action switch
         {
             CommitAction commitAction => commitAction.CommitVariableName,
             DeleteAction deleteAction => deleteAction.DeleteVariableName,
             ChangeAction changeAction => changeAction.ChangeVariableName,
-            RollbackAction rollbackAction => rollbackAction.RollbackVariableName,
             _ => null
         };
 
@@ -180,8 +184,8 @@ public class MXP014MicroflowWithEarlyCreateUpdateDeletesDetector : SingleBestPra
 
     private bool IsCUDAction(MicroflowAction action)
     {
-        // A change that doesn't commit never writes to the database, so it doesn't count.
-        if (action is ChangeAction changeAction && changeAction.Commit == CommitEnum.No)
+        // A create or change that doesn't commit never writes to the database, so it doesn't count.
+        if (action is ChangeItemsAction changeAction && changeAction.Commit == CommitEnum.No)
         {
             return false;
         }
