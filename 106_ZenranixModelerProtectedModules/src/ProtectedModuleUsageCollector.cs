@@ -28,7 +28,7 @@ namespace Zenranix.Modeler.ProtectedModules
 			// The query is built and run inside Do, so the results are computed while the modules
 			// are unlocked.
 			return protectedModulesUnlocker.Do(true, () =>
-				project.GetModules(ModuleTypeFilter.Protected, AppStoreModuleFilter.Both).SelectMany(pm => usagesProvider.GetUsagesOf(target, pm, onlyRelevantReferences, true)));
+				project.GetModules(ModuleTypeFilter.Protected, AppStoreModuleFilter.Both).SelectMany(pm => usagesProvider.GetUsagesOf(target, pm, onlyRelevantReferences, true)).ToList());
 		}
 	}
 }
