@@ -37,7 +37,7 @@ namespace Zenranix.Modeler.UIFramework
 
         /// <summary>
         /// Two columns match when they sit at the same index and share the auto-expand setting; the
-        /// width kind is otherwise ignored, so a cached control keeps its first width.
+        /// width kind is otherwise ignored, and a reused control takes the new column's width.
         /// </summary>
         internal bool IsEquivalentTo(ColumnSpec that)
         {

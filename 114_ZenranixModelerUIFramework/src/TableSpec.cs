@@ -96,12 +96,8 @@ namespace Zenranix.Modeler.UIFramework
                 StackLayout columnStackLayout = GetOrCreateColumnControl(oldColumnSpec, tableStackLayout, columnSpec);
                 columnStackLayout.SuspendLayout();
 
-                // The size is only set on a freshly created layout; a reused one keeps the width
-                // it had.
-                if (oldColumnSpec?.CachedControl == null)
-                {
-                    columnStackLayout.Size = new Size(columnSpec.GetWidth(propertiesControl), -1);
-                }
+                // The size is set on a reused layout too, so it follows the column's current width.
+                columnStackLayout.Size = new Size(columnSpec.GetWidth(propertiesControl), -1);
                 columnSpec.FixElementMargins();
                 columnSpec.FillControls(propertiesControl, oldColumnSpec, columnStackLayout);
                 columnStackLayout.TabIndex = columnSpec.TabIndex;

@@ -231,6 +231,23 @@ namespace Zenranix.Modeler.Tests
         }
 
         [Fact]
+        public void ATableRebuiltWithAWiderColumnWidensTheColumnItKeeps()
+        {
+            if (Eto.Forms.Application.Instance == null)
+                new Eto.Forms.Application(Eto.Platform.Instance ?? new Eto.Wpf.Platform()).Attach(null);
+            var update = typeof(TableSpec).GetMethod("UpdateControl", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            var layout = new Eto.Forms.StackLayout();
+            var narrow = new TableSpec(0);
+            narrow.AddColumn(100);
+            update.Invoke(narrow, new object[] { null, layout, null });
+            var wide = new TableSpec(0);
+            wide.AddColumn(200);
+            update.Invoke(wide, new object[] { null, layout, narrow });
+
+            Assert.Equal(200, layout.Items.Single().Control.Size.Width);
+        }
+
+        [Fact]
         public void SwitchingTheColourThemeChangesTheColoursTheSchemeGivesTheStyles()
         {
             try
