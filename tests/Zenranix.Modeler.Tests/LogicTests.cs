@@ -545,6 +545,17 @@ namespace Zenranix.Modeler.Tests
             first.UndoManager.Redo();
             second.UndoManager.Redo();
             Assert.Equal(("one", "two"), (first.Documentation, second.Documentation));
+
+            // A document that is not open: a nested transaction switches its manager on, then the
+            // outer one changes it again and rolls back both changes.
+            var third = AddMicroflow(module, "Third");
+            transactions.DoConditionally("outer", () =>
+            {
+                transactions.Do("inner", () => UndoManager.Do(third, "rename", () => third.Documentation = "inner"));
+                UndoManager.Do(third, "rename", () => third.Documentation = "outer");
+                return false;
+            });
+            Assert.Equal("", third.Documentation);
         }
     }
 }

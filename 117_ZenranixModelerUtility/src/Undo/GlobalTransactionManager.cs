@@ -94,8 +94,8 @@ namespace Zenranix.Modeler.Utility.Undo
             {
                 committed.CommitUndoTransactions();
             }
-            // Managers that the transaction switched on are switched off again whenever it ends,
-            // whether nested or outermost.
+            // Managers that the transaction switched on are switched off again when it ends; a
+            // nested one has handed them to the enclosing transaction in TakeOver.
             foreach (var undoManager in committed.ImplicitlyEnabledUndoManagers)
             {
                 undoManager.Enabled = false;
@@ -226,9 +226,9 @@ namespace Zenranix.Modeler.Utility.Undo
             }
 
             /// <summary>
-            /// A committed nested transaction's undo transactions become this one's; a manager
-            /// already in this one keeps its own transaction and the nested one is committed into
-            /// its history.
+            /// A committed nested transaction's undo transactions and the managers it switched on
+            /// become this one's; a manager already in this one keeps its own transaction and the
+            /// nested one is committed into its history.
             /// </summary>
             internal void TakeOver(GlobalTransaction nested)
             {
@@ -243,6 +243,8 @@ namespace Zenranix.Modeler.Utility.Undo
                     undoTransactions[undoManager] = nested.undoTransactions[undoManager];
                 }
                 rollbackActions.AddRange(nested.rollbackActions);
+                implicitlyEnabledUndoManagers.UnionWith(nested.implicitlyEnabledUndoManagers);
+                nested.implicitlyEnabledUndoManagers.Clear();
             }
 
             internal void CommitUndoTransactions()
