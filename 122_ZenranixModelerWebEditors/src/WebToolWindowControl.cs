@@ -55,8 +55,8 @@ namespace Zenranix.Modeler.WebEditors
 			guiThreadExecutor.ExecuteAsync(() =>
 			{
 				var cm = ContextMenuUtils.BuildContextMenu(menus.ToList(), null);
-				cm.Show();
 				cm.Closing += (_, _) => PostMessage("context-menu-closed", null);
+				cm.Show();
 			});
 		}
 
