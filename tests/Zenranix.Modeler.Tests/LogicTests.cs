@@ -522,6 +522,24 @@ namespace Zenranix.Modeler.Tests
         }
 
         [Fact]
+        public void AJavaActionCreatedFromAWebEditorsJsonPointsItsParameterAtItsOwnTypeParameter()
+        {
+            using var app = TestApps.Create("Orders", "Sales");
+            var module = Module(app.Project);
+            var c = app.Container;
+            var handler = new WebEditors.Model.ModelModificationHandler(c.Resolve<IDatabaseManager>().TypeCache, c.Resolve<VersionControl.Status.IMergingDocumentsManager>(),
+                c.ResolveAll<WebEditors.Model.IPostInsertHandler>(), c.Resolve<IStorageUI>(), c.Resolve<IFileSystemUpdater>(), c.Resolve<IProjectManager>());
+            var json = (System.Text.Json.Nodes.JsonObject)System.Text.Json.Nodes.JsonNode.Parse(@"{""$ID"": ""a1000000-0000-0000-0000-000000000000"", ""$Type"": ""JavaActions$JavaAction"", ""name"": ""Pick"",
+                ""typeParameters"": [{""$ID"": ""a2000000-0000-0000-0000-000000000000"", ""$Type"": ""CodeActions$TypeParameter"", ""name"": ""T""}],
+                ""parameters"": [{""$ID"": ""a3000000-0000-0000-0000-000000000000"", ""$Type"": ""JavaActions$JavaActionParameter"", ""name"": ""Item"", ""parameterType"":
+                    {""$ID"": ""a4000000-0000-0000-0000-000000000000"", ""$Type"": ""CodeActions$EntityTypeParameterType"", ""typeParameter"": ""a2000000-0000-0000-0000-000000000000""}}]}");
+
+            var action = (JavaAction)handler.CreateUnit(app.Project, module.ID, json);
+
+            Assert.Same(action.TypeParameters.Single(), ((EntityTypeParameterType)((CodeActionParameter)action.Parameters.Single()).Type).TypeParameter);
+        }
+
+        [Fact]
         public void AGlobalTransactionOverTwoDocumentsIsUndoneAndRedoneInEach()
         {
             using var app = TestApps.Create("Orders", "Sales");

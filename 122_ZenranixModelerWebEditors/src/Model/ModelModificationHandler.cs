@@ -300,6 +300,7 @@ public class ModelModificationHandler
                     FillProperties(document, unitJson, cachedType, state);
 
                     container.AddDocument(document, raiseStructureChanged: true);
+                    state.PostProcessElements(postInsertHandlers);
                     break;
                 case IConcreteFolder folder:
                     if (unitJson.TryGetPropertyValue("name", out var name))
