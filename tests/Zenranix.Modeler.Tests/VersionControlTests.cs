@@ -503,6 +503,12 @@ namespace Zenranix.Modeler.Tests
             AddEntity(app, app.Project, "Customer");
             Commit(app, "Customer added");
 
+            // A revert that Git refuses (an unknown commit) fails and leaves no revert running.
+            var refused = manager.GetOperation<IRevertCommitOperation>(git).Execute(
+                new RevertCommitRequest(app.Project.FilePath, app.Directory, Revision.Hash(new string('0', 40))));
+            Assert.False(refused.IsOk);
+            Assert.False(app.Container.Resolve<Core.State.IRootContext>().GetOrDefault<bool>("version-control.revert.running"));
+
             var reverted = manager.GetOperation<IRevertCommitOperation>(git).Execute(
                 new RevertCommitRequest(app.Project.FilePath, app.Directory, orderAdded.Revision));
             Assert.True(reverted.IsOk, reverted.IsOk ? "" : reverted.ErrorValue.ErrorMessage);

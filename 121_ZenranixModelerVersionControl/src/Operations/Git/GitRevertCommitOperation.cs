@@ -63,7 +63,7 @@ internal class GitRevertCommitOperation : IRevertCommitOperation
             Result<GitRevertStatus, VersionControlError> revertStatus = gitRepositoryService.RevertCommit(request.ProjectDir, hashRevision.Hash);
             if (revertStatus.IsError(out var revertError))
             {
-                rootContext.Set("version-control.revert.running", true);
+                rootContext.Set("version-control.revert.running", false);
                 return revertError.AsResultOf("revert changes");
             }
 
