@@ -66,7 +66,7 @@ namespace Zenranix.Modeler.VersionControl
 
 		/// <summary>
 		/// Maps an SVN change action to a project status (the names of the version-control API's
-		/// ProjectStatusKind). Replace and Modify both count as ContentsConflicted; unknown actions
+		/// ProjectStatusKind). Replace and Modify both count as Modified; unknown actions
 		/// count as Normal.
 		/// </summary>
 		private static ProjectStatusKind GetStatus(SvnChangeAction action)
@@ -74,12 +74,12 @@ namespace Zenranix.Modeler.VersionControl
 			switch (action)
 			{
 				case SvnChangeAction.Add:
-					return ProjectStatusKind.Modified;
+					return ProjectStatusKind.Added;
 				case SvnChangeAction.Delete:
 					return ProjectStatusKind.Deleted;
 				case SvnChangeAction.Replace:
 				case SvnChangeAction.Modify:
-					return ProjectStatusKind.ContentsConflicted;
+					return ProjectStatusKind.Modified;
 				default:
 					return ProjectStatusKind.Normal;
 			}
