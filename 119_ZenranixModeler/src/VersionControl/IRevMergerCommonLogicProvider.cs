@@ -9,7 +9,7 @@ namespace Zenranix.Modeler.VersionControl
         /// <summary>
         /// These add steps to process, and all of them are bound to the same merge state.
         /// </summary>
-        void AddCheckVersionStep(IProcess process, IMergeState state, Revision revision, bool oneRevisionEarlier, string revisionDescription);
+        void AddCheckVersionStep(IProcess process, IMergeState state, Func<Revision> revision, bool oneRevisionEarlier, string revisionDescription);
         void AddConvertProjectStep(IProcess process, IMergeState state);
         void AddCheckFileConflictsStep(IProcess process, IMergeState state);
     }

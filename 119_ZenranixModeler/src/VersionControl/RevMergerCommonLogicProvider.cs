@@ -33,13 +33,13 @@ namespace Zenranix.Modeler.VersionControl
         /// A failed version check is reported to the user and cancels the process, so the merge
         /// steps after it do not run.
         /// </summary>
-        public void AddCheckVersionStep(IProcess process, IMergeState state, Revision revision, bool oneRevisionEarlier, string revisionDescription)
+        public void AddCheckVersionStep(IProcess process, IMergeState state, Func<Revision> revision, bool oneRevisionEarlier, string revisionDescription)
         {
             process.AddStep($"Check {revisionDescription} revision", false, info =>
             {
                 info.ReportMessage($"Checking {revisionDescription} revision...");
                 // oneRevisionEarlier is passed through to the update worker unchanged.
-                if (updateWorker.CheckVersion(state, state.Repository, state.Branch, revision, oneRevisionEarlier, revisionDescription).IsError(out var error))
+                if (updateWorker.CheckVersion(state, state.Repository, state.Branch, revision(), oneRevisionEarlier, revisionDescription).IsError(out var error))
                 {
                     versionControlErrorManager.HandleErrorInteractive(error);
                     info.Cancelled = true;

@@ -67,7 +67,7 @@ namespace Zenranix.Modeler.VersionControl.Git
             }
 
             var process = processFactory.Create(Resources.MergeProcessTitle);
-            commonLogic.AddCheckVersionStep(process, state, Revision.Head, true, "latest");
+            commonLogic.AddCheckVersionStep(process, state, () => Revision.Head, true, "latest");
             updater.AddBackupProjectStep(process, gitMergeState);
             updater.AddLoadMprInfoStep(process, gitMergeState);
 

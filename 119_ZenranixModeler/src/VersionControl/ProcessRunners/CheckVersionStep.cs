@@ -13,7 +13,7 @@ namespace Zenranix.Modeler.VersionControl.ProcessRunners
         /// oneRevisionEarlier and revisionDescription are passed through to the worker; the
         /// description also forms the step title, for example "Check start revision".
         /// </summary>
-        public void Add(IProcess process, IMergeState state, IUpdateWorker updateWorker, Revision revision, bool oneRevisionEarlier, string revisionDescription)
+        public void Add(IProcess process, IMergeState state, IUpdateWorker updateWorker, Func<Revision> revision, bool oneRevisionEarlier, string revisionDescription)
         {
             AddProcessStep(
                 process,
@@ -26,7 +26,7 @@ namespace Zenranix.Modeler.VersionControl.ProcessRunners
                                 state,
                                 state.Repository,
                                 state.Branch,
-                                revision,
+                                revision(),
                                 oneRevisionEarlier,
                                 revisionDescription)
                             .IsError(out VersionControlError error))

@@ -69,7 +69,7 @@ namespace Zenranix.Modeler.VersionControl.ProcessRunners
             }
 
             // Git always checks against the head revision, with the one-revision-earlier flag set.
-            new CheckVersionStep().Add(process, gitMergeState, this.updateWorker, Revision.Head, true, "latest");
+            new CheckVersionStep().Add(process, gitMergeState, this.updateWorker, () => Revision.Head, true, "latest");
             // The backup is taken before any step that writes to the project, so a failed merge
             // can be restored.
             new BackupProjectStep().Add(process, gitMergeState, this.updateWorker);

@@ -77,8 +77,8 @@ namespace Zenranix.Modeler.VersionControl.ProcessRunners
             }
 
             // The start revision is checked one revision earlier, the end revision as given.
-            new CheckVersionStep().Add(process, svnMergeState, this.updateWorker, Revision.Num(svnMergeState.StartRevision), true, "start");
-            new CheckVersionStep().Add(process, svnMergeState, this.updateWorker, Revision.Num(svnMergeState.EndRevision), false, "end");
+            new CheckVersionStep().Add(process, svnMergeState, this.updateWorker, () => Revision.Num(svnMergeState.StartRevision), true, "start");
+            new CheckVersionStep().Add(process, svnMergeState, this.updateWorker, () => Revision.Num(svnMergeState.EndRevision), false, "end");
             // The backup is taken before any step that writes to the project, so a failed merge
             // can be restored.
             new BackupProjectStep().Add(process, svnMergeState, this.updateWorker);

@@ -91,8 +91,8 @@ namespace Zenranix.Modeler.VersionControl.Svn
 			{
 				this.AddSyncWithWebModelerStep(process, svnMergeState);
 			}
-			this.commonLogic.AddCheckVersionStep(process, svnMergeState, Revision.Num(svnMergeState.StartRevision), true, "start");
-			this.commonLogic.AddCheckVersionStep(process, svnMergeState, Revision.Num(svnMergeState.EndRevision), false, "end");
+			this.commonLogic.AddCheckVersionStep(process, svnMergeState, () => Revision.Num(svnMergeState.StartRevision), true, "start");
+			this.commonLogic.AddCheckVersionStep(process, svnMergeState, () => Revision.Num(svnMergeState.EndRevision), false, "end");
 			this.updater.AddBackupProjectStep(process, svnMergeState);
 			this.updater.AddLoadMprInfoStep(process, svnMergeState);
 			if (svnMergeState.MergeEntireBranch)
