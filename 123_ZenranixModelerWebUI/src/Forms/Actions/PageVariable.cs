@@ -268,21 +268,21 @@ namespace Zenranix.Modeler.WebUI.Forms.Actions
         }
 
         /// <summary>
-        /// Gives the selection type: one object for single or multiple selection, or for a default
-        /// button with no selection; Unknown otherwise.
+        /// Gives the selection type: one object for single selection, or for a default button with
+        /// no selection; a list for multiple or active-row selection; Unknown otherwise.
         /// </summary>
         private static DataType GetGridSelectionVariables(IGrid grid, bool isDefaultButton, bool isGridOpenPage)
         {
             switch (grid.SelectionMode)
             {
-                case GridSelectionMode.Multiple:
                 case GridSelectionMode.Single:
                 case GridSelectionMode.None when isDefaultButton:
                     return DataType.Object(grid.EntityId);
+                case GridSelectionMode.Multiple:
                 case GridSelectionMode.ActiveRow:
                 case GridSelectionMode.ActiveRowReadonlyText:
-                    // An active-row selection that opens a page hands over that one row; any other
-                    // action gets the list.
+                    // A multiple or active-row selection that opens a page hands over one row; any
+                    // other action gets the list.
                     return isGridOpenPage
                         ? DataType.Object(grid.EntityId)
                         : DataType.List(grid.EntityId);
