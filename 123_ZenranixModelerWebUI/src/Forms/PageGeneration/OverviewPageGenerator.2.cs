@@ -59,7 +59,7 @@ namespace Zenranix.Modeler.WebUI.Forms.PageGeneration
 				dataGrid.DataSource = source;
 				GenerateGridSearchFields(source, entity);
 			} else {
-				var microflow = CommonSelectors.SelectMicroflow(dataGrid, null, new List<NameAndType>(), DataType.Void);
+				var microflow = CommonSelectors.SelectMicroflow(dataGrid, null, new List<NameAndType>(), DataType.List(entity));
 				if (microflow.HasValue) {
 					var source = new MicroflowSource(dataGrid, microflow.Value.Identifier, false);
 					dataGrid.DataSource = source;
