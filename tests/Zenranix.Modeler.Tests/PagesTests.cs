@@ -18,6 +18,8 @@ using Zenranix.Modeler.WebUI.Forms.PageGeneration;
 using Zenranix.Modeler.WebUI.Forms.PageTemplates;
 using Zenranix.Modeler.WebUI.Forms.Widgets.AttributeWidgets.TextBoxes;
 using Zenranix.Modeler.WebUI.Forms.Widgets.Buttons.ActionButtons;
+using Zenranix.Modeler.WebUI.Forms.Widgets.Buttons.CancelButtons;
+using Zenranix.Modeler.WebUI.Forms.Widgets.Buttons.SaveButtons;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataViews;
 using Zenranix.Modeler.WebUI.Forms.Widgets.FormCalls;
@@ -52,6 +54,9 @@ namespace Zenranix.Modeler.Tests
                     EditPageGenerator.DecoratePage(p, customer, "en_US", true);
                     // The data view shows the customer the page is given.
                     ((DataViewSource)dataView.DataSource).SetFormParameter(p.AddParameterFor(customer.Identifier));
+                    // A save and a cancel button, whose storage names their obsolete classes share too.
+                    dataView.AddFooterWidget(new SaveButton(dataView));
+                    dataView.AddFooterWidget(new CancelButton(dataView));
                 }));
             module.AddDocument(page, true, info: new SilentProgressInfo());
             app.Container.Resolve<IStorageUI>().SaveUnit(app.Project, module.DomainModel, new SilentProgressInfo());
@@ -65,6 +70,8 @@ namespace Zenranix.Modeler.Tests
             var textBoxes = dataView.Widgets.OfType<TextBox>().ToList();
             Assert.Equal(new[] { "Name", "Email" }, textBoxes.Select(t => t.AttributePath.AttributeId.Name));
             Assert.IsType<SaveChangesClientAction>(dataView.FooterWidgets.OfType<ActionButton>().First().Action);
+            Assert.Single(dataView.FooterWidgets.OfType<SaveButton>());
+            Assert.Single(dataView.FooterWidgets.OfType<CancelButton>());
 
             // The e-mail box bound to an attribute the entity doesn't have: the check reports it there.
             var email = textBoxes.Last();

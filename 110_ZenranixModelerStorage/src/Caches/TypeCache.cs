@@ -166,7 +166,10 @@ namespace Zenranix.Modeler.Storage.Caches
 			// mapping.
 			if (type.IsAbstract == false)
 			{
-				qualifiedNameToType[cachedType.Attribute.QualifiedName] = type;
+				// An obsolete class kept for conversion doesn't take the name of the current class
+				// that shares it, whichever of the two is walked first.
+				if (!type.IsObsolete() || !qualifiedNameToType.ContainsKey(cachedType.Attribute.QualifiedName))
+					qualifiedNameToType[cachedType.Attribute.QualifiedName] = type;
 
 				if (cachedType.Attribute.SdkName != null)
 					sdkNameToType[cachedType.Attribute.SdkName] = type;

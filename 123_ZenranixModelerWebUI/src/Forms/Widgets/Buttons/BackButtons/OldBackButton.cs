@@ -4,7 +4,7 @@ using Zenranix.Modeler.Storage;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.Buttons.BackButtons {
 	/// <summary>
-	/// Kept so "MobileBackButton" models still load.
+	/// Kept for the button conversion; a stored "MobileBackButton" loads as BackButton.
 	/// </summary>
 	[Obsolete]
 	[ModelClass("Forms", "MobileBackButton")]

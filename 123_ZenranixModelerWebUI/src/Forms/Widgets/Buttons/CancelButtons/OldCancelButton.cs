@@ -5,7 +5,7 @@ using Zenranix.Modeler.WebUI.Forms.Elements;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.Buttons.CancelButtons {
 	/// <summary>
-	/// Kept so models that stored a "MobileCancelButton" still load its close-page setting.
+	/// Kept for the button conversion; a stored "MobileCancelButton" loads as CancelButton.
 	/// </summary>
 	[System.Obsolete, ModelClass("Forms", "MobileCancelButton")]
 	public class OldCancelButton : Button {

@@ -15,7 +15,7 @@ using Zenranix.Modeler.WebUI.Forms.Exporter;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.Buttons.LinkButtons {
 	/// <summary>
-	/// Kept so models that stored a "LinkButton" still load its link type and address.
+	/// Kept for the button conversion; a stored "LinkButton" loads as LinkButton.
 	/// </summary>
 	[System.Obsolete, ModelClass("Forms", "LinkButton")]
 	public class OldLinkButton : Button, IAttributePathContextProvider {

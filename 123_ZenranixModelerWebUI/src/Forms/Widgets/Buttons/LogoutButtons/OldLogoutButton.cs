@@ -12,8 +12,8 @@ using Zenranix.Common;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.Buttons.LogoutButtons {
 	/// <summary>
-	/// Kept so models that stored a "MobileLogoutButton" still load; it has no properties of its
-	/// own.
+	/// Kept for the button conversion; a stored "MobileLogoutButton" loads as LogoutButton. It has
+	/// no properties of its own.
 	/// </summary>
 	[Obsolete]
 	[UsedImplicitlyAttribute]

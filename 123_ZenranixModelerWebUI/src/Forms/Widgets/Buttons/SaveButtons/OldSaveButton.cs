@@ -5,8 +5,8 @@ using Zenranix.Modeler.WebUI.Forms.Elements;
 
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.Buttons.SaveButtons {
 	/// <summary>
-	/// Kept so models that stored a "MobileSaveButton" still load; its properties keep the stored
-	/// values.
+	/// Kept for the button conversion; a stored "MobileSaveButton" loads as SaveButton, the current
+	/// class of that name.
 	/// </summary>
 	[System.Obsolete, ModelClass("Forms", "MobileSaveButton")]
 	internal class OldSaveButton : Button {

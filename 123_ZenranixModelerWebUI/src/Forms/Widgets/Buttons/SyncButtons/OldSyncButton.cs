@@ -6,8 +6,8 @@ using Zenranix.Common;
 namespace Zenranix.Modeler.WebUI.Forms.Widgets.Buttons.SyncButtons
 {
 	/// <summary>
-	/// Kept only so documents that still hold the "SyncButton" model class can be loaded; it adds
-	/// nothing to Button.
+	/// Kept for the button conversion; a stored "SyncButton" loads as SyncButton. It adds nothing
+	/// to Button.
 	/// </summary>
 	[Obsolete]
 	[UsedImplicitly]
