@@ -97,8 +97,9 @@ namespace Zenranix.Modeler.Tests
             using var app = TestApps.Create("Orders", "Sales");
             var module = app.Project.GetModules(ModuleTypeFilter.Source).Single();
             var order = ((DomainModel)module.DomainModel).AddEntity("Order");
-            // Two access rules that negate each other beside a shared predicate at another offset (MXP013).
-            foreach (var constraint in new[] { "[Closed][Status = 'Open']", "[not(Closed)][Status = 'Open']" })
+            // Two access rules that negate each other beside a shared predicate at another offset, and two that
+            // differ in the comparison alone (MXP013).
+            foreach (var constraint in new[] { "[Closed][Status = 'Open']", "[not(Closed)][Status = 'Open']", "[Status != 'Paid']", "[Status = 'Paid']" })
                 order.AddAccessRule(new AccessRule(order) { XPathConstraint = XPathConstraints.XPathConstraint.FromString(constraint) });
             // Start, two commits of the parameter $Order, seventeen changes that don't commit, end: 20 flows, so
             // the commits stand 18 and 19 steps before the end (MXP014's threshold is 7) and $Order is
@@ -135,13 +136,28 @@ namespace Zenranix.Modeler.Tests
             var found = bot.PerformNewAnalysis(context).Recommendations;
             Assert.Contains(found, r => r.Code == "MXP012");
             Assert.Contains(found, r => r.Code == "MXP014");
-            Assert.Contains(found, r => r.Code == "MXP013");
+            Assert.Equal(2, found.Count(r => r.Code == "MXP013"));
+            Assert.All(found.Where(r => r.Code == "MXP013"), r =>
+                Assert.Equal((BestPracticeCategory.Performance, BestPracticeBotCodeGroup.DomainModel), (r.BestPractice.Category, r.BestPractice.CodeGroup)));
 
             app.Container.Resolve<IBestPracticeSuppressionController>().AddSuppression(found.Single(r => r.Code == "MXP012"));
 
             Assert.DoesNotContain(bot.GetRecommendations(), r => r.Code == "MXP012");
             Assert.Contains(bot.GetRecommendations(), r => r.Code == "MXP014");
             Assert.Equal("MXP012", bot.GetSuppressedRecommendations().Single().Code);
+
+            // The two commits made a create of an Order that commits and a rollback of $Order: the create is the
+            // early write, the rollback writes nothing.
+            var activities = microflow.GetAll<ActionActivity>().Where(a => a.Action is CommitAction).ToList();
+            UndoManager.Do(microflow, "writes", () =>
+            {
+                activities[0].Action = new CreateChangeAction(activities[0]) { EntityId = order.Identifier, Commit = CommitEnum.Yes };
+                activities[1].Action = new RollbackAction(activities[1]) { RollbackVariableName = "Order" };
+            });
+            microflow.Postprocess();
+            var early = bot.PerformNewAnalysis(context).Recommendations.Single(r => r.Code == "MXP014");
+            Assert.Equal(activities[0].ID, early.AnalyticsCauseLocation.CauseLocationId);
+            Assert.Single(early.NonFilteredLocations);
         }
 
         // A microflow of the module: start, a loop over the parameter $OrderList whose body commits
