@@ -63,12 +63,12 @@ namespace Zenranix.Modeler.WebUI.Util.WidgetConverter
                 new ConversionMapItem<DataGrid>("datasource",
                     w =>
                     {
-                        // An XPath source is rebuilt as a custom widget source with a null entity
-                        // ref, carrying over only container, constraint, variable entity and sort
-                        // bar; every other source type is passed through unchanged.
+                        // An XPath source is rebuilt as a custom widget source, carrying over only
+                        // container, entity, constraint, variable entity and sort bar; every other
+                        // source type is passed through unchanged.
                         if (w.DataSource is GridXPathSource xPathSource)
                         {
-                            return new CustomWidgetXPathSource(xPathSource.Container, (EntityRef) null)
+                            return new CustomWidgetXPathSource(xPathSource.Container, xPathSource.EntityPath?.ToRef())
                             {
                                 XPathConstraint = xPathSource.XPathConstraint,
                                 EntityOfVariable = xPathSource.EntityOfVariable,
