@@ -506,11 +506,11 @@ namespace Zenranix.Modeler.WebUI.WebPageEditors
 
 		private void UpdateDeviceButtonState(DeviceType deviceType)
 		{
-			// For fixed layouts the device buttons do not exist, so currentDeviceType and the
-			// checked states stay unchanged.
+			// For fixed layouts the device buttons do not exist, so only currentDeviceType
+			// changes.
+			currentDeviceType = deviceType;
 			if (layoutType == LayoutType.Responsive)
 			{
-				currentDeviceType = deviceType;
 				devicePhoneButton.Checked = deviceType == DeviceType.Phone;
 				deviceTabletButton.Checked = deviceType == DeviceType.Tablet;
 				deviceDesktopButton.Checked = deviceType == DeviceType.Desktop;
