@@ -7,6 +7,7 @@ using Zenranix.Modeler.DomainModels;
 using Zenranix.Modeler.DomainModels.Paths;
 using Zenranix.Modeler.Microflows;
 using Zenranix.Modeler.Projects;
+using Zenranix.Modeler.Security;
 using Zenranix.Modeler.Storage;
 using Zenranix.Modeler.Undo;
 using Zenranix.Modeler.Utility;
@@ -21,7 +22,10 @@ using Zenranix.Modeler.WebUI.Forms.Widgets.Buttons.ActionButtons;
 using Zenranix.Modeler.WebUI.Forms.Widgets.Buttons.CancelButtons;
 using Zenranix.Modeler.WebUI.Forms.Widgets.Buttons.SaveButtons;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataSources;
+using Zenranix.Modeler.WebUI.Export.Security;
 using Zenranix.Modeler.WebUI.Forms.Widgets.EntityWidgets.DataViews;
+using Zenranix.Modeler.WebUI.Forms.Widgets.FileManagers;
+using Zenranix.Modeler.WebUI.Visitors;
 using Zenranix.Modeler.WebUI.Forms.Widgets.FormCalls;
 
 namespace Zenranix.Modeler.Tests
@@ -102,6 +106,48 @@ namespace Zenranix.Modeler.Tests
             var problems = new Problems(null);
             page.Check(problems);
             Assert.Contains(problems.GetAllProblems(), p => p.Severity == ProblemSeverity.Error && p.Message.ToString() == "The microflow 'Sales.GetCustomer' does not exist.");
+        }
+
+        [Fact]
+        public void TheSecurityCheckAsksAnUploadingFileManagerForWriteAccessAndADownloadingOneForReadAccess()
+        {
+            using var app = TestApps.Create("Shop", "Sales");
+            var module = app.Project.GetModules(ModuleTypeFilter.Source).Single();
+            // A file document entity whose access rule lets the module role Clerk read each member and write none.
+            var invoice = ((DomainModel)module.DomainModel).AddEntity("Invoice");
+            var clerk = new ModuleRole(module.ModuleSecurity, "Clerk", "");
+            app.Container.Resolve<IUpdaterFactory>().Create(app.Project).UpdateDocument(module.ModuleSecurity, "add module role", () => module.ModuleSecurity.AddModuleRole(clerk));
+            UndoManager.Do(invoice, "access", () =>
+            {
+                invoice.SetGeneralization(SystemModule.FileDocumentId);
+                var rule = new AccessRule(invoice) { DefaultMemberAccessRights = MemberAccessRights.ReadOnly };
+                rule.AddModuleRoleId(clerk.Identifier);
+                invoice.AddAccessRule(rule);
+                rule.UpdateMemberAccesses();
+            });
+            var userRole = (UserRole)app.Project.Security.UserRoles.Single();
+            UndoManager.Do(invoice, "user role", () => userRole.AddModuleRole(clerk));
+            var page = new Page(module, "Invoice_File");
+            module.AddDocument(page, true, info: new SilentProgressInfo());
+            FileManager fileManager = null;
+            UndoManager.Do(page, "data view", () =>
+            {
+                var dataView = new DataView(page);
+                page.MainWidget = dataView;
+                dataView.DataSource = new DataViewSource(dataView, new RootEntityPath(invoice.Identifier), page.AddParameterFor(invoice.Identifier));
+                dataView.Widgets.Add(fileManager = new FileManager(dataView, true));
+            });
+
+            // The role's security check of the page's data view, as the project check reaches it through the page's layout.
+            System.Collections.Generic.List<string> Errors(FileManagerType type)
+            {
+                UndoManager.Do(fileManager, "type", () => fileManager.Type = type);
+                var problems = new Problems(null);
+                new SecurityCheckVisitor(userRole, problems, System.Threading.CancellationToken.None).Visit(page.MainWidget, new ObjectVisitor.Trace().With(page));
+                return problems.GetAllProblems().Select(p => p.Message.ToString()).ToList();
+            }
+            Assert.Contains(Errors(FileManagerType.Upload), e => e.Contains("No write access to attribute 'Contents'"));
+            Assert.Empty(Errors(FileManagerType.Download));
         }
     }
 }

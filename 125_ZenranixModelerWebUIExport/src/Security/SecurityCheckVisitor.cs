@@ -142,9 +142,9 @@ public class SecurityCheckVisitor : UserScopedProjectVisitor
                 break;
 
             case FileManager fileManager:
-                // Every file manager type except pure upload needs write access; the upload-only
+                // Every file manager type except pure download needs write access; the download-only
                 // type is checked for read.
-                CheckFileDocument(fileManager, fileManager.FindEnclosingEntity(), trace, fileManager.Type != FileManagerType.Upload);
+                CheckFileDocument(fileManager, fileManager.FindEnclosingEntity(), trace, fileManager.Type != FileManagerType.Download);
                 break;
 
             case ImageUploader imageUploader:
