@@ -31,9 +31,10 @@ namespace Zenranix.Modeler.WebUI.Export.OfflineSchemas
 
 		private IEnumerable<OfflineEntityConfig> BuildSchemas(NavigationProfileBase profile)
 		{
-			// Passing Never for every mode means a collected type with no stored config falls back
-			// to Never. ToDictionary throws if the collector yields the same entity id twice.
-			var offlineEntities = offlineEntityCollector.Collect(profile, OfflineEntitySyncMode.Never, OfflineEntitySyncMode.Never, OfflineEntitySyncMode.Never).ToDictionary(e => e.EntityId);
+			// A collected type with no stored config gets the mode of how it is reached: All when
+			// queried, None when only used, NoneAndPreserveData when reached through its parent.
+			// ToDictionary throws if the collector yields the same entity id twice.
+			var offlineEntities = offlineEntityCollector.Collect(profile, OfflineEntitySyncMode.All, OfflineEntitySyncMode.None, OfflineEntitySyncMode.NoneAndPreserveData).ToDictionary(e => e.EntityId);
 			var configurations = profile.OfflineEntityConfigs.ToDictionary(c => c.EntityId);
 			// The union covers types that are collected, configured, or both. A configured type
 			// that is no longer collected keeps its stored config unchanged.
