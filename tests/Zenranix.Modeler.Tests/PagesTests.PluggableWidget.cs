@@ -9,6 +9,7 @@ using Zenranix.Modeler.Utility.Progress;
 using Zenranix.Modeler.WebUI.Deployment;
 using Zenranix.Modeler.WebUI.Forms.Documents.Pages;
 using Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets;
+using Zenranix.Modeler.WebUI.JSEngine.Manager;
 using Zenranix.Modeler.WebUI.Projects;
 using Zenranix.Modeler.WebUI.WidgetPackages;
 
@@ -70,6 +71,18 @@ exports.check = function (values) {
             var problems = new Problems(null);
             page.Check(problems);
             Assert.Contains(problems.GetAllProblems(), p => p.Severity == ProblemSeverity.Error && p.Message.ToString() == "A rating needs at least one star.");
+
+            // A visibility function that keeps its last result: its script fails once, for the widget's next values;
+            // asked again for those values it runs the script again instead of giving the result of the values before.
+            var engine = new Jint.Engine();
+            var calls = 0;
+            var visibility = new CachingVisibilityFunction(args => ++calls == 2 ? throw new System.InvalidOperationException("fails once") : engine.Evaluate("[{ caption: 'Run " + calls + "' }]"));
+            var defaults = rating.Object.GenerateDefaultProperties();
+            Assert.Equal("Run 1", visibility.ComputeProperties(rating.Object, defaults).Value.PropertyGroups.Single().Caption);
+            app.Container.Resolve<IUpdaterFactory>().Create(app.Project).UpdateDocument(page, "more stars", () => rating.Object.ResolveProperty("stars").Value.PrimitiveValue = "3");
+            Assert.Throws<System.InvalidOperationException>(() => visibility.ComputeProperties(rating.Object, defaults));
+            Assert.Equal("Run 3", visibility.ComputeProperties(rating.Object, defaults).Value.PropertyGroups.Single().Caption);
+
         }
     }
 }

@@ -39,11 +39,10 @@ namespace Zenranix.Modeler.WebUI.JSEngine.Manager
                 return previousResult;
             }
 
-            previousValues = widgetJsParameter;
-
             var result = visibilityFunction(new[] { widgetJsParameter, properties.ToJsParameter() })
                 .ToObject().ToPropertyGroupViews();
 
+            previousValues = widgetJsParameter;
             previousResult = result;
 
             return result;
