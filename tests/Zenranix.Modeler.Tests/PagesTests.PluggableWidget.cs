@@ -10,6 +10,7 @@ using Zenranix.Modeler.WebUI.Deployment;
 using Zenranix.Modeler.WebUI.Forms.Documents.Pages;
 using Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets;
 using Zenranix.Modeler.WebUI.JSEngine.Manager;
+using Zenranix.Modeler.WebUI.JSEngine.Values;
 using Zenranix.Modeler.WebUI.Projects;
 using Zenranix.Modeler.WebUI.WidgetPackages;
 
@@ -83,6 +84,17 @@ exports.check = function (values) {
             Assert.Throws<System.InvalidOperationException>(() => visibility.ComputeProperties(rating.Object, defaults));
             Assert.Equal("Run 3", visibility.ComputeProperties(rating.Object, defaults).Value.PropertyGroups.Single().Caption);
 
+            // A property's object headers, handed to the script and returned by it as they came, are read back.
+            var withHeaders = new CustomWidgetPropertiesView(new[] { new CustomWidgetPropertyGroupView("General") });
+            withHeaders.PropertyGroups[0].Properties.Add(new CustomWidgetPropertyView("columns", "Columns", "",
+                new[] { new CustomWidgetObjectPropertiesView(new CustomWidgetPropertiesView(new CustomWidgetPropertyGroupView[0]), new[] { "Name" }) }, new[] { "Column" }));
+            var echo = new CachingVisibilityFunction(args => args[1].Convert(engine));
+            Assert.Equal(new[] { "Column" }, echo.ComputeProperties(rating.Object, withHeaders).Value.FindProperty("columns").Value.ObjectCaptions);
+            // The same through the preview value the manager hands the script's getProperties.
+            var previewValue = typeof(WidgetJsValues).Assembly.GetType("Zenranix.Modeler.WebUI.JSEngine.PreviewValues.PropertiesViewPreviewValue");
+            var jsValue = previewValue.GetMethod("ToJsValue", new[] { typeof(CustomWidgetPropertiesView) }).Invoke(null, new object[] { withHeaders });
+            var readBack = (Zenranix.Modeler.Utility.Result<CustomWidgetPropertiesView>)previewValue.GetMethod("ToPropertyGroupViews").Invoke(null, new[] { jsValue });
+            Assert.Equal(new[] { "Column" }, readBack.Value.FindProperty("columns").Value.ObjectCaptions);
         }
     }
 }

@@ -350,6 +350,7 @@ internal static class PropertiesViewPreviewValue
         result.description = propertyView.Description;
         result.key = propertyView.Key;
         result.objects = propertyView.ObjectProperties.Select(ToJsValue).ToArray();
+        result.objectHeaders = propertyView.ObjectCaptions.ToArray();
         return result;
     }
 

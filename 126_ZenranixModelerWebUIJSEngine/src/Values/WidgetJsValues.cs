@@ -198,7 +198,7 @@ namespace Zenranix.Modeler.WebUI.JSEngine.Values
         /// <summary>
         /// The properties view in the shape the scripts return it (and ToPropertyGroupViews reads
         /// back): an array of groups with their caption, properties and subgroups; each property with
-        /// its caption, description, key and objects.
+        /// its caption, description, key, objects and object headers.
         /// </summary>
         public static JsParameter ToJsParameter(this CustomWidgetPropertiesView properties)
         {
@@ -222,7 +222,8 @@ namespace Zenranix.Modeler.WebUI.JSEngine.Values
                 ["caption"] = PrimitiveParameter.String(propertyView.Caption),
                 ["description"] = PrimitiveParameter.String(propertyView.Description),
                 ["key"] = PrimitiveParameter.String(propertyView.Key),
-                ["objects"] = new ArrayLikeParameter(propertyView.ObjectProperties.Select(ToJsParameter))
+                ["objects"] = new ArrayLikeParameter(propertyView.ObjectProperties.Select(ToJsParameter)),
+                ["objectHeaders"] = new ArrayLikeParameter(propertyView.ObjectCaptions.Select(PrimitiveParameter.String))
             };
         }
 
