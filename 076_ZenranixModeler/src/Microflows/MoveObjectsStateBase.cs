@@ -139,7 +139,7 @@ namespace Zenranix.Modeler.Microflows
         {
             // With no flow given, the flow under the pointer is used for the insertion.
             var theFlow = flow ?? Microflow.FindSequenceFlow(obj, Mouse);
-            if (obj.CanInsertIntoFlow(draggedObjects, flow))
+            if (obj.CanInsertIntoFlow(draggedObjects, theFlow))
             {
                 theFlow.InsertMicroflowObject(obj, Util.GetMiddlePoint(obj.GetRectangle()));
             }   
