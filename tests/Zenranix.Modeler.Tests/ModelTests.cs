@@ -75,6 +75,12 @@ namespace Zenranix.Modeler.Tests
             Assert.Equal("Open", enumeration.Values.Single().Name);
             Assert.Equal("10", constant.DefaultValue);
 
+            // The value's form, opened on a caption of two lines and left with OK, keeps its line break.
+            updater.UpdateDocument(enumeration, "edit caption", () => open.Caption = "Open\nnow");
+            var form = new EnumerationValueForm(open, false, new List<IConditionsContainer>());
+            updater.UpdateDocument(enumeration, "edit value", () => form.OnOKPressed());
+            Assert.Equal("Open\nnow", open.CaptionText.CurrentText);
+
             constant.UndoManager.Undo();
             Assert.Equal(DataType.String, constant.DataType);
             Assert.Equal("", constant.DefaultValue);

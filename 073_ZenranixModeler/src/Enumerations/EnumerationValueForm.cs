@@ -28,7 +28,7 @@ namespace Zenranix.Modeler.Enumerations
 			this.isNew = isNew;
 			this.conditionsContainers = conditionsContainers;
 
-			this.caption = enumerationValue.Caption;
+			this.caption = enumerationValue.CaptionText.CurrentText;
 			// A new value starts with a name derived from its caption. An existing value keeps its
 			// stored name.
 			this.name = (isNew ? GetDerivedName() : enumerationValue.Name);

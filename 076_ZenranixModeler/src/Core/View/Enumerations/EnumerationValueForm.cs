@@ -34,7 +34,7 @@ namespace Zenranix.Modeler.Core.View.Enumerations
             this.isNew = isNew;
             this.conditionsContainers = conditionsContainers;
             this.mxImageCache = mxImageCache;
-            this.caption = enumerationValue.Caption;
+            this.caption = enumerationValue.CaptionText.CurrentText;
             // A new value's name starts out derived from its caption.
             this.name = isNew ? this.GetDerivedName() : enumerationValue.Name;
             this.updateConditions = UpdateConditions.UpdateDoNotTick;
