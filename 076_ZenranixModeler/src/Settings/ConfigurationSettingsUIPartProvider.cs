@@ -205,12 +205,12 @@ namespace Zenranix.Modeler.Settings
             foreach (IConfiguration configuration in this.settings.Configurations)
             {
                 // With no database, connection fields are blanked; integrated security is kept
-                // only for PostgreSQL, so stale values from other types are not saved.
+                // only for SQL Server, so stale values from other types are not saved.
                 if (configuration.DatabaseType == DatabaseType.None)
                 {
                     configuration.DatabaseUserName = configuration.DatabasePassword = configuration.DatabaseUrl = "";
                 }
-                if (configuration.DatabaseType != DatabaseType.PostgreSQL)
+                if (configuration.DatabaseType != DatabaseType.MicrosoftSQLServer)
                 {
                     configuration.DatabaseUseIntegratedSecurity = false;
                 }
