@@ -166,6 +166,12 @@ namespace Zenranix.Modeler.Integration
             var complexRequestHandling = (ComplexRequestHandling)webServiceCallAction.RequestBodyHandling;
 
             var exportMapping = CreateExportMapping(msdParameter);
+            // Without a request body there is no export mapping to send the parameter through.
+            if (exportMapping == null)
+            {
+                return;
+            }
+
             var domainModelFinder = new DomainModelFinder();
             // The predefined names let the finder reuse the entities already declared by the
             // service definition instead of inventing new ones.
@@ -218,8 +224,7 @@ namespace Zenranix.Modeler.Integration
         private IExportMapping CreateExportMapping(MsdMicroflowParameter msdParameter)
         {
             var operationInfo = this.webServiceCallAction.ImportedWebService.FindOperation(this.msdMicroflow.Name);
-            // Returns null when the operation has no request body, and the caller then
-            // dereferences the result without a check.
+            // Returns null when the operation has no request body; the caller then maps nothing.
             if (operationInfo.RequestBodyElement == null)
             {
                 return null;
