@@ -252,6 +252,15 @@ namespace Zenranix.Modeler.Tests
             Assert.Contains(core.DropDownItems.Cast<System.Windows.Forms.ToolStripItem>(), i => i.Text == "Manipulate Feature Flags…");
         }
 
+        // The DEV menu's Merge Git Branch (012's VersionControlDevMenuProvider) on an app outside a version-control checkout does nothing.
+        [Fact]
+        public void TheDevMenusMergeGitBranchOnAnAppOutsideACheckoutDoesNothing()
+        {
+            using var app = TestApps.Create("Shop");
+            var versionControl = app.Container.ResolveAll<Main.IDevMenuProvider>().SelectMany(p => p.CreateItems()).OfType<System.Windows.Forms.ToolStripMenuItem>().Single(i => i.Text == "Version Control");
+            versionControl.DropDownItems.Cast<System.Windows.Forms.ToolStripItem>().Single(i => i.Text == "Merge Git Branch").PerformClick();
+        }
+
         // A menu item that is enabled while an app is open (015's ProjectEnabledMenuItemViewModel, e.g. the View menu's Next
         // Error) is enabled when it is made while an app is open already.
         [Fact]

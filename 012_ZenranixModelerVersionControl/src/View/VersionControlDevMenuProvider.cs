@@ -45,9 +45,15 @@ namespace Zenranix.Modeler.VersionControl.View
 
 		private void OpenGitMergeBranchForm()
 		{
-			// Without an open project there is no file path to locate a checkout from, so the menu
-			// action does nothing.
+			// Without an open project there is no file path to locate a checkout from, and outside
+			// a version-control checkout there is no remote, so the menu action does nothing.
 			if (projectManager.Project == null)
+			{
+				return;
+			}
+
+			var checkout = localCheckoutFactory.TryCreate(projectManager.Project.FilePath);
+			if (!checkout.HasValue)
 			{
 				return;
 			}
@@ -56,7 +62,7 @@ namespace Zenranix.Modeler.VersionControl.View
 			// any dialog opens.
 			var progressResult = ProgressUtil.Do("Getting branches...", () =>
 			{
-				var (remote, _) = localCheckoutFactory.TryCreate(projectManager.Project.FilePath).Value;
+				var (remote, _) = checkout.Value;
 				// Only the first tuple element of each branch is passed on; an operation error
 				// flows through Map unchanged.
 				return versionControlManager
