@@ -25,8 +25,8 @@ namespace Zenranix.Modeler.Integration.WebServices {
 
             namespaces = new XmlNamespaces();
             document = new XmlDocument();
-            // XmlElementUtil holds the target document and namespaces in static fields, so every
-            // builder shares them and the most recently constructed or used builder wins.
+            // XmlElementUtil holds the target document and namespaces for each thread; each
+            // GetWsdlResult or GetXsdResult points them at this builder's own before writing.
             XmlElementUtil.document = document;
             XmlElementUtil.namespaces = namespaces;
         }
@@ -363,7 +363,9 @@ namespace Zenranix.Modeler.Integration.WebServices {
     }
 
     public static class XmlElementUtil {
+        [ThreadStatic]
         public static XmlDocument document;
+        [ThreadStatic]
         public static XmlNamespaces namespaces;
 
         /// <summary>

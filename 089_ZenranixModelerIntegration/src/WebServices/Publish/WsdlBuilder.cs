@@ -24,8 +24,8 @@ namespace Zenranix.Modeler.Integration.WebServices.Publish
         private string customAuthenticationSchema;
 
         /// <summary>
-        /// The shared XmlElementUtil document and namespace table are set here, so every Create
-        /// call after this appends to this builder's document.
+        /// The XmlElementUtil document and namespace table of this thread are set here;
+        /// GetWsdlResult and GetXsdResult set them again before writing.
         /// </summary>
         public WsdlBuilder(string webserviceHandlerUrl, VersionedService service)
         {
@@ -89,6 +89,7 @@ namespace Zenranix.Modeler.Integration.WebServices.Publish
 
             SetNamespaces();
             XmlElementUtil.document = document;
+            XmlElementUtil.namespaces = namespaces;
 
             // Creating the root on the document itself makes it the document element, so OuterXml
             // is the whole WSDL.
@@ -118,6 +119,7 @@ namespace Zenranix.Modeler.Integration.WebServices.Publish
 
             var xsdDocument = new XmlDocument();
             XmlElementUtil.document = xsdDocument;
+            XmlElementUtil.namespaces = namespaces;
 
             XmlElement schemaElement = xsdDocument.Create("xsd:schema");
             WriteXsd(schemaElement);

@@ -5,12 +5,14 @@ using System.Xml.Linq;
 namespace Zenranix.Modeler.Integration.WebServices.Publish
 {
     /// <summary>
-    /// Holds static state shared by all callers; one builder's constructor or GetXsdResult replaces
-    /// the document used by every other builder.
+    /// Holds the state of each thread, shared by its callers; a builder's GetWsdlResult or
+    /// GetXsdResult points it at that builder's document and namespaces before writing.
     /// </summary>
     public static class XmlElementUtil
     {
+        [ThreadStatic]
         public static XmlDocument document;
+        [ThreadStatic]
         public static XmlNamespaces namespaces;
 
         /// <summary>
