@@ -99,9 +99,9 @@ namespace Zenranix.Modeler.Governance.WebUI
             }
 
             var npmPackageDependency = CreateDependency(bom.Metadata.Component);
-            // Unlike the app store path, the root entry takes every collected dependency entry,
-            // nested ones included, not just the top-level packages.
-            npmPackageDependency.Dependencies.AddRange(dependencies);
+            // As on the app store path, the root entry lists only the top-level npm packages;
+            // deeper edges come from the entries the recursive scan returns.
+            npmPackageDependency.Dependencies.AddRange(CreateDependencies(components));
 
             bom.Dependencies.Add(npmPackageDependency);
             bom.Dependencies.AddRange(dependencies);

@@ -104,6 +104,11 @@ namespace Zenranix.Modeler.Tests
             Assert.Single(allPurls, "pkg:npm/chart-helper@1.0.0");
             Assert.Single(allPurls, "pkg:npm/color-name@1.1.4");
             Assert.Equal("pkg:npm/color-name@1.1.4", (string)bom["components"].Single(c => (string)c["purl"] == "pkg:npm/chart-helper@1.0.0")["components"].Single()["purl"]);
+            // The app depends on the package directly, on its dependency only through the package.
+            var chartHelper = bom["components"].Single(c => (string)c["purl"] == "pkg:npm/chart-helper@1.0.0");
+            var appDependsOn = bom["dependencies"].Where(d => (string)d["ref"] == (string)bom["metadata"]["component"]["bom-ref"]).SelectMany(d => d["dependsOn"]).Select(r => (string)r).ToArray();
+            Assert.Contains((string)chartHelper["bom-ref"], appDependsOn);
+            Assert.DoesNotContain((string)chartHelper["components"].Single()["bom-ref"], appDependsOn);
         }
 
         [Fact]
