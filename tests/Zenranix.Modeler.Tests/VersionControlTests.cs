@@ -598,6 +598,10 @@ namespace Zenranix.Modeler.Tests
 
             var row = (Eto.Forms.StackLayout)((Eto.Forms.StackLayout)((Eto.Forms.Expander)part.Content).Content).Items.Single().Control;
             Assert.Equal(new[] { "Name", "Order", "" }, row.Items.Select(cell => ((Eto.Forms.Label)((Eto.Forms.Panel)cell.Control).Content).Text));
+            // With the show-only-changed filter on, the group of a deleted or added object still shows.
+            foreach (var changed in new IObjectDescriptor[] { new DeletedObjectDescriptor(null), new AddedObjectDescriptor(null) })
+                Assert.True(new PropertyGridFormPart("General", new IPropertyDescriptor[] { new UnchangedPropertyDescriptor("General", "Name", "Order") },
+                    new Controls.Tree.Node<IObjectDescriptor>(changed, "Order", null), true).Content.Visible);
         }
 
         // The stand-in platform's plain panel as an expander's handler (the stand-in's own is a WPF one).

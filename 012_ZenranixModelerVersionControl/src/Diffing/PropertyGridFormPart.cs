@@ -47,22 +47,23 @@ namespace Zenranix.Modeler.VersionControl.Diffing
                 switch (selectedNode.Object)
                 {
                     // For a deleted or added object, unchanged properties are drawn as the name,
-                    // the value on its own side and an empty cell, and never set anyChanges, so
-                    // such a group stays hidden when filtering.
+                    // the value on its own side and an empty cell; each is a change, so such a
+                    // group stays shown when filtering.
                     case DeletedObjectDescriptor _ when item is UnchangedPropertyDescriptor unchangedItem:
                         AddPropertyGridItem(propertyGridItem, unchangedItem.Name, Colors.Transparent);
                         AddPropertyGridItem(propertyGridItem, unchangedItem.Value, deletedItemBackgroundColor);
                         AddPropertyGridItem(propertyGridItem, string.Empty, Colors.Transparent);
+                        anyChanges = true;
                         break;
 
                     case AddedObjectDescriptor _ when item is UnchangedPropertyDescriptor unchangedItem:
                         AddPropertyGridItem(propertyGridItem, unchangedItem.Name, Colors.Transparent);
                         AddPropertyGridItem(propertyGridItem, string.Empty, Colors.Transparent);
                         AddPropertyGridItem(propertyGridItem, unchangedItem.Value, addedItemBackgroundColor);
+                        anyChanges = true;
                         break;
 
-                    // Only this branch can set anyChanges; rows for changed, added or deleted
-                    // properties report true.
+                    // Rows for changed, added or deleted properties report true.
                     default:
                         if (AddPropertyValues(propertyGridItem, item, showOnlyChangedProperties))
                             anyChanges = true;
