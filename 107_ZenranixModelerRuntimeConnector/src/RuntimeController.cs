@@ -161,6 +161,10 @@ namespace Zenranix.Modeler.RuntimeConnector
                     startupManager.PerformReload(deploymentId, client);
                 }
             }
+            if (IsConnected)
+            {
+                RaiseIsConnectedChanged();
+            }
         }
 
         public void UpdateStyling()

@@ -268,6 +268,21 @@ namespace Zenranix.Modeler.Tests
             Assert.True((bool)reapplied["force"]);
         }
 
+        // A model reload on a connected runtime tells the connection's listeners, as the controller's contract says.
+        [Fact]
+        public void AReloadOfTheModelRaisesIsConnectedChanged()
+        {
+            var (runtime, _, controller, info) = Connected(true);
+            using var _ = runtime;
+            Assert.True(controller.Start(info));
+            var raised = new List<bool>();
+            controller.IsConnectedChanged += e => raised.Add(e.IsConnected);
+
+            controller.ReloadModel(null);
+
+            Assert.Equal(new[] { true }, raised);
+        }
+
         [Fact]
         public void ARuntimeWithoutItsDatabaseGetsItCreatedAndStartsAgainWhileAFailedStartShutsItDown()
         {
