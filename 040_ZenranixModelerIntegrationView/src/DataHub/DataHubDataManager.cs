@@ -35,9 +35,9 @@ namespace Zenranix.Modeler.Integration.View.DataHub
         private List<DataHubServiceViewModel> ProcessSearchResults(IEnumerable<Entity> results)
         {
             var viewModels = new List<DataHubServiceViewModel>();
-            // One service entry per publisher name; every entity from that publisher becomes a
-            // child node of the same entry.
-            foreach (var resultGroup in results.GroupBy(r => r.PublishedBy.Publisher.Name))
+            // One service entry per published service (publisher name and version); every entity
+            // from that service becomes a child node of the same entry.
+            foreach (var resultGroup in results.GroupBy(r => r.PublishedBy))
             {
                 var entityNodes = resultGroup.Select(entity => new DataHubEntityNode(entity,entity.Name, EtoIcons.EntityRemote, true)).ToList();
 
@@ -51,9 +51,9 @@ namespace Zenranix.Modeler.Integration.View.DataHub
                 // passes a null Uri.
                 var restApiCatalogLink = entityWithMostInfo.Links.FirstOrDefault(l => l.Rel == "DataHubLocation")?.Href;
 
-                // The group key and publisherName are the same publisher name, used both as the
+                // The group key's publisher name and publisherName are the same, used both as the
                 // entry's name and as its contact.
-                viewModels.Add(CreateViewModel(resultGroup.Key, entityWithMostInfo.Description, entityNodes,
+                viewModels.Add(CreateViewModel(resultGroup.Key.Publisher.Name, entityWithMostInfo.Description, entityNodes,
                     version,
                     environments,
                     publisherName, restApiCatalogLink));
