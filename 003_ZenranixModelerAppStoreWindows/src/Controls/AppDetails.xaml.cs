@@ -84,9 +84,9 @@ namespace Zenranix.Modeler.AppStore.Windows.Controls
                 SetBrowserState();
             }
 
-            // Runs even when another control is the target, so any live AppDetails with its
-            // documentation tab selected toggles tabs.
-            if (documentationTab.IsSelected)
+            // Only the target panel refreshes; a hidden panel toggling its tabs would reattach
+            // the shared browser away from the visible one.
+            if (control == this && documentationTab.IsSelected)
             {
                 //force refresh for changing documentation
                 ForceBrowserRefresh();
