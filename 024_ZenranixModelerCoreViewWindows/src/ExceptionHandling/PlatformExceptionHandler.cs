@@ -19,12 +19,12 @@ namespace Zenranix.Modeler.Core.View.Windows.ExceptionHandling
             if (Eto.Forms.Application.Instance.ControlObject is Application wpfApplication)
             {
                 // Marking the exception handled keeps the dispatcher running instead of ending the
-                // application; every unhandled UI-thread exception is swallowed, not only
-                // WPF-internal ones.
+                // application: one thrown inside WPF is ignored, any other goes to the IDE's
+                // exception handling, which reports it and handles all but fatal ones.
                 wpfApplication.DispatcherUnhandledException += (s, e) =>
                                                                {
-                                                                   // Ignore exception.
-                                                                   e.Handled = true;
+                                                                   e.Handled = e.Exception.Source is "PresentationFramework" or "PresentationCore" or "WindowsBase"
+                                                                               || Zenranix.Modeler.ExceptionHandling.ExceptionHandler.HandleUnhandledException(e.Exception);
                                                                };
             }
         }
