@@ -105,8 +105,9 @@ namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.View
                 {
                     // Rebuilding the content swaps the inspect icon for a disabled look while
                     // consistency errors remain; it also recreates the toolbar and its button view
-                    // models.
+                    // models, so the new toggle is set to follow the active document again.
                     Content = HasErrors ? CreatePanelContent(EtoIcons.ZenranixAssistRunSolidDisable) : CreatePanelContent(EtoIcons.ZenranixAssistRunSolid);
+                    UpdateLimitToCurrentTabState();
                 }
             });
         }
@@ -154,7 +155,7 @@ namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.View
 
         /// <summary>
         /// Replaces inspectNowButton and limitToCurrentTabButton every time it is called, so
-        /// handlers attach to the new toggle.
+        /// handlers attach to the new toggle, which keeps the old one's checked state.
         /// </summary>
         private Control CreateToolBar(Image icon)
         {
@@ -163,7 +164,7 @@ namespace Zenranix.Modeler.ObleVio.StaticAssist.StaticCodeAnalysis.View
             inspectNowButton = toolbar.AddButton(icon, new Command(RecommendationsButtonClicked), "Inspect now", "Show recommendations to improve performance", ToolBarItemAlignment.Left);
 
             toolbar.AddSeparatorIfNecessary(ToolBarItemAlignment.Left);
-            limitToCurrentTabButton = toolbar.AddToggleButton(EtoIcons.Page, "Limit to current tab", "Show recommendations for the current tab", false, alignment: ToolBarItemAlignment.Left);
+            limitToCurrentTabButton = toolbar.AddToggleButton(EtoIcons.Page, "Limit to current tab", "Show recommendations for the current tab", IsLimitedToCurrentTab, alignment: ToolBarItemAlignment.Left);
             limitToCurrentTabButton.PropertyChanged += LimitToCurrentTabButtonClicked;
 
             toolbar.AddSeparatorIfNecessary(ToolBarItemAlignment.Left);
