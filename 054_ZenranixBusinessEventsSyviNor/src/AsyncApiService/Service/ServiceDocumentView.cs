@@ -220,11 +220,12 @@ namespace Zenranix.BusinessEvents.SyviNor.AsyncApiService.Service
 
         /// <summary>
         /// Called when an element is focused from elsewhere. If that element is out of sync with
-        /// its event definition, this offers to resolve it.
+        /// its event definition, this offers to resolve it; only a service that owns its
+        /// definition has one to resolve against.
         /// </summary>
         public void OnFocusElement(IElement element)
         {
-            if (element is IServiceOperation serviceOperation)
+            if (element is IServiceOperation serviceOperation && controller.CanEditDefinition)
             {
                 // The operation is matched to its event by message name. A missing match is
                 // treated as an inconsistent model and throws.
