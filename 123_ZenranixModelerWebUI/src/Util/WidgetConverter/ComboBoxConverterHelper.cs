@@ -230,7 +230,7 @@ namespace Zenranix.Modeler.WebUI.Util.WidgetConverter
         private static CustomWidgetXPathSource GetCustomWidgetXPathSource<T>(Widget w, T source)
             where T : SortableEntityPathSource, IXPathSourceBase
         {
-            var customWidgetXPathDataSource = new CustomWidgetXPathSource(source.Container, null)
+            var customWidgetXPathDataSource = new CustomWidgetXPathSource(source.Container, source.EntityPath?.ToRef())
             {
                 EntityOfVariable = source.EntityOfVariable,
                 XPathConstraint = CombinedXPathConstraint(w, source.XPathConstraint)
