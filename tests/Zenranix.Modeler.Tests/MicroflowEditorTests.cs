@@ -193,6 +193,26 @@ namespace Zenranix.Modeler.Tests
             Assert.Empty(microflow.GetAll<ActionActivity>());
             Assert.Single(microflow.Flows);
 
+            // Two selected activities dropped onto a flow: the expansion takes a single object only, so the flow under the
+            // pointer is looked up for each, and the one dropped on it is inserted into it.
+            var placeOrder = Add(module, new Microflow(module, "PlaceOrder"));
+            var secondEditor = OpenEditor(app, placeOrder);
+            var secondCanvas = (AutoCanvas)Get(secondEditor, "Canvas");
+            foreach (var at in new[] { new Point(300, 400), new Point(500, 400) })
+            {
+                ((ToolStrip)Get(secondEditor, "toolStrip")).Items.OfType<ToolStripButton>().Single(b => b.ToolTipText == "Action activity").PerformClick();
+                Mouse(secondCanvas, "MouseMove", at);
+                Mouse(secondCanvas, "MouseUp", at);
+            }
+            var first = placeOrder.GetAll<ActionActivity>().Single(a => a.GetMiddlePoint() == new Point(300, 400));
+            secondEditor.Selection.Set(first);
+            secondEditor.Selection.Add(placeOrder.GetAll<ActionActivity>().Single(a => a != first));
+            // Both are moved by (0, -200) onto the flow from the start event (100, 200) to the end event (700, 200).
+            Drag(secondCanvas, new Point(300, 400), new Point(300, 200));
+            Assert.Equal(new Point(300, 200), first.GetMiddlePoint());
+            Assert.Same(first, placeOrder.Flows.OfType<SequenceFlow>().Single(f => f.Origin is StartEvent).Destination);
+            Assert.IsType<EndEvent>(placeOrder.Flows.OfType<SequenceFlow>().Single(f => f.Origin == first).Destination);
+
             // A nanoflow and a rule open in the same editor.
             OpenEditor(app, Add(module, new Nanoflow(module, "ShowOrder")));
             OpenEditor(app, Add(module, new Rule(module, "IsValid")));
@@ -227,48 +247,6 @@ namespace Zenranix.Modeler.Tests
                 Assert.True(editor.IsInNeutralMode);
                 Assert.False(microflow.UndoManager.IsInTransaction);
                 Assert.Equal(lastStep, microflow.UndoManager.UndoDescription.ToString());
-            }
-            catch (Exception e)
-            {
-                AppDomain.CurrentDomain.SetData("failure", e.ToString());
-            }
-        }
-
-        // Two selected activities dropped onto a flow: the expansion takes a single object only, so the flow under the
-        // pointer is looked up for each, and the one dropped on it is inserted into it.
-        [Fact]
-        public void TwoActivitiesDroppedOntoAFlowInsertTheOneUnderThePointer()
-        {
-            var failure = DeploymentTests.RunWithAppSettings(DropTwoOntoAFlow, ("ProService", TestApps.ProService));
-            Assert.True(failure == null, failure);
-        }
-
-        private static void DropTwoOntoAFlow()
-        {
-            try
-            {
-                using var app = TestApps.Create("Flows", "Sales");
-                var module = app.Project.GetModules(ModuleTypeFilter.Source).Single();
-                var microflow = Add(module, new Microflow(module, "ProcessOrder"));
-                var editor = OpenEditor(app, microflow);
-                var canvas = (AutoCanvas)Get(editor, "Canvas");
-                var toolStrip = (ToolStrip)Get(editor, "toolStrip");
-                foreach (var at in new[] { new Point(300, 400), new Point(500, 400) })
-                {
-                    toolStrip.Items.OfType<ToolStripButton>().Single(b => b.ToolTipText == "Action activity").PerformClick();
-                    Mouse(canvas, "MouseMove", at);
-                    Mouse(canvas, "MouseUp", at);
-                }
-                var first = microflow.GetAll<ActionActivity>().Single(a => a.GetMiddlePoint() == new Point(300, 400));
-                var second = microflow.GetAll<ActionActivity>().Single(a => a != first);
-                editor.Selection.Set(first);
-                editor.Selection.Add(second);
-
-                // Both are moved by (0, -200) onto the flow from the start event (100, 200) to the end event (700, 200).
-                Drag(canvas, new Point(300, 400), new Point(300, 200));
-                Assert.Equal(new Point(300, 200), first.GetMiddlePoint());
-                Assert.Same(first, microflow.Flows.OfType<SequenceFlow>().Single(f => f.Origin is StartEvent).Destination);
-                Assert.IsType<EndEvent>(microflow.Flows.OfType<SequenceFlow>().Single(f => f.Origin == first).Destination);
             }
             catch (Exception e)
             {
