@@ -9,6 +9,8 @@ using Zenranix.Modeler.Utility.Progress;
 using Zenranix.Modeler.WebUI.Deployment;
 using Zenranix.Modeler.WebUI.Forms.Documents.Pages;
 using Zenranix.Modeler.WebUI.Forms.Widgets.CustomWidgets;
+using Zenranix.Modeler.WebUI.JSEngine.Manager;
+using Zenranix.Modeler.WebUI.JSEngine.Values;
 using Zenranix.Modeler.WebUI.Projects;
 using Zenranix.Modeler.WebUI.WidgetPackages;
 
@@ -70,6 +72,29 @@ exports.check = function (values) {
             var problems = new Problems(null);
             page.Check(problems);
             Assert.Contains(problems.GetAllProblems(), p => p.Severity == ProblemSeverity.Error && p.Message.ToString() == "A rating needs at least one star.");
+
+            // A visibility function that keeps its last result: its script fails once, for the widget's next values;
+            // asked again for those values it runs the script again instead of giving the result of the values before.
+            var engine = new Jint.Engine();
+            var calls = 0;
+            var visibility = new CachingVisibilityFunction(args => ++calls == 2 ? throw new System.InvalidOperationException("fails once") : engine.Evaluate("[{ caption: 'Run " + calls + "' }]"));
+            var defaults = rating.Object.GenerateDefaultProperties();
+            Assert.Equal("Run 1", visibility.ComputeProperties(rating.Object, defaults).Value.PropertyGroups.Single().Caption);
+            app.Container.Resolve<IUpdaterFactory>().Create(app.Project).UpdateDocument(page, "more stars", () => rating.Object.ResolveProperty("stars").Value.PrimitiveValue = "3");
+            Assert.Throws<System.InvalidOperationException>(() => visibility.ComputeProperties(rating.Object, defaults));
+            Assert.Equal("Run 3", visibility.ComputeProperties(rating.Object, defaults).Value.PropertyGroups.Single().Caption);
+
+            // A property's object headers, handed to the script and returned by it as they came, are read back.
+            var withHeaders = new CustomWidgetPropertiesView(new[] { new CustomWidgetPropertyGroupView("General") });
+            withHeaders.PropertyGroups[0].Properties.Add(new CustomWidgetPropertyView("columns", "Columns", "",
+                new[] { new CustomWidgetObjectPropertiesView(new CustomWidgetPropertiesView(new CustomWidgetPropertyGroupView[0]), new[] { "Name" }) }, new[] { "Column" }));
+            var echo = new CachingVisibilityFunction(args => args[1].Convert(engine));
+            Assert.Equal(new[] { "Column" }, echo.ComputeProperties(rating.Object, withHeaders).Value.FindProperty("columns").Value.ObjectCaptions);
+            // The same through the preview value the manager hands the script's getProperties.
+            var previewValue = typeof(WidgetJsValues).Assembly.GetType("Zenranix.Modeler.WebUI.JSEngine.PreviewValues.PropertiesViewPreviewValue");
+            var jsValue = previewValue.GetMethod("ToJsValue", new[] { typeof(CustomWidgetPropertiesView) }).Invoke(null, new object[] { withHeaders });
+            var readBack = (Zenranix.Modeler.Utility.Result<CustomWidgetPropertiesView>)previewValue.GetMethod("ToPropertyGroupViews").Invoke(null, new[] { jsValue });
+            Assert.Equal(new[] { "Column" }, readBack.Value.FindProperty("columns").Value.ObjectCaptions);
         }
     }
 }
